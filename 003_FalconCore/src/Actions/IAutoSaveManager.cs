@@ -1,0 +1,9 @@
+namespace Falcon.Core.Actions
+{
+    public interface IAutoSaveManager
+    {
+        void Start();
+
+        void Exit();
+    }
+}

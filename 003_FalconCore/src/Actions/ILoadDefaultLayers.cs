@@ -1,0 +1,7 @@
+namespace Falcon.Core.Actions
+{
+    public interface ILoadDefaultLayers
+    {
+        void LoadLayers();
+    }
+}

@@ -1,0 +1,8 @@
+namespace Falcon.Core.Activities
+{
+    public enum ActivityDisplayType
+    {
+        Button,
+        Dropdown
+    }
+}

@@ -1,0 +1,8 @@
+namespace Falcon.Core.Activities
+{
+    public enum DisplayMessageImage
+    {
+        Information,
+        Error
+    }
+}

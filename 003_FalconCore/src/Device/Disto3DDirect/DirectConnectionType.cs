@@ -1,0 +1,8 @@
+namespace Falcon.Core.Device.Disto3DDirect
+{
+    public enum DirectConnectionType
+    {
+        Wired,
+        Wireless
+    }
+}

@@ -1,0 +1,10 @@
+namespace Falcon.Core.Device
+{
+    public enum NudgeDirection
+    {
+        Up,
+        Down,
+        Left,
+        Right
+    }
+}

@@ -1,0 +1,13 @@
+using Falcon.Core.Engine;
+
+namespace Falcon.Core.Engine
+{
+    public class BeforeApplicationExit : IDomainEvent
+    {
+
+        public BeforeApplicationExit()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Falcon.Core.Entities
+{
+    public class AccessKeyResult
+    {
+        public bool HasAccess;
+    }
+}

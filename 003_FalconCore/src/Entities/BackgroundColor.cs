@@ -1,0 +1,7 @@
+namespace Falcon.Core.Entities
+{
+    public enum BackgroundColor
+    {
+        None, Black, White, Blue
+    }
+}

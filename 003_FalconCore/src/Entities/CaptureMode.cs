@@ -1,0 +1,12 @@
+namespace Falcon.Core.Entities
+{
+    public enum CaptureMode
+    {
+        Point,
+        Line,
+        Arc,
+        ThreePointCircle,
+        EstablishPlane,
+        RepositioningLaser
+    }
+}

@@ -1,0 +1,8 @@
+using Falcon.Core.Engine;
+
+namespace Falcon.Core.Events
+{
+    public class BeforeActionProcessed : IDomainEvent
+    {
+    }
+}

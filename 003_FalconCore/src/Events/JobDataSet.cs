@@ -1,0 +1,12 @@
+using Falcon.Core.Engine;
+
+namespace Falcon.Core.Events
+{
+    /// <summary>
+    /// Carries no data; only the event type itself matters to handlers.
+    /// </summary>
+    public class JobDataSet : IDomainEvent
+    {
+        public JobDataSet() { }
+    }
+}

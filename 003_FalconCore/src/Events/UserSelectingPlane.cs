@@ -1,0 +1,14 @@
+using Falcon.Core.Engine;
+
+namespace Falcon.Core.Events
+{
+    /// <summary>
+    /// Carries no data; only the event type itself matters to handlers.
+    /// </summary>
+    public class UserSelectingPlane : IDomainEvent
+    {
+        public UserSelectingPlane()
+        {
+        }
+    }
+}

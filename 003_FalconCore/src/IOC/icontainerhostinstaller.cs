@@ -1,0 +1,10 @@
+namespace Falcon.Core.IOC
+{
+    /// <summary>
+    /// Called once at start-up so that a module can add its own registrations.
+    /// </summary>
+    public interface IContainerHostInstaller
+    {
+        void Install(IContainerHostRegistry registry);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Falcon.Core.Interfaces
+{
+    public interface IManageAutoUpdate
+    {
+        bool AutoUpdateExists();
+        void AutoUpdate();
+        string GetAvailableVersion();
+        void InstallAndRestart();
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using Falcon.Core.Providers;
+
+namespace Falcon.Core.Interfaces
+{
+    public interface IProvideUserSettings
+    {
+        List<UserSettingCategoryDisplay> GetCategories();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Falcon.Core.Interfaces
+{
+    /// <summary>
+    /// False keeps the full-screen view open.
+    /// </summary>
+    public interface IValidateFullView
+    {
+        bool ValidateView();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Falcon.Core.Interfaces.View
+{
+    public class ImageAddedEventArgs : EventArgs
+    {
+        public byte[] ImageData;
+    }
+}

@@ -1,0 +1,23 @@
+using Falcon.Core.Activities;
+using Falcon.Core.Entities;
+using Falcon.Core.Events;
+using Falcon.Core.Interfaces;
+using Falcon.Core.UserOperations;
+
+namespace Falcon.Core.ORD
+{
+    public class ORDContinueWallsActivity : AbstractContinueWallsActivity
+    {
+        public ORDContinueWallsActivity(IManageCurrentPage currentPage)
+            : base(currentPage)
+        {
+            Category = ORDActivities.Common.ORD;
+            SecurityResource = AbstractSecurityResource.Common.ORD;
+        }
+
+        protected override string GetMode()
+        {
+            return "Cabinet Vision";
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace VisioForge.Types
+{
+    /// <summary>
+    /// Video edit mode
+    /// </summary>
+    public enum VFVideoEditMode
+    {
+        /// <summary>
+        /// Normal mode - convert only
+        /// </summary>
+        Convert,
+        
+        /// <summary>
+        /// Preview mode - no convert, display movie
+        /// </summary>
+        Preview
+    }
+}

@@ -1,0 +1,28 @@
+namespace VisioForge.Types
+{
+    /// <summary>
+    /// Video effects stretch mode
+    /// </summary>
+    public enum VFVideoEffectStretchMode
+    {
+        /// <summary>
+        /// Stretch
+        /// </summary>
+        Stretch = 0,
+
+        /// <summary>
+        /// Letterbox
+        /// </summary>
+        Letterbox,
+
+        /// <summary>
+        /// Crop
+        /// </summary>
+        Crop,
+
+        /// <summary>
+        /// None - for image
+        /// </summary>
+        None
+    }
+}

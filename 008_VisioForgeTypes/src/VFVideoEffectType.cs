@@ -1,0 +1,59 @@
+namespace VisioForge.Types
+{
+    /// <summary>
+    /// Video effect type.
+    /// </summary>
+    public enum VFVideoEffectType
+    {
+        /// <summary>
+        /// Undefined = -1 makes the rest start at zero: TextLogo = 0, ImageLogo = 1, up to Sharpen
+        /// = 38. An unassigned field therefore holds TextLogo, not Undefined.
+        /// </summary>
+        Undefined = -1,
+        TextLogo,
+        ImageLogo,
+        Blue,
+        Blur,
+        ColorNoise,
+        Contrast,
+        Darkness,
+        FilterBlue,
+        FilterGreen,
+        FilterRed,
+        FlipDown,
+        FlipRight,
+        Green,
+        Greyscale,
+        Invert,
+        Lightness,
+        /// <summary>
+        /// Mirror effect (horizontal)
+        /// </summary>
+        MirrorDown,
+        /// <summary>
+        /// Mirror effect (vertical)
+        /// </summary>
+        MirrorRight,
+        MonoNoise,
+        Mosaic,
+        Posterize,
+        Red,
+        Saturation,
+        ShakeDown,
+        Solorize,
+        Spray,
+        DenoiseCAST,
+        DenoiseAdaptive,
+        DenoiseMosquito,
+        DeinterlaceBlend,
+        DeinterlaceTriangle,
+        DeinterlaceCAVT,
+        Zoom,
+        Pan,
+        DenoiseSNR,
+        FadeIn,
+        FadeOut,
+        Rotate,
+        Sharpen
+    }
+}

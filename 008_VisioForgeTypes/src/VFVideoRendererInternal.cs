@@ -1,0 +1,38 @@
+namespace VisioForge.Types
+{
+    /// <summary>
+    /// Renderer for video output - Internal use only
+    /// </summary>
+    public enum VFVideoRendererInternal
+    {
+        /// <summary>
+        /// Video Renderer (default DirectShow)
+        /// </summary>
+        VideoRenderer = 0,
+
+        /// <summary>
+        /// Video Mixing Renderer 9 (recommended)
+        /// </summary>
+        VMR9,
+
+        /// <summary>
+        /// Enhanced Video Renderer
+        /// </summary>
+        EVR,
+
+        /// <summary>
+        /// Video renderer is disabled
+        /// </summary>
+        None,
+
+        /// <summary>
+        /// Custom usage by VisioForge.Video... components
+        /// </summary>
+        WPFInternalUsage,
+
+        /// <summary>
+        /// Video rendery by Direct2D
+        /// </summary>
+        Direct2D
+    }
+}

@@ -1,0 +1,88 @@
+namespace VisioForge.Types
+{
+    /// <summary>
+    /// Video stream type
+    /// </summary>
+    public enum VFVideoStreamType
+    {
+        /// <summary>
+        /// Unknown type
+        /// </summary>
+        Unknown = 0,
+
+        /// <summary>
+        /// Main video stream
+        /// </summary>
+        Main,
+
+        /// <summary>
+        /// Preview video stream
+        /// </summary>
+        Preview,
+
+        /// <summary>
+        /// Capture video stream
+        /// </summary>
+        Capture,
+
+        /// <summary>
+        /// Still stream 
+        /// </summary>
+        Still,
+
+        /// <summary>
+        /// PIP 1 video stream
+        /// </summary>
+        PIP1, 
+
+        /// <summary>
+        /// PIP 2 video stream
+        /// </summary>
+        PIP2, 
+
+        /// <summary>
+        /// PIP 3 video stream
+        /// </summary>
+        PIP3, 
+
+        /// <summary>
+        /// PIP 4 video stream
+        /// </summary>
+        PIP4, 
+
+        /// <summary>
+        /// PIP 5 video stream
+        /// </summary>
+        PIP5, 
+
+        /// <summary>
+        /// PIP 6 video stream
+        /// </summary>
+        PIP6, 
+
+        /// <summary>
+        /// PIP 7 video stream
+        /// </summary>
+        PIP7,
+        
+        /// <summary>
+        /// PIP 8 video stream
+        /// </summary>
+        PIP8,
+
+        /// <summary>
+        /// FFMPEG Video C# video source
+        /// </summary>
+        FFMPEGVideo,
+
+        /// <summary>
+        /// FFMPEG Audio C# video source
+        /// </summary>
+        FFMPEGAudio,
+
+        /// <summary>
+        /// MediaPlayer cache video stream
+        /// </summary>
+        MediaPlayerCache
+    }
+}

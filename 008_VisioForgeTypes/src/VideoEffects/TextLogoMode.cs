@@ -1,0 +1,19 @@
+namespace VisioForge.Types.VideoEffects
+{
+    /// <summary>
+    /// Defines the text or logo mode
+    /// </summary>
+    public enum TextLogoMode
+    {
+        /// <summary>
+        /// Value 0 and the default; later members follow in declaration order.
+        /// </summary>
+        Text,
+
+        DateTime,
+
+        Timestamp,
+
+        FrameNumber
+    }
+}

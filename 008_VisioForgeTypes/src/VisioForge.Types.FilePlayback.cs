@@ -1,0 +1,22 @@
+namespace VisioForge.Types
+{
+    /// <summary>
+    /// OK is 0; every nonzero value is a failure.
+    /// </summary>
+    public enum VFFilePlaybackError
+    {
+        OK = 0,
+        AudioError = 1,
+        VideoError = 2,
+        OtherStreamError = 3,
+        OutOfMemory = 4,
+        CannotConnectFilters = 5,
+        CannotLoadSourceFilter = 6,
+        CannotRender = 7,
+        InvalidFileFormat = 8,
+        UnknownFileType = 9,
+        UnsupportedStream = 10,
+        UnknownError = 11,
+        Fail = 12
+    }
+}

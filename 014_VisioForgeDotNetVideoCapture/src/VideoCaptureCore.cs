@@ -1,0 +1,16 @@
+using VisioForge.Core.Types;
+namespace VisioForge.DotNet.VideoCapture
+{
+    /// <summary>
+    /// VideoCaptureCore class.
+    /// </summary>
+    public class VideoCaptureCore : Core.VideoCapture.VideoCaptureCore
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="VideoCaptureCore" /> class.
+        /// </summary>
+        public VideoCaptureCore() : base(true)
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace CyleNor.Api.HardwareInterface
+{
+    /// <summary>
+    /// No member is 0, so default(VerticalAxisFace) is not a named face.
+    /// </summary>
+    public enum VerticalAxisFace : int
+    {
+        One = 1,
+        
+        Two = 2 
+    }
+}

@@ -1,0 +1,831 @@
+using DirectShowLib;
+using NLog;
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices.ComTypes;
+using System.Windows.Forms;
+using VisioForge.Types;
+using IPersistFile = DirectShowLib.IPersistFile;
+namespace VisioForge.MediaPlayer
+{
+	public sealed partial class MediaPlayerSlave : IDisposable
+	{
+		/// <summary>
+		/// Every accessor in this part is marked NoInlining, so the JIT keeps each getter and
+		/// setter as its own call frame instead of folding it into the caller. Most properties
+		/// store and return the value with no validation, so null, zero and negative values are
+		/// kept exactly as given.
+		/// </summary>
+		public bool Audio_Effects_Enabled
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.IsMuted;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.IsMuted = value;
+			}
+		}
+		public bool Audio_Sample_Grabber_Enabled
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.IsInitialized;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.IsInitialized = value;
+			}
+		}
+		public bool Audio_VUMeter_Enabled
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.IsSeekable;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.IsSeekable = value;
+			}
+		}
+		[Localizable(false)]
+		public string Debug_Dir
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.debugDir;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				// The field is assigned before ConfigureNLog runs, so the logging setup sees the
+				// new directory. No null or empty check is made here.
+				this.debugDir = value;
+				// Logging is reconfigured on every assignment, including when the same value is
+				// assigned again.
+				this.ConfigureNLog();
+			}
+		}
+		public bool Debug_Mode
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.debugMode;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				// The field must be set before ConfigureNLog, which reads the current mode.
+				// Setting both Debug_Mode and Debug_Dir reconfigures NLog twice.
+				this.debugMode = value;
+				this.ConfigureNLog();
+			}
+		}
+		public string FilenameOrURL
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.LastError;
+			}
+			// The value is stored as given. No check is made for null, empty text, a missing file
+			// or URL syntax.
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.LastError = value;
+			}
+		}
+		public bool Frame_Save_Resize
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.IsSubtitleEnabled;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.IsSubtitleEnabled = value;
+			}
+		}
+		public int Frame_Save_Resize_Height
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.SubtitleIndex;
+			}
+			// Zero and negative heights are accepted here, as are widths in the setter below.
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.SubtitleIndex = value;
+			}
+		}
+		public int Frame_Save_Resize_Width
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.AudioStreamIndex;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.AudioStreamIndex = value;
+			}
+		}
+		public double Frame_Save_ZoomRatio
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.PlaybackRate;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				// Any double is accepted, including zero, negative values and NaN.
+				this.PlaybackRate = value;
+			}
+		}
+		public bool Screen_Flip_Horizontal
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.IsFullScreen;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.IsFullScreen = value;
+			}
+		}
+		public bool Screen_Flip_Vertical
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.KeepAspectRatio;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.KeepAspectRatio = value;
+			}
+		}
+		public bool Screen_Stretch
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.IsDeinterlaced;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.IsDeinterlaced = value;
+			}
+		}
+		public VFVideoRenderer Video_Renderer
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.VideoRenderer;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				// The renderer choice is only stored. It is not applied to a running playback
+				// here.
+				this.VideoRenderer = value;
+			}
+		}
+		public int Screen_Zoom_Ratio
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.FScreenZoomRatio;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				// This setter swallows every exception, which differs from the two shift setters
+				// below. A failure while updating the live renderer never reaches the caller.
+				try
+				{
+					// The field is written before any renderer work. Later reads return the new
+					// ratio even if the live update fails or is skipped.
+					this.FScreenZoomRatio = value;
+					// The value is pushed to the display only when the status is not Free. While
+					// the player is Free, only the field changes here.
+					if (this.Status != VFMediaPlayerStatus.Free)
+					{
+						this.dsMainScreen.ZoomRatio = value;
+						// The renderer takes the new zoom only after UpdateRenderer runs with the
+						// current filter graph. Setting ZoomRatio alone does not refresh the
+						// picture.
+						this.dsMainScreen.UpdateRenderer(this.dsFilterGraph);
+					}
+				}
+				catch
+				{
+				}
+			}
+		}
+		public int Screen_Zoom_ShiftX
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.FScreenZoomShiftX;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				// The field is written before the live update, so it holds the new value even if
+				// the renderer call below throws. This setter has no try/catch, so renderer
+				// exceptions reach the caller.
+				this.FScreenZoomShiftX = value;
+				if (this.Status != VFMediaPlayerStatus.Free)
+				{
+					this.dsMainScreen.ZoomShiftX = value;
+					// Each shift change calls UpdateRenderer again. Setting ShiftX, ShiftY and the
+					// zoom ratio one after another during playback updates the renderer three
+					// times.
+					this.dsMainScreen.UpdateRenderer(this.dsFilterGraph);
+				}
+			}
+		}
+		public int Screen_Zoom_ShiftY
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.FScreenZoomShiftY;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				// This works the same way as ShiftX. The field is updated first, the renderer is
+				// updated only when the status is not Free, and exceptions are not caught.
+				this.FScreenZoomShiftY = value;
+				if (this.Status != VFMediaPlayerStatus.Free)
+				{
+					this.dsMainScreen.ZoomShiftY = value;
+					this.dsMainScreen.UpdateRenderer(this.dsFilterGraph);
+				}
+			}
+		}
+		public IStream Source_Stream
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.ComStream;
+			}
+			// Only the reference is stored. Nothing in this setter releases a stream that was set
+			// earlier.
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.ComStream = value;
+			}
+		}
+		public VFMediaPlayerSource Source_Mode
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.SourceType;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.SourceType = value;
+			}
+		}
+		public int Source_Stream_Size
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.SeekStep;
+			}
+			// No check ties this size to the stream assigned through Source_Stream. Zero and
+			// negative values are accepted.
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.SeekStep = value;
+			}
+		}
+		public VFMediaPlayerStatus Status
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.Status2;
+			}
+			// The setter is private, so code outside this class can only read the status. The zoom
+			// and shift setters use this status to decide whether to touch the live display.
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private set
+			{
+				this.Status2 = value;
+			}
+		}
+		public string Video_Renderer_Deinterlace_Mode
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.StatusMessage;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.StatusMessage = value;
+			}
+		}
+		public bool Video_Renderer_Deinterlace_UseDefault
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.IsTimeShift;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.IsTimeShift = value;
+			}
+		}
+		public bool Selection_Active
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.IsRecording;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.IsRecording = value;
+			}
+		}
+		public int Selection_Start
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.VideoStreamIndex;
+			}
+			// Start and stop are stored independently, and nothing here requires Start to be at
+			// most Stop.
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.VideoStreamIndex = value;
+			}
+		}
+		public int Selection_Stop
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.ChannelIndex;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.ChannelIndex = value;
+			}
+		}
+		public bool Source_Stream_AudioPresent
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.IsAudioMuteOnStart;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.IsAudioMuteOnStart = value;
+			}
+		}
+		public bool Source_Stream_VideoPresent
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.IsCaptureEnabled;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.IsCaptureEnabled = value;
+			}
+		}
+		public string Video_Decoder
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.OutputFileName;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.OutputFileName = value;
+			}
+		}
+		public bool Video_Effects_Enabled
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.UseHardwareAcceleration;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.UseHardwareAcceleration = value;
+			}
+		}
+		public bool MotionDetection_Compare_Blue
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.IsDvdMenuActive;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.IsDvdMenuActive = value;
+			}
+		}
+		public bool MotionDetection_Compare_Green
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.IsPreviewEnabled;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.IsPreviewEnabled = value;
+			}
+		}
+		public bool MotionDetection_Compare_Greyscale
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.IsAspectCorrected;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.IsAspectCorrected = value;
+			}
+		}
+		public bool MotionDetection_Compare_Red
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.IsOverlayVisible;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.IsOverlayVisible = value;
+			}
+		}
+		public bool MotionDetection_DropFrames_Enabled
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.IsOsdEnabled;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.IsOsdEnabled = value;
+			}
+		}
+		public int MotionDetection_DropFrames_Threshold
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.OsdOpacity;
+			}
+			// No range is enforced for this threshold.
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.OsdOpacity = value;
+			}
+		}
+		public bool MotionDetection_Enabled
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.IsChromaKeyEnabled;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.IsChromaKeyEnabled = value;
+			}
+		}
+		public int MotionDetection_FrameInterval
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.ChromaKeyTolerance;
+			}
+			// Zero and negative intervals are stored unchanged.
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.ChromaKeyTolerance = value;
+			}
+		}
+		public int MotionDetection_Highlight_Color
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.ScreenBrightness;
+			}
+			// The color is kept as a plain int, and no channel range is checked.
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.ScreenBrightness = value;
+			}
+		}
+		public bool MotionDetection_Highlight_Enabled
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.IsMotionDetectionEnabled;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.IsMotionDetectionEnabled = value;
+			}
+		}
+		public int MotionDetection_Highlight_Threshold
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.MotionThreshold;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.MotionThreshold = value;
+			}
+		}
+		public int MotionDetection_Matrix_Height
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.MotionSensitivity;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				// The matrix dimensions are stored separately. No check is made that width and
+				// height are both positive.
+				this.MotionSensitivity = value;
+			}
+		}
+		public int MotionDetection_Matrix_Width
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.MotionFrameCount;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.MotionFrameCount = value;
+			}
+		}
+		public bool MultiScreen_Enabled
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.IsVideoEffectsEnabled;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.IsVideoEffectsEnabled = value;
+			}
+		}
+		public bool AForge_Motion_Detection_Enabled
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.IsSplitterEnabled;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.IsSplitterEnabled = value;
+			}
+		}
+		public AFMotionProcessorType AForge_Motion_Detection_ProcessorType
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.MotionProcessorType;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.MotionProcessorType = value;
+			}
+		}
+		public AFMotionDetectorType AForge_Motion_Detection_DetectorType
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.MotionDetectorType;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.MotionDetectorType = value;
+			}
+		}
+		public int AForge_Motion_Detection_DifferenceThreshold
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.MotionCellCount;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.MotionCellCount = value;
+			}
+		}
+		public bool AForge_Motion_Detection_SuppressNoise
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.IsMotionAlarmActive;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.IsMotionAlarmActive = value;
+			}
+		}
+		public bool AForge_Motion_Detection_KeepObjectsEdges
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.IsSnapshotEnabled;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.IsSnapshotEnabled = value;
+			}
+		}
+		public Color AForge_Motion_Detection_HighlightColor
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.OverlayColor;
+			}
+			// The Color struct is stored by value.
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.OverlayColor = value;
+			}
+		}
+		public bool AForge_Motion_Detection_HighlightMotionRegions
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.IsDrawingEnabled;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.IsDrawingEnabled = value;
+			}
+		}
+		public int AForge_Motion_Detection_MinObjectsHeight
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.ScreenOffsetX;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.ScreenOffsetX = value;
+			}
+		}
+		public int AForge_Motion_Detection_MinObjectsWidth
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.ScreenOffsetY;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.ScreenOffsetY = value;
+			}
+		}
+		public int AForge_Motion_Detection_GridHeight
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.ScreenWidth;
+			}
+			// Grid height and width are stored separately. Zero values are not rejected here.
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.ScreenWidth = value;
+			}
+		}
+		public int AForge_Motion_Detection_GridWidth
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.ScreenHeight;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.ScreenHeight = value;
+			}
+		}
+		public bool AForge_Motion_Detection_HighlightMotionGrid
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.IsVsyncEnabled;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.IsVsyncEnabled = value;
+			}
+		}
+	}
+}

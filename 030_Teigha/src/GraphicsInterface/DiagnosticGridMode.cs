@@ -1,0 +1,15 @@
+using System;
+using Teigha.Runtime;
+
+namespace Teigha.GraphicsInterface
+{
+    /// <summary>
+    /// The values are implicit, from 0 to 2.
+    /// </summary>
+    public enum DiagnosticGridMode
+    {
+        Object,
+        World,
+        Camera
+    }
+}

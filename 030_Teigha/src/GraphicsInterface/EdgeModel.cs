@@ -1,0 +1,14 @@
+using Teigha.Runtime;
+
+namespace Teigha.GraphicsInterface
+{
+    /// <summary>
+    /// The values are implicit, from 0 to 2.
+    /// </summary>
+    public enum EdgeModel
+    {
+        NoEdges,
+        Isolines,
+        FacetEdges
+    }
+}

@@ -1,0 +1,13 @@
+namespace Teigha.GraphicsInterface
+{
+    /// <summary>
+    /// The values are implicit, from 0 to 3.
+    /// </summary>
+    public enum ShadowDisplayType
+    {
+        None,
+        GroundPlane,
+        Full,
+        FullAndGround
+    }
+}

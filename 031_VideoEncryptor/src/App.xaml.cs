@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace VideoEncryptor
+{
+  public partial class App : Application
+  {
+  }
+}

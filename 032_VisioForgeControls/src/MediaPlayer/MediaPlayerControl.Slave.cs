@@ -1,0 +1,769 @@
+using System;
+using System.Runtime.InteropServices;
+using DirectShowLib;
+using DirectShowLib.Dvd;
+using NLog;
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.VisioForge;
+using VisioForge.Types;
+
+// ReSharper disable InconsistentNaming
+
+namespace VisioForge.Controls.MediaPlayer
+{
+    public sealed partial class MediaPlayerSlave : IDisposable
+    {
+        /// <summary>
+        /// Sets the audio stream enable/disable state.
+        /// </summary>
+        /// <param name="streamIndex">Index of the stream.</param>
+        /// <param name="enabled">if set to <c>true</c> [enabled].</param>
+        /// <returns>
+        /// true if success
+        /// </returns>
+        public bool Audio_SetStream(int streamIndex, bool enabled)
+        {
+            try
+            {
+                // In VirtualFile mode only an enable request is passed on, and a disable request
+                // changes nothing. If SdYVA6Pk3e is not an IVFPushConfig, the request is skipped
+                // silently.
+                if (this.Source_Mode == VFMediaPlayerSource.VirtualFile)
+                {
+                    if (enabled)
+                    {
+                        // The as-cast yields null rather than throwing when the interface is
+                        // missing.
+                        var pushConfig = this.SdYVA6Pk3e as IVFPushConfig;
+
+                        if (pushConfig != null)
+                        {
+                            pushConfig.SetAudioStream(streamIndex);
+                        }
+                    }
+                }
+                else
+                {
+                    var additionalAudioPinCount = this.edm5iNBPry.Count;
+
+                    // Valid indices run from 0 to PfwVuvwMPM + edm5iNBPry.Count - 1. Example: with
+                    // PfwVuvwMPM 2 and Count 1, indices 0 to 2 pass and 3 returns false.
+                    if (streamIndex >= this.PfwVuvwMPM + additionalAudioPinCount * 1)
+                    {
+                        return false;
+                    }
+
+                    // Without YYhV5K0rHH no stream can be changed, and the method reports false.
+                    if (this.YYhV5K0rHH != null)
+                    {
+                        if (this.Nm7VRXEYQV != null && streamIndex < this.PfwVuvwMPM)
+                        {
+                            int cStreams;
+                            this.Nm7VRXEYQV.Count(out cStreams);
+
+                            // streamIndex counts audio entries only, so video and other entries
+                            // are skipped. Example: with entries video, audio, audio, streamIndex
+                            // 1 selects entry 2.
+                            int audioCurIndex = 0;
+                            for (int iStream = 0; iStream < cStreams; iStream++)
+                            {
+                                AMMediaType mediaType;
+                                AMStreamSelectInfoFlags flags;
+                                int pdwGroup;
+                                int plcid;
+                                object ppObject;
+                                object ppUnk;
+                                string streamName;
+                                this.Nm7VRXEYQV.Info(iStream, out mediaType, out flags, out plcid, out pdwGroup, out streamName, out ppObject, out ppUnk);
+
+                                if (mediaType.majorType == MediaType.Audio)
+                                {
+                                    if (streamIndex == audioCurIndex)
+                                    {
+                                        if (enabled)
+                                        {
+                                            this.Nm7VRXEYQV.Enable(iStream, AMStreamSelectEnableFlags.Enable);
+                                        }
+                                        else
+                                        {
+                                            // DisableAll turns off every stream in this stream's
+                                            // group, not just this one. Enable, in contrast, turns
+                                            // this stream on and the others in its group off.
+                                            this.Nm7VRXEYQV.Enable(iStream, AMStreamSelectEnableFlags.DisableAll);
+                                        }
+
+                                        // The media type must be freed before the early return as
+                                        // well as at the end of the loop, or its format block
+                                        // leaks.
+                                        DsUtils.FreeAMMediaType(mediaType);
+
+                                        return true;
+                                    }
+
+                                    audioCurIndex++;
+                                }
+
+                                DsUtils.FreeAMMediaType(mediaType);
+
+                                ppObject = null;
+                                ppUnk = null;
+                            }
+                        }
+                        else
+                        {
+                            // Indices from PfwVuvwMPM upward, or all indices when no Nm7VRXEYQV
+                            // exists, go to the four volume controls. Disabling sets volume 0 and
+                            // leaves the stored level untouched, so a later enable restores it.
+                            // Indices above 3 change nothing and still return true.
+                            switch (streamIndex)
+                            {
+                                case 0:
+                                    if (this.wC7VYTLOrs != null)
+                                    {
+                                        if (enabled)
+                                        {
+                                            this.wC7VYTLOrs.put_Volume(this.ModifyVolume(this.EvLpaHiko7));
+                                        }
+                                        else
+                                        {
+                                            this.wC7VYTLOrs.put_Volume(this.ModifyVolume(0));
+                                        }
+                                    }
+
+                                    break;
+                                case 1:
+                                    if (this.sRwVEn93xa != null)
+                                    {
+                                        if (enabled)
+                                        {
+                                            this.sRwVEn93xa.put_Volume(this.ModifyVolume(this.x3QppMJA5T));
+                                        }
+                                        else
+                                        {
+                                            this.sRwVEn93xa.put_Volume(this.ModifyVolume(0));
+                                        }
+                                    }
+
+                                    break;
+                                case 2:
+                                    if (this.hq0VjiufO1 != null)
+                                    {
+                                        if (enabled)
+                                        {
+                                            this.hq0VjiufO1.put_Volume(this.ModifyVolume(this.V1Rp3Pxh6Y));
+                                        }
+                                        else
+                                        {
+                                            this.hq0VjiufO1.put_Volume(this.ModifyVolume(0));
+                                        }
+                                    }
+
+                                    break;
+                                case 3:
+                                    if (this.qySVPOce3w != null)
+                                    {
+                                        if (enabled)
+                                        {
+                                            this.qySVPOce3w.put_Volume(this.ModifyVolume(this.a6GpDnUOH9));
+                                        }
+                                        else
+                                        {
+                                            this.qySVPOce3w.put_Volume(this.ModifyVolume(0));
+                                        }
+                                    }
+
+                                    break;
+                            }
+                        }
+                    }
+                    else
+                    {
+                        return false;
+                    }
+                }
+            }
+            catch
+            {
+                wqnV83rjyv.Error(Resources.MediaPlayerCore_Audio_Stream_Set_Fail);
+            }
+
+            return true;
+        }
+
+
+        /// <summary>
+        /// Gets the volume.
+        /// </summary>
+        /// <param name="streamIndex">Index of the stream.</param>
+        /// <returns></returns>
+        public int Audio_Volume_Get(int streamIndex)
+        {
+            try
+            {
+                // Indices outside 0 to 7 return 0.
+                int result = 0;
+
+                switch (streamIndex)
+                {
+                    case 0:
+                        result = this.EvLpaHiko7;
+                        break;
+                    case 1:
+                        result = this.x3QppMJA5T;
+                        break;
+                    case 2:
+                        result = this.V1Rp3Pxh6Y;
+                        break;
+                    case 3:
+                        result = this.a6GpDnUOH9;
+                        break;
+                    case 4:
+                        result = this.sdfpWK4uwj;
+                        break;
+                    case 5:
+                        result = this.DYGpGjFYXA;
+                        break;
+                    case 6:
+                        result = this.s1dpEJkLBm;
+                        break;
+                    case 7:
+                        result = this.F6MpPoktS7;
+                        break;
+                    default:
+                        break;
+                }
+
+                return result;
+            }
+            catch
+            {
+                return 0;
+            }
+        }
+
+
+        /// <summary>
+        /// Sets the volume.
+        /// </summary>
+        /// <param name="streamIndex">Index of the stream.</param>
+        /// <param name="volume">The volume.</param>
+        public void Audio_Volume_Set(int streamIndex, int volume)
+        {
+            try
+            {
+                // For a DVD only stream 0 has a volume. Every other index is ignored.
+                if (this.Source_Mode == VFMediaPlayerSource.DVD)
+                {
+                    if (streamIndex > 0)
+                    {
+                        return;
+                    }
+                }
+                else if (this.Source_Mode != VFMediaPlayerSource.FFMPEG &&
+                    this.Source_Mode != VFMediaPlayerSource.VLC &&
+                    this.Source_Mode != VFMediaPlayerSource.NetworkFFMPEG &&
+                    this.Source_Mode != VFMediaPlayerSource.NetworkVLC)
+                {
+                    // FFMPEG and VLC modes skip this bound, and VirtualFile mode skips it too.
+                    // Here the limit is PfwVuvwMPM + edm5iNBPry.Count + 1. Example: with
+                    // PfwVuvwMPM 2 and Count 1, indices 0 to 3 pass.
+                    if (this.Source_Mode != VFMediaPlayerSource.VirtualFile &&
+                        streamIndex >= this.PfwVuvwMPM + this.edm5iNBPry.Count + 1)
+                    {
+                        return;
+                    }
+                }
+
+                switch (streamIndex)
+                {
+                    case 0:
+                        if (this.wC7VYTLOrs != null)
+                        {
+                            // The stored level changes only when the control exists, so a volume
+                            // set before that control is present is dropped. Audio_SetStream
+                            // re-applies this stored level when a stream is enabled.
+                            this.EvLpaHiko7 = volume;
+                            this.wC7VYTLOrs.put_Volume(this.ModifyVolume(volume));
+                        }
+
+                        break;
+                    case 1:
+                        if (this.sRwVEn93xa != null)
+                        {
+                            this.x3QppMJA5T = volume;
+                            this.sRwVEn93xa.put_Volume(this.ModifyVolume(volume));
+                        }
+
+                        break;
+                    case 2:
+                        if (this.hq0VjiufO1 != null)
+                        {
+                            this.V1Rp3Pxh6Y = volume;
+                            this.hq0VjiufO1.put_Volume(this.ModifyVolume(volume));
+                        }
+
+                        break;
+                    case 3:
+                        if (this.qySVPOce3w != null)
+                        {
+                            this.a6GpDnUOH9 = volume;
+                            this.qySVPOce3w.put_Volume(this.ModifyVolume(volume));
+                        }
+
+                        break;
+                    default:
+                        break;
+                }
+            }
+            catch
+            {
+                wqnV83rjyv.Error(Resources.MediaPlayerCore_SetVolume);
+            }
+        }
+
+
+        /// <summary>
+        /// Releases the previous video renderer, logging failures.
+        /// </summary>
+        private void ReleaseVideoRendererSafe()
+        {
+            try
+            {
+                // Failures are logged and not rethrown, so callers can go on.
+                ReleaseVideoRenderer();
+            }
+            catch
+            {
+                Logger logger2 = wqnV83rjyv;
+                logger2.Error("Previous video renderer cannot be released, some errors");
+            }
+        }        
+
+        /// <summary>
+        /// Adds the specified filter to the DirectShow filters blacklist.
+        /// </summary>
+        /// <param name="filter">The filter.</param>
+        public void DirectShow_Filters_Blacklist_Add(string filter)
+        {
+            this.MoJp8HhjXA.BlackList.Add(filter);
+        }
+
+        /// <summary>
+        /// Clears the DirectShow filters blacklist.
+        /// </summary>
+        public void DirectShow_Filters_Blacklist_Clear()
+        {
+            this.MoJp8HhjXA.BlackList.Clear();
+        }
+
+        /// <summary>
+        /// Gets the chapter number.
+        /// </summary>
+        /// <returns></returns>
+        public int DVD_Chapter_GetCurrent()
+        {
+            // The stored chapter is 1-based. Chapter 1 is returned as 0, and a stored 0 gives -1.
+            return this.pAZpRjaiUc - 1;
+        }
+
+        /// <summary>
+        /// Seeks to the next DVD chapter.
+        /// </summary>
+        public bool DVD_Chapter_Next()
+        {
+            bool result = false;
+
+            try
+            {
+                if (this.ciKp78Grvu != null)
+                {
+                    IDvdCmd cmd = null;
+
+                    // Only S_OK counts as success, so any other success code is reported as false.
+                    // The returned command is released at once, since it is never waited on.
+                    if (this.ciKp78Grvu.PlayNextChapter(DvdCmdFlags.Flush, out cmd) == 0)
+                    {
+                        result = true;
+                    }
+
+                    if (cmd != null)
+                    {
+                        Marshal.ReleaseComObject(cmd);
+                    }
+
+                    cmd = null;
+                }
+            }
+            catch
+            {
+                return false;
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Seeks to the previous DVD chapter.
+        /// </summary>
+        public bool DVD_Chapter_Prev()
+        {
+            bool result = false;
+
+            try
+            {
+                if (this.ciKp78Grvu != null)
+                {
+                    IDvdCmd c = null;
+
+                    if (this.ciKp78Grvu.PlayPrevChapter(DvdCmdFlags.Flush, out c) == 0)
+                    {
+                        result = true;
+                    }
+
+                    if (c != null)
+                    {
+                        Marshal.ReleaseComObject(c);
+                    }
+
+                    c = null;
+                }
+            }
+            catch
+            {
+                return false;
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Replays the current DVD chapter from the start.
+        /// </summary>
+        public bool DVD_Chapter_Replay()
+        {
+            bool result = false;
+
+            try
+            {
+                if (this.ciKp78Grvu != null)
+                {
+                    IDvdCmd cmd = null;
+
+                    if (this.ciKp78Grvu.ReplayChapter(DvdCmdFlags.Flush, out cmd) == 0)
+                    {
+                        result = true;
+                    }
+
+                    if (cmd != null)
+                    {
+                        Marshal.ReleaseComObject(cmd);
+                    }
+
+                    cmd = null;
+                }
+            }
+            catch
+            {
+                return false;
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Seeks to the specified DVD chapter.
+        /// </summary>
+        /// <param name="index">The index.</param>
+        public void DVD_Chapter_Select(int index)
+        {
+            try
+            {
+                if (this.ciKp78Grvu != null)
+                {
+                    IDvdCmd cmd;
+
+                    // Callers pass 0-based chapters, while the DVD navigator numbers them from 1.
+                    // Index 0 plays chapter 1.
+                    this.ciKp78Grvu.PlayChapter(index + 1, DvdCmdFlags.Flush, out cmd);
+
+                    if (cmd != null)
+                    {
+                        Marshal.ReleaseComObject(cmd);
+                    }
+
+                    cmd = null;
+                }
+            }
+            catch
+            {
+                wqnV83rjyv.Error(Resources.MediaPlayerCore_Frame_Step_Forward_Not_Available);
+            }
+        }
+
+        /// <summary>
+        /// Resumes playback of the current title or stream.
+        /// </summary>
+        public bool DVD_Menu_ResumePlayback()
+        {
+            bool result = false;
+
+            try
+            {
+                if (this.ciKp78Grvu != null)
+                {
+                    IDvdCmd cmd;
+
+                    if (this.ciKp78Grvu.Resume(DvdCmdFlags.Flush, out cmd) == 0)
+                    {
+                        result = true;
+                    }
+
+                    if (cmd != null)
+                    {
+                        Marshal.ReleaseComObject(cmd);
+                    }
+
+                    cmd = null;
+                }
+            }
+            catch
+            {
+                return false;
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Activates the specified menu.
+        /// </summary>
+        /// <param name="menuType">Type of the menu.</param>
+        public bool DVD_Menu_Show(VFDVDMenu menuType)
+        {
+            bool result = false;
+
+            try
+            {
+                if (this.ciKp78Grvu != null)
+                {
+                    IDvdCmd cmd = null;
+
+                    // VFDVDMenu is shifted by 2 to reach DvdMenuId, so menu value 0 becomes
+                    // DvdMenuId 2 (Title) and 1 becomes 3 (Root). Any reordering of either enum
+                    // breaks this mapping.
+                    DvdMenuId id = (DvdMenuId)menuType + 2;
+                    if (this.ciKp78Grvu.ShowMenu(id, DvdCmdFlags.Flush, out cmd) == 0)
+                    {
+                        result = true;
+                    }
+
+                    if (cmd != null)
+                    {
+                        Marshal.ReleaseComObject(cmd);
+                    }
+
+                    cmd = null;
+                }
+
+                // These run even when ciKp78Grvu is null or ShowMenu failed. The return value
+                // reflects only the ShowMenu result.
+                this.Video_Renderer_Update();
+
+                if (this.h1apv3ti6k != null)
+                {
+                    this.h1apv3ti6k.Run();
+                }
+
+                return result;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+
+        /// <summary>
+        /// This method selects an audio stream for playing.
+        /// </summary>
+        /// <param name="streamIndex"></param>
+        public void DVD_Select_AudioStream(int streamIndex)
+        {
+            try
+            {
+                if (this.ciKp78Grvu != null)
+                {
+                    IDvdCmd c;
+
+                    this.ciKp78Grvu.SelectAudioStream(streamIndex, DvdCmdFlags.Flush, out c);
+
+                    if (c != null)
+                    {
+                        Marshal.ReleaseComObject(c);
+                    }
+
+                    c = null;
+                }
+            }
+            catch
+            {
+                wqnV83rjyv.Error(Resources.MediaPlayerCore_DVD_Audio_Stream_Not_Available);
+            }
+        }
+        /// <summary>
+        /// Select a subpicture stream.
+        /// </summary>
+        /// <param name="streamIndex"></param>
+        /// <remarks>If you pass a value of -1, then no subpicture stream will be selected and no subpictures will show up on the display.</remarks>
+        public void DVD_Select_SubpictureStream(int streamIndex)
+        {
+            try
+            {
+                if (this.ciKp78Grvu != null)
+                {
+                    IDvdCmd c;
+
+                    // A negative index only hides subpictures and keeps the current stream choice.
+                    // Otherwise the display is switched on first, then the stream is selected.
+                    if (streamIndex < 0)
+                    {
+                        this.ciKp78Grvu.SetSubpictureState(false, DvdCmdFlags.Flush, out c);
+                    }
+                    else
+                    {
+                        this.ciKp78Grvu.SetSubpictureState(true, DvdCmdFlags.Flush, out c);
+
+                        // The second call writes into c again, so the first command must be
+                        // released before it, or that reference is lost.
+                        if (c != null)
+                        {
+                            Marshal.ReleaseComObject(c);
+                            c = null;
+                        }
+
+                        this.ciKp78Grvu.SelectSubpictureStream(streamIndex, DvdCmdFlags.Flush, out c);
+                    }
+
+                    if (c != null)
+                    {
+                        Marshal.ReleaseComObject(c);
+                    }
+
+                    c = null;
+                }
+            }
+            catch
+            {
+                wqnV83rjyv.Error(Resources.MediaPlayerCore_DVD_Subpicture_Stream_Not_Available);
+            }
+        }
+        /// <summary>
+        /// Sets the DVD display mode.
+        /// </summary>
+        /// <param name="mode">The display mode.</param>
+        public void DVD_SetDisplayMode(VFDVDDisplayMode mode)
+        {
+            try
+            {
+                if (this.ciKp78Grvu != null)
+                {
+                    // mode is handed straight to SelectVideoModePreference, and errors are only
+                    // logged.
+                    this.ciKp78Grvu.SelectVideoModePreference(mode);
+                }
+            }
+            catch
+            {
+                wqnV83rjyv.Error(Resources.MediaPlayerCore_DVD_Renderer_Update_Fail);
+            }
+        }
+
+        /// <summary>
+        /// Sets the playback speed.
+        /// </summary>
+        /// <param name="speed">The speed.</param>
+        /// <param name="backward">If set to true playback backward.</param>
+        public bool DVD_SetSpeed(double speed, bool backward)
+        {
+            bool result = false;
+
+            try
+            {
+                if (this.ciKp78Grvu != null)
+                {
+                    int hr;
+                    IDvdCmd cmd = null;
+
+                    if (backward)
+                    {
+                        hr = this.ciKp78Grvu.PlayBackwards(speed, DvdCmdFlags.Flush, out cmd);
+                    }
+                    else
+                    {
+                        // speed is passed unchanged, and only an HRESULT of 0 counts as success.
+                        hr = this.ciKp78Grvu.PlayForwards(speed, DvdCmdFlags.Flush, out cmd);
+                    }
+
+                    if (hr == 0)
+                    {
+                        result = true;
+                    }
+
+                    if (cmd != null)
+                    {
+                        Marshal.ReleaseComObject(cmd);
+                    }
+
+                    cmd = null;
+                }
+            }
+            catch
+            {
+                return false;
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Gets the title number.
+        /// </summary>
+        /// <returns></returns>
+        public int DVD_Title_GetCurrent()
+        {
+            // The stored title is 1-based. Title 1 is returned as 0, and a stored 0 gives -1.
+            return this.xdhpSYCTsF - 1;
+        }
+
+        /// <summary>
+        /// Gets the duration.
+        /// </summary>
+        public int DVD_Title_GetDuration()
+        {
+            int res;
+
+            var timeCode = new DvdHMSFTimeCode();
+
+            try
+            {
+                res = 0;
+                if (this.k24Vxq2W6l != null)
+                {
+                    // A failing HRESULT or a missing k24Vxq2W6l leaves the result at 0.
+                    if (this.k24Vxq2W6l.GetTotalTitleTime(timeCode, out DvdTimeCodeFlags _) == 0)
+                    {
+                        // Seconds are converted to milliseconds. Example: 1:30:00 gives 5400 s,
+                        // which gives 5,400,000.
+                        res = DVDTimeCodeToSeconds(timeCode) * 1000;
+                    }
+                }
+            }
+            catch
+            {
+                return 0;
+            }
+
+            return res;
+        }
+    }
+}

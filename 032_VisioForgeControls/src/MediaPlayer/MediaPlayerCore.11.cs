@@ -1,0 +1,252 @@
+using System;
+using System.Globalization;
+using System.Threading;
+
+#pragma warning disable CS1591
+
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.DSP;
+using VisioForge.Shared;
+using VisioForge.Shared.DirectShowLib;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.MediaPlayer
+{
+    public partial class MediaPlayerCore : IDisposable, IMediaPlayerCore
+    {
+        /// <summary>
+        /// Sets the TrueBass filter at position id in one audio stream's chain (streamIndex 0 to 3,
+        /// and below KqyqiWAe9D) or in every chain (-1). Any other index does nothing. Volume is
+        /// cast to ushort unchecked, so -1 becomes 65535 and 70000 becomes 4464.
+        /// </summary>
+        public void Audio_Effects_TrueBass(int streamIndex, int id, int frequency, bool separate, int volume)
+        {
+            try
+            {
+                // The upper bound applies only here; the -1 branch below ignores KqyqiWAe9D and
+                // touches every chain that exists.
+                if (streamIndex < KqyqiWAe9D && streamIndex >= 0)
+                {
+                    if (streamIndex == 0)
+                    {
+                        if (OxdqvSxWYK == null)
+                        {
+                            return;
+                        }
+
+                        if (id >= OxdqvSxWYK.Filters.Count)
+                        {
+                            return;
+                        }
+
+                        // This is an exact type match, so a filter of a type derived from TrueBass
+                        // at this position is left unchanged.
+                        if (OxdqvSxWYK.Filters[id].GetType() != typeof(TrueBass))
+                        {
+                            return;
+                        }
+
+                        ((TrueBass)OxdqvSxWYK.Filters[id]).Frequency = frequency;
+                        ((TrueBass)OxdqvSxWYK.Filters[id]).Separate = separate;
+                        ((TrueBass)OxdqvSxWYK.Filters[id]).SetVolume((ushort)volume);
+                    }
+                    else if (streamIndex == 1)
+                    {
+                        if (tsaqOjyQbf == null)
+                        {
+                            return;
+                        }
+
+                        if (id >= tsaqOjyQbf.Filters.Count)
+                        {
+                            return;
+                        }
+
+                        if (tsaqOjyQbf.Filters[id].GetType() != typeof(TrueBass))
+                        {
+                            return;
+                        }
+
+                        ((TrueBass)tsaqOjyQbf.Filters[id]).Frequency = frequency;
+                        ((TrueBass)tsaqOjyQbf.Filters[id]).Separate = separate;
+                        ((TrueBass)tsaqOjyQbf.Filters[id]).SetVolume((ushort)volume);
+                    }
+                    else if (streamIndex == 3)
+                    {
+                        if (kkxqPVpEkt == null)
+                        {
+                            return;
+                        }
+
+                        if (id >= kkxqPVpEkt.Filters.Count)
+                        {
+                            return;
+                        }
+
+                        if (kkxqPVpEkt.Filters[id].GetType() != typeof(TrueBass))
+                        {
+                            return;
+                        }
+
+                        ((TrueBass)kkxqPVpEkt.Filters[id]).Frequency = frequency;
+                        ((TrueBass)kkxqPVpEkt.Filters[id]).Separate = separate;
+                        ((TrueBass)kkxqPVpEkt.Filters[id]).SetVolume((ushort)volume);
+                    }
+                    else if (streamIndex == 2)
+                    {
+                        if (KNcqjApA2O == null)
+                        {
+                            return;
+                        }
+
+                        if (id >= KNcqjApA2O.Filters.Count)
+                        {
+                            return;
+                        }
+
+                        if (KNcqjApA2O.Filters[id].GetType() != typeof(TrueBass))
+                        {
+                            return;
+                        }
+
+                        ((TrueBass)KNcqjApA2O.Filters[id]).Frequency = frequency;
+                        ((TrueBass)KNcqjApA2O.Filters[id]).Separate = separate;
+                        ((TrueBass)KNcqjApA2O.Filters[id]).SetVolume((ushort)volume);
+                    }
+                }
+
+                // Each chain is checked on its own, so a missing chain or a short filter list
+                // skips only that stream and never stops the others.
+                if (streamIndex == -1)
+                {
+                    if (OxdqvSxWYK != null && id < OxdqvSxWYK.Filters.Count)
+                    {
+                        if (OxdqvSxWYK.Filters[id].GetType() == typeof(TrueBass))
+                        {
+                            ((TrueBass)OxdqvSxWYK.Filters[id]).Frequency = frequency;
+                            ((TrueBass)OxdqvSxWYK.Filters[id]).Separate = separate;
+                            ((TrueBass)OxdqvSxWYK.Filters[id]).SetVolume((ushort)volume);
+                        }
+                    }
+
+                    if (tsaqOjyQbf != null && id < tsaqOjyQbf.Filters.Count)
+                    {
+                        if (tsaqOjyQbf.Filters[id].GetType() == typeof(TrueBass))
+                        {
+                            ((TrueBass)tsaqOjyQbf.Filters[id]).Frequency = frequency;
+                            ((TrueBass)tsaqOjyQbf.Filters[id]).Separate = separate;
+                            ((TrueBass)tsaqOjyQbf.Filters[id]).SetVolume((ushort)volume);
+                        }
+                    }
+
+                    if (KNcqjApA2O != null && id < KNcqjApA2O.Filters.Count)
+                    {
+                        if (KNcqjApA2O.Filters[id].GetType() == typeof(TrueBass))
+                        {
+                            ((TrueBass)KNcqjApA2O.Filters[id]).Frequency = frequency;
+                            ((TrueBass)KNcqjApA2O.Filters[id]).Separate = separate;
+                            ((TrueBass)KNcqjApA2O.Filters[id]).SetVolume((ushort)volume);
+                        }
+                    }
+
+                    if (kkxqPVpEkt != null && id < kkxqPVpEkt.Filters.Count)
+                    {
+                        if (kkxqPVpEkt.Filters[id].GetType() == typeof(TrueBass))
+                        {
+                            ((TrueBass)kkxqPVpEkt.Filters[id]).Frequency = frequency;
+                            ((TrueBass)kkxqPVpEkt.Filters[id]).Separate = separate;
+                            ((TrueBass)kkxqPVpEkt.Filters[id]).SetVolume((ushort)volume);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                // Errors are logged and not rethrown, so callers cannot tell whether the settings
+                // were applied. Logger may be null.
+                Logger?.Error(ex.Message, ex);
+            }
+        }
+
+        private void AddFilterGraph()
+        {
+            try
+            {
+                // The builder must be linked to this graph before the control, seeking, event and
+                // frame-step interfaces are taken from it, because they all come from the same
+                // graph object.
+                cnIDkQ5QQQ = (IFilterGraph2)new FilterGraph();
+
+                syIT42bEUC = (ICaptureGraphBuilder2)new CaptureGraphBuilder2(); //Gets the GraphBuilder
+                syIT42bEUC.SetFiltergraph(cnIDkQ5QQQ); // Links the GraphBuilder with the Graph
+
+                jZ1DA1R7FD = cnIDkQ5QQQ as IMediaControl;
+
+                M0yDv26RLA = cnIDkQ5QQQ as IMediaSeeking;
+                if (M0yDv26RLA != null)
+                {
+                    // Positions are read and set in media time (100 ns units). A failure here is
+                    // only logged and graph setup continues.
+                    var hr = M0yDv26RLA.SetTimeFormat(TimeFormat.MediaTime);
+                    if (hr != 0)
+                    {
+                        var loggerLocal = Logger;
+                        if (loggerLocal != null)
+                        {
+                            loggerLocal.Error("Unable to sets time format: " + hr.ToString("x8", CultureInfo.InvariantCulture));
+                        }
+                    }
+                }
+
+                pSWq5gOg2I.MediaEventEx = cnIDkQ5QQQ as IMediaEventEx;
+                if (pSWq5gOg2I.MediaEventEx != null)
+                {
+                    // Events are delivered through OnDSEventCode only when the graph exposes
+                    // IMediaEventEx.
+                    pSWq5gOg2I.SetNotifyWindow(IntPtr.Zero, UvaTvvoGVJ);
+                    pSWq5gOg2I.OnDSEventCode += OnDSEventCode;
+                }
+
+                m1Vqmu7SPI = cnIDkQ5QQQ as IVideoFrameStep;
+
+                // Callbacks are created and attached only when the blacklist has entries.
+                // Otherwise o1FDg4lvYR keeps whatever value it had before.
+                if (K0DqNyDxpZ.Count > 0)
+                {
+                    o1FDg4lvYR = new VFGraphCallbacks();
+                    foreach (string text in K0DqNyDxpZ)
+                    {
+                        o1FDg4lvYR.BlackList.Add(text);
+                    }
+
+                    o1FDg4lvYR.AssignToGraph(this.cnIDkQ5QQQ);
+                }
+            }
+            catch
+            {
+                var loggerLocal = Logger;
+                if (loggerLocal != null)
+                {
+                    loggerLocal.Error(Resources.Unable_to_add_graph_builde);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Starts the next item only after playback reports Stopped and the graph field has been
+        /// cleared. It polls every 100 ms with no timeout, so it blocks for as long as either
+        /// condition stays unmet.
+        /// </summary>
+        private void PlaylistPlayDelegateDelegateMethod()
+        {
+            Thread.Sleep(100);
+
+            while (Status != VFMediaPlayerStatus.Stopped || cnIDkQ5QQQ != null)
+            {
+                Thread.Sleep(100);
+            }
+
+            Play();
+        }
+    }
+}

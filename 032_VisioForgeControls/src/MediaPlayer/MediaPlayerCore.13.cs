@@ -1,0 +1,342 @@
+namespace VisioForge.Controls.MediaPlayer
+{
+    using System;
+    using System.IO;
+    using System.Runtime.InteropServices;
+
+    using VisioForge.MediaFramework.Classes;
+    using VisioForge.Shared.DirectShowLib;
+    using VisioForge.Shared.Helpers;
+    using VisioForge.Shared.Classes;
+    using VisioForge.Types;
+
+    /// <summary>
+    /// Class for media player capabilities
+    /// </summary>
+    public partial class MediaPlayerCore : IDisposable, IMediaPlayerCore
+    {
+        #region Filters support
+
+        /// <summary>
+        /// Returns false only when the splitter cannot load the source; decoder connection failures
+        /// are logged, and the method still returns true with the presence flags left unset.
+        /// </summary>
+        private bool AddBluRaySource()
+        {
+            IFileSourceFilter iFileSource = null;
+
+            IPin destinationPin0;
+            IPin destinationPin1; ;
+
+            var hr = 0;
+
+            S6AqeU3ncv = (IBaseFilter)FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, DSFilterInitInfoConsts.LAVSplitterSource, null);
+            OnSourceFilterAdded(S6AqeU3ncv);
+
+            iFileSource = S6AqeU3ncv as IFileSourceFilter;
+            if (iFileSource != null)
+            {
+                if (iFileSource.Load(vJ4m7oO1t5, null) != 0)
+                {
+                    Logger?.Error("Blu-Ray: Unable to load source file or stream: " + vJ4m7oO1t5);
+                    // Released and nulled so that no later step uses a filter that failed to load.
+                    Marshal.ReleaseComObject(S6AqeU3ncv);
+                    S6AqeU3ncv = null;
+                    return false;
+                }
+
+                // Stream selection is taken only after a successful load.
+                UKJqLx0jl8 = S6AqeU3ncv as IAMStreamSelect;
+            }
+
+            destinationPin0 = FilterHelper.GetFreePinWithMediaType(S6AqeU3ncv, PinDirection.Output, MediaType.Video, Logger);
+            if (destinationPin0 != null)
+            {
+                bjCqUsMCw2 = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, DSFilterInitInfoConsts.LAVVideoDecoder, null);
+
+                FilterHelper.GetPin(bjCqUsMCw2, PinDirection.Input, 1, out destinationPin1);
+                hr = cnIDkQ5QQQ.Connect(destinationPin0, destinationPin1);
+
+                if (hr != 0)
+                {
+                    Logger?.Error("Blu-Ray: Unable to connect LAV Video Decoder to LAV Splitter.");
+                }
+                else
+                {
+                    var videoPin = FilterHelper.GetFreePinWithMediaType(bjCqUsMCw2, PinDirection.Output, MediaType.Video, Logger);
+                    if (videoPin != null)
+                    {
+                        NZnDCcZ4Tr = true;
+                        // Frame size and rate are read from the decoder's output pin, because that
+                        // is where decoded video leaves.
+                        PinHelper.GetPinVideoInfo(videoPin, out noTD2DcxYS, out EKrDJbIb6J, out VaoDLApZgC);
+                        Marshal.ReleaseComObject(videoPin);
+                    }
+                }
+
+                // Once connected, the graph holds its own references, so this pin is released
+                // whether or not the connection succeeded.
+                Marshal.ReleaseComObject(destinationPin0);
+            }
+
+            destinationPin0 = FilterHelper.GetFreePinWithMediaType(S6AqeU3ncv, PinDirection.Output, MediaType.Audio, Logger);
+            if (destinationPin0 != null)
+            {
+                rYBqCoBAxV = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, DSFilterInitInfoConsts.LAVAudioDecoder, null);
+
+                FilterHelper.GetPin(rYBqCoBAxV, PinDirection.Input, 1, out destinationPin1);
+
+                if (cnIDkQ5QQQ.Connect(destinationPin0, destinationPin1) != 0)
+                {
+                    Logger?.Error("Blu-Ray: Unable to connect LAV Video Decoder to LAV Splitter.");
+                }
+                else
+                {
+                    xmmTBr7Poh = true;
+                    KqyqiWAe9D = 1;
+                }
+                Marshal.ReleaseComObject(destinationPin0);
+                destinationPin0 = null;
+            }
+
+            return true;
+        }
+
+        private bool AddSBESource()
+        {
+            IPin destinationPin0;
+
+            K0DqNyDxpZ.Clear();
+
+            h14q7UldTG = new DSSBESource(Logger)
+            {
+                VideoRenderer = Video_Renderer.ToDSRenderer(), 
+                UseVideoDecoder = true 
+            };
+
+            var res = h14q7UldTG.Init(vJ4m7oO1t5, null, null, null, cnIDkQ5QQQ, jZ1DA1R7FD);
+
+            if (res != 0)
+            {
+                if (Logger != null)
+                {
+                    Logger.Error("Unable to init timeshift source.");
+                }
+
+                return false;
+            }
+
+            S6AqeU3ncv = h14q7UldTG.Filter;
+            bjCqUsMCw2 = h14q7UldTG.VideoDecoder.Filter;
+            // The timeshift source exposes audio itself, so the audio filter is the source filter
+            // and no audio decoder is added.
+            rYBqCoBAxV = S6AqeU3ncv;
+
+            // Video presence and size are read from the decoder's output, not from the source.
+            destinationPin0 = FilterHelper.GetFreePinWithMediaType(bjCqUsMCw2, PinDirection.Output, MediaType.Video, Logger);
+            if (destinationPin0 != null)
+            {
+                NZnDCcZ4Tr = true;
+                PinHelper.GetPinVideoInfo(destinationPin0, out noTD2DcxYS, out EKrDJbIb6J, out VaoDLApZgC);
+                Marshal.ReleaseComObject(destinationPin0);
+            }
+
+            destinationPin0 = FilterHelper.GetFreePinWithMediaType(rYBqCoBAxV, PinDirection.Output, MediaType.Audio, Logger);
+            if (destinationPin0 != null)
+            {
+                xmmTBr7Poh = true;
+                Marshal.ReleaseComObject(destinationPin0);
+            }
+
+            return true;
+        }
+
+        private void AddFileSourceWMV()
+        {
+            var guid = new Guid("187463A0-5BB7-11D3-ACBE-0080C75E246E");
+
+            S6AqeU3ncv = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, new DSFilterInitInfo(guid, "WM ASF Reader"), null);
+
+            wQJTqtFD3n?.Invoke(this, new FilterEventArgs("SRC", S6AqeU3ncv, Guid.Empty));
+
+            var sourceFilter = S6AqeU3ncv as IFileSourceFilter;
+            if (sourceFilter != null)
+            {
+                if (sourceFilter.Load(vJ4m7oO1t5, null) != 0)
+                {
+                    Logger?.Error("Unable to load file for WM ASF Source");
+                    // Load failures are only logged, because the method returns void; the reader
+                    // stays in the graph and the video and audio filters are not assigned.
+                    return;
+                }
+            }
+            else
+            {
+                Logger?.Error("Unable to get IFileSourceFilter for WM ASF Source");
+                return;
+            }
+
+            var pin0 = FilterHelper.GetFreePinWithMediaType(S6AqeU3ncv, PinDirection.Output, MediaType.Video, Logger); // video
+            if (pin0 != null)
+            {
+                AMMediaType mt;
+                PinHelper.GetPinMediaType(pin0, out mt);
+
+                // Only these WM video subtypes get the DMO decoder; any other video type is taken
+                // straight from the reader's pin.
+                if (mt != null && (mt.subType == MediaSubType.WMV1 || mt.subType == MediaSubType.WMV2 || mt.subType == MediaSubType.WMV3 || mt.subType == MediaSubType.MSS1 ||
+                    mt.subType == MediaSubType.MSS2 || mt.subType == MediaSubType.WMVA))
+                {
+                    bjCqUsMCw2 = (IBaseFilter)FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.LegacyAmFilterCategory, "WMVideo Decoder DMO");
+
+                    wQJTqtFD3n?.Invoke(this, new FilterEventArgs("WMVideo Decoder DMO", bjCqUsMCw2, Guid.Empty));
+
+                    IPin destinationPin0;
+                    FilterHelper.GetPin(bjCqUsMCw2, PinDirection.Input, 1, out destinationPin0);
+
+                    // A direct connection adds no intermediate filters; if it fails, intelligent
+                    // Connect may insert converters.
+                    if (cnIDkQ5QQQ.ConnectDirect(pin0, destinationPin0, null) != 0)
+                    {
+                        if (cnIDkQ5QQQ.Connect(pin0, destinationPin0) != 0)
+                        {
+                            Logger?.Error("Unable to connect WMVideo Decoder DMO to ASF Reader.");
+                        }
+                    }
+
+                    Marshal.ReleaseComObject(destinationPin0);
+                }
+                else
+                {
+                    bjCqUsMCw2 = S6AqeU3ncv;
+                }
+
+                // The media type owns its format block, and Free releases it; mt may be null when
+                // the pin reported no type.
+                mt?.Free();
+
+                Marshal.ReleaseComObject(pin0);
+            }
+
+            var pin1 = FilterHelper.GetFreePinWithMediaType(S6AqeU3ncv, PinDirection.Output, MediaType.Audio, Logger);
+            // With no audio pin, the method returns here and no Null Renderer is added.
+            if (pin1 == null)
+            {
+                return;
+            }
+
+            AMMediaType audioMt;
+            PinHelper.GetPinMediaType(pin1, out audioMt);
+
+            if (audioMt != null && (audioMt.subType == MediaSubType.WMAudio_Lossless || audioMt.subType == MediaSubType.WMAudioV8 || audioMt.subType == MediaSubType.WMAudioV9 ||
+                audioMt.subType == MediaSubType.WMSP1))
+            {
+                rYBqCoBAxV = (IBaseFilter)FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.LegacyAmFilterCategory, "WMAudio Decoder DMO");
+
+                wQJTqtFD3n?.Invoke(this, new FilterEventArgs("WMAudio Decoder DMO", rYBqCoBAxV, Guid.Empty));
+
+                IPin destinationPin;
+                FilterHelper.GetPin(rYBqCoBAxV, PinDirection.Input, 1, out destinationPin);
+
+                if (cnIDkQ5QQQ.ConnectDirect(pin1, destinationPin, null) != 0)
+                {
+                    if (cnIDkQ5QQQ.Connect(pin1, destinationPin) != 0)
+                    {
+                        Logger?.Error("Unable to connect WMAudio Decoder DMO to ASF Reader.");
+                    }
+                }
+
+                Marshal.ReleaseComObject(destinationPin);
+                destinationPin = null;
+            }
+            else
+            {
+                // For other audio types, the reader's own pin is the audio output.
+                rYBqCoBAxV = S6AqeU3ncv;
+            }
+
+            audioMt?.Free();
+
+            Marshal.ReleaseComObject(pin1);
+            pin1 = null;
+
+            // With audio playback on, the audio filter is left for the caller; otherwise decoded
+            // audio ends in a Null Renderer and is not heard.
+            if (Audio_PlayAudio)
+            {
+                return;
+            }
+
+            BsTq3aPO2Q = (IBaseFilter)FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+            if (BsTq3aPO2Q != null)
+            {
+                if (FilterHelper.Connect(BsTq3aPO2Q, rYBqCoBAxV, cnIDkQ5QQQ) != 0)
+                {
+                    Logger?.Error("Unable to connect WM Audio Decoder to Null renderer.");
+                }
+            }
+        }
+
+        private void AddFileSourceDS()
+        {
+            var asyncGuid = new Guid("E436EBB5-524F-11CE-9F53-0020AF0BA770");
+
+            // A custom splitter takes precedence over the extension check, so WMV files opened
+            // this way skip the ASF reader. The LAV test is a case-sensitive substring match.
+            if (!string.IsNullOrEmpty(Custom_Splitter))
+            {
+                if (Custom_Splitter.Contains("LAV Splitter"))
+                {
+                    var lavSplitterGuid = new Guid("B98D13E7-55DB-4385-A33D-09FD1BA26338");
+
+                    S6AqeU3ncv = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, new DSFilterInitInfo(lavSplitterGuid, "LAV Splitter Source"), null);
+
+                    wQJTqtFD3n?.Invoke(this, new FilterEventArgs("LAV Splitter Source", S6AqeU3ncv, lavSplitterGuid));
+
+                    var lav_source = S6AqeU3ncv as IFileSourceFilter;
+                    lav_source?.Load(vJ4m7oO1t5, null);
+
+                    // The LAV splitter is both the video and the audio output filter; no decoders
+                    // are added here.
+                    bjCqUsMCw2 = S6AqeU3ncv;
+                    rYBqCoBAxV = S6AqeU3ncv;
+                }
+                else
+                {
+                    S6AqeU3ncv = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, new DSFilterInitInfo(asyncGuid, "File source (Async.)"), null);
+
+                    wQJTqtFD3n?.Invoke(this, new FilterEventArgs("File source (Async.)", S6AqeU3ncv, asyncGuid));
+
+                    var file_source = S6AqeU3ncv as IFileSourceFilter;
+                    file_source?.Load(vJ4m7oO1t5, null);
+
+                    // The splitter is passed by ref and may replace the source filter, so the
+                    // assignments below take whatever it leaves in place.
+                    AddCustomSplitter(ref S6AqeU3ncv);
+
+                    bjCqUsMCw2 = S6AqeU3ncv;
+                    rYBqCoBAxV = S6AqeU3ncv;
+                }
+
+                return;
+            }
+
+            // The extension is lowercased, so ".WMV" and ".Asf" also go to the ASF reader.
+            var filter_ext = Path.GetExtension(vJ4m7oO1t5).ToLowerInvariant();
+            if (filter_ext.Equals(".wmv") || filter_ext.Equals(".asf"))
+            {
+                AddFileSourceWMV();
+                return;
+            }
+
+            // DirectShow picks the source filter for the file, and that filter serves as both the
+            // video and the audio output.
+            cnIDkQ5QQQ.AddSourceFilter(vJ4m7oO1t5, "SRC", out S6AqeU3ncv);
+
+            bjCqUsMCw2 = S6AqeU3ncv;
+            rYBqCoBAxV = S6AqeU3ncv;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,323 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Runtime.InteropServices.ComTypes;
+using System.Text;
+using VisioForge.Shared.DirectShowLib;
+using VisioForge.Shared.Helpers;
+using VisioForge.Shared.Interfaces;
+using VisioForge.Shared;
+using System.IO;
+using VisioForge.Shared.Serilog;
+using VisioForge.Shared.Classes;
+using VisioForge.Types;
+using Size = System.Drawing.Size;
+
+#pragma warning disable 0067, 1570
+
+namespace VisioForge.Controls.MediaPlayer
+{
+    /// <summary>
+    /// DirectShow media player main component.
+    /// </summary>
+    public partial class MediaPlayerCore : IDisposable, IMediaPlayerCore
+    {
+        /// <summary>
+        /// Add memory source filter.
+        /// </summary>
+        /// <returns></returns>
+        private bool AddMemorySourceDS()
+        {
+            var result = true;
+            try
+            {
+                string filename;
+
+                if (!CustomRedist_Enabled)
+                {
+                    this.S6AqeU3ncv = (IBaseFilter)Activator.CreateInstance(Type.GetTypeFromCLSID(DSFilterInitInfoConsts.AsyncEx.CLSID));
+                }
+                else
+                {
+                    Guid cLSID_AsyncReader = DSFilterInitInfoConsts.AsyncEx.CLSID;
+                    filename = DSFilterInitInfoConsts.AsyncEx.FilenameX86;
+
+                    // An in-process filter module must match the process bitness, so the x64 file
+                    // replaces the x86 default.
+                    if (DSHelper.IsX64App)
+                    {
+                        filename = DSFilterInitInfoConsts.AsyncEx.FilenameX64;
+                    }
+
+                    IntPtr hModule = IntPtr.Zero;
+
+                    var folders = CustomRedist.GetPaths();
+
+                    string last = string.Empty;
+
+                    // The first folder whose module loads wins, so the order returned by GetPaths
+                    // sets the search priority.
+                    foreach (var item in folders)
+                    {
+                        hModule = UJ1URCf8GNbj5bXa0cP(Path.Combine(item, filename), Logger);
+
+                        if (hModule != IntPtr.Zero)
+                        {
+                            last = item;
+                            break;
+                        }
+                    }
+
+                    // If no folder loads the module, hModule stays IntPtr.Zero and last stays
+                    // empty, so only the bare filename reaches CreateInstance.
+                    this.S6AqeU3ncv = (IBaseFilter)ComHelper.CreateInstance(hModule, Path.Combine(last, filename), cLSID_AsyncReader);
+                    this.lmcDO7R2sq.Add(hModule);
+
+                    wQJTqtFD3n?.Invoke(this, new FilterEventArgs("AsyncEx", this.S6AqeU3ncv, DSFilterInitInfoConsts.AsyncEx.CLSID));
+                }
+
+                // This check covers both creation branches.
+                if (this.S6AqeU3ncv == null)
+                {
+                    Logger?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_create_AsyncEx_filter);
+                    Logger?.Error((string)qC3F9PfbnGv0ZC7kBsp());
+                    return false;
+                }
+
+                // The "as" cast gives null instead of throwing when the filter lacks the
+                // interface, so the failure is logged here.
+                this.RrxDzpV2bt = (this.S6AqeU3ncv as IAsyncExControl);
+
+                if (this.RrxDzpV2bt == null)
+                {
+                    Logger?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_get_AsyncEx_filter_interface);
+                    return false;
+                }
+
+                // ApplyAsyncEx returns nothing, so a missing stream or a failed SetLoadFromStream
+                // is only logged, and this method still goes on and can return true.
+                ApplyAsyncEx();
+
+                this.cnIDkQ5QQQ.AddFilter(this.S6AqeU3ncv, "AsyncEx filter");
+
+                if (!string.IsNullOrEmpty(Custom_Splitter))
+                {
+                    this.AddCustomSplitter(ref this.S6AqeU3ncv);
+                }
+
+                // Both branch heads start at the source filter (or the custom splitter). The LAV
+                // block below replaces each head only when the splitter exposes a pin of that
+                // media type; otherwise the head stays at the source.
+                this.bjCqUsMCw2 = this.S6AqeU3ncv;
+                this.rYBqCoBAxV = this.S6AqeU3ncv;
+
+                if (ppabOifQMZp0hKLqOEa(CustomRedist_Enabled))
+                {
+                    this.OAfq2qf1S4 = FilterGraphTools.AddFilterFromClsidOrFile(Logger, (IGraphBuilder)this.cnIDkQ5QQQ, DSFilterInitInfoConsts.LAVSplitter, out IntPtr splitterModule, "LAV Splitter");
+                    this.lmcDO7R2sq.Add(splitterModule);
+
+                    wQJTqtFD3n?.Invoke(this, new FilterEventArgs("LAV Splitter Source", this.S6AqeU3ncv, DSFilterInitInfoConsts.LAVSplitterSource.CLSID));
+
+                    // A failed connection is only logged. The pin lookups below still run, and
+                    // find nothing if the splitter has no output.
+                    if (FilterHelper.Connect(this.OAfq2qf1S4, this.S6AqeU3ncv, cnIDkQ5QQQ) != 0)
+                    {
+                        Logger?.Error("Unable to connect LAV Splitter to memory source.");
+                    }
+
+                    var outPin = (IPin)k30Hs7UReMGmM9HUiHT(this.OAfq2qf1S4, PinDirection.Output, MediaType.Video, this.Logger);
+
+                    if (outPin != null)
+                    {
+                        this.bjCqUsMCw2 = FilterGraphTools.AddFilterFromClsidOrFile(Logger, (IGraphBuilder)this.cnIDkQ5QQQ, DSFilterInitInfoConsts.LAVVideoDecoder, out IntPtr videoDecoderModule, null);
+                        this.lmcDO7R2sq.Add(videoDecoderModule);
+
+                        wQJTqtFD3n?.Invoke(this, new FilterEventArgs("LAV Video Decoder", this.bjCqUsMCw2, DSFilterInitInfoConsts.LAVVideoDecoder.CLSID));
+
+                        FilterHelper.GetPin(this.bjCqUsMCw2, PinDirection.Input, 1, out IPin inPin);
+
+                        // Connect runs only when ConnectDirect returns non-zero. The error is
+                        // logged only when both attempts fail.
+                        if (this.cnIDkQ5QQQ.ConnectDirect(outPin, inPin, null) != 0 && this.cnIDkQ5QQQ.Connect(outPin, inPin) != 0)
+                        {
+                            Logger?.Error("Unable to connect LAV Video Decoder to LAV Splitter.");
+                        }
+
+                        // The output pin is released once the connection attempt ends, whether it
+                        // succeeded or not.
+                        Marshal.ReleaseComObject(outPin);
+                        outPin = null;
+                    }
+
+                    var outPin2 = (IPin)k30Hs7UReMGmM9HUiHT(this.OAfq2qf1S4, PinDirection.Output, MediaType.Audio, this.Logger);
+
+                    if (outPin2 != null)
+                    {
+                        this.rYBqCoBAxV = FilterGraphTools.AddFilterFromClsidOrFile(Logger, (IGraphBuilder)this.cnIDkQ5QQQ, DSFilterInitInfoConsts.LAVAudioDecoder, out IntPtr audioDecoderModule, null);
+                        this.lmcDO7R2sq.Add(audioDecoderModule);
+
+                        wQJTqtFD3n?.Invoke(this, new FilterEventArgs("LAV Audio Decoder", this.rYBqCoBAxV, DSFilterInitInfoConsts.LAVAudioDecoder.CLSID));
+
+                        // The 16-bit output setting is applied before the decoder input is
+                        // connected.
+                        VisioForge.Shared.Helpers.LAVHelper.AudioSet16BitOnly(rYBqCoBAxV);
+
+                        FilterHelper.GetPin(this.rYBqCoBAxV, PinDirection.Input, 1, out IPin inPin2);
+
+                        if (this.cnIDkQ5QQQ.ConnectDirect(outPin2, inPin2, null) != 0 && cnIDkQ5QQQ.Connect(outPin2, inPin2) != 0)
+                        {
+                            Logger?.Error("Unable to connect LAV Audio Decoder to LAV Splitter.");
+                        }
+
+                        Marshal.ReleaseComObject(outPin2);
+                        outPin2 = null;
+                    }
+                }
+
+                // These flags are copied only on the success path. An exception skips them.
+                this.xmmTBr7Poh = Source_Stream_AudioPresent;
+                this.NZnDCcZ4Tr = Source_Stream_VideoPresent;
+            }
+            catch
+            {
+                // Any exception, including an invalid COM cast, makes the method return false.
+                if (Logger != null)
+                {
+                    Logger.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.AsyncEx_filter_unknown_error);
+                }
+
+                result = false;
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Applies the asynchronous ex.
+        /// </summary>
+        private void ApplyAsyncEx()
+        {
+            if (this.RrxDzpV2bt != null)
+            {
+                if (Source_Stream == null)
+                {
+                    Logger?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Source_stream_not_found);
+                    return;
+                }
+
+                if (RrxDzpV2bt.SetLoadFromStream(Source_Stream, Source_Stream_Size) != 0)
+                {
+                    if (Logger != null)
+                    {
+                        this.Logger.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Source_stream_not_found);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Adds the barcode reader.
+        /// </summary>
+        private void AddBarcodeReader()
+        {
+            // Enabled and BarcodeType are read once, when the reader is built.
+            dZyqI1qO1V = new BarcodeReaderVF()
+            {
+                Enabled = this.Barcode_Reader_Enabled,
+                BarcodeType = this.Barcode_Reader_Type
+            };
+
+            this.dZyqI1qO1V.OnBarcode += lgnqfeb28S;
+        }
+
+        /// <summary>
+        /// Adds the audio decoders.
+        /// </summary>
+        private void AddAudioDecoders()
+        {
+            // Each step adds one more decoder, so values above four still add only four. All of
+            // them use the same Custom_Audio_Decoder name and render from rYBqCoBAxV. That field
+            // must already be set, as AddMemorySourceDS does.
+            if (this.KqyqiWAe9D > 0)
+            {
+                this.WPBDSDD8N2 = new DSCatFilter(Logger)
+                {
+                    FilterCategory = FilterCategory.LegacyAmFilterCategory,
+                    Name = Custom_Audio_Decoder
+                };
+
+                if (this.WPBDSDD8N2.Init(this.cnIDkQ5QQQ))
+                {
+                    this.syIT42bEUC.RenderStream(null, MediaType.Audio, this.rYBqCoBAxV, null, WPBDSDD8N2.Filter);
+                }
+                else
+                {
+                    // After a failed Init the filter is disposed and its field set to null, so the
+                    // field never keeps a filter that did not initialise.
+                    Logger?.Error("Unable to init custom audio decoder " + Custom_Audio_Decoder);
+                    this.WPBDSDD8N2.Dispose();
+                    this.WPBDSDD8N2 = null;
+                }
+            }
+
+            if (this.KqyqiWAe9D > 1)
+            {
+                this.yDpDpXt73C = new DSCatFilter(Logger)
+                {
+                    FilterCategory = FilterCategory.LegacyAmFilterCategory,
+                    Name = Custom_Audio_Decoder
+                };
+
+                if (this.yDpDpXt73C.Init(this.cnIDkQ5QQQ))
+                {
+                    this.syIT42bEUC.RenderStream(null, MediaType.Audio, this.rYBqCoBAxV, null, yDpDpXt73C.Filter);
+                }
+                else
+                {
+                    Logger?.Error("Unable to init custom audio decoder " + Custom_Audio_Decoder);
+                    this.yDpDpXt73C.Dispose();
+                    this.yDpDpXt73C = null;
+                }
+            }
+
+            if (this.KqyqiWAe9D > 2)
+            {
+                this.Uo2DihpvVU = new DSCatFilter(Logger)
+                {
+                    FilterCategory = FilterCategory.LegacyAmFilterCategory,
+                    Name = Custom_Audio_Decoder
+                };
+
+                if (this.Uo2DihpvVU.Init(this.cnIDkQ5QQQ))
+                {
+                    this.syIT42bEUC.RenderStream(null, MediaType.Audio, this.rYBqCoBAxV, null, Uo2DihpvVU.Filter);
+                }
+                else
+                {
+                    Logger?.Error("Unable to init custom audio decoder " + Custom_Audio_Decoder);
+                    this.Uo2DihpvVU.Dispose();
+                    this.Uo2DihpvVU = null;
+                }
+            }
+
+            if (this.KqyqiWAe9D > 3)
+            {
+                this.oOnDWeep9e = new DSCatFilter(Logger)
+                {
+                    FilterCategory = FilterCategory.LegacyAmFilterCategory,
+                    Name = Custom_Audio_Decoder
+                };
+
+                if (this.oOnDWeep9e.Init(this.cnIDkQ5QQQ))
+                {
+                    this.syIT42bEUC.RenderStream(null, MediaType.Audio, rYBqCoBAxV, null, oOnDWeep9e.Filter);
+                }
+                else
+                {
+                    Logger?.Error("Unable to init custom audio decoder " + Custom_Audio_Decoder);
+                    this.oOnDWeep9e.Dispose();
+                    this.oOnDWeep9e = null;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,335 @@
+using System;
+using System.Runtime.InteropServices;
+
+using VisioForge.MediaFramework.MediaInfo;
+using VisioForge.Shared;
+using VisioForge.Shared.Classes;
+using VisioForge.Shared.DirectShowLib;
+using VisioForge.Shared.Helpers;
+using VisioForge.Shared.Serilog;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.MediaPlayer
+{
+    /// <summary>
+    /// Media player class. Plays any audio/video file or stream with native DirectShow formats.
+    /// </summary>
+    public partial class MediaPlayerCore : IDisposable, IMediaPlayerCore
+    {
+        private void AddAudioFiles()
+        {
+            try
+            {
+                if (F5DTSbOULL.Count == 0) return;
+
+                for (int i = 0; i < F5DTSbOULL.Count; ++i)
+                {
+                    IBaseFilter tFile;
+                    // Source filter names are 1-based and follow the order of the list.
+                    int r = cnIDkQ5QQQ.AddSourceFilter(F5DTSbOULL[i], "AUDIO " + (i + 1), out tFile);
+
+                    // A failed file is skipped but still uses up its index, so later files keep
+                    // their stream ids.
+                    if (tFile == null || r != 0)
+                    {
+                        continue;
+                    }
+
+                    int streams = wfsDstbq9Y.Audio_Streams_Count();
+
+                    // Each extra file follows the container's own audio streams. With 2 streams in
+                    // the main source, the first extra file (i = 0) gets id 3 and the second gets
+                    // id 4. Only ids 1 to 4 are connected to a renderer. Later files are added to
+                    // the graph but left unrendered.
+                    int streamId = streams + i + 1;
+
+                    if (streamId == 1)
+                    {
+                        AudioRenderStream(tFile, BsTq3aPO2Q);
+                    }
+                    else if (streamId == 2)
+                    {
+                        AudioRenderStream(tFile, MmCqKnILJN);
+                    }
+                    else if (streamId == 3)
+                    {
+                        AudioRenderStream(tFile, wetqdHXJwa);
+                    }
+                    else if (streamId == 4)
+                    {
+                        AudioRenderStream(tFile, Jj4qXbb6KU);
+                    }
+
+                    // Drops this method's reference only. The filter stays in the graph.
+                    Marshal.ReleaseComObject(tFile);
+                    tFile = null;
+                }
+            }
+            catch (Exception)
+            {
+                this.Logger?.Error("Unable to add audio files");
+            }
+        }
+
+        /// <summary>
+        /// Configures audio renderers.
+        /// </summary>
+        private void AudioConfigure()
+        {
+            try
+            {
+                // FileMultitoraw skips the splitter and stream selector lookup.
+                if (Source_Mode != VFMediaPlayerSource.FileMultitoraw)
+                {
+                    if (wfsDstbq9Y.Audio_Streams_Count() > 0)
+                    {
+                        if (OAfq2qf1S4 == null)
+                        {
+                            string splitter;
+                            DSHelper.FindSplitter(cnIDkQ5QQQ, out splitter, this.Logger);
+
+                            cnIDkQ5QQQ.FindFilterByName(splitter, out OAfq2qf1S4);
+                        }
+
+                        if (OAfq2qf1S4 != null && UKJqLx0jl8 == null)
+                        {
+                            UKJqLx0jl8 = OAfq2qf1S4 as IAMStreamSelect;
+                        }
+                    }
+                }
+
+                // Each volume control matches one renderer slot. It stays null if the renderer
+                // lacks IBasicAudio.
+                if (BsTq3aPO2Q != null)
+                {
+                    uibqadwqpD = BsTq3aPO2Q as IBasicAudio;
+                }
+
+                if (MmCqKnILJN != null)
+                {
+                    fSWqMndchG = MmCqKnILJN as IBasicAudio;
+                }
+
+                if (wetqdHXJwa != null)
+                {
+                    lviqHD3eUt = wetqdHXJwa as IBasicAudio;
+                }
+
+                if (Jj4qXbb6KU != null)
+                {
+                    RYnq9oUgvE = Jj4qXbb6KU as IBasicAudio;
+                }
+            }
+            catch (Exception)
+            {
+                this.Logger?.Error("Unable to configure audio renderers");
+            }
+        }
+
+        private void AddMIDIRenderer()
+        {
+            string renderer = MIDI_Renderer;
+
+            // With no renderer name set, the first MIDI renderer found is used. If there is none,
+            // the method logs and returns without changing the renderer slot.
+            if (string.IsNullOrEmpty(renderer))
+            {
+                var filters = DsDevice.GetDevicesOfCat(FilterCategory.MidiRendererCategory, true);
+
+                if (filters.Length > 0)
+                {
+                    renderer = filters[0].FriendlyName;
+                }
+                else
+                {
+                    this.Logger?.Error("No MIDI renderers available.");
+
+                    return;
+                }
+            }
+
+            // This method has no try block, so exceptions from enumeration or filter creation
+            // reach the caller.
+            BsTq3aPO2Q = FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.MidiRendererCategory, renderer);
+
+            if (BsTq3aPO2Q == null)
+            {
+                this.Logger?.Error("Unable to add MIDI renderer: " + renderer);
+            }
+        }
+
+        private void AddAudioRenderers()
+        {
+            try
+            {
+                // An empty device name falls back to this device name.
+                if (string.IsNullOrEmpty(this.Audio_OutputDevice))
+                {
+                    this.Audio_OutputDevice = "Default DirectSound Device";
+                }
+
+                // A count that is already nonzero is kept. Video-renderer modes and FileMultitoraw
+                // get one renderer; other modes get one per container stream plus one per extra
+                // audio file.
+                if (KqyqiWAe9D == 0)
+                {
+                    if (this.Source_Mode == VFMediaPlayerSource.VMR9 || this.Source_Mode == VFMediaPlayerSource.Auto || this.Source_Mode == VFMediaPlayerSource.EVR || this.Source_Mode == VFMediaPlayerSource.VMR7DX9_FM || this.Source_Mode == VFMediaPlayerSource.FileMultitoraw)
+                    {
+                        KqyqiWAe9D = 1;
+                    }
+                    else
+                    {
+                        KqyqiWAe9D = wfsDstbq9Y.Audio_Streams_Count() + F5DTSbOULL.Count;
+                    }
+                }
+
+                // The stream count was zero, so probe the splitter for any audio output pin. The
+                // pin is released at once because only its existence matters.
+                if (KqyqiWAe9D == 0)
+                {
+                    // find audio splitter
+
+                    if (OAfq2qf1S4 == null)
+                    {
+                        string splitter;
+                        DSHelper.FindSplitter(cnIDkQ5QQQ, out splitter, this.Logger);
+
+                        cnIDkQ5QQQ.FindFilterByName(splitter, out OAfq2qf1S4);
+                    }
+
+                    if (OAfq2qf1S4 != null)
+                    {
+                        IPin pin = FilterGraphTools.FindPinByMediaType(OAfq2qf1S4, PinDirection.Output, MediaType.Audio, Guid.Empty, false, false);
+
+                        if (pin != null)
+                        {
+                            Marshal.ReleaseComObject(pin);
+                            pin = null;
+
+                            KqyqiWAe9D = 1;
+                        }
+                    }
+                }
+
+                if (OAfq2qf1S4 != null && this.UKJqLx0jl8 == null)
+                {
+                    this.UKJqLx0jl8 = OAfq2qf1S4 as IAMStreamSelect;
+                }
+
+                var nullRendererGuid = new Guid("C1F400A4-3F08-11D3-9F0B-006008039E37");
+
+                if (KqyqiWAe9D > 0)
+                {
+                    string name = Audio_OutputDevice?.ToLowerInvariant();
+
+                    // The device name "null", in any letter case, selects the Null Renderer by
+                    // CLSID instead of looking up an audio device.
+                    if (name == "null")
+                    {
+                        BsTq3aPO2Q = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, new DSFilterInitInfo(nullRendererGuid, "Null Renderer"), null);
+                    }
+                    else
+                    {
+                        BsTq3aPO2Q = FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.AudioRendererCategory, this.Audio_OutputDevice);
+                    }
+                }
+
+                // If the splitter exposes stream selection, only the first renderer is added and
+                // streams are switched through the selector. Otherwise one renderer is added per
+                // stream, up to four.
+                if (this.UKJqLx0jl8 != null)
+                {
+                    return;
+                }
+
+                // No more than four renderer slots exist. Counts above four add nothing further.
+                if (KqyqiWAe9D > 1)
+                {
+                    string name = Audio_OutputDevice?.ToLowerInvariant();
+
+                    if (name == "null")
+                    {
+                        MmCqKnILJN = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, new DSFilterInitInfo(nullRendererGuid, "Null Renderer"), null);
+                    }
+                    else
+                    {
+                        MmCqKnILJN = FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.AudioRendererCategory, this.Audio_OutputDevice);
+                    }
+                }
+
+                if (KqyqiWAe9D > 2)
+                {
+                    string name = Audio_OutputDevice?.ToLowerInvariant();
+
+                    if (name == "null")
+                    {
+                        wetqdHXJwa = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, new DSFilterInitInfo(nullRendererGuid, "Null Renderer"), null);
+                    }
+                    else
+                    {
+                        wetqdHXJwa = FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.AudioRendererCategory, Audio_OutputDevice);
+                    }
+                }
+
+                if (KqyqiWAe9D > 3)
+                {
+                    string name = Audio_OutputDevice?.ToLowerInvariant();
+
+                    if (name == "null")
+                    {
+                        Jj4qXbb6KU = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, new DSFilterInitInfo(nullRendererGuid, "Null Renderer"), null);
+                    }
+                    else
+                    {
+                        Jj4qXbb6KU = FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.AudioRendererCategory, Audio_OutputDevice);
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                this.Logger?.Error("Unable to add audio renderers");
+            }
+        }
+
+        private void AddAudioNullRenderers()
+        {
+            try
+            {
+                // Unlike AddAudioRenderers, this always recomputes the count and ignores any
+                // preset value.
+                if (Source_Mode == VFMediaPlayerSource.VMR9 || Source_Mode == VFMediaPlayerSource.Auto || Source_Mode == VFMediaPlayerSource.EVR || Source_Mode == VFMediaPlayerSource.VMR7DX9_FM || Source_Mode == VFMediaPlayerSource.FileMultitoraw)
+                {
+                    KqyqiWAe9D = 1;
+                }
+                else
+                {
+                    KqyqiWAe9D = wfsDstbq9Y.Audio_Streams_Count() + this.F5DTSbOULL.Count;
+                }
+
+                if (KqyqiWAe9D > 0)
+                {
+                    BsTq3aPO2Q = FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                }
+
+                if (KqyqiWAe9D > 1)
+                {
+                    MmCqKnILJN = FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                }
+
+                if (KqyqiWAe9D > 2)
+                {
+                    wetqdHXJwa = FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                }
+
+                if (KqyqiWAe9D > 3)
+                {
+                    Jj4qXbb6KU = FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                }
+            }
+            catch (Exception)
+            {
+                this.Logger?.Error("Unable to add audio renderers");
+            }
+        }
+    }
+}

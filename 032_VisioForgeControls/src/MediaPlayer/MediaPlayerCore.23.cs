@@ -1,0 +1,459 @@
+namespace VisioForge.Controls.MediaPlayer
+{
+    using System;
+    using System.Windows.Forms;
+    using VisioForge.MediaFramework;
+    using VisioForge.MediaFramework.Classes;
+    using VisioForge.MediaFramework.DSP;
+    using VisioForge.MediaFramework.AForge.VisioForge;
+    using VisioForge.Shared.DirectShowLib;
+    using VisioForge.Shared.MFP;
+    using VisioForge.Shared.DShowNET.DMO;
+    using VisioForge.Shared.DMOWrap;
+    using VisioForge.Shared.Classes;
+    using VisioForge.Shared.Serilog;
+    using VisioForge.Types;
+
+    /// <summary>
+    /// Media Player core class.
+    /// </summary>
+    public partial class MediaPlayerCore : IDisposable, IMediaPlayerCore
+    {
+        /// <summary>
+        /// Builds the level meter processor once and reuses it on later calls, refreshing its
+        /// format and handlers each time.
+        /// </summary>
+        private void AddNAVUMeter()
+        {
+            try
+            {
+                // The processor is kept across calls, so a second call reconfigures the existing
+                // one instead of creating another.
+                if (WamqyOnJAK == null)
+                {
+                    WamqyOnJAK = new VUMeterProcessor(this.Logger);
+                }
+
+                // The meter's format comes from jxHqlfD1yx and must match the audio blocks later
+                // given to ProcessDataNet in AudioFrameCB1.
+                WamqyOnJAK.SampleRate = jxHqlfD1yx.SampleRate;
+                WamqyOnJAK.Channels = (int)jxHqlfD1yx.Channels;
+                WamqyOnJAK.BitsPerSample = (int)jxHqlfD1yx.BitsPerSample;
+
+                WamqyOnJAK.Volume = XIdmeukdlK;
+
+                // Each handler is removed before it is added, so repeated calls leave at most one
+                // subscription per handler. Removing a null or unsubscribed handler does nothing.
+                WamqyOnJAK.OnAudioVolume -= YoHTw7sYMg;
+                WamqyOnJAK.OnFFTCalculated -= As1TQEPmWQ;
+                WamqyOnJAK.OnMaximumCalculated -= IaeTGR9Hqj;
+
+                if (YoHTw7sYMg != null)
+                {
+                    WamqyOnJAK.OnAudioVolume += YoHTw7sYMg;
+                }
+
+                if (As1TQEPmWQ != null)
+                {
+                    WamqyOnJAK.OnFFTCalculated += As1TQEPmWQ;
+                }
+
+                if (IaeTGR9Hqj != null)
+                {
+                    WamqyOnJAK.OnMaximumCalculated += IaeTGR9Hqj;
+                }
+            }
+            catch (Exception e)
+            {
+                Logger?.Debug(e.Message, e);
+            }
+        }
+
+        /// <summary>
+        /// Requires Video_Renderer to be set. Any exception is logged and swallowed, so playback
+        /// setup goes on without effects.
+        /// </summary>
+        private void AddVideoEffects()
+        {
+            if (Video_Renderer == null)
+            {
+                Logger?.Debug("Video_Renderer is null, please fill it first.");
+                return;
+            }
+
+            try
+            {
+                yDwDPhVjC0 = new DSVideoEffectsPro(this.Logger);
+
+                BQMqA2DoI0 = new MFPVideoEffectsProcessor(this.Logger);
+
+                // If Init fails the method returns early. BQMqA2DoI0 has already been replaced by
+                // then, and motion detection is not added.
+                if (!yDwDPhVjC0.Init(cnIDkQ5QQQ))
+                {
+                    Logger?.Debug("Unable to add Video Effects filter. Usually that means that SDK is not deployed correctly. Please check Help file, Deployment aticle.");
+                    return;
+                }
+
+                // Only the VMR9_Custom renderer gets true as the last flag. Every other renderer
+                // gets false.
+                if (Video_Renderer.VideoRendererInternal == VFVideoRendererInternal.VMR9_Custom)
+                {
+                    yDwDPhVjC0.SetEnabled(Video_Effects_Enabled, false, false, true, true);
+                }
+                else
+                {
+                    yDwDPhVjC0.SetEnabled(Video_Effects_Enabled, false, false, true, false);
+                }
+
+                yDwDPhVjC0.OnBufferEvent24 += new EventHandler<VideoFrameBufferEventArgs>(VideoFrameBufferCB24);
+
+                // Motion detection is added only after the effects filter is set up, and only when
+                // Motion_Detection is set.
+                if (Motion_Detection != null)
+                {
+                    AddMotionDetection();
+                }
+            }
+            catch
+            {
+                var logger = this.Logger;
+                if (logger != null)
+                {
+                    logger.Debug(ErrorParser.GetException());
+                }
+            }
+        }
+
+        /// <summary>
+        /// Adds the main video sample grabber to the graph and configures it. ApplyParameters runs
+        /// last, so every setting above it takes effect together.
+        /// </summary>
+        private void AddVideoSampleGrabber()
+        {
+            p6pDj8Sy31 = new DSSampleGrabber(this.Logger)
+            {
+                Name = "Main Video Sample Grabber"
+            };
+
+            this.p6pDj8Sy31.AddToGraph(cnIDkQ5QQQ);
+
+            // The effects processor is created here only when the grabber is meant to drive video
+            // effects.
+            if (Video_Sample_Grabber_UseForVideoEffects)
+            {
+                BQMqA2DoI0 = new MFPVideoEffectsProcessor(this.Logger);
+            }
+
+            p6pDj8Sy31.SetMediaType(VFSampleGrabberMediaType.Video);
+
+            this.p6pDj8Sy31.Width = noTD2DcxYS;
+            this.p6pDj8Sy31.Height = EKrDJbIb6J;
+
+            p6pDj8Sy31.OneShot = false;
+            p6pDj8Sy31.BufferSamples = true;
+            p6pDj8Sy31.SetMediaType((string)null);
+
+            // Removing before adding keeps a single subscription if the grabber is configured more
+            // than once.
+            this.p6pDj8Sy31.OnBufferCB -= new EventHandler<SampleGrabberBufferCBEventArgs>(VideoFrameBufferCB24SG);
+            this.p6pDj8Sy31.OnBufferCB += new EventHandler<SampleGrabberBufferCBEventArgs>(VideoFrameBufferCB24SG);
+
+            p6pDj8Sy31.MethodToCall = 1;
+            p6pDj8Sy31.MediaTypeFilled = false;
+            this.p6pDj8Sy31.ApplyParameters();
+
+            if (Motion_Detection != null)
+            {
+                AddMotionDetection();
+            }
+        }
+
+        /// <summary>
+        /// Motion Detection updater.
+        /// </summary>
+        public void MotionDetection_Update()
+        {
+            if (Motion_Detection == null)
+            {
+                return;
+            }
+
+            if (yDwDPhVjC0 != null)
+            {
+                yDwDPhVjC0.MotionEnabled = Motion_Detection.Enabled;
+                yDwDPhVjC0.MotionRed = Motion_Detection.Compare_Red;
+                yDwDPhVjC0.MotionGreen = Motion_Detection.Compare_Green;
+                yDwDPhVjC0.MotionBlue = Motion_Detection.Compare_Blue;
+                yDwDPhVjC0.MotionGrayscale = Motion_Detection.Compare_Greyscale;
+                yDwDPhVjC0.MotionCHLEnabled = Motion_Detection.Highlight_Enabled;
+                yDwDPhVjC0.MotionCHLColor = (int)Motion_Detection.Highlight_Color;
+                yDwDPhVjC0.MotionCHLThreshold = Motion_Detection.Highlight_Threshold;
+                yDwDPhVjC0.MotionMatrixWidth = Motion_Detection.Matrix_Width;
+                yDwDPhVjC0.MotionMatrixHeight = Motion_Detection.Matrix_Height;
+                yDwDPhVjC0.MotionInterval = Motion_Detection.FrameInterval;
+                yDwDPhVjC0.MotionDropFramesEnabled = Motion_Detection.DropFrames_Enabled;
+                yDwDPhVjC0.MotionDropFramesThreshold = Motion_Detection.DropFrames_Threshold;
+                yDwDPhVjC0.Motion_Update();
+                return;
+            }
+
+            if (QGtqr7PX2N != null)
+            {
+                QGtqr7PX2N.CHLColor = Motion_Detection.Highlight_Color;
+                QGtqr7PX2N.CHLEnabled = Motion_Detection.Highlight_Enabled;
+                QGtqr7PX2N.CHLThreshold = Motion_Detection.Highlight_Threshold;
+                QGtqr7PX2N.CompareBlue = Motion_Detection.Compare_Blue;
+                QGtqr7PX2N.CompareGreen = Motion_Detection.Compare_Green;
+                QGtqr7PX2N.CompareGreyscale = Motion_Detection.Compare_Greyscale;
+                QGtqr7PX2N.CompareRed = Motion_Detection.Compare_Red;
+                QGtqr7PX2N.DropFrames = Motion_Detection.DropFrames_Enabled;
+                QGtqr7PX2N.DropFrameThreshold = Motion_Detection.DropFrames_Threshold;
+                QGtqr7PX2N.FrameInterval = Motion_Detection.FrameInterval;
+                QGtqr7PX2N.LinesX = Motion_Detection.Matrix_Width;
+                QGtqr7PX2N.LinesY = Motion_Detection.Matrix_Height;
+            }
+        }
+
+        /// <summary>
+        /// Always disposes and rebuilds the extended detector, so settings changed in
+        /// Motion_DetectionEx take effect. If Motion_DetectionEx is null, the detector stays null
+        /// and frame processing is skipped.
+        /// </summary>
+        private void AddMotionDetectorEx()
+        {
+            if (this.O1EDGvYfNy != null)
+            {
+                this.O1EDGvYfNy.Dispose();
+                this.O1EDGvYfNy = null;
+            }
+
+            if (Motion_DetectionEx == null)
+            {
+                return;
+            }
+
+            // The detector was cleared above, so this check always passes.
+            if (this.O1EDGvYfNy == null)
+            {
+                this.O1EDGvYfNy = new AFMotionDetector
+                {
+                    DetectorType = Motion_DetectionEx.DetectorType,
+                    DifferenceThreshold = Motion_DetectionEx.DifferenceThreshold,
+                    GridHeight = Motion_DetectionEx.GridHeight,
+                    GridWidth = Motion_DetectionEx.GridWidth,
+                    HighlightColor = Motion_DetectionEx.HighlightColor,
+                    HighlightGridLines = Motion_DetectionEx.HighlightGridLines,
+                    HighlightMotionRegions = Motion_DetectionEx.HighlightMotionRegions,
+                    KeepObjectsEdges = Motion_DetectionEx.KeepObjectsEdges,
+                    MinObjectsHeight = Motion_DetectionEx.MinObjectsHeight,
+                    MinObjectsWidth = Motion_DetectionEx.MinObjectsWidth,
+                    MotionAmountToHighlight = Motion_DetectionEx.MotionAmountToHighlight,
+                    ProcessorType = Motion_DetectionEx.ProcessorType,
+                    SuppressNoise = Motion_DetectionEx.SuppressNoise
+                };
+
+                // Init runs only after all settings and the handler are in place.
+                O1EDGvYfNy.OnMotionDetection -= dPPqESrgxr;
+                O1EDGvYfNy.OnMotionDetection += dPPqESrgxr;
+
+                this.O1EDGvYfNy.Init();
+            }
+        }
+
+        /// <summary>
+        /// Frames are passed on only when both the detector and its settings exist.
+        /// </summary>
+        private void OnAForgeData(ref VideoFrameBufferEventArgs data)
+        {
+            if (O1EDGvYfNy != null && Motion_DetectionEx != null)
+            {
+                this.O1EDGvYfNy.ProcessFrame(
+                    data.Frame.Data,
+                    data.Frame.Width, data.Frame.Height,
+                    RAWImageColorSpaceHelper.ToPixelFormat(data.Frame.Colorspace));
+            }
+        }
+
+        private void OnAForgeData(IntPtr data, int width, int height, System.Drawing.Imaging.PixelFormat pixelFormat)
+        {
+            if (O1EDGvYfNy != null && Motion_DetectionEx != null)
+            {
+                this.O1EDGvYfNy.ProcessFrame(data, width, height, pixelFormat);
+            }
+        }
+
+        /// <summary>
+        /// The processor is initialized on first use with the format of the first block it sees.
+        /// Later blocks in another format do not re-initialize it.
+        /// </summary>
+        private void ProcessAudio(ref AudioProcessor processor, SampleGrabberBufferCBEventArgs e)
+        {
+            if (!processor.Initiated)
+            {
+                // The channel count is narrowed to a byte here.
+                processor.InitEffects(e.AudioFormat, e.SampleRate, (byte)e.Channels);
+            }
+
+            processor.Process(e.Buffer, e.BufferLen, e.SampleTime);
+        }
+
+        /// <summary>
+        /// Handles audio stream 1. Only this stream feeds the level meters, and subscribers receive
+        /// stream index 1.
+        /// </summary>
+        private void AudioFrameCB1(object sender, SampleGrabberBufferCBEventArgs e)
+        {
+            try
+            {
+                // Blocks with no buffer are dropped before effects, meters or subscribers see
+                // them.
+                if (e.Buffer == IntPtr.Zero)
+                {
+                    return;
+                }
+
+                // Effects run first, so any in-place changes they make reach the meters and
+                // subscribers.
+                if (Audio_Effects_Enabled)
+                {
+                    ProcessAudio(ref OxdqvSxWYK, e);
+                }
+
+                if (HVcqx2g6QZ != null && Audio_VUMeter_Enabled)
+                {
+                    HVcqx2g6QZ.ComputeFFT(e.Buffer, e.BufferLen);
+                }
+
+                if (WamqyOnJAK != null && Audio_VUMeter_Pro_Enabled)
+                {
+                    WamqyOnJAK.ProcessDataNet(new AudioFrameBufferEventArgs(e.GetBuffer(), e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 1, e.SampleTime, e.AudioFormat));
+                }
+
+                if (this.F5eThsict7 != null)
+                {
+                    this.F5eThsict7(
+                        this,
+                        new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 1, e.SampleTime, e.AudioFormat));
+                }
+            }
+            catch (Exception e2)
+            {
+                Logger?.Debug(e2.Message, e2);
+            }
+        }
+
+        /// <summary>
+        /// Handles audio stream 2. It runs effects and notifies subscribers with stream index 2,
+        /// but does not feed the meters.
+        /// </summary>
+        private void AudioFrameCB2(object sender, SampleGrabberBufferCBEventArgs e)
+        {
+            try
+            {
+                if (e.Buffer == IntPtr.Zero)
+                {
+                    return;
+                }
+
+                if (Audio_Effects_Enabled)
+                {
+                    ProcessAudio(ref this.tsaqOjyQbf, e);
+                }
+
+                if (this.F5eThsict7 != null)
+                {
+                    this.F5eThsict7(
+                        this,
+                        new AudioFrameBufferEventArgs(e.GetBuffer(), e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 2, e.SampleTime, e.AudioFormat));
+                }
+            }
+            catch (Exception e2)
+            {
+                Logger?.Debug(e2.Message, e2);
+            }
+        }
+
+        /// <summary>
+        /// Handles audio stream 3. It runs effects and notifies subscribers with stream index 3.
+        /// </summary>
+        private void AudioFrameCB3(object sender, SampleGrabberBufferCBEventArgs e)
+        {
+            try
+            {
+                if (e.Buffer == IntPtr.Zero)
+                {
+                    return;
+                }
+
+                if (Audio_Effects_Enabled)
+                {
+                    ProcessAudio(ref this.KNcqjApA2O, e);
+                }
+
+                this.F5eThsict7?.Invoke(
+                        this,
+                        new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 3, e.SampleTime, e.AudioFormat));
+            }
+            catch (Exception e2)
+            {
+                Logger?.Debug(e2.Message, e2);
+            }
+        }
+
+        /// <summary>
+        /// Handles audio stream 4. It runs effects and notifies subscribers with stream index 4.
+        /// </summary>
+        private void AudioFrameCB4(object sender, SampleGrabberBufferCBEventArgs e)
+        {
+            try
+            {
+                if (e.Buffer == IntPtr.Zero)
+                {
+                    return;
+                }
+
+                if (Audio_Effects_Enabled)
+                {
+                    ProcessAudio(ref this.kkxqPVpEkt, e);
+                }
+
+                this.F5eThsict7?.Invoke(
+                        this,
+                        new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 4, e.SampleTime, e.AudioFormat));
+            }
+            catch (Exception e2)
+            {
+                Logger?.Debug(e2.Message, e2);
+            }
+        }
+
+        /// <summary>
+        /// Each call replaces QGtqr7PX2N with a new detector built from the current
+        /// Motion_Detection settings. The motion handler is attached to the new instance.
+        /// </summary>
+        private void AddMotionDetection()
+        {
+            if (Motion_Detection != null)
+            {
+                this.QGtqr7PX2N = new MFPMotionDetector
+                {
+                    CHLColor = Motion_Detection.Highlight_Color,
+                    CHLEnabled = Motion_Detection.Highlight_Enabled,
+                    CHLThreshold = Motion_Detection.Highlight_Threshold,
+                    CompareBlue = Motion_Detection.Compare_Blue,
+                    CompareGreen = Motion_Detection.Compare_Green,
+                    CompareGreyscale = Motion_Detection.Compare_Greyscale,
+                    CompareRed = Motion_Detection.Compare_Red,
+                    DropFrames = Motion_Detection.DropFrames_Enabled,
+                    DropFrameThreshold = Motion_Detection.DropFrames_Threshold,
+                    FrameInterval = Motion_Detection.FrameInterval,
+                    LinesX = Motion_Detection.Matrix_Width,
+                    LinesY = Motion_Detection.Matrix_Height
+                };
+
+                QGtqr7PX2N.OnMotion += dsMotionDetector_OnMotion;
+            }
+        }
+    }
+}

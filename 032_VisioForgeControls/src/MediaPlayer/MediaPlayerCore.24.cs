@@ -1,0 +1,225 @@
+using System;
+using System.Windows.Forms;
+using VisioForge.Controls.MediaPlayer;
+using VisioForge.Shared.AForge.Imaging;
+using VisioForge.Shared.AForge.Imaging.Filters;
+using VisioForge.Shared.Classes;
+using VisioForge.Shared.Serilog;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.MediaPlayer
+{
+    /// <summary>
+    /// Class MediaPlayerCore.
+    /// Implements the <see cref="System.IDisposable" />
+    /// Implements the <see cref="IMediaPlayerCore" />
+    /// </summary>
+    /// <seealso cref="System.IDisposable" />
+    /// <seealso cref="IMediaPlayerCore" />
+    public partial class MediaPlayerCore : IDisposable, IMediaPlayerCore
+    {
+        #region Instrumentation Methods
+
+        /// <summary>
+        /// Switches between detection and tracking: detection runs only while mH5qcSl47h is true,
+        /// and tracking runs only while it is false and RxgqRnSH3l is true.
+        /// </summary>
+        private void ProcessFaceTracking(IntPtr buffer, int bufferLen, int width, int height, System.Drawing.Imaging.PixelFormat pixelFormat, TimeSpan timeStamp)
+        {
+            if (Face_Tracking == null)
+            {
+                return;
+            }
+
+            // A near-zero scale factor falls back to 1.2, and a zero window size falls back to 25.
+            if (Math.Abs(Face_Tracking.ScaleFactor) < 0.01)
+            {
+                Face_Tracking.ScaleFactor = 1.2f;
+            }
+
+            if (Face_Tracking.MinimumWindowSize == 0)
+            {
+                Face_Tracking.MinimumWindowSize = 25;
+            }
+
+            // Built once with the settings current at that call, so later changes to Face_Tracking
+            // do not reach it.
+            if (this.Fv8qnR4kS8 == null)
+            {
+                VisioForge.Shared.Accord.Vision.Detection.Cascades.FaceHaarCascade haarCascade = new Shared.Accord.Vision.Detection.Cascades.FaceHaarCascade();
+                this.Fv8qnR4kS8 = new Shared.Accord.Vision.Detection.HaarObjectDetector(haarCascade, Face_Tracking.MinimumWindowSize, Face_Tracking.SearchMode, Face_Tracking.ScaleFactor, Face_Tracking.ScalingMode);
+            }
+
+            if (this.L0vqgny8ca == null)
+            {
+                this.L0vqgny8ca = new Shared.Accord.Vision.Tracking.Camshift()
+                {
+                    Mode = Face_Tracking.ColorMode,
+                    Conservative = true,
+                    AspectRatio = 1.5f
+                };
+            }
+
+            // Keeps the flag pair consistent if frames arrive on more than one thread.
+            lock (this)
+            {
+                bool flag = false;
+                {
+                    if (!this.mH5qcSl47h)
+                    {
+                        if (this.RxgqRnSH3l)
+                        {
+                            // The stride is width * 3, so the buffer must hold 3 bytes per pixel
+                            // with no row padding. The image wraps the caller's buffer, so marking
+                            // draws straight into the frame.
+                            using (UnmanagedImage trackedImage = new UnmanagedImage(buffer, width, height, width * 3, pixelFormat))
+                            {
+                                this.L0vqgny8ca.ProcessFrame(trackedImage);
+                                VisioForge.Shared.Accord.Vision.Tracking.TrackingObject trackingObject = this.L0vqgny8ca.TrackingObject;
+                                // The tracking object is read before Reset, and every frame is
+                                // tracked from the tracker's state after that Reset.
+                                this.L0vqgny8ca.Reset();
+                                // An empty result makes the next frame run detection again.
+                                if (trackingObject.IsEmpty)
+                                {
+                                    this.mH5qcSl47h = true;
+                                }
+
+                                if (Face_Tracking.Highlight)
+                                {
+                                    VisioForge.Shared.Accord.Imaging.Filters.RectanglesMarker rectanglesMarker = new VisioForge.Shared.Accord.Imaging.Filters.RectanglesMarker(new System.Drawing.Rectangle[]
+                                    {
+                                        trackingObject.Rectangle
+                                    });
+
+                                    if (rectanglesMarker != null)
+                                    {
+                                        rectanglesMarker.ApplyInPlace(trackedImage);
+                                    }
+                                }
+
+                                if (this.ToWT2w2ZHr != null)
+                                {
+                                    System.Drawing.Rectangle faceRectangle = new System.Drawing.Rectangle(trackingObject.Rectangle.Left, trackingObject.Rectangle.Top,
+                                        trackingObject.Rectangle.Width, trackingObject.Rectangle.Height);
+                                    this.ToWT2w2ZHr(this,
+                                        new AFFaceDetectionEventArgs(new[] { faceRectangle }, buffer, bufferLen, width, height,
+                                            pixelFormat, timeStamp, timeStamp, ref flag));
+                                }
+                            }
+                        }
+
+                        return;
+                    }
+
+                    // Both flags are cleared first. If no face is found, only mH5qcSl47h is set
+                    // again, so detection retries on the next frame.
+                    this.mH5qcSl47h = false;
+                    this.RxgqRnSH3l = false;
+
+                    UnmanagedImage unmanagedImage = new UnmanagedImage(buffer, width, height, width * 3, pixelFormat);
+                    // Detection runs on a 160x120 copy; these factors map its results back to full
+                    // size. A 640x480 frame gives 4 and 4.
+                    float scale = width / 160f;
+                    float scale2 = height / 120f;
+                    UnmanagedImage image = new ResizeNearestNeighbor(160, 120).Apply(unmanagedImage);
+                    System.Drawing.Rectangle[] array = this.Fv8qnR4kS8.ProcessFrame(image);
+                    if (array.Length == 0)
+                    {
+                        this.mH5qcSl47h = true;
+                        unmanagedImage.Dispose();
+                        return;
+                    }
+
+                    // Only the first face seeds the tracker. Listeners still get every rectangle,
+                    // in 160x120 coordinates.
+                    System.Drawing.Rectangle r2 = array[0];
+                    this.L0vqgny8ca.Reset();
+
+                    if (Face_Tracking.Highlight)
+                    {
+                        // Builds a 1x1 rectangle at the face centre, scaled to full size, then
+                        // widens it by 20% of the face width and 40% of its height on each side.
+                        // For r2 = (40,30,20,20) at scale 4, this gives (184,128,33,65).
+                        System.Drawing.Rectangle r = new System.Drawing.Rectangle((int)((r2.X + (float)r2.Width / 2f) * scale), (int)((r2.Y + (float)r2.Height / 2f) * scale2), 1, 1);
+                        r.Inflate((int)(0.2f * (float)r2.Width * scale), (int)(0.4f * (float)r2.Height * scale2));
+                        this.L0vqgny8ca.SearchWindow = r;
+                        this.L0vqgny8ca.ProcessFrame(unmanagedImage);
+
+                        VisioForge.Shared.Accord.Imaging.Filters.RectanglesMarker rectanglesMarker = new VisioForge.Shared.Accord.Imaging.Filters.RectanglesMarker(new System.Drawing.Rectangle[] { r });
+                        rectanglesMarker.ApplyInPlace(unmanagedImage);
+                    }
+
+                    if (this.ToWT2w2ZHr != null)
+                    {
+                        this.ToWT2w2ZHr(this,
+                            new AFFaceDetectionEventArgs(array, buffer, bufferLen, width, height, pixelFormat, timeStamp,
+                                timeStamp, ref flag));
+                    }
+
+                    // The next frame will go through the tracking branch.
+                    this.RxgqRnSH3l = true;
+                    unmanagedImage.Dispose();
+                }
+            }
+        }
+
+        private void ProcessMotion(IntPtr frame)
+        {
+            // Any failure is logged at Debug and swallowed, so the frame callback keeps running.
+            try
+            {
+                if (this.QGtqr7PX2N == null)
+                {
+                    return;
+                }
+
+                this.QGtqr7PX2N.ProcessFrame(frame, this.A2lDusluZO, this.TluDZAyFM9);
+            }
+            catch (Exception ex)
+            {
+                Logger?.Debug(ex.ToString(), ex);
+            }
+        }
+
+        private void ScreenUpdateDelegateMethod()
+        {
+            if (this.rg0DchXwYU == null)
+            {
+                return;
+            }
+
+            this.Video_Renderer_Update(0, 0);
+        }
+
+        private void dsMotionDetector_OnMotion(object sender, MotionDetectionEventArgs e)
+        {
+            if (this.jo1T09wopy == null)
+            {
+                return;
+            }
+
+            this.jo1T09wopy(this, new MotionDetectionEventArgs(e.Level, e.Data));
+        }
+
+        private void VideoFrameBufferCB24(object sender, VideoFrameBufferEventArgs e)
+        {
+            // In this case the callback passes nothing on.
+            if (p6pDj8Sy31 != null && Video_Sample_Grabber_UseForVideoEffects)
+            {
+                return;
+            }
+
+            ProcessVideoFrame24(e.Frame.Data, e.Frame.DataSize, false, e.Frame.Width, e.Frame.Height, e.Frame.Stride, e.StartTime, e.StopTime, e.SourceStream);
+        }
+
+
+        void VideoFrameBufferCB24SG(object sender, SampleGrabberBufferCBEventArgs e)
+        {
+            // The true argument marks a sample grabber frame. Its stop time is always zero.
+            ProcessVideoFrame24(e.Buffer, e.BufferLen, true, e.Width, e.Height, e.Stride, e.TimeStart, new TimeSpan(0), e.SourceStream);
+        }
+
+        #endregion
+    }
+}

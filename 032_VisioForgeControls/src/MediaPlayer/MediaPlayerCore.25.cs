@@ -1,0 +1,297 @@
+using System;
+using System.Drawing;
+using System.Runtime.InteropServices;
+using VisioForge.Shared;
+using VisioForge.Shared.Classes;
+using VisioForge.Tools;
+using VisioForge.Types;
+using VisioForge.Types.VideoEffects;
+
+namespace VisioForge.Controls.MediaPlayer
+{
+    /// <summary>
+    /// Object that implements open, play and pause operations for media file or stream.
+    /// </summary>
+    public partial class MediaPlayerCore : IDisposable, IMediaPlayerCore
+    {
+        /// <summary>
+        /// Renders incoming video data.
+        /// </summary>
+        /// <param name="data">Pointer to received data.</param>
+        /// <param name="dataSize">Data size.</param>
+        /// <param name="flip">If True, flip image.</param>
+        /// <param name="width">Image width.</param>
+        /// <param name="height">Image height.</param>
+        /// <param name="stride">Image stride.</param>
+        /// <param name="startTime">Frame start time.</param>
+        /// <param name="stopTime">Frame stop time.</param>
+        /// <param name="streamType">Video stream type.</param>
+        private void ProcessVideoFrame24(IntPtr data, int dataSize, bool flip, int width, int height, int stride, TimeSpan startTime, TimeSpan stopTime, VFVideoStreamType streamType)
+        {
+            try
+            {
+                // The check runs before the counter is incremented at 45, and the flag is cleared
+                // afterwards, so the pause and rewind to zero happen at most once per request.
+                if (Play_PauseAtFirstFrame && I9YDVxIiLv == 1)
+                {
+                    Pause();
+                    Position_Set_Time(TimeSpan.Zero);
+                    Play_PauseAtFirstFrame = false;
+                }
+
+                XUyDXF67KJ = true;
+                // The counter grows even for frames skipped just below, and CPU effects receive it
+                // as the frame number.
+                I9YDVxIiLv++;
+
+                if (data == IntPtr.Zero || Status == VFMediaPlayerStatus.Pause || width == 0 || height == 0)
+                {
+                    XUyDXF67KJ = false;
+                    return;
+                }
+
+                noTD2DcxYS = A2lDusluZO = width;
+                EKrDJbIb6J = TluDZAyFM9 = height;
+                System.Drawing.Imaging.PixelFormat format = SdnDyvyvn3 = System.Drawing.Imaging.PixelFormat.Format24bppRgb;
+
+                // The frame duration is taken from the first two start times. For example, 1.000 s
+                // and then 1.040 s gives 40 ms. A start time of zero counts as unset, so a stream
+                // that begins at zero takes its reference from the next frame.
+                if (fbuDa09kca == TimeSpan.Zero)
+                {
+                    if (XruDMWxSQe == TimeSpan.Zero)
+                    {
+                        XruDMWxSQe = startTime;
+                    }
+                    else
+                    {
+                        fbuDa09kca = startTime - XruDMWxSQe;
+                    }
+                }
+
+                // Until the duration is known this yields a stop time equal to the start time.
+                if (stopTime == TimeSpan.Zero)
+                {
+                    stopTime = startTime + fbuDa09kca;
+                }
+
+                // The managed copy is reused across frames and reallocated only when the frame
+                // size changes.
+                if (sSUDx7MHe3 == null)
+                {
+                    sSUDx7MHe3 = new byte[dataSize];
+                }
+                else
+                {
+                    if (sSUDx7MHe3.Length != dataSize)
+                    {
+                        sSUDx7MHe3 = new byte[dataSize];
+                    }
+                }
+
+                // The frame is flipped in place for all the processing below and flipped back at
+                // 231, so the caller's buffer ends in its original orientation.
+                if (flip)
+                {
+                    VisioForge.Shared.MFP.MFP.FlipHorizontalRGB24(data, width, height);
+                }
+
+                // A size change is pushed to the screen through BeginInvoke so the video thread
+                // does not wait on the UI thread.
+                if (rg0DchXwYU != null && (rg0DchXwYU.VideoInWidth != width || rg0DchXwYU.VideoInHeight != height))
+                {
+                    try
+                    {
+                        this.rg0DchXwYU.VideoInWidth = width;
+                        this.rg0DchXwYU.VideoInHeight = height;
+
+                        LGpTAhTo2r?.BeginInvoke(new MediaPlayerCore_OnFrame_OneArgDelegate(ScreenUpdateDelegateMethod));
+                    }
+                    catch (Exception e)
+                    {
+                        this.Logger?.Debug(e.Message, e);
+                    }
+                }
+
+                // Draws a 120x30 RGB24 image in place at the top-left corner of the frame.
+                if (VJeqTTr5yg > 0)
+                {
+                    VisioForge.Shared.MFP.MFP.Draw_RGB24OnRGB24S(this.JVMq1JVmhR, 120, 30, VisioForge.Shared.MFP.ImageHelper.GetStrideRGB24(120), data, width, height, stride, 0, 0);
+                }
+
+                if (lT0m5WVSst)
+                {
+                    // The cache is created on the first frame that needs it.
+                    if (xFgTav4XNC == null)
+                    {
+                        this.FrameCacheAdd();
+                    }
+
+                    this.FrameCacheFill(data);
+                }
+
+                if (QGtqr7PX2N != null)
+                {
+                    ProcessMotion(data);
+                }
+
+                if (Face_Tracking != null)
+                {
+                    ProcessFaceTracking(data, dataSize, width, height, format, startTime);
+                }
+
+                // The lock keeps the effect list from changing while it is iterated. An effect
+                // applies when the start time falls inside its inclusive range, or always when
+                // both bounds are zero. A failing effect is logged and the remaining effects still
+                // run.
+                if (BQMqA2DoI0 != null && Video_Effects_Enabled)
+                {
+                    lock (OmjexvaO9v)
+                    {
+                        for (int i = 0; i < FCvDmvkWZq.Count; i++)
+                        {
+                            IVFVideoEffect effect = FCvDmvkWZq[i];
+                            if (effect.Enabled && ((effect.StartTime <= startTime && effect.StopTime >= startTime) || (effect.StartTime == TimeSpan.Zero && effect.StopTime == TimeSpan.Zero)))
+                            {
+                                try
+                                {
+                                    BQMqA2DoI0.ApplyEffect(data, width, height, stride, effect, startTime, I9YDVxIiLv);
+                                }
+                                catch
+                                {
+                                    this.Logger?.Debug("Unable to apply video effect: " + effect.GetEffectType().ToString());
+                                }
+                            }
+                        }
+                    }
+                }
+
+                OnAForgeData(data, width, height, format);
+
+                // The snapshot is taken after CPU effects, so the barcode reader and the bitmap
+                // handler see the processed frame.
+                Marshal.Copy(data, sSUDx7MHe3, 0, dataSize);
+                if (dZyqI1qO1V != null)
+                {
+                    dZyqI1qO1V.Process(sSUDx7MHe3, width, height);
+                }
+
+                if (z1FT7FDyxm != null)
+                {
+                    bool preventDefault = false;
+
+                    VideoFrameBufferEventArgs bufferArgs = new VideoFrameBufferEventArgs(data, dataSize, width, height, stride, RAWImageColorSpaceHelper.ToColorSpace(format), this.VaoDLApZgC, startTime, stopTime, startTime, ref preventDefault, streamType);
+                    z1FT7FDyxm(this, bufferArgs);
+                    if (bufferArgs.UpdateData)
+                    {
+                        Marshal.Copy(sSUDx7MHe3, 0, data, dataSize);
+                    }
+                }
+
+                if (this.rUMTJIIpsd != null)
+                {
+                    try
+                    {
+                        // One bitmap is reused across frames. It is disposed and rebuilt only when
+                        // the size or pixel format changes.
+                        if (YZSDlD3clh == null || YZSDlD3clh.Width != width || YZSDlD3clh.Height != height || YZSDlD3clh.PixelFormat != format)
+                        {
+                            if (YZSDlD3clh != null)
+                            {
+                                YZSDlD3clh.Dispose();
+                                YZSDlD3clh = null;
+                            }
+
+                            YZSDlD3clh = new Bitmap(width, height, format);
+                        }
+
+                        VisioForge.Shared.MFP.ImageHelper.ByteArrayToBitmap(sSUDx7MHe3, width, height, format, ref YZSDlD3clh, false);
+
+                        bool preventDefault = false;
+                        VideoFrameBitmapEventArgs bitmapArgs = new VideoFrameBitmapEventArgs(ref YZSDlD3clh, this.VaoDLApZgC, ref preventDefault, startTime, stopTime, streamType);
+                        rUMTJIIpsd(this, bitmapArgs);
+
+                        if (bitmapArgs.UpdateData)
+                        {
+                            VisioForge.Shared.MFP.ImageHelper.BitmapToIntPtr(YZSDlD3clh, data, width, height, format);
+                        }
+                    }
+                    catch (Exception bitmapEx)
+                    {
+                        this.Logger?.Debug("OnVideoFrameBitmap: " + bitmapEx.Message);
+                    }
+                }
+
+                // GPU processing runs after the bitmap handler, so that handler sees the frame
+                // without GPU effects.
+                if (Video_Effects_GPU_Enabled || ChromaKey != null || rHQD4NIwYa.EffectsCount > 0)
+                {
+                    try
+                    {
+                        rHQD4NIwYa.ProcessRGB24(data, dataSize, width, height, startTime);
+                    }
+                    catch (Exception gpuProcEx)
+                    {
+                        this.Logger?.Error(gpuProcEx.Message);
+                    }
+                }
+
+                // This handler receives a copy in a separately allocated buffer, so its changes do
+                // not reach the rendered frame.
+                if (this.FgDTUOo3QS != null)
+                {
+                    if (VafD9Wh2lU == IntPtr.Zero)
+                    {
+                        VafD9Wh2lU = Marshal.AllocCoTaskMem(dataSize);
+                    }
+
+                    WinAPI.CopyMemory(VafD9Wh2lU, data, dataSize);
+
+                    bool preventDefault = false;
+                    VideoFrameBufferEventArgs e8 = new VideoFrameBufferEventArgs(VafD9Wh2lU, dataSize, width, height, stride, RAWImageColorSpaceHelper.ToColorSpace(format), this.VaoDLApZgC, startTime, stopTime, startTime, ref preventDefault, streamType);
+                    FgDTUOo3QS(this, e8);
+                }
+
+                if (flip)
+                {
+                    VisioForge.Shared.MFP.MFP.FlipHorizontalRGB24(data, width, height);
+                }
+
+                XUyDXF67KJ = false;
+            }
+            catch (Exception e2)
+            {
+                this.Logger?.Debug(e2.Message, e2);
+            }
+        }
+
+        private void MotionCB(object sender, MotionDetectionInternalEventArgs e)
+        {
+            try
+            {
+                if (e.BufferLen == 0)
+                {
+                    return;
+                }
+
+                if (e.BufferPtr == IntPtr.Zero)
+                {
+                    return;
+                }
+
+                // The array is reused while the length stays the same. Receivers that keep it will
+                // see later callbacks overwrite its contents.
+                if (nvUDwqJiwg == null || nvUDwqJiwg.Length != e.BufferLen)
+                {
+                    nvUDwqJiwg = new byte[e.BufferLen];
+                }
+
+                Marshal.Copy(e.BufferPtr, nvUDwqJiwg, 0, e.BufferLen);
+                jo1T09wopy?.Invoke(this, new MotionDetectionEventArgs(e.Similarity, nvUDwqJiwg));
+            }
+            catch
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,414 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using System.Threading;
+using System.Xml.Serialization;
+using Sentry;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.Shared;
+using VisioForge.Shared.Helpers;
+using VisioForge.Shared.MFP;
+using VisioForge.Shared.Serilog;
+using VisioForge.Shared.Serilog.Core.Pipeline;
+using VisioForge.Shared.Serilog.Events;
+using VisioForge.Shared.Serilog.Formatting.Display;
+using VisioForge.Shared.Serilog.Sinks.Observable;
+using VisioForge.Shared.SerilogAdds;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.MediaPlayer
+{
+    public partial class MediaPlayerCore : IDisposable, IMediaPlayerCore
+    {
+        #region Events / Delegates
+
+        public event EventHandler<MediaPlayerStopEventArgs> OnStop
+        {
+            add => LqBTRM7V6B += value;
+            remove => LqBTRM7V6B -= value;
+        }
+
+        public event EventHandler<NewFilePlaybackEventArgs> OnNewFilePlaybackStarted
+        {
+            add => tLjTrT1JJ4 += value;
+            remove => tLjTrT1JJ4 -= value;
+        }
+
+        public event EventHandler<MIDIInfoEventArgs> OnMIDIFileInfo
+        {
+            add => BuST1CUX7U += value;
+            remove => BuST1CUX7U -= value;
+        }
+
+        public int Video_Height => EKrDJbIb6J;
+
+        public int Video_Width => noTD2DcxYS;
+
+        public double Video_FrameRate => VaoDLApZgC;
+
+        [XmlIgnore]
+        public DSVideoRendererBase MainScreen => rg0DchXwYU;
+
+        public event EventHandler<MotionDetectionExEventArgs> OnMotionDetectionEx
+        {
+            add => dPPqESrgxr += value;
+            remove => dPPqESrgxr -= value;
+        }
+
+        public event EventHandler<BarcodeEventArgs> OnBarcodeDetected
+        {
+            add => lgnqfeb28S += value;
+            remove => lgnqfeb28S -= value;
+        }
+
+        #endregion
+
+        public MediaPlayerCore(System.Windows.Forms.Control hostControl)
+        {
+            LGpTAhTo2r = hostControl;
+
+            Init();
+
+            AddMainHandlers();
+        }
+
+        public MediaPlayerCore()
+        {
+            LGpTAhTo2r = null;
+
+            Init();
+        }
+
+        public MediaPlayerCore GetCore()
+        {
+            return this;
+        }
+
+        public void UpdateHost(System.Windows.Forms.Control hostControl)
+        {
+            RemoveHandlers();
+
+            LGpTAhTo2r = hostControl;
+
+            AddVideoHandlers();
+        }
+
+        [Localizable(false)]
+        public string Debug_Dir
+        {
+            get => zU3qz2gDIb;
+            set
+            {
+                // Skipping unchanged values avoids closing and reopening the log file on every
+                // assignment.
+                if (zU3qz2gDIb == value)
+                {
+                    return;
+                }
+
+                zU3qz2gDIb = value;
+
+                LoggerConfigure();
+            }
+        }
+
+        public bool Debug_Mode
+        {
+            get => ULnmYAP3wq;
+            set
+            {
+                if (ULnmYAP3wq == value)
+                {
+                    return;
+                }
+
+                ULnmYAP3wq = value;
+
+                LoggerConfigure();
+            }
+        }
+
+        public bool Debug_DisableMessageDialogs
+        {
+            get => V5nm3v60f5;
+            set => V5nm3v60f5 = value;
+        }
+
+        public bool Debug_Telemetry
+        {
+            get => uCtmK7vFKo;
+            set
+            {
+                if (uCtmK7vFKo == value)
+                {
+                    return;
+                }
+
+                uCtmK7vFKo = value;
+
+                LoggerConfigure();
+            }
+        }
+
+        /// <summary>
+        /// Errors are routed to one of three places: the host control's UI thread, the pSWq5gOg2I
+        /// control's UI thread, or the current thread. Every failure is swallowed, so error
+        /// reporting never throws back into the caller.
+        /// </summary>
+        private void OnErrorCall(object sender, ErrorsEventArgs errorsEventArgs)
+        {
+            ErrorHappen = true;
+
+            try
+            {
+                if (LGpTAhTo2r != null)
+                {
+                    if (LGpTAhTo2r.IsHandleCreated)
+                    {
+                        // Invoke is synchronous: the calling thread waits until the UI thread has
+                        // run the handler. Returning here skips the second routing block.
+                        LGpTAhTo2r.Invoke(new Action<ErrorsEventArgs>(VFErrorProviderOnOnErrorInvoker),
+                            new object[] {errorsEventArgs});
+                        return;
+                    }
+
+                    InvokeErrorHandler(this, errorsEventArgs);
+                }
+
+                // This is reached with no host, or with a host that has no window handle yet. If
+                // Invoke fails, the handler still runs on the current thread.
+                try
+                {
+                    if (pSWq5gOg2I != null && pSWq5gOg2I.IsHandleCreated)
+                    {
+                        pSWq5gOg2I.Invoke(new Action<ErrorsEventArgs>(VFErrorProviderOnOnErrorInvoker),
+                            new object[] {errorsEventArgs});
+                    }
+                    else
+                    {
+                        InvokeErrorHandler(this, errorsEventArgs);
+                    }
+                }
+                catch
+                {
+                    /* safe catch */
+                    InvokeErrorHandler(this, errorsEventArgs);
+                }
+            }
+            catch
+            {
+                /* safe catch */
+            }
+        }
+
+        private void VFErrorProviderOnOnErrorInvoker(ErrorsEventArgs errorsEventArgs)
+        {
+            InvokeErrorHandler(this, errorsEventArgs);
+        }
+
+        private void _loggerSink_OnErrorX(object sender, LogEvent e)
+        {
+            // A fixed en-US culture, ignoring user overrides, renders every message the same way
+            // whatever the thread culture.
+            var templateFormatter = new MessageTemplateTextFormatter(LoggerEventTemplate,
+                new CultureInfo("en-US", false));
+
+            var renderSpace = new StringWriter(new StringBuilder(1024));
+            templateFormatter.Format(e, renderSpace);
+
+            string msg = renderSpace.ToString();
+            renderSpace.Dispose();
+
+            var args = new ErrorsEventArgs(SerilogConverters.To(e.Level), msg);
+
+            OnErrorCall(this, args);
+        }
+
+        private void LoggerClose()
+        {
+            try
+            {
+                if (Logger == null)
+                {
+                    return;
+                }
+
+                // A silent logger is swapped in before the old one is disposed. Any concurrent log
+                // call then hits a harmless logger instead of one being torn down, and disposing
+                // flushes the buffered file sink.
+                if (Interlocked.Exchange(ref Logger, SilentLogger.Instance) is IDisposable disposable)
+                {
+                    disposable.Dispose();
+                }
+
+                Logger = null;
+            }
+            catch (Exception)
+            {
+                // ignored
+            }
+        }
+
+        private void LoggerConfigure()
+        {
+            try
+            {
+                // The previous logger is closed first so that its file is released before a new
+                // logger opens it.
+                LoggerClose();
+
+                // The worker is created and subscribed only once. Repeated reconfiguration
+                // therefore never adds duplicate OnErrorX handlers.
+                if (z2rmXfwL9c == null)
+                {
+                    z2rmXfwL9c = new SerilogObservableWorker();
+                    z2rmXfwL9c.OnErrorX += _loggerSink_OnErrorX;
+                }
+
+                if (Debug_Mode)
+                {
+                    string fileName = "media_player_log.txt";
+
+                    if (!string.IsNullOrEmpty(Debug_Dir))
+                    {
+                        fileName = Path.Combine(Debug_Dir, fileName);
+                    }
+
+                    // Each file is capped at 1048576 bytes (1024 × 1024). Writes are buffered and
+                    // flushed every 5 seconds, so up to 5 seconds of output may be unwritten until
+                    // the logger is closed.
+                    Logger = new LoggerConfiguration().MinimumLevel.Debug()
+                        .Enrich.FromLogContext()
+                        .WriteTo.Observers(events => events.Subscribe(z2rmXfwL9c))
+                        .WriteTo.File(fileName, LogEventLevel.Verbose, LoggerFileTemplate,
+                            fileSizeLimitBytes: 1048576, buffered: true, flushToDiskInterval: TimeSpan.FromSeconds(5),
+                            retainedFileCountLimit: 3)
+                        .WriteTo.Debug(outputTemplate: "[{Timestamp:HH:mm:ss} {Level:u3}] {Message:lj}{NewLine}{Exception}")
+                        .CreateLogger();
+                }
+                else
+                {
+                    // Outside debug mode only Error and above reach the observer, so lower-level
+                    // events never reach the error routing.
+                    Logger = new LoggerConfiguration().MinimumLevel.Error()
+                        .WriteTo.Observers(events => events.Subscribe(z2rmXfwL9c))
+                        .WriteTo.Debug(outputTemplate: "[{Timestamp:HH:mm:ss} {Level:u3}] {Message:lj}{NewLine}{Exception}")
+                        .CreateLogger();
+                }
+
+                gJOmlUXu2O = Logger;
+
+                if (uCtmK7vFKo && !IFxmdcuso2 && Debugger.IsAttached)
+                {
+                    SentrySdk.Init(ConfigureSentry);
+                    IFxmdcuso2 = true;
+                }
+            }
+            catch
+            {
+                // The error is reported directly, because the logger may not exist at this point.
+                InvokeErrorHandler(this, new ErrorsEventArgs(DebugLevel.Error, DateTime.Now,
+                    "Unable to init Serilog. Error reporting disabled.", "NLogConfigure", string.Empty, string.Empty));
+            }
+        }
+
+        private void InvokeErrorHandler(object sender, ErrorsEventArgs args)
+        {
+            if (Debugger.IsAttached)
+            {
+                // dev exception breaking
+
+                if (args.Message.Contains(@"VisioForge_MFP64.dll"))
+                {
+                    // Native DLL load errors with a debugger attached show only this box and
+                    // return, bypassing subscribers, the log dialog and Sentry.
+                    MessageBoxHelper.Show(LGpTAhTo2r,
+                        "VisioForge_MFP64.dll not found. Try to reinstall NuGet package or VisioForge standalone SDK.");
+                    return;
+                }
+
+                if (args.Message.Contains("VisioForge_MFP.dll"))
+                {
+                    MessageBoxHelper.Show(LGpTAhTo2r,
+                        "VisioForge_MFP.dll not found. Try to reinstall NuGet package or VisioForge standalone SDK.");
+                    return;
+                }
+            }
+
+            // Subscribers take precedence. The log dialog appears only when there are none,
+            // dialogs are not disabled and the code is not running in the designer.
+            if (bYRTmSJdS4 != null)
+            {
+                bYRTmSJdS4(this, args);
+            }
+            else if (!Debug_DisableMessageDialogs && !UIUtils.IsInDesignMode())
+            {
+                // One dialog is created lazily and then reused. It is owned by the host when the
+                // host has a handle.
+                if (GG6mutAZm3 == null)
+                {
+                    GG6mutAZm3 = new LogDialog();
+
+                    if (LGpTAhTo2r != null && LGpTAhTo2r.IsHandleCreated)
+                    {
+                        GG6mutAZm3.Show(LGpTAhTo2r);
+                    }
+                    else
+                    {
+                        GG6mutAZm3.Show();
+                    }
+                }
+
+                GG6mutAZm3.AddToLog(args);
+            }
+
+            if (!uCtmK7vFKo)
+            {
+                return;
+            }
+
+            InvokeSentryError(args);
+        }
+
+        private void InvokeSentryError(ErrorsEventArgs args)
+        {
+            // Only Error-level messages that are not the full-SDK notice are sent, and only after
+            // Sentry has been initialised.
+            if (args.Level != DebugLevel.Error)
+            {
+                return;
+            }
+
+            if (args.Message.Contains("To use FULL SDK"))
+            {
+                return;
+            }
+
+            if (!IFxmdcuso2)
+            {
+                return;
+            }
+
+            try
+            {
+                var eventX = new SentryEvent();
+
+                eventX.Message = SRDebug.GetSysMessageWithSentryFilter(args.ToString());
+                eventX.SetTag("version", args.AssemblyVersion);
+                eventX.SetTag("callsite", args.CallSite);
+                eventX.SetTag("datetime", args.Timestamp.ToShortTimeString());
+                eventX.SetTag("stacktrace", args.StackTrace);
+                eventX.SetTag("x64", (!MFP.X86).ToString(CultureInfo.InvariantCulture));
+
+                SentrySdk.CaptureEvent(eventX);
+            }
+            catch
+            {
+                //safe catch
+            }
+        }
+    }
+}

@@ -1,0 +1,171 @@
+using System;
+using System.Collections.Generic;
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.MediaFramework.MediaInfo;
+using VisioForge.Shared;
+using VisioForge.Shared.DirectShowLib;
+using VisioForge.Types;
+using VisioForge.Types.VideoEffects;
+
+namespace VisioForge.Controls.MediaPlayer
+{
+    public partial class MediaPlayerCore : IDisposable, IMediaPlayerCore
+    {
+        private void Init()
+        {
+            // Any exception is logged and swallowed, so the steps after the failing one are left
+            // unset.
+            try
+            {
+                UvaTvvoGVJ = false;
+                uCtmK7vFKo = true;
+                // This runs before the readers and the effects processor that take Logger.
+                LoggerConfigure();
+                Source_Mode = VFMediaPlayerSource.None;
+
+                if (CustomRedist.ConfigureLocalRedist(out string redistPath))
+                {
+                    GZVhZttni3KwWRA0krp(true);
+                    // The path is set only when a local redistributable was configured.
+                    CustomRedist_Path = redistPath;
+                }
+
+                MOcJdEtt1nYbZVT6ERN();
+                lmcDO7R2sq = new List<IntPtr>();
+                OxdqvSxWYK = new VisioForge.MediaFramework.DSP.AudioProcessor();
+                tsaqOjyQbf = new VisioForge.MediaFramework.DSP.AudioProcessor();
+                KNcqjApA2O = new VisioForge.MediaFramework.DSP.AudioProcessor();
+                kkxqPVpEkt = new VisioForge.MediaFramework.DSP.AudioProcessor();
+                Video_Renderer = new VideoRendererSettingsBase();
+                FCvDmvkWZq = new List<IVFVideoEffect>();
+                Info_UseLibMediaInfo = true;
+                NsNmyQkue3 = new List<FifMCXM0DFQawfVcZY.SSHERPaBH3XjVyN5a6>();
+                TMcq6AtrNI = new List<string>();
+                K0DqNyDxpZ = new List<string>();
+                KqIDQynKje = new List<Guid>();
+                Video_Stream_Index = 0;
+                vJ4m7oO1t5 = string.Empty;
+                Audio_OutputDevice = string.Empty;
+                // Each of these four-slot arrays is indexed 0 to 3.
+                LSkm81fxmd = new bool[4];
+                AYQmbO2LDW = new bool[4];
+                HK6mEsOsTn = new int[4];
+                Pghm6xJhCM = new VFAudioEnhancerGains[4];
+                kYrmNfQ010 = new VFAudioEnhancerGains[4];
+                wfsDstbq9Y = new VFMediaInfoReader();
+                hW0DIi51cH = new VisioForge.MediaFramework.MediaInfo.VFDVDInfoReader(Logger);
+                pSWq5gOg2I = new VFEventWorker();
+                yf6LgZtdYmwDvrkTYKx(pSWq5gOg2I, true);
+                // The handle is created while the control is still visible and hidden only
+                // afterwards, because Windows Forms' CreateControl skips controls whose Visible is
+                // false.
+                pSWq5gOg2I.CreateControl();
+                pSWq5gOg2I.Visible = false;
+                pSWq5gOg2I.SaveHandle();
+                JVMq1JVmhR = SharedResources.TVMatrix();
+                Selection_Active = false;
+                Status = VFMediaPlayerStatus.Closed;
+                rHQD4NIwYa = new VisioForge.MediaFramework.DXVideoEffects.DXVideoEffectsProcessor11(Logger);
+                lsUTWcBj5W = 0;
+                Tb8Ti79OSk = 700;
+                Kg5TtW6jbA = 0;
+                Am8TFEWSjB = 700;
+                Q8RTbLCLFf = 0;
+                YQgT55tR9G = 700;
+                EEnT6M6ymk = 0;
+                H73T8yUcLp = 700;
+                IArTEqsvZp = 0;
+                KQwTNGd3aZ = 700;
+                ItLTzj4eWt = 0;
+                zUBTfOgx7Z = 700;
+                yjJD37sjKE = 0;
+                AlFDYdkgmA = 700;
+                LxFDdl0aKP = 0;
+                sE1DKxnoFF = 700;
+                B9qD1Je5lG = IntPtr.Zero;
+                aSFq8HJUAP = string.Empty;
+                iFJqbAuSfH = 0;
+                Source_Stream_AudioPresent = true;
+                Source_Stream_VideoPresent = true;
+                rpWTp8d5Z6 = new List<string>();
+                OonDUVtiUZ = new List<VFOSDLayer>();
+                F5DTSbOULL = new List<string>();
+                uAFD6b5e1i = new List<string>();
+                hI9qWeHVkq = new List<DSVideoRendererBase>();
+                z7VqtMnZLI = new List<string>();
+                IRvToMYWey = new List<MultipleVideoStreamsMap>();
+                // Below Windows 10, the Enhanced Video Renderer is chosen only when the major
+                // version is at least 6 and the minor at least 1 (6.1 qualifies). Version 6.0
+                // falls back to VMR9.
+                if (Environment.OSVersion.Version.Major < 10)
+                {
+                    if (Environment.OSVersion.Version.Major >= 6 && Environment.OSVersion.Version.Minor >= 1)
+                    {
+                        YV2mU2NMLe.VideoRendererInternal = VFVideoRendererInternal.EnhancedVideoRenderer;
+                    }
+                    else
+                    {
+                        YV2mU2NMLe.VideoRendererInternal = VFVideoRendererInternal.VideoMixingRenderer9;
+                    }
+                }
+                else
+                {
+                    YV2mU2NMLe.VideoRendererInternal = VFVideoRendererInternal.EnhancedVideoRenderer;
+                }
+
+                VJeqTTr5yg = 1;
+
+                c2aD8fnvwm = DsDevice.GetDevicesOfCat(FilterCategory.AudioRendererCategory, true);
+
+                foreach (DsDevice renderer in c2aD8fnvwm)
+                {
+                    rpWTp8d5Z6.Add(renderer.Name);
+                }
+
+                // Names are sorted after enumeration, so list positions need not match the order
+                // of the device array.
+                rpWTp8d5Z6.Sort();
+
+                zJgKGvtrHjKKfgX3hnF(uAFD6b5e1i);
+
+                DsDevice[] dsDevice = DsDevice.GetDevicesOfCat(FilterCategory.LegacyAmFilterCategory, true);
+
+                foreach (DsDevice device in dsDevice)
+                {
+                    // Ordinal match anywhere in the name drops unnamed filters from the list only.
+                    // The merit manager still receives the full array.
+                    if (device.Name.IndexOf("[no name]", StringComparison.Ordinal) == -1)
+                    {
+                        uAFD6b5e1i.Add(device.Name);
+                    }
+                }
+
+                // The sort mixes these entries with those added earlier, so order is alphabetical,
+                // not by source.
+                uAFD6b5e1i.Sort();
+
+                K0DqNyDxpZ.Add("WebM Color Conversion Filter");
+                K0DqNyDxpZ.Add("Microsoft DTV-DVD Video Decoder");
+
+                HKEqYu63I9 = new VFMeritManager(dsDevice);
+                hJOhGytyYPm8YxFHN5u();
+            }
+            catch (Exception ex)
+            {
+                // Logger may be null if LoggerConfigure itself threw.
+                Logger?.Error(ex.Message, ex);
+            }
+        }
+
+        /// <summary>
+        /// Disposes object.
+        /// </summary>
+        public void Dispose()
+        {
+            TBjA9etXlWhY14olXhk(this, true);
+            // Disposal is already done here, so the finalizer is skipped.
+            GC.SuppressFinalize(this);
+        }
+    }
+}

@@ -1,0 +1,382 @@
+using System;
+using VisioForge.Shared.DirectShowLib;
+using System.IO;
+using VisioForge.Shared.Helpers;
+using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.MediaPlayer
+{
+    public partial class MediaPlayerCore
+    {
+        private void StartGraph()
+        {
+            // run the graph
+            int hr = jZ1DA1R7FD.Run();
+
+            try
+            {
+                // Only a negative HRESULT counts as failure here, so a positive code such as
+                // S_FALSE goes on as if Run succeeded.
+                if (hr < 0)
+                {
+                    if (Debug_Mode)
+                    {
+                        FilterGraphTools.SaveGraphFile(cnIDkQ5QQQ, Path.Combine(Debug_Dir, "play_run_false.grf"));
+                        FilterGraphTools.SaveGraphAsText(cnIDkQ5QQQ, Path.Combine(Debug_Dir, "play_run_false.txt"), Logger);
+                    }
+
+                    FilterState state;
+                    // After a failed Run, GetState blocks for up to 10000 ms (10 s) while the
+                    // graph state settles. Its result is not used.
+                    jZ1DA1R7FD.GetState(10000, out state);
+                }
+            }
+            catch (Exception ex)
+            {
+                // Errors from the failure diagnostics are logged at Debug level only, so the
+                // renderer update below still runs.
+                Logger?.Debug(ex.Message, ex);
+            }
+
+            // update video renderer
+            if (NZnDCcZ4Tr && rg0DchXwYU != null)
+            {
+                // This runs whether or not Run succeeded.
+                rg0DchXwYU.Update(cnIDkQ5QQQ);
+            }
+
+            if (Debug_Mode)
+            {
+                FilterGraphTools.SaveGraphFile(cnIDkQ5QQQ, Path.Combine(Debug_Dir, "play_last.grf"));
+                FilterGraphTools.SaveGraphAsText(cnIDkQ5QQQ, Path.Combine(Debug_Dir, "play_last.txt"), Logger);
+            }
+        }
+
+        private void MultipleVideoStreamsUpdateRendering()
+        {
+            for (int i = 0; i < IRvToMYWey.Count; i++)
+            {
+                this.IRvToMYWey[i].Screen.Update(cnIDkQ5QQQ);
+            }
+        }
+
+        private void MultipleVideoStreamsCreateMapping()
+        {
+            if (IRvToMYWey.Count == 0)
+            {
+                return;
+            }
+
+            if (Video_Renderer == null)
+            {
+                Logger?.Error($"{nameof(Video_Renderer)} is null, please fill it first.");
+
+                return;
+            }
+
+            for (int i = 0; i < IRvToMYWey.Count; i++)
+            {
+                IPin inputPin;
+                // The index is offset by one so the first video output pin stays with the main
+                // renderer. Stream i takes pin i + 1, so stream 0 takes pin 1.
+                FilterHelper.GetFilterVideoOutputPin(S6AqeU3ncv, out inputPin, i + 1);
+
+                if (inputPin == null)
+                {
+                    // Only this stream is skipped. Its Screen keeps its earlier value, and the
+                    // other streams still connect.
+                    Logger?.Error($"Unable to get mapped pin {i}");
+
+                    continue;
+                }
+
+                // The frame rate is discarded. Only the size feeds the renderer.
+                PinHelper.GetPinVideoInfo(inputPin, out int newWidth, out int newHeight, out double _);
+
+                // Each extra renderer uses the same renderer type as the main screen.
+                IRvToMYWey[i].Screen = VisioForge.MediaFramework.Classes.DSVideoRendererBase.CreateRenderer(Logger, Video_Renderer.VideoRendererInternal, LGpTAhTo2r);
+                IRvToMYWey[i].Screen.ScreenHandle = IRvToMYWey[i].ScreenHandle;
+                IRvToMYWey[i].Screen.Stretch = Video_Renderer.StretchMode;
+                IRvToMYWey[i].Screen.VideoInWidth = newWidth;
+                IRvToMYWey[i].Screen.VideoInHeight = newHeight;
+                IRvToMYWey[i].Screen.Width = IRvToMYWey[i].ScreenWidth;
+                IRvToMYWey[i].Screen.Height = IRvToMYWey[i].ScreenHeight;
+                // Init runs before GetInPin, so the input pin is fetched only after the renderer
+                // is set up in the graph.
+                IRvToMYWey[i].Screen.Init(cnIDkQ5QQQ, 0);
+
+                IPin outputPin;
+                IRvToMYWey[i].Screen.GetInPin(1, out outputPin);
+
+                // Any nonzero HRESULT, including positive codes, is logged as a failure. The loop
+                // still continues.
+                if (cnIDkQ5QQQ.Connect(inputPin, outputPin) != 0)
+                {
+                    Logger?.Error($"Unable to connect mapped pins {i}");
+                }
+            }
+        }
+
+        /// <summary>
+        /// A width or height of 0 or less falls back to the control size, or to 0 when there is no
+        /// control.
+        /// </summary>
+        private void MainScreenFillParameters(int newWidth, int newHeight)
+        {
+            if (Video_Renderer == null)
+            {
+                Logger?.Error($"{nameof(Video_Renderer)} is null, please fill it first.");
+
+                return;
+            }
+
+            rg0DchXwYU.FlipHorizontal = Video_Renderer.Flip_Horizontal;
+            rg0DchXwYU.FlipVertical = Video_Renderer.FlipVertical;
+
+            // Zoom_Ratio is set here only for EVR. ZoomRatio below is set for every renderer type.
+            if (rg0DchXwYU is DSVideoRendererEVR evr)
+            {
+                evr.Zoom_Ratio = Video_Renderer.Zoom_Ratio;
+            }
+
+            rg0DchXwYU.Aspect_Ratio_Override = Video_Renderer.Aspect_Ratio_Override;
+            rg0DchXwYU.Aspect_Ratio_X = Video_Renderer.Aspect_Ratio_X;
+            rg0DchXwYU.Aspect_Ratio_Y = Video_Renderer.Aspect_Ratio_Y;
+            rg0DchXwYU.RotationAngle = Video_Renderer.RotationAngle;
+            rg0DchXwYU.BackgroundColor = Video_Renderer.BackgroundColor;
+
+            if (LGpTAhTo2r != null)
+            {
+                if (newWidth > 0 && newHeight > 0)
+                {
+                    rg0DchXwYU.Height = newHeight;
+                    rg0DchXwYU.Width = newWidth;
+                }
+                else
+                {
+                    rg0DchXwYU.Height = LGpTAhTo2r.Height;
+                    rg0DchXwYU.Width = LGpTAhTo2r.Width;
+                }
+
+                // Handle is read only when it already exists, because reading Control.Handle
+                // creates it on the calling thread. Invoke reads it on the thread that owns the
+                // control.
+                if (LGpTAhTo2r.IsHandleCreated)
+                {
+                    if (LGpTAhTo2r.InvokeRequired)
+                    {
+                        LGpTAhTo2r.Invoke(new Action(() =>
+                        {
+                            rg0DchXwYU.ScreenHandle = LGpTAhTo2r.Handle;
+                        }));
+                    }
+                    else
+                    {
+                        rg0DchXwYU.ScreenHandle = LGpTAhTo2r.Handle;
+                    }
+                }
+                else
+                {
+                    rg0DchXwYU.ScreenHandle = IntPtr.Zero;
+
+                    // The missing handle is not logged for the DirectX renderer.
+                    if (Video_Renderer.VideoRendererInternal != VFVideoRendererInternal.DirectX)
+                    {
+                        Logger?.Error("Unable to allocate window handle.");
+                    }
+                }
+
+                LGpTAhTo2r.Invalidate();
+            }
+            else
+            {
+                if (newWidth > 0 && newHeight > 0)
+                {
+                    rg0DchXwYU.Height = newHeight;
+                    rg0DchXwYU.Width = newWidth;
+                }
+                else
+                {
+                    rg0DchXwYU.Height = 0;
+                    rg0DchXwYU.Width = 0;
+                }
+
+                // Without a control, the renderer draws to B9qD1Je5lG.
+                rg0DchXwYU.ScreenHandle = B9qD1Je5lG;
+            }
+
+            rg0DchXwYU.Stretch = Video_Renderer.StretchMode;
+            rg0DchXwYU.ZoomRatio = Video_Renderer.Zoom_Ratio;
+            rg0DchXwYU.ZoomShiftX = Video_Renderer.Zoom_ShiftX;
+            rg0DchXwYU.ZoomShiftY = Video_Renderer.Zoom_ShiftY;
+
+            if (rg0DchXwYU is DSVideoRendererVMR9 vmr9 && vmr9 != null)
+            {
+                vmr9.DeinterlaceVMR9Mode = Video_Renderer.Deinterlace_VMR9_Mode;
+                vmr9.DeinterlaceVMR9UseDefault = Video_Renderer.Deinterlace_VMR9_UseDefault;
+            }
+        }
+
+        private void AddNetworkStreamingNDI()
+        {
+            IBaseFilter ndiOut = null;
+            AVEDr4apI5 = new DSNDISender(Logger, NDI_Output.Name);
+            if (AVEDr4apI5.Init(cnIDkQ5QQQ))
+            {
+                // Audio goes to NDI only when rYBqCoBAxV is set.
+                if (rYBqCoBAxV != null)
+                {
+                    AVEDr4apI5.ConnectAudioInStart(cnIDkQ5QQQ, null);
+
+                    BsTq3aPO2Q = AVEDr4apI5.GetAudioFilter();
+                }
+
+                AVEDr4apI5.ConnectVideoInStart(cnIDkQ5QQQ, null);
+
+                ndiOut = (IBaseFilter)AVEDr4apI5.GetVideoFilter();
+
+                // A zero result alone is not taken as success. The NDI video filter's input must
+                // also be connected.
+                int renderVideoResult = syIT42bEUC.RenderStream(null, MediaType.Video, bjCqUsMCw2, null, ndiOut);
+
+                bool ndiOutAdded = FilterHelper.IsFilterConnected(ndiOut, false);
+                if ((renderVideoResult == 0) && ndiOutAdded)
+                {
+                    AVEDr4apI5.ConnectVideoInFinish(cnIDkQ5QQQ);
+                }
+                else
+                {
+                    // try Stream
+                    int renderStreamResult = syIT42bEUC.RenderStream(null, MediaType.Stream, bjCqUsMCw2, null, ndiOut);
+                    ndiOutAdded = FilterHelper.IsFilterConnected(ndiOut, false);
+
+                    if ((renderStreamResult == 0) && ndiOutAdded)
+                    {
+                        AVEDr4apI5.ConnectVideoInFinish(cnIDkQ5QQQ);
+                    }
+                    else
+                    {
+                        if (this.syIT42bEUC.RenderStream(null, null, bjCqUsMCw2, null, ndiOut) == 0)
+                        {
+                            AVEDr4apI5.ConnectVideoInFinish(cnIDkQ5QQQ);
+                        }
+                        else
+                        {
+                            Logger?.Error("Unable to connect NDI video sample grabber.");
+                        }
+                    }
+                }
+            }
+        }
+
+        private void AddVirtualCameraOutput()
+        {
+            this.FPfDRcqVB7 = new DSVirtualCameraSink(this.Logger)
+            {
+                AudioEnabled = (KqyqiWAe9D > 0) || (this.rYBqCoBAxV != null),
+                LicenseKey = this.Virtual_Camera_Output_LicenseKey
+            };
+
+            // If Init fails, FPfDRcqVB7 stays assigned but nothing is connected.
+            if (!this.FPfDRcqVB7.Init(this.cnIDkQ5QQQ))
+            {
+                return;
+            }
+
+            if (FPfDRcqVB7.AudioEnabled)
+            {
+                this.BsTq3aPO2Q = FPfDRcqVB7.GetAudioFilter();
+            }
+
+            var ndiOut = (IBaseFilter)this.FPfDRcqVB7.GetVideoFilter();
+
+            int renderVideoResult = this.syIT42bEUC.RenderStream(null, MediaType.Video, bjCqUsMCw2, null, ndiOut);
+
+            bool ndiOutAdded = FilterHelper.IsFilterConnected(ndiOut, false);
+
+            if ((renderVideoResult == 0) && ndiOutAdded)
+            {
+                return;
+            }
+
+            // try Stream
+            int renderStreamResult = this.syIT42bEUC.RenderStream(null, MediaType.Stream, bjCqUsMCw2, null, ndiOut);
+            ndiOutAdded = FilterHelper.IsFilterConnected(ndiOut, false);
+
+            if ((renderStreamResult == 0) && ndiOutAdded)
+            {
+                return;
+            }
+
+            // This is the last fallback, with no media type. Its result is not checked and nothing
+            // is logged.
+            this.syIT42bEUC.RenderStream(null, null, bjCqUsMCw2, null, ndiOut);
+        }
+
+        private void AddVideoRenderer()
+        {
+            try
+            {
+                // The previous renderer is disposed so that repeated calls do not leave two
+                // renderers alive.
+                if (rg0DchXwYU != null)
+                {
+                    rg0DchXwYU.Dispose();
+                    rg0DchXwYU = null;
+                }
+
+                rg0DchXwYU = VisioForge.MediaFramework.Classes.DSVideoRendererBase.CreateRenderer(this.Logger, YV2mU2NMLe.VideoRendererInternal, LGpTAhTo2r);
+
+                rg0DchXwYU.UseOSD = OSD_Enabled;
+
+                // listen for this events
+                AddVideoHandlers();
+
+                // Passing 0, 0 sizes the renderer from the control. The input size is set after
+                // this so it is not overwritten.
+                MainScreenFillParameters(0, 0);
+
+                rg0DchXwYU.VideoInWidth = this.noTD2DcxYS;
+                rg0DchXwYU.VideoInHeight = this.EKrDJbIb6J;
+
+                rg0DchXwYU.Init(cnIDkQ5QQQ, NsNmyQkue3.Count + 2);
+            }
+            catch (Exception ex)
+            {
+                Logger?.Error(CatchException.Unable_to_add_video_renderer + ". " + ex.Message, ex);
+            }
+        }
+
+        private void SetSplitter()
+        {
+            try
+            {
+                // The splitter is looked up once and kept for later calls.
+                if (OAfq2qf1S4 == null)
+                {
+                    DSHelper.FindSplitter(cnIDkQ5QQQ, out var splitter, Logger);
+
+                    // When the source filter is itself the splitter, that instance is reused
+                    // instead of being looked up by name.
+                    if (FilterHelper.GetName(S6AqeU3ncv) == splitter)
+                    {
+                        OAfq2qf1S4 = S6AqeU3ncv;
+                    }
+                    else
+                    {
+                        cnIDkQ5QQQ.FindFilterByName(splitter, out var tmp);
+
+                        OAfq2qf1S4 = tmp;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                // A failed lookup is logged at Debug level, and OAfq2qf1S4 stays null.
+                Logger?.Debug(ex.Message, ex);
+            }
+        }
+    }
+}

@@ -1,0 +1,367 @@
+namespace VisioForge.Controls.MediaPlayer
+{
+    using System;
+    using System.Linq;
+    using System.Runtime.InteropServices;
+    using System.Threading;
+
+    using VisioForge.MediaFramework.Interfaces;
+    using VisioForge.Shared;
+    using VisioForge.Shared.DirectShowLib;
+    using VisioForge.Shared.Helpers;
+    using VisioForge.Shared.Serilog;
+    using VisioForge.Types;
+
+    using DSBaseFilter = VisioForge.Shared.Classes.DSBaseFilter;
+    using DSFilterInitInfo = VisioForge.Shared.Classes.DSFilterInitInfo;
+    using DSFilterInitInfoConsts = VisioForge.Shared.Classes.DSFilterInitInfoConsts;
+    using DSSimpleBaseFilter = VisioForge.Shared.Classes.DSSimpleBaseFilter;
+    using FilterGraphTools = VisioForge.Shared.Classes.FilterGraphTools;
+    using MFP = VisioForge.Shared.MFP.MFP;
+
+    /// <summary>
+    /// Represents the media player core.
+    /// </summary>
+    public partial class MediaPlayerCore : IDisposable, IMediaPlayerCore
+    {
+        /// <summary>
+        /// Opens the encrypted file with a generic async file reader and connects it to a
+        /// decryptor, trying v8 before v9. Returns true once a decryptor is in the graph, with its
+        /// audio pins counted in KqyqiWAe9D.
+        /// </summary>
+        private bool AddFileSourceEncryptedDS()
+        {
+            S6AqeU3ncv = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, new DSFilterInitInfo(new Guid("E436EBB5-524F-11CE-9F53-0020AF0BA770"), "File source (async.)"), null);
+
+            int hr = (S6AqeU3ncv as IFileSourceFilter).Load(vJ4m7oO1t5, null);
+
+            if (hr != 0)
+            {
+                Logger?.Error("Unable to open encrypted file: " + vJ4m7oO1t5);
+                return false;
+            }
+
+            // Cleared so that a decryptor left from an earlier call cannot skip the v9 attempt or
+            // the null check further down.
+            bjCqUsMCw2 = null;
+
+            if (wQJTqtFD3n != null)
+            {
+                // Reported before the key check, so subscribers see the source even when the
+                // method fails afterwards.
+                wQJTqtFD3n(this, new FilterEventArgs("SRC", S6AqeU3ncv, Guid.Empty));
+            }
+
+            if (Encryption_Key == null)
+            {
+                Logger?.Error("Encryption key is null!");
+                return false;
+            }
+
+            // Decryptor v8
+            if (FilterGraphTools.IsThisComObjectInstalled(DSFilterInitInfoConsts.VFVideoDecryptor8.CLSID))
+            {
+                bjCqUsMCw2 = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, DSFilterInitInfoConsts.VFVideoDecryptor8, null);
+
+                // try to apply encoding key (for encrypted files)
+                if (bjCqUsMCw2 is IVFCryptoConfig cryptoConfig8)
+                {
+                    // The key is applied before connecting, so it is in place when the connection
+                    // is made.
+                    ApplyCryptoConfig(cryptoConfig8);
+                }
+
+                hr = DSHelper.ConnectFilters(S6AqeU3ncv, bjCqUsMCw2, cnIDkQ5QQQ);
+                // A direct pin connection is tried first, and RenderStream is the fallback.
+                if (hr != 0)
+                {
+                    hr = syIT42bEUC.RenderStream(null, null, S6AqeU3ncv, null, bjCqUsMCw2);
+                }
+
+                if (hr != 0)
+                {
+                    Logger?.Debug("Source filter NOT connected to decryptor 8 filter, trying v9.");
+
+                    // The v8 filter is removed, released and nulled so that the v9 block below
+                    // runs.
+                    MFP.DSRemoveFilter(cnIDkQ5QQQ, bjCqUsMCw2);
+                    Marshal.ReleaseComObject(bjCqUsMCw2);
+                    bjCqUsMCw2 = null;
+                }
+                else
+                {
+                    Logger?.Debug("Source filter connected to decryptor 8 filter.");
+                }
+            }
+
+            // Decryptor v9
+            if (bjCqUsMCw2 == null && FilterGraphTools.IsThisComObjectInstalled(DSFilterInitInfoConsts.VFVideoDecryptor9.CLSID))
+            {
+                bjCqUsMCw2 = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, DSFilterInitInfoConsts.VFVideoDecryptor9, null);
+
+                // try to apply encoding key (for encrypted files)
+                if (bjCqUsMCw2 is IVFCryptoConfig cryptoConfig9)
+                {
+                    ApplyCryptoConfig(cryptoConfig9);
+                }
+
+                hr = syIT42bEUC.RenderStream(null, null, S6AqeU3ncv, null, bjCqUsMCw2);
+                if (hr != 0)
+                {
+                    Logger?.Debug("Source filter NOT connected to decryptor 9 filter");
+                }
+            }
+
+            // Null here means v8 was missing or failed to connect, and v9 is not installed.
+            if (bjCqUsMCw2 == null)
+            {
+                Logger?.Error("Unable to create corresponding decryptor v8/v9 for source file. Enable logging to know more.");
+                return false;
+            }
+
+            // Find audio pin
+            VFPinList SourcePins = new VFPinList(bjCqUsMCw2); // out_pin
+            // Reset so that counts from an earlier open do not add up.
+            KqyqiWAe9D = 0;
+            int PinIndex = 0;
+            while (PinIndex < SourcePins.Count())
+            {
+                if (PinHelper.PinHaveThisType(SourcePins.ElementAt(PinIndex), MediaType.Audio, Logger))
+                {
+                    KqyqiWAe9D++;
+                }
+
+                PinIndex++;
+            }
+
+            SourcePins.Dispose();
+            SourcePins = null;
+
+            rYBqCoBAxV = bjCqUsMCw2;
+
+            return true;
+        }
+
+        /// <summary>
+        /// Adds the FFmpeg source, loads the file into it and sets bjCqUsMCw2 and rYBqCoBAxV to
+        /// that source filter itself.
+        /// </summary>
+        private bool AddFileSourceFFMPEG()
+        {
+            int hr = 0;
+            IntPtr p;
+
+            S6AqeU3ncv = FilterGraphTools.AddFilterFromClsidOrFile(Logger, cnIDkQ5QQQ, DSFilterInitInfoConsts.VFFFMPEGSource, out p, "FFMPEG Source (" + vJ4m7oO1t5 + ")");
+
+            // p is stored before the null check, so it is kept even when adding the filter fails.
+            lmcDO7R2sq.Add(p);
+
+            if (wQJTqtFD3n != null)
+            {
+                // Raised before the null check, so handlers can receive a null filter.
+                wQJTqtFD3n(this, new FilterEventArgs("FFMPEG Source", S6AqeU3ncv, DSFilterInitInfoConsts.VFFFMPEGSource.CLSID));
+            }
+
+            if (S6AqeU3ncv == null)
+            {
+                Logger?.Error("Unable to add FFMPEG source filter.");
+                return false;
+            }
+
+            IVFRegisterInt registerInt = S6AqeU3ncv as IVFRegisterInt;
+            if (registerInt == null)
+            {
+                return false;
+            }
+
+            registerInt.SetRegistered();
+            registerInt = null;
+
+            // Query the source filter for the IFileSourceFilter interface.
+            IFileSourceFilter fileSourceFilter = S6AqeU3ncv as IFileSourceFilter;
+
+            // A filter without IFileSourceFilter skips loading and the method still goes on.
+            if (fileSourceFilter != null)
+            {
+                try
+                {
+                    hr = fileSourceFilter.Load(vJ4m7oO1t5, null);
+                    // Any nonzero result fails here, including positive success codes; the custom
+                    // and VLC paths below fail only on negative results.
+                    if (hr != 0)
+                    {
+                        Logger?.Error("Unable to load source file or stream: " + vJ4m7oO1t5);
+
+                        Marshal.ReleaseComObject(S6AqeU3ncv);
+                        S6AqeU3ncv = null;
+
+                        return false;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Logger?.Debug(ex.Message, ex);
+                }
+            }
+
+            bjCqUsMCw2 = S6AqeU3ncv;
+            rYBqCoBAxV = S6AqeU3ncv;
+            // Null when the filter does not implement IAMStreamSelect.
+            UKJqLx0jl8 = S6AqeU3ncv as IAMStreamSelect;
+
+            Thread.Sleep(200);
+
+            return true;
+        }
+
+        /// <summary>
+        /// Adds the filter whose CLSID is in Source_Custom_CLSID and loads the file into it; the
+        /// filter must implement IFileSourceFilter.
+        /// </summary>
+        private bool AddCustomSource()
+        {
+            // Only null or empty is rejected here; a malformed string makes the Guid constructor
+            // throw FormatException.
+            if (string.IsNullOrEmpty(Source_Custom_CLSID))
+            {
+                Logger?.Error("CustomSource mode specified but source filter CLSID not set.");
+                return false;
+            }
+
+            S6AqeU3ncv = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, new DSFilterInitInfo(new Guid(Source_Custom_CLSID), "Custom Source Filter - " + Source_Custom_CLSID), null);
+
+            if (S6AqeU3ncv == null)
+            {
+                Logger?.Error("Unable to add Custom Source Filter - " + Source_Custom_CLSID);
+                return false;
+            }
+
+            int hr = 0;
+
+            if (S6AqeU3ncv is IFileSourceFilter fileSourceFilter)
+            {
+                try
+                {
+                    hr = fileSourceFilter.Load(vJ4m7oO1t5, null);
+                    if (hr < 0)
+                    {
+                        Logger?.Error("Unable to open source file");
+                        return false;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Logger?.Debug(ex.Message, ex);
+                }
+            }
+            else
+            {
+                Logger?.Error("Custom Source Filter do not support IFileSourceFilter interface.");
+                return false;
+            }
+
+            bjCqUsMCw2 = S6AqeU3ncv;
+            rYBqCoBAxV = S6AqeU3ncv;
+
+            return true;
+        }
+
+        /// <summary>
+        /// Adds the VLC source and loads the file, then puts a YUV-to-RGB converter after its video
+        /// pin when one exists.
+        /// </summary>
+        private bool AddFileSourceVLC()
+        {
+            IntPtr p;
+
+            S6AqeU3ncv = FilterGraphTools.AddFilterFromClsidOrFile(Logger, cnIDkQ5QQQ, DSFilterInitInfoConsts.VFVLCSource, out p, "VLC Source (" + vJ4m7oO1t5 + ")");
+
+            lmcDO7R2sq.Add(p);
+
+            if (wQJTqtFD3n != null)
+            {
+                // As with FFmpeg, raised before the null check.
+                wQJTqtFD3n(this, new FilterEventArgs("VLC Source", S6AqeU3ncv, DSFilterInitInfoConsts.VFVLCSource.CLSID));
+            }
+
+            if (S6AqeU3ncv == null)
+            {
+                string message = "Unable to add VLC source filter. Please install VLC x86 (" + RedistLinks.VLCX86 + ") or x64 (" + RedistLinks.VLCX64 + ") redist, depending from your app target architecture.";
+                Logger?.Error(message);
+
+                OnVLCSourceMissing();
+
+                return false;
+            }
+
+            if (S6AqeU3ncv is IVFRegisterInt registerInt)
+            {
+                registerInt.SetRegistered();
+            }
+
+            // Query the source filter for the IFileSourceFilter interface.
+            IFileSourceFilter fileSourceFilter = S6AqeU3ncv as IFileSourceFilter;
+            if (fileSourceFilter == null)
+            {
+                return false;
+            }
+
+            try
+            {
+                if (fileSourceFilter.Load(vJ4m7oO1t5, null) < 0)
+                {
+                    Logger?.Error("Unable to open source file");
+                    return false;
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger?.Debug(ex.Message, ex);
+            }
+
+            bjCqUsMCw2 = S6AqeU3ncv;
+            rYBqCoBAxV = S6AqeU3ncv;
+
+            IPin pVideoPin = FindPinByMediaType(S6AqeU3ncv, PinDirection.Output, MediaType.Video, Logger);
+
+            if (pVideoPin != null)
+            {
+                // Set whenever a video pin exists, even if the converter below fails to connect.
+                NZnDCcZ4Tr = true;
+
+                SdNqJYA4tJ = new DSBaseFilter(Logger);
+                // Subscribed before InitCLSID so that the converter's own addition is reported
+                // too.
+                SdNqJYA4tJ.OnFilterAdded += wQJTqtFD3n;
+                bool result = SdNqJYA4tJ.InitCLSID(cnIDkQ5QQQ, DSFilterInitInfoConsts.VFYUV2RGB);
+                if (result && SdNqJYA4tJ.ConnectIn(cnIDkQ5QQQ, pVideoPin, false, false, null) == 0)
+                {
+                    // bjCqUsMCw2 moves to the converter only when both init and connection
+                    // succeed; otherwise it stays the source filter.
+                    bjCqUsMCw2 = SdNqJYA4tJ.Filter;
+                }
+
+                // The pin is released in both outcomes.
+                Marshal.ReleaseComObject(pVideoPin);
+                pVideoPin = null;
+            }
+
+            IPin pAudioPin = FindPinByMediaType(S6AqeU3ncv, PinDirection.Output, MediaType.Audio, Logger);
+
+            if (pAudioPin != null)
+            {
+                xmmTBr7Poh = true;
+
+                Marshal.ReleaseComObject(pAudioPin);
+                pAudioPin = null;
+            }
+
+            if (!NZnDCcZ4Tr && !xmmTBr7Poh)
+            {
+                Logger?.Error("Unable to open source file (2)");
+            }
+
+            return true;
+        }
+    }
+}

@@ -1,0 +1,442 @@
+using System;
+using System.Linq;
+using System.Runtime.InteropServices;
+
+using DirectShowLib;
+
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.Tools;
+using VisioForge.Tools.MediaInfo;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.MediaPlayer
+{
+    /// <summary>
+    /// Media (audio/video) player.
+    /// </summary>
+    public sealed partial class MediaPlayerSlave : IDisposable
+    {
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private bool OpenFileSource()
+        {
+            int num = 0;
+            IPin pPin;
+
+            IFileSourceFilter ppFileSourceFilter;
+
+            IntPtr ZeroStringMediaType;
+
+            // Stream selection takes precedence over Source_Mode. A nonzero Video_Stream_Index or
+            // any entry in KSp5oUeJQ3 sends every source mode through this branch.
+            if (Video_Stream_Index > 0 || KSp5oUeJQ3.Count > 0)
+            {
+                // video stream selection
+
+                SoxpCUB1B1.AddSourceFilter(dYGVwJwjPH, "SRC", out SdYVA6Pk3e);
+
+                // The output pin is chosen by Video_Stream_Index, so index 0 still works here when
+                // KSp5oUeJQ3 triggered the branch.
+                VisioForge.MediaFramework.Classes.DSHelper.GetFilterVideoOutputPin(SdYVA6Pk3e, out pPin, Video_Stream_Index);
+
+                HcLV1pUPIH = VisioForge.MediaFramework.Classes.FilterGraphTools.AddFilterByName(SoxpCUB1B1, FilterCategory.LegacyAmFilterCategory, "Color Space Converter");
+
+                IPin pInPin;
+                DSHelper.GetPin(HcLV1pUPIH, PinDirection.Input, 1, out pInPin);
+
+                // Any nonzero HRESULT from Connect aborts the open, not only negative ones.
+                num = SoxpCUB1B1.Connect(pPin, pInPin);
+                if (num != 0)
+                {
+                    wqnV83rjyv.Error("Unable to connect color cpace converter to source filter (video stream selection mode)" + num);
+                    return false;
+                }
+
+                // The converter, not the source filter, becomes MkDVkmTWoW, so later stages attach
+                // after it.
+                MkDVkmTWoW = HcLV1pUPIH;
+                ConnectMultipleVideoStreams();
+            }
+            else if (Source_Mode == VisioForge.Types.VFMediaPlayerSource.File_DS)
+            {
+                if (String.IsNullOrEmpty(Custom_Splitter))
+                {
+                    SoxpCUB1B1.AddSourceFilter(dYGVwJwjPH, "SRC", out SdYVA6Pk3e);
+                    MkDVkmTWoW = SdYVA6Pk3e;
+                }
+                else
+                {
+                    // With a custom splitter, an async file source opens the file.
+                    // ConnectCustomSplitter takes SdYVA6Pk3e by ref and may replace it before it
+                    // is stored in MkDVkmTWoW.
+                    SdYVA6Pk3e = VisioForge.MediaFramework.Classes.FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1, new Guid("E436EBB5-524F-11CE-9F53-0020AF0BA770"), "File source (Async.)");
+
+                    ppFileSourceFilter = SdYVA6Pk3e as IFileSourceFilter;
+                    if (ppFileSourceFilter != null)
+                    {
+                        ppFileSourceFilter.Load(dYGVwJwjPH, null);
+                    }
+
+                    ConnectCustomSplitter(ref SdYVA6Pk3e);
+
+                    MkDVkmTWoW = SdYVA6Pk3e;
+                }
+            }
+            else if (Source_Mode == VisioForge.Types.VFMediaPlayerSource.Encrypted_File_DS)
+            {
+                SoxpCUB1B1.AddSourceFilter(dYGVwJwjPH, "SRC", out SdYVA6Pk3e);
+
+                // add AV file decryptor
+                MkDVkmTWoW = VisioForge.MediaFramework.Classes.FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1,
+                    new Guid("D2C761F0-9988-4F79-9B0E-FB2B79C65851"), "Decryptor");
+
+                VisioForge.MediaFramework.VisioForge.IVFCryptoConfig config = MkDVkmTWoW as VisioForge.MediaFramework.VisioForge.IVFCryptoConfig;
+                if (config != null)
+                {
+                    // set encryption/decryption password
+                    ZeroStringMediaType = Marshal.StringToCoTaskMemUni(Encryption_Password);
+                    config.put_Password(ZeroStringMediaType, Encryption_Password.Length * 2);
+                    Marshal.FreeCoTaskMem(ZeroStringMediaType);
+                }
+
+                // The decryptor is connected to the source before its pins are listed below.
+                num = v1d5vqgiEN.RenderStream(null, null, SdYVA6Pk3e, null, MkDVkmTWoW);
+
+                // count audio streams of the decryptor
+                VisioForge.MediaFramework.Classes.VFPinList pins = new VisioForge.MediaFramework.Classes.VFPinList(MkDVkmTWoW);
+                // The counter is reset before counting, so a previous open does not add to it. It
+                // feeds the audio check at the end of the method.
+                PfwVuvwMPM = 0;
+                for (int i = 0; i < pins.Count(); i++)
+                {
+                    if (DSHelper.IsPinOfMediaType(pins[i], DirectShowLib.MediaType.Audio))
+                    {
+                        PfwVuvwMPM++;
+                    }
+                }
+
+                pins.Release();
+                pins = null;
+            }
+            else if (Source_Mode == VisioForge.Types.VFMediaPlayerSource.File_FFMPEG)
+            {
+                // FFMPEG source
+
+                SdYVA6Pk3e = VisioForge.MediaFramework.Classes.FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1, new Guid("F15FF9D9-F69A-43E6-92F7-13268D10F938"), "SRC");
+                if (SdYVA6Pk3e == null)
+                {
+                    wqnV83rjyv.Error("Unable to add FFMPEG source filter.");
+                    return false;
+                }
+
+                // The FFMPEG source must expose IVFRegisterInt, or the open fails. Register runs
+                // before any filter settings or Load.
+                VisioForge.MediaFramework.VisioForge.IVFRegisterInt VisioForgeRegisterInt = SdYVA6Pk3e as VisioForge.MediaFramework.VisioForge.IVFRegisterInt;
+                if (VisioForgeRegisterInt == null)
+                {
+                    return false;
+                }
+
+                VisioForgeRegisterInt.Register();
+
+                VisioForge.MediaFramework.VisioForge.IVFPushConfig pushConfig = SdYVA6Pk3e as VisioForge.MediaFramework.VisioForge.IVFPushConfig;
+                // The vflip filter is set only when video effects or the sample grabber for
+                // effects are enabled.
+                if (pushConfig != null && (Video_Effects_Enabled || Video_Sample_Grabber_UseForVideoEffects))
+                {
+                    pushConfig.SetVideoFFMPEGFilters("vflip");
+                }
+
+                ppFileSourceFilter = SdYVA6Pk3e as IFileSourceFilter;
+                if (ppFileSourceFilter == null)
+                {
+                    return false;
+                }
+
+                try
+                {
+                    // Only a negative HRESULT fails the open. An exception from Load is caught and
+                    // ignored, and the method carries on as if Load succeeded.
+                    num = ppFileSourceFilter.Load(dYGVwJwjPH, null);
+                    if (num < 0)
+                    {
+                        wqnV83rjyv.Error("Unable to open source file");
+                        return false;
+                    }
+                }
+                catch
+                {
+                }
+
+                MkDVkmTWoW = SdYVA6Pk3e;
+            }
+            else if (Source_Mode == VisioForge.Types.VFMediaPlayerSource.Custom)
+            {
+                // custom source
+
+                if (String.IsNullOrEmpty(Source_Custom_CLSID))
+                {
+                    wqnV83rjyv.Error("CustomSource mode specified but source filter CLSID not set.");
+                    return false;
+                }
+
+                // new Guid throws FormatException on a malformed CLSID string, and nothing here
+                // catches it.
+                SdYVA6Pk3e = VisioForge.MediaFramework.Classes.FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1, new Guid(Source_Custom_CLSID), "Custom Source Filter - " + Source_Custom_CLSID);
+                if (SdYVA6Pk3e == null)
+                {
+                    wqnV83rjyv.Error("Unable to add Custom Source Filter - " + Source_Custom_CLSID);
+                    return false;
+                }
+
+                ppFileSourceFilter = SdYVA6Pk3e as IFileSourceFilter;
+                if (ppFileSourceFilter == null)
+                {
+                    wqnV83rjyv.Error("Custom Source Filter do not support IFileSourceFilter interface.");
+                    return false;
+                }
+
+                try
+                {
+                    num = ppFileSourceFilter.Load(dYGVwJwjPH, null);
+                    if (num < 0)
+                    {
+                        wqnV83rjyv.Error("Unable to open source file");
+                        return false;
+                    }
+                }
+                catch
+                {
+                }
+
+                MkDVkmTWoW = SdYVA6Pk3e;
+            }
+            else if (Source_Mode == VisioForge.Types.VFMediaPlayerSource.File_VLC)
+            {
+                // VLC source
+                SdYVA6Pk3e = VisioForge.MediaFramework.Classes.FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1, new Guid("3FC97748-7CB6-4195-89DE-0717582A4863"), "SRC");
+                if (SdYVA6Pk3e == null)
+                {
+                    wqnV83rjyv.Error("Unable to add VLC source filter.");
+                    return false;
+                }
+
+                ppFileSourceFilter = SdYVA6Pk3e as IFileSourceFilter;
+                if (ppFileSourceFilter == null)
+                {
+                    return false;
+                }
+
+                try
+                {
+                    num = ppFileSourceFilter.Load(dYGVwJwjPH, null);
+                    if (num < 0)
+                    {
+                        wqnV83rjyv.Error("Unable to open source file");
+                        return false;
+                    }
+                }
+                catch
+                {
+                }
+
+                MkDVkmTWoW = SdYVA6Pk3e;
+
+                // For VLC, audio and video presence is read from free output pins. Each pin is
+                // released at once because only its existence matters.
+                IPin Pin = DSHelper.GetFreePinByMediaType(SdYVA6Pk3e, PinDirection.Output, DirectShowLib.MediaType.Video);
+                if (Pin != null)
+                {
+                    vJsp6eOZiA = true;
+                    Marshal.ReleaseComObject(Pin);
+                    Pin = null;
+                }
+
+                Pin = DSHelper.GetFreePinByMediaType(SdYVA6Pk3e, PinDirection.Output, DirectShowLib.MediaType.Audio);
+                if (Pin != null)
+                {
+                    DJH5tWwjCV = true;
+                    Marshal.ReleaseComObject(Pin);
+                    Pin = null;
+                }
+
+                // This is only logged; the method still continues and returns true.
+                if (!vJsp6eOZiA && !DJH5tWwjCV)
+                {
+                    wqnV83rjyv.Error("Unable to open source file (2)");
+                }
+            }
+
+            // detect audio and video streams
+
+            if (kvCpMmARKi.Audio_Streams_Count() > 0 || edm5iNBPry.Count > 0 || PfwVuvwMPM > 0)
+            {
+                DJH5tWwjCV = true;
+            }
+
+            // Video is assumed for these MPEG-family formats and for every encrypted source, even
+            // when Video_Streams_Count reports zero.
+            if (kvCpMmARKi.Video_Streams_Count() > 0 ||
+                kvCpMmARKi.FileFormat == "VOB" ||
+                kvCpMmARKi.FileFormat == "MPG" ||
+                kvCpMmARKi.FileFormat.Contains("MPS") ||
+                kvCpMmARKi.FileFormat == "MPEG" ||
+                kvCpMmARKi.FileFormat == "MPEG 1/2" ||
+                Source_Mode == VisioForge.Types.VFMediaPlayerSource.Encrypted_File_DS)
+            {
+                vJsp6eOZiA = true;
+            }
+
+            // When nothing marked the source as audio or video, both are set, rather than leaving
+            // it with neither.
+            if (!DJH5tWwjCV && !vJsp6eOZiA)
+            {
+                vJsp6eOZiA = true;
+                DJH5tWwjCV = true;
+            }
+
+            // Every branch that gets this far returns true, including an unknown Source_Mode.
+            return true;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private bool OpenNetworkSourceFFMPEG()
+        {
+            IPin targetPin;
+
+            // A 64-bit process is refused before anything is added to the graph.
+            if (Environment.Is64BitProcess)
+            {
+                wqnV83rjyv.Error("IP capture not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
+                return false;
+            }
+
+            try
+            {
+                DSNetworkSourceFFMPEG source = new VisioForge.MediaFramework.Classes.DSNetworkSourceFFMPEG();
+                source.URL = dYGVwJwjPH;
+                source.StartPosition = 0;
+                source.IndependentGraph = false;
+                nGUpzNUQgt = source;
+
+                nGUpzNUQgt.OnStop += GoS5C3OrTT;
+
+                if (!nGUpzNUQgt.Init(SoxpCUB1B1))
+                {
+                    wqnV83rjyv.Error("Unable to open network stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
+                    return false;
+                }
+
+                // The filter is stored right after Init and before Open, so it stays set even when
+                // Open fails.
+                SdYVA6Pk3e = nGUpzNUQgt.Filter;
+                MkDVkmTWoW = SdYVA6Pk3e;
+
+                if (!nGUpzNUQgt.Open())
+                {
+                    wqnV83rjyv.Error("Unable to open network stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
+                    return false;
+                }
+
+                // Apply runs before the output pins are queried below.
+                nGUpzNUQgt.Apply(true, SoxpCUB1B1);
+
+                // get source info
+
+                targetPin = nGUpzNUQgt.GetFreePinByMediaType(PinDirection.Output, DirectShowLib.MediaType.Video);
+
+                if (targetPin != null)
+                {
+                    vJsp6eOZiA = true;
+                    DSHelper.GetPinVideoInfo(targetPin, out AplpTWVwqI, out Ec2pmde0nc);
+
+                    Marshal.ReleaseComObject(targetPin);
+                }
+                else
+                {
+                    // With no video pin, the dimensions are zeroed so that values from an earlier
+                    // source do not remain.
+                    AplpTWVwqI = 0;
+                    Ec2pmde0nc = 0;
+                }
+
+                targetPin = nGUpzNUQgt.GetFreePinByMediaType(PinDirection.Output, DirectShowLib.MediaType.Audio);
+
+                if (targetPin != null)
+                {
+                    DJH5tWwjCV = true;
+                    Marshal.ReleaseComObject(targetPin);
+                }
+            }
+            catch (System.Exception ex) // can be C++ exception, but .net catch it
+            {
+                wqnV83rjyv.Error("Unable to open network stream for a some reasons: " + ex.Message);
+            }
+
+            return true;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void OpenNetworkSource()
+        {
+            IPin tpin;
+
+            // A new DSNetworkSource is assigned even when the URL check below fails.
+            MI4pi9ruBt = new VisioForge.MediaFramework.Classes.DSNetworkSource();
+
+            // This method returns nothing, so every failure here is reported only through the log.
+            if (String.IsNullOrEmpty(dYGVwJwjPH))
+            {
+                wqnV83rjyv.Error(VisioForge.Types.Languages.Localization.P4tJy0EDpc);
+                return;
+            }
+
+            MI4pi9ruBt.Mode = VFIPSource.Auto;
+            MI4pi9ruBt.URL = dYGVwJwjPH;
+            MI4pi9ruBt.UseFFMPEG = false;
+
+            if (!MI4pi9ruBt.Init(SoxpCUB1B1))
+            {
+                wqnV83rjyv.Error(VisioForge.Types.Languages.Localization.RPfrQ6Gf4J9gd4H973T());
+                return;
+            }
+
+            SdYVA6Pk3e = MI4pi9ruBt.Filter;
+            MkDVkmTWoW = SdYVA6Pk3e;
+
+            if (!MI4pi9ruBt.Open())
+            {
+                wqnV83rjyv.Error(VisioForge.Types.Languages.Localization.k21geDRI4SCCT6Faq6T());
+                return;
+            }
+
+            MI4pi9ruBt.Apply();
+
+            tpin = MI4pi9ruBt.GetFreePinByMediaType(PinDirection.Output, DirectShowLib.MediaType.Video);
+
+            if (tpin != null)
+            {
+                vJsp6eOZiA = true;
+                DSHelper.GetPinVideoInfo(tpin, out AplpTWVwqI, out Ec2pmde0nc);
+
+                Marshal.ReleaseComObject(tpin);
+            }
+            else
+            {
+                AplpTWVwqI = 0;
+                Ec2pmde0nc = 0;
+                // Unlike the FFMPEG path, YdfpLSs5Qe is zeroed as well when there is no video pin.
+                YdfpLSs5Qe = 0;
+            }
+
+            tpin = MI4pi9ruBt.GetFreePinByMediaType(PinDirection.Output, DirectShowLib.MediaType.Audio);
+
+            if (tpin != null)
+            {
+                DJH5tWwjCV = true;
+
+                Marshal.ReleaseComObject(tpin);
+            }
+        }
+    }
+}

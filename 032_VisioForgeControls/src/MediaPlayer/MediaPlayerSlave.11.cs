@@ -1,0 +1,718 @@
+namespace VisioForge.Controls.MediaPlayer
+{
+    /// <summary>
+    /// Represents a slave of MediaPlayerCore component that plays media files in sync.
+    /// </summary>
+    public sealed partial class MediaPlayerSlave : System.IDisposable
+    {
+        /// <summary>
+        /// Starts playback.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private bool BWGIM6MPr()
+        {
+            try
+            {
+#region Init 
+                // These flags are cleared before the source builders run, because the builders set
+                // them and later branches read them. vJsp6eOZiA gates the video chain, and
+                // DJH5tWwjCV forces the audio chain.
+                DJH5tWwjCV = false;
+                vJsp6eOZiA = false;
+
+                // Zero here means unknown. Any of these still zero or near zero after building is
+                // filled from aAtpwZCTOf just before Run.
+                PfwVuvwMPM = 0;
+                AplpTWVwqI = 0;
+                Ec2pmde0nc = 0;
+                YdfpLSs5Qe = 0;
+
+                // A negative stream index is clamped to 0 so the stream lookups below never
+                // receive a negative index.
+                if (Video_Stream_Index < 0)
+                {
+                    Video_Stream_Index = 0;
+                }
+#endregion
+
+                int hr = 0;
+
+                // URL sources take their own path below and skip both the video chain and the
+                // audio chain.
+                if (Source_Mode != VisioForge.Types.VFMediaPlayerSource.URL)
+                {
+                    Ayr5w4hg4();
+
+                    switch (Source_Mode)
+                    {
+                        case VisioForge.Types.VFMediaPlayerSource.File_Path:
+                        case VisioForge.Types.VFMediaPlayerSource.File_Name:
+                        case VisioForge.Types.VFMediaPlayerSource.File_URL:
+                        case VisioForge.Types.VFMediaPlayerSource.GDCL:
+                        case VisioForge.Types.VFMediaPlayerSource.Copy:
+                            bool opened = qrwDe7jK7();
+
+                            if (opened == false)
+                            {
+                                return false;
+                            }
+
+                            break;
+                        case VisioForge.Types.VFMediaPlayerSource.Bluray:
+                            EThZgPPlf();
+                            break;
+                        case VisioForge.Types.VFMediaPlayerSource.BDA:
+                            n2NFlViK8();
+                            break;
+                        case VisioForge.Types.VFMediaPlayerSource.Screen_Capture:
+                            iqUWiYloy();
+                            break;
+                        case VisioForge.Types.VFMediaPlayerSource.Video_Capture:
+                            FKxdRES9C();
+                            break;
+                    }
+
+                    if (wssVK4IsIZ > 0)
+                    {
+                        if (vJsp6eOZiA == false || Video_Effects_Enabled == false)
+                        {
+                            System.Windows.Forms.MessageBox.Show("Unregistered version!");
+                        }
+                    }
+
+                    if (vJsp6eOZiA) //is video?
+                    {
+                        // Stream info is read from kvCpMmARKi only for the file-like modes other
+                        // than GDCL, and only when it reports a video stream. Other sources leave
+                        // the size and rate at zero for the later fallback.
+                        if (Source_Mode != VisioForge.Types.VFMediaPlayerSource.Screen_Capture && Source_Mode != VisioForge.Types.VFMediaPlayerSource.Video_Capture && Source_Mode != VisioForge.Types.VFMediaPlayerSource.Bluray && Source_Mode != VisioForge.Types.VFMediaPlayerSource.BDA && Source_Mode != VisioForge.Types.VFMediaPlayerSource.GDCL && kvCpMmARKi.Video_Streams_Count() > 0)
+                        {
+                            AplpTWVwqI = aSGAUFRpkXPqcQgZwUT(kvCpMmARKi, Video_Stream_Index);
+                            Ec2pmde0nc = kvCpMmARKi.Video_Height(Video_Stream_Index);
+                            YdfpLSs5Qe = imf6y8R0st7HiBSq5WU(kvCpMmARKi, Video_Stream_Index);
+                        }
+
+                        if (Ja24rxRhqnxFirsa3OJ(Custom_Video_Decoder) == false)
+                        {
+                            // add decoder
+                            this.SPNpyYkl1m = new VisioForge.MediaFramework.Classes.DSCatFilter();
+                            SPNpyYkl1m.FilterCategory = DirectShowLib.FilterCategory.LegacyAmFilterCategory;
+                            wOV8WKRluj9RaPDZ1SJ(SPNpyYkl1m, Custom_Video_Decoder);
+                            
+                            bool initialized = SPNpyYkl1m.Init(SoxpCUB1B1);
+
+                            // On a failed Init the decoder is disposed and nulled. The branches
+                            // below then treat it as absent and connect the default way (VOQSXosCl
+                            // or NlFRsS8Qx).
+                            if (initialized == false)
+                            {
+                                BxrhbuRyNWpjKYvYARA(wqnV83rjyv, eNXcbYR7XJC2h8G2sdH(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.hsVMxfkhBN(), Custom_Video_Decoder));
+                                SPNpyYkl1m.Dispose();
+                                SPNpyYkl1m = null;
+                            }
+                        }
+
+                        // The effects chain is built for HaliRenderer even when no effects are
+                        // enabled.
+                        if (Video_Effects_Enabled || Video_Sample_Grabber_UseForVideoEffects || Video_Renderer == VisioForge.Types.VFVideoRendererInternal.HaliRenderer)
+                        {
+                            if (Video_Sample_Grabber_UseForVideoEffects)
+                            {
+                                H2yQqZ43F();
+                            }
+                            else
+                            {
+                                mZwHceotX();
+                            }
+
+                            Dj3Ou38OK();
+
+                            if (SPNpyYkl1m != null)
+                            {
+                                oeVgXKtMP();
+                            }
+                        }
+                        else if (SPNpyYkl1m != null)
+                        {
+                            ciaUvJ2ZJ();
+                        }
+
+                        // The renderer is initialized only once. An existing aTjpcrQq0Q is reused.
+                        if (aTjpcrQq0Q == null)
+                        {
+                            hyQP8BaoD();
+                        }
+
+                        if (Video_Effects_Enabled || Video_Sample_Grabber_UseForVideoEffects)
+                        {
+                            if (SPNpyYkl1m == null)
+                            {
+                                VOQSXosCl();
+                            }
+                        }
+                        else if (SPNpyYkl1m == null)
+                        {
+                            NlFRsS8Qx();
+                        }
+
+                        // With no entries in XnnVHj48h5, the single renderer is updated. Otherwise
+                        // secondary screens are added only when MultiScreen_Enabled is set.
+                        if (XnnVHj48h5.Count == 0)
+                        {
+                            if (aTjpcrQq0Q != null)
+                            {
+                                aTjpcrQq0Q.UpdateRenderer(SoxpCUB1B1); //enable Video_Renderer
+                            }
+                        }
+                        else
+                        {
+                            if (MultiScreen_Enabled)
+                            {
+                                WKCrUW5en();
+                            }
+                        }
+
+                        G2LG8aQvp();
+
+                        if (Debug_Mode)
+                        {
+                            Yk1UjHRaYH4CeEymasx(SoxpCUB1B1, eNXcbYR7XJC2h8G2sdH(Debug_Dir, "play0.grf"));
+                            // Debug file paths are built by plain concatenation, so Debug_Dir must
+                            // end with a path separator.
+                            VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphAsText(SoxpCUB1B1, Debug_Dir + @"play0.txt");
+                        }
+
+                        lqRenvoTecQPtK();
+                    }
+                }
+                else
+                {
+                    Ayr5w4hg4();
+
+                    gG0e0NXhH();
+                }
+
+                if (Source_Mode != VisioForge.Types.VFMediaPlayerSource.URL)
+                {
+                    // The audio chain is built when a source builder flagged audio or the file
+                    // format is one of the listed audio types. Otherwise nothing below runs for
+                    // audio.
+                    if (DJH5tWwjCV == true || (string)P6FkSER6OXKUZKdYQJ4(kvCpMmARKi) == "MP3" || (string)P6FkSER6OXKUZKdYQJ4(kvCpMmARKi) == "MP2" || (string)P6FkSER6OXKUZKdYQJ4(kvCpMmARKi) == "WMA" || kvCpMmARKi.FileFormat == "WAV" || kvCpMmARKi.FileFormat == "OGG" || (string)P6FkSER6OXKUZKdYQJ4(kvCpMmARKi) == "AAC" || kvCpMmARKi.FileFormat == "M4A")
+                    {
+                        if (Audio_Play == true)
+                        {
+                            // Setting the flag here marks audio as present once the chain is
+                            // built.
+                            DJH5tWwjCV = true;
+
+                            if (MaximalSpeedPlayback)
+                            {
+                                aal9edIV0();
+                            }
+                            else
+                            {
+                                vnxJh707Q();
+                            }
+
+                            if (Audio_Effects_Enabled)
+                            {
+                                vaK1m8bhp();
+                            }
+
+                            // The sample grabber is also inserted when either VU meter is enabled.
+                            // It goes in before d0LqrJQeo, and the meters are added after.
+                            if (Audio_Sample_Grabber_Enabled || Audio_VUMeter_Enabled || Audio_VUMeter_Pro_Enabled)
+                            {
+                                EEeTk0Q3u();
+                            }
+
+                            d0LqrJQeo();
+
+                            if (Audio_VUMeter_Enabled)
+                            {
+                                AeZL0eHi5();
+                            }
+
+                            if (Audio_VUMeter_Pro_Enabled)
+                            {
+                                ivZurco4Z();
+                            }
+
+                            XWqsNFKpn();
+
+                            ubOl9oSvg();
+                        }
+                    }
+                }
+
+                if (vJsp6eOZiA && aTjpcrQq0Q != null)
+                {
+                    // The main renderer is refreshed both before and after Run. Both calls happen
+                    // only when video was detected and a renderer exists.
+                    aTjpcrQq0Q.UpdateRenderer(SoxpCUB1B1);
+                }
+
+                if (Barcode_Reader_Enabled)
+                {
+                    aUdAlUaax();
+                }
+
+                if (Debug_Mode)
+                {
+                    VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphFile(SoxpCUB1B1, (string)eNXcbYR7XJC2h8G2sdH(Debug_Dir, @"play_run.grf"));
+                    zSbt1eRgSmNioCZaLDw(SoxpCUB1B1, Debug_Dir + @"play_run.txt");
+                }
+
+                if (Selection_Active)
+                {
+                    // Multiplying by 10000 treats the selection values as milliseconds and turns
+                    // them into the 100-nanosecond units IMediaSeeking expects. For example, 2500
+                    // becomes 25,000,000.
+                    long start = Selection_Start * 10000;
+                    long stop = Selection_Stop * 10000;
+
+                    // Start and stop are both absolute positions. A non-zero HRESULT is only
+                    // logged, and playback still starts from wherever the graph is.
+                    hr = EAopBmTKHc.SetPositions((DirectShowLib.DsLong)start, DirectShowLib.AMSeekingSeekingFlags.AbsolutePositioning, (DirectShowLib.DsLong)stop, DirectShowLib.AMSeekingSeekingFlags.AbsolutePositioning);
+                    
+                    if (hr != 0)
+                    {
+                        wqnV83rjyv.Error(string.Concat("Unable to apply selection time. Error code is ", hr));
+                    }
+                }
+
+                // This step is skipped silently if the graph does not expose IMediaFilter.
+                if (MaximalSpeedPlayback) // reset clock
+                {
+                    DirectShowLib.IMediaFilter mediaFilter = SoxpCUB1B1 as DirectShowLib.IMediaFilter;
+
+                    if (mediaFilter != null)
+                    {
+                        i1rhISRBpuHstsIYM20(mediaFilter, null);
+                        IadqsNR5n2cZfTMeS7Z(mediaFilter);
+                        mediaFilter = null;
+                    }
+                }
+
+                // This fills in size and frame rate left unknown by the source info.
+                if (aAtpwZCTOf != null)
+                {
+                    aAtpwZCTOf.FillMediaType();
+
+                    if (AplpTWVwqI == 0)
+                    {
+                        AplpTWVwqI = aAtpwZCTOf.Width;
+                    }
+
+                    if (Ec2pmde0nc == 0)
+                    {
+                        Ec2pmde0nc = aAtpwZCTOf.Height;
+                    }
+
+                    // A frame rate below 0.01 counts as unset. Values that the source info already
+                    // supplied are never overwritten.
+                    if (dJMnCMRmkoFf85opNnT(YdfpLSs5Qe) < 0.01)
+                    {
+                        YdfpLSs5Qe = aAtpwZCTOf.FrameRate;
+                    }
+                }
+
+                hr = h1apv3ti6k.Run();
+
+                try
+                {
+                    // Only negative HRESULTs count as failure. On failure the debug snapshots are
+                    // written and GetState waits up to 10000 ms for the transition. Exceptions in
+                    // this block are swallowed so they cannot abort Start.
+                    if (hr < 0)
+                    {
+                        if (Debug_Mode)
+                        {
+                            Yk1UjHRaYH4CeEymasx(SoxpCUB1B1, Debug_Dir + @"play_run_false.grf");
+                            zSbt1eRgSmNioCZaLDw(SoxpCUB1B1, eNXcbYR7XJC2h8G2sdH(Debug_Dir, @"play_run_false.txt"));
+                        }
+
+                        DirectShowLib.FilterState state;
+                        h1apv3ti6k.GetState(10000, out state);
+                    }
+                }
+                catch
+                {
+                }
+
+                if (vJsp6eOZiA && aTjpcrQq0Q != null)
+                {
+                    aTjpcrQq0Q.UpdateRenderer(SoxpCUB1B1);
+                }
+
+                if (Debug_Mode)
+                {
+                    Yk1UjHRaYH4CeEymasx(SoxpCUB1B1, Debug_Dir + @"play_last.grf");
+                    zSbt1eRgSmNioCZaLDw(SoxpCUB1B1, eNXcbYR7XJC2h8G2sdH(Debug_Dir, "play_last.txt"));
+                }
+            }
+            catch (System.Exception ex)
+            {
+                // Any exception while building or running ends here. The graph is snapshotted in
+                // debug mode, the message is logged, and Start reports false.
+                if (Debug_Mode)
+                {
+                    VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphFile(SoxpCUB1B1, Debug_Dir + @"play_crash.grf");
+                    VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphAsText(SoxpCUB1B1, Debug_Dir + @"play_crash.txt");
+                }
+
+                wqnV83rjyv.Error("Unable to play file: " + ex.Message);
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Updates renderers of secondary toplevel windows
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void G2LG8aQvp()
+        {
+            // Every map's screen is refreshed against the same graph, SoxpCUB1B1.
+            for (int i = 0; i < KSp5oUeJQ3.Count; i++)
+            {
+                KSp5oUeJQ3[i].Screen.UpdateRenderer(SoxpCUB1B1);
+            }
+        }
+
+        /// <summary>
+        /// Adds secondary toplevel windows to main audio+video graph
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void ayuYgHK1F()
+        {
+            if (Afxh57ORCk2mm46rjt.lb5JcSkILaLw4eC37E.D9MTB6cc7v(152))
+            {
+                return;
+            }
+
+            if (KSp5oUeJQ3.Count == 0)
+            {
+                return;
+            }
+
+            for (int i = 0; i < KSp5oUeJQ3.Count; i++)
+            {
+                // Take next cloned VideoOutput
+                DirectShowLib.IPin clonedVideoOut;
+                // Map i takes output pin i + 1 of SdYVA6Pk3e, so pin index 0 is never handed to a
+                // secondary window. Keep this offset in line with how the pins are mapped.
+                VisioForge.MediaFramework.Classes.DSHelper.GetFilterVideoOutputPin(SdYVA6Pk3e, out clonedVideoOut, i + 1);
+                if (clonedVideoOut == null) 
+                {
+                    // A failure here skips only this window. The loop continues with the next map.
+                    BxrhbuRyNWpjKYvYARA(wqnV83rjyv, string.Concat("Unable to get mapped pin ", i));
+                    continue;
+                }
+
+                // Get cloned video output format
+                int cWidth, cHeight;
+                VisioForge.MediaFramework.Classes.DSHelper.GetPinVideoInfo(clonedVideoOut, out cWidth, out cHeight);
+
+                MultipleVideoStreamsMap map = KSp5oUeJQ3[i];
+                VisioForge.MediaFramework.Classes.DSScreen screen = new VisioForge.MediaFramework.Classes.DSScreen();
+                jb6e2tREI5Zsu6gSq7c(screen, EyamijRKDlq8KAp9sx9(KSp5oUeJQ3[i]));
+                QkDBFnRzndXgWHiBgF3(screen, Video_Renderer);
+                zYg9DLnDkCy5J1qB85K(screen, Video_Renderer_Stretch);
+                screen.VideoInWidth = cWidth;
+                xrSMaPRZyN0XiukPcjw(screen, cHeight);
+                J7MBb0nRha6uAEaXBYV(screen, GCHgC2nFIj5P6FLs5oo(KSp5oUeJQ3[i]));
+                screen.Height = WrQ6oAnnZQ8H9vVrNAn(KSp5oUeJQ3[i]);
+                VtxICYny9sembFMq4cB(map, screen);
+
+                // The screen's filter is added to the graph before its input pin is requested and
+                // connected.
+                hpUXaqn2gkHPKTf6pS3(x7ADCOndKApbItMk6wG(KSp5oUeJQ3[i]), SoxpCUB1B1, 0);
+
+                // Connect!
+                DirectShowLib.IPin pinIn;
+                KSp5oUeJQ3[i].Screen.GetInPin(1, out pinIn);
+                int hr = SoxpCUB1B1.Connect(clonedVideoOut, pinIn);
+                if (hr != 0) 
+                {
+                    BxrhbuRyNWpjKYvYARA(wqnV83rjyv, string.Concat("Unable to connect mapped pins ", i));
+                    continue;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Connects free subtitle output of the splitter to the DirectVobSub filter
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private bool DPiExxB5G()
+        {
+            DirectShowLib.IPin pin = null;
+            DirectShowLib.IPin textPin = null;
+
+            try 
+            {
+                // No splitter means no subtitle pin to route, so lqRenvoTecQPtK must have found one
+                // first.
+                if (sDrVMKXr6s == null)
+                {
+                    return false;
+                }
+
+                // Look through splitter output pins for not connected "Text" MediaType
+                VisioForge.MediaFramework.Classes.VFPinList pinList = new VisioForge.MediaFramework.Classes.VFPinList(this.sDrVMKXr6s);
+                // Connected output pins are released and skipped. The first free output pin
+                // carrying Texts is chosen.
+                for (int i = 0; i < pinList.Count(); i++)
+                {
+                    if (pinList.PinInfo(i).dir != DirectShowLib.PinDirection.Output)
+                    {
+                        continue;
+                    }
+
+                    pinList[i].ConnectedTo(out pin);
+
+                    if (pin != null)
+                    {
+                        IadqsNR5n2cZfTMeS7Z(pin);
+                        pin = null;
+                        continue;
+                    }
+
+                    if (jpgQYJRbLyUM4NMHGrb(pinList[i], DirectShowLib.MediaType.Texts))
+                    {
+                        pin = pinList[i];
+                        pinList.Used[i] = true;
+                        break;
+                    }
+                }
+
+                pinList.Clear();
+
+                if (pin == null)
+                {
+                    return false;
+                }
+
+                // Any previous subtitle filter is torn down before a new one is created, so only
+                // one is held at a time.
+                if (hprVZGcpi9 != null)
+                {
+                    JpQkJSnCRWkRiCWXNet(hprVZGcpi9);
+                    hprVZGcpi9.Dispose();
+                    hprVZGcpi9 = null;
+                }
+
+                VisioForge.MediaFramework.Classes.DSBaseFilter filter = new VisioForge.MediaFramework.Classes.DSBaseFilter();
+                filter.Name = "DirectVobSub";
+                this.hprVZGcpi9 = filter;
+
+                if (!hprVZGcpi9.InitCLSID(SoxpCUB1B1, new System.Guid("93A22E7A-5091-45EF-BA61-6DA26156A5D0")))
+                {
+                    return true;
+                }
+
+                // Render subtitle pin
+                hprVZGcpi9.GetInPin(2, out textPin);
+
+                int hr;
+                // If the first connect attempt fails, YAYsCGRUCB3IyPpQjKw is tried as a second
+                // attempt.
+                hr = Bu1VrbnsKWca3MmJjAl(SoxpCUB1B1, pin, textPin, null);
+
+                if (hr != 0)
+                {
+                    hr = YAYsCGRUCB3IyPpQjKw(SoxpCUB1B1, pin, textPin);
+                }
+
+                if (textPin != null)
+                {
+                    IadqsNR5n2cZfTMeS7Z(textPin);
+                    textPin = null;
+                }
+
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(pin);
+                pin = null;
+
+                if (hr != 0)
+                {
+                    return false;
+                }
+            }
+            finally
+            {
+                // This releases pins still held when an early return or exception skips the
+                // releases above.
+                if (pin != null)
+                {
+                    IadqsNR5n2cZfTMeS7Z(pin);
+                    pin = null;
+                }
+
+                if (textPin != null)
+                {
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(textPin);
+                    textPin = null;
+                }
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Applies video renderer settings
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void VNVjlgjlK()
+        {
+            if (Afxh57ORCk2mm46rjt.lb5JcSkILaLw4eC37E.D9MTB6cc7v(156))
+            {
+                return;
+            }
+
+            // The screen object is created lazily and then reused on later calls.
+            if (aTjpcrQq0Q == null)
+            {
+                aTjpcrQq0Q = new VisioForge.MediaFramework.Classes.DSScreen();
+            }
+
+            aTjpcrQq0Q.ForceRect = false;
+            aTjpcrQq0Q.FlipHorizontal = Video_Renderer_Flip_Horizontal;
+            q27rS1nq61hm5HvrWbh(aTjpcrQq0Q, Video_Renderer_Flip_Vertical);
+
+            aTjpcrQq0Q.Aspect_Ratio_Override = Video_Renderer_Aspect_Ratio_Override;
+            aTjpcrQq0Q.Aspect_Ratio_X = Video_Renderer_Aspect_Ratio_X;
+            TdWTOKnXoGnKPAkhwZ8(aTjpcrQq0Q, Video_Renderer_Aspect_Ratio_Y);
+
+            QkDBFnRzndXgWHiBgF3(aTjpcrQq0Q, Video_Renderer);
+            aTjpcrQq0Q.RotationAngle = Video_Renderer_RotationAngle;
+            XfJ97nnvIuv4feMeMEb(aTjpcrQq0Q, Video_Renderer_BackgroundColor);
+                       
+            if (this.MxH5cwg1gM != null)
+            {
+                aTjpcrQq0Q.Height = MxH5cwg1gM.Height;
+                aTjpcrQq0Q.Width = MxH5cwg1gM.Width;
+
+                // The host window's handle is used only when JHN9IsnkRMbc4hVlaAv allows it.
+                // Otherwise the handle stays zero, and the error is logged for every renderer
+                // except Video_Mixing.
+                if (JHN9IsnkRMbc4hVlaAv(MxH5cwg1gM))
+                {
+                    aTjpcrQq0Q.ScreenHandle = MxH5cwg1gM.Handle;
+                }
+                else
+                {
+                    aTjpcrQq0Q.ScreenHandle = System.IntPtr.Zero;
+
+                    if (Video_Renderer != VisioForge.Types.VFVideoRendererInternal.Video_Mixing)
+                    {
+                        wqnV83rjyv.Error("Unable to allocate window handle.");
+                    }
+                }
+
+                MxH5cwg1gM.Invalidate();
+            }
+            else
+            {
+                // Without a host control, the screen gets zero size and a zero handle.
+                lwmricnw9yHXxQj5SXN(aTjpcrQq0Q, 0);
+                J7MBb0nRha6uAEaXBYV(aTjpcrQq0Q, 0);
+                jb6e2tREI5Zsu6gSq7c(aTjpcrQq0Q, System.IntPtr.Zero);
+            }
+
+            aTjpcrQq0Q.Stretch = Video_Renderer_Stretch;
+            aTjpcrQq0Q.ZoomRatio = ygtpqjy4jC;
+            UquPlNnuFgTHPp4urUE(aTjpcrQq0Q, x3mp4Gqtth);
+            aTjpcrQq0Q.ZoomShiftY = ehMpeZAWBc;
+
+            aTjpcrQq0Q.DeinterlaceMode = Video_Renderer_Deinterlace_Mode;
+            aTjpcrQq0Q.DeinterlaceUseDefault = Video_Renderer_Deinterlace_UseDefault;
+        }
+
+        /// <summary>
+        /// Initializes video renderer
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void hyQP8BaoD()
+        {
+            try
+            {
+                XuX51DPc7r();
+                VNVjlgjlK();
+
+                aaCFlTRknXbqwAKKWJl(aTjpcrQq0Q, AplpTWVwqI);
+                aTjpcrQq0Q.VideoInHeight = Ec2pmde0nc;
+
+                QkDBFnRzndXgWHiBgF3(aTjpcrQq0Q, Video_Renderer);
+
+                aTjpcrQq0Q.InitRenderer(SoxpCUB1B1, 2);
+            }
+            catch
+            {
+                // Failures are logged, not rethrown, so Start continues with aTjpcrQq0Q possibly
+                // only partly set up.
+                BxrhbuRyNWpjKYvYARA(wqnV83rjyv, Q1rKO4nZZdlBE5YFPDg());
+            }
+        }
+
+        /// <summary>
+        /// Finds splitter filter in the graph
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void lqRenvoTecQPtK()
+        {
+            try
+            {
+                // The search runs only when no splitter is set. Exceptions are swallowed, which
+                // leaves sDrVMKXr6s null, and DPiExxB5G then returns false.
+                if (sDrVMKXr6s == null)
+                {
+                    string FilterName = string.Empty;
+
+                    VisioForge.MediaFramework.Classes.DSHelper.FindSplitter((DirectShowLib.IGraphBuilder)SoxpCUB1B1, out FilterName);
+
+                    SoxpCUB1B1.FindFilterByName(FilterName, out this.sDrVMKXr6s);
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void NuMhhsJN0()
+        {
+        }
+
+        /// <summary>
+        /// Clamps value to 0...1000 range and converts it to -10000...0 range.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static int DhDK6vu6J(int value)
+        {
+            try
+            {
+                if (value < 0)
+                {
+                    value = 0;
+                }
+
+                if (value > 1000)
+                {
+                    value = 1000;
+                }
+
+                // The clamped value is shifted down and scaled. For example, 0 becomes -10000, 500
+                // becomes -5000, and 1000 or more becomes 0. Negative input gives -10000.
+                value -= 1000;
+
+                return value * 10;
+            }
+            catch
+            {
+                return 0;
+            }
+        }
+    }
+}

@@ -1,0 +1,305 @@
+using System;
+using DirectShowLib;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.MediaFramework.VisioForge;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.MediaPlayer
+{
+    /// <summary>
+    /// Class for MediaPlayer slave mode.
+    /// </summary>
+    public sealed partial class MediaPlayerSlave : IDisposable
+    {
+        /// <summary>
+        /// Clamps to -100..100, then scales by 100, so the result lies in -10000..10000. For
+        /// example 37 gives 3700, 150 gives 10000 and -250 gives -10000.
+        /// </summary>
+        private static int ClampAndScale(int value)
+        {
+            try
+            {
+                if (value < -100)
+                {
+                    value = -100;
+                }
+
+                if (value > 100)
+                {
+                    value = 100;
+                }
+
+                return value * 100;
+            }
+            catch
+            {
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// Creates the AsyncEx source filter, hands it the memory stream and adds it to the graph.
+        /// Returns false after logging on any failure.
+        /// </summary>
+        private bool AddAsyncExSourceFilter()
+        {
+            try
+            {
+                var iid = new Guid(0xB173D0A0, 0xF669, 0x4F7A, 0x8C, 0x40, 0xCF, 0x46, 0xA1, 0xED, 0x04, 0xC6);
+
+                var filterType = Type.GetTypeFromCLSID(iid);
+                // An unregistered CLSID makes CreateInstance throw, which lands in the catch
+                // below.
+                SdYVA6Pk3e = (IBaseFilter)Activator.CreateInstance(filterType);
+                if (SdYVA6Pk3e == null)
+                {
+                    wqnV83rjyv.Error(uMPX0SnN8gITAX5tGdh());
+                    wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.ud3fnjhBRI());
+                    return false;
+                }
+
+                // Without IAsyncExControl the stream cannot be handed over, so setup stops here.
+                KWCVae8C9J = SdYVA6Pk3e as IAsyncExControl;
+                if (KWCVae8C9J == null)
+                {
+                    wqnV83rjyv.Error(FVj3ucnxQPhtDLcrgEv());
+                    return false;
+                }
+
+                // The stream is set before the filter joins the graph. A failure here is only
+                // logged and does not stop setup.
+                SetAsyncExStream();
+
+                SoxpCUB1B1.AddFilter(SdYVA6Pk3e, "AsyncEx filter");
+
+                if (!string.IsNullOrEmpty(Custom_Splitter))
+                {
+                    // Passed by ref and may replace SdYVA6Pk3e, so MkDVkmTWoW is assigned only
+                    // afterwards.
+                    f19NHKDdi(ref SdYVA6Pk3e);
+                }
+
+                MkDVkmTWoW = SdYVA6Pk3e;
+
+                DJH5tWwjCV = Source_Stream_AudioPresent;
+
+                vJsp6eOZiA = Source_Stream_VideoPresent;
+
+                return true;
+            }
+            catch
+            {
+                wqnV83rjyv.Error(SbOE7pnYBCjV8KeEqqq());
+                return false;
+            }
+        }
+
+        private bool AddFFMPEGMemorySourceFilter()
+        {
+            try
+            {
+                var iid = new Guid("F15FF9D9-F69A-43E6-92F7-13268D10F938");
+
+                SdYVA6Pk3e = FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1, iid, "SRC");
+
+                if (SdYVA6Pk3e != null)
+                {
+                    var ffmpeginput = SdYVA6Pk3e as IVFRegisterInt;
+
+                    // Returns false here without logging, unlike the other failure paths.
+                    if (ffmpeginput == null)
+                    {
+                        return false;
+                    }
+
+                    nL0hxvRWnAsesKO5ypZ(ffmpeginput);
+
+                    // Push configuration is optional. Without it the stream is never set on this
+                    // filter, but the method still succeeds.
+                    var pushConfig = SdYVA6Pk3e as IVFPushConfig;
+
+                    if (pushConfig != null)
+                    {
+                        pushConfig.SetVideoFFMPEGFilters("vflip");
+
+                        pushConfig.SetMemorySourceStream(Source_Stream, ".avi");
+                    }
+
+                    MkDVkmTWoW = SdYVA6Pk3e;
+
+                    DJH5tWwjCV = Source_Stream_AudioPresent;
+
+                    vJsp6eOZiA = Source_Stream_VideoPresent;
+                }
+                else
+                {
+                    wqnV83rjyv.Error("Unable to add FFMPEG source filter.");
+                    return false;
+                }
+            }
+            catch
+            {
+                wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.NHDKQjq1bm());
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Does nothing when no AsyncEx control exists. A null stream or a nonzero result is logged
+        /// only, never returned to the caller.
+        /// </summary>
+        private void SetAsyncExStream()
+        {
+            if (KWCVae8C9J == null)
+            {
+                return;
+            }
+
+            if (Source_Stream == null)
+            {
+                wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.W5UfgRF6me());
+                return;
+            }
+
+            var result = exvWfsnfdib9dxerxN6(KWCVae8C9J, Source_Stream, Source_Stream_Size);
+            if (result != 0)
+            {
+                wqnV83rjyv.Error(gRB2Upn1nRL8Erbnp3O());
+            }
+        }
+
+        private void InitBarcodeReader()
+        {
+            var barcodereader = new BarcodeReaderVF();
+
+            barcodereader.Enabled = Barcode_Reader_Enabled;
+            barcodereader.BarcodeType = Barcode_Reader_Type;
+            O6sVhvQod6 = barcodereader;
+            // The reader is fully configured before the handler is attached.
+            O6sVhvQod6.OnBarcode += en6VCVL5l4;
+        }
+
+        /// <summary>
+        /// Adds up to PfwVuvwMPM effect filters, at most four. Each slot fails on its own: an error
+        /// is logged and the next slot is still tried.
+        /// </summary>
+        private void AddAudioEffects()
+        {
+            if (!Afxh57ORCk2mm46rjt.lb5JcSkILaLw4eC37E.D9MTB6cc7v(160))
+            {
+                return;
+            }
+
+            if (nZmwDrRSdTuwtUknlKN())
+            {
+                wqnV83rjyv.Error("Audio effects not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
+                return;
+            }
+
+            // For these source modes only the first effect is rendered from the source. Later
+            // effects are created and filled but not connected.
+            int renderCount;
+            if (Source_Mode == VFMediaPlayerSource.Memory_FFMPEG || Source_Mode == VFMediaPlayerSource.LAV
+                || Source_Mode == VFMediaPlayerSource.Memory_DS || Source_Mode == VFMediaPlayerSource.File_FFMPEG)
+            {
+                renderCount = 1;
+            }
+            else
+            {
+                renderCount = PfwVuvwMPM;
+            }
+
+            if (PfwVuvwMPM > 0)
+            {
+                i3FVeygl1N.Name = "Audio Effects 1";
+
+                Guid effectguid;
+                // A slot with no configured CLSID falls back to the default effect CLSID. The same
+                // default is used for all four slots.
+                if (q0Hp215V6J.Count > 0) { effectguid = q0Hp215V6J[0]; }
+                else { effectguid = new Guid("E90165B8-8E1C-4c96-AC89-266A20BB3EBD"); }
+
+                if (!i3FVeygl1N.InitCLSID(SoxpCUB1B1, effectguid))
+                {
+                    wqnV83rjyv.Error(ufAgUgn5HewQWrUqswb());
+                }
+                else if (i3FVeygl1N.InitIntf())
+                {
+                    i3FVeygl1N.Filters_Fill();
+                    if (renderCount > 0)
+                    {
+                        v1d5vqgiEN.RenderStream(null, MediaType.Audio, SdYVA6Pk3e, null, i3FVeygl1N.Filter);
+                    }
+                }
+            }
+
+            if (PfwVuvwMPM > 1)
+            {
+                VKoV6xpZsq.Name = "Audio Effects 2";
+
+                Guid effectguid2;
+                if (q0Hp215V6J.Count > 1) { effectguid2 = q0Hp215V6J[1]; }
+                else { effectguid2 = new Guid("E90165B8-8E1C-4c96-AC89-266A20BB3EBD"); }
+
+                if (!VKoV6xpZsq.InitCLSID(SoxpCUB1B1, effectguid2))
+                {
+                    wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.r9wfoLnY4M());
+                }
+                else if (VKoV6xpZsq.InitIntf())
+                {
+                    VKoV6xpZsq.Filters_Fill();
+                    if (renderCount > 1)
+                    {
+                        v1d5vqgiEN.RenderStream(null, MediaType.Audio, SdYVA6Pk3e, null, VKoV6xpZsq.Filter);
+                    }
+                }
+            }
+
+            if (PfwVuvwMPM > 2)
+            {
+                S17VmJnHSo.Name = "Audio Effects 3";
+
+                Guid effectguid3;
+                if (q0Hp215V6J.Count > 2) { effectguid3 = q0Hp215V6J[2]; }
+                else { effectguid3 = new Guid("E90165B8-8E1C-4c96-AC89-266A20BB3EBD"); }
+
+                if (!S17VmJnHSo.InitCLSID(SoxpCUB1B1, effectguid3))
+                {
+                    wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.r9wfoLnY4M());
+                }
+                else if (S17VmJnHSo.InitIntf())
+                {
+                    S17VmJnHSo.Filters_Fill();
+                    if (renderCount > 2)
+                    {
+                        v1d5vqgiEN.RenderStream(null, MediaType.Audio, SdYVA6Pk3e, null, S17VmJnHSo.Filter);
+                    }
+                }
+            }
+
+            if (PfwVuvwMPM > 3)
+            {
+                edlVTG1TMw.Name = "Audio Effects 4";
+
+                Guid effectguid4;
+                if (q0Hp215V6J.Count > 3) { effectguid4 = q0Hp215V6J[3]; }
+                else { effectguid4 = new Guid("E90165B8-8E1C-4c96-AC89-266A20BB3EBD"); }
+
+                if (!edlVTG1TMw.InitCLSID(SoxpCUB1B1, effectguid4))
+                {
+                    wqnV83rjyv.Error(ufAgUgn5HewQWrUqswb());
+                }
+                else if (edlVTG1TMw.InitIntf())
+                {
+                    edlVTG1TMw.Filters_Fill();
+                    if (renderCount > 3)
+                    {
+                        v1d5vqgiEN.RenderStream(null, MediaType.Audio, SdYVA6Pk3e, null, edlVTG1TMw.Filter);
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,417 @@
+namespace VisioForge.Controls.MediaPlayer
+{
+    using DirectShowLib;
+    using NLog;
+    using System;
+    using System.Linq;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+    using VisioForge.MediaFramework.Classes;
+    using VisioForge.Types;
+
+    public sealed partial class MediaPlayerSlave : IDisposable
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void InitScreenRendering()
+        {
+            if (this.aTjpcrQq0Q == null || this.aTjpcrQq0Q.dsVideoRenderer == null)
+            {
+                return;
+            }
+
+            // A tee left from an earlier call is erased from the graph and disposed first, so
+            // repeated calls do not stack tees.
+            if (PUfVLkaDfj != null)
+            {
+                DSHelper.EraseGraph(PUfVLkaDfj);
+                PUfVLkaDfj.Dispose();
+                PUfVLkaDfj = null;
+            }
+
+            PUfVLkaDfj = new DSInfTee() { Name = "Screen Inf Tee" };
+            PUfVLkaDfj.AddToGraph(SoxpCUB1B1);
+
+            // The tee is spliced between renderer input pin 1 and whatever feeds it: that link is
+            // broken, the upstream pin feeds the tee, and tee output 1 goes back to the renderer.
+            IPin ppTo;
+            DSHelper.GetPin(this.aTjpcrQq0Q.dsVideoRenderer, PinDirection.Input, 1, out ppTo);
+
+            if (ppTo == null)
+            {
+                wqnV83rjyv.Error(Strings.LogGraphPinNotFound);
+            }
+
+            IPin ppFrom = null;
+            if (ppTo != null)
+            {
+                ppTo.ConnectedTo(out ppFrom);
+            }
+
+            this.SoxpCUB1B1.Disconnect(ppTo);
+            this.SoxpCUB1B1.Disconnect(ppFrom);
+            this.PUfVLkaDfj.ConnectInput(this.SoxpCUB1B1, ppFrom);
+
+            // ppFrom is released here because the variable is reused for the tee's output pin.
+            if (ppFrom != null)
+            {
+                Marshal.ReleaseComObject(ppFrom);
+                ppFrom = null;
+            }
+
+            this.PUfVLkaDfj.GetOutPin(1, out ppFrom);
+            this.SoxpCUB1B1.Connect(ppFrom, ppTo);
+
+            if (ppTo != null)
+            {
+                Marshal.ReleaseComObject(ppTo);
+                ppTo = null;
+            }
+
+            if (ppFrom != null)
+            {
+                Marshal.ReleaseComObject(ppFrom);
+                ppFrom = null;
+            }
+
+            this.PUfVLkaDfj.CheckConnection(this.SoxpCUB1B1);
+
+            // Tee output 1 is the main renderer, so screen i takes output i + 2; with three
+            // screens they use outputs 2, 3 and 4.
+            for (int i = 0; i < this.XnnVHj48h5.Count; i++)
+            {
+                DSScreen screen = this.XnnVHj48h5[i];
+
+                screen.DeinterlaceMode = this.Video_Renderer_Deinterlace_Mode;
+                screen.DeinterlaceUseDefault = this.Video_Renderer_Deinterlace_UseDefault;
+                screen.VideoInWidth = this.AplpTWVwqI;
+                screen.VideoInHeight = this.Ec2pmde0nc;
+                screen.Renderer = this.Video_Renderer;
+                screen.Init(this.SoxpCUB1B1, 0);
+
+                // Pins from the previous pass are released before the variables are reused, so
+                // each COM reference is dropped once.
+                if (ppTo != null)
+                {
+                    Marshal.ReleaseComObject(ppTo);
+                    ppTo = null;
+                }
+
+                if (ppFrom != null)
+                {
+                    Marshal.ReleaseComObject(ppFrom);
+                    ppFrom = null;
+                }
+
+                screen.GetInPin(1, out ppTo);
+
+                this.PUfVLkaDfj.GetOutPin(i + 2, out ppFrom);
+                this.SoxpCUB1B1.Connect(ppFrom, ppTo);
+
+                screen.CheckConnection(this.SoxpCUB1B1);
+            }
+
+            // Releases the pins taken in the last pass of the loop.
+            if (ppTo != null)
+            {
+                Marshal.ReleaseComObject(ppTo);
+                ppTo = null;
+            }
+
+            if (ppFrom != null)
+            {
+                Marshal.ReleaseComObject(ppFrom);
+                ppFrom = null;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void GetIBaseFilterSource()
+        {
+            try
+            {
+                if (this.SoxpCUB1B1 == null)
+                {
+                    return;
+                }
+
+                // The source is looked up only once; a filter already stored here is kept for
+                // later calls.
+                if (SdYVA6Pk3e != null)
+                {
+                    return;
+                }
+
+                var filterList = new VFFilterList(this.SoxpCUB1B1);
+
+                int i = 0;
+                while (i < filterList.Count)
+                {
+                    Guid guid;
+                    (filterList[i] as IBaseFilter).GetClassID(out guid);
+
+                    // Only the first filter with this class id whose video output pin 0 is still
+                    // unconnected is taken; filters already wired elsewhere are skipped.
+                    if (guid == new Guid("9B8C4620-2C1A-11d0-8493-00A02438AD48"))
+                    {
+                        if (DSHelper.GetFilterVideoOutputPin(filterList[i], out IPin pinOut, 0) && pinOut != null)
+                        {
+                            IPin pinIn;
+
+                            pinOut.ConnectedTo(out pinIn);
+
+                            if (pinIn == null)
+                            {
+                                Marshal.ReleaseComObject(pinOut);
+                                pinOut = null;
+
+                                SdYVA6Pk3e = filterList[i];
+                                break;
+                            }
+
+                            // A connected match is released and skipped, so the search goes on to
+                            // the next filter with the same class id.
+                            Marshal.ReleaseComObject(pinOut);
+                            pinOut = null;
+
+                            Marshal.ReleaseComObject(pinIn);
+                            pinIn = null;
+                        }
+                    }
+
+                    i++;
+                }
+
+                filterList = null;
+            }
+            catch
+            {
+                wqnV83rjyv.Error(Strings.LogGraphFilterGetDevice);
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void InitVideoRendererAuto()
+        {
+            try
+            {
+                bool renderStream;
+                // Formats are tried in turn: video, then stream, then any type. A try counts only
+                // if it returns 0 and the renderer input is connected; the last try checks the
+                // return code alone.
+                int num = v1d5vqgiEN.RenderStream(null, MediaType.Video, MkDVkmTWoW, null, aTjpcrQq0Q.dsVideoRenderer);
+                renderStream = DSHelper.IsFilterConnected(aTjpcrQq0Q.dsVideoRenderer, false);
+                if ((num == 0) && renderStream)
+                {
+                    return;
+                }
+
+                num = v1d5vqgiEN.RenderStream(null, MediaType.Stream, MkDVkmTWoW, null, aTjpcrQq0Q.dsVideoRenderer);
+                renderStream = DSHelper.IsFilterConnected(aTjpcrQq0Q.dsVideoRenderer, false);
+                if ((num == 0) && renderStream)
+                {
+                    return;
+                }
+
+                num = v1d5vqgiEN.RenderStream(null, null, MkDVkmTWoW, null, aTjpcrQq0Q.dsVideoRenderer);
+                if (num != 0)
+                {
+                    wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
+                }
+            }
+            catch
+            {
+                wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void InitVideoRendererAuto_WithSampleGrabber()
+        {
+            try
+            {
+                bool renderStream;
+
+                // Video_Sample_Grabber_UseForVideoEffects chooses which filter sits between the
+                // source and the renderer.
+                IBaseFilter dsVideoSource;
+                if (this.Video_Sample_Grabber_UseForVideoEffects)
+                {
+                    dsVideoSource = this.aAtpwZCTOf.Filter;
+                }
+                else
+                {
+                    dsVideoSource = this.guVpnUR5Xs.Filter;
+                }
+
+                int num = this.v1d5vqgiEN.RenderStream(null, MediaType.Video, this.MkDVkmTWoW, dsVideoSource, this.aTjpcrQq0Q.dsVideoRenderer);
+                renderStream = DSHelper.IsFilterConnected(aTjpcrQq0Q.dsVideoRenderer, false);
+                if ((num == 0) && renderStream)
+                {
+                    return;
+                }
+
+                num = v1d5vqgiEN.RenderStream(null, MediaType.Stream, MkDVkmTWoW, dsVideoSource, aTjpcrQq0Q.dsVideoRenderer);
+                renderStream = DSHelper.IsFilterConnected(aTjpcrQq0Q.dsVideoRenderer, false);
+                if ((num == 0) && renderStream)
+                {
+                    return;
+                }
+
+                num = v1d5vqgiEN.RenderStream(null, null, MkDVkmTWoW, dsVideoSource, aTjpcrQq0Q.dsVideoRenderer);
+                if (num != 0)
+                {
+                    wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
+                }
+            }
+            catch
+            {
+                wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void InitVideoRendererClassic()
+        {
+            try
+            {
+                // The renderer is created on demand; if that fails, the error is logged and
+                // nothing is rendered.
+                if (this.aTjpcrQq0Q == null)
+                {
+                    this.CreateScreenRenderer();
+                }
+
+                if (this.aTjpcrQq0Q == null)
+                {
+                    wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
+                    return;
+                }
+
+                IBaseFilter filter = this.SPNpyYkl1m.Filter;
+
+                int num = v1d5vqgiEN.RenderStream(null, MediaType.Video, MkDVkmTWoW, filter, aTjpcrQq0Q.dsVideoRenderer);
+
+                bool renderStream = DSHelper.IsFilterConnected(aTjpcrQq0Q.dsVideoRenderer, false);
+                if ((num == 0) && renderStream)
+                {
+                    return;
+                }
+
+                num = v1d5vqgiEN.RenderStream(null, MediaType.Stream, MkDVkmTWoW, filter, aTjpcrQq0Q.dsVideoRenderer);
+                renderStream = DSHelper.IsFilterConnected(aTjpcrQq0Q.dsVideoRenderer, false);
+                if ((num == 0) && renderStream)
+                {
+                    return;
+                }
+
+                num = v1d5vqgiEN.RenderStream(null, null, MkDVkmTWoW, filter, aTjpcrQq0Q.dsVideoRenderer);
+                if (num != 0)
+                {
+                    wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
+                }
+            }
+            catch
+            {
+                wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
+            }
+        }
+
+        /// <summary>
+        /// Wiring takes two stages: source through SPNpyYkl1m into the chosen filter, then that
+        /// filter into the renderer.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void InitVideoRendererClassic_WithSampleGrabber()
+        {
+            try
+            {
+                bool connected = false;
+
+                IBaseFilter baseFilter = null;
+                if (this.Video_Sample_Grabber_UseForVideoEffects)
+                {
+                    baseFilter = this.aAtpwZCTOf.Filter;
+                }
+                else
+                {
+                    baseFilter = this.guVpnUR5Xs.Filter;
+                }
+
+                // For the first stage, success is judged by SPNpyYkl1m being connected, since the
+                // chosen filter is the end point here.
+                int num = this.v1d5vqgiEN.RenderStream(null, MediaType.Video, this.MkDVkmTWoW, this.SPNpyYkl1m.Filter, baseFilter);
+                bool flag = DSHelper.IsFilterConnected(this.SPNpyYkl1m.Filter, false);
+                if ((num == 0) && flag)
+                {
+                    connected = true;
+                }
+
+                if (!connected)
+                {
+                    num = this.v1d5vqgiEN.RenderStream(null, MediaType.Stream, this.MkDVkmTWoW, this.SPNpyYkl1m.Filter, baseFilter);
+                    flag = DSHelper.IsFilterConnected(this.SPNpyYkl1m.Filter, false);
+                    if ((num == 0) && flag)
+                    {
+                        connected = true;
+                    }
+                }
+
+                if (!connected)
+                {
+                    num = this.v1d5vqgiEN.RenderStream(null, null, this.MkDVkmTWoW, this.SPNpyYkl1m.Filter, baseFilter);
+                    if (num == 0)
+                    {
+                        connected = true;
+                    }
+                    else
+                    {
+                        wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
+                    }
+                }
+
+                // The renderer is created only after the first stage. The second stage is skipped
+                // if the renderer still does not exist or the first stage failed.
+                if (this.aTjpcrQq0Q == null)
+                {
+                    this.CreateScreenRenderer();
+                }
+
+                if (this.aTjpcrQq0Q == null)
+                {
+                    return;
+                }
+
+                if (!connected)
+                {
+                    return;
+                }
+
+                // The second stage starts at the chosen filter, with the same fallback order of
+                // video, stream, then any type.
+                num = this.v1d5vqgiEN.RenderStream(null, MediaType.Video, baseFilter, null, this.aTjpcrQq0Q.dsVideoRenderer);
+                flag = DSHelper.IsFilterConnected(this.aTjpcrQq0Q.dsVideoRenderer, false);
+                if ((num == 0) && flag)
+                {
+                    return;
+                }
+
+                num = this.v1d5vqgiEN.RenderStream(null, MediaType.Stream, baseFilter, null, this.aTjpcrQq0Q.dsVideoRenderer);
+                flag = DSHelper.IsFilterConnected(this.aTjpcrQq0Q.dsVideoRenderer, false);
+                if ((num == 0) && flag)
+                {
+                    return;
+                }
+
+                num = this.v1d5vqgiEN.RenderStream(null, null, baseFilter, null, this.aTjpcrQq0Q.dsVideoRenderer);
+                if (num != 0)
+                {
+                    wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
+                }
+            }
+            catch
+            {
+                wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
+            }
+        }
+    }
+}

@@ -1,0 +1,306 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+using DirectShowLib;
+
+using NLog;
+
+using VisioForge.Controls.MediaPlayer;
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.Tools;
+using VisioForge.Tools.MediaInfo;
+using VisioForge.Types;
+
+using VisioForge.Types.Events;
+
+namespace VisioForge.Controls.MediaPlayer
+{
+    public sealed partial class MediaPlayerSlave : IDisposable
+    {
+        /// <summary>
+        /// Adds external audio files and connects them to the audio renderers.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void _AddAudioInputFiles()
+        {
+            // Errors are only logged and not rethrown, so files connected before the failure stay
+            // in the graph.
+            try
+            {
+                if (edm5iNBPry.Count == 0)
+                {
+                    return;
+                }
+
+                for (int i = 0; i < edm5iNBPry.Count; i++)
+                {
+                    IBaseFilter fsrc2;
+
+                    int hr = SoxpCUB1B1.AddSourceFilter(edm5iNBPry[i], "AUDIO " + (i + 1), out fsrc2);
+                    // A file that fails to load is skipped, and the remaining files are still
+                    // tried.
+                    if (fsrc2 == null)
+                    {
+                        continue;
+                    }
+
+                    if (hr != 0)
+                    {
+                        continue;
+                    }
+
+                    // Slots are numbered after the main source's audio streams, so each extra file
+                    // gets its own renderer. For example, with 2 streams in the source, file i=0
+                    // gets slot 3 and file i=1 gets slot 4. A slot above 4 matches no case, so
+                    // that file's source stays in the graph unconnected.
+                    int aud_stream_start_pin = kvCpMmARKi.Audio_Streams_Count() + i + 1;
+
+                    // With effects on, the file goes through the slot's effect filter and then on
+                    // to the same slot's renderer. With effects off, it connects straight to the
+                    // renderer.
+                    if (Audio_Effects_Enabled)
+                    {
+                        switch (aud_stream_start_pin)
+                        {
+                            case 1:
+                                LAb44TQrd(fsrc2, i3FVeygl1N.Filter);
+                                v1d5vqgiEN.RenderStream(null, MediaType.Audio, i3FVeygl1N.Filter, null, YYhV5K0rHH);
+                                break;
+                            case 2:
+                                LAb44TQrd(fsrc2, VKoV6xpZsq.Filter);
+                                v1d5vqgiEN.RenderStream(null, MediaType.Audio, VKoV6xpZsq.Filter, null, Vf0Vp5ArTk);
+                                break;
+                            case 3:
+                                LAb44TQrd(fsrc2, S17VmJnHSo.Filter);
+                                v1d5vqgiEN.RenderStream(null, MediaType.Audio, S17VmJnHSo.Filter, null, eBMVVh8lQK);
+                                break;
+                            case 4:
+                                LAb44TQrd(fsrc2, edlVTG1TMw.Filter);
+                                v1d5vqgiEN.RenderStream(null, MediaType.Audio, edlVTG1TMw.Filter, null, B86V34s0u9);
+                                break;
+                        }
+                    }
+                    else
+                    {
+                        switch (aud_stream_start_pin)
+                        {
+                            case 1:
+                                LAb44TQrd(fsrc2, YYhV5K0rHH);
+                                break;
+                            case 2:
+                                LAb44TQrd(fsrc2, Vf0Vp5ArTk);
+                                break;
+                            case 3:
+                                LAb44TQrd(fsrc2, eBMVVh8lQK);
+                                break;
+                            case 4:
+                                LAb44TQrd(fsrc2, B86V34s0u9);
+                                break;
+                        }
+                    }
+
+                    // This releases only this method's reference; the graph keeps its own
+                    // reference to the filter it added.
+                    Marshal.ReleaseComObject(fsrc2);
+                }
+            }
+            catch
+            {
+                wqnV83rjyv.Error("Failed to add video renderer.");
+            }
+        }
+
+        /// <summary>
+        /// Retrieves control interfaces.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void _InitInterfaces()
+        {
+            try
+            {
+                if (Source_Mode != VFMediaPlayerSource.FileWithEVR)
+                {
+                    if (kvCpMmARKi.Audio_Streams_Count() > 0)
+                    {
+                        // A splitter found earlier is reused; otherwise it is looked up by the
+                        // name FindSplitter returns.
+                        if (sDrVMKXr6s == null)
+                        {
+                            string splitterName;
+                            DSHelper.FindSplitter((IGraphBuilder)SoxpCUB1B1, out splitterName);
+                            SoxpCUB1B1.FindFilterByName(splitterName, out sDrVMKXr6s);
+                        }
+
+                        if (sDrVMKXr6s != null)
+                        {
+                            // This stays null if the splitter does not expose IAMStreamSelect.
+                            Nm7VRXEYQV = sDrVMKXr6s as IAMStreamSelect;
+                        }
+                    }
+                }
+
+                // Each renderer slot has its own volume interface; a slot that was never created
+                // leaves its interface null.
+                if (YYhV5K0rHH != null)
+                {
+                    wC7VYTLOrs = YYhV5K0rHH as IBasicAudio;
+                }
+
+                if (Vf0Vp5ArTk != null)
+                {
+                    sRwVEn93xa = Vf0Vp5ArTk as IBasicAudio;
+                }
+
+                if (eBMVVh8lQK != null)
+                {
+                    hq0VjiufO1 = eBMVVh8lQK as IBasicAudio;
+                }
+
+                if (B86V34s0u9 != null)
+                {
+                    qySVPOce3w = B86V34s0u9 as IBasicAudio;
+                }
+            }
+            catch
+            {
+                wqnV83rjyv.Error("Failed to init some MP interfaces.");
+            }
+        }
+
+        /// <summary>
+        /// Creates the audio renderers, one for each audio stream.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void _AddRenderers()
+        {
+            // A failure is logged only, and renderers added before it remain in the graph.
+            try
+            {
+                // An empty device name falls back to the default DirectSound device.
+                if (string.IsNullOrEmpty(Audio_Output_Device))
+                {
+                    Audio_Output_Device = "Default DirectSound Device";
+                }
+
+                // Zero means no count has been set yet; a value set before this call is kept. DVD,
+                // File, FileAsDVD, BDMV, BluRayISOPath and FileWithEVR get one renderer. Other
+                // modes get one per source stream plus one per extra file, e.g. 2 streams + 1 file
+                // = 3.
+                if (PfwVuvwMPM == 0)
+                {
+                    if (Source_Mode == VFMediaPlayerSource.DVD || Source_Mode == VFMediaPlayerSource.File || Source_Mode == VFMediaPlayerSource.FileAsDVD || Source_Mode == VFMediaPlayerSource.BDMV || Source_Mode == VFMediaPlayerSource.BluRayISOPath || Source_Mode == VFMediaPlayerSource.FileWithEVR)
+                    {
+                        PfwVuvwMPM = 1;
+                    }
+                    else
+                    {
+                        PfwVuvwMPM = kvCpMmARKi.Audio_Streams_Count() + edm5iNBPry.Count;
+                    }
+                }
+
+                // The stream count can be zero even when the splitter has an audio output pin. If
+                // such a pin exists, one renderer is still created.
+                if (PfwVuvwMPM == 0)
+                {
+                    IPin pin = null;
+
+                    if (sDrVMKXr6s == null)
+                    {
+                        string splitterName;
+                        DSHelper.FindSplitter((IGraphBuilder)SoxpCUB1B1, out splitterName);
+                        SoxpCUB1B1.FindFilterByName(splitterName, out sDrVMKXr6s);
+                    }
+
+                    if (sDrVMKXr6s != null)
+                    {
+                        pin = DSHelper.GetPinWithMediaTypeAndSubtype(sDrVMKXr6s, PinDirection.Output, MediaType.Audio, Guid.Empty, false, false);
+
+                        if (pin != null)
+                        {
+                            // The pin is only needed to show that audio is present, so it is
+                            // released at once.
+                            Marshal.ReleaseComObject(pin);
+                            pin = null;
+
+                            // audio stream is present, no filters available (including ASIO)
+                            PfwVuvwMPM = 1;
+                        }
+                    }
+                }
+
+                // At most four renderers are created, all on the same device; a count above 4
+                // creates only four.
+                if (PfwVuvwMPM > 0)
+                {
+                    YYhV5K0rHH = FilterGraphTools.AddFilterByName(SoxpCUB1B1, FilterCategory.AudioRendererCategory, Audio_Output_Device);
+                }
+
+                if (PfwVuvwMPM > 1)
+                {
+                    Vf0Vp5ArTk = FilterGraphTools.AddFilterByName(SoxpCUB1B1, FilterCategory.AudioRendererCategory, Audio_Output_Device);
+                }
+
+                if (PfwVuvwMPM > 2)
+                {
+                    eBMVVh8lQK = FilterGraphTools.AddFilterByName(SoxpCUB1B1, FilterCategory.AudioRendererCategory, Audio_Output_Device);
+                }
+
+                if (PfwVuvwMPM > 3)
+                {
+                    B86V34s0u9 = FilterGraphTools.AddFilterByName(SoxpCUB1B1, FilterCategory.AudioRendererCategory, Audio_Output_Device);
+                }
+            }
+            catch
+            {
+                wqnV83rjyv.Error("Failed to add audio renderer.");
+            }
+        }
+
+        /// <summary>
+        /// Creates null renderers in place of the audio renderers, one for each audio stream.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void _AddNullRenderers()
+        {
+            try
+            {
+                // Unlike _AddRenderers, the count is always recomputed here, so a value set
+                // earlier is overwritten.
+                if (Source_Mode == VFMediaPlayerSource.DVD || Source_Mode == VFMediaPlayerSource.File || Source_Mode == VFMediaPlayerSource.FileAsDVD || Source_Mode == VFMediaPlayerSource.BDMV || Source_Mode == VFMediaPlayerSource.BluRayISOPath || Source_Mode == VFMediaPlayerSource.FileWithEVR)
+                {
+                    PfwVuvwMPM = 1;
+                }
+                else
+                {
+                    PfwVuvwMPM = kvCpMmARKi.Audio_Streams_Count() + edm5iNBPry.Count;
+                }
+
+                if (PfwVuvwMPM > 0)
+                {
+                    YYhV5K0rHH = FilterGraphTools.AddFilterByName(SoxpCUB1B1, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                }
+
+                if (PfwVuvwMPM > 1)
+                {
+                    Vf0Vp5ArTk = FilterGraphTools.AddFilterByName(SoxpCUB1B1, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                }
+
+                if (PfwVuvwMPM > 2)
+                {
+                    eBMVVh8lQK = FilterGraphTools.AddFilterByName(SoxpCUB1B1, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                }
+
+                if (PfwVuvwMPM > 3)
+                {
+                    B86V34s0u9 = FilterGraphTools.AddFilterByName(SoxpCUB1B1, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                }
+            }
+            catch
+            {
+                wqnV83rjyv.Error("Failed to add null audio renderer.");
+            }
+        }
+    }
+}

@@ -1,0 +1,333 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+using VisioForge.MediaFramework.MFP;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.MediaPlayer
+{
+    /// <summary>
+    ///     Slave player (used for display of second video).
+    /// </summary>
+    public sealed partial class MediaPlayerSlave : IDisposable
+    {
+        #region Events
+
+        /// <summary>
+        ///     DVD chapter changed event.
+        /// </summary>
+        public event EventHandler<EventArgs> OnDVDChapterChanged
+        {
+            add { this.noX5sKHxwP += value; }
+            remove { this.noX5sKHxwP -= value; }
+        }
+
+        /// <summary>
+        ///     Event reports about changing of DVD domain.
+        /// </summary>
+        public event EventHandler<DVDDomainChangedEventArgs> OnDVDDomainChanged
+        {
+            add { this.c5k5lkCwAn += value; }
+            remove { this.c5k5lkCwAn -= value; }
+        }
+
+        /// <summary>
+        ///     Event reports about changing of DVD parental level.
+        /// </summary>
+        public event EventHandler<DVDParentalLevelChangedEventArgs> OnDVDParentalLevelChanged
+        {
+            add { this.yg15JqhyM9 += value; }
+            remove { this.yg15JqhyM9 -= value; }
+        }
+
+        /// <summary>
+        ///     Event raised when DVD playback error occurred.
+        /// </summary>
+        public event EventHandler<DVDEventArgs> OnDVDPlaybackError
+        {
+            add { this.Ex459enVAI += value; }
+            remove { this.Ex459enVAI -= value; }
+        }
+
+        /// <summary>
+        ///     DVD title changed event.
+        /// </summary>
+        public event EventHandler<EventArgs> OnDVDTitleChanged
+        {
+            add { this.GDM5qW85jk += value; }
+            remove { this.GDM5qW85jk -= value; }
+        }
+
+        /// <summary>
+        ///     The OnFilterAdded event is raised when a filter is loaded to graph.
+        /// </summary>
+        public event EventHandler<FilterEventArgs> OnFilterAdded
+        {
+            add { this.QwM54rjthM += value; }
+            remove { this.QwM54rjthM -= value; }
+        }
+
+        /// <summary>
+        ///     The OnError event is raised when an error occurred in the player.
+        /// </summary>
+        public event EventHandler<ErrorsEventArgs> OnError
+        {
+            add { this.Mxf5etfKUO += value; }
+            remove { this.Mxf5etfKUO -= value; }
+        }
+
+        /// <summary>
+        ///     The OnAudioFrameBuffer event is raised when an audio frame (non zero position) is grabber.
+        /// </summary>
+        public event EventHandler<AudioFrameBufferEventArgs> OnAudioFrameBuffer
+        {
+            add { this.IqN56ogV95 += value; }
+            remove { this.IqN56ogV95 -= value; }
+        }
+
+        /// <summary>
+        ///     The OnVideoFrameBuffer event is raised when a video frame (non zero position) is grabber.
+        /// </summary>
+        public event EventHandler<VideoFrameBufferEventArgs> OnVideoFrameBuffer
+        {
+            add { this.JZa5mUaeTC += value; }
+            remove { this.JZa5mUaeTC -= value; }
+        }
+
+        /// <summary>
+        ///     The OnVideoFrameBuffer2 event is raised when a video frame (non zero position) is grabber.
+        /// </summary>
+        public event EventHandler<VideoFrameBufferEventArgs2> OnVideoFrameBuffer2
+        {
+            add { this.pB15THaK9V += value; }
+            remove { this.pB15THaK9V -= value; }
+        }
+
+        /// <summary>
+        ///     The OnVideoFrameBuffer32 event is raised when a video frame (non zero position) is grabber.
+        /// </summary>
+        public event EventHandler<VideoFrameBufferEventArgs> OnVideoFrameBuffer32
+        {
+            add { this.uDp5LKMy1R += value; }
+            remove { this.uDp5LKMy1R -= value; }
+        }
+
+        #endregion
+
+        /// <summary>
+        ///     Raises the DVD chapter changed event.
+        /// </summary>
+        /// <param name="e">Event arguments.</param>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void RaiseDVDChapterChanged(EventArgs e)
+        {
+            // The handler is read once into a local. The null check and the call then act on the
+            // same delegate, even if a subscriber is removed in between.
+            var handler = this.noX5sKHxwP;
+            if (handler != null)
+            {
+                handler(this, e);
+            }
+        }
+
+        /// <summary>
+        ///     Raises the DVD domain changed event.
+        /// </summary>
+        /// <param name="e">Event arguments.</param>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void RaiseDVDDomainChanged(DVDDomainChangedEventArgs e)
+        {
+            var handler = this.c5k5lkCwAn;
+            if (handler != null)
+            {
+                handler(this, e);
+            }
+        }
+
+        /// <summary>
+        ///     Raises the DVD playback error event.
+        /// </summary>
+        /// <param name="e">Event arguments.</param>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void RaiseDVDPlaybackError(DVDEventArgs e)
+        {
+            var handler = this.Ex459enVAI;
+            if (handler != null)
+            {
+                handler(this, e);
+            }
+        }
+
+        /// <summary>
+        ///     Raises the DVD title changed event.
+        /// </summary>
+        /// <param name="e">Event arguments.</param>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void RaiseDVDTitleChanged(EventArgs e)
+        {
+            var handler = this.GDM5qW85jk;
+            if (handler != null)
+            {
+                handler(this, e);
+            }
+        }
+
+        /// <summary>
+        ///     Enables cache for reverse playback.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void ReversePlayback_InitCache()
+        {
+            this.svTzEjgSi();
+
+            // If either frame dimension is zero, no queue is created here.
+            if (this.AplpTWVwqI == 0)
+            {
+                return;
+            }
+
+            if (this.Ec2pmde0nc == 0)
+            {
+                return;
+            }
+
+            // The capacity of CacheSize + 1 covers the extra frame that the fill step holds
+            // briefly before trimming.
+            this.J4m5SApC7x = new Queue<IntPtr>(this.ReversePlayback_CacheSize + 1);
+            return;
+        }
+
+        /// <summary>
+        ///     Reverse playback cache internal use only.
+        /// </summary>
+        /// <param name="e">Parameter.</param>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void ReversePlayback_FillCache(IntPtr e)
+        {
+            // Each cached frame gets its own copy of width × height × 3 bytes of 24-bit RGB, with
+            // no row padding. A 640×480 frame takes 921,600 bytes. The copy keeps the cached frame
+            // apart from the memory behind the source pointer.
+            IntPtr res = Marshal.AllocCoTaskMem(this.AplpTWVwqI * this.Ec2pmde0nc * 3);
+            MFP.CopyMemory(res, e, this.AplpTWVwqI * this.Ec2pmde0nc * 3);
+
+            this.J4m5SApC7x.Enqueue(res);
+
+            IntPtr f;
+
+            // The frame is added before the oldest is dropped, so the count briefly reaches
+            // CacheSize + 1 and then settles back to at most CacheSize. The queue owns the
+            // unmanaged blocks, so a dropped frame must be freed here.
+            if (this.J4m5SApC7x.Count > this.ReversePlayback_CacheSize)
+            {
+                f = this.J4m5SApC7x.Dequeue();
+                Marshal.FreeCoTaskMem(f);
+            }
+        }
+
+        /// <summary>
+        ///     Renders (reverse playback) frame to PictureBox.
+        /// </summary>
+        /// <param name="e">frame index.</param>
+        /// <result>Returns false if no more frames.</result>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private bool ReversePlayback_DisplayCache(int e)
+        {
+            Bitmap bmp;
+            IntPtr buffer;
+            VideoFrameBufferEventArgs ex;
+
+            if (this.J4m5SApC7x == null)
+            {
+                return false;
+            }
+
+            // Indexes follow queue order: 0 is the oldest cached frame and Count - 1 is the
+            // newest.
+            if (e >= this.J4m5SApC7x.Count)
+            {
+                return false;
+            }
+
+            // With no host control the frame goes to the callback instead. Without a callback
+            // nothing is shown, but the method still reports success.
+            if (this.MxH5cwg1gM == null)
+            {
+                if (this.QBn5uPU9Mu != null)
+                {
+                    // The frame is copied into the shared managed buffer before the callback sees
+                    // it. The callback therefore gets that buffer and never the cached unmanaged
+                    // block.
+                    buffer = this.J4m5SApC7x.ToArray()[e];
+                    var bufsize = this.AplpTWVwqI * this.Ec2pmde0nc * 3;
+                    Marshal.Copy(buffer, this.twKpFTbFYB, 0, bufsize);
+
+                    var pressed = false;
+
+                    ex = new VideoFrameBufferEventArgs(ref this.twKpFTbFYB, this.AplpTWVwqI, this.Ec2pmde0nc,
+                        PixelFormat.Format24bppRgb, 0, 0, ref pressed, string.Empty);
+                    this.QBn5uPU9Mu(this, ex);
+                }
+
+                return true;
+            }
+
+            // The picture box is created once and reused for every later frame. Its bitmap is
+            // sized to the frame, and Zoom scales it to the host while keeping the aspect ratio.
+            if (this.h7g5gDHUTu == null)
+            {
+                this.h7g5gDHUTu = new PictureBox();
+
+                this.MxH5cwg1gM.Controls.Add(this.h7g5gDHUTu);
+
+                Extensions.ResizeControlPropWidth(this.h7g5gDHUTu, this.MxH5cwg1gM);
+
+                this.h7g5gDHUTu.Dock = DockStyle.Fill;
+                this.h7g5gDHUTu.Left = this.h7g5gDHUTu.Top = 0;
+
+                this.h7g5gDHUTu.Width = this.MxH5cwg1gM.Width;
+                this.h7g5gDHUTu.Height = this.MxH5cwg1gM.Height;
+
+                this.h7g5gDHUTu.Image =
+                    new Bitmap(this.AplpTWVwqI, this.Ec2pmde0nc, PixelFormat.Format24bppRgb);
+
+                this.h7g5gDHUTu.SizeMode = PictureBoxSizeMode.Zoom;
+                // Bringing the picture box to the front lets the cached frame cover the live video
+                // area.
+                this.h7g5gDHUTu.BringToFront();
+            }
+
+            // The existing bitmap is handed over by reference and may be replaced. Assigning Image
+            // afterwards makes the picture box show whichever instance comes back.
+            bmp = (Bitmap) this.h7g5gDHUTu.Image;
+            buffer = this.J4m5SApC7x.ToArray()[e];
+            ImageHelper.IntPtrToBitmap(buffer, this.AplpTWVwqI, this.Ec2pmde0nc, PixelFormat.Format24bppRgb,
+                ref bmp);
+            this.h7g5gDHUTu.Image = bmp;
+
+            this.MxH5cwg1gM.BringToFront();
+
+            return true;
+        }
+
+        /// <summary>
+        ///     Renders specified reverse playback frame if cache is enabled.
+        /// </summary>
+        /// <param name="number">Frame index.</param>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void ReversePlayback_GoToFrame(int number)
+        {
+            // Playback is paused before a cached frame is shown. The return value of the display
+            // call is ignored, so an index with no frame simply shows nothing new.
+            if (this.Status != VFMediaPlayerStatus.Paused)
+            {
+                this.Pause();
+            }
+
+            this.ReversePlayback_DisplayCache(number);
+        }
+    }
+}

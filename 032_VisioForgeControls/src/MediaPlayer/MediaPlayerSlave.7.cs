@@ -1,0 +1,340 @@
+using System;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.Types.DirectX;
+using VisioForge.Types.OutputFormat;
+using VisioForge.Types.VideoEffects;
+using VisioForge.Types.VideoRenderers;
+using VisioForge.Types.VFErrors;
+using VisioForge.Types;
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Filters;
+
+namespace VisioForge.Controls.MediaPlayer
+{
+    public sealed partial class MediaPlayerSlave : IDisposable
+    {
+        #region Audio Effects
+
+        /// <summary>
+        /// Apply parametric EQ
+        /// </summary>
+        /// <param name="streamIndex">Index mode</param>
+        /// <param name="id">Effect index</param>
+        /// <param name="frequency">Central frequency</param>
+        /// <param name="gain">Gain</param>
+        /// <param name="q">Q</param>
+        /// <param name="separate">Separate the audio for each channel?</param>
+        public void Audio_Effects_ParametricEQ(int streamIndex, int id, float frequency, float gain, float q, bool separate)
+        {
+            // The empty catch drops every exception, so the caller never learns whether the
+            // settings took effect. Fields written before a throw keep their new values, so a
+            // failure can leave the four equalizer values on a slot only partly updated.
+            try
+            {
+                // Only -1 or a value below PfwVuvwMPM gets past this check; anything else returns
+                // with no change. A value that passes but is not -1, 0, 1, 2 or 3 matches no case
+                // below and also changes nothing.
+                if (streamIndex < this.PfwVuvwMPM || streamIndex == -1)
+                {
+                    switch (streamIndex)
+                    {
+                        // -1 updates the streams in turn, 0 through 3, each under its own bound
+                        // check. A stream whose filter count is not above id is skipped, and the
+                        // rest still get the values. With filter counts 3, 5, 0 and 5 and id 4,
+                        // only the second and fourth streams change.
+                        case -1:
+                            // Only the upper bound is checked, so the write goes ahead for any id
+                            // below the filter count, including a negative one.
+                            if (id < this.i3FVeygl1N.Filters_Count())
+                            {
+                                // Frequency, gain and q are passed through as given, with no range
+                                // check here.
+                                this.i3FVeygl1N.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                                this.i3FVeygl1N.Filters_Get(id).ParametricEQ_Gain = gain;
+                                this.i3FVeygl1N.Filters_Get(id).ParametricEQ_Q = q;
+                                this.i3FVeygl1N.Filters_Get(id).ParametricEQ_Separate = separate;
+                            }
+                            if (id < this.VKoV6xpZsq.Filters_Count())
+                            {
+                                this.VKoV6xpZsq.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                                this.VKoV6xpZsq.Filters_Get(id).ParametricEQ_Gain = gain;
+                                this.VKoV6xpZsq.Filters_Get(id).ParametricEQ_Q = q;
+                                this.VKoV6xpZsq.Filters_Get(id).ParametricEQ_Separate = separate;
+                            }
+                            if (id < this.S17VmJnHSo.Filters_Count())
+                            {
+                                this.S17VmJnHSo.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                                this.S17VmJnHSo.Filters_Get(id).ParametricEQ_Gain = gain;
+                                this.S17VmJnHSo.Filters_Get(id).ParametricEQ_Q = q;
+                                this.S17VmJnHSo.Filters_Get(id).ParametricEQ_Separate = separate;
+                            }
+                            if (id < this.edlVTG1TMw.Filters_Count())
+                            {
+                                this.edlVTG1TMw.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                                this.edlVTG1TMw.Filters_Get(id).ParametricEQ_Gain = gain;
+                                this.edlVTG1TMw.Filters_Get(id).ParametricEQ_Q = q;
+                                this.edlVTG1TMw.Filters_Get(id).ParametricEQ_Separate = separate;
+                            }
+                            break;
+                        // Cases 0 to 3 each touch a single stream and use the same bound check as
+                        // the -1 branch.
+                        case 0:
+                            if (id < this.i3FVeygl1N.Filters_Count())
+                            {
+                                this.i3FVeygl1N.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                                this.i3FVeygl1N.Filters_Get(id).ParametricEQ_Gain = gain;
+                                this.i3FVeygl1N.Filters_Get(id).ParametricEQ_Q = q;
+                                this.i3FVeygl1N.Filters_Get(id).ParametricEQ_Separate = separate;
+                            }
+                            break;
+                        case 1:
+                            if (id < this.VKoV6xpZsq.Filters_Count())
+                            {
+                                this.VKoV6xpZsq.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                                this.VKoV6xpZsq.Filters_Get(id).ParametricEQ_Gain = gain;
+                                this.VKoV6xpZsq.Filters_Get(id).ParametricEQ_Q = q;
+                                this.VKoV6xpZsq.Filters_Get(id).ParametricEQ_Separate = separate;
+                            }
+                            break;
+                        case 2:
+                            if (id < this.S17VmJnHSo.Filters_Count())
+                            {
+                                this.S17VmJnHSo.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                                this.S17VmJnHSo.Filters_Get(id).ParametricEQ_Gain = gain;
+                                this.S17VmJnHSo.Filters_Get(id).ParametricEQ_Q = q;
+                                this.S17VmJnHSo.Filters_Get(id).ParametricEQ_Separate = separate;
+                            }
+                            break;
+                        case 3:
+                            if (id < this.edlVTG1TMw.Filters_Count())
+                            {
+                                this.edlVTG1TMw.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                                this.edlVTG1TMw.Filters_Get(id).ParametricEQ_Gain = gain;
+                                this.edlVTG1TMw.Filters_Get(id).ParametricEQ_Q = q;
+                                this.edlVTG1TMw.Filters_Get(id).ParametricEQ_Separate = separate;
+                            }
+                            break;
+                    }
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Invert phase
+        /// </summary>
+        /// <param name="streamIndex">Index mode</param>
+        /// <param name="id">Effect index</param>
+        /// <param name="invert">Set true to invert the signal</param>
+        /// <param name="separate">Separate the audio for each channel?</param>
+        public void Audio_Effects_PhaseInvert(int streamIndex, int id, bool invert, bool separate)
+        {
+            // The empty catch swallows every exception. If a throw comes after Invert is set but
+            // before Separate, the slot keeps the new invert flag with the old separate flag.
+            try
+            {
+                // Same rule as the other effects: the index must be -1 or below PfwVuvwMPM.
+                // Passing values outside -1 to 3 fall through the switch with no effect.
+                if (streamIndex < this.PfwVuvwMPM || streamIndex == -1)
+                {
+                    switch (streamIndex)
+                    {
+                        // -1 writes both flags to every stream whose filter count is above id, in
+                        // order 0 to 3. Streams with too few filters are skipped without stopping
+                        // the rest.
+                        case -1:
+                            if (id < this.i3FVeygl1N.Filters_Count())
+                            {
+                                this.i3FVeygl1N.Filters_Get(id).PhaseInvert_Invert = invert;
+                                this.i3FVeygl1N.Filters_Get(id).PhaseInvert_Separate = separate;
+                            }
+                            if (id < this.VKoV6xpZsq.Filters_Count())
+                            {
+                                this.VKoV6xpZsq.Filters_Get(id).PhaseInvert_Invert = invert;
+                                this.VKoV6xpZsq.Filters_Get(id).PhaseInvert_Separate = separate;
+                            }
+                            if (id < this.S17VmJnHSo.Filters_Count())
+                            {
+                                this.S17VmJnHSo.Filters_Get(id).PhaseInvert_Invert = invert;
+                                this.S17VmJnHSo.Filters_Get(id).PhaseInvert_Separate = separate;
+                            }
+                            if (id < this.edlVTG1TMw.Filters_Count())
+                            {
+                                this.edlVTG1TMw.Filters_Get(id).PhaseInvert_Invert = invert;
+                                this.edlVTG1TMw.Filters_Get(id).PhaseInvert_Separate = separate;
+                            }
+                            break;
+                        // A single-stream case changes only that stream, even when other streams
+                        // have a filter at the same id.
+                        case 0:
+                            if (id < this.i3FVeygl1N.Filters_Count())
+                            {
+                                this.i3FVeygl1N.Filters_Get(id).PhaseInvert_Invert = invert;
+                                this.i3FVeygl1N.Filters_Get(id).PhaseInvert_Separate = separate;
+                            }
+                            break;
+                        case 1:
+                            if (id < this.VKoV6xpZsq.Filters_Count())
+                            {
+                                this.VKoV6xpZsq.Filters_Get(id).PhaseInvert_Invert = invert;
+                                this.VKoV6xpZsq.Filters_Get(id).PhaseInvert_Separate = separate;
+                            }
+                            break;
+                        case 2:
+                            if (id < this.S17VmJnHSo.Filters_Count())
+                            {
+                                this.S17VmJnHSo.Filters_Get(id).PhaseInvert_Invert = invert;
+                                this.S17VmJnHSo.Filters_Get(id).PhaseInvert_Separate = separate;
+                            }
+                            break;
+                        case 3:
+                            if (id < this.edlVTG1TMw.Filters_Count())
+                            {
+                                this.edlVTG1TMw.Filters_Get(id).PhaseInvert_Invert = invert;
+                                this.edlVTG1TMw.Filters_Get(id).PhaseInvert_Separate = separate;
+                            }
+                            break;
+                    }
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Apply phaser effect
+        /// </summary>
+        /// <param name="streamIndex">Index mode</param>
+        /// <param name="id">Effect index</param>
+        /// <param name="depth">Depth</param>
+        /// <param name="dryWetRatio">Dry ratio</param>
+        /// <param name="feedback">Feedback</param>
+        /// <param name="frequency">Frequency</param>
+        /// <param name="separate">Separate the audio for each channel?</param>
+        /// <param name="stages">Stages</param>
+        /// <param name="startPhase">Start phase</param>
+        public void Audio_Effects_Phaser(int streamIndex, int id, byte depth, byte dryWetRatio, byte feedback, float frequency, bool separate, byte stages, float startPhase)
+        {
+            // The empty catch swallows every exception. The seven phaser fields are set one after
+            // another, so a throw partway leaves the earlier ones changed and the later ones as
+            // they were. Under -1 it also leaves earlier streams updated and later ones untouched.
+            try
+            {
+                // The index must be -1 or below PfwVuvwMPM. A value that passes but lies outside
+                // -1 to 3 matches no case and changes nothing.
+                if (streamIndex < this.PfwVuvwMPM || streamIndex == -1)
+                {
+                    switch(streamIndex)
+                    {
+                        // -1 applies the same seven values to streams 0, 1, 2 and 3 in that order.
+                        // Each stream is checked on its own, so one with too few filters is
+                        // skipped while the others are still set.
+                        case -1:
+                            if (id < this.i3FVeygl1N.Filters_Count())
+                            {
+                                // Depth, dry/wet ratio, feedback and stages are bytes, so the type
+                                // alone limits them to 0–255. Frequency and start phase are floats
+                                // and are passed on with no range check here.
+                                this.i3FVeygl1N.Filters_Get(id).Phaser_Depth = depth;
+                                this.i3FVeygl1N.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
+                                this.i3FVeygl1N.Filters_Get(id).Phaser_Feedback = feedback;
+                                this.i3FVeygl1N.Filters_Get(id).Phaser_Frequency = frequency;
+                                this.i3FVeygl1N.Filters_Get(id).Phaser_Stages = stages;
+                                this.i3FVeygl1N.Filters_Get(id).Phaser_StartPhase = startPhase;
+                                this.i3FVeygl1N.Filters_Get(id).Phaser_Separate = separate;
+                            }
+                            if (id < this.VKoV6xpZsq.Filters_Count())
+                            {
+                                this.VKoV6xpZsq.Filters_Get(id).Phaser_Depth = depth;
+                                this.VKoV6xpZsq.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
+                                this.VKoV6xpZsq.Filters_Get(id).Phaser_Feedback = feedback;
+                                this.VKoV6xpZsq.Filters_Get(id).Phaser_Frequency = frequency;
+                                this.VKoV6xpZsq.Filters_Get(id).Phaser_Stages = stages;
+                                this.VKoV6xpZsq.Filters_Get(id).Phaser_StartPhase = startPhase;
+                                this.VKoV6xpZsq.Filters_Get(id).Phaser_Separate = separate;
+                            }
+                            if (id < this.S17VmJnHSo.Filters_Count())
+                            {
+                                this.S17VmJnHSo.Filters_Get(id).Phaser_Depth = depth;
+                                this.S17VmJnHSo.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
+                                this.S17VmJnHSo.Filters_Get(id).Phaser_Feedback = feedback;
+                                this.S17VmJnHSo.Filters_Get(id).Phaser_Frequency = frequency;
+                                this.S17VmJnHSo.Filters_Get(id).Phaser_Stages = stages;
+                                this.S17VmJnHSo.Filters_Get(id).Phaser_StartPhase = startPhase;
+                                this.S17VmJnHSo.Filters_Get(id).Phaser_Separate = separate;
+                            }
+                            if (id < this.edlVTG1TMw.Filters_Count())
+                            {
+                                this.edlVTG1TMw.Filters_Get(id).Phaser_Depth = depth;
+                                this.edlVTG1TMw.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
+                                this.edlVTG1TMw.Filters_Get(id).Phaser_Feedback = feedback;
+                                this.edlVTG1TMw.Filters_Get(id).Phaser_Frequency = frequency;
+                                this.edlVTG1TMw.Filters_Get(id).Phaser_Stages = stages;
+                                this.edlVTG1TMw.Filters_Get(id).Phaser_StartPhase = startPhase;
+                                this.edlVTG1TMw.Filters_Get(id).Phaser_Separate = separate;
+                            }
+                            break;
+                        // Each single-stream case writes the seven values to that stream's filter
+                        // at id only, after the same bound check as the -1 branch.
+                        case 0:
+                            if (id < this.i3FVeygl1N.Filters_Count())
+                            {
+                                this.i3FVeygl1N.Filters_Get(id).Phaser_Depth = depth;
+                                this.i3FVeygl1N.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
+                                this.i3FVeygl1N.Filters_Get(id).Phaser_Feedback = feedback;
+                                this.i3FVeygl1N.Filters_Get(id).Phaser_Frequency = frequency;
+                                this.i3FVeygl1N.Filters_Get(id).Phaser_Stages = stages;
+                                this.i3FVeygl1N.Filters_Get(id).Phaser_StartPhase = startPhase;
+                                this.i3FVeygl1N.Filters_Get(id).Phaser_Separate = separate;
+                            }
+                            break;
+                        case 1:
+                            if (id < this.VKoV6xpZsq.Filters_Count())
+                            {
+                                this.VKoV6xpZsq.Filters_Get(id).Phaser_Depth = depth;
+                                this.VKoV6xpZsq.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
+                                this.VKoV6xpZsq.Filters_Get(id).Phaser_Feedback = feedback;
+                                this.VKoV6xpZsq.Filters_Get(id).Phaser_Frequency = frequency;
+                                this.VKoV6xpZsq.Filters_Get(id).Phaser_Stages = stages;
+                                this.VKoV6xpZsq.Filters_Get(id).Phaser_StartPhase = startPhase;
+                                this.VKoV6xpZsq.Filters_Get(id).Phaser_Separate = separate;
+                            }
+                            break;
+                        case 2:
+                            if (id < this.S17VmJnHSo.Filters_Count())
+                            {
+                                this.S17VmJnHSo.Filters_Get(id).Phaser_Depth = depth;
+                                this.S17VmJnHSo.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
+                                this.S17VmJnHSo.Filters_Get(id).Phaser_Feedback = feedback;
+                                this.S17VmJnHSo.Filters_Get(id).Phaser_Frequency = frequency;
+                                this.S17VmJnHSo.Filters_Get(id).Phaser_Stages = stages;
+                                this.S17VmJnHSo.Filters_Get(id).Phaser_StartPhase = startPhase;
+                                this.S17VmJnHSo.Filters_Get(id).Phaser_Separate = separate;
+                            }
+                            break;
+                        case 3:
+                            if (id < this.edlVTG1TMw.Filters_Count())
+                            {
+                                this.edlVTG1TMw.Filters_Get(id).Phaser_Depth = depth;
+                                this.edlVTG1TMw.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
+                                this.edlVTG1TMw.Filters_Get(id).Phaser_Feedback = feedback;
+                                this.edlVTG1TMw.Filters_Get(id).Phaser_Frequency = frequency;
+                                this.edlVTG1TMw.Filters_Get(id).Phaser_Stages = stages;
+                                this.edlVTG1TMw.Filters_Get(id).Phaser_StartPhase = startPhase;
+                                this.edlVTG1TMw.Filters_Get(id).Phaser_Separate = separate;
+                            }
+                            break;
+                    }
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        #endregion
+    }
+}

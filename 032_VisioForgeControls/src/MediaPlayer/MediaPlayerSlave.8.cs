@@ -1,0 +1,282 @@
+namespace VisioForge.Controls.MediaPlayer
+{
+    using System;
+
+    using DirectShowLib;
+    using DirectShowLib.Dvd;
+
+    using NLog;
+
+    using VisioForge.MediaFramework;
+    using VisioForge.MediaFramework.AudioEffects;
+    using VisioForge.MediaFramework.Classes;
+
+    /// <summary>
+    /// Media player slave class.
+    /// </summary>
+    public sealed partial class MediaPlayerSlave : IDisposable
+    {
+        /// <summary>
+        /// Sends an old-style Treble Enhancer effect to the graph.
+        /// </summary>
+        /// <param name="streamIndex">The stream index, -1 for all streams.</param>
+        /// <param name="id">The unique identifier.</param>
+        /// <param name="frequency">The frequency, default value is 3000.</param>
+        /// <param name="separate">TrueSpatial option, default is True (enabled).</param>
+        /// <param name="volume">Processed signal volume, default is 0x200.</param>
+        /// <remarks>The values of the FREQUENCY and SEPARATE parameters are not used when connecting this filter to a graph.</remarks>
+        public void Audio_Effects_TrebleEnhancer(int streamIndex, int id, int frequency, bool separate, int volume)
+        {
+            // Every exception is swallowed, so the caller gets no sign that a setting failed to
+            // apply.
+            try
+            {
+                // Only stream indexes from -1 up to one below PfwVuvwMPM are accepted. Anything
+                // else returns silently and changes nothing.
+                if ((streamIndex >= PfwVuvwMPM) || (streamIndex < -1))
+                {
+                    return;
+                }
+
+                // Only indexes 0 to 3 have a case. An index of 4 or more that passes the range
+                // check matches no case and does nothing.
+                switch (streamIndex)
+                {
+                    // With -1 the settings fan out to all four filter holders. Each holder checks
+                    // the id against its own filter count, so an id that exists in only some
+                    // streams is still applied to those streams.
+                    case -1:
+                        if (id < i3FVeygl1N.Filters_Count())
+                        {
+                            i3FVeygl1N.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+                            i3FVeygl1N.Filters_Get(id).TrebleEnhancer_Separate = separate;
+                            i3FVeygl1N.Filters_Get(id).TrebleEnhancer_Volume = volume;
+                        }
+
+                        if (id < VKoV6xpZsq.Filters_Count())
+                        {
+                            VKoV6xpZsq.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+                            VKoV6xpZsq.Filters_Get(id).TrebleEnhancer_Separate = separate;
+                            VKoV6xpZsq.Filters_Get(id).TrebleEnhancer_Volume = volume;
+                        }
+
+                        if (id < S17VmJnHSo.Filters_Count())
+                        {
+                            S17VmJnHSo.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+                            S17VmJnHSo.Filters_Get(id).TrebleEnhancer_Separate = separate;
+                            S17VmJnHSo.Filters_Get(id).TrebleEnhancer_Volume = volume;
+                        }
+
+                        if (id < edlVTG1TMw.Filters_Count())
+                        {
+                            edlVTG1TMw.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+                            edlVTG1TMw.Filters_Get(id).TrebleEnhancer_Separate = separate;
+                            edlVTG1TMw.Filters_Get(id).TrebleEnhancer_Volume = volume;
+                        }
+
+                        break;
+                    case 0:
+                        // Breaking out of the switch leaves this stream's effect unchanged when
+                        // the id is beyond its filter count.
+                        if (id >= i3FVeygl1N.Filters_Count())
+                        {
+                            break;
+                        }
+
+                        i3FVeygl1N.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+                        i3FVeygl1N.Filters_Get(id).TrebleEnhancer_Separate = separate;
+                        i3FVeygl1N.Filters_Get(id).TrebleEnhancer_Volume = volume;
+                        break;
+                    case 1:
+                        if (id >= VKoV6xpZsq.Filters_Count())
+                        {
+                            break;
+                        }
+
+                        VKoV6xpZsq.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+                        VKoV6xpZsq.Filters_Get(id).TrebleEnhancer_Separate = separate;
+                        VKoV6xpZsq.Filters_Get(id).TrebleEnhancer_Volume = volume;
+                        break;
+                    case 2:
+                        if (id >= S17VmJnHSo.Filters_Count())
+                        {
+                            break;
+                        }
+
+                        S17VmJnHSo.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+                        S17VmJnHSo.Filters_Get(id).TrebleEnhancer_Separate = separate;
+                        S17VmJnHSo.Filters_Get(id).TrebleEnhancer_Volume = volume;
+                        break;
+                    case 3:
+                        if (id >= edlVTG1TMw.Filters_Count())
+                        {
+                            break;
+                        }
+
+                        edlVTG1TMw.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+                        edlVTG1TMw.Filters_Get(id).TrebleEnhancer_Separate = separate;
+                        edlVTG1TMw.Filters_Get(id).TrebleEnhancer_Volume = volume;
+                        break;
+                }
+            }
+            catch
+            {
+                // ignored
+            }
+        }
+
+        /// <summary>
+        /// Sends an old-style True Bass effect to the graph.
+        /// </summary>
+        /// <param name="streamIndex">The stream index, -1 for all streams.</param>
+        /// <param name="id">The unique identifier.</param>
+        /// <param name="frequency">The frequency, default value is 100.</param>
+        /// <param name="separate">TrueSpatial option, default is True (enabled)</param>
+        /// <param name="volume">Processed signal volume, default value is 0x200.</param>
+        /// <remarks>The values of the FREQUENCY and SEPARATE parameters are not used when connecting this filter to a graph.</remarks>
+        public void Audio_Effects_TrueBass(int streamIndex, int id, int frequency, bool separate, int volume)
+        {
+            // Any failure is ignored here, just as in Audio_Effects_TrebleEnhancer.
+            try
+            {
+                // Same range rule as the treble enhancer: -1 means all streams, otherwise the
+                // index must be below PfwVuvwMPM.
+                if ((streamIndex >= PfwVuvwMPM) || (streamIndex < -1))
+                {
+                    return;
+                }
+
+                int num = streamIndex;
+                switch (num)
+                {
+                    // -1 applies the bass settings to each of the four holders where the id is
+                    // within that holder's filter count.
+                    case -1:
+                        if (id < i3FVeygl1N.Filters_Count())
+                        {
+                            i3FVeygl1N.Filters_Get(id).TrueBass_Frequency = frequency;
+                            i3FVeygl1N.Filters_Get(id).TrueBass_Separate = separate;
+                            i3FVeygl1N.Filters_Get(id).TrueBass_Volume = volume;
+                        }
+
+                        if (id < VKoV6xpZsq.Filters_Count())
+                        {
+                            VKoV6xpZsq.Filters_Get(id).TrueBass_Frequency = frequency;
+                            VKoV6xpZsq.Filters_Get(id).TrueBass_Separate = separate;
+                            VKoV6xpZsq.Filters_Get(id).TrueBass_Volume = volume;
+                        }
+
+                        if (id < S17VmJnHSo.Filters_Count())
+                        {
+                            S17VmJnHSo.Filters_Get(id).TrueBass_Frequency = frequency;
+                            S17VmJnHSo.Filters_Get(id).TrueBass_Separate = separate;
+                            S17VmJnHSo.Filters_Get(id).TrueBass_Volume = volume;
+                        }
+
+                        if (id < edlVTG1TMw.Filters_Count())
+                        {
+                            edlVTG1TMw.Filters_Get(id).TrueBass_Frequency = frequency;
+                            edlVTG1TMw.Filters_Get(id).TrueBass_Separate = separate;
+                            edlVTG1TMw.Filters_Get(id).TrueBass_Volume = volume;
+                        }
+
+                        break;
+                    case 0:
+                        if (id >= i3FVeygl1N.Filters_Count())
+                        {
+                            break;
+                        }
+
+                        i3FVeygl1N.Filters_Get(id).TrueBass_Frequency = frequency;
+                        i3FVeygl1N.Filters_Get(id).TrueBass_Separate = separate;
+                        i3FVeygl1N.Filters_Get(id).TrueBass_Volume = volume;
+                        break;
+                    case 1:
+                        if (id >= VKoV6xpZsq.Filters_Count())
+                        {
+                            break;
+                        }
+
+                        VKoV6xpZsq.Filters_Get(id).TrueBass_Frequency = frequency;
+                        VKoV6xpZsq.Filters_Get(id).TrueBass_Separate = separate;
+                        VKoV6xpZsq.Filters_Get(id).TrueBass_Volume = volume;
+                        break;
+                    case 2:
+                        if (id >= S17VmJnHSo.Filters_Count())
+                        {
+                            break;
+                        }
+
+                        S17VmJnHSo.Filters_Get(id).TrueBass_Frequency = frequency;
+                        S17VmJnHSo.Filters_Get(id).TrueBass_Separate = separate;
+                        S17VmJnHSo.Filters_Get(id).TrueBass_Volume = volume;
+                        break;
+                    case 3:
+                        if (id >= edlVTG1TMw.Filters_Count())
+                        {
+                            break;
+                        }
+
+                        edlVTG1TMw.Filters_Get(id).TrueBass_Frequency = frequency;
+                        edlVTG1TMw.Filters_Get(id).TrueBass_Separate = separate;
+                        edlVTG1TMw.Filters_Get(id).TrueBass_Volume = volume;
+                        break;
+                }
+            }
+            catch
+            {
+                // ignored
+            }
+        }
+
+        /// <summary>
+        /// Prepares the video redering.
+        /// </summary>
+        private void Ayr5w4hg4()
+        {
+            try
+            {
+                // The graph has to exist before the capture graph builder is attached to it. The
+                // builder adds its filters through the graph passed to SetFiltergraph.
+                SoxpCUB1B1 = (IFilterGraph2)new FilterGraph();
+
+                v1d5vqgiEN = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
+
+                v1d5vqgiEN.SetFiltergraph((IGraphBuilder)SoxpCUB1B1);
+
+                // Each "as" cast gives null if the graph lacks that interface. Only the seeking
+                // and event interfaces are null-checked before use here.
+                h1apv3ti6k = SoxpCUB1B1 as IMediaControl;
+                EAopBmTKHc = SoxpCUB1B1 as IMediaSeeking;
+
+                if (EAopBmTKHc != null)
+                {
+                    // MediaTime counts in 100-nanosecond units, so one second of position is
+                    // 10,000,000.
+                    EAopBmTKHc.SetTimeFormat(TimeFormat.MediaTime);
+                }
+
+                olFVOc2Tih.MediaEventEx = SoxpCUB1B1 as IMediaEventEx;
+                if (olFVOc2Tih.MediaEventEx != null)
+                {
+                    // Graph events are posted as message 0x8081 to the window behind
+                    // olFVOc2Tih.Handle, with zero as the instance data.
+                    olFVOc2Tih.MediaEventEx.SetNotifyWindow(olFVOc2Tih.Handle, 0x8081, IntPtr.Zero);
+                    // The handler is hooked up only when the event interface was obtained, so
+                    // without it no playback events reach LUEpKYxnw.
+                    this.olFVOc2Tih.OnDSEventCode += new System.EventHandler<DSEventCodeEventArgs>(this.LUEpKYxnw);
+                }
+
+                // This stays null when the graph does not support frame stepping. Any code that
+                // steps frames has to check for that.
+                this.t9KVfle1pn = SoxpCUB1B1 as IVideoFrameStep;
+            }
+            catch (Exception ex)
+            {
+                // The error is logged and not rethrown. Fields assigned before the failure keep
+                // their values, and the rest keep whatever they held before.
+                wqnV83rjyv.Error(ex.ToString());
+            }
+        }
+    }
+}

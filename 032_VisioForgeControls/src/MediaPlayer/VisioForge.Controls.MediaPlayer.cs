@@ -1,0 +1,159 @@
+using System;
+using System.Runtime.InteropServices;
+using VisioForge.Shared.Classes;
+using VisioForge.Shared.DirectShowLib;
+using VisioForge.Shared.Helpers;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.MediaPlayer
+{
+    public partial class MediaPlayerCore : IDisposable, IMediaPlayerCore
+    {
+        /// <summary>
+        /// Connects up to four audio renderers, each optionally through its sample grabber. The
+        /// number of channels wired is streamCount minus F5DTSbOULL.Count. For example, 3 streams
+        /// with a Count of 1 wire only the first two.
+        /// </summary>
+        private void ConnectAudioRenderers()
+        {
+            try
+            {
+                // A non-zero KqyqiWAe9D is kept as is. These source modes are always treated as
+                // having one audio stream.
+                if (KqyqiWAe9D == 0)
+                {
+                    if (Source_Mode == VFMediaPlayerSource.MMS_WMV_DS
+                        || Source_Mode == VFMediaPlayerSource.LAV
+                        || Source_Mode == VFMediaPlayerSource.HTTP_RTSP_VLC
+                        || Source_Mode == VFMediaPlayerSource.Memory_DS
+                        || Source_Mode == VFMediaPlayerSource.File_FFMPEG)
+                    {
+                        KqyqiWAe9D = 1;
+                    }
+                    else
+                    {
+                        KqyqiWAe9D = wfsDstbq9Y.Audio_Streams_Count();
+                    }
+                }
+
+                // If no stream was counted, the splitter's audio output pin is used as a fallback.
+                // The pin is released at once because only its existence matters.
+                if (KqyqiWAe9D == 0)
+                {
+                    if (OAfq2qf1S4 == null)
+                    {
+                        DSHelper.FindSplitter(cnIDkQ5QQQ, out string splitter, Logger);
+                        cnIDkQ5QQQ.FindFilterByName(splitter, out OAfq2qf1S4);
+                    }
+
+                    if (OAfq2qf1S4 != null)
+                    {
+                        IPin pin = FilterHelper.GetPinWithMediaTypeAndSubtype(OAfq2qf1S4, PinDirection.Output, MediaType.Audio, Guid.Empty, false, false);
+                        if (pin != null)
+                        {
+                            Marshal.ReleaseComObject(pin);
+                            KqyqiWAe9D = 1;
+                        }
+                    }
+                }
+
+                int streamCount = KqyqiWAe9D;
+                // When UKJqLx0jl8 is set, at most one channel is connected.
+                if (UKJqLx0jl8 != null && streamCount > 0)
+                {
+                    streamCount = 1;
+                }
+
+                void ConnectChannel(IBaseFilter sourceFilter, DSSampleGrabber sampleGrabber, IBaseFilter rendererFilter)
+                {
+                    IBaseFilter grabberFilter = sampleGrabber?.Filter;
+
+                    // A zero RenderStream result alone is not enough; the renderer must also end
+                    // up connected. The Audio media type is tried before Stream.
+                    bool connected =
+                        (syIT42bEUC.RenderStream(null, MediaType.Audio, sourceFilter, grabberFilter, rendererFilter) == 0
+                         && FilterHelper.IsFilterConnected(rendererFilter, false))
+                        || (syIT42bEUC.RenderStream(null, MediaType.Stream, sourceFilter, grabberFilter, rendererFilter) == 0
+                         && FilterHelper.IsFilterConnected(rendererFilter, false));
+
+                    if (connected)
+                    {
+                        if (grabberFilter != null)
+                        {
+                            sampleGrabber.ApplyParameters();
+                            sampleGrabber.FillMediaType();
+                        }
+                    }
+                    else if (syIT42bEUC.RenderStream(null, null, sourceFilter, grabberFilter, rendererFilter) != 0)
+                    {
+                        Logger?.Error("Unable to connect audio renderer to source.");
+                    }
+                }
+
+                if (streamCount - F5DTSbOULL.Count > 0)
+                {
+                    // The first non-null candidate wins, with rYBqCoBAxV as the default.
+                    IBaseFilter sourceFilter = F7EDFLThTV?.Filter ?? s9Kq44dPPb?.Filter ?? WPBDSDD8N2?.Filter ?? rYBqCoBAxV;
+                    ConnectChannel(sourceFilter, jxHqlfD1yx, BsTq3aPO2Q);
+                }
+
+                if (streamCount - F5DTSbOULL.Count > 1)
+                {
+                    IBaseFilter sourceFilter = scuDtC4Od0?.Filter ?? UGiqoSJZwH?.Filter ?? yDpDpXt73C?.Filter ?? rYBqCoBAxV;
+                    ConnectChannel(sourceFilter, Uddqu7q245, MmCqKnILJN);
+                }
+
+                if (streamCount - F5DTSbOULL.Count > 2)
+                {
+                    IBaseFilter sourceFilter = CBMD5ucAWZ?.Filter ?? b9lqBJrcco?.Filter ?? Uo2DihpvVU?.Filter ?? rYBqCoBAxV;
+                    ConnectChannel(sourceFilter, xebqV8fcVf, wetqdHXJwa);
+                }
+
+                if (streamCount - F5DTSbOULL.Count > 3)
+                {
+                    IBaseFilter sourceFilter = EerDb0eGdP?.Filter ?? h1qqSrl4MF?.Filter ?? oOnDWeep9e?.Filter ?? rYBqCoBAxV;
+                    ConnectChannel(sourceFilter, FQtqZ38bsC, Jj4qXbb6KU);
+                }
+            }
+            catch
+            {
+                // An exception here also skips every later channel.
+                Logger?.Error("Unable to connect audio renderer to source.");
+            }
+        }
+
+        private int AudioRenderStream(IBaseFilter sourceFilter, IBaseFilter destFilter)
+        {
+            // A negative failure code, returned when all three attempts fail or throw.
+            int num = -2147467259;
+            try
+            {
+                // The attempt order here, Stream, then no type, then Audio, differs from the order
+                // in ConnectChannel.
+                if (syIT42bEUC.RenderStream(null, MediaType.Stream, sourceFilter, null, destFilter) == 0
+                    && FilterHelper.IsFilterConnected(destFilter, false))
+                {
+                    return 0;
+                }
+
+                if (syIT42bEUC.RenderStream(null, null, sourceFilter, null, destFilter) == 0
+                    && FilterHelper.IsFilterConnected(destFilter, false))
+                {
+                    return 0;
+                }
+
+                if (syIT42bEUC.RenderStream(null, MediaType.Audio, sourceFilter, null, destFilter) == 0
+                    && FilterHelper.IsFilterConnected(destFilter, false))
+                {
+                    return 0;
+                }
+            }
+            catch
+            {
+                Logger?.Error("Unable to render audio stream.");
+            }
+
+            return num;
+        }
+    }
+}

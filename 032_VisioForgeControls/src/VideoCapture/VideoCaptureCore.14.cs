@@ -1,0 +1,413 @@
+using System;
+using System.Globalization;
+using System.Runtime.InteropServices;
+using System.Threading.Tasks;
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.Shared.Classes;
+using VisioForge.Shared.DirectShowLib;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.VideoCapture
+{
+    /// <summary>
+    /// Main User Control for audio and video capture.
+    /// </summary>
+    public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
+    {
+        /// <summary>
+        /// Starts capture delayed.
+        /// </summary>
+        public void StartDelayed()
+        {
+            this.StartGraph();
+        }
+
+        /// <summary>
+        /// Starts capture delayed asynchronous.
+        /// </summary>
+        /// <returns>Task.</returns>
+        public Task StartDelayedAsync()
+        {
+            // Runs StartDelayed on a thread-pool thread, so any exception thrown while starting
+            // surfaces through the returned task.
+            return Task.Run(StartDelayed);
+        }
+
+        /// <summary>
+        /// Order matters: StartBeforeRun and the pre-run step come before the graph runs, and
+        /// encoders, streamers and the bridge start only after a successful run. Does nothing if
+        /// the graph is null.
+        /// </summary>
+        private void StartGraph()
+        {
+            // Matched against the run result so the log can add a memory hint for large
+            // resolutions.
+            const int outOfMemory = unchecked((int)0x8007000E);
+
+            // check one more time
+            if (eMBMAHJcj4 == null)
+            {
+                return;
+            }
+
+            if (Ki4HZ27ETV != null)
+            {
+                Ki4HZ27ETV.StartBeforeRun();
+            }
+
+            if (fahHxLxHlg != null)
+            {
+                gDbmfwa8tAwpx8fZY4f(fahHxLxHlg);
+            }
+
+            // run
+            int hr = Nav8Ohabwr3ZDwpaXWU(eMBMAHJcj4);
+            // A negative HRESULT is a failure. The method returns before anything else starts, and
+            // Status is not set to Work.
+            if (hr < 0)
+            {
+                ay3sxBWpDT?.Error(
+                    Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_run_filter_graph__Error_code
+                    + hr.ToString("X", CultureInfo.InvariantCulture));
+
+                if (hr == outOfMemory)
+                {
+                    ay3sxBWpDT?.Error("Out of memory! High resolution may require 1GB or more of free RAM.");
+                }
+
+                return;
+            }
+
+            ay3sxBWpDT?.Debug("Capture - Step 24");
+
+            // A failure in this post-run step is only logged and does not stop the start.
+            try
+            {
+                if (zGMMRrc9cZ != null)
+                {
+                    TYcwxxaQyAldCcw3OA6(zGMMRrc9cZ);
+                }
+            }
+            catch (Exception ex)
+            {
+                ay3sxBWpDT?.Error(ex.Message, ex);
+            }
+
+            ay3sxBWpDT?.Debug("Capture - Step 26");
+
+            // With autostart, the output filename is stored in sHcaigib9L before the separate
+            // capture starts on it.
+            if (this.SeparateCapture_Enabled && BpYaEOuG2b != null)
+            {
+                if (this.SeparateCapture_AutostartCapture)
+                {
+                    this.sHcaigib9L = this.Output_Filename;
+                    this.SeparateCapture_Start(Output_Filename);
+                }
+            }
+            else if (this.SeparateCapture_Enabled
+                     && (hmZZOjdtkv() == VFVideoCaptureOutputFormat.MP4_FFMPEG_EXE
+                         || hmZZOjdtkv() == VFVideoCaptureOutputFormat.MP4_VLC_EXE))
+            {
+                // For the external-exe MP4 formats, no capture is started here. Only the filename
+                // and the hGAa4Nyhxi flag are set.
+                this.sHcaigib9L = this.Output_Filename;
+                this.hGAa4Nyhxi = true;
+            }
+
+            ay3sxBWpDT?.Debug("Capture - Step 27");
+
+            // Each of these starters is optional and is skipped when null.
+            if (UOcHu6Ferg != null)
+            {
+                UOcHu6Ferg.Start();
+            }
+
+            if (zXfHV8EX6R != null)
+            {
+                zXfHV8EX6R.Start();
+            }
+
+            if (nPeHybOIY7 != null)
+            {
+                nPeHybOIY7.Start();
+            }
+
+            if (B5VHMY40QM != null)
+            {
+                B5VHMY40QM.Start();
+            }
+
+            ay3sxBWpDT?.Debug("Capture - Step 28");
+
+            if (SGWa1yELjL != null && SGWa1yELjL.UseBridge)
+            {
+                SGWa1yELjL.BridgeStart();
+            }
+
+            ay3sxBWpDT?.Debug("Capture - Step 29");
+
+            ay3sxBWpDT?.Debug(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Run_was_successful);
+
+            // Reached only after a successful run. Every early return above leaves Status
+            // unchanged.
+            Status = VFVideoCaptureStatus.Work;
+
+            // Debug dumps are wrapped so that a write failure cannot undo an already running
+            // capture.
+            try
+            {
+                // write log
+                if (Debug_Mode)
+                {
+                    // "\\\\" is two backslash characters. Doubled backslashes in the stored name
+                    // collapse to one before it is appended to Debug_Dir.
+                    var logFile = string.Concat(this.Debug_Dir, "\\", Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.grf_last.Replace("\\\\", "\\"));
+                    taSRpga6w1vS1BpV9os(fPNMq1sA1s, logFile);
+
+                    logFile = this.Debug_Dir + "\\" + Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.log_last.Replace("\\\\", "\\");
+                    ACNuB0NzSBqjEFZ06Do(fPNMq1sA1s, logFile, ay3sxBWpDT);
+                }
+            }
+            catch (Exception ex)
+            {
+                ay3sxBWpDT?.Error(ex.Message, ex);
+            }
+
+            ay3sxBWpDT?.Debug("Capture - Step 30");
+
+            if (Audio_PlayAudio || Audio_RecordAudio)
+            {
+                // Set when audio is either played or recorded.
+                VA8HkoulLA = 1;
+            }
+
+            if (Timeshift_Settings != null)
+            {
+                QGKZt1yoVL?.Invoke(this, new TimeshiftFileEventArgs(svIHsGb1CG.TimeshiftFilename));
+            }
+
+            // The frame watcher applies only to IP capture or preview with a source set and a
+            // positive interval. Any other case returns here with capture already running.
+            if (Mode != VFVideoCaptureMode.IPCapture && Mode != VFVideoCaptureMode.IPPreview)
+            {
+                return;
+            }
+
+            if (IP_Camera_Source == null)
+            {
+                return;
+            }
+
+            if (!(DD1YMbacHs29mo73jQU(IP_Camera_Source) > TimeSpan.Zero))
+            {
+                return;
+            }
+
+            // The interval is computed a second time here from the same source.
+            xbhMJbnnuZ = new FrameWatcher
+            {
+                Interval = DD1YMbacHs29mo73jQU(IP_Camera_Source)
+            };
+
+            xbhMJbnnuZ.OnDisconnect += ILlyHnqFKX;
+        }
+
+        private void FEventWorker_OnDSEventCode(object sender, DSEventCodeEventArgs e)
+        {
+            // Size changes are applied only in the IP grab and mixed modes. The new size is stored
+            // and pushed to the main screen.
+            if (Mode == VFVideoCaptureMode.IPVideoCaptureGrab || Mode == VFVideoCaptureMode.IPVideoCaptureMixed)
+            {
+                if (e.EventCode == EventCode.VideoSizeChanged)
+                {
+                    // Width and height are both unpacked from the single Param1 value.
+                    int param1 = F1mxFEaO5oTPZIPCbBy(e.Param1);
+                    uint width = IGa5lDaTtHy6ofRKqL7((uint)param1);
+                    uint height = CccxFgaiaN14OD4R0aX((uint)param1);
+
+                    ynw9WhMvSK = (int)width;
+                    Gcd9iIawR8 = (int)height;
+
+                    dsMainScreen.VideoInWidth = ynw9WhMvSK;
+                    dsMainScreen.VideoInHeight = Gcd9iIawR8;
+                    dsMainScreen.Update(fPNMq1sA1s);
+                }
+            }
+
+            // All other event handling is debug logging. VideoSizeChanged is never logged.
+            if (!Debug_Mode)
+            {
+                return;
+            }
+
+            if (e.EventCode != EventCode.VideoSizeChanged)
+            {
+                var evName = Enum.GetName(typeof(EventCode), e.EventCode);
+                ay3sxBWpDT?.Debug("DirectShow event: " + evName + ", " + e.Param1.ToString());
+            }
+        }
+
+        #region Core functions
+
+        #region Stream processing
+        /// <summary>
+        /// Splits videoOut through an Inf Tee: pin 1 feeds the main screen and each extra renderer
+        /// takes pin i+2. Returns 0 on success, or the failing HRESULT. Also returns 0 without
+        /// connecting anything when the tee fails to init.
+        /// </summary>
+        private int ConfigureMultiscreen(IPin videoOut)
+        {
+            TrackFeature("ConfigureMultiscreen", "Main");
+
+            if (Video_Renderer == null)
+            {
+                // Ensures the deinterlace settings read in the loop below are never taken from
+                // null.
+                Video_Renderer = new VideoRendererSettingsBase();
+            }
+
+            wo0MNbLc0A = new DSInfTee(ay3sxBWpDT)
+            {
+                Name = "Screen Inf Tee"
+            };
+
+            if (wo0MNbLc0A.Init(fPNMq1sA1s) == false)
+            {
+                return 0;
+            }
+
+            var hr = IA1bcLaroxTXYQH7awE(wo0MNbLc0A, fPNMq1sA1s, videoOut); // preview
+            if (hr != 0)
+            {
+                ay3sxBWpDT?.Error((string)iDQVe9ayltrVUY5nnHg());
+                return hr;
+            }
+
+            IPin teeOutPin;
+            IPin rendererInPin;
+
+            // connect Inf Tee output to main video renderer
+            wo0MNbLc0A.GetOutPin(1, out teeOutPin);
+            dsMainScreen.GetInPin(1, out rendererInPin);
+
+            hr = fPNMq1sA1s.Connect(teeOutPin, rendererInPin);
+            if (hr != 0)
+            {
+                ay3sxBWpDT?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Can_t_connect_main_video_renderer_to_Inf_Tee);
+                return hr;
+            }
+
+            if (rendererInPin != null)
+            {
+                Marshal.ReleaseComObject(rendererInPin);
+            }
+
+            if (teeOutPin != null)
+            {
+                Marshal.ReleaseComObject(teeOutPin);
+            }
+
+            // Pin 1 is taken by the main screen, so screen 0 uses tee pin 2 and screen 2 uses pin
+            // 4.
+            for (byte i = 0; i < xMV9qnbVZx.Count; i++)
+            {
+                DSVideoRendererBase vr = xMV9qnbVZx[i];
+
+                if (vr is DSVideoRendererVMR9 vrVmr9)
+                {
+                    vrVmr9.DeinterlaceVMR9Mode = Video_Renderer.Deinterlace;
+                    vrVmr9.DeinterlaceVMR9UseDefault = this.Video_Renderer.UseDeinterlace;
+                }
+
+                vr.VideoInWidth = this.VideoInWidth;
+                vr.VideoInHeight = VideoInHeight;
+
+                vr.Init(fPNMq1sA1s, 0); // init reference pin
+
+                vr.GetInPin(1, out rendererInPin);
+                wo0MNbLc0A.GetOutPin(i + 2, out teeOutPin);
+
+                hr = fPNMq1sA1s.Connect(teeOutPin, rendererInPin);
+                if (hr != 0)
+                {
+                    ay3sxBWpDT?.Error(n0B0NCaBPaWPoYCaeS5() + i.ToString() + a89oMDaDQXLJDGkM7Om());
+                    return hr;
+                }
+
+                if (rendererInPin != null)
+                {
+                    Marshal.ReleaseComObject(rendererInPin);
+                }
+
+                if (teeOutPin != null)
+                {
+                    Marshal.ReleaseComObject(teeOutPin);
+                }
+
+                vr.Update(fPNMq1sA1s);
+            }
+
+            return 0;
+        }
+
+        /// <summary>
+        /// Source pin: SmartTee pin 2 when jHZaRFNSg5 exists. Otherwise ibian13Ks5 pin 3 if it has
+        /// more than three pins, else pin 2.
+        /// </summary>
+        private void ConnectAudioRenderer()
+        {
+            TrackFeature("ConnectAudioRenderder", "Main");
+
+            if (jHZaRFNSg5 != null)
+            {
+                // connect SmartTee to audio renderer
+                if (O7Vac7sjBj != null)
+                {
+                    // The out call overwrites the field, so the old pin is released first to avoid
+                    // leaking its reference.
+                    Marshal.ReleaseComObject(O7Vac7sjBj);
+                    O7Vac7sjBj = null;
+                }
+
+                jHZaRFNSg5.GetOutPin(2, out this.O7Vac7sjBj); // SmartTee preview pin is 2
+            }
+            else
+            {
+                if (ibian13Ks5 != null)
+                {
+                    // connect video renderer to audio renderer
+                    if (O7Vac7sjBj != null)
+                    {
+                        eIy0a0NMRif1i9imnNg(O7Vac7sjBj);
+                        O7Vac7sjBj = null;
+                    }
+
+                    if (ibian13Ks5.PinsCount() > 3)
+                    {
+                        ibian13Ks5.GetOutPin(3, out O7Vac7sjBj);
+                    }
+                    else
+                    {
+                        ibian13Ks5.GetOutPin(2, out O7Vac7sjBj);
+                    }
+                }
+            }
+
+            // A connect failure is only logged. The pin is released either way.
+            if (r9yXSraID1jVZQ5PXwK(ER7agN9mvU, fPNMq1sA1s, O7Vac7sjBj, false, false, null) != 0)
+            {
+                ay3sxBWpDT?.Error("Unable to connect audio renderer.");
+            }
+
+            if (O7Vac7sjBj != null)
+            {
+                eIy0a0NMRif1i9imnNg(O7Vac7sjBj);
+                O7Vac7sjBj = null;
+            }
+        }
+        #endregion
+        #endregion
+    }
+}

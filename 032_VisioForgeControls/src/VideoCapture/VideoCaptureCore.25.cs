@@ -1,0 +1,360 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Runtime.InteropServices;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.Shared.Classes;
+using VisioForge.Shared.DirectShowLib;
+using VisioForge.Shared.Helpers;
+using VisioForge.Shared.MFP;
+using VisioForge.Shared.Serilog;
+using VisioForge.Types;
+#pragma warning disable 67
+
+#pragma warning disable CA1416 // Проверка совместимости платформы
+namespace VisioForge.Controls.VideoCapture
+{
+    public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
+    {
+        /// <summary>
+        /// Sample grabber callback for the PIP7 RGB24 stream. It hands a horizontally mirrored copy
+        /// of each frame to the buffer and bitmap subscribers.
+        /// </summary>
+        private void FrameBufferCB24SG_PIP7(object sender, VisioForge.Shared.Classes.SampleGrabberBufferCBEventArgs e)
+        {
+            try
+            {
+                // With no subscribers, the method returns before touching the buffer or
+                // SourceStream.
+                if (this.bD0ZNgNynR == null && this.NDxyKUX1Kc == null)
+                {
+                    return;
+                }
+
+                e.SourceStream = VFVideoStreamType.PIP7;
+
+                if (e.Buffer == IntPtr.Zero || this.Status != VFVideoCaptureStatus.OK)
+                {
+                    return;
+                }
+
+                if (e.Width == 0 || e.Height == 0)
+                {
+                    return;
+                }
+
+                // The frame is mirrored in place so both events see it flipped. The flip before
+                // the closing brace of the try undoes it, so downstream filters receive the
+                // original orientation, and any subscriber edits come out mirrored too.
+                MFP.FlipHorizontalRGB24(e.Buffer, e.Width, e.Height);
+
+                // The array is reused across frames and reallocated only when the buffer length
+                // changes. PIP7 and PIP8 each keep their own array and bitmap.
+                if (this.c8aHF9Kksd == null || this.c8aHF9Kksd.Length != e.BufferLen)
+                {
+                    this.c8aHF9Kksd = new byte[e.BufferLen];
+                }
+
+                // The snapshot is taken after the first flip and before any subscriber runs. The
+                // bitmap below is built from it, not from e.Buffer.
+                System.Runtime.InteropServices.Marshal.Copy(e.Buffer, this.c8aHF9Kksd, 0, e.BufferLen);
+
+                if (this.bD0ZNgNynR != null)
+                {
+                    bool updated = false;
+                    // The end time assumes a 40 ms frame duration, which is one frame at 25 fps.
+                    var args = new VisioForge.Types.VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height, VisioForge.Shared.MFP.ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), VisioForge.Types.RAWImageColorSpace.RGB, 0, e.SampleTime, e.SampleTime + TimeSpan.FromMilliseconds(40), e.SampleTime, ref updated, e.SourceStream);
+
+                    this.bD0ZNgNynR.Invoke(this, args);
+
+                    if (args.UpdateData)
+                    {
+                        System.Runtime.InteropServices.Marshal.Copy(this.c8aHF9Kksd, 0, e.Buffer, e.BufferLen);
+                    }
+                }
+
+                if (this.NDxyKUX1Kc != null)
+                {
+                    try
+                    {
+                        // The bitmap is recreated only when its size or pixel format no longer
+                        // matches the frame. The old one is disposed first so its GDI handle is
+                        // released.
+                        if (this.TBoHfrKQ6Y == null || this.TBoHfrKQ6Y.Width != e.Width || this.TBoHfrKQ6Y.Height != e.Height || this.TBoHfrKQ6Y.PixelFormat != PixelFormat.Format24bppRgb)
+                        {
+                            if (this.TBoHfrKQ6Y != null)
+                            {
+                                this.TBoHfrKQ6Y.Dispose();
+                                this.TBoHfrKQ6Y = null;
+                            }
+
+                            this.TBoHfrKQ6Y = new System.Drawing.Bitmap(e.Width, e.Height, PixelFormat.Format24bppRgb);
+                        }
+
+                        ImageHelper.ByteArrayToBitmap(this.c8aHF9Kksd, e.Width, e.Height, PixelFormat.Format24bppRgb, ref this.TBoHfrKQ6Y, false);
+
+                        bool bitmapUpdated = false;
+                        VisioForge.Types.VideoFrameBitmapEventArgs args = new VisioForge.Types.VideoFrameBitmapEventArgs(ref this.TBoHfrKQ6Y, 0, ref bitmapUpdated, e.SampleTime, e.SampleTime, e.SourceStream);
+                        this.NDxyKUX1Kc.Invoke(this, args);
+
+                        if (args.UpdateData)
+                        {
+                            // This writes into e.Buffer before the final flip, so these pixels are
+                            // flipped back along with the rest of the frame.
+                            ImageHelper.BitmapToIntPtr(this.TBoHfrKQ6Y, e.Buffer, e.Width, e.Height, PixelFormat.Format24bppRgb);
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        // This inner catch keeps a failing bitmap handler from jumping to the
+                        // outer catch, so the restoring flip below still runs.
+                        this.ay3sxBWpDT?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.OnVideoFrameBitmap + ex.Message);
+                    }
+                }
+
+                // A horizontal flip is its own inverse, so this second call restores the
+                // orientation the buffer had on entry. It runs only if nothing above threw, since
+                // the outer catch skips it.
+                MFP.FlipHorizontalRGB24(e.Buffer, e.Width, e.Height);
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Same as the PIP7 callback, but it uses its own array and bitmap and tags frames as PIP8.
+        /// </summary>
+        private void FrameBufferCB24SG_PIP8(object sender, VisioForge.Shared.Classes.SampleGrabberBufferCBEventArgs e)
+        {
+            try
+            {
+                if (this.bD0ZNgNynR == null && this.NDxyKUX1Kc == null)
+                {
+                    return;
+                }
+
+                e.SourceStream = VFVideoStreamType.PIP8;
+
+                if (e.Buffer == IntPtr.Zero || this.Status != VFVideoCaptureStatus.OK)
+                {
+                    return;
+                }
+
+                if (e.Width == 0 || e.Height == 0)
+                {
+                    return;
+                }
+
+                MFP.FlipHorizontalRGB24(e.Buffer, e.Width, e.Height);
+
+                if (this.bG1HtnvRsf == null || this.bG1HtnvRsf.Length != e.BufferLen)
+                {
+                    this.bG1HtnvRsf = new byte[e.BufferLen];
+                }
+
+                System.Runtime.InteropServices.Marshal.Copy(e.Buffer, this.bG1HtnvRsf, 0, e.BufferLen);
+
+                if (this.bD0ZNgNynR != null)
+                {
+                    bool updated = false;
+                    var args = new VisioForge.Types.VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height, VisioForge.Shared.MFP.ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), VisioForge.Types.RAWImageColorSpace.RGB, 0, e.SampleTime, e.SampleTime + TimeSpan.FromMilliseconds(40), e.SampleTime, ref updated, e.SourceStream);
+
+                    this.bD0ZNgNynR.Invoke(this, args);
+
+                    if (args.UpdateData)
+                    {
+                        System.Runtime.InteropServices.Marshal.Copy(this.bG1HtnvRsf, 0, e.Buffer, e.BufferLen);
+                    }
+                }
+
+                if (this.NDxyKUX1Kc != null)
+                {
+                    try
+                    {
+                        if (this.rhLHzdpmYh == null || this.rhLHzdpmYh.Width != e.Width || this.rhLHzdpmYh.Height != e.Height || this.rhLHzdpmYh.PixelFormat != PixelFormat.Format24bppRgb)
+                        {
+                            if (this.rhLHzdpmYh != null)
+                            {
+                                this.rhLHzdpmYh.Dispose();
+                                this.rhLHzdpmYh = null;
+                            }
+
+                            this.rhLHzdpmYh = new System.Drawing.Bitmap(e.Width, e.Height, PixelFormat.Format24bppRgb);
+                        }
+
+                        ImageHelper.ByteArrayToBitmap(this.bG1HtnvRsf, e.Width, e.Height, PixelFormat.Format24bppRgb, ref this.rhLHzdpmYh, false);
+
+                        bool bitmapUpdated = false;
+                        VisioForge.Types.VideoFrameBitmapEventArgs args = new VisioForge.Types.VideoFrameBitmapEventArgs(ref this.rhLHzdpmYh, 0, ref bitmapUpdated, e.SampleTime, e.SampleTime, e.SourceStream);
+                        this.NDxyKUX1Kc.Invoke(this, args);
+
+                        if (args.UpdateData)
+                        {
+                            ImageHelper.BitmapToIntPtr(this.rhLHzdpmYh, e.Buffer, e.Width, e.Height, PixelFormat.Format24bppRgb);
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        this.ay3sxBWpDT?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.OnVideoFrameBitmap + ex.Message);
+                    }
+                }
+
+                MFP.FlipHorizontalRGB24(e.Buffer, e.Width, e.Height);
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// This only creates the reader with the current settings and hooks its barcode event; it
+        /// does not touch the graph.
+        /// </summary>
+        private void AddBarcodeReader()
+        {
+            TrackFeature("AddBarcodeReader", "Barcode");
+
+            this.E1UMMGO0oP = new BarcodeReaderVF
+            {
+                Enabled = Barcode_Reader_Enabled,
+                BarcodeType = Barcode_Reader_Type,
+            };
+            this.E1UMMGO0oP.OnBarcode += this.LUpyDy891U;
+        }
+
+        /// <summary>
+        /// Each Add* step connects its filter to the pin in O7Vac7sjBj, then releases that pin and
+        /// stores the filter's output pin, so the next filter chains after it. If any step fails,
+        /// the stored pin is left unchanged and the chain continues from the previous filter.
+        /// </summary>
+        private void AddAudioPCMConverter()
+        {
+            this.ay3sxBWpDT?.Debug("Adding audio PCM converter...");
+
+            // Without converter settings, nothing is added and the current output pin stays as it
+            // is.
+            if (this.Audio_PCM_Converter == null)
+            {
+                this.ay3sxBWpDT?.Error("Audio_PCM_Converter is null.");
+                return;
+            }
+
+            this.xcoMlQqBG9 = new DSAudioPCMConverter(this.ay3sxBWpDT)
+            {
+                BPS = this.Audio_PCM_Converter.BPS,
+                Channels = this.Audio_PCM_Converter.Channels,
+                SampleRate = this.Audio_PCM_Converter.SampleRate
+            };
+
+            if (!this.xcoMlQqBG9.Init(this.fPNMq1sA1s))
+            {
+                this.ay3sxBWpDT?.Error("Unable to create audio PCM converter.");
+            }
+            else if (this.xcoMlQqBG9.ConnectIn(this.fPNMq1sA1s, this.O7Vac7sjBj, false, false, null) != 0)
+            {
+                this.ay3sxBWpDT?.Error("Unable to connect audio PCM converter.");
+            }
+            else
+            {
+                if (this.O7Vac7sjBj != null)
+                {
+                    // The previous pin's COM reference is dropped before the field is overwritten
+                    // by GetOut.
+                    Marshal.ReleaseComObject(this.O7Vac7sjBj);
+                    this.O7Vac7sjBj = null;
+                }
+
+                // Parameters are applied only after the input is connected.
+                this.xcoMlQqBG9.ApplyParameters();
+
+                this.xcoMlQqBG9.GetOut(out this.O7Vac7sjBj);
+            }
+
+            this.ay3sxBWpDT?.Debug("Adding audio PCM converter... Done.");
+        }
+
+        private void AddAudioEnhancer()
+        {
+            TrackFeature("AddAudioEnhancer", "AudioEnhancer");
+
+            this.ay3sxBWpDT?.Debug($"Adding audio enhancer...");
+
+            this.R79Mx7f8lt = new DSAudioEnhancer(this.ay3sxBWpDT);
+            if (!this.R79Mx7f8lt.Init(this.fPNMq1sA1s))
+            {
+                this.ay3sxBWpDT?.Error("Unable to create audio enhancer filter.");
+            }
+            else if (!this.R79Mx7f8lt.GetFilterInterface())
+            {
+                this.ay3sxBWpDT?.Error("Unable to get audio enhancer filter interface.");
+            }
+            else
+            {
+                this.R79Mx7f8lt.Normalize = this.L629PWkpi4;
+                this.R79Mx7f8lt.AutoGain = this.rq394YyNc4;
+                this.R79Mx7f8lt.InputGains = this.pwp9oJ5tAD;
+                this.R79Mx7f8lt.OutputGains = this.hyU9BFbJGf;
+                this.R79Mx7f8lt.TimeShift = this.uEJ9S2ZUhZ;
+
+                if (this.R79Mx7f8lt.ConnectIn(this.fPNMq1sA1s, this.O7Vac7sjBj, false, false, null) != 0)
+                {
+                    this.ay3sxBWpDT?.Error("Unable to connect audio enhancer filter.");
+                }
+                else
+                {
+                    Marshal.ReleaseComObject(this.O7Vac7sjBj);
+
+                    this.R79Mx7f8lt.GetOut(out this.O7Vac7sjBj);
+                }
+            }
+
+            this.ay3sxBWpDT?.Debug("Adding audio enhancer... Done.");
+        }
+
+        private void AddAudioChannelMapper()
+        {
+            TrackFeature("AddAudioChannelMapper", "AudioChannelMapper");
+
+            this.ay3sxBWpDT?.Debug($"Adding audio channel mapper...");
+
+            // A count of 0 means the output channel count is taken from the current pin. It is
+            // written back into the Audio_Channel_Mapper settings.
+            if (this.Audio_Channel_Mapper.OutputChannelsCount == 0)
+            {
+                PinHelper.GetPinAudioInfo(this.O7Vac7sjBj, out var channels, out _, out _);
+                Audio_Channel_Mapper.OutputChannelsCount = channels;
+            }
+
+            // The pin may also report 0 channels; in that case the mapper is not added.
+            if (this.Audio_Channel_Mapper.OutputChannelsCount == 0)
+            {
+                this.ay3sxBWpDT?.Error("Channels amount is 0, unable to add audio channel mapper");
+                return;
+            }
+
+            this.LpqMahPnS1 = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.ay3sxBWpDT);
+
+            if (!this.LpqMahPnS1.Init(this.fPNMq1sA1s))
+            {
+                this.ay3sxBWpDT?.Error("Unable to create audio channel mapper filter.");
+            }
+            else if (this.LpqMahPnS1.ConnectIn(this.fPNMq1sA1s, this.O7Vac7sjBj, false, false, null) != 0)
+            {
+                this.ay3sxBWpDT?.Error("Unable to connect audio channel mapper filter.");
+            }
+            else
+            {
+                Marshal.ReleaseComObject(this.O7Vac7sjBj);
+
+                this.LpqMahPnS1.GetOut(out this.O7Vac7sjBj);
+
+                // Apply runs after the output pin has been taken over.
+                this.LpqMahPnS1.Apply();
+            }
+
+            this.ay3sxBWpDT?.Debug("Adding audio channel mapper... Done.");
+        }
+    }
+}
+#pragma warning restore CA1416 // Проверка совместимости платформы

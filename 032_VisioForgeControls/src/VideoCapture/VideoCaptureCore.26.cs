@@ -1,0 +1,404 @@
+using global::VisioForge.MediaFramework.Classes;
+using global::VisioForge.Shared.Classes;
+using global::VisioForge.Shared.DirectShowLib;
+using global::VisioForge.Shared.Helpers;
+using global::VisioForge.Shared.MFP;
+using global::VisioForge.Types;
+using System;
+using System.Runtime.InteropServices;
+
+namespace VisioForge.Controls.VideoCapture
+{
+    //
+    // Описание: Video capture core core library.
+    //
+    public partial class VideoCaptureCore : IVideoCaptureCore, System.IDisposable
+    {
+        /// <summary>
+        /// Add video resize filter.
+        /// </summary>
+        private void AddVideoResize()
+        {
+            TrackFeature("AddVideoResize", "Main");
+            dD2MPgOYwH = new DSResize(ay3sxBWpDT);
+
+            // If Init fails, resize is skipped and the recorded output size and pin stay
+            // unchanged, but the effects stage below may still be added.
+            if (dD2MPgOYwH.Init(fPNMq1sA1s))
+            {
+                // Chains the resize filter onto the current video output pin. The old pin
+                // reference is then released and replaced by the resize output, so later stages
+                // connect after it.
+                dD2MPgOYwH.ConnectIn(fPNMq1sA1s, GBFHeKepRv, false, false, null);
+
+                if (GBFHeKepRv != null)
+                {
+                    Marshal.ReleaseComObject(GBFHeKepRv);
+                    GBFHeKepRv = null;
+                }
+
+                dD2MPgOYwH.GetOut(out GBFHeKepRv);
+
+                // Missing crop or resize settings are replaced with defaults and stored back, so
+                // the filter and the size calculation below never read null.
+                if (Video_Crop == null)
+                {
+                    Video_Crop = new VideoCropSettings();
+                }
+
+                if (Video_Resize == null)
+                {
+                    Video_Resize = new VideoResizeSettings();
+                }
+
+                dD2MPgOYwH.CropBottom = Video_Crop.Bottom;
+                dD2MPgOYwH.CropLeft = Video_Crop.Left;
+                dD2MPgOYwH.CropRight = Video_Crop.Right;
+                dD2MPgOYwH.CropTop = Video_Crop.Top;
+
+                dD2MPgOYwH.Width = Video_Resize.Width;
+                dD2MPgOYwH.Height = Video_Resize.Height;
+                dD2MPgOYwH.LetterBox = Video_Resize.LetterBox;
+                dD2MPgOYwH.Mode = Video_Resize.Mode;
+
+                dD2MPgOYwH.SrcWidth = VideoInWidth;
+
+                dD2MPgOYwH.SrcHeight = VideoInHeight;
+
+                dD2MPgOYwH.Apply();
+
+                // Nearest-neighbour mode records the cropped source size as the output size, not
+                // the resize target. For example, a 1920x1080 input with Left 100 and Right 20
+                // crop gives a width of 1800.
+                if (Video_Resize.Mode == VFResizeMode.NearestNeighbor)
+                {
+                    ynw9WhMvSK = (VideoInWidth - Video_Crop.Right - Video_Crop.Left);
+                    Gcd9iIawR8 = (VideoInHeight - Video_Crop.Top - Video_Crop.Bottom);
+                }
+                else
+                {
+                    ynw9WhMvSK = (Video_Resize.Width);
+                    Gcd9iIawR8 = (Video_Resize.Height);
+                }
+            }
+
+            // The effects stage is added only when a renderer is set, it is not an internal one,
+            // and no rotation is requested. With rotation, AddRotate adds this stage instead.
+            if (Video_Renderer == null)
+            {
+                return;
+            }
+
+            if (Video_Renderer.VideoRendererInternal != VFVideoRendererInternal.None)
+            {
+                return;
+            }
+
+            if (Video_Rotation != VFRotateMode.Rotate0)
+            {
+                return;
+            }
+
+            // Any previous effects filter is disposed first. Failures are logged and ignored so a
+            // fresh filter is still created.
+            try
+            {
+                if (gkiMoOnfYs != null)
+                {
+                    gkiMoOnfYs.ClearDLLCache();
+                    gkiMoOnfYs.Dispose();
+                    gkiMoOnfYs = null;
+                }
+            }
+            catch (Exception e)
+            {
+                if (ay3sxBWpDT != null)
+                {
+                    ay3sxBWpDT.Error(e.Message, e);
+                }
+            }
+
+            gkiMoOnfYs = new DSBaseFilter(ay3sxBWpDT);
+            gkiMoOnfYs.Name = "Video Effects Dec";
+
+            // If the effects filter cannot be created, the video pin stays at the resize output.
+            if (!gkiMoOnfYs.InitCLSID(fPNMq1sA1s, DSFilterInitInfoConsts.VFVideoEffectsPro))
+            {
+                return;
+            }
+
+            gkiMoOnfYs.ConnectIn(fPNMq1sA1s, GBFHeKepRv, false, false, null);
+
+            if (GBFHeKepRv != null)
+            {
+                Marshal.ReleaseComObject(GBFHeKepRv);
+                GBFHeKepRv = null;
+            }
+
+            gkiMoOnfYs.GetOut(out GBFHeKepRv);
+        }
+
+        /// <summary>
+        /// Add rotate filter.
+        /// </summary>
+        private void AddRotate()
+        {
+            TrackFeature("AddVideoRotate", "Main");
+
+            L2nM4s8ONh = new DSResize(ay3sxBWpDT);
+            L2nM4s8ONh.FilterMode = VFResizeFilterMode.Rotate;
+
+            if (L2nM4s8ONh.Init(fPNMq1sA1s))
+            {
+                L2nM4s8ONh.ConnectIn(fPNMq1sA1s, GBFHeKepRv, false, false, null);
+
+                if (GBFHeKepRv != null)
+                {
+                    Marshal.ReleaseComObject(GBFHeKepRv);
+                    GBFHeKepRv = null;
+                }
+
+                L2nM4s8ONh.GetOut(out GBFHeKepRv);
+
+                L2nM4s8ONh.RotationValue = Video_Rotation;
+                L2nM4s8ONh.Apply();
+
+                // Quarter turns swap the recorded dimensions, taken from the input size. For
+                // example, 1280x720 becomes 720x1280.
+                if (Video_Rotation == VFRotateMode.Rotate270 || Video_Rotation == VFRotateMode.Rotate90)
+                {
+                    int height = VideoInHeight;
+                    Gcd9iIawR8 = VideoInWidth;
+                    ynw9WhMvSK = height;
+                }
+            }
+
+            // Unlike AddVideoResize, the effects stage here does not check the rotation value.
+            if (Video_Renderer == null)
+            {
+                return;
+            }
+
+            if (Video_Renderer.VideoRendererInternal != VFVideoRendererInternal.None)
+            {
+                return;
+            }
+
+            try
+            {
+                if (gkiMoOnfYs != null)
+                {
+                    gkiMoOnfYs.ClearDLLCache();
+                    gkiMoOnfYs.Dispose();
+                    gkiMoOnfYs = null;
+                }
+            }
+            catch (Exception e)
+            {
+                if (ay3sxBWpDT != null)
+                {
+                    ay3sxBWpDT.Error(e.Message, e);
+                }
+            }
+
+            gkiMoOnfYs = new DSBaseFilter(ay3sxBWpDT);
+            gkiMoOnfYs.Name = "Video Effects Dec";
+
+            if (!gkiMoOnfYs.InitCLSID(fPNMq1sA1s, DSFilterInitInfoConsts.VFVideoEffectsPro))
+            {
+                return;
+            }
+
+            gkiMoOnfYs.ConnectIn(fPNMq1sA1s, GBFHeKepRv, false, false, null);
+
+            if (GBFHeKepRv != null)
+            {
+                Marshal.ReleaseComObject(GBFHeKepRv);
+                GBFHeKepRv = null;
+            }
+
+            gkiMoOnfYs.GetOut(out GBFHeKepRv);
+        }
+
+        /// <summary>
+        /// Add audio sample grabber filter.
+        /// </summary>
+        private void AddAudioSampleGrabber()
+        {
+            TrackFeature("AddAudioSampleGrabber", "Main");
+
+            // The audio grabber is inserted only when the pin carries PCM audio. Otherwise the
+            // audio pin is left as it is.
+            if (!PinHelper.PinHaveThisType(O7Vac7sjBj, MediaType.Audio, MediaSubType.PCM, false))
+            {
+                return;
+            }
+
+            bEHMBSRPdk = new DSSampleGrabber(ay3sxBWpDT);
+            bEHMBSRPdk.Name = "Audio Sample Grabber";
+            bEHMBSRPdk.Init(fPNMq1sA1s);
+
+            bEHMBSRPdk.GrabberMediaType = VFSampleGrabberMediaType.Audio;
+
+            bEHMBSRPdk.OneShot = false;
+            bEHMBSRPdk.BufferSamples = true;
+
+            bEHMBSRPdk.SetMediaType(null);
+
+            // Unsubscribing before subscribing keeps the callback attached once if this method
+            // runs again.
+            bEHMBSRPdk.OnBufferCB -= AudioFrameCB1;
+            bEHMBSRPdk.OnBufferCB += AudioFrameCB1;
+
+            bEHMBSRPdk.MethodToCall = 1;
+            bEHMBSRPdk.MediaTypeFilled = false;
+
+            int ock = bEHMBSRPdk.ConnectIn(fPNMq1sA1s, O7Vac7sjBj, false, false, null);
+
+            // On a failed connect the audio pin is kept, so downstream filters attach to the
+            // upstream output. Parameters are still applied below.
+            if (ock != 0)
+            {
+                if (ay3sxBWpDT != null)
+                {
+                    ay3sxBWpDT.Error(Resources.VideoCaptureCore.Unable_to_connect_audio_sample_grabber);
+                }
+            }
+            else
+            {
+                if (O7Vac7sjBj != null)
+                {
+                    Marshal.ReleaseComObject(O7Vac7sjBj);
+                    O7Vac7sjBj = null;
+                }
+
+                bEHMBSRPdk.GetOut(out O7Vac7sjBj);
+            }
+
+            bEHMBSRPdk.ApplyParameters();
+            bEHMBSRPdk.FillMediaType();
+        }
+
+        /// <summary>
+        /// Add video sample grabber filter.
+        /// </summary>
+        private void AddVideoSampleGrabber()
+        {
+            TrackFeature("AddVideoSampleGrabber.Video", "Main");
+
+            GsVMSspCCH = new DSSampleGrabber(ay3sxBWpDT);
+            GsVMSspCCH.Name = "Video Sample Grabber";
+            GsVMSspCCH.Init(fPNMq1sA1s);
+
+            // The effects processor for grabbed frames exists only when this option is on.
+            if (Video_Sample_Grabber_UseForVideoEffects)
+            {
+                L3Hs3nJgny = new MFPVideoEffectsProcessor(ay3sxBWpDT);
+            }
+
+            GsVMSspCCH.GrabberMediaType = VFSampleGrabberMediaType.Video;
+            GsVMSspCCH.Width = VideoInWidth;
+            GsVMSspCCH.Height = VideoInHeight;
+
+            GsVMSspCCH.OneShot = false;
+            GsVMSspCCH.BufferSamples = true;
+
+            GsVMSspCCH.SetMediaType(null);
+
+            GsVMSspCCH.OnBufferCB -= VideoFrameBufferCB24SG;
+            GsVMSspCCH.OnBufferCB += VideoFrameBufferCB24SG;
+
+            GsVMSspCCH.MethodToCall = 1;
+            GsVMSspCCH.MediaTypeFilled = false;
+            GsVMSspCCH.SourceStream = VFVideoStreamType.Video;
+
+            int ock = GsVMSspCCH.ConnectIn(fPNMq1sA1s, GBFHeKepRv, false, false, null);
+
+            // On a failed connect the current video pin is kept and the grabber stays out of the
+            // chain.
+            if (ock != 0)
+            {
+                if (ay3sxBWpDT != null)
+                {
+                    ay3sxBWpDT.Error("Unable to connect video sample grabber");
+                }
+            }
+            else
+            {
+                if (GBFHeKepRv != null)
+                {
+                    Marshal.ReleaseComObject(GBFHeKepRv);
+                    GBFHeKepRv = null;
+                }
+
+                GsVMSspCCH.GetOut(out GBFHeKepRv);
+            }
+
+            GsVMSspCCH.ApplyParameters();
+            GsVMSspCCH.FillMediaType();
+
+            // Motion detection is added after the grabber so it chains onto the grabber's output
+            // pin.
+            if (Motion_Detection != null)
+            {
+                AddMotionDetection();
+            }
+        }
+
+        /// <summary>
+        /// Add video sample grabber output filter.
+        /// </summary>
+        /// <param name="videoPin"></param>
+        private void AddVideoSampleGrabberOutput(ref IPin videoPin)
+        {
+            TrackFeature("AddVideoSampleGrabberOutput.Video", "Main");
+
+            // This grabber is built in a separate graph from the capture stages above and works on
+            // the pin the caller passes in.
+            iOwMixcFWh = new DSVideoEffectsPro(ay3sxBWpDT);
+            iOwMixcFWh.Name = "Video Sample Grabber (Output)";
+
+            // On failure the caller's pin is returned unchanged.
+            if (!iOwMixcFWh.Init(usWafm8EBE))
+            {
+                if (ay3sxBWpDT != null)
+                {
+                    ay3sxBWpDT.Error("Unable to create video sample grabber (Output).");
+                }
+
+                return;
+            }
+
+            T2Ysd3Na0e = new MFPVideoEffectsProcessor(ay3sxBWpDT);
+
+            iOwMixcFWh.SetEnabled(false, false, false, true, false);
+
+            iOwMixcFWh.OnBufferEvent24SG -= VideoFrameBufferCB24SG;
+            iOwMixcFWh.OnBufferEvent24SG += VideoFrameBufferCB24SG;
+
+            iOwMixcFWh.SampleGrabberStreamType = VFVideoStreamType.All;
+
+            int ock = iOwMixcFWh.ConnectIn(usWafm8EBE, videoPin, false, false, null);
+
+            if (ock != 0)
+            {
+                if (ay3sxBWpDT != null)
+                {
+                    ay3sxBWpDT.Error("Unable to connect video sample grabber (Output).");
+                }
+
+                return;
+            }
+
+            // Only after a successful connect is the caller's pin released and replaced by this
+            // filter's output.
+            if (videoPin != null)
+            {
+                Marshal.ReleaseComObject(videoPin);
+                videoPin = null;
+            }
+
+            iOwMixcFWh.GetOut(out videoPin);
+        }
+    }
+}

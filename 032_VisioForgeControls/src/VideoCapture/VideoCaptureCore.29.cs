@@ -1,0 +1,400 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Sentry;
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Interfaces;
+using VisioForge.Shared.Classes;
+using VisioForge.Shared.DirectShowLib;
+using VisioForge.Shared.Serilog;
+using VisioForge.Shared.Serilog.Core.Pipeline;
+using VisioForge.Shared.Serilog.Events;
+using VisioForge.Shared.Serilog.Formatting.Display;
+using VisioForge.Shared.Serilog.Sinks.Observable;
+using VisioForge.Shared.SerilogAdds;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.VideoCapture
+{
+    /// <summary>
+    /// Provides Video Capture component.
+    /// </summary>
+    public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
+    {
+        private void _loggerSink_OnErrorX(object sender, LogEvent e)
+        {
+            if (!this.UHAZ4uioV1)
+            {
+                string message;
+
+                using (var stringWriter = new StringWriter(new StringBuilder(1024)))
+                {
+                    // The exception text is appended after the message, and InvariantCulture keeps
+                    // it independent of the user's locale.
+                    var formatter = new MessageTemplateTextFormatter("{Message}{NewLine}{Exception}",
+                        CultureInfo.InvariantCulture);
+
+                    formatter.Format(e, stringWriter);
+
+                    message = stringWriter.ToString();
+                }
+
+                ErrorsEventArgs ex = new ErrorsEventArgs(SerilogConverters.To(e.Level),
+                    message);
+
+                OnErrorCall(this, ex);
+            }
+        }
+
+        private void LoggerClose()
+        {
+            // Swapping in SilentLogger before disposing means concurrent log calls never reach a
+            // disposed logger, and a second call gets SilentLogger.Instance back instead of the
+            // logger already disposed.
+            if (Interlocked.Exchange(ref this.ay3sxBWpDT, SilentLogger.Instance) is IDisposable disposable)
+            {
+                disposable.Dispose();
+            }
+        }
+
+        private void LoggerConfigure(bool errorEvent)
+        {
+            // Any failure below leaves ay3sxBWpDT as SilentLogger, so logging goes quiet rather
+            // than throwing.
+            try
+            {
+                // Closing first flushes and releases the buffered, non-shared file sink before a
+                // new logger opens the same file.
+                LoggerClose();
+
+                System.Threading.Thread.Sleep(100);
+
+                if (errorEvent)
+                {
+                    // The worker is created once and reused across reconfigurations, so the
+                    // handler is attached only once.
+                    if (this.mHksyFJSBH == null)
+                    {
+                        this.mHksyFJSBH = new SerilogObservableWorker();
+                        this.mHksyFJSBH.OnErrorX += this._loggerSink_OnErrorX;
+                    }
+                }
+                else if (this.mHksyFJSBH != null)
+                {
+                    // Unsubscribing before dropping the worker stops a previously subscribed
+                    // worker from still raising errors here.
+                    this.mHksyFJSBH.OnErrorX -= this._loggerSink_OnErrorX;
+                    this.mHksyFJSBH = null;
+                }
+
+                // add file debug
+                LoggerConfiguration loggerConfiguration;
+
+                if (this.Debug_Mode)
+                {
+                    string debugFileName = "video_capture_log.txt";
+
+                    if (!string.IsNullOrEmpty(this.Debug_Dir))
+                    {
+                        debugFileName = System.IO.Path.Combine(this.Debug_Dir, debugFileName);
+                    }
+
+                    loggerConfiguration = new LoggerConfiguration()
+                    .MinimumLevel.Debug()
+                    .Enrich.FromLogContext()
+                    .WriteTo
+                    .File(debugFileName,
+                        outputTemplate: "{Timestamp:yyyy-MM-dd HH:mm:ss.fff zzz} [{Level}] {Message}{NewLine}{Exception}",
+                        fileSizeLimitBytes: 1048576,
+                        buffered: true,
+                        shared: false,
+                        flushToDiskInterval: TimeSpan.FromSeconds(5),
+                        rollingInterval: RollingInterval.Infinite,
+                        rollOnFileSizeLimit: false,
+                        retainedFileCountLimit: 3)
+                    .WriteTo
+                    .Debug();
+                }
+                else
+                {
+                    loggerConfiguration = new LoggerConfiguration()
+                    .MinimumLevel.Error()
+                    .WriteTo
+                    .Debug();
+                }
+
+                // The observer accepts Verbose, but the logger's minimum level still filters
+                // first, so outside debug mode only errors reach _loggerSink_OnErrorX.
+                if (errorEvent)
+                {
+                    loggerConfiguration = loggerConfiguration
+                    .WriteTo
+                    .Observers(events => events.Subscribe((IObserver<LogEvent>)this.mHksyFJSBH), LogEventLevel.Verbose);
+                }
+
+                this.ay3sxBWpDT = loggerConfiguration.CreateLogger();
+                // The static TECsaytqvq takes the latest logger, so the instance configured last
+                // wins.
+                VideoCaptureCore.TECsaytqvq = this.ay3sxBWpDT;
+
+                // add Sentry
+                if (this.FSUsuCTxww && !YPfsZowJXf)
+                {
+                    SentrySdk.Init(ConfigureSentry);
+                    YPfsZowJXf = true;
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private void InvokeErrorHandler(object sender, ErrorsEventArgs args)
+        {
+            // The 64-bit check applies only with a debugger attached; both checks return early,
+            // skipping the handler, the dialog and Sentry. "VisioForge_MFP.dll" is not a substring
+            // of "VisioForge_MFP64.dll".
+            if (System.Diagnostics.Debugger.IsAttached && args.Message.Contains("VisioForge_MFP64.dll"))
+            {
+                MessageBox.Show("VisioForge_MFP64.dll not found. Try to reinstall NuGet package or VisioForge standalone SDK.");
+                return;
+            }
+
+            if (args.Message.Contains("VisioForge_MFP.dll"))
+            {
+                MessageBox.Show("VisioForge_MFP.dll not found. Try to reinstall NuGet package or VisioForge standalone SDK.");
+                return;
+            }
+
+            if (this.qp9ZFPDXNX != null)
+            {
+                this.qp9ZFPDXNX.Invoke(this, args);
+            }
+            else if (!Debug_DisableMessageDialogs && !VisioForge.Shared.UIUtils.IsInDesignMode())
+            {
+                // One dialog is created lazily and reused; it is owned by CLAZSw6cXM only once
+                // that control has a handle.
+                if (this.l8qsMk9Ngo == null)
+                {
+                    this.l8qsMk9Ngo = new LogDialog();
+
+                    if (this.CLAZSw6cXM != null && this.CLAZSw6cXM.IsHandleCreated)
+                    {
+                        this.l8qsMk9Ngo.Show(this.CLAZSw6cXM);
+                    }
+                    else
+                    {
+                        this.l8qsMk9Ngo.Show();
+                    }
+                }
+
+                this.l8qsMk9Ngo.AddToLog(args);
+            }
+
+            // Sentry reporting follows whichever path handled the error above.
+            if (this.FSUsuCTxww)
+            {
+                InvokeSentryError(args);
+            }
+        }
+
+        private void InvokeSentryError(VisioForge.Types.ErrorsEventArgs args)
+        {
+            // Only Error-level events are sent, never licensing notices, and only after
+            // SentrySdk.Init has run.
+            if (args.Level != VisioForge.Types.DebugLevel.Error)
+            {
+                return;
+            }
+
+            if (args.Message.Contains("To use FULL SDK"))
+            {
+                return;
+            }
+
+            if (!YPfsZowJXf)
+            {
+                return;
+            }
+
+            try
+            {
+                var message = new SentryEvent
+                {
+                    Message = args.Message
+                };
+                message.SetTag("version", args.AssemblyVersion);
+                message.SetExtra("callsite", args.CallSite);
+                // Only the local short time is kept; the date is dropped.
+                message.SetTag("datetime", args.Timestamp.ToShortTimeString());
+                message.SetExtra("stacktrace", args.StackTrace);
+                // MFP.X86 is inverted, so "True" means a 64-bit process.
+                message.SetExtra("x64", (!VisioForge.Shared.MFP.MFP.X86).ToString(CultureInfo.InvariantCulture));
+
+                SentrySdk.CaptureEvent(message);
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// This relies on svIHsGb1CG created by AddSBEVideo, so it must run after it; with audio
+        /// recording on, Build runs here, after the audio pin is connected.
+        /// </summary>
+        private void AddSBEAudio(IPin audioPin)
+        {
+            TrackFeature("AddAudio", "SBE");
+
+            this.svIHsGb1CG.ConnectAudioIn(this.usWafm8EBE, audioPin);
+            this.svIHsGb1CG.Build(this.usWafm8EBE);
+        }
+
+        private void AddSBEVideo(IPin videoPin)
+        {
+            TrackFeature("AddVideo", "SBE");
+
+            this.svIHsGb1CG = new VisioForge.MediaFramework.Classes.DSSBEEncoder(this.ay3sxBWpDT)
+            {
+                Settings = this.Timeshift_Settings,
+                RecordAudio = this.Audio_RecordAudio,
+                UseSBE2 = true
+            };
+
+            if (this.svIHsGb1CG.AddToGraph(this.usWafm8EBE))
+            {
+                this.svIHsGb1CG.InitIntf();
+
+                if (this.svIHsGb1CG.ConnectVideoIn(this.usWafm8EBE, videoPin) != 0)
+                {
+                    this.ay3sxBWpDT?.Error("Unable to connect SBE encoder.");
+                }
+            }
+
+            // When audio is recorded, Build is deferred to AddSBEAudio so it runs after the audio
+            // input is connected.
+            if (!this.Audio_RecordAudio)
+            {
+                this.svIHsGb1CG.Build(this.usWafm8EBE);
+            }
+        }
+
+        private bool IsVideoPreviewMode()
+        {
+            return Mode == VFVideoCaptureMode.VideoPreview ||
+                   Mode == VFVideoCaptureMode.ScreenPreview ||
+                   Mode == VFVideoCaptureMode.DecklinkSourcePreview ||
+                   Mode == VFVideoCaptureMode.IPPreview ||
+                   Mode == VFVideoCaptureMode.NDIPreview ||
+                   Mode == VFVideoCaptureMode.CustomPreview;
+        }
+
+        private void SeparateCaptureAddBridgeSourcePart()
+        {
+            TrackFeature("SeparateCapture.AddBridgeSourcePart", "SeparateCapture");
+
+            // The GMF path returns early; otherwise separate video and audio bridge sink filters
+            // are used.
+            if (SeparateCapture_GMFMode)
+            {
+                try
+                {
+                    if (VisioForge.Shared.CustomRedist.Enabled)
+                    {
+                        this.Dx8aPRhVFg = GMFBridgeControllerHelper.LoadFromFile(this.ay3sxBWpDT, out var intPtr);
+
+                        // Only a non-zero handle from loading the library is kept in cKdyjILv9N.
+                        if (intPtr != IntPtr.Zero)
+                        {
+                            cKdyjILv9N.Add(intPtr);
+                        }
+                    }
+                    else
+                    {
+                        this.Dx8aPRhVFg = new GMFBridgeController();
+                    }
+
+                    if (IsVideoPreviewMode())
+                    {
+                        if (this.Dx8aPRhVFg.AddStream(true, eFormatType.eAny, true) != 0)
+                        {
+                            this.ay3sxBWpDT?.Error("Unable to create separate capture audio stream");
+                        }
+                    }
+
+                    // An audio stream is needed when audio is recorded or the mode is audio-only
+                    // preview.
+                    if (Audio_RecordAudio || Mode == VFVideoCaptureMode.AudioPreview)
+                    {
+                        if (this.Dx8aPRhVFg.AddStream(false, eFormatType.eAny, true) != 0)
+                        {
+                            this.ay3sxBWpDT?.Error("Unable to create separate capture video stream");
+                        }
+                    }
+
+                    this.sLFaWixn0Z = new DSBaseFilter(this.ay3sxBWpDT);
+
+                    if (this.Dx8aPRhVFg.InsertSinkFilter(this.fPNMq1sA1s, out this.sLFaWixn0Z.Filter) != 0)
+                    {
+                        this.ay3sxBWpDT?.Error("Unable to insert separate capture bridge sink");
+                    }
+                }
+                catch (Exception ex)
+                {
+                    this.ay3sxBWpDT?.Error<Exception>(Properties.Resources.Unexpected_error_while_adding_GMF_bridge + ". " + ex.Message, ex);
+                }
+
+                return;
+            }
+
+            try
+            {
+                if (IsVideoPreviewMode())
+                {
+                    this.yBkateO4mx = new DSBaseFilter(this.ay3sxBWpDT);
+
+                    if (!this.yBkateO4mx.InitCLSID(this.fPNMq1sA1s, DSFilterInitInfoConsts.VFBridgeVideoSink))
+                    {
+                        this.ay3sxBWpDT?.Error("Unable to create separate capture video sink");
+                    }
+                    else
+                    {
+                        // The license is set only when the sink exposes IVFVirtualCamera;
+                        // otherwise the filter stays in the graph without it.
+                        var videoSink = this.yBkateO4mx.Filter as IVFVirtualCamera;
+                        if (videoSink != null)
+                        {
+                            videoSink.SetLicense(this.NnmxzS6KwH);
+                        }
+                    }
+                }
+
+                if (Audio_RecordAudio || Mode == VFVideoCaptureMode.AudioPreview)
+                {
+                    this.NUpa56ZcEf = new DSBaseFilter(this.ay3sxBWpDT);
+
+                    if (!this.NUpa56ZcEf.InitCLSID(this.fPNMq1sA1s, DSFilterInitInfoConsts.VFBridgeAudioSink))
+                    {
+                        this.ay3sxBWpDT?.Error("Unable to create separate capture audio sink");
+                    }
+                    else
+                    {
+                        var audioSink = this.NUpa56ZcEf.Filter as IVFVirtualCamera;
+                        if (audioSink != null)
+                        {
+                            audioSink.SetLicense(this.NnmxzS6KwH);
+                        }
+                    }
+                }
+            }
+            catch
+            {
+                // Unlike the GMF path, exception details are not logged here.
+                this.ay3sxBWpDT?.Error(Properties.Resources.Unexpected_error_while_adding_GMF_bridge);
+            }
+        }
+    }
+}

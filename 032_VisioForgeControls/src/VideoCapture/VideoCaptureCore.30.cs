@@ -1,0 +1,382 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using VisioForge.Shared.DirectShowLib;
+using VisioForge.Types;
+using System.Linq;
+
+using VisioForge.Shared;
+using VisioForge.Shared.Classes;
+using VisioForge.Shared.Helpers;
+using VisioForge.Shared.Serilog;
+using VisioForge.Types.Sources;
+
+namespace VisioForge.Controls.VideoCapture
+{
+    public partial class VideoCaptureCore : IVideoCaptureCore
+    {
+        /// <summary>
+        /// Builds the custom source in a fixed order: video filter, its format, the audio filter or
+        /// pin, its format, then an optional PCM converter. A filter that fails to add, load a file
+        /// or take a format is only logged, and the method still returns true.
+        /// </summary>
+        private bool AddCustomFilterSource()
+        {
+            #region Video Source
+            IFileSourceFilter vsrc = null;
+            IAMStreamConfig vsc = null;
+
+            // The audio filter name is not part of this check, so a source set only by
+            // AudioFilterName returns false here, while one set only by AudioFilterCLSID goes on.
+            if (string.IsNullOrEmpty(Custom_Source.VideoFilterName) &&
+                Custom_Source.VideoFilterCLSID == Guid.Empty &&
+                Custom_Source.AudioFilterCLSID == Guid.Empty)
+            {
+                if (ay3sxBWpDT != null)
+                {
+                    ay3sxBWpDT.Error("Custom video source name and custom audio source name are not specified.");
+                }
+
+                return false;
+            }
+
+            if (Custom_Source.VideoFilterCLSID != Guid.Empty || !string.IsNullOrEmpty(Custom_Source.VideoFilterName))
+            {
+                bool videoSourceAdded;
+
+                // When both a CLSID and a name are given, the CLSID is used and the name and
+                // category are ignored.
+                if (Custom_Source.VideoFilterCLSID != Guid.Empty)
+                {
+                    this.SyhMzo8MPk = new DSCatFilter(ay3sxBWpDT) { Name = "Custom Video Source" };
+                    this.SyhMzo8MPk.OnFilterAdded += IOTZpjJAUY;
+                    videoSourceAdded = this.SyhMzo8MPk.InitCLSID(this.fPNMq1sA1s, Custom_Source.VideoFilterCLSID);
+                }
+                else
+                {
+                    this.SyhMzo8MPk = new DSCatFilter(ay3sxBWpDT) { FilterCategory = DSHelper.ConvertFilterCategory(Custom_Source.VideoFilterCategory), Name = Custom_Source.GetActualVideoFilterName() };
+                    this.SyhMzo8MPk.OnFilterAdded += IOTZpjJAUY;
+                    videoSourceAdded = this.SyhMzo8MPk.Init(this.fPNMq1sA1s);
+                }
+
+                if (!videoSourceAdded)
+                {
+                    if (ay3sxBWpDT != null)
+                    {
+                        ay3sxBWpDT.Error("Unable to add custom video source: " + Custom_Source.GetActualVideoFilterName());
+                    }
+                }
+                else
+                {
+                    if (!string.IsNullOrEmpty(Custom_Source.VideoFilenameOrURL))
+                    {
+                        // The file or URL is loaded only if the filter exposes IFileSourceFilter;
+                        // otherwise the path is ignored without a log entry.
+                        vsrc = ((DSSimpleBaseFilter)this.SyhMzo8MPk).Filter as IFileSourceFilter;
+
+                        if (vsrc != null)
+                        {
+                            if (vsrc.Load(Custom_Source.VideoFilenameOrURL, null) != 0)
+                            {
+                                if (ay3sxBWpDT != null)
+                                {
+                                    ay3sxBWpDT.Error("Unable to set file name for custom video source filter.");
+                                }
+                            }
+                        }
+                    }
+
+                    this.GBFHeKepRv =
+                        this.SyhMzo8MPk.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+            #endregion
+
+            #region Video format
+                    // An explicit AM media type takes precedence over the named format and frame
+                    // rate.
+                    if (Custom_Source.VideoFilterAMMediaType != null)
+                    {
+                        vsc = this.GBFHeKepRv as IAMStreamConfig;
+
+                        if (vsc != null)
+                        {
+                            if (vsc.SetFormat(Custom_Source.VideoFilterAMMediaType) != 0)
+                            {
+                                if (ay3sxBWpDT != null)
+                                {
+                                    ay3sxBWpDT.Error("Unable to set video format for Custom Video Source");
+                                }
+                            }
+                        }
+                    }
+                    else if (!string.IsNullOrEmpty(Custom_Source.VideoFilterFormat) || !(Custom_Source.VideoFilterFrameRate > 0.1))
+                    {
+                        List<VFVideoCaptureFormat> formats;
+                        PinHelper.GetVideoFilterOutputFormats(this.GBFHeKepRv, MediaType.Video, out formats, ay3sxBWpDT);
+
+                        if (formats != null)
+                        {
+                            VFVideoCaptureFormat formatr = null;
+
+                            for (int i = 0; i < formats.Count; i++)
+                            {
+                                if (formats[i].Name == Custom_Source.VideoFilterFormat)
+                                {
+                                    formatr = formats[i];
+                                    break;
+                                }
+                            }
+
+                            if (formatr != null)
+                            {
+                                IAMStreamConfig audioStreamConfig = this.GBFHeKepRv as IAMStreamConfig;
+
+                                if (audioStreamConfig != null)
+                                {
+                                    SampleGrabberVideoFormatHelper(ay3sxBWpDT, audioStreamConfig, formatr, Custom_Source.VideoFilterFrameRate);
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            #endregion
+
+            #region Audio Source
+            // When audio is neither played nor recorded, no audio filter is added and the method
+            // ends after the video part.
+            if (!this.Audio_PlayAudio && !this.Audio_RecordAudio)
+            {
+                return true;
+            }
+
+            // With no separate audio filter, audio is taken from a free audio output pin of the
+            // custom video filter, if it has one.
+            if (this.SyhMzo8MPk != null &&
+                Custom_Source.AudioFilterCLSID == Guid.Empty &&
+                string.IsNullOrEmpty(Custom_Source.AudioFilterName))
+            {
+                this.O7Vac7sjBj =
+                    this.SyhMzo8MPk.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
+            }
+
+            if (!string.IsNullOrEmpty(Custom_Source.AudioFilterName) ||
+                Custom_Source.AudioFilterCLSID != Guid.Empty)
+            {
+                bool audioSourceAdded;
+
+                // As for video, a set CLSID takes precedence over the name and category.
+                if (Custom_Source.AudioFilterCLSID != Guid.Empty)
+                {
+                    this.vRrHY70IiD = new DSCatFilter(ay3sxBWpDT) { Name = "Custom Audio Source" };
+                    this.vRrHY70IiD.OnFilterAdded += IOTZpjJAUY;
+                    audioSourceAdded = this.vRrHY70IiD.InitCLSID(this.fPNMq1sA1s, Custom_Source.AudioFilterCLSID);
+                }
+                else
+                {
+                    this.vRrHY70IiD = new DSCatFilter(ay3sxBWpDT)
+                    {
+                        Name = Custom_Source.AudioFilterName,
+                        FilterCategory = DSHelper.ConvertFilterCategory(Custom_Source.AudioFilterCategory)
+                    };
+                    this.vRrHY70IiD.OnFilterAdded += IOTZpjJAUY;
+                    audioSourceAdded = this.vRrHY70IiD.Init(this.fPNMq1sA1s);
+                }
+
+                if (!audioSourceAdded)
+                {
+                    if (ay3sxBWpDT != null)
+                    {
+                        ay3sxBWpDT.Error("Unable to add custom video source: " +
+                                         Custom_Source.VideoFilterName);
+                    }
+                }
+                else
+                {
+                    if (!string.IsNullOrEmpty(Custom_Source.AudioFilenameOrURL))
+                    {
+                        IFileSourceFilter filter = ((DSSimpleBaseFilter)this.vRrHY70IiD).Filter as IFileSourceFilter;
+
+                        if (filter != null)
+                        {
+                            if (filter.Load(Custom_Source.AudioFilenameOrURL, null) != 0)
+                            {
+                                if (ay3sxBWpDT != null)
+                                {
+                                    ay3sxBWpDT.Error("Unable to set file name for custom audio source filter.");
+                                }
+                            }
+                        }
+                    }
+
+                    this.O7Vac7sjBj = this.vRrHY70IiD.GetFreePinByMediaType(PinDirection.Output,
+                        MediaType.Audio);
+                }
+            }
+
+            // A missing audio pin is logged but the method returns true, keeping the video part
+            // already added.
+            if (this.O7Vac7sjBj == null)
+            {
+                if (ay3sxBWpDT != null)
+                {
+                    ay3sxBWpDT.Error("Unable to add audio source or get audio output pin.");
+                }
+
+                return true;
+            }
+
+            #region Format setup
+            IAMStreamConfig asc = null;
+
+            // An explicit AM media type takes precedence over the named AudioFilterFormat.
+            if (Custom_Source.AudioFilterAMMediaType != null)
+            {
+                asc = this.O7Vac7sjBj as IAMStreamConfig;
+
+                if (asc != null)
+                {
+                    if (asc.SetFormat(Custom_Source.AudioFilterAMMediaType) != 0)
+                    {
+                        if (ay3sxBWpDT != null)
+                        {
+                            ay3sxBWpDT.Error("Unable to set audio format for Custom Audio Source");
+                        }
+                    }
+                }
+            }
+            else if (!string.IsNullOrEmpty(Custom_Source.AudioFilterFormat))
+            {
+                PinHelper.SetAudioFormat(this.O7Vac7sjBj, Custom_Source.AudioFilterFormat, false, 0, ay3sxBWpDT);
+            }
+            #endregion
+
+            // The PCM converter is added only when a media type for its output is given.
+            if (Custom_Source.AudioFilterPCMConverterAMMediaType == null)
+            {
+                return true;
+            }
+
+            // The converter is looked up by the name "PCM" in the audio compressor category.
+            this.edlH3n7kki = new DSCatFilter(ay3sxBWpDT)
+            {
+                Name = "PCM",
+                FilterCategory = FilterCategory.AudioCompressorCategory
+            };
+            this.edlH3n7kki.OnFilterAdded += IOTZpjJAUY;
+
+            if (this.edlH3n7kki.Init(this.fPNMq1sA1s))
+            {
+                // We got the right filter for this format, connect it
+                int hr = this.edlH3n7kki.ConnectIn(this.fPNMq1sA1s, this.O7Vac7sjBj, false, false, null);
+
+                // On success O7Vac7sjBj is released and replaced by the converter's output pin, so
+                // everything later connects after the converter. If ConnectIn fails, O7Vac7sjBj
+                // still holds the source's own audio pin.
+                if (hr == 0)
+                {
+                    // Release the input pin for this filter
+                    Marshal.ReleaseComObject(this.O7Vac7sjBj);
+                    this.O7Vac7sjBj = null;
+                    this.edlH3n7kki.GetOut(out this.O7Vac7sjBj);
+
+                    // Set audio format for PCM filter
+                    IAMStreamConfig audio_PCM_converter =
+                        this.O7Vac7sjBj as IAMStreamConfig;
+
+                    if (audio_PCM_converter != null)
+                    {
+                        // The format is set on the converter's output pin, after its input is
+                        // connected.
+                        int sw = audio_PCM_converter.SetFormat(Custom_Source.AudioFilterPCMConverterAMMediaType);
+
+                        if (sw != 0)
+                        {
+                            if (ay3sxBWpDT != null)
+                            {
+                                ay3sxBWpDT.Error("Unable to set audio format for Custom Audio Source PCM filter");
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    if (ay3sxBWpDT != null)
+                    {
+                        ay3sxBWpDT.Error("Unable to connect Custom Audio Source PCM filter.");
+                    }
+                }
+            }
+            else
+            {
+                if (ay3sxBWpDT != null)
+                {
+                    ay3sxBWpDT.Error("Unable to create Custom Audio Source PCM filter.");
+                }
+            }
+            #endregion
+
+            return true;
+        }
+
+        private bool AddIPCameraSourceDirectCaptureV7()
+        {
+            this.TrackFeature("IPCapture", "DirectCapture");
+
+            // Refused in a 64-bit process before any other setting is checked.
+            if (VisioForge.Shared.Helpers.DSHelper.IsX64App)
+            {
+                if (ay3sxBWpDT != null)
+                {
+                    ay3sxBWpDT.Error("IP capture using FFMPEG engine not available for x64 build. Please use x86 build or another engine.");
+                }
+
+                return false;
+            }
+
+            if (IP_Camera_Source == null)
+            {
+                if (ay3sxBWpDT != null)
+                {
+                    ay3sxBWpDT.Error("IP_Camera_Source is null! Please configure IP capture settings!");
+                }
+
+                return false;
+            }
+
+            if (string.IsNullOrEmpty(this.IP_Camera_Source.URL))
+            {
+                if (ay3sxBWpDT != null)
+                {
+                    ay3sxBWpDT.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.IP_Camera_URL_is_incorrect);
+                }
+
+                return false;
+            }
+
+            if (!string.IsNullOrEmpty(this.IP_Camera_Source.Login.Trim()) &&
+                !string.IsNullOrEmpty(this.IP_Camera_Source.Password.Trim()))
+            {
+                if (!this.IP_Camera_Source.URL.Contains("@"))
+                {
+                    int pos = this.IP_Camera_Source.URL.IndexOf("//", StringComparison.Ordinal) + 2;
+
+                    this.IP_Camera_Source.URL = this.IP_Camera_Source.URL.Insert(pos,
+                        this.IP_Camera_Source.Login.Trim() + ":" + IP_Camera_Source.Password.Trim() + "@").Trim();
+                }
+            }
+
+            if (string.IsNullOrEmpty(this.IP_Camera_Source.URL))
+            {
+                if (ay3sxBWpDT != null)
+                {
+                    ay3sxBWpDT.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.IP_Camera_URL_is_incorrect);
+                }
+
+                return false;
+            }
+
+            return false;
+        }
+    }
+}

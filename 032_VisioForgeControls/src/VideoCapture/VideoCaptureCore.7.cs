@@ -1,0 +1,189 @@
+using System;
+using VisioForge.MediaFramework.DSP;
+using VisioForge.Shared.Serilog;
+
+namespace VisioForge.Controls.VideoCapture
+{
+	public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
+	{
+		/// <summary>
+		/// Sets the gain of one equalizer band. A streamIndex of 0 to 3 targets one filter chain,
+		/// and -1 targets all four. id selects the filter within a chain, and index and value go to
+		/// SetGain unchecked. Nothing is thrown: failures are logged, and dropped when ay3sxBWpDT
+		/// is null.
+		/// </summary>
+		public void Audio_Effects_Equalizer_Band_Set(int streamIndex, int id, int index, int value)
+		{
+			try
+			{
+				// Out-of-range indexes return quietly, except -1. Negative values other than -1,
+				// and values from 4 up to VA8HkoulLA, pass this guard but match no case, so
+				// nothing changes.
+				if (streamIndex >= VA8HkoulLA && streamIndex != -1)
+				{
+					return;
+				}
+
+				switch (streamIndex)
+				{
+					// Each chain is checked on its own, so a null or shorter chain is skipped and
+					// the rest are still updated. An exception in one chain stops the chains after
+					// it.
+					case -1:
+						// Only the upper bound of id is checked. The exact type match means
+						// subclasses of EqualizerEffect are not updated.
+						if (this.KrfMumwNsZ != null && id < this.KrfMumwNsZ.Filters.Count && this.KrfMumwNsZ.Filters[id].GetType() == typeof(EqualizerEffect))
+						{
+							(this.KrfMumwNsZ.Filters[id] as EqualizerEffect).SetGain(index, value);
+						}
+
+						if (this.xNKMVVDkft != null && id < this.xNKMVVDkft.Filters.Count && this.xNKMVVDkft.Filters[id].GetType() == typeof(EqualizerEffect))
+						{
+							(this.xNKMVVDkft.Filters[id] as EqualizerEffect).SetGain(index, value);
+						}
+
+						if (this.twdMZNxaWV != null && id < this.twdMZNxaWV.Filters.Count && this.twdMZNxaWV.Filters[id].GetType() == typeof(EqualizerEffect))
+						{
+							(this.twdMZNxaWV.Filters[id] as EqualizerEffect).SetGain(index, value);
+						}
+
+						if (this.hEBMyZCqJR != null && id < this.hEBMyZCqJR.Filters.Count && this.hEBMyZCqJR.Filters[id].GetType() == typeof(EqualizerEffect))
+						{
+							(this.hEBMyZCqJR.Filters[id] as EqualizerEffect).SetGain(index, value);
+						}
+						break;
+					case 0:
+						if (this.KrfMumwNsZ != null && id < this.KrfMumwNsZ.Filters.Count && this.KrfMumwNsZ.Filters[id].GetType() == typeof(EqualizerEffect))
+						{
+							(this.KrfMumwNsZ.Filters[id] as EqualizerEffect).SetGain(index, value);
+						}
+						break;
+					case 1:
+						if (this.xNKMVVDkft != null && id < this.xNKMVVDkft.Filters.Count && this.xNKMVVDkft.Filters[id].GetType() == typeof(EqualizerEffect))
+						{
+							(this.xNKMVVDkft.Filters[id] as EqualizerEffect).SetGain(index, value);
+						}
+						break;
+					case 2:
+						if (this.twdMZNxaWV != null && id < this.twdMZNxaWV.Filters.Count && this.twdMZNxaWV.Filters[id].GetType() == typeof(EqualizerEffect))
+						{
+							(this.twdMZNxaWV.Filters[id] as EqualizerEffect).SetGain(index, value);
+						}
+						break;
+					case 3:
+						if (this.hEBMyZCqJR != null && id < this.hEBMyZCqJR.Filters.Count && this.hEBMyZCqJR.Filters[id].GetType() == typeof(EqualizerEffect))
+						{
+							(this.hEBMyZCqJR.Filters[id] as EqualizerEffect).SetGain(index, value);
+						}
+						break;
+				}
+			}
+			catch (Exception exception)
+			{
+				ay3sxBWpDT?.Error(exception.Message, exception);
+			}
+		}
+
+		/// <summary>
+		/// Applies delay, frequency, phase inversion and Separate to a Flanger filter. Stream and
+		/// id selection follow the same rules as Audio_Effects_Equalizer_Band_Set.
+		/// </summary>
+		public void Audio_Effects_Flanger(int streamIndex, int id, float delay, float frequency, bool phaseInvert, bool separate)
+		{
+			try
+			{
+				if (streamIndex >= VA8HkoulLA && streamIndex != -1)
+				{
+					return;
+				}
+
+				switch (streamIndex)
+				{
+					case -1:
+						// The four setters run in order. If one throws, the earlier ones stay
+						// applied, and with -1 the later chains are left untouched.
+						if (this.KrfMumwNsZ != null && id < this.KrfMumwNsZ.Filters.Count &&
+						   this.KrfMumwNsZ.Filters[id].GetType() == typeof(Flanger))
+						{
+							(this.KrfMumwNsZ.Filters[id] as Flanger).SetDelay(delay);
+							(this.KrfMumwNsZ.Filters[id] as Flanger).SetFrequency(frequency);
+							(this.KrfMumwNsZ.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
+							(this.KrfMumwNsZ.Filters[id] as Flanger).Separate = separate;
+						}
+
+						if (this.xNKMVVDkft != null && id < this.xNKMVVDkft.Filters.Count &&
+						   this.xNKMVVDkft.Filters[id].GetType() == typeof(Flanger))
+						{
+							(this.xNKMVVDkft.Filters[id] as Flanger).SetDelay(delay);
+							(this.xNKMVVDkft.Filters[id] as Flanger).SetFrequency(frequency);
+							(this.xNKMVVDkft.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
+							(this.xNKMVVDkft.Filters[id] as Flanger).Separate = separate;
+						}
+
+						if (this.twdMZNxaWV != null && id < this.twdMZNxaWV.Filters.Count &&
+						   this.twdMZNxaWV.Filters[id].GetType() == typeof(Flanger))
+						{
+							(this.twdMZNxaWV.Filters[id] as Flanger).SetDelay(delay);
+							(this.twdMZNxaWV.Filters[id] as Flanger).SetFrequency(frequency);
+							(this.twdMZNxaWV.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
+							(this.twdMZNxaWV.Filters[id] as Flanger).Separate = separate;
+						}
+
+						if (this.hEBMyZCqJR != null && id < this.hEBMyZCqJR.Filters.Count &&
+						   this.hEBMyZCqJR.Filters[id].GetType() == typeof(Flanger))
+						{
+							(this.hEBMyZCqJR.Filters[id] as Flanger).SetDelay(delay);
+							(this.hEBMyZCqJR.Filters[id] as Flanger).SetFrequency(frequency);
+							(this.hEBMyZCqJR.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
+							(this.hEBMyZCqJR.Filters[id] as Flanger).Separate = separate;
+						}
+						break;
+					case 0:
+						if (this.KrfMumwNsZ != null && id < this.KrfMumwNsZ.Filters.Count &&
+						   this.KrfMumwNsZ.Filters[id].GetType() == typeof(Flanger))
+						{
+							(this.KrfMumwNsZ.Filters[id] as Flanger).SetDelay(delay);
+							(this.KrfMumwNsZ.Filters[id] as Flanger).SetFrequency(frequency);
+							(this.KrfMumwNsZ.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
+							(this.KrfMumwNsZ.Filters[id] as Flanger).Separate = separate;
+						}
+						break;
+					case 1:
+						if (this.xNKMVVDkft != null && id < this.xNKMVVDkft.Filters.Count &&
+						   this.xNKMVVDkft.Filters[id].GetType() == typeof(Flanger))
+						{
+							(this.xNKMVVDkft.Filters[id] as Flanger).SetDelay(delay);
+							(this.xNKMVVDkft.Filters[id] as Flanger).SetFrequency(frequency);
+							(this.xNKMVVDkft.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
+							(this.xNKMVVDkft.Filters[id] as Flanger).Separate = separate;
+						}
+						break;
+					case 2:
+						if (this.twdMZNxaWV != null && id < this.twdMZNxaWV.Filters.Count &&
+						   this.twdMZNxaWV.Filters[id].GetType() == typeof(Flanger))
+						{
+							(this.twdMZNxaWV.Filters[id] as Flanger).SetDelay(delay);
+							(this.twdMZNxaWV.Filters[id] as Flanger).SetFrequency(frequency);
+							(this.twdMZNxaWV.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
+							(this.twdMZNxaWV.Filters[id] as Flanger).Separate = separate;
+						}
+						break;
+					case 3:
+						if (this.hEBMyZCqJR != null && id < this.hEBMyZCqJR.Filters.Count &&
+						   this.hEBMyZCqJR.Filters[id].GetType() == typeof(Flanger))
+						{
+							(this.hEBMyZCqJR.Filters[id] as Flanger).SetDelay(delay);
+							(this.hEBMyZCqJR.Filters[id] as Flanger).SetFrequency(frequency);
+							(this.hEBMyZCqJR.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
+							(this.hEBMyZCqJR.Filters[id] as Flanger).Separate = separate;
+						}
+						break;
+				}
+			}
+			catch (Exception exception)
+			{
+				this.ay3sxBWpDT?.Error(exception.Message, exception);
+			}
+		}
+	}
+}

@@ -1,0 +1,247 @@
+using System;
+using System.Linq;
+using System.Runtime.InteropServices;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.Shared;
+using VisioForge.Shared.Classes;
+using VisioForge.Shared.DirectShowLib;
+using VisioForge.Shared.Helpers;
+using VisioForge.Types.Sources;
+
+namespace VisioForge.Controls.VideoCapture
+{
+    public partial class VideoCaptureCore
+    {
+        /// <summary>
+        /// Returns nothing, so callers tell success from the pins: a non-null videoPin, or a
+        /// non-null audioPin when audio capture is on. All outputs are reset first, so every early
+        /// return leaves nulls and zeros.
+        /// </summary>
+        private void AddIPCameraSourceWMV(IPCameraSourceSettings settings, IFilterGraph2 filterGraph, out DSNetworkSourceWMV source, out IPin videoPin, out IPin audioPin, out int videoWidth, out int videoHeight, out double videoFrameRate, out DSCatFilter colorConv)
+        {
+            source = null;
+            videoPin = null;
+            audioPin = null;
+            videoWidth = 0;
+            videoHeight = 0;
+            videoFrameRate = 0;
+            colorConv = null;
+
+            if (settings == null)
+            {
+                ay3sxBWpDT?.Error("IP_Camera_Source is null! Please configure IP capture settings!");
+                return;
+            }
+
+            if (string.IsNullOrEmpty(settings.URL))
+            {
+                ay3sxBWpDT?.Error(Localization.VideoU.IP_Camera_URL_is_incorrect);
+                return;
+            }
+
+            source = new DSNetworkSourceWMV(ay3sxBWpDT) { SourceType = settings.Type, URL = settings.URL };
+
+            source.ApplyDebugSettings(false);
+            source.DebugEnabled = settings.Debug_Enabled;
+            source.DebugFilename = settings.Debug_Filename;
+
+            if (source.Init(filterGraph))
+            {
+                source.Apply(true, filterGraph);
+
+                videoPin = source.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+
+                if (settings.AudioCapture)
+                {
+                    audioPin = source.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
+                }
+
+                if (videoPin != null)
+                {
+                    PinHelper.GetPinVideoInfo(videoPin, out videoWidth, out videoHeight, out videoFrameRate);
+
+                    colorConv = new DSCatFilter(ay3sxBWpDT) { Name = "Color Space Converter", FilterCategory = FilterCategory.LegacyAmFilterCategory };
+
+                    colorConv.Init(filterGraph);
+
+                    // A result of 0 means the pin connected. The raw camera pin is released and
+                    // replaced by the converter's output, so callers attach downstream filters
+                    // after the colour conversion.
+                    if (colorConv.ConnectIn(filterGraph, videoPin, false, false, null) == 0)
+                    {
+                        Marshal.ReleaseComObject(videoPin);
+                        videoPin = null;
+                        colorConv.GetOut(out videoPin);
+                    }
+                    else
+                    {
+                        ay3sxBWpDT?.Error(Localization.VideoU.Unable_to_connect_IP_camera_output_video_pin_to_Color_Space_filter__Please_contact_support);
+                        return;
+                    }
+
+                    // Success with video returns here, so the error log at the end is skipped.
+                    return; // must exit, success!
+                }
+
+                // Audio-only success: no video pin, but audio was requested and found, so no error
+                // is logged.
+                if (settings.AudioCapture && audioPin != null)
+                {
+                    return;
+                }
+            }
+
+            // Reached when Init fails, or when neither a video pin nor a requested audio pin was
+            // found.
+            ay3sxBWpDT?.Error(Localization.VideoU.Unable_to_add_IP_capture_source_filter);
+        }
+
+        private bool AddIPCameraSourceFFMPEG(IPCameraSourceSettings settings, IFilterGraph2 filterGraph, out DSNetworkSourceFFMPEG source, out IPin videoPin, out IPin audioPin, out int videoWidth, out int videoHeight, out double videoFrameRate)
+        {
+            source = null;
+            videoPin = null;
+            audioPin = null;
+            videoWidth = 0;
+            videoHeight = 0;
+            videoFrameRate = 0;
+
+            if (settings == null)
+            {
+                ay3sxBWpDT?.Error("IP_Camera_Source is null! Please configure IP capture settings!");
+                return false;
+            }
+
+            if (string.IsNullOrEmpty(settings.URL))
+            {
+                ay3sxBWpDT?.Error(Localization.VideoU.IP_Camera_URL_is_incorrect);
+                return false;
+            }
+
+            // ONVIFUpdate gets settings by ref, so the URL and credentials below may come from it.
+            if (settings.ONVIF_Source && !ONVIFUpdate(ref settings))
+            {
+                return false;
+            }
+
+            // Empty strings instead of null let the Trim calls below run on every login and
+            // password.
+            if (settings.Login == null)
+            {
+                settings.Login = string.Empty;
+            }
+
+            if (settings.Password == null)
+            {
+                settings.Password = string.Empty;
+            }
+
+            if (!string.IsNullOrEmpty(settings.Login.Trim()) && !string.IsNullOrEmpty(settings.Password.Trim()) && !settings.URL.Contains("@")) // add user/password to URL
+            {
+                // find /
+                int pos = settings.URL.IndexOf("//", StringComparison.Ordinal) + 2;
+
+                settings.URL = settings.URL.Insert(pos, settings.Login.Trim() + ":" + settings.Password.Trim() + "@").Trim();
+            }
+
+            try
+            {
+                // Username and Password get the untrimmed values, while the URL got the trimmed
+                // ones.
+                source = new DSNetworkSourceFFMPEG(ay3sxBWpDT)
+                {
+                    Username = settings.Login,
+                    Password = settings.Password,
+                    AudioCapture = settings.AudioCapture
+                };
+
+                source.URL = settings.URL;
+
+                source.ForcedFramerate = settings.ForcedFramerate;
+                // Any forced rate above 0 also switches the source to an independent graph.
+                source.IndependentGraph = settings.ForcedFramerate > 0;
+
+                source.UseGraphClock = settings.UseGraphClock;
+
+                if (source.Init(filterGraph))
+                {
+                    if (source.InitIntf())
+                    {
+                        source.Apply(true, filterGraph);
+
+                        videoPin = source.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+
+                        if (settings.AudioCapture)
+                        {
+                            audioPin = source.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
+                            if (audioPin != null)
+                            {
+                                // An audio pin that offers no media types is released and dropped,
+                                // so callers see it as no audio.
+                                var mediaTypes = new VFEnumMediaType(audioPin); 
+                                if (mediaTypes.Count == 0)
+                                {
+                                    Marshal.ReleaseComObject(audioPin);
+                                    audioPin = null;
+                                }
+
+                                mediaTypes.Clear();
+                            }
+                        }
+
+                        PinHelper.GetPinVideoInfo(videoPin, out videoWidth, out videoHeight, out videoFrameRate);
+
+                        return true; // must exit, success!
+                    }
+                    else
+                    {
+                        ay3sxBWpDT?.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
+                        return false;
+                    }
+                }
+
+                ay3sxBWpDT?.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
+                return false;
+            }
+            catch (Exception ex)
+            {
+                ay3sxBWpDT?.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
+            }
+
+            return false;
+        }
+
+        private bool AddDecklinkCaptureSource()
+        {
+            if (Decklink_Source == null)
+            {
+                ay3sxBWpDT?.Error("Decklink_Source is null! You must set properties to use Decklink source.");
+                return false;
+            }
+
+            // Results are kept in fields rather than returned.
+            XgBHdl8AqP = new DSDecklinkSource(ay3sxBWpDT)
+            {
+                Name = Decklink_Source.Name,
+                VideoFormat = Decklink_Source.VideoFormat
+            };
+
+            // The handler is subscribed before Init so that it can receive filters added during
+            // Init.
+            XgBHdl8AqP.OnFilterAdded += IOTZpjJAUY;
+
+            if (XgBHdl8AqP.Init(fPNMq1sA1s, dIX9atoQeq, false))
+            {
+                GBFHeKepRv = XgBHdl8AqP.dsVideoOutputPin;
+                O7Vac7sjBj = (IPin)XgBHdl8AqP.VideoSource;
+                lZI9pNa8JB = XgBHdl8AqP.FrameRate;
+                ynw9WhMvSK = XgBHdl8AqP.VideoInWidth;
+                Gcd9iIawR8 = XgBHdl8AqP.VideoInHeight;
+
+                return true;
+            }
+
+            ay3sxBWpDT?.Error("Unable to add DeckLink source filter.");
+            return false;
+        }
+    }
+}

@@ -1,0 +1,171 @@
+using System;
+using VisioForge.MediaFramework.DSP.DirectSound;
+
+namespace VisioForge.Controls.VideoCapture
+{
+    /// <summary>
+    /// Control for capturing video from webcams and other devices; playing and exporting video files.
+    /// </summary>
+    public partial class VideoCaptureCore
+    {
+        /// <summary>
+        /// Sets audio compressor parameters by audio stream and filter
+        /// </summary>
+        /// <param name="streamIndex">Audio stream index, or -1 for all streams</param>
+        /// <param name="id">Compressor filter index</param>
+        /// <param name="attack">Attack in milliseconds</param>
+        /// <param name="gain">Gain</param>
+        /// <param name="preDelay">Predelay in milliseconds</param>
+        /// <param name="ratio">Ratio</param>
+        /// <param name="release">Release in milliseconds</param>
+        /// <param name="threshold">Threshold in dB</param>
+        public void Audio_Effects_DS_Compressor(int streamIndex, int id, float attack, float gain, float preDelay, float ratio, float release, float threshold)
+        {
+            try
+            {
+                // Any index outside 0 to VA8HkoulLA - 1, other than the -1 "all streams" value,
+                // returns without a change or a log entry. For example, -2 or VA8HkoulLA itself
+                // does nothing.
+                if ((streamIndex < 0 || streamIndex >= this.VA8HkoulLA) && streamIndex != -1)
+                {
+                    return;
+                }
+
+                // With -1, all four chains get the same id and the same values. Each chain is
+                // checked on its own, so the id can hold a compressor in one chain and some other
+                // filter in another.
+                if (streamIndex == -1)
+                {
+                    // Matching uses the exact runtime type, so a class derived from DSCompressor
+                    // sitting in the slot is skipped like any other filter. A null chain or an id
+                    // at or past Filters.Count is skipped too, so one bad chain never stops the
+                    // others.
+                    if (this.KrfMumwNsZ != null && id < this.KrfMumwNsZ.Filters.Count && this.KrfMumwNsZ.Filters[id].GetType() == typeof(DSCompressor))
+                    {
+                        ((DSCompressor)this.KrfMumwNsZ.Filters[id]).Attack = attack;
+                        ((DSCompressor)this.KrfMumwNsZ.Filters[id]).Gain = gain;
+                        ((DSCompressor)this.KrfMumwNsZ.Filters[id]).PreDelay = preDelay;
+                        ((DSCompressor)this.KrfMumwNsZ.Filters[id]).Ratio = ratio;
+                        ((DSCompressor)this.KrfMumwNsZ.Filters[id]).Release = release;
+                        ((DSCompressor)this.KrfMumwNsZ.Filters[id]).Threshold = threshold;
+                    }
+
+                    if (this.xNKMVVDkft != null && id < this.xNKMVVDkft.Filters.Count && this.xNKMVVDkft.Filters[id].GetType() == typeof(DSCompressor))
+                    {
+                        ((DSCompressor)this.xNKMVVDkft.Filters[id]).Attack = attack;
+                        ((DSCompressor)this.xNKMVVDkft.Filters[id]).Gain = gain;
+                        ((DSCompressor)this.xNKMVVDkft.Filters[id]).PreDelay = preDelay;
+                        ((DSCompressor)this.xNKMVVDkft.Filters[id]).Ratio = ratio;
+                        ((DSCompressor)this.xNKMVVDkft.Filters[id]).Release = release;
+                        ((DSCompressor)this.xNKMVVDkft.Filters[id]).Threshold = threshold;
+                    }
+
+                    if (this.twdMZNxaWV != null && id < this.twdMZNxaWV.Filters.Count && this.twdMZNxaWV.Filters[id].GetType() == typeof(DSCompressor))
+                    {
+                        ((DSCompressor)this.twdMZNxaWV.Filters[id]).Attack = attack;
+                        ((DSCompressor)this.twdMZNxaWV.Filters[id]).Gain = gain;
+                        ((DSCompressor)this.twdMZNxaWV.Filters[id]).PreDelay = preDelay;
+                        ((DSCompressor)this.twdMZNxaWV.Filters[id]).Ratio = ratio;
+                        ((DSCompressor)this.twdMZNxaWV.Filters[id]).Release = release;
+                        ((DSCompressor)this.twdMZNxaWV.Filters[id]).Threshold = threshold;
+                    }
+
+                    if (this.hEBMyZCqJR != null && id < this.hEBMyZCqJR.Filters.Count && this.hEBMyZCqJR.Filters[id].GetType() == typeof(DSCompressor))
+                    {
+                        ((DSCompressor)this.hEBMyZCqJR.Filters[id]).Attack = attack;
+                        ((DSCompressor)this.hEBMyZCqJR.Filters[id]).Gain = gain;
+                        ((DSCompressor)this.hEBMyZCqJR.Filters[id]).PreDelay = preDelay;
+                        ((DSCompressor)this.hEBMyZCqJR.Filters[id]).Ratio = ratio;
+                        ((DSCompressor)this.hEBMyZCqJR.Filters[id]).Release = release;
+                        ((DSCompressor)this.hEBMyZCqJR.Filters[id]).Threshold = threshold;
+                    }
+
+                    // This return ends the all-streams path. The switch below has no case for -1,
+                    // so it would do nothing anyway.
+                    return;
+                }
+
+                // Only indices 0 to 3 have a chain here. An index that passes the check above but
+                // is 4 or more falls through with no effect.
+                switch (streamIndex)
+                {
+                    case 0:
+                        if (this.KrfMumwNsZ != null)
+                        {
+                            if (id < this.KrfMumwNsZ.Filters.Count)
+                            {
+                                // As in the all-streams path, a slot holding another effect type
+                                // is left untouched and nothing is reported.
+                                if (this.KrfMumwNsZ != null && this.KrfMumwNsZ.Filters[id].GetType() == typeof(DSCompressor))
+                                {
+                                    ((DSCompressor)this.KrfMumwNsZ.Filters[id]).Attack = attack;
+                                    ((DSCompressor)this.KrfMumwNsZ.Filters[id]).Gain = gain;
+                                    ((DSCompressor)this.KrfMumwNsZ.Filters[id]).PreDelay = preDelay;
+                                    ((DSCompressor)this.KrfMumwNsZ.Filters[id]).Ratio = ratio;
+                                    ((DSCompressor)this.KrfMumwNsZ.Filters[id]).Release = release;
+                                    ((DSCompressor)this.KrfMumwNsZ.Filters[id]).Threshold = threshold;
+                                }
+                            }
+                        }
+                        break;
+
+                    case 1:
+                        if (this.xNKMVVDkft != null)
+                        {
+                            if (id < this.xNKMVVDkft.Filters.Count)
+                                if (this.xNKMVVDkft.Filters[id].GetType() == typeof(DSCompressor))
+                                {
+                                    ((DSCompressor)this.xNKMVVDkft.Filters[id]).Attack = attack;
+                                    ((DSCompressor)this.xNKMVVDkft.Filters[id]).Gain = gain;
+                                    ((DSCompressor)this.xNKMVVDkft.Filters[id]).PreDelay = preDelay;
+                                    ((DSCompressor)this.xNKMVVDkft.Filters[id]).Ratio = ratio;
+                                    ((DSCompressor)this.xNKMVVDkft.Filters[id]).Release = release;
+                                    ((DSCompressor)this.xNKMVVDkft.Filters[id]).Threshold = threshold;
+                                }
+                        }
+                        break;
+
+                    case 2:
+                        if (this.twdMZNxaWV != null)
+                        {
+                            if (id < this.twdMZNxaWV.Filters.Count)
+                                if (this.twdMZNxaWV.Filters[id].GetType() == typeof(DSCompressor))
+                                {
+                                    ((DSCompressor)this.twdMZNxaWV.Filters[id]).Attack = attack;
+                                    ((DSCompressor)this.twdMZNxaWV.Filters[id]).Gain = gain;
+                                    ((DSCompressor)this.twdMZNxaWV.Filters[id]).PreDelay = preDelay;
+                                    ((DSCompressor)this.twdMZNxaWV.Filters[id]).Ratio = ratio;
+                                    ((DSCompressor)this.twdMZNxaWV.Filters[id]).Release = release;
+                                    ((DSCompressor)this.twdMZNxaWV.Filters[id]).Threshold = threshold;
+                                }
+                        }
+                        break;
+
+                    case 3:
+                        if (this.hEBMyZCqJR != null)
+                        {
+                            if (id < this.hEBMyZCqJR.Filters.Count)
+                                if (this.hEBMyZCqJR.Filters[id].GetType() == typeof(DSCompressor))
+                                {
+                                    ((DSCompressor)this.hEBMyZCqJR.Filters[id]).Attack = attack;
+                                    ((DSCompressor)this.hEBMyZCqJR.Filters[id]).Gain = gain;
+                                    ((DSCompressor)this.hEBMyZCqJR.Filters[id]).PreDelay = preDelay;
+                                    ((DSCompressor)this.hEBMyZCqJR.Filters[id]).Ratio = ratio;
+                                    ((DSCompressor)this.hEBMyZCqJR.Filters[id]).Release = release;
+                                    ((DSCompressor)this.hEBMyZCqJR.Filters[id]).Threshold = threshold;
+                                }
+                        }
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                // The method never throws to its caller: any failure is only logged here, and is
+                // dropped without a trace when ay3sxBWpDT is null. A setter that throws leaves the
+                // earlier properties already applied and the later ones unset; with -1 it also
+                // skips every chain after the failing one.
+                ay3sxBWpDT?.Error(ex.ToString(), ex);
+            }
+        }
+    }
+}

@@ -1,0 +1,373 @@
+using DirectShowLib;
+
+using System;
+using System.Runtime.InteropServices;
+
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.Types.Events;
+using VisioForge.Types;
+using VisioForge.MediaFramework.VisioForge;
+
+using NLog;
+
+namespace VisioForge.Controls.VideoCapture
+{
+    public sealed partial class VideoCaptureSlave : IDisposable
+    {
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void AddBridgeSourcePart()
+        {
+            int hr = 0;
+
+            VCpDj33iSm("SeparateCapture.AddBridgeSourcePart", "SeparateCapture");
+
+            // The true branch builds the bridge sink side with GMFBridge. The false branch builds
+            // the two virtual camera sinks, one for video and one for audio.
+            if (yD1WbZuqmd)
+            {
+                try
+                {
+                    this.GuSIYiw6eL = (IGMFBridgeController)new GMFBridgeController();
+
+                    // The same four preview modes decide everywhere in this file whether a video
+                    // path exists; keep the lists in step if a mode is added.
+                    if (this.Mode == VFVideoCaptureMode.VideoPreview || this.Mode == VFVideoCaptureMode.ScreenPreview || this.Mode == VFVideoCaptureMode.DecklinkSourcePreview || this.Mode == VFVideoCaptureMode.IPPreview)
+                    {
+                        // Streams are added video first, then audio, and this sets the pin
+                        // numbering used by ConnectVideoInput and ConnectAudioInput.
+                        hr = this.GuSIYiw6eL.AddStream(true, eFormatType.eMuxInputs, true);
+                        if (hr != 0)
+                        {
+                            el7ExO02IW.Error("Cannot create separate capture source filter");
+                        }
+                    }
+
+                    // An audio path is built when audio recording is on or the mode is audio-only
+                    // preview; the connect and output methods test the same condition.
+                    if (this.Audio_RecordAudio || (this.Mode == VFVideoCaptureMode.AudioPreview))
+                    {
+                        hr = this.GuSIYiw6eL.AddStream(false, eFormatType.eMuxInputs, true);
+                        if (hr != 0)
+                        {
+                            el7ExO02IW.Error("Cannot create separate capture source filter");
+                        }
+                    }
+
+                    HavIxYieSM = new DSBaseFilter();
+                    // The sink filter goes into the graph held in JwNILFWkmP after all streams are
+                    // added, so it is built with one input per stream.
+                    hr = this.GuSIYiw6eL.InsertSinkFilter(JwNILFWkmP, out HavIxYieSM.Filter);
+                    if (hr != 0)
+                    {
+                        el7ExO02IW.Error("Created bridge filter");
+                    }
+                }
+                catch
+                {
+                    el7ExO02IW.Error("Exception Creating Bridge Filter");
+                }
+            }
+            else
+            {
+                try
+                {
+                    IVFVirtualCamera iVCC = null;
+                    var vc_strm = false;
+
+                    if (this.Mode == VFVideoCaptureMode.VideoPreview || this.Mode == VFVideoCaptureMode.ScreenPreview || this.Mode == VFVideoCaptureMode.DecklinkSourcePreview || this.Mode == VFVideoCaptureMode.IPPreview)
+                    {
+                        anHIFUwYeF = new DSBaseFilter();
+                        // InitCLSID returns false when the filter cannot be created, and the sink
+                        // is then left without a filter. The video connect step below still calls
+                        // ConnectInX on it, and the empty catch there swallows the failure.
+                        vc_strm = anHIFUwYeF.InitCLSID(JwNILFWkmP, new Guid("AA6AB4DF-9670-4913-40BB-2CB381C193EE"));
+                        if (vc_strm)
+                        {
+                            iVCC = anHIFUwYeF.Filter as IVFVirtualCamera;
+                            // Both sinks get the same instance value from VYrW7QYGKb, so a video
+                            // and an audio sink are tied together under one instance.
+                            if (iVCC != null) iVCC.set_instance(VYrW7QYGKb);
+                        }
+                        else
+                            el7ExO02IW.Error("Unable to create separate capture video sink");
+                    }
+
+                    if (this.Audio_RecordAudio || (this.Mode == VFVideoCaptureMode.AudioPreview))
+                    {
+                        pSUIf3oJmo = new DSBaseFilter();
+                        vc_strm = pSUIf3oJmo.InitCLSID(JwNILFWkmP, new Guid("1A2673B0-553E-4040-AECC-839405468951"));
+                        if (vc_strm)
+                        {
+                            var IVCAC = pSUIf3oJmo.Filter as IVFVirtualCamera;
+                            if (IVCAC != null) IVCAC.set_instance(VYrW7QYGKb);
+                        }
+                        else
+                            el7ExO02IW.Error("Unable to create separate capture audio sink");
+                    }
+                }
+                catch
+                {
+                    el7ExO02IW.Error("Exception Creating Bridge Filter");
+                }
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void ConnectVideoInput()
+        {
+            int hr = 0;
+
+            VCpDj33iSm("SeparateCapture.ConnectVideoInput", "SeparateCapture");
+
+            if (yD1WbZuqmd)
+            {
+                try
+                {
+                    if (this.Mode == VFVideoCaptureMode.VideoPreview || this.Mode == VFVideoCaptureMode.ScreenPreview || this.Mode == VFVideoCaptureMode.DecklinkSourcePreview || this.Mode == VFVideoCaptureMode.IPPreview)
+                    {
+                        // Failures here are only logged; exceptions are swallowed by the empty
+                        // catch, so the build continues with the video stream unconnected.
+                        hr = HavIxYieSM.ConnectInX(JwNILFWkmP, 1, zBJGMfUYXY);
+
+                        if (hr != 0)
+                        {
+                            el7ExO02IW.Error("Unable to connect separate capture video stream");
+                        }
+                    }
+                }
+                catch
+                {
+                }
+            }
+            else
+            {
+                try
+                {
+                    if (this.Mode == VFVideoCaptureMode.VideoPreview || this.Mode == VFVideoCaptureMode.ScreenPreview || this.Mode == VFVideoCaptureMode.DecklinkSourcePreview || this.Mode == VFVideoCaptureMode.IPPreview)
+                    {
+                        // The input format is read before connecting so that GetVideoOutput can
+                        // later rebuild the output format from the same size.
+                        DSHelper.GetPinVideoInfo(zBJGMfUYXY, out t9OWCOjRlP);
+
+                        hr = anHIFUwYeF.ConnectInX(JwNILFWkmP, 1, zBJGMfUYXY);
+
+                        if (hr != 0)
+                        {
+                            el7ExO02IW.Error("Unable to connect separate capture video stream");
+                        }
+                    }
+                }
+                catch
+                {
+                }
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void ConnectAudioInput()
+        {
+            int hr = 0;
+
+            VCpDj33iSm("SeparateCapture.ConnectAudioInput", "SeparateCapture");
+
+            if (yD1WbZuqmd)
+            {
+                try
+                {
+                    if (this.Audio_RecordAudio || (this.Mode == VFVideoCaptureMode.AudioPreview))
+                    {
+                        // In audio-only preview no video stream was added to the bridge, so audio
+                        // is input pin 1; otherwise video holds pin 1 and audio takes pin 2. This
+                        // order must match the AddStream calls in AddBridgeSourcePart.
+                        if (this.Mode == VFVideoCaptureMode.AudioPreview)
+                            hr = HavIxYieSM.ConnectInX(JwNILFWkmP, 1, mRcI3LeG8E);
+                        else
+                            hr = HavIxYieSM.ConnectInX(JwNILFWkmP, 2, mRcI3LeG8E);
+
+                        if (hr != 0)
+                        {
+                            el7ExO02IW.Error("Unable to connect separate capture audio stream");
+                        }
+                    }
+                }
+                catch
+                {
+                }
+            }
+            else
+            {
+                try
+                {
+                    if (this.Audio_RecordAudio || (this.Mode == VFVideoCaptureMode.AudioPreview))
+                    {
+                        hr = pSUIf3oJmo.ConnectInX(JwNILFWkmP, 1, mRcI3LeG8E);
+
+                        if (hr != 0)
+                        {
+                            el7ExO02IW.Error("Unable to connect separate capture audio sink");
+                        }
+                    }
+                }
+                catch
+                {
+                }
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void GetVideoOutput()
+        {
+            VisioForge.MediaFramework.Classes.VFEnumMediaType mt = null;
+            DirectShowLib.AMMediaType mt2;
+            IAMStreamConfig StreamConfig = null;
+
+            VCpDj33iSm("SeparateCapture.GetVideoOutput", "SeparateCapture");
+
+            if (yD1WbZuqmd)
+            {
+                try
+                {
+                    if (this.Mode == VFVideoCaptureMode.VideoPreview || this.Mode == VFVideoCaptureMode.ScreenPreview || this.Mode == VFVideoCaptureMode.DecklinkSourcePreview || this.Mode == VFVideoCaptureMode.IPPreview)
+                    {
+                        // Any pin left from an earlier build is released before the field is
+                        // replaced, so repeated calls do not leak the COM reference.
+                        if (zBJGMfUYXY != null)
+                        {
+                            Marshal.ReleaseComObject(zBJGMfUYXY);
+                        }
+
+                        // seeking main output video pin
+                        zBJGMfUYXY = DSHelper.GetPinWithMediaType(OGXIZYuFHu.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Video);
+
+                        if (zBJGMfUYXY == null)
+                        {
+                            el7ExO02IW.Error("Error: unable to seek bridge video output pin");
+                        }
+                    }
+                }
+                catch
+                {
+                }
+            }
+            else
+            {
+                try
+                {
+                    if (this.Mode == VFVideoCaptureMode.VideoPreview || this.Mode == VFVideoCaptureMode.ScreenPreview || this.Mode == VFVideoCaptureMode.DecklinkSourcePreview || this.Mode == VFVideoCaptureMode.IPPreview)
+                    {
+                        if (zBJGMfUYXY != null)
+                        {
+                            Marshal.ReleaseComObject(zBJGMfUYXY);
+                        }
+
+                        // Only an unconnected video output pin is taken, so a pin already joined
+                        // to a downstream filter is skipped.
+                        zBJGMfUYXY = DSHelper.GetFreePinWithMediaType(o2YIA1OQcl.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Video);
+                        if (zBJGMfUYXY != null)
+                        {
+                            mt = new VisioForge.MediaFramework.Classes.VFEnumMediaType(zBJGMfUYXY);
+                            // The first media type the pin offers is used as the template; only
+                            // its subtype, sample size and format block are replaced.
+                            mt2 = mt.Items(0);
+                            StreamConfig = zBJGMfUYXY as IAMStreamConfig;
+
+                            // The header captured from the input pin in ConnectVideoInput is
+                            // reused here, so that method must run first on this side or the width
+                            // and height are not set.
+                            t9OWCOjRlP.BmiHeader.BitCount = 16;
+                            t9OWCOjRlP.BmiHeader.Compression = 0x32595559; // YUY2 FourCC
+                            // YUY2 packs 2 bytes per pixel, so the buffer size is width times
+                            // height times 2; for example 640 x 480 gives 614400 bytes. BitCount
+                            // 16 above must agree with this.
+                            t9OWCOjRlP.BmiHeader.ImageSize = t9OWCOjRlP.BmiHeader.Width * t9OWCOjRlP.BmiHeader.Height * 2;
+
+                            mt2.sampleSize = t9OWCOjRlP.BmiHeader.ImageSize;
+
+                            mt2.subType = DirectShowLib.MediaSubType.YUY2;
+
+                            // The header is written straight into the format block of the
+                            // enumerated media type; the final true frees any old structure
+                            // content at that pointer before copying.
+                            Marshal.StructureToPtr(t9OWCOjRlP, mt2.formatPtr, true);
+
+                            // SetFormat is applied only when the pin supports IAMStreamConfig;
+                            // otherwise the pin stays on its own default format.
+                            if (StreamConfig != null)
+                            {
+                                StreamConfig.SetFormat(mt2);
+                            }
+
+                            // Clear runs only after SetFormat, because mt2 still points into the
+                            // memory that mt owns.
+                            mt.Clear();
+                        }
+                        else
+                        {
+                            el7ExO02IW.Error("Error: unable to seek graph video output pin");
+                        }
+                    }
+                }
+                catch
+                {
+                }
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void GetAudioOutput()
+        {
+            VCpDj33iSm("SeparateCapture.GetAudioOutput", "SeparateCapture");
+
+            if (yD1WbZuqmd)
+            {
+                try
+                {
+                    if (this.Audio_RecordAudio || this.Mode == VFVideoCaptureMode.AudioPreview)
+                    {
+                        if (mRcI3LeG8E != null)
+                        {
+                            Marshal.ReleaseComObject(mRcI3LeG8E);
+                        }
+
+                        // The found pin is kept in mRcI3LeG8E, the same field ConnectAudioInput
+                        // connects from, so this must run before that step.
+                        mRcI3LeG8E = DSHelper.GetFreePinWithMediaType(OGXIZYuFHu.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Audio);
+
+                        if (mRcI3LeG8E == null)
+                        {
+                            el7ExO02IW.Error("Error: unable to seek bridge audio output pin");
+                        }
+                    }
+                }
+                catch
+                {
+                }
+            }
+            else
+            {
+                try
+                {
+                    if (this.Audio_RecordAudio || (this.Mode == VFVideoCaptureMode.AudioPreview))
+                    {
+                        if (mRcI3LeG8E != null)
+                        {
+                            Marshal.ReleaseComObject(mRcI3LeG8E);
+                        }
+
+                        // seeking main output audio pin
+                        mRcI3LeG8E = DSHelper.GetFreePinWithMediaType(LIPI1aPX4n.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Audio);
+
+                        if (mRcI3LeG8E == null)
+                        {
+                            el7ExO02IW.Error("Error: unable to seek graph audio output pin");
+                        }
+                    }
+                }
+                catch
+                {
+                }
+            }
+        }
+    }
+}

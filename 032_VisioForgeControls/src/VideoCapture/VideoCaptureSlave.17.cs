@@ -1,0 +1,336 @@
+using DirectShowLib;
+using System;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.MediaFramework.VisioForge;
+using VisioForge.Tools;
+using VisioForge.Tools.App;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.VideoCapture
+{
+    /// <summary>
+    /// Video capture slave class.
+    /// </summary>
+    public sealed partial class VideoCaptureSlave : IDisposable
+    {
+        /// <summary>
+        /// Sets up the sources for separate capture. In one mode it inserts a single source filter
+        /// and returns at once. Otherwise it creates a video source and an audio source, each
+        /// configured the same way.
+        /// </summary>
+        private void AddBridgeCapturePart()
+        {
+            VCpDj33iSm("SeparateCapture.AddBridgeCapturePart", "SeparateCapture");
+            // These three fields are reset at the start of every call, including the early-return
+            // path below.
+            UcKIE1TPtZ = false;
+            M5TIhYY2Qi = 0;
+            IcnIX7Rhhm = false;
+
+            if (yD1WbZuqmd)
+            {
+                try
+                {
+                    OGXIZYuFHu = new DSBaseFilter();
+                    int hr = GuSIYiw6eL.InsertSourceFilter(HavIxYieSM.Filter, hgJIk2JUMy, out OGXIZYuFHu.Filter);
+                    if (hr != 0)
+                    {
+                        el7ExO02IW.Error(LocRM.GetString("ErrorGraph"));
+                    }
+                }
+                catch (Exception)
+                {
+                    el7ExO02IW.Error(ErrorTools.PrepareError(""));
+                }
+                // This branch returns here, so the separate video and audio sources below are
+                // never created in this mode.
+                return;
+            }
+            try
+            {
+                this.o2YIA1OQcl = new DSBaseFilter();
+                if (!this.o2YIA1OQcl.InitCLSID(hgJIk2JUMy, new Guid("AA4DA14E-644B-487a-40CB-517A390B4BEE")))
+                {
+                    el7ExO02IW.Error("Unable to create separate capture video source");
+                }
+                else
+                {
+                    IVFVirtualCamera virtual_cam = this.o2YIA1OQcl.Filter as IVFVirtualCamera;
+                    if (virtual_cam != null)
+                    {
+                        DSCommon.configure_virtual_camera(virtual_cam, VYrW7QYGKb);
+                    }
+                }
+                // Unlike the video source, a failed audio source stops the method. A failed video
+                // source is only reported, and the audio source is still attempted.
+                IVFVirtualCamera virtual_cam_audio;
+                LIPI1aPX4n = new DSBaseFilter();
+                if (!this.LIPI1aPX4n.InitCLSID(this.hgJIk2JUMy, new Guid("B5A463DF-4016-4c40-AA4F-48EC1B51C731")))
+                {
+                    el7ExO02IW.Error("Unable to create separate capture audio source");
+                    return;
+                }
+                virtual_cam_audio = this.LIPI1aPX4n.Filter as IVFVirtualCamera;
+                if (virtual_cam_audio != null)
+                {
+                    DSCommon.configure_virtual_camera(virtual_cam_audio, VYrW7QYGKb);
+                }
+            }
+            catch (Exception)
+            {
+                el7ExO02IW.Error((LocRM.GetString("ErrorGraph")));
+                return;
+            }
+        }
+
+        private void add_audio()
+        {
+            VCpDj33iSm("AVI.AddAudio", "VideoCapture");
+            if (uC7IDL4Uas.ConnectAudioIn(this.RP1IRWAkma, this.mRcI3LeG8E) != 0)
+            {
+                el7ExO02IW.Error(("Unable to connect AVI audio"));
+            }
+
+            // Each extra audio source goes to encoder input num + 1 because input 0 is taken by
+            // the main audio source above. A failure on an extra input is not reported.
+            if (cI5Ej7VAAO.Count > 0)
+            {
+                for (int num = 0; num < cI5Ej7VAAO.Count; num++)
+                {
+                    IPin audioInput;
+                    cI5Ej7VAAO[num].FindOutput(out audioInput);
+                    uC7IDL4Uas.ConnectAudioIn(this.RP1IRWAkma, num + 1, audioInput);
+                    // FindOutput hands back a pin reference that this loop owns, so it is released
+                    // right after the connect call.
+                    Marshal.ReleaseComObject(audioInput);
+                }
+            }
+
+            // Audio output is connected only after every audio input, so extra streams enabled in
+            // create_avi_graph are already wired when the output is built.
+            if (!uC7IDL4Uas.ConnectAudioOut(this.RP1IRWAkma))
+            {
+                el7ExO02IW.Error(("Unable to connect AVI audio"));
+            }
+        }
+
+        /// <summary>
+        /// Rebuilds the AVI writer from current settings. When audio is recorded, Build is left to
+        /// the audio step so audio inputs can be connected first.
+        /// </summary>
+        private void create_avi_graph(bool useInfTee)
+        {
+            VCpDj33iSm("AVI.AddVideo", "VideoCapture");
+            // Any previous encoder is torn down so its filters are not left in the graph. Teardown
+            // errors are ignored so a new encoder is always created.
+            try
+            {
+                if (this.uC7IDL4Uas != null)
+                {
+                    this.uC7IDL4Uas.RemoveFilters();
+                    this.uC7IDL4Uas.Dispose();
+                    this.uC7IDL4Uas = null;
+                }
+            }
+            catch (Exception)
+            {
+            }
+            var DSAVIEncoder = new DSAVIEncoder();
+            DSAVIEncoder.Filename = Output_Filename;
+            DSAVIEncoder.VideoUseCompression = this.Video_Use_Compression;
+            DSAVIEncoder.Video_Use_Compression_DecodeUncompressedToRGB =
+                this.Video_Use_Compression_DecodeUncompressedToRGB;
+            DSAVIEncoder.AudioEnabled = this.Audio_RecordAudio;
+            DSAVIEncoder.UseInfTee = useInfTee;
+            this.uC7IDL4Uas = DSAVIEncoder;
+
+            // The codec is set only when compression is on. Otherwise the encoder keeps its own
+            // default.
+            if (Video_Use_Compression)
+            {
+                this.uC7IDL4Uas.VideoCodec = this.Video_Codec;
+            }
+
+            if (Audio_RecordAudio)
+            {
+                DSAVIEncoder.AudioBPS = Audio_Codec_BPS;
+                DSAVIEncoder.AudioChannels = Audio_Codec_Channels;
+                DSAVIEncoder.AudioSamplesPerSec = Audio_Codec_SampleRate;
+                DSAVIEncoder.AudioCodec = Audio_Codec_Name;
+                DSAVIEncoder.AudioUseCompression = this.Audio_Use_Compression;
+                DSAVIEncoder.AudioLameUseInAVI = this.Audio_LAME_UseInAVI;
+
+                if (Mode == VFVideoCaptureMode.ScreenCapture)
+                {
+                    DSAVIEncoder.CaptureFrameRateEnabled = true;
+                    DSAVIEncoder.CaptureFrameRate = Screen_Capture_FrameRate;
+                }
+
+                if (this.Audio_LAME_UseInAVI)
+                {
+                    DSAVIEncoder.AudioLameCbrBitrate = Audio_LAME_CBR_Bitrate;
+                    DSAVIEncoder.AudioLameChannelsMode = Audio_LAME_Channels_Mode;
+                    DSAVIEncoder.AudioLameCopyright = Audio_LAME_Copyright;
+                    DSAVIEncoder.AudioLameCrcProtected = Audio_LAME_CRC_Protected;
+                    DSAVIEncoder.AudioLameDisableShortBlocks = Audio_LAME_Disable_Short_Blocks;
+                    DSAVIEncoder.AudioLameEnableXingVbrTag = Audio_LAME_Enable_Xing_VBR_Tag;
+                    DSAVIEncoder.AudioLameEncodingQuality = Audio_LAME_Encoding_Quality;
+                    DSAVIEncoder.AudioLameForceMono = Audio_LAME_Force_Mono;
+                    DSAVIEncoder.AudioLameKeepAllFrequencies = Audio_LAME_Keep_All_Frequencies;
+                    DSAVIEncoder.AudioLameModeFixed = Audio_LAME_Mode_Fixed;
+                    DSAVIEncoder.AudioLameOriginal = Audio_LAME_Original;
+                    DSAVIEncoder.AudioLameSampleRate = Audio_LAME_Sample_Rate;
+                    DSAVIEncoder.AudioLameStrictlyEnforceVbrMinBitrate = Audio_LAME_Strictly_Enforce_VBR_Min_Bitrate;
+                    DSAVIEncoder.AudioLameStrictISOCompliance = Audio_LAME_Strict_ISO_Compliance;
+                    DSAVIEncoder.AudioLameVbrMaxBitrate = Audio_LAME_VBR_Max_Bitrate;
+                    DSAVIEncoder.AudioLameVbrMinBitrate = Audio_LAME_VBR_Min_Bitrate;
+                    DSAVIEncoder.AudioLameVbrMode = Audio_LAME_VBR_Mode;
+                    DSAVIEncoder.AudioLameVbrQuality = Audio_LAME_VBR_Quality;
+                    DSAVIEncoder.AudioLameVoiceEncodingMode = Audio_LAME_Voice_Encoding_Mode;
+                }
+
+                // Extra audio streams 2..8 follow the number of extra sources. For example, with 3
+                // extra sources streams 2, 3 and 4 are on and 5 to 8 are off. Sources past the
+                // seventh have no stream flag here.
+                DSAVIEncoder.AudioStreamEnabled2 = cI5Ej7VAAO.Count > 0;
+                DSAVIEncoder.AudioStreamEnabled3 = cI5Ej7VAAO.Count > 1;
+                DSAVIEncoder.AudioStreamEnabled4 = cI5Ej7VAAO.Count > 2;
+                DSAVIEncoder.AudioStreamEnabled5 = cI5Ej7VAAO.Count > 3;
+                DSAVIEncoder.AudioStreamEnabled6 = cI5Ej7VAAO.Count > 4;
+                DSAVIEncoder.AudioStreamEnabled7 = cI5Ej7VAAO.Count > 5;
+                DSAVIEncoder.AudioStreamEnabled8 = cI5Ej7VAAO.Count > 6;
+            }
+
+            if (this.uC7IDL4Uas.Init(this.RP1IRWAkma))
+            {
+                this.uC7IDL4Uas.AddVideoCapture();
+                // On success the encoder has taken the video pin, so the local reference is
+                // released and cleared so it is not released twice. On failure the pin is kept.
+                if (uC7IDL4Uas.ConnectVideoIn(this.RP1IRWAkma, this.zBJGMfUYXY) != 0)
+                {
+                    el7ExO02IW.Error((LocRM.GetString("InvalidVideoCompressor")));
+                }
+                else if (this.zBJGMfUYXY != null)
+                {
+                    Marshal.ReleaseComObject(this.zBJGMfUYXY);
+                    this.zBJGMfUYXY = null;
+                }
+            }
+
+            // Without audio no audio step follows, so the graph is built here. With audio the
+            // caller must run add_audio, which builds the graph after connecting its inputs.
+            if (!Audio_RecordAudio)
+            {
+                this.uC7IDL4Uas.Build(RP1IRWAkma);
+            }
+        }
+
+        /// <summary>
+        /// The audio step for the H.264 MP4 graph. It must run after create_h264_cuda_graph_video
+        /// when audio is recorded, because that method leaves Build to this one.
+        /// </summary>
+        private void create_h264_cuda_graph_audio()
+        {
+            VCpDj33iSm("MP4CUDA.AddAudio", "VideoCapture");
+            if (rS1II1pwje.ConnectAudioIn(RP1IRWAkma, mRcI3LeG8E) != 0)
+            {
+                el7ExO02IW.Error(("Unable to connect H264 CUDA output: audio."));
+            }
+            // Build runs even if the audio connect failed; both failures are reported separately.
+            if (!rS1II1pwje.Build(this.RP1IRWAkma, this.gF1IUWUvbg))
+            {
+                el7ExO02IW.Error(("Unable to build H264 CUDA graph."));
+            }
+        }
+
+        /// <summary>
+        /// Rebuilds the H.264 MP4 encoder from current settings, then connects video. When audio is
+        /// recorded, Build is left to create_h264_cuda_graph_audio.
+        /// </summary>
+        private void create_h264_cuda_graph_video()
+        {
+            VCpDj33iSm("MP4CUDA.AddVideo", "VideoCapture");
+            try
+            {
+                if (this.rS1II1pwje != null)
+                {
+                    this.rS1II1pwje.RemoveFilters();
+                    this.rS1II1pwje.Dispose();
+                    this.rS1II1pwje = null;
+                }
+            }
+            catch (Exception)
+            {
+            }
+            var DSH264CUDAEncoder = new DSH264CUDAEncoder();
+            DSH264CUDAEncoder.Filename = Output_Filename;
+            DSH264CUDAEncoder.AudioEnabled = Audio_RecordAudio;
+            DSH264CUDAEncoder.Video_Bitrate = MP4_CUDA_Video_Bitrate;
+            DSH264CUDAEncoder.Video_BitrateAuto = MP4_CUDA_Video_BitrateAuto;
+            DSH264CUDAEncoder.Video_Deblocking = MP4_CUDA_Video_Deblocking;
+            DSH264CUDAEncoder.Video_GOP = MP4_CUDA_Video_GOP;
+            DSH264CUDAEncoder.Video_IDR_Period = MP4_CUDA_Video_IDR_Period;
+            DSH264CUDAEncoder.Video_Level = MP4_CUDA_Video_Level;
+            DSH264CUDAEncoder.Video_MBEncoding = MP4_CUDA_Video_MBEncoding;
+            DSH264CUDAEncoder.Video_P_Period = MP4_CUDA_Video_P_Period;
+            DSH264CUDAEncoder.Video_Profile = MP4_CUDA_Video_Profile;
+            DSH264CUDAEncoder.Video_RateControl = MP4_CUDA_Video_RateControl;
+            DSH264CUDAEncoder.Video_Deinterlace = MP4_CUDA_Video_Deinterlace;
+            DSH264CUDAEncoder.Video_Encoder = MP4_CUDA_Video_Encoder;
+            DSH264CUDAEncoder.Video_FieldEncoding = MP4_CUDA_Video_FieldEncoding;
+            DSH264CUDAEncoder.Video_ForceGPU_ID = MP4_CUDA_Video_ForceGPU_ID;
+            DSH264CUDAEncoder.Video_ForceIDR = MP4_CUDA_Video_ForceIDR;
+            DSH264CUDAEncoder.Video_ForceIntra = MP4_CUDA_Video_ForceIntra;
+            DSH264CUDAEncoder.Video_MultiGPU = MP4_CUDA_Video_MultiGPU;
+            DSH264CUDAEncoder.Video_Peak_Bitrate = MP4_CUDA_Video_Peak_Bitrate;
+            DSH264CUDAEncoder.Video_QPLevel_InterB = MP4_CUDA_Video_QPLevel_InterB;
+            DSH264CUDAEncoder.Video_QPLevel_InterP = MP4_CUDA_Video_QPLevel_InterP;
+            DSH264CUDAEncoder.Video_QPLevel_Intra = MP4_CUDA_Video_QPLevel_Intra;
+            DSH264CUDAEncoder.Audio_AAC_Bitrate = MP4_CUDA_Audio_AAC_Bitrate;
+            DSH264CUDAEncoder.Audio_AAC_Object = MP4_CUDA_Audio_AAC_Object;
+            DSH264CUDAEncoder.Audio_AAC_Output = MP4_CUDA_Audio_AAC_Output;
+            DSH264CUDAEncoder.Audio_AAC_Version = MP4_CUDA_Audio_AAC_Version;
+            DSH264CUDAEncoder.Encryption_Password = Encryption_Password;
+            // Encryption follows only the output format. The password is passed along in every
+            // case.
+            DSH264CUDAEncoder.Encryption_Enabled = Output_Format == VFVideoCaptureOutputFormat.MP4_H264_CUDA_ENCRYPTED;
+            DSH264CUDAEncoder.Network_Streaming_Enabled = Network_Streaming_Enabled;
+            DSH264CUDAEncoder.Network_Streaming_Format = Network_Streaming_Format;
+            DSH264CUDAEncoder.Network_Streaming_URL = Network_Streaming_URL;
+            DSH264CUDAEncoder.Video_InputWidth = this.VideoInWidth;
+            DSH264CUDAEncoder.Video_InputHeight = this.VideoInHeight;
+            rS1II1pwje = DSH264CUDAEncoder;
+
+            // A failed key check only shows a message box; the graph is still built.
+            if (Output_Format == VFVideoCaptureOutputFormat.MP4_H264_CUDA_ENCRYPTED
+                && yeldbDcUxQ(Encryption_LicenseKey) != 0)
+            {
+                MessageBox.Show(("Unregistered Video Encryption SDK usage."));
+            }
+            if (rS1II1pwje.Init(this.RP1IRWAkma))
+            {
+                rS1II1pwje.AddVideoCapture();
+                // Settings are applied after the capture filter is added and before video is
+                // connected, so the connected pins use the configured encoder options.
+                rS1II1pwje.Apply();
+                if (rS1II1pwje.ConnectVideoIn(this.RP1IRWAkma, this.gF1IUWUvbg, this.zBJGMfUYXY) != 0)
+                {
+                    el7ExO02IW.Error(("Unable to connect H264 CUDA output: video."));
+                }
+                else if (this.zBJGMfUYXY != null)
+                {
+                    Marshal.ReleaseComObject(this.zBJGMfUYXY);
+                    this.zBJGMfUYXY = null;
+                }
+            }
+
+            // Without audio, this is the only place the H.264 graph gets built.
+            if (!this.Audio_RecordAudio)
+            {
+                rS1II1pwje.Build(this.RP1IRWAkma, this.gF1IUWUvbg);
+            }
+        }
+    }
+}

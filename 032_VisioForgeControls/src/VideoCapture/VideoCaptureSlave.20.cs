@@ -1,0 +1,408 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using DirectShowLib;
+using NLog;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.VideoCapture
+{
+    /// <summary>
+    /// The VisioForge video capture slave helper class.
+    /// </summary>
+    public sealed partial class VideoCaptureSlave : IDisposable
+    {
+        /// <summary>
+        /// Initializes IP capture.
+        /// </summary>
+        /// <returns>
+        /// True if success.
+        /// </returns>
+        private bool InitIPCapture()
+        {
+            TraceMethod("IPCamera.VLC", "VideoCapture");
+
+            // IP capture is refused in a 64-bit process, so the caller gets false before any
+            // filter is created.
+            if (Environment.Is64BitProcess)
+            {
+                el7ExO02IW.Error("IP capture not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
+                return false;
+            }
+
+            if (string.IsNullOrEmpty(IP_Camera_URL))
+            {
+                el7ExO02IW.Error(GetEmptyURLMessage());
+                return false;
+            }
+
+            // Null login or password is turned into an empty string so the Trim calls below cannot
+            // throw.
+            if (IP_Camera_Login == null)
+            {
+                IP_Camera_Login = string.Empty;
+            }
+
+            if (IP_Camera_Password == null)
+            {
+                IP_Camera_Password = string.Empty;
+            }
+
+            // Credentials go into the URL only when both login and password are non-blank after
+            // trimming and the URL holds no "@" yet. This keeps a second call from inserting them
+            // twice. The URL field is overwritten, so the change lasts after this method returns.
+            if (IP_Camera_Login.Trim() != string.Empty && IP_Camera_Password.Trim() != string.Empty && !IP_Camera_URL.Contains("@"))
+            {
+                int insertPos = IP_Camera_URL.IndexOf("//", StringComparison.Ordinal) + 2;
+                IP_Camera_URL = IP_Camera_URL.Insert(insertPos, string.Concat(IP_Camera_Login.Trim(), ":", IP_Camera_Password.Trim(), "@")).Trim();
+            }
+
+            try
+            {
+                IgQIC8s2HA = new DSVLCSource
+                {
+                    Login = IP_Camera_Login,
+                    Password = IP_Camera_Password,
+                    AudioCapture = IP_Camera_Audio_Capture,
+                    URL = IP_Camera_URL,
+                    ForcedFrameRate = IP_Camera_Forced_Framerate,
+                    ForcedFrameRateEnabled = IP_Camera_Forced_Framerate > 0d,
+                    ForcedFrameRateInstanceID = IP_Camera_Forced_Framerate_InstanceID
+                };
+
+                if (!IgQIC8s2HA.Init(JwNILFWkmP))
+                {
+                    el7ExO02IW.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
+                    return false;
+                }
+
+                if (!IgQIC8s2HA.InitIntf())
+                {
+                    el7ExO02IW.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
+                    return false;
+                }
+
+                // The source is applied to the graph before its output pins are queried, so the
+                // pin lookups below run on a configured filter.
+                IgQIC8s2HA.Apply(true, JwNILFWkmP);
+                zBJGMfUYXY = IgQIC8s2HA.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+
+                if (IP_Camera_Audio_Capture)
+                {
+                    mRcI3LeG8E = IgQIC8s2HA.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
+                    if (mRcI3LeG8E != null)
+                    {
+                        VFEnumMediaType mediaTypes = new VFEnumMediaType(mRcI3LeG8E);
+                        // An audio pin that offers no media types is released and set to null.
+                        // Later audio stages then treat it as if there were no audio.
+                        if (mediaTypes.Count == 0)
+                        {
+                            Marshal.ReleaseComObject(mRcI3LeG8E);
+                            mRcI3LeG8E = null;
+                        }
+
+                        mediaTypes.Clear();
+                    }
+                }
+
+                // Stores the source's video width and height. Later stages, such as the resize
+                // stage, read these as the current output size.
+                DSHelper.GetPinVideoInfo(zBJGMfUYXY, out uAkE3be1aa, out K1gEVdhQ2y);
+            }
+            catch (Exception ex)
+            {
+                // Any exception is only logged. Execution then falls through to return true, so
+                // the caller cannot tell this failure from success.
+                el7ExO02IW.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Initializes DirectCapture.
+        /// </summary>
+        /// <returns>
+        /// True if success.
+        /// </returns>
+        private bool InitDirectCapture()
+        {
+            TraceMethod("IPCapture", "DirectCapture");
+
+            if (Environment.Is64BitProcess)
+            {
+                el7ExO02IW.Error("IP capture not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
+                return false;
+            }
+
+            if (string.IsNullOrEmpty(IP_Camera_URL))
+            {
+                el7ExO02IW.Error(GetEmptyURLMessage());
+                return false;
+            }
+
+            if (IP_Camera_Login == null)
+            {
+                IP_Camera_Login = string.Empty;
+            }
+
+            if (IP_Camera_Password == null)
+            {
+                IP_Camera_Password = string.Empty;
+            }
+
+            if (IP_Camera_Login.Trim() != string.Empty && IP_Camera_Password.Trim() != string.Empty && !IP_Camera_URL.Contains("@"))
+            {
+                int insertPos = IP_Camera_URL.IndexOf("//", StringComparison.Ordinal) + 2;
+                IP_Camera_URL = IP_Camera_URL.Insert(insertPos, string.Concat(IP_Camera_Login.Trim(), ":", IP_Camera_Password.Trim(), "@")).Trim();
+            }
+
+            // DirectCapture records the stream straight to Output_Filename through FFmpeg without
+            // building a DirectShow preview chain.
+            xWSIcdGqjx = new DSFFMPEGConverter();
+
+            VFFFMPEGSDKMuxFormat muxFormat;
+            // Every output format other than MP4 is muxed as AVI.
+            if (Output_Format == VFVideoCaptureOutputFormat.MP4)
+            {
+                muxFormat = VFFFMPEGSDKMuxFormat.MP4;
+            }
+            else
+            {
+                muxFormat = VFFFMPEGSDKMuxFormat.AVI;
+            }
+
+            if (!xWSIcdGqjx.Init())
+            {
+                el7ExO02IW.Error("Unable to init DirectCapture v7");
+                return false;
+            }
+
+            xWSIcdGqjx.Start(IP_Camera_URL, Output_Filename, muxFormat);
+            return true;
+        }
+
+        /// <summary>
+        /// Adds audio encoder (LAME MP3).
+        /// </summary>
+        /// <param name="addDump">
+        /// if set to <c>true</c> [add dump].
+        /// </param>
+        private void AddLAMEAudioEncoder(bool addDump)
+        {
+            TraceMethod("LAME", "AudioCapture");
+
+            try
+            {
+                // Any earlier LAME encoder is cleared and disposed first. Errors during that
+                // teardown are swallowed so a fresh encoder can always be built.
+                if (vGqIBLk1oC != null)
+                {
+                    vGqIBLk1oC.Clear();
+                    vGqIBLk1oC.Dispose();
+                    vGqIBLk1oC = null;
+                }
+            }
+            catch
+            {
+            }
+
+            vGqIBLk1oC = new DSLameEncoder
+            {
+                FileName = Output_Filename,
+                AddDump = addDump,
+                CBRBitrate = Audio_LAME_CBR_Bitrate,
+                ChannelsMode = Audio_LAME_Channels_Mode,
+                Copyright = Audio_LAME_Copyright,
+                CrcProtected = Audio_LAME_CRC_Protected,
+                DisableShortBlocks = Audio_LAME_Disable_Short_Blocks,
+                EnableXingVBRTag = Audio_LAME_Enable_Xing_VBR_Tag,
+                EncodingQuality = Audio_LAME_Encoding_Quality,
+                ForceMono = Audio_LAME_Force_Mono,
+                KeepAllFrequencies = Audio_LAME_Keep_All_Frequencies,
+                ModeFixed = Audio_LAME_Mode_Fixed,
+                Original = Audio_LAME_Original,
+                SampleRate = Audio_LAME_Sample_Rate,
+                StrictlyEnforceVBRMinBitrate = Audio_LAME_Strictly_Enforce_VBR_Min_Bitrate,
+                StrictISOCompliance = Audio_LAME_Strict_ISO_Compliance,
+                VBRMaxBitrate = Audio_LAME_VBR_Max_Bitrate,
+                VBRMinBitrate = Audio_LAME_VBR_Min_Bitrate,
+                VBRMode = Audio_LAME_VBR_Mode,
+                VBRQuality = Audio_LAME_VBR_Quality,
+                VoiceEncodingMode = Audio_LAME_Voice_Encoding_Mode
+            };
+
+            if (!vGqIBLk1oC.Init(RP1IRWAkma))
+            {
+                return;
+            }
+
+            // The encoder is fed from the current audio output pin. That pin is released
+            // afterwards because the encoder's input now holds the connection.
+            vGqIBLk1oC.ConnectIn(RP1IRWAkma, mRcI3LeG8E);
+
+            if (mRcI3LeG8E != null)
+            {
+                Marshal.ReleaseComObject(mRcI3LeG8E);
+                mRcI3LeG8E = null;
+            }
+
+            vGqIBLk1oC.Build(RP1IRWAkma);
+
+            // With a dump the encoder ends the audio chain in a file. Without one, its output pin
+            // becomes the new audio pin so further stages can connect after it.
+            if (!addDump)
+            {
+                vGqIBLk1oC.GetOut(out mRcI3LeG8E);
+            }
+        }
+
+        /// <summary>
+        /// Adds audio encoder (native encoder from codecs).
+        /// </summary>
+        private void AddNativeAudioEncoder()
+        {
+            TraceMethod("PCM", "AudioCapture");
+
+            try
+            {
+                if (nqXW8aHuoA != null)
+                {
+                    nqXW8aHuoA.Clear();
+                    nqXW8aHuoA.Dispose();
+                    nqXW8aHuoA = null;
+                }
+            }
+            catch
+            {
+            }
+
+            // The native codec encoder always writes through a dump to Output_Filename, so it
+            // never provides an output pin for chaining.
+            nqXW8aHuoA = new DSACMEncoder
+            {
+                BPS = Audio_Codec_BPS,
+                Channels = Audio_Codec_Channels,
+                SampleRate = Audio_Codec_SampleRate,
+                CodecName = Audio_Codec_Name,
+                FileName = Output_Filename,
+                AddDump = true
+            };
+
+            // If Init fails the method returns early. The audio pin stays in place and the chain
+            // stays unchanged.
+            if (!nqXW8aHuoA.Init(RP1IRWAkma))
+            {
+                return;
+            }
+
+            nqXW8aHuoA.ConnectIn(RP1IRWAkma, mRcI3LeG8E);
+
+            if (mRcI3LeG8E != null)
+            {
+                Marshal.ReleaseComObject(mRcI3LeG8E);
+                mRcI3LeG8E = null;
+            }
+
+            nqXW8aHuoA.Build(RP1IRWAkma);
+        }
+
+        /// <summary>
+        /// Adds video resize filter.
+        /// </summary>
+        private void AddVideoResize()
+        {
+            TraceMethod("AddVideoResize", "Main");
+
+            wDvItEp0Ro = new DSResize();
+            if (wDvItEp0Ro.Init(JwNILFWkmP))
+            {
+                ((DSSimpleBaseFilter)wDvItEp0Ro).ConnectIn(JwNILFWkmP, zBJGMfUYXY, false, false, (ICaptureGraphBuilder2)null);
+
+                if (zBJGMfUYXY != null)
+                {
+                    Marshal.ReleaseComObject(zBJGMfUYXY);
+                    zBJGMfUYXY = null;
+                }
+
+                ((DSSimpleBaseFilter)wDvItEp0Ro).GetOut(out zBJGMfUYXY);
+
+                // Crop and resize settings are applied only when the filter actually connected.
+                // Otherwise the stored video size stays as it was.
+                if (wDvItEp0Ro.Connected)
+                {
+                    wDvItEp0Ro.CropBottom = Video_Crop_Bottom;
+                    wDvItEp0Ro.CropLeft = Video_Crop_Left;
+                    wDvItEp0Ro.CropRight = Video_Crop_Right;
+                    wDvItEp0Ro.CropTop = Video_Crop_Top;
+                    wDvItEp0Ro.Width = Video_Resize_NewWidth;
+                    wDvItEp0Ro.Height = Video_Resize_NewHeight;
+                    wDvItEp0Ro.LetterBox = Video_Resize_LetterBox;
+                    wDvItEp0Ro.Mode = Video_Resize_Mode;
+                    wDvItEp0Ro.InputWidth = VideoInWidth;
+                    wDvItEp0Ro.InputHeight = VideoInHeight;
+                    wDvItEp0Ro.Update();
+
+                    // In every mode except NearestNeighbor the output size is the requested new
+                    // size. NearestNeighbor gives the cropped input size instead. For example,
+                    // 1280 minus right crop 40 minus left crop 40 leaves 1200.
+                    if (Video_Resize_Mode != VFResizeMode.NearestNeighbor)
+                    {
+                        uAkE3be1aa = Video_Resize_NewWidth;
+                        K1gEVdhQ2y = Video_Resize_NewHeight;
+                    }
+                    else
+                    {
+                        uAkE3be1aa = VideoInWidth - Video_Crop_Right - Video_Crop_Left;
+                        K1gEVdhQ2y = VideoInHeight - Video_Crop_Top - Video_Crop_Bottom;
+                    }
+                }
+            }
+
+            // The effects decoder is added only for the built-in video renderer with no rotation.
+            // In every other case the resize output stays the end of the chain.
+            if (Video_Renderer != VFVideoRendererInternal.VideoRenderer || Video_Rotation != VFRotateMode.RotateNone)
+            {
+                return;
+            }
+
+            try
+            {
+                if (SgdIzJDSyF != null)
+                {
+                    ((DSSimpleBaseFilter)SgdIzJDSyF).Clear();
+                    SgdIzJDSyF.Dispose();
+                    SgdIzJDSyF = null;
+                }
+            }
+            catch
+            {
+            }
+
+            DSBaseFilter effectsDecoder = new DSBaseFilter();
+            ((DSMostSimpleBaseFilter)effectsDecoder).Name = "Video Effects Dec";
+            SgdIzJDSyF = effectsDecoder;
+
+            // If the effects decoder cannot be created from its CLSID, the method returns and the
+            // video pin from the resize stage stays in place.
+            if (!((DSSimpleBaseFilter)SgdIzJDSyF).InitCLSID(JwNILFWkmP, new Guid("1D0523AB-7E41-40e8-9A78-839E93BA9444")))
+            {
+                return;
+            }
+
+            SgdIzJDSyF.ConnectIn(JwNILFWkmP, zBJGMfUYXY, false, false, (ICaptureGraphBuilder2)null);
+
+            if (zBJGMfUYXY != null)
+            {
+                Marshal.ReleaseComObject(zBJGMfUYXY);
+            }
+
+            // The pin field is cleared even when it was already null, so GetOut below always
+            // starts from an empty reference.
+            zBJGMfUYXY = null;
+
+            ((DSSimpleBaseFilter)SgdIzJDSyF).GetOut(out zBJGMfUYXY);
+        }
+    }
+}

@@ -1,0 +1,438 @@
+using DirectShowLib;
+
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.MediaFramework.MFP;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.VideoCapture
+{
+    /// <summary>
+    /// Video capture slave class. Use it for slave video captures. They have no own render, they are good for streaming.
+    /// </summary>
+    public sealed partial class VideoCaptureSlave : IDisposable
+    {
+        /// <summary>
+        /// Add video capture source from device.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void AddVideoCaptureSourceFromDevice()
+        {
+            #region Sources
+
+            VCpDj33iSm("VideoCaptureSource", "Sources");
+
+            el7ExO02IW.Debug("Add video capture source...");
+
+            // A source left over from an earlier call is torn down first. Its caption handlers are
+            // removed before disposal so the old object cannot raise events into this instance.
+            // Any failure is swallowed so teardown never blocks the new source.
+            if (GfRGjBAIbp != null)
+            {
+                try
+                {
+                    GfRGjBAIbp.OnClosedCaptionsBuffer -= m7pWjwFsco;
+                    GfRGjBAIbp.OnClosedCaptionsText -= Dy8WPGlV3u;
+                    GfRGjBAIbp.Clear();
+                    GfRGjBAIbp.Dispose();
+                    GfRGjBAIbp = null;
+                }
+                catch
+                {
+                    // ignored
+                }
+            }
+
+            if (U4GGYj3dAk != null)
+            {
+                try
+                {
+                    U4GGYj3dAk.Clear();
+                    U4GGYj3dAk.Dispose();
+                    U4GGYj3dAk = null;
+                }
+                catch
+                {
+                    // ignored
+                }
+            }
+
+            // MJPG with direct capture off is the default. Only the output formats checked below
+            // switch direct capture on. Output_Format holds a single value, so at most one branch
+            // applies.
+            VFDirectCaptureFormat vbs = VFDirectCaptureFormat.MJPG;
+            bool direct = false;
+
+            if (Output_Format == VFVideoCaptureOutputFormat.MPEGDecoderFilter)
+            {
+                vbs = VFDirectCaptureFormat.NV12;
+                direct = true;
+            }
+            if (Output_Format == VFVideoCaptureOutputFormat.AVI_DV)
+            {
+                vbs = VFDirectCaptureFormat.UYVY;
+                direct = true;
+            }
+            if (Output_Format == VFVideoCaptureOutputFormat.AVI_I420)
+            {
+                vbs = VFDirectCaptureFormat.I420;
+                direct = true;
+            }
+
+            if (Output_Format == VFVideoCaptureOutputFormat.AVI_MJPEG)
+            {
+                vbs = VFDirectCaptureFormat.MJPG;
+                direct = true;
+            }
+
+            if (Output_Format == VFVideoCaptureOutputFormat.AVI_RAW)
+            {
+                vbs = VFDirectCaptureFormat.RGB24;
+                direct = true;
+            }
+
+            if (Output_Format == VFVideoCaptureOutputFormat.MPEG_TS_MPEG2)
+            {
+                vbs = VFDirectCaptureFormat.MPEG2;
+                direct = true;
+            }
+
+            GfRGjBAIbp = new DSVideoCaptureSource()
+            {
+                DevicesProfiles = LLBYxkLW66,
+                DeviceName = Video_CaptureDevice,
+                DevicePath = Video_CaptureDevice_Path,
+                UseVideoRenderer = (Mode == VFVideoCaptureMode.VideoPreview),
+                DirectCapture = direct,
+                CaptureFormat = vbs,
+                Output_Filename = Output_Filename,
+                DV_Decoder_Video_Resolution = DV_Decoder_Video_Resolution,
+                InternalMPEGEncoder = Video_CaptureDevice_InternalMPEGEncoder_Name,
+                MPEGAudioDecoder = MPEG_Audio_Decoder,
+                MPEGVideoDecoder = MPEG_Video_Decoder,
+                Decklink_Input = Decklink_Input,
+                Decklink_Input_IREUSA = Decklink_Input_IREUSA,
+                Decklink_Input_SMPTE = Decklink_Input_SMPTE,
+                DecklinkCaptureTimecodeSource = Decklink_Input_Capture_Timecode_Source
+            };
+
+            GfRGjBAIbp.OnClosedCaptionsBuffer += m7pWjwFsco;
+            GfRGjBAIbp.OnClosedCaptionsText += Dy8WPGlV3u;
+
+            GfRGjBAIbp.Init(JwNILFWkmP, DZ3IskDQXL, out UIQIuG1mD9, false, false);
+
+            if (Debug_Mode)
+            {
+                el7ExO02IW.Debug("Video capture source initialized.");
+            }
+
+            // Routes are applied only when Init returned a routing object. One failing Route call
+            // stops the remaining pairs and is only logged. Routing happens after Init and before
+            // InitDevice.
+            if (UIQIuG1mD9 != null && Fg7GbRne6Z.Count > 0)
+            {
+                try
+                {
+                    for (int i = 0; i < Fg7GbRne6Z.Count; i++)
+                    {
+                        UIQIuG1mD9.Route(Fg7GbRne6Z[i].OutputPinIndex, Fg7GbRne6Z[i].InputPinIndex);
+                    }
+                }
+                catch
+                {
+                    el7ExO02IW.Error("Unable to route crossbar connections.");
+                }
+            }
+
+            GfRGjBAIbp.InitDevice(JwNILFWkmP, out JRuIOZgDsE, Video_CaptureDevice_Format);
+
+            if (Debug_Mode)
+            {
+                el7ExO02IW.Debug("Video capture device initialized.");
+            }
+
+            if (Vi2WE8S6Li != null)
+            {
+                Vi2WE8S6Li(this, new FilterEventArgs(Video_CaptureDevice, ((DSSimpleBaseFilter)GfRGjBAIbp.dsVideoIn).Filter, Guid.Empty));
+            }
+
+            // When the device is not connected, the previous width and height are kept unchanged.
+            if (GfRGjBAIbp.IsVideoCaptureConnected)
+            {
+                uAkE3be1aa = GfRGjBAIbp.VideoInWidth;
+                K1gEVdhQ2y = GfRGjBAIbp.VideoInHeight;
+            }
+
+            zBJGMfUYXY = GfRGjBAIbp.dsVideoOutputPin;
+
+            if (Debug_Mode)
+            {
+                el7ExO02IW.Debug("Connecting video capture source to the pin...");
+            }
+
+            if (zBJGMfUYXY == null)
+            {
+                if (!GfRGjBAIbp.IsVideoCaptureConnected)
+                {
+                    // A missing output pin on an unconnected device is logged, and setup
+                    // continues.
+                    el7ExO02IW.Error(DSRes.Strings.ErrorUnknownVCapIn);
+                }
+
+                zBJGMfUYXY = GfRGjBAIbp.dsVideoOutputPin;
+            }
+
+            // The as-cast gives null when the device filter does not expose camera control.
+            mDBIHSdLCe = ((DSSimpleBaseFilter)GfRGjBAIbp.dsVideoIn).Filter as IAMCameraControl;
+
+            if (Mode == VFVideoCaptureMode.VideoPreview || Mode == VFVideoCaptureMode.VideoCapture)
+            {
+                // Any exception in format setup is swallowed. The source then stays with whatever
+                // pin and size were set before the failure.
+                try
+                {
+                    if (zBJGMfUYXY != null)
+                    {
+                        GfRGjBAIbp.FindDroppedFramesIntf(DZ3IskDQXL, out jUgIQHtVvD);
+
+                        // HDV, DV and Decklink devices skip format selection and
+                        // post-initialization. They keep the pin and size obtained above.
+                        if (GfRGjBAIbp.DeviceType != VFDeviceType.HDV
+                            && GfRGjBAIbp.DeviceType != VFDeviceType.DV
+                            && GfRGjBAIbp.DeviceType != VFDeviceType.Decklink)
+                        {
+                            if (Debug_Mode)
+                            {
+                                el7ExO02IW.Debug("Setting video capture format...");
+                            }
+
+                            GfRGjBAIbp.SetVideoFormat(Video_CaptureDevice_Format, Video_CaptureDevice_Format_UseBest, Video_CaptureDevice_FrameRate);
+
+                            // Size is read again because the chosen format can change the frame
+                            // dimensions.
+                            uAkE3be1aa = GfRGjBAIbp.VideoInWidth;
+                            K1gEVdhQ2y = GfRGjBAIbp.VideoInHeight;
+
+                            GfRGjBAIbp.PostInit(JwNILFWkmP);
+
+                            // The output pin is fetched again after PostInit so later filters
+                            // connect to the current pin.
+                            zBJGMfUYXY = GfRGjBAIbp.dsVideoOutputPin;
+
+                            if (Debug_Mode)
+                            {
+                                el7ExO02IW.Debug("Post initialization of video capture source...Done.");
+                            }
+                        }
+                    }
+                }
+                catch
+                {
+                    // ignored
+                }
+            }
+            else if (Mode == VFVideoCaptureMode.AudioPreview || Mode == VFVideoCaptureMode.AudioCapture)
+            {
+                // In audio modes the first video output pin of the device filter is used as a
+                // fallback.
+                if (zBJGMfUYXY == null)
+                {
+                    zBJGMfUYXY = DSHelper.FindPin(((DSSimpleBaseFilter)GfRGjBAIbp.dsVideoIn).Filter,
+                        PinDirection.Output, MediaType.Video);
+                }
+            }
+
+            el7ExO02IW.Debug("Add video capture source... Done.");
+
+            #endregion Sources
+        }
+
+        /// <summary>
+        /// Add screen capture source filter.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void AddVideoCaptureSourceFromDesktopScreen()
+        {
+            VCpDj33iSm("Screen", "Sources");
+            el7ExO02IW.Debug("Add screen capture source...");
+
+            // A negative index means no display was chosen, so the number is taken from the first
+            // screen's device name. For example, "\\.\DISPLAY1" gives 1. A name in any other form
+            // makes Convert throw.
+            if (Screen_Capture_Display_Index < 0 && Screen.AllScreens.Length > 0)
+            {
+                Screen_Capture_Display_Index = Convert.ToInt32(Screen.AllScreens[0].DeviceName.Replace(@"\\.\DISPLAY", string.Empty));
+            }
+
+            I5jGW9diAm = new DSScreenCapture()
+            {
+                FrameRate = Screen_Capture_FrameRate,
+                GrabMouseCursor = Screen_Capture_Grab_Mouse_Cursor,
+                FullScreen = Screen_Capture_FullScreen,
+                DisplayIndex = Screen_Capture_Display_Index,
+                Mode = Screen_Capture_Mode,
+                WindowHandle = Screen_Capture_Window_Handle,
+                Left = Screen_Capture_Left,
+                Top = Screen_Capture_Top,
+                Right = Screen_Capture_Right,
+                Bottom = Screen_Capture_Bottom
+            };
+            // If Init fails, the pin and size fields are left as they were.
+            if (I5jGW9diAm.Init(JwNILFWkmP))
+            {
+                I5jGW9diAm.Update();
+
+                // The previous pin's COM reference is released before the screen filter's pin
+                // replaces it.
+                if (zBJGMfUYXY != null)
+                {
+                    Marshal.ReleaseComObject(zBJGMfUYXY);
+                    zBJGMfUYXY = null;
+                }
+
+                ((DSSimpleBaseFilter)(I5jGW9diAm)).GetOut(out zBJGMfUYXY);
+
+                // Frame width and height come from the new pin's video format.
+                DSHelper.GetPinVideoInfo(zBJGMfUYXY, out uAkE3be1aa, out K1gEVdhQ2y);
+            }
+            else
+            {
+                el7ExO02IW.Error("Unable to add screen capture source.");
+            }
+
+            el7ExO02IW.Debug("Add screen capture source... Done.");
+        }
+
+        /// <summary>
+        /// Initialize OpenCL support.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private bool AddOpenCL()
+        {
+            VCpDj33iSm("AddOpenCL", "Main");
+
+            try
+            {
+                // Returns false when no OpenCL object exists. An object that is already
+                // initialized counts as success without calling Init again.
+                if (gGtGkT7a7h == null)
+                {
+                    return false;
+                }
+
+                if (gGtGkT7a7h.Initialized)
+                {
+                    return true;
+                }
+
+                if (gGtGkT7a7h.Init())
+                {
+                    return true;
+                }
+
+                el7ExO02IW.Error("Unable to initialize OpenCL.");
+                return false;
+            }
+            catch
+            {
+                el7ExO02IW.Error("Unable to load OpenCL library.");
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Add video effects filter.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void AddVideoEffects()
+        {
+            VCpDj33iSm("AddVideoEffects", "Main");
+
+            el7ExO02IW.Debug("Adding video effects...");
+
+            rXCG1QCPXt = new DSVideoEffectsPro();
+            cDvEhJvbjZ = new MFPVideoEffectsProcessor();
+            if (rXCG1QCPXt.Init(JwNILFWkmP))
+            {
+                // The effects filter is inserted after the current output pin. On a nonzero result
+                // the pin is kept, so the chain continues from the previous filter.
+                int hr = rXCG1QCPXt.Insert(JwNILFWkmP, zBJGMfUYXY, false, false, null);
+                if (hr != 0)
+                {
+                    el7ExO02IW.Error("Failed to insert the video effects source filter. Maybe OpenCL is enabled? Trying to insert without OpenCL support.");
+                }
+                else
+                {
+                    // The old pin reference is released before the effects filter's output becomes
+                    // the new tail.
+                    if (zBJGMfUYXY != null)
+                    {
+                        Marshal.ReleaseComObject(zBJGMfUYXY);
+                        zBJGMfUYXY = null;
+                    }
+
+                    ((DSSimpleBaseFilter)(rXCG1QCPXt)).GetOut(out zBJGMfUYXY);
+                }
+
+                rXCG1QCPXt.InitIntf();
+
+                rXCG1QCPXt.SetEnabled(Video_Effects_Enabled, MotionDetection_Enabled, false, true, true);
+                rXCG1QCPXt.OnBufferEvent24 += heNWI1E5ui;
+
+                // The 32-bit buffer handler is attached only for madVideoRenderer or when OpenCL
+                // is enabled. The 24-bit handler is always attached.
+                if (Video_Renderer == VFVideoRendererInternal.madVideoRenderer || OpenCL_Enabled)
+                {
+                    rXCG1QCPXt.OnBufferEvent32 += Q9Kd8h84ux;
+                }
+
+                // A zero handle is set, so the effects filter gets no window.
+                rXCG1QCPXt.Handle = IntPtr.Zero;
+
+                rXCG1QCPXt.MotionEnabled = MotionDetection_Enabled;
+                rXCG1QCPXt.MotionRed = MotionDetection_Compare_Red;
+                rXCG1QCPXt.MotionGreen = MotionDetection_Compare_Green;
+                rXCG1QCPXt.MotionBlue = MotionDetection_Compare_Blue;
+                rXCG1QCPXt.MotionGrayscale = MotionDetection_Compare_Greyscale;
+
+                rXCG1QCPXt.MotionCHLEnabled = MotionDetection_Highlight_Enabled;
+                rXCG1QCPXt.MotionCHLColor = (int)MotionDetection_Highlight_Color;
+                rXCG1QCPXt.MotionCHLThreshold = MotionDetection_Highlight_Threshold;
+
+                rXCG1QCPXt.MotionMatrixWidth = MotionDetection_Matrix_Width;
+                rXCG1QCPXt.MotionMatrixHeight = MotionDetection_Matrix_Height;
+                rXCG1QCPXt.MotionFrameInterval = MotionDetection_FrameInterval;
+
+                rXCG1QCPXt.MotionDetectDropFrames = MotionDetection_DropFrames_Enabled;
+                rXCG1QCPXt.MotionDetectDropFramesThreshold = MotionDetection_DropFrames_Threshold;
+
+                // Removing the handler before adding it keeps a single subscription if this method
+                // runs more than once on the same filter.
+                rXCG1QCPXt.OnMotionEvent -= JouWGsW8nJ;
+                rXCG1QCPXt.OnMotionEvent += JouWGsW8nJ;
+
+                // Update runs after all motion settings are assigned, so they take effect
+                // together.
+                rXCG1QCPXt.Update();
+
+                // Chroma key setup runs only once the effects filter is initialized and
+                // configured.
+                if (ChromaKey_Enabled)
+                {
+                    XyAW3D0WaL();
+                }
+            }
+            else
+            {
+                el7ExO02IW.Error("Unable to add Video Effects filter. Usually that means that SDK is not deployed correctly. Please check Help file, Deployment aticle.");
+            }
+
+            el7ExO02IW.Debug("Adding video effects...Done.");
+        }
+    }
+}

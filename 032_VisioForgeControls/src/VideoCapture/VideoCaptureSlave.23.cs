@@ -1,0 +1,398 @@
+namespace VisioForge.Controls.VideoCapture
+{
+    using System;
+    using System.ComponentModel;
+    using System.IO;
+    using System.Runtime.InteropServices;
+
+    using DirectShowLib;
+
+    using VisioForge.MediaFramework.Classes;
+    using VisioForge.Types;
+
+    public sealed partial class VideoCaptureSlave : IDisposable
+    {
+        #region Private Methods
+
+        /// <summary>
+        /// Chains each named extra video filter after the current video output pin in list order,
+        /// so every filter takes the previous one's output as input. The field zBJGMfUYXY always
+        /// holds the tail of that chain and later steps connect from it.
+        /// </summary>
+        private void AddVideoFilters()
+        {
+            this.CheckFeature("AddVideoFilters", "Main");
+
+            // Names are compared after trimming on both sides, so stray spaces in the configured
+            // names or in device names do not prevent a match.
+            for (var cameraIndex = 0; cameraIndex < this.PbvE58alkw.Count; cameraIndex++)
+            {
+                var newFilter = false;
+                IBaseFilter filter = null;
+
+                for (var i = 0; i < this.vKfIeS5yVu.Length; i++)
+                {
+                    var device = this.vKfIeS5yVu[i];
+ 
+                    if (device.Name.Trim() == this.PbvE58alkw[cameraIndex].Trim())
+                    {
+                        this.JwNILFWkmP.AddSourceFilterForMoniker(
+                            device.Mon, null, "Custom: " + this.PbvE58alkw[cameraIndex], out filter);
+
+                        newFilter = true;
+                        break;
+                    }
+                }
+
+                // A name with no matching device is skipped without logging, and the chain tail
+                // stays where it was.
+                if (!newFilter)
+                {
+                    continue;
+                }
+                
+                if (filter == null)
+                {
+                    el7ExO02IW.Error("Failed to add video input filter");
+                    continue;
+                }
+
+                // Only the first input pin is tried; a filter whose first input pin does not
+                // accept the current output leaves the chain unchanged for that entry.
+                var inputPin = DsFindPin.ByDirection(filter, PinDirection.Input, 0);
+                
+                if (inputPin == null)
+                {
+                    el7ExO02IW.Error("Failed to obtain input pin from last video input filter");
+                    continue;
+                }
+
+                // On a failed connect the old tail pin is kept, so the next filter in the list is
+                // tried against the same pin and the failed filter stays unconnected in the graph.
+                var res = this.JwNILFWkmP.Connect(this.zBJGMfUYXY, inputPin);
+                if (res != 0)
+                {
+                    el7ExO02IW.Error("Failed to connect VideoCapture filter");
+                    continue;
+                }
+
+                // The old tail pin is released only after a successful connect, because on failure
+                // it must stay usable for the next filter.
+                if (this.zBJGMfUYXY != null)
+                {
+                    Marshal.ReleaseComObject(this.zBJGMfUYXY);
+                    this.zBJGMfUYXY = null;
+                }
+
+                Marshal.ReleaseComObject(inputPin);
+
+                // The new filter's first output pin becomes the tail. If it is null, every later
+                // filter's connect gets a null output pin.
+                this.zBJGMfUYXY = DsFindPin.ByDirection(filter, PinDirection.Output, 0);
+
+                if (this.zBJGMfUYXY == null)
+                {
+                    el7ExO02IW.Error("LastvideoSource=>Video Renderer: IPin == nil");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Writes audio alone to a Windows Media file at Output_Filename. VideoPresent is forced
+        /// false, so the main video profile settings are not copied; only the audio and profile
+        /// fields are.
+        /// </summary>
+        private void AddWMArchive()
+        {
+            this.CheckFeature("WMA", "AudioCapture");
+
+            // A failure while clearing the previous encoder is swallowed so a new one can still be
+            // built.
+            try
+            {
+                if (this.TwVGgpCYrE != null)
+                {
+                    this.TwVGgpCYrE.Clear();
+                    this.TwVGgpCYrE.Dispose();
+                    this.TwVGgpCYrE = null;
+                }
+            }
+            catch (Exception)
+            {
+            }
+
+            var p = new DSWMVEncoder
+            {
+                Filename = this.Output_Filename, 
+                WMV_Custom_Audio_Codec = this.WMV_Custom_Audio_Codec, 
+                WMV_Custom_Audio_Format = this.WMV_Custom_Audio_Format, 
+                WMV_Custom_Audio_Mode = this.WMV_Custom_Audio_Mode, 
+                WMV_Custom_Audio_PeakBitrate = this.WMV_Custom_Audio_PeakBitrate, 
+                WMV_Custom_Audio_PeakBufferSize = this.WMV_Custom_Audio_PeakBufferSize, 
+                WMV_Custom_Audio_LanguageID = this.WMV_Custom_Audio_LanguageID, 
+                WMV_Custom_Audio_StreamPresent = this.WMV_Custom_Audio_StreamPresent, 
+                WMV_Custom_Profile_Description = this.WMV_Custom_Profile_Description, 
+                WMV_Custom_Profile_Language = this.WMV_Custom_Profile_Language, 
+                WMV_Custom_Profile_Name = this.WMV_Custom_Profile_Name, 
+                WMV_External_Profile_File_Name = this.WMV_External_Profile_File_Name, 
+                WMV_Internal_Profile_Name = this.WMV_Internal_Profile_Name, 
+                WMV_Mode = this.WMV_Mode, 
+                WMV_V8_Profile_Name = this.WMV_V8_Profile_Name, 
+                WMVProfile = this.M6lEIJO8YN, 
+                WMVInternalProfilesData = this.vLvEWVxUon, 
+                WMVInternalProfilesNames = this.mHEEdHje7a, 
+                WMV8Profiles = this.SmFEDvR7Vs, 
+                AudioPresent = this.mRcI3LeG8E != null && this.Audio_RecordAudio, 
+                VideoPresent = false
+            };
+
+            this.TwVGgpCYrE = p;
+
+            // This encoder is attached to the RP1IRWAkma graph, not the main graph JwNILFWkmP used
+            // by the network encoder. If Init fails the method returns with the encoder still
+            // stored and the audio pin not released.
+            if (!this.TwVGgpCYrE.Init(this.RP1IRWAkma))
+            {
+                return;
+            }
+
+            this.TwVGgpCYrE.ApplyParameters();
+            this.TwVGgpCYrE.ConnectAudioIn(this.RP1IRWAkma, this.mRcI3LeG8E);
+
+            // The audio pin is released whether or not ConnectAudioIn succeeded, so no later step
+            // in this graph can use it.
+            if (this.mRcI3LeG8E != null)
+            {
+                Marshal.ReleaseComObject(this.mRcI3LeG8E);
+                this.mRcI3LeG8E = null;
+            }
+        }
+
+        /// <summary>
+        /// Streams over the network through a Windows Media writer. The encoder is still given a
+        /// file name, a fixed name in the temporary folder, so two instances on one machine share
+        /// that path.
+        /// </summary>
+        [Localizable(false)]
+        private void AddWMNetwork()
+        {
+            this.CheckFeature("WMV", "NetworkStreaming");
+
+            try
+            {
+                if (this.P10GsaXUG1 != null)
+                {
+                    this.P10GsaXUG1.Clear();
+                    this.P10GsaXUG1.Dispose();
+                    this.P10GsaXUG1 = null;
+                }
+            }
+            catch (Exception)
+            {
+            }
+
+            this.P10GsaXUG1 = new DSWMVEncoder { Name = "WM Writer (NS)" };
+
+            // Either every main WMV setting, video fields included, is copied, or only an external
+            // profile file is used. In the second case every other WMV field keeps the encoder's
+            // defaults.
+            if (this.Network_Streaming_WMV_UseMain_WMV_Settings)
+            {
+                this.P10GsaXUG1.WMV_Custom_Audio_Codec = this.WMV_Custom_Audio_Codec;
+                this.P10GsaXUG1.WMV_Custom_Audio_Format = this.WMV_Custom_Audio_Format;
+                this.P10GsaXUG1.WMV_Custom_Audio_Mode = this.WMV_Custom_Audio_Mode;
+                this.P10GsaXUG1.WMV_Custom_Audio_PeakBitrate = this.WMV_Custom_Audio_PeakBitrate;
+                this.P10GsaXUG1.WMV_Custom_Audio_PeakBufferSize = this.WMV_Custom_Audio_PeakBufferSize;
+                this.P10GsaXUG1.WMV_Custom_Audio_LanguageID = this.WMV_Custom_Audio_LanguageID;
+                this.P10GsaXUG1.WMV_Custom_Audio_StreamPresent = this.WMV_Custom_Audio_StreamPresent;
+                this.P10GsaXUG1.WMV_Custom_Profile_Description = this.WMV_Custom_Profile_Description;
+                this.P10GsaXUG1.WMV_Custom_Profile_Language = this.WMV_Custom_Profile_Language;
+                this.P10GsaXUG1.WMV_Custom_Profile_Name = this.WMV_Custom_Profile_Name;
+                this.P10GsaXUG1.WMV_Custom_Video_Buffer_Size = this.WMV_Custom_Video_Buffer_Size;
+                this.P10GsaXUG1.WMV_Custom_Video_Buffer_UseDefault = this.WMV_Custom_Video_Buffer_UseDefault;
+                this.P10GsaXUG1.WMV_Custom_Video_Codec = this.WMV_Custom_Video_Codec;
+                this.P10GsaXUG1.WMV_Custom_Video_Bitrate = this.WMV_Custom_Video_Bitrate;
+                this.P10GsaXUG1.WMV_Custom_Video_FrameRate = this.WMV_Custom_Video_FrameRate;
+                this.P10GsaXUG1.WMV_Custom_Video_Height = this.WMV_Custom_Video_Height;
+                this.P10GsaXUG1.WMV_Custom_Video_KeyFrameInterval = this.WMV_Custom_Video_KeyFrameInterval;
+                this.P10GsaXUG1.WMV_Custom_Video_Mode = this.WMV_Custom_Video_Mode;
+                this.P10GsaXUG1.WMV_Custom_Video_PeakBitRate = this.WMV_Custom_Video_PeakBitRate;
+                this.P10GsaXUG1.WMV_Custom_Video_PeakBufferSizeSeconds = this.WMV_Custom_Video_PeakBufferSizeSeconds;
+                this.P10GsaXUG1.WMV_Custom_Video_Quality = this.WMV_Custom_Video_Quality;
+                this.P10GsaXUG1.WMV_Custom_Video_SizeSameAsInput = this.WMV_Custom_Video_SizeSameAsInput;
+                this.P10GsaXUG1.WMV_Custom_Video_Smoothness = this.WMV_Custom_Video_Smoothness;
+                this.P10GsaXUG1.WMV_Custom_Video_StreamPresent = this.WMV_Custom_Video_StreamPresent;
+                this.P10GsaXUG1.WMV_Custom_Video_TVSystem = this.WMV_Custom_Video_TVSystem;
+                this.P10GsaXUG1.WMV_Custom_Video_Width = this.WMV_Custom_Video_Width;
+                this.P10GsaXUG1.WMV_External_Profile_File_Name = this.WMV_External_Profile_File_Name;
+                this.P10GsaXUG1.WMV_Internal_Profile_Name = this.WMV_Internal_Profile_Name;
+                this.P10GsaXUG1.WMV_Mode = this.WMV_Mode;
+                this.P10GsaXUG1.WMV_V8_Profile_Name = this.WMV_V8_Profile_Name;
+                this.P10GsaXUG1.WMVProfile = this.M6lEIJO8YN;
+                this.P10GsaXUG1.WMVInternalProfilesData = this.vLvEWVxUon;
+                this.P10GsaXUG1.WMVInternalProfilesNames = this.mHEEdHje7a;
+                this.P10GsaXUG1.WMV8Profiles = this.SmFEDvR7Vs;
+            }
+            else
+            {
+                this.P10GsaXUG1.WMV_Mode = VFWMVMode.ExternalProfile;
+                this.P10GsaXUG1.WMV_External_Profile_File_Name = this.Network_Streaming_WMV_Profile_FileName;
+            }
+
+            this.P10GsaXUG1.Network_Streaming_WMV_Maximum_Clients = this.Network_Streaming_WMV_Maximum_Clients;
+            this.P10GsaXUG1.Network_Streaming_Network_Port = this.Network_Streaming_Network_Port;
+
+            var tempFilename = Path.GetTempPath();
+            if (string.IsNullOrEmpty(tempFilename))
+            {
+                el7ExO02IW.Error("Failed to get temporary folder for network streaming");
+                return;
+            }
+
+            // GetTempPath normally returns a path ending in a separator, which plain concatenation
+            // relies on.
+            tempFilename += "vf_tmp_wmv.wmv";
+
+            this.P10GsaXUG1.Filename = tempFilename;
+            this.P10GsaXUG1.AudioPresent = this.mRcI3LeG8E != null && this.Network_Streaming_Audio_Enabled;
+            // Video is sent only if a video tail pin exists and the mode is not audio only.
+            this.P10GsaXUG1.VideoPresent = this.zBJGMfUYXY != null
+                                           && this.Mode != VFVideoCaptureMode.AudioPreview
+                                           && this.Mode != VFVideoCaptureMode.AudioCapture;
+            this.P10GsaXUG1.InputVideoWidth = this.VideoInWidth;
+            this.P10GsaXUG1.InputVideoHeight = this.VideoInHeight;
+
+            if (!this.P10GsaXUG1.Init(this.JwNILFWkmP))
+            {
+                return;
+            }
+
+            this.P10GsaXUG1.ApplyParameters();
+            this.P10GsaXUG1.ApplyNetwork();
+
+            // The video tail pin is released only after a successful connect, so it stays
+            // available to later steps if the connect fails.
+            if (this.P10GsaXUG1.VideoPresent)
+            {
+                if (this.P10GsaXUG1.ConnectVideoIn(this.JwNILFWkmP, this.zBJGMfUYXY) != 0)
+                {
+                    el7ExO02IW.Error("Failed to connect video to network encoder");
+                }
+                else if (this.zBJGMfUYXY != null)
+                {
+                    Marshal.ReleaseComObject(this.zBJGMfUYXY);
+                    this.zBJGMfUYXY = null;
+                }
+            }
+
+            if (this.P10GsaXUG1.AudioPresent)
+            {
+                if (this.P10GsaXUG1.ConnectAudioIn(this.JwNILFWkmP, this.mRcI3LeG8E) != 0)
+                {
+                    el7ExO02IW.Error("Failed to connect audio to network encoder");
+                }
+
+                // Unlike video, the main audio pin is released even if the connect failed.
+                if (this.mRcI3LeG8E != null)
+                {
+                    Marshal.ReleaseComObject(this.mRcI3LeG8E);
+                    this.mRcI3LeG8E = null;
+                }
+
+                // Extra audio inputs each need their own free audio input pin on the encoder. If
+                // none is left, inPin is null and the connect is logged as failed.
+                if (this.cI5Ej7VAAO.Count > 0)
+                {
+                    // In WMV preview modes each extra audio source is routed through an infinite
+                    // tee. Each tee is kept in L86EP8nnTR so it stays alive with the graph, and
+                    // presumably so its other outputs can still feed other parts of the graph.
+                    if (this.Output_Format == VFVideoCaptureOutputFormat.WMV
+                        && (this.Mode == VFVideoCaptureMode.BDAPreview
+                            || this.Mode == VFVideoCaptureMode.IPPreview
+                            || this.Mode == VFVideoCaptureMode.ScreenPreview
+                            || this.Mode == VFVideoCaptureMode.VideoPreview))
+                    {
+                        foreach (var ai in this.cI5Ej7VAAO)
+                        {
+                            IPin on;
+                            ai.GetOut(out on);
+
+                            var screenInf = new DSInfTee { Name = "WM Network Inf Tee" };
+
+                            var inf = screenInf;
+                            inf.SetSharedGraph(this.JwNILFWkmP);
+
+                            inf.ConnectIn(this.JwNILFWkmP, on);
+                
+                            // The source pin is released right after the tee is connected. The
+                            // same variable is then reused for the tee's output.
+                            if (on != null)
+                            {
+                                Marshal.ReleaseComObject(on);
+                                on = null;
+                            }
+
+                            inf.GetOut(out on);
+
+                            this.L86EP8nnTR.Add(inf);
+
+                            var inPin = DSHelper.GetFreePinWithMediaType(this.P10GsaXUG1.Filter, PinDirection.Input, MediaType.Audio);
+
+                            var res = this.JwNILFWkmP.Connect(on, inPin);
+                            if (res != 0)
+                            {
+                                el7ExO02IW.Error(@"Failed to connect network encoder.");
+                            }
+
+                            if (on != null)
+                            {
+                                Marshal.ReleaseComObject(on);
+                                on = null;
+                            }
+
+                            if (inPin != null)
+                            {
+                                Marshal.ReleaseComObject(inPin);
+                                inPin = null;
+                            }
+                        }
+                    }
+                    else
+                    {
+                        foreach (var audioInput in this.cI5Ej7VAAO)
+                        {
+                            IPin outPin;
+                            audioInput.FindOutput(out outPin);
+
+                            var inPin = DSHelper.GetFreePinWithMediaType(this.P10GsaXUG1.Filter, PinDirection.Input, MediaType.Audio);
+
+                            var res = this.JwNILFWkmP.Connect(outPin, inPin);
+                            if (res != 0)
+                            {
+                                el7ExO02IW.Error("Failed to connect audio input to network encoder: " + audioInput.Name);
+                            }
+
+                            if (outPin != null)
+                            {
+                                Marshal.ReleaseComObject(outPin);
+                                outPin = null;
+                            }
+
+                            if (inPin != null)
+                            {
+                                Marshal.ReleaseComObject(inPin);
+                                inPin = null;
+                            }
+                        }
+                    }
+                }
+            }
+
+            // The URL is copied even if Init failed or an earlier step returned early. When
+            // streaming did not start it holds whatever the encoder reports.
+            this.Network_Streaming_URL = this.P10GsaXUG1.Network_Streaming_URL;
+        }
+
+        #endregion
+    }
+}

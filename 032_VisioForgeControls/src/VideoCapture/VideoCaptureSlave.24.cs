@@ -1,0 +1,341 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using DirectShowLib;
+using VisioForge.MediaFramework.Classes;
+
+namespace VisioForge.Controls.VideoCapture
+{
+    /// <summary>
+    /// Class to output video capture to network streaming or virtual camera sink.
+    /// </summary>
+    /// <remarks>This class is not usable directly and integrated into VideoCapture class.</remarks>
+    public sealed partial class VideoCaptureSlave : IDisposable
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [Localizable(false)]
+        private void AddDecklinkOutput()
+        {
+            if (!Afxh57ORCk2mm46rjt.lb5JcSkILaLw4eC37E.D9MTB6cc7v(852))
+            {
+                return;
+            }
+
+            VCpDj33iSm("AddRenderer", "Decklink");
+
+            try
+            {
+                // Replaces any Decklink renderer from an earlier build. Errors during teardown are
+                // swallowed so a stale renderer cannot stop the new one from being created.
+                if (YVpG9uIgsX != null)
+                {
+                    YVpG9uIgsX.Clear();
+                    YVpG9uIgsX.Dispose();
+                    YVpG9uIgsX = null;
+                }
+            }
+            catch
+            {
+            }
+
+            DSDecklinkRenderer decklinkRenderer = new DSDecklinkRenderer();
+            ((DSMostSimpleBaseFilter)decklinkRenderer).Name = "Decklink Video Renderer";
+            // Audio on the renderer is enabled only when an audio output pin is still pending.
+            U9LhTTfsBsLZHGxb7Sk(decklinkRenderer, mRcI3LeG8E != null);
+            LJnCR2fq9WIgFQfO0oR(decklinkRenderer, Decklink_Output_DV_Encoding);
+            decklinkRenderer.AnalogOutput = Decklink_Output_AnalogOutput;
+            decklinkRenderer.AnalogOutputSMPTE = Decklink_Output_AnalogOutputSMPTE;
+            decklinkRenderer.AnalogOutputIREUSA = Decklink_Output_AnalogOutputIREUSA;
+            GgjTG6fXMCFZIp2WuEN(decklinkRenderer, Decklink_Output_BlackToDeckInCapture);
+            cfSLfifveailqE1Jlam(decklinkRenderer, Decklink_Output_DualLinkOutputMode);
+            decklinkRenderer.HDTVPulldownOnOutput = Decklink_Output_HDTVPulldownOnOutput;
+            decklinkRenderer.VideoOutputDownConversionMode = Decklink_Output_VideoOutputDownConversionMode;
+            decklinkRenderer.VideoOutputDownConversionModeAnalogUsed = Decklink_Output_VideoOutputDownConversionModeAnalogUsed;
+            decklinkRenderer.SingleFieldOutputForSynchronousFrames = Decklink_Output_SingleFieldOutputForSynchronousFrames;
+            YVpG9uIgsX = decklinkRenderer;
+
+            // Each step returns early on failure and leaves the new renderer stored in the field.
+            // The video and audio connections are attempted only after it has been set up and
+            // added.
+            if (!yettgKfkhOOEECAaEhC(YVpG9uIgsX, JwNILFWkmP))
+            {
+                return;
+            }
+
+            if (!fp7hUkfwSW2nw4Xld1j(YVpG9uIgsX))
+            {
+                return;
+            }
+
+            // Settings are applied before the pins are connected so that the card's output format
+            // is fixed when connection is negotiated.
+            YVpG9uIgsX.Apply();
+            if (YVpG9uIgsX.ConnectVideoIn(JwNILFWkmP, zBJGMfUYXY) != 0)
+            {
+                el7ExO02IW.Error("Unable to connect Decklink video renderer to video output pin.");
+                // The connection fails when the source format is not one the card supports. This
+                // is logged and not thrown, so the audio connection is still tried.
+                el7ExO02IW.Error("Source video must be compatible with Blackmagic card supported formats.");
+            }
+            else if (zBJGMfUYXY != null)
+            {
+                // A successful connect consumes the pending video pin, so it is released and
+                // cleared; later outputs then see null. On failure the pin is kept and stays
+                // available to another renderer.
+                gm6AMgXo5UPtGOX6FVC(zBJGMfUYXY);
+                zBJGMfUYXY = null;
+            }
+
+            if (TsjPwFfutnX4TdA1cOy(YVpG9uIgsX))
+            {
+                if (YVpG9uIgsX.ConnectAudioIn(JwNILFWkmP, mRcI3LeG8E) != 0)
+                {
+                    el7ExO02IW.Error("Unable to connect Decklink audio renderer to audio output pin.");
+                }
+            }
+
+            INPpqsfZmaKpIKb3vp3(YVpG9uIgsX, JwNILFWkmP);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [Localizable(false)]
+        private void AddNetworkStreamingOutput()
+        {
+            // Unlike the other outputs, this gate is not negated: the method returns when the
+            // check succeeds, so network streaming is added only when it fails.
+            if (Afxh57ORCk2mm46rjt.lb5JcSkILaLw4eC37E.D9MTB6cc7v(856))
+            {
+                return;
+            }
+
+            VCpDj33iSm("External", "NetworkStreaming");
+
+            try
+            {
+                // Any previous network sink is torn down first, with errors ignored, so that only
+                // one instance ever stays in the graph.
+                if (QnfGJcqLSk != null)
+                {
+                    NANddHftBHa6SwSugoP(QnfGJcqLSk);
+                    QnfGJcqLSk.Dispose();
+                    QnfGJcqLSk = null;
+                }
+            }
+            catch
+            {
+            }
+
+            DSVirtualCameraSink networkSink = new DSVirtualCameraSink();
+            ((DSMostSimpleBaseFilter)networkSink).Name = "Network Streamer Sink";
+            P32PLKfNnalyXswQsdL(networkSink, true);
+            // Audio is enabled only if an audio pin is pending and network streaming audio is
+            // turned on; otherwise the sink is built video-only.
+            vonP2Dfx3pAy9REdMTQ(networkSink, mRcI3LeG8E != null && Network_Streaming_Audio_Enabled);
+            QnfGJcqLSk = networkSink;
+
+            if (!QnfGJcqLSk.Init(JwNILFWkmP))
+            {
+                return;
+            }
+
+            if (!TDwPeqfY9HPmaNV6X7f(QnfGJcqLSk))
+            {
+                return;
+            }
+
+            if (cOrwEGffgGghkaOAeDJ(QnfGJcqLSk, JwNILFWkmP, zBJGMfUYXY) != 0)
+            {
+                n8xLZVqMlD3sNwdS0f6(el7ExO02IW, "Unable to connect network streamer to video output pin.");
+            }
+            else if (zBJGMfUYXY != null)
+            {
+                // Same ownership rule as the other outputs: the video pin is released only after
+                // this sink has connected to it.
+                Marshal.ReleaseComObject(zBJGMfUYXY);
+                zBJGMfUYXY = null;
+            }
+
+            if (!eq5SNvf1HMt4IDKdLgt(QnfGJcqLSk))
+            {
+                return;
+            }
+
+            if (QnfGJcqLSk.ConnectAudioIn(JwNILFWkmP, mRcI3LeG8E) != 0)
+            {
+                n8xLZVqMlD3sNwdS0f6(el7ExO02IW, "Unable to connect network streamer to audio output pin.");
+                // Returns without releasing the audio pin, which stays pending after a failed
+                // connection.
+                return;
+            }
+
+            // The audio pin is released only after a successful connect. On failure the method
+            // returns earlier and the pin is left for other consumers.
+            if (mRcI3LeG8E != null)
+            {
+                Marshal.ReleaseComObject(mRcI3LeG8E);
+                mRcI3LeG8E = null;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [Localizable(false)]
+        private void AddVirtualCameraOutput()
+        {
+            if (!Afxh57ORCk2mm46rjt.lb5JcSkILaLw4eC37E.D9MTB6cc7v(860))
+            {
+                return;
+            }
+
+            VCpDj33iSm("AddSink", "VirtualCamera");
+
+            try
+            {
+                // Any previous virtual camera sink is disposed before a new one is created;
+                // failures while disposing are ignored.
+                if (cypGllSk3I != null)
+                {
+                    cypGllSk3I.Clear();
+                    cypGllSk3I.Dispose();
+                    cypGllSk3I = null;
+                }
+            }
+            catch
+            {
+            }
+
+            DSVirtualCameraSink virtualCameraSink = new DSVirtualCameraSink();
+            // The sink takes audio whenever an audio pin is pending; there is no separate setting
+            // for it as there is for network streaming.
+            virtualCameraSink.AudioEnabled = mRcI3LeG8E != null;
+            virtualCameraSink.LicenseKey = Virtual_Camera_Output_LicenseKey;
+            cypGllSk3I = virtualCameraSink;
+
+            if (!o5ggVjf72QrHH4WObxr(cypGllSk3I, JwNILFWkmP))
+            {
+                return;
+            }
+
+            if (!TDwPeqfY9HPmaNV6X7f(cypGllSk3I))
+            {
+                return;
+            }
+
+            if (cypGllSk3I.ConnectVideoIn(JwNILFWkmP, zBJGMfUYXY) != 0)
+            {
+                n8xLZVqMlD3sNwdS0f6(el7ExO02IW, "Unable to connect virtual camera sink to video output pin.");
+            }
+            else if (zBJGMfUYXY != null)
+            {
+                Marshal.ReleaseComObject(zBJGMfUYXY);
+                zBJGMfUYXY = null;
+            }
+
+            if (!eq5SNvf1HMt4IDKdLgt(cypGllSk3I))
+            {
+                return;
+            }
+
+            if (VZDHbFfHd2l2yZ1m5gE(cypGllSk3I, JwNILFWkmP, mRcI3LeG8E) != 0)
+            {
+                el7ExO02IW.Error("Unable to connect virtual audio card sink to audio output pin.");
+                return;
+            }
+
+            if (mRcI3LeG8E != null)
+            {
+                Marshal.ReleaseComObject(mRcI3LeG8E);
+                mRcI3LeG8E = null;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void AddWMVAudioOutput()
+        {
+            IPin outputPin = null;
+            IPin teeEncoderPin = null;
+            IPin encoderPin = null;
+
+            if (!Afxh57ORCk2mm46rjt.lb5JcSkILaLw4eC37E.D9MTB6cc7v(864))
+            {
+                return;
+            }
+
+            VCpDj33iSm("WMV.AddAudio", "VideoCapture");
+            // First connects the pending audio pin to the encoder; it is released only if that
+            // connection succeeds.
+            if (zRoJKOfU07ktdaZO4Dm(TwVGgpCYrE, RP1IRWAkma, mRcI3LeG8E) != 0)
+            {
+                el7ExO02IW.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.wpxk3wmZG9());
+            }
+            else if (mRcI3LeG8E != null)
+            {
+                Marshal.ReleaseComObject(mRcI3LeG8E);
+                mRcI3LeG8E = null;
+            }
+
+            // With no extra audio inputs there is nothing more to route.
+            if (cI5Ej7VAAO.Count <= 0)
+            {
+                return;
+            }
+
+            // When streaming is on, audio reaches the encoder through the tees: each tee's third
+            // output pin (index 2) is connected to an audio input pin on the encoder.
+            if (Network_Streaming_Enabled)
+            {
+                foreach (DSInfTee tee in L86EP8nnTR)
+                {
+                    // The encoder input pin is looked up again on each pass, because every
+                    // connection uses up one of its free audio inputs.
+                    teeEncoderPin = (IPin)dn5t0VZP7wQfJrj4hRx(((DSSimpleBaseFilter)TwVGgpCYrE).Filter, PinDirection.Input, MediaType.Audio);
+                    ((DSSimpleBaseFilter)tee).GetOutPin(2, out outputPin);
+                    if (JwNILFWkmP.Connect(outputPin, teeEncoderPin) != 0)
+                    {
+                        el7ExO02IW.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.uj1AcLefTR());
+                    }
+
+                    if (outputPin != null)
+                    {
+                        Marshal.ReleaseComObject(outputPin);
+                        outputPin = null;
+                    }
+
+                    if (teeEncoderPin != null)
+                    {
+                        Marshal.ReleaseComObject(teeEncoderPin);
+                        teeEncoderPin = null;
+                    }
+                }
+            }
+            else
+            {
+                // Without streaming, each audio input source connects directly to a free audio
+                // input pin on the encoder. A failure is logged per source and the loop goes on.
+                foreach (DSAudioInput audioInput in cI5Ej7VAAO)
+                {
+                    audioInput.FindOutput(out outputPin);
+                    encoderPin = DSHelper.GetFreePinWithMediaType(((DSSimpleBaseFilter)TwVGgpCYrE).Filter, PinDirection.Input, MediaType.Audio);
+                    if (JwNILFWkmP.Connect(outputPin, encoderPin) != 0)
+                    {
+                        el7ExO02IW.Error(string.Concat(HZ0AaPf2mxYY00ySUko(), WtGTmyfCNyEcaPL8ajh(audioInput)));
+                    }
+
+                    // Both pins are released on every pass whether or not the connection
+                    // succeeded, so no COM references are left behind.
+                    if (outputPin != null)
+                    {
+                        gm6AMgXo5UPtGOX6FVC(outputPin);
+                        outputPin = null;
+                    }
+
+                    if (encoderPin != null)
+                    {
+                        Marshal.ReleaseComObject(encoderPin);
+                        encoderPin = null;
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,252 @@
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.VideoCapture
+{
+	public sealed partial class VideoCaptureSlave : IDisposable
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void OnDirectShowEvent(object sender, DSEventCodeEventArgs o)
+		{
+			// Events are logged only in debug mode; otherwise each event returns before any
+			// formatting work.
+			if (!Debug_Mode)
+			{
+				return;
+			}
+
+			string q = (string)FJkrdJ1sgpVu5KKnZ6u(MrchOlvBw4dAYrHI0Gc(GLPNp2vgQtMhpZqhZuc(16777344)), o.EventCode);
+			object[] obj2 = new object[4] { "DirectShow event: ", null, null, null };
+			obj2[1] = q;
+			obj2[2] = ", ";
+			obj2[3] = ylfcyd1qYSOqVEIhyTN(o);
+			s3o4OtudGUGgext3KgU(el7ExO02IW, string.Concat(obj2));
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void FFMPEGAddAudio()
+		{
+			VCpDj33iSm("FFMPEG.AddAudio", "VideoCapture");
+			// Audio goes to input 2 and video to input 1; the source pin reference is released
+			// once connected.
+			e4UGKO9Rx8.ConnectInX(RP1IRWAkma, 2, mRcI3LeG8E);
+			if (mRcI3LeG8E != null)
+			{
+				gm6AMgXo5UPtGOX6FVC(mRcI3LeG8E);
+				mRcI3LeG8E = null;
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void FFMPEGAddVideo(string filename)
+		{
+			VCpDj33iSm("FFMPEG.AddVideo", "VideoCapture");
+			// The encoder library is not loaded in 64-bit processes, so video and audio output are
+			// skipped here after logging.
+			if (DSHelper.IsX64App())
+			{
+				el7ExO02IW.Error("FFMPEG outtput not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
+				return;
+			}
+
+			// Any previous encoder is cleared and disposed first so that only one instance is
+			// attached to the graph.
+			if (e4UGKO9Rx8 != null)
+			{
+				e4UGKO9Rx8.Clear();
+				e4UGKO9Rx8.Dispose();
+				e4UGKO9Rx8 = null;
+			}
+
+			DSFFMPEGEncoder encoder = new DSFFMPEGEncoder();
+			encoder.Filename = filename;
+			wYHu2T1XCvZSfQqXCFk(encoder, FFMPEG_OutputFormat);
+			iht0bi1v9B71l0ceZbI(encoder, Audio_RecordAudio);
+			encoder.VideoBitrate = FFMPEG_VideoBitrate;
+			DCI73p1kuwFLXZqx7jQ(encoder, FFMPEG_VideoMaxBitrate);
+			encoder.VideoMinRate = FFMPEG_VideoMinBitrate;
+			encoder.VideoWidth = FFMPEG_VideoWidth;
+			XtUwG61w0Ibdg6KBlPw(encoder, FFMPEG_VideoHeight);
+			encoder.AudioBitrate = FFMPEG_AudioBitrate;
+			encoder.AudioChannels = FFMPEG_AudioChannels;
+			LDrxTW1uDZAIugkZICb(encoder, FFMPEG_AudioSampleRate);
+			encoder.AspectRatioH = FFMPEG_AspectRatioH;
+			NkCM8k1ZIEAjwGd9N8B(encoder, FFMPEG_AspectRatioW);
+			encoder.Interlace = FFMPEG_Interlace;
+			pOdh5R1tBWhO2wjbbHS(encoder, FFMPEG_TVSystem);
+			encoder.VideoBufferSize = FFMPEG_VideoBufferSize;
+			e4UGKO9Rx8 = encoder;
+
+			// If Init fails the video pin is left unconnected and its reference is not released.
+			if (!e4UGKO9Rx8.Init(RP1IRWAkma))
+			{
+				return;
+			}
+
+			AfYoko1N13481WUYkvp(e4UGKO9Rx8);
+			HUnDZKvt0HcuFfgM2pU(e4UGKO9Rx8, RP1IRWAkma, 1, zBJGMfUYXY);
+			if (zBJGMfUYXY != null)
+			{
+				Marshal.ReleaseComObject(zBJGMfUYXY);
+				zBJGMfUYXY = null;
+			}
+
+			n9TXkJ1xMAQSLTKEMj6(e4UGKO9Rx8);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void SBEAddSource()
+		{
+			VCpDj33iSm("AddSource", "SBE");
+			tNdGZnUHAV = new DSSBESource
+			{
+				VideoRenderer = Video_Renderer
+			};
+			string e = null;
+			string o = (string)nWW4tc1YnhOLw93kvQu(Output_Filename);
+			if (o != null)
+			{
+				// The .sbe path keeps the output file's base name in the directory taken from
+				// Output_Filename; with no such directory the path stays null and is passed that
+				// way.
+				e = (string)JgKnDa11m9EN8yKj8rC(o, yYTa0D1fTUNuOvvI5Bw("{0}.sbe", Path.GetFileNameWithoutExtension(Output_Filename)));
+			}
+
+			// A nonzero result is logged as an error but does not stop the method, so the source
+			// field stays assigned even when setup fails.
+			if (Vnk4wA1Hv6wjoM71cgf(tNdGZnUHAV, e, null, fOiSUu17aWWUIKHQmpj(C6aGx3b2Jv), SBE_Player_Screen_Handle, SBE_Player_Screen_Width, SBE_Player_Screen_Height) != 0)
+			{
+				el7ExO02IW.Error("Unable to init SBE source.");
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void SBEAddAudio()
+		{
+			VCpDj33iSm("AddAudio", "SBE");
+			C6aGx3b2Jv.ConnectAudioInX(RP1IRWAkma, 2, mRcI3LeG8E);
+			if (mRcI3LeG8E != null)
+			{
+				gm6AMgXo5UPtGOX6FVC(mRcI3LeG8E);
+				mRcI3LeG8E = null;
+			}
+
+			// Build must follow the audio connection, and the source is added only after the
+			// encoder graph is complete.
+			v81qkU1UjlaSH6rTScH(C6aGx3b2Jv, RP1IRWAkma);
+			SBEAddSource();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void SBEAddVideo()
+		{
+			VCpDj33iSm("AddVideo", "SBE");
+			if (C6aGx3b2Jv != null)
+			{
+				kbIavO15YMsxtcxAZKR(C6aGx3b2Jv);
+				C6aGx3b2Jv.Dispose();
+				C6aGx3b2Jv = null;
+			}
+
+			DSSBEEncoder encoder = new DSSBEEncoder();
+			N081VE1GpFSOpihAEHd(encoder, Output_Filename);
+			encoder.AudioEnabled = Audio_RecordAudio;
+			encoder.UseSBE2 = false;
+			G9Kk6d1rEgdWaW44PHf(encoder, VFSBEOutputFormat.DV_DISK);
+			C6aGx3b2Jv = encoder;
+
+			// The SBE path always forces the DV encoder and DV_DISK format, overwriting any codec
+			// set earlier in Video_Codec.
+			Video_Codec = "DV Video Encoder";
+			C6aGx3b2Jv.VideoCodec = Video_Codec;
+			if (Audio_RecordAudio)
+			{
+				C6aGx3b2Jv.AudioCodec = Audio_Codec_Name;
+			}
+
+			if (C6aGx3b2Jv.Init(RP1IRWAkma))
+			{
+				YBfaDl1oWrEur3Y04XS(C6aGx3b2Jv);
+				if (dbmSsv18ynLhNgX77Mv(C6aGx3b2Jv, RP1IRWAkma, zBJGMfUYXY) != 0)
+				{
+					el7ExO02IW.Error("Unable to connect SBE encoder.");
+				}
+
+				if (zBJGMfUYXY != null)
+				{
+					gm6AMgXo5UPtGOX6FVC(zBJGMfUYXY);
+					zBJGMfUYXY = null;
+				}
+			}
+
+			// When audio is recorded, building the encoder and adding the source are left to
+			// SBEAddAudio, which runs after the audio input is connected.
+			if (!Audio_RecordAudio)
+			{
+				C6aGx3b2Jv.Build(RP1IRWAkma);
+				SBEAddSource();
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void MSMPEG2AddAudio()
+		{
+			VCpDj33iSm("MSMPEG2.AddAudio", "VideoCapture");
+			xtZGAC0IhN.ConnectInX(RP1IRWAkma, 2, mRcI3LeG8E);
+			if (mRcI3LeG8E != null)
+			{
+				gm6AMgXo5UPtGOX6FVC(mRcI3LeG8E);
+				mRcI3LeG8E = null;
+			}
+
+			xtZGAC0IhN.Build(RP1IRWAkma);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void MSMPEG2AddVideo()
+		{
+			VCpDj33iSm("MSMPEG2.AddVideo", "VideoCapture");
+			try
+			{
+				// Teardown errors from a previous encoder are ignored so that a new encoder can
+				// still be created.
+				if (xtZGAC0IhN != null)
+				{
+					G1QyOl1bckAFwtgMNR7(xtZGAC0IhN);
+					gGemiCuIiYgdOWkmVjx(xtZGAC0IhN);
+					xtZGAC0IhN = null;
+				}
+			}
+			catch
+			{
+			}
+
+			DSMSMPEGEncoder dSMSMPEGEncoder = new DSMSMPEGEncoder();
+			kE1ixn1TpVo4ldugakP(dSMSMPEGEncoder, Output_Filename);
+			xtZGAC0IhN = dSMSMPEGEncoder;
+			if (!MJVXiV1W5KFRJ1SV6PV(xtZGAC0IhN, RP1IRWAkma))
+			{
+				return;
+			}
+
+			xtZGAC0IhN.ConnectInX(RP1IRWAkma, 1, zBJGMfUYXY);
+			if (zBJGMfUYXY != null)
+			{
+				Marshal.ReleaseComObject(zBJGMfUYXY);
+				zBJGMfUYXY = null;
+			}
+
+			// With audio on, Build is deferred to MSMPEG2AddAudio so that both inputs are
+			// connected first.
+			if (!Audio_RecordAudio)
+			{
+				xtZGAC0IhN.Build(RP1IRWAkma);
+			}
+		}
+	}
+}

@@ -1,0 +1,478 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+#if !NO_OPENCL
+using VisioForge.MediaFramework.OpenCL;
+#endif
+
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.AForge.VisioForge;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.VideoCapture
+{
+    /// <summary>
+    /// This object captures video and audio from different sources and supports preview and video capture.
+    /// </summary>
+    public sealed partial class VideoCaptureSlave : IDisposable
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [Localizable(false)]
+        private static int ValidateKey1(string key)
+        {
+            try
+            {
+                if (!string.IsNullOrEmpty(key))
+                {
+                    string normalized = key.Replace("-", string.Empty).ToUpper(System.Globalization.CultureInfo.InvariantCulture);
+                    long value;
+
+                    try
+                    {
+                        value = Convert.ToInt64("0x" + normalized.Substring(0, 8), 16);
+                    }
+                    catch { return 3; }
+
+                    string part = normalized.Substring(10, 2);
+
+                    byte check = LT4dLrXSta(value, 1, 154, 161);
+                    if (part != check.ToString("X2")) return 3;
+
+                    part = normalized.Substring(12, 2);
+
+                    check = LT4dLrXSta(value, 11, 242, 121);
+                    if (part != check.ToString("X2")) return 3;
+
+                    part = normalized.Substring(16, 2);
+
+                    check = LT4dLrXSta(value, 13, 14, 211);
+                    if (part != check.ToString("X2").ToUpper(System.Globalization.CultureInfo.InvariantCulture)) return 3;
+
+                    part = normalized.Substring(18, 2);
+
+                    check = LT4dLrXSta(value, 1, 131, 27);
+                    if (part != check.ToString("X2").ToUpper(System.Globalization.CultureInfo.InvariantCulture)) return 3;
+
+                    return 0;
+                }
+                else
+                    return 1;
+            }
+            catch
+            {
+                return 1;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [Localizable(false)]
+        private static int ValidateKey2(string key)
+        {
+            try
+            {
+                if (!string.IsNullOrEmpty(key))
+                {
+                    string normalized = key.Replace("-", string.Empty).ToUpper(System.Globalization.CultureInfo.InvariantCulture);
+                    long value;
+
+                    try
+                    {
+                        value = Convert.ToInt32("0x" + normalized.Substring(0, 8), 16);
+                    }
+                    catch { return 3; }
+
+                    string part = normalized.Substring(10, 2);
+
+                    byte check = LT4dLrXSta(value, 1, 15, 161);
+                    if (part != check.ToString("X2")) return 3;
+
+                    part = normalized.Substring(12, 2);
+
+                    check = LT4dLrXSta(value, 111, 22, 121);
+                    if (part != check.ToString("X2")) return 3;
+
+                    part = normalized.Substring(16, 2);
+
+                    check = LT4dLrXSta(value, 131, 14, 211);
+                    if (part != check.ToString("X2").ToUpper(System.Globalization.CultureInfo.InvariantCulture)) return 3;
+
+                    part = normalized.Substring(18, 2);
+
+                    check = LT4dLrXSta(value, 1, 13, 127);
+                    if (part != check.ToString("X2").ToUpper(System.Globalization.CultureInfo.InvariantCulture)) return 3;
+
+                    return 0;
+                }
+                else
+                    return 1;
+            }
+            catch
+            {
+                return 1;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [Localizable(false)]
+        private static int ValidateKey3(string key)
+        {
+            try
+            {
+                if (!string.IsNullOrEmpty(key))
+                {
+                    string normalized = key.Replace("-", string.Empty).ToUpper(System.Globalization.CultureInfo.InvariantCulture);
+                    long value;
+
+                    try
+                    {
+                        value = Convert.ToInt32("0x" + normalized.Substring(0, 8), 16);
+                    }
+                    catch { return 3; }
+
+                    string part = normalized.Substring(10, 2);
+
+                    byte check = LT4dLrXSta(value, 12, 15, 161);
+                    if (part != check.ToString("X2")) return 3;
+
+                    part = normalized.Substring(12, 2);
+
+                    check = LT4dLrXSta(value, 121, 22, 121);
+                    if (part != check.ToString("X2")) return 3;
+
+                    part = normalized.Substring(16, 2);
+
+                    check = LT4dLrXSta(value, 131, 141, 211);
+                    if (part != check.ToString("X2").ToUpper(System.Globalization.CultureInfo.InvariantCulture)) return 3;
+
+                    part = normalized.Substring(18, 2);
+
+                    check = LT4dLrXSta(value, 19, 13, 127);
+                    if (part != check.ToString("X2").ToUpper(System.Globalization.CultureInfo.InvariantCulture)) return 3;
+
+                    return 0;
+                }
+                else
+                    return 1;
+            }
+            catch
+            {
+                return 1;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [Localizable(false)]
+        private static int ValidateKey4(string key)
+        {
+            try
+            {
+                if (!string.IsNullOrEmpty(key))
+                {
+                    string normalized = key.Replace("-", string.Empty).ToUpper(System.Globalization.CultureInfo.InvariantCulture);
+                    long value;
+
+                    try
+                    {
+                        value = Convert.ToInt64("0x" + normalized.Substring(0, 8), 16);
+                    }
+                    catch { return 3; }
+
+                    string part = normalized.Substring(10, 2);
+
+                    byte check = LT4dLrXSta(value, 12, 145, 161);
+                    if (part != check.ToString("X2")) return 3;
+
+                    part = normalized.Substring(12, 2);
+
+                    check = LT4dLrXSta(value, 121, 242, 121);
+                    if (part != check.ToString("X2")) return 3;
+
+                    part = normalized.Substring(16, 2);
+
+                    check = LT4dLrXSta(value, 141, 11, 211);
+                    if (part != check.ToString("X2").ToUpper(System.Globalization.CultureInfo.InvariantCulture)) return 3;
+
+                    part = normalized.Substring(18, 2);
+
+                    check = LT4dLrXSta(value, 19, 143, 127);
+                    if (part != check.ToString("X2").ToUpper(System.Globalization.CultureInfo.InvariantCulture)) return 3;
+
+                    return 0;
+                }
+                else
+                    return 1;
+            }
+            catch
+            {
+                return 1;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+		private void OnSample_BufferCB(object sender, SampleGrabberBufferCBEventArgs e)
+		{
+			try
+			{
+				if (e.Buffer == IntPtr.Zero)
+					return;
+
+				if (GjGGaneGkr.SampleRate == 0 || GjGGaneGkr.Channels == 0)
+					return;
+
+				if (Audio_VUMeter_Enabled)
+				{
+					if (Gr1GD90LlX != null)
+					{
+						Gr1GD90LlX.ProcessFrame(e.Buffer, e.BufferLen);
+					}
+				}
+
+				if (Audio_VUMeter_Pro_Enabled)
+				{
+					if (fTHGdGGXb1 != null)
+					{
+						fTHGdGGXb1.ProcessFrame(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen,
+							GjGGaneGkr.SampleRate,
+							GjGGaneGkr.Channels,
+							GjGGaneGkr.BitsPerSample, 1));
+					}
+				}
+
+				if (Ne9WKwiBlS != null)
+				{
+					Ne9WKwiBlS(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen,
+						GjGGaneGkr.SampleRate,
+						GjGGaneGkr.Channels,
+						GjGGaneGkr.BitsPerSample, 1));
+				}
+			}
+			catch
+			{
+			}
+		}
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+		private void VideoCaptureSlave_OnVideoFrameBuffer(object sender, VideoFrameBufferEventArgs2 e)
+		{
+#if !NO_OPENCL
+			try
+			{
+				if (e.Buffer == IntPtr.Zero)
+					return;
+
+				if (Status != VFVideoCaptureStatus.Free)
+					return;
+
+				if (!this.OpenCL_Enabled)
+					return;
+
+				if (this.gGtGkT7a7h == null)
+					return;
+
+				if (this.GlSGwHvulw == null || this.GlSGwHvulw.Length != e.BufferLen)
+				{
+					this.GlSGwHvulw = new byte[e.BufferLen];
+				}
+
+				Marshal.Copy(e.Buffer, GlSGwHvulw, 0, e.BufferLen);
+
+				this.gGtGkT7a7h.UploadToDevice(this.GlSGwHvulw, new Size(e.Width, e.Height));
+
+				if (this.gGtGkT7a7h.Effects.Count > 0)
+				{
+					this.gGtGkT7a7h.ApplyEffects(this.GlSGwHvulw, e.Buffer, e.Width, e.Height);
+
+					e.UpdateData = true;
+				}
+			}
+			catch
+			{
+			}
+#endif
+		}
+
+        /// <summary>
+        /// Translate choise
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void TranslatePinInternalHelper(string name, string device, out string outName, out string relatedName)
+		{
+			int index = FOsGCw6kSu.IndexOf(device);
+
+			outName = string.Empty;
+			relatedName = string.Empty;
+
+			if (index == -1)
+				return;
+
+			try
+			{
+				int related = JEuG2F4D1X[index].RelatedPinIndex;
+
+				relatedName = FOsGCw6kSu[related];
+
+				related = -1;
+				for (int i = 0; i < WRbG7kJnUM.Count; i++)
+				{
+					if (WRbG7kJnUM[i].Name == name)
+					{
+						related = WRbG7kJnUM[i].RelatedPinIndex;
+
+						break;
+					}
+				}
+
+				if (related == -1)
+					return;
+
+				outName = WRbG7kJnUM[related].Name;
+
+			}
+			catch { }
+		}
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+		public void Dispose()
+		{
+			try
+			{
+				FreeAll(true);
+
+				GC.SuppressFinalize(this);
+			}
+			catch
+			{
+			}
+		}
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+		private void FreeAll(bool onlyStopGraph)
+		{
+			UOpdspAXEr();
+
+			try
+			{
+				M6lEIJO8YN = null;
+			}
+			catch { }
+
+			try
+			{
+				SmFEDvR7Vs.Clear();
+				SmFEDvR7Vs = null;
+			}
+			catch { }
+
+			try
+			{
+				MultiScreen_Clear();
+			}
+			catch { }
+
+			try
+			{
+				if (zAwYfnJr0m != null)
+				{
+					zAwYfnJr0m.OnDSEventCode -= YGxd11B2Ta;
+					zAwYfnJr0m.OnDeviceLost -= LmcWh98hqU;
+					zAwYfnJr0m.Clear();
+					zAwYfnJr0m.Dispose();
+					zAwYfnJr0m = null;
+				}
+			}
+			catch
+			{
+			}
+
+			try
+			{
+				if (U4GGYj3dAk != null)
+				{
+					U4GGYj3dAk.Stop();
+					U4GGYj3dAk.Dispose();
+					U4GGYj3dAk = null;
+				}
+			}
+			catch
+			{
+			}
+
+			try
+			{
+				if (rUwIJ0MEIP != null)
+				{
+					rUwIJ0MEIP.Clear();
+					rUwIJ0MEIP.Dispose();
+					rUwIJ0MEIP = null;
+				}
+			}
+			catch { }
+		}
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void SetupMotionDetection()
+        {
+            VCpDj33iSm("AddMotionDetector", "AForge");
+
+            if (aZNEGfOUPr != null)
+            {
+                aZNEGfOUPr.Dispose();
+                aZNEGfOUPr = null;
+            }
+
+            if (AForge_Motion_Detection_Enabled)
+            {
+                if (aZNEGfOUPr == null)
+                {
+                    AFMotionDetector detector = new AFMotionDetector();
+
+                    detector.DetectorType = this.AForge_Motion_Detection_DetectorType;
+                    detector.DifferenceThreshold = this.AForge_Motion_Detection_DifferenceThreshold;
+
+                    detector.GridHeight = AForge_Motion_Detection_GridHeight;
+                    detector.GridWidth = AForge_Motion_Detection_GridWidth;
+                    detector.HighlightColor = AForge_Motion_Detection_HighlightColor;
+                    detector.HighlightMotionGrid = AForge_Motion_Detection_HighlightMotionGrid;
+                    detector.HighlightMotionRegions = AForge_Motion_Detection_HighlightMotionRegions;
+                    detector.KeepObjectsEdges = AForge_Motion_Detection_KeepObjectsEdges;
+                    detector.MinObjectsHeight = AForge_Motion_Detection_MinObjectsHeight;
+                    detector.MinObjectsWidth = AForge_Motion_Detection_MinObjectsWidth;
+                    detector.MotionAmountToHighlight = AForge_Motion_Detection_MotionAmountToHighlight;
+                    detector.ProcessorType = AForge_Motion_Detection_ProcessorType;
+                    detector.SuppressNoise = this.AForge_Motion_Detection_SuppressNoise;
+
+                    this.aZNEGfOUPr = detector;
+
+                    this.aZNEGfOUPr.OnMotionDetection -= this.W9NW4dbXCS;
+                    this.aZNEGfOUPr.OnMotionDetection += this.W9NW4dbXCS;
+
+                    this.aZNEGfOUPr.Init();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Apply filters to image buffer
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ApplyFilters(ref VideoFrameBufferEventArgs2 e)
+        {
+            if (aZNEGfOUPr != null && AForge_Motion_Detection_Enabled)
+				aZNEGfOUPr.ProcessFrame(e.Buffer, e.Width, e.Height, e.PixelFormat);
+        }
+
+        /// <summary>
+        /// Apply filters to sample grabber buffer
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ApplyFilters(ref SampleGrabberBufferCBEventArgs e)
+        {
+            if (aZNEGfOUPr != null && AForge_Motion_Detection_Enabled)
+				aZNEGfOUPr.ProcessFrame(e.Buffer, e.Width, e.Height, e.PixelFormat);
+        }
+    }
+}

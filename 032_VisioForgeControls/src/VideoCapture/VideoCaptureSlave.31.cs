@@ -1,0 +1,882 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+using VisioForge.MediaFramework.Classes;
+using VisioForge.MediaFramework.MFP;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.VideoCapture
+{
+    /// <summary>
+    /// Class describes SubCapture object
+    /// </summary>
+    public sealed partial class VideoCaptureSlave : IDisposable
+    {
+        #region DSMedia Callback
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void OnSampleProcessing(object sender, SampleGrabberBufferCBEventArgs e)
+        {
+            try
+            {
+                this.JreGBShHWU = true;
+
+                e.SourceName = "Main";
+
+                // The frame interval is learned from the first two samples only. The first sample
+                // stores its time in milliseconds, and the second stores the difference. For
+                // example, 1.000 s and then 1.040 s give KPlIPBVYUV = 1000 and B1EIjoO2UN = 40.
+                // Once B1EIjoO2UN is nonzero, this block never runs again. If the first two
+                // samples share a time, the difference stays 0 and learning continues.
+                if (this.B1EIjoO2UN == 0)
+                {
+                    if (this.KPlIPBVYUV == 0)
+                    {
+                        this.KPlIPBVYUV =
+                            (int)(e.SampleTime * 1000);
+                    }
+                    else
+                    {
+                        this.B1EIjoO2UN =
+                            (int)(e.SampleTime * 1000) -
+                            KPlIPBVYUV;
+                    }
+                }
+
+                // Splitting waits until a nonzero interval is known, because every threshold check
+                // accumulates that interval.
+                if (this.UcKIE1TPtZ && this.B1EIjoO2UN > 0)
+                {
+                    if (SeparateCapture_Mode ==
+                        VFSeparateCaptureMode.TimeInterval ||
+                        SeparateCapture_Mode ==
+                        VFSeparateCaptureMode.FileSize)
+                    {
+                        if (SeparateCapture_Mode ==
+                            VFSeparateCaptureMode.TimeInterval)
+                        {
+                            if (!this.IcnIX7Rhhm)
+                            {
+                                // Each frame adds the learned interval and not the real elapsed
+                                // time, so splits follow the frame count. At 40 ms per frame and a
+                                // 60000 ms threshold, the split happens on frame 1501, when the
+                                // total first exceeds 60000.
+                                this.M5TIhYY2Qi += (int)B1EIjoO2UN;
+                            }
+
+                            if (this.M5TIhYY2Qi >
+                                SeparateCapture_TimeThreshold)
+                            {
+                                var date = DateTime.Now;
+                                var newdatestr = date.ToString("yyyy-MM-dd hh-mm-ss");
+
+                                // The path is built by hand from the directory, base name, a
+                                // space, the timestamp and the extension. With Output_Filename
+                                // "C:\rec\cam.mp4" at 2:05:09 PM, this gives "C:\rec\cam
+                                // 2024-01-31 02-05-09.mp4". The "hh" pattern is a 12-hour clock.
+                                var filename = Path.GetDirectoryName(this.Output_Filename) +
+                                               "\\" +
+                                               Path.GetFileNameWithoutExtension(Output_Filename) +
+                                               " " +
+                                               newdatestr +
+                                               Path.GetExtension(Output_Filename);
+                                // When the directory is a root such as "C:\", GetDirectoryName
+                                // already ends in a backslash, so adding "\\" doubles it. This
+                                // replace collapses the doubled separator back into one.
+                                filename = filename.Replace("\\\\", "\\");
+
+                                AmUIK7LIHE = filename;
+
+                                this.SeparateCapture_ChangeFilenameOnTheFly(filename);
+
+                                // The counter resets only after a split, so the next file starts
+                                // counting from zero.
+                                this.M5TIhYY2Qi = 0;
+                            }
+                        }
+                        else
+                        {
+                            if (!this.IcnIX7Rhhm)
+                            {
+                                // The file size is checked only after more than 500 ms of
+                                // accumulated frame time, not on every frame. At 40 ms per frame,
+                                // that is every 13th frame (13 × 40 = 520).
+                                this.M5TIhYY2Qi += this.B1EIjoO2UN;
+
+                                if (this.M5TIhYY2Qi > 500)
+                                {
+                                    this.M5TIhYY2Qi = 0;
+
+                                    // AmUIK7LIHE must name an existing file here, because
+                                    // FileInfo.Length throws when the file is absent. The outer
+                                    // catch would then swallow the whole frame.
+                                    FileInfo file = new FileInfo(AmUIK7LIHE);
+
+                                    if (file.Length >
+                                        SeparateCapture_FileSizeThreshold)
+                                    {
+                                        var date = DateTime.Now;
+                                        var newdatestr =
+                                            date.ToString("yyyy-MM-dd hh-mm-ss");
+                                        var str = 
+                                            Path.GetDirectoryName(Output_Filename) +
+                                            "\\" +
+                                            Path.GetFileNameWithoutExtension(
+                                                Output_Filename
+                                                ) +
+                                            " " +
+                                            newdatestr +
+                                            Path.GetExtension(
+                                                Output_Filename
+                                                );
+
+                                        // The new name is stored before the switch is posted. The
+                                        // next size check therefore measures the new file.
+                                        this.AmUIK7LIHE = str;
+
+                                        // The switch is posted with BeginInvoke and is not made
+                                        // inline, so this sample callback does not wait on that
+                                        // thread.
+                                        this.zAwYfnJr0m.BeginInvoke(
+                                            new SeparateCaptureDelegate(
+                                                this.
+                                                    SeparateCaptureDelegateMethod
+                                                ),
+                                            str
+                                            );
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+
+                // The frame is not touched while it is not being captured or the buffer is empty.
+                // The flag is cleared on this exit as well as at the normal end.
+                if (e.Buffer == IntPtr.Zero ||
+                    Status != VFVideoCaptureStatus.Captured ||
+                    e.Width == 0 ||
+                    e.Height == 0)
+                {
+                    JreGBShHWU = false;
+                    return;
+                }
+
+                int w, h;
+
+                w = aPqYEbFJPL =
+                    uAkE3be1aa =
+                    e.Width;
+
+                h = KavYjkSrZp =
+                    K1gEVdhQ2y =
+                    e.Height;
+
+                this.aScYPc0Wyf = System.Drawing.Imaging.PixelFormat.Format24bppRgb;
+                PixelFormat format = PixelFormat.Format24bppRgb;
+
+                // The managed copy is reallocated only when the sample size changes. Frames of a
+                // steady size reuse one array.
+                if (this.E6gGvSYcdh == null ||
+                    this.E6gGvSYcdh.Length !=
+                    e.BufferLen)
+                {
+                    this.E6gGvSYcdh =
+                        new byte[e.BufferLen];
+                }
+
+                // The buffer is flipped before all processing and flipped again at the end. Every
+                // effect and handler in between sees the flipped orientation, and the frame leaves
+                // in its original orientation. Any new step that returns early after this point
+                // must also flip back.
+                VisioForge.MediaFramework.MFP.MFP.FlipHorizontalRGB24(
+                    e.Buffer,
+                    e.Width,
+                    e.Height);
+
+                if (this.dsMainScreen != null)
+                {
+                    // Resizing the screen happens only on a size change, and its refresh is posted
+                    // asynchronously. Failures here are ignored so that a resize problem does not
+                    // drop the frame.
+                    if (this.dsMainScreen.VideoInWidth != w ||
+                        this.dsMainScreen.VideoInHeight != h)
+                    {
+                        try
+                        {
+                            this.dsMainScreen.VideoInWidth = w;
+
+                            this.dsMainScreen.VideoInHeight = h;
+
+                            if (this.yZxWYLJAGT != null)
+                            {
+                                this.yZxWYLJAGT.BeginInvoke(
+                                    new ScreenUpdateDelegate(
+                                        this.
+                                            ScreenUpdateDelegateMethod));
+                            }
+                        }
+                        catch
+                        {
+
+                        }
+                    }
+                }
+
+                if (this.GxCI4lRMZP > 0)
+                {
+                    YS2DkM7z2ajR3Jx4gnf(this.GofYXrs6OH, 120, 30, e.Buffer, w, h, 0, 0);
+                }
+
+                if (this.WRwWx7s8qr != null)
+                {
+                    var ev =
+                        new VideoFrameBufferIntPtrEventArgs(
+                            e.Buffer,
+                            e.BufferLen,
+                            w,
+                            h,
+                            format,
+                            (long)(int)(e.SampleTime * 1000),
+                            0,
+                            e.SourceName
+                            );
+
+                    this.WRwWx7s8qr(this, ev);
+                }
+
+                // Chroma key, motion detection and the effect list all modify e.Buffer in place,
+                // so their order decides what each later step sees.
+                if (this.Video_Sample_Grabber_UseForVideoEffects)
+                {
+                    if (this.vPMWvl87Uo != null)
+                    {
+                        #region Chromakey
+
+                        vrVWdXUVBR(e.Buffer);
+
+                        #endregion
+                    }
+
+                    if (this.YblWonfty8 != null)
+                    {
+                        #region Motion detector
+                        deGWW5oTRk(e.Buffer);
+
+                        #endregion
+                    }
+
+                    if (this.cDvEhJvbjZ != null &&
+                        this.Video_Effects_Enabled)
+                    {
+                        #region Video Effects
+                        
+
+                        for (int i = 0; i < Pr0YF8L1Bq.Count; i++)
+                        {
+                            if (((BaseEffectNet)Pr0YF8L1Bq[i]).Enabled)
+                            {
+                                // An effect runs when the sample time in milliseconds falls inside
+                                // [StartTime, StopTime], bounds included. It also runs always when
+                                // both bounds are 0.
+                                if ((((BaseEffectNet)Pr0YF8L1Bq[i]).StartTime <=
+                                     e.SampleTime * 1000 &&
+                                     ((BaseEffectNet)Pr0YF8L1Bq[i]).StopTime
+                                     >= e.SampleTime * 1000) ||
+                                    ((((BaseEffectNet)Pr0YF8L1Bq[i]).StartTime == 0 &&
+                                      ((BaseEffectNet)Pr0YF8L1Bq[i]).StopTime == 0))
+                                    )
+                                {
+                                    // A failing effect is logged and skipped, so the remaining
+                                    // effects in the list still run.
+                                    try
+                                    {
+                                        pFyBPPHRLeUtVAy1Cst(cDvEhJvbjZ, e.Buffer, w, h, Pr0YF8L1Bq[i], (int)(e.SampleTime * 1000));
+                                    }
+                                    catch
+                                    {
+                                        el7ExO02IW.Error("Unable to apply video effect: " + ((BaseEffectNet)Pr0YF8L1Bq[i]).Type);
+                                    }
+                                }
+                            }
+                        }
+                        #endregion
+                    }
+
+                    ANpdBQX7Y5(ref e);
+                }
+
+                // The managed copy is taken after the in-place effects. The barcode reader, face
+                // tracking and the byte-array handler all see the processed frame.
+                Marshal.Copy(
+                    e.Buffer,
+                    this.E6gGvSYcdh,
+                    0,
+                    e.BufferLen);
+
+                if (this.Video_Sample_Grabber_UseForVideoEffects)
+                {
+                    #region Barcode reader
+                    if (this.rCcI9F2dwm != null)
+                    {
+                        q32QrcHyUDDkqddoOTZ(this.rCcI9F2dwm,
+                                            this.E6gGvSYcdh, 
+                                            w,
+                                            h); 
+                    }
+                    #endregion
+                }
+
+                if (this.FaceTracking_Enabled)
+                {
+                    #region FaceTracking
+                    E4iWpyJ0uX(e);
+
+                    #endregion
+                }
+
+                if (this.rThWZNWaEQ != null)
+                {
+                    bool updateData = false;
+                    var ev =
+                        new VideoFrameBufferEventArgs(
+                            ref this.E6gGvSYcdh,
+                            w,
+                            h,
+                            format,
+                            (long)(int)(e.SampleTime * 1000),
+                            0,
+                            ref updateData,
+                            e.SourceName);
+
+                    this.rThWZNWaEQ(this, ev);
+
+                    // The buffer is written back only when the handler sets UpdateData. Otherwise,
+                    // changes to the array stay local.
+                    if (ev.UpdateData)
+                    {
+                        Marshal.Copy(
+                            this.E6gGvSYcdh,
+                            0,
+                            e.Buffer,
+                            e.BufferLen
+                            );
+                    }
+                }
+
+                if (this.UUeWkltWuN != null)
+                {
+                    try
+                    {
+                        // The reusable bitmap is recreated only when the width, height or pixel
+                        // format differs. The old one is disposed first so its GDI+ resources are
+                        // released.
+                        if (this.XIMG0ZZRac == null ||
+                            this.XIMG0ZZRac.Width !=
+                            w ||
+                            this.XIMG0ZZRac.Height != h ||
+                            this.XIMG0ZZRac.PixelFormat !=
+                            format
+                            )
+                        {
+
+                            if (this.XIMG0ZZRac != null)
+                            {
+                                this.XIMG0ZZRac.Dispose();
+                                this.XIMG0ZZRac = null;
+                            }
+
+                            this.XIMG0ZZRac =
+                                new Bitmap(w, h, format);
+                        }
+
+                        VisioForge.MediaFramework.MFP.ImageHelper.ByteArrayToBitmap(this.E6gGvSYcdh, w,
+                            h, format, ref XIMG0ZZRac);
+
+                        var ya = false;
+
+                        var ev =
+                            new VideoFrameBitmapEventArgs(
+                                ref XIMG0ZZRac,
+                                ref ya,
+                                (long)(e.SampleTime /
+                                  1000),
+                                (long)(e.SampleTime /
+                                  1000),
+                                e.SourceName
+                                );
+
+                        this.UUeWkltWuN(this, ev);
+
+                        // When the bitmap handler sets UpdateData, its changes go straight into
+                        // e.Buffer. The managed copy is now stale.
+                        if (ev.UpdateData)
+                        {
+                            VisioForge.MediaFramework.MFP.ImageHelper.BitmapToIntPtr(this.XIMG0ZZRac, e.Buffer, w, h, format);
+                        }
+                    }
+                    catch (Exception exx)
+                    {
+                        el7ExO02IW.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.rY0f3ubpwi() + exx.Message);
+                    }
+                }
+
+                if (this.JCiWfStKw8 != null)
+                {
+                    // The managed copy is refreshed because the bitmap handler above may have
+                    // rewritten e.Buffer. Without this, JCiWfStKw8 would receive the earlier
+                    // frame.
+                    Marshal.Copy(
+                        e.Buffer,
+                        this.E6gGvSYcdh,
+                        0,
+                        e.BufferLen
+                        );
+
+                    bool updateData = false;
+                    var ev =
+                        new VideoFrameBufferEventArgs(
+                            ref this.E6gGvSYcdh,
+                            w,
+                            h,
+                            format,
+                            0,
+                            0,
+                            ref updateData,
+                            e.SourceName);
+
+                    this.JCiWfStKw8(this, ev);
+
+                    if (ev.UpdateData)
+                    {
+                        Marshal.Copy(
+                            this.E6gGvSYcdh,
+                            0,
+                            e.Buffer,
+                            e.BufferLen);
+                    }
+                }
+
+                // && binds tighter than ||. This block runs when GPU processing is enabled with
+                // gGtGkT7a7h set, or whenever safWFaTcF9 is set.
+                if (OpenCL_Enabled && this.gGtGkT7a7h != null ||
+                    this.safWFaTcF9 != null)
+                {
+                    // The 32-bit working buffers need 4 bytes per pixel. At 640×480 that is
+                    // 1,228,800 bytes. Both the managed array and the unmanaged block are resized
+                    // together, and the old unmanaged block is freed before reallocation.
+                    if (this.GlSGwHvulw == null ||
+                        this.GlSGwHvulw.Length !=
+                        w * h * 4)
+                    {
+                        this.GlSGwHvulw =
+                            new byte[w * h * 4];
+                    }
+
+                    if (
+                        this.adVGnKMg4j == IntPtr.Zero ||
+                        this.VvXGywZVjh != w * h * 4
+                        )
+                    {
+                        if (this.adVGnKMg4j != IntPtr.Zero)
+                        {
+                            Marshal.FreeHGlobal(this.adVGnKMg4j);
+                        }
+
+                        this.VvXGywZVjh = w * h * 4;
+                        this.adVGnKMg4j =
+                            Marshal.AllocHGlobal(
+                                this.VvXGywZVjh);
+                    }
+
+                    VisioForge.MediaFramework.MFP.MFP.RGB24ToRGB32(e.Buffer, adVGnKMg4j, w, h);
+                    Marshal.Copy(adVGnKMg4j, GlSGwHvulw, 0,
+                        VvXGywZVjh);
+
+                    if (OpenCL_Enabled &&
+                        this.gGtGkT7a7h != null)
+                    {
+                        this.gGtGkT7a7h.CheckBuffers(
+                            GlSGwHvulw,
+                            new System.Drawing.Size(
+                                e.Width,
+                                e.Height));
+
+                        // With no GPU effects, the frame is not sent for processing, and e.Buffer
+                        // is left as converted.
+                        if (gGtGkT7a7h.Effects.Count() > 0)
+                        {
+                            gGtGkT7a7h.ProcessImage(
+                                GlSGwHvulw,
+                                e.Buffer,
+                                e.Width,
+                                e.Height
+                                );
+
+                            // The 32-bit result is converted back to 24-bit here only when no
+                            // 32-bit handler follows. Otherwise, the conversion is deferred until
+                            // after that handler.
+                            if (this.safWFaTcF9 == null)
+                            {
+                                Marshal.Copy(
+                                    GlSGwHvulw,
+                                    0,
+                                    this.adVGnKMg4j,
+                                    VvXGywZVjh);
+
+                                VisioForge.MediaFramework.MFP.MFP.RGB32ToRGB24(this.adVGnKMg4j, e.Buffer, w, h);
+                            }
+                        }
+                    }
+
+                    if (this.safWFaTcF9 != null)
+                    {
+                        bool updateData = false;
+                        var ev =
+                            new VideoFrameBufferEventArgs(
+                                ref this.GlSGwHvulw,
+                                w,
+                                h,
+                                PixelFormat.Format32bppArgb,
+                                (long)(e.SampleTime / 1000),
+                                (long)(e.SampleTime / 1000),
+                                ref updateData,
+                                e.SourceName);
+
+                        this.safWFaTcF9(
+                            this, ev);
+
+                        // The write-back also happens when GPU processing ran. The deferred
+                        // conversion back to 24-bit was skipped above, so GPU results would
+                        // otherwise be lost even if the handler did not set UpdateData.
+                        if (ev.UpdateData ||
+                            OpenCL_Enabled &&
+                            this.gGtGkT7a7h != null)
+                        {
+                            Marshal.Copy(
+                                this.GlSGwHvulw,
+                                0,
+                                this.adVGnKMg4j,
+                                VvXGywZVjh);
+
+                            VisioForge.MediaFramework.MFP.MFP.RGB32ToRGB24(this.adVGnKMg4j, e.Buffer, w, h);
+                        }
+                    }
+                }
+
+                // This undoes the flip made before processing, so the frame leaves in its original
+                // orientation.
+                VisioForge.MediaFramework.MFP.MFP.FlipHorizontalRGB24(
+                    e.Buffer,
+                    e.Width,
+                    e.Height);
+
+                this.JreGBShHWU = false;
+            }
+            catch
+            {
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void OnPIP1SampleProcessing(object e, SampleGrabberBufferCBEventArgs o)
+        {
+            try
+            {
+                // Picture-in-picture frames feed only the two general frame events. With no
+                // subscribers, the frame is left entirely untouched, not even flipped.
+                if (this.rThWZNWaEQ == null &&
+                    this.UUeWkltWuN == null)
+                {
+                    return;
+                }
+
+                // The source name lets shared handlers tell picture-in-picture frames apart from
+                // "Main".
+                o.SourceName = "PIP1";
+
+                if (o.Buffer == IntPtr.Zero ||
+                    Status != VFVideoCaptureStatus.Captured ||
+                    o.Width == 0 ||
+                    o.Height == 0)
+                    return;
+
+                // The flip happens only after the checks, so an early return leaves the buffer in
+                // its original orientation. The matching flip at the end restores it.
+                VisioForge.MediaFramework.MFP.MFP.FlipHorizontalRGB24(
+                    o.Buffer,
+                    o.Width,
+                    o.Height);
+
+                // PIP1 keeps its own array and bitmap, separate from the main and PIP2 ones, so
+                // sources of different sizes do not force reallocation on each other.
+                if (this.RTNGoLh6q4 == null ||
+                    this.RTNGoLh6q4.Length !=
+                    o.BufferLen)
+                {
+                    this.RTNGoLh6q4 =
+                        new byte[o.BufferLen];
+                }
+
+                if (this.rThWZNWaEQ != null ||
+                    this.UUeWkltWuN != null)
+                {
+                    Marshal.Copy(
+                        o.Buffer,
+                        this.RTNGoLh6q4,
+                        0,
+                        o.BufferLen);
+                }
+
+                if (this.rThWZNWaEQ != null)
+                {
+                    bool updated = false;
+                    var ev =
+                        new VideoFrameBufferEventArgs(
+                            ref this.RTNGoLh6q4,
+                            o.Width,
+                            o.Height,
+                            PixelFormat.Format24bppRgb,
+                            (long)(int)(o.SampleTime * 1000),
+                            0,
+                            ref updated,
+                            o.SourceName
+                            );
+
+                    this.rThWZNWaEQ(
+                        this,
+                        ev);
+
+                    if (ev.UpdateData)
+                    {
+                        Marshal.Copy(
+                            this.RTNGoLh6q4,
+                            0,
+                            o.Buffer,
+                            o.BufferLen
+                            );
+                    }
+                }
+
+                if (this.UUeWkltWuN != null)
+                {
+                    try
+                    {
+                        if (this.q1EY33DMGq == null ||
+                            this.q1EY33DMGq.Width !=
+                            o.Width ||
+                            this.q1EY33DMGq.Height !=
+                            o.Height ||
+                            this.q1EY33DMGq.PixelFormat !=
+                            PixelFormat.Format24bppRgb
+                            )
+                        {
+                            if (this.q1EY33DMGq != null)
+                            {
+                                this.q1EY33DMGq.Dispose();
+                                this.q1EY33DMGq = null;
+                            }
+
+                            this.q1EY33DMGq = new Bitmap(
+                                o.Width, o.Height,
+                                PixelFormat.Format24bppRgb);
+                        }
+
+                        VisioForge.MediaFramework.MFP.ImageHelper.ByteArrayToBitmap(
+                            this.RTNGoLh6q4,
+                            o.Width,
+                            o.Height,
+                            PixelFormat.Format24bppRgb,
+                            ref q1EY33DMGq
+                            );
+
+                        var y = false;
+
+                        VideoFrameBitmapEventArgs ev =
+                            new VideoFrameBitmapEventArgs(
+                                ref q1EY33DMGq,
+                                ref y,
+                                (long)(o.SampleTime /
+                                  1000),
+                                (long)(o.SampleTime /
+                                  1000),
+                                o.SourceName
+                                );
+
+                        this.UUeWkltWuN(
+                            this,
+                            ev);
+
+                        if (ev.UpdateData)
+                        {
+                            VisioForge.MediaFramework.MFP.ImageHelper.BitmapToIntPtr(
+                                this.q1EY33DMGq,
+                                o.Buffer,
+                                o.Width,
+                                o.Height,
+                                PixelFormat.Format24bppRgb);
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        el7ExO02IW.Error(
+                            AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.
+                                rY0f3ubpwi() + ex.Message);
+                    }
+                }
+
+                // This restores the original orientation after the handlers.
+                VisioForge.MediaFramework.MFP.MFP.FlipHorizontalRGB24(o.Buffer, o.Width, o.Height);
+            }
+            catch
+            {
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void OnPIP2SampleProcessing(object e, SampleGrabberBufferCBEventArgs o)
+        {
+            try
+            {
+                if (this.rThWZNWaEQ == null &&
+                    this.UUeWkltWuN == null)
+                {
+                    return;
+                }
+
+                // The same flow as PIP1 runs here, with its own array and bitmap.
+                o.SourceName = "PIP2";
+
+                if (o.Buffer == IntPtr.Zero ||
+                    Status != VFVideoCaptureStatus.Captured ||
+                    o.Width == 0 ||
+                    o.Height == 0)
+                    return;
+
+                VisioForge.MediaFramework.MFP.MFP.FlipHorizontalRGB24(
+                    o.Buffer,
+                    o.Width,
+                    o.Height);
+
+                if (this.esPGtJHbhx == null ||
+                    this.esPGtJHbhx.Length !=
+                    o.BufferLen)
+                {
+                    this.esPGtJHbhx =
+                        new byte[o.BufferLen];
+                }
+
+                if (this.rThWZNWaEQ != null ||
+                    this.UUeWkltWuN != null)
+                {
+                    Marshal.Copy(
+                        o.Buffer,
+                        esPGtJHbhx,
+                        0,
+                        o.BufferLen);
+                }
+
+                if (this.rThWZNWaEQ != null)
+                {
+                    bool updated = false;
+                    var ev =
+                        new VideoFrameBufferEventArgs(
+                            ref this.esPGtJHbhx,
+                            o.Width,
+                            o.Height,
+                            PixelFormat.Format24bppRgb,
+                            (long)(int)(o.SampleTime * 1000),
+                            0,
+                            ref updated,
+                            o.SourceName
+                            );
+
+                    this.rThWZNWaEQ(this, ev);
+
+                    if (ev.UpdateData)
+                    {
+                        Marshal.Copy(
+                            this.esPGtJHbhx,
+                            0, o.Buffer,
+                            o.BufferLen);
+                    }
+                }
+
+                if (this.UUeWkltWuN != null)
+                {
+                    try
+                    {
+                        if (this.avNYNiLvn1 == null ||
+                            this.avNYNiLvn1.Width !=
+                            o.Width ||
+                            this.avNYNiLvn1.Height !=
+                            o.Height ||
+                            this.avNYNiLvn1.PixelFormat !=
+                            PixelFormat.Format24bppRgb)
+                        {
+                            if (this.avNYNiLvn1 != null)
+                            {
+                                this.avNYNiLvn1.Dispose();
+                                this.avNYNiLvn1 = null;
+                            }
+
+                            this.avNYNiLvn1 = new Bitmap(o.Width, o.Height, PixelFormat.Format24bppRgb);
+                        }
+
+                        VisioForge.MediaFramework.MFP.ImageHelper.ByteArrayToBitmap(
+                            this.esPGtJHbhx,
+                            o.Width,
+                            o.Height,
+                            PixelFormat.Format24bppRgb,
+                            ref avNYNiLvn1
+                            );
+
+                        bool u = false;
+
+                        VideoFrameBitmapEventArgs ev =
+                            new VideoFrameBitmapEventArgs(
+                                ref this.avNYNiLvn1,
+                                ref u,
+                                (long)(o.SampleTime / 1000),
+                                (long)(o.SampleTime / 1000),
+                                o.SourceName
+                                );
+
+                        this.UUeWkltWuN(
+                            this,
+                            ev);
+
+                        if (ev.UpdateData)
+                        {
+                            VisioForge.MediaFramework.MFP.ImageHelper.BitmapToIntPtr(
+                                this.avNYNiLvn1,
+                                o.Buffer,
+                                o.Width,
+                                o.Height,
+                                PixelFormat.Format24bppRgb);
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        el7ExO02IW.Error(
+                            M05dVYHkQWykylpwUmO() + ex.Message);
+                    }
+                }
+
+                // This restores the original orientation after the handlers.
+                VisioForge.MediaFramework.MFP.MFP.FlipHorizontalRGB24(
+                    o.Buffer,
+                    o.Width,
+                    o.Height);
+            }
+            catch
+            {
+            }
+        }
+        #endregion
+    }
+}

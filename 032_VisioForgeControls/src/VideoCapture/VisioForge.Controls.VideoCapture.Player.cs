@@ -1,0 +1,648 @@
+#pragma warning disable 1591
+
+namespace VisioForge.Controls.VideoCapture
+{
+    using System;
+    using System.Collections.Generic;
+    using System.ComponentModel;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+    using System.Windows.Forms;
+
+    using DirectShowLib;
+
+    using NLog;
+
+    using VisioForge.Controls.Tools;
+    using VisioForge.MediaFramework.Classes;
+    using VisioForge.Shared;
+    using VisioForge.Types;
+    using VisioForge.Types.OutputFormat;
+
+    public sealed partial class VideoCaptureSlave : IDisposable
+    {
+        /// <summary>
+        /// Applies TV Tuner settings to the tuner interfaces
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ApplyTVTunerSettings()
+        {
+            const int E_FAIL = unchecked((int)0x80004005);
+
+            int hr;
+            IAMTVTuner pITVTuner = null;
+            IAMAnalogVideoDecoder pIAnalogVideoDecoder = null;
+            IFilterGraph2 graph = null;
+            ICaptureGraphBuilder2 captureGraph = null;
+            IBaseFilter source = null;
+
+            var localGraph = false;
+
+            if (string.IsNullOrEmpty(this.TVTuner_Name))
+            {
+                return;
+            }
+
+            // When the capture is not idle, the running graph's tuner is not used. A separate
+            // graph is built around a new instance of the named tuner filter, and its COM objects
+            // are released at the end.
+            if (this.Status != VFVideoCaptureStatus.Idle)
+            {
+                localGraph = true;
+
+                graph = (IFilterGraph2)new FilterGraph();
+
+                captureGraph = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
+                captureGraph.SetFiltergraph(graph);
+
+                source = FilterGraphTools.AddFilterByName(graph, FilterCategory.AMKSTVTuner, this.TVTuner_Name);
+
+                object dec;
+                captureGraph.FindInterface(null, null, source, typeof(IAMAnalogVideoDecoder).GUID, out dec);
+
+                pIAnalogVideoDecoder = dec as IAMAnalogVideoDecoder;
+
+                object tun;
+                hr = captureGraph.FindInterface(null, null, source, typeof(IAMTVTuner).GUID, out tun);
+                pITVTuner = tun as IAMTVTuner;
+            }
+            else
+            {
+                // When idle, the interfaces come from the existing graph objects. If any of them
+                // has not been created yet, there is nothing to configure.
+                if (this.DZ3IskDQXL == null || this.JwNILFWkmP == null || this.GfRGjBAIbp == null)
+                {
+                    return;
+                }
+
+                IAMTVAudio audio;
+                this.GfRGjBAIbp.GetTVTunerInterfaces(this.DZ3IskDQXL, out pITVTuner, out audio, out pIAnalogVideoDecoder);
+
+                // The decoder is required here as well as the tuner. Without both, the settings
+                // are skipped by setting E_FAIL, so no partial apply happens on the idle path.
+                if (pITVTuner == null || pIAnalogVideoDecoder == null)
+                {
+                    hr = E_FAIL;
+                }
+                else
+                {
+                    hr = 0;
+                }
+            }
+
+            // On the local-graph path, hr reflects only the tuner lookup. A missing decoder there
+            // only skips the TV format step.
+            if (hr != 0 || pITVTuner == null)
+            {
+                return;
+            }
+
+            try
+            {
+                // The country code is written only when the named country exists in the list and
+                // its code differs from the current one. An unknown name leaves the tuner's
+                // country unchanged.
+                int code;
+                pITVTuner.get_CountryCode(out code);
+
+                for (int i = 0; i < this.XutGOAJqur.Count; i++)
+                {
+                    if (this.XutGOAJqur[i].Name != this.TVTuner_Country)
+                    {
+                        continue;
+                    }
+
+                    if (this.XutGOAJqur[i].Code != code)
+                    {
+                        hr = pITVTuner.put_CountryCode(this.XutGOAJqur[i].Code);
+                        if (hr != 0)
+                        {
+                            el7ExO02IW.Error("Unable to set TV tuner country");
+                        }
+                    }
+
+                    break;
+                }
+
+                // Any value other than "Cable", including null, selects Antenna.
+                TunerInputType inputType;
+                if (this.TVTuner_InputType == "Cable")
+                {
+                    inputType = TunerInputType.Cable;
+                }
+                else
+                {
+                    inputType = TunerInputType.Antenna;
+                }
+
+                int count;
+                pITVTuner.get_NumInputConnections(out count);
+                // The input type is always applied to connection 0, and only when the tuner
+                // reports at least one input connection.
+                if (count > 0)
+                {
+                    hr = pITVTuner.put_InputType(0, inputType);
+                    if (hr != 0)
+                    {
+                        el7ExO02IW.Error(Localization.Strings.TunerChannelInputIssue);
+                    }
+                }
+
+                AMTunerModeType tunerMode;
+
+                // Unrecognised mode strings fall back to Default rather than failing.
+                if (this.TVTuner_Mode == "Default")
+                    tunerMode = AMTunerModeType.Default;
+                else if (this.TVTuner_Mode == "TV")
+                    tunerMode = AMTunerModeType.TV;
+                else if (this.TVTuner_Mode == "FM Radio")
+                    tunerMode = AMTunerModeType.FMRadio;
+                else if (this.TVTuner_Mode == "AM Radio")
+                    tunerMode = AMTunerModeType.AMRadio;
+                else if (this.TVTuner_Mode == "DSS")
+                    tunerMode = AMTunerModeType.Dss;
+                else
+                    tunerMode = AMTunerModeType.Default;
+
+                AMTunerModeType mode;
+                pITVTuner.get_Mode(out mode);
+                if (mode != tunerMode)
+                {
+                    pITVTuner.put_Mode(tunerMode);
+                }
+
+                if (pIAnalogVideoDecoder != null)
+                {
+                    AnalogVideoStandard tvformat;
+                    // The current format is read from the tuner but written through the decoder.
+                    // The write happens only when the two differ, so unchanged settings cause no
+                    // reconfiguration.
+                    pITVTuner.get_TVFormat(out tvformat);
+
+                    if ((int)tvformat != (int)this.TVTuner_TVFormat)
+                    {
+                        pIAnalogVideoDecoder.put_TVFormat((AnalogVideoStandard)this.TVTuner_TVFormat);
+                    }
+                }
+
+                int channel;
+                AMTunerSubChannel videoSubChannel;
+                AMTunerSubChannel audioSubChannel;
+
+                // A channel of -1 means tune by frequency instead of by channel number. That is
+                // honoured only in FM Radio mode; any other mode just logs an error.
+                if (this.TVTuner_Channel != -1)
+                {
+                    // The current sub-channels are stored before tuning. The new channel is then
+                    // put with Default sub-channels.
+                    pITVTuner.get_Channel(out channel, out videoSubChannel, out audioSubChannel);
+                    this.PErYcdEpxG = (VFTVTunerSubChannel)videoSubChannel;
+                    this.pC0YvPknbn = (VFTVTunerSubChannel)audioSubChannel;
+
+                    if (channel != this.TVTuner_Channel)
+                    {
+                        hr = pITVTuner.put_Channel(this.TVTuner_Channel, AMTunerSubChannel.Default, AMTunerSubChannel.Default);
+
+                        if (hr != 0)
+                        {
+                            el7ExO02IW.Error(Localization.Strings.TVTuner_ChannelTuneError);
+                        }
+                    }
+                }
+                else
+                {
+                    AMTunerModeType mode2;
+                    pITVTuner.get_Mode(out mode2);
+
+                    if (mode2 == AMTunerModeType.FMRadio)
+                    {
+                        pITVTuner.get_Channel(out channel, out videoSubChannel, out audioSubChannel);
+                        this.PErYcdEpxG = (VFTVTunerSubChannel)videoSubChannel;
+                        this.pC0YvPknbn = (VFTVTunerSubChannel)audioSubChannel;
+
+                        if (channel != this.TVTuner_Frequency)
+                        {
+                            // In FM Radio mode the frequency value is passed through put_Channel
+                            // as the channel argument.
+                            hr = pITVTuner.put_Channel(this.TVTuner_Frequency, AMTunerSubChannel.Default, AMTunerSubChannel.Default);
+                            if (hr != 0)
+                            {
+                                el7ExO02IW.Error(Localization.Strings.TunerChannelTuneError);
+                            }
+                        }
+                    }
+                    else
+                    {
+                        el7ExO02IW.Error(Localization.Strings.TunerChannelCheck);
+                    }
+                }
+
+                // The release happens inside the try, so an exception thrown earlier leaves the
+                // local graph's COM objects unreleased.
+                if (localGraph)
+                {
+                    if (source != null)
+                    {
+                        Marshal.ReleaseComObject(source);
+                    }
+
+                    if (pITVTuner != null)
+                    {
+                        Marshal.ReleaseComObject(pITVTuner);
+                    }
+
+                    if (pIAnalogVideoDecoder != null)
+                    {
+                        Marshal.ReleaseComObject(pIAnalogVideoDecoder);
+                    }
+
+                    Marshal.ReleaseComObject(graph);
+
+                    Marshal.ReleaseComObject(captureGraph);
+                }
+            }
+            catch
+            {
+                el7ExO02IW.Error("Failed to apply tuner settings");
+            }
+        }
+
+        /// <summary>
+        /// Initializes TV Tuner country codes list
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void InitTVTunerCountries()
+        {
+            DSHelper.TVTunerGetTVCountryCodes(ref this.XutGOAJqur);
+        }
+
+        /// <summary>
+        /// Initializes TV Tuner video formats list
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [Localizable(false)]
+        private void InitTVTunerFormats()
+        {
+            try
+            {
+                // Entries are display strings. Position 0 is "Current", followed by the named
+                // standards in a fixed order that callers may rely on when indexing.
+                this.at0YtcXJk8.Clear();
+                this.at0YtcXJk8.Add("Current");
+                this.at0YtcXJk8.Add("NTSC M");
+                this.at0YtcXJk8.Add("NTSC M J");
+                this.at0YtcXJk8.Add("NTSC 433");
+                this.at0YtcXJk8.Add("PAL B");
+                this.at0YtcXJk8.Add("PAL D");
+                this.at0YtcXJk8.Add("PAL H");
+                this.at0YtcXJk8.Add("PAL I");
+                this.at0YtcXJk8.Add("PAL M");
+                this.at0YtcXJk8.Add("PAL N");
+                this.at0YtcXJk8.Add("PAL 60");
+                this.at0YtcXJk8.Add("SECAM B");
+                this.at0YtcXJk8.Add("SECAM D");
+                this.at0YtcXJk8.Add("SECAM G");
+                this.at0YtcXJk8.Add("SECAM H");
+                this.at0YtcXJk8.Add("SECAM K");
+                this.at0YtcXJk8.Add("SECAM K1");
+                this.at0YtcXJk8.Add("SECAM L");
+                this.at0YtcXJk8.Add("SECAM L1");
+                this.at0YtcXJk8.Add("PAL N COMBO");
+            }
+            catch
+            {
+                el7ExO02IW.Error(string.Concat(Localization.Strings.TunerFormatsInitializeIssue));
+            }
+        }
+
+        /// <summary>
+        /// Reads TV Tuner settings from the tuner
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [Localizable(false)]
+        private void ReadTVTunerSettings()
+        {
+            // This mirrors ApplyTVTunerSettings: a private graph is used while capturing, and the
+            // existing graph is used when idle.
+            IAMTVTuner pITVTuner = null;
+            IBaseFilter source = null;
+            IFilterGraph2 graph = null;
+
+            var localCapture = false;
+
+            if (string.IsNullOrEmpty(TVTuner_Name))
+            {
+                return;
+            }
+
+            if (Status != VFVideoCaptureStatus.Idle)
+            {
+                localCapture = true;
+
+                graph = (IFilterGraph2)new FilterGraph();
+
+                source = FilterGraphTools.AddFilterByName(graph, FilterCategory.AMKSTVTuner, this.TVTuner_Name);
+
+                // On the local path the tuner interface is obtained by casting the filter itself,
+                // not through FindInterface. A filter that does not expose IAMTVTuner directly
+                // results in no read.
+                pITVTuner = source as IAMTVTuner;
+            }
+            else
+            {
+                if (this.DZ3IskDQXL == null)
+                {
+                    return;
+                }
+
+                if (this.GfRGjBAIbp == null)
+                {
+                    return;
+                }
+
+                this.GfRGjBAIbp.GetTVTunerInterfaces(this.DZ3IskDQXL, out pITVTuner);
+            }
+
+            if (pITVTuner != null)
+            {
+                try
+                {
+                    pITVTuner.get_VideoFrequency(out this.mYTYi19VOF);
+
+                    // The country stays "Unknown" when the tuner's code matches no entry in the
+                    // country list.
+                    this.TVTuner_Country = "Unknown";
+
+                    int tvCountryCode;
+                    pITVTuner.get_CountryCode(out tvCountryCode);
+
+                    for (int i = 0; i < this.XutGOAJqur.Count; i++)
+                    {
+                        if (this.XutGOAJqur[i].Code == tvCountryCode)
+                        {
+                            this.TVTuner_Country = this.XutGOAJqur[i].Name;
+
+                            break;
+                        }
+                    }
+
+                    int num;
+                    pITVTuner.get_NumInputConnections(out num);
+
+                    AMTunerSubChannel videoSubChannel;
+                    AMTunerSubChannel audioSubChannel;
+                    pITVTuner.get_Channel(out this.QUyWOq6VJe, out videoSubChannel, out audioSubChannel);
+                    this.PErYcdEpxG = (VFTVTunerSubChannel)videoSubChannel;
+                    this.pC0YvPknbn = (VFTVTunerSubChannel)audioSubChannel;
+
+                    int connectInput;
+                    pITVTuner.get_ConnectInput(out connectInput);
+
+                    TunerInputType tunerInputType;
+                    // The input type is read for the currently connected input, not for input 0 as
+                    // used when applying.
+                    pITVTuner.get_InputType(connectInput, out tunerInputType);
+
+                    // Any type other than Cable is reported as "Antenna", matching the mapping
+                    // used when applying.
+                    if (tunerInputType == TunerInputType.Cable)
+                        this.TVTuner_InputType = "Cable";
+                    else
+                        this.TVTuner_InputType = "Antenna";
+
+                    pITVTuner.ChannelMinMax(out this.SiEYw9L1Qv, out this.cscYB19vOP);
+
+                    AMTunerSignalStrength signalPresent;
+                    pITVTuner.SignalPresent(out signalPresent);
+                    if (signalPresent == AMTunerSignalStrength.SignalPresent)
+                        this.LvAYocbfbk = true;
+                    else
+                        this.LvAYocbfbk = false;
+
+                    AMTunerModeType availableModes;
+                    // The mode list is cleared before querying, so it holds only the modes
+                    // reported by the last successful read.
+                    this.h3pYy5kGbB.Clear();
+
+                    pITVTuner.GetAvailableModes(out availableModes);
+
+                    // GetAvailableModes returns a bit set, peeled off from the highest bit down:
+                    // DSS is 8, AM Radio 4, FM Radio 2, TV 1. Each bit that is present is
+                    // subtracted before the next test, so for 0x3 the list becomes "FM Radio" then
+                    // "TV".
+                    int modesAv = (int)availableModes / 8;
+                    if (modesAv > 0)
+                    {
+                        this.h3pYy5kGbB.Add("DSS");
+                        availableModes -= 8;
+                    }
+
+                    modesAv = (int)availableModes / 4;
+                    if (modesAv > 0)
+                    {
+                        this.h3pYy5kGbB.Add("AM Radio");
+                        availableModes -= 4;
+                    }
+
+                    modesAv = (int)availableModes / 2;
+                    if (modesAv > 0)
+                    {
+                        this.h3pYy5kGbB.Add("FM Radio");
+                        availableModes -= 2;
+                    }
+
+                    modesAv = (int)availableModes / 1;
+                    if (modesAv > 0)
+                    {
+                        this.h3pYy5kGbB.Add("TV");
+                        availableModes -= 1;
+                    }
+
+                    // "Default" is listed only when no other mode bits were reported, because the
+                    // remainder is zero once every known bit has been subtracted.
+                    if (availableModes == AMTunerModeType.Default)
+                        this.h3pYy5kGbB.Add("Default");
+
+                    AMTunerModeType mode;
+                    pITVTuner.get_Mode(out mode);
+
+                    // An unlisted mode value leaves the previous TVTuner_Mode string in place.
+                    switch (mode)
+                    {
+                        case AMTunerModeType.FMRadio:
+                            this.TVTuner_Mode = "FM Radio";
+                            break;
+
+                        case AMTunerModeType.AMRadio:
+                            this.TVTuner_Mode = "AM Radio";
+                            break;
+
+                        case AMTunerModeType.Default:
+                            this.TVTuner_Mode = "Default";
+                            break;
+
+                        case AMTunerModeType.TV:
+                            this.TVTuner_Mode = "TV";
+                            break;
+
+                        case AMTunerModeType.Dss:
+                            this.TVTuner_Mode = "DSS";
+                            break;
+                    }
+
+                    AnalogVideoStandard tvformat;
+                    pITVTuner.get_TVFormat(out tvformat);
+                    // The format is cast numerically, which relies on VFTVTunerVideoFormat sharing
+                    // AnalogVideoStandard's values. The same mapping is used in reverse when
+                    // applying.
+                    this.TVTuner_TVFormat = (VFTVTunerVideoFormat)tvformat;
+
+                    // As in the apply path, the release happens only on success, so an exception
+                    // skips it.
+                    if (localCapture)
+                    {
+                        Marshal.ReleaseComObject(pITVTuner);
+                        if (source != null)
+                            Marshal.ReleaseComObject(source);
+
+                        Marshal.ReleaseComObject(graph);
+                    }
+                }
+                catch
+                {
+                    el7ExO02IW.Error(Localization.Strings.TunerChannelTuneError);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Applies TV Tuner settings to currently assigned video capture source
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void TVTuner_Apply()
+        {
+            // All exceptions are swallowed so that a tuner failure never escapes the public API.
+            try
+            {
+                this.ApplyTVTunerSettings();
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Gets TV Tuner countries list
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public List<string> TVTuner_Countries()
+        {
+            var countries = new List<string>();
+
+            // The cast is redundant; every element is already typed DSTVCountry by the foreach.
+            foreach (DSTVCountry country in this.XutGOAJqur)
+            {
+                countries.Add(((DSTVCountry)country).Name);
+            }
+
+            return countries;
+        }
+
+        /// <summary>
+        /// Gets preferred TV format for the specified country
+        /// </summary>
+        /// <param name="country">Country name</param>
+        /// <returns>Preferred TV format</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public string TVTuner_Countries_GetPreferredFormatForCountry(string country)
+        {
+            // The first country with an exactly matching, case-sensitive name wins. An empty
+            // string is returned when none matches.
+            foreach (DSTVCountry c in this.XutGOAJqur)
+            {
+                if (c.Name == country)
+                    return c.PreferedFormat;
+            }
+
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// Gets TV Tuner devices list
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public List<string> TVTuner_Devices()
+        {
+            // The live list is returned rather than a copy, so callers see, and can modify, the
+            // component's own list.
+            try
+            {
+                return this.IyGYnOKukG;
+            }
+            catch
+            {
+                return new List<string>();
+            }
+        }
+
+        /// <summary>
+        /// Gets TV Tuner modes list
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public List<string> TVTuner_Modes()
+        {
+            try
+            {
+                // This is the same list instance that ReadTVTunerSettings clears and refills, so a
+                // reference held by a caller changes on the next read.
+                return this.h3pYy5kGbB;
+            }
+            catch
+            {
+                return new List<string>();
+            }
+        }
+
+        /// <summary>
+        /// Gets selected TV tuner options from the current capture source (configured tuner)
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void TVTuner_Read()
+        {
+            try
+            {
+                this.ReadTVTunerSettings();
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Starts TV Tuner channels tuning
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void TVTuner_TuneChannels_Start()
+        {
+            try
+            {
+                QnKDYFCIMM(this);
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Stops TV Tuner channels tuning
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void TVTuner_TuneChannels_Stop()
+        {
+            // This only sets a flag; the scan started by TVTuner_TuneChannels_Start is expected to
+            // observe it and stop, so the stop is not immediate.
+            this.CTJYCf0ytS = true;
+        }
+    }
+}
+#pragma warning restore 1591

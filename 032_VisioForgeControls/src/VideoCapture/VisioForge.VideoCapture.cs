@@ -1,0 +1,374 @@
+using System;
+using System.Globalization;
+using System.Runtime.InteropServices;
+using System.Threading.Tasks;
+using VisioForge.Shared.Classes;
+using VisioForge.Shared.DirectShowLib;
+using VisioForge.Shared.Helpers;
+using VisioForge.Shared.Serilog;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.VideoCapture
+{
+    public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
+    {
+        private void SeparateCaptureBridgeConnectVideoInput()
+        {
+            TrackFeature("SeparateCapture.ConnectVideoInput", "SeparateCapture");
+
+            // Without GMF mode, video and audio go through separate bridge objects, each on stream
+            // 1.
+            if (!this.SeparateCapture_GMFMode)
+            {
+                try
+                {
+                    // Only these preview modes bridge video; any other mode leaves the method
+                    // without connecting or logging.
+                    if (this.Mode == VFVideoCaptureMode.VideoPreview || this.Mode == VFVideoCaptureMode.ScreenPreview || this.Mode == VFVideoCaptureMode.DecklinkSourcePreview ||
+                        this.Mode == VFVideoCaptureMode.IPPreview || this.Mode == VFVideoCaptureMode.MultiScreenPreview || this.Mode == VFVideoCaptureMode.CustomPreview)
+                    {
+                        // Reads the preview pin's video header into rYUaY8q1iJ before connecting.
+                        // SeparateCaptureBridgeGetVideoOutput later rewrites only bit count,
+                        // compression and image size, so width and height come from here and this
+                        // step has to run first.
+                        PinHelper.GetPinVideoInfo(this.GBFHeKepRv, out this.rYUaY8q1iJ);
+                        if (this.yBkateO4mx.ConnectInX(this.fPNMq1sA1s, 1, this.GBFHeKepRv) != 0)
+                        {
+                            this.ay3sxBWpDT?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_connect_GMF_bridge_to_video_output_pin);
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    // Failures are logged and swallowed; none of these bridge steps throws to its
+                    // caller.
+                    ILogger logger = this.ay3sxBWpDT;
+                    if (logger != null)
+                    {
+                        logger.Error(ex.Message, ex);
+                    }
+                }
+
+                return;
+            }
+
+            try
+            {
+                if (this.Mode == VFVideoCaptureMode.VideoPreview || this.Mode == VFVideoCaptureMode.ScreenPreview || this.Mode == VFVideoCaptureMode.DecklinkSourcePreview ||
+                    this.Mode == VFVideoCaptureMode.IPPreview || this.Mode == VFVideoCaptureMode.MultiScreenPreview || this.Mode == VFVideoCaptureMode.CustomPreview)
+                {
+                    if (this.sLFaWixn0Z.ConnectInX(this.fPNMq1sA1s, 1, this.GBFHeKepRv) != 0)
+                    {
+                        this.ay3sxBWpDT?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_connect_GMF_bridge_to_video_output_pin);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ILogger logger = this.ay3sxBWpDT;
+                if (logger != null)
+                {
+                    logger.Error(ex.Message, ex);
+                }
+            }
+        }
+
+        private void SeparateCaptureBridgeConnectAudioInput()
+        {
+            TrackFeature("SeparateCapture.ConnectAudioInput", "SeparateCapture");
+
+            if (!this.SeparateCapture_GMFMode)
+            {
+                try
+                {
+                    // Audio is bridged only when recording audio or in audio-only preview.
+                    if (this.Audio_RecordAudio || this.Mode == VFVideoCaptureMode.AudioPreview)
+                    {
+                        if (this.NUpa56ZcEf.ConnectInX(this.fPNMq1sA1s, 1, this.O7Vac7sjBj) != 0)
+                        {
+                            this.ay3sxBWpDT?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_connect_GMF_bridge_to_audio_output_pin);
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    this.ay3sxBWpDT?.Error(ex.Message, ex);
+                }
+
+                return;
+            }
+
+            try
+            {
+                if (this.Audio_RecordAudio || this.Mode == VFVideoCaptureMode.AudioPreview)
+                {
+                    int result;
+                    // GMF mode shares one bridge for both streams. Stream 1 carries video in the
+                    // preview modes, so audio moves to stream 2, except in audio-only preview
+                    // where it takes stream 1.
+                    if (this.Mode == VFVideoCaptureMode.AudioPreview)
+                    {
+                        result = this.sLFaWixn0Z.ConnectInX(this.fPNMq1sA1s, 1, this.O7Vac7sjBj);
+                    }
+                    else
+                    {
+                        result = this.sLFaWixn0Z.ConnectInX(this.fPNMq1sA1s, 2, this.O7Vac7sjBj);
+                    }
+
+                    if (result != 0)
+                    {
+                        this.ay3sxBWpDT?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_connect_GMF_bridge_to_audio_output_pin);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                this.ay3sxBWpDT?.Error(ex.Message, ex);
+            }
+        }
+
+        private void SeparateCaptureBridgeGetVideoOutput()
+        {
+            TrackFeature("SeparateCapture.GetVideoOutput", "SeparateCapture");
+
+            if (!this.SeparateCapture_GMFMode)
+            {
+                try
+                {
+                    if (this.Mode == VFVideoCaptureMode.VideoPreview || this.Mode == VFVideoCaptureMode.ScreenPreview || this.Mode == VFVideoCaptureMode.DecklinkSourcePreview ||
+                        this.Mode == VFVideoCaptureMode.IPPreview || this.Mode == VFVideoCaptureMode.MultiScreenPreview || this.Mode == VFVideoCaptureMode.CustomPreview)
+                    {
+                        if (this.GBFHeKepRv != null)
+                        {
+                            // The field still holds the pin connected in
+                            // SeparateCaptureBridgeConnectVideoInput. It is released before being
+                            // replaced with the bridge source's output pin, so the field keeps a
+                            // single reference.
+                            Marshal.ReleaseComObject(this.GBFHeKepRv);
+                        }
+
+                        this.GBFHeKepRv = FilterHelper.GetFreePinWithMediaType(this.bQsabD1yEV.Filter, PinDirection.Output, MediaType.Video, this.ay3sxBWpDT);
+                        if (this.GBFHeKepRv == null)
+                        {
+                            ILogger logger = this.ay3sxBWpDT;
+                            if (logger != null)
+                            {
+                                logger.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_get_video_output_pin_from_GMF_bridge);
+                            }
+                        }
+                        else
+                        {
+                            var freeMediaType = new VFEnumMediaType(this.GBFHeKepRv);
+                            // The first type the pin offers serves as a template; only subtype,
+                            // sample size and format are changed.
+                            AMMediaType aMMediaType = freeMediaType.Items(0);
+                            IAMStreamConfig aMStreamConfig = this.GBFHeKepRv as IAMStreamConfig;
+                            // The output is always forced to 16-bit YUY2, whatever format the
+                            // preview pin delivered.
+                            this.rYUaY8q1iJ.BmiHeader.BitCount = 16;
+                            this.rYUaY8q1iJ.BmiHeader.Compression = 844715353U; // YUY2
+                            // YUY2 packs two bytes per pixel, so a 640x480 frame needs 640 * 480 *
+                            // 2 = 614400 bytes; the same value becomes the sample size below.
+                            this.rYUaY8q1iJ.BmiHeader.ImageSize = this.rYUaY8q1iJ.BmiHeader.Width * this.rYUaY8q1iJ.BmiHeader.Height * 2;
+                            aMMediaType.sampleSize = this.rYUaY8q1iJ.BmiHeader.ImageSize;
+                            aMMediaType.subType = MediaSubType.YUY2;
+                            // Overwrites the enumerated type's format block with the edited
+                            // header; passing true frees what the block held before. The block
+                            // must be at least as large as the header structure.
+                            Marshal.StructureToPtr(this.rYUaY8q1iJ, aMMediaType.formatPtr, true);
+                            // Pins without IAMStreamConfig keep their default format, and the
+                            // edited type is not applied.
+                            if (aMStreamConfig != null)
+                            {
+                                int num = aMStreamConfig.SetFormat(aMMediaType);
+                                if (num != 0)
+                                {
+                                    // The HRESULT prints as eight hex digits; a negative code
+                                    // shows in two's-complement form.
+                                    this.ay3sxBWpDT?.Error("AddSeparateCaptureBridgeGetVideoOutput error - Unable to set format: " + num.ToString("x8", CultureInfo.InvariantCulture));
+                                }
+                            }
+                            // Kept after SetFormat because aMMediaType was taken from this
+                            // enumeration.
+                            freeMediaType.Clear();
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    this.ay3sxBWpDT?.Error(ex.Message, ex);
+                }
+
+                return;
+            }
+
+            try
+            {
+                if (this.Mode == VFVideoCaptureMode.VideoPreview || this.Mode == VFVideoCaptureMode.ScreenPreview || this.Mode == VFVideoCaptureMode.DecklinkSourcePreview ||
+                    this.Mode == VFVideoCaptureMode.IPPreview || this.Mode == VFVideoCaptureMode.MultiScreenPreview || this.Mode == VFVideoCaptureMode.CustomPreview)
+                {
+                    if (this.GBFHeKepRv != null)
+                    {
+                        Marshal.ReleaseComObject(this.GBFHeKepRv);
+                    }
+
+                    // Unlike the path above, no output format is forced in GMF mode.
+                    this.GBFHeKepRv = (IPin)FilterHelper.GetFreePinWithMediaType(this.oeBaFro7yt.Filter, PinDirection.Output, MediaType.Video, this.ay3sxBWpDT);
+                    if (this.GBFHeKepRv == null)
+                    {
+                        ILogger logger = this.ay3sxBWpDT;
+                        if (logger != null)
+                        {
+                            logger.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_get_video_output_pin_from_GMF_bridge);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ILogger logger = this.ay3sxBWpDT;
+                if (logger != null)
+                {
+                    logger.Error(ex.Message, ex);
+                }
+            }
+        }
+
+        private void SeparateCaptureBridgeGetAudioOutput()
+        {
+            TrackFeature("SeparateCapture.GetAudioOutput", "SeparateCapture");
+
+            if (!this.SeparateCapture_GMFMode)
+            {
+                try
+                {
+                    if (this.Audio_RecordAudio || this.Mode == VFVideoCaptureMode.AudioPreview)
+                    {
+                        if (this.O7Vac7sjBj != null)
+                        {
+                            // The field still holds the pin connected in
+                            // SeparateCaptureBridgeConnectAudioInput, so that step must run before
+                            // this one.
+                            Marshal.ReleaseComObject(O7Vac7sjBj);
+                        }
+
+                        this.O7Vac7sjBj = FilterHelper.GetFreePinWithMediaType(this.vh3a84hU8k.Filter, PinDirection.Output, MediaType.Audio, this.ay3sxBWpDT);
+                        if (this.O7Vac7sjBj == null)
+                        {
+                            this.ay3sxBWpDT?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_get_audio_output_pin_from_GMF_bridge);
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    this.ay3sxBWpDT?.Error(ex.Message, ex);
+                }
+
+                return;
+            }
+
+            try
+            {
+                if (this.Audio_RecordAudio || this.Mode == VFVideoCaptureMode.AudioPreview)
+                {
+                    if (this.O7Vac7sjBj != null)
+                    {
+                        Marshal.ReleaseComObject(O7Vac7sjBj);
+                    }
+
+                    this.O7Vac7sjBj = FilterHelper.GetFreePinWithMediaType(this.oeBaFro7yt.Filter, PinDirection.Output, MediaType.Audio, this.ay3sxBWpDT);
+                    if (this.O7Vac7sjBj == null)
+                    {
+                        this.ay3sxBWpDT?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_get_audio_output_pin_from_GMF_bridge);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                this.ay3sxBWpDT?.Error(ex.Message, ex);
+            }
+        }
+
+        private void SeparateCaptureAddBridgeCapturePart()
+        {
+            TrackFeature("SeparateCapture.AddBridgeCapturePart", "SeparateCapture");
+
+            // Reset on every build so values left by a previous run do not carry over.
+            this.hGAa4Nyhxi = false;
+            this.Jq5apFG5Nx = TimeSpan.Zero;
+            this.jT9aSNVCUV = false;
+
+            if (this.SeparateCapture_GMFMode)
+            {
+                try
+                {
+                    this.oeBaFro7yt = new DSBaseFilter(this.ay3sxBWpDT);
+                    // The inserted filter lands in oeBaFro7yt.Filter through the out parameter.
+                    // Both GMF output-pin steps search it for free pins, so this has to run before
+                    // them.
+                    if (this.Dx8aPRhVFg.InsertSourceFilter(this.sLFaWixn0Z.Filter, (IGraphBuilder)this.Ow0a6wKpZg, out this.oeBaFro7yt.Filter) != 0)
+                    {
+                        this.ay3sxBWpDT?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_insert_source_filter_to_GMF_bridge);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    this.ay3sxBWpDT?.Error("Unable to add GMF bridge (capture part) " + ex.Message);
+                }
+
+                return;
+            }
+
+            try
+            {
+                // bQsabD1yEV and vh3a84hU8k are the filters the non-GMF output-pin steps search
+                // for free pins, so this part must be built first.
+                this.bQsabD1yEV = new DSBaseFilter(this.ay3sxBWpDT);
+                if (!this.bQsabD1yEV.InitCLSID(this.Ow0a6wKpZg, DSFilterInitInfoConsts.VFBridgeVideoSource))
+                {
+                    this.ay3sxBWpDT?.Error("Unable to create separate capture video source");
+                }
+                else
+                {
+                    VisioForge.MediaFramework.Interfaces.IVFVirtualCamera iVFVirtualCamera = this.bQsabD1yEV.Filter as VisioForge.MediaFramework.Interfaces.IVFVirtualCamera;
+                    if (iVFVirtualCamera != null)
+                    {
+                        iVFVirtualCamera.set_instance(this.NnmxzS6KwH);
+                    }
+                }
+
+                // Audio source creation still runs when the video source failed; each failure is
+                // only logged.
+                this.vh3a84hU8k = new DSBaseFilter(this.ay3sxBWpDT);
+                if (!this.vh3a84hU8k.InitCLSID(this.Ow0a6wKpZg, DSFilterInitInfoConsts.VFBridgeAudioSource))
+                {
+                    this.ay3sxBWpDT?.Error("Unable to create separate capture audio source");
+                }
+                else
+                {
+                    VisioForge.MediaFramework.Interfaces.IVFVirtualCamera audioVirtualCamera = this.vh3a84hU8k.Filter as VisioForge.MediaFramework.Interfaces.IVFVirtualCamera;
+                    if (audioVirtualCamera != null)
+                    {
+                        // Same instance value as the video source above.
+                        audioVirtualCamera.set_instance(this.NnmxzS6KwH);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ILogger logger = this.ay3sxBWpDT;
+                if (logger != null)
+                {
+                    logger.Error("Unable to add GMF bridge (capture part) " + ex.Message);
+                }
+            }
+        }
+
+        public Task<bool> SeparateCapture_StartAsync(string filename)
+        {
+            // SeparateCaptureStart runs on the thread pool so the caller is not blocked;
+            // exceptions it throws surface through the returned task.
+            return Task.Run(() => this.SeparateCaptureStart(filename));
+        }
+    }
+}

@@ -1,0 +1,544 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Runtime.CompilerServices;
+using DirectShowLib;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.MediaFramework.MFP;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.VideoCapture
+{
+    /// <summary>
+    /// This class implements DirectShow-based Video Capture for usage in [VideoCaptureX], if multiple capture of same devices is needed
+    /// </summary>
+    public sealed partial class VideoCaptureSlave : IDisposable
+    {
+        /// <summary>
+        /// Save current frame to file
+        /// </summary>
+        /// <param name="filename">Filename</param>
+        /// <param name="format">Image format</param>
+        /// <param name="quality">Quality</param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [Localizable(false)]
+        public void Frame_Save(string filename, VFImageFormat format, int quality)
+        {
+            Bitmap bitmap = null;
+
+            // No frame has been captured yet, so there is nothing to save.
+            if (this.E6gGvSYcdh == null)
+            {
+                return;
+            }
+
+            // All errors, including invalid paths, encoder failures and bad dimensions, are
+            // swallowed; the caller gets no signal that the file was not written.
+            try
+            {
+                if (string.IsNullOrEmpty(filename))
+                {
+                    return;
+                }
+
+                // Collapses doubled backslashes into single ones, so a path like
+                // "C:\\\\out\\\\a.jpg" becomes "C:\\out\\a.jpg"; UNC prefixes ("\\\\server") are
+                // collapsed as well.
+                filename = filename.Replace("\\\\", "\\");
+
+                Bitmap bitmap2 = null;
+
+                try
+                {
+                    // The bitmap is sized from the stored frame dimensions; the byte buffer must
+                    // match these values or the conversion below fails and the failure is
+                    // swallowed.
+                    bitmap2 = new Bitmap(this.aPqYEbFJPL, this.KavYjkSrZp, this.aScYPc0Wyf);
+
+                    ImageHelper.ByteArrayToBitmap(
+                        this.E6gGvSYcdh, 
+                        this.aPqYEbFJPL, 
+                        this.KavYjkSrZp, 
+                        this.aScYPc0Wyf, 
+                        ref bitmap2);
+
+                    // An alias only; disposing bitmap2 in the finally block also releases bitmap3.
+                    Bitmap bitmap3 = bitmap2;
+
+                    // Formats not listed in the switch fall back to BMP encoding, whatever the
+                    // file extension.
+                    ImageFormat gif = ImageFormat.Bmp;
+                    switch (format)
+                    {
+                        case VFImageFormat.BMP:
+                            gif = ImageFormat.Bmp;
+                            break;
+                        case VFImageFormat.JPEG:
+                            gif = ImageFormat.Jpeg;
+                            break;
+                        case VFImageFormat.PNG:
+                            gif = ImageFormat.Png;
+                            break;
+                        case VFImageFormat.GIF:
+                            gif = ImageFormat.Gif;
+                            break;
+                        case VFImageFormat.TIFF:
+                            gif = ImageFormat.Tiff;
+                            break;
+                    }
+
+                    Bitmap bitmap4;
+                    // Resizing applies only when both target dimensions are positive; a zero or
+                    // negative value saves the frame at its captured size.
+                    if (this.Frame_Save_Resize && this.Frame_Save_Resize_Height > 0 && this.Frame_Save_Resize_Width > 0)
+                    {
+                        // Kept in the outer variable so the finally block can dispose it if Save
+                        // throws.
+                        bitmap = new Bitmap(this.Frame_Save_Resize_Width, this.Frame_Save_Resize_Height);
+
+                        using (Graphics graphics = Graphics.FromImage(bitmap))
+                        {
+                            // Stretches to the exact target size with no aspect ratio
+                            // preservation; for example, a 640x480 frame saved at 320x320 is
+                            // squashed vertically.
+                            graphics.DrawImage(
+                                bitmap3, 
+                                0, 
+                                0, 
+                                this.Frame_Save_Resize_Width, 
+                                this.Frame_Save_Resize_Height);
+                        }
+
+                        bitmap4 = bitmap;
+                    }
+                    else
+                    {
+                        bitmap4 = bitmap3;
+                    }
+
+                    // Only JPEG goes through the explicit encoder, because quality is applied only
+                    // for JPEG; other formats ignore the quality argument.
+                    if (format != VFImageFormat.JPEG)
+                    {
+                        bitmap4.Save(filename, gif);
+                    }
+                    else
+                    {
+                        ImageCodecInfo encoderInfo = VideoCaptureXBase.GetEncoderInfo("image/jpeg");
+                        System.Drawing.Imaging.Encoder quality2 = System.Drawing.Imaging.Encoder.Quality;
+                        using (EncoderParameters encoderParameters = new EncoderParameters(1))
+                        {
+                            // GDI+ JPEG quality runs from 0 to 100; the value is passed through
+                            // unchecked.
+                            EncoderParameter encoderParameter = new EncoderParameter(quality2, (long)quality);
+                            encoderParameters.Param[0] = encoderParameter;
+
+                            bitmap4.Save(filename, encoderInfo, encoderParameters);
+                        }
+                    }
+                }
+                finally
+                {
+                    if (bitmap2 != null)
+                    {
+                        bitmap2.Dispose();
+                    }
+
+                    if (bitmap != null)
+                    {
+                        bitmap.Dispose();
+                    }
+                }
+            }
+            catch
+            {
+                // ignored
+            }
+
+            return;
+        }
+
+        /// <summary>
+        /// Motion detection filter - update settings based on current properties
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void MotionDetection_Update()
+        {
+            // No motion detection filter exists until it is created, so calling this earlier
+            // changes nothing; the properties are reapplied on a later call.
+            if (this.YblWonfty8 == null)
+            {
+                return;
+            }
+
+            this.YblWonfty8.CHLThreshold =
+                this.MotionDetection_Highlight_Threshold;
+            this.YblWonfty8.CHLColor = this.MotionDetection_Highlight_Color;
+            this.YblWonfty8.CompareBlue =
+                this.MotionDetection_Compare_Blue;
+            this.YblWonfty8.CompareGreen =
+                this.MotionDetection_Compare_Green;
+            this.YblWonfty8.CompareGreyscale =
+                this.MotionDetection_Compare_Greyscale;
+            this.YblWonfty8.CompareRed = this.MotionDetection_Compare_Red;
+            this.YblWonfty8.DropFrames =
+                this.MotionDetection_DropFrames_Enabled;
+            this.YblWonfty8.DropFramesThreshold =
+                this.MotionDetection_DropFrames_Threshold;
+            this.YblWonfty8.FrameInterval = this.MotionDetection_FrameInterval;
+            this.YblWonfty8.MatrixHeight =
+                this.MotionDetection_Matrix_Height;
+            this.YblWonfty8.MatrixWidth = this.MotionDetection_Matrix_Width;
+            this.YblWonfty8.HighlightMotion =
+                this.MotionDetection_Highlight_Enabled;
+        }
+
+        /// <summary>
+        /// Adds screen to multiscreen list.
+        /// </summary>
+        /// <param name="screenHandle">Screen Handle (applicable for ScreenSource).</param>
+        /// <param name="width">Width.</param>
+        /// <param name="height">Height.</param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void MultiScreen_AddScreen(IntPtr screenHandle, int width, int height)
+        {
+            DSScreen dsScreen;
+            dsScreen = new DSScreen();
+            dsScreen.ScreenHandle = screenHandle;
+            dsScreen.Width = width;
+            dsScreen.Height = height;
+
+            // Screens are addressed by their index in this list, which the id parameter of the
+            // SetParameters and UpdateSize methods refers to.
+            this.oAEYJLZADn.Add(dsScreen);
+        }
+
+        /// <summary>
+        /// Clears multiscreen list.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void MultiScreen_Clear()
+        {
+            for (int i = 0; i < this.oAEYJLZADn.Count; i++)
+            {
+                // Each screen is stopped before it is disposed so it stops rendering before its
+                // resources are released.
+                this.oAEYJLZADn[i].StopRunning();
+                this.oAEYJLZADn[i].Dispose();
+            }
+
+            // After clearing, previously used ids become invalid.
+            this.oAEYJLZADn.Clear();
+        }
+
+        /// <summary>
+        /// Updates multiscreen item parameters.
+        /// </summary>
+        /// <param name="id">Item ID.</param>
+        /// <param name="stretch">Stretch?</param>
+        /// <param name="flipHorizontal">Flip horizontal?</param>
+        /// <param name="flipVertical">Flip vertical.</param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void MultiScreen_SetParameters(int id, bool stretch, bool flipHorizontal, bool flipVertical)
+        {
+            if (id < 0)
+            {
+                return;
+            }
+
+            // Out-of-range ids are ignored silently rather than throwing.
+            if (id < this.oAEYJLZADn.Count)
+            {
+                this.oAEYJLZADn[id].Stretch = stretch;
+                this.oAEYJLZADn[id].FlipHorizontal = flipHorizontal;
+                this.oAEYJLZADn[id].FlipVertical = flipVertical;
+                // Changes take effect only when the image properties are reapplied with the
+                // current state.
+                this.oAEYJLZADn[id].UpdateImageProperties(this.JwNILFWkmP);
+            }
+        }
+
+        /// <summary>
+        /// Updates multiscreen item size.
+        /// </summary>
+        /// <param name="id">Item ID.</param>
+        /// <param name="width">Item width.</param>
+        /// <param name="height">Item height.</param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void MultiScreen_UpdateSize(int id, int width, int height)
+        {
+            if (id < 0)
+            {
+                return;
+            }
+
+            if (id >= this.oAEYJLZADn.Count)
+            {
+                return;
+            }
+
+            this.oAEYJLZADn[id].Width = width;
+            this.oAEYJLZADn[id].Height = height;
+            this.oAEYJLZADn[id].UpdateImageProperties(this.JwNILFWkmP);
+        }
+
+        /// <summary>
+        /// Update output filename on the fly
+        /// </summary>
+        /// <param name="filename">Full file name with full path for network, or file.</param>
+        /// <returns>Status boolean value</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool OutputFilename_ChangeOnTheFly(string filename)
+        {
+            VCpDj33iSm("ChangeFilenameOnTheFly", "VideoCapture");
+
+            if (this.xxRIwqoE5p == null)
+            {
+                return false;
+            }
+
+            if (this.lbYInW0Ghv == null)
+            {
+                return false;
+            }
+
+            FilterState filterState;
+            this.xxRIwqoE5p.GetState(0, out filterState);
+
+            // A graph that is Stopped or in any other state skips Stop, but WaitForCompletion
+            // below still runs and its infinite timeout (-1) blocks until the graph signals
+            // completion.
+            if (filterState == FilterState.Running || filterState == FilterState.Paused)
+            {
+                this.xxRIwqoE5p.Stop();
+            }
+
+            EventCode eventCode;
+            // Waits with no timeout, so this call can block the caller indefinitely; the writer
+            // filter must be idle before its file name is changed.
+            this.lbYInW0Ghv.WaitForCompletion(-1, out eventCode);
+
+            // Stays -1 for the MP4, MOV, OGG, WEBM and MKV formats and when the writer object is
+            // null, so the "Unable to change" error is logged for them too.
+            int result = -1;
+            // Only an unlisted output format makes this method return false; a failed rename or a
+            // failed restart is logged but still returns true.
+            bool flag = true;
+
+            switch (this.Output_Format)
+            {
+                case VFVideoCaptureOutputFormat.AVI:
+                    if (this.uC7IDL4Uas != null)
+                    {
+                        result = this.uC7IDL4Uas.ChangeFilename(filename);
+                    }
+
+                    break;
+                case VFVideoCaptureOutputFormat.WMV:
+                    if (this.TwVGgpCYrE != null)
+                    {
+                        result = this.TwVGgpCYrE.ChangeFilename(filename);
+                    }
+
+                    break;
+                case VFVideoCaptureOutputFormat.MOV_H264:
+                case VFVideoCaptureOutputFormat.MOV_H264_HD:
+                case VFVideoCaptureOutputFormat.MOV_XVID:
+                case VFVideoCaptureOutputFormat.MP4_H264:
+                case VFVideoCaptureOutputFormat.MP4_H264_HD:
+                case VFVideoCaptureOutputFormat.MP4_XVID:
+                case VFVideoCaptureOutputFormat.MP4_XVID_HD:
+                case VFVideoCaptureOutputFormat.MP4_MPEG4:
+                case VFVideoCaptureOutputFormat.MOV_MPEG4:
+                case VFVideoCaptureOutputFormat.OGG:
+                case VFVideoCaptureOutputFormat.WEBM:
+                case VFVideoCaptureOutputFormat.MKV:
+                case VFVideoCaptureOutputFormat.MKV_HD:
+                case VFVideoCaptureOutputFormat.MKV_H264:
+                case VFVideoCaptureOutputFormat.MKV_H264_HD:
+                    // These formats are accepted without renaming anything; the graph is simply
+                    // restarted with the old file name.
+                    break;
+                default:
+                    VideoCaptureSlave.el7ExO02IW.Error(
+                        "Changing file name of the fly is not implemented for used output format.");
+                    flag = false;
+                    break;
+            }
+
+            if (result != 0)
+            {
+                VideoCaptureSlave.el7ExO02IW.Error(
+                    "Unable to change file name on the fly.");
+            }
+
+            // The graph is always restarted, even if the rename failed or the format is
+            // unsupported, so recording resumes in every case.
+            result = this.xxRIwqoE5p.Run();
+            if (result != 0)
+            {
+                VideoCaptureSlave.el7ExO02IW.Error(
+                    "Unable to run filter graph after changing file name on the fly.");
+            }
+
+            return flag;
+        }
+
+        /// <summary>
+        /// Pauses graph
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Pause()
+        {
+            // Exceptions from the graph are swallowed, so a failed pause leaves the state
+            // unchanged without notice.
+            try
+            {
+                if (this.xxRIwqoE5p != null)
+                {
+                    this.xxRIwqoE5p.Pause();
+                }
+            }
+            catch
+            {
+                // ignored
+            }
+        }
+
+        /// <summary>
+        /// Refreshes devices and codecs lists.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [Localizable(false)]
+        public void RefreshLists(bool devices, bool codecs, bool filters)
+        {
+            try
+            {
+                if (devices)
+                {
+                    // Name lists are cleared before re-enumeration; if enumeration throws, the
+                    // lists stay empty or partly filled because the exception is swallowed.
+                    this.anBYzGTlBD.Clear();
+                    this.yHkG6VcTUZ.Clear();
+                    this.UVBGTdrCnS.Clear();
+                    this.IyGYnOKukG.Clear();
+
+                    this.aUrWi0MW8P = DsDevice.GetDevicesOfCat(FilterCategory.AudioInputDevice, true);
+                    this.ESlGX9iWnO = DsDevice.GetDevicesOfCat(FilterCategory.VideoInputDevice, true);
+                    this.OrnIV9Z6RA = DsDevice.GetDevicesOfCat(FilterCategory.AudioRendererCategory, true);
+                    this.YqJGEcScCN = DsDevice.GetDevicesOfCat(FilterCategory.AMKSTVTuner, true);
+
+                    DsDevice[] audioInputs = this.aUrWi0MW8P;
+                    for (int i = 0; i < audioInputs.Length; i++)
+                    {
+                        DsDevice dsDevice = audioInputs[i];
+                        this.yHkG6VcTUZ.Add(dsDevice.Name);
+                    }
+
+                    DsDevice[] videoInputs = this.ESlGX9iWnO;
+                    for (int i = 0; i < videoInputs.Length; i++)
+                    {
+                        DsDevice dsDevice = videoInputs[i];
+                        // The component's own screen source device is excluded from the video
+                        // input names.
+                        if (dsDevice.Name != "VisioForge Screen Source")
+                        {
+                            this.anBYzGTlBD.Add(dsDevice.Name);
+                        }
+                    }
+
+                    DsDevice[] audioRenderers = this.OrnIV9Z6RA;
+                    for (int i = 0; i < audioRenderers.Length; i++)
+                    {
+                        DsDevice dsDevice = audioRenderers[i];
+                        this.UVBGTdrCnS.Add(dsDevice.Name);
+                    }
+
+                    DsDevice[] tuners = this.YqJGEcScCN;
+                    for (int i = 0; i < tuners.Length; i++)
+                    {
+                        DsDevice dsDevice = tuners[i];
+                        this.IyGYnOKukG.Add(dsDevice.Name);
+                    }
+                }
+
+                if (codecs)
+                {
+                    this.U6PGmhrHgl.Clear();
+                    this.MZSEascBcF.Clear();
+
+                    this.SFSWzsLNTC = DsDevice.GetDevicesOfCat(FilterCategory.AudioCompressorCategory, true);
+                    this.rtiGhVJRxl = DsDevice.GetDevicesOfCat(FilterCategory.VideoCompressorCategory, true);
+
+                    DsDevice[] audioCodecs = this.SFSWzsLNTC;
+                    for (int i = 0; i < audioCodecs.Length; i++)
+                    {
+                        DsDevice dsDevice = audioCodecs[i];
+                        // Codecs with placeholder names, or with "DMO" anywhere in the name
+                        // (case-sensitive), are hidden from the codec lists.
+                        if (dsDevice.Name.IndexOf("[no name]", StringComparison.Ordinal) == -1
+                            && dsDevice.Name.IndexOf("DMO", StringComparison.Ordinal) == -1)
+                        {
+                            this.U6PGmhrHgl.Add(dsDevice.Name);
+                        }
+                    }
+
+                    DsDevice[] videoCodecs = this.rtiGhVJRxl;
+                    for (int i = 0; i < videoCodecs.Length; i++)
+                    {
+                        DsDevice dsDevice = videoCodecs[i];
+                        if (dsDevice.Name.IndexOf("[no name]", StringComparison.Ordinal) == -1
+                            && dsDevice.Name.IndexOf("DMO", StringComparison.Ordinal) == -1)
+                        {
+                            this.MZSEascBcF.Add(dsDevice.Name);
+                        }
+                    }
+                }
+
+                if (filters)
+                {
+                    this.EUqYZKNO5c.Clear();
+                    this.vKfIeS5yVu = DsDevice.GetDevicesOfCat(FilterCategory.LegacyAmFilterCategory, true);
+
+                    DsDevice[] array = this.vKfIeS5yVu;
+                    for (int i = 0; i < array.Length; i++)
+                    {
+                        DsDevice dsDevice = array[i];
+
+                        // Unlike the codec lists, DMO entries are kept in the filter list; only
+                        // placeholder names are dropped.
+                        if (dsDevice.Name.IndexOf("[no name]", StringComparison.Ordinal) == -1)
+                        {
+                            this.EUqYZKNO5c.Add(dsDevice.Name);
+                        }
+                    }
+                }
+            }
+            catch
+            {
+                // ignored
+            }
+        }
+
+        /// <summary>
+        /// Resumes graph.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Resume()
+        {
+            try
+            {
+                if (this.xxRIwqoE5p != null)
+                {
+                    // Run resumes from Paused; it also starts a stopped graph.
+                    this.xxRIwqoE5p.Run();
+                }
+            }
+            catch
+            {
+                // ignored
+            }
+        }
+    }
+}

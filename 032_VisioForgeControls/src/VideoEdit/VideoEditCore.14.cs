@@ -1,0 +1,231 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Runtime.InteropServices;
+
+using VisioForge.Controls.Skins2;
+using VisioForge.Controls.UI;
+using VisioForge.Controls.UI.Controls;
+using VisioForge.Controls.VideoEdit.Timeline;
+using VisioForge.Controls.VideoEdit.Timeline.Timeline;
+using VisioForge.Core;
+using VisioForge.Shared.DirectShowLib;
+using VisioForge.Shared.DirectShowLib.DES;
+using VisioForge.Shared.GdiPlus;
+using VisioForge.Shared.GdiPlus.Imaging;
+using VisioForge.Shared.GdiPlus.Text;
+using VisioForge.Shared.Helpers;
+using VisioForge.Shared.Newtonsoft.Json;
+using VisioForge.Shared.Serilog;
+using VisioForge.Shared.Serilog.Core;
+using VisioForge.Tools.Native;
+using VisioForge.Types;
+
+using Color = System.Drawing.Color;
+using Size = System.Drawing.Size;
+
+namespace VisioForge.Controls.VideoEdit
+{
+    public sealed partial class VideoEditCore : IDisposable, IVideoEditCore
+    {
+        #region Output pins get
+
+        /// <summary>
+        /// Get output pins from graph.
+        /// </summary>
+        private void GetGraphOutputPins()
+        {
+            int hr;
+
+            // Counts every audio group found below, including any beyond the four held pins, so it
+            // can exceed the number of audio pins kept.
+            F283eIbxsf = 0;
+
+            // Pins from an earlier call are released and cleared first, so a rebuilt graph never
+            // keeps stale pins.
+            if (Jap3bb1gns != null)
+            {
+                Marshal.ReleaseComObject(Jap3bb1gns);
+                Jap3bb1gns = null;
+            }
+
+            if (ldy3aGbYD3 != null)
+            {
+                Marshal.ReleaseComObject(ldy3aGbYD3);
+                ldy3aGbYD3 = null;
+            }
+
+            if (WFB3M9DWCC != null)
+            {
+                Marshal.ReleaseComObject(WFB3M9DWCC);
+                WFB3M9DWCC = null;
+            }
+
+            if (gTV3H7k2Ss != null)
+            {
+                Marshal.ReleaseComObject(gTV3H7k2Ss);
+                gTV3H7k2Ss = null;
+            }
+
+            if (WnA39mU4hf != null)
+            {
+                Marshal.ReleaseComObject(WnA39mU4hf);
+                WnA39mU4hf = null;
+            }
+
+            IAMTimelineObj sourceObject;
+
+            // get count of groups
+            hr = ((IAMTimeline)cJe348ZPdQ).GetGroupCount(out int groupCount);
+
+            // A failed count is only logged; the steps below still run with whatever count was
+            // returned.
+            if (hr != 0)
+            {
+                mVqdKCY8OM?.Error(Loc.Unable_to_get_group_count);
+            }
+
+            // In Convert mode, preview is switched off on every group before any output pin is
+            // requested.
+            if (Mode == VFVideoEditMode.Convert)
+            {
+                for (int i = groupCount - 1; i >= 0; i--)
+                {
+                    hr = ((IAMTimeline)cJe348ZPdQ).GetGroup(out sourceObject, i);
+                    DESError.ThrowExceptionForHR(hr);
+
+                    // The finally block releases each group even when SetPreviewMode throws.
+                    try
+                    {
+                        hr = ((IAMTimelineGroup)sourceObject).SetPreviewMode(false);
+                        DESError.ThrowExceptionForHR(hr);
+                    }
+                    finally
+                    {
+                        Marshal.ReleaseComObject(sourceObject);
+                    }
+                }
+            }
+
+            // A group whose pin request fails is logged and skipped, and the remaining groups are
+            // still processed.
+            for (int i2 = 0; i2 < groupCount; i2++)
+            {
+                IPin outputPin;
+
+                hr = NlM3PJNBPP.GetGroupOutputPin(i2, out outputPin);
+
+                if (hr != 0)
+                {
+                    if (hr == -2147483645)
+                    {
+                        mVqdKCY8OM?.Error("GetGroupOutputPin: Invalid argument.");
+                    }
+                    else if (hr == -2147467261)
+                    {
+                        mVqdKCY8OM?.Error("GetGroupOutputPin: Invalid pointer.");
+                    }
+                    else if (hr == -2147418113)
+                    {
+                        mVqdKCY8OM?.Error("GetGroupOutputPin: Unexpected error.");
+                    }
+                    else if (hr == -2147220479)
+                    {
+                        mVqdKCY8OM?.Error("GetGroupOutputPin: Operation failed because project was not rendered successfully.");
+                    }
+                    else if (hr == -2147220478)
+                    {
+                        mVqdKCY8OM?.Error("GetGroupOutputPin: Render engine failed to initialize.");
+                    }
+                    else if (hr == 1)
+                    {
+                        mVqdKCY8OM?.Error("GetGroupOutputPin: Group does not have an output pin.");
+                    }
+
+                    continue;
+                }
+
+                // This pin is used only to test the media type. The field is filled by a second
+                // request, and this reference is released at the end of the loop.
+                if (PinHelper.PinHaveThisType(outputPin, MediaType.Video, mVqdKCY8OM))
+                {
+                    // Only one video pin is held, so a later video group takes this field.
+                    hr = NlM3PJNBPP.GetGroupOutputPin(i2, out Jap3bb1gns);
+
+                    if (hr != 0)
+                    {
+                        mVqdKCY8OM?.Error(string.Empty);
+                    }
+                }
+                else if (PinHelper.PinHaveThisType(outputPin, MediaType.Audio, mVqdKCY8OM))
+                {
+                    F283eIbxsf++;
+
+                    // Audio slots fill in group order. From the fifth audio group on, groups are
+                    // counted but no pin is kept.
+                    if (ldy3aGbYD3 == null)
+                    {
+                        hr = NlM3PJNBPP.GetGroupOutputPin(i2, out ldy3aGbYD3);
+
+                        if (hr != 0)
+                        {
+                            mVqdKCY8OM?.Error(string.Empty);
+                        }
+                    }
+                    else if (WFB3M9DWCC == null)
+                    {
+                        hr = NlM3PJNBPP.GetGroupOutputPin(i2, out WFB3M9DWCC);
+
+                        if (hr != 0)
+                        {
+                            mVqdKCY8OM?.Error(Loc.Unable_to_get_audio_group_2_output_pin);
+                        }
+                    }
+                    else if (gTV3H7k2Ss == null)
+                    {
+                        hr = NlM3PJNBPP.GetGroupOutputPin(i2, out gTV3H7k2Ss);
+
+                        if (hr != 0)
+                        {
+                            mVqdKCY8OM?.Error(string.Empty);
+                        }
+                    }
+                    else if (WnA39mU4hf == null)
+                    {
+                        hr = NlM3PJNBPP.GetGroupOutputPin(i2, out WnA39mU4hf);
+
+                        if (hr != 0)
+                        {
+                            mVqdKCY8OM?.Error(string.Empty);
+                        }
+                    }
+                }
+
+                if (outputPin != null)
+                {
+                    Marshal.ReleaseComObject(outputPin);
+                }
+            }
+        }
+        #endregion
+
+        /// <summary>
+        /// Add DefaultTimeline.
+        /// </summary>
+        private void AddTimeline()
+        {
+            // Zero or negative rates fall back to 25 fps before the timeline is built with this
+            // rate.
+            if (Video_FrameRate <= 0)
+            {
+                Video_FrameRate = 25; // default
+            }
+
+            // An existing timeline is kept, so a later frame rate change does not reach it here.
+            if (cJe348ZPdQ == null)
+            {
+                cJe348ZPdQ = new DefaultTimeline(Video_FrameRate);
+            }
+        }
+    }
+}

@@ -1,0 +1,529 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+
+using VisioForge.Shared.MFP;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.VideoEdit
+{
+    /// <summary>
+    /// Represents a universal component for video editing using DirectShow.
+    /// </summary>
+    public sealed partial class VideoEditCore : IDisposable, IVideoEditCore
+    {
+        private void FEventWorker_OnProgress(object sender, EventArgs e)
+        {
+            try
+            {
+                if (L4xsrfpU7 != null)
+                {
+                    if (UI23v0wJSS == null)
+                    {
+                        return;
+                    }
+
+                    // No percentage is computed from the graph position for FFMPEG_EXE output.
+                    if (GetOutputFormat() == VFVideoEditOutputFormat.FFMPEG_EXE)
+                    {
+                        return;
+                    }
+
+                    int value = 0;
+                    // S2MKyQRtg4 is converted from milliseconds to 100-nanosecond units, the unit
+                    // GetCurrentPosition reports. For example, 120000 ms gives 1,200,000,000
+                    // units, and a position of 600,000,000 then yields 50 percent.
+                    long d = (long)(S2MKyQRtg4.TotalMilliseconds * 10000);
+                    UI23v0wJSS.GetCurrentPosition(out long pos);
+
+                    // When S2MKyQRtg4 is zero, S7eKZYCQSd is used as the duration instead. If both
+                    // are zero, value stays 0 and nothing is raised.
+                    if (d == 0)
+                    {
+                        d = (long)(S7eKZYCQSd.TotalMilliseconds * 10000);
+                    }
+
+                    if (d > 0)
+                    {
+                        value = (int)((double)pos / d * 100);
+                    }
+
+                    // In Convert mode the percentage only moves forward, so a position that
+                    // briefly reads lower is ignored. Other modes accept any new value, including
+                    // a drop.
+                    if (Mode != VFVideoEditMode.Convert || value > Ml9KeYT5c6)
+                    {
+                        Ml9KeYT5c6 = value;
+
+                        // The value is clamped because the position can run past the duration
+                        // used, which would give a result above 100.
+                        if (Ml9KeYT5c6 > 100)
+                        {
+                            Ml9KeYT5c6 = 100;
+                        }
+
+                        // A zero percentage is stored but never raised as an event.
+                        if (Ml9KeYT5c6 > 0)
+                        {
+                            L4xsrfpU7(this, new ProgressEventArgs(Ml9KeYT5c6));
+                        }
+                    }
+
+                    // This pumps the message queue so the UI stays responsive while the handler
+                    // runs.
+                    Application.DoEvents();
+                }
+            }
+            catch (Exception ex)
+            {
+                mVqdKCY8OM?.Error(ex.Message, ex);
+            }
+        }
+
+        /// <summary>
+        /// Process progress timer event.
+        /// </summary>
+        /// <param name="state">The state.</param>
+        private void ProgressTimerProc(object state)
+        {
+            // When us7rHKipL is set, the delegate runs directly on the timer thread instead of
+            // being marshalled to the control's thread.
+            if (us7rHKipL)
+            {
+                bGCKPdFTnT?.ProgressDelegateMethod();
+                return;
+            }
+
+            // BeginInvoke throws if the control has no window handle yet, so ticks that arrive
+            // before it is created, or after it is gone, are dropped.
+            if (bGCKPdFTnT.IsHandleCreated)
+            {
+                bGCKPdFTnT.BeginInvoke(new MethodInvoker(bGCKPdFTnT.ProgressDelegateMethod));
+            }
+        }
+
+        /// <summary>
+        /// Gets current video frame from renderer.
+        /// </summary>
+        /// <param name="timestamp">The frame timestamp.</param>
+        /// <returns>Video frame.</returns>
+        public Bitmap Frame_GetCurrentFromRenderer(out TimeSpan timestamp)
+        {
+            // The timestamp stays zero whenever null is returned, whether there is no renderer or
+            // an exception occurs.
+            timestamp = TimeSpan.Zero;
+
+            try
+            {
+                if (dsMainScreen == null)
+                {
+                    return null;
+                }
+
+                return dsMainScreen.GetFrame(out timestamp);
+            }
+            catch (Exception ex)
+            {
+                mVqdKCY8OM?.Error(ex, ex.Message);
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Gets the current video frame.
+        /// </summary>
+        /// <returns>Video frame.</returns>
+        public Bitmap Frame_GetCurrent()
+        {
+            Bitmap frame;
+
+            try
+            {
+                // A zero width or height means no sample has been grabbed, so there is nothing to
+                // convert.
+                if ((GYaFHN9oL == 0) || (ui5ttCWCJ == 0))
+                {
+                    mVqdKCY8OM?.Error("Unable to get video frame. Width/height is zero. Be sure that sample grabbing enabled.");
+
+                    return null;
+                }
+
+                // NJx4qIOe6 is a cached bitmap that is reused across calls. It is only recreated
+                // when the frame size changes.
+                if ((NJx4qIOe6 == null) || (NJx4qIOe6.Width != GYaFHN9oL) || (NJx4qIOe6.Height != ui5ttCWCJ))
+                {
+                    if (NJx4qIOe6 != null)
+                    {
+                        NJx4qIOe6.Dispose();
+                        NJx4qIOe6 = null;
+                    }
+
+                    NJx4qIOe6 = new Bitmap(GYaFHN9oL, ui5ttCWCJ, xX8bpI7KJ);
+                }
+
+                // This second check also catches a change of pixel format at the same size.
+                if ((NJx4qIOe6.Width != GYaFHN9oL) || (NJx4qIOe6.Height != ui5ttCWCJ) || (NJx4qIOe6.PixelFormat != xX8bpI7KJ))
+                {
+                    if (NJx4qIOe6 != null)
+                    {
+                        NJx4qIOe6.Dispose();
+                        NJx4qIOe6 = null;
+                    }
+
+                    NJx4qIOe6 = new Bitmap(GYaFHN9oL, ui5ttCWCJ, xX8bpI7KJ);
+                }
+
+                ImageHelper.ByteArrayToBitmap(TP0oe2Dnf, GYaFHN9oL, ui5ttCWCJ, xX8bpI7KJ, ref NJx4qIOe6, false);
+
+                // The caller receives the cached bitmap itself, not a copy. The next call
+                // overwrites its pixels and may dispose it, so callers must not dispose it or keep
+                // it.
+                frame = NJx4qIOe6;
+            }
+            catch (Exception ex)
+            {
+                mVqdKCY8OM?.Error(ex.Message, ex);
+
+                return null;
+            }
+
+            return frame;
+        }
+
+        /// <summary>
+        /// Copy current frame to clipboard.
+        /// </summary>
+        public void Frame_CopyToClipboard()
+        {
+            try
+            {
+                if ((GYaFHN9oL == 0) || (ui5ttCWCJ == 0))
+                {
+                    mVqdKCY8OM?.Error("Unable to get video frame. Width/height is zero. Be sure that sample grabbing enabled.");
+                    return;
+                }
+
+                if ((NJx4qIOe6 == null) || (NJx4qIOe6.Width != GYaFHN9oL) || (NJx4qIOe6.Height != ui5ttCWCJ))
+                {
+                    if (NJx4qIOe6 != null)
+                    {
+                        NJx4qIOe6.Dispose();
+                        NJx4qIOe6 = null;
+                    }
+
+                    NJx4qIOe6 = new Bitmap(GYaFHN9oL, ui5ttCWCJ, xX8bpI7KJ);
+                }
+
+                if ((NJx4qIOe6.Width != GYaFHN9oL) || (NJx4qIOe6.Height != ui5ttCWCJ) || (NJx4qIOe6.PixelFormat != xX8bpI7KJ))
+                {
+                    if (NJx4qIOe6 != null)
+                    {
+                        NJx4qIOe6.Dispose();
+                        NJx4qIOe6 = null;
+                    }
+
+                    NJx4qIOe6 = new Bitmap(GYaFHN9oL, ui5ttCWCJ, xX8bpI7KJ);
+
+                }
+
+                ImageHelper.ByteArrayToBitmap(TP0oe2Dnf, GYaFHN9oL, ui5ttCWCJ, xX8bpI7KJ, ref NJx4qIOe6, false);
+
+                // Clipboard access needs an STA thread. On any other thread it throws, and the
+                // exception is caught and logged below.
+                Clipboard.SetImage(NJx4qIOe6);
+            }
+            catch (Exception ex)
+            {
+                mVqdKCY8OM?.Error(ex.Message, ex);
+            }
+        }
+
+        /// <summary>
+        /// Gets the current frame as a buffer.
+        /// </summary>
+        /// <param name="width">The image width.</param>
+        /// <param name="height">The image height.</param>
+        /// <returns>Frame buffer as a byte array.</returns>
+        public byte[] Frame_GetCurrentAsBuffer(out int width, out int height)
+        {
+            width = GYaFHN9oL;
+            height = ui5ttCWCJ;
+
+            try
+            {
+                // This returns the internal frame array itself. Its contents and size can change
+                // with the next frame, so width and height only match it at the moment of the
+                // call.
+                return TP0oe2Dnf;
+            }
+            catch (Exception ex)
+            {
+                mVqdKCY8OM?.Error(ex.Message, ex);
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Saves the current video frame as a bitmap image.
+        /// </summary>
+        /// <param name="filename">Bitmap filename (in UTF-8).</param>
+        /// <param name="format">Image format.</param>
+        /// <param name="quality">JPEG quality (used for JPEG only).</param>
+        /// <param name="customWidth">Custom frame width. Specify 0 to use original video size.</param>
+        /// <param name="customHeight">Custom frame height. Specify 0 to use original video size.</param>
+        /// <returns>True if successful; otherwise, False.</returns>
+        [Localizable(false)]
+        public async Task<bool> Frame_SaveAsync(string filename, VFImageFormat format, int quality, int customWidth, int customHeight)
+        {
+            // The save runs on a thread-pool thread and reads the same frame fields as the
+            // synchronous overload.
+            return await Task.Run(() => Frame_Save(filename, format, quality, customWidth, customHeight));
+        }
+
+        /// <summary>
+        /// Saves the current video frame as a bitmap image.
+        /// </summary>
+        /// <param name="filename">Bitmap filename (in UTF-8).</param>
+        /// <param name="format">Image format.</param>
+        /// <param name="quality">JPEG quality (used for JPEG only).</param>
+        /// <param name="customWidth">Custom frame width. Specify 0 to use original video size.</param>
+        /// <param name="customHeight">Custom frame height. Specify 0 to use original video size.</param>
+        /// <returns>True if successful; otherwise, False.</returns>
+        [Localizable(false)]
+        public bool Frame_Save(string filename, VFImageFormat format, int quality, int customWidth, int customHeight)
+        {
+            Bitmap srcBitmap = null;
+            Bitmap backgroundBitmap = null;
+
+            try
+            {
+                if ((GYaFHN9oL == 0) || (ui5ttCWCJ == 0))
+                {
+                    mVqdKCY8OM?.Error("Unable to get video frame. Width/height is zero. Be sure that sample grabbing enabled.");
+
+                    return false;
+                }
+
+                if ((TP0oe2Dnf == null))
+                {
+                    return false;
+                }
+
+                if (string.IsNullOrEmpty(filename))
+                {
+                    return false;
+                }
+
+                // The C# literal "\\\\" is two backslashes, so every doubled backslash in the path
+                // is collapsed into one.
+                filename = filename.Replace("\\\\", "\\");
+
+                // Any existing file is removed first. If a later step fails, the old file is gone
+                // and no new one exists.
+                if (File.Exists(filename))
+                {
+                    File.Delete(filename);
+                }
+
+                // This checks that the path is writable by creating a small text file and deleting
+                // it again. Only this step logs Unable_to_create_output_file.
+                try
+                {
+                    FileInfo fileInfo = new FileInfo(filename);
+                    StreamWriter newTask = fileInfo.CreateText();
+                    newTask.WriteLine("sample text");
+                    newTask.Close();
+
+                    if (File.Exists(filename))
+                    {
+                        File.Delete(filename);
+                    }
+                }
+                catch
+                {
+                    mVqdKCY8OM?.Error(Messages.Unable_to_create_output_file);
+
+                    return false;
+                }
+
+                // srcBitmap is a fresh bitmap owned by this call. It does not touch the cached
+                // NJx4qIOe6.
+                srcBitmap = new Bitmap(GYaFHN9oL, ui5ttCWCJ, xX8bpI7KJ);
+                ImageHelper.ByteArrayToBitmap(TP0oe2Dnf, GYaFHN9oL, ui5ttCWCJ, xX8bpI7KJ, ref srcBitmap, false); // current frame
+                // tempBitmap only points at srcBitmap or backgroundBitmap and is never disposed
+                // itself. The finally block disposes both of those.
+                Bitmap tempBitmap = srcBitmap; // tmp image, which will be saved
+
+                ImageFormat format1;
+
+                switch (format)
+                {
+                    case VFImageFormat.BMP:
+                        format1 = ImageFormat.Bmp;
+
+                        break;
+                    case VFImageFormat.JPEG:
+                        format1 = ImageFormat.Jpeg;
+
+                        break;
+                    case VFImageFormat.PNG:
+                        format1 = ImageFormat.Png;
+
+                        break;
+                    case VFImageFormat.GIF:
+                        format1 = ImageFormat.Gif;
+
+                        break;
+                    case VFImageFormat.TIFF:
+                        format1 = ImageFormat.Tiff;
+
+                        break;
+                    // Values that are not listed fall back to BMP. For JPEG, format1 is ignored
+                    // because that path uses the codec instead.
+                    default:
+                        format1 = ImageFormat.Bmp;
+
+                        break;
+                }
+
+                // Scaling happens only when both custom dimensions are above zero. If either is
+                // zero or negative, the frame is saved at its original size.
+                if (customWidth > 0)
+                {
+                    if (customHeight > 0)
+                    {
+                        // The scaled bitmap uses the default pixel format, not xX8bpI7KJ, and the
+                        // image is stretched without keeping the aspect ratio.
+                        backgroundBitmap = new Bitmap(customWidth, customHeight);
+                        using (var gr = Graphics.FromImage(backgroundBitmap))
+                        {
+                            gr.DrawImage(tempBitmap, 0, 0, customWidth, customHeight);
+                        }
+
+                        tempBitmap = backgroundBitmap;
+                    }
+                }
+
+                if (format == VFImageFormat.JPEG)
+                {
+                    ImageCodecInfo jpegCodec = ImageHelper.GetImageCodec("image/jpeg");
+
+                    EncoderParameters encoderParameters;
+                    encoderParameters = new EncoderParameters(1);
+
+                    using (encoderParameters)
+                    {
+                        System.Drawing.Imaging.Encoder encoder = System.Drawing.Imaging.Encoder.Quality;
+
+                        // Any quality of zero or below becomes 85. Positive values are passed to
+                        // the encoder unchanged.
+                        if (quality > 0)
+                        {
+                            EncoderParameter encoderParameter = new EncoderParameter(encoder, (long)quality);
+
+                            encoderParameters.Param[0] = encoderParameter;
+                        }
+                        else
+                        {
+                            quality = 85;
+                            EncoderParameter encoderParameter = new EncoderParameter(encoder, (long)quality);
+                            encoderParameters.Param[0] = encoderParameter;
+                        }
+
+                        tempBitmap.Save(filename, jpegCodec, encoderParameters);
+                    }
+                }
+                else
+                {
+                    tempBitmap.Save(filename, format1);
+                }
+            }
+            catch (Exception exc)
+            {
+                mVqdKCY8OM?.Error(exc.Message, exc);
+
+                return false;
+            }
+            finally
+            {
+                srcBitmap?.Dispose();
+                backgroundBitmap?.Dispose();
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Update motion detection settings.
+        /// </summary>
+        public void MotionDetection_Update()
+        {
+            // If the detector does not exist, the method returns silently, even when the settings
+            // are null.
+            if (Gig3iXW7HQ == null)
+            {
+                return;
+            }
+
+            if (Motion_Detection == null)
+            {
+                mVqdKCY8OM?.Error("Motion_Detection is null, please set settings.");
+
+                return;
+            }
+
+            Gig3iXW7HQ.CHLColor = Motion_Detection.Highlight_Color;
+            Gig3iXW7HQ.CHLEnabled = Motion_Detection.Highlight_Enabled;
+            Gig3iXW7HQ.CHLThreshold = Motion_Detection.Highlight_Threshold;
+            Gig3iXW7HQ.CompareBlue = Motion_Detection.Compare_Blue;
+            Gig3iXW7HQ.CompareGreen = Motion_Detection.Compare_Green;
+            Gig3iXW7HQ.CompareGreyscale = Motion_Detection.Compare_Greyscale;
+            Gig3iXW7HQ.CompareRed = Motion_Detection.Compare_Red;
+            Gig3iXW7HQ.DropFrames = Motion_Detection.DropFrames_Enabled;
+            Gig3iXW7HQ.DropFramesThreshold = Motion_Detection.DropFrames_Threshold;
+            Gig3iXW7HQ.FrameInterval = Motion_Detection.FrameInterval;
+            Gig3iXW7HQ.MatrixWidth = Motion_Detection.Matrix_Width;
+            Gig3iXW7HQ.MatrixHeight = Motion_Detection.Matrix_Height;
+        }
+
+        /// <summary>
+        /// Update object detection settings.
+        /// </summary>
+        public void Object_Detection_Update()
+        {
+            // Here the settings are checked before the detector, so an error is logged even when
+            // no detector exists.
+            if (Motion_DetectionEx == null)
+            {
+                mVqdKCY8OM?.Error("Unable to update object detection settings.");
+
+                return;
+            }
+
+            if (B1yPjErhu == null)
+            {
+                return;
+            }
+
+            B1yPjErhu.DetectorType = Motion_DetectionEx.DetectorType;
+            B1yPjErhu.DifferenceThreshold = Motion_DetectionEx.DifferenceThreshold;
+            B1yPjErhu.MinObjectsHeight = Motion_DetectionEx.MinObjectsHeight;
+            B1yPjErhu.MinObjectsWidth = Motion_DetectionEx.MinObjectsWidth;
+            B1yPjErhu.ProcessorType = Motion_DetectionEx.ProcessorType;
+            B1yPjErhu.SuppressNoise = Motion_DetectionEx.SuppressNoise;
+            B1yPjErhu.HighlightColor = Motion_DetectionEx.HighlightColor;
+            B1yPjErhu.HighlightMotionRegions = Motion_DetectionEx.HighlightMotionRegions;
+            B1yPjErhu.HighlightMotionGrid = Motion_DetectionEx.HighlightMotionGrid;
+            B1yPjErhu.KeepObjectsEdges = Motion_DetectionEx.KeepObjectsEdges;
+            B1yPjErhu.MotionAmountToHighlight = Motion_DetectionEx.MotionAmountToHighlight;
+            B1yPjErhu.GridHeight = Motion_DetectionEx.GridHeight;
+            B1yPjErhu.GridWidth = Motion_DetectionEx.GridWidth;
+        }
+    }
+}

@@ -1,0 +1,456 @@
+using System;
+using System.Globalization;
+using System.Runtime.InteropServices;
+using System.Threading.Tasks;
+
+using VisioForge.MediaFramework.Classes;
+using VisioForge.Shared;
+using VisioForge.Shared.Classes;
+using VisioForge.Types;
+using VisioForge.Types.OutputFormat;
+
+namespace VisioForge.Controls.VideoEdit
+{
+    public sealed partial class VideoEditCore : IDisposable, IVideoEditCore
+    {
+        public static FiltersAvailableInfo MP4_v11_GetFiltersAvailable()
+        {
+            MFTEncoders encoders;
+            return MFTFilterEnum.GetFiltersAvailable(out encoders);
+        }
+
+        private void AddNetworkStreamingFFMPEG()
+        {
+            // The cast throws InvalidCastException if Network_Streaming_Output holds any other
+            // output type.
+            var settings = (VFFFMPEGEXEOutput)Network_Streaming_Output;
+
+            Hm0K3qDv39 = new DSFFMPEGEXEOutput(mVqdKCY8OM)
+            {
+                DebugMode = this.Debug_Mode,
+                CustomAdditionalVideoArgs = settings.Custom_AdditionalVideoArgs,
+                CustomAdditionalFileArgs =  settings.Custom_AdditionalAudioArgs,
+                CustomAdditionalCommonArgs = settings.CustomAdditionalCommonArgs,
+                CustomAllFFMPEGArgs = settings.CustomAllFFMPEGArgs,
+                Custom_InputString = settings.Custom_InputString,
+                VideoAvailable = true,
+                AudioAvailable = Network_Streaming_Audio_Enabled,
+                VideoInWidth = VideoWidth,
+                VideoInHeight = VideoHeight,
+                VideoInFrameRate = Video_FrameRate,
+                Settings = settings
+            };
+
+            // OutputFiles and OutputMuxers are added in the same order, so each URL lines up with
+            // its muxer.
+            Hm0K3qDv39.OutputFiles.Add(Network_Streaming_URL);
+            Hm0K3qDv39.OutputMuxers.Add(settings.Muxer);
+            Hm0K3qDv39.OnFFMPEGInfo += RnPT41g0h;
+
+            // If Init fails, the method returns silently and nothing is connected.
+            if (!Hm0K3qDv39.Init(YZW3gJZeFH))
+            {
+                return;
+            }
+
+            // Only on a zero result is the held video pin reference released and replaced by
+            // output pin 2 of AR2360JDn4, so the next chain gets a pin that is not already in use.
+            if (Hm0K3qDv39.ConnectVideoIn(YZW3gJZeFH, Jap3bb1gns) == 0)
+            {
+                if (Jap3bb1gns != null)
+                {
+                    Marshal.ReleaseComObject(Jap3bb1gns);
+                    Jap3bb1gns = null;
+                }
+
+                this.AR2360JDn4.GetOutPin(2, out Jap3bb1gns);
+            }
+
+            if (Network_Streaming_Audio_Enabled)
+            {
+                // The audio reference is released after this call without checking its result.
+                Hm0K3qDv39.ConnectAudioIn(YZW3gJZeFH, ldy3aGbYD3);
+
+                if (ldy3aGbYD3 != null)
+                {
+                    Marshal.ReleaseComObject(ldy3aGbYD3);
+                    ldy3aGbYD3 = null;
+                }
+            }
+
+            Hm0K3qDv39.Build(YZW3gJZeFH);
+        }
+
+        private void AddNetworkStreamingCUDA()
+        {
+            var output = (VFMP4CUDAOutput)this.Output_Format;
+
+            // AudioEnabled is decided here from whether an audio pin is present before any
+            // connection is tried.
+            this.L9a3CfJH7I = new DSMP4CUDAEncoder(mVqdKCY8OM)
+            {
+                Filename = this.Output_Filename,
+                AudioEnabled = ldy3aGbYD3 != null,
+
+                Video_Bitrate = output.Video_H264_Bitrate,
+                Video_BitrateAuto = output.Video_H264_Bitrate_Auto,
+                Video_Deblocking = output.Video_H264_Deblocking,
+                Video_GOP = output.Video_H264_GOP,
+                Video_IDR_Period = output.Video_H264_IDR_Period,
+                Video_Level = output.Video_H264_Level,
+                Video_MBEncoding = output.Video_H264_MBEncoding,
+                Video_P_Period = output.Video_H264_P_Period,
+                Video_Profile = output.Video_H264_Profile,
+                Video_RateControl = output.Video_H264_RateControl,
+
+                Audio_AAC_Bitrate = output.Audio_AAC_Bitrate,
+                Audio_AAC_JointStereo = output.Audio_AAC_JointStereo,
+                Audio_AAC_Output = output.Audio_AAC_Output,
+                Audio_AAC_Version = output.Audio_AAC_Version,
+
+                NetworkStreaming_Enabled = true,
+                NetworkStreaming_URL = this.Network_Streaming_URL,
+                NetworkStreaming_Format = this.Network_Streaming_Format
+            };
+
+            if (L9a3CfJH7I.Init(YZW3gJZeFH))
+            {
+                L9a3CfJH7I.InitIntf();
+                L9a3CfJH7I.Apply();
+
+                // Connection failures below are only logged through mVqdKCY8OM; the method never
+                // throws for them.
+                var res = L9a3CfJH7I.ConnectVideoIn(YZW3gJZeFH, EOJ3GXgkSh, Jap3bb1gns);
+                if (res != 0)
+                {
+                    this.mVqdKCY8OM?.Error("Unable to connect network streamer CUDA output: video.");
+                }
+                else
+                {
+                    if (Jap3bb1gns != null)
+                    {
+                        Marshal.ReleaseComObject(Jap3bb1gns);
+                        Jap3bb1gns = null;
+                    }
+
+                    this.AR2360JDn4.GetOutPin(2, out Jap3bb1gns);
+                }
+            }
+
+            if (ldy3aGbYD3 != null)
+            {
+                if (L9a3CfJH7I.ConnectAudioIn(YZW3gJZeFH, ldy3aGbYD3) != 0)
+                {
+                    this.mVqdKCY8OM?.Error("Unable to connect network streamer CUDA output: audio.");
+                }
+            }
+
+            if (!L9a3CfJH7I.Build(YZW3gJZeFH, EOJ3GXgkSh))
+            {
+                this.mVqdKCY8OM?.Error("Unable to build network streamer CUDA graph.");
+            }
+        }
+
+        private void AddNetworkStreamingNDI()
+        {
+            var output = (VFNDIOutput)Network_Streaming_Output;
+            Pci3wEZUhc = new DSNDISender(this.mVqdKCY8OM, output.Name);
+
+            if (!Pci3wEZUhc.Init(YZW3gJZeFH))
+            {
+                return;
+            }
+
+            // Video must be connected in two steps, start then finish. The pin is replaced by
+            // output pin 2 without checking the connection result.
+            Pci3wEZUhc.ConnectVideoInStart(this.YZW3gJZeFH, this.Jap3bb1gns);
+            Pci3wEZUhc.ConnectVideoInFinish(this.YZW3gJZeFH);
+
+            if (Jap3bb1gns != null)
+            {
+                Marshal.ReleaseComObject(Jap3bb1gns);
+                this.Jap3bb1gns = null;
+            }
+
+            this.AR2360JDn4.GetOutPin(2, out Jap3bb1gns);
+
+            // With audio disabled, ldy3aGbYD3 is left untouched for later chains.
+            if (!Network_Streaming_Audio_Enabled)
+            {
+                return;
+            }
+
+            Pci3wEZUhc.ConnectAudioInStart(this.YZW3gJZeFH, this.ldy3aGbYD3);
+            Pci3wEZUhc.ConnectAudioInFinish(this.YZW3gJZeFH);
+
+            if (ldy3aGbYD3 != null)
+            {
+                Marshal.ReleaseComObject(ldy3aGbYD3);
+                ldy3aGbYD3 = null;
+            }
+        }
+
+        private void AddNetworkStreamingSW()
+        {
+            var output = (VFMP4Output)this.Output_Format;
+
+            // VideoEnabled and both audio flags follow whether the pins are null at this point, so
+            // they must be set before Init consumes the pins.
+            this.YYS3LbpDUx = new DSMP4Encoder(false, mVqdKCY8OM)
+            {
+                Filename = this.Output_Filename,
+                AudioEnabled = ldy3aGbYD3 != null,
+
+                VideoEnabled = Jap3bb1gns != null,
+                H264 = output.Video,
+                Video_Resize = output.Video_Resize,
+                Video_Crop = output.Video_Crop,
+
+                AudioEnabled_DSAudio = ldy3aGbYD3 != null,
+                AAC = (VFM4AOutput)(output.Audio),
+                Audio_UseKeyframes = output.Audio_Use_keyframes,
+
+                NetworkStreaming_Enabled = true,
+                NetworkStreaming_URL = this.Network_Streaming_URL,
+                NetworkStreaming_Format = this.Network_Streaming_Format
+            };
+
+            // Init receives both pins. Only on success is the video pin swapped for output pin 2
+            // and the audio reference released.
+            if (YYS3LbpDUx.Init(this.YZW3gJZeFH, Jap3bb1gns, ldy3aGbYD3))
+            {
+                if (Jap3bb1gns != null)
+                {
+                    Marshal.ReleaseComObject(Jap3bb1gns);
+                    this.Jap3bb1gns = null;
+                }
+
+                this.AR2360JDn4.GetOutPin(2, out Jap3bb1gns);
+
+                if (ldy3aGbYD3 != null)
+                {
+                    Marshal.ReleaseComObject(ldy3aGbYD3);
+                    ldy3aGbYD3 = null;
+                }
+            }
+        }
+
+        private void AddAVIOutputAudio()
+        {
+            // Every non-null audio source is connected. Only WFB3M9DWCC uses input 1; the others
+            // all use input 0.
+            if (ldy3aGbYD3 != null)
+                tSp3hvqSMq.ConnectAudioInX(YZW3gJZeFH, 0, ldy3aGbYD3);
+
+            if (WFB3M9DWCC != null)
+                tSp3hvqSMq.ConnectAudioInX(YZW3gJZeFH, 1, WFB3M9DWCC);
+
+            if (gTV3H7k2Ss != null)
+                tSp3hvqSMq.ConnectAudioInX(YZW3gJZeFH, 0, gTV3H7k2Ss);
+
+            if (WnA39mU4hf != null)
+                tSp3hvqSMq.ConnectAudioInX(YZW3gJZeFH, 0, WnA39mU4hf);
+
+            // Build runs after all audio inputs are connected.
+            tSp3hvqSMq.Build(YZW3gJZeFH);
+        }
+
+        /// <summary>
+        /// Turns two hex digits into one byte, for example "0A1F" gives {0x0A, 0x1F}. An empty
+        /// string gives an empty array.
+        /// </summary>
+        public static byte[] ConvertHexStringToByteArray(string hexString)
+        {
+            if (hexString == null)
+            {
+                throw new Exception("Hex string is null");
+            }
+
+            // An odd length would leave half a byte, so it is rejected before any parsing.
+            if (hexString.Length % 2 != 0)
+            {
+                throw new ArgumentException(String.Format(CultureInfo.InvariantCulture, "The binary key cannot have an odd number of digits: {0}", hexString));
+            }
+
+            byte[] HexAsBytes = new byte[hexString.Length / 2];
+            for (int index = 0; index < HexAsBytes.Length; index++)
+            {
+                string byteValue = hexString.Substring(index * 2, 2);
+                // Non-hex characters throw FormatException. HexNumber also accepts surrounding
+                // white space, so a chunk like " F" parses as 0x0F, but an "0x" prefix is not
+                // accepted.
+                HexAsBytes[index] = byte.Parse(byteValue, NumberStyles.HexNumber, CultureInfo.InvariantCulture);
+            }
+
+            return HexAsBytes;
+        }
+
+        public void Audio_Enhancer_OutputGainsIntl(int streamIndex, VFAudioEnhancerGains gains)
+        {
+            // An index outside 0–7 stores the gains in all eight slots.
+            if (streamIndex < 0 || streamIndex > 7)
+            {
+                for (int i = 0; i < 8; i++)
+                {
+                    TPUKbr3DEE[i] = gains;
+                }
+            }
+            else
+            {
+                TPUKbr3DEE[streamIndex] = gains;
+            }
+
+            // Only indexes 0–3 map to one object each. Any other index, including 4–7, pushes the
+            // gains to all four non-null objects.
+            if (streamIndex == 0)
+            {
+                if (JAh3VUrtNJ != null)
+                {
+                    JAh3VUrtNJ.OutputGains = gains;
+                }
+            }
+            else if (streamIndex == 1)
+            {
+                if (HL13Z0rMRI != null)
+                {
+                    HL13Z0rMRI.OutputGains = gains;
+                }
+            }
+            else if (streamIndex == 2)
+            {
+                if (yD23yV9OfN != null)
+                {
+                    yD23yV9OfN.OutputGains = gains;
+                }
+            }
+            else if (streamIndex == 3)
+            {
+                if (jEQ3xuhZ5H != null)
+                {
+                    jEQ3xuhZ5H.OutputGains = gains;
+                }
+            }
+            else
+            {
+                if (JAh3VUrtNJ != null)
+                {
+                    JAh3VUrtNJ.OutputGains = gains;
+                }
+
+                if (HL13Z0rMRI != null)
+                {
+                    HL13Z0rMRI.OutputGains = gains;
+                }
+
+                if (yD23yV9OfN != null)
+                {
+                    yD23yV9OfN.OutputGains = gains;
+                }
+
+                if (jEQ3xuhZ5H != null)
+                {
+                    jEQ3xuhZ5H.OutputGains = gains;
+                }
+            }
+        }
+
+        public void Audio_Enhancer_Timeshift(int streamIndex, int timeshift)
+        {
+            // While us7rHKipL is set, the call is queued on the thread pool and returns before
+            // anything is applied. The queued call checks the flag again, so it keeps requeuing
+            // until the flag is false. The task is not awaited, so its exceptions are not observed
+            // here.
+            if(this.us7rHKipL)
+            {
+                var streamIndexL = streamIndex;
+                var timeshiftL = timeshift;
+                Task.Run(() => Audio_Enhancer_Timeshift(streamIndexL, timeshiftL));
+                return;
+            }
+
+            Audio_Enhancer_TimeshiftIntl(streamIndex, timeshift);
+        }
+
+        public void Audio_Enhancer_TimeshiftIntl(int streamIndex, int timeshift)
+        {
+            // The shift is clamped to −5000..5000. For example, 7000 becomes 5000 and −6000
+            // becomes −5000.
+            if (timeshift > 5000)
+            {
+                timeshift = 5000;
+
+            }
+
+            if (timeshift < -5000)
+            {
+                timeshift = -5000;
+            }
+
+            // An index outside 0–7 stores the shift in all eight slots.
+            if (streamIndex < 0 || streamIndex > 7)
+            {
+                for (int i = 0; i < 8; i++)
+                {
+                    GAAK8O5eCB[i] = timeshift;
+                }
+            }
+            else
+            {
+                GAAK8O5eCB[streamIndex] = timeshift;
+            }
+
+            // As with the gains, indexes 0–3 each target one object, and every other index updates
+            // all four non-null objects.
+            if (streamIndex == 0)
+            {
+                if (JAh3VUrtNJ != null)
+                {
+                    JAh3VUrtNJ.Timeshift = timeshift;
+                }
+            }
+            else if (streamIndex == 1)
+            {
+                if (HL13Z0rMRI != null)
+                {
+                    HL13Z0rMRI.Timeshift = timeshift;
+                }
+            }
+            else if (streamIndex == 2)
+            {
+                if (yD23yV9OfN != null)
+                {
+                    yD23yV9OfN.Timeshift = timeshift;
+                }
+            }
+            else if (streamIndex == 3)
+            {
+                if (jEQ3xuhZ5H != null)
+                {
+                    jEQ3xuhZ5H.Timeshift = timeshift;
+                }
+            }
+            else
+            {
+                if (JAh3VUrtNJ != null)
+                {
+                    JAh3VUrtNJ.Timeshift = timeshift;
+                }
+
+                if (HL13Z0rMRI != null)
+                {
+                    HL13Z0rMRI.Timeshift = timeshift;
+                }
+
+                if (yD23yV9OfN != null)
+                {
+                    yD23yV9OfN.Timeshift = timeshift;
+                }
+
+                if (jEQ3xuhZ5H != null)
+                {
+                    jEQ3xuhZ5H.Timeshift = timeshift;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,332 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.InteropServices;
+
+using VisioForge.MediaFramework.Classes;
+using VisioForge.Shared.Classes;
+using VisioForge.Shared.DirectShowLib;
+using VisioForge.Shared.Helpers;
+using VisioForge.Types;
+using VisioForge.Types.OutputFormat;
+
+namespace VisioForge.Controls.VideoEdit
+{
+    /// <summary>
+    /// Video edit/processing core members.
+    /// </summary>
+    public sealed partial class VideoEditCore : IDisposable, IVideoEditCore
+    {
+        #region AddOutput methods
+
+        /// <summary>
+        /// Builds the WMV/ASF writer from the VFWMVOutput settings. Output_Format must hold a
+        /// VFWMVOutput, or the cast throws InvalidCastException.
+        /// </summary>
+        private void AddWMVOutput_Video()
+        {
+            VFWMVOutput wmvSettings = (VFWMVOutput)this.Output_Format;
+
+            this.sch3E2KGYa = new DSWMVEncoder(this.mVqdKCY8OM)
+            {
+                Name = "WM Writer",
+                Filename = this.Output_Filename,
+                Custom_Audio_Codec = wmvSettings.Custom_Audio_Codec,
+                Custom_Audio_Format = wmvSettings.Custom_Audio_Format,
+                Custom_Audio_Mode = wmvSettings.Custom_Audio_Mode,
+                Custom_Audio_PeakBitrate = wmvSettings.Custom_Audio_PeakBitrate,
+                Custom_Audio_PeakBufferSize = wmvSettings.Custom_Audio_PeakBufferSize,
+                Custom_Audio_LanguageID = wmvSettings.Custom_Audio_LanguageID,
+                Custom_Audio_Quality = wmvSettings.Custom_Audio_Quality,
+                Custom_Profile_Description = wmvSettings.Custom_Profile_Description,
+                Custom_Profile_Language = wmvSettings.Custom_Profile_Language,
+                Custom_Profile_Name = wmvSettings.Custom_Profile_Name,
+                Custom_Video_Buffer_Size = wmvSettings.Custom_Video_Buffer_Size,
+                Custom_Video_Buffer_UseDefault = wmvSettings.Custom_Video_Buffer_UseDefault,
+                Custom_Video_Codec = wmvSettings.Custom_Video_Codec,
+                Custom_Video_Bitrate = wmvSettings.Custom_Video_Bitrate,
+                Custom_Video_FrameRate = wmvSettings.Custom_Video_FrameRate,
+                Custom_Video_Height = wmvSettings.Custom_Video_Height,
+                Custom_Video_KeyFrameInterval = wmvSettings.Custom_Video_KeyFrameInterval,
+                Custom_Video_Mode = wmvSettings.Custom_Video_Mode,
+                Custom_Video_PeakBitRate = wmvSettings.Custom_Video_PeakBitRate,
+                Custom_Video_PeakBufferSizeSeconds = wmvSettings.Custom_Video_PeakBufferSizeSeconds,
+                Custom_Video_Quality = wmvSettings.Custom_Video_Quality,
+                Custom_Video_StreamPresent = wmvSettings.Custom_Video_StreamPresent,
+                Custom_Video_SizeSameAsInput = wmvSettings.Custom_Video_SizeSameAsInput,
+                Custom_Video_Smoothness = wmvSettings.Custom_Video_Smoothness,
+                Custom_Video_TVSystem = wmvSettings.Custom_Video_TVSystem,
+                Custom_Video_Width = wmvSettings.Custom_Video_Width,
+                External_Profile_File_Name = wmvSettings.External_Profile_FileName,
+                External_Profile_Text = wmvSettings.External_Profile_Text,
+                Mode = wmvSettings.Mode,
+                V8_Profile_Name = wmvSettings.V8ProfileName,
+                WMVProfile = this.hngK17gJ76,
+                InternalProfilesData = this.KOQKrJjsja,
+                InternalProfilesNames = this.N6oKRPc4OB,
+                V8Profiles = this.idWKcmWWL3,
+                AudioPresent = this.ldy3aGbYD3 != null && this.xqRKuik3yu,
+                VideoPresent = this.Jap3bb1gns != null,
+                InputVideoWidth = this.VideoWidth,
+                InputVideoHeight = this.VideoHeight
+            };
+
+            if (!this.sch3E2KGYa.AddToGraph(this.YZW3gJZeFH))
+            {
+                this.mVqdKCY8OM?.Error("Unable to connect WMV/ASF encoding filter");
+                return;
+            }
+
+            // Parameters are applied before InitIntf here. The Decklink path applies them after
+            // InitIntf.
+            this.sch3E2KGYa.ApplyParameters();
+
+            if (!this.sch3E2KGYa.InitIntf())
+            {
+                return;
+            }
+
+            int hr = this.sch3E2KGYa.ConnectIn(this.YZW3gJZeFH, this.Jap3bb1gns);
+            if (hr != 0)
+            {
+                this.mVqdKCY8OM?.Error("Unable to connect WMV/ASF encoding filter");
+                return;
+            }
+
+            // Once the encoder has taken the pin, the field is released and nulled so no later
+            // step connects to it again. On any failure above, the method returns early and the
+            // field is kept.
+            if (this.Jap3bb1gns != null)
+            {
+                Marshal.ReleaseComObject(this.Jap3bb1gns);
+                this.Jap3bb1gns = null;
+            }
+        }
+
+        /// <summary>
+        /// Fills the same pin fields the encoders use, so later stages attach after this renderer
+        /// rather than to the pins it consumed.
+        /// </summary>
+        [Localizable(false)]
+        private void AddDecklinkRenderer()
+        {
+            if (this.Decklink_Output == null)
+            {
+                this.mVqdKCY8OM?.Error("Decklink_Output is null, please set output settings.");
+                return;
+            }
+
+            this.KJIKd1oe31 = new DSDecklinkRenderer(this.mVqdKCY8OM)
+            {
+                Name = "Decklink Video Renderer",
+                AudioEnabled = this.ldy3aGbYD3 != null,
+                UseDV = this.Decklink_Output.DVEncoding,
+                AnalogOutput = this.Decklink_Output.AnalogOutput,
+                AnalogOutputSMPTE = this.Decklink_Output.AnalogOutputSMPTE,
+                AnalogOutputIREUSA = this.Decklink_Output.AnalogOutputIREUSA,
+                BlackToDeckInCapture = this.Decklink_Output.BlackToDeckInCapture,
+                DualLinkOutputMode = this.Decklink_Output.DualLinkOutputMode,
+                HDTVPulldownOnOutput = this.Decklink_Output.HDTVPulldownOnOutput,
+                VideoOutputDownConversionMode = this.Decklink_Output.VideoOutputDownConversionMode,
+                VideoOutputDownConversionModeAnalogUsed = this.Decklink_Output.VideoOutputDownConversionModeAnalogUsed,
+                SingleFieldOutputForSynchronousFrames = this.Decklink_Output.SingleFieldOutputForSynchronousFrames
+            };
+
+            if (!this.KJIKd1oe31.AddToGraph(this.YZW3gJZeFH))
+            {
+                return;
+            }
+
+            if (!this.KJIKd1oe31.InitIntf())
+            {
+                return;
+            }
+
+            this.KJIKd1oe31.ApplyParameters();
+
+            // If the connection fails, Jap3bb1gns is left as it was and only errors are logged.
+            // Audio and the clock are still set up.
+            if (this.KJIKd1oe31.ConnectVideoIn(this.YZW3gJZeFH, this.Jap3bb1gns) != 0)
+            {
+                this.mVqdKCY8OM?.Error("Unable to connect Decklink video renderer to video output pin.");
+                this.mVqdKCY8OM?.Error("Source video must be compatible with Blackmagic card supported  formats.");
+            }
+            else
+            {
+                // The old pin is released before the field is overwritten, so its COM reference is
+                // not held twice.
+                if (this.Jap3bb1gns != null)
+                {
+                    Marshal.ReleaseComObject(this.Jap3bb1gns);
+                    this.Jap3bb1gns = null;
+                }
+
+                this.AR2360JDn4.GetOutPin(2, out this.Jap3bb1gns);
+            }
+
+            if (this.KJIKd1oe31.AudioEnabled)
+            {
+                if (this.KJIKd1oe31.ConnectAudioIn(this.YZW3gJZeFH, this.ldy3aGbYD3) != 0)
+                {
+                    this.mVqdKCY8OM?.Error("Unable to connect Decklink audio renderer to audio output pin.");
+                }
+                else
+                {
+                    if (this.ldy3aGbYD3 != null)
+                    {
+                        Marshal.ReleaseComObject(this.ldy3aGbYD3);
+                        this.ldy3aGbYD3 = null;
+                    }
+
+                    // As with video, the field now points at fXt3N5a82y's pin 2 instead of the
+                    // consumed one.
+                    this.fXt3N5a82y.GetOutPin(2, out this.ldy3aGbYD3);
+                }
+            }
+
+            // Runs even when a connection failed above.
+            this.KJIKd1oe31.SetReferenceClock(this.YZW3gJZeFH);
+        }
+
+        private void AddGIFOutput()
+        {
+            VFAnimatedGIFOutput animatedGIFSettings = (VFAnimatedGIFOutput)this.Output_Format;
+
+            // Output_Format must hold a VFAnimatedGIFOutput for the cast above to succeed.
+            this.FYk38F6V8u = new DSGIFEncoder(this.mVqdKCY8OM) { Filename = this.Output_Filename };
+            this.FYk38F6V8u.SetFramerate(animatedGIFSettings.FrameRate);
+            this.FYk38F6V8u.OriginalVideoFrameRate = this.Video_FrameRate;
+
+            // A forced size of 0 means the source size is used. Width and height are chosen
+            // independently and aspect is not preserved. For example, ForcedVideoWidth 320 and
+            // ForcedVideoHeight 0 on a 1920x1080 source gives 320x1080.
+            if (animatedGIFSettings.ForcedVideoWidth != 0)
+            {
+                this.FYk38F6V8u.VideoWidth = animatedGIFSettings.ForcedVideoWidth;
+            }
+            else
+            {
+                this.FYk38F6V8u.VideoWidth = this.VideoWidth;
+            }
+
+            if (animatedGIFSettings.ForcedVideoHeight != 0)
+            {
+                this.FYk38F6V8u.VideoHeight = animatedGIFSettings.ForcedVideoHeight;
+            }
+            else
+            {
+                this.FYk38F6V8u.VideoHeight = this.VideoHeight;
+            }
+
+            this.FYk38F6V8u.InitDES();
+        }
+
+        /// <summary>
+        /// Inserts one mapper on each of up to four audio pins, all sharing the same
+        /// Audio_Channel_Mapper settings. A stream whose mapper fails keeps its original pin and
+        /// bypasses mapping.
+        /// </summary>
+        private void AddAudioChannelMapper()
+        {
+            this.mVqdKCY8OM?.Debug("Adding audio channel mapper...");
+
+            if (this.ldy3aGbYD3 != null)
+            {
+                // An OutputChannelsCount of 0 means the count is taken from the first audio pin.
+                // That count is then used for all four streams. If this pin is null, the count
+                // stays 0 for the others.
+                if (this.Audio_Channel_Mapper.OutputChannelsCount == 0)
+                {
+                    PinHelper.GetPinAudioInfo(this.ldy3aGbYD3, out int channels, out int bits, out int sample_rate);
+                    // The count is stored before the zero check, so the shared settings keep 0
+                    // when detection fails.
+                    this.Audio_Channel_Mapper.OutputChannelsCount = channels;
+
+                    if (channels == 0)
+                    {
+                        this.mVqdKCY8OM?.Error("Channels amount is 0, unable to add audio channel mapper");
+                        // Returning here also skips the other three streams.
+                        return;
+                    }
+                }
+
+                this.Hvy3dwEKRa = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.mVqdKCY8OM);
+                if (!this.Hvy3dwEKRa.Init(this.YZW3gJZeFH))
+                {
+                    this.mVqdKCY8OM?.Error("Unable to create audio channel mapper filter.");
+                }
+                else if (this.Hvy3dwEKRa.ConnectIn(this.YZW3gJZeFH, this.ldy3aGbYD3, false, false, null) != 0)
+                {
+                    this.mVqdKCY8OM?.Error("Unable to connect audio channel mapper filter.");
+                }
+                else
+                {
+                    // The incoming pin is released and replaced by the mapper's output, so
+                    // downstream filters connect after the mapper. GetOut runs before Apply.
+                    Marshal.ReleaseComObject(this.ldy3aGbYD3);
+                    this.Hvy3dwEKRa.GetOut(out this.ldy3aGbYD3);
+                    this.Hvy3dwEKRa.Apply();
+                }
+            }
+
+            if (this.WFB3M9DWCC != null)
+            {
+                this.wDk3XM6Hme = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.mVqdKCY8OM);
+                if (!this.wDk3XM6Hme.Init(this.YZW3gJZeFH))
+                {
+                    this.mVqdKCY8OM?.Error("Unable to create audio channel mapper filter.");
+                }
+                else if (this.wDk3XM6Hme.ConnectIn(this.YZW3gJZeFH, this.WFB3M9DWCC, false, false, null) != 0)
+                {
+                    this.mVqdKCY8OM?.Error("Unable to connect audio channel mapper filter.");
+                }
+                else
+                {
+                    Marshal.ReleaseComObject(this.WFB3M9DWCC);
+                    this.wDk3XM6Hme.GetOut(out this.WFB3M9DWCC);
+                    this.wDk3XM6Hme.Apply();
+                }
+            }
+
+            if (this.gTV3H7k2Ss != null)
+            {
+                this.yXG3ltSGbm = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.mVqdKCY8OM);
+                if (!this.yXG3ltSGbm.Init(this.YZW3gJZeFH))
+                {
+                    this.mVqdKCY8OM?.Error("Unable to create audio channel mapper filter.");
+                }
+                else if (this.yXG3ltSGbm.ConnectIn(this.YZW3gJZeFH, this.gTV3H7k2Ss, false, false, null) != 0)
+                {
+                    this.mVqdKCY8OM?.Error("Unable to connect audio channel mapper filter.");
+                }
+                else
+                {
+                    Marshal.ReleaseComObject(this.gTV3H7k2Ss);
+                    this.yXG3ltSGbm.GetOut(out this.gTV3H7k2Ss);
+                    this.yXG3ltSGbm.Apply();
+                }
+            }
+
+            if (this.WnA39mU4hf != null)
+            {
+                this.UOy3uX57Q4 = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.mVqdKCY8OM);
+                if (!this.UOy3uX57Q4.Init(this.YZW3gJZeFH))
+                {
+                    this.mVqdKCY8OM?.Error("Unable to create audio channel mapper filter.");
+                }
+                else if (this.UOy3uX57Q4.ConnectIn(this.YZW3gJZeFH, this.WnA39mU4hf, false, false, null) != 0)
+                {
+                    this.mVqdKCY8OM?.Error("Unable to connect audio channel mapper filter.");
+                }
+                else
+                {
+                    Marshal.ReleaseComObject(this.WnA39mU4hf);
+                    this.UOy3uX57Q4.GetOut(out this.WnA39mU4hf);
+                    this.UOy3uX57Q4.Apply();
+                }
+            }
+
+            this.mVqdKCY8OM?.Debug("Adding audio channel mapper... Done.");
+        }
+        #endregion
+    }
+}

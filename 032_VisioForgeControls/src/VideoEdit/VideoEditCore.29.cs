@@ -1,0 +1,322 @@
+namespace VisioForge.Controls.VideoEdit
+{
+    using System;
+    using System.Runtime.InteropServices;
+
+    using VisioForge.MediaFramework;
+
+    using VisioForge.Shared.DirectShowLib;
+    using VisioForge.Shared.MFP;
+    using VisioForge.Shared.Serilog;
+    using VisioForge.Types;
+    using VisioForge.MediaFramework.Classes;
+
+    using VisioForge.MediaFramework.DSP;
+
+    using VisioForge.Shared.Classes;
+
+    /// <summary>
+    /// Low-level class. Do not use.
+    /// </summary>
+    public sealed partial class VideoEditCore : IDisposable, IVideoEditCore
+    {
+        /// <summary>
+        /// Raises audio frames (1st channel).
+        /// </summary>
+        /// <param name="sender">
+        /// The sender.
+        /// </param>
+        /// <param name="e">
+        /// The e.
+        /// </param>
+        private void AudioFrameCB1(object sender, SampleGrabberBufferCBEventArgs e)
+        {
+            // A frame with no buffer, no sample rate or no channels is dropped before any listener
+            // or effect sees it.
+            if (e.Buffer == IntPtr.Zero)
+            {
+                return;
+            }
+
+            if (e.SampleRate == 0)
+            {
+                return;
+            }
+
+            if (e.Channels == 0)
+            {
+                return;
+            }
+
+            try
+            {
+                // The event is read into a local once, so a listener leaving between the null
+                // check and the call cannot cause a null reference.
+                var frameEvent = znYqItxTX;
+                if (frameEvent != null)
+                {
+                    // The stream number tells listeners which of the four streams the frame came
+                    // from.
+                    frameEvent(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 1, e.SampleTime, e.AudioFormat));
+                }
+
+                if (Audio_Effects_Enabled)
+                {
+                    // Each stream passes its own field by ref, so effect state is kept per stream
+                    // and ProcessAudio may replace that field.
+                    ProcessAudio(ref eMCzWLdXR, e);
+                }
+
+                // Only the first stream feeds the level meters; the other streams only raise the
+                // event and apply effects.
+                if (Audio_VUMeter_Enabled && fto3sQl7xo != null)
+                {
+                    fto3sQl7xo.ComputeFFT(e.Buffer, e.BufferLen);
+                }
+
+                if (Audio_VUMeter_Pro_Enabled && ATd3IOytmX != null)
+                {
+                    ATd3IOytmX.Process(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, sLCKIRiFoZ.SampleRate, (int)sLCKIRiFoZ.Channels, (int)sLCKIRiFoZ.BPS, 1, e.SampleTime, e.AudioFormat));
+                }
+
+                // When MpNK0wbOru is set, listeners, effects and meters have still run; only
+                // progress reporting is skipped.
+                if (MpNK0wbOru)
+                {
+                    return;
+                }
+
+                // Progress comes from this stream only in Decode mode, and only when UI23v0wJSS is
+                // null or the output format is FFMPEG_EXE.
+                if (Mode == VFVideoEditMode.Decode && (UI23v0wJSS == null || GetOutputFormat() == VFVideoEditOutputFormat.FFMPEG_EXE))
+                {
+                    if (L4xsrfpU7 != null)
+                    {
+                        var time = e.SampleTime;
+
+                        // A sample time of 30 s with S7eKZYCQSd at 120 s gives 30000 / 120000 *
+                        // 100 = 25.
+                        int percent = (int)(time.TotalMilliseconds / S7eKZYCQSd.TotalMilliseconds * 100);
+                        // Zero is never reported, so progress only starts once the first whole
+                        // percent is reached.
+                        if (percent > 0)
+                        {
+                            // BeginInvoke queues the update and returns, so the audio callback
+                            // does not wait for the progress handler.
+                            bGCKPdFTnT.BeginInvoke(new ProgressDelegate(bGCKPdFTnT.ProgressDelegateMethodFF), percent);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                // Errors are logged at Debug level and swallowed, so one bad frame does not escape
+                // the callback.
+                if (mVqdKCY8OM != null)
+                {
+                    mVqdKCY8OM.Debug(ex, ex.Message);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Raises audio frames (2nd channel).
+        /// </summary>
+        /// <param name="sender">
+        /// The sender.
+        /// </param>
+        /// <param name="e">
+        /// The e.
+        /// </param>
+        private void AudioFrameCB2(object sender, SampleGrabberBufferCBEventArgs e)
+        {
+            if (e.Buffer == IntPtr.Zero)
+            {
+                return;
+            }
+
+            if (e.SampleRate == 0)
+            {
+                return;
+            }
+
+            if (e.Channels == 0)
+            {
+                return;
+            }
+
+            try
+            {
+                var frameEvent = znYqItxTX;
+                if (frameEvent != null)
+                {
+                    frameEvent(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 2, e.SampleTime, e.AudioFormat));
+                }
+
+                if (Audio_Effects_Enabled)
+                {
+                    ProcessAudio(ref s3I3YSHc5x, e);
+                }
+            }
+            catch (Exception ex)
+            {
+                if (mVqdKCY8OM != null)
+                {
+                    mVqdKCY8OM.Debug(ex, ex.Message);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Raises audio frames (3rd channel).
+        /// </summary>
+        /// <param name="sender">The sender.</param>
+        /// <param name="e">The e.</param>
+        private void AudioFrameCB3(object sender, SampleGrabberBufferCBEventArgs e)
+        {
+            try
+            {
+                if (e.Buffer == IntPtr.Zero)
+                {
+                    return;
+                }
+
+                if (e.SampleRate == 0)
+                {
+                    return;
+                }
+
+                if (e.Channels == 0)
+                {
+                    return;
+                }
+
+                var frameEvent = znYqItxTX;
+                if (frameEvent != null)
+                {
+                    frameEvent(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 3, e.SampleTime, e.AudioFormat));
+                }
+
+                if (Audio_Effects_Enabled)
+                {
+                    ProcessAudio(ref SMt33byQ6s, e);
+                }
+            }
+            catch (Exception ex)
+            {
+                if (mVqdKCY8OM != null)
+                {
+                    mVqdKCY8OM.Debug(ex, ex.Message);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Raises audio frames (4th channel).
+        /// </summary>
+        /// <param name="sender">
+        /// The sender.
+        /// </param>
+        /// <param name="e">
+        /// The e.
+        /// </param>
+        private void AudioFrameCB4(object sender, SampleGrabberBufferCBEventArgs e)
+        {
+            if ((e.Buffer != IntPtr.Zero) && (e.SampleRate != 0) && (e.Channels != 0))
+            {
+                try
+                {
+                    var frameEvent = znYqItxTX;
+                    if (frameEvent != null)
+                    {
+                        frameEvent(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 4, e.SampleTime, e.AudioFormat));
+                    }
+
+                    if (Audio_Effects_Enabled)
+                    {
+                        ProcessAudio(ref jBi3KkN7ef, e);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    if (mVqdKCY8OM != null)
+                    {
+                        mVqdKCY8OM.Debug(ex, ex.Message);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Motion detect callback.
+        /// </summary>
+        /// <param name="sender">
+        /// The sender.
+        /// </param>
+        /// <param name="e">
+        /// The e.
+        /// </param>
+        private void MotionCB(object sender, MotionDetectionInternalEventArgs e)
+        {
+            if (e.BufferLen == 0)
+            {
+                return;
+            }
+
+            try
+            {
+                if (e.Buffer == IntPtr.Zero)
+                {
+                    return;
+                }
+
+                // The array is reused while the length stays the same and is only reallocated when
+                // the frame size changes.
+                if (lPdj7IM1y == null || lPdj7IM1y.Length != e.BufferLen)
+                {
+                    lPdj7IM1y = new byte[e.BufferLen];
+                }
+             
+                Marshal.Copy(e.Buffer, lPdj7IM1y, 0, e.BufferLen);
+
+                if (sJJLQvfvh != null)
+                {
+                    // The same array is handed to listeners on every frame and is overwritten by
+                    // the next copy, so a listener that keeps the data past this call must copy
+                    // it.
+                    sJJLQvfvh(this, new MotionDetectionEventArgs(e.Similarity, lPdj7IM1y));
+                }
+            }
+            catch (Exception ex)
+            {
+                if (mVqdKCY8OM != null)
+                {
+                    // Unlike the audio callbacks, motion failures are logged at Error level.
+                    mVqdKCY8OM.Error(ex, ex.Message);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Handles video frames from file. Handler is used for motion detection.
+        /// </summary>
+        /// <param name="frame">
+        /// The frame.
+        /// </param>
+        private void ProcessMotion(nint frame)
+        {
+            try
+            {
+                // No detection runs while Gig3iXW7HQ is null.
+                Gig3iXW7HQ?.DetectMotion(frame, GYaFHN9oL, ui5ttCWCJ);
+            }
+            catch (Exception e)
+            {
+                if (mVqdKCY8OM != null)
+                {
+                    mVqdKCY8OM.Debug(e, e.Message);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,453 @@
+namespace VisioForge.Controls.VideoEdit
+{
+    using System;
+    using System.Drawing;
+    using System.Drawing.Imaging;
+    using System.Runtime.InteropServices;
+
+    using VisioForge.Controls.VideoEdit.Timeline.Timeline;
+    using VisioForge.MediaFramework.Transitions;
+    using VisioForge.Shared.Classes;
+    using VisioForge.Shared.MFP;
+    using VisioForge.Types;
+
+    using Color = System.Drawing.Color;
+
+    /// <summary>
+    ///     Video editing library. Allows you to modify a source video by applying effects or watermarks to it. Output a new
+    ///     video as a result.
+    /// </summary>
+    public sealed partial class VideoEditCore : IDisposable, IVideoEditCore
+    {
+        #region Private fields
+
+        /// <summary>
+        /// Image stride.
+        /// </summary>
+        private int FImageStride;
+
+        #endregion
+
+        #region Private methods
+
+        private void VideoFrameBufferCB24SG(object sender, SampleGrabberBufferCBEventArgs e)
+        {
+            try
+            {
+                // Only the first stream gets the overlay, motion, progress, frame events and GPU
+                // effects; the other streams get the flip, the CPU effects and the flip back.
+                var isRawOutput = e.SourceStream == VFVideoStreamType.First;
+
+                var bufferData = e;
+
+                // copy image to output format
+                if (e.PixelFormat != PixelFormat.Format24bppRgb)
+                {
+                    if (e.PixelFormat != PixelFormat.Format32bppArgb)
+                    {
+                        // Formats other than 24-bit RGB and 32-bit ARGB leave the callback
+                        // untouched.
+                        return;
+                    }
+
+                    // This is a copy of the event args, so e keeps the caller's 32-bit buffer for
+                    // the conversion back at the end while bufferData points at the 24-bit working
+                    // buffer.
+                    bufferData = new SampleGrabberBufferCBEventArgs(e) { PixelFormat = PixelFormat.Format24bppRgb };
+
+                    if (this.R8DiPWq4S == IntPtr.Zero)
+                    {
+                        // The buffer is allocated once and reused across frames at 3 bytes per
+                        // pixel, so 1920x1080 takes 6,220,800 bytes.
+                        this.R8DiPWq4S = Marshal.AllocCoTaskMem(e.Width * e.Height * 3);
+                    }
+
+                    MFP.RGB32ToRGB24(e.Buffer, this.R8DiPWq4S, e.Width, e.Height);
+
+                    bufferData.Buffer = this.R8DiPWq4S;
+                    bufferData.BufferLen = e.Width * e.Height * 3;
+                }
+
+                int width;
+                int height;
+                int stride;
+                PixelFormat pixelFormat;
+
+                if (isRawOutput)
+                {
+                    // The frame counter counts first-stream frames only and is passed to every
+                    // effect as the frame index.
+                    this.mrhBoQn3A++;
+
+                    // decoration user bitmap
+                    if (this.FYk38F6V8u != null)
+                    {
+                        this.FYk38F6V8u.OnBuffer(sender, bufferData);
+                    }
+
+                    width = this.GYaFHN9oL = this.oFlKgkS3RK = bufferData.Width;
+                    height = this.ui5ttCWCJ = this.w1pKGtNoum = bufferData.Height;
+                    stride = this.FImageStride = bufferData.Stride;
+                    pixelFormat = this.xX8bpI7KJ = PixelFormat.Format24bppRgb;
+
+                    // actualize buffer for effects
+                    if (this.TP0oe2Dnf == null || this.TP0oe2Dnf.Length != bufferData.BufferLen)
+                    {
+                        // The managed copy is reallocated only when the frame length changes, and
+                        // otherwise reused.
+                        this.TP0oe2Dnf = new byte[bufferData.BufferLen];
+                    }
+
+                    if (this.VMl3t5oERh == null)
+                    {
+                        MFP.FlipHorizontalRGB24(bufferData.Buffer, bufferData.Width, bufferData.Height);
+                    }
+
+                    if (this.d0DCFQawf != null)
+                    {
+                        var canUpdate = false;
+                        // UpdateData is not read afterwards. The handler gets the live buffer, so
+                        // edits it makes stay in the frame.
+                        var frameBufferArgs = new VideoFrameBufferEventArgs(
+                            bufferData.Buffer,
+                            bufferData.BufferLen,
+                            width,
+                            height,
+                            ImageHelper.GetStrideRGB(width, pixelFormat),
+                            RAWImageColorSpaceHelper.ToColorSpace(pixelFormat),
+                            this.Video_FrameRate,
+                            bufferData.SampleTime,
+                            bufferData.SampleTime,
+                            bufferData.SampleTime,
+                            ref canUpdate,
+                            bufferData.SourceStream);
+
+                        this.d0DCFQawf(this, frameBufferArgs);
+                    }
+
+                    if (this.JrdKAw1u1j > 0)
+                    {
+                        // Draws a 120x30 RGB24 image at position 0,0 of the frame.
+                        MFP.Draw_RGB24OnRGB24S(
+                            this.qYEWq049G,
+                            120,
+                            30,
+                            ImageHelper.GetStrideRGB24(120),
+                            bufferData.Buffer,
+                            width,
+                            height,
+                            stride,
+                            0,
+                            0);
+                    }
+
+                    // video frame detection
+                    if (this.Gig3iXW7HQ != null)
+                    {
+                        this.ProcessMotion(bufferData.Buffer);
+                    }
+                }
+                else
+                {
+                    width = bufferData.Width;
+                    height = bufferData.Height;
+                    stride = bufferData.Stride;
+                    pixelFormat = bufferData.PixelFormat;
+
+                    // Other streams are flipped here and flipped again after the effects, so the
+                    // effects run on the flipped rows.
+                    MFP.FlipHorizontalRGB24(bufferData.Buffer, bufferData.Width, bufferData.Height);
+                }
+
+                // effects
+                if (this.Video_Effects_Enabled)
+                {
+                    // The lock is held for the whole loop so the effect list cannot change while
+                    // frames are being processed.
+                    lock (this.VW9dEmEWOQ)
+                    {
+                        for (var i = 0; i < this.ssrKxPqMuS.Count; i++)
+                        {
+                            if (!this.ssrKxPqMuS[i].Enabled || this.ssrKxPqMuS[i].Stream != bufferData.SourceStream)
+                            {
+                                continue;
+                            }
+
+                            // Effects are active when the sample time lies in the inclusive range
+                            // from StartTime to StopTime, or when both are zero, which keeps them
+                            // on for the whole timeline.
+                            var inTimeRange = this.ssrKxPqMuS[i].StartTime <= bufferData.SampleTime && this.ssrKxPqMuS[i].StopTime >= bufferData.SampleTime;
+                            var alwaysOn = this.ssrKxPqMuS[i].StartTime == TimeSpan.Zero && this.ssrKxPqMuS[i].StopTime == TimeSpan.Zero;
+                            if (!inTimeRange && !alwaysOn)
+                            {
+                                continue;
+                            }
+
+                            try
+                            {
+                                MFPVideoEffectsProcessor processor;
+
+                                switch (this.ssrKxPqMuS[i].Stream)
+                                {
+                                    case VFVideoStreamType.First:
+                                        processor = this.D2VKvVLs9B;
+                                        break;
+                                    case VFVideoStreamType.Second:
+                                        processor = this.WpKKOidV84;
+                                        break;
+                                    case VFVideoStreamType.Third:
+                                        processor = this.loAKjZ3Cva;
+                                        break;
+                                    default:
+                                        // The exception is caught by the catch of this loop,
+                                        // logged, and the loop goes on with the next effect.
+                                        throw new ArgumentOutOfRangeException("Wrong VFVideoStreamType value.");
+                                }
+
+                                if (processor != null)
+                                {
+                                    processor.ApplyEffects24(
+                                        bufferData.Buffer,
+                                        width,
+                                        height,
+                                        stride,
+                                        this.ssrKxPqMuS[i],
+                                        bufferData.SampleTime,
+                                        this.mrhBoQn3A);
+                                }
+                            }
+                            catch
+                            {
+                                this.mVqdKCY8OM?.Error(@"Unable to apply video effect: " + this.ssrKxPqMuS[i].EffectType.ToString());
+                            }
+                        }
+                    }
+                }
+
+                if (isRawOutput)
+                {
+                    this.OnAForgeData(ref bufferData);
+
+                    // This is a snapshot of the frame after the AForge step. It feeds the
+                    // processor below and the bitmap event.
+                    Marshal.Copy(bufferData.Buffer, this.TP0oe2Dnf, 0, bufferData.BufferLen);
+
+                    if (this.Uc6f5sARX != null)
+                    {
+                        this.Uc6f5sARX.Process(this.TP0oe2Dnf, width, height);
+                    }
+
+                    // position
+                    if (this.Mode == VFVideoEditMode.Standard
+                        && (this.UI23v0wJSS == null || this.GetOutputFormatType() == VFVideoEditOutputFormat.AnimatedGIF)
+                        && this.L4xsrfpU7 != null)
+                    {
+                        var timeStamp = bufferData.SampleTime;
+                        // Progress is a whole-number percentage of the total duration, so 15 s of
+                        // 60 s gives 25. It is posted only when it rises above the last value and
+                        // is above zero.
+                        var progress = (int)(timeStamp.TotalMilliseconds / this.S7eKZYCQSd.TotalMilliseconds * 100d);
+                        if (progress > this.Ml9KeYT5c6)
+                        {
+                            this.Ml9KeYT5c6 = progress;
+                            if (this.Ml9KeYT5c6 > 0)
+                            {
+                                // BeginInvoke posts the update asynchronously, so the frame
+                                // callback does not wait for the progress handler.
+                                this.bGCKPdFTnT.BeginInvoke(
+                                    new Action<int>(this.bGCKPdFTnT.ProgressDelegateMethodFF),
+                                    new object[] { progress });
+                            }
+                        }
+                    }
+
+                    if (this.Ta6URifMC != null)
+                    {
+                        var updateData = false;
+                        var frameBufferArgs = new VideoFrameBufferEventArgs(
+                            bufferData.Buffer,
+                            bufferData.BufferLen,
+                            width,
+                            height,
+                            ImageHelper.GetStrideRGB(width, pixelFormat),
+                            RAWImageColorSpaceHelper.ToColorSpace(pixelFormat),
+                            this.Video_FrameRate,
+                            e.SampleTime,
+                            e.SampleTime,
+                            e.SampleTime,
+                            ref updateData,
+                            e.SourceStream);
+
+                        this.Ta6URifMC(this, frameBufferArgs);
+
+                        if (frameBufferArgs.UpdateData)
+                        {
+                            Marshal.Copy(this.TP0oe2Dnf, 0, bufferData.Buffer, bufferData.BufferLen);
+                        }
+                    }
+
+                    if (this.c5M2XtJ94 != null)
+                    {
+                        try
+                        {
+                            // The bitmap is reused across frames and rebuilt, after the old one is
+                            // disposed, only when the size or the pixel format changes.
+                            if (this.NJx4qIOe6 == null
+                                || this.NJx4qIOe6.Width != width
+                                || this.NJx4qIOe6.Height != height
+                                || this.NJx4qIOe6.PixelFormat != pixelFormat)
+                            {
+                                if (this.NJx4qIOe6 != null)
+                                {
+                                    this.NJx4qIOe6.Dispose();
+                                    this.NJx4qIOe6 = null;
+                                }
+
+                                this.NJx4qIOe6 = new Bitmap(width, height, pixelFormat);
+                            }
+
+                            ImageHelper.ByteArrayToBitmap(this.TP0oe2Dnf, width, height, pixelFormat, ref this.NJx4qIOe6, false);
+
+                            bool dataModified = false;
+                            var vframeBitmapArgs = new VideoFrameBitmapEventArgs(ref this.NJx4qIOe6, this.Video_FrameRate, ref dataModified, bufferData.SampleTime, bufferData.SampleTime, e.SourceStream);
+                            this.c5M2XtJ94(this, vframeBitmapArgs);
+                            if (vframeBitmapArgs.UpdateData)
+                            {
+                                // Handler changes go back into the frame only when the handler
+                                // sets UpdateData.
+                                ImageHelper.BitmapToIntPtr(this.NJx4qIOe6, bufferData.Buffer, width, height, pixelFormat);
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            this.mVqdKCY8OM?.Error($"OnVideoFrameBitmap: {ex}");
+                        }
+                    }
+
+                    // GPU video effects
+                    if (this.Video_Effects_GPU_Enabled || this.ChromaKey != null || this.tXvKaGk7fT.Count() > 0)
+                    {
+                        try
+                        {
+                            this.tXvKaGk7fT.ProcessRGB24(
+                                bufferData.Buffer,
+                                bufferData.BufferLen,
+                                width,
+                                height,
+                                e.SampleTime);
+                        }
+                        catch (Exception ex)
+                        {
+                            this.mVqdKCY8OM?.Error(ex.Message);
+                        }
+                    }
+
+                    if (this.gcZJY8jWY != null)
+                    {
+                        if (this.TRVpoEXX8 == IntPtr.Zero)
+                        {
+                            // This handler gets a private copy, so its edits never reach the
+                            // output frame. The copy is allocated once, at the first frame's
+                            // length.
+                            this.TRVpoEXX8 = Marshal.AllocCoTaskMem(bufferData.BufferLen);
+                        }
+
+                        ImageHelper.CopyMemory(this.TRVpoEXX8, bufferData.Buffer, bufferData.BufferLen);
+
+                        var updateVFrameData = false;
+                        var frameBufferArgs = new VideoFrameBufferEventArgs(
+                            this.TRVpoEXX8,
+                            bufferData.BufferLen,
+                            width,
+                            height,
+                            ImageHelper.GetStrideRGB(width, pixelFormat),
+                            RAWImageColorSpaceHelper.ToColorSpace(pixelFormat),
+                            this.Video_FrameRate,
+                            e.SampleTime,
+                            e.SampleTime,
+                            e.SampleTime,
+                            ref updateVFrameData,
+                            e.SourceStream);
+
+                        this.gcZJY8jWY(this, frameBufferArgs);
+                    }
+                }
+
+                MFP.FlipHorizontalRGB24(bufferData.Buffer, bufferData.Width, bufferData.Height);
+
+                if (e.PixelFormat == PixelFormat.Format32bppArgb)
+                {
+                    // The 32-bit path did all its work on the shared 24-bit buffer, so converting
+                    // it back into the original buffer is what carries the changes into the 32-bit
+                    // stream.
+                    MFP.RGB24ToRGB32(this.R8DiPWq4S, e.Buffer, e.Width, e.Height);
+                }
+            }
+            catch (Exception ex)
+            {
+                // Every failure is logged, so an exception never leaves the frame callback.
+                this.mVqdKCY8OM?.Error(ex, ex.Message);
+            }
+        }
+        #endregion
+
+        /// <summary>
+        /// Only values that differ from the defaults are added, which keeps the parameter list
+        /// minimal.
+        /// </summary>
+        private static TransitionDefinition MadeWipeTransition(Transition transition)
+        {
+            TransitionDefinition transitionDefinition = new TransitionDefinition(StandardTransitions.SmtpWipeTransition);
+            transitionDefinition.Parameters.Add(new Parameter("MaskNum", transition.GetMaskNumber()));
+            if (transition.BorderSoftness > 0)
+            {
+                transitionDefinition.Parameters.Add(new Parameter("BorderSoftness", transition.BorderSoftness));
+            }
+            if (transition.BorderWidth > 0)
+            {
+                transitionDefinition.Parameters.Add(new Parameter("BorderWidth", transition.BorderWidth));
+            }
+            // Black is the default border colour and is left out.
+            if (transition.BorderColor != Color.Black)
+            {
+                transitionDefinition.Parameters.Add(new Parameter("BorderColor",
+                    0xFF000000L + transition.BorderColor.ToArgb()));
+            }
+
+            var wipeCode = transition.GetWipeCode();
+            // Offset, replicate and scale apply only to wipe codes 101 through 131. Other codes
+            // carry only the mask and border parameters.
+            if (wipeCode < 101 || wipeCode > 131)
+            {
+                return transitionDefinition;
+            }
+
+            if (transition.OffsetX != 0)
+            {
+                transitionDefinition.Parameters.Add(new Parameter("OffsetX", transition.OffsetX));
+            }
+            if (transition.OffsetY != 0)
+            {
+                transitionDefinition.Parameters.Add(new Parameter("OffsetY", transition.OffsetY));
+            }
+            if (transition.ReplicateX != 0)
+            {
+                transitionDefinition.Parameters.Add(new Parameter("ReplicateX", transition.ReplicateX));
+            }
+            if (transition.ReplicateY != 0)
+            {
+                transitionDefinition.Parameters.Add(new Parameter("ReplicateY", transition.ReplicateY));
+            }
+            // A scale within 0.01 of 1 counts as unscaled and is omitted, so 1.005 adds nothing.
+            if (Math.Abs(transition.ScaleX - 1d) > 0.01)
+            {
+                transitionDefinition.Parameters.Add(new Parameter("ScaleX", transition.ScaleX));
+            }
+            if (Math.Abs(transition.ScaleY - 1d) > 0.01)
+            {
+                transitionDefinition.Parameters.Add(new Parameter("ScaleY", transition.ScaleY));
+            }
+            return transitionDefinition;
+        }
+    }
+}

@@ -1,0 +1,315 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Runtime.InteropServices.ComTypes;
+using DirectShowLib;
+using DirectShowLib.DES;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.Tools.Encryption;
+using VisioForge.Tools.VirtualCode;
+using VisioForge.Types;
+using FilterCategory = DirectShowLib.FilterCategory;
+
+namespace VisioForge.Controls.VideoEdit
+{
+    /// <summary>
+    /// VideoEdit control class (slave).
+    /// </summary>
+    public sealed partial class VideoEditSlave : IDisposable
+    {
+        /// <summary>
+        /// Audio groups are built only when runtime flag 1220 is set; otherwise the timeline gets
+        /// no audio.
+        /// </summary>
+        private void BuildAudioGroups()
+        {
+            if (!RuntimeFlags.Default.Get(1220))
+            {
+                return;
+            }
+
+            long duration = 0L;
+            IMediaDet mediaDet = (IMediaDet)new MediaDet();
+
+            try
+            {
+                WaveFormatEx waveFormatEx = new WaveFormatEx();
+                waveFormatEx.wFormatTag = 1;
+                waveFormatEx.nChannels = 2;
+                waveFormatEx.nSamplesPerSec = 48000;
+                waveFormatEx.wBitsPerSample = 16;
+                // 16-bit stereo PCM: block align is 2 channels * 16 bits / 8 = 4 bytes per sample
+                // frame.
+                waveFormatEx.nBlockAlign = (short)(waveFormatEx.nChannels * waveFormatEx.wBitsPerSample / 8);
+                // 48000 frames/s * 4 bytes = 192000 bytes per second.
+                waveFormatEx.nAvgBytesPerSec = waveFormatEx.nSamplesPerSec * waveFormatEx.nBlockAlign;
+                waveFormatEx.cbSize = 0;
+                this.dw5JrsbVsS = new AMMediaType
+                {
+                    majorType = MediaType.Audio,
+                    subType = MediaSubType.PCM,
+                    formatType = FormatType.WaveEx,
+                    formatPtr = Marshal.AllocCoTaskMem(Marshal.SizeOf(waveFormatEx))
+                };
+                Marshal.StructureToPtr(waveFormatEx, this.dw5JrsbVsS.formatPtr, true);
+                this.dw5JrsbVsS.formatSize = Marshal.SizeOf(typeof(WaveFormatEx));
+
+                // Counts how many target slots from 0 to 7 hold at least one file clip; the break
+                // makes each slot count once, so there are at most 8 groups.
+                int trackCount = 0;
+                for (int target = 0; target < 8; target++)
+                {
+                    for (int i = 0; i < this.oCX9t5algf.Count; i++)
+                    {
+                        if (this.oCX9t5algf[i].StreamType == VFVideoEditStreamType.ltFile && this.oCX9t5algf[i].TargetAudioStream == target)
+                        {
+                            trackCount++;
+                            break;
+                        }
+                    }
+                }
+
+                for (int track = 0; track < trackCount; track++)
+                {
+                    // One group per counted slot, each given the same 48 kHz stereo PCM media
+                    // type.
+                    this.O5e99hda7r.CreateEmptyNode(out this.NebJcan62x, TimelineMajorType.Group);
+                    this.L3nJ8oxEQJ = this.NebJcan62x as IAMTimelineGroup;
+                    if (this.L3nJ8oxEQJ != null)
+                    {
+                        this.L3nJ8oxEQJ.SetMediaType(this.dw5JrsbVsS);
+                    }
+
+                    this.O5e99hda7r.AddGroup(this.NebJcan62x);
+
+                    long position = 0L;
+                    AMMediaType amMediaType = new AMMediaType();
+
+                    for (int i = 0; i < this.oCX9t5algf.Count; i++)
+                    {
+                        VFStream stream = this.oCX9t5algf[i];
+                        if (stream.StreamType != VFVideoEditStreamType.ltFile || stream.TargetAudioStream != track)
+                        {
+                            continue;
+                        }
+
+                        string fileName = stream.FileName;
+                        // The length is measured from ConnectedVideoFile when one is set, but the
+                        // source still plays FileName.
+                        if (string.IsNullOrEmpty(stream.ConnectedVideoFile))
+                        {
+                            mediaDet.put_Filename(fileName);
+                        }
+                        else
+                        {
+                            mediaDet.put_Filename(stream.ConnectedVideoFile);
+                        }
+
+                        int outputStreams;
+                        mediaDet.get_OutputStreams(out outputStreams);
+                        for (int k = 0; k < outputStreams; k++)
+                        {
+                            Guid mediaType;
+                            mediaDet.put_CurrentStream(k);
+                            mediaDet.get_StreamType(out mediaType);
+                            if (mediaType != MediaType.Audio)
+                            {
+                                continue;
+                            }
+
+                            double length;
+                            mediaDet.get_StreamMediaType(amMediaType);
+                            mediaDet.get_StreamLength(out length);
+                            // Stream length is in seconds; timeline times are in 100 ns units, so
+                            // 2.5 s becomes 25,000,000.
+                            length *= 10000000.0;
+                            duration = (long)length;
+                            // Only the first audio stream found supplies the length.
+                            break;
+                        }
+
+                        this.O5e99hda7r.CreateEmptyNode(out this.EyR9Wt1hmv, TimelineMajorType.Track);
+                        this.vcbJLDyjTv = this.L3nJ8oxEQJ as IAMTimelineComp;
+                        if (this.vcbJLDyjTv != null)
+                        {
+                            this.vcbJLDyjTv.VTrackInsBefore(this.EyR9Wt1hmv, 0);
+                        }
+
+                        this.iMC9dbsGfk = this.EyR9Wt1hmv as IAMTimelineTrack;
+                        this.O5e99hda7r.CreateEmptyNode(out this.IpH9JUISRA, TimelineMajorType.Source);
+                        this.j9S9lvDhwG = this.IpH9JUISRA as IAMTimelineSrc;
+                        if (this.j9S9lvDhwG != null)
+                        {
+                            this.j9S9lvDhwG.SetMediaName(fileName);
+                            // A negative AudioStreamNumber keeps the source's default stream.
+                            if (stream.AudioStreamNumber >= 0)
+                            {
+                                this.j9S9lvDhwG.SetStreamNumber(stream.AudioStreamNumber);
+                            }
+
+                            // Begin and end both -1 mean the whole measured file is used.
+                            if (stream.FileBeginTime == -1L && stream.FileEndTime == -1L)
+                            {
+                                this.j9S9lvDhwG.SetMediaTimes(0L, duration);
+                            }
+                            else
+                            {
+                                // File times are in milliseconds; multiplying by 10000 gives 100
+                                // ns units, so 1500 ms becomes 15,000,000.
+                                duration = stream.FileEndTime * 10000L - stream.FileBeginTime * 10000L;
+                                this.j9S9lvDhwG.SetMediaTimes(stream.FileBeginTime * 10000L, stream.FileEndTime * 10000L);
+                            }
+                        }
+
+                        long start;
+                        long stop;
+                        if (stream.TimelineInsertTime == -1L)
+                        {
+                            // Dividing by Rate changes the clip's span on the timeline; a Rate of
+                            // 2 halves it.
+                            duration = (long)Convert.ToDouble(duration / stream.Rate);
+                            // Clips with no insert time follow one another, each starting where
+                            // the previous auto-placed clip ended.
+                            start = position;
+                            stop = duration + position;
+                            this.IpH9JUISRA.SetStartStop(start, stop);
+                            position += duration;
+                        }
+                        else
+                        {
+                            duration = (long)Convert.ToDouble(duration / stream.Rate);
+                            // An explicit insert time, in milliseconds, places the clip at that
+                            // point.
+                            start = stream.TimelineInsertTime * 10000L;
+                            stop = duration + stream.TimelineInsertTime * 10000L;
+                            this.IpH9JUISRA.SetStartStop(start, stop);
+                            position = position + duration + stream.TimelineInsertTime * 10000L;
+                        }
+
+                        if (this.iMC9dbsGfk == null)
+                        {
+                            continue;
+                        }
+
+                        this.iMC9dbsGfk.SrcAdd(this.IpH9JUISRA);
+
+                        for (int j = 0; j < this.ocM98QV9AL.Count; j++)
+                        {
+                            VFAudioFade fade = this.ocM98QV9AL[j];
+                            // A fade is applied only when it belongs to this track and lies wholly
+                            // inside the clip's start..stop span.
+                            if (fade.TrackNum != track || fade.StartTime * 10000L < start || fade.StopTime * 10000L > stop)
+                            {
+                                continue;
+                            }
+
+                            IAMTimelineObj effectObj;
+                            this.O5e99hda7r.CreateEmptyNode(out effectObj, TimelineMajorType.Effect);
+                            effectObj.SetStartStop(fade.StartTime * 10000L, fade.StopTime * 10000L);
+                            effectObj.SetSubObjectGUID(typeof(EffectVolume).GUID);
+
+                            // Drops the reference from the previous pass before the field takes
+                            // the current track again, so only one reference is held.
+                            if (this.eMY9x7raTH != null)
+                            {
+                                Marshal.ReleaseComObject(this.eMY9x7raTH);
+                                this.eMY9x7raTH = null;
+                            }
+
+                            this.eMY9x7raTH = this.iMC9dbsGfk as IAMTimelineEffectable;
+                            if (this.eMY9x7raTH != null)
+                            {
+                                this.eMY9x7raTH.EffectInsBefore(effectObj, -1);
+                            }
+
+                            IPropertySetter setter = (IPropertySetter)new PropertySetter();
+                            DexterParam prm = default(DexterParam);
+                            DexterValue[] values = new DexterValue[2];
+                            prm.Name = "Vol";
+                            prm.dispID = 0;
+                            prm.nValues = 2;
+                            // Volume values are divided by 100 before they go to the effect.
+                            values[0].v = fade.StartVolume / 100;
+                            values[0].rt = 0L;
+                            // The first point sets the start volume at once, at the effect's own
+                            // start.
+                            values[0].dwInterp = Dexterf.Jump;
+                            values[1].v = fade.StopVolume / 100;
+                            // The second point's time is relative to the effect start; a fade from
+                            // 1000 to 3000 ms ends at 20,000,000.
+                            values[1].rt = (fade.StopTime - fade.StartTime) * 10000L;
+                            values[1].dwInterp = Dexterf.Interpolate;
+                            setter.AddProp(prm, values);
+                            effectObj.SetPropertySetter(setter);
+
+                            // These local references are released once the setter and effect have
+                            // been handed to the timeline.
+                            Marshal.ReleaseComObject(setter);
+                            setter = null;
+
+                            Marshal.ReleaseComObject(effectObj);
+                            effectObj = null;
+                        }
+                    }
+                }
+
+                Marshal.ReleaseComObject(mediaDet);
+            }
+            catch
+            {
+            }
+        }
+
+        private void ConnectAudioInputs()
+        {
+            // Runtime flag 1224 skips connecting audio entirely.
+            if (RuntimeFlags.Default.Get(1224))
+            {
+                return;
+            }
+
+            // Only pins that exist are connected; each null pin is skipped.
+            if (this.RlBJv5nsBO != null)
+            {
+                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 0, this.RlBJv5nsBO);
+            }
+
+            if (this.ri9JBs2KT9 != null)
+            {
+                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 1, this.ri9JBs2KT9);
+            }
+
+            if (this.AsqJwWfNie != null)
+            {
+                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 0, this.AsqJwWfNie);
+            }
+
+            if (this.iMTJnDCCXX != null)
+            {
+                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 0, this.iMTJnDCCXX);
+            }
+
+            if (this.gwtJyhbAdJ != null)
+            {
+                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 0, this.gwtJyhbAdJ);
+            }
+
+            if (this.N0NJo6Tn9o != null)
+            {
+                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 0, this.N0NJo6Tn9o);
+            }
+
+            if (this.t2BJtvFhkI != null)
+            {
+                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 0, this.t2BJtvFhkI);
+            }
+
+            if (this.K38JiA4kjA != null)
+            {
+                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 0, this.K38JiA4kjA);
+            }
+
+            // The graph is optimized only after every available audio pin has been connected.
+            this.nI19IDZpDY.OptimizeGraph(this.eAG9fUyaVX);
+        }
+    }
+}

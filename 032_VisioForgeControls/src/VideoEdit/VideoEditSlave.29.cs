@@ -1,0 +1,415 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using DirectShowLib;
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.VideoEdit
+{
+	public sealed partial class VideoEditSlave : IDisposable
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void OnFilterCreated(IBaseFilter filter, string name, Guid guid)
+		{
+			// Failures are swallowed so that reporting a filter can never interrupt graph
+			// building.
+			try
+			{
+				// Filters are reported only when this flag is set and the name is in the requested
+				// list. Unnamed or null filters are never reported.
+				if (!YRuqEwQw1M)
+				{
+					return;
+				}
+
+				if (filter == null)
+				{
+					return;
+				}
+
+				if (string.IsNullOrEmpty(name))
+				{
+					return;
+				}
+
+				if (ulr9owvvpC.IndexOf(name) < 0)
+				{
+					return;
+				}
+
+				YK2lO94hdU(new FilterEventArgs(name, filter, guid));
+			}
+			catch
+			{
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static void GetImageSize(string fileName, out int width, out int height)
+		{
+			width = 0;
+			height = 0;
+
+			// Width and height stay 0 when the file is missing or is not a readable image. The
+			// bitmap is disposed in every case so the file is not left locked.
+			System.Drawing.Bitmap bitmap = null;
+			try
+			{
+				try
+				{
+					bitmap = new System.Drawing.Bitmap(fileName);
+					width = bitmap.Width;
+					height = bitmap.Height;
+				}
+				finally
+				{
+					if (bitmap != null)
+					{
+						bitmap.Dispose();
+					}
+				}
+			}
+			catch
+			{
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[Localizable(false)]
+		private static void FillTransitionNames(ref List<string> list)
+		{
+			if (!Afxh57ORCk2mm46rjt.lb5JcSkILaLw4eC37E.D9MTB6cc7v(1348))
+			{
+				return;
+			}
+
+			// Names are appended, and the list is not cleared first, so entries already in it are
+			// kept ahead of these.
+			list.Add("Horizontal");
+			list.Add("Radial, left-right, top");
+			list.Add("Vertical");
+			list.Add("Radial, up-down, right");
+			list.Add("Upper left");
+			list.Add("Radial, left-right, top-bottom");
+			list.Add("Upper right");
+			list.Add("Radial, up-down, left-right");
+			list.Add("Lower right");
+			list.Add("Radial, top");
+			list.Add("Lower left");
+			list.Add("Radial, right");
+			list.Add("Four corners");
+			list.Add("Radial, bottom");
+			list.Add("Four squares");
+			list.Add("Radial, left");
+			list.Add("Barn doors, vertical");
+			list.Add("Radial, top clockwise, bottom clockwise");
+			list.Add("Barn doors, horizontal");
+			list.Add("Radial, left clockwise, right clockwise");
+			list.Add("Top center");
+			list.Add("Radial, top clockwise, bottom anticlockwise");
+			list.Add("Right center");
+			list.Add("Radial, left clockwise, right anticlockwise");
+			list.Add("Bottom center");
+			list.Add("Radial, top split");
+			list.Add("Left center");
+			list.Add("Radial, right split");
+			list.Add("Diagonal, NW to SE");
+			list.Add("Radial, bottom split");
+			list.Add("Diagonal, NE to SW");
+			list.Add("Radial, left split");
+			list.Add("Triangles, top/bottom");
+			list.Add("Radial, top-bottom split");
+			list.Add("Triangles, left/right");
+			list.Add("Radial, left-right split");
+			list.Add("Diagonal stripe, SW to NE");
+			list.Add("Radial, top-left corner");
+			list.Add("Diagonal stripe, NW to SE");
+			list.Add("Radial, bottom-left corner");
+			list.Add("Cross");
+			list.Add("Radial, bottom-right corner");
+			list.Add("Diamond Box");
+			list.Add("Radial, top-right corner");
+			list.Add("Wedge, top");
+			list.Add("Radial, top-left, bottom-right");
+			list.Add("Wedge, right");
+			list.Add("Radial, bottom-left, top-right");
+			list.Add("Wedge, bottom");
+			list.Add("Center radial, top");
+			list.Add("Wedge, left");
+			list.Add("Center radial, left");
+			list.Add("V");
+			list.Add("Center radial, bottom");
+			list.Add("V, right");
+			list.Add("Center radial, right");
+			list.Add("V, inverted");
+			list.Add("Box radial, right");
+			list.Add("V, left");
+			list.Add("Box radial, top");
+			list.Add("Sawtooth, left");
+			list.Add("Center radial, top, bottom");
+			list.Add("Sawtooth, top");
+			list.Add("Center radial, left, right");
+			list.Add("Sawtooth, vertical");
+			list.Add("Matrix, horizontal");
+			list.Add("Sawtooth, horizontal");
+			list.Add("Matrix, vertical");
+			list.Add("Box");
+			list.Add("Matrix, diagonal, top-left");
+			list.Add("Diamond");
+			list.Add("Matrix, diagonal, top-right");
+			list.Add("Triangle, up");
+			list.Add("Matrix, diagonal, bottom-right");
+			list.Add("Triangle, right");
+			list.Add("Matrix, diagonal, bottom-left");
+			list.Add("Triangle, bottom");
+			list.Add("Matrix, clockwise top-left");
+			list.Add("Triangle, left");
+			list.Add("Matrix, clockwise top-right");
+			list.Add("Arrow head, up");
+			list.Add("Matrix, clockwise bottom-right");
+			list.Add("Arrow head, right");
+			list.Add("Matrix, clockwise bottom-left");
+			list.Add("Arrow head, down");
+			list.Add("Matrix, anticlockwise top-left");
+			list.Add("Arrow head, left");
+			list.Add("Matrix, anticlockwise top-right");
+			list.Add("Pentagon, up");
+			list.Add("Matrix, anticlockwise bottom-right");
+			list.Add("Pentagon, down");
+			list.Add("Matrix, anticlockwise bottom-left");
+			list.Add("Hexagon");
+			list.Add("Matrix, vertical top-left, top-right");
+			list.Add("Hexagon, rotated");
+			list.Add("Matrix, vertical bottom-left, bottom-right");
+			list.Add("Circle");
+			list.Add("Matrix, vertical top-left, bottom-right");
+			list.Add("Oval, horizontal");
+			list.Add("Matrix, vertical bottom-left, top-right");
+			list.Add("Oval, vertical");
+			list.Add("Matrix, horizontal top-left, bottom-left");
+			list.Add("Eye, horizontal");
+			list.Add("Matrix, horizontal top-right, bottom-right");
+			list.Add("Eye, vertical");
+			list.Add("Matrix, horizontal top-left, bottom-right");
+			list.Add("Rounded rectangle, horizontal");
+			list.Add("Matrix, horizontal top-right, bottom-left");
+			list.Add("Rounded rectangle, vertical");
+			list.Add("Matrix, diagonal bottom-left, top-right");
+			list.Add("4-point star");
+			list.Add("Matrix, diagonal top-left, bottom-right");
+			list.Add("4-point star");
+			list.Add("Matrix, top double spiral");
+			list.Add("6-point star");
+			list.Add("Matrix, bottom double spiral");
+			list.Add("Heart");
+			list.Add("Matrix, left double spiral");
+			list.Add("Keyhole");
+			list.Add("Matrix, right double spiral");
+			list.Add("Radial, 12 o'clock");
+			list.Add("Matrix, quad spiral, top-bottom");
+			list.Add("Radial, 3 o'clock");
+			list.Add("Matrix, quad spiral, left-right");
+			list.Add("Radial, 6 o'clock");
+			list.Add("Waterfall, left");
+			list.Add("Radial, 9 o'clock");
+			list.Add("Waterfall, right");
+			list.Add("Radial, 12 + 6 o'clock");
+			list.Add("Waterfall, horizontal, left");
+			list.Add("Radial, 3 + 9 o'clock");
+			list.Add("Waterfall, horizontal, right");
+			list.Add("Radial, 4-way");
+			list.Add("Random mask");
+			list.Add("Fade-In");
+			list.Add("Fade-Out");
+			qYvImDQUX4cJcKFFpPr(list);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void InitScreen()
+		{
+			if (!Afxh57ORCk2mm46rjt.lb5JcSkILaLw4eC37E.D9MTB6cc7v(1352))
+			{
+				return;
+			}
+
+			// An existing screen object is reused; only its settings are refreshed.
+			if (dsMainScreen == null)
+			{
+				dsMainScreen = new DSScreen();
+			}
+
+			// The event fires before the Video_Renderer settings are read below, so a handler can
+			// still change them and have the change applied.
+			if (YApJZbU6x2 != null)
+			{
+				YApJZbU6x2(this, new EventArgs());
+			}
+
+			dsMainScreen.ForceRect = false;
+			twg4UTQ5fPn4p2N9ZHU(dsMainScreen, Video_Renderer_Flip_Horizontal);
+			wCg7c7QGNOJuXyooRce(dsMainScreen, Video_Renderer_Flip_Vertical);
+			dsMainScreen.RotationAngle = Video_Renderer_RotationAngle;
+			qKBNWEQrnChJC867d2g(dsMainScreen, Video_Renderer_BackgroundColor);
+
+			// Without a target control the screen gets zero size and a null window handle.
+			if (cJsJkSb4Pp == null)
+			{
+				dsMainScreen.Height = 0;
+				dsMainScreen.Width = 0;
+				dsMainScreen.ScreenHandle = IntPtr.Zero;
+			}
+			else
+			{
+				dsMainScreen.Height = cJsJkSb4Pp.Height;
+				dsMainScreen.Width = cJsJkSb4Pp.Width;
+				dsMainScreen.ScreenHandle = cJsJkSb4Pp.Handle;
+			}
+
+			dsMainScreen.Stretch = Video_Renderer_Stretch;
+			FOVaKbQWq51yyYSgg3d(dsMainScreen, Oi1qpsLyYP);
+			axETevQhUniNkDBdgB3(dsMainScreen, Ib0qV9Lb3M);
+			O9v2GdQQw6WD8dGIZMR(dsMainScreen, xF0q3qwVQu);
+			dsMainScreen.Renderer = Video_Renderer;
+			WJLWyBQLYaj7t2aNuPw(dsMainScreen, Video_Renderer_Deinterlace_Mode);
+			jHeo10QiLOmJi32XBh7(dsMainScreen, Video_Renderer_Deinterlace_UseDefault);
+
+			BR6J5xTWg6();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void InitAudioSampleGrabber()
+		{
+			if (Afxh57ORCk2mm46rjt.lb5JcSkILaLw4eC37E.D9MTB6cc7v(1356))
+			{
+				return;
+			}
+
+			// Any earlier grabber is released and disposed first, so only one instance is live.
+			if (Qyy9zJp8gA != null)
+			{
+				Evt1gxQwWdtUxdIp9L8(Qyy9zJp8gA);
+				((DSBaseFilter)Qyy9zJp8gA).Dispose();
+				Qyy9zJp8gA = null;
+			}
+
+			Qyy9zJp8gA = new DSSampleGrabber();
+			Qyy9zJp8gA.Init(eAG9fUyaVX);
+
+			if (!UDSHiEQ4S81kTt0SCwX(Qyy9zJp8gA))
+			{
+				return;
+			}
+
+			Y3DqHJWfeFwTS0wo3NT(Qyy9zJp8gA, VFSampleGrabberMediaType.vfsgOther);
+			Qyy9zJp8gA.OneShot = false;
+			UcmT0CQ6GvS8SDZSOli(Qyy9zJp8gA, true);
+			Qyy9zJp8gA.SetMediaType();
+
+			// Removing before adding keeps the handler subscribed exactly once, even if this
+			// method runs again.
+			Qyy9zJp8gA.OnBufferCB -= OnAudioSampleGrabberBuffer;
+			Qyy9zJp8gA.OnBufferCB += OnAudioSampleGrabberBuffer;
+			cG6e0AQVnkmUXXVfcrH(Qyy9zJp8gA, 1);
+			FKwIacWHujaVKVF5FnV(Qyy9zJp8gA, false);
+
+			// A nonzero result means the grabber could not be connected. The error is reported,
+			// the stored pin is kept, and parameters are still applied below.
+			if (LB2L6Ir7VBpuiRFkEpt(Qyy9zJp8gA, eAG9fUyaVX, RlBJv5nsBO, false, false, null) != 0)
+			{
+				g79XahrU1RJkutQxs4j(Cwrq9A2HZC, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.qKyAiV3Afe());
+			}
+			else
+			{
+				if (RlBJv5nsBO != null)
+				{
+					Marshal.ReleaseComObject(RlBJv5nsBO);
+					RlBJv5nsBO = null;
+				}
+
+				((DSSimpleBaseFilter)Qyy9zJp8gA).GetOut(out RlBJv5nsBO);
+			}
+
+			Qyy9zJp8gA.ApplyParameters();
+			RYqMePWU5I5DgRgVGUE(Qyy9zJp8gA);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void OnAudioSampleGrabberBuffer(object sender, SampleGrabberBufferCBEventArgs e)
+		{
+			// Exceptions, including those thrown by handlers, go no further than this callback.
+			try
+			{
+				if (e.Buffer == IntPtr.Zero)
+				{
+					return;
+				}
+
+				// Buffers are dropped until the grabber reports a nonzero sample rate and channel
+				// count, because handlers could not interpret them otherwise.
+				if (Qyy9zJp8gA.SampleRate == 0)
+				{
+					return;
+				}
+
+				if (Qyy9zJp8gA.Channels == 0)
+				{
+					return;
+				}
+
+				if (xuBJW2g8pL != null)
+				{
+					xuBJW2g8pL(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, H4oAC7QPjFAOvyUxdNq(Qyy9zJp8gA), Qyy9zJp8gA.Channels, sdrPxAQcbRYTfxCtdBu(Qyy9zJp8gA), 1));
+				}
+			}
+			catch
+			{
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void OnMotionDetection(object sender, MotionDetectionInternalEventArgs e)
+		{
+			try
+			{
+				if (e.BufferLen == 0)
+				{
+					return;
+				}
+
+				if (e.Buffer == IntPtr.Zero)
+				{
+					return;
+				}
+
+				// A new array is made only on the first call or when the buffer length changes.
+				if (egKJMLdS9C == null || egKJMLdS9C.Length != e.BufferLen)
+				{
+					egKJMLdS9C = new byte[e.BufferLen];
+				}
+
+				// The same array is reused while the length stays the same, so a handler that
+				// keeps it past this call will see it overwritten by the next detection. Handlers
+				// should copy it if they need it later.
+				Marshal.Copy(e.Buffer, egKJMLdS9C, 0, e.BufferLen);
+
+				if (chFJXgnwSF != null)
+				{
+					chFJXgnwSF(this, new MotionDetectionEventArgs(e.Similarity, egKJMLdS9C));
+				}
+			}
+			catch
+			{
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void LoadWMProfiles()
+		{
+			SharedResources.LoadWMInternalProfiles(ref aAYqFpt6ZL, ref zMbqfIkwLe);
+		}
+	}
+}

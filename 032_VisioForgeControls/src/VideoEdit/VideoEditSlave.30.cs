@@ -1,0 +1,525 @@
+#region Using directives
+
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.MFP;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.Types;
+
+#endregion
+
+#pragma warning disable 1591
+
+namespace VisioForge.Controls.VideoEdit
+{
+    /// <summary>
+    /// This class can be used to edit or cut video fragments. Class is able to save output into video file and to display realtime ouput on callback.
+    /// </summary>
+    public sealed partial class VideoEditSlave : IDisposable
+    {
+        #region Indirect methods
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void WMV8Profile_Init()
+        {
+            List<string> names;
+            List<string> descriptions;
+
+            SharedResources.WMV8Profiles(out names, out descriptions);
+
+            // If the two lists differ in length, nothing is added, because names and descriptions
+            // are paired by index.
+            if (names.Count != descriptions.Count)
+            {
+                return;
+            }
+
+            int c = 0;
+
+            while (c < names.Count)
+            {
+                var v = new DSWMV8Profile();
+
+                v.Name = names[c];
+                v.Description = descriptions[c];
+
+                this.zABqZa5Cvt.Add(v);
+
+                c++;
+            }
+
+            // IDs are assigned by position, so each profile's ID depends on the order in which
+            // SharedResources.WMV8Profiles returns the names.
+            if (this.zABqZa5Cvt.Count > 0)
+            {
+                this.zABqZa5Cvt[0].ID = new Guid("FEEDBCDF-3FAC-4c93-AC0D-47941EC72C0B");
+                this.zABqZa5Cvt[1].ID = new Guid("AEE16DFA-2C14-4a2f-AD3F-A3034031784F");
+                this.zABqZa5Cvt[2].ID = new Guid("D66920C4-C21F-4ec8-A0B4-95CF2BD57FC4");
+                this.zABqZa5Cvt[3].ID = new Guid("5BDB5A0E-979E-47d3-9596-73B386392A55");
+                this.zABqZa5Cvt[4].ID = new Guid("D8722C69-2419-4b36-B4E0-6E17B60564E5");
+                this.zABqZa5Cvt[5].ID = new Guid("3DF678D9-1352-4186-BBF8-74F0C19B6AE2");
+                this.zABqZa5Cvt[6].ID = new Guid("254E8A96-2612-405c-8039-F0BF725CED7D");
+                this.zABqZa5Cvt[7].ID = new Guid("A2E300B4-C2D4-4fc0-B5DD-ECBD948DC0DF");
+                this.zABqZa5Cvt[8].ID = new Guid("BBC75500-33D2-4466-B86B-122B201CC9AE");
+                this.zABqZa5Cvt[9].ID = new Guid("29B00C2B-09A9-48bd-AD09-CDAE117D1DA7");
+                this.zABqZa5Cvt[10].ID = new Guid("74D01102-E71A-4820-8F0D-13D2EC1E4872");
+                this.zABqZa5Cvt[11].ID = new Guid("C8C2985F-E5D9-4538-9E23-9B21BF78F745");
+                this.zABqZa5Cvt[12].ID = new Guid("931D1BEE-617A-4bcd-9905-CCD0786683EE");
+                this.zABqZa5Cvt[13].ID = new Guid("9227C692-AE62-4f72-A7EA-736062D0E21E");
+                this.zABqZa5Cvt[14].ID = new Guid("EC298949-639B-45e2-96FD-4AB32D5919C2");
+                this.zABqZa5Cvt[15].ID = new Guid("7EA3126D-E1BA-4716-89AF-F65CEE0C0C67");
+                this.zABqZa5Cvt[16].ID = new Guid("7E4CAB5C-35DC-45bb-A7C0-19B28070D0CC");
+                this.zABqZa5Cvt[17].ID = new Guid("60907F9F-B352-47e5-B210-0EF1F47E9F9D");
+                this.zABqZa5Cvt[18].ID = new Guid("5EE06BE5-492B-480a-8A8F-12F373ECF9D4");
+                this.zABqZa5Cvt[19].ID = new Guid("09BB5BC4-3176-457f-8DD6-3CD919123E2D");
+                this.zABqZa5Cvt[20].ID = new Guid("1FC81930-61F2-436f-9D33-349F2A1C0F10");
+                this.zABqZa5Cvt[21].ID = new Guid("407B9450-8BDC-4ee5-88B8-6F527BD941F2");
+                this.zABqZa5Cvt[22].ID = new Guid("8C45B4C7-4AEB-4f78-A5EC-88420B9DADEF");
+                this.zABqZa5Cvt[23].ID = new Guid("6E2A6955-81DF-4943-BA50-68A986A708F6");
+                this.zABqZa5Cvt[24].ID = new Guid("3510A862-5850-4886-835F-D78EC6A64042");
+                this.zABqZa5Cvt[25].ID = new Guid("0F10D9D3-3B04-4fb0-A3D3-88D4AC854ACC");
+                this.zABqZa5Cvt[26].ID = new Guid("048439BA-309C-440e-9CB4-3DCCA3756423");
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void _WMV9_ProgressCallback(object sender, ProgressEventArgs e)
+        {
+            if (this.y6IJDDdKL8 != null)
+            {
+                // Only positive progress is forwarded, so subscribers never receive 0.
+                if (e.Progress > 0)
+                {
+                    this.y6IJDDdKL8(this, new ProgressEventArgs(e.Progress));
+                }
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void _ProgressTimer_Tick()
+        {
+            // The idle handler is run directly and then the message queue is pumped so that
+            // progress handlers can update the UI.
+            Application_Idle(null, null);
+
+            Application.DoEvents();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void Application_Idle(object sender, EventArgs e)
+        {
+            try
+            {
+                if (this.y6IJDDdKL8 != null)
+                {
+                    // No progress is computed here in these two cases. For AVI_PCM in Cut mode it
+                    // comes from the frame callback instead.
+                    if (this.Rkh9SaVGcQ == null || this.Output_Format == VFVideoEditOutputFormat.AVI_PCM)
+                    {
+                        return;
+                    }
+
+                    int newval = 0;
+
+                    long duration = 0;
+
+                    this.Rkh9SaVGcQ.GetDuration(out duration);
+
+                    long stream_time = 0;
+
+                    this.Rkh9SaVGcQ.GetCurrentPosition(out stream_time);
+
+                    // A zero duration falls back to Wet9wD404v, so the percentage still has a
+                    // divisor.
+                    if (duration == 0)
+                    {
+                        duration = this.Wet9wD404v;
+                    }
+
+                    if (duration > 0)
+                    {
+                        // For example, a position of 25,000,000 over a duration of 100,000,000
+                        // gives 25.
+                        newval = (int)(((double)stream_time / (double)duration) * 100.0);
+                    }
+
+                    // In Cut mode the reported value only rises, and a lower reading is never
+                    // passed on. Other modes report each reading, even if it falls.
+                    if (this.Mode == VFVideoEditMode.Cut)
+                    {
+                        if (newval > this.c4wq5PNS5Q)
+                        {
+                            this.c4wq5PNS5Q = newval;
+
+                            if (this.c4wq5PNS5Q > 0)
+                            {
+                                this.y6IJDDdKL8(this, new ProgressEventArgs(this.c4wq5PNS5Q));
+                            }
+                        }
+                    }
+                    else
+                    {
+                        this.c4wq5PNS5Q = newval;
+
+                        if (this.c4wq5PNS5Q > 0)
+                        {
+                            this.y6IJDDdKL8(this, new ProgressEventArgs(this.c4wq5PNS5Q));
+                        }
+                    }
+
+                    Application.DoEvents();
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void Application_Idle_real(object e)
+        {
+            // The call is posted with BeginInvoke, so the caller does not wait for the progress
+            // handler.
+            this.UN2qRU72o1.BeginInvoke(new zdCUmvDYon3mrdqgTJ(this.UN2qRU72o1.ProgressDelegateMethod), null);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void prepareChromaKey()
+        {
+            // When chroma keying is disabled the key object stays null and ChromaKey_Process does
+            // nothing.
+            if (this.ChromaKey_Enabled)
+            {
+                this.dc8qrnPx0m = new MFPChromaKey()
+                {
+                    ImageFilename = this.ChromaKey_ImageFilename, Color = this.ChromaKey_Color, ContrastHigh = this.ChromaKey_ContrastHigh, ContrastLow = this.ChromaKey_ContrastLow
+                };
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ChromaKey_Process(IntPtr Data)
+        {
+            try
+            {
+                if (this.dc8qrnPx0m != null)
+                {
+                    // The width and height come from the last frame seen by _DataGrabber_Buffer.
+                    this.dc8qrnPx0m.Process(Data, this.d66J9Q5ivM, this.ho7JqD98jV);
+                }
+            }
+            catch
+            {
+            }
+        }
+        
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void _process_MD(IntPtr buffer)
+        {
+            try
+            {
+                if (this.w309eoInkc != null)
+                {
+                    this.w309eoInkc.DetectMotion(buffer, this.d66J9Q5ivM, this.ho7JqD98jV);
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void _DataGrabber_Buffer(object sender, SampleGrabberBufferCBEventArgs e)
+        {
+            // Everything runs inside one try block. Any exception stops work on this frame and is
+            // discarded, and the closing flip back is then skipped.
+            try
+            {
+                // Frames are ignored unless the status is Edited and the buffer is non-empty with
+                // a non-zero size.
+                if (e.Buffer == IntPtr.Zero || this.Status != VFVideoEditStatus.Edited || e.Width == 0 || e.Height == 0)
+                {
+                    return;
+                }
+
+                // The frame size is stored in fields because chroma keying and motion detection
+                // read it from there, not from their arguments.
+                int width = this.d66J9Q5ivM = this.vckqxJf1CD = e.Width;
+                int height = this.ho7JqD98jV = this.te7qX5NFmV = e.Height;
+
+                PixelFormat pix_fmt = PixelFormat.Format24bppRgb;
+
+                this.a1xJ4fjfTH = pix_fmt;
+
+                // The scratch array is reallocated only when the buffer length changes.
+                if (this.VgCJSGYgGS == null || this.VgCJSGYgGS.Length != e.BufferLen)
+                {
+                    this.VgCJSGYgGS = new byte[e.BufferLen];
+                }
+
+                // The frame is flipped here and flipped back at the end, so every step in between,
+                // including all subscriber handlers, works on the flipped frame, while the frame
+                // returned to the graph keeps its orientation.
+                MFP.FlipHorizontalRGB24(e.Buffer, e.Width, e.Height);
+
+                if (this.CTUJGe32Fv != null)
+                {
+                    var v = new VideoFrameBufferIntPtrEventArgs(e.Buffer, e.BufferLen, width, height, pix_fmt, (int)(e.SampleTime * 1000), 0L, e.SourceName);
+
+                    this.CTUJGe32Fv(this, v);
+                }
+
+                if (this.WPE9vrwuwg.Count > 0)
+                {
+                    // Frame times go from seconds to milliseconds and then, below, to 100 ns units
+                    // to match track and image times. For example, SampleTime 2.5 s gives 2500 ms
+                    // and then 25,000,000. One frame duration is added to the end time, which is
+                    // 40 ms at 25 fps.
+                    long time_start = (long)(e.SampleTime * 1000), time_end = (long)(e.MediaSampleEndTime * 1000) + (long)(1000 / this.Video_FrameRate);
+
+                    time_start *= 10000;
+                    time_end *= 10000;
+
+                    foreach (VFDESTrack track in this.WPE9vrwuwg)
+                    {
+                        // Only the first image track that covers the whole frame interval is used.
+                        // The break below stops the search even when that track draws nothing.
+                        if (track.StreamType == VFVideoEditStreamType.Images && time_start >= track.StartTime && time_end <= track.StopTime)
+                        {
+                            foreach (VFImageInTrack image in track.Images)
+                            {
+                                // An image is drawn only if its time range covers both the start
+                                // and the end of the frame.
+                                if (time_start < image.StartTime || time_end > image.StopTime)
+                                {
+                                    continue;
+                                }
+
+                                // Images are loaded lazily at the current frame size. If loading
+                                // fails, the image is skipped and the next one in the track is
+                                // tried.
+                                if (!image.Loaded)
+                                {
+                                    image.Load(width, height);
+                                }
+
+                                if (!image.Loaded)
+                                {
+                                    continue;
+                                }
+
+                                // Only the first matching image is drawn, at 0,0 and at full frame
+                                // size.
+                                MFP.Draw_RGB24OnRGB24(image.vfi, width, height, e.Buffer, width, height, 0, 0);
+                                break;
+                            }
+
+                            break;
+                        }
+                    }
+                }
+
+                if (this.OI7qkmv28F > 0)
+                {
+                    MFPCommon.MFP_pay1(this.WLqJJYSgvc, 120, 30, e.Buffer, width, height, 0, 0);
+                }
+
+                if (this.dc8qrnPx0m != null)
+                {
+                    this.ChromaKey_Process(e.Buffer);
+                }
+
+                if (this.w309eoInkc != null)
+                {
+                    this._process_MD(e.Buffer);
+                }
+
+                if (this.aORqMaIkmJ != null && this.Video_Effects_Enabled)
+                {
+                    // run all video effects
+                    for (int i = 0; i < this.DFo9nx7GU6.Count; i ++)
+                    {
+                        if (this.DFo9nx7GU6[i].Enabled)
+                        {
+                            // An effect runs while the sample time in milliseconds lies within
+                            // [StartTime, StopTime]. If both times are zero, it runs on every
+                            // frame.
+                            if ((this.DFo9nx7GU6[i].StartTime <= (e.SampleTime * 1000) && this.DFo9nx7GU6[i].StopTime >= (e.SampleTime * 1000)) || (this.DFo9nx7GU6[i].StartTime == 0 && this.DFo9nx7GU6[i].StopTime == 0))
+                            {
+                                try
+                                {
+                                    this.aORqMaIkmJ.Process(e.Buffer, width, height, this.DFo9nx7GU6[i], (int)(e.SampleTime / 1000));
+                                }
+                                catch
+                                {
+                                    Cwrq9A2HZC.Error("Unable to apply video effect: " + this.DFo9nx7GU6[i].Type);
+                                }
+                            }
+                        }
+                    }
+                }
+
+                this.EIblQW4hE5(ref e);
+
+                // The managed copy is taken after the overlays and effects, so the code reading
+                // the array sees the processed frame.
+                Marshal.Copy(e.Buffer, this.VgCJSGYgGS, 0, e.BufferLen);
+
+                if (this.q7kJuiWMyS != null)
+                {
+                    this.q7kJuiWMyS.Process(this.VgCJSGYgGS, width, height);
+                }
+
+                if (this.Mode == VFVideoEditMode.Cut)
+                {
+                    // This is the same case in which Application_Idle reports nothing, so here
+                    // progress comes from frame times instead.
+                    if (this.Rkh9SaVGcQ == null || this.Output_Format == VFVideoEditOutputFormat.AVI_PCM)
+                    {
+                        if (this.y6IJDDdKL8 != null)
+                        {
+                            // SampleTime is scaled to 100 ns units before dividing by Wet9wD404v.
+                            // For example, 30 s gives 300,000,000, and over 1,200,000,000 that is
+                            // 0.25, reported as 25.
+                            int videoEditProgress = (int)(((Double) e.SampleTime * 1000 * 10000 / this.Wet9wD404v) * 100);
+
+                            if (videoEditProgress > 0)
+                            {
+                                this.UN2qRU72o1.BeginInvoke(
+                                    new XlUrdm5O0iU6kS7oBw(
+                                        this.UN2qRU72o1.ProgressDelegateMethodFF), videoEditProgress);
+                            }
+                        }
+                    }
+                }
+
+                if (this.icDJIZXWKA != null)
+                {
+                    bool updateData = false;
+
+                    // The handler gets the array copied above. Its changes go back into the frame
+                    // only if it sets UpdateData.
+                    var v = new VideoFrameBufferEventArgs(ref this.VgCJSGYgGS, width, height, pix_fmt, 0L, 0L, ref updateData, string.Empty);
+
+                    this.icDJIZXWKA(this, v);
+
+                    if (v.UpdateData)
+                    {
+                        Marshal.Copy(this.VgCJSGYgGS, 0, e.Buffer, e.BufferLen);
+                    }
+                }
+
+                if (this.MrqJjfHl6J != null)
+                {
+                    try
+                    {
+                        if (this.e4QJUXJ8UI != null)
+                        {
+                            // The bitmap is kept across frames and is recreated only when the
+                            // frame size or pixel format changes.
+                            if (this.e4QJUXJ8UI.Height != height || this.e4QJUXJ8UI.Width != width || this.e4QJUXJ8UI.PixelFormat != pix_fmt)
+                            {
+                                this.e4QJUXJ8UI.Dispose();
+                                this.e4QJUXJ8UI = null;
+                            }
+                        }
+
+                        if (this.e4QJUXJ8UI == null)
+                        {
+                            this.e4QJUXJ8UI = new Bitmap(width, height, pix_fmt);
+                        }
+
+                        ImageHelper.ByteArrayToBitmap(this.VgCJSGYgGS, width, height, pix_fmt, ref this.e4QJUXJ8UI);
+
+                        bool updateData = false;
+
+                        var v = new VideoFrameBitmapEventArgs(ref this.e4QJUXJ8UI, ref updateData, (long)(e.SampleTime * 1000), (long)(e.SampleTime * 1000), String.Empty);
+
+                        this.MrqJjfHl6J(this, v);
+
+                        if (v.UpdateData)
+                        {
+                            // update input buffer from bitmap
+                            ImageHelper.BitmapToIntPtr(this.e4QJUXJ8UI, e.Buffer, width, height, pix_fmt);
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        Cwrq9A2HZC.Error("OnVideoFrameBitmap: " + ex.Message);
+                    }
+                }
+
+                if (this.i8nJEk6LnH != null)
+                {
+                    // The copy is taken again because the handlers above may have written changes
+                    // back into e.Buffer.
+                    Marshal.Copy(e.Buffer, this.VgCJSGYgGS, 0, e.BufferLen);
+
+                    bool updateData = false;
+
+                    var v = new VideoFrameBufferEventArgs(ref this.VgCJSGYgGS, width, height, pix_fmt, 0L, 0L, ref updateData, string.Empty);
+
+                    this.i8nJEk6LnH(this, v);
+
+                    if (v.UpdateData)
+                    {
+                        Marshal.Copy(this.VgCJSGYgGS, 0, e.Buffer, e.BufferLen);
+                    }
+                }
+
+                if (this.LcpJY0scj5 != null)
+                {
+                    // Four bytes per pixel. For example, 640x480 gives 1,228,800 bytes.
+                    int len = width * height * 4;
+
+                    if (this.kygJg2yhAD == null || this.kygJg2yhAD.Length != len)
+                    {
+                        this.kygJg2yhAD = new byte[len];
+                    }
+
+                    // The unmanaged buffer is reused while the frame size stays the same.
+                    if (this.IqUJssBXLo == IntPtr.Zero || this.mTkJlAte60 != len)
+                    {
+                        this.mTkJlAte60 = width * height * 4;
+                        this.IqUJssBXLo = Marshal.AllocCoTaskMem(this.mTkJlAte60);
+                    }
+
+                    MFP.YUV422PtoRGB24(e.Buffer, this.IqUJssBXLo, width, height);
+
+                    Marshal.Copy(this.IqUJssBXLo, this.kygJg2yhAD, 0, this.mTkJlAte60);
+
+                    if (this.LcpJY0scj5 != null)
+                    {
+                        bool updateData = false;
+
+                        var v = new VideoFrameBufferEventArgs(ref this.kygJg2yhAD, width, height, PixelFormat.Format32bppArgb, (long)(e.SampleTime * 1000), (long)(e.MediaSampleEndTime * 1000), ref updateData, string.Empty);
+
+                        this.LcpJY0scj5(this, v);
+
+                        // Changes go back into the frame only through the conversion below, and
+                        // only when the handler sets UpdateData.
+                        if (v.UpdateData)
+                        {
+                            Marshal.Copy(this.kygJg2yhAD, 0, this.IqUJssBXLo, this.mTkJlAte60);
+                            
+                            MFP.RGB32toYUV422P(this.IqUJssBXLo, e.Buffer, width, height);
+                        }
+                    }
+                }
+
+                MFP.FlipHorizontalRGB24(e.Buffer, e.Width, e.Height);
+            }
+            catch
+            {
+            }
+        }
+        #endregion
+    }
+}

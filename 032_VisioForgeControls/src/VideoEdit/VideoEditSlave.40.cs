@@ -1,0 +1,873 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.VideoEdit
+{
+    public sealed partial class VideoEditSlave : IDisposable
+    {
+        /// <summary>
+        /// Stretch is only stored. Unlike zoom and pan, assigning it does not refresh the display.
+        /// </summary>
+        public bool Video_Renderer_Stretch
+        {
+            // NoInlining keeps each accessor as a separate method call instead of being merged
+            // into its callers by the JIT.
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.dkD4JtO0lr;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.dkD4JtO0lr = value;
+            }
+        }
+
+        /// <summary>
+        /// The angle is stored without a range check and, unlike zoom and pan, without a refresh.
+        /// </summary>
+        public int Video_Renderer_RotationAngle
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.w0K491O7Gd;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.w0K491O7Gd = value;
+            }
+        }
+
+        /// <summary>
+        /// Unlike the other renderer settings, writing the zoom ratio or either shift can refresh
+        /// the display on the spot. The field is stored before the refresh, so anything the refresh
+        /// reads from these properties already sees the new value.
+        /// </summary>
+        public int Video_Renderer_Zoom_Ratio
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.Oi1qpsLyYP;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                // Negative ratios are dropped without an error and the field keeps its previous
+                // value. Zero is accepted.
+                if (value >= 0)
+                {
+                    this.Oi1qpsLyYP = value;
+                }
+
+                // This check runs even when the value was rejected above, so assigning a negative
+                // ratio outside Work still triggers a refresh with the unchanged settings.
+                if (this.Status != VFVideoEditStatus.Work)
+                {
+                    this.Video_Renderer_Update();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Negative shifts are accepted as they are, with no range check, unlike
+        /// Video_Renderer_Zoom_Ratio.
+        /// </summary>
+        public int Video_Renderer_Zoom_ShiftX
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.Ib0qV9Lb3M;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.Ib0qV9Lb3M = value;
+
+                // While Status is Work, the new shift is stored but no refresh is made from this
+                // setter. Setting both ShiftX and ShiftY outside Work causes two separate
+                // refreshes, one per assignment.
+                if (this.Status != VFVideoEditStatus.Work)
+                {
+                    this.Video_Renderer_Update();
+                }
+            }
+        }
+
+        public int Video_Renderer_Zoom_ShiftY
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.xF0q3qwVQu;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.xF0q3qwVQu = value;
+
+                // The same Work check as ShiftX: the store always happens, and the refresh is
+                // skipped during Work.
+                if (this.Status != VFVideoEditStatus.Work)
+                {
+                    this.Video_Renderer_Update();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The setter has no side effects and refreshes nothing. The zoom and pan setters read this
+        /// value to decide whether to refresh.
+        /// </summary>
+        public VFVideoEditStatus Status
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.LwY4q72Hvv;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.LwY4q72Hvv = value;
+            }
+        }
+
+        public bool Video_AVI_10_Compatibility
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.HWG44DHvC9;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.HWG44DHvC9 = value;
+            }
+        }
+
+        public VFAVIInterleaving Video_AVI_Interleaving
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.KpA4e37TDc;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.KpA4e37TDc = value;
+            }
+        }
+
+        /// <summary>
+        /// Localizable(false) keeps designer tooling from treating this string as translatable
+        /// resource text.
+        /// </summary>
+        [Localizable(false)]
+        public string Video_Codec
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.nGT46HumXv;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.nGT46HumXv = value;
+            }
+        }
+
+        /// <summary>
+        /// Any double is stored, including zero, negative values and NaN; there is no check here.
+        /// </summary>
+        public double Video_FrameRate
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.rpA4mtu5ZD;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.rpA4mtu5ZD = value;
+            }
+        }
+
+        public bool Video_Preview_Enabled
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.iB84TRLTv4;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.iB84TRLTv4 = value;
+            }
+        }
+
+        public VFVideoRendererInternal Video_Renderer
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.AvR4LCKSIp;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.AvR4LCKSIp = value;
+            }
+        }
+
+        public string Video_Renderer_Deinterlace_Mode
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.sRH4uFpRLw;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.sRH4uFpRLw = value;
+            }
+        }
+
+        public bool Video_Renderer_Deinterlace_UseDefault
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.c2o4Ht9Zxl;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.c2o4Ht9Zxl = value;
+            }
+        }
+
+        /// <summary>
+        /// The resize flag and the sizes below are independent fields. Width and height are stored
+        /// whatever this flag holds, and no check compares them with each other.
+        /// </summary>
+        public bool Video_Resize
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.EB24QZWNdh;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.EB24QZWNdh = value;
+            }
+        }
+
+        /// <summary>
+        /// Zero and negative heights are stored as given.
+        /// </summary>
+        public int Video_Resize_Height
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.IyO4O6JeqS;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.IyO4O6JeqS = value;
+            }
+        }
+
+        public int Video_Resize_Width
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.lok42oRhDM;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.lok42oRhDM = value;
+            }
+        }
+
+        /// <summary>
+        /// The crop edges below are stored whether or not cropping is enabled. No check limits them
+        /// to non-negative values or against the frame size.
+        /// </summary>
+        public bool Video_Crop_Enabled
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.K3u4bd6FLS;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.K3u4bd6FLS = value;
+            }
+        }
+
+        public int Video_Crop_Bottom
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.IMF474RC5e;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.IMF474RC5e = value;
+            }
+        }
+
+        public int Video_Crop_Left
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.kK64CYVylo;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.kK64CYVylo = value;
+            }
+        }
+
+        public int Video_Crop_Right
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.HYY40dffW4;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.HYY40dffW4 = value;
+            }
+        }
+
+        public int Video_Crop_Top
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.fUP48qGys8;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.fUP48qGys8 = value;
+            }
+        }
+
+        public VFRotateMode Video_Rotation
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.C7k4c0Dl8S;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.C7k4c0Dl8S = value;
+            }
+        }
+
+        /// <summary>
+        /// Only stored here; no setter in this class ties this flag to Video_Codec or the AVI
+        /// settings.
+        /// </summary>
+        public bool Video_Use_Compression
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.GuH4vX2NUy;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.GuH4vX2NUy = value;
+            }
+        }
+
+        public bool Video_Use_Compression_DecodeUncompressedToRGB
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.nTW4BEG6CN;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.nTW4BEG6CN = value;
+            }
+        }
+
+        public bool Video_Effects_Enabled
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.pG74wWddQh;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.pG74wWddQh = value;
+            }
+        }
+
+        public string WMV_Custom_Audio_Codec
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.VKk4nSKJE5;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.VKk4nSKJE5 = value;
+            }
+        }
+
+        public string WMV_Custom_Audio_Format
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.H244yuo7VJ;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.H244yuo7VJ = value;
+            }
+        }
+
+        public VFWMVStreamMode WMV_Custom_Audio_Mode
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.Ujd4oYxk4b;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.Ujd4oYxk4b = value;
+            }
+        }
+
+        public int WMV_Custom_Audio_PeakBitrate
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.aLt4tNIuUr;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.aLt4tNIuUr = value;
+            }
+        }
+
+        /// <summary>
+        /// Being a byte, this holds 0 to 255. A caller casting a wider number without a checked
+        /// context wraps around, so casting 300 gives 44.
+        /// </summary>
+        public byte WMV_Custom_Audio_PeakBufferSize
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.EXl4iOhJ8Y;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.EXl4iOhJ8Y = value;
+            }
+        }
+
+        /// <summary>
+        /// Byte range 0 to 255, as with the peak buffer size.
+        /// </summary>
+        public byte WMV_Custom_Audio_Quality
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.NSb4zkGkii;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.NSb4zkGkii = value;
+            }
+        }
+
+        /// <summary>
+        /// Null and empty strings are stored as given, as with the other string settings.
+        /// </summary>
+        public string WMV_Custom_Audio_LanguageID
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.A4uea3f0hp;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.A4uea3f0hp = value;
+            }
+        }
+
+        /// <summary>
+        /// Only a stored flag; none of the other WMV audio fields are cleared or checked when it
+        /// changes.
+        /// </summary>
+        public bool WMV_Custom_Audio_StreamPresent
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.I3oe5gmO0F;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.I3oe5gmO0F = value;
+            }
+        }
+
+        public string WMV_Custom_Profile_Description
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.xmCephIb2e;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.xmCephIb2e = value;
+            }
+        }
+
+        public string WMV_Custom_Profile_Language
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.pEYeVeFLBT;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.pEYeVeFLBT = value;
+            }
+        }
+
+        public string WMV_Custom_Profile_Name
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.DL5e3Nnm4o;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.DL5e3Nnm4o = value;
+            }
+        }
+
+        public int WMV_Custom_Video_Bitrate
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.K4BeNj1oEm;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.K4BeNj1oEm = value;
+            }
+        }
+
+        /// <summary>
+        /// The size is kept even when WMV_Custom_Video_Buffer_UseDefault is set. The two fields are
+        /// independent here.
+        /// </summary>
+        public int WMV_Custom_Video_Buffer_Size
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.OMBeDe9Aum;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.OMBeDe9Aum = value;
+            }
+        }
+
+        public bool WMV_Custom_Video_Buffer_UseDefault
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.kQnedYPwU4;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.kQnedYPwU4 = value;
+            }
+        }
+
+        public string WMV_Custom_Video_Codec
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.tcMeWcjekO;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.tcMeWcjekO = value;
+            }
+        }
+
+        public double WMV_Custom_Video_FrameRate
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.RHaeItgxJs;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.RHaeItgxJs = value;
+            }
+        }
+
+        public int WMV_Custom_Video_Height
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.OSkeGHnIL7;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.OSkeGHnIL7 = value;
+            }
+        }
+
+        /// <summary>
+        /// Byte range 0 to 255, so intervals above 255 cannot be expressed.
+        /// </summary>
+        public byte WMV_Custom_Video_KeyFrameInterval
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.hXUeYlCYKG;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.hXUeYlCYKG = value;
+            }
+        }
+
+        public VFWMVStreamMode WMV_Custom_Video_Mode
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.tnseE0cmLS;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.tnseE0cmLS = value;
+            }
+        }
+
+        public int WMV_Custom_Video_PeakBitRate
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.dVWejcsJX3;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.dVWejcsJX3 = value;
+            }
+        }
+
+        /// <summary>
+        /// Byte range 0 to 255.
+        /// </summary>
+        public byte WMV_Custom_Video_PeakBufferSizeSeconds
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.rp1ePsJayl;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.rp1ePsJayl = value;
+            }
+        }
+
+        public byte WMV_Custom_Video_Quality
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.aY1eXDCUsq;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.aY1eXDCUsq = value;
+            }
+        }
+
+        /// <summary>
+        /// Width and height below are kept when this flag is set; no setter clears them.
+        /// </summary>
+        public bool WMV_Custom_Video_SizeSameAsInput
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.C6UehqWesu;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.C6UehqWesu = value;
+            }
+        }
+
+        /// <summary>
+        /// Byte range 0 to 255, like the other byte encoder settings.
+        /// </summary>
+        public byte WMV_Custom_Video_Smoothness
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.DC0eKsdu2y;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.DC0eKsdu2y = value;
+            }
+        }
+
+        /// <summary>
+        /// Only a stored flag; the video fields keep their values whether it is true or false.
+        /// </summary>
+        public bool WMV_Custom_Video_StreamPresent
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.PZTexfkexf;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.PZTexfkexf = value;
+            }
+        }
+
+        public VFWMVTVSystem WMV_Custom_Video_TVSystem
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.wbkeZxjsPt;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.wbkeZxjsPt = value;
+            }
+        }
+
+        public int WMV_Custom_Video_Width
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.RraeFFDX5G;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.RraeFFDX5G = value;
+            }
+        }
+
+        /// <summary>
+        /// The file name is not checked for existence or format when assigned.
+        /// </summary>
+        public string WMV_External_Profile_File_Name
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.YiHef2orbJ;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.YiHef2orbJ = value;
+            }
+        }
+    }
+}

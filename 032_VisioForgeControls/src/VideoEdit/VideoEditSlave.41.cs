@@ -1,0 +1,587 @@
+using System;
+using System.Drawing;
+using VisioForge.MediaFramework.MFP;
+using VisioForge.Types;
+
+
+namespace VisioForge.Controls.VideoEdit
+{
+    public sealed partial class VideoEditSlave : IDisposable
+    {
+        #region VideoEditSlave
+
+        #region WMV
+
+        /// <summary>
+        /// Specifies the WMV profile encoding name for VisioForge WMV muxer for index generation when profile is instaled locally into system.
+        /// </summary>
+        public string WMV_Internal_Profile_Name
+        {
+            // Plain storage; the name is not verified against the installed profiles here.
+            get { return kkpeAPOt2K; }
+            set { kkpeAPOt2K = value; }
+        }
+
+        /// <summary>
+        /// Specifies the WMV profile selection mode for WMV muxer for index generation.
+        /// </summary>
+        public VFWMVMode WMV_Mode
+        {
+            // The mode is stored on its own; it is not checked against whichever profile name is
+            // set.
+            get { return q2He1PKl7V; }
+            set { q2He1PKl7V = value; }
+        }
+
+        /// <summary>
+        /// Specifies the V8 profile encoding name for VisioForge WMV muxer for index generation.
+        /// </summary>
+        public string WMV_V8_Profile_Name
+        {
+            get { return i2UekU7atP; }
+            set { i2UekU7atP = value; }
+        }
+        #endregion
+
+        #region MOTION DETECTION
+
+        /// <summary>
+        /// Compare Diff on Blue Channel.
+        /// </summary>
+        public bool MotionDetection_Compare_Blue
+        {
+            get { return a2jer195DH; }
+            set { a2jer195DH = value; }
+        }
+
+        /// <summary>
+        /// Compare Diff on Green Channel.
+        /// </summary>
+        public bool MotionDetection_Compare_Green
+        {
+            get { return jt3eMnUFno; }
+            set { jt3eMnUFno = value; }
+        }
+
+        /// <summary>
+        /// Compare Diff in Greyscale.
+        /// </summary>
+        public bool MotionDetection_Compare_Greyscale
+        {
+            get { return zOFeRxd3fL; }
+            set { zOFeRxd3fL = value; }
+        }
+
+        /// <summary>
+        /// Compare Diff on Red Channel.
+        /// </summary>
+        public bool MotionDetection_Compare_Red
+        {
+            get { return UTpeULHecq; }
+            set { UTpeULHecq = value; }
+        }
+
+        /// <summary>
+        /// Enable/disable drop video frames.
+        /// </summary>
+        public bool MotionDetection_DropFrames_Enabled
+        {
+            get { return iOneSTdqdF; }
+            set { iOneSTdqdF = value; }
+        }
+
+        /// <summary>
+        /// Move detection drop frame threshold.
+        /// </summary>
+        public int MotionDetection_DropFrames_Threshold
+        {
+            // No range check; any int, including zero or a negative value, is stored as given.
+            get { return hAPegDGIjL; }
+            set { hAPegDGIjL = value; }
+        }
+
+        /// <summary>
+        /// Enable/disable move detection.
+        /// </summary>
+        public bool MotionDetection_Enabled
+        {
+            get { return uJ3esi7hir; }
+            set { uJ3esi7hir = value; }
+        }
+
+        /// <summary>
+        /// Move detection check frame interval.
+        /// </summary>
+        public int MotionDetection_FrameInterval
+        {
+            // Stored without validation; zero or a negative interval is accepted here.
+            get { return XSyelps28q; }
+            set { XSyelps28q = value; }
+        }
+
+        /// <summary>
+        /// Move detection highlight color.
+        /// </summary>
+        public VFMotionCHLColor MotionDetection_Highlight_Color
+        {
+            get { return F5PeJsZItV; }
+            set { F5PeJsZItV = value; }
+        }
+
+        /// <summary>
+        /// Enables the movement checking matric highlighting on video output.
+        /// </summary>
+        public bool MotionDetection_Highlight_Enabled
+        {
+            get { return kbPe9S93kB; }
+            set { kbPe9S93kB = value; }
+        }
+
+        /// <summary>
+        /// Move detection matric difference treshold.
+        /// </summary>
+        public int MotionDetection_Highlight_Threshold
+        {
+            get { return FjheqJigJe; }
+            set { FjheqJigJe = value; }
+        }
+
+
+        /// <summary>
+        /// Move detection Matrix Height.
+        /// </summary>
+        public int MotionDetection_Matrix_Height
+        {
+            // The matrix size is kept as two separate values, and neither is checked against the
+            // frame size.
+            get { return XMHe4VibGB; }
+            set { XMHe4VibGB = value; }
+        }
+
+        /// <summary>
+        /// Move detection Matrix Width.
+        /// </summary>
+        public int MotionDetection_Matrix_Width
+        {
+            get { return hVJeeLHI1A; }
+            set { hVJeeLHI1A = value; }
+        }
+        #endregion
+
+        #region CHROMA KEY
+
+        /// <summary>
+        /// Chroma key high contrast value.
+        /// </summary>
+        public int ChromaKey_ContrastHigh
+        {
+            get { return PExqeAXXbC; }
+            set
+            {
+                // The field is written before the null check, so the getter returns the new value
+                // whether or not dc8qrnPx0m exists yet.
+                PExqeAXXbC = value;
+                // With no dc8qrnPx0m object the value is only stored here; nothing else happens in
+                // this setter.
+                if (dc8qrnPx0m == null)
+                    return;
+
+                // Pushes the value straight into dc8qrnPx0m, so a change made while it exists
+                // takes effect at once rather than on the next start.
+                dc8qrnPx0m.ContrastHigh = value;
+            }
+        }
+
+        /// <summary>
+        /// Chroma key low contrast value.
+        /// </summary>
+        public int ChromaKey_ContrastLow
+        {
+            get { return qFiq6EBjy3; }
+            set
+            {
+                // Same order as ChromaKey_ContrastHigh: store first, then forward only when
+                // dc8qrnPx0m is set.
+                qFiq6EBjy3 = value;
+                if (dc8qrnPx0m == null)
+                    return;
+
+                // No check against ChromaKey_ContrastHigh is made here, so a low value above the
+                // high value is passed through unchanged.
+                dc8qrnPx0m.ContrastLow = value;
+            }
+        }
+
+        /// <summary>
+        /// Enables the chroma key processing on video.
+        /// </summary>
+        public bool ChromaKey_Enabled
+        {
+            get { return i0Je6fRIJ1; }
+            // Unlike the other chroma key setters, this one never touches dc8qrnPx0m; toggling it
+            // does not reach an existing object from here.
+            set { i0Je6fRIJ1 = value; }
+        }
+
+        /// <summary>
+        /// Color of the chroma keying.
+        /// </summary>
+        public VFChromaColor ChromaKey_Color
+        {
+            get { return FOMqmouoB2; }
+            set
+            {
+                // Stored before the null check so the getter and dc8qrnPx0m agree after the set.
+                FOMqmouoB2 = value;
+                if (dc8qrnPx0m == null)
+                    return;
+
+                // Forwards the color to dc8qrnPx0m immediately when it exists.
+                dc8qrnPx0m.Color = value;
+            }
+        }
+
+        /// <summary>
+        /// The image filename with background.
+        /// </summary>
+        public string ChromaKey_ImageFilename
+        {
+            get { return VAqqTj9wbl; }
+            set
+            {
+                // The filename is stored as given; null or an empty string is not rejected here.
+                VAqqTj9wbl = value;
+
+                // Only a present dc8qrnPx0m receives the new image, so setting the name before it
+                // exists only records it.
+                if (dc8qrnPx0m != null)
+                {
+                    // The image goes through ChromaKey_SetImageFilename instead of a direct
+                    // property set, with dc8qrnPx0m passed in as the target.
+                    ChromaKey_SetImageFilename(dc8qrnPx0m, value);
+                }
+            }
+        }
+
+        #endregion
+
+        #region Frame output save resizing
+
+        /// <summary>
+        /// Resize frame to save to file.
+        /// </summary>
+        public bool Frame_Save_Resize
+        {
+            get { return Sq1emcEM28; }
+            set { Sq1emcEM28 = value; }
+        }
+
+        /// <summary>
+        /// Enables dynamic reconnection.
+        /// </summary>
+        public bool Dynamic_Reconnection
+        {
+            get { return KoMeTqwsxu; }
+            set { KoMeTqwsxu = value; }
+        }
+
+        /// <summary>
+        /// Specifies preferred video resizer filter CLSID.
+        /// </summary>
+        public Guid Video_Custom_Resizer_CLSID
+        {
+            // Guid.Empty is accepted like any other value.
+            get { return nteeLIfnTp; }
+            set { nteeLIfnTp = value; }
+        }
+
+        /// <summary>
+        /// Destination height for resize frame to save to file.
+        /// </summary>
+        public int Frame_Save_Resize_Height
+        {
+            // Used together with Frame_Save_Resize_Width; no check ties either value to
+            // Frame_Save_Resize being on.
+            get { return k97euX3LXb; }
+            set { k97euX3LXb = value; }
+        }
+
+        /// <summary>
+        /// Destination width for resize frame to save to file.
+        /// </summary>
+        public int Frame_Save_Resize_Width
+        {
+            get { return HCZeHT56st; }
+            set { HCZeHT56st = value; }
+        }
+
+        /// <summary>
+        /// Zoom ratio for resize frame.
+        /// </summary>
+        public double Frame_Save_ZoomRatio
+        {
+            // Any double, including zero or a negative value, is stored as given.
+            get { return a88eQqi4pV; }
+            set { a88eQqi4pV = value; }
+        }
+        #endregion
+
+        #region FFMPEG
+
+        #region FFMPEG audio
+
+        /// <summary>
+        /// FFMPEG Audio Bitrate.
+        /// </summary>
+        public int FFMPEG_AudioBitrate
+        {
+            get { return GGqeO8FtdX; }
+            set { GGqeO8FtdX = value; }
+        }
+
+        /// <summary>
+        /// Specify FFMPEG Audio Sample Rate.
+        /// </summary>
+        public int FFMPEG_AudioSampleRate
+        {
+            get { return Nove2E0A3g; }
+            set { Nove2E0A3g = value; }
+        }
+
+        /// <summary>
+        /// Specify FFMPEG Audio Channels count.
+        /// </summary>
+        public int FFMPEG_AudioChannels
+        {
+            get { return Iuoeb987uC; }
+            set { Iuoeb987uC = value; }
+        }
+        #endregion
+
+        #region FFMPEG Video
+        /// <summary>
+        /// Specify FFMPEG video frame width.
+        /// </summary>
+        public int FFMPEG_VideoWidth
+        {
+            get { return qsle7L7rtO; }
+            set { qsle7L7rtO = value; }
+        }
+
+        /// <summary>
+        /// Specify FFMPEG video frame height.
+        /// </summary>
+        public int FFMPEG_VideoHeight
+        {
+            get { return Bc1eC07JeW; }
+            set { Bc1eC07JeW = value; }
+        }
+
+        /// <summary>
+        /// Video Aspect Ratio W (example 4 in 4:3).
+        /// </summary>
+        public int FFMPEG_AspectRatioW
+        {
+            // Holds only the numerator of the ratio, for example 16 for 16:9; paired with
+            // FFMPEG_AspectRatioH = 9 it gives about 1.78.
+            get { return ptJe0Zno8A; }
+            set { ptJe0Zno8A = value; }
+        }
+
+        /// <summary>
+        /// Video Aspect Ratio H (example 3 in 4:3).
+        /// </summary>
+        public int FFMPEG_AspectRatioH
+        {
+            // Holds only the denominator, for example 3 for 4:3, which with FFMPEG_AspectRatioW =
+            // 4 gives about 1.33. Zero is not rejected here.
+            get { return JoBe8NxCfF; }
+            set { JoBe8NxCfF = value; }
+        }
+
+        /// <summary>
+        /// Video Bitrate.
+        /// </summary>
+        public int FFMPEG_VideoBitrate
+        {
+            get { return vlUecbnWlI; }
+            set { vlUecbnWlI = value; }
+        }
+
+        /// <summary>
+        /// Video Max. Bitrate.
+        /// </summary>
+        public int FFMPEG_VideoMaxBitrate
+        {
+            // Stored independently of FFMPEG_VideoBitrate and FFMPEG_VideoMinBitrate; their order
+            // is not checked here.
+            get { return pgpevxpWJO; }
+            set { pgpevxpWJO = value; }
+        }
+
+        /// <summary>
+        /// Video Min. Bitrate.
+        /// </summary>
+        public int FFMPEG_VideoMinBitrate
+        {
+            get { return vDKeBc27p9; }
+            set { vDKeBc27p9 = value; }
+        }
+
+        /// <summary>
+        /// Video Buffer Size.
+        /// </summary>
+        public int FFMPEG_VideoBufferSize
+        {
+            get { return sbXew3eCxA; }
+            set { sbXew3eCxA = value; }
+        }
+
+        /// <summary>
+        /// Video Interlacing.
+        /// </summary>
+        public bool FFMPEG_Interlace
+        {
+            get { return x4LenaRuMB; }
+            set { x4LenaRuMB = value; }
+        }
+
+        /// <summary>
+        /// TV System.
+        /// </summary>
+        public VFFFMPEGTVSystem FFMPEG_TVSystem
+        {
+            get { return vvqey2a06P; }
+            set { vvqey2a06P = value; }
+        }
+        #endregion
+
+        #region FFMPEG Output format
+        /// <summary>
+        /// Muxer.
+        /// </summary>
+        public VFFFMPEGOutputFormat FFMPEG_OutputFormat
+        {
+            get { return xxZeof9MRu; }
+            set { xxZeof9MRu = value; }
+        }
+        #endregion
+        #endregion
+        #endregion
+
+        #region AForge motion detection
+        /// <summary>
+        /// Separate flag from MotionDetection_Enabled; the two are stored independently and neither
+        /// setter changes the other.
+        /// </summary>
+        public bool AForge_Motion_Detection_Enabled
+        {
+            get { return UfeetdTKsp; }
+            set { UfeetdTKsp = value; }
+        }
+
+        /// <summary>
+        /// Frame processor type.
+        /// </summary>
+        public AFMotionProcessorType AForge_Motion_Detection_ProcessorType
+        {
+            get { return dfheixgsjN; }
+            set { dfheixgsjN = value; }
+        }
+
+        /// <summary>
+        /// Motion detector type.
+        /// </summary>
+        public AFMotionDetectorType AForge_Motion_Detection_DetectorType
+        {
+            get { return BLQez4DXGS; }
+            set { BLQez4DXGS = value; }
+        }
+
+        /// <summary>
+        /// Difference threshold value.
+        /// </summary>
+        public int AForge_Motion_Detection_DifferenceThreshold
+        {
+            get { return sRn6avDwAR; }
+            set { sRn6avDwAR = value; }
+        }
+
+        /// <summary>
+        /// Suppress noise in images.
+        /// </summary>
+        public bool AForge_Motion_Detection_SuppressNoise
+        {
+            get { return fEh651Cg4u; }
+            set { fEh651Cg4u = value; }
+        }
+
+        /// <summary>
+        /// Keep moving objects edges.
+        /// </summary>
+        public bool AForge_Motion_Detection_KeepObjectsEdges
+        {
+            get { return acQ6pCAipk; }
+            set { acQ6pCAipk = value; }
+        }
+
+        /// <summary>
+        /// Highlight color.
+        /// </summary>
+        public System.Drawing.Color AForge_Motion_Detection_HighlightColor
+        {
+            get { return fZr6VbnQ96; }
+            set { fZr6VbnQ96 = value; }
+        }
+
+        /// <summary>
+        /// Highlight motion regions.
+        /// </summary>
+        public bool AForge_Motion_Detection_HighlightMotionRegions
+        {
+            get { return Wij63ZfJ6b; }
+            set { Wij63ZfJ6b = value; }
+        }
+
+        // Highlight moving objects
+        /// <summary>
+        /// Minimum height of object.
+        /// </summary>
+        public int AForge_Motion_Detection_MinObjectsHeight
+        {
+            get { return T4C6NLVp7K; }
+            set { T4C6NLVp7K = value; }
+        }
+
+        /// <summary>
+        /// Minimum width of object.
+        /// </summary>
+        public int AForge_Motion_Detection_MinObjectsWidth
+        {
+            get { return nIN6DQlqF9; }
+            set { nIN6DQlqF9 = value; }
+        }
+        #endregion
+
+        #region AForge Grid Processing
+        /// <summary>
+        /// Grid Height.
+        /// </summary>
+        public int AForge_Motion_Detection_GridHeight
+        {
+            // Grid size is stored without validation; zero or negative values are accepted.
+            get { return A216dxSJIC; }
+            set { A216dxSJIC = value; }
+        }
+
+        /// <summary>
+        /// Grid Width.
+        /// </summary>
+        public int AForge_Motion_Detection_GridWidth
+        {
+            get { return QSV6WfoK7r; }
+            set { QSV6WfoK7r = value; }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,334 @@
+namespace VisioForge.Controls.VideoEdit
+{
+    public sealed partial class VideoEditSlave : System.IDisposable
+    {
+        public VisioForge.Types.VFMP4AudioEncoder MP4_Audio_Format
+        {
+            get { return this.RGAmV0aL90; }
+            set { this.RGAmV0aL90 = value; }
+        }
+
+        public bool MP4_LegacyCodecs
+        {
+            get { return this.TYWm3mdrOA; }
+            set { this.TYWm3mdrOA = value; }
+        }
+
+        public int MP4_Video_VBV_Buffer_Size
+        {
+            get { return this.LSamN8AL9H; }
+            set { this.LSamN8AL9H = value; }
+        }
+
+        public bool Barcode_Reader_Enabled
+        {
+            get { return this.urxqLTv48O; }
+            set
+            {
+                this.urxqLTv48O = value;
+                // The flag is stored even when no reader object exists yet, so the setting is
+                // kept. A reader that already exists is switched at once.
+                if (this.q7kJuiWMyS != null)
+                {
+                    this.q7kJuiWMyS.Enabled = value;
+                }
+            }
+        }
+
+        public VisioForge.Types.VFBarcodeType Barcode_Reader_Type
+        {
+            get { return this.XTWmDUNdbJ; }
+            set { this.XTWmDUNdbJ = value; }
+        }
+
+        public string Encryption_Password
+        {
+            get { return this.EISmd5PBG8; }
+            set { this.EISmd5PBG8 = value; }
+        }
+
+        public VisioForge.Types.VFEncryptionFormat Encryption_Format
+        {
+            get { return this.WmrmWJWPf3; }
+            set { this.WmrmWJWPf3 = value; }
+        }
+
+        public string Encryption_LicenseKey
+        {
+            get { return this.wfomIeZC0e; }
+            set { this.wfomIeZC0e = value; }
+        }
+
+        public bool ConsoleUsage
+        {
+            get { return this.feomGlhSAA; }
+            set { this.feomGlhSAA = value; }
+        }
+
+        public VisioForge.Types.DecklinkCaptureTimecodeSource Decklink_Input_Capture_Timecode_Source
+        {
+            get { return this.Y1emY8spZa; }
+            set { this.Y1emY8spZa = value; }
+        }
+
+        public bool Decklink_Output_Enabled
+        {
+            get { return this.JDTmEqDq9Y; }
+            set { this.JDTmEqDq9Y = value; }
+        }
+
+        public bool Decklink_Output_DV_Encoding
+        {
+            get { return this.n19mjWBHVp; }
+            set { this.n19mjWBHVp = value; }
+        }
+
+        public VisioForge.Types.DecklinkAnalogOutput Decklink_Output_AnalogOutput
+        {
+            get { return this.geCmPDYyIX; }
+            set { this.geCmPDYyIX = value; }
+        }
+
+        public bool Decklink_Output_AnalogOutputIREUSA
+        {
+            get { return this.spfmXRgsCe; }
+            set { this.spfmXRgsCe = value; }
+        }
+
+        public bool Decklink_Output_AnalogOutputSMPTE
+        {
+            get { return this.GXCmhcfBEJ; }
+            set { this.GXCmhcfBEJ = value; }
+        }
+
+        public VisioForge.Types.DecklinkDualLinkMode Decklink_Output_DualLinkOutputMode
+        {
+            get { return this.QQomKR56Ly; }
+            set { this.QQomKR56Ly = value; }
+        }
+
+        public VisioForge.Types.DecklinkSingleFieldOutputForSynchronousFrames Decklink_Output_SingleFieldOutputForSynchronousFrames
+        {
+            get { return this.FXsmxoWhBf; }
+            set { this.FXsmxoWhBf = value; }
+        }
+
+        public VisioForge.Types.DecklinkHDTVPulldownOnOutput Decklink_Output_HDTVPulldownOnOutput
+        {
+            get { return this.mpEmZvFy24; }
+            set { this.mpEmZvFy24 = value; }
+        }
+
+        public VisioForge.Types.DecklinkBlackToDeckInCapture Decklink_Output_BlackToDeckInCapture
+        {
+            get { return this.VKrmFZd5h5; }
+            set { this.VKrmFZd5h5 = value; }
+        }
+
+        public VisioForge.Types.DecklinkVideoOutputDownConversionMode Decklink_Output_VideoOutputDownConversionMode
+        {
+            get { return this.iZkmfabLuM; }
+            set { this.iZkmfabLuM = value; }
+        }
+
+        public bool Decklink_Output_VideoOutputDownConversionModeAnalogUsed
+        {
+            get { return this.EBQmApUXdy; }
+            set { this.EBQmApUXdy = value; }
+        }
+
+        public bool Network_Streaming_Audio_Enabled
+        {
+            get { return this.KNVm1yBiVF; }
+            set { this.KNVm1yBiVF = value; }
+        }
+
+        public bool Network_Streaming_Enabled
+        {
+            get { return this.r8wmklQpoL; }
+            set { this.r8wmklQpoL = value; }
+        }
+
+        public VisioForge.Types.VFNetworkStreamingFormat Network_Streaming_Format
+        {
+            get { return this.skbmrtTM0E; }
+            set { this.skbmrtTM0E = value; }
+        }
+
+        public int Network_Streaming_WMV_Maximum_Clients
+        {
+            get { return this.n56mM01USc; }
+            set { this.n56mM01USc = value; }
+        }
+
+        /// <summary>
+        /// Stored as given. No range check is made here, so zero or a negative port is accepted.
+        /// </summary>
+        public int Network_Streaming_Network_Port
+        {
+            get { return this.JbQmRNoeFh; }
+            set { this.JbQmRNoeFh = value; }
+        }
+
+        public string Network_Streaming_URL
+        {
+            get { return this.dKWmUpTkPF; }
+            set { this.dKWmUpTkPF = value; }
+        }
+
+        public bool Network_Streaming_WMV_UseMain_WMV_Settings
+        {
+            get { return this.EavmSBMJTq; }
+            set { this.EavmSBMJTq = value; }
+        }
+
+        public string Network_Streaming_WMV_Profile_FileName
+        {
+            get { return this.DHbmgcTYCu; }
+            set { this.DHbmgcTYCu = value; }
+        }
+
+        public bool Virtual_Camera_Output_Enabled
+        {
+            get { return this.RUemsIat1p; }
+            set { this.RUemsIat1p = value; }
+        }
+
+        public bool Input_Images_NewEngine
+        {
+            get { return this.GuWmljDpF0; }
+            set { this.GuWmljDpF0 = value; }
+        }
+
+        /// <summary>
+        /// Any exception from clearing is swallowed. It is logged only when Debug_Mode is on, so
+        /// the caller cannot tell a failure apart from success.
+        /// </summary>
+        public void Video_Effects_Clear()
+        {
+            try
+            {
+                this.DFo9nx7GU6.Clear();
+            }
+            catch (System.Exception exceptionInt)
+            {
+                if (this.Debug_Mode)
+                {
+                    Cwrq9A2HZC.Info("Video_Effects_Clear: " + exceptionInt.Message);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Resets every field of the effect to a neutral baseline: ID 0, disabled, zero start and
+        /// stop times. This way a freshly created effect carries no leftover values. The parameter
+        /// is passed by ref so these assignments land in the caller's variable.
+        /// </summary>
+        static void SetDefaultVideoEffectSettings(ref VisioForge.MediaFramework.MFP.VFMFPVideoEffect effect)
+        {
+            effect.ID = 0;
+            effect.Enabled = false;
+            effect.ValueD1 = 0;
+            effect.ValueI1 = 0;
+            effect.ValueI2 = 0;
+            // The text-logo fields are filled even for effects that are not text logos, so every
+            // effect in the list has defined values there.
+            effect.TextLogo.Text = "Hello!!!";
+            effect.TextLogo.InnerBorderSize = 1;
+            effect.TextLogo.OuterBorderSize = 1;
+            effect.TextLogo.RectWidth = 0;
+            effect.TextLogo.RectHeight = 0;
+            effect.TextLogo.InnerBorderColor = System.Drawing.Color.White;
+            effect.TextLogo.OuterBorderColor = System.Drawing.Color.Black;
+            effect.TextLogo.GradientColor1 = System.Drawing.Color.White;
+            effect.TextLogo.GradientColor2 = System.Drawing.Color.Black;
+            effect.TextLogo.FontColor = System.Drawing.Color.Black;
+            effect.TextLogo.BGColor = System.Drawing.Color.Transparent;
+            effect.TextLogo.BGShapeColor = System.Drawing.Color.Gray;
+            effect.TextLogo.X = 0;
+            effect.TextLogo.Y = 0;
+            effect.TextLogo.BGShape = false;
+            effect.TextLogo.BGShapeType = Types.VFTextShapeType.Square;
+            effect.TextLogo.BGShapeX = 0;
+            effect.TextLogo.BGShapeY = 0;
+            effect.TextLogo.BGShapeWidth = 0;
+            effect.TextLogo.BGShapeHeight = 0;
+            effect.TextLogo.TransparentBg = true;
+            effect.TextLogo.Antialiasing = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
+            effect.TextLogo.DrawQuality = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
+            effect.TextLogo.RotationMode = Types.VFTextRotationMode.None;
+            effect.TextLogo.FlipMode = Types.VFTextFlipMode.None;
+            effect.TextLogo.Transp = 255;
+            effect.TextLogo.Gradient = false;
+            effect.TextLogo.GradientMode = Types.VFTextGradientMode.GMHorizontal;
+            effect.TextLogo.BorderMode = Types.VFTextEffectMode.None;
+            effect.StartTime = 0;
+            effect.StopTime = 0;
+        }
+
+        /// <summary>
+        /// Adds or updates a deinterlace blend effect keyed by id. The first entry with a matching
+        /// ID is updated; if there is none, including when the list is empty, a new entry is
+        /// appended. startTime and stopTime are stored as given, with no check on their order.
+        /// Exceptions are swallowed and logged only in Debug_Mode.
+        /// </summary>
+        public void Video_Effects_Deinterlace_Blend(int id, int startTime, int stopTime, bool enabled, byte threshold1, byte threshold2, double constants1, double constants2)
+        {
+            try
+            {
+                bool found = false;
+
+                for (int index = 0; index < this.DFo9nx7GU6.Count; index++)
+                {
+                    VisioForge.MediaFramework.MFP.VFMFPVideoEffect existing = this.DFo9nx7GU6[index];
+                    if (existing.ID != id)
+                    {
+                        continue;
+                    }
+
+                    found = true;
+                    existing.Enabled = enabled;
+                    existing.StartTime = startTime;
+                    existing.StopTime = stopTime;
+                    // An entry with this ID that had another effect type becomes a deinterlace
+                    // blend. Its other fields keep whatever values they held before.
+                    existing.Type = Types.VFVideoEffectType.DeinterlaceBlend;
+                    existing.DeintBlend.BlendThresh1 = threshold1;
+                    existing.DeintBlend.BlendThresh2 = threshold2;
+                    existing.DeintBlend.BlendConstants1 = constants1;
+                    existing.DeintBlend.BlendConstants2 = constants2;
+                    // Only the first entry with this ID is touched. Any later entries sharing the
+                    // same ID are left unchanged.
+                    break;
+                }
+
+                if (!found)
+                {
+                    VisioForge.MediaFramework.MFP.VFMFPVideoEffect effect = new VisioForge.MediaFramework.MFP.VFMFPVideoEffect();
+                    // The defaults must be applied before the caller's values. In the reverse
+                    // order, the reset would overwrite ID with 0 and Enabled with false.
+                    SetDefaultVideoEffectSettings(ref effect);
+                    effect.ID = id;
+                    effect.Enabled = enabled;
+                    effect.StartTime = startTime;
+                    effect.StopTime = stopTime;
+                    effect.Type = Types.VFVideoEffectType.DeinterlaceBlend;
+                    effect.DeintBlend.BlendThresh1 = threshold1;
+                    effect.DeintBlend.BlendThresh2 = threshold2;
+                    effect.DeintBlend.BlendConstants1 = constants1;
+                    effect.DeintBlend.BlendConstants2 = constants2;
+                    this.DFo9nx7GU6.Add(effect);
+                }
+            }
+            catch (System.Exception exceptionInt)
+            {
+                // On failure the list may already hold the change or may not. Nothing is reported
+                // unless Debug_Mode is set.
+                if (this.Debug_Mode)
+                {
+                    Cwrq9A2HZC.Info("Video_Effects_Deinterlace_Blend: " + exceptionInt.Message);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,369 @@
+namespace VisioForge.Controls.VideoEdit
+{
+    #region Namespaces
+
+    using System;
+
+    using VisioForge.MediaFramework;
+    using VisioForge.MediaFramework.AudioEffects;
+    using VisioForge.MediaFramework.Classes;
+
+    #endregion
+
+    public sealed partial class VideoEditSlave : IDisposable
+    {
+        #region Audio_Effects Group Functions
+
+        /// <summary>
+        /// Removes all audio effects of the selected stream.
+        /// </summary>
+        /// <param name="streamIndex">Stream index (or <b>-1</b> for all streams).</param>
+        public void Audio_Effects_Clear(int streamIndex)
+        {
+            // Streams 0 to 7 map to one field each. The same index-to-field pairing is repeated in
+            // the count and chorus methods below, so changing one mapping means changing it in all
+            // three.
+            switch (streamIndex)
+            {
+                // -1 clears all eight streams. Any value outside -1 to 7 matches no case and
+                // clears nothing, without an error.
+                case -1:
+                    this.Bv9JHJlWTR.Filters_Clear();
+                    this.hn5JQuLQLg.Filters_Clear();
+                    this.sL7JOqs1hb.Filters_Clear();
+                    this.SHqJ2jD3g0.Filters_Clear();
+                    this.G5pJb5kLcw.Filters_Clear();
+                    this.TkdJ7xFR7y.Filters_Clear();
+                    this.eItJCFcx3w.Filters_Clear();
+                    this.GoQJ0eAFvN.Filters_Clear();
+                    break;
+                case 0:
+                    this.Bv9JHJlWTR.Filters_Clear();
+                    break;
+                case 1:
+                    this.hn5JQuLQLg.Filters_Clear();
+                    break;
+                case 2:
+                    this.sL7JOqs1hb.Filters_Clear();
+                    break;
+                case 3:
+                    this.SHqJ2jD3g0.Filters_Clear();
+                    break;
+                case 4:
+                    this.G5pJb5kLcw.Filters_Clear();
+                    break;
+                case 5:
+                    this.TkdJ7xFR7y.Filters_Clear();
+                    break;
+                case 6:
+                    this.eItJCFcx3w.Filters_Clear();
+                    break;
+                case 7:
+                    this.GoQJ0eAFvN.Filters_Clear();
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Returns count of audio effects.
+        /// </summary>
+        /// <param name="streamIndex">Stream index (<b>-1</b> returns <b>0</b>).</param>
+        /// <returns>Number of effects.</returns>
+        public int Audio_Effects_Count(int streamIndex)
+        {
+            // Stays 0 for -1 and for any index outside 0 to 7.
+            int num = 0;
+            switch (streamIndex)
+            {
+                // Asking for -1 does not total the eight streams. It always gives 0, the same as
+                // an index outside 0 to 7. A result of 0 therefore cannot tell an empty stream
+                // from an unknown index.
+                case -1:
+                    num = 0;
+                    break;
+                case 0:
+                    num = this.Bv9JHJlWTR.Filters_Count();
+                    break;
+                case 1:
+                    num = this.hn5JQuLQLg.Filters_Count();
+                    break;
+                case 2:
+                    num = this.sL7JOqs1hb.Filters_Count();
+                    break;
+                case 3:
+                    num = this.SHqJ2jD3g0.Filters_Count();
+                    break;
+                case 4:
+                    num = this.G5pJb5kLcw.Filters_Count();
+                    break;
+                case 5:
+                    num = this.TkdJ7xFR7y.Filters_Count();
+                    break;
+                case 6:
+                    num = this.eItJCFcx3w.Filters_Count();
+                    break;
+                case 7:
+                    num = this.GoQJ0eAFvN.Filters_Count();
+                    break;
+                default:
+                    return num;
+            }
+
+            return num;
+        }
+
+        /// <summary>
+        /// Sets the parameters of a DS Chorus filter.
+        /// </summary>
+        /// <param name="streamIndex">Stream index (or <b>-1</b> for all streams).</param>
+        /// <param name="id">Index of the filter to modify.</param>
+        /// <param name="delay">Chorus delay.</param>
+        /// <param name="depth">Chorus depth.</param>
+        /// <param name="feedback">Chorus feedback.</param>
+        /// <param name="frequency">Chorus frequency.</param>
+        /// <param name="phase">Chorus phase.</param>
+        /// <param name="waveformTriangle">True for triangle mode, false for sine mode.</param>
+        /// <param name="wetDryMix">Chorus wet/dry mix.</param>
+        public void Audio_Effects_DS_Chorus(int streamIndex, int id, float delay, float depth, float feedback, float frequency, int phase, bool waveformTriangle, float wetDryMix)
+        {
+            // Every exception raised while reading counts or writing settings is caught and
+            // discarded, so the caller never learns whether the call took effect. Settings written
+            // before the failing one stay in place. A failure on the fourth stream during an
+            // all-streams call leaves the first three streams updated and the rest untouched.
+            try
+            {
+                int num;
+                if (streamIndex >= 0)
+                {
+                    num = streamIndex;
+                }
+                else
+                {
+                    // Any negative index other than -1 ends the call without changing anything or
+                    // raising an error.
+                    if (streamIndex != -1)
+                    {
+                        return;
+                    }
+
+                    num = streamIndex;
+                }
+
+                // From here num holds the same value as streamIndex. The all-streams branch below
+                // does not use it.
+                if (streamIndex != -1)
+                {
+                    int num2;
+                    switch (num)
+                    {
+                        case 0:
+                            // The count is read before any write, so an id past the end of this
+                            // stream's list is dropped instead of reaching Filters_Get.
+                            num2 = this.Bv9JHJlWTR.Filters_Count();
+                            break;
+                        case 1:
+                            num2 = this.hn5JQuLQLg.Filters_Count();
+                            break;
+                        case 2:
+                            num2 = this.sL7JOqs1hb.Filters_Count();
+                            break;
+                        case 3:
+                            num2 = this.SHqJ2jD3g0.Filters_Count();
+                            break;
+                        case 4:
+                            num2 = this.G5pJb5kLcw.Filters_Count();
+                            break;
+                        case 5:
+                            num2 = this.TkdJ7xFR7y.Filters_Count();
+                            break;
+                        case 6:
+                            num2 = this.eItJCFcx3w.Filters_Count();
+                            break;
+                        case 7:
+                            num2 = this.GoQJ0eAFvN.Filters_Count();
+                            break;
+                        // Indices above 7 reach this branch and end the call without changing
+                        // anything or raising an error.
+                        default:
+                            return;
+                    }
+
+                    // Only ids below this stream's current effect count are written. An id equal
+                    // to or past the count leaves the stream unchanged and is not reported.
+                    if (id < num2)
+                    {
+                        switch (num)
+                        {
+                            case 0:
+                                // Each setting is written through its own Filters_Get call, in a
+                                // fixed order from delay to wet/dry mix. An exception partway
+                                // through leaves the earlier settings of this effect applied.
+                                this.Bv9JHJlWTR.Filters_Get(id).DS_Chorus_Delay = delay;
+                                this.Bv9JHJlWTR.Filters_Get(id).DS_Chorus_Depth = depth;
+                                this.Bv9JHJlWTR.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                                this.Bv9JHJlWTR.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                                this.Bv9JHJlWTR.Filters_Get(id).DS_Chorus_Phase = phase;
+                                this.Bv9JHJlWTR.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                                this.Bv9JHJlWTR.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                                break;
+                            case 1:
+                                this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Delay = delay;
+                                this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Depth = depth;
+                                this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                                this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                                this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Phase = phase;
+                                this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                                this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                                break;
+                            case 2:
+                                this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Delay = delay;
+                                this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Depth = depth;
+                                this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                                this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                                this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Phase = phase;
+                                this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                                this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                                break;
+                            case 3:
+                                this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Delay = delay;
+                                this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Depth = depth;
+                                this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                                this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                                this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Phase = phase;
+                                this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                                this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                                break;
+                            case 4:
+                                this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Delay = delay;
+                                this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Depth = depth;
+                                this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                                this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                                this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Phase = phase;
+                                this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                                this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                                break;
+                            case 5:
+                                this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Delay = delay;
+                                this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Depth = depth;
+                                this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                                this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                                this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Phase = phase;
+                                this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                                this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                                break;
+                            case 6:
+                                this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Delay = delay;
+                                this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Depth = depth;
+                                this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                                this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                                this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Phase = phase;
+                                this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                                this.eItJCFcx3w.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                                break;
+                            case 7:
+                                this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Delay = delay;
+                                this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Depth = depth;
+                                this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                                this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                                this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Phase = phase;
+                                this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                                this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                                break;
+                        }
+                    }
+                }
+                else
+                {
+                    // In the all-streams case each stream is checked against its own effect count.
+                    // Streams with too few effects are skipped while the others are still updated.
+                    // For example, with id 2 and counts of 3, 1 and 5 on the first three streams,
+                    // only the first and third get the new settings.
+                    if (id < this.Bv9JHJlWTR.Filters_Count())
+                    {
+                        this.Bv9JHJlWTR.Filters_Get(id).DS_Chorus_Delay = delay;
+                        this.Bv9JHJlWTR.Filters_Get(id).DS_Chorus_Depth = depth;
+                        this.Bv9JHJlWTR.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                        this.Bv9JHJlWTR.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                        this.Bv9JHJlWTR.Filters_Get(id).DS_Chorus_Phase = phase;
+                        this.Bv9JHJlWTR.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                        this.Bv9JHJlWTR.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                    }
+                    if (id < this.hn5JQuLQLg.Filters_Count())
+                    {
+                        this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Delay = delay;
+                        this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Depth = depth;
+                        this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                        this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                        this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Phase = phase;
+                        this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                        this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                    }
+                    if (id < this.sL7JOqs1hb.Filters_Count())
+                    {
+                        this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Delay = delay;
+                        this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Depth = depth;
+                        this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                        this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                        this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Phase = phase;
+                        this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                        this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                    }
+                    if (id < this.SHqJ2jD3g0.Filters_Count())
+                    {
+                        this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Delay = delay;
+                        this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Depth = depth;
+                        this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                        this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                        this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Phase = phase;
+                        this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                        this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                    }
+                    if (id < this.G5pJb5kLcw.Filters_Count())
+                    {
+                        this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Delay = delay;
+                        this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Depth = depth;
+                        this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                        this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                        this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Phase = phase;
+                        this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                        this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                    }
+                    if (id < this.TkdJ7xFR7y.Filters_Count())
+                    {
+                        this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Delay = delay;
+                        this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Depth = depth;
+                        this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                        this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                        this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Phase = phase;
+                        this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                        this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                    }
+                    if (id < this.eItJCFcx3w.Filters_Count())
+                    {
+                        this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Delay = delay;
+                        this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Depth = depth;
+                        this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                        this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                        this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Phase = phase;
+                        this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                        this.eItJCFcx3w.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                    }
+                    if (id < this.GoQJ0eAFvN.Filters_Count())
+                    {
+                        this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Delay = delay;
+                        this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Depth = depth;
+                        this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                        this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                        this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Phase = phase;
+                        this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                        this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                    }
+                }
+            }
+            catch
+            {
+            }
+        }
+        #endregion
+    }
+}

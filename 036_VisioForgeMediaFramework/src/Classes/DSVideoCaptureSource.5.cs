@@ -1,0 +1,616 @@
+#region Usings
+
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Threading;
+using DirectShowLib;
+using DirectShowLib.BDA;
+using VisioForge.MediaFramework.Helpers;
+using VisioForge.MediaFramework.Interfaces;
+using VisioForge.Types;
+
+#endregion
+
+namespace VisioForge.MediaFramework.Classes
+{
+    /// <summary>
+    /// DSVideoCaptureSource class. Provides basic methods for video capture sources handling.
+    /// </summary>
+    public partial class DSVideoCaptureSource : IDisposable
+    {
+        /// <summary>
+        /// Build video part of capture graph for HDV camcorder.
+        /// </summary>
+        /// <param name="fBuilder">Graph builder.</param>
+        /// <param name="fBaseControl">Media control interface.</param>
+        /// <returns>Returns true if operation succeeded.</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        bool BuildCaptureGraphHDV(IFilterGraph2 fBuilder, IMediaControl fBaseControl)
+        {
+            // Without the source filter there is no capture pin to build from.
+            if (this.eimEVPgc4vw == null)
+            {
+                NLog.Logger logger = SNvEqjCDNon;
+                if (logger != null)
+                {
+                    logger.Error("FVideoIn object is null!");
+                }
+
+                return false;
+            }
+
+            // Any pin kept from an earlier build is released before it is replaced.
+            if (this.QfSEqiVk6ZD != null)
+            {
+                Marshal.ReleaseComObject(this.QfSEqiVk6ZD);
+                this.QfSEqiVk6ZD = null;
+            }
+
+            this.QfSEqiVk6ZD = (IPin)DirectShowUtils.GetPin(this.eimEVPgc4vw.Filter);
+
+            // The raw stream is tee'd to a dump file only for direct MPEG-2 capture on these
+            // device types. Every other device connects its capture pin straight to the
+            // demultiplexer.
+            if (this.VideoCaptureMode && this.DirectCapture && this.DirectCaptureFormat == VFDirectCaptureFormat.MP2G2)
+            {
+                if (this.DeviceType == VFDeviceType.QT_DV || this.DeviceType == VFDeviceType.VFIN3_LITE || this.DeviceSubtype == VFDeviceSubtype.FacevisionFR1802)
+                {
+                    this.CL2EV5Ugxpm = new DSInfTee();
+                    this.CL2EV5Ugxpm.OnFilterAdded += this.SXbEVQREKZR;
+                    this.CL2EV5Ugxpm.Name = "MPEG Inf Tee";
+
+                    this.CL2EV5Ugxpm.Init(fBuilder);
+
+                    if (this.CL2EV5Ugxpm.ConnectDirectIn(fBuilder, this.QfSEqiVk6ZD) != 0)
+                    {
+                        NLog.Logger logger = SNvEqjCDNon;
+                        if (logger != null)
+                        {
+                            logger.Error("Unable to connect MPEG Inf Tee to HDV camcorder.");
+                        }
+                    }
+
+                    this.nKBEVJvtO7F = new DSDump();
+                    this.nKBEVJvtO7F.OnFilterAdded += this.SXbEVQREKZR;
+                    Win32.SetFilterName(this.nKBEVJvtO7F, "Dump");
+                    this.nKBEVJvtO7F.Init(fBuilder);
+                    this.nKBEVJvtO7F.Filename = this.Filename;
+
+                    // The output pin is released once the dump filter is connected. A failed
+                    // connection is logged only and does not end the build.
+                    this.CL2EV5Ugxpm.GetOut(out var outpin);
+
+                    if (this.nKBEVJvtO7F.ConnectDirectIn(fBuilder, outpin) != 0)
+                    {
+                        NLog.Logger logger = SNvEqjCDNon;
+                        if (logger != null)
+                        {
+                            logger.Error("Unable to connect Dump filter to MPEG Inf Tee.");
+                        }
+                    }
+
+                    if (outpin != null)
+                    {
+                        Marshal.ReleaseComObject(outpin);
+                    }
+
+                    // The source pin is handed on to the tee, so its reference is dropped without
+                    // a release. Output pin 2 of the tee then becomes the stream that feeds the
+                    // demultiplexer, while the pin found through GetOut feeds the dump filter.
+                    this.QfSEqiVk6ZD = null;
+                    this.CL2EV5Ugxpm.GetOutPin(2, out this.QfSEqiVk6ZD);
+                }
+            }
+
+            // Ordinal comparison of the upper-cased name: the branch is taken when the name sorts
+            // at or after "FV TOUCHCAM N1", not only when it is equal to it. Names that sort
+            // earlier use the MPEG demultiplexer branch.
+            if (string.Compare(this.Name.ToUpper(), "FV TOUCHCAM N1", StringComparison.Ordinal) != -1)
+            {
+                // for external FaceVision mpeg demuxers
+                this.HDLEVWVyyZe = new DSBaseFilter();
+                this.HDLEVWVyyZe.OnFilterAdded += this.SXbEVQREKZR;
+                Win32.SetFilterName(this.HDLEVWVyyZe, "FaceVision MPEG Demuxer (QIC1802 Demux)");
+
+                if (!this.HDLEVWVyyZe.InitCLSID(fBuilder, new DSFilterInitInfo(new Guid("CD68278E-B5DD-49CC-A9C1-69C5E025D63E"), "FaceVision MPEG Demuxer (QIC1802 Demux)")))
+                {
+                    NLog.Logger logger = SNvEqjCDNon;
+                    if (logger != null)
+                    {
+                        logger.Error("Unable to init FaceVision MPEG Demuxer (QIC1802 Demux)");
+                    }
+
+                    // A missing demultiplexer filter ends the build. A failed connection below is
+                    // only logged.
+                    return false;
+                }
+
+                if (this.HDLEVWVyyZe.ConnectDirectIn(fBuilder, this.QfSEqiVk6ZD) != 0)
+                {
+                    NLog.Logger logger = SNvEqjCDNon;
+                    if (logger != null)
+                    {
+                        logger.Error("Unable to connect FaceVision MPEG Demuxer (QIC1802 Demux)");
+                    }
+                }
+
+                // The camera pin is released once it is connected, and the demultiplexer output
+                // takes its place.
+                if (this.QfSEqiVk6ZD != null)
+                {
+                    Marshal.ReleaseComObject(this.QfSEqiVk6ZD);
+                    this.QfSEqiVk6ZD = null;
+                }
+
+                this.HDLEVWVyyZe.GetOut(out this.QfSEqiVk6ZD);
+
+                // This query is made for its last output only. The width and height it returns are
+                // overwritten just below.
+                PinHelper.GetPinVideoInfo(this.QfSEqiVk6ZD, out this.iAsEVl44LkA, out this.EfQEV6mJO9y, out this.aCOEV238vSu);
+
+                // The source's reported size is overwritten with a fixed 1280×720 frame.
+                this.iAsEVl44LkA = 1280; // frame size for FaceVision
+                this.EfQEV6mJO9y = 720; // frame size for FaceVision
+            }
+            else
+            {
+                this.W51EV31txAS = new DSMPEGDemux();
+                this.W51EV31txAS.OnFilterAdded += this.SXbEVQREKZR;
+
+                if (!string.IsNullOrEmpty(this.MPEGDemuxer))
+                {
+                    Win32.SetFilterName(this.W51EV31txAS, this.MPEGDemuxer);
+
+                    if (!this.W51EV31txAS.InitCat(fBuilder))
+                    {
+                        NLog.Logger logger = SNvEqjCDNon;
+                        if (logger != null)
+                        {
+                            logger.Error(string.Format("Unable to init {0}.", this.MPEGDemuxer));
+                        }
+
+                        return false;
+                    }
+                }
+                else
+                {
+                    Win32.SetFilterName(this.W51EV31txAS, "MPEG Demultiplexer");
+
+                    if (!this.W51EV31txAS.InitCat(fBuilder))
+                    {
+                        NLog.Logger logger = SNvEqjCDNon;
+                        if (logger != null)
+                        {
+                            logger.Error("Unable to init MPEG-2 Demultiplexor.");
+                        }
+
+                        return false;
+                    }
+
+                    if (!this.W51EV31txAS.IntfAvailable)
+                    {
+                        NLog.Logger logger = SNvEqjCDNon;
+                        if (logger != null)
+                        {
+                            logger.Error("Unable to get MPEG-2 Demultiplexor interface.");
+                        }
+
+                        return false;
+                    }
+                }
+            }
+
+            // This runs after either branch. A failed connection is logged only, and the build
+            // still goes on to create and map the demultiplexer outputs.
+            if (this.W51EV31txAS.ConnectDirectIn(fBuilder, this.QfSEqiVk6ZD) != 0)
+            {
+                NLog.Logger logger = SNvEqjCDNon;
+                if (logger != null)
+                {
+                    logger.Error("Unable to connect MPEG-2 Demultiplexor (HDV).");
+                }
+            }
+
+            if (this.QfSEqiVk6ZD != null)
+            {
+                Marshal.ReleaseComObject(this.QfSEqiVk6ZD);
+                this.QfSEqiVk6ZD = null;
+            }
+
+            // The result is ignored, so this method returns true even when the output pins could
+            // not be created or mapped.
+            this.BuildDemuxerOutputsHDV(fBuilder, fBaseControl);
+
+            return true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        bool BuildDemuxerOutputsHDV(IFilterGraph2 fBuilder, IMediaControl fBaseControl)
+        {
+            if (fBuilder == null)
+            {
+                return false;
+            }
+
+            int hr;
+            IMPEG2PIDMap mapVideo = null;
+            IMPEG2PIDMap mapAudio = null;
+            IPin pinOut = null;
+
+            MPEG1WaveFormat mpegFormat = new MPEG1WaveFormat();
+            AMMediaType audioOutType = new AMMediaType();
+            AMMediaType videoOutType = new AMMediaType();
+
+            MPEG2VideoInfo vidInfo;
+
+            // These values replace any frame size set earlier in the build, including the
+            // FaceVision size.
+            this.iAsEVl44LkA = 1440;
+            this.EfQEV6mJO9y = 1080;
+
+            // This decides how the outputs are found. A named demultiplexer exposes its own output
+            // pins. The default demultiplexer has no outputs until they are created and mapped
+            // here.
+            bool useCustomDemuxer = !string.IsNullOrEmpty(MPEGDemuxer);
+
+            try
+            {
+                if (!useCustomDemuxer)
+                {
+                    if (!this.W51EV31txAS.IntfAvailable)
+                    {
+                        return false;
+                    }
+
+                    // These fields are cleared without a release before new output pins are
+                    // created for them.
+                    this.QfSEqiVk6ZD = null;
+                    this.S0eEqq0lL3a = null;
+
+                    mpegFormat.wfx = new WaveFormatEx();
+
+                    mpegFormat.wfx.wFormatTag = 80;
+                    mpegFormat.wfx.nChannels = 2;
+                    mpegFormat.wfx.nSamplesPerSec = 48000;
+                    mpegFormat.wfx.nAvgBytesPerSec = 32000;
+                    mpegFormat.wfx.wBitsPerSample = 0;
+                    // The cbSize of 22 is the number of MPEG1WaveFormat bytes that follow the
+                    // WaveFormatEx header.
+                    mpegFormat.wfx.cbSize = 22;
+                    mpegFormat.wfx.nBlockAlign = 768;
+
+                    mpegFormat.fwHeadLayer = AcmMpegHeadLayer.Layer2;
+                    mpegFormat.dwHeadBitrate = 256000;
+                    mpegFormat.fwHeadMode = AcmMpegHeadMode.Stereo;
+                    mpegFormat.fwHeadModeExt = 1;
+                    mpegFormat.wHeadEmphasis = 1;
+                    mpegFormat.fwHeadFlags = 0;
+                    mpegFormat.dwPTSLow = 0;
+                    mpegFormat.dwPTSHigh = 0;
+
+                    audioOutType.majorType = MediaType.Audio;
+                    audioOutType.subType = MediaSubType.MPEG1Payload;
+                    audioOutType.formatType = FormatType.WaveEx;
+                    audioOutType.fixedSizeSamples = true;
+                    audioOutType.temporalCompression = false;
+                    audioOutType.sampleSize = 0;
+                    // The format block is allocated from CoTaskMem because the AMMediaType that
+                    // carries it is handed to a COM call.
+                    audioOutType.formatSize = Marshal.SizeOf(typeof(MPEG1WaveFormat));
+                    audioOutType.formatPtr = Marshal.AllocCoTaskMem(Marshal.SizeOf(mpegFormat));
+                    Marshal.StructureToPtr(mpegFormat, audioOutType.formatPtr, true);
+
+                    videoOutType.majorType = MediaType.Video;
+                    videoOutType.subType = MediaSubType.Mpeg2Video;
+                    videoOutType.formatType = FormatType.Mpeg2Video;
+
+                    // Only sizeof(VideoInfoHeader2) is set and allocated here, not
+                    // sizeof(MPEG2VideoInfo). The vidInfo write below fills this same block.
+                    int videoHDRSize = Marshal.SizeOf(typeof(VideoInfoHeader2));
+                    videoOutType.formatSize = videoHDRSize;
+                    videoOutType.formatPtr = Marshal.AllocCoTaskMem(videoOutType.formatSize);
+
+                    vidInfo = new MPEG2VideoInfo();
+                    DsRect rectSrc = new DsRect();
+                    // assume source rect and dest rect are the same
+
+                    rectSrc.Left = 0;
+                    rectSrc.Top = 0;
+                    rectSrc.Right = 1440;
+                    rectSrc.Bottom = 1080;
+
+                    vidInfo.HDR = new VideoInfoHeader2();
+                    vidInfo.HDR.SrcRect = rectSrc;
+                    vidInfo.HDR.BitRate = 4000000; // def. value
+                    // The frame time is in 100-ns units: 10,000,000 / 333,667 ≈ 29.97 frames per
+                    // second.
+                    vidInfo.HDR.AvgTimePerFrame = 333667; // 29.97 fps
+                    vidInfo.HDR.BmiHeader = new BitmapInfoHeader();
+                    vidInfo.HDR.BmiHeader.Size = Marshal.SizeOf(typeof(BitmapInfoHeader));
+                    vidInfo.HDR.BmiHeader.Width = 1440;
+                    vidInfo.HDR.BmiHeader.Height = 1080;
+                    vidInfo.HDR.PictAspectRatioX = 16;
+                    vidInfo.HDR.PictAspectRatioY = 9;
+
+                    vidInfo.Level = 2;
+                    vidInfo.Profile = 2;
+                    // The length is 1 and the header byte is 0. No real MPEG-2 sequence header is
+                    // supplied, so the decoder has to read it from the stream.
+                    vidInfo.SequenceHeaderSize = 1; // 1-byte fake header
+                    vidInfo.SequenceHeader = 0;
+
+                    Marshal.StructureToPtr(vidInfo, videoOutType.formatPtr, true);
+
+                    // A failed pin creation is only logged. The cast below then yields null and
+                    // ends the method with false.
+                    hr = this.W51EV31txAS.Intf.CreateOutputPin(videoOutType, "Video", out this.QfSEqiVk6ZD);
+                    if (hr != 0)
+                    {
+                        NLog.Logger logger = SNvEqjCDNon;
+                        if (logger != null)
+                        {
+                            logger.Error("Unable to create video output pin (HDV).");
+                        }
+                    }
+
+                    mapVideo = this.QfSEqiVk6ZD as IMPEG2PIDMap;
+                    if (mapVideo == null)
+                    {
+                        NLog.Logger logger = SNvEqjCDNon;
+                        if (logger != null)
+                        {
+                            logger.Error("Unable to get IMPEG2PIDMap interface (HDV).");
+                        }
+
+                        return false;
+                    }
+
+                    int[] paintabsVideo = new int[1];
+                    // This packet ID is routed to the video pin as elementary stream. If it does
+                    // not match the camera's stream, the video pin receives no data.
+                    paintabsVideo[0] = 2064;
+
+                    hr = mapVideo.MapPID(1, paintabsVideo, MediaSampleContent.ElementaryStream);
+                    if (hr != 0)
+                    {
+                        NLog.Logger logger = SNvEqjCDNon;
+                        if (logger != null)
+                        {
+                            logger.Error("Unable to map video stream to pin (HDV).");
+                        }
+                    }
+
+                    // audio
+                    hr = this.W51EV31txAS.Intf.CreateOutputPin(audioOutType, "Audio", out this.S0eEqq0lL3a);
+                    if (hr != 0)
+                    {
+                        NLog.Logger logger = SNvEqjCDNon;
+                        if (logger != null)
+                        {
+                            logger.Error("Unable to create audio output pin (HDV).");
+                        }
+                    }
+
+                    int[] paintabsAudio = new int[1];
+                    // This packet ID is routed to the audio pin. If the audio pin is missing, hr
+                    // is forced to -1 so the failure is logged, but the build still continues.
+                    paintabsAudio[0] = 2068;
+
+                    mapAudio = this.S0eEqq0lL3a as IMPEG2PIDMap;
+                    hr = mapAudio != null ? mapAudio.MapPID(1, paintabsAudio, MediaSampleContent.ElementaryStream) : -1;
+                    if (hr != 0)
+                    {
+                        NLog.Logger logger = SNvEqjCDNon;
+                        if (logger != null)
+                        {
+                            logger.Error("Unable to map audio stream to pin (HDV).");
+                        }
+                    }
+                }
+                else
+                {
+                    if (this.MPEGDemuxer.Contains("Elecard MPEG Push Demultiplexer"))
+                    {
+                        NLog.Logger logger = SNvEqjCDNon;
+                        if (logger != null)
+                        {
+                            logger.Debug("Elecard MPEG Push Demultiplexer special mode used.");
+                        }
+
+                        hr = fBaseControl.Run();
+
+                        logger = SNvEqjCDNon;
+                        if (logger != null)
+                        {
+                            logger.Debug("Elecard MPEG Push Demultiplexer: Run graph:" + hr.ToString("x8"));
+                        }
+
+                        // The graph is run for two seconds and then stopped before its output pins
+                        // are looked up, because with this demultiplexer the pins are looked up
+                        // only after the graph has run. The Run and StopWhenReady results are
+                        // logged but do not stop the build.
+                        Thread.Sleep(2000);
+
+                        hr = fBaseControl.StopWhenReady();
+
+                        logger = SNvEqjCDNon;
+                        if (logger != null)
+                        {
+                            logger.Debug("Elecard MPEG Push Demultiplexer: Stop graph:" + hr.ToString("x8"));
+                        }
+                    }
+
+                    this.QfSEqiVk6ZD = this.W51EV31txAS.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+
+                    if (this.QfSEqiVk6ZD == null)
+                    {
+                        NLog.Logger logger = SNvEqjCDNon;
+                        if (logger != null)
+                        {
+                            logger.Error("Unable to get video output pin of custom MPEG-2 demuxer.");
+                        }
+                    }
+
+                    this.S0eEqq0lL3a = (IPin)DirectShowUtils.GetPin(this.W51EV31txAS, PinDirection.Output, MediaType.Audio);
+                    if (this.S0eEqq0lL3a == null)
+                    {
+                        NLog.Logger logger = SNvEqjCDNon;
+                        if (logger != null)
+                        {
+                            logger.Error("Unable to get audio output pin of custom MPEG-2 demuxer.");
+                        }
+                    }
+                }
+
+                // connect additional filters for MPEG
+                DSHelper.GetWin7CodecsStatus(out var useMicrosoftMPEG2Video, out var useMicrosoftAC3Audio);
+
+                // "(Default)" is the UI placeholder. Clearing it here lets the checks below treat
+                // it as "no decoder chosen".
+                if (this.MPEGVideoDecoder != null && this.MPEGVideoDecoder.Equals("(Default)"))
+                {
+                    this.MPEGVideoDecoder = string.Empty;
+                }
+
+                if (this.MPEGAudioDecoder != null && this.MPEGAudioDecoder == "(Default)")
+                {
+                    this.MPEGAudioDecoder = string.Empty;
+                }
+
+                // A video decoder is inserted when one is named, or when the Windows 7 decoder
+                // status asks for the built-in one. Otherwise the demultiplexer pin is left as the
+                // video output.
+                if (!string.IsNullOrEmpty(this.MPEGVideoDecoder) || useMicrosoftMPEG2Video)
+                {
+                    this.HXCEV8YEonx = new DSCatFilter();
+                    this.HXCEV8YEonx.FilterCategory = FilterCategory.LegacyAmFilterCategory;
+                    this.HXCEV8YEonx.OnFilterAdded += this.SXbEVQREKZR;
+                    if (!string.IsNullOrEmpty(this.MPEGVideoDecoder))
+                    {
+                        this.HXCEV8YEonx.Name = this.MPEGVideoDecoder;
+                        this.HXCEV8YEonx.Init(fBuilder);
+                    }
+                    else
+                    {
+                        this.HXCEV8YEonx.InitCLSID(fBuilder, DSFilterInitInfoConsts.MSWin7DTVVideoDecoder);
+                    }
+
+                    // If no input pin takes video by media type, the code falls back to input pin
+                    // 1 of the decoder.
+                    pinOut = (IPin)DirectShowUtils.GetPin(this.HXCEV8YEonx, PinDirection.Input, MediaType.Video);
+                    if (pinOut == null)
+                    {
+                        this.HXCEV8YEonx.GetInPin(1, out pinOut);
+                    }
+
+                    // ConnectDirect is tried first. Connect may insert intermediate filters, and
+                    // its result is not checked.
+                    hr = fBuilder.ConnectDirect(this.QfSEqiVk6ZD, pinOut, null);
+                    if (hr != 0)
+                    {
+                        fBuilder.Connect(this.QfSEqiVk6ZD, pinOut);
+                    }
+
+                    // After the decoder connects, the stored video pin moves to the decoder
+                    // output, so later stages attach after the decoder.
+                    if (PinHelper.PinConnected(this.QfSEqiVk6ZD))
+                    {
+                        if (this.QfSEqiVk6ZD != null)
+                        {
+                            Marshal.ReleaseComObject(this.QfSEqiVk6ZD);
+                        }
+
+                        this.QfSEqiVk6ZD = (IPin)DirectShowUtils.GetPin(this.HXCEV8YEonx, PinDirection.Output, MediaType.Video);
+                    }
+                }
+
+                if (!string.IsNullOrEmpty(this.MPEGAudioDecoder))
+                {
+                    this.ybiEVuxQlZ7 = new DSCatFilter();
+                    this.ybiEVuxQlZ7.FilterCategory = FilterCategory.LegacyAmFilterCategory;
+                    this.ybiEVuxQlZ7.OnFilterAdded += this.SXbEVQREKZR;
+                    Win32.SetFilterName(this.ybiEVuxQlZ7, this.MPEGAudioDecoder);
+                    this.ybiEVuxQlZ7.Init(fBuilder);
+
+                    pinOut = (IPin)DirectShowUtils.GetPin(this.ybiEVuxQlZ7, PinDirection.Input, MediaType.Audio);
+                    if (pinOut == null)
+                    {
+                        this.ybiEVuxQlZ7.GetInPin(1, out pinOut);
+                    }
+
+                    hr = fBuilder.ConnectDirect(this.S0eEqq0lL3a, pinOut, null);
+                    if (hr != 0)
+                    {
+                        fBuilder.Connect(this.S0eEqq0lL3a, pinOut);
+                    }
+
+                    // The audio pin is replaced by the decoder output only when this test shows
+                    // the demultiplexer pin as not connected. A connected pin stays as the audio
+                    // output.
+                    if (!PinHelper.PinConnected(this.S0eEqq0lL3a))
+                    {
+                        this.S0eEqq0lL3a = null;
+                        this.S0eEqq0lL3a = this.ybiEVuxQlZ7.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                NLog.Logger logger = SNvEqjCDNon;
+                if (logger != null)
+                {
+                    logger.Error(ex.ToString(), ex);
+                }
+            }
+            finally
+            {
+                // pinOut may have been assigned by both decoder branches. Only the last reference
+                // is released here.
+                if (pinOut != null)
+                {
+                    Marshal.ReleaseComObject(pinOut);
+                }
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Check if the signal is present (used only for video digitizers)
+        /// </summary>
+        /// <returns>True if the horizontal sync is locked.</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool SignalPresent()
+        {
+            if (this.eimEVPgc4vw == null)
+            {
+                NLog.Logger logger = SNvEqjCDNon;
+                if (logger != null)
+                {
+                    logger.Error("FVideoIn object is null!");
+                }
+
+                return false;
+            }
+
+            try
+            {
+                // Only sources that expose an analog video decoder can report lock. Others, and
+                // any COM failure, give false.
+                var decoder = this.eimEVPgc4vw.Filter as IAMAnalogVideoDecoder;
+                if (decoder == null)
+                {
+                    return false;
+                }
+
+                decoder.get_HorizontalLocked(out var hlock);
+                return hlock;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+
+namespace VisioForge.MediaFramework.Classes
+{
+    /// <summary>
+    /// Class wrapping the arguments for the FilterChain OnBuffer notification
+    /// </summary>
+    public class SampleGrabberBufferVFEventArgs : EventArgs
+    {
+        /// <summary>
+        /// Start time
+        /// </summary>
+        public long StartTime { get; private set; }
+
+        /// <summary>
+        /// Stop time
+        /// </summary>
+        public long StopTime { get; private set; }
+
+        /// <summary>
+        /// Buffer pointer
+        /// </summary>
+        public IntPtr Buffer { get; set; }
+
+        /// <summary>
+        /// Buffer length
+        /// </summary>
+        public int BufferLen { get; set; }
+    }
+}

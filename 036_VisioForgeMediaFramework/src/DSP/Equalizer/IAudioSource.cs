@@ -1,0 +1,21 @@
+using System;
+
+namespace VisioForge.MediaFramework.DSP.Equalizer
+{
+    /// <summary>
+    /// Audio source.
+    /// </summary>
+    public interface IAudioSource : IDisposable
+    {
+        bool CanSeek { get; }
+
+        WaveFormat WaveFormat { get; }
+
+        /// <summary>
+        /// Check CanSeek before setting Position.
+        /// </summary>
+        long Position { get; set; }
+
+        long Length { get; }
+    }
+}

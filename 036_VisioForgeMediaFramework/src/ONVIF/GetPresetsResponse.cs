@@ -1,0 +1,25 @@
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.ServiceModel;
+using System.Xml.Serialization;
+namespace VisioForge.MediaFramework.ONVIF
+{
+    [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [MessageContractAttribute(WrapperName = "GetPresetsResponse", WrapperNamespace = "http://www.onvif.org/ver20/ptz/wsdl", IsWrapped = true)]
+    [DebuggerStepThroughAttribute()]
+    [EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
+    public class GetPresetsResponse
+    {
+        [XmlElementAttribute("Preset")]
+        [MessageBodyMemberAttribute(Namespace = "http://www.onvif.org/ver20/ptz/wsdl", Order = 0)]
+        public PTZPreset[] Preset;
+        public GetPresetsResponse()
+        {
+        }
+        public GetPresetsResponse(PTZPreset[] Preset)
+        {
+            this.Preset = Preset;
+        }
+    }
+}

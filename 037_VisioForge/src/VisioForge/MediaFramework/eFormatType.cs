@@ -1,0 +1,21 @@
+namespace VisioForge.MediaFramework
+{
+    /// <summary>
+    /// Defines the eFormatType enumeration.
+    /// </summary>
+    public enum eFormatType
+    {
+        /// <summary>
+        /// The uncompressed format.
+        /// </summary>
+        Uncompressed = 0,
+        /// <summary>
+        /// The mux inputs format.
+        /// </summary>
+        MuxInputs = 1,
+        /// <summary>
+        /// The any format.
+        /// </summary>
+        Any = 2
+    }
+}
