@@ -153,7 +153,7 @@ public class ActivationClient
             }
 
             // Rate limited — treat as transient, report the check as not completed
-            if (response.StatusCode == System.Net.HttpStatusCode.TooManyRequests)
+            if (response.StatusCode == (System.Net.HttpStatusCode)429)
             {
                 Trace.TraceInformation("[VisioForge Licensing] Revocation check rate-limited (429). Revocation status unknown.");
                 return null;
