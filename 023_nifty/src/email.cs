@@ -10,6 +10,13 @@ namespace nifty
 {
     public class email
     {
+        /// <summary>
+        /// Mail server settings; the original server, port and TLS use are the defaults.
+        /// </summary>
+        public static string smtphost { get; set; } = "smtp.mailhost.example";
+        public static int smtpport { get; set; } = 26;
+        public static bool smtpssl { get; set; } = true;
+
         public email()
         {
         }
@@ -25,9 +32,9 @@ namespace nifty
                 MailMessage mailMessage1 = new MailMessage();
                 smtpClient1.UseDefaultCredentials = false;
                 smtpClient1.Credentials = (ICredentialsByHost)new NetworkCredential("reports@mailhost.example", "<SMTP_PASSWORD>");
-                smtpClient1.Port = 26;
-                smtpClient1.EnableSsl = true;
-                smtpClient1.Host = "smtp.mailhost.example";
+                smtpClient1.Port = smtpport;
+                smtpClient1.EnableSsl = smtpssl;
+                smtpClient1.Host = smtphost;
                 MailMessage mailMessage2 = new MailMessage();
                 MailMessage mailMessage3 = mailMessage2;
                 mailMessage3.From = new MailAddress("reports@mailhost.example", "Report Automation Server");

@@ -11,6 +11,11 @@ namespace nifty
     /// </summary>
     public class pdf
     {
+        /// <summary>
+        /// Where print() writes the shift log; the original fixed path is the default.
+        /// </summary>
+        public static string shiftlogpath { get; set; } = "C:\\inetpub\\wwwroot\\shiftlog.pdf";
+
         private string title;
         private string[] paragraphs;
 
@@ -52,7 +57,7 @@ namespace nifty
         public void print()
         {
             Document document = new Document();
-            PdfWriter.GetInstance((IDocListener)document, (Stream)new FileStream("C:\\inetpub\\wwwroot\\shiftlog.pdf", FileMode.Create, FileAccess.ReadWrite));
+            PdfWriter.GetInstance(document, (Stream)new FileStream(shiftlogpath, FileMode.Create, FileAccess.ReadWrite));
             document.Open();
             // A built-in Type 1 font with Cp1252 encoding, so characters outside that code page
             // cannot be shown.
