@@ -53,6 +53,11 @@ namespace VisioForge.Types
         /// <summary>
         /// Gain
         /// </summary>
-        Gain
+        Gain,
+
+        /// <summary>
+        /// Power line frequency; set through the property set, not the video proc amp.
+        /// </summary>
+        PowerLineFrequency
     }
 }

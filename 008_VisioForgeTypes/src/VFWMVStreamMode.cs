@@ -23,6 +23,15 @@ namespace VisioForge.Types
         /// <summary>
         /// Peak bitrate and quality (Default)
         /// </summary>
-        VBRPeakBitrate = 3
+        VBRPeakBitrate = 3,
+
+        /// <summary>
+        /// Names of the VBR modes that the WMV profile tools use.
+        /// </summary>
+        Quality = VBRQuality,
+
+        Unconstrained = VBRBitrate,
+
+        PeakBitrate = VBRPeakBitrate
     }
 }

@@ -1,5 +1,5 @@
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.DirectShowLib.SBE;
+using DirectShowLib;
+using DirectShowLib.SBE;
 
 namespace VisioForge.MediaFramework.BDA
 {

@@ -1,5 +1,5 @@
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.DirectShowLib.BDA;
+using DirectShowLib;
+using DirectShowLib.BDA;
 using VisioForge.Types;
 
 namespace VisioForge.MediaFramework.BDA

@@ -6,8 +6,8 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using VisioForge.MediaFramework.Interfaces;
 using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.DirectShowLib.SBE;
+using DirectShowLib;
+using DirectShowLib.SBE;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using VisioForge.MediaFramework.Interfaces;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Types;
 
 namespace VisioForge.MediaFramework.Classes
@@ -26,7 +26,7 @@ namespace VisioForge.MediaFramework.Classes
         /// </summary>
         /// <param name="settings">The channel mapper settings</param>
         /// <param name="logger">The logger</param>
-        public DSAudioChannelMapper(AudioChannelMapperSettings settings, Shared.Serilog.ILogger logger) : base(logger)
+        public DSAudioChannelMapper(AudioChannelMapperSettings settings, global::Serilog.ILogger logger) : base(logger)
         {
             Name = "Audio Channel Mapper";
             this.settings = settings;

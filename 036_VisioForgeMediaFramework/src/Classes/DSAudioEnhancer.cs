@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using VisioForge.MediaFramework.Interfaces;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Types;
 
 namespace VisioForge.MediaFramework.Classes
@@ -34,7 +34,7 @@ namespace VisioForge.MediaFramework.Classes
         /// Initializes a new instance of the <see cref="DSAudioEnhancer"/> class.
         /// </summary>
         /// <param name="logger">The logger</param>
-        public DSAudioEnhancer(Shared.Serilog.ILogger logger) : base(logger)
+        public DSAudioEnhancer(global::Serilog.ILogger logger) : base(logger)
         {
             Name = "Audio Enhancer";
         }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 
 namespace VisioForge.MediaFramework.Classes
 {
@@ -22,12 +22,12 @@ namespace VisioForge.MediaFramework.Classes
         /// Initializes a new instance of the <see cref="DSAudioPCMConverter"/> class.
         /// </summary>
         /// <param name="logger">The logger</param>
-        public DSAudioPCMConverter(Shared.Serilog.ILogger logger) : base(logger)
+        public DSAudioPCMConverter(global::Serilog.ILogger logger) : base(logger)
         {
             // The name is looked up within the audio compressor category, which is set on the
             // following line.
             Name = "PCM";
-            this.FilterCategory = global::VisioForge.Shared.DirectShowLib.FilterCategory.AudioCompressorCategory;
+            this.FilterCategory = global::DirectShowLib.FilterCategory.AudioCompressorCategory;
         }
 
         /// <summary>

@@ -5,9 +5,9 @@ using System.IO;
 using System.Runtime.InteropServices;
 using VisioForge.MediaFramework.FFMPEGEXE;
 using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types;
 
 namespace VisioForge.MediaFramework.Classes

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types.FFMPEGEXE;
 using VisioForge.Types.OutputFormat;
 

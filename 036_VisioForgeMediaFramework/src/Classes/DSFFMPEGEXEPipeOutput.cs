@@ -8,11 +8,11 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using VisioForge.MediaFramework.FFMPEGEXEv2;
 using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.MFP;
 using VisioForge.Shared.WIN32;
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types;
 
 namespace VisioForge.MediaFramework.Classes

@@ -5,8 +5,8 @@ namespace VisioForge.MediaFramework.Classes
 
     using VisioForge.MediaFramework.Interfaces;
     using VisioForge.Shared.Classes;
-    using VisioForge.Shared.DirectShowLib;
-    using VisioForge.Shared.Serilog;
+    using DirectShowLib;
+    using Serilog;
     using VisioForge.Types;
 
     /// <summary>

@@ -6,10 +6,10 @@ using System.ComponentModel;
 using VisioForge.MediaFramework.Interfaces;
 using VisioForge.MediaFramework.Interfaces.LAV;
 using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.Serilog;
+using DirectShowLib;
+using Serilog;
 using VisioForge.Types;
-using MediaType = VisioForge.Shared.DirectShowLib.MediaType;
+using MediaType = DirectShowLib.MediaType;
 
 namespace VisioForge.MediaFramework.Classes
 {

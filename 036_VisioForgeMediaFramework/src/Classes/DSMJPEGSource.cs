@@ -6,10 +6,10 @@ using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 using System.Threading;
 using VisioForge.MediaFramework.Interfaces;
-using VisioForge.Shared.AForge.Video;
-using VisioForge.Shared.DirectShowLib;
+using AForge.Video;
+using DirectShowLib;
 using VisioForge.Shared.MFP;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types;
 
 namespace VisioForge.MediaFramework.Classes

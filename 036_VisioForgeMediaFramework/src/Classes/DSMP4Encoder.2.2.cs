@@ -4,9 +4,9 @@ namespace VisioForge.MediaFramework.Classes
     using System.Runtime.InteropServices;
 
     using VisioForge.Shared.Classes;
-    using VisioForge.Shared.DirectShowLib;
+    using DirectShowLib;
     using VisioForge.Shared.Helpers;
-    using VisioForge.Shared.Serilog;
+    using Serilog;
     using VisioForge.Types.OutputFormat;
 
     /// <summary>

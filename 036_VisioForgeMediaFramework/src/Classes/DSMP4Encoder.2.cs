@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using VisioForge.MediaFramework.Interfaces;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Classes;
 using VisioForge.Shared.Helpers;
 using VisioForge.Types;

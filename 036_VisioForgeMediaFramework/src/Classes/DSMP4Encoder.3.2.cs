@@ -3,9 +3,9 @@ using System.Runtime.InteropServices;
 using VisioForge.MediaFramework.Interfaces;
 using VisioForge.Shared;
 using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types;
 
 namespace VisioForge.MediaFramework.Classes

@@ -1,8 +1,8 @@
 using System;
 using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Types;
-using VisioForge.Shared.Serilog;
+using Serilog;
 
 namespace VisioForge.MediaFramework.Classes
 {

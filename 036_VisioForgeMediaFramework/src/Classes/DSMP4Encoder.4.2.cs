@@ -4,7 +4,7 @@ namespace VisioForge.MediaFramework.Classes
     using System.Windows.Forms;
 
     using VisioForge.Shared.Classes;
-    using VisioForge.Shared.DirectShowLib;
+    using DirectShowLib;
     using VisioForge.Types;
     using VisioForge.Types.OutputFormat;
 

@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 using VisioForge.MediaFramework.Interfaces;
 using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using VisioForge.Types;
 

@@ -1,5 +1,5 @@
 using System;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Classes;
 using VisioForge.Types;
 

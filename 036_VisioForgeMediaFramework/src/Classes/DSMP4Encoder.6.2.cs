@@ -2,7 +2,7 @@ using System.Runtime.InteropServices;
 using VisioForge.MediaFramework.Interfaces;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using VisioForge.Shared.Classes;
 

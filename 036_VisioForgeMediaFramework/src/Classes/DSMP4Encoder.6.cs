@@ -2,7 +2,7 @@ using System;
 
 using VisioForge.MediaFramework.Interfaces;
 using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Resources.Runtime.Lib;
 using VisioForge.Types;
 

@@ -1,10 +1,10 @@
 using System;
 using VisioForge.MediaFramework.Interfaces;
 #if VFSHARED
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 #else
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.Serilog;
+using DirectShowLib;
+using Serilog;
 #endif
 using VisioForge.Shared.Classes;
 using VisioForge.Types;

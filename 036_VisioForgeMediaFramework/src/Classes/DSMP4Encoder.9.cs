@@ -1,7 +1,7 @@
 using System;
 using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.Serilog;
+using DirectShowLib;
+using Serilog;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 

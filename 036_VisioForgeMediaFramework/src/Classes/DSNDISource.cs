@@ -7,11 +7,11 @@ using VisioForge.MediaFramework.DSP;
 using VisioForge.MediaFramework.Interfaces;
 using VisioForge.MediaFramework.NDI;
 using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using VisioForge.Shared.MFP;
 using VisioForge.Shared.MFT;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Shared.WIN32;
 using VisioForge.Types;
 

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using VisioForge.Shared;
 using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.Serilog;
+using DirectShowLib;
+using Serilog;
 
 namespace VisioForge.MediaFramework.Classes
 {

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Types;
 
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Shared.Classes;
 
 namespace VisioForge.MediaFramework.Classes

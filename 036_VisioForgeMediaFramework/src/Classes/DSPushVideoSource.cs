@@ -3,12 +3,12 @@ namespace VisioForge.MediaFramework.Classes
     using System;
 
     using VisioForge.MediaFramework.Interfaces;
-    using VisioForge.Shared.DirectShowLib;
+    using DirectShowLib;
     using VisioForge.Shared.Classes;
     using VisioForge.Shared.MFP;
 
-    using BitmapInfoHeader = VisioForge.Shared.DirectShowLib.BitmapInfoHeader;
-    using VisioForge.Shared.Serilog;
+    using BitmapInfoHeader = DirectShowLib.BitmapInfoHeader;
+    using Serilog;
     using System.Drawing.Imaging;
     using System.Drawing;
 

@@ -1,7 +1,7 @@
 using System;
 using VisioForge.Shared.Classes;
-using VisioForge.Shared.Serilog;
-using VisioForge.Shared.DirectShowLib;
+using Serilog;
+using DirectShowLib;
 using VisioForge.Types;
 using VisioForge.MediaFramework.Interfaces;
 using System.Collections.Generic;

@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.DirectShowLib.SBE;
+using DirectShowLib;
+using DirectShowLib.SBE;
 using VisioForge.Shared.Classes;
 using VisioForge.Types;
 using Microsoft.Win32;
 using System.IO;
 using VisioForge.Types.OutputFormat;
-using VisioForge.Shared.Serilog;
+using Serilog;
 
 namespace VisioForge.MediaFramework.Classes
 {
@@ -162,7 +162,7 @@ namespace VisioForge.MediaFramework.Classes
         /// </summary>
         /// <param name="filterGraph">DirectShow filter graph.</param>
         /// <returns>True if success.</returns>
-        public bool Build(VisioForge.Shared.DirectShowLib.IFilterGraph2 filterGraph)
+        public bool Build(DirectShowLib.IFilterGraph2 filterGraph)
         {
             if (filterGraph == null)
             {
@@ -616,7 +616,7 @@ namespace VisioForge.MediaFramework.Classes
         /// <param name="filterGraph">DirectShow filter graph.</param>
         /// <param name="outputPin">Source output pin.</param>
         /// <returns>0 if success.</returns>
-        public int ConnectAudioIn(VisioForge.Shared.DirectShowLib.IFilterGraph2 filterGraph, IPin outputPin)
+        public int ConnectAudioIn(DirectShowLib.IFilterGraph2 filterGraph, IPin outputPin)
         {
             if (filterGraph == null)
             {
@@ -632,7 +632,7 @@ namespace VisioForge.MediaFramework.Classes
         /// <param name="filterGraph">DirectShow filter graph.</param>
         /// <param name="outputPin">Source output pin.</param>
         /// <returns>Success flag.</returns>
-        public int ConnectVideoIn(VisioForge.Shared.DirectShowLib.IFilterGraph2 filterGraph, IPin outputPin)
+        public int ConnectVideoIn(DirectShowLib.IFilterGraph2 filterGraph, IPin outputPin)
         {
             if (filterGraph == null)
             {
@@ -790,7 +790,7 @@ namespace VisioForge.MediaFramework.Classes
         /// </summary>
         /// <param name="filterGraph">DirectShow filter graph.</param>
         /// <returns>True if success.</returns>
-        public bool Init(VisioForge.Shared.DirectShowLib.IFilterGraph2 filterGraph)
+        public bool Init(DirectShowLib.IFilterGraph2 filterGraph)
         {
             this.sinkFilter.Name = "StreamBufferSink";
 

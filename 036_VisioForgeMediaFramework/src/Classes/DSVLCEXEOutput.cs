@@ -4,9 +4,9 @@ using System.Globalization;
 using System.IO;
 using System.Runtime.InteropServices;
 using VisioForge.MediaFramework.VLCEXE;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types;
 using VisioForge.Types.FFMPEGEXE;
 
@@ -22,7 +22,7 @@ namespace VisioForge.MediaFramework.Classes
         /// </summary>
         private const int E_FAIL = -2147467259;
 
-        private Shared.Serilog.ILogger _logger;
+        private global::Serilog.ILogger _logger;
 
         private int _errorCount;
 
@@ -156,7 +156,7 @@ namespace VisioForge.MediaFramework.Classes
 
         #region Constructors
 
-        public DSVLCEXEOutput(Shared.Serilog.ILogger logger)
+        public DSVLCEXEOutput(global::Serilog.ILogger logger)
         {
             _logger = logger;
 
@@ -1452,7 +1452,7 @@ namespace VisioForge.MediaFramework.Classes
         /// returns the video result, and a successful one returns true even if video failed. A
         /// failed RGB2YUV filter is logged and does not change the result.
         /// </summary>
-        public bool Init(VisioForge.Shared.DirectShowLib.IFilterGraph2 filterGraph)
+        public bool Init(DirectShowLib.IFilterGraph2 filterGraph)
         {
             if (!VideoAvailable && !AudioAvailable)
             {

@@ -4,9 +4,9 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using VisioForge.MediaFramework.Interfaces;
 using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.Serilog;
+using Serilog;
 
 namespace VisioForge.MediaFramework.Classes
 {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using VisioForge.MediaFramework.Interfaces;
 using VisioForge.Shared;
 using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.Serilog;
+using DirectShowLib;
+using Serilog;
 using VisioForge.Types;
 
 namespace VisioForge.MediaFramework.Classes

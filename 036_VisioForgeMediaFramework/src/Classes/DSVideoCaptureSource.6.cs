@@ -6,7 +6,7 @@ using DirectShowLib;
 using DirectShowLib.DMO;
 
 using VisioForge.DirectX.DirectShow;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.MediaFramework.Helpers;
 using VisioForge.MediaFramework.Interfaces;
 using VisioForge.Types;

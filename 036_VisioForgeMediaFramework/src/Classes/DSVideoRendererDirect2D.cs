@@ -1,11 +1,11 @@
 using System;
 
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Interfaces;
 using VisioForge.Shared.MFP;
 using VisioForge.Shared.Classes;
 using VisioForge.Types;
-using VisioForge.Shared.Serilog;
+using Serilog;
 
 namespace VisioForge.MediaFramework.Classes
 {

@@ -7,10 +7,10 @@ namespace VisioForge.MediaFramework.Classes
 
     using VisioForge.Shared;
     using VisioForge.Shared.Classes;
-    using VisioForge.Shared.DirectShowLib;
+    using DirectShowLib;
     using VisioForge.Shared.Helpers;
     using VisioForge.Shared.MFP;
-    using VisioForge.Shared.Serilog;
+    using Serilog;
     using VisioForge.Types;
 
     #endregion

@@ -3,8 +3,8 @@ namespace VisioForge.MediaFramework.Classes
     using System;
 
     using VisioForge.Shared.Classes;
-    using VisioForge.Shared.DirectShowLib;
-    using VisioForge.Shared.Serilog;
+    using DirectShowLib;
+    using Serilog;
     using VisioForge.Shared;
 
     /// <summary>

@@ -4,9 +4,9 @@ using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.MediaFoundation.Misc;
+using MediaFoundation.Misc;
 using VisioForge.Types;
 
 namespace VisioForge.MediaFramework.Classes
@@ -82,7 +82,7 @@ namespace VisioForge.MediaFramework.Classes
         /// <param name="hostControl">
         /// The host control.
         /// </param>
-        public DSVideoRendererVMR9(Shared.Serilog.ILogger logger, System.Windows.Forms.Control hostControl) : base(logger)
+        public DSVideoRendererVMR9(global::Serilog.ILogger logger, System.Windows.Forms.Control hostControl) : base(logger)
         {
             this._hostControl = hostControl;
         }

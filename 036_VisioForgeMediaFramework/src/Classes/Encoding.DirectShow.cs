@@ -1,6 +1,6 @@
 using System;
 using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 
 namespace VisioForge.MediaFramework.Classes;
 

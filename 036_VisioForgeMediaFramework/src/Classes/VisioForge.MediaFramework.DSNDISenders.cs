@@ -3,10 +3,10 @@ using System.Collections.Generic;
 
 using VisioForge.MediaFramework.NDI;
 using VisioForge.Shared;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Classes;
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types;
 
 namespace VisioForge.MediaFramework.Classes

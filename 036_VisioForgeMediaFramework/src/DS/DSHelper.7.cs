@@ -7,8 +7,8 @@ namespace VisioForge.MediaFramework.DS
     /// <summary>
     /// DirectShow Helper class.
     /// </summary>
-    [Localizable(false)]
-    public static class DSHelper
+    // [Localizable(false)] is on the DSHelper.cs part
+    public static partial class DSHelper
     {
         /// <summary>
         /// NoInlining keeps this method as its own stack frame, so it shows up by name in stack

@@ -1,6 +1,6 @@
 namespace VisioForge.MediaFramework.DVD
 {
-	using VisioForge.Shared.DirectShowLib.Dvd;
+	using DirectShowLib.Dvd;
 
 	/// <summary>
 	/// Holds the disc's video attributes together with its location and total size.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-using VisioForge.Shared.DirectShowLib.Dvd;
+using DirectShowLib.Dvd;
 using IQTQFsnmu94XBTueYRk;
 
 namespace VisioForge.MediaFramework.Dvd

@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using VisioForge.MediaFramework.OpenGLVideoEffects;
 using VisioForge.Shared.MFP;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types;
 using VisioForge.Types.GPUVideoEffects;
 
@@ -565,7 +565,7 @@ namespace VisioForge.MediaFramework.DXVideoEffects
                 list.Add(effect.ToString());
             }
 
-            string result = Shared.Newtonsoft.Json.JsonConvert.SerializeObject(list, Shared.Newtonsoft.Json.Formatting.Indented);
+            string result = global::Newtonsoft.Json.JsonConvert.SerializeObject(list, global::Newtonsoft.Json.Formatting.Indented);
 
             File.AppendAllText(fname, result);
         }

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 
 namespace VisioForge.MediaFramework.Interfaces
 {

@@ -4,8 +4,8 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 
 using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.DirectShowLib.Dvd;
+using DirectShowLib;
+using DirectShowLib.Dvd;
 using VisioForge.Shared.SerilogAdds;
 
 namespace VisioForge.MediaFramework.MediaInfo
@@ -1648,7 +1648,7 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// The logger is attached before Init so that later LogDebug calls have a target. Filename
         /// starts empty and must be set before reading.
         /// </summary>
-        public VFDVDInfoReader(Shared.Serilog.ILogger logger)
+        public VFDVDInfoReader(global::Serilog.ILogger logger)
         {
             Attach(logger);
             Filename = string.Empty;

@@ -3,7 +3,7 @@ namespace VisioForge.MediaFramework.MediaInfo
     using System;
     using System.Runtime.InteropServices;
 
-    using VisioForge.Shared.DirectShowLib;
+    using DirectShowLib;
     using VisioForge.Shared.Helpers;
     using VisioForge.Shared.SerilogAdds;
 
@@ -17,7 +17,7 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// </summary>
         /// <param name="mt">Media type</param>
         /// <param name="mediaDet">MediaDet object</param>
-        protected void AddMediaType(AMMediaType mt, VisioForge.Shared.DirectShowLib.DES.IMediaDet mediaDet)
+        protected void AddMediaType(AMMediaType mt, DirectShowLib.DES.IMediaDet mediaDet)
         {
             // A null media type adds nothing to any stream list.
             if (mt == null)

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 
 using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using VisioForge.Shared.SerilogAdds;
 using VisioForge.Types;

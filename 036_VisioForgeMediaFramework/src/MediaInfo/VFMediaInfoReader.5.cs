@@ -9,7 +9,7 @@ using VisioForge.MediaFramework.Interfaces;
 using VisioForge.MediaFramework.MediaInfo.MediaInfoNET;
 using VisioForge.Shared;
 using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using VisioForge.Shared.SerilogAdds;
 using VisioForge.Types;

@@ -45,7 +45,7 @@ namespace VisioForge.MediaFramework.MediaInfo
             set => _debugDir = value;
         }
 
-        public VFMediaInfoReader(string filename, VisioForge.Shared.Serilog.ILogger logger)
+        public VFMediaInfoReader(string filename, Serilog.ILogger logger)
         {
             Attach(logger);
 

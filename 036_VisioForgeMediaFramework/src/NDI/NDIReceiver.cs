@@ -8,7 +8,7 @@ using VisioForge.Shared;
 using VisioForge.Shared.MFT;
 using VisioForge.Shared.NDI;
 using VisioForge.Shared.NDI.Pinvoke;
-using VisioForge.Shared.Serilog;
+using Serilog;
 
 namespace VisioForge.MediaFramework.NDI
 {

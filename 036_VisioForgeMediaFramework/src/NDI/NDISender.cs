@@ -11,7 +11,7 @@ namespace VisioForge.MediaFramework.NDI
     using VisioForge.Shared.MFP;
     using VisioForge.Shared.MediaFoundation;
     using VisioForge.Shared.NDI;
-    using VisioForge.Shared.Serilog;
+    using Serilog;
     using VisioForge.Types;
 
     using AudioFrame = VisioForge.Shared.NDI.AudioFrame;

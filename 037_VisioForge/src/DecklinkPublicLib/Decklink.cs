@@ -1,6 +1,7 @@
 namespace DecklinkPublicLib
 {
     using DirectShowLib;
+    using VisioForge.Shared.Decklink.SDK;
     using System;
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;

@@ -8,8 +8,8 @@ namespace VisioForge.MediaFramework.DXVideoEffects.DX9
     using VisioForge.MediaFramework.DXVideoEffects.DX9.Effects;
     using VisioForge.Shared;
     using VisioForge.Shared.MFP;
-    using VisioForge.Shared.Newtonsoft.Json;
-    using VisioForge.Shared.Serilog;
+    using Newtonsoft.Json;
+    using Serilog;
     using VisioForge.Types.GPUVideoEffects;
 
     /// <summary>

@@ -3,7 +3,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.Serilog;
+using Serilog;
 
 namespace VisioForge.MediaFramework
 {

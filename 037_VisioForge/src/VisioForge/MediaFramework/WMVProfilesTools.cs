@@ -7,9 +7,9 @@ namespace VisioForge.MediaFramework
     using System.Runtime.InteropServices;
     using System.Text;
 
-    using VisioForge.Shared.DirectShowLib;
-    using VisioForge.Shared.WindowsMediaLib;
-    using VisioForge.Shared.WindowsMediaLib.Defs;
+    using DirectShowLib;
+    using WindowsMediaLib;
+    using WindowsMediaLib.Defs;
     using VisioForge.Types;
 
     /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Threading;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using VisioForge.Shared.WIN32;
 using VisioForge.Types;
@@ -549,7 +549,7 @@ namespace VisioForge.Shared
                 return null;
             }
 
-            int r = iCameraControl.Get(property, out var value, out CameraControlFlags flags);
+            int r = iCameraControl.Get((CameraControlProperty)property, out var value, out CameraControlFlags flags);
             // The cast relies on CameraControlFlags and VFCameraControlFlags sharing the same
             // numeric values.
             var vFlags = (VFCameraControlFlags)flags;
@@ -607,7 +607,7 @@ namespace VisioForge.Shared
                 return null;
             }
 
-            int r = iCameraControl.GetRange(property, out var minValue, out var maxValue, out var steppingDelta, out var defaultValue, out CameraControlFlags flags);
+            int r = iCameraControl.GetRange((CameraControlProperty)property, out var minValue, out var maxValue, out var steppingDelta, out var defaultValue, out CameraControlFlags flags);
             var vFlags = (VFCameraControlFlags)flags;
 
             // Any failure throws, and the message carries the raw HRESULT as a decimal number.
@@ -663,7 +663,7 @@ namespace VisioForge.Shared
 
             // The flags are passed straight through, so the caller chooses auto or manual through
             // value.Flags.
-            int r = iCameraControl.Set(property, value.Value, value.Flags);
+            int r = iCameraControl.Set((CameraControlProperty)property, value.Value, (CameraControlFlags)value.Flags);
 
             if (r != 0)
             {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Security.Permissions;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 
 namespace VisioForge.Shared
 {

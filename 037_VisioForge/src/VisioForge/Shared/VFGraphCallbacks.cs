@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using ComTypes = System.Runtime.InteropServices.ComTypes;
 
 namespace VisioForge.Shared

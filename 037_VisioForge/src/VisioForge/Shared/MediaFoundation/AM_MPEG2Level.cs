@@ -1,4 +1,4 @@
-using VisioForge.Shared.MediaFoundation.Misc;
+using MediaFoundation.Misc;
 
 namespace VisioForge.Shared.MediaFoundation
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 
 namespace VisioForge.Shared.Decklink.DirectShow
 {

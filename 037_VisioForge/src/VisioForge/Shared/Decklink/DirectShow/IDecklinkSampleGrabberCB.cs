@@ -1,5 +1,5 @@
 using System.Runtime.InteropServices;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 
 namespace VisioForge.Shared.Decklink.DirectShow
 {

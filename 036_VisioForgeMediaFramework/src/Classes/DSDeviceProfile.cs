@@ -1,9 +1,8 @@
-namespace VisioForge.VideoFingerPrinting.Sources.DirectShow
+namespace VisioForge.MediaFramework.Classes
 {
     using System.Collections.Generic;
     using System.ComponentModel;
 
-    using VisioForge.VideoFingerPrinting;
 
     /// <summary>
     /// Class DSDeviceProfile - decribes TV Tuner and TV Card device profile.

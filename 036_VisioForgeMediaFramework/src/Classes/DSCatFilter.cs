@@ -1,7 +1,7 @@
 using System;
 using DirectShowLib;
 
-namespace VisioForge.VideoFingerPrinting.Sources.DirectShow
+namespace VisioForge.MediaFramework.Classes
 {
     /// <summary>
     /// Represents the DirectShow filter from predefined category. Base class for video, audio, and other filters.

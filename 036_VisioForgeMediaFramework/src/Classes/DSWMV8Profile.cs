@@ -1,6 +1,6 @@
 using System;
 
-namespace VisioForge.VideoFingerPrinting.Sources.DirectShow
+namespace VisioForge.MediaFramework.Classes
 {
     /// <summary>
     /// Plain data for one encoding profile. No property is validated.

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 
-namespace VisioForge.VideoFingerPrinting.Sources.DirectShow
+namespace VisioForge.MediaFramework.Classes
 {
     /// <summary>
     /// Describes a connection between two filter pins.

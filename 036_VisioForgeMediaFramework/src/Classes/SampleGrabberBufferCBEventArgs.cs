@@ -1,7 +1,7 @@
 using System;
 using System.Drawing.Imaging;
 
-namespace VisioForge.VideoFingerPrinting.Sources.DirectShow
+namespace VisioForge.MediaFramework.Classes
 {
     /// <summary>
     /// DS.Net sample grabber bufffer callback event class

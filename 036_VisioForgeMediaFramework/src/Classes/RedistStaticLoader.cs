@@ -1,4 +1,4 @@
-namespace VisioForge.VideoFingerPrinting.Sources.DirectShow
+namespace VisioForge.MediaFramework.Classes
 {
     /// <summary>
     /// Static, so both settings are shared across the process; Path starts null and Enabled starts
