@@ -32,6 +32,20 @@ namespace CyleNor.Api.AsyncSubsystem
         /// A timeout occurred.
         /// </summary>
         Timeout,
+
+        /// <summary>
+        /// Names under which the states test for a finished wait: all the same as ActionsDone.
+        /// </summary>
+        Ok = ActionsDone,
+        Done = ActionsDone,
+        Action = ActionsDone,
+        Signaled = ActionsDone,
+        SyncObjectReady = ActionsDone,
+        LifeSignal = ActionsDone,
+        /// <summary>
+        /// A signalled object that leaves the wait going is removed from it (see WaitOnActionDone).
+        /// </summary>
+        None = ActionsDone,
     };
 
     #endregion

@@ -24,7 +24,7 @@ namespace CyleNor.Api.AsyncSubsystem
             _StateMachineEngine.ChangeState(nextState, actionArray);
         }
 
-        internal void ChangeState(State nextState, Object[] parameters)
+        internal void ChangeState(State nextState, params Object[] parameters)
         {
             _StateMachineEngine.ChangeState(nextState, parameters);
         }
@@ -34,7 +34,7 @@ namespace CyleNor.Api.AsyncSubsystem
             _StateMachineEngine.ChangeState(nextState, (Object[])null);
         }
 
-        internal void ChangeState(State nextState, Action singleAction, object[] parameters)
+        internal void ChangeState(State nextState, Action singleAction, params object[] parameters)
         {
             _StateMachineEngine.ChangeState(nextState, singleAction, parameters);
         }

@@ -213,7 +213,7 @@ namespace CyleNor.Api.CommandInterface
                     ret += c;
                     _Index++;
                 }
-            } while (_Index < p_Input.Length && (!char.IsWhiteSpace(c)));
+            } while (_Index < p_Input.Length && char.IsDigit(c));
 
             if (ret.Length == 0)
                 throw new ExceptionCommandInterface(p_Input, _Index);

@@ -56,7 +56,12 @@ namespace CyleNor.Api.CommandInterface
         /// This token separates message segments and tokens.
         /// This token must be given between each command and token in the message.
         /// </summary>
-        sep
+        sep,
+
+        /// <summary>
+        /// A bare word given as a command parameter, such as the resolution letter of "is N".
+        /// </summary>
+        String = cmd
     };
 
     #endregion

@@ -431,6 +431,16 @@ enum EDataIdentifier
         WlanEssid = 105,
 
         /// <summary>
+        /// 802.11 channel to set, with the channel number appended to the ESSID.
+        /// </summary>
+        WlanChnPrE = 106,
+
+        /// <summary>
+        /// 802.11 channel to set, the ESSID left as it is.
+        /// </summary>
+        WlanChnNoPrE = 107,
+
+        /// <summary>
         /// User boot loader(UBL) version.
         /// </summary> 
         UblVersion = 110,
@@ -1152,6 +1162,17 @@ public enum EEvent
         /// Sensor has open slots for indication. These can be checked in individual events.
         /// </summary>
         SystemMessage,
+
+        /// <summary>
+        /// Wake-up mask of the waits on a sensor command reply: the reply is there, or a high
+        /// priority command came in.
+        /// </summary>
+        AsyncSubsystemActionDone = 0x42,
+
+        /// <summary>
+        /// Wake-up mask of the waits on a PIN or PUK reply; the same as AsyncSubsystemActionDone.
+        /// </summary>
+        EvPin = AsyncSubsystemActionDone,
 	}
 
     #endregion

@@ -7,6 +7,10 @@ namespace CyleNor.Api.HardwareInterface
     {
         One = 1,
         
-        Two = 2 
+        Two = 2,
+
+        Face1 = One,
+
+        Face2 = Two
     }
 }

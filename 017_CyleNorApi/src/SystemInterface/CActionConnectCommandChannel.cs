@@ -9,7 +9,7 @@ namespace CyleNor.Api.SystemInterface
     /// Opens the TCP command connection to SensorIp on the configured command port. SensorIp must
     /// be set before execution, because it is used as given.
     /// </summary>
-    internal class CActionConnectCommandChannel : Action
+    internal class CActionConnectCommandChannel : AsyncSubsystem.Action
     {
         public const uint ActionID = 17;
         private string _sensorIp;

@@ -9,7 +9,7 @@ namespace CyleNor.Api.SystemInterface
     /// Closes the command connection if one exists. If no connection exists, disconnecting is still
     /// reported as successful.
     /// </summary>
-    internal class CActionDisconnectCommandChannel : Action
+    internal class CActionDisconnectCommandChannel : AsyncSubsystem.Action
     {
         public const uint ActionID = 18;
 

@@ -9,7 +9,7 @@ namespace CyleNor.Api.SystemInterface
     /// Closes the event connection if it exists. A missing connection counts as already
     /// disconnected.
     /// </summary>
-    internal class CActionDisconnectEventChannel : Action
+    internal class CActionDisconnectEventChannel : AsyncSubsystem.Action
     {
         public const uint ActionID = 20;
 

@@ -2,9 +2,7 @@ using System;
 using CyleNor.Api.AsyncSubsystem;
 using CyleNor.Api.Communication;
 using CyleNor.Api.CommandInterface;
-using CyleNor.Api.Event;
 using CyleNor.Api.HardwareInterface;
-using CyleNor.Api.HardwareInterface.Event;
 
 namespace CyleNor.Api.SystemInterface
 {
@@ -12,7 +10,7 @@ namespace CyleNor.Api.SystemInterface
     /// Queued action that takes an image at the stored ImageResolution. If the resolution is never
     /// assigned, the enum default is used.
     /// </summary>
-    internal class CActionImageSnap : Action
+    internal class CActionImageSnap : AsyncSubsystem.Action
     {
         public const uint ActionID = 8;
 

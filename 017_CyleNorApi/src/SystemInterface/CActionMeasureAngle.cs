@@ -1,11 +1,8 @@
 using System;
 using CyleNor.Api.AsyncSubsystem;
 using CyleNor.Api.Communication;
-using CyleNor.Api.HardwareInterface.DeviceData;
 using CyleNor.Api.CommandInterface;
-using CyleNor.Api.Event;
 using CyleNor.Api.HardwareInterface;
-using CyleNor.Api.HardwareInterface.Event;
 
 namespace CyleNor.Api.SystemInterface
 {
@@ -13,7 +10,7 @@ namespace CyleNor.Api.SystemInterface
     /// Queued action that asks the sensor for an angle measurement. The SyncObject it returns
     /// carries COrientationData once the instrument replies.
     /// </summary>
-    internal class CActionMeasureAngle : Action
+    internal class CActionMeasureAngle : AsyncSubsystem.Action
     {
         public const uint ActionID = 3;
 
@@ -27,7 +24,7 @@ namespace CyleNor.Api.SystemInterface
             // _Context is always cast to CSensorImplementation. Any other context type throws
             // InvalidCastException here.
             CSensorImplementation sensor = (CSensorImplementation)(_Context);
-            SyncObject<COrientationData> measure =
+            SyncObject<Message> measure =
                  sensor.CommandInterpreter.MeasureAngle();
             return measure;
         }

@@ -1,17 +1,14 @@
 using System;
 using CyleNor.Api.AsyncSubsystem;
 using CyleNor.Api.Communication;
-using CyleNor.Api.HardwareInterface.DeviceData;
 using CyleNor.Api.CommandInterface;
-using CyleNor.Api.Event;
-using CyleNor.Api.HardwareInterface.Event;
 
 namespace CyleNor.Api.SystemInterface
 {
     /// <summary>
     /// Queued action that reads the tilt sensor. Its SyncObject completes with CTiltData.
     /// </summary>
-    internal class CActionMeasureIncline : Action
+    internal class CActionMeasureIncline : AsyncSubsystem.Action
     {
         public const uint ActionID = 2;
 
@@ -24,7 +21,7 @@ namespace CyleNor.Api.SystemInterface
         {
             // The context must be a CSensorImplementation, or the cast throws.
             CSensorImplementation sensor = (CSensorImplementation)(_Context);
-            SyncObject<CTiltData> measure =
+            SyncObject<Message> measure =
                 sensor.CommandInterpreter.MeasureIncline();
             return measure;
         }

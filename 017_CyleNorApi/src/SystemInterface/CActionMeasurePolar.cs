@@ -1,6 +1,4 @@
 using CyleNor.Api.AsyncSubsystem;
-using CyleNor.Api.HardwareInterface.Event;
-using CyleNor.Api.HardwareInterface.DeviceData;
 
 namespace CyleNor.Api.SystemInterface
 {
@@ -21,7 +19,7 @@ namespace CyleNor.Api.SystemInterface
         {
             // Needs a CSensorImplementation context, or the cast throws.
             CSensorImplementation sensor = (CSensorImplementation)(_Context);
-            SyncObject<CPolarData> measure =
+            SyncObject<Communication.Message> measure =
                  sensor.CommandInterpreter.MeasurePolar();
             return measure;
         }

@@ -1,5 +1,4 @@
 using CyleNor.Api.AsyncSubsystem;
-using CyleNor.Api.Event;
 
 namespace CyleNor.Api.SystemInterface
 {

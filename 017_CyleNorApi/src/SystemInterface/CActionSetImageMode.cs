@@ -2,9 +2,7 @@ using System;
 using CyleNor.Api.AsyncSubsystem;
 using CyleNor.Api.Communication;
 using CyleNor.Api.CommandInterface;
-using CyleNor.Api.Event;
 using CyleNor.Api.HardwareInterface;
-using CyleNor.Api.HardwareInterface.Event;
 
 namespace CyleNor.Api.SystemInterface
 {
@@ -12,7 +10,7 @@ namespace CyleNor.Api.SystemInterface
     /// Queued action that sends the ImageMode property. If ImageMode is not assigned before
     /// execution, the enum default is sent.
     /// </summary>
-    internal class CActionSetImageMode : Action
+    internal class CActionSetImageMode : AsyncSubsystem.Action
     {
         public const uint ActionID = 7;
 

@@ -295,9 +295,9 @@ namespace CyleNor.Api.SystemInterface
 				new CActionGetFace(_Context),
 				new CActionPowerOff(_Context),
                 new CActionGetValue(_Context),
-                new CActionSetValue<int>((uint)EDataIdentifier.eICLInclinationSensorFilterCyclesDrift,_Context),
-                new CActionSetValue<double>((uint)EDataIdentifier.eICLInclinationSensorFilterTimeDrift,_Context),
-                new CActionSetValue<string>((uint)EDataIdentifier.eNEQInstrumentEquipmentNumberValue,_Context)
+                new CActionSetValue<int>(CActionSetValue<int>.ActionIntegerID,_Context),
+                new CActionSetValue<double>(CActionSetValue<double>.ActionDoubleID,_Context),
+                new CActionSetValue<string>(CActionSetValue<string>.ActionStringID,_Context)
             };
         }
 

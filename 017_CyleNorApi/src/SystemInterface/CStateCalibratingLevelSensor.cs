@@ -1,4 +1,3 @@
-using CyleNor.Common;
 using CyleNor.Api.HardwareInterface;
 using CyleNor.Api.EventInterface;
 using CyleNor.Api.AsyncSubsystem;

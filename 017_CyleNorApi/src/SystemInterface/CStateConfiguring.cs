@@ -1,6 +1,5 @@
 using System;
 
-using CyleNor.Common;
 using CyleNor.Api.AsyncSubsystem;
 using CyleNor.Api.HardwareInterface;
 using CyleNor.Api.EventInterface;

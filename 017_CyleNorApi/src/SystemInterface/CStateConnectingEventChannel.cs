@@ -1,12 +1,10 @@
 using System;
-using CyleNor.Api.AutomationInterface;
 using CyleNor.Api.CommandInterface;
 using CyleNor.Api.AsyncSubsystem;
 using CyleNor.Api.HardwareInterface;
 using CyleNor.Api.EventInterface;
 using CyleNor.Api.Communication;
 using CyleNor.Api.GeoMath;
-using CyleNor.Api.LogInterface;
 
 namespace CyleNor.Api.SystemInterface
 {

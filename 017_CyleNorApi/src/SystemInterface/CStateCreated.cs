@@ -1,5 +1,4 @@
 using CyleNor.Api.CommandInterface;
-using CyleNor.Api.AutomationInterface;
 using CyleNor.Api.HardwareInterface;
 using CyleNor.Api.AsyncSubsystem;
 

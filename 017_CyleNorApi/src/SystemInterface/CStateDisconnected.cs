@@ -1,6 +1,5 @@
 using System;
 using CyleNor.Api.CommandInterface;
-using CyleNor.Api.AutomationInterface;
 using CyleNor.Api.EventInterface;
 using CyleNor.Api.HardwareInterface;
 using CyleNor.Api.AsyncSubsystem;

@@ -1,6 +1,5 @@
 using System;
 
-using CyleNor.Common;
 using CyleNor.Api.HardwareInterface;
 using CyleNor.Api.EventInterface;
 using CyleNor.Api.AsyncSubsystem;

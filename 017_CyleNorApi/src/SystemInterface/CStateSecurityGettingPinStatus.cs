@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 
-using CyleNor.Common;
 using CyleNor.Api.HardwareInterface;
 using CyleNor.Api.Communication;
 using CyleNor.Api.AsyncSubsystem;

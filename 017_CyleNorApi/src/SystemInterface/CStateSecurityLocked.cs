@@ -1,4 +1,3 @@
-using CyleNor.Common;
 using CyleNor.Api.AsyncSubsystem;
 using CyleNor.Api.HardwareInterface;
 

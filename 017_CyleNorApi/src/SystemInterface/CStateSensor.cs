@@ -8,7 +8,7 @@ namespace CyleNor.Api.SystemInterface
     /// <summary>
     /// The sensor state base class.
     /// </summary>
-    internal abstract class CStateSensor : SubsystemState
+    internal abstract partial class CStateSensor : SubsystemState
     {
         /// <summary>
         /// Returns the external API state.

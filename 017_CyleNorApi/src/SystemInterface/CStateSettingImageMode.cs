@@ -3,6 +3,7 @@ using System;
 using CyleNor.Api.AsyncSubsystem;
 using CyleNor.Api.CommandInterface;
 using CyleNor.Api.Communication;
+using CyleNor.Api.HardwareInterface;
 
 namespace CyleNor.Api.SystemInterface
 {

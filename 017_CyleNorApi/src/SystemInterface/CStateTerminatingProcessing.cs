@@ -57,7 +57,7 @@ namespace CyleNor.Api.SystemInterface
             CSensorImplementation context = (CSensorImplementation)p_Context;
             CActionSetImageMode actionSetImageMode = (CActionSetImageMode)p_Context.GetAction(
                 (uint)ESensorStateMachineAction.ActionSetImageMode);
-            SyncObject<CyleNor.Api.Communication.Message> syncObj = actionSetImageMode.GetServerSyncObj();
+            SyncObject<CyleNor.Api.Communication.Message> syncObj = (SyncObject<CyleNor.Api.Communication.Message>)actionSetImageMode.GetServerSyncObj();
 
             try
             {

@@ -94,8 +94,8 @@ namespace CyleNor.Api.SystemInterface
                 Int16 x = UnmarshalShort(p_Datagram, ref index);
                 Int16 y = UnmarshalShort(p_Datagram, ref index);
                 Int16 orientation = UnmarshalShort(p_Datagram, ref index);
-                // For example, p_Size 1038 gives imageSize 1000.
-                int imageSize = p_Size - index;
+                // For example, p_Size 1064 gives imageSize 1000.
+                int imageSize = p_Size - Definitions.UDP_HEADER_SIZE;
                 // The image must fit a 65536-byte slot, and the datagram must hold imageSize bytes
                 // from offset 64, where the copy starts.
                 if (imageSize < 0 || imageSize > ImageBufferSize || imageSize > p_Datagram.Length - 64)
