@@ -6,7 +6,7 @@ using Falcon.Core.Events;
 using Falcon.Core.Engine;
 using Falcon.Core.Interfaces;
 using Raven.Abstractions.Extensions;
-using Raven.Imports.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 namespace Falcon.Core.Actions
 {

@@ -4,7 +4,6 @@ using Falcon.Core.Entities.Activity;
 using Falcon.Core.Events;
 using Falcon.Core.Engine;
 using Falcon.Core.Interfaces;
-using Falcon.Core.Interfaces.Navigation;
 using Falcon.Core.Interfaces.View;
 
 namespace Falcon.Core.Actions

@@ -5,7 +5,7 @@ using Falcon.Core.Events;
 using Falcon.Core.Interfaces;
 using Falcon.Core.Persistance;
 using Raven.Abstractions.Extensions;
-using Raven.Imports.Newtonsoft.Json;
+using Newtonsoft.Json;
 using System.IO;
 
 namespace Falcon.Core.Actions

@@ -9,8 +9,8 @@ using Falcon.Core.Persistance;
 using System.IO;
 using Falcon.Core.Activities;
 using Raven.Abstractions.Extensions;
-using Raven.Imports.Newtonsoft.Json;
-using TypeNameHandling = Raven.Imports.Newtonsoft.Json.TypeNameHandling;
+using Newtonsoft.Json;
+using TypeNameHandling = Newtonsoft.Json.TypeNameHandling;
 
 namespace Falcon.Core.Actions
 {

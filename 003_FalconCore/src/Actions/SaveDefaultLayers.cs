@@ -3,7 +3,7 @@ using Falcon.Core.Entities;
 using Falcon.Core.Events;
 using Falcon.Core.Interfaces;
 using Raven.Abstractions.Extensions;
-using Raven.Imports.Newtonsoft.Json;
+using Newtonsoft.Json;
 using System.IO;
 using System.Text;
 

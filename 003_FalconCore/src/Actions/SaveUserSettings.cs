@@ -2,7 +2,7 @@ using Falcon.Core.Engine;
 using Falcon.Core.Events;
 using Falcon.Core.Interfaces;
 using Raven.Abstractions.Extensions;
-using Raven.Imports.Newtonsoft.Json;
+using Newtonsoft.Json;
 using System;
 using System.IO;
 using System.Text;

@@ -3,7 +3,7 @@ using Falcon.Core.Entities;
 using Falcon.Core.Entities.Activity;
 using Falcon.Core.Interfaces;
 using Raven.Abstractions.Extensions;
-using Raven.Imports.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 namespace Falcon.Core.Activities
 {

@@ -8,7 +8,7 @@ using Falcon.Core.Entities.CAD;
 using Falcon.Core.Events;
 using Falcon.Core.Interfaces;
 using Raven.Abstractions.Extensions;
-using Raven.Imports.Newtonsoft.Json;
+using Newtonsoft.Json;
 using File = System.IO.File;
 
 namespace Falcon.Core.Activities

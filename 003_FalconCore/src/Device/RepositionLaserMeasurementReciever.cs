@@ -1,5 +1,6 @@
 using System.Linq;
 using Falcon.Core.Engine;
+using Falcon.Core.Entities;
 using Falcon.Core.Entities.CAD;
 using Falcon.Core.Events;
 using Falcon.Core.Geometry.EyeshotConversion;

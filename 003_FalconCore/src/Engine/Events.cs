@@ -10,11 +10,5 @@ namespace Falcon.Core.Engine
 
     }
 
-    /// <summary>
-    /// Handlers are found either among registered presenters or by container resolution.
-    /// </summary>
-    public interface Handles<T> where T : IDomainEvent
-    {
-        void Handle(T args);
-    }
+    // Handles<T> stands in Engine/Handles.cs: one copy is built, the unconstrained one its callers fit.
 }

@@ -1,7 +1,7 @@
 using System;
 using Falcon.Core.Entities.CAD;
 using System.Collections.Generic;
-using Raven.Imports.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 namespace Falcon.Core.Entities
 {

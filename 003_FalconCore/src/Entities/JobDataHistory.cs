@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Falcon.Core.Entities;
 using Falcon.Core.Entities.CAD;
 using Raven.Abstractions.Extensions;
-using Raven.Imports.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 namespace Falcon.Core.Entities
 {

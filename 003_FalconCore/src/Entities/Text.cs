@@ -52,7 +52,7 @@ namespace Falcon.Core.Entities
         {
         }
 
-        [Raven.Imports.Newtonsoft.Json.JsonIgnoreAttribute]
+        [Newtonsoft.Json.JsonIgnoreAttribute]
         public bool IsBillboard { get; set; }
     }
 }

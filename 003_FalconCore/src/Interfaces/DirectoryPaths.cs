@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using Falcon.Core.Entities;
 using Raven.Abstractions.Extensions;
-using Raven.Imports.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 namespace Falcon.Core.Interfaces
 {

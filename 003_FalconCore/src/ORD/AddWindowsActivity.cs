@@ -2,9 +2,7 @@ using System.Windows.Forms;
 using Falcon.Core.Activities;
 using Falcon.Core.Entities.CAD;
 using Falcon.Core.Engine;
-using Falcon.Core.EntityTypes;
 using Falcon.Core.Events;
-using Falcon.Core.History;
 using Falcon.Core.Interfaces;
 
 namespace Falcon.Core.ORD

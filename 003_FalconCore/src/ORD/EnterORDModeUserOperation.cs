@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Falcon.Core.Diagnostics;
 using Falcon.Core.Engine;
+using Falcon.Core.Events;
 using Falcon.Core.Entities.CAD;
 using Falcon.Core.Geometry.EyeshotConversion;
 using Falcon.Core.Interfaces;

@@ -1,15 +1,9 @@
 using Falcon.Core.Activities;
 using Falcon.Core.Entities.CAD;
 using Falcon.Core.Engine;
-using Falcon.Core.Entities.CAD.Linked;
-using Falcon.Core.Entities.CAD.Linked.Geometry;
-using Falcon.Core.Entities.Common;
-using Falcon.Core.Entities.Filters;
 using Falcon.Core.Geometry;
 using Falcon.Core.Events;
-using Falcon.Core.History;
 using Falcon.Core.Interfaces;
-using Falcon.Core.Services.Filtering;
 
 namespace Falcon.Core.ORD
 {
@@ -22,7 +16,7 @@ namespace Falcon.Core.ORD
     /// <summary>
     /// Initializes a new instance of the <see cref="EnterORDModeActivity" /> class.
     /// </summary>
-    public EnterORDModeActivity()
+    public EnterORDModeActivity(IDisplayUserMessage userMessage) : base(userMessage)
     {
       Category = ORDActivities.Common.ORD;
       Name = "Enter ORD Mode";

@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Text;
 using Falcon.Core.Entities;
 using Falcon.Core.Engine;
-using Falcon.Core.Entities.BusinessLogicExtensions;
 using Falcon.Core.Entities.CAD;
 using Falcon.Core.ORD;
 using System;

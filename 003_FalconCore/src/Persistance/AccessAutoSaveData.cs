@@ -9,7 +9,7 @@ using Falcon.Core.Entities;
 using Falcon.Core.Entities.CAD;
 using Falcon.Core.Interfaces;
 using Raven.Abstractions.Extensions;
-using Raven.Imports.Newtonsoft.Json;
+using Newtonsoft.Json;
 using System;
 
 namespace Falcon.Core.Persistance

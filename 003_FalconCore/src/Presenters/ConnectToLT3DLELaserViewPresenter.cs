@@ -6,7 +6,6 @@ using InTheHand.Net.Sockets;
 using Falcon.Core.Interfaces.View;
 using Falcon.Core.Engine;
 using Falcon.Core.Interfaces;
-using Falcon.Core.Interfaces.PresenterParameters;
 using Falcon.Core.Device.BluetoothSmart;
 
 namespace Falcon.Core.Presenters {

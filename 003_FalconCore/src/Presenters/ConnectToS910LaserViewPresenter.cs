@@ -5,7 +5,6 @@ using System.IO.Ports;
 using Falcon.Core.Interfaces.View;
 using Falcon.Core.Engine;
 using Falcon.Core.Interfaces;
-using Falcon.Core.Interfaces.PresenterParameters;
 using Falcon.Core.Device.Disto3DDirect;
 using Leica.Disto.Networking.PlatformWindowsNet;
 using Falcon.Core.Activities;

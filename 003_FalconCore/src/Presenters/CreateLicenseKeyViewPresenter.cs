@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Falcon.Core.Entities;
 using Falcon.Core.Events;
 using Falcon.Core.Interfaces;
-using Falcon.Core.Interfaces.PresenterParameters;
 using Falcon.Core.Interfaces.View;
 using Falcon.Core.Engine;
 using Falcon.Core.Activities;

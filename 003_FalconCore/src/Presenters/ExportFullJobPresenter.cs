@@ -12,7 +12,6 @@ using Falcon.Core.Events;
 using Falcon.Core.Interfaces;
 using Falcon.Core.Interfaces.View;
 using Falcon.Core.ORD;
-using Falcon.Core.Properties;
 
 namespace Falcon.Core.Presenters
 {

@@ -61,5 +61,9 @@ namespace Falcon.Core.Presenters
         }
 
         public bool DisplayDefaultsCombo { get; private set; }
+
+        public void Initialize(object parameters)
+        {
+        }
     }
 }

@@ -1,7 +1,6 @@
 using Falcon.Core.Events;
 using Falcon.Core.Engine;
 using Falcon.Core.Entities;
-using Falcon.Core.Entities.Menu;
 using Falcon.Core.Interfaces;
 using Falcon.Core.Interfaces.View;
 

@@ -9,8 +9,8 @@ using Falcon.Core.Entities;
 using Falcon.Core.Persistance;
 using Raven.Abstractions.Extensions;
 using Falcon.Core.Interfaces;
-using Raven.Imports.Newtonsoft.Json;
-using Raven.Imports.Newtonsoft.Json.Serialization;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 
 namespace Falcon.Core.Presenters
 {
@@ -47,7 +47,7 @@ namespace Falcon.Core.Presenters
             JobData data;
             try
             {
-                data = jsonSerializer.Deserialize<JobData>(reader);
+                data = jsonSerializer.Deserialize<JobData>(new JsonTextReader(reader));
             }
             catch
             {

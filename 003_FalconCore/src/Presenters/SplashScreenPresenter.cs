@@ -3,7 +3,6 @@ using Falcon.Core.Engine;
 using Falcon.Core.Events;
 using Falcon.Core.Interfaces;
 using Falcon.Core.Interfaces.View;
-using Falcon.Core.Views;
 using System;
 using System.Threading;
 

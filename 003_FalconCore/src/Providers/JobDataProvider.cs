@@ -1,7 +1,6 @@
 using System.Linq;
 using Falcon.Core.Entities;
 using Falcon.Core.Engine;
-using Falcon.Core.Entities.Annotations;
 using Falcon.Core.Entities.CAD;
 using Falcon.Core.Events;
 using Falcon.Core.Interfaces;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Falcon.Core.Entities;
 using Falcon.Core.Entities.CAD;
-using Falcon.Core.Entities.Measures;
 using Falcon.Core.Interfaces;
 
 namespace Falcon.Core.Providers

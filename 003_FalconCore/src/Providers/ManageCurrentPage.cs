@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Falcon.Core.Assertions;
 using Falcon.Core.Entities;
+using Falcon.Core.Engine;
 using Falcon.Core.Entities.CAD;
 using Falcon.Core.Events;
 using Falcon.Core.Interfaces;

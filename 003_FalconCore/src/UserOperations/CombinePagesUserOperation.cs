@@ -9,7 +9,6 @@ using Falcon.Core.Events;
 using Falcon.Core.Geometry.EyeshotConversion;
 using Falcon.Core.Interfaces;
 using Falcon.Core.ORD;
-using Falcon.Core.Services;
 using Falcon.Core.Utility;
 using System.Windows.Forms;
 using devDept.Geometry;

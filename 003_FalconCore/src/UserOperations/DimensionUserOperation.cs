@@ -1,5 +1,6 @@
 using System;
 using Falcon.Core.Activities;
+using Falcon.Core.Engine;
 using Falcon.Core.Entities.CAD;
 using Falcon.Core.Events;
 using Falcon.Core.Geometry.EyeshotConversion;
@@ -55,7 +56,7 @@ namespace Falcon.Core.UserOperations {
                     _manageCurrentPage.ClearTemporaryItems();
 
                     foreach (var p in _points) {
-                        _manageCurrentPage.AddTemporaryItem(p, snap: true);
+                        _manageCurrentPage.AddTemporaryItem(p, true);
                     }
 
                     AddDimension();

@@ -19,8 +19,6 @@ using System.Windows.Forms;
 using ANP = Falcon.Core.Geometry.EyeshotConversion.ANPointExtensionMethods;
 using ANS = Falcon.Core.Geometry.EyeshotConversion.ANSizeExtensionMethods;
 using ANV = Falcon.Core.Geometry.EyeshotConversion.ANVectorExtensionMethods;
-using Falcon.Core.Entities.CAD.Annotations;
-using Condition = Falcon.Core.Attributes.Condition;
 
 namespace Falcon.Core.UserOperations
 {

@@ -16,6 +16,7 @@ using devDept.Geometry;
 using Arc = devDept.Eyeshot.Entities.Arc;
 using Falcon.Core.Activities;
 using Line = devDept.Eyeshot.Entities.Line;
+using Entity = devDept.Eyeshot.Entities.Entity;
 using Castle.Core.Internal;
 using Falcon.Core.Attributes;
 using Falcon.Core.UserOperations;

@@ -5,8 +5,6 @@ using Falcon.Core.Entities.CAD;
 using Falcon.Core.Events;
 using Falcon.Core.Geometry.EyeshotConversion;
 using Falcon.Core.Interfaces;
-using Falcon.Core.UserOperations.Details;
-using Falcon.Core.Workflows;
 
 namespace Falcon.Core.UserOperations
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using Falcon.Core.Attributes;
 using Falcon.Core.Interfaces;
-using Falcon.Core.UserOperations.Details;
 
 namespace Falcon.Core.UserOperations
 {

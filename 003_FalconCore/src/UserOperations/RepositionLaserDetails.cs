@@ -3,10 +3,6 @@ using System.Runtime.CompilerServices;
 using Falcon.Core.Annotations;
 using Falcon.Core.Attributes;
 using Falcon.Core.Interfaces;
-using Falcon.Core.Interfaces.CAD;
-using Falcon.Core.Interfaces.Laser;
-using Falcon.Core.Interfaces.Operations;
-using Falcon.Core.Math;
 
 namespace Falcon.Core.UserOperations
 {

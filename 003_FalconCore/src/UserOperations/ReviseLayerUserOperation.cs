@@ -6,21 +6,8 @@ using Falcon.Core.Interfaces;
 using Falcon.Core.Interfaces.View;
 using Falcon.Core.Presenters;
 using Falcon.Core.Engine;
-using Falcon.Core.Entities.SPF.V5;
-using Falcon.Core.Entities.Util;
-using Falcon.Core.Templating.Results;
 using Falcon.Core.Utility;
-using Falcon.Core.Entities.XML;
-using Falcon.Core.Templating.Results.Builder;
-using Falcon.Core.Templating;
-using Falcon.Core.Templating.External;
-using Falcon.Core.Migration;
-using Falcon.Core.Entities.SPF.V3;
 using devDept.Geometry;
-using Falcon.Core.Entities.CAD.Annotations;
-using Falcon.Core.Streaming;
-using Annotation = Falcon.Core.Entities.SPF.V5.Annotation;
-using Layer = Falcon.Core.Entities.SPF.V5.Layer;
 using Falcon.Core.Entities;
 
 namespace Falcon.Core.UserOperations

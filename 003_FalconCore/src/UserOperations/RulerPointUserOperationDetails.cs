@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using devDept.Geometry;
 using Falcon.Core.Annotations;
 using Falcon.Core.Attributes;
-using Falcon.Core.Decorators;
 using Falcon.Core.Interfaces;
 
 namespace Falcon.Core.UserOperations

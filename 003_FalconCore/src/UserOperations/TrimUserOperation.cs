@@ -7,7 +7,6 @@ using Falcon.Core.Diagnostics;
 using Falcon.Core.Engine;
 using Falcon.Core.Entities;
 using Falcon.Core.Entities.CAD;
-using Falcon.Core.Entities.Operations;
 using Falcon.Core.Events;
 using Falcon.Core.Geometry;
 using Falcon.Core.Geometry.EyeshotConversion;

@@ -6,10 +6,10 @@ using Falcon.Core.Activities;
 using Falcon.Core.Interfaces;
 using Falcon.Core.Interfaces.View;
 
-using Leica.Disto.Api.AsyncSubsystem;
-using Leica.Disto.Api.CommandInterface;
-using Leica.Disto.Api.HardwareInterface;
-using Leica.Disto.Api.SystemInterface;
+using CyleNor.Api.AsyncSubsystem;
+using CyleNor.Api.CommandInterface;
+using CyleNor.Api.HardwareInterface;
+using CyleNor.Api.SystemInterface;
 
 namespace Falcon.Core.Device.Disto3DDirect
 {
@@ -62,7 +62,7 @@ namespace Falcon.Core.Device.Disto3DDirect
         public void GetLiveImage()
         {
             // Waits up to 3000 ms for the snapshot.
-            SyncObject<Response> snapshotResp = _sensor.Snapshot(ImageResolution.Resolution72);
+            SyncObject<Response> snapshotResp = _sensor.Snapshot(ImageResolution.Low);
             snapshotResp.Synchronize(3000);
             // The cast throws if the response holds anything other than a SnapshotImage.
             SnapshotImage snapshotImage = (SnapshotImage)snapshotResp.Result.Result;

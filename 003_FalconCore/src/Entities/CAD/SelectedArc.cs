@@ -1,8 +1,6 @@
 using System;
 using Color = System.Drawing.Color;
 using VecQuad = devDept.Geometry.Quaternion;
-using VecUV = devDept.Geometry.UV;
-using VecVector3 = devDept.Geometry.Vector3;
 
 namespace Falcon.Core.Entities.CAD
 {

@@ -11,6 +11,7 @@ using Arc = devDept.Eyeshot.Entities.Arc;
 using Line = devDept.Eyeshot.Entities.Line;
 using Math = System.Math;
 using Point = devDept.Eyeshot.Entities.Point;
+using Entity = devDept.Eyeshot.Entities.Entity;
 
 namespace Falcon.Core.Geometry.EyeshotConversion
 {

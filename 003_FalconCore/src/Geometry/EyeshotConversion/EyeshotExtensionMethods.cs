@@ -5,10 +5,12 @@ using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using Falcon.Core.Assertions;
+using Falcon.Core.Entities;
 using Falcon.Core.Entities.CAD;
 using Line = devDept.Eyeshot.Entities.Line;
 using Math = System.Math;
 using Point = devDept.Eyeshot.Entities.Point;
+using Entity = devDept.Eyeshot.Entities.Entity;
 
 
 namespace Falcon.Core.Geometry.EyeshotConversion

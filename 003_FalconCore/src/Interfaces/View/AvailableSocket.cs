@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Falcon.Core.Communication;
 
 namespace Falcon.Core.Interfaces.View
 {

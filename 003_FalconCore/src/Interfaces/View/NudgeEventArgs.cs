@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Falcon.Core.Device;
-using Falcon.Core.Entities.Designs;
 using Falcon.Core.Entities.Enums;
 using Falcon.Core.Utility;
 

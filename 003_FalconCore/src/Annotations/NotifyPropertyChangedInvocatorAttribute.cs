@@ -1,0 +1,20 @@
+using System;
+
+namespace Falcon.Core.Annotations
+{
+    /// <summary>
+    /// Marks the method that raises PropertyChanged for the property named in its argument.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class NotifyPropertyChangedInvocatorAttribute : Attribute
+    {
+        public NotifyPropertyChangedInvocatorAttribute() { }
+
+        public NotifyPropertyChangedInvocatorAttribute(string parameterName)
+        {
+            ParameterName = parameterName;
+        }
+
+        public string ParameterName { get; private set; }
+    }
+}
