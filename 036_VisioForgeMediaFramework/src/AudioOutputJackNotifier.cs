@@ -2,6 +2,7 @@ namespace VisioForge.MediaFramework
 {
     using System;
     using System.Windows.Forms;
+    using VisioForge.Shared;
 
     /// <summary>
     /// The audio output jack changed notifier.

@@ -174,7 +174,7 @@ namespace VisioForge.MediaFramework
         /// Gets or sets the MPEG2.
         /// </summary>
         /// <value>The MPEG2.</value>
-        public Helpers.MPEG2VideoInfo MPEG2 { get; set; }
+        public DirectShowLib.MPEG2VideoInfo MPEG2 { get; set; }
 
         /// <summary>
         /// Gets or sets the name.

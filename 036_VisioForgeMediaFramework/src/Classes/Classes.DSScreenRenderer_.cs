@@ -10,7 +10,7 @@ using NLog;
 
 using VisioForge.MediaFramework.Helpers;
 using VisioForge.MediaFramework.Interfaces;
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.Types;
 
 namespace VisioForge.MediaFramework.Classes

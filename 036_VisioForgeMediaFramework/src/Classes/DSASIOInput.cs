@@ -8,9 +8,10 @@ namespace VisioForge.MediaFramework.Classes
 
     using DirectShowLib;
 
-    using NAudio.Wave;
+    using global::NAudio.Wave;
 
     using VisioForge.MediaFramework.Interfaces;
+    using VisioForge.Shared.ASIO;
     
     #endregion
     /// <summary>

@@ -10,7 +10,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// Audio channel mapper filter
     /// </summary>
-    public class DSAudioChannelMapper : Shared.Classes.DSBaseFilter
+    public class DSAudioChannelMapper : DSBaseFilter
     {
         private bool disposed;
 
@@ -72,7 +72,7 @@ namespace VisioForge.MediaFramework.Classes
         /// <returns>Returns true if the filter was initialized properly, false otherwise.</returns>
         public bool Init(IFilterGraph2 filterGraph)
         {
-            InitCLSID(filterGraph, Shared.Classes.DSFilterInitInfoConsts.VFAudioChannelMapper);
+            InitCLSID(filterGraph, DSFilterInitInfoConsts.VFAudioChannelMapper);
 
             if (Filter != null)
             {

@@ -10,7 +10,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// Audio enhancer filter
     /// </summary>
-    public class DSAudioEnhancer : Shared.Classes.DSBaseFilter
+    public class DSAudioEnhancer : DSBaseFilter
     {
         private bool disposed;
 
@@ -101,7 +101,7 @@ namespace VisioForge.MediaFramework.Classes
         /// <returns>Returns true if the filter was initialized properly, false otherwise.</returns>
         public bool Init(IFilterGraph2 filterGraph)
         {
-            return InitCLSID(filterGraph, Shared.Classes.DSFilterInitInfoConsts.VFAudioEnhancer);
+            return InitCLSID(filterGraph, DSFilterInitInfoConsts.VFAudioEnhancer);
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// Audio PCM Converter
     /// </summary>
-    public class DSAudioPCMConverter : Shared.Classes.DSCatFilter
+    public class DSAudioPCMConverter : DSCatFilter
     {
         private int bps;
 

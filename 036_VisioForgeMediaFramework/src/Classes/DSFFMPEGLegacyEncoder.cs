@@ -4,7 +4,7 @@ namespace VisioForge.MediaFramework.Classes
     using System.Runtime.InteropServices;
 
     using VisioForge.MediaFramework.Interfaces;
-    using VisioForge.Shared.Classes;
+    using VisioForge.MediaFramework.Classes;
     using DirectShowLib;
     using Serilog;
     using VisioForge.Types;

@@ -5,7 +5,7 @@ using VisioForge.Shared.Helpers;
 using System.ComponentModel;
 using VisioForge.MediaFramework.Interfaces;
 using VisioForge.MediaFramework.Interfaces.LAV;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 using DirectShowLib;
 using Serilog;
 using VisioForge.Types;

@@ -17,7 +17,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// MJPEG source filter.
     /// </summary>
-    public class DSMJPEGSource : Shared.Classes.DSSampleGrabber
+    public class DSMJPEGSource : DSSampleGrabber
     {
         /// <summary>
         /// Holds at most three decoded frames: producer drops the oldest once more than two are
@@ -25,7 +25,7 @@ namespace VisioForge.MediaFramework.Classes
         /// </summary>
         private ConcurrentQueue<Bitmap> _frames;
 
-        private Shared.Classes.DSBaseFilter _filter;
+        private DSBaseFilter _filter;
 
         private VFMJPEGStream _mjpegSource;
 
@@ -185,7 +185,7 @@ namespace VisioForge.MediaFramework.Classes
 
             // Detached before the stream stops so no buffer callback reads a frame during
             // teardown.
-            OnBufferCB -= new EventHandler<Shared.Classes.SampleGrabberBufferCBEventArgs>(grabber_OnBufferCB);
+            OnBufferCB -= new EventHandler<SampleGrabberBufferCBEventArgs>(grabber_OnBufferCB);
 
             if (_mjpegSource != null)
             {
@@ -221,7 +221,7 @@ namespace VisioForge.MediaFramework.Classes
 
             // Subscribed before the URL check, so an empty URL still leaves the handler attached
             // until Clear.
-            OnBufferCB += new EventHandler<Shared.Classes.SampleGrabberBufferCBEventArgs>(grabber_OnBufferCB);
+            OnBufferCB += new EventHandler<SampleGrabberBufferCBEventArgs>(grabber_OnBufferCB);
 
             if (string.IsNullOrEmpty(URL))
             {
@@ -244,9 +244,9 @@ namespace VisioForge.MediaFramework.Classes
 
             _mjpegSource.Start();
 
-            _filter = new Shared.Classes.DSBaseFilter(Logger);
+            _filter = new DSBaseFilter(Logger);
 
-            if (!_filter.InitCLSID(filterGraph, Shared.Classes.DSFilterInitInfoConsts.VFScreenCapture))
+            if (!_filter.InitCLSID(filterGraph, DSFilterInitInfoConsts.VFScreenCapture))
             {
                 return false;
             }
@@ -274,7 +274,7 @@ namespace VisioForge.MediaFramework.Classes
             return true;
         }
 
-        private void grabber_OnBufferCB(object sender, Shared.Classes.SampleGrabberBufferCBEventArgs e)
+        private void grabber_OnBufferCB(object sender, SampleGrabberBufferCBEventArgs e)
         {
             lock (_locker2)
             {

@@ -3,7 +3,7 @@ namespace VisioForge.MediaFramework.Classes
     using System;
     using System.Runtime.InteropServices;
 
-    using VisioForge.Shared.Classes;
+    using VisioForge.MediaFramework.Classes;
     using DirectShowLib;
     using VisioForge.Shared.Helpers;
     using Serilog;

@@ -3,7 +3,7 @@ namespace VisioForge.MediaFramework.Classes
     using System;
     using System.Windows.Forms;
 
-    using VisioForge.Shared.Classes;
+    using VisioForge.MediaFramework.Classes;
     using DirectShowLib;
     using VisioForge.Types;
     using VisioForge.Types.OutputFormat;

@@ -1,6 +1,6 @@
 using System.Runtime.InteropServices;
 using VisioForge.MediaFramework.Interfaces;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using VisioForge.Types;

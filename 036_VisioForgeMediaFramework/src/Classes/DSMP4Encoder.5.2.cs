@@ -1,6 +1,6 @@
 using System;
 using DirectShowLib;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
 
 namespace VisioForge.MediaFramework.Classes

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 
 using VisioForge.MediaFramework.Interfaces;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
 
 namespace VisioForge.MediaFramework.Classes

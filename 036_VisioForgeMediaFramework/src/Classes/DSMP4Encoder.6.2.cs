@@ -4,7 +4,7 @@ using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 using DirectShowLib;
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 
 namespace VisioForge.MediaFramework.Classes
 {

@@ -1,9 +1,8 @@
 using System;
 
 using VisioForge.MediaFramework.Interfaces;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 using DirectShowLib;
-using VisioForge.Shared.Resources.Runtime.Lib;
 using VisioForge.Types;
 
 namespace VisioForge.MediaFramework.Classes

@@ -1,7 +1,7 @@
 using System;
 using VisioForge.MediaFramework.Interfaces;
 using VisioForge.MediaFramework.Properties;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 
 
 namespace VisioForge.MediaFramework.Classes

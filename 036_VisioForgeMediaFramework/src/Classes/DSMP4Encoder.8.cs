@@ -6,7 +6,7 @@ using DirectShowLib;
 using DirectShowLib;
 using Serilog;
 #endif
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
 
 namespace VisioForge.MediaFramework.Classes

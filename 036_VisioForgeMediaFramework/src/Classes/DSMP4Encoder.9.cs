@@ -1,5 +1,5 @@
 using System;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 using DirectShowLib;
 using Serilog;
 using VisioForge.Types;

@@ -6,7 +6,7 @@ using System.Threading;
 using VisioForge.MediaFramework.DSP;
 using VisioForge.MediaFramework.Interfaces;
 using VisioForge.MediaFramework.NDI;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using VisioForge.Shared.MFP;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using VisioForge.Shared;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 using DirectShowLib;
 using Serilog;
 

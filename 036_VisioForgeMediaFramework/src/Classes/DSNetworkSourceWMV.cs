@@ -7,7 +7,7 @@ using DirectShowLib;
 using VisioForge.Types;
 
 using Serilog;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 
 namespace VisioForge.MediaFramework.Classes
 {

@@ -4,7 +4,7 @@ namespace VisioForge.MediaFramework.Classes
 
     using VisioForge.MediaFramework.Interfaces;
     using DirectShowLib;
-    using VisioForge.Shared.Classes;
+    using VisioForge.MediaFramework.Classes;
     using VisioForge.Shared.MFP;
 
     using BitmapInfoHeader = DirectShowLib.BitmapInfoHeader;

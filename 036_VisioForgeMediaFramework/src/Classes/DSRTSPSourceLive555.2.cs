@@ -1,5 +1,5 @@
 using System;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 using Serilog;
 using DirectShowLib;
 using VisioForge.Types;

@@ -14,7 +14,7 @@ using DirectShowLib;
 using VisioForge.Shared.MediaFoundation;
 using VisioForge.Shared.MFP;
 using Serilog;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 using VisioForge.Shared.Helpers;
 using VisioForge.Shared.WIN32;
 using VisioForge.Types;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using DirectShowLib;
 using DirectShowLib.SBE;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
 using Microsoft.Win32;
 using System.IO;

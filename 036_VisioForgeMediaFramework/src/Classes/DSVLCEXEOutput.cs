@@ -28,11 +28,11 @@ namespace VisioForge.MediaFramework.Classes
 
         private VLCEXEWrapper _vlcWrapper;
 
-        private Shared.Classes.DSBaseFilter _filterVideo;
+        private DSBaseFilter _filterVideo;
 
-        private Shared.Classes.DSBaseFilter _filterASink;
+        private DSBaseFilter _filterASink;
 
-        private Shared.Classes.DSBaseFilter _filterVInitialRGB2YUV;
+        private DSBaseFilter _filterVInitialRGB2YUV;
 
         private VLCEXETask _vlcTask;
 
@@ -1463,8 +1463,8 @@ namespace VisioForge.MediaFramework.Classes
 
             if (VideoAvailable)
             {
-                _filterVideo = new Shared.Classes.DSBaseFilter(_logger);
-                if (_filterVideo.InitCLSID(filterGraph, Shared.Classes.DSFilterInitInfoConsts.VFNetworkStreamerVideoSink))
+                _filterVideo = new DSBaseFilter(_logger);
+                if (_filterVideo.InitCLSID(filterGraph, DSFilterInitInfoConsts.VFNetworkStreamerVideoSink))
                 {
                     result = true;
                 }
@@ -1476,8 +1476,8 @@ namespace VisioForge.MediaFramework.Classes
                     }
                 }
 
-                _filterVInitialRGB2YUV = new Shared.Classes.DSBaseFilter(_logger);
-                if (!_filterVInitialRGB2YUV.InitCLSID(filterGraph, Shared.Classes.DSFilterInitInfoConsts.VFRGB2YUV))
+                _filterVInitialRGB2YUV = new DSBaseFilter(_logger);
+                if (!_filterVInitialRGB2YUV.InitCLSID(filterGraph, DSFilterInitInfoConsts.VFRGB2YUV))
                 {
                     if (_logger != null)
                     {
@@ -1488,8 +1488,8 @@ namespace VisioForge.MediaFramework.Classes
 
             if (AudioAvailable)
             {
-                _filterASink = new Shared.Classes.DSBaseFilter(_logger);
-                if (!_filterASink.InitCLSID(filterGraph, Shared.Classes.DSFilterInitInfoConsts.VFNetworkStreamerAudioSink))
+                _filterASink = new DSBaseFilter(_logger);
+                if (!_filterASink.InitCLSID(filterGraph, DSFilterInitInfoConsts.VFNetworkStreamerAudioSink))
                 {
                     if (_logger != null)
                     {
@@ -1559,7 +1559,7 @@ namespace VisioForge.MediaFramework.Classes
             {
                 // _filterVInitialRGB2YUV is not null-checked. If Init never created it, the
                 // exception is caught below and E_FAIL is returned.
-                hr = ((Shared.Classes.DSSimpleBaseFilter)_filterVInitialRGB2YUV).ConnectIn(graphBuilder, outputPin, false, false, null);
+                hr = ((DSSimpleBaseFilter)_filterVInitialRGB2YUV).ConnectIn(graphBuilder, outputPin, false, false, null);
 
                 if (hr != 0)
                 {
@@ -1567,7 +1567,7 @@ namespace VisioForge.MediaFramework.Classes
                     return hr;
                 }
 
-                hr = ((Shared.Classes.DSSimpleBaseFilter)_filterVideo).ConnectIn(graphBuilder, _filterVInitialRGB2YUV, false, null);
+                hr = ((DSSimpleBaseFilter)_filterVideo).ConnectIn(graphBuilder, _filterVInitialRGB2YUV, false, null);
                 if (hr != 0)
                 {
                     DSHelper.CheckHR(_logger, hr, "ConnectVideoIn");

@@ -5,7 +5,6 @@ using System.Text;
 using DirectShowLib;
 using DirectShowLib.DMO;
 
-using VisioForge.DirectX.DirectShow;
 using DirectShowLib;
 using VisioForge.MediaFramework.Helpers;
 using VisioForge.MediaFramework.Interfaces;

@@ -6,8 +6,6 @@ using NLog;
 using VisioForge.MediaFramework.Helpers;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
-using VisioForge.Types.VideoEffect;
-using VisioForge.Types.VideoRenderer;
 
 namespace VisioForge.MediaFramework.Classes
 {

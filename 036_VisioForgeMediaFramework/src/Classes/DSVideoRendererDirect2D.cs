@@ -3,7 +3,7 @@ using System;
 using DirectShowLib;
 using VisioForge.Shared.Interfaces;
 using VisioForge.Shared.MFP;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
 using Serilog;
 

@@ -6,7 +6,7 @@ namespace VisioForge.MediaFramework.Classes
     using System.Runtime.InteropServices;
 
     using VisioForge.Shared;
-    using VisioForge.Shared.Classes;
+    using VisioForge.MediaFramework.Classes;
     using DirectShowLib;
     using VisioForge.Shared.Helpers;
     using VisioForge.Shared.MFP;

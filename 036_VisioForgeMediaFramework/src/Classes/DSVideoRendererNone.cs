@@ -2,7 +2,7 @@ namespace VisioForge.MediaFramework.Classes
 {
     using System;
 
-    using VisioForge.Shared.Classes;
+    using VisioForge.MediaFramework.Classes;
     using DirectShowLib;
     using Serilog;
     using VisioForge.Shared;

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing.Imaging;
+using VisioForge.Types;
 
 namespace VisioForge.MediaFramework.Classes
 {

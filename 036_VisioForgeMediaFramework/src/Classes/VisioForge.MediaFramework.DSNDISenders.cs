@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using VisioForge.MediaFramework.NDI;
 using VisioForge.Shared;
 using DirectShowLib;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 using VisioForge.Shared.Helpers;
 using Serilog;
 using VisioForge.Types;

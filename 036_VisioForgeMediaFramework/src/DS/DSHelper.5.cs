@@ -1,7 +1,7 @@
 using DirectShowLib;
 using DirectShowLib.DES;
 using DirectShowLib.Dvd;
-using DirectShowLib.Sbe;
+using DirectShowLib.SBE;
 using VisioForge.Types;
 using System;
 using System.ComponentModel;

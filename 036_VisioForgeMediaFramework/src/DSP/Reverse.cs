@@ -1,5 +1,4 @@
 using System;
-using VisioForge.Shared.System;
 
 namespace VisioForge.MediaFramework.DSP
 {

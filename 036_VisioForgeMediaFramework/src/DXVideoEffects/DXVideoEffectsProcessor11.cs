@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using VisioForge.MediaFramework.OpenGLVideoEffects;
 using VisioForge.Shared.MFP;
 using Serilog;
 using VisioForge.Types;

@@ -5,7 +5,7 @@ namespace VisioForge.MediaFramework.GIFEncoder
     using System.Drawing.Imaging;
     using System.IO;
 
-    using VisioForge.MediaFramework.MFP;
+    using VisioForge.Shared.MFP;
 
     /// <summary>
     /// Animated GIF encoder class

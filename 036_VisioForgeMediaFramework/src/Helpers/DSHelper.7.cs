@@ -8,7 +8,7 @@ namespace VisioForge.MediaFramework.Helpers
 
     using NLog;
     using VisioForge.MediaFramework.Classes;
-    using VisioForge.MediaFramework.MFP;
+    using VisioForge.Shared.MFP;
     using VisioForge.Shared.WIN32;
     using VisioForge.Types;
 

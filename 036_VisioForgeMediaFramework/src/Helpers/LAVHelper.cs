@@ -4,7 +4,7 @@ namespace VisioForge.MediaFramework.Helpers
 
     using DirectShowLib;
 
-    using VisioForge.MediaFramework.MFP;
+    using VisioForge.Shared.MFP;
 
     /// <summary>
     /// Thin static entry point that forwards a decoder filter to the media framework's all-formats

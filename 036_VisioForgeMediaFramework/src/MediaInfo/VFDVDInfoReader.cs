@@ -3,9 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 using DirectShowLib;
 using DirectShowLib.Dvd;
+using VisioForge.MediaFramework.Dvd;
 using VisioForge.Shared.SerilogAdds;
 
 namespace VisioForge.MediaFramework.MediaInfo

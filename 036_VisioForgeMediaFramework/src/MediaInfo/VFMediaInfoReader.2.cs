@@ -278,7 +278,7 @@ namespace VisioForge.MediaFramework.MediaInfo
 
                         if ((mt.formatSize > 0) && (mt.formatPtr != IntPtr.Zero))
                         {
-                            var info = (VisioForge.Shared.Classes.MPEG2VideoInfo)Marshal.PtrToStructure(mt.formatPtr, typeof(VisioForge.Shared.Classes.MPEG2VideoInfo));
+                            var info = (DirectShowLib.MPEG2VideoInfo)Marshal.PtrToStructure(mt.formatPtr, typeof(DirectShowLib.MPEG2VideoInfo));
 
                             _info.Width = info.HDR.BmiHeader.Width;
                             _info.Height = info.HDR.BmiHeader.Height;

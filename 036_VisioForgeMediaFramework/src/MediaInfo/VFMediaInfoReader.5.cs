@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using VisioForge.MediaFramework.Interfaces;
 using VisioForge.MediaFramework.MediaInfo.MediaInfoNET;
 using VisioForge.Shared;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using VisioForge.Shared.SerilogAdds;

@@ -13,7 +13,7 @@ using Serilog;
 using VisioForge.Shared.SerilogAdds;
 using VisioForge.Types;
 using VisioForge.MediaFramework.Interfaces;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 
 namespace VisioForge.MediaFramework.MediaInfo
 {

@@ -1,4 +1,5 @@
 using System;
+using global::NAudio.Wave;
 
 namespace VisioForge.MediaFramework.DSP.Equalizer
 {

@@ -36,3 +36,14 @@ namespace VisioForge.Shared
         WithMembers = Itself | Members
     }
 }
+
+namespace VisioForge.Shared
+{
+    /// <summary>
+    /// Marks a parameter, field or result that must not be null (a code-analysis hint only).
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter | AttributeTargets.Property | AttributeTargets.Delegate | AttributeTargets.Field | AttributeTargets.Event | AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.GenericParameter)]
+    public sealed class NotNullAttribute : Attribute
+    {
+    }
+}
