@@ -38,7 +38,9 @@ namespace BravoTro
             AUDIO_ONLY = 2,
             VIDEO_AND_AUDIO = 3,
             DATA_ONLY = 4,
-            VIDEO_AND_AUDIO_AND_DATA = 5
+            VIDEO_AND_AUDIO_AND_DATA = 5,
+            // the names the call window uses
+            None = NONE, Video = VIDEO_ONLY, Audio = AUDIO_ONLY, AV = VIDEO_AND_AUDIO
         }
         bool disposing = false;
 

@@ -124,9 +124,9 @@ namespace BravoTro
             double tcks = BitConverter.ToDouble(b, offset + 14); // timestamp
             byte[] tarr = new byte[1];
             double tbr = tcks;
-            // Clock as a yyMMddHHmmss number, for example 240131123045. The offset maps the first
+            // Clock as a yyMMddHHmmssfff number, the form Record_Frame stamps with. The offset maps the first
             // record's stamp onto now.
-            livetime = Conversion.Val(DateAndTime.Now.ToString("yyMMddHHmmss"));
+            livetime = Conversion.Val(DateAndTime.Now.ToString("yyMMddHHmmssfff"));
             timeoffset = livetime - tbr;
             while (offset < b.Length)
             {
@@ -160,7 +160,7 @@ namespace BravoTro
             {
                 // Compares recorded stamps against now minus the offset, both in the numeric
                 // date-time form, so frames come out at about their original spacing.
-                atime = Conversion.Val(DateAndTime.Now.ToString("yyMMddHHmmss")) - Conversion.Val(timeoffset);
+                atime = Conversion.Val(DateAndTime.Now.ToString("yyMMddHHmmssfff")) - Conversion.Val(timeoffset);
 
                 if (aframetime.Count > 0)
                 {
@@ -207,8 +207,8 @@ namespace BravoTro
             int npt = b.Length;
             var pktbytes = BitConverter.GetBytes(npt);
             var typebytes = BitConverter.GetBytes((short)frametype);
-            // Stamp with milliseconds, for example yyMMddHHmmssfff as 240131123045123, while
-            // play_file's clock has no milliseconds; the two differ in scale.
+            // Stamp with milliseconds, for example yyMMddHHmmssfff as 240131123045123, the same
+            // scale as play_file's clock.
             var stampbytes = BitConverter.GetBytes(Conversion.Val(DateAndTime.Now.ToString("yyMMddHHmmssfff")));
             bytestog = b;
             int nbl = bytestog.Length;

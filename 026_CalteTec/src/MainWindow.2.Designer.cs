@@ -1,12 +1,9 @@
 namespace CalteTec
 {
-    [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
     public partial class MainWindow : global::System.Windows.Forms.Form
     {
         #region Controls
         #region CBCamera
-
-        private global::System.Windows.Forms.ComboBox _CBCamera;
 
         internal virtual global::System.Windows.Forms.ComboBox CBCamera
         {
@@ -26,8 +23,6 @@ namespace CalteTec
 
         #endregion
         #region Btoken
-
-        private global::System.Windows.Forms.Button _Btoken;
 
         internal virtual global::System.Windows.Forms.Button Btoken
         {
@@ -58,8 +53,6 @@ namespace CalteTec
         #endregion
         #region Truser
 
-        private global::System.Windows.Forms.TextBox _Truser;
-
         internal virtual global::System.Windows.Forms.TextBox Truser
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -89,8 +82,6 @@ namespace CalteTec
         #endregion
         #region TLuser
 
-        private global::System.Windows.Forms.TextBox _TLuser;
-
         internal virtual global::System.Windows.Forms.TextBox TLuser
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -109,8 +100,6 @@ namespace CalteTec
 
         #endregion
         #region CBMic
-
-        private global::System.Windows.Forms.ComboBox _CBMic;
 
         internal virtual global::System.Windows.Forms.ComboBox CBMic
         {
@@ -131,8 +120,6 @@ namespace CalteTec
         #endregion
         #region CBout
 
-        private global::System.Windows.Forms.ComboBox _CBout;
-
         internal virtual global::System.Windows.Forms.ComboBox CBout
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -151,8 +138,6 @@ namespace CalteTec
 
         #endregion
         #region GVideoInterface
-
-        private global::System.Windows.Forms.GroupBox _GVideoInterface;
 
         internal virtual global::System.Windows.Forms.GroupBox GVideoInterface
         {
@@ -173,8 +158,6 @@ namespace CalteTec
         #endregion
         #region GLoginBox
 
-        private global::System.Windows.Forms.GroupBox _GLoginBox;
-
         internal virtual global::System.Windows.Forms.GroupBox GLoginBox
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -193,8 +176,6 @@ namespace CalteTec
 
         #endregion
         #region Caudio
-
-        private global::System.Windows.Forms.CheckBox _Caudio;
 
         internal virtual global::System.Windows.Forms.CheckBox Caudio
         {
@@ -225,8 +206,6 @@ namespace CalteTec
         #endregion
         #region CVideo
 
-        private global::System.Windows.Forms.CheckBox _CVideo;
-
         internal virtual global::System.Windows.Forms.CheckBox CVideo
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -256,8 +235,6 @@ namespace CalteTec
         #endregion
         #region LCallStatus
 
-        private global::System.Windows.Forms.Label _LCallStatus;
-
         internal virtual global::System.Windows.Forms.Label LCallStatus
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -276,8 +253,6 @@ namespace CalteTec
 
         #endregion
         #region IdleTimer
-
-        private global::System.Windows.Forms.Timer _IdleTimer;
 
         internal virtual global::System.Windows.Forms.Timer IdleTimer
         {
@@ -308,8 +283,6 @@ namespace CalteTec
         #endregion
         #region BHistory
 
-        private global::System.Windows.Forms.Button _BHistory;
-
         internal virtual global::System.Windows.Forms.Button BHistory
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -338,8 +311,6 @@ namespace CalteTec
 
         #endregion
         #region BMessages
-
-        private global::System.Windows.Forms.Button _BMessages;
 
         internal virtual global::System.Windows.Forms.Button BMessages
         {
@@ -370,8 +341,6 @@ namespace CalteTec
         #endregion
         #region GStatusBox
 
-        private global::System.Windows.Forms.GroupBox _GStatusBox;
-
         internal virtual global::System.Windows.Forms.GroupBox GStatusBox
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -390,8 +359,6 @@ namespace CalteTec
 
         #endregion
         #region TSyncDiff
-
-        private global::System.Windows.Forms.TextBox _TSyncDiff;
 
         internal virtual global::System.Windows.Forms.TextBox TSyncDiff
         {
@@ -412,8 +379,6 @@ namespace CalteTec
         #endregion
         #region Label10
 
-        private global::System.Windows.Forms.Label _Label10;
-
         internal virtual global::System.Windows.Forms.Label Label10
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -433,8 +398,6 @@ namespace CalteTec
         #endregion
         #region Label9
 
-        private global::System.Windows.Forms.Label _Label9;
-
         internal virtual global::System.Windows.Forms.Label Label9
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -453,8 +416,6 @@ namespace CalteTec
 
         #endregion
         #region Nquesize
-
-        private global::System.Windows.Forms.NumericUpDown _Nquesize;
 
         internal virtual global::System.Windows.Forms.NumericUpDown Nquesize
         {
@@ -485,8 +446,6 @@ namespace CalteTec
         #endregion
         #region Label8
 
-        private global::System.Windows.Forms.Label _Label8;
-
         internal virtual global::System.Windows.Forms.Label Label8
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -505,8 +464,6 @@ namespace CalteTec
 
         #endregion
         #region NFramerate
-
-        private global::System.Windows.Forms.NumericUpDown _NFramerate;
 
         internal virtual global::System.Windows.Forms.NumericUpDown NFramerate
         {
@@ -537,8 +494,6 @@ namespace CalteTec
         #endregion
         #region TbadFrames
 
-        private global::System.Windows.Forms.TextBox _TbadFrames;
-
         internal virtual global::System.Windows.Forms.TextBox TbadFrames
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -557,8 +512,6 @@ namespace CalteTec
 
         #endregion
         #region TextBox1
-
-        private global::System.Windows.Forms.TextBox _TextBox1;
 
         internal virtual global::System.Windows.Forms.TextBox TextBox1
         {
@@ -579,8 +532,6 @@ namespace CalteTec
         #endregion
         #region Label5
 
-        private global::System.Windows.Forms.Label _Label5;
-
         internal virtual global::System.Windows.Forms.Label Label5
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -599,8 +550,6 @@ namespace CalteTec
 
         #endregion
         #region Label6
-
-        private global::System.Windows.Forms.Label _Label6;
 
         internal virtual global::System.Windows.Forms.Label Label6
         {
@@ -621,8 +570,6 @@ namespace CalteTec
         #endregion
         #region Label7
 
-        private global::System.Windows.Forms.Label _Label7;
-
         internal virtual global::System.Windows.Forms.Label Label7
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -641,8 +588,6 @@ namespace CalteTec
 
         #endregion
         #region Tframesent
-
-        private global::System.Windows.Forms.TextBox _Tframesent;
 
         internal virtual global::System.Windows.Forms.TextBox Tframesent
         {
@@ -663,8 +608,6 @@ namespace CalteTec
         #endregion
         #region TcalledStatus
 
-        private global::System.Windows.Forms.TextBox _TcalledStatus;
-
         internal virtual global::System.Windows.Forms.TextBox TcalledStatus
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -683,8 +626,6 @@ namespace CalteTec
 
         #endregion
         #region Label4
-
-        private global::System.Windows.Forms.Label _Label4;
 
         internal virtual global::System.Windows.Forms.Label Label4
         {
@@ -705,8 +646,6 @@ namespace CalteTec
         #endregion
         #region Label2
 
-        private global::System.Windows.Forms.Label _Label2;
-
         internal virtual global::System.Windows.Forms.Label Label2
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -725,8 +664,6 @@ namespace CalteTec
 
         #endregion
         #region Nquality
-
-        private global::System.Windows.Forms.NumericUpDown _Nquality;
 
         internal virtual global::System.Windows.Forms.NumericUpDown Nquality
         {
@@ -747,8 +684,6 @@ namespace CalteTec
         #endregion
         #region Label3
 
-        private global::System.Windows.Forms.Label _Label3;
-
         internal virtual global::System.Windows.Forms.Label Label3
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -767,8 +702,6 @@ namespace CalteTec
 
         #endregion
         #region TCallerStatus
-
-        private global::System.Windows.Forms.TextBox _TCallerStatus;
 
         internal virtual global::System.Windows.Forms.TextBox TCallerStatus
         {
@@ -789,8 +722,6 @@ namespace CalteTec
         #endregion
         #region PReceiveImage
 
-        private global::System.Windows.Forms.PictureBox _PReceiveImage;
-
         internal virtual global::System.Windows.Forms.PictureBox PReceiveImage
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -809,8 +740,6 @@ namespace CalteTec
 
         #endregion
         #region BCommand
-
-        private global::System.Windows.Forms.Button _BCommand;
 
         internal virtual global::System.Windows.Forms.Button BCommand
         {
@@ -841,8 +770,6 @@ namespace CalteTec
         #endregion
         #region B1
 
-        private global::System.Windows.Forms.Button _B1;
-
         internal virtual global::System.Windows.Forms.Button B1
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -871,8 +798,6 @@ namespace CalteTec
 
         #endregion
         #region B2
-
-        private global::System.Windows.Forms.Button _B2;
 
         internal virtual global::System.Windows.Forms.Button B2
         {
@@ -903,8 +828,6 @@ namespace CalteTec
         #endregion
         #region ltime
 
-        private global::System.Windows.Forms.Label _ltime;
-
         internal virtual global::System.Windows.Forms.Label ltime
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -923,8 +846,6 @@ namespace CalteTec
 
         #endregion
         #region LCallerid
-
-        private global::System.Windows.Forms.Label _LCallerid;
 
         internal virtual global::System.Windows.Forms.Label LCallerid
         {
@@ -945,8 +866,6 @@ namespace CalteTec
         #endregion
         #region Ldate
 
-        private global::System.Windows.Forms.Label _Ldate;
-
         internal virtual global::System.Windows.Forms.Label Ldate
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -966,8 +885,6 @@ namespace CalteTec
         #endregion
         #region Lbackground
 
-        private global::System.Windows.Forms.Label _Lbackground;
-
         internal virtual global::System.Windows.Forms.Label Lbackground
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -986,8 +903,6 @@ namespace CalteTec
 
         #endregion
         #region TtoCall
-
-        private global::System.Windows.Forms.TextBox _TtoCall;
 
         internal virtual global::System.Windows.Forms.TextBox TtoCall
         {
@@ -1018,8 +933,6 @@ namespace CalteTec
         #endregion
         #region lstatus
 
-        private global::System.Windows.Forms.Label _lstatus;
-
         internal virtual global::System.Windows.Forms.Label lstatus
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -1038,8 +951,6 @@ namespace CalteTec
 
         #endregion
         #region OFD
-
-        private global::System.Windows.Forms.OpenFileDialog _OFD;
 
         internal virtual global::System.Windows.Forms.OpenFileDialog OFD
         {
@@ -1060,8 +971,6 @@ namespace CalteTec
         #endregion
         #region GPhoneInterface
 
-        private global::System.Windows.Forms.GroupBox _GPhoneInterface;
-
         internal virtual global::System.Windows.Forms.GroupBox GPhoneInterface
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -1080,8 +989,6 @@ namespace CalteTec
 
         #endregion
         #region RingerT
-
-        private global::System.Windows.Forms.Timer _RingerT;
 
         internal virtual global::System.Windows.Forms.Timer RingerT
         {
@@ -1112,8 +1019,6 @@ namespace CalteTec
         #endregion
         #region PImage
 
-        private global::System.Windows.Forms.PictureBox _PImage;
-
         internal virtual global::System.Windows.Forms.PictureBox PImage
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -1132,8 +1037,6 @@ namespace CalteTec
 
         #endregion
         #region PDragDrop
-
-        private global::System.Windows.Forms.PictureBox _PDragDrop;
 
         internal virtual global::System.Windows.Forms.PictureBox PDragDrop
         {
@@ -1154,8 +1057,6 @@ namespace CalteTec
         #endregion
         #region PFProgress
 
-        private global::System.Windows.Forms.ProgressBar _PFProgress;
-
         internal virtual global::System.Windows.Forms.ProgressBar PFProgress
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -1175,8 +1076,6 @@ namespace CalteTec
         #endregion
         #region GMessagesI
 
-        private global::System.Windows.Forms.GroupBox _GMessagesI;
-
         internal virtual global::System.Windows.Forms.GroupBox GMessagesI
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -1195,8 +1094,6 @@ namespace CalteTec
 
         #endregion
         #region Tmessage
-
-        private global::System.Windows.Forms.TextBox _Tmessage;
 
         internal virtual global::System.Windows.Forms.TextBox Tmessage
         {
@@ -1227,8 +1124,6 @@ namespace CalteTec
         #endregion
         #region Tto
 
-        private global::System.Windows.Forms.TextBox _Tto;
-
         internal virtual global::System.Windows.Forms.TextBox Tto
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -1258,8 +1153,6 @@ namespace CalteTec
         #endregion
         #region DGMessages
 
-        private global::System.Windows.Forms.DataGridView _DGMessages;
-
         internal virtual global::System.Windows.Forms.DataGridView DGMessages
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -1279,8 +1172,6 @@ namespace CalteTec
         #endregion
         #region GChatI
 
-        private global::System.Windows.Forms.GroupBox _GChatI;
-
         internal virtual global::System.Windows.Forms.GroupBox GChatI
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -1299,8 +1190,6 @@ namespace CalteTec
 
         #endregion
         #region TchatTxt
-
-        private global::System.Windows.Forms.TextBox _TchatTxt;
 
         internal virtual global::System.Windows.Forms.TextBox TchatTxt
         {
@@ -1331,8 +1220,6 @@ namespace CalteTec
         #endregion
         #region DGChat
 
-        private global::System.Windows.Forms.DataGridView _DGChat;
-
         internal virtual global::System.Windows.Forms.DataGridView DGChat
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -1352,8 +1239,6 @@ namespace CalteTec
         #endregion
         #region GPreview
 
-        private global::System.Windows.Forms.GroupBox _GPreview;
-
         internal virtual global::System.Windows.Forms.GroupBox GPreview
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -1372,8 +1257,6 @@ namespace CalteTec
 
         #endregion
         #region Bmms
-
-        private global::System.Windows.Forms.Button _Bmms;
 
         internal virtual global::System.Windows.Forms.Button Bmms
         {
@@ -1404,8 +1287,6 @@ namespace CalteTec
         #endregion
         #region GAudioStatus
 
-        private global::System.Windows.Forms.GroupBox _GAudioStatus;
-
         internal virtual global::System.Windows.Forms.GroupBox GAudioStatus
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -1424,8 +1305,6 @@ namespace CalteTec
 
         #endregion
         #region NASync
-
-        private global::System.Windows.Forms.NumericUpDown _NASync;
 
         internal virtual global::System.Windows.Forms.NumericUpDown NASync
         {
@@ -1456,8 +1335,6 @@ namespace CalteTec
         #endregion
         #region Label1
 
-        private global::System.Windows.Forms.Label _Label1;
-
         internal virtual global::System.Windows.Forms.Label Label1
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -1476,8 +1353,6 @@ namespace CalteTec
 
         #endregion
         #region VideoStats
-
-        private global::System.Windows.Forms.GroupBox _VideoStats;
 
         internal virtual global::System.Windows.Forms.GroupBox VideoStats
         {
@@ -1498,8 +1373,6 @@ namespace CalteTec
         #endregion
         #region Label18
 
-        private global::System.Windows.Forms.Label _Label18;
-
         internal virtual global::System.Windows.Forms.Label Label18
         {
             [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -1518,8 +1391,6 @@ namespace CalteTec
 
         #endregion
         #region Label17
-
-        private global::System.Windows.Forms.Label _Label17;
 
         internal virtual global::System.Windows.Forms.Label Label17
         {

@@ -16,7 +16,7 @@ using Emgu.CV.Structure;
 using JCS;
 using LumiSoft.Media.Wave;
 using LumiSoft.Net.Codec;
-using Microsoft.Data.Sqlite;
+using Mono.Data.Sqlite;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using MySql.Data.MySqlClient;

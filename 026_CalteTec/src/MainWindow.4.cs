@@ -3,7 +3,7 @@ using LumiSoft.Media.Wave;
 using LumiSoft.Net.Codec;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
-using Microsoft.Data.Sqlite;
+using Mono.Data.Sqlite;
 using BravoTro;
 using System;
 using System.Drawing;
@@ -276,7 +276,7 @@ namespace CalteTec
             // Throws if MtuBox is not a whole number. Button2_Click_1 later hands this value to
             // DataFactory.
             mtu = Conversions.ToInteger(MtuBox.Text);
-           
+            setupdb();
             IdleTimer.Start();
 
             TK = new TokenFactory();
@@ -371,7 +371,7 @@ namespace CalteTec
             }
             else
             {
-                if (System.IO.File.Exists("C:\\test\\vid.mms"))
+                if (System.IO.File.Exists("C:\\test\\Vid.mms"))
                 {
                     Bmms.BackColor = Color.DarkGreen;
                     

@@ -82,7 +82,7 @@ namespace CalteTec
 		private void Bmms_Click(object sender, EventArgs e)
 		{
 			byte[] array = null;
-			if (!File.Exists("C:\\test\\vid.mms"))
+			if (!File.Exists("C:\\test\\Vid.mms"))
 			{
 				setRightGroupView(RIGHT_GROUPBOX.VIDEIO);
 				recordstartstop();
