@@ -12,6 +12,7 @@ using DevExpress.XtraBars;
 using WA.Properties;
 using WA.Resources;
 using ALROREN.Shared;
+using DALVETRO;
 using DevExpress.XtraNavBar;
 
 namespace WA

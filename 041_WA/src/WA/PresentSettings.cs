@@ -32,8 +32,8 @@ namespace WA
         public static int BitmapPosition = 0;
         public static string Bitmap = "";
         public static bool UseMultipleMonitors = true;
-        public static FontSetup LyricFont = new FontSetup("Arial", 36, FontStyle.Bold);
-        public static FontSetup FooterFont = new FontSetup("Arial", 12, FontStyle.Regular);
+        public static FontSetup LyricFont = new FontSetup("Arial", 36, System.Drawing.FontStyle.Bold);
+        public static FontSetup FooterFont = new FontSetup("Arial", 12, System.Drawing.FontStyle.Regular);
         public static PresentFontStyles FontStyle = PresentFontStyles.Outline;
         private static Color ShadowColor = SystemColors.ControlDark;
         public static Color LightColor = SystemColors.ControlLightLight;

@@ -375,6 +375,18 @@ namespace WA
             }
         }
 
+        /// <summary>
+        /// Starts the show at the given item, or with nothing shown yet for -1 (the operator then
+        /// picks the first item).
+        /// </summary>
+        public static void StartShow(int itemIndex)
+        {
+            LogHelper.LogInfo("Starting presentation...");
+            Instance.itemIndex = -1;
+            if (itemIndex >= 0 && itemIndex < ItemCount)
+                Instance.ItemIndex = itemIndex;
+        }
+
         public void EndShow()
         {
             LogHelper.LogInfo("Ending presentation...");

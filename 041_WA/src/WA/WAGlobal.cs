@@ -253,7 +253,7 @@ namespace WA
       /// withSpaces swaps each '*' for a space, so line length and column positions stay the same.
       /// Otherwise each '*' is removed.
       /// </summary>
-      public static string ReplaceAsterisks(string line, bool withSpaces)
+      public static string ReplaceAsterisks(string line, bool withSpaces = false)
       {
          return withSpaces ? line.Replace("*", " ") : line.Replace("*", "");
       }

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.SQLite;
+using Mono.Data.Sqlite;
+using SQLiteConnection = Mono.Data.Sqlite.SqliteConnection;
+using SQLiteDataAdapter = Mono.Data.Sqlite.SqliteDataAdapter;
 using System.IO;
 using System.Text;
 using DevExpress.XtraEditors;

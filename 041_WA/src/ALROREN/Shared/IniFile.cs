@@ -154,6 +154,31 @@ namespace ALROREN.Shared {
       }
     }
 
+    /// <summary>
+    /// The value read as T through the typed GetValue of that type (bool, int, double, DateTime,
+    /// string); any other type is converted from the text, and text that does not convert gives
+    /// the default.
+    /// </summary>
+    public T GetValue<T>(string section, string key, T defaultValue) {
+      object result;
+      if (typeof(T) == typeof(bool)) result = GetValue(section, key, Convert.ToBoolean(defaultValue));
+      else if (typeof(T) == typeof(int)) result = GetValue(section, key, Convert.ToInt32(defaultValue));
+      else if (typeof(T) == typeof(double)) result = GetValue(section, key, Convert.ToDouble(defaultValue));
+      else if (typeof(T) == typeof(DateTime)) result = GetValue(section, key, Convert.ToDateTime(defaultValue));
+      else if (typeof(T) == typeof(string)) result = GetValue(section, key, defaultValue as string);
+      else {
+        var s = GetValue(section, key);
+        if (s == null) return defaultValue;
+        try {
+          result = Convert.ChangeType(s, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
+        }
+        catch {
+          return defaultValue;
+        }
+      }
+      return (T)result;
+    }
+
     public void SetValue(string section, string key, string value) {
       Dictionary<string, string> thisSection;
       if (!sections.TryGetValue(section, out thisSection)) {

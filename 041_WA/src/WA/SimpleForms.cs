@@ -1,0 +1,417 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using ALROREN.Shared;
+using DevExpress.XtraEditors;
+
+namespace WA
+{
+	/// <summary>Shared layout of the small dialogs: OK and Cancel at the bottom right.</summary>
+	public class SimpleDialog : XtraForm
+	{
+		protected readonly SimpleButton btnOK = new SimpleButton { Text = "OK", DialogResult = DialogResult.OK };
+		protected readonly SimpleButton btnCancel = new SimpleButton { Text = "Cancel", DialogResult = DialogResult.Cancel };
+
+		public SimpleDialog()
+		{
+			FormBorderStyle = FormBorderStyle.FixedDialog;
+			StartPosition = FormStartPosition.CenterParent;
+			MaximizeBox = false;
+			MinimizeBox = false;
+			ShowInTaskbar = false;
+			ClientSize = new Size(420, 300);
+			var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
+			buttons.Controls.Add(btnCancel);
+			buttons.Controls.Add(btnOK);
+			Controls.Add(buttons);
+			AcceptButton = btnOK;
+			CancelButton = btnCancel;
+		}
+	}
+
+	/// <summary>Program name, version and registration.</summary>
+	public class AboutForm : XtraForm
+	{
+		public AboutForm()
+		{
+			FormBorderStyle = FormBorderStyle.FixedDialog;
+			StartPosition = FormStartPosition.CenterScreen;
+			MaximizeBox = false;
+			MinimizeBox = false;
+			Text = "About Worship Assistant";
+			ClientSize = new Size(420, 200);
+			var label = new LabelControl
+			{
+				AutoSizeMode = LabelAutoSizeMode.None,
+				Dock = DockStyle.Fill,
+				TextAlign = ContentAlignment.MiddleCenter,
+				Text = string.Format("Worship Assistant\nVersion {0}\n\n{1}", Platform.ProgramVersion,
+					Registration.Registered ? "Registered to: " + Registration.Name
+						: string.Format("Evaluation: day {0} of {1}", Registration.EvaluationDays + 1, Registration.EvaluationPeriod))
+			};
+			label.Click += (s, e) => Close();
+			Controls.Add(label);
+		}
+	}
+
+	/// <summary>Enter the registration name and code; a code this build cannot check is refused.</summary>
+	public class ActivateForm : SimpleDialog
+	{
+		private readonly TextEdit teName = new TextEdit { Location = new Point(100, 20), Width = 290 };
+		private readonly TextEdit teCode = new TextEdit { Location = new Point(100, 56), Width = 290 };
+
+		public ActivateForm()
+		{
+			Text = "Activate Worship Assistant";
+			ClientSize = new Size(420, 140);
+			Controls.Add(new LabelControl { Text = "Name", Location = new Point(16, 23) });
+			Controls.Add(teName);
+			Controls.Add(new LabelControl { Text = "Code", Location = new Point(16, 59) });
+			Controls.Add(teCode);
+			btnOK.DialogResult = DialogResult.None;
+			btnOK.Click += (s, e) =>
+			{
+				if (Registration.Register(teName.Text.Trim(), teCode.Text.Trim()))
+				{
+					CAMessageBox.DisplayMessage("Thank you for registering Worship Assistant!");
+					DialogResult = DialogResult.OK;
+				}
+				else
+					CAMessageBox.DisplayError("The registration code is not valid.");
+			};
+		}
+	}
+
+	/// <summary>First start: where the data is kept, and a pointer to the tutorial.</summary>
+	public class FirstTimeForm : SimpleDialog
+	{
+		public FirstTimeForm()
+		{
+			Text = "Welcome to Worship Assistant";
+			Controls.Add(new LabelControl
+			{
+				AutoSizeMode = LabelAutoSizeMode.None,
+				Dock = DockStyle.Fill,
+				Padding = new Padding(12),
+				Text = "Welcome to Worship Assistant.\n\nYour songs, sets and teams are kept in the dataset folder:\n" +
+					Global.CurrentDataset + "\n\nOpen the Song Manager to start entering songs."
+			});
+			btnCancel.Visible = false;
+		}
+	}
+
+	/// <summary>The release notes file beside the program, shown when asked or once after an update.</summary>
+	public class ReleaseNotesForm : XtraForm
+	{
+		private const string kIniSection = "General";
+		private const string kIniKey = "ReleaseNotesVersion";
+
+		public ReleaseNotesForm(string text)
+		{
+			Text = "Release Notes";
+			ClientSize = new Size(600, 450);
+			StartPosition = FormStartPosition.CenterScreen;
+			Controls.Add(new TextBox { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical, Text = text });
+		}
+
+		public static string ReleaseNotesFile
+		{
+			get { return Path.Combine(Global.ProgramPath, "ReleaseNotes.txt"); }
+		}
+
+		/// <summary>With always false the notes show only the first time this version runs.</summary>
+		public static void ShowReleaseNotes(bool always)
+		{
+			if (!File.Exists(ReleaseNotesFile))
+				return;
+			var ini = new IniFile(Global.IniFileName);
+			string version = Platform.ProgramVersion.ToString();
+			if (!always && ini.GetValue(kIniSection, kIniKey, "") == version)
+				return;
+			ini.SetValue(kIniSection, kIniKey, version);
+			ini.UpdateFile();
+			using (var form = new ReleaseNotesForm(File.ReadAllText(ReleaseNotesFile)))
+				form.ShowDialog();
+		}
+	}
+
+	/// <summary>Search text for a manager: Search starts from the top, Search Next from the current record.</summary>
+	public class ManagerSearch : XtraForm
+	{
+		public readonly TextEdit textBox = new TextEdit { Location = new Point(12, 12), Width = 300 };
+		public readonly SimpleButton btnSearch = new SimpleButton { Text = "Search", Location = new Point(12, 44) };
+		public readonly SimpleButton btnSearchNext = new SimpleButton { Text = "Search Next", Location = new Point(100, 44) };
+
+		public ManagerSearch()
+		{
+			Text = "Search";
+			FormBorderStyle = FormBorderStyle.FixedToolWindow;
+			StartPosition = FormStartPosition.CenterParent;
+			ClientSize = new Size(324, 80);
+			TopMost = true;
+			Controls.Add(textBox);
+			Controls.Add(btnSearch);
+			Controls.Add(btnSearchNext);
+			AcceptButton = btnSearch;
+		}
+	}
+
+	/// <summary>Pick a record of a manager by its find column.</summary>
+	public class ManagerFind : SimpleDialog
+	{
+		public readonly LookUpEdit lookUpEdit = new LookUpEdit { Location = new Point(12, 16), Width = 390 };
+
+		public ManagerFind()
+		{
+			Text = "Find";
+			ClientSize = new Size(420, 90);
+			lookUpEdit.Properties.Columns.Add(new DevExpress.XtraEditors.Controls.LookUpColumnInfo(""));
+			Controls.Add(lookUpEdit);
+		}
+	}
+
+	/// <summary>A list of the rows of a query; the chosen row's first column is SelectedID.</summary>
+	public class SelectFromQuery : SimpleDialog
+	{
+		private readonly ListBox list = new ListBox { Dock = DockStyle.Fill };
+		private readonly string displayColumn;
+		private DataTable table;
+
+		public SelectFromQuery(string query, string displayColumn)
+		{
+			Query = query;
+			this.displayColumn = displayColumn;
+			Controls.Add(list);
+			list.BringToFront();
+			list.DoubleClick += (s, e) => { if (list.SelectedIndex >= 0) { DialogResult = DialogResult.OK; } };
+		}
+
+		public string Query { get; set; }
+
+		protected override void OnLoad(EventArgs e)
+		{
+			base.OnLoad(e);
+			table = DatabaseUtils.OpenQueryTable(Query);
+			list.DisplayMember = displayColumn;
+			list.DataSource = table;
+		}
+
+		public DataRow SelectedRow
+		{
+			get { return (list.SelectedItem as DataRowView)?.Row; }
+		}
+
+		public Guid SelectedID
+		{
+			get
+			{
+				DataRow row = SelectedRow;
+				if (row == null)
+					return Guid.Empty;
+				object id = row[0];
+				return id is Guid ? (Guid)id : new Guid(Convert.ToString(id));
+			}
+		}
+	}
+
+	public class SelectSong : SelectFromQuery
+	{
+		public SelectSong() : base("select * from WA5Songs where Active <> 0 order by Title", "Title")
+		{
+			Text = "Select Song";
+		}
+	}
+
+	public class SelectWorshipTeam : SelectFromQuery
+	{
+		public SelectWorshipTeam() : base("select * from WA5Team order by TeamName", "TeamName")
+		{
+			Text = "Select Worship Team";
+		}
+	}
+
+	/// <summary>The text of a free-text set item, chosen from earlier ones or typed.</summary>
+	public class AddFreeTextForm : SimpleDialog
+	{
+		public readonly ComboBoxEdit cbDescription = new ComboBoxEdit { Location = new Point(12, 16), Width = 390 };
+
+		public AddFreeTextForm()
+		{
+			Text = "Add Text";
+			ClientSize = new Size(420, 90);
+			Controls.Add(cbDescription);
+		}
+	}
+
+	/// <summary>Merge another song into the current one (the Song Manager's Merge does the work).</summary>
+	public class MergeSongs : SimpleDialog
+	{
+		public MergeSongs()
+		{
+			Text = "Merge Songs";
+			Controls.Add(new LabelControl { AutoSizeMode = LabelAutoSizeMode.None, Dock = DockStyle.Fill, Padding = new Padding(12), Text = "Open the Song Manager, select the song to keep and choose Merge to merge another song into it." });
+			btnCancel.Visible = false;
+		}
+	}
+
+	/// <summary>Import songs from a tab-separated text file whose first line names the WA5Songs columns.</summary>
+	public class ImportSongs : SimpleDialog
+	{
+		private readonly ButtonEdit beFile = new ButtonEdit { Location = new Point(12, 16), Width = 390 };
+
+		public ImportSongs()
+		{
+			Text = "Import Songs";
+			ClientSize = new Size(420, 90);
+			beFile.Properties.Buttons.Add(new DevExpress.XtraEditors.Controls.EditorButton());
+			beFile.ButtonClick += (s, e) =>
+			{
+				using (var dlg = new OpenFileDialog { Filter = "Text files (*.txt)|*.txt|All files (*.*)|*.*" })
+					if (dlg.ShowDialog() == DialogResult.OK)
+						beFile.Text = dlg.FileName;
+			};
+			Controls.Add(beFile);
+			btnOK.Click += (s, e) =>
+			{
+				int count = SongFiles.Import(beFile.Text);
+				CAMessageBox.DisplayMessage(count + " songs imported.");
+			};
+		}
+	}
+
+	/// <summary>Export the songs to a tab-separated text file (first line: column names).</summary>
+	public class ExportSongs : SimpleDialog
+	{
+		private readonly ButtonEdit beFile = new ButtonEdit { Location = new Point(12, 16), Width = 390 };
+
+		public ExportSongs()
+		{
+			Text = "Export Songs";
+			ClientSize = new Size(420, 90);
+			beFile.Properties.Buttons.Add(new DevExpress.XtraEditors.Controls.EditorButton());
+			beFile.ButtonClick += (s, e) =>
+			{
+				using (var dlg = new SaveFileDialog { Filter = "Text files (*.txt)|*.txt", FileName = "Songs.txt" })
+					if (dlg.ShowDialog() == DialogResult.OK)
+						beFile.Text = dlg.FileName;
+			};
+			Controls.Add(beFile);
+			btnOK.Click += (s, e) =>
+			{
+				int count = SongFiles.Export(beFile.Text);
+				CAMessageBox.DisplayMessage(count + " songs exported.");
+			};
+		}
+	}
+
+	/// <summary>Songs to and from tab-separated text; line breaks inside a value are written as \n.</summary>
+	public static class SongFiles
+	{
+		public static int Export(string fileName)
+		{
+			DataTable table = DatabaseUtils.OpenQueryTable("select * from WA5Songs order by Title");
+			using (var writer = new StreamWriter(fileName))
+			{
+				var names = new List<string>();
+				foreach (DataColumn c in table.Columns)
+					names.Add(c.ColumnName);
+				writer.WriteLine(string.Join("\t", names));
+				foreach (DataRow row in table.Rows)
+				{
+					var values = new List<string>();
+					foreach (DataColumn c in table.Columns)
+						values.Add(Convert.ToString(row[c]).Replace("\\", "\\\\").Replace("\r\n", "\\n").Replace("\n", "\\n").Replace("\t", " "));
+					writer.WriteLine(string.Join("\t", values));
+				}
+			}
+			return table.Rows.Count;
+		}
+
+		public static int Import(string fileName)
+		{
+			string[] lines = File.ReadAllLines(fileName);
+			if (lines.Length < 2)
+				return 0;
+			string[] names = lines[0].Split('\t');
+			DataSet dataSet = new DataSet();
+			var adapter = DatabaseUtils.CreateDetailDataAdapter(dataSet, "select * from WA5Songs where 1=0");
+			DataTable table = dataSet.Tables[0];
+			int count = 0;
+			for (int i = 1; i < lines.Length; i++)
+			{
+				string[] values = lines[i].Split('\t');
+				DataRow row = table.NewRow();
+				for (int k = 0; k < names.Length && k < values.Length; k++)
+				{
+					if (!table.Columns.Contains(names[k]) || values[k].Length == 0)
+						continue;
+					string value = values[k].Replace("\\n", Environment.NewLine).Replace("\\\\", "\\");
+					DataColumn column = table.Columns[names[k]];
+					row[column] = column.DataType == typeof(Guid) ? (object)new Guid(value) : Convert.ChangeType(value, column.DataType);
+				}
+				if (table.Columns.Contains("SongID") && row["SongID"] == DBNull.Value)
+					row["SongID"] = Guid.NewGuid();
+				table.Rows.Add(row);
+				count++;
+			}
+			adapter.Update(dataSet);
+			foreach (DataRow row in table.Rows)
+				DatabaseUtils.PostJournalChanges("WA5Songs", (Guid)row["SongID"], JournalAction.Added);
+			return count;
+		}
+	}
+
+	/// <summary>General settings dialog: the program's folders.</summary>
+	public class GeneralSetupForm : SimpleDialog
+	{
+		public GeneralSetupForm()
+		{
+			Text = "General Setup";
+			Controls.Add(new LabelControl
+			{
+				AutoSizeMode = LabelAutoSizeMode.None,
+				Dock = DockStyle.Fill,
+				Padding = new Padding(12),
+				Text = "Dataset: " + Global.CurrentDataset + "\nSettings: " + Global.IniFileName
+			});
+		}
+	}
+
+	/// <summary>The panel the presentation draws on (PresentForm paints it).</summary>
+	public class PresentControl : Panel
+	{
+		public PresentControl()
+		{
+			DoubleBuffered = true;
+			SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.OptimizedDoubleBuffer, true);
+		}
+	}
+}
+
+namespace WA.Resources
+{
+	/// <summary>Texts of the dataset confirmations.</summary>
+	internal static class Strings
+	{
+		public const string kNewDatasetConfirm = "This will close the current dataset and create a new, empty one. Do you want to continue?";
+		public const string kOverrideExistingConfirm = "There is already a dataset in this folder. Do you want to replace it?";
+		public const string kDefaultDatasetConfirm = "This will close the current dataset and open the default dataset. Do you want to continue?";
+		public const string kSampleDatasetConfirm = "This will close the current dataset and open the sample dataset. Do you want to continue?";
+		public const string kSaveDatasetAsConfirm = "This will save a copy of the current dataset in another folder and open that copy. Do you want to continue?";
+		public const string kUpgradeOverrideDatasetConfirm = "{0} will replace the data of the current version {1} dataset. Do you want to continue?";
+		public const string kWACopyLyrics = "Are you sure you want to copy the lyrics to the presentation lyrics of every song that has none?";
+	}
+}
+
+namespace WA.Properties
+{
+	/// <summary>The program's settings class (no settings are kept in it; the INI file holds them).</summary>
+	internal sealed class Settings : System.Configuration.ApplicationSettingsBase
+	{
+		public static Settings Default { get; } = (Settings)Synchronized(new Settings());
+	}
+}

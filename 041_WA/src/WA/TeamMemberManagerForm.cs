@@ -1,0 +1,86 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using ALROREN.Shared;
+using DevExpress.XtraEditors;
+
+namespace WA
+{
+	/// <summary>Manager of the team members (WA5Member): name, role, e-mail and phone of each.</summary>
+	public class TeamMemberManagerForm : BaseManagerForm
+	{
+		private readonly TextEdit teFullName = new TextEdit();
+		private readonly TextEdit tePriRole = new TextEdit();
+		private readonly TextEdit teEmail = new TextEdit();
+		private readonly TextEdit tePhone = new TextEdit();
+		private readonly CheckEdit ceActive = new CheckEdit();
+
+		public TeamMemberManagerForm()
+		{
+			Text = "Team Member Manager";
+			var panel = new PanelControl { Dock = DockStyle.Fill };
+			AddField(panel, "Name", teFullName, 0);
+			AddField(panel, "Role", tePriRole, 1);
+			AddField(panel, "E-mail", teEmail, 2);
+			AddField(panel, "Phone", tePhone, 3);
+			ceActive.Properties.Caption = "Active";
+			ceActive.Location = new Point(100, 16 + 4 * 28);
+			panel.Controls.Add(ceActive);
+			Controls.Add(panel);
+			panel.BringToFront();
+
+			selectCommand = "select * from WA5Member order by FullName";
+			primaryKey = "MemberID";
+			findColumn = "FullName";
+			tableName = "WA5Member";
+			FirstActiveControl = teFullName;
+		}
+
+		private static void AddField(Control parent, string caption, Control editor, int row)
+		{
+			parent.Controls.Add(new LabelControl { Text = caption, Location = new Point(16, 19 + row * 28) });
+			editor.Location = new Point(100, 16 + row * 28);
+			editor.Width = 300;
+			parent.Controls.Add(editor);
+		}
+
+		/// <summary>Captions and hidden flags of the member table's columns, for this form and the team report.</summary>
+		public static void InitializeWorshipTeamMember(DataTable table)
+		{
+			DatabaseUtils.UpdateColumn(table, "MemberID", "MemberID", true);
+			DatabaseUtils.UpdateColumn(table, "FullName", "Name", false);
+			DatabaseUtils.UpdateColumn(table, "PriRole", "Role", false);
+			DatabaseUtils.UpdateColumn(table, "Email", "E-mail", false);
+			DatabaseUtils.UpdateColumn(table, "Phone", "Phone", false);
+			DatabaseUtils.UpdateColumn(table, "Active", "Active", false);
+		}
+
+		protected override void InitializeData()
+		{
+			base.InitializeData();
+			InitializeWorshipTeamMember(dataTable);
+			dataTable.TableNewRow += (sender, args) =>
+			{
+				args.Row[primaryKey] = Guid.NewGuid();
+				args.Row["Active"] = true;
+			};
+		}
+
+		protected override void CreateBindings()
+		{
+			Bind(teFullName, "FullName");
+			Bind(tePriRole, "PriRole");
+			Bind(teEmail, "Email");
+			Bind(tePhone, "Phone");
+			if (dataTable.Columns.Contains("Active"))
+				ceActive.DataBindings.Add("EditValue", bindingSource, "Active");
+		}
+
+		private void Bind(Control editor, string column)
+		{
+			if (dataTable.Columns.Contains(column))
+				editor.DataBindings.Add("EditValue", bindingSource, column);
+		}
+	}
+}
