@@ -152,8 +152,10 @@ namespace VisioForge.Types
         /// <summary>
         /// The timeshift demo source
         /// </summary>
-        Timeshift
-    }
+        Timeshift,
+    
+        Internal,
+}
 
     /// <summary>
     /// List of supported network streaming formats.
@@ -213,8 +215,16 @@ namespace VisioForge.Types
         /// <summary>
         /// Use external sink to connect source to encoded video. Set NetworkExternalSink property.
         /// </summary>
-        External
-    }
+        External,
+    
+        FormatMP4Smoothstreaming,
+
+        FormatMP4Tcpip,
+
+        MSFT_Smooth,
+
+        Rtsp,
+}
 
     /// <summary>
     /// Picture in picture mode.
@@ -426,8 +436,38 @@ namespace VisioForge.Types
         /// <summary>
         /// Parametric EQ audiofx
         /// </summary>
-        ParametricEQ = 28
-    }
+        ParametricEQ = 28,
+    
+        WavesReverb,
+
+        ParamEQ,
+
+        Lowpass,
+
+        LightWeight,
+
+        Highpass,
+
+        Chorus,
+
+        I3DL2Reverb,
+
+        Gargle,
+
+        Flange,
+
+        Fade,
+
+        Distortion,
+
+        DownMix6_1,
+
+        Echo,
+
+        Compressor,
+
+        Bandpass,
+}
 
     /// <summary>
     /// Defaults Profiles for MediaConverter Control

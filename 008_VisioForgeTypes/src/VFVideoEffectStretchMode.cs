@@ -23,6 +23,8 @@ namespace VisioForge.Types
         /// <summary>
         /// None - for image
         /// </summary>
-        None
-    }
+        None,
+    
+        Proportional,
+}
 }

@@ -33,6 +33,12 @@ namespace VisioForge.Types
         /// <summary>
         /// Video rendery by Direct2D
         /// </summary>
-        Direct2D
-    }
+        Direct2D,
+    
+        Custom,
+
+        EnhancedVideo,
+
+        VideoRendererOld,
+}
 }

@@ -21,6 +21,10 @@ namespace VisioForge.Types
         /// Stretch image and keep aspect ratio and crop to output
         /// Not for WPF mode
         /// </summary>
-        LetterboxToFill
-    }
+        LetterboxToFill,
+    
+        Fit,
+
+        KeepAspectRatio,
+}
 }

@@ -83,6 +83,18 @@ namespace VisioForge.Types
         /// <summary>
         /// MediaPlayer cache video stream
         /// </summary>
-        MediaPlayerCache
-    }
+        MediaPlayerCache,
+    
+        MainVideoStream,
+
+        Left,
+
+        FFMPEGEXEAudio,
+
+        FFMPEGEXEVideo,
+
+        Input,
+
+        Decoder,
+}
 }

@@ -37,8 +37,10 @@ namespace VisioForge.Types
         /// <summary>
         /// Bitrate mode.
         /// </summary>
-        Bitrate = 1
-    }
+        Bitrate = 1,
+    
+        Managed,
+}
 
     /// <summary>
     /// Controls which values are valid elsewhere: VFMSMPEGVideoSystem.None is allowed only with

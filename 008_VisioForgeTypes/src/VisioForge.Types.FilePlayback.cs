@@ -17,6 +17,9 @@ namespace VisioForge.Types
         UnknownFileType = 9,
         UnsupportedStream = 10,
         UnknownError = 11,
-        Fail = 12
+        Fail = 12,
+
+        // The name of OK that the file-check code uses.
+        fpeNoErrors = OK
     }
 }

@@ -65,8 +65,20 @@ namespace VisioForge.Types
         /// <summary>
         /// Bottom field first.
         /// </summary>
-        BFF = 3
-    }
+        BFF = 3,
+    
+        FieldBottomFirst,
+
+        FieldTopFirst,
+
+        AUTO_PICTURE,
+
+        FIELD_BFF,
+
+        FIELD_TFF,
+
+        UNKNOWN,
+}
 
     /// <summary>
     /// The numeric values are part of the contract with the native encoder, so new members go at

@@ -75,6 +75,8 @@ namespace VisioForge.Types
         DeinterlaceBlend = 35,
         NightVision = 36,
         solarisation = 37,
+            Equirectangular360,
+        EquiangularCubemap360,
     }
 
     public enum VFFilterCategory
@@ -238,79 +240,237 @@ namespace VisioForge.Types
 
     public struct VFRect
     {
-    }
+    
+        public int Bottom { get; set; }
+
+        public int Right { get; set; }
+
+        public int Top { get; set; }
+
+        public int Left { get; set; }
+}
 
     public class VFAudioEnhancerGains
     {
+        public object LFE;
+
+        public object SR;
+
+        public object SL;
+
+        public object R;
+
+        public object C;
+
+        public object L;
+
     }
 
     public struct VFBDATuningParameters
     {
+        public int FrameRate { get; set; }
+
+        public int Height { get; set; }
+
+        public int Width { get; set; }
+
     }
 
     public class VFMP4OutputH264Settings
     {
-    }
+    
+        public int MaxBitrate { get; set; }
+
+        public int MinBitrate { get; set; }
+
+        public int RateControl { get; set; }
+
+        public int IDR_Period { get; set; }
+
+        public int Level { get; set; }
+
+        public VisioForge.Types.VFH264PictureType PictureType { get; set; }
+
+        public int VBV_BufferSize { get; set; }
+
+        public int P_Period { get; set; }
+
+        public int GOP_Size { get; set; }
+
+        public VisioForge.Types.VFH264TargetUsage TargetUsage { get; set; }
+
+        public int Bitrate { get; set; }
+
+        public bool BitrateAuto { get; set; }
+
+        public VisioForge.Types.VFFFMPEGEXEH264Preset Preset { get; set; }
+
+        public int EncoderLevel { get; set; }
+        public object GOP { get; set; }
+
+}
 
     public class VFMP4OutputNVENCSettings
     {
-    }
+    
+        public int VBV_BufferSize { get; set; }
+
+        public int MaxBitrate { get; set; }
+
+        public int Bitrate { get; set; }
+        public object BFrames { get; set; }
+
+        public object GOP { get; set; }
+
+        public object RateControl { get; set; }
+
+}
 
     public class VFM4AOutput
     {
-    }
+    
+        public VisioForge.Types.VFAACVersion Version { get; set; }
+
+        public int Bitrate { get; set; }
+
+        public VisioForge.Types.VFAACOutput Output { get; set; }
+
+        public VisioForge.Types.VFAACObject Object { get; set; }
+}
 
     public class VFMP3Output
     {
-    }
+    
+        public int VBR_Quality { get; set; }
+
+        public int VBR_MinBitrate { get; set; }
+
+        public int VBR_MaxBitrate { get; set; }
+
+        public bool StrictISOCompliance { get; set; }
+
+        public bool StrictlyEnforceVBRMinBitrate { get; set; }
+
+        public int SampleRate { get; set; }
+
+        public bool Original { get; set; }
+
+        public bool KeepAllFrequencies { get; set; }
+
+        public bool ForceMono { get; set; }
+
+        public int EncodingQuality { get; set; }
+
+        public bool EnableXingVBRTag { get; set; }
+
+        public bool DisableShortBlocks { get; set; }
+
+        public bool CRCProtected { get; set; }
+
+        public bool Copyright { get; set; }
+
+        public VisioForge.Types.VFLameChannelsMode ChannelsMode { get; set; }
+
+        public int CBR_Bitrate { get; set; }
+}
 
     public class VideoResizeSettings
     {
-    }
+    
+        public int Height { get; set; }
+
+        public int Width { get; set; }
+        public VisioForge.Types.VFResizeMode Mode { get; set; }
+
+        public bool LetterBox { get; set; }
+
+}
 
     public class VideoCropSettings
     {
-    }
+    
+        public int Top { get; set; }
+
+        public int Right { get; set; }
+
+        public int Left { get; set; }
+
+        public int Bottom { get; set; }
+}
 
     public class AudioChannelMapperSettings
     {
-    }
+    
+        public int OutputChannelsCount { get; set; }
+}
 
     public class TimeshiftSettings
     {
-    }
+    
+        public string TempFolder { get; set; }
+
+        public int RecordingID { get; set; }
+        public object BackingFileCountMaximum { get; set; }
+
+        public object BackingFileCountMinimum { get; set; }
+
+}
 
     public class RAWImage
     {
-    }
+    
+        public int Height { get; set; }
+
+        public int Width { get; set; }
+
+        /// <summary>
+        /// Frees the pixel buffer (allocated with AllocCoTaskMem).
+        /// </summary>
+        public void Free()
+        {
+            if (Data != System.IntPtr.Zero)
+            {
+                System.Runtime.InteropServices.Marshal.FreeCoTaskMem(Data);
+                Data = System.IntPtr.Zero;
+            }
+        }
+
+        public System.IntPtr Data { get; set; }
+}
 
     public class VFVEFFMPEGStream
     {
-    }
+    
+        public string ID { get; set; }
 
-    public class DecklinkVideoFormat
-    {
-    }
-
-    public class VideoCaptureDeviceInfo
-    {
-    }
-
-    public class AudioCaptureDeviceInfo
-    {
-    }
-
-    public class DecklinkDeviceInfo
-    {
-    }
+        public string Filename { get; set; }
+}
 
     public class VideoFrameBufferEventArgs : EventArgs
     {
-    }
+    
+        public string SourceName { get; set; }
+
+        public System.TimeSpan Timestamp { get; set; }
+
+        public int FrameRate { get; set; }
+        public object BitDepth { get; set; }
+
+}
 
     public class AudioFrameBufferEventArgs : EventArgs
     {
-    }
+    
+        public int[] Data { get; set; }
+
+        public VisioForge.Types.AudioFormat AudioFormat { get; set; }
+
+        public int Channels { get; set; }
+
+        public int SampleRate { get; set; }
+
+        public int DataSize { get; set; }
+}
 
     public class VUMeterEventArgs : EventArgs
     {
@@ -347,7 +507,15 @@ namespace VisioForge.Types.OutputFormat
 
     public class VFFFMPEGEXEOutput
     {
-    }
+    
+        public int VideoBufferSize { get; set; }
+
+        public string RtBufferSize { get; set; }
+
+        public int ThreadsCount { get; set; }
+
+        public string ExecutableFilename { get; set; }
+}
 }
 
 namespace VisioForge.Types.FFMPEGEXE
@@ -356,7 +524,11 @@ namespace VisioForge.Types.FFMPEGEXE
 
     public class OutputMuxer
     {
-    }
+    
+        public static VisioForge.Types.FFMPEGEXE.OutputMuxer ISMV { get; set; }
+
+        public static VisioForge.Types.FFMPEGEXE.OutputMuxer smooth_streaming { get; set; }
+}
 
     public enum VideoEncoder
     {
@@ -538,9 +710,21 @@ namespace VisioForge.Types.GPUVideoEffects
 
     public interface IVFGPUVideoEffect
     {
-    }
+    
+        bool Enabled { get; set; }
+
+        VFGPUVideoEffectType GetEffectType();
+
+        bool UpdateRequired { get; set; }
+
+        string Name { get; set; }
+}
 
     public class ChromaKeySettings
     {
-    }
+    
+        public float Smoothing { get; set; }
+
+        public float ThresholdSensitivity { get; set; }
+}
 }

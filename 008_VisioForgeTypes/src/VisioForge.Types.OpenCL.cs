@@ -17,6 +17,28 @@ namespace VisioForge.Types
         FilterGreen2 = 12,
         FilterBlue2 = 13,
         Invert = 14,
-        Solorize = 15
-    }
+        Solorize = 15,
+    
+        GammaCorrection,
+
+        GainSplit,
+
+        GammaSplit,
+
+        Hue,
+
+        Luma,
+
+        HDRColorTemperature,
+
+        HDRAutoGamma,
+
+        HDRSaturation,
+
+        HDRTone,
+
+        Sepia,
+
+        Palette,
+}
 }

@@ -42,6 +42,40 @@ namespace VisioForge.Types
         /// <summary>
         /// VFW compress about settings page.
         /// </summary>
-        VFWCompAbout = 5
-    }
+        VFWCompAbout = 5,
+    
+        VideoCompressorAbout,
+
+        VideoCompressor,
+
+        VideoCapture,
+
+        VideoFormat,
+
+        VideoDisplay,
+
+        FormatDialog,
+
+        ProcAmpDialog,
+
+        GUID,
+
+        CompressionDialog,
+
+        Capture,
+
+        DynamicsControl,
+
+        vfppCapture,
+
+        vfppCrossbar,
+
+        vfppTVTuner,
+
+        vfppDisplay,
+
+        vfppFormat,
+
+        vfppSource,
+}
 }

@@ -14,6 +14,12 @@ namespace VisioForge.Types
         Screen = 0,
         Picture = 1,
         Color = 2,
-        Window = 3
-    }
+        Window = 3,
+    
+        Rectangle,
+
+        Video,
+
+        REGION,
+}
 }

@@ -11,8 +11,24 @@ namespace VisioForge.Types
         MKV = 3,
         MP4_GDCL = 4,
         MP4_Monogram = 5,
-        Custom = 6
-    }
+        Custom = 6,
+    
+        MPEG,
+
+        MP4Monogram,
+
+        MP4GDCL,
+
+        DVNative,
+
+        GDCLMP4,
+
+        MP4,
+
+        MP2G2,
+
+        MPEG2_TS_LIVE555,
+}
 
     public enum VFSBEOutputFormat
     {
@@ -30,8 +46,10 @@ namespace VisioForge.Types
     public enum VFResizeFilterMode
     {
         Resize = 0,
-        Rotate = 1
-    }
+        Rotate = 1,
+    
+        NearestNeighbor,
+}
 
     /// <summary>
     /// Members run from cheapest to most costly; CropOnly does no scaling, so the source is not

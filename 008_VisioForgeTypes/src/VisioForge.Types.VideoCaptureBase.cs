@@ -16,8 +16,48 @@ namespace VisioForge.Types
         StandardAndH264 = 5,
         H264Only = 6,
         Decklink = 7,
-        Unknown = 255
-    }
+        Unknown = 255,
+    
+        CableCardBDA,
+
+        SatelliteCardBDA,
+
+        TerrestrialCardBDA,
+
+        Video,
+
+        Screen,
+
+        HDV,
+
+        VFIN3_LITE,
+
+        QT_DV,
+
+        AVCHD,
+
+        VCR,
+
+        MPEGDeviceType,
+
+        WdmDeviceType,
+
+        HybridDeviceType,
+
+        DVDeviceType,
+
+        DVMPEGDeviceType,
+
+        Auto,
+
+        Analog_Crossbar,
+
+        DXV,
+
+        AV,
+
+        AVI,
+}
 
     /// <summary>
     /// Special device subtypes.
@@ -26,8 +66,22 @@ namespace VisioForge.Types
     {
         Default = 0,
         FaceVision = 1,
-        Sensoray2253 = 2
-    }
+        Sensoray2253 = 2,
+    
+        SamsungPCTV1,
+
+        MPEGEncoder,
+
+        Decklink,
+
+        None,
+
+        Sensoray_2253,
+
+        FV_TouchCam,
+
+        FacevisionFR1802,
+}
 
     public enum VFVideoCaptureStatus
     {

@@ -13,8 +13,12 @@ namespace VisioForge.Types
         /// <summary>
         /// Constant bitrate.
         /// </summary>
-        CBR = 2
-    }
+        CBR = 2,
+    
+        VBR_MINQP,
+
+        CQP,
+}
 
     /// <summary>
     /// VF H264 CUDA encoder motion block encoding mode.
@@ -29,8 +33,10 @@ namespace VisioForge.Types
         /// <summary>
         /// Context adaptive binary arithmetic coding.
         /// </summary>
-        CABAC = 1
-    }
+        CABAC = 1,
+    
+        MBAdaptive,
+}
 
     /// <summary>
     /// VF H264 CUDA encoder profile IDC parameter. Set Auto to autodetect.
@@ -40,8 +46,16 @@ namespace VisioForge.Types
         ProfileAuto = 0,
         ProfileBaseline = 66, // 0x42
         ProfileMain = 77, // 0x4D
-        ProfileHigh = 100 // 0x64
-    }
+        ProfileHigh = 100, // 0x64
+    
+        H264ProfileIdc_High,
+
+        H264ProfileIdc_Main,
+
+        H264ProfileIdc_Auto,
+
+        H264ProfileIdc_Baseline,
+}
 
     /// <summary>
     /// VF H264 CUDA encoder Level IDC parameter. Set Auto to autodetect.
@@ -67,6 +81,38 @@ namespace VisioForge.Types
         Level41 = 41,
         Level42 = 42,
         Level5 = 50,
-        Level51 = 51
-    }
+        Level51 = 51,
+    
+        H264LevelIdc_5_1,
+
+        H264LevelIdc_5_0,
+
+        H264LevelIdc_4_2,
+
+        H264LevelIdc_4_1,
+
+        H264LevelIdc_4_0,
+
+        H264LevelIdc_3_2,
+
+        H264LevelIdc_3_1,
+
+        H264LevelIdc_3_0,
+
+        H264LevelIdc_2_2,
+
+        H264LevelIdc_2_1,
+
+        H264LevelIdc_2_0,
+
+        H264LevelIdc_1_3,
+
+        H264LevelIdc_1_2,
+
+        H264LevelIdc_1_1,
+
+        H264LevelIdc_1_0,
+
+        H264LevelIdc_Auto,
+}
 }

@@ -12,7 +12,7 @@ using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.Interfaces;
 using VisioForge.MediaFramework.VisioForge;
-using VisioForge.Tools.MediaInfo.MediaInfoNET;
+using VisioForge.MediaFramework.MediaInfo.MediaInfoNET;
 using VisioForge.Types;
 
 namespace VisioForge.Tools.MediaInfo

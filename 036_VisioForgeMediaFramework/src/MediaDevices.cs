@@ -864,22 +864,22 @@ namespace VisioForge.MediaFramework
                 {
                     // Each array is cleared only if it was set. An exception in any step is logged
                     // and skips the steps after it.
-                    FilterHelper.Clear(this.dsAudioCaptureDevices);
+                    VisioForge.Shared.Helpers.FilterHelper.Clear(this.dsAudioCaptureDevices);
             }
 
                 if (this.dsAudioOutputDevices != null)
                 {
-                    FilterHelper.Clear(this.dsAudioOutputDevices);
+                    VisioForge.Shared.Helpers.FilterHelper.Clear(this.dsAudioOutputDevices);
             }
 
                 if (this.dsTVTunerList != null)
                 {
-                    FilterHelper.Clear(this.dsTVTunerList);
+                    VisioForge.Shared.Helpers.FilterHelper.Clear(this.dsTVTunerList);
             }
 
                 if (this.dsVideoCaptureDevices != null)
                 {
-                    FilterHelper.Clear(this.dsVideoCaptureDevices);
+                    VisioForge.Shared.Helpers.FilterHelper.Clear(this.dsVideoCaptureDevices);
             }
             }
             catch (Exception ex)

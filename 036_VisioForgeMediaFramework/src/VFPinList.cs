@@ -294,5 +294,10 @@ namespace VisioForge.MediaFramework
                 Marshal.ReleaseComObject(pinEnum);
             }
         }
-    }
+    
+        public void Dispose()
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+}
 }

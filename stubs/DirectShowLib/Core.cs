@@ -76,7 +76,15 @@ namespace DirectShowLib
         {
             return new System.Drawing.Rectangle(left, top, right - left, bottom - top);
         }
-    }
+    
+        public int Top { get; set; }
+
+        public int Right { get; set; }
+
+        public int Bottom { get; set; }
+
+        public int Left { get; set; }
+}
 
     [StructLayout(LayoutKind.Sequential)]
     public class DsLong
@@ -271,7 +279,13 @@ namespace DirectShowLib
 
         [PreserveSig]
         int NewSegment(long tStart, long tStop, double dRate);
-    }
+    
+        DirectShowLib.PinDirection dir { get; set; }
+        void Dispose();
+
+        void Clear(System.Collections.Generic.List<System.IntPtr> dllCache);
+
+}
 
     [Guid("56a86892-0ad4-11ce-b03a-0020af0ba770")]
     public interface IEnumPins
@@ -752,5 +766,15 @@ namespace DirectShowLib
         public int dwLevel;
         public int dwFlags;
         public int dwSequenceHeader;
-    }
+    
+        public int SequenceHeader { get; set; }
+
+        public int SequenceHeaderSize { get; set; }
+
+        public int Profile { get; set; }
+
+        public int Level { get; set; }
+
+        public DirectShowLib.VideoInfoHeader2 HDR { get; set; }
+}
 }

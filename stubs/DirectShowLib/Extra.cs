@@ -103,11 +103,23 @@ namespace DirectShowLib
 
     public interface ICaptureGraphBuilder2
     {
-    }
+    
+        int FindInterface(System.Guid capture, System.Guid interleaved, DirectShowLib.IBaseFilter p2, System.Guid gUID, out object o);
+
+        void RenderStream(object p0, System.Guid video, DirectShowLib.IBaseFilter decFilter, DirectShowLib.IBaseFilter grabberFilter, DirectShowLib.IBaseFilter filter);
+
+        void SetFiltergraph(DirectShowLib.IFilterGraph2 filterGraph);
+}
 
     public interface IAMStreamConfig
     {
-    }
+    
+        int SetFormat(DirectShowLib.AMMediaType type);
+
+        void GetStreamCaps(int i, out DirectShowLib.AMMediaType mediaType, System.IntPtr ptrVsc);
+
+        void GetNumberOfCapabilities(out int count, out int vscSize);
+}
 
     public interface IAMDroppedFrames
     {
@@ -115,19 +127,63 @@ namespace DirectShowLib
 
     public interface IAMExtTransport
     {
-    }
+    
+        void GetTransportBasicParameters(object inputSignal, out int status, out string s);
+}
 
     public interface IVideoWindow
     {
-    }
+    
+        void put_Caption(string empty);
+
+        void put_BackgroundPalette(DirectShowLib.OABool @true);
+
+        void put_FullScreenMode(DirectShowLib.OABool @false);
+
+        void SetWindowForeground(DirectShowLib.OABool @true);
+
+        void HideCursor(DirectShowLib.OABool @false);
+
+        void SetWindowPosition(int p0, int p1, int width, int height);
+
+        void put_WindowStyle(object p0);
+
+        void get_Owner(out System.IntPtr hWnd);
+
+        void put_BorderColor(object p0);
+
+        void put_MessageDrain(System.IntPtr zero);
+
+        void put_Owner(System.IntPtr zero);
+
+        void put_Visible(DirectShowLib.OABool @false);
+}
 
     public interface IFileSourceFilter
     {
-    }
+    
+        void Load(string filename, object p1);
+}
 
     public interface IVMRWindowlessControl9
     {
-    }
+    
+        void DisplayModeChanged();
+
+        void RepaintVideo(System.IntPtr host, System.IntPtr hdc);
+
+        object GetCurrentImage(out System.IntPtr ip);
+
+        void GetNativeVideoSize(out object p0, out object p1, out object p2, out object _);
+
+        void SetVideoPosition(DirectShowLib.DsRect sourceRect, DirectShowLib.DsRect destRect);
+
+        void SetAspectRatioMode(object none);
+
+        void SetBorderColor(object p0);
+
+        void SetVideoClippingWindow(System.IntPtr screenHandle);
+}
 
     public interface IVMRMixerBitmap9
     {
@@ -135,15 +191,39 @@ namespace DirectShowLib
 
     public interface IVMRMixerControl9
     {
-    }
+    
+        int SetAlpha(int stream, float alpha);
+
+        int SetZOrder(int stream, int order);
+
+        int SetProcAmpControl(int p0, ref object p);
+
+        int GetProcAmpControl(int p0, ref object procAmpControl);
+
+        int GetProcAmpControlRange(int p0, ref object range);
+
+        void SetOutputRect(int p0, ref object rect2);
+
+        void GetOutputRect(int p0, out object rect);
+}
 
     public interface IVMRFilterConfig9
     {
-    }
+    
+        void SetNumberOfStreams(int p0);
+
+        void SetRenderingMode(object windowless);
+}
 
     public interface IVMRDeinterlaceControl9
     {
-    }
+    
+        int SetDeinterlaceMode(uint p0, System.Guid p1);
+
+        void GetDeinterlaceModeCaps(System.Guid p0, ref object desc, ref object deinterlaceCaps);
+
+        int GetNumberOfDeinterlaceModes(ref object desc, ref int numModes, object p2);
+}
 }
 
 namespace DirectShowLib.Dvd
@@ -296,22 +376,48 @@ namespace DirectShowLib.DES
 
     public interface IMediaDet
     {
-    }
+    
+        int get_FrameRate(out double frameRate);
+
+        void GetBitmapBits(int p0, out int size, System.IntPtr buffer, int width, int height);
+
+        void get_StreamLength(out double duration);
+
+        void get_StreamType(out System.Guid majorType);
+
+        void get_StreamMediaType(DirectShowLib.AMMediaType mT);
+
+        void put_CurrentStream(int i);
+
+        void get_OutputStreams(out int nStreams);
+
+        int put_Filename(string fileName);
+}
 }
 
 namespace DirectShowLib.SBE
 {
     public interface IStreamBufferSink
     {
-    }
+    
+        int LockProfile(string _timeshiftFilename);
+
+        int CreateRecorder(string recordingFilename, object content, out object p2);
+}
 
     public interface IStreamBufferSink2 : IStreamBufferSink
     {
-    }
+    
+        int LockProfile(string _timeshiftFilename);
+}
 
     public interface IStreamBufferRecordControl
     {
-    }
+    
+        object Stop(long dummy);
+
+        object Start(ref long dummy);
+}
 }
 
 namespace DirectShowLib.BDA
@@ -330,4 +436,40 @@ namespace DirectShowLib.DMO
     public interface IMediaObject
     {
     }
+}
+
+namespace DirectShowLib
+{
+    public enum VMR9Mode
+    {
+    
+        Windowless,
+}
+
+    [System.Flags]
+    public enum VMR9ProcAmpControlFlags
+    {
+    
+        Saturation,
+
+        Hue,
+
+        Contrast,
+
+        Brightness,
+}
+
+    public enum VMR9AspectRatioMode
+    {
+    
+        LetterBox,
+
+        None,
+}
+
+    public enum VMR9SampleFormat
+    {
+    
+        FieldInterleavedEvenFirst,
+}
 }

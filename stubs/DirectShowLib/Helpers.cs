@@ -34,10 +34,9 @@ namespace DirectShowLib
 
         public Guid ClassID { get; private set; }
 
-        /// <summary>The class id as the registry writes it inside braces, without the braces.</summary>
-        public string CLSID
+        public Guid CLSID
         {
-            get { return ClassID.ToString().ToUpperInvariant(); }
+            get { return ClassID; }
         }
 
         public string DevicePath { get; private set; }
@@ -58,7 +57,13 @@ namespace DirectShowLib
         {
             Mon = null;
         }
-    }
+    
+        /// <summary>The class id of the device as registered in the given category.</summary>
+        public Guid GetCLSID(Guid category)
+        {
+            return ClassID;
+        }
+}
 
     public static class DsError
     {

@@ -3,7 +3,7 @@ namespace Audio
     /// <summary>
     /// Defines the <see cref="AudioFormat" />
     /// </summary>
-    internal class AudioFormat : AudioFormatBase
+    internal class AudioFormat : App.Audio.Formats.AudioFormatBase
     {
         /// <summary>
         /// Defines the sampleRate

@@ -559,7 +559,7 @@ namespace VisioForge.MediaFramework.Classes
             int result = -2147467259;
             IPin pin;
 
-            FilterHelper.GetPin(this.dsPlayerBaseFilter, PinDirection.Input, 1, out pin);
+            VisioForge.Shared.Helpers.FilterHelper.GetPin(this.dsPlayerBaseFilter, PinDirection.Input, 1, out pin);
 
             if (pin != null)
             {
@@ -582,7 +582,7 @@ namespace VisioForge.MediaFramework.Classes
 
             IPin pin;
 
-            FilterHelper.GetPin(this.dsPlayerBaseFilter, PinDirection.Input, index, out pin);
+            VisioForge.Shared.Helpers.FilterHelper.GetPin(this.dsPlayerBaseFilter, PinDirection.Input, index, out pin);
 
             if (pin != null)
             {
@@ -609,7 +609,7 @@ namespace VisioForge.MediaFramework.Classes
 
             IPin pin;
 
-            FilterHelper.GetPin(this.dsPlayerBaseFilter, PinDirection.Input, 1, out pin);
+            VisioForge.Shared.Helpers.FilterHelper.GetPin(this.dsPlayerBaseFilter, PinDirection.Input, 1, out pin);
 
             if (pin != null)
             {
@@ -632,7 +632,7 @@ namespace VisioForge.MediaFramework.Classes
 
             IPin pin;
 
-            FilterHelper.GetPin(this.dsPlayerBaseFilter, PinDirection.Input, index, out pin);
+            VisioForge.Shared.Helpers.FilterHelper.GetPin(this.dsPlayerBaseFilter, PinDirection.Input, index, out pin);
 
             if (pin != null)
             {
@@ -648,7 +648,7 @@ namespace VisioForge.MediaFramework.Classes
         /// </summary>
         public void GetInPin(int index, out IPin inputPin)
         {
-            FilterHelper.GetPin(this.dsPlayerBaseFilter, PinDirection.Input, index, out inputPin);
+            VisioForge.Shared.Helpers.FilterHelper.GetPin(this.dsPlayerBaseFilter, PinDirection.Input, index, out inputPin);
         }
 
         /// <summary>
@@ -659,7 +659,7 @@ namespace VisioForge.MediaFramework.Classes
         {
             IPin pin;
 
-            pin = FilterHelper.GetFreePin(this.dsPlayerBaseFilter, PinDirection.Input);
+            pin = VisioForge.Shared.Helpers.FilterHelper.GetFreePin(this.dsPlayerBaseFilter, PinDirection.Input);
 
             return pin;
         }
@@ -675,7 +675,7 @@ namespace VisioForge.MediaFramework.Classes
         {
             bool result;
 
-            result = FilterHelper.IsFilterConnected(this.dsPlayerBaseFilter, false);
+            result = VisioForge.Shared.Helpers.FilterHelper.IsFilterConnected(this.dsPlayerBaseFilter, false);
 
             return result;
         }
@@ -2045,7 +2045,7 @@ namespace VisioForge.MediaFramework.Classes
                 return;
             }
 
-            FilterHelper.GetPin(this.dsPlayerBaseFilter, PinDirection.Input, 1, out outputPin);
+            VisioForge.Shared.Helpers.FilterHelper.GetPin(this.dsPlayerBaseFilter, PinDirection.Input, 1, out outputPin);
 
             if (outputPin == null)
             {

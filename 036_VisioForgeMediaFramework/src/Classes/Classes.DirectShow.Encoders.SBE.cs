@@ -776,5 +776,15 @@ namespace VisioForge.MediaFramework.Classes
         {
             return -1;
         }
-    }
+    
+        public void RegCloseKey(System.IntPtr _key)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public void RegOpenKeyEx(System.IntPtr hKEY_CURRENT_USER, string _regKeyName, int p2, int p3, out System.IntPtr _key)
+        {
+            _key = default; throw new NotImplementedException(); // GENERATED: write from callers
+        }
+}
 }

@@ -51,4 +51,9 @@ public partial class ComVariant
         get { return Marshal.GetObjectForNativeVariant(p); }
     }
     #endregion
+
+        public void Init()
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
 }

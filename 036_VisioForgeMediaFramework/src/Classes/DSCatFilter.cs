@@ -216,5 +216,10 @@ namespace VisioForge.MediaFramework.Classes
 
             return true;
         }
+        public void Add(DirectShowLib.IFilterGraph2 filterGraph)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
     }
 }

@@ -312,22 +312,22 @@ namespace VisioForge.MediaFramework.Classes
             if (fmt.Name.Contains("8 bit YUV"))
             {
                 RAW = true;
-                mt = VisioForge.MediaFramework.Decklink.DecklinkVideoFormatsLibrary.GetFormat8bitYUV(fmt.Mode);
+                mt = VisioForge.MediaFramework.Decklink.DecklinkVideoFormatsLibrary.GetFormat8bitYUV((VisioForge.Shared.Decklink.SDK._BMDDisplayMode)fmt.Mode);
             }
             else
             if (fmt.Name.Contains("10 bit YUV"))
             {
-                mt = VisioForge.MediaFramework.Decklink.DecklinkVideoFormatsLibrary.GetFormat10bitYUV(fmt.Mode);
+                mt = VisioForge.MediaFramework.Decklink.DecklinkVideoFormatsLibrary.GetFormat10bitYUV((VisioForge.Shared.Decklink.SDK._BMDDisplayMode)fmt.Mode);
             }
             else
             if (fmt.Name.Contains("8 bit BGRA"))
             {
-                mt = VisioForge.MediaFramework.Decklink.DecklinkVideoFormatsLibrary.GetFormat8bitRGB(fmt.Mode);
+                mt = VisioForge.MediaFramework.Decklink.DecklinkVideoFormatsLibrary.GetFormat8bitRGB((VisioForge.Shared.Decklink.SDK._BMDDisplayMode)fmt.Mode);
             }
             else
             if (fmt.Name.Contains("10 bit RGB"))
             {
-                mt = VisioForge.MediaFramework.Decklink.DecklinkVideoFormatsLibrary.GetFormat10bitRGB(fmt.Mode);
+                mt = VisioForge.MediaFramework.Decklink.DecklinkVideoFormatsLibrary.GetFormat10bitRGB((VisioForge.Shared.Decklink.SDK._BMDDisplayMode)fmt.Mode);
             }
 
             // set output format
@@ -777,7 +777,7 @@ namespace VisioForge.MediaFramework.Classes
             dsVideoOutputPin = null;
             // The video pin is the first free output pin with the Video major type. The audio pin
             // may stay null if no free audio pin exists.
-            dsVideoOutputPin = FilterHelper.GetFreePinWithMediaType(this.fVideoIn.Filter, PinDirection.Output, MediaType.Video);
+            dsVideoOutputPin = VisioForge.Shared.Helpers.FilterHelper.GetFreePinWithMediaType(this.fVideoIn.Filter, PinDirection.Output, MediaType.Video);
             fAudioOutputPin = (IPin)dsVideoIn.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
 
             // With readFromats set, only the format list is loaded. No format is applied and no

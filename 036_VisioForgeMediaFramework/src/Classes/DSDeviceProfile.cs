@@ -199,5 +199,15 @@ namespace VisioForge.MediaFramework.Classes
 
             return true;
         }
-    }
+    
+        public object GetCrossbarName()
+        {
+            throw new System.NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public static object LoadDeviceProfilesFromRES()
+        {
+            throw new System.NotImplementedException(); // GENERATED: write from callers
+        }
+}
 }

@@ -253,5 +253,56 @@ namespace VisioForge.MediaFramework.Classes
             // stack, so keeping this method from being inlined keeps that name the same.
             return LogManager.GetCurrentClassLogger();
         }
-    }
+    
+        // The members below are held by VisioForge.MediaFramework.Helpers.DSHelper; callers in this
+        // namespace reach that class through these.
+        public static void ForceDirectories(string outputFile)
+        {
+            Helpers.DSHelper.ForceDirectories(outputFile);
+        }
+
+        public static void GetWin7CodecsStatus(out bool dtvVidDec, out bool dtvAudDec)
+        {
+            Helpers.DSHelper.GetWin7CodecsStatus(out dtvVidDec, out dtvAudDec);
+        }
+
+        public static string VMR9DeinterlaceModeToStr(VMR9DeinterlaceTech deinterlaceTechnology)
+        {
+            return Helpers.DSHelper.VMR9DeinterlaceModeToStr((VMR9DeinterlacePrefs)(int)deinterlaceTechnology);
+        }
+
+        public static DsRect GetZoomPos(int srcWidth, int srcHeight, int shiftX, int shiftY, int zoom)
+        {
+            return Helpers.DSHelper.GetZoomPos(srcWidth, srcHeight, shiftX, shiftY, zoom);
+        }
+
+        public static void CheckHR(Serilog.ILogger logger, int hr, string customError)
+        {
+            if (hr != 0 && logger != null)
+            {
+                logger.Error(customError + ". HRESULT: 0x" + hr.ToString("x8"));
+            }
+        }
+
+        public static bool IsX64App()
+        {
+            return Helpers.DSHelper.IsX64App();
+        }
+
+        public static bool PinHaveThisType(IPin pin, Guid mediaType)
+        {
+            return DS.DSHelper.PinHaveThisType(pin, mediaType);
+        }
+
+        public static bool CheckResolutionDivide(IPin pin, int divideWidth, int divideHeight, NLog.Logger logger)
+        {
+            bool result = Helpers.DSHelper.CheckResolutionDivide(pin, divideWidth, divideHeight);
+            if (!result && logger != null)
+            {
+                logger.Error("Resolution is not divisible by " + divideWidth + "x" + divideHeight);
+            }
+
+            return result;
+        }
+}
 }

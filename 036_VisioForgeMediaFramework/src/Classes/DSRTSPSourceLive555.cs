@@ -405,7 +405,7 @@ namespace VisioForge.MediaFramework.Classes
                 var ivr1 = (this._videoSink.Filter as MediaFramework.Interfaces.IVFVirtualCamera);
                 if (ivr1 != null)
                 {
-                    ivr1.instance = this.ForceFrameInstanceID;
+                    ivr1.set_instance(this.ForceFrameInstanceID);
                 }
             }
 
@@ -414,7 +414,7 @@ namespace VisioForge.MediaFramework.Classes
                 var ivr2 = (this._videoSource.Filter as MediaFramework.Interfaces.IVFVirtualCamera);
                 if (ivr2 != null)
                 {
-                    ivr2.instance = this.ForceFrameInstanceID;
+                    ivr2.set_instance(this.ForceFrameInstanceID);
                 }
             }
 
@@ -564,7 +564,7 @@ namespace VisioForge.MediaFramework.Classes
                             var ivr1 = (this._audioSink.Filter as MediaFramework.Interfaces.IVFVirtualCamera);
                             if (ivr1 != null)
                             {
-                                ivr1.instance = this.ForceFrameInstanceID;
+                                ivr1.set_instance(this.ForceFrameInstanceID);
                             }
                         }
 
@@ -573,7 +573,7 @@ namespace VisioForge.MediaFramework.Classes
                             var ivr2 = (this._audioSource.Filter as MediaFramework.Interfaces.IVFVirtualCamera);
                             if (ivr2 != null)
                             {
-                                ivr2.instance = this.ForceFrameInstanceID;
+                                ivr2.set_instance(this.ForceFrameInstanceID);
                             }
                         }
 

@@ -152,7 +152,7 @@ namespace VisioForge.MediaFramework.Classes
                     if (!firstFreePin)
                     {
                         // Pin indices start at 1; index 1 is the first input pin.
-                        FilterHelper.GetPin(this.Filter, PinDirection.Input, 1, out var inputPin);
+                        VisioForge.Shared.Helpers.FilterHelper.GetPin(this.Filter, PinDirection.Input, 1, out var inputPin);
                         if (inputPin != null)
                         {
                             // Connect may insert intermediate filters to make the media types
@@ -169,7 +169,7 @@ namespace VisioForge.MediaFramework.Classes
                     {
                         // Takes the first input pin not yet connected. If none is left, the result
                         // stays E_FAIL.
-                        var inputPin = FilterHelper.GetFreePin(this.Filter, PinDirection.Input);
+                        var inputPin = VisioForge.Shared.Helpers.FilterHelper.GetFreePin(this.Filter, PinDirection.Input);
                         if (inputPin != null)
                         {
                             res = graphBuilder.Connect(outputPin, inputPin);
@@ -207,7 +207,7 @@ namespace VisioForge.MediaFramework.Classes
             {
                 if (!useCapturegraphBuilder)
                 {
-                    FilterHelper.GetPin(this.Filter, PinDirection.Input, 1, out var inputPin);
+                    VisioForge.Shared.Helpers.FilterHelper.GetPin(this.Filter, PinDirection.Input, 1, out var inputPin);
                     // A null sourceFilter throws here and ends in the catch with E_FAIL.
                     sourceFilter.GetOutPin(1, out var outputPin);
                     if (inputPin != null && outputPin != null)
@@ -256,8 +256,8 @@ namespace VisioForge.MediaFramework.Classes
             {
                 if (!useCapturegraphBuilder)
                 {
-                    FilterHelper.GetPin(this.Filter, PinDirection.Input, 1, out var inputPin);
-                    FilterHelper.GetPin(sourceFilter, PinDirection.Output, 1, out var outputPin);
+                    VisioForge.Shared.Helpers.FilterHelper.GetPin(this.Filter, PinDirection.Input, 1, out var inputPin);
+                    VisioForge.Shared.Helpers.FilterHelper.GetPin(sourceFilter, PinDirection.Output, 1, out var outputPin);
                     if (inputPin != null && outputPin != null)
                     {
                         res = graphBuilder.Connect(outputPin, inputPin);
@@ -300,7 +300,7 @@ namespace VisioForge.MediaFramework.Classes
             {
                 // Only an unconnected input pin accepting mediaType is used. If none is found, the
                 // result stays E_FAIL.
-                var inputPin = FilterHelper.GetFreePinWithMediaType(
+                var inputPin = VisioForge.Shared.Helpers.FilterHelper.GetFreePinWithMediaType(
                     this.Filter,
                     PinDirection.Input,
                     mediaType);
@@ -335,7 +335,7 @@ namespace VisioForge.MediaFramework.Classes
             int res = unchecked((int)0x80004005L);
             try
             {
-                FilterHelper.GetPin(this.Filter, PinDirection.Input, 1, out var inputPin);
+                VisioForge.Shared.Helpers.FilterHelper.GetPin(this.Filter, PinDirection.Input, 1, out var inputPin);
                 if (inputPin != null)
                 {
                     // ConnectDirect with a null media type inserts no intermediate filters, so the
@@ -369,7 +369,7 @@ namespace VisioForge.MediaFramework.Classes
             int res = unchecked((int)0x80004005L);
             try
             {
-                FilterHelper.GetPin(this.Filter, PinDirection.Input, index, out var inputPin);
+                VisioForge.Shared.Helpers.FilterHelper.GetPin(this.Filter, PinDirection.Input, index, out var inputPin);
                 if (inputPin != null)
                 {
                     res = graphBuilder.Connect(outputPin, inputPin);
@@ -402,10 +402,10 @@ namespace VisioForge.MediaFramework.Classes
             int res = unchecked((int)0x80004005L);
             try
             {
-                FilterHelper.GetPin(this.Filter, PinDirection.Input, index, out var inputPin);
+                VisioForge.Shared.Helpers.FilterHelper.GetPin(this.Filter, PinDirection.Input, index, out var inputPin);
                 // destIndex selects the source filter's output pin, and index the input pin on
                 // this filter; both count from 1.
-                FilterHelper.GetPin(sourceFilter.Filter, PinDirection.Output, destIndex, out var outputPin);
+                VisioForge.Shared.Helpers.FilterHelper.GetPin(sourceFilter.Filter, PinDirection.Output, destIndex, out var outputPin);
                 if (outputPin != null && inputPin != null)
                 {
                     res = graphBuilder.Connect(outputPin, inputPin);
@@ -438,7 +438,7 @@ namespace VisioForge.MediaFramework.Classes
             int res = unchecked((int)0x80004005L);
             try
             {
-                FilterHelper.GetPin(this.Filter, PinDirection.Input, index, out var inputPin);
+                VisioForge.Shared.Helpers.FilterHelper.GetPin(this.Filter, PinDirection.Input, index, out var inputPin);
                 if (inputPin != null)
                 {
                     res = graphBuilder.ConnectDirect(outputPin, inputPin, null);
@@ -463,7 +463,7 @@ namespace VisioForge.MediaFramework.Classes
         /// <returns>Pin instance.</returns>
         public IPin GetPinWithMediaTypeAndSubtype(PinDirection pinDirection, Guid majorType, Guid subType, bool freePin = false)
         {
-            return FilterHelper.GetPinWithMediaTypeAndSubtype(this.Filter, pinDirection, majorType, subType, freePin, false);
+            return VisioForge.Shared.Helpers.FilterHelper.GetPinWithMediaTypeAndSubtype(this.Filter, pinDirection, majorType, subType, freePin, false);
         }
 
         /// <summary>
@@ -476,7 +476,7 @@ namespace VisioForge.MediaFramework.Classes
         /// <returns>Pin instance.</returns>
         public IPin GetPinWithMediaTypeAndSubtype(PinDirection pinDirection, List<Guid> majorTypes, List<Guid> subTypes, bool freePin = false)
         {
-            return FilterHelper.GetPinWithMediaTypeAndSubtype(this.Filter, pinDirection, majorTypes, subTypes, freePin, false);
+            return VisioForge.Shared.Helpers.FilterHelper.GetPinWithMediaTypeAndSubtype(this.Filter, pinDirection, majorTypes, subTypes, freePin, false);
         }
 
         /// <summary>
@@ -487,7 +487,7 @@ namespace VisioForge.MediaFramework.Classes
         /// <returns>Instance of pin.</returns>
         public IPin GetFreePinByMediaType(PinDirection pinDirection, Guid guid)
         {
-            return FilterHelper.GetFreePinWithMediaType(this.Filter, pinDirection, guid);
+            return VisioForge.Shared.Helpers.FilterHelper.GetFreePinWithMediaType(this.Filter, pinDirection, guid);
         }
 
         /// <summary>
@@ -497,7 +497,7 @@ namespace VisioForge.MediaFramework.Classes
         /// <returns>Instance of pin.</returns>
         public IPin GetFreePin(PinDirection pinDirection)
         {
-            return FilterHelper.GetFreePin(this.Filter, pinDirection);
+            return VisioForge.Shared.Helpers.FilterHelper.GetFreePin(this.Filter, pinDirection);
         }
 
         /// <summary>
@@ -508,7 +508,7 @@ namespace VisioForge.MediaFramework.Classes
         /// <returns>Result.</returns>
         public bool GetInPin(int index, out IPin outputPin)
         {
-            return FilterHelper.GetPin(this.Filter, PinDirection.Input, index, out outputPin);
+            return VisioForge.Shared.Helpers.FilterHelper.GetPin(this.Filter, PinDirection.Input, index, out outputPin);
         }
 
         /// <summary>
@@ -518,7 +518,7 @@ namespace VisioForge.MediaFramework.Classes
         /// <returns>Result.</returns>
         public bool GetIn(out IPin inputPin)
         {
-            return FilterHelper.GetPin(this.Filter, PinDirection.Input, 1, out inputPin);
+            return VisioForge.Shared.Helpers.FilterHelper.GetPin(this.Filter, PinDirection.Input, 1, out inputPin);
         }
 
         /// <summary>
@@ -528,7 +528,7 @@ namespace VisioForge.MediaFramework.Classes
         /// <returns>Result.</returns>
         public bool GetOut(out IPin outputPin)
         {
-            return FilterHelper.GetPin(this.Filter, PinDirection.Output, 1, out outputPin);
+            return VisioForge.Shared.Helpers.FilterHelper.GetPin(this.Filter, PinDirection.Output, 1, out outputPin);
         }
 
         /// <summary>
@@ -539,7 +539,7 @@ namespace VisioForge.MediaFramework.Classes
         /// <returns>Result.</returns>
         public bool GetOutPin(int index, out IPin outputPin)
         {
-            return FilterHelper.GetPin(this.Filter, PinDirection.Output, index, out outputPin);
+            return VisioForge.Shared.Helpers.FilterHelper.GetPin(this.Filter, PinDirection.Output, index, out outputPin);
         }
 
         /// <summary>
@@ -550,7 +550,7 @@ namespace VisioForge.MediaFramework.Classes
         public bool GetOutFreePin(out IPin outputPin)
         {
             // True exactly when a free output pin was found.
-            outputPin = FilterHelper.GetFreePin(this.Filter, PinDirection.Output);
+            outputPin = VisioForge.Shared.Helpers.FilterHelper.GetFreePin(this.Filter, PinDirection.Output);
             return outputPin != null;
         }
 
@@ -754,5 +754,10 @@ namespace VisioForge.MediaFramework.Classes
 
             return res;
         }
-    }
+    
+        public void Dispose()
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+}
 }

@@ -58,7 +58,7 @@ namespace VisioForge.MediaFramework.Classes
                         return;
                     }
 
-                    string text = Encoding.ASCII.GetString(ccPair);
+                    string text = System.Text.Encoding.ASCII.GetString(ccPair);
 
                     // A first byte below 0x20 marks a control pair rather than printable text, so
                     // it yields no text unless one of the two checks below matches it.

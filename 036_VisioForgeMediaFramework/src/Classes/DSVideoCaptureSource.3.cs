@@ -115,7 +115,7 @@ namespace VisioForge.MediaFramework.Classes
             mediaTypes.Add(MediaType.Stream);
             subTypes = new List<Guid>();
             subTypes.Add(MediaSubType.Mpeg2Transport);
-            pin = FilterHelper.GetPinWithMediaTypeAndSubtype(filter, PinDirection.Output, mediaTypes, subTypes, false, false);
+            pin = VisioForge.Shared.Helpers.FilterHelper.GetPinWithMediaTypeAndSubtype(filter, PinDirection.Output, mediaTypes, subTypes, false, false);
             if (pin == null)
                 return false;
 
@@ -138,7 +138,7 @@ namespace VisioForge.MediaFramework.Classes
             subTypes = new List<Guid>();
             subTypes.Add(MediaSubType.H264);
 
-            pin = FilterHelper.GetPinWithMediaTypeAndSubtype(filter, PinDirection.Output, mediaTypes, subTypes, false, false);
+            pin = VisioForge.Shared.Helpers.FilterHelper.GetPinWithMediaTypeAndSubtype(filter, PinDirection.Output, mediaTypes, subTypes, false, false);
             if (pin == null)
                 return false;
 
@@ -301,5 +301,153 @@ namespace VisioForge.MediaFramework.Classes
 
             return result;
         }
-    }
+    
+        public string DebugDir { get; set; }
+
+        public bool DebugMode { get; set; }
+
+        public void SetVideoFormats(DirectShowLib.IFilterGraph2 filterGraph, string videoFormat)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public bool VideoRAWSampleGrabber { get; set; }
+
+        public void FindAudioOutput()
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public void GetDVTransport(DirectShowLib.IFilterGraph2 filterGraph, bool p1, out DirectShowLib.IAMExtTransport transport)
+        {
+            transport = default; throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public void StopGraph(DirectShowLib.IFilterGraph2 filterGraph, DirectShowLib.IMediaControl mediaControl)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public bool DVAvailable { get; set; }
+
+        public void GetAudioFormats()
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public void GetVideoFormatsAll()
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public object DetectVideoCaptureDeviceSubtype()
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public object DetectVideoCaptureDeviceType()
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public bool ConfiguredUsingProfile { get; set; }
+
+        public void mdtEqkNp2v9(VisioForge.MediaFramework.Classes.DSVideoCaptureSource p0, object p1)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public void PZfEq5ylRpG(object sender, object ccData)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public VisioForge.MediaFramework.Classes.DSCatFilter HuCEVvHHjp5 { get; set; }
+
+        public VisioForge.MediaFramework.Classes.DSCatFilter TkbEVfHFTC0 { get; set; }
+
+        public VisioForge.MediaFramework.Classes.DSCatFilter KcWEV94H4GI { get; set; }
+
+        public bool AddFilter(object emxEVoTVItK, DirectShowLib.IFilterGraph2 graph_builder)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public VisioForge.MediaFramework.Classes.DSCatFilter EmxEVoTVItK { get; set; }
+
+        public VisioForge.MediaFramework.Classes.DSCatFilter ybiEVuxQlZ7 { get; set; }
+
+        public VisioForge.MediaFramework.Classes.DSCatFilter HXCEV8YEonx { get; set; }
+
+        public string MPEGAudioDecoder { get; set; }
+
+        public string MPEGVideoDecoder { get; set; }
+
+        public DirectShowLib.IPin S0eEqq0lL3a;
+
+        public string MPEGDemuxer { get; set; }
+
+        public int EfQEV6mJO9y;
+
+        public int iAsEVl44LkA;
+
+        public VisioForge.MediaFramework.Classes.DSBaseFilter HDLEVWVyyZe { get; set; }
+
+        public string Filename { get; set; }
+
+        public VisioForge.Types.VFDeviceSubtype DeviceSubtype { get; set; }
+
+        public VisioForge.Types.VFDirectCaptureFormat DirectCaptureFormat { get; set; }
+
+        public DirectShowLib.IPin QfSEqiVk6ZD;
+
+        public VisioForge.MediaFramework.Classes.DSCatFilter eimEVPgc4vw { get; set; }
+
+        public void RenderPreview(DirectShowLib.IFilterGraph2 filterGraph, DirectShowLib.IMediaControl mediaControl)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public bool VideoCaptureMode { get; set; }
+
+        public bool DirectCapture { get; set; }
+
+        public VisioForge.Types.VFDeviceType DeviceType { get; set; }
+
+        public void Clear()
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public string DeviceID { get; set; }
+
+        public bool HaveAudioOutput()
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public void GetTVTunerInterfaces(DirectShowLib.ICaptureGraphBuilder2 captureGraphBuilder, out object p1)
+        {
+            p1 = default; throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public void Init(DirectShowLib.IFilterGraph2 filterGraph, DirectShowLib.ICaptureGraphBuilder2 captureGraphBuilder, out object crossbar, VisioForge.MediaFramework.MediaDevices p3, bool p4, bool p5)
+        {
+            crossbar = default; throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public bool TempMode { get; set; }
+
+        public string Name { get; set; }
+        public object W51EV31txAS { get; set; }
+
+        public System.EventHandler<VisioForge.MediaFramework.Classes.FilterEventArgs> SXbEVQREKZR { get; set; }
+
+        public object TVTuner { get; set; }
+
+        public object DevicesProfiles { get; set; }
+
+        public double aCOEV238vSu;
+
+}
 }

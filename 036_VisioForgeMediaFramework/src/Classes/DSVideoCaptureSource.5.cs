@@ -612,5 +612,7 @@ namespace VisioForge.MediaFramework.Classes
                 return false;
             }
         }
-    }
+
+        public NLog.Logger SNvEqjCDNon { get; set; }
+}
 }

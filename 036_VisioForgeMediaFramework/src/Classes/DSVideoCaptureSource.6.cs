@@ -43,7 +43,7 @@ namespace VisioForge.MediaFramework.Classes
                 // For direct MPEG-encoder capture the video output is routed through an infinite
                 // tee first, so the decoder and later stages attach to the tee output rather than
                 // to the device pin.
-                IPin videoOut = FilterHelper.GetFreePinByMediaType(eimEVPgc4vw.Filter, PinDirection.Output, MediaType.Video);
+                IPin videoOut = VisioForge.Shared.Helpers.FilterHelper.GetFreePinByMediaType(eimEVPgc4vw.Filter, PinDirection.Output, MediaType.Video);
                 AMMediaType mt;
                 PinHelper.GetPinVideoInfo(videoOut, out mt);
 
@@ -114,9 +114,9 @@ namespace VisioForge.MediaFramework.Classes
 
                 // Uses the audio output if the device has one, else any free output pin, so the
                 // audio tee is still fed.
-                IPin audioPin = FilterHelper.GetFreePinByMediaType(eimEVPgc4vw.Filter, PinDirection.Output, MediaType.Audio);
+                IPin audioPin = VisioForge.Shared.Helpers.FilterHelper.GetFreePinByMediaType(eimEVPgc4vw.Filter, PinDirection.Output, MediaType.Audio);
                 if (audioPin == null)
-                    audioPin = FilterHelper.GetFreePin(eimEVPgc4vw.Filter, PinDirection.Output);
+                    audioPin = VisioForge.Shared.Helpers.FilterHelper.GetFreePin(eimEVPgc4vw.Filter, PinDirection.Output);
 
                 xrqEVkaNUmi.ConnectIn(filterGraph, audioPin);
                 Marshal.ReleaseComObject(audioPin);
@@ -233,5 +233,14 @@ namespace VisioForge.MediaFramework.Classes
                     SNvEqjCDNon.ErrorException(ex.Message, ex);
             }
         }
-    }
+    
+        public void aDLEqXpMOqf(VisioForge.MediaFramework.Classes.DSVideoCaptureSource p0, VisioForge.Types.VideoFrameBufferEventArgs videoFrameBufferEventArgs)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        private VisioForge.MediaFramework.Classes.DSSampleGrabber clLEqdb69iU;
+
+        private VisioForge.MediaFramework.Classes.DSBaseFilter nu9EVZZAWXI;
+}
 }

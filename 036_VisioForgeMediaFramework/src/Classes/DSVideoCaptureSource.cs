@@ -293,16 +293,16 @@ namespace VisioForge.MediaFramework.Classes
                 return hr == 0;
             }
 
-            // Profile pin numbers start at zero, while FilterHelper.GetPin is called with a
+            // Profile pin numbers start at zero, while VisioForge.Shared.Helpers.FilterHelper.GetPin is called with a
             // one-based index, so profile pin 0 is requested as 1.
-            FilterHelper.GetPin(source_filter, PinDirection.Output, inpin+1, out pinout);
+            VisioForge.Shared.Helpers.FilterHelper.GetPin(source_filter, PinDirection.Output, inpin+1, out pinout);
 
             if (pinout == null)
             {
                 return false;
             }
 
-            FilterHelper.GetPin(destination_filter, PinDirection.Input, outpin+1, out pinIn);
+            VisioForge.Shared.Helpers.FilterHelper.GetPin(destination_filter, PinDirection.Input, outpin+1, out pinIn);
 
             if (pinIn == null)
             {

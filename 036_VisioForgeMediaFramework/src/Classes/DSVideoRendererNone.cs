@@ -36,5 +36,7 @@ namespace VisioForge.MediaFramework.Classes
         public override void Update(IFilterGraph2 filterGraph)
         {
         }
+        public DirectShowLib.IBaseFilter _videoRenderer;
+
     }
 }

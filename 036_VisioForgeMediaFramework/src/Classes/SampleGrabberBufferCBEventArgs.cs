@@ -117,5 +117,7 @@ namespace VisioForge.MediaFramework.Classes
             // VideoFourCC is a string, so the copy shares the same immutable instance.
             this.VideoFourCC = source.VideoFourCC;
         }
-    }
+    
+        public int Stride { get; set; }
+}
 }

@@ -109,7 +109,7 @@ namespace VisioForge.MediaFramework.DS
             // Codes above 3 are treated as four ASCII characters in little-endian byte order, so
             // the low byte becomes the first character.
             byte[] b = BitConverter.GetBytes(fourCC);
-            return (Encoding.ASCII.GetString(b));
+            return (System.Text.Encoding.ASCII.GetString(b));
         }
         /// <summary>
         /// Returns the string representation of an integer based FOURCC.
@@ -140,7 +140,7 @@ namespace VisioForge.MediaFramework.DS
             }
 
             byte[] b = BitConverter.GetBytes(fourCC);
-            return (Encoding.ASCII.GetString(b));
+            return (System.Text.Encoding.ASCII.GetString(b));
         }
         /// <summary>
         /// Returns FOURCC from string.
@@ -153,7 +153,7 @@ namespace VisioForge.MediaFramework.DS
         {
             // The string must encode to at least four ASCII bytes or ToInt32 throws; only the
             // first four bytes are used, in little-endian order.
-            byte[] b = Encoding.ASCII.GetBytes(fourCC);
+            byte[] b = System.Text.Encoding.ASCII.GetBytes(fourCC);
             return BitConverter.ToInt32(b, 0);
         }
         /// <summary>
@@ -164,7 +164,7 @@ namespace VisioForge.MediaFramework.DS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static uint MakeFOURCCU(string fourCC)
         {
-            byte[] b = Encoding.ASCII.GetBytes(fourCC);
+            byte[] b = System.Text.Encoding.ASCII.GetBytes(fourCC);
             return BitConverter.ToUInt32(b, 0);
         }
         /// <summary>

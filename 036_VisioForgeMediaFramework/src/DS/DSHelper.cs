@@ -341,5 +341,10 @@ namespace VisioForge.MediaFramework.DS
             // live pin.
             return mtypes.Descriptions();
         }
-    }
+    
+        public static object FindPin(DirectShowLib.IBaseFilter filter, DirectShowLib.PinDirection output, int p2)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+}
 }

@@ -499,5 +499,7 @@ namespace VisioForge.MediaFramework.DSP
                 return 0.0f;
             }
         }
-    }
+    
+        public bool FSeparate { get; set; }
+}
 }

@@ -316,5 +316,7 @@ namespace VisioForge.MediaFramework.DSP
                     break;
             }
         }
-    }
+    
+        public bool Separate { get; set; }
+}
 }

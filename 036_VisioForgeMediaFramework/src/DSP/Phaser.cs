@@ -496,5 +496,7 @@ namespace VisioForge.MediaFramework.DSP
 
             return _freq[channel];
         }
-    }
+    
+        public bool FSeparate { get; set; }
+}
 }

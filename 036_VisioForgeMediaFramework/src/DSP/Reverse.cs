@@ -305,5 +305,7 @@ namespace VisioForge.MediaFramework.DSP
             }
         }
         #endregion
-    }
+    
+        public bool Separate { get; set; }
+}
 }

@@ -331,5 +331,20 @@ namespace VisioForge.MediaFramework.DSP
             Dispose(true);
             GC.SuppressFinalize(this);
         }
-    }
+    
+        public void MemSet(System.IntPtr p0, int p1, int bufferSize)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public void MoveMemory(System.IntPtr inBuffer, System.IntPtr buffer, uint p2)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public System.IntPtr ReallocMemory(System.IntPtr outBuffer, int outBufferSize, int newsize)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+}
 }

@@ -282,5 +282,7 @@ namespace VisioForge.MediaFramework.DSP
                 zd[i] = new float[10];
             }
         }
-    }
+    
+        public bool Separate { get; set; }
+}
 }

@@ -53,5 +53,80 @@ namespace VisioForge.MediaFramework.Dvd
         public int CurrentSubpictureStream;
         public DvdSubPictureLangExt SubpictureLanguageExtension;
         public int AngleCount;
-    }
+    
+        public System.Collections.Generic.List<string> GetMenuLanguages()
+        {
+            throw new System.System.NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public void SetSubpictureEnabled(object p0)
+        {
+            throw new System.System.NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public dynamic GetTitles()
+        {
+            throw new System.System.NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public DirectShowLib.Dvd.DvdSubPictureLangExt DefaultSubpictureLanguageExt;
+
+        public string GetDefaultSubpictureLanguageName()
+        {
+            throw new System.System.NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public int DefaultSubpictureLanguage;
+
+        public bool IsSubpictureEnabled()
+        {
+            throw new System.System.NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public int SubpictureStreamsCount;
+
+        public DirectShowLib.Dvd.DvdAudioLangExt DefaultAudioLanguageExt;
+
+        public string GetDefaultAudioLanguageName()
+        {
+            throw new System.System.NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public int DefaultAudioLanguage;
+
+        public int AudioStreamsCount;
+
+        public dynamic GetDecoderCaps()
+        {
+            throw new System.System.NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public dynamic GetCountryCode()
+        {
+            throw new System.System.NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public int NumOfTitles;
+
+        public int Volume;
+
+        public int NumOfVolumes;
+
+        public long DiscID;
+
+        public DirectShowLib.Dvd.ValidUOPFlag CurrentUOPS;
+
+        public string GetDefaultMenuLanguageName()
+        {
+            throw new System.System.NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public int DefaultMenuLanguage;
+        public object GPRMs;
+
+        public object SPRMs;
+
+        public object VMGAttributes;
+
+}
 }

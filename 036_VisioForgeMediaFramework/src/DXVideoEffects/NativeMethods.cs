@@ -301,7 +301,47 @@ public abstract class NativeMethods
         FilterType_EquiRectangular360,
         FilterType_EquiAngularCubemap360,
         FilterType_ChromaKey,
-    }
+    
+        Denoise,
+
+        DeinterlaceBlender,
+
+        SimplexContour,
+
+        Sharpen,
+
+        Saturation,
+
+        PixelateCentered,
+
+        OldMovie,
+
+        NightVision,
+
+        MonoChrome,
+
+        Invert,
+
+        Greyscale,
+
+        EquiRectangular360,
+
+        EquiAngularCubemap360,
+
+        Emboss,
+
+        DirectionalBlur,
+
+        Darkness,
+
+        Contrast,
+
+        Brightness,
+
+        GaussianBlur,
+
+        ChromaKey,
+}
     #endregion
 
     #region Methods

@@ -212,7 +212,7 @@ namespace VisioForge.MediaFramework.Decklink
 				{
 					DecklinkVideoFormat decklinkVideoFormat = new DecklinkVideoFormat();
 					decklinkVideoFormat.Name = name;
-					decklinkVideoFormat.Mode = mode;
+					decklinkVideoFormat.Mode = (DecklinkVideoMode)mode;
 					decklinkVideoFormat.Width = newDisplayMode.GetWidth();
 					decklinkVideoFormat.Height = newDisplayMode.GetHeight();
 
@@ -239,5 +239,9 @@ namespace VisioForge.MediaFramework.Decklink
         public void VideoInputFrameArrived(IDeckLinkVideoInputFrame videoFrame, IDeckLinkAudioInputPacket audioPacket)
 		{
 		}
-	}
+	
+        private string _BMDPixelFormat;
+
+        private int _BMDDeckLinkAttributeID;
+}
 }

@@ -103,7 +103,7 @@ public class FFMPEGEXETask
             pi.CreateNoWindow = true;
             // Stdout is read as raw bytes from BaseStream, so this encoding only matters if
             // StandardOutput is ever read as text.
-            pi.StandardOutputEncoding = Encoding.Default;
+            pi.StandardOutputEncoding = System.Text.Encoding.Default;
             // Stdin is always redirected, even without an input stream, because Write,
             // WriteString, Stop and VFStop all write to or close it.
             pi.RedirectStandardInput = true;
@@ -195,7 +195,7 @@ public class FFMPEGEXETask
     /// </param>
     public void WriteString(string ch)
     {
-        var bt = Encoding.ASCII.GetBytes(ch);
+        var bt = System.Text.Encoding.ASCII.GetBytes(ch);
         if (this.process != null)
         {
             process.StandardInput.BaseStream.Write(bt, 0, bt.Length);

@@ -309,5 +309,10 @@ namespace VisioForge.MediaFramework.Helpers
                 fi.pGraph = null;
             }
         }
-    }
+    
+        public static object GetMediaDescription(VisioForge.MediaFramework.Helpers.VFEnumMediaType mediaTypes, int i)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+}
 }

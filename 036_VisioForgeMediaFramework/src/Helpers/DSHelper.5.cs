@@ -311,5 +311,10 @@ namespace VisioForge.MediaFramework.Helpers
             new DSTVCountry().FillAndAdd("Azerbaijan", 994, "F_UNI_CABLE", "F_EEU_BROAD", "SECAM D", ref countryCodes);
             new DSTVCountry().FillAndAdd("Georgia", 995, "F_UNI_CABLE", "F_EEU_BROAD", "SECAM D", ref countryCodes);
         }
-    }
+    
+        public static void ClearCountryList(System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSTVCountry> countryCodes)
+        {
+            throw new System.NotImplementedException(); // GENERATED: write from callers
+        }
+}
 }

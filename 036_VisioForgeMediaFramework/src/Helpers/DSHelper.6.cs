@@ -172,14 +172,14 @@ namespace VisioForge.MediaFramework.Helpers
                     var audio = false;
                     var video = false;
 
-                    FilterHelper.CountFilterPins(fetched[0], out inPins, out outPins);
+                    VisioForge.Shared.Helpers.FilterHelper.CountFilterPins(fetched[0], out inPins, out outPins);
 
                     for (var i = 0; i < outPins; i++)
                     {
                         IPin outPin;
 
                         // Pin indexes here start at 1, hence i + 1.
-                        FilterHelper.GetPin(fetched[0], PinDirection.Output, i + 1, out outPin);
+                        VisioForge.Shared.Helpers.FilterHelper.GetPin(fetched[0], PinDirection.Output, i + 1, out outPin);
 
                         // A pin that matches audio is counted as audio only and is not also tested
                         // for video.
@@ -292,13 +292,13 @@ namespace VisioForge.MediaFramework.Helpers
                         continue;
                     }
 
-                    FilterHelper.CountFilterPins(fetched[0], out inPins, out outPins);
+                    VisioForge.Shared.Helpers.FilterHelper.CountFilterPins(fetched[0], out inPins, out outPins);
 
                     for (var i = 0; i < outPins; i++)
                     {
                         IPin outPin;
 
-                        FilterHelper.GetPin(fetched[0], PinDirection.Output, i + 1, out outPin);
+                        VisioForge.Shared.Helpers.FilterHelper.GetPin(fetched[0], PinDirection.Output, i + 1, out outPin);
 
                         if (PinHelper.PinHaveThisType(outPin, MediaType.Audio))
                         {
@@ -562,10 +562,10 @@ namespace VisioForge.MediaFramework.Helpers
         {
             IPin pinOut;
             // Only the first output pin of src and the first input pin of dest are used.
-            FilterHelper.GetPin(src, PinDirection.Output, 1, out pinOut);
+            VisioForge.Shared.Helpers.FilterHelper.GetPin(src, PinDirection.Output, 1, out pinOut);
 
             IPin pinIn;
-            FilterHelper.GetPin(dest, PinDirection.Input, 1, out pinIn);
+            VisioForge.Shared.Helpers.FilterHelper.GetPin(dest, PinDirection.Input, 1, out pinIn);
 
             // The HRESULT is returned unchanged, and the pins are released whatever the result.
             int hr = filterGraph.Connect(pinIn, pinOut);
@@ -601,7 +601,7 @@ namespace VisioForge.MediaFramework.Helpers
                 for (var i = 0; i < filters.Count; i++)
                 {
                     // Connected filters are always kept. Only unconnected ones can be removed.
-                    if (FilterHelper.IsFilterConnected(filters[i], true))
+                    if (VisioForge.Shared.Helpers.FilterHelper.IsFilterConnected(filters[i], true))
                     {
                         continue;
                     }

@@ -368,7 +368,7 @@ namespace VisioForge.MediaFramework.Helpers
                         return new List<string>();
                     }
 
-                    IPin pinOut = FilterHelper.GetVideoCaptureDeviceOutputPin(filter);
+                    IPin pinOut = VisioForge.Shared.Helpers.FilterHelper.GetVideoCaptureDeviceOutputPin(filter);
                     if (pinOut != null)
                     {
                         VFEnumMediaType mediaFormats = new VFEnumMediaType(pinOut);
@@ -566,5 +566,30 @@ namespace VisioForge.MediaFramework.Helpers
             // 4) stays 16. A zero "to" throws DivideByZeroException.
             return ((value / to) + 1) * to;
         }
-    }
+    
+        public static object AddNamedFilter(DirectShowLib.IFilterGraph2 fg, System.Guid filterCategory, string filterName)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public static void DisposeCatFilter(VisioForge.MediaFramework.Classes.DSCatFilter filter)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public static void ClearFilter(VisioForge.MediaFramework.Classes.DSCatFilter filter)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public static void RemoveAllFilters(DirectShowLib.IFilterGraph2 graph)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public static void SetFilterName(VisioForge.MediaFramework.Classes.DSCatFilter filter, string name)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+}
 }

@@ -24,5 +24,6 @@ namespace VisioForge.MediaFramework.Interfaces
         /// </summary>
         [MethodImpl(MethodImplOptions.PreserveSig)]
         int set_instance([MarshalAs(UnmanagedType.U2)] char instance);
-    }
+
+}
 }

@@ -32,8 +32,10 @@ namespace VisioForge.MediaFramework.Interfaces
     public enum IntelVideoEncoderRCMethod
     {
         RC_CBR = 1,
-        RC_VBR = 2
-    }
+        RC_VBR = 2,
+    
+        RC_CQP,
+}
 
     /// <summary>
     /// Intel Video Encoder frame control.

@@ -33,5 +33,17 @@ namespace VisioForge.MediaFramework.MediaInfo
 			CodecInfo = string.Empty;
 			Duration = string.Empty;
 		}
-	}
+	
+        public byte Bits { get; set; }
+
+        public void SetDurationRef(long p0)
+        {
+            throw new System.NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public void SetCodec(string formatID)
+        {
+            throw new System.NotImplementedException(); // GENERATED: write from callers
+        }
+}
 }

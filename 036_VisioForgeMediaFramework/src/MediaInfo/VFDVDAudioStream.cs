@@ -107,5 +107,10 @@ namespace VisioForge.MediaFramework.MediaInfo
             // assigned there can still be replaced through the setters afterwards.
             VFDVDAudioStream.InitializeDefaults(this);
         }
-    }
+    
+        public static void InitializeDefaults(VisioForge.MediaFramework.MediaInfo.VFDVDAudioStream p0)
+        {
+            throw new System.NotImplementedException(); // GENERATED: write from callers
+        }
+}
 }

@@ -3494,5 +3494,15 @@ namespace VisioForge.MediaFramework.MediaInfo
                 return false;
             }
         }
-    }
+    
+        public void LogDebug(System.Exception ex)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public void Attach(Serilog.ILogger logger)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+}
 }

@@ -439,5 +439,38 @@ namespace VisioForge.MediaFramework.MediaInfo
                 this.LogDebug(e);
             }
         }
-    }
+    
+        private int dkEGfhc7uY;
+
+        private System.Guid mVqGCNPggc;
+
+        private System.Guid p0yGSAdEKQ;
+
+        private System.Guid h1uGeUANdH;
+
+        private System.Guid fvYGl2KGHZ;
+
+        private System.Guid xHeGncpiX8;
+
+        public System.Guid WmDGR1uLRU { get; set; }
+
+        public System.Guid LqYGFgPxS4 { get; set; }
+
+        private System.Guid chvGDkTVed;
+
+        private long diHGBAeh6S;
+
+        private string t5cGcuHQj6;
+
+        public string EvalFourCC(object p0)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        private double bUHGVOMDp9;
+
+        private long k4OG5Ie4wt;
+
+        private string mypGO57dfk;
+}
 }

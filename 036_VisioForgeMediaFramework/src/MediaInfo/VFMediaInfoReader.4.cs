@@ -504,5 +504,25 @@ namespace VisioForge.MediaFramework.MediaInfo
         }
 
         #endregion
-    }
+    
+        public void LogDebug(System.Exception e)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        private string _streamDurationString;
+
+        public object SecondsToTimeString(int p0)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        private string _durationString;
+
+        private long _streamDurationMilliseconds;
+
+        private long _durationMilliseconds;
+        private double _durationSeconds;
+
+}
 }

@@ -397,5 +397,24 @@ namespace VisioForge.MediaFramework.MediaInfo
 
             CryptoHelper.ApplyCryptoConfig(cryptoConfig, Logger, keyType, key);
         }
-    }
+    
+        public System.Collections.Generic.List<string> jitGtOKsVT { get; set; }
+
+        public System.Collections.Generic.List<string> shPGZaUKXf { get; set; }
+
+        public System.Collections.Generic.List<string> xnFGJw4m56 { get; set; }
+
+        public System.Collections.Generic.List<string> D9QGwEc5IR { get; set; }
+
+        public System.Collections.Generic.List<string> rFRGKL1P2S { get; set; }
+
+        public System.Collections.Generic.List<string> QZjGXk0RCL { get; set; }
+
+        public System.Collections.Generic.List<string> T06GI3HZZx { get; set; }
+
+        public void ReadInfoMainEncrypted(object encryptionKey, VisioForge.Types.VFEncryptionKeyType encryptionKeyType)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+}
 }

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using VisioForge.MediaFramework.MediaInfo.MediaInfoNET;
 using DirectShowLib;
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.MediaInfoNET;
 using VisioForge.Shared.MFP;
 using Serilog;
 using VisioForge.Shared.SerilogAdds;
@@ -149,9 +148,22 @@ namespace VisioForge.MediaFramework.MediaInfo
 
         public bool Audio_Streams_AllInOne { get => JtMGkDxWwc; set => JtMGkDxWwc = value; }
 
+        // Pins of the streams found per kind; the stream selector's list replaces them when longer.
+        private readonly System.Collections.Generic.List<IPin> Video_Pins = new System.Collections.Generic.List<IPin>();
+
+        private readonly System.Collections.Generic.List<IPin> Audio_Pins = new System.Collections.Generic.List<IPin>();
+
+        private readonly System.Collections.Generic.List<IPin> Texts_Pins = new System.Collections.Generic.List<IPin>();
+
         [Localizable(false)]
         public string FileFormat { get => MnEGde9FtQ; private set => MnEGde9FtQ = value; }
 
         public string Filename { get => WyfGxaKEFm; set => WyfGxaKEFm = value; }
-    }
+    
+        public string WyfGxaKEFm { get; set; }
+
+        public string MnEGde9FtQ { get; set; }
+
+        public bool JtMGkDxWwc { get; set; }
+}
 }

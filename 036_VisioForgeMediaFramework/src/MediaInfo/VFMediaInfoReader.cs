@@ -135,5 +135,10 @@ namespace VisioForge.MediaFramework.MediaInfo
             return 0L;
         }
         public int Audio_SampleRate(int streamIndex) => _audioStreams[streamIndex].SampleRate;
-    }
+
+        public void Attach(Serilog.ILogger logger)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+}
 }

@@ -58,5 +58,15 @@ namespace VisioForge.MediaFramework.MediaInfo
 			MpegAudioTag = string.Empty;
 			AspectRatioStr = string.Empty;
 		}
-	}
+	
+        public void SetRotation(int rotation)
+        {
+            throw new System.NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public void SetAspectH(float aspectH)
+        {
+            throw new System.NotImplementedException(); // GENERATED: write from callers
+        }
+}
 }

@@ -698,5 +698,10 @@ namespace VisioForge.MediaFramework.MediaInfo
 
             return size;
         }
-    }
+
+        public void WriteError(System.Exception e)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+}
 }

@@ -47,7 +47,7 @@ namespace VisioForge.MediaFramework.VLCEXE
                 info.RedirectStandardError = true;
                 info.RedirectStandardInput = true;
                 info.CreateNoWindow = true;
-                info.StandardOutputEncoding = Encoding.Default;
+                info.StandardOutputEncoding = System.Text.Encoding.Default;
                 info.UseShellExecute = false;
                 info.WorkingDirectory = Path.GetDirectoryName(processPath);
 
@@ -152,7 +152,7 @@ namespace VisioForge.MediaFramework.VLCEXE
 
         public void WriteString(string ch)
         {
-            var c = Encoding.ASCII.GetBytes(ch);
+            var c = System.Text.Encoding.ASCII.GetBytes(ch);
             // The null-conditional skips the write when no process was ever started.
             process?.StandardInput.BaseStream.Write(c, 0, c.Length);
             process?.StandardInput.BaseStream.Flush();

@@ -1,6 +1,6 @@
 using System;
 
-namespace VisioForge.Tools.MediaInfo.MediaInfoNET
+namespace VisioForge.MediaFramework.MediaInfo.MediaInfoNET
 {
     /// <summary>
     /// Fill kind.

@@ -1,4 +1,4 @@
-namespace VisioForge.Tools.MediaInfo.MediaInfoNET
+namespace VisioForge.MediaFramework.MediaInfo.MediaInfoNET
 {
     /// <summary>
     /// DVD menu stream information

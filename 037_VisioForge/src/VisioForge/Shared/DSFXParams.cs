@@ -15,7 +15,15 @@ namespace VisioForge.Shared
         public float fReverbTime;
 
         public float fHighFreqRTRatio;
-    }
+    
+        public float ReverbTime { get; set; }
+
+        public float ReverbMix { get; set; }
+
+        public float InGain { get; set; }
+
+        public float HighFreqRTRatio { get; set; }
+}
 
     /// <summary>
     /// DirectSound parametric equalizer parameters.
@@ -28,5 +36,11 @@ namespace VisioForge.Shared
         public float fBandwidth;
 
         public float fGain;
-    }
+    
+        public float Gain { get; set; }
+
+        public float Center { get; set; }
+
+        public float Bandwidth { get; set; }
+}
 }

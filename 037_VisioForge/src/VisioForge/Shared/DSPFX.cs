@@ -92,7 +92,11 @@ namespace VisioForge.Shared
         public int dwRateHz;
 
         public int dwWaveShape;
-    }
+    
+        public int WaveShape { get; set; }
+
+        public int RateHz { get; set; }
+}
 
     [StructLayout(LayoutKind.Sequential)]
     public struct DSFXChorus
@@ -128,7 +132,21 @@ namespace VisioForge.Shared
         public float fDelay;
 
         public int lPhase;
-    }
+    
+        public float Delay { get; set; }
+
+        public float Feedback { get; set; }
+
+        public float Depth { get; set; }
+
+        public float WetDryMix { get; set; }
+
+        public int Waveform { get; set; }
+
+        public int Phase { get; set; }
+
+        public float Frequency { get; set; }
+}
 
     [StructLayout(LayoutKind.Sequential)]
     public struct DSFXEcho
@@ -142,7 +160,17 @@ namespace VisioForge.Shared
         public float fRightDelay;
 
         public int lPanDelay;
-    }
+    
+        public int PanDelay { get; set; }
+
+        public float RightDelay { get; set; }
+
+        public float LeftDelay { get; set; }
+
+        public float Feedback { get; set; }
+
+        public float WetDryMix { get; set; }
+}
 
     [StructLayout(LayoutKind.Sequential)]
     public struct DSFXDistortion
@@ -156,7 +184,17 @@ namespace VisioForge.Shared
         public float fPostEQBandwidth;
 
         public float fPreLowpassCutoff;
-    }
+    
+        public float PreLowpassCutoff { get; set; }
+
+        public float PostEQBandwidth { get; set; }
+
+        public float PostEQCenterFrequency { get; set; }
+
+        public float Edge { get; set; }
+
+        public float Gain { get; set; }
+}
 
     [StructLayout(LayoutKind.Sequential)]
     public struct DSFXCompressor
@@ -172,7 +210,19 @@ namespace VisioForge.Shared
         public float fRatio;
 
         public float fPredelay;
-    }
+    
+        public float Predelay { get; set; }
+
+        public float Ratio { get; set; }
+
+        public float Threshold { get; set; }
+
+        public float Release { get; set; }
+
+        public float Attack { get; set; }
+
+        public float Gain { get; set; }
+}
 
     [StructLayout(LayoutKind.Sequential)]
     public struct DSFXI3DL2Reverb
@@ -200,5 +250,29 @@ namespace VisioForge.Shared
         public float flDensity;
 
         public float flHFReference;
-    }
+    
+        public float RoomRolloffFactor { get; set; }
+
+        public int RoomHF { get; set; }
+
+        public int Room { get; set; }
+
+        public float ReverbDelay { get; set; }
+
+        public int Reverb { get; set; }
+
+        public float ReflectionsDelay { get; set; }
+
+        public int Reflections { get; set; }
+
+        public float HFReference { get; set; }
+
+        public float Diffusion { get; set; }
+
+        public float Density { get; set; }
+
+        public float DecayTime { get; set; }
+
+        public float DecayHFRatio { get; set; }
+}
 }

@@ -136,5 +136,80 @@ namespace VisioForge.Shared.MFP
 
             return true;
         }
-    }
+    
+        /// <summary>
+        /// Builds a graph for the file and reports whether it renders, with the reason when it doesn't
+        /// (or when only some streams render).
+        /// </summary>
+        public static bool DSIsFilePlayable(string filename, out VisioForge.Types.VFFilePlaybackError errorCode)
+        {
+            errorCode = VisioForge.Types.VFFilePlaybackError.OK;
+
+            if (string.IsNullOrEmpty(filename) || !System.IO.File.Exists(filename))
+            {
+                errorCode = VisioForge.Types.VFFilePlaybackError.CannotLoadSourceFilter;
+                return false;
+            }
+
+            var graph = (IFilterGraph2)new FilterGraph();
+            try
+            {
+                int hr = graph.RenderFile(filename, null);
+                switch ((uint)hr)
+                {
+                    case 0x00040257: // VFW_S_VIDEO_NOT_RENDERED
+                        errorCode = VisioForge.Types.VFFilePlaybackError.VideoError;
+                        return true;
+                    case 0x00040258: // VFW_S_AUDIO_NOT_RENDERED
+                        errorCode = VisioForge.Types.VFFilePlaybackError.AudioError;
+                        return true;
+                    case 0x00040242: // VFW_S_PARTIAL_RENDER
+                        errorCode = VisioForge.Types.VFFilePlaybackError.OtherStreamError;
+                        return true;
+                    case 0x80040240: // VFW_E_UNKNOWN_FILE_TYPE
+                        errorCode = VisioForge.Types.VFFilePlaybackError.UnknownFileType;
+                        return false;
+                    case 0x80040241: // VFW_E_INVALID_FILE_FORMAT
+                        errorCode = VisioForge.Types.VFFilePlaybackError.InvalidFileFormat;
+                        return false;
+                    case 0x80040218: // VFW_E_CANNOT_RENDER
+                        errorCode = VisioForge.Types.VFFilePlaybackError.CannotRender;
+                        return false;
+                    case 0x80040217: // VFW_E_CANNOT_CONNECT
+                        errorCode = VisioForge.Types.VFFilePlaybackError.CannotConnectFilters;
+                        return false;
+                    case 0x80040265: // VFW_E_UNSUPPORTED_STREAM
+                        errorCode = VisioForge.Types.VFFilePlaybackError.UnsupportedStream;
+                        return false;
+                    case 0x8007000E: // E_OUTOFMEMORY
+                        errorCode = VisioForge.Types.VFFilePlaybackError.OutOfMemory;
+                        return false;
+                }
+
+                if (hr < 0)
+                {
+                    errorCode = VisioForge.Types.VFFilePlaybackError.UnknownError;
+                    return false;
+                }
+
+                return true;
+            }
+            finally
+            {
+                DSRemoveAllFilters(graph);
+                if (Marshal.IsComObject(graph))
+                {
+                    Marshal.ReleaseComObject(graph);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Switches on every input format of the LAV splitter. That is done by the native helper
+        /// library, which this machine lacks: the filter keeps the formats it has.
+        /// </summary>
+        public static void LAV_EnableAllFormats(IBaseFilter filter)
+        {
+        }
+}
 }

@@ -28,6 +28,12 @@ namespace VisioForge.Shared.MFT
         /// <summary>
         /// IEEE 32-bits
         /// </summary>
-        IEEE32
-    }
+        IEEE32,
+    
+        F32LE,
+
+        Int16,
+
+        Float,
+}
 }

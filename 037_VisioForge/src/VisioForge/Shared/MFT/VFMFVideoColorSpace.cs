@@ -23,6 +23,8 @@ namespace VisioForge.Shared.MFT
         /// <summary>
         /// NV12
         /// </summary>
-        NV12 = 3
-    }
+        NV12 = 3,
+    
+        BGRA,
+}
 }

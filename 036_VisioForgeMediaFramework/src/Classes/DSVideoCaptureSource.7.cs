@@ -1,0 +1,11 @@
+namespace VisioForge.MediaFramework.Classes
+{
+    using System;
+
+    public partial class DSVideoCaptureSource : IDisposable
+    {
+        public void Dispose()
+        {
+        }
+    }
+}

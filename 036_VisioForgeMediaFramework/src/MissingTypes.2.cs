@@ -1,0 +1,733 @@
+// Own types of VisioForge.MediaFramework that its files use and no file held, written from their callers (second wave).
+
+namespace VisioForge.MediaFramework
+{
+    using System;
+
+
+
+    public static class FFMPEGMux
+    {
+        public static void ffmpeg_mux_init(System.IntPtr _core, object p1, string p2, bool audioCapture)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public static void ffmpeg_mux_init_video_info(System.IntPtr _core, int width, int height, int n, int d)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public static System.IntPtr ffmpeg_mux_create()
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+    }
+
+    public enum DeviceRemovedAddedType
+    {
+    
+        AudioOutput,
+
+        Audio,
+
+        Video,
+}
+
+    public enum ScalingPolicy
+    {
+    
+        Stretch,
+}
+
+    public enum ScalingQuality
+    {
+    
+        FastBilinear,
+}
+
+
+
+    public static class FilterGraphTools
+    {
+        public static DirectShowLib.IBaseFilter AddDMOFromClsid(DirectShowLib.IFilterGraph2 filterGraph, System.Guid clsidDecoder, object videoDecoder, string p3)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public static DirectShowLib.IBaseFilter AddFilterByDevicePath(DirectShowLib.IFilterGraph2 filterGraph, string devicePath, string name)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public static DirectShowLib.IBaseFilter AddFilterFromClsidBaseclassesNet(DirectShowLib.IFilterGraph2 graphBuilder, System.Guid filterGuid, string p2)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public static void SaveGraphAsText(DirectShowLib.IFilterGraph2 graphBuilder, string p1, Serilog.ILogger logger)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public static void SaveGraphFile(DirectShowLib.IFilterGraph2 filterGraph, string p1)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public static void RemoveAllFilters(DirectShowLib.IFilterGraph2 graph)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public static DirectShowLib.IBaseFilter AddFilterByName(DirectShowLib.IFilterGraph2 graph, System.Guid filterCategory, string filterName)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public static void ConnectFilters(DirectShowLib.IBaseFilter decFilter, DirectShowLib.IBaseFilter lavSrc, DirectShowLib.IFilterGraph2 graph)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public static DirectShowLib.IBaseFilter AddFilterFromClsid(DirectShowLib.IFilterGraph2 graph, object lAVVideoDecoder, object p2)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public static object AddFilterFromClsid(DirectShowLib.IGraphBuilder p0, VisioForge.MediaFramework.Classes.DSFilterInitInfo p1)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+        public static void DSRemoveFilter(DirectShowLib.IFilterGraph2 filterGraph, DirectShowLib.IBaseFilter filter)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+    }
+
+
+
+    public enum RtpTransportProtocol
+    {
+    
+        TCP,
+
+        UDP,
+}
+
+    public enum RAWImageColorSpace
+    {
+    
+        None,
+
+        RGB24,
+}
+
+    public static class DecklinkGUIDs
+    {
+        public static System.Guid CLSID_CDeckLinkIterator { get; set; }
+
+    }
+
+    public enum ErrorCode
+    {
+    
+        E_BADKEY,
+
+        VFW_S_NO_STOP_TIME,
+
+        VFW_S_DVD_CHANNEL_CONTENTS_NOT_AVAILABLE,
+
+        VFW_S_DVD_NOT_ACCURATE,
+
+        VFW_S_DVD_NON_ONE_SEQUENTIAL,
+
+        VFW_S_NOPREVIEWPIN,
+
+        VFW_S_CANT_CUE,
+
+        VFW_S_STREAM_OFF,
+
+        VFW_S_SOME_DATA_IGNORED,
+
+        VFW_S_ESTIMATED,
+
+        VFW_S_NO_MORE_ITEMS,
+
+        VFW_S_RESOURCE_NOT_NEEDED,
+
+        VFW_S_DUPLICATE_NAME,
+
+        VFW_S_CONNECTIONS_DEFERRED,
+
+        VFW_S_STATE_INTERMEDIATE,
+
+        VFW_S_MEDIA_TYPE_IGNORED,
+
+        VFW_S_AUDIO_NOT_RENDERED,
+
+        VFW_S_VIDEO_NOT_RENDERED,
+
+        VFW_S_PARTIAL_RENDER,
+
+        VFW_S_RPZA,
+
+        VFW_S_RESERVED,
+
+        S_OK,
+
+        S_FALSE,
+
+        E_NO_TIMELINE,
+
+        E_NOTDETERMINED,
+
+        E_NOTINTREE,
+
+        E_MUST_INIT_RENDERER,
+
+        E_RENDER_ENGINE_IS_BROKEN,
+
+        S_WARN_OUTPUTRESET,
+
+        VFW_E_DVD_VMR9_INCOMPATIBLEDEC,
+
+        VFW_E_VMR_NO_PROCAMP_HW,
+
+        VFW_E_VMR_NO_DEINTERLACE_HW,
+
+        VFW_E_VMR_NO_AP_SUPPLIED,
+
+        VFW_E_VMR_NOT_IN_MIXER_MODE,
+
+        VFW_E_CERTIFICATION_FAILURE,
+
+        VFW_E_PIN_ALREADY_BLOCKED,
+
+        VFW_E_PIN_ALREADY_BLOCKED_ON_THIS_THREAD,
+
+        VFW_E_DVD_NO_RESUME_INFORMATION,
+
+        VFW_E_DVD_INVALID_DISC,
+
+        VFW_E_DVD_TITLE_UNKNOWN,
+
+        VFW_E_DVD_STREAM_DISABLED,
+
+        VFW_E_FRAME_STEP_UNSUPPORTED,
+
+        VFW_E_DVD_NOT_IN_KARAOKE_MODE,
+
+        VFW_E_DVD_LOW_PARENTAL_LEVEL,
+
+        VFW_E_DVD_NO_GOUP_PGC,
+
+        VFW_E_DVD_NO_ATTRIBUTES,
+
+        VFW_E_DVD_INCOMPATIBLE_REGION,
+
+        VFW_E_DVD_STATE_WRONG_DISC,
+
+        VFW_E_DVD_STATE_CORRUPT,
+
+        VFW_E_DVD_STATE_WRONG_VERSION,
+
+        VFW_E_DVD_CMD_CANCELLED,
+
+        VFW_E_DVD_MENU_DOES_NOT_EXIST,
+
+        VFW_E_DVD_WRONG_SPEED,
+
+        VFW_E_TIME_EXPIRED,
+
+        VFW_E_COPYPROT_FAILED,
+
+        VFW_E_DDRAW_VERSION_NOT_SUITABLE,
+
+        VFW_E_DVD_DECNOTENOUGH,
+
+        VFW_E_DVD_RENDERFAIL,
+
+        VFW_E_DVD_GRAPHNOTREADY,
+
+        VFW_E_DVD_NO_BUTTON,
+
+        VFW_E_DVD_INVALIDDOMAIN,
+
+        VFW_E_DVD_OPERATION_INHIBITED,
+
+        VFW_E_NO_CAPTURE_HARDWARE,
+
+        VFW_E_NO_VP_HARDWARE,
+
+        VFW_E_DDRAW_CAPS_NOT_SUITABLE,
+
+        VFW_E_VP_NEGOTIATION_FAILED,
+
+        VFW_E_OUT_OF_VIDEO_MEMORY,
+
+        VFW_E_BAD_VIDEOCD,
+
+        VFW_E_NO_TRANSPORT,
+
+        VFW_E_UNSUPPORTED_STREAM,
+
+        VFW_E_BUFFER_UNDERFLOW,
+
+        VFW_E_READ_ONLY,
+
+        VFW_E_NO_TIME_FORMAT,
+
+        VFW_E_NOT_IN_GRAPH,
+
+        VFW_E_MPEG_NOT_CONSTRAINED,
+
+        VFW_E_UNSUPPORTED_VIDEO,
+
+        VFW_E_UNSUPPORTED_AUDIO,
+
+        VFW_E_PROCESSOR_NOT_SUITABLE,
+
+        VFW_E_RPZA,
+
+        VFW_E_NO_AUDIO_HARDWARE,
+
+        VFW_E_MONO_AUDIO_HW,
+
+        VFW_E_NO_TIME_FORMAT_SET,
+
+        VFW_E_MEDIA_TIME_NOT_SET,
+
+        VFW_E_SAMPLE_TIME_NOT_SET,
+
+        VFW_E_INVALID_MEDIA_TYPE2,
+
+        VFW_E_INVALID_CLSID,
+
+        VFW_E_INVALID_FILE_VERSION,
+
+        VFW_E_FILE_TOO_SHORT,
+
+        VFW_E_CANNOT_LOAD_SOURCE_FILTER,
+
+        VFW_E_UNKNOWN_FILE_TYPE,
+
+        VFW_E_NO_FULLSCREEN,
+
+        VFW_E_NO_ADVISE_SET,
+
+        VFW_E_NO_MODEX_AVAILABLE,
+
+        VFW_E_ADVISE_ALREADY_SET,
+
+        VFW_E_CORRUPT_GRAPH_FILE,
+
+        VFW_E_ALREADY_CANCELLED,
+
+        VFW_E_TIME_ALREADY_PASSED,
+
+        VFW_E_NOT_ALLOWED_TO_SAVE,
+
+        VFW_E_CIRCULAR_GRAPH,
+
+        VFW_E_ENUM_OUT_OF_RANGE,
+
+        VFW_E_INVALID_FILE_FORMAT,
+
+        VFW_E_TIMEOUT,
+
+        VFW_E_DUPLICATE_NAME,
+
+        VFW_E_SAMPLE_REJECTED_EOS,
+
+        VFW_E_SAMPLE_REJECTED,
+
+        VFW_E_TYPE_NOT_ACCEPTED,
+
+        VFW_E_INVALID_RECT,
+
+        VFW_E_START_TIME_AFTER_END,
+
+        VFW_E_WRONG_STATE,
+
+        VFW_E_NOT_RUNNING,
+
+        VFW_E_NOT_PAUSED,
+
+        VFW_E_NOT_STOPPED,
+
+        VFW_E_STATE_CHANGED,
+
+        VFW_E_TOO_MANY_COLORS,
+
+        VFW_E_NO_DISPLAY_PALETTE,
+
+        VFW_E_NO_PALETTE_AVAILABLE,
+
+        VFW_E_NO_COLOR_KEY_FOUND,
+
+        VFW_E_COLOR_KEY_SET,
+
+        VFW_E_PALETTE_SET,
+
+        VFW_E_NOT_SAMPLE_CONNECTION,
+
+        VFW_E_NOT_OVERLAY_CONNECTION,
+
+        VFW_E_NO_COLOR_KEY_SET,
+
+        VFW_E_CHANGING_FORMAT,
+
+        VFW_E_CANNOT_RENDER,
+
+        VFW_E_CANNOT_CONNECT,
+
+        VFW_E_NOT_FOUND,
+
+        VFW_E_NO_INTERFACE,
+
+        VFW_E_NO_SINK,
+
+        VFW_E_NO_CLOCK,
+
+        VFW_E_SIZENOTSET,
+
+        VFW_E_NOT_COMMITTED,
+
+        VFW_E_BUFFERS_OUTSTANDING,
+
+        VFW_E_ALREADY_COMMITTED,
+
+        VFW_E_BADALIGN,
+
+        VFW_E_BUFFER_OVERFLOW,
+
+        VFW_E_BUFFER_NOTSET,
+
+        VFW_E_RUNTIME_ERROR,
+
+        VFW_E_NO_ALLOCATOR,
+
+        VFW_E_NOT_CONNECTED,
+
+        VFW_E_INVALID_DIRECTION,
+
+        VFW_E_NO_ACCEPTABLE_TYPES,
+
+        VFW_E_NO_TYPES,
+
+        VFW_E_FILTER_ACTIVE,
+
+        VFW_E_ALREADY_CONNECTED,
+
+        VFW_E_ENUM_OUT_OF_SYNC,
+
+        VFW_E_NEED_OWNER,
+
+        VFW_E_INVALIDSUBTYPE,
+
+        VFW_E_INVALID_MEDIA_TYPE,
+}
+
+    public static class FFMpegArguments
+    {
+        public static object FromFileInput(string filename, bool p1, object p2)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+    }
+
+    public static class FFProbe
+    {
+        public static object AnalyseAsync(string filename)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+    }
+
+    public static class UnmanagedDS
+    {
+        public static void SetParams(VisioForge.Shared.IDirectSoundFXFlanger flanger, VisioForge.Shared.DSFXFlanger parameters)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+    }
+
+
+
+
+
+    public enum DebugLevel
+    {
+    
+        Error,
+}
+
+
+
+    public enum AMSeekingSeekingFlags
+    {
+    
+        NoPositioning,
+
+        AbsolutePositioning,
+}
+
+    public enum LAVHWAccel
+    {
+    
+        HWAccel_None,
+
+        HWAccel_D3D11,
+
+        HWAccel_DXVA2Native,
+
+        HWAccel_DXVA2,
+
+        HWAccel_QuickSync,
+
+        HWAccel_CUDA,
+}
+
+
+    public enum VfwCompressDialogs
+    {
+    
+        About,
+
+        QueryAbout,
+
+        Config,
+
+        QueryConfig,
+}
+
+    public static class CryptoHelper
+    {
+        public static void ApplyCryptoConfig(VisioForge.MediaFramework.Interfaces.IVFCryptoConfig cryptoConfig, Serilog.ILogger logger, VisioForge.Types.VFEncryptionKeyType keyType, object key)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+    }
+
+
+    public enum AMDvdGraphFlags
+    {
+    
+        VMR9Only,
+
+        DoNotClear,
+
+        HWDecPrefer,
+}
+
+
+
+
+    public enum VFNVENCVideoEncoderProfile
+    {
+    
+        H265_Main,
+
+        H264_High,
+
+        H264_High444,
+
+        H264_SVC_Temporal_Scalabilty,
+
+        H264_Stereo,
+
+        H264_Progressive_High,
+
+        H264_Main,
+
+        H264_Constrained_High,
+
+        H264_Baseline,
+
+        H264,
+}
+
+    public static class NVEncProfiles
+    {
+        public static object HEVC_Main { get; set; }
+
+        public static object H264_High { get; set; }
+
+        public static object H264_High444 { get; set; }
+
+        public static object H264_SVC_Temporal_Scalabilty { get; set; }
+
+        public static object H264_Stereo { get; set; }
+
+        public static object H264_Progressive_High { get; set; }
+
+        public static object H264_Main { get; set; }
+
+        public static object H264_Constrained_High { get; set; }
+
+        public static object H264_Baseline { get; set; }
+
+        public static object Auto { get; set; }
+
+    }
+
+    public static class VFCryptoConfigHelper
+    {
+        public static void ApplyKey(VisioForge.MediaFramework.Interfaces.IVFCryptoConfig intf2, NLog.Logger logger, VisioForge.Types.VFEncryptionKeyType encryption_KeyType, object encryption_Key)
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+    }
+
+    public static class AudioEffectsConsts
+    {
+        public static dynamic ReverbPresetNames()
+        {
+            throw new NotImplementedException(); // GENERATED: write from callers
+        }
+
+    }
+
+
+    public enum H264MFRateControl
+    {
+    
+        GLD_VBR,
+
+        G_VBR,
+
+        LD_VBR,
+
+        U_VBR,
+
+        PC_VBR,
+
+        CBR,
+
+        Quality,
+}
+
+    public enum NVENCCoder
+    {
+    
+        Default,
+}
+
+    public enum NVENCBRefMode
+    {
+    
+        Disabled,
+}
+
+    public enum RecordingType
+    {
+    
+        Content,
+}
+
+    public enum NVVE_RateCtrlType
+    {
+    
+        NVVE_CQP,
+
+        NVVE_VBR_MIN_QP,
+
+        NVVE_VBR,
+
+        NVVE_CBR,
+}
+
+    public enum NVVE_FIELD_MODE
+    {
+    
+        NVVE_FIELD_MODE_BOTTOM,
+
+        NVVE_FIELD_MODE_TOP,
+
+        NVVE_FRAME_MODE,
+}
+
+
+
+
+
+    public static class RedistLinks
+    {
+        public static string NDI { get; set; }
+
+    }
+
+    public enum AcmMpegHeadLayer
+    {
+    
+        Layer2,
+}
+
+    public enum AcmMpegHeadMode
+    {
+    
+        Stereo,
+}
+
+    public enum MediaSampleContent
+    {
+    
+        ElementaryStream,
+}
+
+    public enum GrabberCallbackType
+    {
+    
+        BufferCB,
+}
+
+
+    public enum WindowStyle
+    {
+    
+        ClipSiblings,
+
+        Child,
+}
+
+
+    public enum D2DRendererDisplayMode
+    {
+    
+        Fit,
+
+        Stretch,
+
+        KeepAspectRatio,
+
+        Fill,
+}
+
+    public static class ExtTransportParameters
+    {
+        public static object InputSignal { get; set; }
+
+    }
+
+    public enum DMOCategory
+    {
+    
+        VideoDecoder,
+}
+
+
+    public enum AcmMpegHeadFlags
+    {
+    
+        None,
+}
+}

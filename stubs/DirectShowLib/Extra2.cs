@@ -1,0 +1,344 @@
+// Stands in for more of the DirectShow .NET wrapper (DirectShowLib): interfaces, structures and COM classes the media SDK
+// names; members are added from their callers. DirectShow itself is not on this machine.
+
+namespace DirectShowLib
+{
+    public struct VMR9ProcAmpControl
+    {
+        public int dwSize { get; set; }
+
+        public float Saturation { get; set; }
+
+        public float Hue { get; set; }
+
+        public float Contrast { get; set; }
+
+        public float Brightness { get; set; }
+
+        public DirectShowLib.VMR9ProcAmpControlFlags dwFlags { get; set; }
+
+    }
+
+    public struct VMR9VideoDesc
+    {
+        public int dwFourCC { get; set; }
+
+        public DirectShowLib.VMR9SampleFormat SampleFormat { get; set; }
+
+        public int dwSampleHeight { get; set; }
+
+        public int dwSampleWidth { get; set; }
+
+        public int dwSize { get; set; }
+
+    }
+
+    public struct VMR9ProcAmpControlRange
+    {
+        public float StepSize { get; set; }
+
+        public float DefaultValue { get; set; }
+
+        public float MaxValue { get; set; }
+
+        public float MinValue { get; set; }
+
+        public int dwSize { get; set; }
+
+        public DirectShowLib.VMR9ProcAmpControlFlags dwProperty { get; set; }
+
+    }
+
+    [System.Flags]
+    public enum VMR9DeinterlaceTech
+    {
+        Unknown = 0,
+        BOBLineReplicate = 0x01,
+        BOBVerticalStretch = 0x02,
+        MedianFiltering = 0x04,
+        EdgeFiltering = 0x10,
+        FieldAdaptive = 0x20,
+        PixelAdaptive = 0x40,
+        MotionVectorSteered = 0x80
+    }
+
+    public struct VMR9DeinterlaceCaps
+    {
+        public VMR9DeinterlaceTech DeinterlaceTechnology { get; set; }
+
+        public int dwSize { get; set; }
+
+    }
+
+    public struct NormalizedRect
+    {
+        public float bottom { get; set; }
+
+        public float top { get; set; }
+
+        public float right { get; set; }
+
+        public float left { get; set; }
+
+    }
+
+    public struct DsCAUUID
+    {
+        public System.IntPtr pElems { get; set; }
+
+    }
+
+    public interface IFileSinkFilter
+    {
+        int SetFileName(string filename, object p1);
+
+    }
+
+    public interface IBasicVideo
+    {
+        void SetDefaultDestinationPosition();
+
+        void put_SourceTop(int top);
+
+        void put_SourceLeft(int left);
+
+        void put_SourceHeight(int p0);
+
+        void put_SourceWidth(int p0);
+
+        void SetDefaultSourcePosition();
+
+        void GetVideoSize(out int width, out int height);
+
+        void get_VideoHeight(out int height);
+
+        void get_VideoWidth(out int width);
+
+    }
+
+    public interface IAMVfwCompressDialogs
+    {
+        int ShowDialog(object queryConfig, System.IntPtr zero);
+
+    }
+
+    public interface IAMVfwCaptureDialogs
+    {
+        void ShowDialog(DirectShowLib.VfwCaptureDialogs vfwCaptureDialog, System.IntPtr parent);
+
+        int HasDialog(DirectShowLib.VfwCaptureDialogs display);
+
+    }
+
+    public interface ISpecifyPropertyPages
+    {
+        object GetPages(out DirectShowLib.DsCAUUID caGUID);
+
+    }
+
+    public interface IMPEG2StreamIdMap
+    {
+        void MapStreamId(int p0, object elementaryStream, int p2, int p3);
+
+    }
+
+    public interface IMediaSeeking
+    {
+        void GetPositions(out long p0, out long end);
+
+        void GetDuration(out long streamDuration);
+
+        void SetPositions(long p0, object absolutePositioning, int p2, object noPositioning);
+
+    }
+
+    public interface IAMStreamSelect
+    {
+        void Info(int i, out DirectShowLib.AMMediaType mType, out DirectShowLib.AMStreamSelectInfoFlags pdwFlags, out int plcid, out int pdwGroup, out string ppszName, out object ppObject, out object ppUnk);
+
+        void Count(out int count);
+
+    }
+
+    public interface IMPEG2PIDMap
+    {
+        int MapPID(int p0, int[] paintabsVideo, object elementaryStream);
+
+    }
+
+    public interface IFileSinkFilter2
+    {
+        int SetFileName(string filename, object p1);
+
+    }
+
+    public interface IAMTVTuner
+    {
+    }
+
+    public interface IAMCrossbar
+    {
+    }
+
+    public interface IAMBufferNegotiation
+    {
+        void SuggestAllocatorProperties(DirectShowLib.AllocatorProperties allocatorProperties);
+
+    }
+
+    public interface IAMAnalogVideoDecoder
+    {
+        void get_HorizontalLocked(out bool locked);
+
+    }
+
+    public interface ISampleGrabber
+    {
+        void GetCurrentBuffer(ref int bufferSize, System.IntPtr zero);
+
+        object SetOneShot(bool p0);
+
+        object SetBufferSamples(bool p0);
+
+        object GetConnectedMediaType(DirectShowLib.AMMediaType mediatype);
+
+        object SetMediaType(DirectShowLib.AMMediaType mediatype);
+
+    }
+
+    public class CaptureGraphBuilder2
+    {
+    }
+
+    public class MPEG1WaveFormat
+    {
+        public int dwPTSHigh { get; set; }
+
+        public int dwPTSLow { get; set; }
+
+        public int fwHeadFlags { get; set; }
+
+        public int wHeadEmphasis { get; set; }
+
+        public int fwHeadModeExt { get; set; }
+
+        public int dwHeadBitrate { get; set; }
+
+        public DirectShowLib.WaveFormatEx wfx { get; set; }
+
+    }
+
+    public class AllocatorProperties
+    {
+        public int cbPrefix { get; set; }
+
+        public int cbAlign { get; set; }
+
+        public int cbBuffer { get; set; }
+
+        public int cBuffers { get; set; }
+
+    }
+
+    public class SampleGrabber
+    {
+    }
+
+    [System.Flags]
+    public enum AMStreamSelectInfoFlags
+    {
+    }
+}
+
+namespace DirectShowLib.Dvd
+{
+    public interface IDvdInfo2
+    {
+        void GetNumberOfChapters(int i, out object numberOfChapters);
+
+        void GetTitleParentalLevels(int i, out object parentalLevel);
+
+        void GetTitleAttributes(int i, out object menuAttributes, object titleAttributes);
+
+        void GetPlayerParentalLevel(out int parentalLevel, object p1);
+
+        void GetDefaultSubpictureLanguage(out int defaultSubpictureLanguage, out DirectShowLib.Dvd.DvdSubPictureLangExt defaultSubpictureLanguageExt);
+
+        void GetCurrentSubpicture(out int subpictureStreamsCount, out int currentSubpictureStream, out object p2);
+
+        void GetDefaultAudioLanguage(out int defaultAudioLanguage, out DirectShowLib.Dvd.DvdAudioLangExt defaultAudioLanguageExt);
+
+        void GetCurrentAudio(out int audioStreamsCount, out int currentAudioStream);
+
+        void GetDecoderCaps(ref DirectShowLib.Dvd.DvdDecoderCaps decoderCaps_);
+
+        void GetDiscID(string filename, out long discID);
+
+        void GetCurrentUOPS(out DirectShowLib.Dvd.ValidUOPFlag currentUOPS);
+
+        void GetAllGPRMs(out object gPRMs);
+
+        void GetAllSPRMs(out object sPRMs);
+
+        void GetVMGAttributes(out object vMGAttributes);
+
+        void GetDefaultMenuLanguage(out int defaultMenuLanguage);
+
+        void GetDVDVolumeInfo(out int numOfVolumes, out int volume, out DirectShowLib.Dvd.DvdDiscSide discSide, out int numOfTitles);
+
+    }
+
+    public interface IDvdControl2
+    {
+    }
+
+    public interface IDvdGraphBuilder
+    {
+        void GetDvdInterface(System.Guid guid2, out object obj);
+
+        void RenderDvdVideoVolume(string filename, object p1, out object p2);
+
+    }
+
+    public class DvdGraphBuilder
+    {
+    }
+}
+
+namespace DirectShowLib.SBE
+{
+    public interface IStreamBufferInitialize
+    {
+        int SetHKEY(System.IntPtr _key);
+
+    }
+
+    public interface IStreamBufferConfigure3
+    {
+        int SetBackingFileCount(object backingFileCountMinimum, object backingFileCountMaximum);
+
+        int SetNamespace(object p0);
+
+        int SetDirectory(string tempFolder);
+
+    }
+
+    public class StreamBufferSink
+    {
+    }
+
+    public class StreamBufferSink2
+    {
+    }
+
+    public class StreamBufferConfig
+    {
+    }
+}
+
+namespace DirectShowLib.DES
+{
+    public class MediaDet
+    {
+    }
+}
