@@ -49,66 +49,334 @@ namespace VisioForge.MediaFramework
 
 
 
+    /// <summary>
+    /// Filter graph helpers: adding filters by CLSID, module file, device name or path and as DMOs,
+    /// removing them, finding pins, and writing a graph's filters and connections out.
+    /// </summary>
     public static class FilterGraphTools
     {
-        public static DirectShowLib.IBaseFilter AddDMOFromClsid(DirectShowLib.IFilterGraph2 filterGraph, System.Guid clsidDecoder, object videoDecoder, string p3)
+        /// <summary>
+        /// CLSID of the DMO Wrapper Filter.
+        /// </summary>
+        private static readonly Guid CLSID_DMOWrapperFilter = new Guid("94297043-BD82-4DFD-B0DE-8177739C6D20");
+
+        /// <summary>
+        /// Creates the filter of a CLSID and adds it under <paramref name="name"/>; null when it can't be
+        /// created or added.
+        /// </summary>
+        public static DirectShowLib.IBaseFilter AddFilterFromClsid(DirectShowLib.IGraphBuilder graph, Guid clsid, string name)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            if (graph == null)
+            {
+                return null;
+            }
+
+            DirectShowLib.IBaseFilter filter = null;
+            try
+            {
+                var type = Type.GetTypeFromCLSID(clsid);
+                filter = (DirectShowLib.IBaseFilter)Activator.CreateInstance(type);
+                if (graph.AddFilter(filter, name) < 0)
+                {
+                    ReleaseFilter(filter);
+                    return null;
+                }
+            }
+            catch
+            {
+                ReleaseFilter(filter);
+                return null;
+            }
+
+            return filter;
         }
 
+        public static DirectShowLib.IBaseFilter AddFilterFromClsid(DirectShowLib.IGraphBuilder graph, VisioForge.MediaFramework.Classes.DSFilterInitInfo filterInfo, string name = null)
+        {
+            return AddFilterFromClsid(graph, filterInfo.CLSID, name ?? filterInfo.Name);
+        }
+
+        /// <summary>
+        /// Creates the filter from its module file when the redist loader is on and a file is named,
+        /// otherwise from the CLSID. <paramref name="module"/> gets the loaded module (zero if none).
+        /// </summary>
+        public static DirectShowLib.IBaseFilter AddFilterFromClsidOrFile(Serilog.ILogger logger, DirectShowLib.IGraphBuilder graph, VisioForge.MediaFramework.Classes.DSFilterInitInfo filterInfo, out IntPtr module, string name)
+        {
+            module = IntPtr.Zero;
+            if (string.IsNullOrEmpty(name))
+            {
+                name = filterInfo.Name;
+            }
+
+            string fileName = Environment.Is64BitProcess ? filterInfo.FilenameX64 : filterInfo.FilenameX86;
+            if (!VisioForge.MediaFramework.Classes.RedistStaticLoader.Enabled || string.IsNullOrEmpty(fileName))
+            {
+                return AddFilterFromClsid(graph, filterInfo.CLSID, name);
+            }
+
+            string path = System.IO.Path.Combine(VisioForge.MediaFramework.Classes.RedistStaticLoader.Path, fileName);
+            module = VisioForge.Shared.ComHelper.LoadModule(path);
+            if (module == IntPtr.Zero)
+            {
+                logger?.Error("Unable to load filter module: " + path);
+                return null;
+            }
+
+            DirectShowLib.IBaseFilter filter = null;
+            try
+            {
+                filter = (DirectShowLib.IBaseFilter)VisioForge.Shared.ComHelper.CreateInstance(module, path, filterInfo.CLSID);
+                if (filter == null || graph.AddFilter(filter, name) < 0)
+                {
+                    logger?.Error("Unable to add filter: " + name);
+                    ReleaseFilter(filter);
+                    return null;
+                }
+            }
+            catch (Exception e)
+            {
+                logger?.Error("Unable to create filter: " + name + ". " + e.Message);
+                ReleaseFilter(filter);
+                return null;
+            }
+
+            return filter;
+        }
+
+        /// <summary>
+        /// Filters written on managed base classes are created the same way, by CLSID.
+        /// </summary>
+        public static DirectShowLib.IBaseFilter AddFilterFromClsidBaseclassesNet(DirectShowLib.IFilterGraph2 graphBuilder, Guid filterGuid, string name)
+        {
+            return AddFilterFromClsid(graphBuilder, filterGuid, name);
+        }
+
+        /// <summary>
+        /// Wraps the DMO of <paramref name="dmoClsid"/> in the DMO Wrapper Filter and adds it.
+        /// </summary>
+        public static DirectShowLib.IBaseFilter AddDMOFromClsid(DirectShowLib.IFilterGraph2 filterGraph, Guid dmoClsid, Guid dmoCategory, string name)
+        {
+            var filter = AddFilterFromClsid(filterGraph, CLSID_DMOWrapperFilter, name);
+            if (filter == null)
+            {
+                return null;
+            }
+
+            var wrapper = filter as DirectShowLib.DMO.IDMOWrapperFilter;
+            if (wrapper == null || wrapper.Init(dmoClsid, dmoCategory) < 0)
+            {
+                filterGraph.RemoveFilter(filter);
+                ReleaseFilter(filter);
+                return null;
+            }
+
+            return filter;
+        }
+
+        /// <summary>
+        /// Adds the device of <paramref name="category"/> whose name is <paramref name="name"/>; null when no
+        /// such device is present.
+        /// </summary>
+        public static DirectShowLib.IBaseFilter AddFilterByName(DirectShowLib.IFilterGraph2 graph, Guid category, string name)
+        {
+            return AddDevice(graph, category, d => d.Name == name, name);
+        }
+
+        /// <summary>
+        /// Adds the capture device whose device path is <paramref name="devicePath"/>.
+        /// </summary>
         public static DirectShowLib.IBaseFilter AddFilterByDevicePath(DirectShowLib.IFilterGraph2 filterGraph, string devicePath, string name)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            var filter = AddDevice(filterGraph, DirectShowLib.FilterCategory.VideoInputDevice, d => d.DevicePath == devicePath, name);
+            return filter ?? AddDevice(filterGraph, DirectShowLib.FilterCategory.AudioInputDevice, d => d.DevicePath == devicePath, name);
         }
 
-        public static DirectShowLib.IBaseFilter AddFilterFromClsidBaseclassesNet(DirectShowLib.IFilterGraph2 graphBuilder, System.Guid filterGuid, string p2)
+        private static DirectShowLib.IBaseFilter AddDevice(DirectShowLib.IFilterGraph2 graph, Guid category, Func<DirectShowLib.DsDevice, bool> match, string name)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            if (graph == null)
+            {
+                return null;
+            }
+
+            DirectShowLib.IBaseFilter filter = null;
+            foreach (var device in DirectShowLib.DsDevice.GetDevicesOfCat(category))
+            {
+                if (filter == null && match(device))
+                {
+                    if (graph.AddSourceFilterForMoniker(device.Mon, null, name, out filter) < 0)
+                    {
+                        filter = null;
+                    }
+                }
+
+                device.Dispose();
+            }
+
+            return filter;
         }
 
-        public static void SaveGraphAsText(DirectShowLib.IFilterGraph2 graphBuilder, string p1, Serilog.ILogger logger)
+        /// <summary>
+        /// Connects the first free output pin of <paramref name="upstream"/> to the first free input pin
+        /// of <paramref name="downstream"/>; returns the HRESULT.
+        /// </summary>
+        public static int ConnectFilters(DirectShowLib.IBaseFilter downstream, DirectShowLib.IBaseFilter upstream, DirectShowLib.IGraphBuilder graph)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            var outPin = DirectShowLib.DsFindPin.ByConnectionStatus(upstream, DirectShowLib.PinConnectedStatus.Unconnected, 0);
+            var inPin = DirectShowLib.DsFindPin.ByConnectionStatus(downstream, DirectShowLib.PinConnectedStatus.Unconnected, 0);
+            int hr = unchecked((int)0x80004005);
+            if (outPin != null && inPin != null)
+            {
+                hr = graph.Connect(outPin, inPin);
+            }
+
+            return hr;
         }
 
-        public static void SaveGraphFile(DirectShowLib.IFilterGraph2 filterGraph, string p1)
+        public static DirectShowLib.IPin FindPinByMediaType(DirectShowLib.IBaseFilter filter, DirectShowLib.PinDirection direction, Guid majorType, Guid subType, bool freePin, bool anySubtype)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            return VisioForge.Shared.Helpers.FilterHelper.GetPinWithMediaTypeAndSubtype(filter, direction, majorType, subType, freePin, anySubtype || subType == Guid.Empty);
         }
 
-        public static void RemoveAllFilters(DirectShowLib.IFilterGraph2 graph)
+        /// <summary>
+        /// True when the CLSID is registered on this machine.
+        /// </summary>
+        public static bool IsThisComObjectInstalled(Guid clsid)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            try
+            {
+                using (var key = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey("CLSID\\" + clsid.ToString("B")))
+                {
+                    return key != null;
+                }
+            }
+            catch
+            {
+                return false;
+            }
         }
 
-        public static DirectShowLib.IBaseFilter AddFilterByName(DirectShowLib.IFilterGraph2 graph, System.Guid filterCategory, string filterName)
+        public static bool IsFilterAvailable(Guid clsid)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        public static void ConnectFilters(DirectShowLib.IBaseFilter decFilter, DirectShowLib.IBaseFilter lavSrc, DirectShowLib.IFilterGraph2 graph)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        public static DirectShowLib.IBaseFilter AddFilterFromClsid(DirectShowLib.IFilterGraph2 graph, object lAVVideoDecoder, object p2)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        public static object AddFilterFromClsid(DirectShowLib.IGraphBuilder p0, VisioForge.MediaFramework.Classes.DSFilterInitInfo p1)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            return IsThisComObjectInstalled(clsid);
         }
 
         public static void DSRemoveFilter(DirectShowLib.IFilterGraph2 filterGraph, DirectShowLib.IBaseFilter filter)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            if (filterGraph != null && filter != null)
+            {
+                filterGraph.RemoveFilter(filter);
+            }
         }
 
+        /// <summary>
+        /// Removes every filter from the graph and releases them.
+        /// </summary>
+        public static void RemoveAllFilters(DirectShowLib.IGraphBuilder graph)
+        {
+            if (graph == null)
+            {
+                return;
+            }
+
+            foreach (var filter in ListFilters(graph))
+            {
+                graph.RemoveFilter(filter);
+                ReleaseFilter(filter);
+            }
+        }
+
+        public static void RemoveAllFiltersOld(DirectShowLib.IFilterGraph2 graph)
+        {
+            RemoveAllFilters(graph);
+        }
+
+        /// <summary>
+        /// Writes the graph's filters, their pins and what each pin is connected to.
+        /// </summary>
+        public static void SaveGraphAsText(DirectShowLib.IFilterGraph2 graph, string fileName, Serilog.ILogger logger = null)
+        {
+            try
+            {
+                System.IO.File.WriteAllText(fileName, DescribeGraph(graph));
+            }
+            catch (Exception e)
+            {
+                logger?.Error("Unable to save graph: " + e.Message);
+            }
+        }
+
+        /// <summary>
+        /// Saves the graph for later inspection; with no graph-file host here it holds the same text
+        /// description as <see cref="SaveGraphAsText"/>.
+        /// </summary>
+        public static void SaveGraphFile(DirectShowLib.IFilterGraph2 graph, string fileName)
+        {
+            SaveGraphAsText(graph, fileName);
+        }
+
+        public static string DescribeGraph(DirectShowLib.IGraphBuilder graph)
+        {
+            var sb = new System.Text.StringBuilder();
+            foreach (var filter in ListFilters(graph))
+            {
+                filter.QueryFilterInfo(out var fi);
+                sb.AppendLine("Filter: " + fi.achName);
+                if (filter.EnumPins(out var pins) >= 0 && pins != null)
+                {
+                    var arr = new DirectShowLib.IPin[1];
+                    while (pins.Next(1, arr, IntPtr.Zero) == 0 && arr[0] != null)
+                    {
+                        var pin = arr[0];
+                        pin.QueryPinInfo(out var pi);
+                        string target = string.Empty;
+                        if (pin.ConnectedTo(out var other) >= 0 && other != null)
+                        {
+                            other.QueryPinInfo(out var opi);
+                            string ofName = string.Empty;
+                            if (opi.filter != null)
+                            {
+                                opi.filter.QueryFilterInfo(out var ofi);
+                                ofName = ofi.achName;
+                            }
+
+                            target = " -> " + ofName + "." + opi.name;
+                        }
+
+                        sb.AppendLine("  " + (pi.dir == DirectShowLib.PinDirection.Input ? "In " : "Out ") + pi.name + target);
+                        arr[0] = null;
+                    }
+                }
+            }
+
+            return sb.ToString();
+        }
+
+        private static System.Collections.Generic.List<DirectShowLib.IBaseFilter> ListFilters(DirectShowLib.IGraphBuilder graph)
+        {
+            var list = new System.Collections.Generic.List<DirectShowLib.IBaseFilter>();
+            if (graph == null || graph.EnumFilters(out var filters) < 0 || filters == null)
+            {
+                return list;
+            }
+
+            var arr = new DirectShowLib.IBaseFilter[1];
+            while (filters.Next(1, arr, IntPtr.Zero) == 0 && arr[0] != null)
+            {
+                list.Add(arr[0]);
+                arr[0] = null;
+            }
+
+            return list;
+        }
+
+        private static void ReleaseFilter(object filter)
+        {
+            if (filter != null && System.Runtime.InteropServices.Marshal.IsComObject(filter))
+            {
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(filter);
+            }
+        }
     }
-
-
 
     public enum RtpTransportProtocol
     {
@@ -718,11 +986,13 @@ namespace VisioForge.MediaFramework
 
     }
 
-    public enum DMOCategory
+    /// <summary>
+    /// DMO categories (the DMOCATEGORY_* GUIDs).
+    /// </summary>
+    public static class DMOCategory
     {
-    
-        VideoDecoder,
-}
+        public static readonly Guid VideoDecoder = new Guid("4a69b442-28be-4991-969c-b500adf5d8a8");
+    }
 
 
     public enum AcmMpegHeadFlags

@@ -4,35 +4,46 @@ namespace VisioForge.MediaFramework.Classes
 {
     using System;
 
-    public class DSSampleGrabber : DSBaseFilter
+    /// <summary>
+    /// DirectShow sample grabber filter: takes the media type it should accept and hands each
+    /// buffer to <see cref="OnBufferCB"/> with the format read from its connection.
+    /// </summary>
+    public class DSSampleGrabber : DSBaseFilter, DirectShowLib.ISampleGrabberCB
     {
-    
+        /// <summary>
+        /// CLSID of the DirectShow Sample Grabber filter.
+        /// </summary>
+        private static readonly Guid CLSID_SampleGrabber = new Guid("C1F400A0-3F08-11D3-9F0B-006008039E37");
+
+        private DirectShowLib.ISampleGrabber grabber;
+
+        private DirectShowLib.AMMediaType mediaType;
+
+        public DSSampleGrabber()
+        {
+        }
+
+        public DSSampleGrabber(Serilog.ILogger logger)
+            : base(logger)
+        {
+        }
+
         public VisioForge.Types.VFFFMPEGSDKFrameRate FrameRate { get; set; }
 
-        public string SampleRate { get; set; }
+        public int SampleRate { get; set; }
 
-        public string Channels { get; set; }
+        public int Channels { get; set; }
+
+        public int BitsPerSample { get; set; }
 
         public VisioForge.Types.AudioFormat AudioFormat { get; set; }
 
-        public void FillMediaType()
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        public void ApplyParameters()
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
         public bool MediaTypeFilled { get; set; }
 
+        /// <summary>
+        /// 0 = SampleCB, 1 = BufferCB (the grabber's own numbering).
+        /// </summary>
         public int MethodToCall { get; set; }
-
-        public void SetMediaType(object p0)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
 
         public bool BufferSamples { get; set; }
 
@@ -46,32 +57,201 @@ namespace VisioForge.MediaFramework.Classes
 
         public event System.EventHandler<VisioForge.MediaFramework.Classes.SampleGrabberBufferCBEventArgs> OnBufferCB;
 
-        public System.Drawing.Imaging.PixelFormat PixelFormat { get; set; }
-
-        public bool Init(DirectShowLib.IFilterGraph2 filterGraph)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-        public void ApplyMediaType()
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        public void SetCallback(int p0)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
+        public System.Drawing.Imaging.PixelFormat PixelFormat { get; set; } = System.Drawing.Imaging.PixelFormat.Format24bppRgb;
 
         public VisioForge.Types.VFVideoStreamType SourceStream { get; set; }
 
-}
+        /// <summary>
+        /// Creates the grabber filter and adds it to the graph.
+        /// </summary>
+        public bool Init(DirectShowLib.IFilterGraph2 filterGraph)
+        {
+            if (string.IsNullOrEmpty(this.Name))
+            {
+                this.Name = "Sample Grabber";
+            }
 
-    public class DSLameEncoder : DSSimpleBaseFilter
+            return this.InitCLSID(filterGraph, CLSID_SampleGrabber);
+        }
+
+        public bool AddToGraph(DirectShowLib.IFilterGraph2 filterGraph)
+        {
+            return this.Init(filterGraph) && this.InitIntf();
+        }
+
+        /// <summary>
+        /// Gets the grabber interface of the filter; false when the filter has none.
+        /// </summary>
+        public bool InitIntf()
+        {
+            this.grabber = this.Filter as DirectShowLib.ISampleGrabber;
+            return this.grabber != null;
+        }
+
+        public void SetMediaType(VisioForge.Types.VFSampleGrabberMediaType grabberMediaType)
+        {
+            this.GrabberMediaType = grabberMediaType;
+        }
+
+        /// <summary>
+        /// Builds the media type the grabber accepts from <see cref="GrabberMediaType"/> (or a FOURCC
+        /// subtype for video) and hands it to the filter.
+        /// </summary>
+        public void SetMediaType(string fourCC = null)
+        {
+            var mt = new DirectShowLib.AMMediaType();
+            switch (this.GrabberMediaType)
+            {
+                case VisioForge.Types.VFSampleGrabberMediaType.Audio:
+                    mt.majorType = DirectShowLib.MediaType.Audio;
+                    mt.subType = DirectShowLib.MediaSubType.PCM;
+                    mt.formatType = DirectShowLib.FormatType.WaveEx;
+                    break;
+                case VisioForge.Types.VFSampleGrabberMediaType.RGB32:
+                    mt.majorType = DirectShowLib.MediaType.Video;
+                    mt.subType = DirectShowLib.MediaSubType.RGB32;
+                    mt.formatType = DirectShowLib.FormatType.VideoInfo;
+                    break;
+                case VisioForge.Types.VFSampleGrabberMediaType.MJPG:
+                    mt.majorType = DirectShowLib.MediaType.Video;
+                    mt.subType = DirectShowLib.MediaSubType.MJPG;
+                    mt.formatType = DirectShowLib.FormatType.VideoInfo;
+                    break;
+                default:
+                    mt.majorType = DirectShowLib.MediaType.Video;
+                    mt.subType = string.IsNullOrEmpty(fourCC) ? DirectShowLib.MediaSubType.RGB24 : new Guid(VisioForge.MediaFramework.MediaTypeHelper.MakeFOURCC(fourCC), 0x0000, 0x0010, 0x80, 0x00, 0x00, 0xaa, 0x00, 0x38, 0x9b, 0x71);
+                    mt.formatType = DirectShowLib.FormatType.VideoInfo;
+                    break;
+            }
+
+            this.mediaType = mt;
+            this.ApplyMediaType();
+        }
+
+        /// <summary>
+        /// Hands the media type built by <see cref="SetMediaType(string)"/> to the filter again.
+        /// </summary>
+        public void ApplyMediaType()
+        {
+            if (this.grabber == null || this.mediaType == null)
+            {
+                return;
+            }
+
+            int hr = this.grabber.SetMediaType(this.mediaType);
+            if (hr < 0)
+            {
+                Logger?.Error("Unable to set sample grabber media type.");
+            }
+        }
+
+        /// <summary>
+        /// Applies one-shot, buffering and the callback method to the filter.
+        /// </summary>
+        public void ApplyParameters()
+        {
+            if (this.grabber == null)
+            {
+                return;
+            }
+
+            this.grabber.SetOneShot(this.OneShot);
+            this.grabber.SetBufferSamples(this.BufferSamples);
+            this.SetCallback(this.MethodToCall);
+        }
+
+        public void SetCallback(int methodToCall)
+        {
+            this.MethodToCall = methodToCall;
+            this.grabber?.SetCallback(this, methodToCall);
+        }
+
+        /// <summary>
+        /// Reads the connected media type: frame size for video, rate, channels and bits for audio.
+        /// </summary>
+        public void FillMediaType()
+        {
+            if (this.grabber == null)
+            {
+                return;
+            }
+
+            var mt = new DirectShowLib.AMMediaType();
+            int hr = this.grabber.GetConnectedMediaType(mt);
+            if (hr < 0)
+            {
+                Logger?.Error("Unable to get sample grabber connected media type.");
+                return;
+            }
+
+            try
+            {
+                if (mt.formatPtr != IntPtr.Zero && mt.formatType == DirectShowLib.FormatType.VideoInfo)
+                {
+                    var vih = (DirectShowLib.VideoInfoHeader)System.Runtime.InteropServices.Marshal.PtrToStructure(mt.formatPtr, typeof(DirectShowLib.VideoInfoHeader));
+                    this.Width = vih.BmiHeader.Width;
+                    this.Height = Math.Abs(vih.BmiHeader.Height);
+                    this.PixelFormat = vih.BmiHeader.BitCount == 32 ? System.Drawing.Imaging.PixelFormat.Format32bppRgb : System.Drawing.Imaging.PixelFormat.Format24bppRgb;
+                }
+                else if (mt.formatPtr != IntPtr.Zero && mt.formatType == DirectShowLib.FormatType.WaveEx)
+                {
+                    var wf = (DirectShowLib.WaveFormatEx)System.Runtime.InteropServices.Marshal.PtrToStructure(mt.formatPtr, typeof(DirectShowLib.WaveFormatEx));
+                    this.SampleRate = wf.nSamplesPerSec;
+                    this.Channels = wf.nChannels;
+                    this.BitsPerSample = wf.wBitsPerSample;
+                }
+
+                this.MediaTypeFilled = true;
+            }
+            finally
+            {
+                DirectShowLib.DsUtils.FreeAMMediaType(mt);
+            }
+        }
+
+        public override void Clear(System.Collections.Generic.List<IntPtr> dllCache)
+        {
+            if (this.grabber != null)
+            {
+                this.grabber.SetCallback(null, 0);
+                this.grabber = null;
+            }
+
+            base.Clear(dllCache);
+        }
+
+        int DirectShowLib.ISampleGrabberCB.SampleCB(double sampleTime, DirectShowLib.IMediaSample sample)
+        {
+            return 0;
+        }
+
+        int DirectShowLib.ISampleGrabberCB.BufferCB(double sampleTime, IntPtr buffer, int bufferLen)
+        {
+            this.OnBufferCB?.Invoke(this, new SampleGrabberBufferCBEventArgs(sampleTime, buffer, bufferLen, this.PixelFormat, this.Width, this.Height, this.SourceStream, (short)this.Channels, this.SampleRate, (short)this.BitsPerSample, this.AudioFormat, null));
+            return 0;
+        }
+    }
+
+    /// <summary>
+    /// LAME MP3 audio encoder filter with its encoding settings.
+    /// </summary>
+    public class DSLameEncoder : DSBaseFilter
     {
-    
+        public DSLameEncoder()
+        {
+        }
+
+        public DSLameEncoder(Serilog.ILogger logger)
+            : base(logger)
+        {
+        }
+
+        /// <summary>
+        /// Adds the encoder filter to the graph.
+        /// </summary>
         public bool Init(DirectShowLib.IFilterGraph2 sharedFilterGraph)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            return this.InitCLSID(sharedFilterGraph, VisioForge.MediaFramework.Interfaces.DSFilterInitInfoConsts.LAMEAudioEncoder);
         }
 
         public int VBRQuality { get; set; }
@@ -107,46 +287,123 @@ namespace VisioForge.MediaFramework.Classes
         public int CBRBitrate { get; set; }
 
         public bool AddDump { get; set; }
-}
+    }
 
-    public class DSFileWriter : DSSimpleBaseFilter
+    /// <summary>
+    /// DirectShow File Writer filter: writes the stream it receives to <see cref="FileName"/>.
+    /// </summary>
+    public class DSFileWriter : DSBaseFilter
     {
-    
-        public int ChangeFilename(string filename)
+        /// <summary>
+        /// CLSID of the DirectShow File Writer filter.
+        /// </summary>
+        private static readonly Guid CLSID_FileWriter = new Guid("8596E5F0-0DA5-11D0-BD21-00A0C911CE86");
+
+        private DirectShowLib.IFileSinkFilter sink;
+
+        public DSFileWriter()
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            this.Name = "File Writer";
+        }
+
+        public DSFileWriter(Serilog.ILogger logger)
+            : base(logger)
+        {
+            this.Name = "File Writer";
         }
 
         public string FileName { get; set; }
 
-        public void InitIntf()
+        /// <summary>
+        /// Points the writer at another file; returns the filter's HRESULT (-1 without a filter).
+        /// </summary>
+        public int ChangeFilename(string filename)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            this.FileName = filename;
+            if (this.sink == null)
+            {
+                this.InitIntf();
+            }
+
+            if (this.sink == null)
+            {
+                return -1;
+            }
+
+            int hr = this.sink.SetFileName(filename, null);
+            if (hr < 0)
+            {
+                Logger?.Error("Unable to set file name for file writer: " + filename);
+            }
+
+            return hr;
         }
 
-        public void Init(DirectShowLib.IFilterGraph2 filterGraph, string p1)
+        public bool InitIntf()
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            this.sink = this.Filter as DirectShowLib.IFileSinkFilter;
+            return this.sink != null;
         }
 
-        public void Dispose()
+        /// <summary>
+        /// Adds the writer to the graph and gives it the file name.
+        /// </summary>
+        public bool Init(DirectShowLib.IFilterGraph2 filterGraph, string filename)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-}
+            if (!this.InitCLSID(filterGraph, CLSID_FileWriter))
+            {
+                return false;
+            }
 
-    public class DSResize : DSSimpleBaseFilter
+            return this.ChangeFilename(filename) >= 0;
+        }
+
+        public override void Clear(System.Collections.Generic.List<IntPtr> dllCache)
+        {
+            this.sink = null;
+            base.Clear(dllCache);
+        }
+    }
+
+    /// <summary>
+    /// Resize and crop filter: output size, crop margins, letterbox and resize mode.
+    /// </summary>
+    public class DSResize : DSBaseFilter
     {
+        public DSResize()
+        {
+        }
+
+        public DSResize(Serilog.ILogger logger)
+            : base(logger)
+        {
+        }
+
+        /// <summary>
+        /// Settles the output size, then hands the settings to the filter.
+        /// </summary>
         public void Apply()
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            this.UpdateSize();
+            Logger?.Debug($"Resize: {this.SrcWidth}x{this.SrcHeight} -> {this.Width}x{this.Height}, crop {this.CropLeft},{this.CropTop},{this.CropRight},{this.CropBottom}, letterbox {this.LetterBox}, mode {this.Mode}, filter {this.FilterMode}");
         }
 
         public VisioForge.Types.VFResizeFilterMode FilterMode { get; set; }
 
+        /// <summary>
+        /// With no output size given, the output is the source less the crop margins.
+        /// </summary>
         public void UpdateSize()
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            if (this.Width <= 0 && this.SrcWidth > 0)
+            {
+                this.Width = this.SrcWidth - this.CropLeft - this.CropRight;
+            }
+
+            if (this.Height <= 0 && this.SrcHeight > 0)
+            {
+                this.Height = this.SrcHeight - this.CropTop - this.CropBottom;
+            }
         }
 
         public int SrcHeight { get; set; }
@@ -169,20 +426,44 @@ namespace VisioForge.MediaFramework.Classes
 
         public int CropBottom { get; set; }
 
-        public void Init(DirectShowLib.IFilterGraph2 filterGraph)
+        public bool Init(DirectShowLib.IFilterGraph2 filterGraph)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            return this.InitCLSID(filterGraph, VisioForge.MediaFramework.Interfaces.DSFilterInitInfoConsts.VFResize);
         }
 
+        public bool InitIntf()
+        {
+            return this.Filter != null;
+        }
     }
 
     public interface IVFAVEncoder
     {
     }
 
+    /// <summary>
+    /// What a filter is created from: its CLSID, its name in the graph and, for filters loaded from
+    /// their own module, the module file of each bitness.
+    /// </summary>
     public class DSFilterInitInfo
     {
-    
+        public DSFilterInitInfo()
+        {
+        }
+
+        public DSFilterInitInfo(Guid clsid, string name)
+        {
+            this.CLSID = clsid;
+            this.Name = name;
+        }
+
+        public DSFilterInitInfo(Guid clsid, string name, string filenameX86, string filenameX64)
+            : this(clsid, name)
+        {
+            this.FilenameX86 = filenameX86;
+            this.FilenameX64 = filenameX64;
+        }
+
         public string Name { get; set; }
 
         public string FilenameX86 { get; set; }
@@ -244,8 +525,23 @@ namespace VisioForge.MediaFramework.Classes
         StreamInfo = 1,
     }
 
+    /// <summary>
+    /// A filter that was added to a graph: its name, the filter and its CLSID.
+    /// </summary>
     public class FilterEventArgs : EventArgs
     {
+        public FilterEventArgs(string name, DirectShowLib.IBaseFilter filter, Guid clsid)
+        {
+            this.Name = name;
+            this.Filter = filter;
+            this.CLSID = clsid;
+        }
+
+        public string Name { get; }
+
+        public DirectShowLib.IBaseFilter Filter { get; }
+
+        public Guid CLSID { get; }
     }
 
     public class FFMPEGWrapperArgs

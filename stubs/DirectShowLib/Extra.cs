@@ -103,13 +103,91 @@ namespace DirectShowLib
 
     public interface ICaptureGraphBuilder2
     {
-    
-        int FindInterface(System.Guid capture, System.Guid interleaved, DirectShowLib.IBaseFilter p2, System.Guid gUID, out object o);
+        int SetFiltergraph(IGraphBuilder pfg);
 
-        void RenderStream(object p0, System.Guid video, DirectShowLib.IBaseFilter decFilter, DirectShowLib.IBaseFilter grabberFilter, DirectShowLib.IBaseFilter filter);
+        int GetFiltergraph(out IGraphBuilder ppfg);
 
-        void SetFiltergraph(DirectShowLib.IFilterGraph2 filterGraph);
-}
+        int FindInterface(DsGuid pCategory, DsGuid pType, IBaseFilter pbf, System.Guid riid, out object ppint);
+
+        int RenderStream(DsGuid pinCategory, DsGuid mediaType, object pSource, IBaseFilter pfCompressor, IBaseFilter pfRenderer);
+    }
+
+    /// <summary>
+    /// Capture graph builder over the stand-in graph: renders a stream by connecting free pins in order
+    /// (source, compressor, renderer) and finds interfaces on the filters it is given.
+    /// </summary>
+    public class CaptureGraphBuilder2 : ICaptureGraphBuilder2
+    {
+        private const int E_FAIL = unchecked((int)0x80004005);
+        private const int E_NOINTERFACE = unchecked((int)0x80004002);
+
+        private IGraphBuilder graph;
+
+        public int SetFiltergraph(IGraphBuilder pfg)
+        {
+            graph = pfg;
+            return 0;
+        }
+
+        public int GetFiltergraph(out IGraphBuilder ppfg)
+        {
+            ppfg = graph;
+            return graph == null ? E_FAIL : 0;
+        }
+
+        public int FindInterface(DsGuid pCategory, DsGuid pType, IBaseFilter pbf, System.Guid riid, out object ppint)
+        {
+            ppint = null;
+            if (pbf == null)
+            {
+                return E_FAIL;
+            }
+
+            foreach (var itf in pbf.GetType().GetInterfaces())
+            {
+                if (itf.GUID == riid)
+                {
+                    ppint = pbf;
+                    return 0;
+                }
+            }
+
+            return E_NOINTERFACE;
+        }
+
+        public int RenderStream(DsGuid pinCategory, DsGuid mediaType, object pSource, IBaseFilter pfCompressor, IBaseFilter pfRenderer)
+        {
+            if (graph == null || pSource == null)
+            {
+                return E_FAIL;
+            }
+
+            IPin outPin = pSource as IPin ?? DsFindPin.ByConnectionStatus((IBaseFilter)pSource, PinConnectedStatus.Unconnected, 0);
+            foreach (var next in new[] { pfCompressor, pfRenderer })
+            {
+                if (next == null)
+                {
+                    continue;
+                }
+
+                var inPin = DsFindPin.ByConnectionStatus(next, PinConnectedStatus.Unconnected, 0);
+                if (outPin == null || inPin == null)
+                {
+                    return E_FAIL;
+                }
+
+                int hr = graph.Connect(outPin, inPin);
+                if (hr < 0)
+                {
+                    return hr;
+                }
+
+                outPin = DsFindPin.ByDirection(next, PinDirection.Output, 0);
+            }
+
+            return 0;
+        }
+    }
 
     public interface IAMStreamConfig
     {
@@ -327,12 +405,30 @@ namespace DirectShowLib.Dvd
         None = 0
     }
 
-    public struct DvdDecoderCaps
+    // Classes where the DVD navigator fills an object handed in; structs where it hands one back.
+    public class DvdDecoderCaps
     {
+        public int dwSize;
+        public DvdAudioCaps dwAudioCaps;
+        public double dFwdMaxRateVideo;
+        public double dFwdMaxRateAudio;
+        public double dFwdMaxRateSP;
+        public double dBwdMaxRateVideo;
+        public double dBwdMaxRateAudio;
+        public double dBwdMaxRateSP;
     }
 
     public struct DvdAudioAttributes
     {
+        public DvdAudioAppMode AppMode;
+        public byte AppModeData;
+        public DvdAudioFormat AudioFormat;
+        public int Language;
+        public DvdAudioLangExt LanguageExtension;
+        public bool fHasMultichannelInfo;
+        public int dwFrequency;
+        public byte bQuantization;
+        public byte bNumberOfChannels;
     }
 
     public struct DvdKaraokeAttributes
@@ -345,26 +441,56 @@ namespace DirectShowLib.Dvd
 
     public struct DvdSubpictureAttributes
     {
+        public DvdSubPictureType Type;
+        public DvdSubPictureCoding CodingMode;
+        public int Language;
+        public DvdSubPictureLangExt LanguageExtension;
     }
 
     public struct DvdVideoAttributes
     {
+        public bool panscanPermitted;
+        public bool letterboxPermitted;
+        public int aspectX;
+        public int aspectY;
+        public int frameRate;
+        public int frameHeight;
+        public DvdVideoCompression compression;
+        public bool line21Field1InGOP;
+        public bool line21Field2InGOP;
+        public int sourceResolutionX;
+        public int sourceResolutionY;
+        public bool isSourceLetterboxed;
+        public bool isFilmMode;
     }
 
     public struct DvdMenuAttributes
     {
+        public bool[] fCompatibleRegion;
+        public DvdVideoAttributes VideoAttributes;
+        public bool fAudioPresent;
+        public DvdAudioAttributes AudioAttributes;
+        public bool fSubpicturePresent;
     }
 
-    public struct DvdTitleAttributes
+    public class DvdTitleAttributes
     {
+        public DvdVideoAttributes VideoAttributes;
+        public int ulNumberOfAudioStreams;
+        public DvdAudioAttributes[] AudioAttributes = new DvdAudioAttributes[8];
+        public DvdMultichannelAudioAttributes[] MultichannelAudioAttributes = new DvdMultichannelAudioAttributes[8];
+        public int ulNumberOfSubpictureStreams;
+        public DvdSubpictureAttributes[] SubpictureAttributes = new DvdSubpictureAttributes[32];
     }
 
     public struct GPRMArray
     {
+        public short[] registers;
     }
 
     public struct SPRMArray
     {
+        public short[] registers;
     }
 }
 
@@ -435,6 +561,12 @@ namespace DirectShowLib.DMO
 {
     public interface IMediaObject
     {
+    }
+
+    [System.Runtime.InteropServices.Guid("52d6f586-9f0f-4824-8fc8-e32ca04930c2")]
+    public interface IDMOWrapperFilter
+    {
+        int Init(Guid clsidDMO, Guid catDMO);
     }
 }
 

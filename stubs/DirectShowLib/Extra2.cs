@@ -194,21 +194,26 @@ namespace DirectShowLib
 
     public interface ISampleGrabber
     {
-        void GetCurrentBuffer(ref int bufferSize, System.IntPtr zero);
+        int SetOneShot(bool oneShot);
 
-        object SetOneShot(bool p0);
+        int SetMediaType(DirectShowLib.AMMediaType mediaType);
 
-        object SetBufferSamples(bool p0);
+        int GetConnectedMediaType(DirectShowLib.AMMediaType mediaType);
 
-        object GetConnectedMediaType(DirectShowLib.AMMediaType mediatype);
+        int SetBufferSamples(bool bufferThem);
 
-        object SetMediaType(DirectShowLib.AMMediaType mediatype);
+        int GetCurrentBuffer(ref int bufferSize, System.IntPtr buffer);
 
+        int SetCallback(ISampleGrabberCB callback, int whichMethodToCallback);
     }
 
-    public class CaptureGraphBuilder2
+    public interface ISampleGrabberCB
     {
+        int SampleCB(double sampleTime, IMediaSample sample);
+
+        int BufferCB(double sampleTime, System.IntPtr buffer, int bufferLen);
     }
+
 
     public class MPEG1WaveFormat
     {
@@ -240,8 +245,58 @@ namespace DirectShowLib
 
     }
 
-    public class SampleGrabber
+    /// <summary>
+    /// The sample grabber filter without a graph host: it keeps the settings it is given; it is never
+    /// connected, so there is no connected type and no buffer.
+    /// </summary>
+    public class SampleGrabber : ISampleGrabber
     {
+        private const int VFW_E_NOT_CONNECTED = unchecked((int)0x80040209);
+
+        public bool OneShot { get; private set; }
+
+        public bool BufferSamples { get; private set; }
+
+        public AMMediaType MediaType { get; private set; }
+
+        public ISampleGrabberCB Callback { get; private set; }
+
+        public int WhichMethodToCallback { get; private set; }
+
+        public int SetOneShot(bool oneShot)
+        {
+            OneShot = oneShot;
+            return 0;
+        }
+
+        public int SetMediaType(AMMediaType mediaType)
+        {
+            MediaType = mediaType;
+            return 0;
+        }
+
+        public int GetConnectedMediaType(AMMediaType mediaType)
+        {
+            return VFW_E_NOT_CONNECTED;
+        }
+
+        public int SetBufferSamples(bool bufferThem)
+        {
+            BufferSamples = bufferThem;
+            return 0;
+        }
+
+        public int GetCurrentBuffer(ref int bufferSize, System.IntPtr buffer)
+        {
+            return VFW_E_NOT_CONNECTED;
+        }
+
+        public int SetCallback(ISampleGrabberCB callback, int whichMethodToCallback)
+        {
+            Callback = callback;
+            WhichMethodToCallback = whichMethodToCallback;
+            return 0;
+        }
     }
 
     [System.Flags]
@@ -254,17 +309,17 @@ namespace DirectShowLib.Dvd
 {
     public interface IDvdInfo2
     {
-        void GetNumberOfChapters(int i, out object numberOfChapters);
+        void GetNumberOfChapters(int i, out int numberOfChapters);
 
-        void GetTitleParentalLevels(int i, out object parentalLevel);
+        void GetTitleParentalLevels(int i, out DvdParentalLevel parentalLevel);
 
-        void GetTitleAttributes(int i, out object menuAttributes, object titleAttributes);
+        void GetTitleAttributes(int i, out DvdMenuAttributes menuAttributes, DvdTitleAttributes titleAttributes);
 
-        void GetPlayerParentalLevel(out int parentalLevel, object p1);
+        void GetPlayerParentalLevel(out int parentalLevel, byte[] countryCode);
 
         void GetDefaultSubpictureLanguage(out int defaultSubpictureLanguage, out DirectShowLib.Dvd.DvdSubPictureLangExt defaultSubpictureLanguageExt);
 
-        void GetCurrentSubpicture(out int subpictureStreamsCount, out int currentSubpictureStream, out object p2);
+        void GetCurrentSubpicture(out int subpictureStreamsCount, out int currentSubpictureStream, out bool isDisabled);
 
         void GetDefaultAudioLanguage(out int defaultAudioLanguage, out DirectShowLib.Dvd.DvdAudioLangExt defaultAudioLanguageExt);
 
@@ -276,11 +331,11 @@ namespace DirectShowLib.Dvd
 
         void GetCurrentUOPS(out DirectShowLib.Dvd.ValidUOPFlag currentUOPS);
 
-        void GetAllGPRMs(out object gPRMs);
+        void GetAllGPRMs(out GPRMArray gPRMs);
 
-        void GetAllSPRMs(out object sPRMs);
+        void GetAllSPRMs(out SPRMArray sPRMs);
 
-        void GetVMGAttributes(out object vMGAttributes);
+        void GetVMGAttributes(out DvdMenuAttributes vMGAttributes);
 
         void GetDefaultMenuLanguage(out int defaultMenuLanguage);
 

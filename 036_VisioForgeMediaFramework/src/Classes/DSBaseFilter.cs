@@ -13,6 +13,22 @@ namespace VisioForge.MediaFramework.Classes
         private bool disposed;
 
         /// <summary>
+        /// Initializes a new instance of the <see cref="DSBaseFilter"/> class.
+        /// </summary>
+        public DSBaseFilter()
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="DSBaseFilter"/> class.
+        /// </summary>
+        /// <param name="logger">The logger.</param>
+        public DSBaseFilter(Serilog.ILogger logger)
+            : base(logger)
+        {
+        }
+
+        /// <summary>
         /// Finalizes an instance of the <see cref="DSBaseFilter" /> class.
         /// </summary>
         ~DSBaseFilter()
@@ -29,7 +45,7 @@ namespace VisioForge.MediaFramework.Classes
             }
             catch (Exception e)
             {
-                DSMostSimpleBaseFilter.Logger?.Error(e.Message, e);
+                this.Logger?.Error(e.Message, e);
             }
         }
 
@@ -45,7 +61,7 @@ namespace VisioForge.MediaFramework.Classes
             }
             catch (Exception e)
             {
-                DSMostSimpleBaseFilter.Logger?.Error(e.Message, e);
+                this.Logger?.Error(e.Message, e);
             }
         }
 
@@ -71,7 +87,7 @@ namespace VisioForge.MediaFramework.Classes
             }
             catch (Exception e)
             {
-                DSMostSimpleBaseFilter.Logger?.Error(e.Message, e);
+                this.Logger?.Error(e.Message, e);
             }
         }
     }

@@ -115,9 +115,9 @@ namespace VisioForge.MediaFramework.Classes
             if (pOutSG != null)
                 Marshal.ReleaseComObject(pOutSG);
 
-            if (hr != 0 && DSMostSimpleBaseFilter.Logger != null)
+            if (hr != 0 && this.Logger != null)
             {
-                DSMostSimpleBaseFilter.Logger.Error("Unable to connect Null Renderer to Sample Grabber.");
+                this.Logger.Error("Unable to connect Null Renderer to Sample Grabber.");
             }
 
             return true;

@@ -12,7 +12,23 @@ namespace VisioForge.MediaFramework.Classes
         /// <summary>
         /// Logger.
         /// </summary>
-        protected static readonly NLog.Logger Logger = NLog.LogManager.GetCurrentClassLogger();
+        protected Serilog.ILogger Logger;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="DSMostSimpleBaseFilter"/> class.
+        /// </summary>
+        public DSMostSimpleBaseFilter()
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="DSMostSimpleBaseFilter"/> class.
+        /// </summary>
+        /// <param name="logger">The logger all filters write to.</param>
+        public DSMostSimpleBaseFilter(Serilog.ILogger logger)
+        {
+            Logger = logger;
+        }
 
         /// <summary>
         /// Gets or sets the name of filter.

@@ -210,7 +210,7 @@ namespace VisioForge.MediaFramework.Classes
                 // created.
                 if (!this.dsOggMux.InitCLSID(filterGraph, DSFilterInitInfoConsts.VFXiphOGGMux))
                 {
-                    var logger = DSMostSimpleBaseFilter.Logger;
+                    var logger = this.Logger;
                     if (logger != null)
                         logger.Error("Unable to init Ogg Muxer.");
                     return false;
@@ -219,7 +219,7 @@ namespace VisioForge.MediaFramework.Classes
                 this.FVorbisEncoder.Name = "Vorbis Encoder";
                 if (!this.FVorbisEncoder.InitCLSID(filterGraph, DSFilterInitInfoConsts.VFXiphVorbisEncoder))
                 {
-                    var logger = DSMostSimpleBaseFilter.Logger;
+                    var logger = this.Logger;
                     if (logger != null)
                         logger.Error("Unable to init Vorbis Encoder.");
                     return false;

@@ -7,6 +7,9 @@ namespace VisioForge.MediaFramework.Classes
 
     using DirectShowLib;
 
+    using VisioForge.Shared;
+    using VisioForge.Shared.WIN32;
+
     /// <summary>
     /// Class DSSimpleBaseFilter.
     /// </summary>
@@ -26,6 +29,22 @@ namespace VisioForge.MediaFramework.Classes
         /// Result of loading local filter.
         /// </summary>
         private IntPtr FilterFromFileDLL = IntPtr.Zero;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="DSSimpleBaseFilter"/> class.
+        /// </summary>
+        public DSSimpleBaseFilter()
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="DSSimpleBaseFilter"/> class.
+        /// </summary>
+        /// <param name="logger">The logger.</param>
+        public DSSimpleBaseFilter(Serilog.ILogger logger)
+            : base(logger)
+        {
+        }
 
         /// <summary>
         /// Fires the <see cref="OnFilterAdded"/> event.
@@ -754,10 +773,13 @@ namespace VisioForge.MediaFramework.Classes
 
             return res;
         }
-    
+
+        /// <summary>
+        /// Releases the filter (module handles stay, as with Clear(null)).
+        /// </summary>
         public void Dispose()
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            this.Clear(null);
         }
-}
+    }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using DirectShowLib;
-using NLog;
 using VisioForge.MediaFramework.Interfaces;
 using VisioForge.Types;
 
@@ -86,7 +85,7 @@ namespace VisioForge.MediaFramework.Classes
                 ret = ourSpeex.setMode(Mode);
                 if (!ret)
                 {
-                    Logger logger = DSMostSimpleBaseFilter.Logger;
+                    var logger = this.Logger;
                     if (logger != null)
                     {
                         logger.Error("Speex encoder: unable to set mode.");
@@ -119,7 +118,7 @@ namespace VisioForge.MediaFramework.Classes
                 // setMode.
                 if (!ret)
                 {
-                    Logger logger = DSMostSimpleBaseFilter.Logger;
+                    var logger = this.Logger;
                     if (logger != null)
                     {
                         logger.Error("Speex encoder: unable to set bitrate / quality.");
@@ -129,7 +128,7 @@ namespace VisioForge.MediaFramework.Classes
                 ret = ourSpeex.setComplexity(Complexity);
                 if (!ret)
                 {
-                    Logger logger = DSMostSimpleBaseFilter.Logger;
+                    var logger = this.Logger;
                     if (logger != null)
                     {
                         logger.Error("Speex encoder: unable to set complexity.");
@@ -139,7 +138,7 @@ namespace VisioForge.MediaFramework.Classes
                 ret = ourSpeex.setEncodingFlags(UseDTX, UseVAD, UseAGC, UseDenoise);
                 if (!ret)
                 {
-                    Logger logger = DSMostSimpleBaseFilter.Logger;
+                    var logger = this.Logger;
                     if (logger != null)
                     {
                         logger.Error("Speex encoder: unable to set flags.");
@@ -232,7 +231,7 @@ namespace VisioForge.MediaFramework.Classes
 
                 if (!dsOggMux.InitCLSID(filterGraph, DSFilterInitInfoConsts.VFXiphOGGMux))
                 {
-                    Logger logger = DSMostSimpleBaseFilter.Logger;
+                    var logger = this.Logger;
                     if (logger != null)
                     {
                         logger.Error("Unable to init Ogg Muxer.");
@@ -244,7 +243,7 @@ namespace VisioForge.MediaFramework.Classes
 
                 if (!dsEncoder.InitCLSID(filterGraph, DSFilterInitInfoConsts.VFXiphSpeexEncoder))
                 {
-                    Logger logger = DSMostSimpleBaseFilter.Logger;
+                    var logger = this.Logger;
                     if (logger != null)
                     {
                         logger.Error("Unable to init Speex encoder");

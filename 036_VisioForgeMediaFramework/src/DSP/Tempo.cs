@@ -332,19 +332,40 @@ namespace VisioForge.MediaFramework.DSP
             GC.SuppressFinalize(this);
         }
     
-        public void MemSet(System.IntPtr p0, int p1, int bufferSize)
+        /// <summary>
+        /// Fills <paramref name="size"/> bytes at <paramref name="dest"/> with <paramref name="value"/>.
+        /// </summary>
+        private static void MemSet(IntPtr dest, int value, int size)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            for (int i = 0; i < size; i++)
+            {
+                System.Runtime.InteropServices.Marshal.WriteByte(dest, i, (byte)value);
+            }
         }
 
-        public void MoveMemory(System.IntPtr inBuffer, System.IntPtr buffer, uint p2)
+        /// <summary>
+        /// Copies <paramref name="length"/> bytes from <paramref name="source"/> to <paramref name="dest"/>;
+        /// the two blocks may overlap.
+        /// </summary>
+        private static void MoveMemory(IntPtr dest, IntPtr source, uint length)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            var tmp = new byte[length];
+            System.Runtime.InteropServices.Marshal.Copy(source, tmp, 0, (int)length);
+            System.Runtime.InteropServices.Marshal.Copy(tmp, 0, dest, (int)length);
         }
 
-        public System.IntPtr ReallocMemory(System.IntPtr outBuffer, int outBufferSize, int newsize)
+        /// <summary>
+        /// Grows an unmanaged block to <paramref name="newSize"/> bytes, keeping its first
+        /// <paramref name="oldSize"/> bytes; a zero pointer gets a new block.
+        /// </summary>
+        private static IntPtr ReallocMemory(IntPtr block, int oldSize, int newSize)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            if (block == IntPtr.Zero)
+            {
+                return System.Runtime.InteropServices.Marshal.AllocHGlobal(newSize);
+            }
+
+            return System.Runtime.InteropServices.Marshal.ReAllocHGlobal(block, (IntPtr)newSize);
         }
 }
 }

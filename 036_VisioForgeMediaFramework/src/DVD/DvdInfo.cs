@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using DirectShowLib.Dvd;
-using IQTQFsnmu94XBTueYRk;
 
 namespace VisioForge.MediaFramework.Dvd
 {
@@ -14,14 +13,14 @@ namespace VisioForge.MediaFramework.Dvd
         public List<string> AudioLanguages { get; set; }
         public string TextInformation { get; set; }
         public bool SubpictureDisabled { get; set; }
-        public List<wAJvRonPZSWcI8O4GfH> Titles { get; set; }
+        public List<DvdTitleInfo> Titles { get; set; }
         /// <summary>
         /// All lists and strings start non-null and empty, so callers may add titles or languages
         /// and read text fields without null checks.
         /// </summary>
         public DvdInfo()
         {
-            Titles = new List<wAJvRonPZSWcI8O4GfH>();
+            Titles = new List<DvdTitleInfo>();
             AudioLanguages = new List<string>();
             DvdDirectory = string.Empty;
             // ParentalCountry always starts as a two-byte array, so readers can index both bytes
@@ -54,56 +53,70 @@ namespace VisioForge.MediaFramework.Dvd
         public DvdSubPictureLangExt SubpictureLanguageExtension;
         public int AngleCount;
     
-        public System.Collections.Generic.List<string> GetMenuLanguages()
+        /// <summary>
+        /// Languages of the disc's menus, filled as the menu languages are read.
+        /// </summary>
+        public List<string> MenuLanguages { get; } = new List<string>();
+
+        public List<string> GetMenuLanguages()
         {
-            throw new System.System.NotImplementedException(); // GENERATED: write from callers
+            return MenuLanguages;
         }
 
-        public void SetSubpictureEnabled(object p0)
+        public void SetSubpictureEnabled(bool enabled)
         {
-            throw new System.System.NotImplementedException(); // GENERATED: write from callers
+            SubpictureDisabled = !enabled;
         }
 
-        public dynamic GetTitles()
+        public List<DvdTitleInfo> GetTitles()
         {
-            throw new System.System.NotImplementedException(); // GENERATED: write from callers
+            return Titles;
         }
 
-        public DirectShowLib.Dvd.DvdSubPictureLangExt DefaultSubpictureLanguageExt;
+        public DvdSubPictureLangExt DefaultSubpictureLanguageExt;
 
         public string GetDefaultSubpictureLanguageName()
         {
-            throw new System.System.NotImplementedException(); // GENERATED: write from callers
+            return VisioForge.MediaFramework.MediaInfo.VFDVDInfoReader.LanguageFromIndex(DefaultSubpictureLanguage);
         }
 
         public int DefaultSubpictureLanguage;
 
         public bool IsSubpictureEnabled()
         {
-            throw new System.System.NotImplementedException(); // GENERATED: write from callers
+            return !SubpictureDisabled;
         }
 
         public int SubpictureStreamsCount;
 
-        public DirectShowLib.Dvd.DvdAudioLangExt DefaultAudioLanguageExt;
+        public DvdAudioLangExt DefaultAudioLanguageExt;
 
         public string GetDefaultAudioLanguageName()
         {
-            throw new System.System.NotImplementedException(); // GENERATED: write from callers
+            return VisioForge.MediaFramework.MediaInfo.VFDVDInfoReader.LanguageFromIndex(DefaultAudioLanguage);
         }
 
         public int DefaultAudioLanguage;
 
         public int AudioStreamsCount;
 
-        public dynamic GetDecoderCaps()
+        /// <summary>
+        /// The caps object the decoder fills; created on first use, so the filled object is the
+        /// one read back later.
+        /// </summary>
+        public DvdDecoderCaps GetDecoderCaps()
         {
-            throw new System.System.NotImplementedException(); // GENERATED: write from callers
+            if (DecoderCaps == null)
+            {
+                DecoderCaps = new DvdDecoderCaps();
+            }
+
+            return DecoderCaps;
         }
 
-        public dynamic GetCountryCode()
+        public byte[] GetCountryCode()
         {
-            throw new System.System.NotImplementedException(); // GENERATED: write from callers
+            return ParentalCountry;
         }
 
         public int NumOfTitles;
@@ -114,19 +127,40 @@ namespace VisioForge.MediaFramework.Dvd
 
         public long DiscID;
 
-        public DirectShowLib.Dvd.ValidUOPFlag CurrentUOPS;
+        public ValidUOPFlag CurrentUOPS;
 
         public string GetDefaultMenuLanguageName()
         {
-            throw new System.System.NotImplementedException(); // GENERATED: write from callers
+            return VisioForge.MediaFramework.MediaInfo.VFDVDInfoReader.LanguageFromIndex(DefaultMenuLanguage);
         }
 
         public int DefaultMenuLanguage;
-        public object GPRMs;
 
-        public object SPRMs;
+        public GPRMArray GPRMs;
 
-        public object VMGAttributes;
+        public SPRMArray SPRMs;
 
-}
+        public DvdMenuAttributes VMGAttributes;
+    }
+
+    /// <summary>
+    /// One title of the disc: its attributes, parental levels and chapter count.
+    /// </summary>
+    internal class DvdTitleInfo
+    {
+        public DvdTitleAttributes TitleAttributes;
+
+        public DvdMenuAttributes MenuAttributes;
+
+        public DvdParentalLevel ParentalLevel;
+
+        public int NumberOfChapters;
+
+        public ulong TimeCodeFlags;
+
+        public ulong GetTimeCodeFlags()
+        {
+            return TimeCodeFlags;
+        }
+    }
 }

@@ -12,6 +12,10 @@ namespace VisioForge.MediaFramework.Interfaces
     {
         public static readonly DSFilterInitInfo GDCLMP4Muxer = new DSFilterInitInfo { Name = "GDCLMP4Muxer", CLSID = new Guid("0d96bea8-bd95-30b0-ab09-3f0a5959406a") };
 
+        public static readonly DSFilterInitInfo LAMEAudioEncoder = new DSFilterInitInfo { Name = "LAMEAudioEncoder", CLSID = new Guid("118f823e-5624-3b1a-9f75-24e245a1b23f") };
+
+        public static readonly DSFilterInitInfo VFResize = new DSFilterInitInfo { Name = "VFResize", CLSID = new Guid("20293b96-e671-3fc2-9835-dc0d67a84a3b") };
+
         public static readonly DSFilterInitInfo LAVAudioDecoder = new DSFilterInitInfo { Name = "LAVAudioDecoder", CLSID = new Guid("55bc2215-6e0b-399e-b8bc-daa576405638") };
 
         public static readonly DSFilterInitInfo LAVSplitterSource = new DSFilterInitInfo { Name = "LAVSplitterSource", CLSID = new Guid("30032510-fa9b-3a23-a222-79edaa8bb3f9") };

@@ -34,16 +34,14 @@ namespace VisioForge.MediaFramework.MediaInfo
 			Duration = string.Empty;
 		}
 	
-        public byte Bits { get; set; }
-
-        public void SetDurationRef(long p0)
+        public void SetDurationRef(long durationRef)
         {
-            throw new System.NotImplementedException(); // GENERATED: write from callers
+            DurationRef = durationRef;
         }
 
-        public void SetCodec(string formatID)
+        public void SetCodec(string codec)
         {
-            throw new System.NotImplementedException(); // GENERATED: write from callers
+            Codec = codec;
         }
 }
 }

@@ -108,9 +108,15 @@ namespace VisioForge.MediaFramework.MediaInfo
             VFDVDAudioStream.InitializeDefaults(this);
         }
     
-        public static void InitializeDefaults(VisioForge.MediaFramework.MediaInfo.VFDVDAudioStream p0)
+        /// <summary>
+        /// Puts a stream into its starting state: disabled, no language, empty attributes.
+        /// </summary>
+        private static void InitializeDefaults(VFDVDAudioStream stream)
         {
-            throw new System.NotImplementedException(); // GENERATED: write from callers
+            stream.attributes = default(DvdAudioAttributes);
+            stream.isAudioStreamEnabled = false;
+            stream.karaokeAttributes = default(DvdKaraokeAttributes);
+            stream.language = 0;
         }
 }
 }

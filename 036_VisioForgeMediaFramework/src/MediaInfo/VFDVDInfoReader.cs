@@ -3495,14 +3495,20 @@ namespace VisioForge.MediaFramework.MediaInfo
             }
         }
     
-        public void LogDebug(System.Exception ex)
+        /// <summary>
+        /// Writes an exception the reader steps over to the debug log.
+        /// </summary>
+        private void LogDebug(Exception ex)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            Logger?.Debug(ex.Message);
         }
 
+        /// <summary>
+        /// Sets the logger the reader writes to.
+        /// </summary>
         public void Attach(Serilog.ILogger logger)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            Logger = logger;
         }
 }
 }

@@ -370,7 +370,7 @@ namespace VisioForge.MediaFramework.MediaInfo
                         // without any unit change.
                         _info.Bitrate = wf.nAvgBytesPerSec;
                         // The cast to byte keeps only the low 8 bits of each value.
-                        _info.Bits = (byte)wf.wBitsPerSample;
+                        _info.BPS = (byte)wf.wBitsPerSample;
                         _info.Channels = (byte)wf.nChannels;
                     }
 

@@ -273,7 +273,7 @@ namespace VisioForge.MediaFramework.MediaInfo
                             _durationMilliseconds = end / 10000;
                             _streamDurationMilliseconds = end / 10000;
                             _durationSeconds = _durationMilliseconds / 1000d;
-                            _durationString = SecondsToTimeString((int)_durationSeconds);
+                            _durationString = SecondsToString((int)_durationSeconds);
                             _streamDurationString = SecondsToTimeString((int)(_streamDurationMilliseconds / 1000));
                         }
                     }
@@ -505,17 +505,15 @@ namespace VisioForge.MediaFramework.MediaInfo
 
         #endregion
     
-        public void LogDebug(System.Exception e)
+        /// <summary>
+        /// Writes an exception the reader steps over to the debug log.
+        /// </summary>
+        private void LogDebug(Exception e)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            Logger?.Debug(e.Message);
         }
 
         private string _streamDurationString;
-
-        public object SecondsToTimeString(int p0)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
 
         private string _durationString;
 

@@ -136,9 +136,12 @@ namespace VisioForge.MediaFramework.MediaInfo
         }
         public int Audio_SampleRate(int streamIndex) => _audioStreams[streamIndex].SampleRate;
 
+        /// <summary>
+        /// Sets the logger the reader writes to.
+        /// </summary>
         public void Attach(Serilog.ILogger logger)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            Logger = logger;
         }
 }
 }

@@ -61,12 +61,12 @@ namespace VisioForge.MediaFramework.MediaInfo
 	
         public void SetRotation(int rotation)
         {
-            throw new System.NotImplementedException(); // GENERATED: write from callers
+            Rotation = rotation;
         }
 
         public void SetAspectH(float aspectH)
         {
-            throw new System.NotImplementedException(); // GENERATED: write from callers
+            AspectH = aspectH;
         }
 }
 }
