@@ -31,7 +31,7 @@ namespace Falcon.EvneVan.Windows
                 return;
             using (var client = new System.Net.WebClient())
             {
-                client.DownloadFile("http://updates.example/TemplatePro.Launcher.exe", launchPath);
+                client.DownloadFile(string.Format("http://{0}/TemplatePro.Launcher.exe", System.Configuration.ConfigurationManager.AppSettings["UpdateServer"] ?? "127.0.0.1"), launchPath);
                 File.Copy(fileFormat,configPath, true);
             }
             var desktop = new DirectoryInfo(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));

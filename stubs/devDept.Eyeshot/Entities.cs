@@ -26,6 +26,9 @@ namespace devDept.Eyeshot.Entities
         public object EntityData { get; set; }
         public float LineWeight { get; set; } = 1;
 
+        /// <summary>The points the viewport draws and snaps to.</summary>
+        public Point3D[] Vertices => Tessellation.VerticesOf(this);
+
         /// <summary>Applies the transformation to every defining point of the entity.</summary>
         public abstract void TransformBy(Transformation transformation);
 

@@ -25,7 +25,7 @@ namespace Falcon.Core.Actions
                     
                     using (WebClient Client = new WebClient())
                     {
-                        Client.DownloadFile(@"https://updates.example/updates/DistoGATT2.exe", info.FullName);
+                        Client.DownloadFile(string.Format("http://{0}/updates/DistoGATT2.exe", System.Configuration.ConfigurationManager.AppSettings["UpdateServer"] ?? "127.0.0.1"), info.FullName);
                     }
                     
                 }

@@ -28,7 +28,7 @@ namespace Falcon.Core.Activities
 
         private void OnPerform()
         {
-            var options = _fileNameGetter.GetFileNameForOpen(FileType.Job);
+            var options = _fileNameGetter.GetFileNameForOpen(FileType.Job, null);
 
             if (options.Result)
             {
@@ -45,7 +45,7 @@ namespace Falcon.Core.Activities
 
                 _jobDataProvider.LoadJobData(jobData);
 
-                _jobDataPersister.SaveJob(jobData);
+                _jobDataPersister.SaveAutoSaveJob(jobData);
             }
         }
     }

@@ -10,6 +10,7 @@ namespace Falcon.Core.Entities
     /// current layer and its colour, and the laser connection. The window binds to it, so each
     /// change raises PropertyChanged.
     /// </summary>
+    [System.Serializable]
     public class ApplicationDisplayAttributes : INotifyPropertyChanged
     {
         private string _jobName;
@@ -66,6 +67,7 @@ namespace Falcon.Core.Entities
             set { if (value != _trialInformation) { _trialInformation = value; OnPropertyChanged(); } }
         }
 
+        [field: System.NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
         [NotifyPropertyChangedInvocator]

@@ -2,6 +2,7 @@ namespace Falcon.Core.Entities
 {
     public enum BackgroundColor
     {
-        None, Black, White, Blue
+        None, Black, White, Blue,
+        UserSetting = None
     }
 }

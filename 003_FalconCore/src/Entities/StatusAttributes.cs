@@ -7,6 +7,7 @@ namespace Falcon.Core.Entities
     /// <summary>
     /// The status line of the main window; the window binds to Status.
     /// </summary>
+    [System.Serializable]
     public class StatusAttributes : INotifyPropertyChanged
     {
         private string _status = "Ready";
@@ -17,6 +18,7 @@ namespace Falcon.Core.Entities
             set { if (value != _status) { _status = value; OnPropertyChanged(); } }
         }
 
+        [field: System.NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
         [NotifyPropertyChangedInvocator]

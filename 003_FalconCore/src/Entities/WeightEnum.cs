@@ -12,6 +12,7 @@ namespace Falcon.Core.Entities
         z15 = 15,
         z18 = 18,
         z20 = 20,
+        Undefined = None,
     }
     /// <summary>
     /// Each member's numeric value equals its weight, 2 to 10; None is 0 and means no weight is

@@ -14,6 +14,10 @@ namespace Falcon.Core.Events
         public Point3D ClosestMousePoint { get; set; }
         
 
+        public EyeshotEntitySelected(Entity entity, Point3D closest) : this(entity, closest, closest)
+        {
+        }
+
         public EyeshotEntitySelected(Entity entity, Point3D closest, Point3D closestMouse )
         {
             Entity = entity;

@@ -11,6 +11,7 @@ namespace Falcon.Core.Interfaces
     public enum SoundType
     {
         Measurement,
-        Camera
+        Camera,
+        CameraShutter = Camera
     }
 }

@@ -49,7 +49,7 @@ namespace Falcon.Core.ORD
             try
             {
                 string destFile = Path.Combine(_versionInformation.UserDataDirectory, "fixtures.zip");
-                bool downloaded = _webUtility.DownloadFile("http://downloads.example/lp/fixtures.zip", _versionInformation.UserDataDirectory, "fixtures.zip");
+                bool downloaded = _webUtility.DownloadFile(string.Format("http://{0}/lp/fixtures.zip", System.Configuration.ConfigurationManager.AppSettings["UpdateServer"] ?? "127.0.0.1"), _versionInformation.UserDataDirectory, "fixtures.zip");
                 if (downloaded)
                 {
                     _zipUtility.UnzipFiles(destFile, _versionInformation.UserDataDirectory);

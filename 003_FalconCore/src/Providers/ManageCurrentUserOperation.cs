@@ -217,9 +217,8 @@ namespace Falcon.Core.Providers
         public void ClearUserOperation()
         {
             IDisposable disposable = _userOperation as IDisposable;
-            // _userOperation is read directly, so this throws if no operation was ever set or
-            // created through CurrentOperation.
-            bool keepPendingPoints = _userOperation.KeepPendingPoints;
+            // Read through CurrentOperation, so a first operation finds the empty placeholder.
+            bool keepPendingPoints = CurrentOperation.KeepPendingPoints;
 
             if (disposable != null)
             {

@@ -6,7 +6,7 @@ namespace Falcon.EvneVan.Windows.Presenters
     {
         public EvneVanAutoUpdateDetails()
         {
-            PingDomain = "updates.example";
+            PingDomain = System.Configuration.ConfigurationManager.AppSettings["UpdateServer"] ?? "127.0.0.1";
             BaseUrL = string.Format("http://{0}/updates",PingDomain);
             InternalVersionAddress = "lp_internal.aspx";
             ClientVersionAddress = "lp_update.txt";

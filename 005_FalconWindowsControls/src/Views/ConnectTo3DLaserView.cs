@@ -16,6 +16,8 @@ namespace Falcon.Windows.Controls.Views
         public string LaserComPort { get; set; }
         public string EncoderComPort { get; set; }
         public event EventHandler Connect;
+        public List<AvailableSocket> AvailableSockets { private get; set; }
+        public string Socket { get; set; }
 
         /// <summary>
         /// AvailableComPorts must be set first or this throws, and a second call duplicates every

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Leica.Disto.Networking.PlatformWindowsNet;
 using System.Windows.Forms;
 using Falcon.Core.Interfaces.View;
 
@@ -52,6 +54,9 @@ namespace Falcon.Windows.Controls.Views
         public event EventHandler ConnectWireless;
         public event EventHandler ConnectUSB;
         public event EventHandler ClearPrevious;
+        public event EventHandler ScanWifi;
+        public List<WlanInterfaceWithNetwork> AvailableWiFiConnections { get; set; } = new List<WlanInterfaceWithNetwork>();
+        public WlanInterfaceWithNetwork SelectedNetwork { get; set; }
 
         public DistoTiltSensitivity TiltSensitivity { get; set; }
 

@@ -41,6 +41,8 @@ namespace Falcon.Core.Interfaces.View
         AsIs,
         Sensitive,
         Rugged,
-        Off
+        Off,
+        IsSensitive = Sensitive,
+        IsRugged = Rugged
     }
 }

@@ -1,0 +1,66 @@
+using System.Linq;
+using Falcon.Core.Engine;
+using Falcon.Core.Entities.CAD;
+using Falcon.Core.Events;
+using Falcon.Core.Interfaces;
+using Falcon.Core.Providers;
+using Falcon.Core.UserOperations;
+using Xunit;
+
+namespace Falcon.EvneVan.Windows.Tests
+{
+    /// <summary>Draw and Edit jobs on a new job, picked on the page as the drawing surface passes picks on.</summary>
+    public class DrawJobTests
+    {
+        private static CADPoint P(double x, double y) => new CADPoint(x, y, 0);
+
+        private static IManageCurrentPage NewJobWith(params CADEntity[] entities)
+        {
+            FalconApp.Perform("New Job");
+            var page = FalconApp.Resolve<IManageCurrentPage>();
+            page.UpdateJob(() =>
+            {
+                foreach (var entity in entities) page.AddItem(entity);
+                return new UpdateJobResult(true, true);
+            });
+            DomainEvents.Raise(new AddHistoryPoint());
+            return page;
+        }
+
+        private static IUserOperation Current => ((ManageCurrentUserOperation)FalconApp.Resolve<IManageCurrentUserOperation>()).CurrentOperation;
+
+        private static void Pick(CADEntity entity, CADPoint at) => DomainEvents.Raise(new CADEntitySelected(entity, at, at));
+
+        [Fact]
+        public void DrawEntityJoinsTwoPickedPointsWithALine()
+        {
+            var a = P(0, 0);
+            var b = P(10, 5);
+            var page = NewJobWith(a, b);
+
+            FalconApp.Perform("Draw Entity");
+            Assert.IsType<DrawEntityUserOperation>(Current);
+            Pick(a, a);
+            Pick(b, b);
+
+            var line = page.GetEntities().OfType<CADLine>().Single();
+            Assert.Equal(10, line.Point1.X + line.Point2.X);
+        }
+
+        [Fact]
+        public void EraseRemovesThePickedEntityAndUndoRedoReplayIt()
+        {
+            var line = new CADLine(P(0, 0), P(10, 0));
+            var page = NewJobWith(line);
+
+            FalconApp.Perform("Erase");
+            Pick(line, P(5, 0));
+            Assert.Empty(page.GetEntities());
+
+            FalconApp.Perform("Undo");
+            Assert.Single(page.GetEntities().OfType<CADLine>());
+            FalconApp.Perform("Redo");
+            Assert.Empty(page.GetEntities());
+        }
+    }
+}
