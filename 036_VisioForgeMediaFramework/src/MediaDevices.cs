@@ -9,6 +9,7 @@ using VisioForge.MediaFramework.Decklink;
 using DirectShowLib;
 using VisioForge.Types;
 using NLog;
+using DSHelper = VisioForge.MediaFramework.Helpers.DSHelper;
 
 namespace VisioForge.MediaFramework
 {

@@ -718,13 +718,56 @@ namespace VisioForge.MediaFramework
 
     }
 
+    /// <summary>
+    /// Hands the settings of a DirectSound effect DMO to the effect through its own parameter
+    /// interface; returns the HRESULT unchecked, as the callers expect.
+    /// </summary>
     public static class UnmanagedDS
     {
-        public static void SetParams(VisioForge.Shared.IDirectSoundFXFlanger flanger, VisioForge.Shared.DSFXFlanger parameters)
+        public static int SetParams(VisioForge.Shared.IDirectSoundFXFlanger fx, VisioForge.Shared.DSFXFlanger parameters)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            return fx.SetAllParameters(parameters);
         }
 
+        public static int SetParams(VisioForge.Shared.IDirectSoundFXChorus fx, VisioForge.Shared.DSFXChorus parameters)
+        {
+            return fx.SetAllParameters(parameters);
+        }
+
+        public static int SetParams(VisioForge.Shared.IDirectSoundFXCompressor fx, VisioForge.Shared.DSFXCompressor parameters)
+        {
+            return fx.SetAllParameters(parameters);
+        }
+
+        public static int SetParams(VisioForge.Shared.IDirectSoundFXDistortion fx, VisioForge.Shared.DSFXDistortion parameters)
+        {
+            return fx.SetAllParameters(parameters);
+        }
+
+        public static int SetParams(VisioForge.Shared.IDirectSoundFXEcho fx, VisioForge.Shared.DSFXEcho parameters)
+        {
+            return fx.SetAllParameters(parameters);
+        }
+
+        public static int SetParams(VisioForge.Shared.IDirectSoundFXGargle fx, VisioForge.Shared.DSFXGargle parameters)
+        {
+            return fx.SetAllParameters(parameters);
+        }
+
+        public static int SetParams(VisioForge.Shared.IDirectSoundFXI3DL2Reverb fx, VisioForge.Shared.DSFXI3DL2Reverb parameters)
+        {
+            return fx.SetAllParameters(parameters);
+        }
+
+        public static int SetParams(VisioForge.Shared.IDirectSoundFXParamEq fx, VisioForge.Shared.DSFXParamEq parameters)
+        {
+            return fx.SetAllParameters(parameters);
+        }
+
+        public static int SetParams(VisioForge.Shared.IDirectSoundFXWavesReverb fx, VisioForge.Shared.DSFXWavesReverb parameters)
+        {
+            return fx.SetAllParameters(parameters);
+        }
     }
 
 

@@ -1108,15 +1108,32 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
 {
     using System;
 
+    // Values as the DirectSound effect structs carry them (waveform 0 = triangle).
     public enum DSGargleWaveForm
     {
-        SQUARE = 0,
+        TRIANGLE = 0,
+        SQUARE = 1,
     }
 
     public enum DSFlangerWaveForm
     {
-        Sin = 0,
-        Triangle = 1,
+        Triangle = 0,
+        Sin = 1,
+    }
+
+    public enum DSChorusWaveForm
+    {
+        Triangle = 0,
+        Sin = 1,
+    }
+
+    public enum DSChorusPhase
+    {
+        Neg180 = 0,
+        Neg90 = 1,
+        Zero = 2,
+        Pos90 = 3,
+        Pos180 = 4,
     }
 
     public enum DSI3DL2ReverbPreset

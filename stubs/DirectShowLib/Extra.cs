@@ -240,7 +240,7 @@ namespace DirectShowLib
     public interface IFileSourceFilter
     {
     
-        void Load(string filename, object p1);
+        int Load(string filename, AMMediaType pmt);
 }
 
     public interface IVMRWindowlessControl9
@@ -505,17 +505,17 @@ namespace DirectShowLib.DES
     
         int get_FrameRate(out double frameRate);
 
-        void GetBitmapBits(int p0, out int size, System.IntPtr buffer, int width, int height);
+        int GetBitmapBits(double streamTime, out int bufferSize, System.IntPtr buffer, int width, int height);
 
-        void get_StreamLength(out double duration);
+        int get_StreamLength(out double duration);
 
-        void get_StreamType(out System.Guid majorType);
+        int get_StreamType(out System.Guid majorType);
 
-        void get_StreamMediaType(DirectShowLib.AMMediaType mT);
+        int get_StreamMediaType(DirectShowLib.AMMediaType mT);
 
-        void put_CurrentStream(int i);
+        int put_CurrentStream(int i);
 
-        void get_OutputStreams(out int nStreams);
+        int get_OutputStreams(out int nStreams);
 
         int put_Filename(string fileName);
 }
@@ -561,6 +561,18 @@ namespace DirectShowLib.DMO
 {
     public interface IMediaObject
     {
+    }
+
+    /// <summary>
+    /// In-place processing of a DMO (mediaobj.h): Process changes ulSize bytes at pData.
+    /// </summary>
+    [System.Runtime.InteropServices.ComImport]
+    [System.Runtime.InteropServices.Guid("651b9ad0-0fc7-4aa9-9538-d89931010741")]
+    [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IMediaObjectInPlace
+    {
+        [System.Runtime.InteropServices.PreserveSig]
+        int Process(int ulSize, IntPtr pData, long refTimeStart, int dwFlags);
     }
 
     [System.Runtime.InteropServices.Guid("52d6f586-9f0f-4824-8fc8-e32ca04930c2")]

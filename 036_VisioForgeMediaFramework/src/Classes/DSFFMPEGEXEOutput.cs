@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using VisioForge.MediaFramework.FFMPEGEXE;
 using VisioForge.MediaFramework.Classes;
 using DirectShowLib;
+using VisioForge.MediaFramework.Interfaces;
 using VisioForge.Shared.Helpers;
 using Serilog;
 using VisioForge.Types;

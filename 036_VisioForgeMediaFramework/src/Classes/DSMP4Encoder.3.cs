@@ -1,6 +1,7 @@
 using System;
 using VisioForge.MediaFramework.Classes;
 using DirectShowLib;
+using VisioForge.MediaFramework.Interfaces;
 using VisioForge.Types;
 using Serilog;
 

@@ -1,5 +1,6 @@
 using System;
 using DirectShowLib;
+using VisioForge.MediaFramework.Interfaces;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
 

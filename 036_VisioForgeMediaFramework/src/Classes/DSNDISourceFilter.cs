@@ -4,6 +4,7 @@ using System.ComponentModel;
 using VisioForge.Shared;
 using VisioForge.MediaFramework.Classes;
 using DirectShowLib;
+using VisioForge.MediaFramework.Interfaces;
 using Serilog;
 
 namespace VisioForge.MediaFramework.Classes

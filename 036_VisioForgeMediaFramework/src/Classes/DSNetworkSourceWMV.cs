@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 
 using DirectShowLib;
+using VisioForge.MediaFramework.Interfaces;
 using VisioForge.Types;
 
 using Serilog;

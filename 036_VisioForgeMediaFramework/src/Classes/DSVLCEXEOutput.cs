@@ -5,6 +5,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using VisioForge.MediaFramework.VLCEXE;
 using DirectShowLib;
+using VisioForge.MediaFramework.Interfaces;
 using VisioForge.Shared.Helpers;
 using Serilog;
 using VisioForge.Types;

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using VisioForge.Types;
+using VisioForge.MediaFramework.Helpers;
 
 namespace VisioForge.MediaFramework.DS
 {

@@ -10,6 +10,7 @@ namespace VisioForge.MediaFramework.DS
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
     using System.Runtime.InteropServices.ComTypes;
+    using VisioForge.MediaFramework.Helpers;
 
     /// <summary>
     /// The DirectShowHelper class defines the helper methods.

@@ -30,12 +30,12 @@ namespace VisioForge.MediaFramework.DSP
         //
         // Summary:
         //     Gets the FFT Size.
-        long get_FFTSize(out TDCFFTSize aFFTSize);
+        long get_FFTSize(out VisioForge.MediaFramework.AudioEffects.DCFFTSize aFFTSize);
 
         //
         // Summary:
         //     Sets the FFT Size.
-        long set_FFTSize(TDCFFTSize aFFTSize);
+        long set_FFTSize(VisioForge.MediaFramework.AudioEffects.DCFFTSize aFFTSize);
 
         //
         // Summary:

@@ -54,11 +54,11 @@ namespace VisioForge.MediaFramework.DSP
         //
         // Summary:
         //     Gets a value that represents the FFT window size before pitch shifting.
-        long get_FFTSize(out TDCFFTSize aFFTSize);
+        long get_FFTSize(out VisioForge.MediaFramework.AudioEffects.DCFFTSize aFFTSize);
 
         //
         // Summary:
         //     Sets a value that represents the FFT window size before pitch shifting.
-        long set_FFTSize(TDCFFTSize aFFTSize);
+        long set_FFTSize(VisioForge.MediaFramework.AudioEffects.DCFFTSize aFFTSize);
     }
 }

@@ -360,12 +360,35 @@ namespace VisioForge.MediaFramework.DSP
         /// </summary>
         private static IntPtr ReallocMemory(IntPtr block, int oldSize, int newSize)
         {
+            // The blocks come from AllocCoTaskMem (Init), so they grow with the same allocator.
             if (block == IntPtr.Zero)
             {
-                return System.Runtime.InteropServices.Marshal.AllocHGlobal(newSize);
+                return System.Runtime.InteropServices.Marshal.AllocCoTaskMem(newSize);
             }
 
-            return System.Runtime.InteropServices.Marshal.ReAllocHGlobal(block, (IntPtr)newSize);
+            return System.Runtime.InteropServices.Marshal.ReAllocCoTaskMem(block, newSize);
+        }
+
+        /// <summary>
+        /// Frees the working buffers that Init and Process allocated.
+        /// </summary>
+        protected virtual unsafe void Dispose(bool disposing)
+        {
+            IntPtr[] blocks = { OutBuffer, InBuffer, (IntPtr)OverlapBuffer, (IntPtr)RateTransposerOut, (IntPtr)RateTransposerIn, (IntPtr)pMidBuffer };
+            foreach (IntPtr block in blocks)
+            {
+                if (block != IntPtr.Zero)
+                {
+                    Marshal.FreeCoTaskMem(block);
+                }
+            }
+
+            OutBuffer = IntPtr.Zero;
+            InBuffer = IntPtr.Zero;
+            OverlapBuffer = null;
+            RateTransposerOut = null;
+            RateTransposerIn = null;
+            pMidBuffer = null;
         }
 }
 }

@@ -13,6 +13,17 @@ namespace VisioForge.MediaFramework.DSP
         private UInt32[] Cutoffs;
 
         /// <summary>
+        /// Ten channel slots, all starting at cutoff 0 on the 0..10000 scale of Nyquist, so a new
+        /// instance passes everything above the 1 Hz floor.
+        /// </summary>
+        /// <param name="enabled">Enabled at start.</param>
+        public Highpass(bool enabled) : base(enabled)
+        {
+            Cutoffs = new UInt32[10];
+            Flush();
+        }
+
+        /// <summary>
         /// Sets cutoff frequency for specific channel.
         /// </summary>
         /// <param name="channel">Channel number.</param>

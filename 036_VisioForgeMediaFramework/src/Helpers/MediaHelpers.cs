@@ -335,9 +335,9 @@ namespace VisioForge.MediaFramework
             return (int)Math.Max(-8388608, Math.Min(8388607, sample));
         }
 
-        public static int Clip16(double sample)
+        public static short Clip16(double sample)
         {
-            return (int)Math.Max(short.MinValue, Math.Min(short.MaxValue, sample));
+            return (short)Math.Max(short.MinValue, Math.Min(short.MaxValue, sample));
         }
 
         public static int Clip8(double sample)

@@ -144,6 +144,15 @@ namespace VisioForge.MediaFramework.Helpers
         }
 
         /// <summary>
+        /// Loads the media types of another pin in place of the current ones.
+        /// </summary>
+        /// <param name="pin">pin to assign items</param>
+        public void Reset(IPin pin)
+        {
+            Assign(pin);
+        }
+
+        /// <summary>
         /// Load streams from file
         /// </summary>
         /// <param name="fileName">filename to load</param>

@@ -354,7 +354,7 @@ namespace VisioForge.MediaFramework.MediaInfo
 
                         // The codec name comes from the format tag alone. The duration fallback
                         // below does not depend on it.
-                        _info.Codec = EvalAudioCodec(wf.wFormatTag);
+                        _info.Codec = EvalAudioCodec((ushort)wf.wFormatTag);
 
                         // A length under 0.01 s, including a failed detector call, falls back to
                         // the last known audio duration.
@@ -440,31 +440,85 @@ namespace VisioForge.MediaFramework.MediaInfo
             }
         }
     
-        private int dkEGfhc7uY;
+        // The stream lists and subtitle type ids of VFMediaInfoReader.cs under the names these
+        // pieces use.
+        private System.Collections.Generic.List<VFVideoStreamInfo> GPjGQ29nm9 => _videoStreams;
 
-        private System.Guid mVqGCNPggc;
+        private System.Collections.Generic.List<VFAudioStreamInfo> FSBGbGIsis => _audioStreams;
 
-        private System.Guid p0yGSAdEKQ;
+        private System.Collections.Generic.List<VFTextStreamInfo> dkEGfhc7uY => _textStreams;
 
-        private System.Guid h1uGeUANdH;
+        private System.Guid mVqGCNPggc => _subtitleInfoFormat;
 
-        private System.Guid fvYGl2KGHZ;
+        private System.Guid p0yGSAdEKQ => _subtitleVobSub;
 
-        private System.Guid xHeGncpiX8;
+        private System.Guid h1uGeUANdH => _subtitleUsf;
 
-        public System.Guid WmDGR1uLRU { get; set; }
+        private System.Guid fvYGl2KGHZ => _subtitleAss2;
 
-        public System.Guid LqYGFgPxS4 { get; set; }
+        private System.Guid xHeGncpiX8 => _subtitleAss;
 
-        private System.Guid chvGDkTVed;
+        public System.Guid WmDGR1uLRU => _subtitleSsa;
+
+        public System.Guid LqYGFgPxS4 => _subtitleUtf8;
+
+        private System.Guid chvGDkTVed => _subtitleMediaType;
 
         private long diHGBAeh6S;
 
         private string t5cGcuHQj6;
 
-        public string EvalFourCC(object p0)
+        /// <summary>
+        /// Display name of a video FOURCC; an unknown code is shown as the code itself.
+        /// </summary>
+        [System.ComponentModel.Localizable(false)]
+        public string EvalFourCC(string fourCC)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            string code = (fourCC ?? string.Empty).Trim('\0', ' ');
+            switch (code.ToUpperInvariant())
+            {
+                case "H264":
+                case "X264":
+                case "AVC1":
+                    return "H.264 / AVC";
+                case "HEVC":
+                case "H265":
+                case "HVC1":
+                case "HEV1":
+                    return "H.265 / HEVC";
+                case "MJPG":
+                    return "Motion JPEG";
+                case "XVID":
+                    return "XviD MPEG-4";
+                case "DIVX":
+                case "DX50":
+                    return "DivX MPEG-4";
+                case "MP4V":
+                case "FMP4":
+                    return "MPEG-4 Visual";
+                case "MPG2":
+                    return "MPEG-2 Video";
+                case "WMV1":
+                case "WMV2":
+                case "WMV3":
+                    return "Windows Media Video " + code.Substring(3);
+                case "WVC1":
+                    return "VC-1";
+                case "VP80":
+                    return "VP8";
+                case "VP90":
+                    return "VP9";
+                case "YUY2":
+                case "UYVY":
+                case "NV12":
+                case "I420":
+                case "YV12":
+                    return "Uncompressed " + code;
+                case "RGB":
+                    return "Uncompressed RGB";
+                default:
+                    return code;
+            }
         }
 
         private double bUHGVOMDp9;

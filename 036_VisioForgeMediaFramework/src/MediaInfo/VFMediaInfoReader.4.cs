@@ -274,7 +274,7 @@ namespace VisioForge.MediaFramework.MediaInfo
                             _streamDurationMilliseconds = end / 10000;
                             _durationSeconds = _durationMilliseconds / 1000d;
                             _durationString = SecondsToString((int)_durationSeconds);
-                            _streamDurationString = SecondsToTimeString((int)(_streamDurationMilliseconds / 1000));
+                            _streamDurationString = SecondsToString((int)(_streamDurationMilliseconds / 1000));
                         }
                     }
 

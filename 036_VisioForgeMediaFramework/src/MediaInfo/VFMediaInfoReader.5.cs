@@ -11,6 +11,7 @@ using VisioForge.Shared;
 using VisioForge.MediaFramework.Classes;
 using DirectShowLib;
 using VisioForge.Shared.Helpers;
+using VisioForge.MediaFramework.Helpers;
 using VisioForge.Shared.SerilogAdds;
 using VisioForge.Types;
 
@@ -398,19 +399,19 @@ namespace VisioForge.MediaFramework.MediaInfo
             CryptoHelper.ApplyCryptoConfig(cryptoConfig, Logger, keyType, key);
         }
     
-        public System.Collections.Generic.List<string> jitGtOKsVT { get; set; }
+        public System.Collections.Generic.List<string> jitGtOKsVT { get; set; } = new System.Collections.Generic.List<string>();
 
-        public System.Collections.Generic.List<string> shPGZaUKXf { get; set; }
+        public System.Collections.Generic.List<string> shPGZaUKXf { get; set; } = new System.Collections.Generic.List<string>();
 
-        public System.Collections.Generic.List<string> xnFGJw4m56 { get; set; }
+        public System.Collections.Generic.List<string> xnFGJw4m56 { get; set; } = new System.Collections.Generic.List<string>();
 
-        public System.Collections.Generic.List<string> D9QGwEc5IR { get; set; }
+        public System.Collections.Generic.List<string> D9QGwEc5IR { get; set; } = new System.Collections.Generic.List<string>();
 
-        public System.Collections.Generic.List<string> rFRGKL1P2S { get; set; }
+        public System.Collections.Generic.List<string> rFRGKL1P2S { get; set; } = new System.Collections.Generic.List<string>();
 
-        public System.Collections.Generic.List<string> QZjGXk0RCL { get; set; }
+        public System.Collections.Generic.List<string> QZjGXk0RCL { get; set; } = new System.Collections.Generic.List<string>();
 
-        public System.Collections.Generic.List<string> T06GI3HZZx { get; set; }
+        public System.Collections.Generic.List<string> T06GI3HZZx { get; set; } = new System.Collections.Generic.List<string>();
 
         public void ReadInfoMainEncrypted(object encryptionKey, VisioForge.Types.VFEncryptionKeyType encryptionKeyType)
         {

@@ -31,6 +31,32 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
             }
         }
 
+        /// <summary>
+        /// Runs the DMO over the buffer in place (time stamps in 100 ns units). Returns false when
+        /// the effect is off, outside its time window, or has no DMO (no COM host).
+        /// </summary>
+        public override bool Process(IntPtr buffer, int bufferSize, long currentTime)
+        {
+            if (!fEnabled)
+            {
+                return false;
+            }
+
+            bool noTimeLimits = (StartTime == 0 && StopTime == 0) || (StartTime == -1 && StopTime == -1);
+            if (!noTimeLimits && (StartTime > currentTime || StopTime < currentTime))
+            {
+                return false;
+            }
+
+            var inPlace = pDMO as DirectShowLib.DMO.IMediaObjectInPlace;
+            if (inPlace == null)
+            {
+                return false;
+            }
+
+            return inPlace.Process(bufferSize, buffer, currentTime * 10000, 0) >= 0;
+        }
+
         protected void InitDS(int sampleRate, byte bits, byte channels, bool isFloat)
         {
             fSampleRate = sampleRate;

@@ -16,13 +16,13 @@ namespace VisioForge.Shared
 
         public float fHighFreqRTRatio;
     
-        public float ReverbTime { get; set; }
+        public float ReverbTime { get => fReverbTime; set => fReverbTime = value; }
 
-        public float ReverbMix { get; set; }
+        public float ReverbMix { get => fReverbMix; set => fReverbMix = value; }
 
-        public float InGain { get; set; }
+        public float InGain { get => fInGain; set => fInGain = value; }
 
-        public float HighFreqRTRatio { get; set; }
+        public float HighFreqRTRatio { get => fHighFreqRTRatio; set => fHighFreqRTRatio = value; }
 }
 
     /// <summary>
@@ -37,10 +37,10 @@ namespace VisioForge.Shared
 
         public float fGain;
     
-        public float Gain { get; set; }
+        public float Gain { get => fGain; set => fGain = value; }
 
-        public float Center { get; set; }
+        public float Center { get => fCenter; set => fCenter = value; }
 
-        public float Bandwidth { get; set; }
+        public float Bandwidth { get => fBandwidth; set => fBandwidth = value; }
 }
 }

@@ -93,9 +93,9 @@ namespace VisioForge.Shared
 
         public int dwWaveShape;
     
-        public int WaveShape { get; set; }
+        public int WaveShape { get => dwWaveShape; set => dwWaveShape = value; }
 
-        public int RateHz { get; set; }
+        public int RateHz { get => dwRateHz; set => dwRateHz = value; }
 }
 
     [StructLayout(LayoutKind.Sequential)]
@@ -133,19 +133,19 @@ namespace VisioForge.Shared
 
         public int lPhase;
     
-        public float Delay { get; set; }
+        public float Delay { get => fDelay; set => fDelay = value; }
 
-        public float Feedback { get; set; }
+        public float Feedback { get => fFeedback; set => fFeedback = value; }
 
-        public float Depth { get; set; }
+        public float Depth { get => fDepth; set => fDepth = value; }
 
-        public float WetDryMix { get; set; }
+        public float WetDryMix { get => fWetDryMix; set => fWetDryMix = value; }
 
-        public int Waveform { get; set; }
+        public int Waveform { get => lWaveform; set => lWaveform = value; }
 
-        public int Phase { get; set; }
+        public int Phase { get => lPhase; set => lPhase = value; }
 
-        public float Frequency { get; set; }
+        public float Frequency { get => fFrequency; set => fFrequency = value; }
 }
 
     [StructLayout(LayoutKind.Sequential)]
@@ -161,15 +161,15 @@ namespace VisioForge.Shared
 
         public int lPanDelay;
     
-        public int PanDelay { get; set; }
+        public int PanDelay { get => lPanDelay; set => lPanDelay = value; }
 
-        public float RightDelay { get; set; }
+        public float RightDelay { get => fRightDelay; set => fRightDelay = value; }
 
-        public float LeftDelay { get; set; }
+        public float LeftDelay { get => fLeftDelay; set => fLeftDelay = value; }
 
-        public float Feedback { get; set; }
+        public float Feedback { get => fFeedback; set => fFeedback = value; }
 
-        public float WetDryMix { get; set; }
+        public float WetDryMix { get => fWetDryMix; set => fWetDryMix = value; }
 }
 
     [StructLayout(LayoutKind.Sequential)]
@@ -185,15 +185,15 @@ namespace VisioForge.Shared
 
         public float fPreLowpassCutoff;
     
-        public float PreLowpassCutoff { get; set; }
+        public float PreLowpassCutoff { get => fPreLowpassCutoff; set => fPreLowpassCutoff = value; }
 
-        public float PostEQBandwidth { get; set; }
+        public float PostEQBandwidth { get => fPostEQBandwidth; set => fPostEQBandwidth = value; }
 
-        public float PostEQCenterFrequency { get; set; }
+        public float PostEQCenterFrequency { get => fPostEQCenterFrequency; set => fPostEQCenterFrequency = value; }
 
-        public float Edge { get; set; }
+        public float Edge { get => fEdge; set => fEdge = value; }
 
-        public float Gain { get; set; }
+        public float Gain { get => fGain; set => fGain = value; }
 }
 
     [StructLayout(LayoutKind.Sequential)]
@@ -211,17 +211,17 @@ namespace VisioForge.Shared
 
         public float fPredelay;
     
-        public float Predelay { get; set; }
+        public float Predelay { get => fPredelay; set => fPredelay = value; }
 
-        public float Ratio { get; set; }
+        public float Ratio { get => fRatio; set => fRatio = value; }
 
-        public float Threshold { get; set; }
+        public float Threshold { get => fThreshold; set => fThreshold = value; }
 
-        public float Release { get; set; }
+        public float Release { get => fRelease; set => fRelease = value; }
 
-        public float Attack { get; set; }
+        public float Attack { get => fAttack; set => fAttack = value; }
 
-        public float Gain { get; set; }
+        public float Gain { get => fGain; set => fGain = value; }
 }
 
     [StructLayout(LayoutKind.Sequential)]
@@ -251,28 +251,28 @@ namespace VisioForge.Shared
 
         public float flHFReference;
     
-        public float RoomRolloffFactor { get; set; }
+        public float RoomRolloffFactor { get => flRoomRolloffFactor; set => flRoomRolloffFactor = value; }
 
-        public int RoomHF { get; set; }
+        public int RoomHF { get => lRoomHF; set => lRoomHF = value; }
 
-        public int Room { get; set; }
+        public int Room { get => lRoom; set => lRoom = value; }
 
-        public float ReverbDelay { get; set; }
+        public float ReverbDelay { get => flReverbDelay; set => flReverbDelay = value; }
 
-        public int Reverb { get; set; }
+        public int Reverb { get => lReverb; set => lReverb = value; }
 
-        public float ReflectionsDelay { get; set; }
+        public float ReflectionsDelay { get => flReflectionsDelay; set => flReflectionsDelay = value; }
 
-        public int Reflections { get; set; }
+        public int Reflections { get => lReflections; set => lReflections = value; }
 
-        public float HFReference { get; set; }
+        public float HFReference { get => flHFReference; set => flHFReference = value; }
 
-        public float Diffusion { get; set; }
+        public float Diffusion { get => flDiffusion; set => flDiffusion = value; }
 
-        public float Density { get; set; }
+        public float Density { get => flDensity; set => flDensity = value; }
 
-        public float DecayTime { get; set; }
+        public float DecayTime { get => flDecayTime; set => flDecayTime = value; }
 
-        public float DecayHFRatio { get; set; }
+        public float DecayHFRatio { get => flDecayHFRatio; set => flDecayHFRatio = value; }
 }
 }

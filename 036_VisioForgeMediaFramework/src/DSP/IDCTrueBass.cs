@@ -1,0 +1,13 @@
+namespace VisioForge.MediaFramework.DSP
+{
+    /// <summary>
+    /// Bass boost effect of the audio effects filter.
+    /// </summary>
+    public interface IDCTrueBass
+    {
+        //
+        // Summary:
+        //     Gets whether the effect is enabled.
+        long get_Enabled(out bool aEnabled);
+    }
+}
