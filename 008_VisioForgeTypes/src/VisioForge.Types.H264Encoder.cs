@@ -10,6 +10,28 @@ namespace VisioForge.Types
     /// Values are the H.264 profile_idc numbers written into the stream, so they are not
     /// consecutive; 0 lets the encoder choose.
     /// </summary>
+    public enum VFH264BitrateRateControl
+    {
+        CBR = 0,
+        VBR = 1,
+        VBR_Constrained = 2,
+        CQP = 3,
+    }
+
+    public enum VFNVENCVideoEncoderProfile
+    {
+        H264,
+        H264_Baseline,
+        H264_Main,
+        H264_High,
+        H264_High444,
+        H264_Stereo,
+        H264_SVC_Temporal_Scalabilty,
+        H264_Progressive_High,
+        H264_Constrained_High,
+        H265_Main,
+    }
+
     public enum VFH264Profile
     {
         ProfileAuto = 0,

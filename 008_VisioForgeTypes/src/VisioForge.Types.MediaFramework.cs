@@ -303,10 +303,21 @@ namespace VisioForge.Types
 
         public bool BitrateAuto { get; set; }
 
-        public VisioForge.Types.VFFFMPEGEXEH264Preset Preset { get; set; }
+        public int Preset { get; set; }
 
         public int EncoderLevel { get; set; }
-        public object GOP { get; set; }
+
+        public int GOP { get; set; }
+
+        public VisioForge.Types.VFH264Profile Profile { get; set; }
+
+        public VisioForge.Types.VFH264Profile EncoderProfile { get; set; }
+
+        public VisioForge.Types.VFH264MBEncoding MBEncoding { get; set; }
+
+        public VisioForge.Types.VFH264TimeType SequentialTiming { get; set; }
+
+        public VisioForge.Types.VFH264BitrateRateControl Bitrate_RateControl { get; set; }
 
 }
 
@@ -318,11 +329,14 @@ namespace VisioForge.Types
         public int MaxBitrate { get; set; }
 
         public int Bitrate { get; set; }
-        public object BFrames { get; set; }
 
-        public object GOP { get; set; }
+        public int BFrames { get; set; }
 
-        public object RateControl { get; set; }
+        public int GOP { get; set; }
+
+        public int RateControl { get; set; }
+
+        public VisioForge.Types.VFNVENCVideoEncoderProfile Profile { get; set; }
 
 }
 
@@ -372,6 +386,12 @@ namespace VisioForge.Types
         public VisioForge.Types.VFLameChannelsMode ChannelsMode { get; set; }
 
         public int CBR_Bitrate { get; set; }
+
+        public bool ModeFixed { get; set; }
+
+        public bool VBR_Mode { get; set; }
+
+        public bool VoiceEncodingMode { get; set; }
 }
 
     public class VideoResizeSettings

@@ -842,59 +842,63 @@ namespace VisioForge.MediaFramework
 
 
 
-    public enum VFNVENCVideoEncoderProfile
+    /// <summary>
+    /// Profiles the NVENC encoder filter takes in SetProfile.
+    /// </summary>
+    public enum NVEncProfiles
     {
-    
-        H265_Main,
-
-        H264_High,
-
-        H264_High444,
-
-        H264_SVC_Temporal_Scalabilty,
-
-        H264_Stereo,
-
-        H264_Progressive_High,
-
-        H264_Main,
-
-        H264_Constrained_High,
-
+        Auto,
         H264_Baseline,
-
-        H264,
-}
-
-    public static class NVEncProfiles
-    {
-        public static object HEVC_Main { get; set; }
-
-        public static object H264_High { get; set; }
-
-        public static object H264_High444 { get; set; }
-
-        public static object H264_SVC_Temporal_Scalabilty { get; set; }
-
-        public static object H264_Stereo { get; set; }
-
-        public static object H264_Progressive_High { get; set; }
-
-        public static object H264_Main { get; set; }
-
-        public static object H264_Constrained_High { get; set; }
-
-        public static object H264_Baseline { get; set; }
-
-        public static object Auto { get; set; }
-
+        H264_Main,
+        H264_High,
+        H264_High444,
+        H264_Stereo,
+        H264_SVC_Temporal_Scalabilty,
+        H264_Progressive_High,
+        H264_Constrained_High,
+        HEVC_Main,
     }
 
     public static class VFCryptoConfigHelper
     {
-        public static void ApplyKey(VisioForge.MediaFramework.Interfaces.IVFCryptoConfig intf2, NLog.Logger logger, VisioForge.Types.VFEncryptionKeyType encryption_KeyType, object encryption_Key)
+        /// <summary>
+        /// Hands the encryption key to the encryptor/decryptor filter: a password or string as its
+        /// UTF-16 bytes, a file as the file's bytes, binary as given.
+        /// </summary>
+        public static void ApplyKey(VisioForge.MediaFramework.Interfaces.IVFCryptoConfig intf2, Serilog.ILogger logger, VisioForge.Types.VFEncryptionKeyType encryption_KeyType, object encryption_Key)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            byte[] key;
+            switch (encryption_KeyType)
+            {
+                case VisioForge.Types.VFEncryptionKeyType.File:
+                    string keyFile = encryption_Key as string;
+                    if (string.IsNullOrEmpty(keyFile) || !System.IO.File.Exists(keyFile))
+                    {
+                        logger?.Error("Encryption key file not found: " + keyFile);
+                        return;
+                    }
+
+                    key = System.IO.File.ReadAllBytes(keyFile);
+                    break;
+                case VisioForge.Types.VFEncryptionKeyType.Binary:
+                    key = encryption_Key as byte[];
+                    break;
+                default:
+                    key = encryption_Key == null ? null : System.Text.Encoding.Unicode.GetBytes(encryption_Key.ToString());
+                    break;
+            }
+
+            if (key == null || key.Length == 0)
+            {
+                logger?.Error("Encryption key is empty.");
+                return;
+            }
+
+            int hr = intf2.put_Key(key, key.Length);
+            if (hr != 0)
+            {
+                logger?.Error("Unable to set encryption key. HRESULT=" + hr);
+            }
         }
 
     }

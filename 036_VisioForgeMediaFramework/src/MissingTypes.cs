@@ -287,6 +287,33 @@ namespace VisioForge.MediaFramework.Classes
         public int CBRBitrate { get; set; }
 
         public bool AddDump { get; set; }
+
+        public bool ModeFixed { get; set; }
+
+        public bool VBRMode { get; set; }
+
+        public bool VoiceEncodingMode { get; set; }
+
+        /// <summary>
+        /// Hands the settings to the encoder filter; false when the filter is missing or has no
+        /// settings interface.
+        /// </summary>
+        public bool Apply()
+        {
+            var props = this.Filter as VisioForge.MediaFramework.Interfaces.ILameAudioEncoderProperties;
+            if (props == null)
+            {
+                return false;
+            }
+
+            props.set_Bitrate(this.CBRBitrate);
+            props.set_VariableMode(this.VBRMode, this.VBRQuality, this.VBRMinBitrate, this.VBRMaxBitrate);
+            props.set_SampleRate(this.SampleRate);
+            props.set_ChannelMode((int)this.ChannelsMode, this.ForceMono);
+            props.set_Quality(this.EncodingQuality);
+            props.set_Flags(this.Copyright, this.Original, this.CrcProtected, this.StrictIsoCompliance, this.StrictlyEnforceVBRMinBitrate, this.EnableXingVBRTag, this.DisableShortBlocks, this.KeepAllFrequencies, this.VoiceEncodingMode, this.ModeFixed);
+            return true;
+        }
     }
 
     /// <summary>
@@ -610,22 +637,21 @@ namespace VisioForge.MediaFramework.Interfaces
 
     public interface IH264Encoder
     {
-    
         void put_SequentialTiming(int p0);
 
         void put_Usage(int p0);
 
-        void put_MaxBitrate(object maxBitrate);
+        void put_MaxBitrate(int maxBitrate);
 
-        void put_Bitrate(object bitrate);
+        void put_Bitrate(int bitrate);
 
-        void put_MinBitrate(object minBitrate);
+        void put_MinBitrate(int minBitrate);
 
-        void put_AutoBitrate(object bitrateAuto);
+        void put_AutoBitrate(bool bitrateAuto);
 
         void put_SliceIntervals(ref int idr_period, ref int p_period);
 
-        void put_GOP(object gOP);
+        void put_GOP(int gOP);
 
         void put_RateControl(int p0);
 
@@ -634,23 +660,21 @@ namespace VisioForge.MediaFramework.Interfaces
         void put_Level(int p0);
 
         void put_Profile(int p0);
-}
+    }
 
     public interface IIntelConfigureVideoEncoder
     {
-    
-        void SetParams2(object newparams);
+        void SetParams2(VisioForge.MediaFramework.Interfaces.IntelVideoEncoderParams newparams);
 
-        void GetParams(out object newparams);
-}
+        void GetParams(out VisioForge.MediaFramework.Interfaces.IntelVideoEncoderParams newparams);
+    }
 
     public interface IIntelConfigureVideoEncoderV9
     {
-    
-        void SetParams2(object param);
+        void SetParams2(VisioForge.MediaFramework.Interfaces.IntelVideoEncoderParams param);
 
-        void GetParams(out object p0);
-}
+        void GetParams(out VisioForge.MediaFramework.Interfaces.IntelVideoEncoderParams param);
+    }
 
     public interface IMP4V10MuxerConfig
     {
@@ -662,21 +686,20 @@ namespace VisioForge.MediaFramework.Interfaces
 
     public interface INVEncConfig
     {
-    
-        void SetVbvSize(object vBV_BufferSize);
+        void SetVbvSize(int vBV_BufferSize);
 
-        void SetMaxBitrate(object p0);
+        void SetMaxBitrate(int p0);
 
-        void SetBitrate(object p0);
+        void SetBitrate(int p0);
 
-        void SetBFrames(object bFrames);
+        void SetBFrames(int bFrames);
 
-        void SetGOP(object gOP);
+        void SetGOP(int gOP);
 
-        void SetRateControl(object rateControl);
+        void SetRateControl(int rateControl);
 
-        void SetProfile(object auto);
-}
+        void SetProfile(NVEncProfiles profile);
+    }
 
     public interface IVFAACEncoder
     {
@@ -724,8 +747,33 @@ namespace VisioForge.MediaFramework.Interfaces
         object get_normalize(out bool normalize);
 }
 
+    /// <summary>
+    /// Registration interface of the source filters.
+    /// </summary>
+    public interface IVFRegisterInt
+    {
+        void SetRegistered();
+    }
+
+    /// <summary>
+    /// Key interface of the encryptor/decryptor filters.
+    /// </summary>
     public interface IVFCryptoConfig
     {
+        int put_Key(byte[] key, int length);
+    }
+
+    /// <summary>
+    /// Settings interface of the LAME MP3 encoder filter.
+    /// </summary>
+    public interface ILameAudioEncoderProperties
+    {
+        void set_Bitrate(int bitrate);
+        void set_VariableMode(bool vbr, int quality, int minBitrate, int maxBitrate);
+        void set_SampleRate(int sampleRate);
+        void set_ChannelMode(int mode, bool forceMono);
+        void set_Quality(int quality);
+        void set_Flags(bool copyright, bool original, bool crc, bool strictIso, bool enforceVbrMin, bool xingTag, bool disableShortBlocks, bool keepAllFrequencies, bool voiceMode, bool modeFixed);
     }
 
     public interface IDirectVobSub

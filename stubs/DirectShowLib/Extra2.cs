@@ -397,3 +397,11 @@ namespace DirectShowLib.DES
     {
     }
 }
+
+namespace DirectShowLib
+{
+    public interface IMpeg2Demultiplexer
+    {
+        int CreateOutputPin(AMMediaType pMediaType, string pszPinName, out IPin ppIPin);
+    }
+}

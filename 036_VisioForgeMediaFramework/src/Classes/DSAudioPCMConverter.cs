@@ -115,7 +115,7 @@ namespace VisioForge.MediaFramework.Classes
                 return;
             }
 
-            var mEnum = new Shared.Helpers.VFEnumMediaType();
+            var mEnum = new VisioForge.MediaFramework.Helpers.VFEnumMediaType();
 
             mEnum.Assign(pin);
 

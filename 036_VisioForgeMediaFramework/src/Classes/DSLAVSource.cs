@@ -7,6 +7,7 @@ using VisioForge.MediaFramework.Interfaces;
 using VisioForge.MediaFramework.Interfaces.LAV;
 using VisioForge.MediaFramework.Classes;
 using DirectShowLib;
+using VisioForge.MediaFramework.Helpers;
 using Serilog;
 using VisioForge.Types;
 using MediaType = DirectShowLib.MediaType;

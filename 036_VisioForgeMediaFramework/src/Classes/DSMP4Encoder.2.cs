@@ -365,42 +365,13 @@ namespace VisioForge.MediaFramework.Classes
         }
 
         #endregion
-    
-        private VisioForge.MediaFramework.Classes.DSBaseFilter dsVideoEncoder6;
 
-        private VisioForge.MediaFramework.Classes.DSBaseFilter dsVideoEncoder5;
-
-        private VisioForge.MediaFramework.Classes.DSBaseFilter dsVideoEncoder4;
-
-        private VisioForge.MediaFramework.Classes.DSBaseFilter dsVideoEncoder3;
-
-        private VisioForge.MediaFramework.Classes.DSBaseFilter dsVideoEncoder2;
-
-        private VisioForge.MediaFramework.Classes.DSBaseFilter dsVideoEncoder1;
-
-        private VisioForge.MediaFramework.Classes.DSBaseFilter dsVideoEncoder0;
-
-        private VisioForge.MediaFramework.Classes.DSBaseFilter dsRGB2YUV6;
-
-        private VisioForge.MediaFramework.Classes.DSBaseFilter dsRGB2YUV5;
-
-        private VisioForge.MediaFramework.Classes.DSBaseFilter dsRGB2YUV4;
-
-        private VisioForge.MediaFramework.Classes.DSBaseFilter dsRGB2YUV3;
-
-        private VisioForge.MediaFramework.Classes.DSBaseFilter dsRGB2YUV2;
-
-        private VisioForge.MediaFramework.Classes.DSBaseFilter dsRGB2YUV1;
-
-        private VisioForge.MediaFramework.Classes.DSBaseFilter dsRGB2YUV0;
-
-        public void RemComObject(DirectShowLib.IPin outputPin)
+        /// <summary>
+        /// Releases a pin reference; a null pin or one that is not a COM object is left alone.
+        /// </summary>
+        public void RemComObject(IPin outputPin)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            VisioForge.Shared.ComHelper.ReleaseComObject(outputPin);
         }
-
-        private VisioForge.MediaFramework.Classes.DSResize dsResize;
-
-        private VisioForge.MediaFramework.Classes.DSResize dsResizeCrop;
-}
+    }
 }

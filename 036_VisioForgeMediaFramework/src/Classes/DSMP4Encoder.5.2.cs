@@ -444,41 +444,5 @@ namespace VisioForge.MediaFramework.Classes
             }
         }
         #endregion
-    
-        public bool disposed { get; set; }
-
-        public short fXUG8mWrolm { get; set; }
-
-        public VisioForge.MediaFramework.Classes.DSLameEncoder PZcGVJR8e9Y { get; set; }
-
-        public VisioForge.MediaFramework.Classes.DSLameEncoder TraGVVUkj9V { get; set; }
-
-        public VisioForge.MediaFramework.Classes.DSLameEncoder EU2GV8S5bhA { get; set; }
-
-        public VisioForge.MediaFramework.Classes.DSLameEncoder eueGVZTJXcP { get; set; }
-
-        public VisioForge.MediaFramework.Classes.DSLameEncoder aIwGVHxtkkW { get; set; }
-
-        public VisioForge.MediaFramework.Classes.DSLameEncoder CRdGVKPpiAj { get; set; }
-
-        public VisioForge.MediaFramework.Classes.DSLameEncoder SSgGVE8o3jc { get; set; }
-
-        public VisioForge.MediaFramework.Classes.DSLameEncoder HynGVw1ZoZR { get; set; }
-
-        public VisioForge.MediaFramework.Classes.DSBaseFilter Vc1G80KFvDs { get; set; }
-
-        public VisioForge.MediaFramework.Classes.DSBaseFilter UF0G8Nfsbrk { get; set; }
-
-        public VisioForge.MediaFramework.Classes.DSBaseFilter SICG87ALxrv { get; set; }
-
-        public VisioForge.MediaFramework.Classes.DSBaseFilter GgcG8rUBe0T { get; set; }
-
-        public VisioForge.MediaFramework.Classes.DSBaseFilter QiRG8yywObM { get; set; }
-
-        public VisioForge.MediaFramework.Classes.DSBaseFilter YBlG82ASXHB { get; set; }
-
-        public VisioForge.MediaFramework.Classes.DSBaseFilter lyuG8jsv51I { get; set; }
-
-        public VisioForge.MediaFramework.Classes.DSBaseFilter WvHG8boYGYp { get; set; }
-}
+    }
 }

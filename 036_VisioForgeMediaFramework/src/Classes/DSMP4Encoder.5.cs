@@ -4,6 +4,7 @@ using System.Security.Cryptography;
 
 using VisioForge.MediaFramework.Interfaces;
 using VisioForge.MediaFramework.Classes;
+using VisioForge.Shared.Interfaces;
 using VisioForge.Types;
 
 namespace VisioForge.MediaFramework.Classes

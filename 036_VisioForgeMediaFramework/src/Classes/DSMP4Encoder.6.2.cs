@@ -3,6 +3,7 @@ using VisioForge.MediaFramework.Interfaces;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 using DirectShowLib;
+using VisioForge.MediaFramework.Helpers;
 using VisioForge.Shared.Helpers;
 using VisioForge.MediaFramework.Classes;
 
@@ -411,24 +412,6 @@ namespace VisioForge.MediaFramework.Classes
 
             intf.SetParams2(newparams);
         }
-    
-        private bool iuVGVF084mi;
-
-        private DirectShowLib.IPin nC1G8pfiucg;
-
-        private VisioForge.MediaFramework.Classes.DSBaseFilter c8lGVxEIPB1;
-
-        public VisioForge.MediaFramework.Classes.DSBaseFilter IuoGVdUv3mJ { get; set; }
-
-        private DirectShowLib.IMediaControl mUtGVA7XOfa;
-
-        private DirectShowLib.ICaptureGraphBuilder2 r3LGVk47EdV;
-
-        public DirectShowLib.IFilterGraph2 LXyGVRnK80m { get; set; }
-
-        public VisioForge.MediaFramework.Classes.DSBaseFilter Be0GV5gfA7c { get; set; }
-
-        private VisioForge.MediaFramework.Classes.DSBaseFilter bHTGV1q17jr;
-}
+    }
 #endif
 }

@@ -182,7 +182,5 @@ namespace VisioForge.MediaFramework.Classes
                 Logger?.Error("dsSeparateCaptureMediaControl: unable to stop. hr=0x" + num.ToString("x8"));
             }
         }
-    
-        private int pKWFZcj3fkf;
-}
+    }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 using DirectShowLib;
+using VisioForge.MediaFramework.Helpers;
 using VisioForge.MediaFramework.Interfaces;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Shared.Helpers;

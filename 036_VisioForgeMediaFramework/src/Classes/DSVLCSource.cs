@@ -5,6 +5,7 @@ using System.Windows;
 using VisioForge.MediaFramework.Interfaces;
 using VisioForge.MediaFramework.Classes;
 using DirectShowLib;
+using VisioForge.MediaFramework.Helpers;
 using VisioForge.Shared.Helpers;
 using Serilog;
 

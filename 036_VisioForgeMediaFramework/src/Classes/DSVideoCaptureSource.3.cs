@@ -439,7 +439,7 @@ namespace VisioForge.MediaFramework.Classes
         public bool TempMode { get; set; }
 
         public string Name { get; set; }
-        public object W51EV31txAS { get; set; }
+        public DSMPEGDemux W51EV31txAS { get; set; }
 
         public System.EventHandler<VisioForge.MediaFramework.Classes.FilterEventArgs> SXbEVQREKZR { get; set; }
 

@@ -318,7 +318,7 @@ namespace VisioForge.MediaFramework.Helpers
                     formats.Clear();
 
                     // One description is added per media type the pin enumerates.
-                    for (int i = 0; i < media.Count(); i++)
+                    for (int i = 0; i < media.Count; i++)
                     {
                         formats.Add(media.MediaDescription(i));
                     }
@@ -584,12 +584,12 @@ namespace VisioForge.MediaFramework.Helpers
 
         public static void RemoveAllFilters(DirectShowLib.IFilterGraph2 graph)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            FilterGraphTools.RemoveAllFilters(graph);
         }
 
         public static void SetFilterName(VisioForge.MediaFramework.Classes.DSCatFilter filter, string name)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            filter.Name = name;
         }
 }
 }

@@ -73,4 +73,26 @@ namespace VisioForge.MediaFramework.Interfaces
 
         public uint bitrate;
     }
+
+    /// <summary>
+    /// Intel Video Encoder parameters, read with GetParams and written back with SetParams2.
+    /// </summary>
+    public struct IntelVideoEncoderParams
+    {
+        public VisioForge.Types.VFH264Profile profile_idc;
+
+        public int level_idc;
+
+        public VisioForge.Types.VFH264TargetUsage target_usage;
+
+        public int preset;
+
+        public IntelVideoEncoderFrameControl frame_control;
+
+        public IntelVideoEncoderPSControl ps_control;
+
+        public IntelVideoEncoderRCControl rc_control;
+
+        public IntelVideoEncoderPCControl pc_control;
+    }
 }
