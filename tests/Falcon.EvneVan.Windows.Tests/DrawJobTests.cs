@@ -64,3 +64,54 @@ namespace Falcon.EvneVan.Windows.Tests
         }
     }
 }
+
+namespace Falcon.EvneVan.Windows.Tests
+{
+    /// <summary>Draw menu jobs that measure and describe what is picked.</summary>
+    public class MeasureJobTests
+    {
+        private static CADPoint P(double x, double y) => new CADPoint(x, y, 0);
+
+        private static IUserOperation Current => ((ManageCurrentUserOperation)FalconApp.Resolve<IManageCurrentUserOperation>()).CurrentOperation;
+
+        private static void Pick(CADEntity entity, CADPoint at) => DomainEvents.Raise(new CADEntitySelected(entity, at, at));
+
+        private static void NewJobWith(params CADEntity[] entities)
+        {
+            FalconApp.Perform("New Job");
+            var page = FalconApp.Resolve<IManageCurrentPage>();
+            page.UpdateJob(() => { foreach (var entity in entities) page.AddItem(entity); return new UpdateJobResult(true, true); });
+        }
+
+        [Fact]
+        public void DistanceShowsTheLengthBetweenTwoPickedPointsAndAddsNoUndoStep()
+        {
+            var a = P(0, 0);
+            var b = P(0, 12);
+            NewJobWith(a, b);
+
+            FalconApp.Perform("Distance");
+            var details = (DistanceUserOperationDetails)Current.Details;
+            Pick(a, a);
+            Assert.True(string.IsNullOrEmpty(details.Distance));
+            Pick(b, b);
+
+            Assert.Equal(FalconApp.Resolve<IDistanceConverter>().GetLinearMesurement(12), details.Distance);
+            Assert.Equal(2, FalconApp.Resolve<IManageCurrentPage>().GetEntities().Count);
+        }
+
+        [Fact]
+        public void ObjectInfoDescribesThePickedEntity()
+        {
+            var line = new CADLine(P(0, 0), P(3, 4));
+            NewJobWith(line);
+
+            FalconApp.Perform("Object Info");
+            Pick(line, P(1.5, 2));
+
+            var details = (ObjectInfoUserOperationDetails)Current.Details;
+            Assert.Equal(FalconApp.Resolve<IObjectInfoProvider>().GetInfo(line), details.ObjectInfo);
+            Assert.False(string.IsNullOrEmpty(details.ObjectInfo));
+        }
+    }
+}

@@ -82,6 +82,10 @@ namespace Falcon.EvneVan.Windows.Tests
             controls.OfType<Button>().First(x => x.Text.Replace("&", "") == "Save" || x.Text.Replace("&", "") == "Open").PerformClick();
         });
 
+        /// <summary>Clicks the button of that text on a modal window (a message box answered).</summary>
+        public static void Click(Form form, string text) =>
+            All(form).OfType<Button>().First(x => x.Text.Replace("&", "") == text).PerformClick();
+
         private static IEnumerable<Control> All(Control root) => root.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
 
         public static T Find<T>(Control root, string name) where T : Control => (T)root.Controls.Find(name, true).Single();

@@ -19,6 +19,7 @@ namespace Falcon.Core.Providers
     {
         private readonly IProvideJobData _jobData;
         private readonly IProvideApplicationDisplayAttributes _provideApplicationDisplayAttributes;
+        [NonSerialized] // the side bar details with threads are not page data: history clones leave them out
         private readonly List<object> _toDispose;
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System.IO;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -79,7 +80,7 @@ namespace Falcon.Windows.Controls.Presenters
                             g.DrawLines(pen, poly);
                     }
                 }
-                bitmap.Save(fileName, ImageFormat.Png);
+                using (var stream = File.Create(fileName)) bitmap.Save(stream, ImageFormat.Png); // through the managed file system, which maps the callers' backslashes under Mono
             }
         }
     }

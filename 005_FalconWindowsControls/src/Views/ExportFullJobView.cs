@@ -65,7 +65,7 @@ namespace Falcon.Windows.Controls.Views
         {
             this.JobNameST = new Label { Name = "JobNameST", Text = "Job Name:", Location = new Point(12, 15), Size = new Size(90, 20) };
             this.JobNameET = new TextBox { Name = "JobNameET", Location = new Point(110, 12), Size = new Size(300, 20) };
-            this.JobNameET.Leave += (s, e) => JobNameChanged?.Invoke(this, EventArgs.Empty);
+            this.JobNameET.TextChanged += (s, e) => JobNameChanged?.Invoke(this, EventArgs.Empty);
             this.OutputST = new Label { Name = "OutputST", Text = "Output Folder:", Location = new Point(12, 45), Size = new Size(90, 20) };
             this.OutputET = new TextBox { Name = "OutputET", Location = new Point(110, 42), Size = new Size(420, 20) };
             this.OutputET.Leave += (s, e) => JobPathChanged?.Invoke(this, EventArgs.Empty);

@@ -39,7 +39,7 @@ namespace Falcon.Windows.Controls.Views
         {
             get
             {
-                return LayersLV.SelectedItems.Count == 0 ? _selected : (ViewLayer)LayersLV.SelectedItems[0].Tag;
+                return (ViewLayer)LayersLV.Items.Cast<ListViewItem>().FirstOrDefault(x => x.Selected)?.Tag ?? _selected;
             }
             set
             {

@@ -1,3 +1,4 @@
+using System.Linq;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -23,7 +24,7 @@ namespace Falcon.Windows.Controls.Views
 
         public JobNameAndId SelectedJob
         {
-            get { return JobsLV.SelectedItems.Count == 0 ? null : (JobNameAndId)JobsLV.SelectedItems[0].Tag; }
+            get { return (JobNameAndId)JobsLV.Items.Cast<ListViewItem>().FirstOrDefault(x => x.Selected)?.Tag; }
         }
 
         public bool SupportDelete

@@ -1,0 +1,137 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Falcon.Core.Engine;
+using Falcon.Core.Entities.CAD;
+using Falcon.Core.Geometry.EyeshotConversion;
+using Falcon.Core.Events;
+using Falcon.Core.Interfaces;
+using Falcon.Core.Persistance;
+using Xunit;
+
+namespace Falcon.EvneVan.Windows.Tests
+{
+    /// <summary>File menu jobs on jobs saved into the user's TemplatePro folder (a scratch home under the tests).</summary>
+    public class FileMenuTests
+    {
+        private static IManageCurrentPage NewJobWith(double length)
+        {
+            FalconApp.Perform("New Job");
+            var page = FalconApp.Resolve<IManageCurrentPage>();
+            page.UpdateJob(() => { page.AddItem(new CADLine(new CADPoint(0, 0, 0), new CADPoint(length, 0, 0))); return new UpdateJobResult(true, true); });
+            return page;
+        }
+
+        private static double LineLength(IManageCurrentPage page) => page.GetEntities().OfType<CADLine>().Single().Length();
+
+        /// <summary>Save Job (and Export Full Job, the same screen) writes the job's folder under TemplatePro.</summary>
+        private static string SaveAs(string activity, string jobName)
+        {
+            var op = FalconApp.FullScreen(() => FalconApp.Activity(activity, activity == "Save Job" ? null : "ExportActivity").Perform()).Single();
+            FalconApp.Find<TextBox>((Control)op.GetView(), "JobNameET").Text = jobName;
+            op.FinishedCallback(true);
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "TemplatePro", jobName);
+        }
+
+        [Fact]
+        public void SavedJobIsListedAndOpenedByOpenJob()
+        {
+            NewJobWith(4);
+            var folder = SaveAs("Save Job", "saved-" + Guid.NewGuid().ToString("N"));
+            Assert.True(File.Exists(Path.Combine(folder, Path.GetFileName(folder) + ".lptp")));
+
+            var page = NewJobWith(9);
+            var op = FalconApp.FullScreen(() => FalconApp.Perform("Open Job")).Single();
+            var list = FalconApp.Find<ListView>((Control)op.GetView(), "JobsLV");
+            list.Items.Cast<ListViewItem>().Single(x => x.Text == Path.GetFileName(folder)).Selected = true;
+            op.FinishedCallback(true);
+
+            Assert.Equal(4, LineLength(page), 6);
+            Assert.Equal(Path.GetFileName(folder), FalconApp.Resolve<IProvideJobData>().GetJobData().JobName);
+        }
+
+        [Fact]
+        public void ExportFullJobWritesTheJobAndEachPageAsDxfAndPng()
+        {
+            NewJobWith(3);
+            var folder = SaveAs("Export Full Job", "full-" + Guid.NewGuid().ToString("N"));
+            var files = Directory.GetFiles(folder).Select(Path.GetExtension).ToList();
+            Assert.Contains(".lptp", files);
+            Assert.Contains(".dxf", files);
+            Assert.Contains(".png", files);
+            Assert.Contains("LINE", File.ReadAllText(Directory.GetFiles(folder, "*.dxf").Single()));
+        }
+
+        [Fact]
+        public void AutoSavedJobOpensFromOpenAutoSaveJob()
+        {
+            NewJobWith(6);
+            FalconApp.Resolve<IPersistJobData>().SaveAutoSaveJob(FalconApp.Resolve<IProvideJobData>().GetJobData());
+
+            var page = NewJobWith(1);
+            var op = FalconApp.FullScreen(() => FalconApp.Perform("Open Auto Save Job")).Single();
+            Assert.False(FalconApp.Find<Button>((Control)op.GetView(), "DeletePB").Visible); // auto saves cannot be deleted here
+            op.FinishedCallback(true); // the newest auto save is selected
+
+            Assert.Equal(6, LineLength(page), 6);
+        }
+
+        [Fact]
+        public void JobIntoCurrentJobAppendsTheOtherJobsPages()
+        {
+            NewJobWith(5);
+            var file = FalconApp.TempFile("other.lptp");
+            FalconApp.AnswerFileDialog(file);
+            FalconApp.Activity("Job File", "ExportActivity").Perform();
+
+            NewJobWith(2);
+            FalconApp.AnswerFileDialog(Path.Combine(FalconApp.DataHome, "other", "other.lptp"));
+            FalconApp.Activity("Job Into Current Job", "ImportActivity").Perform();
+
+            var job = FalconApp.Resolve<IProvideJobData>().GetJobData();
+            Assert.Equal(2, job.Pages.Count);
+            Assert.Equal("1", job.CurrentPageId);
+            Assert.Equal(5, LineLength(FalconApp.Resolve<IManageCurrentPage>()), 6);
+        }
+
+        [Fact]
+        public void DwgExportAndImportRoundTripThroughTheCodesDxfWriter()
+        {
+            NewJobWith(8);
+            var file = FalconApp.TempFile("page.dwg");
+            FalconApp.AnswerFileDialog(file);
+            FalconApp.Activity("DWG", "ExportActivity").Perform();
+            Assert.Contains("LINE", File.ReadAllText(file));
+
+            FalconApp.Perform("New Job");
+            FalconApp.AnswerFileDialog(file);
+            FalconApp.Activity("DWG", "ImportActivity").Perform();
+            Assert.Equal(8, LineLength(FalconApp.Resolve<IManageCurrentPage>()), 6);
+        }
+
+        [Fact]
+        public void ExitOfAChangedJobAsksFirstAndCancelKeepsTheProgramOpen()
+        {
+            NewJobWith(1).GetJobData().IsDirty = true;
+            var exits = 0;
+            string question = null;
+            DomainEvents.Register<ApplicationExit>(e => exits++);
+            try
+            {
+                FalconApp.Answer(f => { question = f.Text; FalconApp.Click(f, "Cancel"); });
+                FalconApp.Perform("Exit");
+                Assert.Equal("Close", question);
+                Assert.Equal(0, exits);
+
+                FalconApp.Answer(f => FalconApp.Click(f, "No"));
+                FalconApp.Perform("Exit");
+                Assert.Equal(1, exits);
+            }
+            finally
+            {
+                DomainEvents.ClearCallbacks();
+            }
+        }
+    }
+}
