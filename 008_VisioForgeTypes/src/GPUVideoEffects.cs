@@ -127,9 +127,9 @@ namespace VisioForge.Types.GPUVideoEffects
 
     public class VFGPUVideoEffectMonoChrome : VFGPUVideoEffectBase
     {
-        private int _value;
+        private System.Drawing.Color _value = System.Drawing.Color.White;
 
-        public int Value
+        public System.Drawing.Color Value
         {
             get => _value;
             set
@@ -144,9 +144,9 @@ namespace VisioForge.Types.GPUVideoEffects
 
     public class VFGPUVideoEffectPixelate : VFGPUVideoEffectBase
     {
-        private int _pixelcounts;
+        private System.Drawing.Point _pixelcounts = new System.Drawing.Point(64, 64);
 
-        public int PixelCounts
+        public System.Drawing.Point PixelCounts
         {
             get => _pixelcounts;
             set

@@ -57,26 +57,28 @@ namespace VisioForge.Types
         VFGPU_EFFECT_CONTOUR = 17,
         VFGPU_EFFECT_DEINTERLACEBLENDER = 18,
         VFGPU_EFFECT_DDENOISE = 19,
-        Denoise = 20,
-        Invert = 21,
-        Saturation = 22,
-        Contrast = 23,
-        MonoChrome = 24,
-        Brightness = 25,
-        Darkness = 26,
-        Greyscale = 27,
-        OldMovie = 28,
-        Pixelate = 29,
-        Blur = 30,
-        DirectionalBlur = 31,
-        Sharpen = 32,
-        Emboss = 33,
-        Contour = 34,
-        DeinterlaceBlend = 35,
-        NightVision = 36,
-        solarisation = 37,
-            Equirectangular360,
-        EquiangularCubemap360,
+        // The short names (used by GetEffectType and the DX9 processor) are the same numbers as
+        // the VFGPU_EFFECT_ names above (used by the DX11 processor).
+        Denoise = VFGPU_EFFECT_DDENOISE,
+        Invert = VFGPU_EFFECT_INVERT,
+        Saturation = VFGPU_EFFECT_SATURATION,
+        Contrast = VFGPU_EFFECT_CONTRAST,
+        MonoChrome = VFGPU_EFFECT_MONOCHROME,
+        Brightness = VFGPU_EFFECT_BRIGHTNESS,
+        Darkness = VFGPU_EFFECT_DARKNESS,
+        Greyscale = VFGPU_EFFECT_GREYSCALE,
+        OldMovie = VFGPU_EFFECT_OLDMOVIE,
+        Pixelate = VFGPU_EFFECT_PIXELATE,
+        Blur = VFGPU_EFFECT_BLUR,
+        DirectionalBlur = VFGPU_EFFECT_DIRECTIONALBLUR,
+        Sharpen = VFGPU_EFFECT_SHARPEN,
+        Emboss = VFGPU_EFFECT_EMBOSS,
+        Contour = VFGPU_EFFECT_CONTOUR,
+        DeinterlaceBlend = VFGPU_EFFECT_DEINTERLACEBLENDER,
+        NightVision = VFGPU_EFFECT_NIGHTVISION,
+        Equirectangular360 = VFGPU_EFFECT_EQUIRECTANGULAR360,
+        EquiangularCubemap360 = VFGPU_EFFECT_EQUIANGULARCUBEMAP360,
+        solarisation = 20,
     }
 
     public enum VFFilterCategory
@@ -126,23 +128,35 @@ namespace VisioForge.Types
 
     public enum VFAACVersion
     {
-        MPEG2 = 0,
-        VFAACVersionMPEG2 = 1,
+        MPEG4 = 0,
+        MPEG2 = 1,
+        VFAACVersionMPEG4 = MPEG4,
+        VFAACVersionMPEG2 = MPEG2,
     }
 
+    /// <summary>
+    /// AAC object type (the numbers are the MPEG-4 audio object types).
+    /// </summary>
     public enum VFAACObject
     {
-        SSR = 0,
-        LC = 1,
+        Main = 1,
         Low = 2,
-        VFAACObjectSSR = 3,
-        VFAACObjectLow = 4,
+        SSR = 3,
+        LTP = 4,
+        HE = 5,
+        LC = Low,
+        VFAACObjectMain = Main,
+        VFAACObjectLow = Low,
+        VFAACObjectSSR = SSR,
+        VFAACObjectLTP = LTP,
     }
 
     public enum VFAACOutput
     {
-        ADTS = 0,
-        VFAACOutputADTS = 1,
+        RAW = 0,
+        ADTS = 1,
+        VFAACOutputRAW = RAW,
+        VFAACOutputADTS = ADTS,
     }
 
     public enum VFCUDAVideoEncoder
@@ -430,11 +444,29 @@ namespace VisioForge.Types
         public string TempFolder { get; set; }
 
         public int RecordingID { get; set; }
-        public object BackingFileCountMaximum { get; set; }
 
-        public object BackingFileCountMinimum { get; set; }
+        /// <summary>
+        /// Most and fewest backing files the time-shift buffer keeps.
+        /// </summary>
+        public int BackingFileCountMaximum { get; set; } = 6;
 
+        public int BackingFileCountMinimum { get; set; } = 4;
+
+        /// <summary>
+        /// H264/AAC settings the buffer is encoded with; null keeps the encoders' own.
+        /// </summary>
+        public VFMP4Output EncodingSettings { get; set; }
 }
+
+    /// <summary>
+    /// MP4 output: H264 video and AAC audio.
+    /// </summary>
+    public class VFMP4Output
+    {
+        public VFMP4OutputH264Settings Video { get; set; } = new VFMP4OutputH264Settings();
+
+        public VFM4AOutput Audio_AAC { get; set; } = new VFM4AOutput();
+    }
 
     public class RAWImage
     {
@@ -456,6 +488,12 @@ namespace VisioForge.Types
         }
 
         public System.IntPtr Data { get; set; }
+
+        public int DataSize { get; set; }
+
+        public int Stride { get; set; }
+
+        public RAWImageColorSpace ColorSpace { get; set; }
 }
 
     public class VFVEFFMPEGStream
@@ -466,22 +504,86 @@ namespace VisioForge.Types
         public string Filename { get; set; }
 }
 
+    /// <summary>
+    /// Pixel layout of a raw video frame.
+    /// </summary>
+    public enum RAWImageColorSpace
+    {
+        None,
+
+        RGB24,
+
+        RGB32,
+    }
+
+    /// <summary>
+    /// One decoded video frame handed to the application (the buffer belongs to the sender and
+    /// is valid during the call only).
+    /// </summary>
     public class VideoFrameBufferEventArgs : EventArgs
     {
-    
+        /// <summary>
+        /// Frame with times in seconds.
+        /// </summary>
+        public VideoFrameBufferEventArgs(System.IntPtr buffer, int bufferLen, int width, int height, int stride, RAWImageColorSpace colorSpace, double frameRate, double timestamp, double startTime, double stopTime, ref bool updateData, VFVideoStreamType sourceStream)
+        {
+            Frame = new RAWImage { Data = buffer, DataSize = bufferLen, Width = width, Height = height, Stride = stride, ColorSpace = colorSpace };
+            FrameRate = frameRate;
+            Timestamp = System.TimeSpan.FromSeconds(timestamp);
+            StartTime = System.TimeSpan.FromSeconds(startTime);
+            StopTime = System.TimeSpan.FromSeconds(stopTime);
+            UpdateData = updateData;
+            SourceStream = sourceStream;
+        }
+
+        /// <summary>
+        /// Frame with start and stop times in milliseconds.
+        /// </summary>
+        public VideoFrameBufferEventArgs(System.IntPtr buffer, int bufferLen, int width, int height, int stride, RAWImageColorSpace colorSpace, double frameRate, long startTimeMs, long stopTimeMs, ref bool updateData, VFVideoStreamType sourceStream)
+            : this(buffer, bufferLen, width, height, stride, colorSpace, frameRate, startTimeMs / 1000.0, startTimeMs / 1000.0, stopTimeMs / 1000.0, ref updateData, sourceStream)
+        {
+        }
+
+        public RAWImage Frame { get; }
+
         public string SourceName { get; set; }
 
         public System.TimeSpan Timestamp { get; set; }
 
-        public int FrameRate { get; set; }
+        public System.TimeSpan StartTime { get; set; }
+
+        public System.TimeSpan StopTime { get; set; }
+
+        public double FrameRate { get; set; }
+
+        public VFVideoStreamType SourceStream { get; set; }
+
+        /// <summary>
+        /// Set by a handler that changed the buffer, so the sender passes the change on.
+        /// </summary>
+        public bool UpdateData { get; set; }
         public object BitDepth { get; set; }
 
 }
 
+    /// <summary>
+    /// One block of audio samples handed to the application.
+    /// </summary>
     public class AudioFrameBufferEventArgs : EventArgs
     {
-    
-        public int[] Data { get; set; }
+        public AudioFrameBufferEventArgs(System.IntPtr data, int dataSize, int sampleRate, int channels, int bitsPerSample, int sourceStream, double sampleTime, AudioFormat audioFormat)
+        {
+            Data = data;
+            DataSize = dataSize;
+            SampleRate = sampleRate;
+            Channels = channels;
+            BitsPerSample = bitsPerSample;
+            SourceStream = sourceStream;
+            Timestamp = System.TimeSpan.FromSeconds(sampleTime);
+            AudioFormat = audioFormat;
+        }
+
+        public System.IntPtr Data { get; set; }
 
         public VisioForge.Types.AudioFormat AudioFormat { get; set; }
 
@@ -489,35 +591,141 @@ namespace VisioForge.Types
 
         public int SampleRate { get; set; }
 
+        public int BitsPerSample { get; set; }
+
         public int DataSize { get; set; }
+
+        /// <summary>
+        /// Which audio stream of the source the block came from (1 = first).
+        /// </summary>
+        public int SourceStream { get; set; }
+
+        public System.TimeSpan Timestamp { get; set; }
 }
 
+    /// <summary>
+    /// Level of a message the SDK reports.
+    /// </summary>
+    public enum DebugLevel
+    {
+        Error,
+        Warning,
+        Debug,
+        Debug_Errors,
+        Debug_Level_Error = Error,
+        Debug_Level_Warn = Warning,
+        Debug_Level_Info = Debug,
+    }
+
+    /// <summary>
+    /// Kind of device that came or went.
+    /// </summary>
+    public enum DeviceRemovedAddedType
+    {
+        Video,
+        Audio,
+        AudioOutput,
+    }
+
+    /// <summary>
+    /// Audio spectrum levels (dB, one value per band) for a VU meter.
+    /// </summary>
     public class VUMeterEventArgs : EventArgs
     {
+        public VUMeterEventArgs(int[] meterData)
+        {
+            MeterData = meterData;
+        }
+
+        public int[] MeterData { get; }
     }
 
     public class ErrorsEventArgs : EventArgs
     {
+        public ErrorsEventArgs(DebugLevel level, string message)
+        {
+            Level = level;
+            Message = message;
+        }
+
+        public DebugLevel Level { get; }
+
+        public string Message { get; }
     }
 
     public class ProgressEventArgs : EventArgs
     {
+        public ProgressEventArgs(int progress)
+        {
+            Progress = progress;
+        }
+
+        /// <summary>
+        /// Percent done, 0 to 100.
+        /// </summary>
+        public int Progress { get; }
     }
 
     public class FFMPEGInfoEventArgs : EventArgs
     {
+        public FFMPEGInfoEventArgs(string message)
+        {
+            Message = message;
+        }
+
+        /// <summary>
+        /// Information line, e.g. the command line an output starts ffmpeg with.
+        /// </summary>
+        public string Message { get; }
     }
 
+    /// <summary>
+    /// Gives the application the subtitle filter's settings interface (IDirectVobSub) to set up.
+    /// </summary>
     public class SubtitlesSettingsEventArgs : EventArgs
     {
+        public SubtitlesSettingsEventArgs(object settingsInterface)
+        {
+            SettingsInterface = settingsInterface;
+        }
+
+        public object SettingsInterface { get; }
     }
 
     public class DeviceRemovedAddedEventArgs : EventArgs
     {
+        public DeviceRemovedAddedEventArgs(string name, DeviceRemovedAddedType type)
+        {
+            Name = name;
+            Type = type;
+        }
+
+        public string Name { get; }
+
+        public DeviceRemovedAddedType Type { get; }
     }
 
+    /// <summary>
+    /// Motion found in a frame: the level (0..1 share of changed pixels), and, when the chosen
+    /// processor gives them, the moving objects and the per-cell motion grid.
+    /// </summary>
     public class AFMotionDetectionEventArgs : EventArgs
     {
+        public AFMotionDetectionEventArgs(float level, int objectsCount, ref System.Drawing.Rectangle[] objectRectangles, ref float[,] motionGrid)
+        {
+            Level = level;
+            ObjectsCount = objectsCount;
+            ObjectRectangles = objectRectangles;
+            MotionGrid = motionGrid;
+        }
+
+        public float Level { get; }
+
+        public int ObjectsCount { get; }
+
+        public System.Drawing.Rectangle[] ObjectRectangles { get; }
+
+        public float[,] MotionGrid { get; }
     }
 }
 
@@ -535,12 +743,407 @@ namespace VisioForge.Types.OutputFormat
         public int ThreadsCount { get; set; }
 
         public string ExecutableFilename { get; set; }
+
+        /// <summary>
+        /// Video encoder settings: a BaseVideoSettings, or one of the encoder-specific classes.
+        /// </summary>
+        public VisioForge.Types.FFMPEGEXE.BaseVideoSettings Video { get; set; } = new VisioForge.Types.FFMPEGEXE.BaseVideoSettings();
+
+        /// <summary>
+        /// Audio encoder settings.
+        /// </summary>
+        public VisioForge.Types.FFMPEGEXE.BaseAudioSettings Audio { get; set; } = new VisioForge.Types.FFMPEGEXE.BaseAudioSettings();
+
+        /// <summary>
+        /// Feed ffmpeg through named pipes instead of its own DirectShow input.
+        /// </summary>
+        public bool UsePipe { get; set; }
 }
 }
 
 namespace VisioForge.Types.FFMPEGEXE
 {
     using System;
+
+    /// <summary>
+    /// Video settings of the ffmpeg executable output common to all encoders.
+    /// </summary>
+    public class BaseVideoSettings
+    {
+        public VideoEncoder Encoder { get; set; } = VideoEncoder.AUTO;
+
+        public VideoMode BasicMode { get; set; } = VideoMode.Quality;
+
+        /// <summary>
+        /// Bitrate in bits per second.
+        /// </summary>
+        public int Bitrate { get; set; }
+
+        /// <summary>
+        /// Quantizer scale (1 best to 31 worst) in Quality mode; 0 leaves it to ffmpeg.
+        /// </summary>
+        public int Quality { get; set; }
+
+        public TVSystem TVSystem { get; set; } = TVSystem.PAL;
+
+        /// <summary>
+        /// Output size; 0 keeps the input size.
+        /// </summary>
+        public int Width { get; set; }
+
+        public int Height { get; set; }
+
+        /// <summary>
+        /// Fit inside Width x Height keeping the aspect ratio, and pad the rest.
+        /// </summary>
+        public bool Letterbox { get; set; }
+
+        public int AspectRatioW { get; set; }
+
+        public int AspectRatioH { get; set; }
+    }
+
+    /// <summary>
+    /// Audio settings of the ffmpeg executable output.
+    /// </summary>
+    public class BaseAudioSettings
+    {
+        public AudioEncoder Encoder { get; set; } = AudioEncoder.AUTO;
+
+        public AudioMode Mode { get; set; } = AudioMode.CBR;
+
+        /// <summary>
+        /// Bitrate in bits per second.
+        /// </summary>
+        public int Bitrate { get; set; } = 128000;
+
+        public int Quality { get; set; }
+
+        /// <summary>
+        /// Channels and sample rate; 0 keeps the input's.
+        /// </summary>
+        public int Channels { get; set; }
+
+        public int SampleRate { get; set; }
+    }
+
+    /// <summary>
+    /// MPEG-2 video (mpeg2video).
+    /// </summary>
+    public class MPEG2Settings : BaseVideoSettings
+    {
+        public int GOPSize { get; set; } = 15;
+
+        public int BFrames { get; set; } = 2;
+
+        public MPEG2Settings()
+        {
+            Encoder = VideoEncoder.mpeg2video;
+        }
+    }
+
+    /// <summary>
+    /// H264 through libx264.
+    /// </summary>
+    public class X264Settings : BaseVideoSettings
+    {
+        public X264Mode Mode { get; set; } = X264Mode.CRF;
+
+        public X264Preset Preset { get; set; } = X264Preset.Default;
+
+        /// <summary>
+        /// Preset name passed as is when Preset is UserDefined.
+        /// </summary>
+        public string PresetCustom { get; set; }
+
+        public H264Profile Profile { get; set; } = H264Profile.Default;
+
+        public H264Level Level { get; set; } = H264Level.Default;
+
+        /// <summary>
+        /// Constant quantizer / rate factor, 0..63.
+        /// </summary>
+        public int Quantizer { get; set; } = 23;
+
+        public int MinBitrate { get; set; }
+
+        public int MaxBitrate { get; set; }
+
+        public bool QuickTimeCompatibility { get; set; }
+
+        public bool WebFastStart { get; set; }
+
+        public bool ZeroTolerance { get; set; }
+
+        public X264Settings()
+        {
+            Encoder = VideoEncoder.libx264;
+        }
+    }
+
+    /// <summary>
+    /// Rate control of the Media Foundation encoders (h264_mf, hevc_mf), as ffmpeg numbers it.
+    /// </summary>
+    public enum H264MFRateControl
+    {
+        CBR = 0,
+        PC_VBR = 1,
+        U_VBR = 2,
+        Quality = 3,
+        LD_VBR = 4,
+        G_VBR = 5,
+        GLD_VBR = 6,
+    }
+
+    /// <summary>
+    /// Encoding scenario of the Media Foundation encoders, as ffmpeg numbers it.
+    /// </summary>
+    public enum H264MFScenario
+    {
+        Default = 0,
+        DisplayRemoting = 1,
+        VideoConference = 2,
+        Archive = 3,
+        LiveStreaming = 4,
+        CameraRecord = 5,
+        DisplayRemotingWithFeatureMap = 6,
+    }
+
+    /// <summary>
+    /// Media Foundation H264 (h264_mf).
+    /// </summary>
+    public class H264MFSettings : BaseVideoSettings
+    {
+        public H264MFRateControl RateControl { get; set; } = H264MFRateControl.CBR;
+
+        public H264MFScenario Scenario { get; set; } = H264MFScenario.Default;
+
+        public bool ForceHWEncoding { get; set; }
+
+        public H264MFSettings()
+        {
+            Encoder = VideoEncoder.h264_mf;
+            Bitrate = 2000000;
+        }
+    }
+
+    /// <summary>
+    /// Media Foundation HEVC (hevc_mf).
+    /// </summary>
+    public class HEVCMFSettings : H264MFSettings
+    {
+        public HEVCMFSettings()
+        {
+            Encoder = VideoEncoder.hevc_mf;
+        }
+    }
+
+    public enum NVENCPreset
+    {
+        Default = 0,
+        Slow = 1,
+        Medium = 2,
+        Fast = 3,
+        HP = 4,
+        HQ = 5,
+        BD = 6,
+        LowLatency = 7,
+        LowLatencyHQ = 8,
+        LowLatencyHP = 9,
+        Lossless = 10,
+        LosslessHP = 11,
+    }
+
+    public enum NVENCRateControl
+    {
+        ConstQP = 0,
+        VBR = 1,
+        CBR = 2,
+        CBR_LD_HQ = 8,
+        CBR_HQ = 16,
+        VBR_HQ = 32,
+    }
+
+    public enum NVENCH264Profile
+    {
+        Baseline = 0,
+        Main = 1,
+        High = 2,
+        High444p = 3,
+    }
+
+    public enum NVENCHEVCProfile
+    {
+        Main = 0,
+        Main10 = 1,
+        Rext = 2,
+    }
+
+    /// <summary>
+    /// Codec level; the number is the level times ten (41 = 4.1), 0 is automatic.
+    /// </summary>
+    public enum NVENCLevel
+    {
+        Auto = 0,
+        Level1 = 10,
+        Level11 = 11,
+        Level12 = 12,
+        Level13 = 13,
+        Level2 = 20,
+        Level21 = 21,
+        Level22 = 22,
+        Level3 = 30,
+        Level31 = 31,
+        Level32 = 32,
+        Level4 = 40,
+        Level41 = 41,
+        Level42 = 42,
+        Level5 = 50,
+        Level51 = 51,
+        Level52 = 52,
+        Level6 = 60,
+        Level61 = 61,
+        Level62 = 62,
+    }
+
+    public enum NVENCTier
+    {
+        Main = 0,
+        High = 1,
+    }
+
+    public enum NVENCCoder
+    {
+        Default = -1,
+        Auto = 0,
+        CABAC = 1,
+        CAVLC = 2,
+    }
+
+    public enum NVENCBRefMode
+    {
+        Disabled = 0,
+        Each = 1,
+        Middle = 2,
+    }
+
+    /// <summary>
+    /// Options the NVIDIA encoders (h264_nvenc, hevc_nvenc) share. -1 leaves a QP to the encoder.
+    /// </summary>
+    public abstract class NVENCBaseSettings : BaseVideoSettings
+    {
+        public NVENCPreset Preset { get; set; } = NVENCPreset.Default;
+
+        public NVENCRateControl RateControl { get; set; } = NVENCRateControl.VBR;
+
+        public NVENCLevel Level { get; set; } = NVENCLevel.Auto;
+
+        public int RCLookahead { get; set; }
+
+        public int Surfaces { get; set; }
+
+        public int GPUIndex { get; set; }
+
+        public bool NoSceneCut { get; set; }
+
+        public bool ForcedIDR { get; set; }
+
+        public bool BAdapt { get; set; } = true;
+
+        public bool SpatialAQ { get; set; }
+
+        public int SpatialAQStrength { get; set; } = 8;
+
+        public bool TemporalAQ { get; set; }
+
+        public bool ZeroLatency { get; set; }
+
+        public bool NonRefP { get; set; }
+
+        public bool StrictGOP { get; set; }
+
+        public int ConstantQuality { get; set; }
+
+        public bool AUD { get; set; }
+
+        public bool BluRayCompatibility { get; set; }
+
+        public int InitQP_P { get; set; } = -1;
+
+        public int InitQP_B { get; set; } = -1;
+
+        public int InitQP_I { get; set; } = -1;
+
+        public int QP { get; set; } = -1;
+
+        public bool WeightedPrediction { get; set; }
+
+        public NVENCBRefMode BRefMode { get; set; } = NVENCBRefMode.Disabled;
+
+        public int DPBSize { get; set; }
+    }
+
+    /// <summary>
+    /// NVIDIA H264 (h264_nvenc).
+    /// </summary>
+    public class H264NVENCSettings : NVENCBaseSettings
+    {
+        public NVENCH264Profile Profile { get; set; } = NVENCH264Profile.Main;
+
+        public NVENCCoder Coder { get; set; } = NVENCCoder.Default;
+
+        /// <summary>
+        /// Write ATSC A53 closed captions.
+        /// </summary>
+        public bool A53CC { get; set; }
+
+        public H264NVENCSettings()
+        {
+            Encoder = VideoEncoder.avc_nvenc;
+        }
+    }
+
+    /// <summary>
+    /// NVIDIA HEVC (hevc_nvenc).
+    /// </summary>
+    public class HEVCNVENCSettings : NVENCBaseSettings
+    {
+        public NVENCHEVCProfile Profile { get; set; } = NVENCHEVCProfile.Main;
+
+        public NVENCTier Tier { get; set; } = NVENCTier.Main;
+
+        public HEVCNVENCSettings()
+        {
+            Encoder = VideoEncoder.hevc_nvenc;
+        }
+    }
+
+    /// <summary>
+    /// HEVC through libx265.
+    /// </summary>
+    public class X265Settings : BaseVideoSettings
+    {
+        public X264Mode Mode { get; set; } = X264Mode.CRF;
+
+        public X264Preset Preset { get; set; } = X264Preset.Default;
+
+        public string PresetCustom { get; set; }
+
+        public H264Profile Profile { get; set; } = H264Profile.Default;
+
+        public H264Level Level { get; set; } = H264Level.Default;
+
+        public int Quantizer { get; set; } = 28;
+
+        public int MinBitrate { get; set; }
+
+        public int MaxBitrate { get; set; }
+
+        public X265Settings()
+        {
+            Encoder = VideoEncoder.libx265;
+        }
+    }
 
     public class OutputMuxer
     {
@@ -746,5 +1349,15 @@ namespace VisioForge.Types.GPUVideoEffects
         public float Smoothing { get; set; }
 
         public float ThresholdSensitivity { get; set; }
+
+        /// <summary>
+        /// Colour keyed out.
+        /// </summary>
+        public System.Drawing.Color Color { get; set; } = System.Drawing.Color.Green;
+
+        /// <summary>
+        /// Picture shown where the key colour was; null leaves those pixels transparent.
+        /// </summary>
+        public System.Drawing.Image BackgroundBitmap { get; set; }
 }
 }

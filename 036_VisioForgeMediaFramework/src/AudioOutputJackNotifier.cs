@@ -3,6 +3,7 @@ namespace VisioForge.MediaFramework
     using System;
     using System.Windows.Forms;
     using VisioForge.Shared;
+    using MFP = VisioForge.Shared.MFP;
 
     /// <summary>
     /// The audio output jack changed notifier.

@@ -25,15 +25,6 @@ namespace VisioForge.MediaFramework
 
     }
 
-    public enum DeviceRemovedAddedType
-    {
-    
-        AudioOutput,
-
-        Audio,
-
-        Video,
-}
 
     public enum ScalingPolicy
     {
@@ -386,18 +377,13 @@ namespace VisioForge.MediaFramework
         UDP,
 }
 
-    public enum RAWImageColorSpace
-    {
-    
-        None,
-
-        RGB24,
-}
-
+    /// <summary>
+    /// COM class of the capture-card driver. The driver is not on this machine: the CLSID is made
+    /// from the class name (name-based GUID), so creating it fails as with no driver installed.
+    /// </summary>
     public static class DecklinkGUIDs
     {
-        public static System.Guid CLSID_CDeckLinkIterator { get; set; }
-
+        public static System.Guid CLSID_CDeckLinkIterator { get; } = new System.Guid("c648c16c-b8df-3c18-9d05-4e5cbc550c86");
     }
 
     public enum ErrorCode
@@ -774,11 +760,6 @@ namespace VisioForge.MediaFramework
 
 
 
-    public enum DebugLevel
-    {
-    
-        Error,
-}
 
 
 
@@ -913,36 +894,6 @@ namespace VisioForge.MediaFramework
     }
 
 
-    public enum H264MFRateControl
-    {
-    
-        GLD_VBR,
-
-        G_VBR,
-
-        LD_VBR,
-
-        U_VBR,
-
-        PC_VBR,
-
-        CBR,
-
-        Quality,
-}
-
-    public enum NVENCCoder
-    {
-    
-        Default,
-}
-
-    public enum NVENCBRefMode
-    {
-    
-        Disabled,
-}
-
     public enum RecordingType
     {
     
@@ -1006,26 +957,37 @@ namespace VisioForge.MediaFramework
 }
 
 
-    public enum WindowStyle
-    {
-    
-        ClipSiblings,
-
-        Child,
-}
-
-
+    /// <summary>
+    /// How the Direct2D renderer fills its window.
+    /// </summary>
     public enum D2DRendererDisplayMode
     {
-    
-        Fit,
-
-        Stretch,
-
         KeepAspectRatio,
 
         Fill,
-}
+
+        Fit,
+
+        Stretch,
+    }
+
+    /// <summary>
+    /// Settings interface of the Direct2D video renderer filter.
+    /// </summary>
+    public interface ID2DVideoRenderer
+    {
+        int SetVideoWindow(IntPtr hwnd);
+
+        int SetDisplayMode(D2DRendererDisplayMode mode);
+
+        int SetRotation(int angle);
+
+        int SetFlip(bool horizontal, bool vertical);
+
+        int SetBackgroundColor(int color);
+
+        int SetZoom(int ratio, int shiftX, int shiftY);
+    }
 
     public static class ExtTransportParameters
     {

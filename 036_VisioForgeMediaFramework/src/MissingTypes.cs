@@ -28,7 +28,10 @@ namespace VisioForge.MediaFramework.Classes
         {
         }
 
-        public VisioForge.Types.VFFFMPEGSDKFrameRate FrameRate { get; set; }
+        /// <summary>
+        /// Frames per second of the connected video (0 until known).
+        /// </summary>
+        public double FrameRate { get; set; }
 
         public int SampleRate { get; set; }
 
@@ -192,6 +195,7 @@ namespace VisioForge.MediaFramework.Classes
                     this.Width = vih.BmiHeader.Width;
                     this.Height = Math.Abs(vih.BmiHeader.Height);
                     this.PixelFormat = vih.BmiHeader.BitCount == 32 ? System.Drawing.Imaging.PixelFormat.Format32bppRgb : System.Drawing.Imaging.PixelFormat.Format24bppRgb;
+                    this.FrameRate = vih.AvgTimePerFrame > 0 ? 1e7 / vih.AvgTimePerFrame : 0;
                 }
                 else if (mt.formatPtr != IntPtr.Zero && mt.formatType == DirectShowLib.FormatType.WaveEx)
                 {
@@ -524,12 +528,23 @@ namespace VisioForge.MediaFramework.Classes
         public event global::AForge.Video.NewFrameEventHandler NewFrame;
 }
 
+    /// <summary>
+    /// Marker every FLAC stream starts with.
+    /// </summary>
+    public static class GlobalDefinesFLAC
+    {
+        public static readonly byte[] FlacMarker = { (byte)'f', (byte)'L', (byte)'a', (byte)'C' };
+    }
+
     public class FlacStreaminfo
     {
     
         public byte[] MD5 { get; set; }
 
-        public int TotalSampleCount { get; set; }
+        /// <summary>
+        /// 36-bit sample count.
+        /// </summary>
+        public long TotalSampleCount { get; set; }
 
         public int BitsPerSample { get; set; }
 
@@ -977,90 +992,289 @@ namespace VisioForge.MediaFramework.RTSPSource
 namespace VisioForge.MediaFramework.FFMPEGEXE
 {
     using System;
+    using System.Globalization;
+    using System.IO;
+    using Serilog;
 
+    /// <summary>
+    /// Settings of one conversion; the capture outputs pass the whole ffmpeg command line and
+    /// use none of these.
+    /// </summary>
+    public class ConvertSettings
+    {
+        /// <summary>
+        /// Extra arguments put in front of the command line.
+        /// </summary>
+        public string CustomInputArgs { get; set; }
+    }
+
+    /// <summary>
+    /// Starts the ffmpeg executable (FFMPEGToolPath\FFMPEGExeName) as a task.
+    /// </summary>
     public class FFMPEGEXEWrapper
     {
-    
-        public VisioForge.MediaFramework.FFMPEGEXE.FFMPEGEXETask CaptureDS(string cmd, object p1)
+        private readonly ILogger logger;
+
+        public FFMPEGEXEWrapper(ILogger logger)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            this.logger = logger;
         }
 
-        public string FFMPEGExeName { get; set; }
+        public string FFMPEGExeName { get; set; } = "ffmpeg.exe";
 
-        public string FFMPEGToolPath { get; set; }
+        public string FFMPEGToolPath { get; set; } = string.Empty;
 
-        public event System.EventHandler<VisioForge.MediaFramework.FFMPEGEXE.FFMpegConvertProgressEventArgs> ConvertProgress;
+        public event System.EventHandler<FFMpegConvertProgressEventArgs> ConvertProgress;
 
-        public event System.EventHandler<VisioForge.MediaFramework.FFMPEGEXE.FFMpegLogEventArgs> LogReceived;
-}
+        public event System.EventHandler<FFMpegLogEventArgs> LogReceived;
+
+        /// <summary>
+        /// Prepares a task that runs ffmpeg with these arguments; the caller starts it and takes
+        /// the task's log lines from the task. Its "time=" lines raise this wrapper's ConvertProgress.
+        /// </summary>
+        public FFMPEGEXETask CaptureDS(string ffmpegArgs, ConvertSettings settings)
+        {
+            var args = ffmpegArgs;
+            if (!string.IsNullOrEmpty(settings?.CustomInputArgs))
+            {
+                args = settings.CustomInputArgs + " " + args;
+            }
+
+            var exe = Path.Combine(FFMPEGToolPath ?? string.Empty, FFMPEGExeName);
+            if (!File.Exists(exe))
+            {
+                LogReceived?.Invoke(this, new FFMpegLogEventArgs("ffmpeg not found: " + exe));
+            }
+
+            var task = new FFMPEGEXETask(exe, args, null, null, logger);
+            task.LogReceived += (sender, e) =>
+            {
+                var progress = FFMpegConvertProgressEventArgs.Parse(e.Data);
+                if (progress != null)
+                {
+                    ConvertProgress?.Invoke(this, progress);
+                }
+            };
+
+            return task;
+        }
+    }
 
     public class FFMpegConvertProgressEventArgs : EventArgs
     {
+        public FFMpegConvertProgressEventArgs(TimeSpan processed)
+        {
+            Processed = processed;
+        }
+
+        /// <summary>
+        /// Media time encoded so far.
+        /// </summary>
+        public TimeSpan Processed { get; }
+
+        /// <summary>
+        /// Reads the "time=hh:mm:ss.ff" field of an ffmpeg status line; null when there is none.
+        /// </summary>
+        public static FFMpegConvertProgressEventArgs Parse(string line)
+        {
+            if (string.IsNullOrEmpty(line))
+            {
+                return null;
+            }
+
+            var i = line.IndexOf("time=", StringComparison.Ordinal);
+            if (i < 0)
+            {
+                return null;
+            }
+
+            var start = i + 5;
+            var end = line.IndexOf(' ', start);
+            var value = end < 0 ? line.Substring(start) : line.Substring(start, end - start);
+            if (TimeSpan.TryParse(value, CultureInfo.InvariantCulture, out var time))
+            {
+                return new FFMpegConvertProgressEventArgs(time);
+            }
+
+            return null;
+        }
     }
 
     public class FFMpegLogEventArgs : EventArgs
     {
-    
+        public FFMpegLogEventArgs(string data)
+        {
+            Data = data;
+        }
+
         public string Data { get; set; }
-}
+    }
 }
 
 namespace VisioForge.MediaFramework.FFMPEGEXEv2
 {
     using System;
+    using System.Diagnostics;
+    using System.IO;
+    using Serilog;
 
+    /// <summary>
+    /// Runs the ffmpeg executable with a command line until it ends or Stop is called; its error
+    /// output comes back as log lines.
+    /// </summary>
     public class FFMpegConverter
     {
-    
-        public void Stop()
+        private readonly ILogger logger;
+
+        private Process process;
+
+        public FFMpegConverter(ILogger logger)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            this.logger = logger;
         }
 
+        public string FFMpegExeName { get; set; } = "ffmpeg.exe";
+
+        public string FFMpegToolPath { get; set; } = string.Empty;
+
+        public event System.EventHandler<ConvertProgressEventArgs> ConvertProgress;
+
+        public event System.EventHandler<FFMpegLogEventArgs> LogReceived;
+
+        /// <summary>
+        /// Runs ffmpeg with these arguments and returns when it exits.
+        /// </summary>
         public void Invoke(string execCommand)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            var exe = Path.Combine(FFMpegToolPath ?? string.Empty, FFMpegExeName);
+            var info = new ProcessStartInfo(exe, execCommand)
+            {
+                UseShellExecute = false,
+                CreateNoWindow = true,
+                RedirectStandardError = true,
+                RedirectStandardInput = true,
+                WorkingDirectory = string.IsNullOrEmpty(FFMpegToolPath) ? Environment.CurrentDirectory : FFMpegToolPath,
+            };
+
+            process = Process.Start(info);
+            if (process == null)
+            {
+                throw new InvalidOperationException("Unable to start " + exe);
+            }
+
+            process.ErrorDataReceived += (sender, e) =>
+            {
+                if (e.Data == null)
+                {
+                    return;
+                }
+
+                LogReceived?.Invoke(this, new FFMpegLogEventArgs(e.Data));
+
+                var p = VisioForge.MediaFramework.FFMPEGEXE.FFMpegConvertProgressEventArgs.Parse(e.Data);
+                if (p != null)
+                {
+                    ConvertProgress?.Invoke(this, new ConvertProgressEventArgs(p.Processed));
+                }
+            };
+            process.BeginErrorReadLine();
+            process.WaitForExit();
+
+            if (process.ExitCode != 0)
+            {
+                logger?.Error("ffmpeg exited with code " + process.ExitCode);
+            }
         }
 
-        public string FFMpegExeName { get; set; }
+        /// <summary>
+        /// Asks ffmpeg to finish ("q" on its input), and ends it if it has not within 5 s.
+        /// </summary>
+        public void Stop()
+        {
+            var p = process;
+            if (p == null)
+            {
+                return;
+            }
 
-        public string FFMpegToolPath { get; set; }
-
-        public event System.EventHandler<VisioForge.MediaFramework.FFMPEGEXEv2.ConvertProgressEventArgs> ConvertProgress;
-
-        public event System.EventHandler<VisioForge.MediaFramework.FFMPEGEXEv2.FFMpegLogEventArgs> LogReceived;
-}
+            try
+            {
+                if (!p.HasExited)
+                {
+                    p.StandardInput.Write('q');
+                    p.StandardInput.Flush();
+                    if (!p.WaitForExit(5000))
+                    {
+                        p.Kill();
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                logger?.Error("ffmpeg stop: " + ex.Message);
+            }
+        }
+    }
 
     public class ConvertProgressEventArgs : EventArgs
     {
+        public ConvertProgressEventArgs(TimeSpan processed)
+        {
+            Processed = processed;
+        }
+
+        public TimeSpan Processed { get; }
     }
 
     public class FFMpegLogEventArgs : EventArgs
     {
-    
+        public FFMpegLogEventArgs(string data)
+        {
+            Data = data;
+        }
+
         public string Data { get; set; }
-}
+    }
 }
 
 namespace VisioForge.MediaFramework.VLCEXE
 {
     using System;
+    using System.IO;
+    using Serilog;
 
+    /// <summary>
+    /// Starts the player executable (VLCToolPath\VLCExeName) as a task.
+    /// </summary>
     public class VLCEXEWrapper
     {
-    
-        public VisioForge.MediaFramework.VLCEXE.VLCEXETask CaptureDS(string sArgsVLC)
+        private readonly ILogger logger;
+
+        public VLCEXEWrapper(ILogger logger)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            this.logger = logger;
         }
 
-        public string VLCExeName { get; set; }
+        /// <summary>
+        /// Prepares a task that runs the player with these arguments; the caller starts it.
+        /// </summary>
+        public VLCEXETask CaptureDS(string sArgsVLC)
+        {
+            var task = new VLCEXETask(Path.Combine(VLCToolPath ?? string.Empty, VLCExeName), sArgsVLC, null, null, logger);
+            if (!File.Exists(task.ProcessPath))
+            {
+                LogReceived?.Invoke(this, new VLCLogEventArgs("Player not found: " + task.ProcessPath));
+            }
 
-        public string VLCToolPath { get; set; }
+            return task;
+        }
 
-        public event System.EventHandler<VisioForge.MediaFramework.VLCEXE.VLCLogEventArgs> LogReceived;
-}
+        public string VLCExeName { get; set; } = "vlc.exe";
+
+        public string VLCToolPath { get; set; } = string.Empty;
+
+        public event System.EventHandler<VLCLogEventArgs> LogReceived;
+    }
 
     public class VLCConvertProgressEventArgs : EventArgs
     {
@@ -1068,9 +1282,13 @@ namespace VisioForge.MediaFramework.VLCEXE
 
     public class VLCLogEventArgs : EventArgs
     {
-    
+        public VLCLogEventArgs(string data)
+        {
+            Data = data;
+        }
+
         public string Data { get; set; }
-}
+    }
 }
 
 namespace VisioForge.MediaFramework.FFMPEGEXEPipes
@@ -1214,19 +1432,52 @@ namespace VisioForge.MediaFramework.Decklink
 {
     using System;
 
-    public class DeckLinkDevice
+    /// <summary>
+    /// One capture card found by DeckLinkDeviceStorage, with the video modes detected on its input.
+    /// </summary>
+    public class DeckLinkDevice : IDisposable
     {
-    
-        public bool SupportsFormatDetection { get; set; }
-
-        public SharpDX.Direct3D9.Device Device { get; set; }
-
-        public void Dispose()
+        public DeckLinkDevice(VisioForge.Shared.Decklink.SDK.IDeckLink device)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            Device = device;
+
+            string name = null;
+            if (device != null && device.GetDisplayName(out name) != 0)
+            {
+                name = null;
+            }
+
+            if (string.IsNullOrEmpty(name) && device != null && device.GetModelName(out var model) == 0)
+            {
+                name = model;
+            }
+
+            Name = name ?? string.Empty;
         }
 
+        public bool SupportsFormatDetection { get; set; }
+
+        /// <summary>
+        /// The card's interface (IDeckLink); null once disposed.
+        /// </summary>
+        public object Device { get; private set; }
+
+        public System.Collections.Generic.List<VisioForge.Types.DecklinkVideoFormat> VideoModes { get; } = new System.Collections.Generic.List<VisioForge.Types.DecklinkVideoFormat>();
+
         public string Name { get; set; }
+
+        /// <summary>
+        /// Releases the card's COM object.
+        /// </summary>
+        public void Dispose()
+        {
+            if (Device != null && System.Runtime.InteropServices.Marshal.IsComObject(Device))
+            {
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(Device);
+            }
+
+            Device = null;
+        }
 }
 }
 
@@ -1234,10 +1485,22 @@ namespace VisioForge.MediaFramework.OpenCL
 {
     using System;
 
-    public abstract class VFOpenCLEffectBase
+    /// <summary>
+    /// One OpenCL effect of the pipeline: its kind, on/off and the integer parameters its kernel
+    /// snippet takes (boxed, in the order the snippet reads them).
+    /// </summary>
+    public class VFOpenCLEffectBase
     {
-    
-        public VisioForge.Types.VFBDATuningParameters Parameters { get; set; }
+        public VFOpenCLEffectBase(string name, VisioForge.Types.VFOpenCLEffectType effectType, bool enabled)
+        {
+            Name = name;
+            EffectType = effectType;
+            Enabled = enabled;
+        }
+
+        public string Name { get; set; }
+
+        public System.Collections.Generic.List<object> Parameters { get; } = new System.Collections.Generic.List<object>();
 
         public VisioForge.Types.VFOpenCLEffectType EffectType { get; set; }
 
@@ -1271,8 +1534,20 @@ namespace VisioForge.MediaFramework
 {
     using System;
 
+    /// <summary>
+    /// The first audio output device's jacks changed: the device as it is now and as it was.
+    /// </summary>
     public class AudioOutputJackNotifierChangedEventArgs : EventArgs
     {
+        public AudioOutputJackNotifierChangedEventArgs(VisioForge.Shared.VFMMDevice device, VisioForge.Shared.VFMMDevice previousDevice)
+        {
+            Device = device;
+            PreviousDevice = previousDevice;
+        }
+
+        public VisioForge.Shared.VFMMDevice Device { get; }
+
+        public VisioForge.Shared.VFMMDevice PreviousDevice { get; }
     }
 }
 

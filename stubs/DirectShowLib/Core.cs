@@ -76,15 +76,15 @@ namespace DirectShowLib
         {
             return new System.Drawing.Rectangle(left, top, right - left, bottom - top);
         }
-    
-        public int Top { get; set; }
 
-        public int Right { get; set; }
+        public int Left { get => left; set => left = value; }
 
-        public int Bottom { get; set; }
+        public int Top { get => top; set => top = value; }
 
-        public int Left { get; set; }
-}
+        public int Right { get => right; set => right = value; }
+
+        public int Bottom { get => bottom; set => bottom = value; }
+    }
 
     [StructLayout(LayoutKind.Sequential)]
     public class DsLong

@@ -194,10 +194,12 @@ namespace DirectShowLib
     
         int SetFormat(DirectShowLib.AMMediaType type);
 
-        void GetStreamCaps(int i, out DirectShowLib.AMMediaType mediaType, System.IntPtr ptrVsc);
+        int GetFormat(out DirectShowLib.AMMediaType pmt);
 
-        void GetNumberOfCapabilities(out int count, out int vscSize);
-}
+        int GetStreamCaps(int iIndex, out DirectShowLib.AMMediaType ppmt, System.IntPtr pSCC);
+
+        int GetNumberOfCapabilities(out int piCount, out int piSize);
+    }
 
     public interface IAMDroppedFrames
     {
@@ -209,33 +211,41 @@ namespace DirectShowLib
         void GetTransportBasicParameters(object inputSignal, out int status, out string s);
 }
 
+    [Flags]
+    public enum WindowStyle
+    {
+        ClipSiblings = 0x04000000,
+        Child = 0x40000000
+    }
+
     public interface IVideoWindow
     {
-    
-        void put_Caption(string empty);
+        int put_Caption(string caption);
 
-        void put_BackgroundPalette(DirectShowLib.OABool @true);
+        int put_WindowStyle(WindowStyle windowStyle);
 
-        void put_FullScreenMode(DirectShowLib.OABool @false);
+        int put_Visible(OABool visible);
 
-        void SetWindowForeground(DirectShowLib.OABool @true);
+        int SetWindowPosition(int left, int top, int width, int height);
 
-        void HideCursor(DirectShowLib.OABool @false);
+        int put_Owner(System.IntPtr owner);
 
-        void SetWindowPosition(int p0, int p1, int width, int height);
+        int get_Owner(out System.IntPtr owner);
 
-        void put_WindowStyle(object p0);
+        int put_MessageDrain(System.IntPtr drain);
 
-        void get_Owner(out System.IntPtr hWnd);
+        int put_BorderColor(int color);
 
-        void put_BorderColor(object p0);
+        int put_BackgroundPalette(OABool backgroundPalette);
 
-        void put_MessageDrain(System.IntPtr zero);
+        int put_FullScreenMode(OABool fullScreenMode);
 
-        void put_Owner(System.IntPtr zero);
+        int SetWindowForeground(OABool focus);
 
-        void put_Visible(DirectShowLib.OABool @false);
-}
+        int HideCursor(OABool hideCursor);
+
+        int NotifyOwnerMessage(System.IntPtr hwnd, int msg, System.IntPtr wParam, System.IntPtr lParam);
+    }
 
     public interface IFileSourceFilter
     {
@@ -245,23 +255,22 @@ namespace DirectShowLib
 
     public interface IVMRWindowlessControl9
     {
-    
-        void DisplayModeChanged();
+        int DisplayModeChanged();
 
-        void RepaintVideo(System.IntPtr host, System.IntPtr hdc);
+        int RepaintVideo(System.IntPtr hwnd, System.IntPtr hdc);
 
-        object GetCurrentImage(out System.IntPtr ip);
+        int GetCurrentImage(out System.IntPtr lpDib);
 
-        void GetNativeVideoSize(out object p0, out object p1, out object p2, out object _);
+        int GetNativeVideoSize(out int lpWidth, out int lpHeight, out int lpARWidth, out int lpARHeight);
 
-        void SetVideoPosition(DirectShowLib.DsRect sourceRect, DirectShowLib.DsRect destRect);
+        int SetVideoPosition(DirectShowLib.DsRect lpSRCRect, DirectShowLib.DsRect lpDSTRect);
 
-        void SetAspectRatioMode(object none);
+        int SetAspectRatioMode(VMR9AspectRatioMode mode);
 
-        void SetBorderColor(object p0);
+        int SetBorderColor(int clr);
 
-        void SetVideoClippingWindow(System.IntPtr screenHandle);
-}
+        int SetVideoClippingWindow(System.IntPtr hwnd);
+    }
 
     public interface IVMRMixerBitmap9
     {
@@ -269,39 +278,36 @@ namespace DirectShowLib
 
     public interface IVMRMixerControl9
     {
-    
-        int SetAlpha(int stream, float alpha);
+        int SetAlpha(int dwStreamID, float alpha);
 
-        int SetZOrder(int stream, int order);
+        int SetZOrder(int dwStreamID, int dwZ);
 
-        int SetProcAmpControl(int p0, ref object p);
+        int SetProcAmpControl(int dwStreamID, ref VMR9ProcAmpControl lpClrControl);
 
-        int GetProcAmpControl(int p0, ref object procAmpControl);
+        int GetProcAmpControl(int dwStreamID, ref VMR9ProcAmpControl lpClrControl);
 
-        int GetProcAmpControlRange(int p0, ref object range);
+        int GetProcAmpControlRange(int dwStreamID, ref VMR9ProcAmpControlRange lpClrControl);
 
-        void SetOutputRect(int p0, ref object rect2);
+        int SetOutputRect(int dwStreamID, ref NormalizedRect pRect);
 
-        void GetOutputRect(int p0, out object rect);
-}
+        int GetOutputRect(int dwStreamID, out NormalizedRect pRect);
+    }
 
     public interface IVMRFilterConfig9
     {
-    
-        void SetNumberOfStreams(int p0);
+        int SetNumberOfStreams(int dwMaxStreams);
 
-        void SetRenderingMode(object windowless);
-}
+        int SetRenderingMode(VMR9Mode mode);
+    }
 
     public interface IVMRDeinterlaceControl9
     {
-    
-        int SetDeinterlaceMode(uint p0, System.Guid p1);
+        int SetDeinterlaceMode(uint dwStreamID, System.Guid lpDeinterlaceMode);
 
-        void GetDeinterlaceModeCaps(System.Guid p0, ref object desc, ref object deinterlaceCaps);
+        int GetDeinterlaceModeCaps(System.Guid lpDeinterlaceMode, ref VMR9VideoDesc lpVideoDescription, ref VMR9DeinterlaceCaps lpDeinterlaceCaps);
 
-        int GetNumberOfDeinterlaceModes(ref object desc, ref int numModes, object p2);
-}
+        int GetNumberOfDeinterlaceModes(ref VMR9VideoDesc lpVideoDescription, ref int lpdwNumDeinterlaceModes, System.Guid[] lpDeinterlaceModes);
+    }
 }
 
 namespace DirectShowLib.Dvd
@@ -539,11 +545,10 @@ namespace DirectShowLib.SBE
 
     public interface IStreamBufferRecordControl
     {
-    
-        object Stop(long dummy);
+        int Start(ref long rtStart);
 
-        object Start(ref long dummy);
-}
+        int Stop(long rtStop);
+    }
 }
 
 namespace DirectShowLib.BDA
@@ -584,36 +589,40 @@ namespace DirectShowLib.DMO
 
 namespace DirectShowLib
 {
+    [System.Flags]
     public enum VMR9Mode
     {
-    
-        Windowless,
-}
+        None = 0,
+        Windowed = 0x1,
+        Windowless = 0x2,
+        Renderless = 0x4,
+        Mask = 0x7
+    }
 
     [System.Flags]
     public enum VMR9ProcAmpControlFlags
     {
-    
-        Saturation,
-
-        Hue,
-
-        Contrast,
-
-        Brightness,
-}
+        None = 0,
+        Brightness = 0x1,
+        Contrast = 0x2,
+        Hue = 0x4,
+        Saturation = 0x8,
+        Mask = 0xf
+    }
 
     public enum VMR9AspectRatioMode
     {
-    
-        LetterBox,
-
-        None,
-}
+        None = 0,
+        LetterBox = 1
+    }
 
     public enum VMR9SampleFormat
     {
-    
-        FieldInterleavedEvenFirst,
-}
+        None = 0,
+        ProgressiveFrame = 2,
+        FieldInterleavedEvenFirst = 3,
+        FieldInterleavedOddFirst = 4,
+        FieldSingleEven = 5,
+        FieldSingleOdd = 6
+    }
 }

@@ -1,52 +1,49 @@
 // Stands in for more of the DirectShow .NET wrapper (DirectShowLib): interfaces, structures and COM classes the media SDK
 // names; members are added from their callers. DirectShow itself is not on this machine.
 
+using System.Runtime.InteropServices;
+
 namespace DirectShowLib
 {
+    [StructLayout(LayoutKind.Sequential)]
     public struct VMR9ProcAmpControl
     {
-        public int dwSize { get; set; }
-
-        public float Saturation { get; set; }
-
-        public float Hue { get; set; }
-
-        public float Contrast { get; set; }
-
-        public float Brightness { get; set; }
-
-        public DirectShowLib.VMR9ProcAmpControlFlags dwFlags { get; set; }
-
+        public int dwSize;
+        public VMR9ProcAmpControlFlags dwFlags;
+        public float Brightness;
+        public float Contrast;
+        public float Hue;
+        public float Saturation;
     }
 
+    [StructLayout(LayoutKind.Sequential)]
+    public struct VMR9Frequency
+    {
+        public int dwNumerator;
+        public int dwDenominator;
+    }
+
+    [StructLayout(LayoutKind.Sequential)]
     public struct VMR9VideoDesc
     {
-        public int dwFourCC { get; set; }
-
-        public DirectShowLib.VMR9SampleFormat SampleFormat { get; set; }
-
-        public int dwSampleHeight { get; set; }
-
-        public int dwSampleWidth { get; set; }
-
-        public int dwSize { get; set; }
-
+        public int dwSize;
+        public int dwSampleWidth;
+        public int dwSampleHeight;
+        public VMR9SampleFormat SampleFormat;
+        public int dwFourCC;
+        public VMR9Frequency InputSampleFreq;
+        public VMR9Frequency OutputFrameFreq;
     }
 
+    [StructLayout(LayoutKind.Sequential)]
     public struct VMR9ProcAmpControlRange
     {
-        public float StepSize { get; set; }
-
-        public float DefaultValue { get; set; }
-
-        public float MaxValue { get; set; }
-
-        public float MinValue { get; set; }
-
-        public int dwSize { get; set; }
-
-        public DirectShowLib.VMR9ProcAmpControlFlags dwProperty { get; set; }
-
+        public int dwSize;
+        public VMR9ProcAmpControlFlags dwProperty;
+        public float MinValue;
+        public float MaxValue;
+        public float DefaultValue;
+        public float StepSize;
     }
 
     [System.Flags]
@@ -62,24 +59,31 @@ namespace DirectShowLib
         MotionVectorSteered = 0x80
     }
 
+    [StructLayout(LayoutKind.Sequential)]
     public struct VMR9DeinterlaceCaps
     {
-        public VMR9DeinterlaceTech DeinterlaceTechnology { get; set; }
-
-        public int dwSize { get; set; }
-
+        public int dwSize;
+        public int dwNumPreviousOutputFrames;
+        public int dwNumForwardRefSamples;
+        public int dwNumBackwardRefSamples;
+        public VMR9DeinterlaceTech DeinterlaceTechnology;
     }
 
+    [StructLayout(LayoutKind.Sequential)]
     public struct NormalizedRect
     {
-        public float bottom { get; set; }
+        public float left;
+        public float top;
+        public float right;
+        public float bottom;
 
-        public float top { get; set; }
-
-        public float right { get; set; }
-
-        public float left { get; set; }
-
+        public NormalizedRect(float l, float t, float r, float b)
+        {
+            left = l;
+            top = t;
+            right = r;
+            bottom = b;
+        }
     }
 
     public struct DsCAUUID
@@ -370,9 +374,9 @@ namespace DirectShowLib.SBE
 
     public interface IStreamBufferConfigure3
     {
-        int SetBackingFileCount(object backingFileCountMinimum, object backingFileCountMaximum);
+        int SetBackingFileCount(int dwMin, int dwMax);
 
-        int SetNamespace(object p0);
+        int SetNamespace(string pszNamespace);
 
         int SetDirectory(string tempFolder);
 

@@ -15,7 +15,8 @@ namespace VisioForge.MediaFramework.Classes
         /// <summary>
         /// Create Null Renderer instance
         /// </summary>
-        public DSNullRenderer()
+        public DSNullRenderer(global::Serilog.ILogger logger = null)
+            : base(logger)
         {
             Name = "Null Renderer";
         }

@@ -78,6 +78,11 @@ namespace VisioForge.MediaFramework.Classes
         /// Releases unmanaged resources and performs other cleanup operations before the
         /// <see cref="T:VisioForge.VideoFingerPrinting.Sources.DirectShow.DSSimpleBaseFilter" /> is reclaimed by garbage collection.
         /// </summary>
+        /// <summary>
+        /// Clear with no DLL cache (as Clear(null)).
+        /// </summary>
+        public void Clear() => Clear(null);
+
         /// <param name="dllCache">Dll cache list.</param>
         public virtual void Clear(List<IntPtr> dllCache)
         {

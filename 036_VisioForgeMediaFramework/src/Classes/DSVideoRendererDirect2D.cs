@@ -80,22 +80,5 @@ namespace VisioForge.MediaFramework.Classes
                 }
             }
         }
-    
-        public void OSDInit(DirectShowLib.IFilterGraph2 filterGraph)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        public bool UseOSD { get; set; }
-
-        public int ZoomShiftY { get; set; }
-
-        public int ZoomShiftX { get; set; }
-
-        public VisioForge.Types.VFVideoRendererStretchMode Stretch { get; set; }
-        public System.Drawing.Color BackgroundColor { get; set; }
-
-        private object _videoRenderer;
-
-}
+    }
 }

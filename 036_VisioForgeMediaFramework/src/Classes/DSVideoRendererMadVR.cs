@@ -247,47 +247,5 @@ namespace VisioForge.MediaFramework.Classes
         /// </returns>
         [DllImport("user32.dll")]
         private static extern bool GetClientRect(IntPtr hWnd, out VFRect lpRect);
-    
-        public VisioForge.Types.VFVideoRendererStretchMode Stretch { get; set; }
-
-        public int Aspect_Ratio_Y { get; set; }
-
-        public int Aspect_Ratio_X { get; set; }
-
-        public object GetLetterboxRect(object width, object height, object aspect_Ratio_X, object aspect_Ratio_Y)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        public bool Aspect_Ratio_Override { get; set; }
-
-        public int Height { get; set; }
-
-        public int Width { get; set; }
-
-        public int ZoomShiftY { get; set; }
-
-        public int ZoomShiftX { get; set; }
-
-        public int VideoInHeight { get; set; }
-
-        public int VideoInWidth { get; set; }
-
-        public int ZoomRatio { get; set; }
-
-        public void OSDInit(DirectShowLib.IFilterGraph2 filterGraph)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        public bool UseOSD { get; set; }
-        public System.IntPtr ScreenHandle { get; set; }
-
-        public System.Drawing.Color BackgroundColor { get; set; }
-
-        public DirectShowLib.IBaseFilter _colorSpaceConverter;
-
-        public DirectShowLib.IBaseFilter _videoRenderer;
-
-}
+    }
 }

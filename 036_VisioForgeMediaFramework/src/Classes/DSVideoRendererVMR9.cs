@@ -73,6 +73,10 @@ namespace VisioForge.MediaFramework.Classes
         /// </summary>
         private System.Windows.Forms.Control _hostControl;
 
+        private Size[] _streamSizes = new Size[24];
+
+        private int MaxVideoInHeight;
+
         /// <summary>
         /// Initializes a new instance of the <see cref="DSVideoRendererVMR9" /> class.
         /// </summary>
@@ -362,7 +366,7 @@ namespace VisioForge.MediaFramework.Classes
             // dwProperty takes the adjustment value directly, which relies on the enum values
             // matching the VMR-9 flag values.
             var ctrlRange = new VMR9ProcAmpControlRange();
-            ctrlRange.dwProperty = adjustment;
+            ctrlRange.dwProperty = (VMR9ProcAmpControlFlags)adjustment;
             ctrlRange.dwSize = Marshal.SizeOf(typeof(VMR9ProcAmpControlRange));
             var hr = mixer.GetProcAmpControlRange(0, ref ctrlRange);
             if (hr != 0)
@@ -1028,57 +1032,5 @@ namespace VisioForge.MediaFramework.Classes
                 Logger?.Error("VMR9DisplayModeChanged error: " + e.Message);
             }
         }
-    
-        public void OSDInit(DirectShowLib.IFilterGraph2 filterGraph)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        public bool UseOSD { get; set; }
-
-        public int ZoomShiftY { get; set; }
-
-        public int ZoomShiftX { get; set; }
-
-        public int ZoomRatio { get; set; }
-
-        public int VideoInHeight { get; set; }
-
-        public int VideoInWidth { get; set; }
-
-        public int Aspect_Ratio_Y { get; set; }
-
-        public int Aspect_Ratio_X { get; set; }
-
-        public int Height { get; set; }
-
-        public int Width { get; set; }
-
-        public DirectShowLib.DsRect GetLetterboxRect(object width, object height, object aspect_Ratio_X, object aspect_Ratio_Y)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        public bool FlipVertical { get; set; }
-
-        public bool FlipHorizontal { get; set; }
-
-        public bool Aspect_Ratio_Override { get; set; }
-
-        public VisioForge.Types.VFVideoRendererStretchMode Stretch { get; set; }
-
-        public int MaxVideoInHeight { get; set; }
-
-        private int videoInHeight;
-
-        private System.Drawing.Size[] _streamSizes;
-
-        public int videoInWidth;
-
-        public DirectShowLib.IBaseFilter _videoRenderer;
-        public System.IntPtr ScreenHandle { get; set; }
-
-        public System.Drawing.Color BackgroundColor { get; set; }
-
-}
+    }
 }

@@ -49,7 +49,7 @@ namespace VisioForge.MediaFramework.DS
                 var pinList = new VFPinList(videoIn);
 
                 // loop over output pins, looking for MPEG streams
-                for (int i = 0; i < pinList.Count; i++)
+                for (int i = 0; i < pinList.Count(); i++)
                 {
                     if (pinList.PinInfo(i).dir == PinDirection.Output)
                     {
@@ -89,7 +89,7 @@ namespace VisioForge.MediaFramework.DS
                 }
 
                 // check pin names
-                for (int i = 0; i < pinList.Count; i++)
+                for (int i = 0; i < pinList.Count(); i++)
                 {
                     // Pins of either direction are checked by name, unlike the two media type
                     // scans, which look only at output pins.
@@ -101,7 +101,7 @@ namespace VisioForge.MediaFramework.DS
                 }
 
                 // loop over output pins, looking for a non-MPEG video stream
-                for (int i = 0; i < pinList.Count; i++)
+                for (int i = 0; i < pinList.Count(); i++)
                 {
                     if (pinList.PinInfo(i).dir == PinDirection.Output)
                     {

@@ -102,19 +102,19 @@ public abstract class NativeMethods
     /// </summary>
     public struct Sharpen
     {
-        public int Type;
+        public FilterType Type;
     }
 
     public struct Saturation
     {
-        public int Type;
+        public FilterType Type;
 
         public float Amount;
     }
 
     public struct Pixelate
     {
-        public int Type;
+        public FilterType Type;
 
         public float BrickCountsX;
 
@@ -125,17 +125,17 @@ public abstract class NativeMethods
 
     public struct OldMovie
     {
-        public int Type;
+        public FilterType Type;
     }
 
     public struct NightVision
     {
-        public int Type;
+        public FilterType Type;
     }
 
     public struct Monochrome
     {
-        public int Type;
+        public FilterType Type;
 
         public float Red;
 
@@ -146,17 +146,17 @@ public abstract class NativeMethods
 
     public struct Invert
     {
-        public int Type;
+        public FilterType Type;
     }
 
     public struct Greyscale
     {
-        public int Type;
+        public FilterType Type;
     }
 
     public struct Emboss
     {
-        public int Type;
+        public FilterType Type;
 
         public float EmbossWidth;
 
@@ -165,7 +165,7 @@ public abstract class NativeMethods
 
     public struct DirectionalBlur
     {
-        public int Type;
+        public FilterType Type;
 
         public float Amount;
 
@@ -174,50 +174,50 @@ public abstract class NativeMethods
 
     public struct Denoise
     {
-        public int Type;
+        public FilterType Type;
     }
 
     public struct DeinterlaceBlend
     {
-        public int Type;
+        public FilterType Type;
     }
 
     public struct Darkness
     {
-        public int Type;
+        public FilterType Type;
 
         public float Amount;
     }
 
     public struct Contrast
     {
-        public int Type;
+        public FilterType Type;
 
         public float Amount;
     }
 
     public struct Contour
     {
-        public int Type;
+        public FilterType Type;
     }
 
     public struct Brightness
     {
-        public int Type;
+        public FilterType Type;
 
         public float Amount;
     }
 
     public struct Blur
     {
-        public int Type;
+        public FilterType Type;
 
         public float Amount;
     }
 
     public struct Dummy
     {
-        public int Type;
+        public FilterType Type;
 
         public float Value0;
 
@@ -232,7 +232,7 @@ public abstract class NativeMethods
 
     public struct EquiRectangular360
     {
-        public int Type;
+        public FilterType Type;
 
         public float Yaw;
 
@@ -245,7 +245,7 @@ public abstract class NativeMethods
 
     public struct EquiAngularCubemap360
     {
-        public int Type;
+        public FilterType Type;
 
         public float Yaw;
 
@@ -258,7 +258,7 @@ public abstract class NativeMethods
 
     public struct ChromaKey
     {
-        public int Type;
+        public FilterType Type;
 
         public float ThresholdSensitivity;
 
@@ -301,47 +301,29 @@ public abstract class NativeMethods
         FilterType_EquiRectangular360,
         FilterType_EquiAngularCubemap360,
         FilterType_ChromaKey,
-    
-        Denoise,
 
-        DeinterlaceBlender,
-
-        SimplexContour,
-
-        Sharpen,
-
-        Saturation,
-
-        PixelateCentered,
-
-        OldMovie,
-
-        NightVision,
-
-        MonoChrome,
-
-        Invert,
-
-        Greyscale,
-
-        EquiRectangular360,
-
-        EquiAngularCubemap360,
-
-        Emboss,
-
-        DirectionalBlur,
-
-        Darkness,
-
-        Contrast,
-
-        Brightness,
-
-        GaussianBlur,
-
-        ChromaKey,
-}
+        // The names the effects processor uses, each the same number as the entry above.
+        Sharpen = FilterType_Sharpen,
+        Saturation = FilterType_Saturation,
+        PixelateCentered = FilterType_Pixelate,
+        OldMovie = FilterType_OldMovie,
+        NightVision = FilterType_NightVision,
+        MonoChrome = FilterType_Monochrome,
+        Invert = FilterType_Invert,
+        Greyscale = FilterType_Greyscale,
+        Emboss = FilterType_Emboss,
+        DirectionalBlur = FilterType_DirectionalBlur,
+        Denoise = FilterType_Denoise,
+        DeinterlaceBlender = FilterType_DeinterlaceBlend,
+        Darkness = FilterType_Darkness,
+        Contrast = FilterType_Contrast,
+        SimplexContour = FilterType_Contour,
+        Brightness = FilterType_Brightness,
+        GaussianBlur = FilterType_Blur,
+        EquiRectangular360 = FilterType_EquiRectangular360,
+        EquiAngularCubemap360 = FilterType_EquiAngularCubemap360,
+        ChromaKey = FilterType_ChromaKey,
+    }
     #endregion
 
     #region Methods

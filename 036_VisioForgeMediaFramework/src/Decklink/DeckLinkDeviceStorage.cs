@@ -37,6 +37,11 @@ namespace VisioForge.MediaFramework.Decklink
             private set;
         }
 
+        public DeckLinkDeviceStorage()
+        {
+            Devices = new List<DeckLinkDevice>();
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         ~DeckLinkDeviceStorage()
 		{
@@ -239,9 +244,5 @@ namespace VisioForge.MediaFramework.Decklink
         public void VideoInputFrameArrived(IDeckLinkVideoInputFrame videoFrame, IDeckLinkAudioInputPacket audioPacket)
 		{
 		}
-	
-        private string _BMDPixelFormat;
-
-        private int _BMDDeckLinkAttributeID;
-}
+	}
 }

@@ -28,6 +28,20 @@ namespace VisioForge.MediaFramework.VLCEXE
 
         private ILogger Logger = null;
 
+        internal VLCEXETask(string processPath, string arguments, Stream reader, Stream writer, ILogger logger)
+        {
+            this.processPath = processPath;
+            this.arguments = arguments;
+            this.reader = reader;
+            this.writer = writer;
+            this.Logger = logger;
+        }
+
+        /// <summary>
+        /// The player executable this task runs.
+        /// </summary>
+        public string ProcessPath => processPath;
+
         public void Start(bool stdin)
         {
             try

@@ -10,6 +10,7 @@ namespace VisioForge.MediaFramework.DXVideoEffects.DX9
     using VisioForge.Shared.MFP;
     using Newtonsoft.Json;
     using Serilog;
+    using VisioForge.Types;
     using VisioForge.Types.GPUVideoEffects;
 
     /// <summary>
@@ -291,7 +292,7 @@ namespace VisioForge.MediaFramework.DXVideoEffects.DX9
                                     // the neighbouring colour effects.
                                     effectList.Add(
                                         MonoChromeEffect.GetData(
-                                            monochromeEffect.Value,
+                                            monochromeEffect.Value.GetBrightness(),
                                             monochromeEffect.Enabled,
                                             monochromeEffect.StartTime,
                                             monochromeEffect.StopTime));
@@ -345,7 +346,7 @@ namespace VisioForge.MediaFramework.DXVideoEffects.DX9
                                     VFGPUVideoEffectPixelate pixelateEffect = (VFGPUVideoEffectPixelate)effect;
                                     effectList.Add(
                                         PixelateEffect.GetData(
-                                            pixelateEffect.PixelCounts,
+                                            pixelateEffect.PixelCounts.X,
                                             pixelateEffect.BrickOffset,
                                             pixelateEffect.Enabled,
                                             pixelateEffect.StartTime,

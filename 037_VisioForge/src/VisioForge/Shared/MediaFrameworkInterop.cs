@@ -418,19 +418,92 @@ namespace VisioForge.Shared.Decklink.SDK
     [Flags]
     public enum _BMDVideoInputFormatChangedEvents
     {
+        bmdVideoInputDisplayModeChanged = 1,
+        bmdVideoInputFieldDominanceChanged = 2,
+        bmdVideoInputColorspaceChanged = 4,
     }
 
     [Flags]
     public enum _BMDDetectedVideoInputFormatFlags
     {
+        bmdDetectedVideoInputYCbCr422 = 1,
+        bmdDetectedVideoInputRGB444 = 2,
+        bmdDetectedVideoInputDualStream3D = 4,
     }
 
+    [Flags]
+    public enum _BMDVideoInputFlags
+    {
+        bmdVideoInputFlagDefault = 0,
+        bmdVideoInputEnableFormatDetection = 1,
+        bmdVideoInputDualStream3D = 2,
+    }
+
+    /// <summary>
+    /// Pixel formats (the numbers are the formats' FOURCCs).
+    /// </summary>
+    public enum _BMDPixelFormat
+    {
+        bmdFormat8BitYUV = 0x32767579, // '2vuy'
+        bmdFormat10BitYUV = 0x76323130, // 'v210'
+        bmdFormat8BitARGB = 32,
+        bmdFormat8BitBGRA = 0x42475241, // 'BGRA'
+    }
+
+    public enum _BMDDeckLinkAttributeID
+    {
+        BMDDeckLinkSupportsInputFormatDetection,
+    }
+
+    /// <summary>
+    /// One capture card.
+    /// </summary>
     public interface IDeckLink
     {
+        int GetModelName(out string modelName);
+
+        int GetDisplayName(out string displayName);
     }
 
+    /// <summary>
+    /// Walks the installed cards: Next returns 0 and a card while there is another.
+    /// </summary>
+    public interface IDeckLinkIterator
+    {
+        int Next(out IDeckLink deckLinkInstance);
+    }
+
+    public interface IDeckLinkAttributes
+    {
+        int GetFlag(_BMDDeckLinkAttributeID cfgID, out bool value);
+    }
+
+    /// <summary>
+    /// Capture side of a card; each call returns 0 on success.
+    /// </summary>
+    public interface IDeckLinkInput
+    {
+        int SetCallback(IDeckLinkInputCallback theCallback);
+
+        int EnableVideoInput(_BMDDisplayMode displayMode, _BMDPixelFormat pixelFormat, _BMDVideoInputFlags flags);
+
+        int DisableVideoInput();
+
+        int StartStreams();
+
+        int StopStreams();
+
+        int FlushStreams();
+    }
+
+    /// <summary>
+    /// Receives the input's format changes and frames.
+    /// </summary>
     public interface IDeckLinkInputCallback
     {
+        void VideoInputFormatChanged(_BMDVideoInputFormatChangedEvents notificationEvents, IDeckLinkDisplayMode newDisplayMode, _BMDDetectedVideoInputFormatFlags detectedSignalFlags);
+
+        void VideoInputFrameArrived(IDeckLinkVideoInputFrame videoFrame, IDeckLinkAudioInputPacket audioPacket);
     }
 
     public interface IDeckLinkDisplayMode

@@ -13,6 +13,22 @@ namespace VisioForge.Shared.MFP
     public static class MFP
     {
         /// <summary>
+        /// Lists the audio output devices and their jacks whose name contains deviceNameFilter
+        /// (null or empty: all). The Windows audio endpoint host is not on this machine, so the list
+        /// holds no devices. Returns 0 (S_OK).
+        /// </summary>
+        public static int MMDeviceUtils_GetList(out VFMMDeviceList list, string deviceNameFilter)
+        {
+            list = new VFMMDeviceList
+            {
+                DeviceCount = 0,
+                Devices = new VFMMDevice[20],
+            };
+
+            return 0;
+        }
+
+        /// <summary>
         /// Turns a packed RGB24 image upside down in place (swaps row i with row height-1-i).
         /// </summary>
         public static void FlipHorizontalRGB24(IntPtr buffer, int width, int height)
