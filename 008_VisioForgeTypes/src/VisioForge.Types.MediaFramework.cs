@@ -436,6 +436,23 @@ namespace VisioForge.Types
     {
     
         public int OutputChannelsCount { get; set; }
+
+        /// <summary>
+        /// Source channel to output channel routes, applied in order.
+        /// </summary>
+        public AudioChannelMapperItem[] Routes { get; set; } = new AudioChannelMapperItem[0];
+}
+
+    /// <summary>
+    /// One route of the audio channel mapper: a source channel played on a target channel at a volume.
+    /// </summary>
+    public class AudioChannelMapperItem
+    {
+        public int SourceChannel { get; set; }
+
+        public int TargetChannel { get; set; }
+
+        public int TargetChannelVolume { get; set; }
 }
 
     public class TimeshiftSettings
@@ -541,6 +558,14 @@ namespace VisioForge.Types
         /// </summary>
         public VideoFrameBufferEventArgs(System.IntPtr buffer, int bufferLen, int width, int height, int stride, RAWImageColorSpace colorSpace, double frameRate, long startTimeMs, long stopTimeMs, ref bool updateData, VFVideoStreamType sourceStream)
             : this(buffer, bufferLen, width, height, stride, colorSpace, frameRate, startTimeMs / 1000.0, startTimeMs / 1000.0, stopTimeMs / 1000.0, ref updateData, sourceStream)
+        {
+        }
+
+        /// <summary>
+        /// Frame with its times given as time spans.
+        /// </summary>
+        public VideoFrameBufferEventArgs(System.IntPtr buffer, int bufferLen, int width, int height, int stride, RAWImageColorSpace colorSpace, double frameRate, System.TimeSpan timestamp, System.TimeSpan startTime, System.TimeSpan stopTime, ref bool updateData, VFVideoStreamType sourceStream)
+            : this(buffer, bufferLen, width, height, stride, colorSpace, frameRate, timestamp.TotalSeconds, startTime.TotalSeconds, stopTime.TotalSeconds, ref updateData, sourceStream)
         {
         }
 

@@ -16,7 +16,7 @@ namespace VisioForge.MediaFramework
     /// <summary>
     /// Information about miltimedia devices: video and audio capture, outputs etc.
     /// </summary>
-    public class MediaDevices : IDisposable
+    public partial class MediaDevices : IDisposable
     {
         #region Logger
 

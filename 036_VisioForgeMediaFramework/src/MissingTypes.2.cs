@@ -6,23 +6,24 @@ namespace VisioForge.MediaFramework
 
 
 
+    /// <summary>
+    /// Native MP4 muxer of the low-latency RTSP source, reached by handle. The native muxer is not
+    /// on this machine: creating one gives no handle, and the calls on no handle do nothing.
+    /// </summary>
     public static class FFMPEGMux
     {
-        public static void ffmpeg_mux_init(System.IntPtr _core, object p1, string p2, bool audioCapture)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        public static void ffmpeg_mux_init_video_info(System.IntPtr _core, int width, int height, int n, int d)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
         public static System.IntPtr ffmpeg_mux_create()
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            return System.IntPtr.Zero;
         }
 
+        public static void ffmpeg_mux_init_video_info(System.IntPtr core, int width, int height, int frameRateNum, int frameRateDen)
+        {
+        }
+
+        public static void ffmpeg_mux_init(System.IntPtr core, System.IntPtr videoDecoderContext, string filename, bool audioCapture)
+        {
+        }
     }
 
 
@@ -686,24 +687,6 @@ namespace VisioForge.MediaFramework
         VFW_E_INVALID_MEDIA_TYPE,
 }
 
-    public static class FFMpegArguments
-    {
-        public static object FromFileInput(string filename, bool p1, object p2)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-    }
-
-    public static class FFProbe
-    {
-        public static object AnalyseAsync(string filename)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-    }
-
     /// <summary>
     /// Hands the settings of a DirectSound effect DMO to the effect through its own parameter
     /// interface; returns the HRESULT unchecked, as the callers expect.
@@ -771,20 +754,17 @@ namespace VisioForge.MediaFramework
         AbsolutePositioning,
 }
 
+    /// <summary>
+    /// Hardware decoding of the LAV video decoder.
+    /// </summary>
     public enum LAVHWAccel
     {
-    
-        HWAccel_None,
-
-        HWAccel_D3D11,
-
-        HWAccel_DXVA2Native,
-
-        HWAccel_DXVA2,
-
-        HWAccel_QuickSync,
-
-        HWAccel_CUDA,
+        HWAccel_None = 0,
+        HWAccel_CUDA = 1,
+        HWAccel_QuickSync = 2,
+        HWAccel_DXVA2 = 3,
+        HWAccel_DXVA2Native = 4,
+        HWAccel_D3D11 = 5,
 }
 
 
@@ -926,29 +906,9 @@ namespace VisioForge.MediaFramework
 
 
 
-    public static class RedistLinks
-    {
-        public static string NDI { get; set; }
 
-    }
 
-    public enum AcmMpegHeadLayer
-    {
-    
-        Layer2,
-}
 
-    public enum AcmMpegHeadMode
-    {
-    
-        Stereo,
-}
-
-    public enum MediaSampleContent
-    {
-    
-        ElementaryStream,
-}
 
     public enum GrabberCallbackType
     {
@@ -989,11 +949,6 @@ namespace VisioForge.MediaFramework
         int SetZoom(int ratio, int shiftX, int shiftY);
     }
 
-    public static class ExtTransportParameters
-    {
-        public static object InputSignal { get; set; }
-
-    }
 
     /// <summary>
     /// DMO categories (the DMOCATEGORY_* GUIDs).
@@ -1004,9 +959,4 @@ namespace VisioForge.MediaFramework
     }
 
 
-    public enum AcmMpegHeadFlags
-    {
-    
-        None,
-}
 }

@@ -504,30 +504,6 @@ namespace VisioForge.MediaFramework.Classes
         public System.Guid CLSID { get; set; }
 }
 
-    public class VFMJPEGStream
-    {
-    
-        public void Start()
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        public string Password { get; set; }
-
-        public string Login { get; set; }
-
-        public void Stop()
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        public event global::AForge.Video.VideoSourceErrorEventHandler VideoSourceError;
-
-        public event global::AForge.Video.PlayingFinishedEventHandler PlayingFinished;
-
-        public event global::AForge.Video.NewFrameEventHandler NewFrame;
-}
-
     /// <summary>
     /// Marker every FLAC stream starts with.
     /// </summary>
@@ -731,11 +707,11 @@ namespace VisioForge.MediaFramework.Interfaces
     public interface IVFAudioChannelMapper
     {
     
-        void set_volume(object targetChannel, object targetChannelVolume);
+        int set_volume(int targetChannel, int targetChannelVolume);
 
-        void set_map(object sourceChannel, object targetChannel);
+        int set_map(int sourceChannel, int targetChannel);
 
-        void set_output_channels_count(object outputChannelsCount);
+        int set_output_channels_count(int outputChannelsCount);
 }
 
     public interface IVFAudioEnhancer
@@ -876,6 +852,22 @@ namespace VisioForge.MediaFramework.RTSPSource
 {
     using System;
 
+    /// <summary>
+    /// Shared empty arrays.
+    /// </summary>
+    public static class ArrayExtender
+    {
+        public static T[] Empty<T>()
+        {
+            return EmptyArray<T>.Value;
+        }
+
+        private static class EmptyArray<T>
+        {
+            public static readonly T[] Value = new T[0];
+        }
+    }
+
     public enum FFmpegVideoCodecId
     {
     }
@@ -898,90 +890,191 @@ namespace VisioForge.MediaFramework.RTSPSource
         Grayscale,
 }
 
+    /// <summary>
+    /// One received, still encoded frame.
+    /// </summary>
     public class RawFrame
     {
+        public RawFrame(DateTime timestamp, ArraySegment<byte> frameSegment)
+        {
+            this.Timestamp = timestamp;
+            this.FrameSegment = frameSegment;
+        }
+
+        public DateTime Timestamp { get; }
+
+        public ArraySegment<byte> FrameSegment { get; }
     }
 
+    /// <summary>
+    /// RTSP connection delivering raw frames. The RTSP client with its FFmpeg decoders is not part
+    /// of this machine: Start reports a failed connection through ConnectionStatusChanged and no
+    /// frames arrive.
+    /// </summary>
     public class RawFramesSource
     {
-    
-        public void Stop()
+        public RawFramesSource(ConnectionParameters connectionParameters)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            this.ConnectionParameters = connectionParameters;
         }
+
+        public ConnectionParameters ConnectionParameters { get; }
+
+        public event EventHandler<string> ConnectionStatusChanged;
+
+        public event EventHandler<RawFrame> FrameReceived;
 
         public void Start()
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            this.ConnectionStatusChanged?.Invoke(this, "Connection failed: no RTSP client available for " + this.ConnectionParameters.ConnectionUri);
         }
 
-        public event System.EventHandler<string> ConnectionStatusChanged;
-}
+        public void Stop()
+        {
+            this.ConnectionStatusChanged?.Invoke(this, "Stopped");
+        }
+    }
 
-    public class RealtimeVideoSource
+    /// <summary>
+    /// Video decoder of the RTSP source (native FFmpeg decoder context; none here).
+    /// </summary>
+    public class FFmpegVideoDecoder
     {
-    
-        public object GetDecoder()
+        public IntPtr GetVideoDecoderContext()
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            return IntPtr.Zero;
+        }
+    }
+
+    /// <summary>
+    /// Decodes the video frames of a raw frames source and raises them.
+    /// </summary>
+    public class RealtimeVideoSource : IDisposable
+    {
+        private readonly FFmpegVideoDecoder decoder = new FFmpegVideoDecoder();
+
+        private RawFramesSource source;
+
+        public event EventHandler<IDecodedVideoFrame> FrameReceived;
+
+        public FFmpegVideoDecoder GetDecoder()
+        {
+            return this.decoder;
         }
 
-        public event System.EventHandler<VisioForge.MediaFramework.RTSPSource.IDecodedVideoFrame> FrameReceived;
-
-        public void SetRawFramesSource(VisioForge.MediaFramework.RTSPSource.RawFramesSource _rawFramesSource)
+        public void SetRawFramesSource(RawFramesSource rawFramesSource)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            this.source = rawFramesSource;
         }
 
         public void Dispose()
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            this.source = null;
         }
-}
+    }
 
+    /// <summary>
+    /// Decodes the audio frames of a raw frames source and raises them.
+    /// </summary>
     public class RealtimeAudioSource
     {
-    
-        public event System.EventHandler<VisioForge.MediaFramework.RTSPSource.IDecodedAudioFrame> FrameReceived;
+        private RawFramesSource source;
 
-        public void SetRawFramesSource(VisioForge.MediaFramework.RTSPSource.RawFramesSource _rawFramesSource)
+        public event EventHandler<IDecodedAudioFrame> FrameReceived;
+
+        public void SetRawFramesSource(RawFramesSource rawFramesSource)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            this.source = rawFramesSource;
         }
-}
+    }
+
+    /// <summary>
+    /// Size and rate of a decoded video frame.
+    /// </summary>
+    public class DecodedVideoFrameParameters
+    {
+        public int Width { get; set; }
+
+        public int Height { get; set; }
+
+        public double FrameRate { get; set; }
+    }
 
     public interface IDecodedVideoFrame
     {
-    
-        void TransformTo(System.IntPtr _buffer, int _copyStride, VisioForge.MediaFramework.RTSPSource.TransformParameters _transformParameters);
+        DecodedVideoFrameParameters Parameters { get; }
 
-        VisioForge.Types.VFBDATuningParameters Parameters { get; set; }
-}
+        void TransformTo(IntPtr buffer, int bufferStride, TransformParameters transformParameters);
+    }
 
     public interface IDecodedAudioFrame
     {
-    
-        VisioForge.MediaFramework.RTSPSource.AudioFrameFormat Format { get; set; }
-}
+        AudioFrameFormat Format { get; }
 
+        ArraySegment<byte> DecodedBytes { get; }
+    }
+
+    /// <summary>
+    /// How a decoded frame is converted into the caller's buffer.
+    /// </summary>
     public class TransformParameters
     {
+        public TransformParameters(System.Drawing.RectangleF regionOfInterest, System.Drawing.Size targetFrameSize, ScalingPolicy scalePolicy, PixelFormat targetFormat, ScalingQuality scaleQuality)
+        {
+            this.RegionOfInterest = regionOfInterest;
+            this.TargetFrameSize = targetFrameSize;
+            this.ScalePolicy = scalePolicy;
+            this.TargetFormat = targetFormat;
+            this.ScaleQuality = scaleQuality;
+        }
+
+        public System.Drawing.RectangleF RegionOfInterest { get; }
+
+        public System.Drawing.Size TargetFrameSize { get; }
+
+        public ScalingPolicy ScalePolicy { get; }
+
+        public PixelFormat TargetFormat { get; }
+
+        public ScalingQuality ScaleQuality { get; }
     }
 
     public class AudioFrameFormat
     {
-    
+        public AudioFrameFormat()
+        {
+        }
+
+        public AudioFrameFormat(int sampleRate, int bitPerSample, int channels)
+        {
+            this.SampleRate = sampleRate;
+            this.BitPerSample = bitPerSample;
+            this.Channels = channels;
+        }
+
         public int Channels { get; set; }
 
         public int SampleRate { get; set; }
+
         public int BitPerSample { get; set; }
+    }
 
-}
-
+    /// <summary>
+    /// Address, credentials and transport of an RTSP connection.
+    /// </summary>
     public class ConnectionParameters
     {
-        public VisioForge.MediaFramework.RtpTransportProtocol RtpTransport { get; set; }
+        public ConnectionParameters(Uri connectionUri, System.Net.NetworkCredential credentials)
+        {
+            this.ConnectionUri = connectionUri;
+            this.Credentials = credentials;
+        }
 
+        public Uri ConnectionUri { get; }
+
+        public System.Net.NetworkCredential Credentials { get; }
+
+        public VisioForge.MediaFramework.RtpTransportProtocol RtpTransport { get; set; }
     }
 
     public enum FFmpegScalingQuality
@@ -1308,59 +1401,6 @@ namespace VisioForge.MediaFramework.FFMPEGEXEPipes
 }
 }
 
-namespace VisioForge.MediaFramework.FFMPEGCore
-{
-    using System;
-
-    public class AudioStream
-    {
-    }
-
-    public class VideoStream
-    {
-    
-        public int Height { get; set; }
-
-        public int Width { get; set; }
-}
-
-    public class MediaFormat
-    {
-    }
-
-    public class FFMpegArgumentOptions
-    {
-    
-        public object WithCustomArgument(string p0)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-}
-}
-
-namespace VisioForge.MediaFramework.FFMPEGCore.Pipes
-{
-    using System;
-
-    public class SlidingStream
-    {
-    
-        public int Read(byte[] buffer, int p1, int length)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        public object Dispose()
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-}
-
-    public class StreamPipeSink
-    {
-    }
-}
-
 namespace VisioForge.MediaFramework.DSP.AudioDSPUtils
 {
     using System;
@@ -1411,21 +1451,39 @@ namespace VisioForge.MediaFramework.CV
 {
     using System;
 
-    public struct CVFace
+    /// <summary>
+    /// One face as the face detector fills it: its rectangle, two eyes, mouth and nose.
+    /// </summary>
+    public struct CVFaceU
     {
+        public VisioForge.Types.VFRect Position;
+
+        public VisioForge.Types.VFRect[] Eyes;
+
+        public VisioForge.Types.VFRect Mouth;
+
+        public VisioForge.Types.VFRect Nose;
     }
 
+    /// <summary>
+    /// Faces found in a frame; the first Count entries of Faces are used.
+    /// </summary>
     public struct CVFacesU
     {
-    
         public int Count { get; set; }
-}
 
+        public CVFaceU[] Faces { get; set; }
+    }
+
+    /// <summary>
+    /// Pedestrians found in a frame; the first ItemsCount entries of Items are used.
+    /// </summary>
     public struct CVPedestriansU
     {
-    
         public int ItemsCount { get; set; }
-}
+
+        public VisioForge.Types.VFRect[] Items { get; set; }
+    }
 }
 
 namespace VisioForge.MediaFramework.Decklink

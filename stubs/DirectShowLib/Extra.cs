@@ -208,7 +208,7 @@ namespace DirectShowLib
     public interface IAMExtTransport
     {
     
-        void GetTransportBasicParameters(object inputSignal, out int status, out string s);
+        int GetTransportBasicParameters(ExtTransportParameters Param, out int pValue, out string ppszData);
 }
 
     [Flags]
@@ -502,6 +502,39 @@ namespace DirectShowLib.Dvd
 
 namespace DirectShowLib.DES
 {
+    /// <summary>
+    /// Error codes the editing services report to their error log.
+    /// </summary>
+    public enum DESErrorCode
+    {
+        BadSourceName = 1400,
+        BadSourceName2 = 1401,
+        MissingSourceName = 1402,
+        UnknownSource = 1403,
+        InstallProblem = 1404,
+        NoSourceNames = 1405,
+        BadMediaType = 1406,
+        StreamNumber = 1407,
+        OutOfMemory = 1408,
+        DIBSeqNotAllSame = 1409,
+        ClipTooShort = 1410,
+        InvalidDXT = 1411,
+        InvalidDefaultDXT = 1412,
+        No3D = 1413,
+        BrokenDXT = 1414,
+        NoSuchProperty = 1415,
+        IllegalPropertyVal = 1416,
+        InvalidXml = 1417,
+        CantFindFilter = 1418,
+        DiskWriteError = 1419,
+        InvalidAudioFX = 1420,
+        CantFindCompressor = 1421,
+        TimelineParse = 1426,
+        GraphError = 1427,
+        GridError = 1428,
+        InterfaceError = 1429,
+    }
+
     public interface IAMErrorLog
     {
     }
@@ -624,5 +657,13 @@ namespace DirectShowLib
         FieldInterleavedOddFirst = 4,
         FieldSingleEven = 5,
         FieldSingleOdd = 6
+    }
+
+    /// <summary>
+    /// Basic transport parameters of an external device (only the input signal is read).
+    /// </summary>
+    public enum ExtTransportParameters
+    {
+        InputSignal = 4123,
     }
 }

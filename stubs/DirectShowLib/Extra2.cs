@@ -1,6 +1,7 @@
 // Stands in for more of the DirectShow .NET wrapper (DirectShowLib): interfaces, structures and COM classes the media SDK
 // names; members are added from their callers. DirectShow itself is not on this machine.
 
+using System;
 using System.Runtime.InteropServices;
 
 namespace DirectShowLib
@@ -86,10 +87,14 @@ namespace DirectShowLib
         }
     }
 
+    /// <summary>
+    /// Counted array of GUIDs (CAUUID), as property pages are listed.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
     public struct DsCAUUID
     {
-        public System.IntPtr pElems { get; set; }
-
+        public int cElems;
+        public IntPtr pElems;
     }
 
     public interface IFileSinkFilter
@@ -136,14 +141,39 @@ namespace DirectShowLib
 
     public interface ISpecifyPropertyPages
     {
-        object GetPages(out DirectShowLib.DsCAUUID caGUID);
+        int GetPages(out DirectShowLib.DsCAUUID pPages);
 
     }
 
     public interface IMPEG2StreamIdMap
     {
-        void MapStreamId(int p0, object elementaryStream, int p2, int p3);
+        int MapStreamId(int ulStreamId, MPEG2Program MediaSampleContent, int ulSubstreamFilterValue, int iDataOffset);
+    }
 
+    /// <summary>
+    /// Content a demultiplexer output pin receives for a mapped stream id.
+    /// </summary>
+    public enum MPEG2Program
+    {
+        ElementaryStream = 0,
+        ProgramStreamMap = 1,
+        ProgramElementaryStream = 2,
+        ProgramDirectoryPesPacket = 3,
+        ProgramPackHeader = 4,
+        ProgramPesStream = 5,
+        SystemHeader = 6,
+        SubstreamFilterValNone = 0x10000,
+    }
+
+    /// <summary>
+    /// Content a demultiplexer output pin receives for a mapped transport packet id.
+    /// </summary>
+    public enum MediaSampleContent
+    {
+        TransportPacket = 0,
+        ElementaryStream = 1,
+        Mpeg2PSI = 2,
+        TransportPayload = 3,
     }
 
     public interface IMediaSeeking
@@ -166,7 +196,7 @@ namespace DirectShowLib
 
     public interface IMPEG2PIDMap
     {
-        int MapPID(int p0, int[] paintabsVideo, object elementaryStream);
+        int MapPID(int culPID, int[] pulPID, MediaSampleContent MediaSampleContent);
 
     }
 
@@ -219,22 +249,49 @@ namespace DirectShowLib
     }
 
 
+    /// <summary>
+    /// MPEG-1 audio format block (MPEG1WAVEFORMAT): the wave header and the MPEG header fields.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, Pack = 2)]
     public class MPEG1WaveFormat
     {
-        public int dwPTSHigh { get; set; }
+        public WaveFormatEx wfx;
+        public AcmMpegHeadLayer fwHeadLayer;
+        public int dwHeadBitrate;
+        public AcmMpegHeadMode fwHeadMode;
+        public short fwHeadModeExt;
+        public short wHeadEmphasis;
+        public AcmMpegHeadFlags fwHeadFlags;
+        public int dwPTSLow;
+        public int dwPTSHigh;
+    }
 
-        public int dwPTSLow { get; set; }
+    [Flags]
+    public enum AcmMpegHeadLayer : short
+    {
+        Layer1 = 1,
+        Layer2 = 2,
+        Layer3 = 4,
+    }
 
-        public int fwHeadFlags { get; set; }
+    [Flags]
+    public enum AcmMpegHeadMode : short
+    {
+        Stereo = 1,
+        JointStereo = 2,
+        DualChannel = 4,
+        SingleChannel = 8,
+    }
 
-        public int wHeadEmphasis { get; set; }
-
-        public int fwHeadModeExt { get; set; }
-
-        public int dwHeadBitrate { get; set; }
-
-        public DirectShowLib.WaveFormatEx wfx { get; set; }
-
+    [Flags]
+    public enum AcmMpegHeadFlags : short
+    {
+        None = 0,
+        PrivateBit = 1,
+        Copyright = 2,
+        OriginalHome = 4,
+        ProtectionBit = 8,
+        IDMpeg1 = 0x10,
     }
 
     public class AllocatorProperties

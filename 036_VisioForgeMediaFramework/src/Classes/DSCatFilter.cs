@@ -29,6 +29,15 @@ namespace VisioForge.MediaFramework.Classes
         }
 
         /// <summary>
+        /// Initializes a new instance of the <see cref="DSCatFilter"/> class that logs to the logger.
+        /// </summary>
+        public DSCatFilter(Serilog.ILogger logger)
+            : base(logger)
+        {
+            this.FilterCategory = DirectShowLib.FilterCategory.LegacyAmFilterCategory;
+        }
+
+        /// <summary>
         /// Finalizes an instance of the <see cref="DSCatFilter"/> class.
         /// </summary>
         ~DSCatFilter()
@@ -216,9 +225,20 @@ namespace VisioForge.MediaFramework.Classes
 
             return true;
         }
+        /// <summary>
+        /// Sets the category to look the filter up in (added later by <see cref="Add"/>).
+        /// </summary>
+        public void Init(Guid filterCategory)
+        {
+            this.FilterCategory = filterCategory;
+        }
+
+        /// <summary>
+        /// Adds the filter found under its name in the category to the graph.
+        /// </summary>
         public void Add(DirectShowLib.IFilterGraph2 filterGraph)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            this.Init(filterGraph);
         }
 
     }

@@ -200,14 +200,63 @@ namespace VisioForge.MediaFramework.Classes
             return true;
         }
     
-        public object GetCrossbarName()
+        /// <summary>
+        /// Name of the crossbar filter to add; the device's own name when the profile names none.
+        /// </summary>
+        public string GetCrossbarName()
         {
-            throw new System.NotImplementedException(); // GENERATED: write from callers
+            return string.IsNullOrEmpty(this.Crossbar) ? this.Device : this.Crossbar;
         }
 
-        public static object LoadDeviceProfilesFromRES()
+        /// <summary>
+        /// Loads the device profiles embedded in this assembly as an XML resource named
+        /// "DeviceProfiles.xml": one &lt;Profile&gt; element per device with the property values as
+        /// attributes and &lt;Src&gt;/&lt;Enc&gt; children for the connections. No resource gives an empty list.
+        /// </summary>
+        public static List<DSDeviceProfile> LoadDeviceProfilesFromRES()
         {
-            throw new System.NotImplementedException(); // GENERATED: write from callers
+            var profiles = new List<DSDeviceProfile>();
+            var assembly = typeof(DSDeviceProfile).Assembly;
+            string resourceName = System.Array.Find(assembly.GetManifestResourceNames(), n => n.EndsWith("DeviceProfiles.xml", System.StringComparison.OrdinalIgnoreCase));
+            if (resourceName == null)
+            {
+                return profiles;
+            }
+
+            using (var stream = assembly.GetManifestResourceStream(resourceName))
+            {
+                var doc = System.Xml.Linq.XDocument.Load(stream);
+                foreach (var element in doc.Root.Elements("Profile"))
+                {
+                    var profile = new DSDeviceProfile();
+                    foreach (var attribute in element.Attributes())
+                    {
+                        var property = typeof(DSDeviceProfile).GetProperty(attribute.Name.LocalName);
+                        if (property == null || !property.CanWrite)
+                        {
+                            continue;
+                        }
+
+                        property.SetValue(profile, property.PropertyType == typeof(bool) ? (object)StringToBool(attribute.Value) : attribute.Value);
+                    }
+
+                    foreach (var connection in element.Elements())
+                    {
+                        var list = connection.Name.LocalName == "Src" ? profile.ConnectionsSrc : connection.Name.LocalName == "Enc" ? profile.ConnectionsEnc : null;
+                        list?.Add(new DSConnection
+                        {
+                            SrcFilter = (string)connection.Attribute("SrcFilter"),
+                            SrcPin = (string)connection.Attribute("SrcPin") ?? "%",
+                            DestFilter = (string)connection.Attribute("DestFilter"),
+                            DestPin = (string)connection.Attribute("DestPin") ?? "%",
+                        });
+                    }
+
+                    profiles.Add(profile);
+                }
+            }
+
+            return profiles;
         }
-}
+    }
 }

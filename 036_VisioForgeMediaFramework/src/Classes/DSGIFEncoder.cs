@@ -2,6 +2,7 @@ using DirectShowLib;
 using NLog;
 using System;
 using System.Runtime.InteropServices;
+using VisioForge.Types;
 
 namespace VisioForge.MediaFramework.Classes
 {

@@ -304,5 +304,16 @@ namespace VisioForge.MediaFramework.Classes
 
             return result;
         }
+
+        public static bool CheckResolutionDivide(IPin pin, int divideWidth, int divideHeight, Serilog.ILogger logger)
+        {
+            bool result = Helpers.DSHelper.CheckResolutionDivide(pin, divideWidth, divideHeight);
+            if (!result)
+            {
+                logger?.Error("Resolution is not divisible by " + divideWidth + "x" + divideHeight);
+            }
+
+            return result;
+        }
 }
 }

@@ -29,6 +29,29 @@ namespace VisioForge.MediaFramework.Classes
     /// </summary>
     public class DSDump : DSBaseFilter
     {
+        private string fileName;
+
+        public IFileSinkFilter Intf { get; private set; }
+
+        /// <summary>
+        /// File the dump filter writes; applied to the filter at once when it is in the graph.
+        /// </summary>
+        public string FileName
+        {
+            get => this.fileName;
+            set
+            {
+                this.fileName = value;
+                this.Intf?.SetFileName(value, null);
+            }
+        }
+
+        public string Filename
+        {
+            get => this.FileName;
+            set => this.FileName = value;
+        }
+
         public bool Init(IFilterGraph2 filterGraph)
         {
             string fileName = this.Name;
@@ -37,8 +60,13 @@ namespace VisioForge.MediaFramework.Classes
                 return false;
             }
 
-            var sink = this.Filter as IFileSinkFilter;
-            return sink == null || sink.SetFileName(fileName, null) == 0;
+            this.InitIntf();
+            return this.Intf == null || this.Intf.SetFileName(fileName, null) == 0;
+        }
+
+        public void InitIntf()
+        {
+            this.Intf = this.Filter as IFileSinkFilter;
         }
     }
 
@@ -84,5 +112,18 @@ namespace VisioForge.MediaFramework.Classes
         {
             this.Intf = this.Filter as IMpeg2Demultiplexer;
         }
+    }
+}
+
+namespace VisioForge.MediaFramework.Classes
+{
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// Class id of the Windows Media ASF reader filter.
+    /// </summary>
+    [Guid("187463A0-5BB7-11D3-ACBE-0080C75E246E")]
+    public class DSWMAsfReader
+    {
     }
 }

@@ -63,7 +63,7 @@ public partial class DSVideoCaptureSource : IDisposable
         {
             // A profile matches on an exact name and on its category appearing anywhere in
             // DeviceID, ignoring case.
-            if (this.DevicesProfiles[i].Name == this.Name && DeviceID.IndexOf(this.DevicesProfiles[i].DeviceCategory, StringComparison.InvariantCultureIgnoreCase) != -1)
+            if (this.DevicesProfiles[i].Name == this.Name && DeviceID.IndexOf(this.DevicesProfiles[i].DeviceID, StringComparison.InvariantCultureIgnoreCase) != -1)
             {
                 deviceProfile = DevicesProfiles[i];
 
@@ -552,45 +552,5 @@ public partial class DSVideoCaptureSource : IDisposable
         // a null graph or a failed splitter check gives false.
         return true;
     }
-
-        public int ConnectDXFilters(DirectShowLib.IFilterGraph2 a, object qfSEqiVk6ZD, DirectShowLib.IPin videoInPin, object p3)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        public bool Software_DecodersEx_GetStatusLAV()
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        public bool CheckSplitter(object w51EV31txAS)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        public object GetAudioOutputPin(object filter)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        public void ReadVideoPinInfo()
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        public object GetVideoOutputPin(object filter)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        public void GetCrossbarIntf(DirectShowLib.IFilterGraph2 audiovideoCaptureGraph, DirectShowLib.ICaptureGraphBuilder2 capGraph, out object crossbar)
-        {
-            crossbar = default; throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        public bool ConnectFilters(DirectShowLib.IFilterGraph2 audiovideoCaptureGraph, DirectShowLib.ICaptureGraphBuilder2 capGraph, VisioForge.MediaFramework.Classes.DSConnection p2, VisioForge.MediaFramework.Classes.DSDeviceProfile deviceProfile)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
 }
 }

@@ -612,7 +612,5 @@ namespace VisioForge.MediaFramework.Classes
                 return false;
             }
         }
-
-        public NLog.Logger SNvEqjCDNon { get; set; }
-}
+    }
 }

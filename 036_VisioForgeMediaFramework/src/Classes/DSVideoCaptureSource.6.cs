@@ -233,14 +233,5 @@ namespace VisioForge.MediaFramework.Classes
                     SNvEqjCDNon.ErrorException(ex.Message, ex);
             }
         }
-    
-        public void aDLEqXpMOqf(VisioForge.MediaFramework.Classes.DSVideoCaptureSource p0, VisioForge.Types.VideoFrameBufferEventArgs videoFrameBufferEventArgs)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        private VisioForge.MediaFramework.Classes.DSSampleGrabber clLEqdb69iU;
-
-        private VisioForge.MediaFramework.Classes.DSBaseFilter nu9EVZZAWXI;
-}
+    }
 }

@@ -26,5 +26,13 @@ namespace VisioForge.MediaFramework.Classes
         /// Buffer length
         /// </summary>
         public int BufferLen { get; set; }
+
+        public SampleGrabberBufferVFEventArgs(IntPtr buffer, int bufferLen, long startTime, long stopTime)
+        {
+            this.Buffer = buffer;
+            this.BufferLen = bufferLen;
+            this.StartTime = startTime;
+            this.StopTime = stopTime;
+        }
     }
 }

@@ -316,20 +316,5 @@ namespace VisioForge.MediaFramework.GIFEncoder
         {
             this.Dispose(false);
         }
-    
-        public void WriteColorTable(System.IO.Stream source, System.IO.BinaryWriter dest)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        public void WriteImageBlock(System.IO.MemoryStream mem, System.IO.BinaryWriter _writer, bool p2, int xOffset, int yOffset, int width, int height)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-
-        public void WriteGraphicControlBlock(System.IO.MemoryStream mem, System.IO.BinaryWriter _writer, double frameDelay)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
-}
+    }
 }

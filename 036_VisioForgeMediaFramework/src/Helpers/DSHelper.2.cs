@@ -324,7 +324,7 @@ namespace VisioForge.MediaFramework.Helpers
                     }
 
                     var b = new Bitmap(width, height);
-                    MFP.ImageHelper.IntPtrToBitmap(buffer, width, height, PixelFormat.Format24bppRgb, ref b, false);
+                    VisioForge.Shared.MFP.ImageHelper.IntPtrToBitmap(buffer, width, height, PixelFormat.Format24bppRgb, ref b, false);
 
                     Marshal.FreeCoTaskMem(buffer);
 

@@ -687,7 +687,7 @@ namespace VisioForge.MediaFramework.Helpers
         public static int GetBitmapSize(BitmapInfoHeader bmi)
         {
             // A null header yields a size of 0.
-            if (bmi != null)
+            if (!bmi.Equals(default(BitmapInfoHeader)))
             {
                 return bmi.Width * bmi.Height * (bmi.BitCount / 8);
             }

@@ -112,6 +112,17 @@ namespace VisioForge.MediaFramework
 
             return mediaType.majorType + " " + mediaType.subType;
         }
+
+        /// <summary>
+        /// Name of a capture format: frame size and the FOURCC of its subtype, e.g. "640x480 YUY2"
+        /// (the frame rates are listed apart).
+        /// </summary>
+        public static string GetMediaTypeDescription(VFVideoCaptureFormat format)
+        {
+            byte[] id = format.SubType.ToByteArray();
+            string fourCC = format.SubType == MediaSubType.RGB24 ? "RGB24" : format.SubType == MediaSubType.RGB32 ? "RGB32" : format.SubType == MediaSubType.RGB565 ? "RGB565" : format.SubType == MediaSubType.RGB555 ? "RGB555" : GetFOURCC(id[0] | (id[1] << 8) | (id[2] << 16) | (id[3] << 24));
+            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}x{1} {2}", format.Width, format.Height, fourCC);
+        }
     }
 
     public static class MFExtern
@@ -295,6 +306,11 @@ namespace VisioForge.MediaFramework
             {
                 Marshal.PtrToStructure(mt.formatPtr, vih);
             }
+        }
+
+        public static void GetPinVideoInfo(IPin pin, out AMMediaType mediaType)
+        {
+            mediaType = GetConnectionType(pin);
         }
 
         public static void GetPinVideoInfo(IPin pin, out int width, out int height, out double frameRate)

@@ -23,6 +23,19 @@ namespace VisioForge.MediaFramework.Helpers
         public int Count { get { return m_items.Count; } }
 
         /// <summary>
+        /// Frees the media types held and empties the list.
+        /// </summary>
+        public void Dispose()
+        {
+            foreach (var item in m_items)
+            {
+                DsUtils.FreeAMMediaType(item);
+            }
+
+            m_items.Clear();
+        }
+
+        /// <summary>
         /// Get mediatype
         /// </summary>
         /// <param name="index">media type index</param>

@@ -45,6 +45,11 @@ namespace VisioForge.MediaFramework.MediaInfo
             set => _debugDir = value;
         }
 
+        public VFMediaInfoReader(string filename)
+            : this(filename, null)
+        {
+        }
+
         public VFMediaInfoReader(string filename, Serilog.ILogger logger)
         {
             Attach(logger);

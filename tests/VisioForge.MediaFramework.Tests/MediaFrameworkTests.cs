@@ -1,0 +1,180 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.InteropServices;
+using System.Threading;
+
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.MediaFramework.DSP;
+using VisioForge.MediaFramework.FFMPEGCore;
+using VisioForge.Types;
+
+using Xunit;
+
+public class MediaFrameworkTests
+{
+    private static short[] Tone(int frames)
+    {
+        var data = new short[frames * 2];
+        for (int i = 0; i < frames; i++)
+        {
+            short v = (short)(10000 * Math.Sin(2 * Math.PI * 440 * i / 48000.0));
+            data[2 * i] = v;
+            data[2 * i + 1] = v;
+        }
+
+        return data;
+    }
+
+    private static bool Run(BaseAudioEffect effect, short[] data, long time)
+    {
+        var handle = GCHandle.Alloc(data, GCHandleType.Pinned);
+        try
+        {
+            return effect.Process(handle.AddrOfPinnedObject(), data.Length * 2, time);
+        }
+        finally
+        {
+            handle.Free();
+        }
+    }
+
+    [Fact]
+    public void Amplify_ScalesOneChannelAndClipsAndKeepsTimeWindow()
+    {
+        var amplify = new Amplify(true);
+        amplify.Init(AudioFormat.PCM_16, 48000, 2);
+        amplify.SetVolume(0, 5000);   // left halved
+        amplify.SetVolume(1, 40000);  // right x4, clipped at 16 bits
+
+        var data = Tone(480);
+        var original = (short[])data.Clone();
+        Assert.True(Run(amplify, data, 0));
+        for (int i = 0; i < 480; i++)
+        {
+            Assert.InRange(data[2 * i] - original[2 * i] / 2, -1, 1);
+            Assert.Equal(Math.Max(short.MinValue, Math.Min(short.MaxValue, original[2 * i + 1] * 4)), data[2 * i + 1]);
+        }
+
+        // Outside its start/stop window the effect leaves the buffer alone.
+        amplify.StartTime = 1000;
+        amplify.StopTime = 2000;
+        var later = Tone(480);
+        Assert.False(Run(amplify, later, 5000));
+        Assert.Equal(Tone(480), later);
+    }
+
+    [Fact]
+    public void MediaDevices_ListsNoDevicesOnThisMachine()
+    {
+        var devices = new MediaDevices();
+        Assert.Empty(devices.VideoCaptureDevices);
+        Assert.Empty(devices.AudioCaptureDevices);
+        Assert.Empty(devices.DecklinkDevices);
+    }
+
+    [Fact]
+    public void FFProbe_ParsesStreamsFormatAndFrameRate()
+    {
+        const string json = "{\"streams\":[{\"index\":0,\"codec_type\":\"video\",\"codec_name\":\"h264\",\"width\":1280,\"height\":720,\"avg_frame_rate\":\"30000/1001\",\"duration\":\"4.5\"},"
+            + "{\"index\":1,\"codec_type\":\"audio\",\"codec_name\":\"aac\",\"sample_rate\":\"48000\",\"channels\":2,\"duration\":\"5.0\"}],"
+            + "\"format\":{\"format_name\":\"mov,mp4\",\"duration\":\"5.000000\",\"bit_rate\":\"128000\",\"nb_streams\":2}}";
+
+        var analysis = FFProbe.Parse("clip.mp4", json);
+
+        Assert.Equal(".mp4", analysis.Extension);
+        Assert.Equal(1280, analysis.PrimaryVideoStream.Width);
+        Assert.Equal(29.97, analysis.PrimaryVideoStream.FrameRate, 2);
+        Assert.Equal(48000, analysis.PrimaryAudioStream.SampleRateHz);
+        Assert.Equal(TimeSpan.FromSeconds(5), analysis.Duration);
+        Assert.Empty(FFProbe.Parse("none.mp4", "").VideoStreams);
+    }
+
+    [Fact]
+    public void GIFEncoder_WritesAnimatedGifWithAllFrames()
+    {
+        string file = Path.Combine(Path.GetTempPath(), "vf-gif-" + Guid.NewGuid().ToString("N") + ".gif");
+        try
+        {
+            using (var encoder = new VisioForge.MediaFramework.GIFEncoder.GIFEncoder(file))
+            {
+                encoder.DefaultFrameDelay = 40;
+                foreach (var color in new[] { Color.Red, Color.Blue, Color.Green })
+                {
+                    using (var bmp = new Bitmap(32, 24))
+                    {
+                        using (var g = Graphics.FromImage(bmp))
+                        {
+                            g.Clear(color);
+                        }
+
+                        encoder.AddFrame(bmp);
+                    }
+                }
+            }
+
+            var bytes = File.ReadAllBytes(file);
+            Assert.Equal("GIF89a", System.Text.Encoding.ASCII.GetString(bytes, 0, 6));
+            Assert.Equal(0x3B, bytes[bytes.Length - 1]);
+            using (var image = Image.FromFile(file))
+            {
+                Assert.Equal(32, image.Width);
+                Assert.Equal(3, image.GetFrameCount(FrameDimension.Time));
+            }
+        }
+        finally
+        {
+            File.Delete(file);
+        }
+    }
+
+    [Fact]
+    public void MJPEGStream_ReadsFramesFromHttpMultipartStream()
+    {
+        byte[] jpeg;
+        using (var bmp = new Bitmap(16, 8))
+        using (var ms = new MemoryStream())
+        {
+            bmp.Save(ms, ImageFormat.Jpeg);
+            jpeg = ms.ToArray();
+        }
+
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        var server = new Thread(() =>
+        {
+            using (var client = listener.AcceptTcpClient())
+            using (var stream = client.GetStream())
+            {
+                var request = new byte[4096];
+                stream.Read(request, 0, request.Length);
+                var header = System.Text.Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Type: multipart/x-mixed-replace; boundary=frame\r\n\r\n");
+                stream.Write(header, 0, header.Length);
+                for (int i = 0; i < 3; i++)
+                {
+                    var part = System.Text.Encoding.ASCII.GetBytes("--frame\r\nContent-Type: image/jpeg\r\n\r\n");
+                    stream.Write(part, 0, part.Length);
+                    stream.Write(jpeg, 0, jpeg.Length);
+                }
+            }
+        });
+        server.Start();
+
+        var frames = 0;
+        var finished = new ManualResetEvent(false);
+        var source = new VFMJPEGStream("http://127.0.0.1:" + port + "/video.mjpg");
+        source.NewFrame += (s, e) => { Assert.Equal(16, e.Frame.Width); frames++; };
+        source.PlayingFinished += (s, reason) => finished.Set();
+        source.Start();
+
+        Assert.True(finished.WaitOne(10000));
+        server.Join();
+        listener.Stop();
+        Assert.Equal(3, frames);
+    }
+}
