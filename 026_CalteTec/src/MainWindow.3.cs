@@ -768,7 +768,7 @@ namespace CalteTec
                     {
                         sendbuffer = encodewithspeex(b);
                     }
-                    renvotec.Send_Frame(sendbuffer, 2);
+                    if (sendbuffer is not null) renvotec.Send_Frame(sendbuffer, 2);
                 }
             }
         }
@@ -1004,7 +1004,7 @@ namespace CalteTec
                                     // The preview shows the JPEG that was produced for this frame,
                                     // at its reduced quality.
                                     var imageStream = new MemoryStream(frameSender.frameData);
-                                    PImage.Image = Image.FromStream(imageStream);
+                                    _ = Invoke(new UiCallback(() => PImage.Image = Image.FromStream(imageStream)));
                                 }
                                 catch (Exception ex)
                                 {

@@ -85,6 +85,10 @@ namespace CalteTec.Tests
 
         public void Dispose()
         {
+            // NAudio's WaveOut needs winmm, which Mono lacks: its finalizer would throw on the
+            // finalizer thread and end the test host.
+            var player = Get<object>("waveOutDevice");
+            if (player != null) GC.SuppressFinalize(player);
             try { W.Close(); W.Dispose(); } catch (Exception) { }
             try { if (File.Exists(Db)) File.Delete(Db); } catch (Exception) { }
         }
