@@ -73,5 +73,44 @@ namespace Falcon.EvneVan.Windows.Tests
 
             Assert.Equal(picked, job.CurrentLayerId);
         }
+        [Fact]
+        public void EditDefaultLayersAddsALayerToTheDefaults()
+        {
+            FalconApp.Answer(f =>
+            {
+                FalconApp.Answer(g => { FalconApp.Find<TextBox>(g, "NameET").Text = "Plumbing"; FalconApp.Click(g, "OK"); });
+                FalconApp.Click(f, "Add");
+                FalconApp.Find<ListView>(f, "LayersLV").Items.Cast<ListViewItem>().Single(x => x.Text == "Plumbing").Selected = true;
+                FalconApp.Click(f, "OK");
+            });
+            FalconApp.Perform("Edit Default Layers");
+
+            Assert.Contains(FalconApp.Resolve<IProvideDefaultLayers>().GetDefaultLayers(), x => x.Name == "Plumbing");
+        }
+
+        [Fact]
+        public void ReviseLayerMovesThePickedEntityToTheChosenLayer()
+        {
+            FalconApp.Perform("New Job");
+            var job = FalconApp.Resolve<IProvideJobData>().GetJobData();
+            var line = new Falcon.Core.Entities.CAD.CADLine(new Falcon.Core.Entities.CAD.CADPoint(0, 0, 0), new Falcon.Core.Entities.CAD.CADPoint(5, 0, 0));
+            var page = FalconApp.Resolve<IManageCurrentPage>();
+            page.UpdateJob(() => { page.AddItem(line); return new UpdateJobResult(true, true); });
+            string picked = null;
+            FalconApp.Answer(f =>
+            {
+                var item = FalconApp.Find<ListView>(f, "LayersLV").Items.Cast<ListViewItem>().First(x => ((ViewLayer)x.Tag).Id != line.LayerId);
+                item.Selected = true;
+                picked = ((ViewLayer)item.Tag).Id;
+                FalconApp.Click(f, "OK");
+            });
+
+            FalconApp.Perform("Revise Layer");
+            var op = ((ManageCurrentUserOperation)FalconApp.Resolve<IManageCurrentUserOperation>()).CurrentOperation;
+            ((Falcon.Core.UserOperations.ReviseLayerDetails)op.Details).ChooseLayer(null);
+            Falcon.Core.Engine.DomainEvents.Raise(new Falcon.Core.Events.CADEntitySelected(line, line.Point1, line.Point1));
+
+            Assert.Equal(picked, line.LayerId);
+        }
     }
 }

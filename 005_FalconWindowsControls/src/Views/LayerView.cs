@@ -26,7 +26,14 @@ namespace Falcon.Windows.Controls.Views
             InitializeComponent();
         }
 
-        public List<ViewLayer> Layers { get; set; }
+        private List<ViewLayer> _layers;
+
+        /// <summary>The presenter pushes the layers again after an add, edit or delete: a shown list is refilled.</summary>
+        public List<ViewLayer> Layers
+        {
+            get { return _layers; }
+            set { _layers = value; if (LayersLV.Items.Count > 0) Initialize(); }
+        }
         public bool DisplayDefaultsCombo { get; set; }
         public List<DefaultLayerType> DefaultLayerTypes { get; set; }
         public DefaultLayerType SelectedLayerType { get; set; }

@@ -90,6 +90,7 @@ namespace Falcon.Core.Device.Disto3DDirect
 
                 _sensor = new SensorInterface();
                 _sensor.InitInstance();
+                _sensor.Startup().Synchronize(TimeoutMs);
                 var response = Execute(_sensor.Connect(SensorAddress));
                 if (response == null || response.IsError)
                 {
