@@ -1319,16 +1319,46 @@ namespace VisioForge.Types.FFMPEGEXE
         NTSC = 1,
     }
 
+    /// <summary>
+    /// H.264 level; the value is the level in tenths (Level31 = 31 gives "-level 3.1"). Default and
+    /// Undefined leave the level to the encoder.
+    /// </summary>
     public enum H264Level
     {
         Default = 0,
-        Undefined = 1,
+        Undefined = Default,
+        Level1 = 10,
+        Level11 = 11,
+        Level12 = 12,
+        Level13 = 13,
+        Level2 = 20,
+        Level21 = 21,
+        Level22 = 22,
+        Level3 = 30,
+        Level31 = 31,
+        Level32 = 32,
+        Level4 = 40,
+        Level41 = 41,
+        Level42 = 42,
+        Level5 = 50,
+        Level51 = 51,
+        Level52 = 52,
     }
 
+    /// <summary>
+    /// H.264 profile; the lowercase name goes to the encoder's -profile:v. Default and Undefined
+    /// leave the profile to the encoder.
+    /// </summary>
     public enum H264Profile
     {
         Default = 0,
-        Undefined = 1,
+        Undefined = Default,
+        Baseline = 1,
+        Main = 2,
+        High = 3,
+        High10 = 4,
+        High422 = 5,
+        High444 = 6,
     }
 
     public enum X264Mode
@@ -1343,12 +1373,26 @@ namespace VisioForge.Types.FFMPEGEXE
         ABR = 7,
     }
 
+    /// <summary>
+    /// x264 preset; the lowercase name goes to the encoder's -preset. Default and Undefined leave the
+    /// preset to the encoder; UserDefined and Custom pass the custom preset string.
+    /// </summary>
     public enum X264Preset
     {
-        UserDefined = 0,
-        Default = 1,
-        Undefined = 2,
-        Custom = 3,
+        Default = 0,
+        Undefined = Default,
+        UserDefined = 1,
+        Custom = UserDefined,
+        Ultrafast = 2,
+        Superfast = 3,
+        Veryfast = 4,
+        Faster = 5,
+        Fast = 6,
+        Medium = 7,
+        Slow = 8,
+        Slower = 9,
+        Veryslow = 10,
+        Placebo = 11,
     }
 }
 

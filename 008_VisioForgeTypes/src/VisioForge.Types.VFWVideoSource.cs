@@ -15,11 +15,12 @@ namespace VisioForge.Types
         Picture = 1,
         Color = 2,
         Window = 3,
-    
-        Rectangle,
 
-        Video,
+        // Modes that draw frames handed to the filter into the set rectangle; REGION is the same mode.
+        Rectangle = 4,
 
-        REGION,
+        Video = 5,
+
+        REGION = Rectangle,
 }
 }

@@ -17,46 +17,46 @@ namespace VisioForge.Types
         H264Only = 6,
         Decklink = 7,
         Unknown = 255,
-    
-        CableCardBDA,
 
-        SatelliteCardBDA,
+        CableCardBDA = 8,
 
-        TerrestrialCardBDA,
+        SatelliteCardBDA = 9,
 
-        Video,
+        TerrestrialCardBDA = 10,
 
-        Screen,
+        Video = 11,
 
-        HDV,
+        Screen = 12,
 
-        VFIN3_LITE,
+        HDV = 13,
 
-        QT_DV,
+        VFIN3_LITE = 14,
 
-        AVCHD,
+        QT_DV = 15,
 
-        VCR,
+        AVCHD = 16,
 
-        MPEGDeviceType,
+        VCR = 17,
 
-        WdmDeviceType,
+        MPEGDeviceType = 18,
 
-        HybridDeviceType,
+        WdmDeviceType = 19,
 
-        DVDeviceType,
+        HybridDeviceType = 20,
 
-        DVMPEGDeviceType,
+        DVDeviceType = 21,
 
-        Auto,
+        DVMPEGDeviceType = 22,
 
-        Analog_Crossbar,
+        Auto = 23,
 
-        DXV,
+        Analog_Crossbar = 24,
 
-        AV,
+        DXV = 25,
 
-        AVI,
+        AV = 26,
+
+        AVI = 27,
 }
 
     /// <summary>

@@ -784,7 +784,8 @@ namespace VisioForge.MediaFramework
     {
         public static void ApplyCryptoConfig(VisioForge.MediaFramework.Interfaces.IVFCryptoConfig cryptoConfig, Serilog.ILogger logger, VisioForge.Types.VFEncryptionKeyType keyType, object key)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            // Readers hand the key to the decryptor the same way the encoders hand it to the encryptor.
+            VFCryptoConfigHelper.ApplyKey(cryptoConfig, logger, keyType, key);
         }
 
     }
@@ -866,9 +867,12 @@ namespace VisioForge.MediaFramework
 
     public static class AudioEffectsConsts
     {
-        public static dynamic ReverbPresetNames()
+        /// <summary>
+        /// Names of the I3DL2 reverb presets, indexed by the preset number the reverb effect reports.
+        /// </summary>
+        public static string[] ReverbPresetNames()
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            return Enum.GetNames(typeof(VisioForge.MediaFramework.DSP.DirectSound.DSI3DL2ReverbPreset));
         }
 
     }

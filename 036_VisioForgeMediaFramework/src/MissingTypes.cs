@@ -1442,8 +1442,41 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
         Pos180 = 4,
     }
 
+    /// <summary>
+    /// The I3DL2 environment presets of the DirectSound reverb effect, numbered as the effect's SetPreset/GetPreset take them.
+    /// </summary>
     public enum DSI3DL2ReverbPreset
     {
+        Default = 0,
+        Generic = 1,
+        PaddedCell = 2,
+        Room = 3,
+        Bathroom = 4,
+        LivingRoom = 5,
+        StoneRoom = 6,
+        Auditorium = 7,
+        ConcertHall = 8,
+        Cave = 9,
+        Arena = 10,
+        Hangar = 11,
+        CarpetedHallway = 12,
+        Hallway = 13,
+        StoneCorridor = 14,
+        Alley = 15,
+        Forest = 16,
+        City = 17,
+        Mountains = 18,
+        Quarry = 19,
+        Plain = 20,
+        ParkingLot = 21,
+        SewerPipe = 22,
+        Underwater = 23,
+        SmallRoom = 24,
+        MediumRoom = 25,
+        LargeRoom = 26,
+        MediumHall = 27,
+        LargeHall = 28,
+        Plate = 29,
     }
 }
 

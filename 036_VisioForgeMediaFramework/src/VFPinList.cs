@@ -297,7 +297,8 @@ namespace VisioForge.MediaFramework
     
         public void Dispose()
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            // Releases the pins not handed out, as Clear does.
+            this.Clear();
         }
 }
 }

@@ -68,6 +68,67 @@ public class MediaFrameworkTests
         Assert.Equal(Tone(480), later);
     }
 
+    private static double Rms(short[] data, int from)
+    {
+        double sum = 0;
+        for (int i = from; i < data.Length; i++)
+        {
+            sum += (double)data[i] * data[i];
+        }
+
+        return Math.Sqrt(sum / (data.Length - from));
+    }
+
+    [Fact]
+    public void Lowpass_PassesLowToneAndDampsHighTone()
+    {
+        // Cutoff 500 of 10000 is 1,200 Hz at 48 kHz.
+        short[] Filtered(double frequency)
+        {
+            var lowpass = new Lowpass(true);
+            lowpass.Init(AudioFormat.PCM_16, 48000, 2);
+            lowpass.SetCutoff(500u);
+            var data = new short[4800 * 2];
+            for (int i = 0; i < 4800; i++)
+            {
+                data[2 * i] = data[2 * i + 1] = (short)(10000 * Math.Sin(2 * Math.PI * frequency * i / 48000.0));
+            }
+
+            Assert.True(Run(lowpass, data, 0));
+            return data;
+        }
+
+        double input = 10000 / Math.Sqrt(2);
+        Assert.InRange(Rms(Filtered(200), 4800) / input, 0.8, 1.3);
+        Assert.InRange(Rms(Filtered(10000), 4800) / input, 0, 0.1);
+    }
+
+    [Fact]
+    public void MFP_ConvertsRGB24ToRGB32AndFlipsRows()
+    {
+        // 2x2 RGB24 image, rows bottom-up: row 0 = (1,2,3)(4,5,6), row 1 = (7,8,9)(10,11,12).
+        var rgb24 = new byte[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12 };
+        var rgb32 = new byte[16];
+        var src = GCHandle.Alloc(rgb24, GCHandleType.Pinned);
+        var dst = GCHandle.Alloc(rgb32, GCHandleType.Pinned);
+        try
+        {
+            VisioForge.Shared.MFP.MFP.RGB24ToRGB32(src.AddrOfPinnedObject(), dst.AddrOfPinnedObject(), 2, 2);
+            Assert.Equal(new byte[] { 1, 2, 3, 255, 4, 5, 6, 255, 7, 8, 9, 255, 10, 11, 12, 255 }, rgb32);
+
+            VisioForge.Shared.MFP.MFP.FlipHorizontalRGB32(dst.AddrOfPinnedObject(), 2, 2);
+            Assert.Equal(new byte[] { 7, 8, 9, 255, 10, 11, 12, 255, 1, 2, 3, 255, 4, 5, 6, 255 }, rgb32);
+
+            VisioForge.Shared.MFP.MFP.RGB32ToRGB24(dst.AddrOfPinnedObject(), src.AddrOfPinnedObject(), 2, 2);
+            Assert.Equal(new byte[] { 7, 8, 9, 10, 11, 12, 1, 2, 3, 4, 5, 6 }, rgb24);
+        }
+        finally
+        {
+            src.Free();
+            dst.Free();
+        }
+    }
+
     [Fact]
     public void MediaDevices_ListsNoDevicesOnThisMachine()
     {

@@ -777,14 +777,10 @@ namespace VisioForge.MediaFramework.Classes
             return -1;
         }
     
-        public void RegCloseKey(System.IntPtr _key)
-        {
-            throw new NotImplementedException(); // GENERATED: write from callers
-        }
+        [DllImport("advapi32.dll")]
+        private static extern int RegCloseKey(IntPtr hKey);
 
-        public void RegOpenKeyEx(System.IntPtr hKEY_CURRENT_USER, string _regKeyName, int p2, int p3, out System.IntPtr _key)
-        {
-            _key = default; throw new NotImplementedException(); // GENERATED: write from callers
-        }
+        [DllImport("advapi32.dll", CharSet = CharSet.Unicode)]
+        private static extern int RegOpenKeyEx(IntPtr hKey, string subKey, int options, int samDesired, out IntPtr phkResult);
 }
 }

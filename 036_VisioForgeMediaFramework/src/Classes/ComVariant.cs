@@ -54,6 +54,8 @@ public partial class ComVariant
 
         public void Init()
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            // No native variant given: an empty value (VT_EMPTY) with no native pointer.
+            variant = new Variant { VarType = (ushort)VarEnum.VT_EMPTY };
+            p = IntPtr.Zero;
         }
 }

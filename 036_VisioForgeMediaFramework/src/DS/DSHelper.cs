@@ -343,9 +343,10 @@ namespace VisioForge.MediaFramework.DS
             return mtypes.Descriptions();
         }
     
-        public static object FindPin(DirectShowLib.IBaseFilter filter, DirectShowLib.PinDirection output, int p2)
+        public static IPin FindPin(IBaseFilter filter, PinDirection direction, int index)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            // The index counts only the pins of the given direction.
+            return DsFindPin.ByDirection(filter, direction, index);
         }
 }
 }

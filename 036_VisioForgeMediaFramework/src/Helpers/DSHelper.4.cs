@@ -310,9 +310,9 @@ namespace VisioForge.MediaFramework.Helpers
             }
         }
     
-        public static object GetMediaDescription(VisioForge.MediaFramework.Helpers.VFEnumMediaType mediaTypes, int i)
+        public static string GetMediaDescription(VisioForge.MediaFramework.Helpers.VFEnumMediaType mediaTypes, int i)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            return mediaTypes.MediaDescription(i);
         }
 }
 }

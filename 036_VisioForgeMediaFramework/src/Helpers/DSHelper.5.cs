@@ -314,7 +314,7 @@ namespace VisioForge.MediaFramework.Helpers
     
         public static void ClearCountryList(System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSTVCountry> countryCodes)
         {
-            throw new System.NotImplementedException(); // GENERATED: write from callers
+            countryCodes.Clear();
         }
 }
 }

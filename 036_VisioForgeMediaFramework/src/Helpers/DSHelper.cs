@@ -567,19 +567,20 @@ namespace VisioForge.MediaFramework.Helpers
             return ((value / to) + 1) * to;
         }
     
-        public static object AddNamedFilter(DirectShowLib.IFilterGraph2 fg, System.Guid filterCategory, string filterName)
+        public static IBaseFilter AddNamedFilter(DirectShowLib.IFilterGraph2 fg, System.Guid filterCategory, string filterName)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            // The device of that name in the category is added to the graph; null when there is none.
+            return FilterGraphTools.AddFilterByName(fg, filterCategory, filterName);
         }
 
         public static void DisposeCatFilter(VisioForge.MediaFramework.Classes.DSCatFilter filter)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            filter.Dispose();
         }
 
         public static void ClearFilter(VisioForge.MediaFramework.Classes.DSCatFilter filter)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            filter.Clear();
         }
 
         public static void RemoveAllFilters(DirectShowLib.IFilterGraph2 graph)

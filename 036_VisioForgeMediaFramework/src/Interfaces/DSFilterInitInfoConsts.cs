@@ -92,6 +92,10 @@ namespace VisioForge.MediaFramework.Interfaces
 
         public static readonly DSFilterInitInfo VFVideoEncryptor9 = new DSFilterInitInfo { Name = "VFVideoEncryptor9", CLSID = new Guid("5a4e46db-cf81-383c-ba2f-aaa338477817") };
 
+        public static readonly DSFilterInitInfo VFVideoDecryptor8 = new DSFilterInitInfo { Name = "VFVideoDecryptor8", CLSID = new Guid("75384a6f-250e-37a0-9a41-b82870fd3218") };
+
+        public static readonly DSFilterInitInfo VFVideoDecryptor9 = new DSFilterInitInfo { Name = "VFVideoDecryptor9", CLSID = new Guid("5576657c-9483-3776-800f-1b1335583cae") };
+
         public static readonly DSFilterInitInfo VFXiphFLACEncoder = new DSFilterInitInfo { Name = "VFXiphFLACEncoder", CLSID = new Guid("e5f269cc-4baa-37f7-805d-b65cd35c7036") };
 
         public static readonly DSFilterInitInfo VFXiphOGGMux = new DSFilterInitInfo { Name = "VFXiphOGGMux", CLSID = new Guid("3ecffb8a-8a05-342c-b0d9-27c2a77008c4") };

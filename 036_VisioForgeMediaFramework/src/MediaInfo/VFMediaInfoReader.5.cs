@@ -413,9 +413,67 @@ namespace VisioForge.MediaFramework.MediaInfo
 
         public System.Collections.Generic.List<string> T06GI3HZZx { get; set; } = new System.Collections.Generic.List<string>();
 
+        /// <summary>
+        /// For encrypted files only the number of audio and video outputs of the decryptor is
+        /// known, so one empty stream entry is added per output. Nothing is added when the
+        /// decryptor cannot be created or connected.
+        /// </summary>
         public void ReadInfoMainEncrypted(object encryptionKey, VisioForge.Types.VFEncryptionKeyType encryptionKeyType)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            try
+            {
+                IFilterGraph2 graph = (IFilterGraph2)new FilterGraph();
+                var graphBuilder = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
+                graphBuilder.SetFiltergraph(graph);
+
+                graph.AddSourceFilter(Filename, "SRC", out IBaseFilter sourceFilter);
+
+                // The v8 decryptor is used when installed, else v9.
+                var decryptor = FilterGraphTools.IsThisComObjectInstalled(DSFilterInitInfoConsts.VFVideoDecryptor8.CLSID)
+                    ? DSFilterInitInfoConsts.VFVideoDecryptor8
+                    : DSFilterInitInfoConsts.VFVideoDecryptor9;
+                IBaseFilter dec = FilterGraphTools.AddFilterFromClsid(graph, decryptor, null);
+                if (dec == null)
+                {
+                    Logger?.Error("Unable to create decryptor filter.");
+                    return;
+                }
+
+                // The key is applied before connecting.
+                ApplyCryptoConfig(dec as IVFCryptoConfig, encryptionKey, encryptionKeyType);
+
+                if (graphBuilder.RenderStream(null, null, sourceFilter, null, dec) < 0)
+                {
+                    Logger?.Error("Unable to connect source filter to decryptor filter.");
+                    return;
+                }
+
+                var pinList = new VFPinList(dec);
+                int c = pinList.Count();
+                for (int i = 0; i < c; i++)
+                {
+                    if (VisioForge.MediaFramework.PinHelper.PinHaveThisType(pinList[i], MediaType.Audio))
+                    {
+                        FSBGbGIsis.Add(new VFAudioStreamInfo());
+                    }
+                    else if (VisioForge.MediaFramework.PinHelper.PinHaveThisType(pinList[i], MediaType.Video))
+                    {
+                        GPjGQ29nm9.Add(new VFVideoStreamInfo());
+                    }
+                }
+
+                pinList.Clear();
+
+                VisioForge.Shared.MFP.MFP.DSRemoveAllFilters(graph);
+                Marshal.ReleaseComObject(dec);
+                Marshal.ReleaseComObject(sourceFilter);
+                Marshal.ReleaseComObject(graphBuilder);
+                Marshal.ReleaseComObject(graph);
+            }
+            catch (Exception e)
+            {
+                Logger?.Error("Unable to read encrypted file info: " + e.Message);
+            }
         }
 }
 }

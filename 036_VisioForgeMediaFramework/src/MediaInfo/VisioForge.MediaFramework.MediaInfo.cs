@@ -701,7 +701,7 @@ namespace VisioForge.MediaFramework.MediaInfo
 
         public void WriteError(System.Exception e)
         {
-            throw new NotImplementedException(); // GENERATED: write from callers
+            Logger?.Error("Media info: " + e.Message);
         }
 }
 }
