@@ -587,7 +587,7 @@ namespace VisioForge.Types
         /// Set by a handler that changed the buffer, so the sender passes the change on.
         /// </summary>
         public bool UpdateData { get; set; }
-        public object BitDepth { get; set; }
+        public int BitDepth { get; set; }
 
 }
 

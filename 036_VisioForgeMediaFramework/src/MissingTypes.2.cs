@@ -746,13 +746,6 @@ namespace VisioForge.MediaFramework
 
 
 
-    public enum AMSeekingSeekingFlags
-    {
-    
-        NoPositioning,
-
-        AbsolutePositioning,
-}
 
     /// <summary>
     /// Hardware decoding of the LAV video decoder.

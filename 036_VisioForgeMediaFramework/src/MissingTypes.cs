@@ -717,25 +717,25 @@ namespace VisioForge.MediaFramework.Interfaces
     public interface IVFAudioEnhancer
     {
     
-        object set_output_gains(object l, object c, object r, object sL, object sR, object lFE);
+        int set_output_gains(object l, object c, object r, object sL, object sR, object lFE);
 
-        object get_output_gains(out object l, out object c, out object r, out object sL, out object sR, out object lFE);
+        int get_output_gains(out object l, out object c, out object r, out object sL, out object sR, out object lFE);
 
-        object set_input_gains(object l, object c, object r, object sL, object sR, object lFE);
+        int set_input_gains(object l, object c, object r, object sL, object sR, object lFE);
 
-        object get_input_gains(out object l, out object c, out object r, out object sL, out object sR, out object lFE);
+        int get_input_gains(out object l, out object c, out object r, out object sL, out object sR, out object lFE);
 
-        object set_time_shift(int timeshift);
+        int set_time_shift(int timeshift);
 
-        object get_time_shift(out int timeshift);
+        int get_time_shift(out int timeshift);
 
-        object get_auto_gain(out bool autoGain);
+        int get_auto_gain(out bool autoGain);
 
         void set_auto_gain(bool p0);
 
         void set_normalize(bool normalize);
 
-        object get_normalize(out bool normalize);
+        int get_normalize(out bool normalize);
 }
 
     /// <summary>

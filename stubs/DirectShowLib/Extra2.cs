@@ -176,13 +176,20 @@ namespace DirectShowLib
         TransportPayload = 3,
     }
 
+    public enum AMSeekingSeekingFlags
+    {
+        NoPositioning = 0,
+
+        AbsolutePositioning = 1,
+    }
+
     public interface IMediaSeeking
     {
         void GetPositions(out long p0, out long end);
 
         void GetDuration(out long streamDuration);
 
-        void SetPositions(long p0, object absolutePositioning, int p2, object noPositioning);
+        int SetPositions(long current, AMSeekingSeekingFlags currentFlags, long stop, AMSeekingSeekingFlags stopFlags);
 
     }
 

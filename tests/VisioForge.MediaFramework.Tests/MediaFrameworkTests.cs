@@ -238,4 +238,27 @@ public class MediaFrameworkTests
         listener.Stop();
         Assert.Equal(3, frames);
     }
+
+    [Fact]
+    public void DecklinkFormats_MapDisplayModesToMediaTypes()
+    {
+        // 8-bit YUV derives the frame size from 16 bits per pixel; 10-bit v210 takes the padded
+        // row size from its table; the zeroed modes give an empty type; an unlisted value throws.
+        var pal = VisioForge.MediaFramework.Decklink.DecklinkVideoFormatsLibrary.GetFormat8bitYUV(VisioForge.Shared.Decklink.SDK._BMDDisplayMode.bmdModePAL);
+        var vih = (DirectShowLib.VideoInfoHeader)Marshal.PtrToStructure(pal.formatPtr, typeof(DirectShowLib.VideoInfoHeader));
+        Marshal.FreeCoTaskMem(pal.formatPtr);
+        Assert.Equal(DirectShowLib.MediaSubType.HDYC, pal.subType);
+        Assert.Equal(720 * 576 * 2, pal.sampleSize);
+        Assert.Equal(576, vih.BmiHeader.Height);
+        Assert.Equal(400000, vih.AvgTimePerFrame);
+
+        var ntsc = VisioForge.MediaFramework.Decklink.DecklinkVideoFormatsLibrary.GetFormat10bitYUV(VisioForge.Shared.Decklink.SDK._BMDDisplayMode.bmdModeNTSC);
+        Marshal.FreeCoTaskMem(ntsc.formatPtr);
+        Assert.Equal(1920 * 486, ntsc.sampleSize);
+
+        var unknown = VisioForge.MediaFramework.Decklink.DecklinkVideoFormatsLibrary.GetFormat8bitRGB(VisioForge.Shared.Decklink.SDK._BMDDisplayMode.bmdModeUnknown);
+        Marshal.FreeCoTaskMem(unknown.formatPtr);
+        Assert.Equal(0, unknown.sampleSize);
+        Assert.Throws<ArgumentOutOfRangeException>(() => VisioForge.MediaFramework.Decklink.DecklinkVideoFormatsLibrary.GetFormat10bitRGB((VisioForge.Shared.Decklink.SDK._BMDDisplayMode)0x7A7A7A7A));
+    }
 }

@@ -971,7 +971,7 @@ namespace VisioForge.MediaFramework.Classes
                     // rectangle divides by it; otherwise the whole frame (0..1) is shown.
                     if (this.ZoomRatio > 0 && this.dsVideoInWidth > 0 && this.dsVideoInHeight > 0)
                     {
-                        DsRect zoomPos = DSHelper.GetZoomPos(this.dsVideoInWidth, this.dsVideoInHeight, this.ZoomShiftX,
+                        DsRect zoomPos = Helpers.DSHelper.GetZoomPos(this.dsVideoInWidth, this.dsVideoInHeight, this.ZoomShiftX,
                             this.ZoomShiftY, this.ZoomRatio);
                         // EVR takes the source rectangle as fractions of the frame, so each pixel
                         // edge is divided by the input size. For example, a zoom rectangle of
@@ -1196,7 +1196,7 @@ namespace VisioForge.MediaFramework.Classes
                         // Zoom crops the source in input pixels: GetZoomPos takes the frame size,
                         // the shift and the percentage and returns the part of the frame to show,
                         // which is then stretched over destRect.
-                        sourceRect = DSHelper.GetZoomPos(this.VideoInWidth, this.VideoInHeight, this.ZoomShiftX, this.ZoomShiftY, this.ZoomRatio);
+                        sourceRect = Helpers.DSHelper.GetZoomPos(this.VideoInWidth, this.VideoInHeight, this.ZoomShiftX, this.ZoomShiftY, this.ZoomRatio);
                     }
                     else
                     {
@@ -1313,7 +1313,7 @@ namespace VisioForge.MediaFramework.Classes
                                 // block are ignored so that window placement still runs.
                                 dsBasicVideo.SetDefaultSourcePosition();
 
-                                DsRect zoomPos = DSHelper.GetZoomPos(this.dsVideoInWidth, this.dsVideoInHeight,
+                                DsRect zoomPos = Helpers.DSHelper.GetZoomPos(this.dsVideoInWidth, this.dsVideoInHeight,
                                     this.ZoomShiftX, this.ZoomShiftY, this.ZoomRatio);
 
                                 dsBasicVideo.put_SourceWidth(zoomPos.Right - zoomPos.Left);

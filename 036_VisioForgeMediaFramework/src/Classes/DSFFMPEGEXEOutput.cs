@@ -44,7 +44,7 @@ namespace VisioForge.MediaFramework.Classes
 
             if (string.IsNullOrEmpty(Settings.ExecutableFilename))
             {
-                if (DSHelper.IsX64App())
+                if (Helpers.DSHelper.IsX64App())
                 {
                     Settings.ExecutableFilename = "vfffmpeg64.exe";
                 }

@@ -180,7 +180,7 @@ namespace VisioForge.MediaFramework.Classes
                 else
                 {
                     // Creates any missing folders on the output path before the engine opens it.
-                    DSHelper.ForceDirectories(outputFile);
+                    Helpers.DSHelper.ForceDirectories(outputFile);
                 }                
 
                 var args = new FFMPEGWrapperArgs
@@ -245,7 +245,7 @@ namespace VisioForge.MediaFramework.Classes
                 }
                 else
                 {
-                    DSHelper.ForceDirectories(outputFile);
+                    Helpers.DSHelper.ForceDirectories(outputFile);
                 }
 
                 // compute duration                

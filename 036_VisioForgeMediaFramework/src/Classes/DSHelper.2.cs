@@ -254,26 +254,11 @@ namespace VisioForge.MediaFramework.Classes
             return LogManager.GetCurrentClassLogger();
         }
     
-        // The members below are held by VisioForge.MediaFramework.Helpers.DSHelper; callers in this
-        // namespace reach that class through these.
-        public static void ForceDirectories(string outputFile)
-        {
-            Helpers.DSHelper.ForceDirectories(outputFile);
-        }
-
-        public static void GetWin7CodecsStatus(out bool dtvVidDec, out bool dtvAudDec)
-        {
-            Helpers.DSHelper.GetWin7CodecsStatus(out dtvVidDec, out dtvAudDec);
-        }
-
+        // Callers in this namespace call VisioForge.MediaFramework.Helpers.DSHelper (the fullest
+        // copy) directly; the members below adapt the other parameter lists to it.
         public static string VMR9DeinterlaceModeToStr(VMR9DeinterlaceTech deinterlaceTechnology)
         {
             return Helpers.DSHelper.VMR9DeinterlaceModeToStr((VMR9DeinterlacePrefs)(int)deinterlaceTechnology);
-        }
-
-        public static DsRect GetZoomPos(int srcWidth, int srcHeight, int shiftX, int shiftY, int zoom)
-        {
-            return Helpers.DSHelper.GetZoomPos(srcWidth, srcHeight, shiftX, shiftY, zoom);
         }
 
         public static void CheckHR(Serilog.ILogger logger, int hr, string customError)
@@ -282,11 +267,6 @@ namespace VisioForge.MediaFramework.Classes
             {
                 logger.Error(customError + ". HRESULT: 0x" + hr.ToString("x8"));
             }
-        }
-
-        public static bool IsX64App()
-        {
-            return Helpers.DSHelper.IsX64App();
         }
 
         public static bool PinHaveThisType(IPin pin, Guid mediaType)

@@ -597,7 +597,7 @@ namespace VisioForge.MediaFramework.Classes
                 string fileName;
                 // Picks the module matching the process bitness, since a process cannot load a
                 // module of the other bitness.
-                if (DSHelper.IsX64App())
+                if (Helpers.DSHelper.IsX64App())
                 {
                     fileName = filterInitInfo.FilenameX64;
                 }

@@ -405,7 +405,7 @@ public partial class DSVideoCaptureSource : IDisposable
                 audioStreamIdMap.MapStreamId(192, MPEG2Program.ElementaryStream, 0, 0);
             }
 
-            DSHelper.GetWin7CodecsStatus(out lav, out ms);
+            Helpers.DSHelper.GetWin7CodecsStatus(out lav, out ms);
 
             useLAV = Software_DecodersEx_GetStatusLAV();
 

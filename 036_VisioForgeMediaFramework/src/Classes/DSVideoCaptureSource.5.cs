@@ -464,7 +464,7 @@ namespace VisioForge.MediaFramework.Classes
                 }
 
                 // connect additional filters for MPEG
-                DSHelper.GetWin7CodecsStatus(out var useMicrosoftMPEG2Video, out var useMicrosoftAC3Audio);
+                Helpers.DSHelper.GetWin7CodecsStatus(out var useMicrosoftMPEG2Video, out var useMicrosoftAC3Audio);
 
                 // "(Default)" is the UI placeholder. Clearing it here lets the checks below treat
                 // it as "no decoder chosen".

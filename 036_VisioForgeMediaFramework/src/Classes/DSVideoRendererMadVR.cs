@@ -110,7 +110,7 @@ namespace VisioForge.MediaFramework.Classes
                                 mpcbasicVideo2.SetDefaultSourcePosition();
                                 // The zoomed area is a crop of the source frame in source pixels,
                                 // given as a position and a size.
-                                var pos = DSHelper.GetZoomPos(this.VideoInWidth, this.VideoInHeight, this.ZoomShiftX, this.ZoomShiftY, this.ZoomRatio);
+                                var pos = Helpers.DSHelper.GetZoomPos(this.VideoInWidth, this.VideoInHeight, this.ZoomShiftX, this.ZoomShiftY, this.ZoomRatio);
                                 mpcbasicVideo2.put_SourceWidth(pos.Right - pos.Left);
                                 mpcbasicVideo2.put_SourceHeight(pos.Bottom - pos.Top);
                                 mpcbasicVideo2.put_SourceLeft(pos.Left);

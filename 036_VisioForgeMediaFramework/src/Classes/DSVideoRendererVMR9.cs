@@ -770,7 +770,7 @@ namespace VisioForge.MediaFramework.Classes
                     // A zoom ratio of 0 or less means no zoom, so the whole input frame is used.
                     if (this.ZoomRatio > 0)
                     {
-                        sourceRect = DSHelper.GetZoomPos(this.VideoInWidth, this.VideoInHeight, this.ZoomShiftX, this.ZoomShiftY, this.ZoomRatio);
+                        sourceRect = Helpers.DSHelper.GetZoomPos(this.VideoInWidth, this.VideoInHeight, this.ZoomShiftX, this.ZoomShiftY, this.ZoomRatio);
                     }
                     else
                     {
