@@ -1,7 +1,11 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using Falcon.Core.Device.Disto3DDirect;
 using Falcon.Core.Entities;
+using Falcon.Core.Entities.CAD;
+using Falcon.Core.Providers;
+using Falcon.Core.UserOperations;
 using Falcon.Core.Entities.Enums;
 using Falcon.Core.Interfaces;
 using Falcon.Core.Interfaces.View;
@@ -46,7 +50,7 @@ namespace Falcon.EvneVan.Windows.Tests
 
             FalconApp.Perform("Turn Laser On");
             Assert.Equal('C', _sim.LaserMode);
-            FalconApp.Perform("Take Measurement");
+            MeasureAt(0, 90);
             var point = FalconApp.Resolve<IManageCurrentPage>().GetEntities().OfType<CADMeasuredPoint>().Single();
             Assert.True(point.Z != 0 || point.X != 0 || point.Y != 0);
             FalconApp.Perform("Turn Laser Off");
@@ -75,8 +79,96 @@ namespace Falcon.EvneVan.Windows.Tests
             form.Close();
         }
 
+        /// <summary>Turns the sensor to the given angles (degrees) and takes a measurement from the menu
+        /// (a second apart: Take Measurement drops presses within a second of the last).</summary>
+        private static void MeasureAt(double hz, double v)
+        {
+            Aim(hz, v);
+            System.Threading.Thread.Sleep(1050);
+            FalconApp.Perform("Take Measurement");
+        }
+
+        private static void Aim(double hz, double v) =>
+            ((IPhotoEnabledDevice)FalconApp.Resolve<IProvideDevice>().GetDevice()).SetDeviceAngles(DeviceAxis.Both, new DeviceAngles { HorizontalAngle = hz, VerticalAngle = v });
+
+        private static IManageCurrentPage Page => FalconApp.Resolve<IManageCurrentPage>();
+
+        [Fact]
+        public void StartNewDropsThePendingPointSoTheNextMeasurementStartsANewLine()
+        {
+            Connect();
+            MeasureAt(0, 90);
+            FalconApp.Perform("Start New");
+            MeasureAt(40, 90);
+            Assert.Empty(Page.GetEntities().OfType<CADLine>());
+            MeasureAt(80, 90);
+            Assert.Single(Page.GetEntities().OfType<CADLine>());
+        }
+
+        [Fact]
+        public void RulerPointCapturesThePointTheRulerAmountAlongTheTwoMeasurements()
+        {
+            Connect();
+            FalconApp.Perform("Ruler Point");
+            var amount = ((RulerPointUserOperationDetails)((ManageCurrentUserOperation)FalconApp.Resolve<IManageCurrentUserOperation>()).CurrentOperation.Details).Amount.GetCommonValue(FalconApp.Resolve<IDistanceConverter>());
+            MeasureAt(0, 90);
+            var first = (CADPoint)Page.GetTemporaryEntities().Single();
+            MeasureAt(30, 90);
+
+            var point = Page.GetEntities().OfType<CADMeasuredPoint>().Single();
+            Assert.Equal(amount, Math.Sqrt(Math.Pow(point.X - first.X, 2) + Math.Pow(point.Y - first.Y, 2) + Math.Pow(point.Z - first.Z, 2)), 3);
+        }
+
+        [Fact]
+        public void RepositionTakesSixMeasurementsAsSourceAndDestinationPlanes()
+        {
+            Connect();
+            FalconApp.Perform("Reposition Laser");
+            foreach (var hz in new[] { 0, 30, 60, 100, 130, 160 })
+                MeasureAt(hz, 80 + hz / 10);
+            Assert.Empty(Page.GetEntities().OfType<CADMeasuredPoint>());
+            Assert.Single(Page.GetRepositions());
+        }
+
+        [Fact]
+        public void ScanMarksThreeCornersThenMeasuresTheGrid()
+        {
+            Connect();
+            FalconApp.Perform("Scan");
+            var details = (LaserScanUserOperationDetails)((ManageCurrentUserOperation)FalconApp.Resolve<IManageCurrentUserOperation>()).CurrentOperation.Details;
+            details.HorizontalMeasurements = 2;
+            details.VerticalMeasurements = 2;
+            // The simulated sensor answers at once; a real one takes about a second per reading, which the
+            // scan's pace relies on (Take Measurement drops requests within a second of the last).
+            SlowSensor.Instance.On = true;
+            foreach (var corner in new[] { new[] { 0.0, 60 }, new[] { 40.0, 60 }, new[] { 0.0, 100 } })
+            {
+                Aim(corner[0], corner[1]);
+                System.Threading.Thread.Sleep(1050);   // presses within a second of the last are ignored
+                details.MarkPoint(null);
+            }
+            var until = DateTime.Now.AddSeconds(20);
+            while (Page.GetEntities().OfType<CADMeasuredPoint>().Count() < 4 && DateTime.Now < until)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(50);
+            }
+            Assert.Equal(4, Page.GetEntities().OfType<CADMeasuredPoint>().Count());
+        }
+
+        private class SlowSensor : Falcon.Core.Engine.Handles<Falcon.Core.Events.BestFitDrawing>
+        {
+            public static readonly SlowSensor Instance = new SlowSensor();
+            public bool On;
+            private SlowSensor() => Falcon.Core.Engine.DomainEvents.RegisterPresenter(this);
+            public void Handle(Falcon.Core.Events.BestFitDrawing args) { if (On) System.Threading.Thread.Sleep(1050); }
+        }
+
         public void Dispose()
         {
+            SlowSensor.Instance.On = false;
+            Falcon.Core.Engine.DomainEvents.Raise(Falcon.Core.Events.StartUserOperation.CreateEmpty());
+            Falcon.Core.Engine.DomainEvents.ClearCallbacks();
             FalconApp.Resolve<IProvideDevice>().GetDevice()?.Dispose();
             _main.Dispose();
             _sim.Dispose();

@@ -1,0 +1,139 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Falcon.Core.Engine;
+using Falcon.Core.Entities.CAD;
+using Falcon.Core.Events;
+using Falcon.Core.Entities;
+using Falcon.Core.Geometry.EyeshotConversion;
+using Falcon.Core.Interfaces;
+using Falcon.Core.Interfaces.View;
+using Falcon.Core.ORD;
+using Falcon.Core.Pool;
+using Falcon.Core.Providers;
+using Xunit;
+
+namespace Falcon.EvneVan.Windows.Tests
+{
+    /// <summary>Shared by the 2020, Microvellum and Pool menus: a new job with the main window open (the measurement sound needs it).</summary>
+    public abstract class ModeMenuJobs : IDisposable
+    {
+        private readonly Form _main;
+
+        protected ModeMenuJobs()
+        {
+            var settings = FalconApp.Resolve<IUserSettingManager>().Settings;
+            settings.CurrentInstallDialogRuns = settings.MaxInstallDialogRuns;
+            settings.CurrentUpdateDialogRuns = settings.MaxUpdateDialogRuns;
+            _main = (Form)FalconApp.Engine.ResolveView<IMainView>().View;
+            _main.Show();
+            FalconApp.Perform("New Job");
+        }
+
+        protected static IUserOperation Current => ((ManageCurrentUserOperation)FalconApp.Resolve<IManageCurrentUserOperation>()).CurrentOperation;
+
+        protected static IActivity Button(string menu, string name) =>
+            FalconApp.Engine.ResolveAllActivities().Single(x => x.Category?.Name == menu && x.Name.Trim() == name);
+
+        protected static void Measure(double x, double y, double z) => DomainEvents.Raise(new MeasurementRecieved(new CADPoint(x, y, z)));
+
+        /// <summary>Add Walls on a page with no room asks to enable the mode (answered OK), floor and ceiling are measured, then one wall.</summary>
+        protected static ORDDetails AddOneWall(string menu)
+        {
+            FalconApp.Answer(f => FalconApp.Click(f, "OK"));
+            Button(menu, "Add Walls").Perform();
+            Assert.Contains(menu + " mode", Current.Details.Instructions);
+            Measure(0, 0, 0);
+            Measure(0, 0, 96);
+            Measure(0, 0, 0);
+            Measure(120, 0, 48);
+            Assert.IsAssignableFrom<IAddWallsUserOperation>(Current);
+            return FalconApp.Resolve<IManageCurrentPage>().GetAdditionalJobDetails<ORDDetails>(ORDDetails.DETAILS_KEY);
+        }
+
+        /// <summary>Continue Walls, enabled once the room exists, goes back to adding walls to the picked wall's group.</summary>
+        protected static void ContinueWalls(string menu, ORDWall wall)
+        {
+            var button = Button(menu, "Continue Walls");
+            Assert.True(button.ConditionallyEnable());
+            button.Perform();
+            Assert.IsAssignableFrom<IContinueWallsUserOperation>(Current);
+            DomainEvents.Raise(new CADEntitySelected(wall.FloorLine, wall.FloorLine.Point1, wall.FloorLine.Point1));
+            Assert.Equal("0", Current.Arguments);
+        }
+
+        public void Dispose()
+        {
+            DomainEvents.Raise(StartUserOperation.CreateEmpty());
+            _main.Dispose();
+        }
+    }
+
+    public class A2020MenuTests : ModeMenuJobs
+    {
+        [Fact]
+        public void AddWallsEntersTheModeAddsAWallAndTheWriterExportsIt()
+        {
+            Assert.False(Button("2020", "Continue Walls").ConditionallyEnable());
+            var wall = AddOneWall("2020").WallGroups.Single().Walls.Single();
+            Assert.Equal(120, wall.FloorLine.Length(), 3);
+
+            var page = FalconApp.Resolve<IProvideJobData>().GetJobData();
+            DomainEvents.Raise(new Export2020File(FalconApp.DataHome, "room.2020.xml", page.CurrentPage, page));
+            var xml = File.ReadAllText(Path.Combine(FalconApp.DataHome, "room.2020.xml"));
+            Assert.Contains("<Wall>", xml);
+            Assert.Contains("<Height>96</Height>", xml);
+        }
+
+        [Fact]
+        public void ContinueWallsResumesThePickedWallsGroup() => ContinueWalls("2020", AddOneWall("2020").WallGroups[0].Walls[0]);
+    }
+
+    public class MicrovellumMenuTests : ModeMenuJobs
+    {
+        [Fact]
+        public void AddWallsEntersTheModeAddsAWallAndTheWriterExportsIt()
+        {
+            Assert.Single(AddOneWall("Microvellum").WallGroups.Single().Walls);
+
+            var page = FalconApp.Resolve<IProvideJobData>().GetJobData();
+            DomainEvents.Raise(new ExportMicrovellumFile(FalconApp.DataHome, "room.mv.xml", page.CurrentPage, page));
+            Assert.Contains("<Height>96</Height>", File.ReadAllText(Path.Combine(FalconApp.DataHome, "room.mv.xml")));
+        }
+
+        [Fact]
+        public void ContinueWallsResumesThePickedWallsGroup() => ContinueWalls("Microvellum", AddOneWall("Microvellum").WallGroups[0].Walls[0]);
+    }
+
+    public class PoolMenuTests : ModeMenuJobs
+    {
+        [Fact]
+        public void PoolPointPlacesAPointAPoleLengthAlongTheMeasuredLine()
+        {
+            Button("Pool", "Pool Point").Perform();
+            Measure(0, 0, 0);
+            Measure(100, 0, 0);
+            ((PoolPointUserOperationDetails)Current.Details).Distance3Feet(null);
+
+            var points = FalconApp.Resolve<IManageCurrentPage>().GetEntities().OfType<CADMeasuredPoint>();
+            Assert.Contains(points, p => Math.Abs(p.X - 36) < 1e-6 && Math.Abs(p.Y) < 1e-6);
+        }
+
+        [Fact]
+        public void LinerPlaneProjectsLaterMeasurementsOntoThePlane()
+        {
+            var page = FalconApp.Resolve<IManageCurrentPage>();
+            page.AddPlane(new[] { new CADPoint(0, 0, -60), new CADPoint(10, 0, -60), new CADPoint(0, 10, -60) }.ToList(), "Liner");
+            Button("Pool", "Mirror to pool liner plane").Perform();
+            var details = (PoolLinerPlaneOperationDetails)Current.Details;
+            details.Plane = "Liner";
+            details.Set(null);
+
+            Measure(5, 5, 0);
+            Measure(15, 5, 0);   // a new job captures lines
+            Assert.Contains(page.GetEntities().OfType<CADLine>(), l => Math.Abs(l.Point1.Z + 60) < 1e-6 && Math.Abs(l.Point2.Z + 60) < 1e-6 && Math.Abs(l.Point2.X - 15) < 1e-6);
+            FalconApp.Resolve<IPoolLinerPlane>().Clear();
+        }
+    }
+}
