@@ -58,6 +58,21 @@ namespace Falcon.EvneVan.Windows.Tests
         }
 
         [Fact]
+        public void DirectConnect3DDistoConnectsOverUsbWithTheChosenTilt()
+        {
+            FalconApp.Perform("New Job");
+            FalconApp.Resolve<IUserSettingManager>().Settings.LaserConnection = LaserConnectionType.LeicaDisto3DDirect;
+            var view = (Control)FalconApp.FullScreen(() => FalconApp.Perform("Connect to Laser")).Single().GetView();
+            FalconApp.Find<RadioButton>(view, "TiltRuggedRB").Checked = true;
+            FalconApp.Find<Button>(view, "USBConnectPB").PerformClick();
+
+            Assert.IsType<Disto3DDirectDevice>(FalconApp.Resolve<IProvideDevice>().GetDevice());
+            Assert.Equal(DistoTiltSensitivity.Rugged, FalconApp.Resolve<IUserSettingManager>().Settings.GetCustomSettingValue("Disto3D-TiltSensitivity"));
+            FalconApp.Perform("Turn Laser On");
+            Assert.Equal('C', _sim.LaserMode);
+        }
+
+        [Fact]
         public void ReLevelAndCancelLevelSetTheSensorsLevelMode()
         {
             Connect();

@@ -90,6 +90,7 @@ namespace Falcon.Core.IOC
             registry.Register<IPresenter<IConnectToLT3DLaserView>, ConnectToLT3DLaserViewPresenter>();
             registry.Register<IPresenter<IConnectToLT3DLELaserView>, ConnectToLT3DLELaserViewPresenter>();
             registry.Register<IPresenter<IConnectToS910LaserView>, ConnectToS910LaserViewPresenter>();
+            registry.Register<IPresenter<IConnectToDirectDisto3DLaserView>, ConnectToDirectDisto3DLaserViewPresenter>();
             registry.Register<IPresentHostedView<ILayerView>, HostedViewPresenter<ILayerView>>();
             registry.Register<IPresentHostedView<IAddLayerView>, HostedViewPresenter<IAddLayerView>>();
             registry.Register<IPresentHostedView<IChooseColorView>, HostedViewPresenter<IChooseColorView>>();
