@@ -40,7 +40,10 @@ namespace VisioForge.Types.GPUVideoEffects
         }
     }
 
-    public class VFGPUVideoEffectSaturation : VFGPUVideoEffectBase
+    /// <summary>
+    /// An effect set by one whole-number value.
+    /// </summary>
+    public abstract class VFGPUVideoEffectValueBase : VFGPUVideoEffectBase
     {
         private int _value;
 
@@ -53,75 +56,30 @@ namespace VisioForge.Types.GPUVideoEffects
                 UpdateRequired = true;
             }
         }
+    }
 
+    public class VFGPUVideoEffectSaturation : VFGPUVideoEffectValueBase
+    {
         public override VFGPUVideoEffectType GetEffectType() => VFGPUVideoEffectType.Saturation;
     }
 
-    public class VFGPUVideoEffectContrast : VFGPUVideoEffectBase
+    public class VFGPUVideoEffectContrast : VFGPUVideoEffectValueBase
     {
-        private int _value;
-
-        public int Value
-        {
-            get => _value;
-            set
-            {
-                _value = value;
-                UpdateRequired = true;
-            }
-        }
-
         public override VFGPUVideoEffectType GetEffectType() => VFGPUVideoEffectType.Contrast;
     }
 
-    public class VFGPUVideoEffectBrightness : VFGPUVideoEffectBase
+    public class VFGPUVideoEffectBrightness : VFGPUVideoEffectValueBase
     {
-        private int _value;
-
-        public int Value
-        {
-            get => _value;
-            set
-            {
-                _value = value;
-                UpdateRequired = true;
-            }
-        }
-
         public override VFGPUVideoEffectType GetEffectType() => VFGPUVideoEffectType.Brightness;
     }
 
-    public class VFGPUVideoEffectDarkness : VFGPUVideoEffectBase
+    public class VFGPUVideoEffectDarkness : VFGPUVideoEffectValueBase
     {
-        private int _value;
-
-        public int Value
-        {
-            get => _value;
-            set
-            {
-                _value = value;
-                UpdateRequired = true;
-            }
-        }
-
         public override VFGPUVideoEffectType GetEffectType() => VFGPUVideoEffectType.Darkness;
     }
 
-    public class VFGPUVideoEffectBlur : VFGPUVideoEffectBase
+    public class VFGPUVideoEffectBlur : VFGPUVideoEffectValueBase
     {
-        private int _value;
-
-        public int Value
-        {
-            get => _value;
-            set
-            {
-                _value = value;
-                UpdateRequired = true;
-            }
-        }
-
         public override VFGPUVideoEffectType GetEffectType() => VFGPUVideoEffectType.Blur;
     }
 
