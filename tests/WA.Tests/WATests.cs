@@ -7,6 +7,9 @@ using Microsoft.Win32;
 using WA;
 using Xunit;
 
+// WA's static state (database, registry, INI) is shared; under Mono, test classes running side by side crash the host.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace WA.Tests
 {
     /// <summary>Each test gets its own dataset folder holding a fresh SQLite database.</summary>
