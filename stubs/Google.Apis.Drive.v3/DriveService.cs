@@ -15,10 +15,11 @@ namespace Google.Apis.Drive.v3
             public const string DriveFile = "https://www.googleapis.com/auth/drive.file";
         }
 
-        // The folder that holds the drive; setting "DriveFolder", else LocalDrive in the user's local application data.
+        // The folder that holds the drive; setting "DriveFolder" (empty or missing: LocalDrive in the user's local application data).
         public static string LocalFolder { get; set; } =
-            ConfigurationManager.AppSettings["DriveFolder"] ??
-            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "LocalDrive");
+            string.IsNullOrEmpty(ConfigurationManager.AppSettings["DriveFolder"])
+                ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "LocalDrive")
+                : ConfigurationManager.AppSettings["DriveFolder"];
 
         // The storage limit in bytes; setting "DriveQuotaLimit" (empty: no limit), else 15 GB.
         public static long? QuotaLimit { get; set; } = ReadLimit(ConfigurationManager.AppSettings["DriveQuotaLimit"]);

@@ -16,10 +16,11 @@ namespace Google.Apis.PeopleService.v1
             public const string UserinfoProfile = "https://www.googleapis.com/auth/userinfo.profile";
         }
 
-        // The folder that holds the people; setting "PeopleFolder", else LocalPeople in the user's local application data.
+        // The folder that holds the people; setting "PeopleFolder" (empty or missing: LocalPeople in the user's local application data).
         public static string LocalFolder { get; set; } =
-            ConfigurationManager.AppSettings["PeopleFolder"] ??
-            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "LocalPeople");
+            string.IsNullOrEmpty(ConfigurationManager.AppSettings["PeopleFolder"])
+                ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "LocalPeople")
+                : ConfigurationManager.AppSettings["PeopleFolder"];
 
         internal readonly string Folder;
 

@@ -1,7 +1,8 @@
 // Stand-in for the Google sign-in service: instead of a browser consent and a token endpoint, it signs an account in
 // on this machine. It stores a token for the user "user" in the program's token store, where the served
 // GoogleWebAuthorizationBroker finds it and so signs in without a browser, and it writes the account's profile as
-// people/me.json in the People stand-in's folder.
+// people/me.json in the People stand-in's folder: the appSetting PeopleFolder of ShareTool's App.config, which this
+// program is built with.
 // Usage: GoogleSignIn.exe "Display Name" email [token folder]
 // (the token folder defaults to ShareTool's: <ApplicationData>/ToolCam/token.json).
 using System;
