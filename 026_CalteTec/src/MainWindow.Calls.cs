@@ -144,7 +144,8 @@ namespace CalteTec
         }
 
         /// <summary>
-        /// A whole file from the other side: stored in destFolder under its own name.
+        /// A whole file from the other side: stored in destFolder under its own name and listed in
+        /// the remote file view (Get File).
         /// </summary>
         private void receivedata(int id, byte[] b, int h, string f)
         {
@@ -154,6 +155,10 @@ namespace CalteTec
             {
                 PFProgress.Value = 100;
                 PDragDrop.Image = DrawMessage.draw_message(name, 1);
+                if (!TVRemote.Nodes.ContainsKey(name))
+                {
+                    TVRemote.Nodes.Add(name, name);
+                }
             }));
         }
 
@@ -593,6 +598,22 @@ namespace CalteTec
         private void Button3_Click_2(object sender, EventArgs e)
         {
             SetleftGroupView(LEFT_GROUP_BOX.LOGIN);
+        }
+
+        /// <summary>
+        /// Contacts: the phone view with the box for the xTel ID to call; Enter or CALL places the call.
+        /// </summary>
+        private void Button4_Click(object sender, EventArgs e)
+        {
+            if (GMessagesI.Visible || GChatI.Visible)
+            {
+                setfullgroupview(FULL_GROUPBOX.NONE);
+                SetleftGroupView(LEFT_GROUP_BOX.PREVIEW);
+            }
+            setRightGroupView(RIGHT_GROUPBOX.PHONE);
+            Lbackground.Visible = true;
+            TtoCall.Visible = true;
+            TtoCall.Select();
         }
 
         private void BFileExplorer_Click(object sender, EventArgs e)

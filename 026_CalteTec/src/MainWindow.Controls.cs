@@ -1170,7 +1170,19 @@ namespace CalteTec
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
+                EventHandler obj = Button4_Click;
+                Button button4Ctl = _Button4;
+                if (button4Ctl != null)
+                {
+                    button4Ctl.Click -= obj;
+                }
+
                 _Button4 = value;
+                button4Ctl = _Button4;
+                if (button4Ctl != null)
+                {
+                    button4Ctl.Click += obj;
+                }
             }
         }
 

@@ -15,12 +15,15 @@ namespace CalteTec.Tests
         {
             alice.Login();
             bob.Login();
-            alice.Get<TextBox>("TtoCall").Text = bob.User;
-            alice.Call("Button5_Click_1", alice.W, EventArgs.Empty);
+            alice.Click("Button4");                             // Contacts brings up the callee box
+            var callee = alice.Get<TextBox>("TtoCall");
+            Assert.True(callee.Visible && alice.Get<Label>("Lbackground").Visible);
+            callee.Text = bob.User;
+            alice.Click("BCommand");
             Assert.True(Client.Pump(() => bob.Status == "CALLING" && alice.Status == "CALLING", 15000), "ringing: " + alice.Status + "/" + bob.Status);
             Assert.Equal("ANSWER", bob.Text("BCommand"));
             Assert.Equal(alice.User, bob.Text("Truser"));
-            bob.Call("Button5_Click_1", bob.W, EventArgs.Empty);
+            bob.Click("BCommand");
             Assert.True(Client.Pump(() => bob.Status == "ANSWERED" && alice.Status == "ANSWERED", 10000), "answer: " + alice.Status + "/" + bob.Status);
         }
 
@@ -71,7 +74,7 @@ namespace CalteTec.Tests
                 Assert.True(Client.Pump(() => heard > 5, 5000), "audio frames " + heard);
                 Assert.Equal(Color.Green, alice.Get<Label>("LAService").BackColor);
 
-                alice.Call("Button5_Click_1", alice.W, EventArgs.Empty);
+                alice.Click("BCommand");
                 Assert.True(Client.Pump(() => bob.Status == "IDLE" && alice.Status == "IDLE", 20000), "hang up: " + alice.Status + "/" + bob.Status);
                 Assert.Equal(new[] { "out", "answered" }, History(alice));
                 Assert.Equal(new[] { "in", "answered" }, History(bob));
@@ -97,6 +100,9 @@ namespace CalteTec.Tests
                 Assert.Equal(data, File.ReadAllBytes(received));
                 Assert.True(busy);
                 Assert.True(Client.Pump(() => alice.Get<Label>("LLDIdle").BackColor == Color.Green, 5000));
+                bob.Click("BFileExplorer");                        // Get File lists what alice sent
+                Assert.True(bob.Get<GroupBox>("GFileExplorer").Visible);
+                Assert.Equal(new[] { Path.GetFileName(path) }, bob.Get<TreeView>("TVRemote").Nodes.Cast<TreeNode>().Select(n => n.Text));
                 File.Delete(received);
                 File.Delete(path);
                 alice.Call("hangup");

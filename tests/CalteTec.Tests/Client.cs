@@ -51,8 +51,10 @@ namespace CalteTec.Tests
             Get<TextBox>("Txserverip").Text = "127.0.0.1";
             Get<TextBox>("TsipServerip").Text = "127.0.0.1";
             Get<TextBox>("TLuser").Text = User;
-            Call("Button3_Click", W, EventArgs.Empty);
+            Click("Btoken");
         }
+
+        public void Click(string button) => Get<Button>(button).PerformClick();
 
         public void Press(string textbox, char key) =>
             Call(textbox + "_KeyPress", Get<TextBox>(textbox), new KeyPressEventArgs(key));
