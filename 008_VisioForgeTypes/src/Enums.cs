@@ -155,6 +155,23 @@ namespace VisioForge.Types
         Timeshift,
     
         Internal,
+
+        // The names the media player part (020) uses for the same sources.
+        File = File_DS,
+        DVD = DVD_DS,
+        DVD_Drive_Play = DVD_DS,
+        FromDVD = DVD_DS,
+        Disk = DVD_DS,
+        Stream = Memory_DS,
+        MMS = MMS_WMV_DS,
+        DirectShow = CustomSource,
+
+        // Sources that 020 tests for and that no other member names.
+        URL_Stream_Simple,
+        YouTube,
+        DV,
+        FileSource,
+        ASF_Reader,
 }
 
     /// <summary>

@@ -54,6 +54,16 @@ namespace VisioForge.Types
         FadeIn,
         FadeOut,
         Rotate,
-        Sharpen
+        Sharpen,
+
+        // Effects of the professional video effects filter (020).
+        ProfessionalFilterBlue,
+        ProfessionalFilterBlue2,
+        ProfessionalFilterGreen,
+        ProfessionalFilterGreen2,
+        ProfessionalFilterRed,
+        ProfessionalFilterRed2,
+        ProfessionalMarble,
+        ProfessionalCrazyShakeDown
     }
 }

@@ -7,6 +7,14 @@ namespace VisioForge.Types
     {
         Play = 0,
         Pause = 1,
-        Free = 2
+        Free = 2,
+
+        // The names the media player part (020) uses for the same three states.
+        Playing = Play,
+        Running = Play,
+        Paused = Pause,
+        Stopped = Free,
+        Stop = Free,
+        Closed = Free,
     };
 }

@@ -26,6 +26,10 @@ namespace VisioForge.Types
         /// WPF Internal Usage.
         /// </summary>
         WPFInternalUsage = 4,
+
+        MadVR = 5,
+
+        EnhancedVideoRenderer = EVR,
     }
 
     /// <summary>

@@ -8,7 +8,8 @@ using DirectShowLib.SBE;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.DS;
-using VisioForge.MediaInfo;
+using DSHelper = VisioForge.MediaFramework.DS.DSHelper;
+using VisioForge.MediaFramework.MediaInfo;
 using VisioForge.MediaPlayer.Resources;
 using VisioForge.Types;
 
@@ -45,7 +46,7 @@ namespace VisioForge.MediaPlayer
                     switch (this.Source_Mode)
                     {
                         case VFMediaPlayerSource.File:
-                            this.dsFilterGraph.AddSourceFilter(this.FilenameOrURL, AppFeatures.FeatureGate.GetString(0), ref this.dsSource);
+                            this.dsFilterGraph.AddSourceFilter(this.FilenameOrURL, AppFeatures.FeatureGate.GetString(0), out this.dsSource);
 
                             if (GetAudioStreamCount(this.FInfo) > 0 || GetStringListCount(this.FAudioFiles) > 0)
                             {
@@ -96,7 +97,7 @@ namespace VisioForge.MediaPlayer
                         {
                             DSCatFilter decoder = new DSCatFilter();
                             SetFilterCategory(decoder, FilterCategory.LegacyAmFilterCategory);
-                            decoder.FilterName = this.Video_Decoder;
+                            decoder.Name = this.Video_Decoder;
                             this.dsVideoDecoder = decoder;
 
                             // If the named decoder cannot be created, drop it and fall back to the
@@ -351,7 +352,7 @@ namespace VisioForge.MediaPlayer
                 }
 
                 // Input pin index 2 of the subtitle filter is the one linked to the text output.
-                this.dsDirectVobSub.GetInPin(2, ref subpin);
+                this.dsDirectVobSub.GetInPin(2, out subpin);
 
                 hr = this.dsFilterGraph.ConnectDirect(txtpin, subpin, null);
 
@@ -402,7 +403,7 @@ namespace VisioForge.MediaPlayer
             // refreshed on every call.
             if (this.dsMainScreen == null)
             {
-                this.dsMainScreen = new DSScreen();
+                this.dsMainScreen = new DSScreenRenderer();
             }
 
             // for events
@@ -420,7 +421,7 @@ namespace VisioForge.MediaPlayer
             this.dsMainScreen.Aspect_Ratio_Override = this.Screen_Aspect_Ratio_Override;
             this.dsMainScreen.Aspect_Ratio_X = this.Screen_Aspect_Ratio_X;
             this.dsMainScreen.Aspect_Ratio_Y = this.Screen_Aspect_Ratio_Y;
-            this.dsMainScreen.Renderer = this.Video_Renderer;
+            this.dsMainScreen.Renderer = ToRendererInternal(this.Video_Renderer);
 
             // Without a host control the screen has no window handle and zero size.
             if (this.FHost != null)
@@ -437,13 +438,13 @@ namespace VisioForge.MediaPlayer
                 this.dsMainScreen.Height = 0;
             }
 
-            this.dsMainScreen.Stretch = this.Screen_Stretch;
+            this.dsMainScreen.Stretch = this.Screen_Stretch ? VFVideoRendererStretchMode.Stretch : VFVideoRendererStretchMode.Letterbox;
             this.dsMainScreen.ZoomRatio = this.FScreenZoomRatio;
             this.dsMainScreen.ZoomShiftX = this.FScreenZoomShiftX;
             this.dsMainScreen.ZoomShiftY = this.FScreenZoomShiftY;
 
-            this.dsMainScreen.DeinterlaceMode = this.Video_Renderer_Deinterlace_Mode;
-            this.dsMainScreen.DeinterlaceUseDefault = this.Video_Renderer_Deinterlace_UseDefault;
+            this.dsMainScreen.DeinterlaceVMR9Mode = this.Video_Renderer_Deinterlace_Mode;
+            this.dsMainScreen.DeinterlaceVMR9UseDefault = this.Video_Renderer_Deinterlace_UseDefault;
         }
 
         /// <summary>
@@ -469,10 +470,10 @@ namespace VisioForge.MediaPlayer
                     this.dsMainScreen.VideoInHeight = 0;
                 }
 
-                this.dsMainScreen.Renderer = this.Video_Renderer;
+                this.dsMainScreen.Renderer = ToRendererInternal(this.Video_Renderer);
                 // The renderer is created with the current graph and the settings filled in just
                 // above.
-                this.dsMainScreen.Init_Renderer(this.dsFilterGraph, 2);
+                this.dsMainScreen.InitRenderer(this.dsFilterGraph, 2);
 
                 // The Playing event is raised here only for the EVR renderer.
                 if (this.Video_Renderer == VFVideoRenderer.EVR)
@@ -500,10 +501,10 @@ namespace VisioForge.MediaPlayer
             try
             {
                 // find the splitter
-                DSHelper.FindSplitter((IGraphBuilder)this.dsFilterGraph, out string SplitterName);
+                VisioForge.MediaFramework.Helpers.DSHelper.FindSplitter((IGraphBuilder)this.dsFilterGraph, out string SplitterName);
 
                 // get the splitter filter
-                this.dsFilterGraph.FindFilterByName(SplitterName, ref this.dsSplitter);
+                this.dsFilterGraph.FindFilterByName(SplitterName, out this.dsSplitter);
             }
             catch
             {

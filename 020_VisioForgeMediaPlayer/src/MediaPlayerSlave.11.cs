@@ -7,8 +7,7 @@ using DirectShowLib;
 
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.VisioForge;
-using VisioForge.MediaInfo;
+using VisioForge.MediaFramework.MediaInfo;
 using VisioForge.MediaPlayer.Resources;
 using VisioForge.Types;
 

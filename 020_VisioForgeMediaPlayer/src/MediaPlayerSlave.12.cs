@@ -2,6 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.DS;
+using DSHelper = VisioForge.MediaFramework.DS.DSHelper;
 using VisioForge.Types;
 
 namespace VisioForge.MediaPlayer
@@ -67,7 +68,7 @@ namespace VisioForge.MediaPlayer
                 {
                     if (dsVideoDecoder != null)
                     {
-                        ((DSBaseFilter)dsVideoDecoder).Clear();
+                        ((DSSimpleBaseFilter)dsVideoDecoder).Clear();
                         ((DSSimpleBaseFilter)dsVideoDecoder).Dispose();
                         dsVideoDecoder = null;
                     }

@@ -7,8 +7,9 @@ namespace VisioForge.MediaPlayer
     using VisioForge.MediaFramework;
     using VisioForge.MediaFramework.Classes;
     using VisioForge.MediaFramework.DS;
+    using DSHelper = VisioForge.MediaFramework.DS.DSHelper;
     using VisioForge.Types;
-    using VisioForge.MediaInfo;
+    using VisioForge.MediaFramework.MediaInfo;
 
     public sealed partial class MediaPlayerSlave : IDisposable
     {
@@ -27,7 +28,7 @@ namespace VisioForge.MediaPlayer
             {
                 // try based on stream
                 hr = this.dsCaptureBuilder.RenderStream(null, MediaType.Stream, sourceFilter, null, destFilter);
-                result = DSHelper.IsFilterConnected(destFilter, false);
+                result = VisioForge.Shared.Helpers.FilterHelper.IsFilterConnected(destFilter, false);
                 if (hr == 0 && result)
                 {
                     return 0;
@@ -35,14 +36,14 @@ namespace VisioForge.MediaPlayer
 
                 // render all
                 hr = this.dsCaptureBuilder.RenderStream(null, null, sourceFilter, null, destFilter);
-                result = DSHelper.IsFilterConnected(destFilter, false);
+                result = VisioForge.Shared.Helpers.FilterHelper.IsFilterConnected(destFilter, false);
                 if (hr == 0 && result)
                 {
                     return 0;
                 }
 
                 hr = this.dsCaptureBuilder.RenderStream(null, MediaType.Audio, sourceFilter, null, destFilter);
-                result = DSHelper.IsFilterConnected(destFilter, false);
+                result = VisioForge.Shared.Helpers.FilterHelper.IsFilterConnected(destFilter, false);
                 if (hr == 0 && result)
                 {
                     return 0;
@@ -96,11 +97,11 @@ namespace VisioForge.MediaPlayer
 
                 // Video size comes from the first title's main attributes. With no titles, width
                 // and height stay 0 and later code must cope with an unknown size.
-                if (GetDvdTitleCount(this.FInfo) > 0)
+                if (GetDvdTitleCount(this.FDVDInfo) > 0)
                 {
-                    this.FInfo.DVD_Fill_Title_Info(0);
-                    this.FVideoWidth = this.FInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
-                    this.FVideoHeight = this.FInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
+                    this.FDVDInfo.DVD_Fill_Title_Info(0);
+                    this.FVideoWidth = this.FDVDInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+                    this.FVideoHeight = this.FDVDInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
                 }
                 else
                 {
@@ -126,7 +127,7 @@ namespace VisioForge.MediaPlayer
                     this.dsVideoDecoder = new DSCatFilter
                     {
                         FilterCategory = FilterCategory.LegacyAmFilterCategory,
-                        FilterName = this.Video_Decoder
+                        Name = this.Video_Decoder
                     };
 
                     if (!InitCategoryFilter(this.dsVideoDecoder, this.dsFilterGraph))
@@ -255,11 +256,11 @@ namespace VisioForge.MediaPlayer
                 int Fr = 0;
                 int Fo = 0;
 
-                DSHelper.CountFilterPins(destFilter, ref Fr, ref Fo);
+                VisioForge.Shared.Helpers.FilterHelper.CountFilterPins(destFilter, out Fr, out Fo);
 
                 if (Fo > 0)
                 {
-                    hr = this.dsCaptureBuilder.RenderStream(null, MediaType.Video, destFilter, null, GetVideoRenderer(this.dsMainScreen));
+                    hr = this.dsMainScreen.RenderToFilter(this.dsCaptureBuilder, destFilter, MediaType.Video);
                     if (hr != 0)
                     {
                         Logger.Error(GetConnectSubpictureError());
@@ -426,7 +427,7 @@ namespace VisioForge.MediaPlayer
                 // build.
                 if (dsVUMeter == null)
                 {
-                    dsVUMeter = new VUMeter();
+                    dsVUMeter = new DSVUMeter();
                 }
 
                 dsVUMeter.SampleRate = dsAudioSampleGrabber1.SampleRate;

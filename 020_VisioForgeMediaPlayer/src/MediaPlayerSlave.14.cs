@@ -7,10 +7,11 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using VisioForge.MediaFramework;
-using VisioForge.MediaFramework.AForge.VisioForge;
+using VisioForge.MediaFramework.AForge;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.DS;
-using VisioForge.MediaInfo;
+using DSHelper = VisioForge.MediaFramework.DS.DSHelper;
+using VisioForge.MediaFramework.MediaInfo;
 using VisioForge.Types;
 using Point = System.Drawing.Point;
 
@@ -240,7 +241,7 @@ namespace VisioForge.MediaPlayer
                     // AudioFrameBuffer.
                     if (this.Audio_VUMeter_Enabled)
                     {
-                        this.dsVUMeter.ProcessData(e.Buffer, e.BufferLen);
+                        this.dsVUMeter.ComputeFFT(e.Buffer, e.BufferLen);
                     }
                 }
 
@@ -251,7 +252,7 @@ namespace VisioForge.MediaPlayer
                                                             dsAudioSampleGrabber1.SampleRate,
                                                             dsAudioSampleGrabber1.Channels,
                                                             dsAudioSampleGrabber1.BitsPerSample,
-                                                            1);
+                                                            1, e.SampleTime, e.AudioFormat);
                     AudioFrameBuffer(this, args);
                 }
             }
@@ -269,7 +270,7 @@ namespace VisioForge.MediaPlayer
                                                             dsAudioSampleGrabber2.SampleRate,
                                                             dsAudioSampleGrabber2.Channels,
                                                             dsAudioSampleGrabber2.BitsPerSample,
-                                                            2);
+                                                            2, e.SampleTime, e.AudioFormat);
                     AudioFrameBuffer(this, args);
                 }
             }
@@ -287,7 +288,7 @@ namespace VisioForge.MediaPlayer
                                                             dsAudioSampleGrabber3.SampleRate,
                                                             dsAudioSampleGrabber3.Channels,
                                                             dsAudioSampleGrabber3.BitsPerSample,
-                                                            3);
+                                                            3, e.SampleTime, e.AudioFormat);
                     AudioFrameBuffer(this, args);
                 }
             }
@@ -305,7 +306,7 @@ namespace VisioForge.MediaPlayer
                                                             dsAudioSampleGrabber4.SampleRate,
                                                             dsAudioSampleGrabber4.Channels,
                                                             dsAudioSampleGrabber4.BitsPerSample,
-                                                            4);
+                                                            4, e.SampleTime, e.AudioFormat);
                     AudioFrameBuffer(this, args);
                 }
             }
@@ -327,8 +328,8 @@ namespace VisioForge.MediaPlayer
                             if (this.WPFMap != IntPtr.Zero)
                             {
                                 // Copies the whole frame into the shared WPF map without a bounds
-                                // check. The mapping must be at least e.BufferSize bytes long.
-                                PInvoke.RtlMoveMemory(this.WPFMap, e.Buffer, e.BufferSize);
+                                // check. The mapping must be at least e.BufferLen bytes long.
+                                DSHelper.CopyMemory(this.WPFMap, e.Buffer, e.BufferLen);
 
                                 if (Seeking != null)
                                 {
@@ -357,7 +358,7 @@ namespace VisioForge.MediaPlayer
 
                 var w = FCurrentFrameWidth = e.Width;
                 var h = FCurrentFrameHeight = e.Height;
-                var pf = FCurrentFrameFormat = e.Format;
+                var pf = FCurrentFrameFormat = e.PixelFormat;
 
                 // Overlay drawing is attempted only once the VMR event id is positive. With zero
                 // or a negative id the frame is passed through without drawing.
@@ -379,17 +380,17 @@ namespace VisioForge.MediaPlayer
                     FCurrentFrameBuffer = new byte[e.BufferLen];
                 }
 
-                // Copies e.BufferSize bytes into an array sized by e.BufferLen. This holds only
+                // Copies e.BufferLen bytes into an array sized by e.BufferLen. This holds only
                 // while BufferSize does not exceed BufferLen; a larger BufferSize throws, and the
                 // outer catch then silently drops the whole frame.
-                Marshal.Copy(e.Buffer, FCurrentFrameBuffer, 0, e.BufferSize);
+                Marshal.Copy(e.Buffer, FCurrentFrameBuffer, 0, e.BufferLen);
 
                 if ((this.VideoFrameBitmap != null) || (this.VideoFrameBuffer != null))
                 {
                     if (this.VideoFrameBuffer != null)
                     {
                         bool dontSaveAFrame = false;
-                        this.VideoFrameBuffer(this, new VideoFrameBufferEventArgs(ref FCurrentFrameBuffer, e.BufferSize, w, h, pf, e.SampleTime, e.StopTime, ref dontSaveAFrame));
+                        this.VideoFrameBuffer(this, new VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, w, h, e.BufferLen / h, RAWImageColorSpace.RGB24, 0, e.StartTime / 10000, e.StopTime / 10000, ref dontSaveAFrame, VFVideoStreamType.Unknown));
                     }
 
                     if (this.VideoFrameBitmap != null)

@@ -217,7 +217,7 @@ namespace VisioForge.MediaPlayer
         /// Gets the main screen.
         /// </summary>
         [Description("Gets the main screen."), Category("Rendering")]
-        public DSScreen MainScreen
+        public DSScreenRenderer MainScreen
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get

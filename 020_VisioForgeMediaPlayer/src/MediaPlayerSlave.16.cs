@@ -9,8 +9,7 @@ using NLog;
 using NLog.Config;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.VisioForge;
-using VisioForge.MediaInfo;
+using VisioForge.MediaFramework.MediaInfo;
 using VisioForge.Types;
 
 namespace VisioForge.MediaPlayer
@@ -63,7 +62,8 @@ namespace VisioForge.MediaPlayer
         {	
             FCurrentFrame = null;
 
-            FInfo = new MediaInfoNV();
+            FInfo = new VFMediaInfoReader(string.Empty);
+            FDVDInfo = new VFDVDInfoReader(null);
 
             Status = VFMediaPlayerStatus.Closed;
 
@@ -152,7 +152,7 @@ namespace VisioForge.MediaPlayer
                 FOSDLayers = new List<VFOSDLayer>();
                 FAudioFiles = new List<string>();
                 FDSFilters = new List<string>();
-                FScreens = new List<DSScreen>();
+                FScreens = new List<DSScreenRenderer>();
                 FVideoRendererDeinterlaceModes = new List<string>();
 
                 dsAudioEffects1 = new DSAudioEffects();
@@ -418,6 +418,8 @@ namespace VisioForge.MediaPlayer
                 }
             }
         }
+
+        private delegate void ErrorEventDelegate(ErrorsEventArgs args);
 
         private void VFErrorProviderOnOnErrorInvoker(ErrorsEventArgs errorsEventArgs)
         {

@@ -4,9 +4,8 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using VisioForge.MediaFramework.DS;
-using VisioForge.MediaInfo;
+using VisioForge.MediaFramework.MediaInfo;
 using VisioForge.Types;
-using VisioForge.Types.Events;
 
 using DirectShowLib;
 using DirectShowLib.Dvd;

@@ -13,7 +13,8 @@ namespace VisioForge.MediaPlayer
 
     using VisioForge.MediaFramework.Classes;
     using VisioForge.MediaFramework.DS;
-    using VisioForge.MediaInfo;
+    using DSHelper = VisioForge.MediaFramework.DS.DSHelper;
+    using VisioForge.MediaFramework.MediaInfo;
     using VisioForge.Types;
 
     /// <summary>
@@ -134,7 +135,7 @@ namespace VisioForge.MediaPlayer
                     {
                         // The title length is rounded to whole seconds first and then scaled, so
                         // the milliseconds value is always a multiple of 1000.
-                        ret = this.Helpful_DVDTimeToSeconds(pDuration) * 1000;
+                        ret = Helpful_DVDTimeToSeconds(pDuration) * 1000;
                     }
                 }
 
@@ -167,7 +168,7 @@ namespace VisioForge.MediaPlayer
 
                     if (dsDvdInfo2.GetTotalTitleTime(pDuration, out pFlags) == 0)
                     {
-                        ret = this.Helpful_DVDTimeToSeconds(pDuration);
+                        ret = Helpful_DVDTimeToSeconds(pDuration);
                     }
                 }
 
@@ -247,7 +248,7 @@ namespace VisioForge.MediaPlayer
         {
             try
             {
-                return PropertyPageManager.Filter_Has_Dialog(name, FilterCategory.LegacyAmFilterCategory, pageType);
+                return DSHelper.HaveFilterPropertyPage(name, FilterCategory.LegacyAmFilterCategory, pageType);
             }
             catch
             {
@@ -265,10 +266,10 @@ namespace VisioForge.MediaPlayer
         {
             try
             {
-                VFMeritManager m = new VFMeritManager();
+                VisioForge.MediaFramework.VFMeritManager m = new VisioForge.MediaFramework.VFMeritManager(DsDevice.GetDevicesOfCat(FilterCategory.LegacyAmFilterCategory));
                 // An empty second argument is passed for every merit lookup, so filters are
                 // matched by name alone.
-                return m.Filter_Merit_Get(name, string.Empty);
+                return m.GetFilterMerit(name, string.Empty);
             }
             catch
             {
@@ -287,8 +288,8 @@ namespace VisioForge.MediaPlayer
         {
             try
             {
-                VFMeritManager m = new VFMeritManager();
-                return m.Filter_Merit_Set(name, string.Empty, merit);
+                VisioForge.MediaFramework.VFMeritManager m = new VisioForge.MediaFramework.VFMeritManager(DsDevice.GetDevicesOfCat(FilterCategory.LegacyAmFilterCategory));
+                return m.SetFilterMerit(name, string.Empty, merit);
             }
             catch
             {
@@ -307,7 +308,7 @@ namespace VisioForge.MediaPlayer
         {
             try
             {
-                PropertyPageManager.ShowPropertiesDialog(parent, name, FilterCategory.LegacyAmFilterCategory, pageType);
+                DSHelper.ShowFilterPropertyPage(parent, name, FilterCategory.LegacyAmFilterCategory, pageType);
             }
             catch
             {
@@ -336,7 +337,7 @@ namespace VisioForge.MediaPlayer
 
                 IBaseFilter pEVR = null;
 
-                pEVR = FilterGraphTools.AddFilterFromClsid(pGraph, clsidEVR, "EVR (test)");
+                pEVR = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(pGraph, clsidEVR, "EVR (test)");
 
                 if (pEVR != null)
                 {
@@ -375,7 +376,7 @@ namespace VisioForge.MediaPlayer
 
                 IBaseFilter pVMR9 = null;
 
-                pVMR9 = FilterGraphTools.AddFilterFromClsid(pGraph, clsidVMR, "VMR9");
+                pVMR9 = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(pGraph, clsidVMR, "VMR9");
 
                 if (pVMR9 != null)
                 {
@@ -413,7 +414,7 @@ namespace VisioForge.MediaPlayer
 
                 if (this.Source_Mode == VFMediaPlayerSource.DVD)
                 {
-                    return this.Helpful_DVDTimeToSeconds(FDVDCurrentTime) * 1000;
+                    return Helpful_DVDTimeToSeconds(FDVDCurrentTime) * 1000;
                 }
 
                 if (dsMediaSeeking == null)
@@ -468,7 +469,7 @@ namespace VisioForge.MediaPlayer
                     // to 0 by the catch.
                     dsDvdInfo2.GetTotalTitleTime(pDuration, out pFlags);
 
-                    return this.Helpful_DVDTimeToSeconds(pDuration) * 1000;
+                    return Helpful_DVDTimeToSeconds(pDuration) * 1000;
                 }
 
                 if (dsMediaSeeking == null)
@@ -508,7 +509,7 @@ namespace VisioForge.MediaPlayer
                 {
                     // In DVD mode this returns the current position in milliseconds instead of a
                     // frame count, so DVD callers get the same value as Position_Get_Time.
-                    return this.Helpful_DVDTimeToSeconds(FDVDCurrentTime) * 1000;
+                    return Helpful_DVDTimeToSeconds(FDVDCurrentTime) * 1000;
                 }
 
                 if (dsMediaSeeking == null)
@@ -605,7 +606,7 @@ namespace VisioForge.MediaPlayer
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static Bitmap Helpful_GetFrameFromFile(string filename, int time)
         {
-            return (Bitmap)VisioForge.MediaFramework.Helpers.Video.GetFrameFromFile(filename, time);
+            return (Bitmap)DSHelper.GetFrameFromFile(filename, time);
         }
 
         /// <summary>
@@ -633,8 +634,8 @@ namespace VisioForge.MediaPlayer
                 FPreviousInfoFileSize = fi.Length;
                 FPreviousInfoFileName = FilenameOrURL;
 
-                FInfo.Open(FilenameOrURL);
-                FInfo.ReadFileInfo();
+                FInfo.Filename = FilenameOrURL;
+                FInfo.ReadFileInfo(true);
             }
             catch
             {
@@ -665,8 +666,8 @@ namespace VisioForge.MediaPlayer
                 FPreviousInfoFileName = FilenameOrURL;
                 FPreviousInfoFileSize = fi.Length;
 
-                FInfo.Open(FilenameOrURL);
-                FInfo.ReadDVDInfo();
+                FDVDInfo.Filename = FilenameOrURL;
+                FDVDInfo.ReadDVDInfo();
             }
             catch
             {
@@ -694,7 +695,7 @@ namespace VisioForge.MediaPlayer
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void MultiScreen_AddScreen(IntPtr screenHandle, int width, int height)
         {
-            var scr = new DSScreen();
+            var scr = new DSScreenRenderer();
 
             scr.ScreenHandle = screenHandle;
 
@@ -730,7 +731,7 @@ namespace VisioForge.MediaPlayer
             // renderer straight away through the current filter graph.
             if (id >= 0 && id < FScreens.Count)
             {
-                FScreens[id].Stretch = stretch;
+                FScreens[id].Stretch = stretch ? VFVideoRendererStretchMode.Stretch : VFVideoRendererStretchMode.Letterbox;
                 FScreens[id].FlipHorizontal = flipHorizontal;
                 FScreens[id].FlipVertical = flipVertical;
                 FScreens[id].UpdateRenderer(dsFilterGraph);

@@ -13,10 +13,9 @@ using NLog;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.DS;
+using DSHelper = VisioForge.MediaFramework.DS.DSHelper;
 using VisioForge.MediaPlayer.Resources;
 using VisioForge.Types;
-using VisioForge.Types.Events;
-using VisioForge.Types.VirtualDubFilters;
 
 namespace VisioForge.MediaPlayer
 {
@@ -156,7 +155,7 @@ namespace VisioForge.MediaPlayer
 
                 if (Video_Renderer == VFVideoRenderer.VMR9)
                 {
-                    tGUID = new Guid(MediaFoundation.CLSID_VideoMixingRenderer9);
+                    tGUID = new Guid(Resources.Resources.CLSID_VideoMixingRenderer9);
                 }
                 else
                 {
@@ -204,7 +203,7 @@ namespace VisioForge.MediaPlayer
                     dwSize = Marshal.SizeOf(typeof(VMR9VideoDesc)),
                     dwSampleWidth = 768,
                     dwSampleHeight = 576,
-                    SampleFormat = VMR9SampleFormat.FieldInterlacedEvenFirst,
+                    SampleFormat = VMR9SampleFormat.FieldInterleavedEvenFirst,
                     dwFourCC = DSHelper.MakeFOURCC("UYVY")
                 };
 
@@ -236,7 +235,7 @@ namespace VisioForge.MediaPlayer
                 for (int i = 0; i < NumModes; i++)
                 {
                     dsDeinterlaceControl.GetDeinterlaceModeCaps(pGuids[i], ref tVMR9Desc, ref deinterlaceCaps);
-                    string tempStr = DSHelper.VMR9DeinterlaceModeToStr(deinterlaceCaps.DeinterlaceTechnology);
+                    string tempStr = VisioForge.MediaFramework.Classes.DSHelper.VMR9DeinterlaceModeToStr(deinterlaceCaps.DeinterlaceTechnology);
                     // Different mode GUIDs can map to the same technology name, so names are added
                     // only once.
                     if (FVideoRendererDeinterlaceModes.IndexOf(tempStr) == -1)
@@ -297,7 +296,7 @@ namespace VisioForge.MediaPlayer
                 {
                     // Without a main screen, or on any exception, false is returned and all four
                     // values remain 0.
-                    result = dsMainScreen.ProcAmp_GetRanges(adjustment, ref min, ref max, ref @default, ref step);
+                    result = dsMainScreen.ProcAmp_GetRanges(adjustment, out min, out max, out @default, out step);
                 }
             }
             catch
@@ -330,7 +329,7 @@ namespace VisioForge.MediaPlayer
                 }
                 else
                 {
-                    result = dsMainScreen.ProcAmp_GetValue(adjustment, ref value);
+                    result = dsMainScreen.ProcAmp_GetValue(adjustment, out value);
                 }
             }
             catch

@@ -26,7 +26,7 @@ namespace VisioForge.MediaPlayer
             try
             {
                 this.FDirect3D9 =
-                    (IDirect3D9)NativeMethods.Direct3DCreate9(32);
+                    (IDirect3D9)Direct3D.Direct3DCreate9(32);
                 object num;
                 if (this.FDirect3D9 == null)
                 {
@@ -108,7 +108,7 @@ namespace VisioForge.MediaPlayer
 
                     IVMRMixerBitmap9 ivmrMixerBitmap;
 
-                    ivmrMixerBitmap = dsMainScreen.dsVideoRenderer as IVMRMixerBitmap9;
+                    ivmrMixerBitmap = dsMainScreen.dsPlayerVMRMixerBitmap9;
                     if (ivmrMixerBitmap == null)
                     {
                         Logger.Error(Resources.Resources.OSD__IVMRMixerBitmap9_is_null);
@@ -191,7 +191,7 @@ namespace VisioForge.MediaPlayer
 
                         VMR9AlphaBitmap dwBitmap = alpha;
 
-                        IVMRMixerBitmap9 ivmrMixerBitmap = dsMainScreen.dsVideoRenderer as IVMRMixerBitmap9;
+                        IVMRMixerBitmap9 ivmrMixerBitmap = dsMainScreen.dsPlayerVMRMixerBitmap9;
                         if (ivmrMixerBitmap == null)
                         {
                             Logger.Error(Resources.Resources.OSD__IVMRMixerBitmap9_is_null);
@@ -268,7 +268,7 @@ namespace VisioForge.MediaPlayer
                         bitmap.rDest.bottom = 1f;
                         bitmap.fAlpha = 1f;
 
-                        IVMRMixerBitmap9 ivmrMixerBitmap = dsMainScreen.dsVideoRenderer as IVMRMixerBitmap9;
+                        IVMRMixerBitmap9 ivmrMixerBitmap = dsMainScreen.dsPlayerVMRMixerBitmap9;
                         if (ivmrMixerBitmap == null)
                         {
                             Logger.Error(Resources.Resources.OSD__IVMRMixerBitmap9_is_null);

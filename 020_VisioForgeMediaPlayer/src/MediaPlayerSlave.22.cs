@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-using VisioForge.MediaFramework.VisioForge;
+using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaPlayer.Resources;
 using VisioForge.Types;
 
@@ -110,7 +110,7 @@ namespace VisioForge.MediaPlayer
                 // effects interface is available; the stored list below is updated in every state.
                 if ((Status == VFMediaPlayerStatus.Free || Status == VFMediaPlayerStatus.Play) && dsVideoEffects != null && dsVideoEffects.IntfAvailable)
                 {
-                    dsVideoEffects.EffectsIntf.Remove(id);
+                    dsVideoEffects.EffectsIntf.remove_effect(id);
                 }
 
                 // Only the first entry with a matching ID is removed. An ID not in the list is
@@ -144,7 +144,7 @@ namespace VisioForge.MediaPlayer
                 // effects interface object exists.
                 if (dsVideoEffects != null && dsVideoEffects.EffectsIntf != null)
                 {
-                    dsVideoEffects.EffectsIntf.Clear();
+                    dsVideoEffects.EffectsIntf.clear_effects();
                 }
 
                 // If clearing the filter throws, this line is skipped and the stored list keeps
@@ -307,7 +307,7 @@ namespace VisioForge.MediaPlayer
                     {
                         if (dsVideoEffects != null && dsVideoEffects.IntfAvailable)
                         {
-                            dsVideoEffects.EffectsIntf.effect += eff.smp;
+                            dsVideoEffects.EffectsIntf.add_effect(eff.smp);
                         }
                     }
                 }
@@ -383,7 +383,7 @@ namespace VisioForge.MediaPlayer
                     {
                         if (dsVideoEffects != null && dsVideoEffects.IntfAvailable)
                         {
-                            dsVideoEffects.EffectsIntf.effect += eff.smp;
+                            dsVideoEffects.EffectsIntf.add_effect(eff.smp);
                         }
                     }                        
                 }
@@ -456,7 +456,7 @@ namespace VisioForge.MediaPlayer
                     {
                         if (dsVideoEffects != null && dsVideoEffects.IntfAvailable)
                         {
-                            dsVideoEffects.EffectsIntf.effect += eff.smp;
+                            dsVideoEffects.EffectsIntf.add_effect(eff.smp);
                         }
                     }
                 }

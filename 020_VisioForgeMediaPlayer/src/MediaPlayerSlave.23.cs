@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using NLog;
 
 using VisioForge.Types;
-using VisioForge.MediaFramework.VisioForge;
 using VisioForge.MediaFramework.Classes;
 
 namespace VisioForge.MediaPlayer
@@ -109,7 +108,7 @@ namespace VisioForge.MediaPlayer
                     return;
                 }
 
-                Item2 = new VisioForge.MediaFramework.VisioForge.VFVideoEffect();
+                Item2 = new VisioForge.MediaFramework.Classes.VFVideoEffect();
                 // DefaultEffect runs before any field is assigned, so it fills every field this
                 // method leaves unset. The ID and logo values set after it are not overwritten.
                 DefaultEffect(ref Item2);

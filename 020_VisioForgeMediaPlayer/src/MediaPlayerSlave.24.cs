@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using NLog;
-using VisioForge.MediaFramework.VisioForge;
 using VisioForge.MediaPlayer.Resources;
 using VisioForge.Types;
 using VisioForge.MediaFramework.Classes;

@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 using DirectShowLib;
-using VisioForge.MediaFramework.VisioForge;
+using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
 
 namespace VisioForge.MediaPlayer
@@ -45,11 +45,11 @@ namespace VisioForge.MediaPlayer
                         eff.smp.Enabled = enabled;
                         if (secondMode)
                         {
-                            eff.smp.Type = VFVideoEffectType.ProfessionalFilterBlue2;
+                            eff.smp.Type = (int)VFVideoEffectType.ProfessionalFilterBlue2;
                         }
                         else
                         {
-                            eff.smp.Type = VFVideoEffectType.ProfessionalFilterBlue;
+                            eff.smp.Type = (int)VFVideoEffectType.ProfessionalFilterBlue;
                         }
 
                         eff.smp.MinI = min;
@@ -59,7 +59,7 @@ namespace VisioForge.MediaPlayer
                         {
                             if (dsVideoEffects != null && dsVideoEffects.IntfAvailable)
                             {
-                                dsVideoEffects.EffectsIntf.UpdateEffect(eff.smp);
+                                dsVideoEffects.EffectsIntf.effect_settings = eff.smp;
                             }
                         }
                         effectAdded = true;
@@ -79,11 +79,11 @@ namespace VisioForge.MediaPlayer
 
                     if (secondMode)
                     {
-                        effect.smp.Type = VFVideoEffectType.ProfessionalFilterBlue2;
+                        effect.smp.Type = (int)VFVideoEffectType.ProfessionalFilterBlue2;
                     }
                     else
                     {
-                        effect.smp.Type = VFVideoEffectType.ProfessionalFilterBlue;
+                        effect.smp.Type = (int)VFVideoEffectType.ProfessionalFilterBlue;
                     }
                     effect.smp.MinI = min;
                     effect.smp.MaxI = max;
@@ -94,7 +94,7 @@ namespace VisioForge.MediaPlayer
                     {
                         if (dsVideoEffects != null && dsVideoEffects.IntfAvailable)
                         {
-                            dsVideoEffects.EffectsIntf.effect += effect.smp;
+                            dsVideoEffects.EffectsIntf.add_effect(effect.smp);
                         }
                     }
                 }
@@ -142,11 +142,11 @@ namespace VisioForge.MediaPlayer
 
                         if (secondMode)
                         {
-                            eff.smp.Type = VFVideoEffectType.ProfessionalFilterRed2;
+                            eff.smp.Type = (int)VFVideoEffectType.ProfessionalFilterRed2;
                         }
                         else
                         {
-                            eff.smp.Type = VFVideoEffectType.ProfessionalFilterRed;
+                            eff.smp.Type = (int)VFVideoEffectType.ProfessionalFilterRed;
                         }
 
                         eff.smp.MinI = min;
@@ -179,11 +179,11 @@ namespace VisioForge.MediaPlayer
 
                     if (secondMode)
                     {
-                        effect.smp.Type = VFVideoEffectType.ProfessionalFilterRed2;
+                        effect.smp.Type = (int)VFVideoEffectType.ProfessionalFilterRed2;
                     }
                     else
                     {
-                        effect.smp.Type = VFVideoEffectType.ProfessionalFilterRed;
+                        effect.smp.Type = (int)VFVideoEffectType.ProfessionalFilterRed;
                     }
 
                     effect.smp.MinI = min;
@@ -195,7 +195,7 @@ namespace VisioForge.MediaPlayer
                     {
                         if (dsVideoEffects != null && dsVideoEffects.IntfAvailable)
                         {
-                            dsVideoEffects.EffectsIntf.effect += effect.smp;
+                            dsVideoEffects.EffectsIntf.add_effect(effect.smp);
                         }
                     }
                 }
@@ -243,11 +243,11 @@ namespace VisioForge.MediaPlayer
                         eff.smp.Enabled = enabled;
                         if (secondMode)
                         {
-                            eff.smp.Type = VFVideoEffectType.ProfessionalFilterGreen2;
+                            eff.smp.Type = (int)VFVideoEffectType.ProfessionalFilterGreen2;
                         }
                         else
                         {
-                            eff.smp.Type = VFVideoEffectType.ProfessionalFilterGreen;
+                            eff.smp.Type = (int)VFVideoEffectType.ProfessionalFilterGreen;
                         }
 
                         eff.smp.MinI = min;
@@ -259,7 +259,7 @@ namespace VisioForge.MediaPlayer
                             {
                                 if (dsVideoEffects.IntfAvailable)
                                 {
-                                    dsVideoEffects.EffectsIntf.UpdateEffect(eff.smp);
+                                    dsVideoEffects.EffectsIntf.effect_settings = eff.smp;
                                 }
                             }
                         }
@@ -280,11 +280,11 @@ namespace VisioForge.MediaPlayer
 
                     if (secondMode)
                     {
-                        effect.smp.Type = VFVideoEffectType.ProfessionalFilterGreen2;
+                        effect.smp.Type = (int)VFVideoEffectType.ProfessionalFilterGreen2;
                     }
                     else
                     {
-                        effect.smp.Type = VFVideoEffectType.ProfessionalFilterGreen;
+                        effect.smp.Type = (int)VFVideoEffectType.ProfessionalFilterGreen;
                     }
 
                     effect.smp.MinI = min;
@@ -296,7 +296,7 @@ namespace VisioForge.MediaPlayer
                     {
                         if (dsVideoEffects != null && dsVideoEffects.IntfAvailable)
                         {
-                            dsVideoEffects.EffectsIntf.effect += effect.smp;
+                            dsVideoEffects.EffectsIntf.add_effect(effect.smp);
                         }
                     }
                 }
@@ -339,7 +339,7 @@ namespace VisioForge.MediaPlayer
                         eff.smp.StartTime = startTime;
                         eff.smp.StopTime = stopTime;
                         eff.smp.Enabled = enabled;
-                        eff.smp.Type = VFVideoEffectType.ProfessionalMarble;
+                        eff.smp.Type = (int)VFVideoEffectType.ProfessionalMarble;
                         eff.smp.ScaleD = scale;
                         eff.smp.TurbulenceI = turbulence;
 
@@ -347,7 +347,7 @@ namespace VisioForge.MediaPlayer
                         {
                             if (dsVideoEffects != null && dsVideoEffects.IntfAvailable)
                             {
-                                dsVideoEffects.EffectsIntf.UpdateEffect(eff.smp);
+                                dsVideoEffects.EffectsIntf.effect_settings = eff.smp;
                             }
                         }
 
@@ -365,7 +365,7 @@ namespace VisioForge.MediaPlayer
                     effect.smp.StopTime = stopTime;
                     effect.smp.Enabled = enabled;
 
-                    effect.smp.Type = VFVideoEffectType.ProfessionalMarble;
+                    effect.smp.Type = (int)VFVideoEffectType.ProfessionalMarble;
                     effect.smp.ScaleD = scale;
                     effect.smp.TurbulenceI = turbulence;
 
@@ -375,7 +375,7 @@ namespace VisioForge.MediaPlayer
                     {
                         if (dsVideoEffects != null && dsVideoEffects.IntfAvailable)
                         {
-                            dsVideoEffects.EffectsIntf.effect += effect.smp;
+                            dsVideoEffects.EffectsIntf.add_effect(effect.smp);
                         }
                     }
                 }
@@ -418,14 +418,14 @@ namespace VisioForge.MediaPlayer
                         eff.smp.StartTime = startTime;
                         eff.smp.StopTime = stopTime;
                         eff.smp.Enabled = enabled;
-                        eff.smp.Type = VFVideoEffectType.ProfessionalCrazyShakeDown;
+                        eff.smp.Type = (int)VFVideoEffectType.ProfessionalCrazyShakeDown;
                         eff.smp.FactorI = factor;
 
                         if (Status == VFMediaPlayerStatus.Running || Status == VFMediaPlayerStatus.Paused)
                         {
                             if (dsVideoEffects != null && dsVideoEffects.IntfAvailable)
                             {
-                                dsVideoEffects.EffectsIntf.UpdateEffect(eff.smp);
+                                dsVideoEffects.EffectsIntf.effect_settings = eff.smp;
                             }
                         }
                         break;
@@ -441,7 +441,7 @@ namespace VisioForge.MediaPlayer
                     effect.smp.StartTime = startTime;
                     effect.smp.StopTime = stopTime;
                     effect.smp.Enabled = enabled;
-                    effect.smp.Type = VFVideoEffectType.ProfessionalCrazyShakeDown;
+                    effect.smp.Type = (int)VFVideoEffectType.ProfessionalCrazyShakeDown;
                     effect.smp.FactorI = factor;
 
                     FEffectList.Add(effect);
@@ -450,7 +450,7 @@ namespace VisioForge.MediaPlayer
                     {
                         if (dsVideoEffects != null && dsVideoEffects.IntfAvailable)
                         {
-                            dsVideoEffects.EffectsIntf.effect += effect.smp;
+                            dsVideoEffects.EffectsIntf.add_effect(effect.smp);
                         }
                     }
                 }
@@ -476,7 +476,7 @@ namespace VisioForge.MediaPlayer
                 IntPtr hdc = e.Graphics.GetHdc();
                 try
                 {
-                    IVMRWindowlessControl9 dx = dsMainScreen.dsVideoRenderer as IVMRWindowlessControl9;
+                    IVMRWindowlessControl9 dx = dsMainScreen.dsPlayerVMRWindowlessControl;
                     if (dx != null)
                     {
                         dx.RepaintVideo(FHost.Handle, hdc);
@@ -499,7 +499,7 @@ namespace VisioForge.MediaPlayer
             {
                 if (Video_Renderer == VFVideoRenderer.EnhancedVideoRenderer && dsMainScreen != null)
                 {
-                    IVMRWindowlessControl9 pWC = dsMainScreen.dsVideoRenderer as IVMRWindowlessControl9;
+                    IVMRWindowlessControl9 pWC = dsMainScreen.dsPlayerVMRWindowlessControl;
                     if (pWC != null)
                         pWC.SetVideoPosition(null, DsRect.FromRectangle(FHost.ClientRectangle));
                 }

@@ -39,7 +39,7 @@ namespace VisioForge.MediaPlayer
                         // The cast yields null when the renderer found in the graph does not
                         // expose IVMRWindowlessControl9, for example when it is not in windowless
                         // mode, and the call below is then skipped.
-                        var vmr9 = GetVideoRenderer(this.dsMainScreen) as IVMRWindowlessControl9;
+                        var vmr9 = this.dsMainScreen.dsPlayerVMRWindowlessControl;
 
                         if (vmr9 != null)
                         {

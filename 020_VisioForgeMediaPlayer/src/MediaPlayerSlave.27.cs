@@ -8,7 +8,8 @@ using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.AudioEffects;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.DS;
-using VisioForge.MediaInfo;
+using DSHelper = VisioForge.MediaFramework.DS.DSHelper;
+using VisioForge.MediaFramework.MediaInfo;
 
 namespace VisioForge.MediaPlayer
 {
@@ -346,12 +347,12 @@ namespace VisioForge.MediaPlayer
         /// </summary>
         internal static void FillDvdTitleInfo(object mediaInfo, int title)
         {
-            ((MediaInfoNV)mediaInfo).DVD_Fill_Title_Info(title);
+            ((VFDVDInfoReader)mediaInfo).DVD_Fill_Title_Info(title);
         }
 
         internal static int GetDvdSourceResolutionY(object mediaInfo)
         {
-            return ((MediaInfoNV)mediaInfo).DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
+            return ((VFDVDInfoReader)mediaInfo).DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
         }
 
         /// <summary>
@@ -360,7 +361,7 @@ namespace VisioForge.MediaPlayer
         /// </summary>
         internal static void SetScreenVideoInWidth(object screen, int value)
         {
-            ((DSScreen)screen).VideoInWidth = value;
+            ((DSScreenRenderer)screen).VideoInWidth = value;
         }
 
         internal static IntPtr GetEventParam1(object eventArgs)
@@ -370,17 +371,17 @@ namespace VisioForge.MediaPlayer
 
         internal static void UpdateScreenRenderer(object screen, object filterGraph)
         {
-            ((DSScreen)screen).UpdateRenderer((IFilterGraph2)filterGraph);
+            ((DSScreenRenderer)screen).UpdateRenderer((IFilterGraph2)filterGraph);
         }
 
         internal static int GetDvdSourceResolutionX(object mediaInfo)
         {
-            return ((MediaInfoNV)mediaInfo).DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+            return ((VFDVDInfoReader)mediaInfo).DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
         }
 
         internal static void SetScreenVideoInHeight(object screen, int value)
         {
-            ((DSScreen)screen).VideoInHeight = value;
+            ((DSScreenRenderer)screen).VideoInHeight = value;
         }
 
         /// <summary>
@@ -466,7 +467,7 @@ namespace VisioForge.MediaPlayer
 
         internal static void SetNetworkSourceUseFfmpeg(object source, bool value)
         {
-            ((DSNetworkSource)source).UseFFMPEG = value;
+            ((DSNetworkSourceWMV)source).UseFFMPEG = value;
         }
 
         /// <summary>
@@ -475,17 +476,17 @@ namespace VisioForge.MediaPlayer
         /// </summary>
         internal static bool InitNetworkSource(object source, object filterGraph)
         {
-            return ((DSNetworkSource)source).Init((IFilterGraph2)filterGraph);
+            return ((DSNetworkSourceWMV)source).Init((IFilterGraph2)filterGraph);
         }
 
         internal static void ApplyNetworkSource(object source)
         {
-            ((DSNetworkSource)source).Apply();
+            ((DSNetworkSourceWMV)source).Apply();
         }
 
         internal static int GetAudioStreamCount(object mediaInfo)
         {
-            return ((MediaInfoNV)mediaInfo).Audio_Streams_Count();
+            return ((VFMediaInfoReader)mediaInfo).Audio_Streams_Count();
         }
 
         /// <summary>
@@ -499,7 +500,7 @@ namespace VisioForge.MediaPlayer
 
         internal static int GetVideoStreamCount(object mediaInfo)
         {
-            return ((MediaInfoNV)mediaInfo).Video_Streams_Count();
+            return ((VFMediaInfoReader)mediaInfo).Video_Streams_Count();
         }
 
         /// <summary>
@@ -514,7 +515,7 @@ namespace VisioForge.MediaPlayer
 
         internal static object GetMediaFileFormat(object mediaInfo)
         {
-            return ((MediaInfoNV)mediaInfo).FileFormat;
+            return ((VFMediaInfoReader)mediaInfo).FileFormat;
         }
 
         /// <summary>
@@ -550,11 +551,11 @@ namespace VisioForge.MediaPlayer
         }
 
         /// <summary>
-        /// The argument must be a List&lt;DSScreen&gt;.
+        /// The argument must be a List&lt;DSScreenRenderer&gt;.
         /// </summary>
         internal static int GetScreenCount(object screens)
         {
-            return ((List<DSScreen>)screens).Count;
+            return ((List<DSScreenRenderer>)screens).Count;
         }
 
         /// <summary>

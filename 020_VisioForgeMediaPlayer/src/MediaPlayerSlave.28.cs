@@ -15,7 +15,8 @@ using NLog.Config;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.DS;
-using VisioForge.MediaInfo;
+using DSHelper = VisioForge.MediaFramework.DS.DSHelper;
+using VisioForge.MediaFramework.MediaInfo;
 using VisioForge.Types;
 
 namespace VisioForge.MediaPlayer
@@ -236,27 +237,27 @@ namespace VisioForge.MediaPlayer
 
         internal static void SetMediaInfoFilename(object mediaInfo, object filename)
         {
-            ((MediaInfoNV)mediaInfo).Filename = (string)filename;
+            ((VFMediaInfoReader)mediaInfo).Filename = (string)filename;
         }
 
         internal static void SetScreenWidth(object screen, int width)
         {
-            ((DSScreen)screen).Width = width;
+            ((DSScreenRenderer)screen).Width = width;
         }
 
         internal static void ClearScreenList(object list)
         {
-            ((List<DSScreen>)list).Clear();
+            ((List<DSScreenRenderer>)list).Clear();
         }
 
         internal static void SetScreenStretch(object screen, bool stretch)
         {
-            ((DSScreen)screen).Stretch = stretch;
+            ((DSScreenRenderer)screen).Stretch = stretch ? VFVideoRendererStretchMode.Stretch : VFVideoRendererStretchMode.Letterbox;
         }
 
         internal static void SetScreenFlipVertical(object screen, bool flip)
         {
-            ((DSScreen)screen).FlipVertical = flip;
+            ((DSScreenRenderer)screen).FlipVertical = flip;
         }
 
         /// <summary>
@@ -534,7 +535,7 @@ namespace VisioForge.MediaPlayer
         /// </summary>
         internal static object ToMfRect(Rectangle rectangle)
         {
-            return (MFRect)rectangle;
+            return (MediaFoundation.MFRect)rectangle;
         }
 
         internal static object GetOsdAlphaEvrMessage()
@@ -625,27 +626,27 @@ namespace VisioForge.MediaPlayer
         /// </summary>
         internal static void SubtractEffect(object effects, int effect)
         {
-            ((VisioForge.MediaFramework.VisioForge.IVFEffects45)effects).effect -= effect;
+            ((VisioForge.MediaFramework.Classes.IVFEffects45)effects).remove_effect(effect);
         }
 
         internal static void ClearEffects(object effects)
         {
-            ((VisioForge.MediaFramework.VisioForge.IVFEffects45)effects).clear_effects();
+            ((VisioForge.MediaFramework.Classes.IVFEffects45)effects).clear_effects();
         }
 
         internal static void ClearVideoEffectList(object list)
         {
-            ((List<VisioForge.MediaFramework.VisioForge.VFVideoEffect>)list).Clear();
+            ((List<VisioForge.MediaFramework.Classes.VFVideoEffect>)list).Clear();
         }
 
-        internal static void SetEffectSettings(object effects, VisioForge.MediaFramework.VisioForge.VFVideoEffectSimple settings)
+        internal static void SetEffectSettings(object effects, VisioForge.MediaFramework.Classes.VFVideoEffectSimple settings)
         {
-            ((VisioForge.MediaFramework.VisioForge.IVFEffects45)effects).effect_settings = settings;
+            ((VisioForge.MediaFramework.Classes.IVFEffects45)effects).effect_settings = settings;
         }
 
         internal static int GetVideoEffectCount(object list)
         {
-            return ((List<VisioForge.MediaFramework.VisioForge.VFVideoEffect>)list).Count;
+            return ((List<VisioForge.MediaFramework.Classes.VFVideoEffect>)list).Count;
         }
 
         internal static object GetDeinterlaceCavtMessage()

@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaInfo;
+using VisioForge.MediaFramework.MediaInfo;
 using VisioForge.Shared;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Types.Sources;
-using VisioForge.VMR9;
-using VisioForge.MediaFramework.Graph;
 
 namespace VisioForge.MediaPlayer
 {
@@ -232,25 +230,25 @@ namespace VisioForge.MediaPlayer
                     // main audio stream
                     if (id < dsAudioEffects1.Filters_Count())
                     {
-                        dsAudioEffects1.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                        dsAudioEffects1.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                         dsAudioEffects1.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
                     if (id < dsAudioEffects2.Filters_Count())
                     {
-                        dsAudioEffects2.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                        dsAudioEffects2.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                         dsAudioEffects2.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
                     if (id < dsAudioEffects3.Filters_Count())
                     {
-                        dsAudioEffects3.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                        dsAudioEffects3.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                         dsAudioEffects3.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
                     if (id < dsAudioEffects4.Filters_Count())
                     {
-                        dsAudioEffects4.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                        dsAudioEffects4.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                         dsAudioEffects4.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
@@ -262,28 +260,28 @@ namespace VisioForge.MediaPlayer
                     case 0:
                         if (id < dsAudioEffects1.Filters_Count())
                         {
-                            dsAudioEffects1.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                            dsAudioEffects1.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                             dsAudioEffects1.Filters_Get(id).Equalizer_Separate = separate;
                         }
                         break;
                     case 1:
                         if (id < dsAudioEffects2.Filters_Count())
                         {
-                            dsAudioEffects2.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                            dsAudioEffects2.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                             dsAudioEffects2.Filters_Get(id).Equalizer_Separate = separate;
                         }
                         break;
                     case 2:
                         if (id < dsAudioEffects3.Filters_Count())
                         {
-                            dsAudioEffects3.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                            dsAudioEffects3.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                             dsAudioEffects3.Filters_Get(id).Equalizer_Separate = separate;
                         }
                         break;
                     case 3:
                         if (id < dsAudioEffects4.Filters_Count())
                         {
-                            dsAudioEffects4.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                            dsAudioEffects4.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                             dsAudioEffects4.Filters_Get(id).Equalizer_Separate = separate;
                         }
                         break;

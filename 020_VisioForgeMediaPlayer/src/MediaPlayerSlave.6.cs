@@ -4,15 +4,7 @@ namespace VisioForge.MediaPlayer
     using System.Drawing.Imaging;
     using System.Windows.Forms;
     using VisioForge.MediaFramework;
-    using VisioForge.MediaFramework.Avi;
     using VisioForge.MediaFramework.Classes;
-    using VisioForge.MediaFramework.Filters;
-    using VisioForge.MediaFramework.Filters.CC;
-    using VisioForge.MediaFramework.Filters.ColorConversion;
-    using VisioForge.MediaFramework.Filters.Deinterlace;
-    using VisioForge.MediaFramework.Filters.Source;
-    using VisioForge.MediaFramework.Filters.TransformScale;
-    using VisioForge.MediaFramework.Video;
     using VisioForge.Types;
 
     public sealed partial class MediaPlayerSlave : IDisposable

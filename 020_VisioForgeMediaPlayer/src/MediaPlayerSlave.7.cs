@@ -1,21 +1,10 @@
 using System;
 using System.Drawing.Imaging;
 using System.Runtime.CompilerServices;
-using VisioForge.Types.VideoEffect;
 using VisioForge.MediaFramework.AudioEffects;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.ImageProcessing;
-using VisioForge.MediaFramework.VideoEffects;
-using VisioForge.MediaInfo;
+using VisioForge.MediaFramework.MediaInfo;
 using VisioForge.Types;
-using VisioForge.Types.AudioVUMeter;
-using VisioForge.Types.EventsArgs;
-using VisioForge.Types.Subtitle;
-using VisioForge.Types.Output;
-using VisioForge.Types.Pipeline;
-using VisioForge.Types.EVR;
-using VisioForge.Types.MediaInfo;
-using VisioForge.Types.Player;
 
 namespace VisioForge.MediaPlayer
 {

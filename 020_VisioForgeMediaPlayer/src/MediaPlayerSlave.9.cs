@@ -4,6 +4,7 @@ using DirectShowLib.Dvd;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.DS;
+using DSHelper = VisioForge.MediaFramework.DS.DSHelper;
 using VisioForge.Types;
 
 namespace VisioForge.MediaPlayer
@@ -38,9 +39,9 @@ namespace VisioForge.MediaPlayer
                         // size is reported as 0 x 0.
                         if (FDVDCurrentTitle > 0)
                         {
-                            FInfo.DVD_Fill_Title_Info(FDVDCurrentTitle - 1);
-                            FVideoWidth = FInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
-                            FVideoHeight = FInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
+                            FDVDInfo.DVD_Fill_Title_Info(FDVDCurrentTitle - 1);
+                            FVideoWidth = FDVDInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+                            FVideoHeight = FDVDInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
                         }
                         else
                         {
@@ -183,9 +184,9 @@ namespace VisioForge.MediaPlayer
                         FDVDCurrentTitle = e.Param1.ToInt32();
                         if (FDVDCurrentTitle > 0)
                         {
-                            FInfo.DVD_Fill_Title_Info(FDVDCurrentTitle - 1);
-                            FVideoWidth = FInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
-                            FVideoHeight = FInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
+                            FDVDInfo.DVD_Fill_Title_Info(FDVDCurrentTitle - 1);
+                            FVideoWidth = FDVDInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+                            FVideoHeight = FDVDInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
                         }
                         else
                         {
@@ -243,8 +244,9 @@ namespace VisioForge.MediaPlayer
                         // The handler may clear send through the ref argument to refuse the new
                         // parental level; the answer must always go back to the navigator, or it
                         // is left waiting for a reply.
-                        DvdParentalLevelChanged(this, new DVDParentalLevelChangedEventArgs(ref send));
-                        dsDvdControl2.AcceptParentalLevelChange(send);
+                        var parentalLevelArgs = new DVDParentalLevelChangedEventArgs(ref send);
+                        DvdParentalLevelChanged(this, parentalLevelArgs);
+                        dsDvdControl2.AcceptParentalLevelChange(parentalLevelArgs.Accept);
                         return;
                     }
                 case EventCode.DvdDomainChange:
@@ -286,9 +288,9 @@ namespace VisioForge.MediaPlayer
                         // refreshed many times per second during DVD playback.
                         if (FDVDCurrentTitle > 0)
                         {
-                            FInfo.DVD_Fill_Title_Info(FDVDCurrentTitle - 1);
-                            FVideoWidth = FInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
-                            FVideoHeight = FInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
+                            FDVDInfo.DVD_Fill_Title_Info(FDVDCurrentTitle - 1);
+                            FVideoWidth = FDVDInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+                            FVideoHeight = FDVDInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
                         }
                         else
                         {
@@ -350,7 +352,7 @@ namespace VisioForge.MediaPlayer
 
             // The network source object is created before the URL is checked, so it exists even
             // when the method returns early.
-            dsMMSSource = new DSNetworkSource();
+            dsMMSSource = new DSNetworkSourceWMV(null);
             if (string.IsNullOrEmpty(FilenameOrURL))
             {
                 Logger.Error(Resources.Resources.MMS_URL_is_incorrect);

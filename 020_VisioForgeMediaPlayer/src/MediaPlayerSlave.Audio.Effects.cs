@@ -280,7 +280,7 @@ namespace VisioForge.MediaPlayer
                 // The filter is fetched once and all four values go to that same object. A throw
                 // partway through leaves the earlier fields already set.
                 var filter = effects.Filters_Get(id);
-                filter.PitchScale_FFTSize = fftSize;
+                filter.PitchScale_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                 filter.PitchScale_Pitch = pitch;
                 filter.PitchScale_Quality = quality;
                 filter.PitchScale_Separate = separate;

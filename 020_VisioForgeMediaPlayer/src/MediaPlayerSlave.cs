@@ -23,12 +23,11 @@ namespace VisioForge.MediaPlayer
 	using global::DirectShowLib.DirectX;
 	using global::NLog;
 	using global::VisioForge.MediaFramework;
-	using global::VisioForge.MediaFramework.AForge.VisioForge;
+	using global::VisioForge.MediaFramework.AForge;
 	using global::VisioForge.MediaFramework.AudioEffects;
 	using global::VisioForge.MediaFramework.Classes;
 	using global::VisioForge.MediaFramework.DS;
-	using global::VisioForge.MediaFramework.VisioForge;
-	using global::VisioForge.MediaInfo;
+	using global::VisioForge.MediaFramework.MediaInfo;
 	using global::VisioForge.Types;
 	public sealed partial class MediaPlayerSlave : IDisposable
 	{
@@ -76,7 +75,8 @@ namespace VisioForge.MediaPlayer
 		private int FCurrentFrameHeight;
 		private PixelFormat FCurrentFrameFormat;
 		private byte[] FCurrentFrameBuffer;
-		private MediaInfoNV FInfo;
+		private VFMediaInfoReader FInfo;
+		private VFDVDInfoReader FDVDInfo;
 		private int FDVDCurrentChapter;
 		private DvdHMSFTimeCode FDVDCurrentTime;
 		private int FDVDCurrentTitle;
@@ -98,7 +98,7 @@ namespace VisioForge.MediaPlayer
 		private IFilterGraph2 dsFilterGraph;
 		private IAMLine21Decoder dsLine21Decoder;
 		private VFGraphCallbacks dsGraphCB;
-		private DSScreen dsMainScreen;
+		private DSScreenRenderer dsMainScreen;
 		private IMediaControl dsMediaControl;
 		private IMediaSeeking dsMediaSeeking;
 		private DSSampleGrabber dsVideoSampleGrabberMain;
@@ -106,7 +106,7 @@ namespace VisioForge.MediaPlayer
 		private DSCatFilter dsVideoDecoder;
 		private DsDevice[] dsAudioOutputDevicesEnum;
 		private List<string> FDSFilters;
-		private DSNetworkSource dsMMSSource;
+		private DSNetworkSourceWMV dsMMSSource;
 		private IAsyncExControl dsAsyncExIntf;
 		private IBaseFilter dsAudioRenderer1;
 		private IBaseFilter dsAudioRenderer2;
@@ -116,7 +116,7 @@ namespace VisioForge.MediaPlayer
 		private DSSampleGrabber dsAudioSampleGrabber2;
 		private DSSampleGrabber dsAudioSampleGrabber3;
 		private DSSampleGrabber dsAudioSampleGrabber4;
-		private VUMeter dsVUMeter;
+		private DSVUMeter dsVUMeter;
 		private IBasicAudio dsAudioSettings1;
 		private IBasicAudio dsAudioSettings2;
 		private IBasicAudio dsAudioSettings3;
@@ -141,7 +141,7 @@ namespace VisioForge.MediaPlayer
 		private DSAudioEffects dsAudioEffects4;
 		private DSInfTee dsScreenInfTee;
 		private int FAudioStreamsCount;
-		private List<DSScreen> FScreens;
+		private List<DSScreenRenderer> FScreens;
 		private List<string> FVideoRendererDeinterlaceModes;
 		private VFEventWorker FEventWorker;
 		private long FPreviousInfoFileSize;
@@ -151,7 +151,7 @@ namespace VisioForge.MediaPlayer
 		private EventHandler<EventArgs> Seeking;
 		private EventHandler<EventArgs> Ready;
 		private EventHandler<AFMotionDetectionEventArgs> AFMotionDetected;
-		private static readonly Logger Logger;
+		private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
 		private string debugDir;
 		private bool debugMode;
 		private IntPtr WindowHandle;

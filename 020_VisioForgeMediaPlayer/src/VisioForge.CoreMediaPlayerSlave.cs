@@ -4,7 +4,7 @@ namespace VisioForge.MediaPlayer
 
     using System;
 
-    using VisioForge.MediaFramework.VisioForge;
+    using VisioForge.MediaFramework.Classes;
     using VisioForge.Types;
 
     #endregion
@@ -101,7 +101,7 @@ namespace VisioForge.MediaPlayer
                 // A new effect is appended to the running filter with "+=". An existing one is
                 // pushed with effect_settings instead, so an ID is only ever appended once while
                 // the graph runs.
-                dsVideoEffects.EffectsIntf.effect += effect.smp;
+                dsVideoEffects.EffectsIntf.add_effect(effect.smp);
             }
             catch (Exception ex)
             {
@@ -189,7 +189,7 @@ namespace VisioForge.MediaPlayer
                     return;
                 }
 
-                dsVideoEffects.EffectsIntf.effect += effect.smp;
+                dsVideoEffects.EffectsIntf.add_effect(effect.smp);
             }
             catch (Exception ex)
             {
@@ -294,7 +294,7 @@ namespace VisioForge.MediaPlayer
                     return;
                 }
 
-                dsVideoEffects.EffectsIntf.effect += effect.smp;
+                dsVideoEffects.EffectsIntf.add_effect(effect.smp);
             }
             catch (Exception ex)
             {
@@ -404,7 +404,7 @@ namespace VisioForge.MediaPlayer
                     return;
                 }
 
-                dsVideoEffects.EffectsIntf.effect += effect.smp;
+                dsVideoEffects.EffectsIntf.add_effect(effect.smp);
             }
             catch (Exception ex)
             {
@@ -508,7 +508,7 @@ namespace VisioForge.MediaPlayer
                     return;
                 }
 
-                dsVideoEffects.EffectsIntf.effect += effect.smp;
+                dsVideoEffects.EffectsIntf.add_effect(effect.smp);
             }
             catch (Exception ex)
             {

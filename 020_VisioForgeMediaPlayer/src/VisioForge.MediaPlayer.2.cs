@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices.ComTypes;
 using System.Windows.Forms;
 using VisioForge.Types;
-using IPersistFile = DirectShowLib.IPersistFile;
+using IPersistFile = System.Runtime.InteropServices.ComTypes.IPersistFile;
 namespace VisioForge.MediaPlayer
 {
 	public sealed partial class MediaPlayerSlave : IDisposable

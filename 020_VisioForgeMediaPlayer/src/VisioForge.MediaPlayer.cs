@@ -26,7 +26,7 @@ namespace VisioForge.MediaPlayer
                 {
                     // The name is 1-based for display. The first file is "Audio File 1".
                     int hr = dsFilterGraph.AddSourceFilter((string)ToStringValue(FAudioFiles[fileIndex]),
-                        string.Format("Audio File {0}", fileIndex + 1), ref sourceFilter);
+                        string.Format("Audio File {0}", fileIndex + 1), out sourceFilter);
                     // A file that cannot be opened is skipped, so the remaining files are still
                     // tried.
                     if (sourceFilter == null || hr != 0)
@@ -124,9 +124,9 @@ namespace VisioForge.MediaPlayer
                 if (Source_Mode != VisioForge.Types.VFMediaPlayerSource.DV && FInfo.Video_Streams_Count() > 0)
                 {
                     string splitterName;
-                    VisioForge.MediaFramework.DS.DSHelper.FindSplitter(
+                    VisioForge.MediaFramework.Helpers.DSHelper.FindSplitter(
                         (DirectShowLib.IGraphBuilder)dsFilterGraph, out splitterName);
-                    dsFilterGraph.FindFilterByName(splitterName, ref dsSplitter);
+                    dsFilterGraph.FindFilterByName(splitterName, out dsSplitter);
                     if (dsSplitter != null)
                     {
                         // The as cast yields null when the splitter does not support stream
@@ -202,7 +202,7 @@ namespace VisioForge.MediaPlayer
 
                 if (FAudioStreamsCount > 1)
                 {
-                    dsAudioRenderer2 = VisioForge.MediaFramework.DS.FilterGraphTools.AddFilterByName(
+                    dsAudioRenderer2 = VisioForge.MediaFramework.FilterGraphTools.AddFilterByName(
                         dsFilterGraph,
                         DirectShowLib.FilterCategory.AudioRendererCategory,
                         Audio_Output_Device);
@@ -210,7 +210,7 @@ namespace VisioForge.MediaPlayer
 
                 if (FAudioStreamsCount > 2)
                 {
-                    dsAudioRenderer3 = VisioForge.MediaFramework.DS.FilterGraphTools.AddFilterByName(
+                    dsAudioRenderer3 = VisioForge.MediaFramework.FilterGraphTools.AddFilterByName(
                         dsFilterGraph,
                         DirectShowLib.FilterCategory.AudioRendererCategory,
                         Audio_Output_Device);
@@ -345,7 +345,7 @@ namespace VisioForge.MediaPlayer
                     // show as connected before the grabber is configured.
                     hr = dsCaptureBuilder.RenderStream((DirectShowLib.DsGuid)null,
                         (DirectShowLib.DsGuid)ToDsGuid(DirectShowLib.MediaType.Audio), dsSource, grabberFilter1, dsAudioRenderer1);
-                    connected = VisioForge.MediaFramework.DS.DSHelper.IsFilterConnected(dsAudioRenderer1, false);
+                    connected = VisioForge.Shared.Helpers.FilterHelper.IsFilterConnected(dsAudioRenderer1, false);
                     if (hr == 0 && connected)
                     {
                         if (grabberFilter1 != null)
@@ -410,7 +410,7 @@ namespace VisioForge.MediaPlayer
                     {
                         hr = dsCaptureBuilder.RenderStream((DirectShowLib.DsGuid)null,
                             (DirectShowLib.DsGuid)ToDsGuid(DirectShowLib.MediaType.Stream), dsSource, grabberFilter2, dsAudioRenderer2);
-                        connected = VisioForge.MediaFramework.DS.DSHelper.IsFilterConnected(dsAudioRenderer2, false);
+                        connected = VisioForge.Shared.Helpers.FilterHelper.IsFilterConnected(dsAudioRenderer2, false);
                         if (hr == 0 && connected)
                         {
                             if (grabberFilter2 != null)
@@ -441,7 +441,7 @@ namespace VisioForge.MediaPlayer
 
                     hr = dsCaptureBuilder.RenderStream((DirectShowLib.DsGuid)null,
                         (DirectShowLib.DsGuid)DirectShowLib.MediaType.Audio, dsSource, grabberFilter3, dsAudioRenderer3);
-                    connected = VisioForge.MediaFramework.DS.DSHelper.IsFilterConnected(dsAudioRenderer3, false);
+                    connected = VisioForge.Shared.Helpers.FilterHelper.IsFilterConnected(dsAudioRenderer3, false);
                     if (hr == 0 && connected)
                     {
                         if (grabberFilter3 != null)
@@ -498,7 +498,7 @@ namespace VisioForge.MediaPlayer
                     {
                         hr = dsCaptureBuilder.RenderStream((DirectShowLib.DsGuid)null,
                             (DirectShowLib.DsGuid)ToDsGuid(DirectShowLib.MediaType.Stream), dsSource, grabberFilter4, dsAudioRenderer4);
-                        connected = VisioForge.MediaFramework.DS.DSHelper.IsFilterConnected(dsAudioRenderer4, false);
+                        connected = VisioForge.Shared.Helpers.FilterHelper.IsFilterConnected(dsAudioRenderer4, false);
                         if (hr == 0 && connected)
                         {
                             if (grabberFilter4 != null)

@@ -72,6 +72,16 @@ namespace DirectShowLib
         {
         }
 
+        public static DsRect FromRectangle(System.Drawing.Rectangle r)
+        {
+            return new DsRect(r);
+        }
+
+        public static implicit operator DsRect(System.Drawing.Rectangle r)
+        {
+            return new DsRect(r);
+        }
+
         public System.Drawing.Rectangle ToRectangle()
         {
             return new System.Drawing.Rectangle(left, top, right - left, bottom - top);

@@ -274,6 +274,7 @@ namespace DirectShowLib
 
     public interface IVMRMixerBitmap9
     {
+        int SetAlphaBitmap(ref VMR9AlphaBitmap pBmpParms);
     }
 
     public interface IVMRMixerControl9

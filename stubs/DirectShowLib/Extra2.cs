@@ -191,6 +191,11 @@ namespace DirectShowLib
 
         int SetPositions(long current, AMSeekingSeekingFlags currentFlags, long stop, AMSeekingSeekingFlags stopFlags);
 
+        int GetCurrentPosition(out long pCurrent);
+
+        int SetTimeFormat(System.Guid pFormat);
+
+        int SetRate(double dRate);
     }
 
     public interface IAMStreamSelect
@@ -199,6 +204,7 @@ namespace DirectShowLib
 
         void Count(out int count);
 
+        int Enable(int lIndex, AMStreamSelectEnableFlags dwFlags);
     }
 
     public interface IMPEG2PIDMap
@@ -409,10 +415,48 @@ namespace DirectShowLib.Dvd
 
         void GetDVDVolumeInfo(out int numOfVolumes, out int volume, out DirectShowLib.Dvd.DvdDiscSide discSide, out int numOfTitles);
 
+        int GetTotalTitleTime(DvdHMSFTimeCode pTotalTime, out DvdTimeCodeFlags ulTimeCodeFlags);
     }
 
     public interface IDvdControl2
     {
+        int PlayTitle(int ulTitle, DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int PlayChapter(int ulChapter, DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int PlayAtTime(DvdHMSFTimeCode pTime, DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int PlayNextChapter(DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int PlayPrevChapter(DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int ReplayChapter(DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int PlayForwards(double dSpeed, DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int PlayBackwards(double dSpeed, DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int ShowMenu(DvdMenuId menuId, DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int Resume(DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int SelectAudioStream(int ulAudio, DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int SelectSubpictureStream(int ulSubPicture, DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int SetSubpictureState(bool bState, DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int SelectVideoModePreference(DvdPreferredDisplayMode ulPreferredDisplayMode);
+
+        int SetDVDDirectory(string pszwPath);
+
+        int SetOption(DvdOptionFlag flag, bool fState);
+
+        int AcceptParentalLevelChange(bool bAccept);
+
+        int SelectAtPosition(System.Drawing.Point point);
+
+        int ActivateAtPosition(System.Drawing.Point point);
     }
 
     public interface IDvdGraphBuilder

@@ -12,6 +12,11 @@ namespace MediaFoundation
         public int top;
         public int right;
         public int bottom;
+
+        public static implicit operator MFRect(System.Drawing.Rectangle r)
+        {
+            return new MFRect { left = r.Left, top = r.Top, right = r.Right, bottom = r.Bottom };
+        }
     }
 
     public static class MFServices
@@ -32,6 +37,49 @@ namespace MediaFoundation.EVR
         public float top;
         public float right;
         public float bottom;
+
+        public MFVideoNormalizedRect()
+        {
+        }
+
+        public MFVideoNormalizedRect(float left, float top, float right, float bottom)
+        {
+            this.left = left;
+            this.top = top;
+            this.right = right;
+            this.bottom = bottom;
+        }
+    }
+
+    [Flags]
+    public enum MFVideoAlphaBitmapFlags
+    {
+        EntireDDS = 0x01,
+        SrcColorKey = 0x02,
+        SrcRect = 0x04,
+        DestRect = 0x08,
+        FilterMode = 0x10,
+        Alpha = 0x20,
+    }
+
+    [StructLayout(LayoutKind.Sequential)]
+    public class MFVideoAlphaBitmapParams
+    {
+        public MFVideoAlphaBitmapFlags dwFlags;
+        public int clrSrcKey;
+        public MFRect rcSrc;
+        public MFVideoNormalizedRect nrcDest;
+        public float fAlpha;
+        public int dwFilterMode;
+    }
+
+    /// <summary>A bitmap or Direct3D surface the EVR mixer blends over the video.</summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public class MFVideoAlphaBitmap
+    {
+        public bool GetBitmapFromDC;
+        public object surface;
+        public MFVideoAlphaBitmapParams paras;
     }
 
     [Flags]
@@ -103,6 +151,8 @@ namespace MediaFoundation.EVR
     public interface IMFVideoMixerBitmap
     {
         int ClearAlphaBitmap();
+
+        int SetAlphaBitmap(MFVideoAlphaBitmap pBmpParms);
     }
 
     [Guid("a490b1e4-ab84-4d31-a1b2-181e03b1077a")]

@@ -757,5 +757,59 @@ namespace VisioForge.MediaPlayer.Resources {
                 return ResourceManager.GetString("Video_renderer_not_found__EVR", resourceCulture);
             }
         }
+        
+        internal static string File_not_found {
+            get {
+                return ResourceManager.GetString("File_not_found", resourceCulture);
+            }
+        }
+        
+        internal static string Unable_to_set_resume_state {
+            get {
+                return ResourceManager.GetString("Unable_to_set_resume_state", resourceCulture);
+            }
+        }
+        
+        internal static string Unable_to_set_MediaTime_position {
+            get {
+                return ResourceManager.GetString("Unable_to_set_MediaTime_position", resourceCulture);
+            }
+        }
+        
+        internal static string Unable_to_close_media_player {
+            get {
+                return ResourceManager.GetString("Unable_to_close_media_player", resourceCulture);
+            }
+        }
+        
+        internal static string Unable_to_Get_Current_frame_position {
+            get {
+                return ResourceManager.GetString("Unable_to_Get_Current_frame_position", resourceCulture);
+            }
+        }
+        
+        internal static string Not_supported_audio_renderer {
+            get {
+                return ResourceManager.GetString("Not_supported_audio_renderer", resourceCulture);
+            }
+        }
+        
+        internal static string No_chapter_at_position {
+            get {
+                return ResourceManager.GetString("No_chapter_at_position", resourceCulture);
+            }
+        }
+        
+        internal static string CLSID_VideoMixingRenderer9 {
+            get {
+                return ResourceManager.GetString("CLSID_VideoMixingRenderer9", resourceCulture);
+            }
+        }
+        
+        internal static string CLSID_EnhancedVideoRenderer {
+            get {
+                return ResourceManager.GetString("CLSID_EnhancedVideoRenderer", resourceCulture);
+            }
+        }
     }
 }

@@ -16,7 +16,7 @@ namespace VisioForge.MediaFramework.Classes
     /// Wraps the WM ASF Reader as a network source. With DirectCapture set it owns a private graph,
     /// so the stream can be written to a file by a muxer without touching the caller's graph.
     /// </summary>
-    public class DSNetworkSourceWMV : DSBaseFilter
+    public partial class DSNetworkSourceWMV : DSBaseFilter
     {
         private bool _intfAvailable;
         private string _url;

@@ -10,5 +10,7 @@ namespace VisioForge.MediaFramework.DSP
         // Summary:
         //     Gets whether the effect is enabled.
         long get_Enabled(out bool aEnabled);
+
+        long set_Enabled(bool aEnabled);
     }
 }
