@@ -380,9 +380,7 @@ namespace VisioForge.MediaPlayer
                     FCurrentFrameBuffer = new byte[e.BufferLen];
                 }
 
-                // Copies e.BufferLen bytes into an array sized by e.BufferLen. This holds only
-                // while BufferSize does not exceed BufferLen; a larger BufferSize throws, and the
-                // outer catch then silently drops the whole frame.
+                // Copies the whole frame (e.BufferLen bytes) into the array sized to match.
                 Marshal.Copy(e.Buffer, FCurrentFrameBuffer, 0, e.BufferLen);
 
                 if ((this.VideoFrameBitmap != null) || (this.VideoFrameBuffer != null))

@@ -8,6 +8,7 @@ namespace VisioForge.MediaPlayer.WinForms
     using System.Runtime.InteropServices.ComTypes;
     using System.Windows.Forms;
 
+    using VisioForge.MediaFramework.Classes;
     using VisioForge.Types;
 
     /// <summary>
