@@ -3,18 +3,24 @@ using System.IO;
 using Util;
 using Xunit;
 
-// Read and Write call kernel32's profile functions; Mono has no kernel32, so they stop there
-// (the Config round trip in Parameters.Tests shows it). What runs before those calls is tested here.
+// Read and Write call kernel32's profile functions, which Mono finds in the stand-in stubs/kernel32 beside Util.dll.
 public class IniFileTests
 {
     [Fact]
-    public void Constructor_CreatesMissingFile()
+    public void WritesAndReadsBack_InAFileItCreates()
     {
         string path = Path.Combine(Path.GetTempPath(), "ini" + Guid.NewGuid().ToString("N") + ".ini");
         try
         {
-            new IniFile(path);
-            Assert.Equal(0, new FileInfo(path).Length);
+            var ini = new IniFile(path);
+            ini.Write("General", "Name", "first");
+            ini.Write("Other", "Name", "other");
+            ini.Write("General", "Name", "second");
+
+            Assert.Equal("second", ini.Read("General", "Name"));
+            Assert.Equal("other", ini.Read("Other", "Name"));
+            Assert.Equal("", ini.Read("General", "Missing"));
+            Assert.Equal("[General]\r\nName=second\r\n[Other]\r\nName=other\r\n", File.ReadAllText(path));
         }
         finally { File.Delete(path); }
     }
