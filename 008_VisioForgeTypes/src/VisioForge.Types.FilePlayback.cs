@@ -20,6 +20,19 @@ namespace VisioForge.Types
         Fail = 12,
 
         // The name of OK that the file-check code uses.
-        fpeNoErrors = OK
+        fpeNoErrors = OK,
+
+        // The names 022's IsFilePlayable gives the same results (by the HRESULT each stands for).
+        NoError = OK,
+        SomeAudioNotRendered = AudioError,
+        PartialError = VideoError,
+        SomeUnsupportedVideo = OtherStreamError,
+        NoMatchingFilters = CannotConnectFilters,
+        NoSourceFilterLoaded = CannotLoadSourceFilter,
+        NoMatchingIntermediateFilters = CannotRender,
+        FileFormatInvalid = InvalidFileFormat,
+        MediaTypeNotRecognized = UnknownFileType,
+        NotSupportedFormat = UnsupportedStream,
+        Unknown = Fail
     }
 }

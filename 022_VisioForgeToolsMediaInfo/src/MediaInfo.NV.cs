@@ -11,7 +11,7 @@ using System.Runtime.InteropServices;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.Interfaces;
-using VisioForge.MediaFramework.VisioForge;
+using DSHelper = VisioForge.MediaFramework.Helpers.DSHelper;
 using VisioForge.MediaFramework.MediaInfo.MediaInfoNET;
 using VisioForge.Types;
 
@@ -1687,8 +1687,8 @@ namespace VisioForge.Tools.MediaInfo
                             var hdr = (VideoInfoHeader)Marshal.PtrToStructure(mt.formatPtr, typeof(VideoInfoHeader));
                             streamInfo.Width = hdr.BmiHeader.Width;
                             streamInfo.Height = hdr.BmiHeader.Height;
-                            streamInfo.FourCC = DSHelper.GetFOURCC(hdr.BmiHeader.Compression);
-                            streamInfo.Codec = EvalFourCC(DSHelper.GetFOURCC(hdr.BmiHeader.Compression));
+                            streamInfo.FourCC = MediaTypeHelper.GetFOURCC(hdr.BmiHeader.Compression);
+                            streamInfo.Codec = EvalFourCC(MediaTypeHelper.GetFOURCC(hdr.BmiHeader.Compression));
                             streamInfo.Bitrate = hdr.BitRate;
 
                             // This is the pixel ratio, Width divided by Height. A height of 0
@@ -1750,8 +1750,8 @@ namespace VisioForge.Tools.MediaInfo
                             var hdr = (VideoInfoHeader2)Marshal.PtrToStructure(mt.formatPtr, typeof(VideoInfoHeader2));
                             streamInfo.Width = hdr.BmiHeader.Width;
                             streamInfo.Height = hdr.BmiHeader.Height;
-                            streamInfo.FourCC = DSHelper.GetFOURCC(hdr.BmiHeader.Compression);
-                            streamInfo.Codec = EvalFourCC(DSHelper.GetFOURCC(hdr.BmiHeader.Compression));
+                            streamInfo.FourCC = MediaTypeHelper.GetFOURCC(hdr.BmiHeader.Compression);
+                            streamInfo.Codec = EvalFourCC(MediaTypeHelper.GetFOURCC(hdr.BmiHeader.Compression));
                             streamInfo.Bitrate = hdr.BitRate;
                             streamInfo.AspectW = hdr.PictAspectRatioX;
                             streamInfo.AspectH = hdr.PictAspectRatioY;
@@ -1824,8 +1824,8 @@ namespace VisioForge.Tools.MediaInfo
                             var hdr = (MPEG1VideoInfo)Marshal.PtrToStructure(mt.formatPtr, typeof(MPEG1VideoInfo));
                             streamInfo.Width = hdr.hdr.BmiHeader.Width;
                             streamInfo.Height = hdr.hdr.BmiHeader.Height;
-                            streamInfo.FourCC = DSHelper.GetFOURCC(hdr.hdr.BmiHeader.Compression);
-                            streamInfo.Codec = EvalFourCC(DSHelper.GetFOURCC(hdr.hdr.BmiHeader.Compression));
+                            streamInfo.FourCC = MediaTypeHelper.GetFOURCC(hdr.hdr.BmiHeader.Compression);
+                            streamInfo.Codec = EvalFourCC(MediaTypeHelper.GetFOURCC(hdr.hdr.BmiHeader.Compression));
                             streamInfo.Bitrate = hdr.hdr.BitRate;
 
                             var aspect = (double)hdr.hdr.BmiHeader.Width / (double)hdr.hdr.BmiHeader.Height;
@@ -1878,8 +1878,8 @@ namespace VisioForge.Tools.MediaInfo
                             var hdr = (MPEG2VideoInfo)Marshal.PtrToStructure(mt.formatPtr, typeof(MPEG2VideoInfo));
                             streamInfo.Width = hdr.HDR.BmiHeader.Width;
                             streamInfo.Height = hdr.HDR.BmiHeader.Height;
-                            streamInfo.FourCC = DSHelper.GetFOURCC(hdr.HDR.BmiHeader.Compression);
-                            streamInfo.Codec = EvalFourCC(DSHelper.GetFOURCC(hdr.HDR.BmiHeader.Compression));
+                            streamInfo.FourCC = MediaTypeHelper.GetFOURCC(hdr.HDR.BmiHeader.Compression);
+                            streamInfo.Codec = EvalFourCC(MediaTypeHelper.GetFOURCC(hdr.HDR.BmiHeader.Compression));
                             streamInfo.Bitrate = hdr.HDR.BitRate;
                             streamInfo.AspectW = hdr.HDR.PictAspectRatioX;
                             streamInfo.AspectH = hdr.HDR.PictAspectRatioY;
@@ -1945,7 +1945,7 @@ namespace VisioForge.Tools.MediaInfo
                                 }
                                 var hdr = (WaveFormatEx)Marshal.PtrToStructure(mt.formatPtr, typeof(WaveFormatEx));
 
-                                streamInfo.Codec = EvalAudioCodec(hdr.wFormatTag);
+                                streamInfo.Codec = EvalAudioCodec((ushort)hdr.wFormatTag);
 
                                 if (streamLength < 0.01)
                                 {
@@ -2645,8 +2645,8 @@ namespace VisioForge.Tools.MediaInfo
                             Width = streamInfo.Width,
                             Height = streamInfo.Height,
                             FramesCount = (int)((streamInfo.DurationMillis / 1000d) * streamInfo.FrameRate),
-                            AspectW = streamInfo.AspectW,
-                            AspectH = streamInfo.AspectH
+                            AspectW = (int)streamInfo.AspectW,
+                            AspectH = (int)streamInfo.AspectH
                         };
                         FVideoStreams.Add(vStreamInfo);
                     }
@@ -2783,11 +2783,11 @@ namespace VisioForge.Tools.MediaInfo
             int c = pinList.Count();
             for (int i = 0; i < c; i++)
             {
-                if (DSHelper.PinHaveThisType(pinList[i], MediaType.Audio))
+                if (PinHelper.PinHaveThisType(pinList[i], MediaType.Audio))
                 {
                     audioPinCount++;
                 }
-                else if (DSHelper.PinHaveThisType(pinList[i], MediaType.Video))
+                else if (PinHelper.PinHaveThisType(pinList[i], MediaType.Video))
                 {
                     videoPinCount++;
                 }

@@ -58,7 +58,8 @@ namespace VisioForge.MediaFramework
         /// </summary>
         public static DirectShowLib.IBaseFilter AddFilterFromClsid(DirectShowLib.IGraphBuilder graph, Guid clsid, string name)
         {
-            if (graph == null)
+            // An unregistered class is not created: without a COM host (Mono) creating it aborts the runtime.
+            if (graph == null || !IsThisComObjectInstalled(clsid))
             {
                 return null;
             }

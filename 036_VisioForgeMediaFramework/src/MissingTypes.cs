@@ -752,6 +752,8 @@ namespace VisioForge.MediaFramework.Interfaces
     public interface IVFCryptoConfig
     {
         int put_Key(byte[] key, int length);
+
+        int put_Password(IntPtr password, int length);
     }
 
     /// <summary>

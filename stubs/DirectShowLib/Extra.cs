@@ -388,7 +388,9 @@ namespace DirectShowLib.Dvd
     {
         Other = 0,
         MPEG1 = 1,
-        MPEG2 = 2
+        MPEG2 = 2,
+        Mpeg1 = MPEG1,
+        Mpeg2 = MPEG2
     }
 
     public enum DvdSubPictureType
@@ -402,7 +404,8 @@ namespace DirectShowLib.Dvd
     {
         RLE = 0,
         Extended = 1,
-        Other = 2
+        Other = 2,
+        RunLength = RLE
     }
 
     [Flags]

@@ -419,11 +419,15 @@ namespace DirectShowLib.Dvd
     {
         void GetDvdInterface(System.Guid guid2, out object obj);
 
-        void RenderDvdVideoVolume(string filename, object p1, out object p2);
+        void RenderDvdVideoVolume(string filename, object p1, out AMDvdRenderStatus p2);
 
     }
 
     public class DvdGraphBuilder
+    {
+    }
+
+    public struct AMDvdRenderStatus
     {
     }
 }
@@ -455,13 +459,6 @@ namespace DirectShowLib.SBE
     }
 
     public class StreamBufferConfig
-    {
-    }
-}
-
-namespace DirectShowLib.DES
-{
-    public class MediaDet
     {
     }
 }

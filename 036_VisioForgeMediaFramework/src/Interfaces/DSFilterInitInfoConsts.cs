@@ -94,6 +94,8 @@ namespace VisioForge.MediaFramework.Interfaces
 
         public static readonly DSFilterInitInfo VFVideoDecryptor8 = new DSFilterInitInfo { Name = "VFVideoDecryptor8", CLSID = new Guid("75384a6f-250e-37a0-9a41-b82870fd3218") };
 
+        public static readonly DSFilterInitInfo VFDecryptor = new DSFilterInitInfo { Name = "Decryptor", CLSID = new Guid("D2C761F0-9988-4F79-9B0E-FB2B79C65851") };
+
         public static readonly DSFilterInitInfo VFVideoDecryptor9 = new DSFilterInitInfo { Name = "VFVideoDecryptor9", CLSID = new Guid("5576657c-9483-3776-800f-1b1335583cae") };
 
         public static readonly DSFilterInitInfo VFXiphFLACEncoder = new DSFilterInitInfo { Name = "VFXiphFLACEncoder", CLSID = new Guid("e5f269cc-4baa-37f7-805d-b65cd35c7036") };
