@@ -65,7 +65,8 @@ namespace VisioForge.MediaFramework.Classes
         public VisioForge.Types.VFVideoStreamType SourceStream { get; set; }
 
         /// <summary>
-        /// Creates the grabber filter and adds it to the graph.
+        /// Creates the grabber filter, adds it to the graph and gets its grabber interface, which the
+        /// callers' SetMediaType, ApplyParameters and FillMediaType use.
         /// </summary>
         public bool Init(DirectShowLib.IFilterGraph2 filterGraph)
         {
@@ -74,12 +75,12 @@ namespace VisioForge.MediaFramework.Classes
                 this.Name = "Sample Grabber";
             }
 
-            return this.InitCLSID(filterGraph, CLSID_SampleGrabber);
+            return this.InitCLSID(filterGraph, CLSID_SampleGrabber) && this.InitIntf();
         }
 
         public bool AddToGraph(DirectShowLib.IFilterGraph2 filterGraph)
         {
-            return this.Init(filterGraph) && this.InitIntf();
+            return this.Init(filterGraph);
         }
 
         /// <summary>
@@ -1232,7 +1233,7 @@ namespace VisioForge.MediaFramework.FFMPEGEXEv2
 
         public event System.EventHandler<ConvertProgressEventArgs> ConvertProgress;
 
-        public event System.EventHandler<FFMpegLogEventArgs> LogReceived;
+        public event System.EventHandler<VisioForge.MediaFramework.FFMPEGEXE.FFMpegLogEventArgs> LogReceived;
 
         /// <summary>
         /// Runs ffmpeg with these arguments and returns when it exits.
@@ -1262,7 +1263,7 @@ namespace VisioForge.MediaFramework.FFMPEGEXEv2
                     return;
                 }
 
-                LogReceived?.Invoke(this, new FFMpegLogEventArgs(e.Data));
+                LogReceived?.Invoke(this, new VisioForge.MediaFramework.FFMPEGEXE.FFMpegLogEventArgs(e.Data));
 
                 var p = VisioForge.MediaFramework.FFMPEGEXE.FFMpegConvertProgressEventArgs.Parse(e.Data);
                 if (p != null)
@@ -1317,16 +1318,6 @@ namespace VisioForge.MediaFramework.FFMPEGEXEv2
         }
 
         public TimeSpan Processed { get; }
-    }
-
-    public class FFMpegLogEventArgs : EventArgs
-    {
-        public FFMpegLogEventArgs(string data)
-        {
-            Data = data;
-        }
-
-        public string Data { get; set; }
     }
 }
 

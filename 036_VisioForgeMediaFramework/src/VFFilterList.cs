@@ -17,6 +17,22 @@ namespace VisioForge.MediaFramework
         private readonly List<IBaseFilter> Filters;
 
         /// <summary>
+        /// One flag per filter at the same index; a true flag keeps Clear from releasing that filter.
+        /// </summary>
+        private readonly List<bool> m_Used;
+
+        /// <summary>
+        /// Gets the flags that mark filters handed out, which Clear will not release.
+        /// </summary>
+        public List<bool> Used
+        {
+            get
+            {
+                return this.m_Used;
+            }
+        }
+
+        /// <summary>
         /// Gets number of the filter elements in the filter graph.
         /// </summary>
         /// <value>The count.</value>
@@ -96,6 +112,7 @@ namespace VisioForge.MediaFramework
         public VFFilterList(IFilterGraph2 filterGraph)
         {
             this.Filters = new List<IBaseFilter>();
+            this.m_Used = new List<bool>();
             // A null graph leaves the list empty, because Update returns early.
             this.Update(filterGraph);
         }
@@ -106,17 +123,29 @@ namespace VisioForge.MediaFramework
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Clear()
         {
+            int index = 0;
             foreach (IBaseFilter filter in this.Filters)
             {
-                if (filter != null)
+                if (!this.m_Used[index] && filter != null)
                 {
-                    // Every filter held is released, including any added through Add or Insert, so
-                    // the list owns every reference it holds.
+                    // Every filter not marked used is released, including any added through Add or
+                    // Insert, so the list owns every reference it has not handed out.
                     Marshal.ReleaseComObject(filter);
                 }
+
+                index++;
             }
 
             this.Filters.Clear();
+            this.m_Used.Clear();
+        }
+
+        /// <summary>
+        /// Releases the filters not handed out, as Clear does.
+        /// </summary>
+        public void Dispose()
+        {
+            this.Clear();
         }
 
         /// <summary>
@@ -139,6 +168,7 @@ namespace VisioForge.MediaFramework
         public void Add(IBaseFilter item)
         {
             this.Filters.Add(item);
+            this.m_Used.Add(false);
         }
 
         /// <summary>
@@ -186,6 +216,7 @@ namespace VisioForge.MediaFramework
         public void Insert(int index, IBaseFilter item)
         {
             this.Filters.Insert(index, item);
+            this.m_Used.Insert(index, false);
         }
 
         /// <summary>
@@ -209,7 +240,15 @@ namespace VisioForge.MediaFramework
         public bool Remove(IBaseFilter item)
         {
             // The removed filter is not released, so the caller takes over its reference.
-            return this.Filters.Remove(item);
+            int index = this.Filters.IndexOf(item);
+            if (index < 0)
+            {
+                return false;
+            }
+
+            this.Filters.RemoveAt(index);
+            this.m_Used.RemoveAt(index);
+            return true;
         }
 
         /// <summary>

@@ -314,12 +314,23 @@ namespace DirectShowLib
     }
 
     /// <summary>
-    /// The sample grabber filter without a graph host: it keeps the settings it is given; it is never
-    /// connected, so there is no connected type and no buffer.
+    /// The Sample Grabber filter (Filters.cs has the pins): every buffer its input pin receives goes to the
+    /// callback's BufferCB (when that is the method chosen), then on through the output pin if it is connected.
     /// </summary>
-    public class SampleGrabber : ISampleGrabber
+    [Guid("C1F400A0-3F08-11D3-9F0B-006008039E37")]
+    public class SampleGrabber : StandInFilter, ISampleGrabber
     {
-        private const int VFW_E_NOT_CONNECTED = unchecked((int)0x80040209);
+        private readonly StandInPin input;
+
+        private readonly StandInPin output;
+
+        public SampleGrabber()
+        {
+            input = new StandInPin(this, "Input", PinDirection.Input, null, Receive);
+            output = new StandInPin(this, "Output", PinDirection.Output);
+            Pins.Add(input);
+            Pins.Add(output);
+        }
 
         public bool OneShot { get; private set; }
 
@@ -345,7 +356,7 @@ namespace DirectShowLib
 
         public int GetConnectedMediaType(AMMediaType mediaType)
         {
-            return VFW_E_NOT_CONNECTED;
+            return input.ConnectionMediaType(mediaType);
         }
 
         public int SetBufferSamples(bool bufferThem)
@@ -356,13 +367,25 @@ namespace DirectShowLib
 
         public int GetCurrentBuffer(ref int bufferSize, System.IntPtr buffer)
         {
-            return VFW_E_NOT_CONNECTED;
+            // Buffers are not kept.
+            return unchecked((int)0x80004001);
         }
 
         public int SetCallback(ISampleGrabberCB callback, int whichMethodToCallback)
         {
             Callback = callback;
             WhichMethodToCallback = whichMethodToCallback;
+            return 0;
+        }
+
+        private int Receive(System.IntPtr buffer, int length, long startTime)
+        {
+            if (WhichMethodToCallback == 1)
+            {
+                Callback?.BufferCB(startTime / 10000000.0, buffer, length);
+            }
+
+            output.Deliver(buffer, length, startTime);
             return 0;
         }
     }

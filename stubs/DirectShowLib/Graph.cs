@@ -20,6 +20,12 @@ namespace DirectShowLib
         private FilterState state = FilterState.Stopped;
         private object site;
 
+        static FilterGraph()
+        {
+            // Filters are added to a graph once made by class id, which needs their classes registered.
+            StandInFilter.RegisterClasses();
+        }
+
         /// <summary>Connections made through the graph, output pin first.</summary>
         public IList<KeyValuePair<IPin, IPin>> Connections
         {

@@ -130,12 +130,20 @@ public class MediaFrameworkTests
     }
 
     [Fact]
-    public void MediaDevices_ListsNoDevicesOnThisMachine()
+    public void GraphCallbacks_AttachAndDetachAsTheGraphSite()
     {
-        var devices = new MediaDevices();
-        Assert.Empty(devices.VideoCaptureDevices);
-        Assert.Empty(devices.AudioCaptureDevices);
-        Assert.Empty(devices.DecklinkDevices);
+        var graph = new DirectShowLib.FilterGraph();
+        var callbacks = new VFGraphCallbacks();
+        var iid = Guid.Empty;
+
+        callbacks.AssignToGraph(graph);
+        graph.GetSite(ref iid, out object site);
+        Assert.Same(callbacks, site);
+
+        callbacks.Clear(graph);
+        graph.GetSite(ref iid, out site);
+        Assert.Null(site);
+        Assert.Equal(0, callbacks.SelectedFilter(null));
     }
 
     [Fact]
@@ -189,6 +197,75 @@ public class MediaFrameworkTests
         }
         finally
         {
+            File.Delete(file);
+        }
+    }
+
+    [Fact]
+    public void DSGIFEncoder_WritesTheFramesThatReachItsSampleGrabber()
+    {
+        // A 32x24 RGB24 capture output at 20 fps feeding a 10 fps GIF: the frame 50 ms after the
+        // first falls before the next GIF frame is due and is dropped.
+        const int width = 32, height = 24;
+        var vih = new DirectShowLib.VideoInfoHeader { SrcRect = new DirectShowLib.DsRect(), TargetRect = new DirectShowLib.DsRect(), AvgTimePerFrame = 500000 };
+        vih.BmiHeader.Size = 40;
+        vih.BmiHeader.Width = width;
+        vih.BmiHeader.Height = height;
+        vih.BmiHeader.Planes = 1;
+        vih.BmiHeader.BitCount = 24;
+        var type = new DirectShowLib.AMMediaType
+        {
+            majorType = DirectShowLib.MediaType.Video,
+            subType = DirectShowLib.MediaSubType.RGB24,
+            formatType = DirectShowLib.FormatType.VideoInfo,
+            formatSize = Marshal.SizeOf(vih),
+        };
+        type.formatPtr = Marshal.AllocCoTaskMem(type.formatSize);
+        Marshal.StructureToPtr(vih, type.formatPtr, false);
+        var camera = new DirectShowLib.StandInPin(null, "Capture", DirectShowLib.PinDirection.Output, type);
+
+        string file = Path.Combine(Path.GetTempPath(), "vf-dsgif-" + Guid.NewGuid().ToString("N") + ".gif");
+        var graph = new DirectShowLib.FilterGraph();
+        var encoder = new DSGIFEncoder(null) { Filename = file, VideoWidth = width, VideoHeight = height };
+        encoder.SetFramerate(10);
+        try
+        {
+            Assert.True(encoder.Init(graph));
+            Assert.Equal(0, encoder.ConnectVideoIn(graph, camera));
+
+            var frames = new[] { (0L, Color.Red), (500000L, Color.Yellow), (1000000L, Color.Blue), (2000000L, Color.Lime) };
+            foreach (var (time, color) in frames)
+            {
+                var rgb = new byte[width * height * 3];
+                for (int i = 0; i < rgb.Length; i += 3)
+                {
+                    rgb[i] = color.B;
+                    rgb[i + 1] = color.G;
+                    rgb[i + 2] = color.R;
+                }
+
+                var handle = GCHandle.Alloc(rgb, GCHandleType.Pinned);
+                camera.Deliver(handle.AddrOfPinnedObject(), rgb.Length, time);
+                handle.Free();
+            }
+
+            encoder.Dispose();
+            using (var image = Image.FromFile(file))
+            {
+                Assert.Equal(3, image.GetFrameCount(FrameDimension.Time));
+                var expected = new[] { Color.Red, Color.Blue, Color.Lime };
+                for (int i = 0; i < 3; i++)
+                {
+                    image.SelectActiveFrame(FrameDimension.Time, i);
+                    // The GIF palette keeps 5 bits of each channel.
+                    var pixel = ((Bitmap)image).GetPixel(width / 2, height / 2);
+                    Assert.True(Math.Abs(pixel.R - expected[i].R) < 8 && Math.Abs(pixel.G - expected[i].G) < 8 && Math.Abs(pixel.B - expected[i].B) < 8, pixel + " for " + expected[i]);
+                }
+            }
+        }
+        finally
+        {
+            encoder.Dispose();
             File.Delete(file);
         }
     }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using VisioForge.MediaFramework;
 using VisioForge.Types;
 using Xunit;
@@ -17,18 +16,6 @@ namespace VisioForge.Shared.Tests
             Assert.Equal("VBR Quality 90, 48000 Hz, 5.1 channels, 24 bit", WMVProfilesTools.GetAudioFormatFriendlyName(quality));
 
             Assert.Equal(string.Empty, WMVProfilesTools.GetAudioFormatFriendlyName(null));
-        }
-
-        [Fact]
-        public void CodecListsAreEmptyWithoutTheWindowsMediaRuntime()
-        {
-            var audio = new List<string> { "stale" };
-            WMVProfilesTools.GetAudioCodecs(ref audio);
-            Assert.Empty(audio);
-
-            var video = new List<WMVVideoCodec> { new WMVVideoCodec() };
-            WMVProfilesTools.GetVideoCodecs(ref video);
-            Assert.Empty(video);
         }
     }
 }

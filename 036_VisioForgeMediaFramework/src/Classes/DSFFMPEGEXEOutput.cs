@@ -391,7 +391,7 @@ namespace VisioForge.MediaFramework.Classes
 
                 if (result != 0)
                 {
-                    DSHelper.CheckHR(Logger, result, "ConnectVideoIn");
+                    Helpers.DSHelper.CheckHR(Logger, result, "ConnectVideoIn");
                 }
             }
             catch (Exception ex)
@@ -437,7 +437,7 @@ namespace VisioForge.MediaFramework.Classes
 
                 if (result != 0)
                 {
-                    DSHelper.CheckHR(Logger, result, "ConnectAudioIn");
+                    Helpers.DSHelper.CheckHR(Logger, result, "ConnectAudioIn");
                 }
             }
             catch (Exception ex)

@@ -557,7 +557,7 @@ namespace VisioForge.MediaFramework.Classes
         {
         }
 
-        private void videoConv_LogReceived(object sender, FFMpegLogEventArgs e)
+        private void videoConv_LogReceived(object sender, FFMPEGEXE.FFMpegLogEventArgs e)
         {
             // The known noise messages are skipped unless DebugMode is set.
             if (e.Data != null && !DebugMode)

@@ -30,6 +30,19 @@ namespace VisioForge.MediaFramework.Classes
         private bool disposed;
 
         /// <summary>
+        /// Creates the sample grabber that hands each frame to the encoder and the null renderer that
+        /// ends its stream.
+        /// </summary>
+        /// <param name="logger">The logger the filters write to.</param>
+        public DSGIFEncoder(Serilog.ILogger logger)
+            : base(logger)
+        {
+            m_ColorSpSampleGrabber = new DSSampleGrabber(logger);
+            nullRenderer = new DSNullRenderer(logger);
+            firstTime = true;
+        }
+
+        /// <summary>
         /// The destination file name for the video
         /// </summary>
         public string Filename { get; set; }
@@ -53,6 +66,15 @@ namespace VisioForge.MediaFramework.Classes
         /// The original frame rate of the video.
         /// </summary>
         public double OriginalVideoFrameRate { get; set; }
+
+        /// <summary>
+        /// Sets the GIF frame rate, from which Init and InitDES take the delay of each frame.
+        /// </summary>
+        /// <param name="frameRate">Frames per second.</param>
+        public void SetFramerate(double frameRate)
+        {
+            VideoFrameRate = frameRate;
+        }
 
         #region IDisposable Members
 

@@ -253,47 +253,5 @@ namespace VisioForge.MediaFramework.Classes
             // stack, so keeping this method from being inlined keeps that name the same.
             return LogManager.GetCurrentClassLogger();
         }
-    
-        // Callers in this namespace call VisioForge.MediaFramework.Helpers.DSHelper (the fullest
-        // copy) directly; the members below adapt the other parameter lists to it.
-        public static string VMR9DeinterlaceModeToStr(VMR9DeinterlaceTech deinterlaceTechnology)
-        {
-            return Helpers.DSHelper.VMR9DeinterlaceModeToStr((VMR9DeinterlacePrefs)(int)deinterlaceTechnology);
-        }
-
-        public static void CheckHR(Serilog.ILogger logger, int hr, string customError)
-        {
-            if (hr != 0 && logger != null)
-            {
-                logger.Error(customError + ". HRESULT: 0x" + hr.ToString("x8"));
-            }
-        }
-
-        public static bool PinHaveThisType(IPin pin, Guid mediaType)
-        {
-            return DS.DSHelper.PinHaveThisType(pin, mediaType);
-        }
-
-        public static bool CheckResolutionDivide(IPin pin, int divideWidth, int divideHeight, NLog.Logger logger)
-        {
-            bool result = Helpers.DSHelper.CheckResolutionDivide(pin, divideWidth, divideHeight);
-            if (!result && logger != null)
-            {
-                logger.Error("Resolution is not divisible by " + divideWidth + "x" + divideHeight);
-            }
-
-            return result;
-        }
-
-        public static bool CheckResolutionDivide(IPin pin, int divideWidth, int divideHeight, Serilog.ILogger logger)
-        {
-            bool result = Helpers.DSHelper.CheckResolutionDivide(pin, divideWidth, divideHeight);
-            if (!result)
-            {
-                logger?.Error("Resolution is not divisible by " + divideWidth + "x" + divideHeight);
-            }
-
-            return result;
-        }
-}
+    }
 }

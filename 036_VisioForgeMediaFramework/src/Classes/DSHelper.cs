@@ -14,7 +14,7 @@ namespace VisioForge.MediaFramework.Classes
     /// The DirectShow-related helper functions.
     /// </summary>
     [Localizable(false)]
-    public static partial class DSHelper
+    public static class DSHelper
     {
         /// <summary>
         /// Calculate the number of pins on a filter.

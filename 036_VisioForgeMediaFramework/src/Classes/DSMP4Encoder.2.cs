@@ -100,7 +100,7 @@ namespace VisioForge.MediaFramework.Classes
 
                 // The padding filter is added only when the current pin fails the divisibility
                 // check and rounding actually changes the size.
-                if (!DSHelper.CheckResolutionDivide(outputPin, w_align, h_align, Logger))
+                if (!Helpers.DSHelper.CheckResolutionDivide(outputPin, w_align, h_align, Logger))
                 {
                     // Rounds each side up to the next multiple of the alignment; the mask form is
                     // only correct because every alignment used here is a power of two. Example

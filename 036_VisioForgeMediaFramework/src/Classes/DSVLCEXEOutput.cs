@@ -1564,14 +1564,14 @@ namespace VisioForge.MediaFramework.Classes
 
                 if (hr != 0)
                 {
-                    DSHelper.CheckHR(_logger, hr, "ConnectVideoIn");
+                    Helpers.DSHelper.CheckHR(_logger, hr, "ConnectVideoIn");
                     return hr;
                 }
 
                 hr = ((DSSimpleBaseFilter)_filterVideo).ConnectIn(graphBuilder, _filterVInitialRGB2YUV, false, null);
                 if (hr != 0)
                 {
-                    DSHelper.CheckHR(_logger, hr, "ConnectVideoIn");
+                    Helpers.DSHelper.CheckHR(_logger, hr, "ConnectVideoIn");
                 }
             }
             catch (Exception E)
@@ -1612,7 +1612,7 @@ namespace VisioForge.MediaFramework.Classes
 
                 if (hr != 0)
                 {
-                    DSHelper.CheckHR(_logger, hr, "ConnectAudioIn");
+                    Helpers.DSHelper.CheckHR(_logger, hr, "ConnectAudioIn");
                 }
             }
             catch (Exception E)

@@ -837,7 +837,7 @@ namespace VisioForge.MediaFramework.Classes
                     // A mode is chosen by comparing the text name of its technology with the
                     // configured mode, after trimming the configured string. The first match wins,
                     // and when nothing matches no mode is set.
-                    if (!(DSHelper.VMR9DeinterlaceModeToStr(videoDeinterlaceCaps.DeinterlaceTechnology) == this.DeinterlaceVMR9Mode.Trim()))
+                    if (!(Helpers.DSHelper.VMR9DeinterlaceModeToStr(videoDeinterlaceCaps.DeinterlaceTechnology) == this.DeinterlaceVMR9Mode.Trim()))
                     {
                         continue;
                     }

@@ -20,12 +20,12 @@ namespace VisioForge.MediaFramework.Helpers
         /// <summary>
         /// Deinterlacing modes to string
         /// </summary>
-        /// <param name="deinterlacePrefs">Deinterlace preferences</param>
+        /// <param name="deinterlaceTechnology">Deinterlace technology flags, as the driver's capabilities report them</param>
         /// <returns>Description string</returns>
-        public static string VMR9DeinterlaceModeToStr(VMR9DeinterlacePrefs deinterlacePrefs)
+        public static string VMR9DeinterlaceModeToStr(VMR9DeinterlaceTech deinterlaceTechnology)
         {
             string modeInfo = string.Empty;
-            int mode = (int)deinterlacePrefs;
+            int mode = (int)deinterlaceTechnology;
 
             // A value of zero names no technique and is reported as unknown.
             if (mode == 0)

@@ -325,7 +325,7 @@ namespace VisioForge.MediaFramework
 
         public static bool PinHaveThisType(IPin pin, Guid majorType)
         {
-            return DS.DSHelper.PinHaveThisType(pin, majorType);
+            return Helpers.DSHelper.PinHaveThisType(pin, majorType);
         }
     }
 

@@ -68,7 +68,7 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
 		public override void Init(AudioFormat format, int sampleRate, byte channels)
 		{
 			base.Init(format, sampleRate, channels);
-			InitDMO(Guids.GUID_DSFX_STANDARD_CHORUS);
+			InitDMO(AudioEffects.Guids.GUID_DSFX_STANDARD_CHORUS);
 			InitDS(fSampleRate, fBits, fChannels, fFloat);
 			chorus = pDMO as IDirectSoundFXChorus;
 			if (parametersChanged)

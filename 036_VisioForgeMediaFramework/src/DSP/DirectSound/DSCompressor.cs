@@ -100,7 +100,7 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
                 channels
                 );
 
-            InitDMO(Guids.GUID_DSFX_STANDARD_COMPRESSOR);
+            InitDMO(AudioEffects.Guids.GUID_DSFX_STANDARD_COMPRESSOR);
 
             InitDS(
                 fSampleRate,

@@ -76,7 +76,7 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
 
             // The DMO must be created before InitDS and before the cast below, which both depend
             // on pDMO.
-            InitDMO(Guids.GUID_DSFX_STANDARD_DISTORTION);
+            InitDMO(AudioEffects.Guids.GUID_DSFX_STANDARD_DISTORTION);
     
             InitDS(fSampleRate, fBits, fChannels, fFloat);
 

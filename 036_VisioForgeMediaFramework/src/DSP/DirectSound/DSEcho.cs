@@ -71,7 +71,7 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
             base.Init(format, sampleRate, channels);
 
             // The DMO must exist before InitDS and the cast, both of which use pDMO.
-            InitDMO(Guids.GUID_DSFX_STANDARD_ECHO);
+            InitDMO(AudioEffects.Guids.GUID_DSFX_STANDARD_ECHO);
             
             InitDS(fSampleRate, fBits, fChannels, fFloat);
 

@@ -109,7 +109,7 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
 		public override void Init(AudioFormat format, int sampleRate, byte channels)
 		{
 			base.Init(format, sampleRate, channels);
-			InitDMO(Guids.GUID_DSFX_STANDARD_FLANGER);
+			InitDMO(AudioEffects.Guids.GUID_DSFX_STANDARD_FLANGER);
 			InitDS(fSampleRate, fBits, fChannels, fFloat);
 			flanger = pDMO as IDirectSoundFXFlanger;
 			// Settings made before Init are held here, because the effect object does not exist

@@ -44,7 +44,7 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
 		public override void Init(AudioFormat format, int sampleRate, byte channels)
 		{
 			base.Init(format, sampleRate, channels);
-			InitDMO(Guids.GUID_DSFX_STANDARD_GARGLE);
+			InitDMO(AudioEffects.Guids.GUID_DSFX_STANDARD_GARGLE);
 			InitDS(fSampleRate, fBits, fChannels, fFloat);
 			gargle = pDMO as IDirectSoundFXGargle;
 			// Settings made before Init are applied once the effect exists; the flag stays set, so

@@ -245,7 +245,7 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
             // fBits, fChannels and fFloat.
             base.Init(format, sampleRate, channels);
             // init DMO
-            InitDMO(Guids.GUID_DSFX_STANDARD_I3DL2REVERB);
+            InitDMO(AudioEffects.Guids.GUID_DSFX_STANDARD_I3DL2REVERB);
 
             // init DS
             base.InitDS(this.fSampleRate, this.fBits, this.fChannels, this.fFloat);

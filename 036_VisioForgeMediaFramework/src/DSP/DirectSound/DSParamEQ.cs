@@ -42,7 +42,7 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
 		public override void Init(AudioFormat format, int sampleRate, byte channels)
 		{
 			base.Init(format, sampleRate, channels);
-			InitDMO(Guids.GUID_DSFX_STANDARD_PARAMEQ);
+			InitDMO(AudioEffects.Guids.GUID_DSFX_STANDARD_PARAMEQ);
 			InitDS(fSampleRate, fBits, fChannels, fFloat);
 			paramEq = pDMO as IDirectSoundFXParamEq;
 			if (parametersChanged)

@@ -49,7 +49,7 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
 		public override void Init(AudioFormat format, int sampleRate, byte channels)
 		{
 			base.Init(format, sampleRate, channels);
-			InitDMO(Guids.GUID_DSFX_WAVES_REVERB);
+			InitDMO(AudioEffects.Guids.GUID_DSFX_WAVES_REVERB);
 			InitDS(fSampleRate, fBits, fChannels, fFloat);
 			reverb = pDMO as IDirectSoundFXWavesReverb;
 			if (parametersChanged)

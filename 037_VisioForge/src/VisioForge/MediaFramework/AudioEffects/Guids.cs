@@ -6,7 +6,7 @@ namespace VisioForge.MediaFramework.AudioEffects
     /// COM interface identifiers kept as strings rather than Guid values, so they can be
     /// compile-time constants and used in attributes such as GuidAttribute.
     /// </summary>
-    internal static class Guids
+    public static class Guids
     {
         #region IID
 
@@ -53,5 +53,16 @@ namespace VisioForge.MediaFramework.AudioEffects
         public const string IID_IDCDMOWavesReverb = "CB0809E2-8436-475A-B37E-F21BACDD5014";
 
         #endregion
+
+        // Class ids of the standard DirectSound effect DMOs (dsound.h), which the DSP.DirectSound effects create.
+        public static readonly System.Guid GUID_DSFX_STANDARD_GARGLE = new System.Guid("DAFD8210-5711-4B91-9FE3-F75B7AE279BF");
+        public static readonly System.Guid GUID_DSFX_STANDARD_CHORUS = new System.Guid("EFE6629C-81F7-4281-BD91-C9D604A95AF6");
+        public static readonly System.Guid GUID_DSFX_STANDARD_FLANGER = new System.Guid("EFCA3D92-DFD8-4672-A603-7420894BAD98");
+        public static readonly System.Guid GUID_DSFX_STANDARD_ECHO = new System.Guid("EF3E932C-D40B-4F51-8CCF-3F98F1B29D5D");
+        public static readonly System.Guid GUID_DSFX_STANDARD_DISTORTION = new System.Guid("EF114C90-CD1D-484E-96E5-09CFAF912A21");
+        public static readonly System.Guid GUID_DSFX_STANDARD_COMPRESSOR = new System.Guid("EF011F79-4000-406D-87AF-BFFB3FC39D57");
+        public static readonly System.Guid GUID_DSFX_STANDARD_PARAMEQ = new System.Guid("120CED89-3BF4-4173-A132-3CB406CF3231");
+        public static readonly System.Guid GUID_DSFX_STANDARD_I3DL2REVERB = new System.Guid("EF985E71-D5C7-42D4-BA4D-2D073E2E96F4");
+        public static readonly System.Guid GUID_DSFX_WAVES_REVERB = new System.Guid("87FC0268-9A55-4360-95AA-004A1D9DE26C");
     }
 }

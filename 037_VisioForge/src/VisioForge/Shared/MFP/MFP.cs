@@ -1,3 +1,5 @@
+// Frame and graph helpers of VisioForge.Shared.MFP; stands in for the native helper library's Windows-only calls:
+// the audio endpoint list (no devices) and the LAV splitter format switch (does nothing).
 namespace VisioForge.Shared.MFP
 {
     using System;

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Runtime.InteropServices;
 
-using VisioForge.Shared.Helpers;
+using VisioForge.MediaFramework.Helpers;
 using Serilog;
 
 namespace VisioForge.MediaFramework
@@ -21,7 +21,7 @@ namespace VisioForge.MediaFramework
 
             // The module must match the process bitness, since a 64-bit process cannot load a
             // 32-bit module.
-            if (DSHelper.IsX64App)
+            if (DSHelper.IsX64App())
             {
                 filename = "GMFBridge_x64.ax";
             }
