@@ -58,8 +58,7 @@ namespace VisioForge.MediaFramework
         /// </summary>
         public static DirectShowLib.IBaseFilter AddFilterFromClsid(DirectShowLib.IGraphBuilder graph, Guid clsid, string name)
         {
-            // An unregistered class is not created: without a COM host (Mono) creating it aborts the runtime.
-            if (graph == null || !IsThisComObjectInstalled(clsid))
+            if (graph == null)
             {
                 return null;
             }
@@ -68,6 +67,13 @@ namespace VisioForge.MediaFramework
             try
             {
                 var type = Type.GetTypeFromCLSID(clsid);
+
+                // An unregistered COM class is not created: without a COM host (Mono) that aborts the runtime.
+                if (type.IsCOMObject && !IsThisComObjectInstalled(clsid))
+                {
+                    return null;
+                }
+
                 filter = (DirectShowLib.IBaseFilter)Activator.CreateInstance(type);
                 if (graph.AddFilter(filter, name) < 0)
                 {
