@@ -25,20 +25,27 @@ public class ZipCompressTests : IDisposable
     }
 
     [Fact]
-    public void ZipFile_ThenUnZipFiles_RestoresTheTree()
+    public void ZipFile_ThenUnZipFilesOrUnZip_RestoresTheTree()
     {
         string src = Directory.CreateDirectory(Path.Combine(_dir, "src")).FullName;
-        Directory.CreateDirectory(Path.Combine(src, "sub"));
+        Directory.CreateDirectory(Path.Combine(src, "sub", "deeper"));
         File.WriteAllText(Path.Combine(src, "top.txt"), "top");
         File.WriteAllText(Path.Combine(src, "sub", "deep.txt"), "deep");
+        File.WriteAllText(Path.Combine(src, "sub", "deeper", "deepest.txt"), "deepest");
         string zip = Path.Combine(_dir, "tree.zip");
-        string outDir = Path.Combine(_dir, "out");
 
         Assert.True(new ZipCompress().ZipFile(src, zip));
-        Assert.True(new ZipCompress().UnZipFiles(zip, outDir));
+        string viaFastZip = Path.Combine(_dir, "out1");
+        string viaStream = Directory.CreateDirectory(Path.Combine(_dir, "out2")).FullName;
+        Assert.True(new ZipCompress().UnZipFiles(zip, viaFastZip));
+        Assert.True(new ZipCompress().UnZip(zip, viaStream));
 
-        Assert.Equal("top", File.ReadAllText(Path.Combine(outDir, "top.txt")));
-        Assert.Equal("deep", File.ReadAllText(Path.Combine(outDir, "sub", "deep.txt")));
+        foreach (string outDir in new[] { viaFastZip, viaStream })
+        {
+            Assert.Equal("top", File.ReadAllText(Path.Combine(outDir, "top.txt")));
+            Assert.Equal("deep", File.ReadAllText(Path.Combine(outDir, "sub", "deep.txt")));
+            Assert.Equal("deepest", File.ReadAllText(Path.Combine(outDir, "sub", "deeper", "deepest.txt")));
+        }
     }
 
     [Fact]
@@ -51,18 +58,6 @@ public class ZipCompressTests : IDisposable
 
         Assert.Equal("data of inner/first.txt", File.ReadAllText(target));
         Assert.False(File.Exists(Path.Combine(_dir, "second.txt")));
-    }
-
-    [Fact]
-    public void UnZip_PlacesFilesUnderTheirFolders()
-    {
-        string zip = MakeZip("a.txt", "d/", "d/b.txt");
-        string outDir = Directory.CreateDirectory(Path.Combine(_dir, "out")).FullName;
-
-        Assert.True(new ZipCompress().UnZip(zip, outDir));
-
-        Assert.Equal("data of a.txt", File.ReadAllText(Path.Combine(outDir, "a.txt")));
-        Assert.Equal("data of d/b.txt", File.ReadAllText(Path.Combine(outDir, "d", "b.txt")));
     }
 
     [Fact]

@@ -124,6 +124,8 @@ namespace Util {
                             if( !IsUnderFolder( unZipPath, outFilePath ) ) {
                                 continue;
                             }
+                            // A zipper that writes no folder entries (FastZip) leaves the folder to be made here.
+                            Directory.CreateDirectory( tmpFileName );
                             FileStream streamWriter = File.Create( outFilePath );
                             int size = 2048;
                             byte[] data = new byte[2048];
