@@ -1099,12 +1099,22 @@ namespace DraneNia
 
         public float[] toPath(float[] points, int len, int[] nLen)
         {
-            return ToPath(points, len, nLen);
+            return PathOf(ToPath(points, len, nLen), nLen);
         }
 
         public float[] toTrailsPath(float[] points, int len, int[] nLen)
         {
-            return ToTrailsPath(points, len, nLen);
+            return PathOf(ToTrailsPath(points, len, nLen), nLen);
+        }
+
+        // The driver hands back its own array of nLen[0] floats, which a float[] return can't
+        // marshal: it is copied out and given back to the driver.
+        private float[] PathOf(IntPtr path, int[] nLen)
+        {
+            float[] result = new float[nLen[0]];
+            Marshal.Copy(path, result, 0, nLen[0]);
+            FreeMemory(path);
+            return result;
         }
 
         public void freeMemory(IntPtr pContext)
@@ -1350,10 +1360,10 @@ namespace DraneNia
         internal static extern void SetWidthDecrease(float decrease);
 
         [DllImport("RobotUsbWrapper.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
-        internal static extern float[] ToPath(float[] points, Int32 len, Int32[] nLen);
+        internal static extern IntPtr ToPath(float[] points, Int32 len, Int32[] nLen);
 
         [DllImport("RobotUsbWrapper.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
-        internal static extern float[] ToTrailsPath(float[] points, Int32 len, Int32[] nLen);
+        internal static extern IntPtr ToTrailsPath(float[] points, Int32 len, Int32[] nLen);
 
         [DllImport("RobotUsbWrapper.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
         internal static extern void FreeMemory(IntPtr pContext);

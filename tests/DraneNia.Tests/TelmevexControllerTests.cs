@@ -19,6 +19,9 @@ public class TelmevexControllerTests : IDisposable
     [DllImport("RobotUsbWrapper.dll", CallingConvention = CallingConvention.Cdecl)]
     static extern int RobotStub_Feed(byte[] data, int len);
 
+    [DllImport("RobotUsbWrapper.dll", CallingConvention = CallingConvention.Cdecl)]
+    static extern int RobotStub_LastCommand();
+
     readonly telmevexController pen = telmevexController.GetInstance();
     readonly BlockingCollection<string> seen = new BlockingCollection<string>();
 
@@ -185,5 +188,36 @@ public class TelmevexControllerTests : IDisposable
 
         Assert.False(pen._GetAvailableDevice(1, ref pid, ref vid, ref name, ref type));
         Assert.Equal("PenA", name);
+    }
+
+    [Fact]
+    public void PenCommandsReachTheDriverAndComeBack()
+    {
+        pen.setDeviceNetNumEvt += (ok, c, k, d) => seen.Add($"net {ok} {c} {k} {d}");
+        pen.returnOptimizePointDataEvt += (s, x, y, w) => seen.Add($"opt {s} {x} {y} {w}");
+        telmevexController.returnPointData points = (i, s, x, y, p) => seen.Add($"point {i} {s} {x} {y} {p}");
+        pen.initDeletgate(ref points);
+        Open(eDeviceType.Error);
+
+        pen._Send((cmdId)0x24);
+        Assert.Equal(0x24, RobotStub_LastCommand());
+        pen.setCanvasSize(1920, 1080);
+        Assert.Equal("1920x1080", $"{pen.getWidth()}x{pen.getHeight()}");
+        pen.connectSlaveDevice(0);
+        Assert.Equal(eDeviceType.Dongle, pen.getDeviceType2(true));
+
+        pen._SetConfig(4, 5, 6);
+        pen.setTrailsIsOptimize(false);
+        var point = new PEN_INFO { nStatus = 0x11, nX = 300, nY = 400, nPress = 500 };
+        pen._in(ref point);
+        pen.setPenWidthF(2.5f);
+        pen.setTrailsIsOptimize(true);
+        pen._in(ref point);
+        Assert.Equal("net True 4 5 6", Next());
+        Assert.Equal("point 0 17 300 400 500", Next());
+        Assert.Equal("opt 17 300 400 2.5", Next());
+
+        int[] n = new int[1];
+        Assert.Equal(new[] { 1f, 2f, 3f }, pen.toPath(new[] { 1f, 2f, 3f }, 3, n));
     }
 }
