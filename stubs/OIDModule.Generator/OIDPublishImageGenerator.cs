@@ -103,7 +103,8 @@ namespace OIDModule.Generator
 
         public void AddObjectInfo(int page, ulong index, uint[] px, uint[] py, int count, int objectNo, int objectType)
         {
-            if (pages == null || !pages.ContainsKey(page)) return;
+            if (pages == null || page < 0 || page >= pageSizes.Count) return;
+            if (!pages.ContainsKey(page)) pages[page] = new CodePage(); // element codes need no start position
             float top = pageSizes[page].Height;
             var pts = new PointF[count];
             for (int i = 0; i < count; i++)

@@ -381,6 +381,13 @@ namespace ElleZo
             {
                 return ErrString;
             }
+            return GeneratePeldetorCode_KeyPassed(KeyStr, PDFFileName, StartPageID, PointType, bGenerateBGWithVImage, bGenerateVImage, bGenerateBGWithoutVImage);
+        }
+
+        // The generation that follows a passed key check.
+        internal string GeneratePeldetorCode_KeyPassed(string KeyStr, string PDFFileName, int StartPageID, int PointType, bool bGenerateBGWithVImage, bool bGenerateVImage, bool bGenerateBGWithoutVImage)
+        {
+            string ErrString = "";
 
             if (PDFFileName == "")
             {
@@ -680,6 +687,13 @@ namespace ElleZo
             {
                 return ErrString;
             }
+            return GeneratePeldetorCode_KeyPassed(KeyStr, PDFFileName, StartPageID, PointType, bGenerateBGWithVImage, bGenerateVImage, bGenerateBGWithoutVImage, bGenerateBGWithImage);
+        }
+
+        // The generation that follows a passed key check.
+        internal string GeneratePeldetorCode_KeyPassed(string KeyStr, string PDFFileName, int StartPageID, int PointType, bool bGenerateBGWithVImage, bool bGenerateVImage, bool bGenerateBGWithoutVImage, bool bGenerateBGWithImage)
+        {
+            string ErrString = "";
 
             if (PDFFileName == "")
             {
@@ -1010,6 +1024,13 @@ namespace ElleZo
             {
                 return ErrString;
             }
+            return GeneratePeldetorCode_OID4_KeyPassed(KeyStr, PDFFileName, StartPageID, PointType, bPublishImageType, PointDPI);
+        }
+
+        // The generation that follows a passed key check.
+        internal string GeneratePeldetorCode_OID4_KeyPassed(string KeyStr, string PDFFileName, int StartPageID, int[] PointType, bool[] bPublishImageType, int[] PointDPI)
+        {
+            string ErrString = "";
 
             if (PDFFileName == "")
             {
@@ -1340,6 +1361,13 @@ namespace ElleZo
             {
                 return ErrString;
             }
+            return GeneratePeldetorBigAreaCode_OID4_KeyPassed(KeyStr, sPath, StartPageID, PointType, bPublishImageType, PointDPI, dWidth, dHeight);
+        }
+
+        // The generation that follows a passed key check.
+        internal string GeneratePeldetorBigAreaCode_OID4_KeyPassed(string KeyStr, string sPath, int StartPageID, int[] PointType, bool[] bPublishImageType, int[] PointDPI, double dWidth, double dHeight)
+        {
+            string ErrString = "";
             if (StartPageID < Int32.Parse(gsPID1) || StartPageID > Int32.Parse(gsPID2))
             {
                 ErrString = "1Start page ID must be located between " + gsPID1 + " ~ " + gsPID2;
@@ -1512,6 +1540,13 @@ namespace ElleZo
             {
                 return ErrString;
             }
+            return GeneratePeldetorCodeByArea_KeyPassed(KeyStr, PDFFileName, StartPageID, PointType, bGenerateBGWithVImage, bGenerateVImage, bGenerateBGWithoutVImage, bGenerateBGWithImage, Tx, Ty, Tw, Th);
+        }
+
+        // The generation that follows a passed key check.
+        internal string GeneratePeldetorCodeByArea_KeyPassed(string KeyStr, string PDFFileName, int StartPageID, int PointType, bool bGenerateBGWithVImage, bool bGenerateVImage, bool bGenerateBGWithoutVImage, bool bGenerateBGWithImage, uint[][] Tx, uint[][] Ty, uint[][] Tw, uint[][] Th)
+        {
+            string ErrString = "";
 
             if (PDFFileName == "")
             {
@@ -1853,6 +1888,13 @@ namespace ElleZo
             {
                 return ErrString;
             }
+            return GeneratePeldetorCodeByArea_OID4_KeyPassed(PositionKeyStr, ElementKeyStr, PDFFileName, StartPageID, StartIndex, PointType, PointDPI, bGenerateBGWithVImage, bGenerateVImage, bGenerateBGWithoutVImage, bGenerateBGWithImage, Tx, Ty, Tw, Th, PeldetorType);
+        }
+
+        // The generation that follows a passed key check.
+        internal string GeneratePeldetorCodeByArea_OID4_KeyPassed(string PositionKeyStr, string ElementKeyStr, string PDFFileName, int StartPageID, int StartIndex, int[] PointType, int[] PointDPI, bool bGenerateBGWithVImage, bool bGenerateVImage, bool bGenerateBGWithoutVImage, bool bGenerateBGWithImage, uint[][] Tx, uint[][] Ty, uint[][] Tw, uint[][] Th, uint[][] PeldetorType)
+        {
+            string ErrString = "";
             if (PDFFileName == "")
             {
                 ErrString = "1Please select PDF file first !";
@@ -2188,6 +2230,13 @@ namespace ElleZo
             {
                 return ErrString;
             }
+            return GeneratePositionCodeByArea_OID4_KeyPassed(KeyStr, PDFFileName, StartPageID, PointType, PointDPI, bGenerateBGWithVImage, bGenerateVImage, bGenerateBGWithoutVImage, bGenerateBGWithImage, Tx, Ty, Tw, Th);
+        }
+
+        // The generation that follows a passed key check.
+        internal string GeneratePositionCodeByArea_OID4_KeyPassed(string KeyStr, string PDFFileName, int StartPageID, int[] PointType, int[] PointDPI, bool bGenerateBGWithVImage, bool bGenerateVImage, bool bGenerateBGWithoutVImage, bool bGenerateBGWithImage, uint[][] Tx, uint[][] Ty, uint[][] Tw, uint[][] Th)
+        {
+            string ErrString = "";
 
             if (PDFFileName == "")
             {
@@ -2507,6 +2556,13 @@ namespace ElleZo
             {
                 return ErrString;
             }
+            return GenerateElementCodeByArea_OID4_KeyPassed(KeyStr, PDFFileName, Index, PointType, PointDPI, bGenerateBGWithVImage, bGenerateVImage, bGenerateBGWithoutVImage, bGenerateBGWithImage, Tx, Ty, Tw, Th);
+        }
+
+        // The generation that follows a passed key check.
+        internal string GenerateElementCodeByArea_OID4_KeyPassed(string KeyStr, string PDFFileName, int Index, int[] PointType, int[] PointDPI, bool bGenerateBGWithVImage, bool bGenerateVImage, bool bGenerateBGWithoutVImage, bool bGenerateBGWithImage, uint[][] Tx, uint[][] Ty, uint[][] Tw, uint[][] Th)
+        {
+            string ErrString = "";
             if (PDFFileName == "")
             {
                 ErrString = "1Please select PDF file first !";
@@ -2698,6 +2754,13 @@ namespace ElleZo
             {
                 return ErrString;
             }
+            return GeneratePeldetorCodeForTForm_KeyPassed(KeyStr, PDFFileName, StartPageID, PointType, bGenerateBGWithImage);
+        }
+
+        // The generation that follows a passed key check.
+        internal string GeneratePeldetorCodeForTForm_KeyPassed(string KeyStr, string PDFFileName, int StartPageID, int PointType, bool bGenerateBGWithImage)
+        {
+            string ErrString = "";
 
             if (PDFFileName == "")
             {
