@@ -17,7 +17,6 @@
 #define REPORT_SIZE 62
 #define MAX_DEVICES 8
 #define NAME_SIZE 64
-
 #define TEXT_SIZE 256
 
 typedef void (*DataCallBack)(const uint8_t *report, int32_t len, void *context);
