@@ -88,7 +88,7 @@ namespace ElleZo.Tests
             Assert.All(results, r => Assert.Equal(Refused, r));
             Assert.Equal(new[] { pdf }, Directory.GetFileSystemEntries(dir));
         }
-    
+
         // The state a passed PeldetorKeyCheck_OID4 leaves for the key text
         // "S0,O001,B0002,P000-255,E0000/00/00", and a passed ElementKeyCheck_OID4 for
         // "SA01,SB002,SC003,SD004,I00000-00099".
