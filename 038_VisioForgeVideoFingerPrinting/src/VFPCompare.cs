@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using VisioForge.VideoFingerPrinting.Sources.DirectShow;
 
 namespace VisioForge.VideoFingerPrinting
 {

@@ -95,7 +95,7 @@ namespace VisioForge.VideoFingerPrinting
         /// is absent from neither? No: each item of areas1 only needs to be in areas2, so [A, A]
         /// matches [A, B].
         /// </summary>
-        static bool CompareIgnoreAreas(List<Sources.DirectShow.VFRect> areas1, List<Sources.DirectShow.VFRect> areas2)
+        static bool CompareIgnoreAreas(List<VisioForge.Types.VFRect> areas1, List<VisioForge.Types.VFRect> areas2)
         {
             if (areas1.Count == 0 &&
                 areas2.Count == 0)

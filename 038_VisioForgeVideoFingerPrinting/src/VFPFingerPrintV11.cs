@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Bson;
-using VisioForge.VideoFingerPrinting.Sources.DirectShow;
+using VisioForge.Types;
 
 namespace VisioForge.VideoFingerPrinting
 {

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
-using VisioForge.VideoFingerPrinting.Sources;
+using VisioForge.Shared.WIN32;
 
 namespace VisioForge.VideoFingerPrinting
 {

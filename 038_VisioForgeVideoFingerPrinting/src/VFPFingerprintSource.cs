@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using VisioForge.VideoFingerPrinting.Sources.DirectShow;
-using VisioForge.VideoFingerPrinting.Sources.MediaInfo;
+using VisioForge.Types;
+using VisioForge.MediaFramework.MediaInfo;
 
 namespace VisioForge.VideoFingerPrinting
 {
@@ -71,7 +71,7 @@ namespace VisioForge.VideoFingerPrinting
 
         private void ReadDuration()
         {
-            var source = new MediaInfoReader
+            var source = new VFMediaInfoReader
             {
                 Filename = Filename
             };

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
-using VisioForge.VideoFingerPrinting.Sources.MFP;
+using VisioForge.Shared.MFP;
 
 namespace VisioForge.VideoFingerPrinting
 {
