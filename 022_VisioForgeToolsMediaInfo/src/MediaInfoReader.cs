@@ -10,7 +10,7 @@ namespace VisioForge.Tools.MediaInfo
     public class MediaInfoReader : VFMediaInfoReader
     {
         public MediaInfoReader()
-            : base(null)
+            : base()
         {
         }
 

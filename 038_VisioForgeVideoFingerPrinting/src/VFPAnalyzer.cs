@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Threading.Tasks;
 using VisioForge.VideoFingerPrinting.Sources;
 using VisioForge.Types;
-using VisioForge.MediaFramework.MediaInfo;
+using VisioForge.Tools.MediaInfo;
 using VisioForge.VideoFingerPrinting.Sources.MFP;
 using VisioForge.Shared.MFP;
 using System.Runtime.InteropServices;
@@ -73,7 +73,7 @@ namespace VisioForge.VideoFingerPrinting
             // is clamped below.
             bool entireFile = source.StopTime == TimeSpan.Zero;
 
-            var mInfo = new VFMediaInfoReader();
+            var mInfo = new MediaInfoReader();
             mInfo.Filename = source.Filename;
             mInfo.ReadFileInfo(true);
 
@@ -89,11 +89,11 @@ namespace VisioForge.VideoFingerPrinting
                 return null;
             }
 
-            int videoWidth = mInfo.Video_Width(0);
-            int videoHeight = mInfo.Video_Height(0);
-            double frameRate = mInfo.Video_FrameRate(0);
+            int videoWidth = mInfo.Video_Width();
+            int videoHeight = mInfo.Video_Height();
+            double frameRate = mInfo.Video_FrameRate();
 
-            var duration = TimeSpan.FromMilliseconds(mInfo.Video_DurationMSec(0));
+            var duration = TimeSpan.FromMilliseconds(mInfo.Video_DurationMSec());
             var origDuration = duration;
 
             // Clamps StopTime to the file length and writes it back into the caller's source
@@ -109,14 +109,14 @@ namespace VisioForge.VideoFingerPrinting
 
             if (entireFile)
             {
-                duration = TimeSpan.FromMilliseconds(mInfo.Video_DurationMSec(0));
+                duration = TimeSpan.FromMilliseconds(mInfo.Video_DurationMSec());
             }
             else
             {
                 // A requested range longer than the file falls back to the full file length.
-                if (sourceDuration > TimeSpan.FromMilliseconds(mInfo.Video_DurationMSec(0)))
+                if (sourceDuration > TimeSpan.FromMilliseconds(mInfo.Video_DurationMSec()))
                 {
-                    duration = TimeSpan.FromMilliseconds(mInfo.Video_DurationMSec(0));
+                    duration = TimeSpan.FromMilliseconds(mInfo.Video_DurationMSec());
                 }
                 else
                 {
@@ -434,7 +434,7 @@ namespace VisioForge.VideoFingerPrinting
             }
 
             // get media info
-            var mInfo = new VFMediaInfoReader();
+            var mInfo = new MediaInfoReader();
 
             mInfo.Filename = source.Filename;
             mInfo.ReadFileInfo(true);
@@ -642,7 +642,7 @@ namespace VisioForge.VideoFingerPrinting
                     ID = Guid.NewGuid(),
                     Width = sourceWidth,
                     Height = sourceHeight,
-                    FrameRate = mInfo.Video_FrameRate(0),
+                    FrameRate = mInfo.Video_FrameRate(),
                     IgnoredAreas = source.IgnoredAreas,
                 };
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using VisioForge.Types;
-using VisioForge.MediaFramework.MediaInfo;
+using VisioForge.Tools.MediaInfo;
 
 namespace VisioForge.VideoFingerPrinting
 {
@@ -71,7 +71,7 @@ namespace VisioForge.VideoFingerPrinting
 
         private void ReadDuration()
         {
-            var source = new VFMediaInfoReader
+            var source = new MediaInfoReader
             {
                 Filename = Filename
             };

@@ -1,4 +1,4 @@
-// Added for 038 (VFPAnalyzer, VFPFingerprintSource), which creates the reader first and sets Filename after.
+// Added for callers that create the reader first and set Filename after (022 MediaInfoReader, 032 MediaPlayerCore).
 namespace VisioForge.MediaFramework.MediaInfo
 {
     public partial class VFMediaInfoReader
