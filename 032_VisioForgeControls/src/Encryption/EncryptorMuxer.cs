@@ -8,12 +8,11 @@ using System.Windows.Forms;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Interfaces;
 using VisioForge.MediaFramework.MediaInfo;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.Serilog;
+using VisioForge.MediaFramework.Classes;
+using Serilog;
 using VisioForge.Shared.WIN32;
-using VisioForge.Tools.MediaInfo;
 using VisioForge.Types;
 
 namespace Encryption
@@ -101,8 +100,8 @@ namespace Encryption
             {
                 if (filterGraph != null)
                 {
-                    VisioForge.Shared.Classes.FilterGraphTools.DSRemoveFilter(filterGraph, fileWriter.Filter);
-                    VisioForge.Shared.Classes.FilterGraphTools.DSRemoveFilter(filterGraph, encryptorFilter.Filter);
+                    VisioForge.MediaFramework.Classes.FilterGraphTools.DSRemoveFilter(filterGraph, fileWriter.Filter);
+                    VisioForge.MediaFramework.Classes.FilterGraphTools.DSRemoveFilter(filterGraph, encryptorFilter.Filter);
                 }
             }
             catch (System.Exception ex)
@@ -293,8 +292,8 @@ namespace Encryption
             // registered.
             Guid lavGuid = new Guid("B98D13E7-55DB-4385-A33D-09FD1BA26338");
 
-            filterGraph = (IFilterGraph2)new VisioForge.Shared.DirectShowLib.FilterGraph();
-            captureGraphBuilder = (ICaptureGraphBuilder2)new VisioForge.Shared.DirectShowLib.CaptureGraphBuilder2();
+            filterGraph = (IFilterGraph2)new DirectShowLib.FilterGraph();
+            captureGraphBuilder = (ICaptureGraphBuilder2)new DirectShowLib.CaptureGraphBuilder2();
             captureGraphBuilder.SetFiltergraph((IGraphBuilder)filterGraph);
 
             mediaControl = filterGraph as IMediaControl;
@@ -336,7 +335,7 @@ namespace Encryption
                 // then the default DirectShow source for the file.
                 if (customSplitterSource != Guid.Empty)
                 {
-                    sourceFilter = VisioForge.Shared.Classes.FilterGraphTools.AddFilterFromClsid(filterGraph,
+                    sourceFilter = VisioForge.MediaFramework.Classes.FilterGraphTools.AddFilterFromClsid(filterGraph,
                         new DSFilterInitInfo(customSplitterSource, "Custom source " + customSplitterSource.ToString()), null);
                     var pFileSourceFilter = sourceFilter as IFileSourceFilter;
                     if (pFileSourceFilter != null)
@@ -345,10 +344,10 @@ namespace Encryption
                     }
                 }
                 else if (mediaInfoReader.FileFormat == "MPEG-4" &&
-                         VisioForge.Shared.Classes.FilterGraphTools.IsFilterAvailable(lavGuid))
+                         VisioForge.MediaFramework.Classes.FilterGraphTools.IsFilterAvailable(lavGuid))
                 {
                     // custom LAV
-                    sourceFilter = VisioForge.Shared.Classes.FilterGraphTools.AddFilterFromClsid(filterGraph, new DSFilterInitInfo(lavGuid, "LAV Splitter"), null);
+                    sourceFilter = VisioForge.MediaFramework.Classes.FilterGraphTools.AddFilterFromClsid(filterGraph, new DSFilterInitInfo(lavGuid, "LAV Splitter"), null);
                     var pFileSourceFilter = sourceFilter as IFileSourceFilter;
                     if (pFileSourceFilter != null)
                     {

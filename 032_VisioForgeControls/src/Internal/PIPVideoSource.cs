@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using DirectShowLib;
 
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Shared.Classes;
 using VisioForge.Types.Sources;
 using VisioForge.Types;
 

@@ -9,7 +9,6 @@ namespace VisioForge.Controls.MediaInfo
 
     using VisioForge.MediaFramework.Classes;
     using VisioForge.Types;
-    using VisioForge.Types.MediaInfo;
 
     /// <summary>
     /// The media info.

@@ -15,7 +15,6 @@ namespace VisioForge.Controls.VideoCapture
 
     using VisioForge.MediaFramework;
     using VisioForge.MediaFramework.Classes;
-    using VisioForge.Tools;
 
     #endregion
 

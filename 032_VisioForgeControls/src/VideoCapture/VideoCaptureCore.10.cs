@@ -3,8 +3,8 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 
 using VisioForge.MediaFramework.DSP;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.Serilog;
+using VisioForge.MediaFramework.Classes;
+using Serilog;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.VideoCapture

@@ -7,8 +7,7 @@ using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.DSP;
 using VisioForge.MediaFramework.DXVideoEffects;
 using VisioForge.Shared;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.MFP;
 using VisioForge.Types;
 using VisioForge.Types.VideoEffects;
@@ -143,7 +142,7 @@ namespace VisioForge.Controls.VideoCapture
             _videoFrameRates = new List<string>();
             _audioCaptureFormats = new List<string>();
             _audioCaptureLines = new List<string>();
-            _deviceProfiles = new List<VisioForge.Shared.Classes.DSDeviceProfile>();
+            _deviceProfiles = new List<VisioForge.MediaFramework.Classes.DSDeviceProfile>();
             _tvTuners = new List<string>();
             _tvTunerInputTypes = new List<string>();
             _tvTunerModes = new List<string>();
@@ -152,7 +151,7 @@ namespace VisioForge.Controls.VideoCapture
             _specialFilters = new List<string>();
             _bdaSources = new List<string>();
             _bdaReceivers = new List<string>();
-            _tvCountries = new List<VisioForge.Shared.Classes.DSTVCountry>();
+            _tvCountries = new List<VisioForge.MediaFramework.Classes.DSTVCountry>();
             _videoRenderers = new List<VisioForge.MediaFramework.Classes.DSVideoRendererBase>();
 
             // Preview and capture graphs each get their own callbacks object with the same
@@ -167,7 +166,7 @@ namespace VisioForge.Controls.VideoCapture
             _captureGraphCallbacks.BlackList.Add("WebM Color Conversion Filter");
             _captureGraphCallbacks.BlackList.Add("VSFilter");
 
-            _videoCaptureSource = new VisioForge.Shared.Classes.DSVideoCaptureSource(_logger);
+            _videoCaptureSource = new VisioForge.MediaFramework.Classes.DSVideoCaptureSource(_logger);
             _audioProcessorMain = new AudioProcessor();
             _audioProcessorPreview = new AudioProcessor();
             _audioProcessorCapture = new AudioProcessor();
@@ -175,11 +174,11 @@ namespace VisioForge.Controls.VideoCapture
             _wmvCustomProfile = new DSWMVCustomProfile(_logger);
             _wmvProfileNames = new List<string>();
             _wmvInternalProfileNames = new List<string>();
-            _wmv8Profiles = new List<VisioForge.Shared.Classes.DSWMV8Profile>();
+            _wmv8Profiles = new List<VisioForge.MediaFramework.Classes.DSWMV8Profile>();
             _videoDecoders = new List<string>();
             _audioDecoders = new List<string>();
-            _audioInputs = new List<Tuple<VisioForge.Shared.Classes.DSAudioInput, VisioForge.Shared.Classes.DSACMEncoder>>();
-            _infTees = new List<VisioForge.Shared.Classes.DSInfTee>();
+            _audioInputs = new List<Tuple<VisioForge.MediaFramework.Classes.DSAudioInput, VisioForge.MediaFramework.Classes.DSACMEncoder>>();
+            _infTees = new List<VisioForge.MediaFramework.Classes.DSInfTee>();
 
             _bdaTuningParameters = new VFBDATuningParameters();
 
@@ -242,7 +241,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // Replaces the empty profile list created earlier with the profiles loaded from
             // resources.
-            _deviceProfiles = VisioForge.Shared.Classes.DSDeviceProfile.LoadDeviceProfilesFromRES(_logger);
+            _deviceProfiles = VisioForge.MediaFramework.Classes.DSDeviceProfile.LoadDeviceProfilesFromRES(_logger);
 
             // SpecialFolder.Personal is the user's Documents folder, so the default output is
             // Documents\VisioForge\output.avi.
@@ -317,7 +316,7 @@ namespace VisioForge.Controls.VideoCapture
                 // Debug_Dir is joined to the file name without a separator, so it needs a trailing
                 // backslash. For example, "C:\logs\" gives "C:\logs\bda.txt", but "C:\logs" gives
                 // "C:\logsbda.txt".
-                VisioForge.Shared.Classes.FilterGraphTools.SaveGraphAsText(_graphBuilder, Debug_Dir + "bda.txt", _logger);
+                VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphAsText(_graphBuilder, Debug_Dir + "bda.txt", _logger);
 
                 _logger?.Debug(Properties.Resources.Initiating_BDA_device____Done);
             }

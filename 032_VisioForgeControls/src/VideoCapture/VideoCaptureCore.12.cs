@@ -1,7 +1,7 @@
 namespace VisioForge.Controls.VideoCapture
 {
     using System;
-    using VisioForge.Shared.DirectShowLib;
+    using DirectShowLib;
     using VisioForge.Types;
 
     /// <summary>

@@ -4,8 +4,8 @@ namespace VisioForge.Controls.VideoCapture
     using System.Linq;
     using System.Runtime.InteropServices;
 
-    using VisioForge.Shared.Classes;
-    using VisioForge.Shared.DirectShowLib;
+    using VisioForge.MediaFramework.Classes;
+    using DirectShowLib;
     using VisioForge.Shared.NAudio.VisioForge;
     using VisioForge.Types;
     using VisioForge.Types.OutputFormat;
@@ -436,7 +436,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (this.Debug_Mode)
                     {
-                        VisioForge.Shared.Classes.FilterGraphTools.SaveGraphAsText(this.filterGraph, this.Debug_Dir + "after_video_effects.txt", this.logger);
+                        VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphAsText(this.filterGraph, this.Debug_Dir + "after_video_effects.txt", this.logger);
                     }
 
                     this.logger?.Debug("Capture - Step 5 - 7");
@@ -1591,15 +1591,15 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     this.logger?.Debug(Properties.Resources.Run);
 
-                    VisioForge.Shared.Classes.FilterGraphTools.SaveGraphFile(this.filterGraph, this.Debug_Dir + "\\" + "grf_prerun.grf".Replace("\\\\", "\\"));
-                    VisioForge.Shared.Classes.FilterGraphTools.SaveGraphAsText(this.filterGraph, this.Debug_Dir + "\\" + "log_prerun.txt".Replace("\\\\", "\\"), this.logger);
+                    VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphFile(this.filterGraph, this.Debug_Dir + "\\" + "grf_prerun.grf".Replace("\\\\", "\\"));
+                    VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphAsText(this.filterGraph, this.Debug_Dir + "\\" + "log_prerun.txt".Replace("\\\\", "\\"), this.logger);
 
                     if (this.SeparateCapture_Enabled
                         && this.GetOutputFormat() != VFVideoCaptureOutputFormat.MP4_HW
                         && this.GetOutputFormat() != VFVideoCaptureOutputFormat.MPEGTS)
                     {
-                        VisioForge.Shared.Classes.FilterGraphTools.SaveGraphFile(this.bridgeSourceFilterGraph, this.Debug_Dir + "\\" + "grf_bridge_source.grf".Replace("\\\\", "\\"));
-                        VisioForge.Shared.Classes.FilterGraphTools.SaveGraphAsText(this.bridgeSourceFilterGraph, this.Debug_Dir + "\\" + "grf_bridge_source.txt".Replace("\\\\", "\\"), this.logger);
+                        VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphFile(this.bridgeSourceFilterGraph, this.Debug_Dir + "\\" + "grf_bridge_source.grf".Replace("\\\\", "\\"));
+                        VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphAsText(this.bridgeSourceFilterGraph, this.Debug_Dir + "\\" + "grf_bridge_source.txt".Replace("\\\\", "\\"), this.logger);
                     }
                 }
 

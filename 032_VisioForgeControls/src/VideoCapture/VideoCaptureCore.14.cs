@@ -4,8 +4,7 @@ using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.VideoCapture

@@ -2,32 +2,16 @@ using System;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 
-using CaptureFrameDotNet;
-
-using VisioForge.Controls.UI.Dialogs;
-using VisioForge.Controls.UI.Events;
-using VisioForge.Controls.VideoCapture.Routing;
 using VisioForge.MediaFramework;
-using VisioForge.MediaFramework.DLNA;
 using VisioForge.MediaFramework.Interfaces;
-using VisioForge.MediaFramework.WPF.UI;
 using VisioForge.Shared;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.MediaFoundation.CaptureFrameGrabber;
-using VisioForge.Shared.MediaFoundation.WMSupport;
-using VisioForge.Shared.Serilog;
-using VisioForge.Shared.Serilog.Events;
+using VisioForge.MediaFramework.Classes;
+using DirectShowLib;
+using Serilog;
+using Serilog.Events;
 using VisioForge.Types;
-using VisioForge.Types.AudioEffects;
-using VisioForge.Types.DephMap;
-using VisioForge.Types.Events;
-using VisioForge.Types.HTTPServer;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Types.VideoEffects;
-
-using DSFileSourceSettings = VisioForge.Shared.Classes.DSFileSourceSettings;
-using DSImageSourceSettings = VisioForge.Shared.Classes.DSImageSourceSettings;
 
 namespace VisioForge.Controls.VideoCapture
 {

@@ -5,7 +5,7 @@ using System.IO;
 using System.Threading.Tasks;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Shared.MFP;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 

@@ -6,8 +6,8 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.Serilog;
+using DirectShowLib;
+using Serilog;
 using VisioForge.Types;
 using VisioForge.Types.Sources;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using VisioForge.MediaFramework.DXVideoEffects;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.VideoCapture

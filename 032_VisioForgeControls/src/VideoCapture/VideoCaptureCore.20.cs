@@ -6,54 +6,21 @@ using System.Windows.Forms;
 
 using Microsoft.Win32;
 
-using VisioForge.Controls.Filters;
-using VisioForge.MediaFramework.DirectShow.Renderers;
 using VisioForge.Controls.UI;
-using VisioForge.Controls.UI.Core;
-using VisioForge.Controls.VideoEdit.DirectShow;
 using VisioForge.Shared;
-using VisioForge.Shared.DebugTools;
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.DirectShowLib.BDA;
-using VisioForge.Shared.DirectShowLib.SMARTTEE;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.Classes.DownloadManager;
-using VisioForge.Shared.Classes.Helpers;
-using static VisioForge.Shared.Classes.KSLogitech;
-using VisioForge.Shared.DirectShowLib.Utils;
-using VisioForge.Shared.Win32;
-using VisioForge.Tools;
-using VisioForge.Shared._ffmpeg.Structs;
-using VisioForge.Controls.VideoCapture.Logo;
+using DirectShowLib;
+using DirectShowLib.BDA;
+using VisioForge.MediaFramework.Classes;
+using static VisioForge.MediaFramework.Classes.KSLogitech;
 
-using DsResults = VisioForge.Shared.DirectShowLib.DsResults;
 using VisioForge.Types;
 using VisioForge.Shared.MediaFoundation;
-using VisioForge.Types.Events;
-using VisioForge.Types.Events.MediaPlayer;
-using VisioForge.Types.Events.VideoCapture;
-using VisioForge.Shared.CUETools.Codecs;
-using VisioForge.Shared.MediaInfo;
-using VisioForge.Shared.Accord.Imaging.Filters;
-using VisioForge.Controls.VideoCapture.Win;
-using VisioForge.Shared.Newtonsoft.Json.Linq;
-using VisioForge.Controls.VideoCapture.Analytics;
-using VisioForge.Shared.OpenCvSharp;
-using VisioForge.Controls.VideoCapture.IPCamera;
-using VisioForge.Core.ONVIF;
-using VisioForge.Controls.MediaCapture;
-using VisioForge.Types.Events.MediaBlocks;
-using VisioForge.Core.MediaBlocks;
+using Accord.Imaging.Filters;
+using Newtonsoft.Json.Linq;
 using VisioForge.Core;
-using VisioForge.Shared.Accord.Imaging;
-using WinAPI = VisioForge.Shared.WinAPI;
-using VisioForge.Core.MediaBlocks.Encoders.Audio;
-using VisioForge.Core.MediaBlocks.APIs.NDI;
-using VisioForge.Shared.SharpDX.MediaFoundation;
-using VisioForge.Shared.Serilog;
-using VisioForge.Shared.MediaFoundation.EVR;
-using VisioForge.Core.MediaBlocks.Sources;
-using VisioForge.Core.UI;
+using Accord.Imaging;
+using Serilog;
+using MediaFoundation.EVR;
 
 #pragma warning disable IDE1006 // Naming Styles
 

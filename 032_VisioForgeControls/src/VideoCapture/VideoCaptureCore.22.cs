@@ -5,8 +5,7 @@ namespace VisioForge.Controls.VideoCapture
     using System.Runtime.InteropServices;
 
     using VisioForge.MediaFramework.Classes;
-    using VisioForge.Shared.Classes;
-    using VisioForge.Shared.DirectShowLib;
+    using DirectShowLib;
     using VisioForge.Shared.Helpers;
     using VisioForge.Types;
 

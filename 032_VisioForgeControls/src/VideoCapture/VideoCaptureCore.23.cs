@@ -57,7 +57,7 @@ namespace VisioForge.Controls.VideoCapture
         /// Handles frames from the first extra video input. The buffer is mirrored only while
         /// subscribers see it and is mirrored back before it returns to the graph.
         /// </summary>
-        private void FrameBufferCB24SG_PIP1(object sender, Shared.Classes.SampleGrabberBufferCBEventArgs e)
+        private void FrameBufferCB24SG_PIP1(object sender, MediaFramework.Classes.SampleGrabberBufferCBEventArgs e)
         {
             // With no subscribers there is nothing to do, so the frame is neither mirrored nor
             // copied.
@@ -164,7 +164,7 @@ namespace VisioForge.Controls.VideoCapture
         /// Same flow as the first input's handler, for the second input, with its own buffer and
         /// bitmap.
         /// </summary>
-        private void FrameBufferCB24SG_PIP2(object sender, Shared.Classes.SampleGrabberBufferCBEventArgs e)
+        private void FrameBufferCB24SG_PIP2(object sender, MediaFramework.Classes.SampleGrabberBufferCBEventArgs e)
         {
             if ((this.bD0ZNgNynR == null) && (this.NDxyKUX1Kc == null))
             {
@@ -250,7 +250,7 @@ namespace VisioForge.Controls.VideoCapture
         /// Same flow as the first input's handler, for the third input, with its own buffer and
         /// bitmap.
         /// </summary>
-        private void FrameBufferCB24SG_PIP3(object sender, VisioForge.Shared.Classes.SampleGrabberBufferCBEventArgs e)
+        private void FrameBufferCB24SG_PIP3(object sender, VisioForge.MediaFramework.Classes.SampleGrabberBufferCBEventArgs e)
         {
             if ((this.bD0ZNgNynR == null) && (this.NDxyKUX1Kc == null))
             {

@@ -20,7 +20,7 @@ namespace VisioForge.Controls.VideoCapture
         /// handlers. It is then flipped back, so it leaves in its original orientation plus any
         /// changes written back.
         /// </summary>
-        private void FrameBufferCB24SG_PIP4(object sender, Shared.Classes.SampleGrabberBufferCBEventArgs e)
+        private void FrameBufferCB24SG_PIP4(object sender, MediaFramework.Classes.SampleGrabberBufferCBEventArgs e)
         {
             try
             {
@@ -152,7 +152,7 @@ namespace VisioForge.Controls.VideoCapture
         /// ScreenCapture. It has its own copy array and its own bitmap, so the streams never share
         /// a buffer.
         /// </summary>
-        private void FrameBufferCB24SG_PIP5(object sender, Shared.Classes.SampleGrabberBufferCBEventArgs e)
+        private void FrameBufferCB24SG_PIP5(object sender, MediaFramework.Classes.SampleGrabberBufferCBEventArgs e)
         {
             try
             {
@@ -256,7 +256,7 @@ namespace VisioForge.Controls.VideoCapture
         /// Runs the same steps as FrameBufferCB24SG_PIP4 for the third stream, tagged as
         /// VirtualCam, with its own copy array and its own bitmap.
         /// </summary>
-        private void FrameBufferCB24SG_PIP6(object sender, Shared.Classes.SampleGrabberBufferCBEventArgs e)
+        private void FrameBufferCB24SG_PIP6(object sender, MediaFramework.Classes.SampleGrabberBufferCBEventArgs e)
         {
             try
             {

@@ -3,11 +3,10 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using VisioForge.Shared.MFP;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types;
 #pragma warning disable 67
 
@@ -20,7 +19,7 @@ namespace VisioForge.Controls.VideoCapture
         /// Sample grabber callback for the PIP7 RGB24 stream. It hands a horizontally mirrored copy
         /// of each frame to the buffer and bitmap subscribers.
         /// </summary>
-        private void FrameBufferCB24SG_PIP7(object sender, VisioForge.Shared.Classes.SampleGrabberBufferCBEventArgs e)
+        private void FrameBufferCB24SG_PIP7(object sender, VisioForge.MediaFramework.Classes.SampleGrabberBufferCBEventArgs e)
         {
             try
             {
@@ -125,7 +124,7 @@ namespace VisioForge.Controls.VideoCapture
         /// <summary>
         /// Same as the PIP7 callback, but it uses its own array and bitmap and tags frames as PIP8.
         /// </summary>
-        private void FrameBufferCB24SG_PIP8(object sender, VisioForge.Shared.Classes.SampleGrabberBufferCBEventArgs e)
+        private void FrameBufferCB24SG_PIP8(object sender, VisioForge.MediaFramework.Classes.SampleGrabberBufferCBEventArgs e)
         {
             try
             {

@@ -1,6 +1,5 @@
 using global::VisioForge.MediaFramework.Classes;
-using global::VisioForge.Shared.Classes;
-using global::VisioForge.Shared.DirectShowLib;
+using global::DirectShowLib;
 using global::VisioForge.Shared.Helpers;
 using global::VisioForge.Shared.MFP;
 using global::VisioForge.Types;

@@ -6,10 +6,9 @@ using System.Linq;
 using System.Runtime.InteropServices;
 
 using VisioForge.MediaFramework;
-using VisioForge.MediaFramework.AForge.VisioForge;
 using VisioForge.MediaFramework.DSP;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using VisioForge.MediaFramework.Classes;
+using DirectShowLib;
 using VisioForge.Shared.MFP;
 using VisioForge.Types;
 
@@ -25,9 +24,9 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
             return;
         }
 
-        this._sampleGrabberStill = new VisioForge.Shared.Classes.DSSampleGrabber(_logger);
+        this._sampleGrabberStill = new VisioForge.MediaFramework.Classes.DSSampleGrabber(_logger);
         this._sampleGrabberStill.Init(this._filterGraph);
-        this._sampleGrabberStill.GrabberMediaType = VisioForge.Shared.Classes.VFSampleGrabberMediaType.RGB;
+        this._sampleGrabberStill.GrabberMediaType = VisioForge.MediaFramework.Classes.VFSampleGrabberMediaType.RGB;
         // Zero size and a null media type fix no format before connecting. The negotiated type is
         // read back after ConnectIn.
         this._sampleGrabberStill.Width = 0;
@@ -45,7 +44,7 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
 
         // Only the capture filter's still-category pin is used. A device without one delivers no
         // still frames.
-        this._pinStill = DsFindPin.ByCategory(this._videoCaptureSource.dsVideoIn.Filter, VisioForge.Shared.DirectShowLib.PinCategory.Still, 0);
+        this._pinStill = DsFindPin.ByCategory(this._videoCaptureSource.dsVideoIn.Filter, DirectShowLib.PinCategory.Still, 0);
         if (this._pinStill == null)
         {
             this._logger?.Error("Unable to find still pin.");
@@ -54,7 +53,7 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
 
         // The "as" cast gives null rather than throwing when the source filter lacks
         // IAMVideoControl.
-        this._videoControl = this._videoCaptureSource.dsVideoIn.Filter as VisioForge.Shared.DirectShowLib.IAMVideoControl;
+        this._videoControl = this._videoCaptureSource.dsVideoIn.Filter as DirectShowLib.IAMVideoControl;
 
         if (this._sampleGrabberStill.ConnectIn(this._filterGraph, this._pinStill, false, false, (ICaptureGraphBuilder2)null) != 0)
         {
@@ -71,7 +70,7 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
 
         // The null renderer gives the grabber's output a downstream connection, so the still
         // branch ends in the graph.
-        _gcb24Still = new VisioForge.Shared.Classes.DSNullRenderer(_logger);
+        _gcb24Still = new VisioForge.MediaFramework.Classes.DSNullRenderer(_logger);
         _gcb24Still.Init(_filterGraph);
 
         var hr = _gcb24Still.ConnectIn(_filterGraph,
@@ -338,7 +337,7 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
 
     private void ProcessAudio(
         ref AudioProcessor processor,
-        VisioForge.Shared.Classes.SampleGrabberBufferCBEventArgs e)
+        VisioForge.MediaFramework.Classes.SampleGrabberBufferCBEventArgs e)
     {
         // Effects are set up once, from the format of the first buffer. A later format change does
         // not set them up again.
@@ -350,7 +349,7 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
         processor.Process(e.Buffer, e.BufferLen, e.SampleTime);
     }
 
-    void AudioFrameCB1(object sender, VisioForge.Shared.Classes.SampleGrabberBufferCBEventArgs e)
+    void AudioFrameCB1(object sender, VisioForge.MediaFramework.Classes.SampleGrabberBufferCBEventArgs e)
     {
         // Any exception is swallowed so nothing reaches the grabber callback. The consumers after
         // the failing one get nothing for that buffer.

@@ -2,14 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Types;
 using System.Linq;
 
 using VisioForge.Shared;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types.Sources;
 
 namespace VisioForge.Controls.VideoCapture

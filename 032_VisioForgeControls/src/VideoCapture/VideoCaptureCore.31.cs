@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using VisioForge.Types;
 using VisioForge.Types.Sources;

@@ -6,10 +6,9 @@ namespace VisioForge.Controls.VideoCapture
     using System.Windows.Forms;
     using VisioForge.MediaFramework.Classes;
     using VisioForge.Shared;
-    using VisioForge.Shared.Classes;
-    using VisioForge.Shared.DirectShowLib;
+    using DirectShowLib;
     using VisioForge.Shared.Helpers;
-    using VisioForge.Shared.Serilog;
+    using Serilog;
     using VisioForge.Tools.TagLib;
     using VisioForge.Types;
     using VisioForge.Types.Sources;

@@ -19,10 +19,8 @@ using VisioForge.MediaFramework.DSP;
 using VisioForge.MediaFramework.DXVideoEffects;
 using VisioForge.Shared;
 using VisioForge.Shared.MediaFoundation;
-using VisioForge.Controls.UI.WinForms.Dialogs;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
-using VisioForge.Tools;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Types.Sources;
@@ -76,7 +74,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         internal static void DisposeCore(VideoCaptureCore core, bool disposing) => core.Dispose(disposing);
 
-        internal static void LogError(VisioForge.Shared.Serilog.ILogger logger, Exception exception, string message) => logger.Error(exception, message);
+        internal static void LogError(Serilog.ILogger logger, Exception exception, string message) => logger.Error(exception, message);
 
         internal static void ClearAudioProcessor(AudioProcessor processor) => processor.Clear();
 
@@ -84,13 +82,13 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static void ClearStringList(List<string> list) => list.Clear();
 
-        internal static void ClearTVCountries(List<VisioForge.Shared.Classes.DSTVCountry> countries) => countries.Clear();
+        internal static void ClearTVCountries(List<VisioForge.MediaFramework.Classes.DSTVCountry> countries) => countries.Clear();
 
         internal static void ClearDevices(DsDevice[] devices) => FilterHelper.Clear(devices);
 
-        internal static void ShowPropertyPage(IntPtr handle, string name, Guid category, VFPropertyPage page, VisioForge.Shared.Serilog.ILogger logger) => DSHelper.ShowFilterPropertyPage(handle, name, category, page, logger);
+        internal static void ShowPropertyPage(IntPtr handle, string name, Guid category, VFPropertyPage page, Serilog.ILogger logger) => DSHelper.ShowFilterPropertyPage(handle, name, category, page, logger);
 
-        internal static void SetAudioOutputBalance(VisioForge.Shared.Classes.DSAudioOutput output, int balance) => output.Balance = balance;
+        internal static void SetAudioOutputBalance(VisioForge.MediaFramework.Classes.DSAudioOutput output, int balance) => output.Balance = balance;
 
         internal static bool HasPropertyPage(string name, Guid category, VFPropertyPage page) => DSHelper.HaveFilterPropertyPage(name, category, page);
 
@@ -107,7 +105,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         internal static int SetTransportMode(IAMExtTransport transport, ExtTransportModes mode) => transport.put_Mode(mode);
 
-        internal static bool IsCudaAvailable() => VisioForge.Shared.Classes.CUDA.Available();
+        internal static bool IsCudaAvailable() => VisioForge.MediaFramework.Classes.CUDA.Available();
 
         internal static int GetImageWidth(Image image) => image.Width;
 
@@ -167,13 +165,11 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static void UpdateRenderer(DSVideoRendererBase renderer, IFilterGraph2 graph) => renderer.Update(graph);
 
-        internal static int ChangeWMVFilename(VisioForge.Shared.Classes.DSWMVEncoder encoder, string filename) => encoder.ChangeFilename(filename);
+        internal static int ChangeWMVFilename(VisioForge.MediaFramework.Classes.DSWMVEncoder encoder, string filename) => encoder.ChangeFilename(filename);
 
-        internal static int ChangeMP4Filename(DSMP4Encoder encoder, string filename) => encoder.ChangeFilename(filename);
+        internal static int ChangeAVIFilename(VisioForge.MediaFramework.Classes.DSAVIEncoder encoder, string filename) => encoder.ChangeFilename(filename);
 
-        internal static int ChangeAVIFilename(VisioForge.Shared.Classes.DSAVIEncoder encoder, string filename) => encoder.ChangeFilename(filename);
-
-        internal static int ChangeACMFilename(VisioForge.Shared.Classes.DSACMEncoder encoder, string filename) => encoder.ChangeFilename(filename);
+        internal static int ChangeACMFilename(VisioForge.MediaFramework.Classes.DSACMEncoder encoder, string filename) => encoder.ChangeFilename(filename);
 
         internal static bool PauseFFMPEGOutput(DSFFMPEGEXEOutput output) => output.Pause();
 
@@ -338,14 +334,14 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static string GetSdkState() => SDK_State;
 
-        internal static void IgnoreProperties(VisioForge.Shared.Newtonsoft.Json.IgnorableSerializerContractResolver resolver, Type type, string[] names) => resolver.Ignore(type, names);
+        internal static void IgnoreProperties(Newtonsoft.Json.IgnorableSerializerContractResolver resolver, Type type, string[] names) => resolver.Ignore(type, names);
 
         /// <summary>
         /// Strips only the last extension: "a.b.mp4" gives "a.b".
         /// </summary>
         internal static string GetFileNameWithoutExt(string path) => Path.GetFileNameWithoutExtension(path);
 
-        internal static string SerializeToJson(object value, VisioForge.Shared.Newtonsoft.Json.Formatting formatting) => VisioForge.Shared.Newtonsoft.Json.JsonConvert.SerializeObject(value, formatting);
+        internal static string SerializeToJson(object value, Newtonsoft.Json.Formatting formatting) => Newtonsoft.Json.JsonConvert.SerializeObject(value, formatting);
 
         /// <summary>
         /// The calling thread must own the lock, so this has to run on the thread that entered it,
@@ -397,21 +393,21 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static void ConfigureNdiRedist() => CustomRedist.ConfigureNDIRedist();
 
-        internal static void SetInputVolume(VisioForge.Shared.Classes.DSAudioInput input, double value) => input.VolumeSet(value);
+        internal static void SetInputVolume(VisioForge.MediaFramework.Classes.DSAudioInput input, double value) => input.VolumeSet(value);
 
-        internal static void SetInputEnabled(VisioForge.Shared.Classes.DSAudioInput input, bool value) => input.EnabledSet(value);
+        internal static void SetInputEnabled(VisioForge.MediaFramework.Classes.DSAudioInput input, bool value) => input.EnabledSet(value);
 
         internal static bool GetMixerMono(AudioMixerValues values) => values.Mono;
 
-        internal static void SetInputMono(VisioForge.Shared.Classes.DSAudioInput input, bool value) => input.MonoSet(value);
+        internal static void SetInputMono(VisioForge.MediaFramework.Classes.DSAudioInput input, bool value) => input.MonoSet(value);
 
         internal static double GetMixerPan(AudioMixerValues values) => values.Pan;
 
-        internal static void SetInputPan(VisioForge.Shared.Classes.DSAudioInput input, double value) => input.PanSet(value);
+        internal static void SetInputPan(VisioForge.MediaFramework.Classes.DSAudioInput input, double value) => input.PanSet(value);
 
-        internal static void SetInputLoudness(VisioForge.Shared.Classes.DSAudioInput input, bool value) => input.LoudnessSet(value);
+        internal static void SetInputLoudness(VisioForge.MediaFramework.Classes.DSAudioInput input, bool value) => input.LoudnessSet(value);
 
-        internal static void SetInputBass(VisioForge.Shared.Classes.DSAudioInput input, double value) => input.BassSet(value);
+        internal static void SetInputBass(VisioForge.MediaFramework.Classes.DSAudioInput input, double value) => input.BassSet(value);
 
         internal static object CaptureScreenArea(Rectangle area) => ScreenCaptureHelper.CaptureScreen(area);
 

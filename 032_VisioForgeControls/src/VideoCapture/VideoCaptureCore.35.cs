@@ -5,10 +5,9 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Types.Sources;

@@ -3,8 +3,7 @@ namespace VisioForge.Controls.VideoCapture
     using System;
 
     using VisioForge.MediaFramework.Classes;
-    using VisioForge.Shared.Classes;
-    using VisioForge.Shared.DirectShowLib;
+    using DirectShowLib;
     using VisioForge.Types;
     using VisioForge.Types.OutputFormat;
 

@@ -6,14 +6,12 @@ using System.IO;
 using System.Runtime.InteropServices;
 
 using VisioForge.Shared;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using VisioForge.MediaFramework.Classes;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using VisioForge.Shared.MFP;
 using VisioForge.MediaFramework;
-using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.DSP;
-using VisioForge.MediaFramework.AForge.VisioForge;
 using VisioForge.Types;
 using VisioForge.Types.FFMPEGEXE;
 using VisioForge.Types.OutputFormat;
@@ -172,7 +170,7 @@ namespace VisioForge.Controls.VideoCapture
 		/// </summary>
 		internal static void CheckHResult(object logger, int hr, object message)
 		{
-			DSHelper.CheckHR((VisioForge.Shared.Serilog.ILogger)logger, hr, (string)message);
+			DSHelper.CheckHR((Serilog.ILogger)logger, hr, (string)message);
 		}
 
 		internal static void SetVLCAudioQuality(object output, int value)
@@ -746,13 +744,6 @@ namespace VisioForge.Controls.VideoCapture
 		internal static object GetCustomFilterName(object filter)
 		{
 			return ((VFCustomProcessingFilter)filter).Name;
-		}
-
-		internal static object TrimString(object text)
-		{
-			// A null text fails at Trim with NullReferenceException. A string of only whitespace
-			// becomes an empty string.
-			return ((string)text).Trim();
 		}
 
 		internal static object FindPinByDirection(object filter, PinDirection direction, int index)

@@ -3,7 +3,6 @@
 using System.Linq;
 
 using VisioForge.MediaFramework.DSP.DirectSound;
-using VisioForge.Tools;
 using VisioForge.Types;
 
 #endregion

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using VisioForge.MediaFramework.DSP;
-using VisioForge.Shared.Serilog;
+using Serilog;
 
 namespace VisioForge.Controls.VideoCapture
 {

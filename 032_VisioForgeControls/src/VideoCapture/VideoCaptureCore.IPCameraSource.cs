@@ -4,10 +4,8 @@ namespace VisioForge.Controls.VideoCapture
 
     using VisioForge.MediaFramework.Classes;
     using VisioForge.Shared;
-    using VisioForge.Shared.Classes;
-    using VisioForge.Shared.DirectShowLib;
+    using DirectShowLib;
     using VisioForge.Shared.Helpers;
-    using VisioForge.Tools;
     using VisioForge.Types.Sources;
 
     public partial class VideoCaptureCore

@@ -2,8 +2,8 @@ using System;
 using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.Classes;
+using DirectShowLib;
+using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.VideoCapture

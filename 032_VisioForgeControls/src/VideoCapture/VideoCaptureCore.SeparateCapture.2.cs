@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Threading.Tasks;
 using VisioForge.Shared;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Tools.TagLib;
 using VisioForge.Types;
 

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using VisioForge.Controls.VideoCapture;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Shared;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Types;
 using VisioForge.Tools.TagLib;
 

@@ -4,17 +4,15 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using VisioForge.MediaFramework;
-using VisioForge.MediaFramework.AForge.VisioForge;
 using VisioForge.MediaFramework.BDA;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.DSP;
 using VisioForge.MediaFramework.DXVideoEffects;
 using VisioForge.Shared;
-using VisioForge.Shared.Accord.Vision.Detection;
-using VisioForge.Shared.Accord.Vision.Tracking;
+using Accord.Vision.Detection;
+using Accord.Vision.Tracking;
 using VisioForge.Shared.ASIO;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.MFP;
 using VisioForge.Shared.NAudio.VisioForge;
 using VisioForge.Types;
@@ -330,7 +328,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         private char decimalSeparator;
 
-        private VisioForge.Shared.DirectShowLib.VideoInfoHeader videoInfoHeader;
+        private DirectShowLib.VideoInfoHeader videoInfoHeader;
 
         private bool separateCaptureAutostart;
 
@@ -904,11 +902,11 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         private static bool staticInitialized = false;
 
-        private VisioForge.Shared.Serilog.Sinks.Observable.SerilogObservableWorker logWorker;
+        private Serilog.Sinks.Observable.SerilogObservableWorker logWorker;
 
-        private VisioForge.Shared.Serilog.ILogger logger;
+        private Serilog.ILogger logger;
 
-        private static VisioForge.Shared.Serilog.ILogger staticLogger;
+        private static Serilog.ILogger staticLogger;
 
         private LogDialog logDialog;
 

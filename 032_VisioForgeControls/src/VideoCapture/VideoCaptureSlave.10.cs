@@ -6,8 +6,7 @@ namespace VisioForge.Controls.VideoCapture
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
-    using VisioForge.MediaFramework.MFP;
-    using VisioForge.Tools;
+    using VisioForge.Shared.MFP;
     using VisioForge.Types;
 
     /// <summary>

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using VisioForge.Controls;
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.Types;
 
 

@@ -6,8 +6,6 @@ using System.Runtime.InteropServices;
 using DirectShowLib;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.BDA;
-using VisioForge.MediaFramework.DirectShow.Filters;
-using VisioForge.MediaFramework.DirectShow.InternalRenderers;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.VideoCapture

@@ -5,9 +5,7 @@ using System.Runtime.InteropServices;
 
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Types.Events;
 using VisioForge.Types;
-using VisioForge.MediaFramework.VisioForge;
 
 using NLog;
 

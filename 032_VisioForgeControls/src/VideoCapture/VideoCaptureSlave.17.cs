@@ -3,9 +3,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.VisioForge;
-using VisioForge.Tools;
-using VisioForge.Tools.App;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.VideoCapture

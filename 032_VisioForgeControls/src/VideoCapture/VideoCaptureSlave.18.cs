@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 using DirectShowLib;
 
 using VisioForge.Types;
-using VisioForge.Types.Output;
 using VisioForge.MediaFramework.Classes;
 
 namespace VisioForge.Controls.VideoCapture

@@ -7,9 +7,8 @@ using VisioForge.MediaFramework.Classes;
 using System.Runtime.InteropServices;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.BDA;
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.Shared.NAudio.VisioForge;
-using VisioForge.Tools;
 
 namespace VisioForge.Controls.VideoCapture
 {

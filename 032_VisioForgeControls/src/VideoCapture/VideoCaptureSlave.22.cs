@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.VideoCapture

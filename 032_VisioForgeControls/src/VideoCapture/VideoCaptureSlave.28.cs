@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.Interfaces;
-using VisioForge.Tools;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.VideoCapture

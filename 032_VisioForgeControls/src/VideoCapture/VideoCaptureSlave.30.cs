@@ -9,7 +9,6 @@ using VisioForge.MediaFramework.OpenCL;
 #endif
 
 using VisioForge.MediaFramework;
-using VisioForge.MediaFramework.AForge.VisioForge;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
 

@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.VideoCapture
@@ -193,7 +193,7 @@ namespace VisioForge.Controls.VideoCapture
                 // effect and handler in between sees the flipped orientation, and the frame leaves
                 // in its original orientation. Any new step that returns early after this point
                 // must also flip back.
-                VisioForge.MediaFramework.MFP.MFP.FlipHorizontalRGB24(
+                VisioForge.Shared.MFP.MFP.FlipHorizontalRGB24(
                     e.Buffer,
                     e.Width,
                     e.Height);
@@ -394,7 +394,7 @@ namespace VisioForge.Controls.VideoCapture
                                 new Bitmap(w, h, format);
                         }
 
-                        VisioForge.MediaFramework.MFP.ImageHelper.ByteArrayToBitmap(this.E6gGvSYcdh, w,
+                        VisioForge.Shared.MFP.ImageHelper.ByteArrayToBitmap(this.E6gGvSYcdh, w,
                             h, format, ref XIMG0ZZRac);
 
                         var ya = false;
@@ -416,7 +416,7 @@ namespace VisioForge.Controls.VideoCapture
                         // e.Buffer. The managed copy is now stale.
                         if (ev.UpdateData)
                         {
-                            VisioForge.MediaFramework.MFP.ImageHelper.BitmapToIntPtr(this.XIMG0ZZRac, e.Buffer, w, h, format);
+                            VisioForge.Shared.MFP.ImageHelper.BitmapToIntPtr(this.XIMG0ZZRac, e.Buffer, w, h, format);
                         }
                     }
                     catch (Exception exx)
@@ -493,7 +493,7 @@ namespace VisioForge.Controls.VideoCapture
                                 this.VvXGywZVjh);
                     }
 
-                    VisioForge.MediaFramework.MFP.MFP.RGB24ToRGB32(e.Buffer, adVGnKMg4j, w, h);
+                    VisioForge.Shared.MFP.MFP.RGB24ToRGB32(e.Buffer, adVGnKMg4j, w, h);
                     Marshal.Copy(adVGnKMg4j, GlSGwHvulw, 0,
                         VvXGywZVjh);
 
@@ -528,7 +528,7 @@ namespace VisioForge.Controls.VideoCapture
                                     this.adVGnKMg4j,
                                     VvXGywZVjh);
 
-                                VisioForge.MediaFramework.MFP.MFP.RGB32ToRGB24(this.adVGnKMg4j, e.Buffer, w, h);
+                                VisioForge.Shared.MFP.MFP.RGB32ToRGB24(this.adVGnKMg4j, e.Buffer, w, h);
                             }
                         }
                     }
@@ -563,14 +563,14 @@ namespace VisioForge.Controls.VideoCapture
                                 this.adVGnKMg4j,
                                 VvXGywZVjh);
 
-                            VisioForge.MediaFramework.MFP.MFP.RGB32ToRGB24(this.adVGnKMg4j, e.Buffer, w, h);
+                            VisioForge.Shared.MFP.MFP.RGB32ToRGB24(this.adVGnKMg4j, e.Buffer, w, h);
                         }
                     }
                 }
 
                 // This undoes the flip made before processing, so the frame leaves in its original
                 // orientation.
-                VisioForge.MediaFramework.MFP.MFP.FlipHorizontalRGB24(
+                VisioForge.Shared.MFP.MFP.FlipHorizontalRGB24(
                     e.Buffer,
                     e.Width,
                     e.Height);
@@ -607,7 +607,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 // The flip happens only after the checks, so an early return leaves the buffer in
                 // its original orientation. The matching flip at the end restores it.
-                VisioForge.MediaFramework.MFP.MFP.FlipHorizontalRGB24(
+                VisioForge.Shared.MFP.MFP.FlipHorizontalRGB24(
                     o.Buffer,
                     o.Width,
                     o.Height);
@@ -686,7 +686,7 @@ namespace VisioForge.Controls.VideoCapture
                                 PixelFormat.Format24bppRgb);
                         }
 
-                        VisioForge.MediaFramework.MFP.ImageHelper.ByteArrayToBitmap(
+                        VisioForge.Shared.MFP.ImageHelper.ByteArrayToBitmap(
                             this.RTNGoLh6q4,
                             o.Width,
                             o.Height,
@@ -713,7 +713,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         if (ev.UpdateData)
                         {
-                            VisioForge.MediaFramework.MFP.ImageHelper.BitmapToIntPtr(
+                            VisioForge.Shared.MFP.ImageHelper.BitmapToIntPtr(
                                 this.q1EY33DMGq,
                                 o.Buffer,
                                 o.Width,
@@ -730,7 +730,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 // This restores the original orientation after the handlers.
-                VisioForge.MediaFramework.MFP.MFP.FlipHorizontalRGB24(o.Buffer, o.Width, o.Height);
+                VisioForge.Shared.MFP.MFP.FlipHorizontalRGB24(o.Buffer, o.Width, o.Height);
             }
             catch
             {
@@ -757,7 +757,7 @@ namespace VisioForge.Controls.VideoCapture
                     o.Height == 0)
                     return;
 
-                VisioForge.MediaFramework.MFP.MFP.FlipHorizontalRGB24(
+                VisioForge.Shared.MFP.MFP.FlipHorizontalRGB24(
                     o.Buffer,
                     o.Width,
                     o.Height);
@@ -827,7 +827,7 @@ namespace VisioForge.Controls.VideoCapture
                             this.avNYNiLvn1 = new Bitmap(o.Width, o.Height, PixelFormat.Format24bppRgb);
                         }
 
-                        VisioForge.MediaFramework.MFP.ImageHelper.ByteArrayToBitmap(
+                        VisioForge.Shared.MFP.ImageHelper.ByteArrayToBitmap(
                             this.esPGtJHbhx,
                             o.Width,
                             o.Height,
@@ -852,7 +852,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         if (ev.UpdateData)
                         {
-                            VisioForge.MediaFramework.MFP.ImageHelper.BitmapToIntPtr(
+                            VisioForge.Shared.MFP.ImageHelper.BitmapToIntPtr(
                                 this.avNYNiLvn1,
                                 o.Buffer,
                                 o.Width,
@@ -868,7 +868,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 // This restores the original orientation after the handlers.
-                VisioForge.MediaFramework.MFP.MFP.FlipHorizontalRGB24(
+                VisioForge.Shared.MFP.MFP.FlipHorizontalRGB24(
                     o.Buffer,
                     o.Width,
                     o.Height);

@@ -9,7 +9,7 @@ namespace VisioForge.Controls.VideoCapture
     using NLog;
 
     using VisioForge.MediaFramework.Classes;
-    using VisioForge.MediaFramework.MFP;
+    using VisioForge.Shared.MFP;
     using VisioForge.Types;
 
     /// <summary>

@@ -13,14 +13,12 @@ namespace VisioForge.Controls.VideoCapture
     using Accord.Vision.Tracking;
 
     using AForge.Imaging;
-    using AForge.Imaging.Filters;
 
     using NLog;
 
     using VisioForge.MediaFramework;
     using VisioForge.MediaFramework.Classes;
-    using VisioForge.MediaFramework.MFP;
-    using VisioForge.Tools;
+    using VisioForge.Shared.MFP;
     using VisioForge.Types;
 
     using Rectangle = System.Drawing.Rectangle;

@@ -8,14 +8,9 @@ using System.Windows.Forms;
 using DirectShowLib;
 using DirectShowLib.DMO;
 
-using VisioForge.Controls.VideoEdit;
-using VisioForge.MediaFramework.Audio;
 using VisioForge.MediaFramework.AudioEffects;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Tools.MediaInfo;
 using VisioForge.Types;
-using VisioForge.Types.Events.VideoEncoder;
-using VisioForge.Types.OutputDestination;
 namespace VisioForge.Controls.VideoCapture
 {
     public sealed partial class VideoCaptureSlave : IDisposable
@@ -38,44 +33,6 @@ namespace VisioForge.Controls.VideoCapture
         {
             get { return mIP_Camera_URL; }
             set { mIP_Camera_URL = value; }
-        }
-
-        /// <summary>
-        /// This is the bottom edge of the capture region. It is not checked against
-        /// Screen_Capture_Right or the screen size, so an inverted or off-screen region is only
-        /// caught later, if at all.
-        /// </summary>
-        public int Screen_Capture_Bottom
-        {
-            get { return mScreen_Capture_Bottom; }
-            set { mScreen_Capture_Bottom = value; }
-        }
-
-        /// <summary>
-        /// Stored unchanged. Zero or negative rates are not rejected here.
-        /// </summary>
-        public double Screen_Capture_FrameRate
-        {
-            get { return mScreen_Capture_FrameRate; }
-            set { mScreen_Capture_FrameRate = value; }
-        }
-
-        public bool Screen_Capture_FullScreen
-        {
-            get { return mScreen_Capture_FullScreen; }
-            set { mScreen_Capture_FullScreen = value; }
-        }
-
-        public bool Screen_Capture_Grab_Mouse_Cursor
-        {
-            get { return mScreen_Capture_Grab_Mouse_Cursor; }
-            set { mScreen_Capture_Grab_Mouse_Cursor = value; }
-        }
-
-        public int Screen_Capture_Right
-        {
-            get { return mScreen_Capture_Right; }
-            set { mScreen_Capture_Right = value; }
         }
 
         /// <summary>

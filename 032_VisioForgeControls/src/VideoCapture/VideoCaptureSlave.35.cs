@@ -2,7 +2,7 @@ using System;
 using DirectShowLib;
 using VisioForge.MediaFramework.OpenCL;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.Shared;
 using VisioForge.Shared.NAudio.VisioForge;
 using System.Collections.Generic;
@@ -11,7 +11,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using VisioForge.Types.Events;
 
 namespace VisioForge.Controls.VideoCapture
 {

@@ -6,15 +6,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using DirectShowLib;
-using VisioForge.Controls.UI.Dialogs;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.BDA;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.Core;
 using VisioForge.MediaFramework.OpenCL;
 using VisioForge.Shared;
 using VisioForge.Shared.NAudio.VisioForge;
-using VisioForge.Tools;
 using VisioForge.Types;
 
 #endregion Using directives

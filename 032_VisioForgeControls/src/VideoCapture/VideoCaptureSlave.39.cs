@@ -12,7 +12,6 @@ namespace VisioForge.Controls.VideoCapture
 
     using VisioForge.MediaFramework;
     using VisioForge.MediaFramework.Classes;
-    using VisioForge.Tools;
     using VisioForge.Types;
 
     #endregion

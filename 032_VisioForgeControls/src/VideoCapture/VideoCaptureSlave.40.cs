@@ -8,7 +8,6 @@ namespace VisioForge.Controls.VideoCapture
     using DirectShowLib.SBE;
     using MediaFramework;
     using MediaFramework.Classes;
-    using MediaFramework.MFP;
     using MediaFramework.OpenCL;
     using Shared.NAudio.VisioForge;
     using Types;

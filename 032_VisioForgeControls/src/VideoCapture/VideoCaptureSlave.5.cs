@@ -1,7 +1,6 @@
 namespace VisioForge.Controls.VideoCapture
 {
     using VisioForge.Shared;
-    using VisioForge.Tools;
     using VisioForge.Types;
     using System;
     using System.Xml.Serialization;

@@ -9,7 +9,7 @@ using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework;
 
 using VisioForge.Types;
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.MediaFramework.OpenCL;
 
 namespace VisioForge.Controls.VideoCapture

@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 using DirectShowLib;
 
 using VisioForge.MediaFramework;
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.VideoCapture

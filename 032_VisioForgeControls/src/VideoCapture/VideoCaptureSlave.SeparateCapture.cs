@@ -7,7 +7,6 @@ namespace VisioForge.Controls.VideoCapture
 
     using VisioForge.MediaFramework;
     using VisioForge.MediaFramework.OpenCL;
-    using VisioForge.Tools;
     using VisioForge.Types;
 
     /// <summary>

@@ -5,8 +5,6 @@ namespace VisioForge.Controls.VideoCapture
     using System.Drawing;
     using System.Runtime.InteropServices;
     using DirectShowLib;
-    using DirectShowLib.DirectX;
-    using VisioForge.Controls.VideoCapture.Properties;
     using VisioForge.MediaFramework.AudioEffects;
     using VisioForge.MediaFramework.Classes;
     using VisioForge.Types;

@@ -13,7 +13,6 @@ namespace VisioForge.Controls.VideoCapture
 
     using NLog;
 
-    using VisioForge.Controls.Tools;
     using VisioForge.MediaFramework.Classes;
     using VisioForge.Shared;
     using VisioForge.Types;

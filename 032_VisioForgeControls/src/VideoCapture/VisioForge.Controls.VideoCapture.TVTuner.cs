@@ -5,9 +5,9 @@ namespace VisioForge.Controls.VideoCapture
     using System.Runtime.InteropServices;
     using System.Threading.Tasks;
 
-    using VisioForge.Shared.DirectShowLib;
-    using VisioForge.Shared.Classes;
-    using VisioForge.Shared.Serilog;
+    using DirectShowLib;
+    using VisioForge.MediaFramework.Classes;
+    using Serilog;
     using VisioForge.Types;
 
     /// <summary>

@@ -9,13 +9,11 @@ using DirectShowLib;
 using NLog;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.MediaFramework.OpenCL;
 using VisioForge.Shared.NAudio.VisioForge;
 using VisioForge.Types;
 using Accord.Vision.Detection;
-using DirectShowLib.DirectX;
-using VisioForge.MediaFramework.AForge.VisioForge;
 using VisioForge.MediaFramework.BDA;
 
 namespace VisioForge.Controls.VideoCapture

@@ -3,11 +3,9 @@ using System.Runtime.CompilerServices;
 
 using NLog;
 
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 
-using VisioForge.Shared.MediaFramework;
 using VisioForge.Types;
-using VisioForge.Types.VideoCapture;
 
 namespace VisioForge.Controls.VideoCapture
 {

@@ -5,7 +5,7 @@ using System.Drawing.Imaging;
 using System.Runtime.CompilerServices;
 using DirectShowLib;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.VideoCapture

@@ -4,7 +4,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Runtime.InteropServices;
 
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 
 namespace VideoClips
 {
