@@ -52,7 +52,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 var source = new DSVideoCaptureSource
                 {
-                    DevicesProfiles = this.LLBYxkLW66,
+                    DevicesProfiles = this.deviceProfiles,
                     Name = dev_name,
                     VideoCaptureMode = false,
                     DirectCapture = false,
@@ -60,10 +60,10 @@ namespace VisioForge.Controls.VideoCapture
                     InternalMPEGEncoder = string.Empty
                 };
 
-                // Both casts use 'as', so each field is null when JwNILFWkmP does not implement
+                // Both casts use 'as', so each field is null when filterGraph does not implement
                 // that interface.
-                xxRIwqoE5p = JwNILFWkmP as IMediaControl;
-                lbYInW0Ghv = JwNILFWkmP as IMediaEvent;
+                _mediaControl = filterGraph as IMediaControl;
+                _mediaEvent = filterGraph as IMediaEvent;
 
                 int pinCount;
                 int crossbarPinCount;
@@ -221,7 +221,7 @@ namespace VisioForge.Controls.VideoCapture
             try
             {
                 // Builds the list of capture-card profiles from the embedded XML and appends them
-                // to LLBYxkLW66. Every exception is swallowed, so profiles added before a failure
+                // to deviceProfiles. Every exception is swallowed, so profiles added before a failure
                 // stay in the list and the rest are skipped.
                 string configString = SharedResources.DeviceProfiles();
 
@@ -336,7 +336,7 @@ namespace VisioForge.Controls.VideoCapture
                         }
                     }
 
-                    LLBYxkLW66.Add(aDevice);
+                    deviceProfiles.Add(aDevice);
                 }
             }
             catch

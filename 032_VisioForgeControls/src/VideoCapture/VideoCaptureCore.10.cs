@@ -38,32 +38,32 @@ namespace VisioForge.Controls.VideoCapture
                     // The exact-type check means a subclass of TrueBass at this slot is not
                     // updated. The volume is cast to ushort with no range check, so outside
                     // 0..65535 it wraps: 65536 becomes 0 and -1 becomes 65535.
-                    if ((this.KrfMumwNsZ != null) && (id < this.KrfMumwNsZ.Filters.Count) && (this.KrfMumwNsZ.Filters[id].GetType() == typeof(TrueBass)))
+                    if ((this.audioEffectsProcessor != null) && (id < this.audioEffectsProcessor.Filters.Count) && (this.audioEffectsProcessor.Filters[id].GetType() == typeof(TrueBass)))
                     {
-                        ((TrueBass)this.KrfMumwNsZ.Filters[id]).Frequency = frequency;
-                        ((TrueBass)this.KrfMumwNsZ.Filters[id]).Separate = separate;
-                        ((TrueBass)this.KrfMumwNsZ.Filters[id]).SetVolume((ushort)volume);
+                        ((TrueBass)this.audioEffectsProcessor.Filters[id]).Frequency = frequency;
+                        ((TrueBass)this.audioEffectsProcessor.Filters[id]).Separate = separate;
+                        ((TrueBass)this.audioEffectsProcessor.Filters[id]).SetVolume((ushort)volume);
                     }
 
-                    if ((this.xNKMVVDkft != null) && (id < this.xNKMVVDkft.Filters.Count) && (this.xNKMVVDkft.Filters[id].GetType() == typeof(TrueBass)))
+                    if ((this.audioEffectsProcessor2 != null) && (id < this.audioEffectsProcessor2.Filters.Count) && (this.audioEffectsProcessor2.Filters[id].GetType() == typeof(TrueBass)))
                     {
-                        ((TrueBass)this.xNKMVVDkft.Filters[id]).Frequency = frequency;
-                        ((TrueBass)this.xNKMVVDkft.Filters[id]).Separate = separate;
-                        ((TrueBass)this.xNKMVVDkft.Filters[id]).SetVolume((ushort)volume);
+                        ((TrueBass)this.audioEffectsProcessor2.Filters[id]).Frequency = frequency;
+                        ((TrueBass)this.audioEffectsProcessor2.Filters[id]).Separate = separate;
+                        ((TrueBass)this.audioEffectsProcessor2.Filters[id]).SetVolume((ushort)volume);
                     }
 
-                    if ((this.twdMZNxaWV != null) && (id < this.twdMZNxaWV.Filters.Count) && (this.twdMZNxaWV.Filters[id].GetType() == typeof(TrueBass)))
+                    if ((this.audioEffectsProcessor3 != null) && (id < this.audioEffectsProcessor3.Filters.Count) && (this.audioEffectsProcessor3.Filters[id].GetType() == typeof(TrueBass)))
                     {
-                        ((TrueBass)this.twdMZNxaWV.Filters[id]).Frequency = frequency;
-                        ((TrueBass)this.twdMZNxaWV.Filters[id]).Separate = separate;
-                        ((TrueBass)this.twdMZNxaWV.Filters[id]).SetVolume((ushort)volume);
+                        ((TrueBass)this.audioEffectsProcessor3.Filters[id]).Frequency = frequency;
+                        ((TrueBass)this.audioEffectsProcessor3.Filters[id]).Separate = separate;
+                        ((TrueBass)this.audioEffectsProcessor3.Filters[id]).SetVolume((ushort)volume);
                     }
 
-                    if ((this.hEBMyZCqJR != null) && (id < this.hEBMyZCqJR.Filters.Count) && (this.hEBMyZCqJR.Filters[id].GetType() == typeof(TrueBass)))
+                    if ((this.audioEffectsProcessor4 != null) && (id < this.audioEffectsProcessor4.Filters.Count) && (this.audioEffectsProcessor4.Filters[id].GetType() == typeof(TrueBass)))
                     {
-                        ((TrueBass)this.hEBMyZCqJR.Filters[id]).Frequency = frequency;
-                        ((TrueBass)this.hEBMyZCqJR.Filters[id]).Separate = separate;
-                        ((TrueBass)this.hEBMyZCqJR.Filters[id]).SetVolume((ushort)volume);
+                        ((TrueBass)this.audioEffectsProcessor4.Filters[id]).Frequency = frequency;
+                        ((TrueBass)this.audioEffectsProcessor4.Filters[id]).Separate = separate;
+                        ((TrueBass)this.audioEffectsProcessor4.Filters[id]).SetVolume((ushort)volume);
                     }
                 }
                 else
@@ -73,35 +73,35 @@ namespace VisioForge.Controls.VideoCapture
                     switch (streamIndex)
                     {
                         case 0:
-                            if ((this.KrfMumwNsZ != null) && (id < this.KrfMumwNsZ.Filters.Count) && (this.KrfMumwNsZ.Filters[id].GetType() == typeof(TrueBass)))
+                            if ((this.audioEffectsProcessor != null) && (id < this.audioEffectsProcessor.Filters.Count) && (this.audioEffectsProcessor.Filters[id].GetType() == typeof(TrueBass)))
                             {
-                                ((TrueBass)this.KrfMumwNsZ.Filters[id]).Frequency = frequency;
-                                ((TrueBass)this.KrfMumwNsZ.Filters[id]).Separate = separate;
-                                ((TrueBass)this.KrfMumwNsZ.Filters[id]).SetVolume((ushort)volume);
+                                ((TrueBass)this.audioEffectsProcessor.Filters[id]).Frequency = frequency;
+                                ((TrueBass)this.audioEffectsProcessor.Filters[id]).Separate = separate;
+                                ((TrueBass)this.audioEffectsProcessor.Filters[id]).SetVolume((ushort)volume);
                             }
                             break;
                         case 1:
-                            if ((this.xNKMVVDkft != null) && (id < this.xNKMVVDkft.Filters.Count) && (this.xNKMVVDkft.Filters[id].GetType() == typeof(TrueBass)))
+                            if ((this.audioEffectsProcessor2 != null) && (id < this.audioEffectsProcessor2.Filters.Count) && (this.audioEffectsProcessor2.Filters[id].GetType() == typeof(TrueBass)))
                             {
-                                ((TrueBass)this.xNKMVVDkft.Filters[id]).Frequency = frequency;
-                                ((TrueBass)this.xNKMVVDkft.Filters[id]).Separate = separate;
-                                ((TrueBass)this.xNKMVVDkft.Filters[id]).SetVolume((ushort)volume);
+                                ((TrueBass)this.audioEffectsProcessor2.Filters[id]).Frequency = frequency;
+                                ((TrueBass)this.audioEffectsProcessor2.Filters[id]).Separate = separate;
+                                ((TrueBass)this.audioEffectsProcessor2.Filters[id]).SetVolume((ushort)volume);
                             }
                             break;
                         case 2:
-                            if ((this.twdMZNxaWV != null) && (id < this.twdMZNxaWV.Filters.Count) && (this.twdMZNxaWV.Filters[id].GetType() == typeof(TrueBass)))
+                            if ((this.audioEffectsProcessor3 != null) && (id < this.audioEffectsProcessor3.Filters.Count) && (this.audioEffectsProcessor3.Filters[id].GetType() == typeof(TrueBass)))
                             {
-                                ((TrueBass)this.twdMZNxaWV.Filters[id]).Frequency = frequency;
-                                ((TrueBass)this.twdMZNxaWV.Filters[id]).Separate = separate;
-                                ((TrueBass)this.twdMZNxaWV.Filters[id]).SetVolume((ushort)volume);
+                                ((TrueBass)this.audioEffectsProcessor3.Filters[id]).Frequency = frequency;
+                                ((TrueBass)this.audioEffectsProcessor3.Filters[id]).Separate = separate;
+                                ((TrueBass)this.audioEffectsProcessor3.Filters[id]).SetVolume((ushort)volume);
                             }
                             break;
                         case 3:
-                            if ((this.hEBMyZCqJR != null) && (id < this.hEBMyZCqJR.Filters.Count) && (this.hEBMyZCqJR.Filters[id].GetType() == typeof(TrueBass)))
+                            if ((this.audioEffectsProcessor4 != null) && (id < this.audioEffectsProcessor4.Filters.Count) && (this.audioEffectsProcessor4.Filters[id].GetType() == typeof(TrueBass)))
                             {
-                                ((TrueBass)this.hEBMyZCqJR.Filters[id]).Frequency = frequency;
-                                ((TrueBass)this.hEBMyZCqJR.Filters[id]).Separate = separate;
-                                ((TrueBass)this.hEBMyZCqJR.Filters[id]).SetVolume((ushort)volume);
+                                ((TrueBass)this.audioEffectsProcessor4.Filters[id]).Frequency = frequency;
+                                ((TrueBass)this.audioEffectsProcessor4.Filters[id]).Separate = separate;
+                                ((TrueBass)this.audioEffectsProcessor4.Filters[id]).SetVolume((ushort)volume);
                             }
                             break;
                     }
@@ -111,7 +111,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Failures are only logged, and the caller gets no signal that the settings were
                 // not applied. If the logger is null, the error is dropped.
-                ay3sxBWpDT?.Error(ex.Message, ex);
+                logger?.Error(ex.Message, ex);
             }
         }
 
@@ -122,12 +122,12 @@ namespace VisioForge.Controls.VideoCapture
         private void AddDecklinkRenderer()
         {
             TrackFeature("AddRenderer", "Decklink");
-            // AudioEnabled is fixed here from whether O7Vac7sjBj is set. It later decides whether
+            // AudioEnabled is fixed here from whether audioOutputPin is set. It later decides whether
             // an audio connection is attempted at all.
-            this.uGbHwk9qND = new DSDecklinkRenderer(ay3sxBWpDT)
+            this.decklinkRenderer = new DSDecklinkRenderer(logger)
             {
                 DisplayName = "Decklink Video Renderer",
-                AudioEnabled = this.O7Vac7sjBj != null,
+                AudioEnabled = this.audioOutputPin != null,
                 UseDV = this.Decklink_Output.DVEncoding,
                 AnalogOutput = this.Decklink_Output.AnalogOutput,
                 AnalogOutputSMPTE = this.Decklink_Output.AnalogOutputSMPTE,
@@ -140,43 +140,43 @@ namespace VisioForge.Controls.VideoCapture
                 VideoOutputMode = this.Decklink_Output.VideoOutputMode
             };
 
-            // If Init or InitIntf fails, the method returns with uGbHwk9qND still assigned but
+            // If Init or InitIntf fails, the method returns with decklinkRenderer still assigned but
             // unconnected and unbuilt. The property getters below will still reach it.
-            if (!this.uGbHwk9qND.Init(this.fPNMq1sA1s))
+            if (!this.decklinkRenderer.Init(this.filterGraph))
             {
                 return;
             }
-            if (!this.uGbHwk9qND.InitIntf())
+            if (!this.decklinkRenderer.InitIntf())
             {
                 return;
             }
-            this.uGbHwk9qND.Apply();
+            this.decklinkRenderer.Apply();
 
             // A return of 0 means the connection succeeded. Only then is the reference in
-            // GBFHeKepRv released. On failure it stays held.
-            if (this.uGbHwk9qND.ConnectVideoIn(this.fPNMq1sA1s, this.GBFHeKepRv) != 0) //connection Video
+            // videoPin released. On failure it stays held.
+            if (this.decklinkRenderer.ConnectVideoIn(this.filterGraph, this.videoPin) != 0) //connection Video
             {
-                ay3sxBWpDT?.Error("Unable to connect Decklink video renderer to video output pin.");
-                ay3sxBWpDT?.Error("Source video must be compatible with Blackmagic card supported formats.");
+                logger?.Error("Unable to connect Decklink video renderer to video output pin.");
+                logger?.Error("Source video must be compatible with Blackmagic card supported formats.");
             }
-            else if (this.GBFHeKepRv != null)
+            else if (this.videoPin != null)
             {
                 // Clearing the field after ReleaseComObject keeps later code from using a released
                 // runtime callable wrapper.
-                Marshal.ReleaseComObject(this.GBFHeKepRv);
-                this.GBFHeKepRv = null;
+                Marshal.ReleaseComObject(this.videoPin);
+                this.videoPin = null;
             }
 
-            if (this.uGbHwk9qND.AudioEnabled)
+            if (this.decklinkRenderer.AudioEnabled)
             {
-                if (this.uGbHwk9qND.ConnectAudioIn(this.fPNMq1sA1s, this.O7Vac7sjBj) != 0) //connection Audio
+                if (this.decklinkRenderer.ConnectAudioIn(this.filterGraph, this.audioOutputPin) != 0) //connection Audio
                 {
-                    ay3sxBWpDT?.Error("Unable to connect Decklink audio renderer to audio output pin.");
+                    logger?.Error("Unable to connect Decklink audio renderer to audio output pin.");
                 }
             }
 
             // Build runs even when the video or audio connection above failed.
-            this.uGbHwk9qND.Build(this.fPNMq1sA1s);
+            this.decklinkRenderer.Build(this.filterGraph);
         }
 
         /// <summary>
@@ -189,11 +189,11 @@ namespace VisioForge.Controls.VideoCapture
         {
             TrackFeature("Output.GetVideoProps", "Decklink");
             // This returns null until AddDecklinkRenderer has created the renderer.
-            if (this.uGbHwk9qND != null)
+            if (this.decklinkRenderer != null)
             {
                 // This is an explicit cast, so it throws InvalidCastException if PropsVideoIn
                 // holds a different type. It passes a null through unchanged.
-                return (DecklinkRendererProps)this.uGbHwk9qND.PropsVideoIn;
+                return (DecklinkRendererProps)this.decklinkRenderer.PropsVideoIn;
             }
             return null;
         }
@@ -207,11 +207,11 @@ namespace VisioForge.Controls.VideoCapture
         public DecklinkRendererProps Decklink_Output_GetAudioProps()
         {
             TrackFeature("Output.GetAudioProps", "Decklink");
-            if (this.uGbHwk9qND != null)
+            if (this.decklinkRenderer != null)
             {
                 // This is an explicit cast, so it throws InvalidCastException if PropsAudioIn
                 // holds a different type. It passes a null through unchanged.
-                return (DecklinkRendererProps)this.uGbHwk9qND.PropsAudioIn;
+                return (DecklinkRendererProps)this.decklinkRenderer.PropsAudioIn;
             }
             return null;
         }

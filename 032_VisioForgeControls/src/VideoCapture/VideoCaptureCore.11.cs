@@ -56,31 +56,31 @@ namespace VisioForge.Controls.VideoCapture
 
             _audioVolume = 100;
 
-            _videoEffects = new List<IVFVideoEffect>();
+            videoEffectsList = new List<IVFVideoEffect>();
 
-            _videoRenderer = new VideoRendererSettingsBase();
-            _videoRenderer.Deinterlace_VMR9_UseDefault = false;
-            _videoRenderer.Deinterlace_VMR9_Mode = string.Empty;
-            _videoRenderer.StretchMode = VFVideoRendererStretchMode.Stretch;
-            _videoRenderer.Flip_Vertical = false;
-            _videoRenderer.Flip_Horizontal = false;
-            _videoRenderer.Flip_Vertical = false;
-            _videoRenderer.Flip_Horizontal = false;
-            _videoRenderer.StretchMode = VFVideoRendererStretchMode.Stretch;
+            videoRendererSettings = new VideoRendererSettingsBase();
+            videoRendererSettings.Deinterlace_VMR9_UseDefault = false;
+            videoRendererSettings.Deinterlace_VMR9_Mode = string.Empty;
+            videoRendererSettings.StretchMode = VFVideoRendererStretchMode.Stretch;
+            videoRendererSettings.Flip_Vertical = false;
+            videoRendererSettings.Flip_Horizontal = false;
+            videoRendererSettings.Flip_Vertical = false;
+            videoRendererSettings.Flip_Horizontal = false;
+            videoRendererSettings.StretchMode = VFVideoRendererStretchMode.Stretch;
 
             // Version 6.1 and 6.2 pick EVR through the first branch, and 10.0 (minor 0) picks it
             // through the second. Any other version, such as 6.0, gets VMR9.
             if (System.Environment.OSVersion.Version.Major >= 6 && System.Environment.OSVersion.Version.Minor >= 1)
             {
-                _videoRenderer.VideoRendererInternal = VisioForge.Types.VFVideoRendererInternal.EVR;
+                videoRendererSettings.VideoRendererInternal = VisioForge.Types.VFVideoRendererInternal.EVR;
             }
             else if (System.Environment.OSVersion.Version.Major >= 10)
             {
-                _videoRenderer.VideoRendererInternal = VisioForge.Types.VFVideoRendererInternal.EVR;
+                videoRendererSettings.VideoRendererInternal = VisioForge.Types.VFVideoRendererInternal.EVR;
             }
             else
             {
-                _videoRenderer.VideoRendererInternal = VisioForge.Types.VFVideoRendererInternal.VMR9;
+                videoRendererSettings.VideoRendererInternal = VisioForge.Types.VFVideoRendererInternal.VMR9;
             }
 
             Video_Effects_Enabled = false;
@@ -135,14 +135,14 @@ namespace VisioForge.Controls.VideoCapture
             _videoCodecs = new List<string>();
             _audioCodecs = new List<string>();
             _directShowFilters = new List<string>();
-            _crossBarOutputPins = new List<VFCrossBarOutputPin>();
+            crossbarOutputPins = new List<VFCrossBarOutputPin>();
             _videoCaptureFormats = new List<string>();
-            _crossBarInputPins = new List<VFCrossBarInputPin>();
-            _crossBarConnections = new List<VFCrossBarConnections>();
+            crossbarInputPins = new List<VFCrossBarInputPin>();
+            crossbarConnections = new List<VFCrossBarConnections>();
             _videoFrameRates = new List<string>();
             _audioCaptureFormats = new List<string>();
             _audioCaptureLines = new List<string>();
-            _deviceProfiles = new List<VisioForge.MediaFramework.Classes.DSDeviceProfile>();
+            deviceProfiles = new List<VisioForge.MediaFramework.Classes.DSDeviceProfile>();
             _tvTuners = new List<string>();
             _tvTunerInputTypes = new List<string>();
             _tvTunerModes = new List<string>();
@@ -151,47 +151,47 @@ namespace VisioForge.Controls.VideoCapture
             _specialFilters = new List<string>();
             _bdaSources = new List<string>();
             _bdaReceivers = new List<string>();
-            _tvCountries = new List<VisioForge.MediaFramework.Classes.DSTVCountry>();
-            _videoRenderers = new List<VisioForge.MediaFramework.Classes.DSVideoRendererBase>();
+            tvTunerCountries = new List<VisioForge.MediaFramework.Classes.DSTVCountry>();
+            multiscreenRenderers = new List<VisioForge.MediaFramework.Classes.DSVideoRendererBase>();
 
             // Preview and capture graphs each get their own callbacks object with the same
             // blacklist. A name added to only one list affects only that graph.
-            _previewGraphCallbacks = new VFGraphCallbacks();
-            _previewGraphCallbacks.BlackList.Add("LEAD Color Space Converter");
-            _previewGraphCallbacks.BlackList.Add("WebM Color Conversion Filter");
-            _previewGraphCallbacks.BlackList.Add("VSFilter");
+            graphCallbacks = new VFGraphCallbacks();
+            graphCallbacks.BlackList.Add("LEAD Color Space Converter");
+            graphCallbacks.BlackList.Add("WebM Color Conversion Filter");
+            graphCallbacks.BlackList.Add("VSFilter");
 
-            _captureGraphCallbacks = new VFGraphCallbacks();
-            _captureGraphCallbacks.BlackList.Add("LEAD Color Space Converter");
-            _captureGraphCallbacks.BlackList.Add("WebM Color Conversion Filter");
-            _captureGraphCallbacks.BlackList.Add("VSFilter");
+            graphCallbacks2 = new VFGraphCallbacks();
+            graphCallbacks2.BlackList.Add("LEAD Color Space Converter");
+            graphCallbacks2.BlackList.Add("WebM Color Conversion Filter");
+            graphCallbacks2.BlackList.Add("VSFilter");
 
-            _videoCaptureSource = new VisioForge.MediaFramework.Classes.DSVideoCaptureSource(_logger);
-            _audioProcessorMain = new AudioProcessor();
-            _audioProcessorPreview = new AudioProcessor();
-            _audioProcessorCapture = new AudioProcessor();
-            _audioProcessorStream = new AudioProcessor();
-            _wmvCustomProfile = new DSWMVCustomProfile(_logger);
+            videoCaptureSource = new VisioForge.MediaFramework.Classes.DSVideoCaptureSource(logger);
+            audioEffectsProcessor = new AudioProcessor();
+            audioEffectsProcessor2 = new AudioProcessor();
+            audioEffectsProcessor3 = new AudioProcessor();
+            audioEffectsProcessor4 = new AudioProcessor();
+            wmvCustomProfile = new DSWMVCustomProfile(logger);
             _wmvProfileNames = new List<string>();
             _wmvInternalProfileNames = new List<string>();
-            _wmv8Profiles = new List<VisioForge.MediaFramework.Classes.DSWMV8Profile>();
+            wmv8Profiles = new List<VisioForge.MediaFramework.Classes.DSWMV8Profile>();
             _videoDecoders = new List<string>();
             _audioDecoders = new List<string>();
-            _audioInputs = new List<Tuple<VisioForge.MediaFramework.Classes.DSAudioInput, VisioForge.MediaFramework.Classes.DSACMEncoder>>();
-            _infTees = new List<VisioForge.MediaFramework.Classes.DSInfTee>();
+            additionalAudioInputs = new List<Tuple<VisioForge.MediaFramework.Classes.DSAudioInput, VisioForge.MediaFramework.Classes.DSACMEncoder>>();
+            additionalAudioInfTees = new List<VisioForge.MediaFramework.Classes.DSInfTee>();
 
-            _bdaTuningParameters = new VFBDATuningParameters();
+            bdaTuningParameters = new VFBDATuningParameters();
 
-            _dxVideoEffects = new VisioForge.MediaFramework.DXVideoEffects.DXVideoEffectsProcessor11(_logger);
+            dxVideoEffectsProcessor = new VisioForge.MediaFramework.DXVideoEffects.DXVideoEffectsProcessor11(logger);
 
             // Control.CreateControl does not create a handle for a hidden control. Showing the
             // worker first forces its window handle to exist, and it is hidden again before the
             // handle is saved.
-            _eventWorker = new VFEventWorker();
-            _eventWorker.Visible = true;
-            _eventWorker.CreateControl();
-            _eventWorker.Visible = false;
-            _eventWorker.SaveHandle();
+            eventWorker = new VFEventWorker();
+            eventWorker.Visible = true;
+            eventWorker.CreateControl();
+            eventWorker.Visible = false;
+            eventWorker.SaveHandle();
 
             TVTuner_FM_Tuning_Step = 50000;
             TVTuner_FM_Tuning_StartFrequency = 80000000;
@@ -227,21 +227,21 @@ namespace VisioForge.Controls.VideoCapture
 
             LoadWMSystemProfiles();
 
-            _customProcessingFilters = new List<VFCustomProcessingFilter>();
+            customProcessingFilters = new List<VFCustomProcessingFilter>();
             _osdItems = new List<NativeMethods.VFOSDItem>();
-            _osdLayers = new List<VisioForge.MediaFramework.Classes.VFOSDLayer>();
+            osdLayers = new List<VisioForge.MediaFramework.Classes.VFOSDLayer>();
 
             // Runs after all the device and codec lists above have been allocated.
             RefreshLists(true, true, true);
 
-            _meritManager = new VFMeritManager(_meritSettings);
+            meritManager = new VFMeritManager(_meritSettings);
 
             TVTunerGetTVFormats();
             TVTunerGetTVCountryCodes();
 
             // Replaces the empty profile list created earlier with the profiles loaded from
             // resources.
-            _deviceProfiles = VisioForge.MediaFramework.Classes.DSDeviceProfile.LoadDeviceProfilesFromRES(_logger);
+            deviceProfiles = VisioForge.MediaFramework.Classes.DSDeviceProfile.LoadDeviceProfilesFromRES(logger);
 
             // SpecialFolder.Personal is the user's Documents folder, so the default output is
             // Documents\VisioForge\output.avi.
@@ -249,11 +249,11 @@ namespace VisioForge.Controls.VideoCapture
 
             Video_Sample_Grabber_Enabled = Video_Sample_Grabber_UseForVideoEffects = true;
 
-            // If the notifier cannot be created, initialization continues and _deviceNotifier
+            // If the notifier cannot be created, initialization continues and deviceNotifier
             // keeps whatever value it had.
             try
             {
-                _deviceNotifier = new DeviceNotifier(_deviceNotifierTarget, _logger);
+                deviceNotifier = new DeviceNotifier(_deviceNotifierTarget, logger);
             }
             catch (Exception)
             {
@@ -274,7 +274,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             if (BDA_Source == null)
             {
-                _logger?.Error("BDA_Source is null! Please set BDA settings!");
+                logger?.Error("BDA_Source is null! Please set BDA settings!");
                 return;
             }
 
@@ -284,7 +284,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // Preview is rendered only in BDAPreview mode and capture only for MPEG2 output. Audio
             // plays when either playback or recording is requested.
-            _bdaSource = new VisioForge.MediaFramework.BDA.DSBDASource(_logger)
+            bdaSource = new VisioForge.MediaFramework.BDA.DSBDASource(logger)
             {
                 SourceName = BDA_Source.SourceName,
                 DebugDir = Debug_Dir,
@@ -294,38 +294,38 @@ namespace VisioForge.Controls.VideoCapture
                 Filename = Output_Filename,
                 InfTeeMPEGAudioDecoderFilter = MPEG_Audio_Decoder,
                 InfTeeMPEGVideoDecoderFilter = MPEG_Video_Decoder,
-                TuningParameters = _bdaTuningParameters,
+                TuningParameters = bdaTuningParameters,
                 SourceType = BDA_Source.SourceType,
                 PlayAudio = (Audio_PlayAudio | Audio_RecordAudio),
                 Receiver_Name = BDA_Source.ReceiverName
             };
 
-            _bdaSource.OnChannelFound += BDASource_OnChannelFound;
+            bdaSource.OnChannelFound += BDASource_OnChannelFound;
 
             // Both handlers are attached before InitBDA, so any event it raises is already
             // handled.
-            _bdaSource.OnBridgeSourceReady += (sender, args) =>
+            bdaSource.OnBridgeSourceReady += (sender, args) =>
             {
-                _bdaSource.AddBridgeSource(_filterGraph);
+                bdaSource.AddBridgeSource(filterGraph);
             };
 
-            _bdaSource.InitBDA(_filterGraph);
+            bdaSource.InitBDA(filterGraph);
 
             if (Debug_Mode)
             {
                 // Debug_Dir is joined to the file name without a separator, so it needs a trailing
                 // backslash. For example, "C:\logs\" gives "C:\logs\bda.txt", but "C:\logs" gives
                 // "C:\logsbda.txt".
-                VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphAsText(_graphBuilder, Debug_Dir + "bda.txt", _logger);
+                VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphAsText(filterGraph, Debug_Dir + "bda.txt", logger);
 
-                _logger?.Debug(Properties.Resources.Initiating_BDA_device____Done);
+                logger?.Debug(Properties.Resources.Initiating_BDA_device____Done);
             }
 
             // The output pins are read only after InitBDA has run on the graph.
-            _videoOutputPin = _bdaSource.dsVideoOutputPin;
-            _audioOutputPin = _bdaSource.dsAudioOutputPin;
+            videoPin = bdaSource.dsVideoOutputPin;
+            audioOutputPin = bdaSource.dsAudioOutputPin;
 
-            BDA_SetParameters(_bdaTuningParameters);
+            BDA_SetParameters(bdaTuningParameters);
 
             // If no media control exists, the graph is not started here.
             _mediaControl?.Run();
@@ -391,7 +391,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (Video_Renderer.VideoRendererInternal != VFVideoRendererInternal.None)
                     {
-                        _logger?.Error("Unable to allocate window handle.");
+                        logger?.Error("Unable to allocate window handle.");
                     }
                 }
 

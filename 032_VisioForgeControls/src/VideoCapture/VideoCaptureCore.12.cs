@@ -30,7 +30,7 @@ namespace VisioForge.Controls.VideoCapture
                 dsMainScreen = null;
             }
 
-            this.dsMainScreen = MediaFramework.Classes.DSVideoRendererBase.CreateRenderer(this.ay3sxBWpDT, this.ijmxv8M1D1.VideoRendererInternal, this.CLAZSw6cXM);
+            this.dsMainScreen = MediaFramework.Classes.DSVideoRendererBase.CreateRenderer(this.logger, this.ijmxv8M1D1.VideoRendererInternal, this.CLAZSw6cXM);
             this.dsMainScreen.UseOSD = this.OSD_Enabled;
 
             this.AddVideoHandlers();
@@ -58,18 +58,18 @@ namespace VisioForge.Controls.VideoCapture
                 // One input pin per entry in xsB9H16B0k, plus one for closed captions: two entries
                 // with a CC pin gives three pins.
                 var num = this.xsB9H16B0k.Count;
-                if (this.dymMfvlXCK?.dsCCOutputPin != null)
+                if (this.videoCaptureSource?.dsCCOutputPin != null)
                 {
                     num++;
                 }
 
-                this.dsMainScreen.Init(this.fPNMq1sA1s, num);
+                this.dsMainScreen.Init(this.filterGraph, num);
             }
-            else if (this.GBFHeKepRv != null)
+            else if (this.videoPin != null)
             {
                 // Outside the listed modes, the renderer is initialized with no input pins only
-                // when GBFHeKepRv is set; otherwise Init is never called.
-                this.dsMainScreen.Init(this.fPNMq1sA1s, 0);
+                // when videoPin is set; otherwise Init is never called.
+                this.dsMainScreen.Init(this.filterGraph, 0);
             }
         }
 
@@ -80,16 +80,16 @@ namespace VisioForge.Controls.VideoCapture
         private void CheckAndConnectVBIRenderer()
         {
             TrackFeature("CheckAndConnectVBIRenderer", "Main");
-            if (this.dymMfvlXCK?.dsCCOutputPin == null)
+            if (this.videoCaptureSource?.dsCCOutputPin == null)
             {
                 return;
             }
 
             if (this.Debug_Mode)
             {
-                if (this.ay3sxBWpDT != null)
+                if (this.logger != null)
                 {
-                    this.ay3sxBWpDT.Debug("Connecting CC output pin to video renderer.");
+                    this.logger.Debug("Connecting CC output pin to video renderer.");
                 }
             }
 
@@ -97,19 +97,19 @@ namespace VisioForge.Controls.VideoCapture
             if (dsvrb_closed_captions_screen != null)
             {
                 // A nonzero result is logged, not thrown, so the graph runs on without captions.
-                if (this.fPNMq1sA1s.Connect(this.dymMfvlXCK.dsCCOutputPin, dsvrb_closed_captions_screen) != 0)
+                if (this.filterGraph.Connect(this.videoCaptureSource.dsCCOutputPin, dsvrb_closed_captions_screen) != 0)
                 {
-                    if (this.ay3sxBWpDT != null)
+                    if (this.logger != null)
                     {
-                        this.ay3sxBWpDT.Error("Unable to connect video renderer to CC output pin.");
+                        this.logger.Error("Unable to connect video renderer to CC output pin.");
                     }
                 }
             }
             else
             {
-                if (this.ay3sxBWpDT != null)
+                if (this.logger != null)
                 {
-                    this.ay3sxBWpDT.Error("Unable to get free input pin from video renderer for CC.");
+                    this.logger.Error("Unable to get free input pin from video renderer for CC.");
                 }
             }
         }

@@ -329,31 +329,31 @@ namespace VisioForge.Controls.VideoCapture
                             switch (this.IP_Camera_Source.Type)
                             {
                                 case VFIPSource.Auto_FFMPEG:
-                                    this.AddIPCameraSourceFFMPEG(this.IP_Camera_Source, this.filterGraph, out this.ipSourceFFMPEG, out this.videoPin, out this.audioPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceFFMPEG(this.IP_Camera_Source, this.filterGraph, out this.networkSourceFFMPEG, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
                                     break;
                                 case VFIPSource.MMS_WMV:
-                                    this.AddIPCameraSourceWMV(this.IP_Camera_Source, this.filterGraph, out this.ipSourceWMV, out this.videoPin, out this.audioPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate, out this.ipSourceWMVAudio);
+                                    this.AddIPCameraSourceWMV(this.IP_Camera_Source, this.filterGraph, out this.networkSourceWMV, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate, out this.ipSourceWMVAudio);
                                     break;
                                 case VFIPSource.Auto_VLC:
-                                    this.AddIPCameraSourceVLC(this.IP_Camera_Source, this.filterGraph, out this.ipSourceVLC, out this.videoPin, out this.audioPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceVLC(this.IP_Camera_Source, this.filterGraph, out this.vlcSource, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
                                     break;
                                 case VFIPSource.Auto_LAV:
-                                    this.AddIPCameraSourceLAV(this.IP_Camera_Source, this.filterGraph, out this.ipSourceLAV, out this.videoPin, out this.audioPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceLAV(this.IP_Camera_Source, this.filterGraph, out this.lavSource, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
                                     break;
                                 case VFIPSource.RTSP_Live555:
-                                    this.AddIPCameraSourceRTSPLive555(this.IP_Camera_Source, this.filterGraph, out this.ipSourceLive555, out this.videoPin, out this.audioPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceRTSPLive555(this.IP_Camera_Source, this.filterGraph, out this.rtspSourceLive555, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
                                     break;
                                 case VFIPSource.HTTP_MJPEG_LowLatency:
-                                    this.AddIPCameraSourceMJPEG(this.IP_Camera_Source, this.filterGraph, out this.ipSourceMJPEG, out this.videoPin, out this.audioPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceMJPEG(this.IP_Camera_Source, this.filterGraph, out this.mjpegSource, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
                                     break;
                                 case VFIPSource.RTSP_LowLatency:
-                                    this.AddIPCameraSourceRTSPLowLatency(this.IP_Camera_Source, this.filterGraph, this, out this.ipSourceRTSPLowLatency, out this.videoPin, out this.audioPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceRTSPLowLatency(this.IP_Camera_Source, this.filterGraph, this, out this.rtspSourceLowLatency, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
                                     break;
                                 case VFIPSource.NDI:
-                                    this.AddIPCameraSourceNDIDS(this.IP_Camera_Source, this.filterGraph, out this.ipSourceNDI, out this.videoPin, out this.audioPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceNDIDS(this.IP_Camera_Source, this.filterGraph, out this.ndiSourceFilter, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
                                     break;
                                 case VFIPSource.NDI_Legacy:
-                                    this.AddIPCameraSourceNDISDK(this.IP_Camera_Source, this.filterGraph, out this.ipSourceNDISDK, out this.videoPin, out this.audioPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceNDISDK(this.IP_Camera_Source, this.filterGraph, out this.ndiSource, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
                                     break;
                                 default:
                                     throw new ArgumentOutOfRangeException();
@@ -468,7 +468,7 @@ namespace VisioForge.Controls.VideoCapture
                     if (!audioFromSource)
                     {
                         // A push source gets a separate audio device only when one is named;
-                        // otherwise audioPin stays null and the error below is logged.
+                        // otherwise audioOutputPin stays null and the error below is logged.
                         if (this.Mode == VFVideoCaptureMode.PushSourceCapture || this.Mode == VFVideoCaptureMode.PushSourcePreview)
                         {
                             if (!string.IsNullOrEmpty(this.Audio_CaptureDevice))
@@ -494,15 +494,15 @@ namespace VisioForge.Controls.VideoCapture
                         else if (this.videoCaptureDevice != null
                                  && (this.videoCaptureDevice.DVAvailable || this.Video_CaptureDevice_IsAudioSource))
                         {
-                            if (this.audioPin != null)
+                            if (this.audioOutputPin != null)
                             {
-                                Marshal.ReleaseComObject(this.audioPin);
-                                this.audioPin = null;
+                                Marshal.ReleaseComObject(this.audioOutputPin);
+                                this.audioOutputPin = null;
                             }
 
                             this.logger?.Debug("Video capture device will be used as audio source.");
 
-                            this.audioPin = this.videoCaptureDevice.AudioOutputPin;
+                            this.audioOutputPin = this.videoCaptureDevice.AudioOutputPin;
                         }
                         else
                         {
@@ -527,7 +527,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     // A missing audio pin is logged but does not stop the start; the audio
                     // processing filters below are then skipped.
-                    if (this.audioPin == null)
+                    if (this.audioOutputPin == null)
                     {
                         this.logger?.Error("Audio output pin is null!");
                     }
@@ -535,7 +535,7 @@ namespace VisioForge.Controls.VideoCapture
                     // Audio filters are added in this order: channel mapper, PCM converter, sample
                     // grabber, enhancer, VU meter, pro VU meter. One sample grabber serves the VU
                     // meter, the audio grabber, the pro meter and audio effects.
-                    if (this.audioPin != null)
+                    if (this.audioOutputPin != null)
                     {
                         if (this.Audio_Channel_Mapper != null)
                         {
@@ -655,24 +655,24 @@ namespace VisioForge.Controls.VideoCapture
 
                     // The audio tee is added only for outputs that consume audio (virtual camera,
                     // network audio, timeshift). Decklink output alone gets no audio tee.
-                    if (this.audioPin != null
+                    if (this.audioOutputPin != null
                         && (this.Virtual_Camera_Output_Enabled || this.Network_Streaming_Audio_Enabled || this.Timeshift_Settings != null))
                     {
                         this.audioInfTee = new DSInfTee(this.logger) { Name = "Audio Inf Tee" };
                         this.audioInfTee.Init(this.filterGraph);
 
-                        if (this.audioInfTee.ConnectIn(this.filterGraph, this.audioPin) != 0)
+                        if (this.audioInfTee.ConnectIn(this.filterGraph, this.audioOutputPin) != 0)
                         {
                             this.logger?.Error("Unable to connect Smart Tee filter to video capture device (2nd step - capture).");
                         }
 
-                        if (this.audioPin != null)
+                        if (this.audioOutputPin != null)
                         {
-                            Marshal.ReleaseComObject(this.audioPin);
-                            this.audioPin = null;
+                            Marshal.ReleaseComObject(this.audioOutputPin);
+                            this.audioOutputPin = null;
                         }
 
-                        ((DSSimpleBaseFilter)this.audioInfTee).GetOutPin(1, out this.audioPin);
+                        ((DSSimpleBaseFilter)this.audioInfTee).GetOutPin(1, out this.audioOutputPin);
                     }
 
                     // When network streaming is on, the stream format selects the streaming
@@ -846,23 +846,23 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         if (this.audioInfTee.CheckConnection(this.filterGraph))
                         {
-                            if (this.audioPin != null)
+                            if (this.audioOutputPin != null)
                             {
-                                Marshal.ReleaseComObject(this.audioPin);
-                                this.audioPin = null;
+                                Marshal.ReleaseComObject(this.audioOutputPin);
+                                this.audioOutputPin = null;
                             }
 
-                            ((DSSimpleBaseFilter)this.audioInfTee).GetOutPin(2, out this.audioPin);
+                            ((DSSimpleBaseFilter)this.audioInfTee).GetOutPin(2, out this.audioOutputPin);
                         }
                         else
                         {
-                            if (this.audioPin != null)
+                            if (this.audioOutputPin != null)
                             {
-                                Marshal.ReleaseComObject(this.audioPin);
-                                this.audioPin = null;
+                                Marshal.ReleaseComObject(this.audioOutputPin);
+                                this.audioOutputPin = null;
                             }
 
-                            ((DSSimpleBaseFilter)this.audioInfTee).GetOutPin(1, out this.audioPin);
+                            ((DSSimpleBaseFilter)this.audioInfTee).GetOutPin(1, out this.audioOutputPin);
 
                             this.logger?.Error("Audio tee filter is not connected.");
                         }
@@ -962,14 +962,14 @@ namespace VisioForge.Controls.VideoCapture
 
                 // The audio smart tee is added only when the same audio is both recorded and
                 // played, and no extra output or direct capture already owns the audio pin. Tee
-                // output 1 replaces audioPin for the writer added in Step 13.
+                // output 1 replaces audioOutputPin for the writer added in Step 13.
                 if (captureMode
                     && !separateNetworkStreaming
                     && !this.Network_Streaming_Audio_Enabled
                     && !this.Virtual_Camera_Output_Enabled
                     && this.Audio_RecordAudio
                     && this.Audio_PlayAudio
-                    && this.audioPin != null
+                    && this.audioOutputPin != null
                     && !directCapture)
                 {
                     if (this.Debug_Mode)
@@ -979,15 +979,15 @@ namespace VisioForge.Controls.VideoCapture
 
                     this.audioSmartTee = new DSSmartTee(this.logger) { Name = "Audio Smart Tee" };
                     this.audioSmartTee.Init(this.filterGraph);
-                    ((DSSimpleBaseFilter)this.audioSmartTee).ConnectIn(this.filterGraph, this.audioPin, false, false, null);
+                    ((DSSimpleBaseFilter)this.audioSmartTee).ConnectIn(this.filterGraph, this.audioOutputPin, false, false, null);
 
-                    if (this.audioPin != null)
+                    if (this.audioOutputPin != null)
                     {
-                        Marshal.ReleaseComObject(this.audioPin);
-                        this.audioPin = null;
+                        Marshal.ReleaseComObject(this.audioOutputPin);
+                        this.audioOutputPin = null;
                     }
 
-                    ((DSSimpleBaseFilter)this.audioSmartTee).GetOutPin(1, out this.audioPin);
+                    ((DSSimpleBaseFilter)this.audioSmartTee).GetOutPin(1, out this.audioOutputPin);
 
                     if (this.Debug_Mode)
                     {

@@ -66,19 +66,19 @@ namespace VisioForge.Controls.VideoCapture
             // Status is not set to Work.
             if (hr < 0)
             {
-                ay3sxBWpDT?.Error(
+                logger?.Error(
                     Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_run_filter_graph__Error_code
                     + hr.ToString("X", CultureInfo.InvariantCulture));
 
                 if (hr == outOfMemory)
                 {
-                    ay3sxBWpDT?.Error("Out of memory! High resolution may require 1GB or more of free RAM.");
+                    logger?.Error("Out of memory! High resolution may require 1GB or more of free RAM.");
                 }
 
                 return;
             }
 
-            ay3sxBWpDT?.Debug("Capture - Step 24");
+            logger?.Debug("Capture - Step 24");
 
             // A failure in this post-run step is only logged and does not stop the start.
             try
@@ -90,10 +90,10 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error(ex.Message, ex);
+                logger?.Error(ex.Message, ex);
             }
 
-            ay3sxBWpDT?.Debug("Capture - Step 26");
+            logger?.Debug("Capture - Step 26");
 
             // With autostart, the output filename is stored in sHcaigib9L before the separate
             // capture starts on it.
@@ -115,7 +115,7 @@ namespace VisioForge.Controls.VideoCapture
                 this.hGAa4Nyhxi = true;
             }
 
-            ay3sxBWpDT?.Debug("Capture - Step 27");
+            logger?.Debug("Capture - Step 27");
 
             // Each of these starters is optional and is skipped when null.
             if (UOcHu6Ferg != null)
@@ -138,16 +138,16 @@ namespace VisioForge.Controls.VideoCapture
                 B5VHMY40QM.Start();
             }
 
-            ay3sxBWpDT?.Debug("Capture - Step 28");
+            logger?.Debug("Capture - Step 28");
 
             if (SGWa1yELjL != null && SGWa1yELjL.UseBridge)
             {
                 SGWa1yELjL.BridgeStart();
             }
 
-            ay3sxBWpDT?.Debug("Capture - Step 29");
+            logger?.Debug("Capture - Step 29");
 
-            ay3sxBWpDT?.Debug(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Run_was_successful);
+            logger?.Debug(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Run_was_successful);
 
             // Reached only after a successful run. Every early return above leaves Status
             // unchanged.
@@ -163,18 +163,18 @@ namespace VisioForge.Controls.VideoCapture
                     // "\\\\" is two backslash characters. Doubled backslashes in the stored name
                     // collapse to one before it is appended to Debug_Dir.
                     var logFile = string.Concat(this.Debug_Dir, "\\", Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.grf_last.Replace("\\\\", "\\"));
-                    taSRpga6w1vS1BpV9os(fPNMq1sA1s, logFile);
+                    taSRpga6w1vS1BpV9os(filterGraph, logFile);
 
                     logFile = this.Debug_Dir + "\\" + Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.log_last.Replace("\\\\", "\\");
-                    ACNuB0NzSBqjEFZ06Do(fPNMq1sA1s, logFile, ay3sxBWpDT);
+                    ACNuB0NzSBqjEFZ06Do(filterGraph, logFile, logger);
                 }
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error(ex.Message, ex);
+                logger?.Error(ex.Message, ex);
             }
 
-            ay3sxBWpDT?.Debug("Capture - Step 30");
+            logger?.Debug("Capture - Step 30");
 
             if (Audio_PlayAudio || Audio_RecordAudio)
             {
@@ -184,7 +184,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (Timeshift_Settings != null)
             {
-                QGKZt1yoVL?.Invoke(this, new TimeshiftFileEventArgs(svIHsGb1CG.TimeshiftFilename));
+                QGKZt1yoVL?.Invoke(this, new TimeshiftFileEventArgs(sbeEncoder.TimeshiftFilename));
             }
 
             // The frame watcher applies only to IP capture or preview with a source set and a
@@ -231,7 +231,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     dsMainScreen.VideoInWidth = ynw9WhMvSK;
                     dsMainScreen.VideoInHeight = Gcd9iIawR8;
-                    dsMainScreen.Update(fPNMq1sA1s);
+                    dsMainScreen.Update(filterGraph);
                 }
             }
 
@@ -244,7 +244,7 @@ namespace VisioForge.Controls.VideoCapture
             if (e.EventCode != EventCode.VideoSizeChanged)
             {
                 var evName = Enum.GetName(typeof(EventCode), e.EventCode);
-                ay3sxBWpDT?.Debug("DirectShow event: " + evName + ", " + e.Param1.ToString());
+                logger?.Debug("DirectShow event: " + evName + ", " + e.Param1.ToString());
             }
         }
 
@@ -267,20 +267,20 @@ namespace VisioForge.Controls.VideoCapture
                 Video_Renderer = new VideoRendererSettingsBase();
             }
 
-            wo0MNbLc0A = new DSInfTee(ay3sxBWpDT)
+            wo0MNbLc0A = new DSInfTee(logger)
             {
                 Name = "Screen Inf Tee"
             };
 
-            if (wo0MNbLc0A.Init(fPNMq1sA1s) == false)
+            if (wo0MNbLc0A.Init(filterGraph) == false)
             {
                 return 0;
             }
 
-            var hr = IA1bcLaroxTXYQH7awE(wo0MNbLc0A, fPNMq1sA1s, videoOut); // preview
+            var hr = IA1bcLaroxTXYQH7awE(wo0MNbLc0A, filterGraph, videoOut); // preview
             if (hr != 0)
             {
-                ay3sxBWpDT?.Error((string)iDQVe9ayltrVUY5nnHg());
+                logger?.Error((string)iDQVe9ayltrVUY5nnHg());
                 return hr;
             }
 
@@ -291,10 +291,10 @@ namespace VisioForge.Controls.VideoCapture
             wo0MNbLc0A.GetOutPin(1, out teeOutPin);
             dsMainScreen.GetInPin(1, out rendererInPin);
 
-            hr = fPNMq1sA1s.Connect(teeOutPin, rendererInPin);
+            hr = filterGraph.Connect(teeOutPin, rendererInPin);
             if (hr != 0)
             {
-                ay3sxBWpDT?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Can_t_connect_main_video_renderer_to_Inf_Tee);
+                logger?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Can_t_connect_main_video_renderer_to_Inf_Tee);
                 return hr;
             }
 
@@ -323,15 +323,15 @@ namespace VisioForge.Controls.VideoCapture
                 vr.VideoInWidth = this.VideoInWidth;
                 vr.VideoInHeight = VideoInHeight;
 
-                vr.Init(fPNMq1sA1s, 0); // init reference pin
+                vr.Init(filterGraph, 0); // init reference pin
 
                 vr.GetInPin(1, out rendererInPin);
                 wo0MNbLc0A.GetOutPin(i + 2, out teeOutPin);
 
-                hr = fPNMq1sA1s.Connect(teeOutPin, rendererInPin);
+                hr = filterGraph.Connect(teeOutPin, rendererInPin);
                 if (hr != 0)
                 {
-                    ay3sxBWpDT?.Error(n0B0NCaBPaWPoYCaeS5() + i.ToString() + a89oMDaDQXLJDGkM7Om());
+                    logger?.Error(n0B0NCaBPaWPoYCaeS5() + i.ToString() + a89oMDaDQXLJDGkM7Om());
                     return hr;
                 }
 
@@ -345,7 +345,7 @@ namespace VisioForge.Controls.VideoCapture
                     Marshal.ReleaseComObject(teeOutPin);
                 }
 
-                vr.Update(fPNMq1sA1s);
+                vr.Update(filterGraph);
             }
 
             return 0;
@@ -362,48 +362,48 @@ namespace VisioForge.Controls.VideoCapture
             if (jHZaRFNSg5 != null)
             {
                 // connect SmartTee to audio renderer
-                if (O7Vac7sjBj != null)
+                if (audioOutputPin != null)
                 {
                     // The out call overwrites the field, so the old pin is released first to avoid
                     // leaking its reference.
-                    Marshal.ReleaseComObject(O7Vac7sjBj);
-                    O7Vac7sjBj = null;
+                    Marshal.ReleaseComObject(audioOutputPin);
+                    audioOutputPin = null;
                 }
 
-                jHZaRFNSg5.GetOutPin(2, out this.O7Vac7sjBj); // SmartTee preview pin is 2
+                jHZaRFNSg5.GetOutPin(2, out this.audioOutputPin); // SmartTee preview pin is 2
             }
             else
             {
                 if (ibian13Ks5 != null)
                 {
                     // connect video renderer to audio renderer
-                    if (O7Vac7sjBj != null)
+                    if (audioOutputPin != null)
                     {
-                        eIy0a0NMRif1i9imnNg(O7Vac7sjBj);
-                        O7Vac7sjBj = null;
+                        eIy0a0NMRif1i9imnNg(audioOutputPin);
+                        audioOutputPin = null;
                     }
 
                     if (ibian13Ks5.PinsCount() > 3)
                     {
-                        ibian13Ks5.GetOutPin(3, out O7Vac7sjBj);
+                        ibian13Ks5.GetOutPin(3, out audioOutputPin);
                     }
                     else
                     {
-                        ibian13Ks5.GetOutPin(2, out O7Vac7sjBj);
+                        ibian13Ks5.GetOutPin(2, out audioOutputPin);
                     }
                 }
             }
 
             // A connect failure is only logged. The pin is released either way.
-            if (r9yXSraID1jVZQ5PXwK(ER7agN9mvU, fPNMq1sA1s, O7Vac7sjBj, false, false, null) != 0)
+            if (r9yXSraID1jVZQ5PXwK(ER7agN9mvU, filterGraph, audioOutputPin, false, false, null) != 0)
             {
-                ay3sxBWpDT?.Error("Unable to connect audio renderer.");
+                logger?.Error("Unable to connect audio renderer.");
             }
 
-            if (O7Vac7sjBj != null)
+            if (audioOutputPin != null)
             {
-                eIy0a0NMRif1i9imnNg(O7Vac7sjBj);
-                O7Vac7sjBj = null;
+                eIy0a0NMRif1i9imnNg(audioOutputPin);
+                audioOutputPin = null;
             }
         }
         #endregion

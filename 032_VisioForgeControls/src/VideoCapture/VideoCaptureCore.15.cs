@@ -39,7 +39,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     catch (Exception ex)
                     {
-                        ay3sxBWpDT?.Error(ex, ex.ToString());
+                        logger?.Error(ex, ex.ToString());
                     }
 
                     // A zero result, whether from a zero position or a failed conversion, is
@@ -53,7 +53,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception exc)
             {
-                ay3sxBWpDT?.Error(exc, exc.Message);
+                logger?.Error(exc, exc.Message);
             }
 
             return res;
@@ -84,7 +84,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // On failure, cfsn keeps whatever value it had when the exception happened, so the
                 // result may be zero or a raw, unconverted position.
-                ay3sxBWpDT?.Error(exc, "Method Duration_Time: " + exc.Message);
+                logger?.Error(exc, "Method Duration_Time: " + exc.Message);
             }
 
             return TimeSpan.FromMilliseconds(cfsn);
@@ -106,7 +106,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             ExtTransportModes localMode;
 
-            if (dymMfvlXCK != null)
+            if (videoCaptureSource != null)
             {
                 if (HnjM7sioYt != null)
                 {
@@ -223,12 +223,12 @@ namespace VisioForge.Controls.VideoCapture
         /// <returns>Tuple of time &amp; frame</returns>
         public Tuple<TimeSpan, uint> DV_GetTimecode()
         {
-            if (dymMfvlXCK == null)
+            if (videoCaptureSource == null)
             {
                 return null;
             }
 
-            Tuple<TimeSpan, uint> res = dymMfvlXCK.DVGetTimecode();
+            Tuple<TimeSpan, uint> res = videoCaptureSource.DVGetTimecode();
 
             return res;
         }
@@ -378,7 +378,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // The mode is chosen before these checks, so the mapping runs even when no device is
             // attached.
-            if (dymMfvlXCK == null)
+            if (videoCaptureSource == null)
             {
                 return false;
             }

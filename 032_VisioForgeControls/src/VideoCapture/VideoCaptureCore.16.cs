@@ -28,7 +28,7 @@ namespace VisioForge.Controls.VideoCapture
                 // Returns before the Bitmap constructor, which throws for a zero dimension.
                 if (XEr9YKa9pL == 0 || j0U93Dl64e == 0)
                 {
-                    ay3sxBWpDT?.Error("Unable to get video frame. Width/height is zero. Be sure that sample grabbing enabled.");
+                    logger?.Error("Unable to get video frame. Width/height is zero. Be sure that sample grabbing enabled.");
                     return null;
                 }
 
@@ -54,7 +54,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error(ex, ex.Message);
+                logger?.Error(ex, ex.Message);
             }
 
             return null;
@@ -80,7 +80,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error(ex, ex.Message);
+                logger?.Error(ex, ex.Message);
             }
 
             return null;
@@ -95,7 +95,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (XEr9YKa9pL == 0 || j0U93Dl64e == 0)
                 {
-                    ay3sxBWpDT?.Error("Unable to get video frame. Width/height is zero. Be sure that sample grabbing enabled.");
+                    logger?.Error("Unable to get video frame. Width/height is zero. Be sure that sample grabbing enabled.");
                     return;
                 }
 
@@ -119,7 +119,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error(ex, ex.Message);
+                logger?.Error(ex, ex.Message);
             }
         }
 
@@ -140,7 +140,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (pSYHO0PhIR == null || pSYHO0PhIR.Length == 0)
                 {
-                    ay3sxBWpDT?.Error("Unable to save frame. Be sure that Video_Sample_Grabber_Enabled set to true before Start call.");
+                    logger?.Error("Unable to save frame. Be sure that Video_Sample_Grabber_Enabled set to true before Start call.");
 
                     return null;
                 }
@@ -154,7 +154,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error(ex, ex.Message);
+                logger?.Error(ex, ex.Message);
             }
 
             return null;
@@ -182,7 +182,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 if (pSYHO0PhIR == null || pSYHO0PhIR.Length == 0)
                 {
-                    ay3sxBWpDT?.Error("Unable to save frame. Be sure that Video_Sample_Grabber_Enabled set to true before Start call.");
+                    logger?.Error("Unable to save frame. Be sure that Video_Sample_Grabber_Enabled set to true before Start call.");
                     return false;
                 }
 
@@ -197,7 +197,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error(ex, ex.Message);
+                logger?.Error(ex, ex.Message);
             }
 
             return true;
@@ -224,7 +224,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 if (pSYHO0PhIR == null || pSYHO0PhIR.Length == 0)
                 {
-                    ay3sxBWpDT?.Error("Unable to save frame. Be sure that Video_Sample_Grabber_Enabled set to true before Start call.");
+                    logger?.Error("Unable to save frame. Be sure that Video_Sample_Grabber_Enabled set to true before Start call.");
                     return false;
                 }
 
@@ -239,7 +239,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error(ex, ex.Message);
+                logger?.Error(ex, ex.Message);
             }
 
             return true;
@@ -278,19 +278,19 @@ namespace VisioForge.Controls.VideoCapture
 
                 if (XEr9YKa9pL == 0 || j0U93Dl64e == 0)
                 {
-                    ay3sxBWpDT?.Error("Unable to get video frame. Width/height is zero. Be sure that sample grabbing enabled.");
+                    logger?.Error("Unable to get video frame. Width/height is zero. Be sure that sample grabbing enabled.");
                     return false;
                 }
 
                 if (pSYHO0PhIR == null || pSYHO0PhIR.Length == 0)
                 {
-                    ay3sxBWpDT?.Error("Unable to save frame. Be sure that Video_Sample_Grabber_Enabled set to true before Start call.");
+                    logger?.Error("Unable to save frame. Be sure that Video_Sample_Grabber_Enabled set to true before Start call.");
                     return false;
                 }
 
                 if (string.IsNullOrEmpty(filename))
                 {
-                    ay3sxBWpDT?.Error("Unable to save frame. Filename is empty.");
+                    logger?.Error("Unable to save frame. Filename is empty.");
                     return false;
                 }
 
@@ -323,7 +323,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 catch
                 {
-                    ay3sxBWpDT?.Error(Shared.Language.Str.Unable_to_create_output_file);
+                    logger?.Error(Shared.Language.Str.Unable_to_create_output_file);
                     return false;
                 }
 
@@ -421,7 +421,7 @@ namespace VisioForge.Controls.VideoCapture
             catch (Exception ex)
             {
                 // Any failure while drawing or saving is logged and reported as false.
-                ay3sxBWpDT?.Error(ex.Message, ex);
+                logger?.Error(ex.Message, ex);
                 return false;
             }
 
@@ -466,7 +466,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // This method only creates the renderer, sets its handle and size, and registers it in
             // xMV9qnbVZx.
-            renderer = DSVideoRendererBase.CreateRenderer(ay3sxBWpDT, ijmxv8M1D1.VideoRendererInternal, CLAZSw6cXM);
+            renderer = DSVideoRendererBase.CreateRenderer(logger, ijmxv8M1D1.VideoRendererInternal, CLAZSw6cXM);
 
             renderer.ScreenHandle = screenHandle;
 

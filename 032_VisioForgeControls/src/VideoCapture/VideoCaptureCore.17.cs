@@ -43,7 +43,7 @@ namespace VisioForge.Controls.VideoCapture
 				}
 				catch (Exception ex1)
 				{
-					ay3sxBWpDT?.Error(ex1.Message, ex1);
+					logger?.Error(ex1.Message, ex1);
 				}
 			}
 
@@ -51,7 +51,7 @@ namespace VisioForge.Controls.VideoCapture
 			{
 				if (eMBMAHJcj4 == null)
 				{
-					ay3sxBWpDT?.Error("Unable to Resume. IMediaControl is null.");
+					logger?.Error("Unable to Resume. IMediaControl is null.");
 					return false;
 				}
 
@@ -60,13 +60,13 @@ namespace VisioForge.Controls.VideoCapture
 				hr = eMBMAHJcj4.Run();
 				if (hr < 0)
 				{
-					ay3sxBWpDT?.Error("Unable to Resume, HResult=" + hr.ToString("x8", CultureInfo.InvariantCulture));
+					logger?.Error("Unable to Resume, HResult=" + hr.ToString("x8", CultureInfo.InvariantCulture));
 					return false;
 				}
 			}
 			catch (Exception ex2)
 			{
-				ay3sxBWpDT?.Error(ex2.Message, ex2);
+				logger?.Error(ex2.Message, ex2);
 				return false;
 			}
 
@@ -78,7 +78,7 @@ namespace VisioForge.Controls.VideoCapture
 			}
 			catch (Exception ex3)
 			{
-				ay3sxBWpDT?.Error(ex3.Message, ex3);
+				logger?.Error(ex3.Message, ex3);
 				return false;
 			}
 
@@ -88,7 +88,7 @@ namespace VisioForge.Controls.VideoCapture
 			}
 			catch (Exception ex4)
 			{
-				ay3sxBWpDT?.Error(ex4.Message, ex4);
+				logger?.Error(ex4.Message, ex4);
 				return false;
 			}
 
@@ -98,7 +98,7 @@ namespace VisioForge.Controls.VideoCapture
 			}
 			catch (Exception ex5)
 			{
-				ay3sxBWpDT?.Error(ex5.Message, ex5);
+				logger?.Error(ex5.Message, ex5);
 				return false;
 			}
 
@@ -108,7 +108,7 @@ namespace VisioForge.Controls.VideoCapture
 			}
 			catch (Exception ex6)
 			{
-				ay3sxBWpDT?.Error(ex6.Message, ex6);
+				logger?.Error(ex6.Message, ex6);
 				return false;
 			}
 
@@ -118,7 +118,7 @@ namespace VisioForge.Controls.VideoCapture
 			}
 			catch (Exception ex7)
 			{
-				ay3sxBWpDT?.Error(ex7.Message, ex7);
+				logger?.Error(ex7.Message, ex7);
 				return false;
 			}
 
@@ -128,7 +128,7 @@ namespace VisioForge.Controls.VideoCapture
 			}
 			catch (Exception ex8)
 			{
-				ay3sxBWpDT?.Error(ex8.Message, ex8);
+				logger?.Error(ex8.Message, ex8);
 				return false;
 			}
 
@@ -153,7 +153,7 @@ namespace VisioForge.Controls.VideoCapture
 		{
 			try
 			{
-				if (vXmM6hfWmU == null || Screen_Capture_Source == null)
+				if (screenSource == null || Screen_Capture_Source == null)
 				{
 					return;
 				}
@@ -165,7 +165,7 @@ namespace VisioForge.Controls.VideoCapture
 					return;
 				}
 
-				if (!vXmM6hfWmU.IntfAvailable)
+				if (!screenSource.IntfAvailable)
 				{
 					return;
 				}
@@ -175,32 +175,32 @@ namespace VisioForge.Controls.VideoCapture
 				int width = Screen_Capture_Source.Right - Screen_Capture_Source.Left;
 				int height = Screen_Capture_Source.Bottom - Screen_Capture_Source.Top;
 
-				vXmM6hfWmU.Left = left;
-				vXmM6hfWmU.Top = top;
-				vXmM6hfWmU.Right = left + width;
-				vXmM6hfWmU.Bottom = top + height;
+				screenSource.Left = left;
+				screenSource.Top = top;
+				screenSource.Right = left + width;
+				screenSource.Bottom = top + height;
 
 				// The source copy is read back from the filter properties so that both hold the
 				// same rectangle.
-				Screen_Capture_Source.Left = vXmM6hfWmU.Left;
-				Screen_Capture_Source.Top = vXmM6hfWmU.Top;
-				Screen_Capture_Source.Right = vXmM6hfWmU.Right;
-				Screen_Capture_Source.Bottom = vXmM6hfWmU.Bottom;
+				Screen_Capture_Source.Left = screenSource.Left;
+				Screen_Capture_Source.Top = screenSource.Top;
+				Screen_Capture_Source.Right = screenSource.Right;
+				Screen_Capture_Source.Bottom = screenSource.Bottom;
 
 				if (Screen_Capture_Source.GrabMouseCursor != grabMouseCursor)
 				{
 					Screen_Capture_Source.GrabMouseCursor = grabMouseCursor;
-					vXmM6hfWmU.GrabMouseCursor = Screen_Capture_Source.GrabMouseCursor;
+					screenSource.GrabMouseCursor = Screen_Capture_Source.GrabMouseCursor;
 				}
 
 				// Update runs even when only the position changed.
-				vXmM6hfWmU.Update();
+				screenSource.Update();
 			}
 			catch (Exception ex)
 			{
 				// Errors are logged and not rethrown, so the async wrapper's task always completes
 				// without a fault.
-				ay3sxBWpDT?.Error(ex.Message, ex);
+				logger?.Error(ex.Message, ex);
 			}
 		}
 
@@ -215,13 +215,13 @@ namespace VisioForge.Controls.VideoCapture
 
 					if (dsMainScreen != null)
 					{
-						dsMainScreen.Update(fPNMq1sA1s);
+						dsMainScreen.Update(filterGraph);
 					}
 				}
 			}
 			catch (Exception ex)
 			{
-				ay3sxBWpDT?.Error(ex.Message, ex);
+				logger?.Error(ex.Message, ex);
 			}
 		}
 

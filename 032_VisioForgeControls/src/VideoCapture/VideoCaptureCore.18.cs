@@ -195,8 +195,8 @@ namespace VisioForge.Controls.VideoCapture
             // If either flag is set, no second Start is queued.
             if (this.Pm5a2sEhjf || this.o3laLhPWMQ)
             {
-                // If ay3sxBWpDT is null, the refusal goes unlogged.
-                ILogger log = this.ay3sxBWpDT;
+                // If logger is null, the refusal goes unlogged.
+                ILogger log = this.logger;
                 if (log != null)
                     log.Error("Unable to start. Already starting on start in progress.");
                 return Task.FromResult<object>(null);

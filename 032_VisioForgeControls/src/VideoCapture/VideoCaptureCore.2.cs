@@ -24,10 +24,10 @@ namespace VisioForge.Controls.VideoCapture
 			if (streamIndex == -1)
 			{
 				// The casts truncate toward zero, so a time of 1500.7 ms is passed as 1500.
-				KrfMumwNsZ.AddEffect(effectType, enabled, (long)startTime.TotalMilliseconds, (long)stopTime.TotalMilliseconds);
-				xNKMVVDkft.AddEffect(effectType, enabled, (long)startTime.TotalMilliseconds, (long)stopTime.TotalMilliseconds);
-				twdMZNxaWV.AddEffect(effectType, enabled, (long)startTime.TotalMilliseconds, (long)stopTime.TotalMilliseconds);
-				hEBMyZCqJR.AddEffect(effectType, enabled, (long)startTime.TotalMilliseconds, (long)stopTime.TotalMilliseconds);
+				audioEffectsProcessor.AddEffect(effectType, enabled, (long)startTime.TotalMilliseconds, (long)stopTime.TotalMilliseconds);
+				audioEffectsProcessor2.AddEffect(effectType, enabled, (long)startTime.TotalMilliseconds, (long)stopTime.TotalMilliseconds);
+				audioEffectsProcessor3.AddEffect(effectType, enabled, (long)startTime.TotalMilliseconds, (long)stopTime.TotalMilliseconds);
+				audioEffectsProcessor4.AddEffect(effectType, enabled, (long)startTime.TotalMilliseconds, (long)stopTime.TotalMilliseconds);
 
 				return;
 			}
@@ -35,18 +35,18 @@ namespace VisioForge.Controls.VideoCapture
 			switch (streamIndex)
 			{
 				case 0:
-					KrfMumwNsZ.AddEffect(effectType, enabled, (long)startTime.TotalMilliseconds, (long)stopTime.TotalMilliseconds);
+					audioEffectsProcessor.AddEffect(effectType, enabled, (long)startTime.TotalMilliseconds, (long)stopTime.TotalMilliseconds);
 					break;
 
 				case 1:
-					xNKMVVDkft.AddEffect(effectType, enabled, (long)startTime.TotalMilliseconds, (long)stopTime.TotalMilliseconds);
+					audioEffectsProcessor2.AddEffect(effectType, enabled, (long)startTime.TotalMilliseconds, (long)stopTime.TotalMilliseconds);
 					break;
 
 				case 2:
-					twdMZNxaWV.AddEffect(effectType, enabled, (long)startTime.TotalMilliseconds, (long)stopTime.TotalMilliseconds);
+					audioEffectsProcessor3.AddEffect(effectType, enabled, (long)startTime.TotalMilliseconds, (long)stopTime.TotalMilliseconds);
 					break;
 				case 3:
-					hEBMyZCqJR.AddEffect(effectType, enabled, (long)startTime.TotalMilliseconds, (long)stopTime.TotalMilliseconds);
+					audioEffectsProcessor4.AddEffect(effectType, enabled, (long)startTime.TotalMilliseconds, (long)stopTime.TotalMilliseconds);
 					break;
 			}
 		}
@@ -70,28 +70,28 @@ namespace VisioForge.Controls.VideoCapture
 					// The type test is exact, so a subclass of Amplify at this index is skipped as
 					// well. A negative volume wraps when cast to uint in an unchecked context, so
 					// -1 becomes 4294967295.
-					if (KrfMumwNsZ != null && id < KrfMumwNsZ.Filters.Count && KrfMumwNsZ.Filters[id].GetType() == typeof(Amplify))
+					if (audioEffectsProcessor != null && id < audioEffectsProcessor.Filters.Count && audioEffectsProcessor.Filters[id].GetType() == typeof(Amplify))
 					{
-						((Amplify)KrfMumwNsZ.Filters[id]).Separate = separate;
-						((Amplify)KrfMumwNsZ.Filters[id]).SetVolume((uint)volume);
+						((Amplify)audioEffectsProcessor.Filters[id]).Separate = separate;
+						((Amplify)audioEffectsProcessor.Filters[id]).SetVolume((uint)volume);
 					}
 
-					if (xNKMVVDkft != null && id < xNKMVVDkft.Filters.Count && xNKMVVDkft.Filters[id].GetType() == typeof(Amplify))
+					if (audioEffectsProcessor2 != null && id < audioEffectsProcessor2.Filters.Count && audioEffectsProcessor2.Filters[id].GetType() == typeof(Amplify))
 					{
-						((Amplify)xNKMVVDkft.Filters[id]).Separate = separate;
-						((Amplify)xNKMVVDkft.Filters[id]).SetVolume((uint)volume);
+						((Amplify)audioEffectsProcessor2.Filters[id]).Separate = separate;
+						((Amplify)audioEffectsProcessor2.Filters[id]).SetVolume((uint)volume);
 					}
 
-					if (twdMZNxaWV != null && id < twdMZNxaWV.Filters.Count && twdMZNxaWV.Filters[id].GetType() == typeof(Amplify))
+					if (audioEffectsProcessor3 != null && id < audioEffectsProcessor3.Filters.Count && audioEffectsProcessor3.Filters[id].GetType() == typeof(Amplify))
 					{
-						((Amplify)twdMZNxaWV.Filters[id]).Separate = separate;
-						((Amplify)twdMZNxaWV.Filters[id]).SetVolume((uint)volume);
+						((Amplify)audioEffectsProcessor3.Filters[id]).Separate = separate;
+						((Amplify)audioEffectsProcessor3.Filters[id]).SetVolume((uint)volume);
 					}
 
-					if (hEBMyZCqJR != null && id < hEBMyZCqJR.Filters.Count && hEBMyZCqJR.Filters[id].GetType() == typeof(Amplify))
+					if (audioEffectsProcessor4 != null && id < audioEffectsProcessor4.Filters.Count && audioEffectsProcessor4.Filters[id].GetType() == typeof(Amplify))
 					{
-						((Amplify)hEBMyZCqJR.Filters[id]).Separate = separate;
-						((Amplify)hEBMyZCqJR.Filters[id]).SetVolume((uint)volume);
+						((Amplify)audioEffectsProcessor4.Filters[id]).Separate = separate;
+						((Amplify)audioEffectsProcessor4.Filters[id]).SetVolume((uint)volume);
 					}
 
 					return;
@@ -102,44 +102,44 @@ namespace VisioForge.Controls.VideoCapture
 					case 0:
 						// A negative id passes this bound check, and the indexer then throws. The
 						// catch below logs that exception, so nothing is changed.
-						if (KrfMumwNsZ != null && id < KrfMumwNsZ.Filters.Count)
+						if (audioEffectsProcessor != null && id < audioEffectsProcessor.Filters.Count)
 						{
-							if (KrfMumwNsZ.Filters[id].GetType() == typeof(Amplify))
+							if (audioEffectsProcessor.Filters[id].GetType() == typeof(Amplify))
 							{
-								((Amplify)KrfMumwNsZ.Filters[id]).Separate = separate;
-								((Amplify)KrfMumwNsZ.Filters[id]).SetVolume((uint)volume);
+								((Amplify)audioEffectsProcessor.Filters[id]).Separate = separate;
+								((Amplify)audioEffectsProcessor.Filters[id]).SetVolume((uint)volume);
 							}
 						}
 						break;
 
 					case 1:
-						if (xNKMVVDkft != null && id < xNKMVVDkft.Filters.Count)
+						if (audioEffectsProcessor2 != null && id < audioEffectsProcessor2.Filters.Count)
 						{
-							if (xNKMVVDkft.Filters[id].GetType() == typeof(Amplify))
+							if (audioEffectsProcessor2.Filters[id].GetType() == typeof(Amplify))
 							{
-								((Amplify)xNKMVVDkft.Filters[id]).Separate = separate;
-								((Amplify)xNKMVVDkft.Filters[id]).SetVolume((uint)volume);
+								((Amplify)audioEffectsProcessor2.Filters[id]).Separate = separate;
+								((Amplify)audioEffectsProcessor2.Filters[id]).SetVolume((uint)volume);
 							}
 						}
 						break;
 
 					case 2:
-						if (twdMZNxaWV != null && id < twdMZNxaWV.Filters.Count)
+						if (audioEffectsProcessor3 != null && id < audioEffectsProcessor3.Filters.Count)
 						{
-							if (twdMZNxaWV.Filters[id].GetType() == typeof(Amplify))
+							if (audioEffectsProcessor3.Filters[id].GetType() == typeof(Amplify))
 							{
-								((Amplify)twdMZNxaWV.Filters[id]).Separate = separate;
-								((Amplify)twdMZNxaWV.Filters[id]).SetVolume((uint)volume);
+								((Amplify)audioEffectsProcessor3.Filters[id]).Separate = separate;
+								((Amplify)audioEffectsProcessor3.Filters[id]).SetVolume((uint)volume);
 							}
 						}
 						break;
 					case 3:
-						if (hEBMyZCqJR != null && id < hEBMyZCqJR.Filters.Count)
+						if (audioEffectsProcessor4 != null && id < audioEffectsProcessor4.Filters.Count)
 						{
-							if (hEBMyZCqJR.Filters[id].GetType() == typeof(Amplify))
+							if (audioEffectsProcessor4.Filters[id].GetType() == typeof(Amplify))
 							{
-								((Amplify)hEBMyZCqJR.Filters[id]).Separate = separate;
-								((Amplify)hEBMyZCqJR.Filters[id]).SetVolume((uint)volume);
+								((Amplify)audioEffectsProcessor4.Filters[id]).Separate = separate;
+								((Amplify)audioEffectsProcessor4.Filters[id]).SetVolume((uint)volume);
 							}
 						}
 						break;
@@ -147,8 +147,8 @@ namespace VisioForge.Controls.VideoCapture
 			}
 			catch (Exception ex)
 			{
-				// When ay3sxBWpDT is null, the exception is dropped without any trace.
-				ay3sxBWpDT?.Error(ex.Message, ex);
+				// When logger is null, the exception is dropped without any trace.
+				logger?.Error(ex.Message, ex);
 			}
 		}
 
@@ -171,45 +171,45 @@ namespace VisioForge.Controls.VideoCapture
 
 				if (streamIndex == -1)
 				{
-					if (KrfMumwNsZ != null && id < KrfMumwNsZ.Filters.Count)
+					if (audioEffectsProcessor != null && id < audioEffectsProcessor.Filters.Count)
 					{
 						// Separate is set first, then the high cutoff, then the low one. If a
 						// later call throws, the earlier settings stay applied.
-						if (KrfMumwNsZ.Filters[id].GetType() == typeof(Bandpass))
+						if (audioEffectsProcessor.Filters[id].GetType() == typeof(Bandpass))
 						{
-							((Bandpass)KrfMumwNsZ.Filters[id]).Separate = separate;
-							((Bandpass)KrfMumwNsZ.Filters[id]).SetCutoffHigh(cutOffHigh);
-							((Bandpass)KrfMumwNsZ.Filters[id]).SetCutoffLow(cutOffLow);
+							((Bandpass)audioEffectsProcessor.Filters[id]).Separate = separate;
+							((Bandpass)audioEffectsProcessor.Filters[id]).SetCutoffHigh(cutOffHigh);
+							((Bandpass)audioEffectsProcessor.Filters[id]).SetCutoffLow(cutOffLow);
 						}
 					}
 
-					if (xNKMVVDkft != null && id < xNKMVVDkft.Filters.Count)
+					if (audioEffectsProcessor2 != null && id < audioEffectsProcessor2.Filters.Count)
 					{
-						if (xNKMVVDkft.Filters[id].GetType() == typeof(Bandpass))
+						if (audioEffectsProcessor2.Filters[id].GetType() == typeof(Bandpass))
 						{
-							((Bandpass)xNKMVVDkft.Filters[id]).Separate = separate;
-							((Bandpass)xNKMVVDkft.Filters[id]).SetCutoffHigh(cutOffHigh);
-							((Bandpass)xNKMVVDkft.Filters[id]).SetCutoffLow(cutOffLow);
+							((Bandpass)audioEffectsProcessor2.Filters[id]).Separate = separate;
+							((Bandpass)audioEffectsProcessor2.Filters[id]).SetCutoffHigh(cutOffHigh);
+							((Bandpass)audioEffectsProcessor2.Filters[id]).SetCutoffLow(cutOffLow);
 						}
 					}
 
-					if (twdMZNxaWV != null && id < twdMZNxaWV.Filters.Count)
+					if (audioEffectsProcessor3 != null && id < audioEffectsProcessor3.Filters.Count)
 					{
-						if (twdMZNxaWV.Filters[id].GetType() == typeof(Bandpass))
+						if (audioEffectsProcessor3.Filters[id].GetType() == typeof(Bandpass))
 						{
-							((Bandpass)twdMZNxaWV.Filters[id]).Separate = separate;
-							((Bandpass)twdMZNxaWV.Filters[id]).SetCutoffHigh(cutOffHigh);
-							((Bandpass)twdMZNxaWV.Filters[id]).SetCutoffLow(cutOffLow);
+							((Bandpass)audioEffectsProcessor3.Filters[id]).Separate = separate;
+							((Bandpass)audioEffectsProcessor3.Filters[id]).SetCutoffHigh(cutOffHigh);
+							((Bandpass)audioEffectsProcessor3.Filters[id]).SetCutoffLow(cutOffLow);
 						}
 					}
 
-					if (hEBMyZCqJR != null && id < hEBMyZCqJR.Filters.Count)
+					if (audioEffectsProcessor4 != null && id < audioEffectsProcessor4.Filters.Count)
 					{
-						if (hEBMyZCqJR.Filters[id].GetType() == typeof(Bandpass))
+						if (audioEffectsProcessor4.Filters[id].GetType() == typeof(Bandpass))
 						{
-							((Bandpass)hEBMyZCqJR.Filters[id]).Separate = separate;
-							((Bandpass)hEBMyZCqJR.Filters[id]).SetCutoffHigh(cutOffHigh);
-							((Bandpass)hEBMyZCqJR.Filters[id]).SetCutoffLow(cutOffLow);
+							((Bandpass)audioEffectsProcessor4.Filters[id]).Separate = separate;
+							((Bandpass)audioEffectsProcessor4.Filters[id]).SetCutoffHigh(cutOffHigh);
+							((Bandpass)audioEffectsProcessor4.Filters[id]).SetCutoffLow(cutOffLow);
 						}
 					}
 
@@ -219,49 +219,49 @@ namespace VisioForge.Controls.VideoCapture
 				switch (streamIndex)
 				{
 					case 0:
-						if (KrfMumwNsZ != null && id < KrfMumwNsZ.Filters.Count)
+						if (audioEffectsProcessor != null && id < audioEffectsProcessor.Filters.Count)
 						{
-							if (KrfMumwNsZ.Filters[id].GetType() == typeof(Bandpass))
+							if (audioEffectsProcessor.Filters[id].GetType() == typeof(Bandpass))
 							{
-								((Bandpass)KrfMumwNsZ.Filters[id]).Separate = separate;
-								((Bandpass)KrfMumwNsZ.Filters[id]).SetCutoffHigh(cutOffHigh);
-								((Bandpass)KrfMumwNsZ.Filters[id]).SetCutoffLow(cutOffLow);
+								((Bandpass)audioEffectsProcessor.Filters[id]).Separate = separate;
+								((Bandpass)audioEffectsProcessor.Filters[id]).SetCutoffHigh(cutOffHigh);
+								((Bandpass)audioEffectsProcessor.Filters[id]).SetCutoffLow(cutOffLow);
 							}
 						}
 						break;
 
 					case 1:
-						if (xNKMVVDkft != null && id < xNKMVVDkft.Filters.Count)
+						if (audioEffectsProcessor2 != null && id < audioEffectsProcessor2.Filters.Count)
 						{
-							if (xNKMVVDkft.Filters[id].GetType() == typeof(Bandpass))
+							if (audioEffectsProcessor2.Filters[id].GetType() == typeof(Bandpass))
 							{
-								((Bandpass)xNKMVVDkft.Filters[id]).Separate = separate;
-								((Bandpass)xNKMVVDkft.Filters[id]).SetCutoffHigh(cutOffHigh);
-								((Bandpass)xNKMVVDkft.Filters[id]).SetCutoffLow(cutOffLow);
+								((Bandpass)audioEffectsProcessor2.Filters[id]).Separate = separate;
+								((Bandpass)audioEffectsProcessor2.Filters[id]).SetCutoffHigh(cutOffHigh);
+								((Bandpass)audioEffectsProcessor2.Filters[id]).SetCutoffLow(cutOffLow);
 							}
 						}
 						break;
 
 					case 2:
-						if (twdMZNxaWV != null && id < twdMZNxaWV.Filters.Count)
+						if (audioEffectsProcessor3 != null && id < audioEffectsProcessor3.Filters.Count)
 						{
-							if (twdMZNxaWV.Filters[id].GetType() == typeof(Bandpass))
+							if (audioEffectsProcessor3.Filters[id].GetType() == typeof(Bandpass))
 							{
-								((Bandpass)twdMZNxaWV.Filters[id]).Separate = separate;
-								((Bandpass)twdMZNxaWV.Filters[id]).SetCutoffHigh(cutOffHigh);
-								((Bandpass)twdMZNxaWV.Filters[id]).SetCutoffLow(cutOffLow);
+								((Bandpass)audioEffectsProcessor3.Filters[id]).Separate = separate;
+								((Bandpass)audioEffectsProcessor3.Filters[id]).SetCutoffHigh(cutOffHigh);
+								((Bandpass)audioEffectsProcessor3.Filters[id]).SetCutoffLow(cutOffLow);
 							}
 						}
 
 						break;
 					case 3:
-						if (hEBMyZCqJR != null && id < hEBMyZCqJR.Filters.Count)
+						if (audioEffectsProcessor4 != null && id < audioEffectsProcessor4.Filters.Count)
 						{
-							if (hEBMyZCqJR.Filters[id].GetType() == typeof(Bandpass))
+							if (audioEffectsProcessor4.Filters[id].GetType() == typeof(Bandpass))
 							{
-								((Bandpass)hEBMyZCqJR.Filters[id]).Separate = separate;
-								((Bandpass)hEBMyZCqJR.Filters[id]).SetCutoffHigh(cutOffHigh);
-								((Bandpass)hEBMyZCqJR.Filters[id]).SetCutoffLow(cutOffLow);
+								((Bandpass)audioEffectsProcessor4.Filters[id]).Separate = separate;
+								((Bandpass)audioEffectsProcessor4.Filters[id]).SetCutoffHigh(cutOffHigh);
+								((Bandpass)audioEffectsProcessor4.Filters[id]).SetCutoffLow(cutOffLow);
 							}
 						}
 
@@ -270,7 +270,7 @@ namespace VisioForge.Controls.VideoCapture
 			}
 			catch (Exception ex)
 			{
-				ay3sxBWpDT?.Error(ex.Message, ex);
+				logger?.Error(ex.Message, ex);
 			}
 		}
 		#endregion

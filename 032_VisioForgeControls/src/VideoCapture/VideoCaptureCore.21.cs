@@ -63,7 +63,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                this.ay3sxBWpDT?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_save_SDK_control_settings + " | " + ex.Message, ex);
+                this.logger?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_save_SDK_control_settings + " | " + ex.Message, ex);
                 return false;
             }
 
@@ -108,7 +108,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // Side files take their name from jsonFilename. For example,
                         // C:\cfg\cam.json gives C:\cfg\cam_video_effects.json.
-                        string video_effects_json_filename = string.Concat(Path.GetDirectoryName(jsonFilename), "\\", Path.GetFileNameWithoutExtension(jsonFilename), "_video_effects.json");
+                        string video_effects_json_filename = string.Concat(Path.GetDirectoryName(jsonFilename), "\\", Path.GetFileNameWithoutExtension(jsonFilename), "videoEffects.json");
                         // File.AppendAllText adds to an existing file, so the old file must be
                         // removed or the file would hold two JSON documents.
                         if (File.Exists(video_effects_json_filename))
@@ -147,7 +147,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
 
                     // save audio effects
-                    if (Audio_Effects_Enabled && this.KrfMumwNsZ != null && this.KrfMumwNsZ.Filters.Count > 0)
+                    if (Audio_Effects_Enabled && this.audioEffectsProcessor != null && this.audioEffectsProcessor.Filters.Count > 0)
                     {
                         // create audio settings filename
                         string audio_effects_json_filename = string.Concat(Path.GetDirectoryName(jsonFilename), "\\", Path.GetFileNameWithoutExtension(jsonFilename), "_audio_effects.json");
@@ -158,7 +158,7 @@ namespace VisioForge.Controls.VideoCapture
                             File.Delete(audio_effects_json_filename);
                         }
 
-                        var filters = this.KrfMumwNsZ?.Filters;
+                        var filters = this.audioEffectsProcessor?.Filters;
 
                         var effects_data = JsonConvert.SerializeObject(filters, Formatting.Indented);
                         File.AppendAllText(audio_effects_json_filename, effects_data);
@@ -190,7 +190,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                this.ay3sxBWpDT?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_save_SDK_control_settings + " | " + ex.Message, ex);
+                this.logger?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_save_SDK_control_settings + " | " + ex.Message, ex);
                 return false;
             }
         }
@@ -224,7 +224,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error(string.Format("Error pinging host:'{0}:{1}'. {2}", ip, port, ex.Message));
+                logger?.Error(string.Format("Error pinging host:'{0}:{1}'. {2}", ip, port, ex.Message));
                 return false;
             }
         }
@@ -262,7 +262,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error(string.Format("Error pinging host:'{0}'. {1}", url, ex.Message));
+                logger?.Error(string.Format("Error pinging host:'{0}'. {1}", url, ex.Message));
                 return false;
             }
         }
@@ -309,7 +309,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error(ex.Message, ex);
+                logger?.Error(ex.Message, ex);
             }
 
             return false;
@@ -350,7 +350,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error(ex.Message, ex);
+                logger?.Error(ex.Message, ex);
             }
 
             return default;
@@ -447,7 +447,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                this.ay3sxBWpDT?.Error(ex.Message, ex);
+                this.logger?.Error(ex.Message, ex);
                 return false;
             }
 
@@ -500,7 +500,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                this.ay3sxBWpDT?.Error(ex.Message, ex);
+                this.logger?.Error(ex.Message, ex);
                 return null;
             }
 

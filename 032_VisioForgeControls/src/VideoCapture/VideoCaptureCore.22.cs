@@ -45,20 +45,20 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         if (!isPIPSeparateFormatMode)
                         {
-                            _VideoPIP = new DSPIPSource(_logger);
+                            pipSource = new DSPIPSource(logger);
 
-                            if (!_VideoPIP.Init(_filterGraph))
+                            if (!pipSource.Init(filterGraph))
                             {
-                                _logger?.Error(Properties.Resources.Unable_to_init_PIP_filter);
+                                logger?.Error(Properties.Resources.Unable_to_init_PIP_filter);
                                 // If the mixer cannot be initialised, no source is added.
                                 return;
                             }
 
-                            _VideoPIP.InitIntf();
+                            pipSource.InitIntf();
 
                             // Layer 0 is the main video: fully opaque, not flipped and not
                             // transparent.
-                            _VideoPIP.SetLayerSettings(0, 255, false, false, false);
+                            pipSource.SetLayerSettings(0, 255, false, false, false);
 
                             if (PIP_Mode == VFPIPMode.Custom)
                             {
@@ -69,8 +69,8 @@ namespace VisioForge.Controls.VideoCapture
 
                                 // The main video layer covers the PIP output size, even when the
                                 // custom output size differs.
-                                _VideoPIP.SetLayerPosition(0, 0, 0, _pipOutputWidth, _pipOutputHeight);
-                                _VideoPIP.SetOutputSettings(customWidth, customHeight, PIP_OutputFormat, PIP_DAR, PIP_FrameRate, PIP_ResizeQuality);
+                                pipSource.SetLayerPosition(0, 0, 0, _pipOutputWidth, _pipOutputHeight);
+                                pipSource.SetOutputSettings(customWidth, customHeight, PIP_OutputFormat, PIP_DAR, PIP_FrameRate, PIP_ResizeQuality);
                             }
                             else if (PIP_Mode == VFPIPMode.ChromaKey)
                             {
@@ -81,17 +81,17 @@ namespace VisioForge.Controls.VideoCapture
                                     PIP_ChromaKeySettings = new VFPIPChromaKeySettings();
                                 }
 
-                                _VideoPIP.SetLayerPosition(0, 0, 0, _pipOutputWidth, _pipOutputHeight);
-                                _VideoPIP.SetOutputSettings(_pipOutputWidth, _pipOutputHeight, PIP_OutputFormat, PIP_DAR, PIP_FrameRate, PIP_ResizeQuality);
+                                pipSource.SetLayerPosition(0, 0, 0, _pipOutputWidth, _pipOutputHeight);
+                                pipSource.SetOutputSettings(_pipOutputWidth, _pipOutputHeight, PIP_OutputFormat, PIP_DAR, PIP_FrameRate, PIP_ResizeQuality);
 
-                                _VideoPIP.SetChroma(true,
+                                pipSource.SetChroma(true,
                                     PIP_ChromaKeySettings.Color,
                                     PIP_ChromaKeySettings.Tolerance1,
                                     PIP_ChromaKeySettings.Tolerance2);
                             }
                             else
                             {
-                                _VideoPIP.SetLayerPosition(0, 0, 0, _pipOutputWidth, _pipOutputHeight);
+                                pipSource.SetLayerPosition(0, 0, 0, _pipOutputWidth, _pipOutputHeight);
                                 // In the tiled modes the output size starts at the main video
                                 // size. The layout step below adds each source's size to it, so it
                                 // must run after every source's Width and Height are known.
@@ -185,7 +185,7 @@ namespace VisioForge.Controls.VideoCapture
 
                                             captureSource.MPEGVideoDecoder = MPEG_Video_Decoder;
 
-                                            if (captureSource.Init(_filterGraph, _sourceInitMode, out pAMCross, _debugMode, false, false))
+                                            if (captureSource.Init(filterGraph, _sourceInitMode, out pAMCross, _debugMode, false, false))
                                             {
                                                 // The crossbar interface is not used here, so it is
                                                 // released as soon as Init returns it.
@@ -195,13 +195,13 @@ namespace VisioForge.Controls.VideoCapture
                                                     pAMCross = null;
                                                 }
 
-                                                if (captureSource.InitDevice(_filterGraph, out transport, mixerSource.GetName(), _deviceSettings))
+                                                if (captureSource.InitDevice(filterGraph, out transport, mixerSource.GetName(), _deviceSettings))
                                                 {
-                                                    captureSource.SetVideoFormat(_filterGraph, mixerSource.GetVideoFormat(), mixerSource.GetFrameRate(), mixerSource.GetUseBestFormat(), _debugMode);
+                                                    captureSource.SetVideoFormat(filterGraph, mixerSource.GetVideoFormat(), mixerSource.GetFrameRate(), mixerSource.GetUseBestFormat(), _debugMode);
                                                 }
                                                 else
                                                 {
-                                                    _logger?.Error(Properties.Resources.Unable_to_apply_PIP_device_video_format);
+                                                    logger?.Error(Properties.Resources.Unable_to_apply_PIP_device_video_format);
                                                 }
 
                                                 // The transport interface is only needed while the
@@ -214,7 +214,7 @@ namespace VisioForge.Controls.VideoCapture
                                             }
                                             else
                                             {
-                                                _logger?.Error("Unable to init PIP video capture device" + ": " + captureSource.Name);
+                                                logger?.Error("Unable to init PIP video capture device" + ": " + captureSource.Name);
                                             }
 
                                             if (captureSource.VideoOutputPin == null)
@@ -224,7 +224,7 @@ namespace VisioForge.Controls.VideoCapture
 
                                             if (captureSource.VideoOutputPin == null)
                                             {
-                                                _logger?.Error(Properties.Resources.Unable_to_find_PIP_device_video_output_pin);
+                                                logger?.Error(Properties.Resources.Unable_to_find_PIP_device_video_output_pin);
                                                 captureSource.Dispose();
                                                 // Without a video output pin the source cannot feed
                                                 // the mixer. The capture source is disposed and the
@@ -243,7 +243,7 @@ namespace VisioForge.Controls.VideoCapture
                                             }
                                             else
                                             {
-                                                _VideoPIP.SetLayerSettings(i + 1, mixerSource.GetAlpha(), mixerSource.GetFlipX(), mixerSource.GetFlipY(), mixerSource.GetTransparent());
+                                                pipSource.SetLayerSettings(i + 1, mixerSource.GetAlpha(), mixerSource.GetFlipX(), mixerSource.GetFlipY(), mixerSource.GetTransparent());
 
                                                 // In Custom mode the caller-set Left, Top, Width and
                                                 // Height place the layer. In the other modes Width
@@ -251,7 +251,7 @@ namespace VisioForge.Controls.VideoCapture
                                                 // size so the layout step can tile them.
                                                 if (PIP_Mode == VFPIPMode.Custom)
                                                 {
-                                                    _VideoPIP.SetLayerPosition(i + 1, mixerSource.GetLeft(), mixerSource.GetTop(), mixerSource.Width, mixerSource.Height);
+                                                    pipSource.SetLayerPosition(i + 1, mixerSource.GetLeft(), mixerSource.GetTop(), mixerSource.Width, mixerSource.Height);
                                                 }
                                                 else
                                                 {
@@ -287,13 +287,13 @@ namespace VisioForge.Controls.VideoCapture
                                             screenSource.Mode = screenSettings.Mode;
                                             screenSource.WindowHandle = screenSettings.WindowHandle;
 
-                                            if (screenSource.Init(_filterGraph))
+                                            if (screenSource.Init(filterGraph))
                                             {
                                                 screenSource.Update();
                                             }
                                             else
                                             {
-                                                _logger?.Error("Unable to init PIP screen source");
+                                                logger?.Error("Unable to init PIP screen source");
                                             }
 
                                             if (isPIPSeparateFormatMode)
@@ -307,13 +307,13 @@ namespace VisioForge.Controls.VideoCapture
                                             }
                                             else
                                             {
-                                                _VideoPIP.SetLayerSettings(i + 1, mixerSource.GetAlpha(), mixerSource.GetFlipX(), mixerSource.GetFlipY(), mixerSource.GetTransparent());
+                                                pipSource.SetLayerSettings(i + 1, mixerSource.GetAlpha(), mixerSource.GetFlipX(), mixerSource.GetFlipY(), mixerSource.GetTransparent());
 
                                                 screenSource.GetOut(out mixerSource.OutputPin);
 
                                                 if (PIP_Mode == VFPIPMode.Custom)
                                                 {
-                                                    _VideoPIP.SetLayerPosition(i + 1, mixerSource.GetLeft(), mixerSource.GetTop(), mixerSource.Width, mixerSource.Height);
+                                                    pipSource.SetLayerPosition(i + 1, mixerSource.GetLeft(), mixerSource.GetTop(), mixerSource.Width, mixerSource.Height);
                                                 }
                                                 else
                                                 {
@@ -333,26 +333,26 @@ namespace VisioForge.Controls.VideoCapture
                                             // AddSourceFilter returns an HRESULT. A non-zero value
                                             // is logged, but setup still continues with the
                                             // rendering step below.
-                                            if (_graphBuilder.AddSourceFilter(mixerSource.GetFilename(), string.Empty, out fileSource.Filter) != 0)
+                                            if (filterGraph.AddSourceFilter(mixerSource.GetFilename(), string.Empty, out fileSource.Filter) != 0)
                                             {
-                                                _logger?.Error("Unable to add PIP file source: " + mixerSource.GetFilename());
+                                                logger?.Error("Unable to add PIP file source: " + mixerSource.GetFilename());
                                             }
 
                                             // RenderStream is told to end at this converter, so
                                             // the converter's output pin is what feeds the mixer
                                             // whatever decoder chain the file needs.
-                                            mixerSource.ColorSpaceConverter = new DSCatFilter(_logger)
+                                            mixerSource.ColorSpaceConverter = new DSCatFilter(logger)
                                             {
                                                 Name = "Color Space Converter",
                                                 FilterCategory = FilterCategory.LegacyAmFilterCategory
                                             };
-                                            mixerSource.ColorSpaceConverter.Init(_filterGraph);
+                                            mixerSource.ColorSpaceConverter.Init(filterGraph);
 
                                             // A file that cannot be rendered stops the whole PIP
                                             // setup, not just this source.
-                                            if (_captureGraphBuilder.RenderStream(null, null, fileSource.Filter, null, mixerSource.ColorSpaceConverter.Filter) != 0)
+                                            if (captureGraphBuilder.RenderStream(null, null, fileSource.Filter, null, mixerSource.ColorSpaceConverter.Filter) != 0)
                                             {
-                                                _logger?.Error("Unable to render PIP video file");
+                                                logger?.Error("Unable to render PIP video file");
                                                 return;
                                             }
 
@@ -365,13 +365,13 @@ namespace VisioForge.Controls.VideoCapture
                                             }
                                             else
                                             {
-                                                _VideoPIP.SetLayerSettings(i + 1, mixerSource.GetAlpha(), mixerSource.GetFlipX(), mixerSource.GetFlipY(), mixerSource.GetTransparent());
+                                                pipSource.SetLayerSettings(i + 1, mixerSource.GetAlpha(), mixerSource.GetFlipX(), mixerSource.GetFlipY(), mixerSource.GetTransparent());
 
                                                 mixerSource.ColorSpaceConverter.GetOut(out mixerSource.OutputPin);
 
                                                 if (PIP_Mode == VFPIPMode.Custom)
                                                 {
-                                                    _VideoPIP.SetLayerPosition(i + 1, mixerSource.GetLeft(), mixerSource.GetTop(), mixerSource.Width, mixerSource.Height);
+                                                    pipSource.SetLayerPosition(i + 1, mixerSource.GetLeft(), mixerSource.GetTop(), mixerSource.Width, mixerSource.Height);
                                                 }
                                                 else
                                                 {
@@ -392,13 +392,13 @@ namespace VisioForge.Controls.VideoCapture
                                             // setup.
                                             if (string.IsNullOrWhiteSpace(ipSettings.URL.Trim()))
                                             {
-                                                _logger?.Error(Properties.Resources.IP_camera_URL_is_incorrect_);
+                                                logger?.Error(Properties.Resources.IP_camera_URL_is_incorrect_);
                                                 return;
                                             }
 
                                             if (string.IsNullOrEmpty(ipSettings.URL))
                                             {
-                                                _logger?.Error(Properties.Resources.IP_Camera_URL_is_incorrect);
+                                                logger?.Error(Properties.Resources.IP_Camera_URL_is_incorrect);
                                                 return;
                                             }
 
@@ -409,31 +409,31 @@ namespace VisioForge.Controls.VideoCapture
                                                 switch (ipSettings.Type)
                                                 {
                                                     case VFIPSource.FFMPEG:
-                                                        AddIPCameraSourceFFMPEG(ipSettings, _filterGraph, out mixerSource.FFMPEGSource, out mixerSource.OutputPin, out outPin, out _, out _, out _);
+                                                        AddIPCameraSourceFFMPEG(ipSettings, filterGraph, out mixerSource.FFMPEGSource, out mixerSource.OutputPin, out outPin, out _, out _, out _);
                                                         break;
                                                     case VFIPSource.WMV:
-                                                        AddIPCameraSourceWMV(ipSettings, _filterGraph, out mixerSource.WMVSource, out mixerSource.OutputPin, out outPin, out _, out _, out _, out mixerSource.ColorSpaceConverter);
+                                                        AddIPCameraSourceWMV(ipSettings, filterGraph, out mixerSource.WMVSource, out mixerSource.OutputPin, out outPin, out _, out _, out _, out mixerSource.ColorSpaceConverter);
                                                         break;
                                                     case VFIPSource.VLC:
-                                                        AddIPCameraSourceVLC(ipSettings, _filterGraph, out mixerSource.VLCSource, out mixerSource.OutputPin, out outPin, out _, out _, out _);
+                                                        AddIPCameraSourceVLC(ipSettings, filterGraph, out mixerSource.VLCSource, out mixerSource.OutputPin, out outPin, out _, out _, out _);
                                                         break;
                                                     case VFIPSource.LAV:
-                                                        AddIPCameraSourceLAV(ipSettings, _filterGraph, out mixerSource.LAVSource, out mixerSource.OutputPin, out outPin, out _, out _, out _);
+                                                        AddIPCameraSourceLAV(ipSettings, filterGraph, out mixerSource.LAVSource, out mixerSource.OutputPin, out outPin, out _, out _, out _);
                                                         break;
                                                     case VFIPSource.RTSP_Live555:
-                                                        AddIPCameraSourceRTSPLive555(ipSettings, _filterGraph, out mixerSource.RTSPLive555Source, out mixerSource.OutputPin, out outPin, out _, out _, out _);
+                                                        AddIPCameraSourceRTSPLive555(ipSettings, filterGraph, out mixerSource.RTSPLive555Source, out mixerSource.OutputPin, out outPin, out _, out _, out _);
                                                         break;
                                                     case VFIPSource.HTTP_MJPEG_LowLatency:
-                                                        AddIPCameraSourceMJPEG(ipSettings, _filterGraph, out mixerSource.MJPEGSource, out mixerSource.OutputPin, out outPin, out _, out _, out _);
+                                                        AddIPCameraSourceMJPEG(ipSettings, filterGraph, out mixerSource.MJPEGSource, out mixerSource.OutputPin, out outPin, out _, out _, out _);
                                                         break;
                                                     case VFIPSource.RTSP_LowLatency:
-                                                        AddIPCameraSourceRTSPLowLatency(ipSettings, _filterGraph, this, out mixerSource.RTSPLowLatencySource, out mixerSource.OutputPin, out outPin, out _, out _, out _);
+                                                        AddIPCameraSourceRTSPLowLatency(ipSettings, filterGraph, this, out mixerSource.RTSPLowLatencySource, out mixerSource.OutputPin, out outPin, out _, out _, out _);
                                                         break;
                                                     case VFIPSource.NDI:
-                                                        AddIPCameraSourceNDIDS(ipSettings, _filterGraph, out mixerSource.NDISource, out mixerSource.OutputPin, out outPin, out _, out _, out _);
+                                                        AddIPCameraSourceNDIDS(ipSettings, filterGraph, out mixerSource.NDISource, out mixerSource.OutputPin, out outPin, out _, out _, out _);
                                                         break;
                                                     case VFIPSource.NDI_Legacy:
-                                                        AddIPCameraSourceNDISDK(ipSettings, _filterGraph, out mixerSource.NDISDKSource, out mixerSource.OutputPin, out outPin, out _, out _, out _);
+                                                        AddIPCameraSourceNDISDK(ipSettings, filterGraph, out mixerSource.NDISDKSource, out mixerSource.OutputPin, out outPin, out _, out _, out _);
                                                         break;
                                                     default:
                                                         // An unknown IP source type throws, and the catch
@@ -452,12 +452,12 @@ namespace VisioForge.Controls.VideoCapture
 
                                                 if (mixerSource.OutputPin == null)
                                                 {
-                                                    _logger?.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address. (Video output pin is null)");
+                                                    logger?.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address. (Video output pin is null)");
                                                 }
                                             }
                                             catch (Exception ex)
                                             {
-                                                _logger?.Error($"Unable to open IP camera stream for a some reasons: {ex.Message}");
+                                                logger?.Error($"Unable to open IP camera stream for a some reasons: {ex.Message}");
                                             }
 
                                             // These steps run even when opening the stream failed.
@@ -471,11 +471,11 @@ namespace VisioForge.Controls.VideoCapture
                                             }
                                             else
                                             {
-                                                _VideoPIP.SetLayerSettings(i + 1, mixerSource.GetAlpha(), mixerSource.GetFlipX(), mixerSource.GetFlipY(), mixerSource.GetTransparent());
+                                                pipSource.SetLayerSettings(i + 1, mixerSource.GetAlpha(), mixerSource.GetFlipX(), mixerSource.GetFlipY(), mixerSource.GetTransparent());
 
                                                 if (PIP_Mode == VFPIPMode.Custom)
                                                 {
-                                                    _VideoPIP.SetLayerPosition(i + 1, mixerSource.GetLeft(), mixerSource.GetTop(), mixerSource.Width, mixerSource.Height);
+                                                    pipSource.SetLayerPosition(i + 1, mixerSource.GetLeft(), mixerSource.GetTop(), mixerSource.Width, mixerSource.Height);
                                                 }
                                                 else
                                                 {
@@ -492,7 +492,7 @@ namespace VisioForge.Controls.VideoCapture
                             catch (Exception ex)
                             {
                                 // The message is logged and the loop moves on to the next source.
-                                _logger?.Error(ex.Message);
+                                logger?.Error(ex.Message);
                             }
                         }
 
@@ -508,7 +508,7 @@ namespace VisioForge.Controls.VideoCapture
                                 var mixerSource = _mixerSources[i];
                                 var sampleGrabber = mixerSource.GetSampleGrabber();
 
-                                if (!sampleGrabber.Init(_filterGraph))
+                                if (!sampleGrabber.Init(filterGraph))
                                 {
                                     continue;
                                 }
@@ -562,9 +562,9 @@ namespace VisioForge.Controls.VideoCapture
                                 sampleGrabber.MethodToCall = 1;
                                 sampleGrabber.MediaTypeFilled = false;
 
-                                if (FilterHelper.ConnectFilters(sampleGrabber, _filterGraph, mixerSource.OutputPin, false, false, null) != 0)
+                                if (FilterHelper.ConnectFilters(sampleGrabber, filterGraph, mixerSource.OutputPin, false, false, null) != 0)
                                 {
-                                    _logger?.Error("Unable to connect video sample grabber");
+                                    logger?.Error("Unable to connect video sample grabber");
                                 }
                                 else
                                 {
@@ -592,7 +592,7 @@ namespace VisioForge.Controls.VideoCapture
                             // whole output. Other sources are not given a position.
                             if (_mixerSources.Count > 0)
                             {
-                                _VideoPIP.SetLayerPosition(1, 0, 0, _pipOutputWidth, _pipOutputHeight);
+                                pipSource.SetLayerPosition(1, 0, 0, _pipOutputWidth, _pipOutputHeight);
                             }
                         }
                         else if (PIP_Mode != VFPIPMode.Custom)
@@ -610,7 +610,7 @@ namespace VisioForge.Controls.VideoCapture
                                             // sources of 320x240 and 640x360 puts the layers at x
                                             // = 640 and x = 960. The output becomes 1600 wide and
                                             // max(480, 240, 360) = 480 high.
-                                            _VideoPIP.SetLayerPosition(i + 1, outputWidth, 0, mixerSource.Width, mixerSource.Height);
+                                            pipSource.SetLayerPosition(i + 1, outputWidth, 0, mixerSource.Width, mixerSource.Height);
 
                                             outputWidth += mixerSource.Width;
                                             if (mixerSource.Height > outputHeight)
@@ -629,7 +629,7 @@ namespace VisioForge.Controls.VideoCapture
                                             // example, a 640x480 main video with one 320x240
                                             // source puts layer 1 at y = 480, and the output is
                                             // 640x720.
-                                            _VideoPIP.SetLayerPosition(i + 1, 0, outputHeight, mixerSource.Width, mixerSource.Height);
+                                            pipSource.SetLayerPosition(i + 1, 0, outputHeight, mixerSource.Width, mixerSource.Height);
 
                                             outputHeight += mixerSource.Height;
                                             if (mixerSource.Width > outputWidth)
@@ -643,7 +643,7 @@ namespace VisioForge.Controls.VideoCapture
                                     case VFPIPMode.Mode2x2:
                                         // In the grid layout, layer 0 takes the first source's
                                         // size.
-                                        _VideoPIP.SetLayerPosition(0, 0, 0, _mixerSources[0].Width, _mixerSources[0].Height);
+                                        pipSource.SetLayerPosition(0, 0, 0, _mixerSources[0].Width, _mixerSources[0].Height);
 
                                         for (var i = 0; i < _mixerSources.Count; i++)
                                         {
@@ -665,21 +665,21 @@ namespace VisioForge.Controls.VideoCapture
                                                             left = Math.Max(_mixerSources[0].Width, _mixerSources[2].Width);
                                                         }
 
-                                                        _VideoPIP.SetLayerPosition(1, left, 0, mixerSource.Width, mixerSource.Height);
+                                                        pipSource.SetLayerPosition(1, left, 0, mixerSource.Width, mixerSource.Height);
                                                         break;
                                                     }
 
                                                 case 1:
                                                     // Layer 2 sits below the taller of the main video
                                                     // and the first source.
-                                                    _VideoPIP.SetLayerPosition(2, 0, Math.Max(_mixerSources[0].Height, VideoInHeight), mixerSource.Width, mixerSource.Height);
+                                                    pipSource.SetLayerPosition(2, 0, Math.Max(_mixerSources[0].Height, VideoInHeight), mixerSource.Width, mixerSource.Height);
                                                     break;
 
                                                 case 2:
                                                     // Layer 3 sits to the right of the wider of the main
                                                     // video and the second source, and below the taller
                                                     // of the main video and the first source.
-                                                    _VideoPIP.SetLayerPosition(3, Math.Max(VideoInWidth, _mixerSources[1].Width), Math.Max(VideoInHeight, _mixerSources[0].Height), mixerSource.Width, mixerSource.Height);
+                                                    pipSource.SetLayerPosition(3, Math.Max(VideoInWidth, _mixerSources[1].Width), Math.Max(VideoInHeight, _mixerSources[0].Height), mixerSource.Width, mixerSource.Height);
                                                     break;
                                             }
 
@@ -709,32 +709,32 @@ namespace VisioForge.Controls.VideoCapture
                             {
                                 // The exception is logged, and the output settings below are still
                                 // applied.
-                                _logger?.Error(ex.Message, ex);
+                                logger?.Error(ex.Message, ex);
                             }
 
                             // The computed size is stored back into _pipOutputWidth and
                             // _pipOutputHeight so later code sees the mixed frame size. Custom and
                             // ChromaKey modes skip this and keep the output settings applied when
                             // the mixer was created.
-                            _VideoPIP.SetOutputSettings(outputWidth, outputHeight, PIP_OutputFormat, PIP_DAR, PIP_FrameRate, PIP_ResizeQuality);
+                            pipSource.SetOutputSettings(outputWidth, outputHeight, PIP_OutputFormat, PIP_DAR, PIP_FrameRate, PIP_ResizeQuality);
                             _pipOutputWidth = outputWidth;
                             _pipOutputHeight = outputHeight;
                         }
 
                         // add devices to graph
-                        if (FilterHelper.ConnectFilters(_VideoPIP, _filterGraph, _videoOutputPin, false, false, null) != 0)
+                        if (FilterHelper.ConnectFilters(pipSource, filterGraph, videoPin, false, false, null) != 0)
                         {
-                            _logger?.Error("Unable to connect PIP filter");
+                            logger?.Error("Unable to connect PIP filter");
                             return;
                         }
 
                         // Reached only after the main video pin is connected to the mixer's first
                         // input. The old pin is released here and replaced by the mixer's output
                         // pin below.
-                        if (_videoOutputPin != null)
+                        if (videoPin != null)
                         {
-                            Marshal.ReleaseComObject(_videoOutputPin);
-                            _videoOutputPin = null;
+                            Marshal.ReleaseComObject(videoPin);
+                            videoPin = null;
                         }
 
                         for (var i = 0; i < _mixerSources.Count; i++)
@@ -745,9 +745,9 @@ namespace VisioForge.Controls.VideoCapture
                             // numbering is list index + 1. The main video already occupies the
                             // first input and layer 0. If either scheme changes, keep both offsets
                             // in step.
-                            if (_VideoPIP.ConnectInX(_filterGraph, i + 2, mixerSource.OutputPin) != 0)
+                            if (pipSource.ConnectInX(filterGraph, i + 2, mixerSource.OutputPin) != 0)
                             {
-                                _logger?.Error("Unable to connect PIP filter to source: " + i.ToString());
+                                logger?.Error("Unable to connect PIP filter to source: " + i.ToString());
                                 return;
                             }
 
@@ -768,15 +768,15 @@ namespace VisioForge.Controls.VideoCapture
                             }
                         }
 
-                        // From here on _videoOutputPin is the mixer output, so anything connected
+                        // From here on videoPin is the mixer output, so anything connected
                         // downstream receives the composed frame.
-                        _VideoPIP.GetOut(out _videoOutputPin);
-                        PinHelper.GetPinVideoInfo(_videoOutputPin, out int pipWidth, out int pipHeight, out double pipFrameRate);
+                        pipSource.GetOut(out videoPin);
+                        PinHelper.GetPinVideoInfo(videoPin, out int pipWidth, out int pipHeight, out double pipFrameRate);
                     }
                     catch (Exception ex)
                     {
                         // Any error during mixer setup is logged here, and the method then ends.
-                        _logger?.Error(ex.Message, ex);
+                        logger?.Error(ex.Message, ex);
                     }
                 }
             }
@@ -784,7 +784,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // This catches errors raised outside the mixer block itself, such as while reading
                 // the source count.
-                _logger?.Error(ex.Message, ex);
+                logger?.Error(ex.Message, ex);
             }
         }
     }

@@ -147,7 +147,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // Caught here so a failing bitmap handler still lets the second flip
                         // restore the frame's orientation.
-                        this.ay3sxBWpDT?.Error("OnVideoFrameBitmap function error: " + exx.Message);
+                        this.logger?.Error("OnVideoFrameBitmap function error: " + exx.Message);
                     }
                 }
 
@@ -235,7 +235,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     catch (Exception exx)
                     {
-                        this.ay3sxBWpDT?.Error("OnVideoFrameBitmap function error: " + exx.Message);
+                        this.logger?.Error("OnVideoFrameBitmap function error: " + exx.Message);
                     }
                 }
 
@@ -320,7 +320,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     catch (Exception exx)
                     {
-                        this.ay3sxBWpDT?.Error("OnVideoFrameBitmap function error: " + exx.Message);
+                        this.logger?.Error("OnVideoFrameBitmap function error: " + exx.Message);
                     }
                 }
 

@@ -130,7 +130,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     catch (Exception ex)
                     {
-                        this.ay3sxBWpDT?.Error("FrameBufferCB24SG_PIP4: " + ex.Message);
+                        this.logger?.Error("FrameBufferCB24SG_PIP4: " + ex.Message);
                     }
                 }
 
@@ -235,7 +235,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     catch (Exception ex)
                     {
-                        this.ay3sxBWpDT?.Error("FrameBufferCB24SG_PIP5: " + ex.Message);
+                        this.logger?.Error("FrameBufferCB24SG_PIP5: " + ex.Message);
                     }
                 }
 
@@ -339,7 +339,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     catch (Exception ex)
                     {
-                        this.ay3sxBWpDT?.Error("FrameBufferCB24SG_PIP6: " + ex.Message);
+                        this.logger?.Error("FrameBufferCB24SG_PIP6: " + ex.Message);
                     }
                 }
 

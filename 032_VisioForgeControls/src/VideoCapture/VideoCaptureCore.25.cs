@@ -107,7 +107,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // This inner catch keeps a failing bitmap handler from jumping to the
                         // outer catch, so the restoring flip below still runs.
-                        this.ay3sxBWpDT?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.OnVideoFrameBitmap + ex.Message);
+                        this.logger?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.OnVideoFrameBitmap + ex.Message);
                     }
                 }
 
@@ -195,7 +195,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     catch (Exception ex)
                     {
-                        this.ay3sxBWpDT?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.OnVideoFrameBitmap + ex.Message);
+                        this.logger?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.OnVideoFrameBitmap + ex.Message);
                     }
                 }
 
@@ -223,136 +223,136 @@ namespace VisioForge.Controls.VideoCapture
         }
 
         /// <summary>
-        /// Each Add* step connects its filter to the pin in O7Vac7sjBj, then releases that pin and
+        /// Each Add* step connects its filter to the pin in audioOutputPin, then releases that pin and
         /// stores the filter's output pin, so the next filter chains after it. If any step fails,
         /// the stored pin is left unchanged and the chain continues from the previous filter.
         /// </summary>
         private void AddAudioPCMConverter()
         {
-            this.ay3sxBWpDT?.Debug("Adding audio PCM converter...");
+            this.logger?.Debug("Adding audio PCM converter...");
 
             // Without converter settings, nothing is added and the current output pin stays as it
             // is.
             if (this.Audio_PCM_Converter == null)
             {
-                this.ay3sxBWpDT?.Error("Audio_PCM_Converter is null.");
+                this.logger?.Error("Audio_PCM_Converter is null.");
                 return;
             }
 
-            this.xcoMlQqBG9 = new DSAudioPCMConverter(this.ay3sxBWpDT)
+            this.audioPCMConverter = new DSAudioPCMConverter(this.logger)
             {
                 BPS = this.Audio_PCM_Converter.BPS,
                 Channels = this.Audio_PCM_Converter.Channels,
                 SampleRate = this.Audio_PCM_Converter.SampleRate
             };
 
-            if (!this.xcoMlQqBG9.Init(this.fPNMq1sA1s))
+            if (!this.audioPCMConverter.Init(this.filterGraph))
             {
-                this.ay3sxBWpDT?.Error("Unable to create audio PCM converter.");
+                this.logger?.Error("Unable to create audio PCM converter.");
             }
-            else if (this.xcoMlQqBG9.ConnectIn(this.fPNMq1sA1s, this.O7Vac7sjBj, false, false, null) != 0)
+            else if (this.audioPCMConverter.ConnectIn(this.filterGraph, this.audioOutputPin, false, false, null) != 0)
             {
-                this.ay3sxBWpDT?.Error("Unable to connect audio PCM converter.");
+                this.logger?.Error("Unable to connect audio PCM converter.");
             }
             else
             {
-                if (this.O7Vac7sjBj != null)
+                if (this.audioOutputPin != null)
                 {
                     // The previous pin's COM reference is dropped before the field is overwritten
                     // by GetOut.
-                    Marshal.ReleaseComObject(this.O7Vac7sjBj);
-                    this.O7Vac7sjBj = null;
+                    Marshal.ReleaseComObject(this.audioOutputPin);
+                    this.audioOutputPin = null;
                 }
 
                 // Parameters are applied only after the input is connected.
-                this.xcoMlQqBG9.ApplyParameters();
+                this.audioPCMConverter.ApplyParameters();
 
-                this.xcoMlQqBG9.GetOut(out this.O7Vac7sjBj);
+                this.audioPCMConverter.GetOut(out this.audioOutputPin);
             }
 
-            this.ay3sxBWpDT?.Debug("Adding audio PCM converter... Done.");
+            this.logger?.Debug("Adding audio PCM converter... Done.");
         }
 
         private void AddAudioEnhancer()
         {
             TrackFeature("AddAudioEnhancer", "AudioEnhancer");
 
-            this.ay3sxBWpDT?.Debug($"Adding audio enhancer...");
+            this.logger?.Debug($"Adding audio enhancer...");
 
-            this.R79Mx7f8lt = new DSAudioEnhancer(this.ay3sxBWpDT);
-            if (!this.R79Mx7f8lt.Init(this.fPNMq1sA1s))
+            this.audioEnhancer = new DSAudioEnhancer(this.logger);
+            if (!this.audioEnhancer.Init(this.filterGraph))
             {
-                this.ay3sxBWpDT?.Error("Unable to create audio enhancer filter.");
+                this.logger?.Error("Unable to create audio enhancer filter.");
             }
-            else if (!this.R79Mx7f8lt.GetFilterInterface())
+            else if (!this.audioEnhancer.GetFilterInterface())
             {
-                this.ay3sxBWpDT?.Error("Unable to get audio enhancer filter interface.");
+                this.logger?.Error("Unable to get audio enhancer filter interface.");
             }
             else
             {
-                this.R79Mx7f8lt.Normalize = this.L629PWkpi4;
-                this.R79Mx7f8lt.AutoGain = this.rq394YyNc4;
-                this.R79Mx7f8lt.InputGains = this.pwp9oJ5tAD;
-                this.R79Mx7f8lt.OutputGains = this.hyU9BFbJGf;
-                this.R79Mx7f8lt.TimeShift = this.uEJ9S2ZUhZ;
+                this.audioEnhancer.Normalize = this.L629PWkpi4;
+                this.audioEnhancer.AutoGain = this.rq394YyNc4;
+                this.audioEnhancer.InputGains = this.pwp9oJ5tAD;
+                this.audioEnhancer.OutputGains = this.hyU9BFbJGf;
+                this.audioEnhancer.TimeShift = this.uEJ9S2ZUhZ;
 
-                if (this.R79Mx7f8lt.ConnectIn(this.fPNMq1sA1s, this.O7Vac7sjBj, false, false, null) != 0)
+                if (this.audioEnhancer.ConnectIn(this.filterGraph, this.audioOutputPin, false, false, null) != 0)
                 {
-                    this.ay3sxBWpDT?.Error("Unable to connect audio enhancer filter.");
+                    this.logger?.Error("Unable to connect audio enhancer filter.");
                 }
                 else
                 {
-                    Marshal.ReleaseComObject(this.O7Vac7sjBj);
+                    Marshal.ReleaseComObject(this.audioOutputPin);
 
-                    this.R79Mx7f8lt.GetOut(out this.O7Vac7sjBj);
+                    this.audioEnhancer.GetOut(out this.audioOutputPin);
                 }
             }
 
-            this.ay3sxBWpDT?.Debug("Adding audio enhancer... Done.");
+            this.logger?.Debug("Adding audio enhancer... Done.");
         }
 
         private void AddAudioChannelMapper()
         {
             TrackFeature("AddAudioChannelMapper", "AudioChannelMapper");
 
-            this.ay3sxBWpDT?.Debug($"Adding audio channel mapper...");
+            this.logger?.Debug($"Adding audio channel mapper...");
 
             // A count of 0 means the output channel count is taken from the current pin. It is
             // written back into the Audio_Channel_Mapper settings.
             if (this.Audio_Channel_Mapper.OutputChannelsCount == 0)
             {
-                PinHelper.GetPinAudioInfo(this.O7Vac7sjBj, out var channels, out _, out _);
+                PinHelper.GetPinAudioInfo(this.audioOutputPin, out var channels, out _, out _);
                 Audio_Channel_Mapper.OutputChannelsCount = channels;
             }
 
             // The pin may also report 0 channels; in that case the mapper is not added.
             if (this.Audio_Channel_Mapper.OutputChannelsCount == 0)
             {
-                this.ay3sxBWpDT?.Error("Channels amount is 0, unable to add audio channel mapper");
+                this.logger?.Error("Channels amount is 0, unable to add audio channel mapper");
                 return;
             }
 
-            this.LpqMahPnS1 = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.ay3sxBWpDT);
+            this.audioChannelMapper = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.logger);
 
-            if (!this.LpqMahPnS1.Init(this.fPNMq1sA1s))
+            if (!this.audioChannelMapper.Init(this.filterGraph))
             {
-                this.ay3sxBWpDT?.Error("Unable to create audio channel mapper filter.");
+                this.logger?.Error("Unable to create audio channel mapper filter.");
             }
-            else if (this.LpqMahPnS1.ConnectIn(this.fPNMq1sA1s, this.O7Vac7sjBj, false, false, null) != 0)
+            else if (this.audioChannelMapper.ConnectIn(this.filterGraph, this.audioOutputPin, false, false, null) != 0)
             {
-                this.ay3sxBWpDT?.Error("Unable to connect audio channel mapper filter.");
+                this.logger?.Error("Unable to connect audio channel mapper filter.");
             }
             else
             {
-                Marshal.ReleaseComObject(this.O7Vac7sjBj);
+                Marshal.ReleaseComObject(this.audioOutputPin);
 
-                this.LpqMahPnS1.GetOut(out this.O7Vac7sjBj);
+                this.audioChannelMapper.GetOut(out this.audioOutputPin);
 
                 // Apply runs after the output pin has been taken over.
-                this.LpqMahPnS1.Apply();
+                this.audioChannelMapper.Apply();
             }
 
-            this.ay3sxBWpDT?.Debug("Adding audio channel mapper... Done.");
+            this.logger?.Debug("Adding audio channel mapper... Done.");
         }
     }
 }

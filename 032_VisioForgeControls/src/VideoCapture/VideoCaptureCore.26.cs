@@ -19,24 +19,24 @@ namespace VisioForge.Controls.VideoCapture
         private void AddVideoResize()
         {
             TrackFeature("AddVideoResize", "Main");
-            dD2MPgOYwH = new DSResize(ay3sxBWpDT);
+            resizeFilter = new DSResize(logger);
 
             // If Init fails, resize is skipped and the recorded output size and pin stay
             // unchanged, but the effects stage below may still be added.
-            if (dD2MPgOYwH.Init(fPNMq1sA1s))
+            if (resizeFilter.Init(filterGraph))
             {
                 // Chains the resize filter onto the current video output pin. The old pin
                 // reference is then released and replaced by the resize output, so later stages
                 // connect after it.
-                dD2MPgOYwH.ConnectIn(fPNMq1sA1s, GBFHeKepRv, false, false, null);
+                resizeFilter.ConnectIn(filterGraph, videoPin, false, false, null);
 
-                if (GBFHeKepRv != null)
+                if (videoPin != null)
                 {
-                    Marshal.ReleaseComObject(GBFHeKepRv);
-                    GBFHeKepRv = null;
+                    Marshal.ReleaseComObject(videoPin);
+                    videoPin = null;
                 }
 
-                dD2MPgOYwH.GetOut(out GBFHeKepRv);
+                resizeFilter.GetOut(out videoPin);
 
                 // Missing crop or resize settings are replaced with defaults and stored back, so
                 // the filter and the size calculation below never read null.
@@ -50,21 +50,21 @@ namespace VisioForge.Controls.VideoCapture
                     Video_Resize = new VideoResizeSettings();
                 }
 
-                dD2MPgOYwH.CropBottom = Video_Crop.Bottom;
-                dD2MPgOYwH.CropLeft = Video_Crop.Left;
-                dD2MPgOYwH.CropRight = Video_Crop.Right;
-                dD2MPgOYwH.CropTop = Video_Crop.Top;
+                resizeFilter.CropBottom = Video_Crop.Bottom;
+                resizeFilter.CropLeft = Video_Crop.Left;
+                resizeFilter.CropRight = Video_Crop.Right;
+                resizeFilter.CropTop = Video_Crop.Top;
 
-                dD2MPgOYwH.Width = Video_Resize.Width;
-                dD2MPgOYwH.Height = Video_Resize.Height;
-                dD2MPgOYwH.LetterBox = Video_Resize.LetterBox;
-                dD2MPgOYwH.Mode = Video_Resize.Mode;
+                resizeFilter.Width = Video_Resize.Width;
+                resizeFilter.Height = Video_Resize.Height;
+                resizeFilter.LetterBox = Video_Resize.LetterBox;
+                resizeFilter.Mode = Video_Resize.Mode;
 
-                dD2MPgOYwH.SrcWidth = VideoInWidth;
+                resizeFilter.SrcWidth = VideoInWidth;
 
-                dD2MPgOYwH.SrcHeight = VideoInHeight;
+                resizeFilter.SrcHeight = VideoInHeight;
 
-                dD2MPgOYwH.Apply();
+                resizeFilter.Apply();
 
                 // Nearest-neighbour mode records the cropped source size as the output size, not
                 // the resize target. For example, a 1920x1080 input with Left 100 and Right 20
@@ -111,30 +111,30 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception e)
             {
-                if (ay3sxBWpDT != null)
+                if (logger != null)
                 {
-                    ay3sxBWpDT.Error(e.Message, e);
+                    logger.Error(e.Message, e);
                 }
             }
 
-            gkiMoOnfYs = new DSBaseFilter(ay3sxBWpDT);
+            gkiMoOnfYs = new DSBaseFilter(logger);
             gkiMoOnfYs.Name = "Video Effects Dec";
 
             // If the effects filter cannot be created, the video pin stays at the resize output.
-            if (!gkiMoOnfYs.InitCLSID(fPNMq1sA1s, DSFilterInitInfoConsts.VFVideoEffectsPro))
+            if (!gkiMoOnfYs.InitCLSID(filterGraph, DSFilterInitInfoConsts.VFVideoEffectsPro))
             {
                 return;
             }
 
-            gkiMoOnfYs.ConnectIn(fPNMq1sA1s, GBFHeKepRv, false, false, null);
+            gkiMoOnfYs.ConnectIn(filterGraph, videoPin, false, false, null);
 
-            if (GBFHeKepRv != null)
+            if (videoPin != null)
             {
-                Marshal.ReleaseComObject(GBFHeKepRv);
-                GBFHeKepRv = null;
+                Marshal.ReleaseComObject(videoPin);
+                videoPin = null;
             }
 
-            gkiMoOnfYs.GetOut(out GBFHeKepRv);
+            gkiMoOnfYs.GetOut(out videoPin);
         }
 
         /// <summary>
@@ -144,23 +144,23 @@ namespace VisioForge.Controls.VideoCapture
         {
             TrackFeature("AddVideoRotate", "Main");
 
-            L2nM4s8ONh = new DSResize(ay3sxBWpDT);
-            L2nM4s8ONh.FilterMode = VFResizeFilterMode.Rotate;
+            resizeFilter2 = new DSResize(logger);
+            resizeFilter2.FilterMode = VFResizeFilterMode.Rotate;
 
-            if (L2nM4s8ONh.Init(fPNMq1sA1s))
+            if (resizeFilter2.Init(filterGraph))
             {
-                L2nM4s8ONh.ConnectIn(fPNMq1sA1s, GBFHeKepRv, false, false, null);
+                resizeFilter2.ConnectIn(filterGraph, videoPin, false, false, null);
 
-                if (GBFHeKepRv != null)
+                if (videoPin != null)
                 {
-                    Marshal.ReleaseComObject(GBFHeKepRv);
-                    GBFHeKepRv = null;
+                    Marshal.ReleaseComObject(videoPin);
+                    videoPin = null;
                 }
 
-                L2nM4s8ONh.GetOut(out GBFHeKepRv);
+                resizeFilter2.GetOut(out videoPin);
 
-                L2nM4s8ONh.RotationValue = Video_Rotation;
-                L2nM4s8ONh.Apply();
+                resizeFilter2.RotationValue = Video_Rotation;
+                resizeFilter2.Apply();
 
                 // Quarter turns swap the recorded dimensions, taken from the input size. For
                 // example, 1280x720 becomes 720x1280.
@@ -194,29 +194,29 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception e)
             {
-                if (ay3sxBWpDT != null)
+                if (logger != null)
                 {
-                    ay3sxBWpDT.Error(e.Message, e);
+                    logger.Error(e.Message, e);
                 }
             }
 
-            gkiMoOnfYs = new DSBaseFilter(ay3sxBWpDT);
+            gkiMoOnfYs = new DSBaseFilter(logger);
             gkiMoOnfYs.Name = "Video Effects Dec";
 
-            if (!gkiMoOnfYs.InitCLSID(fPNMq1sA1s, DSFilterInitInfoConsts.VFVideoEffectsPro))
+            if (!gkiMoOnfYs.InitCLSID(filterGraph, DSFilterInitInfoConsts.VFVideoEffectsPro))
             {
                 return;
             }
 
-            gkiMoOnfYs.ConnectIn(fPNMq1sA1s, GBFHeKepRv, false, false, null);
+            gkiMoOnfYs.ConnectIn(filterGraph, videoPin, false, false, null);
 
-            if (GBFHeKepRv != null)
+            if (videoPin != null)
             {
-                Marshal.ReleaseComObject(GBFHeKepRv);
-                GBFHeKepRv = null;
+                Marshal.ReleaseComObject(videoPin);
+                videoPin = null;
             }
 
-            gkiMoOnfYs.GetOut(out GBFHeKepRv);
+            gkiMoOnfYs.GetOut(out videoPin);
         }
 
         /// <summary>
@@ -228,14 +228,14 @@ namespace VisioForge.Controls.VideoCapture
 
             // The audio grabber is inserted only when the pin carries PCM audio. Otherwise the
             // audio pin is left as it is.
-            if (!PinHelper.PinHaveThisType(O7Vac7sjBj, MediaType.Audio, MediaSubType.PCM, false))
+            if (!PinHelper.PinHaveThisType(audioOutputPin, MediaType.Audio, MediaSubType.PCM, false))
             {
                 return;
             }
 
-            bEHMBSRPdk = new DSSampleGrabber(ay3sxBWpDT);
+            bEHMBSRPdk = new DSSampleGrabber(logger);
             bEHMBSRPdk.Name = "Audio Sample Grabber";
-            bEHMBSRPdk.Init(fPNMq1sA1s);
+            bEHMBSRPdk.Init(filterGraph);
 
             bEHMBSRPdk.GrabberMediaType = VFSampleGrabberMediaType.Audio;
 
@@ -252,26 +252,26 @@ namespace VisioForge.Controls.VideoCapture
             bEHMBSRPdk.MethodToCall = 1;
             bEHMBSRPdk.MediaTypeFilled = false;
 
-            int ock = bEHMBSRPdk.ConnectIn(fPNMq1sA1s, O7Vac7sjBj, false, false, null);
+            int ock = bEHMBSRPdk.ConnectIn(filterGraph, audioOutputPin, false, false, null);
 
             // On a failed connect the audio pin is kept, so downstream filters attach to the
             // upstream output. Parameters are still applied below.
             if (ock != 0)
             {
-                if (ay3sxBWpDT != null)
+                if (logger != null)
                 {
-                    ay3sxBWpDT.Error(Resources.VideoCaptureCore.Unable_to_connect_audio_sample_grabber);
+                    logger.Error(Resources.VideoCaptureCore.Unable_to_connect_audio_sample_grabber);
                 }
             }
             else
             {
-                if (O7Vac7sjBj != null)
+                if (audioOutputPin != null)
                 {
-                    Marshal.ReleaseComObject(O7Vac7sjBj);
-                    O7Vac7sjBj = null;
+                    Marshal.ReleaseComObject(audioOutputPin);
+                    audioOutputPin = null;
                 }
 
-                bEHMBSRPdk.GetOut(out O7Vac7sjBj);
+                bEHMBSRPdk.GetOut(out audioOutputPin);
             }
 
             bEHMBSRPdk.ApplyParameters();
@@ -285,14 +285,14 @@ namespace VisioForge.Controls.VideoCapture
         {
             TrackFeature("AddVideoSampleGrabber.Video", "Main");
 
-            GsVMSspCCH = new DSSampleGrabber(ay3sxBWpDT);
+            GsVMSspCCH = new DSSampleGrabber(logger);
             GsVMSspCCH.Name = "Video Sample Grabber";
-            GsVMSspCCH.Init(fPNMq1sA1s);
+            GsVMSspCCH.Init(filterGraph);
 
             // The effects processor for grabbed frames exists only when this option is on.
             if (Video_Sample_Grabber_UseForVideoEffects)
             {
-                L3Hs3nJgny = new MFPVideoEffectsProcessor(ay3sxBWpDT);
+                L3Hs3nJgny = new MFPVideoEffectsProcessor(logger);
             }
 
             GsVMSspCCH.GrabberMediaType = VFSampleGrabberMediaType.Video;
@@ -311,26 +311,26 @@ namespace VisioForge.Controls.VideoCapture
             GsVMSspCCH.MediaTypeFilled = false;
             GsVMSspCCH.SourceStream = VFVideoStreamType.Video;
 
-            int ock = GsVMSspCCH.ConnectIn(fPNMq1sA1s, GBFHeKepRv, false, false, null);
+            int ock = GsVMSspCCH.ConnectIn(filterGraph, videoPin, false, false, null);
 
             // On a failed connect the current video pin is kept and the grabber stays out of the
             // chain.
             if (ock != 0)
             {
-                if (ay3sxBWpDT != null)
+                if (logger != null)
                 {
-                    ay3sxBWpDT.Error("Unable to connect video sample grabber");
+                    logger.Error("Unable to connect video sample grabber");
                 }
             }
             else
             {
-                if (GBFHeKepRv != null)
+                if (videoPin != null)
                 {
-                    Marshal.ReleaseComObject(GBFHeKepRv);
-                    GBFHeKepRv = null;
+                    Marshal.ReleaseComObject(videoPin);
+                    videoPin = null;
                 }
 
-                GsVMSspCCH.GetOut(out GBFHeKepRv);
+                GsVMSspCCH.GetOut(out videoPin);
             }
 
             GsVMSspCCH.ApplyParameters();
@@ -354,36 +354,36 @@ namespace VisioForge.Controls.VideoCapture
 
             // This grabber is built in a separate graph from the capture stages above and works on
             // the pin the caller passes in.
-            iOwMixcFWh = new DSVideoEffectsPro(ay3sxBWpDT);
-            iOwMixcFWh.Name = "Video Sample Grabber (Output)";
+            videoEffects = new DSVideoEffectsPro(logger);
+            videoEffects.Name = "Video Sample Grabber (Output)";
 
             // On failure the caller's pin is returned unchanged.
-            if (!iOwMixcFWh.Init(usWafm8EBE))
+            if (!videoEffects.Init(usWafm8EBE))
             {
-                if (ay3sxBWpDT != null)
+                if (logger != null)
                 {
-                    ay3sxBWpDT.Error("Unable to create video sample grabber (Output).");
+                    logger.Error("Unable to create video sample grabber (Output).");
                 }
 
                 return;
             }
 
-            T2Ysd3Na0e = new MFPVideoEffectsProcessor(ay3sxBWpDT);
+            T2Ysd3Na0e = new MFPVideoEffectsProcessor(logger);
 
-            iOwMixcFWh.SetEnabled(false, false, false, true, false);
+            videoEffects.SetEnabled(false, false, false, true, false);
 
-            iOwMixcFWh.OnBufferEvent24SG -= VideoFrameBufferCB24SG;
-            iOwMixcFWh.OnBufferEvent24SG += VideoFrameBufferCB24SG;
+            videoEffects.OnBufferEvent24SG -= VideoFrameBufferCB24SG;
+            videoEffects.OnBufferEvent24SG += VideoFrameBufferCB24SG;
 
-            iOwMixcFWh.SampleGrabberStreamType = VFVideoStreamType.All;
+            videoEffects.SampleGrabberStreamType = VFVideoStreamType.All;
 
-            int ock = iOwMixcFWh.ConnectIn(usWafm8EBE, videoPin, false, false, null);
+            int ock = videoEffects.ConnectIn(usWafm8EBE, videoPin, false, false, null);
 
             if (ock != 0)
             {
-                if (ay3sxBWpDT != null)
+                if (logger != null)
                 {
-                    ay3sxBWpDT.Error("Unable to connect video sample grabber (Output).");
+                    logger.Error("Unable to connect video sample grabber (Output).");
                 }
 
                 return;
@@ -397,7 +397,7 @@ namespace VisioForge.Controls.VideoCapture
                 videoPin = null;
             }
 
-            iOwMixcFWh.GetOut(out videoPin);
+            videoEffects.GetOut(out videoPin);
         }
     }
 }

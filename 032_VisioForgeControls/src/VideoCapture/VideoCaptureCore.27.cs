@@ -19,13 +19,13 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
     {
         this.TrackFeature("AddVideoSampleGrabber.Still", "Main");
 
-        if (this._videoCaptureSource == null || this._videoCaptureSource.dsVideoIn == null || this._videoCaptureSource.dsVideoIn.Filter == null)
+        if (this.videoCaptureSource == null || this.videoCaptureSource.dsVideoIn == null || this.videoCaptureSource.dsVideoIn.Filter == null)
         {
             return;
         }
 
-        this._sampleGrabberStill = new VisioForge.MediaFramework.Classes.DSSampleGrabber(_logger);
-        this._sampleGrabberStill.Init(this._filterGraph);
+        this._sampleGrabberStill = new VisioForge.MediaFramework.Classes.DSSampleGrabber(logger);
+        this._sampleGrabberStill.Init(this.filterGraph);
         this._sampleGrabberStill.GrabberMediaType = VisioForge.MediaFramework.Classes.VFSampleGrabberMediaType.RGB;
         // Zero size and a null media type fix no format before connecting. The negotiated type is
         // read back after ConnectIn.
@@ -44,20 +44,20 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
 
         // Only the capture filter's still-category pin is used. A device without one delivers no
         // still frames.
-        this._pinStill = DsFindPin.ByCategory(this._videoCaptureSource.dsVideoIn.Filter, DirectShowLib.PinCategory.Still, 0);
+        this._pinStill = DsFindPin.ByCategory(this.videoCaptureSource.dsVideoIn.Filter, DirectShowLib.PinCategory.Still, 0);
         if (this._pinStill == null)
         {
-            this._logger?.Error("Unable to find still pin.");
+            this.logger?.Error("Unable to find still pin.");
             return;
         }
 
         // The "as" cast gives null rather than throwing when the source filter lacks
         // IAMVideoControl.
-        this._videoControl = this._videoCaptureSource.dsVideoIn.Filter as DirectShowLib.IAMVideoControl;
+        this.videoControl = this.videoCaptureSource.dsVideoIn.Filter as DirectShowLib.IAMVideoControl;
 
-        if (this._sampleGrabberStill.ConnectIn(this._filterGraph, this._pinStill, false, false, (ICaptureGraphBuilder2)null) != 0)
+        if (this._sampleGrabberStill.ConnectIn(this.filterGraph, this._pinStill, false, false, (ICaptureGraphBuilder2)null) != 0)
         {
-            this._logger?.Error("Unable to connect video sample grabber (still).");
+            this.logger?.Error("Unable to connect video sample grabber (still).");
             return;
         }
 
@@ -70,16 +70,16 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
 
         // The null renderer gives the grabber's output a downstream connection, so the still
         // branch ends in the graph.
-        _gcb24Still = new VisioForge.MediaFramework.Classes.DSNullRenderer(_logger);
-        _gcb24Still.Init(_filterGraph);
+        _gcb24Still = new VisioForge.MediaFramework.Classes.DSNullRenderer(logger);
+        _gcb24Still.Init(filterGraph);
 
-        var hr = _gcb24Still.ConnectIn(_filterGraph,
+        var hr = _gcb24Still.ConnectIn(filterGraph,
             pinSampleGrabber,
             false, false, (ICaptureGraphBuilder2)null);
 
         if (hr != 0)
         {
-            var _log = _logger;
+            var _log = logger;
             _log?.Error("Unable to connect video sample grabber (still).");
             return;
         }
@@ -101,27 +101,27 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
         try
         {
             // An existing meter is reused. Only its format fields and its handler are refreshed.
-            if (VU_Meter == null)
+            if (vuMeter == null)
             {
-                VU_Meter = new VisioForge.MediaFramework.Classes.DSVUMeter();
+                vuMeter = new VisioForge.MediaFramework.Classes.DSVUMeter();
             }
 
             // The format must be set before Init.
-            VU_Meter.SampleRate = mediaInfoOutput.SampleRate;
-            VU_Meter.Channels = (int)mediaInfoOutput.Channels;
-            VU_Meter.BytesPerSecond = mediaInfoOutput.BytesPerSecond;
-            VU_Meter.BitsPerSample = mediaInfoOutput.BitsPerSample;
-            VU_Meter.BlockAlign = mediaInfoOutput.BlockAlign;
-            VU_Meter.OnAudioVUMeter -= this.VU_OnAudioVUMeter;
+            vuMeter.SampleRate = mediaInfoOutput.SampleRate;
+            vuMeter.Channels = (int)mediaInfoOutput.Channels;
+            vuMeter.BytesPerSecond = mediaInfoOutput.BytesPerSecond;
+            vuMeter.BitsPerSample = mediaInfoOutput.BitsPerSample;
+            vuMeter.BlockAlign = mediaInfoOutput.BlockAlign;
+            vuMeter.OnAudioVUMeter -= this.VU_OnAudioVUMeter;
 
-            this.VU_Meter.OnAudioVUMeter += this.VU_OnAudioVUMeter;
+            this.vuMeter.OnAudioVUMeter += this.VU_OnAudioVUMeter;
 
-            this.VU_Meter.Init();
+            this.vuMeter.Init();
         }
         catch (Exception ex)
         {
             // Failures are logged but not thrown, so graph building continues without the meter.
-            _logger?.Error(ex.Message, ex);
+            logger?.Error(ex.Message, ex);
         }
     }
 
@@ -131,28 +131,28 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
 
         try
         {
-            if (na_audio_processor == null)
+            if (vuMeterProcessor == null)
             {
-                na_audio_processor = new VUMeterProcessor(_logger);
+                vuMeterProcessor = new VUMeterProcessor(logger);
             }
 
-            na_audio_processor.SampleRate = mediaInfoOutput.SampleRate;
-            na_audio_processor.Channels = (int)mediaInfoOutput.Channels;
+            vuMeterProcessor.SampleRate = mediaInfoOutput.SampleRate;
+            vuMeterProcessor.Channels = (int)mediaInfoOutput.Channels;
 
-            na_audio_processor.BitsPerSample = (int)mediaInfoOutput.BitsPerSample;
-            na_audio_processor.Volume = NAO_Volume;
+            vuMeterProcessor.BitsPerSample = (int)mediaInfoOutput.BitsPerSample;
+            vuMeterProcessor.Volume = NAO_Volume;
 
-            na_audio_processor.OnAudioVolume -= this.NA_audioVisualizer_OnAudioVolume;
-            na_audio_processor.OnAudioVolume += this.NA_audioVisualizer_OnAudioVolume;
+            vuMeterProcessor.OnAudioVolume -= this.NA_audioVisualizer_OnAudioVolume;
+            vuMeterProcessor.OnAudioVolume += this.NA_audioVisualizer_OnAudioVolume;
 
-            na_audio_processor.OnFFTCalculated -= this.NA_audioVisualizer_OnFFTCalculated;
-            na_audio_processor.OnFFTCalculated += this.NA_audioVisualizer_OnFFTCalculated;
-            na_audio_processor.OnMaximumCalculated -= this.NA_audio_processor_OnMaximumCalculated;
-            na_audio_processor.OnMaximumCalculated += this.NA_audio_processor_OnMaximumCalculated;
+            vuMeterProcessor.OnFFTCalculated -= this.NA_audioVisualizer_OnFFTCalculated;
+            vuMeterProcessor.OnFFTCalculated += this.NA_audioVisualizer_OnFFTCalculated;
+            vuMeterProcessor.OnMaximumCalculated -= this.NA_audio_processor_OnMaximumCalculated;
+            vuMeterProcessor.OnMaximumCalculated += this.NA_audio_processor_OnMaximumCalculated;
         }
         catch (Exception ex)
         {
-            _logger?.Error(ex.Message, ex);
+            logger?.Error(ex.Message, ex);
         }
     }
 
@@ -161,19 +161,19 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
     /// </summary>
     private void AddVideoEffects()
     {
-        var _log = this._logger;
+        var _log = this.logger;
 
         this.TrackFeature("AddVideoEffects", "Main");
 
         _log?.Debug("Adding video effects...");
 
-        this._video_effects = new VisioForge.MediaFramework.Classes.DSVideoEffectsPro(_logger);
-        this._video_effects.SourceStream = VisioForge.Types.VFVideoStreamType.Capture;
+        this.videoEffects = new VisioForge.MediaFramework.Classes.DSVideoEffectsPro(logger);
+        this.videoEffects.SourceStream = VisioForge.Types.VFVideoStreamType.Capture;
 
-        this._video_effects_processor = new MFPVideoEffectsProcessor(_logger);
+        this._video_effects_processor = new MFPVideoEffectsProcessor(logger);
 
-        // If Init fails, _videoOutPin is left unchanged and the graph goes on without effects.
-        if (!this._video_effects.Init(this._filterGraph))
+        // If Init fails, videoPin is left unchanged and the graph goes on without effects.
+        if (!this.videoEffects.Init(this.filterGraph))
         {
             _log?.Error("Unable to add Video Effects filter. Usually that means that SDK is not deployed correctly. Please check Help file, Deployment aticle.");
         }
@@ -181,15 +181,15 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
         {
             // On success the effects filter's output becomes the new chain end, so filters added
             // later connect after the effects. The old pin is released before it is overwritten.
-            if (this._video_effects.ConnectIn(this._filterGraph, this._videoOutPin, false, false, (ICaptureGraphBuilder2)null) == 0)
+            if (this.videoEffects.ConnectIn(this.filterGraph, this.videoPin, false, false, (ICaptureGraphBuilder2)null) == 0)
             {
-                if (this._videoOutPin != null)
+                if (this.videoPin != null)
                 {
-                    Marshal.ReleaseComObject(this._videoOutPin);
-                    this._videoOutPin = null;
+                    Marshal.ReleaseComObject(this.videoPin);
+                    this.videoPin = null;
                 }
 
-                this._video_effects.GetOut(out this._videoOutPin);
+                this.videoEffects.GetOut(out this.videoPin);
             }
             else
             {
@@ -198,13 +198,13 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
 
             if ((this.Video_Renderer != null && this.Video_Renderer.VideoRendererInternal == VFVideoRendererInternal.EVR) || this._filtercollection_video.Count() > 0)
             {
-                this._video_effects.SetEnabled(true, false, false, true, true);
-                this._video_effects.OnBufferEvent24 += this.VideoFrameBufferCB24;
+                this.videoEffects.SetEnabled(true, false, false, true, true);
+                this.videoEffects.OnBufferEvent24 += this.VideoFrameBufferCB24;
             }
             else
             {
-                this._video_effects.SetEnabled(true, false, false, true, true);
-                this._video_effects.OnBufferEvent24 += this.VideoFrameBufferCB24;
+                this.videoEffects.SetEnabled(true, false, false, true, true);
+                this.videoEffects.OnBufferEvent24 += this.VideoFrameBufferCB24;
             }
         }
 
@@ -257,11 +257,11 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
 
                     // The filter is created from the device moniker and added to the graph as
                     // "Custom: " followed by its name.
-                    this._filterGraph.AddSourceFilterForMoniker(device.Mon, null, "Custom: " + this._videoFilters[i].Name, out newFilter);
+                    this.filterGraph.AddSourceFilterForMoniker(device.Mon, null, "Custom: " + this._videoFilters[i].Name, out newFilter);
 
                     if (newFilter == null)
                     {
-                        var _log = _logger;
+                        var _log = logger;
                         if (_log != null)
                         {
                             _log.Error(Resources.Unable_to_add_3rd_party_DirectShow_filter);
@@ -289,7 +289,7 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
 
             if (input_pin == null)
             {
-                var _log = _logger;
+                var _log = logger;
                 if (_log != null)
                 {
                     _log.Error(Resources.Unable_to_get_3rd_party_DirectShow_filter_input_pin);
@@ -299,10 +299,10 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
             }
 
             // Connect may add intermediate filters when the pins don't match directly.
-            if (this._filterGraph.Connect(this._videoOutPin,
+            if (this.filterGraph.Connect(this.videoPin,
                 input_pin) != 0)
             {
-                var _log = _logger;
+                var _log = logger;
                 if (_log != null)
                 {
                     _log.Error(Resources.Unable_to_connect_3rd_party_DirectShow_filter);
@@ -313,18 +313,18 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
 
             // After a successful connect, the new filter's output becomes the chain end. This lets
             // the next stage attach after it.
-            if (this._videoOutPin != null)
+            if (this.videoPin != null)
             {
-                Marshal.ReleaseComObject(this._videoOutPin);
-                this._videoOutPin = null;
+                Marshal.ReleaseComObject(this.videoPin);
+                this.videoPin = null;
             }
 
             Marshal.ReleaseComObject(input_pin);
 
-            this._videoOutPin = (IPin)DsFindPin.ByDirection(newFilter, PinDirection.Output, 0);
-            if (this._videoOutPin == null)
+            this.videoPin = (IPin)DsFindPin.ByDirection(newFilter, PinDirection.Output, 0);
+            if (this.videoPin == null)
             {
-                var _log = _logger;
+                var _log = logger;
                 if (_log != null)
                 {
                     _log.Error(Resources.Unable_to_get_3rd_party_DirectShow_filter_output_pin);
@@ -379,17 +379,17 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
 
             if (this.Audio_VUMeter_Enabled)
             {
-                if (VU_Meter != null)
+                if (vuMeter != null)
                 {
-                    VU_Meter.ComputeFFT(e.Buffer, e.BufferLen);
+                    vuMeter.ComputeFFT(e.Buffer, e.BufferLen);
                 }
             }
 
             if (this.Audio_VUMeter_Pro_Enabled)
             {
-                if (na_audio_processor != null)
+                if (vuMeterProcessor != null)
                 {
-                    na_audio_processor.NewBuffer(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, mediaInfoOutput.SampleRate, (int)mediaInfoOutput.Channels, (int)mediaInfoOutput.BitsPerSample, 1, e.SampleTime, e.AudioFormat));
+                    vuMeterProcessor.NewBuffer(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, mediaInfoOutput.SampleRate, (int)mediaInfoOutput.Channels, (int)mediaInfoOutput.BitsPerSample, 1, e.SampleTime, e.AudioFormat));
                 }
             }
 
@@ -412,10 +412,10 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
         this.TrackFeature("AddMotionDetector", "AForge");
 
         // Any earlier detector is cleaned and dropped, so the current settings always take effect.
-        if (this._aforge_detector != null)
+        if (this.afMotionDetector != null)
         {
-            this._aforge_detector.Clean();
-            this._aforge_detector = null;
+            this.afMotionDetector.Clean();
+            this.afMotionDetector = null;
         }
 
         // Detection stays off while Motion_DetectionEx is null.
@@ -424,20 +424,20 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
             return;
         }
 
-        if (this._aforge_detector == null)
+        if (this.afMotionDetector == null)
         {
-            this._aforge_detector = new AFMotionDetector();
-            this._aforge_detector.SetSettings(this.Motion_DetectionEx);
+            this.afMotionDetector = new AFMotionDetector();
+            this.afMotionDetector.SetSettings(this.Motion_DetectionEx);
 
-            this._aforge_detector.OnMotionDetection -= this.AForge_MotionDetection;
-            this._aforge_detector.OnMotionDetection += this.AForge_MotionDetection;
-            this._aforge_detector.Init();
+            this.afMotionDetector.OnMotionDetection -= this.AForge_MotionDetection;
+            this.afMotionDetector.OnMotionDetection += this.AForge_MotionDetection;
+            this.afMotionDetector.Init();
         }
     }
 
     private void OnAForgeData(IntPtr data, int width, int height, PixelFormat pixelFormat)
     {
-        if (this._aforge_detector == null)
+        if (this.afMotionDetector == null)
         {
             return;
         }
@@ -445,7 +445,7 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
         // Frames are ignored if the settings were cleared after the detector was built.
         if (this.Motion_DetectionEx != null)
         {
-            this._aforge_detector.Detect(data, width, height, pixelFormat);
+            this.afMotionDetector.Detect(data, width, height, pixelFormat);
         }
     }
 

@@ -196,7 +196,7 @@ namespace VisioForge.Controls.VideoCapture
                     ProcessMotion(data);
                 }
 
-                if (Video_Effects_Enabled && _videoEffects.Count > 0)
+                if (Video_Effects_Enabled && videoEffectsList.Count > 0)
                 {
                     // The effect list is read under this lock throughout. Changes to the list must
                     // take the same lock.
@@ -224,14 +224,14 @@ namespace VisioForge.Controls.VideoCapture
                             }
 
                             bool mergeImageLogos = false;
-                            for (int i = 0; i < _videoEffects.Count; i++)
+                            for (int i = 0; i < videoEffectsList.Count; i++)
                             {
-                                if (_videoEffects[i].GetEffectType() != VFVideoEffectType.ImageLogo || !_videoEffects[i].Enabled || _videoEffects[i].Stream != streamType)
+                                if (videoEffectsList[i].GetEffectType() != VFVideoEffectType.ImageLogo || !videoEffectsList[i].Enabled || videoEffectsList[i].Stream != streamType)
                                 {
                                     continue;
                                 }
 
-                                var imageLogo = (VFVideoEffectImageLogo)_videoEffects[i];
+                                var imageLogo = (VFVideoEffectImageLogo)videoEffectsList[i];
                                 // Animated logos are left out of the cached layer.
                                 if (imageLogo.Animated)
                                 {
@@ -273,20 +273,20 @@ namespace VisioForge.Controls.VideoCapture
                                 {
                                     imageProcessor.RenderedImageLogos = Marshal.AllocCoTaskMem(ImageHelper.GetStrideRGB32(width) * height);
 
-                                    for (int i = 0; i < _videoEffects.Count; i++)
+                                    for (int i = 0; i < videoEffectsList.Count; i++)
                                     {
-                                        if (_videoEffects[i].GetEffectType() != VFVideoEffectType.ImageLogo || !_videoEffects[i].Enabled || _videoEffects[i].Stream != streamType)
+                                        if (videoEffectsList[i].GetEffectType() != VFVideoEffectType.ImageLogo || !videoEffectsList[i].Enabled || videoEffectsList[i].Stream != streamType)
                                         {
                                             continue;
                                         }
 
-                                        var imageLogo = (VFVideoEffectImageLogo)_videoEffects[i];
+                                        var imageLogo = (VFVideoEffectImageLogo)videoEffectsList[i];
                                         if (imageLogo.Animated)
                                         {
                                             continue;
                                         }
 
-                                        MFP.AddImageLogo(Logger, imageProcessor.RenderedImageLogos, true, imageProcessor.ImageMergeTempBuffer, width, height, stride, ref imageLogo);
+                                        MFP.AddImageLogo(logger, imageProcessor.RenderedImageLogos, true, imageProcessor.ImageMergeTempBuffer, width, height, stride, ref imageLogo);
                                     }
                                 }
 
@@ -316,14 +316,14 @@ namespace VisioForge.Controls.VideoCapture
                             }
 
                             bool mergeTextLogos = false;
-                            for (int i = 0; i < _videoEffects.Count; i++)
+                            for (int i = 0; i < videoEffectsList.Count; i++)
                             {
-                                if (_videoEffects[i].GetEffectType() != VFVideoEffectType.TextLogo || !_videoEffects[i].Enabled || _videoEffects[i].Stream != streamType)
+                                if (videoEffectsList[i].GetEffectType() != VFVideoEffectType.TextLogo || !videoEffectsList[i].Enabled || videoEffectsList[i].Stream != streamType)
                                 {
                                     continue;
                                 }
 
-                                var textLogo = (VFVideoEffectTextLogo)_videoEffects[i];
+                                var textLogo = (VFVideoEffectTextLogo)videoEffectsList[i];
                                 if (textLogo.NeedUpdate)
                                 {
                                     if (textProcessor.RenderedTextLogos != IntPtr.Zero)
@@ -356,18 +356,18 @@ namespace VisioForge.Controls.VideoCapture
                                 {
                                     textProcessor.RenderedTextLogos = Marshal.AllocCoTaskMem(ImageHelper.GetStrideRGB32(width) * height);
 
-                                    for (int i = 0; i < _videoEffects.Count; i++)
+                                    for (int i = 0; i < videoEffectsList.Count; i++)
                                     {
-                                        if (_videoEffects[i].GetEffectType() != VFVideoEffectType.TextLogo || !_videoEffects[i].Enabled || _videoEffects[i].Stream != streamType)
+                                        if (videoEffectsList[i].GetEffectType() != VFVideoEffectType.TextLogo || !videoEffectsList[i].Enabled || videoEffectsList[i].Stream != streamType)
                                         {
                                             continue;
                                         }
 
-                                        var textLogo = (VFVideoEffectTextLogo)_videoEffects[i];
+                                        var textLogo = (VFVideoEffectTextLogo)videoEffectsList[i];
                                         // The time stamp and frame number at render time stay
                                         // baked into the cached layer until a text logo next sets
                                         // NeedUpdate.
-                                        MFP.AddTextLogo(Logger, textProcessor.RenderedTextLogos, true, textProcessor.TextMergeTempBuffer, width, height, ref textLogo, timeStamp, _frameNumber);
+                                        MFP.AddTextLogo(logger, textProcessor.RenderedTextLogos, true, textProcessor.TextMergeTempBuffer, width, height, ref textLogo, timeStamp, _frameNumber);
                                     }
                                 }
 
@@ -375,9 +375,9 @@ namespace VisioForge.Controls.VideoCapture
                             }
                         }
 
-                        for (int i = 0; i < _videoEffects.Count; i++)
+                        for (int i = 0; i < videoEffectsList.Count; i++)
                         {
-                            var effect = _videoEffects[i];
+                            var effect = videoEffectsList[i];
                             if (!effect.Enabled || effect.Stream != streamType)
                             {
                                 continue;
@@ -433,7 +433,7 @@ namespace VisioForge.Controls.VideoCapture
                             }
                             catch
                             {
-                                Logger?.Error("Unable to apply video effect: " + effect.GetEffectType().ToString());
+                                logger?.Error("Unable to apply video effect: " + effect.GetEffectType().ToString());
                             }
                         }
                     }
@@ -484,21 +484,21 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     catch (Exception ex)
                     {
-                        Logger?.Error(ex.Message);
+                        logger?.Error(ex.Message);
                     }
                 }
 
                 // GPU effects and chroma key run after bitmap handlers, so handler edits written
                 // back are included.
-                if (Video_Effects_GPU_Enabled || ChromaKey != null || (_dxVideoEffects != null && _dxVideoEffects.Count() > 0))
+                if (Video_Effects_GPU_Enabled || ChromaKey != null || (dxVideoEffectsProcessor != null && dxVideoEffectsProcessor.Count() > 0))
                 {
                     try
                     {
-                        _dxVideoEffects?.ProcessRGB24(data, dataSize, width, height, startTime);
+                        dxVideoEffectsProcessor?.ProcessRGB24(data, dataSize, width, height, startTime);
                     }
                     catch (Exception ex)
                     {
-                        Logger?.Debug(ex.Message);
+                        logger?.Debug(ex.Message);
                     }
                 }
 
@@ -548,7 +548,7 @@ namespace VisioForge.Controls.VideoCapture
             catch (Exception e)
             {
                 // Any failure is logged at debug level only and is not rethrown to the caller.
-                Logger?.Debug(e.Message);
+                logger?.Debug(e.Message);
             }
         }
     }

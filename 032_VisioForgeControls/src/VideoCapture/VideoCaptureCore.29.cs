@@ -53,7 +53,7 @@ namespace VisioForge.Controls.VideoCapture
             // Swapping in SilentLogger before disposing means concurrent log calls never reach a
             // disposed logger, and a second call gets SilentLogger.Instance back instead of the
             // logger already disposed.
-            if (Interlocked.Exchange(ref this.ay3sxBWpDT, SilentLogger.Instance) is IDisposable disposable)
+            if (Interlocked.Exchange(ref this.logger, SilentLogger.Instance) is IDisposable disposable)
             {
                 disposable.Dispose();
             }
@@ -61,7 +61,7 @@ namespace VisioForge.Controls.VideoCapture
 
         private void LoggerConfigure(bool errorEvent)
         {
-            // Any failure below leaves ay3sxBWpDT as SilentLogger, so logging goes quiet rather
+            // Any failure below leaves logger as SilentLogger, so logging goes quiet rather
             // than throwing.
             try
             {
@@ -75,18 +75,18 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // The worker is created once and reused across reconfigurations, so the
                     // handler is attached only once.
-                    if (this.mHksyFJSBH == null)
+                    if (this.logWorker == null)
                     {
-                        this.mHksyFJSBH = new SerilogObservableWorker();
-                        this.mHksyFJSBH.OnErrorX += this._loggerSink_OnErrorX;
+                        this.logWorker = new SerilogObservableWorker();
+                        this.logWorker.OnErrorX += this._loggerSink_OnErrorX;
                     }
                 }
-                else if (this.mHksyFJSBH != null)
+                else if (this.logWorker != null)
                 {
                     // Unsubscribing before dropping the worker stops a previously subscribed
                     // worker from still raising errors here.
-                    this.mHksyFJSBH.OnErrorX -= this._loggerSink_OnErrorX;
-                    this.mHksyFJSBH = null;
+                    this.logWorker.OnErrorX -= this._loggerSink_OnErrorX;
+                    this.logWorker = null;
                 }
 
                 // add file debug
@@ -131,13 +131,13 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     loggerConfiguration = loggerConfiguration
                     .WriteTo
-                    .Observers(events => events.Subscribe((IObserver<LogEvent>)this.mHksyFJSBH), LogEventLevel.Verbose);
+                    .Observers(events => events.Subscribe((IObserver<LogEvent>)this.logWorker), LogEventLevel.Verbose);
                 }
 
-                this.ay3sxBWpDT = loggerConfiguration.CreateLogger();
+                this.logger = loggerConfiguration.CreateLogger();
                 // The static TECsaytqvq takes the latest logger, so the instance configured last
                 // wins.
-                VideoCaptureCore.TECsaytqvq = this.ay3sxBWpDT;
+                VideoCaptureCore.TECsaytqvq = this.logger;
 
                 // add Sentry
                 if (this.FSUsuCTxww && !YPfsZowJXf)
@@ -176,21 +176,21 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // One dialog is created lazily and reused; it is owned by CLAZSw6cXM only once
                 // that control has a handle.
-                if (this.l8qsMk9Ngo == null)
+                if (this.logDialog == null)
                 {
-                    this.l8qsMk9Ngo = new LogDialog();
+                    this.logDialog = new LogDialog();
 
                     if (this.CLAZSw6cXM != null && this.CLAZSw6cXM.IsHandleCreated)
                     {
-                        this.l8qsMk9Ngo.Show(this.CLAZSw6cXM);
+                        this.logDialog.Show(this.CLAZSw6cXM);
                     }
                     else
                     {
-                        this.l8qsMk9Ngo.Show();
+                        this.logDialog.Show();
                     }
                 }
 
-                this.l8qsMk9Ngo.AddToLog(args);
+                this.logDialog.AddToLog(args);
             }
 
             // Sentry reporting follows whichever path handled the error above.
@@ -241,35 +241,35 @@ namespace VisioForge.Controls.VideoCapture
         }
 
         /// <summary>
-        /// This relies on svIHsGb1CG created by AddSBEVideo, so it must run after it; with audio
+        /// This relies on sbeEncoder created by AddSBEVideo, so it must run after it; with audio
         /// recording on, Build runs here, after the audio pin is connected.
         /// </summary>
-        private void AddSBEAudio(IPin audioPin)
+        private void AddSBEAudio(IPin audioOutputPin)
         {
             TrackFeature("AddAudio", "SBE");
 
-            this.svIHsGb1CG.ConnectAudioIn(this.usWafm8EBE, audioPin);
-            this.svIHsGb1CG.Build(this.usWafm8EBE);
+            this.sbeEncoder.ConnectAudioIn(this.usWafm8EBE, audioOutputPin);
+            this.sbeEncoder.Build(this.usWafm8EBE);
         }
 
         private void AddSBEVideo(IPin videoPin)
         {
             TrackFeature("AddVideo", "SBE");
 
-            this.svIHsGb1CG = new VisioForge.MediaFramework.Classes.DSSBEEncoder(this.ay3sxBWpDT)
+            this.sbeEncoder = new VisioForge.MediaFramework.Classes.DSSBEEncoder(this.logger)
             {
                 Settings = this.Timeshift_Settings,
                 RecordAudio = this.Audio_RecordAudio,
                 UseSBE2 = true
             };
 
-            if (this.svIHsGb1CG.AddToGraph(this.usWafm8EBE))
+            if (this.sbeEncoder.AddToGraph(this.usWafm8EBE))
             {
-                this.svIHsGb1CG.InitIntf();
+                this.sbeEncoder.InitIntf();
 
-                if (this.svIHsGb1CG.ConnectVideoIn(this.usWafm8EBE, videoPin) != 0)
+                if (this.sbeEncoder.ConnectVideoIn(this.usWafm8EBE, videoPin) != 0)
                 {
-                    this.ay3sxBWpDT?.Error("Unable to connect SBE encoder.");
+                    this.logger?.Error("Unable to connect SBE encoder.");
                 }
             }
 
@@ -277,7 +277,7 @@ namespace VisioForge.Controls.VideoCapture
             // input is connected.
             if (!this.Audio_RecordAudio)
             {
-                this.svIHsGb1CG.Build(this.usWafm8EBE);
+                this.sbeEncoder.Build(this.usWafm8EBE);
             }
         }
 
@@ -303,7 +303,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (VisioForge.Shared.CustomRedist.Enabled)
                     {
-                        this.Dx8aPRhVFg = GMFBridgeControllerHelper.LoadFromFile(this.ay3sxBWpDT, out var intPtr);
+                        this.Dx8aPRhVFg = GMFBridgeControllerHelper.LoadFromFile(this.logger, out var intPtr);
 
                         // Only a non-zero handle from loading the library is kept in cKdyjILv9N.
                         if (intPtr != IntPtr.Zero)
@@ -320,7 +320,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         if (this.Dx8aPRhVFg.AddStream(true, eFormatType.eAny, true) != 0)
                         {
-                            this.ay3sxBWpDT?.Error("Unable to create separate capture audio stream");
+                            this.logger?.Error("Unable to create separate capture audio stream");
                         }
                     }
 
@@ -330,20 +330,20 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         if (this.Dx8aPRhVFg.AddStream(false, eFormatType.eAny, true) != 0)
                         {
-                            this.ay3sxBWpDT?.Error("Unable to create separate capture video stream");
+                            this.logger?.Error("Unable to create separate capture video stream");
                         }
                     }
 
-                    this.sLFaWixn0Z = new DSBaseFilter(this.ay3sxBWpDT);
+                    this.sLFaWixn0Z = new DSBaseFilter(this.logger);
 
-                    if (this.Dx8aPRhVFg.InsertSinkFilter(this.fPNMq1sA1s, out this.sLFaWixn0Z.Filter) != 0)
+                    if (this.Dx8aPRhVFg.InsertSinkFilter(this.filterGraph, out this.sLFaWixn0Z.Filter) != 0)
                     {
-                        this.ay3sxBWpDT?.Error("Unable to insert separate capture bridge sink");
+                        this.logger?.Error("Unable to insert separate capture bridge sink");
                     }
                 }
                 catch (Exception ex)
                 {
-                    this.ay3sxBWpDT?.Error<Exception>(Properties.Resources.Unexpected_error_while_adding_GMF_bridge + ". " + ex.Message, ex);
+                    this.logger?.Error<Exception>(Properties.Resources.Unexpected_error_while_adding_GMF_bridge + ". " + ex.Message, ex);
                 }
 
                 return;
@@ -353,11 +353,11 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (IsVideoPreviewMode())
                 {
-                    this.yBkateO4mx = new DSBaseFilter(this.ay3sxBWpDT);
+                    this.yBkateO4mx = new DSBaseFilter(this.logger);
 
-                    if (!this.yBkateO4mx.InitCLSID(this.fPNMq1sA1s, DSFilterInitInfoConsts.VFBridgeVideoSink))
+                    if (!this.yBkateO4mx.InitCLSID(this.filterGraph, DSFilterInitInfoConsts.VFBridgeVideoSink))
                     {
-                        this.ay3sxBWpDT?.Error("Unable to create separate capture video sink");
+                        this.logger?.Error("Unable to create separate capture video sink");
                     }
                     else
                     {
@@ -366,25 +366,25 @@ namespace VisioForge.Controls.VideoCapture
                         var videoSink = this.yBkateO4mx.Filter as IVFVirtualCamera;
                         if (videoSink != null)
                         {
-                            videoSink.SetLicense(this.NnmxzS6KwH);
+                            videoSink.SetLicense(this.decimalSeparator);
                         }
                     }
                 }
 
                 if (Audio_RecordAudio || Mode == VFVideoCaptureMode.AudioPreview)
                 {
-                    this.NUpa56ZcEf = new DSBaseFilter(this.ay3sxBWpDT);
+                    this.NUpa56ZcEf = new DSBaseFilter(this.logger);
 
-                    if (!this.NUpa56ZcEf.InitCLSID(this.fPNMq1sA1s, DSFilterInitInfoConsts.VFBridgeAudioSink))
+                    if (!this.NUpa56ZcEf.InitCLSID(this.filterGraph, DSFilterInitInfoConsts.VFBridgeAudioSink))
                     {
-                        this.ay3sxBWpDT?.Error("Unable to create separate capture audio sink");
+                        this.logger?.Error("Unable to create separate capture audio sink");
                     }
                     else
                     {
                         var audioSink = this.NUpa56ZcEf.Filter as IVFVirtualCamera;
                         if (audioSink != null)
                         {
-                            audioSink.SetLicense(this.NnmxzS6KwH);
+                            audioSink.SetLicense(this.decimalSeparator);
                         }
                     }
                 }
@@ -392,7 +392,7 @@ namespace VisioForge.Controls.VideoCapture
             catch
             {
                 // Unlike the GMF path, exception details are not logged here.
-                this.ay3sxBWpDT?.Error(Properties.Resources.Unexpected_error_while_adding_GMF_bridge);
+                this.logger?.Error(Properties.Resources.Unexpected_error_while_adding_GMF_bridge);
             }
         }
     }

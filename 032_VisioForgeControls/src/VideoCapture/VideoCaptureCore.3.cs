@@ -26,37 +26,37 @@ namespace VisioForge.Controls.VideoCapture
 				{
 					// Each stream is checked for null on its own, so a missing stream does not
 					// stop the others.
-					if (this.KrfMumwNsZ != null && id < this.KrfMumwNsZ.Filters.Count)
+					if (this.audioEffectsProcessor != null && id < this.audioEffectsProcessor.Filters.Count)
 					{
 						// The type must match ChannelOrder exactly, so a subclass is skipped. An
 						// id that is not a ChannelOrder is ignored.
-						if (this.KrfMumwNsZ.Filters[id].GetType() == typeof(ChannelOrder))
+						if (this.audioEffectsProcessor.Filters[id].GetType() == typeof(ChannelOrder))
 						{
-							((ChannelOrder)this.KrfMumwNsZ.Filters[id]).SetOrder(orders);
+							((ChannelOrder)this.audioEffectsProcessor.Filters[id]).SetOrder(orders);
 						}
 					}
 
-					if (this.xNKMVVDkft != null && id < this.xNKMVVDkft.Filters.Count)
+					if (this.audioEffectsProcessor2 != null && id < this.audioEffectsProcessor2.Filters.Count)
 					{
-						if (this.xNKMVVDkft.Filters[id].GetType() == typeof(ChannelOrder))
+						if (this.audioEffectsProcessor2.Filters[id].GetType() == typeof(ChannelOrder))
 						{
-							((ChannelOrder)this.xNKMVVDkft.Filters[id]).SetOrder(orders);
+							((ChannelOrder)this.audioEffectsProcessor2.Filters[id]).SetOrder(orders);
 						}
 					}
 
-					if (this.twdMZNxaWV != null && id < this.twdMZNxaWV.Filters.Count)
+					if (this.audioEffectsProcessor3 != null && id < this.audioEffectsProcessor3.Filters.Count)
 					{
-						if (this.twdMZNxaWV.Filters[id].GetType() == typeof(ChannelOrder))
+						if (this.audioEffectsProcessor3.Filters[id].GetType() == typeof(ChannelOrder))
 						{
-							((ChannelOrder)this.twdMZNxaWV.Filters[id]).SetOrder(orders);
+							((ChannelOrder)this.audioEffectsProcessor3.Filters[id]).SetOrder(orders);
 						}
 					}
 
-					if (this.hEBMyZCqJR != null && id < this.hEBMyZCqJR.Filters.Count)
+					if (this.audioEffectsProcessor4 != null && id < this.audioEffectsProcessor4.Filters.Count)
 					{
-						if (this.hEBMyZCqJR.Filters[id].GetType() == typeof(ChannelOrder))
+						if (this.audioEffectsProcessor4.Filters[id].GetType() == typeof(ChannelOrder))
 						{
-							((ChannelOrder)this.hEBMyZCqJR.Filters[id]).SetOrder(orders);
+							((ChannelOrder)this.audioEffectsProcessor4.Filters[id]).SetOrder(orders);
 						}
 					}
 
@@ -66,38 +66,38 @@ namespace VisioForge.Controls.VideoCapture
 				switch (streamIndex)
 				{
 				case 0:
-					if (this.KrfMumwNsZ != null && id < this.KrfMumwNsZ.Filters.Count)
+					if (this.audioEffectsProcessor != null && id < this.audioEffectsProcessor.Filters.Count)
 					{
-						if (this.KrfMumwNsZ.Filters[id].GetType() == typeof(ChannelOrder))
+						if (this.audioEffectsProcessor.Filters[id].GetType() == typeof(ChannelOrder))
 						{
-							((ChannelOrder)this.KrfMumwNsZ.Filters[id]).SetOrder(orders);
+							((ChannelOrder)this.audioEffectsProcessor.Filters[id]).SetOrder(orders);
 						}
 					}
 					break;
 				case 1:
-					if (this.xNKMVVDkft != null && id < this.xNKMVVDkft.Filters.Count)
+					if (this.audioEffectsProcessor2 != null && id < this.audioEffectsProcessor2.Filters.Count)
 					{
-						if (this.xNKMVVDkft.Filters[id].GetType() == typeof(ChannelOrder))
+						if (this.audioEffectsProcessor2.Filters[id].GetType() == typeof(ChannelOrder))
 						{
-							((ChannelOrder)this.xNKMVVDkft.Filters[id]).SetOrder(orders);
+							((ChannelOrder)this.audioEffectsProcessor2.Filters[id]).SetOrder(orders);
 						}
 					}
 					break;
 				case 2:
-					if (this.twdMZNxaWV != null && id < this.twdMZNxaWV.Filters.Count)
+					if (this.audioEffectsProcessor3 != null && id < this.audioEffectsProcessor3.Filters.Count)
 					{
-						if (this.twdMZNxaWV.Filters[id].GetType() == typeof(ChannelOrder))
+						if (this.audioEffectsProcessor3.Filters[id].GetType() == typeof(ChannelOrder))
 						{
-							((ChannelOrder)this.twdMZNxaWV.Filters[id]).SetOrder(orders);
+							((ChannelOrder)this.audioEffectsProcessor3.Filters[id]).SetOrder(orders);
 						}
 					}
 					break;
 				case 3:
-					if (this.hEBMyZCqJR != null && id < this.hEBMyZCqJR.Filters.Count)
+					if (this.audioEffectsProcessor4 != null && id < this.audioEffectsProcessor4.Filters.Count)
 					{
-						if (this.hEBMyZCqJR.Filters[id].GetType() == typeof(ChannelOrder))
+						if (this.audioEffectsProcessor4.Filters[id].GetType() == typeof(ChannelOrder))
 						{
-							((ChannelOrder)this.hEBMyZCqJR.Filters[id]).SetOrder(orders);
+							((ChannelOrder)this.audioEffectsProcessor4.Filters[id]).SetOrder(orders);
 						}
 					}
 					break;
@@ -105,7 +105,7 @@ namespace VisioForge.Controls.VideoCapture
 			}
 			catch (Exception ex)
 			{
-				ILogger logger = this.ay3sxBWpDT;
+				ILogger logger = this.logger;
 				if (logger != null)
 				{
 					logger.Error(ex.Message, ex);
@@ -127,28 +127,28 @@ namespace VisioForge.Controls.VideoCapture
 				switch (streamIndex)
 				{
 				case -1:
-					this.KrfMumwNsZ.Filters.Clear();
-					this.xNKMVVDkft.Filters.Clear();
-					this.twdMZNxaWV.Filters.Clear();
-					this.hEBMyZCqJR.Filters.Clear();
+					this.audioEffectsProcessor.Filters.Clear();
+					this.audioEffectsProcessor2.Filters.Clear();
+					this.audioEffectsProcessor3.Filters.Clear();
+					this.audioEffectsProcessor4.Filters.Clear();
 					break;
 				case 0:
-					this.KrfMumwNsZ.Filters.Clear();
+					this.audioEffectsProcessor.Filters.Clear();
 					break;
 				case 1:
-					this.xNKMVVDkft.Filters.Clear();
+					this.audioEffectsProcessor2.Filters.Clear();
 					break;
 				case 2:
-					this.twdMZNxaWV.Filters.Clear();
+					this.audioEffectsProcessor3.Filters.Clear();
 					break;
 				case 3:
-					this.hEBMyZCqJR.Filters.Clear();
+					this.audioEffectsProcessor4.Filters.Clear();
 					break;
 				}
 			}
 			catch (Exception ex)
 			{
-				ILogger logger = this.ay3sxBWpDT;
+				ILogger logger = this.logger;
 				if (logger != null)
 				{
 					logger.Error(ex.Message, ex);
@@ -168,16 +168,16 @@ namespace VisioForge.Controls.VideoCapture
 			switch (streamIndex)
 			{
 			case 0:
-				result = this.KrfMumwNsZ.Filters.Count;
+				result = this.audioEffectsProcessor.Filters.Count;
 				break;
 			case 1:
-				result = this.xNKMVVDkft.Filters.Count;
+				result = this.audioEffectsProcessor2.Filters.Count;
 				break;
 			case 2:
-				result = this.twdMZNxaWV.Filters.Count;
+				result = this.audioEffectsProcessor3.Filters.Count;
 				break;
 			case 3:
-				result = this.hEBMyZCqJR.Filters.Count;
+				result = this.audioEffectsProcessor4.Filters.Count;
 				break;
 			}
 

@@ -33,9 +33,9 @@ namespace VisioForge.Controls.VideoCapture
                 Custom_Source.VideoFilterCLSID == Guid.Empty &&
                 Custom_Source.AudioFilterCLSID == Guid.Empty)
             {
-                if (ay3sxBWpDT != null)
+                if (logger != null)
                 {
-                    ay3sxBWpDT.Error("Custom video source name and custom audio source name are not specified.");
+                    logger.Error("Custom video source name and custom audio source name are not specified.");
                 }
 
                 return false;
@@ -49,22 +49,22 @@ namespace VisioForge.Controls.VideoCapture
                 // category are ignored.
                 if (Custom_Source.VideoFilterCLSID != Guid.Empty)
                 {
-                    this.SyhMzo8MPk = new DSCatFilter(ay3sxBWpDT) { Name = "Custom Video Source" };
+                    this.SyhMzo8MPk = new DSCatFilter(logger) { Name = "Custom Video Source" };
                     this.SyhMzo8MPk.OnFilterAdded += IOTZpjJAUY;
-                    videoSourceAdded = this.SyhMzo8MPk.InitCLSID(this.fPNMq1sA1s, Custom_Source.VideoFilterCLSID);
+                    videoSourceAdded = this.SyhMzo8MPk.InitCLSID(this.filterGraph, Custom_Source.VideoFilterCLSID);
                 }
                 else
                 {
-                    this.SyhMzo8MPk = new DSCatFilter(ay3sxBWpDT) { FilterCategory = DSHelper.ConvertFilterCategory(Custom_Source.VideoFilterCategory), Name = Custom_Source.GetActualVideoFilterName() };
+                    this.SyhMzo8MPk = new DSCatFilter(logger) { FilterCategory = DSHelper.ConvertFilterCategory(Custom_Source.VideoFilterCategory), Name = Custom_Source.GetActualVideoFilterName() };
                     this.SyhMzo8MPk.OnFilterAdded += IOTZpjJAUY;
-                    videoSourceAdded = this.SyhMzo8MPk.Init(this.fPNMq1sA1s);
+                    videoSourceAdded = this.SyhMzo8MPk.Init(this.filterGraph);
                 }
 
                 if (!videoSourceAdded)
                 {
-                    if (ay3sxBWpDT != null)
+                    if (logger != null)
                     {
-                        ay3sxBWpDT.Error("Unable to add custom video source: " + Custom_Source.GetActualVideoFilterName());
+                        logger.Error("Unable to add custom video source: " + Custom_Source.GetActualVideoFilterName());
                     }
                 }
                 else
@@ -79,15 +79,15 @@ namespace VisioForge.Controls.VideoCapture
                         {
                             if (vsrc.Load(Custom_Source.VideoFilenameOrURL, null) != 0)
                             {
-                                if (ay3sxBWpDT != null)
+                                if (logger != null)
                                 {
-                                    ay3sxBWpDT.Error("Unable to set file name for custom video source filter.");
+                                    logger.Error("Unable to set file name for custom video source filter.");
                                 }
                             }
                         }
                     }
 
-                    this.GBFHeKepRv =
+                    this.videoPin =
                         this.SyhMzo8MPk.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
             #endregion
 
@@ -96,15 +96,15 @@ namespace VisioForge.Controls.VideoCapture
                     // rate.
                     if (Custom_Source.VideoFilterAMMediaType != null)
                     {
-                        vsc = this.GBFHeKepRv as IAMStreamConfig;
+                        vsc = this.videoPin as IAMStreamConfig;
 
                         if (vsc != null)
                         {
                             if (vsc.SetFormat(Custom_Source.VideoFilterAMMediaType) != 0)
                             {
-                                if (ay3sxBWpDT != null)
+                                if (logger != null)
                                 {
-                                    ay3sxBWpDT.Error("Unable to set video format for Custom Video Source");
+                                    logger.Error("Unable to set video format for Custom Video Source");
                                 }
                             }
                         }
@@ -112,7 +112,7 @@ namespace VisioForge.Controls.VideoCapture
                     else if (!string.IsNullOrEmpty(Custom_Source.VideoFilterFormat) || !(Custom_Source.VideoFilterFrameRate > 0.1))
                     {
                         List<VFVideoCaptureFormat> formats;
-                        PinHelper.GetVideoFilterOutputFormats(this.GBFHeKepRv, MediaType.Video, out formats, ay3sxBWpDT);
+                        PinHelper.GetVideoFilterOutputFormats(this.videoPin, MediaType.Video, out formats, logger);
 
                         if (formats != null)
                         {
@@ -129,11 +129,11 @@ namespace VisioForge.Controls.VideoCapture
 
                             if (formatr != null)
                             {
-                                IAMStreamConfig audioStreamConfig = this.GBFHeKepRv as IAMStreamConfig;
+                                IAMStreamConfig audioStreamConfig = this.videoPin as IAMStreamConfig;
 
                                 if (audioStreamConfig != null)
                                 {
-                                    SampleGrabberVideoFormatHelper(ay3sxBWpDT, audioStreamConfig, formatr, Custom_Source.VideoFilterFrameRate);
+                                    SampleGrabberVideoFormatHelper(logger, audioStreamConfig, formatr, Custom_Source.VideoFilterFrameRate);
                                 }
                             }
                         }
@@ -156,7 +156,7 @@ namespace VisioForge.Controls.VideoCapture
                 Custom_Source.AudioFilterCLSID == Guid.Empty &&
                 string.IsNullOrEmpty(Custom_Source.AudioFilterName))
             {
-                this.O7Vac7sjBj =
+                this.audioOutputPin =
                     this.SyhMzo8MPk.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
             }
 
@@ -168,26 +168,26 @@ namespace VisioForge.Controls.VideoCapture
                 // As for video, a set CLSID takes precedence over the name and category.
                 if (Custom_Source.AudioFilterCLSID != Guid.Empty)
                 {
-                    this.vRrHY70IiD = new DSCatFilter(ay3sxBWpDT) { Name = "Custom Audio Source" };
+                    this.vRrHY70IiD = new DSCatFilter(logger) { Name = "Custom Audio Source" };
                     this.vRrHY70IiD.OnFilterAdded += IOTZpjJAUY;
-                    audioSourceAdded = this.vRrHY70IiD.InitCLSID(this.fPNMq1sA1s, Custom_Source.AudioFilterCLSID);
+                    audioSourceAdded = this.vRrHY70IiD.InitCLSID(this.filterGraph, Custom_Source.AudioFilterCLSID);
                 }
                 else
                 {
-                    this.vRrHY70IiD = new DSCatFilter(ay3sxBWpDT)
+                    this.vRrHY70IiD = new DSCatFilter(logger)
                     {
                         Name = Custom_Source.AudioFilterName,
                         FilterCategory = DSHelper.ConvertFilterCategory(Custom_Source.AudioFilterCategory)
                     };
                     this.vRrHY70IiD.OnFilterAdded += IOTZpjJAUY;
-                    audioSourceAdded = this.vRrHY70IiD.Init(this.fPNMq1sA1s);
+                    audioSourceAdded = this.vRrHY70IiD.Init(this.filterGraph);
                 }
 
                 if (!audioSourceAdded)
                 {
-                    if (ay3sxBWpDT != null)
+                    if (logger != null)
                     {
-                        ay3sxBWpDT.Error("Unable to add custom video source: " +
+                        logger.Error("Unable to add custom video source: " +
                                          Custom_Source.VideoFilterName);
                     }
                 }
@@ -201,26 +201,26 @@ namespace VisioForge.Controls.VideoCapture
                         {
                             if (filter.Load(Custom_Source.AudioFilenameOrURL, null) != 0)
                             {
-                                if (ay3sxBWpDT != null)
+                                if (logger != null)
                                 {
-                                    ay3sxBWpDT.Error("Unable to set file name for custom audio source filter.");
+                                    logger.Error("Unable to set file name for custom audio source filter.");
                                 }
                             }
                         }
                     }
 
-                    this.O7Vac7sjBj = this.vRrHY70IiD.GetFreePinByMediaType(PinDirection.Output,
+                    this.audioOutputPin = this.vRrHY70IiD.GetFreePinByMediaType(PinDirection.Output,
                         MediaType.Audio);
                 }
             }
 
             // A missing audio pin is logged but the method returns true, keeping the video part
             // already added.
-            if (this.O7Vac7sjBj == null)
+            if (this.audioOutputPin == null)
             {
-                if (ay3sxBWpDT != null)
+                if (logger != null)
                 {
-                    ay3sxBWpDT.Error("Unable to add audio source or get audio output pin.");
+                    logger.Error("Unable to add audio source or get audio output pin.");
                 }
 
                 return true;
@@ -232,22 +232,22 @@ namespace VisioForge.Controls.VideoCapture
             // An explicit AM media type takes precedence over the named AudioFilterFormat.
             if (Custom_Source.AudioFilterAMMediaType != null)
             {
-                asc = this.O7Vac7sjBj as IAMStreamConfig;
+                asc = this.audioOutputPin as IAMStreamConfig;
 
                 if (asc != null)
                 {
                     if (asc.SetFormat(Custom_Source.AudioFilterAMMediaType) != 0)
                     {
-                        if (ay3sxBWpDT != null)
+                        if (logger != null)
                         {
-                            ay3sxBWpDT.Error("Unable to set audio format for Custom Audio Source");
+                            logger.Error("Unable to set audio format for Custom Audio Source");
                         }
                     }
                 }
             }
             else if (!string.IsNullOrEmpty(Custom_Source.AudioFilterFormat))
             {
-                PinHelper.SetAudioFormat(this.O7Vac7sjBj, Custom_Source.AudioFilterFormat, false, 0, ay3sxBWpDT);
+                PinHelper.SetAudioFormat(this.audioOutputPin, Custom_Source.AudioFilterFormat, false, 0, logger);
             }
             #endregion
 
@@ -258,31 +258,31 @@ namespace VisioForge.Controls.VideoCapture
             }
 
             // The converter is looked up by the name "PCM" in the audio compressor category.
-            this.edlH3n7kki = new DSCatFilter(ay3sxBWpDT)
+            this.edlH3n7kki = new DSCatFilter(logger)
             {
                 Name = "PCM",
                 FilterCategory = FilterCategory.AudioCompressorCategory
             };
             this.edlH3n7kki.OnFilterAdded += IOTZpjJAUY;
 
-            if (this.edlH3n7kki.Init(this.fPNMq1sA1s))
+            if (this.edlH3n7kki.Init(this.filterGraph))
             {
                 // We got the right filter for this format, connect it
-                int hr = this.edlH3n7kki.ConnectIn(this.fPNMq1sA1s, this.O7Vac7sjBj, false, false, null);
+                int hr = this.edlH3n7kki.ConnectIn(this.filterGraph, this.audioOutputPin, false, false, null);
 
-                // On success O7Vac7sjBj is released and replaced by the converter's output pin, so
-                // everything later connects after the converter. If ConnectIn fails, O7Vac7sjBj
+                // On success audioOutputPin is released and replaced by the converter's output pin, so
+                // everything later connects after the converter. If ConnectIn fails, audioOutputPin
                 // still holds the source's own audio pin.
                 if (hr == 0)
                 {
                     // Release the input pin for this filter
-                    Marshal.ReleaseComObject(this.O7Vac7sjBj);
-                    this.O7Vac7sjBj = null;
-                    this.edlH3n7kki.GetOut(out this.O7Vac7sjBj);
+                    Marshal.ReleaseComObject(this.audioOutputPin);
+                    this.audioOutputPin = null;
+                    this.edlH3n7kki.GetOut(out this.audioOutputPin);
 
                     // Set audio format for PCM filter
                     IAMStreamConfig audio_PCM_converter =
-                        this.O7Vac7sjBj as IAMStreamConfig;
+                        this.audioOutputPin as IAMStreamConfig;
 
                     if (audio_PCM_converter != null)
                     {
@@ -292,26 +292,26 @@ namespace VisioForge.Controls.VideoCapture
 
                         if (sw != 0)
                         {
-                            if (ay3sxBWpDT != null)
+                            if (logger != null)
                             {
-                                ay3sxBWpDT.Error("Unable to set audio format for Custom Audio Source PCM filter");
+                                logger.Error("Unable to set audio format for Custom Audio Source PCM filter");
                             }
                         }
                     }
                 }
                 else
                 {
-                    if (ay3sxBWpDT != null)
+                    if (logger != null)
                     {
-                        ay3sxBWpDT.Error("Unable to connect Custom Audio Source PCM filter.");
+                        logger.Error("Unable to connect Custom Audio Source PCM filter.");
                     }
                 }
             }
             else
             {
-                if (ay3sxBWpDT != null)
+                if (logger != null)
                 {
-                    ay3sxBWpDT.Error("Unable to create Custom Audio Source PCM filter.");
+                    logger.Error("Unable to create Custom Audio Source PCM filter.");
                 }
             }
             #endregion
@@ -326,9 +326,9 @@ namespace VisioForge.Controls.VideoCapture
             // Refused in a 64-bit process before any other setting is checked.
             if (VisioForge.Shared.Helpers.DSHelper.IsX64App)
             {
-                if (ay3sxBWpDT != null)
+                if (logger != null)
                 {
-                    ay3sxBWpDT.Error("IP capture using FFMPEG engine not available for x64 build. Please use x86 build or another engine.");
+                    logger.Error("IP capture using FFMPEG engine not available for x64 build. Please use x86 build or another engine.");
                 }
 
                 return false;
@@ -336,9 +336,9 @@ namespace VisioForge.Controls.VideoCapture
 
             if (IP_Camera_Source == null)
             {
-                if (ay3sxBWpDT != null)
+                if (logger != null)
                 {
-                    ay3sxBWpDT.Error("IP_Camera_Source is null! Please configure IP capture settings!");
+                    logger.Error("IP_Camera_Source is null! Please configure IP capture settings!");
                 }
 
                 return false;
@@ -346,9 +346,9 @@ namespace VisioForge.Controls.VideoCapture
 
             if (string.IsNullOrEmpty(this.IP_Camera_Source.URL))
             {
-                if (ay3sxBWpDT != null)
+                if (logger != null)
                 {
-                    ay3sxBWpDT.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.IP_Camera_URL_is_incorrect);
+                    logger.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.IP_Camera_URL_is_incorrect);
                 }
 
                 return false;
@@ -368,9 +368,9 @@ namespace VisioForge.Controls.VideoCapture
 
             if (string.IsNullOrEmpty(this.IP_Camera_Source.URL))
             {
-                if (ay3sxBWpDT != null)
+                if (logger != null)
                 {
-                    ay3sxBWpDT.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.IP_Camera_URL_is_incorrect);
+                    logger.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.IP_Camera_URL_is_incorrect);
                 }
 
                 return false;

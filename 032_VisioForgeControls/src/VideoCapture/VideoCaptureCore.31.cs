@@ -20,34 +20,34 @@ namespace VisioForge.Controls.VideoCapture
         /// <summary>
         /// Opens an HTTP MJPEG stream in the given graph and reports its video pin, size and frame
         /// rate. All out values are set to null or zero first, so every return leaves them defined.
-        /// audioPin is never filled here.
+        /// audioOutputPin is never filled here.
         /// </summary>
         private bool AddIPCameraSourceMJPEG(IPCameraSourceSettings settings, IFilterGraph2 filterGraph,
-            out DSMJPEGSource source, out IPin videoPin, out IPin audioPin, out int videoWidth, out int videoHeight,
+            out DSMJPEGSource source, out IPin videoPin, out IPin audioOutputPin, out int videoWidth, out int videoHeight,
             out double videoFrameRate)
         {
             source = null;
             videoPin = null;
-            audioPin = null;
+            audioOutputPin = null;
             videoWidth = 0;
             videoHeight = 0;
             videoFrameRate = 0.0;
 
             if (settings == null)
             {
-                ay3sxBWpDT?.Error("IP_Camera_Source is null! Please configure IP capture settings!");
+                logger?.Error("IP_Camera_Source is null! Please configure IP capture settings!");
                 return false;
             }
 
             if (StringHelper.IsNullOrEmpty(settings.URL))
             {
-                ay3sxBWpDT?.Error(Languages.VideoCapture.Resources.IP_Camera_URL_is_incorrect);
+                logger?.Error(Languages.VideoCapture.Resources.IP_Camera_URL_is_incorrect);
                 return false;
             }
 
             if (!settings.URL.Contains("http://") && !settings.URL.Contains("https://"))
             {
-                ay3sxBWpDT?.Error("HTTP MJPEG Low Latency source supports http/https only. For other protocols please use alternative engine.");
+                logger?.Error("HTTP MJPEG Low Latency source supports http/https only. For other protocols please use alternative engine.");
             }
 
             // ONVIFUpdate takes settings by ref and runs first, so every step below sees whatever
@@ -82,7 +82,7 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                source = new DSMJPEGSource(ay3sxBWpDT)
+                source = new DSMJPEGSource(logger)
                          {
                              Login = settings.Login,
                              Password = settings.Password,
@@ -92,16 +92,16 @@ namespace VisioForge.Controls.VideoCapture
 
                 if (!source.Init(filterGraph))
                 {
-                    ay3sxBWpDT?.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
+                    logger?.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
                     return false;
                 }
 
                 videoPin = source.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
 
-                // Audio is only logged for this source, and audioPin stays null.
+                // Audio is only logged for this source, and audioOutputPin stays null.
                 if (settings.AudioCapture)
                 {
-                    ay3sxBWpDT?.Error("Audio not supported for MJPEG Low Latency source");
+                    logger?.Error("Audio not supported for MJPEG Low Latency source");
                 }
 
                 PinHelper.GetPinVideoInfo(videoPin, out videoWidth, out videoHeight, out videoFrameRate);
@@ -110,7 +110,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
+                logger?.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
             }
 
             return true;
@@ -120,31 +120,31 @@ namespace VisioForge.Controls.VideoCapture
         /// The core is captured by the disconnect handler so the source can be restarted later.
         /// </summary>
         private bool AddIPCameraSourceRTSPLowLatency(IPCameraSourceSettings settings, IFilterGraph2 filterGraph, VideoCaptureCore core,
-            out DSRTSPSourceLowLatency source, out IPin videoPin, out IPin audioPin, out int videoWidth, out int videoHeight,
+            out DSRTSPSourceLowLatency source, out IPin videoPin, out IPin audioOutputPin, out int videoWidth, out int videoHeight,
             out double videoFrameRate)
         {
             source = null;
             videoPin = null;
-            audioPin = null;
+            audioOutputPin = null;
             videoWidth = 0;
             videoHeight = 0;
             videoFrameRate = 0.0;
 
             if (settings == null)
             {
-                ay3sxBWpDT?.Error("IP_Camera_Source is null! Please configure IP capture settings!");
+                logger?.Error("IP_Camera_Source is null! Please configure IP capture settings!");
                 return false;
             }
 
             if (StringHelper.IsNullOrEmpty(settings.URL))
             {
-                ay3sxBWpDT?.Error(Languages.VideoCapture.Resources.IP_Camera_URL_is_incorrect);
+                logger?.Error(Languages.VideoCapture.Resources.IP_Camera_URL_is_incorrect);
                 return false;
             }
 
             if (!settings.URL.Contains("rtsp://"))
             {
-                ay3sxBWpDT?.Error("RTSP Low Latency source supports rtsp only. For other protocols please use alternative engine.");
+                logger?.Error("RTSP Low Latency source supports rtsp only. For other protocols please use alternative engine.");
             }
 
             if (settings.ONVIF_Source && !ONVIFUpdate(ref settings))
@@ -188,7 +188,7 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                source = new DSRTSPSourceLowLatency(ay3sxBWpDT)
+                source = new DSRTSPSourceLowLatency(logger)
                          {
                              Login = settings.Login,
                              Password = settings.Password,
@@ -211,7 +211,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 if (!source.Init(filterGraph))
                 {
-                    ay3sxBWpDT?.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
+                    logger?.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
                     return false;
                 }
 
@@ -221,37 +221,37 @@ namespace VisioForge.Controls.VideoCapture
 
                 if (settings.AudioCapture)
                 {
-                    audioPin = source.GetAudioPin();
+                    audioOutputPin = source.GetAudioPin();
                 }
 
                 return true;
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
+                logger?.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
             }
 
             return true;
         }
 
-        private bool AddIPCameraSourceRTSPLive555(IPCameraSourceSettings settings, IFilterGraph2 filterGraph, out DSRTSPSourceLive555 source, out IPin videoPin, out IPin audioPin, out int videoWidth, out int videoHeight, out double videoFrameRate)
+        private bool AddIPCameraSourceRTSPLive555(IPCameraSourceSettings settings, IFilterGraph2 filterGraph, out DSRTSPSourceLive555 source, out IPin videoPin, out IPin audioOutputPin, out int videoWidth, out int videoHeight, out double videoFrameRate)
         {
             source = null;
             videoPin = null;
-            audioPin = null;
+            audioOutputPin = null;
             videoWidth = 0;
             videoHeight = 0;
             videoFrameRate = 0.0;
 
             if (settings == null)
             {
-                ay3sxBWpDT?.Error("IP_Camera_Source is null! Please configure IP capture settings!");
+                logger?.Error("IP_Camera_Source is null! Please configure IP capture settings!");
                 return false;
             }
 
             if (StringHelper.IsNullOrEmpty(settings.URL))
             {
-                ay3sxBWpDT?.Error(Languages.VideoCapture.Resources.IP_Camera_URL_is_incorrect);
+                logger?.Error(Languages.VideoCapture.Resources.IP_Camera_URL_is_incorrect);
                 return false;
             }
 
@@ -282,7 +282,7 @@ namespace VisioForge.Controls.VideoCapture
             try
             {
                 // IndependentGraph is on exactly when a forced frame rate above zero is set.
-                source = new DSRTSPSourceLive555(ay3sxBWpDT)
+                source = new DSRTSPSourceLive555(logger)
                 {
                     AudioCapture = settings.AudioCapture,
                     URL = settings.URL,
@@ -295,7 +295,7 @@ namespace VisioForge.Controls.VideoCapture
                 // also set.
                 if (!source.Init(filterGraph) || !source.Initialized)
                 {
-                    ay3sxBWpDT?.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
+                    logger?.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
                     return false;
                 }
 
@@ -306,19 +306,19 @@ namespace VisioForge.Controls.VideoCapture
 
                 if (settings.AudioCapture)
                 {
-                    audioPin = source.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
+                    audioOutputPin = source.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
 
-                    if (audioPin != null)
+                    if (audioOutputPin != null)
                     {
                         // An audio pin that lists no media types is released and replaced with
                         // null, so callers never get a pin with no formats. Clear runs in both
                         // cases.
-                        var vfEnumMediaType = new VFEnumMediaType(audioPin);
+                        var vfEnumMediaType = new VFEnumMediaType(audioOutputPin);
 
                         if (vfEnumMediaType.Count == 0)
                         {
-                            Marshal.ReleaseComObject(audioPin);
-                            audioPin = null;
+                            Marshal.ReleaseComObject(audioOutputPin);
+                            audioOutputPin = null;
                         }
 
                         vfEnumMediaType.Clear();
@@ -331,7 +331,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
+                logger?.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
             }
 
             return true;
@@ -345,21 +345,21 @@ namespace VisioForge.Controls.VideoCapture
             // Push_Source must be set before this source is added.
             if (Push_Source == null)
             {
-                ay3sxBWpDT?.Error("Push_Source is null! You must set properties to use push source.");
+                logger?.Error("Push_Source is null! You must set properties to use push source.");
                 return false;
             }
 
-            BDHHKbNH7A = new DSPushVideoSource(ay3sxBWpDT)
+            pushVideoSource = new DSPushVideoSource(logger)
             {
                 Name = "Push Video Source"
             };
 
             // The handler is attached before Init, so a raise during Init reaches it.
-            BDHHKbNH7A.OnFilterAdded += IOTZpjJAUY;
+            pushVideoSource.OnFilterAdded += IOTZpjJAUY;
 
-            if (!BDHHKbNH7A.Init(fPNMq1sA1s))
+            if (!pushVideoSource.Init(filterGraph))
             {
-                ay3sxBWpDT?.Error("Unable to add push video source filter.");
+                logger?.Error("Unable to add push video source filter.");
                 return true;
             }
 
@@ -369,15 +369,15 @@ namespace VisioForge.Controls.VideoCapture
             Gcd9iIawR8 = Push_Source.VideoHeight;
             lZI9pNa8JB = Push_Source.VideoFrameRate;
 
-            BDHHKbNH7A.VideoWidth = Push_Source.VideoWidth;
-            BDHHKbNH7A.VideoHeight = Push_Source.VideoHeight;
-            BDHHKbNH7A.VideoFrameRate = Push_Source.VideoFrameRate;
+            pushVideoSource.VideoWidth = Push_Source.VideoWidth;
+            pushVideoSource.VideoHeight = Push_Source.VideoHeight;
+            pushVideoSource.VideoFrameRate = Push_Source.VideoFrameRate;
 
             // Update runs after the three properties are set, so the filter sees all of them
             // together.
-            BDHHKbNH7A.Update();
+            pushVideoSource.Update();
 
-            GBFHeKepRv = BDHHKbNH7A.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+            videoPin = pushVideoSource.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
 
             return true;
         }
@@ -389,18 +389,18 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // A frame pushed while the filter is missing or uninitialized is dropped with an
                 // error. Exceptions are logged, not rethrown.
-                if (BDHHKbNH7A == null || !BDHHKbNH7A.Initialized)
+                if (pushVideoSource == null || !pushVideoSource.Initialized)
                 {
-                    ay3sxBWpDT?.Error("Unable to push frame, filter not initialized correctly.");
+                    logger?.Error("Unable to push frame, filter not initialized correctly.");
                 }
                 else
                 {
-                    BDHHKbNH7A.PushVideoFrame(frame);
+                    pushVideoSource.PushVideoFrame(frame);
                 }
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error("Unable to push frame, " + ex.Message, ex);
+                logger?.Error("Unable to push frame, " + ex.Message, ex);
             }
         }
 

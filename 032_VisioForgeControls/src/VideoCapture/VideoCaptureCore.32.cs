@@ -28,7 +28,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             TrackFeature("VideoCaptureSource", "Sources");
 
-            this.ay3sxBWpDT?.Debug("Add video capture source...");
+            this.logger?.Debug("Add video capture source...");
 
             // Width, height and frame rate are reset to 0 because the check further down treats a
             // zero width as "not read yet". Stale values from an earlier source would skip that
@@ -49,7 +49,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 catch (Exception ex)
                 {
-                    this.ay3sxBWpDT?.Error(ex.ToString(), ex);
+                    this.logger?.Error(ex.ToString(), ex);
                 }
             }
 
@@ -89,41 +89,41 @@ namespace VisioForge.Controls.VideoCapture
                 flag = true;
             }
 
-            this.dymMfvlXCK = new DSVideoCaptureSource(this.ay3sxBWpDT)
+            this.videoCaptureSource = new DSVideoCaptureSource(this.logger)
             {
-                DevicesProfiles = this.VM09XRRfrT,
+                DevicesProfiles = this.deviceProfiles,
                 Name = this.Video_CaptureDevice,
                 DevicePath = this.Video_CaptureDevice_Path
             };
 
             // The raw sample grabber is enabled only in VideoPreview mode.
-            this.dymMfvlXCK.UseRAWSampleGrabber(this.Mode == VFVideoCaptureMode.VideoPreview);
+            this.videoCaptureSource.UseRAWSampleGrabber(this.Mode == VFVideoCaptureMode.VideoPreview);
 
-            this.dymMfvlXCK.DirectCapture = flag;
-            this.dymMfvlXCK.DirectCaptureFormat = dformat;
-            this.dymMfvlXCK.Filename = this.Output_Filename;
-            this.dymMfvlXCK.DVDecVideoRes = this.DV_Decoder_Video_Resolution;
-            this.dymMfvlXCK.InternalMPEGEncoder = this.Video_CaptureDevice_InternalMPEGEncoder_Name;
-            this.dymMfvlXCK.MPEGAudioDecoder = this.MPEG_Audio_Decoder;
-            this.dymMfvlXCK.MPEGVideoDecoder = this.MPEG_Video_Decoder;
-            this.dymMfvlXCK.MPEGDemuxer = this.MPEG_Demuxer;
-            this.dymMfvlXCK.DecklinkInput = this.Decklink_Input;
-            this.dymMfvlXCK.DecklinkInputIREUSA = this.Decklink_Input_IREUSA;
-            this.dymMfvlXCK.DecklinkInputSMPTE = this.Decklink_Input_SMPTE;
-            this.dymMfvlXCK.DecklinkInputCaptureTimecode = this.Decklink_Input_Capture_Timecode_Source;
-            this.dymMfvlXCK.UseClosedCaptions = this.Video_CaptureDevice_UseClosedCaptions;
-            this.dymMfvlXCK.VideoRAWSampleGrabber = this.Video_CaptureDevice_UseRAWSampleGrabber;
+            this.videoCaptureSource.DirectCapture = flag;
+            this.videoCaptureSource.DirectCaptureFormat = dformat;
+            this.videoCaptureSource.Filename = this.Output_Filename;
+            this.videoCaptureSource.DVDecVideoRes = this.DV_Decoder_Video_Resolution;
+            this.videoCaptureSource.InternalMPEGEncoder = this.Video_CaptureDevice_InternalMPEGEncoder_Name;
+            this.videoCaptureSource.MPEGAudioDecoder = this.MPEG_Audio_Decoder;
+            this.videoCaptureSource.MPEGVideoDecoder = this.MPEG_Video_Decoder;
+            this.videoCaptureSource.MPEGDemuxer = this.MPEG_Demuxer;
+            this.videoCaptureSource.DecklinkInput = this.Decklink_Input;
+            this.videoCaptureSource.DecklinkInputIREUSA = this.Decklink_Input_IREUSA;
+            this.videoCaptureSource.DecklinkInputSMPTE = this.Decklink_Input_SMPTE;
+            this.videoCaptureSource.DecklinkInputCaptureTimecode = this.Decklink_Input_Capture_Timecode_Source;
+            this.videoCaptureSource.UseClosedCaptions = this.Video_CaptureDevice_UseClosedCaptions;
+            this.videoCaptureSource.VideoRAWSampleGrabber = this.Video_CaptureDevice_UseRAWSampleGrabber;
 
-            this.dymMfvlXCK.OnFilterAdded += this.IOTZpjJAUY;
-            this.dymMfvlXCK.OnClosedCaptionsBuffer += this.lQbZi0B2KY;
-            this.dymMfvlXCK.OnClosedCaptionsText += this.Rh0ZWtp9CP;
-            this.dymMfvlXCK.OnVideoFrameBufferRAW += this.or7y3NOSYd;
+            this.videoCaptureSource.OnFilterAdded += this.IOTZpjJAUY;
+            this.videoCaptureSource.OnClosedCaptionsBuffer += this.lQbZi0B2KY;
+            this.videoCaptureSource.OnClosedCaptionsText += this.Rh0ZWtp9CP;
+            this.videoCaptureSource.OnVideoFrameBufferRAW += this.or7y3NOSYd;
 
-            this.dymMfvlXCK.Init(this.fPNMq1sA1s, this.UBfMd25sgQ, out this.KKEMmFf4b2, this.dIX9atoQeq, false, false);
+            this.videoCaptureSource.Init(this.filterGraph, this.UBfMd25sgQ, out this.KKEMmFf4b2, this.dIX9atoQeq, false, false);
 
             if (this.Debug_Mode)
             {
-                this.ay3sxBWpDT?.Debug(Resources.Video_capture_device_Init___done);
+                this.logger?.Debug(Resources.Video_capture_device_Init___done);
             }
 
             // Init must run first because it supplies KKEMmFf4b2. The pairs in kpiHcD9txE are
@@ -144,116 +144,116 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 catch
                 {
-                    this.ay3sxBWpDT?.Error(Resources.VideoCaptureCore_AddVideoCaptureSource_Error_routing_crossbar);
+                    this.logger?.Error(Resources.VideoCaptureCore_AddVideoCaptureSource_Error_routing_crossbar);
                 }
             }
 
-            this.dymMfvlXCK.InitDevice(this.fPNMq1sA1s, out this.HnjM7sioYt, this.Video_CaptureDevice_Format, this.eMBMAHJcj4);
+            this.videoCaptureSource.InitDevice(this.filterGraph, out this.HnjM7sioYt, this.Video_CaptureDevice_Format, this.eMBMAHJcj4);
 
             if (this.Debug_Mode)
             {
-                this.ay3sxBWpDT?.Debug(Resources.Video_capture_device_InitDevice___done);
+                this.logger?.Debug(Resources.Video_capture_device_InitDevice___done);
             }
 
             // For direct capture the size is taken right after InitDevice. In preview or capture
             // mode, the format step below can still overwrite it.
-            if (this.dymMfvlXCK.DirectCapture)
+            if (this.videoCaptureSource.DirectCapture)
             {
-                this.ynw9WhMvSK = this.dymMfvlXCK.VideoInWidth;
-                this.Gcd9iIawR8 = this.dymMfvlXCK.VideoInHeight;
-                this.lZI9pNa8JB = this.dymMfvlXCK.VideoInFrameRate;
+                this.ynw9WhMvSK = this.videoCaptureSource.VideoInWidth;
+                this.Gcd9iIawR8 = this.videoCaptureSource.VideoInHeight;
+                this.lZI9pNa8JB = this.videoCaptureSource.VideoInFrameRate;
             }
 
-            this.GBFHeKepRv = this.dymMfvlXCK.VideoOutputPin;
+            this.videoPin = this.videoCaptureSource.VideoOutputPin;
             if (this.Debug_Mode)
             {
-                this.ay3sxBWpDT?.Debug(Resources.We_got_video_output_pin);
+                this.logger?.Debug(Resources.We_got_video_output_pin);
             }
 
             // If the device gives no output pin, a decoder is tried. A failure is only logged, so
-            // GBFHeKepRv may remain null.
-            if (this.GBFHeKepRv == null)
+            // videoPin may remain null.
+            if (this.videoPin == null)
             {
-                if (!this.dymMfvlXCK.InitVideoDecoder())
+                if (!this.videoCaptureSource.InitVideoDecoder())
                 {
-                    this.ay3sxBWpDT?.Error(Resources.Unknown_input_media_format);
+                    this.logger?.Error(Resources.Unknown_input_media_format);
                 }
 
-                this.GBFHeKepRv = this.dymMfvlXCK.VideoOutputPin;
+                this.videoPin = this.videoCaptureSource.VideoOutputPin;
             }
 
-            this.BogMeXKS1r = this.dymMfvlXCK.dsVideoIn.Filter as IAMCameraControl;
+            this.cameraControl = this.videoCaptureSource.dsVideoIn.Filter as IAMCameraControl;
 
             if (this.Mode == VFVideoCaptureMode.VideoPreview || this.Mode == VFVideoCaptureMode.VideoCapture)
             {
                 try
                 {
-                    if (this.GBFHeKepRv != null)
+                    if (this.videoPin != null)
                     {
                         // The dropped-frames interface is looked up only while WWaMhslTUN is null,
                         // so a value found earlier is kept.
                         if (this.WWaMhslTUN == null)
                         {
-                            this.dymMfvlXCK.FindDroppedFramesIntf(this.UBfMd25sgQ, out this.WWaMhslTUN);
+                            this.videoCaptureSource.FindDroppedFramesIntf(this.UBfMd25sgQ, out this.WWaMhslTUN);
                         }
 
                         // HDV, DV and Decklink devices keep their own format. For these, no format
                         // is applied and the size is not read here.
-                        if (this.dymMfvlXCK.DeviceType != VFDeviceType.HDV
-                            && this.dymMfvlXCK.DeviceType != VFDeviceType.DV
-                            && this.dymMfvlXCK.DeviceType != VFDeviceType.Decklink)
+                        if (this.videoCaptureSource.DeviceType != VFDeviceType.HDV
+                            && this.videoCaptureSource.DeviceType != VFDeviceType.DV
+                            && this.videoCaptureSource.DeviceType != VFDeviceType.Decklink)
                         {
                             if (this.Debug_Mode)
                             {
-                                this.ay3sxBWpDT?.Debug(Resources.Applying_video_format);
+                                this.logger?.Debug(Resources.Applying_video_format);
                             }
 
                             // The format is applied before the size and rate are read, so they
                             // reflect the applied format. The output is then set up again and its
                             // pin fetched afresh.
-                            this.dymMfvlXCK.ApplyDeviceFormat(this.fPNMq1sA1s, this.Video_CaptureDevice_Format, this.Video_CaptureDevice_Format_UseBest, this.Video_CaptureDevice_FrameRate, this.dIX9atoQeq);
+                            this.videoCaptureSource.ApplyDeviceFormat(this.filterGraph, this.Video_CaptureDevice_Format, this.Video_CaptureDevice_Format_UseBest, this.Video_CaptureDevice_FrameRate, this.dIX9atoQeq);
 
-                            this.ynw9WhMvSK = this.dymMfvlXCK.VideoInWidth;
-                            this.Gcd9iIawR8 = this.dymMfvlXCK.VideoInHeight;
-                            this.lZI9pNa8JB = this.dymMfvlXCK.VideoInFrameRate;
+                            this.ynw9WhMvSK = this.videoCaptureSource.VideoInWidth;
+                            this.Gcd9iIawR8 = this.videoCaptureSource.VideoInHeight;
+                            this.lZI9pNa8JB = this.videoCaptureSource.VideoInFrameRate;
 
-                            this.dymMfvlXCK.InitVideoOutput(this.fPNMq1sA1s);
-                            this.GBFHeKepRv = this.dymMfvlXCK.VideoOutputPin;
+                            this.videoCaptureSource.InitVideoOutput(this.filterGraph);
+                            this.videoPin = this.videoCaptureSource.VideoOutputPin;
 
                             if (this.Debug_Mode)
                             {
-                                this.ay3sxBWpDT?.Debug(Resources.Done);
+                                this.logger?.Debug(Resources.Done);
                             }
                         }
                     }
                 }
                 catch (Exception ex)
                 {
-                    this.ay3sxBWpDT?.Error(ex.Message, ex);
+                    this.logger?.Error(ex.Message, ex);
                 }
             }
 
             if (this.Mode == VFVideoCaptureMode.IPPreview || this.Mode == VFVideoCaptureMode.IPCapture)
             {
-                if (this.GBFHeKepRv == null)
+                if (this.videoPin == null)
                 {
                     // In IP modes without an output pin, the first free video output pin of the
                     // input filter is used.
-                    this.GBFHeKepRv = this.dymMfvlXCK.dsVideoIn.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+                    this.videoPin = this.videoCaptureSource.dsVideoIn.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
                 }
             }
 
             // The fallback tests only the width. If the width is still 0 here, all three values
-            // are re-read from dymMfvlXCK. This covers HDV, DV and Decklink devices and the IP
+            // are re-read from videoCaptureSource. This covers HDV, DV and Decklink devices and the IP
             // modes.
             if (this.ynw9WhMvSK == 0)
             {
-                this.ynw9WhMvSK = this.dymMfvlXCK.VideoInWidth;
-                this.Gcd9iIawR8 = this.dymMfvlXCK.VideoInHeight;
-                this.lZI9pNa8JB = this.dymMfvlXCK.VideoInFrameRate;
+                this.ynw9WhMvSK = this.videoCaptureSource.VideoInWidth;
+                this.Gcd9iIawR8 = this.videoCaptureSource.VideoInHeight;
+                this.lZI9pNa8JB = this.videoCaptureSource.VideoInFrameRate;
             }
 
-            this.ay3sxBWpDT?.Debug("Add video capture source... Done.");
+            this.logger?.Debug("Add video capture source... Done.");
         }
 
         /// <summary>
@@ -263,7 +263,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             TrackFeature("Screen", "Sources");
 
-            var logger = this.ay3sxBWpDT;
+            var logger = this.logger;
             if (logger != null)
             {
                 logger.Debug("Add screen capture source...");
@@ -271,7 +271,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (Screen_Capture_Source == null)
             {
-                var log = this.ay3sxBWpDT;
+                var log = this.logger;
                 if (log != null)
                 {
                     log.Error("Screen_Capture_Source is null! You must fill screen capture properties! Default values will be used!");
@@ -290,7 +290,7 @@ namespace VisioForge.Controls.VideoCapture
                 Screen_Capture_Source.DisplayIndex = Convert.ToInt32(Screen.AllScreens[0].DeviceName.Replace(@"\\.\DISPLAY", string.Empty), System.Globalization.CultureInfo.InvariantCulture);
             }
 
-            this.vXmM6hfWmU = new DSScreenSource(this.ay3sxBWpDT)
+            this.screenSource = new DSScreenSource(this.logger)
             {
                 FrameRate = Screen_Capture_Source.FrameRate,
                 GrabMouseCursor = Screen_Capture_Source.GrabMouseCursor,
@@ -305,35 +305,35 @@ namespace VisioForge.Controls.VideoCapture
                 Bottom = Screen_Capture_Source.Bottom
             };
 
-            if (this.vXmM6hfWmU.Init(this.fPNMq1sA1s))
+            if (this.screenSource.Init(this.filterGraph))
             {
-                this.vXmM6hfWmU.Update();
+                this.screenSource.Update();
 
                 // The old pin is released before GetOut overwrites the field, so its COM reference
                 // is not left held.
-                if (this.GBFHeKepRv != null)
+                if (this.videoPin != null)
                 {
-                    Marshal.ReleaseComObject(this.GBFHeKepRv);
-                    this.GBFHeKepRv = null;
+                    Marshal.ReleaseComObject(this.videoPin);
+                    this.videoPin = null;
                 }
 
-                this.vXmM6hfWmU.GetOut(out this.GBFHeKepRv);
+                this.screenSource.GetOut(out this.videoPin);
                 // The size and frame rate come from the media type of the new pin.
-                PinHelper.GetPinVideoInfo(this.GBFHeKepRv, out this.ynw9WhMvSK, out this.Gcd9iIawR8, out this.lZI9pNa8JB);
+                PinHelper.GetPinVideoInfo(this.videoPin, out this.ynw9WhMvSK, out this.Gcd9iIawR8, out this.lZI9pNa8JB);
             }
             else
             {
-                // On failure, GBFHeKepRv and the size fields keep their earlier values.
-                var log = this.ay3sxBWpDT;
+                // On failure, videoPin and the size fields keep their earlier values.
+                var log = this.logger;
                 if (log != null)
                 {
                     log.Error("Unable to add screen capture source.");
                 }
             }
 
-            if (this.ay3sxBWpDT != null)
+            if (this.logger != null)
             {
-                this.ay3sxBWpDT.Debug("Add screen capture source... Done.");
+                this.logger.Debug("Add screen capture source... Done.");
             }
         }
 
@@ -345,17 +345,17 @@ namespace VisioForge.Controls.VideoCapture
         {
             TrackFeature("AddSink", "VirtualCamera");
 
-            // Audio is sent to the sink only when O7Vac7sjBj is not null.
-            this.jMPH2I9tKt = new DSVirtualCameraSink(this.ay3sxBWpDT)
+            // Audio is sent to the sink only when audioOutputPin is not null.
+            this.virtualCameraSink = new DSVirtualCameraSink(this.logger)
             {
-                AudioEnabled = this.O7Vac7sjBj != null
+                AudioEnabled = this.audioOutputPin != null
             };
 
-            this.jMPH2I9tKt.LicenseKey = this.Virtual_Camera_Output_LicenseKey;
+            this.virtualCameraSink.LicenseKey = this.Virtual_Camera_Output_LicenseKey;
 
             // If Init fails, the method returns and the video pin stays with this class. A message
             // box appears only for a custom redist.
-            if (!this.jMPH2I9tKt.Init(this.fPNMq1sA1s))
+            if (!this.virtualCameraSink.Init(this.filterGraph))
             {
                 if (CustomRedist.Enabled)
                 {
@@ -365,36 +365,36 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            if (!this.jMPH2I9tKt.InitIntf())
+            if (!this.virtualCameraSink.InitIntf())
             {
                 return;
             }
 
             // A connected pin now belongs to the sink, so the reference is released and cleared.
             // If the connection fails, the pin is kept.
-            if (this.jMPH2I9tKt.ConnectVideoIn(this.fPNMq1sA1s, this.GBFHeKepRv) != 0)
+            if (this.virtualCameraSink.ConnectVideoIn(this.filterGraph, this.videoPin) != 0)
             {
-                var logger = this.ay3sxBWpDT;
+                var logger = this.logger;
                 if (logger != null)
                 {
                     logger.Error("Unable to connect virtual camera sink to video output pin.");
                 }
             }
-            else if (this.GBFHeKepRv != null)
+            else if (this.videoPin != null)
             {
-                Marshal.ReleaseComObject(this.GBFHeKepRv);
-                this.GBFHeKepRv = null;
+                Marshal.ReleaseComObject(this.videoPin);
+                this.videoPin = null;
             }
 
-            if (!this.jMPH2I9tKt.AudioEnabled)
+            if (!this.virtualCameraSink.AudioEnabled)
             {
                 return;
             }
 
-            // If the audio connection fails, the method returns and O7Vac7sjBj stays as it is.
-            if (this.jMPH2I9tKt.ConnectAudioIn(this.fPNMq1sA1s, this.O7Vac7sjBj) != 0)
+            // If the audio connection fails, the method returns and audioOutputPin stays as it is.
+            if (this.virtualCameraSink.ConnectAudioIn(this.filterGraph, this.audioOutputPin) != 0)
             {
-                var logger = this.ay3sxBWpDT;
+                var logger = this.logger;
                 if (logger != null)
                 {
                     logger.Error("Unable to connect virtual audio card sink to audio output pin.");
@@ -403,10 +403,10 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            if (this.O7Vac7sjBj != null)
+            if (this.audioOutputPin != null)
             {
-                Marshal.ReleaseComObject(this.O7Vac7sjBj);
-                this.O7Vac7sjBj = null;
+                Marshal.ReleaseComObject(this.audioOutputPin);
+                this.audioOutputPin = null;
             }
         }
 

@@ -39,7 +39,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 // Slot order sets the stream index: slot 0 is stream 0. An index of 4 or more that
                 // passes the check above matches no slot and changes nothing.
-                AudioProcessor[] processors = { this.KrfMumwNsZ, this.xNKMVVDkft, this.twdMZNxaWV, this.hEBMyZCqJR };
+                AudioProcessor[] processors = { this.audioEffectsProcessor, this.audioEffectsProcessor2, this.audioEffectsProcessor3, this.audioEffectsProcessor4 };
                 for (int i = 0; i < processors.Length; i++)
                 {
                     if (streamIndex != -1 && streamIndex != i)
@@ -64,9 +64,9 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                // Errors are only logged, and only when ay3sxBWpDT is set. An exception on one
+                // Errors are only logged, and only when logger is set. An exception on one
                 // stream ends the loop, so later streams keep their old settings.
-                this.ay3sxBWpDT?.Error(ex.Message, ex);
+                this.logger?.Error(ex.Message, ex);
             }
         }
 
@@ -87,7 +87,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 // Same stream-to-slot order as in the flanger setter.
-                AudioProcessor[] processors = { this.KrfMumwNsZ, this.xNKMVVDkft, this.twdMZNxaWV, this.hEBMyZCqJR };
+                AudioProcessor[] processors = { this.audioEffectsProcessor, this.audioEffectsProcessor2, this.audioEffectsProcessor3, this.audioEffectsProcessor4 };
                 for (int i = 0; i < processors.Length; i++)
                 {
                     if (streamIndex != -1 && streamIndex != i)
@@ -107,7 +107,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                this.ay3sxBWpDT?.Error(ex.Message, ex);
+                this.logger?.Error(ex.Message, ex);
             }
         }
 

@@ -18,49 +18,49 @@ namespace VisioForge.Controls.VideoCapture
 					switch (streamIndex)
 					{
 					case 0:
-						if (this.KrfMumwNsZ != null)
+						if (this.audioEffectsProcessor != null)
 						{
 							// The type must match DSParamEQ exactly, so a subclass is left
 							// unchanged. If the index is out of range or the filter is another
 							// type, nothing happens.
-							if (id < this.KrfMumwNsZ.Filters.Count && this.KrfMumwNsZ.Filters[id].GetType() == typeof(DSParamEQ))
+							if (id < this.audioEffectsProcessor.Filters.Count && this.audioEffectsProcessor.Filters[id].GetType() == typeof(DSParamEQ))
 							{
-								((DSParamEQ)this.KrfMumwNsZ.Filters[id]).Bandwidth = bandwidth;
-								((DSParamEQ)this.KrfMumwNsZ.Filters[id]).Center = center;
-								((DSParamEQ)this.KrfMumwNsZ.Filters[id]).Gain = gain;
+								((DSParamEQ)this.audioEffectsProcessor.Filters[id]).Bandwidth = bandwidth;
+								((DSParamEQ)this.audioEffectsProcessor.Filters[id]).Center = center;
+								((DSParamEQ)this.audioEffectsProcessor.Filters[id]).Gain = gain;
 							}
 						}
 						break;
 					case 1:
-						if (this.xNKMVVDkft != null)
+						if (this.audioEffectsProcessor2 != null)
 						{
-							if (id < this.xNKMVVDkft.Filters.Count && this.xNKMVVDkft.Filters[id].GetType() == typeof(DSParamEQ))
+							if (id < this.audioEffectsProcessor2.Filters.Count && this.audioEffectsProcessor2.Filters[id].GetType() == typeof(DSParamEQ))
 							{
-								((DSParamEQ)this.xNKMVVDkft.Filters[id]).Bandwidth = bandwidth;
-								((DSParamEQ)this.xNKMVVDkft.Filters[id]).Center = center;
-								((DSParamEQ)this.xNKMVVDkft.Filters[id]).Gain = gain;
+								((DSParamEQ)this.audioEffectsProcessor2.Filters[id]).Bandwidth = bandwidth;
+								((DSParamEQ)this.audioEffectsProcessor2.Filters[id]).Center = center;
+								((DSParamEQ)this.audioEffectsProcessor2.Filters[id]).Gain = gain;
 							}
 						}
 						break;
 					case 2:
-						if (this.twdMZNxaWV != null)
+						if (this.audioEffectsProcessor3 != null)
 						{
-							if (id < this.twdMZNxaWV.Filters.Count && this.twdMZNxaWV.Filters[id].GetType() == typeof(DSParamEQ))
+							if (id < this.audioEffectsProcessor3.Filters.Count && this.audioEffectsProcessor3.Filters[id].GetType() == typeof(DSParamEQ))
 							{
-								((DSParamEQ)this.twdMZNxaWV.Filters[id]).Bandwidth = bandwidth;
-								((DSParamEQ)this.twdMZNxaWV.Filters[id]).Center = center;
-								((DSParamEQ)this.twdMZNxaWV.Filters[id]).Gain = gain;
+								((DSParamEQ)this.audioEffectsProcessor3.Filters[id]).Bandwidth = bandwidth;
+								((DSParamEQ)this.audioEffectsProcessor3.Filters[id]).Center = center;
+								((DSParamEQ)this.audioEffectsProcessor3.Filters[id]).Gain = gain;
 							}
 						}
 						break;
 					case 3:
 						// These are the same null, range and type checks as the other cases,
 						// joined into one condition.
-						if (this.hEBMyZCqJR != null && id < this.hEBMyZCqJR.Filters.Count && this.hEBMyZCqJR.Filters[id].GetType() == typeof(DSParamEQ))
+						if (this.audioEffectsProcessor4 != null && id < this.audioEffectsProcessor4.Filters.Count && this.audioEffectsProcessor4.Filters[id].GetType() == typeof(DSParamEQ))
 						{
-							((DSParamEQ)this.hEBMyZCqJR.Filters[id]).Bandwidth = bandwidth;
-							((DSParamEQ)this.hEBMyZCqJR.Filters[id]).Center = center;
-							((DSParamEQ)this.hEBMyZCqJR.Filters[id]).Gain = gain;
+							((DSParamEQ)this.audioEffectsProcessor4.Filters[id]).Bandwidth = bandwidth;
+							((DSParamEQ)this.audioEffectsProcessor4.Filters[id]).Center = center;
+							((DSParamEQ)this.audioEffectsProcessor4.Filters[id]).Gain = gain;
 						}
 						break;
 					}
@@ -70,40 +70,40 @@ namespace VisioForge.Controls.VideoCapture
 					// -1 applies the same id to all four chains whatever VA8HkoulLA holds, and a
 					// null chain is skipped. An exception part way through leaves the earlier
 					// chains updated and the later ones unchanged.
-					if (this.KrfMumwNsZ != null)
+					if (this.audioEffectsProcessor != null)
 					{
-						if (id < this.KrfMumwNsZ.Filters.Count && this.KrfMumwNsZ.Filters[id].GetType() == typeof(DSParamEQ))
+						if (id < this.audioEffectsProcessor.Filters.Count && this.audioEffectsProcessor.Filters[id].GetType() == typeof(DSParamEQ))
 						{
-							((DSParamEQ)this.KrfMumwNsZ.Filters[id]).Bandwidth = bandwidth;
-							((DSParamEQ)this.KrfMumwNsZ.Filters[id]).Center = center;
-							((DSParamEQ)this.KrfMumwNsZ.Filters[id]).Gain = gain;
+							((DSParamEQ)this.audioEffectsProcessor.Filters[id]).Bandwidth = bandwidth;
+							((DSParamEQ)this.audioEffectsProcessor.Filters[id]).Center = center;
+							((DSParamEQ)this.audioEffectsProcessor.Filters[id]).Gain = gain;
 						}
 					}
-					if (this.xNKMVVDkft != null)
+					if (this.audioEffectsProcessor2 != null)
 					{
-						if (id < this.xNKMVVDkft.Filters.Count && this.xNKMVVDkft.Filters[id].GetType() == typeof(DSParamEQ))
+						if (id < this.audioEffectsProcessor2.Filters.Count && this.audioEffectsProcessor2.Filters[id].GetType() == typeof(DSParamEQ))
 						{
-							((DSParamEQ)this.xNKMVVDkft.Filters[id]).Bandwidth = bandwidth;
-							((DSParamEQ)this.xNKMVVDkft.Filters[id]).Center = center;
-							((DSParamEQ)this.xNKMVVDkft.Filters[id]).Gain = gain;
+							((DSParamEQ)this.audioEffectsProcessor2.Filters[id]).Bandwidth = bandwidth;
+							((DSParamEQ)this.audioEffectsProcessor2.Filters[id]).Center = center;
+							((DSParamEQ)this.audioEffectsProcessor2.Filters[id]).Gain = gain;
 						}
 					}
-					if (this.twdMZNxaWV != null)
+					if (this.audioEffectsProcessor3 != null)
 					{
-						if (id < this.twdMZNxaWV.Filters.Count && this.twdMZNxaWV.Filters[id].GetType() == typeof(DSParamEQ))
+						if (id < this.audioEffectsProcessor3.Filters.Count && this.audioEffectsProcessor3.Filters[id].GetType() == typeof(DSParamEQ))
 						{
-							((DSParamEQ)this.twdMZNxaWV.Filters[id]).Bandwidth = bandwidth;
-							((DSParamEQ)this.twdMZNxaWV.Filters[id]).Center = center;
-							((DSParamEQ)this.twdMZNxaWV.Filters[id]).Gain = gain;
+							((DSParamEQ)this.audioEffectsProcessor3.Filters[id]).Bandwidth = bandwidth;
+							((DSParamEQ)this.audioEffectsProcessor3.Filters[id]).Center = center;
+							((DSParamEQ)this.audioEffectsProcessor3.Filters[id]).Gain = gain;
 						}
 					}
-					if (this.hEBMyZCqJR != null)
+					if (this.audioEffectsProcessor4 != null)
 					{
-						if (id < this.hEBMyZCqJR.Filters.Count && this.hEBMyZCqJR.Filters[id].GetType() == typeof(DSParamEQ))
+						if (id < this.audioEffectsProcessor4.Filters.Count && this.audioEffectsProcessor4.Filters[id].GetType() == typeof(DSParamEQ))
 						{
-							((DSParamEQ)this.hEBMyZCqJR.Filters[id]).Bandwidth = bandwidth;
-							((DSParamEQ)this.hEBMyZCqJR.Filters[id]).Center = center;
-							((DSParamEQ)this.hEBMyZCqJR.Filters[id]).Gain = gain;
+							((DSParamEQ)this.audioEffectsProcessor4.Filters[id]).Bandwidth = bandwidth;
+							((DSParamEQ)this.audioEffectsProcessor4.Filters[id]).Center = center;
+							((DSParamEQ)this.audioEffectsProcessor4.Filters[id]).Gain = gain;
 						}
 					}
 				}
@@ -112,7 +112,7 @@ namespace VisioForge.Controls.VideoCapture
 			{
 				// Errors are logged, not rethrown. With no logger set, the failure is not
 				// reported.
-				ILogger iLogger = ay3sxBWpDT;
+				ILogger iLogger = logger;
 				if (iLogger != null)
 				{
 					iLogger.Error<Exception>(ex.Message, ex);

@@ -9,7 +9,7 @@ namespace VisioForge.Controls.VideoCapture
 		/// <summary>
 		/// Sets the gain of one equalizer band. A streamIndex of 0 to 3 targets one filter chain,
 		/// and -1 targets all four. id selects the filter within a chain, and index and value go to
-		/// SetGain unchecked. Nothing is thrown: failures are logged, and dropped when ay3sxBWpDT
+		/// SetGain unchecked. Nothing is thrown: failures are logged, and dropped when logger
 		/// is null.
 		/// </summary>
 		public void Audio_Effects_Equalizer_Band_Set(int streamIndex, int id, int index, int value)
@@ -32,55 +32,55 @@ namespace VisioForge.Controls.VideoCapture
 					case -1:
 						// Only the upper bound of id is checked. The exact type match means
 						// subclasses of EqualizerEffect are not updated.
-						if (this.KrfMumwNsZ != null && id < this.KrfMumwNsZ.Filters.Count && this.KrfMumwNsZ.Filters[id].GetType() == typeof(EqualizerEffect))
+						if (this.audioEffectsProcessor != null && id < this.audioEffectsProcessor.Filters.Count && this.audioEffectsProcessor.Filters[id].GetType() == typeof(EqualizerEffect))
 						{
-							(this.KrfMumwNsZ.Filters[id] as EqualizerEffect).SetGain(index, value);
+							(this.audioEffectsProcessor.Filters[id] as EqualizerEffect).SetGain(index, value);
 						}
 
-						if (this.xNKMVVDkft != null && id < this.xNKMVVDkft.Filters.Count && this.xNKMVVDkft.Filters[id].GetType() == typeof(EqualizerEffect))
+						if (this.audioEffectsProcessor2 != null && id < this.audioEffectsProcessor2.Filters.Count && this.audioEffectsProcessor2.Filters[id].GetType() == typeof(EqualizerEffect))
 						{
-							(this.xNKMVVDkft.Filters[id] as EqualizerEffect).SetGain(index, value);
+							(this.audioEffectsProcessor2.Filters[id] as EqualizerEffect).SetGain(index, value);
 						}
 
-						if (this.twdMZNxaWV != null && id < this.twdMZNxaWV.Filters.Count && this.twdMZNxaWV.Filters[id].GetType() == typeof(EqualizerEffect))
+						if (this.audioEffectsProcessor3 != null && id < this.audioEffectsProcessor3.Filters.Count && this.audioEffectsProcessor3.Filters[id].GetType() == typeof(EqualizerEffect))
 						{
-							(this.twdMZNxaWV.Filters[id] as EqualizerEffect).SetGain(index, value);
+							(this.audioEffectsProcessor3.Filters[id] as EqualizerEffect).SetGain(index, value);
 						}
 
-						if (this.hEBMyZCqJR != null && id < this.hEBMyZCqJR.Filters.Count && this.hEBMyZCqJR.Filters[id].GetType() == typeof(EqualizerEffect))
+						if (this.audioEffectsProcessor4 != null && id < this.audioEffectsProcessor4.Filters.Count && this.audioEffectsProcessor4.Filters[id].GetType() == typeof(EqualizerEffect))
 						{
-							(this.hEBMyZCqJR.Filters[id] as EqualizerEffect).SetGain(index, value);
+							(this.audioEffectsProcessor4.Filters[id] as EqualizerEffect).SetGain(index, value);
 						}
 						break;
 					case 0:
-						if (this.KrfMumwNsZ != null && id < this.KrfMumwNsZ.Filters.Count && this.KrfMumwNsZ.Filters[id].GetType() == typeof(EqualizerEffect))
+						if (this.audioEffectsProcessor != null && id < this.audioEffectsProcessor.Filters.Count && this.audioEffectsProcessor.Filters[id].GetType() == typeof(EqualizerEffect))
 						{
-							(this.KrfMumwNsZ.Filters[id] as EqualizerEffect).SetGain(index, value);
+							(this.audioEffectsProcessor.Filters[id] as EqualizerEffect).SetGain(index, value);
 						}
 						break;
 					case 1:
-						if (this.xNKMVVDkft != null && id < this.xNKMVVDkft.Filters.Count && this.xNKMVVDkft.Filters[id].GetType() == typeof(EqualizerEffect))
+						if (this.audioEffectsProcessor2 != null && id < this.audioEffectsProcessor2.Filters.Count && this.audioEffectsProcessor2.Filters[id].GetType() == typeof(EqualizerEffect))
 						{
-							(this.xNKMVVDkft.Filters[id] as EqualizerEffect).SetGain(index, value);
+							(this.audioEffectsProcessor2.Filters[id] as EqualizerEffect).SetGain(index, value);
 						}
 						break;
 					case 2:
-						if (this.twdMZNxaWV != null && id < this.twdMZNxaWV.Filters.Count && this.twdMZNxaWV.Filters[id].GetType() == typeof(EqualizerEffect))
+						if (this.audioEffectsProcessor3 != null && id < this.audioEffectsProcessor3.Filters.Count && this.audioEffectsProcessor3.Filters[id].GetType() == typeof(EqualizerEffect))
 						{
-							(this.twdMZNxaWV.Filters[id] as EqualizerEffect).SetGain(index, value);
+							(this.audioEffectsProcessor3.Filters[id] as EqualizerEffect).SetGain(index, value);
 						}
 						break;
 					case 3:
-						if (this.hEBMyZCqJR != null && id < this.hEBMyZCqJR.Filters.Count && this.hEBMyZCqJR.Filters[id].GetType() == typeof(EqualizerEffect))
+						if (this.audioEffectsProcessor4 != null && id < this.audioEffectsProcessor4.Filters.Count && this.audioEffectsProcessor4.Filters[id].GetType() == typeof(EqualizerEffect))
 						{
-							(this.hEBMyZCqJR.Filters[id] as EqualizerEffect).SetGain(index, value);
+							(this.audioEffectsProcessor4.Filters[id] as EqualizerEffect).SetGain(index, value);
 						}
 						break;
 				}
 			}
 			catch (Exception exception)
 			{
-				ay3sxBWpDT?.Error(exception.Message, exception);
+				logger?.Error(exception.Message, exception);
 			}
 		}
 
@@ -102,87 +102,87 @@ namespace VisioForge.Controls.VideoCapture
 					case -1:
 						// The four setters run in order. If one throws, the earlier ones stay
 						// applied, and with -1 the later chains are left untouched.
-						if (this.KrfMumwNsZ != null && id < this.KrfMumwNsZ.Filters.Count &&
-						   this.KrfMumwNsZ.Filters[id].GetType() == typeof(Flanger))
+						if (this.audioEffectsProcessor != null && id < this.audioEffectsProcessor.Filters.Count &&
+						   this.audioEffectsProcessor.Filters[id].GetType() == typeof(Flanger))
 						{
-							(this.KrfMumwNsZ.Filters[id] as Flanger).SetDelay(delay);
-							(this.KrfMumwNsZ.Filters[id] as Flanger).SetFrequency(frequency);
-							(this.KrfMumwNsZ.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
-							(this.KrfMumwNsZ.Filters[id] as Flanger).Separate = separate;
+							(this.audioEffectsProcessor.Filters[id] as Flanger).SetDelay(delay);
+							(this.audioEffectsProcessor.Filters[id] as Flanger).SetFrequency(frequency);
+							(this.audioEffectsProcessor.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
+							(this.audioEffectsProcessor.Filters[id] as Flanger).Separate = separate;
 						}
 
-						if (this.xNKMVVDkft != null && id < this.xNKMVVDkft.Filters.Count &&
-						   this.xNKMVVDkft.Filters[id].GetType() == typeof(Flanger))
+						if (this.audioEffectsProcessor2 != null && id < this.audioEffectsProcessor2.Filters.Count &&
+						   this.audioEffectsProcessor2.Filters[id].GetType() == typeof(Flanger))
 						{
-							(this.xNKMVVDkft.Filters[id] as Flanger).SetDelay(delay);
-							(this.xNKMVVDkft.Filters[id] as Flanger).SetFrequency(frequency);
-							(this.xNKMVVDkft.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
-							(this.xNKMVVDkft.Filters[id] as Flanger).Separate = separate;
+							(this.audioEffectsProcessor2.Filters[id] as Flanger).SetDelay(delay);
+							(this.audioEffectsProcessor2.Filters[id] as Flanger).SetFrequency(frequency);
+							(this.audioEffectsProcessor2.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
+							(this.audioEffectsProcessor2.Filters[id] as Flanger).Separate = separate;
 						}
 
-						if (this.twdMZNxaWV != null && id < this.twdMZNxaWV.Filters.Count &&
-						   this.twdMZNxaWV.Filters[id].GetType() == typeof(Flanger))
+						if (this.audioEffectsProcessor3 != null && id < this.audioEffectsProcessor3.Filters.Count &&
+						   this.audioEffectsProcessor3.Filters[id].GetType() == typeof(Flanger))
 						{
-							(this.twdMZNxaWV.Filters[id] as Flanger).SetDelay(delay);
-							(this.twdMZNxaWV.Filters[id] as Flanger).SetFrequency(frequency);
-							(this.twdMZNxaWV.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
-							(this.twdMZNxaWV.Filters[id] as Flanger).Separate = separate;
+							(this.audioEffectsProcessor3.Filters[id] as Flanger).SetDelay(delay);
+							(this.audioEffectsProcessor3.Filters[id] as Flanger).SetFrequency(frequency);
+							(this.audioEffectsProcessor3.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
+							(this.audioEffectsProcessor3.Filters[id] as Flanger).Separate = separate;
 						}
 
-						if (this.hEBMyZCqJR != null && id < this.hEBMyZCqJR.Filters.Count &&
-						   this.hEBMyZCqJR.Filters[id].GetType() == typeof(Flanger))
+						if (this.audioEffectsProcessor4 != null && id < this.audioEffectsProcessor4.Filters.Count &&
+						   this.audioEffectsProcessor4.Filters[id].GetType() == typeof(Flanger))
 						{
-							(this.hEBMyZCqJR.Filters[id] as Flanger).SetDelay(delay);
-							(this.hEBMyZCqJR.Filters[id] as Flanger).SetFrequency(frequency);
-							(this.hEBMyZCqJR.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
-							(this.hEBMyZCqJR.Filters[id] as Flanger).Separate = separate;
+							(this.audioEffectsProcessor4.Filters[id] as Flanger).SetDelay(delay);
+							(this.audioEffectsProcessor4.Filters[id] as Flanger).SetFrequency(frequency);
+							(this.audioEffectsProcessor4.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
+							(this.audioEffectsProcessor4.Filters[id] as Flanger).Separate = separate;
 						}
 						break;
 					case 0:
-						if (this.KrfMumwNsZ != null && id < this.KrfMumwNsZ.Filters.Count &&
-						   this.KrfMumwNsZ.Filters[id].GetType() == typeof(Flanger))
+						if (this.audioEffectsProcessor != null && id < this.audioEffectsProcessor.Filters.Count &&
+						   this.audioEffectsProcessor.Filters[id].GetType() == typeof(Flanger))
 						{
-							(this.KrfMumwNsZ.Filters[id] as Flanger).SetDelay(delay);
-							(this.KrfMumwNsZ.Filters[id] as Flanger).SetFrequency(frequency);
-							(this.KrfMumwNsZ.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
-							(this.KrfMumwNsZ.Filters[id] as Flanger).Separate = separate;
+							(this.audioEffectsProcessor.Filters[id] as Flanger).SetDelay(delay);
+							(this.audioEffectsProcessor.Filters[id] as Flanger).SetFrequency(frequency);
+							(this.audioEffectsProcessor.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
+							(this.audioEffectsProcessor.Filters[id] as Flanger).Separate = separate;
 						}
 						break;
 					case 1:
-						if (this.xNKMVVDkft != null && id < this.xNKMVVDkft.Filters.Count &&
-						   this.xNKMVVDkft.Filters[id].GetType() == typeof(Flanger))
+						if (this.audioEffectsProcessor2 != null && id < this.audioEffectsProcessor2.Filters.Count &&
+						   this.audioEffectsProcessor2.Filters[id].GetType() == typeof(Flanger))
 						{
-							(this.xNKMVVDkft.Filters[id] as Flanger).SetDelay(delay);
-							(this.xNKMVVDkft.Filters[id] as Flanger).SetFrequency(frequency);
-							(this.xNKMVVDkft.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
-							(this.xNKMVVDkft.Filters[id] as Flanger).Separate = separate;
+							(this.audioEffectsProcessor2.Filters[id] as Flanger).SetDelay(delay);
+							(this.audioEffectsProcessor2.Filters[id] as Flanger).SetFrequency(frequency);
+							(this.audioEffectsProcessor2.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
+							(this.audioEffectsProcessor2.Filters[id] as Flanger).Separate = separate;
 						}
 						break;
 					case 2:
-						if (this.twdMZNxaWV != null && id < this.twdMZNxaWV.Filters.Count &&
-						   this.twdMZNxaWV.Filters[id].GetType() == typeof(Flanger))
+						if (this.audioEffectsProcessor3 != null && id < this.audioEffectsProcessor3.Filters.Count &&
+						   this.audioEffectsProcessor3.Filters[id].GetType() == typeof(Flanger))
 						{
-							(this.twdMZNxaWV.Filters[id] as Flanger).SetDelay(delay);
-							(this.twdMZNxaWV.Filters[id] as Flanger).SetFrequency(frequency);
-							(this.twdMZNxaWV.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
-							(this.twdMZNxaWV.Filters[id] as Flanger).Separate = separate;
+							(this.audioEffectsProcessor3.Filters[id] as Flanger).SetDelay(delay);
+							(this.audioEffectsProcessor3.Filters[id] as Flanger).SetFrequency(frequency);
+							(this.audioEffectsProcessor3.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
+							(this.audioEffectsProcessor3.Filters[id] as Flanger).Separate = separate;
 						}
 						break;
 					case 3:
-						if (this.hEBMyZCqJR != null && id < this.hEBMyZCqJR.Filters.Count &&
-						   this.hEBMyZCqJR.Filters[id].GetType() == typeof(Flanger))
+						if (this.audioEffectsProcessor4 != null && id < this.audioEffectsProcessor4.Filters.Count &&
+						   this.audioEffectsProcessor4.Filters[id].GetType() == typeof(Flanger))
 						{
-							(this.hEBMyZCqJR.Filters[id] as Flanger).SetDelay(delay);
-							(this.hEBMyZCqJR.Filters[id] as Flanger).SetFrequency(frequency);
-							(this.hEBMyZCqJR.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
-							(this.hEBMyZCqJR.Filters[id] as Flanger).Separate = separate;
+							(this.audioEffectsProcessor4.Filters[id] as Flanger).SetDelay(delay);
+							(this.audioEffectsProcessor4.Filters[id] as Flanger).SetFrequency(frequency);
+							(this.audioEffectsProcessor4.Filters[id] as Flanger).SetPhaseInvert(phaseInvert);
+							(this.audioEffectsProcessor4.Filters[id] as Flanger).Separate = separate;
 						}
 						break;
 				}
 			}
 			catch (Exception exception)
 			{
-				this.ay3sxBWpDT?.Error(exception.Message, exception);
+				this.logger?.Error(exception.Message, exception);
 			}
 		}
 	}

@@ -27,95 +27,95 @@ namespace VisioForge.Controls.VideoCapture
                         case -1:
                             // A null chain is skipped rather than treated as an error, so -1
                             // changes only the chains that exist.
-                            if (this.KrfMumwNsZ != null)
+                            if (this.audioEffectsProcessor != null)
                             {
                                 // Only the upper bound is checked. A negative id reaches the
                                 // indexer, and anything it throws is logged by the catch below.
-                                if (id < this.KrfMumwNsZ.Filters.Count)
+                                if (id < this.audioEffectsProcessor.Filters.Count)
                                 {
                                     // This is an exact type match, so a subclass of Highpass, or
                                     // any other filter in this slot, is left unchanged. The cast
                                     // to uint is unchecked by default, so a cutOff of -1 becomes
                                     // 4294967295. SetCutoff runs first; if it throws, Separate is
                                     // not set.
-                                    if (this.KrfMumwNsZ.Filters[id].GetType() == typeof(Highpass))
+                                    if (this.audioEffectsProcessor.Filters[id].GetType() == typeof(Highpass))
                                     {
-                                        ((Highpass)this.KrfMumwNsZ.Filters[id]).SetCutoff((uint)cutOff);
-                                        ((Highpass)this.KrfMumwNsZ.Filters[id]).Separate = separate;
+                                        ((Highpass)this.audioEffectsProcessor.Filters[id]).SetCutoff((uint)cutOff);
+                                        ((Highpass)this.audioEffectsProcessor.Filters[id]).Separate = separate;
                                     }
                                 }
                             }
 
-                            if (this.xNKMVVDkft != null)
+                            if (this.audioEffectsProcessor2 != null)
                             {
-                                if (id < this.xNKMVVDkft.Filters.Count)
+                                if (id < this.audioEffectsProcessor2.Filters.Count)
                                 {
-                                    if (this.xNKMVVDkft.Filters[id].GetType() == typeof(Highpass))
+                                    if (this.audioEffectsProcessor2.Filters[id].GetType() == typeof(Highpass))
                                     {
-                                        ((Highpass)this.xNKMVVDkft.Filters[id]).SetCutoff((uint)cutOff);
-                                        ((Highpass)this.xNKMVVDkft.Filters[id]).Separate = separate;
+                                        ((Highpass)this.audioEffectsProcessor2.Filters[id]).SetCutoff((uint)cutOff);
+                                        ((Highpass)this.audioEffectsProcessor2.Filters[id]).Separate = separate;
                                     }
                                 }
                             }
-                            if (this.twdMZNxaWV != null)
+                            if (this.audioEffectsProcessor3 != null)
                             {
-                                if (id < this.twdMZNxaWV.Filters.Count)
+                                if (id < this.audioEffectsProcessor3.Filters.Count)
                                 {
-                                    if (this.twdMZNxaWV.Filters[id].GetType() == typeof(Highpass))
+                                    if (this.audioEffectsProcessor3.Filters[id].GetType() == typeof(Highpass))
                                     {
-                                        ((Highpass)this.twdMZNxaWV.Filters[id]).SetCutoff((uint)cutOff);
-                                        ((Highpass)this.twdMZNxaWV.Filters[id]).Separate = separate;
+                                        ((Highpass)this.audioEffectsProcessor3.Filters[id]).SetCutoff((uint)cutOff);
+                                        ((Highpass)this.audioEffectsProcessor3.Filters[id]).Separate = separate;
                                     }
                                 }
                             }
-                            if (this.hEBMyZCqJR != null && id < this.hEBMyZCqJR.Filters.Count)
+                            if (this.audioEffectsProcessor4 != null && id < this.audioEffectsProcessor4.Filters.Count)
                             {
-                                if (this.hEBMyZCqJR.Filters[id].GetType() == typeof(Highpass))
+                                if (this.audioEffectsProcessor4.Filters[id].GetType() == typeof(Highpass))
                                 {
-                                    ((Highpass)this.hEBMyZCqJR.Filters[id]).SetCutoff((uint)cutOff);
-                                    ((Highpass)this.hEBMyZCqJR.Filters[id]).Separate = separate;
+                                    ((Highpass)this.audioEffectsProcessor4.Filters[id]).SetCutoff((uint)cutOff);
+                                    ((Highpass)this.audioEffectsProcessor4.Filters[id]).Separate = separate;
                                 }
                             }
                             break;
                         // Indices 0 to 3 each select a single chain, but only if the index is also
                         // below VA8HkoulLA.
                         case 0:
-                            if (this.KrfMumwNsZ != null && id < this.KrfMumwNsZ.Filters.Count)
+                            if (this.audioEffectsProcessor != null && id < this.audioEffectsProcessor.Filters.Count)
                             {
-                                if (this.KrfMumwNsZ.Filters[id].GetType() == typeof(Highpass))
+                                if (this.audioEffectsProcessor.Filters[id].GetType() == typeof(Highpass))
                                 {
-                                    ((Highpass)this.KrfMumwNsZ.Filters[id]).SetCutoff((uint)cutOff);
-                                    ((Highpass)this.KrfMumwNsZ.Filters[id]).Separate = separate;
+                                    ((Highpass)this.audioEffectsProcessor.Filters[id]).SetCutoff((uint)cutOff);
+                                    ((Highpass)this.audioEffectsProcessor.Filters[id]).Separate = separate;
                                 }
                             }
                             break;
                         case 1:
-                            if (this.xNKMVVDkft != null && id < this.xNKMVVDkft.Filters.Count)
+                            if (this.audioEffectsProcessor2 != null && id < this.audioEffectsProcessor2.Filters.Count)
                             {
-                                if (this.xNKMVVDkft.Filters[id].GetType() == typeof(Highpass))
+                                if (this.audioEffectsProcessor2.Filters[id].GetType() == typeof(Highpass))
                                 {
-                                    ((Highpass)this.xNKMVVDkft.Filters[id]).SetCutoff((uint)cutOff);
-                                    ((Highpass)this.xNKMVVDkft.Filters[id]).Separate = separate;
+                                    ((Highpass)this.audioEffectsProcessor2.Filters[id]).SetCutoff((uint)cutOff);
+                                    ((Highpass)this.audioEffectsProcessor2.Filters[id]).Separate = separate;
                                 }
                             }
                             break;
                         case 2:
-                            if (this.twdMZNxaWV != null && id < this.twdMZNxaWV.Filters.Count)
+                            if (this.audioEffectsProcessor3 != null && id < this.audioEffectsProcessor3.Filters.Count)
                             {
-                                if (this.twdMZNxaWV.Filters[id].GetType() == typeof(Highpass))
+                                if (this.audioEffectsProcessor3.Filters[id].GetType() == typeof(Highpass))
                                 {
-                                    ((Highpass)this.twdMZNxaWV.Filters[id]).SetCutoff((uint)cutOff);
-                                    ((Highpass)this.twdMZNxaWV.Filters[id]).Separate = separate;
+                                    ((Highpass)this.audioEffectsProcessor3.Filters[id]).SetCutoff((uint)cutOff);
+                                    ((Highpass)this.audioEffectsProcessor3.Filters[id]).Separate = separate;
                                 }
                             }
                             break;
                         case 3:
-                            if (this.hEBMyZCqJR != null && id < this.hEBMyZCqJR.Filters.Count)
+                            if (this.audioEffectsProcessor4 != null && id < this.audioEffectsProcessor4.Filters.Count)
                             {
-                                if (this.hEBMyZCqJR.Filters[id].GetType() == typeof(Highpass))
+                                if (this.audioEffectsProcessor4.Filters[id].GetType() == typeof(Highpass))
                                 {
-                                    ((Highpass)this.hEBMyZCqJR.Filters[id]).SetCutoff((uint)cutOff);
-                                    ((Highpass)this.hEBMyZCqJR.Filters[id]).Separate = separate;
+                                    ((Highpass)this.audioEffectsProcessor4.Filters[id]).SetCutoff((uint)cutOff);
+                                    ((Highpass)this.audioEffectsProcessor4.Filters[id]).Separate = separate;
                                 }
                             }
                             break;
@@ -126,7 +126,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // The field is read once into a local, so the null check and the call use the same
                 // reference. With no logger, the exception is dropped silently.
-                ILogger logger = this.ay3sxBWpDT;
+                ILogger logger = this.logger;
                 if (logger != null)
                 {
                     logger.Error<Exception>(exception.Message, exception);
@@ -152,83 +152,83 @@ namespace VisioForge.Controls.VideoCapture
                             // Chains are updated in order, and null chains are skipped. An
                             // exception stops the chains that come after it. A negative id is not
                             // rejected; it reaches the indexer and the catch logs the result.
-                            if (this.KrfMumwNsZ != null)
+                            if (this.audioEffectsProcessor != null)
                             {
-                                if (id < this.KrfMumwNsZ.Filters.Count)
+                                if (id < this.audioEffectsProcessor.Filters.Count)
                                 {
                                     // This is an exact type match, so subclasses of Lowpass are
                                     // skipped. The cast makes a negative cutOff wrap around; for
                                     // example, -1 becomes 4294967295. Separate is set only if
                                     // SetCutoff returns normally.
-                                    if (this.KrfMumwNsZ.Filters[id].GetType() == typeof(Lowpass))
+                                    if (this.audioEffectsProcessor.Filters[id].GetType() == typeof(Lowpass))
                                     {
-                                        ((Lowpass)this.KrfMumwNsZ.Filters[id]).SetCutoff((uint)cutOff);
-                                        ((Lowpass)this.KrfMumwNsZ.Filters[id]).Separate = separate;
+                                        ((Lowpass)this.audioEffectsProcessor.Filters[id]).SetCutoff((uint)cutOff);
+                                        ((Lowpass)this.audioEffectsProcessor.Filters[id]).Separate = separate;
                                     }
                                 }
                             }
-                            if (this.xNKMVVDkft != null && id < this.xNKMVVDkft.Filters.Count)
+                            if (this.audioEffectsProcessor2 != null && id < this.audioEffectsProcessor2.Filters.Count)
                             {
-                                if (this.xNKMVVDkft.Filters[id].GetType() == typeof(Lowpass))
+                                if (this.audioEffectsProcessor2.Filters[id].GetType() == typeof(Lowpass))
                                 {
-                                    ((Lowpass)this.xNKMVVDkft.Filters[id]).SetCutoff((uint)cutOff);
-                                    ((Lowpass)this.xNKMVVDkft.Filters[id]).Separate = separate;
+                                    ((Lowpass)this.audioEffectsProcessor2.Filters[id]).SetCutoff((uint)cutOff);
+                                    ((Lowpass)this.audioEffectsProcessor2.Filters[id]).Separate = separate;
                                 }
                             }
-                            if (this.twdMZNxaWV != null && id < this.twdMZNxaWV.Filters.Count)
+                            if (this.audioEffectsProcessor3 != null && id < this.audioEffectsProcessor3.Filters.Count)
                             {
-                                if (this.twdMZNxaWV.Filters[id].GetType() == typeof(Lowpass))
+                                if (this.audioEffectsProcessor3.Filters[id].GetType() == typeof(Lowpass))
                                 {
-                                    ((Lowpass)this.twdMZNxaWV.Filters[id]).SetCutoff((uint)cutOff);
-                                    ((Lowpass)this.twdMZNxaWV.Filters[id]).Separate = separate;
+                                    ((Lowpass)this.audioEffectsProcessor3.Filters[id]).SetCutoff((uint)cutOff);
+                                    ((Lowpass)this.audioEffectsProcessor3.Filters[id]).Separate = separate;
                                 }
                             }
-                            if (this.hEBMyZCqJR != null && id < this.hEBMyZCqJR.Filters.Count)
+                            if (this.audioEffectsProcessor4 != null && id < this.audioEffectsProcessor4.Filters.Count)
                             {
-                                if (this.hEBMyZCqJR.Filters[id].GetType() == typeof(Lowpass))
+                                if (this.audioEffectsProcessor4.Filters[id].GetType() == typeof(Lowpass))
                                 {
-                                    ((Lowpass)this.hEBMyZCqJR.Filters[id]).SetCutoff((uint)cutOff);
-                                    ((Lowpass)this.hEBMyZCqJR.Filters[id]).Separate = separate;
+                                    ((Lowpass)this.audioEffectsProcessor4.Filters[id]).SetCutoff((uint)cutOff);
+                                    ((Lowpass)this.audioEffectsProcessor4.Filters[id]).Separate = separate;
                                 }
                             }
                             break;
                         case 0:
-                            if (this.KrfMumwNsZ != null && id < this.KrfMumwNsZ.Filters.Count)
+                            if (this.audioEffectsProcessor != null && id < this.audioEffectsProcessor.Filters.Count)
                             {
-                                if (this.KrfMumwNsZ.Filters[id].GetType() == typeof(Lowpass))
+                                if (this.audioEffectsProcessor.Filters[id].GetType() == typeof(Lowpass))
                                 {
-                                    ((Lowpass)this.KrfMumwNsZ.Filters[id]).SetCutoff((uint)cutOff);
-                                    ((Lowpass)this.KrfMumwNsZ.Filters[id]).Separate = separate;
+                                    ((Lowpass)this.audioEffectsProcessor.Filters[id]).SetCutoff((uint)cutOff);
+                                    ((Lowpass)this.audioEffectsProcessor.Filters[id]).Separate = separate;
                                 }
                             }
                             break;
                         case 1:
-                            if (this.xNKMVVDkft != null && id < this.xNKMVVDkft.Filters.Count)
+                            if (this.audioEffectsProcessor2 != null && id < this.audioEffectsProcessor2.Filters.Count)
                             {
-                                if (this.xNKMVVDkft.Filters[id].GetType() == typeof(Lowpass))
+                                if (this.audioEffectsProcessor2.Filters[id].GetType() == typeof(Lowpass))
                                 {
-                                    ((Lowpass)this.xNKMVVDkft.Filters[id]).SetCutoff((uint)cutOff);
-                                    ((Lowpass)this.xNKMVVDkft.Filters[id]).Separate = separate;
+                                    ((Lowpass)this.audioEffectsProcessor2.Filters[id]).SetCutoff((uint)cutOff);
+                                    ((Lowpass)this.audioEffectsProcessor2.Filters[id]).Separate = separate;
                                 }
                             }
                             break;
                         case 2:
-                            if (this.twdMZNxaWV != null && id < this.twdMZNxaWV.Filters.Count)
+                            if (this.audioEffectsProcessor3 != null && id < this.audioEffectsProcessor3.Filters.Count)
                             {
-                                if (this.twdMZNxaWV.Filters[id].GetType() == typeof(Lowpass))
+                                if (this.audioEffectsProcessor3.Filters[id].GetType() == typeof(Lowpass))
                                 {
-                                    ((Lowpass)this.twdMZNxaWV.Filters[id]).SetCutoff((uint)cutOff);
-                                    ((Lowpass)this.twdMZNxaWV.Filters[id]).Separate = separate;
+                                    ((Lowpass)this.audioEffectsProcessor3.Filters[id]).SetCutoff((uint)cutOff);
+                                    ((Lowpass)this.audioEffectsProcessor3.Filters[id]).Separate = separate;
                                 }
                             }
                             break;
                         case 3:
-                            if (this.hEBMyZCqJR != null && id < this.hEBMyZCqJR.Filters.Count)
+                            if (this.audioEffectsProcessor4 != null && id < this.audioEffectsProcessor4.Filters.Count)
                             {
-                                if (this.hEBMyZCqJR.Filters[id].GetType() == typeof(Lowpass))
+                                if (this.audioEffectsProcessor4.Filters[id].GetType() == typeof(Lowpass))
                                 {
-                                    ((Lowpass)this.hEBMyZCqJR.Filters[id]).SetCutoff((uint)cutOff);
-                                    ((Lowpass)this.hEBMyZCqJR.Filters[id]).Separate = separate;
+                                    ((Lowpass)this.audioEffectsProcessor4.Filters[id]).SetCutoff((uint)cutOff);
+                                    ((Lowpass)this.audioEffectsProcessor4.Filters[id]).Separate = separate;
                                 }
                             }
                             break;
@@ -237,7 +237,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception exception)
             {
-                ILogger logger = this.ay3sxBWpDT;
+                ILogger logger = this.logger;
                 if (logger != null)
                 {
                     logger.Error<Exception>(exception.Message, exception);

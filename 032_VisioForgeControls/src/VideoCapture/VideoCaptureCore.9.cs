@@ -27,7 +27,7 @@ namespace VisioForge.Controls.VideoCapture
             catch (Exception exception)
             {
                 // The exception is not rethrown; with no logger it is silently dropped.
-                ILogger logger = ay3sxBWpDT;
+                ILogger logger = logger;
                 if (logger != null)
                 {
                     logger.Error<Exception>(exception.Message, exception);
@@ -50,7 +50,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception exception)
             {
-                ILogger logger = ay3sxBWpDT;
+                ILogger logger = logger;
                 if (logger != null)
                 {
                     logger.Error<Exception>(exception.Message, exception);
@@ -76,7 +76,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception exception)
             {
-                ay3sxBWpDT?.Error<Exception>(exception.Message, exception);
+                logger?.Error<Exception>(exception.Message, exception);
             }
         }
 
@@ -89,7 +89,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Any of these four may be null; GetAudioEffect returns null for them, so the
                 // callers skip those streams.
-                return new[] { KrfMumwNsZ, xNKMVVDkft, twdMZNxaWV, hEBMyZCqJR };
+                return new[] { audioEffectsProcessor, audioEffectsProcessor2, audioEffectsProcessor3, audioEffectsProcessor4 };
             }
 
             // Indexes outside 0 to VA8HkoulLA - 1 give an empty sequence, so the caller's loop
@@ -102,13 +102,13 @@ namespace VisioForge.Controls.VideoCapture
             switch (streamIndex)
             {
                 case 0:
-                    return new[] { KrfMumwNsZ };
+                    return new[] { audioEffectsProcessor };
                 case 1:
-                    return new[] { xNKMVVDkft };
+                    return new[] { audioEffectsProcessor2 };
                 case 2:
-                    return new[] { twdMZNxaWV };
+                    return new[] { audioEffectsProcessor3 };
                 case 3:
-                    return new[] { hEBMyZCqJR };
+                    return new[] { audioEffectsProcessor4 };
                 // Reached only when VA8HkoulLA exceeds 4; such streams have no processor here.
                 default:
                     return new AudioProcessor[0];

@@ -24,39 +24,39 @@ namespace VisioForge.Controls.VideoCapture
 				}
 				if (streamIndex == -1 || streamIndex == 0)
 				{
-					if (KrfMumwNsZ != null)
+					if (audioEffectsProcessor != null)
 					{
-						if (id < KrfMumwNsZ.Filters.Count)
+						if (id < audioEffectsProcessor.Filters.Count)
 						{
 							// The type must match exactly. A subclass of Notch at this slot is
 							// left unchanged.
-							if (KrfMumwNsZ.Filters[id].GetType() == typeof(Notch))
+							if (audioEffectsProcessor.Filters[id].GetType() == typeof(Notch))
 							{
-								((Notch)KrfMumwNsZ.Filters[id]).SetCutoff((uint)cutOff);
-								((Notch)KrfMumwNsZ.Filters[id]).Separate = separate;
+								((Notch)audioEffectsProcessor.Filters[id]).SetCutoff((uint)cutOff);
+								((Notch)audioEffectsProcessor.Filters[id]).Separate = separate;
 							}
 						}
 					}
 				}
 				if (streamIndex == -1 || streamIndex == 1)
 				{
-					if (xNKMVVDkft != null)
+					if (audioEffectsProcessor2 != null)
 					{
-						if (id < xNKMVVDkft.Filters.Count && xNKMVVDkft.Filters[id].GetType() == typeof(Notch))
+						if (id < audioEffectsProcessor2.Filters.Count && audioEffectsProcessor2.Filters[id].GetType() == typeof(Notch))
 						{
-							((Notch)xNKMVVDkft.Filters[id]).SetCutoff((uint)cutOff);
-							((Notch)xNKMVVDkft.Filters[id]).Separate = separate;
+							((Notch)audioEffectsProcessor2.Filters[id]).SetCutoff((uint)cutOff);
+							((Notch)audioEffectsProcessor2.Filters[id]).Separate = separate;
 						}
 					}
 				}
 				if (streamIndex == -1 || streamIndex == 2)
 				{
-					if (twdMZNxaWV != null)
+					if (audioEffectsProcessor3 != null)
 					{
-						if (id < twdMZNxaWV.Filters.Count && twdMZNxaWV.Filters[id].GetType() == typeof(Notch))
+						if (id < audioEffectsProcessor3.Filters.Count && audioEffectsProcessor3.Filters[id].GetType() == typeof(Notch))
 						{
-							((Notch)twdMZNxaWV.Filters[id]).SetCutoff((uint)cutOff);
-							((Notch)twdMZNxaWV.Filters[id]).Separate = separate;
+							((Notch)audioEffectsProcessor3.Filters[id]).SetCutoff((uint)cutOff);
+							((Notch)audioEffectsProcessor3.Filters[id]).Separate = separate;
 						}
 					}
 				}
@@ -65,21 +65,21 @@ namespace VisioForge.Controls.VideoCapture
 				{
 					return;
 				}
-				if (hEBMyZCqJR == null)
+				if (audioEffectsProcessor4 == null)
 				{
 					return;
 				}
-				if (id < hEBMyZCqJR.Filters.Count && hEBMyZCqJR.Filters[id].GetType() == typeof(Notch))
+				if (id < audioEffectsProcessor4.Filters.Count && audioEffectsProcessor4.Filters[id].GetType() == typeof(Notch))
 				{
-					((Notch)hEBMyZCqJR.Filters[id]).SetCutoff((uint)cutOff);
-					((Notch)hEBMyZCqJR.Filters[id]).Separate = separate;
+					((Notch)audioEffectsProcessor4.Filters[id]).SetCutoff((uint)cutOff);
+					((Notch)audioEffectsProcessor4.Filters[id]).Separate = separate;
 				}
 			}
 			catch (Exception exception)
 			{
 				// Failures are only logged, never rethrown. When no logger is set, the error is
 				// dropped silently.
-				ILogger logger = ay3sxBWpDT;
+				ILogger logger = logger;
 				logger?.Error(exception.Message, exception);
 			}
 		}
@@ -107,34 +107,34 @@ namespace VisioForge.Controls.VideoCapture
 				}
 				if (streamIndex == -1 || streamIndex == 0)
 				{
-					if (KrfMumwNsZ != null)
+					if (audioEffectsProcessor != null)
 					{
-						if (id < KrfMumwNsZ.Filters.Count)
+						if (id < audioEffectsProcessor.Filters.Count)
 						{
-							if (KrfMumwNsZ.Filters[id].GetType() == typeof(EqualizerEffect))
+							if (audioEffectsProcessor.Filters[id].GetType() == typeof(EqualizerEffect))
 							{
-								((EqualizerEffect)KrfMumwNsZ.Filters[id]).Preset = preset;
+								((EqualizerEffect)audioEffectsProcessor.Filters[id]).Preset = preset;
 							}
 						}
 					}
 				}
 				if (streamIndex == -1 || streamIndex == 1)
 				{
-					if (xNKMVVDkft != null)
+					if (audioEffectsProcessor2 != null)
 					{
-						if (id < xNKMVVDkft.Filters.Count && xNKMVVDkft.Filters[id].GetType() == typeof(EqualizerEffect))
+						if (id < audioEffectsProcessor2.Filters.Count && audioEffectsProcessor2.Filters[id].GetType() == typeof(EqualizerEffect))
 						{
-							((EqualizerEffect)xNKMVVDkft.Filters[id]).Preset = preset;
+							((EqualizerEffect)audioEffectsProcessor2.Filters[id]).Preset = preset;
 						}
 					}
 				}
 				if (streamIndex == -1 || streamIndex == 2)
 				{
-					if (twdMZNxaWV != null)
+					if (audioEffectsProcessor3 != null)
 					{
-						if (id < twdMZNxaWV.Filters.Count && twdMZNxaWV.Filters[id].GetType() == typeof(EqualizerEffect))
+						if (id < audioEffectsProcessor3.Filters.Count && audioEffectsProcessor3.Filters[id].GetType() == typeof(EqualizerEffect))
 						{
-							((EqualizerEffect)twdMZNxaWV.Filters[id]).Preset = preset;
+							((EqualizerEffect)audioEffectsProcessor3.Filters[id]).Preset = preset;
 						}
 					}
 				}
@@ -142,18 +142,18 @@ namespace VisioForge.Controls.VideoCapture
 				{
 					return;
 				}
-				if (hEBMyZCqJR == null)
+				if (audioEffectsProcessor4 == null)
 				{
 					return;
 				}
-				if (id < hEBMyZCqJR.Filters.Count && hEBMyZCqJR.Filters[id].GetType() == typeof(EqualizerEffect))
+				if (id < audioEffectsProcessor4.Filters.Count && audioEffectsProcessor4.Filters[id].GetType() == typeof(EqualizerEffect))
 				{
-					((EqualizerEffect)hEBMyZCqJR.Filters[id]).Preset = preset;
+					((EqualizerEffect)audioEffectsProcessor4.Filters[id]).Preset = preset;
 				}
 			}
 			catch (Exception exception)
 			{
-				ILogger logger = ay3sxBWpDT;
+				ILogger logger = logger;
 				logger?.Error(exception.Message, exception);
 			}
 		}
@@ -171,43 +171,43 @@ namespace VisioForge.Controls.VideoCapture
 				}
 				if (streamIndex == -1 || streamIndex == 0)
 				{
-					if (KrfMumwNsZ == null)
+					if (audioEffectsProcessor == null)
 					{
 						return;
 					}
-					if (id < KrfMumwNsZ.Filters.Count)
+					if (id < audioEffectsProcessor.Filters.Count)
 					{
-						if (KrfMumwNsZ.Filters[id].GetType() == typeof(EqualizerEffect))
+						if (audioEffectsProcessor.Filters[id].GetType() == typeof(EqualizerEffect))
 						{
-							((EqualizerEffect)KrfMumwNsZ.Filters[id]).MaxGain = maxGainDB;
-							((EqualizerEffect)KrfMumwNsZ.Filters[id]).Separate = separate;
+							((EqualizerEffect)audioEffectsProcessor.Filters[id]).MaxGain = maxGainDB;
+							((EqualizerEffect)audioEffectsProcessor.Filters[id]).Separate = separate;
 						}
 					}
 				}
 				if (streamIndex == -1 || streamIndex == 1)
 				{
-					if (xNKMVVDkft == null)
+					if (audioEffectsProcessor2 == null)
 					{
 						return;
 					}
-					if (id < xNKMVVDkft.Filters.Count && xNKMVVDkft.Filters[id].GetType() == typeof(EqualizerEffect))
+					if (id < audioEffectsProcessor2.Filters.Count && audioEffectsProcessor2.Filters[id].GetType() == typeof(EqualizerEffect))
 					{
-						((EqualizerEffect)xNKMVVDkft.Filters[id]).MaxGain = maxGainDB;
-						((EqualizerEffect)xNKMVVDkft.Filters[id]).Separate = separate;
+						((EqualizerEffect)audioEffectsProcessor2.Filters[id]).MaxGain = maxGainDB;
+						((EqualizerEffect)audioEffectsProcessor2.Filters[id]).Separate = separate;
 					}
 				}
 				if (streamIndex == -1 || streamIndex == 2)
 				{
-					if (twdMZNxaWV == null)
+					if (audioEffectsProcessor3 == null)
 					{
 						return;
 					}
-					if (id < twdMZNxaWV.Filters.Count)
+					if (id < audioEffectsProcessor3.Filters.Count)
 					{
-						if (twdMZNxaWV.Filters[id].GetType() == typeof(EqualizerEffect))
+						if (audioEffectsProcessor3.Filters[id].GetType() == typeof(EqualizerEffect))
 						{
-							((EqualizerEffect)twdMZNxaWV.Filters[id]).MaxGain = maxGainDB;
-							((EqualizerEffect)twdMZNxaWV.Filters[id]).Separate = separate;
+							((EqualizerEffect)audioEffectsProcessor3.Filters[id]).MaxGain = maxGainDB;
+							((EqualizerEffect)audioEffectsProcessor3.Filters[id]).Separate = separate;
 						}
 					}
 				}
@@ -215,19 +215,19 @@ namespace VisioForge.Controls.VideoCapture
 				{
 					return;
 				}
-				if (hEBMyZCqJR == null)
+				if (audioEffectsProcessor4 == null)
 				{
 					return;
 				}
-				if (id < hEBMyZCqJR.Filters.Count && hEBMyZCqJR.Filters[id].GetType() == typeof(EqualizerEffect))
+				if (id < audioEffectsProcessor4.Filters.Count && audioEffectsProcessor4.Filters[id].GetType() == typeof(EqualizerEffect))
 				{
-					((EqualizerEffect)hEBMyZCqJR.Filters[id]).MaxGain = maxGainDB;
-					((EqualizerEffect)hEBMyZCqJR.Filters[id]).Separate = separate;
+					((EqualizerEffect)audioEffectsProcessor4.Filters[id]).MaxGain = maxGainDB;
+					((EqualizerEffect)audioEffectsProcessor4.Filters[id]).Separate = separate;
 				}
 			}
 			catch (Exception exception)
 			{
-				ILogger logger = ay3sxBWpDT;
+				ILogger logger = logger;
 				logger?.Error(exception.Message, exception);
 			}
 		}

@@ -34,57 +34,57 @@ namespace VisioForge.Controls.VideoCapture
                     // Each branch runs for its own index and also for -1. That way -1 updates
                     // every stream whose filter list exists.
                     if (streamIndex == -1 || streamIndex == 0) // all streams
-                        if (this.KrfMumwNsZ != null)
+                        if (this.audioEffectsProcessor != null)
                         {
                             // Only the upper bound of id is checked, and anything the indexer
                             // throws for a negative id ends in the catch below. The exact type
                             // comparison skips derived types. An id that points at a different
                             // effect is left untouched without notice.
-                            if (id < this.KrfMumwNsZ.Filters.Count)
-                                if (this.KrfMumwNsZ.Filters[id].GetType() == typeof(DSWavesReverb))
+                            if (id < this.audioEffectsProcessor.Filters.Count)
+                                if (this.audioEffectsProcessor.Filters[id].GetType() == typeof(DSWavesReverb))
                                 {
-                                    ((DSWavesReverb)this.KrfMumwNsZ.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
-                                    ((DSWavesReverb)this.KrfMumwNsZ.Filters[id]).InGain = inGain;
-                                    ((DSWavesReverb)this.KrfMumwNsZ.Filters[id]).ReverbMix = reverbMix;
-                                    ((DSWavesReverb)this.KrfMumwNsZ.Filters[id]).ReverbTime = reverbTime;
+                                    ((DSWavesReverb)this.audioEffectsProcessor.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
+                                    ((DSWavesReverb)this.audioEffectsProcessor.Filters[id]).InGain = inGain;
+                                    ((DSWavesReverb)this.audioEffectsProcessor.Filters[id]).ReverbMix = reverbMix;
+                                    ((DSWavesReverb)this.audioEffectsProcessor.Filters[id]).ReverbTime = reverbTime;
                                 }
                         }
 
                     if (streamIndex == -1 || streamIndex == 1) // all streams
-                        if (this.xNKMVVDkft != null && this.xNKMVVDkft.Filters.Count > id)
-                            if (this.xNKMVVDkft.Filters[id].GetType() == typeof(DSWavesReverb))
+                        if (this.audioEffectsProcessor2 != null && this.audioEffectsProcessor2.Filters.Count > id)
+                            if (this.audioEffectsProcessor2.Filters[id].GetType() == typeof(DSWavesReverb))
                             {
-                                ((DSWavesReverb)this.xNKMVVDkft.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
-                                ((DSWavesReverb)this.xNKMVVDkft.Filters[id]).InGain = inGain;
-                                ((DSWavesReverb)this.xNKMVVDkft.Filters[id]).ReverbMix = reverbMix;
-                                ((DSWavesReverb)this.xNKMVVDkft.Filters[id]).ReverbTime = reverbTime;
+                                ((DSWavesReverb)this.audioEffectsProcessor2.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
+                                ((DSWavesReverb)this.audioEffectsProcessor2.Filters[id]).InGain = inGain;
+                                ((DSWavesReverb)this.audioEffectsProcessor2.Filters[id]).ReverbMix = reverbMix;
+                                ((DSWavesReverb)this.audioEffectsProcessor2.Filters[id]).ReverbTime = reverbTime;
                             }
 
                     if (streamIndex == -1 || streamIndex == 2) // all streams
-                        if (this.twdMZNxaWV != null && this.twdMZNxaWV.Filters.Count > id)
-                            if (this.twdMZNxaWV.Filters[id].GetType() == typeof(DSWavesReverb))
+                        if (this.audioEffectsProcessor3 != null && this.audioEffectsProcessor3.Filters.Count > id)
+                            if (this.audioEffectsProcessor3.Filters[id].GetType() == typeof(DSWavesReverb))
                             {
-                                ((DSWavesReverb)this.twdMZNxaWV.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
-                                ((DSWavesReverb)this.twdMZNxaWV.Filters[id]).InGain = inGain;
-                                ((DSWavesReverb)this.twdMZNxaWV.Filters[id]).ReverbMix = reverbMix;
-                                ((DSWavesReverb)this.twdMZNxaWV.Filters[id]).ReverbTime = reverbTime;
+                                ((DSWavesReverb)this.audioEffectsProcessor3.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
+                                ((DSWavesReverb)this.audioEffectsProcessor3.Filters[id]).InGain = inGain;
+                                ((DSWavesReverb)this.audioEffectsProcessor3.Filters[id]).ReverbMix = reverbMix;
+                                ((DSWavesReverb)this.audioEffectsProcessor3.Filters[id]).ReverbTime = reverbTime;
                             }
 
                     if (streamIndex == -1 || streamIndex == 3) // all streams
-                        if (this.hEBMyZCqJR != null && this.hEBMyZCqJR.Filters.Count > id)
-                            if (this.hEBMyZCqJR.Filters[id].GetType() == typeof(DSWavesReverb))
+                        if (this.audioEffectsProcessor4 != null && this.audioEffectsProcessor4.Filters.Count > id)
+                            if (this.audioEffectsProcessor4.Filters[id].GetType() == typeof(DSWavesReverb))
                             {
-                                ((DSWavesReverb)this.hEBMyZCqJR.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
-                                ((DSWavesReverb)this.hEBMyZCqJR.Filters[id]).InGain = inGain;
-                                ((DSWavesReverb)this.hEBMyZCqJR.Filters[id]).ReverbMix = reverbMix;
-                                ((DSWavesReverb)this.hEBMyZCqJR.Filters[id]).ReverbTime = reverbTime;
+                                ((DSWavesReverb)this.audioEffectsProcessor4.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
+                                ((DSWavesReverb)this.audioEffectsProcessor4.Filters[id]).InGain = inGain;
+                                ((DSWavesReverb)this.audioEffectsProcessor4.Filters[id]).ReverbMix = reverbMix;
+                                ((DSWavesReverb)this.audioEffectsProcessor4.Filters[id]).ReverbTime = reverbTime;
                             }
                 }
             }
             catch (Exception ex)
             {
                 // When no logger is set, the error is dropped silently.
-                this.ay3sxBWpDT?.Error(ex.Message, ex);
+                this.logger?.Error(ex.Message, ex);
             }
         }
 
@@ -106,55 +106,55 @@ namespace VisioForge.Controls.VideoCapture
                 if (streamIndex < this.VA8HkoulLA)
                 {
                     if (streamIndex == -1 || streamIndex == 0) // all streams
-                        if (this.KrfMumwNsZ != null)
+                        if (this.audioEffectsProcessor != null)
                         {
                             // In the default unchecked context the uint casts wrap a negative
                             // argument instead of failing, so -1 becomes 4294967295. The
                             // documented 10 to 1000 percent range for maxAmplification is not
                             // enforced here. Each value is passed on as given.
-                            if (id < this.KrfMumwNsZ.Filters.Count)
-                                if (this.KrfMumwNsZ.Filters[id].GetType() == typeof(DynamicAmplify))
+                            if (id < this.audioEffectsProcessor.Filters.Count)
+                                if (this.audioEffectsProcessor.Filters[id].GetType() == typeof(DynamicAmplify))
                                 {
-                                    ((DynamicAmplify)this.KrfMumwNsZ.Filters[id]).AttackTime = (uint)attackTime;
-                                    ((DynamicAmplify)this.KrfMumwNsZ.Filters[id]).MaxAmplification = (uint)maxAmplification;
-                                    ((DynamicAmplify)this.KrfMumwNsZ.Filters[id]).ReleaseTime = (uint)releaseTime;
+                                    ((DynamicAmplify)this.audioEffectsProcessor.Filters[id]).AttackTime = (uint)attackTime;
+                                    ((DynamicAmplify)this.audioEffectsProcessor.Filters[id]).MaxAmplification = (uint)maxAmplification;
+                                    ((DynamicAmplify)this.audioEffectsProcessor.Filters[id]).ReleaseTime = (uint)releaseTime;
                                 }
                         }
 
                     // The null check runs first, so Filters is only read when the stream exists.
                     // As with stream 0, a negative id reaches the indexer.
                     if (streamIndex == -1 || streamIndex == 1) // all streams
-                        if (this.xNKMVVDkft != null && this.xNKMVVDkft.Filters.Count > id)
-                            if (this.xNKMVVDkft.Filters[id].GetType() == typeof(DynamicAmplify))
+                        if (this.audioEffectsProcessor2 != null && this.audioEffectsProcessor2.Filters.Count > id)
+                            if (this.audioEffectsProcessor2.Filters[id].GetType() == typeof(DynamicAmplify))
                             {
-                                ((DynamicAmplify)this.xNKMVVDkft.Filters[id]).AttackTime = (uint)attackTime;
-                                ((DynamicAmplify)this.xNKMVVDkft.Filters[id]).MaxAmplification = (uint)maxAmplification;
-                                ((DynamicAmplify)this.xNKMVVDkft.Filters[id]).ReleaseTime = (uint)releaseTime;
+                                ((DynamicAmplify)this.audioEffectsProcessor2.Filters[id]).AttackTime = (uint)attackTime;
+                                ((DynamicAmplify)this.audioEffectsProcessor2.Filters[id]).MaxAmplification = (uint)maxAmplification;
+                                ((DynamicAmplify)this.audioEffectsProcessor2.Filters[id]).ReleaseTime = (uint)releaseTime;
                             }
 
                     if (streamIndex == -1 || streamIndex == 2) // all streams
-                        if (this.twdMZNxaWV != null && this.twdMZNxaWV.Filters.Count > id)
-                            if (this.twdMZNxaWV.Filters[id].GetType() == typeof(DynamicAmplify))
+                        if (this.audioEffectsProcessor3 != null && this.audioEffectsProcessor3.Filters.Count > id)
+                            if (this.audioEffectsProcessor3.Filters[id].GetType() == typeof(DynamicAmplify))
                             {
-                                ((DynamicAmplify)this.twdMZNxaWV.Filters[id]).AttackTime = (uint)attackTime;
-                                ((DynamicAmplify)this.twdMZNxaWV.Filters[id]).MaxAmplification = (uint)maxAmplification;
-                                ((DynamicAmplify)this.twdMZNxaWV.Filters[id]).ReleaseTime = (uint)releaseTime;
+                                ((DynamicAmplify)this.audioEffectsProcessor3.Filters[id]).AttackTime = (uint)attackTime;
+                                ((DynamicAmplify)this.audioEffectsProcessor3.Filters[id]).MaxAmplification = (uint)maxAmplification;
+                                ((DynamicAmplify)this.audioEffectsProcessor3.Filters[id]).ReleaseTime = (uint)releaseTime;
                             }
 
                     if (streamIndex == -1 || streamIndex == 3) // all streams
-                        if (this.hEBMyZCqJR != null && this.hEBMyZCqJR.Filters.Count > id)
-                            if (this.hEBMyZCqJR.Filters[id].GetType() == typeof(DynamicAmplify))
+                        if (this.audioEffectsProcessor4 != null && this.audioEffectsProcessor4.Filters.Count > id)
+                            if (this.audioEffectsProcessor4.Filters[id].GetType() == typeof(DynamicAmplify))
                             {
-                                ((DynamicAmplify)this.hEBMyZCqJR.Filters[id]).AttackTime = (uint)attackTime;
-                                ((DynamicAmplify)this.hEBMyZCqJR.Filters[id]).MaxAmplification = (uint)maxAmplification;
-                                ((DynamicAmplify)this.hEBMyZCqJR.Filters[id]).ReleaseTime = (uint)releaseTime;
+                                ((DynamicAmplify)this.audioEffectsProcessor4.Filters[id]).AttackTime = (uint)attackTime;
+                                ((DynamicAmplify)this.audioEffectsProcessor4.Filters[id]).MaxAmplification = (uint)maxAmplification;
+                                ((DynamicAmplify)this.audioEffectsProcessor4.Filters[id]).ReleaseTime = (uint)releaseTime;
                             }
                 }
             }
             catch (Exception ex)
             {
                 // When no logger is set, the error is dropped silently.
-                this.ay3sxBWpDT?.Error(ex.Message, ex);
+                this.logger?.Error(ex.Message, ex);
             }
         }
     }

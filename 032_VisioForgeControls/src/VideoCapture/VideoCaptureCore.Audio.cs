@@ -26,69 +26,69 @@ namespace VisioForge.Controls.VideoCapture
                     // before it keep the new values and the ones after it keep the old values.
                     if (streamIndex == -1)
                     {
-                        if (this.KrfMumwNsZ != null)
+                        if (this.audioEffectsProcessor != null)
                         {
                             // Only the upper bound is checked. A negative id reaches the indexer,
                             // and whatever that throws is caught and logged below.
-                            if (id < this.KrfMumwNsZ.Filters.Count)
+                            if (id < this.audioEffectsProcessor.Filters.Count)
                             {
                                 // This is an exact type match, so a subclass of DSDistortion is
                                 // skipped. A null entry at id makes GetType throw, and that is
                                 // caught below.
-                                if (this.KrfMumwNsZ.Filters[id].GetType() == typeof(DSDistortion))
+                                if (this.audioEffectsProcessor.Filters[id].GetType() == typeof(DSDistortion))
                                 {
-                                    (this.KrfMumwNsZ.Filters[id] as DSDistortion).Edge = edge;
-                                    (this.KrfMumwNsZ.Filters[id] as DSDistortion).Gain = gain;
-                                    (this.KrfMumwNsZ.Filters[id] as DSDistortion).PostEQBandwidth = postEQBandwidth;
-                                    (this.KrfMumwNsZ.Filters[id] as DSDistortion).PostEQCenterFrequency = postEQCenterFrequency;
-                                    (this.KrfMumwNsZ.Filters[id] as DSDistortion).PreLowpassCutoff = preLowpassCutOff;
+                                    (this.audioEffectsProcessor.Filters[id] as DSDistortion).Edge = edge;
+                                    (this.audioEffectsProcessor.Filters[id] as DSDistortion).Gain = gain;
+                                    (this.audioEffectsProcessor.Filters[id] as DSDistortion).PostEQBandwidth = postEQBandwidth;
+                                    (this.audioEffectsProcessor.Filters[id] as DSDistortion).PostEQCenterFrequency = postEQCenterFrequency;
+                                    (this.audioEffectsProcessor.Filters[id] as DSDistortion).PreLowpassCutoff = preLowpassCutOff;
                                 }
                             }
                         }
 
                         // Same steps as the first chain. Each chain is checked on its own, so a
                         // null or short chain does not stop the others.
-                        if (this.xNKMVVDkft != null)
+                        if (this.audioEffectsProcessor2 != null)
                         {
-                            if (id < this.xNKMVVDkft.Filters.Count)
+                            if (id < this.audioEffectsProcessor2.Filters.Count)
                             {
-                                if (this.xNKMVVDkft.Filters[id].GetType() == typeof(DSDistortion))
+                                if (this.audioEffectsProcessor2.Filters[id].GetType() == typeof(DSDistortion))
                                 {
-                                    (this.xNKMVVDkft.Filters[id] as DSDistortion).Edge = edge;
-                                    (this.xNKMVVDkft.Filters[id] as DSDistortion).Gain = gain;
-                                    (this.xNKMVVDkft.Filters[id] as DSDistortion).PostEQBandwidth = postEQBandwidth;
-                                    (this.xNKMVVDkft.Filters[id] as DSDistortion).PostEQCenterFrequency = postEQCenterFrequency;
-                                    (this.xNKMVVDkft.Filters[id] as DSDistortion).PreLowpassCutoff = preLowpassCutOff;
+                                    (this.audioEffectsProcessor2.Filters[id] as DSDistortion).Edge = edge;
+                                    (this.audioEffectsProcessor2.Filters[id] as DSDistortion).Gain = gain;
+                                    (this.audioEffectsProcessor2.Filters[id] as DSDistortion).PostEQBandwidth = postEQBandwidth;
+                                    (this.audioEffectsProcessor2.Filters[id] as DSDistortion).PostEQCenterFrequency = postEQCenterFrequency;
+                                    (this.audioEffectsProcessor2.Filters[id] as DSDistortion).PreLowpassCutoff = preLowpassCutOff;
                                 }
                             }
                         }
 
-                        if (this.twdMZNxaWV != null)
+                        if (this.audioEffectsProcessor3 != null)
                         {
-                            if (id < this.twdMZNxaWV.Filters.Count)
+                            if (id < this.audioEffectsProcessor3.Filters.Count)
                             {
-                                if (this.twdMZNxaWV.Filters[id].GetType() == typeof(DSDistortion))
+                                if (this.audioEffectsProcessor3.Filters[id].GetType() == typeof(DSDistortion))
                                 {
-                                    (this.twdMZNxaWV.Filters[id] as DSDistortion).Edge = edge;
-                                    (this.twdMZNxaWV.Filters[id] as DSDistortion).Gain = gain;
-                                    (this.twdMZNxaWV.Filters[id] as DSDistortion).PostEQBandwidth = postEQBandwidth;
-                                    (this.twdMZNxaWV.Filters[id] as DSDistortion).PostEQCenterFrequency = postEQCenterFrequency;
-                                    (this.twdMZNxaWV.Filters[id] as DSDistortion).PreLowpassCutoff = preLowpassCutOff;
+                                    (this.audioEffectsProcessor3.Filters[id] as DSDistortion).Edge = edge;
+                                    (this.audioEffectsProcessor3.Filters[id] as DSDistortion).Gain = gain;
+                                    (this.audioEffectsProcessor3.Filters[id] as DSDistortion).PostEQBandwidth = postEQBandwidth;
+                                    (this.audioEffectsProcessor3.Filters[id] as DSDistortion).PostEQCenterFrequency = postEQCenterFrequency;
+                                    (this.audioEffectsProcessor3.Filters[id] as DSDistortion).PreLowpassCutoff = preLowpassCutOff;
                                 }
                             }
                         }
 
-                        if (this.hEBMyZCqJR != null)
+                        if (this.audioEffectsProcessor4 != null)
                         {
-                            if (id < this.hEBMyZCqJR.Filters.Count)
+                            if (id < this.audioEffectsProcessor4.Filters.Count)
                             {
-                                if (this.hEBMyZCqJR.Filters[id].GetType() == typeof(DSDistortion))
+                                if (this.audioEffectsProcessor4.Filters[id].GetType() == typeof(DSDistortion))
                                 {
-                                    (this.hEBMyZCqJR.Filters[id] as DSDistortion).Edge = edge;
-                                    (this.hEBMyZCqJR.Filters[id] as DSDistortion).Gain = gain;
-                                    (this.hEBMyZCqJR.Filters[id] as DSDistortion).PostEQBandwidth = postEQBandwidth;
-                                    (this.hEBMyZCqJR.Filters[id] as DSDistortion).PostEQCenterFrequency = postEQCenterFrequency;
-                                    (this.hEBMyZCqJR.Filters[id] as DSDistortion).PreLowpassCutoff = preLowpassCutOff;
+                                    (this.audioEffectsProcessor4.Filters[id] as DSDistortion).Edge = edge;
+                                    (this.audioEffectsProcessor4.Filters[id] as DSDistortion).Gain = gain;
+                                    (this.audioEffectsProcessor4.Filters[id] as DSDistortion).PostEQBandwidth = postEQBandwidth;
+                                    (this.audioEffectsProcessor4.Filters[id] as DSDistortion).PostEQCenterFrequency = postEQCenterFrequency;
+                                    (this.audioEffectsProcessor4.Filters[id] as DSDistortion).PreLowpassCutoff = preLowpassCutOff;
                                 }
                             }
                         }
@@ -102,71 +102,71 @@ namespace VisioForge.Controls.VideoCapture
                     switch (streamIndex)
                     {
                         case 0:
-                            if (this.KrfMumwNsZ != null)
+                            if (this.audioEffectsProcessor != null)
                             {
-                                if (id < this.KrfMumwNsZ.Filters.Count)
+                                if (id < this.audioEffectsProcessor.Filters.Count)
                                 {
                                     // The properties are set one at a time. If a setter throws,
                                     // the ones before it have already been changed and the rest
                                     // are not.
-                                    if (this.KrfMumwNsZ.Filters[id].GetType() == typeof(DSDistortion))
+                                    if (this.audioEffectsProcessor.Filters[id].GetType() == typeof(DSDistortion))
                                     {
-                                        (this.KrfMumwNsZ.Filters[id] as DSDistortion).Edge = edge;
-                                        (this.KrfMumwNsZ.Filters[id] as DSDistortion).Gain = gain;
-                                        (this.KrfMumwNsZ.Filters[id] as DSDistortion).PostEQBandwidth = postEQBandwidth;
-                                        (this.KrfMumwNsZ.Filters[id] as DSDistortion).PostEQCenterFrequency = postEQCenterFrequency;
-                                        (this.KrfMumwNsZ.Filters[id] as DSDistortion).PreLowpassCutoff = preLowpassCutOff;
+                                        (this.audioEffectsProcessor.Filters[id] as DSDistortion).Edge = edge;
+                                        (this.audioEffectsProcessor.Filters[id] as DSDistortion).Gain = gain;
+                                        (this.audioEffectsProcessor.Filters[id] as DSDistortion).PostEQBandwidth = postEQBandwidth;
+                                        (this.audioEffectsProcessor.Filters[id] as DSDistortion).PostEQCenterFrequency = postEQCenterFrequency;
+                                        (this.audioEffectsProcessor.Filters[id] as DSDistortion).PreLowpassCutoff = preLowpassCutOff;
                                     }
                                 }
                             }
 
                             break;
                         case 1:
-                            if (this.xNKMVVDkft != null)
+                            if (this.audioEffectsProcessor2 != null)
                             {
-                                if (id < this.xNKMVVDkft.Filters.Count)
+                                if (id < this.audioEffectsProcessor2.Filters.Count)
                                 {
-                                    if (this.xNKMVVDkft.Filters[id].GetType() == typeof(DSDistortion))
+                                    if (this.audioEffectsProcessor2.Filters[id].GetType() == typeof(DSDistortion))
                                     {
-                                        (this.xNKMVVDkft.Filters[id] as DSDistortion).Edge = edge;
-                                        (this.xNKMVVDkft.Filters[id] as DSDistortion).Gain = gain;
-                                        (this.xNKMVVDkft.Filters[id] as DSDistortion).PostEQBandwidth = postEQBandwidth;
-                                        (this.xNKMVVDkft.Filters[id] as DSDistortion).PostEQCenterFrequency = postEQCenterFrequency;
-                                        (this.xNKMVVDkft.Filters[id] as DSDistortion).PreLowpassCutoff = preLowpassCutOff;
+                                        (this.audioEffectsProcessor2.Filters[id] as DSDistortion).Edge = edge;
+                                        (this.audioEffectsProcessor2.Filters[id] as DSDistortion).Gain = gain;
+                                        (this.audioEffectsProcessor2.Filters[id] as DSDistortion).PostEQBandwidth = postEQBandwidth;
+                                        (this.audioEffectsProcessor2.Filters[id] as DSDistortion).PostEQCenterFrequency = postEQCenterFrequency;
+                                        (this.audioEffectsProcessor2.Filters[id] as DSDistortion).PreLowpassCutoff = preLowpassCutOff;
                                     }
                                 }
                             }
 
                             break;
                         case 2:
-                            if (this.twdMZNxaWV != null)
+                            if (this.audioEffectsProcessor3 != null)
                             {
-                                if (id < this.twdMZNxaWV.Filters.Count)
+                                if (id < this.audioEffectsProcessor3.Filters.Count)
                                 {
-                                    if (this.twdMZNxaWV.Filters[id].GetType() == typeof(DSDistortion))
+                                    if (this.audioEffectsProcessor3.Filters[id].GetType() == typeof(DSDistortion))
                                     {
-                                        (this.twdMZNxaWV.Filters[id] as DSDistortion).Edge = edge;
-                                        (this.twdMZNxaWV.Filters[id] as DSDistortion).Gain = gain;
-                                        (this.twdMZNxaWV.Filters[id] as DSDistortion).PostEQBandwidth = postEQBandwidth;
-                                        (this.twdMZNxaWV.Filters[id] as DSDistortion).PostEQCenterFrequency = postEQCenterFrequency;
-                                        (this.twdMZNxaWV.Filters[id] as DSDistortion).PreLowpassCutoff = preLowpassCutOff;
+                                        (this.audioEffectsProcessor3.Filters[id] as DSDistortion).Edge = edge;
+                                        (this.audioEffectsProcessor3.Filters[id] as DSDistortion).Gain = gain;
+                                        (this.audioEffectsProcessor3.Filters[id] as DSDistortion).PostEQBandwidth = postEQBandwidth;
+                                        (this.audioEffectsProcessor3.Filters[id] as DSDistortion).PostEQCenterFrequency = postEQCenterFrequency;
+                                        (this.audioEffectsProcessor3.Filters[id] as DSDistortion).PreLowpassCutoff = preLowpassCutOff;
                                     }
                                 }
                             }
 
                             break;
                         case 3:
-                            if (this.hEBMyZCqJR != null)
+                            if (this.audioEffectsProcessor4 != null)
                             {
-                                if (id < this.hEBMyZCqJR.Filters.Count)
+                                if (id < this.audioEffectsProcessor4.Filters.Count)
                                 {
-                                    if (this.hEBMyZCqJR.Filters[id].GetType() == typeof(DSDistortion))
+                                    if (this.audioEffectsProcessor4.Filters[id].GetType() == typeof(DSDistortion))
                                     {
-                                        (this.hEBMyZCqJR.Filters[id] as DSDistortion).Edge = edge;
-                                        (this.hEBMyZCqJR.Filters[id] as DSDistortion).Gain = gain;
-                                        (this.hEBMyZCqJR.Filters[id] as DSDistortion).PostEQBandwidth = postEQBandwidth;
-                                        (this.hEBMyZCqJR.Filters[id] as DSDistortion).PostEQCenterFrequency = postEQCenterFrequency;
-                                        (this.hEBMyZCqJR.Filters[id] as DSDistortion).PreLowpassCutoff = preLowpassCutOff;
+                                        (this.audioEffectsProcessor4.Filters[id] as DSDistortion).Edge = edge;
+                                        (this.audioEffectsProcessor4.Filters[id] as DSDistortion).Gain = gain;
+                                        (this.audioEffectsProcessor4.Filters[id] as DSDistortion).PostEQBandwidth = postEQBandwidth;
+                                        (this.audioEffectsProcessor4.Filters[id] as DSDistortion).PostEQCenterFrequency = postEQCenterFrequency;
+                                        (this.audioEffectsProcessor4.Filters[id] as DSDistortion).PreLowpassCutoff = preLowpassCutOff;
                                     }
                                 }
                             }
@@ -177,9 +177,9 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                // Only the message and the exception are passed on. When ay3sxBWpDT is null the
+                // Only the message and the exception are passed on. When logger is null the
                 // failure is dropped with no trace.
-                ay3sxBWpDT?.Error(ex.Message, ex);
+                logger?.Error(ex.Message, ex);
             }
         }
         #endregion

@@ -25,7 +25,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // A null processor is skipped, so the -1 case still works when only some
                     // streams are set up.
-                    foreach (var processor in new[] { KrfMumwNsZ, xNKMVVDkft, twdMZNxaWV, hEBMyZCqJR })
+                    foreach (var processor in new[] { audioEffectsProcessor, audioEffectsProcessor2, audioEffectsProcessor3, audioEffectsProcessor4 })
                     {
                         if (processor != null && id < processor.Filters.Count)
                         {
@@ -55,17 +55,17 @@ namespace VisioForge.Controls.VideoCapture
                     // index above 3 that passes the range check reaches no case and changes
                     // nothing.
                     case 0:
-                        if (KrfMumwNsZ != null && id < KrfMumwNsZ.Filters.Count)
+                        if (audioEffectsProcessor != null && id < audioEffectsProcessor.Filters.Count)
                         {
-                            if (KrfMumwNsZ.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Phaser))
+                            if (audioEffectsProcessor.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Phaser))
                             {
-                                (KrfMumwNsZ.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetDepth(depth);
-                                (KrfMumwNsZ.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetDryWetRatio(dryWetRatio);
-                                (KrfMumwNsZ.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetFeedback(feedback);
-                                (KrfMumwNsZ.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetFrequency(frequency);
-                                (KrfMumwNsZ.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStages(stages);
-                                (KrfMumwNsZ.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStartPhase(startPhase);
-                                (KrfMumwNsZ.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).Separate = separate;
+                                (audioEffectsProcessor.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetDepth(depth);
+                                (audioEffectsProcessor.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetDryWetRatio(dryWetRatio);
+                                (audioEffectsProcessor.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetFeedback(feedback);
+                                (audioEffectsProcessor.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetFrequency(frequency);
+                                (audioEffectsProcessor.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStages(stages);
+                                (audioEffectsProcessor.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStartPhase(startPhase);
+                                (audioEffectsProcessor.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).Separate = separate;
                                 // This break leaves the switch just as the one after the if block
                                 // does. Both paths end the call.
                                 break;
@@ -73,49 +73,49 @@ namespace VisioForge.Controls.VideoCapture
                         }
                         break;
                     case 1:
-                        if (xNKMVVDkft != null && id < xNKMVVDkft.Filters.Count)
+                        if (audioEffectsProcessor2 != null && id < audioEffectsProcessor2.Filters.Count)
                         {
-                            if (xNKMVVDkft.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Phaser))
+                            if (audioEffectsProcessor2.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Phaser))
                             {
-                                (xNKMVVDkft.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetDepth(depth);
-                                (xNKMVVDkft.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetDryWetRatio(dryWetRatio);
-                                (xNKMVVDkft.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetFeedback(feedback);
-                                (xNKMVVDkft.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetFrequency(frequency);
-                                (xNKMVVDkft.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStages(stages);
-                                (xNKMVVDkft.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStartPhase(startPhase);
-                                (xNKMVVDkft.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).Separate = separate;
+                                (audioEffectsProcessor2.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetDepth(depth);
+                                (audioEffectsProcessor2.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetDryWetRatio(dryWetRatio);
+                                (audioEffectsProcessor2.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetFeedback(feedback);
+                                (audioEffectsProcessor2.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetFrequency(frequency);
+                                (audioEffectsProcessor2.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStages(stages);
+                                (audioEffectsProcessor2.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStartPhase(startPhase);
+                                (audioEffectsProcessor2.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).Separate = separate;
                                 break;
                             }
                         }
                         break;
                     case 2:
-                        if (twdMZNxaWV != null && id < twdMZNxaWV.Filters.Count)
+                        if (audioEffectsProcessor3 != null && id < audioEffectsProcessor3.Filters.Count)
                         {
-                            if (twdMZNxaWV.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Phaser))
+                            if (audioEffectsProcessor3.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Phaser))
                             {
-                                (twdMZNxaWV.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetDepth(depth);
-                                (twdMZNxaWV.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetDryWetRatio(dryWetRatio);
-                                (twdMZNxaWV.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetFeedback(feedback);
-                                (twdMZNxaWV.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetFrequency(frequency);
-                                (twdMZNxaWV.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStages(stages);
-                                (twdMZNxaWV.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStartPhase(startPhase);
-                                (twdMZNxaWV.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).Separate = separate;
+                                (audioEffectsProcessor3.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetDepth(depth);
+                                (audioEffectsProcessor3.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetDryWetRatio(dryWetRatio);
+                                (audioEffectsProcessor3.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetFeedback(feedback);
+                                (audioEffectsProcessor3.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetFrequency(frequency);
+                                (audioEffectsProcessor3.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStages(stages);
+                                (audioEffectsProcessor3.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStartPhase(startPhase);
+                                (audioEffectsProcessor3.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).Separate = separate;
                                 break;
                             }
                         }
                         break;
                     case 3:
-                        if (hEBMyZCqJR != null && id < hEBMyZCqJR.Filters.Count)
+                        if (audioEffectsProcessor4 != null && id < audioEffectsProcessor4.Filters.Count)
                         {
-                            if (hEBMyZCqJR.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Phaser))
+                            if (audioEffectsProcessor4.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Phaser))
                             {
-                                (hEBMyZCqJR.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetDepth(depth);
-                                (hEBMyZCqJR.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetDryWetRatio(dryWetRatio);
-                                (hEBMyZCqJR.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetFeedback(feedback);
-                                (hEBMyZCqJR.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetFrequency(frequency);
-                                (hEBMyZCqJR.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStages(stages);
-                                (hEBMyZCqJR.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStartPhase(startPhase);
-                                (hEBMyZCqJR.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).Separate = separate;
+                                (audioEffectsProcessor4.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetDepth(depth);
+                                (audioEffectsProcessor4.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetDryWetRatio(dryWetRatio);
+                                (audioEffectsProcessor4.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetFeedback(feedback);
+                                (audioEffectsProcessor4.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetFrequency(frequency);
+                                (audioEffectsProcessor4.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStages(stages);
+                                (audioEffectsProcessor4.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStartPhase(startPhase);
+                                (audioEffectsProcessor4.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).Separate = separate;
                                 break;
                             }
                         }
@@ -126,9 +126,9 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // With no logger set, the exception is swallowed, and the caller gets no sign that
                 // the settings were not applied.
-                if (this.ay3sxBWpDT != null)
+                if (this.logger != null)
                 {
-                    this.ay3sxBWpDT.Error(ex.ToString(), ex);
+                    this.logger.Error(ex.ToString(), ex);
                 }
             }
         }

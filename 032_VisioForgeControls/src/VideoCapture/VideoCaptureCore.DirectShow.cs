@@ -336,7 +336,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error(ex, ex.Message);
+                logger?.Error(ex, ex.Message);
                 return 0;
             }
         }
@@ -357,7 +357,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error(ex, ex.Message);
+                logger?.Error(ex, ex.Message);
                 return false;
             }
         }

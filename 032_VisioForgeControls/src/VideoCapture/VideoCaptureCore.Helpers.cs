@@ -27,23 +27,23 @@ namespace VisioForge.Controls.VideoCapture
                 AudioProcessor[] processors;
                 if (streamIndex == -1)
                 {
-                    processors = new[] { KrfMumwNsZ, xNKMVVDkft, twdMZNxaWV, hEBMyZCqJR };
+                    processors = new[] { audioEffectsProcessor, audioEffectsProcessor2, audioEffectsProcessor3, audioEffectsProcessor4 };
                 }
                 else
                 {
                     switch (streamIndex)
                     {
                         case 0:
-                            processors = new[] { KrfMumwNsZ };
+                            processors = new[] { audioEffectsProcessor };
                             break;
                         case 1:
-                            processors = new[] { xNKMVVDkft };
+                            processors = new[] { audioEffectsProcessor2 };
                             break;
                         case 2:
-                            processors = new[] { twdMZNxaWV };
+                            processors = new[] { audioEffectsProcessor3 };
                             break;
                         case 3:
-                            processors = new[] { hEBMyZCqJR };
+                            processors = new[] { audioEffectsProcessor4 };
                             break;
                         default:
                             // Reached when the range limit lets indexes above 3 through. These
@@ -69,7 +69,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Exceptions are logged, not rethrown, and 0 is returned. If the logger is null,
                 // the exception is dropped without a trace.
-                ay3sxBWpDT?.Error<Exception>(ex.Message, ex);
+                logger?.Error<Exception>(ex.Message, ex);
             }
 
             return 0;
@@ -93,23 +93,23 @@ namespace VisioForge.Controls.VideoCapture
                 AudioProcessor[] processors;
                 if (streamIndex == -1)
                 {
-                    processors = new[] { KrfMumwNsZ, xNKMVVDkft, twdMZNxaWV, hEBMyZCqJR };
+                    processors = new[] { audioEffectsProcessor, audioEffectsProcessor2, audioEffectsProcessor3, audioEffectsProcessor4 };
                 }
                 else
                 {
                     switch (streamIndex)
                     {
                         case 0:
-                            processors = new[] { KrfMumwNsZ };
+                            processors = new[] { audioEffectsProcessor };
                             break;
                         case 1:
-                            processors = new[] { xNKMVVDkft };
+                            processors = new[] { audioEffectsProcessor2 };
                             break;
                         case 2:
-                            processors = new[] { twdMZNxaWV };
+                            processors = new[] { audioEffectsProcessor3 };
                             break;
                         case 3:
-                            processors = new[] { hEBMyZCqJR };
+                            processors = new[] { audioEffectsProcessor4 };
                             break;
                         default:
                             return result;
@@ -129,7 +129,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error<Exception>(ex.Message, ex);
+                logger?.Error<Exception>(ex.Message, ex);
             }
 
             return result;
@@ -151,23 +151,23 @@ namespace VisioForge.Controls.VideoCapture
                 AudioProcessor[] processors;
                 if (streamIndex == -1)
                 {
-                    processors = new[] { KrfMumwNsZ, xNKMVVDkft, twdMZNxaWV, hEBMyZCqJR };
+                    processors = new[] { audioEffectsProcessor, audioEffectsProcessor2, audioEffectsProcessor3, audioEffectsProcessor4 };
                 }
                 else
                 {
                     switch (streamIndex)
                     {
                         case 0:
-                            processors = new[] { KrfMumwNsZ };
+                            processors = new[] { audioEffectsProcessor };
                             break;
                         case 1:
-                            processors = new[] { xNKMVVDkft };
+                            processors = new[] { audioEffectsProcessor2 };
                             break;
                         case 2:
-                            processors = new[] { twdMZNxaWV };
+                            processors = new[] { audioEffectsProcessor3 };
                             break;
                         case 3:
-                            processors = new[] { hEBMyZCqJR };
+                            processors = new[] { audioEffectsProcessor4 };
                             break;
                         default:
                             return;
@@ -184,7 +184,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error<Exception>(ex.Message, ex);
+                logger?.Error<Exception>(ex.Message, ex);
             }
         }
         #endregion

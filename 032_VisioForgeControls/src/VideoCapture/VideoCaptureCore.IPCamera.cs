@@ -13,14 +13,14 @@ namespace VisioForge.Controls.VideoCapture
     {
         /// <summary>
         /// Returns nothing, so callers tell success from the pins: a non-null videoPin, or a
-        /// non-null audioPin when audio capture is on. All outputs are reset first, so every early
+        /// non-null audioOutputPin when audio capture is on. All outputs are reset first, so every early
         /// return leaves nulls and zeros.
         /// </summary>
-        private void AddIPCameraSourceWMV(IPCameraSourceSettings settings, IFilterGraph2 filterGraph, out DSNetworkSourceWMV source, out IPin videoPin, out IPin audioPin, out int videoWidth, out int videoHeight, out double videoFrameRate, out DSCatFilter colorConv)
+        private void AddIPCameraSourceWMV(IPCameraSourceSettings settings, IFilterGraph2 filterGraph, out DSNetworkSourceWMV source, out IPin videoPin, out IPin audioOutputPin, out int videoWidth, out int videoHeight, out double videoFrameRate, out DSCatFilter colorConv)
         {
             source = null;
             videoPin = null;
-            audioPin = null;
+            audioOutputPin = null;
             videoWidth = 0;
             videoHeight = 0;
             videoFrameRate = 0;
@@ -28,17 +28,17 @@ namespace VisioForge.Controls.VideoCapture
 
             if (settings == null)
             {
-                ay3sxBWpDT?.Error("IP_Camera_Source is null! Please configure IP capture settings!");
+                logger?.Error("IP_Camera_Source is null! Please configure IP capture settings!");
                 return;
             }
 
             if (string.IsNullOrEmpty(settings.URL))
             {
-                ay3sxBWpDT?.Error(Localization.VideoU.IP_Camera_URL_is_incorrect);
+                logger?.Error(Localization.VideoU.IP_Camera_URL_is_incorrect);
                 return;
             }
 
-            source = new DSNetworkSourceWMV(ay3sxBWpDT) { SourceType = settings.Type, URL = settings.URL };
+            source = new DSNetworkSourceWMV(logger) { SourceType = settings.Type, URL = settings.URL };
 
             source.ApplyDebugSettings(false);
             source.DebugEnabled = settings.Debug_Enabled;
@@ -52,14 +52,14 @@ namespace VisioForge.Controls.VideoCapture
 
                 if (settings.AudioCapture)
                 {
-                    audioPin = source.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
+                    audioOutputPin = source.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
                 }
 
                 if (videoPin != null)
                 {
                     PinHelper.GetPinVideoInfo(videoPin, out videoWidth, out videoHeight, out videoFrameRate);
 
-                    colorConv = new DSCatFilter(ay3sxBWpDT) { Name = "Color Space Converter", FilterCategory = FilterCategory.LegacyAmFilterCategory };
+                    colorConv = new DSCatFilter(logger) { Name = "Color Space Converter", FilterCategory = FilterCategory.LegacyAmFilterCategory };
 
                     colorConv.Init(filterGraph);
 
@@ -74,7 +74,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     else
                     {
-                        ay3sxBWpDT?.Error(Localization.VideoU.Unable_to_connect_IP_camera_output_video_pin_to_Color_Space_filter__Please_contact_support);
+                        logger?.Error(Localization.VideoU.Unable_to_connect_IP_camera_output_video_pin_to_Color_Space_filter__Please_contact_support);
                         return;
                     }
 
@@ -84,7 +84,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 // Audio-only success: no video pin, but audio was requested and found, so no error
                 // is logged.
-                if (settings.AudioCapture && audioPin != null)
+                if (settings.AudioCapture && audioOutputPin != null)
                 {
                     return;
                 }
@@ -92,27 +92,27 @@ namespace VisioForge.Controls.VideoCapture
 
             // Reached when Init fails, or when neither a video pin nor a requested audio pin was
             // found.
-            ay3sxBWpDT?.Error(Localization.VideoU.Unable_to_add_IP_capture_source_filter);
+            logger?.Error(Localization.VideoU.Unable_to_add_IP_capture_source_filter);
         }
 
-        private bool AddIPCameraSourceFFMPEG(IPCameraSourceSettings settings, IFilterGraph2 filterGraph, out DSNetworkSourceFFMPEG source, out IPin videoPin, out IPin audioPin, out int videoWidth, out int videoHeight, out double videoFrameRate)
+        private bool AddIPCameraSourceFFMPEG(IPCameraSourceSettings settings, IFilterGraph2 filterGraph, out DSNetworkSourceFFMPEG source, out IPin videoPin, out IPin audioOutputPin, out int videoWidth, out int videoHeight, out double videoFrameRate)
         {
             source = null;
             videoPin = null;
-            audioPin = null;
+            audioOutputPin = null;
             videoWidth = 0;
             videoHeight = 0;
             videoFrameRate = 0;
 
             if (settings == null)
             {
-                ay3sxBWpDT?.Error("IP_Camera_Source is null! Please configure IP capture settings!");
+                logger?.Error("IP_Camera_Source is null! Please configure IP capture settings!");
                 return false;
             }
 
             if (string.IsNullOrEmpty(settings.URL))
             {
-                ay3sxBWpDT?.Error(Localization.VideoU.IP_Camera_URL_is_incorrect);
+                logger?.Error(Localization.VideoU.IP_Camera_URL_is_incorrect);
                 return false;
             }
 
@@ -146,7 +146,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Username and Password get the untrimmed values, while the URL got the trimmed
                 // ones.
-                source = new DSNetworkSourceFFMPEG(ay3sxBWpDT)
+                source = new DSNetworkSourceFFMPEG(logger)
                 {
                     Username = settings.Login,
                     Password = settings.Password,
@@ -171,16 +171,16 @@ namespace VisioForge.Controls.VideoCapture
 
                         if (settings.AudioCapture)
                         {
-                            audioPin = source.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
-                            if (audioPin != null)
+                            audioOutputPin = source.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
+                            if (audioOutputPin != null)
                             {
                                 // An audio pin that offers no media types is released and dropped,
                                 // so callers see it as no audio.
-                                var mediaTypes = new VFEnumMediaType(audioPin); 
+                                var mediaTypes = new VFEnumMediaType(audioOutputPin); 
                                 if (mediaTypes.Count == 0)
                                 {
-                                    Marshal.ReleaseComObject(audioPin);
-                                    audioPin = null;
+                                    Marshal.ReleaseComObject(audioOutputPin);
+                                    audioOutputPin = null;
                                 }
 
                                 mediaTypes.Clear();
@@ -193,17 +193,17 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     else
                     {
-                        ay3sxBWpDT?.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
+                        logger?.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
                         return false;
                     }
                 }
 
-                ay3sxBWpDT?.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
+                logger?.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
                 return false;
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
+                logger?.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
             }
 
             return false;
@@ -213,12 +213,12 @@ namespace VisioForge.Controls.VideoCapture
         {
             if (Decklink_Source == null)
             {
-                ay3sxBWpDT?.Error("Decklink_Source is null! You must set properties to use Decklink source.");
+                logger?.Error("Decklink_Source is null! You must set properties to use Decklink source.");
                 return false;
             }
 
             // Results are kept in fields rather than returned.
-            XgBHdl8AqP = new DSDecklinkSource(ay3sxBWpDT)
+            decklinkSource = new DSDecklinkSource(logger)
             {
                 Name = Decklink_Source.Name,
                 VideoFormat = Decklink_Source.VideoFormat
@@ -226,20 +226,20 @@ namespace VisioForge.Controls.VideoCapture
 
             // The handler is subscribed before Init so that it can receive filters added during
             // Init.
-            XgBHdl8AqP.OnFilterAdded += IOTZpjJAUY;
+            decklinkSource.OnFilterAdded += IOTZpjJAUY;
 
-            if (XgBHdl8AqP.Init(fPNMq1sA1s, dIX9atoQeq, false))
+            if (decklinkSource.Init(filterGraph, dIX9atoQeq, false))
             {
-                GBFHeKepRv = XgBHdl8AqP.dsVideoOutputPin;
-                O7Vac7sjBj = (IPin)XgBHdl8AqP.VideoSource;
-                lZI9pNa8JB = XgBHdl8AqP.FrameRate;
-                ynw9WhMvSK = XgBHdl8AqP.VideoInWidth;
-                Gcd9iIawR8 = XgBHdl8AqP.VideoInHeight;
+                videoPin = decklinkSource.dsVideoOutputPin;
+                audioOutputPin = (IPin)decklinkSource.VideoSource;
+                lZI9pNa8JB = decklinkSource.FrameRate;
+                ynw9WhMvSK = decklinkSource.VideoInWidth;
+                Gcd9iIawR8 = decklinkSource.VideoInHeight;
 
                 return true;
             }
 
-            ay3sxBWpDT?.Error("Unable to add DeckLink source filter.");
+            logger?.Error("Unable to add DeckLink source filter.");
             return false;
         }
     }

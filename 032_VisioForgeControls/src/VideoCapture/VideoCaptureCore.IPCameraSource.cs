@@ -15,10 +15,10 @@ namespace VisioForge.Controls.VideoCapture
         /// pin, the optional audio pin and the video size and rate. Every out value stays null or
         /// zero until a pin is found.
         /// </summary>
-        private bool AddIPCameraSourceVLC(IPCameraSourceSettings settings, IFilterGraph2 filterGraph, out DSVLCSource vlcSource, out IPin videoPin, out IPin audioPin, out int videoWidth, out int videoHeight, out double videoFrameRate)
+        private bool AddIPCameraSourceVLC(IPCameraSourceSettings settings, IFilterGraph2 filterGraph, out DSVLCSource vlcSource, out IPin videoPin, out IPin audioOutputPin, out int videoWidth, out int videoHeight, out double videoFrameRate)
         {
             videoPin = null;
-            audioPin = null;
+            audioOutputPin = null;
             vlcSource = null;
             videoWidth = 0;
             videoHeight = 0;
@@ -26,13 +26,13 @@ namespace VisioForge.Controls.VideoCapture
 
             if (settings == null)
             {
-                ay3sxBWpDT?.Error("IP_Camera_Source is null! Please configure IP capture settings!");
+                logger?.Error("IP_Camera_Source is null! Please configure IP capture settings!");
                 return false;
             }
 
             if (string.IsNullOrEmpty(settings.URL))
             {
-                ay3sxBWpDT?.Error(VideoCapturePlayerResourceStrings.IP_Camera_URL_is_incorrect);
+                logger?.Error(VideoCapturePlayerResourceStrings.IP_Camera_URL_is_incorrect);
                 return false;
             }
 
@@ -67,7 +67,7 @@ namespace VisioForge.Controls.VideoCapture
             try
             {
                 vlcSource =
-                    new DSVLCSource(ay3sxBWpDT)
+                    new DSVLCSource(logger)
                         {
                             Username = settings.Login,
                             Password = settings.Password,
@@ -93,18 +93,18 @@ namespace VisioForge.Controls.VideoCapture
 
                         if (settings.AudioCapture)
                         {
-                            audioPin = vlcSource.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
-                            if (audioPin != null)
+                            audioOutputPin = vlcSource.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
+                            if (audioOutputPin != null)
                             {
-                                VFEnumMediaType audioMediaType = new VFEnumMediaType(audioPin);
+                                VFEnumMediaType audioMediaType = new VFEnumMediaType(audioOutputPin);
 
                                 // An audio pin that offers no media types is released and dropped,
                                 // so the source is used as video-only and the pin never reaches
                                 // the graph.
                                 if (audioMediaType.Count == 0)
                                 {
-                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(audioPin);
-                                    audioPin = null;
+                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(audioOutputPin);
+                                    audioOutputPin = null;
                                 }
 
                                 audioMediaType.Clear();
@@ -119,7 +119,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     else
                     {
-                        ay3sxBWpDT?.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
+                        logger?.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
                     }
                 }
                 else
@@ -127,14 +127,14 @@ namespace VisioForge.Controls.VideoCapture
                     string msg = "Unable to add VLC source filter. " +
                                  "Please install VLC x86 (" + VisioForge.Shared.RedistLinks.VLCX86 + ") or x64 (" + VisioForge.Shared.RedistLinks.VLCX64 + ") redist, depending from your app target architecture.";
 
-                    ay3sxBWpDT?.Error(msg);
+                    logger?.Error(msg);
                 }
 
                 return false;
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error("Unable to open IP camera stream (VLC) for a some reasons: " + ex.Message);
+                logger?.Error("Unable to open IP camera stream (VLC) for a some reasons: " + ex.Message);
             }
 
             return true;
@@ -149,19 +149,19 @@ namespace VisioForge.Controls.VideoCapture
         {
             if (string.IsNullOrEmpty(settings.Login) || string.IsNullOrEmpty(settings.Password))
             {
-                ay3sxBWpDT?.Error("You should specify user name and password to access ONVIF camera.");
+                logger?.Error("You should specify user name and password to access ONVIF camera.");
 
                 return false;
             }
 
-            ONVIFControl onvif = new ONVIFControl(ay3sxBWpDT);
+            ONVIFControl onvif = new ONVIFControl(logger);
 
             if (!onvif.Connect(settings.URL, settings.Login, settings.Password, null, 554))
             {
                 onvif.Dispose();
                 onvif = null;
 
-                ay3sxBWpDT?.Error("Unable to connect to ONVIF camera.");
+                logger?.Error("Unable to connect to ONVIF camera.");
 
                 return false;
             }
@@ -182,7 +182,7 @@ namespace VisioForge.Controls.VideoCapture
             // so no ONVIF connection outlives this call.
             if (string.IsNullOrEmpty(settings.URL))
             {
-                ay3sxBWpDT?.Error("Unable to get ONVIF camera video URL.");
+                logger?.Error("Unable to get ONVIF camera video URL.");
 
                 onvif.Disconnect();
                 onvif.Dispose();
@@ -202,18 +202,18 @@ namespace VisioForge.Controls.VideoCapture
         /// Adds an NDI SDK source to the graph. Its pins come from GetVideoPin and GetAudioPin
         /// rather than from a media-type lookup.
         /// </summary>
-        private bool AddIPCameraSourceNDISDK(IPCameraSourceSettings settings, IFilterGraph2 filterGraph, out DSNDISource source, out IPin videoPin, out IPin audioPin, out int videoWidth, out int videoHeight, out double videoFrameRate)
+        private bool AddIPCameraSourceNDISDK(IPCameraSourceSettings settings, IFilterGraph2 filterGraph, out DSNDISource source, out IPin videoPin, out IPin audioOutputPin, out int videoWidth, out int videoHeight, out double videoFrameRate)
         {
             source = null;
             videoPin = null;
-            audioPin = null;
+            audioOutputPin = null;
             videoWidth = 0;
             videoHeight = 0;
             videoFrameRate = 0;
 
             if (settings == null)
             {
-                ay3sxBWpDT?.Error("IP_Camera_Source is null! Please configure IP capture settings!");
+                logger?.Error("IP_Camera_Source is null! Please configure IP capture settings!");
 
                 return false;
             }
@@ -222,7 +222,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (string.IsNullOrEmpty(settings.URL))
             {
-                ay3sxBWpDT?.Error(VideoCapturePlayerResourceStrings.IP_Camera_URL_is_incorrect);
+                logger?.Error(VideoCapturePlayerResourceStrings.IP_Camera_URL_is_incorrect);
 
                 return false;
             }
@@ -240,7 +240,7 @@ namespace VisioForge.Controls.VideoCapture
             try
             {
                 DSNDISource dsNDISource =
-                    new DSNDISource(ay3sxBWpDT)
+                    new DSNDISource(logger)
                         {
                             Username = settings.Login
                         };
@@ -255,15 +255,15 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (settings.AudioCapture)
                     {
-                        audioPin = source.GetAudioPin();
-                        if (audioPin != null)
+                        audioOutputPin = source.GetAudioPin();
+                        if (audioOutputPin != null)
                         {
-                            VFEnumMediaType audioMediaType = new VFEnumMediaType(audioPin);
+                            VFEnumMediaType audioMediaType = new VFEnumMediaType(audioOutputPin);
 
                             if (audioMediaType.Count == 0)
                             {
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(audioPin);
-                                audioPin = null;
+                                System.Runtime.InteropServices.Marshal.ReleaseComObject(audioOutputPin);
+                                audioOutputPin = null;
                             }
 
                             audioMediaType.Clear();
@@ -276,35 +276,35 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 else
                 {
-                    ay3sxBWpDT?.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
+                    logger?.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
 
                     return false;
                 }
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
+                logger?.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
             }
 
             return true;
         }
 
         /// <summary>
-        /// Adds an NDI DirectShow filter source. Only a video pin is looked up here, so audioPin is
+        /// Adds an NDI DirectShow filter source. Only a video pin is looked up here, so audioOutputPin is
         /// always null, even when AudioCapture is set.
         /// </summary>
-        private bool AddIPCameraSourceNDIDS(IPCameraSourceSettings settings, IFilterGraph2 filterGraph, out DSNDISourceFilter source, out IPin videoPin, out IPin audioPin, out int videoWidth, out int videoHeight, out double videoFrameRate)
+        private bool AddIPCameraSourceNDIDS(IPCameraSourceSettings settings, IFilterGraph2 filterGraph, out DSNDISourceFilter source, out IPin videoPin, out IPin audioOutputPin, out int videoWidth, out int videoHeight, out double videoFrameRate)
         {
             source = null;
             videoPin = null;
-            audioPin = null;
+            audioOutputPin = null;
             videoWidth = 0;
             videoHeight = 0;
             videoFrameRate = 0;
 
             if (settings == null)
             {
-                ay3sxBWpDT?.Error("IP_Camera_Source is null! Please configure IP capture settings!");
+                logger?.Error("IP_Camera_Source is null! Please configure IP capture settings!");
 
                 return false;
             }
@@ -313,7 +313,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (string.IsNullOrEmpty(settings.URL))
             {
-                ay3sxBWpDT?.Error(VideoCapturePlayerResourceStrings.IP_Camera_URL_is_incorrect);
+                logger?.Error(VideoCapturePlayerResourceStrings.IP_Camera_URL_is_incorrect);
 
                 return false;
             }
@@ -331,7 +331,7 @@ namespace VisioForge.Controls.VideoCapture
             try
             {
                 DSNDISourceFilter dsNDISource =
-                    new DSNDISourceFilter(ay3sxBWpDT)
+                    new DSNDISourceFilter(logger)
                         {
                             Username = settings.Login,
                             Password = settings.Password
@@ -351,14 +351,14 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 else
                 {
-                    ay3sxBWpDT?.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
+                    logger?.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
 
                     return false;
                 }
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
+                logger?.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
             }
 
             return true;

@@ -40,44 +40,44 @@ namespace VisioForge.Controls.VideoCapture
                     // sitting in the slot is skipped like any other filter. A null chain or an id
                     // at or past Filters.Count is skipped too, so one bad chain never stops the
                     // others.
-                    if (this.KrfMumwNsZ != null && id < this.KrfMumwNsZ.Filters.Count && this.KrfMumwNsZ.Filters[id].GetType() == typeof(DSCompressor))
+                    if (this.audioEffectsProcessor != null && id < this.audioEffectsProcessor.Filters.Count && this.audioEffectsProcessor.Filters[id].GetType() == typeof(DSCompressor))
                     {
-                        ((DSCompressor)this.KrfMumwNsZ.Filters[id]).Attack = attack;
-                        ((DSCompressor)this.KrfMumwNsZ.Filters[id]).Gain = gain;
-                        ((DSCompressor)this.KrfMumwNsZ.Filters[id]).PreDelay = preDelay;
-                        ((DSCompressor)this.KrfMumwNsZ.Filters[id]).Ratio = ratio;
-                        ((DSCompressor)this.KrfMumwNsZ.Filters[id]).Release = release;
-                        ((DSCompressor)this.KrfMumwNsZ.Filters[id]).Threshold = threshold;
+                        ((DSCompressor)this.audioEffectsProcessor.Filters[id]).Attack = attack;
+                        ((DSCompressor)this.audioEffectsProcessor.Filters[id]).Gain = gain;
+                        ((DSCompressor)this.audioEffectsProcessor.Filters[id]).PreDelay = preDelay;
+                        ((DSCompressor)this.audioEffectsProcessor.Filters[id]).Ratio = ratio;
+                        ((DSCompressor)this.audioEffectsProcessor.Filters[id]).Release = release;
+                        ((DSCompressor)this.audioEffectsProcessor.Filters[id]).Threshold = threshold;
                     }
 
-                    if (this.xNKMVVDkft != null && id < this.xNKMVVDkft.Filters.Count && this.xNKMVVDkft.Filters[id].GetType() == typeof(DSCompressor))
+                    if (this.audioEffectsProcessor2 != null && id < this.audioEffectsProcessor2.Filters.Count && this.audioEffectsProcessor2.Filters[id].GetType() == typeof(DSCompressor))
                     {
-                        ((DSCompressor)this.xNKMVVDkft.Filters[id]).Attack = attack;
-                        ((DSCompressor)this.xNKMVVDkft.Filters[id]).Gain = gain;
-                        ((DSCompressor)this.xNKMVVDkft.Filters[id]).PreDelay = preDelay;
-                        ((DSCompressor)this.xNKMVVDkft.Filters[id]).Ratio = ratio;
-                        ((DSCompressor)this.xNKMVVDkft.Filters[id]).Release = release;
-                        ((DSCompressor)this.xNKMVVDkft.Filters[id]).Threshold = threshold;
+                        ((DSCompressor)this.audioEffectsProcessor2.Filters[id]).Attack = attack;
+                        ((DSCompressor)this.audioEffectsProcessor2.Filters[id]).Gain = gain;
+                        ((DSCompressor)this.audioEffectsProcessor2.Filters[id]).PreDelay = preDelay;
+                        ((DSCompressor)this.audioEffectsProcessor2.Filters[id]).Ratio = ratio;
+                        ((DSCompressor)this.audioEffectsProcessor2.Filters[id]).Release = release;
+                        ((DSCompressor)this.audioEffectsProcessor2.Filters[id]).Threshold = threshold;
                     }
 
-                    if (this.twdMZNxaWV != null && id < this.twdMZNxaWV.Filters.Count && this.twdMZNxaWV.Filters[id].GetType() == typeof(DSCompressor))
+                    if (this.audioEffectsProcessor3 != null && id < this.audioEffectsProcessor3.Filters.Count && this.audioEffectsProcessor3.Filters[id].GetType() == typeof(DSCompressor))
                     {
-                        ((DSCompressor)this.twdMZNxaWV.Filters[id]).Attack = attack;
-                        ((DSCompressor)this.twdMZNxaWV.Filters[id]).Gain = gain;
-                        ((DSCompressor)this.twdMZNxaWV.Filters[id]).PreDelay = preDelay;
-                        ((DSCompressor)this.twdMZNxaWV.Filters[id]).Ratio = ratio;
-                        ((DSCompressor)this.twdMZNxaWV.Filters[id]).Release = release;
-                        ((DSCompressor)this.twdMZNxaWV.Filters[id]).Threshold = threshold;
+                        ((DSCompressor)this.audioEffectsProcessor3.Filters[id]).Attack = attack;
+                        ((DSCompressor)this.audioEffectsProcessor3.Filters[id]).Gain = gain;
+                        ((DSCompressor)this.audioEffectsProcessor3.Filters[id]).PreDelay = preDelay;
+                        ((DSCompressor)this.audioEffectsProcessor3.Filters[id]).Ratio = ratio;
+                        ((DSCompressor)this.audioEffectsProcessor3.Filters[id]).Release = release;
+                        ((DSCompressor)this.audioEffectsProcessor3.Filters[id]).Threshold = threshold;
                     }
 
-                    if (this.hEBMyZCqJR != null && id < this.hEBMyZCqJR.Filters.Count && this.hEBMyZCqJR.Filters[id].GetType() == typeof(DSCompressor))
+                    if (this.audioEffectsProcessor4 != null && id < this.audioEffectsProcessor4.Filters.Count && this.audioEffectsProcessor4.Filters[id].GetType() == typeof(DSCompressor))
                     {
-                        ((DSCompressor)this.hEBMyZCqJR.Filters[id]).Attack = attack;
-                        ((DSCompressor)this.hEBMyZCqJR.Filters[id]).Gain = gain;
-                        ((DSCompressor)this.hEBMyZCqJR.Filters[id]).PreDelay = preDelay;
-                        ((DSCompressor)this.hEBMyZCqJR.Filters[id]).Ratio = ratio;
-                        ((DSCompressor)this.hEBMyZCqJR.Filters[id]).Release = release;
-                        ((DSCompressor)this.hEBMyZCqJR.Filters[id]).Threshold = threshold;
+                        ((DSCompressor)this.audioEffectsProcessor4.Filters[id]).Attack = attack;
+                        ((DSCompressor)this.audioEffectsProcessor4.Filters[id]).Gain = gain;
+                        ((DSCompressor)this.audioEffectsProcessor4.Filters[id]).PreDelay = preDelay;
+                        ((DSCompressor)this.audioEffectsProcessor4.Filters[id]).Ratio = ratio;
+                        ((DSCompressor)this.audioEffectsProcessor4.Filters[id]).Release = release;
+                        ((DSCompressor)this.audioEffectsProcessor4.Filters[id]).Threshold = threshold;
                     }
 
                     // This return ends the all-streams path. The switch below has no case for -1,
@@ -90,69 +90,69 @@ namespace VisioForge.Controls.VideoCapture
                 switch (streamIndex)
                 {
                     case 0:
-                        if (this.KrfMumwNsZ != null)
+                        if (this.audioEffectsProcessor != null)
                         {
-                            if (id < this.KrfMumwNsZ.Filters.Count)
+                            if (id < this.audioEffectsProcessor.Filters.Count)
                             {
                                 // As in the all-streams path, a slot holding another effect type
                                 // is left untouched and nothing is reported.
-                                if (this.KrfMumwNsZ != null && this.KrfMumwNsZ.Filters[id].GetType() == typeof(DSCompressor))
+                                if (this.audioEffectsProcessor != null && this.audioEffectsProcessor.Filters[id].GetType() == typeof(DSCompressor))
                                 {
-                                    ((DSCompressor)this.KrfMumwNsZ.Filters[id]).Attack = attack;
-                                    ((DSCompressor)this.KrfMumwNsZ.Filters[id]).Gain = gain;
-                                    ((DSCompressor)this.KrfMumwNsZ.Filters[id]).PreDelay = preDelay;
-                                    ((DSCompressor)this.KrfMumwNsZ.Filters[id]).Ratio = ratio;
-                                    ((DSCompressor)this.KrfMumwNsZ.Filters[id]).Release = release;
-                                    ((DSCompressor)this.KrfMumwNsZ.Filters[id]).Threshold = threshold;
+                                    ((DSCompressor)this.audioEffectsProcessor.Filters[id]).Attack = attack;
+                                    ((DSCompressor)this.audioEffectsProcessor.Filters[id]).Gain = gain;
+                                    ((DSCompressor)this.audioEffectsProcessor.Filters[id]).PreDelay = preDelay;
+                                    ((DSCompressor)this.audioEffectsProcessor.Filters[id]).Ratio = ratio;
+                                    ((DSCompressor)this.audioEffectsProcessor.Filters[id]).Release = release;
+                                    ((DSCompressor)this.audioEffectsProcessor.Filters[id]).Threshold = threshold;
                                 }
                             }
                         }
                         break;
 
                     case 1:
-                        if (this.xNKMVVDkft != null)
+                        if (this.audioEffectsProcessor2 != null)
                         {
-                            if (id < this.xNKMVVDkft.Filters.Count)
-                                if (this.xNKMVVDkft.Filters[id].GetType() == typeof(DSCompressor))
+                            if (id < this.audioEffectsProcessor2.Filters.Count)
+                                if (this.audioEffectsProcessor2.Filters[id].GetType() == typeof(DSCompressor))
                                 {
-                                    ((DSCompressor)this.xNKMVVDkft.Filters[id]).Attack = attack;
-                                    ((DSCompressor)this.xNKMVVDkft.Filters[id]).Gain = gain;
-                                    ((DSCompressor)this.xNKMVVDkft.Filters[id]).PreDelay = preDelay;
-                                    ((DSCompressor)this.xNKMVVDkft.Filters[id]).Ratio = ratio;
-                                    ((DSCompressor)this.xNKMVVDkft.Filters[id]).Release = release;
-                                    ((DSCompressor)this.xNKMVVDkft.Filters[id]).Threshold = threshold;
+                                    ((DSCompressor)this.audioEffectsProcessor2.Filters[id]).Attack = attack;
+                                    ((DSCompressor)this.audioEffectsProcessor2.Filters[id]).Gain = gain;
+                                    ((DSCompressor)this.audioEffectsProcessor2.Filters[id]).PreDelay = preDelay;
+                                    ((DSCompressor)this.audioEffectsProcessor2.Filters[id]).Ratio = ratio;
+                                    ((DSCompressor)this.audioEffectsProcessor2.Filters[id]).Release = release;
+                                    ((DSCompressor)this.audioEffectsProcessor2.Filters[id]).Threshold = threshold;
                                 }
                         }
                         break;
 
                     case 2:
-                        if (this.twdMZNxaWV != null)
+                        if (this.audioEffectsProcessor3 != null)
                         {
-                            if (id < this.twdMZNxaWV.Filters.Count)
-                                if (this.twdMZNxaWV.Filters[id].GetType() == typeof(DSCompressor))
+                            if (id < this.audioEffectsProcessor3.Filters.Count)
+                                if (this.audioEffectsProcessor3.Filters[id].GetType() == typeof(DSCompressor))
                                 {
-                                    ((DSCompressor)this.twdMZNxaWV.Filters[id]).Attack = attack;
-                                    ((DSCompressor)this.twdMZNxaWV.Filters[id]).Gain = gain;
-                                    ((DSCompressor)this.twdMZNxaWV.Filters[id]).PreDelay = preDelay;
-                                    ((DSCompressor)this.twdMZNxaWV.Filters[id]).Ratio = ratio;
-                                    ((DSCompressor)this.twdMZNxaWV.Filters[id]).Release = release;
-                                    ((DSCompressor)this.twdMZNxaWV.Filters[id]).Threshold = threshold;
+                                    ((DSCompressor)this.audioEffectsProcessor3.Filters[id]).Attack = attack;
+                                    ((DSCompressor)this.audioEffectsProcessor3.Filters[id]).Gain = gain;
+                                    ((DSCompressor)this.audioEffectsProcessor3.Filters[id]).PreDelay = preDelay;
+                                    ((DSCompressor)this.audioEffectsProcessor3.Filters[id]).Ratio = ratio;
+                                    ((DSCompressor)this.audioEffectsProcessor3.Filters[id]).Release = release;
+                                    ((DSCompressor)this.audioEffectsProcessor3.Filters[id]).Threshold = threshold;
                                 }
                         }
                         break;
 
                     case 3:
-                        if (this.hEBMyZCqJR != null)
+                        if (this.audioEffectsProcessor4 != null)
                         {
-                            if (id < this.hEBMyZCqJR.Filters.Count)
-                                if (this.hEBMyZCqJR.Filters[id].GetType() == typeof(DSCompressor))
+                            if (id < this.audioEffectsProcessor4.Filters.Count)
+                                if (this.audioEffectsProcessor4.Filters[id].GetType() == typeof(DSCompressor))
                                 {
-                                    ((DSCompressor)this.hEBMyZCqJR.Filters[id]).Attack = attack;
-                                    ((DSCompressor)this.hEBMyZCqJR.Filters[id]).Gain = gain;
-                                    ((DSCompressor)this.hEBMyZCqJR.Filters[id]).PreDelay = preDelay;
-                                    ((DSCompressor)this.hEBMyZCqJR.Filters[id]).Ratio = ratio;
-                                    ((DSCompressor)this.hEBMyZCqJR.Filters[id]).Release = release;
-                                    ((DSCompressor)this.hEBMyZCqJR.Filters[id]).Threshold = threshold;
+                                    ((DSCompressor)this.audioEffectsProcessor4.Filters[id]).Attack = attack;
+                                    ((DSCompressor)this.audioEffectsProcessor4.Filters[id]).Gain = gain;
+                                    ((DSCompressor)this.audioEffectsProcessor4.Filters[id]).PreDelay = preDelay;
+                                    ((DSCompressor)this.audioEffectsProcessor4.Filters[id]).Ratio = ratio;
+                                    ((DSCompressor)this.audioEffectsProcessor4.Filters[id]).Release = release;
+                                    ((DSCompressor)this.audioEffectsProcessor4.Filters[id]).Threshold = threshold;
                                 }
                         }
                         break;
@@ -161,10 +161,10 @@ namespace VisioForge.Controls.VideoCapture
             catch (Exception ex)
             {
                 // The method never throws to its caller: any failure is only logged here, and is
-                // dropped without a trace when ay3sxBWpDT is null. A setter that throws leaves the
+                // dropped without a trace when logger is null. A setter that throws leaves the
                 // earlier properties already applied and the later ones unset; with -1 it also
                 // skips every chain after the failing one.
-                ay3sxBWpDT?.Error(ex.ToString(), ex);
+                logger?.Error(ex.ToString(), ex);
             }
         }
     }

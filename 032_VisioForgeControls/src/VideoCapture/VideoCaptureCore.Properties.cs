@@ -33,7 +33,7 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            this.ay3sxBWpDT?.Error("Unable to perform Stop because stopping is in progress.");
+            this.logger?.Error("Unable to perform Stop because stopping is in progress.");
             return;
         }
 
@@ -67,21 +67,21 @@ namespace VisioForge.Controls.VideoCapture
             // Without a running preview or capture there is no input filter to query. Null, not a
             // pair of false flags, signals this, so callers must check for null before reading
             // Item1 or Item2.
-            if (this.dymMfvlXCK == null || this.dymMfvlXCK.dsVideoIn == null
-                || this.dymMfvlXCK.dsVideoIn.Filter == null)
+            if (this.videoCaptureSource == null || this.videoCaptureSource.dsVideoIn == null
+                || this.videoCaptureSource.dsVideoIn.Filter == null)
             {
-                this.ay3sxBWpDT?.Error("You must start preview / capture to set values.");
+                this.logger?.Error("You must start preview / capture to set values.");
 
                 return null;
             }
 
             // Get the property interface
-            var propertyFilter = this.dymMfvlXCK.dsVideoIn.Filter as IKsPropertySet;
+            var propertyFilter = this.videoCaptureSource.dsVideoIn.Filter as IKsPropertySet;
             // The as cast performs a QueryInterface on the COM filter and yields null instead of
             // throwing when the device does not expose IKsPropertySet.
             if (propertyFilter == null)
             {
-                this.ay3sxBWpDT?.Error("IKsPropertySet not available for device");
+                this.logger?.Error("IKsPropertySet not available for device");
 
                 return null;
             }
@@ -150,9 +150,9 @@ namespace VisioForge.Controls.VideoCapture
             // Any nonzero HRESULT counts as failure, including success codes such as S_FALSE (1).
             if (hr != 0)
             {
-                if (this.ay3sxBWpDT != null)
+                if (this.logger != null)
                 {
-                    this.ay3sxBWpDT?.Error("IKsPropertySet.Set returns 0x" + hr.ToString("x8", CultureInfo.InvariantCulture));
+                    this.logger?.Error("IKsPropertySet.Set returns 0x" + hr.ToString("x8", CultureInfo.InvariantCulture));
                 }
 
                 return null;
@@ -198,19 +198,19 @@ namespace VisioForge.Controls.VideoCapture
         {
             // This has the same precondition as the support check: preview or capture must be
             // running so the video input filter exists.
-            if (this.dymMfvlXCK == null || this.dymMfvlXCK.dsVideoIn == null
-                || this.dymMfvlXCK.dsVideoIn.Filter == null)
+            if (this.videoCaptureSource == null || this.videoCaptureSource.dsVideoIn == null
+                || this.videoCaptureSource.dsVideoIn.Filter == null)
             {
-                this.ay3sxBWpDT?.Error("You must start preview / capture to set values.");
+                this.logger?.Error("You must start preview / capture to set values.");
 
                 return null;
             }
 
             // Get the property interface
-            var propertyFilter = this.dymMfvlXCK.dsVideoIn.Filter as IKsPropertySet;
+            var propertyFilter = this.videoCaptureSource.dsVideoIn.Filter as IKsPropertySet;
             if (propertyFilter == null)
             {
-                this.ay3sxBWpDT?.Error("IKsPropertySet not available for device");
+                this.logger?.Error("IKsPropertySet not available for device");
 
                 return null;
             }
@@ -259,19 +259,19 @@ namespace VisioForge.Controls.VideoCapture
         {
             // Unlike the support check, this method reports a missing filter with false rather
             // than null.
-            if (this.dymMfvlXCK == null || this.dymMfvlXCK.dsVideoIn == null
-                || this.dymMfvlXCK.dsVideoIn.Filter == null)
+            if (this.videoCaptureSource == null || this.videoCaptureSource.dsVideoIn == null
+                || this.videoCaptureSource.dsVideoIn.Filter == null)
             {
-                this.ay3sxBWpDT?.Error("You must start preview / capture to set values.");
+                this.logger?.Error("You must start preview / capture to set values.");
 
                 return false;
             }
 
             // Get the property interface
-            var propertyFilter = this.dymMfvlXCK.dsVideoIn.Filter as IKsPropertySet;
+            var propertyFilter = this.videoCaptureSource.dsVideoIn.Filter as IKsPropertySet;
             if (propertyFilter == null)
             {
-                this.ay3sxBWpDT?.Error("IKsPropertySet not available for device");
+                this.logger?.Error("IKsPropertySet not available for device");
 
                 return false;
             }
@@ -418,7 +418,7 @@ namespace VisioForge.Controls.VideoCapture
                         // this branch.
                         Marshal.FreeCoTaskMem(dataFindFacePtr);
 
-                        this.ay3sxBWpDT?.Error("Unable to set Logitech Find Face properties.");
+                        this.logger?.Error("Unable to set Logitech Find Face properties.");
 
                         return false;
                     }
@@ -560,9 +560,9 @@ namespace VisioForge.Controls.VideoCapture
             // E_FAIL (-2147467259 as an int) is logged as 0x80004005.
             if (!(hr == 0))
             {
-                if (this.ay3sxBWpDT != null)
+                if (this.logger != null)
                 {
-                    this.ay3sxBWpDT?.Error("IKsPropertySet.Set returns 0x" + hr.ToString("x8", CultureInfo.InvariantCulture));
+                    this.logger?.Error("IKsPropertySet.Set returns 0x" + hr.ToString("x8", CultureInfo.InvariantCulture));
                 }
 
                 return false;

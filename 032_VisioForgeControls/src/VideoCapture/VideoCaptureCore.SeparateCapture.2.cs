@@ -30,12 +30,12 @@ namespace VisioForge.Controls.VideoCapture
 
                         if (BpYaEOuG2b.Run() != 0)
                         {
-                            ay3sxBWpDT?.Error(LOGS.Unable_to_run_GMF_graph);
+                            logger?.Error(LOGS.Unable_to_run_GMF_graph);
                         }
 
                         if (Dx8aPRhVFg.BridgeGraphs(sLFaWixn0Z.Filter, oeBaFro7yt.Filter) != 0)
                         {
-                            ay3sxBWpDT?.Error(LOGS.Unable_to_bridge_graphs_in_GMF);
+                            logger?.Error(LOGS.Unable_to_bridge_graphs_in_GMF);
                         }
 
                         result = true;
@@ -59,7 +59,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 catch
                 {
-                    ay3sxBWpDT?.Error(LOGS.Unable_to_resume_separate_capture);
+                    logger?.Error(LOGS.Unable_to_resume_separate_capture);
 
                     result = false;
                 }
@@ -77,7 +77,7 @@ namespace VisioForge.Controls.VideoCapture
                         var hr = BpYaEOuG2b.Run();
                         if (hr != 0)
                         {
-                            ay3sxBWpDT?.Error(LOGS.Unable_to_run_graph);
+                            logger?.Error(LOGS.Unable_to_run_graph);
                         }
 
                         result = true;
@@ -89,7 +89,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 catch
                 {
-                    ay3sxBWpDT?.Error(LOGS.Unable_to_resume_separate_capture);
+                    logger?.Error(LOGS.Unable_to_resume_separate_capture);
 
                     result = false;
                 }
@@ -157,7 +157,7 @@ namespace VisioForge.Controls.VideoCapture
             // Null or empty names are rejected before the stored filename is touched.
             if (string.IsNullOrEmpty(filename))
             {
-                ay3sxBWpDT?.Error("Output file is null or empty for SeparateCapture_Start call.");
+                logger?.Error("Output file is null or empty for SeparateCapture_Start call.");
 
                 return false;
             }
@@ -210,7 +210,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     catch
                     {
-                        ay3sxBWpDT?.Error(LOGS.Unable_to_create_output_file);
+                        logger?.Error(LOGS.Unable_to_create_output_file);
 
                         return false;
                     }
@@ -228,7 +228,7 @@ namespace VisioForge.Controls.VideoCapture
                     // runs at the end; a failure here is logged and the switch goes on.
                     if (Dx8aPRhVFg.BridgeGraphs(null, null) != 0)
                     {
-                        ay3sxBWpDT?.Error(LOGS.Unable_to_bridge_graphs_in_GMF);
+                        logger?.Error(LOGS.Unable_to_bridge_graphs_in_GMF);
                     }
 
                     BpYaEOuG2b.GetState(0, out FilterState state);
@@ -265,7 +265,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     catch (Exception ex)
                     {
-                        ay3sxBWpDT?.Error(ex.Message, ex);
+                        logger?.Error(ex.Message, ex);
                     }
 
                     oeBaFro7yt.Clear(null);
@@ -339,7 +339,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (Dx8aPRhVFg.BridgeGraphs(sLFaWixn0Z.Filter, oeBaFro7yt.Filter) != 0)
                     {
-                        ay3sxBWpDT?.Error(LOGS.Unable_to_bridge_graphs_in_GMF);
+                        logger?.Error(LOGS.Unable_to_bridge_graphs_in_GMF);
                     }
                 }
 
@@ -367,7 +367,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch
             {
-                ay3sxBWpDT?.Error(LOGS.Unable_to_change_file_name_for_separate_capture);
+                logger?.Error(LOGS.Unable_to_change_file_name_for_separate_capture);
             }
 
             return false;

@@ -25,7 +25,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (string.IsNullOrEmpty(filename))
             {
-                this._logger?.Error("Output file is null or empty for SeparateCapture_Start call.");
+                this.logger?.Error("Output file is null or empty for SeparateCapture_Start call.");
                 return false;
             }
 
@@ -155,7 +155,7 @@ namespace VisioForge.Controls.VideoCapture
                         }
                         catch (Exception ex)
                         {
-                            this._logger?.Error(ex.Message, ex);
+                            this.logger?.Error(ex.Message, ex);
                         }
 
                         this._bridgeSourceFilter.Clear(null);
@@ -169,7 +169,7 @@ namespace VisioForge.Controls.VideoCapture
                         // Start GMF graph
                         if (this._gmfBridge.BridgeGraphs(this._bridgeSinkFilter.Filter, this._bridgeSourceFilter.Filter) != 0)
                         {
-                            this._logger?.Error(Resources.Unable_to_bridge_graphs_in_GMF);
+                            this.logger?.Error(Resources.Unable_to_bridge_graphs_in_GMF);
                             return false;
                         }
 
@@ -180,7 +180,7 @@ namespace VisioForge.Controls.VideoCapture
                         {
                             // The HRESULT is printed as eight uppercase hex digits. For example,
                             // -2147467259 prints as "80004005".
-                            this._logger?.Error(Resources.Unable_to_run_GMF_graph +
+                            this.logger?.Error(Resources.Unable_to_run_GMF_graph +
                                 " HRESULT=" + hr.ToString("X8", CultureInfo.InvariantCulture));
                         }
                     }
@@ -223,7 +223,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                this._logger?.Error(Resources.Unable_to_start_separate_capture + ". " + ex.Message);
+                this.logger?.Error(Resources.Unable_to_start_separate_capture + ". " + ex.Message);
             }
 
             return false;
@@ -263,7 +263,7 @@ namespace VisioForge.Controls.VideoCapture
                     hr = _separateCaptureMediaControl.Stop();
                     if (hr != 0)
                     {
-                        this._logger?.Error("dsSeparateCaptureMediaControl: unable to stop. hr=0x" + hr.ToString("x8", CultureInfo.InvariantCulture));
+                        this.logger?.Error("dsSeparateCaptureMediaControl: unable to stop. hr=0x" + hr.ToString("x8", CultureInfo.InvariantCulture));
                     }
 
                     // For AUDIO_FFMPEG the graph state is read with a zero timeout and, if that
@@ -280,7 +280,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         if (hr != 0)
                         {
-                            this._logger?.Error("dsSeparateCaptureMediaControl: unable to stop. hr=0x" + hr.ToString("x8", CultureInfo.InvariantCulture));
+                            this.logger?.Error("dsSeparateCaptureMediaControl: unable to stop. hr=0x" + hr.ToString("x8", CultureInfo.InvariantCulture));
                         }
 
                     }
@@ -342,7 +342,7 @@ namespace VisioForge.Controls.VideoCapture
             catch
             {
                 // The exception details are not logged here; only the fixed message is written.
-                this._logger?.Error(Resources.Unable_to_stop_separate_capture);
+                this.logger?.Error(Resources.Unable_to_stop_separate_capture);
             }
 
             return false;
@@ -406,7 +406,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch
             {
-                this._logger?.Error(Resources.Unable_to_pause_separate_capture);
+                this.logger?.Error(Resources.Unable_to_pause_separate_capture);
             }
 
             return false;

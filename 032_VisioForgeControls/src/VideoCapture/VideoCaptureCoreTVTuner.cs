@@ -31,7 +31,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (string.IsNullOrEmpty(this.TVTuner_Name))
             {
-                this.ay3sxBWpDT?.Error("Unable to apply TV Tuner parameters, TVTuner_Name is empty.");
+                this.logger?.Error("Unable to apply TV Tuner parameters, TVTuner_Name is empty.");
                 return;
             }
 
@@ -62,41 +62,41 @@ namespace VisioForge.Controls.VideoCapture
                 // null one stops here.
                 if (this.UBfMd25sgQ == null)
                 {
-                    this.ay3sxBWpDT?.Error("dsCaptureBuilder == null");
+                    this.logger?.Error("dsCaptureBuilder == null");
                     return;
                 }
 
-                if (this.fPNMq1sA1s == null)
+                if (this.filterGraph == null)
                 {
-                    this.ay3sxBWpDT?.Error("dsFilterGraph == null");
+                    this.logger?.Error("dsFilterGraph == null");
                     return;
                 }
 
-                if (this.dymMfvlXCK == null)
+                if (this.videoCaptureSource == null)
                 {
-                    this.ay3sxBWpDT?.Error("dsVidCap == null");
+                    this.logger?.Error("dsVidCap == null");
                     return;
                 }
 
-                this.dymMfvlXCK.GetTVTunerInterfaces(this.UBfMd25sgQ, out dsTVTuner, out _ /*ITVAudio*/, out dsTVDecoder);
+                this.videoCaptureSource.GetTVTunerInterfaces(this.UBfMd25sgQ, out dsTVTuner, out _ /*ITVAudio*/, out dsTVDecoder);
 
                 if (dsTVTuner != null && dsTVDecoder != null)
                 {
-                    this.ay3sxBWpDT?.Debug("Getting TV Tuner interfaces done.");
+                    this.logger?.Debug("Getting TV Tuner interfaces done.");
                     hr = 0;
                 }
                 else
                 {
-                    this.ay3sxBWpDT?.Error("Unable to get TV Tuner interfaces.");
+                    this.logger?.Error("Unable to get TV Tuner interfaces.");
 
                     if (dsTVTuner == null)
                     {
-                        this.ay3sxBWpDT?.Error("IAMTVTuner interface is null.");
+                        this.logger?.Error("IAMTVTuner interface is null.");
                     }
 
                     if (dsTVDecoder == null)
                     {
-                        this.ay3sxBWpDT?.Error("IAMAnalogVideoDecoder interface is null.");
+                        this.logger?.Error("IAMAnalogVideoDecoder interface is null.");
                     }
 
                     // Any nonzero value makes the check below return before touching the tuner.
@@ -106,7 +106,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (hr != 0 || dsTVTuner == null)
             {
-                this.ay3sxBWpDT?.Error("Unable to apply TV Tuner parameters (2).");
+                this.logger?.Error("Unable to apply TV Tuner parameters (2).");
                 return;
             }
 
@@ -125,7 +125,7 @@ namespace VisioForge.Controls.VideoCapture
                             hr = dsTVTuner.put_CountryCode(this.zOMHnMpTns[j].Code);
                             if (hr != 0)
                             {
-                                this.ay3sxBWpDT?.Error((string)WQ3iIyFywJ7yRbPN95P());
+                                this.logger?.Error((string)WQ3iIyFywJ7yRbPN95P());
                             }
                         }
 
@@ -146,7 +146,7 @@ namespace VisioForge.Controls.VideoCapture
                     hr = dsTVTuner.put_InputType(0, tunerInputType);
                     if (hr != 0)
                     {
-                        this.ay3sxBWpDT?.Error(Properties.Resources.Unable_to_set_TV_Tuner_new_input);
+                        this.logger?.Error(Properties.Resources.Unable_to_set_TV_Tuner_new_input);
                     }
                 }
 
@@ -170,7 +170,7 @@ namespace VisioForge.Controls.VideoCapture
                         hr = dsTVDecoder.put_TVFormat((AnalogVideoStandard)this.TVTuner_TVFormat);
                         if (hr != 0)
                         {
-                            this.ay3sxBWpDT?.Error("Unable to set TV Tuner format.");
+                            this.logger?.Error("Unable to set TV Tuner format.");
                         }
                     }
                 }
@@ -190,7 +190,7 @@ namespace VisioForge.Controls.VideoCapture
                         hr = dsTVTuner.put_Channel(this.TVTuner_Channel, AMTunerSubChannel.Default, AMTunerSubChannel.Default);
                         if (hr != 0)
                         {
-                            this.ay3sxBWpDT?.Error((string)fiV8UWFBDGQnkwas6C2());
+                            this.logger?.Error((string)fiV8UWFBDGQnkwas6C2());
                         }
                     }
                 }
@@ -211,13 +211,13 @@ namespace VisioForge.Controls.VideoCapture
                             hr = dsTVTuner.put_Channel(this.TVTuner_Frequency, AMTunerSubChannel.Default, AMTunerSubChannel.Default);
                             if (hr != 0)
                             {
-                                this.ay3sxBWpDT?.Error(Properties.Resources.Unable_to_set_FM_Radio_frequency);
+                                this.logger?.Error(Properties.Resources.Unable_to_set_FM_Radio_frequency);
                             }
                         }
                     }
                     else
                     {
-                        this.ay3sxBWpDT?.Error(Properties.Resources.Set_FM_Radio_mode_first);
+                        this.logger?.Error(Properties.Resources.Set_FM_Radio_mode_first);
                     }
                 }
 
@@ -245,7 +245,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Any exception is logged and not rethrown, and the remaining settings are
                 // skipped.
-                this.ay3sxBWpDT?.Error((string)OcSvBZFDQwtpMmOldRL());
+                this.logger?.Error((string)OcSvBZFDQwtpMmOldRL());
             }
         }
 
@@ -293,7 +293,7 @@ namespace VisioForge.Controls.VideoCapture
 		    }
 		    catch
 		    {
-			    this.ay3sxBWpDT?.Error((string) YNcufjFgucPFk77yuK3());
+			    this.logger?.Error((string) YNcufjFgucPFk77yuK3());
 		    }
 	    }
 

@@ -37,7 +37,7 @@ namespace VisioForge.Controls.VideoCapture
                         // The same id is applied to each stream's processor. It is a position in
                         // that processor's own filter list, so the filter at that id can differ
                         // from stream to stream.
-                        foreach (var processor in new[] { _audioProcessor1, _audioProcessor2, _audioProcessor3, _audioProcessor4 })
+                        foreach (var processor in new[] { audioEffectsProcessor, audioEffectsProcessor2, audioEffectsProcessor3, audioEffectsProcessor4 })
                         {
                             if (processor != null)
                             {
@@ -75,76 +75,76 @@ namespace VisioForge.Controls.VideoCapture
                 switch (streamIndex)
                 {
                     case 0:
-                        if (_audioProcessor1 != null)
+                        if (audioEffectsProcessor != null)
                         {
-                            if (id < _audioProcessor1.Filters.Count)
+                            if (id < audioEffectsProcessor.Filters.Count)
                             {
-                                if (_audioProcessor1.Filters[id].GetType() == typeof(Fade))
+                                if (audioEffectsProcessor.Filters[id].GetType() == typeof(Fade))
                                 {
-                                    ((Fade)_audioProcessor1.Filters[id]).Separate = separate;
+                                    ((Fade)audioEffectsProcessor.Filters[id]).Separate = separate;
 
-                                    ((Fade)_audioProcessor1.Filters[id]).SetStartVolume((uint)startVolume);
-                                    ((Fade)_audioProcessor1.Filters[id]).SetStopVolume((uint)stopVolume);
+                                    ((Fade)audioEffectsProcessor.Filters[id]).SetStartVolume((uint)startVolume);
+                                    ((Fade)audioEffectsProcessor.Filters[id]).SetStopVolume((uint)stopVolume);
 
-                                    ((Fade)_audioProcessor1.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
-                                    ((Fade)_audioProcessor1.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
+                                    ((Fade)audioEffectsProcessor.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
+                                    ((Fade)audioEffectsProcessor.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
                                 }
                             }
                         }
 
                         break;
                     case 1:
-                        if (_audioProcessor2 != null)
+                        if (audioEffectsProcessor2 != null)
                         {
-                            if (id < _audioProcessor2.Filters.Count)
+                            if (id < audioEffectsProcessor2.Filters.Count)
                             {
-                                if (_audioProcessor2.Filters[id].GetType() == typeof(Fade))
+                                if (audioEffectsProcessor2.Filters[id].GetType() == typeof(Fade))
                                 {
-                                    ((Fade)_audioProcessor2.Filters[id]).Separate = separate;
+                                    ((Fade)audioEffectsProcessor2.Filters[id]).Separate = separate;
 
-                                    ((Fade)_audioProcessor2.Filters[id]).SetStartVolume((uint)startVolume);
-                                    ((Fade)_audioProcessor2.Filters[id]).SetStopVolume((uint)stopVolume);
+                                    ((Fade)audioEffectsProcessor2.Filters[id]).SetStartVolume((uint)startVolume);
+                                    ((Fade)audioEffectsProcessor2.Filters[id]).SetStopVolume((uint)stopVolume);
 
-                                    ((Fade)_audioProcessor2.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
-                                    ((Fade)_audioProcessor2.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
+                                    ((Fade)audioEffectsProcessor2.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
+                                    ((Fade)audioEffectsProcessor2.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
                                 }
                             }
                         }
 
                         break;
                     case 2:
-                        if (_audioProcessor3 != null)
+                        if (audioEffectsProcessor3 != null)
                         {
-                            if (id < _audioProcessor3.Filters.Count)
+                            if (id < audioEffectsProcessor3.Filters.Count)
                             {
-                                if (_audioProcessor3.Filters[id].GetType() == typeof(Fade))
+                                if (audioEffectsProcessor3.Filters[id].GetType() == typeof(Fade))
                                 {
-                                    ((Fade)_audioProcessor3.Filters[id]).Separate = separate;
+                                    ((Fade)audioEffectsProcessor3.Filters[id]).Separate = separate;
 
-                                    ((Fade)_audioProcessor3.Filters[id]).SetStartVolume((uint)startVolume);
-                                    ((Fade)_audioProcessor3.Filters[id]).SetStopVolume((uint)stopVolume);
+                                    ((Fade)audioEffectsProcessor3.Filters[id]).SetStartVolume((uint)startVolume);
+                                    ((Fade)audioEffectsProcessor3.Filters[id]).SetStopVolume((uint)stopVolume);
 
-                                    ((Fade)_audioProcessor3.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
-                                    ((Fade)_audioProcessor3.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
+                                    ((Fade)audioEffectsProcessor3.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
+                                    ((Fade)audioEffectsProcessor3.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
                                 }
                             }
                         }
 
                         break;
                     case 3:
-                        if (_audioProcessor4 != null)
+                        if (audioEffectsProcessor4 != null)
                         {
-                            if (id < _audioProcessor4.Filters.Count)
+                            if (id < audioEffectsProcessor4.Filters.Count)
                             {
-                                if (_audioProcessor4.Filters[id].GetType() == typeof(Fade))
+                                if (audioEffectsProcessor4.Filters[id].GetType() == typeof(Fade))
                                 {
-                                    ((Fade)_audioProcessor4.Filters[id]).Separate = separate;
+                                    ((Fade)audioEffectsProcessor4.Filters[id]).Separate = separate;
 
-                                    ((Fade)_audioProcessor4.Filters[id]).SetStartVolume((uint)startVolume);
-                                    ((Fade)_audioProcessor4.Filters[id]).SetStopVolume((uint)stopVolume);
+                                    ((Fade)audioEffectsProcessor4.Filters[id]).SetStartVolume((uint)startVolume);
+                                    ((Fade)audioEffectsProcessor4.Filters[id]).SetStopVolume((uint)stopVolume);
 
-                                    ((Fade)_audioProcessor4.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
-                                    ((Fade)_audioProcessor4.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
+                                    ((Fade)audioEffectsProcessor4.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
+                                    ((Fade)audioEffectsProcessor4.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
                                 }
                             }
                         }
@@ -156,7 +156,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Errors are only logged, so the caller gets no signal when a setting was not
                 // applied.
-                _logger?.Error(ex.Message, ex);
+                logger?.Error(ex.Message, ex);
             }
         }
 
@@ -178,15 +178,15 @@ namespace VisioForge.Controls.VideoCapture
                     switch (streamIndex)
                     {
                         case 0:
-                            if (_audioProcessor1 != null)
+                            if (audioEffectsProcessor != null)
                             {
-                                if (id < _audioProcessor1.Filters.Count)
+                                if (id < audioEffectsProcessor.Filters.Count)
                                 {
                                     // The filter at id must be exactly PitchShift. A Fade or any
                                     // other filter at that position is left as it is.
-                                    if (_audioProcessor1.Filters[id].GetType() == typeof(PitchShift))
+                                    if (audioEffectsProcessor.Filters[id].GetType() == typeof(PitchShift))
                                     {
-                                        ((PitchShift)_audioProcessor1.Filters[id]).Pitch = pitch;
+                                        ((PitchShift)audioEffectsProcessor.Filters[id]).Pitch = pitch;
                                     }
                                 }
                             }
@@ -194,13 +194,13 @@ namespace VisioForge.Controls.VideoCapture
                             break;
 
                         case 1:
-                            if (_audioProcessor2 != null)
+                            if (audioEffectsProcessor2 != null)
                             {
-                                if (id < _audioProcessor2.Filters.Count)
+                                if (id < audioEffectsProcessor2.Filters.Count)
                                 {
-                                    if (_audioProcessor2.Filters[id].GetType() == typeof(PitchShift))
+                                    if (audioEffectsProcessor2.Filters[id].GetType() == typeof(PitchShift))
                                     {
-                                        ((PitchShift)_audioProcessor2.Filters[id]).Pitch = pitch;
+                                        ((PitchShift)audioEffectsProcessor2.Filters[id]).Pitch = pitch;
                                     }
                                 }
                             }
@@ -208,13 +208,13 @@ namespace VisioForge.Controls.VideoCapture
                             break;
 
                         case 2:
-                            if (_audioProcessor3 != null)
+                            if (audioEffectsProcessor3 != null)
                             {
-                                if (id < _audioProcessor3.Filters.Count)
+                                if (id < audioEffectsProcessor3.Filters.Count)
                                 {
-                                    if (_audioProcessor3.Filters[id].GetType() == typeof(PitchShift))
+                                    if (audioEffectsProcessor3.Filters[id].GetType() == typeof(PitchShift))
                                     {
-                                        ((PitchShift)_audioProcessor3.Filters[id]).Pitch = pitch;
+                                        ((PitchShift)audioEffectsProcessor3.Filters[id]).Pitch = pitch;
                                     }
                                 }
                             }
@@ -222,13 +222,13 @@ namespace VisioForge.Controls.VideoCapture
                             break;
 
                         case 3:
-                            if (_audioProcessor4 != null)
+                            if (audioEffectsProcessor4 != null)
                             {
-                                if (id < _audioProcessor4.Filters.Count)
+                                if (id < audioEffectsProcessor4.Filters.Count)
                                 {
-                                    if (_audioProcessor4.Filters[id].GetType() == typeof(PitchShift))
+                                    if (audioEffectsProcessor4.Filters[id].GetType() == typeof(PitchShift))
                                     {
-                                        ((PitchShift)_audioProcessor4.Filters[id]).Pitch = pitch;
+                                        ((PitchShift)audioEffectsProcessor4.Filters[id]).Pitch = pitch;
                                     }
                                 }
                             }
@@ -246,7 +246,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // Streams without a processor are skipped, so -1 affects only the streams that
                     // have one.
-                    foreach (var processor in new[] { _audioProcessor1, _audioProcessor2, _audioProcessor3, _audioProcessor4 })
+                    foreach (var processor in new[] { audioEffectsProcessor, audioEffectsProcessor2, audioEffectsProcessor3, audioEffectsProcessor4 })
                     {
                         if (processor != null)
                         {
@@ -263,9 +263,9 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                if (_logger != null)
+                if (logger != null)
                 {
-                    _logger.Error(ex.Message, ex);
+                    logger.Error(ex.Message, ex);
                 }
             }
         }
@@ -286,7 +286,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (streamIndex == -1)
                     {
-                        foreach (var processor in new[] { _audioProcessor1, _audioProcessor2, _audioProcessor3, _audioProcessor4 })
+                        foreach (var processor in new[] { audioEffectsProcessor, audioEffectsProcessor2, audioEffectsProcessor3, audioEffectsProcessor4 })
                         {
                             // There is no type check here. The channel is written to whatever
                             // filter sits at id, whatever its kind.
@@ -307,30 +307,30 @@ namespace VisioForge.Controls.VideoCapture
                     switch (streamIndex)
                     {
                         case 0:
-                            if (_audioProcessor1 != null && id < _audioProcessor1.Filters.Count)
+                            if (audioEffectsProcessor != null && id < audioEffectsProcessor.Filters.Count)
                             {
-                                _audioProcessor1.Filters[id].ChannelToProcess = channel;
+                                audioEffectsProcessor.Filters[id].ChannelToProcess = channel;
                             }
 
                             break;
                         case 1:
-                            if (_audioProcessor2 != null && id < _audioProcessor2.Filters.Count)
+                            if (audioEffectsProcessor2 != null && id < audioEffectsProcessor2.Filters.Count)
                             {
-                                _audioProcessor2.Filters[id].ChannelToProcess = channel;
+                                audioEffectsProcessor2.Filters[id].ChannelToProcess = channel;
                             }
 
                             break;
                         case 2:
-                            if (_audioProcessor3 != null && id < _audioProcessor3.Filters.Count)
+                            if (audioEffectsProcessor3 != null && id < audioEffectsProcessor3.Filters.Count)
                             {
-                                _audioProcessor3.Filters[id].ChannelToProcess = channel;
+                                audioEffectsProcessor3.Filters[id].ChannelToProcess = channel;
                             }
 
                             break;
                         case 3:
-                            if (_audioProcessor4 != null && id < _audioProcessor4.Filters.Count)
+                            if (audioEffectsProcessor4 != null && id < audioEffectsProcessor4.Filters.Count)
                             {
-                                _audioProcessor4.Filters[id].ChannelToProcess = channel;
+                                audioEffectsProcessor4.Filters[id].ChannelToProcess = channel;
                             }
 
                             break;
@@ -339,9 +339,9 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                if (_logger != null)
+                if (logger != null)
                 {
-                    _logger.Error(ex.Message, ex);
+                    logger.Error(ex.Message, ex);
                 }
             }
         }

@@ -23,29 +23,29 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // Updates all four processors in turn; DSEchoUpdate skips any that are null.
                     case -1:
-                        DSEchoUpdate(KrfMumwNsZ, id, feedback, leftDelay, rightDelay, panDelay, wetDryMix);
-                        DSEchoUpdate(xNKMVVDkft, id, feedback, leftDelay, rightDelay, panDelay, wetDryMix);
-                        DSEchoUpdate(twdMZNxaWV, id, feedback, leftDelay, rightDelay, panDelay, wetDryMix);
-                        DSEchoUpdate(hEBMyZCqJR, id, feedback, leftDelay, rightDelay, panDelay, wetDryMix);
+                        DSEchoUpdate(audioEffectsProcessor, id, feedback, leftDelay, rightDelay, panDelay, wetDryMix);
+                        DSEchoUpdate(audioEffectsProcessor2, id, feedback, leftDelay, rightDelay, panDelay, wetDryMix);
+                        DSEchoUpdate(audioEffectsProcessor3, id, feedback, leftDelay, rightDelay, panDelay, wetDryMix);
+                        DSEchoUpdate(audioEffectsProcessor4, id, feedback, leftDelay, rightDelay, panDelay, wetDryMix);
                         break;
                     case 0:
-                        DSEchoUpdate(KrfMumwNsZ, id, feedback, leftDelay, rightDelay, panDelay, wetDryMix);
+                        DSEchoUpdate(audioEffectsProcessor, id, feedback, leftDelay, rightDelay, panDelay, wetDryMix);
                         break;
                     case 1:
-                        DSEchoUpdate(xNKMVVDkft, id, feedback, leftDelay, rightDelay, panDelay, wetDryMix);
+                        DSEchoUpdate(audioEffectsProcessor2, id, feedback, leftDelay, rightDelay, panDelay, wetDryMix);
                         break;
                     case 2:
-                        DSEchoUpdate(twdMZNxaWV, id, feedback, leftDelay, rightDelay, panDelay, wetDryMix);
+                        DSEchoUpdate(audioEffectsProcessor3, id, feedback, leftDelay, rightDelay, panDelay, wetDryMix);
                         break;
                     case 3:
-                        DSEchoUpdate(hEBMyZCqJR, id, feedback, leftDelay, rightDelay, panDelay, wetDryMix);
+                        DSEchoUpdate(audioEffectsProcessor4, id, feedback, leftDelay, rightDelay, panDelay, wetDryMix);
                         break;
                 }
             }
             catch (Exception ex)
             {
                 // Failures are only logged, never rethrown; with no logger they pass unrecorded.
-                ay3sxBWpDT?.Error(ex.Message, ex);
+                logger?.Error(ex.Message, ex);
             }
         }
 

@@ -30,82 +30,82 @@ namespace VisioForge.Controls.VideoCapture
 
                 for (int index = first; index <= last; index++)
                 {
-                    // Slot 0 is _audioGrabberNative, 1 is _audioGrabberSample, 2 is
-                    // _audioProcessorStream2 and 3 is _audioBroadcast.
+                    // Slot 0 is audioEffectsProcessor, 1 is audioEffectsProcessor2, 2 is
+                    // audioEffectsProcessor3 and 3 is audioEffectsProcessor4.
                     switch (index)
                     {
                         case 3:
-                            if (_audioBroadcast != null)
+                            if (audioEffectsProcessor4 != null)
                             {
-                                if (id < _audioBroadcast.Filters.Count)
+                                if (id < audioEffectsProcessor4.Filters.Count)
                                 {
                                     // The exact type must match, so a subclass of DSChorus is left
                                     // unchanged, as is any other kind of filter.
-                                    if (_audioBroadcast.Filters[id].GetType() == typeof(DSChorus))
+                                    if (audioEffectsProcessor4.Filters[id].GetType() == typeof(DSChorus))
                                     {
-                                        ((DSChorus)_audioBroadcast.Filters[id]).Waveform = waveformTriangle;
-                                        ((DSChorus)_audioBroadcast.Filters[id]).Phase = phase;
-                                        ((DSChorus)_audioBroadcast.Filters[id]).Delay = delay;
-                                        ((DSChorus)_audioBroadcast.Filters[id]).Depth = depth;
-                                        ((DSChorus)_audioBroadcast.Filters[id]).Frequency = frequency;
-                                        ((DSChorus)_audioBroadcast.Filters[id]).Feedback = feedback;
-                                        ((DSChorus)_audioBroadcast.Filters[id]).WetDryMix = wetDryMix;
+                                        ((DSChorus)audioEffectsProcessor4.Filters[id]).Waveform = waveformTriangle;
+                                        ((DSChorus)audioEffectsProcessor4.Filters[id]).Phase = phase;
+                                        ((DSChorus)audioEffectsProcessor4.Filters[id]).Delay = delay;
+                                        ((DSChorus)audioEffectsProcessor4.Filters[id]).Depth = depth;
+                                        ((DSChorus)audioEffectsProcessor4.Filters[id]).Frequency = frequency;
+                                        ((DSChorus)audioEffectsProcessor4.Filters[id]).Feedback = feedback;
+                                        ((DSChorus)audioEffectsProcessor4.Filters[id]).WetDryMix = wetDryMix;
                                     }
                                 }
                             }
                             break;
                         case 2:
-                            if (_audioProcessorStream2 != null)
+                            if (audioEffectsProcessor3 != null)
                             {
-                                if (id < _audioProcessorStream2.Filters.Count)
+                                if (id < audioEffectsProcessor3.Filters.Count)
                                 {
-                                    if (_audioProcessorStream2.Filters[id].GetType() == typeof(DSChorus))
+                                    if (audioEffectsProcessor3.Filters[id].GetType() == typeof(DSChorus))
                                     {
-                                        ((DSChorus)_audioProcessorStream2.Filters[id]).Waveform = waveformTriangle;
-                                        ((DSChorus)_audioProcessorStream2.Filters[id]).Phase = phase;
-                                        ((DSChorus)_audioProcessorStream2.Filters[id]).Delay = delay;
-                                        ((DSChorus)_audioProcessorStream2.Filters[id]).Depth = depth;
-                                        ((DSChorus)_audioProcessorStream2.Filters[id]).Frequency = frequency;
-                                        ((DSChorus)_audioProcessorStream2.Filters[id]).Feedback = feedback;
-                                        ((DSChorus)_audioProcessorStream2.Filters[id]).WetDryMix = wetDryMix;
+                                        ((DSChorus)audioEffectsProcessor3.Filters[id]).Waveform = waveformTriangle;
+                                        ((DSChorus)audioEffectsProcessor3.Filters[id]).Phase = phase;
+                                        ((DSChorus)audioEffectsProcessor3.Filters[id]).Delay = delay;
+                                        ((DSChorus)audioEffectsProcessor3.Filters[id]).Depth = depth;
+                                        ((DSChorus)audioEffectsProcessor3.Filters[id]).Frequency = frequency;
+                                        ((DSChorus)audioEffectsProcessor3.Filters[id]).Feedback = feedback;
+                                        ((DSChorus)audioEffectsProcessor3.Filters[id]).WetDryMix = wetDryMix;
                                     }
                                 }
                             }
 
                             break;
                         case 1:
-                            if (_audioGrabberSample != null)
+                            if (audioEffectsProcessor2 != null)
                             {
-                                if (id < _audioGrabberSample.Filters.Count)
+                                if (id < audioEffectsProcessor2.Filters.Count)
                                 {
-                                    if (_audioGrabberSample.Filters[id].GetType() == typeof(DSChorus))
+                                    if (audioEffectsProcessor2.Filters[id].GetType() == typeof(DSChorus))
                                     {
-                                        ((DSChorus)_audioGrabberSample.Filters[id]).Waveform = waveformTriangle;
-                                        ((DSChorus)_audioGrabberSample.Filters[id]).Phase = phase;
-                                        ((DSChorus)_audioGrabberSample.Filters[id]).Delay = delay;
-                                        ((DSChorus)_audioGrabberSample.Filters[id]).Depth = depth;
-                                        ((DSChorus)_audioGrabberSample.Filters[id]).Frequency = frequency;
-                                        ((DSChorus)_audioGrabberSample.Filters[id]).Feedback = feedback;
-                                        ((DSChorus)_audioGrabberSample.Filters[id]).WetDryMix = wetDryMix;
+                                        ((DSChorus)audioEffectsProcessor2.Filters[id]).Waveform = waveformTriangle;
+                                        ((DSChorus)audioEffectsProcessor2.Filters[id]).Phase = phase;
+                                        ((DSChorus)audioEffectsProcessor2.Filters[id]).Delay = delay;
+                                        ((DSChorus)audioEffectsProcessor2.Filters[id]).Depth = depth;
+                                        ((DSChorus)audioEffectsProcessor2.Filters[id]).Frequency = frequency;
+                                        ((DSChorus)audioEffectsProcessor2.Filters[id]).Feedback = feedback;
+                                        ((DSChorus)audioEffectsProcessor2.Filters[id]).WetDryMix = wetDryMix;
                                     }
                                 }
                             }
 
                             break;
                         case 0:
-                            if (_audioGrabberNative != null)
+                            if (audioEffectsProcessor != null)
                             {
-                                if (id < _audioGrabberNative.Filters.Count)
+                                if (id < audioEffectsProcessor.Filters.Count)
                                 {
-                                    if (_audioGrabberNative.Filters[id].GetType() == typeof(DSChorus))
+                                    if (audioEffectsProcessor.Filters[id].GetType() == typeof(DSChorus))
                                     {
-                                        ((DSChorus)_audioGrabberNative.Filters[id]).Waveform = waveformTriangle;
-                                        ((DSChorus)_audioGrabberNative.Filters[id]).Phase = phase;
-                                        ((DSChorus)_audioGrabberNative.Filters[id]).Delay = delay;
-                                        ((DSChorus)_audioGrabberNative.Filters[id]).Depth = depth;
-                                        ((DSChorus)_audioGrabberNative.Filters[id]).Frequency = frequency;
-                                        ((DSChorus)_audioGrabberNative.Filters[id]).Feedback = feedback;
-                                        ((DSChorus)_audioGrabberNative.Filters[id]).WetDryMix = wetDryMix;
+                                        ((DSChorus)audioEffectsProcessor.Filters[id]).Waveform = waveformTriangle;
+                                        ((DSChorus)audioEffectsProcessor.Filters[id]).Phase = phase;
+                                        ((DSChorus)audioEffectsProcessor.Filters[id]).Delay = delay;
+                                        ((DSChorus)audioEffectsProcessor.Filters[id]).Depth = depth;
+                                        ((DSChorus)audioEffectsProcessor.Filters[id]).Frequency = frequency;
+                                        ((DSChorus)audioEffectsProcessor.Filters[id]).Feedback = feedback;
+                                        ((DSChorus)audioEffectsProcessor.Filters[id]).WetDryMix = wetDryMix;
                                     }
                                 }
                             }
@@ -116,10 +116,10 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (System.Exception ex)
             {
-                // Errors are only logged, and lost when Logger is null. A setter that throws
+                // Errors are only logged, and lost when logger is null. A setter that throws
                 // leaves the earlier properties applied, and with -1 the remaining streams are
                 // skipped.
-                Logger?.Error(ex.Message, ex);
+                logger?.Error(ex.Message, ex);
             }
         }
 

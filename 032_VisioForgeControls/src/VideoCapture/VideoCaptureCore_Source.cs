@@ -61,18 +61,18 @@ namespace VisioForge.Controls.VideoCapture
                     return true;
                 }
 
-                if (this.Logger != null)
+                if (this.logger != null)
                 {
-                    this.Logger.Error("Unable to push video frame, filter not initialized correctly.");
+                    this.logger.Error("Unable to push video frame, filter not initialized correctly.");
                 }
 
                 return false;
             }
             catch (Exception e)
             {
-                if (this.Logger != null)
+                if (this.logger != null)
                 {
-                    this.Logger.Error("Unable to push video frame, " + e, e);
+                    this.logger.Error("Unable to push video frame, " + e, e);
                 }
 
                 return false;
@@ -93,7 +93,7 @@ namespace VisioForge.Controls.VideoCapture
             Custom_Source.SourceInterface.GetCameraInfo(null, null, null, out string cameraInfo, out Size framesize);
 
             // init source buffer settings
-            _custom_filter = new DSScreenSource(Logger)
+            _custom_filter = new DSScreenSource(logger)
             {
                 Mode = VFScreenCaptureMode.Custom,
                 Left = 0,
@@ -103,11 +103,11 @@ namespace VisioForge.Controls.VideoCapture
                 FrameRate = (double)Custom_Source.SourceInterface.VideoFrameRate
             };
 
-            if (!_custom_filter.Init(_graph))
+            if (!_custom_filter.Init(filterGraph))
             {
-                if (Logger != null)
+                if (logger != null)
                 {
-                    Logger.Error("Unable to add custom capture source.");
+                    logger.Error("Unable to add custom capture source.");
                 }
 
                 return false;
@@ -130,9 +130,9 @@ namespace VisioForge.Controls.VideoCapture
             // The handler is added on each call, so calling this twice subscribes it twice.
             this.OnVideoFrameBuffer += CustomSourceInterface_OnVideoFrameBuffer;
 
-            if (Logger != null)
+            if (logger != null)
             {
-                Logger.Debug("Add custom capture source... Done.");
+                logger.Debug("Add custom capture source... Done.");
             }
 
             // The source interface starts only after the filter and its output pin are ready.
@@ -154,28 +154,28 @@ namespace VisioForge.Controls.VideoCapture
 
             if (Additional_Audio_CaptureDevice_MixChannels)
             {
-                if (_captureaudiopin != null)
+                if (audioOutputPin != null)
                 {
-                    _audiomixer_filter = new DSBaseFilter(Logger);
+                    _audiomixer_filter = new DSBaseFilter(logger);
                     _audiomixer_filter.Name = "VisioForge Audio Mixer";
-                    if (!_audiomixer_filter.InitCLSID(_graph, DSFilterInitInfoConsts.VFAudioMixerFilter))
+                    if (!_audiomixer_filter.InitCLSID(filterGraph, DSFilterInitInfoConsts.VFAudioMixerFilter))
                     {
-                        if (Logger != null)
+                        if (logger != null)
                         {
-                            Logger.Error("Unable to init Audio Mixer filter.");
+                            logger.Error("Unable to init Audio Mixer filter.");
                         }
                         return;
                     }
 
                     // The main capture pin becomes the mixer's first input, before the extra
                     // device is connected.
-                    _audiomixer_filter.ConnectIn(_graph, _captureaudiopin, false, false, null);
+                    _audiomixer_filter.ConnectIn(filterGraph, audioOutputPin, false, false, null);
 
-                    DSAudioInput x = new DSAudioInput(Logger);
+                    DSAudioInput x = new DSAudioInput(logger);
                     // Only the first entry of the device and format lists is used when mixing, so
                     // both lists need at least one entry here.
                     x.Name = _additional_audio_capture_devices[0];
-                    x.Init(_graph);
+                    x.Init(filterGraph);
                     x.InitIntf();
 
                     x.GetOut(out IPin push_output_pin);
@@ -184,21 +184,21 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (!string.IsNullOrEmpty(_additional_audio_capture_formats[0]))
                     {
-                        y = new DSACMEncoder(Logger);
+                        y = new DSACMEncoder(logger);
                         y.SetOut("PCM");
-                        y.Init(_graph);
+                        y.Init(filterGraph);
 
                         // A result of 0 means the encoder took the device pin. Only then is the
                         // pin swapped for the encoder output and the format applied; otherwise the
                         // raw device pin goes to the mixer.
-                        if (y.ConnectIn(_graph, push_output_pin) == 0)
+                        if (y.ConnectIn(filterGraph, push_output_pin) == 0)
                         {
                             // The device pin reference is dropped here because the same variable
                             // is reused for the encoder output pin.
                             Marshal.ReleaseComObject(push_output_pin);
 
                             y.GetOut(out push_output_pin);
-                            PinHelper.ApplyAudioFormat(push_output_pin, _additional_audio_capture_formats[0], false, 0, Logger);
+                            PinHelper.ApplyAudioFormat(push_output_pin, _additional_audio_capture_formats[0], false, 0, logger);
                         }
                     }
 
@@ -208,16 +208,16 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (push_output_pin != null)
                     {
-                        _audiomixer_filter.ConnectIn(_graph, push_output_pin, true, false, null);
+                        _audiomixer_filter.ConnectIn(filterGraph, push_output_pin, true, false, null);
                         Marshal.ReleaseComObject(push_output_pin);
                     }
 
                     // The main capture pin is replaced by the mixer output, so everything
                     // connected downstream gets the mixed audio.
-                    Marshal.ReleaseComObject(_captureaudiopin);
-                    _captureaudiopin = null;
+                    Marshal.ReleaseComObject(audioOutputPin);
+                    audioOutputPin = null;
 
-                    _audiomixer_filter.GetOut(out _captureaudiopin); // mixed audio
+                    _audiomixer_filter.GetOut(out audioOutputPin); // mixed audio
                     return;
                 }
             }
@@ -226,9 +226,9 @@ namespace VisioForge.Controls.VideoCapture
             // connected here.
             foreach (var audio_device in _additional_audio_capture_devices)
             {
-                DSAudioInput input = new DSAudioInput(Logger);
+                DSAudioInput input = new DSAudioInput(logger);
                 input.Name = audio_device;
-                input.Init(_graph);
+                input.Init(filterGraph);
                 input.InitIntf();
 
                 _additional_audio_sources.Add(new Tuple<DSAudioInput, DSACMEncoder>(input, null));
@@ -238,18 +238,18 @@ namespace VisioForge.Controls.VideoCapture
         private void AddAudioCustomSourceFilter()
         {
             // If init fails, the custom filter is cleared and the capture pin is left as it was.
-            if (!Audio_CaptureSourceFilter.Init(this._graph, out _))
+            if (!Audio_CaptureSourceFilter.Init(this.filterGraph, out _))
             {
-                if (Logger != null)
+                if (logger != null)
                 {
-                    Logger.Error("Unable to create custom audio source filter.");
+                    logger.Error("Unable to create custom audio source filter.");
                 }
 
                 Audio_CaptureSourceFilter.Clear();
                 return;
             }
 
-            this._captureaudiopin = (IPin)Audio_CaptureSourceFilter.OutputPin;
+            this.audioOutputPin = (IPin)Audio_CaptureSourceFilter.OutputPin;
         }
 
         private void AddAudioSource()
@@ -263,11 +263,11 @@ namespace VisioForge.Controls.VideoCapture
 
             // An existing capture pin skips source creation, but the format below is still applied
             // to it.
-            if (_captureaudiopin == null)
+            if (audioOutputPin == null)
             {
-                if (Logger != null)
+                if (logger != null)
                 {
-                    Logger.Debug("Add audio source!");
+                    logger.Debug("Add audio source!");
                 }
 
                 TrackFeature("AddAudioSource", "Sources");
@@ -276,7 +276,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // The video capture filter is reused if it already exists; it is built here
                     // only when audio is set up before video.
-                    if (_videocapturefilter == null)
+                    if (videoCaptureSource == null)
                     {
                         VFDirectCaptureFormat audio_format = VFDirectCaptureFormat.None;
                         bool audio_capture_mode = false;
@@ -314,48 +314,48 @@ namespace VisioForge.Controls.VideoCapture
                             audio_capture_mode = true;
                         }
 
-                        _videocapturefilter = new DSVideoCaptureSource(Logger)
+                        videoCaptureSource = new DSVideoCaptureSource(logger)
                         {
-                            DevicesProfiles = _video_capture_devices_profiles
+                            DevicesProfiles = deviceProfiles
                         };
-                        _videocapturefilter.Name = Video_CaptureDevice;
-                        _videocapturefilter.VideoCaptureMode = Mode == VFVideoCaptureMode.VideoCapture;
-                        _videocapturefilter.DirectCapture = audio_capture_mode;
-                        _videocapturefilter.DirectCaptureFormat = audio_format;
-                        _videocapturefilter.FileName = Output_Filename;
-                        _videocapturefilter.DVDecVideoRes = DV_Decoder_Video_Resolution;
-                        _videocapturefilter.MPEGEncName = Video_CaptureDevice_InternalMPEGEncoder_Name;
+                        videoCaptureSource.Name = Video_CaptureDevice;
+                        videoCaptureSource.VideoCaptureMode = Mode == VFVideoCaptureMode.VideoCapture;
+                        videoCaptureSource.DirectCapture = audio_capture_mode;
+                        videoCaptureSource.DirectCaptureFormat = audio_format;
+                        videoCaptureSource.FileName = Output_Filename;
+                        videoCaptureSource.DVDecVideoRes = DV_Decoder_Video_Resolution;
+                        videoCaptureSource.MPEGEncName = Video_CaptureDevice_InternalMPEGEncoder_Name;
 
-                        _videocapturefilter.OnFilterAdded += VideoCaptureFilter_OnFilterAdded;
-                        _videocapturefilter.InitSimple(_graph, _video_capture_init_info);
-                        _videocapturefilter.InitDeviceSimple(_graph, _video_capture_device_info);
+                        videoCaptureSource.OnFilterAdded += VideoCaptureFilter_OnFilterAdded;
+                        videoCaptureSource.InitSimple(filterGraph, _video_capture_init_info);
+                        videoCaptureSource.InitDeviceSimple(filterGraph, _video_capture_device_info);
                     }
 
                     // The previous pin reference is released before it is replaced by the video
                     // device's audio output.
-                    if (_captureaudiopin != null)
+                    if (audioOutputPin != null)
                     {
-                        Marshal.ReleaseComObject(_captureaudiopin);
-                        _captureaudiopin = null;
+                        Marshal.ReleaseComObject(audioOutputPin);
+                        audioOutputPin = null;
                     }
 
-                    _videocapturefilter.FindAudioOutput();
-                    _captureaudiopin = _videocapturefilter.AudioOutputPin;
+                    videoCaptureSource.FindAudioOutput();
+                    audioOutputPin = videoCaptureSource.AudioOutputPin;
 
                     // A missing audio output is only logged here.
-                    if (_captureaudiopin == null)
+                    if (audioOutputPin == null)
                     {
-                        if (Logger != null)
+                        if (logger != null)
                         {
-                            Logger.Error(Languages.VisioForge_Localization.Unable_to_find_audio_input_device__output_pin___2);
+                            logger.Error(Languages.VisioForge_Localization.Unable_to_find_audio_input_device__output_pin___2);
                         }
                     }
                 }
                 else if (string.IsNullOrEmpty(Audio_CaptureDevice))
                 {
-                    if (Logger != null)
+                    if (logger != null)
                     {
-                        Logger.Error("Audio capture device is not specified.");
+                        logger.Error("Audio capture device is not specified.");
                     }
 
                     return;
@@ -364,28 +364,28 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // Devices named with the "ASIO:" prefix go through the ASIO input filter
                     // instead of the DirectShow device category.
-                    _ASIO_audiofilter = new DSASIOInput(Logger);
-                    _ASIO_audiofilter.Name = Audio_CaptureDevice;
+                    asioInput = new DSASIOInput(logger);
+                    asioInput.Name = Audio_CaptureDevice;
 
-                    _ASIO_audiofilter.Init(this._graph);
-                    _ASIO_audiofilter.GetOut(out this._captureaudiopin);
+                    asioInput.Init(this.filterGraph);
+                    asioInput.GetOut(out this.audioOutputPin);
                 }
                 else if (Audio_CaptureDevice.StartsWith("VisioForge What You Hear Source"))
                 {
                     // The silence output is created and started only once and then kept for later
                     // calls.
-                    if (_silence_output == null)
+                    if (silenceOutput == null)
                     {
-                        _silence_output = new NASilenceOutput();
-                        _silence_output.Start();
+                        silenceOutput = new NASilenceOutput();
+                        silenceOutput.Start();
                     }
 
                     // This 250 ms pause happens on every call, even when the silence output was
                     // already running.
                     Thread.Sleep(250);
 
-                    _audiosource_filter = new DSAudioInput(Logger);
-                    _audiosource_filter.Name = Audio_CaptureDevice;
+                    audioInput = new DSAudioInput(logger);
+                    audioInput.Name = Audio_CaptureDevice;
 
                     bool audio_source_initialized;
 
@@ -404,42 +404,42 @@ namespace VisioForge.Controls.VideoCapture
                             audio_source_clsid = DSFilterInitInfoConsts.VFWhatYouHearSourceX64;
                         }
 
-                        audio_source_initialized = _audiosource_filter.InitCLSID(_graph, audio_source_clsid);
+                        audio_source_initialized = audioInput.InitCLSID(filterGraph, audio_source_clsid);
                     }
                     else
                     {
-                        audio_source_initialized = _audiosource_filter.Init(_graph);
+                        audio_source_initialized = audioInput.Init(filterGraph);
                     }
 
                     if (!audio_source_initialized)
                     {
-                        if (Logger != null)
+                        if (logger != null)
                         {
-                            Logger.Error("Unable to create VisioForge What You Hear Source filter.");
+                            logger.Error("Unable to create VisioForge What You Hear Source filter.");
                         }
                     }
 
-                    _audiosource_filter.InitIntf();
-                    _audiosource_filter.FindOutput(out _captureaudiopin);
+                    audioInput.InitIntf();
+                    audioInput.FindOutput(out audioOutputPin);
 
-                    if (_captureaudiopin != null)
+                    if (audioOutputPin != null)
                     {
-                        PinHelper.GetPinAudioInfo(_captureaudiopin, out int channels, out int sample_rate, out int bits_per_sample);
+                        PinHelper.GetPinAudioInfo(audioOutputPin, out int channels, out int sample_rate, out int bits_per_sample);
 
                         // A resampler is inserted for more than 2 channels, 8-bit samples or rates
                         // above 48000 Hz. For example, 96000 Hz 16-bit stereo gets one, while
                         // 44100 Hz 16-bit stereo does not.
                         if (channels > 2 || bits_per_sample == 8 || sample_rate > 48000)
                         {
-                            _audioresampler_filter = new DSBaseFilter(Logger);
+                            _audioresampler_filter = new DSBaseFilter(logger);
 
-                            if (_audioresampler_filter.InitCLSID(_graph, DSFilterInitInfoConsts.VFAudioResampler)
-                                && _audioresampler_filter.ConnectIn(_graph, _captureaudiopin, false, false, null) == 0)
+                            if (_audioresampler_filter.InitCLSID(filterGraph, DSFilterInitInfoConsts.VFAudioResampler)
+                                && _audioresampler_filter.ConnectIn(filterGraph, audioOutputPin, false, false, null) == 0)
                             {
                                 // The old pin is released only after a successful connect; if init
                                 // or connect fails, the original pin stays in use.
-                                Marshal.ReleaseComObject(_captureaudiopin);
-                                _audioresampler_filter.GetOut(out _captureaudiopin);
+                                Marshal.ReleaseComObject(audioOutputPin);
+                                _audioresampler_filter.GetOut(out audioOutputPin);
                             }
                         }
                     }
@@ -448,16 +448,16 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // A regular device is looked up in the audio input category by name and path,
                     // with optional master device settings.
-                    _audiosource_filter = new DSAudioInput(Logger);
-                    _audiosource_filter.FilterCategory = FilterCategory.AudioInputDevice;
-                    _audiosource_filter.Name = Audio_CaptureDevice;
-                    _audiosource_filter.DevicePath = Audio_CaptureDevice_Path;
-                    _audiosource_filter.MasterDevice = Audio_CaptureDevice_MasterDevice;
-                    _audiosource_filter.MasterDeviceFormat = Audio_CaptureDevice_MasterDevice_Format;
+                    audioInput = new DSAudioInput(logger);
+                    audioInput.FilterCategory = FilterCategory.AudioInputDevice;
+                    audioInput.Name = Audio_CaptureDevice;
+                    audioInput.DevicePath = Audio_CaptureDevice_Path;
+                    audioInput.MasterDevice = Audio_CaptureDevice_MasterDevice;
+                    audioInput.MasterDeviceFormat = Audio_CaptureDevice_MasterDevice_Format;
 
-                    _audiosource_filter.Init(_graph);
-                    _audiosource_filter.InitIntf();
-                    _audiosource_filter.FindOutput(out _captureaudiopin);
+                    audioInput.Init(filterGraph);
+                    audioInput.InitIntf();
+                    audioInput.FindOutput(out audioOutputPin);
                 }
             }
 
@@ -465,11 +465,11 @@ namespace VisioForge.Controls.VideoCapture
             // that already existed.
             if (CustomRedist.Enabled || Video_CaptureDevice_IsAudioSource)
             {
-                PinHelper.ApplyAudioFormat(_captureaudiopin, Audio_CaptureDevice_Format, Audio_CaptureDevice_Format_UseBest, Audio_CaptureDevice_CustomLatency, Logger);
+                PinHelper.ApplyAudioFormat(audioOutputPin, Audio_CaptureDevice_Format, Audio_CaptureDevice_Format_UseBest, Audio_CaptureDevice_CustomLatency, logger);
             }
             else
             {
-                PinHelper.ApplyAudioFormat(_captureaudiopin, Audio_CaptureDevice_Format, Audio_CaptureDevice_Format_UseBest, Audio_CaptureDevice_CustomLatency, Logger);
+                PinHelper.ApplyAudioFormat(audioOutputPin, Audio_CaptureDevice_Format, Audio_CaptureDevice_Format_UseBest, Audio_CaptureDevice_CustomLatency, logger);
             }
         }
 

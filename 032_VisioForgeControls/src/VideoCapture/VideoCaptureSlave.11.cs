@@ -83,7 +83,7 @@ namespace VisioForge.Controls.VideoCapture
 				// Outside debug mode a failure here leaves no trace.
 				if (Debug_Mode)
 				{
-					el7ExO02IW.Error("Video effects zoom: " + ex.Message);
+					_logger.Error("Video effects zoom: " + ex.Message);
 				}
 			}
 		}
@@ -116,7 +116,7 @@ namespace VisioForge.Controls.VideoCapture
 				{
 					// This error is logged even when Debug_Mode is off, unlike errors caught
 					// below. Nothing is added or changed.
-					el7ExO02IW.Error("Pan effect: Stop time can't be zero!");
+					_logger.Error("Pan effect: Stop time can't be zero!");
 					return;
 				}
 
@@ -171,7 +171,7 @@ namespace VisioForge.Controls.VideoCapture
 			{
 				if (Debug_Mode)
 				{
-					el7ExO02IW.Error("Video Effects Pan: " + ex.Message);
+					_logger.Error("Video Effects Pan: " + ex.Message);
 				}
 			}
 		}
@@ -228,7 +228,7 @@ namespace VisioForge.Controls.VideoCapture
 			{
 				if (Debug_Mode)
 				{
-					el7ExO02IW.Error("Video Effects Filter Red: " + ex.Message);
+					_logger.Error("Video Effects Filter Red: " + ex.Message);
 				}
 			}
 		}
@@ -285,7 +285,7 @@ namespace VisioForge.Controls.VideoCapture
 			{
 				if (Debug_Mode)
 				{
-					el7ExO02IW.Error("Video Effects Filter Green: " + ex.Message);
+					_logger.Error("Video Effects Filter Green: " + ex.Message);
 				}
 			}
 		}
@@ -344,7 +344,7 @@ namespace VisioForge.Controls.VideoCapture
 			{
 				if (Debug_Mode)
 				{
-					el7ExO02IW.Error("Video Effects Rotate: " + ex.Message);
+					_logger.Error("Video Effects Rotate: " + ex.Message);
 				}
 			}
 		}
@@ -398,7 +398,7 @@ namespace VisioForge.Controls.VideoCapture
 			{
 				if (Debug_Mode)
 				{
-					el7ExO02IW.Error("Video Effects Shake Down: " + ex.Message);
+					_logger.Error("Video Effects Shake Down: " + ex.Message);
 				}
 			}
 		}
@@ -456,7 +456,7 @@ namespace VisioForge.Controls.VideoCapture
 			{
 				if (Debug_Mode)
 				{
-					el7ExO02IW.Error("Video Effects Marble: " + ex.Message);
+					_logger.Error("Video Effects Marble: " + ex.Message);
 				}
 			}
 		}

@@ -198,16 +198,16 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         this.U4GGYj3dAk.Clear();
 
-                        if (this.JwNILFWkmP != null)
+                        if (this.filterGraph != null)
                         {
-                            Marshal.ReleaseComObject(this.JwNILFWkmP);
-                            this.JwNILFWkmP = null;
+                            Marshal.ReleaseComObject(this.filterGraph);
+                            this.filterGraph = null;
                         }
 
-                        if (this.DZ3IskDQXL != null)
+                        if (this._captureGraphBuilder != null)
                         {
-                            Marshal.ReleaseComObject(this.DZ3IskDQXL);
-                            this.DZ3IskDQXL = null;
+                            Marshal.ReleaseComObject(this._captureGraphBuilder);
+                            this._captureGraphBuilder = null;
                         }
                     }
                 }
@@ -219,13 +219,13 @@ namespace VisioForge.Controls.VideoCapture
 
                 // These objects stay in fields and are reused by later calls for the same device.
                 this.U4GGYj3dAk = new DSVideoCaptureSource();
-                this.JwNILFWkmP = (IFilterGraph2)new FilterGraph();
-                this.DZ3IskDQXL = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
+                this.filterGraph = (IFilterGraph2)new FilterGraph();
+                this._captureGraphBuilder = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
                 // The builder is attached to the graph before the source is given the graph.
-                this.DZ3IskDQXL.SetFiltergraph((IGraphBuilder)this.JwNILFWkmP);
+                this._captureGraphBuilder.SetFiltergraph((IGraphBuilder)this.filterGraph);
 
                 this.U4GGYj3dAk.SetDevice(Video_CaptureDevice);
-                this.U4GGYj3dAk.Graph = this.JwNILFWkmP;
+                this.U4GGYj3dAk.Graph = this.filterGraph;
                 result = this.U4GGYj3dAk.TVTunerName;
             }
             catch
@@ -586,7 +586,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     this.THVITHy4oR.Stop();
                     this.GgNGPQmvx5.TuningParameters = this.C1eW25uPDq;
-                    this.GgNGPQmvx5.TuneSet(this.JwNILFWkmP);
+                    this.GgNGPQmvx5.TuneSet(this.filterGraph);
                     this.THVITHy4oR.Stop();
                     Marshal.ReleaseComObject(this.THVITHy4oR);
                 }

@@ -232,7 +232,7 @@ namespace VisioForge.Controls.VideoCapture
             // The result is logged in decimal even though the text carries a hex prefix.
             if (result != 0x00)
             {
-                el7ExO02IW.Error("Error Set Params: 0x" + result);
+                _logger.Error("Error Set Params: 0x" + result);
                 return false;
             }
 
@@ -259,7 +259,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (result != 0)
             {
-                el7ExO02IW.Error("Error Get Params: 0x" + result);
+                _logger.Error("Error Get Params: 0x" + result);
                 return false;
             }
 
@@ -286,7 +286,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (res != 0)
             {
-                el7ExO02IW.Error("Error GetRange Params: 0x" + res);
+                _logger.Error("Error GetRange Params: 0x" + res);
                 return false;
             }
 
@@ -365,7 +365,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch
             {
-                el7ExO02IW.Error("Unable to save settings.");
+                _logger.Error("Unable to save settings.");
 
                 return false;
             }

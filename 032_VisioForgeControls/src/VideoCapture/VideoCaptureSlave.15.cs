@@ -390,20 +390,20 @@ namespace VisioForge.Controls.VideoCapture
             // as it was, so the graph is built without effects.
             if (DShowEnv.IsInternalX64())
             {
-                VideoCaptureSlave.el7ExO02IW.Debug("Audio effects not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
+                VideoCaptureSlave._logger.Debug("Audio effects not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
                 return;
             }
 
-            VideoCaptureSlave.el7ExO02IW.Debug("Adding audio effects...");
+            VideoCaptureSlave._logger.Debug("Adding audio effects...");
 
             // create Audio Effects Source
-            if (!this.rUwIJ0MEIP.Init(this.JwNILFWkmP))
+            if (!this.rUwIJ0MEIP.Init(this.filterGraph))
             {
-                VideoCaptureSlave.el7ExO02IW.Error("InitEffects error");
+                VideoCaptureSlave._logger.Error("InitEffects error");
             }
             else if (!this.rUwIJ0MEIP.InitIntf())
             {
-                VideoCaptureSlave.el7ExO02IW.Error("Audio effects interface error");
+                VideoCaptureSlave._logger.Error("Audio effects interface error");
             }
             else
             {
@@ -411,31 +411,31 @@ namespace VisioForge.Controls.VideoCapture
 
                 // The effects filter is connected to the current audio output pin, so
                 // AddAudioSource must have set that pin before this step.
-                int hr = this.rUwIJ0MEIP.ConnectIn(this.JwNILFWkmP, this.mRcI3LeG8E, false, false, null);
+                int hr = this.rUwIJ0MEIP.ConnectIn(this.filterGraph, this._audioOutputPin, false, false, null);
 
                 if (hr != 0)
                 {
-                    VideoCaptureSlave.el7ExO02IW.Error("Audio effects connection error");
+                    VideoCaptureSlave._logger.Error("Audio effects connection error");
                 }
                 else
                 {
                     // The old pin reference is released only after a successful connection; on any
                     // failure it stays untouched and audio bypasses the effects.
-                    if (this.mRcI3LeG8E != null)
+                    if (this._audioOutputPin != null)
                     {
-                        Marshal.ReleaseComObject(this.mRcI3LeG8E);
-                        this.mRcI3LeG8E = null;
+                        Marshal.ReleaseComObject(this._audioOutputPin);
+                        this._audioOutputPin = null;
                     }
 
                     // From here on the effects output replaces the source pin, so later steps such
                     // as the WebM audio render pick up the processed audio.
-                    this.rUwIJ0MEIP.GetOut(out this.mRcI3LeG8E);
+                    this.rUwIJ0MEIP.GetOut(out this._audioOutputPin);
                 }
             }
 
             // This message is logged on failure paths too, so it does not mean the effects were
             // added.
-            VideoCaptureSlave.el7ExO02IW.Debug("Adding audio effects... Done.");
+            VideoCaptureSlave._logger.Debug("Adding audio effects... Done.");
         } // AddAudioEffects
 
         /// <summary>
@@ -459,7 +459,7 @@ namespace VisioForge.Controls.VideoCapture
                 audioInput.Name = t;
                 // The filter is added by its friendly name within the audio input category; the
                 // result is stored as returned and not checked here.
-                audioInput.Filter = FilterGraphTools.AddFilterByName(this.JwNILFWkmP, FilterCategory.AudioInputDevice, t /* audio input name */);
+                audioInput.Filter = FilterGraphTools.AddFilterByName(this.filterGraph, FilterCategory.AudioInputDevice, t /* audio input name */);
 
                 // add to the list for pause/resume capability
                 this.cI5Ej7VAAO.Add(audioInput);
@@ -473,9 +473,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             // If an audio pin already exists, source creation is skipped and only the format below
             // is applied to that pin.
-            if (this.mRcI3LeG8E == null)
+            if (this._audioOutputPin == null)
             {
-                VideoCaptureSlave.el7ExO02IW.Debug("Add audio source!");
+                VideoCaptureSlave._logger.Debug("Add audio source!");
                 this.VCpDj33iSm("AddAudioSource", "Sources");
 
                 if (this.Video_CaptureDevice_IsAudioSource)
@@ -522,7 +522,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         // create devices list
                         this.GfRGjBAIbp = new DSVideoCaptureSource();
-                        GfRGjBAIbp.DevicesProfiles = LLBYxkLW66;
+                        GfRGjBAIbp.DevicesProfiles = deviceProfiles;
                         GfRGjBAIbp.Name = this.Video_CaptureDevice;
                         GfRGjBAIbp.VideoCaptureMode = this.Mode == VFVideoCaptureMode.VideoPreview;
                         GfRGjBAIbp.DirectCapture = useDirectCapture;
@@ -531,27 +531,27 @@ namespace VisioForge.Controls.VideoCapture
                         GfRGjBAIbp.DVDecoderVideoResolution = this.DV_Decoder_Video_Resolution;
                         GfRGjBAIbp.InternalMPEGEncoderCodecName = this.Video_CaptureDevice_InternalMPEGEncoder_Name;
 
-                        this.GfRGjBAIbp.InitSimple(this.JwNILFWkmP);
-                        this.GfRGjBAIbp.InitDeviceSimple(this.JwNILFWkmP);
+                        this.GfRGjBAIbp.InitSimple(this.filterGraph);
+                        this.GfRGjBAIbp.InitDeviceSimple(this.filterGraph);
                     }
 
                     // The previous pin reference is released before it is replaced so the COM
                     // reference is not leaked.
-                    if (this.mRcI3LeG8E != null)
+                    if (this._audioOutputPin != null)
                     {
-                        Marshal.ReleaseComObject(this.mRcI3LeG8E);
-                        this.mRcI3LeG8E = null;
+                        Marshal.ReleaseComObject(this._audioOutputPin);
+                        this._audioOutputPin = null;
                     }
 
                     // search for the audio output pin
                     this.GfRGjBAIbp.FindAudioOutput();
-                    this.mRcI3LeG8E = this.GfRGjBAIbp.dsAudioOutputPin;
+                    this._audioOutputPin = this.GfRGjBAIbp.dsAudioOutputPin;
 
                     // A missing pin is only logged; the format call below still runs with a null
                     // pin.
-                    if (this.mRcI3LeG8E == null)
+                    if (this._audioOutputPin == null)
                     {
-                        VideoCaptureSlave.el7ExO02IW.Error("Audio output pin not found.");
+                        VideoCaptureSlave._logger.Error("Audio output pin not found.");
                     }
                 }
                 else
@@ -559,7 +559,7 @@ namespace VisioForge.Controls.VideoCapture
                     // Without a device name the method returns before any format is set.
                     if (string.IsNullOrEmpty(this.Audio_CaptureDevice))
                     {
-                        VideoCaptureSlave.el7ExO02IW.Error("Audio capture device is not set.");
+                        VideoCaptureSlave._logger.Error("Audio capture device is not set.");
                         return;
                     }
 
@@ -591,23 +591,23 @@ namespace VisioForge.Controls.VideoCapture
                     this.cKtIa25KbL.FilterCategory = FilterCategory.AudioInputDevice;
                     this.cKtIa25KbL.FilterName = this.Audio_CaptureDevice;
                     this.cKtIa25KbL.Name = this.Audio_CaptureDevice;
-                    this.cKtIa25KbL.Filter = FilterGraphTools.AddFilterByName(this.JwNILFWkmP, FilterCategory.AudioInputDevice, this.Audio_CaptureDevice /* audio input name */);
+                    this.cKtIa25KbL.Filter = FilterGraphTools.AddFilterByName(this.filterGraph, FilterCategory.AudioInputDevice, this.Audio_CaptureDevice /* audio input name */);
 
                     this.cKtIa25KbL.InitIntf();
                     // The output pin found here becomes the pin later steps use for effects and
                     // encoding.
-                    this.cKtIa25KbL.FindOutput(out this.mRcI3LeG8E);
+                    this.cKtIa25KbL.FindOutput(out this._audioOutputPin);
                 }
             }
 
             // set the audio capture source format
             if (this.Video_CaptureDevice_IsAudioSource)
             {
-                DSHelper.AudioCapture_SetAudioFormat(this.mRcI3LeG8E, this.Audio_CaptureDevice_Format, this.Audio_CaptureDevice_Format_UseBest, this.Audio_CaptureDevice_CustomLatency);
+                DSHelper.AudioCapture_SetAudioFormat(this._audioOutputPin, this.Audio_CaptureDevice_Format, this.Audio_CaptureDevice_Format_UseBest, this.Audio_CaptureDevice_CustomLatency);
             }
             else
             {
-                DSHelper.AudioInput_SetFormat(this.mRcI3LeG8E, this.Audio_CaptureDevice_Format, this.Audio_CaptureDevice_Format_UseBest, this.Audio_CaptureDevice_CustomLatency);
+                DSHelper.AudioInput_SetFormat(this._audioOutputPin, this.Audio_CaptureDevice_Format, this.Audio_CaptureDevice_Format_UseBest, this.Audio_CaptureDevice_CustomLatency);
             }
         }
 
@@ -619,7 +619,7 @@ namespace VisioForge.Controls.VideoCapture
             this.VCpDj33iSm("WebM.AddAudio", "VideoCapture");
             // This must run after AddWebMVideo, which creates the encoder; when audio is recorded
             // the build is deferred to this step so both pins are rendered first.
-            this.eHvISKiO9F.Audio_RenderPin(this.RP1IRWAkma, this.mRcI3LeG8E);
+            this.eHvISKiO9F.Audio_RenderPin(this.RP1IRWAkma, this._audioOutputPin);
             this.eHvISKiO9F.Build(this.RP1IRWAkma);
         }
 
@@ -671,14 +671,14 @@ namespace VisioForge.Controls.VideoCapture
             if (this.eHvISKiO9F.Init(this.RP1IRWAkma))
             {
                 this.eHvISKiO9F.InitIntf();
-                this.eHvISKiO9F.Video_RenderPin(this.RP1IRWAkma, this.zBJGMfUYXY);
+                this.eHvISKiO9F.Video_RenderPin(this.RP1IRWAkma, this._videoOutputPin);
 
                 // The video pin reference is released after rendering, so it cannot be used again
                 // by later steps.
-                if (this.zBJGMfUYXY != null)
+                if (this._videoOutputPin != null)
                 {
-                    Marshal.ReleaseComObject(this.zBJGMfUYXY);
-                    this.zBJGMfUYXY = null;
+                    Marshal.ReleaseComObject(this._videoOutputPin);
+                    this._videoOutputPin = null;
                 }
             }
 

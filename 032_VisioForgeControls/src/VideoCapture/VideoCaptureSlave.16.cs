@@ -37,7 +37,7 @@ namespace VisioForge.Controls.VideoCapture
                         hr = this.GuSIYiw6eL.AddStream(true, eFormatType.eMuxInputs, true);
                         if (hr != 0)
                         {
-                            el7ExO02IW.Error("Cannot create separate capture source filter");
+                            _logger.Error("Cannot create separate capture source filter");
                         }
                     }
 
@@ -48,22 +48,22 @@ namespace VisioForge.Controls.VideoCapture
                         hr = this.GuSIYiw6eL.AddStream(false, eFormatType.eMuxInputs, true);
                         if (hr != 0)
                         {
-                            el7ExO02IW.Error("Cannot create separate capture source filter");
+                            _logger.Error("Cannot create separate capture source filter");
                         }
                     }
 
                     HavIxYieSM = new DSBaseFilter();
-                    // The sink filter goes into the graph held in JwNILFWkmP after all streams are
+                    // The sink filter goes into the graph held in filterGraph after all streams are
                     // added, so it is built with one input per stream.
-                    hr = this.GuSIYiw6eL.InsertSinkFilter(JwNILFWkmP, out HavIxYieSM.Filter);
+                    hr = this.GuSIYiw6eL.InsertSinkFilter(filterGraph, out HavIxYieSM.Filter);
                     if (hr != 0)
                     {
-                        el7ExO02IW.Error("Created bridge filter");
+                        _logger.Error("Created bridge filter");
                     }
                 }
                 catch
                 {
-                    el7ExO02IW.Error("Exception Creating Bridge Filter");
+                    _logger.Error("Exception Creating Bridge Filter");
                 }
             }
             else
@@ -79,7 +79,7 @@ namespace VisioForge.Controls.VideoCapture
                         // InitCLSID returns false when the filter cannot be created, and the sink
                         // is then left without a filter. The video connect step below still calls
                         // ConnectInX on it, and the empty catch there swallows the failure.
-                        vc_strm = anHIFUwYeF.InitCLSID(JwNILFWkmP, new Guid("AA6AB4DF-9670-4913-40BB-2CB381C193EE"));
+                        vc_strm = anHIFUwYeF.InitCLSID(filterGraph, new Guid("AA6AB4DF-9670-4913-40BB-2CB381C193EE"));
                         if (vc_strm)
                         {
                             iVCC = anHIFUwYeF.Filter as IVFVirtualCamera;
@@ -88,25 +88,25 @@ namespace VisioForge.Controls.VideoCapture
                             if (iVCC != null) iVCC.set_instance(VYrW7QYGKb);
                         }
                         else
-                            el7ExO02IW.Error("Unable to create separate capture video sink");
+                            _logger.Error("Unable to create separate capture video sink");
                     }
 
                     if (this.Audio_RecordAudio || (this.Mode == VFVideoCaptureMode.AudioPreview))
                     {
                         pSUIf3oJmo = new DSBaseFilter();
-                        vc_strm = pSUIf3oJmo.InitCLSID(JwNILFWkmP, new Guid("1A2673B0-553E-4040-AECC-839405468951"));
+                        vc_strm = pSUIf3oJmo.InitCLSID(filterGraph, new Guid("1A2673B0-553E-4040-AECC-839405468951"));
                         if (vc_strm)
                         {
                             var IVCAC = pSUIf3oJmo.Filter as IVFVirtualCamera;
                             if (IVCAC != null) IVCAC.set_instance(VYrW7QYGKb);
                         }
                         else
-                            el7ExO02IW.Error("Unable to create separate capture audio sink");
+                            _logger.Error("Unable to create separate capture audio sink");
                     }
                 }
                 catch
                 {
-                    el7ExO02IW.Error("Exception Creating Bridge Filter");
+                    _logger.Error("Exception Creating Bridge Filter");
                 }
             }
         }
@@ -126,11 +126,11 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // Failures here are only logged; exceptions are swallowed by the empty
                         // catch, so the build continues with the video stream unconnected.
-                        hr = HavIxYieSM.ConnectInX(JwNILFWkmP, 1, zBJGMfUYXY);
+                        hr = HavIxYieSM.ConnectInX(filterGraph, 1, _videoOutputPin);
 
                         if (hr != 0)
                         {
-                            el7ExO02IW.Error("Unable to connect separate capture video stream");
+                            _logger.Error("Unable to connect separate capture video stream");
                         }
                     }
                 }
@@ -146,13 +146,13 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // The input format is read before connecting so that GetVideoOutput can
                         // later rebuild the output format from the same size.
-                        DSHelper.GetPinVideoInfo(zBJGMfUYXY, out t9OWCOjRlP);
+                        DSHelper.GetPinVideoInfo(_videoOutputPin, out t9OWCOjRlP);
 
-                        hr = anHIFUwYeF.ConnectInX(JwNILFWkmP, 1, zBJGMfUYXY);
+                        hr = anHIFUwYeF.ConnectInX(filterGraph, 1, _videoOutputPin);
 
                         if (hr != 0)
                         {
-                            el7ExO02IW.Error("Unable to connect separate capture video stream");
+                            _logger.Error("Unable to connect separate capture video stream");
                         }
                     }
                 }
@@ -179,13 +179,13 @@ namespace VisioForge.Controls.VideoCapture
                         // is input pin 1; otherwise video holds pin 1 and audio takes pin 2. This
                         // order must match the AddStream calls in AddBridgeSourcePart.
                         if (this.Mode == VFVideoCaptureMode.AudioPreview)
-                            hr = HavIxYieSM.ConnectInX(JwNILFWkmP, 1, mRcI3LeG8E);
+                            hr = HavIxYieSM.ConnectInX(filterGraph, 1, _audioOutputPin);
                         else
-                            hr = HavIxYieSM.ConnectInX(JwNILFWkmP, 2, mRcI3LeG8E);
+                            hr = HavIxYieSM.ConnectInX(filterGraph, 2, _audioOutputPin);
 
                         if (hr != 0)
                         {
-                            el7ExO02IW.Error("Unable to connect separate capture audio stream");
+                            _logger.Error("Unable to connect separate capture audio stream");
                         }
                     }
                 }
@@ -199,11 +199,11 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (this.Audio_RecordAudio || (this.Mode == VFVideoCaptureMode.AudioPreview))
                     {
-                        hr = pSUIf3oJmo.ConnectInX(JwNILFWkmP, 1, mRcI3LeG8E);
+                        hr = pSUIf3oJmo.ConnectInX(filterGraph, 1, _audioOutputPin);
 
                         if (hr != 0)
                         {
-                            el7ExO02IW.Error("Unable to connect separate capture audio sink");
+                            _logger.Error("Unable to connect separate capture audio sink");
                         }
                     }
                 }
@@ -230,17 +230,17 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // Any pin left from an earlier build is released before the field is
                         // replaced, so repeated calls do not leak the COM reference.
-                        if (zBJGMfUYXY != null)
+                        if (_videoOutputPin != null)
                         {
-                            Marshal.ReleaseComObject(zBJGMfUYXY);
+                            Marshal.ReleaseComObject(_videoOutputPin);
                         }
 
                         // seeking main output video pin
-                        zBJGMfUYXY = DSHelper.GetPinWithMediaType(OGXIZYuFHu.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Video);
+                        _videoOutputPin = DSHelper.GetPinWithMediaType(OGXIZYuFHu.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Video);
 
-                        if (zBJGMfUYXY == null)
+                        if (_videoOutputPin == null)
                         {
-                            el7ExO02IW.Error("Error: unable to seek bridge video output pin");
+                            _logger.Error("Error: unable to seek bridge video output pin");
                         }
                     }
                 }
@@ -254,21 +254,21 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (this.Mode == VFVideoCaptureMode.VideoPreview || this.Mode == VFVideoCaptureMode.ScreenPreview || this.Mode == VFVideoCaptureMode.DecklinkSourcePreview || this.Mode == VFVideoCaptureMode.IPPreview)
                     {
-                        if (zBJGMfUYXY != null)
+                        if (_videoOutputPin != null)
                         {
-                            Marshal.ReleaseComObject(zBJGMfUYXY);
+                            Marshal.ReleaseComObject(_videoOutputPin);
                         }
 
                         // Only an unconnected video output pin is taken, so a pin already joined
                         // to a downstream filter is skipped.
-                        zBJGMfUYXY = DSHelper.GetFreePinWithMediaType(o2YIA1OQcl.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Video);
-                        if (zBJGMfUYXY != null)
+                        _videoOutputPin = DSHelper.GetFreePinWithMediaType(o2YIA1OQcl.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Video);
+                        if (_videoOutputPin != null)
                         {
-                            mt = new VisioForge.MediaFramework.Classes.VFEnumMediaType(zBJGMfUYXY);
+                            mt = new VisioForge.MediaFramework.Classes.VFEnumMediaType(_videoOutputPin);
                             // The first media type the pin offers is used as the template; only
                             // its subtype, sample size and format block are replaced.
                             mt2 = mt.Items(0);
-                            StreamConfig = zBJGMfUYXY as IAMStreamConfig;
+                            StreamConfig = _videoOutputPin as IAMStreamConfig;
 
                             // The header captured from the input pin in ConnectVideoInput is
                             // reused here, so that method must run first on this side or the width
@@ -302,7 +302,7 @@ namespace VisioForge.Controls.VideoCapture
                         }
                         else
                         {
-                            el7ExO02IW.Error("Error: unable to seek graph video output pin");
+                            _logger.Error("Error: unable to seek graph video output pin");
                         }
                     }
                 }
@@ -323,18 +323,18 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (this.Audio_RecordAudio || this.Mode == VFVideoCaptureMode.AudioPreview)
                     {
-                        if (mRcI3LeG8E != null)
+                        if (_audioOutputPin != null)
                         {
-                            Marshal.ReleaseComObject(mRcI3LeG8E);
+                            Marshal.ReleaseComObject(_audioOutputPin);
                         }
 
-                        // The found pin is kept in mRcI3LeG8E, the same field ConnectAudioInput
+                        // The found pin is kept in _audioOutputPin, the same field ConnectAudioInput
                         // connects from, so this must run before that step.
-                        mRcI3LeG8E = DSHelper.GetFreePinWithMediaType(OGXIZYuFHu.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Audio);
+                        _audioOutputPin = DSHelper.GetFreePinWithMediaType(OGXIZYuFHu.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Audio);
 
-                        if (mRcI3LeG8E == null)
+                        if (_audioOutputPin == null)
                         {
-                            el7ExO02IW.Error("Error: unable to seek bridge audio output pin");
+                            _logger.Error("Error: unable to seek bridge audio output pin");
                         }
                     }
                 }
@@ -348,17 +348,17 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (this.Audio_RecordAudio || (this.Mode == VFVideoCaptureMode.AudioPreview))
                     {
-                        if (mRcI3LeG8E != null)
+                        if (_audioOutputPin != null)
                         {
-                            Marshal.ReleaseComObject(mRcI3LeG8E);
+                            Marshal.ReleaseComObject(_audioOutputPin);
                         }
 
                         // seeking main output audio pin
-                        mRcI3LeG8E = DSHelper.GetFreePinWithMediaType(LIPI1aPX4n.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Audio);
+                        _audioOutputPin = DSHelper.GetFreePinWithMediaType(LIPI1aPX4n.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Audio);
 
-                        if (mRcI3LeG8E == null)
+                        if (_audioOutputPin == null)
                         {
-                            el7ExO02IW.Error("Error: unable to seek graph audio output pin");
+                            _logger.Error("Error: unable to seek graph audio output pin");
                         }
                     }
                 }

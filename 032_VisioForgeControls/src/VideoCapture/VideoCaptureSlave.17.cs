@@ -34,12 +34,12 @@ namespace VisioForge.Controls.VideoCapture
                     int hr = GuSIYiw6eL.InsertSourceFilter(HavIxYieSM.Filter, hgJIk2JUMy, out OGXIZYuFHu.Filter);
                     if (hr != 0)
                     {
-                        el7ExO02IW.Error(LocRM.GetString("ErrorGraph"));
+                        _logger.Error(LocRM.GetString("ErrorGraph"));
                     }
                 }
                 catch (Exception)
                 {
-                    el7ExO02IW.Error(ErrorTools.PrepareError(""));
+                    _logger.Error(ErrorTools.PrepareError(""));
                 }
                 // This branch returns here, so the separate video and audio sources below are
                 // never created in this mode.
@@ -50,7 +50,7 @@ namespace VisioForge.Controls.VideoCapture
                 this.o2YIA1OQcl = new DSBaseFilter();
                 if (!this.o2YIA1OQcl.InitCLSID(hgJIk2JUMy, new Guid("AA4DA14E-644B-487a-40CB-517A390B4BEE")))
                 {
-                    el7ExO02IW.Error("Unable to create separate capture video source");
+                    _logger.Error("Unable to create separate capture video source");
                 }
                 else
                 {
@@ -66,7 +66,7 @@ namespace VisioForge.Controls.VideoCapture
                 LIPI1aPX4n = new DSBaseFilter();
                 if (!this.LIPI1aPX4n.InitCLSID(this.hgJIk2JUMy, new Guid("B5A463DF-4016-4c40-AA4F-48EC1B51C731")))
                 {
-                    el7ExO02IW.Error("Unable to create separate capture audio source");
+                    _logger.Error("Unable to create separate capture audio source");
                     return;
                 }
                 virtual_cam_audio = this.LIPI1aPX4n.Filter as IVFVirtualCamera;
@@ -77,7 +77,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception)
             {
-                el7ExO02IW.Error((LocRM.GetString("ErrorGraph")));
+                _logger.Error((LocRM.GetString("ErrorGraph")));
                 return;
             }
         }
@@ -85,9 +85,9 @@ namespace VisioForge.Controls.VideoCapture
         private void add_audio()
         {
             VCpDj33iSm("AVI.AddAudio", "VideoCapture");
-            if (uC7IDL4Uas.ConnectAudioIn(this.RP1IRWAkma, this.mRcI3LeG8E) != 0)
+            if (uC7IDL4Uas.ConnectAudioIn(this.RP1IRWAkma, this._audioOutputPin) != 0)
             {
-                el7ExO02IW.Error(("Unable to connect AVI audio"));
+                _logger.Error(("Unable to connect AVI audio"));
             }
 
             // Each extra audio source goes to encoder input num + 1 because input 0 is taken by
@@ -109,7 +109,7 @@ namespace VisioForge.Controls.VideoCapture
             // create_avi_graph are already wired when the output is built.
             if (!uC7IDL4Uas.ConnectAudioOut(this.RP1IRWAkma))
             {
-                el7ExO02IW.Error(("Unable to connect AVI audio"));
+                _logger.Error(("Unable to connect AVI audio"));
             }
         }
 
@@ -205,14 +205,14 @@ namespace VisioForge.Controls.VideoCapture
                 this.uC7IDL4Uas.AddVideoCapture();
                 // On success the encoder has taken the video pin, so the local reference is
                 // released and cleared so it is not released twice. On failure the pin is kept.
-                if (uC7IDL4Uas.ConnectVideoIn(this.RP1IRWAkma, this.zBJGMfUYXY) != 0)
+                if (uC7IDL4Uas.ConnectVideoIn(this.RP1IRWAkma, this._videoOutputPin) != 0)
                 {
-                    el7ExO02IW.Error((LocRM.GetString("InvalidVideoCompressor")));
+                    _logger.Error((LocRM.GetString("InvalidVideoCompressor")));
                 }
-                else if (this.zBJGMfUYXY != null)
+                else if (this._videoOutputPin != null)
                 {
-                    Marshal.ReleaseComObject(this.zBJGMfUYXY);
-                    this.zBJGMfUYXY = null;
+                    Marshal.ReleaseComObject(this._videoOutputPin);
+                    this._videoOutputPin = null;
                 }
             }
 
@@ -231,14 +231,14 @@ namespace VisioForge.Controls.VideoCapture
         private void create_h264_cuda_graph_audio()
         {
             VCpDj33iSm("MP4CUDA.AddAudio", "VideoCapture");
-            if (rS1II1pwje.ConnectAudioIn(RP1IRWAkma, mRcI3LeG8E) != 0)
+            if (rS1II1pwje.ConnectAudioIn(RP1IRWAkma, _audioOutputPin) != 0)
             {
-                el7ExO02IW.Error(("Unable to connect H264 CUDA output: audio."));
+                _logger.Error(("Unable to connect H264 CUDA output: audio."));
             }
             // Build runs even if the audio connect failed; both failures are reported separately.
             if (!rS1II1pwje.Build(this.RP1IRWAkma, this.gF1IUWUvbg))
             {
-                el7ExO02IW.Error(("Unable to build H264 CUDA graph."));
+                _logger.Error(("Unable to build H264 CUDA graph."));
             }
         }
 
@@ -312,14 +312,14 @@ namespace VisioForge.Controls.VideoCapture
                 // Settings are applied after the capture filter is added and before video is
                 // connected, so the connected pins use the configured encoder options.
                 rS1II1pwje.Apply();
-                if (rS1II1pwje.ConnectVideoIn(this.RP1IRWAkma, this.gF1IUWUvbg, this.zBJGMfUYXY) != 0)
+                if (rS1II1pwje.ConnectVideoIn(this.RP1IRWAkma, this.gF1IUWUvbg, this._videoOutputPin) != 0)
                 {
-                    el7ExO02IW.Error(("Unable to connect H264 CUDA output: video."));
+                    _logger.Error(("Unable to connect H264 CUDA output: video."));
                 }
-                else if (this.zBJGMfUYXY != null)
+                else if (this._videoOutputPin != null)
                 {
-                    Marshal.ReleaseComObject(this.zBJGMfUYXY);
-                    this.zBJGMfUYXY = null;
+                    Marshal.ReleaseComObject(this._videoOutputPin);
+                    this._videoOutputPin = null;
                 }
             }
 

@@ -54,7 +54,7 @@ namespace VisioForge.Controls.VideoCapture
 
 				// Audio is requested only when recording is enabled and an audio pin exists.
 				// Exceptions anywhere in this setup are swallowed.
-				GfRGjBAIbp.H264Sensoray(RP1IRWAkma, Audio_RecordAudio && mRcI3LeG8E != null);
+				GfRGjBAIbp.H264Sensoray(RP1IRWAkma, Audio_RecordAudio && _audioOutputPin != null);
 			}
 			catch
 			{
@@ -105,17 +105,17 @@ namespace VisioForge.Controls.VideoCapture
 			xADvWpN6pDMNreAvaDa(VASIlvWJMJ, RP1IRWAkma);
 
 			// A non-zero result from connecting the video pin is logged, but setup goes on.
-			if (VASIlvWJMJ.ConnectVideoIn(RP1IRWAkma, zBJGMfUYXY, false, null) != 0)
+			if (VASIlvWJMJ.ConnectVideoIn(RP1IRWAkma, _videoOutputPin, false, null) != 0)
 			{
-				n8xLZVqMlD3sNwdS0f6(el7ExO02IW, "Unable to connect custom encoder to video output pin.");
+				n8xLZVqMlD3sNwdS0f6(_logger, "Unable to connect custom encoder to video output pin.");
 			}
 
 			// The video pin is released after the connect attempt whatever its result, and the
 			// field is cleared.
-			if (zBJGMfUYXY != null)
+			if (_videoOutputPin != null)
 			{
-				Marshal.ReleaseComObject(zBJGMfUYXY);
-				zBJGMfUYXY = null;
+				Marshal.ReleaseComObject(_videoOutputPin);
+				_videoOutputPin = null;
 			}
 
 			// The encoder gets this extra call only when audio is not recorded.
@@ -131,7 +131,7 @@ namespace VisioForge.Controls.VideoCapture
 			VCpDj33iSm("DV.AddAudio", "VideoCapture");
 
 			// The DV encoder must already exist here; it is created in AddDVVideo.
-			ENyIqcEPyw.ConnectAudioIn(RP1IRWAkma, mRcI3LeG8E);
+			ENyIqcEPyw.ConnectAudioIn(RP1IRWAkma, _audioOutputPin);
 			dqu9ySNV75ooImhMXAp(ENyIqcEPyw, RP1IRWAkma);
 
 			// For screen capture, the frame size is taken from the encoder's forced size, not from
@@ -185,14 +185,14 @@ namespace VisioForge.Controls.VideoCapture
 
 			if (etRcRNNMsFdTKRnYLYI(ENyIqcEPyw, RP1IRWAkma))
 			{
-				if (KUDGI6NALaWregXcck3(ENyIqcEPyw, RP1IRWAkma, zBJGMfUYXY) != 0)
+				if (KUDGI6NALaWregXcck3(ENyIqcEPyw, RP1IRWAkma, _videoOutputPin) != 0)
 				{
-					n8xLZVqMlD3sNwdS0f6(el7ExO02IW, reydQoNeMqXHqOaHoxS());
+					n8xLZVqMlD3sNwdS0f6(_logger, reydQoNeMqXHqOaHoxS());
 				}
-				else if (zBJGMfUYXY != null)
+				else if (_videoOutputPin != null)
 				{
-					gm6AMgXo5UPtGOX6FVC(zBJGMfUYXY);
-					zBJGMfUYXY = null;
+					gm6AMgXo5UPtGOX6FVC(_videoOutputPin);
+					_videoOutputPin = null;
 				}
 			}
 
@@ -226,13 +226,13 @@ namespace VisioForge.Controls.VideoCapture
 			// Both network sources stop here when the process runs as 64-bit.
 			if (DSHelper.IsX64App())
 			{
-				el7ExO02IW.Error("IP capture not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
+				_logger.Error("IP capture not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
 				return;
 			}
 
 			if (string.IsNullOrEmpty(IP_Camera_URL))
 			{
-				n8xLZVqMlD3sNwdS0f6(el7ExO02IW, dOZOSQXIFmVKwqtiX90());
+				n8xLZVqMlD3sNwdS0f6(_logger, dOZOSQXIFmVKwqtiX90());
 				return;
 			}
 
@@ -244,15 +244,15 @@ namespace VisioForge.Controls.VideoCapture
 			ape0S6NpytdnSPRb63g(source, IP_Camera_Debug_Filename);
 			UYqIbGbvvk = source;
 
-			if (!UYqIbGbvvk.Init(JwNILFWkmP))
+			if (!UYqIbGbvvk.Init(filterGraph))
 			{
-				n8xLZVqMlD3sNwdS0f6(el7ExO02IW, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.Vh0APOBww9());
+				n8xLZVqMlD3sNwdS0f6(_logger, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.Vh0APOBww9());
 				return;
 			}
 
 			if (!UYqIbGbvvk.InitIntf())
 			{
-				n8xLZVqMlD3sNwdS0f6(el7ExO02IW, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.u3hMAoYcZP());
+				n8xLZVqMlD3sNwdS0f6(_logger, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.u3hMAoYcZP());
 				return;
 			}
 
@@ -260,38 +260,38 @@ namespace VisioForge.Controls.VideoCapture
 
 			// The previous video pin is released before its field is overwritten, so the old COM
 			// reference is not left behind.
-			if (zBJGMfUYXY != null)
+			if (_videoOutputPin != null)
 			{
-				gm6AMgXo5UPtGOX6FVC(zBJGMfUYXY);
+				gm6AMgXo5UPtGOX6FVC(_videoOutputPin);
 			}
 
-			zBJGMfUYXY = UYqIbGbvvk.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+			_videoOutputPin = UYqIbGbvvk.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
 
 			if (IP_Camera_Audio_Capture)
 			{
 				// Any earlier audio pin is released before a new one is fetched for the same
 				// reason.
-				if (mRcI3LeG8E != null)
+				if (_audioOutputPin != null)
 				{
-					Marshal.ReleaseComObject(mRcI3LeG8E);
+					Marshal.ReleaseComObject(_audioOutputPin);
 				}
 
-				mRcI3LeG8E = (IPin)fZRVj7v2xCHJnIG7B2v(UYqIbGbvvk, PinDirection.Output, MediaType.Audio);
+				_audioOutputPin = (IPin)fZRVj7v2xCHJnIG7B2v(UYqIbGbvvk, PinDirection.Output, MediaType.Audio);
 			}
 
-			if (zBJGMfUYXY == null)
+			if (_videoOutputPin == null)
 			{
 				// With no video pin, the error is logged only when no audio pin was obtained
 				// either; an audio-only stream just returns without the frame size being read.
-				if (!IP_Camera_Audio_Capture || mRcI3LeG8E == null)
+				if (!IP_Camera_Audio_Capture || _audioOutputPin == null)
 				{
-					el7ExO02IW.Error((string)exo6E8vCaK37EQ156RT());
+					_logger.Error((string)exo6E8vCaK37EQ156RT());
 				}
 
 				return;
 			}
 
-			DSHelper.GetPinVideoInfo(zBJGMfUYXY, out uAkE3be1aa, out K1gEVdhQ2y);
+			DSHelper.GetPinVideoInfo(_videoOutputPin, out uAkE3be1aa, out K1gEVdhQ2y);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -301,13 +301,13 @@ namespace VisioForge.Controls.VideoCapture
 
 			if (DSHelper.IsX64App())
 			{
-				n8xLZVqMlD3sNwdS0f6(el7ExO02IW, "IP capture not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
+				n8xLZVqMlD3sNwdS0f6(_logger, "IP capture not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
 				return false;
 			}
 
 			if (string.IsNullOrEmpty(IP_Camera_URL))
 			{
-				n8xLZVqMlD3sNwdS0f6(el7ExO02IW, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.FcBFG4ueIO());
+				n8xLZVqMlD3sNwdS0f6(_logger, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.FcBFG4ueIO());
 				return false;
 			}
 
@@ -349,46 +349,46 @@ namespace VisioForge.Controls.VideoCapture
 				// the source is opened.
 				KeHI75dxyD.OnStop += Wx7WqeJG7g;
 
-				if (!KeHI75dxyD.Init(JwNILFWkmP))
+				if (!KeHI75dxyD.Init(filterGraph))
 				{
-					n8xLZVqMlD3sNwdS0f6(el7ExO02IW, "Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
+					n8xLZVqMlD3sNwdS0f6(_logger, "Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
 					return false;
 				}
 
 				if (!KeHI75dxyD.InitIntf())
 				{
-					n8xLZVqMlD3sNwdS0f6(el7ExO02IW, "Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
+					n8xLZVqMlD3sNwdS0f6(_logger, "Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
 					return false;
 				}
 
-				KeHI75dxyD.Apply(true, JwNILFWkmP);
-				zBJGMfUYXY = (IPin)Vy8jocvFE6fKm8YnXiK(KeHI75dxyD, PinDirection.Output, MediaType.Video);
+				KeHI75dxyD.Apply(true, filterGraph);
+				_videoOutputPin = (IPin)Vy8jocvFE6fKm8YnXiK(KeHI75dxyD, PinDirection.Output, MediaType.Video);
 
 				if (IP_Camera_Audio_Capture)
 				{
-					mRcI3LeG8E = (IPin)Vy8jocvFE6fKm8YnXiK(KeHI75dxyD, PinDirection.Output, MediaType.Audio);
+					_audioOutputPin = (IPin)Vy8jocvFE6fKm8YnXiK(KeHI75dxyD, PinDirection.Output, MediaType.Audio);
 
-					if (mRcI3LeG8E != null)
+					if (_audioOutputPin != null)
 					{
-						VFEnumMediaType mediaTypes = new VFEnumMediaType(mRcI3LeG8E);
+						VFEnumMediaType mediaTypes = new VFEnumMediaType(_audioOutputPin);
 
 						// An audio pin that offers no media types is released and dropped, so
 						// later steps treat the stream as having no audio.
 						if (LUtW5xwbOQA1DO4FD85(mediaTypes) == 0)
 						{
-							gm6AMgXo5UPtGOX6FVC(mRcI3LeG8E);
-							mRcI3LeG8E = null;
+							gm6AMgXo5UPtGOX6FVC(_audioOutputPin);
+							_audioOutputPin = null;
 						}
 
 						xrRMp5Nm17yve9petNX(mediaTypes);
 					}
 				}
 
-				DSHelper.GetPinVideoInfo(zBJGMfUYXY, out uAkE3be1aa, out K1gEVdhQ2y);
+				DSHelper.GetPinVideoInfo(_videoOutputPin, out uAkE3be1aa, out K1gEVdhQ2y);
 			}
 			catch (Exception ex)
 			{
-				el7ExO02IW.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
+				_logger.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
 			}
 
 			// Returns true even when the try block caught an exception; false comes only from the

@@ -135,7 +135,7 @@ namespace VisioForge.Controls.VideoCapture
                                     }
 
                                     pip.dsVidCapDevice.Name = pip.Video_Capture_Device_Name;
-                                    pip.dsVidCapDevice.DevicesProfiles = _profiles;
+                                    pip.dsVidCapDevice.DevicesProfiles = deviceProfiles;
                                     pip.dsVidCapDevice.VideoCaptureMode = false;                                    
                                     pip.dsVidCapDevice.CurrentDeviceAudioInfo = audioInfo;
                                     pip.dsVidCapDevice.EncodeAudio = encode;

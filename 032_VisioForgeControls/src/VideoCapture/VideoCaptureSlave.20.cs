@@ -27,13 +27,13 @@ namespace VisioForge.Controls.VideoCapture
             // filter is created.
             if (Environment.Is64BitProcess)
             {
-                el7ExO02IW.Error("IP capture not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
+                _logger.Error("IP capture not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
                 return false;
             }
 
             if (string.IsNullOrEmpty(IP_Camera_URL))
             {
-                el7ExO02IW.Error(GetEmptyURLMessage());
+                _logger.Error(GetEmptyURLMessage());
                 return false;
             }
 
@@ -71,35 +71,35 @@ namespace VisioForge.Controls.VideoCapture
                     ForcedFrameRateInstanceID = IP_Camera_Forced_Framerate_InstanceID
                 };
 
-                if (!IgQIC8s2HA.Init(JwNILFWkmP))
+                if (!IgQIC8s2HA.Init(filterGraph))
                 {
-                    el7ExO02IW.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
+                    _logger.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
                     return false;
                 }
 
                 if (!IgQIC8s2HA.InitIntf())
                 {
-                    el7ExO02IW.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
+                    _logger.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
                     return false;
                 }
 
                 // The source is applied to the graph before its output pins are queried, so the
                 // pin lookups below run on a configured filter.
-                IgQIC8s2HA.Apply(true, JwNILFWkmP);
-                zBJGMfUYXY = IgQIC8s2HA.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+                IgQIC8s2HA.Apply(true, filterGraph);
+                _videoOutputPin = IgQIC8s2HA.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
 
                 if (IP_Camera_Audio_Capture)
                 {
-                    mRcI3LeG8E = IgQIC8s2HA.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
-                    if (mRcI3LeG8E != null)
+                    _audioOutputPin = IgQIC8s2HA.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
+                    if (_audioOutputPin != null)
                     {
-                        VFEnumMediaType mediaTypes = new VFEnumMediaType(mRcI3LeG8E);
+                        VFEnumMediaType mediaTypes = new VFEnumMediaType(_audioOutputPin);
                         // An audio pin that offers no media types is released and set to null.
                         // Later audio stages then treat it as if there were no audio.
                         if (mediaTypes.Count == 0)
                         {
-                            Marshal.ReleaseComObject(mRcI3LeG8E);
-                            mRcI3LeG8E = null;
+                            Marshal.ReleaseComObject(_audioOutputPin);
+                            _audioOutputPin = null;
                         }
 
                         mediaTypes.Clear();
@@ -108,13 +108,13 @@ namespace VisioForge.Controls.VideoCapture
 
                 // Stores the source's video width and height. Later stages, such as the resize
                 // stage, read these as the current output size.
-                DSHelper.GetPinVideoInfo(zBJGMfUYXY, out uAkE3be1aa, out K1gEVdhQ2y);
+                DSHelper.GetPinVideoInfo(_videoOutputPin, out uAkE3be1aa, out K1gEVdhQ2y);
             }
             catch (Exception ex)
             {
                 // Any exception is only logged. Execution then falls through to return true, so
                 // the caller cannot tell this failure from success.
-                el7ExO02IW.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
+                _logger.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
             }
 
             return true;
@@ -132,13 +132,13 @@ namespace VisioForge.Controls.VideoCapture
 
             if (Environment.Is64BitProcess)
             {
-                el7ExO02IW.Error("IP capture not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
+                _logger.Error("IP capture not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
                 return false;
             }
 
             if (string.IsNullOrEmpty(IP_Camera_URL))
             {
-                el7ExO02IW.Error(GetEmptyURLMessage());
+                _logger.Error(GetEmptyURLMessage());
                 return false;
             }
 
@@ -175,7 +175,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (!xWSIcdGqjx.Init())
             {
-                el7ExO02IW.Error("Unable to init DirectCapture v7");
+                _logger.Error("Unable to init DirectCapture v7");
                 return false;
             }
 
@@ -240,12 +240,12 @@ namespace VisioForge.Controls.VideoCapture
 
             // The encoder is fed from the current audio output pin. That pin is released
             // afterwards because the encoder's input now holds the connection.
-            vGqIBLk1oC.ConnectIn(RP1IRWAkma, mRcI3LeG8E);
+            vGqIBLk1oC.ConnectIn(RP1IRWAkma, _audioOutputPin);
 
-            if (mRcI3LeG8E != null)
+            if (_audioOutputPin != null)
             {
-                Marshal.ReleaseComObject(mRcI3LeG8E);
-                mRcI3LeG8E = null;
+                Marshal.ReleaseComObject(_audioOutputPin);
+                _audioOutputPin = null;
             }
 
             vGqIBLk1oC.Build(RP1IRWAkma);
@@ -254,7 +254,7 @@ namespace VisioForge.Controls.VideoCapture
             // becomes the new audio pin so further stages can connect after it.
             if (!addDump)
             {
-                vGqIBLk1oC.GetOut(out mRcI3LeG8E);
+                vGqIBLk1oC.GetOut(out _audioOutputPin);
             }
         }
 
@@ -297,12 +297,12 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            nqXW8aHuoA.ConnectIn(RP1IRWAkma, mRcI3LeG8E);
+            nqXW8aHuoA.ConnectIn(RP1IRWAkma, _audioOutputPin);
 
-            if (mRcI3LeG8E != null)
+            if (_audioOutputPin != null)
             {
-                Marshal.ReleaseComObject(mRcI3LeG8E);
-                mRcI3LeG8E = null;
+                Marshal.ReleaseComObject(_audioOutputPin);
+                _audioOutputPin = null;
             }
 
             nqXW8aHuoA.Build(RP1IRWAkma);
@@ -316,17 +316,17 @@ namespace VisioForge.Controls.VideoCapture
             TraceMethod("AddVideoResize", "Main");
 
             wDvItEp0Ro = new DSResize();
-            if (wDvItEp0Ro.Init(JwNILFWkmP))
+            if (wDvItEp0Ro.Init(filterGraph))
             {
-                ((DSSimpleBaseFilter)wDvItEp0Ro).ConnectIn(JwNILFWkmP, zBJGMfUYXY, false, false, (ICaptureGraphBuilder2)null);
+                ((DSSimpleBaseFilter)wDvItEp0Ro).ConnectIn(filterGraph, _videoOutputPin, false, false, (ICaptureGraphBuilder2)null);
 
-                if (zBJGMfUYXY != null)
+                if (_videoOutputPin != null)
                 {
-                    Marshal.ReleaseComObject(zBJGMfUYXY);
-                    zBJGMfUYXY = null;
+                    Marshal.ReleaseComObject(_videoOutputPin);
+                    _videoOutputPin = null;
                 }
 
-                ((DSSimpleBaseFilter)wDvItEp0Ro).GetOut(out zBJGMfUYXY);
+                ((DSSimpleBaseFilter)wDvItEp0Ro).GetOut(out _videoOutputPin);
 
                 // Crop and resize settings are applied only when the filter actually connected.
                 // Otherwise the stored video size stays as it was.
@@ -386,23 +386,23 @@ namespace VisioForge.Controls.VideoCapture
 
             // If the effects decoder cannot be created from its CLSID, the method returns and the
             // video pin from the resize stage stays in place.
-            if (!((DSSimpleBaseFilter)SgdIzJDSyF).InitCLSID(JwNILFWkmP, new Guid("1D0523AB-7E41-40e8-9A78-839E93BA9444")))
+            if (!((DSSimpleBaseFilter)SgdIzJDSyF).InitCLSID(filterGraph, new Guid("1D0523AB-7E41-40e8-9A78-839E93BA9444")))
             {
                 return;
             }
 
-            SgdIzJDSyF.ConnectIn(JwNILFWkmP, zBJGMfUYXY, false, false, (ICaptureGraphBuilder2)null);
+            SgdIzJDSyF.ConnectIn(filterGraph, _videoOutputPin, false, false, (ICaptureGraphBuilder2)null);
 
-            if (zBJGMfUYXY != null)
+            if (_videoOutputPin != null)
             {
-                Marshal.ReleaseComObject(zBJGMfUYXY);
+                Marshal.ReleaseComObject(_videoOutputPin);
             }
 
             // The pin field is cleared even when it was already null, so GetOut below always
             // starts from an empty reference.
-            zBJGMfUYXY = null;
+            _videoOutputPin = null;
 
-            ((DSSimpleBaseFilter)SgdIzJDSyF).GetOut(out zBJGMfUYXY);
+            ((DSSimpleBaseFilter)SgdIzJDSyF).GetOut(out _videoOutputPin);
         }
     }
 }

@@ -27,7 +27,7 @@ namespace VisioForge.Controls.VideoCapture
 
             VCpDj33iSm("VideoCaptureSource", "Sources");
 
-            el7ExO02IW.Debug("Add video capture source...");
+            _logger.Debug("Add video capture source...");
 
             // A source left over from an earlier call is torn down first. Its caption handlers are
             // removed before disposal so the old object cannot raise events into this instance.
@@ -104,7 +104,7 @@ namespace VisioForge.Controls.VideoCapture
 
             GfRGjBAIbp = new DSVideoCaptureSource()
             {
-                DevicesProfiles = LLBYxkLW66,
+                DevicesProfiles = deviceProfiles,
                 DeviceName = Video_CaptureDevice,
                 DevicePath = Video_CaptureDevice_Path,
                 UseVideoRenderer = (Mode == VFVideoCaptureMode.VideoPreview),
@@ -124,11 +124,11 @@ namespace VisioForge.Controls.VideoCapture
             GfRGjBAIbp.OnClosedCaptionsBuffer += m7pWjwFsco;
             GfRGjBAIbp.OnClosedCaptionsText += Dy8WPGlV3u;
 
-            GfRGjBAIbp.Init(JwNILFWkmP, DZ3IskDQXL, out UIQIuG1mD9, false, false);
+            GfRGjBAIbp.Init(filterGraph, _captureGraphBuilder, out UIQIuG1mD9, false, false);
 
             if (Debug_Mode)
             {
-                el7ExO02IW.Debug("Video capture source initialized.");
+                _logger.Debug("Video capture source initialized.");
             }
 
             // Routes are applied only when Init returned a routing object. One failing Route call
@@ -145,15 +145,15 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 catch
                 {
-                    el7ExO02IW.Error("Unable to route crossbar connections.");
+                    _logger.Error("Unable to route crossbar connections.");
                 }
             }
 
-            GfRGjBAIbp.InitDevice(JwNILFWkmP, out JRuIOZgDsE, Video_CaptureDevice_Format);
+            GfRGjBAIbp.InitDevice(filterGraph, out JRuIOZgDsE, Video_CaptureDevice_Format);
 
             if (Debug_Mode)
             {
-                el7ExO02IW.Debug("Video capture device initialized.");
+                _logger.Debug("Video capture device initialized.");
             }
 
             if (Vi2WE8S6Li != null)
@@ -168,23 +168,23 @@ namespace VisioForge.Controls.VideoCapture
                 K1gEVdhQ2y = GfRGjBAIbp.VideoInHeight;
             }
 
-            zBJGMfUYXY = GfRGjBAIbp.dsVideoOutputPin;
+            _videoOutputPin = GfRGjBAIbp.dsVideoOutputPin;
 
             if (Debug_Mode)
             {
-                el7ExO02IW.Debug("Connecting video capture source to the pin...");
+                _logger.Debug("Connecting video capture source to the pin...");
             }
 
-            if (zBJGMfUYXY == null)
+            if (_videoOutputPin == null)
             {
                 if (!GfRGjBAIbp.IsVideoCaptureConnected)
                 {
                     // A missing output pin on an unconnected device is logged, and setup
                     // continues.
-                    el7ExO02IW.Error(DSRes.Strings.ErrorUnknownVCapIn);
+                    _logger.Error(DSRes.Strings.ErrorUnknownVCapIn);
                 }
 
-                zBJGMfUYXY = GfRGjBAIbp.dsVideoOutputPin;
+                _videoOutputPin = GfRGjBAIbp.dsVideoOutputPin;
             }
 
             // The as-cast gives null when the device filter does not expose camera control.
@@ -196,9 +196,9 @@ namespace VisioForge.Controls.VideoCapture
                 // pin and size were set before the failure.
                 try
                 {
-                    if (zBJGMfUYXY != null)
+                    if (_videoOutputPin != null)
                     {
-                        GfRGjBAIbp.FindDroppedFramesIntf(DZ3IskDQXL, out jUgIQHtVvD);
+                        GfRGjBAIbp.FindDroppedFramesIntf(_captureGraphBuilder, out jUgIQHtVvD);
 
                         // HDV, DV and Decklink devices skip format selection and
                         // post-initialization. They keep the pin and size obtained above.
@@ -208,7 +208,7 @@ namespace VisioForge.Controls.VideoCapture
                         {
                             if (Debug_Mode)
                             {
-                                el7ExO02IW.Debug("Setting video capture format...");
+                                _logger.Debug("Setting video capture format...");
                             }
 
                             GfRGjBAIbp.SetVideoFormat(Video_CaptureDevice_Format, Video_CaptureDevice_Format_UseBest, Video_CaptureDevice_FrameRate);
@@ -218,15 +218,15 @@ namespace VisioForge.Controls.VideoCapture
                             uAkE3be1aa = GfRGjBAIbp.VideoInWidth;
                             K1gEVdhQ2y = GfRGjBAIbp.VideoInHeight;
 
-                            GfRGjBAIbp.PostInit(JwNILFWkmP);
+                            GfRGjBAIbp.PostInit(filterGraph);
 
                             // The output pin is fetched again after PostInit so later filters
                             // connect to the current pin.
-                            zBJGMfUYXY = GfRGjBAIbp.dsVideoOutputPin;
+                            _videoOutputPin = GfRGjBAIbp.dsVideoOutputPin;
 
                             if (Debug_Mode)
                             {
-                                el7ExO02IW.Debug("Post initialization of video capture source...Done.");
+                                _logger.Debug("Post initialization of video capture source...Done.");
                             }
                         }
                     }
@@ -240,14 +240,14 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // In audio modes the first video output pin of the device filter is used as a
                 // fallback.
-                if (zBJGMfUYXY == null)
+                if (_videoOutputPin == null)
                 {
-                    zBJGMfUYXY = DSHelper.FindPin(((DSSimpleBaseFilter)GfRGjBAIbp.dsVideoIn).Filter,
+                    _videoOutputPin = DSHelper.FindPin(((DSSimpleBaseFilter)GfRGjBAIbp.dsVideoIn).Filter,
                         PinDirection.Output, MediaType.Video);
                 }
             }
 
-            el7ExO02IW.Debug("Add video capture source... Done.");
+            _logger.Debug("Add video capture source... Done.");
 
             #endregion Sources
         }
@@ -259,7 +259,7 @@ namespace VisioForge.Controls.VideoCapture
         private void AddVideoCaptureSourceFromDesktopScreen()
         {
             VCpDj33iSm("Screen", "Sources");
-            el7ExO02IW.Debug("Add screen capture source...");
+            _logger.Debug("Add screen capture source...");
 
             // A negative index means no display was chosen, so the number is taken from the first
             // screen's device name. For example, "\\.\DISPLAY1" gives 1. A name in any other form
@@ -283,29 +283,29 @@ namespace VisioForge.Controls.VideoCapture
                 Bottom = Screen_Capture_Bottom
             };
             // If Init fails, the pin and size fields are left as they were.
-            if (I5jGW9diAm.Init(JwNILFWkmP))
+            if (I5jGW9diAm.Init(filterGraph))
             {
                 I5jGW9diAm.Update();
 
                 // The previous pin's COM reference is released before the screen filter's pin
                 // replaces it.
-                if (zBJGMfUYXY != null)
+                if (_videoOutputPin != null)
                 {
-                    Marshal.ReleaseComObject(zBJGMfUYXY);
-                    zBJGMfUYXY = null;
+                    Marshal.ReleaseComObject(_videoOutputPin);
+                    _videoOutputPin = null;
                 }
 
-                ((DSSimpleBaseFilter)(I5jGW9diAm)).GetOut(out zBJGMfUYXY);
+                ((DSSimpleBaseFilter)(I5jGW9diAm)).GetOut(out _videoOutputPin);
 
                 // Frame width and height come from the new pin's video format.
-                DSHelper.GetPinVideoInfo(zBJGMfUYXY, out uAkE3be1aa, out K1gEVdhQ2y);
+                DSHelper.GetPinVideoInfo(_videoOutputPin, out uAkE3be1aa, out K1gEVdhQ2y);
             }
             else
             {
-                el7ExO02IW.Error("Unable to add screen capture source.");
+                _logger.Error("Unable to add screen capture source.");
             }
 
-            el7ExO02IW.Debug("Add screen capture source... Done.");
+            _logger.Debug("Add screen capture source... Done.");
         }
 
         /// <summary>
@@ -335,12 +335,12 @@ namespace VisioForge.Controls.VideoCapture
                     return true;
                 }
 
-                el7ExO02IW.Error("Unable to initialize OpenCL.");
+                _logger.Error("Unable to initialize OpenCL.");
                 return false;
             }
             catch
             {
-                el7ExO02IW.Error("Unable to load OpenCL library.");
+                _logger.Error("Unable to load OpenCL library.");
                 return false;
             }
         }
@@ -353,30 +353,30 @@ namespace VisioForge.Controls.VideoCapture
         {
             VCpDj33iSm("AddVideoEffects", "Main");
 
-            el7ExO02IW.Debug("Adding video effects...");
+            _logger.Debug("Adding video effects...");
 
             rXCG1QCPXt = new DSVideoEffectsPro();
             cDvEhJvbjZ = new MFPVideoEffectsProcessor();
-            if (rXCG1QCPXt.Init(JwNILFWkmP))
+            if (rXCG1QCPXt.Init(filterGraph))
             {
                 // The effects filter is inserted after the current output pin. On a nonzero result
                 // the pin is kept, so the chain continues from the previous filter.
-                int hr = rXCG1QCPXt.Insert(JwNILFWkmP, zBJGMfUYXY, false, false, null);
+                int hr = rXCG1QCPXt.Insert(filterGraph, _videoOutputPin, false, false, null);
                 if (hr != 0)
                 {
-                    el7ExO02IW.Error("Failed to insert the video effects source filter. Maybe OpenCL is enabled? Trying to insert without OpenCL support.");
+                    _logger.Error("Failed to insert the video effects source filter. Maybe OpenCL is enabled? Trying to insert without OpenCL support.");
                 }
                 else
                 {
                     // The old pin reference is released before the effects filter's output becomes
                     // the new tail.
-                    if (zBJGMfUYXY != null)
+                    if (_videoOutputPin != null)
                     {
-                        Marshal.ReleaseComObject(zBJGMfUYXY);
-                        zBJGMfUYXY = null;
+                        Marshal.ReleaseComObject(_videoOutputPin);
+                        _videoOutputPin = null;
                     }
 
-                    ((DSSimpleBaseFilter)(rXCG1QCPXt)).GetOut(out zBJGMfUYXY);
+                    ((DSSimpleBaseFilter)(rXCG1QCPXt)).GetOut(out _videoOutputPin);
                 }
 
                 rXCG1QCPXt.InitIntf();
@@ -429,10 +429,10 @@ namespace VisioForge.Controls.VideoCapture
             }
             else
             {
-                el7ExO02IW.Error("Unable to add Video Effects filter. Usually that means that SDK is not deployed correctly. Please check Help file, Deployment aticle.");
+                _logger.Error("Unable to add Video Effects filter. Usually that means that SDK is not deployed correctly. Please check Help file, Deployment aticle.");
             }
 
-            el7ExO02IW.Debug("Adding video effects...Done.");
+            _logger.Debug("Adding video effects...Done.");
         }
     }
 }

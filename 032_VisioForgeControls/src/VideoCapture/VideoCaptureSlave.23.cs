@@ -16,7 +16,7 @@ namespace VisioForge.Controls.VideoCapture
 
         /// <summary>
         /// Chains each named extra video filter after the current video output pin in list order,
-        /// so every filter takes the previous one's output as input. The field zBJGMfUYXY always
+        /// so every filter takes the previous one's output as input. The field _videoOutputPin always
         /// holds the tail of that chain and later steps connect from it.
         /// </summary>
         private void AddVideoFilters()
@@ -36,7 +36,7 @@ namespace VisioForge.Controls.VideoCapture
  
                     if (device.Name.Trim() == this.PbvE58alkw[cameraIndex].Trim())
                     {
-                        this.JwNILFWkmP.AddSourceFilterForMoniker(
+                        this.filterGraph.AddSourceFilterForMoniker(
                             device.Mon, null, "Custom: " + this.PbvE58alkw[cameraIndex], out filter);
 
                         newFilter = true;
@@ -53,7 +53,7 @@ namespace VisioForge.Controls.VideoCapture
                 
                 if (filter == null)
                 {
-                    el7ExO02IW.Error("Failed to add video input filter");
+                    _logger.Error("Failed to add video input filter");
                     continue;
                 }
 
@@ -63,36 +63,36 @@ namespace VisioForge.Controls.VideoCapture
                 
                 if (inputPin == null)
                 {
-                    el7ExO02IW.Error("Failed to obtain input pin from last video input filter");
+                    _logger.Error("Failed to obtain input pin from last video input filter");
                     continue;
                 }
 
                 // On a failed connect the old tail pin is kept, so the next filter in the list is
                 // tried against the same pin and the failed filter stays unconnected in the graph.
-                var res = this.JwNILFWkmP.Connect(this.zBJGMfUYXY, inputPin);
+                var res = this.filterGraph.Connect(this._videoOutputPin, inputPin);
                 if (res != 0)
                 {
-                    el7ExO02IW.Error("Failed to connect VideoCapture filter");
+                    _logger.Error("Failed to connect VideoCapture filter");
                     continue;
                 }
 
                 // The old tail pin is released only after a successful connect, because on failure
                 // it must stay usable for the next filter.
-                if (this.zBJGMfUYXY != null)
+                if (this._videoOutputPin != null)
                 {
-                    Marshal.ReleaseComObject(this.zBJGMfUYXY);
-                    this.zBJGMfUYXY = null;
+                    Marshal.ReleaseComObject(this._videoOutputPin);
+                    this._videoOutputPin = null;
                 }
 
                 Marshal.ReleaseComObject(inputPin);
 
                 // The new filter's first output pin becomes the tail. If it is null, every later
                 // filter's connect gets a null output pin.
-                this.zBJGMfUYXY = DsFindPin.ByDirection(filter, PinDirection.Output, 0);
+                this._videoOutputPin = DsFindPin.ByDirection(filter, PinDirection.Output, 0);
 
-                if (this.zBJGMfUYXY == null)
+                if (this._videoOutputPin == null)
                 {
-                    el7ExO02IW.Error("LastvideoSource=>Video Renderer: IPin == nil");
+                    _logger.Error("LastvideoSource=>Video Renderer: IPin == nil");
                 }
             }
         }
@@ -142,13 +142,13 @@ namespace VisioForge.Controls.VideoCapture
                 WMVInternalProfilesData = this.vLvEWVxUon, 
                 WMVInternalProfilesNames = this.mHEEdHje7a, 
                 WMV8Profiles = this.SmFEDvR7Vs, 
-                AudioPresent = this.mRcI3LeG8E != null && this.Audio_RecordAudio, 
+                AudioPresent = this._audioOutputPin != null && this.Audio_RecordAudio, 
                 VideoPresent = false
             };
 
             this.TwVGgpCYrE = p;
 
-            // This encoder is attached to the RP1IRWAkma graph, not the main graph JwNILFWkmP used
+            // This encoder is attached to the RP1IRWAkma graph, not the main graph filterGraph used
             // by the network encoder. If Init fails the method returns with the encoder still
             // stored and the audio pin not released.
             if (!this.TwVGgpCYrE.Init(this.RP1IRWAkma))
@@ -157,14 +157,14 @@ namespace VisioForge.Controls.VideoCapture
             }
 
             this.TwVGgpCYrE.ApplyParameters();
-            this.TwVGgpCYrE.ConnectAudioIn(this.RP1IRWAkma, this.mRcI3LeG8E);
+            this.TwVGgpCYrE.ConnectAudioIn(this.RP1IRWAkma, this._audioOutputPin);
 
             // The audio pin is released whether or not ConnectAudioIn succeeded, so no later step
             // in this graph can use it.
-            if (this.mRcI3LeG8E != null)
+            if (this._audioOutputPin != null)
             {
-                Marshal.ReleaseComObject(this.mRcI3LeG8E);
-                this.mRcI3LeG8E = null;
+                Marshal.ReleaseComObject(this._audioOutputPin);
+                this._audioOutputPin = null;
             }
         }
 
@@ -245,7 +245,7 @@ namespace VisioForge.Controls.VideoCapture
             var tempFilename = Path.GetTempPath();
             if (string.IsNullOrEmpty(tempFilename))
             {
-                el7ExO02IW.Error("Failed to get temporary folder for network streaming");
+                _logger.Error("Failed to get temporary folder for network streaming");
                 return;
             }
 
@@ -254,15 +254,15 @@ namespace VisioForge.Controls.VideoCapture
             tempFilename += "vf_tmp_wmv.wmv";
 
             this.P10GsaXUG1.Filename = tempFilename;
-            this.P10GsaXUG1.AudioPresent = this.mRcI3LeG8E != null && this.Network_Streaming_Audio_Enabled;
+            this.P10GsaXUG1.AudioPresent = this._audioOutputPin != null && this.Network_Streaming_Audio_Enabled;
             // Video is sent only if a video tail pin exists and the mode is not audio only.
-            this.P10GsaXUG1.VideoPresent = this.zBJGMfUYXY != null
+            this.P10GsaXUG1.VideoPresent = this._videoOutputPin != null
                                            && this.Mode != VFVideoCaptureMode.AudioPreview
                                            && this.Mode != VFVideoCaptureMode.AudioCapture;
             this.P10GsaXUG1.InputVideoWidth = this.VideoInWidth;
             this.P10GsaXUG1.InputVideoHeight = this.VideoInHeight;
 
-            if (!this.P10GsaXUG1.Init(this.JwNILFWkmP))
+            if (!this.P10GsaXUG1.Init(this.filterGraph))
             {
                 return;
             }
@@ -274,29 +274,29 @@ namespace VisioForge.Controls.VideoCapture
             // available to later steps if the connect fails.
             if (this.P10GsaXUG1.VideoPresent)
             {
-                if (this.P10GsaXUG1.ConnectVideoIn(this.JwNILFWkmP, this.zBJGMfUYXY) != 0)
+                if (this.P10GsaXUG1.ConnectVideoIn(this.filterGraph, this._videoOutputPin) != 0)
                 {
-                    el7ExO02IW.Error("Failed to connect video to network encoder");
+                    _logger.Error("Failed to connect video to network encoder");
                 }
-                else if (this.zBJGMfUYXY != null)
+                else if (this._videoOutputPin != null)
                 {
-                    Marshal.ReleaseComObject(this.zBJGMfUYXY);
-                    this.zBJGMfUYXY = null;
+                    Marshal.ReleaseComObject(this._videoOutputPin);
+                    this._videoOutputPin = null;
                 }
             }
 
             if (this.P10GsaXUG1.AudioPresent)
             {
-                if (this.P10GsaXUG1.ConnectAudioIn(this.JwNILFWkmP, this.mRcI3LeG8E) != 0)
+                if (this.P10GsaXUG1.ConnectAudioIn(this.filterGraph, this._audioOutputPin) != 0)
                 {
-                    el7ExO02IW.Error("Failed to connect audio to network encoder");
+                    _logger.Error("Failed to connect audio to network encoder");
                 }
 
                 // Unlike video, the main audio pin is released even if the connect failed.
-                if (this.mRcI3LeG8E != null)
+                if (this._audioOutputPin != null)
                 {
-                    Marshal.ReleaseComObject(this.mRcI3LeG8E);
-                    this.mRcI3LeG8E = null;
+                    Marshal.ReleaseComObject(this._audioOutputPin);
+                    this._audioOutputPin = null;
                 }
 
                 // Extra audio inputs each need their own free audio input pin on the encoder. If
@@ -320,9 +320,9 @@ namespace VisioForge.Controls.VideoCapture
                             var screenInf = new DSInfTee { Name = "WM Network Inf Tee" };
 
                             var inf = screenInf;
-                            inf.SetSharedGraph(this.JwNILFWkmP);
+                            inf.SetSharedGraph(this.filterGraph);
 
-                            inf.ConnectIn(this.JwNILFWkmP, on);
+                            inf.ConnectIn(this.filterGraph, on);
                 
                             // The source pin is released right after the tee is connected. The
                             // same variable is then reused for the tee's output.
@@ -338,10 +338,10 @@ namespace VisioForge.Controls.VideoCapture
 
                             var inPin = DSHelper.GetFreePinWithMediaType(this.P10GsaXUG1.Filter, PinDirection.Input, MediaType.Audio);
 
-                            var res = this.JwNILFWkmP.Connect(on, inPin);
+                            var res = this.filterGraph.Connect(on, inPin);
                             if (res != 0)
                             {
-                                el7ExO02IW.Error(@"Failed to connect network encoder.");
+                                _logger.Error(@"Failed to connect network encoder.");
                             }
 
                             if (on != null)
@@ -366,10 +366,10 @@ namespace VisioForge.Controls.VideoCapture
 
                             var inPin = DSHelper.GetFreePinWithMediaType(this.P10GsaXUG1.Filter, PinDirection.Input, MediaType.Audio);
 
-                            var res = this.JwNILFWkmP.Connect(outPin, inPin);
+                            var res = this.filterGraph.Connect(outPin, inPin);
                             if (res != 0)
                             {
-                                el7ExO02IW.Error("Failed to connect audio input to network encoder: " + audioInput.Name);
+                                _logger.Error("Failed to connect audio input to network encoder: " + audioInput.Name);
                             }
 
                             if (outPin != null)

@@ -42,7 +42,7 @@ namespace VisioForge.Controls.VideoCapture
             DSDecklinkRenderer decklinkRenderer = new DSDecklinkRenderer();
             ((DSMostSimpleBaseFilter)decklinkRenderer).Name = "Decklink Video Renderer";
             // Audio on the renderer is enabled only when an audio output pin is still pending.
-            U9LhTTfsBsLZHGxb7Sk(decklinkRenderer, mRcI3LeG8E != null);
+            U9LhTTfsBsLZHGxb7Sk(decklinkRenderer, _audioOutputPin != null);
             LJnCR2fq9WIgFQfO0oR(decklinkRenderer, Decklink_Output_DV_Encoding);
             decklinkRenderer.AnalogOutput = Decklink_Output_AnalogOutput;
             decklinkRenderer.AnalogOutputSMPTE = Decklink_Output_AnalogOutputSMPTE;
@@ -58,7 +58,7 @@ namespace VisioForge.Controls.VideoCapture
             // Each step returns early on failure and leaves the new renderer stored in the field.
             // The video and audio connections are attempted only after it has been set up and
             // added.
-            if (!yettgKfkhOOEECAaEhC(YVpG9uIgsX, JwNILFWkmP))
+            if (!yettgKfkhOOEECAaEhC(YVpG9uIgsX, filterGraph))
             {
                 return;
             }
@@ -71,31 +71,31 @@ namespace VisioForge.Controls.VideoCapture
             // Settings are applied before the pins are connected so that the card's output format
             // is fixed when connection is negotiated.
             YVpG9uIgsX.Apply();
-            if (YVpG9uIgsX.ConnectVideoIn(JwNILFWkmP, zBJGMfUYXY) != 0)
+            if (YVpG9uIgsX.ConnectVideoIn(filterGraph, _videoOutputPin) != 0)
             {
-                el7ExO02IW.Error("Unable to connect Decklink video renderer to video output pin.");
+                _logger.Error("Unable to connect Decklink video renderer to video output pin.");
                 // The connection fails when the source format is not one the card supports. This
                 // is logged and not thrown, so the audio connection is still tried.
-                el7ExO02IW.Error("Source video must be compatible with Blackmagic card supported formats.");
+                _logger.Error("Source video must be compatible with Blackmagic card supported formats.");
             }
-            else if (zBJGMfUYXY != null)
+            else if (_videoOutputPin != null)
             {
                 // A successful connect consumes the pending video pin, so it is released and
                 // cleared; later outputs then see null. On failure the pin is kept and stays
                 // available to another renderer.
-                gm6AMgXo5UPtGOX6FVC(zBJGMfUYXY);
-                zBJGMfUYXY = null;
+                gm6AMgXo5UPtGOX6FVC(_videoOutputPin);
+                _videoOutputPin = null;
             }
 
             if (TsjPwFfutnX4TdA1cOy(YVpG9uIgsX))
             {
-                if (YVpG9uIgsX.ConnectAudioIn(JwNILFWkmP, mRcI3LeG8E) != 0)
+                if (YVpG9uIgsX.ConnectAudioIn(filterGraph, _audioOutputPin) != 0)
                 {
-                    el7ExO02IW.Error("Unable to connect Decklink audio renderer to audio output pin.");
+                    _logger.Error("Unable to connect Decklink audio renderer to audio output pin.");
                 }
             }
 
-            INPpqsfZmaKpIKb3vp3(YVpG9uIgsX, JwNILFWkmP);
+            INPpqsfZmaKpIKb3vp3(YVpG9uIgsX, filterGraph);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -131,10 +131,10 @@ namespace VisioForge.Controls.VideoCapture
             P32PLKfNnalyXswQsdL(networkSink, true);
             // Audio is enabled only if an audio pin is pending and network streaming audio is
             // turned on; otherwise the sink is built video-only.
-            vonP2Dfx3pAy9REdMTQ(networkSink, mRcI3LeG8E != null && Network_Streaming_Audio_Enabled);
+            vonP2Dfx3pAy9REdMTQ(networkSink, _audioOutputPin != null && Network_Streaming_Audio_Enabled);
             QnfGJcqLSk = networkSink;
 
-            if (!QnfGJcqLSk.Init(JwNILFWkmP))
+            if (!QnfGJcqLSk.Init(filterGraph))
             {
                 return;
             }
@@ -144,16 +144,16 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            if (cOrwEGffgGghkaOAeDJ(QnfGJcqLSk, JwNILFWkmP, zBJGMfUYXY) != 0)
+            if (cOrwEGffgGghkaOAeDJ(QnfGJcqLSk, filterGraph, _videoOutputPin) != 0)
             {
-                n8xLZVqMlD3sNwdS0f6(el7ExO02IW, "Unable to connect network streamer to video output pin.");
+                n8xLZVqMlD3sNwdS0f6(_logger, "Unable to connect network streamer to video output pin.");
             }
-            else if (zBJGMfUYXY != null)
+            else if (_videoOutputPin != null)
             {
                 // Same ownership rule as the other outputs: the video pin is released only after
                 // this sink has connected to it.
-                Marshal.ReleaseComObject(zBJGMfUYXY);
-                zBJGMfUYXY = null;
+                Marshal.ReleaseComObject(_videoOutputPin);
+                _videoOutputPin = null;
             }
 
             if (!eq5SNvf1HMt4IDKdLgt(QnfGJcqLSk))
@@ -161,9 +161,9 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            if (QnfGJcqLSk.ConnectAudioIn(JwNILFWkmP, mRcI3LeG8E) != 0)
+            if (QnfGJcqLSk.ConnectAudioIn(filterGraph, _audioOutputPin) != 0)
             {
-                n8xLZVqMlD3sNwdS0f6(el7ExO02IW, "Unable to connect network streamer to audio output pin.");
+                n8xLZVqMlD3sNwdS0f6(_logger, "Unable to connect network streamer to audio output pin.");
                 // Returns without releasing the audio pin, which stays pending after a failed
                 // connection.
                 return;
@@ -171,10 +171,10 @@ namespace VisioForge.Controls.VideoCapture
 
             // The audio pin is released only after a successful connect. On failure the method
             // returns earlier and the pin is left for other consumers.
-            if (mRcI3LeG8E != null)
+            if (_audioOutputPin != null)
             {
-                Marshal.ReleaseComObject(mRcI3LeG8E);
-                mRcI3LeG8E = null;
+                Marshal.ReleaseComObject(_audioOutputPin);
+                _audioOutputPin = null;
             }
         }
 
@@ -207,11 +207,11 @@ namespace VisioForge.Controls.VideoCapture
             DSVirtualCameraSink virtualCameraSink = new DSVirtualCameraSink();
             // The sink takes audio whenever an audio pin is pending; there is no separate setting
             // for it as there is for network streaming.
-            virtualCameraSink.AudioEnabled = mRcI3LeG8E != null;
+            virtualCameraSink.AudioEnabled = _audioOutputPin != null;
             virtualCameraSink.LicenseKey = Virtual_Camera_Output_LicenseKey;
             cypGllSk3I = virtualCameraSink;
 
-            if (!o5ggVjf72QrHH4WObxr(cypGllSk3I, JwNILFWkmP))
+            if (!o5ggVjf72QrHH4WObxr(cypGllSk3I, filterGraph))
             {
                 return;
             }
@@ -221,14 +221,14 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            if (cypGllSk3I.ConnectVideoIn(JwNILFWkmP, zBJGMfUYXY) != 0)
+            if (cypGllSk3I.ConnectVideoIn(filterGraph, _videoOutputPin) != 0)
             {
-                n8xLZVqMlD3sNwdS0f6(el7ExO02IW, "Unable to connect virtual camera sink to video output pin.");
+                n8xLZVqMlD3sNwdS0f6(_logger, "Unable to connect virtual camera sink to video output pin.");
             }
-            else if (zBJGMfUYXY != null)
+            else if (_videoOutputPin != null)
             {
-                Marshal.ReleaseComObject(zBJGMfUYXY);
-                zBJGMfUYXY = null;
+                Marshal.ReleaseComObject(_videoOutputPin);
+                _videoOutputPin = null;
             }
 
             if (!eq5SNvf1HMt4IDKdLgt(cypGllSk3I))
@@ -236,16 +236,16 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            if (VZDHbFfHd2l2yZ1m5gE(cypGllSk3I, JwNILFWkmP, mRcI3LeG8E) != 0)
+            if (VZDHbFfHd2l2yZ1m5gE(cypGllSk3I, filterGraph, _audioOutputPin) != 0)
             {
-                el7ExO02IW.Error("Unable to connect virtual audio card sink to audio output pin.");
+                _logger.Error("Unable to connect virtual audio card sink to audio output pin.");
                 return;
             }
 
-            if (mRcI3LeG8E != null)
+            if (_audioOutputPin != null)
             {
-                Marshal.ReleaseComObject(mRcI3LeG8E);
-                mRcI3LeG8E = null;
+                Marshal.ReleaseComObject(_audioOutputPin);
+                _audioOutputPin = null;
             }
         }
 
@@ -264,14 +264,14 @@ namespace VisioForge.Controls.VideoCapture
             VCpDj33iSm("WMV.AddAudio", "VideoCapture");
             // First connects the pending audio pin to the encoder; it is released only if that
             // connection succeeds.
-            if (zRoJKOfU07ktdaZO4Dm(TwVGgpCYrE, RP1IRWAkma, mRcI3LeG8E) != 0)
+            if (zRoJKOfU07ktdaZO4Dm(TwVGgpCYrE, RP1IRWAkma, _audioOutputPin) != 0)
             {
-                el7ExO02IW.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.wpxk3wmZG9());
+                _logger.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.wpxk3wmZG9());
             }
-            else if (mRcI3LeG8E != null)
+            else if (_audioOutputPin != null)
             {
-                Marshal.ReleaseComObject(mRcI3LeG8E);
-                mRcI3LeG8E = null;
+                Marshal.ReleaseComObject(_audioOutputPin);
+                _audioOutputPin = null;
             }
 
             // With no extra audio inputs there is nothing more to route.
@@ -290,9 +290,9 @@ namespace VisioForge.Controls.VideoCapture
                     // connection uses up one of its free audio inputs.
                     teeEncoderPin = (IPin)dn5t0VZP7wQfJrj4hRx(((DSSimpleBaseFilter)TwVGgpCYrE).Filter, PinDirection.Input, MediaType.Audio);
                     ((DSSimpleBaseFilter)tee).GetOutPin(2, out outputPin);
-                    if (JwNILFWkmP.Connect(outputPin, teeEncoderPin) != 0)
+                    if (filterGraph.Connect(outputPin, teeEncoderPin) != 0)
                     {
-                        el7ExO02IW.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.uj1AcLefTR());
+                        _logger.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.uj1AcLefTR());
                     }
 
                     if (outputPin != null)
@@ -316,9 +316,9 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     audioInput.FindOutput(out outputPin);
                     encoderPin = DSHelper.GetFreePinWithMediaType(((DSSimpleBaseFilter)TwVGgpCYrE).Filter, PinDirection.Input, MediaType.Audio);
-                    if (JwNILFWkmP.Connect(outputPin, encoderPin) != 0)
+                    if (filterGraph.Connect(outputPin, encoderPin) != 0)
                     {
-                        el7ExO02IW.Error(string.Concat(HZ0AaPf2mxYY00ySUko(), WtGTmyfCNyEcaPL8ajh(audioInput)));
+                        _logger.Error(string.Concat(HZ0AaPf2mxYY00ySUko(), WtGTmyfCNyEcaPL8ajh(audioInput)));
                     }
 
                     // Both pins are released on every pass whether or not the connection

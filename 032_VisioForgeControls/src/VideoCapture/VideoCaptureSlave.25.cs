@@ -81,8 +81,8 @@ namespace VisioForge.Controls.VideoCapture
                               WMVInternalProfilesData = vLvEWVxUon,
                               WMVInternalProfilesNames = mHEEdHje7a,
                               WMV8Profiles = SmFEDvR7Vs,
-                              AudioPresent = ((mRcI3LeG8E != null) && Audio_RecordAudio),
-                              VideoPresent = (zBJGMfUYXY != null),
+                              AudioPresent = ((_audioOutputPin != null) && Audio_RecordAudio),
+                              VideoPresent = (_videoOutputPin != null),
                               InputVideoWidth = VideoInWidth,
                               InputVideoHeight = VideoInHeight
                           };
@@ -105,14 +105,14 @@ namespace VisioForge.Controls.VideoCapture
 
             // A nonzero HRESULT is treated as failure. The source output pin is released only
             // after a successful connect, so on failure the reference stays held.
-            if (TwVGgpCYrE.ConnectVideoIn(RP1IRWAkma, zBJGMfUYXY) != 0)
+            if (TwVGgpCYrE.ConnectVideoIn(RP1IRWAkma, _videoOutputPin) != 0)
             {
-                el7ExO02IW.Error("rendererwriter.Connect()");
+                _logger.Error("rendererwriter.Connect()");
             }
-            else if (zBJGMfUYXY != null)
+            else if (_videoOutputPin != null)
             {
-                Marshal.ReleaseComObject(zBJGMfUYXY);
-                zBJGMfUYXY = null;
+                Marshal.ReleaseComObject(_videoOutputPin);
+                _videoOutputPin = null;
             }
 
             // Extra sources are wired to the writer only in multiple-stream picture-in-picture
@@ -131,7 +131,7 @@ namespace VisioForge.Controls.VideoCapture
                 IPin pinout = TwVGgpCYrE.GetPin(PinDirection.Input, MediaType.Video);
                 if (RP1IRWAkma.Connect(pinin, pinout) != 0)
                 {
-                    el7ExO02IW.Error("Unable to connect PIP source to pin, PIP device index: " + i);
+                    _logger.Error("Unable to connect PIP source to pin, PIP device index: " + i);
                 }
 
                 // Pins from capture-device sources are not released here. Only pins from other
@@ -187,13 +187,13 @@ namespace VisioForge.Controls.VideoCapture
                     pinsCount++;
                 }
 
-                dsMainScreen.InitRenderer(JwNILFWkmP, pinsCount);
+                dsMainScreen.InitRenderer(filterGraph, pinsCount);
             }
-            else if (zBJGMfUYXY != null)
+            else if (_videoOutputPin != null)
             {
                 // In modes not listed above, frames still need a sink when a video output exists,
                 // so a null renderer is used and no window is involved.
-                dsMainScreen.InitNullRenderer(JwNILFWkmP);
+                dsMainScreen.InitNullRenderer(filterGraph);
             }
         }
 
@@ -261,7 +261,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (Debug_Mode)
             {
-                el7ExO02IW.Trace("Connecting CC output pin to video renderer.");
+                _logger.Trace("Connecting CC output pin to video renderer.");
             }
 
             // This relies on the spare renderer input reserved in AddVideoRenderer. When no free
@@ -270,16 +270,16 @@ namespace VisioForge.Controls.VideoCapture
 
             if (pinCCout == null)
             {
-                el7ExO02IW.Error("Unable to get free input pin from video renderer for CC.");
+                _logger.Error("Unable to get free input pin from video renderer for CC.");
             }
             else
             {
                 // A nonzero HRESULT is only logged, and graph building continues without captions.
-                int hr = JwNILFWkmP.Connect(GfRGjBAIbp.dsCCOutputPin, pinCCout);
+                int hr = filterGraph.Connect(GfRGjBAIbp.dsCCOutputPin, pinCCout);
 
                 if (hr != 0)
                 {
-                    el7ExO02IW.Error("Unable to connect video renderer to CC output pin.");
+                    _logger.Error("Unable to connect video renderer to CC output pin.");
                 }
             }
         }

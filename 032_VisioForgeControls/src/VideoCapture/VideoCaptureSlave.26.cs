@@ -31,7 +31,7 @@ namespace VisioForge.Controls.VideoCapture
                 _droppedFramesCount = 0;
                 _lastTimestamp = 0;
 
-                _log.Debug("Capture - Step 1");
+                _logger.Debug("Capture - Step 1");
 
                 // A filter left from an earlier session is cleared and disposed before a new graph
                 // is built. Errors are ignored so that a stale object cannot block the restart.
@@ -109,9 +109,9 @@ namespace VisioForge.Controls.VideoCapture
                     Audio_RecordAudio = true;
                 }
 
-                _log.Debug("Capture - Step 2");
+                _logger.Debug("Capture - Step 2");
 
-                _filterGraph = (IFilterGraph2)new FilterGraph();
+                filterGraph = (IFilterGraph2)new FilterGraph();
 
                 #region ROT
 
@@ -122,7 +122,7 @@ namespace VisioForge.Controls.VideoCapture
                         // Registering in the Running Object Table lets an external graph viewer
                         // attach to the live graph. This happens only in debug mode, and failures
                         // are ignored.
-                        _rotEntry = new DsROTEntry((IFilterGraph)_filterGraph);
+                        _rotEntry = new DsROTEntry((IFilterGraph)filterGraph);
                     }
                     catch
                     {
@@ -132,19 +132,19 @@ namespace VisioForge.Controls.VideoCapture
                 #endregion
 
                 _captureGraphBuilder = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
-                _captureGraphBuilder.SetFiltergraph((IGraphBuilder)_filterGraph);
+                _captureGraphBuilder.SetFiltergraph((IGraphBuilder)filterGraph);
 
                 #region Get some interfaces to control the graph
 
-                _mediaControl = _filterGraph as IMediaControl;
-                _mediaSeeking = _filterGraph as IMediaSeeking;
-                _mediaEvent = _filterGraph as IMediaEvent;
+                _mediaControl = filterGraph as IMediaControl;
+                _mediaSeeking = filterGraph as IMediaSeeking;
+                _mediaEvent = filterGraph as IMediaEvent;
 
-                _eventWindow.MediaEventEx = _filterGraph as IMediaEventEx;
+                _eventWindow.MediaEventEx = filterGraph as IMediaEventEx;
 
                 if (_eventWindow.MediaEventEx == null)
                 {
-                    _log.Error("ERROR: Could not queryInterface IMediaEventEx!");
+                    _logger.Error("ERROR: Could not queryInterface IMediaEventEx!");
                 }
                 else
                 {
@@ -163,7 +163,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 #endregion
 
-                _log.Debug("Capture - Step 3");
+                _logger.Debug("Capture - Step 3");
                 #region Separate capture
 
                 if (SeparateCapture_Enabled)
@@ -184,24 +184,24 @@ namespace VisioForge.Controls.VideoCapture
 
                         // With separate capture on, source filters are built in the separate graph
                         // through these active references. The preview chain, renderers and
-                        // outputs still use _filterGraph, which is the graph that gets Run below.
+                        // outputs still use filterGraph, which is the graph that gets Run below.
                         _activeFilterGraph = _separateFilterGraph;
                         _activeCaptureGraphBuilder = _separateCaptureGraphBuilder;
                     }
                     else
                     {
-                        _activeFilterGraph = _filterGraph;
+                        _activeFilterGraph = filterGraph;
                         _activeCaptureGraphBuilder = _captureGraphBuilder;
                     }
                 }
                 else
                 {
-                    _activeFilterGraph = _filterGraph;
+                    _activeFilterGraph = filterGraph;
                     _activeCaptureGraphBuilder = _captureGraphBuilder;
                 }
                 #endregion
 
-                _log.Debug("Capture - Step 4");
+                _logger.Debug("Capture - Step 4");
                 #region capture filters
                 // Audio modes go through the video device source only when the capture device
                 // itself is flagged as an audio source, so its audio pin can be taken at step 6.
@@ -242,7 +242,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 #endregion
 
-                _log.Debug("Capture - Step 5");
+                _logger.Debug("Capture - Step 5");
                 #region effects
                 if (Mode != VFVideoCaptureMode.AudioCapture && Mode != VFVideoCaptureMode.AudioPreview)
                 {
@@ -252,31 +252,31 @@ namespace VisioForge.Controls.VideoCapture
                         Mode == VFVideoCaptureMode.CustomCapture || Mode == VFVideoCaptureMode.CustomPreview ||
                         Mode == VFVideoCaptureMode.ScreenCapture || Mode == VFVideoCaptureMode.ScreenPreview)
                     {
-                        _log.Debug("Capture - Step 5 - 1");
+                        _logger.Debug("Capture - Step 5 - 1");
                         if (_videoEffects.Count > 0)
                         {
                             CreateVideoEffectsFilters(); // create video effects filters
                         }
 
-                        _log.Debug("Capture - Step 5 - 2");
+                        _logger.Debug("Capture - Step 5 - 2");
                         if (Video_ResizeOrCrop_Enabled)
                         {
                             CreateResizeFilter(); // create resize filter
                         }
 
-                        _log.Debug("Capture - Step 5 - 3");
+                        _logger.Debug("Capture - Step 5 - 3");
                         if (Barcode_Reader_Enabled)
                         {
                             CreateBarcodeReaderFilter();
                         }
 
-                        _log.Debug("Capture - Step 5 - 4");
+                        _logger.Debug("Capture - Step 5 - 4");
                         if (Video_Rotation != VFRotateMode.NoRotation)
                         {
                             CreateRotationFilter(); // rotation
                         }
 
-                        _log.Debug("Capture - Step 5 - 5");
+                        _logger.Debug("Capture - Step 5 - 5");
 
                         if (Output_Format != VFVideoCaptureOutputFormat.AudioOnly)
                         {
@@ -294,41 +294,41 @@ namespace VisioForge.Controls.VideoCapture
                             }
                         }
 
-                        _log.Debug("Capture - Step 5 - 6");
+                        _logger.Debug("Capture - Step 5 - 6");
 
                         #region debug
                         if (Debug_Mode)
                         {
-                            DumpGraph(_filterGraph, Debug_Dir + @"\after_video_effects.txt");
+                            DumpGraph(filterGraph, Debug_Dir + @"\after_video_effects.txt");
                         }
                         #endregion
 
-                        _log.Debug("Capture - Step 5 - 7");
+                        _logger.Debug("Capture - Step 5 - 7");
 
                         #region OpenCL init
                         // OpenCL was only refreshed during init. If it is enabled but no processor
                         // exists, this is logged and the chain is still built without it.
                         if (OpenCL_Enabled && _openClProcessor == null)
                         {
-                            _log.Error("Capture - Step 7 - OpenCL kernel not started.");
+                            _logger.Error("Capture - Step 7 - OpenCL kernel not started.");
                         }
                         #endregion
 
                         CompleteVideoChain();
-                        _log.Debug("Capture - Step 5 - 8");
+                        _logger.Debug("Capture - Step 5 - 8");
 
                         #region refclock
                         // The reference clock is set only after the video chain is complete, so
                         // the clock source is chosen from the connected filters.
                         SetReferenceClock();
-                        _log.Debug("Capture - Step 5 - 9");
+                        _logger.Debug("Capture - Step 5 - 9");
                         #endregion
                     }
                 }
 
                 #endregion
 
-                _log.Debug("Capture - Step 6");
+                _logger.Debug("Capture - Step 6");
                 #region audio pin
                 if (Audio_RecordAudio || Audio_PlayAudio || Network_Streaming_Audio_Enabled)
                 {
@@ -348,7 +348,7 @@ namespace VisioForge.Controls.VideoCapture
                             {
                                 #region common audio capture
                                 if (Debug_Mode)
-                                    _log.Debug("Adding common audio capture...");
+                                    _logger.Debug("Adding common audio capture...");
 
                                 CreateAudioCaptureSource();
 
@@ -356,7 +356,7 @@ namespace VisioForge.Controls.VideoCapture
                                     AddAdditionalAudioSources();
 
                                 if (Debug_Mode)
-                                    _log.Debug("Audio capture added");
+                                    _logger.Debug("Audio capture added");
                                 #endregion
                             }
                             else
@@ -371,7 +371,7 @@ namespace VisioForge.Controls.VideoCapture
                                     _audioOutputPin = null;
                                 }
 
-                                _log.Debug("Video capture device will be used as audio source.");
+                                _logger.Debug("Video capture device will be used as audio source.");
 
                                 _audioOutputPin = (IPin)_videoCaptureDeviceFilter.GetAudioPin();
                             }
@@ -382,7 +382,7 @@ namespace VisioForge.Controls.VideoCapture
                     // processing filters below are then skipped.
                     if (_audioOutputPin == null)
                     {
-                        _log.Error("Audio output pin is null!");
+                        _logger.Error("Audio output pin is null!");
                     }
 
                     #region VUMeter & effects
@@ -414,7 +414,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 #endregion
 
-                _log.Debug("Capture - Step 7");
+                _logger.Debug("Capture - Step 7");
                 int hr;
                 #region network streaming
                 if (Network_Streaming_Enabled || Virtual_Camera_Output_Enabled || Decklink_Output_Enabled)
@@ -426,7 +426,7 @@ namespace VisioForge.Controls.VideoCapture
                         Network_Streaming_Enabled && Decklink_Output_Enabled ||
                         Decklink_Output_Enabled && Virtual_Camera_Output_Enabled)
                     {
-                        _log.Error("Network streaming / virtual camera output / Decklink output can't be used at the same time. Please contact support.");
+                        _logger.Error("Network streaming / virtual camera output / Decklink output can't be used at the same time. Please contact support.");
                         // Stop is called before returning so the partly built graph and its COM
                         // objects are torn down, as the catch block at the end also does.
                         Stop();
@@ -454,11 +454,11 @@ namespace VisioForge.Controls.VideoCapture
                         _videoInfTee = new DSInfTee();
                         _videoInfTee.Name = "Video Inf Tee";
 
-                        _videoInfTee.Init(_filterGraph);
+                        _videoInfTee.Init(filterGraph);
 
-                        hr = _videoInfTee.ConnectIn(_filterGraph, _videoOutputPin);
+                        hr = _videoInfTee.ConnectIn(filterGraph, _videoOutputPin);
                         if (hr != 0)
-                            _log.Error("ERROR: could not connect infinite tree!");
+                            _logger.Error("ERROR: could not connect infinite tree!");
 
                         if (_videoOutputPin != null)
                         {
@@ -479,12 +479,12 @@ namespace VisioForge.Controls.VideoCapture
                         _audioInfTee = new DSInfTee();
                         _audioInfTee.Name = "Audio Inf Tee";
 
-                        _audioInfTee.Init(_filterGraph);
+                        _audioInfTee.Init(filterGraph);
 
-                        hr = _audioInfTee.ConnectIn(_filterGraph, _audioOutputPin);
+                        hr = _audioInfTee.ConnectIn(filterGraph, _audioOutputPin);
                         if (hr != 0)
                         {
-                            _log.Error("ERROR: could not connect infinite tree!");
+                            _logger.Error("ERROR: could not connect infinite tree!");
                         }
 
                         if (_audioOutputPin != null)
@@ -565,7 +565,7 @@ namespace VisioForge.Controls.VideoCapture
                         // If the output filter never attached to the tee, the code falls back to
                         // pin 1 for both capture and preview. This keeps the rest of the graph
                         // connectable instead of leaving it on a pin that may not exist.
-                        if (_videoInfTee.CheckConnection(_filterGraph) == false)
+                        if (_videoInfTee.CheckConnection(filterGraph) == false)
                         {
                             if (_videoOutputPin != null)
                             {
@@ -575,7 +575,7 @@ namespace VisioForge.Controls.VideoCapture
 
                             _videoInfTee.GetOutPin(1, out _videoOutputPin);
 
-                            _log.Error("ERROR: Problems with inf tee! Do not check video connection.");
+                            _logger.Error("ERROR: Problems with inf tee! Do not check video connection.");
 
                             if (_videoPreviewPin != null)
                             {
@@ -611,7 +611,7 @@ namespace VisioForge.Controls.VideoCapture
                         #region audio
                         if (Network_Streaming_Audio_Enabled)
                         {
-                            if (_audioInfTee.CheckConnection(_filterGraph) == false)
+                            if (_audioInfTee.CheckConnection(filterGraph) == false)
                             {
                                 if (_audioOutputPin != null)
                                 {
@@ -621,7 +621,7 @@ namespace VisioForge.Controls.VideoCapture
 
                                 _audioInfTee.GetOutPin(1, out _audioOutputPin);
 
-                                _log.Error("ERROR: Problems with inf tee! Do not check audio connection.");
+                                _logger.Error("ERROR: Problems with inf tee! Do not check audio connection.");
                             }
                             else
                             {
@@ -641,7 +641,7 @@ namespace VisioForge.Controls.VideoCapture
                 #endregion
 
                 #region Video smart tee
-                _log.Debug("Capture - Step 8");
+                _logger.Debug("Capture - Step 8");
                 bool videoRouted = false;
                 if ((Mode == VFVideoCaptureMode.VideoCapture || Mode == VFVideoCaptureMode.ScreenCapture ||
                     Mode == VFVideoCaptureMode.IPVideoCapture || Mode == VFVideoCaptureMode.CustomCapture) &&
@@ -663,11 +663,11 @@ namespace VisioForge.Controls.VideoCapture
                             _videoSmartTee = new DSSmartTee();
                             _videoSmartTee.Name = "Video Smart Tee";
 
-                            _videoSmartTee.Init(_filterGraph);
-                            hr = _videoSmartTee.ConnectIn(_filterGraph, _videoOutputPin, false, false, null);
+                            _videoSmartTee.Init(filterGraph);
+                            hr = _videoSmartTee.ConnectIn(filterGraph, _videoOutputPin, false, false, null);
 
                             if (hr != 0)
-                                _log.Error("ERROR: Can't connect SmartTee");
+                                _logger.Error("ERROR: Can't connect SmartTee");
                             else
                             {
                                 if (_videoOutputPin != null)
@@ -727,14 +727,14 @@ namespace VisioForge.Controls.VideoCapture
                     Mode == VFVideoCaptureMode.AudioPreview || Mode == VFVideoCaptureMode.AudioCapture ||
                     (Mode == VFVideoCaptureMode.VideoCapture && Output_Format == VFVideoCaptureOutputFormat.WMV)))
                 {
-                    _log.Debug("Capture - Step 9");
+                    _logger.Debug("Capture - Step 9");
                 }
                 #endregion
 
-                _log.Debug("Capture - Step 10");
+                _logger.Debug("Capture - Step 10");
                 if (Debug_Mode)
                 {
-                    _log.Debug("Capture - Step 10 - 1");
+                    _logger.Debug("Capture - Step 10 - 1");
                 }
 
                 #region Audio
@@ -751,13 +751,13 @@ namespace VisioForge.Controls.VideoCapture
                             (Mode == VFVideoCaptureMode.IPVideoCapture && (Output_Format == VFVideoCaptureOutputFormat.DirectCaptureMKV || Output_Format == VFVideoCaptureOutputFormat.DirectCaptureMPEGTS || Output_Format == VFVideoCaptureOutputFormat.DirectCaptureAVI))))
                         {
                             if (Debug_Mode)
-                                _log.Debug("Adding AUDIO SMART TEE...");
+                                _logger.Debug("Adding AUDIO SMART TEE...");
 
                             _audioSmartTee = new DSSmartTee();
                             _audioSmartTee.Name = "Audio Smart Tee";
 
-                            _audioSmartTee.Init(_filterGraph);
-                            _audioSmartTee.ConnectIn(_filterGraph, _audioOutputPin, false, false, null);
+                            _audioSmartTee.Init(filterGraph);
+                            _audioSmartTee.ConnectIn(filterGraph, _audioOutputPin, false, false, null);
 
                             if (_audioOutputPin != null)
                             {
@@ -768,16 +768,16 @@ namespace VisioForge.Controls.VideoCapture
                             _audioSmartTee.GetOutPin(1, out _audioOutputPin);
 
                             if (Debug_Mode)
-                                _log.Debug("AUDIO SMART TEE added");
+                                _logger.Debug("AUDIO SMART TEE added");
                         }
                     }
 
-                    _log.Debug("Capture - Step 11");
+                    _logger.Debug("Capture - Step 11");
 
                     #region Common audio
                     if (Audio_RecordAudio)
                     {
-                        _log.Debug("Capture - Step 11 - 1");
+                        _logger.Debug("Capture - Step 11 - 1");
 
                         if (SeparateCapture_Enabled)
                         {
@@ -794,7 +794,7 @@ namespace VisioForge.Controls.VideoCapture
 
 
                 #region compressors
-                _log.Debug("Capture - Step 12");
+                _logger.Debug("Capture - Step 12");
 
                 if (Mode == VFVideoCaptureMode.VideoCapture || Mode == VFVideoCaptureMode.ScreenCapture ||
                     Mode == VFVideoCaptureMode.IPVideoCapture || Mode == VFVideoCaptureMode.CustomCapture)
@@ -843,7 +843,7 @@ namespace VisioForge.Controls.VideoCapture
                                 if (Mode == VFVideoCaptureMode.IPVideoCapture)
                                     CreateIPDirectCaptureOutput();
                                 else
-                                    _log.Error("DirectCaptureMKV output can be used only for IP cameras and capture devices with H264 output.");
+                                    _logger.Error("DirectCaptureMKV output can be used only for IP cameras and capture devices with H264 output.");
                                 break;
                             }
                         case VFVideoCaptureOutputFormat.DirectCaptureMP4:
@@ -865,7 +865,7 @@ namespace VisioForge.Controls.VideoCapture
                                     _videoCaptureDeviceFilter.DeviceSubtype == VFDeviceSubtype.MS_x264_Encoder_Filter)
                                     CreateEncoderFilterDirectCaptureOutput();
                                 else
-                                    _log.Error("DirectCaptureMP4 output can be used only for IP cameras and capture devices with H264 output.");
+                                    _logger.Error("DirectCaptureMP4 output can be used only for IP cameras and capture devices with H264 output.");
 
                                 break;
                             }
@@ -920,7 +920,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 #endregion
 
-                _log.Debug("Capture - Step 13");
+                _logger.Debug("Capture - Step 13");
                 #region Audio codec
                 if (Mode == VFVideoCaptureMode.VideoCapture || Mode == VFVideoCaptureMode.ScreenCapture || Mode == VFVideoCaptureMode.AudioCapture ||
                     Mode == VFVideoCaptureMode.IPVideoCapture || Mode == VFVideoCaptureMode.CustomCapture)
@@ -1011,17 +1011,17 @@ namespace VisioForge.Controls.VideoCapture
                         }
 
                         if (Debug_Mode)
-                            _log.Debug("Audio codecs created");
+                            _logger.Debug("Audio codecs created");
                     }
                 }
                 #endregion
 
-                _log.Debug("Capture - Step 14");
+                _logger.Debug("Capture - Step 14");
                 #region audio play
                 if (Audio_PlayAudio)
                 {
                     if (Debug_Mode)
-                        _log.Debug("Adding audio playing...");
+                        _logger.Debug("Adding audio playing...");
 
                     // An empty output device name falls back to the default DirectSound renderer
                     // by name.
@@ -1031,7 +1031,7 @@ namespace VisioForge.Controls.VideoCapture
                     _audioRenderer = new DSAudioOutput();
                     _audioRenderer.FilterCategory = FilterCategory.AudioRendererCategory;
                     _audioRenderer.Name = Audio_OutputDevice;
-                    _audioRenderer.Init(_filterGraph);
+                    _audioRenderer.Init(filterGraph);
 
                     // If no renderer matching the name is found, the error is logged and audio is
                     // not played, but the start continues.
@@ -1041,19 +1041,19 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     else
                     {
-                        _log.Error("ERROR: Audio renderer filter not found");
+                        _logger.Error("ERROR: Audio renderer filter not found");
                     }
 
                     if (Debug_Mode)
-                        _log.Debug("Audio playing added");
+                        _logger.Debug("Audio playing added");
                 }
 
                 #endregion
 
-                _log.Debug("Capture - Step 15");
+                _logger.Debug("Capture - Step 15");
                 if (Debug_Mode)
                 {
-                    _log.Debug("Capture - Step 15 - 1");
+                    _logger.Debug("Capture - Step 15 - 1");
                 }
 
                 #region renderer connect
@@ -1063,7 +1063,7 @@ namespace VisioForge.Controls.VideoCapture
                     (Mode == VFVideoCaptureMode.IPPreview && _videoOutputPin != null) ||
                     Mode == VFVideoCaptureMode.CustomPreview)
                 {
-                    _log.Debug("Capture - Step 16");
+                    _logger.Debug("Capture - Step 16");
 
                     PrepareMainScreen();
 
@@ -1071,11 +1071,11 @@ namespace VisioForge.Controls.VideoCapture
                     // ConnectMultiScreen takes the pin and fans it out.
                     if (_additionalScreens.Count == 0)
                     {
-                        hr = dsMainScreen.ConnectIn(_filterGraph, _videoOutputPin);
+                        hr = dsMainScreen.ConnectIn(filterGraph, _videoOutputPin);
 
                         if (hr != 0)
                         {
-                            _log.Error("ERROR: Can't connect main screen with output video pin!");
+                            _logger.Error("ERROR: Can't connect main screen with output video pin!");
                         }
 
                         ConfigureMainScreen();
@@ -1092,7 +1092,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (_videoPreviewPin != null)
                     {
-                        _log.Debug("Capture - Step 17");
+                        _logger.Debug("Capture - Step 17");
 
                         if (Network_Streaming_Enabled || Virtual_Camera_Output_Enabled ||
                             Decklink_Output_Enabled)
@@ -1114,7 +1114,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         if (_additionalScreens.Count == 0)
                         {
-                            dsMainScreen.ConnectIn(_filterGraph, _videoPreviewPin);
+                            dsMainScreen.ConnectIn(filterGraph, _videoPreviewPin);
 
                             ConfigureMainScreen();
                         }
@@ -1131,7 +1131,7 @@ namespace VisioForge.Controls.VideoCapture
                     Mode != VFVideoCaptureMode.AudioCapture &&
                     Mode != VFVideoCaptureMode.AudioPreview)
                 {
-                    _log.Debug("Capture - Step 18");
+                    _logger.Debug("Capture - Step 18");
 
                     try
                     {
@@ -1139,7 +1139,7 @@ namespace VisioForge.Controls.VideoCapture
                         // sizes its surface to the incoming video. Errors are ignored.
                         dsMainScreen.VideoWidth = VideoInWidth;
                         dsMainScreen.VideoHeight = VideoInHeight;
-                        dsMainScreen.UpdateRenderer(_filterGraph);
+                        dsMainScreen.UpdateRenderer(filterGraph);
                     }
                     catch
                     {
@@ -1148,9 +1148,9 @@ namespace VisioForge.Controls.VideoCapture
                 #endregion
 
                 if (Debug_Mode)
-                    _log.Debug("debug #2...");
+                    _logger.Debug("debug #2...");
 
-                _log.Debug("Capture - Step 19");
+                _logger.Debug("Capture - Step 19");
 
                 if (Mode != VFVideoCaptureMode.AudioCapture && Mode != VFVideoCaptureMode.AudioPreview)
                 {
@@ -1168,15 +1168,15 @@ namespace VisioForge.Controls.VideoCapture
                     if (Video_Effects_Enabled && _videoEffectsForm != null)
                     {
                         if (Debug_Mode)
-                            _log.Debug("Capture - Step 21 - Showing effect dialog form...");
+                            _logger.Debug("Capture - Step 21 - Showing effect dialog form...");
 
                         if (Debug_Mode)
-                            _log.Debug("Video effects form is available");
+                            _logger.Debug("Video effects form is available");
                     }
                 }
 
 
-                _log.Debug("Capture - Step 20");
+                _logger.Debug("Capture - Step 20");
                 #region audio renderer
                 try
                 {
@@ -1185,14 +1185,14 @@ namespace VisioForge.Controls.VideoCapture
                         // Volume and balance can be applied only after the renderer's control
                         // interfaces are obtained from the graph. Any exception here is swallowed
                         // so playback problems do not abort the start.
-                        if (_audioRenderer.InitIntf(_filterGraph))
+                        if (_audioRenderer.InitIntf(filterGraph))
                         {
                             _audioRenderer.Volume = _audioVolume;
                             _audioRenderer.Balance = _audioBalance;
                         }
                         else
                         {
-                            _log.Error("ERROR: Problems with audio renderer initialization");
+                            _logger.Error("ERROR: Problems with audio renderer initialization");
                         }
                     }
                 }
@@ -1201,25 +1201,25 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 #endregion
 
-                _log.Debug("Capture - Step 21");
+                _logger.Debug("Capture - Step 21");
                 #region SaveGraph
 
                 if (Debug_Mode)
                 {
-                    _log.Debug("saving graphs...");
+                    _logger.Debug("saving graphs...");
 
                     // Replace runs on the literal file name, not on the joined path, so a trailing
                     // separator in Debug_Dir is kept as typed.
                     string graphPath = Debug_Dir + @"\" + "grf_prerun.grf".Replace(@"\\", @"\");
-                    FilterGraphTools.SaveGraphFile(_filterGraph, graphPath);
+                    FilterGraphTools.SaveGraphFile(filterGraph, graphPath);
 
                     graphPath = Debug_Dir + @"\" + "log_prerun.txt".Replace(@"\\", @"\");
-                    FilterGraphTools.SaveGraphAsText(_filterGraph, graphPath);
+                    FilterGraphTools.SaveGraphAsText(filterGraph, graphPath);
                 }
 
                 #endregion
 
-                _log.Debug("Capture - Step 22");
+                _logger.Debug("Capture - Step 22");
                 // The audio-only encoder is configured before Run, while its timer (1141) is
                 // started only after the graph is running.
                 if (_audioOnlyEncoder != null && _audioOnlyEncoder.IntfAvailable && Output_Format == VFVideoCaptureOutputFormat.AudioOnly)
@@ -1227,7 +1227,7 @@ namespace VisioForge.Controls.VideoCapture
                     ConfigureAudioOnlyEncoder(_audioOnlyEncoder);
                 }
 
-                _log.Debug("Capture - Step 23");
+                _logger.Debug("Capture - Step 23");
 
                 try
                 {
@@ -1248,17 +1248,17 @@ namespace VisioForge.Controls.VideoCapture
                 hr = _mediaControl.Run();
                 if (hr < 0)
                 {
-                    _log.Error("Can't run preview (" + hr.ToString("X"));
+                    _logger.Error("Can't run preview (" + hr.ToString("X"));
                 }
 
-                _log.Debug("Capture - Step 24");
+                _logger.Debug("Capture - Step 24");
 
                 if (_audioOnlyEncoder != null && _audioOnlyEncoder.IntfAvailable && Output_Format == VFVideoCaptureOutputFormat.AudioOnly)
                 {
                     _audioOnlyTimer.Start();
                 }
 
-                _log.Debug("Capture - Step 25");
+                _logger.Debug("Capture - Step 25");
                 #region Direct capture
                 try
                 {
@@ -1276,7 +1276,7 @@ namespace VisioForge.Controls.VideoCapture
 
 
                 #region SeparateCapture autostart
-                _log.Debug("Capture - Step 26");
+                _logger.Debug("Capture - Step 26");
                 // Autostart needs the separate graph to exist, which happens only for capture
                 // modes (not preview) with SeparateCapture_Enabled.
                 if (SeparateCapture_Enabled && _separateMediaControl != null && SeparateCapture_AutostartCapture)
@@ -1285,8 +1285,8 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 #endregion
 
-                _log.Debug("Capture - Step 27");
-                _log.Debug("Preview started!");
+                _logger.Debug("Capture - Step 27");
+                _logger.Debug("Preview started!");
 
                 // Status is set to Preview even in capture modes. Here it marks that the graph is
                 // running.
@@ -1302,10 +1302,10 @@ namespace VisioForge.Controls.VideoCapture
                         // Graphs are saved both before and after Run so that the negotiated
                         // connections of the running graph can be compared. Errors in the post-run
                         // save are ignored.
-                        FilterGraphTools.SaveGraphFile(_filterGraph, graphPath);
+                        FilterGraphTools.SaveGraphFile(filterGraph, graphPath);
 
                         graphPath = Debug_Dir + @"\" + "log_run.txt".Replace(@"\\", @"\");
-                        FilterGraphTools.SaveGraphAsText(_filterGraph, graphPath);
+                        FilterGraphTools.SaveGraphAsText(filterGraph, graphPath);
                     }
                 }
                 catch
@@ -1314,7 +1314,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 #endregion
 
-                _log.Debug("Capture - Step 30");
+                _logger.Debug("Capture - Step 30");
 
                 #endregion
             }
@@ -1322,8 +1322,8 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Any exception in the build steps lands here. Stop is then called to release the
                 // partly built graph, so a failed start leaves no filters behind.
-                _log.Error("ERR: StartCapture");
-                _log.Error("Start error: " + ex.Message);
+                _logger.Error("ERR: StartCapture");
+                _logger.Error("Start error: " + ex.Message);
                 Stop();
             }
         }

@@ -25,7 +25,7 @@ namespace VisioForge.Controls.VideoCapture
 			obj2[1] = q;
 			obj2[2] = ", ";
 			obj2[3] = ylfcyd1qYSOqVEIhyTN(o);
-			s3o4OtudGUGgext3KgU(el7ExO02IW, string.Concat(obj2));
+			s3o4OtudGUGgext3KgU(_logger, string.Concat(obj2));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -34,11 +34,11 @@ namespace VisioForge.Controls.VideoCapture
 			VCpDj33iSm("FFMPEG.AddAudio", "VideoCapture");
 			// Audio goes to input 2 and video to input 1; the source pin reference is released
 			// once connected.
-			e4UGKO9Rx8.ConnectInX(RP1IRWAkma, 2, mRcI3LeG8E);
-			if (mRcI3LeG8E != null)
+			e4UGKO9Rx8.ConnectInX(RP1IRWAkma, 2, _audioOutputPin);
+			if (_audioOutputPin != null)
 			{
-				gm6AMgXo5UPtGOX6FVC(mRcI3LeG8E);
-				mRcI3LeG8E = null;
+				gm6AMgXo5UPtGOX6FVC(_audioOutputPin);
+				_audioOutputPin = null;
 			}
 		}
 
@@ -50,7 +50,7 @@ namespace VisioForge.Controls.VideoCapture
 			// skipped here after logging.
 			if (DSHelper.IsX64App())
 			{
-				el7ExO02IW.Error("FFMPEG outtput not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
+				_logger.Error("FFMPEG outtput not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
 				return;
 			}
 
@@ -89,11 +89,11 @@ namespace VisioForge.Controls.VideoCapture
 			}
 
 			AfYoko1N13481WUYkvp(e4UGKO9Rx8);
-			HUnDZKvt0HcuFfgM2pU(e4UGKO9Rx8, RP1IRWAkma, 1, zBJGMfUYXY);
-			if (zBJGMfUYXY != null)
+			HUnDZKvt0HcuFfgM2pU(e4UGKO9Rx8, RP1IRWAkma, 1, _videoOutputPin);
+			if (_videoOutputPin != null)
 			{
-				Marshal.ReleaseComObject(zBJGMfUYXY);
-				zBJGMfUYXY = null;
+				Marshal.ReleaseComObject(_videoOutputPin);
+				_videoOutputPin = null;
 			}
 
 			n9TXkJ1xMAQSLTKEMj6(e4UGKO9Rx8);
@@ -121,7 +121,7 @@ namespace VisioForge.Controls.VideoCapture
 			// field stays assigned even when setup fails.
 			if (Vnk4wA1Hv6wjoM71cgf(tNdGZnUHAV, e, null, fOiSUu17aWWUIKHQmpj(C6aGx3b2Jv), SBE_Player_Screen_Handle, SBE_Player_Screen_Width, SBE_Player_Screen_Height) != 0)
 			{
-				el7ExO02IW.Error("Unable to init SBE source.");
+				_logger.Error("Unable to init SBE source.");
 			}
 		}
 
@@ -129,11 +129,11 @@ namespace VisioForge.Controls.VideoCapture
 		private void SBEAddAudio()
 		{
 			VCpDj33iSm("AddAudio", "SBE");
-			C6aGx3b2Jv.ConnectAudioInX(RP1IRWAkma, 2, mRcI3LeG8E);
-			if (mRcI3LeG8E != null)
+			C6aGx3b2Jv.ConnectAudioInX(RP1IRWAkma, 2, _audioOutputPin);
+			if (_audioOutputPin != null)
 			{
-				gm6AMgXo5UPtGOX6FVC(mRcI3LeG8E);
-				mRcI3LeG8E = null;
+				gm6AMgXo5UPtGOX6FVC(_audioOutputPin);
+				_audioOutputPin = null;
 			}
 
 			// Build must follow the audio connection, and the source is added only after the
@@ -172,15 +172,15 @@ namespace VisioForge.Controls.VideoCapture
 			if (C6aGx3b2Jv.Init(RP1IRWAkma))
 			{
 				YBfaDl1oWrEur3Y04XS(C6aGx3b2Jv);
-				if (dbmSsv18ynLhNgX77Mv(C6aGx3b2Jv, RP1IRWAkma, zBJGMfUYXY) != 0)
+				if (dbmSsv18ynLhNgX77Mv(C6aGx3b2Jv, RP1IRWAkma, _videoOutputPin) != 0)
 				{
-					el7ExO02IW.Error("Unable to connect SBE encoder.");
+					_logger.Error("Unable to connect SBE encoder.");
 				}
 
-				if (zBJGMfUYXY != null)
+				if (_videoOutputPin != null)
 				{
-					gm6AMgXo5UPtGOX6FVC(zBJGMfUYXY);
-					zBJGMfUYXY = null;
+					gm6AMgXo5UPtGOX6FVC(_videoOutputPin);
+					_videoOutputPin = null;
 				}
 			}
 
@@ -197,11 +197,11 @@ namespace VisioForge.Controls.VideoCapture
 		private void MSMPEG2AddAudio()
 		{
 			VCpDj33iSm("MSMPEG2.AddAudio", "VideoCapture");
-			xtZGAC0IhN.ConnectInX(RP1IRWAkma, 2, mRcI3LeG8E);
-			if (mRcI3LeG8E != null)
+			xtZGAC0IhN.ConnectInX(RP1IRWAkma, 2, _audioOutputPin);
+			if (_audioOutputPin != null)
 			{
-				gm6AMgXo5UPtGOX6FVC(mRcI3LeG8E);
-				mRcI3LeG8E = null;
+				gm6AMgXo5UPtGOX6FVC(_audioOutputPin);
+				_audioOutputPin = null;
 			}
 
 			xtZGAC0IhN.Build(RP1IRWAkma);
@@ -234,11 +234,11 @@ namespace VisioForge.Controls.VideoCapture
 				return;
 			}
 
-			xtZGAC0IhN.ConnectInX(RP1IRWAkma, 1, zBJGMfUYXY);
-			if (zBJGMfUYXY != null)
+			xtZGAC0IhN.ConnectInX(RP1IRWAkma, 1, _videoOutputPin);
+			if (_videoOutputPin != null)
 			{
-				Marshal.ReleaseComObject(zBJGMfUYXY);
-				zBJGMfUYXY = null;
+				Marshal.ReleaseComObject(_videoOutputPin);
+				_videoOutputPin = null;
 			}
 
 			// With audio on, Build is deferred to MSMPEG2AddAudio so that both inputs are

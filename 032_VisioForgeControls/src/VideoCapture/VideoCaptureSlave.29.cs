@@ -32,15 +32,15 @@ namespace VisioForge.Controls.VideoCapture
 			Name = "Screen Inf Tee"
 		};
 
-		if (!this.WcwGIsWC9S.Init(this.JwNILFWkmP))
+		if (!this.WcwGIsWC9S.Init(this.filterGraph))
 			return;
 
 		// A failed tee input connection is only logged and setup continues, so the main screen and
 		// extra screens may then fail to connect and log their own messages.
-		int num1 = this.WcwGIsWC9S.ConnectIn(this.JwNILFWkmP, aInput);
+		int num1 = this.WcwGIsWC9S.ConnectIn(this.filterGraph, aInput);
 
 		if (num1 != 0)
-			el7ExO02IW.Info("Cannot connect screen inf tee.");
+			_logger.Info("Cannot connect screen inf tee.");
 
 		IPin outPin1 = null;
 		IPin inPin1 = null;
@@ -48,10 +48,10 @@ namespace VisioForge.Controls.VideoCapture
 		// then expected to fail and log instead of throwing here.
 		this.WcwGIsWC9S.GetOutPin(1, out outPin1);
 		this.dsMainScreen.GetInPin(1, out inPin1);
-		num1 = this.JwNILFWkmP.Connect(outPin1, inPin1);
+		num1 = this.filterGraph.Connect(outPin1, inPin1);
 
 		if (num1 != 0)
-			el7ExO02IW.Info("Cannot connect main screen.");
+			_logger.Info("Cannot connect main screen.");
 
 		// Pins handed out by GetOutPin/GetInPin carry a COM reference that must be released even
 		// when Connect failed.
@@ -83,16 +83,16 @@ namespace VisioForge.Controls.VideoCapture
 			    dsScreen.Width = this.VideoInWidth;
 			    dsScreen.Renderer = this.Video_Renderer;
 
-                dsScreen.SetupGraph(this.JwNILFWkmP, 0);
+                dsScreen.SetupGraph(this.filterGraph, 0);
 
 			    dsScreen.GetInPin(1, out inPin);
 			    // Screen 0 takes tee output 2, screen 1 takes output 3, and so on, as output 1
 			    // belongs to the main screen.
 			    this.WcwGIsWC9S.GetOutPin((int)num + 2, out outPin2);
-			    int num2 = this.JwNILFWkmP.Connect(outPin2, inPin);
+			    int num2 = this.filterGraph.Connect(outPin2, inPin);
 
 			    if (num2 != 0)
-				    el7ExO02IW.Info("Cannot connect screen [" + num + "].");
+				    _logger.Info("Cannot connect screen [" + num + "].");
 
 			    // inPin and outPin2 are reused on each pass, so they are released inside the loop
 			    // to avoid leaking one reference per screen.
@@ -103,7 +103,7 @@ namespace VisioForge.Controls.VideoCapture
 
 			    // The renderer is connected after the tee link, so a failed tee connection leaves
 			    // this screen's renderer unfed rather than stopping the loop.
-			    dsScreen.ConnectRenderer(this.JwNILFWkmP);
+			    dsScreen.ConnectRenderer(this.filterGraph);
 		    }
 	    }
 
@@ -121,44 +121,44 @@ namespace VisioForge.Controls.VideoCapture
             // output pin 2.
             if (this.SgZINWBnBu != null)
             {
-                // mRcI3LeG8E may still hold a pin from an earlier build, so it is released before
+                // _audioOutputPin may still hold a pin from an earlier build, so it is released before
                 // being overwritten by GetOutPin.
-                if (this.mRcI3LeG8E != null)
+                if (this._audioOutputPin != null)
                 {
-                    Marshal.ReleaseComObject(this.mRcI3LeG8E);
-                    this.mRcI3LeG8E = null;
+                    Marshal.ReleaseComObject(this._audioOutputPin);
+                    this._audioOutputPin = null;
                 }
 
                 // get from tee
-				this.SgZINWBnBu.GetOutPin(2, out this.mRcI3LeG8E);
+				this.SgZINWBnBu.GetOutPin(2, out this._audioOutputPin);
             }
             else if (this.ny2I5wUbdD != null)
             {
                 // release unused medium
-                if (this.mRcI3LeG8E != null)
+                if (this._audioOutputPin != null)
                 {
-                    Marshal.ReleaseComObject(this.mRcI3LeG8E);
-                    this.mRcI3LeG8E = null;
+                    Marshal.ReleaseComObject(this._audioOutputPin);
+                    this._audioOutputPin = null;
                 }
 
                 // With more than three pins this tee has an extra output ahead of audio, so audio
                 // moves from pin 2 to pin 3.
                 if (this.ny2I5wUbdD.PinsCount() > 3)
-                    this.ny2I5wUbdD.GetOutPin(3, out this.mRcI3LeG8E);
+                    this.ny2I5wUbdD.GetOutPin(3, out this._audioOutputPin);
                 else
-                    this.ny2I5wUbdD.GetOutPin(2, out this.mRcI3LeG8E);
+                    this.ny2I5wUbdD.GetOutPin(2, out this._audioOutputPin);
             }
 
-            // If neither tee exists, mRcI3LeG8E is null here and the renderer receives no source
+            // If neither tee exists, _audioOutputPin is null here and the renderer receives no source
             // pin.
-            this.c1UIp5hQO1.ConnectIn(this.JwNILFWkmP, this.mRcI3LeG8E, false, false, null);
+            this.c1UIp5hQO1.ConnectIn(this.filterGraph, this._audioOutputPin, false, false, null);
 
             // The pin is only borrowed for the connection and released right after, so the field
             // is null again once this method returns.
-            if (this.mRcI3LeG8E != null)
+            if (this._audioOutputPin != null)
             {
-                Marshal.ReleaseComObject(this.mRcI3LeG8E);
-                this.mRcI3LeG8E = null;
+                Marshal.ReleaseComObject(this._audioOutputPin);
+                this._audioOutputPin = null;
             }
         }
 
@@ -355,7 +355,7 @@ namespace VisioForge.Controls.VideoCapture
 			}
 
 			source.DirectCapture = flag;
-			source.DevicesProfiles = this.LLBYxkLW66;
+			source.DevicesProfiles = this.deviceProfiles;
 			source.Name = this.Video_CaptureDevice;
 			source.Preview = this.Mode == VFVideoCaptureMode.VideoPreview;
 			source.DirectCaptureFormat = format;

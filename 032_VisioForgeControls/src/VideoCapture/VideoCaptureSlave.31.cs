@@ -299,7 +299,7 @@ namespace VisioForge.Controls.VideoCapture
                                     }
                                     catch
                                     {
-                                        el7ExO02IW.Error("Unable to apply video effect: " + ((BaseEffectNet)Pr0YF8L1Bq[i]).Type);
+                                        _logger.Error("Unable to apply video effect: " + ((BaseEffectNet)Pr0YF8L1Bq[i]).Type);
                                     }
                                 }
                             }
@@ -421,7 +421,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     catch (Exception exx)
                     {
-                        el7ExO02IW.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.rY0f3ubpwi() + exx.Message);
+                        _logger.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.rY0f3ubpwi() + exx.Message);
                     }
                 }
 
@@ -723,7 +723,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     catch (Exception ex)
                     {
-                        el7ExO02IW.Error(
+                        _logger.Error(
                             AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.
                                 rY0f3ubpwi() + ex.Message);
                     }
@@ -862,7 +862,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     catch (Exception ex)
                     {
-                        el7ExO02IW.Error(
+                        _logger.Error(
                             M05dVYHkQWykylpwUmO() + ex.Message);
                     }
                 }

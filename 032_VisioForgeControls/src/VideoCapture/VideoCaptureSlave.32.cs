@@ -149,7 +149,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // Failures in the bitmap path are caught here so the final flip back still
                         // runs.
-                        el7ExO02IW.Error(nameof(qCZdid7e42) + @" Video Capture (Slave) :" + ex.Message);
+                        _logger.Error(nameof(qCZdid7e42) + @" Video Capture (Slave) :" + ex.Message);
                     }
                 }
 
@@ -275,7 +275,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // Catching here keeps the closing flip running after a bitmap handler
                         // failure.
-                        el7ExO02IW.Error(nameof(txgdthSgfv) + @" Video Capture (Slave) :" + ex.Message);
+                        _logger.Error(nameof(txgdthSgfv) + @" Video Capture (Slave) :" + ex.Message);
                     }
                 }
 
@@ -399,7 +399,7 @@ namespace VisioForge.Controls.VideoCapture
                     catch (Exception ex)
                     {
                         // Logged and contained so the closing flip still happens.
-                        el7ExO02IW.Error(nameof(qCZdid7e42) + @" Video Capture (Slave) :" + ex.Message);
+                        _logger.Error(nameof(qCZdid7e42) + @" Video Capture (Slave) :" + ex.Message);
                     }
                 }
 
@@ -520,7 +520,7 @@ namespace VisioForge.Controls.VideoCapture
                     catch (Exception ex)
                     {
                         // Contained so the closing flip still runs.
-                        el7ExO02IW.Error(nameof(qCZdid7e42) + @" Video Capture (Slave) :" + ex.Message);
+                        _logger.Error(nameof(qCZdid7e42) + @" Video Capture (Slave) :" + ex.Message);
                     }
                 }
 
@@ -643,7 +643,7 @@ namespace VisioForge.Controls.VideoCapture
                     catch (Exception ex)
                     {
                         // Contained so the closing flip still runs.
-                        el7ExO02IW.Error(nameof(qCZdid7e42) + @" Video Capture (Slave) :" + ex.Message);
+                        _logger.Error(nameof(qCZdid7e42) + @" Video Capture (Slave) :" + ex.Message);
                     }
                 }
 

@@ -125,7 +125,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // A failing bitmap callback is logged and does not prevent the final OSD
                         // step.
-                        el7ExO02IW.Error(string.Concat("PIP8: ", exception.Message));
+                        _logger.Error(string.Concat("PIP8: ", exception.Message));
                     }
                 }
 
@@ -345,7 +345,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     catch (Exception exception)
                     {
-                        el7ExO02IW.Error(string.Concat("PIP8: ", exception.Message));
+                        _logger.Error(string.Concat("PIP8: ", exception.Message));
                     }
                 }
             }

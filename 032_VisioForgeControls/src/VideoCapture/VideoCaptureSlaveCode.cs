@@ -122,34 +122,34 @@ namespace VisioForge.Controls.VideoCapture
                         {
                             U4GGYj3dAk.Dispose();
 
-                            if (JwNILFWkmP != null)
+                            if (filterGraph != null)
                             {
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(JwNILFWkmP);
-                                JwNILFWkmP = null;
+                                System.Runtime.InteropServices.Marshal.ReleaseComObject(filterGraph);
+                                filterGraph = null;
                             }
 
-                            if (DZ3IskDQXL != null)
+                            if (_captureGraphBuilder != null)
                             {
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(DZ3IskDQXL);
-                                DZ3IskDQXL = null;
+                                System.Runtime.InteropServices.Marshal.ReleaseComObject(_captureGraphBuilder);
+                                _captureGraphBuilder = null;
                             }
                         }
 
                         U4GGYj3dAk = new MediaFramework.Classes.DSVideoCaptureSource();
-                        JwNILFWkmP = new DirectShowLib.FilterGraph() as DirectShowLib.IFilterGraph2;
-                        DZ3IskDQXL = new DirectShowLib.CaptureGraphBuilder2() as DirectShowLib.ICaptureGraphBuilder2;
-                        DZ3IskDQXL.SetFiltergraph(JwNILFWkmP);
+                        filterGraph = new DirectShowLib.FilterGraph() as DirectShowLib.IFilterGraph2;
+                        _captureGraphBuilder = new DirectShowLib.CaptureGraphBuilder2() as DirectShowLib.ICaptureGraphBuilder2;
+                        _captureGraphBuilder.SetFiltergraph(filterGraph);
 
-                        xxRIwqoE5p = JwNILFWkmP as DirectShowLib.IMediaControl;
-                        lbYInW0Ghv = JwNILFWkmP as DirectShowLib.IMediaEvent;
+                        _mediaControl = filterGraph as DirectShowLib.IMediaControl;
+                        _mediaEvent = filterGraph as DirectShowLib.IMediaEvent;
 
                         Video_CaptureDevice_Source_Prepare(ref U4GGYj3dAk);
                         U4GGYj3dAk.TempMode = true;
-                        U4GGYj3dAk.Init(JwNILFWkmP, DZ3IskDQXL, out Crossbar, false, false);
+                        U4GGYj3dAk.Init(filterGraph, _captureGraphBuilder, out Crossbar, false, false);
                     }
                     else
                     {
-                        U4GGYj3dAk.GetCrossbarIntf(JwNILFWkmP, DZ3IskDQXL, out Crossbar);
+                        U4GGYj3dAk.GetCrossbarIntf(filterGraph, _captureGraphBuilder, out Crossbar);
                     }
                 }
                 catch
@@ -415,33 +415,33 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     U4GGYj3dAk.Dispose();
 
-                    if (JwNILFWkmP != null)
+                    if (filterGraph != null)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(JwNILFWkmP);
-                        JwNILFWkmP = null;
+                        System.Runtime.InteropServices.Marshal.ReleaseComObject(filterGraph);
+                        filterGraph = null;
                     }
 
-                    if (DZ3IskDQXL != null)
+                    if (_captureGraphBuilder != null)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(DZ3IskDQXL);
-                        DZ3IskDQXL = null;
+                        System.Runtime.InteropServices.Marshal.ReleaseComObject(_captureGraphBuilder);
+                        _captureGraphBuilder = null;
                     }
                 }
 
                 U4GGYj3dAk = new MediaFramework.Classes.DSVideoCaptureSource();
 
-                JwNILFWkmP = new DirectShowLib.FilterGraph() as DirectShowLib.IFilterGraph2;
-                DZ3IskDQXL = new DirectShowLib.CaptureGraphBuilder2() as DirectShowLib.ICaptureGraphBuilder2;
-                DZ3IskDQXL.SetFiltergraph(JwNILFWkmP);
+                filterGraph = new DirectShowLib.FilterGraph() as DirectShowLib.IFilterGraph2;
+                _captureGraphBuilder = new DirectShowLib.CaptureGraphBuilder2() as DirectShowLib.ICaptureGraphBuilder2;
+                _captureGraphBuilder.SetFiltergraph(filterGraph);
 
                 Video_CaptureDevice_Source_Prepare(ref U4GGYj3dAk);
                 U4GGYj3dAk.TempMode = true;
 
-                U4GGYj3dAk.VideoFormats_Fill(JwNILFWkmP);
+                U4GGYj3dAk.VideoFormats_Fill(filterGraph);
             }
 			catch 
             {
-                el7ExO02IW.Error("Error when enumerating capture device capabilities.");			
+                _logger.Error("Error when enumerating capture device capabilities.");			
             }
         }
 
@@ -484,29 +484,29 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         U4GGYj3dAk.Dispose();
 
-                        if (JwNILFWkmP != null)
+                        if (filterGraph != null)
                         {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(JwNILFWkmP);
-                            JwNILFWkmP = null;
+                            System.Runtime.InteropServices.Marshal.ReleaseComObject(filterGraph);
+                            filterGraph = null;
                         }
 
-                        if (DZ3IskDQXL != null)
+                        if (_captureGraphBuilder != null)
                         {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(DZ3IskDQXL);
-                            DZ3IskDQXL = null;
+                            System.Runtime.InteropServices.Marshal.ReleaseComObject(_captureGraphBuilder);
+                            _captureGraphBuilder = null;
                         }
                     }
 
                     U4GGYj3dAk = new MediaFramework.Classes.DSVideoCaptureSource();
 
-                    JwNILFWkmP = new DirectShowLib.FilterGraph() as DirectShowLib.IFilterGraph2;
-                    DZ3IskDQXL = new DirectShowLib.CaptureGraphBuilder2() as DirectShowLib.ICaptureGraphBuilder2;
-                    DZ3IskDQXL.SetFiltergraph(JwNILFWkmP);
+                    filterGraph = new DirectShowLib.FilterGraph() as DirectShowLib.IFilterGraph2;
+                    _captureGraphBuilder = new DirectShowLib.CaptureGraphBuilder2() as DirectShowLib.ICaptureGraphBuilder2;
+                    _captureGraphBuilder.SetFiltergraph(filterGraph);
 
                     Video_CaptureDevice_Source_Prepare(ref U4GGYj3dAk);
                     U4GGYj3dAk.TempMode = true;
 
-                    U4GGYj3dAk.FrameRates_Fill(JwNILFWkmP);
+                    U4GGYj3dAk.FrameRates_Fill(filterGraph);
                 }
             }
             catch

@@ -69,13 +69,13 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // When idle, the interfaces come from the existing graph objects. If any of them
                 // has not been created yet, there is nothing to configure.
-                if (this.DZ3IskDQXL == null || this.JwNILFWkmP == null || this.GfRGjBAIbp == null)
+                if (this._captureGraphBuilder == null || this.filterGraph == null || this.GfRGjBAIbp == null)
                 {
                     return;
                 }
 
                 IAMTVAudio audio;
-                this.GfRGjBAIbp.GetTVTunerInterfaces(this.DZ3IskDQXL, out pITVTuner, out audio, out pIAnalogVideoDecoder);
+                this.GfRGjBAIbp.GetTVTunerInterfaces(this._captureGraphBuilder, out pITVTuner, out audio, out pIAnalogVideoDecoder);
 
                 // The decoder is required here as well as the tuner. Without both, the settings
                 // are skipped by setting E_FAIL, so no partial apply happens on the idle path.
@@ -116,7 +116,7 @@ namespace VisioForge.Controls.VideoCapture
                         hr = pITVTuner.put_CountryCode(this.XutGOAJqur[i].Code);
                         if (hr != 0)
                         {
-                            el7ExO02IW.Error("Unable to set TV tuner country");
+                            _logger.Error("Unable to set TV tuner country");
                         }
                     }
 
@@ -143,7 +143,7 @@ namespace VisioForge.Controls.VideoCapture
                     hr = pITVTuner.put_InputType(0, inputType);
                     if (hr != 0)
                     {
-                        el7ExO02IW.Error(Localization.Strings.TunerChannelInputIssue);
+                        _logger.Error(Localization.Strings.TunerChannelInputIssue);
                     }
                 }
 
@@ -204,7 +204,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         if (hr != 0)
                         {
-                            el7ExO02IW.Error(Localization.Strings.TVTuner_ChannelTuneError);
+                            _logger.Error(Localization.Strings.TVTuner_ChannelTuneError);
                         }
                     }
                 }
@@ -226,13 +226,13 @@ namespace VisioForge.Controls.VideoCapture
                             hr = pITVTuner.put_Channel(this.TVTuner_Frequency, AMTunerSubChannel.Default, AMTunerSubChannel.Default);
                             if (hr != 0)
                             {
-                                el7ExO02IW.Error(Localization.Strings.TunerChannelTuneError);
+                                _logger.Error(Localization.Strings.TunerChannelTuneError);
                             }
                         }
                     }
                     else
                     {
-                        el7ExO02IW.Error(Localization.Strings.TunerChannelCheck);
+                        _logger.Error(Localization.Strings.TunerChannelCheck);
                     }
                 }
 
@@ -262,7 +262,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch
             {
-                el7ExO02IW.Error("Failed to apply tuner settings");
+                _logger.Error("Failed to apply tuner settings");
             }
         }
 
@@ -310,7 +310,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch
             {
-                el7ExO02IW.Error(string.Concat(Localization.Strings.TunerFormatsInitializeIssue));
+                _logger.Error(string.Concat(Localization.Strings.TunerFormatsInitializeIssue));
             }
         }
 
@@ -349,7 +349,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             else
             {
-                if (this.DZ3IskDQXL == null)
+                if (this._captureGraphBuilder == null)
                 {
                     return;
                 }
@@ -359,7 +359,7 @@ namespace VisioForge.Controls.VideoCapture
                     return;
                 }
 
-                this.GfRGjBAIbp.GetTVTunerInterfaces(this.DZ3IskDQXL, out pITVTuner);
+                this.GfRGjBAIbp.GetTVTunerInterfaces(this._captureGraphBuilder, out pITVTuner);
             }
 
             if (pITVTuner != null)
@@ -509,7 +509,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 catch
                 {
-                    el7ExO02IW.Error(Localization.Strings.TunerChannelTuneError);
+                    _logger.Error(Localization.Strings.TunerChannelTuneError);
                 }
             }
         }

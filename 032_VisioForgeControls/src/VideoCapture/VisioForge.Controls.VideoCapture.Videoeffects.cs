@@ -81,7 +81,7 @@ namespace VisioForge.Controls.VideoCapture
                 // trace.
                 if (this.Debug_Mode)
                 {
-                    el7ExO02IW.Error("Video_Effects_Deinterlace_CAVT: " + ex.Message);
+                    _logger.Error("Video_Effects_Deinterlace_CAVT: " + ex.Message);
                 }
             }
         }
@@ -142,7 +142,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.Debug_Mode)
                 {
-                    el7ExO02IW.Error("Video Effects (Denoise Mosquito): " + ex.Message);
+                    _logger.Error("Video Effects (Denoise Mosquito): " + ex.Message);
                 }
             }
         }
@@ -205,7 +205,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.Debug_Mode)
                 {
-                    el7ExO02IW.Error("Video_Effects_Deinterlace_Triangle: " + ex.Message);
+                    _logger.Error("Video_Effects_Deinterlace_Triangle: " + ex.Message);
                 }
             }
         }
@@ -271,7 +271,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.Debug_Mode)
                 {
-                    el7ExO02IW.Error("Video Effects (NoDenoiseAdaptive): " + ex.Message);
+                    _logger.Error("Video Effects (NoDenoiseAdaptive): " + ex.Message);
                 }
             }
         }
@@ -353,7 +353,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.Debug_Mode)
                 {
-                    el7ExO02IW.Error("Video Effects (Denoise CAST): " + ex.Message);
+                    _logger.Error("Video Effects (Denoise CAST): " + ex.Message);
                 }
             }
         }
@@ -451,7 +451,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // As in the other methods, an error is logged only in debug mode and is never
                     // passed on to the caller.
-                    el7ExO02IW.Error("Video_Effects_Denoise_CAST_Parameters: " + ex.Message);
+                    _logger.Error("Video_Effects_Denoise_CAST_Parameters: " + ex.Message);
                 }
             }
         }

@@ -20,18 +20,18 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (streamIndex == -1 || streamIndex == 0)
                     {
-                        if (this.KrfMumwNsZ != null)
+                        if (this.audioEffectsProcessor != null)
                         {
-                            if (id < this.KrfMumwNsZ.Filters.Count)
+                            if (id < this.audioEffectsProcessor.Filters.Count)
                             {
                                 // This is an exact type match, so a class derived from
                                 // ParametricEQ at this position is skipped rather than updated.
-                                if (this.KrfMumwNsZ.Filters[id].GetType() == typeof(ParametricEQ))
+                                if (this.audioEffectsProcessor.Filters[id].GetType() == typeof(ParametricEQ))
                                 {
-                                    ((ParametricEQ) this.KrfMumwNsZ.Filters[id]).SetFrequency(frequency);
-                                    ((ParametricEQ) this.KrfMumwNsZ.Filters[id]).SetGainDB(gain);
-                                    ((ParametricEQ) this.KrfMumwNsZ.Filters[id]).SetQ(q);
-                                    ((ParametricEQ) this.KrfMumwNsZ.Filters[id]).Separate = separate;
+                                    ((ParametricEQ) this.audioEffectsProcessor.Filters[id]).SetFrequency(frequency);
+                                    ((ParametricEQ) this.audioEffectsProcessor.Filters[id]).SetGainDB(gain);
+                                    ((ParametricEQ) this.audioEffectsProcessor.Filters[id]).SetQ(q);
+                                    ((ParametricEQ) this.audioEffectsProcessor.Filters[id]).Separate = separate;
                                 }
                             }
                         }
@@ -42,16 +42,16 @@ namespace VisioForge.Controls.VideoCapture
                         return;
                     }
 
-                    if (this.xNKMVVDkft != null)
+                    if (this.audioEffectsProcessor2 != null)
                     {
-                        if (id < this.xNKMVVDkft.Filters.Count)
+                        if (id < this.audioEffectsProcessor2.Filters.Count)
                         {
-                            if (this.xNKMVVDkft.Filters[id].GetType() == typeof(ParametricEQ))
+                            if (this.audioEffectsProcessor2.Filters[id].GetType() == typeof(ParametricEQ))
                             {
-                                ((ParametricEQ) this.xNKMVVDkft.Filters[id]).SetFrequency(frequency);
-                                ((ParametricEQ) this.xNKMVVDkft.Filters[id]).SetGainDB(gain);
-                                ((ParametricEQ) this.xNKMVVDkft.Filters[id]).SetQ(q);
-                                ((ParametricEQ) this.xNKMVVDkft.Filters[id]).Separate = separate;
+                                ((ParametricEQ) this.audioEffectsProcessor2.Filters[id]).SetFrequency(frequency);
+                                ((ParametricEQ) this.audioEffectsProcessor2.Filters[id]).SetGainDB(gain);
+                                ((ParametricEQ) this.audioEffectsProcessor2.Filters[id]).SetQ(q);
+                                ((ParametricEQ) this.audioEffectsProcessor2.Filters[id]).Separate = separate;
                             }
                         }
                     }
@@ -61,32 +61,32 @@ namespace VisioForge.Controls.VideoCapture
                         return;
                     }
 
-                    if (this.twdMZNxaWV != null)
+                    if (this.audioEffectsProcessor3 != null)
                     {
-                        if (id < this.twdMZNxaWV.Filters.Count)
+                        if (id < this.audioEffectsProcessor3.Filters.Count)
                         {
-                            if (this.twdMZNxaWV.Filters[id].GetType() == typeof(ParametricEQ))
+                            if (this.audioEffectsProcessor3.Filters[id].GetType() == typeof(ParametricEQ))
                             {
-                                ((ParametricEQ) this.twdMZNxaWV.Filters[id]).SetFrequency(frequency);
-                                ((ParametricEQ) this.twdMZNxaWV.Filters[id]).SetGainDB(gain);
-                                ((ParametricEQ) this.twdMZNxaWV.Filters[id]).SetQ(q);
-                                ((ParametricEQ) this.twdMZNxaWV.Filters[id]).Separate = separate;
+                                ((ParametricEQ) this.audioEffectsProcessor3.Filters[id]).SetFrequency(frequency);
+                                ((ParametricEQ) this.audioEffectsProcessor3.Filters[id]).SetGainDB(gain);
+                                ((ParametricEQ) this.audioEffectsProcessor3.Filters[id]).SetQ(q);
+                                ((ParametricEQ) this.audioEffectsProcessor3.Filters[id]).Separate = separate;
                             }
                         }
                     }
 
                     if ((streamIndex == -1) || (streamIndex == 3))
                     {
-                        if (this.hEBMyZCqJR != null)
+                        if (this.audioEffectsProcessor4 != null)
                         {
-                            if (id < this.hEBMyZCqJR.Filters.Count)
+                            if (id < this.audioEffectsProcessor4.Filters.Count)
                             {
-                                if (this.hEBMyZCqJR.Filters[id].GetType() == typeof(ParametricEQ))
+                                if (this.audioEffectsProcessor4.Filters[id].GetType() == typeof(ParametricEQ))
                                 {
-                                    ((ParametricEQ) this.hEBMyZCqJR.Filters[id]).SetFrequency(frequency);
-                                    ((ParametricEQ) this.hEBMyZCqJR.Filters[id]).SetGainDB(gain);
-                                    ((ParametricEQ) this.hEBMyZCqJR.Filters[id]).SetQ(q);
-                                    ((ParametricEQ) this.hEBMyZCqJR.Filters[id]).Separate = separate;
+                                    ((ParametricEQ) this.audioEffectsProcessor4.Filters[id]).SetFrequency(frequency);
+                                    ((ParametricEQ) this.audioEffectsProcessor4.Filters[id]).SetGainDB(gain);
+                                    ((ParametricEQ) this.audioEffectsProcessor4.Filters[id]).SetQ(q);
+                                    ((ParametricEQ) this.audioEffectsProcessor4.Filters[id]).Separate = separate;
                                 }
                             }
                         }
@@ -97,7 +97,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Errors are logged, not rethrown. When there is no logger, the error is dropped
                 // silently.
-                this.ay3sxBWpDT?.Error(ex.Message, ex);
+                this.logger?.Error(ex.Message, ex);
             }
         }
 
@@ -113,16 +113,16 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (streamIndex == -1 || streamIndex == 0)
                     {
-                        if (this.KrfMumwNsZ != null)
+                        if (this.audioEffectsProcessor != null)
                         {
-                            if (id < this.KrfMumwNsZ.Filters.Count)
+                            if (id < this.audioEffectsProcessor.Filters.Count)
                             {
                                 // This is an exact type match, so subclasses of PhaseInvert are
                                 // not updated.
-                                if (this.KrfMumwNsZ.Filters[id].GetType() == typeof(PhaseInvert))
+                                if (this.audioEffectsProcessor.Filters[id].GetType() == typeof(PhaseInvert))
                                 {
-                                    ((PhaseInvert) this.KrfMumwNsZ.Filters[id]).SetInvert(invert);
-                                    ((BaseAudioEffect) (PhaseInvert) this.KrfMumwNsZ.Filters[id]).Separate = separate;
+                                    ((PhaseInvert) this.audioEffectsProcessor.Filters[id]).SetInvert(invert);
+                                    ((BaseAudioEffect) (PhaseInvert) this.audioEffectsProcessor.Filters[id]).Separate = separate;
                                 }
                             }
                         }
@@ -133,14 +133,14 @@ namespace VisioForge.Controls.VideoCapture
                         return;
                     }
 
-                    if (this.xNKMVVDkft != null)
+                    if (this.audioEffectsProcessor2 != null)
                     {
-                        if (id < this.xNKMVVDkft.Filters.Count)
+                        if (id < this.audioEffectsProcessor2.Filters.Count)
                         {
-                            if (this.xNKMVVDkft.Filters[id].GetType() == typeof(PhaseInvert))
+                            if (this.audioEffectsProcessor2.Filters[id].GetType() == typeof(PhaseInvert))
                             {
-                                ((PhaseInvert) this.xNKMVVDkft.Filters[id]).SetInvert(invert);
-                                ((BaseAudioEffect) (PhaseInvert) this.xNKMVVDkft.Filters[id]).Separate = separate;
+                                ((PhaseInvert) this.audioEffectsProcessor2.Filters[id]).SetInvert(invert);
+                                ((BaseAudioEffect) (PhaseInvert) this.audioEffectsProcessor2.Filters[id]).Separate = separate;
                             }
                         }
                     }
@@ -150,28 +150,28 @@ namespace VisioForge.Controls.VideoCapture
                         return;
                     }
 
-                    if (this.twdMZNxaWV != null)
+                    if (this.audioEffectsProcessor3 != null)
                     {
-                        if (id < this.twdMZNxaWV.Filters.Count)
+                        if (id < this.audioEffectsProcessor3.Filters.Count)
                         {
-                            if (this.twdMZNxaWV.Filters[id].GetType() == typeof(PhaseInvert))
+                            if (this.audioEffectsProcessor3.Filters[id].GetType() == typeof(PhaseInvert))
                             {
-                                ((PhaseInvert) this.twdMZNxaWV.Filters[id]).SetInvert(invert);
-                                ((BaseAudioEffect) (PhaseInvert) this.twdMZNxaWV.Filters[id]).Separate = separate;
+                                ((PhaseInvert) this.audioEffectsProcessor3.Filters[id]).SetInvert(invert);
+                                ((BaseAudioEffect) (PhaseInvert) this.audioEffectsProcessor3.Filters[id]).Separate = separate;
                             }
                         }
                     }
 
                     if ((streamIndex == -1) || (streamIndex == 3))
                     {
-                        if (this.hEBMyZCqJR != null)
+                        if (this.audioEffectsProcessor4 != null)
                         {
-                            if (id < this.hEBMyZCqJR.Filters.Count)
+                            if (id < this.audioEffectsProcessor4.Filters.Count)
                             {
-                                if (this.hEBMyZCqJR.Filters[id].GetType() == typeof(PhaseInvert))
+                                if (this.audioEffectsProcessor4.Filters[id].GetType() == typeof(PhaseInvert))
                                 {
-                                    ((PhaseInvert) this.hEBMyZCqJR.Filters[id]).SetInvert(invert);
-                                    ((BaseAudioEffect) (PhaseInvert) this.hEBMyZCqJR.Filters[id]).Separate = separate;
+                                    ((PhaseInvert) this.audioEffectsProcessor4.Filters[id]).SetInvert(invert);
+                                    ((BaseAudioEffect) (PhaseInvert) this.audioEffectsProcessor4.Filters[id]).Separate = separate;
                                 }
                             }
                         }
@@ -182,7 +182,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Errors are logged, not rethrown. When there is no logger, the error is dropped
                 // silently.
-                this.ay3sxBWpDT?.Error(exception.Message, exception);
+                this.logger?.Error(exception.Message, exception);
             }
         }
     }

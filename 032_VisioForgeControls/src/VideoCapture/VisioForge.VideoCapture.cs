@@ -31,10 +31,10 @@ namespace VisioForge.Controls.VideoCapture
                         // SeparateCaptureBridgeGetVideoOutput later rewrites only bit count,
                         // compression and image size, so width and height come from here and this
                         // step has to run first.
-                        PinHelper.GetPinVideoInfo(this.GBFHeKepRv, out this.rYUaY8q1iJ);
-                        if (this.yBkateO4mx.ConnectInX(this.fPNMq1sA1s, 1, this.GBFHeKepRv) != 0)
+                        PinHelper.GetPinVideoInfo(this.videoPin, out this.rYUaY8q1iJ);
+                        if (this.yBkateO4mx.ConnectInX(this.filterGraph, 1, this.videoPin) != 0)
                         {
-                            this.ay3sxBWpDT?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_connect_GMF_bridge_to_video_output_pin);
+                            this.logger?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_connect_GMF_bridge_to_video_output_pin);
                         }
                     }
                 }
@@ -42,7 +42,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // Failures are logged and swallowed; none of these bridge steps throws to its
                     // caller.
-                    ILogger logger = this.ay3sxBWpDT;
+                    ILogger logger = this.logger;
                     if (logger != null)
                     {
                         logger.Error(ex.Message, ex);
@@ -57,15 +57,15 @@ namespace VisioForge.Controls.VideoCapture
                 if (this.Mode == VFVideoCaptureMode.VideoPreview || this.Mode == VFVideoCaptureMode.ScreenPreview || this.Mode == VFVideoCaptureMode.DecklinkSourcePreview ||
                     this.Mode == VFVideoCaptureMode.IPPreview || this.Mode == VFVideoCaptureMode.MultiScreenPreview || this.Mode == VFVideoCaptureMode.CustomPreview)
                 {
-                    if (this.sLFaWixn0Z.ConnectInX(this.fPNMq1sA1s, 1, this.GBFHeKepRv) != 0)
+                    if (this.sLFaWixn0Z.ConnectInX(this.filterGraph, 1, this.videoPin) != 0)
                     {
-                        this.ay3sxBWpDT?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_connect_GMF_bridge_to_video_output_pin);
+                        this.logger?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_connect_GMF_bridge_to_video_output_pin);
                     }
                 }
             }
             catch (Exception ex)
             {
-                ILogger logger = this.ay3sxBWpDT;
+                ILogger logger = this.logger;
                 if (logger != null)
                 {
                     logger.Error(ex.Message, ex);
@@ -84,15 +84,15 @@ namespace VisioForge.Controls.VideoCapture
                     // Audio is bridged only when recording audio or in audio-only preview.
                     if (this.Audio_RecordAudio || this.Mode == VFVideoCaptureMode.AudioPreview)
                     {
-                        if (this.NUpa56ZcEf.ConnectInX(this.fPNMq1sA1s, 1, this.O7Vac7sjBj) != 0)
+                        if (this.NUpa56ZcEf.ConnectInX(this.filterGraph, 1, this.audioOutputPin) != 0)
                         {
-                            this.ay3sxBWpDT?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_connect_GMF_bridge_to_audio_output_pin);
+                            this.logger?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_connect_GMF_bridge_to_audio_output_pin);
                         }
                     }
                 }
                 catch (Exception ex)
                 {
-                    this.ay3sxBWpDT?.Error(ex.Message, ex);
+                    this.logger?.Error(ex.Message, ex);
                 }
 
                 return;
@@ -108,22 +108,22 @@ namespace VisioForge.Controls.VideoCapture
                     // where it takes stream 1.
                     if (this.Mode == VFVideoCaptureMode.AudioPreview)
                     {
-                        result = this.sLFaWixn0Z.ConnectInX(this.fPNMq1sA1s, 1, this.O7Vac7sjBj);
+                        result = this.sLFaWixn0Z.ConnectInX(this.filterGraph, 1, this.audioOutputPin);
                     }
                     else
                     {
-                        result = this.sLFaWixn0Z.ConnectInX(this.fPNMq1sA1s, 2, this.O7Vac7sjBj);
+                        result = this.sLFaWixn0Z.ConnectInX(this.filterGraph, 2, this.audioOutputPin);
                     }
 
                     if (result != 0)
                     {
-                        this.ay3sxBWpDT?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_connect_GMF_bridge_to_audio_output_pin);
+                        this.logger?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_connect_GMF_bridge_to_audio_output_pin);
                     }
                 }
             }
             catch (Exception ex)
             {
-                this.ay3sxBWpDT?.Error(ex.Message, ex);
+                this.logger?.Error(ex.Message, ex);
             }
         }
 
@@ -138,19 +138,19 @@ namespace VisioForge.Controls.VideoCapture
                     if (this.Mode == VFVideoCaptureMode.VideoPreview || this.Mode == VFVideoCaptureMode.ScreenPreview || this.Mode == VFVideoCaptureMode.DecklinkSourcePreview ||
                         this.Mode == VFVideoCaptureMode.IPPreview || this.Mode == VFVideoCaptureMode.MultiScreenPreview || this.Mode == VFVideoCaptureMode.CustomPreview)
                     {
-                        if (this.GBFHeKepRv != null)
+                        if (this.videoPin != null)
                         {
                             // The field still holds the pin connected in
                             // SeparateCaptureBridgeConnectVideoInput. It is released before being
                             // replaced with the bridge source's output pin, so the field keeps a
                             // single reference.
-                            Marshal.ReleaseComObject(this.GBFHeKepRv);
+                            Marshal.ReleaseComObject(this.videoPin);
                         }
 
-                        this.GBFHeKepRv = FilterHelper.GetFreePinWithMediaType(this.bQsabD1yEV.Filter, PinDirection.Output, MediaType.Video, this.ay3sxBWpDT);
-                        if (this.GBFHeKepRv == null)
+                        this.videoPin = FilterHelper.GetFreePinWithMediaType(this.bQsabD1yEV.Filter, PinDirection.Output, MediaType.Video, this.logger);
+                        if (this.videoPin == null)
                         {
-                            ILogger logger = this.ay3sxBWpDT;
+                            ILogger logger = this.logger;
                             if (logger != null)
                             {
                                 logger.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_get_video_output_pin_from_GMF_bridge);
@@ -158,11 +158,11 @@ namespace VisioForge.Controls.VideoCapture
                         }
                         else
                         {
-                            var freeMediaType = new VFEnumMediaType(this.GBFHeKepRv);
+                            var freeMediaType = new VFEnumMediaType(this.videoPin);
                             // The first type the pin offers serves as a template; only subtype,
                             // sample size and format are changed.
                             AMMediaType aMMediaType = freeMediaType.Items(0);
-                            IAMStreamConfig aMStreamConfig = this.GBFHeKepRv as IAMStreamConfig;
+                            IAMStreamConfig aMStreamConfig = this.videoPin as IAMStreamConfig;
                             // The output is always forced to 16-bit YUY2, whatever format the
                             // preview pin delivered.
                             this.rYUaY8q1iJ.BmiHeader.BitCount = 16;
@@ -185,7 +185,7 @@ namespace VisioForge.Controls.VideoCapture
                                 {
                                     // The HRESULT prints as eight hex digits; a negative code
                                     // shows in two's-complement form.
-                                    this.ay3sxBWpDT?.Error("AddSeparateCaptureBridgeGetVideoOutput error - Unable to set format: " + num.ToString("x8", CultureInfo.InvariantCulture));
+                                    this.logger?.Error("AddSeparateCaptureBridgeGetVideoOutput error - Unable to set format: " + num.ToString("x8", CultureInfo.InvariantCulture));
                                 }
                             }
                             // Kept after SetFormat because aMMediaType was taken from this
@@ -196,7 +196,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 catch (Exception ex)
                 {
-                    this.ay3sxBWpDT?.Error(ex.Message, ex);
+                    this.logger?.Error(ex.Message, ex);
                 }
 
                 return;
@@ -207,16 +207,16 @@ namespace VisioForge.Controls.VideoCapture
                 if (this.Mode == VFVideoCaptureMode.VideoPreview || this.Mode == VFVideoCaptureMode.ScreenPreview || this.Mode == VFVideoCaptureMode.DecklinkSourcePreview ||
                     this.Mode == VFVideoCaptureMode.IPPreview || this.Mode == VFVideoCaptureMode.MultiScreenPreview || this.Mode == VFVideoCaptureMode.CustomPreview)
                 {
-                    if (this.GBFHeKepRv != null)
+                    if (this.videoPin != null)
                     {
-                        Marshal.ReleaseComObject(this.GBFHeKepRv);
+                        Marshal.ReleaseComObject(this.videoPin);
                     }
 
                     // Unlike the path above, no output format is forced in GMF mode.
-                    this.GBFHeKepRv = (IPin)FilterHelper.GetFreePinWithMediaType(this.oeBaFro7yt.Filter, PinDirection.Output, MediaType.Video, this.ay3sxBWpDT);
-                    if (this.GBFHeKepRv == null)
+                    this.videoPin = (IPin)FilterHelper.GetFreePinWithMediaType(this.oeBaFro7yt.Filter, PinDirection.Output, MediaType.Video, this.logger);
+                    if (this.videoPin == null)
                     {
-                        ILogger logger = this.ay3sxBWpDT;
+                        ILogger logger = this.logger;
                         if (logger != null)
                         {
                             logger.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_get_video_output_pin_from_GMF_bridge);
@@ -226,7 +226,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ILogger logger = this.ay3sxBWpDT;
+                ILogger logger = this.logger;
                 if (logger != null)
                 {
                     logger.Error(ex.Message, ex);
@@ -244,24 +244,24 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (this.Audio_RecordAudio || this.Mode == VFVideoCaptureMode.AudioPreview)
                     {
-                        if (this.O7Vac7sjBj != null)
+                        if (this.audioOutputPin != null)
                         {
                             // The field still holds the pin connected in
                             // SeparateCaptureBridgeConnectAudioInput, so that step must run before
                             // this one.
-                            Marshal.ReleaseComObject(O7Vac7sjBj);
+                            Marshal.ReleaseComObject(audioOutputPin);
                         }
 
-                        this.O7Vac7sjBj = FilterHelper.GetFreePinWithMediaType(this.vh3a84hU8k.Filter, PinDirection.Output, MediaType.Audio, this.ay3sxBWpDT);
-                        if (this.O7Vac7sjBj == null)
+                        this.audioOutputPin = FilterHelper.GetFreePinWithMediaType(this.vh3a84hU8k.Filter, PinDirection.Output, MediaType.Audio, this.logger);
+                        if (this.audioOutputPin == null)
                         {
-                            this.ay3sxBWpDT?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_get_audio_output_pin_from_GMF_bridge);
+                            this.logger?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_get_audio_output_pin_from_GMF_bridge);
                         }
                     }
                 }
                 catch (Exception ex)
                 {
-                    this.ay3sxBWpDT?.Error(ex.Message, ex);
+                    this.logger?.Error(ex.Message, ex);
                 }
 
                 return;
@@ -271,21 +271,21 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.Audio_RecordAudio || this.Mode == VFVideoCaptureMode.AudioPreview)
                 {
-                    if (this.O7Vac7sjBj != null)
+                    if (this.audioOutputPin != null)
                     {
-                        Marshal.ReleaseComObject(O7Vac7sjBj);
+                        Marshal.ReleaseComObject(audioOutputPin);
                     }
 
-                    this.O7Vac7sjBj = FilterHelper.GetFreePinWithMediaType(this.oeBaFro7yt.Filter, PinDirection.Output, MediaType.Audio, this.ay3sxBWpDT);
-                    if (this.O7Vac7sjBj == null)
+                    this.audioOutputPin = FilterHelper.GetFreePinWithMediaType(this.oeBaFro7yt.Filter, PinDirection.Output, MediaType.Audio, this.logger);
+                    if (this.audioOutputPin == null)
                     {
-                        this.ay3sxBWpDT?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_get_audio_output_pin_from_GMF_bridge);
+                        this.logger?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_get_audio_output_pin_from_GMF_bridge);
                     }
                 }
             }
             catch (Exception ex)
             {
-                this.ay3sxBWpDT?.Error(ex.Message, ex);
+                this.logger?.Error(ex.Message, ex);
             }
         }
 
@@ -302,18 +302,18 @@ namespace VisioForge.Controls.VideoCapture
             {
                 try
                 {
-                    this.oeBaFro7yt = new DSBaseFilter(this.ay3sxBWpDT);
+                    this.oeBaFro7yt = new DSBaseFilter(this.logger);
                     // The inserted filter lands in oeBaFro7yt.Filter through the out parameter.
                     // Both GMF output-pin steps search it for free pins, so this has to run before
                     // them.
                     if (this.Dx8aPRhVFg.InsertSourceFilter(this.sLFaWixn0Z.Filter, (IGraphBuilder)this.Ow0a6wKpZg, out this.oeBaFro7yt.Filter) != 0)
                     {
-                        this.ay3sxBWpDT?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_insert_source_filter_to_GMF_bridge);
+                        this.logger?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_insert_source_filter_to_GMF_bridge);
                     }
                 }
                 catch (Exception ex)
                 {
-                    this.ay3sxBWpDT?.Error("Unable to add GMF bridge (capture part) " + ex.Message);
+                    this.logger?.Error("Unable to add GMF bridge (capture part) " + ex.Message);
                 }
 
                 return;
@@ -323,26 +323,26 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // bQsabD1yEV and vh3a84hU8k are the filters the non-GMF output-pin steps search
                 // for free pins, so this part must be built first.
-                this.bQsabD1yEV = new DSBaseFilter(this.ay3sxBWpDT);
+                this.bQsabD1yEV = new DSBaseFilter(this.logger);
                 if (!this.bQsabD1yEV.InitCLSID(this.Ow0a6wKpZg, DSFilterInitInfoConsts.VFBridgeVideoSource))
                 {
-                    this.ay3sxBWpDT?.Error("Unable to create separate capture video source");
+                    this.logger?.Error("Unable to create separate capture video source");
                 }
                 else
                 {
                     VisioForge.MediaFramework.Interfaces.IVFVirtualCamera iVFVirtualCamera = this.bQsabD1yEV.Filter as VisioForge.MediaFramework.Interfaces.IVFVirtualCamera;
                     if (iVFVirtualCamera != null)
                     {
-                        iVFVirtualCamera.set_instance(this.NnmxzS6KwH);
+                        iVFVirtualCamera.set_instance(this.decimalSeparator);
                     }
                 }
 
                 // Audio source creation still runs when the video source failed; each failure is
                 // only logged.
-                this.vh3a84hU8k = new DSBaseFilter(this.ay3sxBWpDT);
+                this.vh3a84hU8k = new DSBaseFilter(this.logger);
                 if (!this.vh3a84hU8k.InitCLSID(this.Ow0a6wKpZg, DSFilterInitInfoConsts.VFBridgeAudioSource))
                 {
-                    this.ay3sxBWpDT?.Error("Unable to create separate capture audio source");
+                    this.logger?.Error("Unable to create separate capture audio source");
                 }
                 else
                 {
@@ -350,13 +350,13 @@ namespace VisioForge.Controls.VideoCapture
                     if (audioVirtualCamera != null)
                     {
                         // Same instance value as the video source above.
-                        audioVirtualCamera.set_instance(this.NnmxzS6KwH);
+                        audioVirtualCamera.set_instance(this.decimalSeparator);
                     }
                 }
             }
             catch (Exception ex)
             {
-                ILogger logger = this.ay3sxBWpDT;
+                ILogger logger = this.logger;
                 if (logger != null)
                 {
                     logger.Error("Unable to add GMF bridge (capture part) " + ex.Message);

@@ -255,7 +255,7 @@ namespace VisioForge.Controls.VideoCapture
                 this.oAEYJLZADn[id].FlipVertical = flipVertical;
                 // Changes take effect only when the image properties are reapplied with the
                 // current state.
-                this.oAEYJLZADn[id].UpdateImageProperties(this.JwNILFWkmP);
+                this.oAEYJLZADn[id].UpdateImageProperties(this.filterGraph);
             }
         }
 
@@ -280,7 +280,7 @@ namespace VisioForge.Controls.VideoCapture
 
             this.oAEYJLZADn[id].Width = width;
             this.oAEYJLZADn[id].Height = height;
-            this.oAEYJLZADn[id].UpdateImageProperties(this.JwNILFWkmP);
+            this.oAEYJLZADn[id].UpdateImageProperties(this.filterGraph);
         }
 
         /// <summary>
@@ -293,31 +293,31 @@ namespace VisioForge.Controls.VideoCapture
         {
             VCpDj33iSm("ChangeFilenameOnTheFly", "VideoCapture");
 
-            if (this.xxRIwqoE5p == null)
+            if (this._mediaControl == null)
             {
                 return false;
             }
 
-            if (this.lbYInW0Ghv == null)
+            if (this._mediaEvent == null)
             {
                 return false;
             }
 
             FilterState filterState;
-            this.xxRIwqoE5p.GetState(0, out filterState);
+            this._mediaControl.GetState(0, out filterState);
 
             // A graph that is Stopped or in any other state skips Stop, but WaitForCompletion
             // below still runs and its infinite timeout (-1) blocks until the graph signals
             // completion.
             if (filterState == FilterState.Running || filterState == FilterState.Paused)
             {
-                this.xxRIwqoE5p.Stop();
+                this._mediaControl.Stop();
             }
 
             EventCode eventCode;
             // Waits with no timeout, so this call can block the caller indefinitely; the writer
             // filter must be idle before its file name is changed.
-            this.lbYInW0Ghv.WaitForCompletion(-1, out eventCode);
+            this._mediaEvent.WaitForCompletion(-1, out eventCode);
 
             // Stays -1 for the MP4, MOV, OGG, WEBM and MKV formats and when the writer object is
             // null, so the "Unable to change" error is logged for them too.
@@ -361,7 +361,7 @@ namespace VisioForge.Controls.VideoCapture
                     // restarted with the old file name.
                     break;
                 default:
-                    VideoCaptureSlave.el7ExO02IW.Error(
+                    VideoCaptureSlave._logger.Error(
                         "Changing file name of the fly is not implemented for used output format.");
                     flag = false;
                     break;
@@ -369,16 +369,16 @@ namespace VisioForge.Controls.VideoCapture
 
             if (result != 0)
             {
-                VideoCaptureSlave.el7ExO02IW.Error(
+                VideoCaptureSlave._logger.Error(
                     "Unable to change file name on the fly.");
             }
 
             // The graph is always restarted, even if the rename failed or the format is
             // unsupported, so recording resumes in every case.
-            result = this.xxRIwqoE5p.Run();
+            result = this._mediaControl.Run();
             if (result != 0)
             {
-                VideoCaptureSlave.el7ExO02IW.Error(
+                VideoCaptureSlave._logger.Error(
                     "Unable to run filter graph after changing file name on the fly.");
             }
 
@@ -395,9 +395,9 @@ namespace VisioForge.Controls.VideoCapture
             // unchanged without notice.
             try
             {
-                if (this.xxRIwqoE5p != null)
+                if (this._mediaControl != null)
                 {
-                    this.xxRIwqoE5p.Pause();
+                    this._mediaControl.Pause();
                 }
             }
             catch
@@ -529,10 +529,10 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (this.xxRIwqoE5p != null)
+                if (this._mediaControl != null)
                 {
                     // Run resumes from Paused; it also starts a stopped graph.
-                    this.xxRIwqoE5p.Run();
+                    this._mediaControl.Run();
                 }
             }
             catch
