@@ -27,8 +27,8 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         private void Init()
         {
-            _disposed = false;
-            _firstRun = true;
+            disposed = false;
+            firstStart = true;
 
             LoggerConfigure(true);
 

@@ -30,7 +30,7 @@ namespace VisioForge.Controls.VideoCapture
                 dsMainScreen = null;
             }
 
-            this.dsMainScreen = MediaFramework.Classes.DSVideoRendererBase.CreateRenderer(this.logger, this.ijmxv8M1D1.VideoRendererInternal, this.CLAZSw6cXM);
+            this.dsMainScreen = MediaFramework.Classes.DSVideoRendererBase.CreateRenderer(this.logger, this.ijmxv8M1D1.VideoRendererInternal, this.parentControl);
             this.dsMainScreen.UseOSD = this.OSD_Enabled;
 
             this.AddVideoHandlers();

@@ -466,7 +466,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // This method only creates the renderer, sets its handle and size, and registers it in
             // xMV9qnbVZx.
-            renderer = DSVideoRendererBase.CreateRenderer(logger, ijmxv8M1D1.VideoRendererInternal, CLAZSw6cXM);
+            renderer = DSVideoRendererBase.CreateRenderer(logger, ijmxv8M1D1.VideoRendererInternal, parentControl);
 
             renderer.ScreenHandle = screenHandle;
 

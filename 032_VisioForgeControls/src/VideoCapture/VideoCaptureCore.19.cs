@@ -72,27 +72,27 @@ namespace VisioForge.Controls.VideoCapture
                     Debug_Dir = Debug_Dir.Replace("\\\\", "\\");
                 }
 
-                if (hostControl != null)
+                if (parentControl != null)
                 {
                     // Rounds each size down to an even number, so 641 x 481 becomes 640 x 480, and
                     // a width of 1 becomes 0.
-                    int width = hostControl.Width / 2 * 2;
-                    int height = hostControl.Height / 2 * 2;
+                    int width = parentControl.Width / 2 * 2;
+                    int height = parentControl.Height / 2 * 2;
 
-                    if (hostControl.InvokeRequired)
+                    if (parentControl.InvokeRequired)
                     {
                         // Windows Forms controls may only be resized on the thread that created
                         // them, so calls from other threads are marshalled with Invoke.
-                        hostControl.Invoke(new Action(() =>
+                        parentControl.Invoke(new Action(() =>
                         {
-                            hostControl.Width = width;
-                            hostControl.Height = height;
+                            parentControl.Width = width;
+                            parentControl.Height = height;
                         }));
                     }
                     else
                     {
-                        hostControl.Width = width;
-                        hostControl.Height = height;
+                        parentControl.Width = width;
+                        parentControl.Height = height;
                     }
                 }
 
@@ -377,7 +377,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (Mode == VFVideoCaptureMode.AudioCapture || Mode == VFVideoCaptureMode.AudioPreview)
                     {
-                        MessageBoxHelper.Show(hostControl, "TRIAL version of SDK without restrictions.");
+                        MessageBoxHelper.Show(parentControl, "TRIAL version of SDK without restrictions.");
                     }
                 }
 

@@ -98,7 +98,7 @@ namespace VisioForge.Controls.VideoCapture
                                 // The file switch is posted to the UI thread without waiting. The
                                 // new name is stored first, so later size checks already read the
                                 // new file.
-                                _parentControl.BeginInvoke(new SeparateCaptureDelegate(SeparateCaptureDelegateMethod), new object[] { _separateCaptureFilename });
+                                parentControl.BeginInvoke(new SeparateCaptureDelegate(SeparateCaptureDelegateMethod), new object[] { _separateCaptureFilename });
                                 _separateCaptureElapsed = TimeSpan.Zero;
                             }
                         }
@@ -120,7 +120,7 @@ namespace VisioForge.Controls.VideoCapture
                                 if (fileSizeOk)
                                 {
                                     _separateCaptureFilename = GenerateSeparateCaptureFilename();
-                                    _parentControl.BeginInvoke(new SeparateCaptureDelegate(SeparateCaptureDelegateMethod), new object[] { _separateCaptureFilename });
+                                    parentControl.BeginInvoke(new SeparateCaptureDelegate(SeparateCaptureDelegateMethod), new object[] { _separateCaptureFilename });
                                 }
                             }
                         }
@@ -160,7 +160,7 @@ namespace VisioForge.Controls.VideoCapture
                                 dsMainScreen.VideoInWidth = width;
                                 dsMainScreen.VideoInHeight = height;
 
-                                Control control = _videoViewControl;
+                                Control control = parentControl;
                                 control?.Invoke(new ScreenUpdateDelegate(ScreenUpdateDelegateMethod), null);
                             }
                             catch

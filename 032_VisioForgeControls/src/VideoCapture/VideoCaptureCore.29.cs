@@ -135,9 +135,9 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 this.logger = loggerConfiguration.CreateLogger();
-                // The static TECsaytqvq takes the latest logger, so the instance configured last
+                // The static staticLogger takes the latest logger, so the instance configured last
                 // wins.
-                VideoCaptureCore.TECsaytqvq = this.logger;
+                VideoCaptureCore.staticLogger = this.logger;
 
                 // add Sentry
                 if (this.FSUsuCTxww && !YPfsZowJXf)
@@ -174,15 +174,15 @@ namespace VisioForge.Controls.VideoCapture
             }
             else if (!Debug_DisableMessageDialogs && !VisioForge.Shared.UIUtils.IsInDesignMode())
             {
-                // One dialog is created lazily and reused; it is owned by CLAZSw6cXM only once
+                // One dialog is created lazily and reused; it is owned by parentControl only once
                 // that control has a handle.
                 if (this.logDialog == null)
                 {
                     this.logDialog = new LogDialog();
 
-                    if (this.CLAZSw6cXM != null && this.CLAZSw6cXM.IsHandleCreated)
+                    if (this.parentControl != null && this.parentControl.IsHandleCreated)
                     {
-                        this.logDialog.Show(this.CLAZSw6cXM);
+                        this.logDialog.Show(this.parentControl);
                     }
                     else
                     {

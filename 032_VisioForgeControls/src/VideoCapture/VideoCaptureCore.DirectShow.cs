@@ -374,7 +374,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Any exception is swallowed, so a missing filter or page simply shows nothing and
                 // the caller gets no error.
-                DSHelper.ShowFilterPropertyPage(parent, name, FilterCategory.LegacyAmFilterCategory, pageType, TECsaytqvq);
+                DSHelper.ShowFilterPropertyPage(parent, name, FilterCategory.LegacyAmFilterCategory, pageType, staticLogger);
             }
             catch (Exception)
             {

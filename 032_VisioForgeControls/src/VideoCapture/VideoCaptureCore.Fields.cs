@@ -23,8 +23,6 @@ namespace VisioForge.Controls.VideoCapture
         private byte AHjHi0gPxR;
         private bool BKfaJnaw7u;
         private DirectShowLib.IMediaControl BpYaEOuG2b;
-        private System.Windows.Forms.Control CLAZSw6cXM;
-        private string ConfigureSentry;
         private bool DC9awJT0aJ;
         private byte DewHWcmUhy;
         private GMFBridgeController Dx8aPRhVFg;
@@ -98,10 +96,8 @@ namespace VisioForge.Controls.VideoCapture
         private DSScreenSource _custom_filter;
         private int _defaultInterval;
         private System.Collections.Generic.List<string> _directShowFilters;
-        private bool _disposed;
         private VisioForge.MediaFramework.Classes.DSFileWriter _dvFileWriter;
         private VisioForge.MediaFramework.DSP.AudioProcessor _effects;
-        private bool _firstRun;
         private System.Drawing.Bitmap _frameBitmap;
         private System.IntPtr _frameBufferCopy;
         private int _frameCount;
@@ -123,7 +119,6 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSFileWriter _mp4Muxer;
         private System.Collections.Generic.List<string> _mpegEncoders;
         private System.Collections.Generic.List<NativeMethods.VFOSDItem> _osdItems;
-        private System.Windows.Forms.Control _parentControl;
         private int _pipCustomOutputHeight;
         private int _pipCustomOutputWidth;
         private int _pipOutputHeight;
@@ -160,7 +155,6 @@ namespace VisioForge.Controls.VideoCapture
         private int _videoInHeight;
         private int _videoInWidth;
         private System.Drawing.Imaging.PixelFormat _videoPixelFormat;
-        private System.Windows.Forms.Control _videoViewControl;
         private DirectShowLib.IMediaControl _video_capture_device_info;
         private VisioForge.MediaFramework.MediaDevices _video_capture_init_info;
         private MFPVideoEffectsProcessor _video_effects_processor;
@@ -196,7 +190,6 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<string> gcg92WVlOy;
         private VisioForge.MediaFramework.Classes.DSBaseFilter gkiMoOnfYs;
         private bool hGAa4Nyhxi;
-        private System.Windows.Forms.Control hostControl;
         private System.Collections.Generic.List<string> hpS9DTW0M7;
         private VisioForge.Types.VFAudioEnhancerGains hyU9BFbJGf;
         private string iNn9hQFnGN;
@@ -272,7 +265,6 @@ namespace VisioForge.Controls.VideoCapture
         private object PuXZBUEWDy;
         private object RAWImageColorSpaceHelper;
         private object SvlHAt467C;
-        private object TECsaytqvq;
         private object UOcHu6Ferg;
         private object V1P9koXU2k;
         private object VFVideoCaptureModeHelper;
