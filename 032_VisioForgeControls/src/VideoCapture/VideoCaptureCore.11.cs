@@ -316,9 +316,9 @@ namespace VisioForge.Controls.VideoCapture
                 // Debug_Dir is joined to the file name without a separator, so it needs a trailing
                 // backslash. For example, "C:\logs\" gives "C:\logs\bda.txt", but "C:\logs" gives
                 // "C:\logsbda.txt".
-                VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphAsText(filterGraph, Debug_Dir + "bda.txt", logger);
+                VisioForge.MediaFramework.FilterGraphTools.SaveGraphAsText(filterGraph, Debug_Dir + "bda.txt", logger);
 
-                logger?.Debug(Properties.Resources.Initiating_BDA_device____Done);
+                logger?.Debug(Resources.Resources.Initiating_BDA_device____Done);
             }
 
             // The output pins are read only after InitBDA has run on the graph.

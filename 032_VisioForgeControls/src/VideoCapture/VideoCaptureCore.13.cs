@@ -205,7 +205,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 else
                 {
-                    this.logger?.Error(Properties.Resources.Unable_to_query_IMediaEventEx_interface);
+                    this.logger?.Error(Resources.Resources.Unable_to_query_IMediaEventEx_interface);
                 }
 
                 this.eventWorker.OnDSEventCode += this.FEventWorker_OnDSEventCode;
@@ -436,7 +436,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (this.Debug_Mode)
                     {
-                        VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphAsText(this.filterGraph, this.Debug_Dir + "after_video_effects.txt", this.logger);
+                        VisioForge.MediaFramework.FilterGraphTools.SaveGraphAsText(this.filterGraph, this.Debug_Dir + "after_video_effects.txt", this.logger);
                     }
 
                     this.logger?.Debug("Capture - Step 5 - 7");
@@ -475,7 +475,7 @@ namespace VisioForge.Controls.VideoCapture
                             {
                                 if (this.Debug_Mode)
                                 {
-                                    this.logger?.Debug(Properties.Resources.Adding_audio_source);
+                                    this.logger?.Debug(Resources.Resources.Adding_audio_source);
                                 }
 
                                 this.AddAudioSource();
@@ -508,7 +508,7 @@ namespace VisioForge.Controls.VideoCapture
                         {
                             if (this.Debug_Mode)
                             {
-                                this.logger?.Debug(Properties.Resources.Adding_audio_source);
+                                this.logger?.Debug(Resources.Resources.Adding_audio_source);
                             }
 
                             this.AddAudioSource();
@@ -520,7 +520,7 @@ namespace VisioForge.Controls.VideoCapture
 
                             if (this.Debug_Mode)
                             {
-                                this.logger?.Debug(Properties.Resources.Done);
+                                this.logger?.Debug(Resources.Resources.Done);
                             }
                         }
                     }
@@ -825,7 +825,7 @@ namespace VisioForge.Controls.VideoCapture
 
                             ((DSSimpleBaseFilter)this.videoInfTee).GetOutPin(1, out this.videoPin);
 
-                            this.logger?.Error(Properties.Resources.Unable_to_connect_writer_to_source__NS);
+                            this.logger?.Error(Resources.Resources.Unable_to_connect_writer_to_source__NS);
 
                             if (this.videoPreviewPin != null)
                             {
@@ -902,7 +902,7 @@ namespace VisioForge.Controls.VideoCapture
                             }
                             else
                             {
-                                this.logger?.Error(Properties.Resources.Unable_to_connect_Smart_Tee_filter_to_video_capture_device__2nd_step__capture);
+                                this.logger?.Error(Resources.Resources.Unable_to_connect_Smart_Tee_filter_to_video_capture_device__2nd_step__capture);
                             }
                         }
                     }
@@ -974,7 +974,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (this.Debug_Mode)
                     {
-                        this.logger?.Debug(Properties.Resources.Adding_audio_smart_tee);
+                        this.logger?.Debug(Resources.Resources.Adding_audio_smart_tee);
                     }
 
                     this.audioSmartTee = new DSSmartTee(this.logger) { Name = "Audio Smart Tee" };
@@ -991,7 +991,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (this.Debug_Mode)
                     {
-                        this.logger?.Debug(Properties.Resources.Audio_smart_tee_adding_done);
+                        this.logger?.Debug(Resources.Resources.Audio_smart_tee_adding_done);
                     }
                 }
 
@@ -999,7 +999,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 if (this.Audio_RecordAudio)
                 {
-                    this.logger?.Debug(Properties.Resources.Adding_audio_stream_to_output_file);
+                    this.logger?.Debug(Resources.Resources.Adding_audio_stream_to_output_file);
 
                     // The bridge capture part is created here unless Step 8 already did, and audio
                     // output is then taken from the bridge.
@@ -1344,7 +1344,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (this.Debug_Mode)
                     {
-                        this.logger?.Debug(Properties.Resources.Adding_audio_stream_to_output_file____Done);
+                        this.logger?.Debug(Resources.Resources.Adding_audio_stream_to_output_file____Done);
                     }
                 }
 
@@ -1354,7 +1354,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (this.Debug_Mode)
                     {
-                        this.logger?.Debug(Properties.Resources.Adding_audio_output);
+                        this.logger?.Debug(Resources.Resources.Adding_audio_output);
                     }
 
                     // An empty output device is replaced by the default DirectSound device name,
@@ -1394,7 +1394,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (this.Debug_Mode)
                     {
-                        this.logger?.Debug(Properties.Resources.Adding_audio_output___Done);
+                        this.logger?.Debug(Resources.Resources.Adding_audio_output___Done);
                     }
                 }
 
@@ -1402,7 +1402,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 if (this.Debug_Mode)
                 {
-                    this.logger?.Debug(Properties.Resources.Updating_video_renderer);
+                    this.logger?.Debug(Resources.Resources.Updating_video_renderer);
                 }
 
                 // In preview modes the renderer takes videoPin directly. Sources that may produce
@@ -1449,7 +1449,7 @@ namespace VisioForge.Controls.VideoCapture
                         }
                         else
                         {
-                            this.logger?.Error(Properties.Resources.Unable_to_connect_main_screen_filter_to_video_output_pin);
+                            this.logger?.Error(Resources.Resources.Unable_to_connect_main_screen_filter_to_video_output_pin);
                         }
 
                         this.CheckAndConnectVBIRenderer();
@@ -1547,7 +1547,7 @@ namespace VisioForge.Controls.VideoCapture
                         }
                         else
                         {
-                            this.logger?.Error(Properties.Resources.Unable_to_get_IBasicAudio_interface);
+                            this.logger?.Error(Resources.Resources.Unable_to_get_IBasicAudio_interface);
                         }
                     }
                 }
@@ -1589,17 +1589,17 @@ namespace VisioForge.Controls.VideoCapture
                 // graph when separate capture is used.
                 if (this.Debug_Mode)
                 {
-                    this.logger?.Debug(Properties.Resources.Run);
+                    this.logger?.Debug(Resources.Resources.Run);
 
-                    VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphFile(this.filterGraph, this.Debug_Dir + "\\" + "grf_prerun.grf".Replace("\\\\", "\\"));
-                    VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphAsText(this.filterGraph, this.Debug_Dir + "\\" + "log_prerun.txt".Replace("\\\\", "\\"), this.logger);
+                    VisioForge.MediaFramework.FilterGraphTools.SaveGraphFile(this.filterGraph, this.Debug_Dir + "\\" + "grf_prerun.grf".Replace("\\\\", "\\"));
+                    VisioForge.MediaFramework.FilterGraphTools.SaveGraphAsText(this.filterGraph, this.Debug_Dir + "\\" + "log_prerun.txt".Replace("\\\\", "\\"), this.logger);
 
                     if (this.SeparateCapture_Enabled
                         && this.GetOutputFormat() != VFVideoCaptureOutputFormat.MP4_HW
                         && this.GetOutputFormat() != VFVideoCaptureOutputFormat.MPEGTS)
                     {
-                        VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphFile(this.bridgeSourceFilterGraph, this.Debug_Dir + "\\" + "grf_bridge_source.grf".Replace("\\\\", "\\"));
-                        VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphAsText(this.bridgeSourceFilterGraph, this.Debug_Dir + "\\" + "grf_bridge_source.txt".Replace("\\\\", "\\"), this.logger);
+                        VisioForge.MediaFramework.FilterGraphTools.SaveGraphFile(this.bridgeSourceFilterGraph, this.Debug_Dir + "\\" + "grf_bridge_source.grf".Replace("\\\\", "\\"));
+                        VisioForge.MediaFramework.FilterGraphTools.SaveGraphAsText(this.bridgeSourceFilterGraph, this.Debug_Dir + "\\" + "grf_bridge_source.txt".Replace("\\\\", "\\"), this.logger);
                     }
                 }
 
@@ -1657,7 +1657,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Any exception during graph building is logged and capture is stopped, which
                 // releases whatever has been built so far.
-                this.logger?.Error(Properties.Resources.Unknown_error__Capture);
+                this.logger?.Error(Resources.Resources.Unknown_error__Capture);
                 this.logger?.Error($"Capture main failed. {ex.Message}");
 
                 this.Stop();

@@ -12,6 +12,7 @@ using Serilog.Events;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Types.VideoEffects;
+using VisioForge.Controls.UI.Dialogs;
 
 namespace VisioForge.Controls.VideoCapture
 {

@@ -27,6 +27,7 @@ using Newtonsoft.Json.Serialization;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Types.VideoEffects;
+using VisioForge.Controls.UI.Dialogs;
 
 
 namespace VisioForge.Controls.VideoCapture

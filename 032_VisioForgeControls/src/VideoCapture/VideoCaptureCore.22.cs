@@ -49,7 +49,7 @@ namespace VisioForge.Controls.VideoCapture
 
                             if (!pipSource.Init(filterGraph))
                             {
-                                logger?.Error(Properties.Resources.Unable_to_init_PIP_filter);
+                                logger?.Error(Resources.Resources.Unable_to_init_PIP_filter);
                                 // If the mixer cannot be initialised, no source is added.
                                 return;
                             }
@@ -201,7 +201,7 @@ namespace VisioForge.Controls.VideoCapture
                                                 }
                                                 else
                                                 {
-                                                    logger?.Error(Properties.Resources.Unable_to_apply_PIP_device_video_format);
+                                                    logger?.Error(Resources.Resources.Unable_to_apply_PIP_device_video_format);
                                                 }
 
                                                 // The transport interface is only needed while the
@@ -224,7 +224,7 @@ namespace VisioForge.Controls.VideoCapture
 
                                             if (captureSource.VideoOutputPin == null)
                                             {
-                                                logger?.Error(Properties.Resources.Unable_to_find_PIP_device_video_output_pin);
+                                                logger?.Error(Resources.Resources.Unable_to_find_PIP_device_video_output_pin);
                                                 captureSource.Dispose();
                                                 // Without a video output pin the source cannot feed
                                                 // the mixer. The capture source is disposed and the
@@ -392,13 +392,13 @@ namespace VisioForge.Controls.VideoCapture
                                             // setup.
                                             if (string.IsNullOrWhiteSpace(ipSettings.URL.Trim()))
                                             {
-                                                logger?.Error(Properties.Resources.IP_camera_URL_is_incorrect_);
+                                                logger?.Error(Resources.Resources.IP_camera_URL_is_incorrect_);
                                                 return;
                                             }
 
                                             if (string.IsNullOrEmpty(ipSettings.URL))
                                             {
-                                                logger?.Error(Properties.Resources.IP_Camera_URL_is_incorrect);
+                                                logger?.Error(Resources.Resources.IP_Camera_URL_is_incorrect);
                                                 return;
                                             }
 

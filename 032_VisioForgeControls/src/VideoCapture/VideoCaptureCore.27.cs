@@ -11,6 +11,7 @@ using VisioForge.MediaFramework.Classes;
 using DirectShowLib;
 using VisioForge.Shared.MFP;
 using VisioForge.Types;
+using VisioForge.MediaFramework.AForge;
 
 public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
 {
@@ -26,7 +27,7 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
 
         this._sampleGrabberStill = new VisioForge.MediaFramework.Classes.DSSampleGrabber(logger);
         this._sampleGrabberStill.Init(this.filterGraph);
-        this._sampleGrabberStill.GrabberMediaType = VisioForge.MediaFramework.Classes.VFSampleGrabberMediaType.RGB;
+        this._sampleGrabberStill.GrabberMediaType = VisioForge.Types.VFSampleGrabberMediaType.RGB;
         // Zero size and a null media type fix no format before connecting. The negotiated type is
         // read back after ConnectIn.
         this._sampleGrabberStill.Width = 0;
@@ -193,7 +194,7 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
             }
             else
             {
-                _log?.Error(Resources.Unable_to_connect_video_effects_filter);
+                _log?.Error(Resources.Resources.Unable_to_connect_video_effects_filter);
             }
 
             if ((this.Video_Renderer != null && this.Video_Renderer.VideoRendererInternal == VFVideoRendererInternal.EVR) || this._filtercollection_video.Count() > 0)
@@ -264,7 +265,7 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
                         var _log = logger;
                         if (_log != null)
                         {
-                            _log.Error(Resources.Unable_to_add_3rd_party_DirectShow_filter);
+                            _log.Error(Resources.Resources.Unable_to_add_3rd_party_DirectShow_filter);
                         }
 
                         break;
@@ -281,7 +282,7 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
 
             if (this.FilterAdded != null)
             {
-                this.FilterAdded(this, new VisioForge.Types.FilterEventArgs(this._videoFilters[i].Name, newFilter, outputMediaSubType));
+                this.FilterAdded(this, new VisioForge.MediaFramework.Classes.FilterEventArgs(this._videoFilters[i].Name, newFilter, outputMediaSubType));
             }
 
             // Only the first input pin and the first output pin of the added filter are used.
@@ -292,7 +293,7 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
                 var _log = logger;
                 if (_log != null)
                 {
-                    _log.Error(Resources.Unable_to_get_3rd_party_DirectShow_filter_input_pin);
+                    _log.Error(Resources.Resources.Unable_to_get_3rd_party_DirectShow_filter_input_pin);
                 }
 
                 return;
@@ -305,7 +306,7 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
                 var _log = logger;
                 if (_log != null)
                 {
-                    _log.Error(Resources.Unable_to_connect_3rd_party_DirectShow_filter);
+                    _log.Error(Resources.Resources.Unable_to_connect_3rd_party_DirectShow_filter);
                 }
 
                 return;
@@ -327,7 +328,7 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
                 var _log = logger;
                 if (_log != null)
                 {
-                    _log.Error(Resources.Unable_to_get_3rd_party_DirectShow_filter_output_pin);
+                    _log.Error(Resources.Resources.Unable_to_get_3rd_party_DirectShow_filter_output_pin);
                 }
             }
 

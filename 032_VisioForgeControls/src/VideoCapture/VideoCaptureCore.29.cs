@@ -343,7 +343,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 catch (Exception ex)
                 {
-                    this.logger?.Error<Exception>(Properties.Resources.Unexpected_error_while_adding_GMF_bridge + ". " + ex.Message, ex);
+                    this.logger?.Error<Exception>(Resources.Resources.Unexpected_error_while_adding_GMF_bridge + ". " + ex.Message, ex);
                 }
 
                 return;
@@ -392,7 +392,7 @@ namespace VisioForge.Controls.VideoCapture
             catch
             {
                 // Unlike the GMF path, exception details are not logged here.
-                this.logger?.Error(Properties.Resources.Unexpected_error_while_adding_GMF_bridge);
+                this.logger?.Error(Resources.Resources.Unexpected_error_while_adding_GMF_bridge);
             }
         }
     }

@@ -123,7 +123,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (this.Debug_Mode)
             {
-                this.logger?.Debug(Resources.Video_capture_device_Init___done);
+                this.logger?.Debug(Resources.Resources.Video_capture_device_Init___done);
             }
 
             // Init must run first because it supplies KKEMmFf4b2. The pairs in kpiHcD9txE are
@@ -152,7 +152,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (this.Debug_Mode)
             {
-                this.logger?.Debug(Resources.Video_capture_device_InitDevice___done);
+                this.logger?.Debug(Resources.Resources.Video_capture_device_InitDevice___done);
             }
 
             // For direct capture the size is taken right after InitDevice. In preview or capture
@@ -167,7 +167,7 @@ namespace VisioForge.Controls.VideoCapture
             this.videoPin = this.videoCaptureSource.VideoOutputPin;
             if (this.Debug_Mode)
             {
-                this.logger?.Debug(Resources.We_got_video_output_pin);
+                this.logger?.Debug(Resources.Resources.We_got_video_output_pin);
             }
 
             // If the device gives no output pin, a decoder is tried. A failure is only logged, so
@@ -176,7 +176,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (!this.videoCaptureSource.InitVideoDecoder())
                 {
-                    this.logger?.Error(Resources.Unknown_input_media_format);
+                    this.logger?.Error(Resources.Resources.Unknown_input_media_format);
                 }
 
                 this.videoPin = this.videoCaptureSource.VideoOutputPin;
@@ -205,7 +205,7 @@ namespace VisioForge.Controls.VideoCapture
                         {
                             if (this.Debug_Mode)
                             {
-                                this.logger?.Debug(Resources.Applying_video_format);
+                                this.logger?.Debug(Resources.Resources.Applying_video_format);
                             }
 
                             // The format is applied before the size and rate are read, so they
@@ -222,7 +222,7 @@ namespace VisioForge.Controls.VideoCapture
 
                             if (this.Debug_Mode)
                             {
-                                this.logger?.Debug(Resources.Done);
+                                this.logger?.Debug(Resources.Resources.Done);
                             }
                         }
                     }

@@ -251,7 +251,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static bool IsMP4BridgeUsed(DSMP4Encoder encoder) => encoder.UseBridge;
 
-        internal static string GetBridgeErrorText() => Properties.Resources.GMF_bridge__Unable_to_bridge_graphs;
+        internal static string GetBridgeErrorText() => Resources.Resources.GMF_bridge__Unable_to_bridge_graphs;
 
         internal static object GetBridgeInfo(GraphBridge bridge) => bridge.Describe();
 
@@ -312,7 +312,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static VFCameraControlFlags GetCameraControlFlags(VideoCaptureDeviceCameraControlValue controlValue) => controlValue.Flags;
 
-        internal static string GetCameraControlErrorText() => Properties.Resources.Unable_to_set_camera_control_property__Error_code;
+        internal static string GetCameraControlErrorText() => Resources.Resources.Unable_to_set_camera_control_property__Error_code;
 
         internal static void SetCameraControlMin(VideoCaptureDeviceCameraControlRanges ranges, int value) => ranges.Min = value;
 

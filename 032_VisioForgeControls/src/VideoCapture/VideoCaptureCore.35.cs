@@ -357,7 +357,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         internal static string GetTempWMVFileErrorText()
         {
-            return Properties.Resources.Unable_to_create_temp_WMV_file_for_WMV_network_translation__NS;
+            return Resources.Resources.Unable_to_create_temp_WMV_file_for_WMV_network_translation__NS;
         }
 
         /// <summary>
@@ -384,7 +384,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         internal static string GetWMVAudioConnectErrorText()
         {
-            return Properties.Resources.Unable_to_connect_WMV_Encoder__NS__to_audio_source;
+            return Resources.Resources.Unable_to_connect_WMV_Encoder__NS__to_audio_source;
         }
 
         #endregion
@@ -889,7 +889,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         internal static string GetAVIVideoConnectErrorText()
         {
-            return Properties.Resources.Unable_to_connect_AVI_output__video;
+            return Resources.Resources.Unable_to_connect_AVI_output__video;
         }
 
         /// <summary>

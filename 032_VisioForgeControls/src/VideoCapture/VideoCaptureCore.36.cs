@@ -354,7 +354,7 @@ namespace VisioForge.Controls.VideoCapture
         /// The text is read from the resources on each call, so it follows the resource culture in
         /// effect at that moment.
         /// </summary>
-        internal static object GetVorbisEncoderInitErrorText() => Properties.Resources.Unable_to_init_OGG_Vorbis_encoder;
+        internal static object GetVorbisEncoderInitErrorText() => Resources.Resources.Unable_to_init_OGG_Vorbis_encoder;
 
         internal static void SetWMVEncoderFilename(object encoder, object filename) => ((DSWMVEncoder)encoder).Filename = (string)filename;
 
@@ -395,7 +395,7 @@ namespace VisioForge.Controls.VideoCapture
         /// <summary>
         /// Same per-call resource lookup as the Vorbis init error text.
         /// </summary>
-        internal static object GetWMVAdditionalAudioErrorText() => Properties.Resources.Unable_to_connect_additional_audio_source_to_WMV_encoder;
+        internal static object GetWMVAdditionalAudioErrorText() => Resources.Resources.Unable_to_connect_additional_audio_source_to_WMV_encoder;
 
         /// <summary>
         /// The cast is to DSMostSimpleBaseFilter, not DSSimpleBaseFilter.
@@ -458,7 +458,7 @@ namespace VisioForge.Controls.VideoCapture
         /// <summary>
         /// Same per-call resource lookup as the Vorbis init error text.
         /// </summary>
-        internal static object GetWMVVideoConnectErrorText() => Properties.Resources.Unable_to_connect_WMV_Encoder_to_video_source;
+        internal static object GetWMVVideoConnectErrorText() => Resources.Resources.Unable_to_connect_WMV_Encoder_to_video_source;
 
         internal static void SetFFMPEGEncoderFilename(object encoder, object filename) => ((DSFFMPEGEncoder)encoder).Filename = (string)filename;
 

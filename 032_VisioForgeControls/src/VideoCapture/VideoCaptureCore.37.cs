@@ -17,6 +17,7 @@ using VisioForge.Types.FFMPEGEXE;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Types.Sources;
 using VisioForge.Types.VideoEffects;
+using VisioForge.MediaFramework.AForge;
 
 namespace VisioForge.Controls.VideoCapture
 {
@@ -233,7 +234,7 @@ namespace VisioForge.Controls.VideoCapture
 
 		internal static object GetUnableToInitPIPDeviceMessage()
 		{
-			return Properties.Resources.Unable_to_init_PIP_device;
+			return Resources.Resources.Unable_to_init_PIP_device;
 		}
 
 		internal static object GetCaptureSourceName(object source)
@@ -319,7 +320,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static object GetUnableToInitPIPScreenSourceMessage()
         {
-            return Properties.Resources.Unable_to_init_PIP_screen_source;
+            return Resources.Resources.Unable_to_init_PIP_screen_source;
         }
 
 		internal static bool GetPIPSourceTransparent(object entry)
@@ -357,7 +358,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static object GetUnableToConnectIPCameraPinMessage()
         {
-            return Properties.Resources.Unable_to_connect_IP_camera_output_video_pin_to_Color_Space_filter__Please_contact_support;
+            return Resources.Resources.Unable_to_connect_IP_camera_output_video_pin_to_Color_Space_filter__Please_contact_support;
         }
 
 		internal static bool GetPIPSourceEnabled(object entry)
@@ -394,7 +395,7 @@ namespace VisioForge.Controls.VideoCapture
 
 		internal static object GetUnableToConnectPIPFilterMessage()
 		{
-			return Properties.Resources.Unable_to_connect_PIP_filter_to_video_output_pin;
+			return Resources.Resources.Unable_to_connect_PIP_filter_to_video_output_pin;
 		}
 
 		/// <summary>
@@ -522,7 +523,7 @@ namespace VisioForge.Controls.VideoCapture
 
 		internal static object GetOnVideoFrameBitmapName()
 		{
-			return Properties.Resources.OnVideoFrameBitmap;
+			return Resources.Resources.OnVideoFrameBitmap;
 		}
 
 		/// <summary>
@@ -756,7 +757,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static object GetUnableToGetThirdPartyFilterInputPinMessage()
         {
-            return Properties.Resources.Unable_to_get_3rd_party_DirectShow_filter_input_pin;
+            return Resources.Resources.Unable_to_get_3rd_party_DirectShow_filter_input_pin;
         }
 
 		internal static int GetCustomFilterCount(object list)

@@ -19,6 +19,9 @@ using Serilog.Events;
 using VisioForge.Types;
 using VisioForge.Types.Sources;
 using VisioForge.Types.VideoEffects;
+using VisioForge.MediaFramework.AForge;
+using AForge.Imaging.Filters;
+using VisioForge.MediaFramework.Helpers;
 
 namespace VisioForge.Controls.VideoCapture
 {
@@ -206,17 +209,17 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         internal static string GetBridgeVideoStreamError()
         {
-            return Properties.Resources.Unable_to_add_GMF_bridge_video_stream;
+            return Resources.Resources.Unable_to_add_GMF_bridge_video_stream;
         }
 
         internal static string GetBridgeAudioStreamError()
         {
-            return Properties.Resources.Unable_to_add_GMF_bridge_audio_stream;
+            return Resources.Resources.Unable_to_add_GMF_bridge_audio_stream;
         }
 
         internal static string GetBridgeSinkFilterError()
         {
-            return Properties.Resources.Unable_to_insert_GMF_bridge_sink_filter;
+            return Resources.Resources.Unable_to_insert_GMF_bridge_sink_filter;
         }
 
         internal static int SetVirtualCameraInstance(IVFVirtualCamera camera, char instance)
@@ -226,17 +229,17 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static string GetBridgeVideoOutputConnectError()
         {
-            return Properties.Resources.Unable_to_connect_GMF_bridge_to_video_output_pin;
+            return Resources.Resources.Unable_to_connect_GMF_bridge_to_video_output_pin;
         }
 
         internal static string GetBridgeAudioOutputConnectError()
         {
-            return Properties.Resources.Unable_to_connect_GMF_bridge_to_audio_output_pin;
+            return Resources.Resources.Unable_to_connect_GMF_bridge_to_audio_output_pin;
         }
 
         internal static string GetBridgeVideoOutputPinError()
         {
-            return Properties.Resources.Unable_to_get_video_output_pin_from_GMF_bridge;
+            return Resources.Resources.Unable_to_get_video_output_pin_from_GMF_bridge;
         }
 
         internal static bool InitFilterByCLSID(DSSimpleBaseFilter filter, IFilterGraph2 graph, DSFilterInitInfo info)
@@ -265,7 +268,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static string GetCreateOutputFileError()
         {
-            return Properties.Resources.Unable_to_create_output_file;
+            return Resources.Resources.Unable_to_create_output_file;
         }
 
         internal static int ChangeDVFilename(DSDVEncoder encoder, string filename)
@@ -290,7 +293,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static string GetBridgeGraphsError()
         {
-            return Properties.Resources.Unable_to_bridge_graphs_in_GMF;
+            return Resources.Resources.Unable_to_bridge_graphs_in_GMF;
         }
 
         /// <summary>
@@ -313,7 +316,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static string GetRunGMFGraphError()
         {
-            return Properties.Resources.Unable_to_run_GMF_graph;
+            return Resources.Resources.Unable_to_run_GMF_graph;
         }
 
         /// <summary>
@@ -587,7 +590,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static string GetIPCameraURLIncorrectError()
         {
-            return Properties.Resources.IP_Camera_URL_is_incorrect;
+            return Resources.Resources.IP_Camera_URL_is_incorrect;
         }
 
         internal static void SetLive555ForceFrameInstanceID(DSRTSPSourceLive555 source, char instanceID)
@@ -647,7 +650,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static string GetAudioDeviceNotFoundError()
         {
-            return Properties.Resources.Input_audio_device_not_found;
+            return Resources.Resources.Input_audio_device_not_found;
         }
 
         internal static bool InitASIOInput(DSASIOInput input, IFilterGraph2 graph)
@@ -692,7 +695,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static string GetIPCameraVideoPinError()
         {
-            return Properties.Resources.Unable_to_get_IP_camera_output_video_pin__Please_contact_support;
+            return Resources.Resources.Unable_to_get_IP_camera_output_video_pin__Please_contact_support;
         }
 
         internal static void SetFFMPEGSourceURL(DSNetworkSourceFFMPEG source, string url)
@@ -781,7 +784,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static string GetCrossbarError()
         {
-            return Properties.Resources.Unable_to_apply_crossbar_properties;
+            return Resources.Resources.Unable_to_apply_crossbar_properties;
         }
 
         internal static bool IsDVAvailable(DSVideoCaptureSource source)
@@ -865,7 +868,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static string GetTVTunerCountryCodeError()
         {
-            return Properties.Resources.Unable_to_set_TV_Tuner_country_code;
+            return Resources.Resources.Unable_to_set_TV_Tuner_country_code;
         }
 
         internal static int GetTVCountriesCount(List<DSTVCountry> countries)
@@ -875,17 +878,17 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static string GetTVTunerChannelError()
         {
-            return Properties.Resources.Unable_to_set_TV_Tuner_channel;
+            return Resources.Resources.Unable_to_set_TV_Tuner_channel;
         }
 
         internal static string GetTVTunerParametersError()
         {
-            return Properties.Resources.Unable_to_apply_TV_tuner_parameters;
+            return Resources.Resources.Unable_to_apply_TV_tuner_parameters;
         }
 
         internal static string GetTVFormatsError()
         {
-            return Properties.Resources.Unable_to_read_TV_formats;
+            return Resources.Resources.Unable_to_read_TV_formats;
         }
 
         internal static string GetTVCountryName(DSTVCountry country)
@@ -900,7 +903,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static string GetTuneTVChannelError()
         {
-            return Properties.Resources.Unable_to_tune_TV_channel;
+            return Resources.Resources.Unable_to_tune_TV_channel;
         }
 
         internal static int GetFMTuningStartFrequency(VideoCaptureCore core)
@@ -910,7 +913,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static string GetTuneFMChannelError()
         {
-            return Properties.Resources.Unable_to_tune_FM_channel;
+            return Resources.Resources.Unable_to_tune_FM_channel;
         }
 
         internal static int GetTVTunerChannelMax(VideoCaptureCore core)

@@ -15,6 +15,8 @@ using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Types.Sources;
 using VisioForge.Types.VideoEffects;
+using DirectShowLib.DirectX;
+using VisioForge.Shared.NAudio.VisioForge;
 
 namespace VisioForge.Controls.VideoCapture
 {

@@ -169,7 +169,7 @@ namespace VisioForge.Controls.VideoCapture
                         // Start GMF graph
                         if (this._gmfBridge.BridgeGraphs(this._bridgeSinkFilter.Filter, this._bridgeSourceFilter.Filter) != 0)
                         {
-                            this.logger?.Error(Resources.Unable_to_bridge_graphs_in_GMF);
+                            this.logger?.Error(Resources.Resources.Unable_to_bridge_graphs_in_GMF);
                             return false;
                         }
 
@@ -180,7 +180,7 @@ namespace VisioForge.Controls.VideoCapture
                         {
                             // The HRESULT is printed as eight uppercase hex digits. For example,
                             // -2147467259 prints as "80004005".
-                            this.logger?.Error(Resources.Unable_to_run_GMF_graph +
+                            this.logger?.Error(Resources.Resources.Unable_to_run_GMF_graph +
                                 " HRESULT=" + hr.ToString("X8", CultureInfo.InvariantCulture));
                         }
                     }
@@ -223,7 +223,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                this.logger?.Error(Resources.Unable_to_start_separate_capture + ". " + ex.Message);
+                this.logger?.Error(Resources.Resources.Unable_to_start_separate_capture + ". " + ex.Message);
             }
 
             return false;
@@ -342,7 +342,7 @@ namespace VisioForge.Controls.VideoCapture
             catch
             {
                 // The exception details are not logged here; only the fixed message is written.
-                this.logger?.Error(Resources.Unable_to_stop_separate_capture);
+                this.logger?.Error(Resources.Resources.Unable_to_stop_separate_capture);
             }
 
             return false;
@@ -406,7 +406,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch
             {
-                this.logger?.Error(Resources.Unable_to_pause_separate_capture);
+                this.logger?.Error(Resources.Resources.Unable_to_pause_separate_capture);
             }
 
             return false;

@@ -19,6 +19,8 @@ using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Types.Sources;
 using VisioForge.Types.VideoEffects;
+using VisioForge.MediaFramework.AForge;
+using VisioForge.Controls.UI.Dialogs;
 
 namespace VisioForge.Controls.VideoCapture
 {

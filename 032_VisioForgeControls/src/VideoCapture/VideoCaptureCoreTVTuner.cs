@@ -146,7 +146,7 @@ namespace VisioForge.Controls.VideoCapture
                     hr = dsTVTuner.put_InputType(0, tunerInputType);
                     if (hr != 0)
                     {
-                        this.logger?.Error(Properties.Resources.Unable_to_set_TV_Tuner_new_input);
+                        this.logger?.Error(Resources.Resources.Unable_to_set_TV_Tuner_new_input);
                     }
                 }
 
@@ -211,13 +211,13 @@ namespace VisioForge.Controls.VideoCapture
                             hr = dsTVTuner.put_Channel(this.TVTuner_Frequency, AMTunerSubChannel.Default, AMTunerSubChannel.Default);
                             if (hr != 0)
                             {
-                                this.logger?.Error(Properties.Resources.Unable_to_set_FM_Radio_frequency);
+                                this.logger?.Error(Resources.Resources.Unable_to_set_FM_Radio_frequency);
                             }
                         }
                     }
                     else
                     {
-                        this.logger?.Error(Properties.Resources.Set_FM_Radio_mode_first);
+                        this.logger?.Error(Resources.Resources.Set_FM_Radio_mode_first);
                     }
                 }
 

@@ -8,6 +8,7 @@ using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
 
 using NLog;
+using VisioForge.MediaFramework.Interfaces;
 
 namespace VisioForge.Controls.VideoCapture
 {
@@ -216,7 +217,7 @@ namespace VisioForge.Controls.VideoCapture
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void GetVideoOutput()
         {
-            VisioForge.MediaFramework.Classes.VFEnumMediaType mt = null;
+            VisioForge.MediaFramework.Helpers.VFEnumMediaType mt = null;
             DirectShowLib.AMMediaType mt2;
             IAMStreamConfig StreamConfig = null;
 
@@ -264,7 +265,7 @@ namespace VisioForge.Controls.VideoCapture
                         _videoOutputPin = DSHelper.GetFreePinWithMediaType(o2YIA1OQcl.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Video);
                         if (_videoOutputPin != null)
                         {
-                            mt = new VisioForge.MediaFramework.Classes.VFEnumMediaType(_videoOutputPin);
+                            mt = new VisioForge.MediaFramework.Helpers.VFEnumMediaType(_videoOutputPin);
                             // The first media type the pin offers is used as the template; only
                             // its subtype, sample size and format block are replaced.
                             mt2 = mt.Items(0);

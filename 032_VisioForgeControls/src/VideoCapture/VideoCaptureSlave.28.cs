@@ -993,7 +993,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // Here BLWEBM only has its filters removed. The graph itself is released at
                     // step 69.
-                    VisioForge.MediaFramework.Classes.FilterGraphTools.RemoveAllFilters(this.BLWEBM);
+                    VisioForge.MediaFramework.FilterGraphTools.RemoveAllFilters(this.BLWEBM);
                 }
             }
             catch

@@ -11,6 +11,7 @@ using VisioForge.MediaFramework.OpenCL;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
+using VisioForge.MediaFramework.AForge;
 
 namespace VisioForge.Controls.VideoCapture
 {

@@ -20,6 +20,7 @@ namespace VisioForge.Controls.VideoCapture
     using VisioForge.MediaFramework.Classes;
     using VisioForge.Shared.MFP;
     using VisioForge.Types;
+    using AForge.Imaging.Filters;
 
     using Rectangle = System.Drawing.Rectangle;
 

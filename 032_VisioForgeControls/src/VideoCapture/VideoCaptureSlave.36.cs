@@ -13,6 +13,7 @@ using VisioForge.MediaFramework.OpenCL;
 using VisioForge.Shared;
 using VisioForge.Shared.NAudio.VisioForge;
 using VisioForge.Types;
+using VisioForge.Controls.UI.Dialogs;
 
 #endregion Using directives
 
@@ -398,7 +399,7 @@ namespace VisioForge.Controls.VideoCapture
         /// <summary>
         /// The instance identifier is passed as a single char.
         /// </summary>
-        internal static int SetVirtualCameraInstance(VisioForge.MediaFramework.VisioForge.IVFVirtualCamera virtualCamera, char instance)
+        internal static int SetVirtualCameraInstance(VisioForge.MediaFramework.Interfaces.IVFVirtualCamera virtualCamera, char instance)
         {
             return virtualCamera.set_instance(instance);
         }

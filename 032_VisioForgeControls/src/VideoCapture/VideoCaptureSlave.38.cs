@@ -177,7 +177,7 @@ internal static void SetFFMPEGSourceForceFrameInstanceID(object target, char val
 [MethodImpl(MethodImplOptions.NoInlining)]
 internal static void ClearEnumMediaType(object target)
 {
-   ((VisioForge.MediaFramework.Classes.VFEnumMediaType) target).Clear();
+   ((VisioForge.MediaFramework.Helpers.VFEnumMediaType) target).Clear();
 }
 /// <summary>
 /// Uses string.Contains, which is an ordinal, case-sensitive match. A null value throws
@@ -450,12 +450,12 @@ internal static bool InitNullRenderer(object target, object graph)
 [MethodImpl(MethodImplOptions.NoInlining)]
 internal static void SetVUMeterSampleRate(object target, int value)
 {
-   ((VisioForge.MediaFramework.DSVUMeter) target).SampleRate = value;
+   ((VisioForge.MediaFramework.Classes.DSVUMeter) target).SampleRate = value;
 }
 [MethodImpl(MethodImplOptions.NoInlining)]
 internal static void SetVUMeterChannels(object target, int value)
 {
-   ((VisioForge.MediaFramework.DSVUMeter) target).Channels = value;
+   ((VisioForge.MediaFramework.Classes.DSVUMeter) target).Channels = value;
 }
 [MethodImpl(MethodImplOptions.NoInlining)]
 internal static int GetSampleGrabberBytesPerSecond(object target)
@@ -473,7 +473,7 @@ internal static int GetSampleGrabberBitsPerSample(object target)
 [MethodImpl(MethodImplOptions.NoInlining)]
 internal static void SetVUMeterBitsPerSample(object target, int value)
 {
-   ((VisioForge.MediaFramework.DSVUMeter) target).BitsPerSample = value;
+   ((VisioForge.MediaFramework.Classes.DSVUMeter) target).BitsPerSample = value;
 }
 [MethodImpl(MethodImplOptions.NoInlining)]
 internal static int GetSampleGrabberBlockAlign(object target)
@@ -485,7 +485,7 @@ internal static int GetSampleGrabberBlockAlign(object target)
 [MethodImpl(MethodImplOptions.NoInlining)]
 internal static void SetVUMeterBlockAlign(object target, int value)
 {
-   ((VisioForge.MediaFramework.DSVUMeter) target).BlockAlign = value;
+   ((VisioForge.MediaFramework.Classes.DSVUMeter) target).BlockAlign = value;
 }
 [MethodImpl(MethodImplOptions.NoInlining)]
 internal static void SetNAVUMeterSampleRate(object target, int value)

@@ -279,7 +279,7 @@ namespace VisioForge.Controls.VideoCapture
             screens = new List<DSScreen>();
 
             // Helper objects are created new on each call, replacing any previous instances.
-            graphCallbacks = new VisioForge.MediaFramework.Classes.VFGraphCallbacks();
+            graphCallbacks = new VisioForge.MediaFramework.VFGraphCallbacks();
             videoCaptureSource = new DSVideoCaptureSource();
             audioEffects = new DSAudioEffects();
             wmvCustomProfile = new VisioForge.MediaFramework.DSWMVCustomProfile();

@@ -10,6 +10,7 @@ namespace VisioForge.Controls.VideoCapture
     using VisioForge.Types;
     using MediaFoundation.EVR;
     using MediaFoundation.Misc;
+    using DirectShowLib.DirectX;
 
     /// <summary>
     /// Video Capture slave control

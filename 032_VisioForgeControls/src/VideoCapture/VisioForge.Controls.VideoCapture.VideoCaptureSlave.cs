@@ -15,6 +15,8 @@ using VisioForge.Shared.NAudio.VisioForge;
 using VisioForge.Types;
 using Accord.Vision.Detection;
 using VisioForge.MediaFramework.BDA;
+using DirectShowLib.DirectX;
+using VisioForge.MediaFramework.AForge;
 
 namespace VisioForge.Controls.VideoCapture
 {
