@@ -147,7 +147,7 @@ namespace VisioForge.Controls.VideoCapture
             catch (System.Exception ex)
             {
                 // Failures are logged rather than thrown. With no logger set, they are dropped.
-                this.FLogger?.Error(ex.Message, ex);
+                this.logger?.Error(ex.Message, ex);
             }
         }
     }

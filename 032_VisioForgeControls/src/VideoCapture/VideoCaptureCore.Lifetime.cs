@@ -9,9 +9,9 @@ namespace VisioForge.Controls.VideoCapture
         /// <summary>
         /// Creates the core for a host control: the control the preview is drawn in and dialogs are owned by.
         /// </summary>
-        public VideoCaptureCore(Control hostControl)
+        public VideoCaptureCore(Control parentControl)
         {
-            this.parentControl = hostControl;
+            this.parentControl = parentControl;
 
             this.Init();
         }

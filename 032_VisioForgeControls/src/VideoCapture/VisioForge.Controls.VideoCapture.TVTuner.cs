@@ -190,9 +190,9 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch
             {
-                if (this.Log != null)
+                if (this.logger != null)
                 {
-                    this.Log.Error(ErrorStrings.Unable_to_read_TV_Tuner_properties);
+                    this.logger.Error(ErrorStrings.Unable_to_read_TV_Tuner_properties);
                 }
             }
         }
@@ -214,7 +214,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                this.Log?.Error(ex, ex.Message);
+                this.logger?.Error(ex, ex.Message);
             }
         }
 
@@ -314,7 +314,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                this.Log?.Error(ex, ex.Message);
+                this.logger?.Error(ex, ex.Message);
             }
         }
 
@@ -330,7 +330,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                this.Log?.Error(ex, ex.Message);
+                this.logger?.Error(ex, ex.Message);
             }
         }
 
@@ -377,7 +377,7 @@ namespace VisioForge.Controls.VideoCapture
                 case "Current": return VFTVTunerVideoFormat.Default;
             }
 
-            this.Log?.Error(ErrorStrings.Incorrect_TV_format);
+            this.logger?.Error(ErrorStrings.Incorrect_TV_format);
 
             return VFTVTunerVideoFormat.Default;
         }
