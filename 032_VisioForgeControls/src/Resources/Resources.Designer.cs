@@ -3044,5 +3044,29 @@ namespace VisioForge.Controls.Resources
                 return ResourceManager.GetString("You_must_use_Preview_mode_for_this_function", resourceCulture);
             }
         }
+
+        internal static string Logging_FailureInitializingSurface
+        {
+            get
+            {
+                return ResourceManager.GetString("Logging_FailureInitializingSurface", resourceCulture);
+            }
+        }
+
+        internal static string VideoCaptureCore_AddVideoCaptureSource_Error_routing_crossbar
+        {
+            get
+            {
+                return ResourceManager.GetString("VideoCaptureCore_AddVideoCaptureSource_Error_routing_crossbar", resourceCulture);
+            }
+        }
+
+        internal static string VideoCaptureSlave_OSDLayers_Apply_Anerroroccuredsettingalphabitmap
+        {
+            get
+            {
+                return ResourceManager.GetString("VideoCaptureSlave_OSDLayers_Apply_Anerroroccuredsettingalphabitmap", resourceCulture);
+            }
+        }
     }
 }

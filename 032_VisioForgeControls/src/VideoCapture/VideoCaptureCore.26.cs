@@ -260,7 +260,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (logger != null)
                 {
-                    logger.Error(Resources.VideoCaptureCore.Unable_to_connect_audio_sample_grabber);
+                    logger.Error(Resources.Resources.Unable_to_connect_audio_sample_grabber);
                 }
             }
             else

@@ -144,7 +144,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 catch
                 {
-                    this.logger?.Error(Resources.VideoCaptureCore_AddVideoCaptureSource_Error_routing_crossbar);
+                    this.logger?.Error(Resources.Resources.VideoCaptureCore_AddVideoCaptureSource_Error_routing_crossbar);
                 }
             }
 

@@ -625,11 +625,11 @@ namespace VisioForge.Controls.VideoCapture
                     mixerBitmap = this.dsMainScreen.dsMixer as IVMRMixerBitmap9;
                     if (mixerBitmap == null)
                     {
-                        _logger.Error(Resources.Logging_FailureInitializingSurface);
+                        _logger.Error(Resources.Resources.Logging_FailureInitializingSurface);
                     }
                     else if (mixerBitmap.SetAlphaBitmap(ref bmp) != 0)
                     {
-                        _logger.Error(Resources.VideoCaptureSlave_OSDLayers_Apply_Anerroroccuredsettingalphabitmap);
+                        _logger.Error(Resources.Resources.VideoCaptureSlave_OSDLayers_Apply_Anerroroccuredsettingalphabitmap);
                     }
                 }
                 else if (this.Video_Renderer == VFVideoRendererInternal.EVR_CUSTOM)
@@ -653,7 +653,7 @@ namespace VisioForge.Controls.VideoCapture
                     // nonzero result is only logged and the method returns true.
                     if (this.dsMainScreen.dsMFMixerBitmap.SetAlphaBitmap(bmp3) != 0)
                     {
-                        _logger.Error(Resources.VideoCaptureSlave_OSDLayers_Apply_Anerroroccuredsettingalphabitmap);
+                        _logger.Error(Resources.Resources.VideoCaptureSlave_OSDLayers_Apply_Anerroroccuredsettingalphabitmap);
                     }
                 }
             }
