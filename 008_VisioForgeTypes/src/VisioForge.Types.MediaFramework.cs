@@ -354,7 +354,7 @@ namespace VisioForge.Types
 
 }
 
-    public class VFM4AOutput
+    public class VFM4AOutput : VisioForge.Types.OutputFormat.IVFVCBaseOutput
     {
     
         public VisioForge.Types.VFAACVersion Version { get; set; }
@@ -366,7 +366,7 @@ namespace VisioForge.Types
         public VisioForge.Types.VFAACObject Object { get; set; }
 }
 
-    public class VFMP3Output
+    public class VFMP3Output : VisioForge.Types.OutputFormat.IVFVCBaseOutput
     {
     
         public int VBR_Quality { get; set; }
@@ -478,7 +478,7 @@ namespace VisioForge.Types
     /// <summary>
     /// MP4 output: H264 video and AAC audio.
     /// </summary>
-    public class VFMP4Output
+    public class VFMP4Output : VisioForge.Types.OutputFormat.IVFVCBaseOutput
     {
         public VFMP4OutputH264Settings Video { get; set; } = new VFMP4OutputH264Settings();
 
@@ -758,7 +758,7 @@ namespace VisioForge.Types.OutputFormat
 {
     using System;
 
-    public class VFFFMPEGEXEOutput
+    public class VFFFMPEGEXEOutput : IVFVCBaseOutput, IVFNetworkStreamingOutput
     {
     
         public int VideoBufferSize { get; set; }
