@@ -11,6 +11,7 @@ using Serilog;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Types.Sources;
+using VisioForge.Shared.MFT;
 
 using FFMPEGEXE = VisioForge.Types.FFMPEGEXE;
 

@@ -21,6 +21,7 @@ using VisioForge.Types.Sources;
 using VisioForge.Types.VideoEffects;
 using VisioForge.MediaFramework.AForge;
 using VisioForge.Controls.UI.Dialogs;
+using VisioForge.Types.GPUVideoEffects;
 
 namespace VisioForge.Controls.VideoCapture
 {
