@@ -2,32 +2,17 @@ using System;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 
-using CaptureFrameDotNet;
-
-using VisioForge.Controls.UI.Dialogs;
-using VisioForge.Controls.UI.Events;
-using VisioForge.Controls.VideoCapture.Routing;
 using VisioForge.MediaFramework;
-using VisioForge.MediaFramework.DLNA;
 using VisioForge.MediaFramework.Interfaces;
-using VisioForge.MediaFramework.WPF.UI;
 using VisioForge.Shared;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.MediaFoundation.CaptureFrameGrabber;
-using VisioForge.Shared.MediaFoundation.WMSupport;
-using VisioForge.Shared.Serilog;
-using VisioForge.Shared.Serilog.Events;
+using VisioForge.MediaFramework.Classes;
+using DirectShowLib;
+using Serilog;
+using Serilog.Events;
 using VisioForge.Types;
-using VisioForge.Types.AudioEffects;
-using VisioForge.Types.DephMap;
-using VisioForge.Types.Events;
-using VisioForge.Types.HTTPServer;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Types.VideoEffects;
-
-using DSFileSourceSettings = VisioForge.Shared.Classes.DSFileSourceSettings;
-using DSImageSourceSettings = VisioForge.Shared.Classes.DSImageSourceSettings;
+using VisioForge.Controls.UI.Dialogs;
 
 namespace VisioForge.Controls.VideoCapture
 {
@@ -55,7 +40,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     catch (Exception ex)
                     {
-                        ay3sxBWpDT?.Error(ex, ex.ToString());
+                        logger?.Error(ex, ex.ToString());
                     }
 
                     // A zero result, whether from a zero position or a failed conversion, is
@@ -69,7 +54,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception exc)
             {
-                ay3sxBWpDT?.Error(exc, exc.Message);
+                logger?.Error(exc, exc.Message);
             }
 
             return res;
@@ -100,7 +85,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // On failure, cfsn keeps whatever value it had when the exception happened, so the
                 // result may be zero or a raw, unconverted position.
-                ay3sxBWpDT?.Error(exc, "Method Duration_Time: " + exc.Message);
+                logger?.Error(exc, "Method Duration_Time: " + exc.Message);
             }
 
             return TimeSpan.FromMilliseconds(cfsn);
@@ -122,7 +107,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             ExtTransportModes localMode;
 
-            if (dymMfvlXCK != null)
+            if (videoCaptureSource != null)
             {
                 if (HnjM7sioYt != null)
                 {
@@ -239,12 +224,12 @@ namespace VisioForge.Controls.VideoCapture
         /// <returns>Tuple of time &amp; frame</returns>
         public Tuple<TimeSpan, uint> DV_GetTimecode()
         {
-            if (dymMfvlXCK == null)
+            if (videoCaptureSource == null)
             {
                 return null;
             }
 
-            Tuple<TimeSpan, uint> res = dymMfvlXCK.DVGetTimecode();
+            Tuple<TimeSpan, uint> res = videoCaptureSource.DVGetTimecode();
 
             return res;
         }
@@ -394,7 +379,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // The mode is chosen before these checks, so the mapping runs even when no device is
             // attached.
-            if (dymMfvlXCK == null)
+            if (videoCaptureSource == null)
             {
                 return false;
             }

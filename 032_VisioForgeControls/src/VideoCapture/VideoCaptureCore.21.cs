@@ -13,40 +13,21 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using VisioForge.Controls.UI;
-using VisioForge.Controls.UI.Dialogs;
 using VisioForge.Controls.VideoCapture;
-using VisioForge.Core.MFCaptureDevice;
-using VisioForge.Core.MFCaptureDevice.PropertyPages;
 using VisioForge.MediaFramework;
-using VisioForge.MediaFramework.CoreAudioOut;
-using VisioForge.MediaFramework.CoreAudioRefactor;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.DSObjectFreeComboSoft;
-using VisioForge.MediaFramework.DSObjectFreeComboSoft11;
 using VisioForge.MediaFramework.DSP;
 using VisioForge.MediaFramework.DXVideoEffects;
 using VisioForge.Shared;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.DirectShowLib.Dvd;
+using DirectShowLib;
+using DirectShowLib.Dvd;
 using VisioForge.Shared.NDI;
-using VisioForge.Shared.Newtonsoft.Json;
-using VisioForge.Shared.Newtonsoft.Json.Serialization;
-using VisioForge.Tools;
-using VisioForge.Tools.ExternalEncoders;
-using VisioForge.Tools.MP4BoxCS;
-using VisioForge.Tools.XviD;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 using VisioForge.Types;
-using VisioForge.Types.Events;
-using VisioForge.Types.H264;
-using VisioForge.Types.H265;
-using VisioForge.Types.HealthMetrics;
-using VisioForge.Types.MP3Encoder;
-using VisioForge.Types.Output;
-using VisioForge.Types.OutputDestination;
-using VisioForge.Types.OutputDestination.Element;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Types.VideoEffects;
+using VisioForge.Controls.UI.Dialogs;
 
 
 namespace VisioForge.Controls.VideoCapture
@@ -83,7 +64,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                this.ay3sxBWpDT?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_save_SDK_control_settings + " | " + ex.Message, ex);
+                this.logger?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_save_SDK_control_settings + " | " + ex.Message, ex);
                 return false;
             }
 
@@ -128,7 +109,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // Side files take their name from jsonFilename. For example,
                         // C:\cfg\cam.json gives C:\cfg\cam_video_effects.json.
-                        string video_effects_json_filename = string.Concat(Path.GetDirectoryName(jsonFilename), "\\", Path.GetFileNameWithoutExtension(jsonFilename), "_video_effects.json");
+                        string video_effects_json_filename = string.Concat(Path.GetDirectoryName(jsonFilename), "\\", Path.GetFileNameWithoutExtension(jsonFilename), "videoEffects.json");
                         // File.AppendAllText adds to an existing file, so the old file must be
                         // removed or the file would hold two JSON documents.
                         if (File.Exists(video_effects_json_filename))
@@ -167,7 +148,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
 
                     // save audio effects
-                    if (Audio_Effects_Enabled && this.KrfMumwNsZ != null && this.KrfMumwNsZ.Filters.Count > 0)
+                    if (Audio_Effects_Enabled && this.audioEffectsProcessor != null && this.audioEffectsProcessor.Filters.Count > 0)
                     {
                         // create audio settings filename
                         string audio_effects_json_filename = string.Concat(Path.GetDirectoryName(jsonFilename), "\\", Path.GetFileNameWithoutExtension(jsonFilename), "_audio_effects.json");
@@ -178,7 +159,7 @@ namespace VisioForge.Controls.VideoCapture
                             File.Delete(audio_effects_json_filename);
                         }
 
-                        var filters = this.KrfMumwNsZ?.Filters;
+                        var filters = this.audioEffectsProcessor?.Filters;
 
                         var effects_data = JsonConvert.SerializeObject(filters, Formatting.Indented);
                         File.AppendAllText(audio_effects_json_filename, effects_data);
@@ -210,7 +191,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                this.ay3sxBWpDT?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_save_SDK_control_settings + " | " + ex.Message, ex);
+                this.logger?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_save_SDK_control_settings + " | " + ex.Message, ex);
                 return false;
             }
         }
@@ -244,7 +225,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error(string.Format("Error pinging host:'{0}:{1}'. {2}", ip, port, ex.Message));
+                logger?.Error(string.Format("Error pinging host:'{0}:{1}'. {2}", ip, port, ex.Message));
                 return false;
             }
         }
@@ -282,7 +263,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error(string.Format("Error pinging host:'{0}'. {1}", url, ex.Message));
+                logger?.Error(string.Format("Error pinging host:'{0}'. {1}", url, ex.Message));
                 return false;
             }
         }
@@ -329,7 +310,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error(ex.Message, ex);
+                logger?.Error(ex.Message, ex);
             }
 
             return false;
@@ -370,7 +351,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error(ex.Message, ex);
+                logger?.Error(ex.Message, ex);
             }
 
             return default;
@@ -467,7 +448,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                this.ay3sxBWpDT?.Error(ex.Message, ex);
+                this.logger?.Error(ex.Message, ex);
                 return false;
             }
 
@@ -520,7 +501,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                this.ay3sxBWpDT?.Error(ex.Message, ex);
+                this.logger?.Error(ex.Message, ex);
                 return null;
             }
 

@@ -5,13 +5,13 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Types.Sources;
+using VisioForge.Shared.MFT;
 
 using FFMPEGEXE = VisioForge.Types.FFMPEGEXE;
 
@@ -358,7 +358,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         internal static string GetTempWMVFileErrorText()
         {
-            return Properties.Resources.Unable_to_create_temp_WMV_file_for_WMV_network_translation__NS;
+            return Resources.Resources.Unable_to_create_temp_WMV_file_for_WMV_network_translation__NS;
         }
 
         /// <summary>
@@ -385,7 +385,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         internal static string GetWMVAudioConnectErrorText()
         {
-            return Properties.Resources.Unable_to_connect_WMV_Encoder__NS__to_audio_source;
+            return Resources.Resources.Unable_to_connect_WMV_Encoder__NS__to_audio_source;
         }
 
         #endregion
@@ -890,7 +890,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         internal static string GetAVIVideoConnectErrorText()
         {
-            return Properties.Resources.Unable_to_connect_AVI_output__video;
+            return Resources.Resources.Unable_to_connect_AVI_output__video;
         }
 
         /// <summary>

@@ -3,7 +3,6 @@
 using System.Linq;
 
 using VisioForge.MediaFramework.DSP.DirectSound;
-using VisioForge.Tools;
 using VisioForge.Types;
 
 #endregion
@@ -148,7 +147,7 @@ namespace VisioForge.Controls.VideoCapture
             catch (System.Exception ex)
             {
                 // Failures are logged rather than thrown. With no logger set, they are dropped.
-                this.FLogger?.Error(ex.Message, ex);
+                this.logger?.Error(ex.Message, ex);
             }
         }
     }

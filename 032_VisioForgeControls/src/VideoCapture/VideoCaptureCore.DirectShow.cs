@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using VisioForge.Shared;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using VisioForge.Types;
 
@@ -336,7 +336,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error(ex, ex.Message);
+                logger?.Error(ex, ex.Message);
                 return 0;
             }
         }
@@ -357,7 +357,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                ay3sxBWpDT?.Error(ex, ex.Message);
+                logger?.Error(ex, ex.Message);
                 return false;
             }
         }
@@ -374,7 +374,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Any exception is swallowed, so a missing filter or page simply shows nothing and
                 // the caller gets no error.
-                DSHelper.ShowFilterPropertyPage(parent, name, FilterCategory.LegacyAmFilterCategory, pageType, TECsaytqvq);
+                DSHelper.ShowFilterPropertyPage(parent, name, FilterCategory.LegacyAmFilterCategory, pageType, staticLogger);
             }
             catch (Exception)
             {

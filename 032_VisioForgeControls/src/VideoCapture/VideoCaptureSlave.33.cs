@@ -13,15 +13,14 @@ namespace VisioForge.Controls.VideoCapture
     using Accord.Vision.Tracking;
 
     using AForge.Imaging;
-    using AForge.Imaging.Filters;
 
     using NLog;
 
     using VisioForge.MediaFramework;
     using VisioForge.MediaFramework.Classes;
-    using VisioForge.MediaFramework.MFP;
-    using VisioForge.Tools;
+    using VisioForge.Shared.MFP;
     using VisioForge.Types;
+    using AForge.Imaging.Filters;
 
     using Rectangle = System.Drawing.Rectangle;
 
@@ -127,7 +126,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // A failing bitmap callback is logged and does not prevent the final OSD
                         // step.
-                        el7ExO02IW.Error(string.Concat("PIP8: ", exception.Message));
+                        _logger.Error(string.Concat("PIP8: ", exception.Message));
                     }
                 }
 
@@ -347,7 +346,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     catch (Exception exception)
                     {
-                        el7ExO02IW.Error(string.Concat("PIP8: ", exception.Message));
+                        _logger.Error(string.Concat("PIP8: ", exception.Message));
                     }
                 }
             }

@@ -6,16 +6,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using DirectShowLib;
-using VisioForge.Controls.UI.Dialogs;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.BDA;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.Core;
 using VisioForge.MediaFramework.OpenCL;
 using VisioForge.Shared;
 using VisioForge.Shared.NAudio.VisioForge;
-using VisioForge.Tools;
 using VisioForge.Types;
+using VisioForge.Controls.UI.Dialogs;
 
 #endregion Using directives
 
@@ -401,7 +399,7 @@ namespace VisioForge.Controls.VideoCapture
         /// <summary>
         /// The instance identifier is passed as a single char.
         /// </summary>
-        internal static int SetVirtualCameraInstance(VisioForge.MediaFramework.VisioForge.IVFVirtualCamera virtualCamera, char instance)
+        internal static int SetVirtualCameraInstance(VisioForge.MediaFramework.Interfaces.IVFVirtualCamera virtualCamera, char instance)
         {
             return virtualCamera.set_instance(instance);
         }
