@@ -5,7 +5,7 @@ using PresentationPoint.Library;
 
 namespace VP16
 {
-    public partial class VPRibbon
+    public partial class VPRibbon : RibbonBase
     {
         /// <summary>
         /// Every handler below dereferences this field, so it must be assigned before the tab is

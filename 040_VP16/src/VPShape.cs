@@ -17,7 +17,7 @@ namespace VP16
         private Microsoft.Office.Interop.PowerPoint.Presentation _Presentation;
 		private Microsoft.Office.Interop.PowerPoint.Shape _Shape;
 		
-		public VPShape(Microsoft.Office.Interop.PowerPoint.Presentation Presentation, Microsoft.Office.Interop.PowerPoint.Shape Shape, string Tag)
+		public VPShape(Microsoft.Office.Interop.PowerPoint.Presentation Presentation, Microsoft.Office.Interop.PowerPoint.Shape Shape, string Tag = "")
 		{
 			_Presentation = Presentation;
 			_Shape = Shape;

@@ -1259,9 +1259,9 @@ namespace VP16
 								shape.TextOverlayEnabled = frmTO.UseTextOverlay;
 								shape.TextOverlayText = frmTO.OverlayText;
 								// The font is stored as its ToString text, followed by "
-								// ,FontStyle=" and the integer FontStyle of the form's Font (for
+								// ,FontStyle=" and the integer FontStyle of the chosen TextFont (for
 								// example Bold | Italic = 3).
-								shape.TextOverlayFont = frmTO.TextFont.ToString() + " ,FontStyle=" + Conversions.ToString((int)frmTO.Font.Style);
+								shape.TextOverlayFont = frmTO.TextFont.ToString() + " ,FontStyle=" + Conversions.ToString((int)frmTO.TextFont.Style);
 								// Color.Name gives a known name such as "Red", or an ARGB hex
 								// string for unnamed colours.
 								shape.TextOverlayColor = frmTO.TextFontColor.Name;
@@ -1383,7 +1383,7 @@ namespace VP16
 										vidCapture.ChromaKey.ContrastHigh = 150;
 										vidCapture.ChromaKey.ContrastLow = 10;
 										vidCapture.ChromaKey.ImageFilename = shape.ChromaKeyPicture;
-										vidCapture.ChromaKey.Color = VFChromaColor.GreenScreen;
+										vidCapture.ChromaKey.Color = VFChromaColor.Green;
 									}
 									break;
 								case VPShape.enumSourceSelection.IPCamera: 
@@ -1594,6 +1594,57 @@ namespace VP16
 			{
 				ProjectData.SetProjectError(ex);
 				Exception e = ex;
+				ProjectData.ClearProjectError();
+			}
+		}
+
+		internal void ButtonMiscWebsite()
+		{
+			OpenAddress(modVersionSpecific._WebsiteURL);
+		}
+
+		internal void ButtonMiscHelp()
+		{
+			OpenAddress(modVersionSpecific._HelpURL);
+		}
+
+		internal void ButtonMiscCheckForUpdates()
+		{
+			OpenAddress(modVersionSpecific._UpdateURL);
+		}
+
+		/// <summary>
+		/// The library's about box shows the product details set on PPLIB at startup.
+		/// </summary>
+		internal void ButtonMiscAbout()
+		{
+			try
+			{
+				modVersionSpecific.PPLIB.ShowAbout();
+			}
+			catch (Exception ex)
+			{
+				ProjectData.SetProjectError(ex);
+				Exception e = ex;
+				Interaction.MsgBox(e.Message, MsgBoxStyle.Exclamation, modVersionSpecific._ProgramName);
+				ProjectData.ClearProjectError();
+			}
+		}
+
+		/// <summary>
+		/// Opens a web address in the user's browser. A failure is shown, not thrown.
+		/// </summary>
+		private void OpenAddress(string address)
+		{
+			try
+			{
+				System.Diagnostics.Process.Start(address);
+			}
+			catch (Exception ex)
+			{
+				ProjectData.SetProjectError(ex);
+				Exception e = ex;
+				Interaction.MsgBox("Could not open " + address + ": " + e.Message, MsgBoxStyle.Exclamation, modVersionSpecific._ProgramName);
 				ProjectData.ClearProjectError();
 			}
 		}

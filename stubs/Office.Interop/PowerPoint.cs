@@ -19,7 +19,7 @@ namespace Microsoft.Office.Interop.PowerPoint
     public delegate void EApplication_SlideShowBeginEventHandler(SlideShowWindow Wn);
     public delegate void EApplication_SlideShowEndEventHandler(Presentation Pres);
 
-    public class Application
+    public partial class Application
     {
         /// <summary>No PowerPoint is installed here: fails with the COM error for an unregistered class.</summary>
         public Application()
@@ -36,7 +36,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public void Quit() { }
     }
 
-    public class Presentations : IEnumerable
+    public partial class Presentations : IEnumerable
     {
         private readonly List<Presentation> items = new List<Presentation>();
         public int Count { get { return items.Count; } }
@@ -47,7 +47,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
     }
 
-    public class Presentation
+    public partial class Presentation
     {
         public string Name { get; set; }
         public string FullName { get; set; }
@@ -58,7 +58,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public void Close() { }
     }
 
-    public class SlideShowSettings
+    public partial class SlideShowSettings
     {
         public MsoTriState ShowPresenterView { get; set; }
         public MsoTriState LoopUntilStopped { get; set; }
@@ -70,7 +70,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public int Count { get { return 0; } }
     }
 
-    public class SlideShowWindow
+    public partial class SlideShowWindow
     {
         public int HWND { get; set; }
         public SlideShowView View { get; } = new SlideShowView();
@@ -86,7 +86,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public void Previous() { CurrentShowPosition--; }
     }
 
-    public class Slides : IEnumerable
+    public partial class Slides : IEnumerable
     {
         private readonly List<Slide> items = new List<Slide>();
         public int Count { get { return items.Count; } }
@@ -95,20 +95,20 @@ namespace Microsoft.Office.Interop.PowerPoint
         public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
     }
 
-    public class Slide
+    public partial class Slide
     {
         public string Name { get; set; }
         public Shapes Shapes { get; } = new Shapes();
         public void Export(string FileName, string FilterName, int ScaleWidth = 0, int ScaleHeight = 0) { throw new COMException("PowerPoint is not running."); }
     }
 
-    public class Shapes
+    public partial class Shapes
     {
         public MsoTriState HasTitle { get; set; }
         public Shape Title { get; set; }
     }
 
-    public class Shape { public TextFrame TextFrame { get; } = new TextFrame(); }
+    public partial class Shape { public TextFrame TextFrame { get; } = new TextFrame(); }
     public class TextFrame { public TextRange TextRange { get; } = new TextRange(); }
     public class TextRange { public string Text { get; set; } = ""; }
 }
