@@ -281,10 +281,10 @@ namespace VP16
                     {
                         v.factor = dFactor;
                         // In the landscape branch the margin is the screen height left over after
-                        // scaling, halved. For a 960x540 slide on a 1920x1080 screen, the factor
-                        // is 2 and the margin is (1080 - 540*2)/2 = 0.
-                        v.factorLeft = ((double)VideoPointScreen(ssw).Height - dTopShow * dFactor) / 2;
-                        modFunctions.LogMessageToFile("Screen info4: " + Conversions.ToString(v.factor) + " " + Conversions.ToString(v.factorLeft));
+                        // scaling, halved, above the slide. For a 960x540 slide on a 1920x1080 screen,
+                        // the factor is 2 and the margin is (1080 - 540*2)/2 = 0.
+                        v.factorTop = ((double)VideoPointScreen(ssw).Height - dTopShow * dFactor) / 2;
+                        modFunctions.LogMessageToFile("Screen info4: " + Conversions.ToString(v.factor) + " " + Conversions.ToString(v.factorTop));
                     }
                     else
                     {
@@ -358,9 +358,8 @@ namespace VP16
             public int SlideNumber;
             bool StartSlideMasterAlreadyGiven = false;
             /// <summary>
-            /// The placement defaults apply only until RefreshPresentation overwrites them.
-            /// factorTop is never set in the code shown, so the vertical offset is the monitor top
-            /// alone.
+            /// The placement defaults apply only until RefreshPresentation overwrites them: the
+            /// margin goes into factorTop for a landscape slide and into factorLeft for a portrait one.
             /// </summary>
             public double factor = 800;
             public double factorTop = 0.0;
