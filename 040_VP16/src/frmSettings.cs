@@ -1,6 +1,4 @@
-using System;
 using System.Drawing;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 namespace VP16
