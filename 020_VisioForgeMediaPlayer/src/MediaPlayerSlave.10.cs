@@ -7,9 +7,8 @@ using DirectShowLib;
 using DirectShowLib.SBE;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.DS;
-using DSHelper = VisioForge.MediaFramework.DS.DSHelper;
-using VisioForge.MediaFramework.MediaInfo;
+using VisioForge.MediaFramework.Helpers;
+using VisioForge.Tools.MediaInfo;
 using VisioForge.MediaPlayer.Resources;
 using VisioForge.Types;
 

@@ -1,8 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.DS;
-using DSHelper = VisioForge.MediaFramework.DS.DSHelper;
+using VisioForge.MediaFramework.Helpers;
 using VisioForge.Types;
 
 namespace VisioForge.MediaPlayer

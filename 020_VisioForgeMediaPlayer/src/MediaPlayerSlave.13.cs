@@ -6,10 +6,9 @@ namespace VisioForge.MediaPlayer
     using DirectShowLib.Dvd;
     using VisioForge.MediaFramework;
     using VisioForge.MediaFramework.Classes;
-    using VisioForge.MediaFramework.DS;
-    using DSHelper = VisioForge.MediaFramework.DS.DSHelper;
+    using VisioForge.MediaFramework.Helpers;
     using VisioForge.Types;
-    using VisioForge.MediaFramework.MediaInfo;
+    using VisioForge.Tools.MediaInfo;
 
     public sealed partial class MediaPlayerSlave : IDisposable
     {
@@ -97,11 +96,11 @@ namespace VisioForge.MediaPlayer
 
                 // Video size comes from the first title's main attributes. With no titles, width
                 // and height stay 0 and later code must cope with an unknown size.
-                if (GetDvdTitleCount(this.FDVDInfo) > 0)
+                if (GetDvdTitleCount(this.FInfo) > 0)
                 {
-                    this.FDVDInfo.DVD_Fill_Title_Info(0);
-                    this.FVideoWidth = this.FDVDInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
-                    this.FVideoHeight = this.FDVDInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
+                    this.FInfo.DVD_Fill_Title_Info(0);
+                    this.FVideoWidth = this.FInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+                    this.FVideoHeight = this.FInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
                 }
                 else
                 {

@@ -9,9 +9,8 @@ using System.Xml.Serialization;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.AForge;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.DS;
-using DSHelper = VisioForge.MediaFramework.DS.DSHelper;
-using VisioForge.MediaFramework.MediaInfo;
+using VisioForge.MediaFramework.Helpers;
+using VisioForge.Tools.MediaInfo;
 using VisioForge.Types;
 using Point = System.Drawing.Point;
 

@@ -9,7 +9,7 @@ using NLog;
 using NLog.Config;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.MediaInfo;
+using VisioForge.Tools.MediaInfo;
 using VisioForge.Types;
 
 namespace VisioForge.MediaPlayer
@@ -62,8 +62,7 @@ namespace VisioForge.MediaPlayer
         {	
             FCurrentFrame = null;
 
-            FInfo = new VFMediaInfoReader(string.Empty);
-            FDVDInfo = new VFDVDInfoReader(null);
+            FInfo = new MediaInfoNV();
 
             Status = VFMediaPlayerStatus.Closed;
 

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using VisioForge.MediaFramework.DS;
-using VisioForge.MediaFramework.MediaInfo;
+using VisioForge.MediaFramework.Helpers;
+using VisioForge.Tools.MediaInfo;
 using VisioForge.Types;
 
 using DirectShowLib;

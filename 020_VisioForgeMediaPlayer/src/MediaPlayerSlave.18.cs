@@ -12,9 +12,8 @@ namespace VisioForge.MediaPlayer
     using DirectShowLib.Dvd;
 
     using VisioForge.MediaFramework.Classes;
-    using VisioForge.MediaFramework.DS;
-    using DSHelper = VisioForge.MediaFramework.DS.DSHelper;
-    using VisioForge.MediaFramework.MediaInfo;
+    using VisioForge.MediaFramework.Helpers;
+    using VisioForge.Tools.MediaInfo;
     using VisioForge.Types;
 
     /// <summary>
@@ -606,7 +605,7 @@ namespace VisioForge.MediaPlayer
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static Bitmap Helpful_GetFrameFromFile(string filename, int time)
         {
-            return (Bitmap)DSHelper.GetFrameFromFile(filename, time);
+            return (Bitmap)DSHelper.GetFrameFromFileMD(filename, time);
         }
 
         /// <summary>
@@ -635,7 +634,7 @@ namespace VisioForge.MediaPlayer
                 FPreviousInfoFileName = FilenameOrURL;
 
                 FInfo.Filename = FilenameOrURL;
-                FInfo.ReadFileInfo(true);
+                FInfo.ReadFileInfo(false, string.Empty, true);
             }
             catch
             {
@@ -666,8 +665,8 @@ namespace VisioForge.MediaPlayer
                 FPreviousInfoFileName = FilenameOrURL;
                 FPreviousInfoFileSize = fi.Length;
 
-                FDVDInfo.Filename = FilenameOrURL;
-                FDVDInfo.ReadDVDInfo();
+                FInfo.Filename = FilenameOrURL;
+                FInfo.ReadDVDInfo();
             }
             catch
             {

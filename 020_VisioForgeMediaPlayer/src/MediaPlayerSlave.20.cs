@@ -12,8 +12,7 @@ using DirectShowLib.DirectX;
 using NLog;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.DS;
-using DSHelper = VisioForge.MediaFramework.DS.DSHelper;
+using VisioForge.MediaFramework.Helpers;
 using VisioForge.MediaPlayer.Resources;
 using VisioForge.Types;
 
@@ -235,7 +234,7 @@ namespace VisioForge.MediaPlayer
                 for (int i = 0; i < NumModes; i++)
                 {
                     dsDeinterlaceControl.GetDeinterlaceModeCaps(pGuids[i], ref tVMR9Desc, ref deinterlaceCaps);
-                    string tempStr = VisioForge.MediaFramework.Classes.DSHelper.VMR9DeinterlaceModeToStr(deinterlaceCaps.DeinterlaceTechnology);
+                    string tempStr = DSHelper.VMR9DeinterlaceModeToStr(deinterlaceCaps.DeinterlaceTechnology);
                     // Different mode GUIDs can map to the same technology name, so names are added
                     // only once.
                     if (FVideoRendererDeinterlaceModes.IndexOf(tempStr) == -1)

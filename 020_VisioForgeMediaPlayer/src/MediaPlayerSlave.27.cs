@@ -7,9 +7,8 @@ using NLog;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.AudioEffects;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.DS;
-using DSHelper = VisioForge.MediaFramework.DS.DSHelper;
-using VisioForge.MediaFramework.MediaInfo;
+using VisioForge.MediaFramework.Helpers;
+using VisioForge.Tools.MediaInfo;
 
 namespace VisioForge.MediaPlayer
 {
@@ -347,12 +346,12 @@ namespace VisioForge.MediaPlayer
         /// </summary>
         internal static void FillDvdTitleInfo(object mediaInfo, int title)
         {
-            ((VFDVDInfoReader)mediaInfo).DVD_Fill_Title_Info(title);
+            ((MediaInfoNV)mediaInfo).DVD_Fill_Title_Info(title);
         }
 
         internal static int GetDvdSourceResolutionY(object mediaInfo)
         {
-            return ((VFDVDInfoReader)mediaInfo).DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
+            return ((MediaInfoNV)mediaInfo).DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
         }
 
         /// <summary>
@@ -376,7 +375,7 @@ namespace VisioForge.MediaPlayer
 
         internal static int GetDvdSourceResolutionX(object mediaInfo)
         {
-            return ((VFDVDInfoReader)mediaInfo).DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+            return ((MediaInfoNV)mediaInfo).DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
         }
 
         internal static void SetScreenVideoInHeight(object screen, int value)
@@ -486,7 +485,7 @@ namespace VisioForge.MediaPlayer
 
         internal static int GetAudioStreamCount(object mediaInfo)
         {
-            return ((VFMediaInfoReader)mediaInfo).Audio_Streams_Count();
+            return ((MediaInfoNV)mediaInfo).Audio_Streams_Count();
         }
 
         /// <summary>
@@ -500,7 +499,7 @@ namespace VisioForge.MediaPlayer
 
         internal static int GetVideoStreamCount(object mediaInfo)
         {
-            return ((VFMediaInfoReader)mediaInfo).Video_Streams_Count();
+            return ((MediaInfoNV)mediaInfo).Video_Streams_Count();
         }
 
         /// <summary>
@@ -515,7 +514,7 @@ namespace VisioForge.MediaPlayer
 
         internal static object GetMediaFileFormat(object mediaInfo)
         {
-            return ((VFMediaInfoReader)mediaInfo).FileFormat;
+            return ((MediaInfoNV)mediaInfo).FileFormat;
         }
 
         /// <summary>

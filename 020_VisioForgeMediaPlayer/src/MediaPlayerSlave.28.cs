@@ -14,9 +14,8 @@ using NLog;
 using NLog.Config;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.DS;
-using DSHelper = VisioForge.MediaFramework.DS.DSHelper;
-using VisioForge.MediaFramework.MediaInfo;
+using VisioForge.MediaFramework.Helpers;
+using VisioForge.Tools.MediaInfo;
 using VisioForge.Types;
 
 namespace VisioForge.MediaPlayer
@@ -224,7 +223,7 @@ namespace VisioForge.MediaPlayer
 
         internal static object GetFrameFromFile(object filename, int position)
         {
-            return DSHelper.GetFrameFromFile((string)filename, position);
+            return DSHelper.GetFrameFromFileMD((string)filename, position);
         }
 
         /// <summary>
@@ -237,7 +236,7 @@ namespace VisioForge.MediaPlayer
 
         internal static void SetMediaInfoFilename(object mediaInfo, object filename)
         {
-            ((VFMediaInfoReader)mediaInfo).Filename = (string)filename;
+            ((MediaInfoNV)mediaInfo).Filename = (string)filename;
         }
 
         internal static void SetScreenWidth(object screen, int width)

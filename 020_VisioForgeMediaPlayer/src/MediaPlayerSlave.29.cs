@@ -7,7 +7,7 @@ using DirectShowLib;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.AForge;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.MediaInfo;
+using VisioForge.Tools.MediaInfo;
 using VisioForge.Types;
 
 namespace VisioForge.MediaPlayer
@@ -189,7 +189,7 @@ namespace VisioForge.MediaPlayer
 
         internal static int GetDvdTitleCount(object dvdInfo)
         {
-            return ((VFDVDInfoReader)dvdInfo).DVD_Disc_NumOfTitles;
+            return ((MediaInfoNV)dvdInfo).DVD_Disc_NumOfTitles;
         }
 
         internal static Point GetMouseLocation(MouseEventArgs e)

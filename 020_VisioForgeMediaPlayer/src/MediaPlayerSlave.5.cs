@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.MediaInfo;
+using VisioForge.Tools.MediaInfo;
 using VisioForge.Shared;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;

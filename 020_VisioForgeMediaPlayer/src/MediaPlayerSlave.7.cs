@@ -3,7 +3,7 @@ using System.Drawing.Imaging;
 using System.Runtime.CompilerServices;
 using VisioForge.MediaFramework.AudioEffects;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.MediaInfo;
+using VisioForge.Tools.MediaInfo;
 using VisioForge.Types;
 
 namespace VisioForge.MediaPlayer

@@ -3,8 +3,7 @@ using DirectShowLib;
 using DirectShowLib.Dvd;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.DS;
-using DSHelper = VisioForge.MediaFramework.DS.DSHelper;
+using VisioForge.MediaFramework.Helpers;
 using VisioForge.Types;
 
 namespace VisioForge.MediaPlayer
@@ -39,9 +38,9 @@ namespace VisioForge.MediaPlayer
                         // size is reported as 0 x 0.
                         if (FDVDCurrentTitle > 0)
                         {
-                            FDVDInfo.DVD_Fill_Title_Info(FDVDCurrentTitle - 1);
-                            FVideoWidth = FDVDInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
-                            FVideoHeight = FDVDInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
+                            FInfo.DVD_Fill_Title_Info(FDVDCurrentTitle - 1);
+                            FVideoWidth = FInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+                            FVideoHeight = FInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
                         }
                         else
                         {
@@ -184,9 +183,9 @@ namespace VisioForge.MediaPlayer
                         FDVDCurrentTitle = e.Param1.ToInt32();
                         if (FDVDCurrentTitle > 0)
                         {
-                            FDVDInfo.DVD_Fill_Title_Info(FDVDCurrentTitle - 1);
-                            FVideoWidth = FDVDInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
-                            FVideoHeight = FDVDInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
+                            FInfo.DVD_Fill_Title_Info(FDVDCurrentTitle - 1);
+                            FVideoWidth = FInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+                            FVideoHeight = FInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
                         }
                         else
                         {
@@ -288,9 +287,9 @@ namespace VisioForge.MediaPlayer
                         // refreshed many times per second during DVD playback.
                         if (FDVDCurrentTitle > 0)
                         {
-                            FDVDInfo.DVD_Fill_Title_Info(FDVDCurrentTitle - 1);
-                            FVideoWidth = FDVDInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
-                            FVideoHeight = FDVDInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
+                            FInfo.DVD_Fill_Title_Info(FDVDCurrentTitle - 1);
+                            FVideoWidth = FInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+                            FVideoHeight = FInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
                         }
                         else
                         {

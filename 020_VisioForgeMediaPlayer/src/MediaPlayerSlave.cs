@@ -26,8 +26,8 @@ namespace VisioForge.MediaPlayer
 	using global::VisioForge.MediaFramework.AForge;
 	using global::VisioForge.MediaFramework.AudioEffects;
 	using global::VisioForge.MediaFramework.Classes;
-	using global::VisioForge.MediaFramework.DS;
-	using global::VisioForge.MediaFramework.MediaInfo;
+	using global::VisioForge.MediaFramework.Helpers;
+	using global::VisioForge.Tools.MediaInfo;
 	using global::VisioForge.Types;
 	public sealed partial class MediaPlayerSlave : IDisposable
 	{
@@ -75,8 +75,7 @@ namespace VisioForge.MediaPlayer
 		private int FCurrentFrameHeight;
 		private PixelFormat FCurrentFrameFormat;
 		private byte[] FCurrentFrameBuffer;
-		private VFMediaInfoReader FInfo;
-		private VFDVDInfoReader FDVDInfo;
+		private MediaInfoNV FInfo;
 		private int FDVDCurrentChapter;
 		private DvdHMSFTimeCode FDVDCurrentTime;
 		private int FDVDCurrentTitle;

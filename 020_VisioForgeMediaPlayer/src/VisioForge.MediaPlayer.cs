@@ -96,7 +96,7 @@ namespace VisioForge.MediaPlayer
 
                     // Only the local reference is released here. The graph keeps its own reference
                     // to the filter it added.
-                    VisioForge.MediaFramework.DS.DSHelper.ReleaseCOM(sourceFilter);
+                    VisioForge.MediaFramework.Helpers.DSHelper.ReleaseCOM(sourceFilter);
                     sourceFilter = null;
                 }
 

@@ -11,7 +11,7 @@ using System.Runtime.InteropServices;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.Interfaces;
-using VisioForge.MediaFramework.VisioForge;
+using VisioForge.MediaFramework.Helpers;
 using VisioForge.MediaFramework.MediaInfo.MediaInfoNET;
 using VisioForge.Types;
 
@@ -1945,7 +1945,7 @@ namespace VisioForge.Tools.MediaInfo
                                 }
                                 var hdr = (WaveFormatEx)Marshal.PtrToStructure(mt.formatPtr, typeof(WaveFormatEx));
 
-                                streamInfo.Codec = EvalAudioCodec(hdr.wFormatTag);
+                                streamInfo.Codec = EvalAudioCodec((ushort)hdr.wFormatTag);
 
                                 if (streamLength < 0.01)
                                 {
@@ -2645,8 +2645,8 @@ namespace VisioForge.Tools.MediaInfo
                             Width = streamInfo.Width,
                             Height = streamInfo.Height,
                             FramesCount = (int)((streamInfo.DurationMillis / 1000d) * streamInfo.FrameRate),
-                            AspectW = streamInfo.AspectW,
-                            AspectH = streamInfo.AspectH
+                            AspectW = (int)streamInfo.AspectW,
+                            AspectH = (int)streamInfo.AspectH
                         };
                         FVideoStreams.Add(vStreamInfo);
                     }

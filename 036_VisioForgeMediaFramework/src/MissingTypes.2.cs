@@ -67,6 +67,13 @@ namespace VisioForge.MediaFramework
             try
             {
                 var type = Type.GetTypeFromCLSID(clsid);
+
+                // An unregistered COM class is not created: without a COM host (Mono) that aborts the runtime.
+                if (type.IsCOMObject && !IsThisComObjectInstalled(clsid))
+                {
+                    return null;
+                }
+
                 filter = (DirectShowLib.IBaseFilter)Activator.CreateInstance(type);
                 if (graph.AddFilter(filter, name) < 0)
                 {

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using VisioForge.VideoFingerPrinting.Sources.DirectShow;
-using VisioForge.VideoFingerPrinting.Sources.MediaInfo;
+using VisioForge.Types;
+using VisioForge.Tools.MediaInfo;
 
 namespace VisioForge.VideoFingerPrinting
 {

@@ -389,7 +389,9 @@ namespace DirectShowLib.Dvd
     {
         Other = 0,
         MPEG1 = 1,
-        MPEG2 = 2
+        MPEG2 = 2,
+        Mpeg1 = MPEG1,
+        Mpeg2 = MPEG2
     }
 
     public enum DvdSubPictureType
@@ -403,7 +405,8 @@ namespace DirectShowLib.Dvd
     {
         RLE = 0,
         Extended = 1,
-        Other = 2
+        Other = 2,
+        RunLength = RLE
     }
 
     [Flags]

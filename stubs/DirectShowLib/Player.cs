@@ -1,5 +1,4 @@
-// Stands in for the playback side of DirectShowLib that the media player (020) calls: graph event codes,
-// the event, audio, frame-step and seeking interfaces, the DVD navigator's commands and codes, the VMR-9
+// Stands in for the playback side of DirectShowLib that the media player (020) calls: the graph event, audio, frame-step and seeking interfaces, the DVD navigator's commands and codes, the VMR-9
 // alpha bitmap, and the Direct3D 9 interop of DirectShowLib.DirectX. Direct3D is a Windows host: creating it
 // fails here (d3d9.dll is not on this machine).
 using System;
@@ -9,22 +8,6 @@ using System.Runtime.InteropServices;
 
 namespace DirectShowLib
 {
-    /// <summary>Graph events (EC_* codes of evcode.h and dvdevcod.h).</summary>
-    public enum EventCode
-    {
-        Complete = 0x01,
-        UserAbort = 0x02,
-        ErrorAbort = 0x03,
-        DvdDomainChange = 0x101,
-        DvdTitleChange = 0x102,
-        DvdChapterStart = 0x103,
-        DvdError = 0x10C,
-        DvdWarning = 0x10D,
-        DvdNoFpPgc = 0x10F,
-        DvdParentalLevelChange = 0x111,
-        DvdCurrentHmsfTime = 0x11A,
-    }
-
     public interface IMediaEventEx
     {
         int GetEvent(out EventCode lEventCode, out IntPtr lParam1, out IntPtr lParam2, int msTimeout);

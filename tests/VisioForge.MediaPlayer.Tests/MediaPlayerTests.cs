@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Windows.Forms;
 using NLog;
-using VisioForge.MediaPlayer.WinForms;
+using MediaPlayer = VisioForge.MediaPlayer.WinForms.MediaPlayer;
 using VisioForge.Types;
 using Xunit;
 
@@ -43,6 +45,63 @@ public class MediaPlayerTests : IDisposable
         Assert.False(started);
         Assert.NotEqual(VFMediaPlayerStatus.Playing, player.Status);
         Assert.Contains("|File not found", File.ReadAllText(Path.Combine(dir, "logs", "mediaplayer_mono.txt")));
+    }
+
+    [Fact]
+    public void Play_OfAFile_ShowsTheTrialNoticeThenPlaysPausesResumesAndStops()
+    {
+        string wav = Path.Combine(dir, "tone.wav");
+        using (var writer = new BinaryWriter(File.Create(wav)))
+        {
+            writer.Write(new[] { 'R', 'I', 'F', 'F' });
+            writer.Write(36 + 8000);
+            writer.Write(new[] { 'W', 'A', 'V', 'E', 'f', 'm', 't', ' ' });
+            writer.Write(16);
+            writer.Write((short)1);
+            writer.Write((short)1);
+            writer.Write(8000);
+            writer.Write(16000);
+            writer.Write((short)2);
+            writer.Write((short)16);
+            writer.Write(new[] { 'd', 'a', 't', 'a' });
+            writer.Write(8000);
+            writer.Write(new byte[8000]);
+        }
+
+        var events = new List<string>();
+        player.OnStart += (s, e) => events.Add("start");
+        player.OnStop += (s, e) => events.Add("stop at " + e.Position);
+        player.Source_Mode = VFMediaPlayerSource.File;
+        player.FilenameOrURL = wav;
+
+        // The unregistered version shows its notice before the graph runs; it is acknowledged as a user
+        // would, and playback goes on.
+        string notice = null;
+        using (var timer = new Timer { Interval = 100 })
+        {
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    notice = form.GetType().Name;
+                    form.Close();
+                    timer.Stop();
+                    return;
+                }
+            };
+            timer.Start();
+            player.Play();
+        }
+
+        Assert.Equal("MessageBoxForm", notice);
+        Assert.Equal(VFMediaPlayerStatus.Playing, player.Status);
+        player.Pause();
+        Assert.Equal(VFMediaPlayerStatus.Paused, player.Status);
+        player.Resume();
+        Assert.Equal(VFMediaPlayerStatus.Playing, player.Status);
+        player.Stop();
+        Assert.Equal(VFMediaPlayerStatus.Stopped, player.Status);
+        Assert.Equal(new[] { "start", "stop at 0" }, events);
     }
 
     [Fact]

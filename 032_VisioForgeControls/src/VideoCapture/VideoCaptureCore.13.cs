@@ -4,8 +4,8 @@ namespace VisioForge.Controls.VideoCapture
     using System.Linq;
     using System.Runtime.InteropServices;
 
-    using VisioForge.Shared.Classes;
-    using VisioForge.Shared.DirectShowLib;
+    using VisioForge.MediaFramework.Classes;
+    using DirectShowLib;
     using VisioForge.Shared.NAudio.VisioForge;
     using VisioForge.Types;
     using VisioForge.Types.OutputFormat;
@@ -205,7 +205,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 else
                 {
-                    this.logger?.Error(Properties.Resources.Unable_to_query_IMediaEventEx_interface);
+                    this.logger?.Error(Resources.Resources.Unable_to_query_IMediaEventEx_interface);
                 }
 
                 this.eventWorker.OnDSEventCode += this.FEventWorker_OnDSEventCode;
@@ -329,31 +329,31 @@ namespace VisioForge.Controls.VideoCapture
                             switch (this.IP_Camera_Source.Type)
                             {
                                 case VFIPSource.Auto_FFMPEG:
-                                    this.AddIPCameraSourceFFMPEG(this.IP_Camera_Source, this.filterGraph, out this.ipSourceFFMPEG, out this.videoPin, out this.audioPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceFFMPEG(this.IP_Camera_Source, this.filterGraph, out this.networkSourceFFMPEG, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
                                     break;
                                 case VFIPSource.MMS_WMV:
-                                    this.AddIPCameraSourceWMV(this.IP_Camera_Source, this.filterGraph, out this.ipSourceWMV, out this.videoPin, out this.audioPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate, out this.ipSourceWMVAudio);
+                                    this.AddIPCameraSourceWMV(this.IP_Camera_Source, this.filterGraph, out this.networkSourceWMV, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate, out this.ipSourceWMVAudio);
                                     break;
                                 case VFIPSource.Auto_VLC:
-                                    this.AddIPCameraSourceVLC(this.IP_Camera_Source, this.filterGraph, out this.ipSourceVLC, out this.videoPin, out this.audioPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceVLC(this.IP_Camera_Source, this.filterGraph, out this.vlcSource, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
                                     break;
                                 case VFIPSource.Auto_LAV:
-                                    this.AddIPCameraSourceLAV(this.IP_Camera_Source, this.filterGraph, out this.ipSourceLAV, out this.videoPin, out this.audioPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceLAV(this.IP_Camera_Source, this.filterGraph, out this.lavSource, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
                                     break;
                                 case VFIPSource.RTSP_Live555:
-                                    this.AddIPCameraSourceRTSPLive555(this.IP_Camera_Source, this.filterGraph, out this.ipSourceLive555, out this.videoPin, out this.audioPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceRTSPLive555(this.IP_Camera_Source, this.filterGraph, out this.rtspSourceLive555, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
                                     break;
                                 case VFIPSource.HTTP_MJPEG_LowLatency:
-                                    this.AddIPCameraSourceMJPEG(this.IP_Camera_Source, this.filterGraph, out this.ipSourceMJPEG, out this.videoPin, out this.audioPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceMJPEG(this.IP_Camera_Source, this.filterGraph, out this.mjpegSource, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
                                     break;
                                 case VFIPSource.RTSP_LowLatency:
-                                    this.AddIPCameraSourceRTSPLowLatency(this.IP_Camera_Source, this.filterGraph, this, out this.ipSourceRTSPLowLatency, out this.videoPin, out this.audioPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceRTSPLowLatency(this.IP_Camera_Source, this.filterGraph, this, out this.rtspSourceLowLatency, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
                                     break;
                                 case VFIPSource.NDI:
-                                    this.AddIPCameraSourceNDIDS(this.IP_Camera_Source, this.filterGraph, out this.ipSourceNDI, out this.videoPin, out this.audioPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceNDIDS(this.IP_Camera_Source, this.filterGraph, out this.ndiSourceFilter, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
                                     break;
                                 case VFIPSource.NDI_Legacy:
-                                    this.AddIPCameraSourceNDISDK(this.IP_Camera_Source, this.filterGraph, out this.ipSourceNDISDK, out this.videoPin, out this.audioPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceNDISDK(this.IP_Camera_Source, this.filterGraph, out this.ndiSource, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
                                     break;
                                 default:
                                     throw new ArgumentOutOfRangeException();
@@ -436,7 +436,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (this.Debug_Mode)
                     {
-                        VisioForge.Shared.Classes.FilterGraphTools.SaveGraphAsText(this.filterGraph, this.Debug_Dir + "after_video_effects.txt", this.logger);
+                        VisioForge.MediaFramework.FilterGraphTools.SaveGraphAsText(this.filterGraph, this.Debug_Dir + "after_video_effects.txt", this.logger);
                     }
 
                     this.logger?.Debug("Capture - Step 5 - 7");
@@ -468,14 +468,14 @@ namespace VisioForge.Controls.VideoCapture
                     if (!audioFromSource)
                     {
                         // A push source gets a separate audio device only when one is named;
-                        // otherwise audioPin stays null and the error below is logged.
+                        // otherwise audioOutputPin stays null and the error below is logged.
                         if (this.Mode == VFVideoCaptureMode.PushSourceCapture || this.Mode == VFVideoCaptureMode.PushSourcePreview)
                         {
                             if (!string.IsNullOrEmpty(this.Audio_CaptureDevice))
                             {
                                 if (this.Debug_Mode)
                                 {
-                                    this.logger?.Debug(Properties.Resources.Adding_audio_source);
+                                    this.logger?.Debug(Resources.Resources.Adding_audio_source);
                                 }
 
                                 this.AddAudioSource();
@@ -494,21 +494,21 @@ namespace VisioForge.Controls.VideoCapture
                         else if (this.videoCaptureDevice != null
                                  && (this.videoCaptureDevice.DVAvailable || this.Video_CaptureDevice_IsAudioSource))
                         {
-                            if (this.audioPin != null)
+                            if (this.audioOutputPin != null)
                             {
-                                Marshal.ReleaseComObject(this.audioPin);
-                                this.audioPin = null;
+                                Marshal.ReleaseComObject(this.audioOutputPin);
+                                this.audioOutputPin = null;
                             }
 
                             this.logger?.Debug("Video capture device will be used as audio source.");
 
-                            this.audioPin = this.videoCaptureDevice.AudioOutputPin;
+                            this.audioOutputPin = this.videoCaptureDevice.AudioOutputPin;
                         }
                         else
                         {
                             if (this.Debug_Mode)
                             {
-                                this.logger?.Debug(Properties.Resources.Adding_audio_source);
+                                this.logger?.Debug(Resources.Resources.Adding_audio_source);
                             }
 
                             this.AddAudioSource();
@@ -520,14 +520,14 @@ namespace VisioForge.Controls.VideoCapture
 
                             if (this.Debug_Mode)
                             {
-                                this.logger?.Debug(Properties.Resources.Done);
+                                this.logger?.Debug(Resources.Resources.Done);
                             }
                         }
                     }
 
                     // A missing audio pin is logged but does not stop the start; the audio
                     // processing filters below are then skipped.
-                    if (this.audioPin == null)
+                    if (this.audioOutputPin == null)
                     {
                         this.logger?.Error("Audio output pin is null!");
                     }
@@ -535,7 +535,7 @@ namespace VisioForge.Controls.VideoCapture
                     // Audio filters are added in this order: channel mapper, PCM converter, sample
                     // grabber, enhancer, VU meter, pro VU meter. One sample grabber serves the VU
                     // meter, the audio grabber, the pro meter and audio effects.
-                    if (this.audioPin != null)
+                    if (this.audioOutputPin != null)
                     {
                         if (this.Audio_Channel_Mapper != null)
                         {
@@ -655,24 +655,24 @@ namespace VisioForge.Controls.VideoCapture
 
                     // The audio tee is added only for outputs that consume audio (virtual camera,
                     // network audio, timeshift). Decklink output alone gets no audio tee.
-                    if (this.audioPin != null
+                    if (this.audioOutputPin != null
                         && (this.Virtual_Camera_Output_Enabled || this.Network_Streaming_Audio_Enabled || this.Timeshift_Settings != null))
                     {
                         this.audioInfTee = new DSInfTee(this.logger) { Name = "Audio Inf Tee" };
                         this.audioInfTee.Init(this.filterGraph);
 
-                        if (this.audioInfTee.ConnectIn(this.filterGraph, this.audioPin) != 0)
+                        if (this.audioInfTee.ConnectIn(this.filterGraph, this.audioOutputPin) != 0)
                         {
                             this.logger?.Error("Unable to connect Smart Tee filter to video capture device (2nd step - capture).");
                         }
 
-                        if (this.audioPin != null)
+                        if (this.audioOutputPin != null)
                         {
-                            Marshal.ReleaseComObject(this.audioPin);
-                            this.audioPin = null;
+                            Marshal.ReleaseComObject(this.audioOutputPin);
+                            this.audioOutputPin = null;
                         }
 
-                        ((DSSimpleBaseFilter)this.audioInfTee).GetOutPin(1, out this.audioPin);
+                        ((DSSimpleBaseFilter)this.audioInfTee).GetOutPin(1, out this.audioOutputPin);
                     }
 
                     // When network streaming is on, the stream format selects the streaming
@@ -825,7 +825,7 @@ namespace VisioForge.Controls.VideoCapture
 
                             ((DSSimpleBaseFilter)this.videoInfTee).GetOutPin(1, out this.videoPin);
 
-                            this.logger?.Error(Properties.Resources.Unable_to_connect_writer_to_source__NS);
+                            this.logger?.Error(Resources.Resources.Unable_to_connect_writer_to_source__NS);
 
                             if (this.videoPreviewPin != null)
                             {
@@ -846,23 +846,23 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         if (this.audioInfTee.CheckConnection(this.filterGraph))
                         {
-                            if (this.audioPin != null)
+                            if (this.audioOutputPin != null)
                             {
-                                Marshal.ReleaseComObject(this.audioPin);
-                                this.audioPin = null;
+                                Marshal.ReleaseComObject(this.audioOutputPin);
+                                this.audioOutputPin = null;
                             }
 
-                            ((DSSimpleBaseFilter)this.audioInfTee).GetOutPin(2, out this.audioPin);
+                            ((DSSimpleBaseFilter)this.audioInfTee).GetOutPin(2, out this.audioOutputPin);
                         }
                         else
                         {
-                            if (this.audioPin != null)
+                            if (this.audioOutputPin != null)
                             {
-                                Marshal.ReleaseComObject(this.audioPin);
-                                this.audioPin = null;
+                                Marshal.ReleaseComObject(this.audioOutputPin);
+                                this.audioOutputPin = null;
                             }
 
-                            ((DSSimpleBaseFilter)this.audioInfTee).GetOutPin(1, out this.audioPin);
+                            ((DSSimpleBaseFilter)this.audioInfTee).GetOutPin(1, out this.audioOutputPin);
 
                             this.logger?.Error("Audio tee filter is not connected.");
                         }
@@ -902,7 +902,7 @@ namespace VisioForge.Controls.VideoCapture
                             }
                             else
                             {
-                                this.logger?.Error(Properties.Resources.Unable_to_connect_Smart_Tee_filter_to_video_capture_device__2nd_step__capture);
+                                this.logger?.Error(Resources.Resources.Unable_to_connect_Smart_Tee_filter_to_video_capture_device__2nd_step__capture);
                             }
                         }
                     }
@@ -962,36 +962,36 @@ namespace VisioForge.Controls.VideoCapture
 
                 // The audio smart tee is added only when the same audio is both recorded and
                 // played, and no extra output or direct capture already owns the audio pin. Tee
-                // output 1 replaces audioPin for the writer added in Step 13.
+                // output 1 replaces audioOutputPin for the writer added in Step 13.
                 if (captureMode
                     && !separateNetworkStreaming
                     && !this.Network_Streaming_Audio_Enabled
                     && !this.Virtual_Camera_Output_Enabled
                     && this.Audio_RecordAudio
                     && this.Audio_PlayAudio
-                    && this.audioPin != null
+                    && this.audioOutputPin != null
                     && !directCapture)
                 {
                     if (this.Debug_Mode)
                     {
-                        this.logger?.Debug(Properties.Resources.Adding_audio_smart_tee);
+                        this.logger?.Debug(Resources.Resources.Adding_audio_smart_tee);
                     }
 
                     this.audioSmartTee = new DSSmartTee(this.logger) { Name = "Audio Smart Tee" };
                     this.audioSmartTee.Init(this.filterGraph);
-                    ((DSSimpleBaseFilter)this.audioSmartTee).ConnectIn(this.filterGraph, this.audioPin, false, false, null);
+                    ((DSSimpleBaseFilter)this.audioSmartTee).ConnectIn(this.filterGraph, this.audioOutputPin, false, false, null);
 
-                    if (this.audioPin != null)
+                    if (this.audioOutputPin != null)
                     {
-                        Marshal.ReleaseComObject(this.audioPin);
-                        this.audioPin = null;
+                        Marshal.ReleaseComObject(this.audioOutputPin);
+                        this.audioOutputPin = null;
                     }
 
-                    ((DSSimpleBaseFilter)this.audioSmartTee).GetOutPin(1, out this.audioPin);
+                    ((DSSimpleBaseFilter)this.audioSmartTee).GetOutPin(1, out this.audioOutputPin);
 
                     if (this.Debug_Mode)
                     {
-                        this.logger?.Debug(Properties.Resources.Audio_smart_tee_adding_done);
+                        this.logger?.Debug(Resources.Resources.Audio_smart_tee_adding_done);
                     }
                 }
 
@@ -999,7 +999,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 if (this.Audio_RecordAudio)
                 {
-                    this.logger?.Debug(Properties.Resources.Adding_audio_stream_to_output_file);
+                    this.logger?.Debug(Resources.Resources.Adding_audio_stream_to_output_file);
 
                     // The bridge capture part is created here unless Step 8 already did, and audio
                     // output is then taken from the bridge.
@@ -1344,7 +1344,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (this.Debug_Mode)
                     {
-                        this.logger?.Debug(Properties.Resources.Adding_audio_stream_to_output_file____Done);
+                        this.logger?.Debug(Resources.Resources.Adding_audio_stream_to_output_file____Done);
                     }
                 }
 
@@ -1354,7 +1354,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (this.Debug_Mode)
                     {
-                        this.logger?.Debug(Properties.Resources.Adding_audio_output);
+                        this.logger?.Debug(Resources.Resources.Adding_audio_output);
                     }
 
                     // An empty output device is replaced by the default DirectSound device name,
@@ -1394,7 +1394,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (this.Debug_Mode)
                     {
-                        this.logger?.Debug(Properties.Resources.Adding_audio_output___Done);
+                        this.logger?.Debug(Resources.Resources.Adding_audio_output___Done);
                     }
                 }
 
@@ -1402,7 +1402,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 if (this.Debug_Mode)
                 {
-                    this.logger?.Debug(Properties.Resources.Updating_video_renderer);
+                    this.logger?.Debug(Resources.Resources.Updating_video_renderer);
                 }
 
                 // In preview modes the renderer takes videoPin directly. Sources that may produce
@@ -1449,7 +1449,7 @@ namespace VisioForge.Controls.VideoCapture
                         }
                         else
                         {
-                            this.logger?.Error(Properties.Resources.Unable_to_connect_main_screen_filter_to_video_output_pin);
+                            this.logger?.Error(Resources.Resources.Unable_to_connect_main_screen_filter_to_video_output_pin);
                         }
 
                         this.CheckAndConnectVBIRenderer();
@@ -1547,7 +1547,7 @@ namespace VisioForge.Controls.VideoCapture
                         }
                         else
                         {
-                            this.logger?.Error(Properties.Resources.Unable_to_get_IBasicAudio_interface);
+                            this.logger?.Error(Resources.Resources.Unable_to_get_IBasicAudio_interface);
                         }
                     }
                 }
@@ -1589,17 +1589,17 @@ namespace VisioForge.Controls.VideoCapture
                 // graph when separate capture is used.
                 if (this.Debug_Mode)
                 {
-                    this.logger?.Debug(Properties.Resources.Run);
+                    this.logger?.Debug(Resources.Resources.Run);
 
-                    VisioForge.Shared.Classes.FilterGraphTools.SaveGraphFile(this.filterGraph, this.Debug_Dir + "\\" + "grf_prerun.grf".Replace("\\\\", "\\"));
-                    VisioForge.Shared.Classes.FilterGraphTools.SaveGraphAsText(this.filterGraph, this.Debug_Dir + "\\" + "log_prerun.txt".Replace("\\\\", "\\"), this.logger);
+                    VisioForge.MediaFramework.FilterGraphTools.SaveGraphFile(this.filterGraph, this.Debug_Dir + "\\" + "grf_prerun.grf".Replace("\\\\", "\\"));
+                    VisioForge.MediaFramework.FilterGraphTools.SaveGraphAsText(this.filterGraph, this.Debug_Dir + "\\" + "log_prerun.txt".Replace("\\\\", "\\"), this.logger);
 
                     if (this.SeparateCapture_Enabled
                         && this.GetOutputFormat() != VFVideoCaptureOutputFormat.MP4_HW
                         && this.GetOutputFormat() != VFVideoCaptureOutputFormat.MPEGTS)
                     {
-                        VisioForge.Shared.Classes.FilterGraphTools.SaveGraphFile(this.bridgeSourceFilterGraph, this.Debug_Dir + "\\" + "grf_bridge_source.grf".Replace("\\\\", "\\"));
-                        VisioForge.Shared.Classes.FilterGraphTools.SaveGraphAsText(this.bridgeSourceFilterGraph, this.Debug_Dir + "\\" + "grf_bridge_source.txt".Replace("\\\\", "\\"), this.logger);
+                        VisioForge.MediaFramework.FilterGraphTools.SaveGraphFile(this.bridgeSourceFilterGraph, this.Debug_Dir + "\\" + "grf_bridge_source.grf".Replace("\\\\", "\\"));
+                        VisioForge.MediaFramework.FilterGraphTools.SaveGraphAsText(this.bridgeSourceFilterGraph, this.Debug_Dir + "\\" + "grf_bridge_source.txt".Replace("\\\\", "\\"), this.logger);
                     }
                 }
 
@@ -1657,7 +1657,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Any exception during graph building is logged and capture is stopped, which
                 // releases whatever has been built so far.
-                this.logger?.Error(Properties.Resources.Unknown_error__Capture);
+                this.logger?.Error(Resources.Resources.Unknown_error__Capture);
                 this.logger?.Error($"Capture main failed. {ex.Message}");
 
                 this.Stop();

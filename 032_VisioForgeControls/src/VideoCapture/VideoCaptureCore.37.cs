@@ -6,19 +6,18 @@ using System.IO;
 using System.Runtime.InteropServices;
 
 using VisioForge.Shared;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using VisioForge.MediaFramework.Classes;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using VisioForge.Shared.MFP;
 using VisioForge.MediaFramework;
-using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.DSP;
-using VisioForge.MediaFramework.AForge.VisioForge;
 using VisioForge.Types;
 using VisioForge.Types.FFMPEGEXE;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Types.Sources;
 using VisioForge.Types.VideoEffects;
+using VisioForge.MediaFramework.AForge;
 
 namespace VisioForge.Controls.VideoCapture
 {
@@ -172,7 +171,7 @@ namespace VisioForge.Controls.VideoCapture
 		/// </summary>
 		internal static void CheckHResult(object logger, int hr, object message)
 		{
-			DSHelper.CheckHR((VisioForge.Shared.Serilog.ILogger)logger, hr, (string)message);
+			DSHelper.CheckHR((Serilog.ILogger)logger, hr, (string)message);
 		}
 
 		internal static void SetVLCAudioQuality(object output, int value)
@@ -235,7 +234,7 @@ namespace VisioForge.Controls.VideoCapture
 
 		internal static object GetUnableToInitPIPDeviceMessage()
 		{
-			return Properties.Resources.Unable_to_init_PIP_device;
+			return Resources.Resources.Unable_to_init_PIP_device;
 		}
 
 		internal static object GetCaptureSourceName(object source)
@@ -321,7 +320,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static object GetUnableToInitPIPScreenSourceMessage()
         {
-            return Properties.Resources.Unable_to_init_PIP_screen_source;
+            return Resources.Resources.Unable_to_init_PIP_screen_source;
         }
 
 		internal static bool GetPIPSourceTransparent(object entry)
@@ -359,7 +358,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static object GetUnableToConnectIPCameraPinMessage()
         {
-            return Properties.Resources.Unable_to_connect_IP_camera_output_video_pin_to_Color_Space_filter__Please_contact_support;
+            return Resources.Resources.Unable_to_connect_IP_camera_output_video_pin_to_Color_Space_filter__Please_contact_support;
         }
 
 		internal static bool GetPIPSourceEnabled(object entry)
@@ -396,7 +395,7 @@ namespace VisioForge.Controls.VideoCapture
 
 		internal static object GetUnableToConnectPIPFilterMessage()
 		{
-			return Properties.Resources.Unable_to_connect_PIP_filter_to_video_output_pin;
+			return Resources.Resources.Unable_to_connect_PIP_filter_to_video_output_pin;
 		}
 
 		/// <summary>
@@ -524,7 +523,7 @@ namespace VisioForge.Controls.VideoCapture
 
 		internal static object GetOnVideoFrameBitmapName()
 		{
-			return Properties.Resources.OnVideoFrameBitmap;
+			return Resources.Resources.OnVideoFrameBitmap;
 		}
 
 		/// <summary>
@@ -748,13 +747,6 @@ namespace VisioForge.Controls.VideoCapture
 			return ((VFCustomProcessingFilter)filter).Name;
 		}
 
-		internal static object TrimString(object text)
-		{
-			// A null text fails at Trim with NullReferenceException. A string of only whitespace
-			// becomes an empty string.
-			return ((string)text).Trim();
-		}
-
 		internal static object FindPinByDirection(object filter, PinDirection direction, int index)
 		{
 			// The index counts only pins of the given direction, starting at zero. The result is
@@ -765,7 +757,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static object GetUnableToGetThirdPartyFilterInputPinMessage()
         {
-            return Properties.Resources.Unable_to_get_3rd_party_DirectShow_filter_input_pin;
+            return Resources.Resources.Unable_to_get_3rd_party_DirectShow_filter_input_pin;
         }
 
 		internal static int GetCustomFilterCount(object list)

@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.Interfaces;
-using VisioForge.Tools;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.VideoCapture
@@ -994,7 +993,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // Here BLWEBM only has its filters removed. The graph itself is released at
                     // step 69.
-                    VisioForge.MediaFramework.Classes.FilterGraphTools.RemoveAllFilters(this.BLWEBM);
+                    VisioForge.MediaFramework.FilterGraphTools.RemoveAllFilters(this.BLWEBM);
                 }
             }
             catch

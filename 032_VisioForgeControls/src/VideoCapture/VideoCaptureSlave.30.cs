@@ -9,9 +9,9 @@ using VisioForge.MediaFramework.OpenCL;
 #endif
 
 using VisioForge.MediaFramework;
-using VisioForge.MediaFramework.AForge.VisioForge;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
+using VisioForge.MediaFramework.AForge;
 
 namespace VisioForge.Controls.VideoCapture
 {

@@ -5,13 +5,12 @@ namespace VisioForge.Controls.VideoCapture
     using System.Drawing;
     using System.Runtime.InteropServices;
     using DirectShowLib;
-    using DirectShowLib.DirectX;
-    using VisioForge.Controls.VideoCapture.Properties;
     using VisioForge.MediaFramework.AudioEffects;
     using VisioForge.MediaFramework.Classes;
     using VisioForge.Types;
     using MediaFoundation.EVR;
     using MediaFoundation.Misc;
+    using DirectShowLib.DirectX;
 
     /// <summary>
     /// Video Capture slave control
@@ -626,11 +625,11 @@ namespace VisioForge.Controls.VideoCapture
                     mixerBitmap = this.dsMainScreen.dsMixer as IVMRMixerBitmap9;
                     if (mixerBitmap == null)
                     {
-                        el7ExO02IW.Error(Resources.Logging_FailureInitializingSurface);
+                        _logger.Error(Resources.Resources.Logging_FailureInitializingSurface);
                     }
                     else if (mixerBitmap.SetAlphaBitmap(ref bmp) != 0)
                     {
-                        el7ExO02IW.Error(Resources.VideoCaptureSlave_OSDLayers_Apply_Anerroroccuredsettingalphabitmap);
+                        _logger.Error(Resources.Resources.VideoCaptureSlave_OSDLayers_Apply_Anerroroccuredsettingalphabitmap);
                     }
                 }
                 else if (this.Video_Renderer == VFVideoRendererInternal.EVR_CUSTOM)
@@ -654,7 +653,7 @@ namespace VisioForge.Controls.VideoCapture
                     // nonzero result is only logged and the method returns true.
                     if (this.dsMainScreen.dsMFMixerBitmap.SetAlphaBitmap(bmp3) != 0)
                     {
-                        el7ExO02IW.Error(Resources.VideoCaptureSlave_OSDLayers_Apply_Anerroroccuredsettingalphabitmap);
+                        _logger.Error(Resources.Resources.VideoCaptureSlave_OSDLayers_Apply_Anerroroccuredsettingalphabitmap);
                     }
                 }
             }

@@ -29,9 +29,14 @@ namespace VisioForge.MediaFramework.Classes
         /// </summary>
         public List<string> EqualizerPresets { get; } = new List<string>(Enum.GetNames(typeof(EqualizerPreset)));
 
+        /// <summary>
+        /// Adds the filter under Name (the filter's own name when none is set); false when it can't be
+        /// made here.
+        /// </summary>
         public bool Init(IFilterGraph2 filterGraph)
         {
-            return this.InitCLSID(filterGraph, AudioEffectsFilter);
+            this.Filter = FilterGraphTools.AddFilterFromClsid(filterGraph, AudioEffectsFilter, this.Name);
+            return this.Filter != null;
         }
 
         public bool InitIntf()

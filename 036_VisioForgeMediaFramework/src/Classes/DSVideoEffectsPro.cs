@@ -88,9 +88,14 @@ namespace VisioForge.MediaFramework.Classes
 
         public int MotionDropFramesThreshold { get; set; }
 
+        /// <summary>
+        /// Adds the filter under Name (the filter's own name when none is set); false when it can't be
+        /// made here.
+        /// </summary>
         public bool Init(IFilterGraph2 filterGraph)
         {
-            return this.InitCLSID(filterGraph, VideoEffectsFilter);
+            this.Filter = FilterGraphTools.AddFilterFromClsid(filterGraph, VideoEffectsFilter, this.Name);
+            return this.Filter != null;
         }
 
         /// <summary>

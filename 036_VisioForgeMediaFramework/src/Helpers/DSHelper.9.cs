@@ -1,4 +1,4 @@
-namespace VisioForge.MediaFramework.DS
+namespace VisioForge.MediaFramework.Helpers
 {
     using System;
 
