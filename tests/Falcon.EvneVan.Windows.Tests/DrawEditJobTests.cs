@@ -8,20 +8,17 @@ using Falcon.Core.Events;
 using Falcon.Core.Interfaces;
 using Falcon.Core.Providers;
 using Falcon.Core.UserOperations;
+using System.Windows.Forms;
 using Xunit;
 
 namespace Falcon.EvneVan.Windows.Tests
 {
-    /// <summary>Draw menu jobs that change the drawing, picked on the page of a new job.</summary>
+    /// <summary>Draw menu jobs that change the drawing, set in the side bar and picked on the drawing of a new job.</summary>
     public class DrawEditJobTests
     {
         private static CADPoint P(double x, double y, double z = 0) => new CADPoint(x, y, z);
 
-        private static IUserOperation Current => ((ManageCurrentUserOperation)FalconApp.Resolve<IManageCurrentUserOperation>()).CurrentOperation;
-
-        private static T Details<T>() => (T)Current.Details;
-
-        private static void Pick(CADEntity entity, CADPoint at) => DomainEvents.Raise(new CADEntitySelected(entity, at, at));
+        private static void Pick(CADPoint at) => FalconApp.Pick(at);
 
         private static IManageCurrentPage NewJobWith(params CADEntity[] entities)
         {
@@ -33,7 +30,7 @@ namespace Falcon.EvneVan.Windows.Tests
         }
 
         /// <summary>A typed amount in drawing units, as the user's measurement setting reads it.</summary>
-        private static double Inches(LinearMeasurementValue value) => value.GetCommonValue(FalconApp.Resolve<IDistanceConverter>());
+        private static double Inches(double value) => LinearMeasurementValue.CreateStandard(value).GetCommonValue(FalconApp.Resolve<IDistanceConverter>());
 
         private static CADLine[] Lines(IManageCurrentPage page) => page.GetEntities().OfType<CADLine>().ToArray();
 
@@ -45,9 +42,9 @@ namespace Falcon.EvneVan.Windows.Tests
             var page = NewJobWith(trimmed, boundary);
 
             FalconApp.Perform("Trim");
-            Details<TrimDetails>().SelectedExistingPlane = "Horizontal Plane";
-            Pick(trimmed, P(8, 0));
-            Pick(boundary, P(6, 3));
+            FalconApp.Choose("SelectedExistingPlane", "Horizontal Plane");
+            Pick(P(8, 0));
+            Pick(P(6, 3));
 
             var left = Lines(page).Single(x => x != boundary);
             Assert.Equal(6, System.Math.Max(left.Point1.X, left.Point2.X), 6);
@@ -62,9 +59,9 @@ namespace Falcon.EvneVan.Windows.Tests
             var page = NewJobWith(shortLine, wall);
 
             FalconApp.Perform("Extend");
-            Details<ExtendDetails>().SelectedExistingPlane = "Horizontal Plane";
-            Pick(shortLine, P(3, 0));
-            Pick(wall, P(10, 0));
+            FalconApp.Choose("SelectedExistingPlane", "Horizontal Plane");
+            Pick(P(3, 0));
+            Pick(P(10, 0));
 
             var extended = Lines(page).Single(x => x != wall);
             Assert.Equal(10, System.Math.Max(extended.Point1.X, extended.Point2.X), 6);
@@ -78,10 +75,13 @@ namespace Falcon.EvneVan.Windows.Tests
             var page = NewJobWith(a, b);
 
             FalconApp.Perform("Fillet");
-            Details<FilletDetails>().SelectedExistingPlane = "Horizontal Plane";
-            Details<FilletDetails>().FilletType = Falcon.Core.Geometry.FilletType.Sharp;
-            Pick(a, P(4, 0));
-            Pick(b, P(10, 6));
+            FalconApp.Choose("SelectedExistingPlane", "Horizontal Plane");
+            FalconApp.Choose("FilletType", "Radius");
+            Assert.True(FalconApp.SideBar<TextBox>("Amount").Enabled);   // the radius applies
+            FalconApp.Choose("FilletType", "Sharp");
+            Assert.False(FalconApp.SideBar<TextBox>("Amount").Enabled);
+            Pick(P(4, 0));
+            Pick(P(10, 6));
 
             var lines = Lines(page);
             Assert.Equal(2, lines.Length);
@@ -95,14 +95,14 @@ namespace Falcon.EvneVan.Windows.Tests
             var page = NewJobWith(line);
 
             FalconApp.Perform("Offset");
-            Details<OffsetDetails>().SelectedExistingPlane = "Horizontal Plane";
-            var amount = Details<OffsetDetails>().Amount = LinearMeasurementValue.CreateStandard(2);
-            Pick(line, P(5, 0));
+            FalconApp.Choose("SelectedExistingPlane", "Horizontal Plane");
+            FalconApp.SideBar<TextBox>("Amount").Text = "2";
+            Pick(P(5, 0));
             var candidate = page.GetTemporaryEntities().OfType<SelectedLine>().First();
-            Pick(candidate, candidate.Point1);
+            Pick(candidate.Point1);
 
             var added = Lines(page).Single(x => x != line);
-            Assert.Equal(Inches(amount), System.Math.Abs(added.Point1.Y), 6);
+            Assert.Equal(Inches(2), System.Math.Abs(added.Point1.Y), 6);
             Assert.Equal(added.Point1.Y, added.Point2.Y, 6);
         }
 
@@ -110,11 +110,11 @@ namespace Falcon.EvneVan.Windows.Tests
         public void MirrorCopiesTheDrawingAcrossThePlaneOfThreePickedPoints()
         {
             var line = new CADLine(P(1, 0), P(3, 0));
-            var a = P(5, 0); var b = P(5, 1); var c = P(5, 0, 1);
+            var a = P(5, 0); var b = P(5, 2); var c = P(5, 1, 1);
             var page = NewJobWith(line, a, b, c);
 
             FalconApp.Perform("Mirror existing");
-            Pick(a, a); Pick(b, b); Pick(c, c);
+            Pick(a); Pick(b); Pick(c);
 
             var copy = Lines(page).Single(x => x != line);
             Assert.Equal(16, copy.Point1.X + copy.Point2.X, 6);
@@ -127,11 +127,11 @@ namespace Falcon.EvneVan.Windows.Tests
             var page = NewJobWith(line);
 
             FalconApp.Perform("Scale Objects");
-            var amount = Details<ScaleObjectsUserOperationDetails>().Amount = LinearMeasurementValue.CreateStandard(2);
-            Pick(line, P(0, 3));
+            FalconApp.SideBar<TextBox>("Amount").Text = "2";
+            Pick(P(0, 3));
 
-            Assert.Equal(3 + Inches(amount), line.Point1.Y, 6);
-            Assert.Equal(3 + Inches(amount), line.Point2.Y, 6);
+            Assert.Equal(3 + Inches(2), line.Point1.Y, 6);
+            Assert.Equal(3 + Inches(2), line.Point2.Y, 6);
         }
 
         [Fact]
@@ -141,12 +141,12 @@ namespace Falcon.EvneVan.Windows.Tests
             var page = NewJobWith(line);
 
             FalconApp.Perform("Split Line");
-            var distance = Details<SplitLineDetails>().Distance = LinearMeasurementValue.CreateStandard(3);
+            FalconApp.SideBar<TextBox>("Distance").Text = "3";
             FalconApp.Answer(f => FalconApp.Click(f, "OK"));
-            Pick(line, P(9, 0));
+            Pick(P(9, 0));
 
             Assert.Equal(2, Lines(page).Length);
-            Assert.Equal(10 - Inches(distance), line.Point2.X, 6);
+            Assert.Equal(10 - Inches(3), line.Point2.X, 6);
         }
 
         [Fact]
@@ -156,10 +156,10 @@ namespace Falcon.EvneVan.Windows.Tests
             var page = NewJobWith(a, b);
 
             FalconApp.Perform("Dimension");
-            Details<DimensionUserOperationDetails>().Plane = "Horizontal Plane";
-            Pick(a, a); Pick(b, b);
+            FalconApp.Choose("Plane", "Horizontal Plane");
+            Pick(a); Pick(b);
             var preview = page.GetTemporaryEntities().OfType<SelectedDimension>().First();
-            Pick(preview, preview.Point1);
+            Pick(preview.Point1);
 
             Assert.Single(page.GetEntities().OfType<CADDimension>());
         }
@@ -171,8 +171,8 @@ namespace Falcon.EvneVan.Windows.Tests
             var page = NewJobWith(a);
 
             FalconApp.Perform("Add Text");
-            Details<AddTextDetails>().Text = "Door";
-            Pick(a, a);
+            FalconApp.SideBar<TextBox>("Text").Text = "Door";
+            Pick(a);
 
             var text = page.GetEntities().OfType<CADText>().Single();
             Assert.Equal("Door", text.Text);
@@ -182,13 +182,14 @@ namespace Falcon.EvneVan.Windows.Tests
         public void ChangePointMovesTheNearerEndOfALine()
         {
             var line = new CADLine(P(0, 0), P(10, 0));
-            var page = NewJobWith(line);
+            var other = new CADLine(P(10, 4), P(20, 4));   // the new end is picked on the drawing
+            var page = NewJobWith(line, other);
 
             FalconApp.Perform("Change Point");
-            Pick(line, P(9, 0));
-            Pick(line, P(10, 4));
+            Pick(P(9, 0));
+            Pick(P(10, 4));
 
-            var moved = Lines(page).Single();
+            var moved = Lines(page).Single(x => x != other);
             Assert.Equal(4, moved.Point2.Y, 6);
             Assert.Equal(0, moved.Point1.X, 6);
         }
@@ -200,8 +201,8 @@ namespace Falcon.EvneVan.Windows.Tests
             var page = NewJobWith(a);
 
             FalconApp.Perform("Connect Point to Plane");
-            Details<ConnectPointToPlaneDetails>().SelectedExistingPlane = "Horizontal Plane";
-            Pick(a, a);
+            FalconApp.Choose("SelectedExistingPlane", "Horizontal Plane");
+            Pick(a);
 
             Assert.Equal(7, Lines(page).Single().Length(), 6);
             Assert.Equal(FalconApp.Resolve<IDistanceConverter>().GetLinearMesurement(7), page.GetEntities().OfType<CADText>().Single().Text);
@@ -213,9 +214,8 @@ namespace Falcon.EvneVan.Windows.Tests
             var page = NewJobWith();
 
             FalconApp.Perform("Set Plane");
-            var details = Details<SetPlaneDetails>();
-            details.PlaneType = PlaneType.OnePoint;
-            details.PlaneName = "Floor";
+            FalconApp.Choose("PlaneType", PlaneType.OnePoint);
+            FalconApp.SideBar<TextBox>("PlaneName").Text = "Floor";
             DomainEvents.Raise(new MeasurementRecieved(P(4, 4, 40)));
 
             Assert.Equal("Floor", page.GetCurrentPlane());
@@ -234,9 +234,9 @@ namespace Falcon.EvneVan.Windows.Tests
             Plane("y10", P(0, 10), P(1, 10), P(0, 10, 1));
 
             FalconApp.Perform("Intersect Plane");
-            var details = (IntersectPlaneDetails)Current.Details;
-            details.Plane1 = "floor"; details.Plane2 = "x0"; details.Plane3 = "x10"; details.Plane4 = "y0"; details.Plane5 = "y10";
-            details.CreateLine(null);
+            var planes = new[] { "floor", "x0", "x10", "y0", "y10" };
+            for (var i = 0; i < planes.Length; i++) FalconApp.Choose("Plane" + (i + 1), planes[i]);
+            FalconApp.Press("Create Line(s)");
 
             var corners = new[] { P(0, 0), P(10, 0), P(0, 10), P(10, 10) };
             Assert.NotEmpty(Lines(page));
@@ -247,22 +247,23 @@ namespace Falcon.EvneVan.Windows.Tests
         public void CombinePagesCopiesTheFirstPageOntoTheSecondByThreePointsOnEach()
         {
             var a = P(0, 0); var b = P(10, 0); var c = P(0, 5);
-            var wall = new CADLine(P(0, 0), P(0, 20));
+            var wall = new CADLine(P(2, 1), P(2, 21));
             var page = NewJobWith(a, b, c, wall);
             var job = FalconApp.Resolve<IProvideJobData>().GetJobData();
             job.Pages.Add(new JobPage("1") { Name = "Page 2" });
             FalconApp.Resolve<IJobHistoryProvider>().AddHistoryPage();
 
             FalconApp.Perform("Combine Pages");
-            Pick(a, a); Pick(b, b); Pick(c, c);
-            job.CurrentPageId = "1";
-            DomainEvents.Raise(new SelectedPageChanged());
+            Pick(a); Pick(b); Pick(c);
+            var pages = FalconApp.Find<ToolStrip>(FalconApp.Main, "MainToolBar").Items.OfType<ToolStripComboBox>().Single();
+            pages.SelectedItem = "Page 2";
+            Assert.Equal("1", job.CurrentPageId);
             var d = P(100, 0); var e = P(110, 0); var f = P(100, 5);
             page.UpdateJob(() => { page.AddItem(d); page.AddItem(e); page.AddItem(f); return new UpdateJobResult(true, true); });
-            Pick(d, d); Pick(e, e); Pick(f, f);
+            Pick(d); Pick(e); Pick(f);
 
             var copy = Lines(page).Single();
-            Assert.Equal(100, copy.Point1.X, 6);
+            Assert.Equal(102, copy.Point1.X, 6);
             Assert.Equal(20, copy.Length(), 6);
         }
 
@@ -272,9 +273,8 @@ namespace Falcon.EvneVan.Windows.Tests
             var page = NewJobWith();
 
             FalconApp.Perform("Create Heat Map");
-            var details = Details<CreateHeatMapDetails>();
-            details.SelectedExistingPlane = "Horizontal Plane";
-            details.SetExisting(null);
+            FalconApp.Choose("SelectedExistingPlane", "Horizontal Plane");
+            FalconApp.Press("Set Existing Plane");
             DomainEvents.Raise(new MeasurementRecieved(P(1, 1, 0.1)));
             DomainEvents.Raise(StartUserOperation.CreateEmpty());
 
@@ -293,8 +293,9 @@ namespace Falcon.EvneVan.Windows.Tests
 
             FalconApp.Perform("Drop-In");
             FalconApp.AnswerFileDialog(file);
-            Details<ImportDXFUserOperationDetails>().ChooseFile(null);
-            Pick(at, at);
+            FalconApp.Press("Choose File");
+            Assert.Equal("fixture.dxf", FalconApp.SideBar<TextBox>("FileName").Text);
+            Pick(at);
 
             var line = Lines(page).Single();
             Assert.Equal(50, line.Point1.Y, 6);

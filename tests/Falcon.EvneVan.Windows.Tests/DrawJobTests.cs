@@ -29,7 +29,7 @@ namespace Falcon.EvneVan.Windows.Tests
 
         private static IUserOperation Current => ((ManageCurrentUserOperation)FalconApp.Resolve<IManageCurrentUserOperation>()).CurrentOperation;
 
-        private static void Pick(CADEntity entity, CADPoint at) => DomainEvents.Raise(new CADEntitySelected(entity, at, at));
+        private static void Pick(CADPoint at) => FalconApp.Pick(at);
 
         [Fact]
         public void DrawEntityJoinsTwoPickedPointsWithALine()
@@ -40,8 +40,8 @@ namespace Falcon.EvneVan.Windows.Tests
 
             FalconApp.Perform("Draw Entity");
             Assert.IsType<DrawEntityUserOperation>(Current);
-            Pick(a, a);
-            Pick(b, b);
+            Pick(a);
+            Pick(b);
 
             var line = page.GetEntities().OfType<CADLine>().Single();
             Assert.Equal(10, line.Point1.X + line.Point2.X);
@@ -54,7 +54,7 @@ namespace Falcon.EvneVan.Windows.Tests
             var page = NewJobWith(line);
 
             FalconApp.Perform("Erase");
-            Pick(line, P(5, 0));
+            Pick(P(5, 0));
             Assert.Empty(page.GetEntities());
 
             FalconApp.Perform("Undo");
@@ -72,9 +72,7 @@ namespace Falcon.EvneVan.Windows.Tests
     {
         private static CADPoint P(double x, double y) => new CADPoint(x, y, 0);
 
-        private static IUserOperation Current => ((ManageCurrentUserOperation)FalconApp.Resolve<IManageCurrentUserOperation>()).CurrentOperation;
-
-        private static void Pick(CADEntity entity, CADPoint at) => DomainEvents.Raise(new CADEntitySelected(entity, at, at));
+        private static void Pick(CADPoint at) => FalconApp.Pick(at);
 
         private static void NewJobWith(params CADEntity[] entities)
         {
@@ -91,12 +89,12 @@ namespace Falcon.EvneVan.Windows.Tests
             NewJobWith(a, b);
 
             FalconApp.Perform("Distance");
-            var details = (DistanceUserOperationDetails)Current.Details;
-            Pick(a, a);
-            Assert.True(string.IsNullOrEmpty(details.Distance));
-            Pick(b, b);
+            var distance = FalconApp.SideBar<System.Windows.Forms.TextBox>("Distance");
+            Pick(a);
+            Assert.Equal("", distance.Text);
+            Pick(b);
 
-            Assert.Equal(FalconApp.Resolve<IDistanceConverter>().GetLinearMesurement(12), details.Distance);
+            Assert.Equal(FalconApp.Resolve<IDistanceConverter>().GetLinearMesurement(12), distance.Text);
             Assert.Equal(2, FalconApp.Resolve<IManageCurrentPage>().GetEntities().Count);
         }
 
@@ -107,11 +105,11 @@ namespace Falcon.EvneVan.Windows.Tests
             NewJobWith(line);
 
             FalconApp.Perform("Object Info");
-            Pick(line, P(1.5, 2));
+            Pick(P(1.5, 2));
 
-            var details = (ObjectInfoUserOperationDetails)Current.Details;
-            Assert.Equal(FalconApp.Resolve<IObjectInfoProvider>().GetInfo(line), details.ObjectInfo);
-            Assert.False(string.IsNullOrEmpty(details.ObjectInfo));
+            var info = FalconApp.SideBar<System.Windows.Forms.TextBox>("ObjectInfo").Text;
+            Assert.Equal(FalconApp.Resolve<IObjectInfoProvider>().GetInfo(line), info);
+            Assert.False(string.IsNullOrEmpty(info));
         }
     }
 }

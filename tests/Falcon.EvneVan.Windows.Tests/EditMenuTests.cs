@@ -34,7 +34,7 @@ namespace Falcon.EvneVan.Windows.Tests
             var view = (Control)op.GetView();
             FalconApp.Find<TextBox>(view, "EmailAddress").Text = "surveyor@example.test";
             FalconApp.Find<TextBox>(view, "Port").Text = "2525";
-            op.FinishedCallback(true);
+            FalconApp.Finish();
 
             Assert.Equal("surveyor@example.test", Settings.SendEmailSettings.EmailAddress);
             Assert.Equal(2525, Settings.SendEmailSettings.Port);
@@ -47,12 +47,12 @@ namespace Falcon.EvneVan.Windows.Tests
             var job = FalconApp.Resolve<IProvideJobData>().GetJobData();
             var op = FalconApp.FullScreen(() => FalconApp.Perform("Job Details")).Single();
             FalconApp.Find<TextBox>((Control)op.GetView(), "CompanyName").Text = "Stone Works";
-            op.FinishedCallback(true);
+            FalconApp.Finish();
             Assert.Equal("Stone Works", job.JobDetails.CompanyName);
 
             op = FalconApp.FullScreen(() => FalconApp.Perform("Job Details")).Single();
             FalconApp.Find<TextBox>((Control)op.GetView(), "CompanyName").Text = "Other";
-            op.FinishedCallback(false);
+            FalconApp.Finish(false);
             Assert.Equal("Stone Works", job.JobDetails.CompanyName);
         }
 
@@ -106,9 +106,9 @@ namespace Falcon.EvneVan.Windows.Tests
             });
 
             FalconApp.Perform("Revise Layer");
-            var op = ((ManageCurrentUserOperation)FalconApp.Resolve<IManageCurrentUserOperation>()).CurrentOperation;
-            ((Falcon.Core.UserOperations.ReviseLayerDetails)op.Details).ChooseLayer(null);
-            Falcon.Core.Engine.DomainEvents.Raise(new Falcon.Core.Events.CADEntitySelected(line, line.Point1, line.Point1));
+            FalconApp.Press("Choose Layer");
+            Assert.Equal(job.Layers.Single(x => x.Id == picked).Name, FalconApp.SideBar<TextBox>("SelectedLayer").Text);
+            FalconApp.Pick(line.Point1);
 
             Assert.Equal(picked, line.LayerId);
         }

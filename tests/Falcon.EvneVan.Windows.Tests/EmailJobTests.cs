@@ -19,9 +19,10 @@ using Xunit;
 namespace Falcon.EvneVan.Windows.Tests
 {
     /// <summary>
-    /// File → Export → To Email: the sender always asks for TLS, so the mail goes to a listener on
-    /// 127.0.0.1 that speaks STARTTLS with a certificate made for the test (openssl; Mono has no
-    /// CertificateRequest), trusted by the test alone. Host and port come from the user's e-mail settings.
+    /// Mail jobs (File → Export → To Email, Help → Report Issue): the sender always asks for TLS, so the
+    /// mail goes to a listener on 127.0.0.1 that speaks STARTTLS with a certificate made for the test
+    /// (openssl; Mono has no CertificateRequest), trusted by the test alone. Host and port come from the
+    /// user's e-mail settings, for Report Issue from the IssueReportServer setting (App.config).
     /// </summary>
     public class EmailJobTests
     {
@@ -44,15 +45,7 @@ namespace Falcon.EvneVan.Windows.Tests
                 FalconApp.Find<TextBox>(view, "SubjectET").Text = "Job files";
 
                 FalconApp.Answer(f => FalconApp.Click(f, "OK"));   // the status message box
-                ServicePointManager.ServerCertificateValidationCallback = (s, c, ch, e) => c.GetCertHashString() == smtp.Certificate.GetCertHashString();
-                try
-                {
-                    op.FinishedCallback(true);
-                }
-                finally
-                {
-                    ServicePointManager.ServerCertificateValidationCallback = null;
-                }
+                smtp.Trusted(() => FalconApp.Finish());
 
                 Assert.Equal("Job successfully emailed.", FalconApp.Resolve<IProvideStatus>().GetStatusAttributes().Status);
                 Assert.True(smtp.Received.IsSet);
@@ -63,10 +56,29 @@ namespace Falcon.EvneVan.Windows.Tests
             }
         }
 
+        [Fact]
+        public void ReportIssueMailsTheNotesToTheIssueServer()
+        {
+            using (var smtp = new StartTlsListener(22225))
+            {
+                FalconApp.Perform("Report Issue");
+                FalconApp.SideBar<TextBox>("Name").Text = "Ada";
+                FalconApp.SideBar<TextBox>("EmailAddress").Text = "ada@test.invalid";
+                FalconApp.SideBar<TextBox>("Notes").Text = "The fillet left a gap.";
+                FalconApp.Answer(f => FalconApp.Click(f, "OK"));   // "Issue Sent"
+                smtp.Trusted(() => FalconApp.Press("Report Issue"));
+
+                Assert.True(smtp.Received.IsSet);
+                Assert.Contains("RCPT TO:<developer@mail.example>", smtp.Commands);
+                Assert.Contains("The fillet left a gap.", smtp.Message);
+                Assert.Equal("Issue reported.", FalconApp.Resolve<IProvideStatus>().GetStatusAttributes().Status);
+            }
+        }
+
         /// <summary>An SMTP listener that takes one message, switching to TLS on STARTTLS.</summary>
         private sealed class StartTlsListener : IDisposable
         {
-            private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
+            private readonly TcpListener _listener;
             private readonly Thread _thread;
             public readonly X509Certificate2 Certificate = MakeCertificate();
             public readonly ManualResetEventSlim Received = new ManualResetEventSlim();
@@ -75,8 +87,9 @@ namespace Falcon.EvneVan.Windows.Tests
             public bool WentSecure;
             public int Port => ((IPEndPoint)_listener.LocalEndpoint).Port;
 
-            public StartTlsListener()
+            public StartTlsListener(int port = 0)
             {
+                _listener = new TcpListener(IPAddress.Loopback, port);
                 _listener.Start();
                 _thread = new Thread(Serve) { IsBackground = true };
                 _thread.Start();
@@ -147,6 +160,20 @@ namespace Falcon.EvneVan.Windows.Tests
                 {
                     p.StandardError.ReadToEnd();
                     p.WaitForExit();
+                }
+            }
+
+            /// <summary>Sends with the listener's certificate trusted, by this test alone.</summary>
+            public void Trusted(Action send)
+            {
+                ServicePointManager.ServerCertificateValidationCallback = (s, c, ch, e) => c.GetCertHashString() == Certificate.GetCertHashString();
+                try
+                {
+                    send();
+                }
+                finally
+                {
+                    ServicePointManager.ServerCertificateValidationCallback = null;
                 }
             }
 

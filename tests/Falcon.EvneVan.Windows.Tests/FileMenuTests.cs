@@ -30,7 +30,7 @@ namespace Falcon.EvneVan.Windows.Tests
         {
             var op = FalconApp.FullScreen(() => FalconApp.Activity(activity, activity == "Save Job" ? null : "ExportActivity").Perform()).Single();
             FalconApp.Find<TextBox>((Control)op.GetView(), "JobNameET").Text = jobName;
-            op.FinishedCallback(true);
+            FalconApp.Finish();
             return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "TemplatePro", jobName);
         }
 
@@ -38,14 +38,14 @@ namespace Falcon.EvneVan.Windows.Tests
         public void SavedJobIsListedAndOpenedByOpenJob()
         {
             NewJobWith(4);
-            var folder = SaveAs("Save Job", "saved-" + Guid.NewGuid().ToString("N"));
+            var folder = SaveAs("Save Job", "j.doe-" + Guid.NewGuid().ToString("N"));   // a dot in the folder path
             Assert.True(File.Exists(Path.Combine(folder, Path.GetFileName(folder) + ".lptp")));
 
             var page = NewJobWith(9);
             var op = FalconApp.FullScreen(() => FalconApp.Perform("Open Job")).Single();
             var list = FalconApp.Find<ListView>((Control)op.GetView(), "JobsLV");
             list.Items.Cast<ListViewItem>().Single(x => x.Text == Path.GetFileName(folder)).Selected = true;
-            op.FinishedCallback(true);
+            FalconApp.Finish();
 
             Assert.Equal(4, LineLength(page), 6);
             Assert.Equal(Path.GetFileName(folder), FalconApp.Resolve<IProvideJobData>().GetJobData().JobName);
@@ -72,7 +72,7 @@ namespace Falcon.EvneVan.Windows.Tests
             var page = NewJobWith(1);
             var op = FalconApp.FullScreen(() => FalconApp.Perform("Open Auto Save Job")).Single();
             Assert.False(FalconApp.Find<Button>((Control)op.GetView(), "DeletePB").Visible); // auto saves cannot be deleted here
-            op.FinishedCallback(true); // the newest auto save is selected
+            FalconApp.Finish(); // the newest auto save is selected
 
             Assert.Equal(6, LineLength(page), 6);
         }
@@ -90,9 +90,13 @@ namespace Falcon.EvneVan.Windows.Tests
             FalconApp.Activity("Job Into Current Job", "ImportActivity").Perform();
 
             var job = FalconApp.Resolve<IProvideJobData>().GetJobData();
-            Assert.Equal(2, job.Pages.Count);
-            Assert.Equal("1", job.CurrentPageId);
+            var pages = FalconApp.Find<ToolStrip>(FalconApp.Main, "MainToolBar").Items.OfType<ToolStripComboBox>().Single();
+            Assert.Equal(new[] { "Page 1", "Page 2" }, pages.Items.Cast<string>());
+            Assert.Equal("Page 2", pages.SelectedItem);
             Assert.Equal(5, LineLength(FalconApp.Resolve<IManageCurrentPage>()), 6);
+            pages.SelectedItem = "Page 1";
+            Assert.Equal("0", job.CurrentPageId);
+            Assert.Equal(2, FalconApp.Main.DrawingSurface.ViewPort.Entities.OfType<devDept.Eyeshot.Entities.Line>().Single().Length(), 6);
         }
 
         [Fact]
@@ -114,24 +118,17 @@ namespace Falcon.EvneVan.Windows.Tests
         public void ExitOfAChangedJobAsksFirstAndCancelKeepsTheProgramOpen()
         {
             NewJobWith(1).GetJobData().IsDirty = true;
-            var exits = 0;
+            var main = FalconApp.Main;
             string question = null;
-            DomainEvents.Register<ApplicationExit>(e => exits++);
-            try
-            {
-                FalconApp.Answer(f => { question = f.Text; FalconApp.Click(f, "Cancel"); });
-                FalconApp.Perform("Exit");
-                Assert.Equal("Close", question);
-                Assert.Equal(0, exits);
+            FalconApp.Answer(f => { question = f.Text; FalconApp.Click(f, "Cancel"); });
+            FalconApp.Perform("Exit");
+            Assert.Equal("Close", question);
+            Assert.False(main.IsDisposed);
 
-                FalconApp.Answer(f => FalconApp.Click(f, "No"));
-                FalconApp.Perform("Exit");
-                Assert.Equal(1, exits);
-            }
-            finally
-            {
-                DomainEvents.ClearCallbacks();
-            }
+            FalconApp.Answer(f => FalconApp.Click(f, "No"));
+            FalconApp.Perform("Exit");
+            Assert.True(main.IsDisposed);
+            DomainEvents.ClearCallbacks();   // the ended program's window goes with its callbacks
         }
     }
 }

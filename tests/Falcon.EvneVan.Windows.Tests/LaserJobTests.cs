@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Falcon.Core.Device.Disto3DDirect;
+using Falcon.Core.Attributes;
 using Falcon.Core.Entities;
 using Falcon.Core.Entities.CAD;
 using Falcon.Core.Providers;
@@ -16,21 +17,15 @@ namespace Falcon.EvneVan.Windows.Tests
 {
     /// <summary>
     /// Laser menu jobs through the direct-connect sensor, answered by the simulated sensor on
-    /// 127.0.0.2 (the App.config's DistoSensorAddress). The main window is open, as in the program.
+    /// 127.0.0.2 (the App.config's DistoSensorAddress), in the main window.
     /// </summary>
     public class LaserJobTests : IDisposable
     {
         private readonly SensorSimulator _sim = new SensorSimulator("127.0.0.2");
-        private readonly Form _main;
 
         public LaserJobTests()
         {
             _sim.Start();
-            _main = (Form)FalconApp.Engine.ResolveView<IMainView>().View;
-            var settings = FalconApp.Resolve<IUserSettingManager>().Settings;   // the start-up "Report Issue" note already seen
-            settings.CurrentInstallDialogRuns = settings.MaxInstallDialogRuns;
-            settings.CurrentUpdateDialogRuns = settings.MaxUpdateDialogRuns;
-            _main.Show();
         }
 
         private static void Connect()
@@ -43,18 +38,45 @@ namespace Falcon.EvneVan.Windows.Tests
             FalconApp.Find<Button>(view, "USBConnectPB").PerformClick();
         }
 
+        /// <summary>
+        /// The sensor, aimed 30° round and 80° down from straight up, hits the room's +X wall
+        /// (RoomMax[0] metres away along X in its own frame); the program turns those angles and that
+        /// distance into inches, the horizontal angle running clockwise from the Y axis.
+        /// </summary>
         [Fact]
-        public void ConnectTurnOnOffAndMeasureAddAMeasuredPointFromTheSensor()
+        public void ConnectTurnOnOffAndMeasureAddThePointTheSensorsAnglesGive()
         {
             Connect();
+            Assert.Equal("Disto S910", FalconApp.Find<StatusStrip>(FalconApp.Main, "MainStatus").Items["LaserST"].Text);
 
             FalconApp.Perform("Turn Laser On");
             Assert.Equal('C', _sim.LaserMode);
-            MeasureAt(0, 90);
+            MeasureAt(30, 80);
+            double hz = 30 * Math.PI / 180, v = 80 * Math.PI / 180;
+            var inches = _sim.RoomMax[0] / (Math.Sin(v) * Math.Cos(hz)) / 0.0254;
             var point = FalconApp.Resolve<IManageCurrentPage>().GetEntities().OfType<CADMeasuredPoint>().Single();
-            Assert.True(point.Z != 0 || point.X != 0 || point.Y != 0);
+            Assert.Equal(inches * Math.Sin(v) * Math.Sin(hz), point.X, 3);   // the sensor answers in 7 significant digits
+            Assert.Equal(inches * Math.Sin(v) * Math.Cos(hz), point.Y, 3);
+            Assert.Equal(inches * Math.Cos(v), point.Z, 3);
+            Assert.True(FalconApp.Resolve<IProvideHistory>().CanUndo());   // a history point taken before the measurement
             FalconApp.Perform("Turn Laser Off");
             Assert.Equal('O', _sim.LaserMode);
+        }
+
+        [Fact]
+        public void SwitchingTheSensorOffShowsTheLaserDisconnected()
+        {
+            Connect();
+            _sim.Stop();
+
+            var laser = FalconApp.Find<StatusStrip>(FalconApp.Main, "MainStatus").Items["LaserST"];
+            var until = DateTime.Now.AddSeconds(20);
+            while (laser.Text != "Laser Disconnected" && DateTime.Now < until)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(50);
+            }
+            Assert.Equal("Laser Disconnected", laser.Text);
         }
 
         [Fact]
@@ -125,7 +147,8 @@ namespace Falcon.EvneVan.Windows.Tests
         {
             Connect();
             FalconApp.Perform("Ruler Point");
-            var amount = ((RulerPointUserOperationDetails)((ManageCurrentUserOperation)FalconApp.Resolve<IManageCurrentUserOperation>()).CurrentOperation.Details).Amount.GetCommonValue(FalconApp.Resolve<IDistanceConverter>());
+            FalconApp.SideBar<TextBox>("Amount").Text = "10";
+            var amount = LinearMeasurementValue.CreateStandard(10).GetCommonValue(FalconApp.Resolve<IDistanceConverter>());
             MeasureAt(0, 90);
             var first = (CADPoint)Page.GetTemporaryEntities().Single();
             MeasureAt(30, 90);
@@ -150,9 +173,8 @@ namespace Falcon.EvneVan.Windows.Tests
         {
             Connect();
             FalconApp.Perform("Scan");
-            var details = (LaserScanUserOperationDetails)((ManageCurrentUserOperation)FalconApp.Resolve<IManageCurrentUserOperation>()).CurrentOperation.Details;
-            details.HorizontalMeasurements = 2;
-            details.VerticalMeasurements = 2;
+            FalconApp.SideBar<TextBox>("HorizontalMeasurements").Text = "2";
+            FalconApp.SideBar<TextBox>("VerticalMeasurements").Text = "2";
             // The simulated sensor answers at once; a real one takes about a second per reading, which the
             // scan's pace relies on (Take Measurement drops requests within a second of the last).
             SlowSensor.Instance.On = true;
@@ -160,7 +182,7 @@ namespace Falcon.EvneVan.Windows.Tests
             {
                 Aim(corner[0], corner[1]);
                 System.Threading.Thread.Sleep(1050);   // presses within a second of the last are ignored
-                details.MarkPoint(null);
+                FalconApp.Press("Mark Point");
             }
             var until = DateTime.Now.AddSeconds(20);
             while (Page.GetEntities().OfType<CADMeasuredPoint>().Count() < 4 && DateTime.Now < until)
@@ -183,9 +205,7 @@ namespace Falcon.EvneVan.Windows.Tests
         {
             SlowSensor.Instance.On = false;
             Falcon.Core.Engine.DomainEvents.Raise(Falcon.Core.Events.StartUserOperation.CreateEmpty());
-            Falcon.Core.Engine.DomainEvents.ClearCallbacks();
             FalconApp.Resolve<IProvideDevice>().GetDevice()?.Dispose();
-            _main.Dispose();
             _sim.Dispose();
         }
     }

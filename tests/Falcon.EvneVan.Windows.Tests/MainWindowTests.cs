@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Falcon.Core.Engine;
@@ -16,29 +17,48 @@ namespace Falcon.EvneVan.Windows.Tests
         [Fact]
         public void UnlicensedUserGetsOnlyTheHelpMenuAndPicksOnTheDrawingReachTheOperation()
         {
-            var form = (MainForm)FalconApp.Engine.ResolveView<IMainView>().View;
-            try
-            {
-                Assert.NotNull(form.FindMenuItem("Help", "License Keys"));
-                Assert.Null(form.FindMenuItem("File"));
-                Assert.Null(form.FindMenuItem("Draw"));
+            var form = FalconApp.Main;
+            Assert.NotNull(form.FindMenuItem("Help", "License Keys"));
+            Assert.Null(form.FindMenuItem("File"));
+            Assert.Null(form.FindMenuItem("Draw"));
 
-                FalconApp.Perform("New Job");
-                var line = new CADLine(new CADPoint(0, 0, 0), new CADPoint(10, 0, 0));
-                var page = FalconApp.Resolve<IManageCurrentPage>();
-                page.UpdateJob(() => { page.AddItem(line); return new UpdateJobResult(true, true); });
-                var drawn = form.DrawingSurface.ViewPort.Entities.Single();
+            FalconApp.Perform("New Job");
+            var line = new CADLine(new CADPoint(0, 0, 0), new CADPoint(10, 0, 0));
+            var page = FalconApp.Resolve<IManageCurrentPage>();
+            page.UpdateJob(() => { page.AddItem(line); return new UpdateJobResult(true, true); });
+            Assert.Single(form.DrawingSurface.ViewPort.Entities);
 
-                FalconApp.Perform("Erase");
-                DomainEvents.Raise(new EyeshotEntitySelected(drawn, drawn.Vertices[0]));
-                Assert.Empty(page.GetEntities());
-                Assert.Empty(form.DrawingSurface.ViewPort.Entities);
-            }
-            finally
+            FalconApp.Perform("Erase");
+            FalconApp.Pick(new CADPoint(4, 0, 0));
+            Assert.Empty(page.GetEntities());
+            Assert.Empty(form.DrawingSurface.ViewPort.Entities);
+        }
+
+        /// <summary>
+        /// Once the splash screen closes the program asks the UpdateServer setting (the tests' folder
+        /// server) for a newer version and offers it in the status bar: Download Update fetches it and
+        /// offers to install it, Skip This Version keeps it from being offered again.
+        /// </summary>
+        [Fact]
+        public void AnOfferedUpdateIsDownloadedThenSkipped()
+        {
+            var update = (ToolStripDropDownButton)FalconApp.Find<StatusStrip>(FalconApp.Main, "MainStatus").Items["UpdatePB"];
+            var until = System.DateTime.Now.AddSeconds(20);
+            while (!update.Visible && System.DateTime.Now < until)
             {
-                DomainEvents.ClearCallbacks();
-                form.Dispose();
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(50);
             }
+            Assert.Equal("Version " + FalconApp.NewerVersion + " is available.", update.Text);
+
+            update.DropDownItems.Cast<ToolStripItem>().Single(x => x.Text == "Download Update").PerformClick();
+            Assert.True(File.Exists(Path.Combine(FalconApp.Resolve<IProvideVersionInformation>().UserDataDirectory, "update.zip")));
+            Assert.Equal("Version " + FalconApp.NewerVersion + " is ready to install.", update.Text);
+            Assert.NotNull(update.DropDownItems.Cast<ToolStripItem>().SingleOrDefault(x => x.Text == "Install and Restart"));
+
+            update.DropDownItems.Cast<ToolStripItem>().Single(x => x.Text == "Skip This Version").PerformClick();
+            Assert.False(update.Visible);
+            Assert.True(FalconApp.Resolve<IUserSettingManager>().Settings.ShouldSkipUpdate(FalconApp.NewerVersion));
         }
 
         [Fact]
@@ -62,9 +82,10 @@ namespace Falcon.EvneVan.Windows.Tests
             FalconApp.Perform("New Job");
             var op = FalconApp.FullScreen(() => FalconApp.Perform("Edit Page Details")).Single();
             FalconApp.Find<TextBox>((Control)op.GetView(), "NameET").Text = "Kitchen wall";
-            op.FinishedCallback(true);
+            FalconApp.Finish();
 
             Assert.Equal("Kitchen wall", FalconApp.Resolve<IProvideJobData>().GetJobData().CurrentPage.Name);
+            Assert.Equal("Kitchen wall", FalconApp.Find<ToolStrip>(FalconApp.Main, "MainToolBar").Items.OfType<ToolStripComboBox>().Single().Text);
         }
     }
 }

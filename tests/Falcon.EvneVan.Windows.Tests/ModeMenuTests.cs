@@ -16,18 +16,11 @@ using Xunit;
 
 namespace Falcon.EvneVan.Windows.Tests
 {
-    /// <summary>Shared by the 2020, Microvellum and Pool menus: a new job with the main window open (the measurement sound needs it).</summary>
+    /// <summary>Shared by the 2020, Microvellum and Pool menus: a new job in the main window.</summary>
     public abstract class ModeMenuJobs : IDisposable
     {
-        private readonly Form _main;
-
         protected ModeMenuJobs()
         {
-            var settings = FalconApp.Resolve<IUserSettingManager>().Settings;
-            settings.CurrentInstallDialogRuns = settings.MaxInstallDialogRuns;
-            settings.CurrentUpdateDialogRuns = settings.MaxUpdateDialogRuns;
-            _main = (Form)FalconApp.Engine.ResolveView<IMainView>().View;
-            _main.Show();
             FalconApp.Perform("New Job");
         }
 
@@ -59,14 +52,31 @@ namespace Falcon.EvneVan.Windows.Tests
             Assert.True(button.ConditionallyEnable());
             button.Perform();
             Assert.IsAssignableFrom<IContinueWallsUserOperation>(Current);
-            DomainEvents.Raise(new CADEntitySelected(wall.FloorLine, wall.FloorLine.Point1, wall.FloorLine.Point1));
+            var floor = wall.FloorLine;   // a quarter along, off the wall's number in the middle
+            FalconApp.Pick(new CADPoint((3 * floor.Point1.X + floor.Point2.X) / 4, (3 * floor.Point1.Y + floor.Point2.Y) / 4, floor.Point1.Z));
             Assert.Equal("0", Current.Arguments);
+        }
+
+        /// <summary>
+        /// Export Full Job writes the page's design file. Only a licence lists that file (the gate
+        /// stays), so the test adds the entry a licensed user's list shows, then presses OK.
+        /// </summary>
+        protected static string ExportFullJob(FileType type)
+        {
+            var page = FalconApp.Resolve<IProvideJobData>().GetJobData().CurrentPage;
+            var op = FalconApp.FullScreen(() => FalconApp.Activity("Export Full Job", "ExportActivity").Perform()).Single();
+            var view = (IExportFullJobView)op.GetView();
+            var name = "room-" + Guid.NewGuid().ToString("N");
+            FalconApp.Find<TextBox>((Control)view, "JobNameET").Text = name;
+            Assert.DoesNotContain(view.Files, x => x.FileType == type);
+            view.Files = view.Files.Concat(new[] { page.CreateViewFile(type) }).ToList();
+            FalconApp.Finish();
+            return File.ReadAllText(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "TemplatePro", name, page.Name + "." + type.FileTypeExtension()));
         }
 
         public void Dispose()
         {
             DomainEvents.Raise(StartUserOperation.CreateEmpty());
-            _main.Dispose();
         }
     }
 
@@ -79,9 +89,7 @@ namespace Falcon.EvneVan.Windows.Tests
             var wall = AddOneWall("2020").WallGroups.Single().Walls.Single();
             Assert.Equal(120, wall.FloorLine.Length(), 3);
 
-            var page = FalconApp.Resolve<IProvideJobData>().GetJobData();
-            DomainEvents.Raise(new Export2020File(FalconApp.DataHome, "room.2020.xml", page.CurrentPage, page));
-            var xml = File.ReadAllText(Path.Combine(FalconApp.DataHome, "room.2020.xml"));
+            var xml = ExportFullJob(FileType.a2020);
             Assert.Contains("<Wall>", xml);
             Assert.Contains("<Height>96</Height>", xml);
         }
@@ -97,9 +105,7 @@ namespace Falcon.EvneVan.Windows.Tests
         {
             Assert.Single(AddOneWall("Microvellum").WallGroups.Single().Walls);
 
-            var page = FalconApp.Resolve<IProvideJobData>().GetJobData();
-            DomainEvents.Raise(new ExportMicrovellumFile(FalconApp.DataHome, "room.mv.xml", page.CurrentPage, page));
-            Assert.Contains("<Height>96</Height>", File.ReadAllText(Path.Combine(FalconApp.DataHome, "room.mv.xml")));
+            Assert.Contains("<Height>96</Height>", ExportFullJob(FileType.Microvellum));
         }
 
         [Fact]
@@ -114,7 +120,7 @@ namespace Falcon.EvneVan.Windows.Tests
             Button("Pool", "Pool Point").Perform();
             Measure(0, 0, 0);
             Measure(100, 0, 0);
-            ((PoolPointUserOperationDetails)Current.Details).Distance3Feet(null);
+            FalconApp.Press("3' Pole");
 
             var points = FalconApp.Resolve<IManageCurrentPage>().GetEntities().OfType<CADMeasuredPoint>();
             Assert.Contains(points, p => Math.Abs(p.X - 36) < 1e-6 && Math.Abs(p.Y) < 1e-6);
@@ -126,9 +132,8 @@ namespace Falcon.EvneVan.Windows.Tests
             var page = FalconApp.Resolve<IManageCurrentPage>();
             page.AddPlane(new[] { new CADPoint(0, 0, -60), new CADPoint(10, 0, -60), new CADPoint(0, 10, -60) }.ToList(), "Liner");
             Button("Pool", "Mirror to pool liner plane").Perform();
-            var details = (PoolLinerPlaneOperationDetails)Current.Details;
-            details.Plane = "Liner";
-            details.Set(null);
+            FalconApp.Choose("Plane", "Liner");
+            FalconApp.Press("Set");
 
             Measure(5, 5, 0);
             Measure(15, 5, 0);   // a new job captures lines

@@ -24,9 +24,9 @@ namespace Falcon.Core.Actions
             string directory;
             string name;
             var file = new FileInfo(args.Path.Replace('\\', Path.DirectorySeparatorChar)); // the callers join folders with backslashes
-            // A path with no dot is taken as a file inside a folder. The name comes from FileName,
-            // or from the folder name when FileName is empty, and no images are written.
-            if (args.Path.LastIndexOf(".") < 0)
+            // A path whose file name has no dot is taken as a file inside a folder. The name comes
+            // from FileName, or from the folder name when FileName is empty, and no images are written.
+            if (file.Name.LastIndexOf(".") < 0)
             {
                 if (!args.FileName.IsNullOrEmpty())
                     name = Path.GetFileNameWithoutExtension(args.FileName);

@@ -8,7 +8,8 @@ namespace Falcon.Core.Device
     /// <summary>
     /// Turns a polar reading of a laser (horizontal angle, zenith angle, slope distance in metres)
     /// into a point in the common unit (inches) and hands it to the job: first as
-    /// PreMeasurementRecieved, so repositioning can move it, then as MeasurementRecieved.
+    /// PreMeasurementRecieved, so repositioning can move it, then as MeasurementRecieved, after a
+    /// history point is taken (BeforeActionProcessed).
     /// </summary>
     public static class PolarMeasurement
     {
@@ -30,6 +31,7 @@ namespace Falcon.Core.Device
         {
             var pre = new PreMeasurementRecieved(point);
             DomainEvents.Raise(pre);
+            DomainEvents.Raise(new BeforeActionProcessed());
             DomainEvents.Raise(new MeasurementRecieved(pre.Point));
         }
     }

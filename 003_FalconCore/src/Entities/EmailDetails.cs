@@ -59,12 +59,15 @@ namespace Falcon.Core.Entities
 
         /// <summary>
         /// Returns a new instance on every read. Port 587 is used together with Secure set to true.
+        /// The server is the IssueReportServer application setting (host[:port]), by default this
+        /// machine.
         /// </summary>
         public static EmailFromDetails Developer
         {
             get
             {
-               var details = new EmailFromDetails { UserName = "developer@mail.example", Password = "<PASSWORD>", RealPassword="<PASSWORD>", DisplayName = "Example Developer", EmailAddress = "developer@mail.example", SMTPServer = "smtp.gmail.com", Port = 587, Secure = true };
+               var server = (System.Configuration.ConfigurationManager.AppSettings["IssueReportServer"] ?? "127.0.0.1").Split(':');
+               var details = new EmailFromDetails { UserName = "developer@mail.example", Password = "<PASSWORD>", RealPassword="<PASSWORD>", DisplayName = "Example Developer", EmailAddress = "developer@mail.example", SMTPServer = server[0], Port = server.Length > 1 ? int.Parse(server[1]) : 587, Secure = true };
               return details;
             }
         }

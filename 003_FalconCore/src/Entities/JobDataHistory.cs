@@ -62,20 +62,20 @@ namespace Falcon.Core.Entities
 
         JobDataHistory Clone()
         {
-            // Clearing temporary entities changes the pages themselves, which in CreateHistory are
-            // the live job's pages.
-            foreach (var page in Pages)
-            {
-                //Clear out transient entities
-                page.TemporaryEntities.Clear();
-            }
-
             JsonSerializer serializer = JsonExtensions.CreateDefaultJsonSerializer();
             // Auto type names keep derived entity types in the lists through the JSON round trip.
             serializer.TypeNameHandling = TypeNameHandling.Auto;
             var sb = new System.Text.StringBuilder();
             serializer.Serialize(new JsonTextWriter(new System.IO.StringWriter(sb)), this);
-            return serializer.Deserialize<JobDataHistory>(new JsonTextReader(new System.IO.StringReader(sb.ToString())));
+            var clone = serializer.Deserialize<JobDataHistory>(new JsonTextReader(new System.IO.StringReader(sb.ToString())));
+            // The copy's pages, not the live job's (which in CreateHistory are these pages), lose
+            // their temporary entities.
+            foreach (var page in clone.Pages)
+            {
+                //Clear out transient entities
+                page.TemporaryEntities.Clear();
+            }
+            return clone;
         }
     }
 }

@@ -31,12 +31,14 @@ namespace Falcon.Core.Presenters {
             }
             // The box is reset to origin 0,0 and doubled in size; for two 1920x1080 screens side
             // by side that gives 7680x2160, but pixels are copied at their original size, so only
-            // the top-left quarter holds screen content.
+            // the top-left quarter holds screen content (the screens' own area is copied: X11
+            // refuses a region past the screen).
+            var screens = boundingBox.Size;
             boundingBox = new Rectangle(0, 0, boundingBox.Width * 2, boundingBox.Height * 2);
 
             using(var image = new Bitmap(boundingBox.Width, boundingBox.Height, PixelFormat.Format32bppArgb)) {
                 using(var graphics = Graphics.FromImage(image)) {
-                    graphics.CopyFromScreen(boundingBox.Location.X, boundingBox.Location.Y, 0, 0, boundingBox.Size, CopyPixelOperation.SourceCopy);
+                    graphics.CopyFromScreen(boundingBox.Location.X, boundingBox.Location.Y, 0, 0, screens, CopyPixelOperation.SourceCopy);
                 }
                 image.Save(filePathToSave, ImageFormat.Jpeg);
             }

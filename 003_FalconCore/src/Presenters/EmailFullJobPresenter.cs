@@ -63,6 +63,7 @@ namespace Falcon.Core.Presenters
             files.AddRange(jobData.Pages.Select((jobPage) => jobPage.CreateViewFile(FileType.DWG)));
 			files.AddRange(GetORDFiles());
 			files.AddRange(Get2020Files());
+			files.AddRange(GetMicrovellumFiles());
             // Images are numbered by list position, starting at 1. IndexOf finds the first
             // matching entry, so a repeated image reuses the same number.
             files.AddRange(jobData.Images.Select(image => image.CreateViewFile("Image" + (jobData.Images.IndexOf(image) + 1), FileType.PNG)));
@@ -82,6 +83,12 @@ namespace Falcon.Core.Presenters
 		private IEnumerable<ViewFile> Get2020Files()
 		{
 			foreach (var viewFile in CreateCabinateFile(AbstractSecurityResource.Common.a2020, FileType.a2020))
+				yield return viewFile;
+		}
+
+		private IEnumerable<ViewFile> GetMicrovellumFiles()
+		{
+			foreach (var viewFile in CreateCabinateFile(AbstractSecurityResource.Common.Microvellum, FileType.Microvellum))
 				yield return viewFile;
 		}
 
@@ -133,6 +140,9 @@ namespace Falcon.Core.Presenters
 					break;
 				case FileType.a2020:
 					DomainEvents.Raise(new Export2020File(tmpPath, viewFile.FileName, jobData.Pages.First(x => x.Id == viewFile.Id), jobData));
+					break;
+				case FileType.Microvellum:
+					DomainEvents.Raise(new ExportMicrovellumFile(tmpPath, viewFile.FileName, jobData.Pages.First(x => x.Id == viewFile.Id), jobData));
 					break;
 			}
             return Path.Combine(tmpPath, viewFile.FileName);

@@ -104,6 +104,7 @@ namespace Falcon.Core.Presenters
             files.AddRange(jobData.Pages.Select((jobPage) => jobPage.CreateViewFile(FileType.DWG)));
             files.AddRange(GetORDFiles());
 			files.AddRange(Get2020Files());
+			files.AddRange(GetMicrovellumFiles());
 
 			// The counter is captured by the lambda and increments only as Select enumerates.
 			// AddRange enumerates once, so images that pass the filter are numbered Image1, Image2
@@ -159,6 +160,12 @@ namespace Falcon.Core.Presenters
 				yield return viewFile;
 		}
 
+		private IEnumerable<ViewFile> GetMicrovellumFiles()
+		{
+			foreach (var viewFile in CreateCabinateFile(AbstractSecurityResource.Common.Microvellum, FileType.Microvellum))
+				yield return viewFile;
+		}
+
 		/// <summary>
 		/// Each call fetches job data again. The access check runs per page, so an Enabled level
 		/// yields one file per page that has ORD details, and any other level yields none.
@@ -209,6 +216,9 @@ namespace Falcon.Core.Presenters
 					break;
 				case FileType.a2020:
 					DomainEvents.Raise(new Export2020File(_viewHoster.HostedView.OutputDiectory, viewFile.FileName, jobData.Pages.First(x => x.Id == viewFile.Id), jobData));
+					break;
+				case FileType.Microvellum:
+					DomainEvents.Raise(new ExportMicrovellumFile(_viewHoster.HostedView.OutputDiectory, viewFile.FileName, jobData.Pages.First(x => x.Id == viewFile.Id), jobData));
 					break;
 			}
 		}

@@ -23,7 +23,8 @@ namespace Falcon.Core.Presenters
                                      Handles<RefreshViewport>,
                                      Handles<SelectedPageChanged>,
                                      Handles<AddHistoryPoint>,
-                                     Handles<CurrentPageChanged>
+                                     Handles<CurrentPageChanged>,
+                                     Handles<BestFitDrawing>
     {
         private readonly IProvideMenus _provideMenus;
         /// <summary>
@@ -138,6 +139,14 @@ namespace Falcon.Core.Presenters
         public void Handle(CurrentPageChanged args)
         {
             View.RefreshUndoRedo();
+        }
+
+        /// <summary>
+        /// Raised from a scan's own thread after each reading: the view redraws the drawing, fitted.
+        /// </summary>
+        public void Handle(BestFitDrawing args)
+        {
+            View.RefreshViewport();
         }
 
         public void Handle(EnablePanning args)

@@ -6,8 +6,9 @@ namespace Falcon.EvneVan.Windows.Presenters
     {
         public EvneVanAutoUpdateDetails()
         {
-            PingDomain = System.Configuration.ConfigurationManager.AppSettings["UpdateServer"] ?? "127.0.0.1";
-            BaseUrL = string.Format("http://{0}/updates",PingDomain);
+            var server = System.Configuration.ConfigurationManager.AppSettings["UpdateServer"] ?? "127.0.0.1";
+            PingDomain = server.Split(':')[0];
+            BaseUrL = string.Format("http://{0}/updates",server);
             InternalVersionAddress = "lp_internal.aspx";
             ClientVersionAddress = "lp_update.txt";
         }

@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using Falcon.Core.Attributes;
 using Falcon.Core.Engine;
 using Falcon.Core.Entities;
 using Falcon.Core.Entities.CAD;
@@ -36,20 +39,24 @@ namespace Falcon.Windows.Controls.Views
         private IFullScreenUserOperation _replacedOperation;
         private FullScreenOperationHoster _hoster;
         private IUserOperationDetails _details;
+        private bool _exiting;
 
         private MenuStrip MainMenu;
         private ToolStrip MainToolBar;
         private ToolStripButton UndoPB;
         private ToolStripButton RedoPB;
+        private ToolStripComboBox PagesCB;
+        private bool _listingPages;
         private StatusStrip MainStatus;
         private ToolStripStatusLabel StatusST;
         private ToolStripStatusLabel JobST;
         private ToolStripStatusLabel ModeST;
         private ToolStripStatusLabel LaserST;
         private ToolStripStatusLabel TrialST;
+        private ToolStripDropDownButton UpdatePB;
         private Panel SideBarPanel;
         private Label InstructionsST;
-        private PropertyGrid DetailsPG;
+        private Panel DetailsPL;
         private Panel SurfacePanel;
         private DrawingSurface Surface;
 
@@ -71,8 +78,11 @@ namespace Falcon.Windows.Controls.Views
             DomainEvents.Register<SelectedPageChanged>(e => RefreshViewport());
             DomainEvents.Register<JobDataSet>(e => RefreshViewport());
             DomainEvents.Register<HistoryApplied>(e => RefreshViewport());
+            DomainEvents.Register<PageNamesChanged>(e => RefreshPages());
             DomainEvents.Register<EyeshotEntitySelected>(OnEyeshotEntitySelected);
             DomainEvents.Register<EyeshotEntitiesSelected>(OnEyeshotEntitiesSelected);
+            DomainEvents.Register<UpdateChoiceControl>(OnUpdateChoiceControl);
+            DomainEvents.Register<UpdateLinearMeasurementValue>(OnUpdateLinearMeasurementValue);
         }
 
         public DrawingSurface DrawingSurface => Surface;
@@ -81,8 +91,12 @@ namespace Falcon.Windows.Controls.Views
 
         public IUserOperationDetails OperationDetails => _details;
 
+        /// <summary>
+        /// The program ends (File, Exit has asked already).
+        /// </summary>
         public void Exit()
         {
+            _exiting = true;
             if (!IsDisposed) Close();
         }
 
@@ -112,6 +126,7 @@ namespace Falcon.Windows.Controls.Views
 
         private void OnAttributesChanged(object sender, EventArgs e)
         {
+            if (IsDisposed) return;
             if (InvokeRequired) BeginInvoke((Action)ShowAttributes);
             else ShowAttributes();
         }
@@ -144,6 +159,7 @@ namespace Falcon.Windows.Controls.Views
                 MainToolBar.Items.Clear();
                 MainToolBar.Items.Add(UndoPB);
                 MainToolBar.Items.Add(RedoPB);
+                MainToolBar.Items.Add(PagesCB);
                 foreach (var menu in value)
                 {
                     var top = new ToolStripMenuItem(menu.DisplayName) { Tag = menu };
@@ -210,26 +226,64 @@ namespace Falcon.Windows.Controls.Views
             SideBarPanel.Visible = false;
         }
 
+        /// <summary>
+        /// Lists the details as the settings pages list settings, then hands the side bar's controls
+        /// to the operation (which relabels and refills them).
+        /// </summary>
         public void SetOperationSideBar(IUserOperationDetails details)
         {
             SetDetails(details);
             InstructionsST.Text = details.Instructions;
-            DetailsPG.SelectedObject = details;
+            SettingsPages.AddEditors(DetailsPL.Controls, details, 6, new Point(6, 18), SideBarPanel.Width - 30);
             SideBarPanel.Visible = true;
+            DomainEvents.Raise(new UserControlPanel(DetailsPL.Controls));
         }
 
         private void SetDetails(IUserOperationDetails details)
         {
             if (_details != null) _details.RefreshDetails -= OnRefreshDetails;
+            if (_details is INotifyPropertyChanged) ((INotifyPropertyChanged)_details).PropertyChanged -= OnRefreshDetails;
+            var old = DetailsPL.Controls.Cast<Control>().ToList();
+            DetailsPL.Controls.Clear();
+            old.ForEach(x => x.Dispose());
             _details = details;
             if (_details != null) _details.RefreshDetails += OnRefreshDetails;
+            if (_details is INotifyPropertyChanged) ((INotifyPropertyChanged)_details).PropertyChanged += OnRefreshDetails;
         }
 
         private void OnRefreshDetails(object sender, EventArgs e)
         {
+            if (InvokeRequired)
+            {
+                BeginInvoke((EventHandler)OnRefreshDetails, sender, e);
+                return;
+            }
             if (_details == null) return;
             InstructionsST.Text = _details.Instructions;
-            DetailsPG.Refresh();
+            SettingsPages.ShowValues(DetailsPL, _details);
+        }
+
+        /// <summary>
+        /// The operation names a choice by its label: the label may be renamed, the choices replaced.
+        /// </summary>
+        private static void OnUpdateChoiceControl(UpdateChoiceControl args)
+        {
+            var label = args.Controls?.OfType<Label>().FirstOrDefault(x => x.Text == args.CurrentLabel);
+            var combo = label?.Tag as ComboBox;
+            if (combo == null) return;
+            if (args.NewLabel != null) label.Text = args.NewLabel;
+            SettingsPages.ShowChoices(combo, args.NewList, args.NewSelected);
+        }
+
+        /// <summary>
+        /// Relabels the typed distance; a disabled one does not apply.
+        /// </summary>
+        private static void OnUpdateLinearMeasurementValue(UpdateLinearMeasurementValue args)
+        {
+            var label = args.Controls?.OfType<Label>().FirstOrDefault(x => ((x.Tag as Control)?.Tag as PropertyInfo)?.PropertyType == typeof(LinearMeasurementValue));
+            if (label == null) return;
+            label.Text = args.NewLabel;
+            ((Control)label.Tag).Enabled = !args.Disable;
         }
 
         public void SetFullScreenOperation(IFullScreenUserOperation currentOperation)
@@ -281,12 +335,30 @@ namespace Falcon.Windows.Controls.Views
 
         public void ShowAvailableUpdate(string updateVersionNumber)
         {
-            StatusST.Text = string.Format("Version {0} is available.", updateVersionNumber);
+            OfferUpdate(string.Format("Version {0} is available.", updateVersionNumber), "Download Update", () => DomainEvents.Raise(new PerformUpdateArgs()));
         }
 
         public void ShowInstallUpdate(string argsUpdateVersionNumber)
         {
-            StatusST.Text = string.Format("Version {0} is ready to install.", argsUpdateVersionNumber);
+            OfferUpdate(string.Format("Version {0} is ready to install.", argsUpdateVersionNumber), "Install and Restart", () => DomainEvents.Raise(new PerformUpdateInstallArgs()));
+        }
+
+        /// <summary>
+        /// The update button of the status bar (the check runs on its own thread) offers the next
+        /// step, or to skip this version.
+        /// </summary>
+        private void OfferUpdate(string text, string step, Action perform)
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke((Action)(() => OfferUpdate(text, step, perform)));
+                return;
+            }
+            UpdatePB.Text = text;
+            UpdatePB.DropDownItems.Clear();
+            UpdatePB.DropDownItems.Add(step, null, (s, e) => { UpdatePB.Visible = false; perform(); });
+            UpdatePB.DropDownItems.Add("Skip This Version", null, (s, e) => { UpdatePB.Visible = false; DomainEvents.Raise(new SkipUpdateArgs()); });
+            UpdatePB.Visible = true;
         }
 
         public void LockRoationOnPlane()
@@ -300,6 +372,31 @@ namespace Falcon.Windows.Controls.Views
         }
 
         /// <summary>
+        /// Lists the job's pages in the page selector, the current one selected.
+        /// </summary>
+        private void RefreshPages()
+        {
+            var job = _currentPage.GetJobData();
+            var pages = job == null || job.Pages == null ? new List<JobPage>() : job.Pages;
+            _listingPages = true;
+            PagesCB.Items.Clear();
+            pages.ForEach(x => PagesCB.Items.Add(x.Name ?? x.Id));
+            PagesCB.SelectedIndex = pages.FindIndex(x => x.Id == job.CurrentPageId);
+            _listingPages = false;
+        }
+
+        /// <summary>
+        /// A page picked in the selector becomes the current page.
+        /// </summary>
+        private void PagesCB_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            var job = _currentPage.GetJobData();
+            if (_listingPages || PagesCB.SelectedIndex < 0 || job.Pages[PagesCB.SelectedIndex].Id == job.CurrentPageId) return;
+            job.CurrentPageId = job.Pages[PagesCB.SelectedIndex].Id;
+            DomainEvents.Raise(new SelectedPageChanged());
+        }
+
+        /// <summary>
         /// Draws the current page: its entities, then the temporary ones, each in its layer's colour.
         /// </summary>
         public void RefreshViewport()
@@ -309,6 +406,7 @@ namespace Falcon.Windows.Controls.Views
                 BeginInvoke((Action)RefreshViewport);
                 return;
             }
+            RefreshPages();
             var viewport = Surface.ViewPort;
             viewport.Entities.Clear();
             _drawn.Clear();
@@ -386,7 +484,7 @@ namespace Falcon.Windows.Controls.Views
         /// </summary>
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
-            if (e.CloseReason == CloseReason.UserClosing)
+            if (e.CloseReason == CloseReason.UserClosing && !_exiting)
             {
                 var canClose = new CanCloseApplication();
                 DomainEvents.Raise(canClose);
@@ -401,15 +499,17 @@ namespace Falcon.Windows.Controls.Views
             this.MainToolBar = new ToolStrip();
             this.UndoPB = new ToolStripButton("Undo");
             this.RedoPB = new ToolStripButton("Redo");
+            this.PagesCB = new ToolStripComboBox();
             this.MainStatus = new StatusStrip();
             this.StatusST = new ToolStripStatusLabel();
             this.JobST = new ToolStripStatusLabel();
             this.ModeST = new ToolStripStatusLabel();
             this.LaserST = new ToolStripStatusLabel();
             this.TrialST = new ToolStripStatusLabel();
+            this.UpdatePB = new ToolStripDropDownButton();
             this.SideBarPanel = new Panel();
             this.InstructionsST = new Label();
-            this.DetailsPG = new PropertyGrid();
+            this.DetailsPL = new Panel();
             this.SurfacePanel = new Panel();
             this.Surface = new DrawingSurface();
             this.SuspendLayout();
@@ -423,12 +523,23 @@ namespace Falcon.Windows.Controls.Views
             this.UndoPB.Click += (s, e) => { _history.Undo(); };
             this.RedoPB.Name = "RedoPB";
             this.RedoPB.Click += (s, e) => { _history.Redo(); };
-            this.MainToolBar.Items.AddRange(new ToolStripItem[] { this.UndoPB, this.RedoPB });
+            this.PagesCB.Name = "PagesCB";
+            this.PagesCB.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.PagesCB.ToolTipText = "Page";
+            this.PagesCB.SelectedIndexChanged += this.PagesCB_SelectedIndexChanged;
+            this.MainToolBar.Items.AddRange(new ToolStripItem[] { this.UndoPB, this.RedoPB, this.PagesCB });
 
             this.MainStatus.Name = "MainStatus";
+            this.StatusST.Name = "StatusST";
+            this.JobST.Name = "JobST";
+            this.ModeST.Name = "ModeST";
+            this.LaserST.Name = "LaserST";
+            this.TrialST.Name = "TrialST";
             this.StatusST.Spring = true;
             this.StatusST.TextAlign = ContentAlignment.MiddleLeft;
-            this.MainStatus.Items.AddRange(new ToolStripItem[] { this.StatusST, this.JobST, this.ModeST, this.LaserST, this.TrialST });
+            this.UpdatePB.Name = "UpdatePB";
+            this.UpdatePB.Visible = false;
+            this.MainStatus.Items.AddRange(new ToolStripItem[] { this.StatusST, this.JobST, this.ModeST, this.LaserST, this.TrialST, this.UpdatePB });
 
             this.SideBarPanel.Name = "SideBarPanel";
             this.SideBarPanel.Dock = DockStyle.Right;
@@ -438,11 +549,10 @@ namespace Falcon.Windows.Controls.Views
             this.InstructionsST.Dock = DockStyle.Top;
             this.InstructionsST.Height = 80;
             this.InstructionsST.Padding = new Padding(4);
-            this.DetailsPG.Name = "DetailsPG";
-            this.DetailsPG.Dock = DockStyle.Fill;
-            this.DetailsPG.ToolbarVisible = false;
-            this.DetailsPG.HelpVisible = false;
-            this.SideBarPanel.Controls.Add(this.DetailsPG);
+            this.DetailsPL.Name = "DetailsPL";
+            this.DetailsPL.Dock = DockStyle.Fill;
+            this.DetailsPL.AutoScroll = true;
+            this.SideBarPanel.Controls.Add(this.DetailsPL);
             this.SideBarPanel.Controls.Add(this.InstructionsST);
 
             this.SurfacePanel.Name = "SurfacePanel";

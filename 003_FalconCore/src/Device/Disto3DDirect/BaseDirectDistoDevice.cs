@@ -10,6 +10,8 @@ using CyleNor.Api.GeoMath;
 using CyleNor.Api.HardwareInterface;
 using CyleNor.Api.SystemInterface;
 using Falcon.Core.Activities;
+using Falcon.Core.Engine;
+using Falcon.Core.Events;
 using Falcon.Core.Interfaces;
 using Falcon.Core.Interfaces.View;
 using Leica.Disto.Networking.PlatformWindowsNet;
@@ -31,6 +33,7 @@ namespace Falcon.Core.Device.Disto3DDirect
         protected readonly IDisplayUserMessage _userMessage;
         protected SensorInterface _sensor;
         private bool _laserOn;
+        private bool _disconnected;
 
         protected BaseDirectDistoDevice(DirectConnectionType connectionType, IProvideJobData jobData, IDisplayUserMessage userMessage)
         {
@@ -109,12 +112,25 @@ namespace Falcon.Core.Device.Disto3DDirect
         }
 
         /// <summary>
-        /// Runs once connected; the base forwards the sensor's live images.
+        /// Runs once connected; the base forwards the sensor's live images and its disconnection.
         /// </summary>
         protected virtual void AdditionalInstantiation(SensorInterface sensor)
         {
             if (sensor.LiveImage != null)
                 sensor.LiveImage.LiveImageChanged += OnLiveImageChanged;
+            sensor.SensorData.SensorDataChanged += OnSensorDataChanged;
+        }
+
+        /// <summary>
+        /// The link closed (disposed, the sensor switched off or out of reach): the laser is
+        /// disconnected, once.
+        /// </summary>
+        private void OnSensorDataChanged(object sender, SensorState state)
+        {
+            if (state != SensorState.Disconnected || _disconnected)
+                return;
+            _disconnected = true;
+            DomainEvents.Raise(new LaserDisconnected());
         }
 
         protected static Response Execute(SyncObject<Response> command)
