@@ -255,8 +255,7 @@ namespace Falcon.EvneVan.Windows.Tests
 
             FalconApp.Perform("Combine Pages");
             Pick(a); Pick(b); Pick(c);
-            var pages = FalconApp.Find<ToolStrip>(FalconApp.Main, "MainToolBar").Items.OfType<ToolStripComboBox>().Single();
-            pages.SelectedItem = "Page 2";
+            FalconApp.SelectPage("Page 2");
             Assert.Equal("1", job.CurrentPageId);
             var d = P(100, 0); var e = P(110, 0); var f = P(100, 5);
             page.UpdateJob(() => { page.AddItem(d); page.AddItem(e); page.AddItem(f); return new UpdateJobResult(true, true); });

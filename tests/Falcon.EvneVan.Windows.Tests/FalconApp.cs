@@ -110,6 +110,12 @@ namespace Falcon.EvneVan.Windows.Tests
         /// <summary>The control of that name in the main window's side bar.</summary>
         public static T SideBar<T>(string name) where T : Control => Find<T>(Find<Panel>(Main, "DetailsPL"), name);
 
+        /// <summary>The main window's page selector.</summary>
+        public static ToolStripDropDownButton Pages => (ToolStripDropDownButton)Find<ToolStrip>(Main, "MainToolBar").Items["PagesPB"];
+
+        /// <summary>Picks a page in the page selector by its name.</summary>
+        public static void SelectPage(string name) => Pages.DropDownItems.Cast<ToolStripItem>().Single(x => x.Text == name).PerformClick();
+
         /// <summary>Picks a choice in the side bar by its text.</summary>
         public static void Choose(string name, object choice)
         {

@@ -90,11 +90,10 @@ namespace Falcon.EvneVan.Windows.Tests
             FalconApp.Activity("Job Into Current Job", "ImportActivity").Perform();
 
             var job = FalconApp.Resolve<IProvideJobData>().GetJobData();
-            var pages = FalconApp.Find<ToolStrip>(FalconApp.Main, "MainToolBar").Items.OfType<ToolStripComboBox>().Single();
-            Assert.Equal(new[] { "Page 1", "Page 2" }, pages.Items.Cast<string>());
-            Assert.Equal("Page 2", pages.SelectedItem);
+            Assert.Equal(new[] { "Page 1", "Page 2" }, FalconApp.Pages.DropDownItems.Cast<ToolStripItem>().Select(x => x.Text));
+            Assert.Equal("Page 2", FalconApp.Pages.Text);
             Assert.Equal(5, LineLength(FalconApp.Resolve<IManageCurrentPage>()), 6);
-            pages.SelectedItem = "Page 1";
+            FalconApp.SelectPage("Page 1");
             Assert.Equal("0", job.CurrentPageId);
             Assert.Equal(2, FalconApp.Main.DrawingSurface.ViewPort.Entities.OfType<devDept.Eyeshot.Entities.Line>().Single().Length(), 6);
         }

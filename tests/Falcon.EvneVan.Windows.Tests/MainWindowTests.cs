@@ -85,7 +85,7 @@ namespace Falcon.EvneVan.Windows.Tests
             FalconApp.Finish();
 
             Assert.Equal("Kitchen wall", FalconApp.Resolve<IProvideJobData>().GetJobData().CurrentPage.Name);
-            Assert.Equal("Kitchen wall", FalconApp.Find<ToolStrip>(FalconApp.Main, "MainToolBar").Items.OfType<ToolStripComboBox>().Single().Text);
+            Assert.Equal("Kitchen wall", FalconApp.Pages.Text);
         }
     }
 }

@@ -45,8 +45,7 @@ namespace Falcon.Windows.Controls.Views
         private ToolStrip MainToolBar;
         private ToolStripButton UndoPB;
         private ToolStripButton RedoPB;
-        private ToolStripComboBox PagesCB;
-        private bool _listingPages;
+        private ToolStripDropDownButton PagesPB;
         private StatusStrip MainStatus;
         private ToolStripStatusLabel StatusST;
         private ToolStripStatusLabel JobST;
@@ -159,7 +158,7 @@ namespace Falcon.Windows.Controls.Views
                 MainToolBar.Items.Clear();
                 MainToolBar.Items.Add(UndoPB);
                 MainToolBar.Items.Add(RedoPB);
-                MainToolBar.Items.Add(PagesCB);
+                MainToolBar.Items.Add(PagesPB);
                 foreach (var menu in value)
                 {
                     var top = new ToolStripMenuItem(menu.DisplayName) { Tag = menu };
@@ -372,27 +371,31 @@ namespace Falcon.Windows.Controls.Views
         }
 
         /// <summary>
-        /// Lists the job's pages in the page selector, the current one selected.
+        /// The page selector shows the current page and lists the job's pages.
         /// </summary>
         private void RefreshPages()
         {
             var job = _currentPage.GetJobData();
-            var pages = job == null || job.Pages == null ? new List<JobPage>() : job.Pages;
-            _listingPages = true;
-            PagesCB.Items.Clear();
-            pages.ForEach(x => PagesCB.Items.Add(x.Name ?? x.Id));
-            PagesCB.SelectedIndex = pages.FindIndex(x => x.Id == job.CurrentPageId);
-            _listingPages = false;
+            PagesPB.DropDownItems.Clear();
+            PagesPB.Text = "Page";
+            foreach (var page in job == null || job.Pages == null ? new List<JobPage>() : job.Pages)
+            {
+                var item = new ToolStripMenuItem(page.Name ?? page.Id) { Tag = page.Id, Checked = page.Id == job.CurrentPageId };
+                item.Click += PageItem_Click;
+                PagesPB.DropDownItems.Add(item);
+                if (item.Checked) PagesPB.Text = item.Text;
+            }
         }
 
         /// <summary>
         /// A page picked in the selector becomes the current page.
         /// </summary>
-        private void PagesCB_SelectedIndexChanged(object sender, EventArgs e)
+        private void PageItem_Click(object sender, EventArgs e)
         {
             var job = _currentPage.GetJobData();
-            if (_listingPages || PagesCB.SelectedIndex < 0 || job.Pages[PagesCB.SelectedIndex].Id == job.CurrentPageId) return;
-            job.CurrentPageId = job.Pages[PagesCB.SelectedIndex].Id;
+            var id = (string)((ToolStripItem)sender).Tag;
+            if (id == job.CurrentPageId) return;
+            job.CurrentPageId = id;
             DomainEvents.Raise(new SelectedPageChanged());
         }
 
@@ -499,7 +502,7 @@ namespace Falcon.Windows.Controls.Views
             this.MainToolBar = new ToolStrip();
             this.UndoPB = new ToolStripButton("Undo");
             this.RedoPB = new ToolStripButton("Redo");
-            this.PagesCB = new ToolStripComboBox();
+            this.PagesPB = new ToolStripDropDownButton("Page");
             this.MainStatus = new StatusStrip();
             this.StatusST = new ToolStripStatusLabel();
             this.JobST = new ToolStripStatusLabel();
@@ -523,11 +526,8 @@ namespace Falcon.Windows.Controls.Views
             this.UndoPB.Click += (s, e) => { _history.Undo(); };
             this.RedoPB.Name = "RedoPB";
             this.RedoPB.Click += (s, e) => { _history.Redo(); };
-            this.PagesCB.Name = "PagesCB";
-            this.PagesCB.DropDownStyle = ComboBoxStyle.DropDownList;
-            this.PagesCB.ToolTipText = "Page";
-            this.PagesCB.SelectedIndexChanged += this.PagesCB_SelectedIndexChanged;
-            this.MainToolBar.Items.AddRange(new ToolStripItem[] { this.UndoPB, this.RedoPB, this.PagesCB });
+            this.PagesPB.Name = "PagesPB";
+            this.MainToolBar.Items.AddRange(new ToolStripItem[] { this.UndoPB, this.RedoPB, this.PagesPB });
 
             this.MainStatus.Name = "MainStatus";
             this.StatusST.Name = "StatusST";

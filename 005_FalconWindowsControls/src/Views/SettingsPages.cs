@@ -63,9 +63,9 @@ namespace Falcon.Windows.Controls.Views
                 editor.Width = width;
                 editor.Left = offset.X;
                 editor.Top = editor is Button ? top : top + offset.Y;
+                controls.Add(editor);   // first, over the label's lower edge
                 if (!(editor is Button) && label.Length > 0)
                     controls.Add(new Label { Text = label, Left = 6, Top = top + 3, Width = offset.Y == 0 ? offset.X - 10 : width, Tag = editor });
-                controls.Add(editor);
                 ShowValue(editor, instance);
                 top = editor.Bottom + 6;
             }
@@ -196,12 +196,12 @@ namespace Falcon.Windows.Controls.Views
             }
 
             var bound = Attribute<BoundTextAttribute>(property);
-            var text = new TextBox
+            var text = new TextBox { ReadOnly = !property.CanWrite || Attribute<LayerValueAttribute>(property) != null };
+            if (type == typeof(string) && (Attribute<MultiLineValueAttribute>(property) != null || (bound != null && bound.MultiLine)))
             {
-                Multiline = type == typeof(string) && (Attribute<MultiLineValueAttribute>(property) != null || (bound != null && bound.MultiLine)),
-                ReadOnly = !property.CanWrite || Attribute<LayerValueAttribute>(property) != null
-            };
-            if (text.Multiline) text.Height = 15 * (bound != null && bound.Lines > 0 ? bound.Lines : 4);
+                text.Multiline = true;
+                text.Height = 15 * (bound != null && bound.Lines > 0 ? bound.Lines : 4);
+            }
             var mask = Attribute<ValueAttribute>(property);
             if (mask != null && mask.Mask) text.UseSystemPasswordChar = true;
             text.TextChanged += (s, e) =>
