@@ -93,6 +93,7 @@ namespace Falcon.EvneVan.Windows.Tests
         /// <summary>Runs the action and returns the full-screen operations it announced.</summary>
         public static List<IFullScreenUserOperation> FullScreen(Action action)
         {
+            GC.KeepAlive(Engine);   // started first: what the start shows is not the action's
             var before = FullScreenAnnounced.Shown.Count;
             action();
             return FullScreenAnnounced.Shown.Skip(before).ToList();
