@@ -113,6 +113,13 @@ namespace SensorSim
         public double[] RoomMin { get; set; }
         public double[] RoomMax { get; set; }
 
+        /// <summary>When set, the distance in metres that the beam measures wherever it points, in place of
+        /// the room's walls (a surface placed for a test).</summary>
+        public double? Range { get; set; }
+
+        /// <summary>How long a distance measurement takes, in milliseconds (a real sensor takes about a second).</summary>
+        public int MeasureTime { get; set; }
+
         /// <summary>No command is answered while set (the sensor hangs).</summary>
         public bool Silent { get; set; }
 
@@ -409,7 +416,8 @@ namespace SensorSim
                     case "ma":
                         return "ma: " + Angles();
                     case "mp":
-                        return "mp: " + Angles() + " 31:" + Real(Distance());
+                        Thread.Sleep(MeasureTime);
+                        return "mp: " + Angles() + " 31:" + Real(Range ?? Distance());
                     case "gf":
                         return "gf: 40:" + (Hz_V().Item2 < Math.PI ? 1 : 2);
                     case "gt":

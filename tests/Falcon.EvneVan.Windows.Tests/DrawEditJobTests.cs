@@ -1,10 +1,8 @@
 using System.Linq;
 using Falcon.Core.Attributes;
-using Falcon.Core.Engine;
 using Falcon.Core.Entities;
 using Falcon.Core.Geometry.EyeshotConversion;
 using Falcon.Core.Entities.CAD;
-using Falcon.Core.Events;
 using Falcon.Core.Interfaces;
 using Falcon.Core.Providers;
 using Falcon.Core.UserOperations;
@@ -25,7 +23,6 @@ namespace Falcon.EvneVan.Windows.Tests
             FalconApp.Perform("New Job");
             var page = FalconApp.Resolve<IManageCurrentPage>();
             page.UpdateJob(() => { foreach (var entity in entities) page.AddItem(entity); return new UpdateJobResult(true, true); });
-            DomainEvents.Raise(new AddHistoryPoint());
             return page;
         }
 
@@ -211,15 +208,18 @@ namespace Falcon.EvneVan.Windows.Tests
         [Fact]
         public void SetPlaneMakesAOnePointPlaneAtTheMeasuredHeight()
         {
-            var page = NewJobWith();
+            using (var sensor = new Sensor())
+            {
+                Sensor.Connect();
+                FalconApp.Perform("Set Plane");
+                FalconApp.Choose("PlaneType", PlaneType.OnePoint);
+                FalconApp.SideBar<TextBox>("PlaneName").Text = "Floor";
+                sensor.Measure(4, 4, 40);
+            }
 
-            FalconApp.Perform("Set Plane");
-            FalconApp.Choose("PlaneType", PlaneType.OnePoint);
-            FalconApp.SideBar<TextBox>("PlaneName").Text = "Floor";
-            DomainEvents.Raise(new MeasurementRecieved(P(4, 4, 40)));
-
+            var page = FalconApp.Resolve<IManageCurrentPage>();
             Assert.Equal("Floor", page.GetCurrentPlane());
-            Assert.All(page.GetPlane(), x => Assert.Equal(40, x.Z));
+            Assert.All(page.GetPlane(), x => Assert.Equal(40, x.Z, 3));
         }
 
         [Fact]
@@ -269,14 +269,16 @@ namespace Falcon.EvneVan.Windows.Tests
         [Fact]
         public void HeatMapColoursAMeasurementByItsOffsetFromThePlane()
         {
-            var page = NewJobWith();
+            using (var sensor = new Sensor())
+            {
+                Sensor.Connect();
+                FalconApp.Perform("Create Heat Map");
+                FalconApp.Choose("SelectedExistingPlane", "Horizontal Plane");
+                FalconApp.Press("Set Existing Plane");
+                sensor.Measure(30, 40, 0.1);
+            }
 
-            FalconApp.Perform("Create Heat Map");
-            FalconApp.Choose("SelectedExistingPlane", "Horizontal Plane");
-            FalconApp.Press("Set Existing Plane");
-            DomainEvents.Raise(new MeasurementRecieved(P(1, 1, 0.1)));
-            DomainEvents.Raise(StartUserOperation.CreateEmpty());
-
+            var page = FalconApp.Resolve<IManageCurrentPage>();
             Assert.Equal(System.Drawing.Color.Yellow, page.GetEntities().OfType<CADColoredPoint>().Single().Color);
         }
 

@@ -1,7 +1,5 @@
 using System.Linq;
-using Falcon.Core.Engine;
 using Falcon.Core.Entities.CAD;
-using Falcon.Core.Events;
 using Falcon.Core.Interfaces;
 using Falcon.Core.Providers;
 using Falcon.Core.UserOperations;
@@ -23,7 +21,6 @@ namespace Falcon.EvneVan.Windows.Tests
                 foreach (var entity in entities) page.AddItem(entity);
                 return new UpdateJobResult(true, true);
             });
-            DomainEvents.Raise(new AddHistoryPoint());
             return page;
         }
 
@@ -50,17 +47,21 @@ namespace Falcon.EvneVan.Windows.Tests
         [Fact]
         public void EraseRemovesThePickedEntityAndUndoRedoReplayIt()
         {
-            var line = new CADLine(P(0, 0), P(10, 0));
-            var page = NewJobWith(line);
+            var a = P(0, 0);
+            var b = P(10, 0);
+            var page = NewJobWith(a, b);
+            FalconApp.Perform("Draw Entity");   // the line drawn takes the history point Undo returns to
+            Pick(a);
+            Pick(b);
 
             FalconApp.Perform("Erase");
             Pick(P(5, 0));
-            Assert.Empty(page.GetEntities());
+            Assert.Empty(page.GetEntities().OfType<CADLine>());
 
             FalconApp.Perform("Undo");
             Assert.Single(page.GetEntities().OfType<CADLine>());
             FalconApp.Perform("Redo");
-            Assert.Empty(page.GetEntities());
+            Assert.Empty(page.GetEntities().OfType<CADLine>());
         }
     }
 }

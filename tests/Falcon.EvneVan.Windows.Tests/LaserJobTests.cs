@@ -10,7 +10,6 @@ using Falcon.Core.UserOperations;
 using Falcon.Core.Entities.Enums;
 using Falcon.Core.Interfaces;
 using Falcon.Core.Interfaces.View;
-using SensorSim;
 using Xunit;
 
 namespace Falcon.EvneVan.Windows.Tests
@@ -21,22 +20,7 @@ namespace Falcon.EvneVan.Windows.Tests
     /// </summary>
     public class LaserJobTests : IDisposable
     {
-        private readonly SensorSimulator _sim = new SensorSimulator("127.0.0.2");
-
-        public LaserJobTests()
-        {
-            _sim.Start();
-        }
-
-        private static void Connect()
-        {
-            FalconApp.Perform("New Job");
-            FalconApp.Resolve<IUserSettingManager>().Settings.LaserConnection = LaserConnectionType.LeicaS910Direct;
-            var shown = FalconApp.FullScreen(() => FalconApp.Perform("Connect to Laser"));
-            var view = (Control)shown.Single().GetView();
-            FalconApp.Answer(f => FalconApp.Click(f, "OK"));
-            FalconApp.Find<Button>(view, "USBConnectPB").PerformClick();
-        }
+        private readonly Sensor _sensor = new Sensor();
 
         /// <summary>
         /// The sensor, aimed 30° round and 80° down from straight up, hits the room's +X wall
@@ -46,28 +30,28 @@ namespace Falcon.EvneVan.Windows.Tests
         [Fact]
         public void ConnectTurnOnOffAndMeasureAddThePointTheSensorsAnglesGive()
         {
-            Connect();
+            Sensor.Connect();
             Assert.Equal("Disto S910", FalconApp.Find<StatusStrip>(FalconApp.Main, "MainStatus").Items["LaserST"].Text);
 
             FalconApp.Perform("Turn Laser On");
-            Assert.Equal('C', _sim.LaserMode);
-            MeasureAt(30, 80);
+            Assert.Equal('C', _sensor.Sim.LaserMode);
+            Sensor.MeasureAt(30, 80);
             double hz = 30 * Math.PI / 180, v = 80 * Math.PI / 180;
-            var inches = _sim.RoomMax[0] / (Math.Sin(v) * Math.Cos(hz)) / 0.0254;
+            var inches = _sensor.Sim.RoomMax[0] / (Math.Sin(v) * Math.Cos(hz)) / 0.0254;
             var point = FalconApp.Resolve<IManageCurrentPage>().GetEntities().OfType<CADMeasuredPoint>().Single();
             Assert.Equal(inches * Math.Sin(v) * Math.Sin(hz), point.X, 3);   // the sensor answers in 7 significant digits
             Assert.Equal(inches * Math.Sin(v) * Math.Cos(hz), point.Y, 3);
             Assert.Equal(inches * Math.Cos(v), point.Z, 3);
             Assert.True(FalconApp.Resolve<IProvideHistory>().CanUndo());   // a history point taken before the measurement
             FalconApp.Perform("Turn Laser Off");
-            Assert.Equal('O', _sim.LaserMode);
+            Assert.Equal('O', _sensor.Sim.LaserMode);
         }
 
         [Fact]
         public void SwitchingTheSensorOffShowsTheLaserDisconnected()
         {
-            Connect();
-            _sim.Stop();
+            Sensor.Connect();
+            _sensor.Sim.Stop();
 
             var laser = FalconApp.Find<StatusStrip>(FalconApp.Main, "MainStatus").Items["LaserST"];
             var until = DateTime.Now.AddSeconds(20);
@@ -91,24 +75,24 @@ namespace Falcon.EvneVan.Windows.Tests
             Assert.IsType<Disto3DDirectDevice>(FalconApp.Resolve<IProvideDevice>().GetDevice());
             Assert.Equal(DistoTiltSensitivity.Rugged, FalconApp.Resolve<IUserSettingManager>().Settings.GetCustomSettingValue("Disto3D-TiltSensitivity"));
             FalconApp.Perform("Turn Laser On");
-            Assert.Equal('C', _sim.LaserMode);
+            Assert.Equal('C', _sensor.Sim.LaserMode);
         }
 
         [Fact]
         public void ReLevelAndCancelLevelSetTheSensorsLevelMode()
         {
-            Connect();
+            Sensor.Connect();
 
             FalconApp.Perform("Re-Level Direct Connect Disto 3D");
-            Assert.Equal('I', _sim.LevelMode);
+            Assert.Equal('I', _sensor.Sim.LevelMode);
             FalconApp.Perform("Cancel Level Direct Connect Disto 3D");
-            Assert.Equal('D', _sim.LevelMode);
+            Assert.Equal('D', _sensor.Sim.LevelMode);
         }
 
         [Fact]
         public void LaserControlOpensTheCameraControlForAPhotoDevice()
         {
-            Connect();
+            Sensor.Connect();
 
             FalconApp.Perform("Laser Control");
 
@@ -116,42 +100,30 @@ namespace Falcon.EvneVan.Windows.Tests
             form.Close();
         }
 
-        /// <summary>Turns the sensor to the given angles (degrees) and takes a measurement from the menu
-        /// (a second apart: Take Measurement drops presses within a second of the last).</summary>
-        private static void MeasureAt(double hz, double v)
-        {
-            Aim(hz, v);
-            System.Threading.Thread.Sleep(1050);
-            FalconApp.Perform("Take Measurement");
-        }
-
-        private static void Aim(double hz, double v) =>
-            ((IPhotoEnabledDevice)FalconApp.Resolve<IProvideDevice>().GetDevice()).SetDeviceAngles(DeviceAxis.Both, new DeviceAngles { HorizontalAngle = hz, VerticalAngle = v });
-
         private static IManageCurrentPage Page => FalconApp.Resolve<IManageCurrentPage>();
 
         [Fact]
         public void StartNewDropsThePendingPointSoTheNextMeasurementStartsANewLine()
         {
-            Connect();
-            MeasureAt(0, 90);
+            Sensor.Connect();
+            Sensor.MeasureAt(0, 90);
             FalconApp.Perform("Start New");
-            MeasureAt(40, 90);
+            Sensor.MeasureAt(40, 90);
             Assert.Empty(Page.GetEntities().OfType<CADLine>());
-            MeasureAt(80, 90);
+            Sensor.MeasureAt(80, 90);
             Assert.Single(Page.GetEntities().OfType<CADLine>());
         }
 
         [Fact]
         public void RulerPointCapturesThePointTheRulerAmountAlongTheTwoMeasurements()
         {
-            Connect();
+            Sensor.Connect();
             FalconApp.Perform("Ruler Point");
             FalconApp.SideBar<TextBox>("Amount").Text = "10";
             var amount = LinearMeasurementValue.CreateStandard(10).GetCommonValue(FalconApp.Resolve<IDistanceConverter>());
-            MeasureAt(0, 90);
+            Sensor.MeasureAt(0, 90);
             var first = (CADPoint)Page.GetTemporaryEntities().Single();
-            MeasureAt(30, 90);
+            Sensor.MeasureAt(30, 90);
 
             var point = Page.GetEntities().OfType<CADMeasuredPoint>().Single();
             Assert.Equal(amount, Math.Sqrt(Math.Pow(point.X - first.X, 2) + Math.Pow(point.Y - first.Y, 2) + Math.Pow(point.Z - first.Z, 2)), 3);
@@ -160,10 +132,10 @@ namespace Falcon.EvneVan.Windows.Tests
         [Fact]
         public void RepositionTakesSixMeasurementsAsSourceAndDestinationPlanes()
         {
-            Connect();
+            Sensor.Connect();
             FalconApp.Perform("Reposition Laser");
             foreach (var hz in new[] { 0, 30, 60, 100, 130, 160 })
-                MeasureAt(hz, 80 + hz / 10);
+                Sensor.MeasureAt(hz, 80 + hz / 10);
             Assert.Empty(Page.GetEntities().OfType<CADMeasuredPoint>());
             Assert.Single(Page.GetRepositions());
         }
@@ -171,16 +143,16 @@ namespace Falcon.EvneVan.Windows.Tests
         [Fact]
         public void ScanMarksThreeCornersThenMeasuresTheGrid()
         {
-            Connect();
+            Sensor.Connect();
             FalconApp.Perform("Scan");
             FalconApp.SideBar<TextBox>("HorizontalMeasurements").Text = "2";
             FalconApp.SideBar<TextBox>("VerticalMeasurements").Text = "2";
-            // The simulated sensor answers at once; a real one takes about a second per reading, which the
-            // scan's pace relies on (Take Measurement drops requests within a second of the last).
-            SlowSensor.Instance.On = true;
+            // A real sensor takes about a second per reading, which the scan's pace relies on (Take
+            // Measurement drops requests within a second of the last).
+            _sensor.Sim.MeasureTime = 1050;
             foreach (var corner in new[] { new[] { 0.0, 60 }, new[] { 40.0, 60 }, new[] { 0.0, 100 } })
             {
-                Aim(corner[0], corner[1]);
+                Sensor.Aim(corner[0], corner[1]);
                 System.Threading.Thread.Sleep(1050);   // presses within a second of the last are ignored
                 FalconApp.Press("Mark Point");
             }
@@ -193,20 +165,9 @@ namespace Falcon.EvneVan.Windows.Tests
             Assert.Equal(4, Page.GetEntities().OfType<CADMeasuredPoint>().Count());
         }
 
-        private class SlowSensor : Falcon.Core.Engine.Handles<Falcon.Core.Events.BestFitDrawing>
-        {
-            public static readonly SlowSensor Instance = new SlowSensor();
-            public bool On;
-            private SlowSensor() => Falcon.Core.Engine.DomainEvents.RegisterPresenter(this);
-            public void Handle(Falcon.Core.Events.BestFitDrawing args) { if (On) System.Threading.Thread.Sleep(1050); }
-        }
-
         public void Dispose()
         {
-            SlowSensor.Instance.On = false;
-            Falcon.Core.Engine.DomainEvents.Raise(Falcon.Core.Events.StartUserOperation.CreateEmpty());
-            FalconApp.Resolve<IProvideDevice>().GetDevice()?.Dispose();
-            _sim.Dispose();
+            _sensor.Dispose();
         }
     }
 }

@@ -1,10 +1,10 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using Falcon.Core.Engine;
 using Falcon.Core.Entities.CAD;
-using Falcon.Core.Events;
 using Falcon.Core.Entities;
 using Falcon.Core.Geometry.EyeshotConversion;
 using Falcon.Core.Interfaces;
@@ -16,12 +16,14 @@ using Xunit;
 
 namespace Falcon.EvneVan.Windows.Tests
 {
-    /// <summary>Shared by the 2020, Microvellum and Pool menus: a new job in the main window.</summary>
+    /// <summary>Shared by the 2020, Microvellum and Pool menus: a new job in the main window, the simulated sensor connected.</summary>
     public abstract class ModeMenuJobs : IDisposable
     {
+        private protected readonly Sensor Sensor = new Sensor();
+
         protected ModeMenuJobs()
         {
-            FalconApp.Perform("New Job");
+            Sensor.Connect();
         }
 
         protected static IUserOperation Current => ((ManageCurrentUserOperation)FalconApp.Resolve<IManageCurrentUserOperation>()).CurrentOperation;
@@ -29,18 +31,16 @@ namespace Falcon.EvneVan.Windows.Tests
         protected static IActivity Button(string menu, string name) =>
             FalconApp.Engine.ResolveAllActivities().Single(x => x.Category?.Name == menu && x.Name.Trim() == name);
 
-        protected static void Measure(double x, double y, double z) => DomainEvents.Raise(new MeasurementRecieved(new CADPoint(x, y, z)));
-
         /// <summary>Add Walls on a page with no room asks to enable the mode (answered OK), floor and ceiling are measured, then one wall.</summary>
-        protected static ORDDetails AddOneWall(string menu)
+        private protected ORDDetails AddOneWall(string menu)
         {
             FalconApp.Answer(f => FalconApp.Click(f, "OK"));
             Button(menu, "Add Walls").Perform();
             Assert.Contains(menu + " mode", Current.Details.Instructions);
-            Measure(0, 0, 0);
-            Measure(0, 0, 96);
-            Measure(0, 0, 0);
-            Measure(120, 0, 48);
+            Sensor.Measure(0, 60, -40);
+            Sensor.Measure(0, 60, 56);
+            Sensor.Measure(-60, 60, 0);
+            Sensor.Measure(60, 60, 20);
             Assert.IsAssignableFrom<IAddWallsUserOperation>(Current);
             return FalconApp.Resolve<IManageCurrentPage>().GetAdditionalJobDetails<ORDDetails>(ORDDetails.DETAILS_KEY);
         }
@@ -74,10 +74,10 @@ namespace Falcon.EvneVan.Windows.Tests
             return File.ReadAllText(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "TemplatePro", name, page.Name + "." + type.FileTypeExtension()));
         }
 
-        public void Dispose()
-        {
-            DomainEvents.Raise(StartUserOperation.CreateEmpty());
-        }
+        /// <summary>The first wall height an exported design file gives.</summary>
+        protected static double Height(string xml) => double.Parse(Regex.Match(xml, "<Height>(.*?)</Height>").Groups[1].Value, CultureInfo.InvariantCulture);
+
+        public void Dispose() => Sensor.Dispose();
     }
 
     public class A2020MenuTests : ModeMenuJobs
@@ -91,7 +91,7 @@ namespace Falcon.EvneVan.Windows.Tests
 
             var xml = ExportFullJob(FileType.a2020);
             Assert.Contains("<Wall>", xml);
-            Assert.Contains("<Height>96</Height>", xml);
+            Assert.Equal(96, Height(xml), 3);
         }
 
         [Fact]
@@ -105,7 +105,7 @@ namespace Falcon.EvneVan.Windows.Tests
         {
             Assert.Single(AddOneWall("Microvellum").WallGroups.Single().Walls);
 
-            Assert.Contains("<Height>96</Height>", ExportFullJob(FileType.Microvellum));
+            Assert.Equal(96, Height(ExportFullJob(FileType.Microvellum)), 3);
         }
 
         [Fact]
@@ -118,12 +118,12 @@ namespace Falcon.EvneVan.Windows.Tests
         public void PoolPointPlacesAPointAPoleLengthAlongTheMeasuredLine()
         {
             Button("Pool", "Pool Point").Perform();
-            Measure(0, 0, 0);
-            Measure(100, 0, 0);
+            Sensor.Measure(0, 50, 0);
+            Sensor.Measure(100, 50, 0);
             FalconApp.Press("3' Pole");
 
             var points = FalconApp.Resolve<IManageCurrentPage>().GetEntities().OfType<CADMeasuredPoint>();
-            Assert.Contains(points, p => Math.Abs(p.X - 36) < 1e-6 && Math.Abs(p.Y) < 1e-6);
+            Assert.Contains(points, p => Math.Abs(p.X - 36) < 1e-3 && Math.Abs(p.Y - 50) < 1e-3);
         }
 
         [Fact]
@@ -135,10 +135,11 @@ namespace Falcon.EvneVan.Windows.Tests
             FalconApp.Choose("Plane", "Liner");
             FalconApp.Press("Set");
 
-            Measure(5, 5, 0);
-            Measure(15, 5, 0);   // a new job captures lines
-            Assert.Contains(page.GetEntities().OfType<CADLine>(), l => Math.Abs(l.Point1.Z + 60) < 1e-6 && Math.Abs(l.Point2.Z + 60) < 1e-6 && Math.Abs(l.Point2.X - 15) < 1e-6);
-            FalconApp.Resolve<IPoolLinerPlane>().Clear();
+            Sensor.Measure(5, 5, 0);
+            Sensor.Measure(15, 5, 0);   // a new job captures lines
+            Assert.Contains(page.GetEntities().OfType<CADLine>(), l => Math.Abs(l.Point1.Z + 60) < 1e-3 && Math.Abs(l.Point2.Z + 60) < 1e-3 && Math.Abs(l.Point2.X - 15) < 1e-3);
+            Button("Pool", "Mirror to pool liner plane").Perform();
+            FalconApp.Press("Clear");
         }
     }
 }
