@@ -86,11 +86,20 @@ namespace DevExpress.Utils
         }
     }
 
-    /// <summary>Serialized image strip of an ImageCollection (as the designer stores it).</summary>
+    /// <summary>
+    /// Serialized image strip of an ImageCollection (as the designer stores it). A resource reads it from
+    /// a picture of square images side by side, each as wide as the picture is high.
+    /// </summary>
     [Serializable]
     public class ImageCollectionStreamer
     {
         public ImageCollectionStreamer(ImageCollection owner) { }
+        public ImageCollectionStreamer(System.IO.Stream stream)
+        {
+            using (var strip = new Bitmap(stream))
+                for (int x = 0; x + strip.Height <= strip.Width; x += strip.Height)
+                    Images.Add(strip.Clone(new Rectangle(x, 0, strip.Height, strip.Height), strip.PixelFormat));
+        }
         public List<Image> Images { get; } = new List<Image>();
     }
 

@@ -48,9 +48,9 @@ namespace WA
 		public static void CheckUpdateMembers55()
 		{
 			DataTable table = DatabaseUtils.OpenSchemaTable("select * from WA5Member");
-			if (!table.Columns.Contains("FullName") || !table.Columns.Contains("FirstName") || !table.Columns.Contains("LastName"))
+			if (!table.Columns.Contains("FullName") || !table.Columns.Contains("FName") || !table.Columns.Contains("LName"))
 				return;
-			DatabaseUtils.ExecuteQuery("update WA5Member set FullName = trim(coalesce(FirstName,'') || ' ' || coalesce(LastName,'')) where FullName is null or FullName = ''");
+			DatabaseUtils.ExecuteQuery("update WA5Member set FullName = trim(coalesce(FName,'') || ' ' || coalesce(LName,'')) where FullName is null or FullName = ''");
 		}
 	}
 

@@ -1,0 +1,18 @@
+-- The guitar chords a new dataset starts with. Columns F<row>S<string>: row 0 marks an open ('o') or muted ('X') string
+-- above the nut, rows 1-5 the frets from the starting fret (Fret); string 1 is the high E, string 6 the low E.
+INSERT INTO WA5Chords (UID, Chord, Fret, F0S6, F0S5, F2S4, F2S3, F2S2, F0S1, Updated) VALUES ('e85dac25-01d0-55e9-a0ad-9255777b554d', 'A', '1', 'X', 'o', 'X', 'X', 'X', 'o', strftime('%Y-%m-%d %H:%M:%S','now'));
+INSERT INTO WA5Chords (UID, Chord, Fret, F0S6, F0S5, F2S4, F0S3, F2S2, F0S1, Updated) VALUES ('c640afa3-c220-5899-a158-ab06a57e07a8', 'A7', '1', 'X', 'o', 'X', 'o', 'X', 'o', strftime('%Y-%m-%d %H:%M:%S','now'));
+INSERT INTO WA5Chords (UID, Chord, Fret, F0S6, F0S5, F2S4, F2S3, F1S2, F0S1, Updated) VALUES ('3cd81a59-9f8b-5a14-8546-9a71ec84e7a7', 'Am', '1', 'X', 'o', 'X', 'X', 'X', 'o', strftime('%Y-%m-%d %H:%M:%S','now'));
+INSERT INTO WA5Chords (UID, Chord, Fret, F0S6, F2S5, F1S4, F2S3, F0S2, F2S1, Updated) VALUES ('f9e4f98c-1f10-561d-9111-90bcb4a3b553', 'B7', '1', 'X', 'X', 'X', 'X', 'o', 'X', strftime('%Y-%m-%d %H:%M:%S','now'));
+INSERT INTO WA5Chords (UID, Chord, Fret, F0S6, F1S5, F3S4, F3S3, F2S2, F1S1, Updated) VALUES ('edcea5e1-0823-58c9-847a-88e96288253f', 'Bm', '2', 'X', 'X', 'X', 'X', 'X', 'X', strftime('%Y-%m-%d %H:%M:%S','now'));
+INSERT INTO WA5Chords (UID, Chord, Fret, F0S6, F3S5, F2S4, F0S3, F1S2, F0S1, Updated) VALUES ('100a604c-095f-55cc-a0b5-62e168ffef94', 'C', '1', 'X', 'X', 'X', 'o', 'X', 'o', strftime('%Y-%m-%d %H:%M:%S','now'));
+INSERT INTO WA5Chords (UID, Chord, Fret, F0S6, F3S5, F2S4, F3S3, F1S2, F0S1, Updated) VALUES ('e02583d2-1424-5624-96dc-583ad98bc896', 'C7', '1', 'X', 'X', 'X', 'X', 'X', 'o', strftime('%Y-%m-%d %H:%M:%S','now'));
+INSERT INTO WA5Chords (UID, Chord, Fret, F0S6, F0S5, F0S4, F2S3, F3S2, F2S1, Updated) VALUES ('0c90a4cf-687c-52d8-ab70-a30cd2681396', 'D', '1', 'X', 'X', 'o', 'X', 'X', 'X', strftime('%Y-%m-%d %H:%M:%S','now'));
+INSERT INTO WA5Chords (UID, Chord, Fret, F0S6, F0S5, F0S4, F2S3, F1S2, F2S1, Updated) VALUES ('d5ffb457-adc2-5640-8f5b-1875e480606f', 'D7', '1', 'X', 'X', 'o', 'X', 'X', 'X', strftime('%Y-%m-%d %H:%M:%S','now'));
+INSERT INTO WA5Chords (UID, Chord, Fret, F0S6, F0S5, F0S4, F2S3, F3S2, F1S1, Updated) VALUES ('e0054cb0-80c8-54bb-88d5-26b323bec040', 'Dm', '1', 'X', 'X', 'o', 'X', 'X', 'X', strftime('%Y-%m-%d %H:%M:%S','now'));
+INSERT INTO WA5Chords (UID, Chord, Fret, F0S6, F2S5, F2S4, F1S3, F0S2, F0S1, Updated) VALUES ('5ce44a32-bfdd-5079-b391-332da89e750d', 'E', '1', 'o', 'X', 'X', 'X', 'o', 'o', strftime('%Y-%m-%d %H:%M:%S','now'));
+INSERT INTO WA5Chords (UID, Chord, Fret, F0S6, F2S5, F0S4, F1S3, F0S2, F0S1, Updated) VALUES ('f5f17fd5-1ee6-5d5a-9d19-414b7f863357', 'E7', '1', 'o', 'X', 'o', 'X', 'o', 'o', strftime('%Y-%m-%d %H:%M:%S','now'));
+INSERT INTO WA5Chords (UID, Chord, Fret, F0S6, F2S5, F2S4, F0S3, F0S2, F0S1, Updated) VALUES ('9b055138-431f-5be2-a9da-bfaf18ceefc3', 'Em', '1', 'o', 'X', 'X', 'o', 'o', 'o', strftime('%Y-%m-%d %H:%M:%S','now'));
+INSERT INTO WA5Chords (UID, Chord, Fret, F0S6, F0S5, F3S4, F2S3, F1S2, F1S1, Updated) VALUES ('07579260-6c00-58d2-bb77-b874f25cfd87', 'F', '1', 'X', 'X', 'X', 'X', 'X', 'X', strftime('%Y-%m-%d %H:%M:%S','now'));
+INSERT INTO WA5Chords (UID, Chord, Fret, F3S6, F2S5, F0S4, F0S3, F0S2, F3S1, Updated) VALUES ('15c6bc33-498c-57e7-ae37-49e5f5e9f248', 'G', '1', 'X', 'X', 'o', 'o', 'o', 'X', strftime('%Y-%m-%d %H:%M:%S','now'));
+INSERT INTO WA5Chords (UID, Chord, Fret, F3S6, F2S5, F0S4, F0S3, F0S2, F1S1, Updated) VALUES ('717394b7-2d20-5389-9693-60888ce9fd46', 'G7', '1', 'X', 'X', 'o', 'o', 'o', 'X', strftime('%Y-%m-%d %H:%M:%S','now'));

@@ -1,0 +1,151 @@
+-- An empty version 5 dataset: the tables of WAGlobal.CreateTableList. Keys are GUIDs (stored as text), flags
+-- BOOLEAN, dates DATE and change times TIMESTAMP (UTC), which is how the managers, reports and the web server read them.
+CREATE TABLE WA5Songs (
+  SongID GUID PRIMARY KEY,
+  SongNr INTEGER,
+  Title VARCHAR(100),
+  Author VARCHAR(100),
+  FirstLine VARCHAR(100),
+  Copyright VARCHAR(250),
+  CCLINr VARCHAR(20),
+  Active BOOLEAN,
+  Songbook BOOLEAN,
+  PriKey VARCHAR(5),
+  AltKey VARCHAR(5),
+  Tempo VARCHAR(20),
+  TimeSig VARCHAR(10),
+  Focus VARCHAR(30),
+  Theme VARCHAR(50),
+  Scripture VARCHAR(100),
+  Roadmap VARCHAR(250),
+  Overmap VARCHAR(250),
+  Background VARCHAR(250),
+  FileLink1 VARCHAR(250),
+  FileLink2 VARCHAR(250),
+  User1 VARCHAR(50),
+  User2 VARCHAR(50),
+  User3 VARCHAR(50),
+  User4 VARCHAR(50),
+  User5 VARCHAR(50),
+  Lyrics TEXT,
+  Lyrics2 TEXT,
+  Info TEXT,
+  Introduced DATE,
+  LastUsed DATE,
+  TimesUsed INTEGER,
+  Updated TIMESTAMP
+);
+
+CREATE TABLE WA5Chords (
+  UID GUID PRIMARY KEY,
+  Chord VARCHAR(10),
+  Fret VARCHAR(2),
+  F0S1 VARCHAR(1), F0S2 VARCHAR(1), F0S3 VARCHAR(1), F0S4 VARCHAR(1), F0S5 VARCHAR(1), F0S6 VARCHAR(1),
+  F1S1 VARCHAR(1), F1S2 VARCHAR(1), F1S3 VARCHAR(1), F1S4 VARCHAR(1), F1S5 VARCHAR(1), F1S6 VARCHAR(1),
+  F2S1 VARCHAR(1), F2S2 VARCHAR(1), F2S3 VARCHAR(1), F2S4 VARCHAR(1), F2S5 VARCHAR(1), F2S6 VARCHAR(1),
+  F3S1 VARCHAR(1), F3S2 VARCHAR(1), F3S3 VARCHAR(1), F3S4 VARCHAR(1), F3S5 VARCHAR(1), F3S6 VARCHAR(1),
+  F4S1 VARCHAR(1), F4S2 VARCHAR(1), F4S3 VARCHAR(1), F4S4 VARCHAR(1), F4S5 VARCHAR(1), F4S6 VARCHAR(1),
+  F5S1 VARCHAR(1), F5S2 VARCHAR(1), F5S3 VARCHAR(1), F5S4 VARCHAR(1), F5S5 VARCHAR(1), F5S6 VARCHAR(1),
+  Updated TIMESTAMP
+);
+
+CREATE TABLE WA5SngCrd (
+  UID GUID PRIMARY KEY,
+  SongID GUID,
+  ChordID GUID,
+  Updated TIMESTAMP
+);
+
+CREATE TABLE WA5Member (
+  MemberID GUID PRIMARY KEY,
+  FName VARCHAR(30),
+  LName VARCHAR(30),
+  FullName VARCHAR(60),
+  PriRole VARCHAR(50),
+  Email VARCHAR(100),
+  Phone VARCHAR(30),
+  BirthDate DATE,
+  Active BOOLEAN,
+  Notes TEXT,
+  Updated TIMESTAMP
+);
+
+CREATE TABLE WA5Sets (
+  SetID GUID PRIMARY KEY,
+  SetDate DATE,
+  Descr VARCHAR(250),
+  LeaderID GUID,
+  CntUsage BOOLEAN,
+  Notes TEXT,
+  Updated TIMESTAMP
+);
+
+CREATE TABLE WA5SetSng (
+  SetSngID GUID PRIMARY KEY,
+  SetID GUID,
+  SongID GUID,
+  ListPos INTEGER,
+  TheText VARCHAR(50),
+  PriKey VARCHAR(5),
+  Bitmap VARCHAR(250),
+  TxtDisplay TEXT,
+  Comments TEXT,
+  FontName VARCHAR(50),
+  FontSize INTEGER,
+  FontStyle INTEGER,
+  FontColor INTEGER,
+  Single INTEGER,
+  Projection INTEGER,
+  Print INTEGER,
+  Arrange INTEGER,
+  Recording INTEGER,
+  Updated TIMESTAMP
+);
+
+CREATE TABLE WA5SetMem (
+  SetMemID GUID PRIMARY KEY,
+  SetID GUID,
+  MemberID GUID,
+  ListPos INTEGER,
+  Role VARCHAR(50),
+  Updated TIMESTAMP
+);
+
+CREATE TABLE WA5Team (
+  TeamID GUID PRIMARY KEY,
+  TeamName VARCHAR(50),
+  Notes TEXT,
+  Updated TIMESTAMP
+);
+
+CREATE TABLE WA5TemMem (
+  TeamMemID GUID PRIMARY KEY,
+  TeamID GUID,
+  MemberID GUID,
+  Updated TIMESTAMP
+);
+
+CREATE TABLE WA5Filters (
+  TeamMemID GUID PRIMARY KEY,
+  Updated TIMESTAMP
+);
+
+CREATE TABLE WA5Journal (
+  ID GUID PRIMARY KEY,
+  TableName VARCHAR(20),
+  TableID GUID,
+  TableAction INTEGER,
+  TableTime TIMESTAMP
+);
+
+CREATE TABLE WA5Sync (
+  ID GUID PRIMARY KEY,
+  SyncHost VARCHAR(100),
+  SyncTime TIMESTAMP
+);
+
+CREATE INDEX WA5SngCrdSong ON WA5SngCrd (SongID);
+CREATE INDEX WA5SetSngSet ON WA5SetSng (SetID);
+CREATE INDEX WA5SetMemSet ON WA5SetMem (SetID);
+CREATE INDEX WA5TemMemTeam ON WA5TemMem (TeamID);
+CREATE INDEX WA5JournalTable ON WA5Journal (TableName, TableAction, TableTime);
