@@ -390,6 +390,8 @@ namespace DevExpress.XtraGrid.Views.Base
             if (col == null) return;
             if (col.UnboundType != UnboundColumnType.Bound)
             {
+                // The grid's empty row for a new record holds no data yet.
+                if (grid.Rows[e.RowIndex].IsNewRow) return;
                 var item = grid.Rows[e.RowIndex].DataBoundItem;
                 var a = new CustomColumnDataEventArgs(col, GetDataSourceRowIndex(e.RowIndex), item, null, true);
                 CustomUnboundColumnData?.Invoke(this, a);

@@ -600,7 +600,7 @@ namespace WA
 			{
 				CloseDataset();
 
-				Global.CurrentDataset = Global.DefaultDatasetPath + "\\Sample";
+				Global.CurrentDataset = Path.Combine(Global.DefaultDatasetPath, "Sample");
 				OpenDataset();
 			}
 		}

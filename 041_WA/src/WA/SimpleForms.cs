@@ -86,21 +86,33 @@ namespace WA
 		}
 	}
 
-	/// <summary>First start: where the data is kept, and a pointer to the tutorial.</summary>
+	/// <summary>First start: the church's name and CCLI licence number (the reports print them), and where the data is kept.</summary>
 	public class FirstTimeForm : SimpleDialog
 	{
+		private readonly TextEdit teChurchName = new TextEdit { Location = new Point(130, 100), Width = 270 };
+		private readonly TextEdit teCCLINumber = new TextEdit { Location = new Point(130, 132), Width = 120 };
+
 		public FirstTimeForm()
 		{
 			Text = "Welcome to Worship Assistant";
 			Controls.Add(new LabelControl
 			{
 				AutoSizeMode = LabelAutoSizeMode.None,
-				Dock = DockStyle.Fill,
-				Padding = new Padding(12),
-				Text = "Welcome to Worship Assistant.\n\nYour songs, sets and teams are kept in the dataset folder:\n" +
-					Global.CurrentDataset + "\n\nOpen the Song Manager to start entering songs."
+				Location = new Point(12, 12),
+				Size = new Size(396, 80),
+				Text = "Welcome to Worship Assistant.\n\nYour songs, sets and teams are kept in the dataset folder:\n" + Global.CurrentDataset
 			});
+			Controls.Add(new LabelControl { Text = "Church name", Location = new Point(12, 103) });
+			Controls.Add(teChurchName);
+			Controls.Add(new LabelControl { Text = "CCLI licence #", Location = new Point(12, 135) });
+			Controls.Add(teCCLINumber);
 			btnCancel.Visible = false;
+			btnOK.Click += (s, e) =>
+			{
+				WAGlobal.Instance.ChurchName = teChurchName.Text.Trim();
+				WAGlobal.Instance.CCLINumber = teCCLINumber.Text.Trim();
+				Global.WriteSettings();
+			};
 		}
 	}
 

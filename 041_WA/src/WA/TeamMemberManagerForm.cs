@@ -19,6 +19,8 @@ namespace WA
 		public TeamMemberManagerForm()
 		{
 			Text = "Team Member Manager";
+			// The main window reopens the managers by this name.
+			Name = "TeamMemberManagerForm";
 			var panel = new PanelControl { Dock = DockStyle.Fill };
 			AddField(panel, "Name", teFullName, 0);
 			AddField(panel, "Role", tePriRole, 1);

@@ -64,7 +64,8 @@ namespace ALROREN.Shared
 
 		public static string ProgramPath
 		{
-			get { return Application.StartupPath; }
+			// The folder of the program's assembly and the files beside it (the start folder when it runs on its own).
+			get { return Path.GetDirectoryName(typeof(Global).Assembly.Location); }
 		}
 
 		public static string IniFileName
