@@ -144,7 +144,18 @@ namespace DevExpress.XtraEditors
     public class TextEdit : TextBox, BaseEdit
     {
         private RepositoryItemTextEdit properties;
-        public TextEdit() { SetProperties(CreateProperties()); }
+        public TextEdit()
+        {
+            SetProperties(CreateProperties());
+            // An emptied editor holds no value: a number or date column bound to its text gets null, as DevExpress
+            // editors give (Mono's binding would refuse to convert the empty text and keep the focus there).
+            DataBindings.CollectionChanging += (s, e) =>
+            {
+                var binding = e.Element as Binding;
+                if (e.Action == CollectionChangeAction.Add && binding != null)
+                    binding.Parse += (o, a) => { if ("".Equals(a.Value) && a.DesiredType != typeof(string)) a.Value = DBNull.Value; };
+            };
+        }
         internal virtual RepositoryItemTextEdit CreateProperties() { return new RepositoryItemTextEdit(); }
         internal void SetProperties(RepositoryItemTextEdit p)
         {
@@ -184,6 +195,12 @@ namespace DevExpress.XtraEditors
     public class MemoEdit : TextEdit
     {
         public MemoEdit() { Multiline = true; ScrollBars = ScrollBars.Vertical; AcceptsReturn = true; }
+        /// <summary>Lines end with CR LF, as in the memo on Windows (Mono's text box ends a typed line with LF alone).</summary>
+        public override string Text
+        {
+            get { return System.Text.RegularExpressions.Regex.Replace(base.Text, "\r?\n", "\r\n"); }
+            set { base.Text = value; }
+        }
         internal override RepositoryItemTextEdit CreateProperties() { return new RepositoryItemMemoEdit(); }
         public new RepositoryItemMemoEdit Properties { get { return (RepositoryItemMemoEdit)base.Properties; } }
     }
@@ -395,6 +412,7 @@ namespace DevExpress.XtraEditors
         }
     }
 
+    [TypeDescriptionProvider(typeof(CheckEditDescriptionProvider))]
     public class CheckEdit : CheckBox, BaseEdit
     {
         private readonly RepositoryItemCheckEdit properties = new RepositoryItemCheckEdit();
@@ -419,6 +437,45 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A panel of radio buttons, one for each item; EditValue is the checked item's value.</summary>
+    /// <summary>
+    /// Describes a CheckEdit's Checked as holding any value, so that a flag bound to a null field shows unchecked, as in
+    /// DevExpress (Mono's binding cannot turn null into a bool and fails).
+    /// </summary>
+    internal class CheckEditDescriptionProvider : TypeDescriptionProvider
+    {
+        public CheckEditDescriptionProvider() : base(TypeDescriptor.GetProvider(typeof(CheckBox))) { }
+        public override ICustomTypeDescriptor GetTypeDescriptor(Type objectType, object instance)
+        {
+            return new Descriptor(base.GetTypeDescriptor(objectType, instance));
+        }
+
+        private class Descriptor : CustomTypeDescriptor
+        {
+            public Descriptor(ICustomTypeDescriptor parent) : base(parent) { }
+            public override PropertyDescriptorCollection GetProperties() { return GetProperties(null); }
+            public override PropertyDescriptorCollection GetProperties(Attribute[] attributes)
+            {
+                var list = new List<PropertyDescriptor>();
+                foreach (PropertyDescriptor p in base.GetProperties(attributes)) list.Add(p.Name == "Checked" ? new AnyChecked(p) : p);
+                return new PropertyDescriptorCollection(list.ToArray());
+            }
+        }
+
+        private class AnyChecked : PropertyDescriptor
+        {
+            private readonly PropertyDescriptor inner;
+            public AnyChecked(PropertyDescriptor inner) : base(inner) { this.inner = inner; }
+            public override Type ComponentType { get { return inner.ComponentType; } }
+            public override Type PropertyType { get { return typeof(object); } }
+            public override bool IsReadOnly { get { return false; } }
+            public override object GetValue(object component) { return inner.GetValue(component); }
+            public override void SetValue(object component, object value) { inner.SetValue(component, value is bool && (bool)value); }
+            public override bool CanResetValue(object component) { return false; }
+            public override void ResetValue(object component) { }
+            public override bool ShouldSerializeValue(object component) { return false; }
+        }
+    }
+
     public class RadioGroup : Panel, BaseEdit
     {
         private readonly RepositoryItemRadioGroup properties = new RepositoryItemRadioGroup();

@@ -62,6 +62,17 @@ namespace DevExpress.XtraGrid
         void ISupportInitialize.BeginInit() { initializing = true; }
         void ISupportInitialize.EndInit() { initializing = false; (mainView as ColumnView)?.BuildColumns(); }
         internal bool Initializing { get { return initializing; } }
+        /// <summary>The rows to show; the data member set before stays (Mono's grid drops it once it has a window).</summary>
+        public new object DataSource
+        {
+            get { return base.DataSource; }
+            set
+            {
+                string member = DataMember;
+                base.DataSource = value;
+                if (DataMember != member) DataMember = member;
+            }
+        }
         protected override void OnDataSourceChanged(EventArgs e) { base.OnDataSourceChanged(e); (mainView as ColumnView)?.OnDataSourceChanged(); }
         protected override void OnDataMemberChanged(EventArgs e) { base.OnDataMemberChanged(e); (mainView as ColumnView)?.OnDataSourceChanged(); }
         public new void Refresh() { base.Refresh(); }

@@ -44,6 +44,8 @@ namespace WA.Tests
         public readonly List<string> Messages = new List<string>();
         /// <summary>Replies to the next message boxes; Yes (or OK) when empty.</summary>
         public readonly Queue<DialogResult> Replies = new Queue<DialogResult>();
+        /// <summary>Exceptions the program's windows let out (Program.Main shows them; with no handler Mono ends the program).</summary>
+        public readonly List<Exception> Errors = new List<Exception>();
         private readonly Queue<Action<Form>> answers = new Queue<Action<Form>>();
         private readonly Dictionary<Form, Stopwatch> seen = new Dictionary<Form, Stopwatch>();
         private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
@@ -65,6 +67,7 @@ namespace WA.Tests
             File.WriteAllLines(ini, lines.Concat(settings));
             timer.Tick += Answer;
             timer.Start();
+            Application.ThreadException += OnThreadException;
             beforeStart?.Invoke(this);
             Main = new MainForm();
             Main.Show();
@@ -90,9 +93,27 @@ namespace WA.Tests
             All(form).OfType<Button>().First(x => x.Text.Replace("&", "") == "Save" || x.Text.Replace("&", "") == "Open").PerformClick();
         });
 
-        /// <summary>Clicks the button of that caption on a window.</summary>
-        public static void Click(Control form, string caption) =>
-            All(form).OfType<Button>().First(x => x.Text.Replace("&", "") == caption).PerformClick();
+        /// <summary>Types into an editor as a user does: focus it and enter the text.</summary>
+        public static void Type(Control editor, string text)
+        {
+            editor.FindForm().ActiveControl = editor;
+            editor.Text = text;
+        }
+
+        /// <summary>Clicks the button of that caption on a window (it must be showing and enabled).</summary>
+        public static void Click(Control form, string caption)
+        {
+            Button button = All(form).OfType<Button>().First(x => x.Text.Replace("&", "") == caption && x.Visible);
+            Assert.True(button.CanSelect, caption + " cannot be clicked");
+            button.PerformClick();
+        }
+
+        /// <summary>Brings a tab page of a window to the front by its caption.</summary>
+        public static void Tab(Control form, string caption)
+        {
+            TabPage page = All(form).OfType<TabPage>().Single(p => p.Text == caption);
+            ((TabControl)page.Parent).SelectedTab = page;
+        }
 
         /// <summary>Clicks a main menu item by its caption path, e.g. Menu("File", "Backup"), as a user does.</summary>
         public void Menu(params string[] path) => Click(Main.MainMenuStrip.Items, path);
@@ -216,8 +237,11 @@ namespace WA.Tests
             return field == null ? box.Text : (string)field.GetValue(box);
         }
 
+        private void OnThreadException(object sender, ThreadExceptionEventArgs e) => Errors.Add(e.Exception);
+
         public void Dispose()
         {
+            Application.ThreadException -= OnThreadException;
             timer.Dispose();
             foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f != Main).ToList())
                 form.Dispose();
@@ -225,6 +249,7 @@ namespace WA.Tests
             // process.
             Main.Dispose();
             DatabaseUtils.FreeConnection();
+            Assert.Empty(Errors);
         }
     }
 }

@@ -447,6 +447,8 @@ namespace WA
 		{
 			savePosition = bindingSource.Position;
 			currentRow = (DataRowView)bindingSource.AddNew();
+			// The editors show the new row (Mono's binding source stays on the row that was current)
+			bindingSource.Position = bindingSource.IndexOf(currentRow);
             // AddNew may already supply a key through a column default; a new Guid is assigned
             // only when the key is still DBNull.
             if (currentRow[primaryKey] == DBNull.Value)
@@ -652,11 +654,15 @@ namespace WA
 
 			// carry out any database reads before posting; these will be executed
 			// in the same transaction as the post
-			if (currentRow.Row.RowState != DataRowState.Deleted )
+			// (no current row is left after deleting the last one)
+			if (currentRow != null && currentRow.Row.RowState != DataRowState.Deleted )
 				BeforePost();
 
 			// get focus off current edit control
 			ActiveControl = null;
+			// .NET's EndEdit writes the editors' values to the row; Mono's does not, so they are written here
+			foreach (Binding binding in BindingContext[bindingSource].Bindings)
+				binding.WriteValue();
 
 			// post the data. this avoids the green/red check dialog in the grid control
 			ignorePositionChange = true;

@@ -361,7 +361,7 @@ namespace WA
 				{
 					if (!table.Columns.Contains(names[k]) || values[k].Length == 0)
 						continue;
-					string value = values[k].Replace("\\n", Environment.NewLine).Replace("\\\\", "\\");
+					string value = values[k].Replace("\\n", "\r\n").Replace("\\\\", "\\");
 					DataColumn column = table.Columns[names[k]];
 					row[column] = column.DataType == typeof(Guid) ? (object)new Guid(value) : Convert.ChangeType(value, column.DataType);
 				}
