@@ -544,7 +544,8 @@ namespace DevExpress.XtraGrid.Views.Base
             if (bs != null) { bs.AddNew(); return; }
             var view = DataView;
             if (view == null) return;
-            view.AddNew();
+            // The row joins the table at once, so a second new row does not drop the first.
+            view.AddNew().EndEdit();
             MoveLast();
         }
         public void DeleteRow(int rowHandle)

@@ -209,6 +209,11 @@ namespace WA.Tests
                     continue;
                 }
                 seen[form] = Stopwatch.StartNew();
+                // A dialog shown again (the program keeps its file dialogs) is a new question.
+                Form asked = form;
+                FormClosedEventHandler closed = null;
+                closed = (o, a) => { seen.Remove(asked); asked.FormClosed -= closed; };
+                form.FormClosed += closed;
                 if (form.GetType().Name == "MessageBoxForm")
                 {
                     Messages.Add(MessageOf(form));

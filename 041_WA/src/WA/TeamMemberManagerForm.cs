@@ -7,10 +7,12 @@ using DevExpress.XtraEditors;
 
 namespace WA
 {
-	/// <summary>Manager of the team members (WA5Member): name, role, e-mail and phone of each.</summary>
+	/// <summary>Manager of the team members (WA5Member): names, role, e-mail and phone of each.</summary>
 	public class TeamMemberManagerForm : BaseManagerForm
 	{
 		private readonly TextEdit teFullName = new TextEdit();
+		private readonly TextEdit teFirstName = new TextEdit();
+		private readonly TextEdit teLastName = new TextEdit();
 		private readonly TextEdit tePriRole = new TextEdit();
 		private readonly TextEdit teEmail = new TextEdit();
 		private readonly TextEdit tePhone = new TextEdit();
@@ -23,11 +25,13 @@ namespace WA
 			Name = "TeamMemberManagerForm";
 			var panel = new PanelControl { Dock = DockStyle.Fill };
 			AddField(panel, "Name", teFullName, 0);
-			AddField(panel, "Role", tePriRole, 1);
-			AddField(panel, "E-mail", teEmail, 2);
-			AddField(panel, "Phone", tePhone, 3);
+			AddField(panel, "First name", teFirstName, 1);
+			AddField(panel, "Last name", teLastName, 2);
+			AddField(panel, "Role", tePriRole, 3);
+			AddField(panel, "E-mail", teEmail, 4);
+			AddField(panel, "Phone", tePhone, 5);
 			ceActive.Properties.Caption = "Active";
-			ceActive.Location = new Point(100, 16 + 4 * 28);
+			ceActive.Location = new Point(100, 16 + 6 * 28);
 			panel.Controls.Add(ceActive);
 			Controls.Add(panel);
 			panel.BringToFront();
@@ -52,6 +56,8 @@ namespace WA
 		{
 			DatabaseUtils.UpdateColumn(table, "MemberID", "MemberID", true);
 			DatabaseUtils.UpdateColumn(table, "FullName", "Name", false);
+			DatabaseUtils.UpdateColumn(table, "FName", "First Name", false);
+			DatabaseUtils.UpdateColumn(table, "LName", "Last Name", false);
 			DatabaseUtils.UpdateColumn(table, "PriRole", "Role", false);
 			DatabaseUtils.UpdateColumn(table, "Email", "E-mail", false);
 			DatabaseUtils.UpdateColumn(table, "Phone", "Phone", false);
@@ -72,6 +78,8 @@ namespace WA
 		protected override void CreateBindings()
 		{
 			Bind(teFullName, "FullName");
+			Bind(teFirstName, "FName");
+			Bind(teLastName, "LName");
 			Bind(tePriRole, "PriRole");
 			Bind(teEmail, "Email");
 			Bind(tePhone, "Phone");
