@@ -412,7 +412,8 @@ namespace DevExpress.XtraGrid.Views.Base
                 e.FormattingApplied = true;
                 return;
             }
-            if (col.ColumnEdit != null && !(col.ColumnEdit is RepositoryItemCheckEdit) && !(grid.Columns[e.ColumnIndex] is DataGridViewComboBoxColumn) && !(grid.Columns[e.ColumnIndex] is DataGridViewImageColumn))
+            // (a lookup column shows the display member: Mono's combo box cell shows the raw value)
+            if (col.ColumnEdit != null && !(col.ColumnEdit is RepositoryItemCheckEdit) && !(grid.Columns[e.ColumnIndex] is DataGridViewImageColumn))
             {
                 e.Value = col.ColumnEdit.GetDisplayText(e.Value);
                 e.FormattingApplied = true;
