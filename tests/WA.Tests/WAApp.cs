@@ -228,7 +228,18 @@ namespace WA.Tests
                 {
                     Action<Form> answer = answers.Dequeue();
                     // Run outside this tick, so that the timer answers the boxes the answer opens.
-                    form.BeginInvoke(new Action(() => answer(form)));
+                    form.BeginInvoke(new Action(() =>
+                    {
+                        try
+                        {
+                            answer(form);
+                        }
+                        catch (Exception ex)
+                        {
+                            Errors.Add(ex);
+                            form.DialogResult = DialogResult.Cancel;
+                        }
+                    }));
                 }
                 else if (form.AcceptButton is Button ok)
                     ok.PerformClick();

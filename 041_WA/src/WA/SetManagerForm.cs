@@ -367,6 +367,8 @@ namespace WA
 				// The control window is modal, so this call returns only after it closes. Its
 				// close handler also closes PresentForm.
 				PresentControlForm.ShowDialog();
+				// Mono refuses to close the presentation while the control window is still the active modal one
+				PresentForm?.Close();
 			}
 			else
 			{
