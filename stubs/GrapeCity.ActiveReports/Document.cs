@@ -31,11 +31,24 @@ namespace GrapeCity.ActiveReports.Document.Section
     public class TextItem : PageItem
     {
         public string Text; public RectangleF Bounds; public Font Font; public Color Color; public TextAlignment Alignment;
+        /// <summary>
+        /// Draws in device pixels at the place the inches map to (g's page unit is inches): libgdiplus lays out no
+        /// text in inches.
+        /// </summary>
         internal override void Render(Graphics g)
         {
+            var corners = new[] { new PointF(Bounds.Left, Bounds.Top), new PointF(Bounds.Right, Bounds.Bottom) };
+            using (var world = g.Transform) world.TransformPoints(corners);
+            float sx = g.DpiX * g.PageScale, sy = g.DpiY * g.PageScale;
+            var state = g.Save();
+            g.ResetTransform();
+            g.PageUnit = GraphicsUnit.Pixel;
+            g.PageScale = 1f;
+            using (var font = new Font(Font.FontFamily, Font.SizeInPoints / 72f * sy, Font.Style, GraphicsUnit.Pixel))
             using (var brush = new SolidBrush(Color))
             using (var format = Page.CreateFormat(Alignment))
-                g.DrawString(Text, Font, brush, Bounds, format);
+                g.DrawString(Text, font, brush, new RectangleF(corners[0].X * sx, corners[0].Y * sy, (corners[1].X - corners[0].X) * sx, (corners[1].Y - corners[0].Y) * sy), format);
+            g.Restore(state);
         }
     }
 
@@ -122,18 +135,16 @@ namespace GrapeCity.ActiveReports.Document.Section
             Items.Add(new ImageItem { Image = image, Bounds = new RectangleF(x, y, width, height) });
         }
 
-        /// <summary>Size in inches of the text on one line in the current font.</summary>
+        /// <summary>Size in inches of the text on one line in the current font (measured in pixels: libgdiplus measures
+        /// nothing in inches).</summary>
         public SizeF MeasureText(string text)
         {
             lock (measureBitmap)
                 using (var g = Graphics.FromImage(measureBitmap))
+                using (var f = new StringFormat(StringFormat.GenericTypographic) { FormatFlags = StringFormatFlags.NoWrap | StringFormatFlags.MeasureTrailingSpaces })
                 {
-                    g.PageUnit = GraphicsUnit.Inch;
-                    using (var f = new StringFormat(StringFormat.GenericTypographic) { FormatFlags = StringFormatFlags.NoWrap | StringFormatFlags.MeasureTrailingSpaces })
-                    {
-                        SizeF s = g.MeasureString(string.IsNullOrEmpty(text) ? " " : text, Font, PointF.Empty, f);
-                        return new SizeF(string.IsNullOrEmpty(text) ? 0 : s.Width, Font.GetHeight(g));
-                    }
+                    SizeF s = g.MeasureString(string.IsNullOrEmpty(text) ? " " : text, Font, PointF.Empty, f);
+                    return new SizeF(string.IsNullOrEmpty(text) ? 0 : s.Width / g.DpiX, Font.GetHeight(g.DpiY) / g.DpiY);
                 }
         }
 
@@ -143,9 +154,8 @@ namespace GrapeCity.ActiveReports.Document.Section
             lock (measureBitmap)
                 using (var g = Graphics.FromImage(measureBitmap))
                 {
-                    g.PageUnit = GraphicsUnit.Inch;
-                    SizeF s = g.MeasureString(text ?? "", Font, new SizeF(width, float.MaxValue));
-                    return new SizeF(width, s.Height);
+                    SizeF s = g.MeasureString(text ?? "", Font, new SizeF(width * g.DpiX, float.MaxValue));
+                    return new SizeF(width, s.Height / g.DpiY);
                 }
         }
 

@@ -66,7 +66,7 @@ namespace GrapeCity.ActiveReports
         void ISupportInitialize.EndInit() { }
 
         public void Run() { Run(false); }
-        /// <summary>Raises ReportStart (where the pages are drawn) and ReportEnd; the pages stay in Document.</summary>
+        /// <summary>Raises ReportStart (where the pages are drawn), lays out the sections and raises ReportEnd; the pages stay in Document.</summary>
         public void Run(bool syncDocument)
         {
             document.Name = Name;
@@ -78,6 +78,9 @@ namespace GrapeCity.ActiveReports
                 var e = new FetchEventArgs();
                 while (!e.EOF) { FetchData(this, e); if (e.EOF) break; }
             }
+            // The report's own sections are laid out after that, on a page of their own (the reports that draw
+            // their pages by hand drop it again at ReportEnd).
+            if (Sections.Count > 0) document.Pages.Add(new Document.Section.Page());
             ReportEnd?.Invoke(this, EventArgs.Empty);
         }
         protected virtual void OnReportStart() { }

@@ -53,10 +53,8 @@ namespace WA
 			{
 				using (Graphics g = Graphics.FromImage(measureBitmap))
 				using (var format = new StringFormat(StringFormat.GenericTypographic) { FormatFlags = StringFormatFlags.MeasureTrailingSpaces | StringFormatFlags.NoWrap })
-				{
-					g.PageUnit = GraphicsUnit.Inch;
-					return g.MeasureString(text, font, PointF.Empty, format).Width;
-				}
+					// (measured in pixels: libgdiplus measures nothing in inches)
+					return g.MeasureString(text, font, PointF.Empty, format).Width / g.DpiX;
 			}
 		}
 

@@ -59,7 +59,8 @@ namespace ALROREN.Shared
 
 		public static string TempPath
 		{
-			get { return Environment.GetEnvironmentVariable("TEMP"); }
+			// (TEMP, or TMP, on Windows; the system's temporary folder elsewhere)
+			get { return Path.GetTempPath(); }
 		}
 
 		public static string ProgramPath
