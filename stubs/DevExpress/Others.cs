@@ -406,8 +406,20 @@ namespace DevExpress.XtraTab
         private XtraTabPage previous;
         public event TabPageChangingEventHandler SelectedPageChanging;
         public event TabPageChangedEventHandler SelectedPageChanged;
-        public XtraTabPage SelectedTabPage { get { return SelectedTab as XtraTabPage; } set { SelectedTab = value; } }
-        public int SelectedTabPageIndex { get { return SelectedIndex; } set { SelectedIndex = value; } }
+        private bool selectingByCode;
+        public XtraTabPage SelectedTabPage { get { return SelectedTab as XtraTabPage; } set { Select(value); } }
+        public int SelectedTabPageIndex { get { return SelectedIndex; } set { Select(value >= 0 && value < TabPages.Count ? TabPages[value] as XtraTabPage : null); } }
+        /// <summary>A page chosen by code is announced as one the user picks (Mono's tab control does so only once it has a window).</summary>
+        private void Select(XtraTabPage page)
+        {
+            if (page == null || page == SelectedTab) return;
+            var a = new TabPageChangingEventArgs(SelectedTabPage, page);
+            SelectedPageChanging?.Invoke(this, a);
+            if (a.Cancel) return;
+            selectingByCode = true;
+            SelectedTab = page;
+            selectingByCode = false;
+        }
         public TabHeaderLocation HeaderLocation
         {
             get { return Alignment == TabAlignment.Bottom ? TabHeaderLocation.Bottom : Alignment == TabAlignment.Left ? TabHeaderLocation.Left : Alignment == TabAlignment.Right ? TabHeaderLocation.Right : TabHeaderLocation.Top; }
@@ -416,6 +428,7 @@ namespace DevExpress.XtraTab
         protected override void OnSelecting(TabControlCancelEventArgs e)
         {
             base.OnSelecting(e);
+            if (selectingByCode) return;
             var a = new TabPageChangingEventArgs(SelectedTab as XtraTabPage, e.TabPage as XtraTabPage);
             SelectedPageChanging?.Invoke(this, a);
             e.Cancel = a.Cancel;

@@ -204,7 +204,12 @@ namespace WA.Tests
                 if (seen.TryGetValue(form, out Stopwatch open))
                 {
                     // A window the test left open fails the test instead of hanging it.
-                    if (open.ElapsedMilliseconds > 20000)
+                    if (open.ElapsedMilliseconds > 40000)
+                    {
+                        Errors.Add(new TimeoutException(form.Text + " stayed open"));
+                        form.Dispose();
+                    }
+                    else if (open.ElapsedMilliseconds > 20000)
                         form.DialogResult = DialogResult.Cancel;
                     continue;
                 }
