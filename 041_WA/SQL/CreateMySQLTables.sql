@@ -1,8 +1,8 @@
 -- The server's tables (MySQL or MariaDB) for the online synchronization: the dataset's tables without the 5 in
--- their names. Keys are 36-character text, flags 'Y'/'N', dates DATE and change times DATETIME (UTC).
--- The journal numbers its entries itself.
+-- their names. Keys are 36-character text (VARCHAR: the client reads CHAR(36) as a Guid), flags 'Y'/'N', dates DATE
+-- and change times DATETIME (UTC). The journal numbers its entries itself.
 CREATE TABLE WASongs (
-  SongID CHAR(36) NOT NULL PRIMARY KEY,
+  SongID VARCHAR(36) NOT NULL PRIMARY KEY,
   SongNr INT,
   Title VARCHAR(100),
   Author VARCHAR(100),
@@ -37,7 +37,7 @@ CREATE TABLE WASongs (
   Updated DATETIME
 );
 CREATE TABLE WAChords (
-  UID CHAR(36) NOT NULL PRIMARY KEY,
+  UID VARCHAR(36) NOT NULL PRIMARY KEY,
   Chord VARCHAR(10),
   Fret VARCHAR(2),
   F0S1 VARCHAR(1), F0S2 VARCHAR(1), F0S3 VARCHAR(1), F0S4 VARCHAR(1), F0S5 VARCHAR(1), F0S6 VARCHAR(1),
@@ -49,13 +49,13 @@ CREATE TABLE WAChords (
   Updated DATETIME
 );
 CREATE TABLE WASngCrd (
-  UID CHAR(36) NOT NULL PRIMARY KEY,
-  SongID CHAR(36),
-  ChordID CHAR(36),
+  UID VARCHAR(36) NOT NULL PRIMARY KEY,
+  SongID VARCHAR(36),
+  ChordID VARCHAR(36),
   Updated DATETIME
 );
 CREATE TABLE WAMember (
-  MemberID CHAR(36) NOT NULL PRIMARY KEY,
+  MemberID VARCHAR(36) NOT NULL PRIMARY KEY,
   FName VARCHAR(30),
   LName VARCHAR(30),
   FullName VARCHAR(60),
@@ -68,18 +68,18 @@ CREATE TABLE WAMember (
   Updated DATETIME
 );
 CREATE TABLE WASets (
-  SetID CHAR(36) NOT NULL PRIMARY KEY,
+  SetID VARCHAR(36) NOT NULL PRIMARY KEY,
   SetDate DATE,
   Descr VARCHAR(250),
-  LeaderID CHAR(36),
+  LeaderID VARCHAR(36),
   CntUsage CHAR(1),
   Notes TEXT,
   Updated DATETIME
 );
 CREATE TABLE WASetSng (
-  SetSngID CHAR(36) NOT NULL PRIMARY KEY,
-  SetID CHAR(36),
-  SongID CHAR(36),
+  SetSngID VARCHAR(36) NOT NULL PRIMARY KEY,
+  SetID VARCHAR(36),
+  SongID VARCHAR(36),
   ListPos INT,
   TheText VARCHAR(50),
   PriKey VARCHAR(5),
@@ -98,29 +98,29 @@ CREATE TABLE WASetSng (
   Updated DATETIME
 );
 CREATE TABLE WASetMem (
-  SetMemID CHAR(36) NOT NULL PRIMARY KEY,
-  SetID CHAR(36),
-  MemberID CHAR(36),
+  SetMemID VARCHAR(36) NOT NULL PRIMARY KEY,
+  SetID VARCHAR(36),
+  MemberID VARCHAR(36),
   ListPos INT,
   Role VARCHAR(50),
   Updated DATETIME
 );
 CREATE TABLE WATeam (
-  TeamID CHAR(36) NOT NULL PRIMARY KEY,
+  TeamID VARCHAR(36) NOT NULL PRIMARY KEY,
   TeamName VARCHAR(50),
   Notes TEXT,
   Updated DATETIME
 );
 CREATE TABLE WATemMem (
-  TeamMemID CHAR(36) NOT NULL PRIMARY KEY,
-  TeamID CHAR(36),
-  MemberID CHAR(36),
+  TeamMemID VARCHAR(36) NOT NULL PRIMARY KEY,
+  TeamID VARCHAR(36),
+  MemberID VARCHAR(36),
   Updated DATETIME
 );
 CREATE TABLE WAJournal (
   ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
   TableName VARCHAR(20),
-  TableID CHAR(36),
+  TableID VARCHAR(36),
   TableAction INT,
   TableTime DATETIME
 );

@@ -63,7 +63,8 @@ namespace ALROREN.Shared
 		}
 
 		/// <summary>
-		/// The open connection to the current dataset; a change of dataset opens a new one.
+		/// The connection to the current dataset, closed between uses as the callers open and close it
+		/// themselves; a change of dataset makes a new one.
 		/// GUIDs are stored as text, so queries can compare them with quoted strings.
 		/// </summary>
 		public static DbConnection Connection
@@ -79,10 +80,30 @@ namespace ALROREN.Shared
 					connection.ConnectionString = "Data Source=" + file + ";BinaryGUID=False";
 					connectionFile = file;
 				}
-				if (connection.State != ConnectionState.Open)
-					connection.Open();
 				return connection;
 			}
+		}
+
+		/// <summary>Runs action on the open connection, closing it again if it was closed.</summary>
+		private static T WithOpenConnection<T>(Func<T> action)
+		{
+			bool opened = Connection.State != ConnectionState.Open;
+			if (opened)
+				connection.Open();
+			try
+			{
+				return action();
+			}
+			finally
+			{
+				if (opened)
+					connection.Close();
+			}
+		}
+
+		private static void WithOpenConnection(Action action)
+		{
+			WithOpenConnection(() => { action(); return 0; });
 		}
 
 		public static void FreeConnection()
@@ -152,7 +173,7 @@ namespace ALROREN.Shared
 			LogHelper.LogVerbose("ExecuteQuery: " + query);
 			using (DbCommand command = CreateCommand(query))
 			{
-				return command.ExecuteNonQuery();
+				return WithOpenConnection(command.ExecuteNonQuery);
 			}
 		}
 
@@ -160,13 +181,17 @@ namespace ALROREN.Shared
 		{
 			using (DbCommand command = CreateCommand(query))
 			{
-				return command.ExecuteScalar();
+				return WithOpenConnection(command.ExecuteScalar);
 			}
 		}
 
+		/// <summary>Opens the connection for the reader; the callers close it.</summary>
 		public static DbDataReader OpenReader(string query)
 		{
-			return CreateCommand(query).ExecuteReader();
+			DbCommand command = CreateCommand(query);
+			if (connection.State != ConnectionState.Open)
+				connection.Open();
+			return command.ExecuteReader();
 		}
 
 		public static DataSet OpenQuery(string query)
@@ -257,6 +282,11 @@ namespace ALROREN.Shared
 		/// <summary>Deletes the detail rows whose foreign key holds id, journalling each deletion.</summary>
 		public static void DeleteDetailRecords(string tableName, string primaryKey, string foreignKey, object id)
 		{
+			WithOpenConnection(() => DeleteDetailRows(tableName, primaryKey, foreignKey, id));
+		}
+
+		private static void DeleteDetailRows(string tableName, string primaryKey, string foreignKey, object id)
+		{
 			DbCommand select = CreateCommand(string.Format("select {0} from {1} where {2} = @id", primaryKey, tableName, foreignKey));
 			AddParameter(select, "@id", Convert.ToString(id));
 			var keys = new List<Guid>();
@@ -288,7 +318,7 @@ namespace ALROREN.Shared
 			AddParameter(command, "@table", tableName);
 			AddParameter(command, "@row", rowId.ToString());
 			AddParameter(command, "@action", (int)action);
-			command.ExecuteNonQuery();
+			WithOpenConnection(command.ExecuteNonQuery);
 		}
 
 		private static void AddParameter(DbCommand command, string name, object value)
@@ -331,6 +361,11 @@ namespace ALROREN.Shared
 		public static void ExecuteQueryFile(string fileName, bool stopOnError)
 		{
 			string text = ReadQueryFile(fileName);
+			WithOpenConnection(() => ExecuteStatements(fileName, text, stopOnError));
+		}
+
+		private static void ExecuteStatements(string fileName, string text, bool stopOnError)
+		{
 			using (DbTransaction transaction = Connection.BeginTransaction())
 			{
 				foreach (string statement in SplitStatements(text))
@@ -378,7 +413,7 @@ namespace ALROREN.Shared
 		public static List<string> TableNames()
 		{
 			var names = new List<string>();
-			DataTable tables = Connection.GetSchema("Tables");
+			DataTable tables = WithOpenConnection(() => connection.GetSchema("Tables"));
 			foreach (DataRow row in tables.Rows)
 			{
 				string name = Convert.ToString(row["TABLE_NAME"]);
