@@ -436,7 +436,6 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    /// <summary>A panel of radio buttons, one for each item; EditValue is the checked item's value.</summary>
     /// <summary>
     /// Describes a CheckEdit's Checked as holding any value, so that a flag bound to a null field shows unchecked, as in
     /// DevExpress (Mono's binding cannot turn null into a bool and fails).
@@ -476,6 +475,7 @@ namespace DevExpress.XtraEditors
         }
     }
 
+    /// <summary>A panel of radio buttons, one for each item; EditValue is the checked item's value.</summary>
     public class RadioGroup : Panel, BaseEdit
     {
         private readonly RepositoryItemRadioGroup properties = new RepositoryItemRadioGroup();
