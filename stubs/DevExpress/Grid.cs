@@ -62,6 +62,17 @@ namespace DevExpress.XtraGrid
         void ISupportInitialize.BeginInit() { initializing = true; }
         void ISupportInitialize.EndInit() { initializing = false; (mainView as ColumnView)?.BuildColumns(); }
         internal bool Initializing { get { return initializing; } }
+        /// <summary>The rows to show; the data member set before stays (Mono's grid drops it once it has a window).</summary>
+        public new object DataSource
+        {
+            get { return base.DataSource; }
+            set
+            {
+                string member = DataMember;
+                base.DataSource = value;
+                if (DataMember != member) DataMember = member;
+            }
+        }
         protected override void OnDataSourceChanged(EventArgs e) { base.OnDataSourceChanged(e); (mainView as ColumnView)?.OnDataSourceChanged(); }
         protected override void OnDataMemberChanged(EventArgs e) { base.OnDataMemberChanged(e); (mainView as ColumnView)?.OnDataSourceChanged(); }
         public new void Refresh() { base.Refresh(); }
@@ -390,6 +401,8 @@ namespace DevExpress.XtraGrid.Views.Base
             if (col == null) return;
             if (col.UnboundType != UnboundColumnType.Bound)
             {
+                // The grid's empty row for a new record holds no data yet.
+                if (grid.Rows[e.RowIndex].IsNewRow) return;
                 var item = grid.Rows[e.RowIndex].DataBoundItem;
                 var a = new CustomColumnDataEventArgs(col, GetDataSourceRowIndex(e.RowIndex), item, null, true);
                 CustomUnboundColumnData?.Invoke(this, a);
@@ -399,7 +412,8 @@ namespace DevExpress.XtraGrid.Views.Base
                 e.FormattingApplied = true;
                 return;
             }
-            if (col.ColumnEdit != null && !(col.ColumnEdit is RepositoryItemCheckEdit) && !(grid.Columns[e.ColumnIndex] is DataGridViewComboBoxColumn) && !(grid.Columns[e.ColumnIndex] is DataGridViewImageColumn))
+            // (a lookup column shows the display member: Mono's combo box cell shows the raw value)
+            if (col.ColumnEdit != null && !(col.ColumnEdit is RepositoryItemCheckEdit) && !(grid.Columns[e.ColumnIndex] is DataGridViewImageColumn))
             {
                 e.Value = col.ColumnEdit.GetDisplayText(e.Value);
                 e.FormattingApplied = true;
@@ -531,7 +545,8 @@ namespace DevExpress.XtraGrid.Views.Base
             if (bs != null) { bs.AddNew(); return; }
             var view = DataView;
             if (view == null) return;
-            view.AddNew();
+            // The row joins the table at once, so a second new row does not drop the first.
+            view.AddNew().EndEdit();
             MoveLast();
         }
         public void DeleteRow(int rowHandle)

@@ -59,12 +59,14 @@ namespace ALROREN.Shared
 
 		public static string TempPath
 		{
-			get { return Environment.GetEnvironmentVariable("TEMP"); }
+			// (TEMP, or TMP, on Windows; the system's temporary folder elsewhere)
+			get { return Path.GetTempPath(); }
 		}
 
 		public static string ProgramPath
 		{
-			get { return Application.StartupPath; }
+			// The folder of the program's assembly and the files beside it (the start folder when it runs on its own).
+			get { return Path.GetDirectoryName(typeof(Global).Assembly.Location); }
 		}
 
 		public static string IniFileName
