@@ -18,6 +18,11 @@ namespace VisioForge.Types
         UnsupportedStream = 10,
         UnknownError = 11,
         Fail = 12,
+        GraphCreationError = 13,
+        VideoRenderingError = 14,
+        AudioRenderingError = 15,
+        FileIsDRMProtected = 16,
+        FileIsEncrypted = 17,
 
         // The name of OK that the file-check code uses.
         fpeNoErrors = OK,
@@ -33,6 +38,15 @@ namespace VisioForge.Types
         FileFormatInvalid = InvalidFileFormat,
         MediaTypeNotRecognized = UnknownFileType,
         NotSupportedFormat = UnsupportedStream,
-        Unknown = Fail
+        Unknown = Fail,
+
+        // The names 041's playability check sorts the results by.
+        NoErrors = OK,
+        FileNotFound = CannotLoadSourceFilter,
+        AudioDecoderNotFound = AudioError,
+        VideoDecoderNotFound = VideoError,
+        AudioVideoDecoderNotFound = CannotConnectFilters,
+        MediaRenderingError = CannotRender,
+        IncorrectMediaFile = InvalidFileFormat
     }
 }
