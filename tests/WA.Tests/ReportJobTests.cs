@@ -152,7 +152,7 @@ namespace WA.Tests
                 Assert.Contains("Subject: Worship Assistant Set List", mail);
                 Assert.Contains("filename=\"Set List.pdf\"", mail);
                 // The attachment's base64 lines follow the blank line after its headers.
-                string pdf = Encoding.ASCII.GetString(Convert.FromBase64String(string.Concat(mail.Split('\n').Select(l => l.Trim())
+                string pdf = System.Text.Encoding.ASCII.GetString(Convert.FromBase64String(string.Concat(mail.Split('\n').Select(l => l.Trim())
                     .SkipWhile(l => !l.Contains("filename=\"Set List.pdf\"")).SkipWhile(l => l.Length > 0).Skip(1).TakeWhile(l => l.Length > 0 && !l.StartsWith("--")))));
                 Assert.StartsWith("%PDF", pdf);
             }

@@ -23,8 +23,8 @@ namespace WA.Tests
                     using (TcpClient client = listener.AcceptTcpClient())
                     {
                         client.ReceiveTimeout = 20000;
-                        var reader = new StreamReader(client.GetStream(), Encoding.ASCII);
-                        var writer = new StreamWriter(client.GetStream(), Encoding.ASCII) { NewLine = "\r\n", AutoFlush = true };
+                        var reader = new StreamReader(client.GetStream(), System.Text.Encoding.ASCII);
+                        var writer = new StreamWriter(client.GetStream(), System.Text.Encoding.ASCII) { NewLine = "\r\n", AutoFlush = true };
                         writer.WriteLine("220 test");
                         string line;
                         while ((line = reader.ReadLine()) != null)

@@ -20,7 +20,7 @@ namespace WA.Tests
         {
             Task<string> call = Task.Run(() =>
             {
-                using (var client = new WebClient { Encoding = Encoding.UTF8 })
+                using (var client = new WebClient { Encoding = System.Text.Encoding.UTF8 })
                     return post == null ? client.DownloadString("http://127.0.0.1:9000/" + query) : client.UploadString("http://127.0.0.1:9000/", post);
             });
             WAApp.Pump(() => call.IsCompleted);
@@ -67,13 +67,13 @@ namespace WA.Tests
                 foreach (string label in new[] { "_wasync", "_tcp", "local" })
                 {
                     query.Add((byte)label.Length);
-                    query.AddRange(Encoding.ASCII.GetBytes(label));
+                    query.AddRange(System.Text.Encoding.ASCII.GetBytes(label));
                 }
                 query.AddRange(new byte[] { 0, 0, 12, 0, 1 });
                 client.Client.ReceiveTimeout = 5000;
                 client.Send(query.ToArray(), query.Count, new IPEndPoint(IPAddress.Parse("224.0.0.251"), 5353));
                 IPEndPoint from = null;
-                string answer = Encoding.GetEncoding("latin1").GetString(client.Receive(ref from));
+                string answer = System.Text.Encoding.GetEncoding("latin1").GetString(client.Receive(ref from));
 
                 Assert.StartsWith("\0\a", answer);
                 Assert.Contains((char)Environment.MachineName.Length + Environment.MachineName + "\a_wasync\u0004_tcp\u0005local\0", answer);

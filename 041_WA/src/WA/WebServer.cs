@@ -68,7 +68,7 @@ namespace WA {
 
 			string jsonResult = (e.Request.Method == Method.Post) ? ProcessPostMessage(e.Request) : ProcessGetMessage(e.Request);
 
-			var data = Encoding.UTF8.GetBytes(jsonResult);
+			var data = System.Text.Encoding.UTF8.GetBytes(jsonResult);
 			e.Response.ContentType = new ContentTypeHeader("application/json");
 			e.Response.Body.Write(data, 0, data.Length);
 			lastUri = "";

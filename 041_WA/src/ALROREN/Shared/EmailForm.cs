@@ -64,7 +64,7 @@ namespace ALROREN.Shared
 				Global.WriteSettings(Global.WriteToINI);
 			}
 
-			Encoding enc = Encoding.UTF8;
+			System.Text.Encoding enc = System.Text.Encoding.UTF8;
 			message.From = new MailAddress(EmailSettings.Instance.FromAddress, "", enc);
 			message.SubjectEncoding = enc;
 			message.Subject = teSubject.Text;
