@@ -224,6 +224,27 @@ namespace VisioForge.Types
         MSFT_Smooth,
 
         Rtsp,
+
+        // Values only the capture code uses
+        YouTube_FFMPEG_EXE,
+        Facebook_FFMPEG_EXE,
+        RTSP_VLC_EXE,
+        NDI,
+        IceCast_MP3_Audio,
+        Stream_Flash_FLV,
+        IP_Licensing_MJPEG_Cloud,
+        IP_Licensing_H264_Cloud,
+        Wowza_Media_Indexer_MJPEG,
+        Wowza_Streamer_H264,
+        YouTube_RTMP_MJPEG_Generic,
+        YouTube_RTMP_H264_Generic,
+
+        // The capture code's names for members above
+        WMV09 = WMV,
+        RTMP_FFMPEG = RTMP_FFMPEG_EXE,
+        UDP_FFMPEG = UDP_FFMPEG_EXE,
+        RTSP_H264_AAC_HW = RTSP_H264_AAC_CUDA,
+        HLS = HLS_VLC_EXE
 }
 
     /// <summary>
@@ -254,7 +275,19 @@ namespace VisioForge.Types
         /// <summary>
         /// Multiple video streams support.
         /// </summary>
-        MultipleVideoStreams
+        MultipleVideoStreams,
+
+        // Values only the capture code uses
+        PIP_MODE_OFF,
+        ChromaKey,
+        MultipleDisplays,
+        FORM,
+
+        // The capture code's names for members above
+        PIP_MODE_NORMAL = Custom,
+        PIP_MODE_HORIZONTAL = Horizontal,
+        PIP_MODE_VERTICAL = Vertical,
+        MultipleStreams = MultipleVideoStreams
     }
 
     /// <summary>
@@ -285,7 +318,21 @@ namespace VisioForge.Types
         /// <summary>
         /// Video edit SDK stream.
         /// </summary>
-        VideoEditSDKStream
+        VideoEditSDKStream,
+
+        // Values only the capture code uses
+        MEMORY,
+        IMAGE,
+
+        // The capture code's names for members above
+        VIDEO_CAPTURE = VideoCaptureDevice,
+        PIP_Video_CaptureDevice = VideoCaptureDevice,
+        PIP_IP_Camera = IPCamera,
+        SCREEN_CAPTURE = Screen,
+        PIP_ScreenCapture = Screen,
+        VIDEO_FILE = File,
+        VideoFile = File,
+        PIP_VideoFilePlaying = File
     }
 
     /// <summary>

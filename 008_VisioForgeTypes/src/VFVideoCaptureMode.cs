@@ -26,6 +26,31 @@ namespace VisioForge.Types
         PushSourceCapture,
         PushSourcePreview,
         DecklinkSourceCapture,
-        DecklinkSourcePreview
+        DecklinkSourcePreview,
+
+        // Values only the capture code uses
+        NDICapture,
+        NDIPreview,
+        IPVideoCaptureGrab,
+        IPVideoCaptureMixed,
+        MultiScreenPreview,
+        ScreenCaptureStream,
+        TVTuner,
+        VFVideoCaptureSample,
+        VFVideoCaptureVideoCaptured,
+        VideoPreviewDV,
+        VideoCaptureDVPreview,
+        VideoCaptureVWPreview,
+        VideoCaptureVMR7Preview,
+        VideoCaptureVMR9Preview,
+        VideoCaptureEVRPreview,
+
+        // The capture code's names for members above
+        IPVideoCapture = IPCapture,
+        BDASourceCapture = BDACapture,
+        BDATVCapture = BDACapture,
+        BDATVPreview = BDAPreview,
+        CustomSourceCapture = CustomCapture,
+        PreviewAudio = AudioPreview
     }
 }

@@ -38,6 +38,15 @@ namespace VisioForge.Types
         /// <summary>
         /// Logitech Tilt
         /// </summary>
-        Logitech_Tilt
+        Logitech_Tilt,
+
+        // The capture code's names for members above
+        LogitechVersion = Logitech_Version,
+        LogitechFaceTracking = Logitech_FaceTracking,
+        LogitechLED = Logitech_LED,
+        LogitechFindFace = Logitech_FindFace,
+        LogitechDigitalZoom = Logitech_Zoom,
+        LogitechDigitalPan = Logitech_Pan,
+        LogitechDigitalTilt = Logitech_Tilt
     }
 }

@@ -88,6 +88,28 @@ namespace VisioForge.Types
         /// <summary>
         /// Logitech tilt level
         /// </summary>
-        Logitech_Tilt
+        Logitech_Tilt,
+
+        // Values only the capture code uses
+        Enabled,
+        EnabledResetDefaults,
+        FindFaceOnResetDefaults,
+        PanTiltReset,
+        Stop,
+        Detect,
+        Track,
+        ResetNow,
+
+        // The capture code's names for members above
+        Disabled = Logitech_FaceTracking_Off,
+        On = Logitech_LED_On,
+        Off = Logitech_LED_Off,
+        Auto = Logitech_LED_Auto,
+        Blink = Logitech_LED_Blinking,
+        BlinkOn = Logitech_LED_Blinking,
+        FindFaceOff = Logitech_FindFace_Mode_Off,
+        FindFaceOn = Logitech_FindFace_Mode_On,
+        PanTiltResetNone = Logitech_FindFace_Reset_None,
+        PanTiltResetDefaults = Logitech_FindFace_Reset_Default
     }
 }

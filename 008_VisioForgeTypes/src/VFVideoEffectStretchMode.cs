@@ -26,5 +26,8 @@ namespace VisioForge.Types
         None,
     
         Proportional,
+
+        // The capture code's names for members above
+        StretchMode_Stretch = Stretch
 }
 }

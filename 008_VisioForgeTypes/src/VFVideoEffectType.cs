@@ -54,6 +54,19 @@ namespace VisioForge.Types
         FadeIn,
         FadeOut,
         Rotate,
-        Sharpen
+        Sharpen,
+
+        // Values only the capture code uses
+        Marble,
+
+        // The capture code's names for members above
+        FilterSimpleRed = FilterRed,
+        FilterSimpleGreen = FilterGreen,
+        PictureLogo = ImageLogo,
+        vfCAVT = DeinterlaceCAVT,
+        vfTriangle = DeinterlaceTriangle,
+        vfDenoiseCAST = DenoiseCAST,
+        vfDenoiseMosquito = DenoiseMosquito,
+        vfNoDenoiseAdaptive = DenoiseAdaptive
     }
 }

@@ -40,5 +40,15 @@ namespace VisioForge.Types
         EnhancedVideo,
 
         VideoRendererOld,
+
+        // Values only the capture code uses
+        VMR9_AC_Surface,
+        EVR_CUSTOM,
+        madVideoRenderer,
+
+        // The capture code's names for members above
+        VMR7 = VideoRenderer,
+        VideoMixingRenderer9 = VMR9,
+        IVRUsingEVR = EVR
 }
 }

@@ -96,5 +96,20 @@ namespace VisioForge.Types
         Input,
 
         Decoder,
+
+        // Values only the capture code uses
+        Streaming,
+        ScreenCapture,
+        VirtualCam,
+        All,
+
+        // The capture code's names for members above
+        Video = Main,
+        VideoPreview = Preview,
+        VideoCapture = Capture,
+        PIP1Preview = PIP1,
+        PIP2Preview = PIP2,
+        PIP3Preview = PIP3,
+        VideoStreaming = Streaming
 }
 }

@@ -18,6 +18,9 @@ namespace VisioForge.Types
         /// <summary>
         /// Realtime. Usage: 2 pass only. adaptive – ”Good quality”/”best quality”; default: “2”
         /// </summary>
-        Realtime = 1
+        Realtime = 1,
+
+        // Values only the capture code uses
+        VBR
     }
 }

@@ -48,7 +48,18 @@ namespace VisioForge.Types
         PlayFastRev5 = 35,
         PlayFastRev6 = 36,
         Reverse = 37,
-        ReversePause = 38
+        ReversePause = 38,
+
+        // The capture code's names for members above
+        FastRW = Rew,
+        StepForward = StepFw,
+        StepReverse = StepRev,
+        PlayFastestFwd = FastestFwd,
+        PlaySlowestFwd = SlowestFwd,
+        PlayFastestRev = FastestRev,
+        PlaySlowestRev = SlowestRev,
+        RecPause = RecordPause,
+        RWPlay = Reverse
     }
 	
 	/// <summary>

@@ -40,6 +40,9 @@ namespace VisioForge.Types
         Bitrate = 1,
     
         Managed,
+
+        // The capture code's names for members above
+        VBR = Quality
 }
 
     /// <summary>

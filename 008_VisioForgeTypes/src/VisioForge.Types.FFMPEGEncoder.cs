@@ -170,7 +170,10 @@ namespace VisioForge.Types
         MPEG2SVCD = 5,
         MPEG2DVD = 6,
         MPEG4AAC = 7,
-        MPEG4MP3 = 8
+        MPEG4MP3 = 8,
+
+        // Values only the capture code uses
+        AVI
     }
 
     /// <summary>

@@ -133,6 +133,23 @@ namespace VisioForge.Types
         RTSP_TCP_FFMPEG = 3,
         RTSP_HTTP_FFMPEG = 4,
         MMS_WMV = 5,
-        Auto_VLC = 6
+        Auto_VLC = 6,
+
+        // Values only the capture code uses
+        Auto_LAV,
+        RTSP_Live555,
+        HTTP_MJPEG_LowLatency,
+        RTSP_LowLatency,
+        NDI,
+        NDI_Legacy,
+        DirectURL,
+        Native,
+
+        // The capture code's names for members above
+        FFMPEG = Auto_FFMPEG,
+        HTTP = HTTP_FFMPEG,
+        WMV = MMS_WMV,
+        VLC = Auto_VLC,
+        LAV = Auto_LAV
     }
 }

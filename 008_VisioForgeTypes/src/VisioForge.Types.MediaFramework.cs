@@ -110,6 +110,9 @@ namespace VisioForge.Types
         VideoSample0 = 10,
         Primary = 11,
         vfsgOther = 12,
+
+        // The capture code's names for members above
+        RGB = RGB24
     }
 
     public enum AudioFormat
@@ -163,6 +166,9 @@ namespace VisioForge.Types
     {
         H264Legacy = 0,
         H264_HP_MA = 1,
+
+        // The capture code's names for members above
+        H264 = H264Legacy
     }
 
     public enum VFCUDAH264FieldEncoding
@@ -172,6 +178,9 @@ namespace VisioForge.Types
         FieldSegmented = 2,
         FieldMBAFF = 3,
         Adaptive = 4,
+
+        // The capture code's names for members above
+        PAFF = Adaptive
     }
 
     public enum VFFFMPEGDLLTVSystem
@@ -241,6 +250,9 @@ namespace VisioForge.Types
         CustomFrameDifferenceDetector = 0,
         TwoFramesDifferenceDetector = 1,
         SimpleBackgroundModelingDetector = 2,
+
+        // Values only the capture code uses
+        Edges
     }
 
     public enum AFMotionProcessorType
@@ -250,6 +262,9 @@ namespace VisioForge.Types
         MotionBorderHighlightProcessor = 2,
         MotionAreaHightlightProcessor = 3,
         MotionGridProcessor = 4,
+
+        // Values only the capture code uses
+        RGB24
     }
 
     public struct VFRect
@@ -531,6 +546,10 @@ namespace VisioForge.Types
         RGB24,
 
         RGB32,
+
+        // The capture code's names for members above
+        RGB = RGB24,
+        CS_RGB = RGB24
     }
 
     /// <summary>

@@ -9,6 +9,32 @@ namespace VisioForge.Types
         Muxers = 4,
         AudioEncoders = 5,
         VideoEncoders = 6,
-        HardwareVideoEncoder = 7
+        HardwareVideoEncoder = 7,
+
+        // Values only the capture code uses
+        AudioDecoder,
+        VideoDecoder,
+        AudioEffect,
+        VideoEffect,
+        AudioInput,
+        AudioOutput,
+        VideoInput,
+        MKV_DEMUX,
+        VIDEOMPEG1,
+        SPDIF,
+        PCM,
+        VIDEOVMR9REN,
+
+        // The capture code's names for members above
+        Multiplexer = Muxers,
+        AudioEncoder = AudioEncoders,
+        VideoEncoder = VideoEncoders,
+        AudioCompressor = AudioEncoders,
+        VideoCompress = VideoEncoders,
+        STREAMMPEG2 = MPEG12Splitter,
+        VIDEOMPEG2 = MPEG12VideoDecoder,
+        AUDIOMPEG1 = MPEG1AudioDecoder,
+        AudioDecompressor = AudioDecoder,
+        VideoDecompress = VideoDecoder
     }
 }

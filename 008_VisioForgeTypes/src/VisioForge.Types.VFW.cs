@@ -6,7 +6,11 @@ namespace VisioForge.Types
     public enum VFEncryptionFormat
     {
         MP4_H264_SW_AAC = 0,
-        MP4_H264_CUDA_AAC = 1
+        MP4_H264_CUDA_AAC = 1,
+
+        // The capture code's names for members above
+        Format1 = MP4_H264_SW_AAC,
+        Format2 = MP4_H264_CUDA_AAC
     }
 
     /// <summary>

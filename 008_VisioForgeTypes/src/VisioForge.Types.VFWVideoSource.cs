@@ -22,5 +22,9 @@ namespace VisioForge.Types
         Video = 5,
 
         REGION = Rectangle,
+
+        // The capture code's names for members above
+        Full = Screen,
+        Custom = Rectangle
 }
 }

@@ -118,6 +118,29 @@ namespace VisioForge.Types
         /// Covers PAL_B through PAL_N (0x10 to 0x400), PAL_60 (0x800) and PAL_N_COMBO (0x100000).
         /// </summary>
         PALMask = 0x00100FF0,
-        SECAMMask = 0x000FF000
+        SECAMMask = 0x000FF000,
+
+        // The capture code's names for members above
+        Default = None,
+        Current = None,
+        AnalogVideo_NTSC_M = NTSC_M,
+        AnalogVideo_NTSC_M_J = NTSC_M_J,
+        AnalogVideo_NTSC_433 = NTSC_433,
+        AnalogVideo_PAL_B = PAL_B,
+        AnalogVideo_PAL_D = PAL_D,
+        AnalogVideo_PAL_H = PAL_H,
+        AnalogVideo_PAL_I = PAL_I,
+        AnalogVideo_PAL_M = PAL_M,
+        AnalogVideo_PAL_N = PAL_N,
+        AnalogVideo_PAL_60 = PAL_60,
+        AnalogVideo_SECAM_B = SECAM_B,
+        AnalogVideo_SECAM_D = SECAM_D,
+        AnalogVideo_SECAM_G = SECAM_G,
+        AnalogVideo_SECAM_H = SECAM_H,
+        AnalogVideo_SECAM_K = SECAM_K,
+        AnalogVideo_SECAM_K1 = SECAM_K1,
+        AnalogVideo_SECAM_L = SECAM_L,
+        AnalogVideo_SECAM_L1 = SECAM_L1,
+        AnalogVideo_PAL_N_COMBO = PAL_N_COMBO
     }
 }

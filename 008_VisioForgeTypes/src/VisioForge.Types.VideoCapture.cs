@@ -28,13 +28,44 @@ namespace VisioForge.Types
         MP2G2,
 
         MPEG2_TS_LIVE555,
+
+        // Values only the capture code uses
+        None,
+        Preview,
+        RGB24,
+        I420,
+        NV12,
+        UYVY,
+        MJPEG,
+        MPEG2,
+        MPEG4,
+        MP4H264,
+        WMV,
+        ASF,
+        FLV,
+        SBS,
+        VCA,
+        VOB,
+        MPEGLayer2,
+        MPEGLayer3,
+        AAC,
+        OGG,
+        WAV,
+        WMA,
+
+        // The capture code's names for members above
+        TS = MPEG_TS,
+        MJPG = MJPEG
 }
 
     public enum VFSBEOutputFormat
     {
         DV = 0,
         MSMPEG2 = 1,
-        Custom = 2
+        Custom = 2,
+
+        // The capture code's names for members above
+        DV_DISK = DV
     }
 
     public enum VFPIPType
@@ -49,6 +80,9 @@ namespace VisioForge.Types
         Rotate = 1,
     
         NearestNeighbor,
+
+        // Values only the capture code uses
+        Bilinear
 }
 
     /// <summary>
@@ -80,7 +114,11 @@ namespace VisioForge.Types
         /// <summary>
         /// The resize lancroz filter.
         /// </summary>
-        Lancroz = 4
+        Lancroz = 4,
+
+        // Values only the capture code uses
+        RESIZE_MODE_STRETCH,
+        RESIZE_MODE_LETTERBOX
     }
 
     /// <summary>
@@ -91,7 +129,13 @@ namespace VisioForge.Types
         RotateNone = 0,
         Rotate90 = 1,
         Rotate180 = 2,
-        Rotate270 = 3
+        Rotate270 = 3,
+
+        // The capture code's names for members above
+        Rotate0 = RotateNone,
+        NoRotation = RotateNone,
+        Angle90 = Rotate90,
+        Angle270 = Rotate270
     }
 
     /// <summary>
@@ -134,7 +178,10 @@ namespace VisioForge.Types
         /// <summary>
         /// Halo Mode.
         /// </summary>
-        Halo = 7
+        Halo = 7,
+
+        // The capture code's names for members above
+        NoBorder = None
     }
 
     /// <summary>
@@ -209,7 +256,10 @@ namespace VisioForge.Types
         /// <summary>
         /// 270 degrees.
         /// </summary>
-        Rm270 = 3
+        Rm270 = 3,
+
+        // The capture code's names for members above
+        None = RmNone
     }
 
     public enum VFTextShapeType
@@ -240,6 +290,9 @@ namespace VisioForge.Types
     {
         Red = 0,
         Green = 1,
-        Blue = 2
+        Blue = 2,
+
+        // The capture code's names for members above
+        COLOR_BLUE = Blue
     }
 }

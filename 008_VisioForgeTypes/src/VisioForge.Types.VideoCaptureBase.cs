@@ -57,6 +57,10 @@ namespace VisioForge.Types
         AV = 26,
 
         AVI = 27,
+
+        // Values only the capture code uses
+        UVC_H264,
+        Video_Compression_Driver
 }
 
     /// <summary>
@@ -81,6 +85,12 @@ namespace VisioForge.Types
         FV_TouchCam,
 
         FacevisionFR1802,
+
+        // Values only the capture code uses
+        MS_x264_Encoder_Filter,
+
+        // The capture code's names for members above
+        Sensoray = Sensoray2253
 }
 
     public enum VFVideoCaptureStatus
@@ -93,6 +103,17 @@ namespace VisioForge.Types
         /// <summary>
         /// Video capture device is free.
         /// </summary>
-        Free = 1
+        Free = 1,
+
+        // The capture code's names for members above
+        OK = Work,
+        Run = Work,
+        Start = Work,
+        Captured = Work,
+        Preview = Work,
+        VideoCaptureStarted = Work,
+        vcsStarted = Work,
+        Idle = Free,
+        Stopped = Free
     }
 }

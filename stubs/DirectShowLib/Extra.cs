@@ -209,6 +209,10 @@ namespace DirectShowLib
     {
     
         int GetTransportBasicParameters(ExtTransportParameters Param, out int pValue, out string ppszData);
+
+        int get_Mode(out ExtTransportModes pMode);
+
+        int put_Mode(ExtTransportModes Mode);
 }
 
     [Flags]

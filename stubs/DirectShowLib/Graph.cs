@@ -9,7 +9,7 @@ using System.Runtime.InteropServices.ComTypes;
 namespace DirectShowLib
 {
     [Guid("e436ebb3-524f-11ce-9f53-0020af0ba770")]
-    public class FilterGraph : IFilterGraph2, IMediaControl, IObjectWithSite
+    public partial class FilterGraph : IFilterGraph2, IMediaControl, IObjectWithSite
     {
         private const int E_FAIL = unchecked((int)0x80004005);
         private const int VFW_E_NOT_FOUND = unchecked((int)0x80040216);

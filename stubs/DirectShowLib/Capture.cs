@@ -1,0 +1,175 @@
+// Stands in for DirectShowLib: the graph's event interfaces, the running-object-table entry, the device
+// transport modes and analog video standards the capture core uses. DirectShow is a Windows host that this
+// machine lacks: the stand-in graph (Graph.cs) plays no media, so it raises no events of its own.
+using System;
+using System.Threading;
+
+namespace DirectShowLib
+{
+    public interface IMediaEvent
+    {
+        int GetEvent(out EventCode lEventCode, out IntPtr lParam1, out IntPtr lParam2, int msTimeout);
+
+        int WaitForCompletion(int msTimeout, out EventCode pEvCode);
+
+        int FreeEventParams(EventCode lEvCode, IntPtr lParam1, IntPtr lParam2);
+    }
+
+    public interface IMediaEventEx : IMediaEvent
+    {
+        int SetNotifyWindow(IntPtr hwnd, int lMsg, IntPtr lInstanceData);
+    }
+
+    public partial class FilterGraph : IMediaEventEx
+    {
+        private const int E_ABORT = unchecked((int)0x80004004);
+        private const int VFW_E_WRONG_STATE = unchecked((int)0x80040227);
+
+        private IntPtr notifyWindow;
+        private int notifyMessage;
+
+        /// <summary>No media runs through this graph, so no event comes: the call times out.</summary>
+        public int GetEvent(out EventCode lEventCode, out IntPtr lParam1, out IntPtr lParam2, int msTimeout)
+        {
+            lEventCode = 0;
+            lParam1 = IntPtr.Zero;
+            lParam2 = IntPtr.Zero;
+            if (msTimeout > 0)
+            {
+                Thread.Sleep(msTimeout);
+            }
+
+            return E_ABORT;
+        }
+
+        /// <summary>
+        /// A graph that isn't running has nothing to complete; a running one completes nothing, so the
+        /// call waits until it stops (wrong state) or the time is up (abort); -1 waits without end.
+        /// </summary>
+        public int WaitForCompletion(int msTimeout, out EventCode pEvCode)
+        {
+            pEvCode = 0;
+            var waited = 0;
+            while (state == FilterState.Running)
+            {
+                if (msTimeout >= 0 && waited >= msTimeout)
+                {
+                    return E_ABORT;
+                }
+
+                Thread.Sleep(10);
+                waited += 10;
+            }
+
+            return VFW_E_WRONG_STATE;
+        }
+
+        public int FreeEventParams(EventCode lEvCode, IntPtr lParam1, IntPtr lParam2)
+        {
+            return 0;
+        }
+
+        /// <summary>Keeps the window and message that events would be posted to.</summary>
+        public int SetNotifyWindow(IntPtr hwnd, int lMsg, IntPtr lInstanceData)
+        {
+            notifyWindow = hwnd;
+            notifyMessage = lMsg;
+            return 0;
+        }
+    }
+
+    /// <summary>
+    /// Registers a graph in the running object table, where a graph viewer could find it; the stand-in
+    /// holds the graph until disposed.
+    /// </summary>
+    public class DsROTEntry : IDisposable
+    {
+        public DsROTEntry(IFilterGraph graph)
+        {
+            Graph = graph;
+        }
+
+        public IFilterGraph Graph { get; private set; }
+
+        public void Dispose()
+        {
+            Graph = null;
+        }
+    }
+
+    /// <summary>Video control of a capture pin (still trigger, flip); the capture core only queries it.</summary>
+    public interface IAMVideoControl
+    {
+    }
+
+    /// <summary>Transport modes of an external device (a DV camcorder or deck); the stand-in's own values.</summary>
+    public enum ExtTransportModes
+    {
+        Play,
+        Stop,
+        Freeze,
+        FF,
+        Rew,
+        Record,
+        RecordFreeze,
+        Step,
+        StepRev,
+        PlayFastestFwd,
+        PlaySlowestFwd,
+        PlayFastestRev,
+        PlaySlowestRev,
+        PlaySlowFwd6,
+        PlaySlowFwd5,
+        PlaySlowFwd4,
+        PlaySlowFwd3,
+        PlaySlowFwd2,
+        PlaySlowFwd1,
+        PlayFastFwd1,
+        PlayFastFwd2,
+        PlayFastFwd3,
+        PlayFastFwd4,
+        PlayFastFwd5,
+        PlayFastFwd6,
+        PlaySlowRev6,
+        PlaySlowRev5,
+        PlaySlowRev4,
+        PlaySlowRev3,
+        PlaySlowRev2,
+        PlaySlowRev1,
+        PlayFastRev1,
+        PlayFastRev2,
+        PlayFastRev3,
+        PlayFastRev4,
+        PlayFastRev5,
+        PlayFastRev6,
+        RevPlay,
+        ReverseFreeze,
+    }
+
+    /// <summary>Analog video standards, with the DirectShow SDK's values (008's VFTVTunerVideoFormat has the same).</summary>
+    [Flags]
+    public enum AnalogVideoStandard
+    {
+        None = 0x00000000,
+        NTSC_M = 0x00000001,
+        NTSC_M_J = 0x00000002,
+        NTSC_433 = 0x00000004,
+        PAL_B = 0x00000010,
+        PAL_D = 0x00000020,
+        PAL_G = 0x00000040,
+        PAL_H = 0x00000080,
+        PAL_I = 0x00000100,
+        PAL_M = 0x00000200,
+        PAL_N = 0x00000400,
+        PAL_60 = 0x00000800,
+        SECAM_B = 0x00001000,
+        SECAM_D = 0x00002000,
+        SECAM_G = 0x00004000,
+        SECAM_H = 0x00008000,
+        SECAM_K = 0x00010000,
+        SECAM_K1 = 0x00020000,
+        SECAM_L = 0x00040000,
+        SECAM_L1 = 0x00080000,
+        PAL_N_COMBO = 0x00100000,
+    }
+}
