@@ -2,6 +2,7 @@
 // transport modes and analog video standards the capture core uses. DirectShow is a Windows host that this
 // machine lacks: the stand-in graph (Graph.cs) plays no media, so it raises no events of its own.
 using System;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 namespace DirectShowLib
@@ -171,5 +172,109 @@ namespace DirectShowLib
         SECAM_L = 0x00040000,
         SECAM_L1 = 0x00080000,
         PAL_N_COMBO = 0x00100000,
+    }
+}
+
+namespace DirectShowLib
+{
+    using System.Runtime.InteropServices.ComTypes;
+    using DirectShowLib.DirectX;
+
+    [Flags]
+    public enum VMR9AlphaBitmapFlags
+    {
+        None = 0,
+        Disable = 0x00000001,
+        hDC = 0x00000002,
+        EntireDDS = 0x00000004,
+        SrcColorKey = 0x00000008,
+        SrcRect = 0x00000010,
+        FilterMode = 0x00000020,
+    }
+
+    /// <summary>A bitmap the VMR-9 mixer blends over the video: from a device context or a Direct3D surface.</summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct VMR9AlphaBitmap
+    {
+        public VMR9AlphaBitmapFlags dwFlags;
+        public IntPtr hdc;
+        public IDirect3DSurface9 pDDS;
+        public DsRect rSrc;
+        public NormalizedRect rDest;
+        public float fAlpha;
+        public int clrSrcKey;
+        public int dwFilterMode;
+    }
+
+    public enum Merit
+    {
+        DoNotUse = 0x200000,
+        Unlikely = 0x400000,
+        Normal = 0x600000,
+        Preferred = 0x800000,
+    }
+
+    /// <summary>A pin medium a filter registers with; the capture code passes none.</summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public class RegPinMedium
+    {
+        public Guid clsMedium;
+        public int dw1;
+        public int dw2;
+    }
+
+    public interface IErrorLog
+    {
+    }
+
+    /// <summary>TV audio of a tuner (stereo, SAP); the capture code only holds it.</summary>
+    public interface IAMTVAudio
+    {
+    }
+
+    public interface IFilterMapper2
+    {
+        int EnumMatchingFilters(out IEnumMoniker ppEnum, int dwFlags, bool bExactMatch, Merit dwMerit, bool bInputNeeded, int cInputTypes, Guid[] pInputTypes, RegPinMedium pMedIn, DsGuid pPinCategoryIn, bool bRender, bool bOutputNeeded, int cOutputTypes, Guid[] pOutputTypes, RegPinMedium pMedOut, DsGuid pPinCategoryOut);
+    }
+
+    /// <summary>
+    /// The filter mapper, which searches the registered filters by the media types of their pins. No
+    /// filters are registered on this machine, so every search finds none.
+    /// </summary>
+    [Guid("cda42200-bd88-11d0-bd4e-00a0c911ce86")]
+    public class FilterMapper2 : IFilterMapper2
+    {
+        public int EnumMatchingFilters(out IEnumMoniker ppEnum, int dwFlags, bool bExactMatch, Merit dwMerit, bool bInputNeeded, int cInputTypes, Guid[] pInputTypes, RegPinMedium pMedIn, DsGuid pPinCategoryIn, bool bRender, bool bOutputNeeded, int cOutputTypes, Guid[] pOutputTypes, RegPinMedium pMedOut, DsGuid pPinCategoryOut)
+        {
+            ppEnum = new NoMonikers();
+            return 0;
+        }
+
+        private sealed class NoMonikers : IEnumMoniker
+        {
+            public int Next(int celt, IMoniker[] rgelt, IntPtr pceltFetched)
+            {
+                if (pceltFetched != IntPtr.Zero)
+                {
+                    Marshal.WriteInt32(pceltFetched, 0);
+                }
+
+                return 1;
+            }
+
+            public int Skip(int celt)
+            {
+                return 1;
+            }
+
+            public void Reset()
+            {
+            }
+
+            public void Clone(out IEnumMoniker ppenum)
+            {
+                ppenum = new NoMonikers();
+            }
+        }
     }
 }

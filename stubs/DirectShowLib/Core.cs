@@ -77,6 +77,11 @@ namespace DirectShowLib
             return new System.Drawing.Rectangle(left, top, right - left, bottom - top);
         }
 
+        public static implicit operator DsRect(System.Drawing.Rectangle rectangle)
+        {
+            return new DsRect(rectangle);
+        }
+
         public int Left { get => left; set => left = value; }
 
         public int Top { get => top; set => top = value; }
@@ -131,6 +136,8 @@ namespace DirectShowLib
         {
             return guid.ToString();
         }
+
+        public static readonly DsGuid Empty = Guid.Empty;
 
         public static implicit operator Guid(DsGuid g)
         {

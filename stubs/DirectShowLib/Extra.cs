@@ -203,6 +203,9 @@ namespace DirectShowLib
 
     public interface IAMDroppedFrames
     {
+        int GetNumDropped(out int plDropped);
+
+        int GetNumNotDropped(out int plNotDropped);
     }
 
     public interface IAMExtTransport
@@ -278,6 +281,7 @@ namespace DirectShowLib
 
     public interface IVMRMixerBitmap9
     {
+        int SetAlphaBitmap(ref VMR9AlphaBitmap pBmpParms);
     }
 
     public interface IVMRMixerControl9

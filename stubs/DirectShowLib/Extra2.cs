@@ -191,6 +191,8 @@ namespace DirectShowLib
 
         int SetPositions(long current, AMSeekingSeekingFlags currentFlags, long stop, AMSeekingSeekingFlags stopFlags);
 
+        int GetCurrentPosition(out long pCurrent);
+
     }
 
     public interface IAMStreamSelect
@@ -215,10 +217,50 @@ namespace DirectShowLib
 
     public interface IAMTVTuner
     {
+        int ChannelMinMax(out int lChannelMin, out int lChannelMax);
+
+        int put_Channel(int lChannel, AMTunerSubChannel lVideoSubChannel, AMTunerSubChannel lAudioSubChannel);
+
+        int get_Channel(out int plChannel, out AMTunerSubChannel plVideoSubChannel, out AMTunerSubChannel plAudioSubChannel);
+
+        int put_CountryCode(int lCountryCode);
+
+        int get_CountryCode(out int plCountryCode);
+
+        int get_TVFormat(out AnalogVideoStandard plAnalogVideoStandard);
+
+        int GetAvailableModes(out AMTunerModeType plModes);
+
+        int put_Mode(AMTunerModeType lMode);
+
+        int get_Mode(out AMTunerModeType plMode);
+
+        int SignalPresent(out AMTunerSignalStrength plSignalStrength);
+
+        int get_NumInputConnections(out int plNumInputConnections);
+
+        int put_InputType(int lIndex, TunerInputType InputType);
+
+        int get_InputType(int lIndex, out TunerInputType pInputType);
+
+        int get_ConnectInput(out int plIndex);
+
+        int get_VideoFrequency(out int lFreq);
+
+        int get_AudioFrequency(out int lFreq);
     }
 
     public interface IAMCrossbar
     {
+        int get_PinCounts(out int OutputPinCount, out int InputPinCount);
+
+        int CanRoute(int OutputPinIndex, int InputPinIndex);
+
+        int Route(int OutputPinIndex, int InputPinIndex);
+
+        int get_IsRoutedTo(int OutputPinIndex, out int InputPinIndex);
+
+        int get_CrossbarPinInfo(bool IsInputPin, int PinIndex, out int PinIndexRelated, out PhysicalConnectorType PhysicalType);
     }
 
     public interface IAMBufferNegotiation
@@ -230,6 +272,8 @@ namespace DirectShowLib
     public interface IAMAnalogVideoDecoder
     {
         void get_HorizontalLocked(out bool locked);
+
+        int put_TVFormat(AnalogVideoStandard lAnalogVideoStandard);
 
     }
 

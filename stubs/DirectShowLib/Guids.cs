@@ -48,6 +48,8 @@ namespace DirectShowLib
         public static readonly Guid IYUV = FourCC.Of("IYUV");
         public static readonly Guid YVU9 = FourCC.Of("YVU9");
         public static readonly Guid Y411 = FourCC.Of("Y411");
+        public static readonly Guid ARGB1555 = new Guid("297c55af-e209-4cb3-b757-c76d6b9c88a8");
+        public static readonly Guid ARGB4444 = new Guid("6e6415e6-5c24-425f-93cd-80102b3d1cca");
         public static readonly Guid Y41P = FourCC.Of("Y41P");
         public static readonly Guid YUY2 = FourCC.Of("YUY2");
         public static readonly Guid YVYU = FourCC.Of("YVYU");

@@ -135,6 +135,43 @@ namespace DirectShowLib
             return null;
         }
 
+        /// <summary>
+        /// Returns the index-th pin whose category (read through its property set) is the given one, or null.
+        /// </summary>
+        public static IPin ByCategory(IBaseFilter vSource, Guid PinCategory, int iIndex)
+        {
+            if (vSource == null || vSource.EnumPins(out IEnumPins pins) != 0 || pins == null)
+            {
+                return null;
+            }
+
+            var pinPropertySet = new Guid("9b00f101-1567-11d1-b3f1-00aa003761c5");
+            IPin[] pin = new IPin[1];
+            IntPtr data = Marshal.AllocCoTaskMem(16);
+            try
+            {
+                while (pins.Next(1, pin, IntPtr.Zero) == 0)
+                {
+                    if (pin[0] is IKsPropertySet ks && ks.Get(pinPropertySet, 0, IntPtr.Zero, 0, data, 16, out int returned) == 0
+                        && returned == 16 && (Guid)Marshal.PtrToStructure(data, typeof(Guid)) == PinCategory)
+                    {
+                        if (iIndex == 0)
+                        {
+                            return pin[0];
+                        }
+
+                        iIndex--;
+                    }
+                }
+            }
+            finally
+            {
+                Marshal.FreeCoTaskMem(data);
+            }
+
+            return null;
+        }
+
         public static IPin ByName(IBaseFilter vSource, string vPinName)
         {
             if (vSource == null || vSource.EnumPins(out IEnumPins pins) != 0 || pins == null)

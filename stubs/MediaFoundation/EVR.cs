@@ -3,7 +3,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace MediaFoundation
+namespace MediaFoundation.Misc
 {
     [StructLayout(LayoutKind.Sequential)]
     public class MFRect
@@ -12,8 +12,28 @@ namespace MediaFoundation
         public int top;
         public int right;
         public int bottom;
-    }
 
+        public MFRect()
+        {
+        }
+
+        public MFRect(System.Drawing.Rectangle rectangle)
+        {
+            left = rectangle.Left;
+            top = rectangle.Top;
+            right = rectangle.Right;
+            bottom = rectangle.Bottom;
+        }
+
+        public static implicit operator MFRect(System.Drawing.Rectangle rectangle)
+        {
+            return new MFRect(rectangle);
+        }
+    }
+}
+
+namespace MediaFoundation
+{
     public static class MFServices
     {
         public static readonly Guid MR_VIDEO_RENDER_SERVICE = new Guid("1092a86c-ab1a-459a-a336-831fbc4d11ff");
@@ -32,6 +52,52 @@ namespace MediaFoundation.EVR
         public float top;
         public float right;
         public float bottom;
+
+        public MFVideoNormalizedRect()
+        {
+        }
+
+        public MFVideoNormalizedRect(float l, float t, float r, float b)
+        {
+            left = l;
+            top = t;
+            right = r;
+            bottom = b;
+        }
+    }
+
+    [Flags]
+    public enum MFVideoAlphaBitmapFlags
+    {
+        None = 0,
+        EntireDDS = 0x00000001,
+        SrcColorKey = 0x00000002,
+        SrcRect = 0x00000004,
+        DestRect = 0x00000008,
+        FilterMode = 0x00000010,
+        Alpha = 0x00000020,
+        BitMask = 0x0000003f,
+    }
+
+    [StructLayout(LayoutKind.Sequential)]
+    public class MFVideoAlphaBitmapParams
+    {
+        public MFVideoAlphaBitmapFlags dwFlags;
+        public int clrSrcKey;
+        public MFRect rcSrc;
+        public MFVideoNormalizedRect nrcDest;
+        public float fAlpha;
+        public int dwFilterMode;
+    }
+
+    /// <summary>A bitmap the EVR mixer blends over the video: from a device context or a Direct3D surface.</summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public class MFVideoAlphaBitmap
+    {
+        public bool GetBitmapFromDC;
+        public IntPtr hdc;
+        public object surface;
+        public MFVideoAlphaBitmapParams paras;
     }
 
     [Flags]
@@ -102,6 +168,8 @@ namespace MediaFoundation.EVR
     [Guid("814C7B20-0FDB-4eec-AF8F-F957C8F69EDC")]
     public interface IMFVideoMixerBitmap
     {
+        int SetAlphaBitmap(MFVideoAlphaBitmap pBmpParms);
+
         int ClearAlphaBitmap();
     }
 
