@@ -14,6 +14,7 @@ using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Types.Sources;
 using VisioForge.Types.VideoEffects;
+using VisioForge.Types.GPUVideoEffects;
 
 namespace VisioForge.Controls.VideoCapture
 {
@@ -42,6 +43,7 @@ namespace VisioForge.Controls.VideoCapture
         public BDASourceSettings BDA_Source { get => this.bdaSourceSettings; set => this.bdaSourceSettings = value; }
         public bool Barcode_Reader_Enabled { get => this.barcodeDetectionEnabled; set => this.barcodeDetectionEnabled = value; }
         public VFBarcodeType Barcode_Reader_Type { get => this.barcodeType; set => this.barcodeType = value; }
+        public ChromaKeySettings ChromaKey { get => this.chromaKeySettings; set => this.chromaKeySettings = value; }
         public bool CustomRedist_Auto { get; set; }
         public bool CustomRedist_DisableDialog { get; set; }
         public string CustomRedist_Path { get; set; }
