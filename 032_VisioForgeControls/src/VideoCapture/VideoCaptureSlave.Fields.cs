@@ -446,10 +446,10 @@ namespace VisioForge.Controls.VideoCapture
         private object _crossBarOutputs;
         private object _directCaptureFilter;
         private object _directCaptureOutput;
-        private object _droppedFramesIntf;
+        private IAMDroppedFrames _droppedFramesIntf;
         private object _effects;
         private object _errorHandler;
-        private object _eventWindow;
+        private VFEventWorker _eventWindow;
         private object _filterManager;
         private object _inplaceVideoEffects;
         private object _openClProcessor;
@@ -530,11 +530,11 @@ namespace VisioForge.Controls.VideoCapture
         private object IVideoPositionTimer;
         private object IVisualRenderer;
         private object JEuG2F4D1X;
-        private object JRuIOZgDsE;
-        private object L86EP8nnTR;
+        private IAMExtTransport JRuIOZgDsE;
+        private System.Collections.Generic.List<DSInfTee> L86EP8nnTR;
         private object M6lEIJO8YN;
-        private object mediaControl;
-        private object mediaEvent;
+        private IMediaControl mediaControl;
+        private IMediaEvent mediaEvent;
         private object mHEEdHje7a;
         private object MP4Muxer;
         private object mp4Output;
@@ -543,8 +543,8 @@ namespace VisioForge.Controls.VideoCapture
         private object MPEG2EncoderSource;
         private object mYTYi19VOF;
         private object naVUMeterSettings;
-        private object networkStreamingCaptureGraphBuilder;
-        private object networkStreamingFilterGraph;
+        private ICaptureGraphBuilder2 networkStreamingCaptureGraphBuilder;
+        private IFilterGraph2 networkStreamingFilterGraph;
         private object nqXW8aHuoA;
         private object ny2I5wUbdD;
         private object oAEYJLZADn;
@@ -592,7 +592,7 @@ namespace VisioForge.Controls.VideoCapture
         private object VideoCrossbarFilter;
         private object videoEffectsFilter;
         private object VideoGrabber;
-        private object videoInputDevice;
+        private DSVideoCaptureSource videoInputDevice;
         private object VideoMixerCapture;
         private object VideoMixerPreview;
         private object VideoMultiRendererFilter;
@@ -604,7 +604,7 @@ namespace VisioForge.Controls.VideoCapture
         private object videoSplitter;
         private object videoWindow;
         private object vLvEWVxUon;
-        private object vPMWvl87Uo;
+        private MFPChromaKey vPMWvl87Uo;
         private object webmMuxer;
         private object WRbG7kJnUM;
         private object XutGOAJqur;
