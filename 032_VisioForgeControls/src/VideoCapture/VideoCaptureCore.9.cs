@@ -27,7 +27,7 @@ namespace VisioForge.Controls.VideoCapture
             catch (Exception exception)
             {
                 // The exception is not rethrown; with no logger it is silently dropped.
-                ILogger logger = logger;
+                ILogger logger = this.logger;
                 if (logger != null)
                 {
                     logger.Error<Exception>(exception.Message, exception);
@@ -50,7 +50,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception exception)
             {
-                ILogger logger = logger;
+                ILogger logger = this.logger;
                 if (logger != null)
                 {
                     logger.Error<Exception>(exception.Message, exception);

@@ -2,7 +2,7 @@ namespace VisioForge.MediaFramework.DSP;
 
 using System;
 
-public class Amplify : BaseAudioEffect
+public partial class Amplify : BaseAudioEffect
 {
 #pragma warning disable IDE0090 // Use 'new(...)'
     /// <summary>

@@ -7,7 +7,7 @@ namespace VisioForge.MediaFramework.DSP
     /// milliseconds, the delay swept by a sine at Frequency Hz. With phase invert the delayed copy
     /// is subtracted instead of added.
     /// </summary>
-    public class Flanger : FrameAudioEffect
+    public partial class Flanger : FrameAudioEffect
     {
         private const int MaxDelayMs = 20;
 
