@@ -56,12 +56,20 @@ namespace VisioForge.Types
         Rotate,
         Sharpen,
 
-        // Values only the capture code uses
-        Marble,
+        // Effects of the professional video effects filter (020).
+        ProfessionalFilterBlue,
+        ProfessionalFilterBlue2,
+        ProfessionalFilterGreen,
+        ProfessionalFilterGreen2,
+        ProfessionalFilterRed,
+        ProfessionalFilterRed2,
+        ProfessionalMarble,
+        ProfessionalCrazyShakeDown,
 
         // The capture code's names for members above
-        FilterSimpleRed = FilterRed,
-        FilterSimpleGreen = FilterGreen,
+        FilterSimpleRed = ProfessionalFilterRed,
+        FilterSimpleGreen = ProfessionalFilterGreen,
+        Marble = ProfessionalMarble,
         PictureLogo = ImageLogo,
         vfCAVT = DeinterlaceCAVT,
         vfTriangle = DeinterlaceTriangle,

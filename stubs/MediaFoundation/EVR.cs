@@ -3,7 +3,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace MediaFoundation.Misc
+namespace MediaFoundation
 {
     [StructLayout(LayoutKind.Sequential)]
     public class MFRect
@@ -17,23 +17,20 @@ namespace MediaFoundation.Misc
         {
         }
 
-        public MFRect(System.Drawing.Rectangle rectangle)
+        public MFRect(System.Drawing.Rectangle r)
         {
-            left = rectangle.Left;
-            top = rectangle.Top;
-            right = rectangle.Right;
-            bottom = rectangle.Bottom;
+            left = r.Left;
+            top = r.Top;
+            right = r.Right;
+            bottom = r.Bottom;
         }
 
-        public static implicit operator MFRect(System.Drawing.Rectangle rectangle)
+        public static implicit operator MFRect(System.Drawing.Rectangle r)
         {
-            return new MFRect(rectangle);
+            return new MFRect(r);
         }
     }
-}
 
-namespace MediaFoundation
-{
     public static class MFServices
     {
         public static readonly Guid MR_VIDEO_RENDER_SERVICE = new Guid("1092a86c-ab1a-459a-a336-831fbc4d11ff");
@@ -57,26 +54,24 @@ namespace MediaFoundation.EVR
         {
         }
 
-        public MFVideoNormalizedRect(float l, float t, float r, float b)
+        public MFVideoNormalizedRect(float left, float top, float right, float bottom)
         {
-            left = l;
-            top = t;
-            right = r;
-            bottom = b;
+            this.left = left;
+            this.top = top;
+            this.right = right;
+            this.bottom = bottom;
         }
     }
 
     [Flags]
     public enum MFVideoAlphaBitmapFlags
     {
-        None = 0,
-        EntireDDS = 0x00000001,
-        SrcColorKey = 0x00000002,
-        SrcRect = 0x00000004,
-        DestRect = 0x00000008,
-        FilterMode = 0x00000010,
-        Alpha = 0x00000020,
-        BitMask = 0x0000003f,
+        EntireDDS = 0x01,
+        SrcColorKey = 0x02,
+        SrcRect = 0x04,
+        DestRect = 0x08,
+        FilterMode = 0x10,
+        Alpha = 0x20,
     }
 
     [StructLayout(LayoutKind.Sequential)]
@@ -90,12 +85,11 @@ namespace MediaFoundation.EVR
         public int dwFilterMode;
     }
 
-    /// <summary>A bitmap the EVR mixer blends over the video: from a device context or a Direct3D surface.</summary>
+    /// <summary>A bitmap or Direct3D surface the EVR mixer blends over the video.</summary>
     [StructLayout(LayoutKind.Sequential)]
     public class MFVideoAlphaBitmap
     {
         public bool GetBitmapFromDC;
-        public IntPtr hdc;
         public object surface;
         public MFVideoAlphaBitmapParams paras;
     }
@@ -168,9 +162,9 @@ namespace MediaFoundation.EVR
     [Guid("814C7B20-0FDB-4eec-AF8F-F957C8F69EDC")]
     public interface IMFVideoMixerBitmap
     {
-        int SetAlphaBitmap(MFVideoAlphaBitmap pBmpParms);
-
         int ClearAlphaBitmap();
+
+        int SetAlphaBitmap(MFVideoAlphaBitmap pBmpParms);
     }
 
     [Guid("a490b1e4-ab84-4d31-a1b2-181e03b1077a")]
