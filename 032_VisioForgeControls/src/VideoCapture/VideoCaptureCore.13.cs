@@ -82,9 +82,9 @@ namespace VisioForge.Controls.VideoCapture
                 this.pausedDuration = TimeSpan.Zero;
                 this.pauseStartTime = TimeSpan.Zero;
                 this.paused = false;
-                this.sourceVideoWidth = 0;
-                this.sourceVideoHeight = 0;
-                this.sourceFrameRate = 0;
+                this.ynw9WhMvSK = 0;
+                this.Gcd9iIawR8 = 0;
+                this.lZI9pNa8JB = 0;
                 this.lastVideoTimestamp = TimeSpan.Zero;
                 this.videoFramesCount = 0;
                 this.audioSamplesCount = 0;
@@ -118,13 +118,15 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         if (this.Mode == VFVideoCaptureMode.VideoCapture || this.Mode == VFVideoCaptureMode.VideoPreview)
                         {
-                            var formats = this.deviceEnumerator.VideoCaptureDevices.First(device => device.Name == this.Video_CaptureDevice).VideoFormats;
+                            var device = this.mediaDevices.VideoCaptureDevices.First(d => d.Name == this.Video_CaptureDevice);
+                            var formats = device.VideoFormats;
                             if (formats.Count > 0)
                             {
-                                var frameRates = formats[0].FrameRates;
+                                // The device lists the frame rates of its formats as text.
+                                var frameRates = device.VideoFrameRates;
                                 if (frameRates.Count > 0)
                                 {
-                                    this.Video_CaptureDevice_FrameRate = frameRates[0];
+                                    this.Video_CaptureDevice_FrameRate = double.Parse(frameRates[0], System.Globalization.CultureInfo.InvariantCulture);
                                 }
                                 else
                                 {
@@ -137,7 +139,7 @@ namespace VisioForge.Controls.VideoCapture
                             this.Video_CaptureDevice_FrameRate = 25;
                         }
 
-                        this.sourceFrameRate = this.Video_CaptureDevice_FrameRate;
+                        this.lZI9pNa8JB = this.Video_CaptureDevice_FrameRate;
                     }
                 }
                 catch (Exception ex)
@@ -329,31 +331,31 @@ namespace VisioForge.Controls.VideoCapture
                             switch (this.IP_Camera_Source.Type)
                             {
                                 case VFIPSource.Auto_FFMPEG:
-                                    this.AddIPCameraSourceFFMPEG(this.IP_Camera_Source, this.filterGraph, out this.networkSourceFFMPEG, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceFFMPEG(this.IP_Camera_Source, this.filterGraph, out this.networkSourceFFMPEG, out this.videoPin, out this.audioOutputPin, out this.ynw9WhMvSK, out this.Gcd9iIawR8, out this.lZI9pNa8JB);
                                     break;
                                 case VFIPSource.MMS_WMV:
-                                    this.AddIPCameraSourceWMV(this.IP_Camera_Source, this.filterGraph, out this.networkSourceWMV, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate, out this.ipSourceWMVAudio);
+                                    this.AddIPCameraSourceWMV(this.IP_Camera_Source, this.filterGraph, out this.networkSourceWMV, out this.videoPin, out this.audioOutputPin, out this.ynw9WhMvSK, out this.Gcd9iIawR8, out this.lZI9pNa8JB, out this.ipSourceWMVAudio);
                                     break;
                                 case VFIPSource.Auto_VLC:
-                                    this.AddIPCameraSourceVLC(this.IP_Camera_Source, this.filterGraph, out this.vlcSource, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceVLC(this.IP_Camera_Source, this.filterGraph, out this.vlcSource, out this.videoPin, out this.audioOutputPin, out this.ynw9WhMvSK, out this.Gcd9iIawR8, out this.lZI9pNa8JB);
                                     break;
                                 case VFIPSource.Auto_LAV:
-                                    this.AddIPCameraSourceLAV(this.IP_Camera_Source, this.filterGraph, out this.lavSource, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceLAV(this.IP_Camera_Source, this.filterGraph, out this.lavSource, out this.videoPin, out this.audioOutputPin, out this.ynw9WhMvSK, out this.Gcd9iIawR8, out this.lZI9pNa8JB);
                                     break;
                                 case VFIPSource.RTSP_Live555:
-                                    this.AddIPCameraSourceRTSPLive555(this.IP_Camera_Source, this.filterGraph, out this.rtspSourceLive555, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceRTSPLive555(this.IP_Camera_Source, this.filterGraph, out this.rtspSourceLive555, out this.videoPin, out this.audioOutputPin, out this.ynw9WhMvSK, out this.Gcd9iIawR8, out this.lZI9pNa8JB);
                                     break;
                                 case VFIPSource.HTTP_MJPEG_LowLatency:
-                                    this.AddIPCameraSourceMJPEG(this.IP_Camera_Source, this.filterGraph, out this.mjpegSource, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceMJPEG(this.IP_Camera_Source, this.filterGraph, out this.mjpegSource, out this.videoPin, out this.audioOutputPin, out this.ynw9WhMvSK, out this.Gcd9iIawR8, out this.lZI9pNa8JB);
                                     break;
                                 case VFIPSource.RTSP_LowLatency:
-                                    this.AddIPCameraSourceRTSPLowLatency(this.IP_Camera_Source, this.filterGraph, this, out this.rtspSourceLowLatency, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceRTSPLowLatency(this.IP_Camera_Source, this.filterGraph, this, out this.rtspSourceLowLatency, out this.videoPin, out this.audioOutputPin, out this.ynw9WhMvSK, out this.Gcd9iIawR8, out this.lZI9pNa8JB);
                                     break;
                                 case VFIPSource.NDI:
-                                    this.AddIPCameraSourceNDIDS(this.IP_Camera_Source, this.filterGraph, out this.ndiSourceFilter, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceNDIDS(this.IP_Camera_Source, this.filterGraph, out this.ndiSourceFilter, out this.videoPin, out this.audioOutputPin, out this.ynw9WhMvSK, out this.Gcd9iIawR8, out this.lZI9pNa8JB);
                                     break;
                                 case VFIPSource.NDI_Legacy:
-                                    this.AddIPCameraSourceNDISDK(this.IP_Camera_Source, this.filterGraph, out this.ndiSource, out this.videoPin, out this.audioOutputPin, out this.sourceVideoWidth, out this.sourceVideoHeight, out this.sourceFrameRate);
+                                    this.AddIPCameraSourceNDISDK(this.IP_Camera_Source, this.filterGraph, out this.ndiSource, out this.videoPin, out this.audioOutputPin, out this.ynw9WhMvSK, out this.Gcd9iIawR8, out this.lZI9pNa8JB);
                                     break;
                                 default:
                                     throw new ArgumentOutOfRangeException();
@@ -382,7 +384,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     this.logger?.Debug("Capture - Step 5 - 1");
 
-                    if (this.pipSources.Count > 0)
+                    if (this._mixerSources.Count > 0)
                     {
                         this.AddPIPDevices();
                     }
@@ -491,8 +493,8 @@ namespace VisioForge.Controls.VideoCapture
                                 }
                             }
                         }
-                        else if (this.videoCaptureDevice != null
-                                 && (this.videoCaptureDevice.DVAvailable || this.Video_CaptureDevice_IsAudioSource))
+                        else if (this.videoCaptureSource != null
+                                 && (this.videoCaptureSource.DVAvailable || this.Video_CaptureDevice_IsAudioSource))
                         {
                             if (this.audioOutputPin != null)
                             {
@@ -502,7 +504,7 @@ namespace VisioForge.Controls.VideoCapture
 
                             this.logger?.Debug("Video capture device will be used as audio source.");
 
-                            this.audioOutputPin = this.videoCaptureDevice.AudioOutputPin;
+                            this.audioOutputPin = this.videoCaptureSource.AudioOutputPin;
                         }
                         else
                         {
@@ -1165,12 +1167,12 @@ namespace VisioForge.Controls.VideoCapture
                                     this.AddIPCameraSourceDirectCaptureV7();
                                 }
                                 else if (this.Mode == VFVideoCaptureMode.VideoCapture
-                                         && this.videoCaptureDevice.DeviceSubtype == VFDeviceSubtype.Sensoray)
+                                         && this.videoCaptureSource.DeviceSubtype == VFDeviceSubtype.Sensoray)
                                 {
                                     this.AddDirectCaptureVidCapH264Sensoray();
                                 }
                                 else if (this.Mode == VFVideoCaptureMode.VideoCapture
-                                         && this.videoCaptureDevice.DeviceType == VFDeviceType.UVC_H264)
+                                         && this.videoCaptureSource.DeviceType == VFDeviceType.UVC_H264)
                                 {
                                     this.AddDirectCaptureVidCapH264();
                                 }
@@ -1428,7 +1430,7 @@ namespace VisioForge.Controls.VideoCapture
                     // Multiscreen output replaces the main screen connection, and
                     // ConfigureMultiscreen returns 0 on success. The VBI renderer is checked only
                     // on the single-screen path.
-                    if (this.multiscreenOutputs.Count != 0)
+                    if (this.multiscreenRenderers.Count != 0)
                     {
                         if (this.ConfigureMultiscreen(this.videoPin) == 0 && this.videoPin != null)
                         {
@@ -1477,7 +1479,7 @@ namespace VisioForge.Controls.VideoCapture
                         this.AddVideoSampleGrabberPreview(ref this.videoPreviewPin);
                     }
 
-                    if (this.multiscreenOutputs.Count != 0)
+                    if (this.multiscreenRenderers.Count != 0)
                     {
                         if (this.ConfigureMultiscreen(this.videoPreviewPin) == 0 && this.videoPreviewPin != null)
                         {
@@ -1529,7 +1531,7 @@ namespace VisioForge.Controls.VideoCapture
                 if ((this.Mode == VFVideoCaptureMode.VideoCapture || this.Mode == VFVideoCaptureMode.VideoPreview)
                     && this.droppedFramesInterface == null)
                 {
-                    this.videoCaptureDevice.FindDroppedFramesIntf(this.captureGraphBuilder, out this.droppedFramesInterface);
+                    this.videoCaptureSource.FindDroppedFramesIntf(this.captureGraphBuilder, out this.droppedFramesInterface);
                 }
 
                 this.logger?.Debug("Capture - Step 20");
@@ -1605,9 +1607,9 @@ namespace VisioForge.Controls.VideoCapture
 
                 // The timeshift engine starts before the graph runs, and only when its settings
                 // are still set.
-                if (this.timeshiftEngine != null && this.timeshiftEngine.Initiated && this.Timeshift_Settings != null)
+                if (this.sbeEncoder != null && this.sbeEncoder.Initiated && this.Timeshift_Settings != null)
                 {
-                    this.timeshiftEngine.Start();
+                    this.sbeEncoder.Start();
                 }
 
                 this.logger?.Debug("Capture - Step 23");

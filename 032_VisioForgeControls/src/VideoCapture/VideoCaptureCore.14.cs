@@ -45,23 +45,23 @@ namespace VisioForge.Controls.VideoCapture
             const int outOfMemory = unchecked((int)0x8007000E);
 
             // check one more time
-            if (eMBMAHJcj4 == null)
+            if (mediaControl == null)
             {
                 return;
             }
 
-            if (Ki4HZ27ETV != null)
+            if (ffmpegExePipeOutput != null)
             {
-                Ki4HZ27ETV.StartBeforeRun();
+                ffmpegExePipeOutput.StartBeforeRun();
             }
 
-            if (fahHxLxHlg != null)
+            if (ffmpegExePipeStreamingOutput != null)
             {
-                gDbmfwa8tAwpx8fZY4f(fahHxLxHlg);
+                StartFFMPEGPipeBeforeRun(ffmpegExePipeStreamingOutput);
             }
 
             // run
-            int hr = Nav8Ohabwr3ZDwpaXWU(eMBMAHJcj4);
+            int hr = RunMediaControl(mediaControl);
             // A negative HRESULT is a failure. The method returns before anything else starts, and
             // Status is not set to Work.
             if (hr < 0)
@@ -83,9 +83,9 @@ namespace VisioForge.Controls.VideoCapture
             // A failure in this post-run step is only logged and does not stop the start.
             try
             {
-                if (zGMMRrc9cZ != null)
+                if (networkSourceWMV != null)
                 {
-                    TYcwxxaQyAldCcw3OA6(zGMMRrc9cZ);
+                    StartNetworkSourceDirectCapture(networkSourceWMV);
                 }
             }
             catch (Exception ex)
@@ -106,8 +106,8 @@ namespace VisioForge.Controls.VideoCapture
                 }
             }
             else if (this.SeparateCapture_Enabled
-                     && (hmZZOjdtkv() == VFVideoCaptureOutputFormat.MP4_FFMPEG_EXE
-                         || hmZZOjdtkv() == VFVideoCaptureOutputFormat.MP4_VLC_EXE))
+                     && (GetOutputFormat() == VFVideoCaptureOutputFormat.MP4_FFMPEG_EXE
+                         || GetOutputFormat() == VFVideoCaptureOutputFormat.MP4_VLC_EXE))
             {
                 // For the external-exe MP4 formats, no capture is started here. Only the filename
                 // and the hGAa4Nyhxi flag are set.
@@ -118,31 +118,31 @@ namespace VisioForge.Controls.VideoCapture
             logger?.Debug("Capture - Step 27");
 
             // Each of these starters is optional and is skipped when null.
-            if (UOcHu6Ferg != null)
+            if (ffmpegExeOutput != null)
             {
-                UOcHu6Ferg.Start();
+                ffmpegExeOutput.Start();
             }
 
-            if (zXfHV8EX6R != null)
+            if (vlcExeOutput != null)
             {
-                zXfHV8EX6R.Start();
+                vlcExeOutput.Start();
             }
 
-            if (nPeHybOIY7 != null)
+            if (ffmpegExeStreamingOutput != null)
             {
-                nPeHybOIY7.Start();
+                ffmpegExeStreamingOutput.Start();
             }
 
-            if (B5VHMY40QM != null)
+            if (vlcExeStreamingOutput != null)
             {
-                B5VHMY40QM.Start();
+                vlcExeStreamingOutput.Start();
             }
 
             logger?.Debug("Capture - Step 28");
 
-            if (SGWa1yELjL != null && SGWa1yELjL.UseBridge)
+            if (mp4Encoder != null && mp4Encoder.UseBridge)
             {
-                SGWa1yELjL.BridgeStart();
+                mp4Encoder.BridgeStart();
             }
 
             logger?.Debug("Capture - Step 29");
@@ -163,10 +163,10 @@ namespace VisioForge.Controls.VideoCapture
                     // "\\\\" is two backslash characters. Doubled backslashes in the stored name
                     // collapse to one before it is appended to Debug_Dir.
                     var logFile = string.Concat(this.Debug_Dir, "\\", Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.grf_last.Replace("\\\\", "\\"));
-                    taSRpga6w1vS1BpV9os(filterGraph, logFile);
+                    SaveGraphFile(filterGraph, logFile);
 
                     logFile = this.Debug_Dir + "\\" + Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.log_last.Replace("\\\\", "\\");
-                    ACNuB0NzSBqjEFZ06Do(filterGraph, logFile, logger);
+                    SaveGraphAsText(filterGraph, logFile, logger);
                 }
             }
             catch (Exception ex)
@@ -199,7 +199,7 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            if (!(DD1YMbacHs29mo73jQU(IP_Camera_Source) > TimeSpan.Zero))
+            if (!(GetIPCameraDisconnectEventInterval(IP_Camera_Source) > TimeSpan.Zero))
             {
                 return;
             }
@@ -207,7 +207,7 @@ namespace VisioForge.Controls.VideoCapture
             // The interval is computed a second time here from the same source.
             xbhMJbnnuZ = new FrameWatcher
             {
-                Interval = DD1YMbacHs29mo73jQU(IP_Camera_Source)
+                Interval = GetIPCameraDisconnectEventInterval(IP_Camera_Source)
             };
 
             xbhMJbnnuZ.OnDisconnect += ILlyHnqFKX;
@@ -222,9 +222,9 @@ namespace VisioForge.Controls.VideoCapture
                 if (e.EventCode == EventCode.VideoSizeChanged)
                 {
                     // Width and height are both unpacked from the single Param1 value.
-                    int param1 = F1mxFEaO5oTPZIPCbBy(e.Param1);
-                    uint width = IGa5lDaTtHy6ofRKqL7((uint)param1);
-                    uint height = CccxFgaiaN14OD4R0aX((uint)param1);
+                    int param1 = IntPtrToInt(e.Param1);
+                    uint width = GetLowWord((uint)param1);
+                    uint height = GetHighWord((uint)param1);
 
                     ynw9WhMvSK = (int)width;
                     Gcd9iIawR8 = (int)height;
@@ -277,10 +277,10 @@ namespace VisioForge.Controls.VideoCapture
                 return 0;
             }
 
-            var hr = IA1bcLaroxTXYQH7awE(wo0MNbLc0A, filterGraph, videoOut); // preview
+            var hr = ConnectInfTeeIn(wo0MNbLc0A, filterGraph, videoOut); // preview
             if (hr != 0)
             {
-                logger?.Error((string)iDQVe9ayltrVUY5nnHg());
+                logger?.Error((string)GetRendererInfTeeConnectErrorString());
                 return hr;
             }
 
@@ -310,9 +310,9 @@ namespace VisioForge.Controls.VideoCapture
 
             // Pin 1 is taken by the main screen, so screen 0 uses tee pin 2 and screen 2 uses pin
             // 4.
-            for (byte i = 0; i < xMV9qnbVZx.Count; i++)
+            for (byte i = 0; i < multiscreenRenderers.Count; i++)
             {
-                DSVideoRendererBase vr = xMV9qnbVZx[i];
+                DSVideoRendererBase vr = multiscreenRenderers[i];
 
                 if (vr is DSVideoRendererVMR9 vrVmr9)
                 {
@@ -331,7 +331,7 @@ namespace VisioForge.Controls.VideoCapture
                 hr = filterGraph.Connect(teeOutPin, rendererInPin);
                 if (hr != 0)
                 {
-                    logger?.Error(n0B0NCaBPaWPoYCaeS5() + i.ToString() + a89oMDaDQXLJDGkM7Om());
+                    logger?.Error(GetAdditionalRendererConnectErrorString() + i.ToString() + GetToInfTeeString());
                     return hr;
                 }
 
@@ -352,14 +352,14 @@ namespace VisioForge.Controls.VideoCapture
         }
 
         /// <summary>
-        /// Source pin: SmartTee pin 2 when jHZaRFNSg5 exists. Otherwise ibian13Ks5 pin 3 if it has
+        /// Source pin: SmartTee pin 2 when audioSmartTee exists. Otherwise audioInfTee pin 3 if it has
         /// more than three pins, else pin 2.
         /// </summary>
         private void ConnectAudioRenderer()
         {
             TrackFeature("ConnectAudioRenderder", "Main");
 
-            if (jHZaRFNSg5 != null)
+            if (audioSmartTee != null)
             {
                 // connect SmartTee to audio renderer
                 if (audioOutputPin != null)
@@ -370,39 +370,39 @@ namespace VisioForge.Controls.VideoCapture
                     audioOutputPin = null;
                 }
 
-                jHZaRFNSg5.GetOutPin(2, out this.audioOutputPin); // SmartTee preview pin is 2
+                audioSmartTee.GetOutPin(2, out this.audioOutputPin); // SmartTee preview pin is 2
             }
             else
             {
-                if (ibian13Ks5 != null)
+                if (audioInfTee != null)
                 {
                     // connect video renderer to audio renderer
                     if (audioOutputPin != null)
                     {
-                        eIy0a0NMRif1i9imnNg(audioOutputPin);
+                        ReleaseComObject(audioOutputPin);
                         audioOutputPin = null;
                     }
 
-                    if (ibian13Ks5.PinsCount() > 3)
+                    if (audioInfTee.PinsCount() > 3)
                     {
-                        ibian13Ks5.GetOutPin(3, out audioOutputPin);
+                        audioInfTee.GetOutPin(3, out audioOutputPin);
                     }
                     else
                     {
-                        ibian13Ks5.GetOutPin(2, out audioOutputPin);
+                        audioInfTee.GetOutPin(2, out audioOutputPin);
                     }
                 }
             }
 
             // A connect failure is only logged. The pin is released either way.
-            if (r9yXSraID1jVZQ5PXwK(ER7agN9mvU, filterGraph, audioOutputPin, false, false, null) != 0)
+            if (ConnectSimpleFilterIn(audioRenderer, filterGraph, audioOutputPin, false, false, null) != 0)
             {
                 logger?.Error("Unable to connect audio renderer.");
             }
 
             if (audioOutputPin != null)
             {
-                eIy0a0NMRif1i9imnNg(audioOutputPin);
+                ReleaseComObject(audioOutputPin);
                 audioOutputPin = null;
             }
         }

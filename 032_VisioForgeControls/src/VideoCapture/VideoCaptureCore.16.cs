@@ -465,7 +465,7 @@ namespace VisioForge.Controls.VideoCapture
             DSVideoRendererBase renderer;
 
             // This method only creates the renderer, sets its handle and size, and registers it in
-            // xMV9qnbVZx.
+            // multiscreenRenderers.
             renderer = DSVideoRendererBase.CreateRenderer(logger, ijmxv8M1D1.VideoRendererInternal, parentControl);
 
             renderer.ScreenHandle = screenHandle;
@@ -473,7 +473,7 @@ namespace VisioForge.Controls.VideoCapture
             renderer.Width = width;
             renderer.Height = height;
 
-            xMV9qnbVZx.Add(renderer);
+            multiscreenRenderers.Add(renderer);
         }
 
         /// <summary>
@@ -483,13 +483,13 @@ namespace VisioForge.Controls.VideoCapture
         {
             // Each renderer is cleared and its settings pushed before the list is emptied.
             // Emptying the list first would lose the references needed for this.
-            for (int i = 0; i < xMV9qnbVZx.Count; i++)
+            for (int i = 0; i < multiscreenRenderers.Count; i++)
             {
-                xMV9qnbVZx[i].Clear();
-                DSUtils.UpdateRendererSettings(xMV9qnbVZx[i]);
+                multiscreenRenderers[i].Clear();
+                DSUtils.UpdateRendererSettings(multiscreenRenderers[i]);
             }
 
-            xMV9qnbVZx.Clear();
+            multiscreenRenderers.Clear();
         }
     }
 }

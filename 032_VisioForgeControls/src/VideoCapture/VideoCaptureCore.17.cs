@@ -49,7 +49,7 @@ namespace VisioForge.Controls.VideoCapture
 
 			try
 			{
-				if (eMBMAHJcj4 == null)
+				if (mediaControl == null)
 				{
 					logger?.Error("Unable to Resume. IMediaControl is null.");
 					return false;
@@ -57,7 +57,7 @@ namespace VisioForge.Controls.VideoCapture
 
 				// Only a negative HRESULT counts as failure, so S_FALSE (the graph is still
 				// changing state) is treated as a successful resume.
-				hr = eMBMAHJcj4.Run();
+				hr = mediaControl.Run();
 				if (hr < 0)
 				{
 					logger?.Error("Unable to Resume, HResult=" + hr.ToString("x8", CultureInfo.InvariantCulture));
@@ -74,7 +74,7 @@ namespace VisioForge.Controls.VideoCapture
 			// false and skips the rest, while the graph is already running.
 			try
 			{
-				UOcHu6Ferg?.Resume();
+				ffmpegExeOutput?.Resume();
 			}
 			catch (Exception ex3)
 			{
@@ -84,7 +84,7 @@ namespace VisioForge.Controls.VideoCapture
 
 			try
 			{
-				zXfHV8EX6R?.Resume();
+				vlcExeOutput?.Resume();
 			}
 			catch (Exception ex4)
 			{
@@ -94,7 +94,7 @@ namespace VisioForge.Controls.VideoCapture
 
 			try
 			{
-				Ki4HZ27ETV?.Resume();
+				ffmpegExePipeOutput?.Resume();
 			}
 			catch (Exception ex5)
 			{
@@ -104,7 +104,7 @@ namespace VisioForge.Controls.VideoCapture
 
 			try
 			{
-				fahHxLxHlg?.Resume();
+				ffmpegExePipeStreamingOutput?.Resume();
 			}
 			catch (Exception ex6)
 			{
@@ -114,7 +114,7 @@ namespace VisioForge.Controls.VideoCapture
 
 			try
 			{
-				nPeHybOIY7?.Resume();
+				ffmpegExeStreamingOutput?.Resume();
 			}
 			catch (Exception ex7)
 			{
@@ -124,7 +124,7 @@ namespace VisioForge.Controls.VideoCapture
 
 			try
 			{
-				B5VHMY40QM?.Resume();
+				vlcExeStreamingOutput?.Resume();
 			}
 			catch (Exception ex8)
 			{

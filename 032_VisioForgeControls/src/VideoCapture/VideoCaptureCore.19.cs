@@ -429,7 +429,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     catch
                     {
-                        logger?.Error(ErrorStrings.Unable_to_create_output_file);
+                        logger?.Error(Resources.Resources.Unable_to_create_output_file);
                         isStarted = false;
                         isStarting = false;
                         return;

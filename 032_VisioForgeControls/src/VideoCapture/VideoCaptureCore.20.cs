@@ -360,7 +360,7 @@ namespace VisioForge.Controls.VideoCapture
                 // stopped.
                 if (this.Status == VFVideoCaptureStatus.Work)
                 {
-                    this.logger?.Error(VideoCaptureStrings.You_must_stop_capturing_before_applying_crossbar_parameters);
+                    this.logger?.Error(Resources.Resources.You_must_stop_capturing_before_applying_crossbar_parameters);
                     return false;
                 }
 

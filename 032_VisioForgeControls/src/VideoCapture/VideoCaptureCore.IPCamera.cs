@@ -34,7 +34,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (string.IsNullOrEmpty(settings.URL))
             {
-                logger?.Error(Localization.VideoU.IP_Camera_URL_is_incorrect);
+                logger?.Error(Resources.Resources.IP_Camera_URL_is_incorrect);
                 return;
             }
 
@@ -74,7 +74,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     else
                     {
-                        logger?.Error(Localization.VideoU.Unable_to_connect_IP_camera_output_video_pin_to_Color_Space_filter__Please_contact_support);
+                        logger?.Error(Resources.Resources.Unable_to_connect_IP_camera_output_video_pin_to_Color_Space_filter__Please_contact_support);
                         return;
                     }
 
@@ -92,7 +92,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // Reached when Init fails, or when neither a video pin nor a requested audio pin was
             // found.
-            logger?.Error(Localization.VideoU.Unable_to_add_IP_capture_source_filter);
+            logger?.Error(Resources.Resources.Unable_to_add_IP_capture_source_filter);
         }
 
         private bool AddIPCameraSourceFFMPEG(IPCameraSourceSettings settings, IFilterGraph2 filterGraph, out DSNetworkSourceFFMPEG source, out IPin videoPin, out IPin audioOutputPin, out int videoWidth, out int videoHeight, out double videoFrameRate)
@@ -112,7 +112,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (string.IsNullOrEmpty(settings.URL))
             {
-                logger?.Error(Localization.VideoU.IP_Camera_URL_is_incorrect);
+                logger?.Error(Resources.Resources.IP_Camera_URL_is_incorrect);
                 return false;
             }
 

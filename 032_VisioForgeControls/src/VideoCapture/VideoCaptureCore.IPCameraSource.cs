@@ -32,7 +32,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (string.IsNullOrEmpty(settings.URL))
             {
-                logger?.Error(VideoCapturePlayerResourceStrings.IP_Camera_URL_is_incorrect);
+                logger?.Error(Resources.Resources.IP_Camera_URL_is_incorrect);
                 return false;
             }
 
@@ -222,7 +222,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (string.IsNullOrEmpty(settings.URL))
             {
-                logger?.Error(VideoCapturePlayerResourceStrings.IP_Camera_URL_is_incorrect);
+                logger?.Error(Resources.Resources.IP_Camera_URL_is_incorrect);
 
                 return false;
             }
@@ -313,7 +313,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (string.IsNullOrEmpty(settings.URL))
             {
-                logger?.Error(VideoCapturePlayerResourceStrings.IP_Camera_URL_is_incorrect);
+                logger?.Error(Resources.Resources.IP_Camera_URL_is_incorrect);
 
                 return false;
             }

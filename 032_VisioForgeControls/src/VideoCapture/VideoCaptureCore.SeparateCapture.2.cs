@@ -30,12 +30,12 @@ namespace VisioForge.Controls.VideoCapture
 
                         if (BpYaEOuG2b.Run() != 0)
                         {
-                            logger?.Error(LOGS.Unable_to_run_GMF_graph);
+                            logger?.Error(Resources.Resources.Unable_to_run_GMF_graph);
                         }
 
                         if (Dx8aPRhVFg.BridgeGraphs(sLFaWixn0Z.Filter, oeBaFro7yt.Filter) != 0)
                         {
-                            logger?.Error(LOGS.Unable_to_bridge_graphs_in_GMF);
+                            logger?.Error(Resources.Resources.Unable_to_bridge_graphs_in_GMF);
                         }
 
                         result = true;
@@ -59,7 +59,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 catch
                 {
-                    logger?.Error(LOGS.Unable_to_resume_separate_capture);
+                    logger?.Error(Resources.Resources.Unable_to_resume_separate_capture);
 
                     result = false;
                 }
@@ -77,7 +77,7 @@ namespace VisioForge.Controls.VideoCapture
                         var hr = BpYaEOuG2b.Run();
                         if (hr != 0)
                         {
-                            logger?.Error(LOGS.Unable_to_run_graph);
+                            logger?.Error(Resources.Resources.Unable_to_run_graph);
                         }
 
                         result = true;
@@ -89,7 +89,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 catch
                 {
-                    logger?.Error(LOGS.Unable_to_resume_separate_capture);
+                    logger?.Error(Resources.Resources.Unable_to_resume_separate_capture);
 
                     result = false;
                 }
@@ -210,7 +210,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     catch
                     {
-                        logger?.Error(LOGS.Unable_to_create_output_file);
+                        logger?.Error(Resources.Resources.Unable_to_create_output_file);
 
                         return false;
                     }
@@ -228,7 +228,7 @@ namespace VisioForge.Controls.VideoCapture
                     // runs at the end; a failure here is logged and the switch goes on.
                     if (Dx8aPRhVFg.BridgeGraphs(null, null) != 0)
                     {
-                        logger?.Error(LOGS.Unable_to_bridge_graphs_in_GMF);
+                        logger?.Error(Resources.Resources.Unable_to_bridge_graphs_in_GMF);
                     }
 
                     BpYaEOuG2b.GetState(0, out FilterState state);
@@ -339,7 +339,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (Dx8aPRhVFg.BridgeGraphs(sLFaWixn0Z.Filter, oeBaFro7yt.Filter) != 0)
                     {
-                        logger?.Error(LOGS.Unable_to_bridge_graphs_in_GMF);
+                        logger?.Error(Resources.Resources.Unable_to_bridge_graphs_in_GMF);
                     }
                 }
 
@@ -367,7 +367,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch
             {
-                logger?.Error(LOGS.Unable_to_change_file_name_for_separate_capture);
+                logger?.Error(Resources.Resources.Unable_to_change_file_name_for_separate_capture);
             }
 
             return false;

@@ -347,7 +347,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         if (logger != null)
                         {
-                            logger.Error(Languages.VisioForge_Localization.Unable_to_find_audio_input_device__output_pin___2);
+                            logger.Error(Resources.Resources.Unable_to_find_audio_input_device__output_pin___2);
                         }
                     }
                 }

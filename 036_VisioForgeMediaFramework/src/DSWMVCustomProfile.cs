@@ -1,0 +1,6 @@
+namespace VisioForge.MediaFramework
+{
+    public partial class DSWMVCustomProfile
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace VisioForge.MediaFramework.Classes
+{
+    public partial class ONVIFControl
+    {
+    }
+}
