@@ -12,11 +12,9 @@ using DirectShowLib.DirectX;
 using NLog;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.DS;
+using VisioForge.MediaFramework.Helpers;
 using VisioForge.MediaPlayer.Resources;
 using VisioForge.Types;
-using VisioForge.Types.Events;
-using VisioForge.Types.VirtualDubFilters;
 
 namespace VisioForge.MediaPlayer
 {
@@ -156,7 +154,7 @@ namespace VisioForge.MediaPlayer
 
                 if (Video_Renderer == VFVideoRenderer.VMR9)
                 {
-                    tGUID = new Guid(MediaFoundation.CLSID_VideoMixingRenderer9);
+                    tGUID = new Guid(Resources.Resources.CLSID_VideoMixingRenderer9);
                 }
                 else
                 {
@@ -204,7 +202,7 @@ namespace VisioForge.MediaPlayer
                     dwSize = Marshal.SizeOf(typeof(VMR9VideoDesc)),
                     dwSampleWidth = 768,
                     dwSampleHeight = 576,
-                    SampleFormat = VMR9SampleFormat.FieldInterlacedEvenFirst,
+                    SampleFormat = VMR9SampleFormat.FieldInterleavedEvenFirst,
                     dwFourCC = DSHelper.MakeFOURCC("UYVY")
                 };
 
@@ -297,7 +295,7 @@ namespace VisioForge.MediaPlayer
                 {
                     // Without a main screen, or on any exception, false is returned and all four
                     // values remain 0.
-                    result = dsMainScreen.ProcAmp_GetRanges(adjustment, ref min, ref max, ref @default, ref step);
+                    result = dsMainScreen.ProcAmp_GetRanges(adjustment, out min, out max, out @default, out step);
                 }
             }
             catch
@@ -330,7 +328,7 @@ namespace VisioForge.MediaPlayer
                 }
                 else
                 {
-                    result = dsMainScreen.ProcAmp_GetValue(adjustment, ref value);
+                    result = dsMainScreen.ProcAmp_GetValue(adjustment, out value);
                 }
             }
             catch

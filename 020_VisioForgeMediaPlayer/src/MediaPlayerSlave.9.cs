@@ -3,7 +3,7 @@ using DirectShowLib;
 using DirectShowLib.Dvd;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.DS;
+using VisioForge.MediaFramework.Helpers;
 using VisioForge.Types;
 
 namespace VisioForge.MediaPlayer
@@ -243,8 +243,9 @@ namespace VisioForge.MediaPlayer
                         // The handler may clear send through the ref argument to refuse the new
                         // parental level; the answer must always go back to the navigator, or it
                         // is left waiting for a reply.
-                        DvdParentalLevelChanged(this, new DVDParentalLevelChangedEventArgs(ref send));
-                        dsDvdControl2.AcceptParentalLevelChange(send);
+                        var parentalLevelArgs = new DVDParentalLevelChangedEventArgs(ref send);
+                        DvdParentalLevelChanged(this, parentalLevelArgs);
+                        dsDvdControl2.AcceptParentalLevelChange(parentalLevelArgs.Accept);
                         return;
                     }
                 case EventCode.DvdDomainChange:
@@ -350,7 +351,7 @@ namespace VisioForge.MediaPlayer
 
             // The network source object is created before the URL is checked, so it exists even
             // when the method returns early.
-            dsMMSSource = new DSNetworkSource();
+            dsMMSSource = new DSNetworkSourceWMV(null);
             if (string.IsNullOrEmpty(FilenameOrURL))
             {
                 Logger.Error(Resources.Resources.MMS_URL_is_incorrect);

@@ -30,6 +30,17 @@ namespace DirectShowLib
 
     public enum EventCode
     {
+        Complete = 0x01,
+        UserAbort = 0x02,
+        ErrorAbort = 0x03,
         VideoSizeChanged = 0x0A,
+        DvdDomainChange = 0x101,
+        DvdTitleChange = 0x102,
+        DvdChapterStart = 0x103,
+        DvdError = 0x10C,
+        DvdWarning = 0x10D,
+        DvdNoFpPgc = 0x10F,
+        DvdParentalLevelChange = 0x111,
+        DvdCurrentHmsfTime = 0x11A,
     }
 }
