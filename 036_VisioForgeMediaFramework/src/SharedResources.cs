@@ -8,7 +8,7 @@ namespace VisioForge.MediaFramework
     /// it is not part of the sources and is not decoded here, so the mark is an empty (black) 120 x 30
     /// RGB24 block of the same size.
     /// </summary>
-    public static class SharedResources
+    public static partial class SharedResources
     {
         private static IntPtr tvMatrix;
 

@@ -18,7 +18,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// Base class for custom screen renderer.
     /// </summary>
-    public class DSScreenRenderer : IDisposable
+    public partial class DSScreenRenderer : IDisposable
     {
         /// <summary>
         /// Current class logger.

@@ -28,7 +28,7 @@ namespace VisioForge.MediaFramework.Classes
     /// A hidden window the filter graph notifies (SetNotifyWindow) when events are queued: on that
     /// message it takes every queued event from MediaEventEx and raises OnDSEventCode on its own thread.
     /// </summary>
-    public class VFEventWorker : Control
+    public partial class VFEventWorker : Control
     {
         /// <summary>
         /// The message the player passes to SetNotifyWindow (WM_APP + 0x81).
