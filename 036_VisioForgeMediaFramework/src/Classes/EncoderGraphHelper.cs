@@ -109,9 +109,30 @@ namespace VisioForge.MediaFramework.Classes
         }
 
         /// <summary>
+        /// The filters the graph holds now.
+        /// </summary>
+        public static System.Collections.Generic.List<IBaseFilter> ListFilters(IFilterGraph2 graph)
+        {
+            var list = new System.Collections.Generic.List<IBaseFilter>();
+            if (graph == null || graph.EnumFilters(out IEnumFilters filters) != 0 || filters == null)
+            {
+                return list;
+            }
+
+            var one = new IBaseFilter[1];
+            while (filters.Next(1, one, IntPtr.Zero) == 0 && one[0] != null)
+            {
+                list.Add(one[0]);
+                one[0] = null;
+            }
+
+            return list;
+        }
+
+        /// <summary>
         /// Takes the wrapper's filter out of the graph and releases it.
         /// </summary>
-        public static void Remove(IFilterGraph2 graph, DSSimpleBaseFilter filter)
+        public static void Remove(IFilterGraph2 graph, DSSimpleBaseFilter filter, System.Collections.Generic.List<IntPtr> dllCache = null)
         {
             if (filter == null)
             {
@@ -123,7 +144,7 @@ namespace VisioForge.MediaFramework.Classes
                 graph.RemoveFilter(filter.Filter);
             }
 
-            filter.Clear();
+            filter.Clear(dllCache);
         }
     }
 }

@@ -55,11 +55,12 @@ namespace VisioForge.MediaFramework.Interfaces
     }
 
     /// <summary>
-    /// Settings of the DV multiplexer/encoder filter.
+    /// Format settings of the DV video encoder filter: video standard (0 NTSC, 1 PAL), DV format
+    /// (0 SD) and resolution (0 full size).
     /// </summary>
-    public interface IDVEncoderSettings
+    public interface IDVEncoderFormat
     {
-        int SetFormat(int type2, int videoFormat, int audioChannels);
+        int put_IFormatResolution(int videoFormat, int dvFormat, int resolution, bool dvInfo);
     }
 
     /// <summary>
