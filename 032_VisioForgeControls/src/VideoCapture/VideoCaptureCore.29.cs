@@ -366,7 +366,7 @@ namespace VisioForge.Controls.VideoCapture
                         var videoSink = this.yBkateO4mx.Filter as IVFVirtualCamera;
                         if (videoSink != null)
                         {
-                            videoSink.SetLicense(this.decimalSeparator);
+                            videoSink.set_instance(this.decimalSeparator);
                         }
                     }
                 }
@@ -384,7 +384,7 @@ namespace VisioForge.Controls.VideoCapture
                         var audioSink = this.NUpa56ZcEf.Filter as IVFVirtualCamera;
                         if (audioSink != null)
                         {
-                            audioSink.SetLicense(this.decimalSeparator);
+                            audioSink.set_instance(this.decimalSeparator);
                         }
                     }
                 }

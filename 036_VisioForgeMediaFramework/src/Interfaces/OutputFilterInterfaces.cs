@@ -1,7 +1,6 @@
-// Settings interfaces of the outside output filters (VP8/VP9 encoder, WebM and Media Foundation
-// muxers, DV muxer, virtual camera sink, Decklink renderer) as the output wrappers call them. With no
-// such filter registered here, the cast of a filter to them gives null and the wrappers keep the
-// filters' defaults.
+// Settings interfaces of the outside output filters (VP8/VP9 encoder, WM ASF writer, DV encoder) as
+// the output wrappers call them. With no such filter registered here, the cast of a filter to them
+// gives null and the wrappers keep the filters' defaults.
 namespace VisioForge.MediaFramework.Interfaces
 {
     using System;
@@ -61,17 +60,5 @@ namespace VisioForge.MediaFramework.Interfaces
     public interface IDVEncoderFormat
     {
         int put_IFormatResolution(int videoFormat, int dvFormat, int resolution, bool dvInfo);
-    }
-
-    /// <summary>
-    /// Audio and video settings of the Decklink video/audio renderer filter.
-    /// </summary>
-    public interface IDecklinkRendererSettings
-    {
-        int SetAnalogOutput(int output, int ireUSA, int smpte);
-
-        int SetVideoOutputMode(int mode, int downConversionMode, int downConversionAnalog, int dualLink, int hdtvPulldown, int singleField, int blackToDeck);
-
-        int SetAudioOutput(int connectors, int enabled);
     }
 }
