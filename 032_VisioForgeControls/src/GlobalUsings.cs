@@ -1,8 +1,4 @@
-// 036 holds the one copy of these classes (037 and 036's other folders hold other copies): every file here uses 036's.
+// 036 holds the one copy of these classes: DSHelper stands in 036 under two namespaces (Helpers is the one the
+// capture files call), and VFPinList is used by pieces that don't import VisioForge.MediaFramework.
 global using DSHelper = VisioForge.MediaFramework.Helpers.DSHelper;
-global using FilCatNode = VisioForge.MediaFramework.FilCatNode;
-global using VFFilterList = VisioForge.MediaFramework.VFFilterList;
-global using VFGraphCallbacks = VisioForge.MediaFramework.VFGraphCallbacks;
-global using VFMeritManager = VisioForge.MediaFramework.VFMeritManager;
-global using VFPin = VisioForge.MediaFramework.VFPin;
 global using VFPinList = VisioForge.MediaFramework.VFPinList;

@@ -27,6 +27,11 @@ namespace VisioForge.Types
 
         public bool AnalogOutputSMPTE { get; set; }
 
+        /// <summary>
+        /// The audio output connectors of the card, as the renderer passes them on.
+        /// </summary>
+        public int AudioOutputConnectors { get; set; }
+
         public DecklinkBlackToDeckInCapture BlackToDeckInCapture { get; set; }
 
         public bool DVEncoding { get; set; }

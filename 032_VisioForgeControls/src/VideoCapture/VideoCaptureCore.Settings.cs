@@ -22,12 +22,12 @@ namespace VisioForge.Controls.VideoCapture
     {
         public bool Additional_Audio_CaptureDevice_MixChannels { get; set; }
         public string Audio_CaptureDevice { get => this.audioCaptureDevice; set => this.audioCaptureDevice = value; }
-        public object Audio_CaptureDevice_CustomLatency { get; set; }
+        public int Audio_CaptureDevice_CustomLatency { get; set; }
         public string Audio_CaptureDevice_Format { get => this.audioCaptureDeviceFormat; set => this.audioCaptureDeviceFormat = value; }
         public bool Audio_CaptureDevice_Format_UseBest { get => this.audioCaptureDeviceFormatUseBest; set => this.audioCaptureDeviceFormatUseBest = value; }
         public string Audio_CaptureDevice_Line { get => this.audioCaptureDeviceLine; set => this.audioCaptureDeviceLine = value; }
-        public object Audio_CaptureDevice_MasterDevice { get; set; }
-        public object Audio_CaptureDevice_MasterDevice_Format { get; set; }
+        public string Audio_CaptureDevice_MasterDevice { get; set; }
+        public string Audio_CaptureDevice_MasterDevice_Format { get; set; }
         public string Audio_CaptureDevice_Path { get => this.audioCaptureDevicePath; set => this.audioCaptureDevicePath = value; }
         public object Audio_CaptureSourceFilter { get; set; }
         public VisioForge.Types.AudioChannelMapperSettings Audio_Channel_Mapper { get => this.audioChannelMapperSettings; set => this.audioChannelMapperSettings = value; }
@@ -60,7 +60,7 @@ namespace VisioForge.Controls.VideoCapture
         public DecklinkOutputSettings Decklink_Output { get => this.decklinkOutputSettings; set => this.decklinkOutputSettings = value; }
         public DecklinkSourceSettings Decklink_Source { get => this.decklinkSourceSettings; set => this.decklinkSourceSettings = value; }
         public FaceTrackingSettings Face_Tracking { get => this.faceTrackingSettings; set => this.faceTrackingSettings = value; }
-        public object GPU_Effects { get; set; }
+        public List<IVFGPUVideoEffect> GPU_Effects { get; set; }
         public IPCameraSourceSettings IP_Camera_Source { get => this.ipCameraSourceSettings; set => this.ipCameraSourceSettings = value; }
         public string MPEG_Audio_Decoder { get; set; }
         public string MPEG_Demuxer { get; set; }
@@ -87,8 +87,12 @@ namespace VisioForge.Controls.VideoCapture
         public object PIP_OutputFormat { get; set; }
         public VFPIPResizeQuality PIP_ResizeQuality { get => this.pipResizeQuality; set => this.pipResizeQuality = value; }
         public PushSourceSettings Push_Source { get => this.pushSourceSettings; set => this.pushSourceSettings = value; }
-        public object SDK_State { get; set; }
-        public object SDK_Version { get; set; }
+        /// <summary>
+        /// The SDK's licence state, the same for every core: a licence key is checked per capture at Start, and the
+        /// SDK itself stays a trial.
+        /// </summary>
+        public static string SDK_State => "TRIAL";
+        public static Version SDK_Version => typeof(VideoCaptureCore).Assembly.GetName().Version;
         public ScreenCaptureSourceSettings Screen_Capture_Source { get => this.screenCaptureSourceSettings; set => this.screenCaptureSourceSettings = value; }
         public bool SeparateCapture_AutostartCapture { get => this.separateCaptureAutostart; set => this.separateCaptureAutostart = value; }
         public bool SeparateCapture_Enabled { get; set; }
@@ -99,7 +103,10 @@ namespace VisioForge.Controls.VideoCapture
         public VisioForge.Types.VFVideoCaptureOutputFormat SeparateCapture_OutputFormat { get; set; }
         public System.TimeSpan SeparateCapture_TimeThreshold { get => this.separateCaptureTimeThreshold; set => this.separateCaptureTimeThreshold = value; }
         public bool Start_DelayEnabled { get; set; }
-        public object State { get; set; }
+        /// <summary>
+        /// The licence state under the name the settings dump writes (<see cref="SDK_State"/>).
+        /// </summary>
+        public static string State => SDK_State;
         public VFVideoCaptureStatus Status { get => this.status; set => this.status = value; }
         public int TVTuner_Channel { get => this.tvTunerChannel; set => this.tvTunerChannel = value; }
         public int TVTuner_ChannelMax { get; set; }
@@ -126,7 +133,7 @@ namespace VisioForge.Controls.VideoCapture
         public bool Video_CaptureDevice_UseClosedCaptions { get => this.videoCaptureDeviceUseClosedCaptions; set => this.videoCaptureDeviceUseClosedCaptions = value; }
         public bool Video_CaptureDevice_UseRAWSampleGrabber { get => this.videoCaptureDeviceUseRAWSampleGrabber; set => this.videoCaptureDeviceUseRAWSampleGrabber = value; }
         public VisioForge.Types.VideoCropSettings Video_Crop { get => this.videoCropSettings; set => this.videoCropSettings = value; }
-        public object Video_Effects_AllowMultipleStreams { get; set; }
+        public bool Video_Effects_AllowMultipleStreams { get; set; }
         public bool Video_Effects_Enabled { get => this.videoEffectsEnabled; set => this.videoEffectsEnabled = value; }
         public bool Video_Effects_GPU_Enabled { get => this.videoEffectsGPUEnabled; set => this.videoEffectsGPUEnabled = value; }
         public bool Video_Effects_MergeImageLogos { get; set; }
@@ -139,7 +146,7 @@ namespace VisioForge.Controls.VideoCapture
         public bool Video_Sample_Grabber_UseForVideoEffects { get; set; }
         public bool Video_Still_Frames_Grabber_Enabled { get; set; }
         public bool Virtual_Camera_Output_Enabled { get => this.virtualCameraOutputEnabled; set => this.virtualCameraOutputEnabled = value; }
-        public object Virtual_Camera_Output_LicenseKey { get; set; }
+        public string Virtual_Camera_Output_LicenseKey { get; set; }
         public event System.EventHandler<VisioForge.Types.AudioFrameBufferEventArgs> OnAudioFrameBuffer;
         public event System.EventHandler<SourceConnectedEventArgs> OnSourceConnected;
         public event System.EventHandler<System.EventArgs> OnStart;
