@@ -498,6 +498,23 @@ namespace VisioForge.Types
         public VFMP4OutputH264Settings Video { get; set; } = new VFMP4OutputH264Settings();
 
         public VFM4AOutput Audio_AAC { get; set; } = new VFM4AOutput();
+
+        public bool Encryption { get; set; }
+
+        public VFEncryptionFormat Encryption_Format { get; set; }
+
+        public string Encryption_LicenseKey { get; set; }
+
+        public VFMP4Mode MP4Mode { get; set; }
+
+        public VisioForge.Types.OutputFormat.MP4V10Flags MP4V10Flags { get; set; }
+
+        /// <summary>
+        /// Writes with the muxer's special synchronisation mode (the capture core passes it to the MP4 muxer).
+        /// </summary>
+        public bool UseSpecialSyncMode { get; set; }
+
+        public VideoResizeSettings Video_Resize { get; set; }
     }
 
     public class RAWImage
@@ -690,7 +707,32 @@ namespace VisioForge.Types
         {
             Level = level;
             Message = message;
+            Timestamp = DateTime.Now;
+            StackTrace = Environment.StackTrace;
+            var caller = new System.Diagnostics.StackFrame(1).GetMethod();
+            CallSite = caller?.DeclaringType?.FullName + "." + caller?.Name;
+            AssemblyVersion = System.Reflection.Assembly.GetCallingAssembly().GetName().Version?.ToString();
         }
+
+        /// <summary>
+        /// When the error was reported.
+        /// </summary>
+        public DateTime Timestamp { get; }
+
+        /// <summary>
+        /// The stack where the error was reported.
+        /// </summary>
+        public string StackTrace { get; }
+
+        /// <summary>
+        /// The method that reported the error (type and name).
+        /// </summary>
+        public string CallSite { get; }
+
+        /// <summary>
+        /// The version of the assembly that reported the error.
+        /// </summary>
+        public string AssemblyVersion { get; }
 
         public DebugLevel Level { get; }
 
@@ -779,6 +821,23 @@ namespace VisioForge.Types.OutputFormat
 
     public class VFFFMPEGEXEOutput : IVFVCBaseOutput, IVFNetworkStreamingOutput
     {
+        public VisioForge.Types.FFMPEGEXE.OutputMuxer OutputMuxer { get; set; }
+
+        /// <summary>
+        /// The input part of the command line, used in place of the one built from the sources when set.
+        /// </summary>
+        public string Custom_InputString { get; set; }
+
+        /// <summary>
+        /// The whole FFMPEG command line, used in place of the built one when set.
+        /// </summary>
+        public string Custom_AllFFMPEGArgs { get; set; }
+
+        public string Custom_AdditionalVideoArgs { get; set; }
+
+        public string Custom_AdditionalAudioArgs { get; set; }
+
+        public string Custom_AdditionalCommonArgs { get; set; }
     
         public int VideoBufferSize { get; set; }
 

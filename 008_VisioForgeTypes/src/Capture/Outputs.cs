@@ -70,6 +70,10 @@ namespace VisioForge.Types.OutputFormat
 
     public class VFDirectCaptureAVIOutput : IVFVCBaseOutput
     {
+        /// <summary>
+        /// Whether the audio is written as MP3.
+        /// </summary>
+        public bool MP3 { get; set; }
     }
 
     public class VFDirectCaptureCustomOutput : IVFVCBaseOutput

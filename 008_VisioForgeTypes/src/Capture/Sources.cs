@@ -101,6 +101,11 @@ namespace VisioForge.Types.Sources
         public double VideoFilterFrameRate { get; set; }
 
         public string VideoFilterName { get; set; }
+
+        /// <summary>
+        /// The name the video filter is found under in its category.
+        /// </summary>
+        public string GetActualVideoFilterName() => VideoFilterName;
     }
 
     public class PushSourceSettings
