@@ -11,7 +11,10 @@ namespace VisioForge.Types
         MKV = 1,
         MOV = 2,
         MPEGTS = 3,
-        FFMPEG = 4
+        FFMPEG = 4,
+
+        // Values only the capture code uses
+        HLS
     }
 
     /// <summary>

@@ -503,6 +503,15 @@ namespace VisioForge.Types
 
         public VFEncryptionFormat Encryption_Format { get; set; }
 
+        /// <summary>
+        /// The key (a password or string, a file name, or bytes), of the kind <see cref="Encryption_KeyType"/> names.
+        /// </summary>
+        public object Encryption_Key { get; set; }
+
+        public VFEncryptionKeyType Encryption_KeyType { get; set; }
+
+        public VFEncryptionMode Encryption_Mode { get; set; }
+
         public string Encryption_LicenseKey { get; set; }
 
         public VFMP4Mode MP4Mode { get; set; }

@@ -118,6 +118,8 @@ namespace VisioForge.Types.OutputFormat
     public class VFHLSOutput : IVFVCBaseOutput
     {
         public VFHLSSettings HLS { get; set; }
+
+        public VFM4AOutput Audio { get; set; } = new VFM4AOutput();
     }
 
     public class VFMJPEGOutput : IVFVCBaseOutput
