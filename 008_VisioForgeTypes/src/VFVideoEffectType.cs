@@ -64,6 +64,17 @@ namespace VisioForge.Types
         ProfessionalFilterRed,
         ProfessionalFilterRed2,
         ProfessionalMarble,
-        ProfessionalCrazyShakeDown
+        ProfessionalCrazyShakeDown,
+
+        // The capture code's names for members above
+        FilterSimpleRed = ProfessionalFilterRed,
+        FilterSimpleGreen = ProfessionalFilterGreen,
+        Marble = ProfessionalMarble,
+        PictureLogo = ImageLogo,
+        vfCAVT = DeinterlaceCAVT,
+        vfTriangle = DeinterlaceTriangle,
+        vfDenoiseCAST = DenoiseCAST,
+        vfDenoiseMosquito = DenoiseMosquito,
+        vfNoDenoiseAdaptive = DenoiseAdaptive
     }
 }

@@ -203,12 +203,19 @@ namespace DirectShowLib
 
     public interface IAMDroppedFrames
     {
+        int GetNumDropped(out int plDropped);
+
+        int GetNumNotDropped(out int plNotDropped);
     }
 
     public interface IAMExtTransport
     {
     
         int GetTransportBasicParameters(ExtTransportParameters Param, out int pValue, out string ppszData);
+
+        int get_Mode(out ExtTransportModes pMode);
+
+        int put_Mode(ExtTransportModes Mode);
 }
 
     [Flags]

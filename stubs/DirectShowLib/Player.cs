@@ -1,5 +1,6 @@
-// Stands in for the playback side of DirectShowLib that the media player (020) calls: the graph event, audio, frame-step and seeking interfaces, the DVD navigator's commands and codes, the VMR-9
-// alpha bitmap, and the Direct3D 9 interop of DirectShowLib.DirectX. Direct3D is a Windows host: creating it
+// Stands in for the playback side of DirectShowLib that the media player (020) calls: the audio, frame-step and seeking interfaces, the DVD navigator's commands and codes, the VMR-9
+// alpha bitmap, and the Direct3D 9 interop of DirectShowLib.DirectX (the capture core's OSD uses it too, with its own
+// names for some enum members). Direct3D is a Windows host: creating it
 // fails here (d3d9.dll is not on this machine).
 using System;
 using System.Drawing;
@@ -8,17 +9,6 @@ using System.Runtime.InteropServices;
 
 namespace DirectShowLib
 {
-    public interface IMediaEventEx
-    {
-        int GetEvent(out EventCode lEventCode, out IntPtr lParam1, out IntPtr lParam2, int msTimeout);
-
-        int FreeEventParams(EventCode lEvCode, IntPtr lParam1, IntPtr lParam2);
-
-        int WaitForCompletion(int msTimeout, out EventCode pEvCode);
-
-        int SetNotifyWindow(IntPtr hwnd, int lMsg, IntPtr lInstanceData);
-    }
-
     public interface IBasicAudio
     {
         int put_Volume(int lVolume);
@@ -199,6 +189,7 @@ namespace DirectShowLib.DirectX
         MANAGED = 1,
         SYSTEMMEM = 2,
         SCRATCH = 3,
+        SystemMem = SYSTEMMEM,
     }
 
     public enum D3DSWAPEFFECT
@@ -206,6 +197,7 @@ namespace DirectShowLib.DirectX
         DISCARD = 1,
         FLIP = 2,
         COPY = 3,
+        Discard = DISCARD,
     }
 
     public enum D3DDEVTYPE
@@ -213,6 +205,7 @@ namespace DirectShowLib.DirectX
         HAL = 1,
         REF = 2,
         SW = 3,
+        Hal = HAL,
     }
 
     [Flags]
@@ -220,6 +213,7 @@ namespace DirectShowLib.DirectX
     {
         SOFTWARE_VERTEXPROCESSING = 0x20,
         HARDWARE_VERTEXPROCESSING = 0x40,
+        SoftwareVertexProcessing = SOFTWARE_VERTEXPROCESSING,
     }
 
     public struct D3DDISPLAYMODE

@@ -13,9 +13,21 @@ namespace MediaFoundation
         public int right;
         public int bottom;
 
+        public MFRect()
+        {
+        }
+
+        public MFRect(System.Drawing.Rectangle r)
+        {
+            left = r.Left;
+            top = r.Top;
+            right = r.Right;
+            bottom = r.Bottom;
+        }
+
         public static implicit operator MFRect(System.Drawing.Rectangle r)
         {
-            return new MFRect { left = r.Left, top = r.Top, right = r.Right, bottom = r.Bottom };
+            return new MFRect(r);
         }
     }
 
