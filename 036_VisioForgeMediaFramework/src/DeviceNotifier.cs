@@ -11,7 +11,7 @@ namespace VisioForge.MediaFramework
     /// <summary>
     /// USB device notifier.
     /// </summary>
-    public class DeviceNotifier : Form
+    public partial class DeviceNotifier : Form
     {
         public event EventHandler<DeviceRemovedAddedEventArgs> OnDeviceAdded;
         public event EventHandler<DeviceRemovedAddedEventArgs> OnDeviceRemoved;

@@ -576,7 +576,7 @@ namespace VisioForge.MediaFramework.BDA
 {
     using System;
 
-    public class DSBDASource
+    public partial class DSBDASource
     {
     }
 

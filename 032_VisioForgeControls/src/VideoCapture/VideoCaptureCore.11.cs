@@ -253,7 +253,7 @@ namespace VisioForge.Controls.VideoCapture
             // keeps whatever value it had.
             try
             {
-                deviceNotifier = new DeviceNotifier(_deviceNotifierTarget, logger);
+                deviceNotifier = new DeviceNotifier(mediaDevices, logger);
             }
             catch (Exception)
             {
@@ -328,7 +328,7 @@ namespace VisioForge.Controls.VideoCapture
             BDA_SetParameters(bdaTuningParameters);
 
             // If no media control exists, the graph is not started here.
-            _mediaControl?.Run();
+            mediaControl?.Run();
         }
 
         /// <summary>
@@ -354,12 +354,12 @@ namespace VisioForge.Controls.VideoCapture
 
             dsMainScreen.BackgroundColor = Video_Renderer.BackgroundColor;
 
-            if (_screen != null)
+            if (parentControl != null)
             {
                 if (newWidth <= 0 || newHeight <= 0)
                 {
-                    dsMainScreen.Height = _screen.Height;
-                    dsMainScreen.Width = _screen.Width;
+                    dsMainScreen.Height = parentControl.Height;
+                    dsMainScreen.Width = parentControl.Width;
                 }
                 else
                 {
@@ -367,20 +367,20 @@ namespace VisioForge.Controls.VideoCapture
                     dsMainScreen.Width = newWidth;
                 }
 
-                if (_screen.IsHandleCreated)
+                if (parentControl.IsHandleCreated)
                 {
                     // Reading Control.Handle off the UI thread can throw, so the read is
                     // marshalled to the control's thread with a synchronous Invoke.
-                    if (_screen.InvokeRequired)
+                    if (parentControl.InvokeRequired)
                     {
-                        _screen.Invoke(new Action(() =>
+                        parentControl.Invoke(new Action(() =>
                         {
-                            dsMainScreen.ScreenHandle = _screen.Handle;
+                            dsMainScreen.ScreenHandle = parentControl.Handle;
                         }));
                     }
                     else
                     {
-                        dsMainScreen.ScreenHandle = _screen.Handle;
+                        dsMainScreen.ScreenHandle = parentControl.Handle;
                     }
                 }
                 else
@@ -396,7 +396,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 // Forces the control to repaint with the new size and handle.
-                _screen.Invalidate();
+                parentControl.Invalidate();
             }
             else
             {

@@ -30,7 +30,7 @@ namespace VisioForge.Controls.VideoCapture
                 dsMainScreen = null;
             }
 
-            this.dsMainScreen = MediaFramework.Classes.DSVideoRendererBase.CreateRenderer(this.logger, this.ijmxv8M1D1.VideoRendererInternal, this.parentControl);
+            this.dsMainScreen = MediaFramework.Classes.DSVideoRendererBase.CreateRenderer(this.logger, this.videoRendererSettings.VideoRendererInternal, this.parentControl);
             this.dsMainScreen.UseOSD = this.OSD_Enabled;
 
             this.AddVideoHandlers();
@@ -55,9 +55,9 @@ namespace VisioForge.Controls.VideoCapture
                 this.dsMainScreen.VideoInWidth = this.VideoInWidth;
                 this.dsMainScreen.VideoInHeight = this.VideoInHeight;
 
-                // One input pin per entry in xsB9H16B0k, plus one for closed captions: two entries
+                // One input pin per entry in _mixerSources, plus one for closed captions: two entries
                 // with a CC pin gives three pins.
-                var num = this.xsB9H16B0k.Count;
+                var num = this._mixerSources.Count;
                 if (this.videoCaptureSource?.dsCCOutputPin != null)
                 {
                     num++;

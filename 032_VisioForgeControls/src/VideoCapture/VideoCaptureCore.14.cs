@@ -184,7 +184,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (Timeshift_Settings != null)
             {
-                QGKZt1yoVL?.Invoke(this, new TimeshiftFileEventArgs(sbeEncoder.TimeshiftFilename));
+                onTimeshiftFileCreate?.Invoke(this, new TimeshiftFileEventArgs(sbeEncoder.TimeshiftFilename));
             }
 
             // The frame watcher applies only to IP capture or preview with a source set and a
@@ -205,12 +205,12 @@ namespace VisioForge.Controls.VideoCapture
             }
 
             // The interval is computed a second time here from the same source.
-            xbhMJbnnuZ = new FrameWatcher
+            frameWatcher = new FrameWatcher
             {
                 Interval = GetIPCameraDisconnectEventInterval(IP_Camera_Source)
             };
 
-            xbhMJbnnuZ.OnDisconnect += ILlyHnqFKX;
+            frameWatcher.OnDisconnect += FrameWatcher_OnDisconnect;
         }
 
         private void FEventWorker_OnDSEventCode(object sender, DSEventCodeEventArgs e)

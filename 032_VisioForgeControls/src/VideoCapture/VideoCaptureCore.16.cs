@@ -433,14 +433,14 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public void MotionDetection_Update()
         {
-            // Does nothing until v9oaCi7QYa exists. Once it exists, the current JpXyFIeqgs
+            // Does nothing until afMotionDetector exists. Once it exists, the current Motion_DetectionEx
             // settings are applied on each call.
-            if (v9oaCi7QYa == null)
+            if (afMotionDetector == null)
             {
                 return;
             }
 
-            v9oaCi7QYa.SetSettings(JpXyFIeqgs);
+            afMotionDetector.SetSettings(Motion_DetectionEx);
         }
 
         /// <summary>
@@ -466,7 +466,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // This method only creates the renderer, sets its handle and size, and registers it in
             // multiscreenRenderers.
-            renderer = DSVideoRendererBase.CreateRenderer(logger, ijmxv8M1D1.VideoRendererInternal, parentControl);
+            renderer = DSVideoRendererBase.CreateRenderer(logger, videoRendererSettings.VideoRendererInternal, parentControl);
 
             renderer.ScreenHandle = screenHandle;
 

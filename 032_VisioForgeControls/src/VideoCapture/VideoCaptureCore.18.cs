@@ -11,14 +11,14 @@ namespace VisioForge.Controls.VideoCapture
         #region Check license
 
         /// <summary>
-        /// Works out the lowest edition the current settings need and raises clqZbny62L with that
+        /// Works out the lowest edition the current settings need and raises requiredLicense with that
         /// level and the reasons. Settings can only raise the level, never lower it.
         /// </summary>
         private void CheckRequiredLicense()
         {
-            // With nothing attached to clqZbny62L nothing is evaluated, since the result has no
+            // With nothing attached to requiredLicense nothing is evaluated, since the result has no
             // receiver.
-            if (this.clqZbny62L == null)
+            if (this.requiredLicense == null)
                 return;
 
             string empty = string.Empty;
@@ -37,7 +37,7 @@ namespace VisioForge.Controls.VideoCapture
                 || this.Mode == VFVideoCaptureMode.DecklinkSourceCapture)
             {
                 // Formats without a case here add no reason and leave both flags unchanged.
-                switch (this.GetMP4Format())
+                switch (this.GetOutputFormat())
                 {
                     case VFVideoCaptureOutputFormat.DV:
                         empty = empty + "DV output require PROFESSIONAL edition." + Environment.NewLine;
@@ -179,7 +179,7 @@ namespace VisioForge.Controls.VideoCapture
                 level1 = LicenseLevel.Standard;
             }
 
-            this.clqZbny62L((object)this, new LicenseEventArgs(level1, str));
+            this.requiredLicense((object)this, new LicenseEventArgs(level1, str));
         }
 
         #endregion
@@ -191,9 +191,9 @@ namespace VisioForge.Controls.VideoCapture
         public Task StartAsync()
         {
             // This is set before the guard, so it is true even when the start is refused.
-            this.BKfaJnaw7u = true;
+            this.asyncMode = true;
             // If either flag is set, no second Start is queued.
-            if (this.Pm5a2sEhjf || this.o3laLhPWMQ)
+            if (this.isStarting || this.isStarted)
             {
                 // If logger is null, the refusal goes unlogged.
                 ILogger log = this.logger;

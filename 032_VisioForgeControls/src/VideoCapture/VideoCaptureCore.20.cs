@@ -38,7 +38,7 @@ namespace VisioForge.Controls.VideoCapture
             object value1 = null, value2 = null;
             // The source filter exists only while preview or capture has built the graph. Before
             // that this returns null instead of querying the device.
-            if (this.dsVideoCaptureSource == null || this.dsVideoCaptureSource.dsVideoIn == null || this.dsVideoCaptureSource.dsVideoIn.Filter == null)
+            if (this.videoCaptureSource == null || this.videoCaptureSource.dsVideoIn == null || this.videoCaptureSource.dsVideoIn.Filter == null)
             {
                 logger?.Error("You must start preview / capture to set values.");
                 return null;
@@ -46,7 +46,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // A device whose filter does not implement IKsPropertySet yields null here, and no
             // vendor property can be read from it.
-            IKsPropertySet ksPropertySet = this.dsVideoCaptureSource.dsVideoIn.Filter as IKsPropertySet;
+            IKsPropertySet ksPropertySet = this.videoCaptureSource.dsVideoIn.Filter as IKsPropertySet;
             if (ksPropertySet == null)
             {
                 logger?.Error("IKsPropertySet not available for device");
@@ -332,7 +332,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public void Video_CaptureDevice_CrossBar_ClearConnections()
         {
-            _outCon.Clear();
+            crossbarConnections.Clear();
         }
 
         /// <summary>
@@ -370,9 +370,9 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 // If several inputs share a name, the first match wins.
-                for (int i = 0; i < this._inPinItems.Count; i++)
+                for (int i = 0; i < this.crossbarInputPins.Count; i++)
                 {
-                    if (this._inPinItems[i].Name == inputPin)
+                    if (this.crossbarInputPins[i].Name == inputPin)
                     {
                         inID = i;
 
@@ -388,7 +388,7 @@ namespace VisioForge.Controls.VideoCapture
                 // The chosen input index is stored on the output entry.
                 // Video_CaptureDevice_CrossBar_GetConnectedInputForOutput reads it back from
                 // there.
-                this.vdfcs[outID].RoutedTo = inID;
+                this.crossbarOutputPins[outID].RoutedTo = inID;
 
                 conn = new VFCrossBarConnections
                 {
@@ -399,9 +399,9 @@ namespace VisioForge.Controls.VideoCapture
                 // Entries accumulate across calls. Connecting the same pair twice adds two
                 // entries, and only Video_CaptureDevice_CrossBar_ClearConnections empties the
                 // list.
-                this._outCon.Add(conn);
+                this.crossbarConnections.Add(conn);
 
-                // When connectRelated is true, the first pair is already in _outCon and vdfcs
+                // When connectRelated is true, the first pair is already in crossbarConnections and crossbarOutputPins
                 // before the related lookup runs. A later false return or exception leaves that
                 // first connection recorded.
                 if (!connectRelated)
@@ -421,9 +421,9 @@ namespace VisioForge.Controls.VideoCapture
 
                 // If no input carries the related name, inID is not reset and keeps the index
                 // found for the first pair.
-                for (int i = 0; i < this._inPinItems.Count; i++)
+                for (int i = 0; i < this.crossbarInputPins.Count; i++)
                 {
-                    if (this._inPinItems[i].Name != relatedInputPin)
+                    if (this.crossbarInputPins[i].Name != relatedInputPin)
                     {
                         continue;
                     }
@@ -433,7 +433,7 @@ namespace VisioForge.Controls.VideoCapture
                     break;
                 }
 
-                this.vdfcs[outID].RoutedTo = inID;
+                this.crossbarOutputPins[outID].RoutedTo = inID;
 
                 conn = new VFCrossBarConnections
                 {
@@ -441,7 +441,7 @@ namespace VisioForge.Controls.VideoCapture
                     OutPin = outID
                 };
 
-                this._outCon.Add(conn);
+                this.crossbarConnections.Add(conn);
 
                 result = true;
             }
@@ -468,10 +468,10 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                // Any indexing failure, such as a RoutedTo value outside _inPinItems, is caught
+                // Any indexing failure, such as a RoutedTo value outside crossbarInputPins, is caught
                 // and yields an empty string.
-                int inputIndex = this.vdfcs[outID].RoutedTo;
-                return this._inPinItems[inputIndex].Name;
+                int inputIndex = this.crossbarOutputPins[outID].RoutedTo;
+                return this.crossbarInputPins[inputIndex].Name;
             }
             catch
             {
@@ -496,7 +496,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 List<string> result = new List<string>();
                 // This lists every input the output can accept, not the one currently routed.
-                foreach (VFCrossBarInputPin pin in this.vdfcs[outID].InputPins)
+                foreach (VFCrossBarInputPin pin in this.crossbarOutputPins[outID].InputPins)
                 {
                     result.Add(pin.Name);
                 }

@@ -281,7 +281,7 @@ namespace VisioForge.Controls.VideoCapture
         private object _tvMatrix;
         private object _videoEffectsLock;
         private object _videoFilters;
-        private object asyncMode;
+        private bool asyncMode;
         private object B5VHMY40QM;
         private object bridgeCaptureFilterGraph;
         private object ChromaKey;
@@ -290,7 +290,7 @@ namespace VisioForge.Controls.VideoCapture
         private object customFilters;
         private object DevicesProfiles;
         private object djE9VyHUBu;
-        private object droppedFramesInterface;
+        private DirectShowLib.IAMDroppedFrames droppedFramesInterface;
         private object dsVideoCaptureSource;
         private object dxNaAIY8aM;
         private object E1UMMGO0oP;
@@ -309,12 +309,12 @@ namespace VisioForge.Controls.VideoCapture
         private object NAO_Volume;
         private object nPeHybOIY7;
         private object o3laLhPWMQ;
-        private object outputPinNames;
+        private System.Collections.Generic.List<string> outputPinNames;
         private object pipSources;
         private object Pm5a2sEhjf;
         private object PuXZBUEWDy;
         private object pWpHqyPvfD;
-        private object requiredLicense;
+        private System.EventHandler<LicenseEventArgs> requiredLicense;
         private object SGWa1yELjL;
         private object ssp9umkKTf;
         private object timeshiftEngine;

@@ -1,7 +1,10 @@
 using System;
 using System.Linq;
 using System.Runtime.InteropServices;
+using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
+using VisioForge.MediaFramework.Helpers;
+using VisioForge.MediaFramework.Interfaces;
 using VisioForge.Shared;
 using DirectShowLib;
 using VisioForge.Shared.Helpers;
@@ -228,11 +231,11 @@ namespace VisioForge.Controls.VideoCapture
             // Init.
             decklinkSource.OnFilterAdded += IOTZpjJAUY;
 
-            if (decklinkSource.Init(filterGraph, dIX9atoQeq, false))
+            if (decklinkSource.Init(filterGraph, mediaDevices, false))
             {
                 videoPin = decklinkSource.dsVideoOutputPin;
-                audioOutputPin = (IPin)decklinkSource.VideoSource;
-                lZI9pNa8JB = decklinkSource.FrameRate;
+                audioOutputPin = decklinkSource.dsAudioOutputPin;
+                lZI9pNa8JB = decklinkSource.VideoInFrameRate;
                 ynw9WhMvSK = decklinkSource.VideoInWidth;
                 Gcd9iIawR8 = decklinkSource.VideoInHeight;
 

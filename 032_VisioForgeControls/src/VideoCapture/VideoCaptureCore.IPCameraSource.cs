@@ -2,7 +2,9 @@ namespace VisioForge.Controls.VideoCapture
 {
     using System;
 
+    using VisioForge.MediaFramework;
     using VisioForge.MediaFramework.Classes;
+    using VisioForge.MediaFramework.Helpers;
     using VisioForge.Shared;
     using DirectShowLib;
     using VisioForge.Shared.Helpers;

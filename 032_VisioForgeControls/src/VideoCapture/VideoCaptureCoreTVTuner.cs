@@ -46,7 +46,7 @@ namespace VisioForge.Controls.VideoCapture
                 dsCaptureBuilder2 = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
                 dsCaptureBuilder2.SetFiltergraph(dsFilterGraph2);
 
-                dsTVDecoderBase = FilterGraphTools.AddFilterByName(dsFilterGraph2, FilterCategory.AMKSTVTuner, this.TVTuner_Name);
+                dsTVDecoderBase = VisioForge.MediaFramework.FilterGraphTools.AddFilterByName(dsFilterGraph2, FilterCategory.AMKSTVTuner, this.TVTuner_Name);
 
                 // The result of this lookup is not checked, so dsTVDecoder may be null here. Only
                 // the IAMTVTuner lookup result reaches the check below.
@@ -60,7 +60,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // GetTVTunerInterfaces needs the builder, the graph and the capture filter, so any
                 // null one stops here.
-                if (this.UBfMd25sgQ == null)
+                if (this.captureGraphBuilder == null)
                 {
                     this.logger?.Error("dsCaptureBuilder == null");
                     return;
@@ -78,7 +78,7 @@ namespace VisioForge.Controls.VideoCapture
                     return;
                 }
 
-                this.videoCaptureSource.GetTVTunerInterfaces(this.UBfMd25sgQ, out dsTVTuner, out _ /*ITVAudio*/, out dsTVDecoder);
+                this.videoCaptureSource.GetTVTunerInterfaces(this.captureGraphBuilder, out dsTVTuner, out _ /*ITVAudio*/, out dsTVDecoder);
 
                 if (dsTVTuner != null && dsTVDecoder != null)
                 {
@@ -116,16 +116,16 @@ namespace VisioForge.Controls.VideoCapture
                 // different code. If no name matches, the country is left unchanged.
                 dsTVTuner.get_CountryCode(out var countryCode);
 
-                for (var j = 0; j < this.zOMHnMpTns.Count; j++)
+                for (var j = 0; j < this.tvTunerCountries.Count; j++)
                 {
-                    if (this.zOMHnMpTns[j].Name == this.TVTuner_Country)
+                    if (this.tvTunerCountries[j].Name == this.TVTuner_Country)
                     {
-                        if (this.zOMHnMpTns[j].Code != countryCode)
+                        if (this.tvTunerCountries[j].Code != countryCode)
                         {
-                            hr = dsTVTuner.put_CountryCode(this.zOMHnMpTns[j].Code);
+                            hr = dsTVTuner.put_CountryCode(this.tvTunerCountries[j].Code);
                             if (hr != 0)
                             {
-                                this.logger?.Error((string)WQ3iIyFywJ7yRbPN95P());
+                                this.logger?.Error((string)GetTVTunerCountryCodeError());
                             }
                         }
 
@@ -182,15 +182,15 @@ namespace VisioForge.Controls.VideoCapture
 
                     // The current sub-channels are stored even when the channel is unchanged. A
                     // new channel is always set with the default sub-channels.
-                    this.s9B9nwFf1n = (VFTVTunerSubChannel)videoSubChannel;
-                    this.Gcd9gdRfRg = (VFTVTunerSubChannel)audioSubChannel;
+                    this.tvTunerSubChannel = (VFTVTunerSubChannel)videoSubChannel;
+                    this.tvTunerSubChannel2 = (VFTVTunerSubChannel)audioSubChannel;
 
                     if (tunerChannel != this.TVTuner_Channel)
                     {
                         hr = dsTVTuner.put_Channel(this.TVTuner_Channel, AMTunerSubChannel.Default, AMTunerSubChannel.Default);
                         if (hr != 0)
                         {
-                            this.logger?.Error((string)fiV8UWFBDGQnkwas6C2());
+                            this.logger?.Error((string)GetTVTunerChannelError());
                         }
                     }
                 }
@@ -203,8 +203,8 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         dsTVTuner.get_Channel(out var frequency, out var videoSubChannel, out var audioSubChannel);
 
-                        this.s9B9nwFf1n = (VFTVTunerSubChannel)videoSubChannel;
-                        this.Gcd9gdRfRg = (VFTVTunerSubChannel)audioSubChannel;
+                        this.tvTunerSubChannel = (VFTVTunerSubChannel)videoSubChannel;
+                        this.tvTunerSubChannel2 = (VFTVTunerSubChannel)audioSubChannel;
 
                         if (frequency != this.TVTuner_Frequency)
                         {
@@ -245,7 +245,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Any exception is logged and not rethrown, and the remaining settings are
                 // skipped.
-                this.logger?.Error((string)OcSvBZFDQwtpMmOldRL());
+                this.logger?.Error((string)GetTVTunerParametersError());
             }
         }
 
@@ -256,7 +256,7 @@ namespace VisioForge.Controls.VideoCapture
 		private void TVTunerGetTVCountryCodes()
         {
 	        // The list is passed by ref, so the helper may replace it.
-	        VisioForge.Shared.Helpers.DSHelper.TVTunerGetTVCountryCodes(ref zOMHnMpTns);
+	        DSHelper.TVTunerGetTVCountryCodes(ref tvTunerCountries);
         }
 
 	    /// <summary>
@@ -268,32 +268,32 @@ namespace VisioForge.Controls.VideoCapture
 		    try
 		    {
 				// Clearing first keeps repeated calls from duplicating entries.
-				fGV9AJryYu.Clear();
+				_tvTunerFormats.Clear();
 
-			    fGV9AJryYu.Add("Current");
-			    fGV9AJryYu.Add("NTSC M");
-			    fGV9AJryYu.Add("NTSC M J");
-			    fGV9AJryYu.Add("NTSC 433");
-			    fGV9AJryYu.Add("PAL B");
-			    fGV9AJryYu.Add("PAL D");
-			    fGV9AJryYu.Add("PAL H");
-			    fGV9AJryYu.Add("PAL I");
-			    fGV9AJryYu.Add("PAL M");
-			    fGV9AJryYu.Add("PAL N");
-			    fGV9AJryYu.Add("PAL 60");
-			    fGV9AJryYu.Add("SECAM B");
-			    fGV9AJryYu.Add("SECAM D");
-			    fGV9AJryYu.Add("SECAM G");
-			    fGV9AJryYu.Add("SECAM H");
-			    fGV9AJryYu.Add("SECAM K");
-			    fGV9AJryYu.Add("SECAM K1");
-			    fGV9AJryYu.Add("SECAM L");
-			    fGV9AJryYu.Add("SECAM L1");
-			    fGV9AJryYu.Add("PAL N COMBO");
+			    _tvTunerFormats.Add("Current");
+			    _tvTunerFormats.Add("NTSC M");
+			    _tvTunerFormats.Add("NTSC M J");
+			    _tvTunerFormats.Add("NTSC 433");
+			    _tvTunerFormats.Add("PAL B");
+			    _tvTunerFormats.Add("PAL D");
+			    _tvTunerFormats.Add("PAL H");
+			    _tvTunerFormats.Add("PAL I");
+			    _tvTunerFormats.Add("PAL M");
+			    _tvTunerFormats.Add("PAL N");
+			    _tvTunerFormats.Add("PAL 60");
+			    _tvTunerFormats.Add("SECAM B");
+			    _tvTunerFormats.Add("SECAM D");
+			    _tvTunerFormats.Add("SECAM G");
+			    _tvTunerFormats.Add("SECAM H");
+			    _tvTunerFormats.Add("SECAM K");
+			    _tvTunerFormats.Add("SECAM K1");
+			    _tvTunerFormats.Add("SECAM L");
+			    _tvTunerFormats.Add("SECAM L1");
+			    _tvTunerFormats.Add("PAL N COMBO");
 		    }
 		    catch
 		    {
-			    this.logger?.Error((string) YNcufjFgucPFk77yuK3());
+			    this.logger?.Error((string) GetTVFormatsError());
 		    }
 	    }
 

@@ -3,7 +3,10 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Threading.Tasks;
+using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
+using VisioForge.MediaFramework.Helpers;
+using VisioForge.MediaFramework.Interfaces;
 using VisioForge.Shared;
 using VisioForge.Shared.ASIO;
 using DirectShowLib;
@@ -55,9 +58,9 @@ namespace VisioForge.Controls.VideoCapture
 
                 // The push filter exists only after the graph is built, and its interface must be
                 // available before frames are pushed.
-                if (this._push_source_filter != null && this._push_source_filter.IntfAvailable)
+                if (this.pushVideoSource != null && this.pushVideoSource.IntfAvailable)
                 {
-                    this._push_source_filter.PushVideoFrame(frame, frameSize, width, height);
+                    this.pushVideoSource.PushVideoFrame(frame, frameSize, width, height);
                     return true;
                 }
 
@@ -117,15 +120,15 @@ namespace VisioForge.Controls.VideoCapture
 
             // The previous pin reference is released before GetOut overwrites the field, so the
             // old COM reference is not kept.
-            if (_custom_source_pin != null)
+            if (videoPin != null)
             {
-                Marshal.ReleaseComObject(_custom_source_pin);
-                _custom_source_pin = null;
+                Marshal.ReleaseComObject(videoPin);
+                videoPin = null;
             }
 
-            _custom_filter.GetOut(out _custom_source_pin);
+            _custom_filter.GetOut(out videoPin);
 
-            PinHelper.GetPinVideoInfo(_custom_source_pin, out _custom_source_frame_size, out _custom_source_video_format, out _custom_source_bits_per_pixel);
+            PinHelper.GetPinVideoInfo(videoPin, out ynw9WhMvSK, out Gcd9iIawR8, out lZI9pNa8JB);
 
             // The handler is added on each call, so calling this twice subscribes it twice.
             this.OnVideoFrameBuffer += CustomSourceInterface_OnVideoFrameBuffer;
@@ -143,7 +146,7 @@ namespace VisioForge.Controls.VideoCapture
 
         private void AddAdditionalAudioSources()
         {
-            if (_additional_audio_capture_devices.Count > 0)
+            if (additionalAudioSources.Count > 0)
             {
                 TrackFeature("AddAdditionalAudioSources", "Sources");
             }
@@ -174,7 +177,7 @@ namespace VisioForge.Controls.VideoCapture
                     DSAudioInput x = new DSAudioInput(logger);
                     // Only the first entry of the device and format lists is used when mixing, so
                     // both lists need at least one entry here.
-                    x.Name = _additional_audio_capture_devices[0];
+                    x.Name = additionalAudioSources[0];
                     x.Init(filterGraph);
                     x.InitIntf();
 
@@ -182,7 +185,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     DSACMEncoder y = null;
 
-                    if (!string.IsNullOrEmpty(_additional_audio_capture_formats[0]))
+                    if (!string.IsNullOrEmpty(additionalAudioSourceFormats[0]))
                     {
                         y = new DSACMEncoder(logger);
                         y.SetOut("PCM");
@@ -198,13 +201,13 @@ namespace VisioForge.Controls.VideoCapture
                             Marshal.ReleaseComObject(push_output_pin);
 
                             y.GetOut(out push_output_pin);
-                            PinHelper.ApplyAudioFormat(push_output_pin, _additional_audio_capture_formats[0], false, 0, logger);
+                            PinHelper.ApplyAudioFormat(push_output_pin, additionalAudioSourceFormats[0], false, 0, logger);
                         }
                     }
 
                     // References to both filters are kept together; the encoder is null when no
                     // format was requested.
-                    _additional_audio_sources.Add(new Tuple<DSAudioInput, DSACMEncoder>(x, y));
+                    additionalAudioInputs.Add(new Tuple<DSAudioInput, DSACMEncoder>(x, y));
 
                     if (push_output_pin != null)
                     {
@@ -224,14 +227,14 @@ namespace VisioForge.Controls.VideoCapture
 
             // Without mixing, each extra device gets its own input filter, but none of them is
             // connected here.
-            foreach (var audio_device in _additional_audio_capture_devices)
+            foreach (var audio_device in additionalAudioSources)
             {
                 DSAudioInput input = new DSAudioInput(logger);
                 input.Name = audio_device;
                 input.Init(filterGraph);
                 input.InitIntf();
 
-                _additional_audio_sources.Add(new Tuple<DSAudioInput, DSACMEncoder>(input, null));
+                additionalAudioInputs.Add(new Tuple<DSAudioInput, DSACMEncoder>(input, null));
             }
         }
 
@@ -327,8 +330,8 @@ namespace VisioForge.Controls.VideoCapture
                         videoCaptureSource.MPEGEncName = Video_CaptureDevice_InternalMPEGEncoder_Name;
 
                         videoCaptureSource.OnFilterAdded += VideoCaptureFilter_OnFilterAdded;
-                        videoCaptureSource.InitSimple(filterGraph, _video_capture_init_info);
-                        videoCaptureSource.InitDeviceSimple(filterGraph, _video_capture_device_info);
+                        videoCaptureSource.InitSimple(filterGraph, mediaDevices);
+                        videoCaptureSource.InitDeviceSimple(filterGraph, mediaControl);
                     }
 
                     // The previous pin reference is released before it is replaced by the video

@@ -17,7 +17,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// Provides ASIO audio source.
     /// </summary>
-    public class DSASIOInput : DSBaseFilter
+    public partial class DSASIOInput : DSBaseFilter
     {
         bool disposed;
         AsioOut asioOut;

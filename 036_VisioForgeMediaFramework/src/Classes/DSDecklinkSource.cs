@@ -15,7 +15,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// DirectShow Decklink input
     /// </summary>
-    public class DSDecklinkSource : IDisposable
+    public partial class DSDecklinkSource : IDisposable
     {
         #region Events
 

@@ -7,7 +7,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// Class DSDeviceProfile - decribes TV Tuner and TV Card device profile.
     /// </summary>
-    public class DSDeviceProfile
+    public partial class DSDeviceProfile
     {
         /// <summary>
         /// Logger.

@@ -17,7 +17,7 @@ using VisioForge.Types;
 
 namespace VisioForge.MediaFramework.Classes
 {
-    public class DSNDISource : IDisposable
+    public partial class DSNDISource : IDisposable
     {
         private readonly ILogger _logger;
 

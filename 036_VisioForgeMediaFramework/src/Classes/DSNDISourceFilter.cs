@@ -12,7 +12,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// Implements DirectShow NDI Source filter.
     /// </summary>
-    public class DSNDISourceFilter : DSBaseFilter
+    public partial class DSNDISourceFilter : DSBaseFilter
     {
         /// <summary>
         /// Gets or sets the URL.

@@ -9,7 +9,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// Infinite Pin Tee: hands one stream to any number of outputs.
     /// </summary>
-    public class DSInfTee : DSBaseFilter
+    public partial class DSInfTee : DSBaseFilter
     {
         private static readonly DSFilterInitInfo InfTee = new DSFilterInitInfo { Name = "Infinite Pin Tee Filter", CLSID = new Guid("F8388A40-D5BB-11d0-BE5A-0080C706568E") };
 

@@ -12,7 +12,7 @@ namespace VisioForge.MediaFramework.Classes
     /// Update and removes itself in Clear. The stream, colour-adjustment and frame members are
     /// for renderers that support them; the base has none of that and reports so.
     /// </summary>
-    public abstract class DSVideoRendererBase
+    public abstract partial class DSVideoRendererBase
     {
         protected DSVideoRendererBase(global::Serilog.ILogger logger)
         {

@@ -36,7 +36,5 @@ namespace VisioForge.MediaFramework.Classes
         public override void Update(IFilterGraph2 filterGraph)
         {
         }
-        public DirectShowLib.IBaseFilter _videoRenderer;
-
     }
 }

@@ -264,7 +264,7 @@ namespace VisioForge.MediaFramework
         }
     }
 
-    public static class PinHelper
+    public static partial class PinHelper
     {
         private static AMMediaType GetConnectionType(IPin pin)
         {

@@ -8,7 +8,7 @@ namespace VisioForge.MediaFramework.Interfaces
     /// The filters the SDK adds by CLSID. The vendor filters are not on this machine: each CLSID here is made from
     /// the filter's name (name-based GUID), so the stand-in graph host can tell them apart.
     /// </summary>
-    public static class DSFilterInitInfoConsts
+    public static partial class DSFilterInitInfoConsts
     {
         public static readonly DSFilterInitInfo GDCLMP4Muxer = new DSFilterInitInfo { Name = "GDCLMP4Muxer", CLSID = new Guid("0d96bea8-bd95-30b0-ab09-3f0a5959406a") };
 
