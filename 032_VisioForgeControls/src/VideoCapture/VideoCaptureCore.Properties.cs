@@ -22,10 +22,10 @@ namespace VisioForge.Controls.VideoCapture
         {
             // While the flag is set, the call only logs and returns at once, so a second caller
             // never blocks on the lock below.
-            if (!this.DC9awJT0aJ)
+            if (!this.isStopping)
             {
                 // The lock keeps two Stop calls from running StopIntl at the same time.
-                lock (this.vsDZoXUq5t)
+                lock (this.stopLock)
                 {
                     this.StopIntl();
                 }

@@ -10,7 +10,7 @@ using VisioForge.MediaFramework.Interfaces;
 /// Init must succeed before Build, and dsMux must be assigned before Init, since both use the mux
 /// and encoder filters.
 /// </summary>
-public class DSFLACEncoder : DSMostSimpleBaseFilter, IVFAVEncoder, IDisposable
+public partial class DSFLACEncoder : DSMostSimpleBaseFilter, IVFAVEncoder, IDisposable
 {
     private string _filename;
 

@@ -12,7 +12,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// Class for MP4 (H.264) CUDA encoding.
     /// </summary>
-    public class DSMP4CUDAEncoder : DSMostSimpleBaseFilter, IVFAVEncoder, IDisposable
+    public partial class DSMP4CUDAEncoder : DSMostSimpleBaseFilter, IVFAVEncoder, IDisposable
     {
         /// <summary>
         /// These are the parameter identifiers and the H.264 codec type passed to INVVESetting in

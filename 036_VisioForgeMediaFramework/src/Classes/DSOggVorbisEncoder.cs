@@ -10,7 +10,7 @@ namespace VisioForge.MediaFramework.Classes
     /// Sets up a Vorbis encoder filter feeding an Ogg mux filter. Call Init first, then ConnectIn
     /// to attach the audio source, then Build to link encoder to mux and set the output file.
     /// </summary>
-    public class DSOggVorbisEncoder : DSMostSimpleBaseFilter, IVFAVEncoder, IDisposable
+    public partial class DSOggVorbisEncoder : DSMostSimpleBaseFilter, IVFAVEncoder, IDisposable
     {
         private string FFileName;
         public string FileName

@@ -11,7 +11,7 @@ namespace VisioForge.MediaFramework.Classes
     /// ConnectIn feeds audio to the encoder, and Build links the encoder output to the multiplexer
     /// and sets the output file.
     /// </summary>
-    public class DSSpeexEncoder : DSMostSimpleBaseFilter, IVFAVEncoder, IDisposable
+    public partial class DSSpeexEncoder : DSMostSimpleBaseFilter, IVFAVEncoder, IDisposable
     {
         public string FileName { get; set; }
 

@@ -152,6 +152,50 @@ namespace VisioForge.MediaFramework.Classes
             }
         }
 
+        /// <summary>
+        /// Writes the device's H264 stream from <paramref name="pin"/> straight into an MP4 file:
+        /// muxer (named, or the GDCL / Monogram one) and file writer, with the device's audio when
+        /// <paramref name="audio"/> is set.
+        /// </summary>
+        public bool H264DirectCapture(IFilterGraph2 filterGraph, IPin pin, string filename, bool audio, string muxerName, bool monogramMuxer)
+        {
+            var muxer = new DSBaseFilter(this.Logger) { Name = string.IsNullOrEmpty(muxerName) ? "MP4 mux" : muxerName };
+            if (!muxer.InitCLSID(filterGraph, monogramMuxer ? Interfaces.DSFilterInitInfoConsts.MonogramMP4Muxer : Interfaces.DSFilterInitInfoConsts.GDCLMP4Muxer))
+            {
+                this.Logger?.Error("Unable to create MP4 muxer for H264 direct capture.");
+                return false;
+            }
+
+            if (muxer.ConnectIn(filterGraph, pin, true, false, null) != 0)
+            {
+                this.Logger?.Error("Unable to connect H264 stream to MP4 muxer.");
+                return false;
+            }
+
+            if (audio && this.dsAudioOutputPin != null && muxer.ConnectIn(filterGraph, this.dsAudioOutputPin, true, false, null) != 0)
+            {
+                this.Logger?.Error("Unable to connect audio to MP4 muxer.");
+            }
+
+            var writer = new DSFileWriter(this.Logger);
+            if (!writer.Init(filterGraph, filename) || writer.ConnectIn(filterGraph, muxer) != 0)
+            {
+                this.Logger?.Error("Unable to write H264 direct capture to " + filename);
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Direct capture of a Sensoray card: its H264 video pin (and audio) into the output file.
+        /// </summary>
+        public bool H264Sensoray(IFilterGraph2 filterGraph, bool audio)
+        {
+            var pin = this.dsVideoIn?.GetPinWithMediaTypeAndSubtype(PinDirection.Output, MediaType.Video, MediaSubType.H264, true) ?? this.dsVideoOutputPin;
+            return pin != null && this.H264DirectCapture(filterGraph, pin, this.Filename, audio, null, false);
+        }
+
         private static int FromBCD(uint value) => (int)(((value >> 4) * 10) + (value & 0x0F));
 
         private static IPin FindOutputPinOfCategory(IBaseFilter filter, Guid category)

@@ -13,7 +13,7 @@ namespace VisioForge.MediaFramework.Classes
     /// The video effects filter: its effect list (EffectsIntf), chroma key and motion detection settings,
     /// and the frames (24 and 32 bit) and motion matrices it hands back.
     /// </summary>
-    public class DSVideoEffectsPro : DSBaseFilter
+    public partial class DSVideoEffectsPro : DSBaseFilter
     {
         /// <summary>
         /// CLSID made from the filter's name (the vendor filter is not on this machine).
