@@ -323,7 +323,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 catch
                 {
-                    logger?.Error(Shared.Language.Str.Unable_to_create_output_file);
+                    logger?.Error(Resources.Resources.Unable_to_create_output_file);
                     return false;
                 }
 

@@ -261,31 +261,31 @@ namespace VisioForge.Controls.VideoCapture
                 switch (filterType)
                 {
                     case VFSpecialFilterType.AudioInput:
-                        this.FillSpecialFilters(filterType, this.X4V9lhSqEa, ref this.Ock9CRvptJ);
+                        this.FillSpecialFilters(filterType, this._directShowFilters, ref this.Ock9CRvptJ);
                         return Ock9CRvptJ;
 
                     case VFSpecialFilterType.AudioOutput:
-                        this.FillSpecialFilters(filterType, this.X4V9lhSqEa, ref this.ycA9JlyeX2);
+                        this.FillSpecialFilters(filterType, this._directShowFilters, ref this.ycA9JlyeX2);
                         return ycA9JlyeX2;
 
                     case VFSpecialFilterType.VideoInput:
-                        this.FillSpecialFilters(filterType, this.X4V9lhSqEa, ref this.vd597Z5M2a);
+                        this.FillSpecialFilters(filterType, this._directShowFilters, ref this.vd597Z5M2a);
                         return vd597Z5M2a;
 
                     case VFSpecialFilterType.AudioCompressor:
-                        this.FillSpecialFilters(filterType, this.X4V9lhSqEa, ref this.g9B9UI4GhE);
+                        this.FillSpecialFilters(filterType, this._directShowFilters, ref this.g9B9UI4GhE);
                         return g9B9UI4GhE;
 
                     case VFSpecialFilterType.AudioDecompressor:
-                        this.FillSpecialFilters(filterType, this.X4V9lhSqEa, ref this.gcg92WVlOy);
+                        this.FillSpecialFilters(filterType, this._directShowFilters, ref this.gcg92WVlOy);
                         return gcg92WVlOy;
 
                     case VFSpecialFilterType.MKV_DEMUX:
-                        this.FillSpecialFilters(filterType, this.X4V9lhSqEa, ref this.YTf9Lr8YZN);
+                        this.FillSpecialFilters(filterType, this._directShowFilters, ref this.YTf9Lr8YZN);
                         return YTf9Lr8YZN;
 
                     case VFSpecialFilterType.VideoDecompress:
-                        this.FillSpecialFilters(filterType, this.X4V9lhSqEa, ref this.cDs9wHNkCQ);
+                        this.FillSpecialFilters(filterType, this._directShowFilters, ref this.cDs9wHNkCQ);
                         return cDs9wHNkCQ;
                     case VFSpecialFilterType.VideoCompress:
                         YoR9QCj2XG.Clear();

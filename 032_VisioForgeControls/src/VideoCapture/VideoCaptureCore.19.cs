@@ -41,7 +41,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // The redistributable check with a dialog runs only when no custom redistributable
                 // is enabled and the dialog is not disabled.
-                CheckRedist(true, null);
+                CheckRedists(true, null);
             }
 
             ErrorHappen = false;
@@ -62,7 +62,7 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                logHelper?.ClearLog();
+                logDialog?.ClearLog();
 
                 if (!string.IsNullOrEmpty(Debug_Dir))
                 {
@@ -330,7 +330,7 @@ namespace VisioForge.Controls.VideoCapture
                     else if (Mode == VFVideoCaptureMode.IPPreview ||
                              Mode == VFVideoCaptureMode.IPCapture ||
                              Motion_Detection != null ||
-                             customFilters.Count() > 0 ||
+                             customProcessingFilters.Count() > 0 ||
                              Decklink_Output != null ||
                              Virtual_Camera_Output_Enabled ||
                              Face_Tracking != null ||
@@ -365,7 +365,7 @@ namespace VisioForge.Controls.VideoCapture
                         else if ((Network_Streaming_Enabled && Network_Streaming_Format != VFNetworkStreamingFormat.WMV) ||
                                  Decklink_Output != null ||
                                  Face_Tracking != null ||
-                                 customFilters.Count() > 0)
+                                 customProcessingFilters.Count() > 0)
                         {
                             licenseLevel = 3;
                         }

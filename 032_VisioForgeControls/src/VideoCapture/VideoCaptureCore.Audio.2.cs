@@ -79,7 +79,7 @@ namespace VisioForge.Controls.VideoCapture
 			{
 				// Failures are only logged, never rethrown. When no logger is set, the error is
 				// dropped silently.
-				ILogger logger = logger;
+				ILogger logger = this.logger;
 				logger?.Error(exception.Message, exception);
 			}
 		}
@@ -153,7 +153,7 @@ namespace VisioForge.Controls.VideoCapture
 			}
 			catch (Exception exception)
 			{
-				ILogger logger = logger;
+				ILogger logger = this.logger;
 				logger?.Error(exception.Message, exception);
 			}
 		}
@@ -227,7 +227,7 @@ namespace VisioForge.Controls.VideoCapture
 			}
 			catch (Exception exception)
 			{
-				ILogger logger = logger;
+				ILogger logger = this.logger;
 				logger?.Error(exception.Message, exception);
 			}
 		}

@@ -39,7 +39,7 @@ namespace VisioForge.Controls.VideoCapture
                                 (processor.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetFrequency(frequency);
                                 (processor.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStages(stages);
                                 (processor.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStartPhase(startPhase);
-                                (processor.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).Separate = separate;
+                                (processor.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).FSeparate = separate;
                             }
                         }
                     }
@@ -65,7 +65,7 @@ namespace VisioForge.Controls.VideoCapture
                                 (audioEffectsProcessor.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetFrequency(frequency);
                                 (audioEffectsProcessor.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStages(stages);
                                 (audioEffectsProcessor.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStartPhase(startPhase);
-                                (audioEffectsProcessor.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).Separate = separate;
+                                (audioEffectsProcessor.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).FSeparate = separate;
                                 // This break leaves the switch just as the one after the if block
                                 // does. Both paths end the call.
                                 break;
@@ -83,7 +83,7 @@ namespace VisioForge.Controls.VideoCapture
                                 (audioEffectsProcessor2.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetFrequency(frequency);
                                 (audioEffectsProcessor2.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStages(stages);
                                 (audioEffectsProcessor2.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStartPhase(startPhase);
-                                (audioEffectsProcessor2.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).Separate = separate;
+                                (audioEffectsProcessor2.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).FSeparate = separate;
                                 break;
                             }
                         }
@@ -99,7 +99,7 @@ namespace VisioForge.Controls.VideoCapture
                                 (audioEffectsProcessor3.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetFrequency(frequency);
                                 (audioEffectsProcessor3.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStages(stages);
                                 (audioEffectsProcessor3.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStartPhase(startPhase);
-                                (audioEffectsProcessor3.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).Separate = separate;
+                                (audioEffectsProcessor3.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).FSeparate = separate;
                                 break;
                             }
                         }
@@ -115,7 +115,7 @@ namespace VisioForge.Controls.VideoCapture
                                 (audioEffectsProcessor4.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetFrequency(frequency);
                                 (audioEffectsProcessor4.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStages(stages);
                                 (audioEffectsProcessor4.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).SetStartPhase(startPhase);
-                                (audioEffectsProcessor4.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).Separate = separate;
+                                (audioEffectsProcessor4.Filters[id] as VisioForge.MediaFramework.DSP.Phaser).FSeparate = separate;
                                 break;
                             }
                         }

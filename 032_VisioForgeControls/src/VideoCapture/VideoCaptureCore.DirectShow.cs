@@ -313,7 +313,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Only the legacy filter category is searched, and any exception counts as having
                 // no dialog.
-                return FilterHelper.FilterHasDialog(name, FilterCategory.LegacyAmFilterCategory, pageType);
+                return DSHelper.FilterHasDialog(name, FilterCategory.LegacyAmFilterCategory, pageType);
             }
             catch (Exception)
             {
@@ -332,7 +332,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // A failure returns 0, which callers cannot tell apart from a filter whose merit
                 // really is 0.
-                return this.SrC9y9ABbk.GetFilterMerit(name, string.Empty);
+                return this.meritManager.GetFilterMerit(name, string.Empty);
             }
             catch (Exception ex)
             {
@@ -353,7 +353,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Any exception is logged and reported as false, the same result as a merit that
                 // could not be set.
-                return this.SrC9y9ABbk.SetFilterMerit(name, string.Empty, merit);
+                return this.meritManager.SetFilterMerit(name, string.Empty, merit);
             }
             catch (Exception ex)
             {

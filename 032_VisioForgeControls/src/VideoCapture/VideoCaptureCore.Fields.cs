@@ -325,7 +325,7 @@ namespace VisioForge.Controls.VideoCapture
         private object tvtuner_min_channel;
         private object uEJ9S2ZUhZ;
         private object UOcHu6Ferg;
-        private object V1P9koXU2k;
+        private System.Collections.Generic.List<string> V1P9koXU2k;
         private object v9oaCi7QYa;
         private object vdfcs;
         private object WWaMhslTUN;

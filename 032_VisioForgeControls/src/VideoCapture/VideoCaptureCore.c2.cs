@@ -431,6 +431,139 @@ namespace VisioForge.Controls.VideoCapture
             this.mediaEvent = null;
         }
 
+        /// <summary>
+        /// Which capture modes only preview (they show the source and write no file).
+        /// </summary>
+        private static class VFVideoCaptureModeHelper
+        {
+            public static bool IsPreview(VFVideoCaptureMode mode) => mode.ToString().EndsWith("Preview", StringComparison.Ordinal);
+        }
+
+        /// <summary>
+        /// Message boxes the component shows, owned by its host control when it has one.
+        /// </summary>
+        private static class MessageBoxHelper
+        {
+            public static void Show(Control owner, string text)
+            {
+                if (owner != null)
+                {
+                    MessageBox.Show(owner, text);
+                }
+                else
+                {
+                    MessageBox.Show(text);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The debug files Start writes into Debug_Dir in debug mode.
+        /// </summary>
+        private static class DebugHelper
+        {
+            /// <summary>
+            /// The operating system, runtime, processor count and memory of this machine.
+            /// </summary>
+            public static void WriteSystemInfo(string fileName)
+            {
+                var text = new System.Text.StringBuilder();
+                text.AppendLine("OS: " + Environment.OSVersion);
+                text.AppendLine("64-bit OS: " + Environment.Is64BitOperatingSystem + ", 64-bit process: " + Environment.Is64BitProcess);
+                text.AppendLine("CLR: " + Environment.Version);
+                text.AppendLine("Processors: " + Environment.ProcessorCount);
+                text.AppendLine("Working set: " + Environment.WorkingSet);
+                System.IO.File.WriteAllText(fileName, text.ToString());
+            }
+
+            /// <summary>
+            /// The DirectShow devices (video and audio inputs, audio outputs) and filters of this
+            /// machine, one name a line.
+            /// </summary>
+            public static void WriteDirectShowInfo(bool devices, bool filters, string devicesFileName, string filtersFileName)
+            {
+                if (devices)
+                {
+                    var names = new List<string>();
+                    foreach (var category in new[] { FilterCategory.VideoInputDevice, FilterCategory.AudioInputDevice, FilterCategory.AudioRendererCategory })
+                    {
+                        AddNames(names, category, false);
+                    }
+
+                    System.IO.File.WriteAllLines(devicesFileName, names);
+                }
+
+                if (filters)
+                {
+                    var names = new List<string>();
+                    AddNames(names, FilterCategory.LegacyAmFilterCategory, false);
+                    System.IO.File.WriteAllLines(filtersFileName, names);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Renderer helpers of the multiscreen output.
+        /// </summary>
+        private static class DSUtils
+        {
+            /// <summary>
+            /// Has a renderer apply its current settings to its window.
+            /// </summary>
+            public static void UpdateRendererSettings(DSVideoRendererBase renderer)
+            {
+                try
+                {
+                    renderer.Update(null);
+                }
+                catch (Exception)
+                {
+                    // A renderer without a graph has nothing to update.
+                }
+            }
+        }
+
+        /// <summary>
+        /// Fills <paramref name="list"/> with the filters of a special kind: the devices of the
+        /// matching category, or, for decoders and demultiplexers, the DirectShow filters (of
+        /// <paramref name="filters"/>) whose names say so.
+        /// </summary>
+        private void FillSpecialFilters(VFSpecialFilterType filterType, List<string> filters, ref List<string> list)
+        {
+            if (list == null)
+            {
+                list = new List<string>();
+            }
+
+            list.Clear();
+
+            switch (filterType)
+            {
+                case VFSpecialFilterType.AudioInput:
+                    AddNames(list, FilterCategory.AudioInputDevice, false);
+                    break;
+                case VFSpecialFilterType.AudioOutput:
+                    AddNames(list, FilterCategory.AudioRendererCategory, false);
+                    break;
+                case VFSpecialFilterType.VideoInput:
+                    AddNames(list, FilterCategory.VideoInputDevice, false);
+                    break;
+                case VFSpecialFilterType.AudioCompressor:
+                    AddNames(list, FilterCategory.AudioCompressorCategory, true);
+                    break;
+                case VFSpecialFilterType.AudioDecompressor:
+                    list.AddRange(filters.FindAll(f => f.IndexOf("Audio", StringComparison.OrdinalIgnoreCase) >= 0 && f.IndexOf("Decoder", StringComparison.OrdinalIgnoreCase) >= 0));
+                    break;
+                case VFSpecialFilterType.VideoDecompress:
+                    list.AddRange(filters.FindAll(f => f.IndexOf("Video", StringComparison.OrdinalIgnoreCase) >= 0 && f.IndexOf("Decoder", StringComparison.OrdinalIgnoreCase) >= 0));
+                    break;
+                case VFSpecialFilterType.MKV_DEMUX:
+                    list.AddRange(filters.FindAll(f => (f.IndexOf("Matroska", StringComparison.OrdinalIgnoreCase) >= 0 || f.IndexOf("MKV", StringComparison.OrdinalIgnoreCase) >= 0)
+                                                        && (f.IndexOf("Splitter", StringComparison.OrdinalIgnoreCase) >= 0 || f.IndexOf("Demux", StringComparison.OrdinalIgnoreCase) >= 0)));
+                    break;
+            }
+        }
+
         #region Outputs (CaptureMain Steps 7, 12 and 13)
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace VisioForge.MediaFramework.DSP
     /// 1, 2, 4, 8, 16 kHz, each with a gain in dB limited to +-MaxGain. Bands above Nyquist are
     /// skipped.
     /// </summary>
-    public class EqualizerEffect : FrameAudioEffect
+    public partial class EqualizerEffect : FrameAudioEffect
     {
         private static readonly double[] Centers = { 31, 62, 125, 250, 500, 1000, 2000, 4000, 8000, 16000 };
 

@@ -5,7 +5,7 @@ namespace VisioForge.MediaFramework.DSP
     /// <summary>
     /// Fade (in / out) audio effect.
     /// </summary>
-    public class Fade : BaseAudioEffect
+    public partial class Fade : BaseAudioEffect
     {
         /// <summary>
         /// Fade start time.
