@@ -142,6 +142,8 @@ namespace DirectShowLib
             return guid.ToString();
         }
 
+        public static readonly DsGuid Empty = Guid.Empty;
+
         public static implicit operator Guid(DsGuid g)
         {
             return g.guid;
