@@ -11,7 +11,7 @@ namespace VisioForge.Shared.MFP
     /// <summary>
     /// Image helpers: strides, bitmap to/from unmanaged frame buffers, resizing and colour values.
     /// </summary>
-    public static class ImageHelper
+    public static partial class ImageHelper
     {
         /// <summary>
         /// Stride of an RGB32 row (4 bytes a pixel).

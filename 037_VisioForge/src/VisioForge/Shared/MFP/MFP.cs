@@ -12,7 +12,7 @@ namespace VisioForge.Shared.MFP
     /// RGB buffers, drawing one RGB24 image onto another, and emptying a filter graph.
     /// Buffers are bottom-up DIB rows without padding unless a stride is given.
     /// </summary>
-    public static class MFP
+    public static partial class MFP
     {
         /// <summary>
         /// Lists the audio output devices and their jacks whose name contains deviceNameFilter
