@@ -138,7 +138,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.MediaDevices dIX9atoQeq;
         private VisioForge.MediaFramework.MediaDevices dsDevices;
         private DSVideoCaptureSource dsVideoCaptureSource1;
-        private GMFBridgeController Dx8aPRhVFg;
+        private IGMFBridgeController Dx8aPRhVFg;
         private VisioForge.MediaFramework.Classes.DSFileWriter E6WMXMrquL;
         private VisioForge.MediaFramework.Classes.DSCatFilter edlH3n7kki;
         private VisioForge.MediaFramework.Classes.DSFileWriter ELJMH519lX;

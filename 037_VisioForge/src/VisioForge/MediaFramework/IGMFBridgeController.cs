@@ -8,15 +8,17 @@ namespace VisioForge.MediaFramework
     /// </summary>
     [ComImport]
     [Guid("8C4D8054-FCBA-4783-865A-7E8B3C814011")]
-    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IGMFBridgeController
     {
-        void AddStream([MarshalAs(UnmanagedType.Bool)] bool bVideo, int AllowedTypes, [MarshalAs(UnmanagedType.Bool)] bool bDiscardUnconnected);
+        [PreserveSig]
+        int AddStream([MarshalAs(UnmanagedType.Bool)] bool bVideo, eFormatType AllowedTypes, [MarshalAs(UnmanagedType.Bool)] bool bDiscardUnconnected);
 
-        [return: MarshalAs(UnmanagedType.IUnknown)]
-        object InsertSinkFilter([MarshalAs(UnmanagedType.IUnknown)] object pGraph);
+        [PreserveSig]
+        int InsertSinkFilter(DirectShowLib.IFilterGraph pGraph, out DirectShowLib.IBaseFilter ppFilter);
 
-        void InsertSourceFilter([MarshalAs(UnmanagedType.IUnknown)] object pUnkSourceGraphSinkFilter, [MarshalAs(UnmanagedType.IUnknown)] object pRenderGraph, [MarshalAs(UnmanagedType.IUnknown)] out object ppFilter);
+        [PreserveSig]
+        int InsertSourceFilter(DirectShowLib.IBaseFilter pUnkSourceGraphSinkFilter, DirectShowLib.IGraphBuilder pRenderGraph, out DirectShowLib.IBaseFilter ppFilter);
 
         [return: MarshalAs(UnmanagedType.IUnknown)]
         object CreateSourceGraph([MarshalAs(UnmanagedType.BStr)] string strFile, [MarshalAs(UnmanagedType.IUnknown)] object pGraph);
@@ -24,7 +26,8 @@ namespace VisioForge.MediaFramework
         [return: MarshalAs(UnmanagedType.IUnknown)]
         object CreateRenderGraph([MarshalAs(UnmanagedType.IUnknown)] object pSourceGraphSinkFilter, [MarshalAs(UnmanagedType.IUnknown)] object pRenderGraph);
 
-        void BridgeGraphs([MarshalAs(UnmanagedType.IUnknown)] object pSourceGraphSinkFilter, [MarshalAs(UnmanagedType.IUnknown)] object pRenderGraphSourceFilter);
+        [PreserveSig]
+        int BridgeGraphs(DirectShowLib.IBaseFilter pSourceGraphSinkFilter, DirectShowLib.IBaseFilter pRenderGraphSourceFilter);
 
         void SetNotify(IntPtr hwnd, int msg);
 

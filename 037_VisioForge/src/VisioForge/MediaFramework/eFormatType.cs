@@ -16,6 +16,11 @@ namespace VisioForge.MediaFramework
         /// <summary>
         /// The any format.
         /// </summary>
-        Any = 2
+        Any = 2,
+
+        // The capture code's names for members above
+        eUncompressed = Uncompressed,
+        eMuxInputs = MuxInputs,
+        eAny = Any
     }
 }
