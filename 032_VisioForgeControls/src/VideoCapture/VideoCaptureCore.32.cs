@@ -9,7 +9,7 @@ namespace VisioForge.Controls.VideoCapture
     using DirectShowLib;
     using VisioForge.Shared.Helpers;
     using Serilog;
-    using VisioForge.Tools.TagLib;
+    using TagLib;
     using VisioForge.Types;
     using VisioForge.Types.Sources;
 
