@@ -103,7 +103,7 @@ namespace VisioForge.Controls.VideoCapture
         /// <summary>
         /// Calls GetSource on the entry each time rather than reading a stored field.
         /// </summary>
-        internal static VFPIPSource GetPIPSource(object entry) => ((PIPSourceEntry)entry).GetSource();
+        internal static VFPIPSource GetPIPSource(object entry) => ((PIPSources.SourceEntry)entry).GetSourceType();
 
         /// <summary>
         /// The filter must be a DSSimpleBaseFilter. The pin found is returned as object for the

@@ -273,7 +273,7 @@ namespace VisioForge.Controls.VideoCapture
         private object _filtercollection_video;
         private BarcodeReaderVF _frameDataProcessor;
         private object _inPinItems;
-        private object _mixerSources;
+        private System.Collections.Generic.List<PIPSources.SourceEntry> _mixerSources;
         private object _motionDetector;
         private object _outCon;
         private DSPushVideoSource _push_source_filter;

@@ -1,0 +1,189 @@
+// Private helpers of VideoCaptureCore that Core 21-38 use and no piece held (c3): the picture-in-picture
+// mixer's source entries, the log level converter, and the proxies and handlers written from their uses.
+namespace VisioForge.Controls.VideoCapture
+{
+    using System;
+
+    using DirectShowLib;
+
+    using VisioForge.MediaFramework.Classes;
+    using VisioForge.Types;
+    using VisioForge.Types.Sources;
+
+    public partial class VideoCaptureCore
+    {
+        /// <summary>
+        /// The picture-in-picture mixer's sources.
+        /// </summary>
+        internal static class PIPSources
+        {
+            /// <summary>
+            /// One source of the mixer: what it is (device, screen, file or IP camera) with its
+            /// settings, its layer on the mixed frame, and the filters the graph builds for it, up
+            /// to the pin that feeds the mixer.
+            /// </summary>
+            internal sealed class SourceEntry
+            {
+                public IPin OutputPin;
+
+                public DSCatFilter ColorSpaceConverter;
+
+                public DSNetworkSourceFFMPEG FFMPEGSource;
+
+                public DSNetworkSourceWMV WMVSource;
+
+                public DSVLCSource VLCSource;
+
+                public DSLAVSource LAVSource;
+
+                public DSRTSPSourceLive555 RTSPLive555Source;
+
+                public DSMJPEGSource MJPEGSource;
+
+                public DSRTSPSourceLowLatency RTSPLowLatencySource;
+
+                public DSNDISourceFilter NDISource;
+
+                public DSNDISource NDISDKSource;
+
+                private readonly VFPIPSource sourceType;
+
+                private readonly DSVideoCaptureSource videoCaptureSource = new DSVideoCaptureSource();
+
+                private readonly DSScreenSource screenSource = new DSScreenSource();
+
+                private readonly DSBaseFilter fileSource = new DSBaseFilter();
+
+                private readonly DSSampleGrabber sampleGrabber = new DSSampleGrabber();
+
+                private string name;
+
+                private string deviceName;
+
+                private string videoFormat;
+
+                private double frameRate;
+
+                private bool useBestFormat;
+
+                private string filename;
+
+                private IPCameraSourceSettings ipCameraSettings;
+
+                private ScreenCaptureSourceSettings screenSettings;
+
+                private int index;
+
+                private int left;
+
+                private int top;
+
+                private int alpha = 255;
+
+                private bool flipX;
+
+                private bool flipY;
+
+                private bool transparent;
+
+                private bool enabled = true;
+
+                private object tag;
+
+                public SourceEntry(VFPIPSource sourceType, string name)
+                {
+                    this.sourceType = sourceType;
+                    this.name = name;
+                }
+
+                public int Width { get; set; }
+
+                public int Height { get; set; }
+
+                public VFPIPSource GetSourceType() => this.sourceType;
+
+                public string GetName() => this.name;
+
+                public string GetDeviceName() => this.deviceName;
+
+                public void SetDeviceName(string value) => this.deviceName = value;
+
+                public string GetVideoFormat() => this.videoFormat;
+
+                public void SetVideoFormat(string format, double rate, bool useBest)
+                {
+                    this.videoFormat = format;
+                    this.frameRate = rate;
+                    this.useBestFormat = useBest;
+                }
+
+                public double GetFrameRate() => this.frameRate;
+
+                public bool GetUseBestFormat() => this.useBestFormat;
+
+                public string GetFilename() => this.filename;
+
+                public string GetFileName() => this.filename;
+
+                public void SetFilename(string value) => this.filename = value;
+
+                public IPCameraSourceSettings GetIPCameraSettings() => this.ipCameraSettings;
+
+                public void SetIPCameraSettings(IPCameraSourceSettings value) => this.ipCameraSettings = value;
+
+                public ScreenCaptureSourceSettings GetScreenSettings() => this.screenSettings;
+
+                public void SetScreenSettings(ScreenCaptureSourceSettings value) => this.screenSettings = value;
+
+                public void SetIndex(int value) => this.index = value;
+
+                public int GetIndex() => this.index;
+
+                public int GetLeft() => this.left;
+
+                public void SetLeft(int value) => this.left = value;
+
+                public int GetTop() => this.top;
+
+                public void SetTop(int value) => this.top = value;
+
+                /// <summary>
+                /// Opacity of the layer, 0 (clear) to 255 (solid).
+                /// </summary>
+                public int GetAlpha() => this.alpha;
+
+                public void SetAlpha(int value) => this.alpha = value;
+
+                public bool GetFlipX() => this.flipX;
+
+                public bool GetFlipY() => this.flipY;
+
+                public void SetFlip(bool x, bool y)
+                {
+                    this.flipX = x;
+                    this.flipY = y;
+                }
+
+                public bool GetTransparent() => this.transparent;
+
+                public void SetTransparent(bool value) => this.transparent = value;
+
+                public bool GetEnabled() => this.enabled;
+
+                public void SetEnabled(bool value) => this.enabled = value;
+
+                public object GetTag() => this.tag;
+
+                public void SetTag(object value) => this.tag = value;
+
+                public DSVideoCaptureSource GetVideoCaptureSource() => this.videoCaptureSource;
+
+                public DSScreenSource GetScreenSource() => this.screenSource;
+
+                public DSBaseFilter GetFileSource() => this.fileSource;
+
+                public DSSampleGrabber GetSampleGrabber() => this.sampleGrabber;
+            }
+        }
+    }
+}
