@@ -4,6 +4,7 @@ namespace VisioForge.Controls.VideoCapture
     using System;
     using System.Runtime.InteropServices;
 
+    using VisioForge.MediaFramework;
     using VisioForge.MediaFramework.Classes;
     using DirectShowLib;
     using VisioForge.Shared.Helpers;

@@ -1,3 +1,4 @@
+using global::VisioForge.MediaFramework;
 using global::VisioForge.MediaFramework.Classes;
 using global::DirectShowLib;
 using global::VisioForge.Shared.Helpers;

@@ -7,6 +7,7 @@ using VisioForge.Types;
 using System.Linq;
 
 using VisioForge.Shared;
+using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Shared.Helpers;
 using Serilog;

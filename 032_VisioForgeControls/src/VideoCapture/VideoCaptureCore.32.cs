@@ -4,6 +4,7 @@ namespace VisioForge.Controls.VideoCapture
     using System.ComponentModel;
     using System.Runtime.InteropServices;
     using System.Windows.Forms;
+    using VisioForge.MediaFramework;
     using VisioForge.MediaFramework.Classes;
     using VisioForge.Shared;
     using DirectShowLib;

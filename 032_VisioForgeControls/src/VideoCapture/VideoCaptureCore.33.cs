@@ -539,7 +539,7 @@ namespace VisioForge.Controls.VideoCapture
 		/// </summary>
 		internal static object GetDoneString()
 		{
-			return Localization.Strings.Done;
+			return Resources.Resources.Done;
 		}
 
 		/// <summary>
@@ -553,7 +553,7 @@ namespace VisioForge.Controls.VideoCapture
 
 		internal static object GetVideoInfTeeConnectErrorString()
 		{
-			return Localization.Strings.Unable_to_connect_VideoOutput_pin_to_VideoInfTee_input__NS;
+			return Resources.Resources.Unable_to_connect_VideoOutput_pin_to_VideoInfTee_input__NS;
 		}
 
 		/// <summary>
@@ -577,12 +577,12 @@ namespace VisioForge.Controls.VideoCapture
 
 		internal static object GetNetworkStreamingAudioConnectErrorString()
 		{
-			return Localization.Strings.Network_streaming__Unable_to_connect_writer_to_source__audio___NS;
+			return Resources.Resources.Network_streaming__Unable_to_connect_writer_to_source__audio___NS;
 		}
 
 		internal static object GetAddingAudioStreamString()
 		{
-			return Localization.Strings.Adding_audio_stream;
+			return Resources.Resources.Adding_audio_stream;
 		}
 
 		internal static bool IsCustomRedistEnabled()
@@ -619,27 +619,27 @@ namespace VisioForge.Controls.VideoCapture
 
 		internal static object GetCantAddAudioOutputFilterString()
 		{
-			return Localization.Strings.Can_t_add_audio_output_filter_;
+			return Resources.Resources.Can_t_add_audio_output_filter_;
 		}
 
 		internal static object GetMainScreenConnectErrorString()
 		{
-			return Localization.Strings.Unable_to_connect_main_screen_filter_to_video_output_pin;
+			return Resources.Resources.Unable_to_connect_main_screen_filter_to_video_output_pin;
 		}
 
 		internal static object GetUpdatingVideoRendererDoneString()
 		{
-			return Localization.Strings.Updating_video_renderer___Done;
+			return Resources.Resources.Updating_video_renderer___Done;
 		}
 
 		internal static object GetInitiatingVideoEffectsString()
 		{
-			return Localization.Strings.Initiating_video_effects;
+			return Resources.Resources.Initiating_video_effects;
 		}
 
 		internal static object GetInitiatingVideoEffectsDoneString()
 		{
-			return Localization.Strings.Initiating_video_effects___Done;
+			return Resources.Resources.Initiating_video_effects___Done;
 		}
 
 		internal static bool InitAudioOutputInterface(object output, object graph)
@@ -689,7 +689,7 @@ namespace VisioForge.Controls.VideoCapture
 
 		internal static object GetExceptionString()
 		{
-			return Localization.Strings.Exception;
+			return Resources.Resources.Exception;
 		}
 
 		internal static bool StartFFMPEGPipeBeforeRun(object output)
@@ -933,7 +933,7 @@ namespace VisioForge.Controls.VideoCapture
 
 		internal static object GetRendererInfTeeConnectErrorString()
 		{
-			return Localization.Strings.Can_t_connect_video_renderer_Inf_Tee_to_output_video_pin;
+			return Resources.Resources.Can_t_connect_video_renderer_Inf_Tee_to_output_video_pin;
 		}
 
 		internal static object GetRendererDeinterlaceVMR9Mode(object settings)
@@ -943,12 +943,12 @@ namespace VisioForge.Controls.VideoCapture
 
 		internal static object GetAdditionalRendererConnectErrorString()
 		{
-			return Localization.Strings.Can_t_connect_additional_video_renderer;
+			return Resources.Resources.Can_t_connect_additional_video_renderer;
 		}
 
 		internal static object GetToInfTeeString()
 		{
-			return Localization.Strings.to_Inf_Tee;
+			return Resources.Resources.to_Inf_Tee;
 		}
 
 		internal static int GetVideoRendererListCount(object list)
