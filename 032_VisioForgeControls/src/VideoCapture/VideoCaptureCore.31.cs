@@ -41,7 +41,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (StringHelper.IsNullOrEmpty(settings.URL))
             {
-                logger?.Error(Languages.VideoCapture.Resources.IP_Camera_URL_is_incorrect);
+                logger?.Error(Resources.Resources.IP_Camera_URL_is_incorrect);
                 return false;
             }
 
@@ -138,7 +138,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (StringHelper.IsNullOrEmpty(settings.URL))
             {
-                logger?.Error(Languages.VideoCapture.Resources.IP_Camera_URL_is_incorrect);
+                logger?.Error(Resources.Resources.IP_Camera_URL_is_incorrect);
                 return false;
             }
 
@@ -251,7 +251,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (StringHelper.IsNullOrEmpty(settings.URL))
             {
-                logger?.Error(Languages.VideoCapture.Resources.IP_Camera_URL_is_incorrect);
+                logger?.Error(Resources.Resources.IP_Camera_URL_is_incorrect);
                 return false;
             }
 

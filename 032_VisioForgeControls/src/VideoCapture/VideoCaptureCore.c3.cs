@@ -3,8 +3,14 @@
 namespace VisioForge.Controls.VideoCapture
 {
     using System;
+    using System.Drawing;
+    using System.Drawing.Imaging;
 
     using DirectShowLib;
+
+    using Serilog;
+
+    using VisioForge.MediaFramework;
 
     using VisioForge.MediaFramework.Classes;
     using VisioForge.Types;
@@ -12,6 +18,86 @@ namespace VisioForge.Controls.VideoCapture
 
     public partial class VideoCaptureCore
     {
+        /// <summary>
+        /// Gives the custom source's pin the format and frame rate chosen; a refusal is logged.
+        /// </summary>
+        private static void SampleGrabberVideoFormatHelper(ILogger log, IAMStreamConfig streamConfig, VFVideoCaptureFormat format, double frameRate)
+        {
+            if (!DSHelper.ApplyVideoFormat(streamConfig, format, frameRate))
+            {
+                log?.Error("Unable to set video format: " + format?.Name);
+            }
+        }
+
+        /// <summary>
+        /// The frame colour space of a pixel format.
+        /// </summary>
+        internal static class RAWImageColorSpaceHelper
+        {
+            public static RAWImageColorSpace ToColorSpace(PixelFormat pixelFormat)
+            {
+                switch (pixelFormat)
+                {
+                    case PixelFormat.Format24bppRgb:
+                        return RAWImageColorSpace.RGB24;
+                    case PixelFormat.Format32bppRgb:
+                    case PixelFormat.Format32bppArgb:
+                    case PixelFormat.Format32bppPArgb:
+                        return RAWImageColorSpace.RGB32;
+                    default:
+                        return RAWImageColorSpace.None;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The low and high 16-bit words of a 32-bit value.
+        /// </summary>
+        internal static class MathHelper
+        {
+            public static uint LowWord(uint value) => value & 0xFFFF;
+
+            public static uint HighWord(uint value) => value >> 16;
+        }
+
+        /// <summary>
+        /// Kinds of capture mode.
+        /// </summary>
+        internal static class VFVideoCaptureModeHelper
+        {
+            /// <summary>
+            /// A preview mode: it shows the source and writes no file.
+            /// </summary>
+            public static bool IsPreview(VFVideoCaptureMode mode) => mode.ToString().EndsWith("Preview", StringComparison.Ordinal);
+        }
+
+        /// <summary>
+        /// Pictures of the screen.
+        /// </summary>
+        internal static class ScreenCaptureHelper
+        {
+            /// <summary>
+            /// A bitmap of the screen area (null when the screen can't be read).
+            /// </summary>
+            public static Bitmap CaptureScreen(Rectangle area)
+            {
+                try
+                {
+                    var bitmap = new Bitmap(area.Width, area.Height, PixelFormat.Format24bppRgb);
+                    using (var g = Graphics.FromImage(bitmap))
+                    {
+                        g.CopyFromScreen(area.Location, Point.Empty, area.Size);
+                    }
+
+                    return bitmap;
+                }
+                catch (Exception)
+                {
+                    return null;
+                }
+            }
+        }
+
         /// <summary>
         /// The picture-in-picture mixer's sources.
         /// </summary>

@@ -377,7 +377,7 @@ namespace VisioForge.MediaFramework
         }
     }
 
-    public static class StringHelper
+    public static partial class StringHelper
     {
         /// <summary>
         /// Zero-terminated UTF-8 copy in AllocHGlobal memory.
