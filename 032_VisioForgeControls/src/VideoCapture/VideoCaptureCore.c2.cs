@@ -432,14 +432,6 @@ namespace VisioForge.Controls.VideoCapture
         }
 
         /// <summary>
-        /// Which capture modes only preview (they show the source and write no file).
-        /// </summary>
-        private static class VFVideoCaptureModeHelper
-        {
-            public static bool IsPreview(VFVideoCaptureMode mode) => mode.ToString().EndsWith("Preview", StringComparison.Ordinal);
-        }
-
-        /// <summary>
         /// Message boxes the component shows, owned by its host control when it has one.
         /// </summary>
         private static class MessageBoxHelper
