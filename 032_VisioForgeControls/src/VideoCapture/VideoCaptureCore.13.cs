@@ -940,7 +940,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         this.SeparateCaptureBridgeConnectVideoInput();
 
-                        if (!this.Audio_RecordAudio && this.bridgeCaptureFilterGraph == null)
+                        if (!this.Audio_RecordAudio && this.Ow0a6wKpZg == null)
                         {
                             this.SeparateCaptureAddBridgeCapturePart();
                         }
@@ -1011,7 +1011,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         this.SeparateCaptureBridgeConnectAudioInput();
 
-                        if (this.bridgeCaptureFilterGraph == null)
+                        if (this.Ow0a6wKpZg == null)
                         {
                             this.SeparateCaptureAddBridgeCapturePart();
                         }

@@ -95,13 +95,13 @@ namespace VisioForge.Controls.VideoCapture
 
             logger?.Debug("Capture - Step 26");
 
-            // With autostart, the output filename is stored in sHcaigib9L before the separate
+            // With autostart, the output filename is stored in _separateCaptureFilename before the separate
             // capture starts on it.
             if (this.SeparateCapture_Enabled && BpYaEOuG2b != null)
             {
                 if (this.SeparateCapture_AutostartCapture)
                 {
-                    this.sHcaigib9L = this.Output_Filename;
+                    this._separateCaptureFilename = this.Output_Filename;
                     this.SeparateCapture_Start(Output_Filename);
                 }
             }
@@ -111,7 +111,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // For the external-exe MP4 formats, no capture is started here. Only the filename
                 // and the hGAa4Nyhxi flag are set.
-                this.sHcaigib9L = this.Output_Filename;
+                this._separateCaptureFilename = this.Output_Filename;
                 this.hGAa4Nyhxi = true;
             }
 

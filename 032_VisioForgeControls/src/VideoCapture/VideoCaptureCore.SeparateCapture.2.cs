@@ -43,9 +43,9 @@ namespace VisioForge.Controls.VideoCapture
                     else if (SeparateCapture_Enabled &&
                         (GetOutputFormat() == VFVideoCaptureOutputFormat.MP4_HW || GetOutputFormat() == VFVideoCaptureOutputFormat.MPEG_TS))
                     {
-                        if (dxNaAIY8aM != null)
+                        if (mfEncoder != null)
                         {
-                            result = dxNaAIY8aM.SeparateCaptureResume() == 0;
+                            result = mfEncoder.SeparateCaptureResume() == 0;
                         }
                         else
                         {
@@ -117,12 +117,12 @@ namespace VisioForge.Controls.VideoCapture
         /// <param name="filename">New filename.</param>
         public bool SeparateCapture_ChangeFilenameOnTheFly(string filename)
         {
-            // When djE9VyHUBu is set, the change is only queued and true is returned at once, so
+            // When parentControl is set, the change is only queued and true is returned at once, so
             // the caller never sees whether the switch itself succeeded.
-            if (djE9VyHUBu != null)
+            if (parentControl != null)
             {
                 EventWorkerTask(
-                       djE9VyHUBu,
+                       parentControl,
                        new Action<string>(SeparateCaptureDelegateMethod),
                        filename);
 
@@ -140,7 +140,7 @@ namespace VisioForge.Controls.VideoCapture
         /// <param name="filename">New filename.</param>
         public Task<bool> SeparateCapture_ChangeFilenameOnTheFlyAsync(string filename)
         {
-            // Runs the switch on the thread pool directly and does not go through the djE9VyHUBu
+            // Runs the switch on the thread pool directly and does not go through the parentControl
             // queue.
             return Task.Run(() => SeparateCapture_ChangeFilenameOnTheFlyInternal(filename));
         }
@@ -164,8 +164,8 @@ namespace VisioForge.Controls.VideoCapture
 
             // The old name is kept for the finished-file event and for tagging once its writer has
             // been switched away.
-            var previousFilename = sHcaigib9L;
-            sHcaigib9L = filename;
+            var previousFilename = _separateCaptureFilename;
+            _separateCaptureFilename = filename;
 
             try
             {
@@ -193,9 +193,9 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // The directory is created only for paths that contain a backslash; a bare
                         // name resolves against the working directory.
-                        if (sHcaigib9L.Contains("\\"))
+                        if (_separateCaptureFilename.Contains("\\"))
                         {
-                            var path = Path.GetDirectoryName(sHcaigib9L);
+                            var path = Path.GetDirectoryName(_separateCaptureFilename);
                             if (!string.IsNullOrEmpty(path))
                             {
                                 Directory.CreateDirectory(path);
@@ -240,17 +240,17 @@ namespace VisioForge.Controls.VideoCapture
                     }
                 }
 
-                K9xyedOErF?.Invoke(this, new SeparateCaptureFileEventArgs(previousFilename));
+                _separateCaptureStopped?.Invoke(this, new SeparateCaptureFileEventArgs(previousFilename));
 
-                sHcaigib9L = filename;
+                _separateCaptureFilename = filename;
 
-                // These formats switch inside dxNaAIY8aM, and the call does nothing when it is
+                // These formats switch inside mfEncoder, and the call does nothing when it is
                 // null.
                 if (GetOutputFormat() == VFVideoCaptureOutputFormat.MP4_HW ||
                     GetOutputFormat() == VFVideoCaptureOutputFormat.MPEG_TS ||
                     GetOutputFormat() == VFVideoCaptureOutputFormat.MOV)
                 {
-                    dxNaAIY8aM?.ChangeFilename(filename);
+                    mfEncoder?.ChangeFilename(filename);
                 }
                 else if (GetOutputFormat() == VFVideoCaptureOutputFormat.FFMPEG_DLL)
                 {
@@ -345,7 +345,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 // Raised only after the writer and bridge are back in place, carrying the new
                 // name.
-                QEqymKkIZr?.Invoke(this, new SeparateCaptureFileEventArgs(sHcaigib9L));
+                QEqymKkIZr?.Invoke(this, new SeparateCaptureFileEventArgs(_separateCaptureFilename));
 
                 // Tags go to the finished file, and only in these preview modes, which include
                 // more modes than the probe check above.

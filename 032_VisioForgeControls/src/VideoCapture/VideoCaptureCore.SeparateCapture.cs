@@ -125,7 +125,7 @@ namespace VisioForge.Controls.VideoCapture
                         break;
                 }
 
-                if (this._separateCaptureMediaControl != null)
+                if (this.BpYaEOuG2b != null)
                 {
                     var format = this.SeparateCapture_OutputFormat;
                     // The separate media control is run only for formats that are not the
@@ -133,7 +133,7 @@ namespace VisioForge.Controls.VideoCapture
                     // the encoder further down.
                     if (format != VFVideoCaptureOutputFormat.MULTIPLEXER && format != VFVideoCaptureOutputFormat.MP4_INTERNAL && format != VFVideoCaptureOutputFormat.MKV_INTERNAL && format != VFVideoCaptureOutputFormat.MKV_INTERNAL_RECURSIVE)
                     {
-                        hr = _separateCaptureMediaControl.Run();
+                        hr = BpYaEOuG2b.Run();
                     }
                 }
                 else // GMF mode
@@ -148,9 +148,9 @@ namespace VisioForge.Controls.VideoCapture
                         {
                             // A failure while removing the old filters is only logged, so the
                             // rebuild still goes ahead.
-                            if (this._separateCaptureGraph != null)
+                            if (this.Ow0a6wKpZg != null)
                             {
-                                VisioForge.Shared.MFP.MFP.DSRemoveAllFilters(this._separateCaptureGraph);
+                                VisioForge.Shared.MFP.MFP.DSRemoveAllFilters(this.Ow0a6wKpZg);
                             }
                         }
                         catch (Exception ex)
@@ -158,7 +158,7 @@ namespace VisioForge.Controls.VideoCapture
                             this.logger?.Error(ex.Message, ex);
                         }
 
-                        this._bridgeSourceFilter.Clear(null);
+                        this.oeBaFro7yt.Clear(null);
 
                         this.SeparateCaptureAddBridgeCapturePart();
 
@@ -167,7 +167,7 @@ namespace VisioForge.Controls.VideoCapture
                         SeparateCaptureBridgeGetAudioOutput();
 
                         // Start GMF graph
-                        if (this._gmfBridge.BridgeGraphs(this._bridgeSinkFilter.Filter, this._bridgeSourceFilter.Filter) != 0)
+                        if (this.Dx8aPRhVFg.BridgeGraphs(this.sLFaWixn0Z.Filter, this.oeBaFro7yt.Filter) != 0)
                         {
                             this.logger?.Error(Resources.Resources.Unable_to_bridge_graphs_in_GMF);
                             return false;
@@ -175,7 +175,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         // A failed run is logged but does not end the call, so the method still
                         // returns true.
-                        hr = this._gmfBridge.Run();
+                        hr = this.Dx8aPRhVFg.Run();
                         if (hr != 0)
                         {
                             // The HRESULT is printed as eight uppercase hex digits. For example,
@@ -196,17 +196,17 @@ namespace VisioForge.Controls.VideoCapture
                     case VFVideoCaptureOutputFormat.MKV:
                     case VFVideoCaptureOutputFormat.MKV_INTERNAL:
                     case VFVideoCaptureOutputFormat.MKV_INTERNAL_RECURSIVE:
-                        if (this._mfEncoder != null)
+                        if (this.mfEncoder != null)
                         {
-                            this._mfEncoder.SeparateCaptureStart(filename);
+                            this.mfEncoder.SeparateCaptureStart(filename);
                         }
 
                         break;
                     case VFVideoCaptureOutputFormat.MP4_INTERNAL:
                         // The Started event is raised only for MP4_INTERNAL in this method.
-                        if (this._separateCaptureStarted != null)
+                        if (this.QEqymKkIZr != null)
                         {
-                            this._separateCaptureStarted(this, new SeparateCaptureFileEventArgs(_separateCaptureFilename));
+                            this.QEqymKkIZr(this, new SeparateCaptureFileEventArgs(_separateCaptureFilename));
                         }
 
                         break;
@@ -258,9 +258,9 @@ namespace VisioForge.Controls.VideoCapture
                 this._separateCaptureActive = false;
                 var hr = 0;
 
-                if (this._separateCaptureMediaControl != null)
+                if (this.BpYaEOuG2b != null)
                 {
-                    hr = _separateCaptureMediaControl.Stop();
+                    hr = BpYaEOuG2b.Stop();
                     if (hr != 0)
                     {
                         this.logger?.Error("dsSeparateCaptureMediaControl: unable to stop. hr=0x" + hr.ToString("x8", CultureInfo.InvariantCulture));
@@ -272,10 +272,10 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         FilterState filterState;
 
-                        hr = this._separateCaptureMediaControl.GetState(0, out filterState);
+                        hr = this.BpYaEOuG2b.GetState(0, out filterState);
                         if (hr == 0)
                         {
-                            hr = this._separateCaptureMediaControl.Stop();
+                            hr = this.BpYaEOuG2b.Stop();
                         }
 
                         if (hr != 0)
@@ -312,9 +312,9 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // In bridged mode nothing is stopped and no event is raised unless an encoder
                     // exists, yet the method still returns true.
-                    if (this._mfEncoder != null)
+                    if (this.mfEncoder != null)
                     {
-                        this._mfEncoder.SeparateCaptureStop();
+                        this.mfEncoder.SeparateCaptureStop();
 
                         if (this._separateCaptureStopped != null)
                         {
@@ -375,15 +375,15 @@ namespace VisioForge.Controls.VideoCapture
 
                 // When a separate media control exists, Pause always returns true once this branch
                 // is reached.
-                if (this._separateCaptureMediaControl != null)
+                if (this.BpYaEOuG2b != null)
                 {
-                    this._separateCaptureMediaControl.Pause();
+                    this.BpYaEOuG2b.Pause();
 
                     this._separateCapturePaused = true;
 
                     // Passing nulls disconnects the bridge, so no samples reach the separate graph
                     // while it is paused.
-                    this._gmfBridge.BridgeGraphs(null, null);
+                    this.Dx8aPRhVFg.BridgeGraphs(null, null);
 
                     return true;
                 }
@@ -396,7 +396,7 @@ namespace VisioForge.Controls.VideoCapture
                         this.SeparateCapture_OutputFormat == VFVideoCaptureOutputFormat.MKV_INTERNAL ||
                         this.SeparateCapture_OutputFormat == VFVideoCaptureOutputFormat.MKV_INTERNAL_RECURSIVE)
                     {
-                        var res = this._mfEncoder?.SeparateCapturePause();
+                        var res = this.mfEncoder?.SeparateCapturePause();
 
                         // A null encoder yields a null result, which does not equal 0, so the call
                         // returns false.

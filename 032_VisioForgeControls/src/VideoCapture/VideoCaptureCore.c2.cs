@@ -804,12 +804,10 @@ namespace VisioForge.Controls.VideoCapture
                 AudioQuality = output.Audio_Quality,
                 VideoEndUsage = output.Video_EndUsage,
                 VideoAutoAltRef = output.Video_AutoAltRef,
-                VideoKeyframeMaxInterval = output.Video_Keyframe_MaxInterval,
+                VideoFixedKeyframeInterval = output.Video_Keyframe_MaxInterval,
                 VideoLagInFrames = output.Video_LagInFrames,
                 VideoSpatialResamplingAllowed = output.Video_SpatialResampling_Allowed,
                 VideoSpatialResamplingUpThreshold = output.Video_SpatialResampling_UpThreshold,
-                VideoStaticThreshold = output.Video_StaticThreshold,
-                VideoTokenPartition = output.Video_TokenPartition,
             };
 
             if (!this.webMEncoder.Init(this.filterGraph))
@@ -841,20 +839,20 @@ namespace VisioForge.Controls.VideoCapture
         }
 
         /// <summary>
-        /// The Windows Media writer with the output's profile (internal, external or custom).
+        /// The Windows Media writer with the profile of <paramref name="format"/> (internal, external or custom).
         /// </summary>
-        private DSWMVEncoder CreateWMVEncoder(bool audioPresent)
+        private DSWMVEncoder CreateWMVEncoder(object format, bool audioPresent)
         {
             var encoder = new DSWMVEncoder(this.logger)
             {
                 Filename = this.Output_Filename,
                 AudioPresent = audioPresent,
-                InternalProfilesNames = this._wmvInternalProfileNames,
-                InternalProfilesData = this._wmvProfileNames,
-                V8Profiles = this.wmv8Profiles,
+                WMVInternalProfilesNames = this._wmvInternalProfileNames,
+                WMVInternalProfilesData = this._wmvProfileNames,
+                WMV8Profiles = this.wmv8Profiles,
             };
 
-            if (this.Output_Format is VFWMVOutput wmv)
+            if (format is VFWMVOutput wmv)
             {
                 encoder.Mode = wmv.Mode;
                 encoder.Internal_Profile_Name = wmv.Internal_Profile_Name;
@@ -869,6 +867,9 @@ namespace VisioForge.Controls.VideoCapture
                 encoder.Custom_Audio_PeakBufferSize = wmv.Custom_Audio_PeakBufferSize;
                 encoder.Custom_Audio_StreamPresent = wmv.Custom_Audio_StreamPresent;
                 encoder.Custom_Video_Bitrate = wmv.Custom_Video_Bitrate;
+                encoder.Custom_Video_PeakBitRate = wmv.Custom_Video_Peak_BitRate;
+                encoder.Custom_Video_Buffer_UseDefault = wmv.Custom_Video_Buffer_UseDefault;
+                encoder.Custom_Video_Smoothness = wmv.Custom_Video_Smoothness;
                 encoder.Custom_Video_FrameRate = wmv.Custom_Video_FrameRate;
                 encoder.Custom_Video_Width = wmv.Custom_Video_Width;
                 encoder.Custom_Video_Height = wmv.Custom_Video_Height;
@@ -880,9 +881,10 @@ namespace VisioForge.Controls.VideoCapture
                 encoder.InputVideoWidth = this.ynw9WhMvSK;
                 encoder.InputVideoHeight = this.Gcd9iIawR8;
             }
-            else if (this.Output_Format is VFWMAOutput wma)
+            else if (format is VFWMAOutput wma)
             {
                 encoder.Mode = wma.Mode;
+                encoder.VideoPresent = false;
                 encoder.Internal_Profile_Name = wma.Internal_Profile_Name;
                 encoder.External_Profile_File_Name = wma.External_Profile_FileName;
                 encoder.Custom_Profile_Name = wma.Custom_Profile_Name;
@@ -898,14 +900,14 @@ namespace VisioForge.Controls.VideoCapture
 
         private void AddWMVOutputVideo()
         {
-            this.wmvEncoder = this.CreateWMVEncoder(this.AudioRecorded);
+            this.wmvEncoder = this.CreateWMVEncoder(this.Output_Format, this.AudioRecorded);
             if (!this.wmvEncoder.Init(this.filterGraph))
             {
                 this.logger?.Error("Unable to init Windows Media encoder.");
                 return;
             }
 
-            this.wmvEncoder.CreateProfile();
+            this.wmvEncoder.ApplyParameters();
             if (this.wmvEncoder.ConnectVideoIn(this.filterGraph, this.videoPin) != 0)
             {
                 this.logger?.Error("Unable to connect WMV encoder to video source.");
@@ -933,14 +935,14 @@ namespace VisioForge.Controls.VideoCapture
 
         private void AddWMAOutput()
         {
-            this.wmvEncoder = this.CreateWMVEncoder(this.audioOutputPin != null);
+            this.wmvEncoder = this.CreateWMVEncoder(this.Output_Format, this.audioOutputPin != null);
             if (!this.wmvEncoder.Init(this.filterGraph))
             {
                 this.logger?.Error("Unable to init Windows Media encoder.");
                 return;
             }
 
-            this.wmvEncoder.CreateProfile();
+            this.wmvEncoder.ApplyParameters();
             this.wmvEncoder.ConnectAudioIn(this.filterGraph, this.audioOutputPin);
             ReleasePin(ref this.audioOutputPin);
         }
@@ -1299,13 +1301,13 @@ namespace VisioForge.Controls.VideoCapture
                 Filename = this.Output_Filename,
                 AudioEnabled = this.AudioRecorded,
                 VideoCodec = output.Video_Codec,
-                VideoCodecUseFiltersCategory = output.Video_Codec_UseFiltersCategory,
+                VideoDS = output.Video_Codec_UseFiltersCategory,
                 AudioCodec = output.Audio_Codec,
-                AudioCodecUseFiltersCategory = output.Audio_Codec_UseFiltersCategory,
+                AudioDS = output.Audio_Codec_UseFiltersCategory,
                 AudioBPS = output.Audio_BPS,
                 MuxFilterIsEncoder = output.MuxFilter_IsEncoder,
                 SpecialFileWriterNeeded = output.SpecialFileWriter_Needed,
-                SpecialFileWriterName = output.SpecialFileWriter_FilterName,
+                SpecialFileWriterFilterName = output.SpecialFileWriter_FilterName,
             };
 
             if (!this.customEncoder.Init(this.filterGraph))
@@ -1321,7 +1323,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (!this.AudioRecorded)
             {
-                this.customEncoder.Build(this.filterGraph);
+                this.customEncoder.Build(this.graphBuilder);
             }
         }
 
@@ -1335,11 +1337,12 @@ namespace VisioForge.Controls.VideoCapture
                     Filename = this.Output_Filename,
                     AudioEnabled = true,
                     AudioCodec = output.Audio_Codec,
-                    AudioCodecUseFiltersCategory = output.Audio_Codec_UseFiltersCategory,
+                    AudioUseCompression = !string.IsNullOrEmpty(output.Audio_Codec),
+                    AudioDS = output.Audio_Codec_UseFiltersCategory,
                     AudioBPS = output.Audio_BPS,
                     MuxFilterIsEncoder = output.MuxFilter_IsEncoder,
                     SpecialFileWriterNeeded = output.SpecialFileWriter_Needed,
-                    SpecialFileWriterName = output.SpecialFileWriter_FilterName,
+                    SpecialFileWriterFilterName = output.SpecialFileWriter_FilterName,
                 };
 
                 if (!this.customEncoder.Init(this.filterGraph))
@@ -1351,7 +1354,7 @@ namespace VisioForge.Controls.VideoCapture
 
             this.customEncoder.ConnectAudioIn(this.filterGraph, this.audioOutputPin);
             ReleasePin(ref this.audioOutputPin);
-            this.customEncoder.Build(this.filterGraph);
+            this.customEncoder.Build(this.graphBuilder);
         }
 
         /// <summary>
@@ -1364,7 +1367,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 Filename = filename,
                 Settings = this.Output_Format as VFFFMPEGOutput,
-                AudioEnabled = this.AudioRecorded,
+                AudioAvailable = this.AudioRecorded,
             };
 
             if (!this.ffmpegEncoder.Init(this.filterGraph) || !this.ffmpegEncoder.InitIntf())
@@ -1373,14 +1376,10 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            if (this.ffmpegEncoder.ConnectVideoIn(this.filterGraph, this.videoPin) == 0)
+            this.ffmpegEncoder.Update();
+            if (this.ffmpegEncoder.ConnectIn(this.filterGraph, this.videoPin, true) == 0)
             {
                 ReleasePin(ref this.videoPin);
-            }
-
-            if (!this.AudioRecorded)
-            {
-                this.ffmpegEncoder.Build(this.filterGraph);
             }
         }
 
@@ -1391,9 +1390,8 @@ namespace VisioForge.Controls.VideoCapture
                 this.AddFFMPEGVideo(this.Output_Filename);
             }
 
-            this.ffmpegEncoder?.ConnectAudioIn(this.filterGraph, this.audioOutputPin);
+            this.ffmpegEncoder?.ConnectIn(this.filterGraph, this.audioOutputPin, true);
             ReleasePin(ref this.audioOutputPin);
-            this.ffmpegEncoder?.Build(this.filterGraph);
         }
 
         /// <summary>
@@ -1531,9 +1529,9 @@ namespace VisioForge.Controls.VideoCapture
 
             this.acmEncoder = new DSACMEncoder(this.logger)
             {
-                Name = output?.Name,
+                CodecName = output?.Name,
                 Channels = output?.Channels ?? 0,
-                Filename = this.Output_Filename,
+                FileName = this.Output_Filename,
                 AddFileWriter = true,
             };
 
@@ -1568,12 +1566,11 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         private void AddNetworkStreamingWMV()
         {
-            this.wmvStreamingEncoder = this.CreateWMVEncoder(this.StreamingAudio);
+            this.wmvStreamingEncoder = this.CreateWMVEncoder(this.Network_Streaming_Output, this.StreamingAudio);
             this.wmvStreamingEncoder.Name = "WM Writer (NS)";
             this.wmvStreamingEncoder.Filename = string.Empty;
-            this.wmvStreamingEncoder.NetworkStreaming = true;
-            this.wmvStreamingEncoder.NetworkPort = this.Network_Streaming_Network_Port;
-            this.wmvStreamingEncoder.NetworkMaxUsers = this.Network_Streaming_WMV_Maximum_Clients;
+            this.wmvStreamingEncoder.Network_Streaming_Network_Port = this.Network_Streaming_Network_Port;
+            this.wmvStreamingEncoder.Network_Streaming_WMV_Maximum_Clients = this.Network_Streaming_WMV_Maximum_Clients;
 
             if (!this.wmvStreamingEncoder.Init(this.filterGraph))
             {
@@ -1581,7 +1578,12 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            this.wmvStreamingEncoder.CreateProfile();
+            this.wmvStreamingEncoder.ApplyParameters();
+            if (this.wmvStreamingEncoder.ApplyNetwork())
+            {
+                this.Network_Streaming_URL = this.wmvStreamingEncoder.Network_Streaming_URL;
+            }
+
             if (this.wmvStreamingEncoder.ConnectVideoIn(this.filterGraph, this.videoPin) != 0)
             {
                 this.logger?.Error("Unable to connect network streamer to video output pin.");

@@ -5,7 +5,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// Class DSBaseFilter.
     /// </summary>
-    public class DSBaseFilter : DSSimpleBaseFilter, IDisposable
+    public partial class DSBaseFilter : DSSimpleBaseFilter, IDisposable
     {
         /// <summary>
         /// Filter disposed.
