@@ -70,7 +70,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         // No instance data is passed. The property id alone selects which LP1
                         // structure the driver fills, and a nonzero return is a failing HRESULT.
-                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1.VIDSETCAPS, IntPtr.Zero, 0, pLpVersion, Marshal.SizeOf(lpVersion), out returned);
+                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1_PROPERTY.KSPROPERTY_LP1_VERSION, IntPtr.Zero, 0, pLpVersion, Marshal.SizeOf(lpVersion), out returned);
                         if (errorCode != 0)
                         {
                             // There is no finally block, so each early return must free the
@@ -101,7 +101,7 @@ namespace VisioForge.Controls.VideoCapture
                         IntPtr pLpVersion2 = Marshal.AllocCoTaskMem(Marshal.SizeOf(lpFacetracking));
                         Marshal.StructureToPtr(lpFacetracking, pLpVersion2, true);
 
-                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1.FACE_TRACKING, IntPtr.Zero, 0, pLpVersion2, Marshal.SizeOf(lpFacetracking), out returned);
+                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1_PROPERTY.KSPROPERTY_LP1_FACE_TRACKING, IntPtr.Zero, 0, pLpVersion2, Marshal.SizeOf(lpFacetracking), out returned);
                         if (errorCode != 0)
                         {
                             Marshal.FreeCoTaskMem(pLpVersion2);
@@ -138,7 +138,7 @@ namespace VisioForge.Controls.VideoCapture
                         IntPtr pLpVersion2 = Marshal.AllocCoTaskMem(Marshal.SizeOf(lpLED));
                         Marshal.StructureToPtr(lpLED, pLpVersion2, true);
 
-                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1.LED, IntPtr.Zero, 0, pLpVersion2, Marshal.SizeOf(lpLED), out returned);
+                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1_PROPERTY.KSPROPERTY_LP1_LED, IntPtr.Zero, 0, pLpVersion2, Marshal.SizeOf(lpLED), out returned);
                         if (errorCode != 0)
                         {
                             Marshal.FreeCoTaskMem(pLpVersion2);
@@ -180,7 +180,7 @@ namespace VisioForge.Controls.VideoCapture
                         IntPtr pLpVersion2 = Marshal.AllocCoTaskMem(Marshal.SizeOf(findFace));
                         Marshal.StructureToPtr(findFace, pLpVersion2, true);
 
-                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1.FIND_FACE, IntPtr.Zero, 0, pLpVersion2, Marshal.SizeOf(findFace), out returned);
+                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1_PROPERTY.KSPROPERTY_LP1_FINDFACE, IntPtr.Zero, 0, pLpVersion2, Marshal.SizeOf(findFace), out returned);
                         if (errorCode != 0)
                         {
                             Marshal.FreeCoTaskMem(pLpVersion2);
@@ -230,7 +230,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         IntPtr ptrTemp = Marshal.AllocCoTaskMem(Marshal.SizeOf(value));
                         Marshal.StructureToPtr(value, ptrTemp, true);
-                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1.DIGITAL_ZOOM, IntPtr.Zero, 0, ptrTemp, Marshal.SizeOf(value), out returned);
+                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1_PROPERTY.KSPROPERTY_LP1_DIGITAL_ZOOM, IntPtr.Zero, 0, ptrTemp, Marshal.SizeOf(value), out returned);
                         // This reads the buffer back even when Get failed. The result is only used
                         // if the check after the switch passes.
                         value = (KSPROPERTY_LP1_DIGITAL_ZOOM_S)Marshal.PtrToStructure(ptrTemp, typeof(KSPROPERTY_LP1_DIGITAL_ZOOM_S));
@@ -254,7 +254,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         IntPtr ptrTemp = Marshal.AllocCoTaskMem(Marshal.SizeOf(value));
                         Marshal.StructureToPtr(value, ptrTemp, true);
-                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1.DIGITAL_PAN, IntPtr.Zero, 0, ptrTemp, Marshal.SizeOf(value), out returned);
+                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1_PROPERTY.KSPROPERTY_LP1_DIGITAL_PAN, IntPtr.Zero, 0, ptrTemp, Marshal.SizeOf(value), out returned);
                         value = (KSPROPERTY_LP1_DIGITAL_PAN_S)Marshal.PtrToStructure(ptrTemp, typeof(KSPROPERTY_LP1_DIGITAL_PAN_S));
 
                         if (Marshal.SizeOf(ptrTemp) > 0)
@@ -274,7 +274,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         IntPtr ptrTemp = Marshal.AllocCoTaskMem(Marshal.SizeOf(value));
                         Marshal.StructureToPtr(value, ptrTemp, true);
-                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1.DIGITAL_TILT, IntPtr.Zero, 0, ptrTemp, Marshal.SizeOf(value), out returned);
+                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1_PROPERTY.KSPROPERTY_LP1_DIGITAL_TILT, IntPtr.Zero, 0, ptrTemp, Marshal.SizeOf(value), out returned);
                         value = (KSPROPERTY_LP1_DIGITAL_TILT_S)Marshal.PtrToStructure(ptrTemp, typeof(KSPROPERTY_LP1_DIGITAL_TILT_S));
 
                         if (Marshal.SizeOf(ptrTemp) > 0)

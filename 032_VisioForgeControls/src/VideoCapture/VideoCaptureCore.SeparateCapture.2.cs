@@ -276,8 +276,8 @@ namespace VisioForge.Controls.VideoCapture
                     this.SeparateCaptureBridgeGetVideoOutput();
                     this.SeparateCaptureBridgeGetAudioOutput();
 
-                    PuXZBUEWDy.ClearDLLCache();
-                    PuXZBUEWDy.Reset();
+                    ffmpegEncoder.ClearDLLCache();
+                    ffmpegEncoder.Reset();
 
                     this.AddFFMPEGVideo(filename);
 
@@ -292,38 +292,38 @@ namespace VisioForge.Controls.VideoCapture
                     switch (GetOutputFormat())
                     {
                         case VFVideoCaptureOutputFormat.AVI:
-                            vTLarUY4h4.ChangeFilename(filename);
+                            aviEncoder.ChangeFilename(filename);
                             break;
                         case VFVideoCaptureOutputFormat.WMV:
                         case VFVideoCaptureOutputFormat.WMA:
-                            bLeHCGC1j2.ChangeFilename(filename);
+                            wmvEncoder.ChangeFilename(filename);
                             break;
                         case VFVideoCaptureOutputFormat.DV:
-                            ELJMH519lX.ChangeFilename(filename);
+                            dvEncoder.ChangeFilename(filename);
                             break;
                         case VFVideoCaptureOutputFormat.MKV:
-                            vTLarUY4h4.ChangeFilename(filename);
+                            aviEncoder.ChangeFilename(filename);
                             break;
                         case VFVideoCaptureOutputFormat.PCM_ACM:
-                            bM9asY31O6.ChangeFilename(filename);
+                            acmEncoder.ChangeFilename(filename);
                             break;
                         case VFVideoCaptureOutputFormat.MP3:
                             K3QM1CgJ87.ChangeFilename(filename);
                             break;
                         case VFVideoCaptureOutputFormat.Custom:
-                            E6WMXMrquL.ChangeFilename(filename);
+                            customEncoder.ChangeFilename(filename);
                             break;
                         case VFVideoCaptureOutputFormat.WebM:
-                            d6fMYlXfCV.ChangeFilename(filename);
+                            webMEncoder.ChangeFilename(filename);
                             break;
                         case VFVideoCaptureOutputFormat.MP4_CUDA:
-                            SDraOUlcZ4.ChangeFilename(filename);
+                            mp4CudaEncoder.ChangeFilename(filename);
                             break;
                         case VFVideoCaptureOutputFormat.MP4:
-                            SGWa1yELjL?.ChangeFilename(filename);
+                            mp4Encoder?.ChangeFilename(filename);
                             break;
                         case VFVideoCaptureOutputFormat.AnimatedGIF:
-                            vXfM3rCXV3.ChangeFilename(filename);
+                            gifEncoder.ChangeFilename(filename);
                             break;
                         default:
                             // Throwing here lands in the catch below, so the call returns false

@@ -14,6 +14,7 @@ namespace VisioForge.Controls.VideoCapture
     using VisioForge.MediaFramework;
     using VisioForge.MediaFramework.Classes;
     using VisioForge.Shared;
+    using VisioForge.Shared.MFP;
     using VisioForge.Types;
     using VisioForge.Types.OutputFormat;
     using VisioForge.Types.Sources;
@@ -976,7 +977,7 @@ namespace VisioForge.Controls.VideoCapture
                     break;
             }
 
-            if (this.mfEncoder.Init(this.filterGraph, this.videoPin, this.AudioRecorded ? this.audioOutputPin : null, false, false))
+            if (this.mfEncoder.Init(this.filterGraph, this.videoPin, this.AudioRecorded ? this.audioOutputPin : null, this.SeparateCapture_Enabled, this.SeparateCapture_AutostartCapture))
             {
                 ReleasePin(ref this.videoPin);
                 if (this.Audio_RecordAudio)
@@ -1438,7 +1439,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (dump)
             {
-                this.AddFileWriterAfter(this.lameEncoder);
+                this.K3QM1CgJ87 = this.AddFileWriterAfter(this.lameEncoder);
             }
             else
             {
@@ -1447,15 +1448,18 @@ namespace VisioForge.Controls.VideoCapture
         }
 
         /// <summary>
-        /// Writes the output of <paramref name="filter"/> to Output_Filename through the file writer.
+        /// Writes the output of <paramref name="filter"/> to Output_Filename through a file writer,
+        /// which is returned (separate capture moves it to the next file).
         /// </summary>
-        private void AddFileWriterAfter(DSSimpleBaseFilter filter)
+        private DSFileWriter AddFileWriterAfter(DSSimpleBaseFilter filter)
         {
             var writer = new DSFileWriter(this.logger);
             if (!writer.Init(this.filterGraph, this.Output_Filename) || writer.ConnectIn(this.filterGraph, filter) != 0)
             {
                 this.logger?.Error(Resources.Resources.Unable_to_create_output_file);
             }
+
+            return writer;
         }
 
         private void AddOggVorbisOutput()
@@ -1974,5 +1978,54 @@ namespace VisioForge.Controls.VideoCapture
             return videoPin != null || audioOutputPin != null;
         }
         #endregion
+
+        /// <summary>
+        /// Raised when separate capture starts writing a file (the public form of the handler the
+        /// separate capture code raises; c2 adds it here, it was declared nowhere).
+        /// </summary>
+        public event EventHandler<SeparateCaptureFileEventArgs> OnSeparateCaptureStarted
+        {
+            add => this.QEqymKkIZr += value;
+            remove => this.QEqymKkIZr -= value;
+        }
+
+        /// <summary>
+        /// Raised when separate capture has finished a file (as above).
+        /// </summary>
+        public event EventHandler<SeparateCaptureFileEventArgs> OnSeparateCaptureStopped
+        {
+            add => this._separateCaptureStopped += value;
+            remove => this._separateCaptureStopped -= value;
+        }
+
+        /// <summary>
+        /// Queues <paramref name="method"/> with <paramref name="argument"/> on the thread of
+        /// <paramref name="control"/> and returns at once.
+        /// </summary>
+        private static IAsyncResult EventWorkerTask(Control control, Delegate method, object argument)
+        {
+            return control.BeginInvoke(method, argument);
+        }
+    }
+
+    /// <summary>
+    /// The custom video source filling a frame the graph hands over.
+    /// </summary>
+    internal static class CustomVideoSourceExtensions
+    {
+        /// <summary>
+        /// Has the source fill a buffer of the frame's size and copies it into the frame.
+        /// </summary>
+        public static void VideoFillBuffer(this ICustomVideoSource source, RAWImage frame)
+        {
+            if (frame == null || frame.Data == IntPtr.Zero || frame.DataSize <= 0)
+            {
+                return;
+            }
+
+            var buffer = new byte[frame.DataSize];
+            source.VideoFillBuffer(buffer);
+            Marshal.Copy(buffer, 0, frame.Data, buffer.Length);
+        }
     }
 }

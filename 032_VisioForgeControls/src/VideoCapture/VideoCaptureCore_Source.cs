@@ -252,7 +252,7 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            this.audioOutputPin = (IPin)Audio_CaptureSourceFilter.OutputPin;
+            this.audioOutputPin = (IPin)Audio_CaptureSourceFilter.GetOutputPin();
         }
 
         private void AddAudioSource()

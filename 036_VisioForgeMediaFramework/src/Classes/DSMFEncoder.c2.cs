@@ -1,5 +1,7 @@
 namespace VisioForge.MediaFramework.Classes
 {
+    using DirectShowLib;
+
     using VisioForge.Types;
 
     /// <summary>
@@ -25,6 +27,45 @@ namespace VisioForge.MediaFramework.Classes
             }
 
             return this.Config.SetHLSMuxerSettings(this.HLS) == 0;
+        }
+
+        /// <summary>
+        /// Adds the filter, hands it its settings (with the separate capture mode: on, and started at
+        /// once or not) and connects the video and audio pins that are given; false when the filter
+        /// can't be added or configured.
+        /// </summary>
+        public bool Init(IFilterGraph2 filterGraph, IPin videoPin, IPin audioPin, bool separateCapture, bool separateCaptureAutostart)
+        {
+            if (!this.Init(filterGraph))
+            {
+                return false;
+            }
+
+            if (this.HLS != null)
+            {
+                this.ApplyHLS();
+            }
+
+            this.Config.SeparateCaptureSetMode(separateCapture, separateCaptureAutostart);
+            if (!this.Apply())
+            {
+                Logger?.Error("MF encoder: Unable to apply settings.");
+                return false;
+            }
+
+            if (videoPin != null && this.VideoEnabled && this.ConnectVideoIn(filterGraph, videoPin) != 0)
+            {
+                Logger?.Error("MF encoder: Unable to connect video.");
+                return false;
+            }
+
+            if (audioPin != null && this.AudioEnabled && this.ConnectAudioIn(filterGraph, audioPin) != 0)
+            {
+                Logger?.Error("MF encoder: Unable to connect audio.");
+                return false;
+            }
+
+            return true;
         }
 
         /// <summary>
