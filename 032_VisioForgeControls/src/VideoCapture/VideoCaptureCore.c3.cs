@@ -19,6 +19,22 @@ namespace VisioForge.Controls.VideoCapture
     public partial class VideoCaptureCore
     {
         /// <summary>
+        /// Sets whether the screen source settings capture the mouse cursor.
+        /// </summary>
+        private void yImTfBwQYvftsB2NFeA(ScreenCaptureSourceSettings settings, bool grabMouseCursor)
+        {
+            settings.GrabMouseCursor = grabMouseCursor;
+        }
+
+        /// <summary>
+        /// Moves the screen source's capture area to <paramref name="left"/>.
+        /// </summary>
+        private void oX8lLKJIgpFE6b8gyIf(object screenSource, int left)
+        {
+            ((DSScreenSource)screenSource).Left = left;
+        }
+
+        /// <summary>
         /// Gives the custom source's pin the format and frame rate chosen; a refusal is logged.
         /// </summary>
         private static void SampleGrabberVideoFormatHelper(ILogger log, IAMStreamConfig streamConfig, VFVideoCaptureFormat format, double frameRate)
@@ -269,6 +285,13 @@ namespace VisioForge.Controls.VideoCapture
                 public DSBaseFilter GetFileSource() => this.fileSource;
 
                 public DSSampleGrabber GetSampleGrabber() => this.sampleGrabber;
+
+                // The same members under the names the screen source update of Core 23 gives them.
+                public DSScreenSource qZlJ9BU2wb => this.screenSource;
+
+                public ScreenCaptureSourceSettings VvksNEieuX() => this.screenSettings;
+
+                public DSScreenSource xW2IUAE1aC() => this.screenSource;
             }
         }
     }
