@@ -19,6 +19,44 @@ namespace VisioForge.Controls.VideoCapture
     public partial class VideoCaptureCore
     {
         /// <summary>
+        /// The effects filter's 24-bit frames (times in 100 ns units) go through the frame
+        /// processing of the stream the filter serves; the frame is written back.
+        /// </summary>
+        private void VideoFrameBufferCB24(object sender, VideoFrameBufferEventArgs2 e)
+        {
+            var stream = (sender as DSVideoEffectsPro)?.SourceStream ?? VFVideoStreamType.VideoPreview;
+            var start = TimeSpan.FromTicks(e.StartTime);
+            this.ProcessVideoRGB(e.Buffer, e.BufferLen, false, e.Width, e.Height, VisioForge.Shared.MFP.ImageHelper.GetStrideRGB24(e.Width), start, TimeSpan.FromTicks(e.StopTime), start, stream);
+            e.UpdateData = true;
+        }
+
+        /// <summary>
+        /// Sample grabber frames (sample time in seconds) go through the frame processing of their
+        /// stream; a frame lasts the last measured frame duration.
+        /// </summary>
+        private void VideoFrameBufferCB24SG(object sender, SampleGrabberBufferCBEventArgs e)
+        {
+            var start = TimeSpan.FromSeconds(e.SampleTime);
+            this.ProcessVideoRGB(e.Buffer, e.BufferLen, false, e.Width, e.Height, VisioForge.Shared.MFP.ImageHelper.GetStrideRGB24(e.Width), start, start + this._frameDuration, start, e.SourceStream);
+        }
+
+        /// <summary>
+        /// Frames of the device's still pin go to the frame buffer handlers as the still stream.
+        /// </summary>
+        private void FrameBufferCB24Still(object sender, SampleGrabberBufferCBEventArgs e)
+        {
+            var handler = this.OnVideoFrameBuffer;
+            if (handler == null || e.Buffer == IntPtr.Zero)
+            {
+                return;
+            }
+
+            bool updateData = false;
+            var start = TimeSpan.FromSeconds(e.SampleTime);
+            handler(this, new VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height, VisioForge.Shared.MFP.ImageHelper.GetStrideRGB24(e.Width), RAWImageColorSpace.RGB24, 0, start, start, start, ref updateData, VFVideoStreamType.Still));
+        }
+
+        /// <summary>
         /// Sets whether the screen source settings capture the mouse cursor.
         /// </summary>
         private void yImTfBwQYvftsB2NFeA(ScreenCaptureSourceSettings settings, bool grabMouseCursor)
