@@ -53,7 +53,7 @@ namespace VisioForge.Controls.VideoCapture
             // Swapping in SilentLogger before disposing means concurrent log calls never reach a
             // disposed logger, and a second call gets SilentLogger.Instance back instead of the
             // logger already disposed.
-            if (Interlocked.Exchange(ref this.logger, SilentLogger.Instance) is IDisposable disposable)
+            if (Interlocked.Exchange(ref this.logger, Serilog.Core.Logger.None) is IDisposable disposable)
             {
                 disposable.Dispose();
             }

@@ -19,6 +19,45 @@ namespace VisioForge.Controls.VideoCapture
     public partial class VideoCaptureCore
     {
         /// <summary>
+        /// Errors the engine logs while the error event is on (public: the Core lacked it; added
+        /// here, as the Slave has it).
+        /// </summary>
+        public event EventHandler<ErrorsEventArgs> OnError;
+
+        private void OnErrorCall(object sender, ErrorsEventArgs e)
+        {
+            this.OnError?.Invoke(sender, e);
+        }
+
+        /// <summary>
+        /// Telemetry options: the SDK's release. No DSN is set here, so Sentry sends nothing.
+        /// </summary>
+        private void ConfigureSentry(Sentry.SentryOptions options)
+        {
+            options.Release = SDK_Version;
+        }
+
+        /// <summary>
+        /// The engine's debug level of a log event level.
+        /// </summary>
+        private static class SerilogConverters
+        {
+            public static DebugLevel To(Serilog.Events.LogEventLevel level)
+            {
+                switch (level)
+                {
+                    case Serilog.Events.LogEventLevel.Fatal:
+                    case Serilog.Events.LogEventLevel.Error:
+                        return DebugLevel.Error;
+                    case Serilog.Events.LogEventLevel.Warning:
+                        return DebugLevel.Warning;
+                    default:
+                        return DebugLevel.Debug;
+                }
+            }
+        }
+
+        /// <summary>
         /// The effects filter's 24-bit frames (times in 100 ns units) go through the frame
         /// processing of the stream the filter serves; the frame is written back.
         /// </summary>
