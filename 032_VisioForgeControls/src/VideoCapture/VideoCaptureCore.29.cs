@@ -15,6 +15,7 @@ using Serilog.Events;
 using Serilog.Formatting.Display;
 using VisioForge.Shared.SerilogAdds;
 using VisioForge.Types;
+using VisioForge.Controls.UI.Dialogs;
 
 namespace VisioForge.Controls.VideoCapture
 {

@@ -16,7 +16,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// Represents the stream buffer engine encoder.
     /// </summary>
-    public class DSSBEEncoder : DSMostSimpleBaseFilter, IVFAVEncoder, IDisposable
+    public partial class DSSBEEncoder : DSMostSimpleBaseFilter, IVFAVEncoder, IDisposable
     {
         /// <summary>
         /// Predefined HKEY_CURRENT_USER handle for the native registry calls. The unchecked int
