@@ -313,7 +313,7 @@ namespace VisioForge.Controls.VideoCapture
         private bool Pm5a2sEhjf;
         private object PuXZBUEWDy;
         private object pWpHqyPvfD;
-        private object requiredLicense;
+        private System.EventHandler<LicenseEventArgs> requiredLicense;
         private object SGWa1yELjL;
         private object ssp9umkKTf;
         private object timeshiftEngine;
