@@ -3,20 +3,11 @@ namespace VisioForge.MediaFramework.Classes
     using DirectShowLib;
 
     /// <summary>
-    /// What the capture engine adds to the stream buffer encoder: the logger constructor, the
-    /// RecordAudio name of AudioEnabled and AddToGraph for Init.
+    /// What the capture engine adds to the stream buffer encoder: the RecordAudio name of
+    /// AudioEnabled and AddToGraph for Init.
     /// </summary>
     public partial class DSSBEEncoder
     {
-        public DSSBEEncoder()
-        {
-        }
-
-        public DSSBEEncoder(Serilog.ILogger logger)
-            : base(logger)
-        {
-        }
-
         public bool RecordAudio
         {
             get => this.AudioEnabled;
