@@ -1,3 +1,4 @@
+using global::VisioForge.MediaFramework.Interfaces;
 using global::VisioForge.MediaFramework;
 using global::VisioForge.MediaFramework.Classes;
 using global::DirectShowLib;

@@ -13,6 +13,7 @@ using Serilog;
 using Serilog.Core.Pipeline;
 using Serilog.Events;
 using Serilog.Formatting.Display;
+using Serilog.Sinks.Observable;
 using VisioForge.Shared.SerilogAdds;
 using VisioForge.Types;
 using VisioForge.Controls.UI.Dialogs;

@@ -325,7 +325,7 @@ namespace VisioForge.Controls.VideoCapture
             this.TrackFeature("IPCapture", "DirectCapture");
 
             // Refused in a 64-bit process before any other setting is checked.
-            if (VisioForge.Shared.Helpers.DSHelper.IsX64App)
+            if (DSHelper.IsX64App())
             {
                 if (logger != null)
                 {

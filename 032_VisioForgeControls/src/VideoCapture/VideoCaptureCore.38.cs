@@ -133,7 +133,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static object WriteToDebug(LoggerSinkConfiguration sinkConfiguration, LogEventLevel minimumLevel, string outputTemplate, IFormatProvider formatProvider, LoggingLevelSwitch levelSwitch)
         {
-            return DebugLoggerConfigurationExtensions.Debug(sinkConfiguration, minimumLevel, outputTemplate, formatProvider, levelSwitch);
+            return LoggerSinkConfigurationDebugExtensions.Debug(sinkConfiguration, minimumLevel, outputTemplate, formatProvider, levelSwitch);
         }
 
         /// <summary>

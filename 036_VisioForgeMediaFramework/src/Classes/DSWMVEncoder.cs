@@ -137,6 +137,11 @@ namespace VisioForge.MediaFramework.Classes
         public int Network_Streaming_WMV_Maximum_Clients { get; set; }
 
         /// <summary>
+        /// The writer's network sink while streaming (the caller closes it when the stream ends).
+        /// </summary>
+        public WindowsMediaLib.IWMWriterNetworkSink dsWMWriterNetworkSink { get; set; }
+
+        /// <summary>
         /// Address clients play the stream from, set by <see cref="ApplyNetwork"/>.
         /// </summary>
         public string Network_Streaming_URL { get; private set; }
