@@ -19,6 +19,99 @@ namespace VisioForge.Controls.VideoCapture
     public partial class VideoCaptureCore
     {
         /// <summary>
+        /// Errors the engine logs while the error event is on (public: the Core lacked it; added
+        /// here, as the Slave has it).
+        /// </summary>
+        public event EventHandler<ErrorsEventArgs> OnError;
+
+        private void OnErrorCall(object sender, ErrorsEventArgs e)
+        {
+            this.OnError?.Invoke(sender, e);
+        }
+
+        /// <summary>
+        /// Telemetry options: the SDK's release. No DSN is set here, so Sentry sends nothing.
+        /// </summary>
+        private void ConfigureSentry(Sentry.SentryOptions options)
+        {
+            options.Release = SDK_Version;
+        }
+
+        /// <summary>
+        /// The engine's debug level of a log event level.
+        /// </summary>
+        private static class SerilogConverters
+        {
+            public static DebugLevel To(Serilog.Events.LogEventLevel level)
+            {
+                switch (level)
+                {
+                    case Serilog.Events.LogEventLevel.Fatal:
+                    case Serilog.Events.LogEventLevel.Error:
+                        return DebugLevel.Error;
+                    case Serilog.Events.LogEventLevel.Warning:
+                        return DebugLevel.Warning;
+                    default:
+                        return DebugLevel.Debug;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The effects filter's 24-bit frames (times in 100 ns units) go through the frame
+        /// processing of the stream the filter serves; the frame is written back.
+        /// </summary>
+        private void VideoFrameBufferCB24(object sender, VideoFrameBufferEventArgs2 e)
+        {
+            var stream = (sender as DSVideoEffectsPro)?.SourceStream ?? VFVideoStreamType.VideoPreview;
+            var start = TimeSpan.FromTicks(e.StartTime);
+            this.ProcessVideoRGB(e.Buffer, e.BufferLen, false, e.Width, e.Height, VisioForge.Shared.MFP.ImageHelper.GetStrideRGB24(e.Width), start, TimeSpan.FromTicks(e.StopTime), start, stream);
+            e.UpdateData = true;
+        }
+
+        /// <summary>
+        /// Sample grabber frames (sample time in seconds) go through the frame processing of their
+        /// stream; a frame lasts the last measured frame duration.
+        /// </summary>
+        private void VideoFrameBufferCB24SG(object sender, SampleGrabberBufferCBEventArgs e)
+        {
+            var start = TimeSpan.FromSeconds(e.SampleTime);
+            this.ProcessVideoRGB(e.Buffer, e.BufferLen, false, e.Width, e.Height, VisioForge.Shared.MFP.ImageHelper.GetStrideRGB24(e.Width), start, start + this._frameDuration, start, e.SourceStream);
+        }
+
+        /// <summary>
+        /// Frames of the device's still pin go to the frame buffer handlers as the still stream.
+        /// </summary>
+        private void FrameBufferCB24Still(object sender, SampleGrabberBufferCBEventArgs e)
+        {
+            var handler = this.OnVideoFrameBuffer;
+            if (handler == null || e.Buffer == IntPtr.Zero)
+            {
+                return;
+            }
+
+            bool updateData = false;
+            var start = TimeSpan.FromSeconds(e.SampleTime);
+            handler(this, new VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height, VisioForge.Shared.MFP.ImageHelper.GetStrideRGB24(e.Width), RAWImageColorSpace.RGB24, 0, start, start, start, ref updateData, VFVideoStreamType.Still));
+        }
+
+        /// <summary>
+        /// Sets whether the screen source settings capture the mouse cursor.
+        /// </summary>
+        private void yImTfBwQYvftsB2NFeA(ScreenCaptureSourceSettings settings, bool grabMouseCursor)
+        {
+            settings.GrabMouseCursor = grabMouseCursor;
+        }
+
+        /// <summary>
+        /// Moves the screen source's capture area to <paramref name="left"/>.
+        /// </summary>
+        private void oX8lLKJIgpFE6b8gyIf(object screenSource, int left)
+        {
+            ((DSScreenSource)screenSource).Left = left;
+        }
+
+        /// <summary>
         /// Gives the custom source's pin the format and frame rate chosen; a refusal is logged.
         /// </summary>
         private static void SampleGrabberVideoFormatHelper(ILogger log, IAMStreamConfig streamConfig, VFVideoCaptureFormat format, double frameRate)
@@ -269,6 +362,13 @@ namespace VisioForge.Controls.VideoCapture
                 public DSBaseFilter GetFileSource() => this.fileSource;
 
                 public DSSampleGrabber GetSampleGrabber() => this.sampleGrabber;
+
+                // The same members under the names the screen source update of Core 23 gives them.
+                public DSScreenSource qZlJ9BU2wb => this.screenSource;
+
+                public ScreenCaptureSourceSettings VvksNEieuX() => this.screenSettings;
+
+                public DSScreenSource xW2IUAE1aC() => this.screenSource;
             }
         }
     }
