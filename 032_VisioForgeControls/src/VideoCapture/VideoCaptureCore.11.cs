@@ -135,6 +135,8 @@ namespace VisioForge.Controls.VideoCapture
             _videoCodecs = new List<string>();
             _audioCodecs = new List<string>();
             _directShowFilters = new List<string>();
+            hpS9DTW0M7 = new List<string>();
+            V1P9koXU2k = new List<string>();
             crossbarOutputPins = new List<VFCrossBarOutputPin>();
             _videoCaptureFormats = new List<string>();
             crossbarInputPins = new List<VFCrossBarInputPin>();
@@ -253,7 +255,7 @@ namespace VisioForge.Controls.VideoCapture
             // keeps whatever value it had.
             try
             {
-                deviceNotifier = new DeviceNotifier(_deviceNotifierTarget, logger);
+                deviceNotifier = new DeviceNotifier(mediaDevices, logger);
             }
             catch (Exception)
             {
@@ -328,7 +330,7 @@ namespace VisioForge.Controls.VideoCapture
             BDA_SetParameters(bdaTuningParameters);
 
             // If no media control exists, the graph is not started here.
-            _mediaControl?.Run();
+            mediaControl?.Run();
         }
 
         /// <summary>
@@ -354,12 +356,12 @@ namespace VisioForge.Controls.VideoCapture
 
             dsMainScreen.BackgroundColor = Video_Renderer.BackgroundColor;
 
-            if (_screen != null)
+            if (parentControl != null)
             {
                 if (newWidth <= 0 || newHeight <= 0)
                 {
-                    dsMainScreen.Height = _screen.Height;
-                    dsMainScreen.Width = _screen.Width;
+                    dsMainScreen.Height = parentControl.Height;
+                    dsMainScreen.Width = parentControl.Width;
                 }
                 else
                 {
@@ -367,20 +369,20 @@ namespace VisioForge.Controls.VideoCapture
                     dsMainScreen.Width = newWidth;
                 }
 
-                if (_screen.IsHandleCreated)
+                if (parentControl.IsHandleCreated)
                 {
                     // Reading Control.Handle off the UI thread can throw, so the read is
                     // marshalled to the control's thread with a synchronous Invoke.
-                    if (_screen.InvokeRequired)
+                    if (parentControl.InvokeRequired)
                     {
-                        _screen.Invoke(new Action(() =>
+                        parentControl.Invoke(new Action(() =>
                         {
-                            dsMainScreen.ScreenHandle = _screen.Handle;
+                            dsMainScreen.ScreenHandle = parentControl.Handle;
                         }));
                     }
                     else
                     {
-                        dsMainScreen.ScreenHandle = _screen.Handle;
+                        dsMainScreen.ScreenHandle = parentControl.Handle;
                     }
                 }
                 else
@@ -396,7 +398,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 // Forces the control to repaint with the new size and handle.
-                _screen.Invalidate();
+                parentControl.Invalidate();
             }
             else
             {

@@ -95,13 +95,13 @@ namespace VisioForge.Controls.VideoCapture
 
             logger?.Debug("Capture - Step 26");
 
-            // With autostart, the output filename is stored in sHcaigib9L before the separate
+            // With autostart, the output filename is stored in _separateCaptureFilename before the separate
             // capture starts on it.
             if (this.SeparateCapture_Enabled && BpYaEOuG2b != null)
             {
                 if (this.SeparateCapture_AutostartCapture)
                 {
-                    this.sHcaigib9L = this.Output_Filename;
+                    this._separateCaptureFilename = this.Output_Filename;
                     this.SeparateCapture_Start(Output_Filename);
                 }
             }
@@ -111,7 +111,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // For the external-exe MP4 formats, no capture is started here. Only the filename
                 // and the hGAa4Nyhxi flag are set.
-                this.sHcaigib9L = this.Output_Filename;
+                this._separateCaptureFilename = this.Output_Filename;
                 this.hGAa4Nyhxi = true;
             }
 
@@ -184,7 +184,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (Timeshift_Settings != null)
             {
-                QGKZt1yoVL?.Invoke(this, new TimeshiftFileEventArgs(sbeEncoder.TimeshiftFilename));
+                onTimeshiftFileCreate?.Invoke(this, new TimeshiftFileEventArgs(sbeEncoder.TimeshiftFilename));
             }
 
             // The frame watcher applies only to IP capture or preview with a source set and a
@@ -205,12 +205,12 @@ namespace VisioForge.Controls.VideoCapture
             }
 
             // The interval is computed a second time here from the same source.
-            xbhMJbnnuZ = new FrameWatcher
+            frameWatcher = new FrameWatcher
             {
                 Interval = GetIPCameraDisconnectEventInterval(IP_Camera_Source)
             };
 
-            xbhMJbnnuZ.OnDisconnect += ILlyHnqFKX;
+            frameWatcher.OnDisconnect += FrameWatcher_OnDisconnect;
         }
 
         private void FEventWorker_OnDSEventCode(object sender, DSEventCodeEventArgs e)

@@ -38,7 +38,7 @@ namespace VisioForge.Controls.VideoCapture
             object value1 = null, value2 = null;
             // The source filter exists only while preview or capture has built the graph. Before
             // that this returns null instead of querying the device.
-            if (this.dsVideoCaptureSource == null || this.dsVideoCaptureSource.dsVideoIn == null || this.dsVideoCaptureSource.dsVideoIn.Filter == null)
+            if (this.videoCaptureSource == null || this.videoCaptureSource.dsVideoIn == null || this.videoCaptureSource.dsVideoIn.Filter == null)
             {
                 logger?.Error("You must start preview / capture to set values.");
                 return null;
@@ -46,7 +46,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // A device whose filter does not implement IKsPropertySet yields null here, and no
             // vendor property can be read from it.
-            IKsPropertySet ksPropertySet = this.dsVideoCaptureSource.dsVideoIn.Filter as IKsPropertySet;
+            IKsPropertySet ksPropertySet = this.videoCaptureSource.dsVideoIn.Filter as IKsPropertySet;
             if (ksPropertySet == null)
             {
                 logger?.Error("IKsPropertySet not available for device");
@@ -70,7 +70,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         // No instance data is passed. The property id alone selects which LP1
                         // structure the driver fills, and a nonzero return is a failing HRESULT.
-                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1.VIDSETCAPS, IntPtr.Zero, 0, pLpVersion, Marshal.SizeOf(lpVersion), out returned);
+                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1_PROPERTY.KSPROPERTY_LP1_VERSION, IntPtr.Zero, 0, pLpVersion, Marshal.SizeOf(lpVersion), out returned);
                         if (errorCode != 0)
                         {
                             // There is no finally block, so each early return must free the
@@ -101,7 +101,7 @@ namespace VisioForge.Controls.VideoCapture
                         IntPtr pLpVersion2 = Marshal.AllocCoTaskMem(Marshal.SizeOf(lpFacetracking));
                         Marshal.StructureToPtr(lpFacetracking, pLpVersion2, true);
 
-                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1.FACE_TRACKING, IntPtr.Zero, 0, pLpVersion2, Marshal.SizeOf(lpFacetracking), out returned);
+                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1_PROPERTY.KSPROPERTY_LP1_FACE_TRACKING, IntPtr.Zero, 0, pLpVersion2, Marshal.SizeOf(lpFacetracking), out returned);
                         if (errorCode != 0)
                         {
                             Marshal.FreeCoTaskMem(pLpVersion2);
@@ -138,7 +138,7 @@ namespace VisioForge.Controls.VideoCapture
                         IntPtr pLpVersion2 = Marshal.AllocCoTaskMem(Marshal.SizeOf(lpLED));
                         Marshal.StructureToPtr(lpLED, pLpVersion2, true);
 
-                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1.LED, IntPtr.Zero, 0, pLpVersion2, Marshal.SizeOf(lpLED), out returned);
+                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1_PROPERTY.KSPROPERTY_LP1_LED, IntPtr.Zero, 0, pLpVersion2, Marshal.SizeOf(lpLED), out returned);
                         if (errorCode != 0)
                         {
                             Marshal.FreeCoTaskMem(pLpVersion2);
@@ -180,7 +180,7 @@ namespace VisioForge.Controls.VideoCapture
                         IntPtr pLpVersion2 = Marshal.AllocCoTaskMem(Marshal.SizeOf(findFace));
                         Marshal.StructureToPtr(findFace, pLpVersion2, true);
 
-                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1.FIND_FACE, IntPtr.Zero, 0, pLpVersion2, Marshal.SizeOf(findFace), out returned);
+                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1_PROPERTY.KSPROPERTY_LP1_FINDFACE, IntPtr.Zero, 0, pLpVersion2, Marshal.SizeOf(findFace), out returned);
                         if (errorCode != 0)
                         {
                             Marshal.FreeCoTaskMem(pLpVersion2);
@@ -230,7 +230,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         IntPtr ptrTemp = Marshal.AllocCoTaskMem(Marshal.SizeOf(value));
                         Marshal.StructureToPtr(value, ptrTemp, true);
-                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1.DIGITAL_ZOOM, IntPtr.Zero, 0, ptrTemp, Marshal.SizeOf(value), out returned);
+                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1_PROPERTY.KSPROPERTY_LP1_DIGITAL_ZOOM, IntPtr.Zero, 0, ptrTemp, Marshal.SizeOf(value), out returned);
                         // This reads the buffer back even when Get failed. The result is only used
                         // if the check after the switch passes.
                         value = (KSPROPERTY_LP1_DIGITAL_ZOOM_S)Marshal.PtrToStructure(ptrTemp, typeof(KSPROPERTY_LP1_DIGITAL_ZOOM_S));
@@ -254,7 +254,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         IntPtr ptrTemp = Marshal.AllocCoTaskMem(Marshal.SizeOf(value));
                         Marshal.StructureToPtr(value, ptrTemp, true);
-                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1.DIGITAL_PAN, IntPtr.Zero, 0, ptrTemp, Marshal.SizeOf(value), out returned);
+                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1_PROPERTY.KSPROPERTY_LP1_DIGITAL_PAN, IntPtr.Zero, 0, ptrTemp, Marshal.SizeOf(value), out returned);
                         value = (KSPROPERTY_LP1_DIGITAL_PAN_S)Marshal.PtrToStructure(ptrTemp, typeof(KSPROPERTY_LP1_DIGITAL_PAN_S));
 
                         if (Marshal.SizeOf(ptrTemp) > 0)
@@ -274,7 +274,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         IntPtr ptrTemp = Marshal.AllocCoTaskMem(Marshal.SizeOf(value));
                         Marshal.StructureToPtr(value, ptrTemp, true);
-                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1.DIGITAL_TILT, IntPtr.Zero, 0, ptrTemp, Marshal.SizeOf(value), out returned);
+                        errorCode = ksPropertySet.Get(KSLogitech.IID, (int)KSLogitech.KSPROPERTY_LP1_PROPERTY.KSPROPERTY_LP1_DIGITAL_TILT, IntPtr.Zero, 0, ptrTemp, Marshal.SizeOf(value), out returned);
                         value = (KSPROPERTY_LP1_DIGITAL_TILT_S)Marshal.PtrToStructure(ptrTemp, typeof(KSPROPERTY_LP1_DIGITAL_TILT_S));
 
                         if (Marshal.SizeOf(ptrTemp) > 0)
@@ -332,7 +332,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public void Video_CaptureDevice_CrossBar_ClearConnections()
         {
-            _outCon.Clear();
+            crossbarConnections.Clear();
         }
 
         /// <summary>
@@ -370,9 +370,9 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 // If several inputs share a name, the first match wins.
-                for (int i = 0; i < this._inPinItems.Count; i++)
+                for (int i = 0; i < this.crossbarInputPins.Count; i++)
                 {
-                    if (this._inPinItems[i].Name == inputPin)
+                    if (this.crossbarInputPins[i].Name == inputPin)
                     {
                         inID = i;
 
@@ -388,7 +388,7 @@ namespace VisioForge.Controls.VideoCapture
                 // The chosen input index is stored on the output entry.
                 // Video_CaptureDevice_CrossBar_GetConnectedInputForOutput reads it back from
                 // there.
-                this.vdfcs[outID].RoutedTo = inID;
+                this.crossbarOutputPins[outID].RoutedTo = inID;
 
                 conn = new VFCrossBarConnections
                 {
@@ -399,9 +399,9 @@ namespace VisioForge.Controls.VideoCapture
                 // Entries accumulate across calls. Connecting the same pair twice adds two
                 // entries, and only Video_CaptureDevice_CrossBar_ClearConnections empties the
                 // list.
-                this._outCon.Add(conn);
+                this.crossbarConnections.Add(conn);
 
-                // When connectRelated is true, the first pair is already in _outCon and vdfcs
+                // When connectRelated is true, the first pair is already in crossbarConnections and crossbarOutputPins
                 // before the related lookup runs. A later false return or exception leaves that
                 // first connection recorded.
                 if (!connectRelated)
@@ -421,9 +421,9 @@ namespace VisioForge.Controls.VideoCapture
 
                 // If no input carries the related name, inID is not reset and keeps the index
                 // found for the first pair.
-                for (int i = 0; i < this._inPinItems.Count; i++)
+                for (int i = 0; i < this.crossbarInputPins.Count; i++)
                 {
-                    if (this._inPinItems[i].Name != relatedInputPin)
+                    if (this.crossbarInputPins[i].Name != relatedInputPin)
                     {
                         continue;
                     }
@@ -433,7 +433,7 @@ namespace VisioForge.Controls.VideoCapture
                     break;
                 }
 
-                this.vdfcs[outID].RoutedTo = inID;
+                this.crossbarOutputPins[outID].RoutedTo = inID;
 
                 conn = new VFCrossBarConnections
                 {
@@ -441,7 +441,7 @@ namespace VisioForge.Controls.VideoCapture
                     OutPin = outID
                 };
 
-                this._outCon.Add(conn);
+                this.crossbarConnections.Add(conn);
 
                 result = true;
             }
@@ -468,10 +468,10 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                // Any indexing failure, such as a RoutedTo value outside _inPinItems, is caught
+                // Any indexing failure, such as a RoutedTo value outside crossbarInputPins, is caught
                 // and yields an empty string.
-                int inputIndex = this.vdfcs[outID].RoutedTo;
-                return this._inPinItems[inputIndex].Name;
+                int inputIndex = this.crossbarOutputPins[outID].RoutedTo;
+                return this.crossbarInputPins[inputIndex].Name;
             }
             catch
             {
@@ -496,7 +496,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 List<string> result = new List<string>();
                 // This lists every input the output can accept, not the one currently routed.
-                foreach (VFCrossBarInputPin pin in this.vdfcs[outID].InputPins)
+                foreach (VFCrossBarInputPin pin in this.crossbarOutputPins[outID].InputPins)
                 {
                     result.Add(pin.Name);
                 }

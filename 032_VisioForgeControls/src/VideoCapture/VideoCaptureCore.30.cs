@@ -7,6 +7,7 @@ using VisioForge.Types;
 using System.Linq;
 
 using VisioForge.Shared;
+using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Shared.Helpers;
 using Serilog;
@@ -324,7 +325,7 @@ namespace VisioForge.Controls.VideoCapture
             this.TrackFeature("IPCapture", "DirectCapture");
 
             // Refused in a 64-bit process before any other setting is checked.
-            if (VisioForge.Shared.Helpers.DSHelper.IsX64App)
+            if (DSHelper.IsX64App())
             {
                 if (logger != null)
                 {

@@ -4,6 +4,7 @@ using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 
 using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Helpers;
 using VisioForge.MediaFramework.Classes;
 using DirectShowLib;
 using VisioForge.Shared.Helpers;
@@ -41,7 +42,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (StringHelper.IsNullOrEmpty(settings.URL))
             {
-                logger?.Error(Languages.VideoCapture.Resources.IP_Camera_URL_is_incorrect);
+                logger?.Error(Resources.Resources.IP_Camera_URL_is_incorrect);
                 return false;
             }
 
@@ -138,7 +139,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (StringHelper.IsNullOrEmpty(settings.URL))
             {
-                logger?.Error(Languages.VideoCapture.Resources.IP_Camera_URL_is_incorrect);
+                logger?.Error(Resources.Resources.IP_Camera_URL_is_incorrect);
                 return false;
             }
 
@@ -251,7 +252,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (StringHelper.IsNullOrEmpty(settings.URL))
             {
-                logger?.Error(Languages.VideoCapture.Resources.IP_Camera_URL_is_incorrect);
+                logger?.Error(Resources.Resources.IP_Camera_URL_is_incorrect);
                 return false;
             }
 
