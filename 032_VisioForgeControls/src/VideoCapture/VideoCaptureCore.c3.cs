@@ -34,7 +34,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         private void ConfigureSentry(Sentry.SentryOptions options)
         {
-            options.Release = SDK_Version;
+            options.Release = SDK_Version?.ToString();
         }
 
         /// <summary>
