@@ -46,7 +46,7 @@ namespace VisioForge.Controls.VideoCapture
         private DirectShowLib.IPin _ipin;
         private int _lastTimestamp;
         private string _licenseKey;
-        private static NLog.Logger _logger;
+        private static NLog.Logger _logger => logger;
         private DirectShowLib.IMediaControl _mediaControl;
         private IMediaEvent _mediaEvent;
         private DirectShowLib.IMediaSeeking _mediaSeeking;
@@ -88,7 +88,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.Drawing.Imaging.PixelFormat aScYPc0Wyf;
         private DSAudioEffects audioEffects;
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSAudioInput> audioInputs;
-        private DirectShowLib.IPin audioOutputPin;
+        private DirectShowLib.IPin audioOutputPin { get => _audioOutputPin; set => _audioOutputPin = value; }
         private VisioForge.MediaFramework.Classes.DSSampleGrabber audioSampleGrabber;
         private DirectShowLib.DsDevice[] aUrWi0MW8P;
         private VisioForge.MediaFramework.Classes.DSFileWriter aviFile;
@@ -319,7 +319,7 @@ namespace VisioForge.Controls.VideoCapture
         private string QSjj2FxayE;
         private string QZpXR0kcvT;
         private BarcodeReaderVF rCcI9F2dwm;
-        private DirectShowLib.IFilterGraph2 RP1IRWAkma;
+        private DirectShowLib.IFilterGraph2 RP1IRWAkma { get => filterGraph; set => filterGraph = value; }
         private DSH264CUDAEncoder rS1II1pwje;
         private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> rThWZNWaEQ;
         private DirectShowLib.DsDevice[] rtiGhVJRxl;
@@ -353,7 +353,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.Timers.Timer THVITHy4oR;
         private bool Tj2jBNxTCZ;
         private IDirect3DDevice9 TkJYMmxILB;
-        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSTVCountry> tvCountries;
+        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSTVCountry> tvCountries { get => XutGOAJqur; set => XutGOAJqur = value; }
         private bool tvHXDmLWmY;
         private VisioForge.MediaFramework.Classes.DSWMVEncoder TwVGgpCYrE;
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource U4GGYj3dAk;
@@ -436,38 +436,38 @@ namespace VisioForge.Controls.VideoCapture
         // The uses don't show these types yet: each is to be typed from the piece that uses it.
         private object _additionalAudioSources;
         private object _additionalScreens;
-        private object _allFilters;
+        private DirectShowLib.DsDevice[] _allFilters;
         private object _audioBalance;
         private object _audioOnlyEncoder;
         private object _audioOnlyTimer;
         private object _audioVolume;
-        private object _crossBarConnections;
-        private object _crossBarInputPins;
-        private object _crossBarOutputs;
+        private System.Collections.Generic.List<VFCrossBarConnections> _crossBarConnections { get => crossBarConnections; set => crossBarConnections = value; }
+        private System.Collections.Generic.List<VFCrossBarInputPin> _crossBarInputPins { get => crossBarInputPins; set => crossBarInputPins = value; }
+        private System.Collections.Generic.List<VFCrossBarOutputPin> _crossBarOutputs { get => crossBarOutputPins; set => crossBarOutputPins = value; }
         private object _directCaptureFilter;
         private object _directCaptureOutput;
         private object _droppedFramesIntf;
-        private object _effects;
+        private System.Collections.Generic.List<VFMFPVideoEffect> _effects { get => mfpVideoEffects; set => mfpVideoEffects = value; }
         private object _errorHandler;
         private object _eventWindow;
-        private object _filterManager;
-        private object _inplaceVideoEffects;
+        private DSAudioEffects _filterManager { get => audioEffects; set => audioEffects = value; }
+        private System.Collections.Generic.List<VFMFPVideoEffect> _inplaceVideoEffects { get => mfpVideoEffects; set => mfpVideoEffects = value; }
         private object _openClProcessor;
-        private object _pipOutputAspectX;
-        private object _pipOutputAspectY;
+        private int _pipOutputAspectX;
+        private int _pipOutputAspectY;
         private object _previousFilter;
-        private object _processingFilter;
-        private object _screenCaptureSource;
+        private VFCustomProcessingFilter _processingFilter;
+        private DSScreenCapture _screenCaptureSource { get => I5jGW9diAm; set => I5jGW9diAm = value; }
         private object _separateCaptureMuxer;
-        private object _sourcesPIP;
+        private System.Collections.Generic.List<VisioForge.Controls.VideoCapture.VFPIP> _sourcesPIP { get => pipSources; set => pipSources = value; }
         private object _videoCaptureDeviceFilter;
-        private object _videoCaptureSource;
+        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource _videoCaptureSource { get => GfRGjBAIbp; set => GfRGjBAIbp = value; }
         private object _videoEffectsForm;
-        private object _videoRendererWindow;
+        private System.Windows.Forms.Control _videoRendererWindow { get => yZxWYLJAGT; set => yZxWYLJAGT = value; }
         private object AC9Zq7Vr1BviDO8cKA;
         private object allCS;
-        private object anBYzGTlBD;
-        private object at0YtcXJk8;
+        private System.Collections.Generic.List<string> anBYzGTlBD;
+        private System.Collections.Generic.List<string> at0YtcXJk8;
         private object audio_capture;
         private object AudioBufferSample;
         private object audioCatFilter;
@@ -494,42 +494,42 @@ namespace VisioForge.Controls.VideoCapture
         private object BLVideoEffectPreview;
         private object BLWMV;
         private object c1UIp5hQO1;
-        private object captureGraphBuilder;
+        private DirectShowLib.ICaptureGraphBuilder2 captureGraphBuilder { get => _captureGraphBuilder; set => _captureGraphBuilder = value; }
         private object captureSettings;
-        private object chromaKeyColor;
-        private object cI5Ej7VAAO;
+        private VisioForge.Types.VFChromaColor chromaKeyColor;
+        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSAudioInput> cI5Ej7VAAO;
         private object ColorSource;
-        private object cscYB19vOP;
+        private int cscYB19vOP;
         private object directCapture;
         private object directCaptureSource;
-        private object DqLEE7jvqg;
-        private object eHvISKiO9F;
+        private System.Collections.Generic.List<string> DqLEE7jvqg;
+        private DSWebMEncoder eHvISKiO9F;
         private object error_grabber_not_connected;
         private object error_renderer;
-        private object EUqYZKNO5c;
+        private System.Collections.Generic.List<string> EUqYZKNO5c;
         private object EventWindow_OnDSEventCode;
         private object ffmpegDll;
         private object ffmpegDllWriter;
-        private object Fg7GbRne6Z;
-        private object FireAsyncErrorsEvent;
-        private object FireTVTunerScanEvent;
-        private object FNBYKa7bst;
+        private System.Collections.Generic.List<VFCrossBarConnections> Fg7GbRne6Z { get => crossBarConnections; set => crossBarConnections = value; }
+        private System.EventHandler<VisioForge.Types.ErrorsEventArgs> FireAsyncErrorsEvent { get => mxnWX3SbBC; }
+        private System.EventHandler<TVTunerTuneChannelsEventArgs> FireTVTunerScanEvent { get => OnTVTunerTuneChannels; }
+        private D3DPRESENT_PARAMETERS FNBYKa7bst;
         private object fTHGdGGXb1;
-        private object gF1IUWUvbg;
-        private object GgNGPQmvx5;
-        private object gGtGkT7a7h;
+        private DirectShowLib.ICaptureGraphBuilder2 gF1IUWUvbg { get => _captureGraphBuilder; set => _captureGraphBuilder = value; }
+        private VisioForge.MediaFramework.BDA.DSBDASource GgNGPQmvx5;
+        private DSOpenCL gGtGkT7a7h { get => openCL; set => openCL = value; }
         private object GofYXrs6OH;
-        private object gpu;
+        private DSOpenCL gpu { get => openCL; set => openCL = value; }
         private object Gr1GD90LlX;
         private object graphHelper;
-        private object HBgEY5hj3M;
+        private System.Collections.Generic.List<string> HBgEY5hj3M;
         private object hJIY4fnuu7;
         private object ICompressor;
-        private object IgQIC8s2HA;
+        private VisioForge.MediaFramework.Classes.DSVLCSource IgQIC8s2HA;
         private object IVideoPositionOverlay;
         private object IVideoPositionTimer;
         private object IVisualRenderer;
-        private object JEuG2F4D1X;
+        private System.Collections.Generic.List<VFCrossBarOutputPin> JEuG2F4D1X { get => crossBarOutputPins; set => crossBarOutputPins = value; }
         private object JRuIOZgDsE;
         private object L86EP8nnTR;
         private object M6lEIJO8YN;
@@ -541,13 +541,13 @@ namespace VisioForge.Controls.VideoCapture
         private object mp4VideoMuxer;
         private object mpeg2Encoder;
         private object MPEG2EncoderSource;
-        private object mYTYi19VOF;
+        private int mYTYi19VOF;
         private object naVUMeterSettings;
         private object networkStreamingCaptureGraphBuilder;
         private object networkStreamingFilterGraph;
-        private object nqXW8aHuoA;
+        private DSACMEncoder nqXW8aHuoA;
         private object ny2I5wUbdD;
-        private object oAEYJLZADn;
+        private System.Collections.Generic.List<DSScreen> oAEYJLZADn { get => screens; set => screens = value; }
         private object outputEncoder;
         private object outputMuxer;
         private object outputSettings;
@@ -557,32 +557,32 @@ namespace VisioForge.Controls.VideoCapture
         private object pausegrabber;
         private object pausemux;
         private object pausevideomixer;
-        private object PbvE58alkw;
+        private System.Collections.Generic.List<string> PbvE58alkw;
         private object positionGrabber;
-        private object Pr0YF8L1Bq;
+        private System.Collections.Generic.List<VFMFPVideoEffect> Pr0YF8L1Bq { get => mfpVideoEffects; set => mfpVideoEffects = value; }
         private object ProcessingFilter_OnBufferEvent24;
         private object ProcessingFilter_OnBufferEvent32;
         private object Q6FY984X8G;
-        private object QUyWOq6VJe;
-        private object rUwIJ0MEIP;
+        private int QUyWOq6VJe;
+        private DSAudioEffects rUwIJ0MEIP { get => audioEffects; set => audioEffects = value; }
         private object screenSource;
         private object secondaryCaptureDevice;
         private object secondaryOutput;
         private object SgZINWBnBu;
-        private object SiEYw9L1Qv;
-        private object SmFEDvR7Vs;
+        private int SiEYw9L1Qv;
+        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSWMV8Profile> SmFEDvR7Vs { get => wmv8Profiles; set => wmv8Profiles = value; }
         private object SourceASIO;
         private object SpliterFilter;
         private object streamOutput;
-        private object tNdGZnUHAV;
+        private DSSBESource tNdGZnUHAV;
         private object TS_MPEG2;
-        private object tvMatrix;
-        private object U6PGmhrHgl;
-        private object UVBGTdrCnS;
+        private System.IntPtr tvMatrix;
+        private System.Collections.Generic.List<string> U6PGmhrHgl;
+        private System.Collections.Generic.List<string> UVBGTdrCnS;
         private object VbPYR3PbN0;
         private object VCSecondaryMP4Muxer;
         private object VCSecondaryVideoMuxer;
-        private object vGqIBLk1oC;
+        private VisioForge.MediaFramework.Classes.DSLameEncoder vGqIBLk1oC;
         private object vidCapDevice2;
         private object vidCapDevice;
         private object videoAnalyzer;
@@ -596,7 +596,7 @@ namespace VisioForge.Controls.VideoCapture
         private object VideoMixerCapture;
         private object VideoMixerPreview;
         private object VideoMultiRendererFilter;
-        private object videoOutputPin;
+        private DirectShowLib.IPin videoOutputPin { get => _videoOutputPin; set => _videoOutputPin = value; }
         private object videoPlugins;
         private object VideoRenderer;
         private object videoRendererInterface;
@@ -606,13 +606,13 @@ namespace VisioForge.Controls.VideoCapture
         private object vLvEWVxUon;
         private object vPMWvl87Uo;
         private object webmMuxer;
-        private object WRbG7kJnUM;
-        private object XutGOAJqur;
+        private System.Collections.Generic.List<VFCrossBarInputPin> WRbG7kJnUM { get => crossBarInputPins; set => crossBarInputPins = value; }
+        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSTVCountry> XutGOAJqur;
         private object y9OYqQRacS;
-        private object yAlYkFidDE;
-        private object YblWonfty8;
+        private System.Collections.Generic.List<VFOSDLayer> yAlYkFidDE { get => osdLayers; set => osdLayers = value; }
+        private MFPMotionDetector YblWonfty8;
         private object ygLWykUR7bKHe2SVgY;
-        private object yHkG6VcTUZ;
+        private System.Collections.Generic.List<string> yHkG6VcTUZ;
         private object zAwYfnJr0m;
     }
 }
