@@ -201,7 +201,7 @@ namespace DirectShowLib
         int GetNumberOfCapabilities(out int piCount, out int piSize);
     }
 
-    public interface IAMDroppedFrames
+    public partial interface IAMDroppedFrames
     {
     }
 

@@ -213,11 +213,11 @@ namespace DirectShowLib
 
     }
 
-    public interface IAMTVTuner
+    public partial interface IAMTVTuner
     {
     }
 
-    public interface IAMCrossbar
+    public partial interface IAMCrossbar
     {
     }
 
@@ -227,7 +227,7 @@ namespace DirectShowLib
 
     }
 
-    public interface IAMAnalogVideoDecoder
+    public partial interface IAMAnalogVideoDecoder
     {
         void get_HorizontalLocked(out bool locked);
 

@@ -32,24 +32,24 @@ namespace VisioForge.Controls.VideoCapture
 				if (Output_Format == VFVideoCaptureOutputFormat.MP3)
 				{
 					GfRGjBAIbp.dsLame.CBRBitrate = Audio_LAME_CBR_Bitrate;
-					etBG3lN7ByBd6bhyf11(GfRGjBAIbp.dsLame, Audio_LAME_Channels_Mode);
+					SetLameEncoderChannelsMode(GfRGjBAIbp.dsLame, Audio_LAME_Channels_Mode);
 					GfRGjBAIbp.dsLame.Copyright = Audio_LAME_Copyright;
 					GfRGjBAIbp.dsLame.CrcProtected = Audio_LAME_CRC_Protected;
-					uvZNIiNHhxOcwQ1Kl4n(GfRGjBAIbp.dsLame, Audio_LAME_Disable_Short_Blocks);
+					SetLameEncoderDisableShortBlocks(GfRGjBAIbp.dsLame, Audio_LAME_Disable_Short_Blocks);
 					GfRGjBAIbp.dsLame.EnableXingVBRTag = Audio_LAME_Enable_Xing_VBR_Tag;
 					GfRGjBAIbp.dsLame.EncodingQuality = Audio_LAME_Encoding_Quality;
-					vKIPOHNUQ9rEYSEKNkF(GfRGjBAIbp.dsLame, Audio_LAME_Force_Mono);
-					UL7fePN5L8XuBASRoTc(GfRGjBAIbp.dsLame, Audio_LAME_Keep_All_Frequencies);
+					SetLameEncoderForceMono(GfRGjBAIbp.dsLame, Audio_LAME_Force_Mono);
+					SetLameEncoderKeepAllFrequencies(GfRGjBAIbp.dsLame, Audio_LAME_Keep_All_Frequencies);
 					GfRGjBAIbp.dsLame.ModeFixed = Audio_LAME_Mode_Fixed;
-					GYbe86NGcayk5NoL42F(GfRGjBAIbp.dsLame, Audio_LAME_Original);
-					F9vC3JNrNJqq5pHV6K3(GfRGjBAIbp.dsLame, Audio_LAME_Sample_Rate);
+					SetLameEncoderOriginal(GfRGjBAIbp.dsLame, Audio_LAME_Original);
+					SetLameEncoderSampleRate(GfRGjBAIbp.dsLame, Audio_LAME_Sample_Rate);
 					GfRGjBAIbp.dsLame.StrictlyEnforceVBRMinBitrate = Audio_LAME_Strictly_Enforce_VBR_Min_Bitrate;
-					WZ5OiBNoegikPhJJF9m(GfRGjBAIbp.dsLame, Audio_LAME_Strict_ISO_Compliance);
+					SetLameEncoderStrictIsoCompliance(GfRGjBAIbp.dsLame, Audio_LAME_Strict_ISO_Compliance);
 					GfRGjBAIbp.dsLame.VBRMaxBitrate = Audio_LAME_VBR_Max_Bitrate;
 					GfRGjBAIbp.dsLame.VBRMinBitrate = Audio_LAME_VBR_Min_Bitrate;
-					P3rlRKN8WlPG0W8USYp(GfRGjBAIbp.dsLame, Audio_LAME_VBR_Mode);
+					SetLameEncoderVBRMode(GfRGjBAIbp.dsLame, Audio_LAME_VBR_Mode);
 					GfRGjBAIbp.dsLame.VBRQuality = Audio_LAME_VBR_Quality;
-					ltEcbbNbi9EZoaGef6E(GfRGjBAIbp.dsLame, Audio_LAME_Voice_Encoding_Mode);
+					SetLameEncoderVoiceEncodingMode(GfRGjBAIbp.dsLame, Audio_LAME_Voice_Encoding_Mode);
 				}
 
 				// Audio is requested only when recording is enabled and an audio pin exists.
@@ -75,7 +75,7 @@ namespace VisioForge.Controls.VideoCapture
 			{
 				if (VASIlvWJMJ != null)
 				{
-					eXpJXJNw303fuQFBZeg(VASIlvWJMJ);
+					ClearCustomEncoder(VASIlvWJMJ);
 					VASIlvWJMJ.Dispose();
 					VASIlvWJMJ = null;
 				}
@@ -86,28 +86,28 @@ namespace VisioForge.Controls.VideoCapture
 
 			DSCustomEncoder encoder = new DSCustomEncoder();
 			encoder.AudioEnabled = Audio_RecordAudio;
-			Q1RBIsNTjdrP78elf6A(encoder, Audio_Codec_BPS);
-			obdRFiNZFfcSSyE35Ly(encoder, Audio_Codec_Channels);
-			PV5xrxNWHMvmuNQHW2i(encoder, Audio_Codec_SampleRate);
+			SetCustomEncoderAudioBPS(encoder, Audio_Codec_BPS);
+			SetCustomEncoderAudioChannels(encoder, Audio_Codec_Channels);
+			SetCustomEncoderAudioSampleRate(encoder, Audio_Codec_SampleRate);
 			encoder.AudioCodec = Custom_Output_Audio_Codec;
-			mQOs9INhkQNccLG7NC7(encoder, Custom_Output_Video_Codec);
+			SetCustomEncoderVideoCodec(encoder, Custom_Output_Video_Codec);
 			encoder.MuxFilterName = Custom_Output_Mux_Filter_Name;
 			encoder.SpecialFileWriterFilterName = Custom_Output_Special_FileWriter_Filter_Name;
-			E9V6K1NQ4NO5EawARKr(encoder, Custom_Output_Audio_Codec_Use_Filters_Category);
-			asv1f8NLoxlynwJWNlM(encoder, true);
-			JXACWwNicmQyi7J0GqU(encoder, true);
+			SetCustomEncoderAudioDS(encoder, Custom_Output_Audio_Codec_Use_Filters_Category);
+			SetCustomEncoderAudioUseCompression(encoder, true);
+			SetCustomEncoderVideoUseCompression(encoder, true);
 			encoder.MuxFilterIsEncoder = Custom_Output_Mux_Filter_Is_Encoder;
 			encoder.SpecialFileWriterNeeded = Custom_Output_Special_FileWriter_Needed;
 			encoder.Filename = Output_Filename;
-			TPk26WN4dZuHq20P0MF(encoder, Custom_Output_Video_Codec_Use_Filters_Category);
+			SetCustomEncoderVideoDS(encoder, Custom_Output_Video_Codec_Use_Filters_Category);
 			VASIlvWJMJ = encoder;
 
-			xADvWpN6pDMNreAvaDa(VASIlvWJMJ, RP1IRWAkma);
+			InitCustomEncoder(VASIlvWJMJ, RP1IRWAkma);
 
 			// A non-zero result from connecting the video pin is logged, but setup goes on.
 			if (VASIlvWJMJ.ConnectVideoIn(RP1IRWAkma, _videoOutputPin, false, null) != 0)
 			{
-				n8xLZVqMlD3sNwdS0f6(_logger, "Unable to connect custom encoder to video output pin.");
+				LogError(_logger, "Unable to connect custom encoder to video output pin.");
 			}
 
 			// The video pin is released after the connect attempt whatever its result, and the
@@ -121,7 +121,7 @@ namespace VisioForge.Controls.VideoCapture
 			// The encoder gets this extra call only when audio is not recorded.
 			if (!Audio_RecordAudio)
 			{
-				m8DTskNY8QPJMQsJXx3(VASIlvWJMJ, gF1IUWUvbg);
+				BuildCustomEncoder(VASIlvWJMJ, gF1IUWUvbg);
 			}
 		}
 
@@ -132,7 +132,7 @@ namespace VisioForge.Controls.VideoCapture
 
 			// The DV encoder must already exist here; it is created in AddDVVideo.
 			ENyIqcEPyw.ConnectAudioIn(RP1IRWAkma, _audioOutputPin);
-			dqu9ySNV75ooImhMXAp(ENyIqcEPyw, RP1IRWAkma);
+			BuildDVEncoder(ENyIqcEPyw, RP1IRWAkma);
 
 			// For screen capture, the frame size is taken from the encoder's forced size, not from
 			// a pin.
@@ -156,42 +156,42 @@ namespace VisioForge.Controls.VideoCapture
 			// Any previous DV encoder is torn down before the new one is built.
 			if (ENyIqcEPyw != null)
 			{
-				pPRfgnNSL4LTi8EgDvc(ENyIqcEPyw);
-				dlaIILNPuhf2M36m2UH(ENyIqcEPyw);
+				ClearDVEncoder(ENyIqcEPyw);
+				DisposeDVEncoder(ENyIqcEPyw);
 				ENyIqcEPyw = null;
 			}
 
 			DSDVEncoder encoder = new DSDVEncoder();
-			XfVQp4NckR9qq0l3ltU(encoder, Output_Filename);
+			SetDVEncoderFilename(encoder, Output_Filename);
 			encoder.Type2 = DV_Capture_Type2;
 			encoder.VideoFormat = DV_Capture_Video_Format;
-			dLslSbNjfi7pYWS6ROT(encoder, Audio_RecordAudio);
+			SetDVEncoderAudioEnabled(encoder, Audio_RecordAudio);
 			ENyIqcEPyw = encoder;
 
 			// Audio settings are applied before the video pin is connected. For screen capture,
 			// the frame rate is also forced here, but only on this audio branch.
 			if (Audio_RecordAudio)
 			{
-				UW1UgKNOrmOiPJBRBeN(ENyIqcEPyw, 0);
+				SetDVEncoderAudioChannels(ENyIqcEPyw, 0);
 				ENyIqcEPyw.AudioChannels = DV_Capture_Audio_Channels;
-				rlWPySNJ5CJLXhomL6A(ENyIqcEPyw, DV_Capture_Audio_SampleRate);
+				SetDVEncoderAudioSampleRate(ENyIqcEPyw, DV_Capture_Audio_SampleRate);
 
 				if (Mode == VFVideoCaptureMode.ScreenCaptureStream)
 				{
-					at81fWN3sPKyHP0PjC4(ENyIqcEPyw, true);
+					SetDVEncoderForceVideoFormat(ENyIqcEPyw, true);
 					ENyIqcEPyw.ForcedVideoFrameRate = Screen_Capture_FrameRate;
 				}
 			}
 
-			if (etRcRNNMsFdTKRnYLYI(ENyIqcEPyw, RP1IRWAkma))
+			if (InitDVEncoder(ENyIqcEPyw, RP1IRWAkma))
 			{
-				if (KUDGI6NALaWregXcck3(ENyIqcEPyw, RP1IRWAkma, _videoOutputPin) != 0)
+				if (ConnectDVEncoderVideoIn(ENyIqcEPyw, RP1IRWAkma, _videoOutputPin) != 0)
 				{
-					n8xLZVqMlD3sNwdS0f6(_logger, reydQoNeMqXHqOaHoxS());
+					LogError(_logger, reydQoNeMqXHqOaHoxS());
 				}
 				else if (_videoOutputPin != null)
 				{
-					gm6AMgXo5UPtGOX6FVC(_videoOutputPin);
+					ReleaseComObject(_videoOutputPin);
 					_videoOutputPin = null;
 				}
 			}
@@ -202,12 +202,12 @@ namespace VisioForge.Controls.VideoCapture
 				return;
 			}
 
-			dqu9ySNV75ooImhMXAp(ENyIqcEPyw, RP1IRWAkma);
+			BuildDVEncoder(ENyIqcEPyw, RP1IRWAkma);
 
 			if (Mode == VFVideoCaptureMode.ScreenCaptureStream)
 			{
 				uAkE3be1aa = ENyIqcEPyw.ForcedVideoWidth;
-				K1gEVdhQ2y = Xj4BfDN9QBOk95PcfdU(ENyIqcEPyw);
+				K1gEVdhQ2y = GetDVEncoderForcedVideoHeight(ENyIqcEPyw);
 			}
 		}
 
@@ -232,27 +232,27 @@ namespace VisioForge.Controls.VideoCapture
 
 			if (string.IsNullOrEmpty(IP_Camera_URL))
 			{
-				n8xLZVqMlD3sNwdS0f6(_logger, dOZOSQXIFmVKwqtiX90());
+				LogError(_logger, dOZOSQXIFmVKwqtiX90());
 				return;
 			}
 
 			DSNetworkSource source = new DSNetworkSource();
-			m4p6f1vyJmFRNeocoRr(source, IP_Camera_Type);
+			SetNetworkSourceType(source, IP_Camera_Type);
 			source.URL = IP_Camera_URL;
-			Ft5ZsVNIsOle3C1wFxb(source, false);
+			SetNetworkSourceUseFFMPEG(source, false);
 			source.DebugEnabled = IP_Camera_Debug_Enabled;
-			ape0S6NpytdnSPRb63g(source, IP_Camera_Debug_Filename);
+			SetNetworkSourceDebugFilename(source, IP_Camera_Debug_Filename);
 			UYqIbGbvvk = source;
 
 			if (!UYqIbGbvvk.Init(filterGraph))
 			{
-				n8xLZVqMlD3sNwdS0f6(_logger, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.Vh0APOBww9());
+				LogError(_logger, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.Vh0APOBww9());
 				return;
 			}
 
 			if (!UYqIbGbvvk.InitIntf())
 			{
-				n8xLZVqMlD3sNwdS0f6(_logger, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.u3hMAoYcZP());
+				LogError(_logger, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.u3hMAoYcZP());
 				return;
 			}
 
@@ -262,7 +262,7 @@ namespace VisioForge.Controls.VideoCapture
 			// reference is not left behind.
 			if (_videoOutputPin != null)
 			{
-				gm6AMgXo5UPtGOX6FVC(_videoOutputPin);
+				ReleaseComObject(_videoOutputPin);
 			}
 
 			_videoOutputPin = UYqIbGbvvk.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
@@ -276,7 +276,7 @@ namespace VisioForge.Controls.VideoCapture
 					Marshal.ReleaseComObject(_audioOutputPin);
 				}
 
-				_audioOutputPin = (IPin)fZRVj7v2xCHJnIG7B2v(UYqIbGbvvk, PinDirection.Output, MediaType.Audio);
+				_audioOutputPin = (IPin)FilterGetFreePinByMediaType(UYqIbGbvvk, PinDirection.Output, MediaType.Audio);
 			}
 
 			if (_videoOutputPin == null)
@@ -301,13 +301,13 @@ namespace VisioForge.Controls.VideoCapture
 
 			if (DSHelper.IsX64App())
 			{
-				n8xLZVqMlD3sNwdS0f6(_logger, "IP capture not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
+				LogError(_logger, "IP capture not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
 				return false;
 			}
 
 			if (string.IsNullOrEmpty(IP_Camera_URL))
 			{
-				n8xLZVqMlD3sNwdS0f6(_logger, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.FcBFG4ueIO());
+				LogError(_logger, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.FcBFG4ueIO());
 				return false;
 			}
 
@@ -326,9 +326,9 @@ namespace VisioForge.Controls.VideoCapture
 			// Credentials are spliced in only when the login is non-blank, the password is
 			// non-blank and the address has no '@' yet, so an address that already carries user
 			// info is never given a second set.
-			if (qamYQXXpiVy1Yy3pMos(IP_Camera_Login.Trim(), string.Empty) && IP_Camera_Password.Trim() != string.Empty && !IP_Camera_URL.Contains("@"))
+			if (StringsNotEqual(IP_Camera_Login.Trim(), string.Empty) && IP_Camera_Password.Trim() != string.Empty && !IP_Camera_URL.Contains("@"))
 			{
-				int position = gEn5gqX0d26s7gopMvW(IP_Camera_URL, "//", StringComparison.Ordinal) + 2;
+				int position = IndexOfString(IP_Camera_URL, "//", StringComparison.Ordinal) + 2;
 				IP_Camera_URL = IP_Camera_URL.Insert(position, (string)zvUl7wNfu3f2asrFIyv(IP_Camera_Login) + ":" + (string)zvUl7wNfu3f2asrFIyv(IP_Camera_Password) + "@").Trim();
 			}
 
@@ -336,13 +336,13 @@ namespace VisioForge.Controls.VideoCapture
 			{
 				DSNetworkSourceFFMPEG source = new DSNetworkSourceFFMPEG();
 				source.Username = IP_Camera_Login;
-				rOpIfZN0J9Wht8sbxKG(source, IP_Camera_Password);
+				SetFFMPEGSourcePassword(source, IP_Camera_Password);
 				source.SourceType = IP_Camera_Type;
 				source.AudioCapture = IP_Camera_Audio_Capture;
-				N8va8gNlyXaA3coXTCJ(source, IP_Camera_URL);
-				R5PFaRNa35vc1xV4hp7(source, IP_Camera_Forced_Framerate);
-				RalP1YNgns21TuxKGw2(source, IP_Camera_Forced_Framerate > 0.0);
-				Afk9y9NBSyfJckjor6C(source, IP_Camera_Forced_Framerate_InstanceID);
+				SetFFMPEGSourceURL(source, IP_Camera_URL);
+				SetFFMPEGSourceForcedFrameRate(source, IP_Camera_Forced_Framerate);
+				SetFFMPEGSourceIndependentGraph(source, IP_Camera_Forced_Framerate > 0.0);
+				SetFFMPEGSourceForceFrameInstanceID(source, IP_Camera_Forced_Framerate_InstanceID);
 				KeHI75dxyD = source;
 
 				// The stop handler is attached before Init, so it is already in place by the time
@@ -351,22 +351,22 @@ namespace VisioForge.Controls.VideoCapture
 
 				if (!KeHI75dxyD.Init(filterGraph))
 				{
-					n8xLZVqMlD3sNwdS0f6(_logger, "Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
+					LogError(_logger, "Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
 					return false;
 				}
 
 				if (!KeHI75dxyD.InitIntf())
 				{
-					n8xLZVqMlD3sNwdS0f6(_logger, "Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
+					LogError(_logger, "Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
 					return false;
 				}
 
 				KeHI75dxyD.Apply(true, filterGraph);
-				_videoOutputPin = (IPin)Vy8jocvFE6fKm8YnXiK(KeHI75dxyD, PinDirection.Output, MediaType.Video);
+				_videoOutputPin = (IPin)GetFFMPEGSourceFreePin(KeHI75dxyD, PinDirection.Output, MediaType.Video);
 
 				if (IP_Camera_Audio_Capture)
 				{
-					_audioOutputPin = (IPin)Vy8jocvFE6fKm8YnXiK(KeHI75dxyD, PinDirection.Output, MediaType.Audio);
+					_audioOutputPin = (IPin)GetFFMPEGSourceFreePin(KeHI75dxyD, PinDirection.Output, MediaType.Audio);
 
 					if (_audioOutputPin != null)
 					{
@@ -376,11 +376,11 @@ namespace VisioForge.Controls.VideoCapture
 						// later steps treat the stream as having no audio.
 						if (LUtW5xwbOQA1DO4FD85(mediaTypes) == 0)
 						{
-							gm6AMgXo5UPtGOX6FVC(_audioOutputPin);
+							ReleaseComObject(_audioOutputPin);
 							_audioOutputPin = null;
 						}
 
-						xrRMp5Nm17yve9petNX(mediaTypes);
+						ClearEnumMediaType(mediaTypes);
 					}
 				}
 

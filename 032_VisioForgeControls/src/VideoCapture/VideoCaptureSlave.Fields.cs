@@ -63,7 +63,7 @@ namespace VisioForge.Controls.VideoCapture
         private int _trialMode;
         private System.Collections.Generic.List<string> _tvformats;
         private string _username;
-        private System.Collections.Generic.List<string> _videoCaptureDevices;
+        private System.Collections.Generic.List<string> _videoCaptureDevices { get => anBYzGTlBD; set => anBYzGTlBD = value; }
         private System.Collections.Generic.List<string> _videoDecoders;
         private System.Collections.Generic.List<string> _videoEffects;
         private System.Collections.Generic.List<string> _videoEncoders;
@@ -436,7 +436,7 @@ namespace VisioForge.Controls.VideoCapture
         // The uses don't show these types yet: each is to be typed from the piece that uses it.
         private object _additionalAudioSources;
         private object _additionalScreens;
-        private DirectShowLib.DsDevice[] _allFilters;
+        private DirectShowLib.DsDevice[] _allFilters { get => vKfIeS5yVu; set => vKfIeS5yVu = value; }
         private object _audioBalance;
         private object _audioOnlyEncoder;
         private object _audioOnlyTimer;
