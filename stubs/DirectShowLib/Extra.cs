@@ -201,7 +201,7 @@ namespace DirectShowLib
         int GetNumberOfCapabilities(out int piCount, out int piSize);
     }
 
-    public partial interface IAMDroppedFrames
+    public interface IAMDroppedFrames
     {
     }
 

@@ -213,11 +213,11 @@ namespace DirectShowLib
 
     }
 
-    public partial interface IAMTVTuner
+    public interface IAMTVTuner
     {
     }
 
-    public partial interface IAMCrossbar
+    public interface IAMCrossbar
     {
     }
 
@@ -227,7 +227,7 @@ namespace DirectShowLib
 
     }
 
-    public partial interface IAMAnalogVideoDecoder
+    public interface IAMAnalogVideoDecoder
     {
         void get_HorizontalLocked(out bool locked);
 
