@@ -543,6 +543,16 @@ namespace VisioForge.Controls.VideoCapture
             }
         }
 
+        /// <summary>
+        /// The crossbar input routed to the audio decoder, beside Video_Capture_Device_Input for the video decoder.
+        /// </summary>
+        public string Video_Capture_Device_AudioInput { get; set; }
+
+        /// <summary>
+        /// The part of the source's frame an encoder input of this source takes (form PIP mode).
+        /// </summary>
+        public System.Drawing.Rectangle CropRectangle { get; set; }
+
         #endregion
 
         #region DirectShow
@@ -662,6 +672,21 @@ namespace VisioForge.Controls.VideoCapture
                 this.videoSampleGrabber = value;
             }
         }
+
+        /// <summary>
+        /// The filter that renders an image source into the graph, and its output pin.
+        /// </summary>
+        public sealed class ImageRenderer
+        {
+            public DSBaseFilter Filter { get; set; }
+
+            public IPin pPin;
+        }
+
+        /// <summary>
+        /// The image source's renderer, when the source type is an image.
+        /// </summary>
+        public ImageRenderer dsRenderer { get; set; }
 
         /// <summary>
         /// Clears every filter this object holds. Each Clear runs in its own try block, so one

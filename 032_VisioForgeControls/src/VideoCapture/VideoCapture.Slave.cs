@@ -212,7 +212,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static Bitmap Helpful_GetFrameFromFile(string filename, int time, bool oldWay)
         {
-            return VisioForge.MediaFramework.Classes.DSHelper.GetFrameFromFile(filename, time, oldWay);
+            return DSHelper.GetFrameFromFile(filename, time, oldWay, VisioForge.Types.VFMediaPlayerSource.File_DS);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

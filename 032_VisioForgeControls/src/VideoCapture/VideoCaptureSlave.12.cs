@@ -380,8 +380,8 @@ namespace VisioForge.Controls.VideoCapture
                     // no handler runs against a graph that is being taken down.
                     if (_processingFilter != null)
                     {
-                        _processingFilter.OnBufferEvent24 -= new EventHandler<VideoFrameBufferEventArgs2>(ProcessingFilter_OnBufferEvent24);
-                        _processingFilter.OnBufferEvent32 -= new EventHandler<VideoFrameBufferEventArgs2>(ProcessingFilter_OnBufferEvent32);
+                        _processingFilter.OnBufferEvent24 -= new EventHandler<VideoFrameBufferEventArgs2>(VideoCaptureSlave_OnVideoFrameBuffer);
+                        _processingFilter.OnBufferEvent32 -= new EventHandler<VideoFrameBufferEventArgs2>(VideoCaptureSlave_OnVideoFrameBuffer);
                     }
                 }
                 catch

@@ -7,6 +7,8 @@ using DirectShowLib;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.BDA;
 using VisioForge.Types;
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Helpers;
 
 namespace VisioForge.Controls.VideoCapture
 {
@@ -105,7 +107,7 @@ namespace VisioForge.Controls.VideoCapture
                 // The encoder is looked up by its name under this GUID instead of a standard
                 // filter category.
                 var encoderGUID = new Guid(@"{19689BF6-C384-48fd-AD51-90E58C79F70B}");
-                VideoCaptureCore.ShowFilterSettingsDialog(IntPtr.Zero, Video_CaptureDevice_InternalMPEGEncoder_Name, encoderGUID, VFPropertyPage.Default);
+                DSHelper.ShowFilterPropertyPage(IntPtr.Zero, Video_CaptureDevice_InternalMPEGEncoder_Name, encoderGUID, VFPropertyPage.Default);
             }
             catch
             {
@@ -123,7 +125,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                return VMR9Helpers.Util_FilterPropertyPage_Exists(Video_CaptureDevice, FilterCategory.VideoInputDevice, VFPropertyPage.Default);
+                return DSHelper.HaveFilterPropertyPage(Video_CaptureDevice, FilterCategory.VideoInputDevice, VFPropertyPage.Default);
             }
             catch
             {
@@ -140,7 +142,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                VideoCaptureCore.ShowFilterSettingsDialog(IntPtr.Zero, Video_CaptureDevice, FilterCategory.VideoInputDevice, VFPropertyPage.Default);
+                DSHelper.ShowFilterPropertyPage(IntPtr.Zero, Video_CaptureDevice, FilterCategory.VideoInputDevice, VFPropertyPage.Default);
             }
             catch
             {
@@ -370,7 +372,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                return VMR9Helpers.Util_FilterPropertyPage_Exists(name, FilterCategory.VideoCompressorCategory, pageType);
+                return DSHelper.HaveFilterPropertyPage(name, FilterCategory.VideoCompressorCategory, pageType);
             }
             catch
             {
@@ -389,7 +391,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                VideoCaptureCore.ShowFilterSettingsDialog(parent, name, FilterCategory.VideoCompressorCategory, pageType);
+                DSHelper.ShowFilterPropertyPage(parent, name, FilterCategory.VideoCompressorCategory, pageType);
             }
             catch
             {

@@ -12,6 +12,7 @@ namespace VisioForge.Controls.VideoCapture
     using VisioForge.MediaFramework.Classes;
     using VisioForge.Shared.NAudio.VisioForge;
     using VisioForge.Types;
+    using VisioForge.MediaFramework;
 
     /// <summary>
     /// VisioForge video capture slave. Please do NOT use this class in your application - media players, 
@@ -388,7 +389,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // On an x64 process the step is skipped with a debug message and the audio pin stays
             // as it was, so the graph is built without effects.
-            if (DShowEnv.IsInternalX64())
+            if (DSHelper.IsX64App())
             {
                 VideoCaptureSlave._logger.Debug("Audio effects not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
                 return;

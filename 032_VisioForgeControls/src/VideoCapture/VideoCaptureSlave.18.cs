@@ -285,13 +285,13 @@ namespace VisioForge.Controls.VideoCapture
                         switch (pipSources[i].SourceType)
                         {
                             case VFPIPSource.VIDEO_CAPTURE:
-                                pin = pipSources[i].dsVideo.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+                                pin = pipSources[i].dsVidCapDevice.dsVideoIn.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
                                 break;
                             case VFPIPSource.VIDEO_FILE:
-                                pin = pipSources[i].dsVideoFile.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+                                pin = pipSources[i].dsFileSource.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
                                 break;
                             case VFPIPSource.SCREEN_CAPTURE:
-                                pin = pipSources[i].dsScreenCapture.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+                                pin = pipSources[i].dsScreenSource.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
                                 break;
                             case VFPIPSource.MEMORY:
                                 pin = pipSources[i].dsColorConv.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);

@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
+using VisioForge.MediaFramework.Helpers;
 
 namespace VisioForge.Controls.VideoCapture
 {

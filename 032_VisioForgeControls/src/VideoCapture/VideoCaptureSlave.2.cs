@@ -163,9 +163,9 @@ namespace VisioForge.Controls.VideoCapture
                                         // Crossbar routing is applied only after InitDevice
                                         // succeeds. The transport interface is never used and is
                                         // released just below.
-                                        if (pip.dsVidCapDevice.InitDevice(_internalTempFilterGraph, out extTransport, pip.Video_Capture_Device))
+                                        if (pip.dsVidCapDevice.InitDevice(_internalTempFilterGraph, out extTransport, pip.Video_Capture_Device_Format))
                                         {
-                                            pip.dsVidCapDevice.SetCrossbarRouting(pip.Video_Capture_Device_Format, pip.Video_Capture_Device_AudioInput, pip.Video_Capture_Device_VideoInput);
+                                            pip.dsVidCapDevice.SetCrossbarRouting(pip.Video_Capture_Device_Format, pip.Video_Capture_Device_AudioInput, pip.Video_Capture_Device_Input);
                                         }
                                         else
                                         {
@@ -263,7 +263,7 @@ namespace VisioForge.Controls.VideoCapture
                                     pip.dsScreenSource.Bottom = pip.Screen_Capture_Bottom;
                                     pip.dsScreenSource.FrameRate = pip.Screen_Capture_FrameRate;
                                     pip.dsScreenSource.FullScreen = pip.Screen_Capture_FullScreen;
-                                    pip.dsScreenSource.GrabMouseCursor = pip.Screen_Capture_GrabMouseCursor;
+                                    pip.dsScreenSource.GrabMouseCursor = pip.Screen_Capture_Grab_Mouse_Cursor;
                                     pip.dsScreenSource.Left = pip.Screen_Capture_Left;
                                     pip.dsScreenSource.Right = pip.Screen_Capture_Right;
                                     pip.dsScreenSource.Top = pip.Screen_Capture_Top;

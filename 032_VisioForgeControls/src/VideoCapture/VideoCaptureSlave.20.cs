@@ -5,6 +5,7 @@ using DirectShowLib;
 using NLog;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
+using VisioForge.MediaFramework.Helpers;
 
 namespace VisioForge.Controls.VideoCapture
 {

@@ -448,7 +448,7 @@ namespace VisioForge.Controls.VideoCapture
         private object _directCaptureOutput;
         private IAMDroppedFrames _droppedFramesIntf;
         private System.Collections.Generic.List<VFMFPVideoEffect> _effects { get => mfpVideoEffects; set => mfpVideoEffects = value; }
-        private object _errorHandler;
+        private NLog.Logger _errorHandler { get => logger; }
         private VFEventWorker _eventWindow;
         private DSAudioEffects _filterManager { get => audioEffects; set => audioEffects = value; }
         private System.Collections.Generic.List<VFMFPVideoEffect> _inplaceVideoEffects { get => mfpVideoEffects; set => mfpVideoEffects = value; }
@@ -456,7 +456,7 @@ namespace VisioForge.Controls.VideoCapture
         private int _pipOutputAspectX;
         private int _pipOutputAspectY;
         private object _previousFilter;
-        private VFCustomProcessingFilter _processingFilter;
+        private DSVideoEffectsPro _processingFilter { get => rXCG1QCPXt; set => rXCG1QCPXt = value; }
         private DSScreenCapture _screenCaptureSource { get => I5jGW9diAm; set => I5jGW9diAm = value; }
         private object _separateCaptureMuxer;
         private System.Collections.Generic.List<VisioForge.Controls.VideoCapture.VFPIP> _sourcesPIP { get => pipSources; set => pipSources = value; }

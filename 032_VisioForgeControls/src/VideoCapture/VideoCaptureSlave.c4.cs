@@ -478,5 +478,87 @@ namespace VisioForge.Controls.VideoCapture
         private static int LUtW5xwbOQA1DO4FD85(VisioForge.MediaFramework.Helpers.VFEnumMediaType mediaTypes) => mediaTypes.Count;
 
         #endregion
+
+        #region Tuner and sources
+
+        /// <summary>Starts the channel scan of the tuner on a worker thread.</summary>
+        private static void QnKDYFCIMM(VideoCaptureSlave slave)
+        {
+            var thread = new System.Threading.Thread(slave.scan_thread_tvt) { IsBackground = true };
+            thread.Start(slave);
+        }
+
+        /// <summary>The IP camera source stopped: the slave tells its host.</summary>
+        private void Wx7WqeJG7g(object sender, EventArgs e) => this.OnNetworkSourceStop?.Invoke(this, e);
+
+        /// <summary>Sets up a virtual camera filter of the separate capture graph: the instance it serves.</summary>
+        private static class DSCommon
+        {
+            public static void configure_virtual_camera(VisioForge.MediaFramework.Interfaces.IVFVirtualCamera camera, char instance) => camera.set_instance(instance);
+        }
+
+        /// <summary>The IP camera connection check: whether the camera's host answers on the address's port.</summary>
+        private static class DSFFMPEGAPI
+        {
+            public static bool FFCheckConnection(string url)
+            {
+                Uri uri;
+                if (!Uri.TryCreate(url, UriKind.Absolute, out uri) || string.IsNullOrEmpty(uri.Host))
+                {
+                    return false;
+                }
+
+                int port = uri.Port;
+                if (port <= 0)
+                {
+                    switch (uri.Scheme.ToLowerInvariant())
+                    {
+                        case "rtsp":
+                            port = 554;
+                            break;
+                        case "rtmp":
+                            port = 1935;
+                            break;
+                        case "https":
+                            port = 443;
+                            break;
+                        default:
+                            port = 80;
+                            break;
+                    }
+                }
+
+                using (var client = new System.Net.Sockets.TcpClient())
+                {
+                    var connect = client.BeginConnect(uri.Host, port, null, null);
+                    if (!connect.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(5)))
+                    {
+                        return false;
+                    }
+
+                    client.EndConnect(connect);
+                    return client.Connected;
+                }
+            }
+        }
+
+        /// <summary>The image encoder of a MIME type, for the JPEG quality setting of a saved frame.</summary>
+        private static class VideoCaptureXBase
+        {
+            public static System.Drawing.Imaging.ImageCodecInfo GetEncoderInfo(string mimeType)
+            {
+                foreach (var codec in System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders())
+                {
+                    if (codec.MimeType == mimeType)
+                    {
+                        return codec;
+                    }
+                }
+
+                return null;
+            }
+        }
+
+        #endregion
     }
 }

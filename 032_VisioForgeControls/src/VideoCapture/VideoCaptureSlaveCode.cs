@@ -179,7 +179,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         Crossbar.get_CrossbarPinInfo(true, i, out index, out phin);
                         inPin.RelatedPinIndex = index;
-                        String item = MediaFramework.Classes.DSHelper.Crossbar_GetPhysicalPinName(phin);
+                        String item = DSHelper.Crossbar_GetPhysicalPinName(phin);
                         
                         if (pinNames.IndexOf(item) == -1)
                             pinNames.Add(item);
@@ -212,7 +212,7 @@ namespace VisioForge.Controls.VideoCapture
                         int index, pr;
 
                         Crossbar.get_CrossbarPinInfo(false, i, out index, out phin);
-                        outPin.Name = MediaFramework.Classes.DSHelper.Crossbar_GetPhysicalPinName(phin);
+                        outPin.Name = DSHelper.Crossbar_GetPhysicalPinName(phin);
                         outPin.RelatedPinIndex = index;
 
                         Crossbar.get_IsRoutedTo(i, out pr);
@@ -232,7 +232,7 @@ namespace VisioForge.Controls.VideoCapture
                             Crossbar.get_CrossbarPinInfo(true, j, out index, out phin);
                             inPin.RelatedPinIndex = index;
 
-                            String item = MediaFramework.Classes.DSHelper.Crossbar_GetPhysicalPinName(phin);
+                            String item = DSHelper.Crossbar_GetPhysicalPinName(phin);
 
                             if (pinNames.IndexOf(item) == -1)
                                 pinNames.Add(item);
@@ -324,12 +324,12 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         graph.AddSourceFilterForMoniker(device.Mon, null, Video_CaptureDevice, out camera);
 
-                        return MediaFramework.Classes.DSHelper.DetectVideoCaptureDeviceType(camera,
+                        return DSHelper.DetectVideoCaptureDeviceType(camera,
                                                                                           Video_CaptureDevice);
                     }
                 }
 
-                return MediaFramework.Classes.DSHelper.DetectVideoCaptureDeviceType(camera, Video_CaptureDevice);
+                return DSHelper.DetectVideoCaptureDeviceType(camera, Video_CaptureDevice);
             }
             finally
             {

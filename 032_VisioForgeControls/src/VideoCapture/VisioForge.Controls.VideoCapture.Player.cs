@@ -17,6 +17,7 @@ namespace VisioForge.Controls.VideoCapture
     using VisioForge.Shared;
     using VisioForge.Types;
     using VisioForge.Types.OutputFormat;
+    using VisioForge.MediaFramework;
 
     public sealed partial class VideoCaptureSlave : IDisposable
     {

@@ -9,6 +9,8 @@ namespace VisioForge.Controls.VideoCapture
     using VisioForge.MediaFramework.Classes;
     using Serilog;
     using VisioForge.Types;
+    using VisioForge.MediaFramework;
+    using VisioForge.MediaFramework.Shared;
 
     /// <summary>
     /// The VideoCaptureCore class.

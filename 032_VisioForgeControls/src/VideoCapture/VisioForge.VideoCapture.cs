@@ -7,6 +7,9 @@ using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using Serilog;
 using VisioForge.Types;
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Helpers;
+using VisioForge.MediaFramework.Interfaces;
 
 namespace VisioForge.Controls.VideoCapture
 {
