@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.DS;
+using VisioForge.MediaFramework.Helpers;
 using VisioForge.Types;
 
 namespace VisioForge.MediaPlayer
@@ -67,7 +67,7 @@ namespace VisioForge.MediaPlayer
                 {
                     if (dsVideoDecoder != null)
                     {
-                        ((DSBaseFilter)dsVideoDecoder).Clear();
+                        ((DSSimpleBaseFilter)dsVideoDecoder).Clear();
                         ((DSSimpleBaseFilter)dsVideoDecoder).Dispose();
                         dsVideoDecoder = null;
                     }

@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using VisioForge.MediaFramework.DS;
-using VisioForge.MediaInfo;
+using VisioForge.MediaFramework.Helpers;
+using VisioForge.Tools.MediaInfo;
 using VisioForge.Types;
-using VisioForge.Types.Events;
 
 using DirectShowLib;
 using DirectShowLib.Dvd;

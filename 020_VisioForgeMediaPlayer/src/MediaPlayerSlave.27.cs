@@ -7,8 +7,8 @@ using NLog;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.AudioEffects;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.DS;
-using VisioForge.MediaInfo;
+using VisioForge.MediaFramework.Helpers;
+using VisioForge.Tools.MediaInfo;
 
 namespace VisioForge.MediaPlayer
 {
@@ -360,7 +360,7 @@ namespace VisioForge.MediaPlayer
         /// </summary>
         internal static void SetScreenVideoInWidth(object screen, int value)
         {
-            ((DSScreen)screen).VideoInWidth = value;
+            ((DSScreenRenderer)screen).VideoInWidth = value;
         }
 
         internal static IntPtr GetEventParam1(object eventArgs)
@@ -370,7 +370,7 @@ namespace VisioForge.MediaPlayer
 
         internal static void UpdateScreenRenderer(object screen, object filterGraph)
         {
-            ((DSScreen)screen).UpdateRenderer((IFilterGraph2)filterGraph);
+            ((DSScreenRenderer)screen).UpdateRenderer((IFilterGraph2)filterGraph);
         }
 
         internal static int GetDvdSourceResolutionX(object mediaInfo)
@@ -380,7 +380,7 @@ namespace VisioForge.MediaPlayer
 
         internal static void SetScreenVideoInHeight(object screen, int value)
         {
-            ((DSScreen)screen).VideoInHeight = value;
+            ((DSScreenRenderer)screen).VideoInHeight = value;
         }
 
         /// <summary>
@@ -466,7 +466,7 @@ namespace VisioForge.MediaPlayer
 
         internal static void SetNetworkSourceUseFfmpeg(object source, bool value)
         {
-            ((DSNetworkSource)source).UseFFMPEG = value;
+            ((DSNetworkSourceWMV)source).UseFFMPEG = value;
         }
 
         /// <summary>
@@ -475,12 +475,12 @@ namespace VisioForge.MediaPlayer
         /// </summary>
         internal static bool InitNetworkSource(object source, object filterGraph)
         {
-            return ((DSNetworkSource)source).Init((IFilterGraph2)filterGraph);
+            return ((DSNetworkSourceWMV)source).Init((IFilterGraph2)filterGraph);
         }
 
         internal static void ApplyNetworkSource(object source)
         {
-            ((DSNetworkSource)source).Apply();
+            ((DSNetworkSourceWMV)source).Apply();
         }
 
         internal static int GetAudioStreamCount(object mediaInfo)
@@ -550,11 +550,11 @@ namespace VisioForge.MediaPlayer
         }
 
         /// <summary>
-        /// The argument must be a List&lt;DSScreen&gt;.
+        /// The argument must be a List&lt;DSScreenRenderer&gt;.
         /// </summary>
         internal static int GetScreenCount(object screens)
         {
-            return ((List<DSScreen>)screens).Count;
+            return ((List<DSScreenRenderer>)screens).Count;
         }
 
         /// <summary>

@@ -178,33 +178,6 @@ namespace DirectShowLib
 namespace DirectShowLib
 {
     using System.Runtime.InteropServices.ComTypes;
-    using DirectShowLib.DirectX;
-
-    [Flags]
-    public enum VMR9AlphaBitmapFlags
-    {
-        None = 0,
-        Disable = 0x00000001,
-        hDC = 0x00000002,
-        EntireDDS = 0x00000004,
-        SrcColorKey = 0x00000008,
-        SrcRect = 0x00000010,
-        FilterMode = 0x00000020,
-    }
-
-    /// <summary>A bitmap the VMR-9 mixer blends over the video: from a device context or a Direct3D surface.</summary>
-    [StructLayout(LayoutKind.Sequential)]
-    public struct VMR9AlphaBitmap
-    {
-        public VMR9AlphaBitmapFlags dwFlags;
-        public IntPtr hdc;
-        public IDirect3DSurface9 pDDS;
-        public DsRect rSrc;
-        public NormalizedRect rDest;
-        public float fAlpha;
-        public int clrSrcKey;
-        public int dwFilterMode;
-    }
 
     public enum Merit
     {

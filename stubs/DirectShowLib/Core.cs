@@ -72,14 +72,19 @@ namespace DirectShowLib
         {
         }
 
+        public static DsRect FromRectangle(System.Drawing.Rectangle r)
+        {
+            return new DsRect(r);
+        }
+
+        public static implicit operator DsRect(System.Drawing.Rectangle r)
+        {
+            return new DsRect(r);
+        }
+
         public System.Drawing.Rectangle ToRectangle()
         {
             return new System.Drawing.Rectangle(left, top, right - left, bottom - top);
-        }
-
-        public static implicit operator DsRect(System.Drawing.Rectangle rectangle)
-        {
-            return new DsRect(rectangle);
         }
 
         public int Left { get => left; set => left = value; }
