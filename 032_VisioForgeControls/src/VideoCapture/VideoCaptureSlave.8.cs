@@ -295,7 +295,7 @@ namespace VisioForge.Controls.VideoCapture
             bdaTuningParameters = new VFBDATuningParameters();
             openCL = new DSOpenCL();
 
-            eventWorker = new VisioForge.MediaFramework.VFEventWorker();
+            eventWorker = new VisioForge.MediaFramework.Classes.VFEventWorker();
             // The worker is configured before it is registered, so it is already set up when it is
             // registered.
             SetupEventWorker(eventWorker, true);
