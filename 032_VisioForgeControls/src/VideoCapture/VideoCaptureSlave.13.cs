@@ -164,7 +164,7 @@ namespace VisioForge.Controls.VideoCapture
                 return false;
             }
 
-            return this.GfRGjBAIbp.SignalPresent;
+            return this.GfRGjBAIbp.SignalPresent();
         }
 
         /// <summary>

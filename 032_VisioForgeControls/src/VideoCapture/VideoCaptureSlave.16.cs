@@ -35,7 +35,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // Streams are added video first, then audio, and this sets the pin
                         // numbering used by ConnectVideoInput and ConnectAudioInput.
-                        hr = this.GuSIYiw6eL.AddStream(true, eFormatType.eMuxInputs, true);
+                        hr = this.GuSIYiw6eL.AddStream(true, eFormatType.MuxInputs, true);
                         if (hr != 0)
                         {
                             _logger.Error("Cannot create separate capture source filter");
@@ -46,7 +46,7 @@ namespace VisioForge.Controls.VideoCapture
                     // preview; the connect and output methods test the same condition.
                     if (this.Audio_RecordAudio || (this.Mode == VFVideoCaptureMode.AudioPreview))
                     {
-                        hr = this.GuSIYiw6eL.AddStream(false, eFormatType.eMuxInputs, true);
+                        hr = this.GuSIYiw6eL.AddStream(false, eFormatType.MuxInputs, true);
                         if (hr != 0)
                         {
                             _logger.Error("Cannot create separate capture source filter");

@@ -32,7 +32,7 @@ namespace VisioForge.Controls.VideoCapture
         private DirectShowLib.IPin _audioOutputPin;
         private DSAudioOutput _audioRenderer;
         private DSSmartTee _audioSmartTee;
-        private IGMFBridgeController _bridgeController;
+        private IGMFBridgeController _bridgeController { get => GuSIYiw6eL; set => GuSIYiw6eL = value; }
         private DirectShowLib.ICaptureGraphBuilder2 _captureGraphBuilder;
         private System.Timers.Timer _captureTimer;
         private int _droppedFramesCount;
@@ -55,7 +55,7 @@ namespace VisioForge.Controls.VideoCapture
         private DsROTEntry _rotEntry;
         private bool _scan_pause;
         private DirectShowLib.ICaptureGraphBuilder2 _separateCaptureGraphBuilder;
-        private DirectShowLib.IMediaControl _separateCaptureMediaControl;
+        private DirectShowLib.IMediaControl _separateCaptureMediaControl { get => _separateMediaControl; set => _separateMediaControl = value; }
         private DirectShowLib.IFilterGraph2 _separateFilterGraph;
         private DirectShowLib.IMediaControl _separateMediaControl;
         private System.Timers.Timer _sourceControl;
@@ -100,7 +100,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.Types.VFBDATuningParameters bdaConfiguration;
         private VisioForge.Types.VFBDATuningParameters bdaTuningParameters;
         private DirectShowLib.IGraphBuilder BLWEBM;
-        private VisioForge.MediaFramework.VFFilterList bridgeSource;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeSource { get => OGXIZYuFHu; set => OGXIZYuFHu = value; }
         private VisioForge.Types.VFBDATuningParameters C1eW25uPDq;
         private VisioForge.MediaFramework.Classes.DSSBEEncoder C6aGx3b2Jv;
         private int c8LXobtgUF;
@@ -167,7 +167,7 @@ namespace VisioForge.Controls.VideoCapture
         private byte[] GlSGwHvulw;
         private int go7Xu5EYDn;
         private int Gp9jHcCZ6x;
-        private IGMFBridgeController graphBridge;
+        private IGMFBridgeController graphBridge { get => GuSIYiw6eL; set => GuSIYiw6eL = value; }
         private VFGraphCallbacks graphCallbacks;
         private VisioForge.MediaFramework.IGMFBridgeController GuSIYiw6eL;
         private int GxCI4lRMZP;
@@ -175,7 +175,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<string> h3pYy5kGbB;
         private VisioForge.MediaFramework.Classes.DSBaseFilter HavIxYieSM;
         private bool hEhjbfBWJ2;
-        private DirectShowLib.IFilterGraph2 hgJIk2JUMy;
+        private DirectShowLib.IFilterGraph2 hgJIk2JUMy { get => _separateFilterGraph; set => _separateFilterGraph = value; }
         private System.EventHandler<VUMeterFFTEventArgs> HKxWSTDUcC;
         private int HLhj9el13R;
         private int hlyX4h7Pwf;
@@ -215,7 +215,7 @@ namespace VisioForge.Controls.VideoCapture
         private int M5TIhYY2Qi;
         private System.EventHandler<VisioForge.Types.ClosedCaptionsBufferEventArgs> m7pWjwFsco;
         private bool M9ljv6a9LP;
-        private DirectShowLib.IMediaControl m_mediaControl;
+        private DirectShowLib.IMediaControl m_mediaControl { get => _separateMediaControl; set => _separateMediaControl = value; }
         private int m_set_SP_Height;
         private int m_set_SP_Width;
         private DirectShowLib.IMediaControl mc;
@@ -468,7 +468,7 @@ namespace VisioForge.Controls.VideoCapture
         private object allCS;
         private System.Collections.Generic.List<string> anBYzGTlBD;
         private System.Collections.Generic.List<string> at0YtcXJk8;
-        private object audio_capture;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter audio_capture { get => HavIxYieSM; set => HavIxYieSM = value; }
         private object AudioBufferSample;
         private object audioCatFilter;
         private object audioCompressor;
@@ -508,8 +508,8 @@ namespace VisioForge.Controls.VideoCapture
         private object error_renderer;
         private System.Collections.Generic.List<string> EUqYZKNO5c;
         private object EventWindow_OnDSEventCode;
-        private object ffmpegDll;
-        private object ffmpegDllWriter;
+        private System.IDisposable ffmpegDll;
+        private DSFFMPEGEncoder ffmpegDllWriter { get => e4UGKO9Rx8; set => e4UGKO9Rx8 = value; }
         private System.Collections.Generic.List<VFCrossBarConnections> Fg7GbRne6Z { get => crossBarConnections; set => crossBarConnections = value; }
         private System.EventHandler<VisioForge.Types.ErrorsEventArgs> FireAsyncErrorsEvent { get => mxnWX3SbBC; }
         private System.EventHandler<TVTunerTuneChannelsEventArgs> FireTVTunerScanEvent { get => OnTVTunerTuneChannels; }

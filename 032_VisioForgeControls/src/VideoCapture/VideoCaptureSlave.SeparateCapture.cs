@@ -61,7 +61,7 @@ namespace VisioForge.Controls.VideoCapture
                         }
                         catch
                         {
-                            this.logger.Error(ErrorMessages.VideoCaptureSlaveCantCreateOutputFile);
+                            logger.Error(ErrorMessages.VideoCaptureSlaveCantCreateOutputFile);
                             // A path that cannot be written stops the start here, before the graph
                             // runs, so no FileCreated event is raised for it.
                             return false;
@@ -76,7 +76,7 @@ namespace VisioForge.Controls.VideoCapture
                     int hr = this.m_mediaControl.Run();
                     if (hr != 0)
                     {
-                        this.logger.Error(ErrorMessages.VideoCaptureSlaveCantRunGraph + " HRESULT=" + hr);
+                        logger.Error(ErrorMessages.VideoCaptureSlaveCantRunGraph + " HRESULT=" + hr);
                     }
 
                     // The capture side is bridged into the writer graph only after Run, so samples
@@ -86,7 +86,7 @@ namespace VisioForge.Controls.VideoCapture
                         hr = this.graphBridge.BridgeGraphs(this.audio_capture.Filter, this.bridgeSource.Filter);
                         if (hr != 0)
                         {
-                            this.logger.Error(ErrorMessages.CaptureDBG_CantConnectFilters);
+                            logger.Error(ErrorMessages.CaptureDBG_CantConnectFilters);
                         }
                     }
 
@@ -103,7 +103,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                this.logger.Error(ErrorMessages.VideoCaptureSlaveCantStartCapture + ". " + ex.Message);
+                logger.Error(ErrorMessages.VideoCaptureSlaveCantStartCapture + ". " + ex.Message);
             }
 
             return false;
@@ -133,7 +133,7 @@ namespace VisioForge.Controls.VideoCapture
                             int hr = this.graphBridge.BridgeGraphs(null, null);
                             if (hr != 0)
                             {
-                                this.logger.Error(ErrorMessages.CaptureDBG_CantDisconnectFilters);
+                                logger.Error(ErrorMessages.CaptureDBG_CantDisconnectFilters);
                             }
                         }
 
@@ -152,7 +152,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch
             {
-                this.logger.Error(ErrorMessages.VideoCaptureSlaveCantStopCapture);
+                logger.Error(ErrorMessages.VideoCaptureSlaveCantStopCapture);
                 return false;
             }
 
@@ -202,7 +202,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch
             {
-                this.logger.Error(ErrorMessages.CaptureDBG_CantPause);
+                logger.Error(ErrorMessages.CaptureDBG_CantPause);
                 return false;
             }
         }
@@ -235,11 +235,11 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         if (this.start2)
                         {
-                            this.logger.Error(ErrorMessages.VideoCaptureSlaveCantRunGraph);
+                            logger.Error(ErrorMessages.VideoCaptureSlaveCantRunGraph);
                         }
                         else
                         {
-                            this.logger.Error(ErrorMessages.VideoCaptureSlaveCantResumeCapture);
+                            logger.Error(ErrorMessages.VideoCaptureSlaveCantResumeCapture);
                         }
                     }
 
@@ -248,7 +248,7 @@ namespace VisioForge.Controls.VideoCapture
                         hr = this.graphBridge.BridgeGraphs(this.audio_capture.Filter, this.bridgeSource.Filter);
                         if (hr != 0)
                         {
-                            this.logger.Error(ErrorMessages.CaptureDBG_CantConnectFilters);
+                            logger.Error(ErrorMessages.CaptureDBG_CantConnectFilters);
                         }
                     }
 
@@ -259,7 +259,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch
             {
-                this.logger.Error(ErrorMessages.VideoCaptureSlaveCantPauseResumeCapture);
+                logger.Error(ErrorMessages.VideoCaptureSlaveCantPauseResumeCapture);
                 return false;
             }
         }
@@ -340,7 +340,7 @@ namespace VisioForge.Controls.VideoCapture
                         }
                         catch
                         {
-                            this.logger.Error(ErrorMessages.VideoCaptureSlaveCantCreateOutputFile);
+                            logger.Error(ErrorMessages.VideoCaptureSlaveCantCreateOutputFile);
                             return false;
                         }
 
@@ -357,7 +357,7 @@ namespace VisioForge.Controls.VideoCapture
                     int hr = this.graphBridge.BridgeGraphs(null, null);
                     if (hr != 0)
                     {
-                        this.logger.Error(ErrorMessages.CaptureDBG_CantDisconnectFilters);
+                        logger.Error(ErrorMessages.CaptureDBG_CantDisconnectFilters);
                     }
 
                     FilterState filterState;
@@ -490,7 +490,7 @@ namespace VisioForge.Controls.VideoCapture
                     hr = this.graphBridge.BridgeGraphs(this.audio_capture.Filter, this.bridgeSource.Filter);
                     if (hr != 0)
                     {
-                        this.logger.Error(ErrorMessages.VideoCaptureSlaveCantCreateChain);
+                        logger.Error(ErrorMessages.VideoCaptureSlaveCantCreateChain);
                     }
 
                     if (this.SeparateCapture_FileCreated != null)
@@ -503,7 +503,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch
             {
-                this.logger.Error(ErrorMessages.VideoCaptureSlaveCantChangeFilename);
+                logger.Error(ErrorMessages.VideoCaptureSlaveCantChangeFilename);
                 return false;
             }
         }

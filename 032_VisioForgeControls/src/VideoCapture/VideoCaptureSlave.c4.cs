@@ -1,5 +1,6 @@
 // Private helpers and call proxies of VideoCaptureSlave that the Slave pieces of group c4 call and no piece declared,
 // written from their callers. Where a piece uses another name for a helper another piece holds, the name forwards to it.
+global using FilterGraphTools = VisioForge.MediaFramework.FilterGraphTools;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -63,6 +64,10 @@ namespace VisioForge.Controls.VideoCapture
         #region Messages
 
         private static void ShowMessage(string text) => MessageBox.Show(text);
+
+        private static void n8xLZVqMlD3sNwdS0f6(NLog.Logger log, string message) => log.Error(message);
+
+        private static int gm6AMgXo5UPtGOX6FVC(object comObject) => System.Runtime.InteropServices.Marshal.ReleaseComObject(comObject);
 
         // Proxies that hand back one of the code's hidden strings: each gives a reference to its entry, never text.
         private static string reydQoNeMqXHqOaHoxS() => "#reydQoNeMqXHqOaHoxS";
@@ -452,18 +457,21 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            this.dsMainScreen.Stretch = this.Video_Renderer_Stretch;
+            this.dsMainScreen.Stretch = this.Video_Renderer_Stretch ? VFVideoRendererStretchMode.Stretch : VFVideoRendererStretchMode.Letterbox;
             this.dsMainScreen.FlipHorizontal = this.Video_Renderer_Flip_Horizontal;
             this.dsMainScreen.FlipVertical = this.Video_Renderer_Flip_Vertical;
         }
 
-        /// <summary>Fits the main screen's video window to its control.</summary>
-        private static void UpdateScreenRenderer(DSScreen screen, Control window)
+        /// <summary>Fits the main screen's video window to its control and applies the renderer settings.</summary>
+        private void UpdateScreenRenderer(DSScreen screen, Control window)
         {
             if (window != null)
             {
-                screen.UpdateSize(window.Width, window.Height);
+                screen.Width = window.Width;
+                screen.Height = window.Height;
             }
+
+            screen.UpdateRenderer(this.filterGraph);
         }
 
         private static void DestroyGraphNormalFilters(DSVideoCaptureSource source) => source.Clear();
@@ -476,6 +484,73 @@ namespace VisioForge.Controls.VideoCapture
         private static object zvUl7wNfu3f2asrFIyv(string text) => Uri.EscapeDataString(text);
 
         private static int LUtW5xwbOQA1DO4FD85(VisioForge.MediaFramework.Helpers.VFEnumMediaType mediaTypes) => mediaTypes.Count;
+
+        #endregion
+
+        #region Separate capture
+
+        private void StopSeparateGraph() => this._separateMediaControl?.Stop();
+
+        private void ClearSeparateGraph()
+        {
+            if (this._separateFilterGraph != null)
+            {
+                FilterGraphTools.RemoveAllFilters(this._separateFilterGraph);
+            }
+        }
+
+        /// <summary>A new writer graph for separate capture, with the bridge's source part in it.</summary>
+        private void CreateSeparateGraph()
+        {
+            this._separateFilterGraph = (IFilterGraph2)new FilterGraph();
+            this._separateCaptureGraphBuilder = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
+            this._separateCaptureGraphBuilder.SetFiltergraph(this._separateFilterGraph);
+            this._separateMediaControl = this._separateFilterGraph as IMediaControl;
+            this.AddBridgeCapturePart();
+        }
+
+        /// <summary>The FFMPEG writer of the separate graph for a file, fed with the bridge source's video.</summary>
+        private void BuildFFMPEGDLLOutput(string filename)
+        {
+            this.e4UGKO9Rx8 = new DSFFMPEGEncoder
+            {
+                Filename = filename,
+                AudioAvailable = this.Audio_RecordAudio,
+                VideoBitrate = this.FFMPEG_VideoBitrate,
+                VideoMinRate = this.FFMPEG_VideoMinBitrate,
+                VideoWidth = this.FFMPEG_VideoWidth,
+                AudioBitrate = this.FFMPEG_AudioBitrate,
+                AudioChannels = this.FFMPEG_AudioChannels,
+                AspectRatioH = this.FFMPEG_AspectRatioH,
+                Interlace = this.FFMPEG_Interlace,
+                VideoBufferSize = this.FFMPEG_VideoBufferSize,
+            };
+
+            if (this.e4UGKO9Rx8.Init(this._separateFilterGraph) && this.OGXIZYuFHu.GetOutPin(0, out IPin video))
+            {
+                this.e4UGKO9Rx8.ConnectInX(this._separateFilterGraph, 1, video);
+            }
+        }
+
+        /// <summary>The bridge source's audio into the separate graph's FFMPEG writer.</summary>
+        private void BuildFFMPEGDLLAudio()
+        {
+            if (this.OGXIZYuFHu.GetOutPin(1, out IPin audio))
+            {
+                this.e4UGKO9Rx8.ConnectInX(this._separateFilterGraph, 2, audio);
+            }
+        }
+
+        /// <summary>The OpenCL processor, created and initialized once.</summary>
+        private bool OpenCLInitInternal()
+        {
+            if (this.openCL == null)
+            {
+                this.openCL = new DSOpenCL();
+            }
+
+            return this.openCL.Initialized || this.openCL.Init();
+        }
 
         #endregion
 

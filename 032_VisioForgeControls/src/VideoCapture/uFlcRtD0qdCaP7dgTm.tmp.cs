@@ -224,7 +224,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Each screen is stopped before it is disposed so it stops rendering before its
                 // resources are released.
-                this.oAEYJLZADn[i].StopRunning();
+                this.oAEYJLZADn[i].ClearVideoWindow();
                 this.oAEYJLZADn[i].Dispose();
             }
 
@@ -250,12 +250,12 @@ namespace VisioForge.Controls.VideoCapture
             // Out-of-range ids are ignored silently rather than throwing.
             if (id < this.oAEYJLZADn.Count)
             {
-                this.oAEYJLZADn[id].Stretch = stretch;
+                this.oAEYJLZADn[id].Stretch = stretch ? VFVideoRendererStretchMode.Stretch : VFVideoRendererStretchMode.Letterbox;
                 this.oAEYJLZADn[id].FlipHorizontal = flipHorizontal;
                 this.oAEYJLZADn[id].FlipVertical = flipVertical;
                 // Changes take effect only when the image properties are reapplied with the
                 // current state.
-                this.oAEYJLZADn[id].UpdateImageProperties(this.filterGraph);
+                this.oAEYJLZADn[id].UpdateRenderer(this.filterGraph);
             }
         }
 
@@ -280,7 +280,7 @@ namespace VisioForge.Controls.VideoCapture
 
             this.oAEYJLZADn[id].Width = width;
             this.oAEYJLZADn[id].Height = height;
-            this.oAEYJLZADn[id].UpdateImageProperties(this.filterGraph);
+            this.oAEYJLZADn[id].UpdateRenderer(this.filterGraph);
         }
 
         /// <summary>

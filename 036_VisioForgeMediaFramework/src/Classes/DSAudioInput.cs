@@ -11,7 +11,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// Audio capture device: its input lines (the input pins) and the formats of its output.
     /// </summary>
-    public class DSAudioInput : DSCatFilter
+    public partial class DSAudioInput : DSCatFilter
     {
         public DSAudioInput()
         {

@@ -6,7 +6,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// Represents the DirectShow filter from predefined category. Base class for video, audio, and other filters.
     /// </summary>
-    public class DSCatFilter : DSSimpleBaseFilter, IDisposable
+    public partial class DSCatFilter : DSSimpleBaseFilter, IDisposable
     {
         private bool disposed;
 
