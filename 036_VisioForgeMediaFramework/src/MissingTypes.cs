@@ -240,7 +240,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// LAME MP3 audio encoder filter with its encoding settings.
     /// </summary>
-    public class DSLameEncoder : DSBaseFilter
+    public partial class DSLameEncoder : DSBaseFilter
     {
         public DSLameEncoder()
         {
@@ -400,7 +400,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// Resize and crop filter: output size, crop margins, letterbox and resize mode.
     /// </summary>
-    public class DSResize : DSBaseFilter
+    public partial class DSResize : DSBaseFilter
     {
         public DSResize()
         {

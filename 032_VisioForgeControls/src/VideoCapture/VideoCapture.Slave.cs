@@ -261,8 +261,8 @@ namespace VisioForge.Controls.VideoCapture
                     aDevice.BDA = Convert.ToBoolean(xnTuner.Attributes["BDA"].Value);
                     // Unlike its neighbours, this value goes through DSDeviceProfile.StringToBool
                     // instead of Convert.ToBoolean.
-                    aDevice.MPEG2Codecs = DSDeviceProfile.StringToBool(xnTuner.Attributes["MPEG-2"].Value);
-                    aDevice.MPEG4Codecs = Convert.ToBoolean(xnTuner.Attributes["MCE"].Value);
+                    aDevice.MPEG2 = DSDeviceProfile.StringToBool(xnTuner.Attributes["MPEG-2"].Value);
+                    aDevice.MCE = Convert.ToBoolean(xnTuner.Attributes["MCE"].Value);
 
                     // The filter elements are optional. A missing one leaves its property unset,
                     // but a present element without a "name" attribute throws.

@@ -464,7 +464,7 @@ namespace VisioForge.Controls.VideoCapture
                 gr = (IFilterGraph2)new FilterGraph();
 
                 Guid clsid = new Guid("51b4abf3-748f-4e3b-a276-c828330e926a");
-                render = (IBaseFilter)DSHelper.CreateDSFilter(gr, clsid, "VMR-9");
+                render = FilterGraphTools.AddFilterFromClsid(gr, clsid, "VMR-9");
                 if (render == null)
                 {
                     return;

@@ -377,7 +377,7 @@ namespace VisioForge.Controls.VideoCapture
             };
             // The handler is attached after the reader is configured, so its settings are in place
             // before any barcode event can be raised.
-            this.rCcI9F2dwm.OnBarcode += this.TrMWeYIX2R;
+            this.rCcI9F2dwm.OnBarcode += this.BarcodeReader_OnBarcode;
         }
 
         /// <summary>
@@ -604,11 +604,11 @@ namespace VisioForge.Controls.VideoCapture
             // set the audio capture source format
             if (this.Video_CaptureDevice_IsAudioSource)
             {
-                DSHelper.AudioCapture_SetAudioFormat(this._audioOutputPin, this.Audio_CaptureDevice_Format, this.Audio_CaptureDevice_Format_UseBest, this.Audio_CaptureDevice_CustomLatency);
+                DSHelper.ApplyAudioFormat(this._audioOutputPin, this.Audio_CaptureDevice_Format, this.Audio_CaptureDevice_Format_UseBest, this.Audio_CaptureDevice_CustomLatency);
             }
             else
             {
-                DSHelper.AudioInput_SetFormat(this._audioOutputPin, this.Audio_CaptureDevice_Format, this.Audio_CaptureDevice_Format_UseBest, this.Audio_CaptureDevice_CustomLatency);
+                DSHelper.ApplyAudioFormat(this._audioOutputPin, this.Audio_CaptureDevice_Format, this.Audio_CaptureDevice_Format_UseBest, this.Audio_CaptureDevice_CustomLatency);
             }
         }
 

@@ -147,7 +147,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // The input format is read before connecting so that GetVideoOutput can
                         // later rebuild the output format from the same size.
-                        DSHelper.GetPinVideoInfo(_videoOutputPin, out t9OWCOjRlP);
+                        PinHelper.GetPinVideoInfo(_videoOutputPin, out t9OWCOjRlP);
 
                         hr = anHIFUwYeF.ConnectInX(filterGraph, 1, _videoOutputPin);
 
@@ -237,7 +237,7 @@ namespace VisioForge.Controls.VideoCapture
                         }
 
                         // seeking main output video pin
-                        _videoOutputPin = DSHelper.GetPinWithMediaType(OGXIZYuFHu.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Video);
+                        _videoOutputPin = VisioForge.Shared.Helpers.FilterHelper.GetFreePinByMediaType(OGXIZYuFHu.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Video);
 
                         if (_videoOutputPin == null)
                         {

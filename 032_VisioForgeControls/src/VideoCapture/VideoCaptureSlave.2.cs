@@ -629,7 +629,7 @@ namespace VisioForge.Controls.VideoCapture
                                         _errorHandler.Error("Unable to connect video sample grabber");
                                     }
 
-                                    pip.dsVideoSampleGrabber.Update();
+                                    pip.dsVideoSampleGrabber.ApplyParameters();
                                     pip.dsVideoSampleGrabber.FillMediaType();
                                 }
                             }

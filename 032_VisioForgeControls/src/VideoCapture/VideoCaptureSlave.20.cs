@@ -63,13 +63,13 @@ namespace VisioForge.Controls.VideoCapture
             {
                 IgQIC8s2HA = new DSVLCSource
                 {
-                    Login = IP_Camera_Login,
+                    Username = IP_Camera_Login,
                     Password = IP_Camera_Password,
                     AudioCapture = IP_Camera_Audio_Capture,
                     URL = IP_Camera_URL,
                     ForcedFrameRate = IP_Camera_Forced_Framerate,
                     ForcedFrameRateEnabled = IP_Camera_Forced_Framerate > 0d,
-                    ForcedFrameRateInstanceID = IP_Camera_Forced_Framerate_InstanceID
+                    ForceFrameInstanceID = IP_Camera_Forced_Framerate_InstanceID
                 };
 
                 if (!IgQIC8s2HA.Init(filterGraph))
@@ -226,7 +226,7 @@ namespace VisioForge.Controls.VideoCapture
                 Original = Audio_LAME_Original,
                 SampleRate = Audio_LAME_Sample_Rate,
                 StrictlyEnforceVBRMinBitrate = Audio_LAME_Strictly_Enforce_VBR_Min_Bitrate,
-                StrictISOCompliance = Audio_LAME_Strict_ISO_Compliance,
+                StrictIsoCompliance = Audio_LAME_Strict_ISO_Compliance,
                 VBRMaxBitrate = Audio_LAME_VBR_Max_Bitrate,
                 VBRMinBitrate = Audio_LAME_VBR_Min_Bitrate,
                 VBRMode = Audio_LAME_VBR_Mode,
@@ -341,9 +341,9 @@ namespace VisioForge.Controls.VideoCapture
                     wDvItEp0Ro.Height = Video_Resize_NewHeight;
                     wDvItEp0Ro.LetterBox = Video_Resize_LetterBox;
                     wDvItEp0Ro.Mode = Video_Resize_Mode;
-                    wDvItEp0Ro.InputWidth = VideoInWidth;
-                    wDvItEp0Ro.InputHeight = VideoInHeight;
-                    wDvItEp0Ro.Update();
+                    wDvItEp0Ro.SrcWidth = VideoInWidth;
+                    wDvItEp0Ro.SrcHeight = VideoInHeight;
+                    wDvItEp0Ro.Apply();
 
                     // In every mode except NearestNeighbor the output size is the requested new
                     // size. NearestNeighbor gives the cropped input size instead. For example,

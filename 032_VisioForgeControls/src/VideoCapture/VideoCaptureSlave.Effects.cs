@@ -25,7 +25,7 @@ namespace VisioForge.Controls.VideoCapture
             // The DCFilterType value is always one more than the VFAudioEffectType value passed
             // in, so the two enums must keep that offset. For example, effect type 0 is stored as
             // filter type 1, and type 4 as 5.
-            newDspFilter.Filter_Type = (DCFilterType)type + 1;
+            newDspFilter.FilterType = (DCFilterType)type + 1;
 
             // This also has no try/catch, so any failure in AddFilter reaches the caller. The
             // setters accept an id only while it is below Filters_Count.
@@ -194,7 +194,7 @@ namespace VisioForge.Controls.VideoCapture
                 rUwIJ0MEIP.Filters_Get(id).DS_Echo_Feedback = feedback;
                 rUwIJ0MEIP.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
                 rUwIJ0MEIP.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
-                rUwIJ0MEIP.Filters_Get(id).DS_Echo_Pan_Delay_UseMax = panDelayUseMax;
+                rUwIJ0MEIP.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
                 rUwIJ0MEIP.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
                 rUwIJ0MEIP.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
             }
@@ -237,7 +237,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 rUwIJ0MEIP.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                rUwIJ0MEIP.Filters_Get(id).DS_Gargle_Waveform_Triangle = waveFormTriangle;
+                rUwIJ0MEIP.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
             }
             catch
             {
@@ -346,7 +346,7 @@ namespace VisioForge.Controls.VideoCapture
                     return 0.0d;
                 }
 
-                return rUwIJ0MEIP.Filters_Get(id).DynamicAmplify_CurrentAmp;
+                return rUwIJ0MEIP.Filters_Get(id).DynamicAmplify_CurrentAmplification;
             }
             catch
             {

@@ -481,7 +481,7 @@ namespace VisioForge.Controls.VideoCapture
         private object audioRendererInterface;
         private object audioSource;
         private object audioSplitter;
-        private object barcodeReader;
+        private BarcodeReaderVF barcodeReader { get => rCcI9F2dwm; set => rCcI9F2dwm = value; }
         private object BLAudio;
         private object BLAVIR;
         private object BLAVIRT;

@@ -310,6 +310,9 @@ namespace VisioForge.Controls.VideoCapture
 
         private void ClearGraph() => this.Clear();
 
+        /// <summary>The slave's settings as XML, as Settings_Save writes them.</summary>
+        private string Settings_SaveToString() => ObjectToXmlString(this);
+
         private static bool FileExists(string filename) => File.Exists(filename);
 
         private static void DeleteFile(string filename) => File.Delete(filename);

@@ -291,7 +291,7 @@ namespace VisioForge.Controls.VideoCapture
                 // dry/wet and feedback to 0-255, but stages and the float values are not
                 // range-checked here.
                 this.rUwIJ0MEIP.Filters_Get(id).Phaser_Depth = depth;
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).Phaser_DryWet = dryWetRatio;
+                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).Phaser_DryWetRatio = dryWetRatio;
                 ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).Phaser_Feedback = feedback;
                 this.rUwIJ0MEIP.Filters_Get(id).Phaser_Frequency = frequency;
                 ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).Phaser_Stages = stages;
@@ -368,7 +368,7 @@ namespace VisioForge.Controls.VideoCapture
                     return;
                 }
 
-                this.rUwIJ0MEIP.Filters_Get(id).SetCurrentChannel(channel);
+                this.rUwIJ0MEIP.Filters_Get(id).Channel = channel;
             }
             catch
             {

@@ -561,7 +561,7 @@ namespace VisioForge.Controls.VideoCapture
             foreach (DSTVCountry c in this.XutGOAJqur)
             {
                 if (c.Name == country)
-                    return c.PreferedFormat;
+                    return c.AnalogStandard;
             }
 
             return string.Empty;

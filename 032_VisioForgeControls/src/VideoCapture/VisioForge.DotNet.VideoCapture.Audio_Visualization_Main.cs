@@ -31,7 +31,7 @@ namespace VisioForge.Controls.VideoCapture
                                     ((ParametricEQ) this.audioEffectsProcessor.Filters[id]).SetFrequency(frequency);
                                     ((ParametricEQ) this.audioEffectsProcessor.Filters[id]).SetGainDB(gain);
                                     ((ParametricEQ) this.audioEffectsProcessor.Filters[id]).SetQ(q);
-                                    ((ParametricEQ) this.audioEffectsProcessor.Filters[id]).Separate = separate;
+                                    ((ParametricEQ) this.audioEffectsProcessor.Filters[id]).FSeparate = separate;
                                 }
                             }
                         }
@@ -51,7 +51,7 @@ namespace VisioForge.Controls.VideoCapture
                                 ((ParametricEQ) this.audioEffectsProcessor2.Filters[id]).SetFrequency(frequency);
                                 ((ParametricEQ) this.audioEffectsProcessor2.Filters[id]).SetGainDB(gain);
                                 ((ParametricEQ) this.audioEffectsProcessor2.Filters[id]).SetQ(q);
-                                ((ParametricEQ) this.audioEffectsProcessor2.Filters[id]).Separate = separate;
+                                ((ParametricEQ) this.audioEffectsProcessor2.Filters[id]).FSeparate = separate;
                             }
                         }
                     }
@@ -70,7 +70,7 @@ namespace VisioForge.Controls.VideoCapture
                                 ((ParametricEQ) this.audioEffectsProcessor3.Filters[id]).SetFrequency(frequency);
                                 ((ParametricEQ) this.audioEffectsProcessor3.Filters[id]).SetGainDB(gain);
                                 ((ParametricEQ) this.audioEffectsProcessor3.Filters[id]).SetQ(q);
-                                ((ParametricEQ) this.audioEffectsProcessor3.Filters[id]).Separate = separate;
+                                ((ParametricEQ) this.audioEffectsProcessor3.Filters[id]).FSeparate = separate;
                             }
                         }
                     }
@@ -86,7 +86,7 @@ namespace VisioForge.Controls.VideoCapture
                                     ((ParametricEQ) this.audioEffectsProcessor4.Filters[id]).SetFrequency(frequency);
                                     ((ParametricEQ) this.audioEffectsProcessor4.Filters[id]).SetGainDB(gain);
                                     ((ParametricEQ) this.audioEffectsProcessor4.Filters[id]).SetQ(q);
-                                    ((ParametricEQ) this.audioEffectsProcessor4.Filters[id]).Separate = separate;
+                                    ((ParametricEQ) this.audioEffectsProcessor4.Filters[id]).FSeparate = separate;
                                 }
                             }
                         }
@@ -122,7 +122,7 @@ namespace VisioForge.Controls.VideoCapture
                                 if (this.audioEffectsProcessor.Filters[id].GetType() == typeof(PhaseInvert))
                                 {
                                     ((PhaseInvert) this.audioEffectsProcessor.Filters[id]).SetInvert(invert);
-                                    ((BaseAudioEffect) (PhaseInvert) this.audioEffectsProcessor.Filters[id]).Separate = separate;
+                                    ((PhaseInvert) this.audioEffectsProcessor.Filters[id]).Separate = separate;
                                 }
                             }
                         }
@@ -140,7 +140,7 @@ namespace VisioForge.Controls.VideoCapture
                             if (this.audioEffectsProcessor2.Filters[id].GetType() == typeof(PhaseInvert))
                             {
                                 ((PhaseInvert) this.audioEffectsProcessor2.Filters[id]).SetInvert(invert);
-                                ((BaseAudioEffect) (PhaseInvert) this.audioEffectsProcessor2.Filters[id]).Separate = separate;
+                                ((PhaseInvert) this.audioEffectsProcessor2.Filters[id]).Separate = separate;
                             }
                         }
                     }
@@ -157,7 +157,7 @@ namespace VisioForge.Controls.VideoCapture
                             if (this.audioEffectsProcessor3.Filters[id].GetType() == typeof(PhaseInvert))
                             {
                                 ((PhaseInvert) this.audioEffectsProcessor3.Filters[id]).SetInvert(invert);
-                                ((BaseAudioEffect) (PhaseInvert) this.audioEffectsProcessor3.Filters[id]).Separate = separate;
+                                ((PhaseInvert) this.audioEffectsProcessor3.Filters[id]).Separate = separate;
                             }
                         }
                     }
@@ -171,7 +171,7 @@ namespace VisioForge.Controls.VideoCapture
                                 if (this.audioEffectsProcessor4.Filters[id].GetType() == typeof(PhaseInvert))
                                 {
                                     ((PhaseInvert) this.audioEffectsProcessor4.Filters[id]).SetInvert(invert);
-                                    ((BaseAudioEffect) (PhaseInvert) this.audioEffectsProcessor4.Filters[id]).Separate = separate;
+                                    ((PhaseInvert) this.audioEffectsProcessor4.Filters[id]).Separate = separate;
                                 }
                             }
                         }

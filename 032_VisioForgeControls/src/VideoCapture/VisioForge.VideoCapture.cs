@@ -371,7 +371,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             // SeparateCaptureStart runs on the thread pool so the caller is not blocked;
             // exceptions it throws surface through the returned task.
-            return Task.Run(() => this.SeparateCaptureStart(filename));
+            return Task.Run(() => this.SeparateCapture_Start(filename));
         }
     }
 }

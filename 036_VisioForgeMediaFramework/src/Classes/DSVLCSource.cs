@@ -14,7 +14,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// DirectShow VLC Source class.
     /// </summary>
-    public class DSVLCSource : DSBaseFilter
+    public partial class DSVLCSource : DSBaseFilter
     {
         private IFilterGraph2 graph;
 
