@@ -17,9 +17,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                for (int i = 0; i < this.Video_Effects.Count; i++)
+                for (int i = 0; i < this.mfpVideoEffects.Count; i++)
                 {
-                    var effect_cur = this.Video_Effects[i];
+                    var effect_cur = this.mfpVideoEffects[i];
 
                     if (effect_cur.ID == id)
                     {
@@ -52,9 +52,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                for (int i = 0; i < this.Video_Effects.Count; i++)
+                for (int i = 0; i < this.mfpVideoEffects.Count; i++)
                 {
-                    var effect_cur = this.Video_Effects[i];
+                    var effect_cur = this.mfpVideoEffects[i];
 
                     if (effect_cur.ID == id)
                     {
@@ -92,9 +92,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                for (int i = 0; i < this.Video_Effects.Count; i++)
+                for (int i = 0; i < this.mfpVideoEffects.Count; i++)
                 {
-                    var effect_cur = this.Video_Effects[i];
+                    var effect_cur = this.mfpVideoEffects[i];
 
                     if (effect_cur.ID == id)
                     {
@@ -120,9 +120,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                for (int i = 0; i < this.Video_Effects.Count; i++)
+                for (int i = 0; i < this.mfpVideoEffects.Count; i++)
                 {
-                    var effect_cur = this.Video_Effects[i];
+                    var effect_cur = this.mfpVideoEffects[i];
 
                     if (effect_cur.ID == id)
                     {
@@ -149,9 +149,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                for (int i = 0; i < this.Video_Effects.Count; i++)
+                for (int i = 0; i < this.mfpVideoEffects.Count; i++)
                 {
-                    var effect_cur = this.Video_Effects[i];
+                    var effect_cur = this.mfpVideoEffects[i];
 
                     if (effect_cur.ID == id)
                     {
@@ -183,9 +183,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                for (int i = 0; i < this.Video_Effects.Count; i++)
+                for (int i = 0; i < this.mfpVideoEffects.Count; i++)
                 {
-                    var effect_cur = this.Video_Effects[i];
+                    var effect_cur = this.mfpVideoEffects[i];
                     if (effect_cur.ID == id)
                     {
                         effect_cur.TextLogo.TransparentBg = backgroundTransparent;
@@ -213,9 +213,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                for (int i = 0; i < this.Video_Effects.Count; i++)
+                for (int i = 0; i < this.mfpVideoEffects.Count; i++)
                 {
-                    var effect_cur = this.Video_Effects[i];
+                    var effect_cur = this.mfpVideoEffects[i];
 
                     if (effect_cur.ID == id)
                     {
@@ -241,9 +241,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                for (int i = 0; i < this.Video_Effects.Count; i++)
+                for (int i = 0; i < this.mfpVideoEffects.Count; i++)
                 {
-                    var effect_cur = this.Video_Effects[i];
+                    var effect_cur = this.mfpVideoEffects[i];
 
                     if (effect_cur.ID == id)
                     {
@@ -273,9 +273,9 @@ namespace VisioForge.Controls.VideoCapture
             {
                 bool flag = false;
 
-                for (int i = 0; i < this.Video_Effects.Count; i++)
+                for (int i = 0; i < this.mfpVideoEffects.Count; i++)
                 {
-                    var effect_cur = this.Video_Effects[i];
+                    var effect_cur = this.mfpVideoEffects[i];
 
                     if (effect_cur.ID == id)
                     {
@@ -313,7 +313,7 @@ namespace VisioForge.Controls.VideoCapture
                     newItem.ValueD1 = amount;
                     newItem.ValueI1 = (int)amount;
 
-                    this.Video_Effects.Add(newItem);
+                    this.mfpVideoEffects.Add(newItem);
                 }
             }
             catch (System.Exception ex)
@@ -336,9 +336,9 @@ namespace VisioForge.Controls.VideoCapture
             {
                 bool flag = false;
 
-                for (int i = 0; i < Video_Effects.Count; i++)
+                for (int i = 0; i < mfpVideoEffects.Count; i++)
                 {
-                    var effect_cur = this.Video_Effects[i];
+                    var effect_cur = this.mfpVideoEffects[i];
 
                     if (effect_cur.ID == id)
                     {
@@ -374,7 +374,7 @@ namespace VisioForge.Controls.VideoCapture
                     newItem.ValueD1Stop = stopAmount;
                     newItem.ValueI1Stop = (int)stopAmount;
 
-                    Video_Effects.Add(newItem);
+                    mfpVideoEffects.Add(newItem);
                 }
             }
             catch (System.Exception ex)
@@ -396,9 +396,9 @@ namespace VisioForge.Controls.VideoCapture
             try
             {
                 bool flag = false;
-                for (int i = 0; i < Video_Effects.Count; i++)
+                for (int i = 0; i < mfpVideoEffects.Count; i++)
                 {
-                    var effect_cur = this.Video_Effects[i];
+                    var effect_cur = this.mfpVideoEffects[i];
 
                     if (effect_cur.ID == id)
                     {
@@ -429,7 +429,7 @@ namespace VisioForge.Controls.VideoCapture
                     newItem.ValueI1 = min;
                     newItem.ValueI2 = max;
 
-                    Video_Effects.Add(newItem);
+                    mfpVideoEffects.Add(newItem);
                 }
             }
             catch (System.Exception ex)
