@@ -41,7 +41,7 @@ namespace VisioForge.Controls.VideoCapture
                     var pinList = new VFPinList(capturefilter);
                     var enumTypes = new VFEnumMediaType();
 
-                    for (int i = 0; i < pinList.Count; i++)
+                    for (int i = 0; i < pinList.Count(); i++)
                     {
                         // Only output pins can deliver audio downstream; input pins are skipped.
                         if (pinList.PinInfo(i).dir != PinDirection.Output)

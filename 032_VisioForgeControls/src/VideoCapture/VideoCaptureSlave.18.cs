@@ -83,7 +83,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         // From here on, audioOutputPin is the encoder's output, so the muxer below
                         // connects to compressed audio.
-                        directCaptureAudioEncoder.GetOut(out audioOutputPin);
+                        directCaptureAudioEncoder.GetOut(out _audioOutputPin);
                     }
                 }
 

@@ -444,7 +444,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<VFCrossBarConnections> _crossBarConnections { get => crossBarConnections; set => crossBarConnections = value; }
         private System.Collections.Generic.List<VFCrossBarInputPin> _crossBarInputPins { get => crossBarInputPins; set => crossBarInputPins = value; }
         private System.Collections.Generic.List<VFCrossBarOutputPin> _crossBarOutputs { get => crossBarOutputPins; set => crossBarOutputPins = value; }
-        private object _directCaptureFilter;
+        private DSFFMPEGConverter _directCaptureFilter { get => xWSIcdGqjx; set => xWSIcdGqjx = value; }
         private object _directCaptureOutput;
         private IAMDroppedFrames _droppedFramesIntf;
         private System.Collections.Generic.List<VFMFPVideoEffect> _effects { get => mfpVideoEffects; set => mfpVideoEffects = value; }
@@ -501,7 +501,7 @@ namespace VisioForge.Controls.VideoCapture
         private object ColorSource;
         private int cscYB19vOP;
         private object directCapture;
-        private object directCaptureSource;
+        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource directCaptureSource { get => GfRGjBAIbp; set => GfRGjBAIbp = value; }
         private System.Collections.Generic.List<string> DqLEE7jvqg;
         private DSWebMEncoder eHvISKiO9F;
         private object error_grabber_not_connected;
@@ -535,7 +535,7 @@ namespace VisioForge.Controls.VideoCapture
         private object M6lEIJO8YN;
         private IMediaControl mediaControl;
         private IMediaEvent mediaEvent;
-        private object mHEEdHje7a;
+        private System.Collections.Generic.List<string> mHEEdHje7a;
         private object MP4Muxer;
         private object mp4Output;
         private object mp4VideoMuxer;
@@ -603,7 +603,7 @@ namespace VisioForge.Controls.VideoCapture
         private object videoSampleBuffer;
         private object videoSplitter;
         private object videoWindow;
-        private object vLvEWVxUon;
+        private System.Collections.Generic.List<string> vLvEWVxUon;
         private MFPChromaKey vPMWvl87Uo;
         private object webmMuxer;
         private System.Collections.Generic.List<VFCrossBarInputPin> WRbG7kJnUM { get => crossBarInputPins; set => crossBarInputPins = value; }

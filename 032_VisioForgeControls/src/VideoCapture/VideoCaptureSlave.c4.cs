@@ -479,6 +479,18 @@ namespace VisioForge.Controls.VideoCapture
 
         private static void DestroyGraphNormalFilters(DSVideoCaptureSource source) => source.Clear();
 
+        /// <summary>A capture source for the selected device, set up from the slave's settings (used by the device queries).</summary>
+        private void Video_CaptureDevice_Source_Prepare(ref DSVideoCaptureSource source)
+        {
+            source.Name = this.Video_CaptureDevice;
+            source.DevicePath = this.Video_CaptureDevice_Path;
+            source.DevicesProfiles = this.deviceProfiles;
+            source.VideoCaptureMode = false;
+            source.Filename = this.Output_Filename;
+            source.MPEGAudioDecoder = this.MPEG_Audio_Decoder;
+            source.MPEGVideoDecoder = this.MPEG_Video_Decoder;
+        }
+
         #endregion
 
         #region IP camera proxies

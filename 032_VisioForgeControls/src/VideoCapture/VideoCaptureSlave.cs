@@ -10,6 +10,7 @@ namespace VisioForge.Controls.VideoCapture
     using VisioForge.Types;
     using MediaFoundation.EVR;
     using MediaFoundation.Misc;
+    using MediaFoundation;
     using DirectShowLib.DirectX;
 
     /// <summary>

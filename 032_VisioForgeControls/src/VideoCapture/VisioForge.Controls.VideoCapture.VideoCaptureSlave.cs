@@ -268,7 +268,7 @@ namespace VisioForge.Controls.VideoCapture
 
         private List<DSTVCountry> _countries;
 
-        private List<VFCrossBarOutputPin> _crossBarOutputPins;
+        private List<string> _crossBarOutputPins => FOsGCw6kSu;
 
         private List<VFCrossBarConnections> _crossbarPotCons;
 

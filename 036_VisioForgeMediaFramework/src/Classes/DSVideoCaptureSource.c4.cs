@@ -12,7 +12,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// The calls the capture slave makes on the video capture source under the names of its own version of this
     /// class: the device by name in a graph of the caller's, its tuner's name, the video adjustments, format and frame
-    /// rate lists, crossbar routing and the Sensoray H.264 direct capture.
+    /// rate lists, crossbar routing and the H.264 direct captures.
     /// </summary>
     public partial class DSVideoCaptureSource
     {
@@ -252,6 +252,64 @@ namespace VisioForge.MediaFramework.Classes
             }
 
             return new DecklinkIOFeatures();
+        }
+
+        /// <summary>
+        /// The device's own H.264 stream into Filename through the named muxer (the MP4 muxer when none is named),
+        /// with the given audio pin: the muxer writes the file itself when it is an encoder, otherwise the named
+        /// file writer (or the standard one) does.
+        /// </summary>
+        public bool H264DirectCapture(IFilterGraph2 filterGraph, IPin audioPin, string muxName, bool specialWriterNeeded, string specialWriterName, bool muxIsEncoder)
+        {
+            IBaseFilter device = this.eimEVPgc4vw?.Filter;
+            IPin videoPin = device == null ? null : GetSupportedVideoPin(device);
+            if (videoPin == null)
+            {
+                return false;
+            }
+
+            DSSimpleBaseFilter muxer;
+            if (string.IsNullOrEmpty(muxName))
+            {
+                var mp4 = new DSBaseFilter();
+                mp4.InitCLSID(filterGraph, DSFilterInitInfoConsts.GDCLMP4Muxer);
+                muxer = mp4;
+            }
+            else
+            {
+                var named = new DSCatFilter { Name = muxName };
+                named.Init(filterGraph);
+                muxer = named;
+            }
+
+            if (muxer.Filter == null || muxer.ConnectIn(filterGraph, videoPin) != 0)
+            {
+                return false;
+            }
+
+            if (audioPin != null)
+            {
+                muxer.ConnectIn(filterGraph, audioPin, true);
+            }
+
+            if (muxIsEncoder)
+            {
+                return (muxer.Filter as IFileSinkFilter)?.SetFileName(this.Filename, null) == 0;
+            }
+
+            if (!muxer.GetOut(out IPin muxed))
+            {
+                return false;
+            }
+
+            if (specialWriterNeeded && !string.IsNullOrEmpty(specialWriterName))
+            {
+                var writer = new DSCatFilter { Name = specialWriterName };
+                return writer.Init(filterGraph) && (writer.Filter as IFileSinkFilter)?.SetFileName(this.Filename, null) == 0 && writer.ConnectIn(filterGraph, muxed) == 0;
+            }
+
+            var fileWriter = new DSFileWriter();
+            return fileWriter.Init(filterGraph, this.Filename) && fileWriter.ConnectIn(filterGraph, muxed) == 0;
         }
 
         /// <summary>
