@@ -64,15 +64,15 @@ namespace VisioForge.Controls.VideoCapture
                                 // In off mode the main stream fills a fixed output of
                                 // m_set_SP_Width x m_set_SP_Height. The sources keep the
                                 // Left/Top/Width/Height set by the caller.
-                                FPIPRenderer.SetLayerPosition(0, 0, 0, 0, m_set_SP_Width, m_set_SP_Height);
+                                FPIPRenderer.SetLayerPosition(0, 0, 0, m_set_SP_Width, m_set_SP_Height);
                                 // The output size is fixed here only for off mode. Horizontal and
                                 // vertical modes set it after all source sizes are known.
-                                FPIPRenderer.SetOutputSettings(m_set_SP_Width, m_set_SP_Height, _pipOutputAspectX, _pipOutputAspectY, Video_CaptureDevice_FrameRate);
+                                FPIPRenderer.SetOutputSettings(m_set_SP_Width, m_set_SP_Height, System.Drawing.Color.Black, string.Empty, Video_CaptureDevice_FrameRate);
                             }
                             else
                             {
                                 // videomixer borders
-                                FPIPRenderer.SetLayerPosition(0, 0, 0, 0, m_set_SP_Width, m_set_SP_Height);
+                                FPIPRenderer.SetLayerPosition(0, 0, 0, m_set_SP_Width, m_set_SP_Height);
                                 // Horizontal and vertical layouts start from the main input size
                                 // and grow from it. The first source is placed right after or
                                 // below the main picture.
@@ -566,7 +566,7 @@ namespace VisioForge.Controls.VideoCapture
                                     // the source type is.
                                     pip.dsVideoSampleGrabber.Width = pip.dsVidCapDevice.VideoInWidth;
                                     pip.dsVideoSampleGrabber.Height = pip.dsVidCapDevice.VideoInHeight;
-                                    pip.dsVideoSampleGrabber.SetCallback(false);
+                                    pip.dsVideoSampleGrabber.SetCallback(0);
                                     pip.dsVideoSampleGrabber.BufferSamples = true;
                                     pip.dsVideoSampleGrabber.SetMediaType();
 
@@ -692,7 +692,7 @@ namespace VisioForge.Controls.VideoCapture
                                 // The size from the layout becomes the mixer output size. It is
                                 // also stored in m_set_SP_Width and m_set_SP_Height, so later
                                 // steps see the mixed size.
-                                FPIPRenderer.SetOutputSettings(vmrWidth, vmrHeight, _pipOutputAspectX, _pipOutputAspectY, Video_CaptureDevice_FrameRate);
+                                FPIPRenderer.SetOutputSettings(vmrWidth, vmrHeight, System.Drawing.Color.Black, string.Empty, Video_CaptureDevice_FrameRate);
                                 m_set_SP_Width = vmrWidth;
                                 m_set_SP_Height = vmrHeight;
                             }

@@ -403,7 +403,7 @@ namespace VisioForge.Controls.VideoCapture
                     return;
                 }
 
-                rUwIJ0MEIP.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                rUwIJ0MEIP.Filters_Get(id).Equalizer_FFTSize = (DCFFTSize)fftSize;
                 rUwIJ0MEIP.Filters_Get(id).Equalizer_Separate = separate;
             }
             catch

@@ -206,7 +206,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> LamWrXNOI7;
         private VisioForge.MediaFramework.Classes.DSBaseFilter LIPI1aPX4n;
         private System.EventHandler<System.EventArgs> LmcWh98hqU;
-        private DirectShowLib.IMediaControl Load_Filter;
+        private DirectShowLib.IFilterGraph2 Load_Filter { get => _internalTempFilterGraph; set => _internalTempFilterGraph = value; }
         private System.Resources.ResourceManager LocRM;
         private System.EventHandler<AFFaceDetectionEventArgs> lpuWATTrMQ;
         private byte LR2Gi4aGLA;

@@ -322,7 +322,7 @@ namespace VisioForge.Controls.VideoCapture
                     return;
                 }
 
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).PitchScale_FFTSize = fftSize;
+                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).PitchScale_FFTSize = (DCFFTSize)fftSize;
                 ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).PitchScale_Pitch = pitch;
                 this.rUwIJ0MEIP.Filters_Get(id).PitchScale_Quality = quality;
                 ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).PitchScale_Separate = separate;
