@@ -1,3 +1,5 @@
+using global::VisioForge.MediaFramework.Interfaces;
+using global::VisioForge.MediaFramework;
 using global::VisioForge.MediaFramework.Classes;
 using global::DirectShowLib;
 using global::VisioForge.Shared.Helpers;

@@ -4,12 +4,13 @@ namespace VisioForge.Controls.VideoCapture
     using System.ComponentModel;
     using System.Runtime.InteropServices;
     using System.Windows.Forms;
+    using VisioForge.MediaFramework;
     using VisioForge.MediaFramework.Classes;
     using VisioForge.Shared;
     using DirectShowLib;
     using VisioForge.Shared.Helpers;
     using Serilog;
-    using VisioForge.Tools.TagLib;
+    using TagLib;
     using VisioForge.Types;
     using VisioForge.Types.Sources;
 

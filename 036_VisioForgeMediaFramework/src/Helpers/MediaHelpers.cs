@@ -264,7 +264,7 @@ namespace VisioForge.MediaFramework
         }
     }
 
-    public static class PinHelper
+    public static partial class PinHelper
     {
         private static AMMediaType GetConnectionType(IPin pin)
         {
@@ -377,7 +377,7 @@ namespace VisioForge.MediaFramework
         }
     }
 
-    public static class StringHelper
+    public static partial class StringHelper
     {
         /// <summary>
         /// Zero-terminated UTF-8 copy in AllocHGlobal memory.
