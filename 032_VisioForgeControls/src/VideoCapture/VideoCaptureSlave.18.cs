@@ -95,11 +95,11 @@ namespace VisioForge.Controls.VideoCapture
                 // audio pin is still held.
                 if (Audio_RecordAudio) // audio present
                 {
-                    directCaptureSource.H264DirectCapture(filterGraph, audioOutputPin, Custom_Output_Mux_Filter_Name, Custom_Output_Special_FileWriter_Needed, Custom_Output_Special_FileWriter_Filter_Name, Custom_Output_Mux_Filter_Is_Encoder); // build MP4
+                    directCaptureSource.H264DirectCapture(filterGraph, directCaptureSource.dsVideoOutputPin, Output_Filename, true, Custom_Output_Mux_Filter_Name, false); // build MP4
                 }
                 else
                 {
-                    directCaptureSource.H264DirectCapture(filterGraph, null, Custom_Output_Mux_Filter_Name, Custom_Output_Special_FileWriter_Needed, Custom_Output_Special_FileWriter_Filter_Name, Custom_Output_Mux_Filter_Is_Encoder); // build MP4
+                    directCaptureSource.H264DirectCapture(filterGraph, directCaptureSource.dsVideoOutputPin, Output_Filename, false, Custom_Output_Mux_Filter_Name, false); // build MP4
                 }
 
                 #endregion

@@ -6,6 +6,7 @@ using System.Runtime.CompilerServices;
 using DirectShowLib;
 
 using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Classes;
 using VisioForge.Shared.MFP;
 using VisioForge.Types;
 

@@ -12,7 +12,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// The calls the capture slave makes on the video capture source under the names of its own version of this
     /// class: the device by name in a graph of the caller's, its tuner's name, the video adjustments, format and frame
-    /// rate lists, crossbar routing and the H.264 direct captures.
+    /// rate lists and crossbar routing (the H.264 direct captures are c2's copy in DSVideoCaptureSource.c2.cs).
     /// </summary>
     public partial class DSVideoCaptureSource
     {
@@ -252,97 +252,6 @@ namespace VisioForge.MediaFramework.Classes
             }
 
             return new DecklinkIOFeatures();
-        }
-
-        /// <summary>
-        /// The device's own H.264 stream into Filename through the named muxer (the MP4 muxer when none is named),
-        /// with the given audio pin: the muxer writes the file itself when it is an encoder, otherwise the named
-        /// file writer (or the standard one) does.
-        /// </summary>
-        public bool H264DirectCapture(IFilterGraph2 filterGraph, IPin audioPin, string muxName, bool specialWriterNeeded, string specialWriterName, bool muxIsEncoder)
-        {
-            IBaseFilter device = this.eimEVPgc4vw?.Filter;
-            IPin videoPin = device == null ? null : GetSupportedVideoPin(device);
-            if (videoPin == null)
-            {
-                return false;
-            }
-
-            DSSimpleBaseFilter muxer;
-            if (string.IsNullOrEmpty(muxName))
-            {
-                var mp4 = new DSBaseFilter();
-                mp4.InitCLSID(filterGraph, DSFilterInitInfoConsts.GDCLMP4Muxer);
-                muxer = mp4;
-            }
-            else
-            {
-                var named = new DSCatFilter { Name = muxName };
-                named.Init(filterGraph);
-                muxer = named;
-            }
-
-            if (muxer.Filter == null || muxer.ConnectIn(filterGraph, videoPin) != 0)
-            {
-                return false;
-            }
-
-            if (audioPin != null)
-            {
-                muxer.ConnectIn(filterGraph, audioPin, true);
-            }
-
-            if (muxIsEncoder)
-            {
-                return (muxer.Filter as IFileSinkFilter)?.SetFileName(this.Filename, null) == 0;
-            }
-
-            if (!muxer.GetOut(out IPin muxed))
-            {
-                return false;
-            }
-
-            if (specialWriterNeeded && !string.IsNullOrEmpty(specialWriterName))
-            {
-                var writer = new DSCatFilter { Name = specialWriterName };
-                return writer.Init(filterGraph) && (writer.Filter as IFileSinkFilter)?.SetFileName(this.Filename, null) == 0 && writer.ConnectIn(filterGraph, muxed) == 0;
-            }
-
-            var fileWriter = new DSFileWriter();
-            return fileWriter.Init(filterGraph, this.Filename) && fileWriter.ConnectIn(filterGraph, muxed) == 0;
-        }
-
-        /// <summary>
-        /// The Sensoray card's own H.264 stream into an MP4 file (Filename): the device's H.264 pin to the MP4 muxer
-        /// and file writer, with the device's audio through dsLame when audio is wanted.
-        /// </summary>
-        public bool H264Sensoray(IFilterGraph2 filterGraph, bool audio)
-        {
-            IBaseFilter device = this.eimEVPgc4vw?.Filter;
-            IPin videoPin = device == null ? null : GetSupportedVideoPin(device);
-            if (videoPin == null)
-            {
-                return false;
-            }
-
-            var muxer = new DSBaseFilter();
-            if (!muxer.InitCLSID(filterGraph, DSFilterInitInfoConsts.GDCLMP4Muxer) || muxer.ConnectIn(filterGraph, videoPin) != 0)
-            {
-                return false;
-            }
-
-            if (audio)
-            {
-                IPin audioPin = GetAudioOutputPin(device);
-                if (audioPin != null && this.dsLame.Init(filterGraph) && this.dsLame.ConnectIn(filterGraph, audioPin) == 0 && this.dsLame.GetOut(out IPin encoded))
-                {
-                    this.dsLame.Apply();
-                    muxer.ConnectIn(filterGraph, encoded, true);
-                }
-            }
-
-            var writer = new DSFileWriter();
-            return writer.Init(filterGraph, this.Filename) && muxer.GetOut(out IPin muxed) && writer.ConnectIn(filterGraph, muxed) == 0;
         }
     }
 }
