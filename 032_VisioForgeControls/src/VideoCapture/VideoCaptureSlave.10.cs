@@ -8,6 +8,7 @@ namespace VisioForge.Controls.VideoCapture
 
     using VisioForge.Shared.MFP;
     using VisioForge.Types;
+    using VisioForge.MediaFramework.Classes;
 
     /// <summary>
     /// The video capture slave class.
@@ -50,8 +51,8 @@ namespace VisioForge.Controls.VideoCapture
 
                         efvi.Type = VFVideoEffectType.PictureLogo;
 
-                        efvi.ImageLogo.X = x;
-                        efvi.ImageLogo.Y = y;
+                        efvi.ImageLogo.X = (int)x;
+                        efvi.ImageLogo.Y = (int)y;
 
                         efvi.ImageLogo.Filename = filename;
                         efvi.ImageLogo.StretchMode = VFVideoEffectStretchMode.StretchMode_Stretch;
@@ -84,10 +85,10 @@ namespace VisioForge.Controls.VideoCapture
 
                     // A new image logo object replaces whatever the default set up, with
                     // transparency 0 and the color key off.
-                    efvi.ImageLogo = new VFImageLogoNet()
+                    efvi.ImageLogo = new VFMFPVideoEffect.ImageLogoSettings()
                     {
-                        X = x,
-                        Y = y,
+                        X = (int)x,
+                        Y = (int)y,
                         Filename = filename,
                         StretchMode = VFVideoEffectStretchMode.StretchMode_Stretch,
                         TranspLevel = 0,
@@ -146,8 +147,8 @@ namespace VisioForge.Controls.VideoCapture
 
                         efvi.Type = VFVideoEffectType.PictureLogo;
 
-                        efvi.ImageLogo.X = x;
-                        efvi.ImageLogo.Y = y;
+                        efvi.ImageLogo.X = (int)x;
+                        efvi.ImageLogo.Y = (int)y;
 
                         efvi.ImageLogo.Filename = filename;
                         efvi.ImageLogo.StretchMode = VFVideoEffectStretchMode.StretchMode_Stretch;
@@ -171,7 +172,7 @@ namespace VisioForge.Controls.VideoCapture
                                 // freed nor replaced, so calling again with a bitmap for the same
                                 // ID allocates a new buffer each time.
                                 efvi.ImageLogo.Bitmap = Marshal.AllocCoTaskMem(bitmap.Height * ImageHelper.GetStrideRGB24(bitmap.Width));
-                                ImageHelper.BitmapToIntPtr(bitmap, efvi.ImageLogo.Bitmap);
+                                ImageHelper.BitmapToIntPtr(bitmap, efvi.ImageLogo.Bitmap, false);
                             }
                             else if (bitmap.PixelFormat == System.Drawing.Imaging.PixelFormat.Format32bppArgb)
                             {
@@ -180,7 +181,7 @@ namespace VisioForge.Controls.VideoCapture
                                 // the depth stored just above is four bytes per pixel so it
                                 // matches this layout.
                                 efvi.ImageLogo.Bitmap = Marshal.AllocCoTaskMem(bitmap.Height * ImageHelper.GetStrideRGB32(bitmap.Width));
-                                ImageHelper.BitmapToIntPtr(bitmap, efvi.ImageLogo.Bitmap);
+                                ImageHelper.BitmapToIntPtr(bitmap, efvi.ImageLogo.Bitmap, false);
                             }
                             else
                             {
@@ -221,10 +222,10 @@ namespace VisioForge.Controls.VideoCapture
 
                     efvi.Type = VFVideoEffectType.PictureLogo;
 
-                    efvi.ImageLogo = new VFImageLogoNet()
+                    efvi.ImageLogo = new VFMFPVideoEffect.ImageLogoSettings()
                     {
-                        X = x,
-                        Y = y,
+                        X = (int)x,
+                        Y = (int)y,
                         Filename = filename,
                         StretchMode = VFVideoEffectStretchMode.StretchMode_Stretch,
                         TranspLevel = transparencyLevel,
@@ -244,7 +245,7 @@ namespace VisioForge.Controls.VideoCapture
                         {
                             efvi.ImageLogo.BitmapDepth = 3;
                             efvi.ImageLogo.Bitmap = Marshal.AllocCoTaskMem(bitmap.Height * ImageHelper.GetStrideRGB24(bitmap.Width));
-                            ImageHelper.BitmapToIntPtr(bitmap, efvi.ImageLogo.Bitmap);
+                            ImageHelper.BitmapToIntPtr(bitmap, efvi.ImageLogo.Bitmap, false);
                         }
                         else
                         {
@@ -252,7 +253,7 @@ namespace VisioForge.Controls.VideoCapture
                             {
                                 efvi.ImageLogo.BitmapDepth = 4;
                                 efvi.ImageLogo.Bitmap = Marshal.AllocCoTaskMem(bitmap.Height * ImageHelper.GetStrideRGB32(bitmap.Width));
-                                ImageHelper.BitmapToIntPtr(bitmap, efvi.ImageLogo.Bitmap);
+                                ImageHelper.BitmapToIntPtr(bitmap, efvi.ImageLogo.Bitmap, false);
                             }
                             else
                             {

@@ -4,6 +4,7 @@ using System.Runtime.CompilerServices;
 using VisioForge.Controls;
 using VisioForge.Shared.MFP;
 using VisioForge.Types;
+using VisioForge.MediaFramework.Classes;
 
 
 namespace VisioForge.Controls.VideoCapture

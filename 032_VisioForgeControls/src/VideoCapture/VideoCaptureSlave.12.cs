@@ -405,9 +405,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (_processingFilter != null)
                     {
-                        SetBufferCallback24(GetMainInterface(_processingFilter), null);
-                        _processingFilter.MainIntf.set_sg_callback_32(null);
-                        _processingFilter.MotionIntf.SetCallback(null);
+                        _processingFilter.ClearCallbacks();
                     }
                 }
                 catch

@@ -607,7 +607,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         public VFBDATuningParameters BDA_GetParameters()
         {
-            VFBDATuningParameters result = null;
+            VFBDATuningParameters result = default(VFBDATuningParameters);
 
             try
             {

@@ -457,7 +457,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (networkStreamingCUDAEncoder != null)
                 {
-                    networkStreamingCUDAEncoder.Clear();
+                    networkStreamingCUDAEncoder.Clear(null);
                     networkStreamingCUDAEncoder.Dispose();
 
                     networkStreamingCUDAEncoder = null;

@@ -4,6 +4,7 @@ using System.Drawing.Text;
 using NLog;
 using VisioForge.Shared.MFP;
 using VisioForge.Types;
+using VisioForge.MediaFramework.Classes;
 
 namespace VisioForge.Controls.VideoCapture
 {

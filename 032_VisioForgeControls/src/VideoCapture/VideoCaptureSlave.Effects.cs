@@ -29,7 +29,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // This also has no try/catch, so any failure in AddFilter reaches the caller. The
             // setters accept an id only while it is below Filters_Count.
-            rUwIJ0MEIP.AddFilter(newDspFilter);
+            rUwIJ0MEIP.Filters_Add(newDspFilter);
         }        
 
         [MethodImpl(MethodImplOptions.NoInlining)]

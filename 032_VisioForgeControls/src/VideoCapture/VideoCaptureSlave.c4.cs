@@ -436,15 +436,15 @@ namespace VisioForge.Controls.VideoCapture
         #region Video effects
 
         /// <summary>A new effect: its text logo created, then every shared field at its default.</summary>
-        private static void Video_Effect_Default(ref VFMFPVideoEffect effect)
+        private void Video_Effect_Default(ref VFMFPVideoEffect effect)
         {
-            effect.TextLogo = new VisioForge.Shared.MFP.VFTextLogoNet();
+            effect.TextLogo = new VFMFPVideoEffect.TextLogoSettings();
             Video_Effects_Reset_Item(ref effect);
         }
 
-        private static void InitVideoEffect(ref VFMFPVideoEffect effect) => Video_Effect_Default(ref effect);
+        private void InitVideoEffect(ref VFMFPVideoEffect effect) => this.Video_Effect_Default(ref effect);
 
-        private static void VideoEffects_InitializeObject(ref VFMFPVideoEffect effect) => Video_Effect_Default(ref effect);
+        private void VideoEffects_InitializeObject(ref VFMFPVideoEffect effect) => this.Video_Effect_Default(ref effect);
 
         #endregion
 

@@ -75,7 +75,7 @@ namespace VisioForge.Controls.VideoCapture
                     return;
                 }
 
-                IAMTVAudio audio;
+                object audio;
                 this.GfRGjBAIbp.GetTVTunerInterfaces(this._captureGraphBuilder, out pITVTuner, out audio, out pIAnalogVideoDecoder);
 
                 // The decoder is required here as well as the tuner. Without both, the settings

@@ -80,11 +80,11 @@ namespace VisioForge.Controls.VideoCapture
 
                 analogTvTuner.get_CountryCode(out int countryCode);
 
-                for (int z = 0; z < this.tvtuner_countries_raw.Count; z++)
+                for (int z = 0; z < this.tvTunerCountries.Count; z++)
                 {
-                    if (this.tvtuner_countries_raw[z].Id == countryCode)
+                    if (this.tvTunerCountries[z].Code == countryCode)
                     {
-                        this.TVTuner_Country = this.tvtuner_countries_raw[z].Name;
+                        this.TVTuner_Country = this.tvTunerCountries[z].Name;
                         break;
                     }
                 }
@@ -227,7 +227,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             var result = new List<string>();
 
-            foreach (var item in this.tvtuner_countries_raw)
+            foreach (var item in this.tvTunerCountries)
             {
                 result.Add(item.Name);
             }
@@ -246,11 +246,11 @@ namespace VisioForge.Controls.VideoCapture
             // country gives an empty string.
             int i = 0;
 
-            while (i < this.tvtuner_countries_raw.Count)
+            while (i < this.tvTunerCountries.Count)
             {
-                if (this.tvtuner_countries_raw[i].Name == country)
+                if (this.tvTunerCountries[i].Name == country)
                 {
-                    return this.tvtuner_countries_raw[i].AnalogStandard;
+                    return this.tvTunerCountries[i].AnalogStandard;
                 }
 
                 i++;

@@ -6,6 +6,7 @@ using NLog;
 using VisioForge.Shared.MFP;
 
 using VisioForge.Types;
+using VisioForge.MediaFramework.Classes;
 
 namespace VisioForge.Controls.VideoCapture
 {

@@ -169,7 +169,7 @@ namespace VisioForge.Controls.VideoCapture
                             // The output is always forced to 16-bit YUY2, whatever format the
                             // preview pin delivered.
                             this.rYUaY8q1iJ.BmiHeader.BitCount = 16;
-                            this.rYUaY8q1iJ.BmiHeader.Compression = 844715353U; // YUY2
+                            this.rYUaY8q1iJ.BmiHeader.Compression = 844715353; // YUY2
                             // YUY2 packs two bytes per pixel, so a 640x480 frame needs 640 * 480 *
                             // 2 = 614400 bytes; the same value becomes the sample size below.
                             this.rYUaY8q1iJ.BmiHeader.ImageSize = this.rYUaY8q1iJ.BmiHeader.Width * this.rYUaY8q1iJ.BmiHeader.Height * 2;

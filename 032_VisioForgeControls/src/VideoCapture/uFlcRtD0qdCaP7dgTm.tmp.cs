@@ -187,10 +187,10 @@ namespace VisioForge.Controls.VideoCapture
             this.YblWonfty8.DropFramesThreshold =
                 this.MotionDetection_DropFrames_Threshold;
             this.YblWonfty8.FrameInterval = this.MotionDetection_FrameInterval;
-            this.YblWonfty8.MatrixHeight =
+            this.YblWonfty8.LinesY =
                 this.MotionDetection_Matrix_Height;
-            this.YblWonfty8.MatrixWidth = this.MotionDetection_Matrix_Width;
-            this.YblWonfty8.HighlightMotion =
+            this.YblWonfty8.MatrixX = this.MotionDetection_Matrix_Width;
+            this.YblWonfty8.CHLEnabled =
                 this.MotionDetection_Highlight_Enabled;
         }
 

@@ -44,6 +44,25 @@ namespace VisioForge.MediaFramework.Classes
             set => this.DirectCapture = value;
         }
 
+        /// <summary>The DV decoder's output size (c2's DVDecVideoRes), under the slave's two names.</summary>
+        public VFDVVideoResolution Quality
+        {
+            get => this.DVDecVideoRes;
+            set => this.DVDecVideoRes = value;
+        }
+
+        public VFDVVideoResolution DVDecoderVideoResolution
+        {
+            get => this.DVDecVideoRes;
+            set => this.DVDecVideoRes = value;
+        }
+
+        public string InternalMPEGEncoderCodecName
+        {
+            get => this.MPEGEncName;
+            set => this.MPEGEncName = value;
+        }
+
         public string ASpecifiedAudioDecoder
         {
             get => this.MPEGAudioDecoder;
