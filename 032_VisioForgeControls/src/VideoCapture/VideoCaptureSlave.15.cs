@@ -377,7 +377,7 @@ namespace VisioForge.Controls.VideoCapture
             };
             // The handler is attached after the reader is configured, so its settings are in place
             // before any barcode event can be raised.
-            this.rCcI9F2dwm.OnBarcode += this.BarcodeReader_OnBarcode;
+            this.rCcI9F2dwm.OnBarcode += this.TrMWeYIX2R;
         }
 
         /// <summary>
