@@ -83,7 +83,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         // From here on, audioOutputPin is the encoder's output, so the muxer below
                         // connects to compressed audio.
-                        directCaptureAudioEncoder.GetOut(out audioOutputPin);
+                        directCaptureAudioEncoder.GetOut(out _audioOutputPin);
                     }
                 }
 
@@ -95,11 +95,11 @@ namespace VisioForge.Controls.VideoCapture
                 // audio pin is still held.
                 if (Audio_RecordAudio) // audio present
                 {
-                    directCaptureSource.H264DirectCapture(filterGraph, audioOutputPin, Custom_Output_Mux_Filter_Name, Custom_Output_Special_FileWriter_Needed, Custom_Output_Special_FileWriter_Filter_Name, Custom_Output_Mux_Filter_Is_Encoder); // build MP4
+                    directCaptureSource.H264DirectCapture(filterGraph, directCaptureSource.dsVideoOutputPin, Output_Filename, true, Custom_Output_Mux_Filter_Name, false); // build MP4
                 }
                 else
                 {
-                    directCaptureSource.H264DirectCapture(filterGraph, null, Custom_Output_Mux_Filter_Name, Custom_Output_Special_FileWriter_Needed, Custom_Output_Special_FileWriter_Filter_Name, Custom_Output_Mux_Filter_Is_Encoder); // build MP4
+                    directCaptureSource.H264DirectCapture(filterGraph, directCaptureSource.dsVideoOutputPin, Output_Filename, false, Custom_Output_Mux_Filter_Name, false); // build MP4
                 }
 
                 #endregion
@@ -285,13 +285,13 @@ namespace VisioForge.Controls.VideoCapture
                         switch (pipSources[i].SourceType)
                         {
                             case VFPIPSource.VIDEO_CAPTURE:
-                                pin = pipSources[i].dsVideo.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+                                pin = pipSources[i].dsVidCapDevice.dsVideoIn.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
                                 break;
                             case VFPIPSource.VIDEO_FILE:
-                                pin = pipSources[i].dsVideoFile.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+                                pin = pipSources[i].dsFileSource.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
                                 break;
                             case VFPIPSource.SCREEN_CAPTURE:
-                                pin = pipSources[i].dsScreenCapture.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+                                pin = pipSources[i].dsScreenSource.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
                                 break;
                             case VFPIPSource.MEMORY:
                                 pin = pipSources[i].dsColorConv.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
@@ -457,7 +457,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (networkStreamingCUDAEncoder != null)
                 {
-                    networkStreamingCUDAEncoder.Clear();
+                    networkStreamingCUDAEncoder.Clear(null);
                     networkStreamingCUDAEncoder.Dispose();
 
                     networkStreamingCUDAEncoder = null;

@@ -64,15 +64,15 @@ namespace VisioForge.Controls.VideoCapture
                                 // In off mode the main stream fills a fixed output of
                                 // m_set_SP_Width x m_set_SP_Height. The sources keep the
                                 // Left/Top/Width/Height set by the caller.
-                                FPIPRenderer.SetLayerPosition(0, 0, 0, 0, m_set_SP_Width, m_set_SP_Height);
+                                FPIPRenderer.SetLayerPosition(0, 0, 0, m_set_SP_Width, m_set_SP_Height);
                                 // The output size is fixed here only for off mode. Horizontal and
                                 // vertical modes set it after all source sizes are known.
-                                FPIPRenderer.SetOutputSettings(m_set_SP_Width, m_set_SP_Height, _pipOutputAspectX, _pipOutputAspectY, Video_CaptureDevice_FrameRate);
+                                FPIPRenderer.SetOutputSettings(m_set_SP_Width, m_set_SP_Height, System.Drawing.Color.Black, string.Empty, Video_CaptureDevice_FrameRate);
                             }
                             else
                             {
                                 // videomixer borders
-                                FPIPRenderer.SetLayerPosition(0, 0, 0, 0, m_set_SP_Width, m_set_SP_Height);
+                                FPIPRenderer.SetLayerPosition(0, 0, 0, m_set_SP_Width, m_set_SP_Height);
                                 // Horizontal and vertical layouts start from the main input size
                                 // and grow from it. The first source is placed right after or
                                 // below the main picture.
@@ -163,9 +163,9 @@ namespace VisioForge.Controls.VideoCapture
                                         // Crossbar routing is applied only after InitDevice
                                         // succeeds. The transport interface is never used and is
                                         // released just below.
-                                        if (pip.dsVidCapDevice.InitDevice(_internalTempFilterGraph, out extTransport, pip.Video_Capture_Device))
+                                        if (pip.dsVidCapDevice.InitDevice(_internalTempFilterGraph, out extTransport, pip.Video_Capture_Device_Format))
                                         {
-                                            pip.dsVidCapDevice.SetCrossbarRouting(pip.Video_Capture_Device_Format, pip.Video_Capture_Device_AudioInput, pip.Video_Capture_Device_VideoInput);
+                                            pip.dsVidCapDevice.SetCrossbarRouting(pip.Video_Capture_Device_Format, pip.Video_Capture_Device_AudioInput, pip.Video_Capture_Device_Input);
                                         }
                                         else
                                         {
@@ -263,7 +263,7 @@ namespace VisioForge.Controls.VideoCapture
                                     pip.dsScreenSource.Bottom = pip.Screen_Capture_Bottom;
                                     pip.dsScreenSource.FrameRate = pip.Screen_Capture_FrameRate;
                                     pip.dsScreenSource.FullScreen = pip.Screen_Capture_FullScreen;
-                                    pip.dsScreenSource.GrabMouseCursor = pip.Screen_Capture_GrabMouseCursor;
+                                    pip.dsScreenSource.GrabMouseCursor = pip.Screen_Capture_Grab_Mouse_Cursor;
                                     pip.dsScreenSource.Left = pip.Screen_Capture_Left;
                                     pip.dsScreenSource.Right = pip.Screen_Capture_Right;
                                     pip.dsScreenSource.Top = pip.Screen_Capture_Top;
@@ -566,7 +566,7 @@ namespace VisioForge.Controls.VideoCapture
                                     // the source type is.
                                     pip.dsVideoSampleGrabber.Width = pip.dsVidCapDevice.VideoInWidth;
                                     pip.dsVideoSampleGrabber.Height = pip.dsVidCapDevice.VideoInHeight;
-                                    pip.dsVideoSampleGrabber.SetCallback(false);
+                                    pip.dsVideoSampleGrabber.SetCallback(0);
                                     pip.dsVideoSampleGrabber.BufferSamples = true;
                                     pip.dsVideoSampleGrabber.SetMediaType();
 
@@ -629,7 +629,7 @@ namespace VisioForge.Controls.VideoCapture
                                         _errorHandler.Error("Unable to connect video sample grabber");
                                     }
 
-                                    pip.dsVideoSampleGrabber.Update();
+                                    pip.dsVideoSampleGrabber.ApplyParameters();
                                     pip.dsVideoSampleGrabber.FillMediaType();
                                 }
                             }
@@ -692,7 +692,7 @@ namespace VisioForge.Controls.VideoCapture
                                 // The size from the layout becomes the mixer output size. It is
                                 // also stored in m_set_SP_Width and m_set_SP_Height, so later
                                 // steps see the mixed size.
-                                FPIPRenderer.SetOutputSettings(vmrWidth, vmrHeight, _pipOutputAspectX, _pipOutputAspectY, Video_CaptureDevice_FrameRate);
+                                FPIPRenderer.SetOutputSettings(vmrWidth, vmrHeight, System.Drawing.Color.Black, string.Empty, Video_CaptureDevice_FrameRate);
                                 m_set_SP_Width = vmrWidth;
                                 m_set_SP_Height = vmrHeight;
                             }

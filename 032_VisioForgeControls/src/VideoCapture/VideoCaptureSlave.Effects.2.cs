@@ -4,6 +4,7 @@ using System.Drawing.Text;
 using NLog;
 using VisioForge.Shared.MFP;
 using VisioForge.Types;
+using VisioForge.MediaFramework.Classes;
 
 namespace VisioForge.Controls.VideoCapture
 {
@@ -17,9 +18,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                for (int i = 0; i < this.Video_Effects.Count; i++)
+                for (int i = 0; i < this.mfpVideoEffects.Count; i++)
                 {
-                    var effect_cur = this.Video_Effects[i];
+                    var effect_cur = this.mfpVideoEffects[i];
 
                     if (effect_cur.ID == id)
                     {
@@ -52,9 +53,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                for (int i = 0; i < this.Video_Effects.Count; i++)
+                for (int i = 0; i < this.mfpVideoEffects.Count; i++)
                 {
-                    var effect_cur = this.Video_Effects[i];
+                    var effect_cur = this.mfpVideoEffects[i];
 
                     if (effect_cur.ID == id)
                     {
@@ -92,9 +93,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                for (int i = 0; i < this.Video_Effects.Count; i++)
+                for (int i = 0; i < this.mfpVideoEffects.Count; i++)
                 {
-                    var effect_cur = this.Video_Effects[i];
+                    var effect_cur = this.mfpVideoEffects[i];
 
                     if (effect_cur.ID == id)
                     {
@@ -120,9 +121,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                for (int i = 0; i < this.Video_Effects.Count; i++)
+                for (int i = 0; i < this.mfpVideoEffects.Count; i++)
                 {
-                    var effect_cur = this.Video_Effects[i];
+                    var effect_cur = this.mfpVideoEffects[i];
 
                     if (effect_cur.ID == id)
                     {
@@ -149,9 +150,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                for (int i = 0; i < this.Video_Effects.Count; i++)
+                for (int i = 0; i < this.mfpVideoEffects.Count; i++)
                 {
-                    var effect_cur = this.Video_Effects[i];
+                    var effect_cur = this.mfpVideoEffects[i];
 
                     if (effect_cur.ID == id)
                     {
@@ -183,9 +184,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                for (int i = 0; i < this.Video_Effects.Count; i++)
+                for (int i = 0; i < this.mfpVideoEffects.Count; i++)
                 {
-                    var effect_cur = this.Video_Effects[i];
+                    var effect_cur = this.mfpVideoEffects[i];
                     if (effect_cur.ID == id)
                     {
                         effect_cur.TextLogo.TransparentBg = backgroundTransparent;
@@ -213,9 +214,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                for (int i = 0; i < this.Video_Effects.Count; i++)
+                for (int i = 0; i < this.mfpVideoEffects.Count; i++)
                 {
-                    var effect_cur = this.Video_Effects[i];
+                    var effect_cur = this.mfpVideoEffects[i];
 
                     if (effect_cur.ID == id)
                     {
@@ -241,9 +242,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                for (int i = 0; i < this.Video_Effects.Count; i++)
+                for (int i = 0; i < this.mfpVideoEffects.Count; i++)
                 {
-                    var effect_cur = this.Video_Effects[i];
+                    var effect_cur = this.mfpVideoEffects[i];
 
                     if (effect_cur.ID == id)
                     {
@@ -273,9 +274,9 @@ namespace VisioForge.Controls.VideoCapture
             {
                 bool flag = false;
 
-                for (int i = 0; i < this.Video_Effects.Count; i++)
+                for (int i = 0; i < this.mfpVideoEffects.Count; i++)
                 {
-                    var effect_cur = this.Video_Effects[i];
+                    var effect_cur = this.mfpVideoEffects[i];
 
                     if (effect_cur.ID == id)
                     {
@@ -313,7 +314,7 @@ namespace VisioForge.Controls.VideoCapture
                     newItem.ValueD1 = amount;
                     newItem.ValueI1 = (int)amount;
 
-                    this.Video_Effects.Add(newItem);
+                    this.mfpVideoEffects.Add(newItem);
                 }
             }
             catch (System.Exception ex)
@@ -336,9 +337,9 @@ namespace VisioForge.Controls.VideoCapture
             {
                 bool flag = false;
 
-                for (int i = 0; i < Video_Effects.Count; i++)
+                for (int i = 0; i < mfpVideoEffects.Count; i++)
                 {
-                    var effect_cur = this.Video_Effects[i];
+                    var effect_cur = this.mfpVideoEffects[i];
 
                     if (effect_cur.ID == id)
                     {
@@ -374,7 +375,7 @@ namespace VisioForge.Controls.VideoCapture
                     newItem.ValueD1Stop = stopAmount;
                     newItem.ValueI1Stop = (int)stopAmount;
 
-                    Video_Effects.Add(newItem);
+                    mfpVideoEffects.Add(newItem);
                 }
             }
             catch (System.Exception ex)
@@ -396,9 +397,9 @@ namespace VisioForge.Controls.VideoCapture
             try
             {
                 bool flag = false;
-                for (int i = 0; i < Video_Effects.Count; i++)
+                for (int i = 0; i < mfpVideoEffects.Count; i++)
                 {
-                    var effect_cur = this.Video_Effects[i];
+                    var effect_cur = this.mfpVideoEffects[i];
 
                     if (effect_cur.ID == id)
                     {
@@ -429,7 +430,7 @@ namespace VisioForge.Controls.VideoCapture
                     newItem.ValueI1 = min;
                     newItem.ValueI2 = max;
 
-                    Video_Effects.Add(newItem);
+                    mfpVideoEffects.Add(newItem);
                 }
             }
             catch (System.Exception ex)

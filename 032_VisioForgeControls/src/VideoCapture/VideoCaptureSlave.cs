@@ -10,6 +10,7 @@ namespace VisioForge.Controls.VideoCapture
     using VisioForge.Types;
     using MediaFoundation.EVR;
     using MediaFoundation.Misc;
+    using MediaFoundation;
     using DirectShowLib.DirectX;
 
     /// <summary>
@@ -291,7 +292,7 @@ namespace VisioForge.Controls.VideoCapture
                 // dry/wet and feedback to 0-255, but stages and the float values are not
                 // range-checked here.
                 this.rUwIJ0MEIP.Filters_Get(id).Phaser_Depth = depth;
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).Phaser_DryWet = dryWetRatio;
+                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).Phaser_DryWetRatio = dryWetRatio;
                 ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).Phaser_Feedback = feedback;
                 this.rUwIJ0MEIP.Filters_Get(id).Phaser_Frequency = frequency;
                 ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).Phaser_Stages = stages;
@@ -321,7 +322,7 @@ namespace VisioForge.Controls.VideoCapture
                     return;
                 }
 
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).PitchScale_FFTSize = fftSize;
+                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).PitchScale_FFTSize = (DCFFTSize)fftSize;
                 ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).PitchScale_Pitch = pitch;
                 this.rUwIJ0MEIP.Filters_Get(id).PitchScale_Quality = quality;
                 ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).PitchScale_Separate = separate;
@@ -368,7 +369,7 @@ namespace VisioForge.Controls.VideoCapture
                     return;
                 }
 
-                this.rUwIJ0MEIP.Filters_Get(id).SetCurrentChannel(channel);
+                this.rUwIJ0MEIP.Filters_Get(id).Channel = channel;
             }
             catch
             {
