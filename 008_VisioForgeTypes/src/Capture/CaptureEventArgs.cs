@@ -319,11 +319,10 @@ namespace VisioForge.Types
     /// </summary>
     public class BarcodeEventArgs : EventArgs
     {
-        public BarcodeEventArgs(string value, string barcodeType, TimeSpan timestamp)
+        public BarcodeEventArgs(string value, string barcodeType)
         {
             Value = value;
             BarcodeType = barcodeType;
-            Timestamp = timestamp;
         }
 
         public string Value { get; }
@@ -332,8 +331,6 @@ namespace VisioForge.Types
         /// Format of the code read (e.g. QR_CODE, EAN_13).
         /// </summary>
         public string BarcodeType { get; }
-
-        public TimeSpan Timestamp { get; }
     }
 
     /// <summary>

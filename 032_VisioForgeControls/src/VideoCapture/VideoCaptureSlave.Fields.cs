@@ -542,7 +542,7 @@ namespace VisioForge.Controls.VideoCapture
         private object mpeg2Encoder;
         private object MPEG2EncoderSource;
         private object mYTYi19VOF;
-        private object naVUMeterSettings;
+        private VisioForge.Shared.NAudio.VisioForge.NAVUMeterSettings naVUMeterSettings;
         private object networkStreamingCaptureGraphBuilder;
         private object networkStreamingFilterGraph;
         private object nqXW8aHuoA;
