@@ -24,13 +24,13 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         private void Clear()
         {
-            this.logger.Debug("Clear - Step 1");
+            logger.Debug("Clear - Step 1");
 
             // Stop runs before any release, so no graph is still running and pushing samples into
             // filters that are about to be freed.
             this.Stop();
 
-            this.logger.Debug("Clear - Step 2");
+            logger.Debug("Clear - Step 2");
 
             try
             {
@@ -43,7 +43,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 21");
+            logger.Debug("Clear - Step 21");
 
             try
             {
@@ -57,7 +57,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 22");
+            logger.Debug("Clear - Step 22");
 
             try
             {
@@ -73,7 +73,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 23");
+            logger.Debug("Clear - Step 23");
 
             try
             {
@@ -89,7 +89,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 3");
+            logger.Debug("Clear - Step 3");
 
             try
             {
@@ -105,7 +105,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 3 - 1");
+            logger.Debug("Clear - Step 3 - 1");
 
             try
             {
@@ -119,7 +119,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 3 - 1 - 1");
+            logger.Debug("Clear - Step 3 - 1 - 1");
 
             try
             {
@@ -136,7 +136,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 3 - 1 - 2");
+            logger.Debug("Clear - Step 3 - 1 - 2");
 
             try
             {
@@ -155,7 +155,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 3 - 2");
+            logger.Debug("Clear - Step 3 - 2");
 
             try
             {
@@ -173,7 +173,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 3 - 3");
+            logger.Debug("Clear - Step 3 - 3");
 
             try
             {
@@ -188,7 +188,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 3 - 4");
+            logger.Debug("Clear - Step 3 - 4");
 
             try
             {
@@ -204,7 +204,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 3 - 5");
+            logger.Debug("Clear - Step 3 - 5");
 
             try
             {
@@ -224,7 +224,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 3 - 5 - 2");
+            logger.Debug("Clear - Step 3 - 5 - 2");
 
             try
             {
@@ -241,7 +241,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 3 - 5 - 3");
+            logger.Debug("Clear - Step 3 - 5 - 3");
 
             try
             {
@@ -256,7 +256,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 3 - 6");
+            logger.Debug("Clear - Step 3 - 6");
 
             try
             {
@@ -267,7 +267,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 3 - 7");
+            logger.Debug("Clear - Step 3 - 7");
 
             try
             {
@@ -278,7 +278,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 4");
+            logger.Debug("Clear - Step 4");
 
             try
             {
@@ -292,7 +292,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 21");
+            logger.Debug("Clear - Step 21");
 
             try
             {
@@ -309,7 +309,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 21 - 2");
+            logger.Debug("Clear - Step 21 - 2");
 
             try
             {
@@ -324,7 +324,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 21 - 3");
+            logger.Debug("Clear - Step 21 - 3");
 
             try
             {
@@ -339,7 +339,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 22");
+            logger.Debug("Clear - Step 22");
 
             try
             {
@@ -357,7 +357,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 23");
+            logger.Debug("Clear - Step 23");
 
             try
             {
@@ -374,7 +374,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 23 - 1");
+            logger.Debug("Clear - Step 23 - 1");
 
             try
             {
@@ -388,7 +388,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 23 - 3");
+            logger.Debug("Clear - Step 23 - 3");
 
             try
             {
@@ -403,7 +403,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 23 - 4");
+            logger.Debug("Clear - Step 23 - 4");
 
             try
             {
@@ -418,7 +418,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 23 - 5");
+            logger.Debug("Clear - Step 23 - 5");
 
             try
             {
@@ -433,7 +433,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 23 - 6");
+            logger.Debug("Clear - Step 23 - 6");
 
             try
             {
@@ -448,7 +448,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 19");
+            logger.Debug("Clear - Step 19");
 
             try
             {
@@ -472,7 +472,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 20");
+            logger.Debug("Clear - Step 20");
 
             try
             {
@@ -494,7 +494,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 23 - 9");
+            logger.Debug("Clear - Step 23 - 9");
 
             try
             {
@@ -510,7 +510,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 24");
+            logger.Debug("Clear - Step 24");
 
             try
             {
@@ -527,7 +527,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 25");
+            logger.Debug("Clear - Step 25");
 
             try
             {
@@ -542,7 +542,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 28");
+            logger.Debug("Clear - Step 28");
 
             try
             {
@@ -557,7 +557,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 29");
+            logger.Debug("Clear - Step 29");
 
             try
             {
@@ -572,7 +572,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 30");
+            logger.Debug("Clear - Step 30");
 
             try
             {
@@ -587,7 +587,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 30 - 2");
+            logger.Debug("Clear - Step 30 - 2");
 
             try
             {
@@ -602,7 +602,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 31");
+            logger.Debug("Clear - Step 31");
 
             try
             {
@@ -617,7 +617,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 32");
+            logger.Debug("Clear - Step 32");
 
             try
             {
@@ -632,7 +632,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 33");
+            logger.Debug("Clear - Step 33");
 
             try
             {
@@ -647,7 +647,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 34");
+            logger.Debug("Clear - Step 34");
 
             try
             {
@@ -662,7 +662,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 35");
+            logger.Debug("Clear - Step 35");
 
             try
             {
@@ -677,7 +677,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 36");
+            logger.Debug("Clear - Step 36");
 
             try
             {
@@ -692,7 +692,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 37");
+            logger.Debug("Clear - Step 37");
 
             try
             {
@@ -707,7 +707,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 38");
+            logger.Debug("Clear - Step 38");
 
             try
             {
@@ -722,7 +722,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 39");
+            logger.Debug("Clear - Step 39");
 
             try
             {
@@ -737,7 +737,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 39 - 2");
+            logger.Debug("Clear - Step 39 - 2");
 
             try
             {
@@ -752,7 +752,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 39 - 3");
+            logger.Debug("Clear - Step 39 - 3");
 
             try
             {
@@ -767,7 +767,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 40");
+            logger.Debug("Clear - Step 40");
 
             try
             {
@@ -804,8 +804,8 @@ namespace VisioForge.Controls.VideoCapture
             }
 
             // These two log lines mark adjacent steps, and no work runs between them.
-            this.logger.Debug("Clear - Step 41");
-            this.logger.Debug("Clear - Step 42");
+            logger.Debug("Clear - Step 41");
+            logger.Debug("Clear - Step 42");
 
             try
             {
@@ -820,7 +820,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 43");
+            logger.Debug("Clear - Step 43");
 
             try
             {
@@ -835,7 +835,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 44");
+            logger.Debug("Clear - Step 44");
 
             try
             {
@@ -850,7 +850,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 45");
+            logger.Debug("Clear - Step 45");
 
             try
             {
@@ -865,7 +865,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 46");
+            logger.Debug("Clear - Step 46");
 
             try
             {
@@ -880,7 +880,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 47");
+            logger.Debug("Clear - Step 47");
 
             try
             {
@@ -895,7 +895,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 48");
+            logger.Debug("Clear - Step 48");
 
             try
             {
@@ -910,7 +910,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 49");
+            logger.Debug("Clear - Step 49");
 
             try
             {
@@ -925,7 +925,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 50");
+            logger.Debug("Clear - Step 50");
 
             try
             {
@@ -940,7 +940,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 51");
+            logger.Debug("Clear - Step 51");
 
             try
             {
@@ -955,7 +955,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 53");
+            logger.Debug("Clear - Step 53");
 
             try
             {
@@ -970,7 +970,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 5");
+            logger.Debug("Clear - Step 5");
 
             try
             {
@@ -985,7 +985,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 6");
+            logger.Debug("Clear - Step 6");
 
             try
             {
@@ -1000,7 +1000,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 7");
+            logger.Debug("Clear - Step 7");
 
             try
             {
@@ -1016,7 +1016,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 8");
+            logger.Debug("Clear - Step 8");
 
             try
             {
@@ -1030,7 +1030,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 9");
+            logger.Debug("Clear - Step 9");
 
             try
             {
@@ -1047,7 +1047,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 11");
+            logger.Debug("Clear - Step 11");
 
             try
             {
@@ -1061,7 +1061,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 12");
+            logger.Debug("Clear - Step 12");
 
             try
             {
@@ -1075,7 +1075,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 13");
+            logger.Debug("Clear - Step 13");
 
             try
             {
@@ -1089,7 +1089,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 14");
+            logger.Debug("Clear - Step 14");
 
             try
             {
@@ -1103,7 +1103,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 15");
+            logger.Debug("Clear - Step 15");
 
             try
             {
@@ -1117,7 +1117,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 16");
+            logger.Debug("Clear - Step 16");
 
             try
             {
@@ -1133,7 +1133,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 17");
+            logger.Debug("Clear - Step 17");
 
             try
             {
@@ -1147,7 +1147,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 18");
+            logger.Debug("Clear - Step 18");
 
             try
             {
@@ -1161,7 +1161,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 23 - 7");
+            logger.Debug("Clear - Step 23 - 7");
 
             try
             {
@@ -1175,7 +1175,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 23 - 8");
+            logger.Debug("Clear - Step 23 - 8");
 
             try
             {
@@ -1189,7 +1189,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 26");
+            logger.Debug("Clear - Step 26");
 
             try
             {
@@ -1204,7 +1204,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 27");
+            logger.Debug("Clear - Step 27");
 
             try
             {
@@ -1219,7 +1219,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 54");
+            logger.Debug("Clear - Step 54");
 
             try
             {
@@ -1237,7 +1237,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 55");
+            logger.Debug("Clear - Step 55");
 
             try
             {
@@ -1251,7 +1251,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 55 - 2");
+            logger.Debug("Clear - Step 55 - 2");
 
             try
             {
@@ -1263,7 +1263,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 55 - 3");
+            logger.Debug("Clear - Step 55 - 3");
 
             try
             {
@@ -1273,7 +1273,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 55 - 4");
+            logger.Debug("Clear - Step 55 - 4");
 
             try
             {
@@ -1291,7 +1291,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 60");
+            logger.Debug("Clear - Step 60");
 
             try
             {
@@ -1307,7 +1307,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 61");
+            logger.Debug("Clear - Step 61");
 
             try
             {
@@ -1321,7 +1321,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 62");
+            logger.Debug("Clear - Step 62");
 
             try
             {
@@ -1336,7 +1336,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 63");
+            logger.Debug("Clear - Step 63");
 
             try
             {
@@ -1351,7 +1351,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 64");
+            logger.Debug("Clear - Step 64");
 
             try
             {
@@ -1365,7 +1365,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 65");
+            logger.Debug("Clear - Step 65");
 
             try
             {
@@ -1380,7 +1380,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 66");
+            logger.Debug("Clear - Step 66");
 
             try
             {
@@ -1394,7 +1394,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 67");
+            logger.Debug("Clear - Step 67");
 
             try
             {
@@ -1410,7 +1410,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 68");
+            logger.Debug("Clear - Step 68");
 
             try
             {
@@ -1424,7 +1424,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 69");
+            logger.Debug("Clear - Step 69");
 
             try
             {
@@ -1439,7 +1439,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 70-1");
+            logger.Debug("Clear - Step 70-1");
 
             try
             {
@@ -1453,7 +1453,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 70-2");
+            logger.Debug("Clear - Step 70-2");
 
             try
             {
@@ -1467,7 +1467,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 70-3");
+            logger.Debug("Clear - Step 70-3");
 
             try
             {
@@ -1481,7 +1481,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 70-4");
+            logger.Debug("Clear - Step 70-4");
 
             try
             {
@@ -1496,7 +1496,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 72");
+            logger.Debug("Clear - Step 72");
 
             try
             {
@@ -1509,7 +1509,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 73");
+            logger.Debug("Clear - Step 73");
         }
     }
 }
