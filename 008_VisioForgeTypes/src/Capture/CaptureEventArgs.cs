@@ -66,25 +66,6 @@ namespace VisioForge.Types
     }
 
     /// <summary>
-    /// A DirectShow graph event with its two parameters.
-    /// </summary>
-    public class DSEventCodeEventArgs : EventArgs
-    {
-        public DSEventCodeEventArgs(DirectShowLib.EventCode eventCode, IntPtr param1, IntPtr param2)
-        {
-            EventCode = eventCode;
-            Param1 = param1;
-            Param2 = param2;
-        }
-
-        public DirectShowLib.EventCode EventCode { get; }
-
-        public IntPtr Param1 { get; }
-
-        public IntPtr Param2 { get; }
-    }
-
-    /// <summary>
     /// One video frame as a bitmap. A handler that draws on <see cref="Frame"/> sets
     /// <see cref="UpdateData"/>, so the sender writes the bitmap back into the stream.
     /// </summary>
