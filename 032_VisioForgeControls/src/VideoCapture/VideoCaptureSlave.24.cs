@@ -42,13 +42,13 @@ namespace VisioForge.Controls.VideoCapture
             DSDecklinkRenderer decklinkRenderer = new DSDecklinkRenderer();
             ((DSMostSimpleBaseFilter)decklinkRenderer).Name = "Decklink Video Renderer";
             // Audio on the renderer is enabled only when an audio output pin is still pending.
-            U9LhTTfsBsLZHGxb7Sk(decklinkRenderer, _audioOutputPin != null);
-            LJnCR2fq9WIgFQfO0oR(decklinkRenderer, Decklink_Output_DV_Encoding);
+            SetDecklinkAudioEnabled(decklinkRenderer, _audioOutputPin != null);
+            SetDecklinkUseDV(decklinkRenderer, Decklink_Output_DV_Encoding);
             decklinkRenderer.AnalogOutput = Decklink_Output_AnalogOutput;
             decklinkRenderer.AnalogOutputSMPTE = Decklink_Output_AnalogOutputSMPTE;
             decklinkRenderer.AnalogOutputIREUSA = Decklink_Output_AnalogOutputIREUSA;
-            GgjTG6fXMCFZIp2WuEN(decklinkRenderer, Decklink_Output_BlackToDeckInCapture);
-            cfSLfifveailqE1Jlam(decklinkRenderer, Decklink_Output_DualLinkOutputMode);
+            SetDecklinkBlackToDeckInCapture(decklinkRenderer, Decklink_Output_BlackToDeckInCapture);
+            SetDecklinkDualLinkOutputMode(decklinkRenderer, Decklink_Output_DualLinkOutputMode);
             decklinkRenderer.HDTVPulldownOnOutput = Decklink_Output_HDTVPulldownOnOutput;
             decklinkRenderer.VideoOutputDownConversionMode = Decklink_Output_VideoOutputDownConversionMode;
             decklinkRenderer.VideoOutputDownConversionModeAnalogUsed = Decklink_Output_VideoOutputDownConversionModeAnalogUsed;
@@ -58,12 +58,12 @@ namespace VisioForge.Controls.VideoCapture
             // Each step returns early on failure and leaves the new renderer stored in the field.
             // The video and audio connections are attempted only after it has been set up and
             // added.
-            if (!yettgKfkhOOEECAaEhC(YVpG9uIgsX, filterGraph))
+            if (!InitDecklinkRenderer(YVpG9uIgsX, filterGraph))
             {
                 return;
             }
 
-            if (!fp7hUkfwSW2nw4Xld1j(YVpG9uIgsX))
+            if (!InitDecklinkInterfaces(YVpG9uIgsX))
             {
                 return;
             }
@@ -87,7 +87,7 @@ namespace VisioForge.Controls.VideoCapture
                 _videoOutputPin = null;
             }
 
-            if (TsjPwFfutnX4TdA1cOy(YVpG9uIgsX))
+            if (GetDecklinkAudioEnabled(YVpG9uIgsX))
             {
                 if (YVpG9uIgsX.ConnectAudioIn(filterGraph, _audioOutputPin) != 0)
                 {
@@ -95,7 +95,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
             }
 
-            INPpqsfZmaKpIKb3vp3(YVpG9uIgsX, filterGraph);
+            BuildDecklinkRenderer(YVpG9uIgsX, filterGraph);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -117,7 +117,7 @@ namespace VisioForge.Controls.VideoCapture
                 // one instance ever stays in the graph.
                 if (QnfGJcqLSk != null)
                 {
-                    NANddHftBHa6SwSugoP(QnfGJcqLSk);
+                    ClearVirtualCamera(QnfGJcqLSk);
                     QnfGJcqLSk.Dispose();
                     QnfGJcqLSk = null;
                 }
@@ -128,10 +128,10 @@ namespace VisioForge.Controls.VideoCapture
 
             DSVirtualCameraSink networkSink = new DSVirtualCameraSink();
             ((DSMostSimpleBaseFilter)networkSink).Name = "Network Streamer Sink";
-            P32PLKfNnalyXswQsdL(networkSink, true);
+            SetVirtualCameraNetworkStreamer(networkSink, true);
             // Audio is enabled only if an audio pin is pending and network streaming audio is
             // turned on; otherwise the sink is built video-only.
-            vonP2Dfx3pAy9REdMTQ(networkSink, _audioOutputPin != null && Network_Streaming_Audio_Enabled);
+            SetVirtualCameraAudioEnabled(networkSink, _audioOutputPin != null && Network_Streaming_Audio_Enabled);
             QnfGJcqLSk = networkSink;
 
             if (!QnfGJcqLSk.Init(filterGraph))
@@ -139,12 +139,12 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            if (!TDwPeqfY9HPmaNV6X7f(QnfGJcqLSk))
+            if (!InitVirtualCameraInterfaces(QnfGJcqLSk))
             {
                 return;
             }
 
-            if (cOrwEGffgGghkaOAeDJ(QnfGJcqLSk, filterGraph, _videoOutputPin) != 0)
+            if (ConnectVirtualCameraVideoIn(QnfGJcqLSk, filterGraph, _videoOutputPin) != 0)
             {
                 n8xLZVqMlD3sNwdS0f6(_logger, "Unable to connect network streamer to video output pin.");
             }
@@ -156,7 +156,7 @@ namespace VisioForge.Controls.VideoCapture
                 _videoOutputPin = null;
             }
 
-            if (!eq5SNvf1HMt4IDKdLgt(QnfGJcqLSk))
+            if (!GetVirtualCameraAudioEnabled(QnfGJcqLSk))
             {
                 return;
             }
@@ -211,12 +211,12 @@ namespace VisioForge.Controls.VideoCapture
             virtualCameraSink.LicenseKey = Virtual_Camera_Output_LicenseKey;
             cypGllSk3I = virtualCameraSink;
 
-            if (!o5ggVjf72QrHH4WObxr(cypGllSk3I, filterGraph))
+            if (!InitVirtualCamera(cypGllSk3I, filterGraph))
             {
                 return;
             }
 
-            if (!TDwPeqfY9HPmaNV6X7f(cypGllSk3I))
+            if (!InitVirtualCameraInterfaces(cypGllSk3I))
             {
                 return;
             }
@@ -231,12 +231,12 @@ namespace VisioForge.Controls.VideoCapture
                 _videoOutputPin = null;
             }
 
-            if (!eq5SNvf1HMt4IDKdLgt(cypGllSk3I))
+            if (!GetVirtualCameraAudioEnabled(cypGllSk3I))
             {
                 return;
             }
 
-            if (VZDHbFfHd2l2yZ1m5gE(cypGllSk3I, filterGraph, _audioOutputPin) != 0)
+            if (ConnectVirtualCameraAudioIn(cypGllSk3I, filterGraph, _audioOutputPin) != 0)
             {
                 _logger.Error("Unable to connect virtual audio card sink to audio output pin.");
                 return;
@@ -264,7 +264,7 @@ namespace VisioForge.Controls.VideoCapture
             VCpDj33iSm("WMV.AddAudio", "VideoCapture");
             // First connects the pending audio pin to the encoder; it is released only if that
             // connection succeeds.
-            if (zRoJKOfU07ktdaZO4Dm(TwVGgpCYrE, RP1IRWAkma, _audioOutputPin) != 0)
+            if (ConnectWMVAudioIn(TwVGgpCYrE, RP1IRWAkma, _audioOutputPin) != 0)
             {
                 _logger.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.wpxk3wmZG9());
             }
@@ -288,7 +288,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // The encoder input pin is looked up again on each pass, because every
                     // connection uses up one of its free audio inputs.
-                    teeEncoderPin = (IPin)dn5t0VZP7wQfJrj4hRx(((DSSimpleBaseFilter)TwVGgpCYrE).Filter, PinDirection.Input, MediaType.Audio);
+                    teeEncoderPin = (IPin)FilterGetFreePinByMediaType(((DSSimpleBaseFilter)TwVGgpCYrE).Filter, PinDirection.Input, MediaType.Audio);
                     ((DSSimpleBaseFilter)tee).GetOutPin(2, out outputPin);
                     if (filterGraph.Connect(outputPin, teeEncoderPin) != 0)
                     {
@@ -318,7 +318,7 @@ namespace VisioForge.Controls.VideoCapture
                     encoderPin = DSHelper.GetFreePinWithMediaType(((DSSimpleBaseFilter)TwVGgpCYrE).Filter, PinDirection.Input, MediaType.Audio);
                     if (filterGraph.Connect(outputPin, encoderPin) != 0)
                     {
-                        _logger.Error(string.Concat(HZ0AaPf2mxYY00ySUko(), WtGTmyfCNyEcaPL8ajh(audioInput)));
+                        _logger.Error(string.Concat(HZ0AaPf2mxYY00ySUko(), GetFilterName(audioInput)));
                     }
 
                     // Both pins are released on every pass whether or not the connection

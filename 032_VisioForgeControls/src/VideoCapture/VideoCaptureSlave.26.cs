@@ -140,9 +140,9 @@ namespace VisioForge.Controls.VideoCapture
                 _mediaSeeking = filterGraph as IMediaSeeking;
                 _mediaEvent = filterGraph as IMediaEvent;
 
-                _eventWindow.MediaEventEx = filterGraph as IMediaEventEx;
+                zAwYfnJr0m.MediaEventEx = filterGraph as IMediaEventEx;
 
-                if (_eventWindow.MediaEventEx == null)
+                if (zAwYfnJr0m.MediaEventEx == null)
                 {
                     _logger.Error("ERROR: Could not queryInterface IMediaEventEx!");
                 }
@@ -151,15 +151,15 @@ namespace VisioForge.Controls.VideoCapture
                     // DirectShow posts graph events to this window with the given message id.
                     // Without a notify window, device-lost and completion events never reach the
                     // handlers attached below.
-                    _eventWindow.MediaEventEx.SetNotifyWindow(_eventWindow.Handle, 0x8081, IntPtr.Zero);
+                    zAwYfnJr0m.MediaEventEx.SetNotifyWindow(zAwYfnJr0m.Handle, 0x8081, IntPtr.Zero);
                 }
 
                 #endregion
 
                 #region events processing
 
-                _eventWindow.OnDSEventCode += new EventHandler<DSEventCodeEventArgs>(EventWindow_OnDSEventCode);
-                _eventWindow.OnDeviceLost += EventWindow_OnDeviceLost;
+                zAwYfnJr0m.OnDSEventCode += new EventHandler<DSEventCodeEventArgs>(OnDirectShowEvent);
+                zAwYfnJr0m.OnDeviceLost += EventWindow_OnDeviceLost;
 
                 #endregion
 

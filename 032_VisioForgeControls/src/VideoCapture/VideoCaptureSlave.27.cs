@@ -20,12 +20,12 @@ namespace VisioForge.Controls.VideoCapture
 				return;
 			}
 
-			string q = (string)FJkrdJ1sgpVu5KKnZ6u(MrchOlvBw4dAYrHI0Gc(GLPNp2vgQtMhpZqhZuc(16777344)), o.EventCode);
+			string q = GetEnumName(typeof(EventCode), o.EventCode);
 			object[] obj2 = new object[4] { "DirectShow event: ", null, null, null };
 			obj2[1] = q;
 			obj2[2] = ", ";
-			obj2[3] = ylfcyd1qYSOqVEIhyTN(o);
-			s3o4OtudGUGgext3KgU(_logger, string.Concat(obj2));
+			obj2[3] = GetEventParam1(o);
+			LogError(_logger, string.Concat(obj2));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -65,20 +65,20 @@ namespace VisioForge.Controls.VideoCapture
 
 			DSFFMPEGEncoder encoder = new DSFFMPEGEncoder();
 			encoder.Filename = filename;
-			wYHu2T1XCvZSfQqXCFk(encoder, FFMPEG_OutputFormat);
-			iht0bi1v9B71l0ceZbI(encoder, Audio_RecordAudio);
+			SetFFMPEGOutputFormat(encoder, FFMPEG_OutputFormat);
+			SetFFMPEGAudioAvailable(encoder, Audio_RecordAudio);
 			encoder.VideoBitrate = FFMPEG_VideoBitrate;
-			DCI73p1kuwFLXZqx7jQ(encoder, FFMPEG_VideoMaxBitrate);
+			SetFFMPEGVideoMaxRate(encoder, FFMPEG_VideoMaxBitrate);
 			encoder.VideoMinRate = FFMPEG_VideoMinBitrate;
 			encoder.VideoWidth = FFMPEG_VideoWidth;
-			XtUwG61w0Ibdg6KBlPw(encoder, FFMPEG_VideoHeight);
+			SetFFMPEGVideoHeight(encoder, FFMPEG_VideoHeight);
 			encoder.AudioBitrate = FFMPEG_AudioBitrate;
 			encoder.AudioChannels = FFMPEG_AudioChannels;
-			LDrxTW1uDZAIugkZICb(encoder, FFMPEG_AudioSampleRate);
+			SetFFMPEGAudioSampleRate(encoder, FFMPEG_AudioSampleRate);
 			encoder.AspectRatioH = FFMPEG_AspectRatioH;
-			NkCM8k1ZIEAjwGd9N8B(encoder, FFMPEG_AspectRatioW);
+			SetFFMPEGAspectRatioW(encoder, FFMPEG_AspectRatioW);
 			encoder.Interlace = FFMPEG_Interlace;
-			pOdh5R1tBWhO2wjbbHS(encoder, FFMPEG_TVSystem);
+			SetFFMPEGTVSystem(encoder, FFMPEG_TVSystem);
 			encoder.VideoBufferSize = FFMPEG_VideoBufferSize;
 			e4UGKO9Rx8 = encoder;
 
@@ -88,15 +88,15 @@ namespace VisioForge.Controls.VideoCapture
 				return;
 			}
 
-			AfYoko1N13481WUYkvp(e4UGKO9Rx8);
-			HUnDZKvt0HcuFfgM2pU(e4UGKO9Rx8, RP1IRWAkma, 1, _videoOutputPin);
+			InitFFMPEGInterface(e4UGKO9Rx8);
+			FilterConnectInX(e4UGKO9Rx8, RP1IRWAkma, 1, _videoOutputPin);
 			if (_videoOutputPin != null)
 			{
 				Marshal.ReleaseComObject(_videoOutputPin);
 				_videoOutputPin = null;
 			}
 
-			n9TXkJ1xMAQSLTKEMj6(e4UGKO9Rx8);
+			UpdateFFMPEGEncoder(e4UGKO9Rx8);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -108,18 +108,18 @@ namespace VisioForge.Controls.VideoCapture
 				VideoRenderer = Video_Renderer
 			};
 			string e = null;
-			string o = (string)nWW4tc1YnhOLw93kvQu(Output_Filename);
+			string o = (string)GetDirectoryName(Output_Filename);
 			if (o != null)
 			{
 				// The .sbe path keeps the output file's base name in the directory taken from
 				// Output_Filename; with no such directory the path stays null and is passed that
 				// way.
-				e = (string)JgKnDa11m9EN8yKj8rC(o, yYTa0D1fTUNuOvvI5Bw("{0}.sbe", Path.GetFileNameWithoutExtension(Output_Filename)));
+				e = (string)CombinePath(o, FormatString("{0}.sbe", Path.GetFileNameWithoutExtension(Output_Filename)));
 			}
 
 			// A nonzero result is logged as an error but does not stop the method, so the source
 			// field stays assigned even when setup fails.
-			if (Vnk4wA1Hv6wjoM71cgf(tNdGZnUHAV, e, null, fOiSUu17aWWUIKHQmpj(C6aGx3b2Jv), SBE_Player_Screen_Handle, SBE_Player_Screen_Width, SBE_Player_Screen_Height) != 0)
+			if (InitSBESource(tNdGZnUHAV, e, null, GetSBERegKeyName(C6aGx3b2Jv), SBE_Player_Screen_Handle, SBE_Player_Screen_Width, SBE_Player_Screen_Height) != 0)
 			{
 				_logger.Error("Unable to init SBE source.");
 			}
@@ -138,7 +138,7 @@ namespace VisioForge.Controls.VideoCapture
 
 			// Build must follow the audio connection, and the source is added only after the
 			// encoder graph is complete.
-			v81qkU1UjlaSH6rTScH(C6aGx3b2Jv, RP1IRWAkma);
+			BuildSBEEncoder(C6aGx3b2Jv, RP1IRWAkma);
 			SBEAddSource();
 		}
 
@@ -148,16 +148,16 @@ namespace VisioForge.Controls.VideoCapture
 			VCpDj33iSm("AddVideo", "SBE");
 			if (C6aGx3b2Jv != null)
 			{
-				kbIavO15YMsxtcxAZKR(C6aGx3b2Jv);
+				ClearSBEEncoder(C6aGx3b2Jv);
 				C6aGx3b2Jv.Dispose();
 				C6aGx3b2Jv = null;
 			}
 
 			DSSBEEncoder encoder = new DSSBEEncoder();
-			N081VE1GpFSOpihAEHd(encoder, Output_Filename);
+			SetSBEFilename(encoder, Output_Filename);
 			encoder.AudioEnabled = Audio_RecordAudio;
 			encoder.UseSBE2 = false;
-			G9Kk6d1rEgdWaW44PHf(encoder, VFSBEOutputFormat.DV_DISK);
+			SetSBEOutputFormat(encoder, VFSBEOutputFormat.DV_DISK);
 			C6aGx3b2Jv = encoder;
 
 			// The SBE path always forces the DV encoder and DV_DISK format, overwriting any codec
@@ -171,8 +171,8 @@ namespace VisioForge.Controls.VideoCapture
 
 			if (C6aGx3b2Jv.Init(RP1IRWAkma))
 			{
-				YBfaDl1oWrEur3Y04XS(C6aGx3b2Jv);
-				if (dbmSsv18ynLhNgX77Mv(C6aGx3b2Jv, RP1IRWAkma, _videoOutputPin) != 0)
+				InitSBEInterface(C6aGx3b2Jv);
+				if (ConnectSBEVideoIn(C6aGx3b2Jv, RP1IRWAkma, _videoOutputPin) != 0)
 				{
 					_logger.Error("Unable to connect SBE encoder.");
 				}
@@ -217,8 +217,8 @@ namespace VisioForge.Controls.VideoCapture
 				// still be created.
 				if (xtZGAC0IhN != null)
 				{
-					G1QyOl1bckAFwtgMNR7(xtZGAC0IhN);
-					gGemiCuIiYgdOWkmVjx(xtZGAC0IhN);
+					ClearMSMPEGEncoder(xtZGAC0IhN);
+					DisposeObject(xtZGAC0IhN);
 					xtZGAC0IhN = null;
 				}
 			}
@@ -227,9 +227,9 @@ namespace VisioForge.Controls.VideoCapture
 			}
 
 			DSMSMPEGEncoder dSMSMPEGEncoder = new DSMSMPEGEncoder();
-			kE1ixn1TpVo4ldugakP(dSMSMPEGEncoder, Output_Filename);
+			SetMSMPEGFilename(dSMSMPEGEncoder, Output_Filename);
 			xtZGAC0IhN = dSMSMPEGEncoder;
-			if (!MJVXiV1W5KFRJ1SV6PV(xtZGAC0IhN, RP1IRWAkma))
+			if (!InitMSMPEGEncoder(xtZGAC0IhN, RP1IRWAkma))
 			{
 				return;
 			}

@@ -49,9 +49,9 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Handlers come off before DirectXReset, so the monitor cannot call back into this
                 // instance while the reset happens or after teardown.
-                this.DXMonitor.OnDSEventCode -= this.DXMonitor_OnDSEventCode;
-                this.DXMonitor.OnDeviceLost -= this.DXMonitor_OnDeviceLost;
-                this.DXMonitor.DirectXReset();
+                this.zAwYfnJr0m.OnDSEventCode -= this.OnDirectShowEvent;
+                this.zAwYfnJr0m.OnDeviceLost -= this.EventWindow_OnDeviceLost;
+                this.zAwYfnJr0m.DirectXReset();
             }
             catch
             {
@@ -61,12 +61,12 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                if (this.barcodeReader != null)
+                if (this.rCcI9F2dwm != null)
                 {
                     // The handler is removed and the reference dropped, but the reader is not
                     // disposed here. Step 72 sets the field to null again.
-                    this.barcodeReader.OnBarcode -= this.BarcodeReader_OnBarcode;
-                    this.barcodeReader = null;
+                    this.rCcI9F2dwm.OnBarcode -= this.TrMWeYIX2R;
+                    this.rCcI9F2dwm = null;
                 }
             }
             catch
@@ -123,13 +123,13 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                if (this.motionDetector != null)
+                if (this.YblWonfty8 != null)
                 {
                     // The handler comes off first, so a motion event raised during release does
                     // not reach this instance.
-                    this.motionDetector.OnMotion -= this.MotionDetector_OnMotion;
-                    ReleaseMotionDetector(this.motionDetector);
-                    this.motionDetector = null;
+                    this.YblWonfty8.OnMotion -= this.source_OnMotion;
+                    ReleaseMotionDetector(this.YblWonfty8);
+                    this.YblWonfty8 = null;
                 }
             }
             catch
@@ -140,15 +140,15 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                if (this.audioLevelMeter != null)
+                if (this.naVUMeter != null)
                 {
                     // All three meter events are unhooked before Clear, so no volume, FFT or
                     // maximum callback runs against a half-released meter.
-                    this.audioLevelMeter.OnAudioVolume -= this.AudioLevelMeter_OnAudioVolume;
-                    this.audioLevelMeter.OnFFTCalculated -= this.AudioLevelMeter_OnFFTCalculated;
-                    this.audioLevelMeter.OnMaximumCalculated -= this.AudioLevelMeter_OnMaximumCalculated;
-                    this.audioLevelMeter.Clear();
-                    this.audioLevelMeter = null;
+                    this.naVUMeter.OnAudioVolume -= this.naVUMeter_OnAudioVolume;
+                    this.naVUMeter.OnFFTCalculated -= this.naVUMeter_OnFFTCalculated;
+                    this.naVUMeter.OnMaximumCalculated -= this.naVUMeter_OnMaximumCalculated;
+                    this.naVUMeter.Clear();
+                    this.naVUMeter = null;
                 }
             }
             catch
@@ -1503,7 +1503,7 @@ namespace VisioForge.Controls.VideoCapture
                 // This repeats the null assignment from the earlier barcode step. It also covers
                 // the case where that earlier step threw before nulling the field, although the
                 // OnBarcode handler would then stay attached.
-                this.barcodeReader = null;
+                this.rCcI9F2dwm = null;
             }
             catch
             {

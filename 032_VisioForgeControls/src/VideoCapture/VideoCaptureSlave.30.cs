@@ -377,8 +377,8 @@ namespace VisioForge.Controls.VideoCapture
 			{
 				if (zAwYfnJr0m != null)
 				{
-					zAwYfnJr0m.OnDSEventCode -= YGxd11B2Ta;
-					zAwYfnJr0m.OnDeviceLost -= LmcWh98hqU;
+					zAwYfnJr0m.OnDSEventCode -= OnDirectShowEvent;
+					zAwYfnJr0m.OnDeviceLost -= EventWindow_OnDeviceLost;
 					zAwYfnJr0m.Clear();
 					zAwYfnJr0m.Dispose();
 					zAwYfnJr0m = null;

@@ -474,14 +474,14 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSBaseFilter audioCompressor;
         private VisioForge.MediaFramework.Classes.DSBaseFilter audioEqualizer;
         private object AudioGrabber;
-        private VisioForge.Shared.NAudio.VisioForge.NAVUMeter audioLevelMeter;
+        private object audioLevelMeter;
         private VisioForge.MediaFramework.Classes.DSBaseFilter audioMixSource;
         private object audioProcessor;
         private VisioForge.MediaFramework.Classes.DSBaseFilter audioRendererFilter;
         private object audioRendererInterface;
         private object audioSource;
         private object audioSplitter;
-        private VisioForge.MediaFramework.Classes.BarcodeReaderVF barcodeReader;
+        private object barcodeReader;
         private object BLAudio;
         private object BLAVIR;
         private object BLAVIRT;
@@ -613,6 +613,6 @@ namespace VisioForge.Controls.VideoCapture
         private object YblWonfty8;
         private object ygLWykUR7bKHe2SVgY;
         private object yHkG6VcTUZ;
-        private object zAwYfnJr0m;
+        private VisioForge.MediaFramework.Classes.VFEventWorker zAwYfnJr0m;
     }
 }
