@@ -120,8 +120,8 @@ namespace VisioForge.Controls.VideoCapture
 
             // The handler is removed before it is added so that running this again does not
             // subscribe it twice.
-            audioSampleGrabber.OnBufferCB -= audioSampleGrabber_OnBufferCB;
-            audioSampleGrabber.OnBufferCB += audioSampleGrabber_OnBufferCB;
+            audioSampleGrabber.OnBufferCB -= OnSample_BufferCB;
+            audioSampleGrabber.OnBufferCB += OnSample_BufferCB;
             audioSampleGrabber.MethodToCall = 1;
             audioSampleGrabber.MediaTypeFilled = false;
 
@@ -172,8 +172,8 @@ namespace VisioForge.Controls.VideoCapture
                 sampleGrabber.BufferSamples = true;
                 sampleGrabber.SetMediaType();
 
-                sampleGrabber.OnBufferCB -= sampleGrabber_OnBufferCB;
-                sampleGrabber.OnBufferCB += sampleGrabber_OnBufferCB;
+                sampleGrabber.OnBufferCB -= OnSampleProcessing;
+                sampleGrabber.OnBufferCB += OnSampleProcessing;
                 sampleGrabber.MethodToCall = 1;
                 sampleGrabber.MediaTypeFilled = false;
 
@@ -199,12 +199,12 @@ namespace VisioForge.Controls.VideoCapture
             // Chroma key and motion detection start whether or not the grabber connected.
             if (ChromaKey_Enabled)
             {
-                InitChromaKey();
+                main_Video_AddChromaKey();
             }
 
             if (MotionDetection_Enabled)
             {
-                InitMotionDetection();
+                main_Video_AddMotionDetection();
             }
         }
 
@@ -242,8 +242,8 @@ namespace VisioForge.Controls.VideoCapture
             stillSampleGrabber.BufferSamples = false;
             stillSampleGrabber.SetMediaType();
 
-            stillSampleGrabber.OnBufferCB -= stillSampleGrabber_OnBufferCB;
-            stillSampleGrabber.OnBufferCB += stillSampleGrabber_OnBufferCB;
+            stillSampleGrabber.OnBufferCB -= source_OnPreviewSampleProvider;
+            stillSampleGrabber.OnBufferCB += source_OnPreviewSampleProvider;
             stillSampleGrabber.MethodToCall = 1;
             stillSampleGrabber.MediaTypeFilled = false;
 

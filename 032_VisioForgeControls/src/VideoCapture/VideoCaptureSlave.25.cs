@@ -18,7 +18,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AddVideo()
         {
-            DebugMessage("WMV.AddVideo", "VideoCapture");
+            LogGraphStep("WMV.AddVideo", "VideoCapture");
 
             // Apply WMV Settings again
             if (WMV_Custom_Video_SizeSameAsInput)
@@ -156,7 +156,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AddVideoRenderer()
         {
-            DebugMessage("AddVideoRenderer", "Main");
+            LogGraphStep("AddVideoRenderer", "Main");
 
             // The renderer is reset before the settings are applied, so no state from a previous
             // graph carries over.
@@ -248,7 +248,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ConnectVBIRenderer()
         {
-            DebugMessage("CheckAndConnectVBIRenderer", "Main");
+            LogGraphStep("CheckAndConnectVBIRenderer", "Main");
 
             // Nothing is done unless the source exposes a closed caption output pin. This matches
             // the extra input counted in AddVideoRenderer.

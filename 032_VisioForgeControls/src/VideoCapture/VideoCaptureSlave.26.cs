@@ -14,7 +14,7 @@ namespace VisioForge.Controls.VideoCapture
             if (!RuntimeGuard.Instance.Verify(880))
                 return;
 
-            StartMain("CaptureMain", "Main");
+            LogGraphStep("CaptureMain", "Main");
 
             try
             {

@@ -36,7 +36,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // This runs first, ahead of the individual filters it may reference. If it throws,
                 // graphHelper is not set to null because the assignment sits inside the same try.
-                DisposeGraphHelper(this.graphHelper);
+                ReleaseFilter(this.graphHelper);
                 this.graphHelper = null;
             }
             catch
@@ -81,7 +81,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // Plugins are released early, before the renderers and filters that may feed
                     // them.
-                    ReleasePlugins(this.videoPlugins);
+                    ReleaseFilter(this.videoPlugins);
                     this.videoPlugins = null;
                 }
             }
@@ -111,7 +111,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.videoAnalyzer != null)
                 {
-                    ReleaseVideoAnalyzer(this.videoAnalyzer);
+                    ReleaseFilter(this.videoAnalyzer);
                     this.videoAnalyzer = null;
                 }
             }
@@ -128,7 +128,7 @@ namespace VisioForge.Controls.VideoCapture
                     // The handler comes off first, so a motion event raised during release does
                     // not reach this instance.
                     this.YblWonfty8.OnMotion -= this.source_OnMotion;
-                    ReleaseMotionDetector(this.YblWonfty8);
+                    ReleaseFilter(this.YblWonfty8);
                     this.YblWonfty8 = null;
                 }
             }
@@ -164,7 +164,7 @@ namespace VisioForge.Controls.VideoCapture
                     // In this and the following muxer steps, the internal state is cleared before
                     // Dispose. Because the null assignment comes last, a throw from Clear leaves
                     // the reference in place.
-                    ClearMuxer(this.pausevideomixer);
+                    ClearFilter(this.pausevideomixer);
                     this.pausevideomixer.Dispose();
                     this.pausevideomixer = null;
                 }
@@ -179,7 +179,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.MP4Muxer != null)
                 {
-                    ClearMuxer(this.MP4Muxer);
+                    ClearFilter(this.MP4Muxer);
                     this.MP4Muxer.Dispose();
                     this.MP4Muxer = null;
                 }
@@ -196,7 +196,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // The output is cleared first, then released through the helper.
                     this.mp4Output.Clear();
-                    ReleaseOutput(this.mp4Output);
+                    ReleaseFilter(this.mp4Output);
                     this.mp4Output = null;
                 }
             }
@@ -215,7 +215,7 @@ namespace VisioForge.Controls.VideoCapture
                     this.outputWriter.OnStop -= this.OutputWriter_OnStop;
                     // The writer is stopped and then released. Reversing these would release a
                     // filter that may still be writing.
-                    StopWriter(this.outputWriter);
+                    StopFilter(this.outputWriter);
                     ReleaseFilter(this.outputWriter);
                     this.outputWriter = null;
                 }
@@ -247,7 +247,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.outputEncoder != null)
                 {
-                    ClearEncoder(this.outputEncoder);
+                    ClearFilter(this.outputEncoder);
                     ReleaseFilter(this.outputEncoder);
                     this.outputEncoder = null;
                 }
@@ -315,7 +315,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.audioEffects != null)
                 {
-                    ClearAudioEffects(this.audioEffects);
+                    ClearFilter(this.audioEffects);
                     this.audioEffects.Dispose();
                     this.audioEffects = null;
                 }
@@ -365,7 +365,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // Reset runs before Dispose. This is the same pattern as the other source and
                     // mixer filters.
-                    ResetFilter(this.videoCatFilter);
+                    ClearFilter(this.videoCatFilter);
                     this.videoCatFilter.Dispose();
                     this.videoCatFilter = null;
                 }
@@ -380,7 +380,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.TS_MPEG2 != null)
                 {
-                    ReleaseTransportStream(this.TS_MPEG2);
+                    ReleaseFilter(this.TS_MPEG2);
                     this.TS_MPEG2 = null;
                 }
             }
@@ -395,7 +395,7 @@ namespace VisioForge.Controls.VideoCapture
                 if (this.IVideoPositionOverlay != null)
                 {
                     this.IVideoPositionOverlay.Clear();
-                    ReleaseOverlay(this.IVideoPositionOverlay);
+                    ReleaseFilter(this.IVideoPositionOverlay);
                     this.IVideoPositionOverlay = null;
                 }
             }
@@ -424,7 +424,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.positionGrabber != null)
                 {
-                    StopGrabber(this.positionGrabber);
+                    StopFilter(this.positionGrabber);
                     ReleaseFilter(this.positionGrabber);
                     this.positionGrabber = null;
                 }
@@ -439,7 +439,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.VideoRenderer != null)
                 {
-                    ClearRenderer(this.VideoRenderer);
+                    ClearFilter(this.VideoRenderer);
                     this.VideoRenderer.Dispose();
                     this.VideoRenderer = null;
                 }
@@ -461,7 +461,7 @@ namespace VisioForge.Controls.VideoCapture
                     for (int i = 0; i < this.audioInputs.Count; i++)
                     {
                         this.audioInputs[i].Clear();
-                        DisposeInput(this.audioInputs[i]);
+                        ReleaseFilter(this.audioInputs[i]);
                         this.audioInputs[i] = null;
                     }
 
@@ -501,8 +501,8 @@ namespace VisioForge.Controls.VideoCapture
                 if (this.BLVideoEffectPreview != null)
                 {
                     // The preview graph is stopped before it is disposed.
-                    StopPreviewGraph(this.BLVideoEffectPreview);
-                    DisposeGraph(this.BLVideoEffectPreview);
+                    StopFilter(this.BLVideoEffectPreview);
+                    ReleaseFilter(this.BLVideoEffectPreview);
                     this.BLVideoEffectPreview = null;
                 }
             }
@@ -533,7 +533,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.ColorSource != null)
                 {
-                    ResetFilter(this.ColorSource);
+                    ClearFilter(this.ColorSource);
                     this.ColorSource.Dispose();
                     this.ColorSource = null;
                 }
@@ -548,7 +548,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.audioCatFilter != null)
                 {
-                    ClearCatFilter(this.audioCatFilter);
+                    ClearFilter(this.audioCatFilter);
                     this.audioCatFilter.Dispose();
                     this.audioCatFilter = null;
                 }
@@ -578,7 +578,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.audioProcessor != null)
                 {
-                    ClearAudioProcessor(this.audioProcessor);
+                    ClearFilter(this.audioProcessor);
                     ReleaseFilter(this.audioProcessor);
                     this.audioProcessor = null;
                 }
@@ -608,8 +608,8 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.audioSampleGrabber != null)
                 {
-                    StopSampleGrabber(this.audioSampleGrabber);
-                    ReleaseSampleGrabber(this.audioSampleGrabber);
+                    StopFilter(this.audioSampleGrabber);
+                    ReleaseFilter(this.audioSampleGrabber);
                     this.audioSampleGrabber = null;
                 }
             }
@@ -623,8 +623,8 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.VideoMultiRendererFilter != null)
                 {
-                    ClearMultiRenderer(this.VideoMultiRendererFilter);
-                    ReleaseMultiRenderer(this.VideoMultiRendererFilter);
+                    ClearFilter(this.VideoMultiRendererFilter);
+                    ReleaseFilter(this.VideoMultiRendererFilter);
                     this.VideoMultiRendererFilter = null;
                 }
             }
@@ -653,8 +653,8 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.MPEG2EncoderSource != null)
                 {
-                    ClearEncoderSource(this.MPEG2EncoderSource);
-                    ReleaseEncoderSource(this.MPEG2EncoderSource);
+                    ClearFilter(this.MPEG2EncoderSource);
+                    ReleaseFilter(this.MPEG2EncoderSource);
                     this.MPEG2EncoderSource = null;
                 }
             }
@@ -669,7 +669,7 @@ namespace VisioForge.Controls.VideoCapture
                 if (this.streamOutput != null)
                 {
                     this.streamOutput.Clear();
-                    ReleaseStreamOutput(this.streamOutput);
+                    ReleaseFilter(this.streamOutput);
                     this.streamOutput = null;
                 }
             }
@@ -683,8 +683,8 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.screenSource != null)
                 {
-                    StopScreenSource(this.screenSource);
-                    ReleaseScreenSource(this.screenSource);
+                    StopFilter(this.screenSource);
+                    ReleaseFilter(this.screenSource);
                     this.screenSource = null;
                 }
             }
@@ -698,8 +698,8 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.audioSource != null)
                 {
-                    ResetFilter(this.audioSource);
-                    DisposeInput(this.audioSource);
+                    ClearFilter(this.audioSource);
+                    ReleaseFilter(this.audioSource);
                     this.audioSource = null;
                 }
             }
@@ -713,7 +713,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.audioRendererFilter != null)
                 {
-                    ClearBaseFilter(this.audioRendererFilter);
+                    ClearFilter(this.audioRendererFilter);
                     this.audioRendererFilter.Dispose();
                     this.audioRendererFilter = null;
                 }
@@ -744,7 +744,7 @@ namespace VisioForge.Controls.VideoCapture
                 if (this.secondaryOutput != null)
                 {
                     this.secondaryOutput.Clear();
-                    DisposeGraph(this.secondaryOutput);
+                    ReleaseFilter(this.secondaryOutput);
                     this.secondaryOutput = null;
                 }
             }
@@ -782,7 +782,7 @@ namespace VisioForge.Controls.VideoCapture
                         {
                             // Removal is wrapped in its own try, so a failed removal still lets
                             // the sink's COM reference be released.
-                            RemoveNetworkSink(this.BLWMV.dsWMWriterNetworkSink);
+                            CloseNetworkSink(this.BLWMV.dsWMWriterNetworkSink);
                         }
                         catch
                         {
@@ -794,7 +794,7 @@ namespace VisioForge.Controls.VideoCapture
                         this.BLWMV.dsWMWriterNetworkSink = null;
                     }
 
-                    ClearBaseFilter(this.BLWMV);
+                    ClearFilter(this.BLWMV);
                     this.BLWMV.Dispose();
                     this.BLWMV = null;
                 }
@@ -871,7 +871,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.videoSplitter != null)
                 {
-                    ClearSplitter(this.videoSplitter);
+                    ClearFilter(this.videoSplitter);
                     ReleaseFilter(this.videoSplitter);
                     this.videoSplitter = null;
                 }
@@ -886,7 +886,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.audioSplitter != null)
                 {
-                    ClearSplitter(this.audioSplitter);
+                    ClearFilter(this.audioSplitter);
                     ReleaseFilter(this.audioSplitter);
                     this.audioSplitter = null;
                 }
@@ -901,7 +901,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.audioMixSource != null)
                 {
-                    ResetFilter(this.audioMixSource);
+                    ClearFilter(this.audioMixSource);
                     this.audioMixSource.Dispose();
                     this.audioMixSource = null;
                 }
@@ -978,7 +978,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // Here BLMP4 is only stopped. Its graph is released later, at step 67, after
                     // the objects that may still reference it are freed.
-                    StopGraph(this.BLMP4);
+                    StopFilter(this.BLMP4);
                 }
             }
             catch
@@ -1008,7 +1008,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // The graphs are released after the filters inside them have already been
                     // cleared above.
-                    ReleaseGraph(this.BLCapture);
+                    ReleaseFilter(this.BLCapture);
                     this.BLCapture = null;
                 }
             }
@@ -1022,7 +1022,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.BLCaptureAudio != null)
                 {
-                    ReleaseGraph(this.BLCaptureAudio);
+                    ReleaseFilter(this.BLCaptureAudio);
                     this.BLCaptureAudio = null;
                 }
             }
@@ -1053,7 +1053,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.BLPreview != null)
                 {
-                    ReleaseGraph(this.BLPreview);
+                    ReleaseFilter(this.BLPreview);
                     this.BLPreview = null;
                 }
             }
@@ -1067,7 +1067,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.BLPreviewAudio != null)
                 {
-                    ReleaseGraph(this.BLPreviewAudio);
+                    ReleaseFilter(this.BLPreviewAudio);
                     this.BLPreviewAudio = null;
                 }
             }
@@ -1081,7 +1081,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.VideoGrabber != null)
                 {
-                    ReleaseGraph(this.VideoGrabber);
+                    ReleaseFilter(this.VideoGrabber);
                     this.VideoGrabber = null;
                 }
             }
@@ -1181,7 +1181,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.VideoCaptureSource2 != null)
                 {
-                    ReleaseGraph(this.VideoCaptureSource2);
+                    ReleaseFilter(this.VideoCaptureSource2);
                     this.VideoCaptureSource2 = null;
                 }
             }
@@ -1195,7 +1195,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.VideoMixerPreview != null)
                 {
-                    ResetFilter(this.VideoMixerPreview);
+                    ClearFilter(this.VideoMixerPreview);
                     this.VideoMixerPreview.Dispose();
                     this.VideoMixerPreview = null;
                 }
@@ -1210,7 +1210,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.VideoMixerCapture != null)
                 {
-                    ResetFilter(this.VideoMixerCapture);
+                    ClearFilter(this.VideoMixerCapture);
                     this.VideoMixerCapture.Dispose();
                     this.VideoMixerCapture = null;
                 }
@@ -1342,7 +1342,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.pausemux != null)
                 {
-                    ClearPauseMux(this.pausemux);
+                    ClearFilter(this.pausemux);
                     this.pausemux.Dispose();
                     this.pausemux = null;
                 }
@@ -1371,8 +1371,8 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.dsMainScreen != null)
                 {
-                    StopScreenCapture(this.dsMainScreen);
-                    DisposeScreenCapture(this.dsMainScreen);
+                    StopFilter(this.dsMainScreen);
+                    ReleaseFilter(this.dsMainScreen);
                     this.dsMainScreen = null;
                 }
             }
@@ -1402,7 +1402,7 @@ namespace VisioForge.Controls.VideoCapture
                 // that its filters and the muxers around it are gone.
                 if (this.BLMP4 != null)
                 {
-                    ReleaseGraph(this.BLMP4);
+                    ReleaseFilter(this.BLMP4);
                     this.BLMP4 = null;
                 }
             }
@@ -1416,7 +1416,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.BLMP4x != null)
                 {
-                    ReleaseGraph(this.BLMP4x);
+                    ReleaseFilter(this.BLMP4x);
                     this.BLMP4x = null;
                 }
             }
@@ -1431,7 +1431,7 @@ namespace VisioForge.Controls.VideoCapture
                 // The BLWEBM graph is released last, after its filters were removed at step 6.
                 if (this.BLWEBM != null)
                 {
-                    ReleaseGraph(this.BLWEBM);
+                    ReleaseFilter(this.BLWEBM);
                     this.BLWEBM = null;
                 }
             }
@@ -1473,7 +1473,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (this.BLAudio != null)
                 {
-                    ReleaseGraph(this.BLAudio);
+                    ReleaseFilter(this.BLAudio);
                     this.BLAudio = null;
                 }
             }
@@ -1489,7 +1489,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // The capture source is cleared but its reference is kept. This is the only
                     // graph-level member left non-null after Clear.
-                    ClearSource(this.VideoCaptureSource);
+                    ClearFilter(this.VideoCaptureSource);
                 }
             }
             catch

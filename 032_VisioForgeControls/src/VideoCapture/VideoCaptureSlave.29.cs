@@ -25,7 +25,7 @@ namespace VisioForge.Controls.VideoCapture
 		// Tee output pin 1 is kept for the main screen, so each extra screen i is wired to output
 		// pin i + 2; the tee must expose at least Count + 2 outputs.
 		const string filterName = "Main";
-		Log(nameof (ConfigureMultiscreen), filterName);
+		LogGraphStep(nameof (ConfigureMultiscreen), filterName);
 
 		this.WcwGIsWC9S = new VisioForge.MediaFramework.Classes.DSInfTee()
 		{
@@ -115,7 +115,7 @@ namespace VisioForge.Controls.VideoCapture
 
         private void ConnectAudioRenderer()
         {
-            Log("ConnectAudioRenderder", "Main");
+            LogGraphStep("ConnectAudioRenderder", "Main");
 
             // The first tee takes priority when both are present; its audio branch is always
             // output pin 2.

@@ -365,7 +365,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void main_Video_AddChromaKey()
         {
-            WriteMethodInfo("AddChromaKey", "Main");
+            LogGraphStep("AddChromaKey", "Main");
 
             if (ChromaKey_Enabled)
             {
@@ -385,7 +385,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void main_Video_AddMotionDetection()
         {
-            WriteMethodInfo("AddMotionDetection", "Main");
+            LogGraphStep("AddMotionDetection", "Main");
 
             if (MotionDetection_Enabled)
             {

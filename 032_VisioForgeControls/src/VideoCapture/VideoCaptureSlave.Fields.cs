@@ -537,8 +537,8 @@ namespace VisioForge.Controls.VideoCapture
         private object mediaEvent;
         private object mHEEdHje7a;
         private VisioForge.MediaFramework.Classes.DSMP4Encoder MP4Muxer;
-        private VisioForge.MediaFramework.Classes.DSMP4Encoder mp4Output;
-        private VisioForge.MediaFramework.Classes.DSMP4Encoder mp4VideoMuxer;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter mp4Output;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter mp4VideoMuxer;
         private VisioForge.MediaFramework.Classes.DSMSMPEGEncoder mpeg2Encoder;
         private object MPEG2EncoderSource;
         private object mYTYi19VOF;
@@ -580,7 +580,7 @@ namespace VisioForge.Controls.VideoCapture
         private object U6PGmhrHgl;
         private object UVBGTdrCnS;
         private object VbPYR3PbN0;
-        private VisioForge.MediaFramework.Classes.DSMP4Encoder VCSecondaryMP4Muxer;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter VCSecondaryMP4Muxer;
         private VisioForge.MediaFramework.Classes.DSBaseFilter VCSecondaryVideoMuxer;
         private object vGqIBLk1oC;
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource vidCapDevice2;

@@ -1,0 +1,167 @@
+namespace VisioForge.Controls.VideoCapture
+{
+    using System;
+    using System.Runtime.InteropServices;
+
+    using DirectShowLib;
+
+    using VisioForge.MediaFramework.Classes;
+    using VisioForge.Types;
+
+    /// <summary>
+    /// Helpers, handlers and call proxies of the Slave pieces 21-40 that no piece declares.
+    /// </summary>
+    public sealed partial class VideoCaptureSlave
+    {
+        /// <summary>
+        /// Writes a step of the graph building (its name and group) to the debug log.
+        /// </summary>
+        private void LogGraphStep(string name, string group)
+        {
+            if (Debug_Mode)
+            {
+                _logger?.Debug(group + ": " + name);
+            }
+        }
+
+        private void naVUMeter_OnAudioVolume(object sender, AudioLevelEventArgs e)
+        {
+            WweWUjvNxY?.Invoke(this, e);
+        }
+
+        private void naVUMeter_OnFFTCalculated(object sender, VUMeterFFTEventArgs e)
+        {
+            HKxWSTDUcC?.Invoke(this, e);
+        }
+
+        private void naVUMeter_OnMaximumCalculated(object sender, VUMeterMaxSampleEventArgs e)
+        {
+            OnAudioVUMeterProMaximumCalculated?.Invoke(this, e);
+        }
+
+        private void vuMeter_OnAudioVUMeter(object sender, VUMeterEventArgs e)
+        {
+            NCbWRaX5Zq?.Invoke(this, e);
+        }
+
+        /// <summary>
+        /// The barcode reader found a code.
+        /// </summary>
+        private void TrMWeYIX2R(object sender, BarcodeEventArgs e)
+        {
+            OnBarcodeDetected?.Invoke(this, e);
+        }
+
+        private void dsBDASource_Tuner_OnChannelFound(object sender, BDAChannelEventArgs e)
+        {
+            OnBDAChannelFound?.Invoke(this, e);
+        }
+
+        private void EventWindow_OnDeviceLost(object sender, EventArgs e)
+        {
+            LmcWh98hqU?.Invoke(this, e);
+        }
+
+        /// <summary>
+        /// Clears a filter wrapper of the teardown (its graph links and interfaces).
+        /// </summary>
+        private static void ClearFilter(object filter)
+        {
+            switch (filter)
+            {
+                case DSSimpleBaseFilter baseFilter:
+                    baseFilter.Clear();
+                    break;
+                case DSVideoCaptureSource source:
+                    source.Clear();
+                    break;
+                case DSVideoRendererBase renderer:
+                    renderer.Clear();
+                    break;
+                case System.Collections.IList list:
+                    foreach (object item in list)
+                    {
+                        ClearFilter(item);
+                    }
+
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Releases what the teardown hands over: a wrapper or list is disposed, a COM object
+        /// (filter, graph, interface) released.
+        /// </summary>
+        private static void ReleaseFilter(object filter)
+        {
+            switch (filter)
+            {
+                case null:
+                    break;
+                case IDisposable disposable:
+                    disposable.Dispose();
+                    break;
+                case System.Collections.IList list:
+                    foreach (object item in list)
+                    {
+                        ReleaseFilter(item);
+                    }
+
+                    break;
+                default:
+                    if (Marshal.IsComObject(filter))
+                    {
+                        Marshal.ReleaseComObject(filter);
+                    }
+
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Stops a graph, a filter, or a wrapper that runs on its own.
+        /// </summary>
+        private static void StopFilter(object filter)
+        {
+            switch (filter)
+            {
+                case IMediaControl control:
+                    control.Stop();
+                    break;
+                case DSSimpleBaseFilter wrapper when wrapper.Filter != null:
+                    wrapper.Filter.Stop();
+                    break;
+                case IBaseFilter baseFilter:
+                    baseFilter.Stop();
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Breaks every link of a filter's pins, so the filter can leave the graph.
+        /// </summary>
+        private static void DisconnectFilter(object filter)
+        {
+            IBaseFilter baseFilter = filter as IBaseFilter ?? (filter as DSSimpleBaseFilter)?.Filter;
+            if (baseFilter == null || baseFilter.EnumPins(out IEnumPins pins) != 0 || pins == null)
+            {
+                return;
+            }
+
+            var pin = new IPin[1];
+            while (pins.Next(1, pin, IntPtr.Zero) == 0)
+            {
+                if (pin[0].ConnectedTo(out IPin other) == 0 && other != null)
+                {
+                    other.Disconnect();
+                    Marshal.ReleaseComObject(other);
+                }
+
+                pin[0].Disconnect();
+                Marshal.ReleaseComObject(pin[0]);
+            }
+
+            Marshal.ReleaseComObject(pins);
+        }
+    }
+}
