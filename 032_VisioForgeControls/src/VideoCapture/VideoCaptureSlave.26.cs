@@ -209,12 +209,12 @@ namespace VisioForge.Controls.VideoCapture
                     Mode == VFVideoCaptureMode.VideoPreview ||
                     ((Mode == VFVideoCaptureMode.AudioCapture || Mode == VFVideoCaptureMode.AudioPreview) && Video_CaptureDevice_IsAudioSource))
                 {
-                    CreateVideoCaptureDeviceSource(); // video
+                    AddVideoCaptureSourceFromDevice(); // video
                 }
                 else if (Mode == VFVideoCaptureMode.ScreenCapture ||
                     Mode == VFVideoCaptureMode.ScreenPreview)
                 {
-                    CreateScreenSource(); // screen
+                    AddVideoCaptureSourceFromDesktopScreen(); // screen
                 }
                 else if (Mode == VFVideoCaptureMode.IPVideoCapture ||
                     Mode == VFVideoCaptureMode.IPPreview)
@@ -222,15 +222,15 @@ namespace VisioForge.Controls.VideoCapture
                     #region IP Camera
                     if (IP_Camera_Type == VFIPSource.HTTP)
                     {
-                        CreateIPCameraHttpSource();
+                        AddIPCameraWMVSource();
                     }
                     else if (IP_Camera_Type == VFIPSource.DirectURL)
                     {
-                        CreateIPCameraDirectSource(); // direct
+                        InitIPCapture(); // direct
                     }
                     else
                     {
-                        CreateIPCameraRtspSource(); // rtsp
+                        AddIPCameraFFMPEGSource(); // rtsp
                     }
                     #endregion
                 }
@@ -255,25 +255,25 @@ namespace VisioForge.Controls.VideoCapture
                         _logger.Debug("Capture - Step 5 - 1");
                         if (_videoEffects.Count > 0)
                         {
-                            CreateVideoEffectsFilters(); // create video effects filters
+                            AddVideoEffects(); // create video effects filters
                         }
 
                         _logger.Debug("Capture - Step 5 - 2");
                         if (Video_ResizeOrCrop_Enabled)
                         {
-                            CreateResizeFilter(); // create resize filter
+                            AddVideoResize(); // create resize filter
                         }
 
                         _logger.Debug("Capture - Step 5 - 3");
                         if (Barcode_Reader_Enabled)
                         {
-                            CreateBarcodeReaderFilter();
+                            AddBarcodeReader();
                         }
 
                         _logger.Debug("Capture - Step 5 - 4");
                         if (Video_Rotation != VFRotateMode.NoRotation)
                         {
-                            CreateRotationFilter(); // rotation
+                            AddVideoRotate(); // rotation
                         }
 
                         _logger.Debug("Capture - Step 5 - 5");
@@ -283,14 +283,14 @@ namespace VisioForge.Controls.VideoCapture
                             if (!Video_Sample_Grabber_Enabled ||
                                 !Video_Sample_Grabber_UseForVideoEffects)
                             {
-                                CreateVideoProcessingFilters();
+                                AddVideoFilters();
                             }
 
                             // The VMR9 renderer also needs the sample grabber, even when grabbing
                             // was not requested.
                             if (Video_Sample_Grabber_Enabled || Video_Renderer == VFVideoRendererInternal.VMR9)
                             {
-                                CreateVideoSampleGrabber();
+                                AddVideoSampleGrabber();
                             }
                         }
 
@@ -299,7 +299,7 @@ namespace VisioForge.Controls.VideoCapture
                         #region debug
                         if (Debug_Mode)
                         {
-                            DumpGraph(filterGraph, Debug_Dir + @"\after_video_effects.txt");
+                            SaveGraphAsText(filterGraph, Debug_Dir + @"\after_video_effects.txt");
                         }
                         #endregion
 
@@ -350,7 +350,7 @@ namespace VisioForge.Controls.VideoCapture
                                 if (Debug_Mode)
                                     _logger.Debug("Adding common audio capture...");
 
-                                CreateAudioCaptureSource();
+                                AddAudioSource();
 
                                 if (_additionalAudioSources.Count > 0)
                                     AddAdditionalAudioSources();
@@ -392,22 +392,22 @@ namespace VisioForge.Controls.VideoCapture
                         // VU meters, so it is created before them.
                         if (Audio_VUMeter_Enabled || Audio_Sample_Grabber_Enabled || Audio_VUMeter_Pro_Enabled)
                         {
-                            CreateAudioSampleGrabber(); // split
+                            AddAudioSampleGrabber(); // split
                         }
 
                         if (Audio_Effects_Enabled)
                         {
-                            CreateAudioEffectsFilter();
+                            AddAudioEffects();
                         }
 
                         if (Audio_VUMeter_Enabled)
                         {
-                            CreateAudioVUMeter();
+                            AddAudioVUMeter();
                         }
 
                         if (Audio_VUMeter_Pro_Enabled)
                         {
-                            CreateAudioVUMeterPro();
+                            AddNAVUMeter();
                         }
                     }
                     #endregion
@@ -526,11 +526,11 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     else if (Decklink_Output_Enabled)
                     {
-                        CreateDecklinkOutput();
+                        AddDecklinkOutput();
                     }
                     else
                     {
-                        CreateVirtualCameraOutput();
+                        AddVirtualCameraOutput();
                     }
                     #endregion
 
@@ -818,12 +818,12 @@ namespace VisioForge.Controls.VideoCapture
                             }
                         case VFVideoCaptureOutputFormat.WMV:
                             {
-                                CreateWMVOutput();
+                                AddVideo();
                                 break;
                             }
                         case VFVideoCaptureOutputFormat.WebM:
                             {
-                                CreateWebMOutput();
+                                AddWebMVideo();
                                 break;
                             }
                         case VFVideoCaptureOutputFormat.DV:
@@ -893,7 +893,7 @@ namespace VisioForge.Controls.VideoCapture
                             }
                         case VFVideoCaptureOutputFormat.MP4:
                             {
-                                CreateMP4Output();
+                                BuildMP4AddVideo();
                                 break;
                             }
                         // The encrypted format reuses an MP4 writer chosen by Encryption_Format.
@@ -904,7 +904,7 @@ namespace VisioForge.Controls.VideoCapture
                                 switch (Encryption_Format)
                                 {
                                     case VFEncryptionFormat.Format1:
-                                        CreateMP4Output();
+                                        BuildMP4AddVideo();
                                         break;
                                     case VFEncryptionFormat.Format2:
                                         CreateMP4LegacyOutput();
@@ -932,17 +932,17 @@ namespace VisioForge.Controls.VideoCapture
                             case VFVideoCaptureOutputFormat.AVI:
                             case VFVideoCaptureOutputFormat.MKV:
                                 {
-                                    CreateAviMkvAudioEncoder();
+                                    add_audio();
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.WMV:
                                 {
-                                    CreateWMVAudioEncoder();
+                                    AddWMVAudioOutput();
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.WebM:
                                 {
-                                    CreateWebMAudioEncoder();
+                                    AddWebMAudio();
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.WMA:
@@ -957,7 +957,7 @@ namespace VisioForge.Controls.VideoCapture
                                 }
                             case VFVideoCaptureOutputFormat.ACM:
                                 {
-                                    CreateACMOutput();
+                                    AddNativeAudioEncoder();
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.DV:
@@ -967,12 +967,12 @@ namespace VisioForge.Controls.VideoCapture
                                 }
                             case VFVideoCaptureOutputFormat.Custom:
                                 {
-                                    CreateCustomAudioEncoder();
+                                    BuildCustomOutputAddAudio();
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.FFMPEG:
                                 {
-                                    CreateFFMPEGAudioEncoder();
+                                    FFMPEGAddAudio();
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.MPEG_TS:
@@ -992,7 +992,7 @@ namespace VisioForge.Controls.VideoCapture
                                 }
                             case VFVideoCaptureOutputFormat.MP4:
                                 {
-                                    CreateMP4AudioEncoder();
+                                    BuildMP4AddAudio();
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.Encrypted:
@@ -1000,7 +1000,7 @@ namespace VisioForge.Controls.VideoCapture
                                     switch (Encryption_Format)
                                     {
                                         case VFEncryptionFormat.Format1:
-                                            CreateMP4AudioEncoder();
+                                            BuildMP4AddAudio();
                                             break;
                                         case VFEncryptionFormat.Format2:
                                             CreateMP4LegacyAudioEncoder();
