@@ -556,7 +556,7 @@ namespace VisioForge.Types
     /// One decoded video frame handed to the application (the buffer belongs to the sender and
     /// is valid during the call only).
     /// </summary>
-    public class VideoFrameBufferEventArgs : EventArgs
+    public partial class VideoFrameBufferEventArgs : EventArgs
     {
         /// <summary>
         /// Frame with times in seconds.

@@ -11,7 +11,7 @@ namespace VisioForge.Controls.VideoCapture
     {
         private void StartInternal()
         {
-            if (!RuntimeGuard.Instance.Verify(880))
+            if (!Afxh57ORCk2mm46rjt.lb5JcSkILaLw4eC37E.D9MTB6cc7v(880))
                 return;
 
             LogGraphStep("CaptureMain", "Main");

@@ -7,7 +7,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// DS.Net sample grabber bufffer callback event class
     /// </summary>
-    public class SampleGrabberBufferCBEventArgs : EventArgs
+    public partial class SampleGrabberBufferCBEventArgs : EventArgs
     {
         /// <summary>
         /// Buffer time
