@@ -1082,7 +1082,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     else
                     {
-                        ConnectMultiScreen(_videoOutputPin);
+                        ConfigureMultiscreen(_videoOutputPin);
                     }
                 }
                 else if (Mode == VFVideoCaptureMode.VideoCapture ||

@@ -227,7 +227,7 @@ namespace VisioForge.Controls.VideoCapture
 				{
 					if (Gr1GD90LlX != null)
 					{
-						Gr1GD90LlX.ProcessFrame(e.Buffer, e.BufferLen);
+						Gr1GD90LlX.ComputeFFT(e.Buffer, e.BufferLen);
 					}
 				}
 

@@ -161,7 +161,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource GfRGjBAIbp;
         private int gGnXng0EBH;
         private VisioForge.Types.DecklinkCaptureTimecodeSource GIqjcLDnvj;
-        private VisioForge.MediaFramework.Classes.DSSampleGrabber GjGGaneGkr;
+        private VisioForge.MediaFramework.Classes.DSSampleGrabber GjGGaneGkr { get => audioSampleGrabber; set => audioSampleGrabber = value; }
         private System.Drawing.Bitmap gKlYYLtcBR;
         private IDirect3D9 gkqYrjtsMj;
         private byte[] GlSGwHvulw;
@@ -434,33 +434,33 @@ namespace VisioForge.Controls.VideoCapture
         private int zsPXHn1iEu;
 
         // The uses don't show these types yet: each is to be typed from the piece that uses it.
-        private object _additionalAudioSources;
-        private object _additionalScreens;
+        private System.Collections.Generic.List<string> _additionalAudioSources { get => HBgEY5hj3M; set => HBgEY5hj3M = value; }
+        private System.Collections.Generic.List<DSScreen> _additionalScreens { get => screens; set => screens = value; }
         private object _allFilters;
         private object _audioBalance;
         private object _audioOnlyEncoder;
-        private object _audioOnlyTimer;
+        private System.Windows.Forms.Timer _audioOnlyTimer;
         private object _audioVolume;
         private object _crossBarConnections;
         private object _crossBarInputPins;
         private object _crossBarOutputs;
         private object _directCaptureFilter;
-        private object _directCaptureOutput;
+        private VisioForge.MediaFramework.Classes.DSRTSPSourceLive555 _directCaptureOutput;
         private object _droppedFramesIntf;
         private object _effects;
         private object _errorHandler;
         private object _eventWindow;
         private object _filterManager;
         private object _inplaceVideoEffects;
-        private object _openClProcessor;
+        private DSOpenCL _openClProcessor { get => openCL; set => openCL = value; }
         private object _pipOutputAspectX;
         private object _pipOutputAspectY;
-        private object _previousFilter;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter _previousFilter;
         private object _processingFilter;
         private object _screenCaptureSource;
         private object _separateCaptureMuxer;
         private object _sourcesPIP;
-        private object _videoCaptureDeviceFilter;
+        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource _videoCaptureDeviceFilter { get => GfRGjBAIbp; set => GfRGjBAIbp = value; }
         private object _videoCaptureSource;
         private object _videoEffectsForm;
         private object _videoRendererWindow;
@@ -493,7 +493,7 @@ namespace VisioForge.Controls.VideoCapture
         private object BLPreviewAudio;
         private object BLVideoEffectPreview;
         private VisioForge.MediaFramework.Classes.DSWMVEncoder BLWMV;
-        private object c1UIp5hQO1;
+        private DSAudioOutput c1UIp5hQO1 { get => _audioRenderer; set => _audioRenderer = value; }
         private object captureGraphBuilder;
         private object captureSettings;
         private object chromaKeyColor;
@@ -514,13 +514,13 @@ namespace VisioForge.Controls.VideoCapture
         private object FireAsyncErrorsEvent;
         private object FireTVTunerScanEvent;
         private object FNBYKa7bst;
-        private object fTHGdGGXb1;
+        private NAVUMeter fTHGdGGXb1 { get => naVUMeter; set => naVUMeter = value; }
         private object gF1IUWUvbg;
         private object GgNGPQmvx5;
         private object gGtGkT7a7h;
         private object GofYXrs6OH;
         private object gpu;
-        private object Gr1GD90LlX;
+        private VisioForge.MediaFramework.Classes.DSVUMeter Gr1GD90LlX { get => vuMeter; set => vuMeter = value; }
         private object graphHelper;
         private object HBgEY5hj3M;
         private object hJIY4fnuu7;
@@ -531,11 +531,11 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSBaseFilter IVisualRenderer;
         private object JEuG2F4D1X;
         private object JRuIOZgDsE;
-        private object L86EP8nnTR;
-        private object M6lEIJO8YN;
+        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSInfTee> L86EP8nnTR;
+        private string M6lEIJO8YN;
         private object mediaControl;
         private object mediaEvent;
-        private object mHEEdHje7a;
+        private System.Collections.Generic.List<string> mHEEdHje7a;
         private VisioForge.MediaFramework.Classes.DSMP4Encoder MP4Muxer;
         private VisioForge.MediaFramework.Classes.DSBaseFilter mp4Output;
         private VisioForge.MediaFramework.Classes.DSBaseFilter mp4VideoMuxer;
@@ -546,7 +546,7 @@ namespace VisioForge.Controls.VideoCapture
         private object networkStreamingCaptureGraphBuilder;
         private object networkStreamingFilterGraph;
         private object nqXW8aHuoA;
-        private object ny2I5wUbdD;
+        private VisioForge.MediaFramework.Classes.DSInfTee ny2I5wUbdD { get => _audioInfTee; set => _audioInfTee = value; }
         private object oAEYJLZADn;
         private object outputEncoder;
         private VisioForge.MediaFramework.Classes.DSBaseFilter outputMuxer;
@@ -568,7 +568,7 @@ namespace VisioForge.Controls.VideoCapture
         private object screenSource;
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource secondaryCaptureDevice;
         private VisioForge.MediaFramework.Classes.DSBaseFilter secondaryOutput;
-        private object SgZINWBnBu;
+        private DSSmartTee SgZINWBnBu { get => _audioSmartTee; set => _audioSmartTee = value; }
         private object SiEYw9L1Qv;
         private object SmFEDvR7Vs;
         private VisioForge.MediaFramework.Classes.DSASIOInput SourceASIO;
@@ -579,7 +579,7 @@ namespace VisioForge.Controls.VideoCapture
         private object tvMatrix;
         private object U6PGmhrHgl;
         private object UVBGTdrCnS;
-        private object VbPYR3PbN0;
+        private System.Collections.Generic.List<VisioForge.Controls.VideoCapture.VFPIP> VbPYR3PbN0 { get => pipSources; set => pipSources = value; }
         private VisioForge.MediaFramework.Classes.DSBaseFilter VCSecondaryMP4Muxer;
         private VisioForge.MediaFramework.Classes.DSBaseFilter VCSecondaryVideoMuxer;
         private object vGqIBLk1oC;
@@ -592,7 +592,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSBaseFilter VideoCrossbarFilter;
         private object videoEffectsFilter;
         private object VideoGrabber;
-        private object videoInputDevice;
+        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource videoInputDevice { get => GfRGjBAIbp; set => GfRGjBAIbp = value; }
         private VisioForge.MediaFramework.Classes.DSBaseFilter VideoMixerCapture;
         private VisioForge.MediaFramework.Classes.DSBaseFilter VideoMixerPreview;
         private object VideoMultiRendererFilter;
@@ -603,7 +603,7 @@ namespace VisioForge.Controls.VideoCapture
         private object videoSampleBuffer;
         private object videoSplitter;
         private object videoWindow;
-        private object vLvEWVxUon;
+        private System.Collections.Generic.List<string> vLvEWVxUon;
         private object vPMWvl87Uo;
         private VisioForge.MediaFramework.Classes.DSWebMEncoder webmMuxer;
         private object WRbG7kJnUM;
