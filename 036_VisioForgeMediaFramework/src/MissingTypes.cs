@@ -8,7 +8,7 @@ namespace VisioForge.MediaFramework.Classes
     /// DirectShow sample grabber filter: takes the media type it should accept and hands each
     /// buffer to <see cref="OnBufferCB"/> with the format read from its connection.
     /// </summary>
-    public class DSSampleGrabber : DSBaseFilter, DirectShowLib.ISampleGrabberCB
+    public partial class DSSampleGrabber : DSBaseFilter, DirectShowLib.ISampleGrabberCB
     {
         /// <summary>
         /// CLSID of the DirectShow Sample Grabber filter.
@@ -400,7 +400,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// Resize and crop filter: output size, crop margins, letterbox and resize mode.
     /// </summary>
-    public class DSResize : DSBaseFilter
+    public partial class DSResize : DSBaseFilter
     {
         public DSResize()
         {

@@ -257,7 +257,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         #region Chromakey
 
-                        vrVWdXUVBR(e.Buffer);
+                        streamBufferRecorder_Source_OnPreviewSampleChroma(e.Buffer);
 
                         #endregion
                     }
@@ -265,7 +265,7 @@ namespace VisioForge.Controls.VideoCapture
                     if (this.YblWonfty8 != null)
                     {
                         #region Motion detector
-                        deGWW5oTRk(e.Buffer);
+                        streamBuffer_Source_OnPreviewSampleMotionDetection(e.Buffer);
 
                         #endregion
                     }
@@ -334,7 +334,7 @@ namespace VisioForge.Controls.VideoCapture
                 if (this.FaceTracking_Enabled)
                 {
                     #region FaceTracking
-                    E4iWpyJ0uX(e);
+                    source_OnPreviewSampleFaceDetection(this, e);
 
                     #endregion
                 }

@@ -163,5 +163,21 @@ namespace VisioForge.Controls.VideoCapture
 
             Marshal.ReleaseComObject(pins);
         }
+
+        /// <summary>
+        /// Hidden text of the PIP error message: the reference to its entry, not the text.
+        /// </summary>
+        private static string M05dVYHkQWykylpwUmO()
+        {
+            return "#M05dVYHkQWykylpwUmO";
+        }
+
+        /// <summary>
+        /// Hidden text of the audio input connection error: the reference to its entry, not the text.
+        /// </summary>
+        private static string HZ0AaPf2mxYY00ySUko()
+        {
+            return "#HZ0AaPf2mxYY00ySUko";
+        }
     }
 }
