@@ -6,9 +6,9 @@ namespace VisioForge.MediaPlayer
     using DirectShowLib.Dvd;
     using VisioForge.MediaFramework;
     using VisioForge.MediaFramework.Classes;
-    using VisioForge.MediaFramework.DS;
+    using VisioForge.MediaFramework.Helpers;
     using VisioForge.Types;
-    using VisioForge.MediaInfo;
+    using VisioForge.Tools.MediaInfo;
 
     public sealed partial class MediaPlayerSlave : IDisposable
     {
@@ -27,7 +27,7 @@ namespace VisioForge.MediaPlayer
             {
                 // try based on stream
                 hr = this.dsCaptureBuilder.RenderStream(null, MediaType.Stream, sourceFilter, null, destFilter);
-                result = DSHelper.IsFilterConnected(destFilter, false);
+                result = VisioForge.Shared.Helpers.FilterHelper.IsFilterConnected(destFilter, false);
                 if (hr == 0 && result)
                 {
                     return 0;
@@ -35,14 +35,14 @@ namespace VisioForge.MediaPlayer
 
                 // render all
                 hr = this.dsCaptureBuilder.RenderStream(null, null, sourceFilter, null, destFilter);
-                result = DSHelper.IsFilterConnected(destFilter, false);
+                result = VisioForge.Shared.Helpers.FilterHelper.IsFilterConnected(destFilter, false);
                 if (hr == 0 && result)
                 {
                     return 0;
                 }
 
                 hr = this.dsCaptureBuilder.RenderStream(null, MediaType.Audio, sourceFilter, null, destFilter);
-                result = DSHelper.IsFilterConnected(destFilter, false);
+                result = VisioForge.Shared.Helpers.FilterHelper.IsFilterConnected(destFilter, false);
                 if (hr == 0 && result)
                 {
                     return 0;
@@ -126,7 +126,7 @@ namespace VisioForge.MediaPlayer
                     this.dsVideoDecoder = new DSCatFilter
                     {
                         FilterCategory = FilterCategory.LegacyAmFilterCategory,
-                        FilterName = this.Video_Decoder
+                        Name = this.Video_Decoder
                     };
 
                     if (!InitCategoryFilter(this.dsVideoDecoder, this.dsFilterGraph))
@@ -255,11 +255,11 @@ namespace VisioForge.MediaPlayer
                 int Fr = 0;
                 int Fo = 0;
 
-                DSHelper.CountFilterPins(destFilter, ref Fr, ref Fo);
+                VisioForge.Shared.Helpers.FilterHelper.CountFilterPins(destFilter, out Fr, out Fo);
 
                 if (Fo > 0)
                 {
-                    hr = this.dsCaptureBuilder.RenderStream(null, MediaType.Video, destFilter, null, GetVideoRenderer(this.dsMainScreen));
+                    hr = this.dsMainScreen.RenderToFilter(this.dsCaptureBuilder, destFilter, MediaType.Video);
                     if (hr != 0)
                     {
                         Logger.Error(GetConnectSubpictureError());
@@ -426,7 +426,7 @@ namespace VisioForge.MediaPlayer
                 // build.
                 if (dsVUMeter == null)
                 {
-                    dsVUMeter = new VUMeter();
+                    dsVUMeter = new DSVUMeter();
                 }
 
                 dsVUMeter.SampleRate = dsAudioSampleGrabber1.SampleRate;

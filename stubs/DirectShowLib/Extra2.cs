@@ -191,6 +191,11 @@ namespace DirectShowLib
 
         int SetPositions(long current, AMSeekingSeekingFlags currentFlags, long stop, AMSeekingSeekingFlags stopFlags);
 
+        int GetCurrentPosition(out long pCurrent);
+
+        int SetTimeFormat(System.Guid pFormat);
+
+        int SetRate(double dRate);
     }
 
     public interface IAMStreamSelect
@@ -199,6 +204,7 @@ namespace DirectShowLib
 
         void Count(out int count);
 
+        int Enable(int lIndex, AMStreamSelectEnableFlags dwFlags);
     }
 
     public interface IMPEG2PIDMap
@@ -215,10 +221,50 @@ namespace DirectShowLib
 
     public interface IAMTVTuner
     {
+        int ChannelMinMax(out int lChannelMin, out int lChannelMax);
+
+        int put_Channel(int lChannel, AMTunerSubChannel lVideoSubChannel, AMTunerSubChannel lAudioSubChannel);
+
+        int get_Channel(out int plChannel, out AMTunerSubChannel plVideoSubChannel, out AMTunerSubChannel plAudioSubChannel);
+
+        int put_CountryCode(int lCountryCode);
+
+        int get_CountryCode(out int plCountryCode);
+
+        int get_TVFormat(out AnalogVideoStandard plAnalogVideoStandard);
+
+        int GetAvailableModes(out AMTunerModeType plModes);
+
+        int put_Mode(AMTunerModeType lMode);
+
+        int get_Mode(out AMTunerModeType plMode);
+
+        int SignalPresent(out AMTunerSignalStrength plSignalStrength);
+
+        int get_NumInputConnections(out int plNumInputConnections);
+
+        int put_InputType(int lIndex, TunerInputType InputType);
+
+        int get_InputType(int lIndex, out TunerInputType pInputType);
+
+        int get_ConnectInput(out int plIndex);
+
+        int get_VideoFrequency(out int lFreq);
+
+        int get_AudioFrequency(out int lFreq);
     }
 
     public interface IAMCrossbar
     {
+        int get_PinCounts(out int OutputPinCount, out int InputPinCount);
+
+        int CanRoute(int OutputPinIndex, int InputPinIndex);
+
+        int Route(int OutputPinIndex, int InputPinIndex);
+
+        int get_IsRoutedTo(int OutputPinIndex, out int InputPinIndex);
+
+        int get_CrossbarPinInfo(bool IsInputPin, int PinIndex, out int PinIndexRelated, out PhysicalConnectorType PhysicalType);
     }
 
     public interface IAMBufferNegotiation
@@ -230,6 +276,8 @@ namespace DirectShowLib
     public interface IAMAnalogVideoDecoder
     {
         void get_HorizontalLocked(out bool locked);
+
+        int put_TVFormat(AnalogVideoStandard lAnalogVideoStandard);
 
     }
 
@@ -432,10 +480,48 @@ namespace DirectShowLib.Dvd
 
         void GetDVDVolumeInfo(out int numOfVolumes, out int volume, out DirectShowLib.Dvd.DvdDiscSide discSide, out int numOfTitles);
 
+        int GetTotalTitleTime(DvdHMSFTimeCode pTotalTime, out DvdTimeCodeFlags ulTimeCodeFlags);
     }
 
     public interface IDvdControl2
     {
+        int PlayTitle(int ulTitle, DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int PlayChapter(int ulChapter, DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int PlayAtTime(DvdHMSFTimeCode pTime, DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int PlayNextChapter(DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int PlayPrevChapter(DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int ReplayChapter(DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int PlayForwards(double dSpeed, DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int PlayBackwards(double dSpeed, DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int ShowMenu(DvdMenuId menuId, DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int Resume(DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int SelectAudioStream(int ulAudio, DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int SelectSubpictureStream(int ulSubPicture, DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int SetSubpictureState(bool bState, DvdCmdFlags dwFlags, out IDvdCmd ppCmd);
+
+        int SelectVideoModePreference(DvdPreferredDisplayMode ulPreferredDisplayMode);
+
+        int SetDVDDirectory(string pszwPath);
+
+        int SetOption(DvdOptionFlag flag, bool fState);
+
+        int AcceptParentalLevelChange(bool bAccept);
+
+        int SelectAtPosition(System.Drawing.Point point);
+
+        int ActivateAtPosition(System.Drawing.Point point);
     }
 
     public interface IDvdGraphBuilder

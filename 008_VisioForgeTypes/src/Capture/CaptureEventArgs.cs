@@ -66,60 +66,6 @@ namespace VisioForge.Types
     }
 
     /// <summary>
-    /// One video frame as a bitmap. A handler that draws on <see cref="Frame"/> sets
-    /// <see cref="UpdateData"/>, so the sender writes the bitmap back into the stream.
-    /// </summary>
-    public class VideoFrameBitmapEventArgs : EventArgs
-    {
-        /// <summary>
-        /// Frame with start and stop times in milliseconds, named by its source.
-        /// </summary>
-        public VideoFrameBitmapEventArgs(ref Bitmap frame, ref bool updateData, long startTime, long stopTime, string sourceName)
-        {
-            Frame = frame;
-            UpdateData = updateData;
-            StartTime = TimeSpan.FromMilliseconds(startTime);
-            StopTime = TimeSpan.FromMilliseconds(stopTime);
-            SourceName = sourceName;
-        }
-
-        /// <summary>
-        /// Frame of a stream, with its times as time spans.
-        /// </summary>
-        public VideoFrameBitmapEventArgs(ref Bitmap frame, double frameRate, ref bool updateData, TimeSpan startTime, TimeSpan stopTime, VFVideoStreamType sourceStream)
-        {
-            Frame = frame;
-            FrameRate = frameRate;
-            UpdateData = updateData;
-            StartTime = startTime;
-            StopTime = stopTime;
-            SourceStream = sourceStream;
-        }
-
-        /// <summary>
-        /// Frame of a stream, with its times in seconds.
-        /// </summary>
-        public VideoFrameBitmapEventArgs(ref Bitmap frame, double frameRate, ref bool updateData, double startTime, double stopTime, VFVideoStreamType sourceStream)
-            : this(ref frame, frameRate, ref updateData, TimeSpan.FromSeconds(startTime), TimeSpan.FromSeconds(stopTime), sourceStream)
-        {
-        }
-
-        public Bitmap Frame { get; }
-
-        public double FrameRate { get; }
-
-        public TimeSpan StartTime { get; }
-
-        public TimeSpan StopTime { get; }
-
-        public string SourceName { get; }
-
-        public VFVideoStreamType SourceStream { get; }
-
-        public bool UpdateData { get; set; }
-    }
-
-    /// <summary>
     /// One video frame in unmanaged memory (valid during the call only).
     /// </summary>
     public class VideoFrameBufferIntPtrEventArgs : EventArgs
@@ -191,22 +137,6 @@ namespace VisioForge.Types
         /// Stop time, ms.
         /// </summary>
         public long StopTime { get; }
-    }
-
-    /// <summary>
-    /// Motion found by the frame comparison: the level (0..100) and the per-cell motion matrix.
-    /// </summary>
-    public class MotionDetectionEventArgs : EventArgs
-    {
-        public MotionDetectionEventArgs(int level, byte[] matrix)
-        {
-            Level = level;
-            Matrix = matrix;
-        }
-
-        public int Level { get; }
-
-        public byte[] Matrix { get; }
     }
 
     /// <summary>

@@ -70,6 +70,10 @@ namespace VisioForge.Types.OutputFormat
 
     public class VFDirectCaptureAVIOutput : IVFVCBaseOutput
     {
+        /// <summary>
+        /// Whether the audio is written as MP3.
+        /// </summary>
+        public bool MP3 { get; set; }
     }
 
     public class VFDirectCaptureCustomOutput : IVFVCBaseOutput
@@ -114,6 +118,8 @@ namespace VisioForge.Types.OutputFormat
     public class VFHLSOutput : IVFVCBaseOutput
     {
         public VFHLSSettings HLS { get; set; }
+
+        public VFM4AOutput Audio { get; set; } = new VFM4AOutput();
     }
 
     public class VFMJPEGOutput : IVFVCBaseOutput

@@ -446,10 +446,10 @@ namespace VisioForge.Controls.VideoCapture
         private object _crossBarOutputs;
         private object _directCaptureFilter;
         private VisioForge.MediaFramework.Classes.DSRTSPSourceLive555 _directCaptureOutput;
-        private object _droppedFramesIntf;
+        private IAMDroppedFrames _droppedFramesIntf;
         private object _effects;
         private object _errorHandler;
-        private object _eventWindow;
+        private VFEventWorker _eventWindow;
         private object _filterManager;
         private object _inplaceVideoEffects;
         private DSOpenCL _openClProcessor { get => openCL; set => openCL = value; }
@@ -530,11 +530,11 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSBaseFilter IVideoPositionTimer;
         private VisioForge.MediaFramework.Classes.DSBaseFilter IVisualRenderer;
         private object JEuG2F4D1X;
-        private object JRuIOZgDsE;
+        private IAMExtTransport JRuIOZgDsE;
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSInfTee> L86EP8nnTR;
         private string M6lEIJO8YN;
-        private object mediaControl;
-        private object mediaEvent;
+        private IMediaControl mediaControl;
+        private IMediaEvent mediaEvent;
         private System.Collections.Generic.List<string> mHEEdHje7a;
         private VisioForge.MediaFramework.Classes.DSMP4Encoder MP4Muxer;
         private VisioForge.MediaFramework.Classes.DSBaseFilter mp4Output;
@@ -543,8 +543,8 @@ namespace VisioForge.Controls.VideoCapture
         private object MPEG2EncoderSource;
         private object mYTYi19VOF;
         private VisioForge.Shared.NAudio.VisioForge.NAVUMeterSettings naVUMeterSettings;
-        private object networkStreamingCaptureGraphBuilder;
-        private object networkStreamingFilterGraph;
+        private ICaptureGraphBuilder2 networkStreamingCaptureGraphBuilder;
+        private IFilterGraph2 networkStreamingFilterGraph;
         private object nqXW8aHuoA;
         private VisioForge.MediaFramework.Classes.DSInfTee ny2I5wUbdD { get => _audioInfTee; set => _audioInfTee = value; }
         private object oAEYJLZADn;
@@ -604,7 +604,7 @@ namespace VisioForge.Controls.VideoCapture
         private object videoSplitter;
         private object videoWindow;
         private System.Collections.Generic.List<string> vLvEWVxUon;
-        private object vPMWvl87Uo;
+        private MFPChromaKey vPMWvl87Uo;
         private VisioForge.MediaFramework.Classes.DSWebMEncoder webmMuxer;
         private object WRbG7kJnUM;
         private object XutGOAJqur;
