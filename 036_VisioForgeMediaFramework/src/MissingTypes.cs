@@ -240,7 +240,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// LAME MP3 audio encoder filter with its encoding settings.
     /// </summary>
-    public class DSLameEncoder : DSBaseFilter
+    public partial class DSLameEncoder : DSBaseFilter
     {
         public DSLameEncoder()
         {

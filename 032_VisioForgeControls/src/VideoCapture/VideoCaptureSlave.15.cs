@@ -12,6 +12,7 @@ namespace VisioForge.Controls.VideoCapture
     using VisioForge.MediaFramework.Classes;
     using VisioForge.Shared.NAudio.VisioForge;
     using VisioForge.Types;
+    using VisioForge.MediaFramework;
 
     /// <summary>
     /// VisioForge video capture slave. Please do NOT use this class in your application - media players, 
@@ -376,7 +377,7 @@ namespace VisioForge.Controls.VideoCapture
             };
             // The handler is attached after the reader is configured, so its settings are in place
             // before any barcode event can be raised.
-            this.rCcI9F2dwm.OnBarcode += this.TrMWeYIX2R;
+            this.rCcI9F2dwm.OnBarcode += this.BarcodeReader_OnBarcode;
         }
 
         /// <summary>
@@ -388,7 +389,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // On an x64 process the step is skipped with a debug message and the audio pin stays
             // as it was, so the graph is built without effects.
-            if (DShowEnv.IsInternalX64())
+            if (DSHelper.IsX64App())
             {
                 VideoCaptureSlave._logger.Debug("Audio effects not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
                 return;
@@ -603,11 +604,11 @@ namespace VisioForge.Controls.VideoCapture
             // set the audio capture source format
             if (this.Video_CaptureDevice_IsAudioSource)
             {
-                DSHelper.AudioCapture_SetAudioFormat(this._audioOutputPin, this.Audio_CaptureDevice_Format, this.Audio_CaptureDevice_Format_UseBest, this.Audio_CaptureDevice_CustomLatency);
+                DSHelper.ApplyAudioFormat(this._audioOutputPin, this.Audio_CaptureDevice_Format, this.Audio_CaptureDevice_Format_UseBest, this.Audio_CaptureDevice_CustomLatency);
             }
             else
             {
-                DSHelper.AudioInput_SetFormat(this._audioOutputPin, this.Audio_CaptureDevice_Format, this.Audio_CaptureDevice_Format_UseBest, this.Audio_CaptureDevice_CustomLatency);
+                DSHelper.ApplyAudioFormat(this._audioOutputPin, this.Audio_CaptureDevice_Format, this.Audio_CaptureDevice_Format_UseBest, this.Audio_CaptureDevice_CustomLatency);
             }
         }
 

@@ -35,7 +35,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // Streams are added video first, then audio, and this sets the pin
                         // numbering used by ConnectVideoInput and ConnectAudioInput.
-                        hr = this.GuSIYiw6eL.AddStream(true, eFormatType.eMuxInputs, true);
+                        hr = this.GuSIYiw6eL.AddStream(true, eFormatType.MuxInputs, true);
                         if (hr != 0)
                         {
                             _logger.Error("Cannot create separate capture source filter");
@@ -46,7 +46,7 @@ namespace VisioForge.Controls.VideoCapture
                     // preview; the connect and output methods test the same condition.
                     if (this.Audio_RecordAudio || (this.Mode == VFVideoCaptureMode.AudioPreview))
                     {
-                        hr = this.GuSIYiw6eL.AddStream(false, eFormatType.eMuxInputs, true);
+                        hr = this.GuSIYiw6eL.AddStream(false, eFormatType.MuxInputs, true);
                         if (hr != 0)
                         {
                             _logger.Error("Cannot create separate capture source filter");
@@ -147,7 +147,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // The input format is read before connecting so that GetVideoOutput can
                         // later rebuild the output format from the same size.
-                        DSHelper.GetPinVideoInfo(_videoOutputPin, out t9OWCOjRlP);
+                        PinHelper.GetPinVideoInfo(_videoOutputPin, out t9OWCOjRlP);
 
                         hr = anHIFUwYeF.ConnectInX(filterGraph, 1, _videoOutputPin);
 
@@ -237,7 +237,7 @@ namespace VisioForge.Controls.VideoCapture
                         }
 
                         // seeking main output video pin
-                        _videoOutputPin = DSHelper.GetPinWithMediaType(OGXIZYuFHu.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Video);
+                        _videoOutputPin = VisioForge.Shared.Helpers.FilterHelper.GetFreePinByMediaType(OGXIZYuFHu.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Video);
 
                         if (_videoOutputPin == null)
                         {

@@ -17,6 +17,7 @@ namespace VisioForge.Controls.VideoCapture
     using VisioForge.Shared;
     using VisioForge.Types;
     using VisioForge.Types.OutputFormat;
+    using VisioForge.MediaFramework;
 
     public sealed partial class VideoCaptureSlave : IDisposable
     {
@@ -560,7 +561,7 @@ namespace VisioForge.Controls.VideoCapture
             foreach (DSTVCountry c in this.XutGOAJqur)
             {
                 if (c.Name == country)
-                    return c.PreferedFormat;
+                    return c.AnalogStandard;
             }
 
             return string.Empty;

@@ -7,6 +7,9 @@ using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using Serilog;
 using VisioForge.Types;
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Helpers;
+using VisioForge.MediaFramework.Interfaces;
 
 namespace VisioForge.Controls.VideoCapture
 {
@@ -368,7 +371,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             // SeparateCaptureStart runs on the thread pool so the caller is not blocked;
             // exceptions it throws surface through the returned task.
-            return Task.Run(() => this.SeparateCaptureStart(filename));
+            return Task.Run(() => this.SeparateCapture_Start(filename));
         }
     }
 }
