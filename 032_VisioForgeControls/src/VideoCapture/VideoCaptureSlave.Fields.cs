@@ -206,7 +206,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> LamWrXNOI7;
         private VisioForge.MediaFramework.Classes.DSBaseFilter LIPI1aPX4n;
         private System.EventHandler<System.EventArgs> LmcWh98hqU;
-        private DirectShowLib.IMediaControl Load_Filter;
+        private DirectShowLib.IFilterGraph2 Load_Filter { get => _internalTempFilterGraph; set => _internalTempFilterGraph = value; }
         private System.Resources.ResourceManager LocRM;
         private System.EventHandler<AFFaceDetectionEventArgs> lpuWATTrMQ;
         private byte LR2Gi4aGLA;
@@ -444,7 +444,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<VFCrossBarConnections> _crossBarConnections { get => crossBarConnections; set => crossBarConnections = value; }
         private System.Collections.Generic.List<VFCrossBarInputPin> _crossBarInputPins { get => crossBarInputPins; set => crossBarInputPins = value; }
         private System.Collections.Generic.List<VFCrossBarOutputPin> _crossBarOutputs { get => crossBarOutputPins; set => crossBarOutputPins = value; }
-        private object _directCaptureFilter;
+        private DSFFMPEGConverter _directCaptureFilter { get => xWSIcdGqjx; set => xWSIcdGqjx = value; }
         private VisioForge.MediaFramework.Classes.DSRTSPSourceLive555 _directCaptureOutput;
         private IAMDroppedFrames _droppedFramesIntf;
         private System.Collections.Generic.List<VFMFPVideoEffect> _effects { get => mfpVideoEffects; set => mfpVideoEffects = value; }
@@ -501,7 +501,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSBaseFilter ColorSource;
         private int cscYB19vOP;
         private VisioForge.MediaFramework.Classes.DSRTSPSourceLive555 directCapture;
-        private object directCaptureSource;
+        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource directCaptureSource { get => GfRGjBAIbp; set => GfRGjBAIbp = value; }
         private System.Collections.Generic.List<string> DqLEE7jvqg;
         private DSWebMEncoder eHvISKiO9F;
         private object error_grabber_not_connected;

@@ -10,6 +10,7 @@ namespace VisioForge.Controls.VideoCapture
     using VisioForge.Types;
     using MediaFoundation.EVR;
     using MediaFoundation.Misc;
+    using MediaFoundation;
     using DirectShowLib.DirectX;
 
     /// <summary>
@@ -321,7 +322,7 @@ namespace VisioForge.Controls.VideoCapture
                     return;
                 }
 
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).PitchScale_FFTSize = fftSize;
+                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).PitchScale_FFTSize = (DCFFTSize)fftSize;
                 ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).PitchScale_Pitch = pitch;
                 this.rUwIJ0MEIP.Filters_Get(id).PitchScale_Quality = quality;
                 ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).PitchScale_Separate = separate;

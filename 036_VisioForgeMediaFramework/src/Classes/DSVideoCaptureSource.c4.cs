@@ -12,7 +12,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// The calls the capture slave makes on the video capture source under the names of its own version of this
     /// class: the device by name in a graph of the caller's, its tuner's name, the video adjustments, format and frame
-    /// rate lists, crossbar routing and the Sensoray H.264 direct capture.
+    /// rate lists and crossbar routing (the H.264 direct captures are c2's copy in DSVideoCaptureSource.c2.cs).
     /// </summary>
     public partial class DSVideoCaptureSource
     {
