@@ -100,7 +100,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // The audio grabber is only added when the audio pin can supply PCM; otherwise the
             // audio chain is left as it is.
-            if (!IsPinMediaTypeSupported(_audioPin, DirectShowLib.MediaType.Audio, DirectShowLib.MediaSubType.PCM, false))
+            if (!PinHasType(_audioPin, DirectShowLib.MediaType.Audio, DirectShowLib.MediaSubType.PCM, false))
             {
                 return;
             }
@@ -129,7 +129,7 @@ namespace VisioForge.Controls.VideoCapture
             // stages still connect to the original pin.
             if (audioSampleGrabber.ConnectIn(graphBuilder, _audioPin, false, false, (ICaptureGraphBuilder2)null) != 0)
             {
-                owner.Error(ErrorMessages.AudioSampleGrabberConnect());
+                _logger.Error(ErrorMessages.AudioSampleGrabberConnect());
             }
             else
             {
@@ -179,7 +179,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 if (sampleGrabber.ConnectIn(graphBuilder, _ipin, false, false, (ICaptureGraphBuilder2)null) != 0)
                 {
-                    owner.Error("Unable to connect video sample grabber");
+                    _logger.Error("Unable to connect video sample grabber");
                 }
                 else
                 {
@@ -252,7 +252,7 @@ namespace VisioForge.Controls.VideoCapture
             stillPin = DsFindPin.ByCategory(videoInputDevice.dsVideoIn.Filter, PinCategory.Still, 0);
             if (stillPin == null)
             {
-                owner.Error("Unable to find still pin.");
+                _logger.Error("Unable to find still pin.");
                 return;
             }
 
@@ -261,7 +261,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (stillSampleGrabber.ConnectIn(graphBuilder, stillPin, false, false, (ICaptureGraphBuilder2)null) != 0)
             {
-                owner.Error("Unable to connect video sample grabber (still).");
+                _logger.Error("Unable to connect video sample grabber (still).");
                 return;
             }
 
@@ -276,7 +276,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (stillNullRenderer.ConnectIn(graphBuilder, pin, false, false, (ICaptureGraphBuilder2)null) != 0)
             {
-                owner.Error("Unable to connect video sample grabber (still).");
+                _logger.Error("Unable to connect video sample grabber (still).");
                 return;
             }
 
@@ -366,32 +366,32 @@ namespace VisioForge.Controls.VideoCapture
             dsBDASource = new DSBDASource();
             dsBDASource.Name = BDA_Source_Name;
             dsBDASource.DebugDir = Debug_Dir;
-            dsBDASource.Debug = Debug_Mode;
+            dsBDASource.DebugMode = Debug_Mode;
             // Preview mode streams live, and MPEG-TS output is written directly from the tuner
             // stream.
-            dsBDASource.StreamingMode = Mode == VFVideoCaptureMode.BDAPreview;
+            dsBDASource.RenderPreview = Mode == VFVideoCaptureMode.BDAPreview;
             dsBDASource.DirectStreamMPEG = Output_Format == VFVideoCaptureOutputFormat.MPEGTS;
-            dsBDASource.FilenameFull = Output_Filename;
+            dsBDASource.Filename = Output_Filename;
             dsBDASource.MPEGAudioDecoder = MPEG_Audio_Decoder;
             dsBDASource.MPEGVideoDecoder = MPEG_Video_Decoder;
-            dsBDASource.Configuration = bdaConfiguration;
+            dsBDASource.TuningParameters = bdaConfiguration;
             dsBDASource.SourceType = this.BDA_SourceType;
             // Data reception is only enabled when audio is played or recorded.
-            dsBDASource.IsDataReceiving = Audio_PlayAudio || Audio_RecordAudio;
+            dsBDASource.PlayAudio = Audio_PlayAudio || Audio_RecordAudio;
             dsBDASource.Receiver_Name = BDA_Receiver_Name;
 
             dsBDASource.OnChannelFound += dsBDASource_Tuner_OnChannelFound;
 
-            dsBDASource.Init(filterGraph, graphBuilder);
+            dsBDASource.InitBDA(filterGraph, graphBuilder);
 
             if (Debug_Mode)
             {
-                owner.DebugMessage(GetBDADebugInfo());
+                _logger.Debug(GetBDADebugInfo());
             }
 
             // The tuner's video and audio output pins become the starting points for the rest of
             // the video and audio chains.
-            _ipin = dsBDASource.OutPin;
+            _ipin = dsBDASource.dsVideoOutputPin;
             _audioPin = dsBDASource.dsAudioOutputPin;
 
             BDA_SetParameters(bdaConfiguration);

@@ -105,19 +105,19 @@ namespace VisioForge.Controls.VideoCapture
             GfRGjBAIbp = new DSVideoCaptureSource()
             {
                 DevicesProfiles = deviceProfiles,
-                DeviceName = Video_CaptureDevice,
+                Name = Video_CaptureDevice,
                 DevicePath = Video_CaptureDevice_Path,
-                UseVideoRenderer = (Mode == VFVideoCaptureMode.VideoPreview),
+                Preview = (Mode == VFVideoCaptureMode.VideoPreview),
                 DirectCapture = direct,
-                CaptureFormat = vbs,
-                Output_Filename = Output_Filename,
-                DV_Decoder_Video_Resolution = DV_Decoder_Video_Resolution,
+                DirectCaptureFormat = vbs,
+                Filename = Output_Filename,
+                DVDecVideoRes = DV_Decoder_Video_Resolution,
                 InternalMPEGEncoder = Video_CaptureDevice_InternalMPEGEncoder_Name,
                 MPEGAudioDecoder = MPEG_Audio_Decoder,
                 MPEGVideoDecoder = MPEG_Video_Decoder,
-                Decklink_Input = Decklink_Input,
-                Decklink_Input_IREUSA = Decklink_Input_IREUSA,
-                Decklink_Input_SMPTE = Decklink_Input_SMPTE,
+                DecklinkInput = Decklink_Input,
+                DecklinkInputIREUSA = Decklink_Input_IREUSA,
+                DecklinkInputSMPTE = Decklink_Input_SMPTE,
                 DecklinkCaptureTimecodeSource = Decklink_Input_Capture_Timecode_Source
             };
 
@@ -140,7 +140,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     for (int i = 0; i < Fg7GbRne6Z.Count; i++)
                     {
-                        UIQIuG1mD9.Route(Fg7GbRne6Z[i].OutputPinIndex, Fg7GbRne6Z[i].InputPinIndex);
+                        UIQIuG1mD9.Route(Fg7GbRne6Z[i].OutPin, Fg7GbRne6Z[i].InPin);
                     }
                 }
                 catch
@@ -181,7 +181,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // A missing output pin on an unconnected device is logged, and setup
                     // continues.
-                    _logger.Error(DSRes.Strings.ErrorUnknownVCapIn);
+                    _logger.Error(Resources.Resources.Unknown_input_media_format);
                 }
 
                 _videoOutputPin = GfRGjBAIbp.dsVideoOutputPin;
@@ -242,7 +242,7 @@ namespace VisioForge.Controls.VideoCapture
                 // fallback.
                 if (_videoOutputPin == null)
                 {
-                    _videoOutputPin = DSHelper.FindPin(((DSSimpleBaseFilter)GfRGjBAIbp.dsVideoIn).Filter,
+                    _videoOutputPin = FilterPinExtensions.FindPin(((DSSimpleBaseFilter)GfRGjBAIbp.dsVideoIn).Filter,
                         PinDirection.Output, MediaType.Video);
                 }
             }
@@ -382,13 +382,13 @@ namespace VisioForge.Controls.VideoCapture
                 rXCG1QCPXt.InitIntf();
 
                 rXCG1QCPXt.SetEnabled(Video_Effects_Enabled, MotionDetection_Enabled, false, true, true);
-                rXCG1QCPXt.OnBufferEvent24 += heNWI1E5ui;
+                rXCG1QCPXt.OnBufferEvent24 += VideoCaptureSlave_OnVideoFrameBuffer;
 
                 // The 32-bit buffer handler is attached only for madVideoRenderer or when OpenCL
                 // is enabled. The 24-bit handler is always attached.
                 if (Video_Renderer == VFVideoRendererInternal.madVideoRenderer || OpenCL_Enabled)
                 {
-                    rXCG1QCPXt.OnBufferEvent32 += Q9Kd8h84ux;
+                    rXCG1QCPXt.OnBufferEvent32 += VideoCaptureSlave_OnVideoFrameBuffer;
                 }
 
                 // A zero handle is set, so the effects filter gets no window.
@@ -413,8 +413,8 @@ namespace VisioForge.Controls.VideoCapture
 
                 // Removing the handler before adding it keeps a single subscription if this method
                 // runs more than once on the same filter.
-                rXCG1QCPXt.OnMotionEvent -= JouWGsW8nJ;
-                rXCG1QCPXt.OnMotionEvent += JouWGsW8nJ;
+                rXCG1QCPXt.OnMotionEvent -= VideoEffects_OnMotion;
+                rXCG1QCPXt.OnMotionEvent += VideoEffects_OnMotion;
 
                 // Update runs after all motion settings are assigned, so they take effect
                 // together.
@@ -424,7 +424,7 @@ namespace VisioForge.Controls.VideoCapture
                 // configured.
                 if (ChromaKey_Enabled)
                 {
-                    XyAW3D0WaL();
+                    main_Video_AddChromaKey();
                 }
             }
             else

@@ -320,7 +320,7 @@ namespace VisioForge.Controls.VideoCapture
                             var screenInf = new DSInfTee { Name = "WM Network Inf Tee" };
 
                             var inf = screenInf;
-                            inf.SetSharedGraph(this.filterGraph);
+                            inf.Init(this.filterGraph);
 
                             inf.ConnectIn(this.filterGraph, on);
                 

@@ -232,7 +232,7 @@ namespace VisioForge.Controls.VideoCapture
                 dsMainScreen.ScreenHandle = IntPtr.Zero;
             }
 
-            dsMainScreen.Stretch = Video_Renderer_Stretch;
+            dsMainScreen.Stretch = Video_Renderer_Stretch ? VFVideoRendererStretchMode.Stretch : VFVideoRendererStretchMode.Letterbox;
             dsMainScreen.ScreenLeft = Q6FY984X8G;
             dsMainScreen.ScreenTop = y9OYqQRacS;
             dsMainScreen.RendererZOrder = hJIY4fnuu7;
@@ -266,7 +266,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // This relies on the spare renderer input reserved in AddVideoRenderer. When no free
             // input is found, only an error is logged.
-            pinCCout = DSHelper.GetFreePin(dsMainScreen.dsVideoRenderer, PinDirection.Input);
+            pinCCout = GetFreePin(dsMainScreen.dsVideoRenderer, PinDirection.Input);
 
             if (pinCCout == null)
             {

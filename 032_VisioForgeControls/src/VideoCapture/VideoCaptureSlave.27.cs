@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using DirectShowLib;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
@@ -129,7 +130,7 @@ namespace VisioForge.Controls.VideoCapture
 		private void SBEAddAudio()
 		{
 			VCpDj33iSm("AddAudio", "SBE");
-			C6aGx3b2Jv.ConnectAudioInX(RP1IRWAkma, 2, _audioOutputPin);
+			C6aGx3b2Jv.ConnectAudioIn(RP1IRWAkma, _audioOutputPin);
 			if (_audioOutputPin != null)
 			{
 				gm6AMgXo5UPtGOX6FVC(_audioOutputPin);

@@ -12,6 +12,7 @@ using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
 using VisioForge.MediaFramework.AForge;
+using VisioForge.Core.Custom;
 
 namespace VisioForge.Controls.VideoCapture
 {
@@ -39,22 +40,22 @@ namespace VisioForge.Controls.VideoCapture
 
                     string part = normalized.Substring(10, 2);
 
-                    byte check = LT4dLrXSta(value, 1, 154, 161);
+                    byte check = CharUtils.CalculateKeyByte(value, 1, 154, 161);
                     if (part != check.ToString("X2")) return 3;
 
                     part = normalized.Substring(12, 2);
 
-                    check = LT4dLrXSta(value, 11, 242, 121);
+                    check = CharUtils.CalculateKeyByte(value, 11, 242, 121);
                     if (part != check.ToString("X2")) return 3;
 
                     part = normalized.Substring(16, 2);
 
-                    check = LT4dLrXSta(value, 13, 14, 211);
+                    check = CharUtils.CalculateKeyByte(value, 13, 14, 211);
                     if (part != check.ToString("X2").ToUpper(System.Globalization.CultureInfo.InvariantCulture)) return 3;
 
                     part = normalized.Substring(18, 2);
 
-                    check = LT4dLrXSta(value, 1, 131, 27);
+                    check = CharUtils.CalculateKeyByte(value, 1, 131, 27);
                     if (part != check.ToString("X2").ToUpper(System.Globalization.CultureInfo.InvariantCulture)) return 3;
 
                     return 0;
@@ -87,22 +88,22 @@ namespace VisioForge.Controls.VideoCapture
 
                     string part = normalized.Substring(10, 2);
 
-                    byte check = LT4dLrXSta(value, 1, 15, 161);
+                    byte check = CharUtils.CalculateKeyByte(value, 1, 15, 161);
                     if (part != check.ToString("X2")) return 3;
 
                     part = normalized.Substring(12, 2);
 
-                    check = LT4dLrXSta(value, 111, 22, 121);
+                    check = CharUtils.CalculateKeyByte(value, 111, 22, 121);
                     if (part != check.ToString("X2")) return 3;
 
                     part = normalized.Substring(16, 2);
 
-                    check = LT4dLrXSta(value, 131, 14, 211);
+                    check = CharUtils.CalculateKeyByte(value, 131, 14, 211);
                     if (part != check.ToString("X2").ToUpper(System.Globalization.CultureInfo.InvariantCulture)) return 3;
 
                     part = normalized.Substring(18, 2);
 
-                    check = LT4dLrXSta(value, 1, 13, 127);
+                    check = CharUtils.CalculateKeyByte(value, 1, 13, 127);
                     if (part != check.ToString("X2").ToUpper(System.Globalization.CultureInfo.InvariantCulture)) return 3;
 
                     return 0;
@@ -135,22 +136,22 @@ namespace VisioForge.Controls.VideoCapture
 
                     string part = normalized.Substring(10, 2);
 
-                    byte check = LT4dLrXSta(value, 12, 15, 161);
+                    byte check = CharUtils.CalculateKeyByte(value, 12, 15, 161);
                     if (part != check.ToString("X2")) return 3;
 
                     part = normalized.Substring(12, 2);
 
-                    check = LT4dLrXSta(value, 121, 22, 121);
+                    check = CharUtils.CalculateKeyByte(value, 121, 22, 121);
                     if (part != check.ToString("X2")) return 3;
 
                     part = normalized.Substring(16, 2);
 
-                    check = LT4dLrXSta(value, 131, 141, 211);
+                    check = CharUtils.CalculateKeyByte(value, 131, 141, 211);
                     if (part != check.ToString("X2").ToUpper(System.Globalization.CultureInfo.InvariantCulture)) return 3;
 
                     part = normalized.Substring(18, 2);
 
-                    check = LT4dLrXSta(value, 19, 13, 127);
+                    check = CharUtils.CalculateKeyByte(value, 19, 13, 127);
                     if (part != check.ToString("X2").ToUpper(System.Globalization.CultureInfo.InvariantCulture)) return 3;
 
                     return 0;
@@ -183,22 +184,22 @@ namespace VisioForge.Controls.VideoCapture
 
                     string part = normalized.Substring(10, 2);
 
-                    byte check = LT4dLrXSta(value, 12, 145, 161);
+                    byte check = CharUtils.CalculateKeyByte(value, 12, 145, 161);
                     if (part != check.ToString("X2")) return 3;
 
                     part = normalized.Substring(12, 2);
 
-                    check = LT4dLrXSta(value, 121, 242, 121);
+                    check = CharUtils.CalculateKeyByte(value, 121, 242, 121);
                     if (part != check.ToString("X2")) return 3;
 
                     part = normalized.Substring(16, 2);
 
-                    check = LT4dLrXSta(value, 141, 11, 211);
+                    check = CharUtils.CalculateKeyByte(value, 141, 11, 211);
                     if (part != check.ToString("X2").ToUpper(System.Globalization.CultureInfo.InvariantCulture)) return 3;
 
                     part = normalized.Substring(18, 2);
 
-                    check = LT4dLrXSta(value, 19, 143, 127);
+                    check = CharUtils.CalculateKeyByte(value, 19, 143, 127);
                     if (part != check.ToString("X2").ToUpper(System.Globalization.CultureInfo.InvariantCulture)) return 3;
 
                     return 0;
@@ -238,7 +239,7 @@ namespace VisioForge.Controls.VideoCapture
 						fTHGdGGXb1.ProcessFrame(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen,
 							GjGGaneGkr.SampleRate,
 							GjGGaneGkr.Channels,
-							GjGGaneGkr.BitsPerSample, 1));
+							GjGGaneGkr.BitsPerSample, 1, e.SampleTime, e.AudioFormat));
 					}
 				}
 
@@ -247,7 +248,7 @@ namespace VisioForge.Controls.VideoCapture
 					Ne9WKwiBlS(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen,
 						GjGGaneGkr.SampleRate,
 						GjGGaneGkr.Channels,
-						GjGGaneGkr.BitsPerSample, 1));
+						GjGGaneGkr.BitsPerSample, 1, e.SampleTime, e.AudioFormat));
 				}
 			}
 			catch
@@ -352,7 +353,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
 		private void FreeAll(bool onlyStopGraph)
 		{
-			UOpdspAXEr();
+			Clear();
 
 			try
 			{
@@ -420,7 +421,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (aZNEGfOUPr != null)
             {
-                aZNEGfOUPr.Dispose();
+                aZNEGfOUPr.Clean();
                 aZNEGfOUPr = null;
             }
 
@@ -447,8 +448,8 @@ namespace VisioForge.Controls.VideoCapture
 
                     this.aZNEGfOUPr = detector;
 
-                    this.aZNEGfOUPr.OnMotionDetection -= this.W9NW4dbXCS;
-                    this.aZNEGfOUPr.OnMotionDetection += this.W9NW4dbXCS;
+                    this.aZNEGfOUPr.OnMotionDetection -= this.AForge_MotionDetection;
+                    this.aZNEGfOUPr.OnMotionDetection += this.AForge_MotionDetection;
 
                     this.aZNEGfOUPr.Init();
                 }
@@ -462,7 +463,7 @@ namespace VisioForge.Controls.VideoCapture
         private void ApplyFilters(ref VideoFrameBufferEventArgs2 e)
         {
             if (aZNEGfOUPr != null && AForge_Motion_Detection_Enabled)
-				aZNEGfOUPr.ProcessFrame(e.Buffer, e.Width, e.Height, e.PixelFormat);
+				aZNEGfOUPr.ProcessFrame(ref e);
         }
 
         /// <summary>
@@ -472,7 +473,11 @@ namespace VisioForge.Controls.VideoCapture
         private void ApplyFilters(ref SampleGrabberBufferCBEventArgs e)
         {
             if (aZNEGfOUPr != null && AForge_Motion_Detection_Enabled)
-				aZNEGfOUPr.ProcessFrame(e.Buffer, e.Width, e.Height, e.PixelFormat);
+            {
+                bool updateData = false;
+                var frame = new VideoFrameBufferEventArgs2(e.Buffer, e.BufferLen, e.Width, e.Height, e.PixelFormat, (long)(e.SampleTime * 1000), (long)(e.SampleTime * 1000), ref updateData, string.Empty);
+				aZNEGfOUPr.ProcessFrame(ref frame);
+            }
         }
     }
 }

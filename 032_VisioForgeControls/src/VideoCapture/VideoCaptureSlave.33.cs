@@ -418,7 +418,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // The motion matrix is cloned so the subscriber gets an array the detector will
                 // not overwrite on the next frame.
-                this.jUgWsMmeAk(this, new MotionDetectionEventArgs(e.GetBlobsOrigin(), (byte[])e.GetMotionMatrix().Clone()));
+                this.jUgWsMmeAk(this, new MotionDetectionEventArgs(e.Level, (byte[])e.Matrix.Clone()));
             }
         }
         #endregion

@@ -9,6 +9,7 @@ namespace VisioForge.Controls.VideoCapture
     using MediaFramework;
     using MediaFramework.Classes;
     using MediaFramework.OpenCL;
+    using Shared.MFP;
     using Shared.NAudio.VisioForge;
     using Types;
     using VisioForge.MediaFramework.BDA;
@@ -42,7 +43,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             // Returns the free pin found by DSHelper for the given direction; the result may be
             // null when every pin of that direction is already connected.
-            return DSHelper.GetFreePin(filter, direction);
+            return VisioForge.Shared.Helpers.FilterHelper.GetFreePin(filter, direction);
         }
 
         internal static IPin GetCCOutputPin(DSVideoCaptureSource source)

@@ -194,7 +194,7 @@ namespace VisioForge.Controls.VideoCapture
         private D3DDISPLAYMODE jiRYhx4lpB;
         private bool JreGBShHWU;
         private IAMDroppedFrames jUgIQHtVvD;
-        private System.EventHandler<MotionDetectionEventArgs> jUgWsMmeAk;
+        private System.EventHandler<MotionDetectionEventArgs> jUgWsMmeAk => this.OnMotion;
         private int K1gEVdhQ2y;
         private VisioForge.Types.DecklinkInput k5VjCeA1yq;
         private int KavYjkSrZp;
@@ -523,7 +523,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSVUMeter Gr1GD90LlX { get => vuMeter; set => vuMeter = value; }
         private object graphHelper;
         private System.Collections.Generic.List<string> HBgEY5hj3M;
-        private object hJIY4fnuu7;
+        private int hJIY4fnuu7;
         private object ICompressor;
         private VisioForge.MediaFramework.Classes.DSVLCSource IgQIC8s2HA;
         private VisioForge.MediaFramework.Classes.DSBaseFilter IVideoPositionOverlay;
@@ -562,7 +562,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<VFMFPVideoEffect> Pr0YF8L1Bq { get => mfpVideoEffects; set => mfpVideoEffects = value; }
         private object ProcessingFilter_OnBufferEvent24;
         private object ProcessingFilter_OnBufferEvent32;
-        private object Q6FY984X8G;
+        private int Q6FY984X8G;
         private int QUyWOq6VJe;
         private DSAudioEffects rUwIJ0MEIP { get => audioEffects; set => audioEffects = value; }
         private object screenSource;
@@ -608,7 +608,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSWebMEncoder webmMuxer;
         private System.Collections.Generic.List<VFCrossBarInputPin> WRbG7kJnUM { get => crossBarInputPins; set => crossBarInputPins = value; }
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSTVCountry> XutGOAJqur;
-        private object y9OYqQRacS;
+        private int y9OYqQRacS;
         private System.Collections.Generic.List<VFOSDLayer> yAlYkFidDE { get => osdLayers; set => osdLayers = value; }
         private MFPMotionDetector YblWonfty8;
         private object ygLWykUR7bKHe2SVgY;

@@ -63,6 +63,43 @@ namespace VisioForge.Controls.VideoCapture
         }
 
         /// <summary>
+        /// Motion found by the effects filter: its matrix copied, with the level the filter gives.
+        /// </summary>
+        private void VideoEffects_OnMotion(object sender, MotionDetectionInternalEventArgs e)
+        {
+            if (e.Buffer == IntPtr.Zero || e.BufferLen <= 0)
+            {
+                return;
+            }
+
+            var matrix = new byte[e.BufferLen];
+            Marshal.Copy(e.Buffer, matrix, 0, e.BufferLen);
+            OnMotion?.Invoke(this, new MotionDetectionEventArgs(e.Similarity, matrix));
+        }
+
+        private void AForge_MotionDetection(object sender, AFMotionDetectionEventArgs e)
+        {
+            OnAForgeMotionDetection?.Invoke(this, e);
+        }
+
+        /// <summary>
+        /// What the tuner source was built with, for the debug log.
+        /// </summary>
+        private string GetBDADebugInfo()
+        {
+            return "BDA source: " + dsBDASource.Name + ", receiver: " + dsBDASource.Receiver_Name + ", type: " + dsBDASource.SourceType
+                + ", video pin: " + (dsBDASource.dsVideoOutputPin != null) + ", audio pin: " + (dsBDASource.dsAudioOutputPin != null);
+        }
+
+        /// <summary>
+        /// Releases the main screen's renderer of an earlier graph, so that none of its state carries over.
+        /// </summary>
+        private void ResetVideoRenderer()
+        {
+            dsMainScreen?.Clear();
+        }
+
+        /// <summary>
         /// Clears a filter wrapper of the teardown (its graph links and interfaces).
         /// </summary>
         private static void ClearFilter(object filter)

@@ -1,7 +1,7 @@
 namespace VisioForge.MediaFramework.Classes
 {
     /// <summary>
-    /// The capture slave's name for the resize filter's interpolation.
+    /// The capture slave's names for the resize filter's interpolation, its turn and its update.
     /// </summary>
     public partial class DSResize
     {
@@ -10,5 +10,11 @@ namespace VisioForge.MediaFramework.Classes
             get => FilterMode;
             set => FilterMode = value;
         }
+
+        /// <summary>The turn the filter gives the picture.</summary>
+        public VisioForge.Types.VFRotateMode RotateMode { get; set; }
+
+        /// <summary>Hands the current settings to the filter, as <see cref="Apply"/>.</summary>
+        public void Update() => this.Apply();
     }
 }
