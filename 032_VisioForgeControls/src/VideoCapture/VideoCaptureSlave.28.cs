@@ -212,7 +212,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // OnStop is detached before StopWriter, so stopping the writer here does not
                     // raise this instance's stop handler.
-                    this.outputWriter.OnStop -= this.OutputWriter_OnStop;
+                    this.outputWriter.OnStop -= this.Wx7WqeJG7g;
                     // The writer is stopped and then released. Reversing these would release a
                     // filter that may still be writing.
                     StopFilter(this.outputWriter);

@@ -83,7 +83,7 @@ namespace VisioForge.Controls.VideoCapture
 			    dsScreen.Width = this.VideoInWidth;
 			    dsScreen.Renderer = this.Video_Renderer;
 
-                dsScreen.SetupGraph(this.filterGraph, 0);
+                dsScreen.InitRenderer(this.filterGraph, 0);
 
 			    dsScreen.GetInPin(1, out inPin);
 			    // Screen 0 takes tee output 2, screen 1 takes output 3, and so on, as output 1
@@ -103,7 +103,7 @@ namespace VisioForge.Controls.VideoCapture
 
 			    // The renderer is connected after the tee link, so a failed tee connection leaves
 			    // this screen's renderer unfed rather than stopping the loop.
-			    dsScreen.ConnectRenderer(this.filterGraph);
+			    dsScreen.UpdateRenderer(this.filterGraph);
 		    }
 	    }
 
@@ -365,7 +365,7 @@ namespace VisioForge.Controls.VideoCapture
 			source.MPEGVideoDecoder = this.MPEG_Video_Decoder;
 
 			source.Filename = this.Output_Filename;
-			source.DVDecoderVideoResolution = this.DV_Decoder_Video_Resolution;
+			source.DVDecVideoRes = this.DV_Decoder_Video_Resolution;
 		}
 	}
 	#endregion

@@ -278,28 +278,28 @@ namespace VisioForge.Controls.VideoCapture
 
                         for (int i = 0; i < Pr0YF8L1Bq.Count; i++)
                         {
-                            if (((BaseEffectNet)Pr0YF8L1Bq[i]).Enabled)
+                            if (Pr0YF8L1Bq[i].Enabled)
                             {
                                 // An effect runs when the sample time in milliseconds falls inside
                                 // [StartTime, StopTime], bounds included. It also runs always when
                                 // both bounds are 0.
-                                if ((((BaseEffectNet)Pr0YF8L1Bq[i]).StartTime <=
+                                if ((Pr0YF8L1Bq[i].StartTime <=
                                      e.SampleTime * 1000 &&
-                                     ((BaseEffectNet)Pr0YF8L1Bq[i]).StopTime
+                                     Pr0YF8L1Bq[i].StopTime
                                      >= e.SampleTime * 1000) ||
-                                    ((((BaseEffectNet)Pr0YF8L1Bq[i]).StartTime == 0 &&
-                                      ((BaseEffectNet)Pr0YF8L1Bq[i]).StopTime == 0))
+                                    ((Pr0YF8L1Bq[i].StartTime == 0 &&
+                                      Pr0YF8L1Bq[i].StopTime == 0))
                                     )
                                 {
                                     // A failing effect is logged and skipped, so the remaining
                                     // effects in the list still run.
                                     try
                                     {
-                                        pFyBPPHRLeUtVAy1Cst(cDvEhJvbjZ, e.Buffer, w, h, Pr0YF8L1Bq[i], (int)(e.SampleTime * 1000));
+                                        cDvEhJvbjZ.ProcessEffect(e.Buffer, w, h, 0, Pr0YF8L1Bq[i], TimeSpan.FromMilliseconds((int)(e.SampleTime * 1000)), 0);
                                     }
                                     catch
                                     {
-                                        _logger.Error("Unable to apply video effect: " + ((BaseEffectNet)Pr0YF8L1Bq[i]).Type);
+                                        _logger.Error("Unable to apply video effect: " + Pr0YF8L1Bq[i].Type);
                                     }
                                 }
                             }
@@ -307,7 +307,7 @@ namespace VisioForge.Controls.VideoCapture
                         #endregion
                     }
 
-                    ANpdBQX7Y5(ref e);
+                    ApplyFilters(ref e);
                 }
 
                 // The managed copy is taken after the in-place effects. The barcode reader, face
@@ -323,7 +323,7 @@ namespace VisioForge.Controls.VideoCapture
                     #region Barcode reader
                     if (this.rCcI9F2dwm != null)
                     {
-                        q32QrcHyUDDkqddoOTZ(this.rCcI9F2dwm,
+                        this.rCcI9F2dwm.Process(
                                             this.E6gGvSYcdh, 
                                             w,
                                             h); 
@@ -334,7 +334,7 @@ namespace VisioForge.Controls.VideoCapture
                 if (this.FaceTracking_Enabled)
                 {
                     #region FaceTracking
-                    source_OnPreviewSampleFaceDetection(this, e);
+                    source_OnPreviewSampleFaceDetection(e);
 
                     #endregion
                 }

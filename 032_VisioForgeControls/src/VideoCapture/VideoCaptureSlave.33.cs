@@ -157,14 +157,14 @@ namespace VisioForge.Controls.VideoCapture
             if (vMUWB7boEI == null)
             {
                 HaarCascade cascade = new FaceHaarCascade();
-                vMUWB7boEI = new HaarObjectDetector(cascade, FaceTracking_MinimumWindowSize, FaceTracking_SearchMode, FaceTracking_ScaleFactor, FaceTracking_ScalingMode);
+                vMUWB7boEI = new HaarObjectDetector(cascade, FaceTracking_MinimumWindowSize, (ObjectDetectorSearchMode)FaceTracking_SearchMode, FaceTracking_ScaleFactor, (ObjectDetectorScalingMode)FaceTracking_ScalingMode);
             }
 
             if (VPtWwYU3mx == null)
             {
                 VPtWwYU3mx = new Camshift
                 {
-                    Mode = FaceTracking_ColorMode,
+                    Mode = (CamshiftMode)FaceTracking_ColorMode,
                     Conservative = true,
                     AspectRatio = 1.5f
                 };
@@ -329,7 +329,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         // The flipping conversions here turn the bottom-up sample into a top-down
                         // bitmap and back when writing.
-                        ImageHelper.ByteArrayToBitmapFlip(rgbBuffer, width, height, format, ref imgPreview);
+                        ImageHelper.ByteArrayToBitmap(rgbBuffer, width, height, format, ref imgPreview, true);
 
                         needsFlip = false;
                         VideoFrameBitmapEventArgs ve = new VideoFrameBitmapEventArgs(ref imgPreview, ref needsFlip, (long)e.SampleTime, (long)e.SampleTime, string.Empty);
@@ -337,7 +337,8 @@ namespace VisioForge.Controls.VideoCapture
 
                         if (ve.UpdateData)
                         {
-                            ImageHelper.BitmapToIntPtrFlip(ref imgPreview, width, height, format, e.Buffer, e.BufferLen);
+                            imgPreview.RotateFlip(RotateFlipType.RotateNoneFlipY);
+                            ImageHelper.BitmapToIntPtr(imgPreview, e.Buffer, width, height, format);
                         }
 
                         // Not reached if the callback or write-back throws, leaving that bitmap to

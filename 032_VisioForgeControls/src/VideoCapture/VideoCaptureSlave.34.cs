@@ -237,7 +237,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object RectangleToMFRect(System.Drawing.Rectangle rectangle)
         {
-            return (MediaFoundation.Misc.MFRect)rectangle;
+            return (MediaFoundation.MFRect)rectangle;
         }
 
         /// <summary>

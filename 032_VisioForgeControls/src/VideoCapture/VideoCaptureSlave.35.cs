@@ -404,7 +404,7 @@ namespace VisioForge.Controls.VideoCapture
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static bool IsVMR9Supported()
         {
-            return Filter_Supported_VMR9();
+            return VideoCaptureCore.Filter_Supported_VMR9();
         }
 
 
@@ -603,14 +603,14 @@ namespace VisioForge.Controls.VideoCapture
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetEffectID(object effect, int id)
         {
-            ((BaseEffectNet)effect).ID = id;
+            ((VFMFPVideoEffect)effect).ID = id;
         }
 
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetEffectEnabled(object effect, bool enabled)
         {
-            ((BaseEffectNet)effect).Enabled = enabled;
+            ((VFMFPVideoEffect)effect).Enabled = enabled;
         }
 
 
@@ -621,14 +621,14 @@ namespace VisioForge.Controls.VideoCapture
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetEffectStartTime(object effect, int time)
         {
-            ((BaseEffectNet)effect).StartTime = time;
+            ((VFMFPVideoEffect)effect).StartTime = time;
         }
 
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetEffectStopTime(object effect, int time)
         {
-            ((BaseEffectNet)effect).StopTime = time;
+            ((VFMFPVideoEffect)effect).StopTime = time;
         }
 
 
@@ -656,7 +656,7 @@ namespace VisioForge.Controls.VideoCapture
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static int GetEffectID(object effect)
         {
-            return ((BaseEffectNet)effect).ID;
+            return ((VFMFPVideoEffect)effect).ID;
         }
 
 
@@ -709,7 +709,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             // The pointer must address a buffer large enough for the whole bitmap, which is not
             // checked here. A too-small buffer is overrun.
-            ImageHelper.BitmapToIntPtr((Bitmap)bitmap, pointer);
+            ImageHelper.BitmapToIntPtr((Bitmap)bitmap, pointer, false);
         }
 
 

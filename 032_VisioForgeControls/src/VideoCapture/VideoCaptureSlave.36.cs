@@ -302,9 +302,9 @@ namespace VisioForge.Controls.VideoCapture
             source.InternalMPEGEncoder = encoder;
         }
 
-        internal static int SetAudioInputFormat(IPin pin, string format, bool useBestFormat, int channels)
+        internal static int SetAudioInputFormat(IPin pin, string format, bool useBestFormat, int latency)
         {
-            return DSHelper.AudioInput_SetFormat(pin, format, useBestFormat, channels);
+            return DSHelper.ApplyAudioFormat(pin, format, useBestFormat, latency);
         }
 
         internal static int ConnectWebMAudioIn(DSWebMEncoder encoder, IFilterGraph2 graph, IPin pin)

@@ -128,7 +128,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ClearCUDAEncoder(object encoder)
         {
-            ((DSH264CUDAEncoder)encoder).Clear();
+            ((DSH264CUDAEncoder)encoder).Clear(null);
         }
 
         /// <summary>

@@ -191,7 +191,7 @@ namespace VisioForge.Controls.VideoCapture
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetMotionDropFramesEnabled(object effects, bool value)
         {
-            ((MediaFramework.Classes.DSVideoEffectsPro)effects).MotionDropFramesEnabled = value;
+            ((MediaFramework.Classes.DSVideoEffectsPro)effects).MotionDropFrames = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -260,7 +260,7 @@ namespace VisioForge.Controls.VideoCapture
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetWMVAudioLanguageId(object encoder, object value)
         {
-            ((MediaFramework.Classes.DSWMVEncoder)encoder).WMV_Custom_Audio_rfc1766langid = (string)value;
+            ((MediaFramework.Classes.DSWMVEncoder)encoder).Custom_Audio_rfc1766langid = (string)value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -287,12 +287,13 @@ namespace VisioForge.Controls.VideoCapture
         }
 
         /// <summary>
-        /// The value must be a DSWMVCustomProfile. Null passes the cast and is assigned as it is.
+        /// The value must be the profile's text (the encoder keeps its profile as text). Null passes the cast and is
+        /// assigned as it is.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetWMVProfile(object encoder, object value)
         {
-            ((MediaFramework.Classes.DSWMVEncoder)encoder).WMVProfile = (VisioForge.MediaFramework.DSWMVCustomProfile)value;
+            ((MediaFramework.Classes.DSWMVEncoder)encoder).WMVProfile = (string)value;
         }
 
         /// <summary>
@@ -393,7 +394,7 @@ namespace VisioForge.Controls.VideoCapture
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetWMVNetworkMaximumClients(object encoder, int value)
         {
-            ((MediaFramework.Classes.DSWMVEncoder)encoder).Network_Streaming_Maximum_Clients = value;
+            ((MediaFramework.Classes.DSWMVEncoder)encoder).Network_Streaming_WMV_Maximum_Clients = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -131,7 +131,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static void SetFFMPEGOutputFormat(DSFFMPEGEncoder encoder, VFFFMPEGOutputFormat value)
         {
-            encoder.OutputFormat = value;
+            encoder.OutputFormat = (FFMPEGOutputFormat)value;
         }
 
         internal static void SetFFMPEGAudioAvailable(DSFFMPEGEncoder encoder, bool value)
@@ -161,7 +161,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static void SetFFMPEGTVSystem(DSFFMPEGEncoder encoder, VFFFMPEGTVSystem value)
         {
-            encoder.TVSystem = value;
+            encoder.TVSystem = (VFFFMPEGDLLTVSystem)value;
         }
 
         /// <summary>
@@ -224,7 +224,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static void ClearSBEEncoder(DSSBEEncoder encoder)
         {
-            encoder.Clear();
+            encoder.Clear(null);
         }
 
         internal static void SetSBEFilename(DSSBEEncoder encoder, string filename)

@@ -209,7 +209,7 @@ namespace VisioForge.Controls.VideoCapture
         private DirectShowLib.IFilterGraph2 Load_Filter { get => _internalTempFilterGraph; set => _internalTempFilterGraph = value; }
         private System.Resources.ResourceManager LocRM;
         private System.EventHandler<AFFaceDetectionEventArgs> lpuWATTrMQ;
-        private byte LR2Gi4aGLA;
+        private byte[] LR2Gi4aGLA;
         private bool LvAYocbfbk;
         private VisioForge.MediaFramework.Classes.DSFileWriter m4aFile;
         private int M5TIhYY2Qi;
@@ -239,7 +239,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.Types.VFScreenCaptureMode mq6PXIbQQB;
         private System.Drawing.Bitmap MrIYWw6tSx;
         private int mRVXMxFNVN;
-        private byte MS2YaSfd8K;
+        private byte[] MS2YaSfd8K;
         private bool must_pause;
         private bool muZPppgKAj;
         private int mVideoInHeight;
@@ -285,7 +285,7 @@ namespace VisioForge.Controls.VideoCapture
         private bool npUWncN5F3;
         private bool NRXj0mbXIQ;
         private VisioForge.MediaFramework.Classes.DSBaseFilter o2YIA1OQcl;
-        private byte o4SGzhxjDF;
+        private byte[] o4SGzhxjDF;
         private VisioForge.MediaFramework.Classes.DSBaseFilter OGXIZYuFHu;
         private DSOpenCL openCL;
         private DirectShowLib.DsDevice[] OrnIV9Z6RA;
@@ -309,7 +309,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.Types.VFMotionCHLColor PS1jsREes0;
         private VisioForge.MediaFramework.Classes.DSBaseFilter pSUIf3oJmo;
         private bool Pt8X80JCfF;
-        private byte PUrYpAiq0Q;
+        private byte[] PUrYpAiq0Q;
         private string PXBjQGcuip;
         private VisioForge.Types.VFFFMPEGTVSystem pxcXOGU5E7;
         private System.Drawing.Bitmap q1EY33DMGq;
@@ -348,7 +348,7 @@ namespace VisioForge.Controls.VideoCapture
         private string t7sjerBplL;
         private VideoInfoHeader t9OWCOjRlP;
         private VisioForge.Types.VFWMVTVSystem tdDXrpvIH6;
-        private byte TFWY5yPoEg;
+        private byte[] TFWY5yPoEg;
         private bool tHQXcBH3aQ;
         private System.Timers.Timer THVITHy4oR;
         private bool Tj2jBNxTCZ;
@@ -408,7 +408,7 @@ namespace VisioForge.Controls.VideoCapture
         private DecklinkAnalogOutput x73jwluKLI;
         private System.EventHandler<VideoFrameRAWBufferEventArgs> xdUW1epqdB;
         private System.Drawing.Color XEuXvJZGJi;
-        private byte XIlYVNgy7u;
+        private byte[] XIlYVNgy7u;
         private System.Drawing.Bitmap XIMG0ZZRac;
         private bool XJ2PG59SDi;
         private string xm4XNY8Ek7;
@@ -464,7 +464,6 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource _videoCaptureSource { get => GfRGjBAIbp; set => GfRGjBAIbp = value; }
         private object _videoEffectsForm;
         private System.Windows.Forms.Control _videoRendererWindow { get => yZxWYLJAGT; set => yZxWYLJAGT = value; }
-        private object AC9Zq7Vr1BviDO8cKA;
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSVideoCaptureSource> allCS;
         private System.Collections.Generic.List<string> anBYzGTlBD;
         private System.Collections.Generic.List<string> at0YtcXJk8;
@@ -518,7 +517,7 @@ namespace VisioForge.Controls.VideoCapture
         private DirectShowLib.ICaptureGraphBuilder2 gF1IUWUvbg { get => _captureGraphBuilder; set => _captureGraphBuilder = value; }
         private VisioForge.MediaFramework.BDA.DSBDASource GgNGPQmvx5;
         private DSOpenCL gGtGkT7a7h { get => openCL; set => openCL = value; }
-        private object GofYXrs6OH;
+        private System.IntPtr GofYXrs6OH;
         private DSOpenCL gpu { get => openCL; set => openCL = value; }
         private VisioForge.MediaFramework.Classes.DSVUMeter Gr1GD90LlX { get => vuMeter; set => vuMeter = value; }
         private object graphHelper;
@@ -551,7 +550,7 @@ namespace VisioForge.Controls.VideoCapture
         private object outputEncoder;
         private VisioForge.MediaFramework.Classes.DSBaseFilter outputMuxer;
         private object outputSettings;
-        private object outputWriter;
+        private VisioForge.MediaFramework.Classes.DSNetworkSourceFFMPEG outputWriter { get => KeHI75dxyD; set => KeHI75dxyD = value; }
         private object owner;
         private VisioForge.MediaFramework.Classes.DSBaseFilter pauseasmux;
         private VisioForge.MediaFramework.Classes.DSSampleGrabber pausegrabber;
@@ -611,7 +610,6 @@ namespace VisioForge.Controls.VideoCapture
         private int y9OYqQRacS;
         private System.Collections.Generic.List<VFOSDLayer> yAlYkFidDE { get => osdLayers; set => osdLayers = value; }
         private MFPMotionDetector YblWonfty8;
-        private object ygLWykUR7bKHe2SVgY;
         private System.Collections.Generic.List<string> yHkG6VcTUZ;
         private VisioForge.MediaFramework.Classes.VFEventWorker zAwYfnJr0m;
     }

@@ -6,6 +6,7 @@ namespace VisioForge.Controls.VideoCapture
     using DirectShowLib;
 
     using VisioForge.MediaFramework.Classes;
+    using VisioForge.Shared.MFP;
     using VisioForge.Types;
 
     /// <summary>
@@ -97,6 +98,44 @@ namespace VisioForge.Controls.VideoCapture
         private void ResetVideoRenderer()
         {
             dsMainScreen?.Clear();
+        }
+
+        /// <summary>
+        /// Draws an RGB24 picture (the preroll mark) onto an RGB24 frame at left/top.
+        /// </summary>
+        private static void YS2DkM7z2ajR3Jx4gnf(IntPtr picture, int pictureWidth, int pictureHeight, IntPtr frame, int width, int height, int left, int top)
+        {
+            MFP.Draw_RGB24OnRGB24S(picture, pictureWidth, pictureHeight, ImageHelper.GetStrideRGB24(pictureWidth), frame, width, height, ImageHelper.GetStrideRGB24(width), left, top);
+        }
+
+        /// <summary>
+        /// The preroll mark on a picture-in-picture frame, as the main grabber draws it on its frames.
+        /// </summary>
+        private void SuppressOSD28bpp(IntPtr frame, int width, int height)
+        {
+            if (GxCI4lRMZP > 0)
+            {
+                YS2DkM7z2ajR3Jx4gnf(GofYXrs6OH, 120, 30, frame, width, height, 0, 0);
+            }
+        }
+
+        /// <summary>
+        /// In debug mode, logs a grabbed frame whose buffer is missing or smaller than its RGB24 size.
+        /// </summary>
+        private void CheckBuffer(SampleGrabberBufferCBEventArgs e, string source)
+        {
+            if (Debug_Mode && (e.Buffer == IntPtr.Zero || e.BufferLen < ImageHelper.GetStrideRGB24(e.Width) * e.Height))
+            {
+                _logger.Debug(source + ": frame buffer of " + e.BufferLen + " bytes for " + e.Width + "x" + e.Height);
+            }
+        }
+
+        /// <summary>
+        /// The obfuscator's start-up call on this class (Slave.35's InitializeStatic): the static state it would set up
+        /// is set by the class's own initialisers in this build.
+        /// </summary>
+        private static void Y2bd6ZX6ek()
+        {
         }
 
         /// <summary>
