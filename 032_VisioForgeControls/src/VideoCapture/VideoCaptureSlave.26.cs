@@ -86,7 +86,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         if (_openClProcessor != null)
                         {
-                            _openClProcessor.UpdateKernelFirst();
+                            _openClProcessor.UpdateKernel();
                         }
                     }
                     #endregion
@@ -175,7 +175,7 @@ namespace VisioForge.Controls.VideoCapture
                         Mode == VFVideoCaptureMode.AudioCapture)
                     {
                         // init graph
-                        InitSeparateCapture();
+                        AddBridgeSourcePart();
 
                         _separateFilterGraph = (IFilterGraph2)new FilterGraph();
                         _separateCaptureGraphBuilder = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
@@ -373,7 +373,8 @@ namespace VisioForge.Controls.VideoCapture
 
                                 _logger.Debug("Video capture device will be used as audio source.");
 
-                                _audioOutputPin = (IPin)_videoCaptureDeviceFilter.GetAudioPin();
+                                _videoCaptureDeviceFilter.FindAudioOutput();
+                                _audioOutputPin = _videoCaptureDeviceFilter.AudioOutputPin;
                             }
                         }
                     }
@@ -505,23 +506,23 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         if (Network_Streaming_Format == VFNetworkStreamingFormat.IceCast_MP3_Audio)
                         {
-                            CreateIceCastStreaming();
+                            AddNetworkStreamingOutput();
                         }
                         else if (Network_Streaming_Format == VFNetworkStreamingFormat.Stream_Flash_FLV)
                         {
-                            CreateFlashStreaming();
+                            AddNetworkStreamingOutput();
                         }
                         else if (Network_Streaming_Format == VFNetworkStreamingFormat.IP_Licensing_MJPEG_Cloud ||
                             Network_Streaming_Format == VFNetworkStreamingFormat.Wowza_Media_Indexer_MJPEG ||
                             Network_Streaming_Format == VFNetworkStreamingFormat.YouTube_RTMP_MJPEG_Generic)
                         {
-                            CreateMJPEGStreaming();
+                            AddNetworkStreamingOutput();
                         }
                         else if (Network_Streaming_Format == VFNetworkStreamingFormat.IP_Licensing_H264_Cloud ||
                             Network_Streaming_Format == VFNetworkStreamingFormat.YouTube_RTMP_H264_Generic ||
                             Network_Streaming_Format == VFNetworkStreamingFormat.Wowza_Streamer_H264)
                         {
-                            CreateH264Streaming();
+                            BuildNetworkStreamingSoftware();
                         }
                     }
                     else if (Decklink_Output_Enabled)
@@ -708,13 +709,13 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (SeparateCapture_Enabled)
                     {
-                        ConnectSeparateCaptureVideo();
+                        ConnectVideoInput();
                         // With video-only separate capture, the muxer is created here. When audio
                         // is recorded, it is created after the audio branch is connected (step
                         // 11), so that both streams reach it.
                         if (!Audio_RecordAudio && _separateCaptureMuxer == null)
                         {
-                            CreateSeparateCaptureMuxer();
+                            AddBridgeCapturePart();
                         }
                     }
 
@@ -781,11 +782,11 @@ namespace VisioForge.Controls.VideoCapture
 
                         if (SeparateCapture_Enabled)
                         {
-                            ConnectSeparateCaptureAudio();
+                            ConnectAudioInput();
                             if (_separateCaptureMuxer == null)
-                                CreateSeparateCaptureMuxer();
+                                AddBridgeCapturePart();
 
-                            CompleteSeparateCaptureAudio();
+                            GetAudioOutput();
                         }
                     }
                     #endregion
@@ -801,7 +802,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (SeparateCapture_Enabled)
                     {
-                        PrepareSeparateCaptureOutput();
+                        GetVideoOutput();
                     }
 
                     switch (Output_Format)
@@ -828,12 +829,12 @@ namespace VisioForge.Controls.VideoCapture
                             }
                         case VFVideoCaptureOutputFormat.DV:
                             {
-                                CreateDVOutput();
+                                AddDVVideo();
                                 break;
                             }
                         case VFVideoCaptureOutputFormat.MP4_Legacy:
                             {
-                                CreateMP4LegacyOutput();
+                                create_h264_cuda_graph_video();
                                 break;
                             }
 
@@ -841,7 +842,7 @@ namespace VisioForge.Controls.VideoCapture
                         case VFVideoCaptureOutputFormat.DirectCaptureMKV:
                             {
                                 if (Mode == VFVideoCaptureMode.IPVideoCapture)
-                                    CreateIPDirectCaptureOutput();
+                                    InitDirectCapture();
                                 else
                                     _logger.Error("DirectCaptureMKV output can be used only for IP cameras and capture devices with H264 output.");
                                 break;
@@ -856,14 +857,14 @@ namespace VisioForge.Controls.VideoCapture
                                 // x264 encoder filter, or that encoder filter itself. Anything
                                 // else is only logged and no file output is built.
                                 if (Mode == VFVideoCaptureMode.IPVideoCapture)
-                                    CreateIPDirectCaptureOutput();
+                                    InitDirectCapture();
                                 else if (Mode == VFVideoCaptureMode.VideoCapture &&
                                     _videoCaptureDeviceFilter.DeviceType == VFDeviceType.Video_Compression_Driver &&
                                     _videoCaptureDeviceFilter.DeviceSubtype != VFDeviceSubtype.MS_x264_Encoder_Filter)
-                                    CreateDeviceDirectCaptureOutput();
+                                    BuildDirectCaptureMP4();
                                 else if (Mode == VFVideoCaptureMode.VideoCapture &&
                                     _videoCaptureDeviceFilter.DeviceSubtype == VFDeviceSubtype.MS_x264_Encoder_Filter)
-                                    CreateEncoderFilterDirectCaptureOutput();
+                                    SetupSensorayMP4Capture();
                                 else
                                     _logger.Error("DirectCaptureMP4 output can be used only for IP cameras and capture devices with H264 output.");
 
@@ -873,17 +874,17 @@ namespace VisioForge.Controls.VideoCapture
 
                         case VFVideoCaptureOutputFormat.Custom:
                             {
-                                CreateCustomOutput(Output_Filename);
+                                SetupCustomOutput();
                                 break;
                             }
                         case VFVideoCaptureOutputFormat.FFMPEG:
                             {
-                                CreateFFMPEGOutput();
+                                FFMPEGAddVideo(Output_Filename);
                                 break;
                             }
                         case VFVideoCaptureOutputFormat.MPEG_TS:
                             {
-                                CreateMPEGTSOutput();
+                                MSMPEG2AddVideo();
                                 break;
                             }
                         case VFVideoCaptureOutputFormat.AudioOnly:
@@ -907,7 +908,7 @@ namespace VisioForge.Controls.VideoCapture
                                         BuildMP4AddVideo();
                                         break;
                                     case VFEncryptionFormat.Format2:
-                                        CreateMP4LegacyOutput();
+                                        create_h264_cuda_graph_video();
                                         break;
                                 }
 
@@ -947,12 +948,12 @@ namespace VisioForge.Controls.VideoCapture
                                 }
                             case VFVideoCaptureOutputFormat.WMA:
                                 {
-                                    CreateWMAOutput(true);
+                                    AddWMArchive();
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.MP3:
                                 {
-                                    CreateMP3Output();
+                                    AddLAMEAudioEncoder(true);
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.ACM:
@@ -962,7 +963,7 @@ namespace VisioForge.Controls.VideoCapture
                                 }
                             case VFVideoCaptureOutputFormat.DV:
                                 {
-                                    CreateDVAudioEncoder();
+                                    AddDVAudio();
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.Custom:
@@ -977,7 +978,7 @@ namespace VisioForge.Controls.VideoCapture
                                 }
                             case VFVideoCaptureOutputFormat.MPEG_TS:
                                 {
-                                    CreateMPEGTSAudioEncoder();
+                                    MSMPEG2AddAudio();
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.AudioOnly:
@@ -987,7 +988,7 @@ namespace VisioForge.Controls.VideoCapture
                                 }
                             case VFVideoCaptureOutputFormat.MP4_Legacy:
                                 {
-                                    CreateMP4LegacyAudioEncoder();
+                                    create_h264_cuda_graph_audio();
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.MP4:
@@ -1003,7 +1004,7 @@ namespace VisioForge.Controls.VideoCapture
                                             BuildMP4AddAudio();
                                             break;
                                         case VFEncryptionFormat.Format2:
-                                            CreateMP4LegacyAudioEncoder();
+                                            create_h264_cuda_graph_audio();
                                             break;
                                     }
                                     break;
@@ -1065,7 +1066,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     _logger.Debug("Capture - Step 16");
 
-                    PrepareMainScreen();
+                    AddVideoRenderer();
 
                     // A single screen connects directly. With additional screens,
                     // ConnectMultiScreen takes the pin and fans it out.
@@ -1110,7 +1111,7 @@ namespace VisioForge.Controls.VideoCapture
                             _videoInfTee.GetOutPin(3, out _videoPreviewPin);
                         }
 
-                        PrepareMainScreen();
+                        AddVideoRenderer();
 
                         if (_additionalScreens.Count == 0)
                         {
@@ -1120,7 +1121,7 @@ namespace VisioForge.Controls.VideoCapture
                         }
                         else
                         {
-                            ConnectMultiScreen(_videoPreviewPin);
+                            ConfigureMultiscreen(_videoPreviewPin);
                         }
                     }
                 }
@@ -1235,7 +1236,7 @@ namespace VisioForge.Controls.VideoCapture
                     // the session.
                     if (Video_Still_Frames_Grabber_Enabled)
                     {
-                        CreateStillFramesGrabber();
+                        AddStillSampleGrabber();
                     }
                 }
                 catch

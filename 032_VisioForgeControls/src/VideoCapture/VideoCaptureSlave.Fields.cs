@@ -437,10 +437,10 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<string> _additionalAudioSources { get => HBgEY5hj3M; set => HBgEY5hj3M = value; }
         private System.Collections.Generic.List<DSScreen> _additionalScreens { get => screens; set => screens = value; }
         private DirectShowLib.DsDevice[] _allFilters { get => vKfIeS5yVu; set => vKfIeS5yVu = value; }
-        private object _audioBalance;
-        private object _audioOnlyEncoder;
+        private int _audioBalance;
+        private VisioForge.MediaFramework.Classes.DSACMEncoder _audioOnlyEncoder { get => nqXW8aHuoA; set => nqXW8aHuoA = value; }
         private System.Windows.Forms.Timer _audioOnlyTimer;
-        private object _audioVolume;
+        private int _audioVolume;
         private System.Collections.Generic.List<VFCrossBarConnections> _crossBarConnections { get => crossBarConnections; set => crossBarConnections = value; }
         private System.Collections.Generic.List<VFCrossBarInputPin> _crossBarInputPins { get => crossBarInputPins; set => crossBarInputPins = value; }
         private System.Collections.Generic.List<VFCrossBarOutputPin> _crossBarOutputs { get => crossBarOutputPins; set => crossBarOutputPins = value; }
@@ -458,7 +458,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSBaseFilter _previousFilter;
         private DSVideoEffectsPro _processingFilter { get => rXCG1QCPXt; set => rXCG1QCPXt = value; }
         private DSScreenCapture _screenCaptureSource { get => I5jGW9diAm; set => I5jGW9diAm = value; }
-        private object _separateCaptureMuxer;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter _separateCaptureMuxer { get => OGXIZYuFHu; set => OGXIZYuFHu = value; }
         private System.Collections.Generic.List<VisioForge.Controls.VideoCapture.VFPIP> _sourcesPIP { get => pipSources; set => pipSources = value; }
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource _videoCaptureDeviceFilter { get => GfRGjBAIbp; set => GfRGjBAIbp = value; }
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource _videoCaptureSource { get => GfRGjBAIbp; set => GfRGjBAIbp = value; }

@@ -2,6 +2,7 @@ namespace VisioForge.Controls.VideoCapture
 {
     using System;
     using System.Runtime.InteropServices;
+    using System.Windows.Forms;
 
     using DirectShowLib;
 
@@ -136,6 +137,198 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         private static void Y2bd6ZX6ek()
         {
+        }
+
+        private DSCatFilter customVideoSource;
+
+        private DSCatFilter customAudioSource;
+
+        /// <summary>
+        /// The custom source of the custom modes (public settings property the start reads; c1 owns Settings.cs).
+        /// </summary>
+        public VisioForge.Types.Sources.CustomSourceSettings Custom_Source { get; set; }
+
+        /// <summary>
+        /// The custom source of the custom modes: its video and audio filters (by CLSID, else by name in their category,
+        /// each given its file or URL when it reads one) give the video and audio pins the rest of the graph starts from.
+        /// </summary>
+        private void CreateCustomSource()
+        {
+            LogGraphStep("CustomSource", "Sources");
+            if (Custom_Source == null)
+            {
+                _logger.Error("Custom_Source is null! You must set properties to use custom source.");
+                return;
+            }
+
+            customVideoSource = AddCustomSourceFilter(Custom_Source.VideoFilterCLSID, Custom_Source.VideoFilterName, Custom_Source.VideoFilterCategory, Custom_Source.VideoFilenameOrURL);
+            _videoOutputPin = customVideoSource?.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+
+            customAudioSource = Custom_Source.AudioFilterCLSID == Guid.Empty && string.IsNullOrEmpty(Custom_Source.AudioFilterName)
+                ? customVideoSource
+                : AddCustomSourceFilter(Custom_Source.AudioFilterCLSID, Custom_Source.AudioFilterName, Custom_Source.AudioFilterCategory, Custom_Source.AudioFilenameOrURL);
+            _audioOutputPin = customAudioSource?.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
+
+            if (_videoOutputPin == null && _audioOutputPin == null)
+            {
+                _logger.Error("Unable to add custom source: no video or audio output.");
+            }
+        }
+
+        private DSCatFilter AddCustomSourceFilter(Guid clsid, string name, VFFilterCategory category, string fileOrUrl)
+        {
+            if (clsid == Guid.Empty && string.IsNullOrEmpty(name))
+            {
+                return null;
+            }
+
+            var filter = new DSCatFilter { Name = string.IsNullOrEmpty(name) ? "Custom Source" : name, FilterCategory = DSHelper.ConvertFilterCategory(category) };
+            if (!(clsid != Guid.Empty ? filter.InitCLSID(filterGraph, clsid) : filter.Init(filterGraph)))
+            {
+                _logger.Error("Unable to add custom source filter: " + filter.Name);
+                return null;
+            }
+
+            if (!string.IsNullOrEmpty(fileOrUrl) && filter.Filter is IFileSourceFilter fileSource && fileSource.Load(fileOrUrl, null) != 0)
+            {
+                _logger.Error("Unable to set file name for custom source filter: " + fileOrUrl);
+            }
+
+            return filter;
+        }
+
+        /// <summary>
+        /// The steps that end the video chain after the effects: the OpenCL processor when it is on, and the AForge
+        /// motion detector (set up or dropped by its own setting).
+        /// </summary>
+        private void CompleteVideoChain()
+        {
+            if (OpenCL_Enabled && !AddOpenCL())
+            {
+                _logger.Error("Unable to start OpenCL processing.");
+            }
+
+            SetupMotionDetection();
+        }
+
+        /// <summary>
+        /// The graph's clock: the capture device's own when it gives one, else the graph's default.
+        /// </summary>
+        private void SetReferenceClock()
+        {
+            LogGraphStep("SetReferenceClock", "Main");
+            if (GfRGjBAIbp?.dsVideoIn?.Filter is IReferenceClock deviceClock && filterGraph is IMediaFilter mediaFilter)
+            {
+                mediaFilter.SetSyncSource(deviceClock);
+                return;
+            }
+
+            filterGraph?.SetDefaultSyncSource();
+        }
+
+        /// <summary>
+        /// The AVI output (the AVI writer step), or the same writer on the Matroska muxer: file, video compressor and
+        /// audio settings, the video connected; with audio the graph is finished by add_audio.
+        /// </summary>
+        private void CreateAviMkvOutput(bool matroska)
+        {
+            if (!matroska)
+            {
+                create_avi_graph(false);
+                return;
+            }
+
+            LogGraphStep("MKV.AddVideo", "VideoCapture");
+            try
+            {
+                uC7IDL4Uas?.RemoveFilters();
+                uC7IDL4Uas?.Dispose();
+            }
+            catch
+            {
+            }
+
+            uC7IDL4Uas = new DSAVIEncoder
+            {
+                Matroska = true,
+                Filename = Output_Filename,
+                VideoUseCompression = Video_Use_Compression,
+                VideoCodec = Video_Use_Compression ? Video_Codec : null,
+                AudioEnabled = Audio_RecordAudio,
+                AudioBPS = Audio_Codec_BPS,
+                AudioChannels = Audio_Codec_Channels,
+                AudioSamplesPerSec = Audio_Codec_SampleRate,
+                AudioCodec = Audio_Codec_Name,
+                AudioUseCompression = Audio_Use_Compression,
+                AudioStreamEnabled2 = Audio_RecordAudio && cI5Ej7VAAO.Count > 0,
+                AudioStreamEnabled3 = Audio_RecordAudio && cI5Ej7VAAO.Count > 1,
+                AudioStreamEnabled4 = Audio_RecordAudio && cI5Ej7VAAO.Count > 2,
+            };
+
+            if (uC7IDL4Uas.Init(RP1IRWAkma))
+            {
+                uC7IDL4Uas.AddVideoCapture();
+                if (uC7IDL4Uas.ConnectVideoIn(RP1IRWAkma, _videoOutputPin) != 0)
+                {
+                    _logger.Error("Unable to connect MKV video.");
+                }
+                else if (_videoOutputPin != null)
+                {
+                    Marshal.ReleaseComObject(_videoOutputPin);
+                    _videoOutputPin = null;
+                }
+            }
+
+            if (!Audio_RecordAudio)
+            {
+                uC7IDL4Uas.Build(RP1IRWAkma);
+            }
+        }
+
+        /// <summary>
+        /// The audio-only output records no video: the capture branch's video pin is let go (the preview keeps its own).
+        /// </summary>
+        private void CreateAudioOnlyOutput()
+        {
+            LogGraphStep("AudioOnly.AddVideo", "VideoCapture");
+            if (_videoOutputPin != null)
+            {
+                Marshal.ReleaseComObject(_videoOutputPin);
+                _videoOutputPin = null;
+            }
+        }
+
+        /// <summary>
+        /// The audio of the audio-only output: the audio codec's encoder writing the file (the native encoder step),
+        /// and the timer started with the running graph.
+        /// </summary>
+        private void CreateAudioOnlyEncoder()
+        {
+            AddNativeAudioEncoder();
+            if (_audioOnlyTimer == null)
+            {
+                _audioOnlyTimer = new Timer();
+            }
+        }
+
+        /// <summary>
+        /// Puts the codec's format on the audio-only encoder before the graph runs.
+        /// </summary>
+        private void ConfigureAudioOnlyEncoder(DSACMEncoder encoder)
+        {
+            if (!encoder.ApplyFormat())
+            {
+                _logger.Error("Unable to set the audio-only encoder's format: " + encoder.CodecName);
+            }
+        }
+
+        /// <summary>
+        /// The main screen after its video is connected: the captions on its spare input and its renderer settings.
+        /// </summary>
+        private void ConfigureMainScreen()
+        {
+            ConnectVBIRenderer();
+            ApplyVideoRendererSettings();
         }
 
         /// <summary>
