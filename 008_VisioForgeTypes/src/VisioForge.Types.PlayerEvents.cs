@@ -58,7 +58,7 @@ namespace VisioForge.Types
     /// <summary>
     /// The current video frame as a bitmap (reused for the next frame: clone it to keep it).
     /// </summary>
-    public class VideoFrameBitmapEventArgs : EventArgs
+    public partial class VideoFrameBitmapEventArgs : EventArgs
     {
         public VideoFrameBitmapEventArgs(ref Bitmap frame, ref bool updateData)
         {
@@ -74,7 +74,7 @@ namespace VisioForge.Types
     /// <summary>
     /// Motion found by the effects filter: the level and the per-cell motion matrix.
     /// </summary>
-    public class MotionDetectionEventArgs : EventArgs
+    public partial class MotionDetectionEventArgs : EventArgs
     {
         public MotionDetectionEventArgs(int level, ref byte[] matrix)
         {

@@ -8,7 +8,7 @@ namespace VisioForge.MediaFramework.Classes
     /// DirectShow sample grabber filter: takes the media type it should accept and hands each
     /// buffer to <see cref="OnBufferCB"/> with the format read from its connection.
     /// </summary>
-    public class DSSampleGrabber : DSBaseFilter, DirectShowLib.ISampleGrabberCB
+    public partial class DSSampleGrabber : DSBaseFilter, DirectShowLib.ISampleGrabberCB
     {
         /// <summary>
         /// CLSID of the DirectShow Sample Grabber filter.

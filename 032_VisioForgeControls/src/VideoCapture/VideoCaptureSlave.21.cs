@@ -100,7 +100,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // The audio grabber is only added when the audio pin can supply PCM; otherwise the
             // audio chain is left as it is.
-            if (!IsPinMediaTypeSupported(_audioPin, DirectShowLib.MediaType.Audio, DirectShowLib.MediaSubType.PCM, false))
+            if (!PinHasType(_audioPin, DirectShowLib.MediaType.Audio, DirectShowLib.MediaSubType.PCM, false))
             {
                 return;
             }
@@ -120,8 +120,8 @@ namespace VisioForge.Controls.VideoCapture
 
             // The handler is removed before it is added so that running this again does not
             // subscribe it twice.
-            audioSampleGrabber.OnBufferCB -= audioSampleGrabber_OnBufferCB;
-            audioSampleGrabber.OnBufferCB += audioSampleGrabber_OnBufferCB;
+            audioSampleGrabber.OnBufferCB -= OnSample_BufferCB;
+            audioSampleGrabber.OnBufferCB += OnSample_BufferCB;
             audioSampleGrabber.MethodToCall = 1;
             audioSampleGrabber.MediaTypeFilled = false;
 
@@ -129,7 +129,7 @@ namespace VisioForge.Controls.VideoCapture
             // stages still connect to the original pin.
             if (audioSampleGrabber.ConnectIn(graphBuilder, _audioPin, false, false, (ICaptureGraphBuilder2)null) != 0)
             {
-                owner.Error(ErrorMessages.AudioSampleGrabberConnect());
+                _logger.Error(ErrorMessages.AudioSampleGrabberConnect());
             }
             else
             {
@@ -172,14 +172,14 @@ namespace VisioForge.Controls.VideoCapture
                 sampleGrabber.BufferSamples = true;
                 sampleGrabber.SetMediaType();
 
-                sampleGrabber.OnBufferCB -= sampleGrabber_OnBufferCB;
-                sampleGrabber.OnBufferCB += sampleGrabber_OnBufferCB;
+                sampleGrabber.OnBufferCB -= OnSampleProcessing;
+                sampleGrabber.OnBufferCB += OnSampleProcessing;
                 sampleGrabber.MethodToCall = 1;
                 sampleGrabber.MediaTypeFilled = false;
 
                 if (sampleGrabber.ConnectIn(graphBuilder, _ipin, false, false, (ICaptureGraphBuilder2)null) != 0)
                 {
-                    owner.Error("Unable to connect video sample grabber");
+                    _logger.Error("Unable to connect video sample grabber");
                 }
                 else
                 {
@@ -199,12 +199,12 @@ namespace VisioForge.Controls.VideoCapture
             // Chroma key and motion detection start whether or not the grabber connected.
             if (ChromaKey_Enabled)
             {
-                InitChromaKey();
+                main_Video_AddChromaKey();
             }
 
             if (MotionDetection_Enabled)
             {
-                InitMotionDetection();
+                main_Video_AddMotionDetection();
             }
         }
 
@@ -242,8 +242,8 @@ namespace VisioForge.Controls.VideoCapture
             stillSampleGrabber.BufferSamples = false;
             stillSampleGrabber.SetMediaType();
 
-            stillSampleGrabber.OnBufferCB -= stillSampleGrabber_OnBufferCB;
-            stillSampleGrabber.OnBufferCB += stillSampleGrabber_OnBufferCB;
+            stillSampleGrabber.OnBufferCB -= source_OnPreviewSampleProvider;
+            stillSampleGrabber.OnBufferCB += source_OnPreviewSampleProvider;
             stillSampleGrabber.MethodToCall = 1;
             stillSampleGrabber.MediaTypeFilled = false;
 
@@ -252,7 +252,7 @@ namespace VisioForge.Controls.VideoCapture
             stillPin = DsFindPin.ByCategory(videoInputDevice.dsVideoIn.Filter, PinCategory.Still, 0);
             if (stillPin == null)
             {
-                owner.Error("Unable to find still pin.");
+                _logger.Error("Unable to find still pin.");
                 return;
             }
 
@@ -261,7 +261,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (stillSampleGrabber.ConnectIn(graphBuilder, stillPin, false, false, (ICaptureGraphBuilder2)null) != 0)
             {
-                owner.Error("Unable to connect video sample grabber (still).");
+                _logger.Error("Unable to connect video sample grabber (still).");
                 return;
             }
 
@@ -276,7 +276,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (stillNullRenderer.ConnectIn(graphBuilder, pin, false, false, (ICaptureGraphBuilder2)null) != 0)
             {
-                owner.Error("Unable to connect video sample grabber (still).");
+                _logger.Error("Unable to connect video sample grabber (still).");
                 return;
             }
 
@@ -366,32 +366,32 @@ namespace VisioForge.Controls.VideoCapture
             dsBDASource = new DSBDASource();
             dsBDASource.Name = BDA_Source_Name;
             dsBDASource.DebugDir = Debug_Dir;
-            dsBDASource.Debug = Debug_Mode;
+            dsBDASource.DebugMode = Debug_Mode;
             // Preview mode streams live, and MPEG-TS output is written directly from the tuner
             // stream.
-            dsBDASource.StreamingMode = Mode == VFVideoCaptureMode.BDAPreview;
+            dsBDASource.RenderPreview = Mode == VFVideoCaptureMode.BDAPreview;
             dsBDASource.DirectStreamMPEG = Output_Format == VFVideoCaptureOutputFormat.MPEGTS;
-            dsBDASource.FilenameFull = Output_Filename;
+            dsBDASource.Filename = Output_Filename;
             dsBDASource.MPEGAudioDecoder = MPEG_Audio_Decoder;
             dsBDASource.MPEGVideoDecoder = MPEG_Video_Decoder;
-            dsBDASource.Configuration = bdaConfiguration;
+            dsBDASource.TuningParameters = bdaConfiguration;
             dsBDASource.SourceType = this.BDA_SourceType;
             // Data reception is only enabled when audio is played or recorded.
-            dsBDASource.IsDataReceiving = Audio_PlayAudio || Audio_RecordAudio;
+            dsBDASource.PlayAudio = Audio_PlayAudio || Audio_RecordAudio;
             dsBDASource.Receiver_Name = BDA_Receiver_Name;
 
             dsBDASource.OnChannelFound += dsBDASource_Tuner_OnChannelFound;
 
-            dsBDASource.Init(filterGraph, graphBuilder);
+            dsBDASource.InitBDA(filterGraph, graphBuilder);
 
             if (Debug_Mode)
             {
-                owner.DebugMessage(GetBDADebugInfo());
+                _logger.Debug(GetBDADebugInfo());
             }
 
             // The tuner's video and audio output pins become the starting points for the rest of
             // the video and audio chains.
-            _ipin = dsBDASource.OutPin;
+            _ipin = dsBDASource.dsVideoOutputPin;
             _audioPin = dsBDASource.dsAudioOutputPin;
 
             BDA_SetParameters(bdaConfiguration);

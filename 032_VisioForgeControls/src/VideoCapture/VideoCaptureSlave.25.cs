@@ -18,7 +18,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AddVideo()
         {
-            DebugMessage("WMV.AddVideo", "VideoCapture");
+            LogGraphStep("WMV.AddVideo", "VideoCapture");
 
             // Apply WMV Settings again
             if (WMV_Custom_Video_SizeSameAsInput)
@@ -156,7 +156,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AddVideoRenderer()
         {
-            DebugMessage("AddVideoRenderer", "Main");
+            LogGraphStep("AddVideoRenderer", "Main");
 
             // The renderer is reset before the settings are applied, so no state from a previous
             // graph carries over.
@@ -232,7 +232,7 @@ namespace VisioForge.Controls.VideoCapture
                 dsMainScreen.ScreenHandle = IntPtr.Zero;
             }
 
-            dsMainScreen.Stretch = Video_Renderer_Stretch;
+            dsMainScreen.Stretch = Video_Renderer_Stretch ? VFVideoRendererStretchMode.Stretch : VFVideoRendererStretchMode.Letterbox;
             dsMainScreen.ScreenLeft = Q6FY984X8G;
             dsMainScreen.ScreenTop = y9OYqQRacS;
             dsMainScreen.RendererZOrder = hJIY4fnuu7;
@@ -248,7 +248,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ConnectVBIRenderer()
         {
-            DebugMessage("CheckAndConnectVBIRenderer", "Main");
+            LogGraphStep("CheckAndConnectVBIRenderer", "Main");
 
             // Nothing is done unless the source exposes a closed caption output pin. This matches
             // the extra input counted in AddVideoRenderer.
@@ -266,7 +266,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // This relies on the spare renderer input reserved in AddVideoRenderer. When no free
             // input is found, only an error is logged.
-            pinCCout = DSHelper.GetFreePin(dsMainScreen.dsVideoRenderer, PinDirection.Input);
+            pinCCout = GetFreePin(dsMainScreen.dsVideoRenderer, PinDirection.Input);
 
             if (pinCCout == null)
             {

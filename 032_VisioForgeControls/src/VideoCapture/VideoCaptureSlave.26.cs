@@ -11,10 +11,10 @@ namespace VisioForge.Controls.VideoCapture
     {
         private void StartInternal()
         {
-            if (!RuntimeGuard.Instance.Verify(880))
+            if (!Afxh57ORCk2mm46rjt.lb5JcSkILaLw4eC37E.D9MTB6cc7v(880))
                 return;
 
-            StartMain("CaptureMain", "Main");
+            LogGraphStep("CaptureMain", "Main");
 
             try
             {
@@ -86,7 +86,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         if (_openClProcessor != null)
                         {
-                            _openClProcessor.UpdateKernelFirst();
+                            _openClProcessor.UpdateKernel();
                         }
                     }
                     #endregion
@@ -140,9 +140,9 @@ namespace VisioForge.Controls.VideoCapture
                 _mediaSeeking = filterGraph as IMediaSeeking;
                 _mediaEvent = filterGraph as IMediaEvent;
 
-                _eventWindow.MediaEventEx = filterGraph as IMediaEventEx;
+                zAwYfnJr0m.MediaEventEx = filterGraph as IMediaEventEx;
 
-                if (_eventWindow.MediaEventEx == null)
+                if (zAwYfnJr0m.MediaEventEx == null)
                 {
                     _logger.Error("ERROR: Could not queryInterface IMediaEventEx!");
                 }
@@ -151,15 +151,15 @@ namespace VisioForge.Controls.VideoCapture
                     // DirectShow posts graph events to this window with the given message id.
                     // Without a notify window, device-lost and completion events never reach the
                     // handlers attached below.
-                    _eventWindow.MediaEventEx.SetNotifyWindow(_eventWindow.Handle, 0x8081, IntPtr.Zero);
+                    zAwYfnJr0m.MediaEventEx.SetNotifyWindow(zAwYfnJr0m.Handle, 0x8081, IntPtr.Zero);
                 }
 
                 #endregion
 
                 #region events processing
 
-                _eventWindow.OnDSEventCode += new EventHandler<DSEventCodeEventArgs>(EventWindow_OnDSEventCode);
-                _eventWindow.OnDeviceLost += EventWindow_OnDeviceLost;
+                zAwYfnJr0m.OnDSEventCode += new EventHandler<DSEventCodeEventArgs>(OnDirectShowEvent);
+                zAwYfnJr0m.OnDeviceLost += EventWindow_OnDeviceLost;
 
                 #endregion
 
@@ -175,7 +175,7 @@ namespace VisioForge.Controls.VideoCapture
                         Mode == VFVideoCaptureMode.AudioCapture)
                     {
                         // init graph
-                        InitSeparateCapture();
+                        AddBridgeSourcePart();
 
                         _separateFilterGraph = (IFilterGraph2)new FilterGraph();
                         _separateCaptureGraphBuilder = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
@@ -209,12 +209,12 @@ namespace VisioForge.Controls.VideoCapture
                     Mode == VFVideoCaptureMode.VideoPreview ||
                     ((Mode == VFVideoCaptureMode.AudioCapture || Mode == VFVideoCaptureMode.AudioPreview) && Video_CaptureDevice_IsAudioSource))
                 {
-                    CreateVideoCaptureDeviceSource(); // video
+                    AddVideoCaptureSourceFromDevice(); // video
                 }
                 else if (Mode == VFVideoCaptureMode.ScreenCapture ||
                     Mode == VFVideoCaptureMode.ScreenPreview)
                 {
-                    CreateScreenSource(); // screen
+                    AddVideoCaptureSourceFromDesktopScreen(); // screen
                 }
                 else if (Mode == VFVideoCaptureMode.IPVideoCapture ||
                     Mode == VFVideoCaptureMode.IPPreview)
@@ -222,15 +222,15 @@ namespace VisioForge.Controls.VideoCapture
                     #region IP Camera
                     if (IP_Camera_Type == VFIPSource.HTTP)
                     {
-                        CreateIPCameraHttpSource();
+                        AddIPCameraWMVSource();
                     }
                     else if (IP_Camera_Type == VFIPSource.DirectURL)
                     {
-                        CreateIPCameraDirectSource(); // direct
+                        InitIPCapture(); // direct
                     }
                     else
                     {
-                        CreateIPCameraRtspSource(); // rtsp
+                        AddIPCameraFFMPEGSource(); // rtsp
                     }
                     #endregion
                 }
@@ -255,25 +255,25 @@ namespace VisioForge.Controls.VideoCapture
                         _logger.Debug("Capture - Step 5 - 1");
                         if (_videoEffects.Count > 0)
                         {
-                            CreateVideoEffectsFilters(); // create video effects filters
+                            AddVideoEffects(); // create video effects filters
                         }
 
                         _logger.Debug("Capture - Step 5 - 2");
                         if (Video_ResizeOrCrop_Enabled)
                         {
-                            CreateResizeFilter(); // create resize filter
+                            AddVideoResize(); // create resize filter
                         }
 
                         _logger.Debug("Capture - Step 5 - 3");
                         if (Barcode_Reader_Enabled)
                         {
-                            CreateBarcodeReaderFilter();
+                            AddBarcodeReader();
                         }
 
                         _logger.Debug("Capture - Step 5 - 4");
                         if (Video_Rotation != VFRotateMode.NoRotation)
                         {
-                            CreateRotationFilter(); // rotation
+                            AddVideoRotate(); // rotation
                         }
 
                         _logger.Debug("Capture - Step 5 - 5");
@@ -283,14 +283,14 @@ namespace VisioForge.Controls.VideoCapture
                             if (!Video_Sample_Grabber_Enabled ||
                                 !Video_Sample_Grabber_UseForVideoEffects)
                             {
-                                CreateVideoProcessingFilters();
+                                AddVideoFilters();
                             }
 
                             // The VMR9 renderer also needs the sample grabber, even when grabbing
                             // was not requested.
                             if (Video_Sample_Grabber_Enabled || Video_Renderer == VFVideoRendererInternal.VMR9)
                             {
-                                CreateVideoSampleGrabber();
+                                AddVideoSampleGrabber();
                             }
                         }
 
@@ -299,7 +299,7 @@ namespace VisioForge.Controls.VideoCapture
                         #region debug
                         if (Debug_Mode)
                         {
-                            DumpGraph(filterGraph, Debug_Dir + @"\after_video_effects.txt");
+                            SaveGraphAsText(filterGraph, Debug_Dir + @"\after_video_effects.txt");
                         }
                         #endregion
 
@@ -350,7 +350,7 @@ namespace VisioForge.Controls.VideoCapture
                                 if (Debug_Mode)
                                     _logger.Debug("Adding common audio capture...");
 
-                                CreateAudioCaptureSource();
+                                AddAudioSource();
 
                                 if (_additionalAudioSources.Count > 0)
                                     AddAdditionalAudioSources();
@@ -373,7 +373,8 @@ namespace VisioForge.Controls.VideoCapture
 
                                 _logger.Debug("Video capture device will be used as audio source.");
 
-                                _audioOutputPin = (IPin)_videoCaptureDeviceFilter.GetAudioPin();
+                                _videoCaptureDeviceFilter.FindAudioOutput();
+                                _audioOutputPin = _videoCaptureDeviceFilter.AudioOutputPin;
                             }
                         }
                     }
@@ -392,22 +393,22 @@ namespace VisioForge.Controls.VideoCapture
                         // VU meters, so it is created before them.
                         if (Audio_VUMeter_Enabled || Audio_Sample_Grabber_Enabled || Audio_VUMeter_Pro_Enabled)
                         {
-                            CreateAudioSampleGrabber(); // split
+                            AddAudioSampleGrabber(); // split
                         }
 
                         if (Audio_Effects_Enabled)
                         {
-                            CreateAudioEffectsFilter();
+                            AddAudioEffects();
                         }
 
                         if (Audio_VUMeter_Enabled)
                         {
-                            CreateAudioVUMeter();
+                            AddAudioVUMeter();
                         }
 
                         if (Audio_VUMeter_Pro_Enabled)
                         {
-                            CreateAudioVUMeterPro();
+                            AddNAVUMeter();
                         }
                     }
                     #endregion
@@ -505,32 +506,32 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         if (Network_Streaming_Format == VFNetworkStreamingFormat.IceCast_MP3_Audio)
                         {
-                            CreateIceCastStreaming();
+                            AddNetworkStreamingOutput();
                         }
                         else if (Network_Streaming_Format == VFNetworkStreamingFormat.Stream_Flash_FLV)
                         {
-                            CreateFlashStreaming();
+                            AddNetworkStreamingOutput();
                         }
                         else if (Network_Streaming_Format == VFNetworkStreamingFormat.IP_Licensing_MJPEG_Cloud ||
                             Network_Streaming_Format == VFNetworkStreamingFormat.Wowza_Media_Indexer_MJPEG ||
                             Network_Streaming_Format == VFNetworkStreamingFormat.YouTube_RTMP_MJPEG_Generic)
                         {
-                            CreateMJPEGStreaming();
+                            AddNetworkStreamingOutput();
                         }
                         else if (Network_Streaming_Format == VFNetworkStreamingFormat.IP_Licensing_H264_Cloud ||
                             Network_Streaming_Format == VFNetworkStreamingFormat.YouTube_RTMP_H264_Generic ||
                             Network_Streaming_Format == VFNetworkStreamingFormat.Wowza_Streamer_H264)
                         {
-                            CreateH264Streaming();
+                            BuildNetworkStreamingSoftware();
                         }
                     }
                     else if (Decklink_Output_Enabled)
                     {
-                        CreateDecklinkOutput();
+                        AddDecklinkOutput();
                     }
                     else
                     {
-                        CreateVirtualCameraOutput();
+                        AddVirtualCameraOutput();
                     }
                     #endregion
 
@@ -708,13 +709,13 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (SeparateCapture_Enabled)
                     {
-                        ConnectSeparateCaptureVideo();
+                        ConnectVideoInput();
                         // With video-only separate capture, the muxer is created here. When audio
                         // is recorded, it is created after the audio branch is connected (step
                         // 11), so that both streams reach it.
                         if (!Audio_RecordAudio && _separateCaptureMuxer == null)
                         {
-                            CreateSeparateCaptureMuxer();
+                            AddBridgeCapturePart();
                         }
                     }
 
@@ -781,11 +782,11 @@ namespace VisioForge.Controls.VideoCapture
 
                         if (SeparateCapture_Enabled)
                         {
-                            ConnectSeparateCaptureAudio();
+                            ConnectAudioInput();
                             if (_separateCaptureMuxer == null)
-                                CreateSeparateCaptureMuxer();
+                                AddBridgeCapturePart();
 
-                            CompleteSeparateCaptureAudio();
+                            GetAudioOutput();
                         }
                     }
                     #endregion
@@ -801,7 +802,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (SeparateCapture_Enabled)
                     {
-                        PrepareSeparateCaptureOutput();
+                        GetVideoOutput();
                     }
 
                     switch (Output_Format)
@@ -818,22 +819,22 @@ namespace VisioForge.Controls.VideoCapture
                             }
                         case VFVideoCaptureOutputFormat.WMV:
                             {
-                                CreateWMVOutput();
+                                AddVideo();
                                 break;
                             }
                         case VFVideoCaptureOutputFormat.WebM:
                             {
-                                CreateWebMOutput();
+                                AddWebMVideo();
                                 break;
                             }
                         case VFVideoCaptureOutputFormat.DV:
                             {
-                                CreateDVOutput();
+                                AddDVVideo();
                                 break;
                             }
                         case VFVideoCaptureOutputFormat.MP4_Legacy:
                             {
-                                CreateMP4LegacyOutput();
+                                create_h264_cuda_graph_video();
                                 break;
                             }
 
@@ -841,7 +842,7 @@ namespace VisioForge.Controls.VideoCapture
                         case VFVideoCaptureOutputFormat.DirectCaptureMKV:
                             {
                                 if (Mode == VFVideoCaptureMode.IPVideoCapture)
-                                    CreateIPDirectCaptureOutput();
+                                    InitDirectCapture();
                                 else
                                     _logger.Error("DirectCaptureMKV output can be used only for IP cameras and capture devices with H264 output.");
                                 break;
@@ -856,14 +857,14 @@ namespace VisioForge.Controls.VideoCapture
                                 // x264 encoder filter, or that encoder filter itself. Anything
                                 // else is only logged and no file output is built.
                                 if (Mode == VFVideoCaptureMode.IPVideoCapture)
-                                    CreateIPDirectCaptureOutput();
+                                    InitDirectCapture();
                                 else if (Mode == VFVideoCaptureMode.VideoCapture &&
                                     _videoCaptureDeviceFilter.DeviceType == VFDeviceType.Video_Compression_Driver &&
                                     _videoCaptureDeviceFilter.DeviceSubtype != VFDeviceSubtype.MS_x264_Encoder_Filter)
-                                    CreateDeviceDirectCaptureOutput();
+                                    BuildDirectCaptureMP4();
                                 else if (Mode == VFVideoCaptureMode.VideoCapture &&
                                     _videoCaptureDeviceFilter.DeviceSubtype == VFDeviceSubtype.MS_x264_Encoder_Filter)
-                                    CreateEncoderFilterDirectCaptureOutput();
+                                    SetupSensorayMP4Capture();
                                 else
                                     _logger.Error("DirectCaptureMP4 output can be used only for IP cameras and capture devices with H264 output.");
 
@@ -873,17 +874,17 @@ namespace VisioForge.Controls.VideoCapture
 
                         case VFVideoCaptureOutputFormat.Custom:
                             {
-                                CreateCustomOutput(Output_Filename);
+                                SetupCustomOutput();
                                 break;
                             }
                         case VFVideoCaptureOutputFormat.FFMPEG:
                             {
-                                CreateFFMPEGOutput();
+                                FFMPEGAddVideo(Output_Filename);
                                 break;
                             }
                         case VFVideoCaptureOutputFormat.MPEG_TS:
                             {
-                                CreateMPEGTSOutput();
+                                MSMPEG2AddVideo();
                                 break;
                             }
                         case VFVideoCaptureOutputFormat.AudioOnly:
@@ -893,7 +894,7 @@ namespace VisioForge.Controls.VideoCapture
                             }
                         case VFVideoCaptureOutputFormat.MP4:
                             {
-                                CreateMP4Output();
+                                BuildMP4AddVideo();
                                 break;
                             }
                         // The encrypted format reuses an MP4 writer chosen by Encryption_Format.
@@ -904,10 +905,10 @@ namespace VisioForge.Controls.VideoCapture
                                 switch (Encryption_Format)
                                 {
                                     case VFEncryptionFormat.Format1:
-                                        CreateMP4Output();
+                                        BuildMP4AddVideo();
                                         break;
                                     case VFEncryptionFormat.Format2:
-                                        CreateMP4LegacyOutput();
+                                        create_h264_cuda_graph_video();
                                         break;
                                 }
 
@@ -932,52 +933,52 @@ namespace VisioForge.Controls.VideoCapture
                             case VFVideoCaptureOutputFormat.AVI:
                             case VFVideoCaptureOutputFormat.MKV:
                                 {
-                                    CreateAviMkvAudioEncoder();
+                                    add_audio();
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.WMV:
                                 {
-                                    CreateWMVAudioEncoder();
+                                    AddWMVAudioOutput();
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.WebM:
                                 {
-                                    CreateWebMAudioEncoder();
+                                    AddWebMAudio();
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.WMA:
                                 {
-                                    CreateWMAOutput(true);
+                                    AddWMArchive();
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.MP3:
                                 {
-                                    CreateMP3Output();
+                                    AddLAMEAudioEncoder(true);
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.ACM:
                                 {
-                                    CreateACMOutput();
+                                    AddNativeAudioEncoder();
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.DV:
                                 {
-                                    CreateDVAudioEncoder();
+                                    AddDVAudio();
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.Custom:
                                 {
-                                    CreateCustomAudioEncoder();
+                                    BuildCustomOutputAddAudio();
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.FFMPEG:
                                 {
-                                    CreateFFMPEGAudioEncoder();
+                                    FFMPEGAddAudio();
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.MPEG_TS:
                                 {
-                                    CreateMPEGTSAudioEncoder();
+                                    MSMPEG2AddAudio();
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.AudioOnly:
@@ -987,12 +988,12 @@ namespace VisioForge.Controls.VideoCapture
                                 }
                             case VFVideoCaptureOutputFormat.MP4_Legacy:
                                 {
-                                    CreateMP4LegacyAudioEncoder();
+                                    create_h264_cuda_graph_audio();
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.MP4:
                                 {
-                                    CreateMP4AudioEncoder();
+                                    BuildMP4AddAudio();
                                     break;
                                 }
                             case VFVideoCaptureOutputFormat.Encrypted:
@@ -1000,10 +1001,10 @@ namespace VisioForge.Controls.VideoCapture
                                     switch (Encryption_Format)
                                     {
                                         case VFEncryptionFormat.Format1:
-                                            CreateMP4AudioEncoder();
+                                            BuildMP4AddAudio();
                                             break;
                                         case VFEncryptionFormat.Format2:
-                                            CreateMP4LegacyAudioEncoder();
+                                            create_h264_cuda_graph_audio();
                                             break;
                                     }
                                     break;
@@ -1065,7 +1066,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     _logger.Debug("Capture - Step 16");
 
-                    PrepareMainScreen();
+                    AddVideoRenderer();
 
                     // A single screen connects directly. With additional screens,
                     // ConnectMultiScreen takes the pin and fans it out.
@@ -1082,7 +1083,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     else
                     {
-                        ConnectMultiScreen(_videoOutputPin);
+                        ConfigureMultiscreen(_videoOutputPin);
                     }
                 }
                 else if (Mode == VFVideoCaptureMode.VideoCapture ||
@@ -1110,7 +1111,7 @@ namespace VisioForge.Controls.VideoCapture
                             _videoInfTee.GetOutPin(3, out _videoPreviewPin);
                         }
 
-                        PrepareMainScreen();
+                        AddVideoRenderer();
 
                         if (_additionalScreens.Count == 0)
                         {
@@ -1120,7 +1121,7 @@ namespace VisioForge.Controls.VideoCapture
                         }
                         else
                         {
-                            ConnectMultiScreen(_videoPreviewPin);
+                            ConfigureMultiscreen(_videoPreviewPin);
                         }
                     }
                 }
@@ -1235,7 +1236,7 @@ namespace VisioForge.Controls.VideoCapture
                     // the session.
                     if (Video_Still_Frames_Grabber_Enabled)
                     {
-                        CreateStillFramesGrabber();
+                        AddStillSampleGrabber();
                     }
                 }
                 catch

@@ -24,56 +24,56 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         private void Clear()
         {
-            this.logger.Debug("Clear - Step 1");
+            logger.Debug("Clear - Step 1");
 
             // Stop runs before any release, so no graph is still running and pushing samples into
             // filters that are about to be freed.
             this.Stop();
 
-            this.logger.Debug("Clear - Step 2");
+            logger.Debug("Clear - Step 2");
 
             try
             {
                 // This runs first, ahead of the individual filters it may reference. If it throws,
                 // graphHelper is not set to null because the assignment sits inside the same try.
-                DisposeGraphHelper(this.graphHelper);
+                ReleaseFilter(this.graphHelper);
                 this.graphHelper = null;
             }
             catch
             {
             }
 
-            this.logger.Debug("Clear - Step 21");
+            logger.Debug("Clear - Step 21");
 
             try
             {
                 // Handlers come off before DirectXReset, so the monitor cannot call back into this
                 // instance while the reset happens or after teardown.
-                this.DXMonitor.OnDSEventCode -= this.DXMonitor_OnDSEventCode;
-                this.DXMonitor.OnDeviceLost -= this.DXMonitor_OnDeviceLost;
-                this.DXMonitor.DirectXReset();
+                this.zAwYfnJr0m.OnDSEventCode -= this.OnDirectShowEvent;
+                this.zAwYfnJr0m.OnDeviceLost -= this.EventWindow_OnDeviceLost;
+                this.zAwYfnJr0m.DirectXReset();
             }
             catch
             {
             }
 
-            this.logger.Debug("Clear - Step 22");
+            logger.Debug("Clear - Step 22");
 
             try
             {
-                if (this.barcodeReader != null)
+                if (this.rCcI9F2dwm != null)
                 {
                     // The handler is removed and the reference dropped, but the reader is not
                     // disposed here. Step 72 sets the field to null again.
-                    this.barcodeReader.OnBarcode -= this.BarcodeReader_OnBarcode;
-                    this.barcodeReader = null;
+                    this.rCcI9F2dwm.OnBarcode -= this.TrMWeYIX2R;
+                    this.rCcI9F2dwm = null;
                 }
             }
             catch
             {
             }
 
-            this.logger.Debug("Clear - Step 23");
+            logger.Debug("Clear - Step 23");
 
             try
             {
@@ -81,7 +81,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // Plugins are released early, before the renderers and filters that may feed
                     // them.
-                    ReleasePlugins(this.videoPlugins);
+                    ReleaseFilter(this.videoPlugins);
                     this.videoPlugins = null;
                 }
             }
@@ -89,7 +89,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 3");
+            logger.Debug("Clear - Step 3");
 
             try
             {
@@ -105,13 +105,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 3 - 1");
+            logger.Debug("Clear - Step 3 - 1");
 
             try
             {
                 if (this.videoAnalyzer != null)
                 {
-                    ReleaseVideoAnalyzer(this.videoAnalyzer);
+                    ReleaseFilter(this.videoAnalyzer);
                     this.videoAnalyzer = null;
                 }
             }
@@ -119,43 +119,43 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 3 - 1 - 1");
+            logger.Debug("Clear - Step 3 - 1 - 1");
 
             try
             {
-                if (this.motionDetector != null)
+                if (this.YblWonfty8 != null)
                 {
                     // The handler comes off first, so a motion event raised during release does
                     // not reach this instance.
-                    this.motionDetector.OnMotion -= this.MotionDetector_OnMotion;
-                    ReleaseMotionDetector(this.motionDetector);
-                    this.motionDetector = null;
+                    this.YblWonfty8.OnMotion -= this.source_OnMotion;
+                    ReleaseFilter(this.YblWonfty8);
+                    this.YblWonfty8 = null;
                 }
             }
             catch
             {
             }
 
-            this.logger.Debug("Clear - Step 3 - 1 - 2");
+            logger.Debug("Clear - Step 3 - 1 - 2");
 
             try
             {
-                if (this.audioLevelMeter != null)
+                if (this.naVUMeter != null)
                 {
                     // All three meter events are unhooked before Clear, so no volume, FFT or
                     // maximum callback runs against a half-released meter.
-                    this.audioLevelMeter.OnAudioVolume -= this.AudioLevelMeter_OnAudioVolume;
-                    this.audioLevelMeter.OnFFTCalculated -= this.AudioLevelMeter_OnFFTCalculated;
-                    this.audioLevelMeter.OnMaximumCalculated -= this.AudioLevelMeter_OnMaximumCalculated;
-                    this.audioLevelMeter.Clear();
-                    this.audioLevelMeter = null;
+                    this.naVUMeter.OnAudioVolume -= this.naVUMeter_OnAudioVolume;
+                    this.naVUMeter.OnFFTCalculated -= this.naVUMeter_OnFFTCalculated;
+                    this.naVUMeter.OnMaximumCalculated -= this.naVUMeter_OnMaximumCalculated;
+                    this.naVUMeter.Clear();
+                    this.naVUMeter = null;
                 }
             }
             catch
             {
             }
 
-            this.logger.Debug("Clear - Step 3 - 2");
+            logger.Debug("Clear - Step 3 - 2");
 
             try
             {
@@ -164,7 +164,7 @@ namespace VisioForge.Controls.VideoCapture
                     // In this and the following muxer steps, the internal state is cleared before
                     // Dispose. Because the null assignment comes last, a throw from Clear leaves
                     // the reference in place.
-                    ClearMuxer(this.pausevideomixer);
+                    ClearFilter(this.pausevideomixer);
                     this.pausevideomixer.Dispose();
                     this.pausevideomixer = null;
                 }
@@ -173,13 +173,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 3 - 3");
+            logger.Debug("Clear - Step 3 - 3");
 
             try
             {
                 if (this.MP4Muxer != null)
                 {
-                    ClearMuxer(this.MP4Muxer);
+                    ClearFilter(this.MP4Muxer);
                     this.MP4Muxer.Dispose();
                     this.MP4Muxer = null;
                 }
@@ -188,7 +188,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 3 - 4");
+            logger.Debug("Clear - Step 3 - 4");
 
             try
             {
@@ -196,7 +196,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // The output is cleared first, then released through the helper.
                     this.mp4Output.Clear();
-                    ReleaseOutput(this.mp4Output);
+                    ReleaseFilter(this.mp4Output);
                     this.mp4Output = null;
                 }
             }
@@ -204,7 +204,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 3 - 5");
+            logger.Debug("Clear - Step 3 - 5");
 
             try
             {
@@ -212,10 +212,10 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // OnStop is detached before StopWriter, so stopping the writer here does not
                     // raise this instance's stop handler.
-                    this.outputWriter.OnStop -= this.OutputWriter_OnStop;
+                    this.outputWriter.OnStop -= this.Wx7WqeJG7g;
                     // The writer is stopped and then released. Reversing these would release a
                     // filter that may still be writing.
-                    StopWriter(this.outputWriter);
+                    StopFilter(this.outputWriter);
                     ReleaseFilter(this.outputWriter);
                     this.outputWriter = null;
                 }
@@ -224,7 +224,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 3 - 5 - 2");
+            logger.Debug("Clear - Step 3 - 5 - 2");
 
             try
             {
@@ -241,13 +241,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 3 - 5 - 3");
+            logger.Debug("Clear - Step 3 - 5 - 3");
 
             try
             {
                 if (this.outputEncoder != null)
                 {
-                    ClearEncoder(this.outputEncoder);
+                    ClearFilter(this.outputEncoder);
                     ReleaseFilter(this.outputEncoder);
                     this.outputEncoder = null;
                 }
@@ -256,7 +256,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 3 - 6");
+            logger.Debug("Clear - Step 3 - 6");
 
             try
             {
@@ -267,7 +267,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 3 - 7");
+            logger.Debug("Clear - Step 3 - 7");
 
             try
             {
@@ -278,7 +278,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 4");
+            logger.Debug("Clear - Step 4");
 
             try
             {
@@ -292,7 +292,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 21");
+            logger.Debug("Clear - Step 21");
 
             try
             {
@@ -309,13 +309,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 21 - 2");
+            logger.Debug("Clear - Step 21 - 2");
 
             try
             {
                 if (this.audioEffects != null)
                 {
-                    ClearAudioEffects(this.audioEffects);
+                    ClearFilter(this.audioEffects);
                     this.audioEffects.Dispose();
                     this.audioEffects = null;
                 }
@@ -324,7 +324,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 21 - 3");
+            logger.Debug("Clear - Step 21 - 3");
 
             try
             {
@@ -339,7 +339,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 22");
+            logger.Debug("Clear - Step 22");
 
             try
             {
@@ -357,7 +357,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 23");
+            logger.Debug("Clear - Step 23");
 
             try
             {
@@ -365,7 +365,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // Reset runs before Dispose. This is the same pattern as the other source and
                     // mixer filters.
-                    ResetFilter(this.videoCatFilter);
+                    ClearFilter(this.videoCatFilter);
                     this.videoCatFilter.Dispose();
                     this.videoCatFilter = null;
                 }
@@ -374,13 +374,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 23 - 1");
+            logger.Debug("Clear - Step 23 - 1");
 
             try
             {
                 if (this.TS_MPEG2 != null)
                 {
-                    ReleaseTransportStream(this.TS_MPEG2);
+                    ReleaseFilter(this.TS_MPEG2);
                     this.TS_MPEG2 = null;
                 }
             }
@@ -388,14 +388,14 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 23 - 3");
+            logger.Debug("Clear - Step 23 - 3");
 
             try
             {
                 if (this.IVideoPositionOverlay != null)
                 {
                     this.IVideoPositionOverlay.Clear();
-                    ReleaseOverlay(this.IVideoPositionOverlay);
+                    ReleaseFilter(this.IVideoPositionOverlay);
                     this.IVideoPositionOverlay = null;
                 }
             }
@@ -403,7 +403,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 23 - 4");
+            logger.Debug("Clear - Step 23 - 4");
 
             try
             {
@@ -418,13 +418,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 23 - 5");
+            logger.Debug("Clear - Step 23 - 5");
 
             try
             {
                 if (this.positionGrabber != null)
                 {
-                    StopGrabber(this.positionGrabber);
+                    StopFilter(this.positionGrabber);
                     ReleaseFilter(this.positionGrabber);
                     this.positionGrabber = null;
                 }
@@ -433,13 +433,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 23 - 6");
+            logger.Debug("Clear - Step 23 - 6");
 
             try
             {
                 if (this.VideoRenderer != null)
                 {
-                    ClearRenderer(this.VideoRenderer);
+                    ClearFilter(this.VideoRenderer);
                     this.VideoRenderer.Dispose();
                     this.VideoRenderer = null;
                 }
@@ -448,7 +448,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 19");
+            logger.Debug("Clear - Step 19");
 
             try
             {
@@ -461,7 +461,7 @@ namespace VisioForge.Controls.VideoCapture
                     for (int i = 0; i < this.audioInputs.Count; i++)
                     {
                         this.audioInputs[i].Clear();
-                        DisposeInput(this.audioInputs[i]);
+                        ReleaseFilter(this.audioInputs[i]);
                         this.audioInputs[i] = null;
                     }
 
@@ -472,7 +472,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 20");
+            logger.Debug("Clear - Step 20");
 
             try
             {
@@ -494,15 +494,15 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 23 - 9");
+            logger.Debug("Clear - Step 23 - 9");
 
             try
             {
                 if (this.BLVideoEffectPreview != null)
                 {
                     // The preview graph is stopped before it is disposed.
-                    StopPreviewGraph(this.BLVideoEffectPreview);
-                    DisposeGraph(this.BLVideoEffectPreview);
+                    StopFilter(this.BLVideoEffectPreview);
+                    ReleaseFilter(this.BLVideoEffectPreview);
                     this.BLVideoEffectPreview = null;
                 }
             }
@@ -510,7 +510,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 24");
+            logger.Debug("Clear - Step 24");
 
             try
             {
@@ -527,13 +527,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 25");
+            logger.Debug("Clear - Step 25");
 
             try
             {
                 if (this.ColorSource != null)
                 {
-                    ResetFilter(this.ColorSource);
+                    ClearFilter(this.ColorSource);
                     this.ColorSource.Dispose();
                     this.ColorSource = null;
                 }
@@ -542,13 +542,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 28");
+            logger.Debug("Clear - Step 28");
 
             try
             {
                 if (this.audioCatFilter != null)
                 {
-                    ClearCatFilter(this.audioCatFilter);
+                    ClearFilter(this.audioCatFilter);
                     this.audioCatFilter.Dispose();
                     this.audioCatFilter = null;
                 }
@@ -557,7 +557,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 29");
+            logger.Debug("Clear - Step 29");
 
             try
             {
@@ -572,13 +572,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 30");
+            logger.Debug("Clear - Step 30");
 
             try
             {
                 if (this.audioProcessor != null)
                 {
-                    ClearAudioProcessor(this.audioProcessor);
+                    ClearFilter(this.audioProcessor);
                     ReleaseFilter(this.audioProcessor);
                     this.audioProcessor = null;
                 }
@@ -587,7 +587,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 30 - 2");
+            logger.Debug("Clear - Step 30 - 2");
 
             try
             {
@@ -602,14 +602,14 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 31");
+            logger.Debug("Clear - Step 31");
 
             try
             {
                 if (this.audioSampleGrabber != null)
                 {
-                    StopSampleGrabber(this.audioSampleGrabber);
-                    ReleaseSampleGrabber(this.audioSampleGrabber);
+                    StopFilter(this.audioSampleGrabber);
+                    ReleaseFilter(this.audioSampleGrabber);
                     this.audioSampleGrabber = null;
                 }
             }
@@ -617,14 +617,14 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 32");
+            logger.Debug("Clear - Step 32");
 
             try
             {
                 if (this.VideoMultiRendererFilter != null)
                 {
-                    ClearMultiRenderer(this.VideoMultiRendererFilter);
-                    ReleaseMultiRenderer(this.VideoMultiRendererFilter);
+                    ClearFilter(this.VideoMultiRendererFilter);
+                    ReleaseFilter(this.VideoMultiRendererFilter);
                     this.VideoMultiRendererFilter = null;
                 }
             }
@@ -632,7 +632,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 33");
+            logger.Debug("Clear - Step 33");
 
             try
             {
@@ -647,14 +647,14 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 34");
+            logger.Debug("Clear - Step 34");
 
             try
             {
                 if (this.MPEG2EncoderSource != null)
                 {
-                    ClearEncoderSource(this.MPEG2EncoderSource);
-                    ReleaseEncoderSource(this.MPEG2EncoderSource);
+                    ClearFilter(this.MPEG2EncoderSource);
+                    ReleaseFilter(this.MPEG2EncoderSource);
                     this.MPEG2EncoderSource = null;
                 }
             }
@@ -662,14 +662,14 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 35");
+            logger.Debug("Clear - Step 35");
 
             try
             {
                 if (this.streamOutput != null)
                 {
                     this.streamOutput.Clear();
-                    ReleaseStreamOutput(this.streamOutput);
+                    ReleaseFilter(this.streamOutput);
                     this.streamOutput = null;
                 }
             }
@@ -677,14 +677,14 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 36");
+            logger.Debug("Clear - Step 36");
 
             try
             {
                 if (this.screenSource != null)
                 {
-                    StopScreenSource(this.screenSource);
-                    ReleaseScreenSource(this.screenSource);
+                    StopFilter(this.screenSource);
+                    ReleaseFilter(this.screenSource);
                     this.screenSource = null;
                 }
             }
@@ -692,14 +692,14 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 37");
+            logger.Debug("Clear - Step 37");
 
             try
             {
                 if (this.audioSource != null)
                 {
-                    ResetFilter(this.audioSource);
-                    DisposeInput(this.audioSource);
+                    ClearFilter(this.audioSource);
+                    ReleaseFilter(this.audioSource);
                     this.audioSource = null;
                 }
             }
@@ -707,13 +707,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 38");
+            logger.Debug("Clear - Step 38");
 
             try
             {
                 if (this.audioRendererFilter != null)
                 {
-                    ClearBaseFilter(this.audioRendererFilter);
+                    ClearFilter(this.audioRendererFilter);
                     this.audioRendererFilter.Dispose();
                     this.audioRendererFilter = null;
                 }
@@ -722,7 +722,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 39");
+            logger.Debug("Clear - Step 39");
 
             try
             {
@@ -737,14 +737,14 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 39 - 2");
+            logger.Debug("Clear - Step 39 - 2");
 
             try
             {
                 if (this.secondaryOutput != null)
                 {
                     this.secondaryOutput.Clear();
-                    DisposeGraph(this.secondaryOutput);
+                    ReleaseFilter(this.secondaryOutput);
                     this.secondaryOutput = null;
                 }
             }
@@ -752,7 +752,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 39 - 3");
+            logger.Debug("Clear - Step 39 - 3");
 
             try
             {
@@ -767,7 +767,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 40");
+            logger.Debug("Clear - Step 40");
 
             try
             {
@@ -782,7 +782,7 @@ namespace VisioForge.Controls.VideoCapture
                         {
                             // Removal is wrapped in its own try, so a failed removal still lets
                             // the sink's COM reference be released.
-                            RemoveNetworkSink(this.BLWMV.dsWMWriterNetworkSink);
+                            CloseNetworkSink(this.BLWMV.dsWMWriterNetworkSink);
                         }
                         catch
                         {
@@ -794,7 +794,7 @@ namespace VisioForge.Controls.VideoCapture
                         this.BLWMV.dsWMWriterNetworkSink = null;
                     }
 
-                    ClearBaseFilter(this.BLWMV);
+                    ClearFilter(this.BLWMV);
                     this.BLWMV.Dispose();
                     this.BLWMV = null;
                 }
@@ -804,8 +804,8 @@ namespace VisioForge.Controls.VideoCapture
             }
 
             // These two log lines mark adjacent steps, and no work runs between them.
-            this.logger.Debug("Clear - Step 41");
-            this.logger.Debug("Clear - Step 42");
+            logger.Debug("Clear - Step 41");
+            logger.Debug("Clear - Step 42");
 
             try
             {
@@ -820,7 +820,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 43");
+            logger.Debug("Clear - Step 43");
 
             try
             {
@@ -835,7 +835,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 44");
+            logger.Debug("Clear - Step 44");
 
             try
             {
@@ -850,7 +850,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 45");
+            logger.Debug("Clear - Step 45");
 
             try
             {
@@ -865,13 +865,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 46");
+            logger.Debug("Clear - Step 46");
 
             try
             {
                 if (this.videoSplitter != null)
                 {
-                    ClearSplitter(this.videoSplitter);
+                    ClearFilter(this.videoSplitter);
                     ReleaseFilter(this.videoSplitter);
                     this.videoSplitter = null;
                 }
@@ -880,13 +880,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 47");
+            logger.Debug("Clear - Step 47");
 
             try
             {
                 if (this.audioSplitter != null)
                 {
-                    ClearSplitter(this.audioSplitter);
+                    ClearFilter(this.audioSplitter);
                     ReleaseFilter(this.audioSplitter);
                     this.audioSplitter = null;
                 }
@@ -895,13 +895,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 48");
+            logger.Debug("Clear - Step 48");
 
             try
             {
                 if (this.audioMixSource != null)
                 {
-                    ResetFilter(this.audioMixSource);
+                    ClearFilter(this.audioMixSource);
                     this.audioMixSource.Dispose();
                     this.audioMixSource = null;
                 }
@@ -910,7 +910,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 49");
+            logger.Debug("Clear - Step 49");
 
             try
             {
@@ -925,7 +925,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 50");
+            logger.Debug("Clear - Step 50");
 
             try
             {
@@ -940,7 +940,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 51");
+            logger.Debug("Clear - Step 51");
 
             try
             {
@@ -955,7 +955,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 53");
+            logger.Debug("Clear - Step 53");
 
             try
             {
@@ -970,7 +970,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 5");
+            logger.Debug("Clear - Step 5");
 
             try
             {
@@ -978,14 +978,14 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // Here BLMP4 is only stopped. Its graph is released later, at step 67, after
                     // the objects that may still reference it are freed.
-                    StopGraph(this.BLMP4);
+                    StopFilter(this.BLMP4);
                 }
             }
             catch
             {
             }
 
-            this.logger.Debug("Clear - Step 6");
+            logger.Debug("Clear - Step 6");
 
             try
             {
@@ -1000,7 +1000,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 7");
+            logger.Debug("Clear - Step 7");
 
             try
             {
@@ -1008,7 +1008,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // The graphs are released after the filters inside them have already been
                     // cleared above.
-                    ReleaseGraph(this.BLCapture);
+                    ReleaseFilter(this.BLCapture);
                     this.BLCapture = null;
                 }
             }
@@ -1016,13 +1016,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 8");
+            logger.Debug("Clear - Step 8");
 
             try
             {
                 if (this.BLCaptureAudio != null)
                 {
-                    ReleaseGraph(this.BLCaptureAudio);
+                    ReleaseFilter(this.BLCaptureAudio);
                     this.BLCaptureAudio = null;
                 }
             }
@@ -1030,7 +1030,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 9");
+            logger.Debug("Clear - Step 9");
 
             try
             {
@@ -1047,13 +1047,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 11");
+            logger.Debug("Clear - Step 11");
 
             try
             {
                 if (this.BLPreview != null)
                 {
-                    ReleaseGraph(this.BLPreview);
+                    ReleaseFilter(this.BLPreview);
                     this.BLPreview = null;
                 }
             }
@@ -1061,13 +1061,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 12");
+            logger.Debug("Clear - Step 12");
 
             try
             {
                 if (this.BLPreviewAudio != null)
                 {
-                    ReleaseGraph(this.BLPreviewAudio);
+                    ReleaseFilter(this.BLPreviewAudio);
                     this.BLPreviewAudio = null;
                 }
             }
@@ -1075,13 +1075,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 13");
+            logger.Debug("Clear - Step 13");
 
             try
             {
                 if (this.VideoGrabber != null)
                 {
-                    ReleaseGraph(this.VideoGrabber);
+                    ReleaseFilter(this.VideoGrabber);
                     this.VideoGrabber = null;
                 }
             }
@@ -1089,7 +1089,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 14");
+            logger.Debug("Clear - Step 14");
 
             try
             {
@@ -1103,7 +1103,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 15");
+            logger.Debug("Clear - Step 15");
 
             try
             {
@@ -1117,7 +1117,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 16");
+            logger.Debug("Clear - Step 16");
 
             try
             {
@@ -1133,7 +1133,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 17");
+            logger.Debug("Clear - Step 17");
 
             try
             {
@@ -1147,7 +1147,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 18");
+            logger.Debug("Clear - Step 18");
 
             try
             {
@@ -1161,7 +1161,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 23 - 7");
+            logger.Debug("Clear - Step 23 - 7");
 
             try
             {
@@ -1175,13 +1175,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 23 - 8");
+            logger.Debug("Clear - Step 23 - 8");
 
             try
             {
                 if (this.VideoCaptureSource2 != null)
                 {
-                    ReleaseGraph(this.VideoCaptureSource2);
+                    ReleaseFilter(this.VideoCaptureSource2);
                     this.VideoCaptureSource2 = null;
                 }
             }
@@ -1189,13 +1189,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 26");
+            logger.Debug("Clear - Step 26");
 
             try
             {
                 if (this.VideoMixerPreview != null)
                 {
-                    ResetFilter(this.VideoMixerPreview);
+                    ClearFilter(this.VideoMixerPreview);
                     this.VideoMixerPreview.Dispose();
                     this.VideoMixerPreview = null;
                 }
@@ -1204,13 +1204,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 27");
+            logger.Debug("Clear - Step 27");
 
             try
             {
                 if (this.VideoMixerCapture != null)
                 {
-                    ResetFilter(this.VideoMixerCapture);
+                    ClearFilter(this.VideoMixerCapture);
                     this.VideoMixerCapture.Dispose();
                     this.VideoMixerCapture = null;
                 }
@@ -1219,7 +1219,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 54");
+            logger.Debug("Clear - Step 54");
 
             try
             {
@@ -1237,7 +1237,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 55");
+            logger.Debug("Clear - Step 55");
 
             try
             {
@@ -1251,7 +1251,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 55 - 2");
+            logger.Debug("Clear - Step 55 - 2");
 
             try
             {
@@ -1263,7 +1263,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 55 - 3");
+            logger.Debug("Clear - Step 55 - 3");
 
             try
             {
@@ -1273,7 +1273,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 55 - 4");
+            logger.Debug("Clear - Step 55 - 4");
 
             try
             {
@@ -1291,7 +1291,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 60");
+            logger.Debug("Clear - Step 60");
 
             try
             {
@@ -1307,7 +1307,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 61");
+            logger.Debug("Clear - Step 61");
 
             try
             {
@@ -1321,7 +1321,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 62");
+            logger.Debug("Clear - Step 62");
 
             try
             {
@@ -1336,13 +1336,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 63");
+            logger.Debug("Clear - Step 63");
 
             try
             {
                 if (this.pausemux != null)
                 {
-                    ClearPauseMux(this.pausemux);
+                    ClearFilter(this.pausemux);
                     this.pausemux.Dispose();
                     this.pausemux = null;
                 }
@@ -1351,7 +1351,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 64");
+            logger.Debug("Clear - Step 64");
 
             try
             {
@@ -1365,14 +1365,14 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 65");
+            logger.Debug("Clear - Step 65");
 
             try
             {
                 if (this.dsMainScreen != null)
                 {
-                    StopScreenCapture(this.dsMainScreen);
-                    DisposeScreenCapture(this.dsMainScreen);
+                    StopFilter(this.dsMainScreen);
+                    ReleaseFilter(this.dsMainScreen);
                     this.dsMainScreen = null;
                 }
             }
@@ -1380,7 +1380,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 66");
+            logger.Debug("Clear - Step 66");
 
             try
             {
@@ -1394,7 +1394,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 67");
+            logger.Debug("Clear - Step 67");
 
             try
             {
@@ -1402,7 +1402,7 @@ namespace VisioForge.Controls.VideoCapture
                 // that its filters and the muxers around it are gone.
                 if (this.BLMP4 != null)
                 {
-                    ReleaseGraph(this.BLMP4);
+                    ReleaseFilter(this.BLMP4);
                     this.BLMP4 = null;
                 }
             }
@@ -1410,13 +1410,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 68");
+            logger.Debug("Clear - Step 68");
 
             try
             {
                 if (this.BLMP4x != null)
                 {
-                    ReleaseGraph(this.BLMP4x);
+                    ReleaseFilter(this.BLMP4x);
                     this.BLMP4x = null;
                 }
             }
@@ -1424,14 +1424,14 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 69");
+            logger.Debug("Clear - Step 69");
 
             try
             {
                 // The BLWEBM graph is released last, after its filters were removed at step 6.
                 if (this.BLWEBM != null)
                 {
-                    ReleaseGraph(this.BLWEBM);
+                    ReleaseFilter(this.BLWEBM);
                     this.BLWEBM = null;
                 }
             }
@@ -1439,7 +1439,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 70-1");
+            logger.Debug("Clear - Step 70-1");
 
             try
             {
@@ -1453,7 +1453,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 70-2");
+            logger.Debug("Clear - Step 70-2");
 
             try
             {
@@ -1467,13 +1467,13 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 70-3");
+            logger.Debug("Clear - Step 70-3");
 
             try
             {
                 if (this.BLAudio != null)
                 {
-                    ReleaseGraph(this.BLAudio);
+                    ReleaseFilter(this.BLAudio);
                     this.BLAudio = null;
                 }
             }
@@ -1481,7 +1481,7 @@ namespace VisioForge.Controls.VideoCapture
             {
             }
 
-            this.logger.Debug("Clear - Step 70-4");
+            logger.Debug("Clear - Step 70-4");
 
             try
             {
@@ -1489,27 +1489,27 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // The capture source is cleared but its reference is kept. This is the only
                     // graph-level member left non-null after Clear.
-                    ClearSource(this.VideoCaptureSource);
+                    ClearFilter(this.VideoCaptureSource);
                 }
             }
             catch
             {
             }
 
-            this.logger.Debug("Clear - Step 72");
+            logger.Debug("Clear - Step 72");
 
             try
             {
                 // This repeats the null assignment from the earlier barcode step. It also covers
                 // the case where that earlier step threw before nulling the field, although the
                 // OnBarcode handler would then stay attached.
-                this.barcodeReader = null;
+                this.rCcI9F2dwm = null;
             }
             catch
             {
             }
 
-            this.logger.Debug("Clear - Step 73");
+            logger.Debug("Clear - Step 73");
         }
     }
 }

@@ -25,7 +25,7 @@ namespace VisioForge.Controls.VideoCapture
 		// Tee output pin 1 is kept for the main screen, so each extra screen i is wired to output
 		// pin i + 2; the tee must expose at least Count + 2 outputs.
 		const string filterName = "Main";
-		Log(nameof (ConfigureMultiscreen), filterName);
+		LogGraphStep(nameof (ConfigureMultiscreen), filterName);
 
 		this.WcwGIsWC9S = new VisioForge.MediaFramework.Classes.DSInfTee()
 		{
@@ -83,7 +83,7 @@ namespace VisioForge.Controls.VideoCapture
 			    dsScreen.Width = this.VideoInWidth;
 			    dsScreen.Renderer = this.Video_Renderer;
 
-                dsScreen.SetupGraph(this.filterGraph, 0);
+                dsScreen.InitRenderer(this.filterGraph, 0);
 
 			    dsScreen.GetInPin(1, out inPin);
 			    // Screen 0 takes tee output 2, screen 1 takes output 3, and so on, as output 1
@@ -103,7 +103,7 @@ namespace VisioForge.Controls.VideoCapture
 
 			    // The renderer is connected after the tee link, so a failed tee connection leaves
 			    // this screen's renderer unfed rather than stopping the loop.
-			    dsScreen.ConnectRenderer(this.filterGraph);
+			    dsScreen.UpdateRenderer(this.filterGraph);
 		    }
 	    }
 
@@ -115,7 +115,7 @@ namespace VisioForge.Controls.VideoCapture
 
         private void ConnectAudioRenderer()
         {
-            Log("ConnectAudioRenderder", "Main");
+            LogGraphStep("ConnectAudioRenderder", "Main");
 
             // The first tee takes priority when both are present; its audio branch is always
             // output pin 2.
@@ -365,7 +365,7 @@ namespace VisioForge.Controls.VideoCapture
 			source.MPEGVideoDecoder = this.MPEG_Video_Decoder;
 
 			source.Filename = this.Output_Filename;
-			source.DVDecoderVideoResolution = this.DV_Decoder_Video_Resolution;
+			source.DVDecVideoRes = this.DV_Decoder_Video_Resolution;
 		}
 	}
 	#endregion

@@ -21,160 +21,6 @@ namespace VisioForge.Controls.VideoCapture
     /// </summary>
     public sealed partial class VideoCaptureSlave : IDisposable
     {
-        #region WMV profile properties
-
-        /// <summary>
-        /// Gets or sets the WMV codec name for custom audio profile settings.
-        /// </summary>
-        /// <value>The WMV codec name.</value>
-        public string WMV_Custom_Audio_Codec { get; set; }
-
-        /// <summary>
-        /// Gets or sets the WMV codec format for custom audio profile settings.
-        /// </summary>
-        /// <value>The WMV codec format.</value>
-        public string WMV_Custom_Audio_Format { get; set; }
-
-        /// <summary>
-        /// Gets or sets the WMV stream mode for custom audio profile.
-        /// </summary>
-        /// <value>The WMV stream mode.</value>
-        public VFWMVStreamMode WMV_Custom_Audio_Mode { get; set; }
-
-        /// <summary>
-        /// Gets or sets the WMV peak audio buffer size for custom audio profile (in Kbytes).
-        /// </summary>
-        /// <value>The WMV peak audio buffer size.</value>
-        public byte WMV_Custom_Audio_PeakBufferSize { get; set; }
-
-        /// <summary>
-        /// Gets or sets a value indicating whether WMV audio stream present in custom audio profile.
-        /// </summary>
-        /// <value><c>true</c> if audio is present; otherwise, <c>false</c>.</value>
-        public bool WMV_Custom_Audio_StreamPresent { get; set; }
-
-        /// <summary>
-        /// Gets or sets the WMV custom profile description.
-        /// </summary>
-        /// <value>The WMV profile description.</value>
-        public string WMV_Custom_Profile_Description { get; set; }
-
-        /// <summary>
-        /// Gets or sets the WMV custom profile language.
-        /// </summary>
-        /// <value>The WMV profile language.</value>
-        public string WMV_Custom_Profile_Language { get; set; }
-
-        /// <summary>
-        /// Gets or sets the WMV custom profile name.
-        /// </summary>
-        /// <value>The WMV profile name.</value>
-        public string WMV_Custom_Profile_Name { get; set; }
-
-        /// <summary>
-        /// Gets or sets the WMV custom video sink encoding bitrate.
-        /// </summary>
-        /// <value>The WMV video bitrate.</value>
-        public int WMV_Custom_Video_Bitrate { get; set; }
-
-        /// <summary>
-        /// Gets or sets the WMV custom profile client buffer size for video stream in milliseconds.
-        /// </summary>
-        /// <value>The WMV video stream buffer size.</value>
-        public int WMV_Custom_Video_Buffer_Size { get; set; }
-
-        /// <summary>
-        /// Gets or sets a value indicating whether WMV custom profile client buffer size  for video stream use default value.
-        /// </summary>
-        /// <value><c>true</c> if WMV custom profile client buffer size for video stream use default; otherwise, <c>false</c>.</value>
-        public bool WMV_Custom_Video_Buffer_UseDefault { get; set; }
-
-        /// <summary>
-        /// Gets or sets the WMV codec name for custom video profile settings.
-        /// </summary>
-        /// <value>The WMV video codec.</value>
-        public string WMV_Custom_Video_Codec { get; set; }
-
-        /// <summary>
-        /// Gets or sets the WMV stream mode for custom video profile.
-        /// </summary>
-        /// <value>The WMV video stream mode.</value>
-        public VFWMVStreamMode WMV_Custom_Video_Mode { get; set; }
-
-        /// <summary>
-        /// Gets or sets the WMV custom video sink peak bitrate.
-        /// </summary>
-        /// <value>The WMV peak bitrate.</value>
-        public int WMV_Custom_Video_PeakBitRate { get; set; }
-
-        /// <summary>
-        /// Gets or sets the WMV video buffer size in seconds for peak bitrate.
-        /// </summary>
-        /// <value>The WMV video stream peak buffer size.</value>
-        public byte WMV_Custom_Video_PeakBufferSizeSeconds { get; set; }
-
-        /// <summary>
-        /// Gets or sets the WMV custom video sink encoding quality from 0 to 100.
-        /// </summary>
-        /// <value>The WMV video quality.</value>
-        public byte WMV_Custom_Video_Quality { get; set; }
-
-        /// <summary>
-        /// Gets or sets a value indicating whether WMV video size is the same as an input from capture card in custom profile.
-        /// </summary>
-        /// <value><c>true</c> if WMV video stream size is the same as capture card input; otherwise, <c>false</c>.</value>
-        public bool WMV_Custom_Video_SizeSameAsInput { get; set; }
-
-        /// <summary>
-        /// Gets or sets the WMV custom video sink encoding smoothness (0..100).
-        /// </summary>
-        /// <value>The WMV video smoothness.</value>
-        public byte WMV_Custom_Video_Smoothness { get; set; }
-
-        /// <summary>
-        /// Gets or sets a value indicating whether WMV video stream is present in custom video profile.
-        /// </summary>
-        /// <value><c>true</c> if WMV video stream is present; otherwise, <c>false</c>.</value>
-        public bool WMV_Custom_Video_StreamPresent { get; set; }
-
-        /// <summary>
-        /// Gets or sets the WMV custom video sink video width.
-        /// </summary>
-        /// <value>The WMV video width.</value>
-        public int WMV_Custom_Video_Width { get; set; }
-
-        /// <summary>
-        /// Gets or sets the name of the WMV external profile file.
-        /// </summary>
-        /// <value>The name of the WMV external profile file.</value>
-        public string WMV_External_Profile_File_Name { get; set; }
-
-        /// <summary>
-        /// Gets or sets the WMV external profile text.
-        /// </summary>
-        /// <value>The WMV external profile text.</value>
-        public string WMV_External_Profile_Text { get; set; }
-
-        /// <summary>
-        /// Gets or sets the WMV custom video sink internal profile.
-        /// </summary>
-        /// <value>The WMV internal profile.</value>
-        public string WMV_Internal_Profile_Name { get; set; }
-
-        /// <summary>
-        /// Gets or sets the WMV encoding mode.
-        /// </summary>
-        /// <value>The WMV encoding mode.</value>
-        public VFWMVMode WMV_Mode { get; set; }
-
-        /// <summary>
-        /// Gets or sets the WMV version 8 profile name.
-        /// </summary>
-        /// <value>The WMV profile name.</value>
-        public string WMV_V8_Profile_Name { get; set; }
-
-        #endregion
-
         /// <summary>
         /// Every helper here carries NoInlining, so the JIT keeps each one as its own call and it
         /// shows up as a separate frame in stack traces. All of them take object and cast inside,
@@ -345,7 +191,7 @@ namespace VisioForge.Controls.VideoCapture
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetMotionDropFramesEnabled(object effects, bool value)
         {
-            ((MediaFramework.Classes.DSVideoEffectsPro)effects).MotionDropFramesEnabled = value;
+            ((MediaFramework.Classes.DSVideoEffectsPro)effects).MotionDropFrames = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -414,7 +260,7 @@ namespace VisioForge.Controls.VideoCapture
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetWMVAudioLanguageId(object encoder, object value)
         {
-            ((MediaFramework.Classes.DSWMVEncoder)encoder).WMV_Custom_Audio_rfc1766langid = (string)value;
+            ((MediaFramework.Classes.DSWMVEncoder)encoder).Custom_Audio_rfc1766langid = (string)value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -441,12 +287,13 @@ namespace VisioForge.Controls.VideoCapture
         }
 
         /// <summary>
-        /// The value must be a DSWMVCustomProfile. Null passes the cast and is assigned as it is.
+        /// The value must be the profile's text (the encoder keeps its profile as text). Null passes the cast and is
+        /// assigned as it is.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetWMVProfile(object encoder, object value)
         {
-            ((MediaFramework.Classes.DSWMVEncoder)encoder).WMVProfile = (VisioForge.MediaFramework.DSWMVCustomProfile)value;
+            ((MediaFramework.Classes.DSWMVEncoder)encoder).WMVProfile = (string)value;
         }
 
         /// <summary>
@@ -547,7 +394,7 @@ namespace VisioForge.Controls.VideoCapture
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetWMVNetworkMaximumClients(object encoder, int value)
         {
-            ((MediaFramework.Classes.DSWMVEncoder)encoder).Network_Streaming_Maximum_Clients = value;
+            ((MediaFramework.Classes.DSWMVEncoder)encoder).Network_Streaming_WMV_Maximum_Clients = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

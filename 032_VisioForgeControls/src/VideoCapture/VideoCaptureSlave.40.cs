@@ -9,6 +9,7 @@ namespace VisioForge.Controls.VideoCapture
     using MediaFramework;
     using MediaFramework.Classes;
     using MediaFramework.OpenCL;
+    using Shared.MFP;
     using Shared.NAudio.VisioForge;
     using Types;
     using VisioForge.MediaFramework.BDA;
@@ -42,7 +43,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             // Returns the free pin found by DSHelper for the given direction; the result may be
             // null when every pin of that direction is already connected.
-            return DSHelper.GetFreePin(filter, direction);
+            return VisioForge.Shared.Helpers.FilterHelper.GetFreePin(filter, direction);
         }
 
         internal static IPin GetCCOutputPin(DSVideoCaptureSource source)
@@ -130,7 +131,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static void SetFFMPEGOutputFormat(DSFFMPEGEncoder encoder, VFFFMPEGOutputFormat value)
         {
-            encoder.OutputFormat = value;
+            encoder.OutputFormat = (FFMPEGOutputFormat)value;
         }
 
         internal static void SetFFMPEGAudioAvailable(DSFFMPEGEncoder encoder, bool value)
@@ -160,7 +161,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static void SetFFMPEGTVSystem(DSFFMPEGEncoder encoder, VFFFMPEGTVSystem value)
         {
-            encoder.TVSystem = value;
+            encoder.TVSystem = (VFFFMPEGDLLTVSystem)value;
         }
 
         /// <summary>
@@ -223,7 +224,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static void ClearSBEEncoder(DSSBEEncoder encoder)
         {
-            encoder.Clear();
+            encoder.Clear(null);
         }
 
         internal static void SetSBEFilename(DSSBEEncoder encoder, string filename)

@@ -161,7 +161,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource GfRGjBAIbp;
         private int gGnXng0EBH;
         private VisioForge.Types.DecklinkCaptureTimecodeSource GIqjcLDnvj;
-        private VisioForge.MediaFramework.Classes.DSSampleGrabber GjGGaneGkr;
+        private VisioForge.MediaFramework.Classes.DSSampleGrabber GjGGaneGkr { get => audioSampleGrabber; set => audioSampleGrabber = value; }
         private System.Drawing.Bitmap gKlYYLtcBR;
         private IDirect3D9 gkqYrjtsMj;
         private byte[] GlSGwHvulw;
@@ -194,7 +194,7 @@ namespace VisioForge.Controls.VideoCapture
         private D3DDISPLAYMODE jiRYhx4lpB;
         private bool JreGBShHWU;
         private IAMDroppedFrames jUgIQHtVvD;
-        private System.EventHandler<MotionDetectionEventArgs> jUgWsMmeAk;
+        private System.EventHandler<MotionDetectionEventArgs> jUgWsMmeAk => this.OnMotion;
         private int K1gEVdhQ2y;
         private VisioForge.Types.DecklinkInput k5VjCeA1yq;
         private int KavYjkSrZp;
@@ -209,7 +209,7 @@ namespace VisioForge.Controls.VideoCapture
         private DirectShowLib.IFilterGraph2 Load_Filter { get => _internalTempFilterGraph; set => _internalTempFilterGraph = value; }
         private System.Resources.ResourceManager LocRM;
         private System.EventHandler<AFFaceDetectionEventArgs> lpuWATTrMQ;
-        private byte LR2Gi4aGLA;
+        private byte[] LR2Gi4aGLA;
         private bool LvAYocbfbk;
         private VisioForge.MediaFramework.Classes.DSFileWriter m4aFile;
         private int M5TIhYY2Qi;
@@ -239,7 +239,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.Types.VFScreenCaptureMode mq6PXIbQQB;
         private System.Drawing.Bitmap MrIYWw6tSx;
         private int mRVXMxFNVN;
-        private byte MS2YaSfd8K;
+        private byte[] MS2YaSfd8K;
         private bool must_pause;
         private bool muZPppgKAj;
         private int mVideoInHeight;
@@ -285,7 +285,7 @@ namespace VisioForge.Controls.VideoCapture
         private bool npUWncN5F3;
         private bool NRXj0mbXIQ;
         private VisioForge.MediaFramework.Classes.DSBaseFilter o2YIA1OQcl;
-        private byte o4SGzhxjDF;
+        private byte[] o4SGzhxjDF;
         private VisioForge.MediaFramework.Classes.DSBaseFilter OGXIZYuFHu;
         private DSOpenCL openCL;
         private DirectShowLib.DsDevice[] OrnIV9Z6RA;
@@ -309,7 +309,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.Types.VFMotionCHLColor PS1jsREes0;
         private VisioForge.MediaFramework.Classes.DSBaseFilter pSUIf3oJmo;
         private bool Pt8X80JCfF;
-        private byte PUrYpAiq0Q;
+        private byte[] PUrYpAiq0Q;
         private string PXBjQGcuip;
         private VisioForge.Types.VFFFMPEGTVSystem pxcXOGU5E7;
         private System.Drawing.Bitmap q1EY33DMGq;
@@ -348,7 +348,7 @@ namespace VisioForge.Controls.VideoCapture
         private string t7sjerBplL;
         private VideoInfoHeader t9OWCOjRlP;
         private VisioForge.Types.VFWMVTVSystem tdDXrpvIH6;
-        private byte TFWY5yPoEg;
+        private byte[] TFWY5yPoEg;
         private bool tHQXcBH3aQ;
         private System.Timers.Timer THVITHy4oR;
         private bool Tj2jBNxTCZ;
@@ -408,7 +408,7 @@ namespace VisioForge.Controls.VideoCapture
         private DecklinkAnalogOutput x73jwluKLI;
         private System.EventHandler<VideoFrameRAWBufferEventArgs> xdUW1epqdB;
         private System.Drawing.Color XEuXvJZGJi;
-        private byte XIlYVNgy7u;
+        private byte[] XIlYVNgy7u;
         private System.Drawing.Bitmap XIMG0ZZRac;
         private bool XJ2PG59SDi;
         private string xm4XNY8Ek7;
@@ -434,50 +434,49 @@ namespace VisioForge.Controls.VideoCapture
         private int zsPXHn1iEu;
 
         // The uses don't show these types yet: each is to be typed from the piece that uses it.
-        private object _additionalAudioSources;
-        private object _additionalScreens;
+        private System.Collections.Generic.List<string> _additionalAudioSources { get => HBgEY5hj3M; set => HBgEY5hj3M = value; }
+        private System.Collections.Generic.List<DSScreen> _additionalScreens { get => screens; set => screens = value; }
         private DirectShowLib.DsDevice[] _allFilters { get => vKfIeS5yVu; set => vKfIeS5yVu = value; }
-        private object _audioBalance;
-        private object _audioOnlyEncoder;
-        private object _audioOnlyTimer;
-        private object _audioVolume;
+        private int _audioBalance;
+        private VisioForge.MediaFramework.Classes.DSACMEncoder _audioOnlyEncoder { get => nqXW8aHuoA; set => nqXW8aHuoA = value; }
+        private System.Windows.Forms.Timer _audioOnlyTimer;
+        private int _audioVolume;
         private System.Collections.Generic.List<VFCrossBarConnections> _crossBarConnections { get => crossBarConnections; set => crossBarConnections = value; }
         private System.Collections.Generic.List<VFCrossBarInputPin> _crossBarInputPins { get => crossBarInputPins; set => crossBarInputPins = value; }
         private System.Collections.Generic.List<VFCrossBarOutputPin> _crossBarOutputs { get => crossBarOutputPins; set => crossBarOutputPins = value; }
         private DSFFMPEGConverter _directCaptureFilter { get => xWSIcdGqjx; set => xWSIcdGqjx = value; }
-        private object _directCaptureOutput;
+        private VisioForge.MediaFramework.Classes.DSRTSPSourceLive555 _directCaptureOutput;
         private IAMDroppedFrames _droppedFramesIntf;
         private System.Collections.Generic.List<VFMFPVideoEffect> _effects { get => mfpVideoEffects; set => mfpVideoEffects = value; }
         private NLog.Logger _errorHandler { get => logger; }
         private VFEventWorker _eventWindow;
         private DSAudioEffects _filterManager { get => audioEffects; set => audioEffects = value; }
         private System.Collections.Generic.List<VFMFPVideoEffect> _inplaceVideoEffects { get => mfpVideoEffects; set => mfpVideoEffects = value; }
-        private object _openClProcessor;
+        private DSOpenCL _openClProcessor { get => openCL; set => openCL = value; }
         private int _pipOutputAspectX;
         private int _pipOutputAspectY;
-        private object _previousFilter;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter _previousFilter;
         private DSVideoEffectsPro _processingFilter { get => rXCG1QCPXt; set => rXCG1QCPXt = value; }
         private DSScreenCapture _screenCaptureSource { get => I5jGW9diAm; set => I5jGW9diAm = value; }
-        private object _separateCaptureMuxer;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter _separateCaptureMuxer { get => OGXIZYuFHu; set => OGXIZYuFHu = value; }
         private System.Collections.Generic.List<VisioForge.Controls.VideoCapture.VFPIP> _sourcesPIP { get => pipSources; set => pipSources = value; }
-        private object _videoCaptureDeviceFilter;
+        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource _videoCaptureDeviceFilter { get => GfRGjBAIbp; set => GfRGjBAIbp = value; }
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource _videoCaptureSource { get => GfRGjBAIbp; set => GfRGjBAIbp = value; }
         private object _videoEffectsForm;
         private System.Windows.Forms.Control _videoRendererWindow { get => yZxWYLJAGT; set => yZxWYLJAGT = value; }
-        private object AC9Zq7Vr1BviDO8cKA;
-        private object allCS;
+        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSVideoCaptureSource> allCS;
         private System.Collections.Generic.List<string> anBYzGTlBD;
         private System.Collections.Generic.List<string> at0YtcXJk8;
         private VisioForge.MediaFramework.Classes.DSBaseFilter audio_capture { get => HavIxYieSM; set => HavIxYieSM = value; }
         private object AudioBufferSample;
-        private object audioCatFilter;
-        private object audioCompressor;
-        private object audioEqualizer;
+        private VisioForge.MediaFramework.Classes.DSCatFilter audioCatFilter;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter audioCompressor;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter audioEqualizer;
         private object AudioGrabber;
         private object audioLevelMeter;
-        private object audioMixSource;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter audioMixSource;
         private object audioProcessor;
-        private object audioRendererFilter;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter audioRendererFilter;
         private object audioRendererInterface;
         private object audioSource;
         private object audioSplitter;
@@ -492,15 +491,15 @@ namespace VisioForge.Controls.VideoCapture
         private object BLPreview;
         private object BLPreviewAudio;
         private object BLVideoEffectPreview;
-        private object BLWMV;
-        private object c1UIp5hQO1;
+        private VisioForge.MediaFramework.Classes.DSWMVEncoder BLWMV;
+        private DSAudioOutput c1UIp5hQO1 { get => _audioRenderer; set => _audioRenderer = value; }
         private DirectShowLib.ICaptureGraphBuilder2 captureGraphBuilder { get => _captureGraphBuilder; set => _captureGraphBuilder = value; }
         private object captureSettings;
         private VisioForge.Types.VFChromaColor chromaKeyColor;
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSAudioInput> cI5Ej7VAAO;
-        private object ColorSource;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter ColorSource;
         private int cscYB19vOP;
-        private object directCapture;
+        private VisioForge.MediaFramework.Classes.DSRTSPSourceLive555 directCapture;
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource directCaptureSource { get => GfRGjBAIbp; set => GfRGjBAIbp = value; }
         private System.Collections.Generic.List<string> DqLEE7jvqg;
         private DSWebMEncoder eHvISKiO9F;
@@ -514,105 +513,104 @@ namespace VisioForge.Controls.VideoCapture
         private System.EventHandler<VisioForge.Types.ErrorsEventArgs> FireAsyncErrorsEvent { get => mxnWX3SbBC; }
         private System.EventHandler<TVTunerTuneChannelsEventArgs> FireTVTunerScanEvent { get => OnTVTunerTuneChannels; }
         private D3DPRESENT_PARAMETERS FNBYKa7bst;
-        private object fTHGdGGXb1;
+        private NAVUMeter fTHGdGGXb1 { get => naVUMeter; set => naVUMeter = value; }
         private DirectShowLib.ICaptureGraphBuilder2 gF1IUWUvbg { get => _captureGraphBuilder; set => _captureGraphBuilder = value; }
         private VisioForge.MediaFramework.BDA.DSBDASource GgNGPQmvx5;
         private DSOpenCL gGtGkT7a7h { get => openCL; set => openCL = value; }
-        private object GofYXrs6OH;
+        private System.IntPtr GofYXrs6OH;
         private DSOpenCL gpu { get => openCL; set => openCL = value; }
-        private object Gr1GD90LlX;
+        private VisioForge.MediaFramework.Classes.DSVUMeter Gr1GD90LlX { get => vuMeter; set => vuMeter = value; }
         private object graphHelper;
         private System.Collections.Generic.List<string> HBgEY5hj3M;
-        private object hJIY4fnuu7;
+        private int hJIY4fnuu7;
         private object ICompressor;
         private VisioForge.MediaFramework.Classes.DSVLCSource IgQIC8s2HA;
-        private object IVideoPositionOverlay;
-        private object IVideoPositionTimer;
-        private object IVisualRenderer;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter IVideoPositionOverlay;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter IVideoPositionTimer;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter IVisualRenderer;
         private System.Collections.Generic.List<VFCrossBarOutputPin> JEuG2F4D1X { get => crossBarOutputPins; set => crossBarOutputPins = value; }
         private IAMExtTransport JRuIOZgDsE;
-        private System.Collections.Generic.List<DSInfTee> L86EP8nnTR;
-        private object M6lEIJO8YN;
+        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSInfTee> L86EP8nnTR;
+        private string M6lEIJO8YN;
         private IMediaControl mediaControl;
         private IMediaEvent mediaEvent;
         private System.Collections.Generic.List<string> mHEEdHje7a;
-        private object MP4Muxer;
-        private object mp4Output;
-        private object mp4VideoMuxer;
-        private object mpeg2Encoder;
+        private VisioForge.MediaFramework.Classes.DSMP4Encoder MP4Muxer;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter mp4Output;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter mp4VideoMuxer;
+        private VisioForge.MediaFramework.Classes.DSMSMPEGEncoder mpeg2Encoder;
         private object MPEG2EncoderSource;
         private int mYTYi19VOF;
-        private object naVUMeterSettings;
+        private VisioForge.Shared.NAudio.VisioForge.NAVUMeterSettings naVUMeterSettings;
         private ICaptureGraphBuilder2 networkStreamingCaptureGraphBuilder;
         private IFilterGraph2 networkStreamingFilterGraph;
         private DSACMEncoder nqXW8aHuoA;
-        private object ny2I5wUbdD;
+        private VisioForge.MediaFramework.Classes.DSInfTee ny2I5wUbdD { get => _audioInfTee; set => _audioInfTee = value; }
         private System.Collections.Generic.List<DSScreen> oAEYJLZADn { get => screens; set => screens = value; }
         private object outputEncoder;
-        private object outputMuxer;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter outputMuxer;
         private object outputSettings;
-        private object outputWriter;
+        private VisioForge.MediaFramework.Classes.DSNetworkSourceFFMPEG outputWriter { get => KeHI75dxyD; set => KeHI75dxyD = value; }
         private object owner;
-        private object pauseasmux;
-        private object pausegrabber;
-        private object pausemux;
-        private object pausevideomixer;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter pauseasmux;
+        private VisioForge.MediaFramework.Classes.DSSampleGrabber pausegrabber;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter pausemux;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter pausevideomixer;
         private System.Collections.Generic.List<string> PbvE58alkw;
         private object positionGrabber;
         private System.Collections.Generic.List<VFMFPVideoEffect> Pr0YF8L1Bq { get => mfpVideoEffects; set => mfpVideoEffects = value; }
         private object ProcessingFilter_OnBufferEvent24;
         private object ProcessingFilter_OnBufferEvent32;
-        private object Q6FY984X8G;
+        private int Q6FY984X8G;
         private int QUyWOq6VJe;
         private DSAudioEffects rUwIJ0MEIP { get => audioEffects; set => audioEffects = value; }
         private object screenSource;
-        private object secondaryCaptureDevice;
-        private object secondaryOutput;
-        private object SgZINWBnBu;
+        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource secondaryCaptureDevice;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter secondaryOutput;
+        private DSSmartTee SgZINWBnBu { get => _audioSmartTee; set => _audioSmartTee = value; }
         private int SiEYw9L1Qv;
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSWMV8Profile> SmFEDvR7Vs { get => wmv8Profiles; set => wmv8Profiles = value; }
-        private object SourceASIO;
-        private object SpliterFilter;
-        private object streamOutput;
+        private VisioForge.MediaFramework.Classes.DSASIOInput SourceASIO;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter SpliterFilter;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter streamOutput;
         private DSSBESource tNdGZnUHAV;
         private object TS_MPEG2;
         private System.IntPtr tvMatrix;
         private System.Collections.Generic.List<string> U6PGmhrHgl;
         private System.Collections.Generic.List<string> UVBGTdrCnS;
-        private object VbPYR3PbN0;
-        private object VCSecondaryMP4Muxer;
-        private object VCSecondaryVideoMuxer;
+        private System.Collections.Generic.List<VisioForge.Controls.VideoCapture.VFPIP> VbPYR3PbN0 { get => pipSources; set => pipSources = value; }
+        private VisioForge.MediaFramework.Classes.DSBaseFilter VCSecondaryMP4Muxer;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter VCSecondaryVideoMuxer;
         private VisioForge.MediaFramework.Classes.DSLameEncoder vGqIBLk1oC;
-        private object vidCapDevice2;
-        private object vidCapDevice;
+        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource vidCapDevice2;
+        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource vidCapDevice;
         private object videoAnalyzer;
         private object VideoCaptureSource2;
         private object VideoCaptureSource;
-        private object videoCatFilter;
-        private object VideoCrossbarFilter;
+        private VisioForge.MediaFramework.Classes.DSCatFilter videoCatFilter;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter VideoCrossbarFilter;
         private object videoEffectsFilter;
         private object VideoGrabber;
-        private DSVideoCaptureSource videoInputDevice;
-        private object VideoMixerCapture;
-        private object VideoMixerPreview;
+        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource videoInputDevice { get => GfRGjBAIbp; set => GfRGjBAIbp = value; }
+        private VisioForge.MediaFramework.Classes.DSBaseFilter VideoMixerCapture;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter VideoMixerPreview;
         private object VideoMultiRendererFilter;
         private DirectShowLib.IPin videoOutputPin { get => _videoOutputPin; set => _videoOutputPin = value; }
         private object videoPlugins;
-        private object VideoRenderer;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter VideoRenderer;
         private object videoRendererInterface;
         private object videoSampleBuffer;
         private object videoSplitter;
         private object videoWindow;
         private System.Collections.Generic.List<string> vLvEWVxUon;
         private MFPChromaKey vPMWvl87Uo;
-        private object webmMuxer;
+        private VisioForge.MediaFramework.Classes.DSWebMEncoder webmMuxer;
         private System.Collections.Generic.List<VFCrossBarInputPin> WRbG7kJnUM { get => crossBarInputPins; set => crossBarInputPins = value; }
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSTVCountry> XutGOAJqur;
-        private object y9OYqQRacS;
+        private int y9OYqQRacS;
         private System.Collections.Generic.List<VFOSDLayer> yAlYkFidDE { get => osdLayers; set => osdLayers = value; }
         private MFPMotionDetector YblWonfty8;
-        private object ygLWykUR7bKHe2SVgY;
         private System.Collections.Generic.List<string> yHkG6VcTUZ;
-        private object zAwYfnJr0m;
+        private VisioForge.MediaFramework.Classes.VFEventWorker zAwYfnJr0m;
     }
 }
