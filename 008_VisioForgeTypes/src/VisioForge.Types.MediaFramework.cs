@@ -585,9 +585,9 @@ namespace VisioForge.Types
     public partial class VideoFrameBufferEventArgs : EventArgs
     {
         /// <summary>
-        /// Frame with times in seconds.
+        /// Frame with times in seconds (start, stop, then the time stamp, as the engines pass them).
         /// </summary>
-        public VideoFrameBufferEventArgs(System.IntPtr buffer, int bufferLen, int width, int height, int stride, RAWImageColorSpace colorSpace, double frameRate, double timestamp, double startTime, double stopTime, ref bool updateData, VFVideoStreamType sourceStream)
+        public VideoFrameBufferEventArgs(System.IntPtr buffer, int bufferLen, int width, int height, int stride, RAWImageColorSpace colorSpace, double frameRate, double startTime, double stopTime, double timestamp, ref bool updateData, VFVideoStreamType sourceStream)
         {
             Frame = new RAWImage { Data = buffer, DataSize = bufferLen, Width = width, Height = height, Stride = stride, ColorSpace = colorSpace };
             FrameRate = frameRate;
@@ -602,15 +602,15 @@ namespace VisioForge.Types
         /// Frame with start and stop times in milliseconds.
         /// </summary>
         public VideoFrameBufferEventArgs(System.IntPtr buffer, int bufferLen, int width, int height, int stride, RAWImageColorSpace colorSpace, double frameRate, long startTimeMs, long stopTimeMs, ref bool updateData, VFVideoStreamType sourceStream)
-            : this(buffer, bufferLen, width, height, stride, colorSpace, frameRate, startTimeMs / 1000.0, startTimeMs / 1000.0, stopTimeMs / 1000.0, ref updateData, sourceStream)
+            : this(buffer, bufferLen, width, height, stride, colorSpace, frameRate, startTimeMs / 1000.0, stopTimeMs / 1000.0, startTimeMs / 1000.0, ref updateData, sourceStream)
         {
         }
 
         /// <summary>
         /// Frame with its times given as time spans.
         /// </summary>
-        public VideoFrameBufferEventArgs(System.IntPtr buffer, int bufferLen, int width, int height, int stride, RAWImageColorSpace colorSpace, double frameRate, System.TimeSpan timestamp, System.TimeSpan startTime, System.TimeSpan stopTime, ref bool updateData, VFVideoStreamType sourceStream)
-            : this(buffer, bufferLen, width, height, stride, colorSpace, frameRate, timestamp.TotalSeconds, startTime.TotalSeconds, stopTime.TotalSeconds, ref updateData, sourceStream)
+        public VideoFrameBufferEventArgs(System.IntPtr buffer, int bufferLen, int width, int height, int stride, RAWImageColorSpace colorSpace, double frameRate, System.TimeSpan startTime, System.TimeSpan stopTime, System.TimeSpan timestamp, ref bool updateData, VFVideoStreamType sourceStream)
+            : this(buffer, bufferLen, width, height, stride, colorSpace, frameRate, startTime.TotalSeconds, stopTime.TotalSeconds, timestamp.TotalSeconds, ref updateData, sourceStream)
         {
         }
 

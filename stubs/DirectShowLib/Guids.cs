@@ -4,8 +4,11 @@ using System;
 
 namespace DirectShowLib
 {
-    internal static class FourCC
+    public static class FourCC
     {
+        /// <summary>The packed 4:2:2 YUY2 format's code, as a VMR-9 deinterlace description names it.</summary>
+        public const int YUY2 = 'Y' | ('U' << 8) | ('Y' << 16) | ('2' << 24);
+
         public static Guid Of(string code)
         {
             int v = code[0] | (code[1] << 8) | (code[2] << 16) | (code[3] << 24);

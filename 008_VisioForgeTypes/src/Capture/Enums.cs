@@ -15,8 +15,22 @@ namespace VisioForge.Types
         Single,
     }
 
+    /// <summary>
+    /// The one mixer value Audio_CaptureDevice_SetMixerValue sets (named as AudioMixerValues' members).
+    /// </summary>
     public enum AudioMixerValueType
     {
+        MixLevel,
+
+        Enabled,
+
+        Bass,
+
+        Loudness,
+
+        Mono,
+
+        Pan,
     }
 
     public enum DecklinkAnalogOutput

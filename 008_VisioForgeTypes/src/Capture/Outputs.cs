@@ -120,6 +120,9 @@ namespace VisioForge.Types.OutputFormat
         public VFHLSSettings HLS { get; set; }
 
         public VFM4AOutput Audio { get; set; } = new VFM4AOutput();
+
+        /// <summary>The video encoder's settings (the Media Foundation muxer's, as the MP4 and HLS outputs pass them).</summary>
+        public VisioForge.Shared.MFT.VFMFVideoEncoderSettings Video { get; set; }
     }
 
     public class VFMJPEGOutput : IVFVCBaseOutput

@@ -14,6 +14,15 @@ namespace VisioForge.Types
 
     public class AudioMixerValues
     {
+        /// <summary>Level 0..1; -1 is automatic gain.</summary>
+        public double MixLevel { get; set; }
+
+        public bool Enabled { get; set; }
+
+        public double Bass { get; set; }
+
+        public bool Loudness { get; set; }
+
         public bool Mono { get; set; }
 
         public double Pan { get; set; }
@@ -60,14 +69,82 @@ namespace VisioForge.Types
     public class FaceTrackingSettings
     {
         public AFCamshiftMode ColorMode { get; set; }
+
+        /// <summary>Draws the found face's rectangle onto the frame.</summary>
+        public bool Highlight { get; set; }
+
+        /// <summary>The detector's smallest window, in pixels of the 160x120 detection image.</summary>
+        public int MinimumWindowSize { get; set; }
+
+        public float ScaleFactor { get; set; }
+
+        public AFObjectDetectorSearchMode SearchMode { get; set; }
+
+        public AFObjectDetectorScalingMode ScalingMode { get; set; }
     }
 
+    /// <summary>
+    /// The frame-difference motion detector's settings (as the engines hand them to it).
+    /// </summary>
     public class MotionDetectionSettings
     {
+        public bool Enabled { get; set; }
+
+        public bool Compare_Red { get; set; }
+
+        public bool Compare_Green { get; set; }
+
+        public bool Compare_Blue { get; set; }
+
+        public bool Compare_Greyscale { get; set; }
+
+        public bool Highlight_Enabled { get; set; }
+
+        public VFMotionCHLColor Highlight_Color { get; set; }
+
+        public int Highlight_Threshold { get; set; }
+
+        public int Matrix_Width { get; set; }
+
+        public int Matrix_Height { get; set; }
+
+        public int FrameInterval { get; set; }
+
+        public bool DropFrames_Enabled { get; set; }
+
+        public int DropFrames_Threshold { get; set; }
     }
 
+    /// <summary>
+    /// The AForge motion detector's settings (as the engines hand them to it).
+    /// </summary>
     public class MotionDetectionExSettings
     {
+        public AFMotionDetectorType DetectorType { get; set; }
+
+        public AFMotionProcessorType ProcessorType { get; set; }
+
+        public int DifferenceThreshold { get; set; }
+
+        public bool SuppressNoise { get; set; }
+
+        public bool KeepObjectsEdges { get; set; }
+
+        public System.Drawing.Color HighlightColor { get; set; }
+
+        public bool HighlightMotionRegions { get; set; }
+
+        public bool HighlightMotionGrid { get; set; }
+
+        public int MinObjectsWidth { get; set; }
+
+        public int MinObjectsHeight { get; set; }
+
+        public int GridWidth { get; set; }
+
+        public int GridHeight { get; set; }
+
+        public float MotionAmountToHighlight { get; set; }
     }
 
     public class VFPIPChromaKeySettings
@@ -85,7 +162,7 @@ namespace VisioForge.Types
 
         public string Deinterlace { get; set; }
 
-        public string Deinterlace_EVR_Mode { get; set; }
+        public EVRDeinterlaceMode Deinterlace_EVR_Mode { get; set; }
 
         public string Deinterlace_VMR9_Mode { get; set; }
 

@@ -2532,6 +2532,14 @@ namespace VisioForge.Controls.Resources
             }
         }
 
+        internal static string Unable_to_run_graph
+        {
+            get
+            {
+                return ResourceManager.GetString("Unable_to_run_graph", resourceCulture);
+            }
+        }
+
         internal static string Unable_to_save_SDK_conrol_settings
         {
             get

@@ -110,9 +110,9 @@ namespace VisioForge.Controls.VideoCapture
                          || GetOutputFormat() == VFVideoCaptureOutputFormat.MP4_VLC_EXE))
             {
                 // For the external-exe MP4 formats, no capture is started here. Only the filename
-                // and the hGAa4Nyhxi flag are set.
+                // and the _separateCaptureActive flag are set.
                 this._separateCaptureFilename = this.Output_Filename;
-                this.hGAa4Nyhxi = true;
+                this._separateCaptureActive = true;
             }
 
             logger?.Debug("Capture - Step 27");

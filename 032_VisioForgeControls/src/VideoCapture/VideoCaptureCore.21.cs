@@ -105,7 +105,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
 
                     // save video effects
-                    if (Video_Effects_Enabled && this.ssp9umkKTf != null && this.ssp9umkKTf.Count > 0)
+                    if (Video_Effects_Enabled && this.videoEffectsList != null && this.videoEffectsList.Count > 0)
                     {
                         // Side files take their name from jsonFilename. For example,
                         // C:\cfg\cam.json gives C:\cfg\cam_video_effects.json.
@@ -117,14 +117,14 @@ namespace VisioForge.Controls.VideoCapture
                             File.Delete(video_effects_json_filename);
                         }
 
-                        var locker = this.hDvsHc3msV;
+                        var locker = this._videoEffectsLock;
                         bool lockTaken = false;
                         try
                         {
                             // The lockTaken form guarantees Exit runs only when Enter succeeded.
                             // The lock covers both serializing and writing.
                             System.Threading.Monitor.Enter(locker, ref lockTaken);
-                            var effects_data = JsonConvert.SerializeObject(this.ssp9umkKTf, Formatting.Indented);
+                            var effects_data = JsonConvert.SerializeObject(this.videoEffectsList, Formatting.Indented);
                             File.AppendAllText(video_effects_json_filename, effects_data);
                         }
                         finally
@@ -137,13 +137,13 @@ namespace VisioForge.Controls.VideoCapture
                     }
 
                     // save video effects DX11
-                    if (this.pWpHqyPvfD != null)
+                    if (this.dxVideoEffectsProcessor != null)
                     {
-                        if (this.pWpHqyPvfD.Count() > 0)
+                        if (this.dxVideoEffectsProcessor.Count() > 0)
                         {
                             string video_effects_json_filename = string.Concat(Path.GetDirectoryName(jsonFilename), "\\", Path.GetFileNameWithoutExtension(jsonFilename), "_video_effects_dx11.json");
 
-                            pWpHqyPvfD.SaveToJSON(video_effects_json_filename);
+                            dxVideoEffectsProcessor.SaveToJSON(video_effects_json_filename);
                         }
                     }
 
@@ -166,9 +166,9 @@ namespace VisioForge.Controls.VideoCapture
                     }
 
                     // save picture-in-picture settings
-                    if (this.xsB9H16B0k != null)
+                    if (this._mixerSources != null)
                     {
-                        if (this.xsB9H16B0k.Count > 0)
+                        if (this._mixerSources.Count > 0)
                         {
                             var filename = string.Concat(Path.GetDirectoryName(jsonFilename), "\\", Path.GetFileNameWithoutExtension(jsonFilename), "_pip.json");
                             if (File.Exists(filename))
@@ -178,9 +178,9 @@ namespace VisioForge.Controls.VideoCapture
 
                             // The list stays locked while it is serialized, so code locking on the
                             // same list cannot change it mid-write.
-                            lock (this.xsB9H16B0k)
+                            lock (this._mixerSources)
                             {
-                                var json = JsonConvert.SerializeObject(this.xsB9H16B0k, Formatting.Indented);
+                                var json = JsonConvert.SerializeObject(this._mixerSources, Formatting.Indented);
                                 File.WriteAllText(filename, json);
                             }
                         }
@@ -428,14 +428,14 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                // When hsXa0RqFvT is null nothing is set, and true is still returned.
-                if (this.hsXa0RqFvT != null)
+                // When audioInput is null nothing is set, and true is still returned.
+                if (this.audioInput != null)
                 {
                     if (autoGain)
                     {
                         // -1 is the auto-gain value. Audio_CaptureDevice_GetVolume reads it back
                         // as auto gain being on.
-                        this.hsXa0RqFvT.VolumeSet(-1);
+                        this.audioInput.VolumeSet(-1);
                         return true;
                     }
 
@@ -443,7 +443,7 @@ namespace VisioForge.Controls.VideoCapture
                     // here.
                     double v = volume / 100d;
 
-                    this.hsXa0RqFvT.VolumeSet(v);
+                    this.audioInput.VolumeSet(v);
                 }
             }
             catch (Exception ex)
@@ -476,9 +476,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (this.hsXa0RqFvT != null)
+                if (this.audioInput != null)
                 {
-                    var level = this.hsXa0RqFvT.GetMixerValues();
+                    var level = this.audioInput.GetMixerValues();
 
                     // The level is compared with a tolerance because it is a double. Anything
                     // within 0.0001 of -1 is reported as auto gain.

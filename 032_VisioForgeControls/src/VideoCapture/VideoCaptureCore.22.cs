@@ -186,7 +186,7 @@ namespace VisioForge.Controls.VideoCapture
 
                                             captureSource.MPEGVideoDecoder = MPEG_Video_Decoder;
 
-                                            if (captureSource.Init(filterGraph, _sourceInitMode, out pAMCross, _debugMode, false, false))
+                                            if (captureSource.Init(filterGraph, captureGraphBuilder, out pAMCross, mediaDevices, false, false))
                                             {
                                                 // The crossbar interface is not used here, so it is
                                                 // released as soon as Init returns it.
@@ -196,9 +196,9 @@ namespace VisioForge.Controls.VideoCapture
                                                     pAMCross = null;
                                                 }
 
-                                                if (captureSource.InitDevice(filterGraph, out transport, mixerSource.GetName(), _deviceSettings))
+                                                if (captureSource.InitDevice(filterGraph, out transport, mixerSource.GetName(), mediaControl))
                                                 {
-                                                    captureSource.SetVideoFormat(filterGraph, mixerSource.GetVideoFormat(), mixerSource.GetFrameRate(), mixerSource.GetUseBestFormat(), _debugMode);
+                                                    captureSource.SetVideoFormat(filterGraph, mixerSource.GetVideoFormat(), mixerSource.GetFrameRate(), mixerSource.GetUseBestFormat(), mediaDevices);
                                                 }
                                                 else
                                                 {
@@ -563,7 +563,7 @@ namespace VisioForge.Controls.VideoCapture
                                 sampleGrabber.MethodToCall = 1;
                                 sampleGrabber.MediaTypeFilled = false;
 
-                                if (FilterHelper.ConnectFilters(sampleGrabber, filterGraph, mixerSource.OutputPin, false, false, null) != 0)
+                                if (sampleGrabber.ConnectIn(filterGraph, mixerSource.OutputPin, false, false, null) != 0)
                                 {
                                     logger?.Error("Unable to connect video sample grabber");
                                 }
@@ -723,7 +723,7 @@ namespace VisioForge.Controls.VideoCapture
                         }
 
                         // add devices to graph
-                        if (FilterHelper.ConnectFilters(pipSource, filterGraph, videoPin, false, false, null) != 0)
+                        if (pipSource.ConnectIn(filterGraph, videoPin, false, false, null) != 0)
                         {
                             logger?.Error("Unable to connect PIP filter");
                             return;

@@ -19,9 +19,9 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // The index is 1-based. Zero or a negative value passes this check, throws on the
                 // index - 1 lookup, and the catch turns it into false.
-                if (index <= xsB9H16B0k.Count)
+                if (index <= _mixerSources.Count)
                 {
-                    var item = this.xsB9H16B0k[index - 1];
+                    var item = this._mixerSources[index - 1];
 
                     // True is returned only when the item exists and this object is non-null;
                     // otherwise the source is left unchanged.
@@ -105,7 +105,7 @@ namespace VisioForge.Controls.VideoCapture
                     // The stop time assumes 40 ms per frame, which is 25 fps.
                     VideoFrameBufferEventArgs item = new VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width,
                         e.Height, ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), RAWImageColorSpace.CS_RGB,
-                        0, e.StartTime, e.StartTime + TimeSpan.FromMilliseconds(40), e.SampleTime, ref updateData, e.SourceStream);
+                        0, TimeSpan.FromSeconds(e.SampleTime), TimeSpan.FromSeconds(e.SampleTime) + TimeSpan.FromMilliseconds(40), TimeSpan.FromSeconds(e.SampleTime), ref updateData, e.SourceStream);
 
                     this.bD0ZNgNynR(this, item);
 
@@ -132,7 +132,7 @@ namespace VisioForge.Controls.VideoCapture
                         ImageHelper.ByteArrayToBitmap(this.FJtHoo1p3x, e.Width, e.Height, PixelFormat.Format24bppRgb, ref this.oshH5T0Co3, false);
 
                         bool updateBitmap = false;
-                        var bmpEventArgs = new VideoFrameBitmapEventArgs(ref oshH5T0Co3, 0, ref updateBitmap, e.StartTime, e.SampleTime, e.SourceStream);
+                        var bmpEventArgs = new VideoFrameBitmapEventArgs(ref oshH5T0Co3, 0, ref updateBitmap, e.SampleTime, e.SampleTime, e.SourceStream);
 
                         // Handlers get the cached bitmap by reference and must not keep it past
                         // the call, because the next frame overwrites it.
@@ -201,7 +201,7 @@ namespace VisioForge.Controls.VideoCapture
                     bool updateData = false;
                     VideoFrameBufferEventArgs item = new VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height,
                         ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), RAWImageColorSpace.CS_RGB,
-                        0, e.SampleTime, e.SampleTime + TimeSpan.FromMilliseconds(40), e.StartTime, ref updateData, e.SourceStream);
+                        0, TimeSpan.FromSeconds(e.SampleTime), TimeSpan.FromSeconds(e.SampleTime) + TimeSpan.FromMilliseconds(40), TimeSpan.FromSeconds(e.SampleTime), ref updateData, e.SourceStream);
 
                     this.bD0ZNgNynR(this, item);
 
@@ -287,7 +287,7 @@ namespace VisioForge.Controls.VideoCapture
                     bool updateData = false;
                     VideoFrameBufferEventArgs item = new VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height,
                         ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), RAWImageColorSpace.CS_RGB,
-                        0, e.SampleTime, e.SampleTime + TimeSpan.FromMilliseconds(40), e.StartTime, ref updateData, e.SourceStream);
+                        0, TimeSpan.FromSeconds(e.SampleTime), TimeSpan.FromSeconds(e.SampleTime) + TimeSpan.FromMilliseconds(40), TimeSpan.FromSeconds(e.SampleTime), ref updateData, e.SourceStream);
 
                     bD0ZNgNynR(this, item);
 
@@ -310,7 +310,7 @@ namespace VisioForge.Controls.VideoCapture
                         ImageHelper.ByteArrayToBitmap(this.wIGHSAyELt, e.Width, e.Height, PixelFormat.Format24bppRgb, ref this.d4gH84lZy3, false);
 
                         bool updateBitmap = false;
-                        var bmpEventArgs = new VideoFrameBitmapEventArgs(ref d4gH84lZy3, 0, ref updateBitmap, e.StartTime, e.SampleTime, e.SourceStream);
+                        var bmpEventArgs = new VideoFrameBitmapEventArgs(ref d4gH84lZy3, 0, ref updateBitmap, e.SampleTime, e.SampleTime, e.SourceStream);
 
                         NDxyKUX1Kc.Invoke(this, bmpEventArgs);
                         if (bmpEventArgs.UpdateData)

@@ -73,7 +73,7 @@ namespace VisioForge.Controls.VideoCapture
                     var updateData = false;
                     // The stop time is always 40 ms after the sample time, which is one frame at
                     // 25 frames per second, whatever the stream's actual rate.
-                    VideoFrameBufferEventArgs b = new VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height, ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), RAWImageColorSpace.RGB24, 0, e.SampleTime, e.SampleTime + TimeSpan.FromMilliseconds(40), e.SampleTime, ref updateData, e.SourceStream);
+                    VideoFrameBufferEventArgs b = new VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height, ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), RAWImageColorSpace.RGB24, 0, TimeSpan.FromSeconds(e.SampleTime), TimeSpan.FromSeconds(e.SampleTime) + TimeSpan.FromMilliseconds(40), TimeSpan.FromSeconds(e.SampleTime), ref updateData, e.SourceStream);
                     this.bD0ZNgNynR(this, b);
 
                     // Nothing is written back into the frame buffer unless the handler sets
@@ -193,7 +193,7 @@ namespace VisioForge.Controls.VideoCapture
                 if (this.bD0ZNgNynR != null)
                 {
                     var updateData = false;
-                    VideoFrameBufferEventArgs b = new VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height, ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), RAWImageColorSpace.RGB24, 0, e.SampleTime, e.SampleTime + TimeSpan.FromMilliseconds(40), e.SampleTime, ref updateData, e.SourceStream);
+                    VideoFrameBufferEventArgs b = new VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height, ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), RAWImageColorSpace.RGB24, 0, TimeSpan.FromSeconds(e.SampleTime), TimeSpan.FromSeconds(e.SampleTime) + TimeSpan.FromMilliseconds(40), TimeSpan.FromSeconds(e.SampleTime), ref updateData, e.SourceStream);
                     this.bD0ZNgNynR(this, b);
 
                     if (b.UpdateData)
@@ -297,7 +297,7 @@ namespace VisioForge.Controls.VideoCapture
                 if (this.bD0ZNgNynR != null)
                 {
                     var updateData = false;
-                    VideoFrameBufferEventArgs b = new VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height, ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), RAWImageColorSpace.RGB24, 0, e.SampleTime, e.SampleTime + TimeSpan.FromMilliseconds(40), e.SampleTime, ref updateData, e.SourceStream);
+                    VideoFrameBufferEventArgs b = new VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height, ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), RAWImageColorSpace.RGB24, 0, TimeSpan.FromSeconds(e.SampleTime), TimeSpan.FromSeconds(e.SampleTime) + TimeSpan.FromMilliseconds(40), TimeSpan.FromSeconds(e.SampleTime), ref updateData, e.SourceStream);
                     this.bD0ZNgNynR(this, b);
 
                     if (b.UpdateData)

@@ -63,7 +63,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     bool updated = false;
                     // The end time assumes a 40 ms frame duration, which is one frame at 25 fps.
-                    var args = new VisioForge.Types.VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height, VisioForge.Shared.MFP.ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), VisioForge.Types.RAWImageColorSpace.RGB, 0, e.SampleTime, e.SampleTime + TimeSpan.FromMilliseconds(40), e.SampleTime, ref updated, e.SourceStream);
+                    var args = new VisioForge.Types.VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height, VisioForge.Shared.MFP.ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), VisioForge.Types.RAWImageColorSpace.RGB, 0, TimeSpan.FromSeconds(e.SampleTime), TimeSpan.FromSeconds(e.SampleTime) + TimeSpan.FromMilliseconds(40), TimeSpan.FromSeconds(e.SampleTime), ref updated, e.SourceStream);
 
                     this.bD0ZNgNynR.Invoke(this, args);
 
@@ -158,7 +158,7 @@ namespace VisioForge.Controls.VideoCapture
                 if (this.bD0ZNgNynR != null)
                 {
                     bool updated = false;
-                    var args = new VisioForge.Types.VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height, VisioForge.Shared.MFP.ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), VisioForge.Types.RAWImageColorSpace.RGB, 0, e.SampleTime, e.SampleTime + TimeSpan.FromMilliseconds(40), e.SampleTime, ref updated, e.SourceStream);
+                    var args = new VisioForge.Types.VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height, VisioForge.Shared.MFP.ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), VisioForge.Types.RAWImageColorSpace.RGB, 0, TimeSpan.FromSeconds(e.SampleTime), TimeSpan.FromSeconds(e.SampleTime) + TimeSpan.FromMilliseconds(40), TimeSpan.FromSeconds(e.SampleTime), ref updated, e.SourceStream);
 
                     this.bD0ZNgNynR.Invoke(this, args);
 
@@ -215,12 +215,12 @@ namespace VisioForge.Controls.VideoCapture
         {
             TrackFeature("AddBarcodeReader", "Barcode");
 
-            this.E1UMMGO0oP = new BarcodeReaderVF
+            this.barcodeReader = new BarcodeReaderVF
             {
                 Enabled = Barcode_Reader_Enabled,
                 BarcodeType = Barcode_Reader_Type,
             };
-            this.E1UMMGO0oP.OnBarcode += this.LUpyDy891U;
+            this.barcodeReader.OnBarcode += this.LUpyDy891U;
         }
 
         /// <summary>
@@ -285,7 +285,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 this.logger?.Error("Unable to create audio enhancer filter.");
             }
-            else if (!this.audioEnhancer.GetFilterInterface())
+            else if (!this.audioEnhancer.InitIntf())
             {
                 this.logger?.Error("Unable to get audio enhancer filter interface.");
             }
@@ -295,7 +295,7 @@ namespace VisioForge.Controls.VideoCapture
                 this.audioEnhancer.AutoGain = this.rq394YyNc4;
                 this.audioEnhancer.InputGains = this.pwp9oJ5tAD;
                 this.audioEnhancer.OutputGains = this.hyU9BFbJGf;
-                this.audioEnhancer.TimeShift = this.uEJ9S2ZUhZ;
+                this.audioEnhancer.Timeshift = this.uEJ9S2ZUhZ;
 
                 if (this.audioEnhancer.ConnectIn(this.filterGraph, this.audioOutputPin, false, false, null) != 0)
                 {

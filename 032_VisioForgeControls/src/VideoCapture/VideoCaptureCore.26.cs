@@ -161,7 +161,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 resizeFilter2.GetOut(out videoPin);
 
-                resizeFilter2.RotationValue = Video_Rotation;
+                resizeFilter2.RotateMode = Video_Rotation;
                 resizeFilter2.Apply();
 
                 // Quarter turns swap the recorded dimensions, taken from the input size. For

@@ -117,7 +117,7 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
 
             this.vuMeter.OnAudioVUMeter += this.VU_OnAudioVUMeter;
 
-            this.vuMeter.Init();
+            this.vuMeter.Start();
         }
         catch (Exception ex)
         {
@@ -197,7 +197,7 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
                 _log?.Error(Resources.Resources.Unable_to_connect_video_effects_filter);
             }
 
-            if ((this.Video_Renderer != null && this.Video_Renderer.VideoRendererInternal == VFVideoRendererInternal.EVR) || this._filtercollection_video.Count() > 0)
+            if ((this.Video_Renderer != null && this.Video_Renderer.VideoRendererInternal == VFVideoRendererInternal.EVR) || this._videoFilters.Count() > 0)
             {
                 this.videoEffects.SetEnabled(true, false, false, true, true);
                 this.videoEffects.OnBufferEvent24 += this.VideoFrameBufferCB24;
@@ -342,12 +342,12 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
     {
         // Effects are set up once, from the format of the first buffer. A later format change does
         // not set them up again.
-        if (!processor.Initialized)
+        if (!processor.Initiated)
         {
             processor.InitEffects(e.AudioFormat, e.SampleRate, (byte)e.Channels);
         }
 
-        processor.Process(e.Buffer, e.BufferLen, e.SampleTime);
+        processor.Process(e.Buffer, e.BufferLen, TimeSpan.FromSeconds(e.SampleTime));
     }
 
     void AudioFrameCB1(object sender, VisioForge.MediaFramework.Classes.SampleGrabberBufferCBEventArgs e)
@@ -446,7 +446,7 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
         // Frames are ignored if the settings were cleared after the detector was built.
         if (this.Motion_DetectionEx != null)
         {
-            this.afMotionDetector.Detect(data, width, height, pixelFormat);
+            this.afMotionDetector.ProcessFrame(data, width, height, pixelFormat);
         }
     }
 

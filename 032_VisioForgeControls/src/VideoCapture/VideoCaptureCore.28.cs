@@ -80,7 +80,7 @@ namespace VisioForge.Controls.VideoCapture
                     // Splitting cannot begin until the frame duration is known. From then on,
                     // elapsed time is counted as frames times that fixed duration, not by the
                     // clock.
-                    if (_separateCaptureStarted && _frameDuration.TotalMilliseconds > 0)
+                    if (_separateCaptureActive && _frameDuration.TotalMilliseconds > 0)
                     {
                         if (SeparateCapture_Mode == VFSeparateCaptureMode.ByTime)
                         {
@@ -191,7 +191,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 // Motion detection runs on preview frames only. It runs before effects, so
                 // overlays do not count as motion.
-                if (isPreview && _motionDetector != null)
+                if (isPreview && mfpMotionDetector != null)
                 {
                     ProcessMotion(data);
                 }
@@ -387,8 +387,8 @@ namespace VisioForge.Controls.VideoCapture
                             // and stop times, inclusive. It also applies when both are zero, which
                             // means always. With 5 s to 10 s, frames starting at 5 s and at 10 s
                             // both get it.
-                            bool inTimeRange = effect.StartTime <= startTime && effect.StopTime >= startTime;
-                            bool noTimeRange = effect.StartTime == TimeSpan.Zero && effect.StopTime == TimeSpan.Zero;
+                            bool inTimeRange = effect.StartTime <= startTime.TotalMilliseconds && effect.StopTime >= startTime.TotalMilliseconds;
+                            bool noTimeRange = effect.StartTime == 0 && effect.StopTime == 0;
                             if (!inTimeRange && !noTimeRange)
                             {
                                 continue;

@@ -134,7 +134,7 @@ namespace VisioForge.Controls.VideoCapture
 
                                 if (audioStreamConfig != null)
                                 {
-                                    SampleGrabberVideoFormatHelper(logger, audioStreamConfig, formatr, Custom_Source.VideoFilterFrameRate);
+                                    ApplyVideoFormat(logger, audioStreamConfig, formatr, Custom_Source.VideoFilterFrameRate);
                                 }
                             }
                         }
@@ -248,7 +248,7 @@ namespace VisioForge.Controls.VideoCapture
             }
             else if (!string.IsNullOrEmpty(Custom_Source.AudioFilterFormat))
             {
-                PinHelper.SetAudioFormat(this.audioOutputPin, Custom_Source.AudioFilterFormat, false, 0, logger);
+                PinHelper.ApplyAudioFormat(this.audioOutputPin, Custom_Source.AudioFilterFormat, false, 0, logger);
             }
             #endregion
 

@@ -85,10 +85,10 @@ namespace VisioForge.Controls.VideoCapture
             {
                 source = new DSMJPEGSource(logger)
                          {
-                             Login = settings.Login,
+                             Username = settings.Login,
                              Password = settings.Password,
                              URL = settings.URL,
-                             ForcedFrameRate = (float)settings.ForcedFramerate
+                             VideoFrameRate = (float)settings.ForcedFramerate
                          };
 
                 if (!source.Init(filterGraph))
@@ -191,11 +191,11 @@ namespace VisioForge.Controls.VideoCapture
             {
                 source = new DSRTSPSourceLowLatency(logger)
                          {
-                             Login = settings.Login,
+                             Username = settings.Login,
                              Password = settings.Password,
                              URL = settings.URL,
                              AudioCapture = settings.AudioCapture,
-                             LatencyPinVideoInteractive = settings.RTSP_LowLatency_UseUDP,
+                             UseUDP = settings.RTSP_LowLatency_UseUDP,
                          };
 
                 // Only a positive rate forces the frame rate. Zero or a negative value leaves the
@@ -290,11 +290,11 @@ namespace VisioForge.Controls.VideoCapture
                     ForcedFrameRate = settings.ForcedFramerate,
                     IndependentGraph = (settings.ForcedFramerate > 0)
                 };
-                source.NetworkCachingTime = settings.ForcedFramerate_InstanceID;
+                source.ForceFrameInstanceID = settings.ForcedFramerate_InstanceID;
 
                 // Opening counts as failed unless Init returns true and the Initialized flag is
                 // also set.
-                if (!source.Init(filterGraph) || !source.Initialized)
+                if (!source.Init(filterGraph) || !source.IntfAvailable)
                 {
                     logger?.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
                     return false;
@@ -376,7 +376,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // Update runs after the three properties are set, so the filter sees all of them
             // together.
-            pushVideoSource.Update();
+            pushVideoSource.SetParameters();
 
             videoPin = pushVideoSource.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
 
@@ -390,7 +390,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // A frame pushed while the filter is missing or uninitialized is dropped with an
                 // error. Exceptions are logged, not rethrown.
-                if (pushVideoSource == null || !pushVideoSource.Initialized)
+                if (pushVideoSource == null || !pushVideoSource.IntfAvailable)
                 {
                     logger?.Error("Unable to push frame, filter not initialized correctly.");
                 }

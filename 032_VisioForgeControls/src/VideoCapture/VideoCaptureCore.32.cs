@@ -120,25 +120,25 @@ namespace VisioForge.Controls.VideoCapture
             this.videoCaptureSource.OnClosedCaptionsText += this.Rh0ZWtp9CP;
             this.videoCaptureSource.OnVideoFrameBufferRAW += this.or7y3NOSYd;
 
-            this.videoCaptureSource.Init(this.filterGraph, this.UBfMd25sgQ, out this.KKEMmFf4b2, this.dIX9atoQeq, false, false);
+            this.videoCaptureSource.Init(this.filterGraph, this.captureGraphBuilder, out this.KKEMmFf4b2, this.mediaDevices, false, false);
 
             if (this.Debug_Mode)
             {
                 this.logger?.Debug(Resources.Resources.Video_capture_device_Init___done);
             }
 
-            // Init must run first because it supplies KKEMmFf4b2. The pairs in kpiHcD9txE are
+            // Init must run first because it supplies KKEMmFf4b2. The pairs in crossbarConnections are
             // routed in list order. The catch sits outside the loop, so one failed route skips all
             // remaining pairs. The error is logged and setup goes on.
-            if (this.KKEMmFf4b2 != null && this.kpiHcD9txE.Count > 0)
+            if (this.KKEMmFf4b2 != null && this.crossbarConnections.Count > 0)
             {
                 try
                 {
                     int i = 0;
 
-                    while (i < this.kpiHcD9txE.Count)
+                    while (i < this.crossbarConnections.Count)
                     {
-                        this.KKEMmFf4b2.Route(this.kpiHcD9txE[i].OutPin, this.kpiHcD9txE[i].InPin);
+                        this.KKEMmFf4b2.Route(this.crossbarConnections[i].OutPin, this.crossbarConnections[i].InPin);
 
                         ++i;
                     }
@@ -149,7 +149,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
             }
 
-            this.videoCaptureSource.InitDevice(this.filterGraph, out this.HnjM7sioYt, this.Video_CaptureDevice_Format, this.eMBMAHJcj4);
+            this.videoCaptureSource.InitDevice(this.filterGraph, out this.HnjM7sioYt, this.Video_CaptureDevice_Format, this.mediaControl);
 
             if (this.Debug_Mode)
             {
@@ -195,7 +195,7 @@ namespace VisioForge.Controls.VideoCapture
                         // so a value found earlier is kept.
                         if (this.WWaMhslTUN == null)
                         {
-                            this.videoCaptureSource.FindDroppedFramesIntf(this.UBfMd25sgQ, out this.WWaMhslTUN);
+                            this.videoCaptureSource.FindDroppedFramesIntf(this.captureGraphBuilder, out this.WWaMhslTUN);
                         }
 
                         // HDV, DV and Decklink devices keep their own format. For these, no format
@@ -212,7 +212,7 @@ namespace VisioForge.Controls.VideoCapture
                             // The format is applied before the size and rate are read, so they
                             // reflect the applied format. The output is then set up again and its
                             // pin fetched afresh.
-                            this.videoCaptureSource.ApplyDeviceFormat(this.filterGraph, this.Video_CaptureDevice_Format, this.Video_CaptureDevice_Format_UseBest, this.Video_CaptureDevice_FrameRate, this.dIX9atoQeq);
+                            this.videoCaptureSource.ApplyDeviceFormat(this.filterGraph, this.Video_CaptureDevice_Format, this.Video_CaptureDevice_Format_UseBest, this.Video_CaptureDevice_FrameRate, this.mediaDevices);
 
                             this.ynw9WhMvSK = this.videoCaptureSource.VideoInWidth;
                             this.Gcd9iIawR8 = this.videoCaptureSource.VideoInHeight;

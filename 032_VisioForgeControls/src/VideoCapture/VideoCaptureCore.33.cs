@@ -492,7 +492,7 @@ namespace VisioForge.Controls.VideoCapture
 
 		internal static void ClearCaptureSourceDLLCache(object source)
 		{
-			((DSVideoCaptureSource)source).ClearDLLCache();
+			((DSVideoCaptureSource)source).Clear();
 		}
 
 		internal static int GetDoubleListCount(object list)
@@ -780,7 +780,7 @@ namespace VisioForge.Controls.VideoCapture
 		/// </summary>
 		internal static void RemoveAllGraphFilters(object graph, bool value)
 		{
-			FilterGraphTools.RemoveAllFilters((IGraphBuilder)graph, value);
+			FilterGraphTools.RemoveAllFilters((IGraphBuilder)graph);
 		}
 
 		internal static void MFPRemoveAllFilters(object graph)

@@ -105,7 +105,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         internal static int SetTransportMode(IAMExtTransport transport, ExtTransportModes mode) => transport.put_Mode(mode);
 
-        internal static bool IsCudaAvailable() => VisioForge.MediaFramework.Classes.CUDA.Available();
+        internal static bool IsCudaAvailable() => VisioForge.MediaFramework.WindowsMediaSupport.IsCUDAAvailable;
 
         internal static int GetImageWidth(Image image) => image.Width;
 

@@ -494,7 +494,7 @@ namespace VisioForge.Controls.VideoCapture
 
 		internal static TimeSpan GetSampleEventSampleTime(object args)
 		{
-			return ((SampleGrabberBufferCBEventArgs)args).SampleTime;
+			return TimeSpan.FromSeconds(((SampleGrabberBufferCBEventArgs)args).SampleTime);
 		}
 
 		internal static nint GetSampleEventBuffer(object args)
@@ -858,7 +858,7 @@ namespace VisioForge.Controls.VideoCapture
 
 		internal static bool GetVFVideoEffectEnabled(object effect)
 		{
-			return ((VFVideoEffect)effect).Enabled;
+			return ((VFVideoEffect)effect).smp.Enabled;
 		}
 
 		internal static int GetStrideRGB32(int width)
@@ -876,7 +876,7 @@ namespace VisioForge.Controls.VideoCapture
 
 		internal static TimeSpan GetVideoEffectStopTime(object effect)
 		{
-			return ((IVFVideoEffect)effect).StopTime;
+			return TimeSpan.FromMilliseconds(((IVFVideoEffect)effect).StopTime);
 		}
 	}
 }

@@ -52,7 +52,7 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static CamshiftMode GetFaceTrackingColorMode(FaceTrackingSettings settings)
         {
-            return settings.ColorMode;
+            return (CamshiftMode)settings.ColorMode;
         }
 
         /// <summary>
@@ -375,7 +375,13 @@ namespace VisioForge.Controls.VideoCapture
 
         internal static bool ApplyVideoFormat(ILogger logger, IAMStreamConfig streamConfig, VFVideoCaptureFormat format, double frameRate)
         {
-            return DSHelper.ApplyVideoFormat(logger, streamConfig, format, frameRate);
+            bool applied = DSHelper.ApplyVideoFormat(streamConfig, format, frameRate);
+            if (!applied)
+            {
+                logger?.Error("Unable to set video format: " + format?.Name);
+            }
+
+            return applied;
         }
 
         internal static Guid GetCustomAudioFilterCLSID(CustomSourceSettings settings)

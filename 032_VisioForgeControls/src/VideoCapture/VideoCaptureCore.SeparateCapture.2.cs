@@ -26,7 +26,7 @@ namespace VisioForge.Controls.VideoCapture
                     // A graph Run or bridge failure is only logged, and resume still reports true.
                     if (SeparateCapture_Enabled && BpYaEOuG2b != null)
                     {
-                        jT9aSNVCUV = false;
+                        _separateCapturePaused = false;
 
                         if (BpYaEOuG2b.Run() != 0)
                         {
@@ -72,7 +72,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (this.SeparateCapture_Enabled && BpYaEOuG2b != null)
                     {
-                        jT9aSNVCUV = false;
+                        _separateCapturePaused = false;
 
                         var hr = BpYaEOuG2b.Run();
                         if (hr != 0)
@@ -100,7 +100,7 @@ namespace VisioForge.Controls.VideoCapture
 
         private void SeparateCaptureDelegateMethod(string filename)
         {
-            if (BKfaJnaw7u)
+            if (asyncMode)
             {
                 // The background result is discarded, and failures show up only in the log.
                 Task.Run(() => this.SeparateCapture_ChangeFilenameOnTheFlyInternal(filename));

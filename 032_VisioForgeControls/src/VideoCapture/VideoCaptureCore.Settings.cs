@@ -29,7 +29,7 @@ namespace VisioForge.Controls.VideoCapture
         public string Audio_CaptureDevice_MasterDevice { get; set; }
         public string Audio_CaptureDevice_MasterDevice_Format { get; set; }
         public string Audio_CaptureDevice_Path { get => this.audioCaptureDevicePath; set => this.audioCaptureDevicePath = value; }
-        public object Audio_CaptureSourceFilter { get; set; }
+        public VisioForge.Types.Sources.ICustomAudioSourceFilter Audio_CaptureSourceFilter { get; set; }
         public VisioForge.Types.AudioChannelMapperSettings Audio_Channel_Mapper { get => this.audioChannelMapperSettings; set => this.audioChannelMapperSettings = value; }
         public bool Audio_Effects_Enabled { get => this.audioEffectsEnabled; set => this.audioEffectsEnabled = value; }
         public bool Audio_Enhancer_Enabled { get => this.audioEnhancementEnabled; set => this.audioEnhancementEnabled = value; }
@@ -81,10 +81,10 @@ namespace VisioForge.Controls.VideoCapture
         public IVFVCBaseOutput Output_Format { get => this.outputFormat; set => this.outputFormat = value; }
         public bool PIP_AddSampleGrabbers { get; set; }
         public VFPIPChromaKeySettings PIP_ChromaKeySettings { get => this.pipChromaKeySettings; set => this.pipChromaKeySettings = value; }
-        public object PIP_DAR { get; set; }
+        public string PIP_DAR { get; set; }
         public int PIP_FrameRate { get; set; }
         public VFPIPMode PIP_Mode { get => this.pipMode; set => this.pipMode = value; }
-        public object PIP_OutputFormat { get; set; }
+        public System.Drawing.Color PIP_OutputFormat { get; set; }
         public VFPIPResizeQuality PIP_ResizeQuality { get => this.pipResizeQuality; set => this.pipResizeQuality = value; }
         public PushSourceSettings Push_Source { get => this.pushSourceSettings; set => this.pushSourceSettings = value; }
         /// <summary>
@@ -120,7 +120,6 @@ namespace VisioForge.Controls.VideoCapture
         public VFTVTunerVideoFormat TVTuner_TVFormat { get => this.tvTunerVideoFormat; set => this.tvTunerVideoFormat = value; }
         public VFFileTags Tags { get => this.fileTags; set => this.fileTags = value; }
         public VisioForge.Types.TimeshiftSettings Timeshift_Settings { get => this.timeshiftSettings; set => this.timeshiftSettings = value; }
-        public System.EventHandler<VisioForge.Types.VUMeterEventArgs> VU_OnAudioVUMeter { get; set; }
         public int VideoInHeight { get; set; }
         public int VideoInWidth { get; set; }
         public string Video_CaptureDevice { get => this.videoCaptureDevice; set => this.videoCaptureDevice = value; }

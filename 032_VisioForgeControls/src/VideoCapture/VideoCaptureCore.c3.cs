@@ -112,17 +112,6 @@ namespace VisioForge.Controls.VideoCapture
         }
 
         /// <summary>
-        /// Gives the custom source's pin the format and frame rate chosen; a refusal is logged.
-        /// </summary>
-        private static void SampleGrabberVideoFormatHelper(ILogger log, IAMStreamConfig streamConfig, VFVideoCaptureFormat format, double frameRate)
-        {
-            if (!DSHelper.ApplyVideoFormat(streamConfig, format, frameRate))
-            {
-                log?.Error("Unable to set video format: " + format?.Name);
-            }
-        }
-
-        /// <summary>
         /// The frame colour space of a pixel format.
         /// </summary>
         internal static class RAWImageColorSpaceHelper

@@ -393,7 +393,7 @@ internal static bool InitResize(object target, object graph)
 internal static bool PinHasType(object pin, Guid majorType, Guid subType, bool checkSubType)
 {
    // When checkSubType is false, only the major type is compared and subType is not used.
-   return checkSubType ? DSHelper.PinHaveThisType((IPin) pin, majorType, subType) : DSHelper.PinHaveThisType((IPin) pin, majorType);
+   return DSHelper.PinHaveThisType((IPin) pin, majorType, subType, checkSubType);
 }
 [MethodImpl(MethodImplOptions.NoInlining)]
 internal static void SetSampleGrabberMediaType(object target)

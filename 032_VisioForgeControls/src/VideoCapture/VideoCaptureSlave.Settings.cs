@@ -71,8 +71,8 @@ namespace VisioForge.Controls.VideoCapture
         public AFObjectDetectorScalingMode FaceTracking_ScalingMode { get; set; }
         public AFObjectDetectorSearchMode FaceTracking_SearchMode { get; set; }
         public bool Frame_Save_Resize { get; set; }
-        public float Frame_Save_Resize_Height { get; set; }
-        public float Frame_Save_Resize_Width { get; set; }
+        public int Frame_Save_Resize_Height { get; set; }
+        public int Frame_Save_Resize_Width { get; set; }
         public bool IP_Camera_Audio_Capture { get; set; }
         public bool IP_Camera_Debug_Enabled { get; set; }
         public string IP_Camera_Debug_Filename { get; set; }

@@ -635,18 +635,7 @@ namespace VisioForge.Controls.VideoCapture
         /// <summary>The image encoder of a MIME type, for the JPEG quality setting of a saved frame.</summary>
         private static class VideoCaptureXBase
         {
-            public static System.Drawing.Imaging.ImageCodecInfo GetEncoderInfo(string mimeType)
-            {
-                foreach (var codec in System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders())
-                {
-                    if (codec.MimeType == mimeType)
-                    {
-                        return codec;
-                    }
-                }
-
-                return null;
-            }
+            public static System.Drawing.Imaging.ImageCodecInfo GetEncoderInfo(string mimeType) => VisioForge.Shared.MFP.ImageHelper.GetEncoderInfo(mimeType);
         }
 
         #endregion

@@ -297,9 +297,9 @@ namespace VisioForge.Controls.VideoCapture
             TrackFeature("SeparateCapture.AddBridgeCapturePart", "SeparateCapture");
 
             // Reset on every build so values left by a previous run do not carry over.
-            this.hGAa4Nyhxi = false;
-            this.Jq5apFG5Nx = TimeSpan.Zero;
-            this.jT9aSNVCUV = false;
+            this._separateCaptureActive = false;
+            this._separateCaptureElapsed = TimeSpan.Zero;
+            this._separateCapturePaused = false;
 
             if (this.SeparateCapture_GMFMode)
             {

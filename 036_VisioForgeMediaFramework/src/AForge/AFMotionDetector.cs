@@ -11,7 +11,7 @@ namespace VisioForge.MediaFramework.AForge
     /// <summary>
     /// The object is used for detection motion in video frame
     /// </summary>
-    public class AFMotionDetector
+    public partial class AFMotionDetector
     {
         private MotionDetector FMotionDetector;
         public event EventHandler<AFMotionDetectionEventArgs> OnMotionDetection;

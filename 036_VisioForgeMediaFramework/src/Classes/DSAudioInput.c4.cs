@@ -77,6 +77,22 @@ namespace VisioForge.MediaFramework.Classes
         }
 
         /// <summary>
+        /// All the mixer's values at once.
+        /// </summary>
+        public VisioForge.Types.AudioMixerValues GetMixerValues()
+        {
+            return new VisioForge.Types.AudioMixerValues
+            {
+                MixLevel = this.VolumeGet(),
+                Enabled = this.EnabledGet(),
+                Bass = this.BassGet(),
+                Loudness = this.LoudnessGet(),
+                Mono = this.MonoGet(),
+                Pan = this.PanGet(),
+            };
+        }
+
+        /// <summary>
         /// Takes the device out of the graph it was added to and lets its filter go.
         /// </summary>
         public void RemoveInstance()

@@ -326,6 +326,14 @@ namespace VisioForge.MediaFramework.Helpers
         }
 
         /// <summary>
+        /// Pin have this type: when checkSubType is false, only the major type is compared and subType is not used.
+        /// </summary>
+        public static bool PinHaveThisType(IPin pin, Guid mediaType, Guid subtype, bool checkSubType)
+        {
+            return checkSubType ? PinHaveThisType(pin, mediaType, subtype) : PinHaveThisType(pin, mediaType);
+        }
+
+        /// <summary>
         /// Pin have this type.
         /// </summary>
         /// <param name="pin">The pin.</param>

@@ -58,7 +58,7 @@ namespace VisioForge.Shared.NDI
     public static class FinderSync
     {
         /// <summary>Sources found on the network; the runtime that searches is absent, so none.</summary>
-        public static List<Source> ListSources(bool showLocalSources, string groups, string[] extraIPs)
+        public static List<Source> ListSources(bool showLocalSources, string[] groups, string[] extraIPs)
         {
             return new List<Source>();
         }

@@ -61,5 +61,22 @@ namespace VisioForge.Shared.MFP
                 bitmap.UnlockBits(bits);
             }
         }
+
+        /// <summary>
+        /// The image encoder of a MIME type ("image/jpeg"), for saving with a quality setting; null
+        /// when none is installed.
+        /// </summary>
+        public static ImageCodecInfo GetEncoderInfo(string mimeType)
+        {
+            foreach (var codec in ImageCodecInfo.GetImageEncoders())
+            {
+                if (codec.MimeType == mimeType)
+                {
+                    return codec;
+                }
+            }
+
+            return null;
+        }
     }
 }

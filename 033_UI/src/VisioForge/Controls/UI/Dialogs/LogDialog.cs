@@ -40,5 +40,19 @@ namespace VisioForge.Controls.UI.Dialogs
 
             this.logText.AppendText(args.Level + ": " + args.Message + Environment.NewLine);
         }
+
+        /// <summary>
+        /// Empties the list (a new start); callable from any thread.
+        /// </summary>
+        public void ClearLog()
+        {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new Action(this.ClearLog));
+                return;
+            }
+
+            this.logText.Clear();
+        }
     }
 }
