@@ -242,7 +242,7 @@ namespace VisioForge.Controls.VideoCapture
 		public void SetLicenseKey(string licenseKey, string username, string email)
 		{
 			// The values are only stored here, with no validation.
-			licenseKey = licenseKey;
+			this.licenseKey = licenseKey;
 			Fds9er9cLu = username;
 			iNn9hQFnGN = email;
 		}

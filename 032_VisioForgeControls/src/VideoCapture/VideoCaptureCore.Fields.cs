@@ -175,7 +175,7 @@ namespace VisioForge.Controls.VideoCapture
         private MFPVideoEffectsProcessor L3Hs3nJgny;
         private bool L629PWkpi4;
         private System.TimeSpan lastVideoTimestamp;
-        private string licenseKey;
+        private string licenseKey = string.Empty;
         private int licenseLevel;
         private System.Drawing.Bitmap lMoH1ywrav;
         private System.EventHandler<VisioForge.Types.ClosedCaptionsBufferEventArgs> lQbZi0B2KY;
