@@ -175,7 +175,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         // A failed run is logged but does not end the call, so the method still
                         // returns true.
-                        hr = this.BpYaEOuG2b.Run();
+                        hr = this.Dx8aPRhVFg.Run();
                         if (hr != 0)
                         {
                             // The HRESULT is printed as eight uppercase hex digits. For example,

@@ -16,15 +16,9 @@ namespace VisioForge.Controls.VideoCapture
     public sealed partial class VideoCaptureSlave
     {
         /// <summary>
-        /// Writes a step of the graph building (its name and group) to the debug log.
+        /// A step of the graph building (its name and group), noted as c4's feature tracking notes it.
         /// </summary>
-        private void LogGraphStep(string name, string group)
-        {
-            if (Debug_Mode)
-            {
-                _logger?.Debug(group + ": " + name);
-            }
-        }
+        private void LogGraphStep(string name, string group) => this.TrackFeature(name, group);
 
         private void naVUMeter_OnAudioVolume(object sender, AudioLevelEventArgs e)
         {

@@ -38,5 +38,12 @@ namespace VisioForge.MediaFramework
         void NoMoreSegments();
 
         void GetSegmentOffset(out double pdOffset);
+
+        /// <summary>
+        /// Runs the render graph of the current bridge (the capture core's call after bridging; last in the
+        /// table, so the slots above keep their places).
+        /// </summary>
+        [PreserveSig]
+        int Run();
     }
 }
