@@ -630,7 +630,9 @@ namespace VisioForge.MediaFramework.Classes
                     // GetTypeFromCLSID does not check registration. An unregistered CLSID makes
                     // CreateInstance throw, which ends in the catch with false.
                     var driverType = Type.GetTypeFromCLSID(filterInitInfo.CLSID);
-                    this.Filter = (IBaseFilter)Activator.CreateInstance(driverType);
+                    // An unregistered COM class is not created (as FilterGraphTools.AddFilterFromClsid): without
+                    // a COM host (Mono) that aborts the runtime. Filter stays null and is logged below.
+                    this.Filter = driverType.IsCOMObject && !VisioForge.MediaFramework.FilterGraphTools.IsThisComObjectInstalled(filterInitInfo.CLSID) ? null : (IBaseFilter)Activator.CreateInstance(driverType);
                 }
 
                 // A Name set beforehand wins; it is also the name the filter gets in the graph.
@@ -687,7 +689,7 @@ namespace VisioForge.MediaFramework.Classes
             try
             {
                 var driverType = Type.GetTypeFromCLSID(clsid);
-                this.Filter = (IBaseFilter)Activator.CreateInstance(driverType);
+                this.Filter = driverType.IsCOMObject && !VisioForge.MediaFramework.FilterGraphTools.IsThisComObjectInstalled(clsid) ? null : (IBaseFilter)Activator.CreateInstance(driverType);
 
                 if (this.Filter == null)
                 {

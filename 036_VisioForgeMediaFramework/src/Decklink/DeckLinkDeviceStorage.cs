@@ -62,6 +62,12 @@ namespace VisioForge.MediaFramework.Decklink
 			{
 				// If the DeckLink driver is not registered, creation throws and Devices stays
 				// empty.
+				// An unregistered COM class is not created: without a COM host (Mono) that aborts the runtime.
+				if (!VisioForge.MediaFramework.FilterGraphTools.IsThisComObjectInstalled(DecklinkGUIDs.CLSID_CDeckLinkIterator))
+				{
+					return;
+				}
+
 				iDeckLinkIterator = (IDeckLinkIterator)Activator.CreateInstance(Type.GetTypeFromCLSID(DecklinkGUIDs.CLSID_CDeckLinkIterator));
 			}
 			catch

@@ -23,7 +23,7 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
             try
             {
                 var type = Type.GetTypeFromCLSID(clsid, false);
-                pDMO = type == null ? null : Activator.CreateInstance(type);
+                pDMO = type == null || (type.IsCOMObject && !VisioForge.MediaFramework.FilterGraphTools.IsThisComObjectInstalled(clsid)) ? null : Activator.CreateInstance(type);
             }
             catch (Exception)
             {
