@@ -155,6 +155,7 @@ namespace VisioForge.Controls.VideoCapture
             _bdaReceivers = new List<string>();
             tvTunerCountries = new List<VisioForge.MediaFramework.Classes.DSTVCountry>();
             multiscreenRenderers = new List<VisioForge.MediaFramework.Classes.DSVideoRendererBase>();
+            _mixerSources = new List<PIPSources.SourceEntry>();
 
             // Preview and capture graphs each get their own callbacks object with the same
             // blacklist. A name added to only one list affects only that graph.
@@ -179,6 +180,8 @@ namespace VisioForge.Controls.VideoCapture
             wmv8Profiles = new List<VisioForge.MediaFramework.Classes.DSWMV8Profile>();
             _videoDecoders = new List<string>();
             _audioDecoders = new List<string>();
+            additionalAudioSources = new List<string>();
+            additionalAudioSourceFormats = new List<string>();
             additionalAudioInputs = new List<Tuple<VisioForge.MediaFramework.Classes.DSAudioInput, VisioForge.MediaFramework.Classes.DSACMEncoder>>();
             additionalAudioInfTees = new List<VisioForge.MediaFramework.Classes.DSInfTee>();
 
