@@ -363,7 +363,8 @@ namespace DirectShowLib
 
     /// <summary>
     /// The Sample Grabber filter (Filters.cs has the pins): every buffer its input pin receives goes to the
-    /// callback's BufferCB (when that is the method chosen), then on through the output pin if it is connected.
+    /// callback's BufferCB (when that is the method chosen), then on through the output pin, of the input's
+    /// type, if it is connected.
     /// </summary>
     [Guid("C1F400A0-3F08-11D3-9F0B-006008039E37")]
     public class SampleGrabber : StandInFilter, ISampleGrabber
@@ -376,6 +377,7 @@ namespace DirectShowLib
         {
             input = new StandInPin(this, "Input", PinDirection.Input, null, Receive);
             output = new StandInPin(this, "Output", PinDirection.Output);
+            input.Connected = type => output.PreferredType = type;
             Pins.Add(input);
             Pins.Add(output);
         }

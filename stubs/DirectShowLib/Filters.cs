@@ -2,8 +2,9 @@
 // Renderer, and for the COM registration that creates them: plain managed filters whose pins connect and pass
 // each buffer on to the pin they are connected to. The sample grabber hands every buffer to its callback
 // (BufferCB) first; the null renderer drops what it gets. Nothing decodes or draws. FilterGraph enters these
-// classes in the runtime's class-id table, as the COM registry does on Windows, so that creating them by
-// class id (Type.GetTypeFromCLSID and Activator.CreateInstance) gives these classes.
+// classes, and the stand-in filters of the assemblies that use this one, in the runtime's class-id table, as
+// the COM registry does on Windows, so that creating them by class id (Type.GetTypeFromCLSID and
+// Activator.CreateInstance) gives these classes.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -23,7 +24,6 @@ namespace DirectShowLib
 
         private readonly IBaseFilter filter;
         private readonly string name;
-        private readonly AMMediaType preferredType;
         private readonly Func<IntPtr, int, long, int> receive;
         private IPin connected;
         private AMMediaType connectionType;
@@ -33,11 +33,17 @@ namespace DirectShowLib
             this.filter = filter;
             this.name = name;
             this.dir = direction;
-            this.preferredType = preferredType;
+            this.PreferredType = preferredType;
             this.receive = receive;
         }
 
         public PinDirection dir { get; set; }
+
+        /// <summary>The type an output pin offers when it connects.</summary>
+        public AMMediaType PreferredType { get; set; }
+
+        /// <summary>Told the type of each connection an input pin receives.</summary>
+        public Action<AMMediaType> Connected { get; set; }
 
         /// <summary>
         /// Sends a buffer (start time in 100 ns units) to the connected input pin.
@@ -55,7 +61,7 @@ namespace DirectShowLib
                 return VFW_E_ALREADY_CONNECTED;
             }
 
-            var type = pmt ?? preferredType ?? new AMMediaType();
+            var type = pmt ?? PreferredType ?? new AMMediaType();
             int hr = pReceivePin.ReceiveConnection(this, type);
             if (hr >= 0)
             {
@@ -75,6 +81,7 @@ namespace DirectShowLib
 
             connected = pReceivePin;
             connectionType = pmt;
+            Connected?.Invoke(pmt);
             return 0;
         }
 
@@ -177,8 +184,9 @@ namespace DirectShowLib
         private FilterState state = FilterState.Stopped;
 
         /// <summary>
-        /// Enters the stand-in filters in the runtime's class-id table (Mono's RuntimeType.clsid_types), from
-        /// which Type.GetTypeFromCLSID answers before it falls back to COM.
+        /// Enters the stand-in filters (every class with a class id derived from this one, in this assembly and
+        /// those that reference it, loaded now or later) in the runtime's class-id table (Mono's
+        /// RuntimeType.clsid_types), from which Type.GetTypeFromCLSID answers before it falls back to COM.
         /// </summary>
         internal static void RegisterClasses()
         {
@@ -189,13 +197,42 @@ namespace DirectShowLib
             }
 
             var table = (Dictionary<Guid, Type>)field.GetValue(null) ?? new Dictionary<Guid, Type>();
-            lock (table)
+            field.SetValue(null, table);
+            AppDomain.CurrentDomain.AssemblyLoad += (sender, e) => Register(table, e.LoadedAssembly);
+            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
             {
-                table[typeof(SampleGrabber).GUID] = typeof(SampleGrabber);
-                table[typeof(NullRenderer).GUID] = typeof(NullRenderer);
+                Register(table, assembly);
+            }
+        }
+
+        private static void Register(Dictionary<Guid, Type> table, Assembly assembly)
+        {
+            string own = typeof(StandInFilter).Assembly.GetName().Name;
+            if (assembly != typeof(StandInFilter).Assembly && !Array.Exists(assembly.GetReferencedAssemblies(), a => a.Name == own))
+            {
+                return;
             }
 
-            field.SetValue(null, table);
+            Type[] types;
+            try
+            {
+                types = assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                types = e.Types;
+            }
+
+            lock (table)
+            {
+                foreach (var type in types)
+                {
+                    if (type != null && !type.IsAbstract && typeof(StandInFilter).IsAssignableFrom(type) && type.IsDefined(typeof(GuidAttribute), false))
+                    {
+                        table[type.GUID] = type;
+                    }
+                }
+            }
         }
 
         public int GetClassID(out Guid pClassID)
@@ -204,11 +241,11 @@ namespace DirectShowLib
             return 0;
         }
 
-        public int Stop() => SetState(FilterState.Stopped);
+        public virtual int Stop() => SetState(FilterState.Stopped);
 
-        public int Pause() => SetState(FilterState.Paused);
+        public virtual int Pause() => SetState(FilterState.Paused);
 
-        public int Run(long tStart) => SetState(FilterState.Running);
+        public virtual int Run(long tStart) => SetState(FilterState.Running);
 
         public int GetState(int dwMilliSecsTimeout, out FilterState filtState)
         {
