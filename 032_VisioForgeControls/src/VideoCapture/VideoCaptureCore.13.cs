@@ -896,7 +896,7 @@ namespace VisioForge.Controls.VideoCapture
                             {
                                 if (this.videoPin != null)
                                 {
-                                    Marshal.ReleaseComObject(this.videoPin);
+                                    global::VisioForge.Shared.ComHelper.ReleaseComObject(this.videoPin);
                                     this.videoPin = null;
                                 }
 

@@ -328,7 +328,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (videoPin != null)
                 {
-                    Marshal.ReleaseComObject(videoPin);
+                    global::VisioForge.Shared.ComHelper.ReleaseComObject(videoPin);
                     videoPin = null;
                 }
 

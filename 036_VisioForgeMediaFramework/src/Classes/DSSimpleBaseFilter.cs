@@ -92,8 +92,12 @@ namespace VisioForge.MediaFramework.Classes
                 if (this.Filter != null)
                 {
                     // FinalReleaseComObject drops every wrapper reference at once, so any other
-                    // managed copy of this interface becomes unusable afterwards.
-                    Marshal.FinalReleaseComObject(this.Filter);
+                    // managed copy of this interface becomes unusable afterwards. A stand-in filter (no
+                    // COM object) has nothing to release.
+                    if (Marshal.IsComObject(this.Filter))
+                    {
+                        Marshal.FinalReleaseComObject(this.Filter);
+                    }
                     this.Filter = null;
                 }
             }
@@ -182,7 +186,7 @@ namespace VisioForge.MediaFramework.Classes
                             // Connect may insert intermediate filters to make the media types
                             // match.
                             res = graphBuilder.Connect(outputPin, inputPin);
-                            Marshal.ReleaseComObject(inputPin);
+                            ComHelper.ReleaseComObject(inputPin);
                             if (res < 0)
                             {
                                 Logger?.Error("Unable to connect pins.");
@@ -197,7 +201,7 @@ namespace VisioForge.MediaFramework.Classes
                         if (inputPin != null)
                         {
                             res = graphBuilder.Connect(outputPin, inputPin);
-                            Marshal.ReleaseComObject(inputPin);
+                            ComHelper.ReleaseComObject(inputPin);
                         }
                     }
                 }
@@ -237,8 +241,8 @@ namespace VisioForge.MediaFramework.Classes
                     if (inputPin != null && outputPin != null)
                     {
                         res = graphBuilder.Connect(outputPin, inputPin);
-                        Marshal.ReleaseComObject(inputPin);
-                        Marshal.ReleaseComObject(outputPin);
+                        ComHelper.ReleaseComObject(inputPin);
+                        ComHelper.ReleaseComObject(outputPin);
                     }
                 }
                 else
@@ -285,8 +289,8 @@ namespace VisioForge.MediaFramework.Classes
                     if (inputPin != null && outputPin != null)
                     {
                         res = graphBuilder.Connect(outputPin, inputPin);
-                        Marshal.ReleaseComObject(inputPin);
-                        Marshal.ReleaseComObject(outputPin);
+                        ComHelper.ReleaseComObject(inputPin);
+                        ComHelper.ReleaseComObject(outputPin);
                     }
                 }
                 else
@@ -332,7 +336,7 @@ namespace VisioForge.MediaFramework.Classes
                 if (inputPin != null)
                 {
                     res = graphBuilder.Connect(outputPin, inputPin);
-                    Marshal.ReleaseComObject(inputPin);
+                    ComHelper.ReleaseComObject(inputPin);
                 }
             }
             catch (Exception e)
@@ -365,7 +369,7 @@ namespace VisioForge.MediaFramework.Classes
                     // ConnectDirect with a null media type inserts no intermediate filters, so the
                     // two pins must agree on a type themselves.
                     res = graphBuilder.ConnectDirect(outputPin, inputPin, null);
-                    Marshal.ReleaseComObject(inputPin);
+                    ComHelper.ReleaseComObject(inputPin);
                 }
             }
             catch (Exception e)
@@ -397,7 +401,7 @@ namespace VisioForge.MediaFramework.Classes
                 if (inputPin != null)
                 {
                     res = graphBuilder.Connect(outputPin, inputPin);
-                    Marshal.ReleaseComObject(inputPin);
+                    ComHelper.ReleaseComObject(inputPin);
                 }
             }
             catch (Exception e)
@@ -433,8 +437,8 @@ namespace VisioForge.MediaFramework.Classes
                 if (outputPin != null && inputPin != null)
                 {
                     res = graphBuilder.Connect(outputPin, inputPin);
-                    Marshal.ReleaseComObject(inputPin);
-                    Marshal.ReleaseComObject(outputPin);
+                    ComHelper.ReleaseComObject(inputPin);
+                    ComHelper.ReleaseComObject(outputPin);
                 }
             }
             catch (Exception e)
@@ -466,7 +470,7 @@ namespace VisioForge.MediaFramework.Classes
                 if (inputPin != null)
                 {
                     res = graphBuilder.ConnectDirect(outputPin, inputPin, null);
-                    Marshal.ReleaseComObject(inputPin);
+                    ComHelper.ReleaseComObject(inputPin);
                 }
             }
             catch (Exception e)
