@@ -123,7 +123,7 @@ namespace VisioForge.Controls.VideoCapture
         private DirectShowLib.IMediaControl BpYaEOuG2b;
         private VisioForge.MediaFramework.Classes.DSBaseFilter bQsabD1yEV;
         private DirectShowLib.ICaptureGraphBuilder2 bridgeSourceCaptureGraphBuilder;
-        private VisioForge.MediaFramework.VFGraphCallbacks bridgeSourceFilterBlackList;
+        private VisioForge.MediaFramework.VFGraphCallbacks bridgeSourceFilterBlackList { get => this.graphCallbacks2; set => this.graphCallbacks2 = value; }
         private DirectShowLib.IFilterGraph2 bridgeSourceFilterGraph;
         private DirectShowLib.IMediaControl bridgeSourceMediaControl;
         private byte[] c8aHF9Kksd;
@@ -145,7 +145,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.DSP.AudioProcessor FAudioFX_DS_Rec;
         private string Fds9er9cLu;
         private System.EventHandler<FilterEventArgs> FilterAdded;
-        private VisioForge.MediaFramework.VFGraphCallbacks filterBlackList;
+        private VisioForge.MediaFramework.VFGraphCallbacks filterBlackList { get => this.graphCallbacks; set => this.graphCallbacks = value; }
         private byte[] FJtHoo1p3x;
         private string FoL9mFAUfB;
         private bool FSUsuCTxww;
