@@ -1,8 +1,8 @@
 // Stands in for the vendor's screen capture DirectShow filter (a native filter, not on this machine), which
-// DSScreenSource creates by class id and sets through IVFScreenCapture3. One output pin of uncompressed RGB32
-// video of the area set (the primary screen when the area is empty) at the frame rate set; while the graph
+// DSScreenSource creates by class id and sets through IVFScreenCapture3. One output pin of uncompressed RGB24
+// video (the capture's frame processing takes RGB24) of the area set (the primary screen when the area is empty) at the frame rate set; while the graph
 // runs, the Screen and Window modes copy that area of the desktop (System.Drawing's CopyFromScreen, which
-// works under Xvfb) once a frame and send it on as a bottom-up RGB32 buffer with its start time. The modes
+// works under Xvfb) once a frame and send it on as a bottom-up RGB24 buffer with its start time. The modes
 // that draw frames handed to the filter (the network sources') aren't stood in for: they send nothing.
 namespace VisioForge.MediaFramework.Classes
 {
@@ -101,19 +101,19 @@ namespace VisioForge.MediaFramework.Classes
         /// </summary>
         private void Grab()
         {
-            int width = this.area.Width, height = this.area.Height, stride = width * 4;
+            int width = this.area.Width, height = this.area.Height, stride = Stride(width);
             long frameTime = (long)(10000000 / this.frameRate);
             IntPtr buffer = Marshal.AllocHGlobal(stride * height);
             try
             {
-                using (var frame = new Bitmap(width, height, PixelFormat.Format32bppRgb))
+                using (var frame = new Bitmap(width, height, PixelFormat.Format24bppRgb))
                 using (var graphics = Graphics.FromImage(frame))
                 {
                     var clock = System.Diagnostics.Stopwatch.StartNew();
                     for (long n = 0; this.running; n++)
                     {
                         graphics.CopyFromScreen(this.area.Location, Point.Empty, this.area.Size);
-                        var bits = frame.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, PixelFormat.Format32bppRgb);
+                        var bits = frame.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
                         var row = new byte[stride];
                         for (int y = 0; y < height; y++)
                         {
@@ -139,6 +139,11 @@ namespace VisioForge.MediaFramework.Classes
             }
         }
 
+        /// <summary>
+        /// Bytes a row of an RGB24 frame takes, rounded up to whole 32-bit words as in a DIB.
+        /// </summary>
+        private static int Stride(int width) => ((width * 3) + 3) & ~3;
+
         private void UpdateMediaType()
         {
             var vih = new VideoInfoHeader
@@ -151,12 +156,12 @@ namespace VisioForge.MediaFramework.Classes
             vih.BmiHeader.Width = this.area.Width;
             vih.BmiHeader.Height = this.area.Height;
             vih.BmiHeader.Planes = 1;
-            vih.BmiHeader.BitCount = 32;
-            vih.BmiHeader.ImageSize = this.area.Width * this.area.Height * 4;
+            vih.BmiHeader.BitCount = 24;
+            vih.BmiHeader.ImageSize = Stride(this.area.Width) * this.area.Height;
             var type = new AMMediaType
             {
                 majorType = MediaType.Video,
-                subType = MediaSubType.RGB32,
+                subType = MediaSubType.RGB24,
                 formatType = FormatType.VideoInfo,
                 fixedSizeSamples = true,
                 sampleSize = vih.BmiHeader.ImageSize,
