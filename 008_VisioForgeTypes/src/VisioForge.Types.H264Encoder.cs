@@ -150,6 +150,10 @@ namespace VisioForge.Types
         HTTP = HTTP_FFMPEG,
         WMV = MMS_WMV,
         VLC = Auto_VLC,
-        LAV = Auto_LAV
+        LAV = Auto_LAV,
+
+        // 040's names: MJPEG over HTTP is the MJPEG source's; no source of the capture code takes a JPEG camera
+        MJPEG_HTTP = HTTP_MJPEG_LowLatency,
+        JPEG = Native + 1
     }
 }

@@ -60,7 +60,7 @@ namespace VP16.Example
 
             Console.WriteLine("== the show's video part, behind the licence check: two pictures marked as cameras");
             new VPShape(pres, second) { Source = VPShape.enumSourceSelection.DirectVideoInput, VideoInputDevice = "Camera" };
-            new VPShape(pres, logo) { Source = VPShape.enumSourceSelection.IPCamera, IPCameraURL = "http://127.0.0.1:8080/camera.mjpg" };
+            new VPShape(pres, logo) { Source = VPShape.enumSourceSelection.DirectVideoInput, VideoInputDevice = "Camera 2" };
             var show = new VPSlideShow();
             wn = ppt.RunSlideShow(pres);
             show.SlideShowBegin(wn);

@@ -686,7 +686,7 @@ namespace VP16
                             // key image file exists. Otherwise no key is set.
                             if (UseChromaKey && File.Exists(ChromaKeyImage))
                             {
-                                vc.ChromaKey = new ChromaKeySettings();
+                                vc.ChromaKey = new VisioForge.Shared.MFP.MFPChromaKey();
                                 vc.ChromaKey.ContrastHigh = 150;
                                 vc.ChromaKey.ContrastLow = 10;
                                 vc.ChromaKey.ImageFilename = ChromaKeyImage;

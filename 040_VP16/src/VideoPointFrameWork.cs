@@ -1379,7 +1379,7 @@ namespace VP16
 									// feed plays unkeyed.
 									if (shape.UseChromaKey && File.Exists(shape.ChromaKeyPicture))
 									{
-										vidCapture.ChromaKey = new ChromaKeySettings();
+										vidCapture.ChromaKey = new VisioForge.Shared.MFP.MFPChromaKey();
 										vidCapture.ChromaKey.ContrastHigh = 150;
 										vidCapture.ChromaKey.ContrastLow = 10;
 										vidCapture.ChromaKey.ImageFilename = shape.ChromaKeyPicture;

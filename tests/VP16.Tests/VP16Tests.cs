@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Microsoft.Office.Core;
 using Microsoft.Office.Tools.Ribbon;
 using Microsoft.VisualBasic.CompilerServices;
+using VisioForge.Types.VideoEffects;
 using Xunit;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 
@@ -93,7 +94,7 @@ namespace VP16.Tests
             using (var host = new Host())
             {
                 new VPShape(host.Presentation, host.Second) { Source = VPShape.enumSourceSelection.DirectVideoInput, VideoInputDevice = "Camera" };
-                new VPShape(host.Presentation, host.Logo) { Source = VPShape.enumSourceSelection.IPCamera, IPCameraURL = "http://127.0.0.1:8080/camera.mjpg" };
+                new VPShape(host.Presentation, host.Logo) { Source = VPShape.enumSourceSelection.DirectVideoInput, VideoInputDevice = "Camera 2" };
                 PowerPoint.SlideShowWindow wn = host.PowerPoint.RunSlideShow(host.Presentation);
                 var show = new VPSlideShow();
                 show.SlideShowBegin(wn);
@@ -110,6 +111,28 @@ namespace VP16.Tests
                 Assert.Empty(Windows());
                 Assert.Equal(MsoTriState.msoTrue, host.Second.Visible);
                 Assert.Equal(MsoTriState.msoTrue, host.Logo.Visible);
+            }
+        }
+
+        // The shape's text overlay becomes the text logo of its video window's capture.
+        [Fact]
+        public void SlideShow_TextOverlayOfAShape_IsTheTextLogoOfItsVideo()
+        {
+            using (var host = new Host())
+            {
+                string font = new Font(FontFamily.GenericSansSerif, 20f).ToString() + " ,FontStyle=0";
+                new VPShape(host.Presentation, host.First) { Source = VPShape.enumSourceSelection.DirectVideoInput, VideoInputDevice = "Camera", TextOverlayEnabled = true, TextOverlayText = "Live from the hall", TextOverlayFont = font, TextOverlayColor = Color.Red.Name };
+                PowerPoint.SlideShowWindow wn = host.PowerPoint.RunSlideShow(host.Presentation);
+                var show = new VPSlideShow();
+                show.SlideShowBegin(wn);
+                show.SlideShowNextSlide(wn);
+
+                VisioForge.Controls.UI.WinForms.VideoCapture capture = Application.OpenForms.OfType<frmVideo>().Single(f => f.Visible).VideoCapture1;
+                var logo = (IVFVideoEffectTextLogo)capture.Video_Effects_Get("TextLogo");
+                Assert.True(capture.Video_Effects_Enabled);
+                Assert.Equal("Live from the hall", logo.Text);
+                Assert.Equal(Color.Red.ToArgb(), logo.FontColor.ToArgb());
+                show.SlideShowEnd();
             }
         }
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using VisioForge.Controls.WinForms;
+using VisioForge.Controls.UI.WinForms;
 using System.Globalization;
 using Falcon.Core.Interfaces.View;
 using Falcon.Core.Diagnostics;
@@ -49,8 +49,8 @@ namespace Falcon.Windows.Controls.Views.Controls
             // Fixed capture format, no audio, live preview only; video effects stay enabled but
             // cleared.
             videoCapture.Video_CaptureDevice_IsAudioSource = false;
-            videoCapture.Audio_CaptureFormat_UseBest = false;
-            videoCapture.Video_CaptureFormat_UseBest = false ;
+            videoCapture.Audio_CaptureDevice_Format_UseBest = false;
+            videoCapture.Video_CaptureDevice_Format_UseBest = false ;
 
             videoCapture.Video_Effects_Enabled = true;
             videoCapture.Video_Effects_Clear();
@@ -74,7 +74,7 @@ namespace Falcon.Windows.Controls.Views.Controls
             CameraSplitControl.Panel1.Controls.Add(this.VideoCamera);
             this.VideoCamera.Dock = DockStyle.Fill;
 
-            foreach (string str in VideoCamera.Video_CaptureDevices)
+            foreach (string str in VideoCamera.Video_CaptureDevicesInfo.Select(d => d.Name))
             {
                 CameraCB.Items.Add(str);
             }
@@ -189,7 +189,7 @@ namespace Falcon.Windows.Controls.Views.Controls
 
             VideoCamera.Video_CaptureDevice = (string)CameraCB.SelectedItem;
 
-            VideoCamera.Video_CaptureFormat = (string)ResolutionCB.SelectedItem;
+            VideoCamera.Video_CaptureDevice_Format = (string)ResolutionCB.SelectedItem;
             VideoCamera.Video_CaptureDevice_FrameRates_Fill();  // load frame rates
 
             FramerateCB.SuspendLayout();
@@ -221,10 +221,10 @@ namespace Falcon.Windows.Controls.Views.Controls
             StopCamera();
 
             VideoCamera.Video_CaptureDevice = (string)CameraCB.SelectedItem;
-            VideoCamera.Video_CaptureFormat = (string)ResolutionCB.SelectedItem;
+            VideoCamera.Video_CaptureDevice_Format = (string)ResolutionCB.SelectedItem;
             // Re-applies device and format alongside the rate so all three stay consistent for the
             // next Start.
-            VideoCamera.Video_FrameRate = Double.Parse((string)FramerateCB.SelectedItem);
+            VideoCamera.Video_CaptureDevice_FrameRate = Double.Parse((string)FramerateCB.SelectedItem);
         }
 
         private void TakePicturePB_Click(object sender, EventArgs e)
