@@ -1,7 +1,7 @@
 using System;
 
-using VisioForge.MediaFramework.AForge.VisioForge;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.AForge;
+using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.VideoEdit

@@ -1,10 +1,8 @@
 using System;
 
 using VisioForge.MediaFramework;
-using VisioForge.MediaFramework.Controls;
 using VisioForge.MediaFramework.DSP;
-using VisioForge.MediaFramework.VideoEffects;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Tools;

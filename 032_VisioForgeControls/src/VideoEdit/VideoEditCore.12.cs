@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 
 namespace VisioForge.Controls.VideoEdit
 {

@@ -6,16 +6,12 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.Serilog;
-using VisioForge.Shared.SharpAvi;
+using DirectShowLib;
+using VisioForge.MediaFramework.Classes;
+using Serilog;
 using VisioForge.Tools;
-using VisioForge.Tools.VFMessageBox;
 using VisioForge.Types;
-using VisioForge.Types.AssistedDebug;
 using VisioForge.Types.OutputFormat;
-using VisioForge.Types.VideoEffects.Effects.Grid;
 
 namespace VisioForge.Controls.VideoEdit
 {

@@ -3,22 +3,16 @@ using System.Drawing;
 using System.Linq;
 using System.Runtime.InteropServices;
 
-using VisioForge.Controls.Skins2;
 using VisioForge.Controls.UI;
-using VisioForge.Controls.UI.Controls;
 using VisioForge.Controls.VideoEdit.Timeline;
 using VisioForge.Controls.VideoEdit.Timeline.Timeline;
 using VisioForge.Core;
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.DirectShowLib.DES;
-using VisioForge.Shared.GdiPlus;
-using VisioForge.Shared.GdiPlus.Imaging;
-using VisioForge.Shared.GdiPlus.Text;
+using DirectShowLib;
+using DirectShowLib.DES;
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.Newtonsoft.Json;
-using VisioForge.Shared.Serilog;
-using VisioForge.Shared.Serilog.Core;
-using VisioForge.Tools.Native;
+using Newtonsoft.Json;
+using Serilog;
+using Serilog.Core;
 using VisioForge.Types;
 
 using Color = System.Drawing.Color;

@@ -5,11 +5,11 @@ namespace VisioForge.Controls.VideoEdit
     using System.Runtime.InteropServices;
 
     using VisioForge.MediaFramework;
-    using VisioForge.Shared.Classes;
-    using VisioForge.Shared.DirectShowLib;
-    using VisioForge.Shared.DirectShowLib.DES;
+    using VisioForge.MediaFramework.Classes;
+    using DirectShowLib;
+    using DirectShowLib.DES;
     using VisioForge.Shared.Helpers;
-    using VisioForge.Shared.Serilog;
+    using Serilog;
     using VisioForge.Types;
     using VisioForge.Types.OutputFormat;
 

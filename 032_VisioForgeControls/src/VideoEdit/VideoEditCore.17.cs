@@ -9,8 +9,8 @@ using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Shared;
 using VisioForge.Types;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.Serilog;
+using VisioForge.MediaFramework.Classes;
+using Serilog;
 
 namespace VisioForge.Controls.VideoEdit
 {

@@ -9,8 +9,8 @@ namespace VisioForge.Controls.VideoEdit
 
     using VisioForge.MediaFramework.Classes;
     using VisioForge.MediaFramework.DXVideoEffects;
-    using VisioForge.Shared.DirectShowLib;
-    using VisioForge.Shared.Serilog;
+    using DirectShowLib;
+    using Serilog;
     using VisioForge.Tools;
     using VisioForge.Types;
 

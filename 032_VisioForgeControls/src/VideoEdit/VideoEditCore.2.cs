@@ -2,7 +2,7 @@ using System;
 
 using VisioForge.MediaFramework.DSP;
 using VisioForge.MediaFramework.DSP.DirectSound;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types;
 
 // ReSharper disable InconsistentNaming

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using VisioForge.MediaFramework.Helpers;
 using VisioForge.Shared;
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 

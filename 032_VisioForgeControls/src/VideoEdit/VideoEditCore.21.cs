@@ -7,9 +7,9 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.Serilog;
+using VisioForge.MediaFramework.Classes;
+using DirectShowLib;
+using Serilog;
 using VisioForge.Tools;
 using VisioForge.Types;
 

@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 using VisioForge.MediaFramework.FFMPEGCore;
 using VisioForge.Shared;
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.VideoEdit

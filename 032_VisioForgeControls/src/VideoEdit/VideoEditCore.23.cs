@@ -9,12 +9,10 @@ using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.DSP;
 using VisioForge.MediaFramework.DXVideoEffects;
-using VisioForge.Shared.Newtonsoft.Json;
-using VisioForge.Shared.Serilog;
-using VisioForge.Shared.UI;
+using Newtonsoft.Json;
+using Serilog;
 using VisioForge.Tools;
 using VisioForge.Types;
-using VisioForge.Types.MediaInfo;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Types.VideoEffects;
 

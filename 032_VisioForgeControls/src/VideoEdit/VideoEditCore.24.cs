@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Shared;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 

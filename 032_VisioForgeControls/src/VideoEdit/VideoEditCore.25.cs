@@ -8,9 +8,9 @@ namespace VisioForge.Controls.VideoEdit
     using VisioForge.MediaFramework;
     using VisioForge.MediaFramework.Classes;
     using VisioForge.Shared;
-    using VisioForge.Shared.DirectShowLib;
+    using DirectShowLib;
     using VisioForge.Shared.Helpers;
-    using VisioForge.Shared.Serilog;
+    using Serilog;
     using VisioForge.Types;
     using VisioForge.Types.OutputFormat;
 

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 using VisioForge.Shared.Helpers;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;

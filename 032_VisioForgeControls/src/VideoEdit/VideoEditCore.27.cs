@@ -3,8 +3,8 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using VisioForge.MediaFramework.Classes;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;

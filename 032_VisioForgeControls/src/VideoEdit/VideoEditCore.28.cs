@@ -3,11 +3,11 @@ namespace VisioForge.Controls.VideoEdit
     using System;
     using System.Runtime.InteropServices;
 
-    using VisioForge.MediaFramework.AForge.VisioForge;
+    using VisioForge.MediaFramework.AForge;
     using VisioForge.MediaFramework.Classes;
     using VisioForge.MediaFramework.DSP;
-    using VisioForge.Shared.Classes;
-    using VisioForge.Shared.DirectShowLib;
+    using VisioForge.MediaFramework.Classes;
+    using DirectShowLib;
     using VisioForge.Types;
 
     /// <summary>

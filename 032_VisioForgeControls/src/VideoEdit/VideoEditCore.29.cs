@@ -5,15 +5,15 @@ namespace VisioForge.Controls.VideoEdit
 
     using VisioForge.MediaFramework;
 
-    using VisioForge.Shared.DirectShowLib;
+    using DirectShowLib;
     using VisioForge.Shared.MFP;
-    using VisioForge.Shared.Serilog;
+    using Serilog;
     using VisioForge.Types;
     using VisioForge.MediaFramework.Classes;
 
     using VisioForge.MediaFramework.DSP;
 
-    using VisioForge.Shared.Classes;
+    using VisioForge.MediaFramework.Classes;
 
     /// <summary>
     /// Low-level class. Do not use.

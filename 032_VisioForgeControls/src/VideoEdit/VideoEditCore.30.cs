@@ -6,8 +6,7 @@ namespace VisioForge.Controls.VideoEdit
     using System.Runtime.InteropServices;
 
     using VisioForge.Controls.VideoEdit.Timeline.Timeline;
-    using VisioForge.MediaFramework.Transitions;
-    using VisioForge.Shared.Classes;
+    using VisioForge.MediaFramework.Classes;
     using VisioForge.Shared.MFP;
     using VisioForge.Types;
 

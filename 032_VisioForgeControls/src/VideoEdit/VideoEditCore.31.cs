@@ -3,8 +3,8 @@ using System.Drawing;
 
 using VisioForge.Controls.VideoEdit.Timeline.Timeline;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.DirectShowLib.DES;
+using DirectShowLib;
+using DirectShowLib.DES;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.VideoEdit

@@ -1,6 +1,6 @@
 using System;
 using VisioForge.MediaFramework.DSP;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 
@@ -324,7 +324,7 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         internal static void SetLameFileName(object encoder, object value)
         {
-            ((VisioForge.Shared.Classes.DSLameEncoder)encoder).FileName = (string)value;
+            ((VisioForge.MediaFramework.Classes.DSLameEncoder)encoder).FileName = (string)value;
         }
 
         internal static int GetMP3CBRBitrate(object output)
@@ -334,17 +334,17 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static void SetLameChannelsMode(object encoder, VFLameChannelsMode value)
         {
-            ((VisioForge.Shared.Classes.DSLameEncoder)encoder).ChannelsMode = value;
+            ((VisioForge.MediaFramework.Classes.DSLameEncoder)encoder).ChannelsMode = value;
         }
 
         internal static void SetLameCopyright(object encoder, bool value)
         {
-            ((VisioForge.Shared.Classes.DSLameEncoder)encoder).Copyright = value;
+            ((VisioForge.MediaFramework.Classes.DSLameEncoder)encoder).Copyright = value;
         }
 
         internal static void SetLameEnableXingVBRTag(object encoder, bool value)
         {
-            ((VisioForge.Shared.Classes.DSLameEncoder)encoder).EnableXingVBRTag = value;
+            ((VisioForge.MediaFramework.Classes.DSLameEncoder)encoder).EnableXingVBRTag = value;
         }
 
         internal static int GetMP3EncodingQuality(object output)
@@ -354,7 +354,7 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static void SetLameForceMono(object encoder, bool value)
         {
-            ((VisioForge.Shared.Classes.DSLameEncoder)encoder).ForceMono = value;
+            ((VisioForge.MediaFramework.Classes.DSLameEncoder)encoder).ForceMono = value;
         }
 
         internal static bool GetMP3ModeFixed(object output)
@@ -364,12 +364,12 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static void SetLameStrictlyEnforceVBRMinBitrate(object encoder, bool value)
         {
-            ((VisioForge.Shared.Classes.DSLameEncoder)encoder).StrictlyEnforceVBRMinBitrate = value;
+            ((VisioForge.MediaFramework.Classes.DSLameEncoder)encoder).StrictlyEnforceVBRMinBitrate = value;
         }
 
         internal static void SetLameStrictIsoCompliance(object encoder, bool value)
         {
-            ((VisioForge.Shared.Classes.DSLameEncoder)encoder).StrictIsoCompliance = value;
+            ((VisioForge.MediaFramework.Classes.DSLameEncoder)encoder).StrictIsoCompliance = value;
         }
 
         internal static int GetMP3VBRMaxBitrate(object output)
@@ -379,7 +379,7 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static void SetLameVBRMinBitrate(object encoder, int value)
         {
-            ((VisioForge.Shared.Classes.DSLameEncoder)encoder).VBRMinBitrate = value;
+            ((VisioForge.MediaFramework.Classes.DSLameEncoder)encoder).VBRMinBitrate = value;
         }
 
         /// <summary>
@@ -393,7 +393,7 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static void SetOggVorbisFileName(object encoder, object value)
         {
-            ((VisioForge.Shared.Classes.DSOggVorbisEncoder)encoder).FileName = (string)value;
+            ((VisioForge.MediaFramework.Classes.DSOggVorbisEncoder)encoder).FileName = (string)value;
         }
 
         internal static int GetOggVorbisAvgBitRate(object output)
@@ -403,12 +403,12 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static void SetOggVorbisAvgBitRate(object encoder, int value)
         {
-            ((VisioForge.Shared.Classes.DSOggVorbisEncoder)encoder).AvgBitRate = value;
+            ((VisioForge.MediaFramework.Classes.DSOggVorbisEncoder)encoder).AvgBitRate = value;
         }
 
         internal static void SetOggVorbisMaxBitRate(object encoder, int value)
         {
-            ((VisioForge.Shared.Classes.DSOggVorbisEncoder)encoder).MaxBitRate = value;
+            ((VisioForge.MediaFramework.Classes.DSOggVorbisEncoder)encoder).MaxBitRate = value;
         }
 
         internal static int GetOggVorbisMinBitRate(object output)
@@ -423,12 +423,12 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static void SetOggVorbisMode(object encoder, VFVorbisMode value)
         {
-            ((VisioForge.Shared.Classes.DSOggVorbisEncoder)encoder).Mode = value;
+            ((VisioForge.MediaFramework.Classes.DSOggVorbisEncoder)encoder).Mode = value;
         }
 
         internal static void SetOggVorbisQuality(object encoder, int value)
         {
-            ((VisioForge.Shared.Classes.DSOggVorbisEncoder)encoder).Quality = value;
+            ((VisioForge.MediaFramework.Classes.DSOggVorbisEncoder)encoder).Quality = value;
         }
 
         /// <summary>
@@ -436,12 +436,12 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         internal static int OggVorbisConnectIn(object encoder, object graph, object pin)
         {
-            return ((VisioForge.Shared.Classes.DSOggVorbisEncoder)encoder).ConnectIn((IFilterGraph2)graph, (IPin)pin);
+            return ((VisioForge.MediaFramework.Classes.DSOggVorbisEncoder)encoder).ConnectIn((IFilterGraph2)graph, (IPin)pin);
         }
 
         internal static void SetSpeexFileName(object encoder, object value)
         {
-            ((VisioForge.Shared.Classes.DSSpeexEncoder)encoder).FileName = (string)value;
+            ((VisioForge.MediaFramework.Classes.DSSpeexEncoder)encoder).FileName = (string)value;
         }
 
         internal static SpeexBitrateControl GetSpeexBitrateControl(object output)
@@ -456,12 +456,12 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static void SetSpeexMaxBitRate(object encoder, int value)
         {
-            ((VisioForge.Shared.Classes.DSSpeexEncoder)encoder).MaxBitRate = value;
+            ((VisioForge.MediaFramework.Classes.DSSpeexEncoder)encoder).MaxBitRate = value;
         }
 
         internal static void SetSpeexMode(object encoder, SpeexEncodeMode value)
         {
-            ((VisioForge.Shared.Classes.DSSpeexEncoder)encoder).Mode = value;
+            ((VisioForge.MediaFramework.Classes.DSSpeexEncoder)encoder).Mode = value;
         }
 
         internal static bool GetSpeexUseVAD(object output)
@@ -471,7 +471,7 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static void SetSpeexUseVAD(object encoder, bool value)
         {
-            ((VisioForge.Shared.Classes.DSSpeexEncoder)encoder).UseVAD = value;
+            ((VisioForge.MediaFramework.Classes.DSSpeexEncoder)encoder).UseVAD = value;
         }
 
         /// <summary>
@@ -480,12 +480,12 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         internal static bool SpeexInit(object encoder, object graph)
         {
-            return ((VisioForge.Shared.Classes.DSSpeexEncoder)encoder).Init((IFilterGraph2)graph);
+            return ((VisioForge.MediaFramework.Classes.DSSpeexEncoder)encoder).Init((IFilterGraph2)graph);
         }
 
         internal static void SetFLACFilename(object encoder, object value)
         {
-            ((VisioForge.Shared.Classes.DSFLACEncoder)encoder).Filename = (string)value;
+            ((VisioForge.MediaFramework.Classes.DSFLACEncoder)encoder).Filename = (string)value;
         }
 
         internal static int GetFLACLevel(object output)
@@ -505,12 +505,12 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static void SetFLACBlockSize(object encoder, int value)
         {
-            ((VisioForge.Shared.Classes.DSFLACEncoder)encoder).BlockSize = value;
+            ((VisioForge.MediaFramework.Classes.DSFLACEncoder)encoder).BlockSize = value;
         }
 
         internal static void SetFLACExhaustiveModelSearch(object encoder, bool value)
         {
-            ((VisioForge.Shared.Classes.DSFLACEncoder)encoder).ExhaustiveModelSearch = value;
+            ((VisioForge.MediaFramework.Classes.DSFLACEncoder)encoder).ExhaustiveModelSearch = value;
         }
 
         /// <summary>
@@ -518,7 +518,7 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         internal static bool FLACInit(object encoder, object graph)
         {
-            return ((VisioForge.Shared.Classes.DSFLACEncoder)encoder).Init((IFilterGraph2)graph);
+            return ((VisioForge.MediaFramework.Classes.DSFLACEncoder)encoder).Init((IFilterGraph2)graph);
         }
 
         internal static int GetACMBPS(object output)
@@ -528,12 +528,12 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static void SetACMBPS(object encoder, int value)
         {
-            ((VisioForge.Shared.Classes.DSACMEncoder)encoder).BPS = value;
+            ((VisioForge.MediaFramework.Classes.DSACMEncoder)encoder).BPS = value;
         }
 
         internal static void SetACMFileName(object encoder, object value)
         {
-            ((VisioForge.Shared.Classes.DSACMEncoder)encoder).FileName = (string)value;
+            ((VisioForge.MediaFramework.Classes.DSACMEncoder)encoder).FileName = (string)value;
         }
 
         /// <summary>
@@ -541,7 +541,7 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         internal static bool ACMInit(object encoder, object graph)
         {
-            return ((VisioForge.Shared.Classes.DSACMEncoder)encoder).Init((IFilterGraph2)graph);
+            return ((VisioForge.MediaFramework.Classes.DSACMEncoder)encoder).Init((IFilterGraph2)graph);
         }
 
         /// <summary>
@@ -549,7 +549,7 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         internal static int ACMConnectIn(object encoder, object graph, object pin)
         {
-            return ((VisioForge.Shared.Classes.DSACMEncoder)encoder).ConnectIn((IFilterGraph2)graph, (IPin)pin);
+            return ((VisioForge.MediaFramework.Classes.DSACMEncoder)encoder).ConnectIn((IFilterGraph2)graph, (IPin)pin);
         }
 
         /// <summary>
@@ -565,17 +565,17 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         internal static void SetWMVCustomAudioCodec(object encoder, object value)
         {
-            ((VisioForge.Shared.Classes.DSWMVEncoder)encoder).Custom_Audio_Codec = (string)value;
+            ((VisioForge.MediaFramework.Classes.DSWMVEncoder)encoder).Custom_Audio_Codec = (string)value;
         }
 
         internal static void SetWMVCustomAudioMode(object encoder, VFWMVStreamMode value)
         {
-            ((VisioForge.Shared.Classes.DSWMVEncoder)encoder).Custom_Audio_Mode = value;
+            ((VisioForge.MediaFramework.Classes.DSWMVEncoder)encoder).Custom_Audio_Mode = value;
         }
 
         internal static void SetWMVCustomAudioPeakBitrate(object encoder, int value)
         {
-            ((VisioForge.Shared.Classes.DSWMVEncoder)encoder).Custom_Audio_PeakBitrate = value;
+            ((VisioForge.MediaFramework.Classes.DSWMVEncoder)encoder).Custom_Audio_PeakBitrate = value;
         }
 
         /// <summary>
@@ -584,22 +584,22 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         internal static void SetWMVCustomAudioPeakBufferSize(object encoder, byte value)
         {
-            ((VisioForge.Shared.Classes.DSWMVEncoder)encoder).Custom_Audio_PeakBufferSize = value;
+            ((VisioForge.MediaFramework.Classes.DSWMVEncoder)encoder).Custom_Audio_PeakBufferSize = value;
         }
 
         internal static void SetWMVCustomAudioStreamPresent(object encoder, bool value)
         {
-            ((VisioForge.Shared.Classes.DSWMVEncoder)encoder).Custom_Audio_StreamPresent = value;
+            ((VisioForge.MediaFramework.Classes.DSWMVEncoder)encoder).Custom_Audio_StreamPresent = value;
         }
 
         internal static void SetWMVCustomProfileDescription(object encoder, object value)
         {
-            ((VisioForge.Shared.Classes.DSWMVEncoder)encoder).Custom_Profile_Description = (string)value;
+            ((VisioForge.MediaFramework.Classes.DSWMVEncoder)encoder).Custom_Profile_Description = (string)value;
         }
 
         internal static void SetWMVCustomProfileLanguage(object encoder, object value)
         {
-            ((VisioForge.Shared.Classes.DSWMVEncoder)encoder).Custom_Profile_Language = (string)value;
+            ((VisioForge.MediaFramework.Classes.DSWMVEncoder)encoder).Custom_Profile_Language = (string)value;
         }
 
         /// <summary>
@@ -618,7 +618,7 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static void SetWMVMode(object encoder, VFWMVMode value)
         {
-            ((VisioForge.Shared.Classes.DSWMVEncoder)encoder).Mode = value;
+            ((VisioForge.MediaFramework.Classes.DSWMVEncoder)encoder).Mode = value;
         }
 
         /// <summary>
@@ -627,7 +627,7 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         internal static void WMVApplyParameters(object encoder)
         {
-            ((VisioForge.Shared.Classes.DSWMVEncoder)encoder).ApplyParameters();
+            ((VisioForge.MediaFramework.Classes.DSWMVEncoder)encoder).ApplyParameters();
         }
 
         /// <summary>
@@ -635,12 +635,12 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         internal static int WMVConnectAudioIn(object encoder, object graph, object pin)
         {
-            return ((VisioForge.Shared.Classes.DSWMVEncoder)encoder).ConnectAudioIn((IFilterGraph2)graph, (IPin)pin);
+            return ((VisioForge.MediaFramework.Classes.DSWMVEncoder)encoder).ConnectAudioIn((IFilterGraph2)graph, (IPin)pin);
         }
 
         internal static void SetWMVCustomAudioLangId(object encoder, object value)
         {
-            ((VisioForge.Shared.Classes.DSWMVEncoder)encoder).Custom_Audio_rfc1766langid = (string)value;
+            ((VisioForge.MediaFramework.Classes.DSWMVEncoder)encoder).Custom_Audio_rfc1766langid = (string)value;
         }
 
         internal static object GetWMVCustomProfileName(object output)
@@ -665,7 +665,7 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static void SetWMVCustomVideoFrameRate(object encoder, double value)
         {
-            ((VisioForge.Shared.Classes.DSWMVEncoder)encoder).Custom_Video_FrameRate = value;
+            ((VisioForge.MediaFramework.Classes.DSWMVEncoder)encoder).Custom_Video_FrameRate = value;
         }
 
         /// <summary>
@@ -691,7 +691,7 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static void SetWMVCustomVideoStreamPresent(object encoder, bool value)
         {
-            ((VisioForge.Shared.Classes.DSWMVEncoder)encoder).Custom_Video_StreamPresent = value;
+            ((VisioForge.MediaFramework.Classes.DSWMVEncoder)encoder).Custom_Video_StreamPresent = value;
         }
 
         internal static bool GetWMVCustomVideoSizeSameAsInput(object output)
@@ -701,12 +701,12 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static void SetWMVCustomVideoSizeSameAsInput(object encoder, bool value)
         {
-            ((VisioForge.Shared.Classes.DSWMVEncoder)encoder).Custom_Video_SizeSameAsInput = value;
+            ((VisioForge.MediaFramework.Classes.DSWMVEncoder)encoder).Custom_Video_SizeSameAsInput = value;
         }
 
         internal static void SetWMVCustomVideoTVSystem(object encoder, VFWMVTVSystem value)
         {
-            ((VisioForge.Shared.Classes.DSWMVEncoder)encoder).Custom_Video_TVSystem = value;
+            ((VisioForge.MediaFramework.Classes.DSWMVEncoder)encoder).Custom_Video_TVSystem = value;
         }
 
         internal static object GetWMVInternalProfileName(object output)
@@ -716,7 +716,7 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static void SetWMVInternalProfileName(object encoder, object value)
         {
-            ((VisioForge.Shared.Classes.DSWMVEncoder)encoder).Internal_Profile_Name = (string)value;
+            ((VisioForge.MediaFramework.Classes.DSWMVEncoder)encoder).Internal_Profile_Name = (string)value;
         }
 
         /// <summary>
@@ -725,7 +725,7 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         internal static bool GetWMVVideoPresent(object encoder)
         {
-            return ((VisioForge.Shared.Classes.DSWMVEncoder)encoder).VideoPresent;
+            return ((VisioForge.MediaFramework.Classes.DSWMVEncoder)encoder).VideoPresent;
         }
 
         /// <summary>
@@ -733,7 +733,7 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         internal static int WMVConnectVideoIn(object encoder, object graph, object pin)
         {
-            return ((VisioForge.Shared.Classes.DSWMVEncoder)encoder).ConnectVideoIn((IFilterGraph2)graph, (IPin)pin);
+            return ((VisioForge.MediaFramework.Classes.DSWMVEncoder)encoder).ConnectVideoIn((IFilterGraph2)graph, (IPin)pin);
         }
 
         /// <summary>
@@ -754,7 +754,7 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static void SetDecklinkAudioEnabled(object renderer, bool value)
         {
-            ((VisioForge.Shared.Classes.DSDecklinkRenderer)renderer).AudioEnabled = value;
+            ((VisioForge.MediaFramework.Classes.DSDecklinkRenderer)renderer).AudioEnabled = value;
         }
 
         internal static DecklinkAnalogOutput GetDecklinkAnalogOutput(object settings)
@@ -764,22 +764,22 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static void SetDecklinkAnalogOutput(object renderer, DecklinkAnalogOutput value)
         {
-            ((VisioForge.Shared.Classes.DSDecklinkRenderer)renderer).AnalogOutput = value;
+            ((VisioForge.MediaFramework.Classes.DSDecklinkRenderer)renderer).AnalogOutput = value;
         }
 
         internal static void SetDecklinkAnalogOutputIREUSA(object renderer, bool value)
         {
-            ((VisioForge.Shared.Classes.DSDecklinkRenderer)renderer).AnalogOutputIREUSA = value;
+            ((VisioForge.MediaFramework.Classes.DSDecklinkRenderer)renderer).AnalogOutputIREUSA = value;
         }
 
         internal static void SetDecklinkBlackToDeckInCapture(object renderer, DecklinkBlackToDeckInCapture value)
         {
-            ((VisioForge.Shared.Classes.DSDecklinkRenderer)renderer).BlackToDeckInCapture = value;
+            ((VisioForge.MediaFramework.Classes.DSDecklinkRenderer)renderer).BlackToDeckInCapture = value;
         }
 
         internal static void SetDecklinkDualLinkOutputMode(object renderer, DecklinkDualLinkMode value)
         {
-            ((VisioForge.Shared.Classes.DSDecklinkRenderer)renderer).DualLinkOutputMode = value;
+            ((VisioForge.MediaFramework.Classes.DSDecklinkRenderer)renderer).DualLinkOutputMode = value;
         }
 
         internal static DecklinkVideoOutputDownConversionMode GetDecklinkVideoOutputDownConversionMode(object settings)
@@ -789,7 +789,7 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static void SetDecklinkVideoOutputDownConversionMode(object renderer, DecklinkVideoOutputDownConversionMode value)
         {
-            ((VisioForge.Shared.Classes.DSDecklinkRenderer)renderer).VideoOutputDownConversionMode = value;
+            ((VisioForge.MediaFramework.Classes.DSDecklinkRenderer)renderer).VideoOutputDownConversionMode = value;
         }
 
         /// <summary>
@@ -798,7 +798,7 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         internal static bool DecklinkInit(object renderer, object graph)
         {
-            return ((VisioForge.Shared.Classes.DSDecklinkRenderer)renderer).Init((IFilterGraph2)graph);
+            return ((VisioForge.MediaFramework.Classes.DSDecklinkRenderer)renderer).Init((IFilterGraph2)graph);
         }
 
         /// <summary>
@@ -806,7 +806,7 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         internal static bool DecklinkApply(object renderer)
         {
-            return ((VisioForge.Shared.Classes.DSDecklinkRenderer)renderer).Apply();
+            return ((VisioForge.MediaFramework.Classes.DSDecklinkRenderer)renderer).Apply();
         }
 
         /// <summary>
@@ -814,12 +814,12 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         internal static bool DecklinkBuild(object renderer, object graph)
         {
-            return ((VisioForge.Shared.Classes.DSDecklinkRenderer)renderer).Build((IFilterGraph2)graph);
+            return ((VisioForge.MediaFramework.Classes.DSDecklinkRenderer)renderer).Build((IFilterGraph2)graph);
         }
 
         internal static void SetGIFVideoFrameRate(object encoder, double value)
         {
-            ((VisioForge.Shared.Classes.DSGIFEncoder)encoder).VideoFrameRate = value;
+            ((VisioForge.MediaFramework.Classes.DSGIFEncoder)encoder).VideoFrameRate = value;
         }
 
         internal static int GetGIFForcedVideoWidth(object output)
@@ -887,12 +887,12 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static void SetSampleGrabberOneShot(object grabber, bool value)
         {
-            ((VisioForge.Shared.Classes.DSSampleGrabber)grabber).OneShot = value;
+            ((VisioForge.MediaFramework.Classes.DSSampleGrabber)grabber).OneShot = value;
         }
 
         internal static void SetSampleGrabberBufferSamples(object grabber, bool value)
         {
-            ((VisioForge.Shared.Classes.DSSampleGrabber)grabber).BufferSamples = value;
+            ((VisioForge.MediaFramework.Classes.DSSampleGrabber)grabber).BufferSamples = value;
         }
 
         /// <summary>
@@ -901,7 +901,7 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         internal static void SampleGrabberSetMediaType(object grabber, object mediaType)
         {
-            ((VisioForge.Shared.Classes.DSSampleGrabber)grabber).SetMediaType((string)mediaType);
+            ((VisioForge.MediaFramework.Classes.DSSampleGrabber)grabber).SetMediaType((string)mediaType);
         }
 
         /// <summary>
@@ -918,7 +918,7 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         internal static void SampleGrabberApplyParameters(object grabber)
         {
-            ((VisioForge.Shared.Classes.DSSampleGrabber)grabber).ApplyParameters();
+            ((VisioForge.MediaFramework.Classes.DSSampleGrabber)grabber).ApplyParameters();
         }
 
         /// <summary>
@@ -926,22 +926,22 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         internal static bool SampleGrabberInit(object grabber, object graph)
         {
-            return ((VisioForge.Shared.Classes.DSSampleGrabber)grabber).Init((IFilterGraph2)graph);
+            return ((VisioForge.MediaFramework.Classes.DSSampleGrabber)grabber).Init((IFilterGraph2)graph);
         }
 
         internal static void SetSampleGrabberMethodToCall(object grabber, int value)
         {
-            ((VisioForge.Shared.Classes.DSSampleGrabber)grabber).MethodToCall = value;
+            ((VisioForge.MediaFramework.Classes.DSSampleGrabber)grabber).MethodToCall = value;
         }
 
         internal static void SetSampleGrabberMediaTypeFilled(object grabber, bool value)
         {
-            ((VisioForge.Shared.Classes.DSSampleGrabber)grabber).MediaTypeFilled = value;
+            ((VisioForge.MediaFramework.Classes.DSSampleGrabber)grabber).MediaTypeFilled = value;
         }
 
         internal static void SampleGrabberFillMediaType(object grabber)
         {
-            ((VisioForge.Shared.Classes.DSSampleGrabber)grabber).FillMediaType();
+            ((VisioForge.MediaFramework.Classes.DSSampleGrabber)grabber).FillMediaType();
         }
 
         /// <summary>
@@ -950,12 +950,12 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         internal static AudioFormat GetSampleGrabberArgsAudioFormat(object args)
         {
-            return ((VisioForge.Shared.Classes.SampleGrabberBufferCBEventArgs)args).AudioFormat;
+            return ((VisioForge.MediaFramework.Classes.SampleGrabberBufferCBEventArgs)args).AudioFormat;
         }
 
         internal static short GetSampleGrabberArgsChannels(object args)
         {
-            return ((VisioForge.Shared.Classes.SampleGrabberBufferCBEventArgs)args).Channels;
+            return ((VisioForge.MediaFramework.Classes.SampleGrabberBufferCBEventArgs)args).Channels;
         }
 
         /// <summary>
@@ -964,7 +964,7 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         internal static IntPtr GetSampleGrabberArgsBuffer(object args)
         {
-            return ((VisioForge.Shared.Classes.SampleGrabberBufferCBEventArgs)args).Buffer;
+            return ((VisioForge.MediaFramework.Classes.SampleGrabberBufferCBEventArgs)args).Buffer;
         }
 
         /// <summary>

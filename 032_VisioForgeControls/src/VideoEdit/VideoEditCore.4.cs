@@ -3,15 +3,8 @@ using System.Windows.Forms;
 
 using VisioForge.MediaFramework.DSP;
 using VisioForge.MediaFramework.DSP.DirectSound;
-using VisioForge.MediaFramework.MediaBlocks.Sinks;
-using VisioForge.Shared.VisioForge.Core.Types.VideoCapture;
-using VisioForge.Shared.VisioForge.Core.Types.VideoEdit.X;
-using VisioForge.Shared.MediaFoundation.Types;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types;
-using VisioForge.Types.Events;
-using VisioForge.Types.Events.VideoCapture;
-using VisioForge.Types.Events.VideoEdit;
 
 namespace VisioForge.Controls.VideoEdit
 {

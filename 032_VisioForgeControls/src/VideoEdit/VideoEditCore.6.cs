@@ -1,7 +1,7 @@
 using System;
 
 using VisioForge.MediaFramework.DSP;
-using VisioForge.Shared.Serilog;
+using Serilog;
 
 namespace VisioForge.Controls.VideoEdit
 {

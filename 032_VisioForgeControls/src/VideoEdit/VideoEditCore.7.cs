@@ -6,7 +6,7 @@ namespace VisioForge.Controls.VideoEdit
     using System.Diagnostics.CodeAnalysis;
 
     using VisioForge.MediaFramework.DSP;
-    using VisioForge.Shared.Serilog;
+    using Serilog;
     using VisioForge.Types;
 
     #endregion

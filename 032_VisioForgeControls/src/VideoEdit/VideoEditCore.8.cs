@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using VisioForge.MediaFramework.DSP;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.VideoEdit

@@ -2,7 +2,7 @@ namespace VisioForge.Controls.VideoEdit
 {
     using System;
     using global::VisioForge.MediaFramework.DSP;
-    using global::VisioForge.Shared.Serilog;
+    using global::Serilog;
 
     public sealed partial class VideoEditCore : IDisposable, IVideoEditCore
     {

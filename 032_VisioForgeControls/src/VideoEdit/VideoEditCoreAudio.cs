@@ -1,12 +1,9 @@
 using System;
 
-using VisioForge.MediaFramework.Audio;
 using VisioForge.MediaFramework.DSP;
-using VisioForge.Shared.Serilog;
+using Serilog;
 
 using VisioForge.Types;
-using VisioForge.Types.Events.VideoEdit;
-using VisioForge.Types.InternalNet;
 using VisioForge.Types.Sources;
 
 namespace VisioForge.Controls.VideoEdit

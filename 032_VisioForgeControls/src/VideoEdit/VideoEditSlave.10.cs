@@ -4,8 +4,6 @@ using Microsoft.Win32;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.AudioEffects;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Tools.MediaInfoLib;
-using VisioForge.Tools.UI;
 using VisioForge.Types.Sources;
 
 namespace VisioForge.Controls.VideoEdit

@@ -10,7 +10,6 @@ using NLog;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Tools;
 using VisioForge.Types;
-using VisioForge.Types.Events;
 
 namespace VisioForge.Controls.VideoEdit
 {

@@ -4,8 +4,6 @@ using System.Runtime.InteropServices.ComTypes;
 using DirectShowLib;
 using DirectShowLib.DES;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Tools.Encryption;
-using VisioForge.Tools.VirtualCode;
 using VisioForge.Types;
 using FilterCategory = DirectShowLib.FilterCategory;
 

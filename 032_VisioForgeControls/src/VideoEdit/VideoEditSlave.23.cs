@@ -3,7 +3,7 @@
 using System;
 using System.Runtime.InteropServices;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.Types;
 using DirectShowLib;
 

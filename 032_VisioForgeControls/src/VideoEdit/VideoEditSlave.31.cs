@@ -11,9 +11,9 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using VisioForge.MediaFramework;
-using VisioForge.MediaFramework.AForge.VisioForge;
+using VisioForge.MediaFramework.AForge;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.Types;
 
 using Encoder = System.Drawing.Imaging.Encoder;

@@ -18,7 +18,7 @@ using System.IO.Compression;
 
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.Tools;
 using VisioForge.Types;
 

@@ -15,7 +15,7 @@ namespace VisioForge.Controls.VideoEdit
 	using Tools;
 	using Types;
 	using MediaFramework.Classes;
-	using MediaFramework.MFP;
+	using VisioForge.Shared.MFP;
 
 	using NLog;
 	

@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 using NLog;
 
 
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.VideoEdit

@@ -14,14 +14,12 @@ using Microsoft.Win32;
 
 using NLog;
 
-using VisioForge.Controls.VideoEdit.Tools;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.AudioEffects;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Tools;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
-using VisioForge.Types.VideoCaptureDevice;
 
 using AudioRendererInfo = VisioForge.Tools.DirectX.AudioRendererInfo;
 using Timer = System.Timers.Timer;

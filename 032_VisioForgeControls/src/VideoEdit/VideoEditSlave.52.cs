@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 using DirectShowLib;
 using DirectShowLib.DES;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.Tools.MediaInfo;
 using VisioForge.Types;
 

@@ -1,9 +1,8 @@
 namespace VisioForge.Controls.VideoEdit
 {
     using global::VisioForge.MediaFramework.Classes;
-    using global::VisioForge.MediaFramework.VideoRenderer;
     using global::VisioForge.Types;
-    using global::VisioForge.MediaFramework.MFP;
+    using global::VisioForge.Shared.MFP;
     using global::VisioForge.MediaFramework;
     using global::VisioForge.Tools;
     using System;
@@ -12,7 +11,6 @@ namespace VisioForge.Controls.VideoEdit
     using System.Runtime.InteropServices;
     using System.Threading;
     using System.Windows.Forms;
-    using global::VisioForge.MediaFramework.DirectShow;
     using global::DirectShowLib.DES;
     using global::DirectShowLib;
     using System.Runtime.CompilerServices;
@@ -261,13 +259,13 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ClearVideoEffectsProcessor(object e)
         {
-            ((global::VisioForge.MediaFramework.MFP.MFPVideoEffectsProcessor)e).Clear();
+            ((VisioForge.Shared.MFP.MFPVideoEffectsProcessor)e).Clear();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void DisposeVideoEffectsProcessor(object e)
         {
-            ((global::VisioForge.MediaFramework.MFP.MFPVideoEffectsProcessor)e).Dispose();
+            ((VisioForge.Shared.MFP.MFPVideoEffectsProcessor)e).Dispose();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -505,13 +503,13 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetChromaKeyContrastLow(object e, int o)
         {
-            ((global::VisioForge.MediaFramework.MFP.MFPChromaKey)e).ContrastLow = o;
+            ((VisioForge.Shared.MFP.MFPChromaKey)e).ContrastLow = o;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ProcessChromaKey(object e, global::System.IntPtr o, int q, int v)
         {
-            ((global::VisioForge.MediaFramework.MFP.MFPChromaKey)e).Process(o, q, v);
+            ((VisioForge.Shared.MFP.MFPChromaKey)e).Process(o, q, v);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -553,19 +551,19 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void DrawRgb24OnRgb24(global::System.IntPtr e, int o, int q, global::System.IntPtr v, int x, int y, int z, int aa)
         {
-            global::VisioForge.MediaFramework.MFP.MFP.Draw_RGB24OnRGB24(e, o, q, v, x, y, z, aa);
+            VisioForge.Shared.MFP.MFP.Draw_RGB24OnRGB24(e, o, q, v, x, y, z, aa);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int GetEffectStartTime(object e)
         {
-            return ((global::VisioForge.MediaFramework.MFP.BaseEffectNet)e).StartTime;
+            return ((VisioForge.Shared.MFP.BaseEffectNet)e).StartTime;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int GetEffectStopTime(object e)
         {
-            return ((global::VisioForge.MediaFramework.MFP.BaseEffectNet)e).StopTime;
+            return ((VisioForge.Shared.MFP.BaseEffectNet)e).StopTime;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -615,7 +613,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             // RGB24 uses 3 bytes per pixel and RGB32 uses 4, so the two buffers differ in size. At
             // 640×480 that is 921,600 bytes against 1,228,800.
-            global::VisioForge.MediaFramework.MFP.MFP.RGB24ToRGB32(e, o, q, v);
+            VisioForge.Shared.MFP.MFP.RGB24ToRGB32(e, o, q, v);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -623,7 +621,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Same size rule as the RGB24-to-RGB32 conversion: the 32-bit buffer needs 4 bytes per
             // pixel and the 24-bit one needs 3.
-            global::VisioForge.MediaFramework.MFP.MFP.RGB32ToRGB24(e, o, q, v);
+            VisioForge.Shared.MFP.MFP.RGB32ToRGB24(e, o, q, v);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -647,7 +645,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool IsEffectEnabled(object e)
         {
-            return ((global::VisioForge.MediaFramework.MFP.BaseEffectNet)e).Enabled;
+            return ((VisioForge.Shared.MFP.BaseEffectNet)e).Enabled;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -665,7 +663,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ProcessVideoEffect(object e, global::System.IntPtr o, int q, int v, object x, int y)
         {
-            ((global::VisioForge.MediaFramework.MFP.MFPVideoEffectsProcessor)e).Process(o, q, v, (global::VisioForge.MediaFramework.MFP.VFMFPVideoEffect)x, y);
+            ((VisioForge.Shared.MFP.MFPVideoEffectsProcessor)e).Process(o, q, v, (VisioForge.Shared.MFP.VFMFPVideoEffect)x, y);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.Types;
 namespace VisioForge.Controls.VideoEdit
 {
@@ -52,7 +52,7 @@ namespace VisioForge.Controls.VideoEdit
 		/// </summary>
 		private AMMediaType videoMediaType;
 		private byte[] frameBuffer;
-		private VisioForge.MediaFramework.AForge.VisioForge.AFMotionDetector afMotionDetector;
+		private VisioForge.MediaFramework.AForge.AFMotionDetector afMotionDetector;
 		/// <summary>
 		/// A Bitmap wraps a GDI+ handle that the garbage collector reclaims only late. Dispose the
 		/// old instance before assigning a new one. GDI+ bitmaps also must not be used from two
