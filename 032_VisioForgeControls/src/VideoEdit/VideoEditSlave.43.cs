@@ -224,7 +224,7 @@ namespace VisioForge.Controls.VideoEdit
         /// stop times. This way a freshly created effect carries no leftover values. The parameter
         /// is passed by ref so these assignments land in the caller's variable.
         /// </summary>
-        static void SetDefaultVideoEffectSettings(ref VisioForge.Shared.MFP.VFMFPVideoEffect effect)
+        static void SetDefaultVideoEffectSettings(ref VisioForge.MediaFramework.Classes.VFMFPVideoEffect effect)
         {
             effect.ID = 0;
             effect.Enabled = false;
@@ -280,7 +280,7 @@ namespace VisioForge.Controls.VideoEdit
 
                 for (int index = 0; index < this.DFo9nx7GU6.Count; index++)
                 {
-                    VisioForge.Shared.MFP.VFMFPVideoEffect existing = this.DFo9nx7GU6[index];
+                    VisioForge.MediaFramework.Classes.VFMFPVideoEffect existing = this.DFo9nx7GU6[index];
                     if (existing.ID != id)
                     {
                         continue;
@@ -304,7 +304,7 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (!found)
                 {
-                    VisioForge.Shared.MFP.VFMFPVideoEffect effect = new VisioForge.Shared.MFP.VFMFPVideoEffect();
+                    VisioForge.MediaFramework.Classes.VFMFPVideoEffect effect = new VisioForge.MediaFramework.Classes.VFMFPVideoEffect();
                     // The defaults must be applied before the caller's values. In the reverse
                     // order, the reset would overwrite ID with 0 and Enabled with false.
                     SetDefaultVideoEffectSettings(ref effect);

@@ -79,7 +79,7 @@ namespace VisioForge.Controls.VideoEdit
 
                     // A fresh ImageLogo replaces whatever ve2 held, so a new picture effect
                     // carries only the values listed here.
-                    ve2.ImageLogo = new VFImageLogoNet
+                    ve2.ImageLogo = new VFMFPVideoEffect.ImageLogoSettings
                     {
                         X = x,
                         Y = y,
@@ -206,7 +206,7 @@ namespace VisioForge.Controls.VideoEdit
                     ve2.ID = id;
                     ve2.Enabled = enabled;
 
-                    ve2.ImageLogo = new VFImageLogoNet
+                    ve2.ImageLogo = new VFMFPVideoEffect.ImageLogoSettings
                     {
                         X = x,
                         Y = y,

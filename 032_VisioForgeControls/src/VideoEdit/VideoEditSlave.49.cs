@@ -21,7 +21,6 @@ using VisioForge.Tools;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 
-using AudioRendererInfo = VisioForge.Tools.DirectX.AudioRendererInfo;
 using Timer = System.Timers.Timer;
 
 #pragma warning disable 0168

@@ -663,7 +663,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ProcessVideoEffect(object e, global::System.IntPtr o, int q, int v, object x, int y)
         {
-            ((VisioForge.Shared.MFP.MFPVideoEffectsProcessor)e).Process(o, q, v, (VisioForge.Shared.MFP.VFMFPVideoEffect)x, y);
+            ((VisioForge.Shared.MFP.MFPVideoEffectsProcessor)e).Process(o, q, v, (VisioForge.MediaFramework.Classes.VFMFPVideoEffect)x, y);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -1,0 +1,39 @@
+// Public settings of VideoEditSlave that its pieces read and write and no piece declared.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using DirectShowLib;
+using DirectShowLib.DES;
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.AForge;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.MediaFramework.DSP;
+using VisioForge.MediaFramework.Helpers;
+using VisioForge.Shared.MFP;
+using VisioForge.Types;
+using VisioForge.Types.OutputFormat;
+using VisioForge.Types.VideoEffects;
+
+namespace VisioForge.Controls.VideoEdit
+{
+    public sealed partial class VideoEditSlave
+    {
+        public object BarcodeReader_OnBarcode { get; set; }
+        public object Bitmap_Effect_Manager { get; set; }
+        public object ErrorLog_OnError { get; set; }
+        public object EventWorker_OnComplete { get; set; }
+        public object EventWorker_OnProgress { get; set; }
+        public object EventWorker_OnProgressFF { get; set; }
+        public object EventWorker_OnVideoWindowNotify { get; set; }
+        public object Frame_CurrentFormat { get; set; }
+        public object Frame_CurrentHeight { get; set; }
+        public object Frame_CurrentWidth { get; set; }
+        public DSH264CUDAEncoder H264_CUDA_encoder { get; set; }
+        public object Licensing { get; set; }
+        public object MotionDetector_OnMotionDetection { get; set; }
+        public object Trim_Thread { get; set; }
+        public object Video_Effects { get; set; }
+        public object WMENC_SOURCE_TYPE { get; set; }
+    }
+}
