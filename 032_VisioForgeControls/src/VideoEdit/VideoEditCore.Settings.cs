@@ -19,37 +19,37 @@ namespace VisioForge.Controls.VideoEdit
 {
     public sealed partial class VideoEditCore
     {
-        public object Audio_Channel_Mapper { get; set; }
-        public object Audio_Effects_Enabled { get; set; }
-        public object Audio_Enhancer_Enabled { get; set; }
-        public object Audio_Preview_Enabled { get; set; }
-        public object Audio_VUMeter_Enabled { get; set; }
-        public object Audio_VUMeter_Pro_Enabled { get; set; }
+        public VisioForge.Types.AudioChannelMapperSettings Audio_Channel_Mapper { get; set; }
+        public bool Audio_Effects_Enabled { get; set; }
+        public bool Audio_Enhancer_Enabled { get; set; }
+        public bool Audio_Preview_Enabled { get; set; }
+        public bool Audio_VUMeter_Enabled { get; set; }
+        public bool Audio_VUMeter_Pro_Enabled { get; set; }
         public object BarcodeReader_OnBarcode { get; set; }
-        public object Barcode_Reader_Enabled { get; set; }
-        public object Barcode_Reader_Type { get; set; }
+        public bool Barcode_Reader_Enabled { get; set; }
+        public VisioForge.Types.VFBarcodeType Barcode_Reader_Type { get; set; }
         public object CustomRedist_Auto { get; set; }
         public object CustomRedist_DisableDialog { get; set; }
         public bool CustomRedist_Enabled { get; set; }
-        public object CustomRedist_Path { get; set; }
-        public object Debug_Dir { get; set; }
-        public object Debug_Mode { get; set; }
+        public string CustomRedist_Path { get; set; }
+        public string Debug_Dir { get; set; }
+        public bool Debug_Mode { get; set; }
         public object Decklink_Output { get; set; }
         public object FErrorLog_OnError { get; set; }
         public object FFMPEG_OnInfo { get; set; }
-        public object IP_A_Mem { get; set; }
-        public object IP_V_Mem { get; set; }
+        public DirectShowLib.IPin IP_A_Mem { get; set; }
+        public DirectShowLib.IPin IP_V_Mem { get; set; }
         public object Mode { get; set; }
         public object Motion_Detection { get; set; }
         public object Motion_DetectionEx { get; set; }
-        public object Network_Streaming_Audio_Enabled { get; set; }
-        public object Network_Streaming_Enabled { get; set; }
+        public bool Network_Streaming_Audio_Enabled { get; set; }
+        public bool Network_Streaming_Enabled { get; set; }
         public VFNetworkStreamingFormat Network_Streaming_Format { get; set; }
         public object Network_Streaming_Network_Port { get; set; }
         public object Network_Streaming_Output { get; set; }
-        public object Network_Streaming_URL { get; set; }
+        public string Network_Streaming_URL { get; set; }
         public object Network_Streaming_WMV_Maximum_Clients { get; set; }
-        public object Output_Filename { get; set; }
+        public string Output_Filename { get; set; }
         public object Output_Format { get; set; }
         public object SDK_State { get; set; }
         public object SDK_Version { get; set; }
@@ -59,17 +59,17 @@ namespace VisioForge.Controls.VideoEdit
         public object VUMeter_OnAudioVolume { get; set; }
         public object VUMeter_OnFFTCalculated { get; set; }
         public object VUMeter_OnMaximumCalculated { get; set; }
-        public object VideoHeight { get; set; }
-        public object VideoWidth { get; set; }
+        public int VideoHeight { get; set; }
+        public int VideoWidth { get; set; }
         public object Video_Crop { get; set; }
         public object Video_Effects_AllowMultipleStreams { get; set; }
-        public object Video_Effects_Enabled { get; set; }
+        public bool Video_Effects_Enabled { get; set; }
         public object Video_Effects_GPU_Enabled { get; set; }
-        public object Video_FrameRate { get; set; }
+        public double Video_FrameRate { get; set; }
         public VideoRendererSettingsBase Video_Renderer { get; set; }
         public object Video_Rotation { get; set; }
         public object Video_Subtitles { get; set; }
-        public object Virtual_Camera_Output_Enabled { get; set; }
+        public bool Virtual_Camera_Output_Enabled { get; set; }
         public object Virtual_Camera_Output_LicenseKey { get; set; }
     }
 }

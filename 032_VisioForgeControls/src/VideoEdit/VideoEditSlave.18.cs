@@ -4,6 +4,7 @@ using System.Runtime.InteropServices.ComTypes;
 using DirectShowLib;
 using DirectShowLib.DES;
 using VisioForge.MediaFramework.Classes;
+using VisioForge.Tools.Encryption;
 using VisioForge.Types;
 using FilterCategory = DirectShowLib.FilterCategory;
 

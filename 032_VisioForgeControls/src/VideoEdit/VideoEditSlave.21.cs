@@ -193,7 +193,7 @@ namespace VisioForge.Controls.VideoEdit
                     }
                 }
 
-                this.HUx9gvNSDV = new DSOGGVorbisEncoder
+                this.HUx9gvNSDV = new DSOggVorbisEncoder
                                 {
                                     Output = Output_Filename,
                                     AvgBitRate = this.Audio_OggVorbis_AvgBitRate,

@@ -20,6 +20,7 @@ using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Shared.MFP;
 using VisioForge.Tools;
+using VisioForge.Tools.Encryption;
 using VisioForge.Types;
 
 using DirectShowLib;

@@ -434,31 +434,31 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void DisposeVorbisEncoder(object encoder)
         {
-            ((DSOGGVorbisEncoder)encoder).Dispose();
+            ((DSOggVorbisEncoder)encoder).Dispose();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetVorbisFileName(object encoder, object filename)
         {
-            ((DSOGGVorbisEncoder)encoder).FileName = (string)filename;
+            ((DSOggVorbisEncoder)encoder).FileName = (string)filename;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetVorbisMode(object encoder, VFVorbisMode value)
         {
-            ((DSOGGVorbisEncoder)encoder).Mode = value;
+            ((DSOggVorbisEncoder)encoder).Mode = value;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool InitVorbisEncoder(object encoder, object graph)
         {
-            return ((DSOGGVorbisEncoder)encoder).Init((IFilterGraph2)graph);
+            return ((DSOggVorbisEncoder)encoder).Init((IFilterGraph2)graph);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int ConnectVorbisIn(object encoder, object graph, object pin)
         {
-            return ((DSOGGVorbisEncoder)encoder).ConnectIn((IFilterGraph2)graph, (IPin)pin);
+            return ((DSOggVorbisEncoder)encoder).ConnectIn((IFilterGraph2)graph, (IPin)pin);
         }
 
         // MP3 Encoder: Microsoft ACM

@@ -38,7 +38,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetOggVorbisEncoderMux(object e)
         {
-            return ((global::VisioForge.MediaFramework.Classes.DSOGGVorbisEncoder)e).dsOggMux;
+            return ((global::VisioForge.MediaFramework.Classes.DSOggVorbisEncoder)e).dsOggMux;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -321,7 +321,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ClearOggVorbisEncoder(object e)
         {
-            ((global::VisioForge.MediaFramework.Classes.DSOGGVorbisEncoder)e).Clear();
+            ((global::VisioForge.MediaFramework.Classes.DSOggVorbisEncoder)e).Clear();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

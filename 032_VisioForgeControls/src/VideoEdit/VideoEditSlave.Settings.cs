@@ -26,9 +26,9 @@ namespace VisioForge.Controls.VideoEdit
         public object EventWorker_OnProgress { get; set; }
         public object EventWorker_OnProgressFF { get; set; }
         public object EventWorker_OnVideoWindowNotify { get; set; }
-        public object Frame_CurrentFormat { get; set; }
-        public object Frame_CurrentHeight { get; set; }
-        public object Frame_CurrentWidth { get; set; }
+        public System.Drawing.Imaging.PixelFormat Frame_CurrentFormat { get; set; }
+        public int Frame_CurrentHeight { get; set; }
+        public int Frame_CurrentWidth { get; set; }
         public DSH264CUDAEncoder H264_CUDA_encoder { get; set; }
         public object Licensing { get; set; }
         public object MotionDetector_OnMotionDetection { get; set; }

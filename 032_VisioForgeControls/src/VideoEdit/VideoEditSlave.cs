@@ -10,6 +10,7 @@ using System.Xml.Serialization;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Shared.MFP;
+using VisioForge.Tools.Encryption;
 using VisioForge.Types;
 namespace VisioForge.Controls.VideoEdit
 {
@@ -131,7 +132,7 @@ namespace VisioForge.Controls.VideoEdit
 		private IAMTimelineTrack videoTrack2;
 		private IMediaControl mediaControl;
 		private IMediaSeeking mediaSeeking;
-		private DSOGGVorbisEncoder vorbisEncoder;
+		private DSOggVorbisEncoder vorbisEncoder;
 		private IRenderEngine renderEngine;
 		private IAMTimelineSrc timelineSource;
 		private IAMTimelineObj timelineSourceObject;
