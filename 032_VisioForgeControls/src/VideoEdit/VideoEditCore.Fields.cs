@@ -27,12 +27,10 @@ namespace VisioForge.Controls.VideoEdit
         private DSAudioOutput Bcs3TmB9MG;
         private DSSampleGrabber BewKD0k0rx;
         private object ChromaKey;
-        private object CompleteEvent;
         private VisioForge.Shared.MFP.MFPVideoEffectsProcessor D2VKvVLs9B;
         private object D473fT98Yy;
         private object DSFilterInitInfoConsts;
         private object DcLKt5S098;
-        private object DebugHelper;
         private DirectShowLib.ICaptureGraphBuilder2 EOJ3GXgkSh;
         private DSMP4Encoder EVL3JTjyU3;
         private bool ErrorHappen;
@@ -41,7 +39,6 @@ namespace VisioForge.Controls.VideoEdit
         private DirectShowLib.IFilterGraph2 FGraph;
         private DSGIFEncoder FYk38F6V8u;
         private object FneK7eGDUV;
-        private object FormMain;
         private bool G8fvJG1E1;
         private object GAAK8O5eCB;
         private DSACMEncoder GVa8YOAUN;
@@ -67,16 +64,9 @@ namespace VisioForge.Controls.VideoEdit
         private DSMP4CUDAEncoder L9a3CfJH7I;
         private List<string> LKZKnhkTbn;
         private object LgJQpIBQy;
-        private object Loc;
-        private object Localization;
-        private object LocalizedStrings;
-        private object LogMessages;
         private object MFTFilterEnum;
         private DSMP4Encoder MP4;
         private object MZeKpUdglU;
-        private object MediaTypeHelper;
-        private object MessageBoxHelper;
-        private object Messages;
         private int Ml9KeYT5c6;
         private bool MpNK0wbOru;
         private List<string> N6oKRPc4OB;
@@ -86,11 +76,8 @@ namespace VisioForge.Controls.VideoEdit
         private EventHandler OnVideoRendererCreated;
         private object P5OE6ETZj;
         private DSNDISender Pci3wEZUhc;
-        private object PinHelper;
-        private object Properties;
         private DSSampleGrabber QHKKqPH5Oq;
         private System.IntPtr R8DiPWq4S;
-        private object RAWImageColorSpaceHelper;
         private object RnPT41g0h;
         private object S2MKyQRtg4;
         private System.TimeSpan S7eKZYCQSd;
@@ -108,7 +95,6 @@ namespace VisioForge.Controls.VideoEdit
         private object Uc6f5sARX;
         private object VMl3t5oERh;
         private DSVideoEffectsPro VidEffectsPro;
-        private object VideoWindowEvent;
         private bool Vu4ArHFpn;
         private DirectShowLib.IPin WFB3M9DWCC;
         private int WQPdHCgr5A;

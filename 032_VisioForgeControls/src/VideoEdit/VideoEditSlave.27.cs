@@ -13,7 +13,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             // When the runtime check fails the method returns before any state is reset, so fields
             // keep their values from the previous run.
-            if (!RuntimeGuard.Instance.Check(1332))
+            if (!RuntimeGuard.Check(1332))
             {
                 return;
             }

@@ -28,7 +28,6 @@ namespace VisioForge.Controls.VideoEdit
         private VisioForge.MediaFramework.Classes.DSAudioOutput AQsJzwGHHG;
         private FastEncrypt ATAqlRUF7W;
         private List<string> AY3qjWQi0u;
-        private object AntiCrackProtection;
         private DirectShowLib.IPin AsqJwWfNie;
         private VFVideoRendererInternal AvR4LCKSIp;
         private int B4o4Vxisj8;
@@ -57,7 +56,6 @@ namespace VisioForge.Controls.VideoEdit
         private EventHandler<BarcodeEventArgs> EUaJKYemA2;
         private byte EXl4iOhJ8Y;
         private bool EavmSBMJTq;
-        private object ErrorMessages;
         private DirectShowLib.DES.IAMTimelineObj EyR9Wt1hmv;
         private VFMotionCHLColor F5PeJsZItV;
         private object FMFPEffect;
@@ -66,9 +64,7 @@ namespace VisioForge.Controls.VideoEdit
         private int FaI6HFbcB3;
         private VFAACVersion Fcs6intTuI;
         private object FileName;
-        private object FileNameProgressWorker;
         private int FjheqJigJe;
-        private object FormatConverter;
         private Bitmap FrameCurrent;
         private byte[] FrameCurrentBuffer;
         private DSAudioEffects G5pJb5kLcw;
@@ -123,10 +119,8 @@ namespace VisioForge.Controls.VideoEdit
         private int LJWqv4EqX2;
         private int LSamN8AL9H;
         private EventHandler<VideoFrameBufferEventArgs> LcpJY0scj5;
-        private object Log;
         private VFVideoEditStatus LwY4q72Hvv;
         private int M9v6JLVH8J;
-        private object MFPCommon;
         private bool MQy6QJ7bUU;
         private DSResize MUN96bxULQ;
         private AFMotionDetector MotionDetector;
@@ -135,7 +129,6 @@ namespace VisioForge.Controls.VideoEdit
         private object NRO9DJXPKT;
         private byte NSb4zkGkii;
         private DirectShowLib.DES.IAMTimelineObj NebJcan62x;
-        private object NetworkStreamingMessages;
         private int Nove2E0A3g;
         private int O0y4IZcmEP;
         private DirectShowLib.DES.IAMTimeline O5e99hda7r;
@@ -146,7 +139,6 @@ namespace VisioForge.Controls.VideoEdit
         private VFAACOutput OSkmafrHta;
         private int Oi1qpsLyYP;
         private object OnVideoFrameBuffer2;
-        private object Other;
         private object Ovr93a3xXc;
         private List<string> OxSqangCwk;
         private VFMeritManager OxxqULGiWH;
@@ -154,7 +146,6 @@ namespace VisioForge.Controls.VideoEdit
         private int PExqeAXXbC;
         private object PQXqDGnpnB;
         private bool PZTexfkexf;
-        private object ProgressTimerCallback;
         private VFAACVersion Q3k6gEtrJD;
         private int QBF6XuYCS1;
         private VisioForge.Types.DecklinkDualLinkMode QQomKR56Ly;
@@ -173,9 +164,6 @@ namespace VisioForge.Controls.VideoEdit
         private object Rkh9SaVGcQ;
         private DirectShowLib.IPin RlBJv5nsBO;
         private int RraeFFDX5G;
-        private object RuntimeFlags;
-        private object RuntimeGuard;
-        private object RuntimeInitializer;
         private DSAudioEffects SHqJ2jD3g0;
         private int SKLqOc5ni0;
         private string SL74xP4jJ8;
@@ -188,7 +176,6 @@ namespace VisioForge.Controls.VideoEdit
         private DSAudioEffects TkdJ7xFR7y;
         private VFH264RateControl TlI60mveTg;
         private EventHandler<EventArgs> TsIJxpHeq6;
-        private object TypeTokenResolver;
         private DirectShowLib.IGraphBuilder U2Q91KG35v;
         private int UAb6u7k852;
         private EventHandler<EventArgs> UHDJFsUXV4;
@@ -201,7 +188,6 @@ namespace VisioForge.Controls.VideoEdit
         private int UuC6LAibU9;
         private string VAqqTj9wbl;
         private int VEd6v7mFSo;
-        private object VFAutoLockLicense;
         private object VJu95dd0Lf;
         private string VKk4nSKJE5;
         private VisioForge.Types.DecklinkBlackToDeckInCapture VKrmFZd5h5;

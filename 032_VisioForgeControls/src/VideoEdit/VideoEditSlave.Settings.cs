@@ -20,7 +20,6 @@ namespace VisioForge.Controls.VideoEdit
     public sealed partial class VideoEditSlave
     {
         public object BarcodeReader_OnBarcode { get; set; }
-        public object Bitmap_Effect_Manager { get; set; }
         public object ErrorLog_OnError { get; set; }
         public object EventWorker_OnComplete { get; set; }
         public object EventWorker_OnProgress { get; set; }
@@ -30,10 +29,8 @@ namespace VisioForge.Controls.VideoEdit
         public int Frame_CurrentHeight { get; set; }
         public int Frame_CurrentWidth { get; set; }
         public DSH264CUDAEncoder H264_CUDA_encoder { get; set; }
-        public object Licensing { get; set; }
         public object MotionDetector_OnMotionDetection { get; set; }
         public object Trim_Thread { get; set; }
         public object Video_Effects { get; set; }
-        public object WMENC_SOURCE_TYPE { get; set; }
     }
 }
