@@ -14,6 +14,7 @@ using VisioForge.MediaFramework.Classes;
 using Serilog;
 using VisioForge.Shared.WIN32;
 using VisioForge.Types;
+using VisioForge.Tools.MediaInfo;
 
 namespace Encryption
 {

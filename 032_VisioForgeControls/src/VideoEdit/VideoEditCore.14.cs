@@ -14,6 +14,7 @@ using Newtonsoft.Json;
 using Serilog;
 using Serilog.Core;
 using VisioForge.Types;
+using VisioForge.MediaFramework;
 
 using Color = System.Drawing.Color;
 using Size = System.Drawing.Size;

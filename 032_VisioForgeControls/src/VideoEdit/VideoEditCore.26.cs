@@ -6,6 +6,7 @@ using VisioForge.MediaFramework.Classes;
 using VisioForge.Shared.Helpers;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
+using VisioForge.MediaFramework;
 
 namespace VisioForge.Controls.VideoEdit
 {

@@ -8,6 +8,7 @@ using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
+using VisioForge.MediaFramework;
 
 namespace VisioForge.Controls.VideoEdit
 {

@@ -19,6 +19,7 @@ using VisioForge.Types;
 using VisioForge.Types.FFMPEGEXE;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Types.VideoEffects;
+using VisioForge.MediaFramework;
 
 namespace VisioForge.Controls.VideoEdit
 {

@@ -3,6 +3,7 @@ using VisioForge.MediaFramework.DSP;
 using DirectShowLib;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
+using VisioForge.Shared.MFT;
 
 namespace VisioForge.Controls.VideoEdit
 {

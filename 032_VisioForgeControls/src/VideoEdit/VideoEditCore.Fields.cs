@@ -105,10 +105,6 @@ namespace VisioForge.Controls.VideoEdit
         private DirectShowLib.IFilterGraph2 YZW3gJZeFH;
         private DSAudioOutput Yn23mlL3qb;
         private object YrUmiIsxV;
-        private object _DSInput0;
-        private object _DSInput1;
-        private object _DSInput2;
-        private object _DSInput3;
         private bool _audioAvailable;
         private object _audioEffectsCount;
         private object _audioMixer;
@@ -125,7 +121,7 @@ namespace VisioForge.Controls.VideoEdit
         private object _log;
         private object _logDialog;
         private object _logFile;
-        private object _loggerSink;
+        private Serilog.Sinks.Observable.SerilogObservableWorker _loggerSink;
         private object _loggerSink_OnErrorX;
         private object _mediaInfoReader;
         private object _onAudioFrameBufferHandler;
@@ -306,7 +302,7 @@ namespace VisioForge.Controls.VideoEdit
         private IntPtr sourceHandle;
         private object sourceInfo;
         private object ssrKxPqMuS;
-        private object tSp3hvqSMq;
+        private VisioForge.MediaFramework.Classes.DSAVIEncoder tSp3hvqSMq;
         private object tXvKaGk7fT;
         private List<string> tempFiles;
         private TimeSpan totalDuration;
@@ -318,12 +314,12 @@ namespace VisioForge.Controls.VideoEdit
         private object usydClmnYY;
         private object videoEffects;
         private object videoEffectsList;
-        private object videoHeight;
+        private int videoHeight;
         private DSInfTee videoInfTee;
         private IntPtr videoInfoPtr;
         private DirectShowLib.IPin videoOutputPin;
         private object videoView;
-        private object videoWidth;
+        private int videoWidth;
         private object w1pKGtNoum;
         private DSAudioChannelMapper wDk3XM6Hme;
         private object wavOutput;
@@ -338,6 +334,10 @@ namespace VisioForge.Controls.VideoEdit
         private object znYqItxTX;
         private Serilog.ILogger FDebugLogger { get => logger; set => logger = value; }
         private IRenderEngine NlM3PJNBPP { get => renderEngine; set => renderEngine = value; }
+        private AudioProcessor _DSInput0 { get => eMCzWLdXR; set => eMCzWLdXR = value; }
+        private AudioProcessor _DSInput1 { get => s3I3YSHc5x; set => s3I3YSHc5x = value; }
+        private AudioProcessor _DSInput2 { get => SMt33byQ6s; set => SMt33byQ6s = value; }
+        private AudioProcessor _DSInput3 { get => jBi3KkN7ef; set => jBi3KkN7ef = value; }
         private AudioProcessor _audioProcessor_1 { get => eMCzWLdXR; set => eMCzWLdXR = value; }
         private AudioProcessor _audioProcessor_2 { get => s3I3YSHc5x; set => s3I3YSHc5x = value; }
         private AudioProcessor _audioProcessor_3 { get => SMt33byQ6s; set => SMt33byQ6s = value; }

@@ -34,7 +34,7 @@ namespace VisioForge.Controls.VideoEdit
         public string CustomRedist_Path { get; set; }
         public string Debug_Dir { get; set; }
         public bool Debug_Mode { get; set; }
-        public object Decklink_Output { get; set; }
+        public VisioForge.Types.DecklinkOutputSettings Decklink_Output { get; set; }
         public object FErrorLog_OnError { get; set; }
         public object FFMPEG_OnInfo { get; set; }
         public DirectShowLib.IPin IP_A_Mem { get; set; }

@@ -9,6 +9,7 @@ using NLog;
 
 using VisioForge.Shared.MFP;
 using VisioForge.Types;
+using VisioForge.MediaFramework.Classes;
 
 namespace VisioForge.Controls.VideoEdit
 {

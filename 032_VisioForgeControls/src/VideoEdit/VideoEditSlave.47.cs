@@ -1,6 +1,7 @@
 using System;
 using VisioForge.MediaFramework;
 using VisioForge.Types;
+using VisioForge.Shared.MFP;
 
 namespace VisioForge.Controls.VideoEdit
 {

@@ -161,7 +161,7 @@ namespace VisioForge.Controls.VideoEdit
         private int RPF6KrnY3Y;
         private bool RUemsIat1p;
         private EventHandler<ErrorsEventArgs> Rc3JdaDPrd;
-        private object Rkh9SaVGcQ;
+        private DirectShowLib.IMediaSeeking Rkh9SaVGcQ;
         private DirectShowLib.IPin RlBJv5nsBO;
         private int RraeFFDX5G;
         private DSAudioEffects SHqJ2jD3g0;
@@ -227,7 +227,7 @@ namespace VisioForge.Controls.VideoEdit
         private VFMP4AudioEncoder a9w69CmNaj;
         private EventHandler<AFMotionDetectionEventArgs> aACJ1ijToC;
         private List<string> aAYqFpt6ZL;
-        private object aCaqNU6kX8;
+        private string aCaqNU6kX8;
         private int aLt4tNIuUr;
         private MFPVideoEffectsProcessor aORqMaIkmJ;
         private VFCUDAH264LevelIDC aP66FnVPCQ;
@@ -400,7 +400,7 @@ namespace VisioForge.Controls.VideoEdit
         private List<VFAudioFade> ocM98QV9AL;
         private bool odwqceSbuG;
         private object oggOutput;
-        private object opb9EfZhZi;
+        private VisioForge.MediaFramework.Classes.DSAVIEncoder opb9EfZhZi;
         private int ora4f9xUaa;
         private object outputWriter;
         private object output_filter;
@@ -419,7 +419,7 @@ namespace VisioForge.Controls.VideoEdit
         private int progressValue;
         private int ptJe0Zno8A;
         private VFWMVMode q2He1PKl7V;
-        private object q7kJuiWMyS;
+        private VisioForge.MediaFramework.Classes.BarcodeReaderVF q7kJuiWMyS;
         private int qFiq6EBjy3;
         private Color qLy4gg8nlv;
         private bool qVk6InTNV9;

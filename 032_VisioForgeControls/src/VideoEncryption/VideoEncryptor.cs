@@ -13,6 +13,7 @@ using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.Interfaces;
 using VisioForge.MediaFramework.MediaInfo;
 using VisioForge.Types;
+using VisioForge.Tools.MediaInfo;
 
 
 namespace VideoEncryption
