@@ -3,7 +3,7 @@
 // FeatureSwitch.StringTable gives "#id"; no text is put in their place.
 namespace AkmVLeWZ90mUFU5EBH
 {
-    internal static class NxgUrREAIjIbi6kkmH
+    internal static partial class NxgUrREAIjIbi6kkmH
     {
         private static string Entry(string name) => "#" + name;
 
@@ -107,7 +107,7 @@ namespace AkmVLeWZ90mUFU5EBH
 
 namespace Yvhy1V9XS29b4gJpIB
 {
-    internal static class VjWYK5HMXtJ94eJJQv
+    internal static partial class VjWYK5HMXtJ94eJJQv
     {
         private static string Entry(string name) => "#" + name;
 
