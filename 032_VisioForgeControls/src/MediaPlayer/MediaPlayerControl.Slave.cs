@@ -4,7 +4,6 @@ using DirectShowLib;
 using DirectShowLib.Dvd;
 using NLog;
 using VisioForge.MediaFramework;
-using VisioForge.MediaFramework.VisioForge;
 using VisioForge.Types;
 
 // ReSharper disable InconsistentNaming

@@ -9,17 +9,11 @@ namespace VisioForge.Controls.MediaPlayer
     using System.Security;
     using System.Windows.Forms;
 
-    using VisioForge.Controls.MediaPlayer.Types;
     using VisioForge.MediaFramework.DSP;
-    using VisioForge.MediaFramework.VideoRenderers;
-    using VisioForge.Shared.DirectShowSynthLib;
     using VisioForge.Shared.MediaFoundation;
     using VisioForge.Types;
-    using VisioForge.Types.AudioProcessing;
-    using VisioForge.Types.BasicEDL;
-    using VisioForge.Types.Events;
     using VisioForge.Types.OutputFormat;
-    using VisioForge.Shared.Serilog;
+    using Serilog;
 
     #endregion
 

@@ -7,7 +7,7 @@ using System.Threading;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.DSP;
 using VisioForge.Shared;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.MediaPlayer

@@ -6,10 +6,10 @@ using System.Xml.Serialization;
 using Microsoft.Win32;
 
 using VisioForge.Shared;
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.DirectShowLib.Dvd;
+using DirectShowLib;
+using DirectShowLib.Dvd;
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.Interfaces;
@@ -57,7 +57,7 @@ namespace VisioForge.Controls.MediaPlayer
                         // and resumes.
                         try
                         {
-                            if (LqBTRM7V6B != null)
+                            if (OnStop != null)
                             {
                                 var time2 = TimeSpan.Zero;
 
@@ -77,7 +77,7 @@ namespace VisioForge.Controls.MediaPlayer
                                 // back to Play once the rewind is done.
                                 Status = VFMediaPlayerStatus.Stop;
 
-                                LqBTRM7V6B.Invoke(this, new MediaPlayerStopEventArgs(time2));
+                                OnStop.Invoke(this, new MediaPlayerStopEventArgs(time2));
                             }
                         }
                         catch (Exception ex)
@@ -310,7 +310,7 @@ namespace VisioForge.Controls.MediaPlayer
                     // Accept is the default, so with no subscriber the parental level change goes
                     // through. A handler can refuse it by setting the ref flag to false.
                     bool accept = true;
-                    PhKTIIOWRN?.Invoke(this, new DVDParentalLevelChangedEventArgs(ref accept));
+                    OnDVDParentalLevelChanged?.Invoke(this, new DVDParentalLevelChangedEventArgs(ref accept));
                     kx7D05N7YE.AcceptParentalLevelChange(accept);
                     break;
                 #endregion

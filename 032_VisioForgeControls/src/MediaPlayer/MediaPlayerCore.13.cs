@@ -5,9 +5,8 @@ namespace VisioForge.Controls.MediaPlayer
     using System.Runtime.InteropServices;
 
     using VisioForge.MediaFramework.Classes;
-    using VisioForge.Shared.DirectShowLib;
+    using DirectShowLib;
     using VisioForge.Shared.Helpers;
-    using VisioForge.Shared.Classes;
     using VisioForge.Types;
 
     /// <summary>

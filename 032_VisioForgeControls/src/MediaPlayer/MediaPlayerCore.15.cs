@@ -3,8 +3,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Shared;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using VisioForge.Types;
 

@@ -4,8 +4,7 @@ using System.Runtime.InteropServices;
 
 using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.MediaInfo;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using VisioForge.Types;
 

@@ -2,13 +2,13 @@ using System;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 using System.Text;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using VisioForge.Shared.Interfaces;
 using VisioForge.Shared;
 using System.IO;
-using VisioForge.Shared.Serilog;
-using VisioForge.Shared.Classes;
+using Serilog;
+using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
 using Size = System.Drawing.Size;
 

@@ -1,6 +1,6 @@
 using System;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.MediaPlayer

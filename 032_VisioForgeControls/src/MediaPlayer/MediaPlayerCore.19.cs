@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Shared.Classes;
 using VisioForge.Shared.Helpers;
 using VisioForge.Types;
 

@@ -5,10 +5,9 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Shared;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 

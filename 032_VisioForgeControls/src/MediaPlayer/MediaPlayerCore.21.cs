@@ -3,10 +3,10 @@ using System.Runtime.InteropServices;
 
 using VisioForge.MediaFramework.MediaInfo;
 using VisioForge.Shared;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using VisioForge.MediaFramework.Classes;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.MediaPlayer

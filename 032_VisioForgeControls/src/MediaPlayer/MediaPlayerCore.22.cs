@@ -1,9 +1,9 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.DirectShowLib.Dvd;
+using VisioForge.MediaFramework.Classes;
+using DirectShowLib;
+using DirectShowLib.Dvd;
 using VisioForge.Shared.Helpers;
 using VisioForge.Types;
 

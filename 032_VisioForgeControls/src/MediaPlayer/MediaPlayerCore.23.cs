@@ -5,13 +5,10 @@ namespace VisioForge.Controls.MediaPlayer
     using VisioForge.MediaFramework;
     using VisioForge.MediaFramework.Classes;
     using VisioForge.MediaFramework.DSP;
-    using VisioForge.MediaFramework.AForge.VisioForge;
-    using VisioForge.Shared.DirectShowLib;
+    using VisioForge.MediaFramework.AForge;
+    using DirectShowLib;
     using VisioForge.Shared.MFP;
-    using VisioForge.Shared.DShowNET.DMO;
-    using VisioForge.Shared.DMOWrap;
-    using VisioForge.Shared.Classes;
-    using VisioForge.Shared.Serilog;
+    using Serilog;
     using VisioForge.Types;
 
     /// <summary>

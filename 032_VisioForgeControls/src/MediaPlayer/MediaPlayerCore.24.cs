@@ -1,10 +1,10 @@
 using System;
 using System.Windows.Forms;
 using VisioForge.Controls.MediaPlayer;
-using VisioForge.Shared.AForge.Imaging;
-using VisioForge.Shared.AForge.Imaging.Filters;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.Serilog;
+using AForge.Imaging;
+using AForge.Imaging.Filters;
+using VisioForge.MediaFramework.Classes;
+using Serilog;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.MediaPlayer

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using VisioForge.Shared;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 using VisioForge.Tools;
 using VisioForge.Types;
 using VisioForge.Types.VideoEffects;

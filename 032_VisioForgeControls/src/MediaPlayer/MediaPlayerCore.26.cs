@@ -7,7 +7,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
-using VisioForge.Shared.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 using VisioForge.MediaFramework.DXVideoEffects;
 using VisioForge.MediaFramework.DSP;
@@ -15,7 +15,7 @@ using VisioForge.Shared.WIN32;
 using VisioForge.Shared.MFP;
 using VisioForge.Types;
 using VisioForge.Types.VideoEffects;
-using VisioForge.Shared.Serilog;
+using Serilog;
 
 namespace VisioForge.Controls.MediaPlayer
 {
@@ -417,16 +417,11 @@ namespace VisioForge.Controls.MediaPlayer
             }
         }
 
-        public event EventHandler<DVDDomainChangedEventArgs> OnDVDDomainChanged
-        {
-            add { CutTs6PJbO += value; }
-            remove { CutTs6PJbO -= value; }
-        }
 
         private void InvokeOnDVDDomainChanged(DVDDomainChangedEventArgs e)
         {
             // The local copy is taken for the same reason as in InvokeOnDVDChapterChanged.
-            var handler = CutTs6PJbO;
+            var handler = OnDVDDomainChanged;
             if (handler == null)
             {
                 return;
@@ -435,10 +430,5 @@ namespace VisioForge.Controls.MediaPlayer
             handler(this, e);
         }
 
-        public event EventHandler<DVDParentalLevelChangedEventArgs> OnDVDParentalLevelChanged
-        {
-            add { PhKTIIOWRN += value; }
-            remove { PhKTIIOWRN -= value; }
-        }
     }
 }

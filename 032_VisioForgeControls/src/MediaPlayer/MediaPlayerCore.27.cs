@@ -11,11 +11,11 @@ using VisioForge.MediaFramework.Classes;
 using VisioForge.Shared;
 using VisioForge.Shared.Helpers;
 using VisioForge.Shared.MFP;
-using VisioForge.Shared.Serilog;
-using VisioForge.Shared.Serilog.Core.Pipeline;
-using VisioForge.Shared.Serilog.Events;
-using VisioForge.Shared.Serilog.Formatting.Display;
-using VisioForge.Shared.Serilog.Sinks.Observable;
+using Serilog;
+using Serilog.Core;
+using Serilog.Events;
+using Serilog.Formatting.Display;
+using Serilog.Sinks.Observable;
 using VisioForge.Shared.SerilogAdds;
 using VisioForge.Types;
 
@@ -25,11 +25,6 @@ namespace VisioForge.Controls.MediaPlayer
     {
         #region Events / Delegates
 
-        public event EventHandler<MediaPlayerStopEventArgs> OnStop
-        {
-            add => LqBTRM7V6B += value;
-            remove => LqBTRM7V6B -= value;
-        }
 
         public event EventHandler<NewFilePlaybackEventArgs> OnNewFilePlaybackStarted
         {

@@ -8,9 +8,9 @@ namespace VisioForge.Controls.MediaPlayer
     using System.Windows.Forms;
     using VisioForge.MediaFramework.Classes;
     using VisioForge.Shared;
-    using VisioForge.Shared.DirectShowLib;
+    using DirectShowLib;
     using VisioForge.Shared.Helpers;
-    using VisioForge.Shared.Serilog;
+    using Serilog;
     using VisioForge.Types;
 
     public partial class MediaPlayerCore : IDisposable, IMediaPlayerCore

@@ -11,10 +11,10 @@ using System.Windows.Forms;
 
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.DirectShowLib.Dvd;
+using DirectShowLib;
+using DirectShowLib.Dvd;
 using VisioForge.Shared.MFP;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types;
 using VisioForge.Types.VideoEffects;
 
@@ -348,7 +348,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     currentPosition = TimeSpan.Zero;
 
-                    if (this.LqBTRM7V6B != null)
+                    if (this.OnStop != null)
                     {
                         try
                         {
@@ -456,7 +456,7 @@ namespace VisioForge.Controls.MediaPlayer
                     this.Status = VFMediaPlayerStatus.Stop;
 
                     // OnMediaStop event
-                    EventHandler<MediaPlayerStopEventArgs> handler = this.LqBTRM7V6B;
+                    EventHandler<MediaPlayerStopEventArgs> handler = this.OnStop;
                     if (handler != null)
                     {
                         handler(this, new MediaPlayerStopEventArgs(currentPosition));

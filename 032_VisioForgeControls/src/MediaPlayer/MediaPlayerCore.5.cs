@@ -2,23 +2,13 @@ using System;
 using System.Windows.Forms;
 
 using VisioForge.MediaFramework;
-using VisioForge.MediaFramework.Analyze;
 using VisioForge.MediaFramework.DSP;
 using VisioForge.MediaFramework.DSP.DirectSound;
-using VisioForge.MediaFramework.MediaPlayer;
-using VisioForge.MediaFramework.MediaPlayer.Audio;
-using VisioForge.MediaFramework.MediaPlayer.Help;
-using VisioForge.MediaFramework.MediaPlayer.Video;
-using VisioForge.MediaFramework.Video;
 using VisioForge.Shared;
-using VisioForge.Shared.NAudio.Wave;
-using VisioForge.Shared.Serilog;
+using NAudio.Wave;
+using Serilog;
 using VisioForge.Tools;
 using VisioForge.Tools.MediaInfo;
-using VisioForge.Tools.MediaPlayer;
-using VisioForge.Tools.MediaPlayer.AutoSync;
-using VisioForge.Tools.Native;
-using VisioForge.Tools.UnmanagedCodeTools.MediaInfo;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 

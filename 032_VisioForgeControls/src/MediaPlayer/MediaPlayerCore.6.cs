@@ -6,11 +6,8 @@ namespace VisioForge.Controls.MediaPlayer
     using VisioForge.MediaFramework;
     using VisioForge.MediaFramework.DSP;
     using VisioForge.MediaFramework.DSP.DirectSound;
-    using VisioForge.Shared.Serilog;
+    using Serilog;
     using VisioForge.Types;
-    using VisioForge.Types.Events;
-    using VisioForge.Types.MediaInfo;
-    using VisioForge.Types.MediaPlayer;
 
     public partial class MediaPlayerCore : IDisposable, IMediaPlayerCore
     {

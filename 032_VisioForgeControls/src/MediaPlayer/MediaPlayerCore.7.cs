@@ -2,8 +2,9 @@ namespace VisioForge.Controls.MediaPlayer
 {
     using System;
 
-    using VisioForge.Shared.Serilog;
+    using Serilog;
     using VisioForge.Tools;
+    using VisioForge.MediaFramework.DSP.DirectSound;
     using VisioForge.Types;
 
     public partial class MediaPlayerCore : IDisposable, IMediaPlayerCore

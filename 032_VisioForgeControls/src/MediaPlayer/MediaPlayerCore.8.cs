@@ -6,7 +6,7 @@ namespace VisioForge.Controls.MediaPlayer
     using VisioForge.MediaFramework;
     using VisioForge.MediaFramework.DSP;
     using VisioForge.Shared;
-    using VisioForge.Shared.Serilog;
+    using Serilog;
     using VisioForge.Types;
 
     /// <summary>

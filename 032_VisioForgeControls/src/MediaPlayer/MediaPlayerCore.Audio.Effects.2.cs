@@ -1,6 +1,6 @@
 using System;
 using VisioForge.MediaFramework.DSP;
-using VisioForge.Shared.Serilog;
+using Serilog;
 
 namespace VisioForge.Controls.MediaPlayer
 {

@@ -2,6 +2,7 @@ namespace VisioForge.Controls.MediaPlayer
 {
     using System;
 
+    using VisioForge.MediaFramework.Classes;
     using VisioForge.Types;
 
     public partial class MediaPlayerCore
@@ -63,10 +64,6 @@ namespace VisioForge.Controls.MediaPlayer
         public event EventHandler<FilterEventArgs> OnFilterAdded;
 
 
-        /// <summary>
-        /// Occurs when errors are happen.
-        /// </summary>
-        public event EventHandler<ErrorsEventArgs> OnError;
 
 
         /// <summary>
@@ -81,10 +78,6 @@ namespace VisioForge.Controls.MediaPlayer
         public event EventHandler<AudioFrameBufferEventArgs> OnAudioFrameBuffer;
 
 
-        /// <summary>
-        /// Occurs when (new) video frame is available.
-        /// </summary>
-        public event EventHandler<VideoFrameBufferEventArgs> OnVideoFrameBuffer;
 
 
         /// <summary>
@@ -105,10 +98,6 @@ namespace VisioForge.Controls.MediaPlayer
         public event EventHandler<VideoFrameBitmapEventArgs> OnVideoFrameBitmap;
 
 
-        /// <summary>
-        /// Occurs when face is detected.
-        /// </summary>
-        public event EventHandler<AFFaceDetectionEventArgs> OnFaceDetected;
 
 
         /// <summary>
@@ -152,10 +141,6 @@ namespace VisioForge.Controls.MediaPlayer
         public event EventHandler<EventArgs> OnStart;
 
 
-        /// <summary>
-        /// Occurs when playback is paused.
-        /// </summary>
-        public event EventHandler<EventArgs> OnPause;
 
 
         /// <summary>

@@ -1,8 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.Classes;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
 
 namespace VisioForge.Controls.MediaPlayer

@@ -1,8 +1,7 @@
 using System;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using System.IO;
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.Classes;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
 

@@ -7,16 +7,16 @@ namespace VisioForge.Controls.MediaPlayer
 
     using VisioForge.MediaFramework.Interfaces;
     using VisioForge.Shared;
-    using VisioForge.Shared.DirectShowLib;
+    using DirectShowLib;
     using VisioForge.Shared.Helpers;
-    using VisioForge.Shared.Serilog;
+    using Serilog;
     using VisioForge.Types;
 
-    using DSBaseFilter = VisioForge.Shared.Classes.DSBaseFilter;
-    using DSFilterInitInfo = VisioForge.Shared.Classes.DSFilterInitInfo;
-    using DSFilterInitInfoConsts = VisioForge.Shared.Classes.DSFilterInitInfoConsts;
-    using DSSimpleBaseFilter = VisioForge.Shared.Classes.DSSimpleBaseFilter;
-    using FilterGraphTools = VisioForge.Shared.Classes.FilterGraphTools;
+    using DSBaseFilter = VisioForge.MediaFramework.Classes.DSBaseFilter;
+    using DSFilterInitInfo = VisioForge.MediaFramework.Classes.DSFilterInitInfo;
+    using DSFilterInitInfoConsts = VisioForge.MediaFramework.Interfaces.DSFilterInitInfoConsts;
+    using DSSimpleBaseFilter = VisioForge.MediaFramework.Classes.DSSimpleBaseFilter;
+    using FilterGraphTools = VisioForge.MediaFramework.FilterGraphTools;
     using MFP = VisioForge.Shared.MFP.MFP;
 
     /// <summary>

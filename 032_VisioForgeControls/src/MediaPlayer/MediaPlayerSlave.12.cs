@@ -1,7 +1,6 @@
 using System;
 using DirectShowLib;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.VisioForge;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.MediaPlayer

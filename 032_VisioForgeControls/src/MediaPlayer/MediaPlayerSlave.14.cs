@@ -13,7 +13,6 @@ using VisioForge.Tools;
 using VisioForge.Tools.MediaInfo;
 using VisioForge.Types;
 
-using VisioForge.Types.Events;
 
 namespace VisioForge.Controls.MediaPlayer
 {

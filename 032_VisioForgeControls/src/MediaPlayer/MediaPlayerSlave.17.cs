@@ -3,9 +3,9 @@ namespace VisioForge.Controls.MediaPlayer
     using System;
 
     using VisioForge.MediaFramework;
-    using VisioForge.MediaFramework.AForge.VisioForge;
+    using VisioForge.MediaFramework.AForge;
     using VisioForge.MediaFramework.Classes;
-    using VisioForge.MediaFramework.MFP;
+    using VisioForge.Shared.MFP;
     using VisioForge.Types;
 
     public sealed partial class MediaPlayerSlave : IDisposable

@@ -9,7 +9,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.Types;
 using VisioForge.Tools;
 using System.Runtime.CompilerServices;
@@ -292,7 +292,7 @@ namespace VisioForge.Controls.MediaPlayer
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void OnVideoFrameBitmap(object Sender, SampleGrabberBufferCBEventArgs e)
+		private void SampleGrabber_OnBufferCB(object Sender, SampleGrabberBufferCBEventArgs e)
 		{
 			bool updated = false;
 			VideoFrameBitmapEventArgs e2 = null;

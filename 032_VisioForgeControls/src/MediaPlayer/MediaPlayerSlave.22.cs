@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using DirectShowLib;
 using DirectShowLib.Dvd;
-using VisioForge.Controls.MediaPlayer.MDILocalization;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Tools;
 using VisioForge.Types;

@@ -7,13 +7,8 @@ using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Controls.UI;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Shared.LibZPlay;
-using VisioForge.MediaFramework.DirectShow;
-using VisioForge.MediaFramework.DirectSound;
-using VisioForge.MediaFramework.MFP;
-using VisioForge.Types.Events;
-using VisioForge.Types.VirtualCam;
-using VisioForge.Types.VirtualMic;
+using VisioForge.MediaFramework.DSP.DirectSound;
+using VisioForge.Shared.MFP;
 
 namespace VisioForge.Controls.MediaPlayer
 {

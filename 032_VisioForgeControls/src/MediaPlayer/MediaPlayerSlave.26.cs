@@ -1,9 +1,8 @@
 using System;
 using System.Drawing;
 using System.Runtime.CompilerServices;
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.Types;
-using VisioForge.Types.Events;
 
 namespace VisioForge.Controls.MediaPlayer
 {

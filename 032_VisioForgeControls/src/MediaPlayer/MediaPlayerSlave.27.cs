@@ -1,9 +1,8 @@
 using System;
 using System.Windows.Forms;
 
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.Types;
-using VisioForge.Types.VideoCaptureDevice;
 using VisioForge.Types.OutputFormat;
 using NLog;
 

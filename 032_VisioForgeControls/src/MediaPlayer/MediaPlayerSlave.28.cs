@@ -5,11 +5,7 @@ namespace VisioForge.Controls.MediaPlayer
     using System;
     using VisioForge.MediaFramework;
     using VisioForge.MediaFramework.AudioEffects;
-    using VisioForge.MediaFramework.Helper;
-    using VisioForge.MediaFramework.VideoEffects;
-    using VisioForge.MediaFramework.VMR;
-    using VisioForge.MediaFramework.VMR.EVR;
-    using VisioForge.Shared.DirectShowLib;
+    using DirectShowLib;
     using VisioForge.Types;
     using VisioForge.Types.OutputFormat;
     using VisioForge.Types.VideoEffects;

@@ -6,8 +6,7 @@ namespace VisioForge.Controls.MediaPlayer
     using System.Runtime.InteropServices.ComTypes;
     using System.Drawing;
     using VisioForge.MediaFramework.Classes;
-    using VisioForge.MediaFramework.VisioForge;
-    using VisioForge.MediaFramework.MFP;
+    using VisioForge.Shared.MFP;
     using VisioForge.Tools;
     using VisioForge.Tools.MediaInfo;
     using System.Windows.Forms;

@@ -1,13 +1,9 @@
 using System;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Types.DirectX;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Types.VideoEffects;
-using VisioForge.Types.VideoRenderers;
-using VisioForge.Types.VFErrors;
 using VisioForge.Types;
 using VisioForge.MediaFramework;
-using VisioForge.MediaFramework.Filters;
 
 namespace VisioForge.Controls.MediaPlayer
 {

@@ -10,7 +10,7 @@ namespace VisioForge.Controls.MediaPlayer
     using DirectShowLib;
     using VisioForge.MediaFramework;
     using VisioForge.MediaFramework.Classes;
-    using VisioForge.MediaFramework.MFP;
+    using VisioForge.Shared.MFP;
     using VisioForge.Shared;
     using VisioForge.Tools.MediaInfo;
     using VisioForge.Types;

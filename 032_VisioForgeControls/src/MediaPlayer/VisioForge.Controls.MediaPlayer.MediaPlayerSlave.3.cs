@@ -8,7 +8,6 @@ using MediaFoundation.EVR;
 using MediaFoundation.Misc;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.VisioForge;
 using VisioForge.Tools;
 using VisioForge.Types;
 

@@ -5,11 +5,6 @@ using VisioForge.Types;
 using VisioForge.MediaFramework.AudioEffects;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.Helpers;
-using VisioForge.MediaFramework.Structs;
-using VisioForge.MediaFramework.VideoEffects;
-using VisioForge.MediaFramework.Helpers.PowerPacks.DirectShow;
-using VisioForge.MediaFramework.Helpers.PowerPacks.EVR.Presenter;
-using VisioForge.MediaFramework.Helpers.PowerPacks.MadVR;
 using VisioForge.Types.OutputFormat;
 
 namespace VisioForge.Controls.MediaPlayer

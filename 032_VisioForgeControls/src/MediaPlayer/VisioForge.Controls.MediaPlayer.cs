@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using VisioForge.MediaFramework.Classes;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using VisioForge.Types;
 
