@@ -1,0 +1,306 @@
+// Private state of MediaPlayerCore that its pieces use under these names and no piece declared: one declaration each,
+// typed from the uses (what is assigned to it, what it is passed to, what is called on it). A name that holds the
+// same state as another piece's name forwards to it.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Windows.Forms;
+using Serilog;
+using Serilog.Sinks.Observable;
+using DirectShowLib;
+using DirectShowLib.DirectX;
+using DirectShowLib.Dvd;
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.AForge;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.MediaFramework.DSP;
+using VisioForge.MediaFramework.DXVideoEffects;
+using VisioForge.MediaFramework.MediaInfo;
+using VisioForge.Shared.MFP;
+using VisioForge.Shared.NAudio.VisioForge;
+using VisioForge.Types;
+using VisioForge.Types.GPUVideoEffects;
+using VisioForge.Types.OutputFormat;
+using VisioForge.Types.VideoEffects;
+
+namespace VisioForge.Controls.MediaPlayer
+{
+    public partial class MediaPlayerCore
+    {
+        private int A2lDusluZO;
+        private List<string> _additionalAudioSources { get => F5DTSbOULL; set => F5DTSbOULL = value; }
+        private int AlFDYdkgmA;
+        private int Am8TFEWSjB;
+        private EventHandler<VUMeterFFTEventArgs> As1TQEPmWQ;
+        private string aSFq8HJUAP;
+        private IntPtr audioFormatMemory;
+        private EventHandler<AudioLevelEventArgs> AudioLevelMeter_OnAudioVolume { get => YoHTw7sYMg; set => YoHTw7sYMg = value; }
+        private EventHandler<VUMeterFFTEventArgs> AudioLevelMeter_OnFFTCalculated { get => As1TQEPmWQ; set => As1TQEPmWQ = value; }
+        private EventHandler<VUMeterMaxSampleEventArgs> AudioLevelMeter_OnMaximumCalculated { get => IaeTGR9Hqj; set => IaeTGR9Hqj = value; }
+        private EventHandler<EventArgs> AudioOutput_OnStop;
+        private bool _audioPresent { get => xmmTBr7Poh; set => xmmTBr7Poh = value; }
+        private AudioProcessor _audioProcessor0;
+        private List<string> audioStreams;
+        private int _audioStreams;
+        private int _audioStreamsCount { get => KqyqiWAe9D; set => KqyqiWAe9D = value; }
+        private IDisposable audioStreamsInfo;
+        private DSNDISender AVEDr4apI5;
+        private bool[] AYQmbO2LDW;
+        private DSAudioEnhancer b9lqBJrcco;
+        private IntPtr B9qD1Je5lG;
+        private EventHandler<BarcodeEventArgs> BarcodeReader_OnBarcode { get => lgnqfeb28S; set => lgnqfeb28S = value; }
+        private IBasicAudio basicAudio;
+        private IBaseFilter bjCqUsMCw2;
+        private MFPVideoEffectsProcessor BQMqA2DoI0;
+        private IBaseFilter BsTq3aPO2Q;
+        private EventHandler<MIDIInfoEventArgs> BuST1CUX7U;
+        private EventHandler<ErrorsEventArgs> bYRTmSJdS4;
+        private DsDevice[] c2aD8fnvwm;
+        private ICaptureGraphBuilder2 captureGraph { get => syIT42bEUC; set => syIT42bEUC = value; }
+        private DSAudioChannelMapper CBMD5ucAWZ;
+        private DvdHMSFTimeCode ceCDDKfcfq;
+        private IFilterGraph2 cnIDkQ5QQQ { get => _filterGraph; set => _filterGraph = value; }
+        private string ConfigureSentry;
+        private PictureBox csRTMGyDij;
+        private EventHandler<FilterEventArgs> CustomFilterHost_OnFilterAdded;
+        private DSCatFilter _customVideoDecoder { get => MPgDoIwmYD; set => MPgDoIwmYD = value; }
+        private EventHandler<MotionDetectionExEventArgs> dPPqESrgxr;
+        private DSAudioChannelMapper dsAudioChannelMapper;
+        private IBaseFilter dsAudioCompressor;
+        private IBaseFilter dsAudioConverter;
+        private IBaseFilter dsAudioDecoder;
+        private DSBaseFilter dsAudioDelay;
+        private DSAudioEffects dsAudioEffects;
+        private DSAudioEnhancer dsAudioEnhancer;
+        private DSBaseFilter dsAudioEqualizer;
+        private IPin dsAudioInPin;
+        private VUMeterProcessor dsAudioLevelMeter { get => WamqyOnJAK; set => WamqyOnJAK = value; }
+        private DSBaseFilter dsAudioMixer;
+        private IPin dsAudioOutPin;
+        private DSAudioOutput dsAudioOutput;
+        private DSBaseFilter dsAudioPitchShifter;
+        private IBaseFilter dsAudioRenderer;
+        private DSBaseFilter dsAudioResampler;
+        private DSSampleGrabber dsAudioSampleGrabber;
+        private IBaseFilter dsAudioTee;
+        private DSBaseFilter dsAudioTempo;
+        private DSBaseFilter dsAudioVolume;
+        private BarcodeReaderVF dsBarcodeReader { get => dZyqI1qO1V; set => dZyqI1qO1V = value; }
+        private DSBaseFilter dsChromaKey;
+        private IBaseFilter dsColorSpaceConverter;
+        private DSBaseFilter dsCustomFilterHost;
+        private IDisposable dsDXVideoEffects11;
+        private VFEventWorker dsEventsFilter { get => pSWq5gOg2I; set => pSWq5gOg2I = value; }
+        private DSBaseFilter dsFaceTracking;
+        private IBaseFilter dsFileSourceFilter;
+        private MFPMotionDetector dsMotionDetector { get => QGtqr7PX2N; set => QGtqr7PX2N = value; }
+        private IBaseFilter dsNullRenderer;
+        private AudioProcessor DSOutput;
+        private AudioProcessor DSOutput2;
+        private IBaseFilter dsSource;
+        private IPin dsSourceAudioPin;
+        private IPin dsSourceVideoPin;
+        private IBaseFilter dsSplitter;
+        private DSBaseFilter dsSubtitles;
+        private DSBaseFilter dsTextOverlay;
+        private DSBaseFilter dsVideoCrop;
+        private IBaseFilter dsVideoDecoder;
+        private DSBaseFilter dsVideoDeinterlace;
+        private DSBaseFilter dsVideoDenoise;
+        private DSVideoEffectsPro dsVideoEffects { get => yDwDPhVjC0; set => yDwDPhVjC0 = value; }
+        private DSBaseFilter dsVideoEffectsGPU;
+        private IDisposable dsVideoInfo;
+        private IPin dsVideoInPin;
+        private IDisposable dsVideoMixer;
+        private IPin dsVideoOutPin;
+        private DSBaseFilter dsVideoRendererFilter;
+        private IPin dsVideoRendererPin;
+        private DSResize dsVideoResize;
+        private DSBaseFilter dsVideoRotate;
+        private DSSampleGrabber dsVideoSampleGrabber;
+        private IBaseFilter dsVideoTee;
+        private DSBaseFilter dsVideoZoom;
+        private DSBaseFilter dsVirtualCamera;
+        private IBaseFilter dsWMAsfReader;
+        private TimeSpan duration;
+        private IDvdControl2 dvdControl { get => kx7D05N7YE; set => kx7D05N7YE = value; }
+        private IDvdInfo2 dvdInfo { get => MbHqDnIBJa; set => MbHqDnIBJa = value; }
+        private BarcodeReaderVF dZyqI1qO1V;
+        private int EAaDqgWbLo;
+        private int EEnT6M6ymk;
+        private DSAudioChannelMapper EerDb0eGdP;
+        private DSResize EJtDBDxG1W;
+        private int EKrDJbIb6J;
+        private bool ErrorHappen;
+        private EventHandler<VUMeterEventArgs> eVtTLSotCo;
+        private List<string> F5DTSbOULL;
+        private DSAudioChannelMapper F7EDFLThTV;
+        private bool _faceTrackingEnabled;
+        private TimeSpan fbuDa09kca;
+        private int FChannelCount;
+        private List<IVFVideoEffect> FCvDmvkWZq;
+        private AudioProcessor FDSOutput;
+        private AudioProcessor FDSOutput2;
+        private EventHandler<VideoFrameBitmapEventArgs> FgDTUOo3QS;
+        private VFMediaInfoReader _fileInfo { get => wfsDstbq9Y; set => wfsDstbq9Y = value; }
+        private DSNDISender FPfDRcqVB7;
+        private DSSampleGrabber FQtqZ38bsC;
+        private bool frameCacheEnabled;
+        private DSVLCSource FrpDfbL2ZJ;
+        private IBasicAudio fSWqMndchG;
+        private VisioForge.Controls.UI.Dialogs.LogDialog GG6mutAZm3;
+        private ILogger gJOmlUXu2O;
+        private IFilterGraph2 graphBuilder { get => cnIDkQ5QQQ; set => cnIDkQ5QQQ = value; }
+        private DSSBESource h14q7UldTG;
+        private DSAudioEnhancer h1qqSrl4MF;
+        private int H73T8yUcLp;
+        private List<DSVideoRendererBase> hI9qWeHVkq;
+        private int[] HK6mEsOsTn;
+        private VFMeritManager HKEqYu63I9;
+        private DSVUMeter HVcqx2g6QZ;
+        private VFDVDInfoReader hW0DIi51cH;
+        private int I9YDVxIiLv;
+        private EventHandler<VUMeterMaxSampleEventArgs> IaeTGR9Hqj;
+        private int IArTEqsvZp;
+        private int iFJqbAuSfH;
+        private bool IFxmdcuso2;
+        private EventHandler<EventArgs> ilGTneZq0G;
+        private List<MultipleVideoStreamsMap> IRvToMYWey;
+        private int ItLTzj4eWt;
+        private IBaseFilter Jj4qXbb6KU;
+        private EventHandler<MotionDetectionEventArgs> jo1T09wopy;
+        private IntPtr JVMq1JVmhR;
+        private DSSampleGrabber jxHqlfD1yx;
+        private IMediaControl jZ1DA1R7FD;
+        private List<string> K0DqNyDxpZ;
+        private int Kg5TtW6jbA;
+        private AudioProcessor kkxqPVpEkt;
+        private AudioProcessor KNcqjApA2O;
+        private List<Guid> KqIDQynKje;
+        private int KQwTNGd3aZ;
+        private int KqyqiWAe9D;
+        private IDvdControl2 kx7D05N7YE;
+        private VFAudioEnhancerGains[] kYrmNfQ010;
+        private EventHandler<BarcodeEventArgs> lgnqfeb28S;
+        private Control LGpTAhTo2r;
+        private List<IntPtr> lmcDO7R2sq;
+        private bool[] LSkm81fxmd;
+        private int lsUTWcBj5W;
+        private bool lT0m5WVSst;
+        private IBasicAudio lviqHD3eUt;
+        private int LxFDdl0aKP;
+        private IMediaSeeking M0yDv26RLA;
+        private IVideoFrameStep m1Vqmu7SPI;
+        private IDvdInfo2 MbHqDnIBJa;
+        private IMediaControl mediaControl { get => jZ1DA1R7FD; set => jZ1DA1R7FD = value; }
+        private IMediaEventEx mediaEvent;
+        private VFMediaInfoReader mediaInfo { get => wfsDstbq9Y; set => wfsDstbq9Y = value; }
+        private IMediaSeeking _mediaSeeking { get => M0yDv26RLA; set => M0yDv26RLA = value; }
+        private IMediaSeeking mediaSeeking { get => M0yDv26RLA; set => M0yDv26RLA = value; }
+        private DSInfTee mjlqplvSb4;
+        private IBaseFilter MmCqKnILJN;
+        private DSCatFilter MPgDoIwmYD;
+        private List<MultiScreenItem> multiScreenItems;
+        private List<DSVideoRendererBase> _multiscreenWindows { get => hI9qWeHVkq; set => hI9qWeHVkq = value; }
+        private DSNDISender _ndiOutputFilter { get => AVEDr4apI5; set => AVEDr4apI5 = value; }
+        private int noTD2DcxYS;
+        private List<FifMCXM0DFQawfVcZY.SSHERPaBH3XjVyN5a6> NsNmyQkue3;
+        private IBaseFilter ntdqhuLY0n;
+        private byte[] nvUDwqJiwg;
+        private bool NZnDCcZ4Tr;
+        private AFMotionDetector O1EDGvYfNy;
+        private VFGraphCallbacks o1FDg4lvYR;
+        private IBaseFilter OAfq2qf1S4;
+        private object OmjexvaO9v;
+        private List<VFOSDLayer> OonDUVtiUZ;
+        private DSBaseFilter oOnDWeep9e;
+        private Control _ownerForm;
+        private AudioProcessor OxdqvSxWYK;
+        private DSSampleGrabber p6pDj8Sy31;
+        private VFAudioEnhancerGains[] Pghm6xJhCM;
+        private List<string> _pipSources;
+        private VFEventWorker pSWq5gOg2I;
+        private int Q8RTbLCLFf;
+        private MFPMotionDetector QGtqr7PX2N;
+        private DSNetworkSourceWMV QxdDN95PoZ;
+        private List<IntPtr> releasePointers { get => lmcDO7R2sq; set => lmcDO7R2sq = value; }
+        private DSResize _resizeFilter;
+        private DSVideoRendererBase rg0DchXwYU;
+        private DXVideoEffectsProcessor11 rHQD4NIwYa;
+        private List<string> rpWTp8d5Z6;
+        private IAsyncExControl RrxDzpV2bt;
+        private IBaseFilter rYBqCoBAxV;
+        private IBasicAudio RYnq9oUgvE;
+        private IBaseFilter S6AqeU3ncv;
+        private DSAudioEnhancer s9Kq44dPPb;
+        private DSAudioChannelMapper scuDtC4Od0;
+        private PixelFormat SdnDyvyvn3;
+        private DSBaseFilter SdNqJYA4tJ;
+        private int sE1DKxnoFF;
+        private IBaseFilter _sourceFilter { get => S6AqeU3ncv; set => S6AqeU3ncv = value; }
+        private byte[] sSUDx7MHe3;
+        private TimeSpan startPosition;
+        private ICaptureGraphBuilder2 syIT42bEUC;
+        private int Tb8Ti79OSk;
+        private EventHandler<NewFilePlaybackEventArgs> tLjTrT1JJ4;
+        private int TluDZAyFM9;
+        private List<string> TMcq6AtrNI;
+        private int _trialMode;
+        private AudioProcessor tsaqOjyQbf;
+        private List<string> uAFD6b5e1i;
+        private bool uCtmK7vFKo;
+        private DSSampleGrabber Uddqu7q245;
+        private DSAudioEnhancer UGiqoSJZwH;
+        private IBasicAudio uibqadwqpD;
+        private IAMStreamSelect UKJqLx0jl8;
+        private bool ULnmYAP3wq;
+        private DSBaseFilter Uo2DihpvVU;
+        private int uv7DTdvn1U;
+        private bool UvaTvvoGVJ;
+        private bool V5nm3v60f5;
+        private IntPtr VafD9Wh2lU;
+        private double VaoDLApZgC;
+        private DSVideoEffectsPro _videoEffectsFilter { get => yDwDPhVjC0; set => yDwDPhVjC0 = value; }
+        private object _videoEffectsOptions;
+        private MFPVideoEffectsProcessor _videoEffectsProcessor { get => BQMqA2DoI0; set => BQMqA2DoI0 = value; }
+        private List<DSBaseFilter> _videoFilters;
+        private DSSampleGrabber _videoFormat;
+        private IntPtr videoFormatMemory;
+        private double _videoFrameRate { get => VaoDLApZgC; set => VaoDLApZgC = value; }
+        private bool _videoPresent { get => NZnDCcZ4Tr; set => NZnDCcZ4Tr = value; }
+        private DSVideoRendererBase _videoRenderer { get => rg0DchXwYU; set => rg0DchXwYU = value; }
+        private DSVideoRendererBase videoRenderer { get => rg0DchXwYU; set => rg0DchXwYU = value; }
+        private List<string> videoStreams;
+        private IDisposable videoStreamsInfo;
+        private Control videoView { get => LGpTAhTo2r; set => LGpTAhTo2r = value; }
+        private IVideoWindow videoWindow;
+        private string vJ4m7oO1t5;
+        private int VJeqTTr5yg;
+        private VUMeterProcessor WamqyOnJAK;
+        private IBaseFilter wetqdHXJwa;
+        private VFMediaInfoReader wfsDstbq9Y;
+        private EventHandler<EventArgs> WkIT9Rls4t;
+        private DSBaseFilter WPBDSDD8N2;
+        private int WPmTHBsycq;
+        private EventHandler<FilterEventArgs> wQJTqtFD3n;
+        private DSSampleGrabber xebqV8fcVf;
+        private Queue<IntPtr> xFgTav4XNC;
+        private int XIdmeukdlK;
+        private bool xmmTBr7Poh;
+        private TimeSpan XruDMWxSQe;
+        private bool XUyDXF67KJ;
+        private DSBaseFilter yDpDpXt73C;
+        private DSVideoEffectsPro yDwDPhVjC0;
+        private int yjJD37sjKE;
+        private EventHandler<AudioLevelEventArgs> YoHTw7sYMg;
+        private int YQgT55tR9G;
+        private VideoRendererSettingsBase YV2mU2NMLe { get => _videoRendererSettings; set => _videoRendererSettings = value; }
+        private Bitmap YZSDlD3clh;
+        private EventHandler<VideoFrameBufferEventArgs> z1FT7FDyxm;
+        private SerilogObservableWorker z2rmXfwL9c;
+        private List<string> z7VqtMnZLI;
+        private string zU3qz2gDIb;
+        private int zUBTfOgx7Z;
+    }
+}
