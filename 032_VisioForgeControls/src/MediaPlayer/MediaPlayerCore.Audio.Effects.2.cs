@@ -34,16 +34,16 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     // A processor that was not created is skipped. Only the upper bound of id is
                     // checked, so a negative id reaches the indexer and ends in the catch.
-                    if (_audioProcessor0 != null && id < _audioProcessor0.Filters.Count)
+                    if (_audioProcessor1 != null && id < _audioProcessor1.Filters.Count)
                     {
                         // The type must match exactly. A subclass of ParametricEQ, or a different
                         // effect in this slot, is left untouched without notice.
-                        if (_audioProcessor0.Filters[id].GetType() == typeof(ParametricEQ))
+                        if (_audioProcessor1.Filters[id].GetType() == typeof(ParametricEQ))
                         {
-                            ((ParametricEQ)_audioProcessor0.Filters[id]).SetFrequency(frequency);
-                            ((ParametricEQ)_audioProcessor0.Filters[id]).SetGainDB(gain);
-                            ((ParametricEQ)_audioProcessor0.Filters[id]).SetQ(q);           
-                            ((ParametricEQ)_audioProcessor0.Filters[id]).Separate = separate;
+                            ((ParametricEQ)_audioProcessor1.Filters[id]).SetFrequency(frequency);
+                            ((ParametricEQ)_audioProcessor1.Filters[id]).SetGainDB(gain);
+                            ((ParametricEQ)_audioProcessor1.Filters[id]).SetQ(q);           
+                            ((ParametricEQ)_audioProcessor1.Filters[id]).Separate = separate;
                         }
                     }
                 }
@@ -52,25 +52,25 @@ namespace VisioForge.Controls.MediaPlayer
                 // streams.
                 if (streamIndex == -1 || streamIndex == 1)
                 {
-                    if (_audioProcessor1 != null && id < _audioProcessor1.Filters.Count)
+                    if (_audioProcessor2 != null && id < _audioProcessor2.Filters.Count)
                     {
-                        if (_audioProcessor1.Filters[id].GetType() == typeof(ParametricEQ))
+                        if (_audioProcessor2.Filters[id].GetType() == typeof(ParametricEQ))
                         {
-                            ((ParametricEQ)_audioProcessor1.Filters[id]).SetFrequency(frequency);
-                            ((ParametricEQ)_audioProcessor1.Filters[id]).SetGainDB(gain);
-                            ((ParametricEQ)_audioProcessor1.Filters[id]).SetQ(q);
-                            ((ParametricEQ)_audioProcessor1.Filters[id]).Separate = separate;                            
+                            ((ParametricEQ)_audioProcessor2.Filters[id]).SetFrequency(frequency);
+                            ((ParametricEQ)_audioProcessor2.Filters[id]).SetGainDB(gain);
+                            ((ParametricEQ)_audioProcessor2.Filters[id]).SetQ(q);
+                            ((ParametricEQ)_audioProcessor2.Filters[id]).Separate = separate;                            
                         }
                     }
                 }
 
                 if (streamIndex == -1 || streamIndex == 2)
                 {
-                    if (_audioProcessor2 != null && id < _audioProcessor2.Filters.Count)
+                    if (_audioProcessor3 != null && id < _audioProcessor3.Filters.Count)
                     {
-                        if (_audioProcessor2.Filters[id].GetType() == typeof(ParametricEQ))
+                        if (_audioProcessor3.Filters[id].GetType() == typeof(ParametricEQ))
                         {
-                            ParametricEQ filter = (ParametricEQ)_audioProcessor2.Filters[id];
+                            ParametricEQ filter = (ParametricEQ)_audioProcessor3.Filters[id];
 
                             filter.SetFrequency(frequency);
                             filter.SetGainDB(gain);
@@ -82,11 +82,11 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (streamIndex == -1 || streamIndex == 3)
                 {
-                    if (_audioProcessor3 != null && id < _audioProcessor3.Filters.Count)
+                    if (_audioProcessor4 != null && id < _audioProcessor4.Filters.Count)
                     {
-                        if (_audioProcessor3.Filters[id].GetType() == typeof(ParametricEQ))
+                        if (_audioProcessor4.Filters[id].GetType() == typeof(ParametricEQ))
                         {
-                            ParametricEQ filter = (ParametricEQ)_audioProcessor3.Filters[id];
+                            ParametricEQ filter = (ParametricEQ)_audioProcessor4.Filters[id];
 
                             filter.SetFrequency(frequency);
                             filter.SetGainDB(gain);
@@ -125,34 +125,22 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (streamIndex == -1 || streamIndex == 0)
                 {
-                    if (_audioProcessor0 != null)
+                    if (_audioProcessor1 != null)
                     {
-                        if (id < _audioProcessor0.Filters.Count)
+                        if (id < _audioProcessor1.Filters.Count)
                         {
                             // The slot must hold exactly a PhaseInvert. The same id can therefore
                             // address an equalizer in one stream and be skipped in another.
-                            if (_audioProcessor0.Filters[id].GetType() == typeof(PhaseInvert))
+                            if (_audioProcessor1.Filters[id].GetType() == typeof(PhaseInvert))
                             {
-                                ((PhaseInvert)_audioProcessor0.Filters[id]).SetInvert(invert);
-                                ((PhaseInvert)_audioProcessor0.Filters[id]).Separate = separate;
+                                ((PhaseInvert)_audioProcessor1.Filters[id]).SetInvert(invert);
+                                ((PhaseInvert)_audioProcessor1.Filters[id]).Separate = separate;
                             }
                         }
                     }
                 }
 
                 if (streamIndex == -1 || streamIndex == 1)
-                {
-                    if (_audioProcessor1 != null && id < _audioProcessor1.Filters.Count)
-                    {
-                        if (_audioProcessor1.Filters[id].GetType() == typeof(PhaseInvert))
-                        {
-                            ((PhaseInvert)_audioProcessor1.Filters[id]).SetInvert(invert);
-                            ((PhaseInvert)_audioProcessor1.Filters[id]).Separate = separate;
-                        }
-                    }
-                }
-
-                if (streamIndex == -1 || streamIndex == 2)
                 {
                     if (_audioProcessor2 != null && id < _audioProcessor2.Filters.Count)
                     {
@@ -164,7 +152,7 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                 }
 
-                if (streamIndex == -1 || streamIndex == 3)
+                if (streamIndex == -1 || streamIndex == 2)
                 {
                     if (_audioProcessor3 != null && id < _audioProcessor3.Filters.Count)
                     {
@@ -172,6 +160,18 @@ namespace VisioForge.Controls.MediaPlayer
                         {
                             ((PhaseInvert)_audioProcessor3.Filters[id]).SetInvert(invert);
                             ((PhaseInvert)_audioProcessor3.Filters[id]).Separate = separate;
+                        }
+                    }
+                }
+
+                if (streamIndex == -1 || streamIndex == 3)
+                {
+                    if (_audioProcessor4 != null && id < _audioProcessor4.Filters.Count)
+                    {
+                        if (_audioProcessor4.Filters[id].GetType() == typeof(PhaseInvert))
+                        {
+                            ((PhaseInvert)_audioProcessor4.Filters[id]).SetInvert(invert);
+                            ((PhaseInvert)_audioProcessor4.Filters[id]).Separate = separate;
                         }
                     }
                 }

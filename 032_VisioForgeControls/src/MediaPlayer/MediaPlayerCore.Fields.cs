@@ -8,6 +8,8 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using Serilog;
 using Serilog.Sinks.Observable;
+using Accord.Vision.Detection;
+using Accord.Vision.Tracking;
 using DirectShowLib;
 using DirectShowLib.DirectX;
 using DirectShowLib.Dvd;
@@ -32,17 +34,20 @@ namespace VisioForge.Controls.MediaPlayer
         private List<string> _additionalAudioSources { get => F5DTSbOULL; set => F5DTSbOULL = value; }
         private int AlFDYdkgmA;
         private int Am8TFEWSjB;
-        private EventHandler<VUMeterFFTEventArgs> As1TQEPmWQ;
+        private EventHandler<VUMeterFFTEventArgs> As1TQEPmWQ { get => OnVUMeterFFT; set => OnVUMeterFFT = value; }
         private string aSFq8HJUAP;
+        private AudioProcessor audioEffectsStream0 { get => OxdqvSxWYK; set => OxdqvSxWYK = value; }
+        private AudioProcessor audioEffectsStream1 { get => tsaqOjyQbf; set => tsaqOjyQbf = value; }
+        private AudioProcessor audioEffectsStream2 { get => KNcqjApA2O; set => KNcqjApA2O = value; }
+        private AudioProcessor audioEffectsStream3 { get => kkxqPVpEkt; set => kkxqPVpEkt = value; }
         private IntPtr audioFormatMemory;
         private EventHandler<AudioLevelEventArgs> AudioLevelMeter_OnAudioVolume { get => YoHTw7sYMg; set => YoHTw7sYMg = value; }
         private EventHandler<VUMeterFFTEventArgs> AudioLevelMeter_OnFFTCalculated { get => As1TQEPmWQ; set => As1TQEPmWQ = value; }
         private EventHandler<VUMeterMaxSampleEventArgs> AudioLevelMeter_OnMaximumCalculated { get => IaeTGR9Hqj; set => IaeTGR9Hqj = value; }
         private EventHandler<EventArgs> AudioOutput_OnStop;
         private bool _audioPresent { get => xmmTBr7Poh; set => xmmTBr7Poh = value; }
-        private AudioProcessor _audioProcessor0;
         private List<string> audioStreams;
-        private int _audioStreams;
+        private int _audioStreams { get => KqyqiWAe9D; set => KqyqiWAe9D = value; }
         private int _audioStreamsCount { get => KqyqiWAe9D; set => KqyqiWAe9D = value; }
         private IDisposable audioStreamsInfo;
         private DSNDISender AVEDr4apI5;
@@ -55,7 +60,7 @@ namespace VisioForge.Controls.MediaPlayer
         private MFPVideoEffectsProcessor BQMqA2DoI0;
         private IBaseFilter BsTq3aPO2Q;
         private EventHandler<MIDIInfoEventArgs> BuST1CUX7U;
-        private EventHandler<ErrorsEventArgs> bYRTmSJdS4;
+        private EventHandler<ErrorsEventArgs> bYRTmSJdS4 { get => OnError; set => OnError = value; }
         private DsDevice[] c2aD8fnvwm;
         private ICaptureGraphBuilder2 captureGraph { get => syIT42bEUC; set => syIT42bEUC = value; }
         private DSAudioChannelMapper CBMD5ucAWZ;
@@ -66,6 +71,7 @@ namespace VisioForge.Controls.MediaPlayer
         private EventHandler<FilterEventArgs> CustomFilterHost_OnFilterAdded;
         private DSCatFilter _customVideoDecoder { get => MPgDoIwmYD; set => MPgDoIwmYD = value; }
         private EventHandler<MotionDetectionExEventArgs> dPPqESrgxr;
+        private string dPWD7IIkZA;
         private DSAudioChannelMapper dsAudioChannelMapper;
         private IBaseFilter dsAudioCompressor;
         private IBaseFilter dsAudioConverter;
@@ -96,8 +102,8 @@ namespace VisioForge.Controls.MediaPlayer
         private IBaseFilter dsFileSourceFilter;
         private MFPMotionDetector dsMotionDetector { get => QGtqr7PX2N; set => QGtqr7PX2N = value; }
         private IBaseFilter dsNullRenderer;
-        private AudioProcessor DSOutput;
-        private AudioProcessor DSOutput2;
+        private AudioProcessor DSOutput { get => tsaqOjyQbf; set => tsaqOjyQbf = value; }
+        private AudioProcessor DSOutput2 { get => kkxqPVpEkt; set => kkxqPVpEkt = value; }
         private IBaseFilter dsSource;
         private IPin dsSourceAudioPin;
         private IPin dsSourceVideoPin;
@@ -133,22 +139,30 @@ namespace VisioForge.Controls.MediaPlayer
         private DSResize EJtDBDxG1W;
         private int EKrDJbIb6J;
         private bool ErrorHappen;
-        private EventHandler<VUMeterEventArgs> eVtTLSotCo;
+        private EventHandler<VUMeterEventArgs> eVtTLSotCo { get => OnVUMeter; set => OnVUMeter = value; }
         private List<string> F5DTSbOULL;
+        private EventHandler<AudioFrameBufferEventArgs> F5eThsict7 { get => OnAudioFrameBuffer; set => OnAudioFrameBuffer = value; }
         private DSAudioChannelMapper F7EDFLThTV;
         private bool _faceTrackingEnabled;
         private TimeSpan fbuDa09kca;
-        private int FChannelCount;
+        private int FChannelCount { get => KqyqiWAe9D; set => KqyqiWAe9D = value; }
         private List<IVFVideoEffect> FCvDmvkWZq;
-        private AudioProcessor FDSOutput;
-        private AudioProcessor FDSOutput2;
-        private EventHandler<VideoFrameBitmapEventArgs> FgDTUOo3QS;
+        private AudioProcessor FDSOutput { get => OxdqvSxWYK; set => OxdqvSxWYK = value; }
+        private AudioProcessor FDSOutput2 { get => KNcqjApA2O; set => KNcqjApA2O = value; }
+        private EventHandler<VideoFrameBufferEventArgs> FgDTUOo3QS { get => OnVideoFrameBufferWPF; set => OnVideoFrameBufferWPF = value; }
         private VFMediaInfoReader _fileInfo { get => wfsDstbq9Y; set => wfsDstbq9Y = value; }
+        private AudioProcessor filter_music { get => tsaqOjyQbf; set => tsaqOjyQbf = value; }
+        private AudioProcessor filter_post_output { get => kkxqPVpEkt; set => kkxqPVpEkt = value; }
+        private AudioProcessor filter_pre_output { get => KNcqjApA2O; set => KNcqjApA2O = value; }
+        private AudioProcessor filter_voice { get => OxdqvSxWYK; set => OxdqvSxWYK = value; }
+        private bool FKImVEsPAI;
         private DSNDISender FPfDRcqVB7;
+        private bool fQcTjckTW6;
         private DSSampleGrabber FQtqZ38bsC;
         private bool frameCacheEnabled;
         private DSVLCSource FrpDfbL2ZJ;
         private IBasicAudio fSWqMndchG;
+        private HaarObjectDetector Fv8qnR4kS8;
         private VisioForge.Controls.UI.Dialogs.LogDialog GG6mutAZm3;
         private ILogger gJOmlUXu2O;
         private IFilterGraph2 graphBuilder { get => cnIDkQ5QQQ; set => cnIDkQ5QQQ = value; }
@@ -161,15 +175,17 @@ namespace VisioForge.Controls.MediaPlayer
         private DSVUMeter HVcqx2g6QZ;
         private VFDVDInfoReader hW0DIi51cH;
         private int I9YDVxIiLv;
-        private EventHandler<VUMeterMaxSampleEventArgs> IaeTGR9Hqj;
+        private EventHandler<VUMeterMaxSampleEventArgs> IaeTGR9Hqj { get => OnVUMeterMaxSample; set => OnVUMeterMaxSample = value; }
         private int IArTEqsvZp;
         private int iFJqbAuSfH;
         private bool IFxmdcuso2;
         private EventHandler<EventArgs> ilGTneZq0G;
+        private int internal_filter_voice_count { get => KqyqiWAe9D; set => KqyqiWAe9D = value; }
         private List<MultipleVideoStreamsMap> IRvToMYWey;
         private int ItLTzj4eWt;
         private IBaseFilter Jj4qXbb6KU;
-        private EventHandler<MotionDetectionEventArgs> jo1T09wopy;
+        private EventHandler<MotionDetectionEventArgs> jo1T09wopy { get => OnMotionDetected; set => OnMotionDetected = value; }
+        private string jolDed4bPV;
         private IntPtr JVMq1JVmhR;
         private DSSampleGrabber jxHqlfD1yx;
         private IMediaControl jZ1DA1R7FD;
@@ -182,6 +198,7 @@ namespace VisioForge.Controls.MediaPlayer
         private int KqyqiWAe9D;
         private IDvdControl2 kx7D05N7YE;
         private VFAudioEnhancerGains[] kYrmNfQ010;
+        private Camshift L0vqgny8ca;
         private EventHandler<BarcodeEventArgs> lgnqfeb28S;
         private Control LGpTAhTo2r;
         private List<IntPtr> lmcDO7R2sq;
@@ -198,6 +215,7 @@ namespace VisioForge.Controls.MediaPlayer
         private VFMediaInfoReader mediaInfo { get => wfsDstbq9Y; set => wfsDstbq9Y = value; }
         private IMediaSeeking _mediaSeeking { get => M0yDv26RLA; set => M0yDv26RLA = value; }
         private IMediaSeeking mediaSeeking { get => M0yDv26RLA; set => M0yDv26RLA = value; }
+        private bool mH5qcSl47h;
         private DSInfTee mjlqplvSb4;
         private IBaseFilter MmCqKnILJN;
         private DSCatFilter MPgDoIwmYD;
@@ -212,6 +230,7 @@ namespace VisioForge.Controls.MediaPlayer
         private AFMotionDetector O1EDGvYfNy;
         private VFGraphCallbacks o1FDg4lvYR;
         private IBaseFilter OAfq2qf1S4;
+        private EventHandler<EventArgs> OG5TgTBVV1 { get => OnPause; set => OnPause = value; }
         private object OmjexvaO9v;
         private List<VFOSDLayer> OonDUVtiUZ;
         private DSBaseFilter oOnDWeep9e;
@@ -221,6 +240,7 @@ namespace VisioForge.Controls.MediaPlayer
         private VFAudioEnhancerGains[] Pghm6xJhCM;
         private List<string> _pipSources;
         private VFEventWorker pSWq5gOg2I;
+        private bool PvcTPBKZg0;
         private int Q8RTbLCLFf;
         private MFPMotionDetector QGtqr7PX2N;
         private DSNetworkSourceWMV QxdDN95PoZ;
@@ -230,6 +250,8 @@ namespace VisioForge.Controls.MediaPlayer
         private DXVideoEffectsProcessor11 rHQD4NIwYa;
         private List<string> rpWTp8d5Z6;
         private IAsyncExControl RrxDzpV2bt;
+        private EventHandler<VideoFrameBitmapEventArgs> rUMTJIIpsd { get => OnBitmap; set => OnBitmap = value; }
+        private bool RxgqRnSH3l;
         private IBaseFilter rYBqCoBAxV;
         private IBasicAudio RYnq9oUgvE;
         private IBaseFilter S6AqeU3ncv;
@@ -246,6 +268,7 @@ namespace VisioForge.Controls.MediaPlayer
         private EventHandler<NewFilePlaybackEventArgs> tLjTrT1JJ4;
         private int TluDZAyFM9;
         private List<string> TMcq6AtrNI;
+        private EventHandler<AFFaceDetectionEventArgs> ToWT2w2ZHr { get => OnFaceDetected; set => OnFaceDetected = value; }
         private int _trialMode;
         private AudioProcessor tsaqOjyQbf;
         private List<string> uAFD6b5e1i;
@@ -283,21 +306,22 @@ namespace VisioForge.Controls.MediaPlayer
         private EventHandler<EventArgs> WkIT9Rls4t;
         private DSBaseFilter WPBDSDD8N2;
         private int WPmTHBsycq;
-        private EventHandler<FilterEventArgs> wQJTqtFD3n;
+        private EventHandler<FilterEventArgs> wQJTqtFD3n { get => OnFilterAdded; set => OnFilterAdded = value; }
         private DSSampleGrabber xebqV8fcVf;
         private Queue<IntPtr> xFgTav4XNC;
         private int XIdmeukdlK;
         private bool xmmTBr7Poh;
         private TimeSpan XruDMWxSQe;
         private bool XUyDXF67KJ;
+        private string yaLDhVk0eG;
         private DSBaseFilter yDpDpXt73C;
         private DSVideoEffectsPro yDwDPhVjC0;
         private int yjJD37sjKE;
-        private EventHandler<AudioLevelEventArgs> YoHTw7sYMg;
+        private EventHandler<AudioLevelEventArgs> YoHTw7sYMg { get => OnAudioLevel; set => OnAudioLevel = value; }
         private int YQgT55tR9G;
         private VideoRendererSettingsBase YV2mU2NMLe { get => _videoRendererSettings; set => _videoRendererSettings = value; }
         private Bitmap YZSDlD3clh;
-        private EventHandler<VideoFrameBufferEventArgs> z1FT7FDyxm;
+        private EventHandler<VideoFrameBufferEventArgs> z1FT7FDyxm { get => OnVideoFrameBuffer; set => OnVideoFrameBuffer = value; }
         private SerilogObservableWorker z2rmXfwL9c;
         private List<string> z7VqtMnZLI;
         private string zU3qz2gDIb;

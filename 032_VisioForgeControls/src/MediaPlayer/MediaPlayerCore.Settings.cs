@@ -7,6 +7,8 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using Serilog;
 using Serilog.Sinks.Observable;
+using Accord.Vision.Detection;
+using Accord.Vision.Tracking;
 using DirectShowLib;
 using DirectShowLib.DirectX;
 using DirectShowLib.Dvd;
@@ -36,6 +38,7 @@ namespace VisioForge.Controls.MediaPlayer
         public bool Audio_VUMeter_Enabled { get; set; }
         public bool Audio_VUMeter_Pro_Enabled { get; set; }
         public bool Barcode_Reader_Enabled { get; set; }
+        public VFBarcodeType Barcode_Reader_Type { get; set; }
         public ChromaKeySettings ChromaKey { get => this._chromaKeySettings; set => this._chromaKeySettings = value; }
         public string Custom_Audio_Decoder { get; set; }
         public string Custom_Splitter { get; set; }
@@ -65,6 +68,7 @@ namespace VisioForge.Controls.MediaPlayer
         public int Selection_Start { get; set; }
         public int Selection_Stop { get; set; }
         public string Source_Custom_CLSID { get; set; }
+        public VFMediaPlayerSourceGPUDecoder Source_GPU_Mode { get; set; }
         public VFMediaPlayerSource Source_Mode { get; set; }
         public System.Runtime.InteropServices.ComTypes.IStream Source_Stream { get; set; }
         public bool Source_Stream_AudioPresent { get; set; }
@@ -77,5 +81,6 @@ namespace VisioForge.Controls.MediaPlayer
         public bool Video_Sample_Grabber_UseForVideoEffects { get; set; }
         public int Video_Stream_Index { get; set; }
         public bool Virtual_Camera_Output_Enabled { get; set; }
+        public string Virtual_Camera_Output_LicenseKey { get; set; }
     }
 }

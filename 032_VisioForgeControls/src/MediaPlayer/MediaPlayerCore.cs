@@ -519,10 +519,10 @@ namespace VisioForge.Controls.MediaPlayer
         /// Processors 1 to 4 serve stream indexes 0 to 3 in Audio_Effects_Add, and index -1
         /// addresses all four at once.
         /// </summary>
-        private AudioProcessor _audioProcessor1;
-        private AudioProcessor _audioProcessor2;
-        private AudioProcessor _audioProcessor3;
-        private AudioProcessor _audioProcessor4;
+        private AudioProcessor _audioProcessor1 { get => OxdqvSxWYK; set => OxdqvSxWYK = value; }
+        private AudioProcessor _audioProcessor2 { get => tsaqOjyQbf; set => tsaqOjyQbf = value; }
+        private AudioProcessor _audioProcessor3 { get => KNcqjApA2O; set => KNcqjApA2O = value; }
+        private AudioProcessor _audioProcessor4 { get => kkxqPVpEkt; set => kkxqPVpEkt = value; }
         private DSAudioEnhancer _audioEnhancer1;
         private DSAudioEnhancer _audioEnhancer2;
         private DSAudioEnhancer _audioEnhancer3;
@@ -534,7 +534,7 @@ namespace VisioForge.Controls.MediaPlayer
 
         #region Multi stream (multiple video, audio) 
 
-        private int _streamCount;
+        private int _streamCount { get => KqyqiWAe9D; set => KqyqiWAe9D = value; }
         private List<DSVideoRendererBase> _videoRenderers;
         private bool _isUsingCustomVideoRenderer;
 
