@@ -100,7 +100,7 @@ namespace VisioForge.Controls.MediaPlayer
 		private int intValue30;
 		private VFChromaColor chromaColor;
 		private byte[] byteBuffer3;
-		private List<Guid> customAudioEffectsFilters;
+		private List<Guid> customAudioEffectsFilters { get => q0Hp215V6J; set => q0Hp215V6J = value; }
 		private AFMotionDetector afMotionDetector;
 		private IDvdControl2 dvdControl;
 		private IFilterGraph2 filterGraph;
@@ -154,12 +154,12 @@ namespace VisioForge.Controls.MediaPlayer
 		private MFPMotionDetector mfpMotionDetector;
 		private IntPtr nativePointer2;
 		private MFPVideoEffectsProcessor mfpVideoEffectsProcessor;
-		private DSAudioEffects audioEffects0;
-		private DSAudioEffects audioEffects1;
-		private DSAudioEffects audioEffects2;
-		private DSAudioEffects audioEffects3;
+		private DSAudioEffects audioEffects0 { get => i3FVeygl1N; set => i3FVeygl1N = value; }
+		private DSAudioEffects audioEffects1 { get => VKoV6xpZsq; set => VKoV6xpZsq = value; }
+		private DSAudioEffects audioEffects2 { get => S17VmJnHSo; set => S17VmJnHSo = value; }
+		private DSAudioEffects audioEffects3 { get => edlVTG1TMw; set => edlVTG1TMw = value; }
 		private DSInfTee infTee;
-		private int audioStreamsCount;
+		private int audioStreamsCount { get => PfwVuvwMPM; set => PfwVuvwMPM = value; }
 		private List<DSScreen> screens;
 		private List<string> stringList4;
 		private VFEventWorker eventWorker;
@@ -168,7 +168,7 @@ namespace VisioForge.Controls.MediaPlayer
 		private EventHandler<AFMotionDetectionEventArgs> afMotionDetectionHandler;
 		private EventHandler<BarcodeEventArgs> barcodeHandler;
 		private bool optionFlag3;
-		private static readonly Logger logger;
+		private static readonly Logger logger = LogManager.GetCurrentClassLogger();
 		private int intValue32;
 		private string stringValue5;
 		private bool optionFlag4;
