@@ -227,7 +227,7 @@ namespace VisioForge.Controls.MediaPlayer
                 var loggerLocal = Logger;
                 if (loggerLocal != null)
                 {
-                    loggerLocal.Error(Resources.Unable_to_add_graph_builde);
+                    loggerLocal.Error(Resources.Resources.Unable_to_add_graph_builde);
                 }
             }
         }

@@ -8,6 +8,8 @@ namespace VisioForge.Controls.MediaPlayer
     using DirectShowLib;
     using VisioForge.Shared.Helpers;
     using VisioForge.Types;
+    using VisioForge.MediaFramework;
+    using VisioForge.MediaFramework.Interfaces;
 
     /// <summary>
     /// Class for media player capabilities

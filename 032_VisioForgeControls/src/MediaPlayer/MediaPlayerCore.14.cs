@@ -8,6 +8,9 @@ using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using Serilog;
 using VisioForge.Types;
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Helpers;
+using VisioForge.MediaFramework.Interfaces;
 
 namespace VisioForge.Controls.MediaPlayer
 {

@@ -6,6 +6,7 @@ using VisioForge.Shared;
 using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using VisioForge.Types;
+using VisioForge.MediaFramework;
 
 namespace VisioForge.Controls.MediaPlayer
 {
@@ -230,7 +231,7 @@ namespace VisioForge.Controls.MediaPlayer
 
 			if (string.IsNullOrEmpty(vJ4m7oO1t5))
 			{
-				Logger?.Error(Resources.MMS_URL_is_incorrect);
+				Logger?.Error(Resources.Resources.MMS_URL_is_incorrect);
 				return;
 			}
 
@@ -240,7 +241,7 @@ namespace VisioForge.Controls.MediaPlayer
 
 			if (!QxdDN95PoZ.Init(cnIDkQ5QQQ))
 			{
-				Logger?.Error(Resources.MMS_source_init_failed);
+				Logger?.Error(Resources.Resources.Unable_to_init_MMS_source_filter);
 				return;
 			}
 

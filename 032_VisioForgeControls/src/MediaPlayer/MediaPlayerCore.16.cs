@@ -180,7 +180,7 @@ namespace VisioForge.Controls.MediaPlayer
                             {
                                 if (Logger != null)
                                 {
-                                    Logger.Error(string.Concat(Properties.Resources.Unable_to_init_custom_video_decoder, Custom_Video_Decoder));
+                                    Logger.Error(string.Concat(Resources.Resources.Unable_to_init_custom_video_decoder, Custom_Video_Decoder));
                                 }
 
                                 _customVideoDecoder.Dispose();

@@ -10,6 +10,8 @@ using System.IO;
 using Serilog;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Interfaces;
 using Size = System.Drawing.Size;
 
 #pragma warning disable 0067, 1570
@@ -159,7 +161,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                         // The 16-bit output setting is applied before the decoder input is
                         // connected.
-                        VisioForge.Shared.Helpers.LAVHelper.AudioSet16BitOnly(rYBqCoBAxV);
+                        VisioForge.MediaFramework.Helpers.LAVHelper.AudioSet16BitOnly(rYBqCoBAxV);
 
                         FilterHelper.GetPin(this.rYBqCoBAxV, PinDirection.Input, 1, out IPin inPin2);
 

@@ -10,6 +10,7 @@ using VisioForge.Shared.Helpers;
 using Serilog;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
+using VisioForge.MediaFramework;
 
 namespace VisioForge.Controls.MediaPlayer
 {    
@@ -219,7 +220,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 if (Logger != null)
                 {
-                    Logger.Error(LibraryResources.Unable_to_find_video_decoder);
+                    Logger.Error(Resources.Resources.Unable_to_find_video_decoder);
                 }
             }
         }
@@ -269,7 +270,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                         // On failure the chain end stays where it was, so later stages connect
                         // past the filter that failed.
-                        Logger?.Error(LibraryResources.Unable_to_add_3rd_party_DirectShow_filter);
+                        Logger?.Error(Resources.Resources.Unable_to_add_3rd_party_DirectShow_filter);
                         break;
                     }
                 }
@@ -422,7 +423,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch
             {
-                Logger?.Error(LibraryResources.Unable_to_perform_first_rendering);
+                Logger?.Error(Resources.Resources.Unable_to_perform_first_rendering);
             }
         }
 
@@ -499,7 +500,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 if (Logger != null)
                 {
-                    Logger.Error(LibraryResources.Unable_to_perform_first_rendering);
+                    Logger.Error(Resources.Resources.Unable_to_perform_first_rendering);
                 }
             }
         }

@@ -10,6 +10,7 @@ namespace VisioForge.Controls.MediaPlayer
     using VisioForge.Shared.MFP;
     using Serilog;
     using VisioForge.Types;
+    using RAWImageColorSpaceHelper = VisioForge.Controls.VideoCapture.VideoCaptureCore.RAWImageColorSpaceHelper;
 
     /// <summary>
     /// Media Player core class.

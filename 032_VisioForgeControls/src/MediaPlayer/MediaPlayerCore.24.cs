@@ -46,13 +46,13 @@ namespace VisioForge.Controls.MediaPlayer
             // do not reach it.
             if (this.Fv8qnR4kS8 == null)
             {
-                VisioForge.Shared.Accord.Vision.Detection.Cascades.FaceHaarCascade haarCascade = new Shared.Accord.Vision.Detection.Cascades.FaceHaarCascade();
-                this.Fv8qnR4kS8 = new Shared.Accord.Vision.Detection.HaarObjectDetector(haarCascade, Face_Tracking.MinimumWindowSize, Face_Tracking.SearchMode, Face_Tracking.ScaleFactor, Face_Tracking.ScalingMode);
+                Accord.Vision.Detection.Cascades.FaceHaarCascade haarCascade = new Accord.Vision.Detection.Cascades.FaceHaarCascade();
+                this.Fv8qnR4kS8 = new Accord.Vision.Detection.HaarObjectDetector(haarCascade, Face_Tracking.MinimumWindowSize, Face_Tracking.SearchMode, Face_Tracking.ScaleFactor, Face_Tracking.ScalingMode);
             }
 
             if (this.L0vqgny8ca == null)
             {
-                this.L0vqgny8ca = new Shared.Accord.Vision.Tracking.Camshift()
+                this.L0vqgny8ca = new Accord.Vision.Tracking.Camshift()
                 {
                     Mode = Face_Tracking.ColorMode,
                     Conservative = true,
@@ -75,7 +75,7 @@ namespace VisioForge.Controls.MediaPlayer
                             using (UnmanagedImage trackedImage = new UnmanagedImage(buffer, width, height, width * 3, pixelFormat))
                             {
                                 this.L0vqgny8ca.ProcessFrame(trackedImage);
-                                VisioForge.Shared.Accord.Vision.Tracking.TrackingObject trackingObject = this.L0vqgny8ca.TrackingObject;
+                                Accord.Vision.Tracking.TrackingObject trackingObject = this.L0vqgny8ca.TrackingObject;
                                 // The tracking object is read before Reset, and every frame is
                                 // tracked from the tracker's state after that Reset.
                                 this.L0vqgny8ca.Reset();
@@ -87,7 +87,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                                 if (Face_Tracking.Highlight)
                                 {
-                                    VisioForge.Shared.Accord.Imaging.Filters.RectanglesMarker rectanglesMarker = new VisioForge.Shared.Accord.Imaging.Filters.RectanglesMarker(new System.Drawing.Rectangle[]
+                                    Accord.Imaging.Filters.RectanglesMarker rectanglesMarker = new Accord.Imaging.Filters.RectanglesMarker(new System.Drawing.Rectangle[]
                                     {
                                         trackingObject.Rectangle
                                     });
@@ -146,7 +146,7 @@ namespace VisioForge.Controls.MediaPlayer
                         this.L0vqgny8ca.SearchWindow = r;
                         this.L0vqgny8ca.ProcessFrame(unmanagedImage);
 
-                        VisioForge.Shared.Accord.Imaging.Filters.RectanglesMarker rectanglesMarker = new VisioForge.Shared.Accord.Imaging.Filters.RectanglesMarker(new System.Drawing.Rectangle[] { r });
+                        Accord.Imaging.Filters.RectanglesMarker rectanglesMarker = new Accord.Imaging.Filters.RectanglesMarker(new System.Drawing.Rectangle[] { r });
                         rectanglesMarker.ApplyInPlace(unmanagedImage);
                     }
 

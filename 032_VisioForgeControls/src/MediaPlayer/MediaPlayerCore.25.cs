@@ -6,6 +6,7 @@ using VisioForge.MediaFramework.Classes;
 using VisioForge.Tools;
 using VisioForge.Types;
 using VisioForge.Types.VideoEffects;
+using RAWImageColorSpaceHelper = VisioForge.Controls.VideoCapture.VideoCaptureCore.RAWImageColorSpaceHelper;
 
 namespace VisioForge.Controls.MediaPlayer
 {

@@ -58,7 +58,7 @@ namespace VisioForge.Controls.MediaPlayer
             catch (Exception ex)
             {
                 // If the info file fails, the method returns before any JSON is written.
-                Logger?.Error(Properties.Resources.Unable_to_save_SDK_control_settings + " | " + ex.Message, ex);
+                Logger?.Error(Resources.Resources.Unable_to_save_SDK_control_settings + " | " + ex.Message, ex);
 
                 return false;
             }
@@ -134,7 +134,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch (Exception ex)
             {
-                Logger?.Error(Properties.Resources.Unable_to_save_SDK_control_settings + " | " + ex.Message, ex);
+                Logger?.Error(Resources.Resources.Unable_to_save_SDK_control_settings + " | " + ex.Message, ex);
 
                 return false;
             }

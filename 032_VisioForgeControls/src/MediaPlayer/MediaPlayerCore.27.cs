@@ -18,6 +18,7 @@ using Serilog.Formatting.Display;
 using Serilog.Sinks.Observable;
 using VisioForge.Shared.SerilogAdds;
 using VisioForge.Types;
+using VisioForge.Controls.UI.Dialogs;
 
 namespace VisioForge.Controls.MediaPlayer
 {

@@ -3,6 +3,8 @@ using System.Runtime.InteropServices;
 using VisioForge.MediaFramework.Classes;
 using DirectShowLib;
 using VisioForge.Shared.Helpers;
+using VisioForge.MediaFramework;
+using VisioForge.Types;
 
 namespace VisioForge.Controls.MediaPlayer
 {

@@ -6,10 +6,10 @@ namespace VisioForge.Controls.MediaPlayer
 
         private void AddAudioEnhancer()
         {
-            VisioForge.Shared.DirectShowLib.IBaseFilter tempAudioSource;
-            VisioForge.Shared.DirectShowLib.IBaseFilter tempAudioSourceR;
-            VisioForge.Shared.DirectShowLib.IBaseFilter tempCombiner;
-            VisioForge.Shared.DirectShowLib.IBaseFilter tempCombinerR;
+            DirectShowLib.IBaseFilter tempAudioSource;
+            DirectShowLib.IBaseFilter tempAudioSourceR;
+            DirectShowLib.IBaseFilter tempCombiner;
+            DirectShowLib.IBaseFilter tempCombinerR;
 
             int num;
             // These three source modes always get exactly one enhancer. Every other mode takes its
@@ -59,7 +59,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     // Only a zero return counts as connected. Any other value, including a
                     // non-zero success code, is logged as a connection failure.
-                    if (syIT42bEUC.RenderStream(null, VisioForge.Shared.DirectShowLib.MediaType.Audio, tempAudioSource, null, s9Kq44dPPb.Filter) != 0)
+                    if (syIT42bEUC.RenderStream(null, DirectShowLib.MediaType.Audio, tempAudioSource, null, s9Kq44dPPb.Filter) != 0)
                     {
                         Logger?.Error("Unable to connect audio enhancer filter.");
                     }
@@ -92,7 +92,7 @@ namespace VisioForge.Controls.MediaPlayer
                     UGiqoSJZwH.OutputGains = kYrmNfQ010[1];
                     UGiqoSJZwH.Timeshift = HK6mEsOsTn[1];
 
-                    if (syIT42bEUC.RenderStream(null, VisioForge.Shared.DirectShowLib.MediaType.Audio, tempAudioSourceR, null, UGiqoSJZwH.Filter) != 0)
+                    if (syIT42bEUC.RenderStream(null, DirectShowLib.MediaType.Audio, tempAudioSourceR, null, UGiqoSJZwH.Filter) != 0)
                     {
                         Logger?.Error("Unable to connect audio enhancer filter.");
                     }
@@ -125,7 +125,7 @@ namespace VisioForge.Controls.MediaPlayer
                     b9lqBJrcco.OutputGains = kYrmNfQ010[2];
                     b9lqBJrcco.Timeshift = HK6mEsOsTn[2];
 
-                    if (syIT42bEUC.RenderStream(null, VisioForge.Shared.DirectShowLib.MediaType.Audio, tempCombiner, null, b9lqBJrcco.Filter) != 0)
+                    if (syIT42bEUC.RenderStream(null, DirectShowLib.MediaType.Audio, tempCombiner, null, b9lqBJrcco.Filter) != 0)
                     {
                         Logger?.Error("Unable to connect audio enhancer filter.");
                     }
@@ -172,7 +172,7 @@ namespace VisioForge.Controls.MediaPlayer
             h1qqSrl4MF.OutputGains = kYrmNfQ010[3];
             h1qqSrl4MF.Timeshift = HK6mEsOsTn[3];
 
-            if (syIT42bEUC.RenderStream(null, VisioForge.Shared.DirectShowLib.MediaType.Audio, tempCombinerR, null, h1qqSrl4MF.Filter) != 0)
+            if (syIT42bEUC.RenderStream(null, DirectShowLib.MediaType.Audio, tempCombinerR, null, h1qqSrl4MF.Filter) != 0)
             {
                 Logger?.Error("Unable to connect audio enhancer filter.");
             }

@@ -4,6 +4,7 @@ using System.IO;
 using VisioForge.Shared.Helpers;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
+using VisioForge.MediaFramework;
 
 namespace VisioForge.Controls.MediaPlayer
 {
@@ -344,7 +345,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch (Exception ex)
             {
-                Logger?.Error(CatchException.Unable_to_add_video_renderer + ". " + ex.Message, ex);
+                Logger?.Error(Resources.Resources.Unable_to_add_video_renderer + ". " + ex.Message, ex);
             }
         }
 

@@ -11,6 +11,8 @@ namespace VisioForge.Controls.MediaPlayer
     using VisioForge.Shared.Helpers;
     using Serilog;
     using VisioForge.Types;
+    using VisioForge.MediaFramework;
+    using VisioForge.MediaFramework.Classes;
 
     using DSBaseFilter = VisioForge.MediaFramework.Classes.DSBaseFilter;
     using DSFilterInitInfo = VisioForge.MediaFramework.Classes.DSFilterInitInfo;

@@ -37,9 +37,9 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // The output pin is chosen by Video_Stream_Index, so index 0 still works here when
                 // KSp5oUeJQ3 triggered the branch.
-                VisioForge.MediaFramework.Classes.DSHelper.GetFilterVideoOutputPin(SdYVA6Pk3e, out pPin, Video_Stream_Index);
+                DSHelper.GetFilterVideoOutputPin(SdYVA6Pk3e, out pPin, Video_Stream_Index);
 
-                HcLV1pUPIH = VisioForge.MediaFramework.Classes.FilterGraphTools.AddFilterByName(SoxpCUB1B1, FilterCategory.LegacyAmFilterCategory, "Color Space Converter");
+                HcLV1pUPIH = VisioForge.MediaFramework.FilterGraphTools.AddFilterByName(SoxpCUB1B1, FilterCategory.LegacyAmFilterCategory, "Color Space Converter");
 
                 IPin pInPin;
                 DSHelper.GetPin(HcLV1pUPIH, PinDirection.Input, 1, out pInPin);
@@ -69,7 +69,7 @@ namespace VisioForge.Controls.MediaPlayer
                     // With a custom splitter, an async file source opens the file.
                     // ConnectCustomSplitter takes SdYVA6Pk3e by ref and may replace it before it
                     // is stored in MkDVkmTWoW.
-                    SdYVA6Pk3e = VisioForge.MediaFramework.Classes.FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1, new Guid("E436EBB5-524F-11CE-9F53-0020AF0BA770"), "File source (Async.)");
+                    SdYVA6Pk3e = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1, new Guid("E436EBB5-524F-11CE-9F53-0020AF0BA770"), "File source (Async.)");
 
                     ppFileSourceFilter = SdYVA6Pk3e as IFileSourceFilter;
                     if (ppFileSourceFilter != null)
@@ -87,10 +87,10 @@ namespace VisioForge.Controls.MediaPlayer
                 SoxpCUB1B1.AddSourceFilter(dYGVwJwjPH, "SRC", out SdYVA6Pk3e);
 
                 // add AV file decryptor
-                MkDVkmTWoW = VisioForge.MediaFramework.Classes.FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1,
+                MkDVkmTWoW = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1,
                     new Guid("D2C761F0-9988-4F79-9B0E-FB2B79C65851"), "Decryptor");
 
-                VisioForge.MediaFramework.VisioForge.IVFCryptoConfig config = MkDVkmTWoW as VisioForge.MediaFramework.VisioForge.IVFCryptoConfig;
+                IVFCryptoConfig config = MkDVkmTWoW as IVFCryptoConfig;
                 if (config != null)
                 {
                     // set encryption/decryption password
@@ -103,7 +103,7 @@ namespace VisioForge.Controls.MediaPlayer
                 num = v1d5vqgiEN.RenderStream(null, null, SdYVA6Pk3e, null, MkDVkmTWoW);
 
                 // count audio streams of the decryptor
-                VisioForge.MediaFramework.Classes.VFPinList pins = new VisioForge.MediaFramework.Classes.VFPinList(MkDVkmTWoW);
+                VFPinList pins = new VFPinList(MkDVkmTWoW);
                 // The counter is reset before counting, so a previous open does not add to it. It
                 // feeds the audio check at the end of the method.
                 PfwVuvwMPM = 0;
@@ -122,7 +122,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // FFMPEG source
 
-                SdYVA6Pk3e = VisioForge.MediaFramework.Classes.FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1, new Guid("F15FF9D9-F69A-43E6-92F7-13268D10F938"), "SRC");
+                SdYVA6Pk3e = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1, new Guid("F15FF9D9-F69A-43E6-92F7-13268D10F938"), "SRC");
                 if (SdYVA6Pk3e == null)
                 {
                     wqnV83rjyv.Error("Unable to add FFMPEG source filter.");
@@ -131,7 +131,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // The FFMPEG source must expose IVFRegisterInt, or the open fails. Register runs
                 // before any filter settings or Load.
-                VisioForge.MediaFramework.VisioForge.IVFRegisterInt VisioForgeRegisterInt = SdYVA6Pk3e as VisioForge.MediaFramework.VisioForge.IVFRegisterInt;
+                IVFRegisterInt VisioForgeRegisterInt = SdYVA6Pk3e as IVFRegisterInt;
                 if (VisioForgeRegisterInt == null)
                 {
                     return false;
@@ -139,7 +139,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 VisioForgeRegisterInt.Register();
 
-                VisioForge.MediaFramework.VisioForge.IVFPushConfig pushConfig = SdYVA6Pk3e as VisioForge.MediaFramework.VisioForge.IVFPushConfig;
+                IVFPushConfig pushConfig = SdYVA6Pk3e as IVFPushConfig;
                 // The vflip filter is set only when video effects or the sample grabber for
                 // effects are enabled.
                 if (pushConfig != null && (Video_Effects_Enabled || Video_Sample_Grabber_UseForVideoEffects))
@@ -182,7 +182,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // new Guid throws FormatException on a malformed CLSID string, and nothing here
                 // catches it.
-                SdYVA6Pk3e = VisioForge.MediaFramework.Classes.FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1, new Guid(Source_Custom_CLSID), "Custom Source Filter - " + Source_Custom_CLSID);
+                SdYVA6Pk3e = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1, new Guid(Source_Custom_CLSID), "Custom Source Filter - " + Source_Custom_CLSID);
                 if (SdYVA6Pk3e == null)
                 {
                     wqnV83rjyv.Error("Unable to add Custom Source Filter - " + Source_Custom_CLSID);
@@ -214,7 +214,7 @@ namespace VisioForge.Controls.MediaPlayer
             else if (Source_Mode == VisioForge.Types.VFMediaPlayerSource.File_VLC)
             {
                 // VLC source
-                SdYVA6Pk3e = VisioForge.MediaFramework.Classes.FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1, new Guid("3FC97748-7CB6-4195-89DE-0717582A4863"), "SRC");
+                SdYVA6Pk3e = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1, new Guid("3FC97748-7CB6-4195-89DE-0717582A4863"), "SRC");
                 if (SdYVA6Pk3e == null)
                 {
                     wqnV83rjyv.Error("Unable to add VLC source filter.");
@@ -387,7 +387,7 @@ namespace VisioForge.Controls.MediaPlayer
             // This method returns nothing, so every failure here is reported only through the log.
             if (String.IsNullOrEmpty(dYGVwJwjPH))
             {
-                wqnV83rjyv.Error(VisioForge.Types.Languages.Localization.P4tJy0EDpc);
+                wqnV83rjyv.Error(Languages.Localization.P4tJy0EDpc);
                 return;
             }
 
@@ -397,7 +397,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             if (!MI4pi9ruBt.Init(SoxpCUB1B1))
             {
-                wqnV83rjyv.Error(VisioForge.Types.Languages.Localization.RPfrQ6Gf4J9gd4H973T());
+                wqnV83rjyv.Error(Languages.Localization.RPfrQ6Gf4J9gd4H973T());
                 return;
             }
 
@@ -406,7 +406,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             if (!MI4pi9ruBt.Open())
             {
-                wqnV83rjyv.Error(VisioForge.Types.Languages.Localization.k21geDRI4SCCT6Faq6T());
+                wqnV83rjyv.Error(Languages.Localization.k21geDRI4SCCT6Faq6T());
                 return;
             }
 

@@ -179,7 +179,7 @@ namespace VisioForge.Controls.MediaPlayer
                             Yk1UjHRaYH4CeEymasx(SoxpCUB1B1, eNXcbYR7XJC2h8G2sdH(Debug_Dir, "play0.grf"));
                             // Debug file paths are built by plain concatenation, so Debug_Dir must
                             // end with a path separator.
-                            VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphAsText(SoxpCUB1B1, Debug_Dir + @"play0.txt");
+                            VisioForge.MediaFramework.FilterGraphTools.SaveGraphAsText(SoxpCUB1B1, Debug_Dir + @"play0.txt");
                         }
 
                         lqRenvoTecQPtK();
@@ -259,7 +259,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (Debug_Mode)
                 {
-                    VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphFile(SoxpCUB1B1, (string)eNXcbYR7XJC2h8G2sdH(Debug_Dir, @"play_run.grf"));
+                    VisioForge.MediaFramework.FilterGraphTools.SaveGraphFile(SoxpCUB1B1, (string)eNXcbYR7XJC2h8G2sdH(Debug_Dir, @"play_run.grf"));
                     zSbt1eRgSmNioCZaLDw(SoxpCUB1B1, Debug_Dir + @"play_run.txt");
                 }
 
@@ -357,8 +357,8 @@ namespace VisioForge.Controls.MediaPlayer
                 // debug mode, the message is logged, and Start reports false.
                 if (Debug_Mode)
                 {
-                    VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphFile(SoxpCUB1B1, Debug_Dir + @"play_crash.grf");
-                    VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphAsText(SoxpCUB1B1, Debug_Dir + @"play_crash.txt");
+                    VisioForge.MediaFramework.FilterGraphTools.SaveGraphFile(SoxpCUB1B1, Debug_Dir + @"play_crash.grf");
+                    VisioForge.MediaFramework.FilterGraphTools.SaveGraphAsText(SoxpCUB1B1, Debug_Dir + @"play_crash.txt");
                 }
 
                 wqnV83rjyv.Error("Unable to play file: " + ex.Message);
@@ -403,7 +403,7 @@ namespace VisioForge.Controls.MediaPlayer
                 DirectShowLib.IPin clonedVideoOut;
                 // Map i takes output pin i + 1 of SdYVA6Pk3e, so pin index 0 is never handed to a
                 // secondary window. Keep this offset in line with how the pins are mapped.
-                VisioForge.MediaFramework.Classes.DSHelper.GetFilterVideoOutputPin(SdYVA6Pk3e, out clonedVideoOut, i + 1);
+                DSHelper.GetFilterVideoOutputPin(SdYVA6Pk3e, out clonedVideoOut, i + 1);
                 if (clonedVideoOut == null) 
                 {
                     // A failure here skips only this window. The loop continues with the next map.
@@ -413,7 +413,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // Get cloned video output format
                 int cWidth, cHeight;
-                VisioForge.MediaFramework.Classes.DSHelper.GetPinVideoInfo(clonedVideoOut, out cWidth, out cHeight);
+                DSHelper.GetPinVideoInfo(clonedVideoOut, out cWidth, out cHeight);
 
                 MultipleVideoStreamsMap map = KSp5oUeJQ3[i];
                 VisioForge.MediaFramework.Classes.DSScreen screen = new VisioForge.MediaFramework.Classes.DSScreen();
@@ -461,7 +461,7 @@ namespace VisioForge.Controls.MediaPlayer
                 }
 
                 // Look through splitter output pins for not connected "Text" MediaType
-                VisioForge.MediaFramework.Classes.VFPinList pinList = new VisioForge.MediaFramework.Classes.VFPinList(this.sDrVMKXr6s);
+                VFPinList pinList = new VFPinList(this.sDrVMKXr6s);
                 // Connected output pins are released and skipped. The first free output pin
                 // carrying Texts is chosen.
                 for (int i = 0; i < pinList.Count(); i++)
@@ -670,7 +670,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     string FilterName = string.Empty;
 
-                    VisioForge.MediaFramework.Classes.DSHelper.FindSplitter((DirectShowLib.IGraphBuilder)SoxpCUB1B1, out FilterName);
+                    DSHelper.FindSplitter((DirectShowLib.IGraphBuilder)SoxpCUB1B1, out FilterName);
 
                     SoxpCUB1B1.FindFilterByName(FilterName, out this.sDrVMKXr6s);
                 }

@@ -2,6 +2,8 @@ using System;
 using DirectShowLib;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Interfaces;
 
 namespace VisioForge.Controls.MediaPlayer
 {

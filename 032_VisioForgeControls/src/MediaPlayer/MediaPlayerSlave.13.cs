@@ -8,6 +8,7 @@ namespace VisioForge.Controls.MediaPlayer
     using System.Runtime.InteropServices;
     using VisioForge.MediaFramework.Classes;
     using VisioForge.Types;
+    using VisioForge.MediaFramework;
 
     public sealed partial class MediaPlayerSlave : IDisposable
     {

@@ -23,7 +23,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 Guid CLSID_DVDNavigator = new Guid("{9B8C4620-2C1A-11d0-8493-00A02438AD48}");
 
-                SdYVA6Pk3e = VisioForge.MediaFramework.Classes.FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1, CLSID_DVDNavigator, "DVD Navigator");
+                SdYVA6Pk3e = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1, CLSID_DVDNavigator, "DVD Navigator");
 
                 MkDVkmTWoW = SdYVA6Pk3e;
 

@@ -16,6 +16,7 @@ using VisioForge.MediaFramework.Classes;
 using VisioForge.Tools;
 using VisioForge.Tools.MediaInfo;
 using VisioForge.Types;
+using VisioForge.MediaFramework;
 
 namespace VisioForge.Controls.MediaPlayer
 {

@@ -665,7 +665,7 @@ namespace VisioForge.Controls.MediaPlayer
                     // Quality is used only for JPEG and is ignored for every other format.
                     if (format == VFImageFormat.JPEG)
                     {
-                        ImageCodecInfo jpgEncoder = VisioForge.MediaFramework.MFP.ImageHelper.GetEncoderInfo("image/jpeg");
+                        ImageCodecInfo jpgEncoder = VisioForge.Shared.MFP.ImageHelper.GetEncoderInfo("image/jpeg");
 
                         var myEncoder = System.Drawing.Imaging.Encoder.Quality;
 

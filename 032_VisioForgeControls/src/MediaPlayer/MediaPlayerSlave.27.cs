@@ -5,6 +5,7 @@ using VisioForge.Shared.MFP;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 using NLog;
+using VisioForge.MediaFramework.Classes;
 
 namespace VisioForge.Controls.MediaPlayer
 {

@@ -17,6 +17,7 @@ namespace VisioForge.Controls.MediaPlayer
 
     using VisioForge.Shared.NAudio.VisioForge;
     using VisioForge.MediaFramework.AudioEffects;
+    using VisioForge.MediaFramework.Interfaces;
 
     /// <summary>
     /// Slave media player for creating video wall.
@@ -236,7 +237,7 @@ namespace VisioForge.Controls.MediaPlayer
         [global::System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetPinWithMediaTypeAndSubtype(object filter, PinDirection direction, Guid majorType, Guid subType, bool firstOption, bool secondOption)
         {
-            return VisioForge.MediaFramework.Classes.DSHelper.GetPinWithMediaTypeAndSubtype(
+            return DSHelper.GetPinWithMediaTypeAndSubtype(
             (IBaseFilter)filter,
             direction,
             majorType,
@@ -331,7 +332,7 @@ namespace VisioForge.Controls.MediaPlayer
         internal static bool PinHasType(object pin, Guid mediaType)
         {
             return
-                VisioForge.MediaFramework.Classes.DSHelper.PinHaveThisType(
+                DSHelper.PinHaveThisType(
                     (IPin)pin,
                     mediaType);
         }
@@ -377,7 +378,7 @@ namespace VisioForge.Controls.MediaPlayer
         internal static object GetFreePinWithMediaType(object filter, PinDirection direction, Guid mediaType)
         {
             return
-                VisioForge.MediaFramework.Classes.DSHelper.GetFreePinWithMediaType(
+                DSHelper.GetFreePinWithMediaType(
                     (IBaseFilter)filter,
                     direction,
                     mediaType);
@@ -415,7 +416,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
 
             return
-                VisioForge.MediaFramework.Classes.DSHelper.IsX64App();
+                DSHelper.IsX64App();
         }
         [global::System.Runtime.CompilerServices.MethodImpl(
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

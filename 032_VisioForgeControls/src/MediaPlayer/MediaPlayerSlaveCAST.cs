@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 
 using VisioForge.Shared.MFP;
 using VisioForge.Types;
+using VisioForge.MediaFramework.Classes;
 
 namespace VisioForge.Controls.MediaPlayer
 {

@@ -10,6 +10,8 @@ using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Tools;
 using VisioForge.Types;
+using MediaFoundation;
+using VisioForge.MediaFramework.Interfaces;
 
 namespace VisioForge.Controls.MediaPlayer
 {
@@ -211,7 +213,7 @@ namespace VisioForge.Controls.MediaPlayer
 					// A mixer error is only logged, and the method still returns true.
 					if (hr != 0)
 					{
-						wqnV83rjyv.Error(DsResults.GetErrorText(hr));
+						wqnV83rjyv.Error(DsError.GetErrorText(hr));
 					}
 				}
 				else if (Video_Renderer == VFVideoRendererInternal.VMR9)
@@ -241,7 +243,7 @@ namespace VisioForge.Controls.MediaPlayer
 
 						if (hr != 0)
 						{
-							wqnV83rjyv.Error(DsResults.GetErrorText(hr));
+							wqnV83rjyv.Error(DsError.GetErrorText(hr));
 						}
 					}
 				}
@@ -299,7 +301,7 @@ namespace VisioForge.Controls.MediaPlayer
 
 						if (hr != 0)
 						{
-							wqnV83rjyv.Error(DsResults.GetErrorText(hr));
+							wqnV83rjyv.Error(DsError.GetErrorText(hr));
 						}
 					}
 				}
@@ -372,7 +374,7 @@ namespace VisioForge.Controls.MediaPlayer
 
 							if (hr != 0)
 							{
-								wqnV83rjyv.Error(DsResults.GetErrorText(hr));
+								wqnV83rjyv.Error(DsError.GetErrorText(hr));
 							}
 						}
 						else
