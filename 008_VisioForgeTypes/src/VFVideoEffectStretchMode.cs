@@ -28,6 +28,7 @@ namespace VisioForge.Types
         Proportional,
 
         // The capture code's names for members above
-        StretchMode_Stretch = Stretch
+        StretchMode_Stretch = Stretch,
+        Zoom = Crop
 }
 }

@@ -49,6 +49,14 @@ namespace VisioForge.Types
         // The capture code's names for members above
         VMR7 = VideoRenderer,
         VideoMixingRenderer9 = VMR9,
-        IVRUsingEVR = EVR
+        IVRUsingEVR = EVR,
+        // Names the player pieces of 032 use.
+        EnhancedVideoRenderer = EVR,
+        MadVR = madVideoRenderer,
+        WPF = WPFInternalUsage,
+        VMR9_Custom = VMR9_AC_Surface,
+        Video_Mixing = VMR9,
+        DirectX = 12,
+        HaliRenderer = 13
 }
 }

@@ -124,7 +124,10 @@ namespace VisioForge.Types
         VideoManagerMenu = 1,
         VideoTitleSetMenu = 2,
         Title = 3,
-        Stop = 4
+        Stop = 4,
+        // The DVD navigator's short names (Video Manager Menu, Video Title Set Menu).
+        VMGM = VideoManagerMenu,
+        VTSM = VideoTitleSetMenu
     }
 
     public enum VFDVDMenu

@@ -16,5 +16,9 @@ namespace VisioForge.Types
         Stopped = Free,
         Stop = Free,
         Closed = Free,
+        // Names the player pieces of 032 use.
+        mpsPlaying = Play,
+        None = 3,
+        Stopping = 4
     };
 }

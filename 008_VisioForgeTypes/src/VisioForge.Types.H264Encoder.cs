@@ -150,6 +150,7 @@ namespace VisioForge.Types
         HTTP = HTTP_FFMPEG,
         WMV = MMS_WMV,
         VLC = Auto_VLC,
-        LAV = Auto_LAV
+        LAV = Auto_LAV,
+        Auto = Auto_FFMPEG
     }
 }

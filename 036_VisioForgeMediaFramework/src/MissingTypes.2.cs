@@ -765,6 +765,13 @@ namespace VisioForge.MediaFramework
         HWAccel_DXVA2 = 3,
         HWAccel_DXVA2Native = 4,
         HWAccel_D3D11 = 5,
+        // The player's names for the values above
+        None = HWAccel_None,
+        CUDA = HWAccel_CUDA,
+        QuickSync = HWAccel_QuickSync,
+        DXVA2CopyBack = HWAccel_DXVA2,
+        DXVA2Native = HWAccel_DXVA2Native,
+        D3D11 = HWAccel_D3D11
 }
 
 

@@ -181,6 +181,7 @@ namespace DirectShowLib
         NoPositioning = 0,
 
         AbsolutePositioning = 1,
+        ReturnTime = 8
     }
 
     public interface IMediaSeeking

@@ -40,7 +40,7 @@ namespace DirectShowLib
         public static readonly Guid Subtitle = new Guid("e487eb08-6b26-4be9-9dd3-993434d313fd");
     }
 
-    public static class MediaSubType
+    public static partial class MediaSubType
     {
         public static readonly Guid Null = Guid.Empty;
         public static readonly Guid CLPL = FourCC.Of("CLPL");

@@ -46,6 +46,7 @@ namespace DirectShowLib
         Disable = 0,
         Enable = 1,
         EnableAll = 2,
+        DisableAll = Disable
     }
 
     [Flags]
@@ -125,6 +126,7 @@ namespace DirectShowLib.Dvd
         AudioDuringFFwdRew = 4,
         EnableNonblockingAPIs = 5,
         DisableStillThrottle = 14,
+        HmsfTimeCodeEvents = HMSFTimeCodeEvents
     }
 
     [Flags]
