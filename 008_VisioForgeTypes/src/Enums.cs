@@ -201,7 +201,9 @@ namespace VisioForge.Types
         BDA = 33,
         Screen_Capture = 34,
         Video_Capture = 35,
-        URL = 36
+        URL = 36,
+        BDMV = 37,
+        BluRayISOPath = 38
 }
 
     /// <summary>

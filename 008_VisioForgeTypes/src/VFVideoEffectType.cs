@@ -75,6 +75,14 @@ namespace VisioForge.Types
         vfTriangle = DeinterlaceTriangle,
         vfDenoiseCAST = DenoiseCAST,
         vfDenoiseMosquito = DenoiseMosquito,
-        vfNoDenoiseAdaptive = DenoiseAdaptive
+        vfNoDenoiseAdaptive = DenoiseAdaptive,
+        // The player's names for the filters above
+        Denoise_CAST = DenoiseCAST,
+        VF_VD_DENOISE_CAST = DenoiseCAST,
+        VF_VD_DENOISE_ADAPTIVE = DenoiseAdaptive,
+        VF_VD_DENOISE_MOSQUITO = DenoiseMosquito,
+        VF_VD_DEINTERLACE_BLEND = DeinterlaceBlend,
+        VF_VD_DEINTERLACE_CAVT = DeinterlaceCAVT,
+        VF_VD_DEINTERLACE_TRIANGLE = DeinterlaceTriangle
     }
 }

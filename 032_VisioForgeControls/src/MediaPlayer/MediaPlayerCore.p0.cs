@@ -49,6 +49,18 @@ namespace VisioForge.Controls.MediaPlayer
                 public static string DVD_Warning__Illegal_navigation_command => "DVD Warning: Illegal navigation command";
 
                 public static string DVD_Warning__Other_Warnings => "DVD Warning: Other warnings";
+
+                public static string DVD_Warning__Could_not_open_a_file_on_the_DVD_disc__A_file_on_the_DVD_disc_could_not_be_opened_Playback_may_not_continue_ => "DVD Warning: Could not open a file on the DVD disc. A file on the DVD disc could not be opened. Playback may not continue.";
+
+                public static string DVD_Warning__Could_not_seek_in_a_file_on_the_DVD_disc__A_file_read_error_occurred_Playback_may_not_continue_ => "DVD Warning: Could not seek in a file on the DVD disc. A file read error occurred. Playback may not continue.";
+
+                public static string DVD_Warning__The_decoder_does_not_support_the_new_format => "DVD Warning: The decoder does not support the new format";
+
+                public static string Player_parental_level_is_set_lower_than_the_lowest_parental_level_available_in_this_DVD => "Player parental level is set lower than the lowest parental level available in this DVD";
+
+                public static string This_DVD___Video_disc_cannot_be_played__because_it_is_not_authored_to_play_in_the_current_system_region => "This DVD-Video disc cannot be played, because it is not authored to play in the current system region";
+
+                public static string This_DVD___Video_disc_is_incorrectly_authored_for_v1_0_of_the_spec => "This DVD-Video disc is incorrectly authored for v1.0 of the spec";
             }
         }
 
