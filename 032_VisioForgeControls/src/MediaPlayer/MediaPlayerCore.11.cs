@@ -7,7 +7,7 @@ using System.Threading;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.DSP;
 using VisioForge.Shared;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.MediaPlayer
@@ -227,7 +227,7 @@ namespace VisioForge.Controls.MediaPlayer
                 var loggerLocal = Logger;
                 if (loggerLocal != null)
                 {
-                    loggerLocal.Error(Resources.Unable_to_add_graph_builde);
+                    loggerLocal.Error(Resources.Resources.Unable_to_add_graph_builde);
                 }
             }
         }

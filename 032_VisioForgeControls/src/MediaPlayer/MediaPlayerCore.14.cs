@@ -3,11 +3,14 @@ using System.IO;
 using System.Runtime.InteropServices;
 
 using VisioForge.MediaFramework.Interfaces.LAV;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using VisioForge.MediaFramework.Classes;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.Serilog;
+using Serilog;
 using VisioForge.Types;
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Helpers;
+using VisioForge.MediaFramework.Interfaces;
 
 namespace VisioForge.Controls.MediaPlayer
 {

@@ -6,8 +6,7 @@ namespace VisioForge.Controls.MediaPlayer
     using System.Runtime.InteropServices.ComTypes;
     using System.Drawing;
     using VisioForge.MediaFramework.Classes;
-    using VisioForge.MediaFramework.VisioForge;
-    using VisioForge.MediaFramework.MFP;
+    using VisioForge.Shared.MFP;
     using VisioForge.Tools;
     using VisioForge.Tools.MediaInfo;
     using System.Windows.Forms;
@@ -18,6 +17,7 @@ namespace VisioForge.Controls.MediaPlayer
 
     using VisioForge.Shared.NAudio.VisioForge;
     using VisioForge.MediaFramework.AudioEffects;
+    using VisioForge.MediaFramework.Interfaces;
 
     /// <summary>
     /// Slave media player for creating video wall.
@@ -237,7 +237,7 @@ namespace VisioForge.Controls.MediaPlayer
         [global::System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetPinWithMediaTypeAndSubtype(object filter, PinDirection direction, Guid majorType, Guid subType, bool firstOption, bool secondOption)
         {
-            return VisioForge.MediaFramework.Classes.DSHelper.GetPinWithMediaTypeAndSubtype(
+            return DSHelper.GetPinWithMediaTypeAndSubtype(
             (IBaseFilter)filter,
             direction,
             majorType,
@@ -332,7 +332,7 @@ namespace VisioForge.Controls.MediaPlayer
         internal static bool PinHasType(object pin, Guid mediaType)
         {
             return
-                VisioForge.MediaFramework.Classes.DSHelper.PinHaveThisType(
+                DSHelper.PinHaveThisType(
                     (IPin)pin,
                     mediaType);
         }
@@ -378,7 +378,7 @@ namespace VisioForge.Controls.MediaPlayer
         internal static object GetFreePinWithMediaType(object filter, PinDirection direction, Guid mediaType)
         {
             return
-                VisioForge.MediaFramework.Classes.DSHelper.GetFreePinWithMediaType(
+                DSHelper.GetFreePinWithMediaType(
                     (IBaseFilter)filter,
                     direction,
                     mediaType);
@@ -416,7 +416,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
 
             return
-                VisioForge.MediaFramework.Classes.DSHelper.IsX64App();
+                DSHelper.IsX64App();
         }
         [global::System.Runtime.CompilerServices.MethodImpl(
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
