@@ -151,6 +151,7 @@ namespace VisioForge.Types
         WMV = MMS_WMV,
         VLC = Auto_VLC,
         LAV = Auto_LAV,
+        Auto = Auto_FFMPEG,
 
         // 040's names: MJPEG over HTTP is the MJPEG source's; no source of the capture code takes a JPEG camera
         MJPEG_HTTP = HTTP_MJPEG_LowLatency,

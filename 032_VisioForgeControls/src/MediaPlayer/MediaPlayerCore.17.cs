@@ -2,14 +2,16 @@ using System;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 using System.Text;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using VisioForge.Shared.Interfaces;
 using VisioForge.Shared;
 using System.IO;
-using VisioForge.Shared.Serilog;
-using VisioForge.Shared.Classes;
+using Serilog;
+using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Interfaces;
 using Size = System.Drawing.Size;
 
 #pragma warning disable 0067, 1570
@@ -159,7 +161,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                         // The 16-bit output setting is applied before the decoder input is
                         // connected.
-                        VisioForge.Shared.Helpers.LAVHelper.AudioSet16BitOnly(rYBqCoBAxV);
+                        VisioForge.MediaFramework.Helpers.LAVHelper.AudioSet16BitOnly(rYBqCoBAxV);
 
                         FilterHelper.GetPin(this.rYBqCoBAxV, PinDirection.Input, 1, out IPin inPin2);
 

@@ -2,10 +2,11 @@ using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using VisioForge.Shared;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 using VisioForge.Tools;
 using VisioForge.Types;
 using VisioForge.Types.VideoEffects;
+using RAWImageColorSpaceHelper = VisioForge.Controls.VideoCapture.VideoCaptureCore.RAWImageColorSpaceHelper;
 
 namespace VisioForge.Controls.MediaPlayer
 {

@@ -7,7 +7,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
-using VisioForge.Shared.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 using VisioForge.MediaFramework.DXVideoEffects;
 using VisioForge.MediaFramework.DSP;
@@ -15,7 +15,7 @@ using VisioForge.Shared.WIN32;
 using VisioForge.Shared.MFP;
 using VisioForge.Types;
 using VisioForge.Types.VideoEffects;
-using VisioForge.Shared.Serilog;
+using Serilog;
 
 namespace VisioForge.Controls.MediaPlayer
 {
@@ -58,7 +58,7 @@ namespace VisioForge.Controls.MediaPlayer
             catch (Exception ex)
             {
                 // If the info file fails, the method returns before any JSON is written.
-                Logger?.Error(Properties.Resources.Unable_to_save_SDK_control_settings + " | " + ex.Message, ex);
+                Logger?.Error(Resources.Resources.Unable_to_save_SDK_control_settings + " | " + ex.Message, ex);
 
                 return false;
             }
@@ -134,7 +134,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch (Exception ex)
             {
-                Logger?.Error(Properties.Resources.Unable_to_save_SDK_control_settings + " | " + ex.Message, ex);
+                Logger?.Error(Resources.Resources.Unable_to_save_SDK_control_settings + " | " + ex.Message, ex);
 
                 return false;
             }
@@ -417,16 +417,11 @@ namespace VisioForge.Controls.MediaPlayer
             }
         }
 
-        public event EventHandler<DVDDomainChangedEventArgs> OnDVDDomainChanged
-        {
-            add { CutTs6PJbO += value; }
-            remove { CutTs6PJbO -= value; }
-        }
 
         private void InvokeOnDVDDomainChanged(DVDDomainChangedEventArgs e)
         {
             // The local copy is taken for the same reason as in InvokeOnDVDChapterChanged.
-            var handler = CutTs6PJbO;
+            var handler = OnDVDDomainChanged;
             if (handler == null)
             {
                 return;
@@ -435,10 +430,5 @@ namespace VisioForge.Controls.MediaPlayer
             handler(this, e);
         }
 
-        public event EventHandler<DVDParentalLevelChangedEventArgs> OnDVDParentalLevelChanged
-        {
-            add { PhKTIIOWRN += value; }
-            remove { PhKTIIOWRN -= value; }
-        }
     }
 }

@@ -1,8 +1,9 @@
 using System;
 using DirectShowLib;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.VisioForge;
 using VisioForge.Types;
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Interfaces;
 
 namespace VisioForge.Controls.MediaPlayer
 {

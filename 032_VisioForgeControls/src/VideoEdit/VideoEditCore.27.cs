@@ -3,11 +3,12 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using VisioForge.MediaFramework.Classes;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
+using VisioForge.MediaFramework;
 
 namespace VisioForge.Controls.VideoEdit
 {
