@@ -1,9 +1,10 @@
 using System;
 using System.Runtime.InteropServices;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.Classes;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
+using VisioForge.MediaFramework;
+using VisioForge.Types;
 
 namespace VisioForge.Controls.MediaPlayer
 {

@@ -1,28 +1,30 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using VisioForge.MediaFramework;
-using VisioForge.MediaFramework.AForge.VisioForge;
+using VisioForge.MediaFramework.AForge;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.DSP;
 using VisioForge.MediaFramework.DXVideoEffects;
 using VisioForge.MediaFramework.MediaInfo;
 using VisioForge.Shared;
-using VisioForge.Shared.Accord.Vision.Detection;
-using VisioForge.Shared.Accord.Vision.Tracking;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
-using VisioForge.Shared.DirectShowLib.Dvd;
+using Accord.Vision.Detection;
+using Accord.Vision.Tracking;
+using DirectShowLib;
+using DirectShowLib.Dvd;
 using VisioForge.Shared.Interfaces;
 using VisioForge.Shared.MFP;
-using VisioForge.Shared.Serilog;
-using VisioForge.Shared.Serilog.Sinks.Observable;
+using Serilog;
+using Serilog.Sinks.Observable;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Types.VideoEffects;
+using VisioForge.Controls.UI.Dialogs;
+using VisioForge.Types.GPUVideoEffects;
 
 namespace VisioForge.Controls.MediaPlayer
 {
@@ -212,8 +214,8 @@ namespace VisioForge.Controls.MediaPlayer
 
         #region Audio and video information
 
-        private int _videoWidth;
-        private int _videoHeight;
+        private int _videoWidth { get => noTD2DcxYS; set => noTD2DcxYS = value; }
+        private int _videoHeight { get => EKrDJbIb6J; set => EKrDJbIb6J = value; }
         private int _sourceVideoWidth;
         private int _sourceVideoHeight;
 
@@ -517,10 +519,10 @@ namespace VisioForge.Controls.MediaPlayer
         /// Processors 1 to 4 serve stream indexes 0 to 3 in Audio_Effects_Add, and index -1
         /// addresses all four at once.
         /// </summary>
-        private AudioProcessor _audioProcessor1;
-        private AudioProcessor _audioProcessor2;
-        private AudioProcessor _audioProcessor3;
-        private AudioProcessor _audioProcessor4;
+        private AudioProcessor _audioProcessor1 { get => OxdqvSxWYK; set => OxdqvSxWYK = value; }
+        private AudioProcessor _audioProcessor2 { get => tsaqOjyQbf; set => tsaqOjyQbf = value; }
+        private AudioProcessor _audioProcessor3 { get => KNcqjApA2O; set => KNcqjApA2O = value; }
+        private AudioProcessor _audioProcessor4 { get => kkxqPVpEkt; set => kkxqPVpEkt = value; }
         private DSAudioEnhancer _audioEnhancer1;
         private DSAudioEnhancer _audioEnhancer2;
         private DSAudioEnhancer _audioEnhancer3;
@@ -532,7 +534,7 @@ namespace VisioForge.Controls.MediaPlayer
 
         #region Multi stream (multiple video, audio) 
 
-        private int _streamCount;
+        private int _streamCount { get => KqyqiWAe9D; set => KqyqiWAe9D = value; }
         private List<DSVideoRendererBase> _videoRenderers;
         private bool _isUsingCustomVideoRenderer;
 

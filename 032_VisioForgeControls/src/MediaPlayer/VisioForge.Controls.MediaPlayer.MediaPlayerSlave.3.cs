@@ -8,9 +8,10 @@ using MediaFoundation.EVR;
 using MediaFoundation.Misc;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.VisioForge;
 using VisioForge.Tools;
 using VisioForge.Types;
+using MediaFoundation;
+using VisioForge.MediaFramework.Interfaces;
 
 namespace VisioForge.Controls.MediaPlayer
 {
@@ -212,7 +213,7 @@ namespace VisioForge.Controls.MediaPlayer
 					// A mixer error is only logged, and the method still returns true.
 					if (hr != 0)
 					{
-						wqnV83rjyv.Error(DsResults.GetErrorText(hr));
+						wqnV83rjyv.Error(DsError.GetErrorText(hr));
 					}
 				}
 				else if (Video_Renderer == VFVideoRendererInternal.VMR9)
@@ -242,7 +243,7 @@ namespace VisioForge.Controls.MediaPlayer
 
 						if (hr != 0)
 						{
-							wqnV83rjyv.Error(DsResults.GetErrorText(hr));
+							wqnV83rjyv.Error(DsError.GetErrorText(hr));
 						}
 					}
 				}
@@ -300,7 +301,7 @@ namespace VisioForge.Controls.MediaPlayer
 
 						if (hr != 0)
 						{
-							wqnV83rjyv.Error(DsResults.GetErrorText(hr));
+							wqnV83rjyv.Error(DsError.GetErrorText(hr));
 						}
 					}
 				}
@@ -373,7 +374,7 @@ namespace VisioForge.Controls.MediaPlayer
 
 							if (hr != 0)
 							{
-								wqnV83rjyv.Error(DsResults.GetErrorText(hr));
+								wqnV83rjyv.Error(DsError.GetErrorText(hr));
 							}
 						}
 						else

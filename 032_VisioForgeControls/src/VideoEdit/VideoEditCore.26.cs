@@ -2,10 +2,11 @@ using System;
 using System.Runtime.InteropServices;
 
 using VisioForge.MediaFramework.Classes;
-using VisioForge.Shared.Classes;
+using VisioForge.MediaFramework.Classes;
 using VisioForge.Shared.Helpers;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
+using VisioForge.MediaFramework;
 
 namespace VisioForge.Controls.VideoEdit
 {

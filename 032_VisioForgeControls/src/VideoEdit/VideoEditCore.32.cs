@@ -7,19 +7,19 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 
-using VisioForge.Controls.VideoEdit.Localization;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.DSP;
 using VisioForge.MediaFramework.DXVideoEffects;
-using VisioForge.Shared.Classes;
-using VisioForge.Shared.DirectShowLib;
+using VisioForge.MediaFramework.Classes;
+using DirectShowLib;
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.Newtonsoft.Json;
-using VisioForge.Shared.WindowsMediaLib;
+using Newtonsoft.Json;
+using WindowsMediaLib;
 using VisioForge.Types;
 using VisioForge.Types.FFMPEGEXE;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Types.VideoEffects;
+using VisioForge.MediaFramework;
 
 namespace VisioForge.Controls.VideoEdit
 {

@@ -5,7 +5,6 @@ using DirectShowLib;
 using DirectShowLib.DES;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Tools.Encryption;
-using VisioForge.Tools.VirtualCode;
 using VisioForge.Types;
 using FilterCategory = DirectShowLib.FilterCategory;
 

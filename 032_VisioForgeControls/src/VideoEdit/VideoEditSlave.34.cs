@@ -18,8 +18,9 @@ using System.IO.Compression;
 
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.Tools;
+using VisioForge.Tools.Encryption;
 using VisioForge.Types;
 
 using DirectShowLib;

@@ -1,7 +1,8 @@
 using System;
 using System.Drawing;
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.Types;
+using VisioForge.MediaFramework.Classes;
 
 namespace VisioForge.Controls.VideoEdit
 {
@@ -79,7 +80,7 @@ namespace VisioForge.Controls.VideoEdit
 
                     // A fresh ImageLogo replaces whatever ve2 held, so a new picture effect
                     // carries only the values listed here.
-                    ve2.ImageLogo = new VFImageLogoNet
+                    ve2.ImageLogo = new VFMFPVideoEffect.ImageLogoSettings
                     {
                         X = x,
                         Y = y,
@@ -206,7 +207,7 @@ namespace VisioForge.Controls.VideoEdit
                     ve2.ID = id;
                     ve2.Enabled = enabled;
 
-                    ve2.ImageLogo = new VFImageLogoNet
+                    ve2.ImageLogo = new VFMFPVideoEffect.ImageLogoSettings
                     {
                         X = x,
                         Y = y,

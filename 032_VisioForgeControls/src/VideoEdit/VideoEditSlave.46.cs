@@ -7,8 +7,9 @@ using System.Runtime.CompilerServices;
 using NLog;
 
 
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.Types;
+using VisioForge.MediaFramework.Classes;
 
 namespace VisioForge.Controls.VideoEdit
 {
