@@ -1,0 +1,211 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using VisioForge.Controls.VideoCapture;
+using VisioForge.Types;
+using VisioForge.Types.OutputFormat;
+using VisioForge.Types.Sources;
+using Xunit;
+
+// The capture core on the stand-in host under Xvfb: the screen source copies the desktop, the AVI mux and file
+// writer stand-ins write what reaches them.
+public class CaptureTests : IDisposable
+{
+    private static readonly Color Paint = Color.FromArgb(200, 40, 90);
+
+    private readonly string dir = Path.Combine(Path.GetTempPath(), "capture-" + Guid.NewGuid().ToString("N"));
+
+    private readonly List<string> errors = new List<string>();
+
+    private readonly VideoCaptureCore core = new VideoCaptureCore();
+
+    // A borderless window of one colour over the top-left corner of the screen.
+    private readonly Form window = new Form { FormBorderStyle = FormBorderStyle.None, StartPosition = FormStartPosition.Manual, Location = Point.Empty, Size = new Size(240, 180), BackColor = Paint };
+
+    public CaptureTests()
+    {
+        Directory.CreateDirectory(dir);
+        core.OnError += (sender, e) => errors.Add(e.Message);
+        window.Show();
+        Pump(300);
+    }
+
+    public void Dispose()
+    {
+        core.Dispose();
+        window.Dispose();
+        Directory.Delete(dir, true);
+    }
+
+    [Fact]
+    public void ScreenCapture_ToAVI_WritesTheAreaOfTheScreenAtTheFrameRateUntilStopped()
+    {
+        string file = Path.Combine(dir, "screen.avi");
+        StartScreenCapture(file);
+        Assert.Equal(VFVideoCaptureStatus.Work, core.Status);
+        Pump(1500);
+        core.Stop();
+
+        Assert.Equal(VFVideoCaptureStatus.Free, core.Status);
+        var avi = new Avi(file);
+        Assert.Equal(new Size(160, 120), avi.Size);
+        Assert.Equal(100000, avi.MicroSecondsPerFrame);
+        Assert.InRange(avi.Frames.Count, 8, 20);
+        Assert.Equal(Paint.ToArgb(), avi.Pixel(avi.Frames.Count - 1, 80, 60).ToArgb());
+    }
+
+    [Fact]
+    public void Pause_StopsTheFramesUntilResume_WhichGoesOnInTheSameFile()
+    {
+        string file = Path.Combine(dir, "paused.avi");
+        StartScreenCapture(file);
+        Pump(1000);
+
+        Assert.True(core.Pause());
+        window.BackColor = Color.Teal;
+        Pump(2000);
+        Assert.True(core.Resume());
+        Pump(1000);
+        core.Stop();
+
+        // Two seconds captured at 10 fps of the four (a capture that went on through the pause has some 40).
+        var avi = new Avi(file);
+        Assert.InRange(avi.Frames.Count, 10, 28);
+        Assert.Equal(Paint.ToArgb(), avi.Pixel(0, 80, 60).ToArgb());
+        Assert.Equal(Color.Teal.ToArgb(), avi.Pixel(avi.Frames.Count - 1, 80, 60).ToArgb());
+    }
+
+    [Fact]
+    public void Start_WithoutAKey_ShowsTheTrialNoticeWhenAnAudioCaptureUsesALicensedFeature()
+    {
+        core.Mode = VFVideoCaptureMode.AudioCapture;
+        core.Motion_Detection = new MotionDetectionSettings();
+        core.Output_Format = new VFACMOutput();
+        core.Output_Filename = Path.Combine(dir, "audio.wav");
+
+        // The notice (Mono draws a message box's text itself) is acknowledged as a user would.
+        string notice = null;
+        using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+        {
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    if (form != window)
+                    {
+                        notice = form.GetType().Name;
+                        form.Close();
+                        timer.Stop();
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            core.Start();
+        }
+
+        Assert.Equal("MessageBoxForm", notice);
+    }
+
+    [Fact]
+    public void Start_WithAKeyThatIsNotOne_IsRefusedBeforeAnythingIsBuilt()
+    {
+        string file = Path.Combine(dir, "keyed.avi");
+        core.SetLicenseKey("1234-5678-9ABC-DEF0", "user", "user@example.org");
+        StartScreenCapture(file);
+
+        Assert.Contains(errors, e => e.Contains("incorrect license key"));
+        Assert.NotEqual(VFVideoCaptureStatus.Work, core.Status);
+        Assert.False(File.Exists(file));
+    }
+
+    [Fact]
+    public void Start_MKVOutput_BuildsTheMatroskaMuxerInsteadOfTheAVIOne()
+    {
+        string file = Path.Combine(dir, "screen.mkv");
+        StartScreenCapture(file, new VFMKVv1Output());
+        Pump(500);
+        core.Stop();
+
+        // The Matroska muxer is a native filter that isn't here, so nothing is written.
+        Assert.Contains(errors, e => e.Contains("VFMatroskaMuxer"));
+        Assert.False(File.Exists(file));
+    }
+
+    private void StartScreenCapture(string file, IVFVCBaseOutput output = null)
+    {
+        core.Mode = VFVideoCaptureMode.ScreenCapture;
+        core.Screen_Capture_Source = new ScreenCaptureSourceSettings { Left = 0, Top = 0, Right = 160, Bottom = 120, FrameRate = 10 };
+        core.Output_Format = output ?? new VFAVIOutput();
+        core.Output_Filename = file;
+        core.Audio_RecordAudio = false;
+        core.Audio_PlayAudio = false;
+        core.Start();
+    }
+
+    private static void Pump(int milliseconds)
+    {
+        var until = DateTime.Now.AddMilliseconds(milliseconds);
+        while (DateTime.Now < until)
+        {
+            Application.DoEvents();
+            Thread.Sleep(10);
+        }
+    }
+
+    /// <summary>
+    /// An uncompressed AVI as the capture wrote it: frame size and time from avih, the frames of movi.
+    /// </summary>
+    private sealed class Avi
+    {
+        private readonly byte[] data;
+
+        public Avi(string file)
+        {
+            data = File.ReadAllBytes(file);
+            Assert.Equal("RIFF", Text(0));
+            Assert.Equal("AVI ", Text(8));
+            int avih = Find("avih") + 8;
+            MicroSecondsPerFrame = BitConverter.ToInt32(data, avih);
+            Size = new Size(BitConverter.ToInt32(data, avih + 32), BitConverter.ToInt32(data, avih + 36));
+            int movi = Find("movi");
+            int end = movi - 4 + BitConverter.ToInt32(data, movi - 4) + 4;
+            for (int at = movi + 4; at < end; at += 8 + ((BitConverter.ToInt32(data, at + 4) + 1) & ~1))
+            {
+                Frames.Add(at + 8);
+            }
+        }
+
+        public Size Size { get; }
+
+        public int MicroSecondsPerFrame { get; }
+
+        public List<int> Frames { get; } = new List<int>();
+
+        /// <summary>The pixel at (x, y) from the top of a bottom-up RGB24 frame.</summary>
+        public Color Pixel(int frame, int x, int y)
+        {
+            int stride = ((Size.Width * 3) + 3) & ~3;
+            int at = Frames[frame] + ((Size.Height - 1 - y) * stride) + (x * 3);
+            return Color.FromArgb(data[at + 2], data[at + 1], data[at]);
+        }
+
+        private string Text(int at) => System.Text.Encoding.ASCII.GetString(data, at, 4);
+
+        private int Find(string fourCC)
+        {
+            for (int at = 0; at < data.Length - 4; at++)
+            {
+                if (Text(at) == fourCC)
+                {
+                    return at;
+                }
+            }
+
+            return -1;
+        }
+    }
+}
