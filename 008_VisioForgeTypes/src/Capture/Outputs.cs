@@ -40,6 +40,11 @@ namespace VisioForge.Types.OutputFormat
         public int ForcedVideoHeight { get; set; }
 
         public int ForcedVideoWidth { get; set; }
+
+        /// <summary>
+        /// Frames a second the GIF gets (the editor's GIF output reads it too).
+        /// </summary>
+        public double FrameRate { get; set; }
     }
 
     public class VFCustomOutput : IVFVCBaseOutput

@@ -393,6 +393,10 @@ namespace VisioForge.Controls.VideoCapture
             this.decklinkSource?.Clear();
             this.bdaSource?.Clear();
 
+            // The GIF writer finishes its file when it is released.
+            this.gifEncoder?.Dispose();
+            this.gifEncoder = null;
+
             this.screenSource = null;
             this.networkSourceWMV = null;
             this.networkSourceFFMPEG = null;
@@ -1002,6 +1006,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 Filename = this.Output_Filename,
                 OriginalVideoFrameRate = this.lZI9pNa8JB,
+                VideoFrameRate = output?.FrameRate ?? 0,
                 VideoWidth = output != null && output.ForcedVideoWidth > 0 ? output.ForcedVideoWidth : this.ynw9WhMvSK,
                 VideoHeight = output != null && output.ForcedVideoHeight > 0 ? output.ForcedVideoHeight : this.Gcd9iIawR8,
             };

@@ -136,7 +136,7 @@ namespace VisioForge.MediaFramework.Classes
 
             // The pin obtained from GetOut is released here after it is used to connect.
             if (pOutSG != null)
-                Marshal.ReleaseComObject(pOutSG);
+                VisioForge.Shared.ComHelper.ReleaseComObject(pOutSG);
 
             if (hr != 0 && this.Logger != null)
             {
