@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -123,16 +124,22 @@ public class CaptureTests : IDisposable
     }
 
     [Fact]
-    public void Start_MKVOutput_BuildsTheMatroskaMuxerInsteadOfTheAVIOne()
+    public void ScreenCapture_ToGIF_WritesFramesOfTheForcedSizeAtTheGIFsFrameRate()
     {
-        string file = Path.Combine(dir, "screen.mkv");
-        StartScreenCapture(file, new VFMKVv1Output());
-        Pump(500);
+        string file = Path.Combine(dir, "screen.gif");
+        StartScreenCapture(file, new VFAnimatedGIFOutput { ForcedVideoWidth = 80, ForcedVideoHeight = 60, FrameRate = 5 });
+        Pump(1500);
         core.Stop();
 
-        // The Matroska muxer is a native filter that isn't here, so nothing is written.
-        Assert.Contains(errors, e => e.Contains("VFMatroskaMuxer"));
-        Assert.False(File.Exists(file));
+        using (var gif = Image.FromFile(file))
+        {
+            Assert.Equal(new Size(80, 60), gif.Size);
+            Assert.InRange(gif.GetFrameCount(FrameDimension.Time), 4, 10);
+            Assert.Equal(20, BitConverter.ToInt32(gif.GetPropertyItem(0x5100).Value, 0));
+            // The GIF's palette keeps the colour to within a few steps.
+            var pixel = ((Bitmap)gif).GetPixel(40, 30);
+            Assert.True(Math.Abs(pixel.R - Paint.R) + Math.Abs(pixel.G - Paint.G) + Math.Abs(pixel.B - Paint.B) < 12, pixel.ToString());
+        }
     }
 
     private void StartScreenCapture(string file, IVFVCBaseOutput output = null)
