@@ -23,6 +23,11 @@ using UniversalDataRouter.Plugin.Interface.Interfaces;
 using Util;
 using VisioForge.Controls.UI;
 using VisioForge.Core.Custom.Licensing;
+using VisioForge.Types;
+using VisioForge.Types.OutputFormat;
+using VisioForge.Types.Sources;
+using Form = System.Windows.Forms.Form;
+using VideoCapture = VisioForge.Controls.UI.WinForms.VideoCapture;
 
 namespace Examples
 {
@@ -34,7 +39,7 @@ namespace Examples
             {
                 { "001", Stroke }, { "009", Files }, { "015", Licensing }, { "016", Compare }, { "018", DotCode },
                 { "023", Database }, { "024", IniConfig }, { "025", PluginData }, { "027", Pen }, { "029", Tabs },
-                { "030", LineWeights }, { "033", Dpi },
+                { "030", LineWeights }, { "033", Dpi }, { "034", ScreenCapture },
             };
             if (args.Length == 0 || !examples.ContainsKey(args[0]))
             {
@@ -225,6 +230,39 @@ namespace Examples
             Console.WriteLine("video tutorials: " + HelpLinks.VideoTutorials);
             System.Windows.Forms.Screen.PrimaryScreen.GetDpi(DpiType.Effective, out uint dpiX, out uint dpiY);
             Console.WriteLine("primary screen: {0}x{1} dpi", dpiX, dpiY);
+        }
+
+        // 034's capture control on a form: the top-left 320x240 of the screen to an AVI file for two seconds.
+        static void ScreenCapture(string[] args)
+        {
+            string file = args.Length > 1 ? args[1] : Path.Combine(NewFolder("capture"), "screen.avi");
+            var form = new Form { Text = "Screen capture", Width = 400, Height = 300 };
+            var capture = new VideoCapture { Dock = System.Windows.Forms.DockStyle.Fill };
+            form.Controls.Add(capture);
+            form.Show();
+            capture.OnError += (sender, e) => Console.WriteLine("error: " + e.Message.Trim());
+            capture.Mode = VFVideoCaptureMode.ScreenCapture;
+            capture.Audio_PlayAudio = false;
+
+            // The settings the control doesn't forward are the core's.
+            var core = capture.GetCore();
+            core.Screen_Capture_Source = new ScreenCaptureSourceSettings { Right = 320, Bottom = 240, FrameRate = 10 };
+            core.Output_Format = new VFAVIOutput();
+            core.Output_Filename = file;
+            core.Audio_RecordAudio = false;
+
+            capture.Start();
+            Console.WriteLine("capturing: " + (core.Status == VFVideoCaptureStatus.Work));
+            for (var until = DateTime.Now.AddSeconds(2); DateTime.Now < until; Thread.Sleep(10))
+            {
+                System.Windows.Forms.Application.DoEvents();
+            }
+
+            capture.Stop();
+            byte[] avi = File.ReadAllBytes(file);
+            int avih = System.Text.Encoding.ASCII.GetString(avi).IndexOf("avih", StringComparison.Ordinal) + 8;
+            Console.WriteLine("stopped: {0}; {1}: {2} bytes, {3} frames of {4}x{5}", core.Status == VFVideoCaptureStatus.Free, file, avi.Length, BitConverter.ToInt32(avi, avih + 16), BitConverter.ToInt32(avi, avih + 32), BitConverter.ToInt32(avi, avih + 36));
+            form.Dispose();
         }
     }
 }
