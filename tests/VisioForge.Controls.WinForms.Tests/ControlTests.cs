@@ -8,7 +8,6 @@ using Xunit;
 
 public class ControlTests
 {
-    // The form is not disposed: under Mono the core's Dispose stops at user32's device notices (README).
     [Fact]
     public void StartAndStop_OnAForm_RunTheCoresPreviewAndItsErrorsAndStopReachTheFormsHandlers()
     {
@@ -25,11 +24,12 @@ public class ControlTests
         capture.Video_CaptureDevice = "Camera";
         capture.Start();
 
-        // A preview records no audio: the core's start turned it off, and it found no such camera here.
+        // A preview records no audio: the core's start turned it off, and it found no such camera here (the graph
+        // runs without it).
         VideoCaptureCore core = capture.GetCore();
         Assert.False(core.Audio_RecordAudio);
         Assert.NotEmpty(errors);
-        Assert.NotEqual(VFVideoCaptureStatus.Work, core.Status);
+        Assert.Equal(VFVideoCaptureStatus.Work, core.Status);
 
         stops = 0;
         capture.Stop();
