@@ -48,7 +48,7 @@ namespace DirectShowLib
 
         private readonly StandInPin output;
         private readonly List<AviStream> streams = new List<AviStream>();
-        private readonly List<byte[]> index = new List<byte[]>();
+        private BinaryData index = new BinaryData();
         private long position;
         private bool writing;
 
@@ -67,9 +67,7 @@ namespace DirectShowLib
                 {
                     writing = false;
                     long moviEnd = position;
-                    var idx = new List<byte>();
-                    index.ForEach(idx.AddRange);
-                    Write(Chunk("idx1", idx.ToArray()));
+                    Write(Chunk("idx1", index.ToArray()));
                     Write(Headers(moviEnd), 0);
                 }
             }
@@ -107,24 +105,16 @@ namespace DirectShowLib
                 {
                     writing = true;
                     position = MoviStart + 4;
-                    index.Clear();
+                    index = new BinaryData();
                     streams.ForEach(s => s.Frames = 0);
                     Write(Headers(position), 0);
                 }
 
-                var entry = new byte[16];
-                Encoding.ASCII.GetBytes(stream.ChunkId, 0, 4, entry, 0);
-                BitConverter.GetBytes(0x10).CopyTo(entry, 4);
-                BitConverter.GetBytes((int)(position - MoviStart)).CopyTo(entry, 8);
-                BitConverter.GetBytes(length).CopyTo(entry, 12);
-                index.Add(entry);
+                // A key frame (AVIIF_KEYFRAME) at its offset from 'movi'.
+                index.Text(stream.ChunkId).Int(0x10).Int((int)(position - MoviStart)).Int(length);
                 stream.Frames++;
                 stream.LargestFrame = Math.Max(stream.LargestFrame, length);
-
-                var head = new byte[8];
-                Encoding.ASCII.GetBytes(stream.ChunkId, 0, 4, head, 0);
-                BitConverter.GetBytes(length).CopyTo(head, 4);
-                Write(head);
+                Write(new BinaryData().Text(stream.ChunkId).Int(length).ToArray());
                 output.Deliver(buffer, length, position);
                 position += length + (length & 1);
             }
@@ -228,14 +218,15 @@ namespace DirectShowLib
     }
 
     /// <summary>
-    /// The File Writer: writes each buffer it receives at the offset it is stamped with. The file is made anew
-    /// when the graph runs and closed when it stops (or, for writes that come after, at once).
+    /// The File Writer: writes each buffer it receives at the offset it is stamped with. Its first write makes the
+    /// file anew; the file stays open while the graph runs (a write that comes after it stops closes it at once).
     /// </summary>
     [Guid("8596E5F0-0DA5-11D0-BD21-00A0C911CE86")]
     public class FileWriter : StandInFilter, IFileSinkFilter, IFileSinkFilter2
     {
         private readonly object sync = new object();
         private string fileName;
+        private bool created;
         private FileStream file;
         private bool running;
 
@@ -246,22 +237,20 @@ namespace DirectShowLib
 
         public int SetFileName(string filename, object p1)
         {
-            fileName = filename;
+            lock (sync)
+            {
+                file?.Dispose();
+                file = null;
+                fileName = filename;
+                created = false;
+            }
+
             return 0;
         }
 
         public override int Run(long tStart)
         {
-            lock (sync)
-            {
-                if (!running && file == null && fileName != null)
-                {
-                    file = new FileStream(fileName, FileMode.Create, FileAccess.Write, FileShare.Read);
-                }
-
-                running = true;
-            }
-
+            running = true;
             return base.Run(tStart);
         }
 
@@ -281,14 +270,15 @@ namespace DirectShowLib
         {
             lock (sync)
             {
+                if (fileName == null)
+                {
+                    return unchecked((int)0x80004005);
+                }
+
                 if (file == null)
                 {
-                    if (fileName == null)
-                    {
-                        return unchecked((int)0x80004005);
-                    }
-
-                    file = new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.Write, FileShare.Read);
+                    file = new FileStream(fileName, created ? FileMode.OpenOrCreate : FileMode.Create, FileAccess.Write, FileShare.Read);
+                    created = true;
                 }
 
                 var data = new byte[length];
