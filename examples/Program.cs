@@ -232,12 +232,13 @@ namespace Examples
             Console.WriteLine("primary screen: {0}x{1} dpi", dpiX, dpiY);
         }
 
-        // 034's capture control on a form: the top-left 320x240 of the screen to an AVI file for two seconds.
+        // 034's capture control on a form at the screen's top-left corner: that 320x240 of the screen to an AVI file
+        // for two seconds.
         static void ScreenCapture(string[] args)
         {
             string file = args.Length > 1 ? args[1] : Path.Combine(NewFolder("capture"), "screen.avi");
-            var form = new Form { Text = "Screen capture", Width = 400, Height = 300 };
-            var capture = new VideoCapture { Dock = System.Windows.Forms.DockStyle.Fill };
+            var form = new Form { Text = "Screen capture", StartPosition = System.Windows.Forms.FormStartPosition.Manual, Left = 0, Top = 0, Width = 400, Height = 300 };
+            var capture = new VideoCapture { Dock = System.Windows.Forms.DockStyle.Fill, BackColor = System.Drawing.Color.SteelBlue };
             form.Controls.Add(capture);
             form.Show();
             capture.OnError += (sender, e) => Console.WriteLine("error: " + e.Message.Trim());
@@ -262,6 +263,10 @@ namespace Examples
             byte[] avi = File.ReadAllBytes(file);
             int avih = System.Text.Encoding.ASCII.GetString(avi).IndexOf("avih", StringComparison.Ordinal) + 8;
             Console.WriteLine("stopped: {0}; {1}: {2} bytes, {3} frames of {4}x{5}", core.Status == VFVideoCaptureStatus.Free, file, avi.Length, BitConverter.ToInt32(avi, avih + 16), BitConverter.ToInt32(avi, avih + 32), BitConverter.ToInt32(avi, avih + 36));
+
+            // The last frame's middle pixel (a bottom-up RGB24 frame ends the movi list, before the index).
+            int middle = System.Text.Encoding.ASCII.GetString(avi).LastIndexOf("idx1", StringComparison.Ordinal) - (120 * 960) - (160 * 3);
+            Console.WriteLine("last frame's middle: R{0} G{1} B{2} (the control's colour: {3})", avi[middle + 2], avi[middle + 1], avi[middle], capture.BackColor);
             form.Dispose();
         }
     }
