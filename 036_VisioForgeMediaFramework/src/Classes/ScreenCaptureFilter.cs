@@ -104,6 +104,7 @@ namespace VisioForge.MediaFramework.Classes
             int width = this.area.Width, height = this.area.Height, stride = Stride(width);
             long frameTime = (long)(10000000 / this.frameRate);
             IntPtr buffer = Marshal.AllocHGlobal(stride * height);
+            var row = new byte[stride];
             try
             {
                 using (var frame = new Bitmap(width, height, PixelFormat.Format24bppRgb))
@@ -114,7 +115,6 @@ namespace VisioForge.MediaFramework.Classes
                     {
                         graphics.CopyFromScreen(this.area.Location, Point.Empty, this.area.Size);
                         var bits = frame.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
-                        var row = new byte[stride];
                         for (int y = 0; y < height; y++)
                         {
                             // DirectShow RGB frames are bottom-up.
