@@ -62,7 +62,12 @@ namespace VisioForge.Types
     public enum VFVideoRendererWPF
     {
         None = 0,
-        WPF = 1
+        WPF = 1,
+
+        // Values only the WPF capture control uses: the default (WPF) output, and the renderers it sets apart
+        Default = WPF,
+        EVR,
+        Sample_Grabber_Based
     }
 
     /// <summary>

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using VisioForge.Controls;
 using VisioForge.Controls.VideoCapture;
 
-namespace VisioForge.Controls.WinForms
+namespace VisioForge.Controls.UI.WinForms
 {
     public partial class VideoCapture : Panel
     {
@@ -20,13 +20,13 @@ namespace VisioForge.Controls.WinForms
         public VisioForge.Types.VFFFMPEGEXEVideoEncoder Network_Streaming_FFMPEG_EXE_Video_Encoder { get { return Core.Network_Streaming_FFMPEG_EXE_Video_Encoder; } set { Core.Network_Streaming_FFMPEG_EXE_Video_Encoder = value; } }
 
         [Category("Network streaming")]
-        public VisioForge.Types.VFFFMPEGEXEAudioEncoder Network_Streaming_FFMPEG_EXE_Audio_Encoder { get { return Core.Network_Streaming_FFMPEG_EXE_Audio_Encoder; } set { Core.Network_Streaming_FFMPEG_EXE_Audio_Encoder = value; } }
+        public VisioForge.Types.FFMPEGEXE.AudioEncoder Network_Streaming_FFMPEG_EXE_Audio_Encoder { get { return Core.Network_Streaming_FFMPEG_EXE_Audio_Encoder; } set { Core.Network_Streaming_FFMPEG_EXE_Audio_Encoder = value; } }
 
         [Category("Network streaming")]
-        public VisioForge.Types.VFFFMPEGEXEH264Profile Network_Streaming_FFMPEG_EXE_Video_H264_Profile { get { return Core.Network_Streaming_FFMPEG_EXE_Video_H264_Profile; } set { Core.Network_Streaming_FFMPEG_EXE_Video_H264_Profile = value; } }
+        public VisioForge.Types.FFMPEGEXE.H264Profile Network_Streaming_FFMPEG_EXE_Video_H264_Profile { get { return Core.Network_Streaming_FFMPEG_EXE_Video_H264_Profile; } set { Core.Network_Streaming_FFMPEG_EXE_Video_H264_Profile = value; } }
 
         [Category("Network streaming")]
-        public VisioForge.Types.VFFFMPEGEXEH264Level Network_Streaming_FFMPEG_EXE_Video_H264_Level { get { return Core.Network_Streaming_FFMPEG_EXE_Video_H264_Level; } set { Core.Network_Streaming_FFMPEG_EXE_Video_H264_Level = value; } }
+        public VisioForge.Types.FFMPEGEXE.H264Level Network_Streaming_FFMPEG_EXE_Video_H264_Level { get { return Core.Network_Streaming_FFMPEG_EXE_Video_H264_Level; } set { Core.Network_Streaming_FFMPEG_EXE_Video_H264_Level = value; } }
         
         [Category("Network streaming")]
         public bool Network_Streaming_FFMPEG_EXE_Video_H264_QuickTime_Compatibility { get { return Core.Network_Streaming_FFMPEG_EXE_Video_H264_QuickTime_Compatibility; } set { Core.Network_Streaming_FFMPEG_EXE_Video_H264_QuickTime_Compatibility = value; } }
@@ -38,7 +38,7 @@ namespace VisioForge.Controls.WinForms
         public VisioForge.Types.VFFFMPEGEXEH264Preset Network_Streaming_FFMPEG_EXE_Video_H264_Preset { get { return Core.Network_Streaming_FFMPEG_EXE_Video_H264_Preset; } set { Core.Network_Streaming_FFMPEG_EXE_Video_H264_Preset = value; } }
         
         [Category("Network streaming")]
-        public VisioForge.Types.VFFFMPEGEXEH264Mode Network_Streaming_FFMPEG_EXE_Video_H264_Mode { get { return Core.Network_Streaming_FFMPEG_EXE_Video_H264_Mode; } set { Core.Network_Streaming_FFMPEG_EXE_Video_H264_Mode = value; } }
+        public VisioForge.Types.FFMPEGEXE.X264Mode Network_Streaming_FFMPEG_EXE_Video_H264_Mode { get { return Core.Network_Streaming_FFMPEG_EXE_Video_H264_Mode; } set { Core.Network_Streaming_FFMPEG_EXE_Video_H264_Mode = value; } }
         
         /// <summary>
         /// The quantizer is a plain int with no bounds applied by this wrapper.
@@ -53,7 +53,7 @@ namespace VisioForge.Controls.WinForms
         public bool Network_Streaming_FFMPEG_EXE_Video_Letterbox { get { return Core.Network_Streaming_FFMPEG_EXE_Video_Letterbox; } set { Core.Network_Streaming_FFMPEG_EXE_Video_Letterbox = value; } }
 
         [Category("Network streaming")]
-        public VisioForge.Types.VFFFMPEGEXEAudioMode Network_Streaming_FFMPEG_EXE_Audio_Mode { get { return Core.Network_Streaming_FFMPEG_EXE_Audio_Mode; } set { Core.Network_Streaming_FFMPEG_EXE_Audio_Mode = value; } }
+        public VisioForge.Types.FFMPEGEXE.AudioMode Network_Streaming_FFMPEG_EXE_Audio_Mode { get { return Core.Network_Streaming_FFMPEG_EXE_Audio_Mode; } set { Core.Network_Streaming_FFMPEG_EXE_Audio_Mode = value; } }
         
         [Category("Network streaming")]
         public int Network_Streaming_FFMPEG_EXE_Audio_Quality { get { return Core.Network_Streaming_FFMPEG_EXE_Audio_Quality; } set { Core.Network_Streaming_FFMPEG_EXE_Audio_Quality = value; } }
@@ -74,7 +74,7 @@ namespace VisioForge.Controls.WinForms
         public int Network_Streaming_FFMPEG_EXE_Video_Quality { get { return Core.Network_Streaming_FFMPEG_EXE_Video_Quality; } set { Core.Network_Streaming_FFMPEG_EXE_Video_Quality = value; } }
 
         [Category("Network streaming")]
-        public VisioForge.Types.VFFFMPEGEXEVideoMode Network_Streaming_FFMPEG_EXE_Video_Mode { get { return Core.Network_Streaming_FFMPEG_EXE_Video_Mode; } set { Core.Network_Streaming_FFMPEG_EXE_Video_Mode = value; } }
+        public VisioForge.Types.FFMPEGEXE.VideoMode Network_Streaming_FFMPEG_EXE_Video_Mode { get { return Core.Network_Streaming_FFMPEG_EXE_Video_Mode; } set { Core.Network_Streaming_FFMPEG_EXE_Video_Mode = value; } }
 
         [Category("Network streaming")]
         public string Network_Streaming_FFMPEG_EXE_Custom_AdditionalAudioArgs { get { return Core.Network_Streaming_FFMPEG_EXE_Custom_AdditionalAudioArgs; } set { Core.Network_Streaming_FFMPEG_EXE_Custom_AdditionalAudioArgs = value; } }
@@ -141,7 +141,7 @@ namespace VisioForge.Controls.WinForms
         public bool SeparateCapture_AutostartCapture { get { return Core.SeparateCapture_AutostartCapture; } set { Core.SeparateCapture_AutostartCapture = value; } }
         
         [Category("Separate capture")]
-        public long SeparateCapture_TimeThreshold { get { return Core.SeparateCapture_TimeThreshold; } set { Core.SeparateCapture_TimeThreshold = value; } }
+        public long SeparateCapture_TimeThreshold { get { return (long)Core.SeparateCapture_TimeThreshold.TotalMilliseconds; } set { Core.SeparateCapture_TimeThreshold = TimeSpan.FromMilliseconds(value); } }
 
         [Category("Separate capture")]
         public long SeparateCapture_FileSizeThreshold { get { return Core.SeparateCapture_FileSizeThreshold; } set { Core.SeparateCapture_FileSizeThreshold = value; } }

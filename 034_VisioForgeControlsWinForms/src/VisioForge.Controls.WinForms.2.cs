@@ -6,7 +6,7 @@ using VisioForge.Controls.VideoCapture;
 using System.Drawing.Text;
 using VisioForge.Types;
 
-namespace VisioForge.Controls.WinForms
+namespace VisioForge.Controls.UI.WinForms
 {
     public partial class VideoCapture : System.Windows.Forms.Panel
     {

@@ -5,10 +5,8 @@ using System.Drawing.Design;
 
 using VisioForge.Controls.VideoCapture;
 using VisioForge.Types;
-using VisioForge.MediaFramework.DSPlayer;
-using VisioForge.Types.Events;
 
-namespace VisioForge.Controls.WinForms
+namespace VisioForge.Controls.UI.WinForms
 {
     public partial class VideoCapture : Panel
     {
@@ -481,7 +479,7 @@ namespace VisioForge.Controls.WinForms
         }
 
         [Category("FFMPEG DLL")]
-        public VFFFMPEGDLLOutputFormat FFMPEG_DLL_OutputFormat
+        public FFMPEGOutputFormat FFMPEG_DLL_OutputFormat
         {
             get { return Core.FFMPEG_DLL_OutputFormat; }
             set { Core.FFMPEG_DLL_OutputFormat = value; }
@@ -578,7 +576,7 @@ namespace VisioForge.Controls.WinForms
         }
 
         [Category("FFMPEG EXE")]
-        public VFFFMPEGEXETVSystem FFMPEG_EXE_Video_TVSystem
+        public VisioForge.Types.FFMPEGEXE.TVSystem FFMPEG_EXE_Video_TVSystem
         {
             get { return Core.FFMPEG_EXE_Video_TVSystem; }
             set { Core.FFMPEG_EXE_Video_TVSystem = value; }
@@ -599,14 +597,14 @@ namespace VisioForge.Controls.WinForms
         }
 
         [Category("FFMPEG EXE")]
-        public VFFFMPEGEXEAudioEncoder FFMPEG_EXE_Audio_Encoder
+        public VisioForge.Types.FFMPEGEXE.AudioEncoder FFMPEG_EXE_Audio_Encoder
         {
             get { return Core.FFMPEG_EXE_Audio_Encoder; }
             set { Core.FFMPEG_EXE_Audio_Encoder = value; }
         }
 
         [Category("FFMPEG EXE")]
-        public VFFFMPEGEXEH264Profile FFMPEG_EXE_Video_H264_Profile
+        public VisioForge.Types.FFMPEGEXE.H264Profile FFMPEG_EXE_Video_H264_Profile
         {
             // Profile, level, preset and mode are independent enum values here; no combination is
             // rejected before it reaches Core.
@@ -615,7 +613,7 @@ namespace VisioForge.Controls.WinForms
         }
 
         [Category("FFMPEG EXE")]
-        public VFFFMPEGEXEH264Level FFMPEG_EXE_Video_H264_Level
+        public VisioForge.Types.FFMPEGEXE.H264Level FFMPEG_EXE_Video_H264_Level
         {
             get { return Core.FFMPEG_EXE_Video_H264_Level; }
             set { Core.FFMPEG_EXE_Video_H264_Level = value; }
@@ -643,7 +641,7 @@ namespace VisioForge.Controls.WinForms
         }
 
         [Category("FFMPEG EXE")]
-        public VFFFMPEGEXEH264Mode FFMPEG_EXE_Video_H264_Mode
+        public VisioForge.Types.FFMPEGEXE.X264Mode FFMPEG_EXE_Video_H264_Mode
         {
             get { return Core.FFMPEG_EXE_Video_H264_Mode; }
             set { Core.FFMPEG_EXE_Video_H264_Mode = value; }
@@ -673,7 +671,7 @@ namespace VisioForge.Controls.WinForms
         }
 
         [Category("FFMPEG EXE")]
-        public VFFFMPEGEXEAudioMode FFMPEG_EXE_Audio_Mode
+        public VisioForge.Types.FFMPEGEXE.AudioMode FFMPEG_EXE_Audio_Mode
         {
             get { return Core.FFMPEG_EXE_Audio_Mode; }
             set { Core.FFMPEG_EXE_Audio_Mode = value; }
@@ -717,7 +715,7 @@ namespace VisioForge.Controls.WinForms
         }
 
         [Category("FFMPEG EXE")]
-        public VFFFMPEGEXEVideoMode FFMPEG_EXE_Video_Mode
+        public VisioForge.Types.FFMPEGEXE.VideoMode FFMPEG_EXE_Video_Mode
         {
             get { return Core.FFMPEG_EXE_Video_Mode; }
             set { Core.FFMPEG_EXE_Video_Mode = value; }
@@ -862,7 +860,7 @@ namespace VisioForge.Controls.WinForms
         }
 
         [Category("Network streaming")]
-        public VFFFMPEGEXETVSystem Network_Streaming_FFMPEG_EXE_Video_TVSystem
+        public VisioForge.Types.FFMPEGEXE.TVSystem Network_Streaming_FFMPEG_EXE_Video_TVSystem
         {
             get { return Core.Network_Streaming_FFMPEG_EXE_Video_TVSystem; }
             set { Core.Network_Streaming_FFMPEG_EXE_Video_TVSystem = value; }

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Controls;
+using System.Windows.Media;
 using VisioForge.Controls.VideoCapture;
 using VisioForge.Types;
 
@@ -11,9 +12,31 @@ namespace VisioForge.Controls.WPF
     public sealed partial class VideoCapture : Grid, IDisposable, IVideoCaptureCore
     {
         /// <summary>
-        /// VideoCapture core
+        /// The image the video is shown in, filling the control as the Core's default stretch mode does.
         /// </summary>
-        private readonly VideoCaptureCore Core = new VideoCaptureCore();
+        private readonly Image WPFScreen;
+
+        /// <summary>
+        /// The renderer's background colour as last read from or given to the Core.
+        /// </summary>
+        private Color FVideoRendererBackgroundColor;
+
+        /// <summary>
+        /// Makes the capture core the control forwards to, and the image it shows the video in.
+        /// </summary>
+        public VideoCapture()
+        {
+            this.Core = new VideoCaptureCore();
+            this.WPFScreen = new Image { Stretch = Stretch.Fill };
+            this.Children.Add(this.WPFScreen);
+        }
+
+        /// <summary>
+        /// A WPF colour as the Core's (GDI+) colour, and back.
+        /// </summary>
+        private static System.Drawing.Color ColorConv(Color color) => System.Drawing.Color.FromArgb(color.A, color.R, color.G, color.B);
+
+        private static Color ColorConv(System.Drawing.Color color) => Color.FromArgb(color.A, color.R, color.G, color.B);
 
         public VideoCaptureCore GetCore()
         {

@@ -540,12 +540,12 @@ namespace VisioForge.Controls.WPF
 		{
 			get
 			{
-				return Core.Output_Format;
+				return Core.Output_Format_Type;
 			}
 
 			set
 			{
-				Core.Output_Format = value;
+				Core.Output_Format_Type = value;
 			}
 		}
 
@@ -1014,12 +1014,12 @@ namespace VisioForge.Controls.WPF
 		{
 			get
 			{
-				return Core.TVTuner_Mode;
+				return Core.TVTuner_Mode.ToString();
 			}
 
 			set
 			{
-				Core.TVTuner_Mode = value;
+				Core.TVTuner_Mode = Enum.TryParse(value, out VFTVTunerMode mode) ? mode : VFTVTunerMode.Default;
 			}
 		}
 
@@ -1191,7 +1191,7 @@ namespace VisioForge.Controls.WPF
 			// control. Store the result before iterating it and then setting Video_CaptureDevice.
 			get
 			{
-				return Core.Video_CaptureDevices();
+				return Core.Video_CaptureDevices().ConvertAll(device => device.Name);
 			}
 		}
 
@@ -1503,7 +1503,7 @@ namespace VisioForge.Controls.WPF
 						case VFVideoRendererStretchMode.Stretch:
 							this.WPFScreen.Stretch = System.Windows.Media.Stretch.Fill;
 							break;
-						case VFVideoRendererStretchMode.Crop:
+						case VFVideoRendererStretchMode.LetterboxToFill:
 							this.WPFScreen.Stretch = System.Windows.Media.Stretch.UniformToFill;
 							break;
 					}

@@ -155,7 +155,7 @@ namespace VisioForge.Controls.WPF
         /// every enum property in this file.
         /// </summary>
         [Category("Network streaming")]
-        public VisioForge.Types.VFFFMPEGEXETVSystem Network_Streaming_FFMPEG_EXE_Video_TVSystem
+        public VisioForge.Types.FFMPEGEXE.TVSystem Network_Streaming_FFMPEG_EXE_Video_TVSystem
         {
             get
             {
@@ -194,7 +194,7 @@ namespace VisioForge.Controls.WPF
         }
 
         [Category("Network streaming")]
-        public VisioForge.Types.VFFFMPEGEXEAudioEncoder Network_Streaming_FFMPEG_EXE_Audio_Encoder
+        public VisioForge.Types.FFMPEGEXE.AudioEncoder Network_Streaming_FFMPEG_EXE_Audio_Encoder
         {
             get
             {
@@ -211,7 +211,7 @@ namespace VisioForge.Controls.WPF
         /// wrapper.
         /// </summary>
         [Category("Network streaming")]
-        public VisioForge.Types.VFFFMPEGEXEH264Profile Network_Streaming_FFMPEG_EXE_Video_H264_Profile
+        public VisioForge.Types.FFMPEGEXE.H264Profile Network_Streaming_FFMPEG_EXE_Video_H264_Profile
         {
             get
             {
@@ -224,7 +224,7 @@ namespace VisioForge.Controls.WPF
         }
 
         [Category("Network streaming")]
-        public VisioForge.Types.VFFFMPEGEXEH264Level Network_Streaming_FFMPEG_EXE_Video_H264_Level
+        public VisioForge.Types.FFMPEGEXE.H264Level Network_Streaming_FFMPEG_EXE_Video_H264_Level
         {
             get
             {
@@ -276,7 +276,7 @@ namespace VisioForge.Controls.WPF
         }
 
         [Category("Network streaming")]
-        public VisioForge.Types.VFFFMPEGEXEH264Mode Network_Streaming_FFMPEG_EXE_Video_H264_Mode
+        public VisioForge.Types.FFMPEGEXE.X264Mode Network_Streaming_FFMPEG_EXE_Video_H264_Mode
         {
             get
             {
@@ -332,7 +332,7 @@ namespace VisioForge.Controls.WPF
         }
 
         [Category("Network streaming")]
-        public VisioForge.Types.VFFFMPEGEXEAudioMode Network_Streaming_FFMPEG_EXE_Audio_Mode
+        public VisioForge.Types.FFMPEGEXE.AudioMode Network_Streaming_FFMPEG_EXE_Audio_Mode
         {
             get
             {
@@ -416,7 +416,7 @@ namespace VisioForge.Controls.WPF
         }
 
         [Category("Network streaming")]
-        public VisioForge.Types.VFFFMPEGEXEVideoMode Network_Streaming_FFMPEG_EXE_Video_Mode
+        public VisioForge.Types.FFMPEGEXE.VideoMode Network_Streaming_FFMPEG_EXE_Video_Mode
         {
             get
             {
@@ -554,8 +554,8 @@ namespace VisioForge.Controls.WPF
         [Category("Separate capture")]
         public long SeparateCapture_TimeThreshold
         {
-            get { return this.Core.SeparateCapture_TimeThreshold; }
-            set { this.Core.SeparateCapture_TimeThreshold = value; }
+            get { return (long)this.Core.SeparateCapture_TimeThreshold.TotalMilliseconds; }
+            set { this.Core.SeparateCapture_TimeThreshold = TimeSpan.FromMilliseconds(value); }
         }
 
         [Category("Separate capture")]
@@ -1040,7 +1040,7 @@ namespace VisioForge.Controls.WPF
             set { this.Core.MP4_Video_H264_Profile = value; }
         }
 
-        public VisioForge.Types.VFH264Peset MP4_Video_H264_Preset
+        public int MP4_Video_H264_Preset
         {
             get { return this.Core.MP4_Video_H264_Preset; }
             set { this.Core.MP4_Video_H264_Preset = value; }

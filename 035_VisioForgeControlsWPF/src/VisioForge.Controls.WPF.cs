@@ -1429,7 +1429,7 @@ namespace VisioForge.Controls.WPF
         /// Gets or sets output file's format
         /// </summary>
         [Category("FFMPEG DLL")]
-        public VisioForge.Types.VFFFMPEGDLLOutputFormat FFMPEG_DLL_OutputFormat
+        public VisioForge.Types.FFMPEGOutputFormat FFMPEG_DLL_OutputFormat
         {
             get
             {
@@ -1670,7 +1670,7 @@ namespace VisioForge.Controls.WPF
         /// Gets or sets TV system of FFMPEG EXE video output
         /// </summary>
         [Category("FFMPEG EXE")]
-        public VisioForge.Types.VFFFMPEGEXETVSystem FFMPEG_EXE_Video_TVSystem
+        public VisioForge.Types.FFMPEGEXE.TVSystem FFMPEG_EXE_Video_TVSystem
         {
             get
             {
@@ -1723,7 +1723,7 @@ namespace VisioForge.Controls.WPF
         /// Gets or sets FFMPEG EXE audio encoder
         /// </summary>
         [Category("FFMPEG EXE")]
-        public VisioForge.Types.VFFFMPEGEXEAudioEncoder FFMPEG_EXE_Audio_Encoder
+        public VisioForge.Types.FFMPEGEXE.AudioEncoder FFMPEG_EXE_Audio_Encoder
         {
             get
             {
@@ -1740,7 +1740,7 @@ namespace VisioForge.Controls.WPF
         /// Gets or sets FFMPEG EXE H264 encoder profile
         /// </summary>
         [Category("FFMPEG EXE")]
-        public VisioForge.Types.VFFFMPEGEXEH264Profile FFMPEG_EXE_Video_H264_Profile
+        public VisioForge.Types.FFMPEGEXE.H264Profile FFMPEG_EXE_Video_H264_Profile
         {
             get
             {
@@ -1757,7 +1757,7 @@ namespace VisioForge.Controls.WPF
         /// Gets or sets FFMPEG EXE H264 encoder profile level
         /// </summary>
         [Category("FFMPEG EXE")]
-        public VisioForge.Types.VFFFMPEGEXEH264Level FFMPEG_EXE_Video_H264_Level
+        public VisioForge.Types.FFMPEGEXE.H264Level FFMPEG_EXE_Video_H264_Level
         {
             get
             {
@@ -1827,7 +1827,7 @@ namespace VisioForge.Controls.WPF
         /// Returns mode of single pass for FFMPEG EXE video encoder
         /// </summary>
         [Category("FFMPEG EXE")]
-        public VisioForge.Types.VFFFMPEGEXEH264Mode FFMPEG_EXE_Video_H264_Mode
+        public VisioForge.Types.FFMPEGEXE.X264Mode FFMPEG_EXE_Video_H264_Mode
         {
             get
             {
@@ -1897,7 +1897,7 @@ namespace VisioForge.Controls.WPF
         /// Gets or sets FFMPEG EXE audio mode
         /// </summary>
         [Category("FFMPEG EXE")]
-        public VisioForge.Types.VFFFMPEGEXEAudioMode FFMPEG_EXE_Audio_Mode
+        public VisioForge.Types.FFMPEGEXE.AudioMode FFMPEG_EXE_Audio_Mode
         {
             get
             {
@@ -2001,7 +2001,7 @@ namespace VisioForge.Controls.WPF
         /// Gets or sets video quality mode of FFMPEG EXE encoder.
         /// </summary>
         [Category("FFMPEG EXE")]
-        public VisioForge.Types.VFFFMPEGEXEVideoMode FFMPEG_EXE_Video_Mode
+        public VisioForge.Types.FFMPEGEXE.VideoMode FFMPEG_EXE_Video_Mode
         {
             get
             {

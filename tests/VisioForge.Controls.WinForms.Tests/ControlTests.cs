@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using VisioForge.Controls.UI.WinForms;
 using VisioForge.Controls.VideoCapture;
 using VisioForge.Types;
+using VisioForge.Types.OutputFormat;
 using Xunit;
 
 public class ControlTests
@@ -35,5 +36,35 @@ public class ControlTests
         capture.Stop();
         Assert.Equal(1, stops);
         Assert.Equal(VFVideoCaptureStatus.Free, core.Status);
+    }
+
+    [Fact]
+    public void FlatSettings_SetOnTheControl_ReachTheOutputAndSourceSettingsTheCoresGraphReads()
+    {
+        var capture = new VideoCapture();
+        VideoCaptureCore core = capture.GetCore();
+        var mp4 = new VFMP4Output();
+        core.Output_Format = mp4;
+
+        capture.MP4_Video_Bitrate = 2500;
+        capture.MP4_Video_Level = VFH264Level.Level31;
+        capture.MP4_Audio_AAC_Bitrate = 192;
+        capture.BDA_Source_Name = "DVB-T Tuner";
+        capture.SeparateCapture_TimeThreshold = 60000;
+
+        // A setting of another output kind waits in that kind's settings until the format is chosen.
+        capture.WebM_Video_LagInFrames = 25;
+
+        Assert.Same(mp4, core.Output_Format);
+        Assert.Equal(2500, mp4.Video.Bitrate);
+        Assert.Equal(31, mp4.Video.Level);
+        Assert.Equal(192, mp4.Audio_AAC.Bitrate);
+        Assert.Equal("DVB-T Tuner", core.BDA_Source.SourceName);
+        Assert.Equal(TimeSpan.FromMinutes(1), core.SeparateCapture_TimeThreshold);
+
+        core.Output_Format_Type = VFVideoCaptureOutputFormat.WebM;
+        Assert.Equal(25, Assert.IsType<VFWebMOutput>(core.Output_Format).Video_LagInFrames);
+        core.Output_Format_Type = VFVideoCaptureOutputFormat.MP4;
+        Assert.Same(mp4, core.Output_Format);
     }
 }

@@ -108,9 +108,15 @@ namespace VisioForge.Types
     }
 
     /// <summary>
-    /// The tuner's mode: the core casts the DirectShow tuner's AMTunerModeType to it.
+    /// The tuner's mode: the core casts the DirectShow tuner's AMTunerModeType to it. The names are those the
+    /// core's list of the tuner's modes gives.
     /// </summary>
     public enum VFTVTunerMode
     {
+        Default = 0,
+        TV = 1,
+        FMRadio = 2,
+        AMRadio = 4,
+        DSS = 8,
     }
 }

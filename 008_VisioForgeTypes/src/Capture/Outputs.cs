@@ -268,7 +268,7 @@ namespace VisioForge.Types.OutputFormat
         public VFWMVMode Mode { get; set; }
     }
 
-    public class VFWMVOutput : IVFVCBaseOutput
+    public class VFWMVOutput : IVFVCBaseOutput, IVFNetworkStreamingOutput
     {
         public string Custom_Audio_Format { get; set; }
 
