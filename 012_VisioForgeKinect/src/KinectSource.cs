@@ -14,7 +14,7 @@ using VisioForge.Controls.VideoCapture;
 using VisioForge.Types;
 using Fizbin.Kinect.Gestures;
 using Fizbin.Kinect.Gestures.Segments;
-using VisioForge.Shared.Serilog;
+using Serilog;
 
 namespace VisioForge.Kinect
 {
@@ -351,7 +351,7 @@ namespace VisioForge.Kinect
             }
 
             FVideoCapture.Screen_Capture_Source = new Types.Sources.ScreenCaptureSourceSettings();
-            FVideoCapture.Screen_Capture_Source.Mode = VFScreenCaptureMode.FullScreen;
+            FVideoCapture.Screen_Capture_Source.Mode = VFScreenCaptureMode.Screen;
 
             FVideoCapture.Screen_Capture_Source.Right = this.width;
             FVideoCapture.Screen_Capture_Source.Bottom = this.height;

@@ -1,6 +1,8 @@
-using VisioForge.Core.Types;
+using VisioForge.Types;
 namespace VisioForge.DotNet.VideoCapture
 {
+    using Core = VisioForge.Controls;
+
     /// <summary>
     /// VideoCaptureCore class.
     /// </summary>
@@ -9,7 +11,7 @@ namespace VisioForge.DotNet.VideoCapture
         /// <summary>
         /// Initializes a new instance of the <see cref="VideoCaptureCore" /> class.
         /// </summary>
-        public VideoCaptureCore() : base(true)
+        public VideoCaptureCore() : base()
         {
         }
     }

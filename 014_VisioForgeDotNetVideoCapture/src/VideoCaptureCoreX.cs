@@ -1,6 +1,8 @@
-using VisioForge.Core.Types;
+using VisioForge.Types;
 namespace VisioForge.DotNet.VideoCapture
 {
+    using Core = VisioForge.Controls;
+
     /// <summary>
     /// VideoCaptureCoreX class.
     /// </summary>
