@@ -5,10 +5,11 @@ namespace VisioForge.Controls.MediaPlayer
     using System.Runtime.InteropServices;
 
     using VisioForge.MediaFramework.Classes;
-    using VisioForge.Shared.DirectShowLib;
+    using DirectShowLib;
     using VisioForge.Shared.Helpers;
-    using VisioForge.Shared.Classes;
     using VisioForge.Types;
+    using VisioForge.MediaFramework;
+    using VisioForge.MediaFramework.Interfaces;
 
     /// <summary>
     /// Class for media player capabilities

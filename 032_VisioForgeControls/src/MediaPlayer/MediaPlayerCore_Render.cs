@@ -1,10 +1,10 @@
 using System;
-using VisioForge.Shared.DirectShowLib;
+using DirectShowLib;
 using System.IO;
 using VisioForge.Shared.Helpers;
-using VisioForge.Shared.Classes;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
+using VisioForge.MediaFramework;
 
 namespace VisioForge.Controls.MediaPlayer
 {
@@ -345,7 +345,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch (Exception ex)
             {
-                Logger?.Error(CatchException.Unable_to_add_video_renderer + ". " + ex.Message, ex);
+                Logger?.Error(Resources.Resources.Unable_to_add_video_renderer + ". " + ex.Message, ex);
             }
         }
 

@@ -11,7 +11,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.MediaPlayer
@@ -665,7 +665,7 @@ namespace VisioForge.Controls.MediaPlayer
                     // Quality is used only for JPEG and is ignored for every other format.
                     if (format == VFImageFormat.JPEG)
                     {
-                        ImageCodecInfo jpgEncoder = VisioForge.MediaFramework.MFP.ImageHelper.GetEncoderInfo("image/jpeg");
+                        ImageCodecInfo jpgEncoder = VisioForge.Shared.MFP.ImageHelper.GetEncoderInfo("image/jpeg");
 
                         var myEncoder = System.Drawing.Imaging.Encoder.Quality;
 

@@ -1,7 +1,8 @@
 using System;
 using System.Runtime.CompilerServices;
-using VisioForge.MediaFramework.MFP;
+using VisioForge.Shared.MFP;
 using VisioForge.Types;
+using VisioForge.MediaFramework.Classes;
 
 namespace VisioForge.Controls.VideoEdit
 {
