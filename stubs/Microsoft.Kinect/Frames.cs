@@ -157,9 +157,9 @@ namespace Microsoft.Kinect
 
     public struct DepthImagePoint
     {
-        public int X { get; set; }
+        public int X { get; }
 
-        public int Y { get; set; }
+        public int Y { get; }
     }
 
     public struct Joint
