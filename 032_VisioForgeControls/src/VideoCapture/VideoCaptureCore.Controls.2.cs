@@ -139,13 +139,13 @@ namespace VisioForge.Controls.VideoCapture
 
         public bool Network_Streaming_FFMPEG_EXE_UseMainFFMPEGEXEOutputSettings
         {
-            get => this.Network_Streaming_Output != null && this.Network_Streaming_Output == this.FFMPEGEXESettings;
+            get => this.Network_Streaming_Output == this.FFMPEGEXESettings;
             set => this.Network_Streaming_Output = value ? this.FFMPEGEXESettings : this.Kept<VFFFMPEGEXEOutput>(nameof(this.Network_Streaming_Output));
         }
 
         public bool Network_Streaming_WMV_UseMain_WMV_Settings
         {
-            get => this.Network_Streaming_Output != null && this.Network_Streaming_Output == this.WMVSettings;
+            get => this.Network_Streaming_Output == this.WMVSettings;
             set => this.Network_Streaming_Output = value ? this.WMVSettings : this.Kept<VFWMVOutput>(nameof(this.Network_Streaming_Output));
         }
 
@@ -185,11 +185,17 @@ namespace VisioForge.Controls.VideoCapture
         public VFH264RateControl MP4_Video_H264_RateControl { get => (VFH264RateControl)this.MP4Settings.Video.RateControl; set => this.MP4Settings.Video.RateControl = (int)value; }
         public bool MP4_Video_H264_GOP { get => this.MP4Settings.Video.GOP != 0; set => this.MP4Settings.Video.GOP = value ? 1 : 0; }
 
-        // The MP4 output's legacy codecs (its Legacy mode), and its key as a password.
+        // The MP4 output's legacy codecs (its Legacy mode; off, a fresh output's mode), and its key as a password.
         public bool MP4_LegacyCodecs
         {
             get => this.MP4Settings.MP4Mode == VFMP4Mode.Legacy;
-            set => this.MP4Settings.MP4Mode = value ? VFMP4Mode.Legacy : this.MP4Settings.MP4Mode == VFMP4Mode.Legacy ? VFMP4Mode.Default : this.MP4Settings.MP4Mode;
+            set
+            {
+                if (value || this.MP4_LegacyCodecs)
+                {
+                    this.MP4Settings.MP4Mode = value ? VFMP4Mode.Legacy : default;
+                }
+            }
         }
 
         public string Encryption_Password
