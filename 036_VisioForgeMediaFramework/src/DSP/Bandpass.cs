@@ -598,7 +598,5 @@ namespace VisioForge.MediaFramework.DSP
             v1[1] = new float[10];
             v1[2] = new float[10];
         }
-    
-        public bool Separate { get; set; }
 }
 }

@@ -44,6 +44,11 @@ namespace VisioForge.MediaFramework.DSP
 
         public long StopTime { get; set; }
 
+        /// <summary>
+        /// Whether each channel takes its own settings; when false, channel 0's settings apply to every channel.
+        /// </summary>
+        public bool Separate { get; set; }
+
         public int ChannelToProcess
         {
             get => channelToProcess;

@@ -60,11 +60,6 @@ namespace VisioForge.MediaFramework.DSP
         }
 
         /// <summary>
-        /// Kept for the callers' per-channel switch; the band gains apply to every channel.
-        /// </summary>
-        public bool Separate { get; set; }
-
-        /// <summary>
         /// Largest boost or cut in dB a band may have.
         /// </summary>
         public float MaxGain

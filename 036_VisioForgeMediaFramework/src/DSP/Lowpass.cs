@@ -223,7 +223,5 @@ namespace VisioForge.MediaFramework.DSP
 			fState[1] = new float[10];
 			fState[2] = new float[10];
 		}
-	
-        public bool Separate { get; set; }
 }
 }

@@ -332,7 +332,5 @@ namespace VisioForge.MediaFramework.DSP
             _Ym[1] = new float[10];
             _Ym[2] = new float[10];
         }
-    
-        public bool Separate { get; set; }
 }
 }

@@ -500,6 +500,6 @@ namespace VisioForge.MediaFramework.DSP
             }
         }
     
-        public bool FSeparate { get; set; }
+        public bool FSeparate { get => Separate; set => Separate = value; }
 }
 }

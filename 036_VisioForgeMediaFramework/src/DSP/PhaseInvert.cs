@@ -316,7 +316,5 @@ namespace VisioForge.MediaFramework.DSP
                     break;
             }
         }
-    
-        public bool Separate { get; set; }
 }
 }

@@ -497,6 +497,6 @@ namespace VisioForge.MediaFramework.DSP
             return _freq[channel];
         }
     
-        public bool FSeparate { get; set; }
+        public bool FSeparate { get => Separate; set => Separate = value; }
 }
 }

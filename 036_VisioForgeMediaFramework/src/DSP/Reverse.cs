@@ -305,7 +305,5 @@ namespace VisioForge.MediaFramework.DSP
             }
         }
         #endregion
-    
-        public bool Separate { get; set; }
 }
 }

@@ -19,11 +19,6 @@ namespace VisioForge.MediaFramework.DSP
         {
         }
 
-        /// <summary>
-        /// When false, channel 0's volume applies to every channel.
-        /// </summary>
-        public bool Separate { get; set; }
-
         public void SetFrequency(int frequency)
         {
             this.frequency = frequency;

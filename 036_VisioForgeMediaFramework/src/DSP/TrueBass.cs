@@ -23,11 +23,6 @@ namespace VisioForge.MediaFramework.DSP
         /// </summary>
         public int Frequency { get; set; }
 
-        /// <summary>
-        /// When false, channel 0's volume applies to every channel.
-        /// </summary>
-        public bool Separate { get; set; }
-
         public void SetVolume(byte channel, ushort volume)
         {
             if (channel.InRange(0, 9))

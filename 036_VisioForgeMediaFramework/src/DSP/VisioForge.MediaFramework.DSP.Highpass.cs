@@ -293,7 +293,5 @@ namespace VisioForge.MediaFramework.DSP
                 zd[i] = new float[10];
             }
         }
-    
-        public bool Separate { get; set; }
 }
 }
