@@ -710,7 +710,7 @@ namespace VisioForge.Types
         public int[] MeterData { get; }
     }
 
-    public class ErrorsEventArgs : EventArgs
+    public partial class ErrorsEventArgs : EventArgs
     {
         public ErrorsEventArgs(DebugLevel level, string message)
         {

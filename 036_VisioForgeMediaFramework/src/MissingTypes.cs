@@ -839,6 +839,12 @@ namespace VisioForge.MediaFramework.Interfaces.LAV
 
     public enum LAVAudioSampleFormat
     {
+        SampleFormat_16,
+        SampleFormat_24,
+        SampleFormat_32,
+        SampleFormat_U8,
+        SampleFormat_FP32,
+        SampleFormat_Bitstream,
     }
 
     public enum LAVBitstreamCodec

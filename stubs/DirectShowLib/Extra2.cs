@@ -186,7 +186,7 @@ namespace DirectShowLib
 
     public interface IMediaSeeking
     {
-        void GetPositions(out long p0, out long end);
+        int GetPositions(out long p0, out long end);
 
         void GetDuration(out long streamDuration);
 

@@ -156,7 +156,7 @@ namespace VisioForge.Types
         public int Tolerance2 { get; set; }
     }
 
-    public class VideoRendererSettingsBase
+    public partial class VideoRendererSettingsBase
     {
         public System.Drawing.Color BackgroundColor { get; set; }
 

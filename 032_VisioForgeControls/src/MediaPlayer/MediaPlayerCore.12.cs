@@ -352,7 +352,7 @@ namespace VisioForge.Controls.MediaPlayer
         /// <param name="seconds">The seconds.</param>
         /// <returns></returns>
         /// <memberof>DVDPlayer</memberof>
-        private static DvdHMSFTimeCode Helpful_SecondsToDVDTime(long seconds)
+        private DvdHMSFTimeCode Helpful_SecondsToDVDTime(long seconds)
         {
             long remainder;
 
@@ -389,7 +389,7 @@ namespace VisioForge.Controls.MediaPlayer
         private void AddCustomSplitter(ref IBaseFilter connectTo)
         {
             // The splitter is looked up by its name in the legacy filter category.
-            OAfq2qf1S4 = FilterHelper.AddFilterByName(cnIDkQ5QQQ, FilterCategory.LegacyAmFilterCategory, Custom_Splitter);
+            OAfq2qf1S4 = FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.LegacyAmFilterCategory, Custom_Splitter);
             if (OAfq2qf1S4 == null)
             {
                 Logger?.Error("Unable to add custom splitter: " + Custom_Splitter);

@@ -111,7 +111,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             h14q7UldTG = new DSSBESource(Logger)
             {
-                VideoRenderer = Video_Renderer.ToDSRenderer(), 
+                VideoRenderer = Video_Renderer.VideoRendererInternal, 
                 UseVideoDecoder = true 
             };
 
@@ -214,7 +214,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // The media type owns its format block, and Free releases it; mt may be null when
                 // the pin reported no type.
-                mt?.Free();
+                DsUtils.FreeAMMediaType(mt);
 
                 Marshal.ReleaseComObject(pin0);
             }
@@ -256,7 +256,7 @@ namespace VisioForge.Controls.MediaPlayer
                 rYBqCoBAxV = S6AqeU3ncv;
             }
 
-            audioMt?.Free();
+            DsUtils.FreeAMMediaType(audioMt);
 
             Marshal.ReleaseComObject(pin1);
             pin1 = null;
@@ -271,7 +271,7 @@ namespace VisioForge.Controls.MediaPlayer
             BsTq3aPO2Q = (IBaseFilter)FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
             if (BsTq3aPO2Q != null)
             {
-                if (FilterHelper.Connect(BsTq3aPO2Q, rYBqCoBAxV, cnIDkQ5QQQ) != 0)
+                if (FilterGraphTools.ConnectFilters(BsTq3aPO2Q, rYBqCoBAxV, cnIDkQ5QQQ) != 0)
                 {
                     Logger?.Error("Unable to connect WM Audio Decoder to Null renderer.");
                 }

@@ -34,10 +34,10 @@ namespace VisioForge.Controls.MediaPlayer
             this.bjCqUsMCw2 = null;
 
             Guid midiParserClsid = new Guid("D51BD5A2-7548-11CF-A520-0080C77EF58A");
-            this.rYBqCoBAxV = (IBaseFilter)FilterGraphTools.AddFilterFromClsidOrFile(this.cnIDkQ5QQQ, new DSFilterInitInfo(midiParserClsid, "MIDI Parser"), null);
+            this.rYBqCoBAxV = (IBaseFilter)FilterGraphTools.AddFilterFromClsid(this.cnIDkQ5QQQ, new DSFilterInitInfo(midiParserClsid, "MIDI Parser"), null);
 
             // now connect
-            int hrConnect = FilterHelper.Connect(this.rYBqCoBAxV, this.S6AqeU3ncv, this.cnIDkQ5QQQ);
+            int hrConnect = FilterGraphTools.ConnectFilters(this.rYBqCoBAxV, this.S6AqeU3ncv, this.cnIDkQ5QQQ);
             // A connection failure is only logged. The method returns without throwing, and the
             // added filters stay in the graph.
             if (hrConnect != 0)
@@ -287,7 +287,7 @@ namespace VisioForge.Controls.MediaPlayer
                         // reference is released; the decoder stays in the graph. If the connection
                         // fails, the subtitle filter stays in the graph unconnected and the
                         // decoder reference is kept.
-                        if (FilterHelper.Connect(vsFilter, this.bjCqUsMCw2, this.cnIDkQ5QQQ) == 0)
+                        if (FilterGraphTools.ConnectFilters(vsFilter, this.bjCqUsMCw2, this.cnIDkQ5QQQ) == 0)
                         {
                             Marshal.ReleaseComObject(this.bjCqUsMCw2);
                             this.bjCqUsMCw2 = null;

@@ -40,7 +40,7 @@ namespace VisioForge.Controls.MediaPlayer
 				if (extension == ".asf" || extension == ".wmv")
 				{
 					var wmAsfReaderGuid = new Guid("187463A0-5BB7-11D3-ACBE-0080C75E246E");
-					S6AqeU3ncv = (IBaseFilter)FilterHelper.AddFilter(cnIDkQ5QQQ, new DSFilterInitInfo(wmAsfReaderGuid, "WM ASF Reader"), null);
+					S6AqeU3ncv = (IBaseFilter)FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, new DSFilterInitInfo(wmAsfReaderGuid, "WM ASF Reader"), null);
 					wQJTqtFD3n?.Invoke(this, new FilterEventArgs("SRC", S6AqeU3ncv, Guid.Empty));
 
 					var fileSourceFilter = S6AqeU3ncv as IFileSourceFilter;
@@ -68,7 +68,7 @@ namespace VisioForge.Controls.MediaPlayer
 				// Video_Stream_Index chooses which video output pin feeds the converter.
 				FilterHelper.GetFilterVideoOutputPin(S6AqeU3ncv, out source_pin, Video_Stream_Index);
 
-				ntdqhuLY0n = (IBaseFilter)FilterHelper.Add(cnIDkQ5QQQ, FilterCategory.LegacyAmFilterCategory, "Color Space Converter");
+				ntdqhuLY0n = (IBaseFilter)FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.LegacyAmFilterCategory, "Color Space Converter");
 				wQJTqtFD3n?.Invoke(this, new FilterEventArgs("Color Space Converter", ntdqhuLY0n, Guid.Empty));
 
 				IPin conv_pin_in;
@@ -171,7 +171,7 @@ namespace VisioForge.Controls.MediaPlayer
 
 				// A false result means the VLC filter could not be added, so the redist message is
 				// shown.
-				if (!FrpDfbL2ZJ.GraphSetup(cnIDkQ5QQQ))
+				if (!FrpDfbL2ZJ.Init(cnIDkQ5QQQ))
 				{
 					string message = "Unable to add VLC source filter. Please install VLC x86 (" + RedistLinks.VLCX86 + ") or x64 (" + RedistLinks.VLCX64 + ") redist, depending from your app target architecture.";
 					Logger?.Error(message);

@@ -140,12 +140,12 @@ namespace VisioForge.Controls.MediaPlayer
                                 // that rotates, and other renderers show the frame unrotated.
                                 if (videoStream.Rotation == 90 || videoStream.Rotation == 180 || videoStream.Rotation == 270)
                                 {
-                                    if (_videoRendererSettings.VideoRenderer == VFVideoRendererInternal.Direct2D)
+                                    if (_videoRendererSettings.VideoRendererInternal == VFVideoRendererInternal.Direct2D)
                                     {
                                         _videoRendererSettings.RotationAngle = videoStream.Rotation;
                                     }
-                                    else if (_videoRendererSettings.VideoRenderer == VFVideoRendererInternal.VMR9
-                                        || _videoRendererSettings.VideoRenderer == VFVideoRendererInternal.VideoRenderer)
+                                    else if (_videoRendererSettings.VideoRendererInternal == VFVideoRendererInternal.VMR9
+                                        || _videoRendererSettings.VideoRendererInternal == VFVideoRendererInternal.VideoRenderer)
                                     {
                                         _resizeFilter = new DSResize(Logger) { FilterMode = VFResizeFilterMode.Bilinear };
 
@@ -170,7 +170,7 @@ namespace VisioForge.Controls.MediaPlayer
                         {
                             _customVideoDecoder = new DSCatFilter(Logger)
                             {
-                                Category = FilterCategory.LegacyAmFilterCategory,
+                                FilterCategory = FilterCategory.LegacyAmFilterCategory,
                                 Name = Custom_Video_Decoder
                             };
 
@@ -196,7 +196,7 @@ namespace VisioForge.Controls.MediaPlayer
                         }
                         else if (_videoEffectsFilter != null
                             || _videoEffectsProcessor != null
-                            || (_videoEffectsOptions != null && Video_Renderer.VideoRenderer == VFVideoRendererInternal.MadVR)
+                            || (_videoEffectsOptions != null && Video_Renderer.VideoRendererInternal == VFVideoRendererInternal.MadVR)
                             || Video_Effects_Enabled
                             || Video_Effects_GPU_Enabled
                             || ChromaKey != null
@@ -362,7 +362,7 @@ namespace VisioForge.Controls.MediaPlayer
                         if (NDI_Output != null && _ndiOutputFilter != null)
                         {
                             // NDI takes audio only after the audio chain is connected.
-                            _ndiOutputFilter.ConnectAudio(_filterGraph);
+                            _ndiOutputFilter.ConnectAudioInFinish(_filterGraph);
                         }
 
                         ConfigureAudioEffects();

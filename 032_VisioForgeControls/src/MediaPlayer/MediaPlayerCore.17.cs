@@ -45,7 +45,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     // An in-process filter module must match the process bitness, so the x64 file
                     // replaces the x86 default.
-                    if (DSHelper.IsX64App)
+                    if (DSHelper.IsX64App())
                     {
                         filename = DSFilterInitInfoConsts.AsyncEx.FilenameX64;
                     }
@@ -121,7 +121,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     // A failed connection is only logged. The pin lookups below still run, and
                     // find nothing if the splitter has no output.
-                    if (FilterHelper.Connect(this.OAfq2qf1S4, this.S6AqeU3ncv, cnIDkQ5QQQ) != 0)
+                    if (FilterGraphTools.ConnectFilters(this.OAfq2qf1S4, this.S6AqeU3ncv, cnIDkQ5QQQ) != 0)
                     {
                         Logger?.Error("Unable to connect LAV Splitter to memory source.");
                     }

@@ -958,7 +958,7 @@ namespace VisioForge.Controls.MediaPlayer
                             // does not call back into AudioOutput_OnStop.
                             dsAudioOutput.OnStop -= AudioOutput_OnStop;
                             dsAudioOutput.Clear(releasePointers);
-                            ((DSBaseFilter)dsAudioOutput).Dispose();
+                            dsAudioOutput.Dispose();
                             dsAudioOutput = null;
                         }
                     }

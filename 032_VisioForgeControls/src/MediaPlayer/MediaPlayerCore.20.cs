@@ -54,7 +54,7 @@ namespace VisioForge.Controls.MediaPlayer
                 mjlqplvSb4 = null;
             }
 
-            mjlqplvSb4 = new DSInfTee(Logger) {DebugName = "Screen Inf Tee"};
+            mjlqplvSb4 = new DSInfTee(Logger) {Name = "Screen Inf Tee"};
             mjlqplvSb4.Init(cnIDkQ5QQQ);
 
             IPin iPinIn, pinOut;
@@ -103,8 +103,8 @@ namespace VisioForge.Controls.MediaPlayer
                 if (renderer is DSVideoRendererVMR9)
                 {
                     DSVideoRendererVMR9 vmr9 = renderer as DSVideoRendererVMR9;
-                    vmr9.Modifier = Video_Renderer.Deinterlace_VMR9_Modifier;
-                    vmr9.Deinterlacing = Video_Renderer.Deinterlace_VMR9_UseDefault;
+                    vmr9.DeinterlaceVMR9Mode = Video_Renderer.Deinterlace_VMR9_Mode;
+                    vmr9.DeinterlaceVMR9UseDefault = Video_Renderer.Deinterlace_VMR9_UseDefault;
                 }
 
                 // Every extra renderer gets the same input size before Init.
@@ -250,7 +250,7 @@ namespace VisioForge.Controls.MediaPlayer
                         }
 
                         int hr = syIT42bEUC.RenderStream(null, MediaType.Video, bjCqUsMCw2, null, filter);
-                        bool connected = FilterHelper.IsFilterConnected(filter);
+                        bool connected = FilterHelper.IsFilterConnected(filter, false);
 
                         if (hr == 0 && connected)
                         {
@@ -260,7 +260,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                         // If rendering as video fails, any media type is tried before giving up.
                         int hr2 = syIT42bEUC.RenderStream(null, null, bjCqUsMCw2, null, filter);
-                        connected = FilterHelper.IsFilterConnected(filter);
+                        connected = FilterHelper.IsFilterConnected(filter, false);
 
                         if (hr2 == 0 && connected)
                         {
@@ -316,7 +316,7 @@ namespace VisioForge.Controls.MediaPlayer
                     // Each stage is tried as video, then as stream, then with no media type. The
                     // first two also require the filter to report a connection.
                     var hr = syIT42bEUC.RenderStream((DsGuid)null, (DsGuid)MediaType.Video, (object)bjCqUsMCw2, (IBaseFilter)null, catFilter);
-                    isConnected = FilterHelper.IsFilterConnected(catFilter);
+                    isConnected = FilterHelper.IsFilterConnected(catFilter, false);
 
                     if (hr == 0 && isConnected)
                     {
@@ -326,7 +326,7 @@ namespace VisioForge.Controls.MediaPlayer
                     if (!res)
                     {
                         hr = syIT42bEUC.RenderStream((DsGuid)null, (DsGuid)MediaType.Stream, (object)bjCqUsMCw2, (IBaseFilter)null, catFilter);
-                        isConnected = FilterHelper.IsFilterConnected(catFilter);
+                        isConnected = FilterHelper.IsFilterConnected(catFilter, false);
 
                         if (hr == 0 && isConnected)
                         {
@@ -365,7 +365,7 @@ namespace VisioForge.Controls.MediaPlayer
                 try
                 {
                     var hr = syIT42bEUC.RenderStream((DsGuid)null, (DsGuid)MediaType.Video, (object)bjCqUsMCw2, (IBaseFilter)null, sourceFilter);
-                    isConnected = FilterHelper.IsFilterConnected(sourceFilter);
+                    isConnected = FilterHelper.IsFilterConnected(sourceFilter, false);
 
                     if (hr == 0 && isConnected)
                     {
@@ -384,7 +384,7 @@ namespace VisioForge.Controls.MediaPlayer
                     try
                     {
                         var hr = syIT42bEUC.RenderStream((DsGuid)null, (DsGuid)MediaType.Stream, (object)bjCqUsMCw2, (IBaseFilter)null, sourceFilter);
-                        isConnected = FilterHelper.IsFilterConnected(sourceFilter);
+                        isConnected = FilterHelper.IsFilterConnected(sourceFilter, false);
 
                         if (hr == 0 && isConnected)
                         {
@@ -479,7 +479,7 @@ namespace VisioForge.Controls.MediaPlayer
             // Video is tried first, then stream, then any media type. The first attempt that
             // connects returns.
             int hr1 = rg0DchXwYU.RenderToFilter(syIT42bEUC, sourceFilter, MediaType.Video);
-            var isConnected1 = FilterHelper.IsFilterConnected(rg0DchXwYU.BaseFilter);
+            var isConnected1 = FilterHelper.IsFilterConnected(rg0DchXwYU.BaseFilter, false);
 
             if (hr1 == 0 && isConnected1)
             {
@@ -487,7 +487,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             
             int hr2 = rg0DchXwYU.RenderToFilter(syIT42bEUC, sourceFilter, MediaType.Stream);
-            var isConnected2 = FilterHelper.IsFilterConnected(rg0DchXwYU.BaseFilter);
+            var isConnected2 = FilterHelper.IsFilterConnected(rg0DchXwYU.BaseFilter, false);
 
             if (hr2 == 0 && isConnected2)
             {

@@ -86,7 +86,7 @@ namespace VisioForge.Controls.MediaPlayer
                         if (OAfq2qf1S4 == null)
                         {
                             string splitter;
-                            DSHelper.FindSplitter(cnIDkQ5QQQ, out splitter, this.Logger);
+                            DSHelper.FindSplitter(cnIDkQ5QQQ, out splitter);
 
                             cnIDkQ5QQQ.FindFilterByName(splitter, out OAfq2qf1S4);
                         }
@@ -192,7 +192,7 @@ namespace VisioForge.Controls.MediaPlayer
                     if (OAfq2qf1S4 == null)
                     {
                         string splitter;
-                        DSHelper.FindSplitter(cnIDkQ5QQQ, out splitter, this.Logger);
+                        DSHelper.FindSplitter(cnIDkQ5QQQ, out splitter);
 
                         cnIDkQ5QQQ.FindFilterByName(splitter, out OAfq2qf1S4);
                     }

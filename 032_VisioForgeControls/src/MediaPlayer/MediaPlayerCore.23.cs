@@ -104,7 +104,7 @@ namespace VisioForge.Controls.MediaPlayer
                     yDwDPhVjC0.SetEnabled(Video_Effects_Enabled, false, false, true, false);
                 }
 
-                yDwDPhVjC0.OnBufferEvent24 += new EventHandler<VideoFrameBufferEventArgs>(VideoFrameBufferCB24);
+                yDwDPhVjC0.OnBufferEvent24 += VideoFrameBufferCB24;
 
                 // Motion detection is added only after the effects filter is set up, and only when
                 // Motion_Detection is set.
@@ -113,12 +113,12 @@ namespace VisioForge.Controls.MediaPlayer
                     AddMotionDetection();
                 }
             }
-            catch
+            catch (Exception ex)
             {
                 var logger = this.Logger;
                 if (logger != null)
                 {
-                    logger.Debug(ErrorParser.GetException());
+                    logger.Debug(ex.Message);
                 }
             }
         }
@@ -189,8 +189,8 @@ namespace VisioForge.Controls.MediaPlayer
                 yDwDPhVjC0.MotionCHLThreshold = Motion_Detection.Highlight_Threshold;
                 yDwDPhVjC0.MotionMatrixWidth = Motion_Detection.Matrix_Width;
                 yDwDPhVjC0.MotionMatrixHeight = Motion_Detection.Matrix_Height;
-                yDwDPhVjC0.MotionInterval = Motion_Detection.FrameInterval;
-                yDwDPhVjC0.MotionDropFramesEnabled = Motion_Detection.DropFrames_Enabled;
+                yDwDPhVjC0.MotionFrameInterval = Motion_Detection.FrameInterval;
+                yDwDPhVjC0.MotionDropFrames = Motion_Detection.DropFrames_Enabled;
                 yDwDPhVjC0.MotionDropFramesThreshold = Motion_Detection.DropFrames_Threshold;
                 yDwDPhVjC0.Motion_Update();
                 return;
@@ -206,9 +206,9 @@ namespace VisioForge.Controls.MediaPlayer
                 QGtqr7PX2N.CompareGreyscale = Motion_Detection.Compare_Greyscale;
                 QGtqr7PX2N.CompareRed = Motion_Detection.Compare_Red;
                 QGtqr7PX2N.DropFrames = Motion_Detection.DropFrames_Enabled;
-                QGtqr7PX2N.DropFrameThreshold = Motion_Detection.DropFrames_Threshold;
+                QGtqr7PX2N.DropFramesThreshold = Motion_Detection.DropFrames_Threshold;
                 QGtqr7PX2N.FrameInterval = Motion_Detection.FrameInterval;
-                QGtqr7PX2N.LinesX = Motion_Detection.Matrix_Width;
+                QGtqr7PX2N.MatrixX = Motion_Detection.Matrix_Width;
                 QGtqr7PX2N.LinesY = Motion_Detection.Matrix_Height;
             }
         }
@@ -222,7 +222,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             if (this.O1EDGvYfNy != null)
             {
-                this.O1EDGvYfNy.Dispose();
+                this.O1EDGvYfNy.Clean();
                 this.O1EDGvYfNy = null;
             }
 
@@ -241,7 +241,7 @@ namespace VisioForge.Controls.MediaPlayer
                     GridHeight = Motion_DetectionEx.GridHeight,
                     GridWidth = Motion_DetectionEx.GridWidth,
                     HighlightColor = Motion_DetectionEx.HighlightColor,
-                    HighlightGridLines = Motion_DetectionEx.HighlightGridLines,
+                    HighlightMotionGrid = Motion_DetectionEx.HighlightMotionGrid,
                     HighlightMotionRegions = Motion_DetectionEx.HighlightMotionRegions,
                     KeepObjectsEdges = Motion_DetectionEx.KeepObjectsEdges,
                     MinObjectsHeight = Motion_DetectionEx.MinObjectsHeight,
@@ -252,8 +252,8 @@ namespace VisioForge.Controls.MediaPlayer
                 };
 
                 // Init runs only after all settings and the handler are in place.
-                O1EDGvYfNy.OnMotionDetection -= dPPqESrgxr;
-                O1EDGvYfNy.OnMotionDetection += dPPqESrgxr;
+                O1EDGvYfNy.OnMotionDetection -= AForge_MotionDetection;
+                O1EDGvYfNy.OnMotionDetection += AForge_MotionDetection;
 
                 this.O1EDGvYfNy.Init();
             }
@@ -269,7 +269,7 @@ namespace VisioForge.Controls.MediaPlayer
                 this.O1EDGvYfNy.ProcessFrame(
                     data.Frame.Data,
                     data.Frame.Width, data.Frame.Height,
-                    RAWImageColorSpaceHelper.ToPixelFormat(data.Frame.Colorspace));
+                    ToPixelFormat(data.Frame.ColorSpace));
             }
         }
 
@@ -293,7 +293,7 @@ namespace VisioForge.Controls.MediaPlayer
                 processor.InitEffects(e.AudioFormat, e.SampleRate, (byte)e.Channels);
             }
 
-            processor.Process(e.Buffer, e.BufferLen, e.SampleTime);
+            processor.Process(e.Buffer, e.BufferLen, TimeSpan.FromSeconds(e.SampleTime));
         }
 
         /// <summary>
@@ -325,7 +325,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (WamqyOnJAK != null && Audio_VUMeter_Pro_Enabled)
                 {
-                    WamqyOnJAK.ProcessDataNet(new AudioFrameBufferEventArgs(e.GetBuffer(), e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 1, e.SampleTime, e.AudioFormat));
+                    WamqyOnJAK.ProcessFrame(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 1, e.SampleTime, e.AudioFormat));
                 }
 
                 if (this.F5eThsict7 != null)
@@ -363,7 +363,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     this.F5eThsict7(
                         this,
-                        new AudioFrameBufferEventArgs(e.GetBuffer(), e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 2, e.SampleTime, e.AudioFormat));
+                        new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 2, e.SampleTime, e.AudioFormat));
                 }
             }
             catch (Exception e2)
@@ -444,9 +444,9 @@ namespace VisioForge.Controls.MediaPlayer
                     CompareGreyscale = Motion_Detection.Compare_Greyscale,
                     CompareRed = Motion_Detection.Compare_Red,
                     DropFrames = Motion_Detection.DropFrames_Enabled,
-                    DropFrameThreshold = Motion_Detection.DropFrames_Threshold,
+                    DropFramesThreshold = Motion_Detection.DropFrames_Threshold,
                     FrameInterval = Motion_Detection.FrameInterval,
-                    LinesX = Motion_Detection.Matrix_Width,
+                    MatrixX = Motion_Detection.Matrix_Width,
                     LinesY = Motion_Detection.Matrix_Height
                 };
 

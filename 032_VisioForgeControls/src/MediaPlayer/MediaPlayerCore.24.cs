@@ -47,14 +47,14 @@ namespace VisioForge.Controls.MediaPlayer
             if (this.Fv8qnR4kS8 == null)
             {
                 Accord.Vision.Detection.Cascades.FaceHaarCascade haarCascade = new Accord.Vision.Detection.Cascades.FaceHaarCascade();
-                this.Fv8qnR4kS8 = new Accord.Vision.Detection.HaarObjectDetector(haarCascade, Face_Tracking.MinimumWindowSize, Face_Tracking.SearchMode, Face_Tracking.ScaleFactor, Face_Tracking.ScalingMode);
+                this.Fv8qnR4kS8 = new Accord.Vision.Detection.HaarObjectDetector(haarCascade, Face_Tracking.MinimumWindowSize, (Accord.Vision.Detection.ObjectDetectorSearchMode)Face_Tracking.SearchMode, Face_Tracking.ScaleFactor, (Accord.Vision.Detection.ObjectDetectorScalingMode)Face_Tracking.ScalingMode);
             }
 
             if (this.L0vqgny8ca == null)
             {
                 this.L0vqgny8ca = new Accord.Vision.Tracking.Camshift()
                 {
-                    Mode = Face_Tracking.ColorMode,
+                    Mode = (Accord.Vision.Tracking.CamshiftMode)Face_Tracking.ColorMode,
                     Conservative = true,
                     AspectRatio = 1.5f
                 };
@@ -104,7 +104,7 @@ namespace VisioForge.Controls.MediaPlayer
                                         trackingObject.Rectangle.Width, trackingObject.Rectangle.Height);
                                     this.ToWT2w2ZHr(this,
                                         new AFFaceDetectionEventArgs(new[] { faceRectangle }, buffer, bufferLen, width, height,
-                                            pixelFormat, timeStamp, timeStamp, ref flag));
+                                            pixelFormat, (long)timeStamp.TotalMilliseconds, (long)timeStamp.TotalMilliseconds, ref flag));
                                 }
                             }
                         }
@@ -153,8 +153,8 @@ namespace VisioForge.Controls.MediaPlayer
                     if (this.ToWT2w2ZHr != null)
                     {
                         this.ToWT2w2ZHr(this,
-                            new AFFaceDetectionEventArgs(array, buffer, bufferLen, width, height, pixelFormat, timeStamp,
-                                timeStamp, ref flag));
+                            new AFFaceDetectionEventArgs(array, buffer, bufferLen, width, height, pixelFormat, (long)timeStamp.TotalMilliseconds,
+                                (long)timeStamp.TotalMilliseconds, ref flag));
                     }
 
                     // The next frame will go through the tracking branch.
@@ -174,7 +174,7 @@ namespace VisioForge.Controls.MediaPlayer
                     return;
                 }
 
-                this.QGtqr7PX2N.ProcessFrame(frame, this.A2lDusluZO, this.TluDZAyFM9);
+                this.QGtqr7PX2N.RunFilter(frame, this.A2lDusluZO, this.TluDZAyFM9);
             }
             catch (Exception ex)
             {
@@ -199,10 +199,10 @@ namespace VisioForge.Controls.MediaPlayer
                 return;
             }
 
-            this.jo1T09wopy(this, new MotionDetectionEventArgs(e.Level, e.Data));
+            this.jo1T09wopy(this, new MotionDetectionEventArgs(e.Level, e.Matrix));
         }
 
-        private void VideoFrameBufferCB24(object sender, VideoFrameBufferEventArgs e)
+        private void VideoFrameBufferCB24(object sender, VideoFrameBufferEventArgs2 e)
         {
             // In this case the callback passes nothing on.
             if (p6pDj8Sy31 != null && Video_Sample_Grabber_UseForVideoEffects)
@@ -210,14 +210,14 @@ namespace VisioForge.Controls.MediaPlayer
                 return;
             }
 
-            ProcessVideoFrame24(e.Frame.Data, e.Frame.DataSize, false, e.Frame.Width, e.Frame.Height, e.Frame.Stride, e.StartTime, e.StopTime, e.SourceStream);
+            ProcessVideoFrame24(e.Buffer, e.BufferLen, false, e.Width, e.Height, VisioForge.Shared.MFP.ImageHelper.GetStrideRGB24(e.Width), TimeSpan.FromTicks(e.StartTime), TimeSpan.FromTicks(e.StopTime), (sender as DSVideoEffectsPro)?.SourceStream ?? VFVideoStreamType.Main);
         }
 
 
         void VideoFrameBufferCB24SG(object sender, SampleGrabberBufferCBEventArgs e)
         {
             // The true argument marks a sample grabber frame. Its stop time is always zero.
-            ProcessVideoFrame24(e.Buffer, e.BufferLen, true, e.Width, e.Height, e.Stride, e.TimeStart, new TimeSpan(0), e.SourceStream);
+            ProcessVideoFrame24(e.Buffer, e.BufferLen, true, e.Width, e.Height, e.Stride, TimeSpan.FromSeconds(e.TimeStart), new TimeSpan(0), e.SourceStream);
         }
 
         #endregion

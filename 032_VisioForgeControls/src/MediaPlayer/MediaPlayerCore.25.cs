@@ -152,11 +152,11 @@ namespace VisioForge.Controls.MediaPlayer
                         for (int i = 0; i < FCvDmvkWZq.Count; i++)
                         {
                             IVFVideoEffect effect = FCvDmvkWZq[i];
-                            if (effect.Enabled && ((effect.StartTime <= startTime && effect.StopTime >= startTime) || (effect.StartTime == TimeSpan.Zero && effect.StopTime == TimeSpan.Zero)))
+                            if (effect.Enabled && ((effect.StartTime <= startTime.TotalMilliseconds && effect.StopTime >= startTime.TotalMilliseconds) || (effect.StartTime == 0 && effect.StopTime == 0)))
                             {
                                 try
                                 {
-                                    BQMqA2DoI0.ApplyEffect(data, width, height, stride, effect, startTime, I9YDVxIiLv);
+                                    BQMqA2DoI0.Process(data, width, height, stride, effect, startTime, I9YDVxIiLv);
                                 }
                                 catch
                                 {
@@ -225,7 +225,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // GPU processing runs after the bitmap handler, so that handler sees the frame
                 // without GPU effects.
-                if (Video_Effects_GPU_Enabled || ChromaKey != null || rHQD4NIwYa.EffectsCount > 0)
+                if (Video_Effects_GPU_Enabled || ChromaKey != null || rHQD4NIwYa.Count() > 0)
                 {
                     try
                     {
@@ -246,7 +246,7 @@ namespace VisioForge.Controls.MediaPlayer
                         VafD9Wh2lU = Marshal.AllocCoTaskMem(dataSize);
                     }
 
-                    WinAPI.CopyMemory(VafD9Wh2lU, data, dataSize);
+                    VisioForge.Shared.WIN32.Win32API.CopyMemory(VafD9Wh2lU, data, dataSize);
 
                     bool preventDefault = false;
                     VideoFrameBufferEventArgs e8 = new VideoFrameBufferEventArgs(VafD9Wh2lU, dataSize, width, height, stride, RAWImageColorSpaceHelper.ToColorSpace(format), this.VaoDLApZgC, startTime, stopTime, startTime, ref preventDefault, streamType);
@@ -275,7 +275,7 @@ namespace VisioForge.Controls.MediaPlayer
                     return;
                 }
 
-                if (e.BufferPtr == IntPtr.Zero)
+                if (e.Buffer == IntPtr.Zero)
                 {
                     return;
                 }
@@ -287,7 +287,7 @@ namespace VisioForge.Controls.MediaPlayer
                     nvUDwqJiwg = new byte[e.BufferLen];
                 }
 
-                Marshal.Copy(e.BufferPtr, nvUDwqJiwg, 0, e.BufferLen);
+                Marshal.Copy(e.Buffer, nvUDwqJiwg, 0, e.BufferLen);
                 jo1T09wopy?.Invoke(this, new MotionDetectionEventArgs(e.Similarity, nvUDwqJiwg));
             }
             catch

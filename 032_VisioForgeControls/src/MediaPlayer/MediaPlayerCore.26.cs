@@ -266,7 +266,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             bool defp = false;
 
-            var e = new VideoFrameBufferEventArgs(frame, cur_size, noTD2DcxYS, EKrDJbIb6J, 0, RAWImageColorSpace.RGB, VaoDLApZgC, TimeSpan.Zero, TimeSpan.Zero, TimeSpan.Zero, ref defp);
+            var e = new VideoFrameBufferEventArgs(frame, cur_size, noTD2DcxYS, EKrDJbIb6J, 0, RAWImageColorSpace.RGB, VaoDLApZgC, TimeSpan.Zero, TimeSpan.Zero, TimeSpan.Zero, ref defp, VFVideoStreamType.Main);
 
             FgDTUOo3QS(this, e);
 

@@ -55,7 +55,7 @@ namespace VisioForge.Controls.MediaPlayer
             // The shifts and ratio are set first and then applied in a single Update.
             this.hI9qWeHVkq[id].ZoomShiftX = shiftX;
             this.hI9qWeHVkq[id].ZoomShiftY = shiftY;
-            this.hI9qWeHVkq[id].Ratio = ratio;
+            this.hI9qWeHVkq[id].ZoomRatio = ratio;
             this.hI9qWeHVkq[id].Update(this.cnIDkQ5QQQ);
         }
 

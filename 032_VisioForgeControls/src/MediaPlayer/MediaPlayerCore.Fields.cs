@@ -97,7 +97,7 @@ namespace VisioForge.Controls.MediaPlayer
         private IBaseFilter dsColorSpaceConverter;
         private DSBaseFilter dsCustomFilterHost;
         private IDisposable dsDXVideoEffects11;
-        private VFEventWorker dsEventsFilter { get => pSWq5gOg2I; set => pSWq5gOg2I = value; }
+        private VFEventWorker dsEventsFilter;
         private DSBaseFilter dsFaceTracking;
         private IBaseFilter dsFileSourceFilter;
         private MFPMotionDetector dsMotionDetector { get => QGtqr7PX2N; set => QGtqr7PX2N = value; }
@@ -156,7 +156,7 @@ namespace VisioForge.Controls.MediaPlayer
         private AudioProcessor filter_pre_output { get => KNcqjApA2O; set => KNcqjApA2O = value; }
         private AudioProcessor filter_voice { get => OxdqvSxWYK; set => OxdqvSxWYK = value; }
         private bool FKImVEsPAI;
-        private DSNDISender FPfDRcqVB7;
+        private DSVirtualCameraSink FPfDRcqVB7;
         private bool fQcTjckTW6;
         private DSSampleGrabber FQtqZ38bsC;
         private bool frameCacheEnabled;
@@ -233,12 +233,12 @@ namespace VisioForge.Controls.MediaPlayer
         private EventHandler<EventArgs> OG5TgTBVV1 { get => OnPause; set => OnPause = value; }
         private object OmjexvaO9v;
         private List<VFOSDLayer> OonDUVtiUZ;
-        private DSBaseFilter oOnDWeep9e;
+        private DSCatFilter oOnDWeep9e;
         private Control _ownerForm;
         private AudioProcessor OxdqvSxWYK;
         private DSSampleGrabber p6pDj8Sy31;
         private VFAudioEnhancerGains[] Pghm6xJhCM;
-        private List<string> _pipSources;
+        private List<string> _pipSources { get => z7VqtMnZLI; set => z7VqtMnZLI = value; }
         private VFEventWorker pSWq5gOg2I;
         private bool PvcTPBKZg0;
         private int Q8RTbLCLFf;
@@ -278,7 +278,7 @@ namespace VisioForge.Controls.MediaPlayer
         private IBasicAudio uibqadwqpD;
         private IAMStreamSelect UKJqLx0jl8;
         private bool ULnmYAP3wq;
-        private DSBaseFilter Uo2DihpvVU;
+        private DSCatFilter Uo2DihpvVU;
         private int uv7DTdvn1U;
         private bool UvaTvvoGVJ;
         private bool V5nm3v60f5;
@@ -287,7 +287,7 @@ namespace VisioForge.Controls.MediaPlayer
         private DSVideoEffectsPro _videoEffectsFilter { get => yDwDPhVjC0; set => yDwDPhVjC0 = value; }
         private object _videoEffectsOptions;
         private MFPVideoEffectsProcessor _videoEffectsProcessor { get => BQMqA2DoI0; set => BQMqA2DoI0 = value; }
-        private List<DSBaseFilter> _videoFilters;
+        private List<string> _videoFilters { get => TMcq6AtrNI; set => TMcq6AtrNI = value; }
         private DSSampleGrabber _videoFormat;
         private IntPtr videoFormatMemory;
         private double _videoFrameRate { get => VaoDLApZgC; set => VaoDLApZgC = value; }
@@ -304,7 +304,7 @@ namespace VisioForge.Controls.MediaPlayer
         private IBaseFilter wetqdHXJwa;
         private VFMediaInfoReader wfsDstbq9Y;
         private EventHandler<EventArgs> WkIT9Rls4t;
-        private DSBaseFilter WPBDSDD8N2;
+        private DSCatFilter WPBDSDD8N2;
         private int WPmTHBsycq;
         private EventHandler<FilterEventArgs> wQJTqtFD3n { get => OnFilterAdded; set => OnFilterAdded = value; }
         private DSSampleGrabber xebqV8fcVf;
@@ -314,7 +314,7 @@ namespace VisioForge.Controls.MediaPlayer
         private TimeSpan XruDMWxSQe;
         private bool XUyDXF67KJ;
         private string yaLDhVk0eG;
-        private DSBaseFilter yDpDpXt73C;
+        private DSCatFilter yDpDpXt73C;
         private DSVideoEffectsPro yDwDPhVjC0;
         private int yjJD37sjKE;
         private EventHandler<AudioLevelEventArgs> YoHTw7sYMg { get => OnAudioLevel; set => OnAudioLevel = value; }

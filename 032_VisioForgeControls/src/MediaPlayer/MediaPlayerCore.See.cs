@@ -159,7 +159,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch (Exception ex)
             {
-                Logger?.Error(ex.GetFullMessage(), ex);
+                Logger?.Error(ex.ToString(), ex);
             }
         }
     }

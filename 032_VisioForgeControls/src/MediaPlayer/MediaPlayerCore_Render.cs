@@ -133,12 +133,12 @@ namespace VisioForge.Controls.MediaPlayer
             }
 
             rg0DchXwYU.FlipHorizontal = Video_Renderer.Flip_Horizontal;
-            rg0DchXwYU.FlipVertical = Video_Renderer.FlipVertical;
+            rg0DchXwYU.FlipVertical = Video_Renderer.Flip_Vertical;
 
             // Zoom_Ratio is set here only for EVR. ZoomRatio below is set for every renderer type.
             if (rg0DchXwYU is DSVideoRendererEVR evr)
             {
-                evr.Zoom_Ratio = Video_Renderer.Zoom_Ratio;
+                evr.ZoomRatio = Video_Renderer.Zoom_Ratio;
             }
 
             rg0DchXwYU.Aspect_Ratio_Override = Video_Renderer.Aspect_Ratio_Override;
@@ -356,7 +356,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // The splitter is looked up once and kept for later calls.
                 if (OAfq2qf1S4 == null)
                 {
-                    DSHelper.FindSplitter(cnIDkQ5QQQ, out var splitter, Logger);
+                    DSHelper.FindSplitter(cnIDkQ5QQQ, out string splitter);
 
                     // When the source filter is itself the splitter, that instance is reused
                     // instead of being looked up by name.

@@ -86,7 +86,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     // The v8 filter is removed, released and nulled so that the v9 block below
                     // runs.
-                    MFP.DSRemoveFilter(cnIDkQ5QQQ, bjCqUsMCw2);
+                    FilterGraphTools.DSRemoveFilter(cnIDkQ5QQQ, bjCqUsMCw2);
                     Marshal.ReleaseComObject(bjCqUsMCw2);
                     bjCqUsMCw2 = null;
                 }
@@ -128,7 +128,7 @@ namespace VisioForge.Controls.MediaPlayer
             int PinIndex = 0;
             while (PinIndex < SourcePins.Count())
             {
-                if (PinHelper.PinHaveThisType(SourcePins.ElementAt(PinIndex), MediaType.Audio, Logger))
+                if (PinHelper.PinHaveThisType(SourcePins[PinIndex], MediaType.Audio))
                 {
                     KqyqiWAe9D++;
                 }
@@ -291,7 +291,7 @@ namespace VisioForge.Controls.MediaPlayer
                 string message = "Unable to add VLC source filter. Please install VLC x86 (" + RedistLinks.VLCX86 + ") or x64 (" + RedistLinks.VLCX64 + ") redist, depending from your app target architecture.";
                 Logger?.Error(message);
 
-                OnVLCSourceMissing();
+                DSVLCSource.ShowRedistMessage();
 
                 return false;
             }
@@ -324,7 +324,7 @@ namespace VisioForge.Controls.MediaPlayer
             bjCqUsMCw2 = S6AqeU3ncv;
             rYBqCoBAxV = S6AqeU3ncv;
 
-            IPin pVideoPin = FindPinByMediaType(S6AqeU3ncv, PinDirection.Output, MediaType.Video, Logger);
+            IPin pVideoPin = FilterHelper.GetFreePinWithMediaType(S6AqeU3ncv, PinDirection.Output, MediaType.Video, Logger);
 
             if (pVideoPin != null)
             {
@@ -348,7 +348,7 @@ namespace VisioForge.Controls.MediaPlayer
                 pVideoPin = null;
             }
 
-            IPin pAudioPin = FindPinByMediaType(S6AqeU3ncv, PinDirection.Output, MediaType.Audio, Logger);
+            IPin pAudioPin = FilterHelper.GetFreePinWithMediaType(S6AqeU3ncv, PinDirection.Output, MediaType.Audio, Logger);
 
             if (pAudioPin != null)
             {

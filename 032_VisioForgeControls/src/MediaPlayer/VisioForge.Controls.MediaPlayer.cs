@@ -42,7 +42,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     if (OAfq2qf1S4 == null)
                     {
-                        DSHelper.FindSplitter(cnIDkQ5QQQ, out string splitter, Logger);
+                        DSHelper.FindSplitter(cnIDkQ5QQQ, out string splitter);
                         cnIDkQ5QQQ.FindFilterByName(splitter, out OAfq2qf1S4);
                     }
 

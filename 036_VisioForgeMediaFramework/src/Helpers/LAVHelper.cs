@@ -10,7 +10,7 @@ namespace VisioForge.MediaFramework.Helpers
     /// Thin static entry point that forwards a decoder filter to the media framework's all-formats
     /// switch.
     /// </summary>
-    public static class LAVHelper
+    public static partial class LAVHelper
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void EnableAllFormats(IBaseFilter filter)

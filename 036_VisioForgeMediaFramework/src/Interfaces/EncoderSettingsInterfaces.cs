@@ -48,7 +48,7 @@ namespace VisioForge.MediaFramework
         bool setEncodingFlags(bool useDTX, bool useVAD, bool useAGC, bool useDenoise);
     }
 
-    public interface ILAVVideoSettings
+    public partial interface ILAVVideoSettings
     {
         int SetHWAccel(LAVHWAccel hwAccel);
     }
