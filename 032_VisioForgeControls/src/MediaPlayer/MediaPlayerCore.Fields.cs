@@ -159,7 +159,7 @@ namespace VisioForge.Controls.MediaPlayer
         private DSVirtualCameraSink FPfDRcqVB7;
         private bool fQcTjckTW6;
         private DSSampleGrabber FQtqZ38bsC;
-        private bool frameCacheEnabled;
+        private bool frameCacheEnabled { get => lT0m5WVSst; set => lT0m5WVSst = value; }
         private DSVLCSource FrpDfbL2ZJ;
         private IBasicAudio fSWqMndchG;
         private HaarObjectDetector Fv8qnR4kS8;
@@ -212,7 +212,7 @@ namespace VisioForge.Controls.MediaPlayer
         private IDvdInfo2 MbHqDnIBJa;
         private IMediaControl mediaControl { get => jZ1DA1R7FD; set => jZ1DA1R7FD = value; }
         private IMediaEventEx mediaEvent;
-        private VFMediaInfoReader mediaInfo { get => wfsDstbq9Y; set => wfsDstbq9Y = value; }
+        private VFMediaInfoReader mediaInfo;
         private IMediaSeeking _mediaSeeking { get => M0yDv26RLA; set => M0yDv26RLA = value; }
         private IMediaSeeking mediaSeeking { get => M0yDv26RLA; set => M0yDv26RLA = value; }
         private bool mH5qcSl47h;

@@ -24,8 +24,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// <summary>
         /// Starts playback of the next entry of <see cref="FilenamesOrURL"/> (taken off the list; with the list
         /// empty, the current file again), or resumes a paused player. A licence key that fails its check stops
-        /// the start; without a key the player runs as the trial. A file source that does not exist is reported
-        /// as an error and nothing starts.
+        /// the start; without a key the player runs as the trial. A file source that does not exist (a disc folder
+        /// for DVD and Blu-ray) is reported as an error and nothing starts.
         /// </summary>
         public bool Play()
         {
@@ -53,7 +53,7 @@ namespace VisioForge.Controls.MediaPlayer
                     FilenamesOrURL.RemoveAt(0);
                 }
 
-                if (IsFileSource() && !File.Exists(vJ4m7oO1t5) && !(Source_Mode == VFMediaPlayerSource.DVD_DS && Directory.Exists(vJ4m7oO1t5)))
+                if (IsFileSource() && !File.Exists(vJ4m7oO1t5) && !((Source_Mode == VFMediaPlayerSource.DVD_DS || Source_Mode == VFMediaPlayerSource.BluRay) && Directory.Exists(vJ4m7oO1t5)))
                 {
                     Logger?.Error("File not found: " + vJ4m7oO1t5);
                     return false;

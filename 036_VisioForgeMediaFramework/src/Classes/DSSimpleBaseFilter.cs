@@ -630,7 +630,8 @@ namespace VisioForge.MediaFramework.Classes
                     // GetTypeFromCLSID does not check registration. An unregistered CLSID makes
                     // CreateInstance throw, which ends in the catch with false.
                     var driverType = Type.GetTypeFromCLSID(filterInitInfo.CLSID);
-                    this.Filter = (IBaseFilter)Activator.CreateInstance(driverType);
+                    // Without a COM host (Mono) creating an unregistered class aborts the runtime instead of throwing.
+                    this.Filter = driverType.IsCOMObject && !FilterGraphTools.IsThisComObjectInstalled(filterInitInfo.CLSID) ? null : (IBaseFilter)Activator.CreateInstance(driverType);
                 }
 
                 // A Name set beforehand wins; it is also the name the filter gets in the graph.
@@ -687,7 +688,7 @@ namespace VisioForge.MediaFramework.Classes
             try
             {
                 var driverType = Type.GetTypeFromCLSID(clsid);
-                this.Filter = (IBaseFilter)Activator.CreateInstance(driverType);
+                this.Filter = driverType.IsCOMObject && !FilterGraphTools.IsThisComObjectInstalled(clsid) ? null : (IBaseFilter)Activator.CreateInstance(driverType);
 
                 if (this.Filter == null)
                 {

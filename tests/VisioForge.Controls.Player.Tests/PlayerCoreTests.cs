@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using VisioForge.Controls.MediaPlayer;
+using VisioForge.Types;
+using Xunit;
+
+/// <summary>
+/// MediaPlayerCore's own rules, driven as a caller drives it, on the stand-in DirectShow graph (it plays no media:
+/// positions move only when set, and no DVD navigator or frame source is on this machine).
+/// </summary>
+public class PlayerCoreTests : IDisposable
+{
+    private readonly string dir = Path.Combine(Path.GetTempPath(), "playercore-" + Guid.NewGuid().ToString("N"));
+
+    private readonly MediaPlayerCore core = new MediaPlayerCore();
+
+    private readonly List<string> errors = new List<string>();
+
+    public PlayerCoreTests()
+    {
+        Directory.CreateDirectory(dir);
+        core.OnError += (s, e) => errors.Add(e.Message);
+        core.Source_Mode = VFMediaPlayerSource.File_DS;
+    }
+
+    public void Dispose()
+    {
+        core.Dispose();
+        Directory.Delete(dir, true);
+    }
+
+    /// <summary>A file no source filter here recognises: the player takes it as video and audio.</summary>
+    private string Clip(string name)
+    {
+        string path = Path.Combine(dir, name);
+        File.WriteAllBytes(path, new byte[] { 1, 2, 3, 4 });
+        return path;
+    }
+
+    private void PlayClip()
+    {
+        core.FilenamesOrURL = new List<string> { Clip("clip.avi") };
+        Assert.True(core.Play());
+    }
+
+    [Fact]
+    public void Play_FileThatDoesNotExist_IsReportedAsAnErrorAndNothingStarts()
+    {
+        string missing = Path.Combine(dir, "missing.avi");
+        bool started = false;
+        core.OnStart += (s, e) => started = true;
+        core.FilenamesOrURL = new List<string> { missing };
+
+        Assert.False(core.Play());
+
+        Assert.False(started);
+        Assert.NotEqual(VFMediaPlayerStatus.Play, core.Status);
+        Assert.Contains(errors, m => m.Contains(missing));
+    }
+
+    [Fact]
+    public void Play_TakesThePlaylistInOrder_ThenReplaysTheLastFile()
+    {
+        string missing = Path.Combine(dir, "first.avi");
+        core.FilenamesOrURL = new List<string> { missing, Clip("second.avi") };
+
+        Assert.False(core.Play());
+        Assert.True(core.Play());
+        Assert.Empty(core.FilenamesOrURL);
+        core.Stop();
+        Assert.True(core.Play());
+
+        Assert.Equal(VFMediaPlayerStatus.Play, core.Status);
+        Assert.Single(errors, m => m.Contains(missing));
+    }
+
+    [Theory]
+    [InlineData(VFMediaPlayerSource.File_DS, true)]
+    [InlineData(VFMediaPlayerSource.DVD_DS, false)]
+    public void Play_AFolder_IsASourceOnlyForTheDiscSources(VFMediaPlayerSource source, bool reported)
+    {
+        core.Source_Mode = source;
+        core.FilenamesOrURL = new List<string> { dir };
+
+        core.Play();
+
+        Assert.Equal(reported, errors.Exists(m => m.Contains("not found")));
+    }
+
+    [Fact]
+    public void Position_SetTime_IsReadBackWhilePlaying_AndIsZeroOnceStopped()
+    {
+        PlayClip();
+
+        Assert.True(core.Position_Set_Time(TimeSpan.FromMilliseconds(1500)));
+        Assert.Equal(TimeSpan.FromMilliseconds(1500), core.Position_Get_Time());
+
+        core.Stop();
+        Assert.Equal(TimeSpan.Zero, core.Position_Get_Time());
+    }
+
+    [Theory]
+    [InlineData(VFMediaPlayerSource.File_DS, true)]
+    [InlineData(VFMediaPlayerSource.LAV, true)]
+    [InlineData(VFMediaPlayerSource.File_FFMPEG, false)]
+    [InlineData(VFMediaPlayerSource.File_VLC, false)]
+    public void Position_SetFrame_OnlyForTheDirectShowFileSources(VFMediaPlayerSource source, bool seeks)
+    {
+        PlayClip();
+        core.Source_Mode = source;
+
+        Assert.Equal(seeks, core.Position_Set_Frame(25));
+    }
+
+    [Fact]
+    public void SetSpeed_WhilePlaying_KeepsPlaying_AndAZeroRateIsRefused()
+    {
+        PlayClip();
+
+        Assert.True(core.SetSpeed(2.0));
+        Assert.Equal(VFMediaPlayerStatus.Play, core.Status);
+        Assert.False(core.SetSpeed(0));
+        Assert.Equal(VFMediaPlayerStatus.Play, core.Status);
+    }
+
+    [Fact]
+    public void SetSpeed_WhilePaused_LeavesThePlayerPaused()
+    {
+        PlayClip();
+        core.Pause();
+
+        Assert.True(core.SetSpeed(0.5));
+
+        Assert.Equal(VFMediaPlayerStatus.Pause, core.Status);
+    }
+
+    [Fact]
+    public void NextFrame_PausesThePlayer_AndWithoutAFrameDurationDoesNotStep()
+    {
+        PlayClip();
+        core.Position_Set_Time(TimeSpan.FromSeconds(2));
+
+        Assert.False(core.NextFrame());
+        Assert.False(core.PreviousFrame());
+
+        Assert.Equal(VFMediaPlayerStatus.Pause, core.Status);
+        Assert.Equal(TimeSpan.FromSeconds(2), core.Position_Get_Time());
+        Assert.Contains(errors, m => m.Contains("frame duration is 0"));
+    }
+
+    [Fact]
+    public void ReversePlayback_WithNoCachedFrames_IsReportedAndTheFileKeepsPlaying()
+    {
+        core.ReversePlayback_Enabled = true;
+        PlayClip();
+
+        core.ReversePlayback_PreviousFrame();
+
+        Assert.Equal(VFMediaPlayerStatus.Play, core.Status);
+        Assert.Contains(errors, m => m.Contains("reverse playback"));
+    }
+
+    [Fact]
+    public void Play_WithALicenceKeyThatFailsItsCheck_DoesNotStart()
+    {
+        core.SetLicenseKey("not-a-key", "user", "user@example.org");
+        core.FilenamesOrURL = new List<string> { Clip("clip.avi") };
+
+        Assert.False(core.Play());
+
+        Assert.NotEqual(VFMediaPlayerStatus.Play, core.Status);
+        Assert.Contains(errors, m => m.Contains("license key"));
+    }
+}
