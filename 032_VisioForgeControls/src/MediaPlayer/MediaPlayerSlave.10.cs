@@ -6,6 +6,7 @@ using DirectShowLib;
 
 using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
+using VisioForge.MediaFramework.Interfaces;
 using VisioForge.Tools;
 using VisioForge.Tools.MediaInfo;
 using VisioForge.Types;
@@ -55,7 +56,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // The converter, not the source filter, becomes MkDVkmTWoW, so later stages attach
                 // after it.
                 MkDVkmTWoW = HcLV1pUPIH;
-                ConnectMultipleVideoStreams();
+                ayuYgHK1F();
             }
             else if (Source_Mode == VisioForge.Types.VFMediaPlayerSource.File_DS)
             {
@@ -77,7 +78,7 @@ namespace VisioForge.Controls.MediaPlayer
                         ppFileSourceFilter.Load(dYGVwJwjPH, null);
                     }
 
-                    ConnectCustomSplitter(ref SdYVA6Pk3e);
+                    AddCustomSplitter(ref SdYVA6Pk3e);
 
                     MkDVkmTWoW = SdYVA6Pk3e;
                 }
@@ -109,13 +110,13 @@ namespace VisioForge.Controls.MediaPlayer
                 PfwVuvwMPM = 0;
                 for (int i = 0; i < pins.Count(); i++)
                 {
-                    if (DSHelper.IsPinOfMediaType(pins[i], DirectShowLib.MediaType.Audio))
+                    if (DSHelper.PinHaveThisType(pins[i], DirectShowLib.MediaType.Audio))
                     {
                         PfwVuvwMPM++;
                     }
                 }
 
-                pins.Release();
+                pins.Clear();
                 pins = null;
             }
             else if (Source_Mode == VisioForge.Types.VFMediaPlayerSource.File_FFMPEG)
@@ -137,7 +138,7 @@ namespace VisioForge.Controls.MediaPlayer
                     return false;
                 }
 
-                VisioForgeRegisterInt.Register();
+                VisioForgeRegisterInt.SetRegistered();
 
                 IVFPushConfig pushConfig = SdYVA6Pk3e as IVFPushConfig;
                 // The vflip filter is set only when video effects or the sample grabber for
@@ -315,11 +316,11 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 DSNetworkSourceFFMPEG source = new VisioForge.MediaFramework.Classes.DSNetworkSourceFFMPEG();
                 source.URL = dYGVwJwjPH;
-                source.StartPosition = 0;
+                source.ForcedFrameRate = 0;
                 source.IndependentGraph = false;
                 nGUpzNUQgt = source;
 
-                nGUpzNUQgt.OnStop += GoS5C3OrTT;
+                nGUpzNUQgt.OnStop += (sender, e) => GoS5C3OrTT?.Invoke(sender, e);
 
                 if (!nGUpzNUQgt.Init(SoxpCUB1B1))
                 {
@@ -332,7 +333,7 @@ namespace VisioForge.Controls.MediaPlayer
                 SdYVA6Pk3e = nGUpzNUQgt.Filter;
                 MkDVkmTWoW = SdYVA6Pk3e;
 
-                if (!nGUpzNUQgt.Open())
+                if (!nGUpzNUQgt.InitIntf())
                 {
                     wqnV83rjyv.Error("Unable to open network stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
                     return false;
@@ -391,7 +392,7 @@ namespace VisioForge.Controls.MediaPlayer
                 return;
             }
 
-            MI4pi9ruBt.Mode = VFIPSource.Auto;
+            MI4pi9ruBt.SourceType = VFIPSource.Auto;
             MI4pi9ruBt.URL = dYGVwJwjPH;
             MI4pi9ruBt.UseFFMPEG = false;
 
@@ -404,7 +405,7 @@ namespace VisioForge.Controls.MediaPlayer
             SdYVA6Pk3e = MI4pi9ruBt.Filter;
             MkDVkmTWoW = SdYVA6Pk3e;
 
-            if (!MI4pi9ruBt.Open())
+            if (!MI4pi9ruBt.InitIntf())
             {
                 wqnV83rjyv.Error(Languages.Localization.k21geDRI4SCCT6Faq6T());
                 return;

@@ -37,20 +37,20 @@ namespace VisioForge.Controls.MediaPlayer
 
                 int hr = 0;
 
-                // URL sources take their own path below and skip both the video chain and the
+                // DVD sources take their own path below (CreateDVDSource) and skip both the video chain and the
                 // audio chain.
-                if (Source_Mode != VisioForge.Types.VFMediaPlayerSource.URL)
+                if (Source_Mode != VisioForge.Types.VFMediaPlayerSource.DVD_DS)
                 {
                     Ayr5w4hg4();
 
                     switch (Source_Mode)
                     {
-                        case VisioForge.Types.VFMediaPlayerSource.File_Path:
-                        case VisioForge.Types.VFMediaPlayerSource.File_Name:
-                        case VisioForge.Types.VFMediaPlayerSource.File_URL:
-                        case VisioForge.Types.VFMediaPlayerSource.GDCL:
-                        case VisioForge.Types.VFMediaPlayerSource.Copy:
-                            bool opened = qrwDe7jK7();
+                        case VisioForge.Types.VFMediaPlayerSource.File_DS:
+                        case VisioForge.Types.VFMediaPlayerSource.File_FFMPEG:
+                        case VisioForge.Types.VFMediaPlayerSource.File_VLC:
+                        case VisioForge.Types.VFMediaPlayerSource.Encrypted_File_DS:
+                        case VisioForge.Types.VFMediaPlayerSource.CustomSource:
+                            bool opened = OpenFileSource();
 
                             if (opened == false)
                             {
@@ -58,17 +58,17 @@ namespace VisioForge.Controls.MediaPlayer
                             }
 
                             break;
-                        case VisioForge.Types.VFMediaPlayerSource.Bluray:
-                            EThZgPPlf();
+                        case VisioForge.Types.VFMediaPlayerSource.Memory_DS:
+                            AddAsyncExSourceFilter();
                             break;
-                        case VisioForge.Types.VFMediaPlayerSource.BDA:
-                            n2NFlViK8();
+                        case VisioForge.Types.VFMediaPlayerSource.Memory_FFMPEG:
+                            AddFFMPEGMemorySourceFilter();
                             break;
-                        case VisioForge.Types.VFMediaPlayerSource.Screen_Capture:
-                            iqUWiYloy();
+                        case VisioForge.Types.VFMediaPlayerSource.MMS_WMV_DS:
+                            OpenNetworkSource();
                             break;
-                        case VisioForge.Types.VFMediaPlayerSource.Video_Capture:
-                            FKxdRES9C();
+                        case VisioForge.Types.VFMediaPlayerSource.HTTP_RTSP_VLC:
+                            OpenNetworkSourceFFMPEG();
                             break;
                     }
 
@@ -83,30 +83,30 @@ namespace VisioForge.Controls.MediaPlayer
                     if (vJsp6eOZiA) //is video?
                     {
                         // Stream info is read from kvCpMmARKi only for the file-like modes other
-                        // than GDCL, and only when it reports a video stream. Other sources leave
+                        // than the encrypted file, and only when it reports a video stream. Other sources leave
                         // the size and rate at zero for the later fallback.
-                        if (Source_Mode != VisioForge.Types.VFMediaPlayerSource.Screen_Capture && Source_Mode != VisioForge.Types.VFMediaPlayerSource.Video_Capture && Source_Mode != VisioForge.Types.VFMediaPlayerSource.Bluray && Source_Mode != VisioForge.Types.VFMediaPlayerSource.BDA && Source_Mode != VisioForge.Types.VFMediaPlayerSource.GDCL && kvCpMmARKi.Video_Streams_Count() > 0)
+                        if (Source_Mode != VisioForge.Types.VFMediaPlayerSource.MMS_WMV_DS && Source_Mode != VisioForge.Types.VFMediaPlayerSource.HTTP_RTSP_VLC && Source_Mode != VisioForge.Types.VFMediaPlayerSource.Memory_DS && Source_Mode != VisioForge.Types.VFMediaPlayerSource.Memory_FFMPEG && Source_Mode != VisioForge.Types.VFMediaPlayerSource.Encrypted_File_DS && kvCpMmARKi.Video_Streams_Count() > 0)
                         {
-                            AplpTWVwqI = aSGAUFRpkXPqcQgZwUT(kvCpMmARKi, Video_Stream_Index);
+                            AplpTWVwqI = GetVideoWidth(kvCpMmARKi, Video_Stream_Index);
                             Ec2pmde0nc = kvCpMmARKi.Video_Height(Video_Stream_Index);
-                            YdfpLSs5Qe = imf6y8R0st7HiBSq5WU(kvCpMmARKi, Video_Stream_Index);
+                            YdfpLSs5Qe = GetVideoFrameRate(kvCpMmARKi, Video_Stream_Index);
                         }
 
-                        if (Ja24rxRhqnxFirsa3OJ(Custom_Video_Decoder) == false)
+                        if (IsNullOrEmpty(Custom_Video_Decoder) == false)
                         {
                             // add decoder
                             this.SPNpyYkl1m = new VisioForge.MediaFramework.Classes.DSCatFilter();
                             SPNpyYkl1m.FilterCategory = DirectShowLib.FilterCategory.LegacyAmFilterCategory;
-                            wOV8WKRluj9RaPDZ1SJ(SPNpyYkl1m, Custom_Video_Decoder);
+                            SetCatFilterName(SPNpyYkl1m, Custom_Video_Decoder);
                             
                             bool initialized = SPNpyYkl1m.Init(SoxpCUB1B1);
 
                             // On a failed Init the decoder is disposed and nulled. The branches
-                            // below then treat it as absent and connect the default way (VOQSXosCl
-                            // or NlFRsS8Qx).
+                            // below then treat it as absent and connect the default way
+                            // (InitVideoRendererAuto*).
                             if (initialized == false)
                             {
-                                BxrhbuRyNWpjKYvYARA(wqnV83rjyv, eNXcbYR7XJC2h8G2sdH(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.hsVMxfkhBN(), Custom_Video_Decoder));
+                                LogError(wqnV83rjyv, ConcatObjects(GetStoredString8(), Custom_Video_Decoder));
                                 SPNpyYkl1m.Dispose();
                                 SPNpyYkl1m = null;
                             }
@@ -129,12 +129,12 @@ namespace VisioForge.Controls.MediaPlayer
 
                             if (SPNpyYkl1m != null)
                             {
-                                oeVgXKtMP();
+                                InitVideoRendererClassic_WithSampleGrabber();
                             }
                         }
                         else if (SPNpyYkl1m != null)
                         {
-                            ciaUvJ2ZJ();
+                            InitVideoRendererClassic();
                         }
 
                         // The renderer is initialized only once. An existing aTjpcrQq0Q is reused.
@@ -147,12 +147,12 @@ namespace VisioForge.Controls.MediaPlayer
                         {
                             if (SPNpyYkl1m == null)
                             {
-                                VOQSXosCl();
+                                InitVideoRendererAuto_WithSampleGrabber();
                             }
                         }
                         else if (SPNpyYkl1m == null)
                         {
-                            NlFRsS8Qx();
+                            InitVideoRendererAuto();
                         }
 
                         // With no entries in XnnVHj48h5, the single renderer is updated. Otherwise
@@ -168,7 +168,7 @@ namespace VisioForge.Controls.MediaPlayer
                         {
                             if (MultiScreen_Enabled)
                             {
-                                WKCrUW5en();
+                                InitScreenRendering();
                             }
                         }
 
@@ -176,7 +176,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                         if (Debug_Mode)
                         {
-                            Yk1UjHRaYH4CeEymasx(SoxpCUB1B1, eNXcbYR7XJC2h8G2sdH(Debug_Dir, "play0.grf"));
+                            SaveGraphFile(SoxpCUB1B1, ConcatObjects(Debug_Dir, "play0.grf"));
                             // Debug file paths are built by plain concatenation, so Debug_Dir must
                             // end with a path separator.
                             VisioForge.MediaFramework.FilterGraphTools.SaveGraphAsText(SoxpCUB1B1, Debug_Dir + @"play0.txt");
@@ -189,15 +189,15 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     Ayr5w4hg4();
 
-                    gG0e0NXhH();
+                    CreateDVDSource();
                 }
 
-                if (Source_Mode != VisioForge.Types.VFMediaPlayerSource.URL)
+                if (Source_Mode != VisioForge.Types.VFMediaPlayerSource.DVD_DS)
                 {
                     // The audio chain is built when a source builder flagged audio or the file
                     // format is one of the listed audio types. Otherwise nothing below runs for
                     // audio.
-                    if (DJH5tWwjCV == true || (string)P6FkSER6OXKUZKdYQJ4(kvCpMmARKi) == "MP3" || (string)P6FkSER6OXKUZKdYQJ4(kvCpMmARKi) == "MP2" || (string)P6FkSER6OXKUZKdYQJ4(kvCpMmARKi) == "WMA" || kvCpMmARKi.FileFormat == "WAV" || kvCpMmARKi.FileFormat == "OGG" || (string)P6FkSER6OXKUZKdYQJ4(kvCpMmARKi) == "AAC" || kvCpMmARKi.FileFormat == "M4A")
+                    if (DJH5tWwjCV == true || (string)GetFileFormat(kvCpMmARKi) == "MP3" || (string)GetFileFormat(kvCpMmARKi) == "MP2" || (string)GetFileFormat(kvCpMmARKi) == "WMA" || kvCpMmARKi.FileFormat == "WAV" || kvCpMmARKi.FileFormat == "OGG" || (string)GetFileFormat(kvCpMmARKi) == "AAC" || kvCpMmARKi.FileFormat == "M4A")
                     {
                         if (Audio_Play == true)
                         {
@@ -207,40 +207,40 @@ namespace VisioForge.Controls.MediaPlayer
 
                             if (MaximalSpeedPlayback)
                             {
-                                aal9edIV0();
+                                _AddNullRenderers();
                             }
                             else
                             {
-                                vnxJh707Q();
+                                _AddRenderers();
                             }
 
                             if (Audio_Effects_Enabled)
                             {
-                                vaK1m8bhp();
+                                AddAudioEffects();
                             }
 
                             // The sample grabber is also inserted when either VU meter is enabled.
                             // It goes in before d0LqrJQeo, and the meters are added after.
                             if (Audio_Sample_Grabber_Enabled || Audio_VUMeter_Enabled || Audio_VUMeter_Pro_Enabled)
                             {
-                                EEeTk0Q3u();
+                                CreateAudioSampleGrabbers();
                             }
 
-                            d0LqrJQeo();
+                            RenderAudioStreams();
 
                             if (Audio_VUMeter_Enabled)
                             {
-                                AeZL0eHi5();
+                                StartVUMeter();
                             }
 
                             if (Audio_VUMeter_Pro_Enabled)
                             {
-                                ivZurco4Z();
+                                StartProVUMeter();
                             }
 
-                            XWqsNFKpn();
+                            _AddAudioInputFiles();
 
-                            ubOl9oSvg();
+                            _InitInterfaces();
                         }
                     }
                 }
@@ -254,13 +254,13 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (Barcode_Reader_Enabled)
                 {
-                    aUdAlUaax();
+                    InitBarcodeReader();
                 }
 
                 if (Debug_Mode)
                 {
-                    VisioForge.MediaFramework.FilterGraphTools.SaveGraphFile(SoxpCUB1B1, (string)eNXcbYR7XJC2h8G2sdH(Debug_Dir, @"play_run.grf"));
-                    zSbt1eRgSmNioCZaLDw(SoxpCUB1B1, Debug_Dir + @"play_run.txt");
+                    VisioForge.MediaFramework.FilterGraphTools.SaveGraphFile(SoxpCUB1B1, (string)ConcatObjects(Debug_Dir, @"play_run.grf"));
+                    SaveGraphAsText(SoxpCUB1B1, Debug_Dir + @"play_run.txt");
                 }
 
                 if (Selection_Active)
@@ -288,8 +288,8 @@ namespace VisioForge.Controls.MediaPlayer
 
                     if (mediaFilter != null)
                     {
-                        i1rhISRBpuHstsIYM20(mediaFilter, null);
-                        IadqsNR5n2cZfTMeS7Z(mediaFilter);
+                        SetSyncSource(mediaFilter, null);
+                        ReleaseComObject(mediaFilter);
                         mediaFilter = null;
                     }
                 }
@@ -311,7 +311,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     // A frame rate below 0.01 counts as unset. Values that the source info already
                     // supplied are never overwritten.
-                    if (dJMnCMRmkoFf85opNnT(YdfpLSs5Qe) < 0.01)
+                    if (Abs(YdfpLSs5Qe) < 0.01)
                     {
                         YdfpLSs5Qe = aAtpwZCTOf.FrameRate;
                     }
@@ -328,8 +328,8 @@ namespace VisioForge.Controls.MediaPlayer
                     {
                         if (Debug_Mode)
                         {
-                            Yk1UjHRaYH4CeEymasx(SoxpCUB1B1, Debug_Dir + @"play_run_false.grf");
-                            zSbt1eRgSmNioCZaLDw(SoxpCUB1B1, eNXcbYR7XJC2h8G2sdH(Debug_Dir, @"play_run_false.txt"));
+                            SaveGraphFile(SoxpCUB1B1, Debug_Dir + @"play_run_false.grf");
+                            SaveGraphAsText(SoxpCUB1B1, ConcatObjects(Debug_Dir, @"play_run_false.txt"));
                         }
 
                         DirectShowLib.FilterState state;
@@ -347,8 +347,8 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (Debug_Mode)
                 {
-                    Yk1UjHRaYH4CeEymasx(SoxpCUB1B1, Debug_Dir + @"play_last.grf");
-                    zSbt1eRgSmNioCZaLDw(SoxpCUB1B1, eNXcbYR7XJC2h8G2sdH(Debug_Dir, "play_last.txt"));
+                    SaveGraphFile(SoxpCUB1B1, Debug_Dir + @"play_last.grf");
+                    SaveGraphAsText(SoxpCUB1B1, ConcatObjects(Debug_Dir, "play_last.txt"));
                 }
             }
             catch (System.Exception ex)
@@ -407,7 +407,7 @@ namespace VisioForge.Controls.MediaPlayer
                 if (clonedVideoOut == null) 
                 {
                     // A failure here skips only this window. The loop continues with the next map.
-                    BxrhbuRyNWpjKYvYARA(wqnV83rjyv, string.Concat("Unable to get mapped pin ", i));
+                    LogError(wqnV83rjyv, string.Concat("Unable to get mapped pin ", i));
                     continue;
                 }
 
@@ -417,18 +417,18 @@ namespace VisioForge.Controls.MediaPlayer
 
                 MultipleVideoStreamsMap map = KSp5oUeJQ3[i];
                 VisioForge.MediaFramework.Classes.DSScreen screen = new VisioForge.MediaFramework.Classes.DSScreen();
-                jb6e2tREI5Zsu6gSq7c(screen, EyamijRKDlq8KAp9sx9(KSp5oUeJQ3[i]));
-                QkDBFnRzndXgWHiBgF3(screen, Video_Renderer);
-                zYg9DLnDkCy5J1qB85K(screen, Video_Renderer_Stretch);
+                SetScreenHandle(screen, GetMapScreenHandle(KSp5oUeJQ3[i]));
+                SetScreenRenderer(screen, Video_Renderer);
+                SetScreenStretch(screen, Video_Renderer_Stretch);
                 screen.VideoInWidth = cWidth;
-                xrSMaPRZyN0XiukPcjw(screen, cHeight);
-                J7MBb0nRha6uAEaXBYV(screen, GCHgC2nFIj5P6FLs5oo(KSp5oUeJQ3[i]));
-                screen.Height = WrQ6oAnnZQ8H9vVrNAn(KSp5oUeJQ3[i]);
-                VtxICYny9sembFMq4cB(map, screen);
+                SetScreenVideoInHeight(screen, cHeight);
+                SetScreenWidth(screen, GetMapScreenWidth(KSp5oUeJQ3[i]));
+                screen.Height = GetMapScreenHeight(KSp5oUeJQ3[i]);
+                SetMapScreen(map, screen);
 
                 // The screen's filter is added to the graph before its input pin is requested and
                 // connected.
-                hpUXaqn2gkHPKTf6pS3(x7ADCOndKApbItMk6wG(KSp5oUeJQ3[i]), SoxpCUB1B1, 0);
+                InitScreenRenderer(GetMapScreen(KSp5oUeJQ3[i]), SoxpCUB1B1, 0);
 
                 // Connect!
                 DirectShowLib.IPin pinIn;
@@ -436,7 +436,7 @@ namespace VisioForge.Controls.MediaPlayer
                 int hr = SoxpCUB1B1.Connect(clonedVideoOut, pinIn);
                 if (hr != 0) 
                 {
-                    BxrhbuRyNWpjKYvYARA(wqnV83rjyv, string.Concat("Unable to connect mapped pins ", i));
+                    LogError(wqnV83rjyv, string.Concat("Unable to connect mapped pins ", i));
                     continue;
                 }
             }
@@ -475,12 +475,12 @@ namespace VisioForge.Controls.MediaPlayer
 
                     if (pin != null)
                     {
-                        IadqsNR5n2cZfTMeS7Z(pin);
+                        ReleaseComObject(pin);
                         pin = null;
                         continue;
                     }
 
-                    if (jpgQYJRbLyUM4NMHGrb(pinList[i], DirectShowLib.MediaType.Texts))
+                    if (PinHasType(pinList[i], DirectShowLib.MediaType.Texts))
                     {
                         pin = pinList[i];
                         pinList.Used[i] = true;
@@ -499,7 +499,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // one is held at a time.
                 if (hprVZGcpi9 != null)
                 {
-                    JpQkJSnCRWkRiCWXNet(hprVZGcpi9);
+                    ClearSimpleFilter(hprVZGcpi9);
                     hprVZGcpi9.Dispose();
                     hprVZGcpi9 = null;
                 }
@@ -517,18 +517,18 @@ namespace VisioForge.Controls.MediaPlayer
                 hprVZGcpi9.GetInPin(2, out textPin);
 
                 int hr;
-                // If the first connect attempt fails, YAYsCGRUCB3IyPpQjKw is tried as a second
+                // If the first connect attempt fails, ConnectPins is tried as a second
                 // attempt.
-                hr = Bu1VrbnsKWca3MmJjAl(SoxpCUB1B1, pin, textPin, null);
+                hr = ConnectPinsDirect(SoxpCUB1B1, pin, textPin, null);
 
                 if (hr != 0)
                 {
-                    hr = YAYsCGRUCB3IyPpQjKw(SoxpCUB1B1, pin, textPin);
+                    hr = ConnectPins(SoxpCUB1B1, pin, textPin);
                 }
 
                 if (textPin != null)
                 {
-                    IadqsNR5n2cZfTMeS7Z(textPin);
+                    ReleaseComObject(textPin);
                     textPin = null;
                 }
 
@@ -546,7 +546,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // releases above.
                 if (pin != null)
                 {
-                    IadqsNR5n2cZfTMeS7Z(pin);
+                    ReleaseComObject(pin);
                     pin = null;
                 }
 
@@ -579,25 +579,25 @@ namespace VisioForge.Controls.MediaPlayer
 
             aTjpcrQq0Q.ForceRect = false;
             aTjpcrQq0Q.FlipHorizontal = Video_Renderer_Flip_Horizontal;
-            q27rS1nq61hm5HvrWbh(aTjpcrQq0Q, Video_Renderer_Flip_Vertical);
+            SetScreenFlipVertical(aTjpcrQq0Q, Video_Renderer_Flip_Vertical);
 
             aTjpcrQq0Q.Aspect_Ratio_Override = Video_Renderer_Aspect_Ratio_Override;
             aTjpcrQq0Q.Aspect_Ratio_X = Video_Renderer_Aspect_Ratio_X;
-            TdWTOKnXoGnKPAkhwZ8(aTjpcrQq0Q, Video_Renderer_Aspect_Ratio_Y);
+            SetScreenAspectRatioY(aTjpcrQq0Q, Video_Renderer_Aspect_Ratio_Y);
 
-            QkDBFnRzndXgWHiBgF3(aTjpcrQq0Q, Video_Renderer);
+            SetScreenRenderer(aTjpcrQq0Q, Video_Renderer);
             aTjpcrQq0Q.RotationAngle = Video_Renderer_RotationAngle;
-            XfJ97nnvIuv4feMeMEb(aTjpcrQq0Q, Video_Renderer_BackgroundColor);
+            SetScreenBackgroundColor(aTjpcrQq0Q, Video_Renderer_BackgroundColor);
                        
             if (this.MxH5cwg1gM != null)
             {
                 aTjpcrQq0Q.Height = MxH5cwg1gM.Height;
                 aTjpcrQq0Q.Width = MxH5cwg1gM.Width;
 
-                // The host window's handle is used only when JHN9IsnkRMbc4hVlaAv allows it.
+                // The host window's handle is used only when IsControlHandleCreated allows it.
                 // Otherwise the handle stays zero, and the error is logged for every renderer
                 // except Video_Mixing.
-                if (JHN9IsnkRMbc4hVlaAv(MxH5cwg1gM))
+                if (IsControlHandleCreated(MxH5cwg1gM))
                 {
                     aTjpcrQq0Q.ScreenHandle = MxH5cwg1gM.Handle;
                 }
@@ -616,14 +616,14 @@ namespace VisioForge.Controls.MediaPlayer
             else
             {
                 // Without a host control, the screen gets zero size and a zero handle.
-                lwmricnw9yHXxQj5SXN(aTjpcrQq0Q, 0);
-                J7MBb0nRha6uAEaXBYV(aTjpcrQq0Q, 0);
-                jb6e2tREI5Zsu6gSq7c(aTjpcrQq0Q, System.IntPtr.Zero);
+                SetScreenHeight(aTjpcrQq0Q, 0);
+                SetScreenWidth(aTjpcrQq0Q, 0);
+                SetScreenHandle(aTjpcrQq0Q, System.IntPtr.Zero);
             }
 
-            aTjpcrQq0Q.Stretch = Video_Renderer_Stretch;
+            aTjpcrQq0Q.Stretch = Video_Renderer_Stretch ? VisioForge.Types.VFVideoRendererStretchMode.Stretch : VisioForge.Types.VFVideoRendererStretchMode.Letterbox;
             aTjpcrQq0Q.ZoomRatio = ygtpqjy4jC;
-            UquPlNnuFgTHPp4urUE(aTjpcrQq0Q, x3mp4Gqtth);
+            SetScreenZoomShiftX(aTjpcrQq0Q, x3mp4Gqtth);
             aTjpcrQq0Q.ZoomShiftY = ehMpeZAWBc;
 
             aTjpcrQq0Q.DeinterlaceMode = Video_Renderer_Deinterlace_Mode;
@@ -641,10 +641,10 @@ namespace VisioForge.Controls.MediaPlayer
                 XuX51DPc7r();
                 VNVjlgjlK();
 
-                aaCFlTRknXbqwAKKWJl(aTjpcrQq0Q, AplpTWVwqI);
+                SetScreenVideoInWidth(aTjpcrQq0Q, AplpTWVwqI);
                 aTjpcrQq0Q.VideoInHeight = Ec2pmde0nc;
 
-                QkDBFnRzndXgWHiBgF3(aTjpcrQq0Q, Video_Renderer);
+                SetScreenRenderer(aTjpcrQq0Q, Video_Renderer);
 
                 aTjpcrQq0Q.InitRenderer(SoxpCUB1B1, 2);
             }
@@ -652,7 +652,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // Failures are logged, not rethrown, so Start continues with aTjpcrQq0Q possibly
                 // only partly set up.
-                BxrhbuRyNWpjKYvYARA(wqnV83rjyv, Q1rKO4nZZdlBE5YFPDg());
+                LogError(wqnV83rjyv, Q1rKO4nZZdlBE5YFPDg());
             }
         }
 

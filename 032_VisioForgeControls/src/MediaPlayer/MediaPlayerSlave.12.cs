@@ -77,7 +77,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     // Passed by ref and may replace SdYVA6Pk3e, so MkDVkmTWoW is assigned only
                     // afterwards.
-                    f19NHKDdi(ref SdYVA6Pk3e);
+                    AddCustomSplitter(ref SdYVA6Pk3e);
                 }
 
                 MkDVkmTWoW = SdYVA6Pk3e;
@@ -113,7 +113,7 @@ namespace VisioForge.Controls.MediaPlayer
                         return false;
                     }
 
-                    nL0hxvRWnAsesKO5ypZ(ffmpeginput);
+                    SetRegistered(ffmpeginput);
 
                     // Push configuration is optional. Without it the stream is never set on this
                     // filter, but the method still succeeds.
@@ -164,7 +164,7 @@ namespace VisioForge.Controls.MediaPlayer
                 return;
             }
 
-            var result = exvWfsnfdib9dxerxN6(KWCVae8C9J, Source_Stream, Source_Stream_Size);
+            var result = SetLoadFromStream(KWCVae8C9J, Source_Stream, Source_Stream_Size);
             if (result != 0)
             {
                 wqnV83rjyv.Error(gRB2Upn1nRL8Erbnp3O());
@@ -193,7 +193,7 @@ namespace VisioForge.Controls.MediaPlayer
                 return;
             }
 
-            if (nZmwDrRSdTuwtUknlKN())
+            if (IsX64App())
             {
                 wqnV83rjyv.Error("Audio effects not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
                 return;

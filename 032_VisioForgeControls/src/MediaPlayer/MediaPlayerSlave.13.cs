@@ -24,13 +24,13 @@ namespace VisioForge.Controls.MediaPlayer
             // repeated calls do not stack tees.
             if (PUfVLkaDfj != null)
             {
-                DSHelper.EraseGraph(PUfVLkaDfj);
+                PUfVLkaDfj.Clear();
                 PUfVLkaDfj.Dispose();
                 PUfVLkaDfj = null;
             }
 
             PUfVLkaDfj = new DSInfTee() { Name = "Screen Inf Tee" };
-            PUfVLkaDfj.AddToGraph(SoxpCUB1B1);
+            PUfVLkaDfj.Init(SoxpCUB1B1);
 
             // The tee is spliced between renderer input pin 1 and whatever feeds it: that link is
             // broken, the upstream pin feeds the tee, and tee output 1 goes back to the renderer.
@@ -50,7 +50,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             this.SoxpCUB1B1.Disconnect(ppTo);
             this.SoxpCUB1B1.Disconnect(ppFrom);
-            this.PUfVLkaDfj.ConnectInput(this.SoxpCUB1B1, ppFrom);
+            this.PUfVLkaDfj.ConnectIn(this.SoxpCUB1B1, ppFrom);
 
             // ppFrom is released here because the variable is reused for the tee's output pin.
             if (ppFrom != null)
@@ -87,7 +87,7 @@ namespace VisioForge.Controls.MediaPlayer
                 screen.VideoInWidth = this.AplpTWVwqI;
                 screen.VideoInHeight = this.Ec2pmde0nc;
                 screen.Renderer = this.Video_Renderer;
-                screen.Init(this.SoxpCUB1B1, 0);
+                screen.InitRenderer(this.SoxpCUB1B1, 0);
 
                 // Pins from the previous pass are released before the variables are reused, so
                 // each COM reference is dropped once.
@@ -279,7 +279,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // nothing is rendered.
                 if (this.aTjpcrQq0Q == null)
                 {
-                    this.CreateScreenRenderer();
+                    this.hyQP8BaoD();
                 }
 
                 if (this.aTjpcrQq0Q == null)
@@ -374,7 +374,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // if the renderer still does not exist or the first stage failed.
                 if (this.aTjpcrQq0Q == null)
                 {
-                    this.CreateScreenRenderer();
+                    this.hyQP8BaoD();
                 }
 
                 if (this.aTjpcrQq0Q == null)

@@ -64,19 +64,19 @@ namespace VisioForge.Controls.MediaPlayer
                         switch (aud_stream_start_pin)
                         {
                             case 1:
-                                LAb44TQrd(fsrc2, i3FVeygl1N.Filter);
+                                RenderFilterToRenderer(fsrc2, i3FVeygl1N.Filter);
                                 v1d5vqgiEN.RenderStream(null, MediaType.Audio, i3FVeygl1N.Filter, null, YYhV5K0rHH);
                                 break;
                             case 2:
-                                LAb44TQrd(fsrc2, VKoV6xpZsq.Filter);
+                                RenderFilterToRenderer(fsrc2, VKoV6xpZsq.Filter);
                                 v1d5vqgiEN.RenderStream(null, MediaType.Audio, VKoV6xpZsq.Filter, null, Vf0Vp5ArTk);
                                 break;
                             case 3:
-                                LAb44TQrd(fsrc2, S17VmJnHSo.Filter);
+                                RenderFilterToRenderer(fsrc2, S17VmJnHSo.Filter);
                                 v1d5vqgiEN.RenderStream(null, MediaType.Audio, S17VmJnHSo.Filter, null, eBMVVh8lQK);
                                 break;
                             case 4:
-                                LAb44TQrd(fsrc2, edlVTG1TMw.Filter);
+                                RenderFilterToRenderer(fsrc2, edlVTG1TMw.Filter);
                                 v1d5vqgiEN.RenderStream(null, MediaType.Audio, edlVTG1TMw.Filter, null, B86V34s0u9);
                                 break;
                         }
@@ -86,16 +86,16 @@ namespace VisioForge.Controls.MediaPlayer
                         switch (aud_stream_start_pin)
                         {
                             case 1:
-                                LAb44TQrd(fsrc2, YYhV5K0rHH);
+                                RenderFilterToRenderer(fsrc2, YYhV5K0rHH);
                                 break;
                             case 2:
-                                LAb44TQrd(fsrc2, Vf0Vp5ArTk);
+                                RenderFilterToRenderer(fsrc2, Vf0Vp5ArTk);
                                 break;
                             case 3:
-                                LAb44TQrd(fsrc2, eBMVVh8lQK);
+                                RenderFilterToRenderer(fsrc2, eBMVVh8lQK);
                                 break;
                             case 4:
-                                LAb44TQrd(fsrc2, B86V34s0u9);
+                                RenderFilterToRenderer(fsrc2, B86V34s0u9);
                                 break;
                         }
                     }

@@ -31,7 +31,7 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                     else
                     {
-                        PfwVuvwMPM = kvCpMmARKi.AudioStreams.Count;
+                        PfwVuvwMPM = kvCpMmARKi.Audio_Streams_Count();
                     }
                 }
 

@@ -38,7 +38,7 @@ namespace VisioForge.Controls.MediaPlayer
                 }
 
                 // A failed directory selection is only logged, and graph building carries on.
-                int _hr = ciKp78Grvu.SetDvdDirectory(dYGVwJwjPH);
+                int _hr = ciKp78Grvu.SetDVDDirectory(dYGVwJwjPH);
                 if (_hr != 0)
                 {
                     MediaFramework.Classes.HRESULTHelper.WriteHRError(wqnV83rjyv, _hr);
@@ -56,7 +56,7 @@ namespace VisioForge.Controls.MediaPlayer
                     kvCpMmARKi.DVD_Fill_Title_Info(0);
 
                     AplpTWVwqI = kvCpMmARKi.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
-                    Ec2pmde0nc = FWw949Rus7Suw3xs1fV(kvCpMmARKi);
+                    Ec2pmde0nc = GetDvdSourceResolutionY(kvCpMmARKi);
                 }
 
                 vJsp6eOZiA = true;
@@ -68,7 +68,7 @@ namespace VisioForge.Controls.MediaPlayer
                     {
                         // The previous custom decoder is taken out of the graph and disposed
                         // before a new one replaces it.
-                        JpQkJSnCRWkRiCWXNet(SPNpyYkl1m);
+                        ClearSimpleFilter(SPNpyYkl1m);
                         SPNpyYkl1m.Dispose();
                     }
 
@@ -77,10 +77,10 @@ namespace VisioForge.Controls.MediaPlayer
 
                     // If the custom decoder cannot be added, it is released and the field cleared,
                     // so the check below takes the default decoder path.
-                    if (!ijwaiZynxtf5eks6bIh(SPNpyYkl1m, SoxpCUB1B1))
+                    if (!InitCatFilter(SPNpyYkl1m, SoxpCUB1B1))
                     {
-                        wqnV83rjyv.Error(eNXcbYR7XJC2h8G2sdH(oHnTMJyy7Ku0p3SDKtQ(), Custom_Video_Decoder));
-                        XpPFfcydXNV9L6lp7Ke(SPNpyYkl1m);
+                        wqnV83rjyv.Error(ConcatObjects(oHnTMJyy7Ku0p3SDKtQ(), Custom_Video_Decoder));
+                        DisposeCatFilter(SPNpyYkl1m);
                         SPNpyYkl1m = null;
                     }
                 }
@@ -98,7 +98,7 @@ namespace VisioForge.Controls.MediaPlayer
                 if (Video_Renderer == VFVideoRendererInternal.EVR)
                 {
                     wqnV83rjyv.Error(Qw3UFFy2A2MbHnYNLm1());
-                    JbeXBEyCEosSNWvhh79(Qw3UFFy2A2MbHnYNLm1());
+                    ShowMessage(Qw3UFFy2A2MbHnYNLm1());
                     return;
                 }
 
@@ -117,14 +117,14 @@ namespace VisioForge.Controls.MediaPlayer
 
                     if (SPNpyYkl1m != null)
                     {
-                        oeVgXKtMP();
+                        InitVideoRendererClassic_WithSampleGrabber();
                     }
                 }
                 else
                 {
                     if (SPNpyYkl1m != null)
                     {
-                        ciaUvJ2ZJ();
+                        InitVideoRendererClassic();
                     }
                 }
 
@@ -139,11 +139,11 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     if (Video_Effects_Enabled)
                     {
-                        VOQSXosCl();
+                        InitVideoRendererAuto_WithSampleGrabber();
                     }
                     else
                     {
-                        NlFRsS8Qx();
+                        InitVideoRendererAuto();
                     }
                 }
 
@@ -202,7 +202,7 @@ namespace VisioForge.Controls.MediaPlayer
                 _hr = v1d5vqgiEN.RenderStream(null, null, SdYVA6Pk3e, null, connectedFilter);
                 if (_hr != 0)
                 {
-                    BxrhbuRyNWpjKYvYARA(wqnV83rjyv, wRKk8wyqJjV6dajMEBC());
+                    LogError(wqnV83rjyv, wRKk8wyqJjV6dajMEBC());
                 }
 
                 int inputPins, outputPins;
@@ -218,7 +218,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch
             {
-                BxrhbuRyNWpjKYvYARA(wqnV83rjyv, wRKk8wyqJjV6dajMEBC());
+                LogError(wqnV83rjyv, wRKk8wyqJjV6dajMEBC());
             }
         }
 
@@ -235,16 +235,16 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (MaximalSpeedPlayback)
                 {
-                    aal9edIV0();
+                    _AddNullRenderers();
                 }
                 else
                 {
-                    vnxJh707Q();
+                    _AddRenderers();
                 }
 
                 if (Audio_Effects_Enabled)
                 {
-                    vaK1m8bhp();
+                    AddAudioEffects();
                 }
 
                 // Both VU meters take their audio format from the first grabber, so the grabbers
@@ -254,7 +254,7 @@ namespace VisioForge.Controls.MediaPlayer
                     CreateAudioSampleGrabbers();
                 }
 
-                d0LqrJQeo();
+                RenderAudioStreams();
 
                 if (Audio_VUMeter_Enabled)
                 {
@@ -266,9 +266,9 @@ namespace VisioForge.Controls.MediaPlayer
                     StartProVUMeter();
                 }
 
-                XWqsNFKpn();
+                _AddAudioInputFiles();
 
-                ubOl9oSvg();
+                _InitInterfaces();
             }
             catch
             {
@@ -394,11 +394,11 @@ namespace VisioForge.Controls.MediaPlayer
                     gfFVG8vqAB = new DSVUMeter();
                 }
 
-                gfFVG8vqAB.SampleRate = n3BXX3yxaXwRJqLO0yr(UXeVNaQejb);
-                gfFVG8vqAB.Channels = tnP4K1yYUW6mtIMExpr(UXeVNaQejb);
-                gfFVG8vqAB.BytesPerSecond = rYkf2DyfO4i3h6T8g3b(UXeVNaQejb);
-                fsbwr2y7sZHBEYhHWsM(gfFVG8vqAB, VcRdXQy1SBjXEYI49UJ(UXeVNaQejb));
-                gfFVG8vqAB.BlockAlign = HirG2yyHP4YZKH0hNIq(UXeVNaQejb);
+                gfFVG8vqAB.SampleRate = GetSampleGrabberSampleRate(UXeVNaQejb);
+                gfFVG8vqAB.Channels = GetSampleGrabberChannels(UXeVNaQejb);
+                gfFVG8vqAB.BytesPerSecond = GetSampleGrabberBytesPerSecond(UXeVNaQejb);
+                SetVUMeterBitsPerSample(gfFVG8vqAB, GetSampleGrabberBitsPerSample(UXeVNaQejb));
+                gfFVG8vqAB.BlockAlign = GetSampleGrabberBlockAlign(UXeVNaQejb);
 
                 gfFVG8vqAB.OnAudioVUMeter -= HHC5QKKHUH;
                 gfFVG8vqAB.OnAudioVUMeter += HHC5QKKHUH;
@@ -424,10 +424,10 @@ namespace VisioForge.Controls.MediaPlayer
                     v3PVIg4BsA = new VisioForge.Shared.NAudio.VisioForge.NAVUMeter();
                 }
 
-                BFR76JyU18BYHJR0YVL(v3PVIg4BsA, n3BXX3yxaXwRJqLO0yr(UXeVNaQejb));
+                SetNAVUMeterSampleRate(v3PVIg4BsA, GetSampleGrabberSampleRate(UXeVNaQejb));
                 v3PVIg4BsA.Channels = UXeVNaQejb.Channels;
-                v3PVIg4BsA.BitsPerSample = VcRdXQy1SBjXEYI49UJ(UXeVNaQejb);
-                EGs9pOy5hkE0vC1698O(v3PVIg4BsA, dWgVcsBEFx);
+                v3PVIg4BsA.BitsPerSample = GetSampleGrabberBitsPerSample(UXeVNaQejb);
+                SetNAVUMeterVolume(v3PVIg4BsA, dWgVcsBEFx);
 
                 v3PVIg4BsA.OnAudioVolume -= Ktk5ORYnXe;
                 v3PVIg4BsA.OnAudioVolume += Ktk5ORYnXe;
@@ -438,7 +438,7 @@ namespace VisioForge.Controls.MediaPlayer
                 v3PVIg4BsA.OnMaximumCalculated -= dJq5bXK0wu;
                 v3PVIg4BsA.OnMaximumCalculated += dJq5bXK0wu;
 
-                FnHaODyGysKlcP2hF7X(v3PVIg4BsA);
+                InitNAVUMeter(v3PVIg4BsA);
             }
             catch
             {

@@ -45,7 +45,7 @@ namespace VisioForge.Controls.MediaPlayer
                                 // lines.
                                 this.i3FVeygl1N.Filters_Get(id).DS_Echo_Feedback = feedback;
                                 this.i3FVeygl1N.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Echo_PanDelay = panDelay;
+                                this.i3FVeygl1N.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
                                 this.i3FVeygl1N.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
                                 this.i3FVeygl1N.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
                                 this.i3FVeygl1N.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
@@ -55,7 +55,7 @@ namespace VisioForge.Controls.MediaPlayer
                             {
                                 this.VKoV6xpZsq.Filters_Get(id).DS_Echo_Feedback = feedback;
                                 this.VKoV6xpZsq.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Echo_PanDelay = panDelay;
+                                this.VKoV6xpZsq.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
                                 this.VKoV6xpZsq.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
                                 this.VKoV6xpZsq.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
                                 this.VKoV6xpZsq.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
@@ -65,7 +65,7 @@ namespace VisioForge.Controls.MediaPlayer
                             {
                                 this.S17VmJnHSo.Filters_Get(id).DS_Echo_Feedback = feedback;
                                 this.S17VmJnHSo.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Echo_PanDelay = panDelay;
+                                this.S17VmJnHSo.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
                                 this.S17VmJnHSo.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
                                 this.S17VmJnHSo.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
                                 this.S17VmJnHSo.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
@@ -75,7 +75,7 @@ namespace VisioForge.Controls.MediaPlayer
                             {
                                 this.edlVTG1TMw.Filters_Get(id).DS_Echo_Feedback = feedback;
                                 this.edlVTG1TMw.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Echo_PanDelay = panDelay;
+                                this.edlVTG1TMw.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
                                 this.edlVTG1TMw.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
                                 this.edlVTG1TMw.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
                                 this.edlVTG1TMw.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
@@ -91,7 +91,7 @@ namespace VisioForge.Controls.MediaPlayer
                             {
                                 this.i3FVeygl1N.Filters_Get(id).DS_Echo_Feedback = feedback;
                                 this.i3FVeygl1N.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Echo_PanDelay = panDelay;
+                                this.i3FVeygl1N.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
                                 this.i3FVeygl1N.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
                                 this.i3FVeygl1N.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
                                 this.i3FVeygl1N.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
@@ -103,7 +103,7 @@ namespace VisioForge.Controls.MediaPlayer
                             {
                                 this.VKoV6xpZsq.Filters_Get(id).DS_Echo_Feedback = feedback;
                                 this.VKoV6xpZsq.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Echo_PanDelay = panDelay;
+                                this.VKoV6xpZsq.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
                                 this.VKoV6xpZsq.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
                                 this.VKoV6xpZsq.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
                                 this.VKoV6xpZsq.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
@@ -115,7 +115,7 @@ namespace VisioForge.Controls.MediaPlayer
                             {
                                 this.S17VmJnHSo.Filters_Get(id).DS_Echo_Feedback = feedback;
                                 this.S17VmJnHSo.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Echo_PanDelay = panDelay;
+                                this.S17VmJnHSo.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
                                 this.S17VmJnHSo.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
                                 this.S17VmJnHSo.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
                                 this.S17VmJnHSo.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
@@ -127,7 +127,7 @@ namespace VisioForge.Controls.MediaPlayer
                             {
                                 this.edlVTG1TMw.Filters_Get(id).DS_Echo_Feedback = feedback;
                                 this.edlVTG1TMw.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Echo_PanDelay = panDelay;
+                                this.edlVTG1TMw.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
                                 this.edlVTG1TMw.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
                                 this.edlVTG1TMw.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
                                 this.edlVTG1TMw.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;

@@ -117,7 +117,7 @@ namespace VisioForge.Controls.MediaPlayer
                         case 0:
                             if (id < i3FVeygl1N.Filters_Count())
                             {
-                                i3FVeygl1N.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                                i3FVeygl1N.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                                 i3FVeygl1N.Filters_Get(id).Equalizer_Separate = separate;
                             }
 
@@ -125,7 +125,7 @@ namespace VisioForge.Controls.MediaPlayer
                         case 1:
                             if (id < VKoV6xpZsq.Filters_Count())
                             {
-                                VKoV6xpZsq.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                                VKoV6xpZsq.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                                 VKoV6xpZsq.Filters_Get(id).Equalizer_Separate = separate;
                             }
 
@@ -133,7 +133,7 @@ namespace VisioForge.Controls.MediaPlayer
                         case 2:
                             if (id < S17VmJnHSo.Filters_Count())
                             {
-                                S17VmJnHSo.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                                S17VmJnHSo.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                                 S17VmJnHSo.Filters_Get(id).Equalizer_Separate = separate;
                             }
 
@@ -141,7 +141,7 @@ namespace VisioForge.Controls.MediaPlayer
                         case 3:
                             if (id < edlVTG1TMw.Filters_Count())
                             {
-                                edlVTG1TMw.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                                edlVTG1TMw.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                                 edlVTG1TMw.Filters_Get(id).Equalizer_Separate = separate;
                             }
 
@@ -154,25 +154,25 @@ namespace VisioForge.Controls.MediaPlayer
                     // stream leaves the later ones with their previous equalizer settings.
                     if (id < i3FVeygl1N.Filters_Count())
                     {
-                        i3FVeygl1N.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                        i3FVeygl1N.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                         i3FVeygl1N.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
                     if (id < VKoV6xpZsq.Filters_Count())
                     {
-                        VKoV6xpZsq.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                        VKoV6xpZsq.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                         VKoV6xpZsq.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
                     if (id < S17VmJnHSo.Filters_Count())
                     {
-                        S17VmJnHSo.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                        S17VmJnHSo.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                         S17VmJnHSo.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
                     if (id < edlVTG1TMw.Filters_Count())
                     {
-                        edlVTG1TMw.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                        edlVTG1TMw.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                         edlVTG1TMw.Filters_Get(id).Equalizer_Separate = separate;
                     }
                 }

@@ -263,8 +263,8 @@ namespace VisioForge.Controls.MediaPlayer
                     // olFVOc2Tih.Handle, with zero as the instance data.
                     olFVOc2Tih.MediaEventEx.SetNotifyWindow(olFVOc2Tih.Handle, 0x8081, IntPtr.Zero);
                     // The handler is hooked up only when the event interface was obtained, so
-                    // without it no playback events reach LUEpKYxnw.
-                    this.olFVOc2Tih.OnDSEventCode += new System.EventHandler<DSEventCodeEventArgs>(this.LUEpKYxnw);
+                    // without it no playback events reach OnMediaEvent.
+                    this.olFVOc2Tih.OnDSEventCode += new System.EventHandler<DSEventCodeEventArgs>(this.OnMediaEvent);
                 }
 
                 // This stays null when the graph does not support frame stepping. Any code that

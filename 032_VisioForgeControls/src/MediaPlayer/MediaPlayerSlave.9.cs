@@ -107,19 +107,19 @@ namespace VisioForge.Controls.MediaPlayer
                     switch ((DvdDomain)e.Param1.ToInt32())
                     {
                         case DvdDomain.FirstPlay:
-                            fw653xLS83(new DVDDomainChangedEventArgs(VFDVDDomain.FirstPlay));
+                            RaiseDVDDomainChanged(new DVDDomainChangedEventArgs(VFDVDDomain.FirstPlay));
                             break;
                         case DvdDomain.Stop:
-                            fw653xLS83(new DVDDomainChangedEventArgs(VFDVDDomain.Stop));
+                            RaiseDVDDomainChanged(new DVDDomainChangedEventArgs(VFDVDDomain.Stop));
                             break;
                         case DvdDomain.Title:
-                            fw653xLS83(new DVDDomainChangedEventArgs(VFDVDDomain.Title));
+                            RaiseDVDDomainChanged(new DVDDomainChangedEventArgs(VFDVDDomain.Title));
                             break;
                         case DvdDomain.VideoManagerMenu:
-                            fw653xLS83(new DVDDomainChangedEventArgs(VFDVDDomain.VideoManagerMenu));
+                            RaiseDVDDomainChanged(new DVDDomainChangedEventArgs(VFDVDDomain.VideoManagerMenu));
                             break;
                         case DvdDomain.VideoTitleSetMenu:
-                            fw653xLS83(new DVDDomainChangedEventArgs(VFDVDDomain.VideoTitleSetMenu));
+                            RaiseDVDDomainChanged(new DVDDomainChangedEventArgs(VFDVDDomain.VideoTitleSetMenu));
                             break;
                         default:
                             break;
@@ -147,7 +147,7 @@ namespace VisioForge.Controls.MediaPlayer
                         this.aTjpcrQq0Q.VideoInHeight = this.Ec2pmde0nc;
                         this.aTjpcrQq0Q.UpdateRenderer(this.SoxpCUB1B1);
                         this.k24Vxq2W6l.GetTotalTitleTime(titleDuration, out timeCodeFlags);
-                        this.yt85DKlxsX(new EventArgs());
+                        this.RaiseDVDTitleChanged(new EventArgs());
                         break;
                     }
                 case EventCode.DvdChapterStart:
@@ -172,7 +172,7 @@ namespace VisioForge.Controls.MediaPlayer
                         this.aTjpcrQq0Q.VideoInHeight = this.Ec2pmde0nc;
                         this.aTjpcrQq0Q.UpdateRenderer(this.SoxpCUB1B1);
                         this.k24Vxq2W6l.GetTotalTitleTime(titleDuration, out timeCodeFlags);
-                        this.I8y5Vhe1a7(new EventArgs());
+                        this.RaiseDVDChapterChanged(new EventArgs());
                         break;
                     }
                 case EventCode.DvdCurrentHmsfTime:
@@ -213,35 +213,35 @@ namespace VisioForge.Controls.MediaPlayer
                         switch (e.Param1.ToInt32())
                         {
                             case 1:
-                                this.yJb5NHpK0J(new DVDEventArgs("DVD_ERROR_UNEXPECTED_DISC"));
+                                this.RaiseDVDPlaybackError(new DVDEventArgs("DVD_ERROR_UNEXPECTED_DISC"));
                                 Stop();
                                 break;
                             case 7:
-                                this.yJb5NHpK0J(new DVDEventArgs("DVD_ERROR_LOW_PARENTAL_LEVEL"));
+                                this.RaiseDVDPlaybackError(new DVDEventArgs("DVD_ERROR_LOW_PARENTAL_LEVEL"));
                                 Stop();
                                 break;
                             case 8:
-                                this.yJb5NHpK0J(new DVDEventArgs("DVD_ERROR_MACROVISION_LEGACY_PLAYER"));
+                                this.RaiseDVDPlaybackError(new DVDEventArgs("DVD_ERROR_MACROVISION_LEGACY_PLAYER"));
                                 Stop();
                                 break;
                             case 6:
-                                this.yJb5NHpK0J(new DVDEventArgs("DVD_ERROR_GENERIC"));
+                                this.RaiseDVDPlaybackError(new DVDEventArgs("DVD_ERROR_GENERIC"));
                                 Stop();
                                 break;
                             case 5:
-                                this.yJb5NHpK0J(new DVDEventArgs("DVD_NO_TITLE_MENU"));
+                                this.RaiseDVDPlaybackError(new DVDEventArgs("DVD_NO_TITLE_MENU"));
                                 Stop();
                                 break;
                             case 2:
-                                this.yJb5NHpK0J(new DVDEventArgs("DVD_ERROR_INVALID_DVD1_0_DISC"));
+                                this.RaiseDVDPlaybackError(new DVDEventArgs("DVD_ERROR_INVALID_DVD1_0_DISC"));
                                 Stop();
                                 break;
                             case 3:
-                                this.yJb5NHpK0J(new DVDEventArgs("DVD_ERROR_INVALID_DISC_REGION"));
+                                this.RaiseDVDPlaybackError(new DVDEventArgs("DVD_ERROR_INVALID_DISC_REGION"));
                                 Stop();
                                 break;
                             case 4:
-                                this.yJb5NHpK0J(new DVDEventArgs("DVD_ERROR_LOW_DISC_REGION"));
+                                this.RaiseDVDPlaybackError(new DVDEventArgs("DVD_ERROR_LOW_DISC_REGION"));
                                 Stop();
                                 break;
                         }
@@ -254,25 +254,25 @@ namespace VisioForge.Controls.MediaPlayer
                         switch (e.Param1.ToInt32())
                         {
                             case 1:
-                                this.yJb5NHpK0J(new DVDEventArgs("DVD_WARNING_INVALID_DVD1_0_DISC"));
+                                this.RaiseDVDPlaybackError(new DVDEventArgs("DVD_WARNING_INVALID_DVD1_0_DISC"));
                                 break;
                             case 2:
-                                this.yJb5NHpK0J(new DVDEventArgs("DVD_WARNING_FORMAT_NOT_SUPPORTED"));
+                                this.RaiseDVDPlaybackError(new DVDEventArgs("DVD_WARNING_FORMAT_NOT_SUPPORTED"));
                                 break;
                             case 3:
-                                this.yJb5NHpK0J(new DVDEventArgs("DVD_WARNING_ILLEGAL_NAV_COMMAND"));
+                                this.RaiseDVDPlaybackError(new DVDEventArgs("DVD_WARNING_ILLEGAL_NAV_COMMAND"));
                                 break;
                             case 4:
-                                this.yJb5NHpK0J(new DVDEventArgs("DVD_WARNING_OPEN"));
+                                this.RaiseDVDPlaybackError(new DVDEventArgs("DVD_WARNING_OPEN"));
                                 break;
                             case 5:
-                                this.yJb5NHpK0J(new DVDEventArgs("DVD_WARNING_SEEK"));
+                                this.RaiseDVDPlaybackError(new DVDEventArgs("DVD_WARNING_SEEK"));
                                 break;
                             case 6:
-                                this.yJb5NHpK0J(new DVDEventArgs("DVD_WARNING_READ"));
+                                this.RaiseDVDPlaybackError(new DVDEventArgs("DVD_WARNING_READ"));
                                 break;
                             default:
-                                this.yJb5NHpK0J(new DVDEventArgs("DVD_WARNING_UNKNOWN"));
+                                this.RaiseDVDPlaybackError(new DVDEventArgs("DVD_WARNING_UNKNOWN"));
                                 break;
                         }
                         break;

@@ -58,7 +58,7 @@ namespace VisioForge.Controls.MediaPlayer
         private AFMotionDetectorType dhD3vsfYWV;
         private bool DJH5tWwjCV;
         private EventHandler<VUMeterMaxSampleEventArgs> dJq5bXK0wu;
-        private EventHandler<VUMeterEventArgs> dWgVcsBEFx;
+        private int dWgVcsBEFx { get => _audio_vumetervol; set => _audio_vumetervol = value; }
         private EventHandler<VideoFrameBitmapEventArgs> dwt5H1jDvN;
         private int DYGpGjFYXA;
         private string dYGVwJwjPH;
@@ -87,7 +87,7 @@ namespace VisioForge.Controls.MediaPlayer
         private EventHandler<EventArgs> GoS5C3OrTT;
         private bool GQC3H62MMn;
         private IFilterGraph2 _graph;
-        private DSBaseFilter guVpnUR5Xs;
+        private DSVideoEffectsPro guVpnUR5Xs;
         private IMediaControl h1apv3ti6k;
         private bool H1nN5fILrP;
         private PictureBox h7g5gDHUTu;
@@ -236,7 +236,7 @@ namespace VisioForge.Controls.MediaPlayer
         private int xdhpSYCTsF;
         private Bitmap XExphLX49m;
         private List<DSScreen> XnnVHj48h5;
-        private int YdfpLSs5Qe;
+        private double YdfpLSs5Qe;
         private EventHandler<DVDParentalLevelChangedEventArgs> yg15JqhyM9;
         private int ygtpqjy4jC;
         private EventHandler<StopEventArgs> YPa58cNVU8;

@@ -8,6 +8,26 @@ namespace VisioForge.Controls.MediaPlayer
         /// <summary>The class logger (MediaPlayer.Obfuscated.cs), under the name the obfuscated pieces use.</summary>
         private static Logger wqnV83rjyv => logger;
 
+        // Proxies that hand back one of the code's hidden strings (Slave 11, 12, 16): each gives a reference to its
+        // entry, never text.
+        private static string Q1rKO4nZZdlBE5YFPDg() => "#" + nameof(Q1rKO4nZZdlBE5YFPDg);
+
+        private static string wRKk8wyqJjV6dajMEBC() => "#" + nameof(wRKk8wyqJjV6dajMEBC);
+
+        private static string oHnTMJyy7Ku0p3SDKtQ() => "#" + nameof(oHnTMJyy7Ku0p3SDKtQ);
+
+        private static string Qw3UFFy2A2MbHnYNLm1() => "#" + nameof(Qw3UFFy2A2MbHnYNLm1);
+
+        private static string uMPX0SnN8gITAX5tGdh() => "#" + nameof(uMPX0SnN8gITAX5tGdh);
+
+        private static string FVj3ucnxQPhtDLcrgEv() => "#" + nameof(FVj3ucnxQPhtDLcrgEv);
+
+        private static string SbOE7pnYBCjV8KeEqqq() => "#" + nameof(SbOE7pnYBCjV8KeEqqq);
+
+        private static string gRB2Upn1nRL8Erbnp3O() => "#" + nameof(gRB2Upn1nRL8Erbnp3O);
+
+        private static string ufAgUgn5HewQWrUqswb() => "#" + nameof(ufAgUgn5HewQWrUqswb);
+
         /// <summary>The graph builder's log messages, from their names.</summary>
         private static class Strings
         {

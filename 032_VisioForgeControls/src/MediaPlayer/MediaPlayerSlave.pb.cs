@@ -1,0 +1,297 @@
+// Graph steps and frame handlers of MediaPlayerSlave that its build (BWGIM6MPr, CreateDVDSource, the audio chain) calls
+// and no piece declared, written from their calls; 020's PlayMainPlus steps and the left-out Slave.17 (the same steps
+// of another version) are the model.
+using System;
+using System.Drawing.Imaging;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using VisioForge.MediaFramework.AForge;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.Shared.MFP;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.MediaPlayer
+{
+    public sealed partial class MediaPlayerSlave
+    {
+        private long frameNumber;
+
+        /// <summary>
+        /// Adds the video sample grabber the effects work through (Video_Sample_Grabber_UseForVideoEffects): every
+        /// frame passes OnVideoGrabberFrame.
+        /// </summary>
+        private void H2yQqZ43F()
+        {
+            aAtpwZCTOf = new DSSampleGrabber();
+            aAtpwZCTOf.Init(SoxpCUB1B1);
+
+            if (!aAtpwZCTOf.InitIntf())
+            {
+                wqnV83rjyv.Error("Unable to init the video sample grabber.");
+                return;
+            }
+
+            aAtpwZCTOf.GrabberMediaType = VFSampleGrabberMediaType.Video;
+            aAtpwZCTOf.OneShot = false;
+            aAtpwZCTOf.SetMediaType();
+
+            aAtpwZCTOf.OnBufferCB -= OnVideoGrabberFrame;
+            aAtpwZCTOf.OnBufferCB += OnVideoGrabberFrame;
+
+            aAtpwZCTOf.MethodToCall = 1;
+            aAtpwZCTOf.MediaTypeFilled = false;
+            aAtpwZCTOf.ApplyParameters();
+        }
+
+        /// <summary>
+        /// Adds the Video Effects filter: its 24-bit frames pass OnVideoEffectsFrame, and its motion detection gets
+        /// the MotionDetection_* settings.
+        /// </summary>
+        private void mZwHceotX()
+        {
+            try
+            {
+                guVpnUR5Xs = new DSVideoEffectsPro();
+
+                if (!guVpnUR5Xs.Init(SoxpCUB1B1) || !guVpnUR5Xs.InitIntf())
+                {
+                    wqnV83rjyv.Error("Unable to add Video Effects filter.");
+                    return;
+                }
+
+                guVpnUR5Xs.SetEnabled(Video_Effects_Enabled, MotionDetection_Enabled, false, true, false);
+                guVpnUR5Xs.OnBufferEvent24 -= OnVideoEffectsFrame;
+                guVpnUR5Xs.OnBufferEvent24 += OnVideoEffectsFrame;
+
+                guVpnUR5Xs.MotionAppHandle = IntPtr.Zero;
+                guVpnUR5Xs.MotionEnabled = MotionDetection_Enabled;
+                guVpnUR5Xs.MotionRed = MotionDetection_Compare_Red;
+                guVpnUR5Xs.MotionGreen = MotionDetection_Compare_Green;
+                guVpnUR5Xs.MotionBlue = MotionDetection_Compare_Blue;
+                guVpnUR5Xs.MotionGrayscale = MotionDetection_Compare_Greyscale;
+                guVpnUR5Xs.MotionCHLEnabled = MotionDetection_Highlight_Enabled;
+                guVpnUR5Xs.MotionCHLColor = (int)MotionDetection_Highlight_Color;
+                guVpnUR5Xs.MotionCHLThreshold = MotionDetection_Highlight_Threshold;
+                guVpnUR5Xs.MotionMatrixWidth = MotionDetection_Matrix_Width;
+                guVpnUR5Xs.MotionMatrixHeight = MotionDetection_Matrix_Height;
+                guVpnUR5Xs.MotionFrameInterval = MotionDetection_FrameInterval;
+                guVpnUR5Xs.MotionDropFrames = MotionDetection_DropFrames_Enabled;
+                guVpnUR5Xs.MotionDropFramesThreshold = MotionDetection_DropFrames_Threshold;
+
+                guVpnUR5Xs.OnMotionEvent -= OnVideoEffectsMotion;
+                guVpnUR5Xs.OnMotionEvent += OnVideoEffectsMotion;
+                guVpnUR5Xs.Motion_Update();
+            }
+            catch (Exception ex)
+            {
+                wqnV83rjyv.Error("Unable to add Video Effects filter: " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// The frame helpers the effects chain feeds: a fresh AForge.NET motion detector when it is enabled (none
+        /// otherwise), the chroma key and the effects processor.
+        /// </summary>
+        private void Dj3Ou38OK()
+        {
+            if (afMotionDetector != null)
+            {
+                afMotionDetector.Clean();
+                afMotionDetector = null;
+            }
+
+            if (AForge_Motion_Detection_Enabled)
+            {
+                afMotionDetector = new AFMotionDetector
+                {
+                    DetectorType = AForge_Motion_Detection_DetectorType,
+                    DifferenceThreshold = AForge_Motion_Detection_DifferenceThreshold,
+                    GridHeight = AForge_Motion_Detection_GridHeight,
+                    GridWidth = AForge_Motion_Detection_GridWidth,
+                    HighlightColor = AForge_Motion_Detection_HighlightColor,
+                    HighlightMotionGrid = AForge_Motion_Detection_HighlightMotionGrid,
+                    HighlightMotionRegions = AForge_Motion_Detection_HighlightMotionRegions,
+                    KeepObjectsEdges = AForge_Motion_Detection_KeepObjectsEdges,
+                    MinObjectsHeight = AForge_Motion_Detection_MinObjectsHeight,
+                    MinObjectsWidth = AForge_Motion_Detection_MinObjectsWidth,
+                    MotionAmountToHighlight = AForge_Motion_Detection_MotionAmountToHighlight,
+                    ProcessorType = AForge_Motion_Detection_ProcessorType,
+                    SuppressNoise = AForge_Motion_Detection_SuppressNoise,
+                };
+
+                afMotionDetector.OnMotionDetection += (sender, e) => uDdV7NAODy?.Invoke(this, e);
+                afMotionDetector.Init();
+            }
+
+            if (ChromaKey_Enabled)
+            {
+                p6qVJcF4FW = new MFPChromaKey { ImageFilename = ChromaKey_ImageFilename, Color = ChromaKey_Color, ContrastHigh = ChromaKey_ContrastHigh, ContrastLow = ChromaKey_ContrastLow };
+            }
+
+            if (mfpVideoEffectsProcessor == null)
+            {
+                mfpVideoEffectsProcessor = new MFPVideoEffectsProcessor();
+            }
+        }
+
+        private void OnVideoGrabberFrame(object sender, SampleGrabberBufferCBEventArgs e) => OnVideoFrame(e.Buffer, e.BufferLen, e.Width, e.Height, e.SampleTime);
+
+        private void OnVideoEffectsFrame(object sender, VideoFrameBufferEventArgs2 e) => OnVideoFrame(e.Buffer, e.BufferLen, e.Width, e.Height, e.StartTime / 10000000.0);
+
+        /// <summary>
+        /// One RGB24 frame of the effects chain: the effects, the chroma key and the AForge.NET detector work on it in
+        /// place, the reverse playback cache and the frame grab (Frame_Get*) keep it, and OnVideoFrameBuffer gets it.
+        /// </summary>
+        private void OnVideoFrame(IntPtr buffer, int bufferLen, int width, int height, double time)
+        {
+            try
+            {
+                if (buffer == IntPtr.Zero || width == 0 || height == 0)
+                {
+                    return;
+                }
+
+                vBdpKDOa0a = width;
+                R2dpxYYg7m = height;
+                oeDpZKJAnL = PixelFormat.Format24bppRgb;
+                frameNumber++;
+
+                if (Video_Effects_Enabled && mfpVideoEffectsProcessor != null)
+                {
+                    foreach (var effect in r5jpgpIKDn.ToArray())
+                    {
+                        if (effect.Enabled)
+                        {
+                            mfpVideoEffectsProcessor.Process(buffer, width, height, 0, effect, TimeSpan.FromSeconds(time), frameNumber);
+                        }
+                    }
+                }
+
+                if (ChromaKey_Enabled)
+                {
+                    p6qVJcF4FW?.ApplyInPlace(buffer, width, height);
+                }
+
+                if (AForge_Motion_Detection_Enabled)
+                {
+                    afMotionDetector?.ProcessFrame(buffer, width, height, PixelFormat.Format24bppRgb);
+                }
+
+                if (ReversePlayback_Enabled && J4m5SApC7x != null)
+                {
+                    ReversePlayback_FillCache(buffer);
+                }
+
+                if (twKpFTbFYB == null || twKpFTbFYB.Length != bufferLen)
+                {
+                    twKpFTbFYB = new byte[bufferLen];
+                }
+
+                Marshal.Copy(buffer, twKpFTbFYB, 0, bufferLen);
+
+                if (JZa5mUaeTC != null)
+                {
+                    bool updateData = false;
+                    long timeMs = (long)(time * 1000);
+                    JZa5mUaeTC(this, new VideoFrameBufferEventArgs(buffer, bufferLen, width, height, bufferLen / height, RAWImageColorSpace.RGB24, YdfpLSs5Qe, timeMs, timeMs, ref updateData, VFVideoStreamType.Unknown));
+                }
+            }
+            catch (Exception ex)
+            {
+                if (Debug_Mode)
+                {
+                    wqnV83rjyv.Error("Video frame callback failed: " + ex.Message);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Motion found by the effects filter: its matrix copied, with the level the filter gives.
+        /// </summary>
+        private void OnVideoEffectsMotion(object sender, MotionDetectionInternalEventArgs e)
+        {
+            if (e.Buffer == IntPtr.Zero || e.BufferLen <= 0)
+            {
+                return;
+            }
+
+            var matrix = new byte[e.BufferLen];
+            Marshal.Copy(e.Buffer, matrix, 0, e.BufferLen);
+            q4757ZK2BN?.Invoke(this, new MotionDetectionEventArgs(e.Similarity, matrix));
+        }
+
+        /// <summary>
+        /// The audio sample grabbers' frames (one handler a stream, CreateAudioSampleGrabbers): the first feeds the VU
+        /// meters, each goes to OnAudioFrameBuffer with its stream number.
+        /// </summary>
+        private void Xdp7WkVW3(object sender, SampleGrabberBufferCBEventArgs e) => OnAudioFrame(e, UXeVNaQejb, 1);
+
+        private void WJYCid44i(object sender, SampleGrabberBufferCBEventArgs e) => OnAudioFrame(e, DEKVDtQuqx, 2);
+
+        private void Ftk079i21(object sender, SampleGrabberBufferCBEventArgs e) => OnAudioFrame(e, dywVdMlGS8, 3);
+
+        private void ObN8A5oWa(object sender, SampleGrabberBufferCBEventArgs e) => OnAudioFrame(e, sewVWZixD8, 4);
+
+        private void OnAudioFrame(SampleGrabberBufferCBEventArgs e, DSSampleGrabber grabber, int stream)
+        {
+            try
+            {
+                if (e.Buffer == IntPtr.Zero)
+                {
+                    return;
+                }
+
+                var args = new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, grabber.SampleRate, grabber.Channels, grabber.BitsPerSample, stream, e.SampleTime, e.AudioFormat);
+
+                if (stream == 1 && Audio_VUMeter_Enabled)
+                {
+                    gfFVG8vqAB?.ComputeFFT(e.Buffer, e.BufferLen);
+                }
+
+                if (stream == 1 && Audio_VUMeter_Pro_Enabled)
+                {
+                    v3PVIg4BsA?.ProcessFrame(args);
+                }
+
+                IqN56ogV95?.Invoke(this, args);
+            }
+            catch (Exception ex)
+            {
+                if (Debug_Mode)
+                {
+                    wqnV83rjyv.Error("Audio frame callback failed: " + ex.Message);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Keeps the video in step with the host control: on resize and move the renderer takes the new size, on
+        /// paint it repaints (hyQP8BaoD calls this before each renderer is set up; removed first, so never twice).
+        /// </summary>
+        private void XuX51DPc7r()
+        {
+            if (MxH5cwg1gM == null)
+            {
+                return;
+            }
+
+            MxH5cwg1gM.Resize -= OnHostResizeMove;
+            MxH5cwg1gM.Move -= OnHostResizeMove;
+            MxH5cwg1gM.Paint -= OnHostPaint;
+
+            MxH5cwg1gM.Resize += OnHostResizeMove;
+            MxH5cwg1gM.Move += OnHostResizeMove;
+            MxH5cwg1gM.Paint += OnHostPaint;
+        }
+
+        private void OnHostResizeMove(object sender, EventArgs e) => Video_Renderer_Update();
+
+        private void OnHostPaint(object sender, PaintEventArgs e)
+        {
+            if (Status != VFMediaPlayerStatus.Free)
+            {
+                aTjpcrQq0Q?.UpdateRenderer(SoxpCUB1B1);
+            }
+        }
+    }
+}
