@@ -140,7 +140,7 @@ namespace VisioForge.Controls.MediaPlayer
 
         /// <summary>
         /// One RGB24 frame of the effects chain: the effects, the chroma key and the AForge.NET detector work on it in
-        /// place, the reverse playback cache and the frame grab (Frame_Get*) keep it, and OnVideoFrameBuffer gets it.
+        /// place, the reverse playback cache (set up on the first frame) and the frame grab (Frame_Get*) keep it, and OnVideoFrameBuffer gets it.
         /// </summary>
         private void OnVideoFrame(IntPtr buffer, int bufferLen, int width, int height, double time)
         {
@@ -177,9 +177,17 @@ namespace VisioForge.Controls.MediaPlayer
                     afMotionDetector?.ProcessFrame(buffer, width, height, PixelFormat.Format24bppRgb);
                 }
 
-                if (ReversePlayback_Enabled && J4m5SApC7x != null)
+                if (ReversePlayback_Enabled)
                 {
-                    ReversePlayback_FillCache(buffer);
+                    if (J4m5SApC7x == null)
+                    {
+                        ReversePlayback_InitCache();
+                    }
+
+                    if (J4m5SApC7x != null)
+                    {
+                        ReversePlayback_FillCache(buffer);
+                    }
                 }
 
                 if (twKpFTbFYB == null || twKpFTbFYB.Length != bufferLen)
