@@ -121,11 +121,11 @@ namespace VisioForge.Controls.MediaPlayer
                                     {
                                         if (enabled)
                                         {
-                                            this.wC7VYTLOrs.put_Volume(this.ModifyVolume(this.EvLpaHiko7));
+                                            this.wC7VYTLOrs.put_Volume(DhDK6vu6J(this.EvLpaHiko7));
                                         }
                                         else
                                         {
-                                            this.wC7VYTLOrs.put_Volume(this.ModifyVolume(0));
+                                            this.wC7VYTLOrs.put_Volume(DhDK6vu6J(0));
                                         }
                                     }
 
@@ -135,11 +135,11 @@ namespace VisioForge.Controls.MediaPlayer
                                     {
                                         if (enabled)
                                         {
-                                            this.sRwVEn93xa.put_Volume(this.ModifyVolume(this.x3QppMJA5T));
+                                            this.sRwVEn93xa.put_Volume(DhDK6vu6J(this.x3QppMJA5T));
                                         }
                                         else
                                         {
-                                            this.sRwVEn93xa.put_Volume(this.ModifyVolume(0));
+                                            this.sRwVEn93xa.put_Volume(DhDK6vu6J(0));
                                         }
                                     }
 
@@ -149,11 +149,11 @@ namespace VisioForge.Controls.MediaPlayer
                                     {
                                         if (enabled)
                                         {
-                                            this.hq0VjiufO1.put_Volume(this.ModifyVolume(this.V1Rp3Pxh6Y));
+                                            this.hq0VjiufO1.put_Volume(DhDK6vu6J(this.V1Rp3Pxh6Y));
                                         }
                                         else
                                         {
-                                            this.hq0VjiufO1.put_Volume(this.ModifyVolume(0));
+                                            this.hq0VjiufO1.put_Volume(DhDK6vu6J(0));
                                         }
                                     }
 
@@ -163,11 +163,11 @@ namespace VisioForge.Controls.MediaPlayer
                                     {
                                         if (enabled)
                                         {
-                                            this.qySVPOce3w.put_Volume(this.ModifyVolume(this.a6GpDnUOH9));
+                                            this.qySVPOce3w.put_Volume(DhDK6vu6J(this.a6GpDnUOH9));
                                         }
                                         else
                                         {
-                                            this.qySVPOce3w.put_Volume(this.ModifyVolume(0));
+                                            this.qySVPOce3w.put_Volume(DhDK6vu6J(0));
                                         }
                                     }
 
@@ -282,7 +282,7 @@ namespace VisioForge.Controls.MediaPlayer
                             // set before that control is present is dropped. Audio_SetStream
                             // re-applies this stored level when a stream is enabled.
                             this.EvLpaHiko7 = volume;
-                            this.wC7VYTLOrs.put_Volume(this.ModifyVolume(volume));
+                            this.wC7VYTLOrs.put_Volume(DhDK6vu6J(volume));
                         }
 
                         break;
@@ -290,7 +290,7 @@ namespace VisioForge.Controls.MediaPlayer
                         if (this.sRwVEn93xa != null)
                         {
                             this.x3QppMJA5T = volume;
-                            this.sRwVEn93xa.put_Volume(this.ModifyVolume(volume));
+                            this.sRwVEn93xa.put_Volume(DhDK6vu6J(volume));
                         }
 
                         break;
@@ -298,7 +298,7 @@ namespace VisioForge.Controls.MediaPlayer
                         if (this.hq0VjiufO1 != null)
                         {
                             this.V1Rp3Pxh6Y = volume;
-                            this.hq0VjiufO1.put_Volume(this.ModifyVolume(volume));
+                            this.hq0VjiufO1.put_Volume(DhDK6vu6J(volume));
                         }
 
                         break;
@@ -306,7 +306,7 @@ namespace VisioForge.Controls.MediaPlayer
                         if (this.qySVPOce3w != null)
                         {
                             this.a6GpDnUOH9 = volume;
-                            this.qySVPOce3w.put_Volume(this.ModifyVolume(volume));
+                            this.qySVPOce3w.put_Volume(DhDK6vu6J(volume));
                         }
 
                         break;
@@ -668,7 +668,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     // mode is handed straight to SelectVideoModePreference, and errors are only
                     // logged.
-                    this.ciKp78Grvu.SelectVideoModePreference(mode);
+                    this.ciKp78Grvu.SelectVideoModePreference((DvdPreferredDisplayMode)mode);
                 }
             }
             catch
@@ -753,7 +753,7 @@ namespace VisioForge.Controls.MediaPlayer
                     {
                         // Seconds are converted to milliseconds. Example: 1:30:00 gives 5400 s,
                         // which gives 5,400,000.
-                        res = DVDTimeCodeToSeconds(timeCode) * 1000;
+                        res = DvdHMSFtoSec(timeCode) * 1000;
                     }
                 }
             }

@@ -213,7 +213,7 @@ namespace VisioForge.Controls.MediaPlayer
             // no row padding. A 640×480 frame takes 921,600 bytes. The copy keeps the cached frame
             // apart from the memory behind the source pointer.
             IntPtr res = Marshal.AllocCoTaskMem(this.AplpTWVwqI * this.Ec2pmde0nc * 3);
-            MFP.CopyMemory(res, e, this.AplpTWVwqI * this.Ec2pmde0nc * 3);
+            ImageHelper.CopyMemory(res, e, this.AplpTWVwqI * this.Ec2pmde0nc * 3);
 
             this.J4m5SApC7x.Enqueue(res);
 

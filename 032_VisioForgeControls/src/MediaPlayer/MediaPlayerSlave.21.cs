@@ -47,7 +47,7 @@ namespace VisioForge.Controls.MediaPlayer
                         if (hr != 0) 
                             return rslt;
                         // The converted time code is treated as whole seconds here.
-                        rslt = uXcV8uXAF(timeCode);
+                        rslt = DvdHMSFtoSec(timeCode);
                     }
                 }
                 catch
@@ -140,7 +140,7 @@ namespace VisioForge.Controls.MediaPlayer
                 try
                 {
                     // The search covers only the legacy DirectShow filter category passed here.
-                    return DSHelper.HasFilterPropertyPage(name, FilterCategory.LegacyAmFilterCategory, pageType);
+                    return DSHelper.FilterHasDialog(name, FilterCategory.LegacyAmFilterCategory, pageType);
                 }
                 catch
                 {
@@ -160,7 +160,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 try
                 {
-                    var fm = new VFMeritManager();
+                    var fm = new VFMeritManager(DsDevice.GetDevicesOfCat(FilterCategory.LegacyAmFilterCategory));
                     // A return of 0 can mean either a merit of 0 or a failed lookup.
                     return fm.GetFilterMerit(name, string.Empty);
                 }
@@ -181,7 +181,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 try
                 {
-                    var fm = new VFMeritManager();
+                    var fm = new VFMeritManager(DsDevice.GetDevicesOfCat(FilterCategory.LegacyAmFilterCategory));
                     return fm.SetFilterMerit(name, string.Empty, merit);
                 }
                 catch
@@ -313,7 +313,7 @@ namespace VisioForge.Controls.MediaPlayer
                             // The DVD position comes from a time code in whole seconds, so the
                             // result is always a multiple of 1000 ms; for example, 3723 s gives
                             // 3,723,000.
-                            res = uXcV8uXAF(PpopU4VoSv) * 1000;
+                            res = DvdHMSFtoSec(PpopU4VoSv) * 1000;
                         }
                         else
                         {
@@ -363,7 +363,7 @@ namespace VisioForge.Controls.MediaPlayer
                             // The HRESULT is not checked here; a null DVD info object ends in the
                             // catch and a result of 0.
                             k24Vxq2W6l.GetTotalTitleTime(codeDvd, out codeFlags);
-                            res = uXcV8uXAF(codeDvd) * 1000;
+                            res = DvdHMSFtoSec(codeDvd) * 1000;
                         }
                         else
                         {
@@ -406,7 +406,7 @@ namespace VisioForge.Controls.MediaPlayer
                     {
                         if (Source_Mode == VFMediaPlayerSource.FromDVD)
                         {
-                            res = uXcV8uXAF(PpopU4VoSv) * 1000;
+                            res = DvdHMSFtoSec(PpopU4VoSv) * 1000;
                         }
                         else
                         {
@@ -480,7 +480,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // Unlike the other helpers this one has no try block. Errors, including a result
                 // that is not a Bitmap, reach the caller as exceptions.
-                return (Bitmap)DSHelper.GetFrameFromFile(filename, time, oldWay);
+                return (Bitmap)DSHelper.GetFrameFromFile(filename, time, oldWay, VFMediaPlayerSource.File_DS);
             }
 
         /// <summary>
@@ -511,7 +511,7 @@ namespace VisioForge.Controls.MediaPlayer
                         ztAVb61CPA = dYGVwJwjPH;
                         GbrV2qv0ix = fo.Length;
                         kvCpMmARKi.Filename = dYGVwJwjPH;
-                        kvCpMmARKi.ReadInfo(encryptedFile, encryptionPassword, allowLibMediaInfoUsage);
+                        kvCpMmARKi.ReadFileInfo(encryptedFile, encryptionPassword, allowLibMediaInfoUsage);
                     }
 
                     rslt = true;
@@ -590,7 +590,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 DSScreen screenItem;
 
-                var screen = new DSScreen { HWND = screenHandle, Width = width };
+                var screen = new DSScreen { ScreenHandle = screenHandle, Width = width };
 
                 screen.Height = height;
                 screenItem = screen;
@@ -640,7 +640,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     if (id < XnnVHj48h5.Count)
                     {
-                        XnnVHj48h5[id].Stretch = stretch;
+                        XnnVHj48h5[id].Stretch = stretch ? VFVideoRendererStretchMode.Stretch : VFVideoRendererStretchMode.Letterbox;
                         XnnVHj48h5[id].FlipHorizontal = flipHorizontal;
                         XnnVHj48h5[id].FlipVertical = flipVertical;
 

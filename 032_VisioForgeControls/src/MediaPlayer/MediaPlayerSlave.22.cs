@@ -188,7 +188,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (Source_Mode == VFMediaPlayerSource.DVD_DS)
                 {
-                    return zR8d622tgHh9WpjeFSa(PpopU4VoSv) * 1000;
+                    return DvdHMSFtoSec(PpopU4VoSv) * 1000;
                 }
 
                 // The format is set to frames only for this read and is then put back to
@@ -299,7 +299,7 @@ namespace VisioForge.Controls.MediaPlayer
                     // DVD seeks only to whole seconds, so the fraction is dropped, e.g. 61500 ms
                     // seeks to 61 s.
                     hr = ciKp78Grvu.PlayAtTime(
-                        (DvdHMSFTimeCode) nCKvym23VYUSGkxKsx7((long) (position / 1000.0)),
+                        SecToDvdHMSF((long) (position / 1000.0)),
                         DvdCmdFlags.Flush, out pcmdCancel);
                     // Only a zero result counts as success. The two listed codes go through the
                     // reporting helper, and any other code is only logged.

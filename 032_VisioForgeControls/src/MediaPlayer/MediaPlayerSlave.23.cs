@@ -404,7 +404,7 @@ namespace VisioForge.Controls.MediaPlayer
                 }
                 else
                 {
-                    result = aTjpcrQq0Q.ProcAmp_SetValue(adjustment, value);
+                    result = aTjpcrQq0Q.ProcAmp_SetValues(adjustment, value);
                 }
             }
             catch

@@ -25,7 +25,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                VFOSDLayer layer = _osdlayers[id];
+                VFOSDLayer layer = uR6p9x6hwO[id];
                 bitmap = layer.Bitmap;
 
                 return true;
@@ -45,7 +45,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                VFOSDLayer layer = _osdlayers[id];
+                VFOSDLayer layer = uR6p9x6hwO[id];
 
                 // Values outside the byte range are clamped before being applied to the layer.
                 if (value > 255)
@@ -166,9 +166,9 @@ namespace VisioForge.Controls.MediaPlayer
 			{
 				// While a pro meter exists, its live volume is reported. Otherwise the last value
 				// stored through the setter is reported.
-				if (_audiovumeterpro != null)
+				if (v3PVIg4BsA != null)
 				{
-					return _audiovumeterpro.Volume;
+					return v3PVIg4BsA.Volume;
 				}
 
 				return _audio_vumetervol;
@@ -179,9 +179,9 @@ namespace VisioForge.Controls.MediaPlayer
 				// Stored first so the getter still has a value while no pro meter exists.
 				_audio_vumetervol = value;
 
-				if (_audiovumeterpro != null)
+				if (v3PVIg4BsA != null)
 				{
-					_audiovumeterpro.Volume = value;
+					v3PVIg4BsA.Volume = value;
 				}
 			}
 		}
@@ -319,7 +319,7 @@ namespace VisioForge.Controls.MediaPlayer
 		public int Video_Renderer_Zoom_Ratio
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return _zoom_ratio; }
+			get { return ygtpqjy4jC; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
@@ -327,12 +327,12 @@ namespace VisioForge.Controls.MediaPlayer
 				// throws.
 				try
 				{
-					_zoom_ratio = value;
+					ygtpqjy4jC = value;
 
 					if (Status != VFMediaPlayerStatus.Paused)
 					{
-						SetRendererZoomRatio(_rendererclass, value);
-						_rendererclass.UpdateRenderer(_graph);
+						SetRendererZoomRatio(aTjpcrQq0Q, value);
+						aTjpcrQq0Q.UpdateRenderer(SoxpCUB1B1);
 					}
 				}
 				catch
@@ -344,18 +344,18 @@ namespace VisioForge.Controls.MediaPlayer
 		public int Video_Renderer_Zoom_ShiftX
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return _zoom_shiftx; }
+			get { return x3mp4Gqtth; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				// Stored even while paused. Unlike the zoom ratio setter, nothing here catches an
 				// exception from the renderer update.
-				_zoom_shiftx = value;
+				x3mp4Gqtth = value;
 
 				if (Status != VFMediaPlayerStatus.Paused)
 				{
-					_rendererclass.ZoomShiftX = value;
-					UpdateRendererZoom(_rendererclass, _graph);
+					aTjpcrQq0Q.ZoomShiftX = value;
+					UpdateRendererZoom(aTjpcrQq0Q, SoxpCUB1B1);
 				}
 			}
 		}
@@ -363,18 +363,18 @@ namespace VisioForge.Controls.MediaPlayer
 		public int Video_Renderer_Zoom_ShiftY
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return _zoom_shifty; }
+			get { return ehMpeZAWBc; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				// Stored even while paused. Unlike the zoom ratio setter, nothing here catches an
 				// exception from the renderer update.
-				_zoom_shifty = value;
+				ehMpeZAWBc = value;
 
 				if (Status != VFMediaPlayerStatus.Paused)
 				{
-					SetRendererZoomShiftY(_rendererclass, value);
-					UpdateRendererZoom(_rendererclass, _graph);
+					SetRendererZoomShiftY(aTjpcrQq0Q, value);
+					UpdateRendererZoom(aTjpcrQq0Q, SoxpCUB1B1);
 				}
 			}
 		}

@@ -83,7 +83,7 @@ namespace VisioForge.Controls.MediaPlayer
                     // This must run before the assignments below. It receives the variable by ref
                     // and may replace the instance, and it supplies defaults for every field this
                     // method leaves unset.
-                    InitVideoEffect(ref effect);
+                    VideoEffects_SetDefaultValues(ref effect);
 
                     effect.ID = id;
                     effect.Enabled = enabled;
@@ -468,7 +468,7 @@ namespace VisioForge.Controls.MediaPlayer
                     MediaPlayer_EF_Temp = new VFMFPVideoEffect();
                     // As in Video_Effects_Text_Logo, defaults come first and the caller's values
                     // are applied after them.
-                    InitVideoEffect(ref MediaPlayer_EF_Temp);
+                    VideoEffects_SetDefaultValues(ref MediaPlayer_EF_Temp);
                     MediaPlayer_EF_Temp.ID = id;
                     MediaPlayer_EF_Temp.StartTime = startTime;
                     MediaPlayer_EF_Temp.StopTime = stopTime;

@@ -33,7 +33,7 @@ internal static void SetDSDistortionPostEQBandwidth(Object filter, System.Single
 /// The pan delay is an Int32 and the left and right delays are Single. A caller moving a value
 /// between them must convert it.
 /// </summary>
-internal static void SetDSEchoPanDelay(Object filter, System.Int32 value) { ((VisioForge.MediaFramework.AudioEffects.VFDSPFilter)filter).DS_Echo_PanDelay = value; }
+internal static void SetDSEchoPanDelay(Object filter, System.Int32 value) { ((VisioForge.MediaFramework.AudioEffects.VFDSPFilter)filter).DS_Echo_Pan_Delay = value; }
 internal static void SetDSEchoPanDelayUseMax(Object filter, System.Boolean value) { ((VisioForge.MediaFramework.AudioEffects.VFDSPFilter)filter).DS_Echo_PanDelay_UseMax = value; }
 internal static void SetDSEchoRightDelay(Object filter, System.Single value) { ((VisioForge.MediaFramework.AudioEffects.VFDSPFilter)filter).DS_Echo_RightDelay = value; }
 internal static void SetDSEchoWetDryMix(Object filter, System.Single value) { ((VisioForge.MediaFramework.AudioEffects.VFDSPFilter)filter).DS_Echo_WetDryMix = value; }

@@ -237,7 +237,7 @@ namespace VisioForge.Controls.MediaPlayer
         [global::System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetPinWithMediaTypeAndSubtype(object filter, PinDirection direction, Guid majorType, Guid subType, bool firstOption, bool secondOption)
         {
-            return DSHelper.GetPinWithMediaTypeAndSubtype(
+            return VisioForge.Shared.Helpers.FilterHelper.GetPinWithMediaTypeAndSubtype(
             (IBaseFilter)filter,
             direction,
             majorType,
@@ -590,7 +590,7 @@ namespace VisioForge.Controls.MediaPlayer
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetScreenStretch(object screen, bool stretch)
         {
-            ((DSScreen)screen).Stretch = stretch;
+            ((DSScreen)screen).Stretch = stretch ? VFVideoRendererStretchMode.Stretch : VFVideoRendererStretchMode.Letterbox;
         }
         [global::System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static int GetMapScreenWidth(object streamsMap)

@@ -81,7 +81,7 @@ namespace VisioForge.Controls.MediaPlayer
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetPinConnectedTo(object pin)
         {
-            return DSHelper.PinConnectedTo((IPin)pin);
+            return ((IPin)pin).ConnectedTo(out IPin connected) == 0 ? connected : null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -131,7 +131,7 @@ namespace VisioForge.Controls.MediaPlayer
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool IsFilterConnected(object filter, bool value)
         {
-            return DSHelper.IsFilterConnected((IBaseFilter)filter, value);
+            return VisioForge.Shared.Helpers.FilterHelper.IsFilterConnected((IBaseFilter)filter, value);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -492,7 +492,7 @@ namespace VisioForge.Controls.MediaPlayer
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetMotionDropFramesEnabled(object target, bool value)
         {
-            ((DSVideoEffectsPro)target).MotionDropFramesEnabled = value;
+            ((DSVideoEffectsPro)target).MotionDropFrames = value;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -534,7 +534,7 @@ namespace VisioForge.Controls.MediaPlayer
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetMFPMotionLinesX(object target, int value)
         {
-            ((MFPMotionDetector)target).LinesX = value;
+            ((MFPMotionDetector)target).MatrixX = value;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -64,7 +64,7 @@ namespace VisioForge.Controls.MediaPlayer
 			effects.Filters_Get(id).DS_Chorus_Feedback = feedback;
 			effects.Filters_Get(id).DS_Chorus_Frequency = frequency;
 			effects.Filters_Get(id).DS_Chorus_Phase = phase;
-			effects.Filters_Get(id).DS_Chorus_WaveformTriangle = waveformTriangle;
+			effects.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
 			effects.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
 		}
 

@@ -100,7 +100,7 @@ namespace VisioForge.Controls.MediaPlayer
                     // ID is assigned after SetEffectId, so whatever that call puts there is
                     // replaced by the caller's id. That id is the key every later lookup and
                     // Video_Effects_Remove match on.
-                    SetEffectId(ref effect);
+                    VideoEffects_SetDefaultValues(ref effect);
                     effect.ID = id;
                     effect.Enabled = enabled;
                     effect.Type = VFVideoEffectType.Denoise_CAST;
@@ -159,8 +159,8 @@ namespace VisioForge.Controls.MediaPlayer
                     effect.StopTime = stopTime;
                     effect.Type = VFVideoEffectType.ImageLogo;
 
-                    effect.ImageLogo.X = x;
-                    effect.ImageLogo.Y = y;
+                    effect.ImageLogo.X = (int)x;
+                    effect.ImageLogo.Y = (int)y;
                     effect.ImageLogo.Filename = filename;
                     // An update resets transparency to 0 and turns the color key off. Transparency
                     // or color key set earlier for this id through Video_Effects_Picture_Logo_Ex
@@ -176,16 +176,16 @@ namespace VisioForge.Controls.MediaPlayer
                 if (!found)
                 {
                     effect = new VFMFPVideoEffect();
-                    SetEffectId(ref effect);
+                    VideoEffects_SetDefaultValues(ref effect);
                     effect.ID = id;
                     effect.Enabled = enabled;
                     effect.StartTime = startTime;
                     effect.StopTime = stopTime;
                     effect.Type = VFVideoEffectType.ImageLogo;
 
-                    effect.ImageLogo = new VFImageLogoNet();
-                    effect.ImageLogo.X = x;
-                    effect.ImageLogo.Y = y;
+                    effect.ImageLogo = new VFMFPVideoEffect.ImageLogoSettings();
+                    effect.ImageLogo.X = (int)x;
+                    effect.ImageLogo.Y = (int)y;
                     effect.ImageLogo.Filename = filename;
                     effect.ImageLogo.StretchMode = VFVideoEffectStretchMode.Zoom;
                     effect.ImageLogo.TranspLevel = 0;
@@ -241,8 +241,8 @@ namespace VisioForge.Controls.MediaPlayer
                     effect.StartTime = startTime;
                     effect.StopTime = stopTime;
                     effect.Type = VFVideoEffectType.ImageLogo;
-                    effect.ImageLogo.X = x;
-                    effect.ImageLogo.Y = y;
+                    effect.ImageLogo.X = (int)x;
+                    effect.ImageLogo.Y = (int)y;
                     effect.ImageLogo.Filename = filename;
                     effect.ImageLogo.StretchMode = VFVideoEffectStretchMode.Zoom;
                     effect.ImageLogo.Update = false;
@@ -278,7 +278,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                         // The copy must follow the allocation, since it writes into the buffer
                         // stored in effect.ImageLogo.Bitmap.
-                        ImageHelper.BitmapToIntPtr(bitmap, effect.ImageLogo.Bitmap);
+                        ImageHelper.BitmapToIntPtr(bitmap, effect.ImageLogo.Bitmap, bitmap.Width, bitmap.Height, bitmap.PixelFormat);
                     }
 
                     effect.ImageLogo.TranspLevel = transparencyLevel;
@@ -292,16 +292,16 @@ namespace VisioForge.Controls.MediaPlayer
                 if (!found)
                 {
                     effect = new VFMFPVideoEffect();
-                    SetEffectId(ref effect);
+                    VideoEffects_SetDefaultValues(ref effect);
                     effect.ID = id;
                     effect.Enabled = enabled;
                     effect.StartTime = startTime;
                     effect.StopTime = stopTime;
                     effect.Type = VFVideoEffectType.ImageLogo;
 
-                    effect.ImageLogo = new VFImageLogoNet();
-                    effect.ImageLogo.X = x;
-                    effect.ImageLogo.Y = y;
+                    effect.ImageLogo = new VFMFPVideoEffect.ImageLogoSettings();
+                    effect.ImageLogo.X = (int)x;
+                    effect.ImageLogo.Y = (int)y;
                     effect.ImageLogo.Filename = filename;
                     effect.ImageLogo.StretchMode = VFVideoEffectStretchMode.Zoom;
                     effect.ImageLogo.TranspLevel = transparencyLevel;
@@ -333,7 +333,7 @@ namespace VisioForge.Controls.MediaPlayer
                             return;
                         }
 
-                        ImageHelper.BitmapToIntPtr(bitmap, effect.ImageLogo.Bitmap);
+                        ImageHelper.BitmapToIntPtr(bitmap, effect.ImageLogo.Bitmap, bitmap.Width, bitmap.Height, bitmap.PixelFormat);
                     }
 
                     // Reached only after the pixel copy finishes. An exception in allocation or
@@ -430,7 +430,7 @@ namespace VisioForge.Controls.MediaPlayer
                 if (!found)
                 {
                     effect = new VFMFPVideoEffect();
-                    SetEffectId(ref effect);
+                    VideoEffects_SetDefaultValues(ref effect);
                     effect.ID = id;
                     effect.Enabled = enabled;
                     effect.StartTime = startTime;

@@ -43,7 +43,7 @@ namespace VisioForge.Controls.MediaPlayer
                     {
                         // The four fields are set one after another. If a later set throws, the
                         // catch keeps the earlier ones, leaving this filter partly updated.
-                        i3FVeygl1N.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                        i3FVeygl1N.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                         i3FVeygl1N.Filters_Get(id).PitchScale_Pitch = pitch;
                         i3FVeygl1N.Filters_Get(id).PitchScale_Quality = quality;
                         i3FVeygl1N.Filters_Get(id).PitchScale_Separate = separate;
@@ -52,21 +52,21 @@ namespace VisioForge.Controls.MediaPlayer
                     // rest, so earlier players keep the new values and later ones keep the old.
                     if (id < VKoV6xpZsq.Filters_Count())
                     {
-                        VKoV6xpZsq.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                        VKoV6xpZsq.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                         VKoV6xpZsq.Filters_Get(id).PitchScale_Pitch = pitch;
                         VKoV6xpZsq.Filters_Get(id).PitchScale_Quality = quality;
                         VKoV6xpZsq.Filters_Get(id).PitchScale_Separate = separate;
                     }
                     if (id < S17VmJnHSo.Filters_Count())
                     {
-                        S17VmJnHSo.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                        S17VmJnHSo.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                         S17VmJnHSo.Filters_Get(id).PitchScale_Pitch = pitch;
                         S17VmJnHSo.Filters_Get(id).PitchScale_Quality = quality;
                         S17VmJnHSo.Filters_Get(id).PitchScale_Separate = separate;
                     }
                     if (id < edlVTG1TMw.Filters_Count())
                     {
-                        edlVTG1TMw.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                        edlVTG1TMw.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                         edlVTG1TMw.Filters_Get(id).PitchScale_Pitch = pitch;
                         edlVTG1TMw.Filters_Get(id).PitchScale_Quality = quality;
                         edlVTG1TMw.Filters_Get(id).PitchScale_Separate = separate;
@@ -81,7 +81,7 @@ namespace VisioForge.Controls.MediaPlayer
                         case 0:
                             if (id < i3FVeygl1N.Filters_Count())
                             {
-                                i3FVeygl1N.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                                i3FVeygl1N.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                                 i3FVeygl1N.Filters_Get(id).PitchScale_Pitch = pitch;
                                 i3FVeygl1N.Filters_Get(id).PitchScale_Quality = quality;
                                 i3FVeygl1N.Filters_Get(id).PitchScale_Separate = separate;
@@ -90,7 +90,7 @@ namespace VisioForge.Controls.MediaPlayer
                         case 1:
                             if (id < VKoV6xpZsq.Filters_Count())
                             {
-                                VKoV6xpZsq.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                                VKoV6xpZsq.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                                 VKoV6xpZsq.Filters_Get(id).PitchScale_Pitch = pitch;
                                 VKoV6xpZsq.Filters_Get(id).PitchScale_Quality = quality;
                                 VKoV6xpZsq.Filters_Get(id).PitchScale_Separate = separate;
@@ -99,7 +99,7 @@ namespace VisioForge.Controls.MediaPlayer
                         case 2:
                             if (id < S17VmJnHSo.Filters_Count())
                             {
-                                S17VmJnHSo.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                                S17VmJnHSo.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                                 S17VmJnHSo.Filters_Get(id).PitchScale_Pitch = pitch;
                                 S17VmJnHSo.Filters_Get(id).PitchScale_Quality = quality;
                                 S17VmJnHSo.Filters_Get(id).PitchScale_Separate = separate;
@@ -108,7 +108,7 @@ namespace VisioForge.Controls.MediaPlayer
                         case 3:
                             if (id < edlVTG1TMw.Filters_Count())
                             {
-                                edlVTG1TMw.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                                edlVTG1TMw.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                                 edlVTG1TMw.Filters_Get(id).PitchScale_Pitch = pitch;
                                 edlVTG1TMw.Filters_Get(id).PitchScale_Quality = quality;
                                 edlVTG1TMw.Filters_Get(id).PitchScale_Separate = separate;

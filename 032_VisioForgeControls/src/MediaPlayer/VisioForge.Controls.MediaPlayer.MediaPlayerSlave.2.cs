@@ -426,7 +426,7 @@ namespace VisioForge.Controls.MediaPlayer
                             // The raw balance is stored, not the converted value passed to
                             // put_Balance, so a later get returns exactly what the caller set.
                             this.uXMp5EIJ4G = balance;
-                            this.wC7VYTLOrs.put_Balance(this.ConvertVolume(balance));
+                            this.wC7VYTLOrs.put_Balance(ClampAndScale(balance));
                         }
 
                         break;
@@ -434,7 +434,7 @@ namespace VisioForge.Controls.MediaPlayer
                         if (this.sRwVEn93xa != null)
                         {
                             this.p10pVECjvA = balance; 
-                            this.sRwVEn93xa.put_Balance(this.ConvertVolume(balance));
+                            this.sRwVEn93xa.put_Balance(ClampAndScale(balance));
                         }
 
                         break;
@@ -442,7 +442,7 @@ namespace VisioForge.Controls.MediaPlayer
                         if (this.hq0VjiufO1 != null)
                         {
                             this.wZwpNo0U9n = balance; 
-                            this.hq0VjiufO1.put_Balance(this.ConvertVolume(balance));
+                            this.hq0VjiufO1.put_Balance(ClampAndScale(balance));
                         }
 
                         break;
@@ -450,7 +450,7 @@ namespace VisioForge.Controls.MediaPlayer
                         if (this.qySVPOce3w != null)
                         {
                             this.kR8pdeg0SI = balance; 
-                            this.qySVPOce3w.put_Balance(this.ConvertVolume(balance));
+                            this.qySVPOce3w.put_Balance(ClampAndScale(balance));
                         }
 
                         break;

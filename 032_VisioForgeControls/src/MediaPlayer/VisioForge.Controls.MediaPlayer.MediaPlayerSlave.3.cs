@@ -35,7 +35,7 @@ namespace VisioForge.Controls.MediaPlayer
 			CaptureGraphBuilder2 = (ICaptureGraphBuilder2)new DirectShowLib.CaptureGraphBuilder2();
 			CaptureGraphBuilder2.SetFiltergraph(FilterGraph);
 			FilterGraph.AddSourceFilter(filename, "SRC", out bf_file_source);
-			vw_decrypter = (IBaseFilter)Utils.CreateInstance(FilterGraph, new Guid("D2C761F0-9988-4F79-9B0E-FB2B79C65851"), "Decryptor");
+			vw_decrypter = FilterGraphTools.AddFilterFromClsid(FilterGraph, new Guid("D2C761F0-9988-4F79-9B0E-FB2B79C65851"), "Decryptor");
 
 			vw_decrypter_config = vw_decrypter as IVFCryptoConfig;
 			// When the filter does not expose IVFCryptoConfig, the graph is rendered without a
@@ -104,7 +104,7 @@ namespace VisioForge.Controls.MediaPlayer
 				// anything.
 				if (mGW5BEwmHp == null || aU15woY4tC == null) // not initied
 				{
-					mGW5BEwmHp = (IDirect3D9)Manager.Direct3DCreate(32);
+					mGW5BEwmHp = Direct3D.Direct3DCreate9(32);
 
 					if (mGW5BEwmHp == null)
 					{
@@ -186,7 +186,7 @@ namespace VisioForge.Controls.MediaPlayer
 
 				g.DrawImage(layer.Bitmap, layer.Left, layer.Top, layer.Width, layer.Height);
 
-				Direct3D.FillD3DSurfaceFromBitmap(layer.Surface, ref bmp);
+				Direct3D.FillD3DSurfaceFromBitmap((IDirect3DSurface9)layer.Surface, ref bmp);
 
 				if (Video_Renderer == VFVideoRendererInternal.EVR)
 				{
@@ -197,7 +197,7 @@ namespace VisioForge.Controls.MediaPlayer
 					bitmap.paras = new MFVideoAlphaBitmapParams();
 					bitmap.paras.clrSrcKey = Color.White.ToArgb();
 					// Maps opacity 0..255 to 0..1, for example 128 gives about 0.502.
-					bitmap.paras.fAlpha = (float)layer.Opacity / 255;
+					bitmap.paras.fAlpha = (float)layer.Transparency / 255;
 					// With the EntireDDS flag the whole surface is used, so this empty rectangle
 					// is not read.
 					bitmap.paras.rcSrc = (MFRect)new System.Drawing.Rectangle(0, 0, 0, 0);
@@ -223,9 +223,9 @@ namespace VisioForge.Controls.MediaPlayer
 					
 					lpBmpParms.dwFlags = VMR9AlphaBitmapFlags.EntireDDS;
 					lpBmpParms.hdc = IntPtr.Zero;
-					lpBmpParms.pDDS = layer.Surface;
+					lpBmpParms.pDDS = (IDirect3DSurface9)layer.Surface;
 					lpBmpParms.clrSrcKey =  colorey.ToArgb();
-					lpBmpParms.fAlpha = (float)layer.Opacity / 255;
+					lpBmpParms.fAlpha = (float)layer.Transparency / 255;
 					lpBmpParms.rSrc = (DsRect)new System.Drawing.Rectangle(0, 0, 0, 0);
 					lpBmpParms.rDest.left = 0;
 					lpBmpParms.rDest.top = 0;

@@ -59,7 +59,7 @@ namespace VisioForge.Controls.MediaPlayer
                     // ef is passed by ref, so InitVideoEffect may replace the instance as well as
                     // fill it. It runs only for new entries, so existing entries are never reset
                     // to defaults.
-                    InitVideoEffect(ref ef);
+                    VideoEffects_SetDefaultValues(ref ef);
                 }
 
                 // Only the fields assigned below are overwritten. A reused entry keeps every other
@@ -129,7 +129,7 @@ namespace VisioForge.Controls.MediaPlayer
                 if (!found)
                 {
                     ef = new VFMFPVideoEffect();
-                    InitVideoEffect(ref ef);
+                    VideoEffects_SetDefaultValues(ref ef);
                 }
 
                 ef.ID = id;
@@ -197,7 +197,7 @@ namespace VisioForge.Controls.MediaPlayer
                 if (!found)
                 {
                     ef = new VFMFPVideoEffect();
-                    InitVideoEffect(ref ef);
+                    VideoEffects_SetDefaultValues(ref ef);
                 }
 
                 ef.ID = id;
@@ -267,7 +267,7 @@ namespace VisioForge.Controls.MediaPlayer
                 if (!found)
                 {
                     ef = new VFMFPVideoEffect();
-                    InitVideoEffect(ref ef);
+                    VideoEffects_SetDefaultValues(ref ef);
                 }
 
                 ef.ID = id;
@@ -332,7 +332,7 @@ namespace VisioForge.Controls.MediaPlayer
                 if (!found)
                 {
                     ef = new VFMFPVideoEffect();
-                    InitVideoEffect(ref ef);
+                    VideoEffects_SetDefaultValues(ref ef);
                 }
 
                 ef.ID = id;
@@ -393,7 +393,7 @@ namespace VisioForge.Controls.MediaPlayer
                 if (!found)
                 {
                     ef = new VFMFPVideoEffect();
-                    InitVideoEffect(ref ef);
+                    VideoEffects_SetDefaultValues(ref ef);
                 }
 
                 ef.ID = id;

@@ -5,7 +5,7 @@ namespace Afxh57ORCk2mm46rjt
 {
     internal static class lb5JcSkILaLw4eC37E
     {
-        private static readonly int[] TrueEntries = { 160, 780, 852, 860, 864, 880, 1064, 1212, 1336, 1340, 1348, 1352 };
+        private static readonly int[] TrueEntries = { 160, 300, 780, 852, 860, 864, 880, 1064, 1212, 1336, 1340, 1348, 1352 };
 
         internal static bool D9MTB6cc7v(int entry) => System.Array.IndexOf(TrueEntries, entry) >= 0;
     }

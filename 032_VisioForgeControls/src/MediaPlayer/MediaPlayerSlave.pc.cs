@@ -1,0 +1,356 @@
+// Members of MediaPlayerSlave that pieces 19-30 and the named pieces call and no piece declares, written from their
+// uses: the constructors, the host hooks, the teardown of a graph, the reverse-playback cache's release, the settings
+// file, and the obfuscator's call proxies.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using DirectShowLib;
+using NLog;
+using VisioForge.Core.Custom;
+using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Classes;
+using VisioForge.Shared;
+using VisioForge.Types;
+
+namespace VisioForge.Controls.MediaPlayer
+{
+    public sealed partial class MediaPlayerSlave
+    {
+        /// <summary>
+        /// A player without a host control: frames reach the frame events only (the WPF use, and the form
+        /// XmlSerializer needs for Settings_Save).
+        /// </summary>
+        public MediaPlayerSlave()
+        {
+            this.CoreInit();
+
+            // The filter blacklist (DirectShow_Filters_Blacklist_Add/Clear) is kept from the start.
+            this.MoJp8HhjXA = new VFGraphCallbacks();
+        }
+
+        /// <summary>
+        /// A player that shows its video in <paramref name="hostControl"/>.
+        /// </summary>
+        public MediaPlayerSlave(Control hostControl)
+            : this()
+        {
+            this.MxH5cwg1gM = hostControl;
+            this.InitHost();
+        }
+
+        /// <summary>
+        /// Writes the player's settings as XML to <paramref name="filename"/> (Play does so in debug mode).
+        /// </summary>
+        public bool Settings_Save([System.ComponentModel.Localizable(false)] string filename)
+        {
+            try
+            {
+                string value = XmlUtility.Obj2XmlStr(this);
+                if (File.Exists(filename))
+                {
+                    File.Delete(filename);
+                }
+
+                File.WriteAllText(filename, value);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                wqnV83rjyv.Error("Unable to save settings. " + ex.Message);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Debug_Dir and Debug_Mode take effect at once: the log is routed anew for the mode.
+        /// </summary>
+        private void ApplyDebugSettings()
+        {
+            this.InitNLog();
+        }
+
+        /// <summary>
+        /// Keeps the video in step with the host control: on resize and move the renderer takes the new size, on
+        /// paint it repaints.
+        /// </summary>
+        private void InitHost()
+        {
+            if (this.MxH5cwg1gM == null)
+            {
+                return;
+            }
+
+            this.MxH5cwg1gM.Resize += this.Host_ResizeMove;
+            this.MxH5cwg1gM.Move += this.Host_ResizeMove;
+            this.MxH5cwg1gM.Paint += this.Host_Paint;
+        }
+
+        private void ReleaseHost()
+        {
+            if (this.MxH5cwg1gM == null)
+            {
+                return;
+            }
+
+            this.MxH5cwg1gM.Resize -= this.Host_ResizeMove;
+            this.MxH5cwg1gM.Move -= this.Host_ResizeMove;
+            this.MxH5cwg1gM.Paint -= this.Host_Paint;
+        }
+
+        private void Host_ResizeMove(object sender, EventArgs e)
+        {
+            this.Video_Renderer_Update();
+        }
+
+        private void Host_Paint(object sender, PaintEventArgs e)
+        {
+            if (this.Status != VFMediaPlayerStatus.Free && this.aTjpcrQq0Q != null)
+            {
+                this.aTjpcrQq0Q.UpdateRenderer(this.SoxpCUB1B1);
+            }
+        }
+
+        /// <summary>
+        /// Takes the main renderer out of the graph and releases its filter (the renderer's settings stay).
+        /// </summary>
+        private void ReleaseVideoRenderer()
+        {
+            if (this.aTjpcrQq0Q == null)
+            {
+                return;
+            }
+
+            if (this.SoxpCUB1B1 != null)
+            {
+                this.aTjpcrQq0Q.KillFilter(this.SoxpCUB1B1);
+            }
+
+            this.aTjpcrQq0Q.Clear();
+        }
+
+        /// <summary>
+        /// What Dispose releases before the effect chains: the playback, the host hooks, the reverse cache and the
+        /// OSD device.
+        /// </summary>
+        private void UnInitalize()
+        {
+            this.Stop();
+            this.ReleaseHost();
+            this.svTzEjgSi();
+            this.OSD_Destroy();
+        }
+
+        /// <summary>
+        /// Reverse playback ends: the cached frames and the picture box that showed them go, the video shows again.
+        /// </summary>
+        private void ReversePlayback_Stop()
+        {
+            this.svTzEjgSi();
+        }
+
+        /// <summary>
+        /// Frees every cached frame and removes the picture box; a null queue means "no cache".
+        /// </summary>
+        private void svTzEjgSi()
+        {
+            if (this.J4m5SApC7x != null)
+            {
+                foreach (IntPtr frame in this.J4m5SApC7x)
+                {
+                    if (frame != IntPtr.Zero)
+                    {
+                        Marshal.FreeCoTaskMem(frame);
+                    }
+                }
+
+                this.J4m5SApC7x = null;
+            }
+
+            if (this.h7g5gDHUTu != null)
+            {
+                this.MxH5cwg1gM?.Controls.Remove(this.h7g5gDHUTu);
+                this.h7g5gDHUTu.Dispose();
+                this.h7g5gDHUTu = null;
+            }
+        }
+
+        /// <summary>
+        /// Tears the graph down after a stop (and before a new start): the event worker lets go of the graph, the
+        /// filter wrappers release their filters (their settings stay), the graph's filters and interfaces are
+        /// released, and the player is free again.
+        /// </summary>
+        private void LXQ5EFP9Ux()
+        {
+            try
+            {
+                if (this.olFVOc2Tih != null)
+                {
+                    this.olFVOc2Tih.OnDSEventCode -= this.OnMediaEvent;
+                    this.olFVOc2Tih.Clear();
+                }
+            }
+            catch (Exception ex)
+            {
+                wqnV83rjyv.Error(ex.Message);
+            }
+
+            var wrappers = new DSSimpleBaseFilter[]
+            {
+                this.aAtpwZCTOf, this.DEKVDtQuqx, this.dywVdMlGS8, this.sewVWZixD8, this.UXeVNaQejb, this.guVpnUR5Xs,
+                this.hprVZGcpi9, this.PUfVLkaDfj, this.SPNpyYkl1m, this.MI4pi9ruBt, this.nGUpzNUQgt, this.i3FVeygl1N,
+                this.VKoV6xpZsq, this.S17VmJnHSo, this.edlVTG1TMw,
+            };
+            foreach (var wrapper in wrappers)
+            {
+                try
+                {
+                    wrapper?.Clear();
+                }
+                catch (Exception ex)
+                {
+                    wqnV83rjyv.Error(ex.Message);
+                }
+            }
+
+            this.aAtpwZCTOf = this.DEKVDtQuqx = this.dywVdMlGS8 = this.sewVWZixD8 = this.UXeVNaQejb = null;
+            this.guVpnUR5Xs = this.hprVZGcpi9 = null;
+            this.PUfVLkaDfj = null;
+            this.SPNpyYkl1m = null;
+            this.MI4pi9ruBt = null;
+            this.nGUpzNUQgt = null;
+            this.gfFVG8vqAB = null;
+            this.O6sVhvQod6 = null;
+
+            try
+            {
+                this.v3PVIg4BsA?.Clear();
+                this.p6qVJcF4FW?.Dispose();
+                this.aTjpcrQq0Q?.Clear();
+                foreach (var screen in this.XnnVHj48h5)
+                {
+                    screen.Clear();
+                }
+            }
+            catch (Exception ex)
+            {
+                wqnV83rjyv.Error(ex.Message);
+            }
+
+            this.v3PVIg4BsA = null;
+            this.p6qVJcF4FW = null;
+
+            // Several fields may hold the same filter (the source is also the splitter or the demuxer): each object
+            // is released once.
+            var released = new List<object>();
+            foreach (object item in new object[]
+            {
+                this.B86V34s0u9, this.eBMVVh8lQK, this.HcLV1pUPIH, this.MkDVkmTWoW, this.sDrVMKXr6s, this.SdYVA6Pk3e,
+                this.Vf0Vp5ArTk, this.YYhV5K0rHH, this.ciKp78Grvu, this.k24Vxq2W6l, this.KWCVae8C9J, this.v1d5vqgiEN,
+                this.SoxpCUB1B1,
+            })
+            {
+                if (item != null && !released.Exists(o => ReferenceEquals(o, item)))
+                {
+                    released.Add(item);
+                    try
+                    {
+                        Utils.SafeRelease(item);
+                    }
+                    catch (Exception ex)
+                    {
+                        wqnV83rjyv.Error(ex.Message);
+                    }
+                }
+            }
+
+            this.B86V34s0u9 = this.eBMVVh8lQK = this.HcLV1pUPIH = this.MkDVkmTWoW = null;
+            this.sDrVMKXr6s = this.SdYVA6Pk3e = this.Vf0Vp5ArTk = this.YYhV5K0rHH = null;
+            this.ciKp78Grvu = null;
+            this.k24Vxq2W6l = null;
+            this.KWCVae8C9J = null;
+            this.v1d5vqgiEN = null;
+            this.SoxpCUB1B1 = null;
+            this.h1apv3ti6k = null;
+            this.EAopBmTKHc = null;
+            this.t9KVfle1pn = null;
+            this.Nm7VRXEYQV = null;
+            this.wC7VYTLOrs = this.sRwVEn93xa = this.hq0VjiufO1 = this.qySVPOce3w = null;
+
+            this.Status = VFMediaPlayerStatus.Free;
+        }
+
+        /// <summary>The obfuscator's proxy of the logger's Error call.</summary>
+        private static void BxrhbuRyNWpjKYvYARA(Logger logger, string message)
+        {
+            logger.Error(message);
+        }
+
+        /// <summary>The professional key's last byte: the key byte of 015's licence check.</summary>
+        private static byte RrG04C2LbaQ7kFeiIYc(long value, byte shift, byte shift2, byte mask)
+        {
+            return CharUtils.CalculateKeyByte(value, shift, shift2, mask);
+        }
+
+        // The code's hidden strings that Slave.22 reads through proxies of its own: each gives a reference to its entry
+        // ("#" and its name), never text.
+        private static string BKTWwj2cypjVgf2MxYs() => "#" + nameof(BKTWwj2cypjVgf2MxYs);
+
+        private static string DnDMxo2j4GRiqC95PpO() => "#" + nameof(DnDMxo2j4GRiqC95PpO);
+
+        private static string R83QtU2M6kjeotD9kUp() => "#" + nameof(R83QtU2M6kjeotD9kUp);
+
+        private static string kw5e4b2JC0i3xv7ngFN() => "#" + nameof(kw5e4b2JC0i3xv7ngFN);
+
+        private static void SetLayerTransparency(VFOSDLayer layer, byte value)
+        {
+            layer.Transparency = value;
+        }
+
+        private static void SetRendererZoomRatio(DSScreen screen, int value)
+        {
+            screen.ZoomRatio = value;
+        }
+
+        private static void SetRendererZoomShiftY(DSScreen screen, int value)
+        {
+            screen.ZoomShiftY = value;
+        }
+
+        private static void UpdateRendererZoom(DSScreen screen, IFilterGraph2 graph)
+        {
+            screen.UpdateRenderer(graph);
+        }
+
+        /// <summary>A cleared multiscreen renderer takes its settings anew (as the capture core's multiscreen).</summary>
+        private static void rLWkHrnbkJ8nWMVFOTY(DSScreen screen)
+        {
+            screen.UpdateRenderer(null);
+        }
+
+        private static class Global
+        {
+            public static void MyListClear<T>(List<T> list)
+            {
+                list.Clear();
+            }
+        }
+
+        private static class Extensions
+        {
+            /// <summary>
+            /// Gives <paramref name="control"/> the width of <paramref name="parent"/>, its height in proportion.
+            /// </summary>
+            public static void ResizeControlPropWidth(Control control, Control parent)
+            {
+                if (control.Width > 0)
+                {
+                    control.Height = control.Height * parent.Width / control.Width;
+                }
+
+                control.Width = parent.Width;
+            }
+        }
+    }
+}
