@@ -207,11 +207,11 @@ namespace VisioForge.Controls.MediaPlayer
         public bool Debug_Mode
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return _debug_mode; }
+			get { return p8DVBI5xhY; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				_debug_mode = value;
+				p8DVBI5xhY = value;
 				// Applied on every assignment, so switching the mode takes effect at once rather
 				// than on the next start.
 				ApplyDebugSettings();
