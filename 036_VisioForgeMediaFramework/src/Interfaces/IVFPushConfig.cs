@@ -1,13 +1,17 @@
-namespace VisioForge.MediaFramework.Interfaces
+namespace VisioForge.MediaFramework
 {
+    using System.Runtime.InteropServices.ComTypes;
+
     /// <summary>
-    /// Settings interface of the FFMPEG file source filter: the video filter chain it applies, and a memory stream
-    /// it reads in place of a file (with the extension that names its format).
+    /// Push settings interface of the FFMPEG source filter (an outside filter): the audio stream to give, the FFMPEG
+    /// video filters to run, and a memory stream to read in place of a file.
     /// </summary>
     public interface IVFPushConfig
     {
+        int SetAudioStream(int streamIndex);
+
         int SetVideoFFMPEGFilters(string filters);
 
-        int SetMemorySourceStream(System.Runtime.InteropServices.ComTypes.IStream stream, string extension);
+        int SetMemorySourceStream(IStream stream, string extension);
     }
 }
