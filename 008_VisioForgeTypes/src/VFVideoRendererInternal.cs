@@ -57,6 +57,8 @@ namespace VisioForge.Types
         VMR9_Custom = VMR9_AC_Surface,
         Video_Mixing = VMR9,
         DirectX = 12,
-        HaliRenderer = 13
+        HaliRenderer = 13,
+        // The WinForms player designers' name: the renderer the player core picks by default.
+        Default = EVR
 }
 }

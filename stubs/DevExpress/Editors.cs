@@ -416,6 +416,10 @@ namespace DevExpress.XtraEditors
     public class CheckEdit : CheckBox, BaseEdit
     {
         private readonly RepositoryItemCheckEdit properties = new RepositoryItemCheckEdit();
+        private readonly ToolTip toolTip = new ToolTip();
+        private SuperToolTip superTip;
+        /// <summary>Shown as the plain tooltip of its items' text.</summary>
+        public SuperToolTip SuperTip { get { return superTip; } set { superTip = value; toolTip.SetToolTip(this, value?.ToString()); } }
         public CheckEdit()
         {
             properties.Changed += (s, e) => { Text = properties.Caption; AutoCheck = !properties.ReadOnly; };
@@ -481,6 +485,9 @@ namespace DevExpress.XtraEditors
         private readonly RepositoryItemRadioGroup properties = new RepositoryItemRadioGroup();
         private readonly List<RadioButton> buttons = new List<RadioButton>();
         private int selectedIndex = -1;
+        private readonly ToolTip toolTip = new ToolTip();
+        private string toolTipText;
+        public string ToolTip { get { return toolTipText; } set { toolTipText = value; toolTip.SetToolTip(this, value); } }
         public RadioGroup() { properties.Changed += (s, e) => BuildButtons(); }
         public RepositoryItemRadioGroup Properties { get { return properties; } }
         RepositoryItem BaseEdit.Properties { get { return properties; } }
@@ -565,6 +572,7 @@ namespace DevExpress.XtraEditors
             }
         }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public int ItemCount { get { return Items.Count; } }
     }
 
     public class CheckedListBoxControl : CheckedListBox { }
@@ -581,16 +589,26 @@ namespace DevExpress.XtraEditors
         public void PerformStep() { Position = Position + Properties.Step; }
     }
 
-    public class TrackBarControl : TrackBar, BaseEdit
+    public class TrackBarControl : TrackBar, BaseEdit, ISupportInitialize
     {
         private readonly RepositoryItemTrackBar properties = new RepositoryItemTrackBar();
+        /// <summary>A value the designer sets before the range it lies in: kept until the initialization ends.</summary>
+        private object initValue;
+        private bool initializing;
+        void ISupportInitialize.BeginInit() { initializing = true; BeginInit(); }
+        void ISupportInitialize.EndInit() { EndInit(); initializing = false; if (initValue != null) EditValue = initValue; initValue = null; }
+        private readonly ToolTip toolTip = new ToolTip();
+        private string toolTipText;
         public TrackBarControl()
         {
-            properties.Changed += (s, e) => { Minimum = properties.Minimum; Maximum = properties.Maximum; TickStyle = properties.TickStyle; };
+            properties.Changed += (s, e) => { Minimum = properties.Minimum; Maximum = properties.Maximum; TickStyle = properties.TickStyle; AutoSize = properties.AutoSize; };
         }
+        public string ToolTip { get { return toolTipText; } set { toolTipText = value; toolTip.SetToolTip(this, value); } }
+        public string ToolTipTitle { get { return toolTip.ToolTipTitle; } set { toolTip.ToolTipTitle = value; } }
+        public ToolTipIconType ToolTipIconType { get; set; }
         public RepositoryItemTrackBar Properties { get { return properties; } }
         RepositoryItem BaseEdit.Properties { get { return properties; } }
-        public object EditValue { get { return Value; } set { Value = Convert.ToInt32(value); } }
+        public object EditValue { get { return Value; } set { if (initializing) initValue = value; else Value = Convert.ToInt32(value); } }
         public event EventHandler EditValueChanged;
         protected override void OnValueChanged(EventArgs e)
         {

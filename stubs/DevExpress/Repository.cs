@@ -362,9 +362,12 @@ namespace DevExpress.XtraEditors.Repository
     {
         private int minimum, maximum = 10;
         private TickStyle tickStyle = TickStyle.BottomRight;
+        private bool autoSize = true;
         public int Minimum { get { return minimum; } set { minimum = value; OnChanged(); } }
         public int Maximum { get { return maximum; } set { maximum = value; OnChanged(); } }
         public TickStyle TickStyle { get { return tickStyle; } set { tickStyle = value; OnChanged(); } }
+        /// <summary>Off: the track bar keeps the height it is given.</summary>
+        public bool AutoSize { get { return autoSize; } set { autoSize = value; OnChanged(); } }
     }
 
     public class RepositoryItemProgressBar : RepositoryItem

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -108,7 +109,9 @@ namespace WA.Tests
                 WAApp.Tool(sets, "Post");
 
                 string[] tree = null, steps = null;
-                bool playOnVideo = false;
+                VideoControl2 video = null;
+                bool videoShown = true;
+                var playerErrors = new List<string>();
                 app.Answer<PresentControlForm>(form =>
                 {
                     tree = WAApp.Find<TreeList>(form, "treeList").Nodes.Cast<TreeNode>()
@@ -118,21 +121,30 @@ namespace WA.Tests
                         WAApp.Tool(form, "Next Slide");
                         return SetItems.Instance.CurrentItem.Title + " " + SetItems.Instance.SlideIndex;
                     }).ToArray();
-                    playOnVideo = WAApp.Get<DevExpress.XtraBars.BarButtonItem>(form, "bbVideoPlay").Enabled;
+                    video = WAApp.Get<VideoControl2>(SetManagerForm.PresentForm, "videoControl");
+                    videoShown = video.Visible;
+                    video.vfMediaPlayer.OnError += (s, e) => playerErrors.Add(e.Message);
+                    WAApp.Tool(form, "Play");
                     WAApp.Click(form, "Close");
                 });
                 WAApp.Tool(sets, "Present");
 
                 // The PowerPoint item reached the PowerPoint stand-in, which cannot start PowerPoint, so it was left out.
-                Assert.StartsWith("Unable to open Microsoft PowerPoint.", app.Messages.Last());
+                Assert.StartsWith("Unable to open Microsoft PowerPoint.", app.Messages[app.Messages.Count - 2]);
                 Assert.Equal(new[]
                 {
                     "Amazing Grace", "  1 - Amazing grace how sweet the sound", "  2 - Twas grace that taught my heart to fear",
                     "Baptism.mp4", "  Display Video (click Play to start)"
                 }, tree);
                 Assert.Equal(new[] { "Amazing Grace 0", "Amazing Grace 1", "Baptism.mp4 0" }, steps);
-                Assert.True(playOnVideo);
                 Assert.Equal(SetItemType.Video, SetItems.Instance.Items[1].ItemType);
+                // The video item reached the video control, whose check found no DirectShow filter here to render the
+                // file: the still picture stays. Play then reached the player, whose licence check refused the
+                // program's key, so nothing started.
+                Assert.Equal("This video cannot be played (UnknownError).", app.Messages.Last().Split('\n')[0]);
+                Assert.False(videoShown);
+                Assert.Contains(playerErrors, m => m.StartsWith("Subscription is over or incorrect license key."));
+                Assert.Equal(VisioForge.Types.VFMediaPlayerStatus.Stop, video.vfMediaPlayer.Status);
                 Assert.Empty(Application.OpenForms.OfType<PresentForm>());
             }
         }

@@ -14,6 +14,11 @@ namespace VisioForge.Types.VideoEffects
 
         Timestamp,
 
-        FrameNumber
+        FrameNumber,
+
+        /// <summary>
+        /// The WinForms player's callers' name for the default mode, the text.
+        /// </summary>
+        Default = Text
     }
 }
