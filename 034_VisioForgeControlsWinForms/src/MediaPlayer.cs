@@ -37,14 +37,6 @@ namespace VisioForge.Controls.UI.WinForms
             this.Core.OnStop += (sender, e) => this.OnStop?.Invoke(this, new StopEventArgs((int)e.Position.TotalMilliseconds));
         }
 
-        /// <summary>
-        /// Gets the core this panel forwards to.
-        /// </summary>
-        public MediaPlayerCore GetCore()
-        {
-            return this.Core;
-        }
-
         #region Events
 
         public event EventHandler<ErrorsEventArgs> OnError
