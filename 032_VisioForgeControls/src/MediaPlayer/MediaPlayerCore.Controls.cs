@@ -3,7 +3,6 @@
 // kept in a property of its own (the README lists them).
 using System;
 using System.Linq;
-using System.Threading;
 using DirectShowLib;
 using VisioForge.Types.VideoEffects;
 
@@ -12,16 +11,11 @@ namespace VisioForge.Controls.MediaPlayer
     public partial class MediaPlayerCore
     {
         /// <summary>
-        /// The lock the frame loop holds while it applies the effects list, made on first use (no piece makes it).
-        /// </summary>
-        private object VideoEffectsLock => OmjexvaO9v ?? Interlocked.CompareExchange(ref OmjexvaO9v, new object(), null) ?? OmjexvaO9v;
-
-        /// <summary>
         /// Adds a video effect; the frames get it while Video_Effects_Enabled is on.
         /// </summary>
         public void Video_Effects_Add(IVFVideoEffect effect)
         {
-            lock (VideoEffectsLock)
+            lock (OmjexvaO9v)
             {
                 FCvDmvkWZq.Add(effect);
             }
@@ -32,7 +26,7 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public IVFVideoEffect Video_Effects_Get(string name)
         {
-            lock (VideoEffectsLock)
+            lock (OmjexvaO9v)
             {
                 return FCvDmvkWZq.FirstOrDefault(e => e.Name == name);
             }

@@ -231,7 +231,7 @@ namespace VisioForge.Controls.MediaPlayer
         private VFGraphCallbacks o1FDg4lvYR;
         private IBaseFilter OAfq2qf1S4;
         private EventHandler<EventArgs> OG5TgTBVV1 { get => OnPause; set => OnPause = value; }
-        private object OmjexvaO9v;
+        private object OmjexvaO9v = new object();
         private List<VFOSDLayer> OonDUVtiUZ;
         private DSCatFilter oOnDWeep9e;
         private Control _ownerForm;
