@@ -11,333 +11,263 @@ using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.AForge;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.DSP;
+using VisioForge.MediaFramework.DXVideoEffects;
 using VisioForge.MediaFramework.Helpers;
 using VisioForge.Shared.MFP;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Types.VideoEffects;
+using VisioForge.Controls.VideoEdit.Timeline.Timeline;
 
 namespace VisioForge.Controls.VideoEdit
 {
     public sealed partial class VideoEditCore
     {
-        private object AR2360JDn4;
         private VUMeterProcessor ATd3IOytmX;
         private AFMotionDetector B1yPjErhu;
         private DSAudioOutput Bcs3TmB9MG;
         private DSSampleGrabber BewKD0k0rx;
-        private object ChromaKey;
         private VisioForge.Shared.MFP.MFPVideoEffectsProcessor D2VKvVLs9B;
-        private object D473fT98Yy;
-        private object DSFilterInitInfoConsts;
-        private object DcLKt5S098;
+        private DSVirtualCameraSink D473fT98Yy;
+        private bool[] DcLKt5S098 = new bool[8];
         private DirectShowLib.ICaptureGraphBuilder2 EOJ3GXgkSh;
         private DSMP4Encoder EVL3JTjyU3;
         private bool ErrorHappen;
         private int F283eIbxsf;
-        private object FFMPEGInfo;
-        private DirectShowLib.IFilterGraph2 FGraph;
         private DSGIFEncoder FYk38F6V8u;
-        private object FneK7eGDUV;
+        private string FneK7eGDUV;
         private bool G8fvJG1E1;
-        private object GAAK8O5eCB;
+        private int[] GAAK8O5eCB = new int[8];
         private DSACMEncoder GVa8YOAUN;
         private int GYaFHN9oL;
-        private object Gig3iXW7HQ;
+        private MFPMotionDetector Gig3iXW7HQ;
         private DSAudioEnhancer HL13Z0rMRI;
         private DirectShowLib.DsDevice[] HeH3nlg6ya;
         private DSFFMPEGEXEOutput Hm0K3qDv39;
         private DSAudioChannelMapper Hvy3dwEKRa;
-        private object IKpKUsBcAu;
+        private string IKpKUsBcAu;
         private DSMFEncoder InA327kmQY;
         private DSAudioEnhancer JAh3VUrtNJ;
-        private List<string> JSBKmaMiNE;
-        private object JZ3KQICi4Q;
+        private List<string> JSBKmaMiNE = new List<string>();
+        private List<VFCustomProcessingFilter> JZ3KQICi4Q = new List<VFCustomProcessingFilter>();
         private DirectShowLib.IPin Jap3bb1gns;
         private DSBaseFilter Jqy3zf6Wvb;
-        private object JrdKAw1u1j;
         private DSDecklinkRenderer KJIKd1oe31;
-        private List<string> KOQKrJjsja;
+        private List<string> KOQKrJjsja = new List<string>();
         private DSOggVorbisEncoder Kn03OuMJ1Z;
-        private object KvhNkyHm9;
-        private object L4xsrfpU7;
+        private DirectShowLib.DsDevice[] KvhNkyHm9;
         private DSMP4CUDAEncoder L9a3CfJH7I;
-        private List<string> LKZKnhkTbn;
-        private object LgJQpIBQy;
-        private object MFTFilterEnum;
+        private List<string> LKZKnhkTbn = new List<string>();
         private DSMP4Encoder MP4;
-        private object MZeKpUdglU;
         private int Ml9KeYT5c6;
         private bool MpNK0wbOru;
-        private List<string> N6oKRPc4OB;
-        private object NH37XjVyN;
+        private List<string> N6oKRPc4OB = new List<string>();
         private Bitmap NJx4qIOe6;
-        private object O9SKVx0Tce;
+        private List<string> O9SKVx0Tce = new List<string>();
         private EventHandler OnVideoRendererCreated;
-        private object P5OE6ETZj;
+        private DirectShowLib.DsDevice[] P5OE6ETZj;
         private DSNDISender Pci3wEZUhc;
         private DSSampleGrabber QHKKqPH5Oq;
         private System.IntPtr R8DiPWq4S;
-        private object RnPT41g0h;
-        private object S2MKyQRtg4;
-        private System.TimeSpan S7eKZYCQSd;
-        private object S9DcMJAcD;
-        private object SCsejKUoD;
+        private System.TimeSpan S2MKyQRtg4;
         private AudioProcessor SMt33byQ6s;
-        private object State;
         private byte[] TP0oe2Dnf;
-        private object TPUKbr3DEE;
+        private VFAudioEnhancerGains[] TPUKbr3DEE = new VFAudioEnhancerGains[8];
         private DSAudioOutput TQg3DMt8PN;
         private System.IntPtr TRVpoEXX8;
-        private object Ta6URifMC;
-        private object UI23v0wJSS;
         private DSAudioChannelMapper UOy3uX57Q4;
-        private object Uc6f5sARX;
+        private BarcodeReaderVF Uc6f5sARX;
         private object VMl3t5oERh;
         private DSVideoEffectsPro VidEffectsPro;
-        private bool Vu4ArHFpn;
         private DirectShowLib.IPin WFB3M9DWCC;
         private int WQPdHCgr5A;
         private DirectShowLib.IPin WnA39mU4hf;
         private VisioForge.Shared.MFP.MFPVideoEffectsProcessor WpKKOidV84;
-        private object Y9HKh0efA0;
         private DSMP4Encoder YYS3LbpDUx;
-        private DirectShowLib.IFilterGraph2 YZW3gJZeFH;
         private DSAudioOutput Yn23mlL3qb;
-        private object YrUmiIsxV;
         private bool _audioAvailable;
-        private object _audioEffectsCount;
-        private object _audioMixer;
-        private object _customFilters;
-        private object _defaultLogger;
-        private object _eventTimer;
-        private object _filterAudio;
-        private object _filterOptions;
+        private IDisposable _audioMixer;
+        private static Serilog.ILogger _defaultLogger;
+        private System.Threading.Timer _eventTimer;
+        private IDisposable _filterAudio;
+        private IDisposable _filterOptions;
         private bool _isRunning;
         private bool _isStarting;
-        private string _licenseKey;
-        private object _licenseLevel;
-        private object _licenseRequirements;
-        private object _log;
-        private object _logDialog;
-        private object _logFile;
+        private string _licenseKey = string.Empty;
+        private int _licenseLevel;
+        private VisioForge.Controls.UI.Dialogs.LogDialog _logDialog;
+        private System.IO.TextWriter _logFile;
         private Serilog.Sinks.Observable.SerilogObservableWorker _loggerSink;
-        private object _loggerSink_OnErrorX;
-        private object _mediaInfoReader;
-        private object _onAudioFrameBufferHandler;
-        private object _onAudioVUMeterHandler;
-        private object _onBarcodeDetectedHandler;
-        private object _onErrorHandler;
-        private object _onFaceDetectedHandler;
-        private object _onLicenseRequestHandler;
-        private object _onMotionHandler;
-        private object _onMouseEventHandler;
-        private object _onProgressHandler;
-        private object _onStartHandler;
-        private object _onStopHandler;
-        private object _onVideoFrameBitmapHandler;
-        private object _onVideoFrameBufferHandler;
-        private object _parentControl;
-        private object _positionBackups;
-        private object _readStreamsCount;
-        private object _sdMainScreen;
-        private object _sdMainScreen_XAPI;
+        private IDisposable _mediaInfoReader;
+        private EventHandler<VUMeterEventArgs> _onAudioVUMeterHandler;
+        private EventHandler<BarcodeEventArgs> _onBarcodeDetectedHandler;
+        private EventHandler _onFaceDetectedHandler;
+        private System.Windows.Forms.MouseEventHandler _onMouseEventHandler;
+        private List<TimeSpan> _positionBackups = new List<TimeSpan>();
+        private IDisposable _sdMainScreen;
+        private IDisposable _sdMainScreen_XAPI;
         private List<string> _transitionNames;
-        private object _transitions;
-        private object _uniqueName;
-        private object _videoRenderer;
-        private object _videoView;
+        private string _uniqueName;
+        private IDisposable _videoRenderer;
         private DSInfTee audioInfTee;
         private IntPtr audioInfoPtr;
-        private DirectShowLib.IPin audioOutputPin;
-        private object audioProcessorExtra;
-        private object audioSampleHandler;
-        private object audioSettings;
-        private object aviOutput;
-        private object bGCKPdFTnT;
-        private object bURKFP3JRV;
-        private object baseSourceFilter;
-        private object c1wDpARRB;
-        private object c5M2XtJ94;
-        private object captureGraph;
+        private AudioProcessor audioProcessorExtra;
+        private List<AudioProcessor> audioSettings = new List<AudioProcessor>();
+        private bool[] bURKFP3JRV = new bool[8];
+        private IBaseFilter baseSourceFilter;
         private bool completed;
-        private object cudaOutput;
-        private object customOutput;
-        private object d0DCFQawf;
+        private DSMP4CUDAEncoder cudaOutput;
+        private DSCustomEncoder customOutput;
         private DSAudioOutput dHX3q9v7m9;
-        private object dUcKX2gQs4;
-        private object dsAudioChannelMapper;
-        private object dsAudioEffects;
-        private object dsAudioEncoder;
-        private object dsAudioEnhancer;
-        private object dsAudioFilter;
-        private object dsAudioMixer;
-        private object dsAudioRenderer;
-        private object dsAudioSampleGrabber;
-        private object dsAudioVideoSource;
-        private object dsBarcodeReader;
-        private object dsCaptureSource;
-        private object dsCatFilterAudio;
-        private object dsCatFilterSubtitles;
-        private object dsCatFilterVideo;
-        private object dsDXVideoEffects11;
-        private object dsEffectsSource;
-        private object dsEffectsVideoFilter;
-        private object dsEncoder;
-        private object dsFFMPEGEXE;
-        private object dsFFMPEGEXENetworkStreamer;
-        private object dsFFMPEGEXEPipe;
-        private object dsFileWriter;
-        private object dsGIFEnc;
-        private object dsGraphFilter;
-        private object dsInputFilter;
-        private object dsMainScreen;
-        private object dsMainScreenFilter;
-        private object dsMuxer;
-        private object dsNAVUMeter;
-        private object dsNDIStreamer;
-        private object dsNetworkSource;
-        private object dsOutputFilter;
-        private object dsOutputRenderer;
-        private object dsOverlay;
-        private object dsPreviewFilter;
-        private object dsPreviewRenderer;
-        private object dsPreviewSource;
-        private object dsRenderFilter;
-        private object dsResizeFilter;
-        private object dsResizeSampleGrabber;
-        private object dsSimpleFilter;
-        private object dsSimpleSource;
-        private object dsSourceBase;
-        private object dsSourceFilter;
-        private object dsSourceSampleGrabber;
-        private object dsSourceSplitter;
-        private object dsStreamFilter;
-        private object dsSubtitles;
-        private object dsTeeFilter;
-        private object dsVideoCrop;
-        private object dsVideoDecoder;
-        private object dsVideoEffects;
-        private object dsVideoEffectsProcessorOutput;
-        private object dsVideoEffectsProcessorPreview;
-        private object dsVideoEffectsSource;
-        private object dsVideoEncoder;
-        private object dsVideoMixer;
-        private object dsVideoRenderer;
-        private object dsVideoResizer;
-        private object dsVideoSampleGrabber24;
-        private object dsVideoSampleGrabberOutput;
-        private object dsVideoSampleGrabberPreview;
-        private object duration;
-        private object dvOutput;
+        private List<string> dUcKX2gQs4 = new List<string>();
+        private DSAudioChannelMapper dsAudioChannelMapper;
+        private DSSimpleBaseFilter dsAudioEffects;
+        private DSSimpleBaseFilter dsAudioEncoder;
+        private DSAudioEnhancer dsAudioEnhancer;
+        private DSSimpleBaseFilter dsAudioFilter;
+        private DSSimpleBaseFilter dsAudioMixer;
+        private DSAudioOutput dsAudioRenderer;
+        private DSSampleGrabber dsAudioSampleGrabber;
+        private DSSimpleBaseFilter dsAudioVideoSource;
+        private DSSimpleBaseFilter dsCaptureSource;
+        private DSSimpleBaseFilter dsCatFilterAudio;
+        private DSSimpleBaseFilter dsCatFilterSubtitles;
+        private DSSimpleBaseFilter dsCatFilterVideo;
+        private DSSimpleBaseFilter dsEffectsSource;
+        private DSSimpleBaseFilter dsEffectsVideoFilter;
+        private DSSimpleBaseFilter dsEncoder;
+        private DSSimpleBaseFilter dsInputFilter;
+        private DSVideoRendererBase dsMainScreen;
+        private DSSimpleBaseFilter dsMainScreenFilter;
+        private DSSimpleBaseFilter dsMuxer;
+        private DSSimpleBaseFilter dsNetworkSource;
+        private DSSimpleBaseFilter dsOutputFilter;
+        private DSSimpleBaseFilter dsOutputRenderer;
+        private IDisposable dsOverlay;
+        private DSSimpleBaseFilter dsPreviewFilter;
+        private DSSimpleBaseFilter dsPreviewRenderer;
+        private DSSimpleBaseFilter dsPreviewSource;
+        private DSSimpleBaseFilter dsRenderFilter;
+        private DSSimpleBaseFilter dsResizeFilter;
+        private DSSimpleBaseFilter dsResizeSampleGrabber;
+        private DSSimpleBaseFilter dsSimpleFilter;
+        private DSSimpleBaseFilter dsSimpleSource;
+        private DSSimpleBaseFilter dsSourceBase;
+        private DSSimpleBaseFilter dsSourceFilter;
+        private DSSampleGrabber dsSourceSampleGrabber;
+        private DSSimpleBaseFilter dsSourceSplitter;
+        private DSSimpleBaseFilter dsStreamFilter;
+        private DSVSFilter dsSubtitles;
+        private DSInfTee dsTeeFilter;
+        private DSSimpleBaseFilter dsVideoCrop;
+        private DSSimpleBaseFilter dsVideoDecoder;
+        private DSVideoEffectsPro dsVideoEffects;
+        private DSSimpleBaseFilter dsVideoEffectsProcessorOutput;
+        private DSSimpleBaseFilter dsVideoEffectsProcessorPreview;
+        private DSSimpleBaseFilter dsVideoEffectsSource;
+        private DSSimpleBaseFilter dsVideoEncoder;
+        private DSSimpleBaseFilter dsVideoMixer;
+        private DSSimpleBaseFilter dsVideoRenderer;
+        private DSSimpleBaseFilter dsVideoResizer;
+        private DSSampleGrabber dsVideoSampleGrabber24;
+        private DSSampleGrabber dsVideoSampleGrabberOutput;
+        private DSSampleGrabber dsVideoSampleGrabberPreview;
+        private DSDVEncoder dvOutput;
         private AudioProcessor eMCzWLdXR;
         private VisioForge.Controls.VideoEdit.Timeline.Timeline.DefaultTimeline editTimeline;
         private DESErrorLogCB errorLogCallback;
-        private object eventWorker;
-        private object eventWorkerParameter;
-        private object fGHK5GQLwu;
-        private object fTEKi7Oeh3;
-        private object fXt3N5a82y;
+        private VFEventWorker eventWorker;
+        private bool eventWorkerParameter;
+        private VFAudioEnhancerGains[] fGHK5GQLwu = new VFAudioEnhancerGains[8];
         private DSFFMPEGEXEOutput ffmpegOutput;
         private DSFFMPEGEXEPipeOutput ffmpegPipeOutput;
         private DirectShowLib.IFilterGraph2 filterGraph;
-        private object flacOutput;
         private DSSampleGrabber fpPKTrsa8V;
         private DSVUMeter fto3sQl7xo;
         private DirectShowLib.IPin gTV3H7k2Ss;
-        private object gcZJY8jWY;
-        private object graphObject;
         private bool hasAudio;
         private bool hasVideo;
         private string hngK17gJ76;
-        private object iMn3cuAbyr;
-        private object idWKcmWWL3;
+        private VFGraphCallbacks iMn3cuAbyr;
+        private List<DSWMV8Profile> idWKcmWWL3 = new List<DSWMV8Profile>();
         private AudioProcessor jBi3KkN7ef;
         private DSAudioEnhancer jEQ3xuhZ5H;
-        private object jTG3ASSAFS;
-        private object k1PKYfUlOI;
-        private List<string> l3yKwaInRc;
+        private DSWMVEncoder k1PKYfUlOI;
+        private List<string> l3yKwaInRc = new List<string>();
         private DSFLACEncoder lAY6Xn8gd;
-        private object lFDduEeKnT;
-        private object lILkd66OG;
+        private readonly object lFDduEeKnT = new object();
+        private EventHandler lILkd66OG;
         private byte[] lPdj7IM1y;
-        private object lastProgress;
-        private object lbO1GQ3IE;
         private DirectShowLib.IPin ldy3aGbYD3;
         private VisioForge.Shared.MFP.MFPVideoEffectsProcessor loAKjZ3Cva;
-        private object loadedLibraries;
+        private List<IntPtr> loadedLibraries = new List<IntPtr>();
         private Serilog.ILogger logger;
         private bool mP5KkGOdNK;
         private IMediaControl mediaControl;
-        private object mediaEvent;
+        private IMediaEventEx mediaEvent;
         private IMediaSeeking mediaSeeking;
-        private object motionDetector;
-        private object mp3Output;
-        private object mrhBoQn3A;
-        private object nJTK24PQiO;
-        private object oFlKgkS3RK;
-        private object oK2KKp12FQ;
-        private object oggOutput;
-        private object outputMainScreen;
+        private List<string> nJTK24PQiO = new List<string>();
+        private int oFlKgkS3RK;
+        private DSVirtualCameraSink oK2KKp12FQ;
+        private DSVideoRendererBase outputMainScreen;
         private System.Windows.Forms.Control parentControl;
         private TimeSpan position;
-        private object previewMainScreen;
+        private DSVideoRendererBase previewMainScreen;
         private long processedFrames;
-        private object progressDuration;
         private System.IntPtr qYEWq049G;
-        private object qdMKJAwVQl;
-        private object quFhSHERP;
-        private object r583R1bvLr;
+        private List<Transition> qdMKJAwVQl = new List<Transition>();
+        private List<string> r583R1bvLr = new List<string>();
         private IRenderEngine renderEngine;
-        private object renderEngineObject;
-        private object renderEngineReady;
+        private bool renderEngineReady;
         private DSSpeexEncoder rjq3j5Bwgr;
         private AudioProcessor s3I3YSHc5x;
-        private object sJJLQvfvh;
         private DSSampleGrabber sLCKIRiFoZ;
-        private object sampleGrabber;
+        private ISampleGrabber sampleGrabber;
         private DSWMVEncoder sch3E2KGYa;
-        private object simpleFilter;
-        private object sourceFilterWrapper;
+        private DSSimpleBaseFilter simpleFilter;
+        private IBaseFilter sourceFilterWrapper;
         private IntPtr sourceHandle;
         private object sourceInfo;
-        private object ssrKxPqMuS;
+        private List<IVFVideoEffect> ssrKxPqMuS = new List<IVFVideoEffect>();
         private VisioForge.MediaFramework.Classes.DSAVIEncoder tSp3hvqSMq;
-        private object tXvKaGk7fT;
-        private List<string> tempFiles;
+        private DXVideoEffectsProcessor11 tXvKaGk7fT;
+        private List<string> tempFiles = new List<string>();
         private TimeSpan totalDuration;
-        private object transitionsList;
-        private object ugJRM9BpR;
         private int ui5ttCWCJ;
-        private object urDK4RkkTl;
+        private VFMeritManager urDK4RkkTl;
         private bool us7rHKipL;
-        private object usydClmnYY;
-        private object videoEffects;
-        private object videoEffectsList;
         private int videoHeight;
         private DSInfTee videoInfTee;
         private IntPtr videoInfoPtr;
-        private DirectShowLib.IPin videoOutputPin;
-        private object videoView;
         private int videoWidth;
-        private object w1pKGtNoum;
+        private int w1pKGtNoum;
         private DSAudioChannelMapper wDk3XM6Hme;
-        private object wavOutput;
-        private object webMOutput;
         private DSWebMEncoder webm;
-        private object wmvWriter;
         private System.Drawing.Imaging.PixelFormat xX8bpI7KJ;
         private bool xqRKuik3yu;
         private DSLameEncoder xyP31TPbYI;
         private DSAudioEnhancer yD23yV9OfN;
         private DSAudioChannelMapper yXG3ltSGbm;
-        private object znYqItxTX;
+
+        // Names the pieces give the same state: forwards to the field that holds it.
+        private DSInfTee AR2360JDn4 { get => videoInfTee; set => videoInfTee = value; }
         private Serilog.ILogger FDebugLogger { get => logger; set => logger = value; }
+        private DirectShowLib.IFilterGraph2 FGraph { get => filterGraph; set => filterGraph = value; }
+        private int JrdKAw1u1j { get => _licenseLevel; set => _licenseLevel = value; }
+        private EventHandler<ProgressEventArgs> L4xsrfpU7 { get => OnProgress; set => OnProgress = value; }
+        private DSFFMPEGEXEOutput MZeKpUdglU { get => ffmpegOutput; set => ffmpegOutput = value; }
         private IRenderEngine NlM3PJNBPP { get => renderEngine; set => renderEngine = value; }
+        private TimeSpan S7eKZYCQSd { get => totalDuration; set => totalDuration = value; }
+        private EventHandler<VideoFrameBufferEventArgs> Ta6URifMC { get => OnVideoFrameBuffer; set => OnVideoFrameBuffer = value; }
+        private IMediaSeeking UI23v0wJSS { get => mediaSeeking; set => mediaSeeking = value; }
+        private bool Vu4ArHFpn { get => _isRunning; set => _isRunning = value; }
+        private string Y9HKh0efA0 { get => _licenseKey; set => _licenseKey = value; }
+        private DirectShowLib.IFilterGraph2 YZW3gJZeFH { get => filterGraph; set => filterGraph = value; }
         private AudioProcessor _DSInput0 { get => eMCzWLdXR; set => eMCzWLdXR = value; }
         private AudioProcessor _DSInput1 { get => s3I3YSHc5x; set => s3I3YSHc5x = value; }
         private AudioProcessor _DSInput2 { get => SMt33byQ6s; set => SMt33byQ6s = value; }
         private AudioProcessor _DSInput3 { get => jBi3KkN7ef; set => jBi3KkN7ef = value; }
+        private int _audioEffectsCount { get => F283eIbxsf; set => F283eIbxsf = value; }
         private AudioProcessor _audioProcessor_1 { get => eMCzWLdXR; set => eMCzWLdXR = value; }
         private AudioProcessor _audioProcessor_2 { get => s3I3YSHc5x; set => s3I3YSHc5x = value; }
         private AudioProcessor _audioProcessor_3 { get => SMt33byQ6s; set => SMt33byQ6s = value; }
@@ -347,12 +277,76 @@ namespace VisioForge.Controls.VideoEdit
         private AudioProcessor _changeFilterAudio1Processor { get => s3I3YSHc5x; set => s3I3YSHc5x = value; }
         private AudioProcessor _changeFilterAudio2Processor { get => SMt33byQ6s; set => SMt33byQ6s = value; }
         private AudioProcessor _changeFilterAudio3Processor { get => jBi3KkN7ef; set => jBi3KkN7ef = value; }
+        private List<VFCustomProcessingFilter> _customFilters { get => JZ3KQICi4Q; set => JZ3KQICi4Q = value; }
+        private EventHandler<LicenseEventArgs> _licenseRequirements { get => OnLicenseRequired; set => OnLicenseRequired = value; }
+        private Serilog.ILogger _log { get => logger; set => logger = value; }
         private Serilog.ILogger _logger { get => logger; set => logger = value; }
+        private EventHandler<AudioFrameBufferEventArgs> _onAudioFrameBufferHandler { get => OnAudioFrameBuffer; set => OnAudioFrameBuffer = value; }
+        private EventHandler<ErrorsEventArgs> _onErrorHandler { get => OnError; set => OnError = value; }
+        private EventHandler<LicenseEventArgs> _onLicenseRequestHandler { get => OnLicenseRequired; set => OnLicenseRequired = value; }
+        private EventHandler<MotionDetectionEventArgs> _onMotionHandler { get => OnMotionDetection; set => OnMotionDetection = value; }
+        private EventHandler<ProgressEventArgs> _onProgressHandler { get => OnProgress; set => OnProgress = value; }
+        private EventHandler<EventArgs> _onStartHandler { get => OnStart; set => OnStart = value; }
+        private EventHandler<VideoEditStopEventArgs> _onStopHandler { get => OnStop; set => OnStop = value; }
+        private EventHandler<VideoFrameBitmapEventArgs> _onVideoFrameBitmapHandler { get => OnVideoFrameBitmap; set => OnVideoFrameBitmap = value; }
+        private EventHandler<VideoFrameBufferEventArgs> _onVideoFrameBufferHandler { get => OnVideoFrameBuffer; set => OnVideoFrameBuffer = value; }
+        private System.Windows.Forms.Control _parentControl { get => parentControl; set => parentControl = value; }
+        private int _readStreamsCount { get => F283eIbxsf; set => F283eIbxsf = value; }
+        private List<Transition> _transitions { get => qdMKJAwVQl; set => qdMKJAwVQl = value; }
+        private System.Windows.Forms.Control _videoView { get => parentControl; set => parentControl = value; }
         private AudioProcessor additionalAudioProcessor { get => jBi3KkN7ef; set => jBi3KkN7ef = value; }
         private AudioProcessor audioProcessorMain { get => eMCzWLdXR; set => eMCzWLdXR = value; }
         private AudioProcessor audioProcessorRead1 { get => s3I3YSHc5x; set => s3I3YSHc5x = value; }
         private AudioProcessor audioProcessorRead2 { get => SMt33byQ6s; set => SMt33byQ6s = value; }
+        private EventHandler<AudioFrameBufferEventArgs> audioSampleHandler { get => OnAudioFrameBuffer; set => OnAudioFrameBuffer = value; }
+        private VisioForge.MediaFramework.Classes.DSAVIEncoder aviOutput { get => tSp3hvqSMq; set => tSp3hvqSMq = value; }
+        private VFEventWorker bGCKPdFTnT { get => eventWorker; set => eventWorker = value; }
+        private EventHandler<LicenseEventArgs> c1wDpARRB { get => OnLicenseRequired; set => OnLicenseRequired = value; }
+        private EventHandler<VideoFrameBitmapEventArgs> c5M2XtJ94 { get => OnVideoFrameBitmap; set => OnVideoFrameBitmap = value; }
         private VisioForge.Controls.VideoEdit.Timeline.Timeline.DefaultTimeline cJe348ZPdQ { get => editTimeline; set => editTimeline = value; }
+        private DirectShowLib.ICaptureGraphBuilder2 captureGraph { get => EOJ3GXgkSh; set => EOJ3GXgkSh = value; }
+        private EventHandler<VideoFrameBufferEventArgs> d0DCFQawf { get => OnVideoFrameBufferOriginal; set => OnVideoFrameBufferOriginal = value; }
+        private BarcodeReaderVF dsBarcodeReader { get => Uc6f5sARX; set => Uc6f5sARX = value; }
+        private DXVideoEffectsProcessor11 dsDXVideoEffects11 { get => tXvKaGk7fT; set => tXvKaGk7fT = value; }
+        private DSFFMPEGEXEOutput dsFFMPEGEXE { get => ffmpegOutput; set => ffmpegOutput = value; }
+        private DSFFMPEGEXEOutput dsFFMPEGEXENetworkStreamer { get => Hm0K3qDv39; set => Hm0K3qDv39 = value; }
+        private DSFFMPEGEXEPipeOutput dsFFMPEGEXEPipe { get => ffmpegPipeOutput; set => ffmpegPipeOutput = value; }
+        private DSFLACEncoder dsFileWriter { get => lAY6Xn8gd; set => lAY6Xn8gd = value; }
+        private DSGIFEncoder dsGIFEnc { get => FYk38F6V8u; set => FYk38F6V8u = value; }
+        private VFGraphCallbacks dsGraphFilter { get => iMn3cuAbyr; set => iMn3cuAbyr = value; }
+        private VUMeterProcessor dsNAVUMeter { get => ATd3IOytmX; set => ATd3IOytmX = value; }
+        private DSNDISender dsNDIStreamer { get => Pci3wEZUhc; set => Pci3wEZUhc = value; }
+        private TimeSpan duration { get => totalDuration; set => totalDuration = value; }
+        private DSFFMPEGEXEPipeOutput fTEKi7Oeh3 { get => ffmpegPipeOutput; set => ffmpegPipeOutput = value; }
+        private DSInfTee fXt3N5a82y { get => audioInfTee; set => audioInfTee = value; }
+        private DSFLACEncoder flacOutput { get => lAY6Xn8gd; set => lAY6Xn8gd = value; }
+        private EventHandler<VideoFrameBufferEventArgs> gcZJY8jWY { get => OnVideoFrameBufferWPF; set => OnVideoFrameBufferWPF = value; }
+        private DirectShowLib.IFilterGraph2 graphObject { get => filterGraph; set => filterGraph = value; }
+        private IMediaControl jTG3ASSAFS { get => mediaControl; set => mediaControl = value; }
+        private int lastProgress { get => Ml9KeYT5c6; set => Ml9KeYT5c6 = value; }
+        private bool lbO1GQ3IE { get => _isStarting; set => _isStarting = value; }
         private Serilog.ILogger mVqdKCY8OM { get => logger; set => logger = value; }
+        private MFPMotionDetector motionDetector { get => Gig3iXW7HQ; set => Gig3iXW7HQ = value; }
+        private DSLameEncoder mp3Output { get => xyP31TPbYI; set => xyP31TPbYI = value; }
+        private long mrhBoQn3A { get => processedFrames; set => processedFrames = value; }
+        private DSOggVorbisEncoder oggOutput { get => Kn03OuMJ1Z; set => Kn03OuMJ1Z = value; }
+        private TimeSpan progressDuration { get => S2MKyQRtg4; set => S2MKyQRtg4 = value; }
+        private IRenderEngine renderEngineObject { get => renderEngine; set => renderEngine = value; }
+        private EventHandler<MotionDetectionEventArgs> sJJLQvfvh { get => OnMotionDetection; set => OnMotionDetection = value; }
+        private List<Transition> transitionsList { get => qdMKJAwVQl; set => qdMKJAwVQl = value; }
+        private System.Windows.Forms.Control ugJRM9BpR { get => parentControl; set => parentControl = value; }
+        private VideoRendererSettingsBase usydClmnYY { get => Video_Renderer; set => Video_Renderer = value; }
+        private List<IVFVideoEffect> videoEffects { get => ssrKxPqMuS; set => ssrKxPqMuS = value; }
+        private List<IVFVideoEffect> videoEffectsList { get => ssrKxPqMuS; set => ssrKxPqMuS = value; }
+        private System.Windows.Forms.Control videoView { get => parentControl; set => parentControl = value; }
+        private DSACMEncoder wavOutput { get => GVa8YOAUN; set => GVa8YOAUN = value; }
+        private DSWebMEncoder webMOutput { get => webm; set => webm = value; }
+        private DSWMVEncoder wmvWriter { get => sch3E2KGYa; set => sch3E2KGYa = value; }
+        private EventHandler<AudioFrameBufferEventArgs> znYqItxTX { get => OnAudioFrameBuffer; set => OnAudioFrameBuffer = value; }
+        private ref DirectShowLib.IPin IP_A_Mem => ref this.ldy3aGbYD3;
+        private ref DirectShowLib.IPin IP_V_Mem => ref this.Jap3bb1gns;
+        private ref DirectShowLib.IPin audioOutputPin => ref this.ldy3aGbYD3;
+        private ref DirectShowLib.IPin videoOutputPin => ref this.Jap3bb1gns;
+        private string State => SDK_State;
     }
 }
