@@ -293,7 +293,26 @@ namespace VisioForge.Types
         RTMP_FFMPEG = RTMP_FFMPEG_EXE,
         UDP_FFMPEG = UDP_FFMPEG_EXE,
         RTSP_H264_AAC_HW = RTSP_H264_AAC_CUDA,
-        HLS = HLS_VLC_EXE
+        HLS = HLS_VLC_EXE,
+
+        // Values only the editor's code uses
+        RTMP_H264_AAC_SW = YouTube_RTMP_H264_Generic + 1,
+        RTMP_H264_AAC_CUDA,
+        HTTP_FFMPEG_EXE,
+        UDP_MPEGTS_H264_AAC_SW,
+        AVI_MPEG4,
+        AVI_WMV,
+        FLV_MPEG4,
+        FLV_H264,
+        MOV_WMV,
+
+        // The editor's names for members above
+        ASF = WMV,
+        WMV_WMA = WMV,
+        UDP = UDP_FFMPEG_EXE,
+        RTSP = Rtsp,
+        RTMP = RTMP_FFMPEG_EXE,
+        SSF = SSF_H264_AAC_SW
 }
 
     /// <summary>

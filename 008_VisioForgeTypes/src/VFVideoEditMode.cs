@@ -13,6 +13,13 @@ namespace VisioForge.Types
         /// <summary>
         /// Preview mode - no convert, display movie
         /// </summary>
-        Preview
+        Preview,
+
+        // The editor's names for the convert mode
+        TranscodeOnly = Convert,
+        Standard = Convert,
+        Decode = Convert,
+        Cut = Convert,
+        EDIT_MODE_DEFAULT = Convert
     }
 }

@@ -13,6 +13,15 @@ namespace VisioForge.Types
         /// <summary>
         /// SDK is free
         /// </summary>
-        Free
+        Free,
+
+        // The editor's names for the two states
+        Running = Work,
+        Starting = Work,
+        Edited = Work,
+        Idle = Free,
+        None = Free,
+        Stopped = Free,
+        StopCalled = Free
     }
 }

@@ -23,6 +23,14 @@ namespace VisioForge.Types
         /// <summary>
         /// Blank with audio
         /// </summary>
-        VideoBlank
+        VideoBlank,
+
+        // The editor's names for members above: a colour clip is the blank one; the older code marks
+        // a blank clip StrmVideo | StrmAudio, which gives VideoBlank
+        Images = Image,
+        Color = VideoBlank,
+        ltFile = Audio,
+        StrmAudio = Audio,
+        StrmVideo = Image
     }
 }

@@ -18,6 +18,9 @@ namespace VisioForge.Types
         /// <summary>
         /// Crop input to aspect ratio. Keep aspect ratio
         /// </summary>
-        Crop
+        Crop,
+
+        // The editor's name for Stretch
+        Resize = Stretch
     }
 }

@@ -29,6 +29,10 @@ namespace VisioForge.Types
 
         // The capture code's names for members above
         StretchMode_Stretch = Stretch,
-        Zoom = Crop
+        Zoom = Crop,
+
+        // The editor's names for members above
+        mvesmResize = Stretch,
+        lmFit = Letterbox
 }
 }

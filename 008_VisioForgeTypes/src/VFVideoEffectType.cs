@@ -83,6 +83,44 @@ namespace VisioForge.Types
         VF_VD_DENOISE_MOSQUITO = DenoiseMosquito,
         VF_VD_DEINTERLACE_BLEND = DeinterlaceBlend,
         VF_VD_DEINTERLACE_CAVT = DeinterlaceCAVT,
-        VF_VD_DEINTERLACE_TRIANGLE = DeinterlaceTriangle
+        VF_VD_DEINTERLACE_TRIANGLE = DeinterlaceTriangle,
+
+        // Effects only the editor's FFMPEG code names
+        vfAroundCircle = ProfessionalCrazyShakeDown + 1,
+        vfEmboss,
+        vfFrozen,
+        vfRemoveGamma,
+        vfGoodBlurry,
+        vfNoise,
+        vfInfra,
+        vfNightVision,
+        vfStaticNoise,
+        vfTryptonal,
+        vfFly,
+        vfLightFly,
+        vfLightNoise,
+        vfChannelR,
+        vfChannelG,
+        vfChannelB,
+        vfSeria,
+        vfSotka,
+        vfRainbow,
+        vfAdaptiveGamma,
+        vfPartWise,
+        vfAuto,
+
+        // The editor's names for members above
+        vfGrayScale = Greyscale,
+        vfGreen = Green,
+        vfVflip = FlipDown,
+        vfHflip = FlipRight,
+        vfZoom = Zoom,
+        vfPan = Pan,
+        DeintCAVT = DeinterlaceCAVT,
+        DeintTriangle = DeinterlaceTriangle,
+        FilterMarble = ProfessionalMarble,
+        FilterShake = ShakeDown,
+        mvptImage = ImageLogo,
+        mvptOverlay = TextLogo
     }
 }

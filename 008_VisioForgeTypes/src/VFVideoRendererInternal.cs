@@ -57,6 +57,9 @@ namespace VisioForge.Types
         VMR9_Custom = VMR9_AC_Surface,
         Video_Mixing = VMR9,
         DirectX = 12,
-        HaliRenderer = 13
+        HaliRenderer = 13,
+
+        // The overlay mixer renderer the editor names
+        Overlay
 }
 }

@@ -110,6 +110,11 @@ namespace VisioForge.Types
         PIP1Preview = PIP1,
         PIP2Preview = PIP2,
         PIP3Preview = PIP3,
-        VideoStreaming = Streaming
+        VideoStreaming = Streaming,
+
+        // The editor's three effect streams
+        First = All + 1,
+        Second,
+        Third
 }
 }

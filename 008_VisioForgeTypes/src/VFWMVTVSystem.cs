@@ -18,6 +18,9 @@ namespace VisioForge.Types
         /// <summary>
         /// Other - for set framerate manually, not for custom encoding settings
         /// </summary>
-        Other
+        Other,
+
+        // The editor's name (so spelt)
+        Undefinded = Other
     }
 }

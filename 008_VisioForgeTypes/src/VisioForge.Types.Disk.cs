@@ -24,7 +24,10 @@ namespace VisioForge.Types
         /// <summary>
         /// Mono Mode.
         /// </summary>
-        Mono = 3
+        Mono = 3,
+
+        // The editor's name
+        Stereo = StandardStereo
     }
 
     public enum VFVorbisMode
@@ -42,7 +45,10 @@ namespace VisioForge.Types
         Managed,
 
         // The capture code's names for members above
-        VBR = Quality
+        VBR = Quality,
+
+        // The editor's name
+        Variable = Quality
 }
 
     /// <summary>

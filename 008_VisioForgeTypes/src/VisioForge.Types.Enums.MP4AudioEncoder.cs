@@ -13,6 +13,9 @@ namespace VisioForge.Types
         /// <summary>
         /// MP3 (via LAME ACM)
         /// </summary>
-        MP3_LAME = 1
+        MP3_LAME = 1,
+
+        // The editor's name
+        LAME = MP3_LAME
     }
 }

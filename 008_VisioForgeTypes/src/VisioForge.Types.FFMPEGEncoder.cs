@@ -40,7 +40,10 @@ namespace VisioForge.Types
         RA1 = 6,
         AMR_NB = 7,
         Vorbis = 8,
-        Copy = 9
+        Copy = 9,
+
+        // No audio in the FFMPEG editor's output
+        Disabled
     }
 	
 	/// <summary>
@@ -104,7 +107,12 @@ namespace VisioForge.Types
         /// <summary>
         /// Rotate counter clockwise.
         /// </summary>
-        CounterClockwise = 2
+        CounterClockwise = 2,
+
+        // The FFMPEG editor's names
+        rdmNone = None,
+        rdmRight = Clockwise,
+        rdmLeft = CounterClockwise
     }
 
     /// <summary>
@@ -148,7 +156,10 @@ namespace VisioForge.Types
         AppleTV_MPEG4_320p = 33,
         WebM = 34,
         WebM_720p = 35,
-        WebM_1080p = 36
+        WebM_1080p = 36,
+
+        // The FFMPEG editor's name
+        pfCustom = Custom
     }
 
     /// <summary>

@@ -118,7 +118,10 @@ namespace VisioForge.Types
         XVID = 7,
         FLV = 8,
         VP8 = 9,
-        Copy = 10
+        Copy = 10,
+
+        // The FFMPEG editor's name
+        CopyStream = Copy
     }
 
     /// <summary>

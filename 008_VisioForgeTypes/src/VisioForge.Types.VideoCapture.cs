@@ -135,7 +135,11 @@ namespace VisioForge.Types
         Rotate0 = RotateNone,
         NoRotation = RotateNone,
         Angle90 = Rotate90,
-        Angle270 = Rotate270
+        Angle270 = Rotate270,
+
+        // The editor's names
+        Rotate_90 = Rotate90,
+        Rotate_270 = Rotate270
     }
 
     /// <summary>
@@ -230,7 +234,10 @@ namespace VisioForge.Types
         /// <summary>
         /// Backward Diagonal.
         /// </summary>
-        BackwardDiagonal = 3
+        BackwardDiagonal = 3,
+
+        // The editor's name
+        GMHorizontal = Horizontal
     }
 
     /// <summary>
@@ -272,7 +279,10 @@ namespace VisioForge.Types
         /// <summary>
         /// Ellipse shape type.
         /// </summary>
-        Ellipse = 1
+        Ellipse = 1,
+
+        // The editor's name
+        Square = Rectangle
     }
 
     /// <summary>

@@ -36,6 +36,9 @@ namespace VisioForge.Types
         CABAC = 1,
     
         MBAdaptive,
+
+        // The editor's name
+        AUTO = MBAdaptive
 }
 
     /// <summary>

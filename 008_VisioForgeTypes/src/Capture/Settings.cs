@@ -208,6 +208,12 @@ namespace VisioForge.Types
     public class VideoRendererVideoAdjustRanges
     {
         public float Min { get; set; }
+
+        public float Max { get; set; }
+
+        public float Default { get; set; }
+
+        public float Step { get; set; }
     }
 
     public class VFFileTags
