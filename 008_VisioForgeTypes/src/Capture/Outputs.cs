@@ -268,7 +268,7 @@ namespace VisioForge.Types.OutputFormat
         public VFWMVMode Mode { get; set; }
     }
 
-    public class VFWMVOutput : IVFVCBaseOutput
+    public partial class VFWMVOutput : IVFVCBaseOutput
     {
         public string Custom_Audio_Format { get; set; }
 

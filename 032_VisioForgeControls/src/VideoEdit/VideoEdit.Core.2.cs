@@ -382,7 +382,7 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             // A null connectedVideoFile, which is the default, is stored as is.
-            var source = new VFVEAudioSource(filename);
+            var source = new VFStream { Filename = filename, StreamType = VFVideoEditStreamType.Audio };
             source.ConnectedVideoFile = connectedVideoFile;
 
             return this.Input_AddAudioFileMain(source);

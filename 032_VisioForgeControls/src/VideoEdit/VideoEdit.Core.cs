@@ -160,7 +160,7 @@ namespace VisioForge.Controls.VideoEdit
                     // size and format always describe that buffer. The colorspace goes through
                     // ToPixelFormat so that both overloads call Process with the same kind of
                     // format argument.
-                    this.B1yPjErhu.Process(data.Frame.Data, data.Frame.Width, data.Frame.Height, data.Frame.Colorspace.ToPixelFormat());
+                    this.B1yPjErhu.ProcessFrame(data.Frame.Data, data.Frame.Width, data.Frame.Height, data.Frame.ColorSpace.ToPixelFormat());
                 }
             }
         }
@@ -178,7 +178,7 @@ namespace VisioForge.Controls.VideoEdit
                     // The sample grabber arguments already carry a pixel format, so no conversion
                     // is needed here. The buffer is passed as received, with the width and height
                     // from the same arguments.
-                    this.B1yPjErhu.Process(data.Buffer, data.Width, data.Height, data.PixelFormat);
+                    this.B1yPjErhu.ProcessFrame(data.Buffer, data.Width, data.Height, data.PixelFormat);
                 }
             }
         }

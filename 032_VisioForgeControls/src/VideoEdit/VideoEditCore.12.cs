@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 
 using VisioForge.MediaFramework.Classes;
+using VisioForge.MediaFramework.Interfaces;
 using VisioForge.MediaFramework.Classes;
 
 namespace VisioForge.Controls.VideoEdit
@@ -212,7 +213,7 @@ namespace VisioForge.Controls.VideoEdit
             };
             // The licence is registered before Init so that it applies to the filter when it is
             // created.
-            vss.RegisterWinFormsLicense(Virtual_Camera_Output_LicenseKey);
+            vss.LicenseKey = Virtual_Camera_Output_LicenseKey;
 
             // The sink is stored before Init, so it stays assigned even if Init or InitIntf fails
             // and the method returns early.

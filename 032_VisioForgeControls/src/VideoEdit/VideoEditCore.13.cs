@@ -118,8 +118,8 @@ namespace VisioForge.Controls.VideoEdit
             k1PKYfUlOI.Custom_Video_Height = wmv_settings.Custom_Video_Height;
             k1PKYfUlOI.Custom_Video_KeyFrameInterval = wmv_settings.Custom_Video_KeyFrameInterval;
             k1PKYfUlOI.Custom_Video_Mode = wmv_settings.Custom_Video_Mode;
-            k1PKYfUlOI.Custom_Video_Peak_BitRate = wmv_settings.Custom_Video_Peak_BitRate;
-            k1PKYfUlOI.Custom_Video_Peak_BufferSizeSeconds = wmv_settings.Custom_Video_Peak_BufferSizeSeconds;
+            k1PKYfUlOI.Custom_Video_PeakBitRate = wmv_settings.Custom_Video_Peak_BitRate;
+            k1PKYfUlOI.Custom_Video_PeakBufferSizeSeconds = wmv_settings.Custom_Video_Peak_BufferSizeSeconds;
             k1PKYfUlOI.Custom_Video_Quality = wmv_settings.Custom_Video_Quality;
             k1PKYfUlOI.Custom_Video_SizeSameAsInput = wmv_settings.Custom_Video_SizeSameAsInput;
             k1PKYfUlOI.Custom_Video_Smoothness = wmv_settings.Custom_Video_Smoothness;
@@ -129,12 +129,12 @@ namespace VisioForge.Controls.VideoEdit
             k1PKYfUlOI.External_Profile_File_Name = wmv_settings.External_Profile_FileName;
             k1PKYfUlOI.Internal_Profile_Name = wmv_settings.Internal_Profile_Name;
             k1PKYfUlOI.Mode = wmv_settings.Mode;
-            k1PKYfUlOI.V8ProfileName = wmv_settings.V8ProfileName;
+            k1PKYfUlOI.V8_Profile_Name = wmv_settings.V8ProfileName;
             k1PKYfUlOI.WMVProfile = hngK17gJ76;
-            k1PKYfUlOI.InternalProfilesData = KOQKrJjsja;
-            k1PKYfUlOI.InternalProfilesNames = N6oKRPc4OB;
-            k1PKYfUlOI.V8Profiles = idWKcmWWL3;
-            k1PKYfUlOI.Network_Streaming_Maximum_Clients = Network_Streaming_WMV_Maximum_Clients;
+            k1PKYfUlOI.WMVInternalProfilesData = KOQKrJjsja;
+            k1PKYfUlOI.WMVInternalProfilesNames = N6oKRPc4OB;
+            k1PKYfUlOI.WMV8Profiles = idWKcmWWL3;
+            k1PKYfUlOI.Network_Streaming_WMV_Maximum_Clients = Network_Streaming_WMV_Maximum_Clients;
             k1PKYfUlOI.Network_Streaming_Network_Port = Network_Streaming_Network_Port;
 
             // Path.GetTempPath returns the path with a trailing separator. For example, "C:\Temp\"
@@ -143,7 +143,7 @@ namespace VisioForge.Controls.VideoEdit
             string filename = Path.GetTempPath();
             if (string.IsNullOrEmpty(filename))
             {
-                mVqdKCY8OM?.Error(Properties.Resources.Unable_to_create_temp_WMV_file_for_WMV_network_translation__NS);
+                mVqdKCY8OM?.Error(Resources.Resources.Unable_to_create_temp_WMV_file_for_WMV_network_translation__NS);
                 return;
             }
 
@@ -208,7 +208,7 @@ namespace VisioForge.Controls.VideoEdit
 
             // This is reached after any connection result, but not after an Init failure or a
             // missing temp path, because those return early.
-            Network_Streaming_URL = k1PKYfUlOI.External_URL;
+            Network_Streaming_URL = k1PKYfUlOI.Network_Streaming_URL;
         }
         #endregion
 

@@ -71,13 +71,13 @@ namespace VisioForge.Controls.VideoEdit
             IAMTimelineObj sourceObject;
 
             // get count of groups
-            hr = ((IAMTimeline)cJe348ZPdQ).GetGroupCount(out int groupCount);
+            hr = cJe348ZPdQ.Timeline.GetGroupCount(out int groupCount);
 
             // A failed count is only logged; the steps below still run with whatever count was
             // returned.
             if (hr != 0)
             {
-                mVqdKCY8OM?.Error(Loc.Unable_to_get_group_count);
+                mVqdKCY8OM?.Error(Resources.Resources.Unable_to_get_group_count);
             }
 
             // In Convert mode, preview is switched off on every group before any output pin is
@@ -86,7 +86,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 for (int i = groupCount - 1; i >= 0; i--)
                 {
-                    hr = ((IAMTimeline)cJe348ZPdQ).GetGroup(out sourceObject, i);
+                    hr = cJe348ZPdQ.Timeline.GetGroup(out sourceObject, i);
                     DESError.ThrowExceptionForHR(hr);
 
                     // The finally block releases each group even when SetPreviewMode throws.
@@ -142,7 +142,7 @@ namespace VisioForge.Controls.VideoEdit
 
                 // This pin is used only to test the media type. The field is filled by a second
                 // request, and this reference is released at the end of the loop.
-                if (PinHelper.PinHaveThisType(outputPin, MediaType.Video, mVqdKCY8OM))
+                if (PinHelper.PinHaveThisType(outputPin, MediaType.Video))
                 {
                     // Only one video pin is held, so a later video group takes this field.
                     hr = NlM3PJNBPP.GetGroupOutputPin(i2, out Jap3bb1gns);
@@ -152,7 +152,7 @@ namespace VisioForge.Controls.VideoEdit
                         mVqdKCY8OM?.Error(string.Empty);
                     }
                 }
-                else if (PinHelper.PinHaveThisType(outputPin, MediaType.Audio, mVqdKCY8OM))
+                else if (PinHelper.PinHaveThisType(outputPin, MediaType.Audio))
                 {
                     F283eIbxsf++;
 
@@ -173,7 +173,7 @@ namespace VisioForge.Controls.VideoEdit
 
                         if (hr != 0)
                         {
-                            mVqdKCY8OM?.Error(Loc.Unable_to_get_audio_group_2_output_pin);
+                            mVqdKCY8OM?.Error(Resources.Resources.Unable_to_get_audio_group_2_output_pin);
                         }
                     }
                     else if (gTV3H7k2Ss == null)

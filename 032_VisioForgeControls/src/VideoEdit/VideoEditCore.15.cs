@@ -107,7 +107,7 @@ namespace VisioForge.Controls.VideoEdit
                 // the message table below.
                 if (hr == 0)
                 {
-                    if (PinHelper.PinHaveThisType(pin, MediaType.Video, this.logger))
+                    if (PinHelper.PinHaveThisType(pin, MediaType.Video))
                     {
                         this.hasVideo = true;
 
@@ -130,7 +130,7 @@ namespace VisioForge.Controls.VideoEdit
                             PinHelper.GetPinVideoInfo(pin, out this.videoWidth, out this.videoHeight);
                         }
                     }
-                    else if (PinHelper.PinHaveThisType(pin, MediaType.Audio, this.logger))
+                    else if (PinHelper.PinHaveThisType(pin, MediaType.Audio))
                     {
                         this.hasAudio = true;
                     }
@@ -188,7 +188,7 @@ namespace VisioForge.Controls.VideoEdit
                     ILogger log = this.logger;
                     if (log != null)
                     {
-                        log.Error(LocalizedStrings.Video_stream_not_found);
+                        log.Error(Resources.Resources.Video_stream_not_found);
                     }
 
                     this.Clear();
@@ -532,7 +532,7 @@ namespace VisioForge.Controls.VideoEdit
                         ILogger log = this.logger;
                         if (log != null)
                         {
-                            log.Error(LocalizedStrings.Unable_to_connect_video_renderer);
+                            log.Error(Resources.Resources.Unable_to_connect_video_renderer);
                         }
                     }
                     else if (this.videoOutputPin != null)
@@ -623,7 +623,7 @@ namespace VisioForge.Controls.VideoEdit
                         ILogger log = this.logger;
                         if (log != null)
                         {
-                            log.Error(LocalizedStrings.Unable_to_connect_video_renderer);
+                            log.Error(Resources.Resources.Unable_to_connect_video_renderer);
                         }
                     }
                     else if (this.videoOutputPin != null)
@@ -649,7 +649,7 @@ namespace VisioForge.Controls.VideoEdit
                     ILogger log = this.logger;
                     if (log != null)
                     {
-                        log.Error(LocalizedStrings.Unable_to_query_IMediaControl_interface);
+                        log.Error(Resources.Resources.Unable_to_query_IMediaControl_interface);
                     }
                 }
             }
@@ -722,7 +722,7 @@ namespace VisioForge.Controls.VideoEdit
                     ILogger log = this.logger;
                     if (log != null)
                     {
-                        log.Error(LocalizedStrings.Unable_to_query_IMediaControl_interface);
+                        log.Error(Resources.Resources.Unable_to_query_IMediaControl_interface);
                     }
                 }
 
@@ -897,7 +897,7 @@ namespace VisioForge.Controls.VideoEdit
                 ILogger log = this.logger;
                 if (log != null)
                 {
-                    log.Error(LocalizedStrings.Unable_to_query_IMediaEventEx_interface);
+                    log.Error(Resources.Resources.Unable_to_query_IMediaEventEx_interface);
                 }
             }
 

@@ -181,7 +181,7 @@ namespace VisioForge.Controls.VideoEdit
                 dsMainScreen = null;
             }
 
-            dsMainScreen = FormMain.CreateVideoRenderer(mVqdKCY8OM, usydClmnYY.VideoRendererInternal, ugJRM9BpR);
+            dsMainScreen = DSVideoRendererBase.CreateRenderer(mVqdKCY8OM, usydClmnYY.VideoRendererInternal, ugJRM9BpR);
         }
 
         /// <summary>
@@ -192,7 +192,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             if (dsMainScreen == null)
             {
-                dsMainScreen = FormMain.CreateVideoRenderer(mVqdKCY8OM, usydClmnYY.VideoRendererInternal, ugJRM9BpR);
+                dsMainScreen = DSVideoRendererBase.CreateRenderer(mVqdKCY8OM, usydClmnYY.VideoRendererInternal, ugJRM9BpR);
             }
 
             // Falls back to default settings so the property reads below never hit null.
@@ -206,14 +206,14 @@ namespace VisioForge.Controls.VideoEdit
             lILkd66OG?.Invoke(this, new EventArgs());
 
             // Cleared before the display properties are reassigned below.
-            dsMainScreen.Initialized = false;
+            dsMainScreen.ForceRect = false;
             dsMainScreen.FlipHorizontal = Video_Renderer.Flip_Horizontal;
             dsMainScreen.FlipVertical = Video_Renderer.Flip_Vertical;
 
             // Only the EVR renderer has this deinterlace setting. Other renderer types skip it.
             if (dsMainScreen is DSVideoRendererEVR dsMainScreenEVR)
             {
-                dsMainScreenEVR.Deinterlace_EVR_Mode = Video_Renderer.Deinterlace_EVR_Mode;
+                dsMainScreenEVR.DeinterlaceEVRMode = Video_Renderer.Deinterlace_EVR_Mode;
             }
 
             dsMainScreen.RotationAngle = Video_Renderer.RotationAngle;
@@ -263,7 +263,7 @@ namespace VisioForge.Controls.VideoEdit
                 dsMainScreen.ScreenHandle = IntPtr.Zero;
             }
 
-            dsMainScreen.StretchMode = Video_Renderer.StretchMode;
+            dsMainScreen.Stretch = Video_Renderer.StretchMode;
             dsMainScreen.ZoomRatio = Video_Renderer.Zoom_Ratio;
             dsMainScreen.ZoomShiftX = Video_Renderer.Zoom_ShiftX;
             dsMainScreen.ZoomShiftY = Video_Renderer.Zoom_ShiftY;

@@ -347,7 +347,7 @@ namespace VisioForge.Controls.VideoEdit
                 }
                 catch
                 {
-                    mVqdKCY8OM?.Error(Messages.Unable_to_create_output_file);
+                    mVqdKCY8OM?.Error(Resources.Resources.Unable_to_create_output_file);
 
                     return false;
                 }
@@ -412,7 +412,7 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (format == VFImageFormat.JPEG)
                 {
-                    ImageCodecInfo jpegCodec = ImageHelper.GetImageCodec("image/jpeg");
+                    ImageCodecInfo jpegCodec = ImageHelper.GetEncoderInfo("image/jpeg");
 
                     EncoderParameters encoderParameters;
                     encoderParameters = new EncoderParameters(1);
@@ -488,8 +488,8 @@ namespace VisioForge.Controls.VideoEdit
             Gig3iXW7HQ.DropFrames = Motion_Detection.DropFrames_Enabled;
             Gig3iXW7HQ.DropFramesThreshold = Motion_Detection.DropFrames_Threshold;
             Gig3iXW7HQ.FrameInterval = Motion_Detection.FrameInterval;
-            Gig3iXW7HQ.MatrixWidth = Motion_Detection.Matrix_Width;
-            Gig3iXW7HQ.MatrixHeight = Motion_Detection.Matrix_Height;
+            Gig3iXW7HQ.MatrixX = Motion_Detection.Matrix_Width;
+            Gig3iXW7HQ.LinesY = Motion_Detection.Matrix_Height;
         }
 
         /// <summary>

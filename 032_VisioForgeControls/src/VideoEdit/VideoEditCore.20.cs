@@ -167,7 +167,7 @@ namespace VisioForge.Controls.VideoEdit
 					{
 						SetOutputFormat(VFVideoEditOutputFormat.FFMPEG_EXE);
 					}
-					else if (formatType == typeof(VFFFMPEGDLLOutput))
+					else if (formatType == typeof(VFFFMPEGOutput))
 					{
 						SetOutputFormat(VFVideoEditOutputFormat.FFMPEG_DLL);
 					}

@@ -91,7 +91,7 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public static Bitmap Helpful_GetFrameFromFile(string filename, TimeSpan timestamp, bool oldWay, VFMediaPlayerSource engine)
         {
-            return DSHelper.GetFrameFromFile(filename, timestamp, oldWay, engine, _defaultLogger);
+            return DSHelper.GetFrameFromFile(filename, (int)timestamp.TotalMilliseconds, oldWay, engine);
         }
 
         public static Task<Bitmap> Helpful_GetFrameFromFileAsync(string filename, TimeSpan timestamp, bool oldWay, VFMediaPlayerSource engine)
@@ -379,7 +379,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             using (var md5 = MD5.Create())
             {
-                byte[] inputBytes = Encoding.ASCII.GetBytes(input);
+                byte[] inputBytes = System.Text.Encoding.ASCII.GetBytes(input);
                 byte[] hash = md5.ComputeHash(inputBytes);
 
                 var sb = new StringBuilder();

@@ -78,6 +78,7 @@ namespace VisioForge.Controls.VideoEdit
         private DSAudioChannelMapper UOy3uX57Q4;
         private BarcodeReaderVF Uc6f5sARX;
         private object VMl3t5oERh;
+        private readonly object VW9dEmEWOQ = new object();
         private DSVideoEffectsPro VidEffectsPro;
         private DirectShowLib.IPin WFB3M9DWCC;
         private int WQPdHCgr5A;
@@ -85,7 +86,6 @@ namespace VisioForge.Controls.VideoEdit
         private VisioForge.Shared.MFP.MFPVideoEffectsProcessor WpKKOidV84;
         private DSMP4Encoder YYS3LbpDUx;
         private DSAudioOutput Yn23mlL3qb;
-        private bool _audioAvailable;
         private IDisposable _audioMixer;
         private static Serilog.ILogger _defaultLogger;
         private System.Threading.Timer _eventTimer;
@@ -159,7 +159,7 @@ namespace VisioForge.Controls.VideoEdit
         private DSSimpleBaseFilter dsStreamFilter;
         private DSVSFilter dsSubtitles;
         private DSInfTee dsTeeFilter;
-        private DSSimpleBaseFilter dsVideoCrop;
+        private DSResize dsVideoCrop;
         private DSSimpleBaseFilter dsVideoDecoder;
         private DSVideoEffectsPro dsVideoEffects;
         private DSSimpleBaseFilter dsVideoEffectsProcessorOutput;
@@ -168,7 +168,7 @@ namespace VisioForge.Controls.VideoEdit
         private DSSimpleBaseFilter dsVideoEncoder;
         private DSSimpleBaseFilter dsVideoMixer;
         private DSSimpleBaseFilter dsVideoRenderer;
-        private DSSimpleBaseFilter dsVideoResizer;
+        private DSResize dsVideoResizer;
         private DSSampleGrabber dsVideoSampleGrabber24;
         private DSSampleGrabber dsVideoSampleGrabberOutput;
         private DSSampleGrabber dsVideoSampleGrabberPreview;
@@ -180,6 +180,7 @@ namespace VisioForge.Controls.VideoEdit
         private bool eventWorkerParameter;
         private VFAudioEnhancerGains[] fGHK5GQLwu = new VFAudioEnhancerGains[8];
         private DSFFMPEGEXEOutput ffmpegOutput;
+        private DSFFMPEGEncoder ffmpegDLLOutput;
         private DSFFMPEGEXEPipeOutput ffmpegPipeOutput;
         private DirectShowLib.IFilterGraph2 filterGraph;
         private DSSampleGrabber fpPKTrsa8V;
@@ -209,6 +210,7 @@ namespace VisioForge.Controls.VideoEdit
         private List<string> nJTK24PQiO = new List<string>();
         private int oFlKgkS3RK;
         private DSVirtualCameraSink oK2KKp12FQ;
+        private VFVideoEditOutputFormat outputFormat;
         private DSVideoRendererBase outputMainScreen;
         private System.Windows.Forms.Control parentControl;
         private TimeSpan position;
@@ -233,6 +235,7 @@ namespace VisioForge.Controls.VideoEdit
         private DXVideoEffectsProcessor11 tXvKaGk7fT;
         private List<string> tempFiles = new List<string>();
         private TimeSpan totalDuration;
+        private readonly List<VFDESTrack> tracks = new List<VFDESTrack>();
         private int ui5ttCWCJ;
         private VFMeritManager urDK4RkkTl;
         private bool us7rHKipL;
@@ -267,6 +270,7 @@ namespace VisioForge.Controls.VideoEdit
         private AudioProcessor _DSInput1 { get => s3I3YSHc5x; set => s3I3YSHc5x = value; }
         private AudioProcessor _DSInput2 { get => SMt33byQ6s; set => SMt33byQ6s = value; }
         private AudioProcessor _DSInput3 { get => jBi3KkN7ef; set => jBi3KkN7ef = value; }
+        private bool _audioAvailable { get => hasAudio; set => hasAudio = value; }
         private int _audioEffectsCount { get => F283eIbxsf; set => F283eIbxsf = value; }
         private AudioProcessor _audioProcessor_1 { get => eMCzWLdXR; set => eMCzWLdXR = value; }
         private AudioProcessor _audioProcessor_2 { get => s3I3YSHc5x; set => s3I3YSHc5x = value; }
@@ -337,7 +341,7 @@ namespace VisioForge.Controls.VideoEdit
         private System.Windows.Forms.Control ugJRM9BpR { get => parentControl; set => parentControl = value; }
         private VideoRendererSettingsBase usydClmnYY { get => Video_Renderer; set => Video_Renderer = value; }
         private List<IVFVideoEffect> videoEffects { get => ssrKxPqMuS; set => ssrKxPqMuS = value; }
-        private List<IVFVideoEffect> videoEffectsList { get => ssrKxPqMuS; set => ssrKxPqMuS = value; }
+        private List<VFCustomProcessingFilter> videoEffectsList { get => JZ3KQICi4Q; set => JZ3KQICi4Q = value; }
         private System.Windows.Forms.Control videoView { get => parentControl; set => parentControl = value; }
         private DSACMEncoder wavOutput { get => GVa8YOAUN; set => GVa8YOAUN = value; }
         private DSWebMEncoder webMOutput { get => webm; set => webm = value; }

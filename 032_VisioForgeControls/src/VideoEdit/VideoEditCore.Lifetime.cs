@@ -11,6 +11,8 @@ namespace VisioForge.Controls.VideoEdit
         public VideoEditCore(Control parentControl)
         {
             this.parentControl = parentControl;
+
+            this.Init();
         }
 
         /// <summary>

@@ -60,7 +60,7 @@ namespace VisioForge.MediaFramework.Classes
 
         private readonly DSFileWriter muxer = new DSFileWriter();
 
-        private readonly DSBaseFilter dsMuxer = new DSBaseFilter();
+        public readonly DSBaseFilter dsMuxer = new DSBaseFilter();
 
         private readonly DSBaseFilter cudaenc = new DSBaseFilter();
 

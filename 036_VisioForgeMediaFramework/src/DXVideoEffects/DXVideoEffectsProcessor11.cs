@@ -12,7 +12,7 @@ namespace VisioForge.MediaFramework.DXVideoEffects
     /// <summary>
     /// DirectX video effects processor.
     /// </summary>
-    public class DXVideoEffectsProcessor11 : IDisposable
+    public partial class DXVideoEffectsProcessor11 : IDisposable
     {
         private readonly List<IVFGPUVideoEffect> _effects = new List<IVFGPUVideoEffect>();
         private NativeMethods.FilterDescription[] _effectsDescriptors;

@@ -44,6 +44,9 @@ namespace VisioForge.Controls.VideoEdit.Timeline.Timeline
     {
         /// <summary>The SMPTE wipe transform (DxtJpeg).</summary>
         public static readonly Guid SmtpWipeTransition = new Guid("dE75D012-7A65-11D2-8CEA-00A0C9441E20");
+
+        /// <summary>The fade transform (DXTFade).</summary>
+        public static readonly Guid FadeTransition = new Guid("16B280C5-EE70-11D1-9066-00C04FD9189D");
     }
 
     /// <summary>
@@ -89,10 +92,24 @@ namespace VisioForge.Controls.VideoEdit.Timeline.Timeline
     }
 
     /// <summary>
-    /// A wipe between two clips: its SMPTE wipe code, border, offset, replication and scale.
+    /// A transition between two clips from its start to its stop: a wipe (its SMPTE wipe code, border, offset,
+    /// replication and scale), or with code 900 a fade through a colour from one percentage to another (-1: the
+    /// default); reversed, it runs from the second clip to the first.
     /// </summary>
     public class Transition
     {
+        public TimeSpan StartTime { get; set; }
+
+        public TimeSpan StopTime { get; set; }
+
+        public bool Reverse { get; set; }
+
+        public Color FadeColor { get; set; } = Color.Black;
+
+        public int FadeInPerc { get; set; } = -1;
+
+        public int FadeOutPerc { get; set; } = -1;
+
         /// <summary>The SMPTE wipe code (1 to 131 and more).</summary>
         public int WipeCode { get; set; }
 

@@ -1,0 +1,8 @@
+// The muxer the editor reads its progress position from (032 VideoEditCore: IMediaSeeking of the writer).
+namespace VisioForge.MediaFramework.Classes
+{
+    public partial class DSWebMEncoder
+    {
+        public DSBaseFilter dsMuxer => this.muxer;
+    }
+}
