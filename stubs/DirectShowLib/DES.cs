@@ -150,6 +150,9 @@ namespace DirectShowLib.DES
 
         [PreserveSig]
         int SetStretchMode(ResizeFlags dwStretchMode);
+
+        [PreserveSig]
+        int SetDefaultFPS(double FPS);
     }
 
     public interface IAMTimelineEffectable
@@ -476,6 +479,9 @@ namespace DirectShowLib.DES
 
         public ResizeFlags StretchMode { get; private set; }
 
+        /// <summary>The frame rate a source without one (a still image) plays at; 0: the timeline's.</summary>
+        public double DefaultFPS { get; private set; }
+
         public int SetMediaTimes(long Start, long Stop)
         {
             MediaStart = Start;
@@ -500,6 +506,12 @@ namespace DirectShowLib.DES
             StretchMode = dwStretchMode;
             return 0;
         }
+
+        public int SetDefaultFPS(double FPS)
+        {
+            DefaultFPS = FPS;
+            return 0;
+        }
     }
 
     /// <summary>
@@ -519,6 +531,14 @@ namespace DirectShowLib.DES
             SwapInputs = pVal;
             return 0;
         }
+    }
+
+    /// <summary>
+    /// The volume envelope effect an audio track's fade is made of (its class id is the effect's sub-object id).
+    /// </summary>
+    [Guid("fd501041-8ebe-11ce-8183-00aa00577da1")]
+    public class EffectVolume
+    {
     }
 
     /// <summary>

@@ -46,7 +46,7 @@ namespace VisioForge.Controls.VideoEdit
                         // The four settings are written one at a time, each through its own
                         // Filters_Get call. If a later write throws, the earlier ones stay on the
                         // filter and the rest are not written.
-                        this.Bv9JHJlWTR.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                        this.Bv9JHJlWTR.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                         // Pitch and quality are passed through as given; this method checks no
                         // range on them.
                         this.Bv9JHJlWTR.Filters_Get(id).PitchScale_Pitch = pitch;
@@ -56,7 +56,7 @@ namespace VisioForge.Controls.VideoEdit
 
                     if (id < this.hn5JQuLQLg.Filters_Count())
                     {
-                        this.hn5JQuLQLg.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                        this.hn5JQuLQLg.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                         this.hn5JQuLQLg.Filters_Get(id).PitchScale_Pitch = pitch;
                         this.hn5JQuLQLg.Filters_Get(id).PitchScale_Quality = quality;
                         this.hn5JQuLQLg.Filters_Get(id).PitchScale_Separate = separate;
@@ -64,7 +64,7 @@ namespace VisioForge.Controls.VideoEdit
 
                     if (id < this.sL7JOqs1hb.Filters_Count())
                     {
-                        this.sL7JOqs1hb.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                        this.sL7JOqs1hb.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                         this.sL7JOqs1hb.Filters_Get(id).PitchScale_Pitch = pitch;
                         this.sL7JOqs1hb.Filters_Get(id).PitchScale_Quality = quality;
                         this.sL7JOqs1hb.Filters_Get(id).PitchScale_Separate = separate;
@@ -72,7 +72,7 @@ namespace VisioForge.Controls.VideoEdit
 
                     if (id < this.SHqJ2jD3g0.Filters_Count())
                     {
-                        this.SHqJ2jD3g0.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                        this.SHqJ2jD3g0.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                         this.SHqJ2jD3g0.Filters_Get(id).PitchScale_Pitch = pitch;
                         this.SHqJ2jD3g0.Filters_Get(id).PitchScale_Quality = quality;
                         this.SHqJ2jD3g0.Filters_Get(id).PitchScale_Separate = separate;
@@ -80,7 +80,7 @@ namespace VisioForge.Controls.VideoEdit
 
                     if (id < this.G5pJb5kLcw.Filters_Count())
                     {
-                        this.G5pJb5kLcw.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                        this.G5pJb5kLcw.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                         this.G5pJb5kLcw.Filters_Get(id).PitchScale_Pitch = pitch;
                         this.G5pJb5kLcw.Filters_Get(id).PitchScale_Quality = quality;
                         this.G5pJb5kLcw.Filters_Get(id).PitchScale_Separate = separate;
@@ -88,7 +88,7 @@ namespace VisioForge.Controls.VideoEdit
 
                     if (id < this.TkdJ7xFR7y.Filters_Count())
                     {
-                        this.TkdJ7xFR7y.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                        this.TkdJ7xFR7y.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                         this.TkdJ7xFR7y.Filters_Get(id).PitchScale_Pitch = pitch;
                         this.TkdJ7xFR7y.Filters_Get(id).PitchScale_Quality = quality;
                         this.TkdJ7xFR7y.Filters_Get(id).PitchScale_Separate = separate;
@@ -96,7 +96,7 @@ namespace VisioForge.Controls.VideoEdit
 
                     if (id < this.eItJCFcx3w.Filters_Count())
                     {
-                        this.eItJCFcx3w.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                        this.eItJCFcx3w.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                         this.eItJCFcx3w.Filters_Get(id).PitchScale_Pitch = pitch;
                         this.eItJCFcx3w.Filters_Get(id).PitchScale_Quality = quality;
                         this.eItJCFcx3w.Filters_Get(id).PitchScale_Separate = separate;
@@ -104,7 +104,7 @@ namespace VisioForge.Controls.VideoEdit
 
                     if (id < this.GoQJ0eAFvN.Filters_Count())
                     {
-                        this.GoQJ0eAFvN.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                        this.GoQJ0eAFvN.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                         this.GoQJ0eAFvN.Filters_Get(id).PitchScale_Pitch = pitch;
                         this.GoQJ0eAFvN.Filters_Get(id).PitchScale_Quality = quality;
                         this.GoQJ0eAFvN.Filters_Get(id).PitchScale_Separate = separate;
@@ -121,7 +121,7 @@ namespace VisioForge.Controls.VideoEdit
                             // stream only; an id at or above the count changes nothing.
                             if (id < this.Bv9JHJlWTR.Filters_Count())
                             {
-                                this.Bv9JHJlWTR.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                                this.Bv9JHJlWTR.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                                 this.Bv9JHJlWTR.Filters_Get(id).PitchScale_Pitch = pitch;
                                 this.Bv9JHJlWTR.Filters_Get(id).PitchScale_Quality = quality;
                                 this.Bv9JHJlWTR.Filters_Get(id).PitchScale_Separate = separate;
@@ -132,7 +132,7 @@ namespace VisioForge.Controls.VideoEdit
                         case 1:
                             if (id < this.hn5JQuLQLg.Filters_Count())
                             {
-                                this.hn5JQuLQLg.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                                this.hn5JQuLQLg.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                                 this.hn5JQuLQLg.Filters_Get(id).PitchScale_Pitch = pitch;
                                 this.hn5JQuLQLg.Filters_Get(id).PitchScale_Quality = quality;
                                 this.hn5JQuLQLg.Filters_Get(id).PitchScale_Separate = separate;
@@ -143,7 +143,7 @@ namespace VisioForge.Controls.VideoEdit
                         case 2:
                             if (id < this.sL7JOqs1hb.Filters_Count())
                             {
-                                this.sL7JOqs1hb.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                                this.sL7JOqs1hb.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                                 this.sL7JOqs1hb.Filters_Get(id).PitchScale_Pitch = pitch;
                                 this.sL7JOqs1hb.Filters_Get(id).PitchScale_Quality = quality;
                                 this.sL7JOqs1hb.Filters_Get(id).PitchScale_Separate = separate;
@@ -154,7 +154,7 @@ namespace VisioForge.Controls.VideoEdit
                         case 3:
                             if (id < this.SHqJ2jD3g0.Filters_Count())
                             {
-                                this.SHqJ2jD3g0.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                                this.SHqJ2jD3g0.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                                 this.SHqJ2jD3g0.Filters_Get(id).PitchScale_Pitch = pitch;
                                 this.SHqJ2jD3g0.Filters_Get(id).PitchScale_Quality = quality;
                                 this.SHqJ2jD3g0.Filters_Get(id).PitchScale_Separate = separate;
@@ -165,7 +165,7 @@ namespace VisioForge.Controls.VideoEdit
                         case 4:
                             if (id < this.G5pJb5kLcw.Filters_Count())
                             {
-                                this.G5pJb5kLcw.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                                this.G5pJb5kLcw.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                                 this.G5pJb5kLcw.Filters_Get(id).PitchScale_Pitch = pitch;
                                 this.G5pJb5kLcw.Filters_Get(id).PitchScale_Quality = quality;
                                 this.G5pJb5kLcw.Filters_Get(id).PitchScale_Separate = separate;
@@ -176,7 +176,7 @@ namespace VisioForge.Controls.VideoEdit
                         case 5:
                             if (id < this.TkdJ7xFR7y.Filters_Count())
                             {
-                                this.TkdJ7xFR7y.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                                this.TkdJ7xFR7y.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                                 this.TkdJ7xFR7y.Filters_Get(id).PitchScale_Pitch = pitch;
                                 this.TkdJ7xFR7y.Filters_Get(id).PitchScale_Quality = quality;
                                 this.TkdJ7xFR7y.Filters_Get(id).PitchScale_Separate = separate;
@@ -187,7 +187,7 @@ namespace VisioForge.Controls.VideoEdit
                         case 6:
                             if (id < this.eItJCFcx3w.Filters_Count())
                             {
-                                this.eItJCFcx3w.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                                this.eItJCFcx3w.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                                 this.eItJCFcx3w.Filters_Get(id).PitchScale_Pitch = pitch;
                                 this.eItJCFcx3w.Filters_Get(id).PitchScale_Quality = quality;
                                 this.eItJCFcx3w.Filters_Get(id).PitchScale_Separate = separate;
@@ -198,7 +198,7 @@ namespace VisioForge.Controls.VideoEdit
                         case 7:
                             if (id < this.GoQJ0eAFvN.Filters_Count())
                             {
-                                this.GoQJ0eAFvN.Filters_Get(id).PitchScale_FFTSize = fftSize;
+                                this.GoQJ0eAFvN.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
                                 this.GoQJ0eAFvN.Filters_Get(id).PitchScale_Pitch = pitch;
                                 this.GoQJ0eAFvN.Filters_Get(id).PitchScale_Quality = quality;
                                 this.GoQJ0eAFvN.Filters_Get(id).PitchScale_Separate = separate;

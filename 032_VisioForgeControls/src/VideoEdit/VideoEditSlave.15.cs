@@ -311,7 +311,7 @@ namespace VisioForge.Controls.VideoEdit
             // this method runs.
             var slaveBarcodeReader = new BarcodeReaderVF();
             slaveBarcodeReader.Enabled = Barcode_Reader_Enabled;
-            slaveBarcodeReader.Type = Barcode_Reader_Type;
+            slaveBarcodeReader.BarcodeType = Barcode_Reader_Type;
             this.q7kJuiWMyS = slaveBarcodeReader;
 
             // The handler is attached after the field is set, so it is bound to the instance now
@@ -379,7 +379,7 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             // rgb2yuv input
-            if (wdc92lOMPr.ConnectNoBuffer(eAG9fUyaVX, arp9LLYTwg, false, false, null) != 0)
+            if (wdc92lOMPr.ConnectIn(eAG9fUyaVX, arp9LLYTwg, false, false, null) != 0)
             {
                 // On a failed input connection, arp9LLYTwg still holds the original video output
                 // pin, and the audio step below still runs.

@@ -80,7 +80,7 @@ namespace VisioForge.Controls.VideoEdit
 				KZB9bJaNKJ.WMV_Internal_Profile_Name = WMV_Internal_Profile_Name;
 				KZB9bJaNKJ.WMV_Mode = WMV_Mode;
 				KZB9bJaNKJ.WMV_V8_Profile_Name = WMV_V8_Profile_Name;
-				KZB9bJaNKJ.WMVProfile = y48qAogJcl;
+				KZB9bJaNKJ.WMVProfile = y48qAogJcl?.Profile;
 				KZB9bJaNKJ.WMVInternalProfilesData = zMbqfIkwLe;
 				KZB9bJaNKJ.WMVInternalProfilesNames = aAYqFpt6ZL;
 				KZB9bJaNKJ.WMV8Profiles = zABqZa5Cvt;
@@ -91,8 +91,8 @@ namespace VisioForge.Controls.VideoEdit
 				KZB9bJaNKJ.WMV_External_Profile_File_Name = Network_Streaming_WMV_Profile_FileName;
 			}
 
-			KZB9bJaNKJ.WMVMaximumClients = Network_Streaming_WMV_Maximum_Clients;
-			KZB9bJaNKJ.NetworkPort = Network_Streaming_Network_Port;
+			KZB9bJaNKJ.Network_Streaming_WMV_Maximum_Clients = Network_Streaming_WMV_Maximum_Clients;
+			KZB9bJaNKJ.Network_Streaming_Network_Port = Network_Streaming_Network_Port;
 
 			// Without a temp folder the writer is left uninitialised and no URL is published.
 			string str = Path.GetTempPath();
@@ -106,8 +106,8 @@ namespace VisioForge.Controls.VideoEdit
 			KZB9bJaNKJ.Filename = str;
 
 			// Audio needs both an audio pin and the network audio switch. Video needs only a pin.
-			KZB9bJaNKJ.AudioEnabled = RlBJv5nsBO != null && Network_Streaming_Audio_Enabled;
-			KZB9bJaNKJ.VideoEnabled = arp9LLYTwg != null;
+			KZB9bJaNKJ.AudioPresent = RlBJv5nsBO != null && Network_Streaming_Audio_Enabled;
+			KZB9bJaNKJ.VideoPresent = arp9LLYTwg != null;
 
 			KZB9bJaNKJ.InputVideoWidth = vckqxJf1CD;
 			KZB9bJaNKJ.InputVideoHeight = te7qX5NFmV;
@@ -119,10 +119,10 @@ namespace VisioForge.Controls.VideoEdit
 			}
 
 			// The profile is created and settings applied before any pin is connected.
-			KZB9bJaNKJ.CreateProfile();
-			KZB9bJaNKJ.ApplySettings();
+			KZB9bJaNKJ.ApplyParameters();
+			KZB9bJaNKJ.ApplyNetwork();
 
-			if (KZB9bJaNKJ.VideoEnabled)
+			if (KZB9bJaNKJ.VideoPresent)
 			{
 				int hr = KZB9bJaNKJ.ConnectVideoIn(eAG9fUyaVX, arp9LLYTwg);
 				if (hr != 0)
@@ -144,7 +144,7 @@ namespace VisioForge.Controls.VideoEdit
 				}
 			}
 
-			if (KZB9bJaNKJ.AudioEnabled)
+			if (KZB9bJaNKJ.AudioPresent)
 			{
 				if (KZB9bJaNKJ.ConnectAudioIn(eAG9fUyaVX, RlBJv5nsBO) != 0)
 				{
@@ -162,7 +162,7 @@ namespace VisioForge.Controls.VideoEdit
 				}
 			}
 
-			Network_Streaming_URL = KZB9bJaNKJ.URL;
+			Network_Streaming_URL = KZB9bJaNKJ.Network_Streaming_URL;
 		}
 
 		/// <summary>
@@ -279,7 +279,7 @@ namespace VisioForge.Controls.VideoEdit
 				return;
 			}
 
-			WNh9CsJLH2.ApplySettings();
+			WNh9CsJLH2.Apply();
 
 			if (WNh9CsJLH2.ConnectVideoIn(eAG9fUyaVX, arp9LLYTwg) != 0)
 			{

@@ -157,49 +157,49 @@ namespace VisioForge.Controls.VideoEdit
                     {
                         // The FFT size is assigned before the separation flag. If that assignment
                         // throws, the flag is not assigned for this stream either.
-                        this.Bv9JHJlWTR.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                        this.Bv9JHJlWTR.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                         this.Bv9JHJlWTR.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
                     if (id < this.hn5JQuLQLg.Filters_Count())
                     {
-                        this.hn5JQuLQLg.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                        this.hn5JQuLQLg.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                         this.hn5JQuLQLg.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
                     if (id < this.sL7JOqs1hb.Filters_Count())
                     {
-                        this.sL7JOqs1hb.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                        this.sL7JOqs1hb.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                         this.sL7JOqs1hb.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
                     if (id < this.SHqJ2jD3g0.Filters_Count())
                     {
-                        this.SHqJ2jD3g0.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                        this.SHqJ2jD3g0.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                         this.SHqJ2jD3g0.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
                     if (id < this.G5pJb5kLcw.Filters_Count())
                     {
-                        this.G5pJb5kLcw.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                        this.G5pJb5kLcw.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                         this.G5pJb5kLcw.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
                     if (id < this.TkdJ7xFR7y.Filters_Count())
                     {
-                        this.TkdJ7xFR7y.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                        this.TkdJ7xFR7y.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                         this.TkdJ7xFR7y.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
                     if (id < this.eItJCFcx3w.Filters_Count())
                     {
-                        this.eItJCFcx3w.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                        this.eItJCFcx3w.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                         this.eItJCFcx3w.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
                     if (id < this.GoQJ0eAFvN.Filters_Count())
                     {
-                        this.GoQJ0eAFvN.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                        this.GoQJ0eAFvN.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                         this.GoQJ0eAFvN.Filters_Get(id).Equalizer_Separate = separate;
                     }
                 }
@@ -213,35 +213,35 @@ namespace VisioForge.Controls.VideoEdit
                         case 0:
                             if (id < this.Bv9JHJlWTR.Filters_Count())
                             {
-                                this.Bv9JHJlWTR.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                                this.Bv9JHJlWTR.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                                 this.Bv9JHJlWTR.Filters_Get(id).Equalizer_Separate = separate;
                             }
                             break;
                         case 1:
                             if (id < this.hn5JQuLQLg.Filters_Count())
                             {
-                                this.hn5JQuLQLg.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                                this.hn5JQuLQLg.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                                 this.hn5JQuLQLg.Filters_Get(id).Equalizer_Separate = separate;
                             }
                             break;
                         case 3:
                             if (id < this.SHqJ2jD3g0.Filters_Count())
                             {
-                                this.SHqJ2jD3g0.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                                this.SHqJ2jD3g0.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                                 this.SHqJ2jD3g0.Filters_Get(id).Equalizer_Separate = separate;
                             }
                             break;
                         case 4:
                             if (id < this.G5pJb5kLcw.Filters_Count())
                             {
-                                this.G5pJb5kLcw.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                                this.G5pJb5kLcw.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                                 this.G5pJb5kLcw.Filters_Get(id).Equalizer_Separate = separate;
                             }
                             break;
                         case 5:
                             if (id < this.TkdJ7xFR7y.Filters_Count())
                             {
-                                this.TkdJ7xFR7y.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                                this.TkdJ7xFR7y.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                                 this.TkdJ7xFR7y.Filters_Get(id).Equalizer_Separate = separate;
                             }
 
@@ -249,21 +249,21 @@ namespace VisioForge.Controls.VideoEdit
                         case 6:
                             if (id < this.eItJCFcx3w.Filters_Count())
                             {
-                                this.eItJCFcx3w.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                                this.eItJCFcx3w.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                                 this.eItJCFcx3w.Filters_Get(id).Equalizer_Separate = separate;
                             }
                             break;
                         case 7:
                             if (id < this.GoQJ0eAFvN.Filters_Count())
                             {
-                                this.GoQJ0eAFvN.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                                this.GoQJ0eAFvN.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                                 this.GoQJ0eAFvN.Filters_Get(id).Equalizer_Separate = separate;
                             }
                             break;
                         case 2:
                             if (id < this.sL7JOqs1hb.Filters_Count())
                             {
-                                this.sL7JOqs1hb.Filters_Get(id).Equalizer_FFTSize = fftSize;
+                                this.sL7JOqs1hb.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
                                 this.sL7JOqs1hb.Filters_Get(id).Equalizer_Separate = separate;
                             }
                             break;

@@ -1,6 +1,6 @@
-// Written from the slave's uses. RuntimeGuard.Check and Licensing.LicenseChecker.IsFeatureAllowed are the
-// obfuscator's constant predicate under the readable names some pieces give it (entries 1308-1532, the numbering
-// of Afxh57ORCk2mm46rjt's D9MTB6cc7v): an entry answers the same on every run, licensed or not, and the code
+// Written from the slave's uses. RuntimeGuard.Check, Licensing.LicenseChecker.IsFeatureAllowed, RuntimeFlags.Default.Get
+// and VFAutoLockLicense.Skip are the obfuscator's constant predicate under the readable names some pieces give it
+// (entries 1128-1532, the numbering of Afxh57ORCk2mm46rjt's D9MTB6cc7v): an entry answers the same on every run, licensed or not, and the code
 // branches on it only to hide its flow. As there, the entries the code tests negated, and those whose true answer
 // runs the method's body (1420, 1424), answer true; the others false. The licence itself is checked further on,
 // by the key checks of Start (checkString*), which answer unlicensed without a key.
@@ -19,9 +19,21 @@ namespace VisioForge.Controls.VideoEdit
 
         private static class RuntimeGuard
         {
-            private static readonly int[] TrueEntries = { 1332, 1420, 1424, 1516, 1532 };
+            private static readonly int[] TrueEntries = { 1220, 1332, 1420, 1424, 1516, 1532 };
 
             internal static bool Check(int entry) => System.Array.IndexOf(TrueEntries, entry) >= 0;
+        }
+
+        private sealed class RuntimeFlags
+        {
+            internal static readonly RuntimeFlags Default = new RuntimeFlags();
+
+            internal bool Get(int entry) => RuntimeGuard.Check(entry);
+        }
+
+        private static class VFAutoLockLicense
+        {
+            internal static bool Skip(int entry) => RuntimeGuard.Check(entry);
         }
 
         private static class Licensing

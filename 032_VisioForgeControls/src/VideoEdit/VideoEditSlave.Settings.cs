@@ -19,18 +19,11 @@ namespace VisioForge.Controls.VideoEdit
 {
     public sealed partial class VideoEditSlave
     {
-        public object BarcodeReader_OnBarcode { get; set; }
-        public object ErrorLog_OnError { get; set; }
-        public object EventWorker_OnComplete { get; set; }
-        public object EventWorker_OnProgress { get; set; }
-        public object EventWorker_OnProgressFF { get; set; }
-        public object EventWorker_OnVideoWindowNotify { get; set; }
         public System.Drawing.Imaging.PixelFormat Frame_CurrentFormat { get; set; }
         public int Frame_CurrentHeight { get; set; }
         public int Frame_CurrentWidth { get; set; }
         public DSH264CUDAEncoder H264_CUDA_encoder { get; set; }
-        public object MotionDetector_OnMotionDetection { get; set; }
-        public object Trim_Thread { get; set; }
+        public System.Threading.Thread Trim_Thread { get; set; }
         public object Video_Effects { get; set; }
     }
 }

@@ -120,7 +120,13 @@ namespace VisioForge.Controls.VideoEdit
     /// </summary>
     internal class VFDESTrack
     {
-        public IAMTimelineObj Track { get; set; }
+        public VFDESTrack(VFVideoEditStreamType streamType)
+        {
+            StreamType = streamType;
+        }
+
+        /// <summary>A field: the timeline creates the track object into it (CreateEmptyNode's out parameter).</summary>
+        public IAMTimelineObj Track;
 
         public VFVideoEditStreamType StreamType { get; set; }
 

@@ -13,7 +13,7 @@ namespace VisioForge.MediaFramework.Classes
     /// effects are kept in order; Filters_Fill creates them in the filter and attaches each to its
     /// effect interface there.
     /// </summary>
-    public class DSAudioEffects : DSBaseFilter
+    public partial class DSAudioEffects : DSBaseFilter
     {
         /// <summary>
         /// CLSID made from the filter's name (the vendor filter is not on this machine).
