@@ -106,11 +106,11 @@ namespace VisioForge.Types
     }
 
     /// <summary>
-    /// One video frame copied into managed memory.
+    /// One raw video frame in the sender's memory; handlers may change it in place (the FFMPEG converter encodes it after them).
     /// </summary>
     public class VideoFrameRAWBufferEventArgs : EventArgs
     {
-        public VideoFrameRAWBufferEventArgs(byte[] buffer, int width, int height, PixelFormat pixelFormat, long startTime, long stopTime)
+        public VideoFrameRAWBufferEventArgs(IntPtr buffer, int width, int height, PixelFormat pixelFormat, long startTime, long stopTime)
         {
             Buffer = buffer;
             Width = width;
@@ -120,13 +120,18 @@ namespace VisioForge.Types
             StopTime = stopTime;
         }
 
-        public byte[] Buffer { get; }
+        public IntPtr Buffer { get; }
 
         public int Width { get; }
 
         public int Height { get; }
 
         public PixelFormat PixelFormat { get; }
+
+        /// <summary>
+        /// Start time, seconds.
+        /// </summary>
+        public double Timestamp => StartTime / 1000.0;
 
         /// <summary>
         /// Start time, ms.

@@ -101,8 +101,8 @@ namespace Encryption
             {
                 if (filterGraph != null)
                 {
-                    VisioForge.MediaFramework.Classes.FilterGraphTools.DSRemoveFilter(filterGraph, fileWriter.Filter);
-                    VisioForge.MediaFramework.Classes.FilterGraphTools.DSRemoveFilter(filterGraph, encryptorFilter.Filter);
+                    VisioForge.MediaFramework.FilterGraphTools.DSRemoveFilter(filterGraph, fileWriter.Filter);
+                    VisioForge.MediaFramework.FilterGraphTools.DSRemoveFilter(filterGraph, encryptorFilter.Filter);
                 }
             }
             catch (System.Exception ex)
@@ -114,7 +114,7 @@ namespace Encryption
             {
                 if (filterGraph != null)
                 {
-                    VisioForge.Shared.Helpers.FilterGraphHelpers.RemoveAllFiltersOld(filterGraph);
+                    VisioForge.MediaFramework.FilterGraphTools.RemoveAllFiltersOld(filterGraph);
                 }
             }
             catch (System.Exception ex)
@@ -311,7 +311,7 @@ namespace Encryption
                 return false;
             }
 
-            var regInterfaceFilter = encryptorFilter.Filter as IVFRegister;
+            var regInterfaceFilter = encryptorFilter.Filter as VisioForge.Shared.Interfaces.IVFRegister;
             if (regInterfaceFilter != null && !string.IsNullOrEmpty(licenseKey))
             {
                 regInterfaceFilter.SetLicenseKey(licenseKey);
@@ -336,7 +336,7 @@ namespace Encryption
                 // then the default DirectShow source for the file.
                 if (customSplitterSource != Guid.Empty)
                 {
-                    sourceFilter = VisioForge.MediaFramework.Classes.FilterGraphTools.AddFilterFromClsid(filterGraph,
+                    sourceFilter = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(filterGraph,
                         new DSFilterInitInfo(customSplitterSource, "Custom source " + customSplitterSource.ToString()), null);
                     var pFileSourceFilter = sourceFilter as IFileSourceFilter;
                     if (pFileSourceFilter != null)
@@ -345,10 +345,10 @@ namespace Encryption
                     }
                 }
                 else if (mediaInfoReader.FileFormat == "MPEG-4" &&
-                         VisioForge.MediaFramework.Classes.FilterGraphTools.IsFilterAvailable(lavGuid))
+                         VisioForge.MediaFramework.FilterGraphTools.IsFilterAvailable(lavGuid))
                 {
                     // custom LAV
-                    sourceFilter = VisioForge.MediaFramework.Classes.FilterGraphTools.AddFilterFromClsid(filterGraph, new DSFilterInitInfo(lavGuid, "LAV Splitter"), null);
+                    sourceFilter = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(filterGraph, new DSFilterInitInfo(lavGuid, "LAV Splitter"), null);
                     var pFileSourceFilter = sourceFilter as IFileSourceFilter;
                     if (pFileSourceFilter != null)
                     {

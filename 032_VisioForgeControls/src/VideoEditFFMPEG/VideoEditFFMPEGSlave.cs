@@ -19,7 +19,7 @@ using VisioForge.Types;
 
 namespace VisioForge.Controls.VideoEditFFMPEG
 {
-    public class VideoEditFFMPEGSlave
+    public partial class VideoEditFFMPEGSlave
     {
         #region Variables
 
@@ -799,7 +799,7 @@ namespace VisioForge.Controls.VideoEditFFMPEG
                 {
                     // Operates in place on the RGB24 working buffer, before motion detection and
                     // effects. Motion detection therefore sees the keyed frame.
-                    m_chromaKey.Process(m_rgb24Buffer, m_frameWidth, m_frameHeight);
+                    m_chromaKey.ApplyInPlace(m_rgb24Buffer, m_frameWidth, m_frameHeight);
                 }
             }
             catch
@@ -814,7 +814,7 @@ namespace VisioForge.Controls.VideoEditFFMPEG
             {
                 if (m_vfMotionDetector != null)
                 {
-                    m_vfMotionDetector.DetectMotion(m_rgb24Buffer, m_frameWidth, m_frameHeight);
+                    m_vfMotionDetector.RunFilter(m_rgb24Buffer, m_frameWidth, m_frameHeight);
                 }
             }
             catch
@@ -841,7 +841,7 @@ namespace VisioForge.Controls.VideoEditFFMPEG
                     // milliseconds.
                     if ((effect.StartTime == 0 && effect.StopTime == 0) || (effect.StartTime <= timestamp && effect.StopTime >= timestamp))
                     {
-                        m_videoEffectsProcessor.Process(m_rgb24Buffer, width, height, effect, timestamp);
+                        m_videoEffectsProcessor.Process(m_rgb24Buffer, width, height, width * 3, effect, TimeSpan.FromMilliseconds(timestamp), 0);
                     }
                 }
 
@@ -1684,7 +1684,7 @@ namespace VisioForge.Controls.VideoEditFFMPEG
                 DropFrames = MotionDetection_DropFrames_Enabled,
                 DropFramesThreshold = MotionDetection_DropFrames_Threshold,
                 FrameInterval = MotionDetection_FrameInterval,
-                LinesX = MotionDetection_Matrix_Width,
+                MatrixX = MotionDetection_Matrix_Width,
                 LinesY = MotionDetection_Matrix_Height
             };
 

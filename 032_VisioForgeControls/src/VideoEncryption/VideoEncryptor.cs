@@ -296,7 +296,7 @@ namespace VideoEncryption
                 return false;
             }
 
-            var register = _encryptorFilter.Filter as IVFRegister;
+            var register = _encryptorFilter.Filter as VisioForge.Shared.Interfaces.IVFRegister;
             if (register != null && !string.IsNullOrEmpty(licenseKey))
                 register.SetLicenseKey(licenseKey);
 

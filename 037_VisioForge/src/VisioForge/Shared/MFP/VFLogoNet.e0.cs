@@ -7,7 +7,7 @@ namespace VisioForge.Shared.MFP
 {
     /// <summary>
     /// A text logo the FFMPEG edit slave draws on frames between its start and stop times (ms; both 0: always),
-    /// written from its uses; Bitmap holds the rendered text once drawn.
+    /// written from its uses; Bitmap holds the rendered text once drawn (RGB32 with alpha, BitmapWidth x BitmapHeight).
     /// </summary>
     public class VFTextLogoNet
     {
@@ -15,9 +15,9 @@ namespace VisioForge.Shared.MFP
 
         public int StopTime;
 
-        public uint X;
+        public int X;
 
-        public uint Y;
+        public int Y;
 
         public string Text;
 
@@ -30,11 +30,15 @@ namespace VisioForge.Shared.MFP
         public bool TransparentBg;
 
         public IntPtr Bitmap;
+
+        public int BitmapWidth;
+
+        public int BitmapHeight;
     }
 
     /// <summary>
     /// An image logo the FFMPEG edit slave draws on frames between its start and stop times (ms; both 0: always),
-    /// written from its uses; Bitmap holds the loaded image once read.
+    /// written from its uses; Bitmap holds the loaded image once read (RGB32 with alpha, BitmapWidth x BitmapHeight).
     /// </summary>
     public class VFImageLogoNet
     {
@@ -51,5 +55,9 @@ namespace VisioForge.Shared.MFP
         public VFVideoEffectStretchMode StretchMode;
 
         public IntPtr Bitmap;
+
+        public int BitmapWidth;
+
+        public int BitmapHeight;
     }
 }
