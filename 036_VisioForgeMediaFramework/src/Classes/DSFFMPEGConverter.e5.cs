@@ -9,6 +9,7 @@ namespace VisioForge.MediaFramework.Classes
     using System.Linq;
     using System.Runtime.InteropServices;
     using System.Text;
+    using System.Text.RegularExpressions;
     using System.Threading;
 
     using VisioForge.MediaFramework.FFMPEGCore;
@@ -19,7 +20,7 @@ namespace VisioForge.MediaFramework.Classes
     /// The FFMPEG edit slave's conversion (Convert): the source files' mapped streams into the output file with the
     /// profile's format and encoders and the filter chains, run by the ffmpeg executable (found as
     /// FFMpegArgumentProcessor finds it: its BinaryFolder setting, else the PATH). Unless the video is copied, the first
-    /// mapped video stream is decoded to raw RGB32 frames, each handed to OnVideoFrameBufferRAW (whose handlers may
+    /// mapped video stream is decoded to raw RGB32 frames (the fourth byte unused), each handed to OnVideoFrameBufferRAW (whose handlers may
     /// change it) and then encoded with the other mapped streams; progress from the encoder's time, OnStop at the end.
     /// </summary>
     public partial class DSFFMPEGConverter
@@ -63,18 +64,17 @@ namespace VisioForge.MediaFramework.Classes
             {
                 try
                 {
+                    // Without its decoder the frame pipe ends and the encoder finishes the file; without a frame pipe
+                    // ffmpeg reads its keys from its input: "q" ends it.
                     if (this.decoder != null && !this.decoder.HasExited)
                     {
                         this.decoder.Kill();
                     }
-
-                    // Without a frame pipe ffmpeg reads its keys from its input: "q" ends it.
-                    if (this.decoder == null && this.encoder != null && !this.encoder.HasExited)
+                    else if (this.decoder == null && this.encoder != null && !this.encoder.HasExited)
                     {
                         this.encoder.StandardInput.Write("q");
+                        this.encoder.StandardInput.Flush();
                     }
-
-                    this.encoder?.StandardInput.Close();
                 }
                 catch (Exception)
                 {
@@ -91,7 +91,8 @@ namespace VisioForge.MediaFramework.Classes
         }
 
         /// <summary>
-        /// The output part of the command line: filters, the profile's format and encoders, the output file.
+        /// The output part of the command line: the complex and audio filters, the profile's format and encoders, the
+        /// output file (the video filters run where the video is decoded, before the frame handlers).
         /// </summary>
         public static string GetOutputArguments(FFConverterParams param)
         {
@@ -102,11 +103,6 @@ namespace VisioForge.MediaFramework.Classes
             if (!string.IsNullOrEmpty(param.ComplexFilters))
             {
                 args.Append(" -filter_complex \"" + param.ComplexFilters + "\"");
-            }
-
-            if (!copyVideo && !string.IsNullOrEmpty(param.VideoFilters))
-            {
-                args.Append(" -vf \"" + param.VideoFilters + "\"");
             }
 
             if (!copyAudio && !string.IsNullOrEmpty(param.AudioFilters))
@@ -308,18 +304,14 @@ namespace VisioForge.MediaFramework.Classes
                 string rate = fps.ToString("0.######", CultureInfo.InvariantCulture);
 
                 var input = new StringBuilder();
-                if (video != null)
-                {
-                    input.Append("-f rawvideo -pix_fmt bgra -s " + video.Width + "x" + video.Height + " -r " + rate + " -i pipe:0 ");
-                }
-
                 foreach (var file in files)
                 {
                     input.Append("-i \"" + file + "\" ");
                 }
 
                 int offset = video == null ? 0 : 1;
-                var mapping = string.Concat(maps.Select(m => m == piped ? "-map 0:0 " : "-map " + (m[0] + offset) + ":" + m[1] + "? "));
+                // The output ends with the piped video (where Stop ends it too).
+                var mapping = string.Concat(maps.Select(m => m == piped ? "-map 0:0 " : "-map " + (m[0] + offset) + ":" + m[1] + "? ")) + (video == null ? string.Empty : "-shortest ");
                 int passes = param.Profile?.Profile == VFFFMPEGSDKProfile.Custom && param.Profile.Pass == 2 ? 2 : 1;
                 string passLog = Path.Combine(Path.GetTempPath(), "ffconverter" + Guid.NewGuid().ToString("N"));
                 string output = GetOutputArguments(param);
@@ -329,8 +321,9 @@ namespace VisioForge.MediaFramework.Classes
                         : pass == 1 ? "-pass 1 -passlogfile \"" + passLog + "\" -an " + output.Substring(0, output.LastIndexOf(" \"", StringComparison.Ordinal)) + " -f null -"
                         : "-pass 2 -passlogfile \"" + passLog + "\" " + output;
                     string decodeArgs = piped == null ? null
-                        : "-nostdin -v error -i \"" + files[piped[0]] + "\" -map 0:" + piped[1] + " -an -f rawvideo -pix_fmt bgra -r " + rate + " pipe:1";
-                    this.RunPass(decodeArgs, "-y -hide_banner -v error -nostats -progress pipe:2 " + input + mapping + passArgs, video, fps, duration, pass - 1, passes);
+                        : "-nostdin -hide_banner -nostats -i \"" + files[piped[0]] + "\" -map 0:" + piped[1] + " -an"
+                        + (string.IsNullOrEmpty(param.VideoFilters) ? string.Empty : " -vf \"" + param.VideoFilters + "\"") + " -f rawvideo -pix_fmt bgr0 -r " + rate + " pipe:1";
+                    this.RunPass(decodeArgs, input + mapping + passArgs, rate, fps, duration, pass - 1, passes);
                 }
 
                 foreach (var log in Directory.GetFiles(Path.GetTempPath(), Path.GetFileName(passLog) + "*"))
@@ -359,16 +352,53 @@ namespace VisioForge.MediaFramework.Classes
         }
 
         /// <summary>
-        /// One encoder run: frames from the decoder through OnVideoFrameBufferRAW to the encoder when there is a
-        /// piped video stream; progress as the encoder's time against the sources' duration.
+        /// One encoder run: frames from the decoder (at their size after the video filters, which the decoder names in
+        /// its output stream's line) through OnVideoFrameBufferRAW to the encoder when there is a piped video stream;
+        /// progress as the encoder's time against the sources' duration.
         /// </summary>
-        private void RunPass(string decodeArgs, string encodeArgs, VideoStream video, double fps, double duration, int pass, int passes)
+        private void RunPass(string decodeArgs, string encodeArgs, string rate, double fps, double duration, int pass, int passes)
         {
             string lastError = null;
+            int width = 0, height = 0;
+            if (decodeArgs != null)
+            {
+                var sized = new ManualResetEvent(false);
+                bool output = false;
+                lock (this.processLock)
+                {
+                    this.decoder = StartProcess(decodeArgs, true);
+                }
+
+                this.decoder.ErrorDataReceived += (s, e) =>
+                {
+                    output |= e.Data?.StartsWith("Output #0", StringComparison.Ordinal) == true;
+                    var size = output && width == 0 ? Regex.Match(e.Data ?? string.Empty, @"Video: rawvideo.*?, (\d+)x(\d+)") : Match.Empty;
+                    if (size.Success)
+                    {
+                        width = int.Parse(size.Groups[1].Value, CultureInfo.InvariantCulture);
+                        height = int.Parse(size.Groups[2].Value, CultureInfo.InvariantCulture);
+                    }
+
+                    lastError = e.Data ?? lastError;
+                    if (size.Success || e.Data == null)
+                    {
+                        sized.Set();
+                    }
+                };
+                this.decoder.BeginErrorReadLine();
+                sized.WaitOne();
+                if (width == 0)
+                {
+                    this.decoder.WaitForExit();
+                    throw new InvalidOperationException("FFMPEG error " + this.decoder.ExitCode + ": " + lastError);
+                }
+
+                encodeArgs = "-f rawvideo -pix_fmt bgr0 -s " + width + "x" + height + " -r " + rate + " -i pipe:0 " + encodeArgs;
+            }
+
             lock (this.processLock)
             {
-                this.encoder = StartProcess(encodeArgs, false);
-                this.decoder = decodeArgs == null ? null : StartProcess(decodeArgs, true);
+                this.encoder = StartProcess("-y -hide_banner -v error -nostats -progress pipe:2 " + encodeArgs, false);
             }
 
             this.encoder.ErrorDataReceived += (s, e) =>
@@ -387,17 +417,18 @@ namespace VisioForge.MediaFramework.Classes
             this.encoder.BeginErrorReadLine();
             if (this.decoder != null)
             {
-                this.decoder.ErrorDataReceived += (s, e) => lastError = e.Data ?? lastError;
-                this.decoder.BeginErrorReadLine();
-                this.PipeFrames(video.Width, video.Height, fps);
+                this.PipeFrames(width, height, fps);
                 try
                 {
                     // The encoder may have ended first (an error, or Stop): nothing reads the decoder any more.
-                    this.decoder.Kill();
+                    if (!this.decoder.HasExited)
+                    {
+                        this.decoder.Kill();
+                    }
                 }
-                catch (InvalidOperationException)
+                catch (Exception)
                 {
-                    // It has ended.
+                    // It has ended meanwhile.
                 }
             }
 
@@ -450,7 +481,7 @@ namespace VisioForge.MediaFramework.Classes
             }
             catch (IOException)
             {
-                // Stop closed the pipe.
+                // The encoder has ended.
             }
             finally
             {
