@@ -58,6 +58,10 @@ namespace VisioForge.Types
         Video_Mixing = VMR9,
         DirectX = 12,
         HaliRenderer = 13,
+
+        // The overlay mixer renderer the editor names
+        Overlay,
+
         // The WinForms player designers' name: the renderer the player core picks by default.
         Default = EVR
 }

@@ -273,7 +273,7 @@ namespace VisioForge.Types.OutputFormat
         public VFWMVMode Mode { get; set; }
     }
 
-    public class VFWMVOutput : IVFVCBaseOutput, IVFNetworkStreamingOutput
+    public partial class VFWMVOutput : IVFVCBaseOutput, IVFNetworkStreamingOutput
     {
         public string Custom_Audio_Format { get; set; }
 
