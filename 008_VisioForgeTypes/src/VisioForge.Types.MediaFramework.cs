@@ -305,7 +305,7 @@ namespace VisioForge.Types
 
     }
 
-    public class VFMP4OutputH264Settings
+    public partial class VFMP4OutputH264Settings
     {
     
         public int MaxBitrate { get; set; }
@@ -493,7 +493,7 @@ namespace VisioForge.Types
     /// <summary>
     /// MP4 output: H264 video and AAC audio.
     /// </summary>
-    public class VFMP4Output : VisioForge.Types.OutputFormat.IVFVCBaseOutput
+    public partial class VFMP4Output : VisioForge.Types.OutputFormat.IVFVCBaseOutput
     {
         public VFMP4OutputH264Settings Video { get; set; } = new VFMP4OutputH264Settings();
 

@@ -17,7 +17,7 @@ namespace VisioForge.Types.OutputFormat
     {
     }
 
-    public class VFACMOutput : IVFVCBaseOutput
+    public partial class VFACMOutput : IVFVCBaseOutput
     {
         public int Channels { get; set; }
 
@@ -35,14 +35,14 @@ namespace VisioForge.Types.OutputFormat
         public bool Video_UseCompression_DecodeUncompressedToRGB { get; set; }
     }
 
-    public class VFAnimatedGIFOutput : IVFVCBaseOutput
+    public partial class VFAnimatedGIFOutput : IVFVCBaseOutput
     {
         public int ForcedVideoHeight { get; set; }
 
         public int ForcedVideoWidth { get; set; }
     }
 
-    public class VFCustomOutput : IVFVCBaseOutput
+    public partial class VFCustomOutput : IVFVCBaseOutput
     {
         public int Audio_BPS { get; set; }
 
@@ -97,12 +97,12 @@ namespace VisioForge.Types.OutputFormat
     {
     }
 
-    public class VFFFMPEGOutput : IVFVCBaseOutput
+    public partial class VFFFMPEGOutput : IVFVCBaseOutput
     {
         public FFMPEGOutputFormat OutputFormat { get; set; }
     }
 
-    public class VFFLACOutput : IVFVCBaseOutput
+    public partial class VFFLACOutput : IVFVCBaseOutput
     {
         public bool AdaptiveMidSideCoding { get; set; }
 
@@ -133,11 +133,11 @@ namespace VisioForge.Types.OutputFormat
     {
     }
 
-    public class VFMOVOutput : IVFVCBaseOutput
+    public partial class VFMOVOutput : IVFVCBaseOutput
     {
     }
 
-    public class VFMP4CUDAOutput : IVFVCBaseOutput
+    public partial class VFMP4CUDAOutput : IVFVCBaseOutput
     {
         public bool Encryption { get; set; }
 
@@ -170,7 +170,7 @@ namespace VisioForge.Types.OutputFormat
     {
     }
 
-    public class VFMPEGTSOutput : IVFVCBaseOutput
+    public partial class VFMPEGTSOutput : IVFVCBaseOutput
     {
     }
 
@@ -179,7 +179,7 @@ namespace VisioForge.Types.OutputFormat
         public string Name { get; set; }
     }
 
-    public class VFOGGVorbisOutput : IVFVCBaseOutput
+    public partial class VFOGGVorbisOutput : IVFVCBaseOutput
     {
     }
 
@@ -187,7 +187,7 @@ namespace VisioForge.Types.OutputFormat
     {
     }
 
-    public class VFSpeexOutput : IVFVCBaseOutput
+    public partial class VFSpeexOutput : IVFVCBaseOutput
     {
         public int BitRate { get; set; }
 
@@ -247,7 +247,7 @@ namespace VisioForge.Types.OutputFormat
         public int Video_MinBitrate { get; set; }
     }
 
-    public class VFWMAOutput : IVFVCBaseOutput
+    public partial class VFWMAOutput : IVFVCBaseOutput
     {
         public string Custom_Audio_Format { get; set; }
 
@@ -268,7 +268,7 @@ namespace VisioForge.Types.OutputFormat
         public VFWMVMode Mode { get; set; }
     }
 
-    public class VFWMVOutput : IVFVCBaseOutput
+    public partial class VFWMVOutput : IVFVCBaseOutput
     {
         public string Custom_Audio_Format { get; set; }
 
@@ -319,7 +319,7 @@ namespace VisioForge.Types.OutputFormat
         public VFWMVMode Mode { get; set; }
     }
 
-    public class VFWebMOutput : IVFVCBaseOutput
+    public partial class VFWebMOutput : IVFVCBaseOutput
     {
         public int Audio_Quality { get; set; }
 

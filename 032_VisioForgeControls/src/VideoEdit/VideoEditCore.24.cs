@@ -29,9 +29,9 @@ namespace VisioForge.Controls.VideoEdit
             {
                 DebugMode = this.Debug_Mode,
                 CustomAdditionalVideoArgs = settings.Custom_AdditionalVideoArgs,
-                CustomAdditionalFileArgs =  settings.Custom_AdditionalAudioArgs,
-                CustomAdditionalCommonArgs = settings.CustomAdditionalCommonArgs,
-                CustomAllFFMPEGArgs = settings.CustomAllFFMPEGArgs,
+                CustomAdditionalAudioArgs =  settings.Custom_AdditionalAudioArgs,
+                CustomAdditionalCommonArgs = settings.Custom_AdditionalCommonArgs,
+                CustomAllFFMPEGArgs = settings.Custom_AllFFMPEGArgs,
                 Custom_InputString = settings.Custom_InputString,
                 VideoAvailable = true,
                 AudioAvailable = Network_Streaming_Audio_Enabled,
@@ -44,8 +44,8 @@ namespace VisioForge.Controls.VideoEdit
             // OutputFiles and OutputMuxers are added in the same order, so each URL lines up with
             // its muxer.
             Hm0K3qDv39.OutputFiles.Add(Network_Streaming_URL);
-            Hm0K3qDv39.OutputMuxers.Add(settings.Muxer);
-            Hm0K3qDv39.OnFFMPEGInfo += RnPT41g0h;
+            Hm0K3qDv39.OutputMuxers.Add(settings.OutputMuxer);
+            Hm0K3qDv39.OnFFMPEGInfo += FFMPEG_OnInfo;
 
             // If Init fails, the method returns silently and nothing is connected.
             if (!Hm0K3qDv39.Init(YZW3gJZeFH))
@@ -207,7 +207,7 @@ namespace VisioForge.Controls.VideoEdit
                 Video_Crop = output.Video_Crop,
 
                 AudioEnabled_DSAudio = ldy3aGbYD3 != null,
-                AAC = (VFM4AOutput)(output.Audio),
+                AAC = (VFM4AOutput)(output.Audio_AAC),
                 Audio_UseKeyframes = output.Audio_Use_keyframes,
 
                 NetworkStreaming_Enabled = true,

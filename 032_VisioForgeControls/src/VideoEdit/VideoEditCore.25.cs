@@ -39,7 +39,7 @@ namespace VisioForge.Controls.VideoEdit
 
             this.ffmpegOutput.OutputFiles.Add(filename);
             this.ffmpegOutput.OutputMuxers.Add(ffmpegOutput.OutputMuxer);
-            this.ffmpegOutput.OnFFMPEGInfo += FFMPEGInfo;
+            this.ffmpegOutput.OnFFMPEGInfo += FFMPEG_OnInfo;
 
             if (this.ffmpegOutput.Init(this.FGraph))
             {
@@ -58,8 +58,8 @@ namespace VisioForge.Controls.VideoEdit
         }
 
         /// <summary>
-        /// Audio-only FFMPEG.exe output through a pipe. The pin is connected by Build_2ndStep
-        /// instead of ConnectAudioIn.
+        /// Audio-only FFMPEG.exe output through a pipe. The pin is connected by ConnectAudioIn
+        /// without the extra parameters.
         /// </summary>
         private void AddFFMPEGEXEAudioOnlyPipe(string filename, VFFFMPEGEXEOutput ffmpegOutput)
         {
@@ -79,11 +79,11 @@ namespace VisioForge.Controls.VideoEdit
 
             this.ffmpegPipeOutput.OutputFiles.Add(filename);
             this.ffmpegPipeOutput.OutputMuxers.Add(ffmpegOutput.OutputMuxer);
-            this.ffmpegPipeOutput.OnFFMPEGInfo += FFMPEGInfo;
+            this.ffmpegPipeOutput.OnFFMPEGInfo += FFMPEG_OnInfo;
 
             if (this.ffmpegPipeOutput.Init(this.FGraph, false))
             {
-                this.ffmpegPipeOutput.Build_2ndStep(this.FGraph, this.IP_A_Mem, false);
+                this.ffmpegPipeOutput.ConnectAudioIn(this.FGraph, this.IP_A_Mem, false);
 
                 if (this.IP_A_Mem != null)
                 {
@@ -135,7 +135,7 @@ namespace VisioForge.Controls.VideoEdit
                 this.ffmpegOutput.OutputMuxers.Add(ffmpegOutput.OutputMuxer);
             }
 
-            this.ffmpegOutput.OnFFMPEGInfo += FFMPEGInfo;
+            this.ffmpegOutput.OnFFMPEGInfo += FFMPEG_OnInfo;
 
             if (!this.ffmpegOutput.Init(this.FGraph))
             {
@@ -194,7 +194,7 @@ namespace VisioForge.Controls.VideoEdit
                 this.ffmpegPipeOutput.OutputMuxers.Add(ffmpegOutput.OutputMuxer);
             }
 
-            this.ffmpegPipeOutput.OnFFMPEGInfo += FFMPEGInfo;
+            this.ffmpegPipeOutput.OnFFMPEGInfo += FFMPEG_OnInfo;
 
             if (this.ffmpegPipeOutput.Init(this.FGraph, true))
             {
@@ -235,7 +235,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             // In a 64-bit process this returns before any encoder is created, so the webm field is
             // not set here.
-            if (DSHelper.IsX64App)
+            if (DSHelper.IsX64App())
             {
                 this.FDebugLogger?.Error("WebM not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
                 return;

@@ -19,11 +19,11 @@ namespace VisioForge.Controls.VideoEdit
         private bool AddMFOutputVideo(VFVideoEditOutputFormat format)
         {
             var output = (VFMFBaseOutput)this.Output_Format;
-            if (output.Video.Bitrate <= 0)
+            if (output.Video.MaxBitrate <= 0)
             {
                 // An unset peak bitrate defaults to twice the average, e.g. AvgBitrate 4000 gives
                 // Bitrate 8000.
-                output.Video.Bitrate = output.Video.AvgBitrate * 2;
+                output.Video.MaxBitrate = output.Video.AvgBitrate * 2;
             }
 
             // Video is enabled only when Jap3bb1gns is present, while audio follows the xqRKuik3yu
@@ -154,7 +154,7 @@ namespace VisioForge.Controls.VideoEdit
                 VideoEnabled = this.Jap3bb1gns != null
             };
 
-            this.EVL3JTjyU3.VideoSettings = output.Video;
+            this.EVL3JTjyU3.H264 = output.Video;
             this.EVL3JTjyU3.ProfileMode = output.ProfileMode;
             this.EVL3JTjyU3.Video_Resize = output.Video_Resize;
             this.EVL3JTjyU3.Video_Crop = output.Video_Crop;
@@ -205,22 +205,22 @@ namespace VisioForge.Controls.VideoEdit
 
             this.xyP31TPbYI = new DSLameEncoder(mVqdKCY8OM)
             {
-                Filename = this.Output_Filename,
-                CBRBitrate = output.Bitrate,
+                FileName = this.Output_Filename,
+                CBRBitrate = output.CBR_Bitrate,
                 ChannelsMode = output.ChannelsMode,
                 Copyright = output.Copyright,
                 CrcProtected = output.CRCProtected,
                 DisableShortBlocks = output.DisableShortBlocks,
                 EnableXingVBRTag = output.EnableXingVBRTag,
-                EncodingQuality = output.Quality,
+                EncodingQuality = output.EncodingQuality,
                 ForceMono = output.ForceMono,
                 KeepAllFrequencies = output.KeepAllFrequencies,
-                ModeFixed = output.Mode,
+                ModeFixed = output.ModeFixed,
                 Original = output.Original,
                 SampleRate = output.SampleRate,
                 StrictlyEnforceVBRMinBitrate = output.StrictlyEnforceVBRMinBitrate,
-                StrictISOCompliance = output.StrictISOCompliance,
-                VBRMaxBitrate = output.VBR_Bitrate,
+                StrictIsoCompliance = output.StrictISOCompliance,
+                VBRMaxBitrate = output.VBR_MaxBitrate,
                 VBRMinBitrate = output.VBR_MinBitrate,
                 VBRMode = output.VBR_Mode,
                 VBRQuality = output.VBR_Quality,
@@ -268,8 +268,8 @@ namespace VisioForge.Controls.VideoEdit
 
                 this.Kn03OuMJ1Z = new DSOggVorbisEncoder(mVqdKCY8OM)
                 {
-                    Filename = this.Output_Filename,
-                    Bitrate = output.Bitrate,
+                    FileName = this.Output_Filename,
+                    AvgBitRate = output.AvgBitRate,
                     MaxBitRate = output.MaxBitRate,
                     MinBitRate = output.MinBitRate,
                     Mode = output.Mode,
@@ -310,7 +310,7 @@ namespace VisioForge.Controls.VideoEdit
 
                 this.rjq3j5Bwgr = new DSSpeexEncoder(mVqdKCY8OM)
                 {
-                    Filename = this.Output_Filename,
+                    FileName = this.Output_Filename,
                     BitRate = output.BitRate,
                     Complexity = output.Complexity,
                     BitrateControl = output.BitrateControl,
@@ -319,7 +319,7 @@ namespace VisioForge.Controls.VideoEdit
                     Mode = output.Mode,
                     UseAGC = output.UseAGC,
                     UseDTX = output.UseDTX,
-                    VAD = output.VAD,
+                    UseVAD = output.UseVAD,
                     UseDenoise = output.UseDenoise
                 };
 
@@ -351,7 +351,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             // FLAC is only built in a 32-bit process; under x64 nothing is created and ldy3aGbYD3
             // is left untouched.
-            if (DSHelper.IsX64App)
+            if (DSHelper.IsX64App())
             {
                 mVqdKCY8OM?.Error("FLAC output not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
                 return;
@@ -402,7 +402,7 @@ namespace VisioForge.Controls.VideoEdit
                 Channels = encoder.Channels,
                 SampleRate = encoder.SampleRate,
                 EncoderName = encoder.Name,
-                Filename = this.Output_Filename,
+                FileName = this.Output_Filename,
                 AddFileWriter = true
             };
 
@@ -414,7 +414,7 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            this.GVa8YOAUN.Connect(this.YZW3gJZeFH, this.ldy3aGbYD3);
+            this.GVa8YOAUN.ConnectIn(this.YZW3gJZeFH, this.ldy3aGbYD3);
 
             if (this.ldy3aGbYD3 != null)
             {
@@ -446,16 +446,16 @@ namespace VisioForge.Controls.VideoEdit
             this.sch3E2KGYa.Custom_Profile_Description = output.Custom_Profile_Description;
             this.sch3E2KGYa.Custom_Profile_Language = output.Custom_Profile_Language;
             this.sch3E2KGYa.Custom_Profile_Name = output.Custom_Profile_Name;
-            this.sch3E2KGYa.External_Profile_File_Name = output.ExternalProfileFileName;
-            this.sch3E2KGYa.Internal_Profile_Name = output.InternalProfileName;
+            this.sch3E2KGYa.External_Profile_File_Name = output.External_Profile_FileName;
+            this.sch3E2KGYa.Internal_Profile_Name = output.Internal_Profile_Name;
 
             this.sch3E2KGYa.Mode = output.Mode;
             this.sch3E2KGYa.V8_Profile_Name = output.V8ProfileName;
 
             this.sch3E2KGYa.WMVProfile = this.hngK17gJ76;
-            this.sch3E2KGYa.InternalProfilesData = this.KOQKrJjsja;
-            this.sch3E2KGYa.InternalProfilesNames = this.N6oKRPc4OB;
-            this.sch3E2KGYa.V8Profiles = this.idWKcmWWL3;
+            this.sch3E2KGYa.WMVInternalProfilesData = this.KOQKrJjsja;
+            this.sch3E2KGYa.WMVInternalProfilesNames = this.N6oKRPc4OB;
+            this.sch3E2KGYa.WMV8Profiles = this.idWKcmWWL3;
             // Audio is declared only when a pin exists and xqRKuik3yu is set; both are needed.
             this.sch3E2KGYa.AudioPresent = this.ldy3aGbYD3 != null && this.xqRKuik3yu;
             this.sch3E2KGYa.V9_PlusOne = false;
@@ -464,7 +464,7 @@ namespace VisioForge.Controls.VideoEdit
             // logged.
             if (this.sch3E2KGYa.Init(this.YZW3gJZeFH))
             {
-                this.sch3E2KGYa.CreateProfile();
+                this.sch3E2KGYa.ApplyParameters();
                 this.sch3E2KGYa.ConnectAudioIn(this.YZW3gJZeFH, this.ldy3aGbYD3);
 
                 if (this.ldy3aGbYD3 != null)

@@ -36,7 +36,7 @@ namespace VisioForge.Controls.VideoEdit
                 Custom_Audio_Mode = wmvSettings.Custom_Audio_Mode,
                 Custom_Audio_PeakBitrate = wmvSettings.Custom_Audio_PeakBitrate,
                 Custom_Audio_PeakBufferSize = wmvSettings.Custom_Audio_PeakBufferSize,
-                Custom_Audio_LanguageID = wmvSettings.Custom_Audio_LanguageID,
+                Custom_Audio_rfc1766langid = wmvSettings.Custom_Audio_LanguageID,
                 Custom_Audio_Quality = wmvSettings.Custom_Audio_Quality,
                 Custom_Profile_Description = wmvSettings.Custom_Profile_Description,
                 Custom_Profile_Language = wmvSettings.Custom_Profile_Language,
@@ -49,8 +49,8 @@ namespace VisioForge.Controls.VideoEdit
                 Custom_Video_Height = wmvSettings.Custom_Video_Height,
                 Custom_Video_KeyFrameInterval = wmvSettings.Custom_Video_KeyFrameInterval,
                 Custom_Video_Mode = wmvSettings.Custom_Video_Mode,
-                Custom_Video_PeakBitRate = wmvSettings.Custom_Video_PeakBitRate,
-                Custom_Video_PeakBufferSizeSeconds = wmvSettings.Custom_Video_PeakBufferSizeSeconds,
+                Custom_Video_PeakBitRate = wmvSettings.Custom_Video_Peak_BitRate,
+                Custom_Video_PeakBufferSizeSeconds = wmvSettings.Custom_Video_Peak_BufferSizeSeconds,
                 Custom_Video_Quality = wmvSettings.Custom_Video_Quality,
                 Custom_Video_StreamPresent = wmvSettings.Custom_Video_StreamPresent,
                 Custom_Video_SizeSameAsInput = wmvSettings.Custom_Video_SizeSameAsInput,
@@ -62,16 +62,16 @@ namespace VisioForge.Controls.VideoEdit
                 Mode = wmvSettings.Mode,
                 V8_Profile_Name = wmvSettings.V8ProfileName,
                 WMVProfile = this.hngK17gJ76,
-                InternalProfilesData = this.KOQKrJjsja,
-                InternalProfilesNames = this.N6oKRPc4OB,
-                V8Profiles = this.idWKcmWWL3,
+                WMVInternalProfilesData = this.KOQKrJjsja,
+                WMVInternalProfilesNames = this.N6oKRPc4OB,
+                WMV8Profiles = this.idWKcmWWL3,
                 AudioPresent = this.ldy3aGbYD3 != null && this.xqRKuik3yu,
                 VideoPresent = this.Jap3bb1gns != null,
                 InputVideoWidth = this.VideoWidth,
                 InputVideoHeight = this.VideoHeight
             };
 
-            if (!this.sch3E2KGYa.AddToGraph(this.YZW3gJZeFH))
+            if (!this.sch3E2KGYa.Init(this.YZW3gJZeFH))
             {
                 this.mVqdKCY8OM?.Error("Unable to connect WMV/ASF encoding filter");
                 return;
@@ -132,7 +132,7 @@ namespace VisioForge.Controls.VideoEdit
                 SingleFieldOutputForSynchronousFrames = this.Decklink_Output.SingleFieldOutputForSynchronousFrames
             };
 
-            if (!this.KJIKd1oe31.AddToGraph(this.YZW3gJZeFH))
+            if (!this.KJIKd1oe31.Init(this.YZW3gJZeFH))
             {
                 return;
             }
@@ -142,7 +142,7 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            this.KJIKd1oe31.ApplyParameters();
+            this.KJIKd1oe31.Apply();
 
             // If the connection fails, Jap3bb1gns is left as it was and only errors are logged.
             // Audio and the clock are still set up.

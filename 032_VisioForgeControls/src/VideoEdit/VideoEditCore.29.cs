@@ -76,7 +76,7 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (Audio_VUMeter_Pro_Enabled && ATd3IOytmX != null)
                 {
-                    ATd3IOytmX.Process(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, sLCKIRiFoZ.SampleRate, (int)sLCKIRiFoZ.Channels, (int)sLCKIRiFoZ.BPS, 1, e.SampleTime, e.AudioFormat));
+                    ATd3IOytmX.ProcessFrame(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, sLCKIRiFoZ.SampleRate, (int)sLCKIRiFoZ.Channels, (int)sLCKIRiFoZ.BitsPerSample, 1, e.SampleTime, e.AudioFormat));
                 }
 
                 // When MpNK0wbOru is set, listeners, effects and meters have still run; only
@@ -92,7 +92,7 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     if (L4xsrfpU7 != null)
                     {
-                        var time = e.SampleTime;
+                        var time = TimeSpan.FromSeconds(e.SampleTime);
 
                         // A sample time of 30 s with S7eKZYCQSd at 120 s gives 30000 / 120000 *
                         // 100 = 25.
@@ -308,7 +308,7 @@ namespace VisioForge.Controls.VideoEdit
             try
             {
                 // No detection runs while Gig3iXW7HQ is null.
-                Gig3iXW7HQ?.DetectMotion(frame, GYaFHN9oL, ui5ttCWCJ);
+                Gig3iXW7HQ?.RunFilter(frame, GYaFHN9oL, ui5ttCWCJ);
             }
             catch (Exception e)
             {

@@ -11,6 +11,7 @@ namespace VisioForge.Controls.VideoEdit
     using VisioForge.Types;
 
     using Color = System.Drawing.Color;
+    using RAWImageColorSpaceHelper = VisioForge.Controls.VideoCapture.VideoCaptureCore.RAWImageColorSpaceHelper;
 
     /// <summary>
     ///     Video editing library. Allows you to modify a source video by applying effects or watermarks to it. Output a new
@@ -175,8 +176,8 @@ namespace VisioForge.Controls.VideoEdit
                             // Effects are active when the sample time lies in the inclusive range
                             // from StartTime to StopTime, or when both are zero, which keeps them
                             // on for the whole timeline.
-                            var inTimeRange = this.ssrKxPqMuS[i].StartTime <= bufferData.SampleTime && this.ssrKxPqMuS[i].StopTime >= bufferData.SampleTime;
-                            var alwaysOn = this.ssrKxPqMuS[i].StartTime == TimeSpan.Zero && this.ssrKxPqMuS[i].StopTime == TimeSpan.Zero;
+                            var inTimeRange = this.ssrKxPqMuS[i].StartTime <= bufferData.SampleTime * 1000 && this.ssrKxPqMuS[i].StopTime >= bufferData.SampleTime * 1000;
+                            var alwaysOn = this.ssrKxPqMuS[i].StartTime == 0 && this.ssrKxPqMuS[i].StopTime == 0;
                             if (!inTimeRange && !alwaysOn)
                             {
                                 continue;
@@ -205,19 +206,19 @@ namespace VisioForge.Controls.VideoEdit
 
                                 if (processor != null)
                                 {
-                                    processor.ApplyEffects24(
+                                    processor.ProcessEffect(
                                         bufferData.Buffer,
                                         width,
                                         height,
                                         stride,
                                         this.ssrKxPqMuS[i],
-                                        bufferData.SampleTime,
+                                        TimeSpan.FromSeconds(bufferData.SampleTime),
                                         this.mrhBoQn3A);
                                 }
                             }
                             catch
                             {
-                                this.mVqdKCY8OM?.Error(@"Unable to apply video effect: " + this.ssrKxPqMuS[i].EffectType.ToString());
+                                this.mVqdKCY8OM?.Error(@"Unable to apply video effect: " + this.ssrKxPqMuS[i].GetEffectType().ToString());
                             }
                         }
                     }
@@ -238,10 +239,10 @@ namespace VisioForge.Controls.VideoEdit
 
                     // position
                     if (this.Mode == VFVideoEditMode.Standard
-                        && (this.UI23v0wJSS == null || this.GetOutputFormatType() == VFVideoEditOutputFormat.AnimatedGIF)
+                        && (this.UI23v0wJSS == null || this.GetOutputFormat() == VFVideoEditOutputFormat.AnimatedGIF)
                         && this.L4xsrfpU7 != null)
                     {
-                        var timeStamp = bufferData.SampleTime;
+                        var timeStamp = TimeSpan.FromSeconds(bufferData.SampleTime);
                         // Progress is a whole-number percentage of the total duration, so 15 s of
                         // 60 s gives 25. It is posted only when it rises above the last value and
                         // is above zero.
@@ -333,7 +334,7 @@ namespace VisioForge.Controls.VideoEdit
                                 bufferData.BufferLen,
                                 width,
                                 height,
-                                e.SampleTime);
+                                TimeSpan.FromSeconds(e.SampleTime));
                         }
                         catch (Exception ex)
                         {

@@ -81,7 +81,7 @@ namespace VisioForge.Controls.VideoEdit
             return MediaTypeHelper.MakeFOURCC((string)value);
         }
 
-        internal static object DeinterlaceModeToString(VMR9DeinterlacePrefs mode)
+        internal static object DeinterlaceModeToString(VMR9DeinterlaceTech mode)
         {
             return DSHelper.VMR9DeinterlaceModeToStr(mode);
         }
@@ -229,7 +229,7 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         internal static object GetBytes(object encoding, object value)
         {
-            return ((Encoding)encoding).GetBytes((string)value);
+            return ((System.Text.Encoding)encoding).GetBytes((string)value);
         }
 
         internal static object ComputeHash(object algorithm, object data)

@@ -126,7 +126,7 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static int GetWebMVideoDecoderBufferOptimalSize(object output)
         {
-            return ((VFWebMOutput)output).Video_Decoder_Buffer_OptimalSize;
+            return ((VFWebMOutput)output).Video_Decoder_Buffer_Optimal_Size;
         }
 
         internal static int GetWebMVideoDecoderBufferSize(object output)
@@ -136,7 +136,7 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static int GetWebMVideoDropframeThreshold(object output)
         {
-            return ((VFWebMOutput)output).Video_DropframeThreshold;
+            return ((VFWebMOutput)output).Video_Dropframe_Threshold;
         }
 
         internal static WebMVideoEncoder GetWebMVideoEncoder(object output)
@@ -146,7 +146,7 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static int GetWebMVideoFixedKeyframeInterval(object output)
         {
-            return ((VFWebMOutput)output).Video_FixedKeyframeInterval;
+            return ((VFWebMOutput)output).Video_Fixed_Keyframe_Interval;
         }
 
         internal static int GetWebMVideoLagInFrames(object output)
@@ -196,9 +196,9 @@ namespace VisioForge.Controls.VideoEdit
         /// This changes the settings object only. The encoder sees the value only if the settings
         /// are assigned through SetMFEncoderVideoSettings.
         /// </summary>
-        internal static void SetMFVideoMaxBitrate(object settings, int value)
+        internal static void SetMFVideoMaxBitrate(ref VFMFVideoEncoderSettings settings, int value)
         {
-            ((VFMFVideoEncoderSettings)settings).MaxBitrate = value;
+            settings.MaxBitrate = value;
         }
 
         /// <summary>
@@ -216,7 +216,7 @@ namespace VisioForge.Controls.VideoEdit
 
         internal static VFMFVideoEncoder GetMFVideoCodec(object settings)
         {
-            return ((VFMFVideoEncoderSettings)settings).Codec;
+            return ((VFMFVideoEncoderSettings)settings).Encoder;
         }
 
         /// <summary>
@@ -803,11 +803,11 @@ namespace VisioForge.Controls.VideoEdit
         }
 
         /// <summary>
-        /// Returns the renderer's bool result unchanged.
+        /// Hands the output settings to the card (the renderer's Apply returns nothing).
         /// </summary>
-        internal static bool DecklinkApply(object renderer)
+        internal static void DecklinkApply(object renderer)
         {
-            return ((VisioForge.MediaFramework.Classes.DSDecklinkRenderer)renderer).Apply();
+            ((VisioForge.MediaFramework.Classes.DSDecklinkRenderer)renderer).Apply();
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ namespace VisioForge.MediaFramework.Interfaces
     /// <summary>
     /// Settings of the VP8/VP9 video encoder filter.
     /// </summary>
-    public interface IVP8EncoderSettings
+    public partial interface IVP8EncoderSettings
     {
         int SetDeadline(int deadline);
 

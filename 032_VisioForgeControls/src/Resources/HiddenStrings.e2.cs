@@ -1,0 +1,8 @@
+// The editor core's hidden strings (pieces 23-33): references to their entries, as HiddenStrings.cs gives them.
+namespace Yvhy1V9XS29b4gJpIB
+{
+    internal static partial class VjWYK5HMXtJ94eJJQv
+    {
+        internal static string Unable_to_connect_audio_sample_grabber => Entry(nameof(Unable_to_connect_audio_sample_grabber));
+    }
+}
