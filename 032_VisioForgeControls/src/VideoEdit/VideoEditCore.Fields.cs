@@ -81,7 +81,7 @@ namespace VisioForge.Controls.VideoEdit
         private readonly object VW9dEmEWOQ = new object();
         private DSVideoEffectsPro VidEffectsPro;
         private DirectShowLib.IPin WFB3M9DWCC;
-        private int WQPdHCgr5A;
+        private int WQPdHCgr5A = 100;
         private DirectShowLib.IPin WnA39mU4hf;
         private VisioForge.Shared.MFP.MFPVideoEffectsProcessor WpKKOidV84;
         private DSMP4Encoder YYS3LbpDUx;
@@ -247,7 +247,6 @@ namespace VisioForge.Controls.VideoEdit
         private DSAudioChannelMapper wDk3XM6Hme;
         private DSWebMEncoder webm;
         private System.Drawing.Imaging.PixelFormat xX8bpI7KJ;
-        private bool xqRKuik3yu;
         private DSLameEncoder xyP31TPbYI;
         private DSAudioEnhancer yD23yV9OfN;
         private DSAudioChannelMapper yXG3ltSGbm;
@@ -346,6 +345,7 @@ namespace VisioForge.Controls.VideoEdit
         private DSACMEncoder wavOutput { get => GVa8YOAUN; set => GVa8YOAUN = value; }
         private DSWebMEncoder webMOutput { get => webm; set => webm = value; }
         private DSWMVEncoder wmvWriter { get => sch3E2KGYa; set => sch3E2KGYa = value; }
+        private bool xqRKuik3yu { get => hasAudio; set => hasAudio = value; }
         private EventHandler<AudioFrameBufferEventArgs> znYqItxTX { get => OnAudioFrameBuffer; set => OnAudioFrameBuffer = value; }
         private ref DirectShowLib.IPin IP_A_Mem => ref this.ldy3aGbYD3;
         private ref DirectShowLib.IPin IP_V_Mem => ref this.Jap3bb1gns;
