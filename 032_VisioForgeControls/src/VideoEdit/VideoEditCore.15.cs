@@ -890,7 +890,7 @@ namespace VisioForge.Controls.VideoEdit
             // progress events will not be raised.
             if (this.eventWorker.MediaEventEx != null)
             {
-                this.eventWorker.Init(IntPtr.Zero, this.eventWorkerParameter);
+                this.eventWorker.SetNotifyWindow(IntPtr.Zero, this.eventWorkerParameter);
             }
             else
             {

@@ -177,7 +177,6 @@ namespace VisioForge.Controls.VideoEdit
         private VisioForge.Controls.VideoEdit.Timeline.Timeline.DefaultTimeline editTimeline;
         private DESErrorLogCB errorLogCallback;
         private VFEventWorker eventWorker;
-        private bool eventWorkerParameter;
         private VFAudioEnhancerGains[] fGHK5GQLwu = new VFAudioEnhancerGains[8];
         private DSFFMPEGEXEOutput ffmpegOutput;
         private DSFFMPEGEncoder ffmpegDLLOutput;
@@ -320,6 +319,7 @@ namespace VisioForge.Controls.VideoEdit
         private VUMeterProcessor dsNAVUMeter { get => ATd3IOytmX; set => ATd3IOytmX = value; }
         private DSNDISender dsNDIStreamer { get => Pci3wEZUhc; set => Pci3wEZUhc = value; }
         private TimeSpan duration { get => totalDuration; set => totalDuration = value; }
+        private bool eventWorkerParameter { get => us7rHKipL; set => us7rHKipL = value; }
         private DSFFMPEGEXEPipeOutput fTEKi7Oeh3 { get => ffmpegPipeOutput; set => ffmpegPipeOutput = value; }
         private DSInfTee fXt3N5a82y { get => audioInfTee; set => audioInfTee = value; }
         private DSFLACEncoder flacOutput { get => lAY6Xn8gd; set => lAY6Xn8gd = value; }
