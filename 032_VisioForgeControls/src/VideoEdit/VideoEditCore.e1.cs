@@ -107,7 +107,7 @@ namespace VisioForge.Controls.VideoEdit
 
                     timeline.CreateEmptyNode(out IAMTimelineObj trackObj, TimelineMajorType.Track);
                     ((IAMTimelineComp)group).VTrackInsBefore(trackObj, 0);
-                    this.tracks.Add(new VFDESTrack { Track = trackObj, StreamType = VFVideoEditStreamType.Audio });
+                    this.tracks.Add(new VFDESTrack(VFVideoEditStreamType.Audio) { Track = trackObj });
                 }
 
                 VFDESTrack track = this.tracks.Where(t => t.StreamType == VFVideoEditStreamType.Audio).ElementAt(source.TargetAudioStream);
