@@ -81,7 +81,7 @@ namespace VisioForge.Controls.VideoEdit
         private readonly object VW9dEmEWOQ = new object();
         private DSVideoEffectsPro VidEffectsPro;
         private DirectShowLib.IPin WFB3M9DWCC;
-        private int WQPdHCgr5A;
+        private int WQPdHCgr5A = 100;
         private DirectShowLib.IPin WnA39mU4hf;
         private VisioForge.Shared.MFP.MFPVideoEffectsProcessor WpKKOidV84;
         private DSMP4Encoder YYS3LbpDUx;
@@ -177,7 +177,6 @@ namespace VisioForge.Controls.VideoEdit
         private VisioForge.Controls.VideoEdit.Timeline.Timeline.DefaultTimeline editTimeline;
         private DESErrorLogCB errorLogCallback;
         private VFEventWorker eventWorker;
-        private bool eventWorkerParameter;
         private VFAudioEnhancerGains[] fGHK5GQLwu = new VFAudioEnhancerGains[8];
         private DSFFMPEGEXEOutput ffmpegOutput;
         private DSFFMPEGEncoder ffmpegDLLOutput;
@@ -247,7 +246,6 @@ namespace VisioForge.Controls.VideoEdit
         private DSAudioChannelMapper wDk3XM6Hme;
         private DSWebMEncoder webm;
         private System.Drawing.Imaging.PixelFormat xX8bpI7KJ;
-        private bool xqRKuik3yu;
         private DSLameEncoder xyP31TPbYI;
         private DSAudioEnhancer yD23yV9OfN;
         private DSAudioChannelMapper yXG3ltSGbm;
@@ -321,6 +319,7 @@ namespace VisioForge.Controls.VideoEdit
         private VUMeterProcessor dsNAVUMeter { get => ATd3IOytmX; set => ATd3IOytmX = value; }
         private DSNDISender dsNDIStreamer { get => Pci3wEZUhc; set => Pci3wEZUhc = value; }
         private TimeSpan duration { get => totalDuration; set => totalDuration = value; }
+        private bool eventWorkerParameter { get => us7rHKipL; set => us7rHKipL = value; }
         private DSFFMPEGEXEPipeOutput fTEKi7Oeh3 { get => ffmpegPipeOutput; set => ffmpegPipeOutput = value; }
         private DSInfTee fXt3N5a82y { get => audioInfTee; set => audioInfTee = value; }
         private DSFLACEncoder flacOutput { get => lAY6Xn8gd; set => lAY6Xn8gd = value; }
@@ -346,6 +345,7 @@ namespace VisioForge.Controls.VideoEdit
         private DSACMEncoder wavOutput { get => GVa8YOAUN; set => GVa8YOAUN = value; }
         private DSWebMEncoder webMOutput { get => webm; set => webm = value; }
         private DSWMVEncoder wmvWriter { get => sch3E2KGYa; set => sch3E2KGYa = value; }
+        private bool xqRKuik3yu { get => hasAudio; set => hasAudio = value; }
         private EventHandler<AudioFrameBufferEventArgs> znYqItxTX { get => OnAudioFrameBuffer; set => OnAudioFrameBuffer = value; }
         private ref DirectShowLib.IPin IP_A_Mem => ref this.ldy3aGbYD3;
         private ref DirectShowLib.IPin IP_V_Mem => ref this.Jap3bb1gns;
