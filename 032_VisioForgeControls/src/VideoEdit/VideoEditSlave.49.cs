@@ -116,9 +116,9 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     return ((VisioForge.MediaFramework.Classes.DSDecklinkRenderer)e).InitIntf();
                 }
-                internal static bool ApplyDecklink(object e)
+                internal static void ApplyDecklink(object e)
                 {
-                    return ((VisioForge.MediaFramework.Classes.DSDecklinkRenderer)e).Apply();
+                    ((VisioForge.MediaFramework.Classes.DSDecklinkRenderer)e).Apply();
                 }
                 internal static int ConnectDecklinkVideoIn(object e, object o, object q)
                 {
@@ -154,7 +154,7 @@ namespace VisioForge.Controls.VideoEdit
                 /// </summary>
                 internal static void SetWMVCustomAudioLanguageId(object e, object o)
                 {
-                    ((VisioForge.MediaFramework.Classes.DSWMVEncoder)e).WMV_Custom_Audio_rfc1766langid = (string)o;
+                    ((VisioForge.MediaFramework.Classes.DSWMVEncoder)e).Custom_Audio_rfc1766langid = (string)o;
                 }
                 internal static void SetWMVCustomProfileDescription(object e, object o)
                 {
@@ -213,7 +213,7 @@ namespace VisioForge.Controls.VideoEdit
                 }
                 internal static void SetWMVNetworkMaximumClients(object e, int o)
                 {
-                    ((VisioForge.MediaFramework.Classes.DSWMVEncoder)e).Network_Streaming_Maximum_Clients = o;
+                    ((VisioForge.MediaFramework.Classes.DSWMVEncoder)e).Network_Streaming_WMV_Maximum_Clients = o;
                 }
                 internal static void SetWMVNetworkPort(object e, int o)
                 {
@@ -285,7 +285,7 @@ namespace VisioForge.Controls.VideoEdit
                 }
                 internal static bool IsX64App()
                 {
-                    return VisioForge.MediaFramework.Classes.DSHelper.IsX64App();
+                    return VisioForge.MediaFramework.Helpers.DSHelper.IsX64App();
                 }
                 internal static bool InitAudioEffectsInterface(object e)
                 {
@@ -353,7 +353,7 @@ namespace VisioForge.Controls.VideoEdit
                 }
                 internal static System.RuntimeTypeHandle ResolveTypeHandle(int token)
                 {
-                    return TypeTokenResolver.Resolver.ResolveTypeHandle(token);
+                    return AC9Zq7Vr1BviDO8cKA.sxDB909sc2OqWSPuPu.RFS57SvtT4xlk(token);
                 }
                 /// <summary>
                 /// A default RuntimeTypeHandle yields null here instead of an exception, so callers
@@ -507,11 +507,11 @@ namespace VisioForge.Controls.VideoEdit
                 }
                 internal static int GetAudioFadeStartValue(object e)
                 {
-                    return ((VFAudioFade)e).StartValue;
+                    return (int)((VFAudioFade)e).StartValue;
                 }
                 internal static int GetAudioFadeStopValue(object e)
                 {
-                    return ((VFAudioFade)e).StopValue;
+                    return (int)((VFAudioFade)e).StopValue;
                 }
                 /// <summary>
                 /// Attaches the IPropertySetter whose parameter values the effect uses across its

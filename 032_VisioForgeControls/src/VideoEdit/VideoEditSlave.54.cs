@@ -192,7 +192,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void RunInitializer()
         {
-            RuntimeInitializer.Initialize(); return;
+            ygLWykUR7bKHe2SVgY.FcE4N5RpbsMycg4ROv.Je957SZzKjJZw(); return;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
