@@ -83,7 +83,7 @@ namespace DirectShowLib
     /// Registers a graph in the running object table, where a graph viewer could find it; the stand-in
     /// holds the graph until disposed.
     /// </summary>
-    public class DsROTEntry : IDisposable
+    public partial class DsROTEntry : IDisposable
     {
         public DsROTEntry(IFilterGraph graph)
         {

@@ -36,7 +36,7 @@ namespace VisioForge.Controls.VideoEdit
             // method runs again.
             this.X3j9MRF6e3 = new DSLameEncoder
                           {
-                              Output = Output_Filename,
+                              FileName = Output_Filename,
                               CBRBitrate = this.Audio_LAME_CBR_Bitrate,
                               ChannelsMode = this.Audio_LAME_Channels_Mode,
                               Copyright = this.Audio_LAME_Copyright,
@@ -122,8 +122,8 @@ namespace VisioForge.Controls.VideoEdit
             // input is connected in this method.
             this.glXqsyYrs1 = new DSFFMPEGEncoder
                                   {
-                                      Output = Output_Filename,
-                                      OutputFormat = this.FFMPEG_OutputFormat,
+                                      Filename = Output_Filename,
+                                      OutputFormat = (VisioForge.Types.FFMPEGOutputFormat)this.FFMPEG_OutputFormat,
                                       AudioAvailable = this.vsk9cWiI6x,
                                       VideoBitrate = FFMPEG_VideoBitrate,
                                       VideoMaxRate = FFMPEG_VideoMaxBitrate,
@@ -136,7 +136,7 @@ namespace VisioForge.Controls.VideoEdit
                                       AspectRatioH = FFMPEG_AspectRatioH,
                                       AspectRatioW = FFMPEG_AspectRatioW,
                                       Interlace = FFMPEG_Interlace,
-                                      VideoTV = FFMPEG_TVSystem,
+                                      TVSystem = (VisioForge.Types.VFFFMPEGDLLTVSystem)FFMPEG_TVSystem,
                                       VideoBufferSize = FFMPEG_VideoBufferSize
                                   };
 
@@ -195,7 +195,7 @@ namespace VisioForge.Controls.VideoEdit
 
                 this.HUx9gvNSDV = new DSOggVorbisEncoder
                                 {
-                                    Output = Output_Filename,
+                                    FileName = Output_Filename,
                                     AvgBitRate = this.Audio_OggVorbis_AvgBitRate,
                                     MaxBitRate = this.Audio_OggVorbis_MaxBitRate,
                                     MinBitRate = this.Audio_OggVorbis_MinBitRate,
@@ -294,8 +294,8 @@ namespace VisioForge.Controls.VideoEdit
 
             this.kZZqgFiExA = new DSWebMEncoder
                           {
-                              Output = Output_Filename,
-                              AudioIsAvailable = this.vsk9cWiI6x,
+                              Filename = Output_Filename,
+                              AudioEnabled = this.vsk9cWiI6x,
                               VideoBitrate = this.WebM_Video_Bitrate,
                               VideoMode = this.WebM_Video_Mode,
                               VideoEndUsage = this.WebM_Video_EndUsage,
@@ -308,7 +308,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 kZZqgFiExA.AudioMode = this.WebM_Audio_Mode;
                 this.kZZqgFiExA.AudioQuality = this.WebM_Audio_Quality;
-                this.kZZqgFiExA.AudioBitRate = this.WebM_Audio_AvgBitRate;
+                this.kZZqgFiExA.AudioAvgBitRate = this.WebM_Audio_AvgBitRate;
                 this.kZZqgFiExA.AudioMinBitRate = this.WebM_Audio_MinBitRate;
                 this.kZZqgFiExA.AudioMaxBitRate = this.WebM_Audio_MaxBitRate;
             }

@@ -488,7 +488,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void H264EncoderSetLameCrcProtected(object encoder, bool value)
         {
-            ((DSH264Encoder)encoder).LAME_CrcProtected = value;
+            ((DSH264Encoder)encoder).LAME_CRC_Protected = value;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -524,25 +524,25 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void H264EncoderSetLameStrictIsoCompliance(object encoder, bool value)
         {
-            ((DSH264Encoder)encoder).LAME_StrictIsoCompliance = value;
+            ((DSH264Encoder)encoder).LAME_StrictISOCompliance = value;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void H264EncoderSetLameVbrMaxBitrate(object encoder, int value)
         {
-            ((DSH264Encoder)encoder).LAME_VBRMaxBitrate = value;
+            ((DSH264Encoder)encoder).LAME_VBR_Max_Bitrate = value;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void H264EncoderSetLameVbrMode(object encoder, bool value)
         {
-            ((DSH264Encoder)encoder).LAME_VBRMode = value;
+            ((DSH264Encoder)encoder).LAME_VBR_Mode = value;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void H264EncoderSetLameVbrQuality(object encoder, int value)
         {
-            ((DSH264Encoder)encoder).LAME_VBRQuality = value;
+            ((DSH264Encoder)encoder).LAME_VBR_Quality = value;
         }
 
         /// <summary>

@@ -190,7 +190,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetFFMPEGOutputFormat(object encoder, VFFFMPEGOutputFormat value)
         {
-            ((DSFFMPEGEncoder)encoder).OutputFormat = value;
+            ((DSFFMPEGEncoder)encoder).OutputFormat = (FFMPEGOutputFormat)value;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -220,7 +220,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetFFMPEGTVSystem(object encoder, VFFFMPEGTVSystem value)
         {
-            ((DSFFMPEGEncoder)encoder).TVSystem = value;
+            ((DSFFMPEGEncoder)encoder).TVSystem = (VFFFMPEGDLLTVSystem)value;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

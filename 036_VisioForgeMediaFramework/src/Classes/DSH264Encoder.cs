@@ -352,6 +352,7 @@ namespace VisioForge.MediaFramework.Classes
         {
             var filters = new List<DSSimpleBaseFilter>(this.videoEncoders);
             filters.AddRange(this.crops);
+            filters.AddRange(this.extraAudioEncoders);
             filters.Add(this.audioEncoder);
             filters.Add(this.muxer);
             filters.Add(this.fileWriter);
@@ -362,6 +363,7 @@ namespace VisioForge.MediaFramework.Classes
 
             this.videoEncoders.Clear();
             this.crops.Clear();
+            this.extraAudioEncoders.Clear();
             this.audioEncoder = this.muxer = null;
             this.fileWriter = null;
             this.IntfAvailable = false;
