@@ -39,11 +39,11 @@ namespace VisioForge.Controls.VideoEdit
             custom_encoder.SpecialFileWriterFilterName = Custom_Output_Special_FileWriter_Filter_Name;
             custom_encoder.AudioDS = Custom_Output_Audio_Codec_Use_Filters_Category;
             custom_encoder.AudioUseCompression = true;
-            custom_encoder.VideoCompression = true;
+            custom_encoder.VideoUseCompression = true;
             custom_encoder.MuxFilterIsEncoder = Custom_Output_Mux_Filter_Is_Encoder;
             custom_encoder.SpecialFileWriterNeeded = Custom_Output_Special_FileWriter_Needed;
             custom_encoder.Filename = Output_Filename;
-            custom_encoder.VideoCategory = Custom_Output_Video_Codec_Use_Filters_Category;
+            custom_encoder.VideoDS = Custom_Output_Video_Codec_Use_Filters_Category;
             custom_encoder.OnFilterAdded += encoder_OnFilterAdded;
             // If Init fails, the method returns before any connection, so vgrabber is kept and
             // Build is never called.
@@ -101,8 +101,8 @@ namespace VisioForge.Controls.VideoEdit
             }
             dv_encoder = new DSDVEncoder();
             dv_encoder.Filename = Output_Filename;
-            dv_encoder.Type = DV_Capture_Type2;
-            dv_encoder.Format = DV_Capture_Video_Format;
+            dv_encoder.Type2 = DV_Capture_Type2;
+            dv_encoder.VideoFormat = DV_Capture_Video_Format;
             dv_encoder.AudioEnabled = use_audio;
             if (use_audio)
             {
@@ -213,7 +213,7 @@ namespace VisioForge.Controls.VideoEdit
                 LAME_VoiceEncodingMode = Audio_LAME_Voice_Encoding_Mode
             };
             h264_encoder = v2;
-            if ((Output_Format == VFVideoEditOutputFormat.Encrypted) && (StringLength(Encryption_LicenseKey) != 0))
+            if ((Output_Format == VFVideoEditOutputFormat.Encrypted) && (GetStringLength(Encryption_LicenseKey) != 0))
             {
                 MessageBox.Show("");
             }
@@ -299,7 +299,7 @@ namespace VisioForge.Controls.VideoEdit
             // The input frame size is passed explicitly from VideoWidth and VideoHeight.
             H264_CUDA_encoder.Video_InputWidth = this.VideoWidth;
             H264_CUDA_encoder.Video_InputHeight = this.VideoHeight;
-            if ((Output_Format == VFVideoEditOutputFormat.Encrypted) && (StringLength(Encryption_LicenseKey) != 0))
+            if ((Output_Format == VFVideoEditOutputFormat.Encrypted) && (GetStringLength(Encryption_LicenseKey) != 0))
             {
                 MessageBox.Show("");
             }

@@ -119,12 +119,12 @@ namespace VisioForge.Controls.VideoEdit
                 CHLThreshold = this.MotionDetection_Highlight_Threshold,
                 CompareBlue = this.MotionDetection_Compare_Blue,
                 CompareGreen = this.MotionDetection_Compare_Green,
-                CompareGS = this.MotionDetection_Compare_Greyscale,
+                CompareGreyscale = this.MotionDetection_Compare_Greyscale,
                 CompareRed = this.MotionDetection_Compare_Red,
                 DropFrames = this.MotionDetection_DropFrames_Enabled,
                 DropFramesThreshold = this.MotionDetection_DropFrames_Threshold,
                 FrameInterval = this.MotionDetection_FrameInterval,
-                LinesX = this.MotionDetection_Matrix_Width,
+                MatrixX = this.MotionDetection_Matrix_Width,
                 LinesY = this.MotionDetection_Matrix_Height,
             };
 
@@ -162,8 +162,8 @@ namespace VisioForge.Controls.VideoEdit
 
                 // Removing the handler before adding it keeps it to a single subscription if this
                 // method runs again.
-                this.D7M945QVA3.OnBufferCB -= this.GSrlmMq5n3;
-                this.D7M945QVA3.OnBufferCB += this.GSrlmMq5n3;
+                this.D7M945QVA3.OnBufferCB -= this._DataGrabber_Buffer;
+                this.D7M945QVA3.OnBufferCB += this._DataGrabber_Buffer;
                 this.D7M945QVA3.MethodToCall = 1;
 
                 this.D7M945QVA3.FlipHorizontal = false;
@@ -191,7 +191,7 @@ namespace VisioForge.Controls.VideoEdit
 
             if (this.ChromaKey_Enabled)
             {
-                this.DlMl4EbFom();
+                this.prepareChromaKey();
             }
 
             if (this.MotionDetection_Enabled)
@@ -208,7 +208,7 @@ namespace VisioForge.Controls.VideoEdit
             // as it was, so the next filter connects to the same pin.
             for (int cnt = 0; cnt < this.hqUqPdIoBW.Count; cnt++)
             {
-                var vr = (IBaseFilter)Other.GetFilterFromName(this.eAG9fUyaVX, FilterCategory.LegacyAmFilterCategory, this.hqUqPdIoBW[cnt]);
+                var vr = VisioForge.MediaFramework.FilterGraphTools.AddFilterByName(this.eAG9fUyaVX, FilterCategory.LegacyAmFilterCategory, this.hqUqPdIoBW[cnt]);
                 if (null != vr)
                 {
                     DSHelper.GetPin(vr, PinDirection.Input, 1, out IPin plug_in);

@@ -28,7 +28,7 @@ namespace VisioForge.Controls.VideoEdit
             int hr;
             IAMTimelineComp composition;
 
-            ClearItems(pendingItems);
+            ClearDesTrackList(pendingItems);
 
             // Every clip gets its own track, even when clips overlap on the timeline.
             for (int i = 0; i < inputClips.Count; i++)
@@ -39,10 +39,11 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     string filename = clip.Filename;
 
-                    currentDesTrack = new VFDESTrack(VFVideoEditStreamType.Video);
+                    currentDesTrack = new VFDESTrack { StreamType = VFVideoEditStreamType.Video };
                     desTracks.Add(currentDesTrack);
 
-                    hr = timeline.CreateEmptyNode(out currentDesTrack.Track, TimelineMajorType.Track);
+                    hr = timeline.CreateEmptyNode(out IAMTimelineObj trackNode, TimelineMajorType.Track);
+                    currentDesTrack.Track = trackNode;
                     if (hr != 0)
                         owner.Error((string)OYR4brW8TuwQAZot2eO());
 
@@ -180,7 +181,7 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     if (Input_Images_NewEngine)
                     {
-                        currentDesTrack = new VFDESTrack(VFVideoEditStreamType.Image);
+                        currentDesTrack = new VFDESTrack { StreamType = VFVideoEditStreamType.Image };
                         desTracks.Add(currentDesTrack);
 
                         // This branch uses only FileEndTime as the length and ignores
@@ -207,7 +208,8 @@ namespace VisioForge.Controls.VideoEdit
                         // same span, not the file.
                         currentDesTrack.Images.Add(new VFImageInTrack(clip.Filename, start, stop));
 
-                        hr = timeline.CreateEmptyNode(out currentDesTrack.Track, TimelineMajorType.Track);
+                        hr = timeline.CreateEmptyNode(out IAMTimelineObj trackNode, TimelineMajorType.Track);
+                        currentDesTrack.Track = trackNode;
                         if (hr != 0)
                             owner.Error((string)OYR4brW8TuwQAZot2eO());
 
@@ -223,7 +225,7 @@ namespace VisioForge.Controls.VideoEdit
                         timelineObj_Color_Clip.SetStartStop(start, stop);
                         // Setting the ColorSource GUID makes this source generate a solid colour
                         // instead of reading a media file, so no media name is set.
-                        timelineObj_Color_Clip.SetSubObjectGUID(typeof(ColorSourceClass).GUID);
+                        timelineObj_Color_Clip.SetSubObjectGUID(typeof(ColorSource).GUID);
 
                         IPropertySetter prop = (IPropertySetter)new PropertySetter();
                         DexterParam param = new DexterParam();
@@ -257,10 +259,11 @@ namespace VisioForge.Controls.VideoEdit
                     {
                         string strFileName = clip.Filename;
 
-                        currentDesTrack = new VFDESTrack(VFVideoEditStreamType.Image);
+                        currentDesTrack = new VFDESTrack { StreamType = VFVideoEditStreamType.Image };
                         desTracks.Add(currentDesTrack);
 
-                        hr = timeline.CreateEmptyNode(out currentDesTrack.Track, TimelineMajorType.Track);
+                        hr = timeline.CreateEmptyNode(out IAMTimelineObj trackNode, TimelineMajorType.Track);
+                        currentDesTrack.Track = trackNode;
                         if (hr != 0)
                             owner.Error((string)OYR4brW8TuwQAZot2eO());
 
@@ -372,7 +375,7 @@ namespace VisioForge.Controls.VideoEdit
                 }
                 else if (clip.StreamType == VFVideoEditStreamType.Color)
                 {
-                    currentDesTrack = new VFDESTrack(VFVideoEditStreamType.Color);
+                    currentDesTrack = new VFDESTrack { StreamType = VFVideoEditStreamType.Color };
                     desTracks.Add(currentDesTrack);
 
                     // Colour segments take their length from FileEndTime alone. 3000 ms gives a
@@ -396,7 +399,8 @@ namespace VisioForge.Controls.VideoEdit
 
                     // The start and stop above are computed before the track exists, so the colour
                     // source below can be given its span as soon as it is created.
-                    hr = timeline.CreateEmptyNode(out currentDesTrack.Track, TimelineMajorType.Track);
+                    hr = timeline.CreateEmptyNode(out IAMTimelineObj trackNode, TimelineMajorType.Track);
+                    currentDesTrack.Track = trackNode;
                     if (hr != 0)
                         owner.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.aoNkgGTj3E());
 
@@ -412,7 +416,7 @@ namespace VisioForge.Controls.VideoEdit
 
                     timeline.CreateEmptyNode(out IAMTimelineObj timelineObj_Color_Clip, TimelineMajorType.Source);
                     timelineObj_Color_Clip.SetStartStop(start, stop);
-                    timelineObj_Color_Clip.SetSubObjectGUID(typeof(ColorSourceClass).GUID);
+                    timelineObj_Color_Clip.SetSubObjectGUID(typeof(ColorSource).GUID);
 
                     IPropertySetter prop = (IPropertySetter)new PropertySetter();
                     DexterParam param = new DexterParam();

@@ -133,9 +133,9 @@ namespace VisioForge.Controls.VideoEdit
                         }
                         else if (mediaType.formatType == FormatType.Mpeg2Video)
                         {
-                            VisioForge.MediaFramework.Classes.MPEG2VideoInfo mpeg2Info = (VisioForge.MediaFramework.Classes.MPEG2VideoInfo)Marshal.PtrToStructure(mediaType.formatPtr, typeof(VisioForge.MediaFramework.Classes.MPEG2VideoInfo));
-                            VideoWidth = mpeg2Info.HDR.BmiHeader.Width;
-                            VideoHeight = mpeg2Info.HDR.BmiHeader.Height;
+                            MPEG2VideoInfo mpeg2Info = (MPEG2VideoInfo)Marshal.PtrToStructure(mediaType.formatPtr, typeof(MPEG2VideoInfo));
+                            VideoWidth = mpeg2Info.hdr.BmiHeader.Width;
+                            VideoHeight = mpeg2Info.hdr.BmiHeader.Height;
                         }
                         else if (mediaType.formatType == FormatType.VideoInfo2)
                         {
@@ -151,7 +151,7 @@ namespace VisioForge.Controls.VideoEdit
                     // only the last one also supplies a frame rate.
                     if (VideoWidth == 0)
                     {
-                        VisioForge.MediaFramework.Classes.DSHelper.ReadMediaInfoDeep(fileName, out videoWidth, out videoHeight);
+                        VisioForge.MediaFramework.Helpers.DSHelper.ReadMediaInfoDeep(fileName, out videoWidth, out videoHeight);
                         if (VideoWidth == 0)
                         {
                             VisioForge.Tools.MediaInfo.MediaInfoNV mediaInfo = new VisioForge.Tools.MediaInfo.MediaInfoNV();
@@ -617,7 +617,7 @@ namespace VisioForge.Controls.VideoEdit
                 // The graph is saved before running; a second copy is saved after Run, when
                 // filters connected at run time are also present.
                 string preGraphPath = Debug_Dir + '\\' + "grf_pre_last.grf".Replace("\\\\", "\\");
-                VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphFile(filterGraph, preGraphPath);
+                VisioForge.MediaFramework.FilterGraphTools.SaveGraphFile(filterGraph, preGraphPath);
                 preGraphPath = Debug_Dir + '\\' + "log_pre_last.txt".Replace("\\\\", "\\");
                 SaveGraphLog(filterGraph, preGraphPath);
             }
@@ -777,7 +777,7 @@ namespace VisioForge.Controls.VideoEdit
                 if (Debug_Mode)
                 {
                     string graphPath = Debug_Dir + '\\' + "grf_last.grf".Replace("\\\\", "\\");
-                    VisioForge.MediaFramework.Classes.FilterGraphTools.SaveGraphFile(filterGraph, graphPath);
+                    VisioForge.MediaFramework.FilterGraphTools.SaveGraphFile(filterGraph, graphPath);
                     graphPath = Debug_Dir + '\\' + "log_last.txt".Replace("\\\\", "\\");
                     SaveGraphLog(filterGraph, graphPath);
                 }

@@ -227,7 +227,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 if (this.w309eoInkc != null)
                 {
-                    this.w309eoInkc.DetectMotion(buffer, this.d66J9Q5ivM, this.ho7JqD98jV);
+                    this.w309eoInkc.RunFilter(buffer, this.d66J9Q5ivM, this.ho7JqD98jV);
                 }
             }
             catch

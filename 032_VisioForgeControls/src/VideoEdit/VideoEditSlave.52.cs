@@ -149,7 +149,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void MotionDetectorSetLinesX(object e, int o)
         {
-            ((MFPMotionDetector)e).LinesX = o;
+            ((MFPMotionDetector)e).MatrixX = o;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -112,7 +112,7 @@ namespace VisioForge.Controls.VideoEdit
         private bool KoMeTqwsxu;
         private VFAVIInterleaving KpA4e37TDc;
         private bool Kye6rBnpXd;
-        private object L1R9ugWCOe;
+        private DSInfTee L1R9ugWCOe;
         private IAMTimelineGroup L3nJ8oxEQJ;
         private VFAACObject L7Q6zUZHcK;
         private string L8u4X9kqgl;
@@ -218,7 +218,7 @@ namespace VisioForge.Controls.VideoEdit
         private EventHandler<EventArgs> YApJZbU6x2;
         private object YRuqEwQw1M;
         private string YiHef2orbJ;
-        private object _core;
+        private static NLog.Logger _core => logger;
         private object a1xJ4fjfTH;
         private bool a2jer195DH;
         private EventHandler<FilterEventArgs> a57JNqnM42;
@@ -286,7 +286,7 @@ namespace VisioForge.Controls.VideoEdit
         private int dVWejcsJX3;
         private DSVirtualCameraSink dYj97Zbyin;
         private MFPChromaKey dc8qrnPx0m;
-        private object desTracks;
+        private List<VFDESTrack> desTracks => WPE9vrwuwg;
         private AFMotionProcessorType dfheixgsjN;
         private bool dkD4JtO0lr;
         private int do74apuyJl;
@@ -302,7 +302,6 @@ namespace VisioForge.Controls.VideoEdit
         private IAMTimelineEffectable eMY9x7raTH;
         private bool eQyqwA9C7U;
         private byte[] egKJMLdS9C;
-        private object encoder_OnFilterAdded;
         private ICaptureGraphBuilder2 eyy9XbPC53;
         private bool fEh651Cg4u;
         private VFVorbisMode fOq4W8ETHN;
@@ -327,7 +326,7 @@ namespace VisioForge.Controls.VideoEdit
         private AMMediaType groupMediaType;
         private DirectShowLib.DES.IAMTimelineObj groupNode;
         private DirectShowLib.IPin gwtJyhbAdJ;
-        private object h264_encoder;
+        private DSH264Encoder h264_encoder;
         private int hAPegDGIjL;
         private int hVJeeLHI1A;
         private byte hXUeYlCYKG;
@@ -347,7 +346,7 @@ namespace VisioForge.Controls.VideoEdit
         private VisioForge.Types.DecklinkVideoOutputDownConversionMode iZkmfabLuM;
         private EventHandler<VideoFrameBufferEventArgs> icDJIZXWKA;
         private object imageOverlay;
-        private object inputClips;
+        private List<VFStream> inputClips => oCX9t5algf;
         private List<string> j6G9BfIaje;
         private IAMTimelineSrc j9S9lvDhwG;
         private bool jLl4PAkNKX;
@@ -400,18 +399,18 @@ namespace VisioForge.Controls.VideoEdit
         private List<VFAudioFade> ocM98QV9AL;
         private bool odwqceSbuG;
         private object oggOutput;
-        private VisioForge.MediaFramework.Classes.DSAVIEncoder opb9EfZhZi;
+        private DSH264Encoder opb9EfZhZi;
         private int ora4f9xUaa;
         private object outputWriter;
-        private object output_filter;
-        private object owner;
+        private DSBaseFilter output_filter;
+        private static NLog.Logger owner => logger;
         private bool p0Z66twrT2;
         private string pEYeVeFLBT;
         private int pFs6oTgCxL;
         private bool pG74wWddQh;
         private DSResize pHC9micXMF;
         private VFVideoEditMode pRs4kM2Lhw;
-        private object pendingItems;
+        private List<VFDESTrack> pendingItems => WPE9vrwuwg;
         private int pgpevxpWJO;
         private object pictureOverlay;
         private object positionTimer;
@@ -448,7 +447,7 @@ namespace VisioForge.Controls.VideoEdit
         private object smartTee;
         private DirectShowLib.DES.IAMTimelineObj sourceObj;
         private object sourceReader;
-        private List<VFStream> sourceStreams;
+        private List<VFStream> sourceStreams => oCX9t5algf;
         private bool spfmXRgsCe;
         private object streamBufferSink;
         private object subtitleFilter;
@@ -461,7 +460,7 @@ namespace VisioForge.Controls.VideoEdit
         private object thirdAudioConcat;
         private object thirdVideoConcat;
         private object timelineEffects;
-        private object timelineGroup;
+        private DirectShowLib.DES.IAMTimelineObj timelineGroup => groupNode;
         private bool timelineModified;
         private VFWMVStreamMode tnseE0cmLS;
         private bool tqX4ZdTkeo;

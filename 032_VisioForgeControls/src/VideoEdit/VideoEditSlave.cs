@@ -72,7 +72,7 @@ namespace VisioForge.Controls.VideoEdit
 		private int bitmapWidth;
 		private int bitmapHeight;
 		private System.Drawing.Imaging.PixelFormat bitmapPixelFormat;
-		private VFDESTrack currentTrack;
+		private IAMTimelineTrack currentTrack;
 		private DSACMEncoder acmEncoder;
 		private DsDevice[] videoCompressors;
 		private DsDevice[] audioCompressors;

@@ -248,6 +248,7 @@ namespace VisioForge.MediaFramework.Classes
             }
 
             var filter = new DSCatFilter(this.Logger) { Name = name, FilterCategory = category };
+            filter.OnFilterAdded += (sender, e) => this.OnFilterAdded?.Invoke(this, e);
             if (!filter.Init(filterGraph))
             {
                 Logger?.Error("Custom output: Unable to add filter: " + name);
