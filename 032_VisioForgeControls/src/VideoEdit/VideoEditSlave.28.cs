@@ -44,7 +44,7 @@ namespace VisioForge.Controls.VideoEdit
                     // cleanup below still runs.
                     if ((pfs == FilterState.Running) || (pfs == FilterState.Paused))
                     {
-                        imW9TUhJdDnAww1XXxJ(this.ymt9U2k5iy);
+                        StopMediaControl(this.ymt9U2k5iy);
                     }
                 }
                 catch
@@ -52,13 +52,13 @@ namespace VisioForge.Controls.VideoEdit
                 }
 
                 // cleanup
-                XW5Nbyh3G3JJHy5RVMO(this.KgrqGj3t51);
+                ClearTransitionList(this.KgrqGj3t51);
 
-                P0xlATO3aK();
+                Destroy_Graph();
 
                 if (this.cAA9sQtEny != null)
                 {
-                    xrv1JPrHl4XG4vj9lWV(this.cAA9sQtEny);
+                    ReleaseComObject(this.cAA9sQtEny);
                     // Clearing the field after release keeps a later stop from releasing the same
                     // render engine again.
                     this.cAA9sQtEny = null;
@@ -78,7 +78,7 @@ namespace VisioForge.Controls.VideoEdit
                     this.WN5JArxGM9(this, new EventArgs());
                 }
 
-                fG5lbP6Fhh(new EventArgs());
+                FireEvent(new EventArgs());
             }
             catch
             {
@@ -96,12 +96,12 @@ namespace VisioForge.Controls.VideoEdit
                     return;
                 }
 
-                if (sxAKGShMWsLcVOsXUww(this.dsMainScreen) == null)
+                if (GetScreenVideoWindow(this.dsMainScreen) == null)
                 {
                     return;
                 }
 
-                vuPh1AheU7eeC13et9t(sxAKGShMWsLcVOsXUww(this.dsMainScreen), e.Message.HWnd, e.Message.Msg, e.Message.WParam, e.Message.LParam);
+                NotifyVideoWindowOwnerMessage(GetScreenVideoWindow(this.dsMainScreen), e.Message.HWnd, e.Message.Msg, e.Message.WParam, e.Message.LParam);
             }
             catch
             {
@@ -129,7 +129,7 @@ namespace VisioForge.Controls.VideoEdit
                 // failures are only logged and the build never stops early.
                 if (hr != 0)
                 {
-                    Cwrq9A2HZC.Info(cAbBwahICkw7eZv5wDr());
+                    Cwrq9A2HZC.Info(GetStaticValue1());
                 }
             }
             else
@@ -159,38 +159,38 @@ namespace VisioForge.Controls.VideoEdit
                 }
                 else
                 {
-                    hr = Qht3Kgh00dWMCIGVNfr(renderEngine2, this.Video_Custom_Resizer_CLSID);
+                    hr = SetRenderEngineResizerGuid(renderEngine2, this.Video_Custom_Resizer_CLSID);
                     if (hr != 0)
                     {
-                        Cwrq9A2HZC.Info(ksht4ahlRkP6dSJfq9d());
+                        Cwrq9A2HZC.Info(GetStaticValue2());
                     }
                 }
             }
 
-            hr = z8BvGghamLrNv68SHPv(this.cAA9sQtEny);
+            hr = ScrapRenderEngine(this.cAA9sQtEny);
             if (hr != 0)
             {
-                Cwrq9A2HZC.Info(Wq2gqjhgP9FPon70IBs());
+                Cwrq9A2HZC.Info(GetStaticValue3());
             }
 
             hr = this.cAA9sQtEny.SetTimelineObject(this.O5e99hda7r);
             if (hr != 0)
             {
-                Cwrq9A2HZC.Error(OFfyHIhB6Oam1jonP9S());
+                Cwrq9A2HZC.Error(GetStaticValue4());
             }
 
-            VMeg6Khmxa70Gc7GoMk(this.cAA9sQtEny);
+            ConnectRenderEngineFrontEnd(this.cAA9sQtEny);
             this.eyy9XbPC53 = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
             hr = this.cAA9sQtEny.GetFilterGraph(out this.U2Q91KG35v);
             if (hr != 0)
             {
-                Cwrq9A2HZC.Info(xyUGjChK2lG26BcfOiK());
+                Cwrq9A2HZC.Info(GetStaticValue5());
             }
 
             this.eAG9fUyaVX = this.U2Q91KG35v as IFilterGraph2;
             if (this.eAG9fUyaVX == null)
             {
-                Cwrq9A2HZC.Error(MnY4eMhEj0i0tjKDCt6());
+                Cwrq9A2HZC.Error(GetStaticValue6());
             }
 
             // The capture builder is attached to the filter graph the render engine just produced,
@@ -198,11 +198,11 @@ namespace VisioForge.Controls.VideoEdit
             hr = this.eyy9XbPC53.SetFiltergraph(this.U2Q91KG35v);
             if (hr != 0)
             {
-                Cwrq9A2HZC.Error(dw4SgGQDQlxKBR1Dx23());
+                Cwrq9A2HZC.Error(GetStaticValue7());
             }
 
             // set up the graph callback
-            gA30e3QFabmPeYhiU8w(this.mr99A4wKAO, this.eAG9fUyaVX);
+            AssignGraphCallbacksToGraph(this.mr99A4wKAO, this.eAG9fUyaVX);
         }
     }
 }

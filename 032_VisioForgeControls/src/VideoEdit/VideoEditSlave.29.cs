@@ -41,7 +41,7 @@ namespace VisioForge.Controls.VideoEdit
 					return;
 				}
 
-				YK2lO94hdU(new FilterEventArgs(name, filter, guid));
+				RaiseOnFilterAdded(new FilterEventArgs(name, filter, guid));
 			}
 			catch
 			{
@@ -225,7 +225,7 @@ namespace VisioForge.Controls.VideoEdit
 			list.Add("Random mask");
 			list.Add("Fade-In");
 			list.Add("Fade-Out");
-			qYvImDQUX4cJcKFFpPr(list);
+			SortStringList(list);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -250,10 +250,10 @@ namespace VisioForge.Controls.VideoEdit
 			}
 
 			dsMainScreen.ForceRect = false;
-			twg4UTQ5fPn4p2N9ZHU(dsMainScreen, Video_Renderer_Flip_Horizontal);
-			wCg7c7QGNOJuXyooRce(dsMainScreen, Video_Renderer_Flip_Vertical);
+			SetScreenFlipHorizontal(dsMainScreen, Video_Renderer_Flip_Horizontal);
+			SetScreenFlipVertical(dsMainScreen, Video_Renderer_Flip_Vertical);
 			dsMainScreen.RotationAngle = Video_Renderer_RotationAngle;
-			qKBNWEQrnChJC867d2g(dsMainScreen, Video_Renderer_BackgroundColor);
+			SetScreenBackgroundColor(dsMainScreen, Video_Renderer_BackgroundColor);
 
 			// Without a target control the screen gets zero size and a null window handle.
 			if (cJsJkSb4Pp == null)
@@ -270,14 +270,14 @@ namespace VisioForge.Controls.VideoEdit
 			}
 
 			dsMainScreen.Stretch = Video_Renderer_Stretch;
-			FOVaKbQWq51yyYSgg3d(dsMainScreen, Oi1qpsLyYP);
-			axETevQhUniNkDBdgB3(dsMainScreen, Ib0qV9Lb3M);
-			O9v2GdQQw6WD8dGIZMR(dsMainScreen, xF0q3qwVQu);
+			SetScreenZoomRatio(dsMainScreen, Oi1qpsLyYP);
+			SetScreenZoomShiftX(dsMainScreen, Ib0qV9Lb3M);
+			SetScreenZoomShiftY(dsMainScreen, xF0q3qwVQu);
 			dsMainScreen.Renderer = Video_Renderer;
-			WJLWyBQLYaj7t2aNuPw(dsMainScreen, Video_Renderer_Deinterlace_Mode);
-			jHeo10QiLOmJi32XBh7(dsMainScreen, Video_Renderer_Deinterlace_UseDefault);
+			SetScreenDeinterlaceMode(dsMainScreen, Video_Renderer_Deinterlace_Mode);
+			SetScreenDeinterlaceUseDefault(dsMainScreen, Video_Renderer_Deinterlace_UseDefault);
 
-			BR6J5xTWg6();
+			AttachHostControl();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -291,7 +291,7 @@ namespace VisioForge.Controls.VideoEdit
 			// Any earlier grabber is released and disposed first, so only one instance is live.
 			if (Qyy9zJp8gA != null)
 			{
-				Evt1gxQwWdtUxdIp9L8(Qyy9zJp8gA);
+				ClearSampleGrabber(Qyy9zJp8gA);
 				((DSBaseFilter)Qyy9zJp8gA).Dispose();
 				Qyy9zJp8gA = null;
 			}
@@ -299,28 +299,28 @@ namespace VisioForge.Controls.VideoEdit
 			Qyy9zJp8gA = new DSSampleGrabber();
 			Qyy9zJp8gA.Init(eAG9fUyaVX);
 
-			if (!UDSHiEQ4S81kTt0SCwX(Qyy9zJp8gA))
+			if (!InitSampleGrabberInterfaces(Qyy9zJp8gA))
 			{
 				return;
 			}
 
-			Y3DqHJWfeFwTS0wo3NT(Qyy9zJp8gA, VFSampleGrabberMediaType.vfsgOther);
+			SampleGrabberSetGrabberMediaType(Qyy9zJp8gA, VFSampleGrabberMediaType.vfsgOther);
 			Qyy9zJp8gA.OneShot = false;
-			UcmT0CQ6GvS8SDZSOli(Qyy9zJp8gA, true);
+			SetSampleGrabberBufferSamples(Qyy9zJp8gA, true);
 			Qyy9zJp8gA.SetMediaType();
 
 			// Removing before adding keeps the handler subscribed exactly once, even if this
 			// method runs again.
 			Qyy9zJp8gA.OnBufferCB -= OnAudioSampleGrabberBuffer;
 			Qyy9zJp8gA.OnBufferCB += OnAudioSampleGrabberBuffer;
-			cG6e0AQVnkmUXXVfcrH(Qyy9zJp8gA, 1);
-			FKwIacWHujaVKVF5FnV(Qyy9zJp8gA, false);
+			SetSampleGrabberMethodToCall(Qyy9zJp8gA, 1);
+			SampleGrabberSetMediaTypeFilled(Qyy9zJp8gA, false);
 
 			// A nonzero result means the grabber could not be connected. The error is reported,
 			// the stored pin is kept, and parameters are still applied below.
-			if (LB2L6Ir7VBpuiRFkEpt(Qyy9zJp8gA, eAG9fUyaVX, RlBJv5nsBO, false, false, null) != 0)
+			if (ConnectFilterIn(Qyy9zJp8gA, eAG9fUyaVX, RlBJv5nsBO, false, false, null) != 0)
 			{
-				g79XahrU1RJkutQxs4j(Cwrq9A2HZC, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.qKyAiV3Afe());
+				LogError(Cwrq9A2HZC, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.qKyAiV3Afe());
 			}
 			else
 			{
@@ -334,7 +334,7 @@ namespace VisioForge.Controls.VideoEdit
 			}
 
 			Qyy9zJp8gA.ApplyParameters();
-			RYqMePWU5I5DgRgVGUE(Qyy9zJp8gA);
+			SampleGrabberFillMediaType(Qyy9zJp8gA);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -362,7 +362,7 @@ namespace VisioForge.Controls.VideoEdit
 
 				if (xuBJW2g8pL != null)
 				{
-					xuBJW2g8pL(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, H4oAC7QPjFAOvyUxdNq(Qyy9zJp8gA), Qyy9zJp8gA.Channels, sdrPxAQcbRYTfxCtdBu(Qyy9zJp8gA), 1));
+					xuBJW2g8pL(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, GetSampleGrabberSampleRate(Qyy9zJp8gA), Qyy9zJp8gA.Channels, GetSampleGrabberBitsPerSample(Qyy9zJp8gA), 1, e.SampleTime, Qyy9zJp8gA.AudioFormat));
 				}
 			}
 			catch

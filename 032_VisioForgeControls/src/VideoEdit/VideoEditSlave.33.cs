@@ -47,11 +47,11 @@ namespace VisioForge.Controls.VideoEdit
             {
             }
 
-            // InternalDispose(false) sits in its own try, so it still runs when any call in the
+            // DisposeInternal(false) sits in its own try, so it still runs when any call in the
             // block above throws. The first exception there skips every later call in that block.
             try
             {
-                InternalDispose(false);
+                DisposeInternal(false);
             }
             catch (Exception)
             {

@@ -340,7 +340,7 @@ namespace VisioForge.Controls.VideoEdit
                 // swallowed.
                 if (Status != VFVideoEditStatus.StopCalled)
                 {
-                    this.UpdateRendererSettings();
+                    this.InitScreen();
                     if (this.dsMainScreen != null)
                     {
                         this.dsMainScreen.UpdateRenderer(this.eAG9fUyaVX);

@@ -34,7 +34,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             #region Dispose library
 
-            P0xlATO3aK();
+            Destroy_Graph();
 
             // dispose library
             try
