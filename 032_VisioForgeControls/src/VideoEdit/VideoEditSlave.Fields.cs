@@ -371,7 +371,7 @@ namespace VisioForge.Controls.VideoEdit
         private ref List<VFAudioFade> ocM98QV9AL => ref this.audioFades;
         private bool odwqceSbuG;
         private ref DSOggVorbisEncoder oggOutput => ref this.HUx9gvNSDV;
-        private VisioForge.MediaFramework.Classes.DSAVIEncoder opb9EfZhZi;
+        private DSH264Encoder opb9EfZhZi;
         private int ora4f9xUaa;
         private ref DSBaseFilter output_filter => ref this.outputFilter;
         private static NLog.Logger owner => logger;
@@ -381,7 +381,7 @@ namespace VisioForge.Controls.VideoEdit
         private bool pG74wWddQh;
         private DSResize pHC9micXMF;
         private VFVideoEditMode pRs4kM2Lhw;
-        private object pendingItems;
+        private ref List<VFDESTrack> pendingItems => ref this.tracks;
         private int pgpevxpWJO;
         private EventHandler<ProgressEventArgs> progressHandler => this.y6IJDDdKL8;
         private int progressValue;
