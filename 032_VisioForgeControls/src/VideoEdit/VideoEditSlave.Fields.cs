@@ -283,7 +283,6 @@ namespace VisioForge.Controls.VideoEdit
         private IAMTimelineEffectable eMY9x7raTH;
         private bool eQyqwA9C7U;
         private byte[] egKJMLdS9C;
-        private EventHandler<FilterEventArgs> encoder_OnFilterAdded => (sender, e) => this.RaiseOnFilterAdded(e);
         private ICaptureGraphBuilder2 eyy9XbPC53;
         private bool fEh651Cg4u;
         private VFVorbisMode fOq4W8ETHN;
