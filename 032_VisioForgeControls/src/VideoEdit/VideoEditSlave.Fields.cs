@@ -235,14 +235,14 @@ namespace VisioForge.Controls.VideoEdit
         private bool acQ6pCAipk;
         private ref DSACMEncoder acmOutput => ref this.HJ2J6RgfIs;
         private ref List<VFDESTrack> addedTracks => ref this.tracks;
-        private DirectShowLib.IPin agrabber;
-        private DirectShowLib.IPin agrabber1;
-        private DirectShowLib.IPin agrabber2;
-        private DirectShowLib.IPin agrabber3;
-        private DirectShowLib.IPin agrabber4;
-        private DirectShowLib.IPin agrabber5;
-        private DirectShowLib.IPin agrabber6;
-        private DirectShowLib.IPin agrabber7;
+        private ref DirectShowLib.IPin agrabber => ref this.audioOutPin;
+        private ref DirectShowLib.IPin agrabber1 => ref this.ri9JBs2KT9;
+        private ref DirectShowLib.IPin agrabber2 => ref this.AsqJwWfNie;
+        private ref DirectShowLib.IPin agrabber3 => ref this.iMTJnDCCXX;
+        private ref DirectShowLib.IPin agrabber4 => ref this.gwtJyhbAdJ;
+        private ref DirectShowLib.IPin agrabber5 => ref this.N0NJo6Tn9o;
+        private ref DirectShowLib.IPin agrabber6 => ref this.t2BJtvFhkI;
+        private ref DirectShowLib.IPin agrabber7 => ref this.K38JiA4kjA;
         private VFH264TargetUsage akF67ZW5xJ;
         private int aoa6UIsnX2;
         private ref DirectShowLib.IPin arp9LLYTwg => ref this.videoOutPin;
@@ -258,7 +258,7 @@ namespace VisioForge.Controls.VideoEdit
         private ref IRenderEngine cAA9sQtEny => ref this.renderEngine;
         private ref System.Windows.Forms.Control cJsJkSb4Pp => ref this.parentControl;
         private int cMrqomCa8J;
-        private DirectShowLib.ICaptureGraphBuilder2 captureGraph;
+        private ref ICaptureGraphBuilder2 captureGraph => ref this.eyy9XbPC53;
         private EventHandler<MotionDetectionEventArgs> chFJXgnwSF;
         private string cjsqdJ00lm;
         private VFDESTrack currentDesTrack;
@@ -298,7 +298,7 @@ namespace VisioForge.Controls.VideoEdit
         private VisioForge.Types.DecklinkAnalogOutput geCmPDYyIX;
         private string geF4hnsKE8;
         private DSFFMPEGEncoder glXqsyYrs1;
-        private FilterGraph graph;
+        private ref IFilterGraph2 graph => ref this.filterGraph;
         private ref IGraphBuilder graphObject => ref this.graphBuilder;
         private AMMediaType groupMediaType;
         private DirectShowLib.DES.IAMTimelineObj groupNode;
@@ -427,7 +427,7 @@ namespace VisioForge.Controls.VideoEdit
         private ArrayList ulr9owvvpC;
         private string up8qQQAYin;
         private bool urxqLTv48O;
-        private bool use_audio;
+        private ref bool use_audio => ref this.audioFound;
         private bool v7tq29iC4b;
         private int vDKeBc27p9;
         private int vEw64rAIqG;
@@ -436,7 +436,7 @@ namespace VisioForge.Controls.VideoEdit
         private List<string> vM6qIbEOwb;
         private IAMTimelineComp vcbJLDyjTv;
         private int vckqxJf1CD;
-        private DirectShowLib.IPin vgrabber;
+        private ref DirectShowLib.IPin vgrabber => ref this.videoOutPin;
         private bool videoFound;
         private ref VisioForge.MediaFramework.Classes.BarcodeReaderVF videoFrameProcessor => ref this.q7kJuiWMyS;
         private ref int videoHeight => ref this.te7qX5NFmV;
@@ -445,7 +445,7 @@ namespace VisioForge.Controls.VideoEdit
         private VisioForge.MediaFramework.Classes.DSInfTee videoTee;
         private ref int videoWidth => ref this.vckqxJf1CD;
         private int vlUecbnWlI;
-        private bool vsk9cWiI6x;
+        private ref bool vsk9cWiI6x => ref this.audioFound;
         private VFFFMPEGTVSystem vvqey2a06P;
         private int w0K491O7Gd;
         private MFPMotionDetector w309eoInkc;

@@ -1,6 +1,11 @@
 // Members of VideoEditSlave that Slave 19-55 call and no piece declared (group e4), written from their uses.
 using System;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using DirectShowLib;
+using Microsoft.Win32;
 using VisioForge.MediaFramework.Classes;
+using VisioForge.Types;
 
 namespace VisioForge.Controls.VideoEdit
 {
@@ -11,6 +16,274 @@ namespace VisioForge.Controls.VideoEdit
         {
             this.OnFilterCreated(e.Filter, e.Name, e.CLSID);
         }
+
+        #region Inputs (Slave.36's Input_Add* methods)
+
+        /// <summary>
+        /// An audio input: a file that can't be played is logged and skipped (Slave.25's AddAudioFile, the same
+        /// step of another version, is the model). Times are in milliseconds, -1: the whole file, after the
+        /// previous input.
+        /// </summary>
+        private void AddAudioStream(string filename, int fileBeginTime, int fileEndTime, int timelineInsertTime, string connectedVideoFile, int sourceStreamIndex, double rate, int targetStreamIndex)
+        {
+            if (this.CanPlay(filename))
+            {
+                this.oCX9t5algf.Add(new VFStream
+                {
+                    Filename = filename,
+                    FileBeginTime = fileBeginTime,
+                    FileEndTime = fileEndTime,
+                    TimelineInsertTime = timelineInsertTime,
+                    StreamType = VFVideoEditStreamType.Audio,
+                    ConnectedVideoFile = connectedVideoFile,
+                    StreamNumber = sourceStreamIndex,
+                    Rate = rate,
+                    TargetAudioStream = targetStreamIndex
+                });
+            }
+        }
+
+        /// <summary>A still image shown for <paramref name="duration"/> ms, with no playability check.</summary>
+        private void AddImageStream(string filename, int duration, int timelineInsertTime, VFVideoEditStretchMode stretchMode, double rate)
+        {
+            this.oCX9t5algf.Add(new VFStream
+            {
+                Filename = filename,
+                FileBeginTime = 0,
+                FileEndTime = duration,
+                TimelineInsertTime = timelineInsertTime,
+                StreamType = VFVideoEditStreamType.Image,
+                Stretch = stretchMode,
+                Rate = rate
+            });
+        }
+
+        /// <summary>A video input; its audio goes to output stream 0.</summary>
+        private void AddVideoStream(string filename, int fileBeginTime, int fileEndTime, int timelineInsertTime, VFVideoEditStretchMode stretchMode, double rate)
+        {
+            if (this.CanPlay(filename))
+            {
+                this.oCX9t5algf.Add(new VFStream
+                {
+                    Filename = filename,
+                    FileBeginTime = fileBeginTime,
+                    FileEndTime = fileEndTime,
+                    TimelineInsertTime = timelineInsertTime,
+                    StreamType = VFVideoEditStreamType.Video,
+                    Stretch = stretchMode,
+                    Rate = rate,
+                    TargetAudioStream = 0
+                });
+            }
+        }
+
+        private bool CanPlay(string filename)
+        {
+            if (VisioForge.Tools.MediaInfo.MediaInfoNV.IsFilePlayable(filename, out VFFilePlaybackError error, out string errorText))
+            {
+                return true;
+            }
+
+            Cwrq9A2HZC.Error("VideoEdit: Cannot add file: " + filename + " (" + errorText + ")");
+            return false;
+        }
+
+        #endregion
+
+        #region Host control (InitScreen attaches, UpdateHost moves it, the teardown detaches)
+
+        /// <summary>
+        /// Keeps the video in step with the host control, as the Core's screen step does: on resize the renderer
+        /// takes the new size, on paint a windowless renderer repaints, on a display change it is told.
+        /// </summary>
+        private void AttachHostControl()
+        {
+            this.DetachHostControl();
+            if (this.cJsJkSb4Pp != null)
+            {
+                this.cJsJkSb4Pp.Resize += this.HostControl_Resize;
+                this.cJsJkSb4Pp.Paint += this.HostControl_Paint;
+            }
+
+            SystemEvents.DisplaySettingsChanged += this.HostDisplay_SettingsChanged;
+        }
+
+        private void DetachHostControl()
+        {
+            if (this.cJsJkSb4Pp != null)
+            {
+                RemoveResizeHandler(this.cJsJkSb4Pp, this.HostControl_Resize);
+                RemovePaintHandler(this.cJsJkSb4Pp, this.HostControl_Paint);
+            }
+
+            RemoveDisplaySettingsChangedHandler(this.HostDisplay_SettingsChanged);
+        }
+
+        private void HostControl_Resize(object sender, EventArgs e)
+        {
+            if (this.Status == VFVideoEditStatus.Running)
+            {
+                this.Video_Renderer_Update();
+            }
+        }
+
+        private void HostControl_Paint(object sender, PaintEventArgs e)
+        {
+            if (this.Status != VFVideoEditStatus.Running || this.dsMainScreen == null || !(GetScreenVideoRenderer(this.dsMainScreen) is IVMRWindowlessControl9 windowless))
+            {
+                return;
+            }
+
+            IntPtr hdc = GetGraphicsHdc(e.Graphics);
+            try
+            {
+                RepaintWindowlessVideo(windowless, this.cJsJkSb4Pp.Handle, hdc);
+            }
+            finally
+            {
+                e.Graphics.ReleaseHdc(hdc);
+            }
+        }
+
+        private void HostDisplay_SettingsChanged(object sender, EventArgs e)
+        {
+            if (this.dsMainScreen != null && GetScreenVideoRenderer(this.dsMainScreen) is IVMRWindowlessControl9 windowless)
+            {
+                NotifyDisplayModeChanged(windowless);
+            }
+        }
+
+        #endregion
+
+        #region Teardown
+
+        /// <summary>
+        /// Takes down what a start built (Stop, the graph's completion, a failed start and the disposal call it), in
+        /// the order of Slave.53's teardown proxies: the host handlers, the screen and the progress timer, the
+        /// outputs, renderers and processing stages (each taken out of the graph), the timeline's tracks and groups,
+        /// the audio effect chains (cleared only: their settings are the caller's), the pins, then the render engine
+        /// and the graph it made.
+        /// </summary>
+        private void Destroy_Graph()
+        {
+            this.DetachHostControl();
+            if (this.dsMainScreen != null)
+            {
+                DisposeScreen(this.dsMainScreen);
+                this.dsMainScreen = null;
+            }
+
+            if (this.progressTimer != null)
+            {
+                DisposeTimer(this.progressTimer);
+                this.progressTimer = null;
+            }
+
+            Release(ref this.glXqsyYrs1);
+            Release(ref this.dYj97Zbyin);
+            Release(ref this.kKN9OdmhCj);
+            Release(ref this.WNh9CsJLH2);
+            Release(ref this.nI19IDZpDY);
+            Release(ref this.opb9EfZhZi);
+            Release(ref this.lOa9jPenea);
+            Release(ref this.QTs9YgjPmg);
+            Release(ref this.h264_encoder);
+            Release(ref this.custom_encoder);
+            Release(ref this.dv_encoder);
+            Release(ref this.kZZqgFiExA);
+            Release(ref this.KZB9bJaNKJ);
+            Release(ref this.HJ2J6RgfIs);
+            Release(ref this.X3j9MRF6e3);
+            Release(ref this.HUx9gvNSDV);
+            Release(ref this.J3c9TIBmA0);
+            Release(ref this.aORqMaIkmJ);
+            Release(ref this.w309eoInkc);
+            Release(ref this.dc8qrnPx0m);
+            Release(ref this.D7M945QVA3);
+            Release(ref this.Qyy9zJp8gA);
+            Release(ref this.pHC9micXMF);
+            Release(ref this.MUN96bxULQ);
+            Release(ref this.L1R9ugWCOe);
+            Release(ref this.audioTee);
+            Release(ref this.AQsJzwGHHG);
+            Release(ref this.AJy9amJWkR);
+            Release(ref this.VJu95dd0Lf);
+            Release(ref this.DQD9pUsDB9);
+            Release(ref this.xbJ9V7sPaE);
+            Release(ref this.Ovr93a3xXc);
+            Release(ref this.WRD9Nc1NUN);
+            Release(ref this.NRO9DJXPKT);
+
+            ClearDesTrackList(this.tracks);
+            if (this.timeline != null)
+            {
+                ClearTimelineGroups(this.timeline);
+            }
+
+            foreach (var effects in new[] { this.Bv9JHJlWTR, this.hn5JQuLQLg, this.sL7JOqs1hb, this.SHqJ2jD3g0, this.G5pJb5kLcw, this.TkdJ7xFR7y, this.eItJCFcx3w, this.GoQJ0eAFvN })
+            {
+                if (effects != null)
+                {
+                    ClearAudioEffects(effects);
+                }
+            }
+
+            ReleasePin(ref this.arp9LLYTwg);
+            ReleasePin(ref this.RlBJv5nsBO);
+            ReleasePin(ref this.ri9JBs2KT9);
+            ReleasePin(ref this.AsqJwWfNie);
+            ReleasePin(ref this.iMTJnDCCXX);
+            ReleasePin(ref this.gwtJyhbAdJ);
+            ReleasePin(ref this.N0NJo6Tn9o);
+            ReleasePin(ref this.t2BJtvFhkI);
+            ReleasePin(ref this.K38JiA4kjA);
+
+            if (this.eventWorker != null)
+            {
+                this.eventWorker.MediaEventEx = null;
+            }
+
+            if (this.cAA9sQtEny != null)
+            {
+                ScrapRenderEngine(this.cAA9sQtEny);
+                ReleasePin(ref this.cAA9sQtEny);
+            }
+
+            this.ymt9U2k5iy = null;
+            this.Rkh9SaVGcQ = null;
+            this.eyy9XbPC53 = null;
+            this.eAG9fUyaVX = null;
+            this.U2Q91KG35v = null;
+        }
+
+        /// <summary>Disposes a filter or helper the start made (which takes it out of the graph) and drops it.</summary>
+        private static void Release<T>(ref T item)
+            where T : class
+        {
+            try
+            {
+                (item as IDisposable)?.Dispose();
+            }
+            catch (Exception)
+            {
+            }
+
+            item = null;
+        }
+
+        /// <summary>Drops a pin or graph object, releasing its COM reference where it is one.</summary>
+        private static void ReleasePin<T>(ref T item)
+            where T : class
+        {
+            if (item != null && Marshal.IsComObject(item))
+            {
+                Marshal.ReleaseComObject(item);
+            }
+
+            item = null;
+        }
+
+        #endregion
 
         // Call proxies of hidden strings that no readable proxy names (Slave.23/24 log them): each gives "#" + its
         // name, as the hidden-string getters do.
