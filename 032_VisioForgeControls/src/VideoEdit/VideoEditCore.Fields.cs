@@ -78,14 +78,14 @@ namespace VisioForge.Controls.VideoEdit
         private DSAudioChannelMapper UOy3uX57Q4;
         private BarcodeReaderVF Uc6f5sARX;
         private object VMl3t5oERh;
+        private readonly object VW9dEmEWOQ = new object();
         private DSVideoEffectsPro VidEffectsPro;
         private DirectShowLib.IPin WFB3M9DWCC;
-        private int WQPdHCgr5A;
+        private int WQPdHCgr5A = 100;
         private DirectShowLib.IPin WnA39mU4hf;
         private VisioForge.Shared.MFP.MFPVideoEffectsProcessor WpKKOidV84;
         private DSMP4Encoder YYS3LbpDUx;
         private DSAudioOutput Yn23mlL3qb;
-        private bool _audioAvailable;
         private IDisposable _audioMixer;
         private static Serilog.ILogger _defaultLogger;
         private System.Threading.Timer _eventTimer;
@@ -159,7 +159,7 @@ namespace VisioForge.Controls.VideoEdit
         private DSSimpleBaseFilter dsStreamFilter;
         private DSVSFilter dsSubtitles;
         private DSInfTee dsTeeFilter;
-        private DSSimpleBaseFilter dsVideoCrop;
+        private DSResize dsVideoCrop;
         private DSSimpleBaseFilter dsVideoDecoder;
         private DSVideoEffectsPro dsVideoEffects;
         private DSSimpleBaseFilter dsVideoEffectsProcessorOutput;
@@ -168,7 +168,7 @@ namespace VisioForge.Controls.VideoEdit
         private DSSimpleBaseFilter dsVideoEncoder;
         private DSSimpleBaseFilter dsVideoMixer;
         private DSSimpleBaseFilter dsVideoRenderer;
-        private DSSimpleBaseFilter dsVideoResizer;
+        private DSResize dsVideoResizer;
         private DSSampleGrabber dsVideoSampleGrabber24;
         private DSSampleGrabber dsVideoSampleGrabberOutput;
         private DSSampleGrabber dsVideoSampleGrabberPreview;
@@ -177,9 +177,9 @@ namespace VisioForge.Controls.VideoEdit
         private VisioForge.Controls.VideoEdit.Timeline.Timeline.DefaultTimeline editTimeline;
         private DESErrorLogCB errorLogCallback;
         private VFEventWorker eventWorker;
-        private bool eventWorkerParameter;
         private VFAudioEnhancerGains[] fGHK5GQLwu = new VFAudioEnhancerGains[8];
         private DSFFMPEGEXEOutput ffmpegOutput;
+        private DSFFMPEGEncoder ffmpegDLLOutput;
         private DSFFMPEGEXEPipeOutput ffmpegPipeOutput;
         private DirectShowLib.IFilterGraph2 filterGraph;
         private DSSampleGrabber fpPKTrsa8V;
@@ -209,6 +209,7 @@ namespace VisioForge.Controls.VideoEdit
         private List<string> nJTK24PQiO = new List<string>();
         private int oFlKgkS3RK;
         private DSVirtualCameraSink oK2KKp12FQ;
+        private VFVideoEditOutputFormat outputFormat;
         private DSVideoRendererBase outputMainScreen;
         private System.Windows.Forms.Control parentControl;
         private TimeSpan position;
@@ -233,6 +234,7 @@ namespace VisioForge.Controls.VideoEdit
         private DXVideoEffectsProcessor11 tXvKaGk7fT;
         private List<string> tempFiles = new List<string>();
         private TimeSpan totalDuration;
+        private readonly List<VFDESTrack> tracks = new List<VFDESTrack>();
         private int ui5ttCWCJ;
         private VFMeritManager urDK4RkkTl;
         private bool us7rHKipL;
@@ -244,7 +246,6 @@ namespace VisioForge.Controls.VideoEdit
         private DSAudioChannelMapper wDk3XM6Hme;
         private DSWebMEncoder webm;
         private System.Drawing.Imaging.PixelFormat xX8bpI7KJ;
-        private bool xqRKuik3yu;
         private DSLameEncoder xyP31TPbYI;
         private DSAudioEnhancer yD23yV9OfN;
         private DSAudioChannelMapper yXG3ltSGbm;
@@ -267,6 +268,7 @@ namespace VisioForge.Controls.VideoEdit
         private AudioProcessor _DSInput1 { get => s3I3YSHc5x; set => s3I3YSHc5x = value; }
         private AudioProcessor _DSInput2 { get => SMt33byQ6s; set => SMt33byQ6s = value; }
         private AudioProcessor _DSInput3 { get => jBi3KkN7ef; set => jBi3KkN7ef = value; }
+        private bool _audioAvailable { get => hasAudio; set => hasAudio = value; }
         private int _audioEffectsCount { get => F283eIbxsf; set => F283eIbxsf = value; }
         private AudioProcessor _audioProcessor_1 { get => eMCzWLdXR; set => eMCzWLdXR = value; }
         private AudioProcessor _audioProcessor_2 { get => s3I3YSHc5x; set => s3I3YSHc5x = value; }
@@ -317,6 +319,7 @@ namespace VisioForge.Controls.VideoEdit
         private VUMeterProcessor dsNAVUMeter { get => ATd3IOytmX; set => ATd3IOytmX = value; }
         private DSNDISender dsNDIStreamer { get => Pci3wEZUhc; set => Pci3wEZUhc = value; }
         private TimeSpan duration { get => totalDuration; set => totalDuration = value; }
+        private bool eventWorkerParameter { get => us7rHKipL; set => us7rHKipL = value; }
         private DSFFMPEGEXEPipeOutput fTEKi7Oeh3 { get => ffmpegPipeOutput; set => ffmpegPipeOutput = value; }
         private DSInfTee fXt3N5a82y { get => audioInfTee; set => audioInfTee = value; }
         private DSFLACEncoder flacOutput { get => lAY6Xn8gd; set => lAY6Xn8gd = value; }
@@ -337,11 +340,12 @@ namespace VisioForge.Controls.VideoEdit
         private System.Windows.Forms.Control ugJRM9BpR { get => parentControl; set => parentControl = value; }
         private VideoRendererSettingsBase usydClmnYY { get => Video_Renderer; set => Video_Renderer = value; }
         private List<IVFVideoEffect> videoEffects { get => ssrKxPqMuS; set => ssrKxPqMuS = value; }
-        private List<IVFVideoEffect> videoEffectsList { get => ssrKxPqMuS; set => ssrKxPqMuS = value; }
+        private List<VFCustomProcessingFilter> videoEffectsList { get => JZ3KQICi4Q; set => JZ3KQICi4Q = value; }
         private System.Windows.Forms.Control videoView { get => parentControl; set => parentControl = value; }
         private DSACMEncoder wavOutput { get => GVa8YOAUN; set => GVa8YOAUN = value; }
         private DSWebMEncoder webMOutput { get => webm; set => webm = value; }
         private DSWMVEncoder wmvWriter { get => sch3E2KGYa; set => sch3E2KGYa = value; }
+        private bool xqRKuik3yu { get => hasAudio; set => hasAudio = value; }
         private EventHandler<AudioFrameBufferEventArgs> znYqItxTX { get => OnAudioFrameBuffer; set => OnAudioFrameBuffer = value; }
         private ref DirectShowLib.IPin IP_A_Mem => ref this.ldy3aGbYD3;
         private ref DirectShowLib.IPin IP_V_Mem => ref this.Jap3bb1gns;
