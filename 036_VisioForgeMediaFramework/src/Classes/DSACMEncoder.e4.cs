@@ -2,7 +2,7 @@ namespace VisioForge.MediaFramework.Classes
 {
     /// <summary>
     /// What the editor's Slave sets and reads on the ACM writer under its own names: the bits per sample, the output
-    /// file (written through a file writer), the clock switch it keeps, and the filter that writes the file.
+    /// file (written through a file writer), and the clock switch it keeps.
     /// </summary>
     public partial class DSACMEncoder
     {
@@ -21,8 +21,5 @@ namespace VisioForge.MediaFramework.Classes
 
         /// <summary>Whether the writer may serve as the graph's clock; kept for the caller.</summary>
         public bool ClockSupport { get; set; }
-
-        /// <summary>The filter at the end of the stream (the dump or the file writer), null before Init adds one.</summary>
-        public DSSimpleBaseFilter dsWavDest => (DSSimpleBaseFilter)this.dump ?? this.fileWriter;
     }
 }
