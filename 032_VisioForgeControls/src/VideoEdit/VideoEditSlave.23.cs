@@ -240,7 +240,7 @@ namespace VisioForge.Controls.VideoEdit
                 }
                 else
                 {
-                    Cwrq9A2HZC.Error((string)cPj11mWGaT80DOmIyfd());
+                    Cwrq9A2HZC.Error((string)GetCachedObject01());
                 }
             }
         }

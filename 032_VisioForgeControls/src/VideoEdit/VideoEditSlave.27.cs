@@ -92,7 +92,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 if (extension == ".BMP" || extension == ".JPG" || extension == ".JPEG" || extension == ".GIF" || extension == ".PNG")
                 {
-                    ReadImageInfo(fileName, out videoWidth, out videoHeight);
+                    GetImageSize(fileName, out videoWidth, out videoHeight);
                 }
                 else
                 {
@@ -250,12 +250,12 @@ namespace VisioForge.Controls.VideoEdit
                 && Output_Format != VFVideoEditOutputFormat.PCM_ACM
                 && Output_Format != VFVideoEditOutputFormat.WMA)
             {
-                AddVideoGroupTracks();
+                BuildTimelineTracks();
             }
 
             if (timelineEffects.Count > 0)
             {
-                ApplyTimelineEffects();
+                AddTransitions();
             }
 
             audioFound = false;
@@ -295,7 +295,7 @@ namespace VisioForge.Controls.VideoEdit
 
             if (audioFound)
             {
-                AddAudioGroup();
+                BuildAudioGroups();
             }
 
             AddVideoSources();
@@ -308,18 +308,18 @@ namespace VisioForge.Controls.VideoEdit
                 if (videoOutPin == null)
                 {
                     logger.Error(ErrorMessages.Default.VideoOutputPinNotFound());
-                    FreeResources();
+                    Destroy_Graph();
                     return;
                 }
 
                 if (videoProcessingFilters.Count > 0)
                 {
-                    AddVideoProcessingFilters();
+                    AddCustomFilters();
                 }
 
                 if (Video_Rotation != VFRotateMode.Rotate0)
                 {
-                    AddRotationFilter();
+                    AddRotateFilter();
                 }
 
                 if (Video_Crop_Enabled)
@@ -332,17 +332,17 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (Barcode_Reader_Enabled)
                 {
-                    AddBarcodeReader();
+                    InitSlaveBarcodeReader();
                 }
 
                 if (audioFound)
                 {
                     if (Audio_Effects_Enabled)
                     {
-                        AddAudioEffects();
+                        iqOsu7I0Ok();
                     }
 
-                    AddAudioProcessing();
+                    InitAudioSampleGrabber();
                 }
 
                 // A tee is inserted so that one decoded stream can feed both the output branch and
@@ -399,7 +399,7 @@ namespace VisioForge.Controls.VideoEdit
                             BuildAVIOutput();
                             if (audioFound)
                             {
-                                ConnectAVIAudio();
+                                ConnectAudioInputs();
                             }
 
                             break;
@@ -412,42 +412,42 @@ namespace VisioForge.Controls.VideoEdit
 
                             break;
                         case VFVideoEditOutputFormat.DV:
-                            BuildDVOutput();
+                            refresh_DV();
                             if (audioFound)
                             {
-                                ConnectDVAudio();
+                                connectDVAudio();
                             }
 
                             break;
                         case VFVideoEditOutputFormat.WebM:
-                            BuildWebMOutput();
+                            MakeWebMEncoder();
                             if (audioFound)
                             {
-                                ConnectWebMAudio();
+                                MakeWebMEncoderAfter();
                             }
 
                             break;
                         case VFVideoEditOutputFormat.FFMPEG:
-                            BuildFFMPEGOutput();
+                            MakeFFMPEGEncoder();
                             if (audioFound)
                             {
-                                ConnectFFMPEGAudio();
+                                connectOutputFilterAudio();
                             }
 
                             break;
                         case VFVideoEditOutputFormat.MP4:
-                            BuildMP4Output();
+                            releaseH264CUDA();
                             if (audioFound)
                             {
-                                ConnectMP4Audio();
+                                connectH264CUDAAudio();
                             }
 
                             break;
                         case VFVideoEditOutputFormat.MP4v11:
-                            BuildMP4v11Output();
+                            refresh_H264();
                             if (audioFound)
                             {
-                                ConnectMP4v11Audio();
+                                ConnectH264AudioAndBuild();
                             }
 
                             break;
@@ -457,18 +457,18 @@ namespace VisioForge.Controls.VideoEdit
                             switch (Encryption_Format)
                             {
                                 case VFEncryptionFormat.MP4_H264_SW_AAC:
-                                    BuildMP4v11Output();
+                                    refresh_H264();
                                     if (audioFound)
                                     {
-                                        ConnectMP4v11Audio();
+                                        ConnectH264AudioAndBuild();
                                     }
 
                                     break;
                                 case VFEncryptionFormat.MP4_H264_CUDA_AAC:
-                                    BuildMP4Output();
+                                    releaseH264CUDA();
                                     if (audioFound)
                                     {
-                                        ConnectMP4Audio();
+                                        connectH264CUDAAudio();
                                     }
 
                                     break;
@@ -477,11 +477,11 @@ namespace VisioForge.Controls.VideoEdit
                             break;
                     }
 
-                    CreateVideoRenderer();
-                    // The input size is set before InitMainScreen.
+                    InitScreen();
+                    // The input size is set before ScreenInitRenderer.
                     dsMainScreen.VideoInWidth = VideoWidth;
                     dsMainScreen.VideoInHeight = VideoHeight;
-                    InitMainScreen(dsMainScreen, filterGraph, 0);
+                    ScreenInitRenderer(dsMainScreen, filterGraph, 0);
 
                     // A WPF renderer is announced to the host after the screen is initialised.
                     if (Video_Renderer == VFVideoRendererInternal.WPF && rendererInitHandler != null)
@@ -499,7 +499,7 @@ namespace VisioForge.Controls.VideoEdit
 
                     videoTee.GetOutPin(2, out videoOutPin);
 
-                    if (ConnectMainScreen(dsMainScreen, filterGraph, videoOutPin) != 0)
+                    if (ScreenConnectIn(dsMainScreen, filterGraph, videoOutPin) != 0)
                     {
                         logger.Error(ErrorMessages.Default.VideoRendererConnectFailed());
                     }
@@ -513,7 +513,7 @@ namespace VisioForge.Controls.VideoEdit
                         switch (Network_Streaming_Format)
                         {
                             case VFNetworkStreamingFormat.WMV:
-                                AddNetworkStreamingWMV();
+                                CreateNetworkStreamingWMVWriter();
                                 break;
                             case VFNetworkStreamingFormat.NDI:
                                 AddNetworkStreamingNDI();
@@ -521,37 +521,37 @@ namespace VisioForge.Controls.VideoEdit
                             case VFNetworkStreamingFormat.RTSP_H264_AAC_SW:
                             case VFNetworkStreamingFormat.UDP_MPEGTS_H264_AAC_SW:
                             case VFNetworkStreamingFormat.SSF_H264_AAC_SW:
-                                AddNetworkStreamingH264AAC();
+                                BuildNetworkStreamingH264Output();
                                 break;
                             case VFNetworkStreamingFormat.RTMP_FFMPEG_EXE:
                             case VFNetworkStreamingFormat.UDP_FFMPEG_EXE:
                             case VFNetworkStreamingFormat.HLS:
-                                AddNetworkStreamingFFMPEG();
+                                CreateNetworkStreamingDTSourceCompatible();
                                 break;
                         }
                     }
 
                     if (Virtual_Camera_Output_Enabled)
                     {
-                        AddVirtualCameraOutput();
+                        ConnectVCS();
                     }
 
                     if (Decklink_Output_Enabled)
                     {
-                        AddDecklinkOutput();
+                        CreateNetworkStreamingDecklinkVideoRenderer();
                     }
 
-                    CreateVideoRenderer();
+                    InitScreen();
                     dsMainScreen.VideoInWidth = VideoWidth;
                     dsMainScreen.VideoInHeight = VideoHeight;
-                    InitMainScreen(dsMainScreen, filterGraph, 0);
+                    ScreenInitRenderer(dsMainScreen, filterGraph, 0);
 
                     if (Video_Renderer == VFVideoRendererInternal.WPF && rendererInitHandler != null)
                     {
                         rendererInitHandler.Invoke(this, new EventArgs());
                     }
 
-                    if (ConnectMainScreen(dsMainScreen, filterGraph, videoOutPin) != 0)
+                    if (ScreenConnectIn(dsMainScreen, filterGraph, videoOutPin) != 0)
                     {
                         logger.Error(ErrorMessages.Default.VideoRendererConnectFailed());
                     }
@@ -560,7 +560,7 @@ namespace VisioForge.Controls.VideoEdit
 
                     if (Audio_Preview_Enabled && audioFound)
                     {
-                        ConnectAudioRenderer();
+                        mnIsHgC5eY();
                     }
                 }
 
@@ -574,10 +574,10 @@ namespace VisioForge.Controls.VideoEdit
             {
                 if (Audio_Effects_Enabled)
                 {
-                    AddAudioEffects();
+                    iqOsu7I0Ok();
                 }
 
-                AddAudioProcessing();
+                InitAudioSampleGrabber();
 
                 // Only the four audio-only formats build a writer here; other formats add no file
                 // output in this branch.
@@ -586,13 +586,13 @@ namespace VisioForge.Controls.VideoEdit
                     switch (Output_Format)
                     {
                         case VFVideoEditOutputFormat.PCM_ACM:
-                            BuildACMOutput();
+                            MakeACMEncoder();
                             break;
                         case VFVideoEditOutputFormat.OGG:
-                            BuildOGGOutput();
+                            MakeOGGVorbisEncoder();
                             break;
                         case VFVideoEditOutputFormat.Custom:
-                            BuildCustomOutput(true);
+                            referesh_custom_encoder();
                             break;
                         case VFVideoEditOutputFormat.WMA:
                             BuildWMAOutput();
@@ -608,7 +608,7 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (Audio_Preview_Enabled)
                 {
-                    ConnectAudioRenderer();
+                    mnIsHgC5eY();
                 }
             }
 
@@ -619,7 +619,7 @@ namespace VisioForge.Controls.VideoEdit
                 string preGraphPath = Debug_Dir + '\\' + "grf_pre_last.grf".Replace("\\\\", "\\");
                 VisioForge.MediaFramework.FilterGraphTools.SaveGraphFile(filterGraph, preGraphPath);
                 preGraphPath = Debug_Dir + '\\' + "log_pre_last.txt".Replace("\\\\", "\\");
-                SaveGraphLog(filterGraph, preGraphPath);
+                SaveGraphAsText(filterGraph, preGraphPath);
             }
 
             duration = 0L;
@@ -647,9 +647,9 @@ namespace VisioForge.Controls.VideoEdit
                             break;
                         case VFVideoEditOutputFormat.AVI:
                         case VFVideoEditOutputFormat.MKV:
-                            if (GetAVIMuxer(aviOutput) != null)
+                            if (GetAviEncoderMux(aviOutput) != null)
                             {
-                                mediaSeeking = GetAVIMuxer(aviOutput).Filter as IMediaSeeking;
+                                mediaSeeking = GetAviEncoderMux(aviOutput).Filter as IMediaSeeking;
                             }
 
                             break;
@@ -691,9 +691,9 @@ namespace VisioForge.Controls.VideoEdit
                         case VFVideoEditOutputFormat.WebM:
                             break;
                         case VFVideoEditOutputFormat.PCM_ACM:
-                            if (GetACMWriter(acmOutput).Filter != null)
+                            if (GetAcmEncoderWavDest(acmOutput).Filter != null)
                             {
-                                mediaSeeking = GetACMWriter(acmOutput).Filter as IMediaSeeking;
+                                mediaSeeking = GetAcmEncoderWavDest(acmOutput).Filter as IMediaSeeking;
                             }
 
                             break;
@@ -768,7 +768,7 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            RaiseStart(new EventArgs());
+            RaiseOnStart(new EventArgs());
 
             // Errors while writing the debug files are swallowed so that they cannot abort a job
             // that is already running.
@@ -779,7 +779,7 @@ namespace VisioForge.Controls.VideoEdit
                     string graphPath = Debug_Dir + '\\' + "grf_last.grf".Replace("\\\\", "\\");
                     VisioForge.MediaFramework.FilterGraphTools.SaveGraphFile(filterGraph, graphPath);
                     graphPath = Debug_Dir + '\\' + "log_last.txt".Replace("\\\\", "\\");
-                    SaveGraphLog(filterGraph, graphPath);
+                    SaveGraphAsText(filterGraph, graphPath);
                 }
             }
             catch
@@ -792,7 +792,7 @@ namespace VisioForge.Controls.VideoEdit
                 // The first tick comes after 500 ms, then one every 500 ms.
                 if (progressHandler != null && mediaSeeking != null)
                 {
-                    progressTimer = new System.Threading.Timer(new System.Threading.TimerCallback(ProgressTimerCallback));
+                    progressTimer = new System.Threading.Timer(new System.Threading.TimerCallback(Application_Idle_real));
                     progressTimer.Change(500, 500);
                 }
             }
@@ -827,7 +827,7 @@ namespace VisioForge.Controls.VideoEdit
                     // a second. Any exception ends the loop as if the job had completed.
                     eventWorker.MediaEventEx.WaitForCompletion(10, out eventCode);
                     System.Threading.Thread.Sleep(500);
-                    UpdateConsoleProgress();
+                    _ProgressTimer_Tick();
                 }
                 catch
                 {

@@ -550,7 +550,7 @@ namespace VisioForge.Controls.VideoEdit
 					// Status becomes Running before Apply, so Progress reports a value while the
 					// graph is being built.
 					this.Status = VFVideoEditStatus.Running;
-					this.Apply();
+					this.StartProcessing();
 				}
 			}
 			catch (Exception ex)

@@ -24,13 +24,13 @@ namespace VisioForge.Controls.VideoEdit
         /// name in stack traces.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetAviEncoderMux(object e)
+        internal static DSBaseFilter GetAviEncoderMux(object e)
         {
             return ((global::VisioForge.MediaFramework.Classes.DSAVIEncoder)e).dsAVIMux;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetAcmEncoderWavDest(object e)
+        internal static DSBaseFilter GetAcmEncoderWavDest(object e)
         {
             return ((global::VisioForge.MediaFramework.Classes.DSACMEncoder)e).dsWavDest;
         }
