@@ -212,7 +212,7 @@ namespace VisioForge.Controls.VideoEdit
                 if (this.dc8qrnPx0m != null)
                 {
                     // The width and height come from the last frame seen by _DataGrabber_Buffer.
-                    this.dc8qrnPx0m.Process(Data, this.d66J9Q5ivM, this.ho7JqD98jV);
+                    this.dc8qrnPx0m.ApplyInPlace(Data, this.d66J9Q5ivM, this.ho7JqD98jV);
                 }
             }
             catch
@@ -317,7 +317,7 @@ namespace VisioForge.Controls.VideoEdit
 
                                 // Only the first matching image is drawn, at 0,0 and at full frame
                                 // size.
-                                MFP.Draw_RGB24OnRGB24(image.vfi, width, height, e.Buffer, width, height, 0, 0);
+                                MFP.Draw_RGB24OnRGB24S(image.vfi, width, height, ImageHelper.GetStrideRGB24(width), e.Buffer, width, height, ImageHelper.GetStrideRGB24(width), 0, 0);
                                 break;
                             }
 
@@ -328,7 +328,7 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (this.OI7qkmv28F > 0)
                 {
-                    MFPCommon.MFP_pay1(this.WLqJJYSgvc, 120, 30, e.Buffer, width, height, 0, 0);
+                    MFP.Draw_RGB24OnRGB24S(this.WLqJJYSgvc, 120, 30, ImageHelper.GetStrideRGB24(120), e.Buffer, width, height, ImageHelper.GetStrideRGB24(width), 0, 0);
                 }
 
                 if (this.dc8qrnPx0m != null)
@@ -355,7 +355,7 @@ namespace VisioForge.Controls.VideoEdit
                             {
                                 try
                                 {
-                                    this.aORqMaIkmJ.Process(e.Buffer, width, height, this.DFo9nx7GU6[i], (int)(e.SampleTime / 1000));
+                                    this.aORqMaIkmJ.Process(e.Buffer, width, height, ImageHelper.GetStrideRGB24(width), this.DFo9nx7GU6[i], TimeSpan.FromMilliseconds((int)(e.SampleTime / 1000)), 0);
                                 }
                                 catch
                                 {
@@ -366,7 +366,7 @@ namespace VisioForge.Controls.VideoEdit
                     }
                 }
 
-                this.EIblQW4hE5(ref e);
+                this.AForge_Motion_Detection_ProcessFrame(ref e);
 
                 // The managed copy is taken after the overlays and effects, so the code reading
                 // the array sees the processed frame.
@@ -491,7 +491,7 @@ namespace VisioForge.Controls.VideoEdit
                         this.IqUJssBXLo = Marshal.AllocCoTaskMem(this.mTkJlAte60);
                     }
 
-                    MFP.YUV422PtoRGB24(e.Buffer, this.IqUJssBXLo, width, height);
+                    MFP.RGB24ToRGB32(e.Buffer, this.IqUJssBXLo, width, height);
 
                     Marshal.Copy(this.IqUJssBXLo, this.kygJg2yhAD, 0, this.mTkJlAte60);
 
@@ -509,7 +509,7 @@ namespace VisioForge.Controls.VideoEdit
                         {
                             Marshal.Copy(this.kygJg2yhAD, 0, this.IqUJssBXLo, this.mTkJlAte60);
                             
-                            MFP.RGB32toYUV422P(this.IqUJssBXLo, e.Buffer, width, height);
+                            MFP.RGB32ToRGB24(this.IqUJssBXLo, e.Buffer, width, height);
                         }
                     }
                 }

@@ -590,7 +590,7 @@ public sealed partial class VideoEditSlave : IDisposable
         if (this.MotionDetector != null && this.AForge_Motion_Detection_Enabled)
         {
             this.MotionDetector.ProcessFrame(
-                e.BufferPointer, e.Width, e.Height, e.PixelFormat);
+                e.Buffer, e.Width, e.Height, e.PixelFormat);
         }
     }
 }

@@ -121,7 +121,7 @@ namespace VisioForge.Controls.VideoEdit
             // Any exception, including an unknown codec name, is reported as "no dialog".
             try
             {
-                return ANHEbDLeS0wSrSU1kEp(name, DirectShowLib.FilterCategory.VideoCompressorCategory, pageType);
+                return HaveFilterPropertyPage(name, DirectShowLib.FilterCategory.VideoCompressorCategory, pageType);
             }
             catch
             {
@@ -135,7 +135,7 @@ namespace VisioForge.Controls.VideoEdit
             // Exceptions are swallowed, so a missing codec or dialog simply shows nothing.
             try
             {
-                cpT4bZLM8yF5dZGq6Ey(parent, name, DirectShowLib.FilterCategory.VideoCompressorCategory, pageType);
+                ShowFilterPropertyPage(parent, name, DirectShowLib.FilterCategory.VideoCompressorCategory, pageType);
             }
             catch
             {
@@ -148,7 +148,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Every setting below is first reset to an empty, zero or false value. The try block
             // then applies the working defaults.
-            Lk8l0pJ5w1();
+            NLogInit();
             Input_Images_NewEngine = true;
 
             MP4_CUDA_Video_RateControl = VFCUDAH264RateControl.VBR;
@@ -295,7 +295,7 @@ namespace VisioForge.Controls.VideoEdit
                 UN2qRU72o1 = new VFEventWorker();
                 hqUqPdIoBW = new List<string>();
 
-                WLqJJYSgvc = u2FhkxL9xJnk3NDgfUN();
+                WLqJJYSgvc = GetTVMatrix();
                 // Compressor and legacy filter devices are enumerated once here. Codecs installed
                 // later are not seen by these lists.
                 jLoJmrMO96 = DsDevice.GetDevicesOfCat(FilterCategory.AudioCompressorCategory, true);
@@ -322,7 +322,7 @@ namespace VisioForge.Controls.VideoEdit
                 Video_Use_Compression = true;
                 Audio_Use_Compression = true;
                 Video_Use_Compression_DecodeUncompressedToRGB = true;
-                FoQlrbmxqG(ref vM6qIbEOwb);
+                FillTransitionNames(ref vM6qIbEOwb);
                 Output_Filename = "c:\\output.avi";
 
                 // The default output is AVI with MJPEG video and PCM audio. Video_Codec and
@@ -381,9 +381,9 @@ namespace VisioForge.Controls.VideoEdit
                 xF0q3qwVQu = 0;
                 zMbqfIkwLe = new List<string>();
 
-                hGhlgTjcFx();
-                cHJs4obVvR();
-                v0ElsSyFiI();
+                LoadWMProfiles();
+                WMV8Profile_Init();
+                Video_Renderer_Deinterlace_Modes_Fill();
 
                 OxxqULGiWH = new VFMeritManager();
             }
@@ -397,7 +397,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Finalization is suppressed only after cleanup returns. If the cleanup call throws,
             // the finalizer stays registered.
-            f2Rl8mVHRb(true);
+            DisposeInternal(true);
             GC.SuppressFinalize(this);
         }
 

@@ -400,7 +400,7 @@ namespace VisioForge.Controls.VideoEdit
                 // The field is set before the call below, so that call sees the new directory. The
                 // call runs on every assignment, even when the value is unchanged.
                 this.H3Hqq7N1dq = value;
-                this.Lk8l0pJ5w1();
+                this.NLogInit();
             }
         }
 
@@ -414,7 +414,7 @@ namespace VisioForge.Controls.VideoEdit
                 // The flag is stored first so the call below sees it. As with Debug_Dir, the call
                 // runs on every set, including repeats of the same value.
                 this.w88q4V3Wt4 = value;
-                this.Lk8l0pJ5w1();
+                this.NLogInit();
             }
         }
 

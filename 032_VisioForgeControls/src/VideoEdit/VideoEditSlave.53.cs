@@ -509,7 +509,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ProcessChromaKey(object e, global::System.IntPtr o, int q, int v)
         {
-            ((VisioForge.Shared.MFP.MFPChromaKey)e).Process(o, q, v);
+            ((VisioForge.Shared.MFP.MFPChromaKey)e).ApplyInPlace(o, q, v);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -551,7 +551,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void DrawRgb24OnRgb24(global::System.IntPtr e, int o, int q, global::System.IntPtr v, int x, int y, int z, int aa)
         {
-            VisioForge.Shared.MFP.MFP.Draw_RGB24OnRGB24(e, o, q, v, x, y, z, aa);
+            VisioForge.Shared.MFP.MFP.Draw_RGB24OnRGB24S(e, o, q, VisioForge.Shared.MFP.ImageHelper.GetStrideRGB24(o), v, x, y, VisioForge.Shared.MFP.ImageHelper.GetStrideRGB24(x), z, aa);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

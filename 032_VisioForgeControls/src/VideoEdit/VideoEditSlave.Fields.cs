@@ -90,7 +90,7 @@ namespace VisioForge.Controls.VideoEdit
         private bool IgQqBGRPEl;
         private int IjfqHuiiZv;
         private DirectShowLib.DES.IAMTimelineObj IpH9JUISRA;
-        private int[] IqUJssBXLo;
+        private IntPtr IqUJssBXLo;
         private int Iuoeb987uC;
         private int IyO4O6JeqS;
         private bool J25q8ueAAZ;
@@ -195,7 +195,7 @@ namespace VisioForge.Controls.VideoEdit
         private bool ViC4pautdV;
         private int WBqm5yGJMq;
         private VFCUDAH264RateControl WFH6AdQiUs;
-        private object WLqJJYSgvc;
+        private IntPtr WLqJJYSgvc;
         private bool WLwqC0c72b;
         private EventHandler<EventArgs> WN5JArxGM9;
         private DSDecklinkRenderer WNh9CsJLH2;

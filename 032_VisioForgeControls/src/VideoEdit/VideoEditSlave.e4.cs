@@ -11,6 +11,11 @@ namespace VisioForge.Controls.VideoEdit
 {
     public sealed partial class VideoEditSlave
     {
+        /// <summary>The progress methods the event worker is handed through BeginInvoke (Slave.30).</summary>
+        private delegate void zdCUmvDYon3mrdqgTJ();
+
+        private delegate void XlUrdm5O0iU6kS7oBw(int progress);
+
         /// <summary>The custom output's filters are reported as the graph's own are (Slave.29's OnFilterCreated).</summary>
         private void encoder_OnFilterAdded(object sender, FilterEventArgs e)
         {
