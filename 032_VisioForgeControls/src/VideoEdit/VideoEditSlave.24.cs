@@ -39,11 +39,10 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     string filename = clip.Filename;
 
-                    currentDesTrack = new VFDESTrack { StreamType = VFVideoEditStreamType.Video };
+                    currentDesTrack = new VFDESTrack(VFVideoEditStreamType.Video);
                     desTracks.Add(currentDesTrack);
 
-                    hr = timeline.CreateEmptyNode(out IAMTimelineObj trackNode, TimelineMajorType.Track);
-                    currentDesTrack.Track = trackNode;
+                    hr = timeline.CreateEmptyNode(out currentDesTrack.Track, TimelineMajorType.Track);
                     if (hr != 0)
                         owner.Error((string)OYR4brW8TuwQAZot2eO());
 
@@ -181,7 +180,7 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     if (Input_Images_NewEngine)
                     {
-                        currentDesTrack = new VFDESTrack { StreamType = VFVideoEditStreamType.Image };
+                        currentDesTrack = new VFDESTrack(VFVideoEditStreamType.Image);
                         desTracks.Add(currentDesTrack);
 
                         // This branch uses only FileEndTime as the length and ignores
@@ -208,8 +207,7 @@ namespace VisioForge.Controls.VideoEdit
                         // same span, not the file.
                         currentDesTrack.Images.Add(new VFImageInTrack(clip.Filename, start, stop));
 
-                        hr = timeline.CreateEmptyNode(out IAMTimelineObj trackNode, TimelineMajorType.Track);
-                        currentDesTrack.Track = trackNode;
+                        hr = timeline.CreateEmptyNode(out currentDesTrack.Track, TimelineMajorType.Track);
                         if (hr != 0)
                             owner.Error((string)OYR4brW8TuwQAZot2eO());
 
@@ -259,11 +257,10 @@ namespace VisioForge.Controls.VideoEdit
                     {
                         string strFileName = clip.Filename;
 
-                        currentDesTrack = new VFDESTrack { StreamType = VFVideoEditStreamType.Image };
+                        currentDesTrack = new VFDESTrack(VFVideoEditStreamType.Image);
                         desTracks.Add(currentDesTrack);
 
-                        hr = timeline.CreateEmptyNode(out IAMTimelineObj trackNode, TimelineMajorType.Track);
-                        currentDesTrack.Track = trackNode;
+                        hr = timeline.CreateEmptyNode(out currentDesTrack.Track, TimelineMajorType.Track);
                         if (hr != 0)
                             owner.Error((string)OYR4brW8TuwQAZot2eO());
 
@@ -375,7 +372,7 @@ namespace VisioForge.Controls.VideoEdit
                 }
                 else if (clip.StreamType == VFVideoEditStreamType.Color)
                 {
-                    currentDesTrack = new VFDESTrack { StreamType = VFVideoEditStreamType.Color };
+                    currentDesTrack = new VFDESTrack(VFVideoEditStreamType.Color);
                     desTracks.Add(currentDesTrack);
 
                     // Colour segments take their length from FileEndTime alone. 3000 ms gives a
@@ -399,8 +396,7 @@ namespace VisioForge.Controls.VideoEdit
 
                     // The start and stop above are computed before the track exists, so the colour
                     // source below can be given its span as soon as it is created.
-                    hr = timeline.CreateEmptyNode(out IAMTimelineObj trackNode, TimelineMajorType.Track);
-                    currentDesTrack.Track = trackNode;
+                    hr = timeline.CreateEmptyNode(out currentDesTrack.Track, TimelineMajorType.Track);
                     if (hr != 0)
                         owner.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.aoNkgGTj3E());
 

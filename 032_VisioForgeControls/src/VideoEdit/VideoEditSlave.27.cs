@@ -407,7 +407,7 @@ namespace VisioForge.Controls.VideoEdit
                             BuildMP4LegacyOutput();
                             if (audioFound)
                             {
-                                ConnectMP4LegacyAudio();
+                                ConnectH264AudioAndBuild();
                             }
 
                             break;

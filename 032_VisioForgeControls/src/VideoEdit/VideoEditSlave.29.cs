@@ -269,7 +269,7 @@ namespace VisioForge.Controls.VideoEdit
 				dsMainScreen.ScreenHandle = cJsJkSb4Pp.Handle;
 			}
 
-			dsMainScreen.Stretch = Video_Renderer_Stretch;
+			dsMainScreen.Stretch = Video_Renderer_Stretch ? VFVideoRendererStretchMode.Stretch : VFVideoRendererStretchMode.Letterbox;
 			SetScreenZoomRatio(dsMainScreen, Oi1qpsLyYP);
 			SetScreenZoomShiftX(dsMainScreen, Ib0qV9Lb3M);
 			SetScreenZoomShiftY(dsMainScreen, xF0q3qwVQu);

@@ -385,7 +385,7 @@ namespace VisioForge.Controls.VideoEdit
                 WMV8Profile_Init();
                 Video_Renderer_Deinterlace_Modes_Fill();
 
-                OxxqULGiWH = new VFMeritManager();
+                OxxqULGiWH = new VFMeritManager(TDN9Z2AtN5);
             }
             catch
             {

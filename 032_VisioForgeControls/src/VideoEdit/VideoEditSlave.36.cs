@@ -589,7 +589,7 @@ namespace VisioForge.Controls.VideoEdit
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Test()
 		{
-			this.Filter_Supported_CUDA_H264_Encoder();
+			Filter_Supported_CUDA_H264_Encoder();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -38,7 +38,7 @@ namespace VisioForge.Controls.VideoEdit
 
                     fg = (IFilterGraph2)new FilterGraph();
 
-                    r = (IBaseFilter)DsUtils.AddFilterByCLSID(fg, renderer, "VMR-9");
+                    r = (IBaseFilter)AddFilterFromClsid(fg, renderer, "VMR-9");
                     if (r == null)
                         return;
 
@@ -65,7 +65,7 @@ namespace VisioForge.Controls.VideoEdit
                         dwSampleWidth = 768,
                         dwSampleHeight = 576,
                         SampleFormat = VMR9SampleFormat.FieldInterleavedEvenFirst,
-                        dwFourCC = FormatConverter.FourCCFromString("YUY2"),
+                        dwFourCC = MakeFourCC("YUY2"),
                     };
                     // Input rate 25000/1000 = 25 frames/s; output 50000/1000 = 50 frames/s, one
                     // output frame per field.
@@ -448,7 +448,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Static and independent of instance state, so it can be called without a configured
             // editor.
-            return DSHelper.GetFrameFromFile(filename, time, oldWay);
+            return DSHelper.GetFrameFromFile(filename, time, oldWay, VFMediaPlayerSource.File_DS);
         }
         #endregion
     }

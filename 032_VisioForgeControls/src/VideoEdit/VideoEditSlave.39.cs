@@ -25,8 +25,8 @@ namespace VisioForge.Controls.VideoEdit
             // subscription per event rather than one per earlier call. Removing a handler that is
             // not attached does nothing. Both handlers are attached before Start runs, so events
             // raised while Start is still executing already reach this class.
-            this.ATAqlRUF7W.OnComplete -= this.TsIJxpHeq6;
-            this.ATAqlRUF7W.OnComplete += this.TsIJxpHeq6;
+            this.ATAqlRUF7W.OnComplete -= this.FastEncrypt_OnComplete;
+            this.ATAqlRUF7W.OnComplete += this.FastEncrypt_OnComplete;
             // Progress uses the same remove-then-add step, for the same reason.
             this.ATAqlRUF7W.OnProgress -= this.y6IJDDdKL8;
             this.ATAqlRUF7W.OnProgress += this.y6IJDDdKL8;
@@ -44,7 +44,7 @@ namespace VisioForge.Controls.VideoEdit
         /// Resume call the encryptor directly.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void FastEncrypt_Pause() => this.wOeSAZieqLXDpBl4VEU(this.ATAqlRUF7W);
+        public void FastEncrypt_Pause() => PauseFastEncrypt(this.ATAqlRUF7W);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void FastEncrypt_Resume() => this.ATAqlRUF7W.Resume();

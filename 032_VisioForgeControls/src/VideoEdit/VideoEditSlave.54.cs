@@ -546,7 +546,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static Object GetFrameFromFile(Object e, Int32 o, Boolean q)
         {
-            return DSHelper.GetFrameFromFile((String)e, o, q);
+            return DSHelper.GetFrameFromFile((String)e, o, q, VFMediaPlayerSource.File_DS);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -657,7 +657,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void PauseFastEncrypt(Object e)
         {
-            ((FastEncrypt)e).Pause(); ;
+            ((VisioForge.Tools.Encryption.FastEncrypt)e).Pause(); ;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -351,8 +351,8 @@ namespace VisioForge.Controls.VideoEdit
         private int mTkJlAte60;
         private EventHandler<EventArgs> mUjJfuvTUf;
         private IMediaFilter mediaFilter;
-        private object mp4LegacyOutput;
-        private DSMP4Encoder mp4Output;
+        private ref DSH264Encoder mp4LegacyOutput => ref this.h264_encoder;
+        private DSH264CUDAEncoder mp4Output => this.H264_CUDA_encoder;
         private VisioForge.Types.DecklinkHDTVPulldownOnOutput mpEmZvFy24;
         private VFGraphCallbacks mr99A4wKAO;
         private bool n19mjWBHVp;
@@ -370,9 +370,9 @@ namespace VisioForge.Controls.VideoEdit
         private ref List<VFAudioFade> ocM98QV9AL => ref this.audioFades;
         private bool odwqceSbuG;
         private ref DSOggVorbisEncoder oggOutput => ref this.HUx9gvNSDV;
-        private DSH264Encoder opb9EfZhZi;
+        private ref DSH264Encoder opb9EfZhZi => ref this.h264_encoder;
         private int ora4f9xUaa;
-        private ref DSBaseFilter output_filter => ref this.outputFilter;
+        private DSBaseFilter output_filter => this.glXqsyYrs1;
         private static NLog.Logger owner => logger;
         private bool p0Z66twrT2;
         private string pEYeVeFLBT;
@@ -417,7 +417,7 @@ namespace VisioForge.Controls.VideoEdit
         private string tcMeWcjekO;
         private int te7qX5NFmV;
         private object textOverlay;
-        private object timelineEffects;
+        private ref List<VFTransition> timelineEffects => ref this.transitions;
         private ref IAMTimelineGroup timelineGroup => ref this.videoGroup;
         private bool timelineModified;
         private VFWMVStreamMode tnseE0cmLS;

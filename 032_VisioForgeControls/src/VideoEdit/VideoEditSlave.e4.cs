@@ -22,6 +22,225 @@ namespace VisioForge.Controls.VideoEdit
             this.OnFilterCreated(e.Filter, e.Name, e.CLSID);
         }
 
+        #region Steps of the start (StartProcessing) that no piece holds
+
+        /// <summary>The NDI sender of the preview's network streaming (AddNetworkStreamingNDI).</summary>
+        private DSNDISender ndiSender;
+
+        /// <summary>The render engine makes the timeline's graph, then its group output pins are taken.</summary>
+        private void RenderTimeline()
+        {
+            this.BuildGraph();
+            this.hrdlhyqEEk();
+        }
+
+        /// <summary>
+        /// The image inputs the tracks carry (the new image engine puts a colour source on their track and draws the
+        /// picture over it) are decoded at the group's frame size before the graph runs; the frame handler draws
+        /// them over their span and loads any it finds unloaded.
+        /// </summary>
+        private void AddVideoSources()
+        {
+            foreach (VFDESTrack track in this.tracks)
+            {
+                foreach (VFImageInTrack image in track.Images)
+                {
+                    if (!image.Loaded)
+                    {
+                        image.Load(this.VideoWidth, this.VideoHeight);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The video effects stage (DSVideoEffectsPro) on the chain: its 24-bit frames go to OnNotifyBuffer, its 32-bit
+        /// ones to OnNotifyBuffer2 (Slave.31); the chain goes on from its output.
+        /// </summary>
+        private void AddVideoEffects()
+        {
+            this.J3c9TIBmA0 = new DSVideoEffectsPro();
+            if (!InitVideoEffectsPro(this.J3c9TIBmA0, this.eAG9fUyaVX) || !InitVideoEffectsProInterface(this.J3c9TIBmA0))
+            {
+                Cwrq9A2HZC.Error("Unable to add video effects filter.");
+                return;
+            }
+
+            SetVideoEffectsProEnabled(this.J3c9TIBmA0, this.Video_Effects_Enabled, false, false, true, true);
+            this.J3c9TIBmA0.OnBufferEvent24 -= this.OnNotifyBuffer;
+            this.J3c9TIBmA0.OnBufferEvent24 += this.OnNotifyBuffer;
+            this.J3c9TIBmA0.OnBufferEvent32 -= this.OnNotifyBuffer2;
+            this.J3c9TIBmA0.OnBufferEvent32 += this.OnNotifyBuffer2;
+            if (this.J3c9TIBmA0.ConnectIn(this.eAG9fUyaVX, this.arp9LLYTwg, false, false, null) != 0)
+            {
+                Cwrq9A2HZC.Error("Unable to connect video effects filter.");
+                return;
+            }
+
+            ReleasePin(ref this.arp9LLYTwg);
+            this.J3c9TIBmA0.GetOut(out this.arp9LLYTwg);
+        }
+
+        /// <summary>
+        /// Preview's NDI streaming (the capture engine's NDI step is the model): the video, and with
+        /// Network_Streaming_Audio_Enabled the audio, go out as an NDI source named by Network_Streaming_URL; the
+        /// chain goes on from the tees' second outputs.
+        /// </summary>
+        private void AddNetworkStreamingNDI()
+        {
+            this.ndiSender = new DSNDISender(null, this.Network_Streaming_URL);
+            if (!this.ndiSender.Init(this.eAG9fUyaVX))
+            {
+                Cwrq9A2HZC.Error("Unable to init NDI sender.");
+                return;
+            }
+
+            if (this.ndiSender.ConnectVideoInStart(this.eAG9fUyaVX, this.arp9LLYTwg) == 0 && this.ndiSender.ConnectVideoInFinish(this.eAG9fUyaVX) == 0)
+            {
+                ReleasePin(ref this.arp9LLYTwg);
+                this.L1R9ugWCOe.GetOutPin(2, out this.arp9LLYTwg);
+            }
+            else
+            {
+                Cwrq9A2HZC.Error("Unable to connect NDI sender to video output pin.");
+            }
+
+            if (this.RlBJv5nsBO == null || !this.Network_Streaming_Audio_Enabled)
+            {
+                return;
+            }
+
+            if (this.ndiSender.ConnectAudioInStart(this.eAG9fUyaVX, this.RlBJv5nsBO) == 0 && this.ndiSender.ConnectAudioInFinish(this.eAG9fUyaVX) == 0)
+            {
+                ReleasePin(ref this.RlBJv5nsBO);
+                this.audioTee?.GetOutPin(2, out this.RlBJv5nsBO);
+            }
+            else
+            {
+                Cwrq9A2HZC.Error("Unable to connect NDI sender to audio output pin.");
+            }
+        }
+
+        /// <summary>The WMV file (Output_Format WMV): the main WMV settings, video from the chain; ConnectWMVAudio adds the audio.</summary>
+        private void BuildWMVOutput() => this.BuildWMWriter(true);
+
+        /// <summary>The WMA file (Output_Format WMA): the main WMV settings' audio only.</summary>
+        private void BuildWMAOutput()
+        {
+            this.BuildWMWriter(false);
+            this.ConnectWMVAudio();
+        }
+
+        private void ConnectWMVAudio()
+        {
+            if (this.asfWriter != null && this.asfWriter.AudioPresent && this.asfWriter.ConnectAudioIn(this.eAG9fUyaVX, this.RlBJv5nsBO) != 0)
+            {
+                Cwrq9A2HZC.Error("Unable to connect WMV writer: audio.");
+            }
+        }
+
+        /// <summary>The Windows Media file writer of the output settings (Slave.16's network writer is the model).</summary>
+        private void BuildWMWriter(bool video)
+        {
+            Release(ref this.asfWriter);
+            this.asfWriter = new DSWMVEncoder
+            {
+                Name = "WM Writer",
+                Filename = this.Output_Filename,
+                WMV_Mode = this.WMV_Mode,
+                WMV_Internal_Profile_Name = this.WMV_Internal_Profile_Name,
+                WMV_External_Profile_File_Name = this.WMV_External_Profile_File_Name,
+                WMV_V8_Profile_Name = this.WMV_V8_Profile_Name,
+                WMV_Custom_Profile_Name = this.WMV_Custom_Profile_Name,
+                WMV_Custom_Profile_Description = this.WMV_Custom_Profile_Description,
+                WMV_Custom_Profile_Language = this.WMV_Custom_Profile_Language,
+                WMV_Custom_Audio_StreamPresent = this.WMV_Custom_Audio_StreamPresent,
+                WMV_Custom_Audio_Codec = this.WMV_Custom_Audio_Codec,
+                WMV_Custom_Audio_Format = this.WMV_Custom_Audio_Format,
+                WMV_Custom_Audio_Mode = this.WMV_Custom_Audio_Mode,
+                WMV_Custom_Audio_PeakBitrate = this.WMV_Custom_Audio_PeakBitrate,
+                WMV_Custom_Audio_PeakBufferSize = this.WMV_Custom_Audio_PeakBufferSize,
+                WMV_Custom_Audio_Quality = this.WMV_Custom_Audio_Quality,
+                Custom_Audio_rfc1766langid = this.WMV_Custom_Audio_LanguageID,
+                WMV_Custom_Video_StreamPresent = video && this.WMV_Custom_Video_StreamPresent,
+                WMV_Custom_Video_Codec = this.WMV_Custom_Video_Codec,
+                WMV_Custom_Video_Mode = this.WMV_Custom_Video_Mode,
+                WMV_Custom_Video_Bitrate = this.WMV_Custom_Video_Bitrate,
+                WMV_Custom_Video_PeakBitRate = this.WMV_Custom_Video_PeakBitRate,
+                WMV_Custom_Video_PeakBufferSizeSeconds = this.WMV_Custom_Video_PeakBufferSizeSeconds,
+                WMV_Custom_Video_Buffer_UseDefault = this.WMV_Custom_Video_Buffer_UseDefault,
+                WMV_Custom_Video_Buffer_Size = this.WMV_Custom_Video_Buffer_Size,
+                WMV_Custom_Video_Width = this.WMV_Custom_Video_Width,
+                WMV_Custom_Video_Height = this.WMV_Custom_Video_Height,
+                WMV_Custom_Video_SizeSameAsInput = this.WMV_Custom_Video_SizeSameAsInput,
+                WMV_Custom_Video_FrameRate = this.WMV_Custom_Video_FrameRate,
+                WMV_Custom_Video_KeyFrameInterval = this.WMV_Custom_Video_KeyFrameInterval,
+                WMV_Custom_Video_Quality = this.WMV_Custom_Video_Quality,
+                WMV_Custom_Video_Smoothness = this.WMV_Custom_Video_Smoothness,
+                WMV_Custom_Video_TVSystem = this.WMV_Custom_Video_TVSystem,
+                AudioPresent = this.audioFound,
+                VideoPresent = video && this.arp9LLYTwg != null,
+                InputVideoWidth = this.VideoWidth,
+                InputVideoHeight = this.VideoHeight
+            };
+
+            if (!this.asfWriter.Init(this.eAG9fUyaVX))
+            {
+                Cwrq9A2HZC.Error("Unable to initialize WMV writer.");
+                return;
+            }
+
+            this.asfWriter.ApplyParameters();
+            if (this.asfWriter.VideoPresent && this.asfWriter.ConnectVideoIn(this.eAG9fUyaVX, this.arp9LLYTwg) != 0)
+            {
+                Cwrq9A2HZC.Error("Unable to connect WMV writer: video.");
+            }
+        }
+
+        /// <summary>The legacy MP4 file: the H.264 writer of the MP4 settings with the legacy encoders and muxer.</summary>
+        private void BuildMP4LegacyOutput()
+        {
+            bool legacyCodecs = this.MP4_LegacyCodecs;
+            this.MP4_LegacyCodecs = true;
+            try
+            {
+                this.refresh_H264();
+            }
+            finally
+            {
+                this.MP4_LegacyCodecs = legacyCodecs;
+            }
+        }
+
+        /// <summary>The settings as XML (Settings_Save writes them): the Slave's public settings, serialized.</summary>
+        private object SettingsSave() => ObjectToXmlString(this);
+
+        /// <summary>The encryptor's end goes to the OnStop handlers, as a conversion's does.</summary>
+        private void FastEncrypt_OnComplete(object sender, VideoEditStopEventArgs e) => this.TsIJxpHeq6?.Invoke(this, e);
+
+        private static string GetNoSourcesMessage() => Resources.Resources.Input_files_not_found;
+
+        private static string GetMediaControlMessage() => Resources.Resources.Unable_to_query_IMediaControl_interface;
+
+        /// <summary>Messages of the start (Slave.27), from the resources.</summary>
+        private sealed class ErrorMessages
+        {
+            internal static readonly ErrorMessages Default = new ErrorMessages();
+
+            internal string TimelineGroupNotCreated() => Resources.Resources.timeline_group_is_null;
+
+            internal string VideoOutputPinNotFound() => Resources.Resources.Video_stream_not_found;
+
+            internal string VideoRendererConnectFailed() => Resources.Resources.Unable_to_connect_video_renderer;
+
+            internal string MediaEventNotAvailable() => Resources.Resources.Unable_to_query_IMediaEventEx_interface;
+        }
+
+        /// <summary>The LITE edition's refusal of outputs other than AVI (Start): a hidden string, "#" + its name.</summary>
+        private static string log_LITE_02() => "#" + nameof(log_LITE_02);
+
+        #endregion
+
         #region Inputs (Slave.36's Input_Add* methods)
 
         /// <summary>
@@ -218,6 +437,8 @@ namespace VisioForge.Controls.VideoEdit
             Release(ref this.Ovr93a3xXc);
             Release(ref this.WRD9Nc1NUN);
             Release(ref this.NRO9DJXPKT);
+            Release(ref this.ndiSender);
+            Release(ref this.asfWriter);
 
             ClearDesTrackList(this.tracks);
             if (this.timeline != null)
@@ -316,6 +537,5 @@ namespace VisioForge.Controls.VideoEdit
 
         private static object C09gBaWMbg97RnqkJyB() => "#" + nameof(C09gBaWMbg97RnqkJyB);
 
-        private static object cPj11mWGaT80DOmIyfd() => "#" + nameof(cPj11mWGaT80DOmIyfd);
     }
 }

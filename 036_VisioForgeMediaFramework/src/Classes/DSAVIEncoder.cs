@@ -462,7 +462,7 @@ namespace VisioForge.MediaFramework.Classes
         {
             switch (index)
             {
-                case 0: return this.AudioStreamEnabled1;
+                case 0: return true;
                 case 1: return this.AudioStreamEnabled2;
                 case 2: return this.AudioStreamEnabled3;
                 case 3: return this.AudioStreamEnabled4;

@@ -3,10 +3,13 @@ namespace VisioForge.MediaFramework.Classes
     using System;
 
     /// <summary>
-    /// Raised for each codec, multiplexer or writer filter the custom output adds (the editor's Slave reports them).
+    /// What the editor's Slave takes from the custom output: each codec, multiplexer or writer filter it adds
+    /// (OnFilterAdded), and the filter that writes the file (for the written position).
     /// </summary>
     public partial class DSCustomEncoder
     {
         public event EventHandler<FilterEventArgs> OnFilterAdded;
+
+        public DSSimpleBaseFilter dsDump => (DSSimpleBaseFilter)this.fileWriter ?? (DSSimpleBaseFilter)this.specialFileWriter ?? this.mux;
     }
 }

@@ -20,6 +20,9 @@ namespace VisioForge.MediaFramework.Classes
 
         public string DRMPassword { get => this.Encryption_Password; set => this.Encryption_Password = value; }
 
+        /// <summary>The muxer (the MP4 writer, encryptor or streaming sink), which the Slave reads for the written position.</summary>
+        public DSBaseFilter dsMux => this.muxer;
+
         public bool AudioStreamEnabled2 { get; set; }
 
         public bool AudioStreamEnabled3 { get; set; }
