@@ -256,9 +256,9 @@ namespace VisioForge.Controls.VideoEdit
                 // exists only records it.
                 if (dc8qrnPx0m != null)
                 {
-                    // The image goes through ChromaKey_SetImageFilename instead of a direct
+                    // The image goes through SetChromaKeyImageFilename instead of a direct
                     // property set, with dc8qrnPx0m passed in as the target.
-                    ChromaKey_SetImageFilename(dc8qrnPx0m, value);
+                    SetChromaKeyImageFilename(dc8qrnPx0m, value);
                 }
             }
         }

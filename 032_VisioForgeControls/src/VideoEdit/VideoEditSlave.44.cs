@@ -45,12 +45,12 @@ namespace VisioForge.Controls.VideoEdit
                         }
                     }
 
-                    // No entry with this id exists, so a new one is built. VideoEffectInit fills
+                    // No entry with this id exists, so a new one is built. SetDefaultVideoEffectSettings fills
                     // in the fields this method does not set.
                     if (!current_effect_found)
                     {
                         var new_effect = new VFMFPVideoEffect();
-                        VideoEffectInit(ref new_effect);
+                        SetDefaultVideoEffectSettings(ref new_effect);
 
                         new_effect.Enabled = enabled;
                         new_effect.StartTime = startTime;
@@ -107,7 +107,7 @@ namespace VisioForge.Controls.VideoEdit
                     if (!current_effect_found)
                     {                   
                         var new_effect = new VFMFPVideoEffect();
-                        VideoEffectInit(ref new_effect);
+                        SetDefaultVideoEffectSettings(ref new_effect);
                         
                         new_effect.Enabled = enabled;
                         new_effect.StartTime = startTime;
@@ -157,7 +157,7 @@ namespace VisioForge.Controls.VideoEdit
                     if (!current_effect_found)
                     {
                         var new_effect = new VFMFPVideoEffect();
-                        VideoEffectInit(ref new_effect);
+                        SetDefaultVideoEffectSettings(ref new_effect);
                         
                         new_effect.Enabled = enabled;
                         new_effect.StartTime = startTime;
@@ -211,7 +211,7 @@ namespace VisioForge.Controls.VideoEdit
                     if (!current_effect_found)
                     {
                         var new_effect = new VFMFPVideoEffect();
-                        VideoEffectInit(ref new_effect);
+                        SetDefaultVideoEffectSettings(ref new_effect);
                         
                         new_effect.Enabled = enabled;
                         new_effect.StartTime = startTime;
@@ -277,7 +277,7 @@ namespace VisioForge.Controls.VideoEdit
                     if (!current_effect_found)
                     {
                         var new_effect = new VFMFPVideoEffect();
-                        VideoEffectInit(ref new_effect);
+                        SetDefaultVideoEffectSettings(ref new_effect);
                         
                         new_effect.Enabled = enabled;
                         new_effect.StartTime = startTime;
@@ -365,9 +365,9 @@ namespace VisioForge.Controls.VideoEdit
                     if (!current_effect_found)
                     {
                         // A new entry made here gets no explicit time range. StartTime and
-                        // StopTime stay as VideoEffectInit left them.
+                        // StopTime stay as SetDefaultVideoEffectSettings left them.
                         var new_effect = new VFMFPVideoEffect();
-                        VideoEffectInit(ref new_effect);
+                        SetDefaultVideoEffectSettings(ref new_effect);
                         
                         new_effect.Enabled = enabled;
                         new_effect.Type = VFVideoEffectType.DenoiseCAST;

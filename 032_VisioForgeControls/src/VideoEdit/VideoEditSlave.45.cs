@@ -51,8 +51,8 @@ namespace VisioForge.Controls.VideoEdit
                         ve.ImageLogo.ColorKey = Color.Black;
                         ve.ImageLogo.UseColorKey = false;
 
-                        ve.ImageLogo.X = x;
-                        ve.ImageLogo.Y = y;
+                        ve.ImageLogo.X = (int)x;
+                        ve.ImageLogo.Y = (int)y;
                         ve.ImageLogo.Filename = filename;
 
                         ve.ImageLogo.StretchMode = VFVideoEffectStretchMode.mvesmResize;
@@ -67,9 +67,9 @@ namespace VisioForge.Controls.VideoEdit
                 if (!TryToFind)
                 {
                     VFMFPVideoEffect ve2 = new VFMFPVideoEffect();
-                    // WlHltmMIXF runs before any field is set, so every assignment below takes
+                    // SetDefaultVideoEffectSettings runs before any field is set, so every assignment below takes
                     // precedence over what it leaves in ve2.
-                    WlHltmMIXF(ref ve2);
+                    SetDefaultVideoEffectSettings(ref ve2);
 
                     ve2.StartTime = startTime;
                     ve2.StopTime = stopTime;
@@ -135,8 +135,8 @@ namespace VisioForge.Controls.VideoEdit
                         ve.StopTime = stopTime;
                         ve.Type = VFVideoEffectType.mvptImage;
 
-                        ve.ImageLogo.X = x;
-                        ve.ImageLogo.Y = y;
+                        ve.ImageLogo.X = (int)x;
+                        ve.ImageLogo.Y = (int)y;
 
                         // The file name is stored even when a bitmap is also given, so the effect
                         // holds both.
@@ -164,7 +164,7 @@ namespace VisioForge.Controls.VideoEdit
                                 // must be freed with Marshal.FreeCoTaskMem when no longer needed.
                                 // The size is Height rows of the 24-bit row stride.
                                 ve.ImageLogo.Bitmap = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(bitmap.Height * ImageHelper.GetStrideRGB24(bitmap.Width));
-                                ImageHelper.BitmapToIntPtr(bitmap, ve.ImageLogo.Bitmap);
+                                ImageHelper.BitmapToIntPtr(bitmap, ve.ImageLogo.Bitmap, bitmap.Width, bitmap.Height, bitmap.PixelFormat);
                             }
                             else
                             if (bitmap.PixelFormat == System.Drawing.Imaging.PixelFormat.Format32bppArgb)
@@ -174,7 +174,7 @@ namespace VisioForge.Controls.VideoEdit
                                 // Same ownership rule as the 24-bit branch; here each row uses the
                                 // 32-bit stride.
                                 ve.ImageLogo.Bitmap = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(bitmap.Height * ImageHelper.GetStrideRGB32(bitmap.Width));
-                                ImageHelper.BitmapToIntPtr(bitmap, ve.ImageLogo.Bitmap);
+                                ImageHelper.BitmapToIntPtr(bitmap, ve.ImageLogo.Bitmap, bitmap.Width, bitmap.Height, bitmap.PixelFormat);
                             }
                             else
                             {
@@ -198,7 +198,7 @@ namespace VisioForge.Controls.VideoEdit
                 if (!TryToFind)
                 {
                     VFMFPVideoEffect ve2 = new VFMFPVideoEffect();
-                    WlHltmMIXF(ref ve2);
+                    SetDefaultVideoEffectSettings(ref ve2);
 
                     ve2.StartTime = startTime;
                     ve2.StopTime = stopTime;
@@ -225,7 +225,7 @@ namespace VisioForge.Controls.VideoEdit
                             ve2.ImageLogo.BitmapDepth = 4;
 
                             ve2.ImageLogo.Bitmap = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(bitmap.Height * ImageHelper.GetStrideRGB32(bitmap.Width));
-                            ImageHelper.BitmapToIntPtr(bitmap, ve2.ImageLogo.Bitmap);
+                            ImageHelper.BitmapToIntPtr(bitmap, ve2.ImageLogo.Bitmap, bitmap.Width, bitmap.Height, bitmap.PixelFormat);
                         }
                         else
                         if (bitmap.PixelFormat == System.Drawing.Imaging.PixelFormat.Format24bppRgb)
@@ -233,7 +233,7 @@ namespace VisioForge.Controls.VideoEdit
                             ve2.ImageLogo.BitmapDepth = 3;
 
                             ve2.ImageLogo.Bitmap = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(bitmap.Height * ImageHelper.GetStrideRGB24(bitmap.Width));
-                            ImageHelper.BitmapToIntPtr(bitmap, ve2.ImageLogo.Bitmap);
+                            ImageHelper.BitmapToIntPtr(bitmap, ve2.ImageLogo.Bitmap, bitmap.Width, bitmap.Height, bitmap.PixelFormat);
                         }
                         else
                         {
@@ -342,7 +342,7 @@ namespace VisioForge.Controls.VideoEdit
                 if (!TryToFind)
                 {
                     VFMFPVideoEffect ve2 = new VFMFPVideoEffect();
-                    WlHltmMIXF(ref ve2);
+                    SetDefaultVideoEffectSettings(ref ve2);
 
                     ve2.StartTime = startTime;
                     ve2.StopTime = stopTime;
@@ -352,7 +352,7 @@ namespace VisioForge.Controls.VideoEdit
                     ve2.Enabled = enabled;
 
                     // TextLogo is not created here, so it must already be non-null after
-                    // construction and WlHltmMIXF. Otherwise the exception is caught below and no
+                    // construction and SetDefaultVideoEffectSettings. Otherwise the exception is caught below and no
                     // effect is added.
                     ve2.TextLogo.Text = text;
                     ve2.TextLogo.X = x;
@@ -426,7 +426,7 @@ namespace VisioForge.Controls.VideoEdit
                 if (!TryToFind)
                 {
                     VFMFPVideoEffect ve2 = new VFMFPVideoEffect();
-                    WlHltmMIXF(ref ve2);
+                    SetDefaultVideoEffectSettings(ref ve2);
 
                     ve2.StartTime = startTime;
                     ve2.StopTime = stopTime;

@@ -290,9 +290,9 @@ namespace VisioForge.Controls.VideoEdit
                     if (!overwrite)
                     {
                         vfmfpVideoEffect = new VFMFPVideoEffect();
-                        // These assignments come after InitVideoEffect, so their values win over
+                        // These assignments come after SetDefaultVideoEffectSettings, so their values win over
                         // anything it sets. Fields not assigned here keep whatever it leaves.
-                        InitVideoEffect(ref vfmfpVideoEffect);
+                        SetDefaultVideoEffectSettings(ref vfmfpVideoEffect);
                         vfmfpVideoEffect.ID = id;
                         vfmfpVideoEffect.StartTime = startTime;
                         vfmfpVideoEffect.StopTime = stopTime;
@@ -352,7 +352,7 @@ namespace VisioForge.Controls.VideoEdit
 						return;
 					vfmfpVideoEffect = new VFMFPVideoEffect();
 					// Init runs first so the fields set below are the ones kept.
-					InitVideoEffect(ref vfmfpVideoEffect);
+					SetDefaultVideoEffectSettings(ref vfmfpVideoEffect);
 					vfmfpVideoEffect.ID = id;
 					vfmfpVideoEffect.StartTime = startTime;
 					vfmfpVideoEffect.StopTime = stopTime;
@@ -396,7 +396,7 @@ namespace VisioForge.Controls.VideoEdit
 							item.StopTime = stopTime;
 							item.Enabled = enabled;
 							// ValueD1 is not touched here. An overwritten entry keeps its previous
-							// ValueD1, and a new one keeps what InitVideoEffect left.
+							// ValueD1, and a new one keeps what SetDefaultVideoEffectSettings left.
 							item.Type = VFVideoEffectType.FilterBlue;
 							// The range bounds go in ValueI1 (min) and ValueI2 (max). Their order
 							// is not checked, so min greater than max is stored as given.
@@ -409,7 +409,7 @@ namespace VisioForge.Controls.VideoEdit
 					if (overwrite)
 						return;
 					vfmfpVideoEffect = new VFMFPVideoEffect();
-					InitVideoEffect(ref vfmfpVideoEffect);
+					SetDefaultVideoEffectSettings(ref vfmfpVideoEffect);
 					vfmfpVideoEffect.ID = id;
 					vfmfpVideoEffect.StartTime = startTime;
 					vfmfpVideoEffect.StopTime = stopTime;

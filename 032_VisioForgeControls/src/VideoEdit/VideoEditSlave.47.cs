@@ -1,5 +1,6 @@
 using System;
 using VisioForge.MediaFramework;
+using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
 using VisioForge.Shared.MFP;
 
@@ -17,7 +18,7 @@ namespace VisioForge.Controls.VideoEdit
             try
             {
                 int i;
-                MFP.VFMFPVideoEffect e;
+                VFMFPVideoEffect e;
                 bool exist = false;
 
                 if (DFo9nx7GU6.Count != 0)
@@ -49,10 +50,10 @@ namespace VisioForge.Controls.VideoEdit
                 // id never appends a second one.
                 if (!exist)
                 {
-                    MFP.VFMFPVideoEffect new_effect = new MFP.VFMFPVideoEffect();
-                    // InitEffect runs before any field is set, so the values passed to this method
+                    VFMFPVideoEffect new_effect = new VFMFPVideoEffect();
+                    // SetDefaultVideoEffectSettings runs before any field is set, so the values passed to this method
                     // are the last ones written.
-                    InitEffect(ref new_effect);
+                    SetDefaultVideoEffectSettings(ref new_effect);
                     new_effect.ID = id;
                     new_effect.Type = VFVideoEffectType.FilterRed;
                     new_effect.StartTime = startTime;
@@ -83,7 +84,7 @@ namespace VisioForge.Controls.VideoEdit
             try
             {
                 int i;
-                MFP.VFMFPVideoEffect e;
+                VFMFPVideoEffect e;
                 bool exist = false;
 
                 if (DFo9nx7GU6.Count != 0)
@@ -110,8 +111,8 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (!exist)
                 {
-                    MFP.VFMFPVideoEffect new_effect = new MFP.VFMFPVideoEffect();
-                    InitEffect(ref new_effect);
+                    VFMFPVideoEffect new_effect = new VFMFPVideoEffect();
+                    SetDefaultVideoEffectSettings(ref new_effect);
                     new_effect.ID = id;
                     new_effect.Type = VFVideoEffectType.FilterGreen;
                     new_effect.StartTime = startTime;
@@ -140,7 +141,7 @@ namespace VisioForge.Controls.VideoEdit
             try
             {
                 int i;
-                MFP.VFMFPVideoEffect e;
+                VFMFPVideoEffect e;
                 bool exist = false;
 
                 if (DFo9nx7GU6.Count != 0)
@@ -167,8 +168,8 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (!exist)
                 {
-                    MFP.VFMFPVideoEffect new_effect = new MFP.VFMFPVideoEffect();
-                    InitEffect(ref new_effect);
+                    VFMFPVideoEffect new_effect = new VFMFPVideoEffect();
+                    SetDefaultVideoEffectSettings(ref new_effect);
                     new_effect.ID = id;
                     new_effect.Type = VFVideoEffectType.FilterMarble;
                     new_effect.StartTime = startTime;
@@ -196,7 +197,7 @@ namespace VisioForge.Controls.VideoEdit
             try
             {
                 int i;
-                MFP.VFMFPVideoEffect e;
+                VFMFPVideoEffect e;
                 bool exists = false;
 
                 for (i = 0; i < this.DFo9nx7GU6.Count; i++)
@@ -219,8 +220,8 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (!exists)
                 {
-                    MFP.VFMFPVideoEffect new_effect = new MFP.VFMFPVideoEffect();
-                    InitEffect(ref new_effect);
+                    VFMFPVideoEffect new_effect = new VFMFPVideoEffect();
+                    SetDefaultVideoEffectSettings(ref new_effect);
                     new_effect.ID = id;
                     new_effect.Type = VFVideoEffectType.FilterShake;
                     new_effect.StartTime = startTime;
@@ -246,7 +247,7 @@ namespace VisioForge.Controls.VideoEdit
             try
             {
                 int i;
-                MFP.VFMFPVideoEffect e;
+                VFMFPVideoEffect e;
                 bool exists = false;
 
                 for (i = 0; i < DFo9nx7GU6.Count; i++)
@@ -273,8 +274,8 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (!exists)
                 {
-                    MFP.VFMFPVideoEffect new_effect = new MFP.VFMFPVideoEffect();
-                    InitEffect(ref new_effect);
+                    VFMFPVideoEffect new_effect = new VFMFPVideoEffect();
+                    SetDefaultVideoEffectSettings(ref new_effect);
                     new_effect.ID = id;
                     new_effect.Type = VFVideoEffectType.Zoom;
                     new_effect.StartTime = startTime;
@@ -303,7 +304,7 @@ namespace VisioForge.Controls.VideoEdit
             try
             {
                 int i;
-                MFP.VFMFPVideoEffect e;
+                VFMFPVideoEffect e;
                 bool exists = false;
                 for (i = 0; i < DFo9nx7GU6.Count; i++)
                 {
@@ -327,8 +328,8 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (!exists)
                 {
-                    MFP.VFMFPVideoEffect new_effect = new MFP.VFMFPVideoEffect();
-                    InitEffect(ref new_effect);
+                    VFMFPVideoEffect new_effect = new VFMFPVideoEffect();
+                    SetDefaultVideoEffectSettings(ref new_effect);
                     new_effect.ID = id;
                     new_effect.Type = VFVideoEffectType.Rotate;
                     new_effect.StartTime = startTime;
@@ -357,7 +358,7 @@ namespace VisioForge.Controls.VideoEdit
             try
             {
                 int i;
-                MFP.VFMFPVideoEffect e;
+                VFMFPVideoEffect e;
 
                 bool exists = false;
                 // Only exactly zero is refused; negative stop times or a stop time before the
@@ -399,8 +400,8 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (!exists)
                 {
-                    MFP.VFMFPVideoEffect new_effect = new MFP.VFMFPVideoEffect();
-                    InitEffect(ref new_effect);
+                    VFMFPVideoEffect new_effect = new VFMFPVideoEffect();
+                    SetDefaultVideoEffectSettings(ref new_effect);
                     new_effect.ID = id;
                     new_effect.Type = VFVideoEffectType.Pan;
                     new_effect.StartTime = startTime;

@@ -29,7 +29,7 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         internal static void CopyBitmapToIntPtr(Bitmap bitmap, IntPtr buffer)
         {
-            ImageHelper.BitmapToIntPtr(bitmap, buffer);
+            ImageHelper.BitmapToIntPtr(bitmap, buffer, bitmap.Width, bitmap.Height, bitmap.PixelFormat);
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace VisioForge.Controls.VideoEdit
 
         private static class RuntimeGuard
         {
-            private static readonly int[] TrueEntries = { 1220, 1332, 1420, 1424, 1516, 1532 };
+            private static readonly int[] TrueEntries = { 1220, 1332, 1420, 1424, 1476, 1516, 1532 };
 
             internal static bool Check(int entry) => System.Array.IndexOf(TrueEntries, entry) >= 0;
         }

@@ -22,6 +22,18 @@ namespace VisioForge.Controls.VideoEdit
             this.OnFilterCreated(e.Filter, e.Name, e.CLSID);
         }
 
+        /// <summary>
+        /// The obfuscator's constant predicate under the name the video effect setters (Slave.44) give it: the same
+        /// entries as <see cref="RuntimeGuard"/>, answering so that each setter's body runs.
+        /// </summary>
+        private static class AntiCrackProtection
+        {
+            internal static class antiCrack
+            {
+                internal static bool GetModuleStatus(int entry) => RuntimeGuard.Check(entry);
+            }
+        }
+
         #region Steps of the start (StartProcessing) that no piece holds
 
         /// <summary>The NDI sender of the preview's network streaming (AddNetworkStreamingNDI).</summary>
