@@ -82,8 +82,8 @@ namespace VisioForge.Controls.VideoEdit
                     // carries only the values listed here.
                     ve2.ImageLogo = new VFMFPVideoEffect.ImageLogoSettings
                     {
-                        X = x,
-                        Y = y,
+                        X = (int)x,
+                        Y = (int)y,
                         Filename = filename,
                         StretchMode = VFVideoEffectStretchMode.mvesmResize,
                         TranspLevel = 0,
@@ -209,8 +209,8 @@ namespace VisioForge.Controls.VideoEdit
 
                     ve2.ImageLogo = new VFMFPVideoEffect.ImageLogoSettings
                     {
-                        X = x,
-                        Y = y,
+                        X = (int)x,
+                        Y = (int)y,
                         Filename = filename,
                         StretchMode = VFVideoEffectStretchMode.mvesmResize,
                         TranspLevel = transparencyLevel,

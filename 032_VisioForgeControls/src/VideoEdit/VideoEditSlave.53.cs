@@ -59,7 +59,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetEventWorkerMediaEventEx(object e, object o)
         {
-            ((global::VisioForge.MediaFramework.VFEventWorker)e).MediaEventEx = (global::DirectShowLib.IMediaEventEx)o;
+            ((global::VisioForge.MediaFramework.Classes.VFEventWorker)e).MediaEventEx = (global::DirectShowLib.IMediaEventEx)o;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -75,7 +75,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetEventWorkerMediaEventEx(object e)
         {
-            return ((global::VisioForge.MediaFramework.VFEventWorker)e).MediaEventEx;
+            return ((global::VisioForge.MediaFramework.Classes.VFEventWorker)e).MediaEventEx;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -205,7 +205,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void AssignGraphCallbacksToGraph(object e, object o)
         {
-            ((global::VisioForge.MediaFramework.Classes.VFGraphCallbacks)e).AssignToGraph((global::DirectShowLib.IFilterGraph2)o);
+            ((global::VisioForge.MediaFramework.VFGraphCallbacks)e).AssignToGraph((global::DirectShowLib.IFilterGraph2)o);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -557,13 +557,13 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int GetEffectStartTime(object e)
         {
-            return ((VisioForge.Shared.MFP.BaseEffectNet)e).StartTime;
+            return (int)((VisioForge.MediaFramework.Classes.VFMFPVideoEffect)e).StartTime;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int GetEffectStopTime(object e)
         {
-            return ((VisioForge.Shared.MFP.BaseEffectNet)e).StopTime;
+            return (int)((VisioForge.MediaFramework.Classes.VFMFPVideoEffect)e).StopTime;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -645,7 +645,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool IsEffectEnabled(object e)
         {
-            return ((VisioForge.Shared.MFP.BaseEffectNet)e).Enabled;
+            return ((VisioForge.MediaFramework.Classes.VFMFPVideoEffect)e).Enabled;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -663,7 +663,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ProcessVideoEffect(object e, global::System.IntPtr o, int q, int v, object x, int y)
         {
-            ((VisioForge.Shared.MFP.MFPVideoEffectsProcessor)e).Process(o, q, v, (VisioForge.MediaFramework.Classes.VFMFPVideoEffect)x, y);
+            ((VisioForge.Shared.MFP.MFPVideoEffectsProcessor)e).Process(o, q, v, VisioForge.Shared.MFP.ImageHelper.GetStrideRGB24(q), (VisioForge.MediaFramework.Classes.VFMFPVideoEffect)x, System.TimeSpan.FromMilliseconds(y), 0);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

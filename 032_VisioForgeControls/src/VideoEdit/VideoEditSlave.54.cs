@@ -580,7 +580,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static Object TrimText(Object e)
         {
-            return MyTrim((String)e);
+            return ((String)e).Trim();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -613,7 +613,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static Byte ComputeByteProxy(Int64 e, Byte o, Byte q, Byte v)
         {
-            return ComputeByte(e, o, q, v);
+            return ComputeCheckByte(e, o, q, v);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -681,13 +681,13 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetEffectID(Object e, Int32 o)
         {
-            ((BaseEffectNet)e).ID = o; return;
+            ((VFMFPVideoEffect)e).ID = o; return;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetEffectEnabled(Object e, Boolean o)
         {
-            ((BaseEffectNet)e).Enabled = o; return;
+            ((VFMFPVideoEffect)e).Enabled = o; return;
         }
 
         /// <summary>
@@ -697,19 +697,19 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetEffectStopTime(Object e, Int32 o)
         {
-            ((BaseEffectNet)e).StopTime = o; return;
+            ((VFMFPVideoEffect)e).StopTime = o; return;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static Int32 GetEffectID(Object e)
         {
-            return ( ( BaseEffectNet ) e ).ID;
+            return ( ( VFMFPVideoEffect ) e ).ID;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetEffectStartTime(Object e, Int32 o)
         {
-            ((BaseEffectNet)e).StartTime = o; return;
+            ((VFMFPVideoEffect)e).StartTime = o; return;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

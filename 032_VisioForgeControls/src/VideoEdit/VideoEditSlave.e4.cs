@@ -523,6 +523,27 @@ namespace VisioForge.Controls.VideoEdit
 
         #endregion
 
+        /// <summary>
+        /// The hidden strings Slave.54's GetUtilsObject proxies read (their holder, as the readable pieces name it):
+        /// each getter gives "#" + its name, as the hidden-string getters do.
+        /// </summary>
+        private static class Utils
+        {
+            internal static object GetObject1() => "#" + nameof(GetObject1);
+
+            internal static object GetObject2() => "#" + nameof(GetObject2);
+
+            internal static object GetObject3() => "#" + nameof(GetObject3);
+
+            internal static object GetObject4() => "#" + nameof(GetObject4);
+
+            internal static object GetObject5() => "#" + nameof(GetObject5);
+
+            internal static object GetObject6() => "#" + nameof(GetObject6);
+
+            internal static object GetObject7() => "#" + nameof(GetObject7);
+        }
+
         // Call proxies of hidden strings that no readable proxy names (Slave.23/24 log them): each gives "#" + its
         // name, as the hidden-string getters do.
         private static object OYR4brW8TuwQAZot2eO() => "#" + nameof(OYR4brW8TuwQAZot2eO);
