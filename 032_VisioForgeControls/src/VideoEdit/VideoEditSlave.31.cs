@@ -51,7 +51,7 @@ public sealed partial class VideoEditSlave : IDisposable
 
             if (QualityLevel > 0)
             {
-                this.textOverlay.Draw(120, 30, o.Buffer, width, height, 0, 0);
+                MFP.Draw_RGB24OnRGB24S(this.WLqJJYSgvc, 120, 30, ImageHelper.GetStrideRGB24(120), o.Buffer, width, height, ImageHelper.GetStrideRGB24(width), 0, 0);
             }
 
             if (this.bitmapOverlay != null)
@@ -61,7 +61,7 @@ public sealed partial class VideoEditSlave : IDisposable
 
             if (this.Bitmap_Effect_Manager != null && this.Video_Effects_Enabled)
             {
-                for (int i = 0; i < this.Video_Effects.Length; i++)
+                for (int i = 0; i < this.Video_Effects.Count; i++)
                 {
                     if (this.Video_Effects[i].Enabled)
                     {
@@ -77,7 +77,7 @@ public sealed partial class VideoEditSlave : IDisposable
                             {
                                 // Passes the frame start back in milliseconds, e.g. 35,000,000 /
                                 // 10000 = 3500.
-                                this.Bitmap_Effect_Manager.start_Effect_direct_Video(o.Buffer, width, height, this.Video_Effects[i], (int)(o.StartTime / (long)10000));
+                                this.Bitmap_Effect_Manager.Process(o.Buffer, width, height, ImageHelper.GetStrideRGB24(width), this.Video_Effects[i], TimeSpan.FromMilliseconds((int)(o.StartTime / (long)10000)), 0);
                             }
                             catch
                             {
@@ -120,26 +120,26 @@ public sealed partial class VideoEditSlave : IDisposable
             }
 
             // Past this point only host events remain.
-            if (this.OnVideoFrameBitmap == null && this.OnVideoFrameBuffer == null && this.OnVideoFrameBuffer2 == null)
+            if (this.MrqJjfHl6J == null && this.icDJIZXWKA == null && this.OnVideoFrameBuffer2 == null)
             {
                 return;
             }
 
-            if (this.OnVideoFrameBuffer != null)
+            if (this.icDJIZXWKA != null)
             {
                 bool disposed = false;
                 var veBuffer = new VideoFrameBufferEventArgs(ref this.FrameCurrentBuffer, width, height, pixelformat, o.StartTime, o.StopTime, ref disposed, string.Empty);
-                this.OnVideoFrameBuffer(this, veBuffer);
+                this.icDJIZXWKA(this, veBuffer);
 
                 // Changes reach the output only when the handler sets Updated. The write-back
                 // copies BufferLen bytes, so the array must still be at least that long.
-                if (veBuffer.Updated)
+                if (veBuffer.UpdateData)
                 {
                     Marshal.Copy(this.FrameCurrentBuffer, 0, o.Buffer, o.BufferLen);
                 }
             }
 
-            if (this.OnVideoFrameBitmap != null)
+            if (this.MrqJjfHl6J != null)
             {
                 try
                 {
@@ -162,7 +162,7 @@ public sealed partial class VideoEditSlave : IDisposable
                     bool disposed = false;
 
                     var veBitmap = new VideoFrameBitmapEventArgs(ref this.FrameCurrent, ref disposed, o.StartTime, o.StopTime, string.Empty);
-                    this.OnVideoFrameBitmap(this, veBitmap);
+                    this.MrqJjfHl6J(this, veBitmap);
 
                     if (veBitmap.UpdateData)
                     {
@@ -195,7 +195,7 @@ public sealed partial class VideoEditSlave : IDisposable
                     ref this.FrameCurrentBuffer, width, height, pixelformat, o.StartTime, o.StopTime, ref disposed, string.Empty);
                 this.OnVideoFrameBuffer2(this, veBuffer);
 
-                if (veBuffer.Updated)
+                if (veBuffer.UpdateData)
                 {
                     Marshal.Copy(this.FrameCurrentBuffer, 0, o.Buffer, o.BufferLen);
                 }
@@ -484,7 +484,7 @@ public sealed partial class VideoEditSlave : IDisposable
         this.sampleGrabberLite.DropFrames = this.MotionDetection_DropFrames_Enabled;
         this.sampleGrabberLite.DropFramesThreshold = this.MotionDetection_DropFrames_Threshold;
         this.sampleGrabberLite.LinesY = this.MotionDetection_Matrix_Height;
-        this.sampleGrabberLite.LinesX = this.MotionDetection_Matrix_Width;
+        this.sampleGrabberLite.MatrixX = this.MotionDetection_Matrix_Width;
         this.sampleGrabberLite.FrameInterval = this.MotionDetection_FrameInterval;
     }
 

@@ -252,7 +252,7 @@ namespace VisioForge.Controls.VideoEdit
         private DirectShowLib.IPin audioOutPin;
         private VisioForge.MediaFramework.Classes.DSInfTee audioTee;
         private ref DSAVIEncoder aviOutput => ref this.nI19IDZpDY;
-        private object bitmapOverlay;
+        private Bitmap bitmapOverlay;
         private bool c2o4Ht9Zxl;
         private int c4wq5PNS5Q;
         private ref IRenderEngine cAA9sQtEny => ref this.renderEngine;

@@ -24,6 +24,6 @@ namespace VisioForge.Controls.VideoEdit
         public int Frame_CurrentWidth { get; set; }
         public DSH264CUDAEncoder H264_CUDA_encoder { get; set; }
         public System.Threading.Thread Trim_Thread { get; set; }
-        public object Video_Effects { get; set; }
+        public List<VFMFPVideoEffect> Video_Effects => this.DFo9nx7GU6;
     }
 }

@@ -1,10 +1,13 @@
 // Members of VideoEditSlave that Slave 19-55 call and no piece declared (group e4), written from their uses.
 using System;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using DirectShowLib;
 using Microsoft.Win32;
 using VisioForge.MediaFramework.Classes;
+using VisioForge.Shared.MFP;
 using VisioForge.Types;
 
 namespace VisioForge.Controls.VideoEdit
@@ -66,8 +69,9 @@ namespace VisioForge.Controls.VideoEdit
         }
 
         /// <summary>
-        /// The video effects stage (DSVideoEffectsPro) on the chain: its 24-bit frames go to OnNotifyBuffer, its 32-bit
-        /// ones to OnNotifyBuffer2 (Slave.31); the chain goes on from its output.
+        /// The video effects filter (DSVideoEffectsPro) in the chain, its own effects on when Video_Effects_Enabled;
+        /// the frames reach the Slave through the sample grabber that follows (AddSampleGrabber), so the filter
+        /// hands none itself.
         /// </summary>
         private void AddVideoEffects()
         {
@@ -78,11 +82,7 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            SetVideoEffectsProEnabled(this.J3c9TIBmA0, this.Video_Effects_Enabled, false, false, true, true);
-            this.J3c9TIBmA0.OnBufferEvent24 -= this.OnNotifyBuffer;
-            this.J3c9TIBmA0.OnBufferEvent24 += this.OnNotifyBuffer;
-            this.J3c9TIBmA0.OnBufferEvent32 -= this.OnNotifyBuffer2;
-            this.J3c9TIBmA0.OnBufferEvent32 += this.OnNotifyBuffer2;
+            SetVideoEffectsProEnabled(this.J3c9TIBmA0, this.Video_Effects_Enabled, false, false, false, false);
             if (this.J3c9TIBmA0.ConnectIn(this.eAG9fUyaVX, this.arp9LLYTwg, false, false, null) != 0)
             {
                 Cwrq9A2HZC.Error("Unable to connect video effects filter.");
@@ -250,6 +250,33 @@ namespace VisioForge.Controls.VideoEdit
 
         /// <summary>The LITE edition's refusal of outputs other than AVI (Start): a hidden string, "#" + its name.</summary>
         private static string log_LITE_02() => "#" + nameof(log_LITE_02);
+
+        #endregion
+
+        #region The other frame handler's names (Slave.31)
+
+        private NLog.Logger Log => logger;
+
+        private MFPVideoEffectsProcessor Bitmap_Effect_Manager => this.aORqMaIkmJ;
+
+        private VFEventWorker FileNameProgressWorker => this.eventWorker;
+
+        /// <summary>Draws the overlay picture over the RGB24 frame at its top left corner.</summary>
+        private void ApplyBitmapOverlay(IntPtr frame)
+        {
+            using (var picture = this.bitmapOverlay.Clone(new Rectangle(0, 0, this.bitmapOverlay.Width, this.bitmapOverlay.Height), PixelFormat.Format24bppRgb))
+            {
+                var data = picture.LockBits(new Rectangle(0, 0, picture.Width, picture.Height), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
+                try
+                {
+                    MFP.Draw_RGB24OnRGB24S(data.Scan0, picture.Width, picture.Height, data.Stride, frame, this.Frame_CurrentWidth, this.Frame_CurrentHeight, ImageHelper.GetStrideRGB24(this.Frame_CurrentWidth), 0, 0);
+                }
+                finally
+                {
+                    picture.UnlockBits(data);
+                }
+            }
+        }
 
         #endregion
 
