@@ -283,30 +283,26 @@ namespace VisioForge.Controls.VideoEdit
         #region Inputs (Slave.36's Input_Add* methods)
 
         /// <summary>
-        /// An audio input: a file that can't be played is logged and skipped (Slave.25's AddAudioFile, the same
-        /// step of another version, is the model). Times are in milliseconds, -1: the whole file, after the
-        /// previous input.
+        /// An audio input (the same step as Slave.25's AddAudioFile of another version). Times are in milliseconds,
+        /// -1: the whole file, after the previous input.
         /// </summary>
         private void AddAudioStream(string filename, int fileBeginTime, int fileEndTime, int timelineInsertTime, string connectedVideoFile, int sourceStreamIndex, double rate, int targetStreamIndex)
         {
-            if (this.CanPlay(filename))
+            this.oCX9t5algf.Add(new VFStream
             {
-                this.oCX9t5algf.Add(new VFStream
-                {
-                    Filename = filename,
-                    FileBeginTime = fileBeginTime,
-                    FileEndTime = fileEndTime,
-                    TimelineInsertTime = timelineInsertTime,
-                    StreamType = VFVideoEditStreamType.Audio,
-                    ConnectedVideoFile = connectedVideoFile,
-                    StreamNumber = sourceStreamIndex,
-                    Rate = rate,
-                    TargetAudioStream = targetStreamIndex
-                });
-            }
+                Filename = filename,
+                FileBeginTime = fileBeginTime,
+                FileEndTime = fileEndTime,
+                TimelineInsertTime = timelineInsertTime,
+                StreamType = VFVideoEditStreamType.Audio,
+                ConnectedVideoFile = connectedVideoFile,
+                StreamNumber = sourceStreamIndex,
+                Rate = rate,
+                TargetAudioStream = targetStreamIndex
+            });
         }
 
-        /// <summary>A still image shown for <paramref name="duration"/> ms, with no playability check.</summary>
+        /// <summary>A still image shown for <paramref name="duration"/> ms.</summary>
         private void AddImageStream(string filename, int duration, int timelineInsertTime, VFVideoEditStretchMode stretchMode, double rate)
         {
             this.oCX9t5algf.Add(new VFStream
@@ -324,31 +320,17 @@ namespace VisioForge.Controls.VideoEdit
         /// <summary>A video input; its audio goes to output stream 0.</summary>
         private void AddVideoStream(string filename, int fileBeginTime, int fileEndTime, int timelineInsertTime, VFVideoEditStretchMode stretchMode, double rate)
         {
-            if (this.CanPlay(filename))
+            this.oCX9t5algf.Add(new VFStream
             {
-                this.oCX9t5algf.Add(new VFStream
-                {
-                    Filename = filename,
-                    FileBeginTime = fileBeginTime,
-                    FileEndTime = fileEndTime,
-                    TimelineInsertTime = timelineInsertTime,
-                    StreamType = VFVideoEditStreamType.Video,
-                    Stretch = stretchMode,
-                    Rate = rate,
-                    TargetAudioStream = 0
-                });
-            }
-        }
-
-        private bool CanPlay(string filename)
-        {
-            if (VisioForge.Tools.MediaInfo.MediaInfoNV.IsFilePlayable(filename, out VFFilePlaybackError error, out string errorText))
-            {
-                return true;
-            }
-
-            Cwrq9A2HZC.Error("VideoEdit: Cannot add file: " + filename + " (" + errorText + ")");
-            return false;
+                Filename = filename,
+                FileBeginTime = fileBeginTime,
+                FileEndTime = fileEndTime,
+                TimelineInsertTime = timelineInsertTime,
+                StreamType = VFVideoEditStreamType.Video,
+                Stretch = stretchMode,
+                Rate = rate,
+                TargetAudioStream = 0
+            });
         }
 
         #endregion
