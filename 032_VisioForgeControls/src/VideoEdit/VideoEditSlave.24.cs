@@ -28,7 +28,7 @@ namespace VisioForge.Controls.VideoEdit
             int hr;
             IAMTimelineComp composition;
 
-            ClearItems(pendingItems);
+            ClearDesTrackList(pendingItems);
 
             // Every clip gets its own track, even when clips overlap on the timeline.
             for (int i = 0; i < inputClips.Count; i++)
@@ -223,7 +223,7 @@ namespace VisioForge.Controls.VideoEdit
                         timelineObj_Color_Clip.SetStartStop(start, stop);
                         // Setting the ColorSource GUID makes this source generate a solid colour
                         // instead of reading a media file, so no media name is set.
-                        timelineObj_Color_Clip.SetSubObjectGUID(typeof(ColorSourceClass).GUID);
+                        timelineObj_Color_Clip.SetSubObjectGUID(typeof(ColorSource).GUID);
 
                         IPropertySetter prop = (IPropertySetter)new PropertySetter();
                         DexterParam param = new DexterParam();
@@ -412,7 +412,7 @@ namespace VisioForge.Controls.VideoEdit
 
                     timeline.CreateEmptyNode(out IAMTimelineObj timelineObj_Color_Clip, TimelineMajorType.Source);
                     timelineObj_Color_Clip.SetStartStop(start, stop);
-                    timelineObj_Color_Clip.SetSubObjectGUID(typeof(ColorSourceClass).GUID);
+                    timelineObj_Color_Clip.SetSubObjectGUID(typeof(ColorSource).GUID);
 
                     IPropertySetter prop = (IPropertySetter)new PropertySetter();
                     DexterParam param = new DexterParam();

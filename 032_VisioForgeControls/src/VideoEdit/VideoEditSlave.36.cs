@@ -340,7 +340,7 @@ namespace VisioForge.Controls.VideoEdit
                 // swallowed.
                 if (Status != VFVideoEditStatus.StopCalled)
                 {
-                    this.UpdateRendererSettings();
+                    this.InitScreen();
                     if (this.dsMainScreen != null)
                     {
                         this.dsMainScreen.UpdateRenderer(this.eAG9fUyaVX);
@@ -550,7 +550,7 @@ namespace VisioForge.Controls.VideoEdit
 					// Status becomes Running before Apply, so Progress reports a value while the
 					// graph is being built.
 					this.Status = VFVideoEditStatus.Running;
-					this.Apply();
+					this.StartProcessing();
 				}
 			}
 			catch (Exception ex)
@@ -589,7 +589,7 @@ namespace VisioForge.Controls.VideoEdit
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Test()
 		{
-			this.Filter_Supported_CUDA_H264_Encoder();
+			Filter_Supported_CUDA_H264_Encoder();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
