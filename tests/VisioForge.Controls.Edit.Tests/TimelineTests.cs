@@ -1,0 +1,111 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using VisioForge.Controls.VideoEdit;
+using VisioForge.Types;
+using VisioForge.Types.OutputFormat;
+using Xunit;
+
+/// <summary>
+/// The editor's timeline through VideoEditCore as a caller uses it: inputs added, a start in Convert mode (the
+/// unlicensed copy's notice acknowledged as a user would), and the length of the timeline it built (Duration).
+/// The inputs are WAV files, the media the stand-in media detector reads.
+/// </summary>
+public class TimelineTests : IDisposable
+{
+    private readonly string dir = Path.Combine(Path.GetTempPath(), "videoedit-" + Guid.NewGuid().ToString("N"));
+
+    private readonly VideoEditCore core = new VideoEditCore();
+
+    public TimelineTests()
+    {
+        Directory.CreateDirectory(dir);
+    }
+
+    public void Dispose()
+    {
+        core.Dispose();
+        Directory.Delete(dir, true);
+    }
+
+    [Fact]
+    public void AudioInputs_FollowOneAnotherOnTheTimeline()
+    {
+        Assert.True(core.Input_AddAudioFile(Wav("a.wav", 1.0)));
+        Assert.True(core.Input_AddAudioFile(Wav("b.wav", 1.5)));
+
+        Convert();
+
+        Assert.Equal(TimeSpan.FromSeconds(2.5), core.Duration());
+    }
+
+    [Fact]
+    public void AudioInput_WithAConnectedVideoFile_TakesThatFilesLength()
+    {
+        Assert.True(core.Input_AddAudioFile(Wav("voice.wav", 1.0), Wav("scene.wav", 2.0)));
+        Assert.True(core.Input_AddAudioFile(Wav("music.wav", 0.5)));
+
+        Convert();
+
+        Assert.Equal(TimeSpan.FromSeconds(2.5), core.Duration());
+    }
+
+    [Fact]
+    public void MissingInput_IsRefusedAndLeavesNoGapOnTheTimeline()
+    {
+        Assert.True(core.Input_AddAudioFile(Wav("a.wav", 1.0)));
+        Assert.False(core.Input_AddAudioFile(Path.Combine(dir, "missing.wav")));
+        Assert.True(core.Input_AddAudioFile(Wav("b.wav", 0.5)));
+
+        Convert();
+
+        Assert.Equal(TimeSpan.FromSeconds(1.5), core.Duration());
+    }
+
+    private void Convert()
+    {
+        core.CustomRedist_DisableDialog = true;
+        core.Mode = VFVideoEditMode.Convert;
+        core.Output_Format = new VFACMOutput();
+        core.Output_Filename = Path.Combine(dir, "out.wav");
+
+        using (var timer = new Timer { Interval = 100 })
+        {
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    form.Close();
+                    return;
+                }
+            };
+            timer.Start();
+            core.Start();
+        }
+    }
+
+    /// <summary>A silent 8 kHz mono 16-bit WAV file of the given length.</summary>
+    private string Wav(string name, double seconds)
+    {
+        string path = Path.Combine(dir, name);
+        int bytes = (int)(seconds * 8000) * 2;
+        using (var writer = new BinaryWriter(File.Create(path)))
+        {
+            writer.Write("RIFF".ToCharArray());
+            writer.Write(36 + bytes);
+            writer.Write("WAVEfmt ".ToCharArray());
+            writer.Write(16);
+            writer.Write((short)1);
+            writer.Write((short)1);
+            writer.Write(8000);
+            writer.Write(16000);
+            writer.Write((short)2);
+            writer.Write((short)16);
+            writer.Write("data".ToCharArray());
+            writer.Write(bytes);
+            writer.Write(new byte[bytes]);
+        }
+
+        return path;
+    }
+}
