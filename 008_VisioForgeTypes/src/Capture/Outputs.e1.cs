@@ -8,6 +8,8 @@ namespace VisioForge.Types.OutputFormat
 
         public string Custom_Audio_LanguageID { get; set; }
 
+        public byte Custom_Audio_Quality { get; set; }
+
         public int Custom_Video_Buffer_Size { get; set; }
 
         public string Custom_Video_Codec { get; set; }

@@ -40,11 +40,6 @@ namespace VisioForge.Types.OutputFormat
         public int BPS { get; set; }
     }
 
-    public partial class VFAnimatedGIFOutput
-    {
-        public double FrameRate { get; set; }
-    }
-
     public partial class VFCustomOutput
     {
         public int Audio_SampleRate { get; set; }
@@ -138,25 +133,6 @@ namespace VisioForge.Types.OutputFormat
         public byte Custom_Audio_PeakBufferSize { get; set; }
 
         public string Custom_Profile_Description { get; set; }
-
-        public string V8ProfileName { get; set; }
-    }
-
-    public partial class VFWMVOutput
-    {
-        public string Custom_Audio_Codec { get; set; }
-
-        public string Custom_Audio_LanguageID { get; set; }
-
-        public byte Custom_Audio_Quality { get; set; }
-
-        public int Custom_Video_Buffer_Size { get; set; }
-
-        public string Custom_Video_Codec { get; set; }
-
-        public byte Custom_Video_Peak_BufferSizeSeconds { get; set; }
-
-        public bool Custom_Video_StreamPresent { get; set; }
 
         public string V8ProfileName { get; set; }
     }

@@ -993,25 +993,10 @@ namespace VisioForge.Controls.VideoEdit
     }
 
     /// <summary>
-    /// The frame colour space of a pixel format and back.
+    /// The pixel format of a frame colour space (VideoEdit.Core's motion detector calls it on the frame).
     /// </summary>
-    internal static class RAWImageColorSpaceHelper
+    internal static class RAWImageColorSpaceExtensions
     {
-        public static RAWImageColorSpace ToColorSpace(PixelFormat pixelFormat)
-        {
-            switch (pixelFormat)
-            {
-                case PixelFormat.Format24bppRgb:
-                    return RAWImageColorSpace.RGB24;
-                case PixelFormat.Format32bppRgb:
-                case PixelFormat.Format32bppArgb:
-                case PixelFormat.Format32bppPArgb:
-                    return RAWImageColorSpace.RGB32;
-                default:
-                    return RAWImageColorSpace.None;
-            }
-        }
-
         public static PixelFormat ToPixelFormat(this RAWImageColorSpace colorSpace)
         {
             return colorSpace == RAWImageColorSpace.RGB32 ? PixelFormat.Format32bppRgb : PixelFormat.Format24bppRgb;

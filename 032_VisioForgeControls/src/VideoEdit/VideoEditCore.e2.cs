@@ -1,6 +1,5 @@
 // Members of VideoEditCore that pieces 23-33 (and 13, 15, 18, 19, 20 beside them) use and no piece declares: the
-// output format the job was started with, the handlers of the FFMPEG outputs and the AForge motion detector, the
-// effects list's lock, the obfuscator's call proxies of the audio sample grabbers (written as their uses show), and
+// handler of the AForge motion detector, the obfuscator's call proxies of the audio sample grabbers (written as their uses show), and
 // the message holders the pieces read, which forward to the resource strings (their names' text where none exists).
 namespace VisioForge.Controls.VideoEdit
 {
@@ -13,16 +12,6 @@ namespace VisioForge.Controls.VideoEdit
     public sealed partial class VideoEditCore
     {
         /// <summary>
-        /// Guards the video effects list while a frame is processed or the list is saved.
-        /// </summary>
-        private readonly object VW9dEmEWOQ = new object();
-
-        /// <summary>
-        /// The output format the job writes (set from Output_Format's type when the job starts).
-        /// </summary>
-        private VFVideoEditOutputFormat outputFormat;
-
-        /// <summary>
         /// Progress in percent, posted to the event worker from the sample grabbers' threads.
         /// </summary>
         private delegate void ProgressDelegate(int progress);
@@ -31,18 +20,6 @@ namespace VisioForge.Controls.VideoEdit
         /// Raised with the AForge motion detector's level, objects and grid (Motion_DetectionEx).
         /// </summary>
         public event EventHandler<AFMotionDetectionEventArgs> OnAForgeMotionDetection;
-
-        private VFVideoEditOutputFormat GetOutputFormat() => this.outputFormat;
-
-        private void SetOutputFormat(VFVideoEditOutputFormat format) => this.outputFormat = format;
-
-        /// <summary>
-        /// Passes an FFMPEG output's messages on to OnFFMPEGInfo.
-        /// </summary>
-        private void FFMPEG_OnInfo(object sender, FFMPEGInfoEventArgs e)
-        {
-            this.OnFFMPEGInfo?.Invoke(this, e);
-        }
 
         private void S9DcMJAcD(object sender, AFMotionDetectionEventArgs e)
         {
