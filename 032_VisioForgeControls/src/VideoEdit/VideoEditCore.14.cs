@@ -97,7 +97,7 @@ namespace VisioForge.Controls.VideoEdit
                     }
                     finally
                     {
-                        Marshal.ReleaseComObject(sourceObject);
+                        VisioForge.Shared.ComHelper.ReleaseComObject(sourceObject);
                     }
                 }
             }
@@ -198,7 +198,7 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (outputPin != null)
                 {
-                    Marshal.ReleaseComObject(outputPin);
+                    VisioForge.Shared.ComHelper.ReleaseComObject(outputPin);
                 }
             }
         }

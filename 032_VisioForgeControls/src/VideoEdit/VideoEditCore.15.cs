@@ -138,7 +138,7 @@ namespace VisioForge.Controls.VideoEdit
                     if (pin != null)
                     {
                         // The probe pin is released here on every path, because it is not kept.
-                        Marshal.ReleaseComObject(pin);
+                        VisioForge.Shared.ComHelper.ReleaseComObject(pin);
                     }
 
                     // Skip the error table for pins that were returned successfully.
