@@ -1,6 +1,10 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using DirectShowLib.DES;
+using VisioForge.Controls.VideoEdit.Timeline.Timeline;
 using VisioForge.Controls.VideoEdit;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
@@ -60,6 +64,27 @@ public class TimelineTests : IDisposable
         Convert();
 
         Assert.Equal(TimeSpan.FromSeconds(1.5), core.Duration());
+    }
+
+    [Fact]
+    public void Transition_WithNoVideoTrackUnderIt_IsLeftOutAndTheClipKeepsItsPlace()
+    {
+        Assert.True(core.Input_AddAudioFile(Wav("a.wav", 2.0)));
+        core.Video_Transition_Add(TimeSpan.FromSeconds(0.5), TimeSpan.FromSeconds(1.5), 1);
+
+        Convert();
+
+        var timeline = (DefaultTimeline)typeof(VideoEditCore).GetField("editTimeline", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(core);
+        timeline.Timeline.GetGroupCount(out int groups);
+        Assert.Equal(1, groups);
+        timeline.Timeline.GetGroup(out IAMTimelineObj group, 0);
+        var track = (AMTimelineTrack)((AMTimelineGroup)group).Children.Single();
+        var clip = (AMTimelineSrc)track.Children.Single();
+        Assert.Equal(Path.Combine(dir, "a.wav"), clip.MediaName);
+        Assert.Equal(new[] { 0L, 20000000L }, new[] { clip.Start, clip.Stop });
+        Assert.Empty(track.Transitions);
+        Assert.Empty(((AMTimelineGroup)group).Transitions);
+        Assert.Equal(TimeSpan.FromSeconds(2), core.Duration());
     }
 
     private void Convert()
