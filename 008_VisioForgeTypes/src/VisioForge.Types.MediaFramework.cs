@@ -367,6 +367,9 @@ namespace VisioForge.Types
 
         public VisioForge.Types.VFNVENCVideoEncoderProfile Profile { get; set; }
 
+        /// <summary>Codec level 031 sets for NVENC encoding.</summary>
+        public VisioForge.Types.FFMPEGEXE.NVENCLevel Level { get; set; }
+
 }
 
     public class VFM4AOutput : VisioForge.Types.OutputFormat.IVFVCBaseOutput

@@ -187,7 +187,7 @@ namespace VideoEncryptor
             else
             {
                 pnAdvancedView.edPassword.Text = pnAdvancedView.edPassword.Text;
-                pnAdvancedView.VideoEdit1.Video_Renderer.Video_Renderer = VFVideoRendererWPF.VideoView;
+                pnAdvancedView.VideoEdit1.Video_Renderer.Video_Renderer = VFVideoRendererWPF.WPF;
             }
 
             // Must follow the password copy and renderer choice so the job picks them up.
@@ -208,7 +208,7 @@ namespace VideoEncryptor
         private bool EngineActive()
         {
             // True when the engine is in the ready state.
-            return pnAdvancedView.VideoEdit1.Status == VFVideoEditStatus.vfvesReady;
+            return pnAdvancedView.VideoEdit1.Status == VFVideoEditStatus.Free;
         }
 
         /// <summary>

@@ -131,7 +131,7 @@ namespace VideoEncryptor.Panels
         {
             int num;
 
-            VisioForge.Types.OutputFormat.VFMP4v8v10Output mp4_output_format = new VisioForge.Types.OutputFormat.VFMP4v8v10Output();
+            VFMP4Output mp4_output_format = new VFMP4Output();
 
             if (this.cbUseNVENC.IsChecked == true)
             {
@@ -147,114 +147,114 @@ namespace VideoEncryptor.Panels
                 switch (cbH264Profile.SelectedIndex)
                 {
                     case 0:
-                        mp4_output_format.Video.Profile = VFH264Profile.vfpAuto;
+                        mp4_output_format.Video.Profile = VFH264Profile.ProfileAuto;
                         break;
                     case 1:
-                        mp4_output_format.Video.Profile = VFH264Profile.vfpBaseline;
+                        mp4_output_format.Video.Profile = VFH264Profile.ProfileBaseline;
                         break;
                     case 2:
-                        mp4_output_format.Video.Profile = VFH264Profile.vfpMain;
+                        mp4_output_format.Video.Profile = VFH264Profile.ProfileMain;
                         break;
                     case 3:
-                        mp4_output_format.Video.Profile = VFH264Profile.vfpHigh;
+                        mp4_output_format.Video.Profile = VFH264Profile.ProfileHigh;
                         break;
                     case 4:
-                        mp4_output_format.Video.Profile = VFH264Profile.vfpHigh10;
+                        mp4_output_format.Video.Profile = VFH264Profile.ProfileHigh10;
                         break;
                     case 5:
-                        mp4_output_format.Video.Profile = VFH264Profile.vfpHigh422;
+                        mp4_output_format.Video.Profile = VFH264Profile.ProfileHigh422;
                         break;
                 }
 
                 switch (cbH264Level.SelectedIndex)
                 {
                     case 0:
-                        mp4_output_format.Video.Level = VFH264Level.vflAuto;
+                        mp4_output_format.Video.Level = (int)VFH264Level.LevelAuto;
                         break;
                     case 1:
-                        mp4_output_format.Video.Level = VFH264Level.vfl1;
+                        mp4_output_format.Video.Level = (int)VFH264Level.Level1;
                         break;
                     case 2:
-                        mp4_output_format.Video.Level = VFH264Level.vfl1_1;
+                        mp4_output_format.Video.Level = (int)VFH264Level.Level11;
                         break;
                     case 3:
-                        mp4_output_format.Video.Level = VFH264Level.vfl1_2;
+                        mp4_output_format.Video.Level = (int)VFH264Level.Level12;
                         break;
                     case 4:
-                        mp4_output_format.Video.Level = VFH264Level.vfl1_3;
+                        mp4_output_format.Video.Level = (int)VFH264Level.Level13;
                         break;
                     case 5:
-                        mp4_output_format.Video.Level = VFH264Level.vfl2;
+                        mp4_output_format.Video.Level = (int)VFH264Level.Level2;
                         break;
                     case 6:
-                        mp4_output_format.Video.Level = VFH264Level.vfl2_1;
+                        mp4_output_format.Video.Level = (int)VFH264Level.Level21;
                         break;
                     case 7:
-                        mp4_output_format.Video.Level = VFH264Level.vfl2_2;
+                        mp4_output_format.Video.Level = (int)VFH264Level.Level22;
                         break;
                     case 8:
-                        mp4_output_format.Video.Level = VFH264Level.vfl3;
+                        mp4_output_format.Video.Level = (int)VFH264Level.Level3;
                         break;
                     case 9:
-                        mp4_output_format.Video.Level = VFH264Level.vfl3_1;
+                        mp4_output_format.Video.Level = (int)VFH264Level.Level31;
                         break;
                     case 10:
-                        mp4_output_format.Video.Level = VFH264Level.vfl3_2;
+                        mp4_output_format.Video.Level = (int)VFH264Level.Level32;
                         break;
                     case 11:
-                        mp4_output_format.Video.Level = VFH264Level.vfl4;
+                        mp4_output_format.Video.Level = (int)VFH264Level.Level4;
                         break;
                     case 12:
-                        mp4_output_format.Video.Level = VFH264Level.vfl4_1;
+                        mp4_output_format.Video.Level = (int)VFH264Level.Level41;
                         break;
                     case 13:
-                        mp4_output_format.Video.Level = VFH264Level.vfl4_2;
+                        mp4_output_format.Video.Level = (int)VFH264Level.Level42;
                         break;
                     case 14:
-                        mp4_output_format.Video.Level = VFH264Level.vfl5;
+                        mp4_output_format.Video.Level = (int)VFH264Level.Level5;
                         break;
                     case 15:
-                        mp4_output_format.Video.Level = VFH264Level.vfl5_1;
+                        mp4_output_format.Video.Level = (int)VFH264Level.Level51;
                         break;
                 }
 
                 switch (cbH264TargetUsage.SelectedIndex)
                 {
                     case 0:
-                        mp4_output_format.Video.TargetUsage = VFH264TargetUsage.vftu0;
+                        mp4_output_format.Video.TargetUsage = VFH264TargetUsage.Auto;
                         break;
                     case 1:
-                        mp4_output_format.Video.TargetUsage = VFH264TargetUsage.vftu1;
+                        mp4_output_format.Video.TargetUsage = VFH264TargetUsage.BestQuality;
                         break;
                     case 2:
-                        mp4_output_format.Video.TargetUsage = VFH264TargetUsage.vftu4;
+                        mp4_output_format.Video.TargetUsage = VFH264TargetUsage.Balanced;
                         break;
                     case 3:
-                        mp4_output_format.Video.TargetUsage = VFH264TargetUsage.vftu7;
+                        mp4_output_format.Video.TargetUsage = VFH264TargetUsage.BestSpeed;
                         break;
                 }
 
                 switch (cbH264PictureType.SelectedIndex)
                 {
                     case 0:
-                        mp4_output_format.Video.PictureType = VFH264PictureType.vfptAuto;
+                        mp4_output_format.Video.PictureType = VFH264PictureType.Auto;
                         break;
                     case 1:
-                        mp4_output_format.Video.PictureType = VFH264PictureType.vfptFrame;
+                        mp4_output_format.Video.PictureType = VFH264PictureType.Frame;
                         break;
                     case 2:
-                        mp4_output_format.Video.PictureType = VFH264PictureType.vfptTFF;
+                        mp4_output_format.Video.PictureType = VFH264PictureType.TFF;
                         break;
                     case 3:
-                        mp4_output_format.Video.PictureType = VFH264PictureType.vfptBFF;
+                        mp4_output_format.Video.PictureType = VFH264PictureType.BFF;
                         break;
                 }
 
-                mp4_output_format.Video.RateControl = (VFH264RateControl)this.cbH264RateControl.SelectedIndex;
+                mp4_output_format.Video.RateControl = (int)(VFH264RateControl)this.cbH264RateControl.SelectedIndex;
 
                 mp4_output_format.Video.MBEncoding = (VFH264MBEncoding)this.cbH264MBEncoding.SelectedIndex;
 
-                mp4_output_format.Video.GOP = this.cbH264GOP.IsChecked == true;
+                mp4_output_format.Video.GOP = this.cbH264GOP.IsChecked == true ? 1 : 0;
 
                 mp4_output_format.Video.BitrateAuto = this.cbH264AutoBitrate.IsChecked == true;
 
@@ -269,8 +269,8 @@ namespace VideoEncryptor.Panels
             }
             else
             {
-                mp4_output_format.Video_NVENC.Profile = VFNVENCVideoEncoderProfile.Auto;
-                mp4_output_format.Video_NVENC.Level = VFNVENCEncoderLevel.vfidve_level42;
+                mp4_output_format.Video_NVENC.Profile = VFNVENCVideoEncoderProfile.H264;
+                mp4_output_format.Video_NVENC.Level = VisioForge.Types.FFMPEGEXE.NVENCLevel.Level42;
                 mp4_output_format.Video_NVENC.Bitrate = Convert.ToInt32(2000);
             }
 
@@ -284,8 +284,8 @@ namespace VideoEncryptor.Panels
             mp4_output_format.Audio_AAC.Object = (VFAACObject)(this.cbAACObject.SelectedIndex + 1);
 
             mp4_output_format.Encryption = true;
-            mp4_output_format.Encryption_Format = VFEncryptionFormat.vfefRC4;
-            mp4_output_format.Encryption_KeyType = VFEncryptionKeyType.vfektPassword;
+            mp4_output_format.Encryption_Format = VFEncryptionFormat.MP4_H264_SW_AAC;
+            mp4_output_format.Encryption_KeyType = VFEncryptionKeyType.Password;
             mp4_output_format.Encryption_Key = this.edPassword.Text;
             mp4_output_format.Encryption_Mode = VFEncryptionMode.vfemFrame;
 
@@ -302,106 +302,106 @@ namespace VideoEncryptor.Panels
             switch (cbH264Profile.SelectedIndex)
             {
                 case 0:
-                    Settings.MP4_Video_Profile = VFH264Profile.vfpAuto;
+                    Settings.MP4_Video_Profile = VFH264Profile.ProfileAuto;
                     break;
                 case 1:
-                    Settings.MP4_Video_Profile = VFH264Profile.vfpBaseline;
+                    Settings.MP4_Video_Profile = VFH264Profile.ProfileBaseline;
                     break;
                 case 2:
-                    Settings.MP4_Video_Profile = VFH264Profile.vfpMain;
+                    Settings.MP4_Video_Profile = VFH264Profile.ProfileMain;
                     break;
                 case 3:
-                    Settings.MP4_Video_Profile = VFH264Profile.vfpHigh;
+                    Settings.MP4_Video_Profile = VFH264Profile.ProfileHigh;
                     break;
                 case 4:
-                    Settings.MP4_Video_Profile = VFH264Profile.vfpHigh10;
+                    Settings.MP4_Video_Profile = VFH264Profile.ProfileHigh10;
                     break;
                 case 5:
-                    Settings.MP4_Video_Profile = VFH264Profile.vfpHigh422;
+                    Settings.MP4_Video_Profile = VFH264Profile.ProfileHigh422;
                     break;
             }
 
             switch (cbH264Level.SelectedIndex)
             {
                 case 0:
-                    Settings.MP4_Video_Level = VFH264Level.vflAuto;
+                    Settings.MP4_Video_Level = VFH264Level.LevelAuto;
                     break;
                 case 1:
-                    Settings.MP4_Video_Level = VFH264Level.vfl1;
+                    Settings.MP4_Video_Level = VFH264Level.Level1;
                     break;
                 case 2:
-                    Settings.MP4_Video_Level = VFH264Level.vfl1_1;
+                    Settings.MP4_Video_Level = VFH264Level.Level11;
                     break;
                 case 3:
-                    Settings.MP4_Video_Level = VFH264Level.vfl1_2;
+                    Settings.MP4_Video_Level = VFH264Level.Level12;
                     break;
                 case 4:
-                    Settings.MP4_Video_Level = VFH264Level.vfl1_3;
+                    Settings.MP4_Video_Level = VFH264Level.Level13;
                     break;
                 case 5:
-                    Settings.MP4_Video_Level = VFH264Level.vfl2;
+                    Settings.MP4_Video_Level = VFH264Level.Level2;
                     break;
                 case 6:
-                    Settings.MP4_Video_Level = VFH264Level.vfl2_1;
+                    Settings.MP4_Video_Level = VFH264Level.Level21;
                     break;
                 case 7:
-                    Settings.MP4_Video_Level = VFH264Level.vfl2_2;
+                    Settings.MP4_Video_Level = VFH264Level.Level22;
                     break;
                 case 8:
-                    Settings.MP4_Video_Level = VFH264Level.vfl3;
+                    Settings.MP4_Video_Level = VFH264Level.Level3;
                     break;
                 case 9:
-                    Settings.MP4_Video_Level = VFH264Level.vfl3_1;
+                    Settings.MP4_Video_Level = VFH264Level.Level31;
                     break;
                 case 10:
-                    Settings.MP4_Video_Level = VFH264Level.vfl3_2;
+                    Settings.MP4_Video_Level = VFH264Level.Level32;
                     break;
                 case 11:
-                    Settings.MP4_Video_Level = VFH264Level.vfl4;
+                    Settings.MP4_Video_Level = VFH264Level.Level4;
                     break;
                 case 12:
-                    Settings.MP4_Video_Level = VFH264Level.vfl4_1;
+                    Settings.MP4_Video_Level = VFH264Level.Level41;
                     break;
                 case 13:
-                    Settings.MP4_Video_Level = VFH264Level.vfl4_2;
+                    Settings.MP4_Video_Level = VFH264Level.Level42;
                     break;
                 case 14:
-                    Settings.MP4_Video_Level = VFH264Level.vfl5;
+                    Settings.MP4_Video_Level = VFH264Level.Level5;
                     break;
                 case 15:
-                    Settings.MP4_Video_Level = VFH264Level.vfl5_1;
+                    Settings.MP4_Video_Level = VFH264Level.Level51;
                     break;
             }
 
             switch (cbH264TargetUsage.SelectedIndex)
             {
                 case 0:
-                    Settings.MP4_Video_Target_Usage = VFH264TargetUsage.vftu0;
+                    Settings.MP4_Video_Target_Usage = VFH264TargetUsage.Auto;
                     break;
                 case 1:
-                    Settings.MP4_Video_Target_Usage = VFH264TargetUsage.vftu1;
+                    Settings.MP4_Video_Target_Usage = VFH264TargetUsage.BestQuality;
                     break;
                 case 2:
-                    Settings.MP4_Video_Target_Usage = VFH264TargetUsage.vftu4;
+                    Settings.MP4_Video_Target_Usage = VFH264TargetUsage.Balanced;
                     break;
                 case 3:
-                    Settings.MP4_Video_Target_Usage = VFH264TargetUsage.vftu7;
+                    Settings.MP4_Video_Target_Usage = VFH264TargetUsage.BestSpeed;
                     break;
             }
 
             switch (cbH264PictureType.SelectedIndex)
             {
                 case 0:
-                    Settings.MP4_Video_PictureType = VFH264PictureType.vfptAuto;
+                    Settings.MP4_Video_PictureType = VFH264PictureType.Auto;
                     break;
                 case 1:
-                    Settings.MP4_Video_PictureType = VFH264PictureType.vfptFrame;
+                    Settings.MP4_Video_PictureType = VFH264PictureType.Frame;
                     break;
                 case 2:
-                    Settings.MP4_Video_PictureType = VFH264PictureType.vfptTFF;
+                    Settings.MP4_Video_PictureType = VFH264PictureType.TFF;
                     break;
                 case 3:
-                    Settings.MP4_Video_PictureType = VFH264PictureType.vfptBFF;
+                    Settings.MP4_Video_PictureType = VFH264PictureType.BFF;
                     break;
             }
 
@@ -444,17 +444,17 @@ namespace VideoEncryptor.Panels
             this.edPassword.Text = Settings.Password;
 
             this.cbH264Profile.SelectedIndex = Array.IndexOf(
-                new[] { VFH264Profile.vfpAuto, VFH264Profile.vfpBaseline, VFH264Profile.vfpMain, VFH264Profile.vfpHigh, VFH264Profile.vfpHigh10, VFH264Profile.vfpHigh422 },
+                new[] { VFH264Profile.ProfileAuto, VFH264Profile.ProfileBaseline, VFH264Profile.ProfileMain, VFH264Profile.ProfileHigh, VFH264Profile.ProfileHigh10, VFH264Profile.ProfileHigh422 },
                 Settings.MP4_Video_Profile);
             this.cbH264Level.SelectedIndex = Array.IndexOf(
                 new[]
                 {
-                    VFH264Level.vflAuto, VFH264Level.vfl1, VFH264Level.vfl1_1, VFH264Level.vfl1_2, VFH264Level.vfl1_3, VFH264Level.vfl2, VFH264Level.vfl2_1, VFH264Level.vfl2_2,
-                    VFH264Level.vfl3, VFH264Level.vfl3_1, VFH264Level.vfl3_2, VFH264Level.vfl4, VFH264Level.vfl4_1, VFH264Level.vfl4_2, VFH264Level.vfl5, VFH264Level.vfl5_1
+                    VFH264Level.LevelAuto, VFH264Level.Level1, VFH264Level.Level11, VFH264Level.Level12, VFH264Level.Level13, VFH264Level.Level2, VFH264Level.Level21, VFH264Level.Level22,
+                    VFH264Level.Level3, VFH264Level.Level31, VFH264Level.Level32, VFH264Level.Level4, VFH264Level.Level41, VFH264Level.Level42, VFH264Level.Level5, VFH264Level.Level51
                 },
                 Settings.MP4_Video_Level);
             this.cbH264TargetUsage.SelectedIndex = Array.IndexOf(
-                new[] { VFH264TargetUsage.vftu0, VFH264TargetUsage.vftu1, VFH264TargetUsage.vftu4, VFH264TargetUsage.vftu7 },
+                new[] { VFH264TargetUsage.Auto, VFH264TargetUsage.BestQuality, VFH264TargetUsage.Balanced, VFH264TargetUsage.BestSpeed },
                 Settings.MP4_Video_Target_Usage);
             this.cbH264PictureType.SelectedIndex = (int)Settings.MP4_Video_PictureType;
             this.cbH264RateControl.SelectedIndex = (int)Settings.MP4_Video_RateControl;
