@@ -157,17 +157,7 @@ namespace VideoEncryptor
             // The same file supplies the audio track, so the output keeps the source's sound.
             pnAdvancedView.VideoEdit1.Input_AddAudioFile(filename, filename);
 
-            if (pnAdvancedView.cbCustomFolder.IsChecked == true)
-            {
-                // Doubled separators are collapsed so a folder ending in a backslash does not give
-                // "dir\\\\name.wmv". Example: "C:\\out\\" + "\\" + "a.wmv" becomes
-                // "C:\\out\\a.wmv".
-                pnAdvancedView.VideoEdit1.Output_Filename = (pnAdvancedView.edCustomFolder.Text + "\\" + Path.GetFileName(Path.ChangeExtension(filename, ".wmv"))).Replace("\\\\", "\\");
-            }
-            else
-            {
-                pnAdvancedView.VideoEdit1.Output_Filename = Path.ChangeExtension(filename, ".wmv");
-            }
+            pnAdvancedView.VideoEdit1.Output_Filename = Helpful.OutputFilename(filename, pnAdvancedView.cbCustomFolder.IsChecked == true, pnAdvancedView.edCustomFolder.Text);
 
             // Dequeued before Start so that StopDelegateMethod sees only the files still waiting.
             sourceFiles.RemoveAt(0);
@@ -312,34 +302,11 @@ namespace VideoEncryptor
         }
 
         /// <summary>
-        /// Adds only paths not already queued; duplicates within the same drop are not filtered
-        /// against each other. Despite its name, "exists" is true when the file is new.
+        /// Adds only paths not already queued.
         /// </summary>
         private void OnFilesAdded(object sender, FilesAddedEventArgs e)
         {
-            var list = new List<string>();
-            foreach (var file in e.Files)
-            {
-                bool exists = true;
-                foreach (var file2 in sourceFiles)
-                {
-                    if (file2 == file)
-                    {
-                        exists = false;
-                        break;
-                    }
-                }
-
-                if (exists)
-                {
-                    list.Add(file);
-                }
-            }
-
-            foreach (var file in list)
-            {
-                sourceFiles.Add(file);
-            }
+            Helpful.AddNewFiles(sourceFiles, e.Files);
 
             // The simple view starts encoding at once; the advanced view waits for its Start
             // button. A drop during a running job also calls EngineStart here.
