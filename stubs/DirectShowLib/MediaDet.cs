@@ -1,7 +1,12 @@
 // Stands in for DirectShow Editing Services' media detector (MediaDet). Its source filters and parsers
-// are a Windows host; this one reads RIFF WAVE files itself: one audio stream, the file's WAVEFORMATEX as
-// the stream's media type and the stream's length from the data chunk. Other files have no source here.
+// are a Windows host; this one reads RIFF WAVE files itself (one audio stream, the file's WAVEFORMATEX as
+// the stream's media type and the stream's length from the data chunk), and the video and audio streams of
+// other files through Debian's ffprobe (on the PATH): length, frame rate, a VIDEOINFOHEADER with the frame
+// size and the codec tag as compression, or a WAVEFORMATEX with rate, channels and the codec tag.
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -14,29 +19,31 @@ namespace DirectShowLib.DES
         private const int VFW_E_INVALIDMEDIATYPE = unchecked((int)0x80040200);
         private const int VFW_E_UNKNOWN_FILE_TYPE = unchecked((int)0x80040240);
 
-        private byte[] format;
-        private long dataSize;
+        private readonly List<DetStream> streams = new List<DetStream>();
+
+        private DetStream current;
 
         public int put_Filename(string fileName)
         {
-            format = null;
-            dataSize = 0;
+            streams.Clear();
+            current = null;
             try
             {
                 using (var reader = new BinaryReader(File.OpenRead(fileName)))
                 {
                     if (ReadId(reader) != "RIFF")
                     {
-                        return VFW_E_UNKNOWN_FILE_TYPE;
+                        return ReadWithProbe(fileName);
                     }
 
                     reader.ReadInt32();
                     if (ReadId(reader) != "WAVE")
                     {
-                        return VFW_E_UNKNOWN_FILE_TYPE;
+                        return ReadWithProbe(fileName);
                     }
 
                     byte[] fmt = null;
+                    long dataSize = 0;
                     Stream stream = reader.BaseStream;
                     while (stream.Position + 8 <= stream.Length)
                     {
@@ -66,8 +73,11 @@ namespace DirectShowLib.DES
                         return VFW_E_UNKNOWN_FILE_TYPE;
                     }
 
-                    format = new byte[Math.Max(fmt.Length, 18)];
+                    var format = new byte[Math.Max(fmt.Length, 18)];
                     Array.Copy(fmt, format, fmt.Length);
+                    int bytesPerSecond = BitConverter.ToInt32(format, 8);
+                    AddAudio(format, bytesPerSecond > 0 ? (double)dataSize / bytesPerSecond : 0);
+                    current = streams[0];
                     return 0;
                 }
             }
@@ -79,57 +89,62 @@ namespace DirectShowLib.DES
 
         public int get_OutputStreams(out int nStreams)
         {
-            nStreams = format == null ? 0 : 1;
+            nStreams = streams.Count;
             return 0;
         }
 
         public int put_CurrentStream(int i)
         {
-            return format != null && i == 0 ? 0 : E_INVALIDARG;
+            if (i < 0 || i >= streams.Count)
+            {
+                return E_INVALIDARG;
+            }
+
+            current = streams[i];
+            return 0;
         }
 
         public int get_StreamType(out Guid majorType)
         {
-            majorType = format == null ? Guid.Empty : MediaType.Audio;
-            return format == null ? E_INVALIDARG : 0;
+            majorType = current == null ? Guid.Empty : current.MajorType;
+            return current == null ? E_INVALIDARG : 0;
         }
 
         public int get_StreamMediaType(AMMediaType mT)
         {
-            if (format == null)
+            if (current == null)
             {
                 return E_INVALIDARG;
             }
 
             DsUtils.FreeAMMediaType(mT);
-            mT.majorType = MediaType.Audio;
-            mT.subType = FourCC.Of(BitConverter.ToUInt16(format, 0));
-            mT.formatType = FormatType.WaveEx;
-            mT.fixedSizeSamples = true;
-            mT.sampleSize = BitConverter.ToInt16(format, 12);
-            mT.formatSize = format.Length;
-            mT.formatPtr = Marshal.AllocCoTaskMem(format.Length);
-            Marshal.Copy(format, 0, mT.formatPtr, format.Length);
+            mT.majorType = current.MajorType;
+            mT.subType = current.SubType;
+            mT.formatType = current.FormatType;
+            mT.fixedSizeSamples = current.SampleSize > 0;
+            mT.sampleSize = current.SampleSize;
+            mT.formatSize = current.Format.Length;
+            mT.formatPtr = Marshal.AllocCoTaskMem(current.Format.Length);
+            Marshal.Copy(current.Format, 0, mT.formatPtr, current.Format.Length);
             return 0;
         }
 
         public int get_StreamLength(out double duration)
         {
-            int bytesPerSecond = format == null ? 0 : BitConverter.ToInt32(format, 8);
-            duration = bytesPerSecond > 0 ? (double)dataSize / bytesPerSecond : 0;
-            return format == null ? E_INVALIDARG : 0;
+            duration = current == null ? 0 : current.Length;
+            return current == null ? E_INVALIDARG : 0;
         }
 
         public int get_FrameRate(out double frameRate)
         {
             // An audio stream has no frames.
-            frameRate = 0;
-            return format == null ? E_INVALIDARG : 0;
+            frameRate = current == null ? 0 : current.FrameRate;
+            return current == null ? E_INVALIDARG : 0;
         }
 
         public int GetBitmapBits(double streamTime, out int bufferSize, IntPtr buffer, int width, int height)
         {
-            // There is no video stream to take a frame from.
+            // No frame is decoded here.
             bufferSize = 0;
             return VFW_E_INVALIDMEDIATYPE;
         }
@@ -137,6 +152,109 @@ namespace DirectShowLib.DES
         private static string ReadId(BinaryReader reader)
         {
             return Encoding.ASCII.GetString(reader.ReadBytes(4));
+        }
+
+        /// <summary>Lists the file's video and audio streams as ffprobe reads them (its "flat" output, key=value).</summary>
+        private int ReadWithProbe(string fileName)
+        {
+            var startInfo = new ProcessStartInfo("ffprobe", "-v error -show_entries stream=codec_type,codec_tag,width,height,avg_frame_rate,duration,sample_rate,channels,bits_per_sample,bit_rate:format=duration -of flat \"" + fileName + "\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                CreateNoWindow = true,
+            };
+            var values = new Dictionary<string, string>();
+            using (var process = Process.Start(startInfo))
+            {
+                string line;
+                while ((line = process.StandardOutput.ReadLine()) != null)
+                {
+                    int equals = line.IndexOf('=');
+                    if (equals > 0)
+                    {
+                        values[line.Substring(0, equals)] = line.Substring(equals + 1).Trim('"');
+                    }
+                }
+
+                process.WaitForExit();
+            }
+
+            double fileLength = Number(values, "format.duration");
+            for (int i = 0; values.TryGetValue("streams.stream." + i + ".codec_type", out string type); i++)
+            {
+                string key = "streams.stream." + i + ".";
+                double length = Number(values, key + "duration");
+                length = length > 0 ? length : fileLength;
+                int tag = values.TryGetValue(key + "codec_tag", out string text) ? unchecked((int)Convert.ToUInt32(text, 16)) : 0;
+                int bitRate = (int)Number(values, key + "bit_rate");
+                if (type == "video")
+                {
+                    double frameRate = Rate(values, key + "avg_frame_rate");
+                    var header = new VideoInfoHeader
+                    {
+                        BitRate = bitRate,
+                        AvgTimePerFrame = frameRate > 0 ? (long)(10000000 / frameRate) : 0,
+                        BmiHeader = new BitmapInfoHeader { Size = Marshal.SizeOf(typeof(BitmapInfoHeader)), Width = (int)Number(values, key + "width"), Height = (int)Number(values, key + "height"), Planes = 1, Compression = tag },
+                    };
+                    streams.Add(new DetStream { MajorType = MediaType.Video, SubType = tag == 0 ? Guid.Empty : FourCC.Of(tag), FormatType = FormatType.VideoInfo, Format = ToBytes(header), Length = length, FrameRate = frameRate });
+                }
+                else if (type == "audio")
+                {
+                    var format = new WaveFormatEx
+                    {
+                        wFormatTag = tag >= 0 && tag <= 0xFFFF ? unchecked((short)tag) : (short)0,
+                        nChannels = (short)Number(values, key + "channels"),
+                        nSamplesPerSec = (int)Number(values, key + "sample_rate"),
+                        nAvgBytesPerSec = bitRate / 8,
+                        wBitsPerSample = (short)Number(values, key + "bits_per_sample"),
+                    };
+                    format.nBlockAlign = (short)(format.nChannels * format.wBitsPerSample / 8);
+                    AddAudio(ToBytes(format), length);
+                }
+            }
+
+            current = streams.Count > 0 ? streams[0] : null;
+            return streams.Count > 0 ? 0 : VFW_E_UNKNOWN_FILE_TYPE;
+        }
+
+        /// <summary>An audio stream whose media type is the given WAVEFORMATEX.</summary>
+        private void AddAudio(byte[] format, double length)
+        {
+            streams.Add(new DetStream { MajorType = MediaType.Audio, SubType = FourCC.Of(BitConverter.ToUInt16(format, 0)), FormatType = FormatType.WaveEx, Format = format, Length = length, SampleSize = BitConverter.ToInt16(format, 12) });
+        }
+
+        private static double Number(Dictionary<string, string> values, string key)
+        {
+            return values.TryGetValue(key, out string text) && double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out double value) ? value : 0;
+        }
+
+        /// <summary>A rate given as "num/den" (0 for "0/0").</summary>
+        private static double Rate(Dictionary<string, string> values, string key)
+        {
+            string[] parts = values.TryGetValue(key, out string text) ? text.Split('/') : new string[0];
+            return parts.Length == 2 && double.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out double num) && double.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out double den) && den != 0 ? num / den : 0;
+        }
+
+        private static byte[] ToBytes(object structure)
+        {
+            var bytes = new byte[Marshal.SizeOf(structure)];
+            IntPtr buffer = Marshal.AllocHGlobal(bytes.Length);
+            Marshal.StructureToPtr(structure, buffer, false);
+            Marshal.Copy(buffer, bytes, 0, bytes.Length);
+            Marshal.FreeHGlobal(buffer);
+            return bytes;
+        }
+
+        /// <summary>One stream as the detector reports it.</summary>
+        private class DetStream
+        {
+            public Guid MajorType;
+            public Guid SubType;
+            public Guid FormatType;
+            public byte[] Format;
+            public double Length;
+            public double FrameRate;
+            public int SampleSize;
         }
     }
 }

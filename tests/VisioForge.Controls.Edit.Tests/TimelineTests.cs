@@ -1,8 +1,11 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using DirectShowLib;
 using DirectShowLib.DES;
 using VisioForge.Controls.VideoEdit.Timeline.Timeline;
 using VisioForge.Controls.VideoEdit;
@@ -13,7 +16,8 @@ using Xunit;
 /// <summary>
 /// The editor's timeline through VideoEditCore as a caller uses it: inputs added, a start in Convert mode (the
 /// unlicensed copy's notice acknowledged as a user would), and the length of the timeline it built (Duration).
-/// The inputs are WAV files, the media the stand-in media detector reads.
+/// The inputs are WAV files, which the stand-in media detector reads itself, and video files that ffmpeg makes and
+/// it reads through ffprobe.
 /// </summary>
 public class TimelineTests : IDisposable
 {
@@ -87,6 +91,33 @@ public class TimelineTests : IDisposable
         Assert.Equal(TimeSpan.FromSeconds(2), core.Duration());
     }
 
+    [Fact]
+    public void VideoInputs_FollowOneAnotherOnOneVideoTrack_AndTheTransitionSitsThereAtItsTimes()
+    {
+        string a = Video("a.avi"), b = Video("b.avi");
+        Assert.True(core.Input_AddVideoFile(a));
+        Assert.True(core.Input_AddVideoFile(b));
+        core.Video_Transition_Add(TimeSpan.FromSeconds(1.5), TimeSpan.FromSeconds(2.5), 1);
+
+        Convert();
+
+        var timeline = (DefaultTimeline)typeof(VideoEditCore).GetField("editTimeline", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(core);
+        timeline.Timeline.GetGroupCount(out int groups);
+        Assert.Equal(1, groups);
+        timeline.Timeline.GetGroup(out IAMTimelineObj obj, 0);
+        var group = (AMTimelineGroup)obj;
+        Assert.Equal(MediaType.Video, group.MediaType.majorType);
+        var header = (VideoInfoHeader)Marshal.PtrToStructure(group.MediaType.formatPtr, typeof(VideoInfoHeader));
+        Assert.Equal(new[] { 160, 120 }, new[] { header.BmiHeader.Width, header.BmiHeader.Height });
+        var track = (AMTimelineTrack)group.Children.Single();
+        var clips = track.Children.Cast<AMTimelineSrc>().ToList();
+        Assert.Equal(new[] { a, b }, clips.Select(c => c.MediaName));
+        Assert.Equal(new[] { 0L, 20000000L, 20000000L, 40000000L }, clips.SelectMany(c => new[] { c.Start, c.Stop }));
+        var transition = (AMTimelineFX)track.Transitions.Single();
+        Assert.Equal(new[] { 15000000L, 25000000L }, new[] { transition.Start, transition.Stop });
+        Assert.Empty(group.Transitions);
+    }
+
     private void Convert()
     {
         core.CustomRedist_DisableDialog = true;
@@ -107,6 +138,19 @@ public class TimelineTests : IDisposable
             timer.Start();
             core.Start();
         }
+    }
+
+    /// <summary>A 2 s 160x120 test picture at 10 fps (MPEG-4 in AVI), made by Debian's ffmpeg.</summary>
+    private string Video(string name)
+    {
+        string path = Path.Combine(dir, name);
+        using (var process = Process.Start(new ProcessStartInfo("ffmpeg", "-v error -f lavfi -i testsrc=size=160x120:rate=10 -t 2 \"" + path + "\"") { UseShellExecute = false }))
+        {
+            process.WaitForExit();
+            Assert.Equal(0, process.ExitCode);
+        }
+
+        return path;
     }
 
     /// <summary>A silent 8 kHz mono 16-bit WAV file of the given length.</summary>
