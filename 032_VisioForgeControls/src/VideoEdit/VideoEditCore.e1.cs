@@ -40,7 +40,7 @@ namespace VisioForge.Controls.VideoEdit
             this.LoggerConfigure(true);
             this.Status = VFVideoEditStatus.Free;
             this.Mode = VFVideoEditMode.Convert;
-            this.Video_Renderer = new VideoRendererSettingsBase();
+            this.Video_Renderer = new VideoRendererSettingsBase { Deinterlace_VMR9_Mode = string.Empty };
             this.Network_Streaming_Format = VFNetworkStreamingFormat.WMV;
             this.Network_Streaming_WMV_Maximum_Clients = 10;
             this.Network_Streaming_Network_Port = 100;
@@ -71,11 +71,12 @@ namespace VisioForge.Controls.VideoEdit
 
         private static void ReleasePin(ref IPin pin)
         {
-            if (pin != null)
+            if (pin != null && Marshal.IsComObject(pin))
             {
                 Marshal.ReleaseComObject(pin);
-                pin = null;
             }
+
+            pin = null;
         }
 
         #region Timeline
@@ -332,7 +333,7 @@ namespace VisioForge.Controls.VideoEdit
                     continue;
                 }
 
-                Marshal.ReleaseComObject(input);
+                ReleasePin(ref input);
                 ReleasePin(ref this.videoOutputPin);
                 this.videoOutputPin = DsFindPin.ByDirection(added, PinDirection.Output, 0);
             }
