@@ -103,8 +103,9 @@ namespace VisioForge.Types
         VirtualCam,
         All,
 
-        // The capture code's names for members above
-        Video = Main,
+        // The capture code's names for members above (Video: the main sample grabber's frames, which its frame
+        // processing counts and applies effects to as the preview stream)
+        Video = Preview,
         VideoPreview = Preview,
         VideoCapture = Capture,
         PIP1Preview = PIP1,

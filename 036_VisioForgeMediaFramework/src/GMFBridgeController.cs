@@ -8,8 +8,8 @@ namespace VisioForge.MediaFramework
     /// <summary>
     /// Stands in for the GMF bridge controller (the GMFBridge filter module, a Windows host component
     /// not on this machine): a sink filter in the source graph and a source filter in the render
-    /// graph, one pin pair a stream. Once bridged, each buffer the sink receives goes out of the
-    /// source's matching pin.
+    /// graph, one pin pair a stream; each source pin offers the type its sink pin was connected with.
+    /// Once bridged, each buffer the sink receives goes out of the source's matching pin.
     /// </summary>
     public partial class GMFBridgeController : IGMFBridgeController
     {
@@ -41,7 +41,7 @@ namespace VisioForge.MediaFramework
 
         public int InsertSourceFilter(IBaseFilter pUnkSourceGraphSinkFilter, IGraphBuilder pRenderGraph, out IBaseFilter ppFilter)
         {
-            var source = new BridgeSource(this.streams);
+            var source = new BridgeSource(this.streams, pUnkSourceGraphSinkFilter as BridgeSink);
             ppFilter = source;
             return pRenderGraph == null ? E_FAIL : pRenderGraph.AddFilter(source, "GMF Bridge Source");
         }
@@ -112,19 +112,25 @@ namespace VisioForge.MediaFramework
                 {
                     int index = i;
                     this.Pins.Add(new StandInPin(this, (streams[i] ? "Video " : "Audio ") + i, PinDirection.Input, null, (buffer, length, time) => this.Target?.Send(index, buffer, length, time) ?? 0));
+                    this.Pins[i].Connected = type => this.Types[index] = type;
                 }
+
+                this.Types = new AMMediaType[streams.Count];
             }
 
             public BridgeSource Target { get; set; }
+
+            /// <summary>The type each input was connected with.</summary>
+            public AMMediaType[] Types { get; }
         }
 
         private sealed class BridgeSource : StandInFilter
         {
-            public BridgeSource(List<bool> streams)
+            public BridgeSource(List<bool> streams, BridgeSink sink)
             {
                 for (int i = 0; i < streams.Count; i++)
                 {
-                    this.Pins.Add(new StandInPin(this, (streams[i] ? "Video " : "Audio ") + i, PinDirection.Output));
+                    this.Pins.Add(new StandInPin(this, (streams[i] ? "Video " : "Audio ") + i, PinDirection.Output, sink?.Types[i]));
                 }
             }
 

@@ -108,23 +108,30 @@ namespace DirectShowLib
                 return VFW_E_NOT_CONNECTED;
             }
 
-            pmt.majorType = connectionType.majorType;
-            pmt.subType = connectionType.subType;
-            pmt.fixedSizeSamples = connectionType.fixedSizeSamples;
-            pmt.temporalCompression = connectionType.temporalCompression;
-            pmt.sampleSize = connectionType.sampleSize;
-            pmt.formatType = connectionType.formatType;
-            pmt.formatSize = connectionType.formatSize;
-            pmt.formatPtr = IntPtr.Zero;
-            if (connectionType.formatSize > 0 && connectionType.formatPtr != IntPtr.Zero)
-            {
-                var format = new byte[connectionType.formatSize];
-                Marshal.Copy(connectionType.formatPtr, format, 0, format.Length);
-                pmt.formatPtr = Marshal.AllocCoTaskMem(format.Length);
-                Marshal.Copy(format, 0, pmt.formatPtr, format.Length);
-            }
-
+            CopyType(connectionType, pmt);
             return 0;
+        }
+
+        /// <summary>
+        /// Copies a media type into <paramref name="copy"/>, with a format block of its own, which the caller frees.
+        /// </summary>
+        private static void CopyType(AMMediaType type, AMMediaType copy)
+        {
+            copy.majorType = type.majorType;
+            copy.subType = type.subType;
+            copy.fixedSizeSamples = type.fixedSizeSamples;
+            copy.temporalCompression = type.temporalCompression;
+            copy.sampleSize = type.sampleSize;
+            copy.formatType = type.formatType;
+            copy.formatSize = type.formatSize;
+            copy.formatPtr = IntPtr.Zero;
+            if (type.formatSize > 0 && type.formatPtr != IntPtr.Zero)
+            {
+                var format = new byte[type.formatSize];
+                Marshal.Copy(type.formatPtr, format, 0, format.Length);
+                copy.formatPtr = Marshal.AllocCoTaskMem(format.Length);
+                Marshal.Copy(format, 0, copy.formatPtr, format.Length);
+            }
         }
 
         public int QueryPinInfo(out PinInfo pInfo)
@@ -147,10 +154,13 @@ namespace DirectShowLib
 
         public int QueryAccept(AMMediaType pmt) => 0;
 
+        /// <summary>
+        /// An output pin offers the type it connects with (its preferred type) once it has one.
+        /// </summary>
         public int EnumMediaTypes(out IEnumMediaTypes ppEnum)
         {
-            ppEnum = null;
-            return E_NOTIMPL;
+            ppEnum = PreferredType == null ? null : new TypeEnumerator(PreferredType, false);
+            return ppEnum == null ? E_NOTIMPL : 0;
         }
 
         public int QueryInternalConnections(IntPtr ppPins, ref int nPin) => E_NOTIMPL;
@@ -169,6 +179,58 @@ namespace DirectShowLib
 
         public void Clear(List<IntPtr> dllCache)
         {
+        }
+
+        /// <summary>
+        /// Lists one media type, a copy each time it is fetched.
+        /// </summary>
+        private sealed class TypeEnumerator : IEnumMediaTypes
+        {
+            private readonly AMMediaType type;
+            private bool done;
+
+            public TypeEnumerator(AMMediaType type, bool done)
+            {
+                this.type = type;
+                this.done = done;
+            }
+
+            public int Next(int cMediaTypes, AMMediaType[] ppMediaTypes, IntPtr pcFetched)
+            {
+                int fetched = 0;
+                if (!done && cMediaTypes > 0)
+                {
+                    ppMediaTypes[0] = new AMMediaType();
+                    CopyType(type, ppMediaTypes[0]);
+                    fetched = 1;
+                    done = true;
+                }
+
+                if (pcFetched != IntPtr.Zero)
+                {
+                    Marshal.WriteInt32(pcFetched, fetched);
+                }
+
+                return fetched == cMediaTypes ? 0 : 1;
+            }
+
+            public int Skip(int cMediaTypes)
+            {
+                done = done || cMediaTypes > 0;
+                return 0;
+            }
+
+            public int Reset()
+            {
+                done = false;
+                return 0;
+            }
+
+            public int Clone(out IEnumMediaTypes ppEnum)
+            {
+                ppEnum = new TypeEnumerator(type, done);
+                return 0;
+            }
         }
     }
 

@@ -2,13 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using VisioForge.Controls.VideoCapture;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 using VisioForge.Types.Sources;
+using VisioForge.Types.VideoEffects;
 using Xunit;
 
 // The capture core on the stand-in host under Xvfb: the screen source copies the desktop, the AVI mux and file
@@ -21,13 +24,15 @@ public class CaptureTests : IDisposable
 
     private readonly List<string> errors = new List<string>();
 
-    private readonly VideoCaptureCore core = new VideoCaptureCore();
-
     // A borderless window of one colour over the top-left corner of the screen.
     private readonly Form window = new Form { FormBorderStyle = FormBorderStyle.None, StartPosition = FormStartPosition.Manual, Location = Point.Empty, Size = new Size(240, 180), BackColor = Paint };
 
+    private readonly VideoCaptureCore core;
+
     public CaptureTests()
     {
+        // The window hosts the core, as a capture control does: the core posts its file switches to it.
+        core = new VideoCaptureCore(window);
         Directory.CreateDirectory(dir);
         core.OnError += (sender, e) => errors.Add(e.Message);
         window.Show();
@@ -140,6 +145,70 @@ public class CaptureTests : IDisposable
             var pixel = ((Bitmap)gif).GetPixel(40, 30);
             Assert.True(Math.Abs(pixel.R - Paint.R) + Math.Abs(pixel.G - Paint.G) + Math.Abs(pixel.B - Paint.B) < 12, pixel.ToString());
         }
+    }
+
+    [Fact]
+    public void SeparateCapture_ByTime_GoesOnInFilesNamedByTheMaskEachTheThresholdLong()
+    {
+        core.SeparateCapture_Enabled = true;
+        core.SeparateCapture_AutostartCapture = true;
+        core.SeparateCapture_Mode = VFSeparateCaptureMode.ByTime;
+        core.SeparateCapture_TimeThreshold = TimeSpan.FromSeconds(1.5);
+        var started = DateTime.Now.AddSeconds(-1);
+        StartScreenCapture(Path.Combine(dir, "first.avi"));
+        Pump(4200);
+        core.Stop();
+
+        // The output file first, then a file named by the default mask ("output %yyyy-%MM-%dd %hh-%mm-%ss.%ext") at
+        // each switch: more than 1.5 s at 10 fps in each full file, the last one what was left.
+        var names = Directory.GetFiles(dir).Select(Path.GetFileName).ToList();
+        Assert.Contains("first.avi", names);
+        var splits = names.Where(n => n != "first.avi").OrderBy(n => n, StringComparer.Ordinal).ToList();
+        Assert.InRange(splits.Count, 2, 3);
+        foreach (var name in splits)
+        {
+            var time = DateTime.ParseExact(name, "'output 'yyyy-MM-dd hh-mm-ss'.avi'", CultureInfo.InvariantCulture);
+            Assert.InRange(time.TimeOfDay.TotalSeconds % 43200, started.TimeOfDay.TotalSeconds % 43200, DateTime.Now.TimeOfDay.TotalSeconds % 43200);
+        }
+
+        foreach (var name in new[] { "first.avi", splits[0] })
+        {
+            var avi = new Avi(Path.Combine(dir, name));
+            Assert.Equal(new Size(160, 120), avi.Size);
+            Assert.InRange(avi.Frames.Count, 14, 20);
+            Assert.Equal(Paint.ToArgb(), avi.Pixel(avi.Frames.Count - 1, 80, 60).ToArgb());
+        }
+    }
+
+    [Fact]
+    public void ImageLogo_IsDrawnIntoTheCapturedFramesAtItsPlace_WhileItsTimeSpanLasts()
+    {
+        // As the slide show's camera window adds it: a logo of that name, its file, place and transparency.
+        string image = Path.Combine(dir, "logo.png");
+        using (var logo = new Bitmap(20, 20))
+        {
+            using (var g = Graphics.FromImage(logo))
+            {
+                g.Clear(Color.Teal);
+            }
+
+            logo.Save(image, ImageFormat.Png);
+        }
+
+        core.Video_Effects_Enabled = true;
+        core.Video_Effects_Add(new VFVideoEffectImageLogo(true, "ImageLogo", 100, 10) { Filename = image, TransparencyLevel = 255 });
+        // A second logo whose time span (in ms of the capture) is long after the end.
+        core.Video_Effects_Add(new VFVideoEffectImageLogo(true, "Later", 20, 60) { Filename = image, TransparencyLevel = 255, StartTime = 60000, StopTime = 70000 });
+        string file = Path.Combine(dir, "logo.avi");
+        StartScreenCapture(file);
+        Pump(1500);
+        core.Stop();
+
+        var avi = new Avi(file);
+        int last = avi.Frames.Count - 1;
+        Assert.Equal(Color.Teal.ToArgb(), avi.Pixel(last, 110, 20).ToArgb());
+        Assert.Equal(Paint.ToArgb(), avi.Pixel(last, 95, 20).ToArgb());
+        Assert.Equal(Paint.ToArgb(), avi.Pixel(last, 30, 70).ToArgb());
     }
 
     private void StartScreenCapture(string file, IVFVCBaseOutput output = null)

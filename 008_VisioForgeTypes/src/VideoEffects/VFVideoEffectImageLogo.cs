@@ -16,6 +16,7 @@ namespace VisioForge.Types.VideoEffects
         {
             Enabled = enabled;
             Name = name;
+            Stream = VFVideoStreamType.Video; // the frames the capture core applies its effects to
             Left = left;
             Top = top;
         }

@@ -283,14 +283,14 @@ namespace VisioForge.Controls.VideoCapture
             }
         }
 
-        private bool IsVideoPreviewMode()
+        private bool IsVideoCaptureMode()
         {
-            return Mode == VFVideoCaptureMode.VideoPreview ||
-                   Mode == VFVideoCaptureMode.ScreenPreview ||
-                   Mode == VFVideoCaptureMode.DecklinkSourcePreview ||
-                   Mode == VFVideoCaptureMode.IPPreview ||
-                   Mode == VFVideoCaptureMode.NDIPreview ||
-                   Mode == VFVideoCaptureMode.CustomPreview;
+            return Mode == VFVideoCaptureMode.VideoCapture ||
+                   Mode == VFVideoCaptureMode.ScreenCapture ||
+                   Mode == VFVideoCaptureMode.DecklinkSourceCapture ||
+                   Mode == VFVideoCaptureMode.IPCapture ||
+                   Mode == VFVideoCaptureMode.NDICapture ||
+                   Mode == VFVideoCaptureMode.CustomCapture;
         }
 
         private void SeparateCaptureAddBridgeSourcePart()
@@ -318,7 +318,7 @@ namespace VisioForge.Controls.VideoCapture
                         this.Dx8aPRhVFg = new GMFBridgeController();
                     }
 
-                    if (IsVideoPreviewMode())
+                    if (IsVideoCaptureMode())
                     {
                         if (this.Dx8aPRhVFg.AddStream(true, eFormatType.eAny, true) != 0)
                         {
@@ -353,7 +353,7 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                if (IsVideoPreviewMode())
+                if (IsVideoCaptureMode())
                 {
                     this.yBkateO4mx = new DSBaseFilter(this.logger);
 

@@ -92,7 +92,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<string> _tvTuners;
         private DirectShowLib.IMediaControl _video_capture_device_info;
         private VisioForge.MediaFramework.MediaDevices _video_capture_init_info;
-        private MFPVideoEffectsProcessor _video_effects_processor;
+        private MFPVideoEffectsProcessor _video_effects_processor { get => this._captureEffectsProcessor; set => this._captureEffectsProcessor = value; }
         private System.Collections.Generic.List<string> _videoCaptureDevices;
         private VisioForge.MediaFramework.Classes.DSFileWriter _videoCapturedFileWriter;
         private System.Collections.Generic.List<string> _videoCaptureFormats;
@@ -101,8 +101,8 @@ namespace VisioForge.Controls.VideoCapture
         private DirectShowLib.DsDevice[] _videoFilterDevices;
         private System.Collections.Generic.List<string> _videoFrameRates;
         private int _videoHeight;
-        private int _videoInHeight;
-        private int _videoInWidth;
+        private int _videoInHeight { get => this._videoHeight; set => this._videoHeight = value; }
+        private int _videoInWidth { get => this._videoWidth; set => this._videoWidth = value; }
         private System.Drawing.Imaging.PixelFormat _videoPixelFormat;
         private int _videoWidth;
         private VisioForge.MediaFramework.Classes.DSFileWriter _vmr7FileWriter;
@@ -172,7 +172,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.EventHandler<SeparateCaptureFileEventArgs> K9xyedOErF;
         private VisioForge.MediaFramework.Classes.DSFFMPEGEXEPipeOutput Ki4HZ27ETV;
         private DirectShowLib.IAMCrossbar KKEMmFf4b2;
-        private MFPVideoEffectsProcessor L3Hs3nJgny;
+        private MFPVideoEffectsProcessor L3Hs3nJgny { get => this._previewEffectsProcessor; set => this._previewEffectsProcessor = value; }
         private bool L629PWkpi4;
         private System.TimeSpan lastVideoTimestamp;
         private string licenseKey = string.Empty;

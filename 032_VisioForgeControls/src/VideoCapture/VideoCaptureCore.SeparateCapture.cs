@@ -134,6 +134,12 @@ namespace VisioForge.Controls.VideoCapture
                     if (format != VFVideoCaptureOutputFormat.MULTIPLEXER && format != VFVideoCaptureOutputFormat.MP4_INTERNAL && format != VFVideoCaptureOutputFormat.MKV_INTERNAL && format != VFVideoCaptureOutputFormat.MKV_INTERNAL_RECURSIVE)
                     {
                         hr = BpYaEOuG2b.Run();
+
+                        // In GMF mode the running graph is then bridged, as Resume does.
+                        if (this.SeparateCapture_GMFMode && this.Dx8aPRhVFg.BridgeGraphs(this.sLFaWixn0Z.Filter, this.oeBaFro7yt.Filter) != 0)
+                        {
+                            this.logger?.Error(Resources.Resources.Unable_to_bridge_graphs_in_GMF);
+                        }
                     }
                 }
                 else // GMF mode

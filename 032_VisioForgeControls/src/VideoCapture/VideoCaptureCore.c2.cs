@@ -428,6 +428,11 @@ namespace VisioForge.Controls.VideoCapture
                 }
             }
 
+            // Separate capture's graph stops, so that its writer finishes the file, and goes too.
+            this.BpYaEOuG2b?.Stop();
+            this.Ow0a6wKpZg = null;
+            this.BpYaEOuG2b = null;
+
             this.captureGraphBuilder = null;
             this.filterGraph = null;
             this.activeFilterGraph = null;
@@ -619,7 +624,7 @@ namespace VisioForge.Controls.VideoCapture
                 this.aviEncoder.AudioLameVoiceEncodingMode = output.MP3.VoiceEncodingMode;
             }
 
-            if (!this.aviEncoder.Init(this.filterGraph))
+            if (!this.aviEncoder.Init(this.WriterGraph))
             {
                 this.logger?.Error("Unable to init AVI / MKV writer.");
                 return;
@@ -627,7 +632,7 @@ namespace VisioForge.Controls.VideoCapture
 
             this.aviEncoder.InitIntf();
 
-            if (this.aviEncoder.ConnectVideoIn(this.filterGraph, this.videoPin) != 0)
+            if (this.aviEncoder.ConnectVideoIn(this.WriterGraph, this.videoPin) != 0)
             {
                 this.logger?.Error(Resources.Resources.Unable_to_connect_AVI_output__video);
                 return;
@@ -637,7 +642,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (!this.AudioRecorded)
             {
-                this.aviEncoder.Build(this.filterGraph);
+                this.aviEncoder.Build(this.WriterGraph);
             }
         }
 
@@ -647,7 +652,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Audio-only AVI: a writer without video.
                 this.aviEncoder = new DSAVIEncoder(this.logger) { Filename = this.Output_Filename, AudioEnabled = true };
-                if (!this.aviEncoder.Init(this.filterGraph))
+                if (!this.aviEncoder.Init(this.WriterGraph))
                 {
                     this.logger?.Error("Unable to init AVI writer.");
                     return;
@@ -656,13 +661,13 @@ namespace VisioForge.Controls.VideoCapture
                 this.aviEncoder.InitIntf();
             }
 
-            if (this.aviEncoder.ConnectAudioIn(this.filterGraph, this.audioOutputPin) != 0)
+            if (this.aviEncoder.ConnectAudioIn(this.WriterGraph, this.audioOutputPin) != 0)
             {
                 this.logger?.Error("Unable to connect AVI output: audio.");
             }
 
             ReleasePin(ref this.audioOutputPin);
-            this.aviEncoder.Build(this.filterGraph);
+            this.aviEncoder.Build(this.WriterGraph);
         }
 
         /// <summary>

@@ -25,10 +25,10 @@ namespace VisioForge.Controls.VideoCapture
             {
                 try
                 {
-                    // Only these preview modes bridge video; any other mode leaves the method
+                    // Only these capture modes bridge video; any other mode leaves the method
                     // without connecting or logging.
-                    if (this.Mode == VFVideoCaptureMode.VideoPreview || this.Mode == VFVideoCaptureMode.ScreenPreview || this.Mode == VFVideoCaptureMode.DecklinkSourcePreview ||
-                        this.Mode == VFVideoCaptureMode.IPPreview || this.Mode == VFVideoCaptureMode.MultiScreenPreview || this.Mode == VFVideoCaptureMode.CustomPreview)
+                    if (this.Mode == VFVideoCaptureMode.VideoCapture || this.Mode == VFVideoCaptureMode.ScreenCapture || this.Mode == VFVideoCaptureMode.DecklinkSourceCapture ||
+                        this.Mode == VFVideoCaptureMode.IPCapture || this.Mode == VFVideoCaptureMode.MultiScreenPreview || this.Mode == VFVideoCaptureMode.CustomCapture)
                     {
                         // Reads the preview pin's video header into rYUaY8q1iJ before connecting.
                         // SeparateCaptureBridgeGetVideoOutput later rewrites only bit count,
@@ -57,8 +57,8 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                if (this.Mode == VFVideoCaptureMode.VideoPreview || this.Mode == VFVideoCaptureMode.ScreenPreview || this.Mode == VFVideoCaptureMode.DecklinkSourcePreview ||
-                    this.Mode == VFVideoCaptureMode.IPPreview || this.Mode == VFVideoCaptureMode.MultiScreenPreview || this.Mode == VFVideoCaptureMode.CustomPreview)
+                if (this.Mode == VFVideoCaptureMode.VideoCapture || this.Mode == VFVideoCaptureMode.ScreenCapture || this.Mode == VFVideoCaptureMode.DecklinkSourceCapture ||
+                    this.Mode == VFVideoCaptureMode.IPCapture || this.Mode == VFVideoCaptureMode.MultiScreenPreview || this.Mode == VFVideoCaptureMode.CustomCapture)
                 {
                     if (this.sLFaWixn0Z.ConnectInX(this.filterGraph, 1, this.videoPin) != 0)
                     {
@@ -107,9 +107,9 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     int result;
                     // GMF mode shares one bridge for both streams. Stream 1 carries video in the
-                    // preview modes, so audio moves to stream 2, except in audio-only preview
+                    // video capture modes, so audio moves to stream 2, except in audio-only capture
                     // where it takes stream 1.
-                    if (this.Mode == VFVideoCaptureMode.AudioPreview)
+                    if (this.Mode == VFVideoCaptureMode.AudioCapture)
                     {
                         result = this.sLFaWixn0Z.ConnectInX(this.filterGraph, 1, this.audioOutputPin);
                     }
@@ -138,8 +138,8 @@ namespace VisioForge.Controls.VideoCapture
             {
                 try
                 {
-                    if (this.Mode == VFVideoCaptureMode.VideoPreview || this.Mode == VFVideoCaptureMode.ScreenPreview || this.Mode == VFVideoCaptureMode.DecklinkSourcePreview ||
-                        this.Mode == VFVideoCaptureMode.IPPreview || this.Mode == VFVideoCaptureMode.MultiScreenPreview || this.Mode == VFVideoCaptureMode.CustomPreview)
+                    if (this.Mode == VFVideoCaptureMode.VideoCapture || this.Mode == VFVideoCaptureMode.ScreenCapture || this.Mode == VFVideoCaptureMode.DecklinkSourceCapture ||
+                        this.Mode == VFVideoCaptureMode.IPCapture || this.Mode == VFVideoCaptureMode.MultiScreenPreview || this.Mode == VFVideoCaptureMode.CustomCapture)
                     {
                         if (this.videoPin != null)
                         {
@@ -207,12 +207,12 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                if (this.Mode == VFVideoCaptureMode.VideoPreview || this.Mode == VFVideoCaptureMode.ScreenPreview || this.Mode == VFVideoCaptureMode.DecklinkSourcePreview ||
-                    this.Mode == VFVideoCaptureMode.IPPreview || this.Mode == VFVideoCaptureMode.MultiScreenPreview || this.Mode == VFVideoCaptureMode.CustomPreview)
+                if (this.Mode == VFVideoCaptureMode.VideoCapture || this.Mode == VFVideoCaptureMode.ScreenCapture || this.Mode == VFVideoCaptureMode.DecklinkSourceCapture ||
+                    this.Mode == VFVideoCaptureMode.IPCapture || this.Mode == VFVideoCaptureMode.MultiScreenPreview || this.Mode == VFVideoCaptureMode.CustomCapture)
                 {
                     if (this.videoPin != null)
                     {
-                        Marshal.ReleaseComObject(this.videoPin);
+                        global::VisioForge.Shared.ComHelper.ReleaseComObject(this.videoPin);
                     }
 
                     // Unlike the path above, no output format is forced in GMF mode.
@@ -300,6 +300,14 @@ namespace VisioForge.Controls.VideoCapture
             this._separateCaptureActive = false;
             this._separateCaptureElapsed = TimeSpan.Zero;
             this._separateCapturePaused = false;
+
+            // The bridge capture graph, where the bridge's source part and the writer go, is made
+            // with its media control by the first build (the capture's steps test it for null).
+            if (this.Ow0a6wKpZg == null)
+            {
+                this.Ow0a6wKpZg = (IFilterGraph2)new FilterGraph();
+                this.BpYaEOuG2b = (IMediaControl)this.Ow0a6wKpZg;
+            }
 
             if (this.SeparateCapture_GMFMode)
             {

@@ -97,6 +97,7 @@ namespace VisioForge.Shared.MFP
                         ? new Rectangle((int)logo.Left, (int)logo.Top, width - (int)logo.Left, height - (int)logo.Top)
                         : new Rectangle((int)logo.Left, (int)logo.Top, image.Width, image.Height);
                     g.DrawImage(image, rect, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, attributes);
+                    CopyLayer(canvas, layer, ImageLockMode.ReadOnly);
                 }
 
                 logo.NeedUpdate = false;
@@ -158,6 +159,8 @@ namespace VisioForge.Shared.MFP
                     {
                         g.DrawString(text, font, brush, rect, logo.StringFormat ?? StringFormat.GenericDefault);
                     }
+
+                    CopyLayer(canvas, layer, ImageLockMode.ReadOnly);
                 }
 
                 logo.NeedUpdate = false;
@@ -190,24 +193,44 @@ namespace VisioForge.Shared.MFP
             }
         }
 
+        /// <summary>
+        /// A bitmap to draw the layer on: the layer's pixels, or clear ones for a new layer; CopyLayer(ReadOnly) puts
+        /// the drawing back (Mono's GDI+ doesn't draw into the memory of a bitmap made over it in this format).
+        /// </summary>
         private static Bitmap OpenLayer(IntPtr layer, int width, int height)
         {
-            var canvas = new Bitmap(width, height, width * 4, PixelFormat.Format32bppArgb, layer);
+            var canvas = new Bitmap(width, height, PixelFormat.Format32bppArgb);
             bool clear;
             lock (NewLayers)
             {
                 clear = NewLayers.Remove(layer);
             }
 
-            if (clear)
+            if (!clear)
             {
-                using (var g = Graphics.FromImage(canvas))
-                {
-                    g.Clear(Color.Transparent);
-                }
+                CopyLayer(canvas, layer, ImageLockMode.WriteOnly);
             }
 
             return canvas;
+        }
+
+        /// <summary>
+        /// Copies the layer into the bitmap (WriteOnly) or the bitmap into the layer (ReadOnly).
+        /// </summary>
+        private static void CopyLayer(Bitmap canvas, IntPtr layer, ImageLockMode mode)
+        {
+            var bits = canvas.LockBits(new Rectangle(0, 0, canvas.Width, canvas.Height), mode, PixelFormat.Format32bppArgb);
+            int size = canvas.Width * 4 * canvas.Height;
+            if (mode == ImageLockMode.WriteOnly)
+            {
+                ImageHelper.CopyMemory(bits.Scan0, layer, size);
+            }
+            else
+            {
+                ImageHelper.CopyMemory(layer, bits.Scan0, size);
+            }
+
+            canvas.UnlockBits(bits);
         }
     }
 }
