@@ -646,74 +646,8 @@ namespace DirectShowLib.DES
         {
             public GroupOutputFilter(AMMediaType mediaType)
             {
-                Pins.Add(new GroupOutputPin(this, mediaType));
-            }
-        }
-
-        /// <summary>
-        /// The group's output pin: offers the group's media type.
-        /// </summary>
-        private sealed class GroupOutputPin : StandInPin, IPin
-        {
-            private readonly AMMediaType mediaType;
-
-            public GroupOutputPin(IBaseFilter filter, AMMediaType mediaType)
-                : base(filter, "Output", PinDirection.Output, mediaType)
-            {
-                this.mediaType = mediaType;
-            }
-
-            public new int EnumMediaTypes(out IEnumMediaTypes ppEnum)
-            {
-                ppEnum = new MediaTypeEnumerator(mediaType);
-                return 0;
-            }
-        }
-
-        private sealed class MediaTypeEnumerator : IEnumMediaTypes
-        {
-            private readonly AMMediaType mediaType;
-            private bool done;
-
-            public MediaTypeEnumerator(AMMediaType mediaType)
-            {
-                this.mediaType = mediaType;
-            }
-
-            public int Next(int cMediaTypes, AMMediaType[] ppMediaTypes, IntPtr pcFetched)
-            {
-                int fetched = 0;
-                if (!done && mediaType != null && cMediaTypes > 0)
-                {
-                    ppMediaTypes[0] = new AMMediaType { majorType = mediaType.majorType, subType = mediaType.subType, formatType = mediaType.formatType };
-                    fetched = 1;
-                    done = true;
-                }
-
-                if (pcFetched != IntPtr.Zero)
-                {
-                    Marshal.WriteInt32(pcFetched, fetched);
-                }
-
-                return fetched == cMediaTypes ? 0 : 1;
-            }
-
-            public int Skip(int cMediaTypes)
-            {
-                done = done || cMediaTypes > 0;
-                return 0;
-            }
-
-            public int Reset()
-            {
-                done = false;
-                return 0;
-            }
-
-            public int Clone(out IEnumMediaTypes ppEnum)
-            {
-                ppEnum = new MediaTypeEnumerator(mediaType) { done = done };
-                return 0;
+                // The group's output pin offers the group's media type.
+                Pins.Add(new StandInPin(this, "Output", PinDirection.Output, mediaType));
             }
         }
     }
