@@ -102,13 +102,7 @@ namespace VisioForge.Controls.VideoEdit
 
                 while (this.tracks.Count(t => t.StreamType == VFVideoEditStreamType.Audio) <= source.TargetAudioStream)
                 {
-                    timeline.CreateEmptyNode(out IAMTimelineObj group, TimelineMajorType.Group);
-                    ((IAMTimelineGroup)group).SetMediaType(CreateAudioMediaType());
-                    timeline.AddGroup(group);
-
-                    timeline.CreateEmptyNode(out IAMTimelineObj trackObj, TimelineMajorType.Track);
-                    ((IAMTimelineComp)group).VTrackInsBefore(trackObj, 0);
-                    this.tracks.Add(new VFDESTrack(VFVideoEditStreamType.Audio) { Track = trackObj });
+                    this.AddGroupTrack(timeline, CreateAudioMediaType(), VFVideoEditStreamType.Audio);
                 }
 
                 VFDESTrack track = this.tracks.Where(t => t.StreamType == VFVideoEditStreamType.Audio).ElementAt(source.TargetAudioStream);
@@ -145,8 +139,35 @@ namespace VisioForge.Controls.VideoEdit
             }
         }
 
+        /// <summary>
+        /// A group of the media type with one track, which joins the tracks as the stream type.
+        /// </summary>
+        private void AddGroupTrack(IAMTimeline timeline, AMMediaType mediaType, VFVideoEditStreamType streamType)
+        {
+            timeline.CreateEmptyNode(out IAMTimelineObj group, TimelineMajorType.Group);
+            ((IAMTimelineGroup)group).SetMediaType(mediaType);
+            timeline.AddGroup(group);
+
+            timeline.CreateEmptyNode(out IAMTimelineObj trackObj, TimelineMajorType.Track);
+            ((IAMTimelineComp)group).VTrackInsBefore(trackObj, 0);
+            this.tracks.Add(new VFDESTrack(streamType) { Track = trackObj });
+        }
+
         /// <summary>The length of the file's first audio stream in 100 ns units, 0 without one.</summary>
         private static long GetAudioLength(string filename)
+        {
+            var mediaDet = OpenStream(filename, MediaType.Audio);
+            if (mediaDet == null)
+            {
+                return 0;
+            }
+
+            mediaDet.get_StreamLength(out double length);
+            return (long)(length * 10000000.0);
+        }
+
+        /// <summary>The media detector on the file's first stream of the type, null without one.</summary>
+        private static IMediaDet OpenStream(string filename, Guid streamType)
         {
             var mediaDet = (IMediaDet)new MediaDet();
             mediaDet.put_Filename(filename);
@@ -155,14 +176,13 @@ namespace VisioForge.Controls.VideoEdit
             {
                 mediaDet.put_CurrentStream(i);
                 mediaDet.get_StreamType(out Guid type);
-                if (type == MediaType.Audio)
+                if (type == streamType)
                 {
-                    mediaDet.get_StreamLength(out double length);
-                    return (long)(length * 10000000.0);
+                    return mediaDet;
                 }
             }
 
-            return 0;
+            return null;
         }
 
         private static AMMediaType CreateAudioMediaType()

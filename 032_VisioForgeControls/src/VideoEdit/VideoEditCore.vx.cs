@@ -39,13 +39,7 @@ namespace VisioForge.Controls.VideoEdit
                 // One video group (RGB32 at the size set, else the first file's) and track.
                 if (!this.tracks.Any(t => t.StreamType != VFVideoEditStreamType.Audio))
                 {
-                    timeline.CreateEmptyNode(out IAMTimelineObj group, TimelineMajorType.Group);
-                    ((IAMTimelineGroup)group).SetMediaType(CreateVideoMediaType(this.videoWidth > 0 ? this.videoWidth : width, this.videoHeight > 0 ? this.videoHeight : height));
-                    timeline.AddGroup(group);
-
-                    timeline.CreateEmptyNode(out IAMTimelineObj trackObj, TimelineMajorType.Track);
-                    ((IAMTimelineComp)group).VTrackInsBefore(trackObj, 0);
-                    this.tracks.Add(new VFDESTrack(VFVideoEditStreamType.Video) { Track = trackObj });
+                    this.AddGroupTrack(timeline, CreateVideoMediaType(this.videoWidth > 0 ? this.videoWidth : width, this.videoHeight > 0 ? this.videoHeight : height), VFVideoEditStreamType.Video);
                 }
 
                 VFDESTrack track = this.tracks.First(t => t.StreamType != VFVideoEditStreamType.Audio);
@@ -78,30 +72,23 @@ namespace VisioForge.Controls.VideoEdit
         {
             width = 0;
             height = 0;
-            var mediaDet = (IMediaDet)new MediaDet();
-            mediaDet.put_Filename(filename);
-            mediaDet.get_OutputStreams(out int streams);
-            for (int i = 0; i < streams; i++)
+            var mediaDet = OpenStream(filename, MediaType.Video);
+            if (mediaDet == null)
             {
-                mediaDet.put_CurrentStream(i);
-                mediaDet.get_StreamType(out Guid type);
-                if (type == MediaType.Video)
-                {
-                    var mediaType = new AMMediaType();
-                    if (mediaDet.get_StreamMediaType(mediaType) == 0 && mediaType.formatType == FormatType.VideoInfo && mediaType.formatPtr != IntPtr.Zero)
-                    {
-                        var info = (VideoInfoHeader)Marshal.PtrToStructure(mediaType.formatPtr, typeof(VideoInfoHeader));
-                        width = info.BmiHeader.Width;
-                        height = Math.Abs(info.BmiHeader.Height);
-                    }
-
-                    DsUtils.FreeAMMediaType(mediaType);
-                    mediaDet.get_StreamLength(out double length);
-                    return (long)(length * 10000000.0);
-                }
+                return 0;
             }
 
-            return 0;
+            var mediaType = new AMMediaType();
+            if (mediaDet.get_StreamMediaType(mediaType) == 0 && mediaType.formatType == FormatType.VideoInfo && mediaType.formatPtr != IntPtr.Zero)
+            {
+                var info = (VideoInfoHeader)Marshal.PtrToStructure(mediaType.formatPtr, typeof(VideoInfoHeader));
+                width = info.BmiHeader.Width;
+                height = Math.Abs(info.BmiHeader.Height);
+            }
+
+            DsUtils.FreeAMMediaType(mediaType);
+            mediaDet.get_StreamLength(out double length);
+            return (long)(length * 10000000.0);
         }
 
         private static AMMediaType CreateVideoMediaType(int width, int height)
