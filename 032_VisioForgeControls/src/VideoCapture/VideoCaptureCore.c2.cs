@@ -573,11 +573,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         private static void ReleasePin(ref IPin pin)
         {
-            if (pin != null && Marshal.IsComObject(pin))
-            {
-                Marshal.ReleaseComObject(pin);
-            }
-
+            global::VisioForge.Shared.ComHelper.ReleaseComObject(pin);
             pin = null;
         }
 

@@ -71,11 +71,7 @@ namespace VisioForge.Controls.VideoEdit
 
         private static void ReleasePin(ref IPin pin)
         {
-            if (pin != null && Marshal.IsComObject(pin))
-            {
-                Marshal.ReleaseComObject(pin);
-            }
-
+            global::VisioForge.Shared.ComHelper.ReleaseComObject(pin);
             pin = null;
         }
 

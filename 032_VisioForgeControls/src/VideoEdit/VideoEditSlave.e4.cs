@@ -522,11 +522,7 @@ namespace VisioForge.Controls.VideoEdit
         private static void ReleasePin<T>(ref T item)
             where T : class
         {
-            if (item != null && Marshal.IsComObject(item))
-            {
-                Marshal.ReleaseComObject(item);
-            }
-
+            global::VisioForge.Shared.ComHelper.ReleaseComObject(item);
             item = null;
         }
 
