@@ -18,7 +18,7 @@ namespace VisioForge.Types
 
         public VideoCropSettings Video_Crop { get; set; }
 
-        public VFMP4OutputNVENCSettings Video_NVENC { get; set; }
+        public VFMP4OutputNVENCSettings Video_NVENC { get; set; } = new VFMP4OutputNVENCSettings();
 
         /// <summary>The encoder's profile mode, handed to the MP4 encoder as it is.</summary>
         public int ProfileMode { get; set; }

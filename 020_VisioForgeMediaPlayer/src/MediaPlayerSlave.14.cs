@@ -415,7 +415,7 @@ namespace VisioForge.MediaPlayer
                                 FCurrentFrame = new Bitmap(w, h, pf);
                             }
 
-                            ImageHelper.ByteArrayToBitmap(FCurrentFrameBuffer, w, h, pf, ref FCurrentFrame);
+                            VisioForge.Shared.MFP.ImageHelper.ByteArrayToBitmap(FCurrentFrameBuffer, w, h, pf, ref FCurrentFrame, true);
                             // The bitmap is passed by reference and reused for the next frame. A
                             // subscriber that needs the image beyond this call should clone it
                             // rather than keep the reference.

@@ -442,7 +442,7 @@ namespace VisioForge.MediaPlayer
                 }
 
                 // If no frame has arrived yet, the conversion throws and the catch returns null.
-                ImageHelper.ByteArrayToBitmap(FCurrentFrameBuffer, FCurrentFrameWidth, FCurrentFrameHeight, FCurrentFrameFormat, ref FCurrentFrame);
+                VisioForge.Shared.MFP.ImageHelper.ByteArrayToBitmap(FCurrentFrameBuffer, FCurrentFrameWidth, FCurrentFrameHeight, FCurrentFrameFormat, ref FCurrentFrame, true);
                 result = FCurrentFrame;
             }
             catch
@@ -483,7 +483,7 @@ namespace VisioForge.MediaPlayer
                     FCurrentFrame = new Bitmap(FCurrentFrameWidth, FCurrentFrameHeight, FCurrentFrameFormat);
                 }
 
-                ImageHelper.ByteArrayToBitmap(FCurrentFrameBuffer, FCurrentFrameWidth, FCurrentFrameHeight, FCurrentFrameFormat, ref FCurrentFrame);
+                VisioForge.Shared.MFP.ImageHelper.ByteArrayToBitmap(FCurrentFrameBuffer, FCurrentFrameWidth, FCurrentFrameHeight, FCurrentFrameFormat, ref FCurrentFrame, true);
                 // Clipboard access needs an STA thread; a failure is silently ignored.
                 Clipboard.SetImage(FCurrentFrame);
             }
@@ -552,7 +552,7 @@ namespace VisioForge.MediaPlayer
                     FCurrentFrame = new Bitmap(FCurrentFrameWidth, FCurrentFrameHeight, FCurrentFrameFormat);
                 }
 
-                ImageHelper.ByteArrayToBitmap(FCurrentFrameBuffer, FCurrentFrameWidth, FCurrentFrameHeight, FCurrentFrameFormat, ref FCurrentFrame);
+                VisioForge.Shared.MFP.ImageHelper.ByteArrayToBitmap(FCurrentFrameBuffer, FCurrentFrameWidth, FCurrentFrameHeight, FCurrentFrameFormat, ref FCurrentFrame, true);
 
                 Bitmap source = FCurrentFrame;
 
@@ -611,7 +611,7 @@ namespace VisioForge.MediaPlayer
                 }
                 else
                 {
-                    System.Drawing.Imaging.ImageCodecInfo info = ImageHelper.GetEncoderInfo("image/jpeg");
+                    System.Drawing.Imaging.ImageCodecInfo info = VisioForge.Shared.MFP.ImageHelper.GetEncoderInfo("image/jpeg");
                     System.Drawing.Imaging.Encoder qualityEncoder = System.Drawing.Imaging.Encoder.Quality;
                     var ep = new EncoderParameters(1);
                     // quality is passed to the JPEG encoder as long, on the usual 0 to 100 scale.

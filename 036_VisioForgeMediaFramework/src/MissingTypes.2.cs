@@ -924,7 +924,7 @@ namespace VisioForge.MediaFramework
     public enum GrabberCallbackType
     {
     
-        BufferCB,
+        BufferCB = 1,
 }
 
 

@@ -232,7 +232,7 @@ namespace VisioForge.MediaFramework.Classes
 
         int DirectShowLib.ISampleGrabberCB.BufferCB(double sampleTime, IntPtr buffer, int bufferLen)
         {
-            this.OnBufferCB?.Invoke(this, new SampleGrabberBufferCBEventArgs(sampleTime, buffer, bufferLen, this.PixelFormat, this.Width, this.Height, this.SourceStream, (short)this.Channels, this.SampleRate, (short)this.BitsPerSample, this.AudioFormat, null));
+            this.OnBufferCB?.Invoke(this, new SampleGrabberBufferCBEventArgs(sampleTime, buffer, bufferLen, this.PixelFormat, this.Width, this.Height, this.SourceStream, (short)this.Channels, this.SampleRate, (short)this.BitsPerSample, this.AudioFormat, null) { Stride = VisioForge.Shared.MFP.ImageHelper.GetStrideRGB(this.Width, this.PixelFormat) });
             return 0;
         }
     }

@@ -170,11 +170,11 @@ namespace VisioForge.Controls.VideoCapture
                         }
                     }
 
-                    if (_showPreroll > 0)
+                    if (licenseLevel > 0)
                     {
-                        // The preroll image is 120×30 RGB24 and is drawn at the top-left corner of
+                        // The unregistered mark is 120×30 RGB24 and is drawn at the top-left corner of
                         // the preview frame.
-                        MFP.Draw_RGB24OnRGB24S(_prerollText, 120, 30, ImageHelper.GetStrideRGB24(120), data, width, height, stride, 0, 0);
+                        MFP.Draw_RGB24OnRGB24S(_tvMatrix, 120, 30, ImageHelper.GetStrideRGB24(120), data, width, height, stride, 0, 0);
                     }
                 }
                 else if (flip)

@@ -69,7 +69,6 @@ namespace VisioForge.Controls.VideoCapture
         private int _pipCustomOutputWidth;
         private int _pipOutputHeight;
         private int _pipOutputWidth;
-        private System.IntPtr _prerollText;
         private MFPVideoEffectsProcessor _previewEffectsProcessor;
         private System.TimeSpan _previousFrameTime;
         private VisioForge.MediaFramework.Classes.DSFileWriter _sampleFileWriter;
@@ -82,7 +81,6 @@ namespace VisioForge.Controls.VideoCapture
         private DirectShowLib.IMediaControl _separateCaptureMediaControl;
         private bool _separateCapturePaused;
         private System.EventHandler<SeparateCaptureFileEventArgs> _separateCaptureStopped;
-        private int _showPreroll;
         private bool _sourceConnected;
         private System.Collections.Generic.List<string> _specialFilters;
         private MFPVideoEffectsProcessor _streamingEffectsProcessor;

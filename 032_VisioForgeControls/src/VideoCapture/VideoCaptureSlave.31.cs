@@ -227,9 +227,9 @@ namespace VisioForge.Controls.VideoCapture
                     }
                 }
 
-                if (this.GxCI4lRMZP > 0)
+                if (this._trialMode > 0)
                 {
-                    YS2DkM7z2ajR3Jx4gnf(this.GofYXrs6OH, 120, 30, e.Buffer, w, h, 0, 0);
+                    YS2DkM7z2ajR3Jx4gnf(this.tvMatrix, 120, 30, e.Buffer, w, h, 0, 0);
                 }
 
                 if (this.WRwWx7s8qr != null)

@@ -170,7 +170,6 @@ namespace VisioForge.Controls.VideoCapture
         private IGMFBridgeController graphBridge { get => GuSIYiw6eL; set => GuSIYiw6eL = value; }
         private VFGraphCallbacks graphCallbacks;
         private VisioForge.MediaFramework.IGMFBridgeController GuSIYiw6eL;
-        private int GxCI4lRMZP;
         private int H0NXq2wg7P;
         private System.Collections.Generic.List<string> h3pYy5kGbB;
         private VisioForge.MediaFramework.Classes.DSBaseFilter HavIxYieSM;
@@ -517,7 +516,6 @@ namespace VisioForge.Controls.VideoCapture
         private DirectShowLib.ICaptureGraphBuilder2 gF1IUWUvbg { get => _captureGraphBuilder; set => _captureGraphBuilder = value; }
         private VisioForge.MediaFramework.BDA.DSBDASource GgNGPQmvx5;
         private DSOpenCL gGtGkT7a7h { get => openCL; set => openCL = value; }
-        private System.IntPtr GofYXrs6OH;
         private DSOpenCL gpu { get => openCL; set => openCL = value; }
         private VisioForge.MediaFramework.Classes.DSVUMeter Gr1GD90LlX { get => vuMeter; set => vuMeter = value; }
         private object graphHelper;

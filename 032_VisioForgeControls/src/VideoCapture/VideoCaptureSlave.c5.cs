@@ -108,9 +108,9 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         private void SuppressOSD28bpp(IntPtr frame, int width, int height)
         {
-            if (GxCI4lRMZP > 0)
+            if (_trialMode > 0)
             {
-                YS2DkM7z2ajR3Jx4gnf(GofYXrs6OH, 120, 30, frame, width, height, 0, 0);
+                YS2DkM7z2ajR3Jx4gnf(tvMatrix, 120, 30, frame, width, height, 0, 0);
             }
         }
 

@@ -2,8 +2,9 @@
 // DSScreenSource creates by class id and sets through IVFScreenCapture3. One output pin of uncompressed RGB24
 // video (the capture's frame processing takes RGB24) of the area set (the primary screen when the area is empty) at the frame rate set; while the graph
 // runs, the Screen and Window modes copy that area of the desktop (System.Drawing's CopyFromScreen, which
-// works under Xvfb) once a frame and send it on as a bottom-up RGB24 buffer with its start time. The modes
-// that draw frames handed to the filter (the network sources') aren't stood in for: they send nothing.
+// works under Xvfb) once a frame and send it on as a bottom-up RGB24 buffer with its start time. The Rectangle
+// and Video modes, which the network sources use as their frame clock, send a black frame of that size at that
+// rate, which their grabbers paint over; Picture and Color aren't stood in for: they send nothing.
 namespace VisioForge.MediaFramework.Classes
 {
     using System;
@@ -67,7 +68,7 @@ namespace VisioForge.MediaFramework.Classes
 
         public override int Run(long tStart)
         {
-            if (!this.running && (this.mode == VFScreenCaptureMode.Screen || this.mode == VFScreenCaptureMode.Window))
+            if (!this.running && this.mode != VFScreenCaptureMode.Picture && this.mode != VFScreenCaptureMode.Color)
             {
                 this.running = true;
                 this.worker = new Thread(this.Grab) { IsBackground = true, Name = "Screen capture stand-in" };
@@ -97,13 +98,15 @@ namespace VisioForge.MediaFramework.Classes
         }
 
         /// <summary>
-        /// Copies the area once a frame and sends it on, stamped with the frame's time from the start.
+        /// Copies the area once a frame (Screen and Window modes) and sends it on, stamped with the frame's time from the start.
         /// </summary>
         private void Grab()
         {
             int width = this.area.Width, height = this.area.Height, stride = Stride(width);
             long frameTime = (long)(10000000 / this.frameRate);
             IntPtr buffer = Marshal.AllocHGlobal(stride * height);
+            Marshal.Copy(new byte[stride * height], 0, buffer, stride * height);
+            bool copy = this.mode == VFScreenCaptureMode.Screen || this.mode == VFScreenCaptureMode.Window;
             var row = new byte[stride];
             try
             {
@@ -113,16 +116,20 @@ namespace VisioForge.MediaFramework.Classes
                     var clock = System.Diagnostics.Stopwatch.StartNew();
                     for (long n = 0; this.running; n++)
                     {
-                        graphics.CopyFromScreen(this.area.Location, Point.Empty, this.area.Size);
-                        var bits = frame.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
-                        for (int y = 0; y < height; y++)
+                        if (copy)
                         {
-                            // DirectShow RGB frames are bottom-up.
-                            Marshal.Copy(bits.Scan0 + (y * bits.Stride), row, 0, stride);
-                            Marshal.Copy(row, 0, buffer + ((height - 1 - y) * stride), stride);
+                            graphics.CopyFromScreen(this.area.Location, Point.Empty, this.area.Size);
+                            var bits = frame.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
+                            for (int y = 0; y < height; y++)
+                            {
+                                // DirectShow RGB frames are bottom-up.
+                                Marshal.Copy(bits.Scan0 + (y * bits.Stride), row, 0, stride);
+                                Marshal.Copy(row, 0, buffer + ((height - 1 - y) * stride), stride);
+                            }
+
+                            frame.UnlockBits(bits);
                         }
 
-                        frame.UnlockBits(bits);
                         this.output.Deliver(buffer, stride * height, n * frameTime);
 
                         long wait = ((n + 1) * frameTime / 10000) - clock.ElapsedMilliseconds;

@@ -140,8 +140,10 @@ namespace VisioForge.Shared.MFP
             {
                 using (var canvas = OpenLayer(layer, width, height))
                 using (var g = Graphics.FromImage(canvas))
-                using (var font = logo.Font ?? new Font(FontFamily.GenericSansSerif, 12))
+                using (var defaultFont = logo.Font == null ? new Font(FontFamily.GenericSansSerif, 12) : null)
                 {
+                    // The logo's own font stays the caller's: only the default one made here is disposed.
+                    var font = logo.Font ?? defaultFont;
                     g.TextRenderingHint = logo.Antialiasing;
                     g.InterpolationMode = logo.DrawQuality;
                     int alpha = logo.TransparencyLevel <= 0 ? 255 : Math.Min(255, logo.TransparencyLevel);
