@@ -211,6 +211,124 @@ public class CaptureTests : IDisposable
         Assert.Equal(Paint.ToArgb(), avi.Pixel(last, 30, 70).ToArgb());
     }
 
+    [Fact]
+    public void IPCamera_MJPEGOverHTTP_CapturesTheServedPictures()
+    {
+        // A loopback camera serving a 160x120 picture, teal above and orange below, as MJPEG over HTTP.
+        byte[] jpeg;
+        using (var picture = new Bitmap(160, 120))
+        using (var ms = new MemoryStream())
+        {
+            using (var g = Graphics.FromImage(picture))
+            {
+                g.Clear(Color.Teal);
+                g.FillRectangle(Brushes.Orange, 0, 60, 160, 60);
+            }
+
+            picture.Save(ms, ImageFormat.Jpeg);
+            jpeg = ms.ToArray();
+        }
+
+        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        listener.Start();
+        var server = new Thread(() =>
+        {
+            try
+            {
+                using (var client = listener.AcceptTcpClient())
+                using (var stream = client.GetStream())
+                {
+                    stream.Read(new byte[4096], 0, 4096);
+                    var header = System.Text.Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Type: multipart/x-mixed-replace; boundary=frame\r\n\r\n");
+                    stream.Write(header, 0, header.Length);
+                    var part = System.Text.Encoding.ASCII.GetBytes("--frame\r\nContent-Type: image/jpeg\r\nContent-Length: " + jpeg.Length + "\r\n\r\n");
+                    while (true)
+                    {
+                        stream.Write(part, 0, part.Length);
+                        stream.Write(jpeg, 0, jpeg.Length);
+                        stream.Write(new byte[] { 13, 10 }, 0, 2);
+                        Thread.Sleep(50);
+                    }
+                }
+            }
+            catch (IOException)
+            {
+                // The capture stopped and closed the connection.
+            }
+        }) { IsBackground = true };
+        server.Start();
+
+        string file = Path.Combine(dir, "camera.avi");
+        core.Mode = VFVideoCaptureMode.IPCapture;
+        core.IP_Camera_Source = new IPCameraSourceSettings { Type = VFIPSource.MJPEG_HTTP, URL = "http://127.0.0.1:" + ((System.Net.IPEndPoint)listener.LocalEndpoint).Port + "/video.mjpg", ForcedFramerate = 10 };
+        core.Output_Format = new VFAVIOutput();
+        core.Output_Filename = file;
+        core.Audio_RecordAudio = false;
+        core.Audio_PlayAudio = false;
+        core.Start();
+        Pump(2000);
+        core.Stop();
+        listener.Stop();
+
+        var avi = new Avi(file);
+        Assert.Equal(new Size(160, 120), avi.Size);
+        Assert.InRange(avi.Frames.Count, 8, 30);
+        int last = avi.Frames.Count - 1;
+        Near(Color.Teal, avi.Pixel(last, 140, 20));
+        Near(Color.Orange, avi.Pixel(last, 140, 100));
+    }
+
+    [Fact]
+    public void TextLogo_WithTheCallersFont_IsDrawnIntoEveryFrame()
+    {
+        // As the slide show's camera window sets it: its own font, colour and place.
+        using (var font = new Font(FontFamily.GenericSansSerif, 20, FontStyle.Bold))
+        {
+            core.Video_Effects_Enabled = true;
+            core.Video_Effects_Add(new VFVideoEffectTextLogo(true, "TextLogo", 20, 10) { Text = "WWW", Font = font, FontColor = Color.Yellow, BackgroundColor = Color.Navy });
+            string file = Path.Combine(dir, "text.avi");
+            StartScreenCapture(file);
+            Pump(1500);
+            core.Stop();
+
+            // Each frame draws the text anew (a failed drawing leaves the last one's layer): no drawing failed, and
+            // each frame has the text's background at its corner and the text's colour in it.
+            Assert.DoesNotContain(errors, e => e.Contains("text logo"));
+            var avi = new Avi(file);
+            Assert.InRange(avi.Frames.Count, 8, 20);
+            for (int frame = 0; frame < avi.Frames.Count; frame++)
+            {
+                Assert.Equal(Color.Navy.ToArgb(), avi.Pixel(frame, 21, 11).ToArgb());
+                Assert.Contains(Enumerable.Range(20, 40), x => Enumerable.Range(10, 25).Any(y => avi.Pixel(frame, x, y).ToArgb() == Color.Yellow.ToArgb()));
+            }
+        }
+    }
+
+    [Fact]
+    public void UnlicensedCapture_WithALicensedFeature_CarriesTheUnregisteredMark()
+    {
+        // Motion detection is one of the features an unlicensed capture marks its frames for.
+        core.Motion_Detection = new MotionDetectionSettings();
+        string file = Path.Combine(dir, "marked.avi");
+        StartScreenCapture(file);
+        Pump(1500);
+        core.Stop();
+
+        // The mark, a black 120x30 block, over the frame's first rows (the bottom of a bottom-up frame).
+        var avi = new Avi(file);
+        int last = avi.Frames.Count - 1;
+        Assert.Equal(Color.Black.ToArgb(), avi.Pixel(last, 2, 118).ToArgb());
+        Assert.Equal(Color.Black.ToArgb(), avi.Pixel(last, 117, 91).ToArgb());
+        Assert.Equal(Paint.ToArgb(), avi.Pixel(last, 122, 110).ToArgb());
+        Assert.Equal(Paint.ToArgb(), avi.Pixel(last, 60, 88).ToArgb());
+    }
+
+    private static void Near(Color expected, Color pixel)
+    {
+        // JPEG keeps a flat colour to within a few steps.
+        Assert.True(Math.Abs(pixel.R - expected.R) + Math.Abs(pixel.G - expected.G) + Math.Abs(pixel.B - expected.B) < 24, pixel + " for " + expected);
+    }
+
     private void StartScreenCapture(string file, IVFVCBaseOutput output = null)
     {
         core.Mode = VFVideoCaptureMode.ScreenCapture;
