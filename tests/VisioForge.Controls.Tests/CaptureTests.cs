@@ -251,9 +251,9 @@ public class CaptureTests : IDisposable
                     }
                 }
             }
-            catch (IOException)
+            catch (Exception)
             {
-                // The capture stopped and closed the connection.
+                // The capture stopped and closed the connection (or never came, and the listener stopped).
             }
         }) { IsBackground = true };
         server.Start();
