@@ -290,7 +290,7 @@ namespace VisioForge.Tools.MediaInfo
                 // The graph is released only on the normal path. If RenderFile throws, control
                 // jumps to the catch, the reference is left for the garbage collector, and the out
                 // parameters get the exception text.
-                Marshal.ReleaseComObject((object)fg);
+                VisioForge.Shared.ComHelper.ReleaseComObject((object)fg);
                 fg = null;
             }
             catch (Exception ex)

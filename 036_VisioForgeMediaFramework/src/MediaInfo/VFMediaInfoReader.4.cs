@@ -103,7 +103,7 @@ namespace VisioForge.MediaFramework.MediaInfo
                                 rendered = true;
                             }
 
-                            Marshal.ReleaseComObject(pTmp);
+                            VisioForge.Shared.ComHelper.ReleaseComObject(pTmp);
                         }
                     }
 
@@ -324,7 +324,7 @@ namespace VisioForge.MediaFramework.MediaInfo
                                     // The old source reference is released before it is replaced.
                                     // The finally block then releases only the downstream filter
                                     // that sourceFilter now holds.
-                                    Marshal.ReleaseComObject(sourceFilter);
+                                    VisioForge.Shared.ComHelper.ReleaseComObject(sourceFilter);
                                     sourceFilter = cInfo.filter;
 
                                     FilterHelper.GetFilterFormats(sourceFilter, PinDirection.Output, out mediaTypes);
@@ -467,37 +467,37 @@ namespace VisioForge.MediaFramework.MediaInfo
 
                 if (sourceFilter != null)
                 {
-                    Marshal.ReleaseComObject(sourceFilter);
+                    VisioForge.Shared.ComHelper.ReleaseComObject(sourceFilter);
                     sourceFilter = null;
                 }
 
                 if (renderFilter != null)
                 {
-                    Marshal.ReleaseComObject(renderFilter);
+                    VisioForge.Shared.ComHelper.ReleaseComObject(renderFilter);
                     renderFilter = null;
                 }
 
                 if (audioRenderer != null)
                 {
-                    Marshal.ReleaseComObject(audioRenderer);
+                    VisioForge.Shared.ComHelper.ReleaseComObject(audioRenderer);
                     audioRenderer = null;
                 }
 
                 if (mediaSeek != null)
                 {
-                    Marshal.ReleaseComObject(mediaSeek);
+                    VisioForge.Shared.ComHelper.ReleaseComObject(mediaSeek);
                     mediaSeek = null;
                 }
 
                 if (captureGraphBuilder != null)
                 {
-                    Marshal.ReleaseComObject(captureGraphBuilder);
+                    VisioForge.Shared.ComHelper.ReleaseComObject(captureGraphBuilder);
                     captureGraphBuilder = null;
                 }
 
                 if (graphBuilder != null)
                 {
-                    Marshal.ReleaseComObject(graphBuilder);
+                    VisioForge.Shared.ComHelper.ReleaseComObject(graphBuilder);
                     graphBuilder = null;
                 }
             }

@@ -112,12 +112,12 @@ namespace VisioForge.MediaFramework.MediaInfo
                 }
                 if (pBuild != null)
                 {
-                    Marshal.ReleaseComObject(pBuild);
+                    VisioForge.Shared.ComHelper.ReleaseComObject(pBuild);
                     pBuild = null;
                 }
                 if (m_pGraph != null)
                 {
-                    Marshal.ReleaseComObject(m_pGraph);
+                    VisioForge.Shared.ComHelper.ReleaseComObject(m_pGraph);
                     m_pGraph = null;
                 }
             }
