@@ -511,7 +511,7 @@ namespace VisioForge.Controls.VideoEdit
                     {
                         if (this.videoOutputPin != null)
                         {
-                            Marshal.ReleaseComObject(this.videoOutputPin);
+                            VisioForge.Shared.ComHelper.ReleaseComObject(this.videoOutputPin);
                             this.videoOutputPin = null;
                         }
 

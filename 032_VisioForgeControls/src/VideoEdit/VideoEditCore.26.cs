@@ -188,13 +188,13 @@ namespace VisioForge.Controls.VideoEdit
 
             if (this.Jap3bb1gns != null)
             {
-                Marshal.ReleaseComObject(this.Jap3bb1gns);
+                VisioForge.Shared.ComHelper.ReleaseComObject(this.Jap3bb1gns);
                 this.Jap3bb1gns = null;
             }
 
             if (this.ldy3aGbYD3 != null)
             {
-                Marshal.ReleaseComObject(this.ldy3aGbYD3);
+                VisioForge.Shared.ComHelper.ReleaseComObject(this.ldy3aGbYD3);
                 this.ldy3aGbYD3 = null;
             }
         }
