@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 
 using VisioForge.Tools.MediaInfo;
@@ -91,12 +92,26 @@ public class MediaInfoTests : IDisposable
     }
 
     [Fact]
-    public void MediaInfoReader_ReadsTheFileItIsGiven()
+    public void MediaInfoReader_GivesTheStreamsAndLengthOfAVideoFile_WhichIsPlayable()
     {
-        var reader = new MediaInfoReader { Filename = WriteWav(8000, 1, 8, 1) };
+        // 2 s of a 160x120 test picture at 10 fps (MPEG-4) and an 8 kHz tone (PCM), made by Debian's ffmpeg.
+        string path = Path.Combine(folder, "clip.avi");
+        using (var ffmpeg = Process.Start(new ProcessStartInfo("ffmpeg", "-v error -f lavfi -i testsrc=size=160x120:rate=10 -f lavfi -i sine=sample_rate=8000 -t 2 -c:a pcm_s16le \"" + path + "\"") { UseShellExecute = false }))
+        {
+            ffmpeg.WaitForExit();
+        }
 
+        var reader = new MediaInfoReader { Filename = path };
         reader.ReadFileInfo(true);
 
-        Assert.Equal("WAV", reader.FileFormat);
+        Assert.Equal("AVI", reader.FileFormat);
+        Assert.Equal(new[] { 1, 1 }, new[] { reader.Video_Streams_Count(), reader.Audio_Streams_Count() });
+        Assert.Equal(new[] { 160, 120 }, new[] { reader.Video_Width(), reader.Video_Height() });
+        Assert.Equal(10, reader.Video_FrameRate(), 3);
+        Assert.Equal(2000, reader.Video_DurationMSec());
+        Assert.Equal(2000, reader.Audio_DurationMSec(0));
+        Assert.Equal(8000, reader.Audio_SampleRate(0));
+        Assert.True(MediaInfoNV.IsFilePlayable(path, out VFFilePlaybackError error, out string text));
+        Assert.Equal(VFFilePlaybackError.NoError, error);
     }
 }
