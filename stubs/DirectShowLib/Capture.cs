@@ -1,7 +1,11 @@
 // Stands in for DirectShowLib: the graph's event interfaces, the running-object-table entry, the device
 // transport modes and analog video standards the capture core uses. DirectShow is a Windows host that this
-// machine lacks: the stand-in graph (Graph.cs) plays no media, so it raises no events of its own.
+// machine lacks: the stand-in graph (Graph.cs) raises one event of its own, EC_COMPLETE when its file sources
+// (FileSource.cs) have all ended.
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
 
@@ -26,26 +30,39 @@ namespace DirectShowLib
         private const int E_ABORT = unchecked((int)0x80004004);
         private const int VFW_E_WRONG_STATE = unchecked((int)0x80040227);
 
+        private readonly Queue<EventCode> events = new Queue<EventCode>();
         private IntPtr notifyWindow;
         private int notifyMessage;
+        private IntPtr notifyData;
+        private bool completed;
 
-        /// <summary>No media runs through this graph, so no event comes: the call times out.</summary>
+        /// <summary>Takes the next queued event, waiting up to the time given (-1 without end) for one to come.</summary>
         public int GetEvent(out EventCode lEventCode, out IntPtr lParam1, out IntPtr lParam2, int msTimeout)
         {
             lEventCode = 0;
             lParam1 = IntPtr.Zero;
             lParam2 = IntPtr.Zero;
-            if (msTimeout > 0)
+            lock (events)
             {
-                Thread.Sleep(msTimeout);
-            }
+                var waited = Stopwatch.StartNew();
+                while (events.Count == 0)
+                {
+                    int left = msTimeout < 0 ? Timeout.Infinite : msTimeout - (int)waited.ElapsedMilliseconds;
+                    if ((msTimeout >= 0 && left <= 0) || !Monitor.Wait(events, left))
+                    {
+                        return E_ABORT;
+                    }
+                }
 
-            return E_ABORT;
+                lEventCode = events.Dequeue();
+                return 0;
+            }
         }
 
         /// <summary>
-        /// A graph that isn't running has nothing to complete; a running one completes nothing, so the
-        /// call waits until it stops (wrong state) or the time is up (abort); -1 waits without end.
+        /// A graph that isn't running has nothing to complete (wrong state); a running one waits until its file
+        /// sources have all ended (EC_COMPLETE), it stops (wrong state) or the time is up (abort); -1 waits
+        /// without end.
         /// </summary>
         public int WaitForCompletion(int msTimeout, out EventCode pEvCode)
         {
@@ -53,6 +70,15 @@ namespace DirectShowLib
             var waited = 0;
             while (state == FilterState.Running)
             {
+                lock (events)
+                {
+                    if (completed)
+                    {
+                        pEvCode = EventCode.Complete;
+                        return 0;
+                    }
+                }
+
                 if (msTimeout >= 0 && waited >= msTimeout)
                 {
                     return E_ABORT;
@@ -70,12 +96,68 @@ namespace DirectShowLib
             return 0;
         }
 
-        /// <summary>Keeps the window and message that events would be posted to.</summary>
+        /// <summary>Keeps the window and message that each queued event is posted to (no window: none is posted).</summary>
         public int SetNotifyWindow(IntPtr hwnd, int lMsg, IntPtr lInstanceData)
         {
             notifyWindow = hwnd;
             notifyMessage = lMsg;
+            notifyData = lInstanceData;
             return 0;
+        }
+
+        /// <summary>
+        /// Queues an event and posts the notify message to the window set, as DirectShow does, through Mono's
+        /// WinForms message queue (its internal XplatUI.PostMessage: the window's thread takes it in its message loop).
+        /// </summary>
+        private void Notify(EventCode code)
+        {
+            lock (events)
+            {
+                completed |= code == EventCode.Complete;
+                events.Enqueue(code);
+                Monitor.PulseAll(events);
+            }
+
+            IntPtr window = notifyWindow;
+            var xplatUI = typeof(System.Windows.Forms.Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+            var msg = typeof(System.Windows.Forms.Control).Assembly.GetType("System.Windows.Forms.Msg");
+            var post = xplatUI?.GetMethod("PostMessage", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
+            if (window != IntPtr.Zero && post != null)
+            {
+                post.Invoke(null, new object[] { window, Enum.ToObject(msg, notifyMessage), IntPtr.Zero, notifyData });
+            }
+        }
+
+        /// <summary>A file source has ended: once all the graph's have, EC_COMPLETE.</summary>
+        private void SourceCompleted()
+        {
+            foreach (var f in filters.ToArray())
+            {
+                if (f.Value is FileSource source && !source.Ended)
+                {
+                    return;
+                }
+            }
+
+            lock (events)
+            {
+                if (completed)
+                {
+                    return;
+                }
+            }
+
+            Notify(EventCode.Complete);
+        }
+
+        /// <summary>A new run or seek completes anew.</summary>
+        private void ClearCompletion()
+        {
+            lock (events)
+            {
+                completed = false;
+                events.Clear();
+            }
         }
     }
 

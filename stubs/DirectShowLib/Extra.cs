@@ -155,6 +155,10 @@ namespace DirectShowLib
             return E_NOINTERFACE;
         }
 
+        /// <summary>
+        /// Connects the source's first free output pin (of the media type given, when its pins say their type)
+        /// to the first free input of the compressor, if any, and on to the renderer's.
+        /// </summary>
         public int RenderStream(DsGuid pinCategory, DsGuid mediaType, object pSource, IBaseFilter pfCompressor, IBaseFilter pfRenderer)
         {
             if (graph == null || pSource == null)
@@ -162,7 +166,7 @@ namespace DirectShowLib
                 return E_FAIL;
             }
 
-            IPin outPin = pSource as IPin ?? DsFindPin.ByConnectionStatus((IBaseFilter)pSource, PinConnectedStatus.Unconnected, 0);
+            IPin outPin = pSource as IPin ?? FreePin((IBaseFilter)pSource, PinDirection.Output, mediaType);
             foreach (var next in new[] { pfCompressor, pfRenderer })
             {
                 if (next == null)
@@ -170,7 +174,7 @@ namespace DirectShowLib
                     continue;
                 }
 
-                var inPin = DsFindPin.ByConnectionStatus(next, PinConnectedStatus.Unconnected, 0);
+                var inPin = FreePin(next, PinDirection.Input, null);
                 if (outPin == null || inPin == null)
                 {
                     return E_FAIL;
@@ -186,6 +190,29 @@ namespace DirectShowLib
             }
 
             return 0;
+        }
+
+        /// <summary>
+        /// The filter's first unconnected pin of the direction, whose type is of the major type given (a pin
+        /// that offers no type is taken for any).
+        /// </summary>
+        private static IPin FreePin(IBaseFilter filter, PinDirection direction, DsGuid majorType)
+        {
+            for (int i = 0; DsFindPin.ByDirection(filter, direction, i) is IPin pin; i++)
+            {
+                if (pin.ConnectedTo(out IPin peer) == 0 && peer != null)
+                {
+                    continue;
+                }
+
+                var type = (pin as StandInPin)?.PreferredType;
+                if (majorType == null || type == null || type.majorType == majorType.ToGuid())
+                {
+                    return pin;
+                }
+            }
+
+            return null;
         }
     }
 

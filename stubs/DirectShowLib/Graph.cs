@@ -1,6 +1,7 @@
 // Stands in for the DirectShow filter graph manager (FilterGraph coclass): an in-process graph that keeps
-// the filters it is given, lists them, records connections and run state, and reports them back. It plays
-// no media: DirectShow is a Windows host that this machine lacks.
+// the filters it is given, lists them, records connections and run state, and reports them back. DirectShow
+// is a Windows host that this machine lacks: a media file's source is the stand-in file source (FileSource.cs,
+// through ffprobe/ffmpeg), whose pins Render and RenderFile end in null renderers; nothing is shown or played.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -14,6 +15,7 @@ namespace DirectShowLib
         private const int E_FAIL = unchecked((int)0x80004005);
         private const int VFW_E_NOT_FOUND = unchecked((int)0x80040216);
         private const int VFW_E_DUPLICATE_NAME = unchecked((int)0x8004028E);
+        private const int VFW_E_ALREADY_CONNECTED = unchecked((int)0x80040204);
 
         private readonly List<KeyValuePair<string, IBaseFilter>> filters = new List<KeyValuePair<string, IBaseFilter>>();
         private readonly List<KeyValuePair<IPin, IPin>> connections = new List<KeyValuePair<IPin, IPin>>();
@@ -47,6 +49,12 @@ namespace DirectShowLib
 
             filters.Add(new KeyValuePair<string, IBaseFilter>(name, pFilter));
             pFilter.JoinFilterGraph(this, name);
+            if (pFilter is FileSource source)
+            {
+                source.Completed = SourceCompleted;
+                source.SetRate(rate);
+            }
+
             return 0;
         }
 
@@ -132,21 +140,81 @@ namespace DirectShowLib
             return ConnectDirect(ppinOut, ppinIn, null);
         }
 
+        /// <summary>
+        /// A file source's free output pin ends in a new null renderer (no renderer that shows or plays is built
+        /// here); other pins can't be rendered.
+        /// </summary>
         public int Render(IPin ppinOut)
         {
-            // No renderer can be built on this machine.
-            return ppinOut == null ? E_FAIL : VFW_E_NOT_FOUND;
+            if (ppinOut == null)
+            {
+                return E_FAIL;
+            }
+
+            if (!(ppinOut is StandInPin pin) || pin.dir != PinDirection.Output || pin.QueryPinInfo(out PinInfo info) != 0 || !(info.filter is FileSource))
+            {
+                return VFW_E_NOT_FOUND;
+            }
+
+            if (pin.ConnectedTo(out IPin peer) == 0 && peer != null)
+            {
+                return VFW_E_ALREADY_CONNECTED;
+            }
+
+            var renderer = new NullRenderer();
+            int hr = AddFilter(renderer, UniqueName("Null Renderer"));
+            return hr < 0 ? hr : Connect(pin, DsFindPin.ByDirection(renderer, PinDirection.Input, 0));
         }
 
+        /// <summary>Adds the file's source and renders each of its pins.</summary>
         public int RenderFile(string lpcwstrFile, string lpcwstrPlayList)
         {
-            return VFW_E_NOT_FOUND;
+            int hr = AddSourceFilter(lpcwstrFile, lpcwstrFile, out IBaseFilter source);
+            if (hr < 0)
+            {
+                return hr;
+            }
+
+            for (int i = 0; DsFindPin.ByDirection(source, PinDirection.Output, i) is IPin pin; i++)
+            {
+                hr = Render(pin);
+                if (hr < 0)
+                {
+                    return hr;
+                }
+            }
+
+            return 0;
         }
 
+        /// <summary>
+        /// Adds the stand-in file source for a file that ffprobe reads (named after the file unless a name is
+        /// given); other files are refused.
+        /// </summary>
         public int AddSourceFilter(string lpcwstrFileName, string lpcwstrFilterName, out IBaseFilter ppFilter)
         {
             ppFilter = null;
-            return VFW_E_NOT_FOUND;
+            var source = new FileSource();
+            if (string.IsNullOrEmpty(lpcwstrFileName) || !System.IO.File.Exists(lpcwstrFileName) || source.Load(lpcwstrFileName, null) < 0)
+            {
+                return VFW_E_NOT_FOUND;
+            }
+
+            int hr = AddFilter(source, UniqueName(lpcwstrFilterName ?? lpcwstrFileName));
+            ppFilter = hr < 0 ? null : source;
+            return hr;
+        }
+
+        /// <summary>The name, or the name with a number after it if the graph has a filter of that name.</summary>
+        private string UniqueName(string name)
+        {
+            string unique = name;
+            for (int i = 1; filters.Exists(f => f.Key == unique); i++)
+            {
+                unique = name + " " + i.ToString("0000");
+            }
+
+            return unique;
         }
 
         public int SetLogFile(IntPtr hFile)
@@ -197,6 +265,11 @@ namespace DirectShowLib
 
         private int SetState(FilterState newState)
         {
+            if (newState != state)
+            {
+                ClearCompletion();
+            }
+
             foreach (var f in filters)
             {
                 int hr = newState == FilterState.Running ? f.Value.Run(0) : newState == FilterState.Paused ? f.Value.Pause() : f.Value.Stop();
@@ -223,8 +296,9 @@ namespace DirectShowLib
 
         public int AddSourceFilter(string strFilename, out object ppUnk)
         {
-            ppUnk = null;
-            return VFW_E_NOT_FOUND;
+            int hr = AddSourceFilter(strFilename, null, out IBaseFilter source);
+            ppUnk = source;
+            return hr;
         }
 
         public int get_FilterCollection(out object ppUnk)

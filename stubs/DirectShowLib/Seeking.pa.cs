@@ -1,6 +1,8 @@
-// Stands in for the seeking the DirectShow filter graph manager offers (IMediaSeeking on the FilterGraph): it keeps
-// the current and stop positions, the time format and the rate the player sets and gives them back. No media runs
-// through the stand-in graph, so the position moves only when it is set and the duration is zero.
+// Stands in for the seeking the DirectShow filter graph manager offers (IMediaSeeking on the FilterGraph). With a file
+// source in the graph (FileSource.cs) it is the source's: the file's duration, the position of what was sent, and
+// positions set (clamped to the file) move the decoding there; the rate sets the pace of the pushing. Without one it
+// keeps the current and stop positions, the time format and the rate the caller sets and gives them back, and the
+// duration is zero.
 using System;
 
 namespace DirectShowLib
@@ -14,19 +16,30 @@ namespace DirectShowLib
         private long stopPosition;
         private double rate = 1.0;
 
+        /// <summary>The graph's first file source, or null.</summary>
+        private FileSource Source
+        {
+            get
+            {
+                var found = filters.Find(f => f.Value is FileSource);
+                return found.Value as FileSource;
+            }
+        }
+
         public int GetPositions(out long p0, out long end)
         {
-            p0 = currentPosition;
-            end = stopPosition;
+            var source = Source;
+            p0 = source == null ? currentPosition : source.Position;
+            end = source == null ? stopPosition : source.StopPosition;
             return 0;
         }
 
         public void GetDuration(out long streamDuration)
         {
-            streamDuration = 0;
+            streamDuration = Source?.Duration ?? 0;
         }
 
-        /// <summary>Absolute positions are taken as they are (a negative one is refused); no positioning keeps the old one.</summary>
+        /// <summary>Absolute positions are taken (a negative one is refused; a file source clamps them to its file); no positioning keeps the old one.</summary>
         public int SetPositions(long current, AMSeekingSeekingFlags currentFlags, long stop, AMSeekingSeekingFlags stopFlags)
         {
             bool setCurrent = (currentFlags & AMSeekingSeekingFlags.AbsolutePositioning) != 0;
@@ -38,12 +51,25 @@ namespace DirectShowLib
 
             currentPosition = setCurrent ? current : currentPosition;
             stopPosition = setStop ? stop : stopPosition;
+            if (Source != null)
+            {
+                if (setCurrent)
+                {
+                    ClearCompletion();
+                }
+
+                foreach (var f in filters.ToArray())
+                {
+                    (f.Value as FileSource)?.SetPositions(setCurrent ? current : (long?)null, setStop ? stop : (long?)null);
+                }
+            }
+
             return 0;
         }
 
         public int GetCurrentPosition(out long pCurrent)
         {
-            pCurrent = currentPosition;
+            pCurrent = Source?.Position ?? currentPosition;
             return 0;
         }
 
@@ -62,6 +88,11 @@ namespace DirectShowLib
             }
 
             rate = dRate;
+            foreach (var f in filters.ToArray())
+            {
+                (f.Value as FileSource)?.SetRate(dRate);
+            }
+
             return 0;
         }
     }

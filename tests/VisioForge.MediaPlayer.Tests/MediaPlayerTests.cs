@@ -101,7 +101,10 @@ public class MediaPlayerTests : IDisposable
         Assert.Equal(VFMediaPlayerStatus.Playing, player.Status);
         player.Stop();
         Assert.Equal(VFMediaPlayerStatus.Stopped, player.Status);
-        Assert.Equal(new[] { "start", "stop at 0" }, events);
+        // The stand-in graph's file source has sent some of the half-second tone by then.
+        Assert.Equal(2, events.Count);
+        Assert.Equal("start", events[0]);
+        Assert.StartsWith("stop at ", events[1]);
     }
 
     [Fact]
