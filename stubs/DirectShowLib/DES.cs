@@ -2,10 +2,13 @@
 // effects and transitions, the property setter and the render engine). The timeline objects keep what they are
 // given (children, times, media names, sub-object ids, properties) and give it back; the render engine keeps its
 // timeline and makes a graph with one output pin per group, of the group's media type. Nothing is decoded or
-// rendered: Editing Services are a Windows host that this machine lacks. Only the members the media SDK calls.
+// rendered: Editing Services are a Windows host that this machine lacks, so when that graph runs its group outputs
+// send nothing and end at once, and the graph gets EC_COMPLETE (as when a timeline has been sent through). Only
+// the members the media SDK calls.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using System.Threading;
 
 namespace DirectShowLib.DES
 {
@@ -622,7 +625,7 @@ namespace DirectShowLib.DES
             for (int i = 0; i < count; i++)
             {
                 timeline.GetGroup(out IAMTimelineObj group, i);
-                var output = new GroupOutputFilter(((AMTimelineGroup)group).MediaType);
+                var output = new GroupOutputFilter(this, ((AMTimelineGroup)group).MediaType);
                 outputs.Add(output);
                 graph.AddFilter(output, "Group " + i);
             }
@@ -644,10 +647,35 @@ namespace DirectShowLib.DES
 
         private sealed class GroupOutputFilter : StandInFilter
         {
-            public GroupOutputFilter(AMMediaType mediaType)
+            private readonly RenderEngine engine;
+            private bool ended;
+
+            public GroupOutputFilter(RenderEngine engine, AMMediaType mediaType)
             {
+                this.engine = engine;
+
                 // The group's output pin offers the group's media type.
                 Pins.Add(new StandInPin(this, "Output", PinDirection.Output, mediaType));
+            }
+
+            /// <summary>Nothing is decoded, so the group has sent its part as it runs; once every group has, the graph completes.</summary>
+            public override int Run(long tStart)
+            {
+                int hr = base.Run(tStart);
+                ended = true;
+                var graph = engine.graph as FilterGraph;
+                if (graph != null && engine.outputs.TrueForAll(o => o.ended))
+                {
+                    ThreadPool.QueueUserWorkItem(_ => graph.TimelineEnded());
+                }
+
+                return hr;
+            }
+
+            public override int Stop()
+            {
+                ended = false;
+                return base.Stop();
             }
         }
     }
@@ -660,6 +688,18 @@ namespace DirectShowLib.DES
         public static void ThrowExceptionForHR(int hr)
         {
             DsError.ThrowExceptionForHR(hr);
+        }
+    }
+}
+
+namespace DirectShowLib
+{
+    public partial class FilterGraph
+    {
+        /// <summary>The render engine's group outputs have all sent their timeline: EC_COMPLETE.</summary>
+        internal void TimelineEnded()
+        {
+            Notify(EventCode.Complete);
         }
     }
 }

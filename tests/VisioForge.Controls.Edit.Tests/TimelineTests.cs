@@ -118,12 +118,31 @@ public class TimelineTests : IDisposable
         Assert.Empty(group.Transitions);
     }
 
-    private void Convert()
+    [Fact]
+    public void Convert_ToMP4_EndsWithOnStopWhenTheTimelineHasRun()
+    {
+        Assert.True(core.Input_AddVideoFile(Video("a.avi")));
+        bool started = false, done = false;
+        core.OnStart += (s, e) => started = true;
+        core.OnStop += (s, e) => done = e.Successful;
+
+        Convert(new VFMP4Output(), "out.mp4");
+
+        for (var waited = Stopwatch.StartNew(); !done && waited.Elapsed < TimeSpan.FromSeconds(10); System.Threading.Thread.Sleep(20))
+        {
+            Application.DoEvents();
+        }
+
+        Assert.True(started);
+        Assert.True(done);
+    }
+
+    private void Convert(IVFVCBaseOutput output = null, string file = "out.wav")
     {
         core.CustomRedist_DisableDialog = true;
         core.Mode = VFVideoEditMode.Convert;
-        core.Output_Format = new VFACMOutput();
-        core.Output_Filename = Path.Combine(dir, "out.wav");
+        core.Output_Format = output ?? new VFACMOutput();
+        core.Output_Filename = Path.Combine(dir, file);
 
         using (var timer = new Timer { Interval = 100 })
         {
