@@ -173,6 +173,29 @@ namespace VisioForge.VideoFingerPrinting.Tests
         }
 
         [Fact]
+        public void ACutOfAVideoFileIsFoundInTheFilesFingerprint()
+        {
+            // A 5 s test picture and its seconds 2 to 4, made by Debian's ffmpeg; the files are decoded as they play.
+            string folder = Path.Combine(Path.GetTempPath(), "fingerprint-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string clip = Path.Combine(folder, "clip.avi"), cut = Path.Combine(folder, "cut.avi");
+            foreach (var arguments in new[] { "-f lavfi -i testsrc=size=160x120:rate=10 -t 5 \"" + clip + "\"", "-ss 2 -i \"" + clip + "\" -t 2 \"" + cut + "\"" })
+            {
+                using (var ffmpeg = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("ffmpeg", "-v error " + arguments) { UseShellExecute = false }))
+                {
+                    ffmpeg.WaitForExit();
+                }
+            }
+
+            var whole = VFPAnalyzer.GetSearchFingerprintForVideoFile(new VFPFingerprintSource(clip));
+            var part = VFPAnalyzer.GetSearchFingerprintForVideoFile(new VFPFingerprintSource(cut));
+            Directory.Delete(folder, true);
+
+            Assert.Equal(TimeSpan.FromSeconds(5), whole.Duration);
+            Assert.Equal(new[] { TimeSpan.FromSeconds(2) }, VFPAnalyzer.Search(part, whole, part.Duration, 500, false));
+        }
+
+        [Fact]
         public void AnExpiredTrialBuildsNoFingerprint()
         {
             var assembly = typeof(VFPAPI).Assembly.Location;
