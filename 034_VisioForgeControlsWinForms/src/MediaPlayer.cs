@@ -56,6 +56,24 @@ namespace VisioForge.Controls.UI.WinForms
         /// </summary>
         public event EventHandler<StopEventArgs> OnStop;
 
+        /// <summary>
+        /// Raised for each video frame of the sample grabber or effects chain, with its buffer.
+        /// </summary>
+        public event EventHandler<VideoFrameBufferEventArgs> OnVideoFrameBuffer
+        {
+            add { this.Core.OnVideoFrameBuffer += value; }
+            remove { this.Core.OnVideoFrameBuffer -= value; }
+        }
+
+        /// <summary>
+        /// Raised for each video frame of the sample grabber or effects chain, as a bitmap.
+        /// </summary>
+        public event EventHandler<VideoFrameBitmapEventArgs> OnVideoFrameBitmap
+        {
+            add { this.Core.OnVideoFrameBitmap += value; }
+            remove { this.Core.OnVideoFrameBitmap -= value; }
+        }
+
         #endregion
 
         #region Main
@@ -116,6 +134,14 @@ namespace VisioForge.Controls.UI.WinForms
         public long Position_Get_Time()
         {
             return (long)Core.Position_Get_Time().TotalMilliseconds;
+        }
+
+        /// <summary>
+        /// Gets the length of what plays in milliseconds (0 when nothing plays).
+        /// </summary>
+        public long Duration_Time()
+        {
+            return (long)Core.Duration_Time().TotalMilliseconds;
         }
 
         /// <summary>

@@ -6,7 +6,8 @@
 // each frame, and the audio in blocks of 1/10 s, is pushed to the connected pin at real-time pace (by the graph's
 // rate), stamped with its position in the file (100 ns units). The graph's seeking reads the file's duration and the
 // position of what was sent and moves it here; when every stream has ended (or reached the stop position) the graph
-// gets EC_COMPLETE. Nothing is shown or played: the pins end in the graph's null renderers.
+// gets EC_COMPLETE; with no pin connected, the position moves with the clock alone up to the end, as if rendered.
+// Nothing is shown or played: the pins end in the graph's null renderers.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -33,6 +34,7 @@ namespace DirectShowLib
         private int streamsRunning;
         private bool started;
         private bool ended;
+        private Thread idle;
 
         /// <summary>The file's length in 100 ns units (0 when ffprobe gives none).</summary>
         public long Duration { get; private set; }
@@ -278,8 +280,10 @@ namespace DirectShowLib
             streamsRunning = connected.Count;
             if (connected.Count == 0 || position >= stop)
             {
-                streamsRunning = 0;
-                ThreadPool.QueueUserWorkItem(_ => End(run));
+                // Pins connected to nothing are played by the clock alone: the position moves to the end.
+                streamsRunning = 1;
+                idle = new Thread(() => Idle(run)) { IsBackground = true, Name = "File source clock" };
+                idle.Start();
                 return;
             }
 
@@ -399,6 +403,33 @@ namespace DirectShowLib
             End(run);
         }
 
+        /// <summary>Moves the position with the clock up to the stop position (or the file's end), then ends the run.</summary>
+        private void Idle(int run)
+        {
+            while (true)
+            {
+                lock (sync)
+                {
+                    if (run != generation)
+                    {
+                        return;
+                    }
+
+                    long now = Now();
+                    position = Math.Max(position, Math.Min(now, stop));
+                    if (now >= Math.Min(stop, Duration))
+                    {
+                        streamsRunning = 0;
+                        break;
+                    }
+                }
+
+                Thread.Sleep(10);
+            }
+
+            End(run);
+        }
+
         /// <summary>Every stream of the run has ended: the position is at the end, and the graph is told.</summary>
         private void End(int run)
         {
@@ -447,6 +478,13 @@ namespace DirectShowLib
 
                     stream.Thread = null;
                 }
+
+                if (idle != null && idle != Thread.CurrentThread)
+                {
+                    threads.Add(idle);
+                }
+
+                idle = null;
             }
 
             foreach (var thread in threads)

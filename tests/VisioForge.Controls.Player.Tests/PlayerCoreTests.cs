@@ -6,8 +6,9 @@ using VisioForge.Types;
 using Xunit;
 
 /// <summary>
-/// MediaPlayerCore's own rules, driven as a caller drives it, on the stand-in DirectShow graph (it plays no media:
-/// positions move only when set, and no DVD navigator or frame source is on this machine).
+/// MediaPlayerCore's own rules, driven as a caller drives it, on clips made by ffmpeg through the stand-in DirectShow
+/// graph's file source (no renderer here: the position moves with the source's clock; no DVD navigator is on this
+/// machine).
 /// </summary>
 public class PlayerCoreTests : IDisposable
 {
@@ -30,12 +31,10 @@ public class PlayerCoreTests : IDisposable
         Directory.Delete(dir, true);
     }
 
-    /// <summary>A file no source filter here recognises: the player takes it as video and audio.</summary>
+    /// <summary>A 3 s clip made by ffmpeg: MPEG-4 video and PCM audio in an AVI.</summary>
     private string Clip(string name)
     {
-        string path = Path.Combine(dir, name);
-        File.WriteAllBytes(path, new byte[] { 1, 2, 3, 4 });
-        return path;
+        return Media.Make(Path.Combine(dir, name), 3);
     }
 
     private void PlayClip()
@@ -89,15 +88,21 @@ public class PlayerCoreTests : IDisposable
     }
 
     [Fact]
-    public void Position_SetTime_IsReadBackWhilePlaying_AndIsZeroOnceStopped()
+    public void Position_SetTime_MovesPlaybackThere_WithinTheFile_AndIsZeroOnceStopped()
     {
         PlayClip();
 
         Assert.True(core.Position_Set_Time(TimeSpan.FromMilliseconds(1500)));
-        Assert.Equal(TimeSpan.FromMilliseconds(1500), core.Position_Get_Time());
+        Assert.InRange(core.Position_Get_Time().TotalMilliseconds, 1500, 1900);
+        Assert.Equal(TimeSpan.FromSeconds(3), core.Duration_Time());
+
+        // A position past the end of the 3 s file is taken as its end.
+        Assert.True(core.Position_Set_Time(TimeSpan.FromSeconds(63)));
+        Assert.Equal(TimeSpan.FromSeconds(3), core.Position_Get_Time());
 
         core.Stop();
         Assert.Equal(TimeSpan.Zero, core.Position_Get_Time());
+        Assert.Equal(TimeSpan.Zero, core.Duration_Time());
     }
 
     [Theory]
@@ -136,17 +141,20 @@ public class PlayerCoreTests : IDisposable
     }
 
     [Fact]
-    public void NextFrame_PausesThePlayer_AndWithoutAFrameDurationDoesNotStep()
+    public void NextAndPreviousFrame_PauseThePlayer_AndStepOneFrameOfTheFile()
     {
         PlayClip();
         core.Position_Set_Time(TimeSpan.FromSeconds(2));
 
-        Assert.False(core.NextFrame());
-        Assert.False(core.PreviousFrame());
-
+        Assert.True(core.NextFrame());
         Assert.Equal(VFMediaPlayerStatus.Pause, core.Status);
-        Assert.Equal(TimeSpan.FromSeconds(2), core.Position_Get_Time());
-        Assert.Contains(errors, m => m.Contains("frame duration is 0"));
+        TimeSpan next = core.Position_Get_Time();
+        Assert.InRange(next.TotalMilliseconds, 2040, 2200);
+
+        // The clip has 25 frames a second: a step is 40 ms.
+        Assert.True(core.PreviousFrame());
+        Assert.Equal(next - TimeSpan.FromMilliseconds(40), core.Position_Get_Time());
+        Assert.Equal(VFMediaPlayerStatus.Pause, core.Status);
     }
 
     [Fact]

@@ -1050,8 +1050,13 @@ namespace VisioForge.Controls.MediaPlayer
                         {
                             // FinalReleaseComObject sets the wrapper's reference count to zero in
                             // one call, however many times the object was handed to managed code.
-                            // ReleaseComObject, used above, decrements the count only once.
-                            COMHelper.CheckReleaseCOMObject(Marshal.FinalReleaseComObject(captureGraph), null);
+                            // ReleaseComObject, used above, decrements the count only once. A
+                            // managed builder (the stand-in's) is no COM object and is only dropped.
+                            if (Marshal.IsComObject(captureGraph))
+                            {
+                                COMHelper.CheckReleaseCOMObject(Marshal.FinalReleaseComObject(captureGraph), null);
+                            }
+
                             captureGraph = null;
                         }
                     }
@@ -1066,7 +1071,12 @@ namespace VisioForge.Controls.MediaPlayer
                         // were part of it, and after DSRemoveAllFilters has used it.
                         if (graphBuilder != null)
                         {
-                            COMHelper.CheckReleaseCOMObject(Marshal.FinalReleaseComObject(graphBuilder), null);
+                            // As the builder above: a managed graph is only dropped.
+                            if (Marshal.IsComObject(graphBuilder))
+                            {
+                                COMHelper.CheckReleaseCOMObject(Marshal.FinalReleaseComObject(graphBuilder), null);
+                            }
+
                             graphBuilder = null;
                         }
                     }

@@ -147,6 +147,13 @@ namespace VisioForge.Controls.MediaPlayer
                 // run.
                 if (BQMqA2DoI0 != null && Video_Effects_Enabled)
                 {
+                    // The effects processor draws on DirectShow's bottom-up frames (as the effects
+                    // filter's are): a grabber frame, turned top-down above, is turned back for it.
+                    if (flip)
+                    {
+                        VisioForge.Shared.MFP.MFP.FlipHorizontalRGB24(data, width, height);
+                    }
+
                     lock (OmjexvaO9v)
                     {
                         for (int i = 0; i < FCvDmvkWZq.Count; i++)
@@ -164,6 +171,11 @@ namespace VisioForge.Controls.MediaPlayer
                                 }
                             }
                         }
+                    }
+
+                    if (flip)
+                    {
+                        VisioForge.Shared.MFP.MFP.FlipHorizontalRGB24(data, width, height);
                     }
                 }
 

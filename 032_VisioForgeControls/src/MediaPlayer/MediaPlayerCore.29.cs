@@ -158,7 +158,8 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                 }
 
-                long duration = (long)this.fbuDa09kca.TotalMilliseconds;
+                // The frame's length in media time (100 ns units), as the position it is added to.
+                long duration = this.fbuDa09kca.Ticks;
 
                 if (duration <= 0)
                 {
@@ -244,7 +245,8 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                 }
 
-                long duration = (long)this.fbuDa09kca.TotalMilliseconds;
+                // The frame's length in media time (100 ns units), as the position it is added to.
+                long duration = this.fbuDa09kca.Ticks;
 
                 if (duration <= 0)
                 {

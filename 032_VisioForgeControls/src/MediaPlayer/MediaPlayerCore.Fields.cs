@@ -219,7 +219,7 @@ namespace VisioForge.Controls.MediaPlayer
         private DSInfTee mjlqplvSb4;
         private IBaseFilter MmCqKnILJN;
         private DSCatFilter MPgDoIwmYD;
-        private List<MultiScreenItem> multiScreenItems;
+        private List<MultiScreenItem> multiScreenItems = new List<MultiScreenItem>();
         private List<DSVideoRendererBase> _multiscreenWindows { get => hI9qWeHVkq; set => hI9qWeHVkq = value; }
         private DSNDISender _ndiOutputFilter { get => AVEDr4apI5; set => AVEDr4apI5 = value; }
         private int noTD2DcxYS;
@@ -250,7 +250,8 @@ namespace VisioForge.Controls.MediaPlayer
         private DXVideoEffectsProcessor11 rHQD4NIwYa;
         private List<string> rpWTp8d5Z6;
         private IAsyncExControl RrxDzpV2bt;
-        private EventHandler<VideoFrameBitmapEventArgs> rUMTJIIpsd { get => OnBitmap; set => OnBitmap = value; }
+        // The frame loop's bitmap handlers: OnVideoFrameBitmap's and those of its older name, OnBitmap.
+        private EventHandler<VideoFrameBitmapEventArgs> rUMTJIIpsd => OnVideoFrameBitmap + OnBitmap;
         private bool RxgqRnSH3l;
         private IBaseFilter rYBqCoBAxV;
         private IBasicAudio RYnq9oUgvE;

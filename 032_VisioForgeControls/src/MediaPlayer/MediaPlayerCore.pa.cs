@@ -147,6 +147,45 @@ namespace VisioForge.Controls.MediaPlayer
             }
         }
 
+        /// <summary>
+        /// The length of what plays: the DVD title's total time, else the graph's duration (the file's), which is
+        /// kept from the last read; zero when nothing plays.
+        /// </summary>
+        public TimeSpan Duration_Time()
+        {
+            try
+            {
+                if (Status != VFMediaPlayerStatus.Play && Status != VFMediaPlayerStatus.Pause)
+                {
+                    return TimeSpan.Zero;
+                }
+
+                if (Source_Mode == VFMediaPlayerSource.DVD_DS)
+                {
+                    var title = new DirectShowLib.Dvd.DvdHMSFTimeCode();
+                    if (MbHqDnIBJa == null || MbHqDnIBJa.GetTotalTitleTime(title, out _) != 0)
+                    {
+                        return TimeSpan.Zero;
+                    }
+
+                    return TimeSpan.FromSeconds(Helpful_DVDTimeToSeconds(title));
+                }
+
+                if (M0yDv26RLA != null)
+                {
+                    M0yDv26RLA.GetDuration(out long duration);
+                    _videoDuration = TimeSpan.FromTicks(duration);
+                }
+
+                return _videoDuration;
+            }
+            catch (Exception ex)
+            {
+                Logger?.Debug(ex.Message, ex);
+                return _videoDuration;
+            }
+        }
+
         /// <summary>Clears the video effects list.</summary>
         public void Video_Effects_Clear()
         {

@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Windows.Forms;
+using VisioForge.Controls.UI.WinForms;
+using VisioForge.Types;
+using VisioForge.Types.VideoEffects;
+using Xunit;
+
+/// <summary>
+/// 034's WinForms MediaPlayer on a form, as a program plays a file with it (unlicensed: the trial the player core
+/// allows), on clips made by ffmpeg; the stand-in DirectShow graph's file source decodes them (there is no video
+/// renderer here, so nothing is shown), and the form's message loop takes the graph's events.
+/// </summary>
+public class PlayerControlTests : IDisposable
+{
+    private readonly string dir = Path.Combine(Path.GetTempPath(), "playercontrol-" + Guid.NewGuid().ToString("N"));
+
+    private readonly Form form = new Form();
+
+    private readonly MediaPlayer player = new MediaPlayer { Dock = DockStyle.Fill };
+
+    private readonly List<long> stops = new List<long>();
+
+    public PlayerControlTests()
+    {
+        Directory.CreateDirectory(dir);
+        form.Controls.Add(player);
+        form.Show();
+        player.OnStop += (s, e) => stops.Add(e.Position);
+        player.Source_Mode = VFMediaPlayerSource.File_DS;
+    }
+
+    public void Dispose()
+    {
+        form.Dispose();
+        Directory.Delete(dir, true);
+    }
+
+    [Fact]
+    public void Play_AFile_GivesItsDuration_MovesItsPosition_AndStopsAtItsEnd()
+    {
+        player.FilenamesOrURL = new List<string> { Media.Make(Path.Combine(dir, "clip.avi"), 2) };
+
+        Assert.True(player.Play());
+
+        Assert.Equal(2000, player.Duration_Time());
+        Assert.True(Media.WaitFor(() => player.Position_Get_Time() >= 500, 3000));
+        Assert.Equal(VFMediaPlayerStatus.Play, player.Status);
+        Assert.Empty(stops);
+        Assert.True(Media.WaitFor(() => stops.Count > 0, 3000));
+        Assert.Equal(new long[] { 2000 }, stops);
+        Assert.Equal(VFMediaPlayerStatus.Stop, player.Status);
+    }
+
+    [Fact]
+    public void Position_Set_Time_MovesPlaybackThere()
+    {
+        player.FilenamesOrURL = new List<string> { Media.Make(Path.Combine(dir, "clip.avi"), 3) };
+        var watch = System.Diagnostics.Stopwatch.StartNew();
+        Assert.True(player.Play());
+
+        Assert.True(player.Position_Set_Time(2500));
+
+        Assert.InRange(player.Position_Get_Time(), 2500, 2800);
+        Assert.True(Media.WaitFor(() => stops.Count > 0, 3000));
+        Assert.InRange(watch.ElapsedMilliseconds, 400, 2000);
+        Assert.Equal(new long[] { 3000 }, stops);
+    }
+
+    [Fact]
+    public void Play_WithTheSampleGrabber_HandsEachFrameUprightToTheFrameEvents_WithTheEffectsDrawnIn()
+    {
+        string logo = Path.Combine(dir, "logo.png");
+        using (var image = new Bitmap(20, 20))
+        {
+            using (var g = Graphics.FromImage(image))
+            {
+                g.Clear(Color.Lime);
+            }
+
+            image.Save(logo, ImageFormat.Png);
+        }
+
+        player.Video_Sample_Grabber_UseForVideoEffects = true;
+        player.Video_Effects_Enabled = true;
+        player.Video_Effects_Add(new VFVideoEffectImageLogo(true, "logo", 10, 80) { Filename = logo, TransparencyLevel = 255 });
+        int buffers = 0;
+        Color top = Color.Empty, bottom = Color.Empty, drawn = Color.Empty;
+        player.OnVideoFrameBuffer += (s, e) => buffers++;
+        player.OnVideoFrameBitmap += (s, e) =>
+        {
+            top = e.Frame.GetPixel(80, 10);
+            bottom = e.Frame.GetPixel(80, 110);
+            drawn = e.Frame.GetPixel(20, 90);
+        };
+        player.FilenamesOrURL = new List<string> { Media.Make(Path.Combine(dir, "clip.avi"), 1) };
+
+        Assert.True(player.Play());
+        Assert.True(Media.WaitFor(() => stops.Count > 0, 3000));
+
+        // 25 frames a second for 1 s; the clip is red above and blue below, and the logo is drawn at (10, 80).
+        Assert.InRange(buffers, 24, 26);
+        Assert.True(top.R > 200 && top.B < 50, "top " + top);
+        Assert.True(bottom.B > 200 && bottom.R < 50, "bottom " + bottom);
+        Assert.True(drawn.G > 200 && drawn.R < 50 && drawn.B < 50, "logo " + drawn);
+    }
+}
