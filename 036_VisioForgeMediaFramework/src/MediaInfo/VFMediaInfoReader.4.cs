@@ -103,7 +103,7 @@ namespace VisioForge.MediaFramework.MediaInfo
                                 rendered = true;
                             }
 
-                            Marshal.ReleaseComObject(pTmp);
+                            VisioForge.Shared.ComHelper.ReleaseComObject(pTmp);
                         }
                     }
 
@@ -324,7 +324,7 @@ namespace VisioForge.MediaFramework.MediaInfo
                                     // The old source reference is released before it is replaced.
                                     // The finally block then releases only the downstream filter
                                     // that sourceFilter now holds.
-                                    Marshal.ReleaseComObject(sourceFilter);
+                                    VisioForge.Shared.ComHelper.ReleaseComObject(sourceFilter);
                                     sourceFilter = cInfo.filter;
 
                                     FilterHelper.GetFilterFormats(sourceFilter, PinDirection.Output, out mediaTypes);
@@ -467,37 +467,37 @@ namespace VisioForge.MediaFramework.MediaInfo
 
                 if (sourceFilter != null)
                 {
-                    Marshal.ReleaseComObject(sourceFilter);
+                    VisioForge.Shared.ComHelper.ReleaseComObject(sourceFilter);
                     sourceFilter = null;
                 }
 
                 if (renderFilter != null)
                 {
-                    Marshal.ReleaseComObject(renderFilter);
+                    VisioForge.Shared.ComHelper.ReleaseComObject(renderFilter);
                     renderFilter = null;
                 }
 
                 if (audioRenderer != null)
                 {
-                    Marshal.ReleaseComObject(audioRenderer);
+                    VisioForge.Shared.ComHelper.ReleaseComObject(audioRenderer);
                     audioRenderer = null;
                 }
 
                 if (mediaSeek != null)
                 {
-                    Marshal.ReleaseComObject(mediaSeek);
+                    VisioForge.Shared.ComHelper.ReleaseComObject(mediaSeek);
                     mediaSeek = null;
                 }
 
                 if (captureGraphBuilder != null)
                 {
-                    Marshal.ReleaseComObject(captureGraphBuilder);
+                    VisioForge.Shared.ComHelper.ReleaseComObject(captureGraphBuilder);
                     captureGraphBuilder = null;
                 }
 
                 if (graphBuilder != null)
                 {
-                    Marshal.ReleaseComObject(graphBuilder);
+                    VisioForge.Shared.ComHelper.ReleaseComObject(graphBuilder);
                     graphBuilder = null;
                 }
             }
@@ -513,14 +513,16 @@ namespace VisioForge.MediaFramework.MediaInfo
             Logger?.Debug(e.Message);
         }
 
-        private string _streamDurationString;
+        // The graph's length is the one AddMediaType falls back on when a stream has none of its own (mediaDet
+        // is null here): the video fields for video streams, the audio fields for audio streams.
+        private string _streamDurationString { get => mypGO57dfk; set => mypGO57dfk = value; }
 
-        private string _durationString;
+        private string _durationString { get => t5cGcuHQj6; set => t5cGcuHQj6 = value; }
 
-        private long _streamDurationMilliseconds;
+        private long _streamDurationMilliseconds { get => k4OG5Ie4wt; set => k4OG5Ie4wt = value; }
 
-        private long _durationMilliseconds;
-        private double _durationSeconds;
+        private long _durationMilliseconds { get => diHGBAeh6S; set => diHGBAeh6S = value; }
+        private double _durationSeconds { get => bUHGVOMDp9; set => bUHGVOMDp9 = value; }
 
 }
 }
