@@ -12,6 +12,7 @@ using VisioForge.MediaFramework;
 using VisioForge.MediaFramework.Classes;
 using VisioForge.MediaFramework.Interfaces;
 using VisioForge.MediaFramework.Helpers;
+using VisioForge.MediaFramework.MediaInfo;
 using VisioForge.MediaFramework.MediaInfo.MediaInfoNET;
 using VisioForge.Types;
 
@@ -1696,7 +1697,9 @@ namespace VisioForge.Tools.MediaInfo
                             // is done in doubles.
                             var aspect = (double)hdr.BmiHeader.Width / (double)hdr.BmiHeader.Height;
                             streamInfo.AspectRatioStr = GetAspectFromResolution(hdr.BmiHeader.Width, hdr.BmiHeader.Height,
-                                out streamInfo.AspectW, out streamInfo.AspectH);
+                                out int aspectW, out int aspectH);
+                            streamInfo.AspectW = aspectW;
+                            streamInfo.AspectH = aspectH;
                             streamInfo.AspectRatio = aspect;
 
                             // Borrows the last stored video duration when this stream reports
@@ -1762,7 +1765,9 @@ namespace VisioForge.Tools.MediaInfo
                             if (streamInfo.AspectW == streamInfo.Width && streamInfo.AspectH == streamInfo.Height)
                             {
                                 streamInfo.AspectRatioStr = GetAspectFromResolution(hdr.BmiHeader.Width,
-                                    hdr.BmiHeader.Height, out streamInfo.AspectW, out streamInfo.AspectH);
+                                    hdr.BmiHeader.Height, out int aspectW, out int aspectH);
+                                streamInfo.AspectW = aspectW;
+                                streamInfo.AspectH = aspectH;
                             }
                             else
                             {
@@ -1830,7 +1835,9 @@ namespace VisioForge.Tools.MediaInfo
 
                             var aspect = (double)hdr.hdr.BmiHeader.Width / (double)hdr.hdr.BmiHeader.Height;
                             streamInfo.AspectRatioStr = GetAspectFromResolution(hdr.hdr.BmiHeader.Width, hdr.hdr.BmiHeader.Height,
-                                out streamInfo.AspectW, out streamInfo.AspectH);
+                                out int aspectW, out int aspectH);
+                            streamInfo.AspectW = aspectW;
+                            streamInfo.AspectH = aspectH;
                             streamInfo.AspectRatio = aspect;
 
                             if (streamLength < 0.01)
@@ -1887,7 +1894,9 @@ namespace VisioForge.Tools.MediaInfo
                             if (streamInfo.AspectW == streamInfo.Width && streamInfo.AspectH == streamInfo.Height)
                             {
                                 streamInfo.AspectRatioStr = GetAspectFromResolution(hdr.HDR.BmiHeader.Width,
-                                    hdr.HDR.BmiHeader.Height, out streamInfo.AspectW, out streamInfo.AspectH);
+                                    hdr.HDR.BmiHeader.Height, out int aspectW, out int aspectH);
+                                streamInfo.AspectW = aspectW;
+                                streamInfo.AspectH = aspectH;
                             }
                             else
                             {
@@ -1955,8 +1964,8 @@ namespace VisioForge.Tools.MediaInfo
 
                                 streamInfo.SampleRate = hdr.nSamplesPerSec;
                                 streamInfo.Bitrate = hdr.nAvgBytesPerSec;
-                                streamInfo.BPS = hdr.wBitsPerSample;
-                                streamInfo.Channels = hdr.nChannels;
+                                streamInfo.BPS = (byte)hdr.wBitsPerSample;
+                                streamInfo.Channels = (byte)hdr.nChannels;
                             }
                         }
                         FAudioStreams.Add(streamInfo);
@@ -2662,7 +2671,7 @@ namespace VisioForge.Tools.MediaInfo
                         var aStreamInfo = new VFAudioStreamInfo
                         {
                             Bitrate = streamInfo.Bitrate,
-                            Channels = streamInfo.Channels,
+                            Channels = (byte)streamInfo.Channels,
                             BPS = 0,
                             Codec = streamInfo.FormatID,
                             Duration = streamInfo.DurationString,
@@ -3216,7 +3225,7 @@ namespace VisioForge.Tools.MediaInfo
         {
             if (streamIndex < FVideoStreams.Count)
             {
-                return FVideoStreams[streamIndex].AspectH;
+                return (int)FVideoStreams[streamIndex].AspectH;
             }
             return 0;
         }
@@ -3243,7 +3252,7 @@ namespace VisioForge.Tools.MediaInfo
         {
             if (streamIndex < FVideoStreams.Count)
             {
-                return FVideoStreams[streamIndex].AspectW;
+                return (int)FVideoStreams[streamIndex].AspectW;
             }
             return 0;
         }

@@ -5,7 +5,7 @@ namespace VisioForge.MediaFramework.MediaInfo
     /// <summary>
     /// The VFDVDTitleInfo class describes the DVD media streams structure.
     /// </summary>
-    internal class VFDVDTitleInfo
+    public class VFDVDTitleInfo
     {
         // The title attributes and title menu attributes.
         public DvdTitleAttributes MainAttributes;
