@@ -798,11 +798,10 @@ namespace VisioForge.MediaPlayer.WinForms
         }
 
         /// <summary>
-        /// Get current playback position in seconds.
+        /// Get current playback position in milliseconds.
         /// </summary>
         public Int32 Position_Get_Time()
         {
-            // Whole seconds. Sub-second position is not available through this method.
             return this.player.Position_Get_Time();
         }
 
@@ -937,11 +936,11 @@ namespace VisioForge.MediaPlayer.WinForms
         /// <summary>
         /// Seek playback to the time.
         /// </summary>
-        /// <param name="position">Time in seconds</param>
+        /// <param name="position">Time in milliseconds</param>
         /// <returns>Returns true if successful</returns>
         public bool Position_Set_Time(int position)
         {
-            // Position in seconds, matching Position_Get_Time and Duration_Time.
+            // Position in milliseconds, matching Position_Get_Time and Duration_Time.
             return this.player.Position_Set_Time(position);
         }
 
@@ -1040,9 +1039,9 @@ namespace VisioForge.MediaPlayer.WinForms
         }
 
         /// <summary>
-        /// Get duration in seconds for current file.
+        /// Get duration in milliseconds for current file.
         /// </summary>
-        /// <returns>Time in seconds</returns>
+        /// <returns>Time in milliseconds</returns>
         public int Duration_Time()
         {
             return this.player.Duration_Time();

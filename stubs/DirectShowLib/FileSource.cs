@@ -42,7 +42,7 @@ namespace DirectShowLib
         /// <summary>The position of what was sent (the end of the last sample), or the one set.</summary>
         public long Position
         {
-            get { lock (sync) { return position; } }
+            get { lock (sync) { return idle != null ? Math.Max(position, Math.Min(Now(), stop)) : position; } }
         }
 
         /// <summary>Where the source ends (the file's end unless set).</summary>
@@ -441,6 +441,7 @@ namespace DirectShowLib
                 }
 
                 ended = true;
+                idle = null;
                 position = Duration > 0 ? Math.Min(stop, Duration) : position;
             }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -47,35 +48,29 @@ public class MediaPlayerTests : IDisposable
         Assert.Contains("|File not found", File.ReadAllText(Path.Combine(dir, "logs", "mediaplayer_mono.txt")));
     }
 
-    [Fact]
-    public void Play_OfAFile_ShowsTheTrialNoticeThenPlaysPausesResumesAndStops()
+    /// <summary>A clip made by ffmpeg: 160x120 MPEG-4 video at 25 frames a second and a tone (PCM), in an AVI.</summary>
+    private string Clip(double seconds)
     {
-        string wav = Path.Combine(dir, "tone.wav");
-        using (var writer = new BinaryWriter(File.Create(wav)))
+        string path = Path.Combine(dir, "clip.avi");
+        string length = seconds.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        var info = new ProcessStartInfo("ffmpeg", "-v error -y -f lavfi -i testsrc=size=160x120:rate=25:d=" + length + " -f lavfi -i sine=d=" + length + " -c:v mpeg4 -c:a pcm_s16le \"" + path + "\"") { UseShellExecute = false };
+        using (var ffmpeg = Process.Start(info))
         {
-            writer.Write(new[] { 'R', 'I', 'F', 'F' });
-            writer.Write(36 + 8000);
-            writer.Write(new[] { 'W', 'A', 'V', 'E', 'f', 'm', 't', ' ' });
-            writer.Write(16);
-            writer.Write((short)1);
-            writer.Write((short)1);
-            writer.Write(8000);
-            writer.Write(16000);
-            writer.Write((short)2);
-            writer.Write((short)16);
-            writer.Write(new[] { 'd', 'a', 't', 'a' });
-            writer.Write(8000);
-            writer.Write(new byte[8000]);
+            ffmpeg.WaitForExit();
+            Assert.Equal(0, ffmpeg.ExitCode);
         }
 
-        var events = new List<string>();
-        player.OnStart += (s, e) => events.Add("start");
-        player.OnStop += (s, e) => events.Add("stop at " + e.Position);
-        player.Source_Mode = VFMediaPlayerSource.File;
-        player.FilenameOrURL = wav;
+        return path;
+    }
 
-        // The unregistered version shows its notice before the graph runs; it is acknowledged as a user
-        // would, and playback goes on.
+    /// <summary>
+    /// Plays the file; the unregistered version shows its notice before the graph runs, which is acknowledged as a
+    /// user would; the name of the notice's form.
+    /// </summary>
+    private string PlayAfterTheNotice(string file)
+    {
+        player.Source_Mode = VFMediaPlayerSource.File;
+        player.FilenameOrURL = file;
         string notice = null;
         using (var timer = new Timer { Interval = 100 })
         {
@@ -93,18 +88,62 @@ public class MediaPlayerTests : IDisposable
             player.Play();
         }
 
-        Assert.Equal("MessageBoxForm", notice);
+        return notice;
+    }
+
+    /// <summary>Runs the thread's message loop (which takes the graph's events) until the condition holds or the time is up.</summary>
+    private static bool WaitFor(Func<bool> condition, int milliseconds)
+    {
+        var watch = Stopwatch.StartNew();
+        while (!condition() && watch.ElapsedMilliseconds < milliseconds)
+        {
+            Application.DoEvents();
+            System.Threading.Thread.Sleep(10);
+        }
+
+        return condition();
+    }
+
+    [Fact]
+    public void Play_OfAFile_ShowsTheTrialNotice_GivesTheDuration_MovesThePosition_PausesAndStopsAtTheEnd()
+    {
+        var events = new List<string>();
+        player.OnStart += (s, e) => events.Add("start");
+        player.OnStop += (s, e) => events.Add("stop at " + e.Position);
+
+        Assert.Equal("MessageBoxForm", PlayAfterTheNotice(Clip(2)));
+
         Assert.Equal(VFMediaPlayerStatus.Playing, player.Status);
+        Assert.Equal(2000, player.Duration_Time());
+        Assert.True(WaitFor(() => player.Position_Get_Time() >= 400, 2000));
         player.Pause();
         Assert.Equal(VFMediaPlayerStatus.Paused, player.Status);
+        int paused = player.Position_Get_Time();
+        WaitFor(() => false, 300);
+        Assert.Equal(paused, player.Position_Get_Time());
         player.Resume();
         Assert.Equal(VFMediaPlayerStatus.Playing, player.Status);
-        player.Stop();
+
+        // The end of the file stops the player.
+        Assert.True(WaitFor(() => events.Count == 2, 3000));
+        Assert.Equal(new[] { "start", "stop at 2000" }, events);
         Assert.Equal(VFMediaPlayerStatus.Stopped, player.Status);
-        // The stand-in graph's file source has sent some of the half-second tone by then.
-        Assert.Equal(2, events.Count);
-        Assert.Equal("start", events[0]);
-        Assert.StartsWith("stop at ", events[1]);
+    }
+
+    [Fact]
+    public void Position_Set_Time_MovesPlaybackThere()
+    {
+        var stops = new List<int>();
+        player.OnStop += (s, e) => stops.Add(e.Position);
+        PlayAfterTheNotice(Clip(3));
+        var watch = Stopwatch.StartNew();
+
+        Assert.True(player.Position_Set_Time(2500));
+
+        Assert.InRange(player.Position_Get_Time(), 2500, 2800);
+        Assert.True(WaitFor(() => stops.Count > 0, 3000));
+        Assert.InRange(watch.ElapsedMilliseconds, 300, 1500);
+        Assert.Equal(new[] { 3000 }, stops);
     }
 
     [Fact]
