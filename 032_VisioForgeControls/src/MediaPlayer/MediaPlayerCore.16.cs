@@ -310,7 +310,7 @@ namespace VisioForge.Controls.MediaPlayer
                                 _audioStreamsCount = 1;
                                 // The pin was only probed, so its COM reference is released at
                                 // once.
-                                Marshal.ReleaseComObject(audioPin);
+                                global::VisioForge.Shared.ComHelper.ReleaseComObject(audioPin);
                             }
                         }
 

@@ -203,7 +203,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                         if (pin != null)
                         {
-                            Marshal.ReleaseComObject(pin);
+                            global::VisioForge.Shared.ComHelper.ReleaseComObject(pin);
                             pin = null;
 
                             KqyqiWAe9D = 1;
