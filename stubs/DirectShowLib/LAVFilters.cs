@@ -1,13 +1,10 @@
 // Stands in for the LAV Filters (LAV Splitter Source, LAV Video Decoder, LAV Audio Decoder), native DirectShow filters
-// that 036's DSLAVSource makes by class id for SimplePlayer's LAV engine, the fingerprint builders' default. Like every
-// stand-in filter with a class id in an assembly that uses DirectShowLib, they are entered in the DirectShow stand-in's
-// class-id table (once this assembly is loaded). The splitter source is the stand-in's file source (ffprobe/ffmpeg),
+// that 036's DSLAVSource makes by class id (SimplePlayer's LAV engine, the fingerprint builders' default). Like the
+// stand-in's other filters, they are entered in its class-id table. The splitter source is the stand-in's file source (ffprobe/ffmpeg),
 // whose pins give decoded RGB24 video and PCM audio already, so the decoders pass what they receive on unchanged.
-namespace VisioForge.VideoFingerPrinting.Sources.MFP
+namespace DirectShowLib
 {
     using System.Runtime.InteropServices;
-
-    using DirectShowLib;
 
     [Guid("30032510-fa9b-3a23-a222-79edaa8bb3f9")]
     public class LAVSplitterSource : FileSource
