@@ -367,7 +367,7 @@ namespace DevExpress.XtraGrid.Views.Base
                     if (c.ColumnEdit is RepositoryItemCheckEdit) dc = new DataGridViewCheckBoxColumn();
                     else if (lookup != null && lookup.DataSource != null && !string.IsNullOrEmpty(lookup.ValueMember))
                     {
-                        var cc = new DataGridViewComboBoxColumn { DisplayMember = lookup.DisplayMember, ValueMember = lookup.ValueMember, DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing };
+                        var cc = new DataGridViewComboBoxColumn { CellTemplate = new LookUpCell(), DisplayMember = lookup.DisplayMember, ValueMember = lookup.ValueMember, DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing };
                         cc.DataSource = RepositoryItemLookUpEditViews.View(lookup.DataSource);
                         dc = cc;
                     }
@@ -718,6 +718,18 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool AllowDeleteRows { get; set; }
         public bool ImmediateUpdateRowPosition { get; set; } = true;
         public bool AutoSelectAllInEditor { get; set; } = true;
+    }
+
+    /// <summary>A lookup column's cell: the picked text goes back as its value (Mono's combo box cell parses the text as the value).</summary>
+    internal class LookUpCell : DataGridViewComboBoxCell
+    {
+        public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+        {
+            var column = (DataGridViewComboBoxColumn)OwningColumn;
+            foreach (DataRowView r in (DataView)column.DataSource)
+                if (Convert.ToString(r[column.DisplayMember]) == Convert.ToString(formattedValue)) return r[column.ValueMember];
+            return base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+        }
     }
 
     internal static class RepositoryItemLookUpEditViews

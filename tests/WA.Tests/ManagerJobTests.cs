@@ -30,16 +30,24 @@ namespace WA.Tests
             return (Guid)DatabaseUtils.ExecuteScalar($"select MemberID from WA5Member where LName = '{last}'");
         }
 
-        internal static Guid AddTeam(WAApp app, string name, params Guid[] members)
+        /// <summary>Picks an entry in the focused row's cell of that column through the cell's drop-down editor.</summary>
+        internal static void Pick(GridControl grid, string caption, string text)
+        {
+            grid.CurrentCell = grid.CurrentRow.Cells[grid.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == caption).Index];
+            grid.BeginEdit(true);
+            var combo = (ComboBox)grid.EditingControl;
+            combo.SelectedIndex = combo.FindStringExact(text);
+        }
+
+        internal static Guid AddTeam(WAApp app, string name, params string[] members)
         {
             var teams = app.Manager<WorshipTeamManagerForm>("Worship Team Manager");
             WAApp.Tool(teams, "Add");
             WAApp.Type(WAApp.Find<TextEdit>(teams, "teTeamName"), name);
-            var view = (GridView)WAApp.Find<GridControl>(teams, "gridTeamMembers").MainView;
-            foreach (Guid member in members)
+            foreach (string member in members)
             {
                 WAApp.Click(teams, "Add Member");
-                view.SetFocusedRowCellValue("MemberID", member);
+                Pick(WAApp.Find<GridControl>(teams, "gridTeamMembers"), "Team Members", member);
             }
             WAApp.Tool(teams, "Post");
             return (Guid)DatabaseUtils.ExecuteScalar($"select TeamID from WA5Team where TeamName = '{name}'");
@@ -82,7 +90,7 @@ namespace WA.Tests
             {
                 Guid ada = AddMember(app, "Ada", "Lovelace", "Piano", "ada@example.org");
                 Guid alan = AddMember(app, "Alan", "Turing", "Bass", "alan@example.org");
-                Guid team = AddTeam(app, "Morning Team", ada, alan);
+                Guid team = AddTeam(app, "Morning Team", "Ada Lovelace", "Alan Turing");
                 Assert.Equal(2L, DatabaseUtils.ExecuteScalar($"select count(*) from WA5TemMem where TeamID = '{team}'"));
 
                 app.Answer<EmailForm>(form =>
@@ -108,7 +116,7 @@ namespace WA.Tests
             {
                 SongJobTests.AddSong(app, "Amazing Grace");
                 Guid ada = AddMember(app, "Ada", "Lovelace", "Piano", "ada@example.org");
-                AddTeam(app, "Morning Team", ada);
+                AddTeam(app, "Morning Team", "Ada Lovelace");
                 string slides = MakeFile("Announcements.pptx"), video = MakeFile("Baptism.mp4");
 
                 var sets = app.Manager<SetManagerForm>("Set Manager");
