@@ -331,7 +331,7 @@ namespace DevExpress.XtraEditors
             ValueMember = properties.ValueMember;
             DataSource = view;
             EditValue = value;
-            Enabled = !properties.ReadOnly && Enabled;
+            Enabled = !properties.ReadOnly;
         }
         protected override void OnDropDown(EventArgs e)
         {

@@ -158,6 +158,25 @@ namespace WA.Tests
         }
 
         [Fact]
+        public void ASetsWorshipLeaderIsChosenFromTheMembers()
+        {
+            using (var app = new WAApp())
+            {
+                Guid ada = AddMember(app, "Ada", "Lovelace", "Piano", "ada@example.org");
+                var sets = app.Manager<SetManagerForm>("Set Manager");
+                WAApp.Tool(sets, "Add");
+                WAApp.Type(WAApp.Find<MRUEdit>(sets, "meDescription"), "Easter morning");
+                var leader = WAApp.Find<LookUpEdit>(sets, "leWorshipLeader");
+                Assert.True(leader.CanSelect);
+                sets.ActiveControl = leader;
+                leader.SelectedIndex = leader.FindStringExact("Ada Lovelace");
+                WAApp.Tool(sets, "Post");
+
+                Assert.Equal(ada, DatabaseUtils.ExecuteScalar("select LeaderID from WA5Sets where Descr = 'Easter morning'"));
+            }
+        }
+
+        [Fact]
         public void AChordIsDrawnOnItsGridAsItIsClicked()
         {
             using (var app = new WAApp())
