@@ -46,17 +46,14 @@ namespace WA.Tests
                 Assert.Equal(copy, Global.CurrentDataset);
                 Assert.Equal("Amazing Grace", Titles());
 
-                // The sample dataset is the folder Sample in the default dataset folder; this one holds a song of its own.
-                string sample = Path.Combine(Global.DefaultDatasetPath, "Sample");
-                Directory.CreateDirectory(sample);
-                File.Copy(Path.Combine(copy, "WorshipAssistant.sqlite"), Path.Combine(sample, "WorshipAssistant.sqlite"), true);
                 app.Menu("File", "Open Dataset", "Default Dataset");
                 Assert.Equal(Global.DefaultDatasetPath, Global.CurrentDataset);
                 Assert.Equal("", Titles());
 
                 app.Menu("File", "Open Dataset", "Sample Dataset");
-                Assert.Equal(sample, Global.CurrentDataset);
-                Assert.Equal("Amazing Grace", Titles());
+                // The sample dataset the program ships, in the folder Sample of the default dataset folder.
+                Assert.Equal(Path.Combine(Global.DefaultDatasetPath, "Sample"), Global.CurrentDataset);
+                Assert.Equal("All Creatures of Our God and King,Amazing Grace,Holy, Holy, Holy", Titles());
             }
         }
 

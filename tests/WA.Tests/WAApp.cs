@@ -29,6 +29,11 @@ namespace WA.Tests
             Environment.SetEnvironmentVariable("HOME", Folder);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Folder, ".config"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Folder, ".local"));
+            // Mono keeps the home it started with for the documents folder, so the default dataset folder is the user's:
+            // the sample dataset an earlier run left there goes, for this start to install the shipped one.
+            string sample = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "RalleLin Technologies", "Worship Assistant", "Sample");
+            if (Directory.Exists(sample))
+                Directory.Delete(sample, true);
         }
     }
 

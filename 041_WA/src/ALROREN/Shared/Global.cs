@@ -104,6 +104,13 @@ namespace ALROREN.Shared
 			{
 				if (!Directory.Exists(DefaultDatasetPath))
 					Directory.CreateDirectory(DefaultDatasetPath);
+				// The sample dataset shipped beside the program goes into the default dataset folder once.
+				string sample = Path.Combine(DefaultDatasetPath, "Sample");
+				if (!Directory.Exists(sample))
+				{
+					Directory.CreateDirectory(sample);
+					File.Copy(Path.Combine(ProgramPath, "Sample", SQLiteFileName), Path.Combine(sample, SQLiteFileName));
+				}
 			}
 			catch (Exception ex)
 			{
