@@ -205,6 +205,26 @@ namespace WA.Tests
         }
 
         [Fact]
+        public void AnUnreadableEvaluationStartDoesNotReopenTheReports()
+        {
+            SetStart("not-a-date");
+            try
+            {
+                using (var app = new WAApp())
+                {
+                    bool opened = false;
+                    app.Answer(form => { opened = true; form.Close(); });
+                    app.Menu("Reports", "Song Reports");
+                    Assert.False(opened);
+                }
+            }
+            finally
+            {
+                SetStart(null);
+            }
+        }
+
+        [Fact]
         public void AnUncheckableCodeIsRefused()
         {
             Assert.False(Registration.Register("Someone", "1234-5678"));

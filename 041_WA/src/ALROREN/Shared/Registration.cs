@@ -40,18 +40,20 @@ namespace ALROREN.Shared
 			}
 		}
 
-		/// <summary>The day the evaluation started; today when none is stored or it cannot be read as a date.</summary>
+		/// <summary>The day the evaluation started; today when none is stored, the earliest day when the stored one cannot be read as a date.</summary>
 		public static DateTime EvaluationStart
 		{
 			get
 			{
 				using (RegistryKey key = Registry.CurrentUser.OpenSubKey(Global.RegSubKey))
 				{
-					string value = key?.GetValue(EvalCodeKey) as string;
+					object value = key?.GetValue(EvalCodeKey);
 					DateTime start;
-					if (value != null && DateTime.TryParseExact(value, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out start))
+					if (value == null)
+						return DateTime.Today;
+					if (DateTime.TryParseExact(value as string, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out start))
 						return start;
-					return DateTime.Today;
+					return DateTime.MinValue;
 				}
 			}
 		}
