@@ -179,6 +179,43 @@ namespace WA.Tests
         }
 
         [Fact]
+        public void ExportAsksForItsFileAndImportReplacesTheSongsAlreadyThere()
+        {
+            string file = Path.Combine(TestHome.Folder, "songs-" + Guid.NewGuid().ToString("N") + ".txt");
+            using (var app = new WAApp())
+            {
+                SongManagerForm songs = AddSong(app, "Amazing Grace");
+                app.Answer<ExportSongs>(form =>
+                {
+                    WAApp.Click(form, "OK");
+                    Assert.Equal("Choose the file to export the songs to.", app.Messages.Last());
+                    WAApp.Type(WAApp.All(form).OfType<ButtonEdit>().Single(), file);
+                    WAApp.Click(form, "OK");
+                });
+                app.Menu("File", "Export Songs");
+                Assert.Equal("1 songs exported.", app.Messages.Last());
+
+                WAApp.Tool(songs, "Change");
+                WAApp.Type(WAApp.Find<TextEdit>(songs, "tbAuthor"), "John Newton");
+                WAApp.Tool(songs, "Post");
+                app.Answer<ImportSongs>(form =>
+                {
+                    WAApp.Type(WAApp.All(form).OfType<ButtonEdit>().Single(), file);
+                    WAApp.All(form).OfType<RadioButton>().Single(b => b.Text == "Replace songs already in the dataset").Checked = true;
+                    WAApp.Click(form, "OK");
+                });
+                app.Menu("File", "Import Songs");
+                Assert.Equal("1 songs imported.", app.Messages.Last());
+                Assert.Equal("Newton, John", DatabaseUtils.ExecuteScalar("select group_concat(Author) from WA5Songs"));
+
+                // The next export goes to the same file.
+                app.Answer<ExportSongs>(form => WAApp.Click(form, "OK"));
+                app.Menu("File", "Export Songs");
+                Assert.Equal("1 songs exported.", app.Messages.Last());
+            }
+        }
+
+        [Fact]
         public void CopyLyricsFillsOnlyTheEmptyPresentationLyrics()
         {
             using (var app = new WAApp())

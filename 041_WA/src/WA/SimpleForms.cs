@@ -270,15 +270,20 @@ namespace WA
 		}
 	}
 
-	/// <summary>Import songs from a tab-separated text file whose first line names the WA5Songs columns.</summary>
+	/// <summary>
+	/// Import songs from a tab-separated text file whose first line names the WA5Songs columns. The
+	/// file and what is done with songs already in the dataset are kept as ImportFileName and
+	/// ImportDuplicates.
+	/// </summary>
 	public class ImportSongs : SimpleDialog
 	{
-		private readonly ButtonEdit beFile = new ButtonEdit { Location = new Point(12, 16), Width = 390 };
+		private readonly ButtonEdit beFile = new ButtonEdit { Location = new Point(12, 16), Width = 390, Text = WAGlobal.Instance.ImportFileName };
+		private readonly RadioGroup rgDuplicates = new RadioGroup { Location = new Point(12, 48), Size = new Size(390, 72) };
 
 		public ImportSongs()
 		{
 			Text = "Import Songs";
-			ClientSize = new Size(420, 90);
+			ClientSize = new Size(420, 170);
 			beFile.Properties.Buttons.Add(new DevExpress.XtraEditors.Controls.EditorButton());
 			beFile.ButtonClick += (s, e) =>
 			{
@@ -287,18 +292,30 @@ namespace WA
 						beFile.Text = dlg.FileName;
 			};
 			Controls.Add(beFile);
+			rgDuplicates.Properties.Items.AddRange(new[] {
+				new DevExpress.XtraEditors.Controls.RadioGroupItem(0, "Skip songs already in the dataset"),
+				new DevExpress.XtraEditors.Controls.RadioGroupItem(1, "Replace songs already in the dataset"),
+				new DevExpress.XtraEditors.Controls.RadioGroupItem(2, "Add songs already in the dataset as new songs") });
+			rgDuplicates.SelectedIndex = WAGlobal.Instance.ImportDuplicates;
+			Controls.Add(rgDuplicates);
 			btnOK.Click += (s, e) =>
 			{
-				int count = SongFiles.Import(beFile.Text);
+				WAGlobal.Instance.ImportFileName = beFile.Text;
+				WAGlobal.Instance.ImportDuplicates = rgDuplicates.SelectedIndex;
+				Global.WriteSettings();
+				int count = SongFiles.Import(beFile.Text, rgDuplicates.SelectedIndex);
 				CAMessageBox.DisplayMessage(count + " songs imported.");
 			};
 		}
 	}
 
-	/// <summary>Export the songs to a tab-separated text file (first line: column names).</summary>
+	/// <summary>
+	/// Export the songs to a tab-separated text file (first line: column names). The file is kept as
+	/// ExportFileName; ExportFilter is the file dialog's filter.
+	/// </summary>
 	public class ExportSongs : SimpleDialog
 	{
-		private readonly ButtonEdit beFile = new ButtonEdit { Location = new Point(12, 16), Width = 390 };
+		private readonly ButtonEdit beFile = new ButtonEdit { Location = new Point(12, 16), Width = 390, Text = WAGlobal.Instance.ExportFileName };
 
 		public ExportSongs()
 		{
@@ -307,15 +324,25 @@ namespace WA
 			beFile.Properties.Buttons.Add(new DevExpress.XtraEditors.Controls.EditorButton());
 			beFile.ButtonClick += (s, e) =>
 			{
-				using (var dlg = new SaveFileDialog { Filter = "Text files (*.txt)|*.txt", FileName = "Songs.txt" })
+				string filter = string.IsNullOrEmpty(WAGlobal.Instance.ExportFilter) ? "Text files (*.txt)|*.txt" : WAGlobal.Instance.ExportFilter;
+				using (var dlg = new SaveFileDialog { Filter = filter, FileName = "Songs.txt" })
 					if (dlg.ShowDialog() == DialogResult.OK)
 						beFile.Text = dlg.FileName;
 			};
 			Controls.Add(beFile);
+			btnOK.DialogResult = DialogResult.None;
 			btnOK.Click += (s, e) =>
 			{
+				if (beFile.Text.Trim() == "")
+				{
+					CAMessageBox.DisplayError("Choose the file to export the songs to.");
+					return;
+				}
+				WAGlobal.Instance.ExportFileName = beFile.Text;
+				Global.WriteSettings();
 				int count = SongFiles.Export(beFile.Text);
 				CAMessageBox.DisplayMessage(count + " songs exported.");
+				DialogResult = DialogResult.OK;
 			};
 		}
 	}
@@ -343,7 +370,11 @@ namespace WA
 			return table.Rows.Count;
 		}
 
-		public static int Import(string fileName)
+		/// <summary>
+		/// A song whose SongID is already in the dataset is skipped (duplicates 0), replaces that
+		/// song (1) or is added as a new song (2).
+		/// </summary>
+		public static int Import(string fileName, int duplicates)
 		{
 			string[] lines = File.ReadAllLines(fileName);
 			if (lines.Length < 2)
@@ -352,6 +383,7 @@ namespace WA
 			DataSet dataSet = new DataSet();
 			var adapter = DatabaseUtils.CreateDetailDataAdapter(dataSet, "select * from WA5Songs where 1=0");
 			DataTable table = dataSet.Tables[0];
+			DatabaseUtils.FillDataSet(dataSet, "select * from WA5Songs");
 			int count = 0;
 			for (int i = 1; i < lines.Length; i++)
 			{
@@ -367,12 +399,26 @@ namespace WA
 				}
 				if (table.Columns.Contains("SongID") && row["SongID"] == DBNull.Value)
 					row["SongID"] = Guid.NewGuid();
-				table.Rows.Add(row);
+				DataRow song = table.Rows.Find(row["SongID"]);
+				if (song != null && duplicates == 0)
+					continue;
+				if (song != null && duplicates == 1)
+					song.ItemArray = row.ItemArray;
+				else
+				{
+					if (song != null)
+						row["SongID"] = Guid.NewGuid();
+					table.Rows.Add(row);
+				}
 				count++;
 			}
+			DataRow[] added = table.Select("", "", DataViewRowState.Added);
+			DataRow[] modified = table.Select("", "", DataViewRowState.ModifiedCurrent);
 			adapter.Update(dataSet);
-			foreach (DataRow row in table.Rows)
+			foreach (DataRow row in added)
 				DatabaseUtils.PostJournalChanges("WA5Songs", (Guid)row["SongID"], JournalAction.Added);
+			foreach (DataRow row in modified)
+				DatabaseUtils.PostJournalChanges("WA5Songs", (Guid)row["SongID"], JournalAction.Modified);
 			return count;
 		}
 	}
