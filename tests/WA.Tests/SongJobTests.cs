@@ -216,6 +216,30 @@ namespace WA.Tests
         }
 
         [Fact]
+        public void MergeSongsAddsTheSongsOfAnotherDataset()
+        {
+            string other;
+            using (var app = new WAApp())
+            {
+                AddSong(app, "Amazing Grace");
+                other = app.Dataset;
+            }
+            using (var app = new WAApp())
+            {
+                AddSong(app, "How Great Thou Art");
+                app.Answer<MergeSongs>(form =>
+                {
+                    WAApp.Type(WAApp.All(form).OfType<ButtonEdit>().Single(), other);
+                    WAApp.Click(form, "OK");
+                });
+                app.Menu("File", "Merge Songs");
+                Assert.Equal("1 songs merged.", app.Messages.Last());
+                Assert.Equal(Lyrics, Song("Amazing Grace")["Lyrics"]);
+                Assert.NotNull(Song("How Great Thou Art"));
+            }
+        }
+
+        [Fact]
         public void CopyLyricsFillsOnlyTheEmptyPresentationLyrics()
         {
             using (var app = new WAApp())

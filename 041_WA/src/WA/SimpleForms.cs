@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.Common;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -259,14 +260,37 @@ namespace WA
 		}
 	}
 
-	/// <summary>Merge another song into the current one (the Song Manager's Merge does the work).</summary>
+	/// <summary>Merge the songs of the dataset in another folder (kept as MergeLocation) into the open one.</summary>
 	public class MergeSongs : SimpleDialog
 	{
+		private readonly ButtonEdit beFolder = new ButtonEdit { Location = new Point(12, 16), Width = 390, Text = WAGlobal.Instance.MergeLocation };
+
 		public MergeSongs()
 		{
 			Text = "Merge Songs";
-			Controls.Add(new LabelControl { AutoSizeMode = LabelAutoSizeMode.None, Dock = DockStyle.Fill, Padding = new Padding(12), Text = "Open the Song Manager, select the song to keep and choose Merge to merge another song into it." });
-			btnCancel.Visible = false;
+			ClientSize = new Size(420, 90);
+			beFolder.Properties.Buttons.Add(new DevExpress.XtraEditors.Controls.EditorButton());
+			beFolder.ButtonClick += (s, e) =>
+			{
+				using (var dlg = new FolderBrowserDialog { Description = "Select the dataset whose songs should be merged:", SelectedPath = beFolder.Text, ShowNewFolderButton = false })
+					if (dlg.ShowDialog() == DialogResult.OK)
+						beFolder.Text = dlg.SelectedPath;
+			};
+			Controls.Add(beFolder);
+			btnOK.DialogResult = DialogResult.None;
+			btnOK.Click += (s, e) =>
+			{
+				if (!DatabaseUtils.DatasetExists(beFolder.Text))
+				{
+					CAMessageBox.DisplayError("There is no dataset in this folder.");
+					return;
+				}
+				WAGlobal.Instance.MergeLocation = beFolder.Text;
+				Global.WriteSettings();
+				int count = SongFiles.Merge(beFolder.Text);
+				CAMessageBox.DisplayMessage(count + " songs merged.");
+				DialogResult = DialogResult.OK;
+			};
 		}
 	}
 
@@ -420,6 +444,40 @@ namespace WA
 			foreach (DataRow row in modified)
 				DatabaseUtils.PostJournalChanges("WA5Songs", (Guid)row["SongID"], JournalAction.Modified);
 			return count;
+		}
+
+		/// <summary>Adds the songs of the dataset in that folder that the open dataset lacks (by SongID); returns how many.</summary>
+		public static int Merge(string folder)
+		{
+			var songs = new DataTable();
+			using (DbConnection other = DatabaseUtils.Provider.CreateConnection())
+			{
+				other.ConnectionString = "Data Source=" + Path.Combine(folder, Global.SQLiteFileName) + ";BinaryGUID=False";
+				DbDataAdapter reader = DatabaseUtils.Provider.CreateDataAdapter();
+				reader.SelectCommand = other.CreateCommand();
+				reader.SelectCommand.CommandText = "select * from WA5Songs";
+				reader.Fill(songs);
+			}
+			DataSet dataSet = new DataSet();
+			var adapter = DatabaseUtils.CreateDetailDataAdapter(dataSet, "select * from WA5Songs");
+			DataTable table = dataSet.Tables[0];
+			DatabaseUtils.FillDataSet(dataSet, "select * from WA5Songs");
+			var added = new List<Guid>();
+			foreach (DataRow song in songs.Rows)
+			{
+				if (table.Rows.Find(song["SongID"]) != null)
+					continue;
+				DataRow row = table.NewRow();
+				foreach (DataColumn column in songs.Columns)
+					if (table.Columns.Contains(column.ColumnName))
+						row[column.ColumnName] = song[column];
+				table.Rows.Add(row);
+				added.Add((Guid)row["SongID"]);
+			}
+			adapter.Update(dataSet);
+			foreach (Guid id in added)
+				DatabaseUtils.PostJournalChanges("WA5Songs", id, JournalAction.Added);
+			return added.Count;
 		}
 	}
 
