@@ -31,6 +31,33 @@ namespace WA.Tests
         }
 
         [Fact]
+        public void GeneralSetupSavesTheGeneralSettings()
+        {
+            using (var app = new WAApp())
+            {
+                app.Answer<GeneralSetupForm>(form =>
+                {
+                    var edits = WAApp.All(form).OfType<TextEdit>().ToList();
+                    WAApp.Type(edits[0], "St. Mary's");
+                    WAApp.Type(edits[1], "123456");
+                    WAApp.Type(edits[2], "Season");
+                    WAApp.Type(edits[7], TestHome.Folder);
+                    WAApp.All(form).OfType<CheckEdit>().Single().Checked = false;
+                    WAApp.Click(form, "OK");
+                });
+                app.Menu("Setup", "General Setup");
+
+                Assert.Equal("You may need to close and reopen manager windows for changes to take effect.", app.Messages.Last());
+                var ini = new IniFile(Global.IniFileName);
+                Assert.Equal("St. Mary's", ini.GetValue("General", "ChurchName", ""));
+                Assert.Equal("123456", ini.GetValue("General", "CCLINumber", ""));
+                Assert.Equal(TestHome.Folder, ini.GetValue("General", "MediaFolderName", ""));
+                Assert.False(ini.GetValue("General", "AutoCaps", true));
+                Assert.Equal("Season", WAApp.Find<LabelControl>(app.Manager<SongManagerForm>("Song Manager"), "lblUser1").Text);
+            }
+        }
+
+        [Fact]
         public void EveryManagerOpensFromTheViewMenuAndReopensWithTheDataset()
         {
             using (var app = new WAApp())

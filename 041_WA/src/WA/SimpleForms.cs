@@ -481,19 +481,93 @@ namespace WA
 		}
 	}
 
-	/// <summary>General settings dialog: the program's folders.</summary>
+	/// <summary>
+	/// General settings dialog: the [General] settings (church, CCLI number, the labels of the user
+	/// defined song fields, media folder, capitals, the lyrics and notes fonts), saved on OK; below
+	/// them the program's folders.
+	/// </summary>
 	public class GeneralSetupForm : SimpleDialog
 	{
+		private int top = 12;
+
 		public GeneralSetupForm()
 		{
 			Text = "General Setup";
+			ClientSize = new Size(420, 470);
+			WAGlobal settings = WAGlobal.Instance;
+			TextEdit teChurchName = Add("Church name", new TextEdit(), settings.ChurchName);
+			TextEdit teCCLINumber = Add("CCLI licence #", new TextEdit(), settings.CCLINumber);
+			TextEdit[] teUserLabels = {
+				Add("User field 1 label", new TextEdit(), settings.UserLabel1),
+				Add("User field 2 label", new TextEdit(), settings.UserLabel2),
+				Add("User field 3 label", new TextEdit(), settings.UserLabel3),
+				Add("User field 4 label", new TextEdit(), settings.UserLabel4),
+				Add("User field 5 label", new TextEdit(), settings.UserLabel5) };
+			ButtonEdit beMediaFolder = Add("Media folder", new ButtonEdit(), settings.MediaFolderName);
+			beMediaFolder.Properties.Buttons.Add(new DevExpress.XtraEditors.Controls.EditorButton());
+			beMediaFolder.ButtonClick += (s, e) =>
+			{
+				using (var dlg = new FolderBrowserDialog { SelectedPath = beMediaFolder.Text })
+					if (dlg.ShowDialog() == DialogResult.OK)
+						beMediaFolder.Text = dlg.SelectedPath;
+			};
+			CheckEdit ceAutoCaps = Add("", new CheckEdit(), "Capitalize titles and authors as they are typed");
+			ceAutoCaps.Checked = settings.AutoCaps;
+			ButtonEdit beLyricsFont = AddFont("Lyrics font", settings.LyricsFont.Font);
+			ButtonEdit beNotesFont = AddFont("Notes font", settings.NotesFont.Font);
 			Controls.Add(new LabelControl
 			{
 				AutoSizeMode = LabelAutoSizeMode.None,
-				Dock = DockStyle.Fill,
-				Padding = new Padding(12),
+				Location = new Point(12, top + 8),
+				Size = new Size(396, 40),
 				Text = "Dataset: " + Global.CurrentDataset + "\nSettings: " + Global.IniFileName
 			});
+			btnOK.Click += (s, e) =>
+			{
+				settings.ChurchName = teChurchName.Text.Trim();
+				settings.CCLINumber = teCCLINumber.Text.Trim();
+				settings.UserLabel1 = teUserLabels[0].Text;
+				settings.UserLabel2 = teUserLabels[1].Text;
+				settings.UserLabel3 = teUserLabels[2].Text;
+				settings.UserLabel4 = teUserLabels[3].Text;
+				settings.UserLabel5 = teUserLabels[4].Text;
+				settings.MediaFolderName = beMediaFolder.Text;
+				settings.AutoCaps = ceAutoCaps.Checked;
+				settings.LyricsFont.Font = (Font)beLyricsFont.Tag;
+				settings.NotesFont.Font = (Font)beNotesFont.Tag;
+				Global.WriteSettings();
+			};
+		}
+
+		/// <summary>A captioned editor on the next line.</summary>
+		private T Add<T>(string caption, T editor, string text) where T : Control
+		{
+			Controls.Add(new LabelControl { Text = caption, Location = new Point(12, top + 3) });
+			editor.SetBounds(130, top, 270, 20);
+			editor.Text = text;
+			Controls.Add(editor);
+			top += 28;
+			return editor;
+		}
+
+		/// <summary>A font editor: its Tag holds the font, its button chooses another.</summary>
+		private ButtonEdit AddFont(string caption, Font font)
+		{
+			ButtonEdit edit = Add(caption, new ButtonEdit(), new FontSetup { Font = font }.ToString());
+			edit.Tag = font;
+			edit.Properties.Buttons.Add(new DevExpress.XtraEditors.Controls.EditorButton());
+			edit.ButtonClick += (s, e) =>
+			{
+				using (var dialog = new FontDialog { Font = (Font)edit.Tag })
+				{
+					if (dialog.ShowDialog() == DialogResult.OK)
+					{
+						edit.Tag = dialog.Font;
+						edit.Text = new FontSetup { Font = dialog.Font }.ToString();
+					}
+				}
+			};
+			return edit;
 		}
 	}
 
