@@ -83,6 +83,21 @@ namespace WA.Tests
         }
 
         [Fact]
+        public void AMemberAddedWithoutANameGetsTheFullNameOfFirstAndLastName()
+        {
+            using (var app = new WAApp())
+            {
+                var members = app.Manager<TeamMemberManagerForm>("Team Member Manager");
+                WAApp.Tool(members, "Add");
+                var edits = WAApp.All(members).OfType<TextEdit>().ToList();
+                WAApp.Type(edits[1], "Grace");
+                WAApp.Type(edits[2], "Hopper");
+                WAApp.Tool(members, "Post");
+                Assert.Equal("Grace Hopper", DatabaseUtils.ExecuteScalar("select FullName from WA5Member where LName = 'Hopper'"));
+            }
+        }
+
+        [Fact]
         public void ATeamKeepsItsMembersAndEmailAllMailsThem()
         {
             var smtp = new Smtp();

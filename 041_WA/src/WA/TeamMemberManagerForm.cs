@@ -75,6 +75,13 @@ namespace WA
 			};
 		}
 
+		protected override void BeforePost()
+		{
+			// A member entered without a name gets the full name the 5.5 update gives: first and last name.
+			if (teFullName.Text.Trim() == "")
+				teFullName.Text = (teFirstName.Text + " " + teLastName.Text).Trim();
+		}
+
 		protected override void CreateBindings()
 		{
 			Bind(teFullName, "FullName");
