@@ -103,8 +103,8 @@ namespace WA.Tests
             var smtp = new Smtp();
             using (var app = new WAApp(smtp.Settings))
             {
-                Guid ada = AddMember(app, "Ada", "Lovelace", "Piano", "ada@example.org");
-                Guid alan = AddMember(app, "Alan", "Turing", "Bass", "alan@example.org");
+                AddMember(app, "Ada", "Lovelace", "Piano", "ada@example.org");
+                AddMember(app, "Alan", "Turing", "Bass", "alan@example.org");
                 Guid team = AddTeam(app, "Morning Team", "Ada Lovelace", "Alan Turing");
                 Assert.Equal(2L, DatabaseUtils.ExecuteScalar($"select count(*) from WA5TemMem where TeamID = '{team}'"));
 
