@@ -320,6 +320,7 @@ namespace WA
 				new DevExpress.XtraEditors.Controls.RadioGroupItem(0, "Skip songs already in the dataset"),
 				new DevExpress.XtraEditors.Controls.RadioGroupItem(1, "Replace songs already in the dataset"),
 				new DevExpress.XtraEditors.Controls.RadioGroupItem(2, "Add songs already in the dataset as new songs") });
+			rgDuplicates.Properties.Columns = 1;
 			rgDuplicates.SelectedIndex = WAGlobal.Instance.ImportDuplicates;
 			Controls.Add(rgDuplicates);
 			btnOK.Click += (s, e) =>
@@ -511,7 +512,7 @@ namespace WA
 					if (dlg.ShowDialog() == DialogResult.OK)
 						beMediaFolder.Text = dlg.SelectedPath;
 			};
-			CheckEdit ceAutoCaps = Add("", new CheckEdit(), "Capitalize titles and authors as they are typed");
+			CheckEdit ceAutoCaps = Add("", new CheckEdit(), "Capitalize titles and authors");
 			ceAutoCaps.Checked = settings.AutoCaps;
 			ButtonEdit beLyricsFont = AddFont("Lyrics font", settings.LyricsFont.Font);
 			ButtonEdit beNotesFont = AddFont("Notes font", settings.NotesFont.Font);
@@ -519,7 +520,7 @@ namespace WA
 			{
 				AutoSizeMode = LabelAutoSizeMode.None,
 				Location = new Point(12, top + 8),
-				Size = new Size(396, 40),
+				Size = new Size(396, 80),
 				Text = "Dataset: " + Global.CurrentDataset + "\nSettings: " + Global.IniFileName
 			});
 			btnOK.Click += (s, e) =>
