@@ -726,8 +726,9 @@ namespace DevExpress.XtraGrid.Views.Base
         public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
         {
             var column = (DataGridViewComboBoxColumn)OwningColumn;
-            foreach (DataRowView r in (DataView)column.DataSource)
-                if (Convert.ToString(r[column.DisplayMember]) == Convert.ToString(formattedValue)) return r[column.ValueMember];
+            if (column.DataSource is DataView items)
+                foreach (DataRowView r in items)
+                    if (Convert.ToString(r[column.DisplayMember]) == Convert.ToString(formattedValue)) return r[column.ValueMember];
             return base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
         }
     }

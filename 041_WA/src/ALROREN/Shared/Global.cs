@@ -104,9 +104,9 @@ namespace ALROREN.Shared
 			{
 				if (!Directory.Exists(DefaultDatasetPath))
 					Directory.CreateDirectory(DefaultDatasetPath);
-				// The sample dataset shipped beside the program goes into the default dataset folder once.
+				// The sample dataset shipped beside the program goes into the default dataset folder when that has none.
 				string sample = Path.Combine(DefaultDatasetPath, "Sample");
-				if (!Directory.Exists(sample))
+				if (!File.Exists(Path.Combine(sample, SQLiteFileName)))
 				{
 					Directory.CreateDirectory(sample);
 					File.Copy(Path.Combine(ProgramPath, "Sample", SQLiteFileName), Path.Combine(sample, SQLiteFileName));
