@@ -40,7 +40,7 @@ namespace ALROREN.Shared
 			}
 		}
 
-		/// <summary>The day the evaluation started; today when none is stored, the earliest day when the stored one cannot be read as a date.</summary>
+		/// <summary>The day the evaluation started; today when none is stored, the whole period ago (the evaluation is over) when the stored one cannot be read as a date.</summary>
 		public static DateTime EvaluationStart
 		{
 			get
@@ -53,7 +53,7 @@ namespace ALROREN.Shared
 						return DateTime.Today;
 					if (DateTime.TryParseExact(value as string, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out start))
 						return start;
-					return DateTime.MinValue;
+					return DateTime.Today.AddDays(-EvaluationPeriod);
 				}
 			}
 		}
