@@ -30,16 +30,24 @@ namespace WA.Tests
             return (Guid)DatabaseUtils.ExecuteScalar($"select MemberID from WA5Member where LName = '{last}'");
         }
 
-        internal static Guid AddTeam(WAApp app, string name, params Guid[] members)
+        /// <summary>Picks an entry in the focused row's cell of that column through the cell's drop-down editor.</summary>
+        internal static void Pick(GridControl grid, string caption, string text)
+        {
+            grid.CurrentCell = grid.CurrentRow.Cells[grid.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == caption).Index];
+            grid.BeginEdit(true);
+            var combo = (ComboBox)grid.EditingControl;
+            combo.SelectedIndex = combo.FindStringExact(text);
+        }
+
+        internal static Guid AddTeam(WAApp app, string name, params string[] members)
         {
             var teams = app.Manager<WorshipTeamManagerForm>("Worship Team Manager");
             WAApp.Tool(teams, "Add");
             WAApp.Type(WAApp.Find<TextEdit>(teams, "teTeamName"), name);
-            var view = (GridView)WAApp.Find<GridControl>(teams, "gridTeamMembers").MainView;
-            foreach (Guid member in members)
+            foreach (string member in members)
             {
                 WAApp.Click(teams, "Add Member");
-                view.SetFocusedRowCellValue("MemberID", member);
+                Pick(WAApp.Find<GridControl>(teams, "gridTeamMembers"), "Team Members", member);
             }
             WAApp.Tool(teams, "Post");
             return (Guid)DatabaseUtils.ExecuteScalar($"select TeamID from WA5Team where TeamName = '{name}'");
@@ -75,14 +83,29 @@ namespace WA.Tests
         }
 
         [Fact]
+        public void AMemberAddedWithoutANameGetsTheFullNameOfFirstAndLastName()
+        {
+            using (var app = new WAApp())
+            {
+                var members = app.Manager<TeamMemberManagerForm>("Team Member Manager");
+                WAApp.Tool(members, "Add");
+                var edits = WAApp.All(members).OfType<TextEdit>().ToList();
+                WAApp.Type(edits[1], "Grace");
+                WAApp.Type(edits[2], "Hopper");
+                WAApp.Tool(members, "Post");
+                Assert.Equal("Grace Hopper", DatabaseUtils.ExecuteScalar("select FullName from WA5Member where LName = 'Hopper'"));
+            }
+        }
+
+        [Fact]
         public void ATeamKeepsItsMembersAndEmailAllMailsThem()
         {
             var smtp = new Smtp();
             using (var app = new WAApp(smtp.Settings))
             {
-                Guid ada = AddMember(app, "Ada", "Lovelace", "Piano", "ada@example.org");
-                Guid alan = AddMember(app, "Alan", "Turing", "Bass", "alan@example.org");
-                Guid team = AddTeam(app, "Morning Team", ada, alan);
+                AddMember(app, "Ada", "Lovelace", "Piano", "ada@example.org");
+                AddMember(app, "Alan", "Turing", "Bass", "alan@example.org");
+                Guid team = AddTeam(app, "Morning Team", "Ada Lovelace", "Alan Turing");
                 Assert.Equal(2L, DatabaseUtils.ExecuteScalar($"select count(*) from WA5TemMem where TeamID = '{team}'"));
 
                 app.Answer<EmailForm>(form =>
@@ -108,7 +131,7 @@ namespace WA.Tests
             {
                 SongJobTests.AddSong(app, "Amazing Grace");
                 Guid ada = AddMember(app, "Ada", "Lovelace", "Piano", "ada@example.org");
-                AddTeam(app, "Morning Team", ada);
+                AddTeam(app, "Morning Team", "Ada Lovelace");
                 string slides = MakeFile("Announcements.pptx"), video = MakeFile("Baptism.mp4");
 
                 var sets = app.Manager<SetManagerForm>("Set Manager");
@@ -146,6 +169,25 @@ namespace WA.Tests
                 DataRow member = DatabaseUtils.OpenQueryTable($"select * from WA5SetMem where SetID = '{set["SetID"]}'").Rows.Cast<DataRow>().Single();
                 Assert.Equal(ada, member["MemberID"]);
                 Assert.Equal("Piano", member["Role"]);
+            }
+        }
+
+        [Fact]
+        public void ASetsWorshipLeaderIsChosenFromTheMembers()
+        {
+            using (var app = new WAApp())
+            {
+                Guid ada = AddMember(app, "Ada", "Lovelace", "Piano", "ada@example.org");
+                var sets = app.Manager<SetManagerForm>("Set Manager");
+                WAApp.Tool(sets, "Add");
+                WAApp.Type(WAApp.Find<MRUEdit>(sets, "meDescription"), "Easter morning");
+                var leader = WAApp.Find<LookUpEdit>(sets, "leWorshipLeader");
+                Assert.True(leader.CanSelect);
+                sets.ActiveControl = leader;
+                leader.SelectedIndex = leader.FindStringExact("Ada Lovelace");
+                WAApp.Tool(sets, "Post");
+
+                Assert.Equal(ada, DatabaseUtils.ExecuteScalar("select LeaderID from WA5Sets where Descr = 'Easter morning'"));
             }
         }
 

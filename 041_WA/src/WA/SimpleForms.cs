@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.Common;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -259,26 +260,54 @@ namespace WA
 		}
 	}
 
-	/// <summary>Merge another song into the current one (the Song Manager's Merge does the work).</summary>
+	/// <summary>Merge the songs of the dataset in another folder (kept as MergeLocation) into the open one.</summary>
 	public class MergeSongs : SimpleDialog
 	{
+		private readonly ButtonEdit beFolder = new ButtonEdit { Location = new Point(12, 16), Width = 390, Text = WAGlobal.Instance.MergeLocation };
+
 		public MergeSongs()
 		{
 			Text = "Merge Songs";
-			Controls.Add(new LabelControl { AutoSizeMode = LabelAutoSizeMode.None, Dock = DockStyle.Fill, Padding = new Padding(12), Text = "Open the Song Manager, select the song to keep and choose Merge to merge another song into it." });
-			btnCancel.Visible = false;
+			ClientSize = new Size(420, 90);
+			beFolder.Properties.Buttons.Add(new DevExpress.XtraEditors.Controls.EditorButton());
+			beFolder.ButtonClick += (s, e) =>
+			{
+				using (var dlg = new FolderBrowserDialog { Description = "Select the dataset whose songs should be merged:", SelectedPath = beFolder.Text, ShowNewFolderButton = false })
+					if (dlg.ShowDialog() == DialogResult.OK)
+						beFolder.Text = dlg.SelectedPath;
+			};
+			Controls.Add(beFolder);
+			btnOK.DialogResult = DialogResult.None;
+			btnOK.Click += (s, e) =>
+			{
+				if (!DatabaseUtils.DatasetExists(beFolder.Text))
+				{
+					CAMessageBox.DisplayError("There is no dataset in this folder.");
+					return;
+				}
+				WAGlobal.Instance.MergeLocation = beFolder.Text;
+				Global.WriteSettings();
+				int count = SongFiles.Merge(beFolder.Text);
+				CAMessageBox.DisplayMessage(count + " songs merged.");
+				DialogResult = DialogResult.OK;
+			};
 		}
 	}
 
-	/// <summary>Import songs from a tab-separated text file whose first line names the WA5Songs columns.</summary>
+	/// <summary>
+	/// Import songs from a tab-separated text file whose first line names the WA5Songs columns. The
+	/// file and what is done with songs already in the dataset are kept as ImportFileName and
+	/// ImportDuplicates.
+	/// </summary>
 	public class ImportSongs : SimpleDialog
 	{
-		private readonly ButtonEdit beFile = new ButtonEdit { Location = new Point(12, 16), Width = 390 };
+		private readonly ButtonEdit beFile = new ButtonEdit { Location = new Point(12, 16), Width = 390, Text = WAGlobal.Instance.ImportFileName };
+		private readonly RadioGroup rgDuplicates = new RadioGroup { Location = new Point(12, 48), Size = new Size(390, 72) };
 
 		public ImportSongs()
 		{
 			Text = "Import Songs";
-			ClientSize = new Size(420, 90);
+			ClientSize = new Size(420, 170);
 			beFile.Properties.Buttons.Add(new DevExpress.XtraEditors.Controls.EditorButton());
 			beFile.ButtonClick += (s, e) =>
 			{
@@ -287,18 +316,31 @@ namespace WA
 						beFile.Text = dlg.FileName;
 			};
 			Controls.Add(beFile);
+			rgDuplicates.Properties.Items.AddRange(new[] {
+				new DevExpress.XtraEditors.Controls.RadioGroupItem(0, "Skip songs already in the dataset"),
+				new DevExpress.XtraEditors.Controls.RadioGroupItem(1, "Replace songs already in the dataset"),
+				new DevExpress.XtraEditors.Controls.RadioGroupItem(2, "Add songs already in the dataset as new songs") });
+			rgDuplicates.Properties.Columns = 1;
+			rgDuplicates.SelectedIndex = WAGlobal.Instance.ImportDuplicates;
+			Controls.Add(rgDuplicates);
 			btnOK.Click += (s, e) =>
 			{
-				int count = SongFiles.Import(beFile.Text);
+				WAGlobal.Instance.ImportFileName = beFile.Text;
+				WAGlobal.Instance.ImportDuplicates = rgDuplicates.SelectedIndex;
+				Global.WriteSettings();
+				int count = SongFiles.Import(beFile.Text, rgDuplicates.SelectedIndex);
 				CAMessageBox.DisplayMessage(count + " songs imported.");
 			};
 		}
 	}
 
-	/// <summary>Export the songs to a tab-separated text file (first line: column names).</summary>
+	/// <summary>
+	/// Export the songs to a tab-separated text file (first line: column names). The file is kept as
+	/// ExportFileName; ExportFilter is the file dialog's filter.
+	/// </summary>
 	public class ExportSongs : SimpleDialog
 	{
-		private readonly ButtonEdit beFile = new ButtonEdit { Location = new Point(12, 16), Width = 390 };
+		private readonly ButtonEdit beFile = new ButtonEdit { Location = new Point(12, 16), Width = 390, Text = WAGlobal.Instance.ExportFileName };
 
 		public ExportSongs()
 		{
@@ -307,15 +349,25 @@ namespace WA
 			beFile.Properties.Buttons.Add(new DevExpress.XtraEditors.Controls.EditorButton());
 			beFile.ButtonClick += (s, e) =>
 			{
-				using (var dlg = new SaveFileDialog { Filter = "Text files (*.txt)|*.txt", FileName = "Songs.txt" })
+				string filter = string.IsNullOrEmpty(WAGlobal.Instance.ExportFilter) ? "Text files (*.txt)|*.txt" : WAGlobal.Instance.ExportFilter;
+				using (var dlg = new SaveFileDialog { Filter = filter, FileName = "Songs.txt" })
 					if (dlg.ShowDialog() == DialogResult.OK)
 						beFile.Text = dlg.FileName;
 			};
 			Controls.Add(beFile);
+			btnOK.DialogResult = DialogResult.None;
 			btnOK.Click += (s, e) =>
 			{
+				if (beFile.Text.Trim() == "")
+				{
+					CAMessageBox.DisplayError("Choose the file to export the songs to.");
+					return;
+				}
+				WAGlobal.Instance.ExportFileName = beFile.Text;
+				Global.WriteSettings();
 				int count = SongFiles.Export(beFile.Text);
 				CAMessageBox.DisplayMessage(count + " songs exported.");
+				DialogResult = DialogResult.OK;
 			};
 		}
 	}
@@ -343,7 +395,11 @@ namespace WA
 			return table.Rows.Count;
 		}
 
-		public static int Import(string fileName)
+		/// <summary>
+		/// A song whose SongID is already in the dataset is skipped (duplicates 0), replaces that
+		/// song (1) or is added as a new song (2).
+		/// </summary>
+		public static int Import(string fileName, int duplicates)
 		{
 			string[] lines = File.ReadAllLines(fileName);
 			if (lines.Length < 2)
@@ -352,6 +408,7 @@ namespace WA
 			DataSet dataSet = new DataSet();
 			var adapter = DatabaseUtils.CreateDetailDataAdapter(dataSet, "select * from WA5Songs where 1=0");
 			DataTable table = dataSet.Tables[0];
+			DatabaseUtils.FillDataSet(dataSet, "select * from WA5Songs");
 			int count = 0;
 			for (int i = 1; i < lines.Length; i++)
 			{
@@ -367,29 +424,151 @@ namespace WA
 				}
 				if (table.Columns.Contains("SongID") && row["SongID"] == DBNull.Value)
 					row["SongID"] = Guid.NewGuid();
-				table.Rows.Add(row);
+				DataRow song = table.Rows.Find(row["SongID"]);
+				if (song != null && duplicates == 0)
+					continue;
+				if (song != null && duplicates == 1)
+					song.ItemArray = row.ItemArray;
+				else
+				{
+					if (song != null)
+						row["SongID"] = Guid.NewGuid();
+					table.Rows.Add(row);
+				}
 				count++;
 			}
+			DataRow[] added = table.Select("", "", DataViewRowState.Added);
+			DataRow[] modified = table.Select("", "", DataViewRowState.ModifiedCurrent);
 			adapter.Update(dataSet);
-			foreach (DataRow row in table.Rows)
+			foreach (DataRow row in added)
 				DatabaseUtils.PostJournalChanges("WA5Songs", (Guid)row["SongID"], JournalAction.Added);
+			foreach (DataRow row in modified)
+				DatabaseUtils.PostJournalChanges("WA5Songs", (Guid)row["SongID"], JournalAction.Modified);
 			return count;
+		}
+
+		/// <summary>Adds the songs of the dataset in that folder that the open dataset lacks (by SongID); returns how many.</summary>
+		public static int Merge(string folder)
+		{
+			var songs = new DataTable();
+			using (DbConnection other = DatabaseUtils.Provider.CreateConnection())
+			{
+				other.ConnectionString = "Data Source=" + Path.Combine(folder, Global.SQLiteFileName) + ";BinaryGUID=False";
+				DbDataAdapter reader = DatabaseUtils.Provider.CreateDataAdapter();
+				reader.SelectCommand = other.CreateCommand();
+				reader.SelectCommand.CommandText = "select * from WA5Songs";
+				reader.Fill(songs);
+			}
+			DataSet dataSet = new DataSet();
+			var adapter = DatabaseUtils.CreateDetailDataAdapter(dataSet, "select * from WA5Songs");
+			DataTable table = dataSet.Tables[0];
+			DatabaseUtils.FillDataSet(dataSet, "select * from WA5Songs");
+			var added = new List<Guid>();
+			foreach (DataRow song in songs.Rows)
+			{
+				if (table.Rows.Find(song["SongID"]) != null)
+					continue;
+				DataRow row = table.NewRow();
+				foreach (DataColumn column in songs.Columns)
+					if (table.Columns.Contains(column.ColumnName))
+						row[column.ColumnName] = song[column];
+				table.Rows.Add(row);
+				added.Add((Guid)row["SongID"]);
+			}
+			adapter.Update(dataSet);
+			foreach (Guid id in added)
+				DatabaseUtils.PostJournalChanges("WA5Songs", id, JournalAction.Added);
+			return added.Count;
 		}
 	}
 
-	/// <summary>General settings dialog: the program's folders.</summary>
+	/// <summary>
+	/// General settings dialog: the [General] settings (church, CCLI number, the labels of the user
+	/// defined song fields, media folder, capitals, the lyrics and notes fonts), saved on OK; below
+	/// them the program's folders.
+	/// </summary>
 	public class GeneralSetupForm : SimpleDialog
 	{
+		private int top = 12;
+
 		public GeneralSetupForm()
 		{
 			Text = "General Setup";
+			ClientSize = new Size(420, 470);
+			WAGlobal settings = WAGlobal.Instance;
+			TextEdit teChurchName = Add("Church name", new TextEdit(), settings.ChurchName);
+			TextEdit teCCLINumber = Add("CCLI licence #", new TextEdit(), settings.CCLINumber);
+			TextEdit[] teUserLabels = {
+				Add("User field 1 label", new TextEdit(), settings.UserLabel1),
+				Add("User field 2 label", new TextEdit(), settings.UserLabel2),
+				Add("User field 3 label", new TextEdit(), settings.UserLabel3),
+				Add("User field 4 label", new TextEdit(), settings.UserLabel4),
+				Add("User field 5 label", new TextEdit(), settings.UserLabel5) };
+			ButtonEdit beMediaFolder = Add("Media folder", new ButtonEdit(), settings.MediaFolderName);
+			beMediaFolder.Properties.Buttons.Add(new DevExpress.XtraEditors.Controls.EditorButton());
+			beMediaFolder.ButtonClick += (s, e) =>
+			{
+				using (var dlg = new FolderBrowserDialog { SelectedPath = beMediaFolder.Text })
+					if (dlg.ShowDialog() == DialogResult.OK)
+						beMediaFolder.Text = dlg.SelectedPath;
+			};
+			CheckEdit ceAutoCaps = Add("", new CheckEdit(), "Capitalize titles and authors");
+			ceAutoCaps.Checked = settings.AutoCaps;
+			ButtonEdit beLyricsFont = AddFont("Lyrics font", settings.LyricsFont.Font);
+			ButtonEdit beNotesFont = AddFont("Notes font", settings.NotesFont.Font);
 			Controls.Add(new LabelControl
 			{
 				AutoSizeMode = LabelAutoSizeMode.None,
-				Dock = DockStyle.Fill,
-				Padding = new Padding(12),
+				Location = new Point(12, top + 8),
+				Size = new Size(396, 80),
 				Text = "Dataset: " + Global.CurrentDataset + "\nSettings: " + Global.IniFileName
 			});
+			btnOK.Click += (s, e) =>
+			{
+				settings.ChurchName = teChurchName.Text.Trim();
+				settings.CCLINumber = teCCLINumber.Text.Trim();
+				settings.UserLabel1 = teUserLabels[0].Text;
+				settings.UserLabel2 = teUserLabels[1].Text;
+				settings.UserLabel3 = teUserLabels[2].Text;
+				settings.UserLabel4 = teUserLabels[3].Text;
+				settings.UserLabel5 = teUserLabels[4].Text;
+				settings.MediaFolderName = beMediaFolder.Text;
+				settings.AutoCaps = ceAutoCaps.Checked;
+				settings.LyricsFont.Font = (Font)beLyricsFont.Tag;
+				settings.NotesFont.Font = (Font)beNotesFont.Tag;
+				Global.WriteSettings();
+			};
+		}
+
+		/// <summary>A captioned editor on the next line.</summary>
+		private T Add<T>(string caption, T editor, string text) where T : Control
+		{
+			Controls.Add(new LabelControl { Text = caption, Location = new Point(12, top + 3) });
+			editor.SetBounds(130, top, 270, 20);
+			editor.Text = text;
+			Controls.Add(editor);
+			top += 28;
+			return editor;
+		}
+
+		/// <summary>A font editor: its Tag holds the font, its button chooses another.</summary>
+		private ButtonEdit AddFont(string caption, Font font)
+		{
+			ButtonEdit edit = Add(caption, new ButtonEdit(), new FontSetup { Font = font }.ToString());
+			edit.Tag = font;
+			edit.Properties.Buttons.Add(new DevExpress.XtraEditors.Controls.EditorButton());
+			edit.ButtonClick += (s, e) =>
+			{
+				using (var dialog = new FontDialog { Font = (Font)edit.Tag })
+				{
+					if (dialog.ShowDialog() == DialogResult.OK)
+					{
+						edit.Tag = dialog.Font;
+						edit.Text = new FontSetup { Font = dialog.Font }.ToString();
+					}
+				}
+			};
+			return edit;
 		}
 	}
 
