@@ -88,11 +88,12 @@ public class PlayerControlTests : IDisposable
         player.Video_Effects_Enabled = true;
         player.Video_Effects_Add(new VFVideoEffectImageLogo(true, "logo", 10, 80) { Filename = logo, TransparencyLevel = 255 });
         int buffers = 0;
-        Color top = Color.Empty, bottom = Color.Empty, drawn = Color.Empty;
+        Color top = Color.Empty, bottom = Color.Empty, drawn = Color.Empty, mark = Color.Empty;
         player.OnVideoFrameBuffer += (s, e) => buffers++;
         player.OnVideoFrameBitmap += (s, e) =>
         {
-            top = e.Frame.GetPixel(80, 10);
+            top = e.Frame.GetPixel(140, 10);
+            mark = e.Frame.GetPixel(60, 10);
             bottom = e.Frame.GetPixel(80, 110);
             drawn = e.Frame.GetPixel(20, 90);
         };
@@ -101,10 +102,12 @@ public class PlayerControlTests : IDisposable
         Assert.True(player.Play());
         Assert.True(Media.WaitFor(() => stops.Count > 0, 3000));
 
-        // 25 frames a second for 1 s; the clip is red above and blue below, and the logo is drawn at (10, 80).
+        // 25 frames a second for 1 s; the clip is red above and blue below, the logo is drawn at (10, 80), and the
+        // unlicensed player's 120x30 unregistered mark (a black block here) at the top left.
         Assert.InRange(buffers, 24, 26);
         Assert.True(top.R > 200 && top.B < 50, "top " + top);
         Assert.True(bottom.B > 200 && bottom.R < 50, "bottom " + bottom);
         Assert.True(drawn.G > 200 && drawn.R < 50 && drawn.B < 50, "logo " + drawn);
+        Assert.True(mark.R < 50 && mark.G < 50 && mark.B < 50, "mark " + mark);
     }
 }
