@@ -212,9 +212,8 @@ namespace Parameters
 			// executable lives. Starting the program from another folder changes every path
 			// derived from it.
 			m_appPath = System.Environment.CurrentDirectory;
-			// Needs at least one backslash in the working directory; LastIndexOf returns -1
-			// otherwise, and Substring then throws.
-			m_mainAppPath = m_appPath.Substring(0,m_appPath.LastIndexOf('\\'));
+			// The main folder is the working directory's parent.
+			m_mainAppPath = m_appPath.Substring(0,m_appPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
 
 			m_dataFileName = ReadStringValue("GeneralConfig", "TEMP_DATA_FILE");
 			m_soundRecFlag = ReadBooleanValue("GeneralConfig", "SOUND_FLAG");

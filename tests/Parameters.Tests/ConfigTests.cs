@@ -28,13 +28,11 @@ public class ConfigTests : IClassFixture<ConfigTests.MissingIniRefused>
         Assert.Equal("", Config.Instance.Read(Constants.MAIN_CONFIG_KEY_SECTION_GENERAL_CONFIG, "NoSuchKey"));
     }
 
-    // GeneralConfig cuts the working folder at its last backslash (a Windows path): the test's folder name holds one
-    // ("tshow…\bin", a single folder here).
     [Fact]
     public void GeneralConfig_ReadsItsParameters_AndWritesTheUserBack()
     {
         string main = Path.Combine(Path.GetTempPath(), "tshow" + Guid.NewGuid().ToString("N"));
-        string app = main + "\\bin";
+        string app = Path.Combine(main, "bin");
         string before = Environment.CurrentDirectory;
         Directory.CreateDirectory(app);
         try
@@ -62,7 +60,7 @@ public class ConfigTests : IClassFixture<ConfigTests.MissingIniRefused>
         finally
         {
             Environment.CurrentDirectory = before;
-            Directory.Delete(app);
+            Directory.Delete(main, true);
         }
     }
 
