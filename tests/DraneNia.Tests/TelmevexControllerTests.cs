@@ -201,8 +201,8 @@ public class TelmevexControllerTests : IDisposable
 
         pen._Send((cmdId)0x24);
         Assert.Equal(0x24, RobotStub_LastCommand());
-        pen.setCanvasSize(1920, 1080);
-        Assert.Equal("1920x1080", $"{pen.getWidth()}x{pen.getHeight()}");
+        pen.setCanvasSize(1366, 768);
+        Assert.Equal("1366x768", $"{pen.getWidth()}x{pen.getHeight()}");
         pen.connectSlaveDevice(0);
         Assert.Equal(eDeviceType.Dongle, pen.getDeviceType2(true));
 

@@ -6,13 +6,13 @@ using Xunit;
 
 public class UITests
 {
-    // Under xvfb-run: Xvfb's one screen, at Windows' 100 % scaling.
+    // Under xvfb-run: Xvfb's one screen, 100 DPI by default (the code's fallback gives 96).
     [Fact]
-    public void GetDpi_GivesTheScreensEffectiveDpi()
+    public void GetDpi_GivesTheScreensRawDpi()
     {
-        Screen.PrimaryScreen.GetDpi(DpiType.Effective, out uint dpiX, out uint dpiY);
-        Assert.Equal(96u, dpiX);
-        Assert.Equal(96u, dpiY);
+        Screen.PrimaryScreen.GetDpi(DpiType.Raw, out uint dpiX, out uint dpiY);
+        Assert.Equal(100u, dpiX);
+        Assert.Equal(100u, dpiY);
     }
 
     [Fact]
