@@ -196,7 +196,9 @@ namespace OIDModule.Generator
         {
             string ext = Path.GetExtension(name).ToLowerInvariant();
             var format = ext == ".tif" || ext == ".tiff" ? ImageFormat.Tiff : ext == ".bmp" ? ImageFormat.Bmp : ImageFormat.Png;
-            using (bmp) bmp.Save(name, format);
+            using (bmp)
+            using (var fs = new FileStream(name, FileMode.Create, FileAccess.Write))
+                bmp.Save(fs, format);
         }
 
         private void WritePdf(string name, int pageIndex, CodePage page, PdfRectangle size, int imageType, int dpi, float dotSize, bool outline)
