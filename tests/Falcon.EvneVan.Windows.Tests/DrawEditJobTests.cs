@@ -86,6 +86,24 @@ namespace Falcon.EvneVan.Windows.Tests
         }
 
         [Fact]
+        public void FilletRadiusTypedAsAFractionRoundsTheCorner()
+        {
+            FalconApp.Resolve<IUserSettingManager>().Settings.Units.LinearUnitOfMeasureId = UnitOfMeasure.Common.FeetInches32s.Id;   // the default unit
+            var page = NewJobWith(new CADLine(P(0, 0), P(8, 0)), new CADLine(P(10, 2), P(10, 10)));
+
+            FalconApp.Perform("Fillet");
+            FalconApp.Choose("SelectedExistingPlane", "Horizontal Plane");
+            FalconApp.Choose("FilletType", "Radius");
+            FalconApp.SideBar<TextBox>("Amount").Text = "4 1/2";
+            Pick(P(4, 0));
+            Pick(P(10, 6));
+
+            var arc = page.GetEntities().OfType<CADArc>().Single();   // tangent to both lines, 4.5 in from the corner
+            Assert.Contains(new[] { arc.StartPoint, arc.EndPoint }, p => p.DistanceFrom(P(5.5, 0)) < 1e-6);
+            Assert.Contains(new[] { arc.StartPoint, arc.EndPoint }, p => p.DistanceFrom(P(10, 4.5)) < 1e-6);
+        }
+
+        [Fact]
         public void OffsetAddsTheChosenParallelLine()
         {
             var line = new CADLine(P(0, 0), P(10, 0));

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Falcon.Core.Entities;
 using Falcon.Core.Interfaces;
 using Falcon.Core.Providers;
 
@@ -13,11 +14,13 @@ namespace Falcon.Windows.Controls.Views
     public class JobDetailsView : UserControl, IJobDetailsView
     {
         private readonly IProvideJobData _jobData;
+        private readonly IUserSettingManager _userSettings;
         private SettingsPages CategoriesTC;
 
         public JobDetailsView(IProvideJobData jobData, IUserSettingManager userSettings)
         {
             _jobData = jobData;
+            _userSettings = userSettings;
             InitializeComponent();
             ControlExtensions.ApplyFontSettings(this, userSettings.Settings.SurfaceOptions);
         }
@@ -28,7 +31,7 @@ namespace Falcon.Windows.Controls.Views
         {
             foreach (var item in Categories.SelectMany(x => x.Items))
                 item.ReadValue(_jobData);
-            CategoriesTC.Load(Categories.Select(x => new KeyValuePair<string, IEnumerable<object>>(x.Category.Name, x.Items.Select(i => i.Instance))));
+            CategoriesTC.Load(Categories.Select(x => new KeyValuePair<string, IEnumerable<object>>(x.Category.Name, x.Items.Select(i => i.Instance))), UnitOfMeasure.GetUnit(_userSettings.Settings.Units.LinearUnitOfMeasureId));
         }
 
         private void InitializeComponent()

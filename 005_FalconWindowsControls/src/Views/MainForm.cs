@@ -233,7 +233,7 @@ namespace Falcon.Windows.Controls.Views
         {
             SetDetails(details);
             InstructionsST.Text = details.Instructions;
-            SettingsPages.AddEditors(DetailsPL.Controls, details, 6, new Point(6, 18), SideBarPanel.Width - 30);
+            SettingsPages.AddEditors(DetailsPL.Controls, details, 6, new Point(6, 18), SideBarPanel.Width - 30, UnitOfMeasure.GetUnit(_userSettings.Settings.Units.LinearUnitOfMeasureId));
             SideBarPanel.Visible = true;
             DomainEvents.Raise(new UserControlPanel(DetailsPL.Controls));
         }
@@ -441,6 +441,17 @@ namespace Falcon.Windows.Controls.Views
                 _drawn[entity] = cadEntity;
             }
             viewport.Invalidate();
+        }
+
+        public void ZoomFit()
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke((Action)ZoomFit);
+                return;
+            }
+            RefreshViewport();
+            Surface.ViewPort.ZoomFit();
         }
 
         public void RefreshUndoRedo()

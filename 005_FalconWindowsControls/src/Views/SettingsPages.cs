@@ -26,7 +26,7 @@ namespace Falcon.Windows.Controls.Views
         /// </summary>
         private static bool _showing;
 
-        public void Load(IEnumerable<KeyValuePair<string, IEnumerable<object>>> categories)
+        public void Load(IEnumerable<KeyValuePair<string, IEnumerable<object>>> categories, UnitOfMeasure unit)
         {
             TabPages.Clear();
             foreach (var category in categories)
@@ -34,7 +34,7 @@ namespace Falcon.Windows.Controls.Views
                 var page = new TabPage(category.Key) { Name = category.Key, AutoScroll = true };
                 var top = 6;
                 foreach (var instance in category.Value.Distinct())
-                    top = AddEditors(page.Controls, instance, top, new Point(210, 0), 300);
+                    top = AddEditors(page.Controls, instance, top, new Point(210, 0), 300, unit);
                 TabPages.Add(page);
             }
         }
@@ -48,16 +48,16 @@ namespace Falcon.Windows.Controls.Views
         /// <summary>
         /// Adds a row per marked property of the object from top: its label, and its editor at the
         /// offset from the row's start (beside the label or below it); a button carries its label
-        /// itself. Each label's Tag is its editor, each editor's Tag its property. Returns the next
-        /// row's top.
+        /// itself. Each label's Tag is its editor, each editor's Tag its property. Distances are read
+        /// in the unit given. Returns the next row's top.
         /// </summary>
-        internal static int AddEditors(Control.ControlCollection controls, object instance, int top, Point offset, int width)
+        internal static int AddEditors(Control.ControlCollection controls, object instance, int top, Point offset, int width, UnitOfMeasure unit)
         {
             foreach (var property in instance.GetType().GetProperties().Where(x => x.CanRead))
             {
                 var label = LabelOf(property);
                 if (label == null) continue;
-                var editor = CreateEditor(instance, property, label);
+                var editor = CreateEditor(instance, property, label, unit);
                 editor.Name = property.Name;
                 editor.Tag = property;
                 editor.Width = width;
@@ -151,7 +151,7 @@ namespace Falcon.Windows.Controls.Views
             return null;
         }
 
-        private static Control CreateEditor(object instance, PropertyInfo property, string label)
+        private static Control CreateEditor(object instance, PropertyInfo property, string label, UnitOfMeasure unit)
         {
             var type = property.PropertyType;
             if (type == typeof(Action<object>))
@@ -207,7 +207,7 @@ namespace Falcon.Windows.Controls.Views
             text.TextChanged += (s, e) =>
             {
                 object parsed;
-                if (!_showing && !text.ReadOnly && TryParse(text.Text, type, out parsed)) property.SetValue(instance, parsed);
+                if (!_showing && !text.ReadOnly && TryParse(text.Text, type, unit, out parsed)) property.SetValue(instance, parsed);
             };
             return text;
         }
@@ -226,15 +226,15 @@ namespace Falcon.Windows.Controls.Views
             return Convert.ToString(value, CultureInfo.InvariantCulture);
         }
 
-        private static bool TryParse(string text, Type type, out object parsed)
+        private static bool TryParse(string text, Type type, UnitOfMeasure unit, out object parsed)
         {
             parsed = null;
             if (type == typeof(string)) { parsed = text; return true; }
             if (type == typeof(LinearMeasurementValue))
             {
-                double number;
-                var valid = double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number);
-                parsed = new LinearMeasurementValue { EnteredText = text, IsValid = valid, Value = number };
+                var measurement = unit.ParseLinearMeasurement(text);
+                measurement.EnteredText = text;
+                parsed = measurement;
                 return true;
             }
             var converter = TypeDescriptor.GetConverter(type);

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Falcon.Core.Entities;
 using Falcon.Core.Entities.Settings;
 using Falcon.Core.Interfaces;
 using Falcon.Core.Providers;
@@ -29,7 +30,7 @@ namespace Falcon.Windows.Controls.Views
         {
             foreach (var item in Categories.SelectMany(x => x.Items))
                 item.ReadValue(_userSettings);
-            CategoriesTC.Load(Categories.Select(x => new KeyValuePair<string, IEnumerable<object>>(x.Category.Name, x.Items.Select(i => i.Instnace))));
+            CategoriesTC.Load(Categories.Select(x => new KeyValuePair<string, IEnumerable<object>>(x.Category.Name, x.Items.Select(i => i.Instnace))), UnitOfMeasure.GetUnit(_userSettings.Settings.Units.LinearUnitOfMeasureId));
         }
 
         public void SelectCategory(SettingsCategory category)
