@@ -146,7 +146,7 @@ namespace Falcon.Core.Presenters
         /// </summary>
         public void Handle(BestFitDrawing args)
         {
-            View.RefreshViewport();
+            View.ZoomFit();
         }
 
         public void Handle(EnablePanning args)

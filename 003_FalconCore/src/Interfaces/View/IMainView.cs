@@ -50,6 +50,10 @@ namespace Falcon.Core.Interfaces.View
 
         void RefreshViewport();
         /// <summary>
+        /// Redraws the drawing and fits it into the window.
+        /// </summary>
+        void ZoomFit();
+        /// <summary>
         /// Updates the undo and redo buttons from the job history.
         /// </summary>
         void RefreshUndoRedo();
