@@ -63,52 +63,30 @@ namespace DirectShowLib
         /// <summary>Reads the file's streams through ffprobe and makes a pin for each.</summary>
         public int Load(string filename, AMMediaType pmt)
         {
-            var values = new Dictionary<string, string>();
+            Dictionary<string, string> values;
             try
             {
-                var startInfo = new ProcessStartInfo("ffprobe", "-v error -show_entries stream=index,codec_type,width,height,avg_frame_rate,r_frame_rate,sample_rate,channels,duration:stream_disposition=attached_pic:format=duration -of flat \"" + filename + "\"")
-                {
-                    UseShellExecute = false,
-                    RedirectStandardOutput = true,
-                    RedirectStandardError = true,
-                    CreateNoWindow = true,
-                };
-                using (var process = Process.Start(startInfo))
-                {
-                    process.ErrorDataReceived += (s, e) => { };
-                    process.BeginErrorReadLine();
-                    string line;
-                    while ((line = process.StandardOutput.ReadLine()) != null)
-                    {
-                        int equals = line.IndexOf('=');
-                        if (equals > 0)
-                        {
-                            values[line.Substring(0, equals)] = line.Substring(equals + 1).Trim('"');
-                        }
-                    }
-
-                    process.WaitForExit();
-                }
+                values = DES.MediaDet.Probe(filename, "stream=index,codec_type,width,height,avg_frame_rate,r_frame_rate,sample_rate,channels,duration:stream_disposition=attached_pic:format=duration");
             }
             catch (Exception ex)
             {
                 return ex.HResult;
             }
 
-            double length = Number(values, "format.duration");
+            double length = DES.MediaDet.Number(values, "format.duration");
             for (int i = 0; values.TryGetValue("streams.stream." + i + ".codec_type", out string type); i++)
             {
                 string key = "streams.stream." + i + ".";
-                length = Math.Max(length, Number(values, key + "duration"));
-                if (type == "video" && Number(values, key + "disposition.attached_pic") == 0)
+                length = Math.Max(length, DES.MediaDet.Number(values, key + "duration"));
+                if (type == "video" && DES.MediaDet.Number(values, key + "disposition.attached_pic") == 0)
                 {
-                    double fps = Rate(values, key + "avg_frame_rate");
-                    fps = fps > 0 ? fps : Rate(values, key + "r_frame_rate");
-                    AddVideo((int)Number(values, key + "index"), (int)Number(values, key + "width"), (int)Number(values, key + "height"), fps > 0 ? fps : 25);
+                    double fps = DES.MediaDet.Rate(values, key + "avg_frame_rate");
+                    fps = fps > 0 ? fps : DES.MediaDet.Rate(values, key + "r_frame_rate");
+                    AddVideo((int)DES.MediaDet.Number(values, key + "index"), (int)DES.MediaDet.Number(values, key + "width"), (int)DES.MediaDet.Number(values, key + "height"), fps > 0 ? fps : 25);
                 }
-                else if (type == "audio" && Number(values, key + "channels") > 0)
+                else if (type == "audio" && DES.MediaDet.Number(values, key + "channels") > 0)
                 {
-                    AddAudio((int)Number(values, key + "index"), (int)Number(values, key + "sample_rate"), (int)Number(values, key + "channels"));
+                    AddAudio((int)DES.MediaDet.Number(values, key + "index"), (int)DES.MediaDet.Number(values, key + "sample_rate"), (int)DES.MediaDet.Number(values, key + "channels"));
                 }
             }
 
@@ -492,18 +470,6 @@ namespace DirectShowLib
             {
                 thread.Join(1000);
             }
-        }
-
-        private static double Number(Dictionary<string, string> values, string key)
-        {
-            return values.TryGetValue(key, out string text) && double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out double value) ? value : 0;
-        }
-
-        /// <summary>A rate given as "num/den" (0 for "0/0").</summary>
-        private static double Rate(Dictionary<string, string> values, string key)
-        {
-            string[] parts = values.TryGetValue(key, out string text) ? text.Split('/') : new string[0];
-            return parts.Length == 2 && double.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out double num) && double.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out double den) && den != 0 ? num / den : 0;
         }
 
         /// <summary>One stream of the file: its pin and media type, the ffmpeg output that decodes it, and the size and length of its samples.</summary>

@@ -154,30 +154,10 @@ namespace DirectShowLib.DES
             return Encoding.ASCII.GetString(reader.ReadBytes(4));
         }
 
-        /// <summary>Lists the file's video and audio streams as ffprobe reads them (its "flat" output, key=value).</summary>
+        /// <summary>Lists the file's video and audio streams as ffprobe reads them.</summary>
         private int ReadWithProbe(string fileName)
         {
-            var startInfo = new ProcessStartInfo("ffprobe", "-v error -show_entries stream=codec_type,codec_tag,width,height,avg_frame_rate,duration,sample_rate,channels,bits_per_sample,bit_rate:format=duration -of flat \"" + fileName + "\"")
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-                CreateNoWindow = true,
-            };
-            var values = new Dictionary<string, string>();
-            using (var process = Process.Start(startInfo))
-            {
-                string line;
-                while ((line = process.StandardOutput.ReadLine()) != null)
-                {
-                    int equals = line.IndexOf('=');
-                    if (equals > 0)
-                    {
-                        values[line.Substring(0, equals)] = line.Substring(equals + 1).Trim('"');
-                    }
-                }
-
-                process.WaitForExit();
-            }
+            var values = Probe(fileName, "stream=codec_type,codec_tag,width,height,avg_frame_rate,duration,sample_rate,channels,bits_per_sample,bit_rate:format=duration");
 
             double fileLength = Number(values, "format.duration");
             for (int i = 0; values.TryGetValue("streams.stream." + i + ".codec_type", out string type); i++)
@@ -223,13 +203,44 @@ namespace DirectShowLib.DES
             streams.Add(new DetStream { MajorType = MediaType.Audio, SubType = FourCC.Of(BitConverter.ToUInt16(format, 0)), FormatType = FormatType.WaveEx, Format = format, Length = length, SampleSize = BitConverter.ToInt16(format, 12) });
         }
 
-        private static double Number(Dictionary<string, string> values, string key)
+        /// <summary>The entries asked for of the file, as ffprobe reads them (its "flat" output, key=value); its errors are dropped.</summary>
+        internal static Dictionary<string, string> Probe(string fileName, string entries)
+        {
+            var startInfo = new ProcessStartInfo("ffprobe", "-v error -show_entries " + entries + " -of flat \"" + fileName + "\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                CreateNoWindow = true,
+            };
+            var values = new Dictionary<string, string>();
+            using (var process = Process.Start(startInfo))
+            {
+                process.ErrorDataReceived += (s, e) => { };
+                process.BeginErrorReadLine();
+                string line;
+                while ((line = process.StandardOutput.ReadLine()) != null)
+                {
+                    int equals = line.IndexOf('=');
+                    if (equals > 0)
+                    {
+                        values[line.Substring(0, equals)] = line.Substring(equals + 1).Trim('"');
+                    }
+                }
+
+                process.WaitForExit();
+            }
+
+            return values;
+        }
+
+        internal static double Number(Dictionary<string, string> values, string key)
         {
             return values.TryGetValue(key, out string text) && double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out double value) ? value : 0;
         }
 
         /// <summary>A rate given as "num/den" (0 for "0/0").</summary>
-        private static double Rate(Dictionary<string, string> values, string key)
+        internal static double Rate(Dictionary<string, string> values, string key)
         {
             string[] parts = values.TryGetValue(key, out string text) ? text.Split('/') : new string[0];
             return parts.Length == 2 && double.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out double num) && double.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out double den) && den != 0 ? num / den : 0;
