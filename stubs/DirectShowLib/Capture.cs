@@ -109,7 +109,7 @@ namespace DirectShowLib
         /// Queues an event and posts the notify message to the window set, as DirectShow does, through Mono's
         /// WinForms message queue (its internal XplatUI.PostMessage: the window's thread takes it in its message loop).
         /// </summary>
-        private void Notify(EventCode code)
+        internal void Notify(EventCode code)
         {
             lock (events)
             {

@@ -666,7 +666,7 @@ namespace DirectShowLib.DES
                 var graph = engine.graph as FilterGraph;
                 if (graph != null && engine.outputs.TrueForAll(o => o.ended))
                 {
-                    ThreadPool.QueueUserWorkItem(_ => graph.TimelineEnded());
+                    ThreadPool.QueueUserWorkItem(_ => graph.Notify(EventCode.Complete));
                 }
 
                 return hr;
@@ -688,18 +688,6 @@ namespace DirectShowLib.DES
         public static void ThrowExceptionForHR(int hr)
         {
             DsError.ThrowExceptionForHR(hr);
-        }
-    }
-}
-
-namespace DirectShowLib
-{
-    public partial class FilterGraph
-    {
-        /// <summary>The render engine's group outputs have all sent their timeline: EC_COMPLETE.</summary>
-        internal void TimelineEnded()
-        {
-            Notify(EventCode.Complete);
         }
     }
 }
