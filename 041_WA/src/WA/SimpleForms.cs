@@ -453,7 +453,7 @@ namespace WA
 			var songs = new DataTable();
 			using (DbConnection other = DatabaseUtils.Provider.CreateConnection())
 			{
-				other.ConnectionString = "Data Source=" + Path.Combine(folder, Global.SQLiteFileName) + ";BinaryGUID=False";
+				other.ConnectionString = DatabaseUtils.ConnectionString(Path.Combine(folder, Global.SQLiteFileName));
 				DbDataAdapter reader = DatabaseUtils.Provider.CreateDataAdapter();
 				reader.SelectCommand = other.CreateCommand();
 				reader.SelectCommand.CommandText = "select * from WA5Songs";

@@ -77,11 +77,17 @@ namespace ALROREN.Shared
 				if (connection == null)
 				{
 					connection = Provider.CreateConnection();
-					connection.ConnectionString = "Data Source=" + file + ";BinaryGUID=False";
+					connection.ConnectionString = ConnectionString(file);
 					connectionFile = file;
 				}
 				return connection;
 			}
+		}
+
+		/// <summary>The connection string of a dataset's database file: GUIDs stored as text.</summary>
+		public static string ConnectionString(string file)
+		{
+			return "Data Source=" + file + ";BinaryGUID=False";
 		}
 
 		/// <summary>Runs action on the open connection, closing it again if it was closed.</summary>
