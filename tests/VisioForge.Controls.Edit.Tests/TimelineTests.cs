@@ -9,6 +9,7 @@ using DirectShowLib;
 using DirectShowLib.DES;
 using VisioForge.Controls.VideoEdit.Timeline.Timeline;
 using VisioForge.Controls.VideoEdit;
+using VisioForge.MediaFramework.Classes;
 using VisioForge.Types;
 using VisioForge.Types.OutputFormat;
 using Xunit;
@@ -135,6 +136,23 @@ public class TimelineTests : IDisposable
 
         Assert.True(started);
         Assert.True(done);
+    }
+
+    [Fact]
+    public void Convert_ToAnEncryptedNVENCMP4_HandsBothSettingsToTheMP4Encoder()
+    {
+        Assert.True(core.Input_AddVideoFile(Video("a.avi")));
+        var errors = new System.Collections.Generic.List<string>();
+        core.OnError += (s, e) => errors.Add(e.Message);
+        var output = new VFMP4Output { MP4Mode = VFMP4Mode.vfmp4Nvenc, Encryption = true, Encryption_Key = "secret" };
+
+        Convert(output, "out.mp4");
+
+        var encoder = typeof(VideoEditCore).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Select(f => f.GetValue(core)).OfType<DSMP4Encoder>().Single();
+        Assert.Same(output.Video_NVENC, encoder.NVENC);
+        Assert.True(encoder.Encryption_Enabled);
+        Assert.Contains(errors, m => m.Contains("Encryptor"));
+        Assert.DoesNotContain(errors, m => m.Contains("MP4 muxer"));
     }
 
     private void Convert(IVFVCBaseOutput output = null, string file = "out.wav")

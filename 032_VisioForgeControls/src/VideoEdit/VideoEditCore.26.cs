@@ -155,6 +155,7 @@ namespace VisioForge.Controls.VideoEdit
             };
 
             this.EVL3JTjyU3.H264 = output.Video;
+            this.EVL3JTjyU3.NVENC = output.Video_NVENC;
             this.EVL3JTjyU3.ProfileMode = output.ProfileMode;
             this.EVL3JTjyU3.Video_Resize = output.Video_Resize;
             this.EVL3JTjyU3.Video_Crop = output.Video_Crop;
@@ -168,6 +169,7 @@ namespace VisioForge.Controls.VideoEdit
             this.EVL3JTjyU3.AudioStreamEnabled3 = this.gTV3H7k2Ss != null;
             this.EVL3JTjyU3.AudioStreamEnabled4 = this.WnA39mU4hf != null;
 
+            this.EVL3JTjyU3.Encryption_Enabled = output.Encryption;
             this.EVL3JTjyU3.Encryption_Key = output.Encryption_Key;
             this.EVL3JTjyU3.Encryption_KeyType = output.Encryption_KeyType;
             this.EVL3JTjyU3.Encryption_Format = output.Encryption_Format;
