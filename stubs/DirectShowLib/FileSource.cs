@@ -211,7 +211,9 @@ namespace DirectShowLib
             };
             var type = new AMMediaType { majorType = MediaType.Video, subType = MediaSubType.RGB24, formatType = FormatType.VideoInfo, fixedSizeSamples = true, sampleSize = stride * height };
             SetFormat(type, header);
-            string args = "-map 0:" + index + " -f rawvideo -pix_fmt bgr24";
+            // Frames at the rate announced (ffmpeg's own is the stream's r_frame_rate), counted from the position set: frame
+            // n is the picture at n / fps there, in a file of variable rate too.
+            string args = "-map 0:" + index + " -vf fps=" + fps.ToString("R", CultureInfo.InvariantCulture) + ":start_time=0 -f rawvideo -pix_fmt bgr24";
             Add(new SourceStream { Name = "Video", Type = type, Arguments = args, Width = width, Height = height, Stride = stride, SampleSize = stride * height, SampleTime = header.AvgTimePerFrame });
         }
 
@@ -272,9 +274,12 @@ namespace DirectShowLib
                 {
                     UseShellExecute = false,
                     RedirectStandardOutput = true,
+                    RedirectStandardError = true,
                     CreateNoWindow = true,
                 };
                 var process = Process.Start(startInfo);
+                process.ErrorDataReceived += (s, e) => { };
+                process.BeginErrorReadLine();
                 long from = position;
                 stream.Process = process;
                 stream.Thread = new Thread(() => Push(stream, process, from, run)) { IsBackground = true, Name = "File source " + stream.Pin.QueryId(out string _) };

@@ -25,6 +25,20 @@ internal static class Media
         return path;
     }
 
+    /// <summary>Runs ffmpeg (its errors only shown) and returns what it writes to its output.</summary>
+    public static byte[] FFmpeg(string arguments)
+    {
+        var info = new ProcessStartInfo("ffmpeg", "-v error -y " + arguments) { UseShellExecute = false, RedirectStandardOutput = true };
+        using (var ffmpeg = Process.Start(info))
+        using (var output = new System.IO.MemoryStream())
+        {
+            ffmpeg.StandardOutput.BaseStream.CopyTo(output);
+            ffmpeg.WaitForExit();
+            Assert.Equal(0, ffmpeg.ExitCode);
+            return output.ToArray();
+        }
+    }
+
     /// <summary>Runs the thread's message loop until the condition holds or the time (ms) is up; whether it holds.</summary>
     public static bool WaitFor(System.Func<bool> condition, int milliseconds)
     {

@@ -110,4 +110,41 @@ public class PlayerControlTests : IDisposable
         Assert.True(drawn.G > 200 && drawn.R < 50 && drawn.B < 50, "logo " + drawn);
         Assert.True(mark.R < 50 && mark.G < 50 && mark.B < 50, "mark " + mark);
     }
+
+    [Fact]
+    public void Play_AVariableRateFile_HandsEachFrameWithTheTimeOfItsPictureInTheFile()
+    {
+        // testsrc (a seconds counter and a scrolling band) at 25 frames a second with the frames of 1-1.8 s left out:
+        // 80 frames in 4 s, so the file's average is 20 a second, and 3 s is a frame's time at both rates.
+        string clip = Path.Combine(dir, "vfr.mp4");
+        Media.FFmpeg("-f lavfi -i testsrc=size=160x120:rate=25:d=4 -vf \"select='lt(t,1)+gte(t,1.8)'\" -vsync vfr -c:v mpeg4 \"" + clip + "\"");
+        byte[] frame = null;
+        TimeSpan time = TimeSpan.Zero;
+        player.Video_Sample_Grabber_UseForVideoEffects = true;
+        player.OnVideoFrameBuffer += (s, e) =>
+        {
+            if (frame == null && e.StartTime >= TimeSpan.FromSeconds(3))
+            {
+                var data = new byte[e.Frame.Stride * e.Frame.Height];
+                System.Runtime.InteropServices.Marshal.Copy(e.Frame.Data, data, 0, data.Length);
+                time = e.StartTime;
+                frame = data;
+            }
+        };
+        player.FilenamesOrURL = new List<string> { clip };
+
+        Assert.True(player.Play());
+        Assert.True(Media.WaitFor(() => frame != null, 5000));
+
+        // ffmpeg's own picture at that time, below the unregistered mark's 30 rows.
+        byte[] picture = Media.FFmpeg("-ss " + time.TotalSeconds.ToString(System.Globalization.CultureInfo.InvariantCulture) + " -i \"" + clip + "\" -frames:v 1 -f rawvideo -pix_fmt bgr24 -");
+        long difference = 0;
+        for (int i = 30 * 480; i < picture.Length; i++)
+        {
+            difference += Math.Abs(frame[i] - picture[i]);
+        }
+
+        Assert.Equal(TimeSpan.FromSeconds(3), time);
+        Assert.True(difference < picture.Length - 30 * 480, "mean difference " + (double)difference / (picture.Length - 30 * 480));
+    }
 }
