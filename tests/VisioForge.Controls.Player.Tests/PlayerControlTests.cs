@@ -56,6 +56,19 @@ public class PlayerControlTests : IDisposable
     }
 
     [Fact]
+    public void Play_InLAVMode_GivesTheDuration_AndStopsAtTheEnd()
+    {
+        player.Source_Mode = VFMediaPlayerSource.LAV;
+        player.FilenamesOrURL = new List<string> { Media.Make(Path.Combine(dir, "clip.avi"), 2) };
+
+        Assert.True(player.Play());
+
+        Assert.Equal(2000, player.Duration_Time());
+        Assert.True(Media.WaitFor(() => stops.Count > 0, 4000));
+        Assert.Equal(new long[] { 2000 }, stops);
+    }
+
+    [Fact]
     public void Position_Set_Time_MovesPlaybackThere()
     {
         player.FilenamesOrURL = new List<string> { Media.Make(Path.Combine(dir, "clip.avi"), 3) };

@@ -169,7 +169,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 this.Logger?.Error("Unable to load source file or stream: " + this.vJ4m7oO1t5);
 
-                Marshal.ReleaseComObject(this.S6AqeU3ncv);
+                global::VisioForge.Shared.ComHelper.ReleaseComObject(this.S6AqeU3ncv);
                 this.S6AqeU3ncv = null;
 
                 return false;
@@ -263,7 +263,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // Only this local pin reference is released. The connection made above is not
                 // affected.
-                Marshal.ReleaseComObject(videoPin);
+                global::VisioForge.Shared.ComHelper.ReleaseComObject(videoPin);
                 videoPin = null;
 
                 // The subtitle filter is added only when a side-by-side subtitle file exists and
@@ -289,7 +289,7 @@ namespace VisioForge.Controls.MediaPlayer
                         // decoder reference is kept.
                         if (FilterGraphTools.ConnectFilters(vsFilter, this.bjCqUsMCw2, this.cnIDkQ5QQQ) == 0)
                         {
-                            Marshal.ReleaseComObject(this.bjCqUsMCw2);
+                            global::VisioForge.Shared.ComHelper.ReleaseComObject(this.bjCqUsMCw2);
                             this.bjCqUsMCw2 = null;
 
                             this.bjCqUsMCw2 = vsFilter;
@@ -334,7 +334,7 @@ namespace VisioForge.Controls.MediaPlayer
                         }
                     }
 
-                    Marshal.ReleaseComObject(soundPin);
+                    global::VisioForge.Shared.ComHelper.ReleaseComObject(soundPin);
                     soundPin = null;
                 }
             }
