@@ -323,6 +323,34 @@ public class CaptureTests : IDisposable
         Assert.Equal(Paint.ToArgb(), avi.Pixel(last, 60, 88).ToArgb());
     }
 
+    [Fact]
+    public void Slave_ScreenCapture_ToAVI_StartsWritesFramesAndStops()
+    {
+        string file = Path.Combine(dir, "slave.avi");
+        bool stopped = false;
+        using (var slave = new VideoCaptureSlave(window))
+        {
+            slave.OnStop += (sender, e) => stopped = true;
+            slave.Mode = VFVideoCaptureMode.ScreenCapture;
+            slave.Screen_Capture_Right = 160;
+            slave.Screen_Capture_Bottom = 120;
+            slave.Screen_Capture_FrameRate = 10;
+            slave.Output_Format = VFVideoCaptureOutputFormat.AVI;
+            slave.Output_Filename = file;
+            slave.Audio_RecordAudio = false;
+            slave.Audio_PlayAudio = false;
+            slave.Start();
+            Pump(1500);
+            slave.Stop();
+            Assert.True(stopped);
+        }
+
+        var avi = new Avi(file);
+        Assert.Equal(new Size(160, 120), avi.Size);
+        Assert.InRange(avi.Frames.Count, 8, 20);
+        Assert.Equal(Paint.ToArgb(), avi.Pixel(avi.Frames.Count - 1, 80, 60).ToArgb());
+    }
+
     private static void Near(Color expected, Color pixel)
     {
         // JPEG keeps a flat colour to within a few steps.

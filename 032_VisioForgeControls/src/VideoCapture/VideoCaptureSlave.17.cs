@@ -212,7 +212,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 else if (this._videoOutputPin != null)
                 {
-                    Marshal.ReleaseComObject(this._videoOutputPin);
+                    global::VisioForge.Shared.ComHelper.ReleaseComObject(this._videoOutputPin);
                     this._videoOutputPin = null;
                 }
             }

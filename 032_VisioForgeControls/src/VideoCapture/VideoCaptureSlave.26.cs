@@ -673,7 +673,7 @@ namespace VisioForge.Controls.VideoCapture
                             {
                                 if (_videoOutputPin != null)
                                 {
-                                    Marshal.ReleaseComObject(_videoOutputPin);
+                                    global::VisioForge.Shared.ComHelper.ReleaseComObject(_videoOutputPin);
                                     _videoOutputPin = null;
                                 }
 

@@ -16,11 +16,7 @@ namespace VisioForge.Controls.VideoCapture
     public sealed partial class VideoCaptureSlave : IDisposable
     {
         /// <summary>
-        /// Tears down the whole capture pipeline and leaves every released member null, so calling
-        /// it a second time skips each step. Each step has its own try/catch that swallows
-        /// exceptions, so one component that fails to release cannot stop the rest from being
-        /// released. Steps run in a fixed order, and the numbers in the log messages are labels,
-        /// not positions; several labels repeat ("Step 21", "Step 22", "Step 23").
+        /// Stops the capture, then tears down the whole capture pipeline.
         /// </summary>
         private void Clear()
         {
@@ -29,7 +25,18 @@ namespace VisioForge.Controls.VideoCapture
             // Stop runs before any release, so no graph is still running and pushing samples into
             // filters that are about to be freed.
             this.Stop();
+            this.ClearGraph();
+        }
 
+        /// <summary>
+        /// Tears down the whole capture pipeline and leaves every released member null, so calling
+        /// it a second time skips each step. Each step has its own try/catch that swallows
+        /// exceptions, so one component that fails to release cannot stop the rest from being
+        /// released. Steps run in a fixed order, and the numbers in the log messages are labels,
+        /// not positions; several labels repeat ("Step 21", "Step 22", "Step 23").
+        /// </summary>
+        private void ClearGraph()
+        {
             logger.Debug("Clear - Step 2");
 
             try

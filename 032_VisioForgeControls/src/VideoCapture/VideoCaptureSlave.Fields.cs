@@ -609,6 +609,6 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<VFOSDLayer> yAlYkFidDE { get => osdLayers; set => osdLayers = value; }
         private MFPMotionDetector YblWonfty8;
         private System.Collections.Generic.List<string> yHkG6VcTUZ;
-        private VisioForge.MediaFramework.Classes.VFEventWorker zAwYfnJr0m;
+        private VisioForge.MediaFramework.Classes.VFEventWorker zAwYfnJr0m { get => eventWorker; set => eventWorker = value; }
     }
 }

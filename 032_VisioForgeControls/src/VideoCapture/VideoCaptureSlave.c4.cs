@@ -308,8 +308,6 @@ namespace VisioForge.Controls.VideoCapture
 
         private void BuildAndRunGraph() => this.StartInternal();
 
-        private void ClearGraph() => this.Clear();
-
         /// <summary>The slave's settings as XML, as Settings_Save writes them.</summary>
         private string Settings_SaveToString() => ObjectToXmlString(this);
 

@@ -615,7 +615,7 @@ namespace VisioForge.MediaFramework.Classes
             {
                 result = filterGraph.Connect(outputPin, pin);
 
-                Marshal.ReleaseComObject(pin);
+                VisioForge.Shared.ComHelper.ReleaseComObject(pin);
             }
 
             return result;
