@@ -96,7 +96,6 @@ namespace WA.Tests
         {
             using (var app = new WAApp(Look.Concat(new[] { "UseMultiMon=True", "AllowPowerPointOnSingleMonitor=True" }).ToArray()))
             {
-                ManagerJobTests.RegisterFileTypes();
                 AddVerses(app);
                 var sets = app.Manager<SetManagerForm>("Set Manager");
                 WAApp.Tool(sets, "Add");

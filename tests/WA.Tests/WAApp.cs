@@ -74,6 +74,8 @@ namespace WA.Tests
             timer.Start();
             Application.ThreadException += OnThreadException;
             beforeStart?.Invoke(this);
+            // Before the program first reads the file types (it keeps them): a new machine's first run goes as later runs.
+            ManagerJobTests.RegisterFileTypes();
             Main = new MainForm();
             Main.Show();
             Pump(() => Get<bool>(Main, "datasetOpen") && !Application.OpenForms.Cast<Form>().Any(f => f.Modal));
