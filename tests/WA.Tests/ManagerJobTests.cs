@@ -98,10 +98,11 @@ namespace WA.Tests
         }
 
         [Fact]
-        public void ATeamKeepsItsMembersAndEmailAllMailsThem()
+        public void ATeamKeepsItsMembersAndEmailAllMailsThemAskingANewInstallationForSenderAndServer()
         {
             var smtp = new Smtp();
-            using (var app = new WAApp(smtp.Settings))
+            // A new installation's settings but for the port, which the program does not ask for.
+            using (var app = new WAApp("[Email]", "SMTPPort=" + smtp.Port))
             {
                 AddMember(app, "Ada", "Lovelace", "Piano", "ada@example.org");
                 AddMember(app, "Alan", "Turing", "Bass", "alan@example.org");
@@ -114,10 +115,21 @@ namespace WA.Tests
                     WAApp.Find<MemoEdit>(form, "meBody").Text = "Thursday at seven.";
                     WAApp.Click(form, "Send");
                 });
+                foreach (string answer in new[] { "office@gracechapel.example", "127.0.0.1" })
+                    app.Answer<InputBoxForm>(form =>
+                    {
+                        WAApp.Type(WAApp.All(form).OfType<TextEdit>().Single(), answer);
+                        WAApp.Click(form, "OK");
+                    });
                 WAApp.Click(app.Manager<WorshipTeamManagerForm>("Worship Team Manager"), "Email All");
 
-                Assert.Equal("Message was sent successfully!", app.Messages.Last());
+                Assert.Equal(new[]
+                {
+                    "Cannot send email because a 'From' address has not been entered.", "Cannot send email because a SMTP Server address has not been entered.",
+                    "Message was sent successfully!"
+                }, app.Messages.Skip(app.Messages.Count - 3));
                 Assert.True(smtp.Mail.Wait(20000));
+                Assert.Contains("MAIL FROM:<office@gracechapel.example>", smtp.Mail.Result);
                 Assert.Contains("RCPT TO:<ada@example.org>", smtp.Mail.Result);
                 Assert.Contains("RCPT TO:<alan@example.org>", smtp.Mail.Result);
                 Assert.Contains("Subject: Rehearsal", smtp.Mail.Result);

@@ -56,10 +56,12 @@ namespace WA.Tests
             });
         }
 
+        public int Port => ((IPEndPoint)listener.LocalEndpoint).Port;
+
         /// <summary>The settings file lines that point the program's e-mail at this listener.</summary>
         public string[] Settings => new[]
         {
-            "[Email]", "SMTPServer=127.0.0.1", "SMTPPort=" + ((IPEndPoint)listener.LocalEndpoint).Port, "FromAddress=office@gracechapel.example"
+            "[Email]", "SMTPServer=127.0.0.1", "SMTPPort=" + Port, "FromAddress=office@gracechapel.example"
         };
     }
 }

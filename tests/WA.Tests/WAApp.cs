@@ -76,6 +76,9 @@ namespace WA.Tests
             beforeStart?.Invoke(this);
             // Before the program first reads the file types (it keeps them): a new machine's first run goes as later runs.
             ManagerJobTests.RegisterFileTypes();
+            // A new process's e-mail settings, which the program reads the settings file over.
+            foreach (FieldInfo field in typeof(EmailSettings).GetFields(BindingFlags.Instance | BindingFlags.Public))
+                field.SetValue(EmailSettings.Instance, field.GetValue(new EmailSettings()));
             Main = new MainForm();
             Main.Show();
             Pump(() => Get<bool>(Main, "datasetOpen") && !Application.OpenForms.Cast<Form>().Any(f => f.Modal));

@@ -3,9 +3,9 @@ namespace ALROREN.Shared
 	public class EmailSettings
 	{
 		public static readonly EmailSettings Instance = new EmailSettings();
-		public string SMTPServer;
+		public string SMTPServer = "";
 		public int SMTPPort = 25;
-		public string FromAddress;
+		public string FromAddress = "";
 		public bool CopyEmailToFrom;
 		public bool UseAuthentication;
 		public string SMTPUserName;
