@@ -179,7 +179,7 @@ namespace WA.Tests
         }
 
         [Fact]
-        public void ExportAsksForItsFileAndImportReplacesTheSongsAlreadyThere()
+        public void ExportAndImportAskForTheirFileAndImportReplacesTheSongsAlreadyThere()
         {
             string file = Path.Combine(TestHome.Folder, "songs-" + Guid.NewGuid().ToString("N") + ".txt");
             using (var app = new WAApp())
@@ -200,6 +200,8 @@ namespace WA.Tests
                 WAApp.Tool(songs, "Post");
                 app.Answer<ImportSongs>(form =>
                 {
+                    WAApp.Click(form, "OK");
+                    Assert.Equal("Choose the file to import the songs from.", app.Messages.Last());
                     WAApp.Type(WAApp.All(form).OfType<ButtonEdit>().Single(), file);
                     WAApp.All(form).OfType<RadioButton>().Single(b => b.Text == "Replace songs already in the dataset").Checked = true;
                     WAApp.Click(form, "OK");

@@ -323,13 +323,20 @@ namespace WA
 			rgDuplicates.Properties.Columns = 1;
 			rgDuplicates.SelectedIndex = WAGlobal.Instance.ImportDuplicates;
 			Controls.Add(rgDuplicates);
+			btnOK.DialogResult = DialogResult.None;
 			btnOK.Click += (s, e) =>
 			{
+				if (beFile.Text.Trim() == "")
+				{
+					CAMessageBox.DisplayError("Choose the file to import the songs from.");
+					return;
+				}
 				WAGlobal.Instance.ImportFileName = beFile.Text;
 				WAGlobal.Instance.ImportDuplicates = rgDuplicates.SelectedIndex;
 				Global.WriteSettings();
 				int count = SongFiles.Import(beFile.Text, rgDuplicates.SelectedIndex);
 				CAMessageBox.DisplayMessage(count + " songs imported.");
+				DialogResult = DialogResult.OK;
 			};
 		}
 	}
