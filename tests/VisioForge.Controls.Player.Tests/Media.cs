@@ -14,14 +14,8 @@ internal static class Media
     public static string Make(string path, double seconds)
     {
         string length = seconds.ToString(System.Globalization.CultureInfo.InvariantCulture);
-        var info = new ProcessStartInfo("ffmpeg", "-v error -y -f lavfi -i color=c=blue:size=160x120:rate=25:d=" + length + " -f lavfi -i sine=d=" + length
-            + " -vf drawbox=x=0:y=0:w=160:h=60:color=red:t=fill -c:v mpeg4 -c:a pcm_s16le \"" + path + "\"") { UseShellExecute = false };
-        using (var ffmpeg = Process.Start(info))
-        {
-            ffmpeg.WaitForExit();
-            Assert.Equal(0, ffmpeg.ExitCode);
-        }
-
+        FFmpeg("-f lavfi -i color=c=blue:size=160x120:rate=25:d=" + length + " -f lavfi -i sine=d=" + length
+            + " -vf drawbox=x=0:y=0:w=160:h=60:color=red:t=fill -c:v mpeg4 -c:a pcm_s16le \"" + path + "\"");
         return path;
     }
 
