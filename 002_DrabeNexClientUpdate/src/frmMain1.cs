@@ -173,7 +173,7 @@ namespace DrabeNex.ClientUpdate
             {
                 if (StartType != "3")
                 {
-                    File.Create(AppDomain.CurrentDomain.BaseDirectory + "//HasClickWaitUpdate.txt");//标记已经手动下载
+                    File.Create(AppDomain.CurrentDomain.BaseDirectory + "//HasClickWaitUpdate.txt").Close();//标记已经手动下载
                 }
                 if (isStartUpdating)
                 {
