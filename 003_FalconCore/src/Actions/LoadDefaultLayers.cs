@@ -45,8 +45,12 @@ namespace Falcon.Core.Actions
             if (File.Exists(outputFilePath))
             {
                 var serializer = JsonExtensions.CreateDefaultJsonSerializer();
-                var target =
-                   serializer.Deserialize<DefaultLayerDocument>(new JsonTextReader(new StreamReader(outputFilePath)));
+                DefaultLayerDocument target;
+                using (var streamReader = new StreamReader(outputFilePath))
+                using (var jsonReader = new JsonTextReader(streamReader))
+                {
+                    target = serializer.Deserialize<DefaultLayerDocument>(jsonReader);
+                }
                 _defaultLayerProvider.Initialize(target);
             }
             else
