@@ -60,7 +60,7 @@ namespace Falcon.Core.Entities
                 // below.
                 if (regex.IsMatch(input))
                 {
-                    string[] parts = input.Split(' ');
+                    string[] parts = input.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                     if (input.Contains("-"))
                     {
                         // A hyphen takes priority over a space as separator, so "2-1/2" splits
@@ -70,7 +70,7 @@ namespace Falcon.Core.Entities
 
                     // Defaults to zero so a whole number with no fraction adds nothing.
                     string fractionPart = "0/1";
-                    if (parts.Length == 2)
+                    if (parts.Length >= 2)
                     {
                         fractionPart = parts[1];
                     }
@@ -83,7 +83,7 @@ namespace Falcon.Core.Entities
                     }
 
                     string inches = "0";
-                    if (parts.Length == 2)
+                    if (parts.Length >= 2)
                     {
                         inches = parts[0];
                     }
