@@ -85,6 +85,7 @@ namespace Falcon.Core.Entities
             {
                 int i = _historyPoints.Count - _currentHistoryPoint - 1;
                 _historyPoints.RemoveRange(_currentHistoryPoint + 1, i);
+                _temporaryHistoryPoints.RemoveAll(t => t > _currentHistoryPoint);
             }
             if (_historyPoints.Count < _maxSize)
             {
