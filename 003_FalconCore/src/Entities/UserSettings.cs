@@ -73,6 +73,11 @@ namespace Falcon.Core.Entities
         public LaserConnectionType LaserConnection { get; set; }
 
         /// <summary>
+        /// The IP address of the LP camera.
+        /// </summary>
+        public string LPCameraIpAddress { get; set; }
+
+        /// <summary>
         /// Configuration relating to unit of measures.
         /// </summary>
         public UnitOfMeasureSettings Units { get; set; }

@@ -32,6 +32,7 @@ namespace Falcon.Core.Entities.Settings
 			}
 			var list = new List<ISettingsItem>();
 			list.Add(new SettingsItem<LaserDetailsSettings>(100, this, settings => settings.LaserConnection, settings => settings.LaserConnection));
+			list.Add(new SettingsItem<LaserDetailsSettings>(101, this, settings => settings.LPCameraIpAddress, settings => settings.LPCameraIpAddress));
 			return list;
 		}
 
