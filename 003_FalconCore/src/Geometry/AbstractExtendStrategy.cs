@@ -85,7 +85,7 @@ namespace Falcon.Core.Geometry
                 }
                 else
                 {
-                    eyeshotEntity = new Arc(eyeshotEntity.EndPoint, ((Arc) eyeshotEntity).MidPoint, intersection);
+                    eyeshotEntity = new Arc(eyeshotEntity.StartPoint, ((Arc) eyeshotEntity).MidPoint, intersection);
                 }
             }
             return eyeshotEntity.CurveToCADEntity().ToEyeshotEntity() as ICurve;
@@ -105,8 +105,8 @@ namespace Falcon.Core.Geometry
                 throw new Exception("Arcs do not intersect so cannot be extended");
             }
             //Normalize the points
-            intersect1.NormalizePoint();
-            intersect2.NormalizePoint();
+            if (intersect1 != null) intersect1.NormalizePoint();
+            if (intersect2 != null) intersect2.NormalizePoint();
 
             //Pick the intersection that needs the least total movement of both curves
             Point3D intersect = intersect1;
