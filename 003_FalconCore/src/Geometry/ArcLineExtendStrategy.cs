@@ -22,7 +22,7 @@ namespace Falcon.Core.Geometry
             devDept.Geometry.Point3D intersect2;
 
             CompositeCurve.IntersectionLineCircle(_line1, _arc1,
-                new devDept.Geometry.Plane(_arc1.StartPoint, _arc1.EndPoint, _line1.EndPoint),
+                _arc1.Plane,
                 out intersect1, out intersect2);
 
             return TwoIntersectionExtend(intersect1, intersect2, _arc1, _line1);
