@@ -434,7 +434,7 @@ namespace Falcon.Core.Geometry
 
                 // Of the line–circle crossings, the one nearest the line's pick point becomes the
                 // corner. ClosestPointEntity returns null for any count other than 2 or 3.
-                exactPnts = new List<Point3D> {ClosestPointEntity(exactLine, intersection)};
+                exactPnts = new List<Point3D> {intersection.Length == 1 ? intersection[0] : ClosestPointEntity(exactLine, intersection)};
                 var selectedPart = SubCurveAtPoint(exactPnts, extended, exactLine);
                 
                 var bool1 = IsPointOnLine(newLine.StartPoint, selectedPart);
@@ -532,7 +532,7 @@ namespace Falcon.Core.Geometry
             }
 
             // Second pass: intersect the arc with the line as now trimmed or extended.
-            intersection = newLine.IntersectWith(newArc);
+            intersection = newLine2.IntersectWith(newArc);
             if (!IntersectionsIsValid(intersection))
             {
                 ErrorType = 1;
