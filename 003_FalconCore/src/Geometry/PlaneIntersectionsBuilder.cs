@@ -46,7 +46,7 @@ namespace Falcon.Core.Geometry
 
         /// <summary>
         /// Every ordered pair of distinct corners is tried, so a pair can add a line in both
-        /// directions. A pair is joined only when fewer than two planes hold both ends.
+        /// directions. A pair is joined only when two or more planes hold both ends.
         /// </summary>
         private List<PlaneIntersectionLine> CreateLines(List<PlaneIntersection> intersections, List<CADPlane> cadPlanes)
         {
@@ -68,7 +68,7 @@ namespace Falcon.Core.Geometry
                     var count = planes
                         .Count(x => x.DistanceTo(intersection1.Point.ToEyeshotPoint()).IsClose() && x.DistanceTo(intersection2.Point.ToEyeshotPoint()).IsClose());
 
-                    if (count < 2)
+                    if (count >= 2)
                     {
                         var newline = new CADLine(intersection1.Point, intersection2.Point);
 
