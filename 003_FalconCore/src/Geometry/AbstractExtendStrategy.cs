@@ -18,6 +18,10 @@ namespace Falcon.Core.Geometry
         public ExtendResult Extend()
         {
             ExtendImplResult result = ExtendImpl();
+            if (result == null)
+            {
+                return new ExtendResult { Sucess = false, FailureReason = "Lines do not intersect so cannot be extended" };
+            }
             var line1 = result.Entity1 as Line;
             var line2 = result.Entity2 as Line;
             var arc1 = result.Entity1 as Arc;

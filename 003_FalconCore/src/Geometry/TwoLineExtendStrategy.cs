@@ -19,6 +19,8 @@ namespace Falcon.Core.Geometry
             devDept.Geometry.Point3D intersect;
             CompositeCurve.IntersectionLineLine(_line1, _line2,
                 new devDept.Geometry.Plane(_line1.StartPoint, _line1.MidPoint, _line2.MidPoint), out intersect);
+            if (intersect == null)
+                return null;
             intersect.NormalizePoint();
 
             return new ExtendImplResult
