@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.Serialization;
 using Falcon.Core.Entities;
 using Raven.Abstractions.Extensions;
 using Newtonsoft.Json;
@@ -74,6 +75,7 @@ namespace Falcon.Core.Interfaces
             var fi = new FileInfo(path);
             var newJsonSerializer = JsonExtensions.CreateDefaultJsonSerializer();
             newJsonSerializer.TypeNameHandling = TypeNameHandling.Objects;
+            newJsonSerializer.Binder = new JobTypeBinder();
 
             var sr = new StreamReader(path);
             try
@@ -155,6 +157,7 @@ namespace Falcon.Core.Interfaces
             // Just for older file types with unknown file structure; to double-check that the job name and file name matches
             var newJsonSerializer = JsonExtensions.CreateDefaultJsonSerializer();
             newJsonSerializer.TypeNameHandling = TypeNameHandling.Objects;
+            newJsonSerializer.Binder = new JobTypeBinder();
             var file = new StreamReader(path);
 
             JobData jd;
@@ -184,6 +187,53 @@ namespace Falcon.Core.Interfaces
             stre.Dispose();
             jd.UpdateLastSaveTime();
             File.WriteAllText(path, sb.ToString());
+        }
+
+        private sealed class JobTypeBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = Type.GetType(typeName + ", " + assemblyName, true);
+                if (!IsAllowed(type))
+                {
+                    throw new JsonSerializationException("Type not allowed in job file: " + typeName);
+                }
+
+                return type;
+            }
+
+            private static bool IsAllowed(Type type)
+            {
+                if (type.IsArray)
+                {
+                    return IsAllowed(type.GetElementType());
+                }
+
+                if (type.IsPrimitive || type == typeof(string) || type == typeof(object) || (type.IsValueType && type.Namespace == "System"))
+                {
+                    return true;
+                }
+
+                if (type.IsGenericType)
+                {
+                    foreach (var arg in type.GetGenericArguments())
+                    {
+                        if (!IsAllowed(arg))
+                        {
+                            return false;
+                        }
+                    }
+
+                    type = type.GetGenericTypeDefinition();
+                    if (type.Namespace == "System.Collections.Generic" || type == typeof(Nullable<>))
+                    {
+                        return true;
+                    }
+                }
+
+                var ns = type.Namespace;
+                return ns != null && (ns == "Falcon" || ns.StartsWith("Falcon.", StringComparison.Ordinal));
+            }
         }
 
         private static JsonSerializer GetSerializer()
