@@ -31,7 +31,7 @@ namespace Falcon.Core.Interfaces
             {
                 case FileType.Job:
                 case FileType.TemplatePro:
-                    return string.Format("{0} (*.{1})|*.{1}", FileTypeDescription(type), FileTypeExtension(type));
+                    return string.Format("{0} (*.{1})|*.{1}", FileTypeDescription(type), FileTypeExtension(FileType.TemplatePro));
                 case FileType.DXF:
                 case FileType.DWG:
                 case FileType.PNG:
