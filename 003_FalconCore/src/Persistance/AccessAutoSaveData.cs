@@ -67,7 +67,7 @@ namespace Falcon.Core.Persistance
                 var writer = new StringWriter(sb);
 
                 // Serialize the data to the StringBuilder object
-                serializer.Serialize(new JsonTextWriter(writer), jobData);
+                serializer.Serialize(new JsonTextWriter(writer), cleanedJobData);
 
                 // close the TextWriter in preparation for writing to a file
                 writer.Dispose();
