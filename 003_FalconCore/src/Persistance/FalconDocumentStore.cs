@@ -153,11 +153,13 @@ namespace Falcon.Core.Persistance
             break;
         t.Abort();
         store.Dispose();  
+        store = null;
       }
 
       if (store == null)      {
           FixDatabase(dataDirectory);
           Application.Exit();
+          return null;
       }
 
       RemoveOldAutoSavedFiles(store, versionInformation);
