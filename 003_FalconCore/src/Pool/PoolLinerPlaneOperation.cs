@@ -64,13 +64,16 @@ namespace Falcon.Core.Pool
 
         private void Set(object o)
         {
+            // Requires the chosen plane name to exist on the current page. The blank entry gives
+            // no plane to convert.
+            var plane = _currentPage.GetPlane(CastDetails.Plane);
+            if (plane == null)
+                return;
+
             // Clearing first drops any earlier plane and layer before the new values are set.
             _poolLinerPlane.Clear();
 
             _poolLinerPlane.PlaneSet = true;
-            // Requires the chosen plane name to exist on the current page. The blank entry gives
-            // no plane to convert.
-            var plane = _currentPage.GetPlane(CastDetails.Plane);
             _poolLinerPlane.Plane = plane.Points.ToEyeshotPlane();
             _poolLinerPlane.LayerId = CastDetails.SelectedLayer.Id;
 
