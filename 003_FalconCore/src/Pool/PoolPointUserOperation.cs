@@ -34,7 +34,7 @@ namespace Falcon.Core.Pool
                 Distance9Feet = Distance9Feet,
                 Distance12Feet = Distance12Feet,
                 Distance15Feet = Distance15Feet,
-                Clear = o => Point1 = Point2 = null
+                Clear = o => { Point1 = Point2 = null; _manageCurrentPage.ClearTemporaryItems(); }
             };
 
             AllowSelection = false;
