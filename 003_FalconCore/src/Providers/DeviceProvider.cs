@@ -27,8 +27,8 @@ namespace Falcon.Core.Providers
 
         private void PowerModeChanged(object sender, PowerModeChangedEventArgs e)
         {
-            // On suspend the device is disposed, but the reference stays set, so GetDevice still
-            // returns the disposed instance afterwards.
+            // On suspend the device is disposed and the reference cleared, so GetDevice returns an
+            // empty device afterwards.
             if (e.Mode == PowerModes.Suspend)
             {
                 if (_device != null)
@@ -43,6 +43,7 @@ namespace Falcon.Core.Providers
                         // throw.
                         System.Console.WriteLine(exception);
                     }
+                    _device = null;
                 }
             }
         }
