@@ -12,6 +12,12 @@ namespace Falcon.Core.Providers
     {
         private readonly StatusAttributes _statusAttributes;
         [System.NonSerialized]
+        private int _statusGeneration;
+        [System.NonSerialized]
+        private bool _restorePending;
+        [System.NonSerialized]
+        private string _restoreStatus;
+        [System.NonSerialized]
         readonly IDisplayUserMessage _displayUserMessage;
         public StatusProvider(IDisplayUserMessage displayUserMessage)
         {
@@ -29,16 +35,26 @@ namespace Falcon.Core.Providers
         }
 
         /// <summary>
-        /// Each call starts its own thread that puts back the status seen at call time. With
-        /// overlapping calls, the earlier timer can restore an older status after the newer one was
-        /// shown.
+        /// Each call starts its own thread that puts back the status seen before the first of any
+        /// overlapping calls. Only the timer of the latest call restores it.
         /// </summary>
         public void UpdateStatus(string status, int miliseconds)
         {
-            string oldStatus = _statusAttributes.Status;
-            _statusAttributes.Status = status;
+            string oldStatus;
+            int generation;
+            lock (_statusAttributes)
+            {
+                if (!_restorePending)
+                {
+                    _restoreStatus = _statusAttributes.Status;
+                    _restorePending = true;
+                }
+                oldStatus = _restoreStatus;
+                _statusAttributes.Status = status;
+                generation = ++_statusGeneration;
+            }
             var backgroundThread = new System.Threading.Thread(ReturnStatus);
-            backgroundThread.Start(new RestoreStatusArgs { OldStatus = oldStatus, Timing = miliseconds });
+            backgroundThread.Start(new RestoreStatusArgs { OldStatus = oldStatus, Timing = miliseconds, Generation = generation });
 
             // Exact, case-sensitive match; any other text also opens a modal message box.
             List<string> statusesThatDoNotNeedAMessageBox = new List<string> { "Ready", "File successfully saved.", "File successfully exported.", "Job successfully saved.", "New job created.",
@@ -55,11 +71,19 @@ namespace Falcon.Core.Providers
             // The thread is a foreground thread, so it can keep the process running until the
             // delay ends.
             Thread.Sleep(args.Timing);
-            _statusAttributes.Status = args.OldStatus;
+            lock (_statusAttributes)
+            {
+                if (args.Generation == _statusGeneration)
+                {
+                    _statusAttributes.Status = args.OldStatus;
+                    _restorePending = false;
+                }
+            }
         }
         private struct RestoreStatusArgs
         {
             public int Timing { get; set;}
+            public int Generation { get; set; }
             public string OldStatus { get; set; }
         }
     }
