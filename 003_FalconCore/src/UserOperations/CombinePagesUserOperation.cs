@@ -59,9 +59,9 @@ namespace Falcon.Core.UserOperations
 
         public void CADEntitySelected(CADEntitySelected args)
         {
-            // The source page is captured once, at the first click after construction, and later
-            // clicks do not change it, even after pending points are cleared.
-            if (!_set)
+            // The source page is captured at the first click after construction or after pending
+            // points are cleared, and later clicks do not change it.
+            if (!_set || _points.Count == 0)
             {
                 _origPage = _jobData.GetJobData().CurrentPage;
                 _set = true;
