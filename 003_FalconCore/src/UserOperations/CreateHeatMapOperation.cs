@@ -62,7 +62,7 @@ namespace Falcon.Core.UserOperations {
                 tolerance = 0.0625;
             }
             
-            if (_currentPageManager.GetPlane() == null)
+            if (_currentPageManager.GetPlane() == null && (cadColoredPoint == null || cadColoredPoint.Plane == null))
             {
                 _displayUserMessage.DisplayMessage("Please set the plane in order to take heat points.", DisplayMessageImage.Error, true);
                 return;
