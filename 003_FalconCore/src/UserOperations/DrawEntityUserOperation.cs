@@ -54,12 +54,12 @@ namespace Falcon.Core.UserOperations
 
             // Each entity type checks its own point count, so only the check matching the chosen
             // type can fire.
-            if (_points.Count == 2 && _drawEntityDetails.EntityType == DrawEntityType.Line)
+            if (_points.Count >= 2 && _drawEntityDetails.EntityType == DrawEntityType.Line)
             {
                 _manageCurrentPage.ClearPendingPoints();
                 _manageCurrentPage.UpdateJob(() =>
                 {
-                    _manageCurrentPage.AddItem(new CADLine(_points[0], _points[1]));
+                    _manageCurrentPage.AddItem(new CADLine(_points[_points.Count - 2], _points[_points.Count - 1]));
                     // Clear runs inside the update, so the kept last point is re-added after the
                     // entity is stored. It can then start the next entity at once.
                     Clear();
