@@ -26,6 +26,7 @@ namespace Falcon.Core.UserOperations
         private bool _measured;
         private bool _cleared;
         private DateTime _lastPressed = DateTime.Now;
+        private ScanDetails _activeScan;
 
         public LaserScanUserOperation(IProvideDevice deviceProvider, IPlaySound soundPlayer, IProvideApplicationDisplayAttributes displayAttributes)
         {
@@ -43,6 +44,7 @@ namespace Falcon.Core.UserOperations
             _topRight = null;
             _bottomLeft = null;
             _cleared = true;
+            _activeScan = null;
         }
 
         private void DetailsMarkPoint(object obj)
@@ -94,8 +96,8 @@ namespace Falcon.Core.UserOperations
             // read from disto;
             details.BottomAngle = _bottomLeft.VerticalAngle;
             //work out horizontal and vertical intervals
-            var horiztonalInterval = (details.RightAngle - details.LeftAngle) / LaserScanDetails.HorizontalMeasurements;
-            var verticalInterval = (details.BottomAngle - details.TopAngle) / LaserScanDetails.VerticalMeasurements;
+            var horiztonalInterval = (details.RightAngle - details.LeftAngle) / Math.Max(LaserScanDetails.HorizontalMeasurements - 1, 1);
+            var verticalInterval = (details.BottomAngle - details.TopAngle) / Math.Max(LaserScanDetails.VerticalMeasurements - 1, 1);
             //build measurements based on number of measurements
             for (var i = 0; i < LaserScanDetails.VerticalMeasurements;i++)
             {
@@ -124,8 +126,14 @@ namespace Falcon.Core.UserOperations
                 displayAttributes.Mode == CaptureMode.ThreePointCircle)
                 DomainEvents.Raise(new CaptureModeChanged(CaptureMode.Line));
 
+            _activeScan = details;
             var thread = new Thread(ScanBackgroundThread);
             thread.Start(details);
+        }
+
+        private bool ScanStopped(ScanDetails scanDetails)
+        {
+            return _cleared || _activeScan != scanDetails;
         }
 
         /// <summary>
@@ -137,24 +145,24 @@ namespace Falcon.Core.UserOperations
             var scanDetails = details as ScanDetails;
             foreach (var measurement in scanDetails.Measurements)
             {
-                if(_cleared)
+                if(ScanStopped(scanDetails))
                     return;
                 _device.SetDeviceAngles(DeviceAxis.Both, measurement);
                 // The flag is reset before the measurement is requested, so a MeasurementRecieved
                 // call that arrives after the request is not lost.
                 _measured = false;
-                if (_cleared)
+                if (ScanStopped(scanDetails))
                     return;
                 DomainEvents.Raise(new TakeMeasurementEvent());
                 // Polls every 50 ms until MeasurementRecieved sets _measured; there is no timeout,
                 // so only Clear or Dispose ends a wait for a reading that never arrives.
                 while (!_measured)
                 {
-                    if (_cleared)
+                    if (ScanStopped(scanDetails))
                         return;
                     Thread.Sleep(50);
                 }
-                if (_cleared)
+                if (ScanStopped(scanDetails))
                     return;
                 DomainEvents.Raise(new BestFitDrawing());
                 Thread.Sleep(25);
@@ -191,6 +199,7 @@ namespace Falcon.Core.UserOperations
         public void Dispose()
         {
             _cleared = true;
+            _activeScan = null;
         }
 
         private class ScanDetails
