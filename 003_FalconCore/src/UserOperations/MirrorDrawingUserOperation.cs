@@ -128,9 +128,8 @@ namespace Falcon.Core.UserOperations
                                 beforePoint2.TransformBy(new Mirror(eyeshotPlane));
                                 Point3D beforePoint3 = circle.Point3.ToEyeshotPoint();
                                 beforePoint3.TransformBy(new Mirror(eyeshotPlane));
-                                // A circle's three mirrored points are turned into a CADArc, not a
-                                // CADCircle.
-                                var afterPoint = new CADArc(beforePoint1.ToCADPoint(), beforePoint2.ToCADPoint(), beforePoint3.ToCADPoint());
+                                // A circle's three mirrored points are turned into a CADCircle.
+                                var afterPoint = new CADCircle(beforePoint1.ToCADPoint(), beforePoint2.ToCADPoint(), beforePoint3.ToCADPoint());
                                 afterPoint.LayerId = circle.LayerId;
                                 _currentPage.AddItemWithoutLayer(afterPoint);
                             }
