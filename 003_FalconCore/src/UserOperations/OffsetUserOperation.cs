@@ -126,8 +126,10 @@ namespace Falcon.Core.UserOperations
                         var offsetCurve = addOffset.Offset(_details.Amount.GetCommonValue(_converter), plane.AxisZ, 0.0, true);
                         var trimOffset = addOffset.Offset(-1*_details.Amount.GetCommonValue(_converter), plane.AxisZ, 0.0, true);
 
-                        _currentPage.AddTemporaryItem(offsetCurve.CurveToCADEntity().CreateSelectedEntity(), false);
-                        _currentPage.AddTemporaryItem(trimOffset.CurveToCADEntity().CreateSelectedEntity(), false);
+                        if (offsetCurve != null)
+                            _currentPage.AddTemporaryItem(offsetCurve.CurveToCADEntity().CreateSelectedEntity(), false);
+                        if (trimOffset != null)
+                            _currentPage.AddTemporaryItem(trimOffset.CurveToCADEntity().CreateSelectedEntity(), false);
 
                         DomainEvents.Raise(new CurrentPageChanged());
 
