@@ -144,6 +144,7 @@ namespace Falcon.Core.UserOperations
             {
                 Point1 = null;
                 Point2 = null;
+                _manageCurrentPage.ClearTemporaryItems();
                 _logger.WriteException(e);
                 _userMessage.DisplayStandardMessage("Error", "Problem with ruler point, please try again." + Environment.NewLine +
                         Environment.NewLine + e.Message, MessageBoxButtons.OK, MessageBoxIcon.Error);
