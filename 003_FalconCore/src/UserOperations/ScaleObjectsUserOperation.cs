@@ -62,8 +62,9 @@ namespace Falcon.Core.UserOperations
                     var cadEntityAsEyeshot = cadEntity.ToEyeshotEntity() as ICurve; 
                     // The plane passes through the curve's end points and the origin, so its
                     // normal is the offset direction. A line whose extension passes through the
-                    // origin gives three collinear points here.
-                    var plane = new devDept.Geometry.Plane(cadEntityAsEyeshot.StartPoint, cadEntityAsEyeshot.EndPoint, new devDept.Geometry.Point3D(0, 0, 0));
+                    // origin gives three collinear points here, so the XY plane is used instead.
+                    var planeNormal = Vector3D.Cross(new Vector3D(new devDept.Geometry.Point3D(0, 0, 0), cadEntityAsEyeshot.StartPoint), new Vector3D(new devDept.Geometry.Point3D(0, 0, 0), cadEntityAsEyeshot.EndPoint));
+                    var plane = planeNormal.IsZero ? devDept.Geometry.Plane.XY : new devDept.Geometry.Plane(cadEntityAsEyeshot.StartPoint, cadEntityAsEyeshot.EndPoint, new devDept.Geometry.Point3D(0, 0, 0));
                     var length = cadEntityAsEyeshot.Length();
                     if (cadEntityAsEyeshot is Line)
                     {
