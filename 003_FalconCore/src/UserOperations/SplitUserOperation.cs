@@ -52,6 +52,12 @@ namespace Falcon.Core.UserOperations
                 {
                     return;
                 }
+                if (_splitLineDetails.Distance.GetCommonValue(_converter) > line.Length())
+                {
+                    _statusProvider.UpdateStatus("Split distance must not exceed the line length.");
+                    _manageCurrentPage.ClearTemporaryItems();
+                    return;
+                }
                 if (line != null)
                 {
                     SplitLine(args, line);
