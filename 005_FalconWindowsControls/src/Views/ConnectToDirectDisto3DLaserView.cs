@@ -21,7 +21,7 @@ namespace Falcon.Windows.Controls.Views
 
         private void USBConnectPB_Click(object sender, EventArgs e)
         {
-            // The property is read back from the radio buttons only here, on the USB path, so
+            // The property is read back from the radio buttons here, on the USB path, so
             // handlers of ConnectUSB see the current choice.
             this.SetSenstivity();
 
@@ -46,8 +46,10 @@ namespace Falcon.Windows.Controls.Views
 
         private void WirelessConnectPB_Click(object sender, EventArgs e)
         {
-            // The tilt radio buttons are not read on this path, so TiltSensitivity keeps whatever
-            // value it had before.
+            // The tilt radio buttons are read here too, so handlers of ConnectWireless see the
+            // current choice.
+            this.SetSenstivity();
+
             this.ConnectWireless?.Invoke(this, EventArgs.Empty);
         }
 
