@@ -72,12 +72,12 @@ namespace VisioForge.Libs.GStreamer
             {
                 if (System.Windows.Application.Current != null)
                 {
-                    // Invoke runs synchronously on the WPF application's thread to attach the Exit
-                    // handler.
-                    System.Windows.Application.Current.Dispatcher.Invoke(() =>
+                    // BeginInvoke queues the attachment of the Exit handler on the WPF application's
+                    // thread without waiting for it.
+                    System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                     {
                         System.Windows.Application.Current.Exit += Current_Exit;
-                    });
+                    }));
                 }
             }
             catch { }
