@@ -339,7 +339,11 @@ namespace BravoTro
                         if (tfs < 0 || tfs > data.Length)
                             continue;
                         if (data.Length - tfs < mtu)
+                        {
                             Array.Copy(data, tfs, frag, 22, data.Length - tfs);
+                            Send_Packet(frag.Take(22 + data.Length - tfs).ToArray());
+                            continue;
+                        }
                         else
                         {
                             Array.Copy(data, tfs, frag, 22, mtu);
