@@ -347,6 +347,9 @@ namespace BravoTro
         private bool disposedValue;
         public void Dispose()
         {
+            disposing = true;
+            if (xsocket != null)
+                xsocket.Close();
             lendPoint = null;
             rendPoint = null;
             xsocket = null;
