@@ -260,6 +260,9 @@ namespace BravoTro
         bool disposedValue = false;
         public void Dispose()
         {
+            disposing = true;
+            if (statustimer != null) statustimer.Dispose();
+            if (XControl != null) XControl.Close();
             lendPoint = null;
             rendPoint = null;
             XControl = null;
