@@ -69,6 +69,8 @@ namespace BravoTro
                 catch (Exception ex)
                 {
                     Debug.WriteLine(ex.ToString());
+                    SocketException sockex = ex as SocketException;
+                    if (sockex != null && sockex.SocketErrorCode == SocketError.ConnectionReset) continue;
                     XToken.Close();
                     return;
                 }
@@ -80,7 +82,7 @@ namespace BravoTro
             try
             {
                 Byte[] sendBytes = Encoding.ASCII.GetBytes("GETTOKEN:" + LocalUID);
-                var diffins = (Microsoft.VisualBasic.Conversion.Val(DateAndTime.Now.ToString("yyyyMMddHHmm")) - Microsoft.VisualBasic.Conversion.Val(lastseen.ToString("yyyyMMddHHmm")));
+                var diffins = (DateAndTime.Now.Ticks / TimeSpan.TicksPerMinute) - (lastseen.Ticks / TimeSpan.TicksPerMinute);
                 if (diffins > 1) { Return_onlinestatusEventHandler onlinestate = Return_onlinestatus; if (onlinestate != null) onlinestate("OFFLINE"); }
                 else { Return_onlinestatusEventHandler onlinestate = Return_onlinestatus; if (onlinestate != null) onlinestate("ONLINE"); }
                 XToken.Send(sendBytes, sendBytes.Length, rendpoint);
