@@ -600,7 +600,10 @@ namespace Util
                         // Rejected entries are skipped without failing the whole call.
                         continue;
                     }
-                    OutputDataToFile(data, outputFileName);
+                    if (!OutputDataToFile(data, outputFileName))
+                    {
+                        return false;
+                    }
 
                     // This is true only when the last entry reaches the write step. If the last
                     // entry is skipped, the result stays false even though earlier files were
