@@ -73,7 +73,7 @@ namespace Util {
             // The buffer holds 65535 characters; longer values are cut off.
             StringBuilder retVal = new StringBuilder( 65535 );
             // The null default makes a missing key come back as an empty string.
-            GetPrivateProfileString( section, key, null, retVal, int.MaxValue, _iniFilename );
+            GetPrivateProfileString( section, key, null, retVal, retVal.Capacity, _iniFilename );
             return retVal.ToString();
         }
     }
