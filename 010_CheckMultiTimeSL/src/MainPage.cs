@@ -31,7 +31,7 @@ namespace CheckMultiTimeSL {
 				// Every result goes through SetInfo, which also closes the window, so only the
 				// first report takes effect.
 				SetInfo(Math.Floor(med.NaturalDuration.TimeSpan.TotalMilliseconds).ToString());
-			} else if (med.AudioStreamCount == 0) {
+			} else if (med.CurrentState != MediaElementState.Opening && med.CurrentState != MediaElementState.Closed && med.CurrentState != MediaElementState.Stopped && med.AudioStreamCount == 0) {
 				med.Stop();
 				LoadMulti();
 				DispatcherTimer dt = new DispatcherTimer();
@@ -57,11 +57,13 @@ namespace CheckMultiTimeSL {
 		}
 		private void LoadMulti() {
 			if (File.Exists(path)) {
-				// Loops until the file opens for reading, so a file that never becomes readable
-				// hangs here.
-				TryOpenFile(path);
+				// Checks once that the file opens for reading; otherwise zero is written.
+				if (TryOpenFile(path)) {
+					SetInfo("0");
+					return;
+				}
 				MemoryStream stream = new MemoryStream();
-				using (var fileStream = File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite)) {
+				using (var fileStream = File.Open(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)) {
 					fileStream.CopyTo(stream);
 					fileStream.Flush();
 					// Rewinds the copy so SetSource reads from the first byte.
@@ -82,6 +84,7 @@ namespace CheckMultiTimeSL {
 					}
 				} catch (Exception e) {
 					isFileLocked = true;
+					return isFileLocked;
 				}
 			}
 			while (isFileLocked);
