@@ -178,7 +178,7 @@ namespace Guna.UI.Lib
             try
             {
                 // Handle size of border.
-                size = Math.Max(size, (int)Math.Max(r.Width, r.Height));
+                size = Math.Min(size, (int)Math.Min(r.Width, r.Height));
 
                 // Left over.
                 g.FillRectangle(bBrush, r.X, r.Y, size, r.Height);
@@ -483,7 +483,8 @@ namespace Guna.UI.Lib
                 // Input that is not valid base64 throws FormatException, which the catch below
                 // turns into null.
                 byte[] imageBytes = Convert.FromBase64String(base64String);
-                using(MemoryStream ms = new MemoryStream(imageBytes, 0, imageBytes.Length))
+                // The stream stays open for the lifetime of the image, as GDI+ requires.
+                MemoryStream ms = new MemoryStream(imageBytes, 0, imageBytes.Length);
                 {
                     ms.Write(imageBytes, 0, imageBytes.Length);
                     Image image = Image.FromStream(ms, true);
