@@ -214,7 +214,9 @@ namespace Guna.UI.WinForms
         {
             if (AutoSize)
             {
-                SizeF sizeF = CreateGraphics().MeasureString(Text, Font);
+                SizeF sizeF;
+                using (Graphics measureGraphics = CreateGraphics())
+                    sizeF = measureGraphics.MeasureString(Text, Font);
                 // If the rounded size does not fit in an int, this throws OverflowException
                 // instead of wrapping.
                 checked
@@ -312,7 +314,8 @@ namespace Guna.UI.WinForms
             stringFormat.LineAlignment = StringAlignment.Center;
             // Text starts at x = 19, just after the circle, and is vertically centred to match it.
             graphics.DrawString(Text, Font, new SolidBrush(Enabled ? ForeColor : GraphicsHelper.DisabledColor), new Rectangle(19, 0, Width, Height), stringFormat);
-            graphics.DrawImage(GetRadioButton(), dstRect);
+            using (Image radioImage = GetRadioButton())
+                graphics.DrawImage(radioImage, dstRect);
             base.OnPaint(e);
         }
     }
