@@ -30,6 +30,7 @@ namespace VisioForge.Kinect
 
         private byte[] pixelData;
         private short[] pixelDataDepth;
+        private byte[] pixelDataDepthBgr;
         private const int Bgr32BytesPerPixel = 4;
         /// <summary>
         /// Undefined forces the first frame to allocate its buffers.
@@ -475,6 +476,7 @@ namespace VisioForge.Kinect
                 this.CurrentSensor.ColorFrameReady -= CurrentSensorOnColorFrameReady;
                 this.CurrentSensor.DepthFrameReady -= CurrentSensorOnDepthFrameReady;
                 this.CurrentSensor.SkeletonFrameReady -= CurrentSensor_SkeletonFrameReady;
+                FVideoCapture.OnVideoFrameBuffer -= videoCapture1_OnVideoFrameBuffer;
 
                 this.CurrentSensor.AudioSource.Stop();
                 this.CurrentSensor.Stop();
@@ -502,6 +504,11 @@ namespace VisioForge.Kinect
             // Kinect image in buffer24. e.Frame.DataSize bytes are copied, so the frame must be
             // exactly width × height × 3 bytes. At 640×480 that is 921,600 bytes. The screen
             // source is sized to these dimensions in Init for this reason.
+            if (buffer24 == IntPtr.Zero)
+            {
+                return;
+            }
+
             ImageHelper.CopyMemory(e.Frame.Data, buffer24, e.Frame.DataSize);
             e.UpdateData = true;
         }
@@ -582,7 +589,7 @@ namespace VisioForge.Kinect
                                         {
                                             OnHeadDetected(this, new KinectJointEventArgs(joint));
 
-                                            headPoint1 = getDisplayPosition(joint, 640, 480);
+                                            headPoint1 = getDisplayPosition(joint, this.width, this.height);
 
                                             // This return leaves the whole handler, not just the
                                             // joint loop. Once a tracked skeleton has a head
@@ -636,16 +643,16 @@ namespace VisioForge.Kinect
                 {
                     this.pixelDataDepth = new short[depthFrame.PixelDataLength];
 
-                    pixelData = new byte[depthFrame.Width * depthFrame.Height * Bgr32BytesPerPixel];
+                    pixelDataDepthBgr = new byte[depthFrame.Width * depthFrame.Height * Bgr32BytesPerPixel];
                 }
 
                 depthFrame.CopyPixelDataTo(this.pixelDataDepth);
 
                 if (Video_Source == VFKinectVideoSource.DepthGrayscale)
                 {
-                    KinectHelper.ConvertDepthFrame(ref this.pixelDataDepth, ref this.pixelData, ((KinectSensor)sender).DepthStream);
+                    KinectHelper.ConvertDepthFrame(ref this.pixelDataDepth, ref this.pixelDataDepthBgr, ((KinectSensor)sender).DepthStream);
 
-                    Marshal.Copy(pixelData, 0, buffer32, pixelData.Length);
+                    Marshal.Copy(pixelDataDepthBgr, 0, buffer32, pixelDataDepthBgr.Length);
 
                     // width and height come from the depth format when the source is not VideoRGB,
                     // so they match the converted depth image.
@@ -656,7 +663,7 @@ namespace VisioForge.Kinect
                 {
                     // pixelDataDepth is passed by reference and refilled on the next frame. A
                     // subscriber must copy it if it keeps the data.
-                    OnDepthFrame(this, new KinectDepthFrameBufferEventArgs(ref pixelDataDepth, width, height, depthFrame));
+                    OnDepthFrame(this, new KinectDepthFrameBufferEventArgs(ref pixelDataDepth, depthFrame.Width, depthFrame.Height, depthFrame));
                 }
 
                 // The format is recorded after processing, so the allocation check compares
@@ -723,7 +730,7 @@ namespace VisioForge.Kinect
                 {
                     // pixelData is passed by reference and overwritten by the next frame. A
                     // subscriber must copy it if it keeps the data.
-                    OnVideoFrame(this, new KinectVideoFrameBufferEventArgs(ref this.pixelData, width, height, colorFrame.FrameNumber, colorFrame.Timestamp, colorFrame.Format));
+                    OnVideoFrame(this, new KinectVideoFrameBufferEventArgs(ref this.pixelData, colorFrame.Width, colorFrame.Height, colorFrame.FrameNumber, colorFrame.Timestamp, colorFrame.Format));
                 }
 
 

@@ -84,6 +84,10 @@ namespace Microsoft.Kinect
 
         public int PixelDataLength { get; }
 
+        public int Width { get; }
+
+        public int Height { get; }
+
         public int FrameNumber { get; }
 
         public long Timestamp { get; }
