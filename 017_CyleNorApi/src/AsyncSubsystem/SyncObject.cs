@@ -196,6 +196,7 @@ namespace CyleNor.Api.AsyncSubsystem
 
 		internal virtual void AttachException( Exception p_Ex )
 		{
+			bool signal = false;
 			lock ( this )
 			{
 				// Only the first exception is kept and signals completion; later ones are dropped
@@ -203,8 +204,12 @@ namespace CyleNor.Api.AsyncSubsystem
 				if ( _Exception == null )
 				{
 					_Exception				= p_Ex;
-					this.SignalCompletion();
+					signal					= true;
 				}
+			}
+			if ( signal )
+			{
+				this.SignalCompletion();
 			}
 		}
 
@@ -250,8 +255,8 @@ namespace CyleNor.Api.AsyncSubsystem
 				// The result is stored before signalling, so a woken waiter always reads the new
 				// value.
 				ResultObj				= p_Result;
-				this.SignalCompletion();
 			}
+			this.SignalCompletion();
 		}
 
 		internal virtual void ResetCompletion()
@@ -327,8 +332,8 @@ namespace CyleNor.Api.AsyncSubsystem
 				// The cast throws InvalidCastException if p_Result is not a T; ResultObj is
 				// already overwritten by then and nothing is signalled.
 				_TypedResult			= (T)p_Result;
-				this.SignalCompletion();
 			}
+			this.SignalCompletion();
 		}
 
 		/// <summary>
@@ -341,8 +346,8 @@ namespace CyleNor.Api.AsyncSubsystem
 			{
 				ResultObj				= p_Result;
 				_TypedResult			= p_Result;
-				this.SignalCompletion();
 			}
+			this.SignalCompletion();
 		}
 
 		/// <summary>
