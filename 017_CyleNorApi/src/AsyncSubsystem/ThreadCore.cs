@@ -112,16 +112,15 @@ namespace CyleNor.Api.AsyncSubsystem
 		{	
 			int result = 0;
 
-			uint[] waitHndlArray = new uint[waitHandles.Length];
+			IntPtr[] waitHndlArray = new IntPtr[waitHandles.Length];
 
 			for ( int i = 0; i < waitHandles.Length; i++ ) 
 			{
-				// The handle is narrowed to 32 bits, which holds only while handle values fit in
-				// 32 bits.
-				waitHndlArray[i] = (uint)(int)waitHandles[i].SafeWaitHandle.DangerousGetHandle();
+				// The handle is kept at full pointer width, as the native call expects.
+				waitHndlArray[i] = waitHandles[i].SafeWaitHandle.DangerousGetHandle();
 			}
 
-			fixed ( uint* pTmp = waitHndlArray )
+			fixed ( IntPtr* pTmp = waitHndlArray )
 			{		
 				uint dwTimeout					= InfiniteTimeoutValue;
 				if ( timeout > 0 )
