@@ -232,8 +232,12 @@ namespace CyleNor.Api.AsyncSubsystem
 		private void ExecuteNextItem()
 		{
 			// After a flush, execute commands remain while the list is empty, so nextItem is null
-			// and Execute throws; the exception ends the thread through ThreadCore.Run.
+			// and the command is skipped.
 			CWorkItem nextItem					= GetNextWorkItem();
+			if ( nextItem == null )
+			{
+				return;
+			}
 			SetRunningItem( nextItem );
 			nextItem.Execute();
 			SetRunningItem( null );
