@@ -234,8 +234,8 @@ namespace CyleNor.Api.Communication
 					_InternalClientEndPoint = this._CreateClientSocket(IPAddress.Parse("127.0.0.1"), this._GetInternalPort());
 				}
 				clientEndpoint = _InternalClientEndPoint;
+				_SendInternal(clientEndpoint, p_ToSend);
 			}
-			_SendInternal(clientEndpoint, p_ToSend);
 		}
 
 		private void _RemoveSocket(Socket p_Socket)
@@ -397,6 +397,10 @@ namespace CyleNor.Api.Communication
 				{
 					// Readable with no bytes available means the peer closed the command
 					// connection.
+					if (p_ReadableClientSocket == this._InternalServerEndPoint)
+					{
+						this._InternalServerEndPoint = null;
+					}
 					this._DisposeSocket(ref p_ReadableClientSocket, false);
 				}
 			}
@@ -472,7 +476,7 @@ namespace CyleNor.Api.Communication
 				}
 				else
 				{
-					doTerminate = _HandleReadableClientSocket(ref readableSocket);
+					doTerminate = _HandleReadableClientSocket(ref readableSocket) || doTerminate;
 				}
 			}
 
