@@ -258,9 +258,10 @@ namespace CyleNor.Api.CommunicationStation
             try
 #endif
             {
+                Socket f_Sd = null;
                 try
                 {
-                    Socket f_Sd = new Socket(p_AddressFamily, p_SocketType, p_ProtocolType);
+                    f_Sd = new Socket(p_AddressFamily, p_SocketType, p_ProtocolType);
 
                     // set TCP receive buffer size
                     SetRecvBufferSize(f_Sd, 131072);
@@ -281,7 +282,14 @@ namespace CyleNor.Api.CommunicationStation
                     _SyncObjPending = null;
                     _AsyncResult = null;
 
-                    _RemoveConnection(p_Destination, false);
+                    if (f_Sd != null && _Connections.ContainsKey(p_Destination) && _Connections[p_Destination] == f_Sd)
+                    {
+                        _RemoveConnection(p_Destination, false);
+                    }
+                    else
+                    {
+                        _DisposeSocket(ref f_Sd, false);
+                    }
                     f_SyncObjPending.AttachException(f_Exception);
                 }
             }
@@ -623,7 +631,7 @@ namespace CyleNor.Api.CommunicationStation
                     try
                     {
                         _Logger.Debug(string.Format("try to end async connect {0}", f_Name));
-                        f_Sd.EndConnect(_AsyncResult);
+                        f_Sd.EndConnect(p_AsyncResult);
                         _Logger.Debug(string.Format("end async connect {0} of {1} succeeded", f_Name, f_EndPoint));
                         _SyncObjPending.SignalCompletion();
                     }
@@ -767,8 +775,26 @@ namespace CyleNor.Api.CommunicationStation
                 if (_DataReceived != null)
                 {
                     // claim the connection while the receive callback is evaluated
-                    string f_Connection = _GetConnection(p_ConnSocket);
-                    _Claimed[f_Connection] = true;
+                    string f_Connection;
+#if !LHT
+                    lock (_Guard)
+#else
+                    Monitor.Enter(_Guard);
+                    try
+#endif
+                    {
+                        f_Connection = _GetConnection(p_ConnSocket);
+                        if (_Claimed.ContainsKey(f_Connection))
+                        {
+                            _Claimed[f_Connection] = true;
+                        }
+                    }
+#if LHT
+                    finally
+                    {
+                        Monitor.Exit(_Guard);
+                    }
+#endif
 
                     // call the receive callback handler
                     f_Result = _DataReceived(this, f_Connection);
