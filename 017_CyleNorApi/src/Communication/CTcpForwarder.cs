@@ -67,6 +67,10 @@ namespace CyleNor.Api.CommunicationStation
             SyncObject f_SyncObjPending;
             lock (this)
             {
+                while (_SyncObjPending != null)
+                {
+                    System.Threading.Monitor.Wait(this);
+                }
                 f_SyncObjPending = new SyncObject();
                 _SyncObjPending = f_SyncObjPending;
 
@@ -134,6 +138,7 @@ namespace CyleNor.Api.CommunicationStation
             {
                 _SyncObjPending.SignalCompletion();
                 _SyncObjPending = null;
+                System.Threading.Monitor.PulseAll(this);
             }
         }
 
@@ -143,6 +148,7 @@ namespace CyleNor.Api.CommunicationStation
             {
                 _SyncObjPending.AttachException(p_Error);
                 _SyncObjPending = null;
+                System.Threading.Monitor.PulseAll(this);
             }
         }
     }
