@@ -168,16 +168,31 @@ namespace CyleNor.Api.Communication
             {
                 v_Sockets.Add(v_ServerSocket);
             }
-            foreach (Socket v_ClientSocket in this._ClientSockets.Values)
+            lock (this._Guard)
             {
-                v_Sockets.Add(v_ClientSocket);
+                foreach (Socket v_ClientSocket in this._ClientSockets.Values)
+                {
+                    v_Sockets.Add(v_ClientSocket);
+                }
             }
 
             // Select shrinks the list to the readable sockets, which is why the list is rebuilt on
             // every call. The timeout is in microseconds, so Int32.MaxValue is about 2147 seconds,
             // roughly 36 minutes. After that the list comes back empty and Listen returns false,
             // so ThreadMain just calls it again.
-            Socket.Select(v_Sockets, null, null, Int32.MaxValue);
+            try
+            {
+                Socket.Select(v_Sockets, null, null, Int32.MaxValue);
+            }
+            catch (ObjectDisposedException)
+            {
+                // a connection was removed by another thread; the list is rebuilt on the next call
+                return false;
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
             {
                 for (int i = 0; i < v_Sockets.Count; i++)
                 {
@@ -190,7 +205,7 @@ namespace CyleNor.Api.Communication
                     }
                     else
                     {
-                        v_Abort = this._HandleReadableClientSocket(v_Socket);
+                        v_Abort |= this._HandleReadableClientSocket(v_Socket);
                     }
                 }
                 return v_Abort;
