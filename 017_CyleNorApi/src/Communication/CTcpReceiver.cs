@@ -71,16 +71,15 @@ namespace CyleNor.Api.Communication
             byte[] v_DataFrame = null;
 
             // Zeroing guarantees that bytes past the received count are never a carriage return
-            // left from an earlier read. GetFrameSize scans the whole buffer, not just the
-            // received bytes.
+            // left from an earlier read.
             Array.Clear(this._Buffer, 0, this._Buffer.Length);
 
             v_BytesReceived = p_Socket.Receive(this._Buffer, this._Buffer.Length, SocketFlags.None);
 
             // The frame is the bytes before the first carriage return. With a 512-byte buffer,
             // "ABC\rDE" received as 6 bytes gives 3, and since 3 + 1 < 6 the last 2 bytes are
-            // logged as discarded. Without a terminator the scan runs to the buffer end.
-            v_FrameSize = this.GetFrameSize(this._Buffer, 0, '\r');
+            // logged as discarded. Without a terminator the frame is the received count.
+            v_FrameSize = this.GetIndex(this._Buffer, v_BytesReceived, '\r');
             if ((v_FrameSize + 1) < v_BytesReceived)
             {
                 this._Logger.Warn("terminator found before the end of the received datagram - discarding received data after the terminator");
@@ -158,16 +157,22 @@ namespace CyleNor.Api.Communication
         public Message[] ReceiveMsgs()
         {
             List<byte[]> v_DataFrames;
-            this.Receive(this._ConnectionManager.GetConnection(this._ConnectionName), out v_DataFrames);
-
-            Message[] v_MsgList = new Message[v_DataFrames.Count];
-            for (int i = 0; i < v_DataFrames.Count; i++)
+            Message[] v_MsgList;
+            try
             {
-                v_MsgList[i] = this.Unmarshal(v_DataFrames[i], 0, v_DataFrames[i].Length);
-                this._Logger.Info(String.Format("sync recv[{0}]: {1}", v_MsgList[i].ChannelName, v_MsgList[i].Payload));
-            }
+                this.Receive(this._ConnectionManager.GetConnection(this._ConnectionName), out v_DataFrames);
 
-            this._ConnectionManager.ReleaseConnection(this._ConnectionName);
+                v_MsgList = new Message[v_DataFrames.Count];
+                for (int i = 0; i < v_DataFrames.Count; i++)
+                {
+                    v_MsgList[i] = this.Unmarshal(v_DataFrames[i], 0, v_DataFrames[i].Length);
+                    this._Logger.Info(String.Format("sync recv[{0}]: {1}", v_MsgList[i].ChannelName, v_MsgList[i].Payload));
+                }
+            }
+            finally
+            {
+                this._ConnectionManager.ReleaseConnection(this._ConnectionName);
+            }
             return v_MsgList;
         }
 
