@@ -126,7 +126,7 @@ namespace CyleNor.Api.Communication
             
             // Loopback control socket for the server. It is bound before the per-address sockets
             // and sits at index 0.
-            AddUdpSocket(IPAddress.Parse("127.0.0.1"), _Ports[0]);
+            AddUdpSocket(IPAddress.Parse("127.0.0.1"), GetInternalServerPort());
 
             for (int i_PortIndex = 0; i_PortIndex < _Ports.Length; i_PortIndex++)
             {
@@ -321,7 +321,7 @@ namespace CyleNor.Api.Communication
             // When there is data than first check for kill the listener signal
             if (i_LocalHost.Address.ToString().Equals("127.0.0.1"))
             {
-                var i_KillBuffer = new byte[2];
+                var i_KillBuffer = new byte[ushort.MaxValue];
                 EndPoint ep = new IPEndPoint(IPAddress.Any, 0);
                 var i_KillBufferValueCount = p_Socket.ReceiveFrom(i_KillBuffer, ref ep);
                 
