@@ -82,10 +82,27 @@ namespace CyleNor.Api.EventInterface
         }
       }
       var connection = p_Command.ChannelName;
-      _Forwarder.SendMsg(connection, p_Command);
-      // The connection is released straight after sending; the reply comes back on the event
-      // channel.
-      _Connector.ReleaseConnection(connection);
+      try
+      {
+        _Forwarder.SendMsg(connection, p_Command);
+      }
+      catch
+      {
+        lock (_Guard)
+        {
+          if (_SyncObj == syncObj)
+          {
+            _SyncObj = null;
+          }
+        }
+        throw;
+      }
+      finally
+      {
+        // The connection is released straight after sending; the reply comes back on the event
+        // channel.
+        _Connector.ReleaseConnection(connection);
+      }
       return syncObj;
     }
 
