@@ -22,18 +22,21 @@ namespace CyleNor.Api.Logging
         /// <remarks>if log4net is not in the Manifest, we must fall back to the dummy logger that does not log anything.</remarks>
         public static ILog GetLogger(string name)
         {
-            // The cache has no locking, so two threads asking for a new name at the same time can
-            // both reach Add, and one of them throws.
+            // The cache is locked, so two threads asking for a new name at the same time get the
+            // same logger.
             ILog logger;
-            if (_logRepository.TryGetValue(name, out logger))
+            lock (_logRepository)
             {
+                if (_logRepository.TryGetValue(name, out logger))
+                {
+                    return logger;
+                }
+
+                logger = CreateLogger(name);
+                _logRepository.Add(name, logger);
+
                 return logger;
             }
-
-            logger = CreateLogger(name);
-            _logRepository.Add(name, logger);
-
-            return logger;
         }
 
         /// <summary>
