@@ -245,8 +245,6 @@ namespace CyleNor.Api.SystemInterface
 
                     command.AssembleResult(response);
 
-                    // Stopping action is done. We are stopping.
-                    sensor.UpdateAxisState(action.Axis, AxisState.Stopping);
                     // The action is released before the state changes, so the next state can reuse
                     // it.
                     action.Done();
@@ -255,6 +253,8 @@ namespace CyleNor.Api.SystemInterface
                     // the motor stopped event.
                     if (!response.IsError)
                     {
+                        // Stopping action is done. We are stopping.
+                        sensor.UpdateAxisState(action.Axis, AxisState.Stopping);
                         p_Context.ChangeState(CStatePCMoving.Instance);
                     }
                     else
