@@ -580,6 +580,7 @@ namespace CyleNor.Api.SystemInterface
         {
             // This runs after the array has been signalled. Each field that matches by reference
             // is nulled, so the same waiter is not signalled again by a later event.
+            lock (this)
             foreach (SyncObject syncObj in p_SyncObjArray)
             {
                 // The else-if chain clears at most one field for each element, which matters only
@@ -607,6 +608,7 @@ namespace CyleNor.Api.SystemInterface
         {
             // The object is nulled only if it is still the one that was signalled. An object
             // installed by the setter in the meantime is kept.
+            lock (this)
             foreach (SyncObject syncObj in p_SyncObjArray)
             {
                 if (syncObj == _LevelChangedSyncObj)
@@ -622,6 +624,7 @@ namespace CyleNor.Api.SystemInterface
         /// <param name="p_SyncObjArray">The array to clear calibration SyncObj</param>
         internal void ClearCalibrationSyncObj(SyncObjArray p_SyncObjArray)
         {
+            lock (this)
             foreach (SyncObject syncObj in p_SyncObjArray)
             {
                 // The same reference check applies here, so a calibration object installed after
