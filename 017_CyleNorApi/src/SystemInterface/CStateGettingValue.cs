@@ -173,6 +173,8 @@ namespace CyleNor.Api.SystemInterface
             {
                 // Command interface errors map to CleanupStop, which keeps the connection open.
                 // Every other failure aborts the interpreter and reinitializes.
+                lActionGetValue.Done();
+
                 throw new ExceptionCleanupStop(lException);
             }
             catch (Exception lException)
