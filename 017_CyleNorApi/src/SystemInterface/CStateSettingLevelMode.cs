@@ -84,7 +84,14 @@ namespace CyleNor.Api.SystemInterface
 					{
 						lCSensor.Logger.Warn(string.Format("level mode {0} failed with error @E{1:0000}",
 							action.LevelMode.ToString(), lResponse.ErrorCode));
-						// On error no result is assembled here, and the machine returns to Ready.
+						// On error the error result is assembled here, and the machine returns to Ready.
+						lCommand.AssembleResult(lResponse);
+						// Suspend and Resume complete when the command returns; the other modes wait
+						// for an event that will not come now, so they complete here.
+						if (action.LevelMode != LevelMode.Suspend && action.LevelMode != LevelMode.Resume)
+						{
+							lCommand.SignalCompletion();
+						}
 						lCSensor.ChangeState(CStateReady.Instance);
 					}
 				}
