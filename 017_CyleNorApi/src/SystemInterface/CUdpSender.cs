@@ -277,6 +277,21 @@ namespace CyleNor.Api.SystemInterface
                     // OnDataRecv has not been called:
                     this._SyncObj = null;
                     p_Exception = null;
+
+                    // the receive is still outstanding; a new socket ends it so that it can
+                    // neither complete a later cycle nor run beside the next receive
+                    if (this._Sock != null)
+                    {
+                        try
+                        {
+                            this.DisposeSocket(ref this._Sock);
+                            this._Sock = this.CreateUdpSocket(IPAddress.Any, 0);
+                        }
+                        catch (Exception ex)
+                        {
+                            this._Logger.Error("UdpSender failed to renew socket after receive timeout", ex);
+                        }
+                    }
                 }
             }
         }
@@ -432,7 +447,7 @@ namespace CyleNor.Api.SystemInterface
                         SocketFlags.None,
                         ref remoteEp,
                         this.OnDataRecv,
-                        null
+                        syncObj
                         );
                     // Assigned only after BeginReceiveFrom returns. A callback on another thread
                     // blocks on _Lock until this is done, so it sees the object.
@@ -455,7 +470,8 @@ namespace CyleNor.Api.SystemInterface
             lock (this._Lock)
             {
                 // could have been asynchronously terminated
-                if (this._Sock == null || this._SyncObj == null)
+                if (this._Sock == null || this._SyncObj == null
+                    || !object.ReferenceEquals(p_AsyncResult.AsyncState, this._SyncObj))
                 {
                     // The receive was abandoned by Terminate, by termination in RequestDatagram or
                     // by CheckException, so its result is dropped.
