@@ -166,10 +166,11 @@ namespace CyleNor.Api.SystemInterface
             }
             set
             {
+                if (index < 0 || index >= _size)
+                    throw new IndexOutOfRangeException();
                 _mutex.WaitOne();
-                // Unlike the getter, this uses index directly as an array slot, not counted from
-                // the write position.
-                _buffer[index] = value;
+                // Like the getter, this counts index from the write position.
+                _buffer[((_i - _size + index) % _size + _size) % _size] = value;
                 _mutex.ReleaseMutex();
             }
         }
