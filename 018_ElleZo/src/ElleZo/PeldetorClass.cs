@@ -1460,8 +1460,8 @@ namespace ElleZo
                         pageWdithUint32 = (uint)(dWidth * 75 / 25.4);
                         pageHeightUint32 = (uint)(dHeight * 75 / 25.4);
 
-                        uint[] pX = new uint[5] { 0, pageWdithUint32, pageWdithUint32, 4978, 4978 };
-                        uint[] pY = new uint[5] { 0, 0, pageHeightUint32, pageHeightUint32, 6749 };
+                        uint[] pX = new uint[5] { 0, pageWdithUint32, pageWdithUint32, 0, 0 };
+                        uint[] pY = new uint[5] { 0, 0, pageHeightUint32, pageHeightUint32, 0 };
 
                         npx = 0; npy = 0;
 
@@ -1509,7 +1509,7 @@ namespace ElleZo
                         byImageType = 1; uDPI = PointDPI[1]; gPOINTSIZE = PointType[1];
                         string strBGVIName = sBGWithVIPdfFileName;
                         oidPIGenerator.BuildPublishImage(strBGVIName.ToCharArray(), bPrintMode, bOutline,
-                            bSuggest, byImageType, uDPI, gPOINTSIZE);
+                            bSuggest, uDPI, gPOINTSIZE, byImageType);
                     }
 
                     if (bGenerateBGWithImage)
@@ -2650,7 +2650,8 @@ namespace ElleZo
                             pY[2] = Ty[iPageNum][i] + Th[iPageNum][i];
                             pX[3] = Tx[iPageNum][i];
                             pY[3] = Ty[iPageNum][i] + Th[iPageNum][i];
-                            oidPIGenerator.AddObjectInfo(iPageNum, 0x00000000ffffffff, pX, pY, 4, npx, npy);
+                            oidPIGenerator.AddObjectInfo(iPageNum, (UInt64)Index, pX, pY, 4, npx, npy);
+                            Index++;
                             npx++;
                             i++;
                         }
@@ -2712,6 +2713,7 @@ namespace ElleZo
                 if (bGenerateBGWithoutVImage)
                 {
                     ii = 0;
+                    iPageNum = 0;
                     while (ii < gPageNum)
                     {
                         if (iPageNum == 0)
@@ -2779,7 +2781,7 @@ namespace ElleZo
                 return ErrString;
             }
 
-            gTotalPageID = Int32.Parse(KeyStr.Substring(4, 2)) * 256 + StartPageID;
+            gTotalPageID = StartPageID;
 
             int iPageNum = 0;
             int iLOW32 = 0, iHIGH32 = 0;
