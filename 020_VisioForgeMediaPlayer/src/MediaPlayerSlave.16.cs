@@ -216,6 +216,8 @@ namespace VisioForge.MediaPlayer
                 // event worker it may use are disposed.
                 Clear();
 
+                VFErrorProvider.OnError -= new EventHandler<ErrorsEventArgs>(VFErrorProviderOnOnError);
+
                 try
                 {
                     if (dsAudioEffects1 != null)
