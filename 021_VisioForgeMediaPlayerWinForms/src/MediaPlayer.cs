@@ -1317,6 +1317,8 @@ namespace VisioForge.MediaPlayer.WinForms
             this.player.OnAudioVUMeter += this.OnAudioVUMeter;
             this.player.OnMotion -= this.OnMotion;
             this.player.OnMotion += this.OnMotion;
+            this.player.OnAForgeMotionDetection -= this.OnAForgeMotionDetection;
+            this.player.OnAForgeMotionDetection += this.OnAForgeMotionDetection;
             this.player.OnStart -= this.OnStart;
             this.player.OnStart += this.OnStart;
             this.player.OnStop -= this.OnStop;
