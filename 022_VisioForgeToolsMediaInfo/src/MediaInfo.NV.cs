@@ -2141,10 +2141,11 @@ namespace VisioForge.Tools.MediaInfo
                     InfoDVD.GetAllGPRMs(out FDVDInfo.Disc_GPRMs);
                     InfoDVD.GetCurrentUOPS(out FDVDInfo.Disc_CurrentUOPS);
                     InfoDVD.GetDiscID(Filename, out FDVDInfo.Disc_ID);
-                    // DvdDecoderCaps is a struct, so GetDecoderCaps fills this local copy.
-                    // FDVDInfo.DecoderCaps itself does not receive what the call returns.
+                    // FDVDInfo.DecoderCaps starts out null, so the caps object GetDecoderCaps
+                    // hands back through the ref is stored back into FDVDInfo.DecoderCaps.
                     DvdDecoderCaps decoderCaps = FDVDInfo.DecoderCaps;
                     InfoDVD.GetDecoderCaps(ref decoderCaps);
+                    FDVDInfo.DecoderCaps = decoderCaps;
 
                     // audio
                     InfoDVD.GetCurrentAudio(out FDVDInfo.Audio_StreamsCount, out FDVDInfo.Audio_CurrentStream);
