@@ -471,7 +471,14 @@ namespace nifty
             {
                 string[] keyval;
                 keyval = Strings.Split(key, "▌");
-                s = s + " Where " + keyval[0] + "=" + keyval[1];
+                if (keyval.Length > 1)
+                {
+                    s = s + " Where " + keyval[0] + "=" + keyval[1];
+                }
+                else
+                {
+                    s = s + " where " + key;
+                }
             }
             if (order != "")
             {
@@ -603,8 +610,9 @@ namespace nifty
                 connection.Open();
                 command.Connection = connection;
                 string sql;
-                sql = "Update " + table + " set " + col_name + " = " + col_val + " where " + key + ";";
+                sql = "Update " + table + " set " + col_name + " = @col_val where " + key + ";";
                 command.CommandText = sql;
+                command.Parameters.AddWithValue("@col_val", col_val);
                 var r = command.ExecuteNonQuery();
                 connection.Close();
                 command.Dispose();
@@ -697,7 +705,7 @@ namespace nifty
                     string[] colinfo;
                     colinfo = Strings.Split(colarray[i], "▌");
                     if ((colinfo[1] == "DEC" | colinfo[1] == "INT" | colinfo[1] == "D" ) & values[i] == "") values[i] = Conversions.ToString(0);
-                    if (colinfo[1] == "TEXT" | colinfo[1] == "S")
+                    if (colinfo[1] == "TEXT" | colinfo[1] == "S" | values[i] != "@byte")
                     {
                         string pname = "@val" + i.ToString();
                         s = s + pname;
@@ -766,8 +774,8 @@ namespace nifty
                     string[] colinfo;
                     colinfo = Strings.Split(colarray[i], "▌");
                     s = s + " " + colinfo[0] + "=";
-                    if ((colinfo[1] == "DEC" | colinfo[1] == "INT") && valarray[i] == "") valarray[i] = Conversions.ToString(0);
-                    if (colinfo[1] == "TEXT")
+                    if ((colinfo[1] == "DEC" | colinfo[1] == "INT" | colinfo[1] == "D") && valarray[i] == "") valarray[i] = Conversions.ToString(0);
+                    if (colinfo[1] == "TEXT" | colinfo[1] == "S" | valarray[i] != "@byte")
                     {
                         string pname = "@val" + i.ToString();
                         s = s + pname;
@@ -780,6 +788,7 @@ namespace nifty
                     s = s + ",";
                 }
                 s = Strings.Mid(Conversions.ToString(s), 1, Conversions.ToInteger(s.Length - 1));
+                if (dbbyte != null) command.Parameters.AddWithValue("@byte", dbbyte);
 
                 if (keyarray.Length > 1)
                 {
