@@ -59,10 +59,9 @@ namespace nifty
                     if (strArray1.Length > 1)
                     {
                         string[] strArray2 = Strings.Split(strArray1[0], "▌", -1, CompareMethod.Binary);
-                        // RowCount is one less than the number of segments, yet the loops below
-                        // write to every segment index; the catch below stops the writes at the
-                        // first index past the end.
-                        fromHandle.RowCount = checked(unchecked(strArray1.Length) - 1);
+                        // One grid row for each segment, so the loops below write only to rows
+                        // that exist.
+                        fromHandle.RowCount = strArray1.Length;
                         int index1 = checked(unchecked(strArray1.Length) - 1);
                         int index2;
                         int index3;
