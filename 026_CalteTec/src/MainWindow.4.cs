@@ -687,9 +687,9 @@ namespace CalteTec
                 if (System.IO.File.Exists("C:\\test\\" + TLuser.Text + "data.db"))
                 {
                     // Fields are colon-separated: the sender is the second field and the text the
-                    // fourth. Fewer than four fields throws, and text after a further colon is not
-                    // stored.
-                    var arr = Strings.Split(b, ":");
+                    // fourth. Fewer than four fields throws, and the fourth field keeps any further
+                    // colons.
+                    var arr = Strings.Split(b, ":", 4);
 
                     string str = "Data Source=C:\\test\\" + TLuser.Text + "data.db;";
                     SqliteConnection SQLiteDBConn = new();
@@ -773,7 +773,7 @@ namespace CalteTec
             // VB comparison treats a null cell as "", so an empty first row skips the query.
             if (DGMessages.RowCount >= 1 && Operators.ConditionalCompareObjectNotEqual(DGMessages[0, 0].Value, "", false))
             {
-                SQLQuery = "SELECT * FROM (select * from messagelog where io = 'out'  and (iofrom = $iofrom0";
+                SQLQuery = "SELECT *, max(tstamp) FROM (select * from messagelog where io = 'out'  and (iofrom = $iofrom0";
                 cmd.Parameters.AddWithValue("$iofrom0", DGMessages[0, 0].Value);
                 int num = checked(DGMessages.RowCount - 1);
                 int num5 = 1;
@@ -840,6 +840,7 @@ namespace CalteTec
                 }
                 sqldatareader.Close();
             }
+            SQLiteDBConn.Close();
         }
 
 
@@ -1015,7 +1016,7 @@ namespace CalteTec
             SQLiteDBConn.Open();
 
             SqliteDataReader sqldatareader = null;
-            string SQLQuery = "SELECT * FROM (select rid,iofrom,io,message,tstamp from messagelog where io = 'in' order by tstamp desc limit 500) x group by iofrom order by tstamp desc limit 25;";
+            string SQLQuery = "SELECT *, max(tstamp) FROM (select rid,iofrom,io,message,tstamp from messagelog where io = 'in' order by tstamp desc limit 500) x group by iofrom order by tstamp desc limit 25;";
             cmd.Connection = SQLiteDBConn;
             cmd.CommandText = SQLQuery;
             sqldatareader = cmd.ExecuteReader();
