@@ -65,6 +65,7 @@ namespace DraneNia
 
         private Thread m_handleDataThread = null; //数据解析线程
         private DataCallBack m_ps = null;
+        private ResultCallback_t m_resultCallback = null;
         private GCHandle gchandld;
         private IntPtr iPtrThis_ = IntPtr.Zero;
         private byte[] m_deviceStatus = new byte[60];
@@ -1190,7 +1191,8 @@ namespace DraneNia
                 // IntPtr can be turned back into this object.
                 gchandld = GCHandle.Alloc(this);
                 iPtrThis_ = GCHandle.ToIntPtr(gchandld);
-                setOnResultCallback(resultCallback_tEvt, iPtrThis_);
+                m_resultCallback = resultCallback_tEvt;
+                setOnResultCallback(m_resultCallback, iPtrThis_);
             }
         }
 
