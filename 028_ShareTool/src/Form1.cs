@@ -299,7 +299,12 @@ namespace ShareTool
         private void bgWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // This handler runs on the UI thread, so controls can be touched directly. The bar and
-            // message appear whether or not the upload succeeded.
+            // message appear only when the upload succeeded.
+            if (e.Error is object || e.Result is null)
+            {
+                Interaction.MsgBox("File upload failed.", MsgBoxStyle.OkOnly);
+                return;
+            }
             ProgressBar1.Value = 100;
 
             Interaction.MsgBox("File upload complete!", MsgBoxStyle.OkOnly);
@@ -408,6 +413,8 @@ namespace ShareTool
             // Initialize Google Drive OAuth Client
             InitializeOAuth();
 
+            if (driveService is null) { return; }
+
             btnSignIn.Hide();
             btnSignOut.Show();
 
@@ -432,6 +439,7 @@ namespace ShareTool
                 // Removing the whole ToolCam folder deletes the stored token, so the next sign-in
                 // opens the browser again.
                 My.MyProject.Computer.FileSystem.DeleteDirectory(folderPath, FileIO.DeleteDirectoryOption.DeleteAllContents);
+                driveService = null;
 
                 Interaction.MsgBox("User signed out!", MsgBoxStyle.OkOnly);
                 btnSignOut.Hide();
@@ -490,9 +498,9 @@ namespace ShareTool
                     txtFilePath.Focus();
                     // Upload and share
                     Interaction.MsgBox("One moment while the file is uploaded...", MsgBoxStyle.OkOnly);
-                    // PerformClick goes through btnUpload_Click, so the same existence check and
-                    // busy check apply.
-                    btnUpload.PerformClick();
+                    // Calling btnUpload_Click directly applies the same existence check and
+                    // busy check.
+                    btnUpload_Click(btnUpload, EventArgs.Empty);
                     // RunWorkerAsync returns at once, and RunWorkerCompleted runs later on the UI
                     // thread, so setting the flag after the click still happens before completion
                     // is handled.
