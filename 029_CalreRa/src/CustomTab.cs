@@ -56,8 +56,9 @@ namespace CalreRa
                 // versus plus 7), so a 16-pixel label gives 25 against 23.
                 _body.Height = _lblTitle.Height + 6 + 2 + 1;
 
-                // Paint is added on every call while selected, so setting Selected to true twice
-                // attaches BodyPaint twice; removal at 161 drops one copy per call.
+                // Removing before adding keeps BodyPaint attached at most once, however often
+                // Selected is set.
+                _body.Paint -= BodyPaint;
                 _body.Paint += BodyPaint;
 
                 // The flag keeps hover handlers attached at most once, however often Selected is
