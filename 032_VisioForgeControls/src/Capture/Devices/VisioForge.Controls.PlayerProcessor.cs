@@ -870,6 +870,7 @@ namespace Capture.Devices
                     return false;
                 }
 
+                I1 = -1;
                 for (var J = 0; J < GetInputPins().Count; J++)
                 {
                     if (GetInputPins()[J].Name == S)
@@ -877,6 +878,10 @@ namespace Capture.Devices
                         I1 = J;
                         break;
                     }
+                }
+                if (I1 == -1)
+                {
+                    return false;
                 }
 
                 GetOutputPins()[OPIPTVIdx].RoutedTo = I1;
