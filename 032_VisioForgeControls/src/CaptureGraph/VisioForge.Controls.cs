@@ -628,6 +628,7 @@ namespace CaptureGraph
 
                 // NamesEqual compares with string equality, so the match is exact and
                 // case-sensitive, just like the first search.
+                vdinpidx = -1;
                 for (int inp = 0; inp < CountInputPins(GetInputPins()); inp++)
                 {
                     if (NamesEqual(GetPinName(GetInputPins()[inp]), name_out))
@@ -635,6 +636,11 @@ namespace CaptureGraph
                         vdinpidx = inp;
                         break;
                     }
+                }
+
+                if (vdinpidx == -1)
+                {
+                    return false;
                 }
 
                 SetRoutedTo(this.GetOutputPins()[index_out], vdinpidx);
