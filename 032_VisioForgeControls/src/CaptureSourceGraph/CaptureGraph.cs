@@ -542,6 +542,7 @@ namespace CaptureSourceGraph
 					return false;
 				}
 
+				inPin = -1;
 				for (int i = 0; i < this.GetInputPins().Count; i++)
 				{
 					if (StringEquals(this.GetInputPins()[i].Name, name))
@@ -549,6 +550,11 @@ namespace CaptureSourceGraph
 						inPin = i;
 						break;
 					}
+				}
+
+				if (inPin == -1)
+				{
+					return false;
 				}
 
 				this.GetOutputPins()[outPin].RoutedTo = inPin;
