@@ -229,7 +229,20 @@ namespace Encryption
         /// </summary>
         private void ProgressTimerProc(object state)
         {
-            eventWorker.BeginInvoke(new ProgressCallback(eventWorker.ProgressDelegateMethod));
+            var worker = eventWorker;
+            if (worker == null || worker.IsDisposed)
+            {
+                return;
+            }
+
+            try
+            {
+                worker.BeginInvoke(new ProgressCallback(worker.ProgressDelegateMethod));
+            }
+            catch (InvalidOperationException)
+            {
+                // The worker was disposed while this callback was already running.
+            }
         }
 
         /// <summary>
