@@ -262,10 +262,11 @@ namespace VisioForge.Controls.MediaInfo
                     iDvdInfo.GetAllGPRMs(out this.iTKNyAcUuV.Disc_GPRMs);
                     iDvdInfo.GetCurrentUOPS(out this.iTKNyAcUuV.Disc_CurrentUOPS);
                     iDvdInfo.GetDiscID(this.Filename, out this.iTKNyAcUuV.Disc_ID);
-                    // GetDecoderCaps fills a local copy through ref, and that copy is not written
+                    // GetDecoderCaps fills a local copy through ref, and that copy is then written
                     // back to the field.
                     var decoderCaps = this.iTKNyAcUuV.Decoder_Caps;
                     iDvdInfo.GetDecoderCaps(ref decoderCaps);
+                    this.iTKNyAcUuV.Decoder_Caps = decoderCaps;
                     iDvdInfo.GetCurrentAudio(out this.iTKNyAcUuV.Audio_StreamsCount, out this.iTKNyAcUuV.Audio_CurrentStream);
                     iDvdInfo.GetDefaultAudioLanguage(out this.iTKNyAcUuV.Audio_DefaultAudioLanguage, out this.iTKNyAcUuV.Audio_DefaultAudioLanguageExt);
                     bool pbDisabled;
@@ -394,11 +395,18 @@ namespace VisioForge.Controls.MediaInfo
 
             try
             {
-                // When a graph is passed in, the stream selector is taken from the graph itself,
-                // and nothing passed in is released here.
+                // When a graph is passed in, the stream selector is taken from the splitter in
+                // that graph, and nothing passed in is released here.
                 if (filterGraph != null)
                 {
-                    aMStreamSelect = filterGraph as IAMStreamSelect;
+                    string graphSplitterName;
+                    DSHelper.FindSplitter((IGraphBuilder)filterGraph, out graphSplitterName);
+
+                    IBaseFilter graphSplitter;
+                    if (filterGraph.FindFilterByName(graphSplitterName, out graphSplitter) == 0)
+                    {
+                        aMStreamSelect = graphSplitter as IAMStreamSelect;
+                    }
                 }
                 else
                 {
