@@ -217,6 +217,7 @@ namespace VisioForge.Controls.MediaPlayer
 			catch (Exception e)
 			{
 				Logger?.Error("Unable to open network stream (VLC) for a some reasons: " + e.Message);
+				return false;
 			}
 
 			return true;
