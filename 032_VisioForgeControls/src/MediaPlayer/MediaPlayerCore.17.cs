@@ -117,7 +117,7 @@ namespace VisioForge.Controls.MediaPlayer
                     this.OAfq2qf1S4 = FilterGraphTools.AddFilterFromClsidOrFile(Logger, (IGraphBuilder)this.cnIDkQ5QQQ, DSFilterInitInfoConsts.LAVSplitter, out IntPtr splitterModule, "LAV Splitter");
                     this.lmcDO7R2sq.Add(splitterModule);
 
-                    wQJTqtFD3n?.Invoke(this, new FilterEventArgs("LAV Splitter Source", this.S6AqeU3ncv, DSFilterInitInfoConsts.LAVSplitterSource.CLSID));
+                    wQJTqtFD3n?.Invoke(this, new FilterEventArgs("LAV Splitter", this.OAfq2qf1S4, DSFilterInitInfoConsts.LAVSplitter.CLSID));
 
                     // A failed connection is only logged. The pin lookups below still run, and
                     // find nothing if the splitter has no output.
