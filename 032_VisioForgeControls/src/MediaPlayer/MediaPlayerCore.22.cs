@@ -105,7 +105,10 @@ namespace VisioForge.Controls.MediaPlayer
                         }
 
                         // The pin reference is released whether or not the connection succeeded.
-                        Marshal.ReleaseComObject(outPin);
+                        if (outPin != null)
+                        {
+                            Marshal.ReleaseComObject(outPin);
+                        }
                     }
 
                     // This is null when the decoder failed to init. The navigator is not used as a
@@ -232,7 +235,11 @@ namespace VisioForge.Controls.MediaPlayer
                         }
                     }
 
-                    Marshal.ReleaseComObject(outPin);
+                    if (outPin != null)
+                    {
+                        Marshal.ReleaseComObject(outPin);
+                    }
+
                     outPin = null;
                 }
 
