@@ -197,7 +197,7 @@ namespace VisioForge.Controls.MediaPlayer
                     z1FT7FDyxm(this, bufferArgs);
                     if (bufferArgs.UpdateData)
                     {
-                        Marshal.Copy(sSUDx7MHe3, 0, data, dataSize);
+                        Marshal.Copy(data, sSUDx7MHe3, 0, dataSize);
                     }
                 }
 
@@ -256,6 +256,10 @@ namespace VisioForge.Controls.MediaPlayer
                     if (VafD9Wh2lU == IntPtr.Zero)
                     {
                         VafD9Wh2lU = Marshal.AllocCoTaskMem(dataSize);
+                    }
+                    else
+                    {
+                        VafD9Wh2lU = Marshal.ReAllocCoTaskMem(VafD9Wh2lU, dataSize);
                     }
 
                     VisioForge.Shared.WIN32.Win32API.CopyMemory(VafD9Wh2lU, data, dataSize);
