@@ -100,7 +100,7 @@ namespace VisioForge.Controls.MediaPlayer
                         // For C:\cfg\player.json this gives C:\cfg\player_video_effects.json.
                         // Effect files are written only when effects are enabled and present.
                         // Otherwise a file from an earlier save is left as it was.
-                        string videoEffectsFilename = Path.GetDirectoryName(jsonFilename) + "\\" + Path.GetFileNameWithoutExtension(jsonFilename) + "_video_effects.json";
+                        string videoEffectsFilename = Path.Combine(Path.GetDirectoryName(jsonFilename), Path.GetFileNameWithoutExtension(jsonFilename) + "_video_effects.json");
                         if (File.Exists(videoEffectsFilename))
                         {
                             File.Delete(videoEffectsFilename);
@@ -114,13 +114,13 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (rHQD4NIwYa != null && rHQD4NIwYa.Count() > 0)
                 {
-                    string dxEffectsFilename = Path.GetDirectoryName(jsonFilename) + "\\" + Path.GetFileNameWithoutExtension(jsonFilename) + "_video_effects_dx11.json";
+                    string dxEffectsFilename = Path.Combine(Path.GetDirectoryName(jsonFilename), Path.GetFileNameWithoutExtension(jsonFilename) + "_video_effects_dx11.json");
                     rHQD4NIwYa.SaveToJSON(dxEffectsFilename);
                 }
 
                 if (Audio_Effects_Enabled && OxdqvSxWYK?.Filters.Count > 0)
                 {
-                    string audioEffectsFilename = Path.GetDirectoryName(jsonFilename) + "\\" + Path.GetFileNameWithoutExtension(jsonFilename) + "_audio_effects.json";
+                    string audioEffectsFilename = Path.Combine(Path.GetDirectoryName(jsonFilename), Path.GetFileNameWithoutExtension(jsonFilename) + "_audio_effects.json");
                     if (File.Exists(audioEffectsFilename))
                     {
                         File.Delete(audioEffectsFilename);
@@ -289,7 +289,7 @@ namespace VisioForge.Controls.MediaPlayer
                 return;
             }
 
-            if (Status != VFMediaPlayerStatus.mpsPlaying)
+            if (Status == VFMediaPlayerStatus.mpsPlaying)
             {
                 Pause();
             }
@@ -313,7 +313,7 @@ namespace VisioForge.Controls.MediaPlayer
                 return;
             }
 
-            if (Status != VFMediaPlayerStatus.mpsPlaying)
+            if (Status == VFMediaPlayerStatus.mpsPlaying)
             {
                 Pause();
             }
@@ -340,7 +340,7 @@ namespace VisioForge.Controls.MediaPlayer
                 return;
             }
 
-            if (Status != VFMediaPlayerStatus.mpsPlaying)
+            if (Status == VFMediaPlayerStatus.mpsPlaying)
             {
                 Pause();
             }
