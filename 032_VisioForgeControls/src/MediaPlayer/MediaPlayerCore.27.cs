@@ -172,9 +172,10 @@ namespace VisioForge.Controls.MediaPlayer
                     }
 
                     InvokeErrorHandler(this, errorsEventArgs);
+                    return;
                 }
 
-                // This is reached with no host, or with a host that has no window handle yet. If
+                // This is reached only with no host. If
                 // Invoke fails, the handler still runs on the current thread.
                 try
                 {
