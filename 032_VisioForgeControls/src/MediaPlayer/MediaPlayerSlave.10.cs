@@ -372,6 +372,7 @@ namespace VisioForge.Controls.MediaPlayer
             catch (System.Exception ex) // can be C++ exception, but .net catch it
             {
                 wqnV83rjyv.Error("Unable to open network stream for a some reasons: " + ex.Message);
+                return false;
             }
 
             return true;
