@@ -73,7 +73,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // Each full start takes the first entry and removes it, so repeated Play calls
                 // work through the list in order.
-                if (FilenamesOrURL.Count > 0)
+                if (FilenamesOrURL != null && FilenamesOrURL.Count > 0)
                 {
                     dYGVwJwjPH = FilenamesOrURL[0];
 
