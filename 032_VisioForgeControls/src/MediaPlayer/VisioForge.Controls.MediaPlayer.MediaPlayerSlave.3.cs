@@ -51,7 +51,10 @@ namespace VisioForge.Controls.MediaPlayer
 
 			int  hr = CaptureGraphBuilder2.RenderStream(null, null, bf_file_source, null, vw_decrypter);
 
-			Marshal.ReleaseComObject(bf_file_source);
+			if (bf_file_source != null)
+			{
+				Marshal.ReleaseComObject(bf_file_source);
+			}
 			Marshal.ReleaseComObject(vw_decrypter);
 			Marshal.ReleaseComObject(FilterGraph);
 			Marshal.ReleaseComObject(CaptureGraphBuilder2);
