@@ -958,6 +958,7 @@ namespace VisioForge.Controls.VideoCapture
                     return false;
                 }
 
+                inIndex = -1;
                 int j = 0;
                 while (j < this.CrossbarInputs.Count)
                 {
@@ -968,6 +969,11 @@ namespace VisioForge.Controls.VideoCapture
                     }
 
                     j++;
+                }
+
+                if (inIndex == -1)
+                {
+                    return false;
                 }
 
                 this.Crossbar[outIndex].RoutedTo = inIndex;
