@@ -200,7 +200,7 @@ namespace VisioForge.Controls.VideoCapture
 
             TVTuner_FM_Tuning_Step = 50000;
             TVTuner_FM_Tuning_StartFrequency = 80000000;
-            TVTuner_FM_Tuning_Step = 160000000;
+            TVTuner_FM_Tuning_StopFrequency = 160000000;
 
             Audio_OutputDevice = "Default DirectSound Device";
 
