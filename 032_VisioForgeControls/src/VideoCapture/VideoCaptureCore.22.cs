@@ -515,8 +515,8 @@ namespace VisioForge.Controls.VideoCapture
                                 }
 
                                 sampleGrabber.GrabberMediaType = VFSampleGrabberMediaType.Video;
-                                sampleGrabber.Width = mixerSource.GetVideoCaptureSource().VideoInWidth;
-                                sampleGrabber.Height = mixerSource.GetVideoCaptureSource().VideoInHeight;
+                                sampleGrabber.Width = mixerSource.Width;
+                                sampleGrabber.Height = mixerSource.Height;
                                 sampleGrabber.OneShot = false;
                                 sampleGrabber.BufferSamples = true;
                                 sampleGrabber.SetMediaType((string)null);
@@ -660,10 +660,10 @@ namespace VisioForge.Controls.VideoCapture
                                             {
                                                 case 0:
                                                     {
-                                                        int left = _mixerSources[0].Width;
-                                                        if (_mixerSources.Count > 2)
+                                                        int left = VideoInWidth;
+                                                        if (_mixerSources.Count > 1)
                                                         {
-                                                            left = Math.Max(_mixerSources[0].Width, _mixerSources[2].Width);
+                                                            left = Math.Max(VideoInWidth, _mixerSources[1].Width);
                                                         }
 
                                                         pipSource.SetLayerPosition(1, left, 0, mixerSource.Width, mixerSource.Height);
