@@ -109,11 +109,11 @@ namespace VisioForge.Controls.VideoCapture
 
                     this.bD0ZNgNynR(this, item);
 
-                    // A handler opts in to writing back by setting UpdateData; otherwise the
-                    // buffer is left as the handler saw it.
+                    // A handler sets UpdateData to have its changes to the buffer carried into
+                    // the cached copy used below.
                     if (item.UpdateData)
                     {
-                        System.Runtime.InteropServices.Marshal.Copy(this.FJtHoo1p3x, 0, e.Buffer, e.BufferLen);
+                        System.Runtime.InteropServices.Marshal.Copy(e.Buffer, this.FJtHoo1p3x, 0, e.BufferLen);
                     }
                 }
 
