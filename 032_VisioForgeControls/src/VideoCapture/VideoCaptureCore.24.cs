@@ -76,11 +76,11 @@ namespace VisioForge.Controls.VideoCapture
                     VideoFrameBufferEventArgs b = new VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height, ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), RAWImageColorSpace.RGB24, 0, TimeSpan.FromSeconds(e.SampleTime), TimeSpan.FromSeconds(e.SampleTime) + TimeSpan.FromMilliseconds(40), TimeSpan.FromSeconds(e.SampleTime), ref updateData, e.SourceStream);
                     this.bD0ZNgNynR(this, b);
 
-                    // Nothing is written back into the frame buffer unless the handler sets
+                    // The copy array is refreshed from the frame buffer only when the handler sets
                     // UpdateData.
                     if (b.UpdateData)
                     {
-                        Marshal.Copy(this.WuaHpCv9YL, 0, e.Buffer, e.BufferLen);
+                        Marshal.Copy(e.Buffer, this.WuaHpCv9YL, 0, e.BufferLen);
                     }
                 }
 
@@ -198,7 +198,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (b.UpdateData)
                     {
-                        Marshal.Copy(this.AHjHi0gPxR, 0, e.Buffer, e.BufferLen);
+                        Marshal.Copy(e.Buffer, this.AHjHi0gPxR, 0, e.BufferLen);
                     }
                 }
 
@@ -302,7 +302,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (b.UpdateData)
                     {
-                        Marshal.Copy(this.DewHWcmUhy, 0, e.Buffer, e.BufferLen);
+                        Marshal.Copy(e.Buffer, this.DewHWcmUhy, 0, e.BufferLen);
                     }
                 }
 
