@@ -69,7 +69,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (args.UpdateData)
                     {
-                        System.Runtime.InteropServices.Marshal.Copy(this.c8aHF9Kksd, 0, e.Buffer, e.BufferLen);
+                        System.Runtime.InteropServices.Marshal.Copy(e.Buffer, this.c8aHF9Kksd, 0, e.BufferLen);
                     }
                 }
 
@@ -164,7 +164,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (args.UpdateData)
                     {
-                        System.Runtime.InteropServices.Marshal.Copy(this.bG1HtnvRsf, 0, e.Buffer, e.BufferLen);
+                        System.Runtime.InteropServices.Marshal.Copy(e.Buffer, this.bG1HtnvRsf, 0, e.BufferLen);
                     }
                 }
 
