@@ -13,6 +13,10 @@ namespace VisioForge.Controls.VideoCapture
 {
     public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
     {
+        private readonly System.Collections.Generic.Dictionary<VFVideoStreamType, Size> _mergedImageLogosSize = new System.Collections.Generic.Dictionary<VFVideoStreamType, Size>();
+
+        private int _frameBufferCopySize;
+
         /// <summary>
         /// Process video frame event.
         /// </summary>
@@ -264,6 +268,24 @@ namespace VisioForge.Controls.VideoCapture
 
                             if (mergeImageLogos)
                             {
+                                Size logoSize;
+                                if (!_mergedImageLogosSize.TryGetValue(streamType, out logoSize) || logoSize.Width != width || logoSize.Height != height)
+                                {
+                                    if (imageProcessor.RenderedImageLogos != IntPtr.Zero)
+                                    {
+                                        Marshal.FreeCoTaskMem(imageProcessor.RenderedImageLogos);
+                                        imageProcessor.RenderedImageLogos = IntPtr.Zero;
+                                    }
+
+                                    if (imageProcessor.ImageMergeTempBuffer != IntPtr.Zero)
+                                    {
+                                        Marshal.FreeCoTaskMem(imageProcessor.ImageMergeTempBuffer);
+                                        imageProcessor.ImageMergeTempBuffer = IntPtr.Zero;
+                                    }
+
+                                    _mergedImageLogosSize[streamType] = new Size(width, height);
+                                }
+
                                 if (imageProcessor.ImageMergeTempBuffer == IntPtr.Zero)
                                 {
                                     imageProcessor.ImageMergeTempBuffer = Marshal.AllocCoTaskMem(ImageHelper.GetStrideRGB32(width) * height);
@@ -504,12 +526,19 @@ namespace VisioForge.Controls.VideoCapture
 
                 if (OnVideoFrameBufferAfterEffects != null)
                 {
-                    // The copy buffer is allocated once, at the first frame's data size.
+                    // The copy buffer is allocated at the first frame's data size and grown when a
+                    // larger frame arrives.
                     // After-effects handlers receive this copy, and nothing here writes it back
                     // into the frame.
-                    if (_frameBufferCopy == IntPtr.Zero)
+                    if (_frameBufferCopy == IntPtr.Zero || _frameBufferCopySize < dataSize)
                     {
+                        if (_frameBufferCopy != IntPtr.Zero)
+                        {
+                            Marshal.FreeCoTaskMem(_frameBufferCopy);
+                        }
+
                         _frameBufferCopy = Marshal.AllocCoTaskMem(dataSize);
+                        _frameBufferCopySize = dataSize;
                     }
 
                     ImageHelper.CopyMemory(_frameBufferCopy, data, dataSize);
@@ -521,6 +550,11 @@ namespace VisioForge.Controls.VideoCapture
 
                 // The copy is taken before the flip is undone, so _frameData and the frame
                 // processor see the mirrored image.
+                if (_frameData == null || _frameData.Length != dataSize)
+                {
+                    _frameData = new byte[dataSize];
+                }
+
                 Marshal.Copy(data, _frameData, 0, dataSize);
 
                 if (_frameDataProcessor != null)
