@@ -28,10 +28,10 @@ namespace VisioForge.Controls.VideoCapture
             IFileSourceFilter vsrc = null;
             IAMStreamConfig vsc = null;
 
-            // The audio filter name is not part of this check, so a source set only by
-            // AudioFilterName returns false here, while one set only by AudioFilterCLSID goes on.
+            // A source set only by AudioFilterName or only by AudioFilterCLSID goes on.
             if (string.IsNullOrEmpty(Custom_Source.VideoFilterName) &&
                 Custom_Source.VideoFilterCLSID == Guid.Empty &&
+                string.IsNullOrEmpty(Custom_Source.AudioFilterName) &&
                 Custom_Source.AudioFilterCLSID == Guid.Empty)
             {
                 if (logger != null)
