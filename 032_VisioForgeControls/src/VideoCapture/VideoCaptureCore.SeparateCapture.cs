@@ -114,6 +114,7 @@ namespace VisioForge.Controls.VideoCapture
 
                             case VFVideoCaptureOutputFormat.WMV_ASF_MERGE:
                             case VFVideoCaptureOutputFormat.ASF:
+                            case VFVideoCaptureOutputFormat.AUDIO_FFMPEG:
                                 break;
 
                             // This exception is caught below, logged, and turned into a false
@@ -179,15 +180,15 @@ namespace VisioForge.Controls.VideoCapture
                             return false;
                         }
 
-                        // A failed run is logged but does not end the call, so the method still
-                        // returns true.
+                        // A failed run is logged and ends the call with a false return.
                         hr = this.Dx8aPRhVFg.Run();
-                        if (hr != 0)
+                        if (hr < 0)
                         {
                             // The HRESULT is printed as eight uppercase hex digits. For example,
                             // -2147467259 prints as "80004005".
                             this.logger?.Error(Resources.Resources.Unable_to_run_GMF_graph +
                                 " HRESULT=" + hr.ToString("X8", CultureInfo.InvariantCulture));
+                            return false;
                         }
                     }
                 }
