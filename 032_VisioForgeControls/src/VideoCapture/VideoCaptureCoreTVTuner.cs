@@ -35,10 +35,10 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            // While Status is anything but Free, the existing graph is left alone; a separate
+            // While Status is Free, there is no existing graph to use; a separate
             // graph is built with the tuner filter added by TVTuner_Name, and settings go to the
             // device through it.
-            if (this.Status != VFVideoCaptureStatus.Free)
+            if (this.Status == VFVideoCaptureStatus.Free)
             {
                 tvTunerAdded = true;
 
