@@ -20,7 +20,7 @@ namespace VisioForge.Controls.VideoCapture
 {
     public partial class VideoCaptureCore
     {
-        public bool Additional_Audio_CaptureDevice_MixChannels { get; set; }
+        public bool Additional_Audio_CaptureDevice_MixChannels { get; set; } = true;
         public string Audio_CaptureDevice { get => this.audioCaptureDevice; set => this.audioCaptureDevice = value; }
         public int Audio_CaptureDevice_CustomLatency { get; set; }
         public string Audio_CaptureDevice_Format { get => this.audioCaptureDeviceFormat; set => this.audioCaptureDeviceFormat = value; }

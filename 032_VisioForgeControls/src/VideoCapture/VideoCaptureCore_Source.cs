@@ -151,10 +151,7 @@ namespace VisioForge.Controls.VideoCapture
                 TrackFeature("AddAdditionalAudioSources", "Sources");
             }
 
-            // The flag is set to true right before it is tested, so the mixer branch below always
-            // runs.
-            Additional_Audio_CaptureDevice_MixChannels = true;
-
+            // The mixer branch below runs only when mixing is enabled.
             if (Additional_Audio_CaptureDevice_MixChannels)
             {
                 if (audioOutputPin != null)
