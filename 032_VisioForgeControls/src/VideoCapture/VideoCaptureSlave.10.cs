@@ -159,6 +159,8 @@ namespace VisioForge.Controls.VideoCapture
 
                         if (bitmap != null)
                         {
+                            Marshal.FreeCoTaskMem(efvi.ImageLogo.Bitmap);
+                            efvi.ImageLogo.Bitmap = IntPtr.Zero;
                             efvi.ImageLogo.BitmapWidth = bitmap.Width;
                             efvi.ImageLogo.BitmapHeight = bitmap.Height;
 
@@ -168,9 +170,8 @@ namespace VisioForge.Controls.VideoCapture
                                 // Rows are packed at the RGB24 stride for this width, so the
                                 // buffer size is height times stride; for example, a 100x50 bitmap
                                 // needs 50 times the stride returned for width 100. The buffer is
-                                // allocated with AllocCoTaskMem and, in this method, is neither
-                                // freed nor replaced, so calling again with a bitmap for the same
-                                // ID allocates a new buffer each time.
+                                // allocated with AllocCoTaskMem, and any earlier buffer for this
+                                // ID is freed above before the new one is allocated.
                                 efvi.ImageLogo.Bitmap = Marshal.AllocCoTaskMem(bitmap.Height * ImageHelper.GetStrideRGB24(bitmap.Width));
                                 ImageHelper.BitmapToIntPtr(bitmap, efvi.ImageLogo.Bitmap, false);
                             }
