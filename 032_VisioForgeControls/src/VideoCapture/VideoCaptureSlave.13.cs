@@ -589,8 +589,7 @@ namespace VisioForge.Controls.VideoCapture
                     this.THVITHy4oR.Stop();
                     this.GgNGPQmvx5.TuningParameters = this.C1eW25uPDq;
                     this.GgNGPQmvx5.TuneSet(this.filterGraph);
-                    this.THVITHy4oR.Stop();
-                    Marshal.ReleaseComObject(this.THVITHy4oR);
+                    this.THVITHy4oR.Start();
                 }
             }
             catch
