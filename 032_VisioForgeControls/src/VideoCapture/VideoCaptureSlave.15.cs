@@ -525,7 +525,7 @@ namespace VisioForge.Controls.VideoCapture
                         this.GfRGjBAIbp = new DSVideoCaptureSource();
                         GfRGjBAIbp.DevicesProfiles = deviceProfiles;
                         GfRGjBAIbp.Name = this.Video_CaptureDevice;
-                        GfRGjBAIbp.VideoCaptureMode = this.Mode == VFVideoCaptureMode.VideoPreview;
+                        GfRGjBAIbp.VideoCaptureMode = this.Mode == VFVideoCaptureMode.VideoCapture;
                         GfRGjBAIbp.DirectCapture = useDirectCapture;
                         GfRGjBAIbp.DirectCaptureFormat = vfFormat;
                         GfRGjBAIbp.Filename = this.Output_Filename;
