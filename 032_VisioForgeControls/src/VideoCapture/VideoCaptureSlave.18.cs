@@ -104,8 +104,9 @@ namespace VisioForge.Controls.VideoCapture
 
                 #endregion
             }
-            catch
+            catch (Exception ex)
             {
+                logger.Error("Unable to build direct capture MP4 graph: " + ex.Message);
             }
         }
         #endregion
