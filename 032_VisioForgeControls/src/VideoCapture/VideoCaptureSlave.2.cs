@@ -407,13 +407,13 @@ namespace VisioForge.Controls.VideoCapture
                                         return;
                                     }
 
-                                    if (IP_Camera_Login.Trim() != string.Empty && IP_Camera_Password.Trim() != string.Empty && !IP_Camera_URL.Contains("@"))
+                                    if (pip.IP_Camera_Login.Trim() != string.Empty && pip.IP_Camera_Password.Trim() != string.Empty && !pip.IP_Camera_URL.Contains("@"))
                                     {
                                         // When the URL has no "//", IndexOf returns -1, so pos
                                         // becomes 1 and the credentials go after the first
                                         // character.
-                                        int pos = IP_Camera_URL.IndexOf("//", StringComparison.Ordinal) + 2;
-                                        IP_Camera_URL = (IP_Camera_URL.Substring(0, pos) + IP_Camera_Login.Trim() + ":" + IP_Camera_Password.Trim() + "@" + IP_Camera_URL.Substring(pos)).Trim();
+                                        int pos = pip.IP_Camera_URL.IndexOf("//", StringComparison.Ordinal) + 2;
+                                        pip.IP_Camera_URL = (pip.IP_Camera_URL.Substring(0, pos) + pip.IP_Camera_Login.Trim() + ":" + pip.IP_Camera_Password.Trim() + "@" + pip.IP_Camera_URL.Substring(pos)).Trim();
                                     }
 
                                     pip.dsIPSource.URL = pip.IP_Camera_URL;
