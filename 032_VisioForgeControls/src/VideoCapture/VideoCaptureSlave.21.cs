@@ -46,8 +46,8 @@ namespace VisioForge.Controls.VideoCapture
                     if (Video_Rotation == VFRotateMode.Angle270 || Video_Rotation == VFRotateMode.Angle90)
                     {
                         int video_in_height = VideoInHeight;
-                        videoRotateWidth = VideoInWidth;
-                        videoRotateHeight = video_in_height;
+                        videoRotateWidth = video_in_height;
+                        videoRotateHeight = VideoInWidth;
                     }
                 }
             }
