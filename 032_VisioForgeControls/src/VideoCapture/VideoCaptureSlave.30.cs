@@ -265,7 +265,7 @@ namespace VisioForge.Controls.VideoCapture
 				if (e.Buffer == IntPtr.Zero)
 					return;
 
-				if (Status != VFVideoCaptureStatus.Free)
+				if (Status == VFVideoCaptureStatus.Free)
 					return;
 
 				if (!this.OpenCL_Enabled)
