@@ -72,12 +72,12 @@ namespace VisioForge.Controls.VideoCapture
                                 SeparateCapture_TimeThreshold)
                             {
                                 var date = DateTime.Now;
-                                var newdatestr = date.ToString("yyyy-MM-dd hh-mm-ss");
+                                var newdatestr = date.ToString("yyyy-MM-dd HH-mm-ss");
 
                                 // The path is built by hand from the directory, base name, a
                                 // space, the timestamp and the extension. With Output_Filename
                                 // "C:\rec\cam.mp4" at 2:05:09 PM, this gives "C:\rec\cam
-                                // 2024-01-31 02-05-09.mp4". The "hh" pattern is a 12-hour clock.
+                                // 2024-01-31 14-05-09.mp4". The "HH" pattern is a 24-hour clock.
                                 var filename = Path.GetDirectoryName(this.Output_Filename) +
                                                "\\" +
                                                Path.GetFileNameWithoutExtension(Output_Filename) +
@@ -87,7 +87,7 @@ namespace VisioForge.Controls.VideoCapture
                                 // When the directory is a root such as "C:\", GetDirectoryName
                                 // already ends in a backslash, so adding "\\" doubles it. This
                                 // replace collapses the doubled separator back into one.
-                                filename = filename.Replace("\\\\", "\\");
+                                filename = filename.Substring(0, 1) + filename.Substring(1).Replace("\\\\", "\\");
 
                                 AmUIK7LIHE = filename;
 
@@ -403,9 +403,9 @@ namespace VisioForge.Controls.VideoCapture
                             new VideoFrameBitmapEventArgs(
                                 ref XIMG0ZZRac,
                                 ref ya,
-                                (long)(e.SampleTime /
+                                (long)(e.SampleTime *
                                   1000),
-                                (long)(e.SampleTime /
+                                (long)(e.SampleTime *
                                   1000),
                                 e.SourceName
                                 );
@@ -542,8 +542,8 @@ namespace VisioForge.Controls.VideoCapture
                                 w,
                                 h,
                                 PixelFormat.Format32bppArgb,
-                                (long)(e.SampleTime / 1000),
-                                (long)(e.SampleTime / 1000),
+                                (long)(e.SampleTime * 1000),
+                                (long)(e.SampleTime * 1000),
                                 ref updateData,
                                 e.SourceName);
 
@@ -700,9 +700,9 @@ namespace VisioForge.Controls.VideoCapture
                             new VideoFrameBitmapEventArgs(
                                 ref q1EY33DMGq,
                                 ref y,
-                                (long)(o.SampleTime /
+                                (long)(o.SampleTime *
                                   1000),
-                                (long)(o.SampleTime /
+                                (long)(o.SampleTime *
                                   1000),
                                 o.SourceName
                                 );
