@@ -204,19 +204,19 @@ namespace VisioForge.Controls.VideoCapture
 
                         VPtWwYU3mx.Reset();
 
+                        // found start point for camshift
+                        Rectangle adjusted = new Rectangle((int)((face.X + face.Width / 2.0f) * scaleX), (int)((face.Y + face.Height / 2.0f) * scaleY), 1, 1);
+                        // Inflate grows each side, so the window becomes 0.4 of the face width
+                        // by 0.8 of its height; with the numbers above it is 32x64 pixels wide
+                        // and tall in total, centred on the face.
+                        adjusted.Inflate((int)(0.2f * face.Width * scaleX), (int)(0.4f * face.Height * scaleY));
+
+                        // start tracking with camshift
+                        VPtWwYU3mx.SearchWindow = adjusted;
+                        VPtWwYU3mx.ProcessFrame(image);
+
                         if (FaceTracking_Highlight)
                         {
-                            // found start point for camshift
-                            Rectangle adjusted = new Rectangle((int)((face.X + face.Width / 2.0f) * scaleX), (int)((face.Y + face.Height / 2.0f) * scaleY), 1, 1);
-                            // Inflate grows each side, so the window becomes 0.4 of the face width
-                            // by 0.8 of its height; with the numbers above it is 32x64 pixels wide
-                            // and tall in total, centred on the face.
-                            adjusted.Inflate((int)(0.2f * face.Width * scaleX), (int)(0.4f * face.Height * scaleY));
-
-                            // start tracking with camshift
-                            VPtWwYU3mx.SearchWindow = adjusted;
-                            VPtWwYU3mx.ProcessFrame(image);
-
                             Rectangle[] tmp = new Rectangle[1];
                             tmp[0] = adjusted;
 
@@ -228,9 +228,15 @@ namespace VisioForge.Controls.VideoCapture
                         {
                             bool cancel = false;
 
-                            // The rectangles passed here are still in the 160x120 detection space,
-                            // unlike the ones reported from tracking.
-                            this.lpuWATTrMQ(this, new AFFaceDetectionEventArgs(result, e.Buffer, e.BufferLen, e.Width, e.Height, e.PixelFormat, (int)e.TimeStart, (int)e.TimeStart, ref cancel));
+                            // The rectangles are mapped from the 160x120 detection space back to
+                            // frame coordinates, matching the ones reported from tracking.
+                            Rectangle[] scaled = new Rectangle[result.Length];
+                            for (int i = 0; i < result.Length; i++)
+                            {
+                                scaled[i] = new Rectangle((int)(result[i].X * scaleX), (int)(result[i].Y * scaleY), (int)(result[i].Width * scaleX), (int)(result[i].Height * scaleY));
+                            }
+
+                            this.lpuWATTrMQ(this, new AFFaceDetectionEventArgs(scaled, e.Buffer, e.BufferLen, e.Width, e.Height, e.PixelFormat, (int)e.TimeStart, (int)e.TimeStart, ref cancel));
                         }
 
                         // enable tracking in next round
@@ -250,14 +256,11 @@ namespace VisioForge.Controls.VideoCapture
 
                     var obj = VPtWwYU3mx.TrackingObject;
 
-                    // Camshift is reset after every frame, so each tracking step starts from the
-                    // previous state only through TrackingObject read just before.
-                    VPtWwYU3mx.Reset();
-
-                    // An empty tracking result sends the next frame back to detection, but the
-                    // highlight and notification below still run for this frame.
+                    // An empty tracking result resets Camshift and sends the next frame back to
+                    // detection, but the highlight and notification below still run for this frame.
                     if (obj.IsEmpty)
                     {
+                        VPtWwYU3mx.Reset();
                         npUWncN5F3 = true;
                     }
 
