@@ -77,14 +77,15 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            // After a successful audio connect, the pin is released and set to null without a
-            // replacement. AddAudioOutput then skips this stream because it checks ldy3aGbYD3 for
-            // null.
+            // After a successful audio connect, the pin is released and replaced with output pin 2
+            // of fXt3N5a82y, so AddAudioOutput still finds an audio pin.
             if (ldy3aGbYD3 != null)
             {
                 Marshal.ReleaseComObject(ldy3aGbYD3);
                 ldy3aGbYD3 = null;
             }
+
+            fXt3N5a82y.GetOutPin(2, out ldy3aGbYD3);
         }
 
         [Localizable(false)]
@@ -196,7 +197,7 @@ namespace VisioForge.Controls.VideoEdit
                         ldy3aGbYD3 = null;
                     }
 
-                    // Unlike the external sink path, the audio tap is replaced with output pin 2
+                    // As in the external sink path, the audio tap is replaced with output pin 2
                     // of fXt3N5a82y, so AddAudioOutput still finds an audio pin.
                     fXt3N5a82y.GetOutPin(2, out ldy3aGbYD3);
                 }
