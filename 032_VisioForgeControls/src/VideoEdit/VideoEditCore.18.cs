@@ -321,8 +321,13 @@ namespace VisioForge.Controls.VideoEdit
                 }
 
                 // The C# literal "\\\\" is two backslashes, so every doubled backslash in the path
-                // is collapsed into one.
+                // is collapsed into one, except a leading one that starts a network share path.
+                bool isSharePath = filename.StartsWith("\\\\", StringComparison.Ordinal);
                 filename = filename.Replace("\\\\", "\\");
+                if (isSharePath && !filename.StartsWith("\\\\", StringComparison.Ordinal))
+                {
+                    filename = "\\" + filename;
+                }
 
                 // Any existing file is removed first. If a later step fails, the old file is gone
                 // and no new one exists.
