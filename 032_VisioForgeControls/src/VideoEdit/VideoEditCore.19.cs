@@ -159,9 +159,9 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                // The preview is refreshed only while processing is not running. During Work this
+                // The preview is refreshed only while processing is running. Outside Work this
                 // method does nothing.
-                if (this.Status != VFVideoEditStatus.Work)
+                if (this.Status == VFVideoEditStatus.Work)
                 {
                     this.ScreenParametersFill();
                     this.dsMainScreen?.Update(this.YZW3gJZeFH);
