@@ -105,7 +105,7 @@ namespace VisioForge.Controls.VideoEdit
                     if (this.Video_Effects_Enabled && this.ssrKxPqMuS != null && this.ssrKxPqMuS.Count > 0)
                     {
                         // write video effects to JSON file
-                        var videoEffectsFilename = Path.GetDirectoryName(jsonFilename) + "\\" + Path.GetFileNameWithoutExtension(jsonFilename) + "_video_effects.json";
+                        var videoEffectsFilename = Path.Combine(Path.GetDirectoryName(jsonFilename), Path.GetFileNameWithoutExtension(jsonFilename) + "_video_effects.json");
 
                         if (File.Exists(videoEffectsFilename))
                         {
@@ -127,7 +127,7 @@ namespace VisioForge.Controls.VideoEdit
                     // Video_Effects_Enabled is set.
                     if (this.tXvKaGk7fT.Count() > 0)
                     {
-                        var directoryDX11 = Path.GetDirectoryName(jsonFilename) + "\\" + Path.GetFileNameWithoutExtension(jsonFilename) + "_video_effects_dx11.json";
+                        var directoryDX11 = Path.Combine(Path.GetDirectoryName(jsonFilename), Path.GetFileNameWithoutExtension(jsonFilename) + "_video_effects_dx11.json");
                         this.tXvKaGk7fT.SaveToJSON(directoryDX11);
                     }
                 }
@@ -137,7 +137,7 @@ namespace VisioForge.Controls.VideoEdit
                 if (this.Audio_Effects_Enabled && this.eMCzWLdXR != null && this.eMCzWLdXR.Filters.Count > 0)
                 {
                     // write audio effects to JSON file
-                    string audioEffectsFilename = Path.GetDirectoryName(jsonFilename) + "\\" + Path.GetFileNameWithoutExtension(jsonFilename) + "_audio_effects.json";
+                    string audioEffectsFilename = Path.Combine(Path.GetDirectoryName(jsonFilename), Path.GetFileNameWithoutExtension(jsonFilename) + "_audio_effects.json");
 
                     if (File.Exists(audioEffectsFilename))
                     {
