@@ -113,7 +113,7 @@ namespace VisioForge.Controls.VideoEdit
 
             if (this.gTV3H7k2Ss != null)
             {
-                this.EVL3JTjyU3.ConnectAudioInX(this.YZW3gJZeFH, 0, this.gTV3H7k2Ss);
+                this.EVL3JTjyU3.ConnectAudioInX(this.YZW3gJZeFH, 2, this.gTV3H7k2Ss);
             }
 
             if (this.WnA39mU4hf == null)
@@ -121,7 +121,7 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            this.EVL3JTjyU3.ConnectAudioInX(this.YZW3gJZeFH, 0, this.WnA39mU4hf);
+            this.EVL3JTjyU3.ConnectAudioInX(this.YZW3gJZeFH, 3, this.WnA39mU4hf);
         }
 
         private void AddMP4OutputVideo()
