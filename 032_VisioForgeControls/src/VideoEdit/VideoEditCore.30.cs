@@ -282,7 +282,7 @@ namespace VisioForge.Controls.VideoEdit
 
                         if (frameBufferArgs.UpdateData)
                         {
-                            Marshal.Copy(this.TP0oe2Dnf, 0, bufferData.Buffer, bufferData.BufferLen);
+                            Marshal.Copy(bufferData.Buffer, this.TP0oe2Dnf, 0, bufferData.BufferLen);
                         }
                     }
 
