@@ -291,7 +291,7 @@ namespace VisioForge.Controls.VideoEdit
                 case "Waterfall, horizontal, left":
                     return 352;
                 case "Waterfall, horizontal, right":
-                    return 253;
+                    return 353;
                 case "Random mask":
                     return 409;
                 case "Fade-In":
