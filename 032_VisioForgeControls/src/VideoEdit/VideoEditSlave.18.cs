@@ -52,24 +52,26 @@ namespace VisioForge.Controls.VideoEdit
                 Marshal.StructureToPtr(waveFormatEx, this.dw5JrsbVsS.formatPtr, true);
                 this.dw5JrsbVsS.formatSize = Marshal.SizeOf(typeof(WaveFormatEx));
 
-                // Counts how many target slots from 0 to 7 hold at least one file clip; the break
-                // makes each slot count once, so there are at most 8 groups.
-                int trackCount = 0;
-                for (int target = 0; target < 8; target++)
+                // Each target slot from 0 to 7 that holds at least one file clip gets a group; slots
+                // without one are skipped, so there are at most 8 groups.
+                for (int track = 0; track < 8; track++)
                 {
+                    bool slotUsed = false;
                     for (int i = 0; i < this.oCX9t5algf.Count; i++)
                     {
-                        if (this.oCX9t5algf[i].StreamType == VFVideoEditStreamType.ltFile && this.oCX9t5algf[i].TargetAudioStream == target)
+                        if (this.oCX9t5algf[i].StreamType == VFVideoEditStreamType.ltFile && this.oCX9t5algf[i].TargetAudioStream == track)
                         {
-                            trackCount++;
+                            slotUsed = true;
                             break;
                         }
                     }
-                }
 
-                for (int track = 0; track < trackCount; track++)
-                {
-                    // One group per counted slot, each given the same 48 kHz stereo PCM media
+                    if (!slotUsed)
+                    {
+                        continue;
+                    }
+
+                    // One group per used slot, each given the same 48 kHz stereo PCM media
                     // type.
                     this.O5e99hda7r.CreateEmptyNode(out this.NebJcan62x, TimelineMajorType.Group);
                     this.L3nJ8oxEQJ = this.NebJcan62x as IAMTimelineGroup;
@@ -181,7 +183,7 @@ namespace VisioForge.Controls.VideoEdit
                             start = stream.TimelineInsertTime * 10000L;
                             stop = duration + stream.TimelineInsertTime * 10000L;
                             this.IpH9JUISRA.SetStartStop(start, stop);
-                            position = position + duration + stream.TimelineInsertTime * 10000L;
+                            position = stop;
                         }
 
                         if (this.iMC9dbsGfk == null)
@@ -206,11 +208,10 @@ namespace VisioForge.Controls.VideoEdit
                             effectObj.SetStartStop(fade.StartTime * 10000L, fade.StopTime * 10000L);
                             effectObj.SetSubObjectGUID(typeof(EffectVolume).GUID);
 
-                            // Drops the reference from the previous pass before the field takes
-                            // the current track again, so only one reference is held.
+                            // Clears the field from the previous pass before it takes the current
+                            // track again; the wrapper is shared with the track, so it is not released.
                             if (this.eMY9x7raTH != null)
                             {
-                                Marshal.ReleaseComObject(this.eMY9x7raTH);
                                 this.eMY9x7raTH = null;
                             }
 
