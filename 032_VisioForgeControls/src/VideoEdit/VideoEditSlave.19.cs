@@ -276,27 +276,27 @@ namespace VisioForge.Controls.VideoEdit
             }
             if (this.AsqJwWfNie != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 0, this.AsqJwWfNie);
+                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 2, this.AsqJwWfNie);
             }
             if (this.iMTJnDCCXX != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 0, this.iMTJnDCCXX);
+                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 3, this.iMTJnDCCXX);
             }
             if (this.gwtJyhbAdJ != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 0, this.gwtJyhbAdJ);
+                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 4, this.gwtJyhbAdJ);
             }
             if (this.N0NJo6Tn9o != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 0, this.N0NJo6Tn9o);
+                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 5, this.N0NJo6Tn9o);
             }
             if (this.t2BJtvFhkI != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 0, this.t2BJtvFhkI);
+                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 6, this.t2BJtvFhkI);
             }
             if (this.K38JiA4kjA != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 0, this.K38JiA4kjA);
+                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 7, this.K38JiA4kjA);
             }
             // A Build failure is only logged.
             if (!this.opb9EfZhZi.Build(this.eAG9fUyaVX))
