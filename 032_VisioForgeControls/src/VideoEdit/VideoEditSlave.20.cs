@@ -340,27 +340,27 @@ namespace VisioForge.Controls.VideoEdit
             }
             if (agrabber2 != null)
             {
-                H264_CUDA_encoder.ConnectAudioInX(graph, 0, agrabber2);
+                H264_CUDA_encoder.ConnectAudioInX(graph, 2, agrabber2);
             }
             if (agrabber3 != null)
             {
-                H264_CUDA_encoder.ConnectAudioInX(graph, 0, agrabber3);
+                H264_CUDA_encoder.ConnectAudioInX(graph, 3, agrabber3);
             }
             if (agrabber4 != null)
             {
-                H264_CUDA_encoder.ConnectAudioInX(graph, 0, agrabber4);
+                H264_CUDA_encoder.ConnectAudioInX(graph, 4, agrabber4);
             }
             if (agrabber5 != null)
             {
-                H264_CUDA_encoder.ConnectAudioInX(graph, 0, agrabber5);
+                H264_CUDA_encoder.ConnectAudioInX(graph, 5, agrabber5);
             }
             if (agrabber6 != null)
             {
-                H264_CUDA_encoder.ConnectAudioInX(graph, 0, agrabber6);
+                H264_CUDA_encoder.ConnectAudioInX(graph, 6, agrabber6);
             }
             if (agrabber7 != null)
             {
-                H264_CUDA_encoder.ConnectAudioInX(graph, 0, agrabber7);
+                H264_CUDA_encoder.ConnectAudioInX(graph, 7, agrabber7);
             }
             // A failed Build is reported through _core.Error. The other Build calls in this file
             // ignore their result.
