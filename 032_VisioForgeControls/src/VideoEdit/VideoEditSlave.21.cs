@@ -169,8 +169,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         private void MakeOGGVorbisEncoder()
         {
-            // Any exception from construction, Init, connecting or Build ends this method with
-            // nothing logged.
+            // Any exception from construction, Init, connecting or Build ends this method and
+            // is logged.
             try
             {
                 // check
@@ -220,8 +220,9 @@ namespace VisioForge.Controls.VideoEdit
                     Cwrq9A2HZC.Error("Unable to init OGG Vorbis encoder.");
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Cwrq9A2HZC.Error("Unable to create OGG Vorbis encoder: " + ex.Message);
             }
         }
 
