@@ -292,7 +292,7 @@ namespace VisioForge.Controls.VideoEdit
                 // the default: black border, zeros, and a scale of 1.
                 if (currentTransition.BorderColor != Color.Black)
                 {
-                    AddDexterProperty(setter, "BorderColor", currentTransition.BorderColor);
+                    AddDexterProperty(setter, "BorderColor", currentTransition.BorderColor.ToArgb() & 0x00FFFFFF);
                 }
 
                 if (currentTransition.BorderSoftness != 0)
