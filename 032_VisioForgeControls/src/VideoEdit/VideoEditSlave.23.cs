@@ -44,7 +44,7 @@ namespace VisioForge.Controls.VideoEdit
 
                 this.pHC9micXMF.CropRight = this.Video_Crop_Right;
                 this.pHC9micXMF.CropTop = this.Video_Crop_Top;
-                this.pHC9micXMF.UseCrop = false;
+                this.pHC9micXMF.UseCrop = true;
 
                 this.pHC9micXMF.Mode = VFResizeMode.NearestNeighbor;
 
