@@ -327,7 +327,10 @@ namespace VisioForge.Controls.VideoEdit
                         if (hr != 0)
                             owner.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.hwCUPJ86Tm());
 
-                        double imageLength = clip.FileEndTime;
+                        IMediaDet imageDet = (IMediaDet)new MediaDet();
+                        imageDet.put_Filename(strFileName);
+                        imageDet.get_StreamLength(out double imageLength);
+                        Marshal.ReleaseComObject(imageDet);
                         imageLength *= 1e+07;
                         long imageDuration = (long)imageLength;
 
