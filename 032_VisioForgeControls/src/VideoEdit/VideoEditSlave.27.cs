@@ -758,6 +758,13 @@ namespace VisioForge.Controls.VideoEdit
                 logger.Error(ErrorMessages.Default.MediaEventNotAvailable());
             }
 
+            if (mediaControl == null || (!videoFound && !audioFound))
+            {
+                Stop();
+                logger.Error(GetMediaControlMessage());
+                return;
+            }
+
             hr = mediaControl.Run();
             // Only a negative HRESULT counts as failure; S_FALSE, which means the graph is still
             // changing state, is treated as started.
