@@ -241,26 +241,14 @@ public sealed partial class VideoEditSlave : IDisposable
     {
         try
         {
-            // The returned bitmap is the same instance the frame callback reuses, and it is
-            // disposed there when the frame size or format changes.
-            if (this.FrameCurrent == null || this.FrameCurrent.Width != this.Frame_CurrentWidth ||
-                this.FrameCurrent.Height != this.Frame_CurrentHeight || this.FrameCurrent.PixelFormat != this.Frame_CurrentFormat ||
-                this.FrameCurrent.Width != this.Frame_CurrentWidth)
-            {
-                if (this.FrameCurrent != null)
-                {
-                    this.FrameCurrent.Dispose();
-                }
-
-                this.FrameCurrent = null;
-
-                this.FrameCurrent = new Bitmap(this.Frame_CurrentWidth, this.Frame_CurrentHeight, this.Frame_CurrentFormat);
-            }
+            // The returned bitmap is a new instance owned by the caller, so the frame callback
+            // never disposes or replaces it.
+            var frame = new Bitmap(this.Frame_CurrentWidth, this.Frame_CurrentHeight, this.Frame_CurrentFormat);
 
             ImageHelper.ByteArrayToBitmap(
-                this.FrameCurrentBuffer, this.Frame_CurrentWidth, this.Frame_CurrentHeight, this.Frame_CurrentFormat, ref this.FrameCurrent);
+                this.FrameCurrentBuffer, this.Frame_CurrentWidth, this.Frame_CurrentHeight, this.Frame_CurrentFormat, ref frame);
 
-            return this.FrameCurrent;
+            return frame;
         }
         catch
         {
@@ -356,8 +344,9 @@ public sealed partial class VideoEditSlave : IDisposable
                 return;
             }
 
-            // Collapses doubled backslashes, e.g. "C:\\a\\b.jpg" becomes "C:\a\b.jpg".
-            filename = filename.Replace(@"\\", @"\");
+            // Collapses doubled backslashes, e.g. "C:\\a\\b.jpg" becomes "C:\a\b.jpg". A leading
+            // double backslash of a network path is kept.
+            filename = (filename.StartsWith(@"\\") && !filename.StartsWith(@"\\\\") ? @"\" : string.Empty) + filename.Replace(@"\\", @"\");
 
             Bitmap bmp = null;
             try
