@@ -573,9 +573,10 @@ namespace VisioForge.Controls.VideoEdit
         public bool WMV_Remux(List<VFVideoEditSDKWMVSourceStream> sourceStreams, String outputFile)
         {
             int HResult;
+            bool success = true;
 
-            // A nonzero HRESULT from any step below is only logged and processing continues. The
-            // return value reports only whether an exception was thrown. A null sourceStreams list
+            // A nonzero HRESULT from any step below is logged and processing continues. The
+            // return value is false if any step failed or an exception was thrown. A null sourceStreams list
             // surfaces as an exception here, so it yields false.
             try
             {
@@ -601,6 +602,7 @@ namespace VisioForge.Controls.VideoEdit
                         if (HResult != 0)
                         {
                             Cwrq9A2HZC.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.LPlAg24jIl());
+                            success = false;
                         }
                     }
                     else
@@ -610,6 +612,7 @@ namespace VisioForge.Controls.VideoEdit
                         if (HResult != 0)
                         {
                             Cwrq9A2HZC.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.nksAa5JlMA());
+                            success = false;
                         }
                     }
                 }
@@ -621,6 +624,7 @@ namespace VisioForge.Controls.VideoEdit
                 if (HResult != 0)
                 {
                     Cwrq9A2HZC.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.o2iUkySNC6());
+                    success = false;
                 }
 
                 // Validate runs before Start, so a configuration problem is reported by this step
@@ -630,6 +634,7 @@ namespace VisioForge.Controls.VideoEdit
                 if (HResult != 0)
                 {
                     Cwrq9A2HZC.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.J8nU0JJDGl());
+                    success = false;
                 }
 
                 HResult = pEncABatchMux.Start();
@@ -637,10 +642,11 @@ namespace VisioForge.Controls.VideoEdit
                 if (HResult != 0)
                 {
                     Cwrq9A2HZC.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.zfcSF6Oqr8());
+                    success = false;
                 }
 
-                // Reached even when one or more steps above logged a nonzero HRESULT.
-                return true;
+                // Reached even when one or more steps above logged a nonzero HRESULT; the result is then false.
+                return success;
             }
             catch (Exception)
             {
