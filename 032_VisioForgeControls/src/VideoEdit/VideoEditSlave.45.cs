@@ -163,6 +163,7 @@ namespace VisioForge.Controls.VideoEdit
                                 // collector never releases. The effect holds the pointer, so it
                                 // must be freed with Marshal.FreeCoTaskMem when no longer needed.
                                 // The size is Height rows of the 24-bit row stride.
+                                System.Runtime.InteropServices.Marshal.FreeCoTaskMem(ve.ImageLogo.Bitmap);
                                 ve.ImageLogo.Bitmap = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(bitmap.Height * ImageHelper.GetStrideRGB24(bitmap.Width));
                                 ImageHelper.BitmapToIntPtr(bitmap, ve.ImageLogo.Bitmap, bitmap.Width, bitmap.Height, bitmap.PixelFormat);
                             }
