@@ -236,11 +236,17 @@ namespace VisioForge.Controls.VideoEdit
 				{
 				}
 
-				if (audioCompressor != null)
+				try
 				{
-					RemoveComFilter(audioCompressor);
-					ReleaseComFilter(audioCompressor);
-					audioCompressor = null;
+					if (audioCompressor != null)
+					{
+						RemoveComFilter(audioCompressor);
+						ReleaseComFilter(audioCompressor);
+						audioCompressor = null;
+					}
+				}
+				catch
+				{
 				}
 
 				try
