@@ -665,6 +665,8 @@ namespace VisioForge.Controls.VideoEditFFMPEG
 
             // Must run before the filter strings are copied into param, because it appends the
             // crop and rotate filters and trims the trailing separator from video_effects.
+            string userVideoEffects = video_effects;
+            string userAudioEffects = audio_effects;
             UpdateCustomCMD();
 
             // Trims the trailing separator from audio_effects before it is handed to the
@@ -683,6 +685,8 @@ namespace VisioForge.Controls.VideoEditFFMPEG
             param.DestFile = this.Output_Filename;
             param.VideoFilters = video_effects;
             param.AudioFilters = audio_effects;
+            video_effects = userVideoEffects;
+            audio_effects = userAudioEffects;
             param.ComplexFilters = complex_filters;
             param.Profile = new FFConverterProfile(Profile);
 
