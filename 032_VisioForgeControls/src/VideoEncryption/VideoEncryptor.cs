@@ -210,8 +210,23 @@ namespace VideoEncryption
         /// </summary>
         private void OnTimerTick(object e)
         {
-            BeginInvokeOnControl(_eventWorker, new TimerTickHandler(
-                _eventWorker.ProgressDelegateMethod), null);
+            var worker = _eventWorker;
+            if (worker == null || ((Control)worker).IsDisposed)
+            {
+                return;
+            }
+
+            try
+            {
+                BeginInvokeOnControl(worker, new TimerTickHandler(
+                    worker.ProgressDelegateMethod), null);
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+            catch (InvalidOperationException)
+            {
+            }
         }
 
         /// <summary>
