@@ -48,8 +48,15 @@ namespace VisioForge.Controls.UI
                 // Flag 2 returns the nearest monitor, so a handle comes back even if the point
                 // lies on no monitor.
                 var num = MonitorFromPoint(point, 2 /*MONITOR_DEFAULTTONEAREST*/);
-                var hr = GetDpiForMonitor(num, dpiType, out dpiX, out dpiY);
-                return;
+                try
+                {
+                    var hr = GetDpiForMonitor(num, dpiType, out dpiX, out dpiY);
+                    return;
+                }
+                catch (EntryPointNotFoundException)
+                {
+                    // The per-monitor DPI function is not exported here; use the fallback below.
+                }
             }
 
             // 96 DPI is the Windows baseline for 100% scaling, and both axes get the same value.
