@@ -141,13 +141,16 @@ namespace VisioForge.MediaFramework.AForge
 
             // With no processor the detector is built without one, so only the motion level is
             // reported.
-            if (processor != null)
+            lock (this)
             {
-                FMotionDetector = new MotionDetector(detector, processor);
-            }
-            else
-            {
-                FMotionDetector = new MotionDetector(detector);
+                if (processor != null)
+                {
+                    FMotionDetector = new MotionDetector(detector, processor);
+                }
+                else
+                {
+                    FMotionDetector = new MotionDetector(detector);
+                }
             }
         }
 
@@ -158,10 +161,13 @@ namespace VisioForge.MediaFramework.AForge
         {
             // Reset clears the detector's frame history, so a later Init starts fresh with the
             // current property values.
-            if (FMotionDetector != null)
+            lock (this)
             {
-                FMotionDetector.Reset();
-                FMotionDetector = null;
+                if (FMotionDetector != null)
+                {
+                    FMotionDetector.Reset();
+                    FMotionDetector = null;
+                }
             }
         }
 
@@ -171,8 +177,8 @@ namespace VisioForge.MediaFramework.AForge
         /// <param name="data">Video frame</param>
         public void ProcessFrame(ref VideoFrameBufferEventArgs2 data)
         {
-            // The lock on this instance serializes frames, but Init and Clean do not take it, so
-            // replacing or clearing the detector can overlap a frame in progress.
+            // The lock on this instance serializes frames, and Init and Clean take it too, so
+            // replacing or clearing the detector waits for a frame in progress.
             lock (this)
             {
                 // Frames arriving before Init or after Clean are ignored without raising the
