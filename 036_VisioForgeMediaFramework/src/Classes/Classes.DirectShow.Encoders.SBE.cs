@@ -28,6 +28,8 @@ namespace VisioForge.MediaFramework.Classes
 
         private const int KEY_QUERY_VALUE = 0x0001;
 
+        private const int KEY_ALL_ACCESS = 0xF003F;
+
         private IStreamBufferSink _dsStreamBufferSinkIntf;
 
         private IStreamBufferSink2 _dsStreamBufferSinkIntf2;
@@ -247,9 +249,9 @@ namespace VisioForge.MediaFramework.Classes
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OpenRegKey()
         {
-            // Opens the key for read and query only. The handle is kept in _key so both SetHKEY
+            // Opens the key with read and write access. The handle is kept in _key so both SetHKEY
             // calls can use it until CloseRegKey runs.
-            RegOpenKeyEx(HKEY_CURRENT_USER, _regKeyName, 0, STANDARD_RIGHTS_READ | KEY_QUERY_VALUE, out _key); //--- Open it ---
+            RegOpenKeyEx(HKEY_CURRENT_USER, _regKeyName, 0, KEY_ALL_ACCESS, out _key); //--- Open it ---
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
