@@ -572,7 +572,7 @@ namespace VisioForge.MediaFramework.Classes
         /// <returns></returns>
         public bool HaveAudioOutput()
         {
-            bool res = false;
+            bool res = dsAudioOutputPin != null;
 
             if (this.fVideoIn == null)
             {
