@@ -822,13 +822,13 @@ namespace VisioForge.MediaFramework.Classes
                             rnd_H264.Quantizer = 28;
                         }
 
-                        // CRF is passed through -x265-params. When a max rate is also set, a
-                        // second -x265-params option is added.
+                        // CRF is passed through -x265-params. When a max rate is also set, it is
+                        // added as a separate -maxrate option.
                         result += " -x265-params crf=" + rnd_H264.Quantizer;
 
                         if (rnd_H264.Mode == X264Mode.CRF && rnd_H264.MaxBitrate > 50)
                         {
-                            result += " -x265-params maxrate=" + rnd_H264.MaxBitrate / 1000 + "k";
+                            result += " -maxrate " + (rnd_H264.MaxBitrate / 1000) + "k";
                         }
                         
                         break;
@@ -1551,7 +1551,7 @@ namespace VisioForge.MediaFramework.Classes
                                     // VP8 and VP9 accept quality only in 4..63.
                                     if (rnd_out.Quality >= 4 && rnd_out.Quality <= 63)
                                     {
-                                        result += " -crf 10 " + rnd_out.Quality;
+                                        result += " -crf " + rnd_out.Quality;
                                     }
 
                                     break;
@@ -1601,7 +1601,7 @@ namespace VisioForge.MediaFramework.Classes
                                 {
                                     if (rnd_out.Quality >= 4 && rnd_out.Quality <= 63)
                                     {
-                                        result += " -crf 10 " + rnd_out.Quality;
+                                        result += " -crf " + rnd_out.Quality;
                                     }
 
                                     break;
@@ -1812,7 +1812,7 @@ namespace VisioForge.MediaFramework.Classes
 
                 case AudioEncoder.pcm_f32be:
                     {
-                        result += " -acodec pcm_f32le";
+                        result += " -acodec pcm_f32be";
 
                         break;
                     }
@@ -1854,7 +1854,7 @@ namespace VisioForge.MediaFramework.Classes
 
                 case AudioEncoder.pcm_s16be_planar:
                     {
-                        result += " -acodec pcm_s16le_planar";
+                        result += " -acodec pcm_s16be_planar";
 
                         break;
                     }
@@ -2505,8 +2505,9 @@ namespace VisioForge.MediaFramework.Classes
                 result += " -movflags isml+frag_keyframe";
 
                 // The smooth streaming target is the given name with "/Streams(Encoder1)" appended
-                // inside the quotes, e.g. "out.isml" becomes "out.isml/Streams(Encoder1)".
-                result += " -f " + muxer.ToString().ToLowerInvariant() + " \"" + safeFileName + "/Streams(Encoder1)\"";
+                // inside the quotes, e.g. "out.isml" becomes "out.isml/Streams(Encoder1)". The
+                // converter's ISMV muxer, which takes the isml movflags, writes it.
+                result += " -f ismv \"" + safeFileName + "/Streams(Encoder1)\"";
             }
 
             return result;
