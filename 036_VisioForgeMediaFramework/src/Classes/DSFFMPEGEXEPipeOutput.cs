@@ -63,6 +63,8 @@ namespace VisioForge.MediaFramework.Classes
 
         private IntPtr m_pBuffer = IntPtr.Zero;
 
+        private int m_pBufferLen;
+
         private byte[] m_pBuffer2;
 
         private byte[] SampleBuffer;
@@ -91,11 +93,17 @@ namespace VisioForge.MediaFramework.Classes
                 return;
             }
 
-            if (m_pBuffer == IntPtr.Zero)
+            if (m_pBuffer == IntPtr.Zero || m_pBufferLen < e.BufferLen)
             {
-                // The unmanaged buffer is sized from the first frame only. It is allocated once
-                // and reused for every later frame.
+                // The unmanaged buffer is allocated on the first frame and reallocated only when
+                // a later frame is larger. Otherwise it is reused.
+                if (m_pBuffer != IntPtr.Zero)
+                {
+                    Marshal.FreeCoTaskMem(m_pBuffer);
+                }
+
                 m_pBuffer = Marshal.AllocCoTaskMem(e.BufferLen);
+                m_pBufferLen = e.BufferLen;
             }
 
             if (m_pBuffer2 == null)
@@ -513,9 +521,28 @@ namespace VisioForge.MediaFramework.Classes
             videoConv.Stop();
 
             // In queue mode the writer threads drain and close the pipes themselves, so this
-            // method only waits for the queues to empty.
+            // method waits for the queues to empty. A pipe the encoder never opened has its
+            // queue dropped and is closed here, so its waiting thread ends.
             if (useQueue)
             {
+                if (frameQueue != null && pipeStreamVideo != null && !pipeStreamVideo.IsConnected)
+                {
+                    while (frameQueue.TryDequeue(out _))
+                    {
+                    }
+
+                    pipeStreamVideo.Close();
+                }
+
+                if (audioQueue != null && pipeStreamAudio != null && !pipeStreamAudio.IsConnected)
+                {
+                    while (audioQueue.TryDequeue(out _))
+                    {
+                    }
+
+                    pipeStreamAudio.Close();
+                }
+
                 if (frameQueue != null)
                 {
                     while (frameQueue.Count > 0)
