@@ -43,6 +43,8 @@ namespace VisioForge.MediaFramework.Classes
 
         private static IntPtr StopFlag; // variable to store "stop" flag for FFMPEG routines
 
+        private static readonly object StopFlagLock = new object();
+
         #endregion
 
         #region Private methods
@@ -58,20 +60,16 @@ namespace VisioForge.MediaFramework.Classes
             var argv = CommandLineHelper.SplitCommandLineArgument(a.args);
             var argc = argv.Length;
 
-            // Releases a flag left over from an earlier run before a new one is allocated, so only
-            // one flag block is held at a time. This field is shared by every operation on the
-            // class.
-            if (StopFlag != IntPtr.Zero)
-            {
-                Marshal.FreeCoTaskMem(StopFlag);
-
-                StopFlag = IntPtr.Zero;
-            }
-
-            StopFlag = Marshal.AllocCoTaskMem(4);
+            // Each run allocates its own flag block and frees it when it ends. This field points
+            // at the flag of the latest run and is shared by every operation on the class.
+            var flag = Marshal.AllocCoTaskMem(4);
             // The engine reads this flag while it runs. It starts at 2 here, and Stop overwrites
             // it with 1, so any value other than 1 means keep going.
-            Marshal.Copy(new int[] { 2 }, 0, StopFlag, 1);
+            Marshal.Copy(new int[] { 2 }, 0, flag, 1);
+            lock (StopFlagLock)
+            {
+                StopFlag = flag;
+            }
 
             // Progress is raised on the worker thread with a null sender, because the class is
             // static.
@@ -82,15 +80,18 @@ namespace VisioForge.MediaFramework.Classes
             // Blocks this worker thread until the engine returns. The two delegates are locals
             // that stay referenced until the call ends, which keeps them alive while native code
             // can call them.
-            ffmpeg(argc, argv, msg_callback, progress_callback, a.sourceDuration, null, StopFlag);
+            ffmpeg(argc, argv, msg_callback, progress_callback, a.sourceDuration, null, flag);
 
             // Frees the flag after the engine returns and sets it to zero, so a later Stop returns
             // false instead of writing into freed memory.
-            if (StopFlag != IntPtr.Zero)
+            lock (StopFlagLock)
             {
-                Marshal.FreeCoTaskMem(StopFlag);
+                if (StopFlag == flag)
+                {
+                    StopFlag = IntPtr.Zero;
+                }
 
-                StopFlag = IntPtr.Zero;
+                Marshal.FreeCoTaskMem(flag);
             }
 
             // Raised on the worker thread after every run, whether it finished or was stopped.
@@ -393,7 +394,7 @@ namespace VisioForge.MediaFramework.Classes
                     {
                         // Writes one line per file in the concat list format. Each single quote is
                         // written as '\'' so that paths with quotes still parse.
-                        tw.WriteLine("file '" + file.Replace("'", "'\\''") + "'");
+                        tw.WriteLine("file '" + Path.GetFullPath(file).Replace("'", "'\\''") + "'");
                     }
                 }
 
@@ -419,7 +420,7 @@ namespace VisioForge.MediaFramework.Classes
 
                 // The concat demuxer needs the inputs to share codecs and parameters, because
                 // streams are copied and not re-encoded.
-                var cmd = "ffmpeg -f concat -i \"" + filename + "\" -c copy \"" + outputFile + "\"";
+                var cmd = "ffmpeg -f concat -safe 0 -i \"" + filename + "\" -c copy \"" + outputFile + "\"";
 
                 var args = new FFMPEGWrapperArgs
                 {
@@ -469,8 +470,11 @@ namespace VisioForge.MediaFramework.Classes
         {
             // Returns false when no run has set a flag. Otherwise it only asks the engine to stop;
             // OnStop is raised later, once the worker thread finishes.
-            if (StopFlag == IntPtr.Zero) return false;
-            Marshal.Copy(new int[] { 1 }, 0, StopFlag, 1);
+            lock (StopFlagLock)
+            {
+                if (StopFlag == IntPtr.Zero) return false;
+                Marshal.Copy(new int[] { 1 }, 0, StopFlag, 1);
+            }
 
             return true;
         }
