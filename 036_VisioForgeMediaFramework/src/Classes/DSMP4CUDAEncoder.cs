@@ -721,7 +721,14 @@ namespace VisioForge.MediaFramework.Classes
                 Logger?.Error("Unable to connect H264 video encoder.");
             }
 
-            FilterGraphTools.SaveGraphFile(filterGraph, "c:\\vf\\__123.grf");
+            try
+            {
+                FilterGraphTools.SaveGraphFile(filterGraph, "c:\\vf\\__123.grf");
+            }
+            catch (Exception ex)
+            {
+                Logger?.Debug("Unable to save graph file: " + ex.Message);
+            }
 
             // The converted pin is released once, after all the connection attempts.
             Marshal.ReleaseComObject(convertedPin);
