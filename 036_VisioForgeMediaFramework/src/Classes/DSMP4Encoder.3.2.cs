@@ -139,6 +139,7 @@ namespace VisioForge.MediaFramework.Classes
                     // In bridge mode the encoder connects straight to the incoming pin with no
                     // colour conversion, and that pin is released here.
                     Marshal.ReleaseComObject(outputPin);
+                    outputPin = null;
 
                     if (result != 0)
                     {
@@ -184,7 +185,11 @@ namespace VisioForge.MediaFramework.Classes
             }
             finally
             {
-                Marshal.ReleaseComObject(outputPin);
+                if (outputPin != null)
+                {
+                    Marshal.ReleaseComObject(outputPin);
+                }
+
                 outputPin = null;
             }
         }
