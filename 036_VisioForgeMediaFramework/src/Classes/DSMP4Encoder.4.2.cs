@@ -111,7 +111,7 @@ namespace VisioForge.MediaFramework.Classes
 
             // Network sinks send the stream instead of writing a file, so no output filename is
             // applied.
-            if (this.NetworkStreaming_Enabled)
+            if (this.NetworkStreaming_Enabled && !this.Encryption_Enabled)
             {
                 return;
             }
