@@ -128,9 +128,9 @@ namespace VisioForge.MediaFramework.Classes
             }
 
             param.ps_control.GopPicSize = (uint)this.H264.GOP;
-            // IDR_Period is written to GopRefDist here, while the legacy encoder receives it as a
+            // P_Period is written to GopRefDist here, while the legacy encoder receives it as a
             // slice interval.
-            param.ps_control.GopRefDist = (uint)this.H264.IDR_Period;
+            param.ps_control.GopRefDist = (uint)this.H264.P_Period;
             param.ps_control.BufferSizeInKB = (uint)this.H264.VBV_BufferSize;
 
             if (this.H264.BitrateAuto)
