@@ -54,8 +54,10 @@ namespace Falcon.Core.Actions
                 {
                     var serializer = JsonExtensions.CreateDefaultJsonSerializer();
                     serializer.TypeNameHandling = TypeNameHandling.Auto;
-                    settings =
-                        serializer.Deserialize<UserSettings>(new JsonTextReader(new StreamReader(outputFilePath)));
+                    using (var reader = new JsonTextReader(new StreamReader(outputFilePath)))
+                    {
+                        settings = serializer.Deserialize<UserSettings>(reader);
+                    }
                     _logger.WriteLog($"Existing User Settings File found - Last Saved : {settings.LastSaveTime}");
 
                     if (settings.SendEmailSettings != null && settings.SendEmailSettings.Password != null)
@@ -104,8 +106,11 @@ namespace Falcon.Core.Actions
                 {
                     var serializer = JsonExtensions.CreateDefaultJsonSerializer();
                     serializer.TypeNameHandling = TypeNameHandling.Auto;
-                    var profileKeys =
-                        serializer.Deserialize<System.Collections.Generic.List<ProfileKey>>(new JsonTextReader(new StreamReader(secreteFilePath)));
+                    System.Collections.Generic.List<ProfileKey> profileKeys;
+                    using (var reader = new JsonTextReader(new StreamReader(secreteFilePath)))
+                    {
+                        profileKeys = serializer.Deserialize<System.Collections.Generic.List<ProfileKey>>(reader);
+                    }
 
                     _logger.WriteLog("Security initialized");
                     settings.ProfileKeys = profileKeys;
