@@ -24,6 +24,8 @@ namespace Falcon.Core.Geometry
       // Both entities are extended to meet first, so the corner is built on the extended copies
       // rather than on the originals.
       var extendResult = extendOperation.Extend(entity1, entity2);
+      if (!extendResult.Sucess)
+        return new FilletResult {Sucess = false, Entity1 = entity1, Entity2 = entity2, FailureReason = extendResult.FailureReason};
       var eyeshot1 = extendResult.Entity1.ToEyeshotEntity() as ICurve;
       var eyeshot2 = extendResult.Entity2.ToEyeshotEntity() as ICurve;
 
