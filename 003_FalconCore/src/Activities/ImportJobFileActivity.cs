@@ -35,6 +35,7 @@ namespace Falcon.Core.Activities
 
                 var js = JsonExtensions.CreateDefaultJsonSerializer();
                 js.TypeNameHandling = TypeNameHandling.Auto;
+                js.Binder = new DirectoryPaths.JobTypeBinder();
                 js.Formatting = Formatting.Indented;
 
                 JobData jobData;

@@ -58,6 +58,7 @@ namespace Falcon.Core.Activities
 
                     JsonSerializer js = JsonExtensions.CreateDefaultJsonSerializer();
                     js.TypeNameHandling = TypeNameHandling.Auto;
+                    js.Binder = new DirectoryPaths.JobTypeBinder();
                     js.Formatting = Formatting.Indented;
                     jobData = js.Deserialize<JobData>(new JsonTextReader(new System.IO.StreamReader(result.FileName)));
                 }

@@ -189,7 +189,7 @@ namespace Falcon.Core.Interfaces
             File.WriteAllText(path, sb.ToString());
         }
 
-        private sealed class JobTypeBinder : SerializationBinder
+        internal sealed class JobTypeBinder : SerializationBinder
         {
             public override Type BindToType(string assemblyName, string typeName)
             {
