@@ -56,6 +56,28 @@ namespace Falcon.Core.Tests
         }
 
         [Fact]
+        public void ExtendRunsALineAndTheEndOfAnArcToTheirCorner()
+        {
+            // quarter circle of radius 5 from (5,0) to (0,5); the line x = -3 meets its circle at (-3,4)
+            var result = new ExtendOperation().Extend(new CADLine(P(-3, 8), P(-3, 12)), new CADArc(P(5, 0), P(Math.Sqrt(12.5), Math.Sqrt(12.5)), P(0, 5)));
+
+            Assert.True(result.Sucess);
+            var line = (CADLine)result.Entity1;
+            var arc = (CADArc)result.Entity2;
+            Assert.True(P(-3, 4).DistanceFrom(line.Point1) < 1e-3);
+            Assert.True(P(5, 0).DistanceFrom(arc.Point1) < 1e-3);
+            Assert.True(P(-3, 4).DistanceFrom(arc.Point3) < 1e-3);
+        }
+
+        [Fact]
+        public void ExtendReportsParallelLinesAsFailed()
+        {
+            var result = new ExtendOperation().Extend(new CADLine(P(0, 0), P(10, 0)), new CADLine(P(0, 5), P(10, 5)));
+
+            Assert.False(result.Sucess);
+        }
+
+        [Fact]
         public void RadiusFilletRoundsTheCornerTangentToBothLines()
         {
             var line1 = new CADLine(P(0, 0), P(10, 0));
@@ -109,6 +131,30 @@ namespace Falcon.Core.Tests
 
             var corner = result.Intersections.Single();
             Near(P(2, 3, 0), corner.Point);
+        }
+
+        [Fact]
+        public void PlaneLinesJoinOnlyCornersOnACommonEdge()
+        {
+            CADPlane Plane(CADPoint a, CADPoint b, CADPoint c) => new CADPlane(new List<CADPoint> { a, b, c }, "plane");
+            var planes = new List<CADPlane>
+            {
+                Plane(P(0, 0), P(1, 0), P(0, 1)),
+                Plane(P(0, 0), P(0, 1), P(0, 0, 1)), Plane(P(10, 0), P(10, 1), P(10, 0, 1)),
+                Plane(P(0, 0), P(1, 0), P(0, 0, 1)), Plane(P(0, 10), P(1, 10), P(0, 10, 1)),
+            };
+
+            var result = new PlaneIntersectionsBuilder(planes).Build();
+
+            Assert.NotEmpty(result.Lines);
+            Assert.All(result.Lines, l => Near(10, l.Line.Length()));
+        }
+
+        [Fact]
+        public void WholeInchesAndAFractionParseWithTwoSpacesBetween()
+        {
+            Assert.True(Falcon.Core.Entities.InputParseUtility.TryParse("2  1/2", out var value));
+            Near(2.5, value);
         }
 
         [Fact]
