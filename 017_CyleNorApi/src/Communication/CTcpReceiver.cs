@@ -118,7 +118,7 @@ namespace CyleNor.Api.Communication
             // moving it from 2 to 5, and the loop ends.
             while (v_BytesReceived > v_BufferOffset)
             {
-                v_FrameSize = this.GetFrameSize(this._Buffer, v_BufferOffset, '\r');
+                v_FrameSize = Math.Min(this.GetFrameSize(this._Buffer, v_BufferOffset, '\r'), v_BytesReceived - v_BufferOffset);
 
                 byte[] v_DataFrame = new byte[v_FrameSize];
                 Array.Copy(this._Buffer, v_BufferOffset, v_DataFrame, 0, v_FrameSize);
