@@ -48,14 +48,17 @@ namespace CyleNor.Api.SystemInterface
                 {
                     Response r      = sensor.CommandInterpreter.Translate(syncobj);
                     currentCommand.AssembleResult(r);
-                    // The axis is marked stopping only after the reply, so the motor-stopped event
-                    // in the moving state can tell a requested stop from one it did not request.
-                    sensor.UpdateAxisState(action.Axis, AxisState.Stopping);
                     action.Done();
                     // On success, the moving state waits for the motor-stopped event; on error,
                     // the device is treated as ready.
                     if (!r.IsError)
+                    {
+                        // The axis is marked stopping only after a successful reply, so the
+                        // motor-stopped event in the moving state can tell a requested stop from
+                        // one it did not request.
+                        sensor.UpdateAxisState(action.Axis, AxisState.Stopping);
                         p_Context.ChangeState(CStateMoving.Instance);
+                    }
                     else
                     {
                         sensor.Logger.Warn(
