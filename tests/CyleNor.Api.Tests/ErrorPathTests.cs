@@ -43,6 +43,18 @@ namespace CyleNor.Api.Tests
         }
 
         [Fact]
+        public void LevelModeErrorReplyIsPassedOn()
+        {
+            Connect();
+            Sim.NextReply = "lm: @E0001";
+
+            Response r = Wait(Sensor.SetLevelMode(LevelMode.Disabled));
+            Assert.True(r.IsError);
+            Assert.Equal(1, r.ErrorCode);
+            Assert.Equal(SensorState.Ready, Sensor.SensorData.State);
+        }
+
+        [Fact]
         public void SilentSensorTimesOutAndDisconnects()
         {
             Connect();
