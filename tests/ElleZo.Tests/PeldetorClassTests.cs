@@ -215,6 +215,15 @@ namespace ElleZo.Tests
         }
 
         [Fact]
+        public void ElementCodeByAreaCodesEachAreaWithItsOwnIndex()
+        {
+            BehindTheKeyCheck().GenerateElementCodeByArea_OID4_KeyPassed("k", MakePdf(2), 5, PointTypes, Dpis, false, true, false, false, X, Y, W, H);
+
+            // the same area on both pages, coded with elements 5 and 6
+            Assert.NotEqual(Dots("Vector Images", "book_VI_0(Tmx3SA1SB2SC3SD4D1200).pdf"), Dots("Vector Images", "book_VI_1(Tmx3SA1SB2SC3SD4D1200).pdf"));
+        }
+
+        [Fact]
         public void TFormCodeWritesOnlyBackgroundWithImages()
         {
             BehindTheKeyCheck().GeneratePeldetorCodeForTForm_KeyPassed("S0,O001,B0002,P000-255,E0000/00/00", MakePdf(2), 3, 1, true);
