@@ -78,6 +78,21 @@ namespace nifty.Tests
         }
 
         [Fact]
+        public void UpdateStoresAStringColumnAndABlob()
+        {
+            var d = MakeTable("t_blob");
+            Insert(d, "t_blob", "a", 1);
+            d.dbbuilderclear();
+            d.dbinsertbuilder("name", "S", "a b");
+            d.dbinsertbuilder("data", "BLOB", new byte[] { 4, 5 });
+            d.dbkeybuilder("id", "1");
+            d.doupdatedb("t_blob");
+            Assert.Equal("a b", d.getitemfromdb("t_blob", "id▌1", "", "name"));
+            Assert.Equal(new byte[] { 4, 5 }, d.GetBytesFromDb("t_blob", "id=1", "", "data"));
+            d.droptable("t_blob");
+        }
+
+        [Fact]
         public void FailuresReturnMinusOneOrEmptyInsteadOfThrowing()
         {
             var d = MakeTable("t_fail");

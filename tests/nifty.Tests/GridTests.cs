@@ -35,5 +35,23 @@ namespace nifty.Tests
             }
             d.droptable("t_grid");
         }
+
+        [Fact]
+        public void TableFillShowsEveryRow()
+        {
+            var d = DbaseTests.MakeTable("t_grid2");
+            d.dbbuilderclear(); d.dbinsertbuilder("name", "TEXT", "first"); d.doinsertdb("t_grid2");
+            d.dbbuilderclear(); d.dbinsertbuilder("name", "TEXT", "second"); d.doinsertdb("t_grid2");
+            var g = new grid();
+            g.setconnector("127.0.0.1", "3306", "nifty", "nifty", "niftytest");
+            using (var mg = new MetroGrid { ColumnCount = 2, AllowUserToAddRows = false })
+            {
+                g.fill("t_grid2", "", "id▌asc", "", mg.Handle, "id█name");
+                Assert.Equal(2, mg.RowCount);
+                Assert.Equal("first", mg[1, 0].Value);
+                Assert.Equal("second", mg[1, 1].Value);
+            }
+            d.droptable("t_grid2");
+        }
     }
 }
