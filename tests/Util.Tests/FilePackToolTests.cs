@@ -41,6 +41,17 @@ public class FilePackToolTests : IDisposable
     }
 
     [Fact]
+    public void UnPack_IntoAMissingFolder_ReturnsFalse()
+    {
+        string src = Directory.CreateDirectory(Path.Combine(_dir, "src")).FullName;
+        File.WriteAllText(Path.Combine(src, "a.txt"), "first");
+        string pack = Path.Combine(_dir, "one.pak");
+        Assert.True(new FilePackTool().Pack(src, pack));
+
+        Assert.False(new FilePackTool().UnPack(pack, Path.Combine(_dir, "missing")));
+    }
+
+    [Fact]
     public void UnPack_OfTruncatedPack_ReturnsFalse()
     {
         string pack = Path.Combine(_dir, "bad.pak");
