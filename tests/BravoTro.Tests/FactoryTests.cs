@@ -141,6 +141,27 @@ namespace BravoTro.Tests
         }
 
         [Fact]
+        public void ResentLastFragmentCarriesOnlyItsOwnBytes()
+        {
+            using (var peer = new UdpClient(new IPEndPoint(Loopback.Ip, 21501)))
+            {
+                var a = new DataFactory();
+                a.Set_Factory_Ports(21500, Loopback.Ip, 21501, Loopback.Ip, 1200);
+                a.Factory_Start();
+                var file = Bytes(2500, 4);
+                // The receiver asks for the last fragment, 2, as finishframe lists it.
+                a.ds = new DataFactory.DataStruct { sendbyte = file, frametype = 3, FrameNumber = 1, TotalFrags = 2, MissingFrags = new ushort[] { 2, 0xFFFF, 0 } };
+                a.resendfrags();
+                peer.Client.ReceiveTimeout = 3000;
+                var from = new IPEndPoint(IPAddress.Any, 0);
+                byte[] frag;
+                do frag = peer.Receive(ref from); while (frag.Length < 22 || frag[12] != 3);
+                Assert.Equal(file.Skip(2400).ToArray(), frag.Skip(22).ToArray());
+                a.Factory_Stop();
+            }
+        }
+
+        [Fact]
         public void MessageReachesTheRegisteredUser()
         {
             using (var server = Loopback.StartServer(21400))
