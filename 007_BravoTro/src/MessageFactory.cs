@@ -60,6 +60,8 @@ namespace BravoTro
                 catch (Exception ex)
                 {
                     Debug.WriteLine(ex.ToString());
+                    SocketException sockex = ex as SocketException;
+                    if (sockex != null && sockex.SocketErrorCode == SocketError.ConnectionReset) continue;
                     return;
                 }
             }
