@@ -540,6 +540,9 @@ namespace BravoTro
 
         public void Dispose()
         {
+            disposing = true;
+            if (xsocket != null)
+                xsocket.Close();
             lendPoint = null;
             rendPoint = null;
             xsocket = null;
