@@ -472,8 +472,11 @@ namespace ShareTool
                 // Initialize Google Drive OAuth Client
                 InitializeOAuth();
 
-                btnSignIn.Hide();
-                btnSignOut.Show();
+                if (driveService is object)
+                {
+                    btnSignIn.Hide();
+                    btnSignOut.Show();
+                }
 
                 // Check if google drive is initialized, then proceed for automatic setup
                 DriveIsInitialized();
