@@ -676,6 +676,7 @@ namespace Capture
                 }
 
                 //GET THE RELATED INPUT PIN
+                iInputIndex = -1;
                 for (int i = 0; i < inputPins.Count; i++)
                 {
                     if (inputPins[i].Name == videoConnection)
@@ -685,8 +686,11 @@ namespace Capture
                     }
                 }
 
-                // If no input pin matched videoConnection, iInputIndex still holds the index of
-                // the video input found above, so the audio decoder is routed to that same input.
+                if (iInputIndex == -1)
+                {
+                    return false;
+                }
+
                 outputPins[audioDecoderIndex].RoutedTo = iInputIndex;
                 connection = new VFCrossBarConnections { InPin = iInputIndex, OutPin = audioDecoderIndex };
                 crossBarConnections.Add(connection);

@@ -419,8 +419,7 @@ namespace VisioForge.Controls.VideoCapture
                     return false;
                 }
 
-                // If no input carries the related name, inID is not reset and keeps the index
-                // found for the first pair.
+                inID = -1;
                 for (int i = 0; i < this.crossbarInputPins.Count; i++)
                 {
                     if (this.crossbarInputPins[i].Name != relatedInputPin)
@@ -431,6 +430,11 @@ namespace VisioForge.Controls.VideoCapture
                     inID = i;
 
                     break;
+                }
+
+                if (inID == -1)
+                {
+                    return false;
                 }
 
                 this.crossbarOutputPins[outID].RoutedTo = inID;

@@ -627,6 +627,7 @@ namespace VisioForge.Controls.VideoCapture
                         return false;
                     }
 
+                    inpin = -1;
                     for (int j = 0; j < _crossBarInputPins.Count; j++)
                     {
                         if (GetPinName(_crossBarInputPins[j]) == relatedInputPin)
@@ -636,8 +637,11 @@ namespace VisioForge.Controls.VideoCapture
                         }
                     }
 
-                    // If no related input name matches, inpin still holds the index of the first
-                    // input pin, and that index is routed again.
+                    if (inpin == -1)
+                    {
+                        return false;
+                    }
+
                     RouteCrossBarPin(_crossBarOutputs[outputpin_num], inpin);
                     pin = new VFCrossBarConnections();
                     pin.InPin = inpin;
