@@ -343,7 +343,7 @@ namespace VisioForge.Controls.VideoCapture
             TVTuner_FM_Tuning_Step = 50000;
             // 8 * 10000000 = 80,000,000, held in an int and well within its range.
             TVTuner_FM_Tuning_StartFrequency = 8 * 10000000;
-            TVTuner_FM_Tuning_Step = 16 * 10000000;
+            TVTuner_FM_Tuning_StopFrequency = 16 * 10000000;
 
             WMV_Internal_Profile_Name = "Windows Media Video 9 for Local Network (768 kbps)";
             // The defaults describe 44100 Hz, 16-bit, stereo audio. The LAME and DV audio defaults
