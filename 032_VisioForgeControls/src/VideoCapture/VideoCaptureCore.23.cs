@@ -207,7 +207,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (item.UpdateData)
                     {
-                        Marshal.Copy(this.QyDHBUUIW6, 0, e.Buffer, e.BufferLen);
+                        Marshal.Copy(e.Buffer, this.QyDHBUUIW6, 0, e.BufferLen);
                     }
                 }
 
@@ -293,7 +293,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (item.UpdateData)
                     {
-                        Marshal.Copy(wIGHSAyELt, 0, e.Buffer, e.BufferLen);
+                        Marshal.Copy(e.Buffer, wIGHSAyELt, 0, e.BufferLen);
                     }
                 }
                 
