@@ -841,8 +841,8 @@ namespace VisioForge.Controls.VideoCapture
                             new VideoFrameBitmapEventArgs(
                                 ref this.avNYNiLvn1,
                                 ref u,
-                                (long)(o.SampleTime / 1000),
-                                (long)(o.SampleTime / 1000),
+                                (long)(o.SampleTime * 1000),
+                                (long)(o.SampleTime * 1000),
                                 o.SourceName
                                 );
 

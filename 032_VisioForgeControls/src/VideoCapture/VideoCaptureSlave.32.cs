@@ -128,13 +128,13 @@ namespace VisioForge.Controls.VideoCapture
 
                         bool update = false;
 
-                        // This event's time values are SampleTime divided by 1000. A SampleTime of
-                        // 2.5 gives 0, and 2500 gives 2.
+                        // This event's time values are SampleTime times 1000. A SampleTime of
+                        // 2.5 gives 2500.
                         var fe = new VideoFrameBitmapEventArgs(
                             ref this.UB6YDvk4Qt,
                             ref update,
-                            (long)(o.SampleTime / 1000),
-                            (long)(o.SampleTime / 1000),
+                            (long)(o.SampleTime * 1000),
+                            (long)(o.SampleTime * 1000),
                             o.SourceName);
 
                         this.UUeWkltWuN(this, fe);
@@ -257,12 +257,12 @@ namespace VisioForge.Controls.VideoCapture
 
                         bool update = false;
 
-                        // SampleTime divided by 1000 is used for both time arguments.
+                        // SampleTime times 1000 is used for both time arguments.
                         var fe = new VideoFrameBitmapEventArgs(
                             ref this.dmqYda8a6Y,
                             ref update,
-                            (long)(o.SampleTime / 1000),
-                            (long)(o.SampleTime / 1000),
+                            (long)(o.SampleTime * 1000),
+                            (long)(o.SampleTime * 1000),
                             o.SourceName);
 
                         this.UUeWkltWuN(this, fe);
@@ -382,12 +382,12 @@ namespace VisioForge.Controls.VideoCapture
 
                         bool update = false;
 
-                        // Both time values are SampleTime divided by 1000.
+                        // Both time values are SampleTime times 1000.
                         var fe = new VideoFrameBitmapEventArgs(
                             ref this.MrIYWw6tSx,
                             ref update,
-                            (long)(o.SampleTime / 1000),
-                            (long)(o.SampleTime / 1000),
+                            (long)(o.SampleTime * 1000),
+                            (long)(o.SampleTime * 1000),
                             o.SourceName);
 
                         this.UUeWkltWuN(this, fe);
@@ -506,8 +506,8 @@ namespace VisioForge.Controls.VideoCapture
                         var fe = new VideoFrameBitmapEventArgs(
                             ref this.hmvYIiQYDU,
                             ref update,
-                            (long)(o.SampleTime / 1000),
-                            (long)(o.SampleTime / 1000),
+                            (long)(o.SampleTime * 1000),
+                            (long)(o.SampleTime * 1000),
                             o.SourceName);
 
                         this.UUeWkltWuN(this, fe);
@@ -629,8 +629,8 @@ namespace VisioForge.Controls.VideoCapture
                         var fe = new VideoFrameBitmapEventArgs(
                             ref this.krYYGW779v,
                             ref update,
-                            (long)(o.SampleTime / 1000),
-                            (long)(o.SampleTime / 1000),
+                            (long)(o.SampleTime * 1000),
+                            (long)(o.SampleTime * 1000),
                             o.SourceName);
 
                         this.UUeWkltWuN(this, fe);

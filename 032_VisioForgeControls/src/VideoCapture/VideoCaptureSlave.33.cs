@@ -76,8 +76,8 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     bool needsFlipping = false;
 
-                    // The timestamp is multiplied by 1000 here but divided by 1000 for the bitmap
-                    // callback below, so the two callbacks do not share units.
+                    // The timestamp is multiplied by 1000 here and for the bitmap callback below,
+                    // so both callbacks get milliseconds.
                     VideoFrameBufferEventArgs ve = new VideoFrameBufferEventArgs(ref XIlYVNgy7u, e.Width, e.Height, PixelFormat.Format24bppRgb, (int)(e.TimeStart * 1000), 0, ref needsFlipping, e.SourceName);
                     rThWZNWaEQ(this, ve);
                     if (ve.UpdateData)
@@ -113,7 +113,7 @@ namespace VisioForge.Controls.VideoCapture
                         ImageHelper.ByteArrayToBitmap(XIlYVNgy7u, e.Width, e.Height, PixelFormat.Format24bppRgb, ref gKlYYLtcBR);
 
                         bool needsFlipping = false;
-                        VideoFrameBitmapEventArgs ve = new VideoFrameBitmapEventArgs(ref gKlYYLtcBR, ref needsFlipping, (long)(e.TimeStart / 1000), (long)(e.SampleTime / 1000), e.SourceName);
+                        VideoFrameBitmapEventArgs ve = new VideoFrameBitmapEventArgs(ref gKlYYLtcBR, ref needsFlipping, (long)(e.TimeStart * 1000), (long)(e.SampleTime * 1000), e.SourceName);
 
                         UUeWkltWuN(this, ve);
 
