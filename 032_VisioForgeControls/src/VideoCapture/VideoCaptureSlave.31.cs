@@ -121,7 +121,7 @@ namespace VisioForge.Controls.VideoCapture
                                     {
                                         var date = DateTime.Now;
                                         var newdatestr =
-                                            date.ToString("yyyy-MM-dd hh-mm-ss");
+                                            date.ToString("yyyy-MM-dd HH-mm-ss");
                                         var str = 
                                             Path.GetDirectoryName(Output_Filename) +
                                             "\\" +
