@@ -43,10 +43,10 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            // When the capture is not idle, the running graph's tuner is not used. A separate
+            // When the capture is idle, there is no running graph's tuner to use. A separate
             // graph is built around a new instance of the named tuner filter, and its COM objects
             // are released at the end.
-            if (this.Status != VFVideoCaptureStatus.Idle)
+            if (this.Status == VFVideoCaptureStatus.Idle)
             {
                 localGraph = true;
 
@@ -68,8 +68,8 @@ namespace VisioForge.Controls.VideoCapture
             }
             else
             {
-                // When idle, the interfaces come from the existing graph objects. If any of them
-                // has not been created yet, there is nothing to configure.
+                // While running, the interfaces come from the existing graph objects. If any of
+                // them has not been created yet, there is nothing to configure.
                 if (this._captureGraphBuilder == null || this.filterGraph == null || this.GfRGjBAIbp == null)
                 {
                     return;
@@ -79,7 +79,7 @@ namespace VisioForge.Controls.VideoCapture
                 this.GfRGjBAIbp.GetTVTunerInterfaces(this._captureGraphBuilder, out pITVTuner, out audio, out pIAnalogVideoDecoder);
 
                 // The decoder is required here as well as the tuner. Without both, the settings
-                // are skipped by setting E_FAIL, so no partial apply happens on the idle path.
+                // are skipped by setting E_FAIL, so no partial apply happens on the running path.
                 if (pITVTuner == null || pIAnalogVideoDecoder == null)
                 {
                     hr = E_FAIL;
