@@ -15,6 +15,8 @@ namespace VisioForge.Controls.VideoCapture
     {
         private readonly System.Collections.Generic.Dictionary<VFVideoStreamType, Size> _mergedImageLogosSize = new System.Collections.Generic.Dictionary<VFVideoStreamType, Size>();
 
+        private readonly System.Collections.Generic.Dictionary<VFVideoStreamType, Size> _mergedTextLogosSize = new System.Collections.Generic.Dictionary<VFVideoStreamType, Size>();
+
         private int _frameBufferCopySize;
 
         /// <summary>
@@ -369,6 +371,24 @@ namespace VisioForge.Controls.VideoCapture
 
                             if (mergeTextLogos)
                             {
+                                Size logoSize;
+                                if (!_mergedTextLogosSize.TryGetValue(streamType, out logoSize) || logoSize.Width != width || logoSize.Height != height)
+                                {
+                                    if (textProcessor.RenderedTextLogos != IntPtr.Zero)
+                                    {
+                                        Marshal.FreeCoTaskMem(textProcessor.RenderedTextLogos);
+                                        textProcessor.RenderedTextLogos = IntPtr.Zero;
+                                    }
+
+                                    if (textProcessor.TextMergeTempBuffer != IntPtr.Zero)
+                                    {
+                                        Marshal.FreeCoTaskMem(textProcessor.TextMergeTempBuffer);
+                                        textProcessor.TextMergeTempBuffer = IntPtr.Zero;
+                                    }
+
+                                    _mergedTextLogosSize[streamType] = new Size(width, height);
+                                }
+
                                 if (textProcessor.TextMergeTempBuffer == IntPtr.Zero)
                                 {
                                     textProcessor.TextMergeTempBuffer = Marshal.AllocCoTaskMem(ImageHelper.GetStrideRGB32(width) * height);
