@@ -76,12 +76,11 @@ namespace VisioForge.Controls.MediaPlayer
                             {
                                 this.L0vqgny8ca.ProcessFrame(trackedImage);
                                 Accord.Vision.Tracking.TrackingObject trackingObject = this.L0vqgny8ca.TrackingObject;
-                                // The tracking object is read before Reset, and every frame is
-                                // tracked from the tracker's state after that Reset.
-                                this.L0vqgny8ca.Reset();
-                                // An empty result makes the next frame run detection again.
+                                // An empty result resets the tracker and makes the next frame run
+                                // detection again.
                                 if (trackingObject.IsEmpty)
                                 {
+                                    this.L0vqgny8ca.Reset();
                                     this.mH5qcSl47h = true;
                                 }
 
@@ -132,26 +131,31 @@ namespace VisioForge.Controls.MediaPlayer
                     }
 
                     // Only the first face seeds the tracker. Listeners still get every rectangle,
-                    // in 160x120 coordinates.
+                    // in frame coordinates.
                     System.Drawing.Rectangle r2 = array[0];
                     this.L0vqgny8ca.Reset();
 
+                    // Builds a 1x1 rectangle at the face centre, scaled to full size, then
+                    // widens it by 20% of the face width and 40% of its height on each side.
+                    // For r2 = (40,30,20,20) at scale 4, this gives (184,128,33,65).
+                    System.Drawing.Rectangle r = new System.Drawing.Rectangle((int)((r2.X + (float)r2.Width / 2f) * scale), (int)((r2.Y + (float)r2.Height / 2f) * scale2), 1, 1);
+                    r.Inflate((int)(0.2f * (float)r2.Width * scale), (int)(0.4f * (float)r2.Height * scale2));
+                    this.L0vqgny8ca.SearchWindow = r;
+                    this.L0vqgny8ca.ProcessFrame(unmanagedImage);
+
                     if (Face_Tracking.Highlight)
                     {
-                        // Builds a 1x1 rectangle at the face centre, scaled to full size, then
-                        // widens it by 20% of the face width and 40% of its height on each side.
-                        // For r2 = (40,30,20,20) at scale 4, this gives (184,128,33,65).
-                        System.Drawing.Rectangle r = new System.Drawing.Rectangle((int)((r2.X + (float)r2.Width / 2f) * scale), (int)((r2.Y + (float)r2.Height / 2f) * scale2), 1, 1);
-                        r.Inflate((int)(0.2f * (float)r2.Width * scale), (int)(0.4f * (float)r2.Height * scale2));
-                        this.L0vqgny8ca.SearchWindow = r;
-                        this.L0vqgny8ca.ProcessFrame(unmanagedImage);
-
                         Accord.Imaging.Filters.RectanglesMarker rectanglesMarker = new Accord.Imaging.Filters.RectanglesMarker(new System.Drawing.Rectangle[] { r });
                         rectanglesMarker.ApplyInPlace(unmanagedImage);
                     }
 
                     if (this.ToWT2w2ZHr != null)
                     {
+                        for (int i = 0; i < array.Length; i++)
+                        {
+                            array[i] = new System.Drawing.Rectangle((int)(array[i].X * scale), (int)(array[i].Y * scale2), (int)(array[i].Width * scale), (int)(array[i].Height * scale2));
+                        }
+
                         this.ToWT2w2ZHr(this,
                             new AFFaceDetectionEventArgs(array, buffer, bufferLen, width, height, pixelFormat, (long)timeStamp.TotalMilliseconds,
                                 (long)timeStamp.TotalMilliseconds, ref flag));

@@ -179,9 +179,9 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         this.camshiftTracker.ProcessFrame(image);
                         var tracked = this.camshiftTracker.TrackingObject;
-                        this.camshiftTracker.Reset();
                         if (tracked.IsEmpty)
                         {
+                            this.camshiftTracker.Reset();
                             this.faceTrackingDetecting = true;
                         }
 
@@ -210,16 +210,21 @@ namespace VisioForge.Controls.VideoCapture
                         return;
                     }
 
-                    // Only the first face seeds the tracker; the handlers get every rectangle, in 160x120 units.
+                    // Only the first face seeds the tracker; the handlers get every rectangle, in frame units.
                     Rectangle face = faces[0];
                     this.camshiftTracker.Reset();
+                    var window = new Rectangle((int)((face.X + (face.Width / 2f)) * scaleX), (int)((face.Y + (face.Height / 2f)) * scaleY), 1, 1);
+                    window.Inflate((int)(0.2f * face.Width * scaleX), (int)(0.4f * face.Height * scaleY));
+                    this.camshiftTracker.SearchWindow = window;
+                    this.camshiftTracker.ProcessFrame(frame);
                     if (settings.Highlight)
                     {
-                        var window = new Rectangle((int)((face.X + (face.Width / 2f)) * scaleX), (int)((face.Y + (face.Height / 2f)) * scaleY), 1, 1);
-                        window.Inflate((int)(0.2f * face.Width * scaleX), (int)(0.4f * face.Height * scaleY));
-                        this.camshiftTracker.SearchWindow = window;
-                        this.camshiftTracker.ProcessFrame(frame);
                         new Accord.Imaging.Filters.RectanglesMarker(new[] { window }).ApplyInPlace(frame);
+                    }
+
+                    for (int i = 0; i < faces.Length; i++)
+                    {
+                        faces[i] = new Rectangle((int)(faces[i].X * scaleX), (int)(faces[i].Y * scaleY), (int)(faces[i].Width * scaleX), (int)(faces[i].Height * scaleY));
                     }
 
                     this.onAFFaceDetected?.Invoke(this, new AFFaceDetectionEventArgs(faces, buffer, bufferLen, width, height, pixelFormat, time, time, ref cancel));
