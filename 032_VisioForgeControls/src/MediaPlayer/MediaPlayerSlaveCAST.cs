@@ -248,6 +248,8 @@ namespace VisioForge.Controls.MediaPlayer
                     effect.ImageLogo.Update = false;
                     if (bitmap != null)
                     {
+                        Marshal.FreeCoTaskMem(effect.ImageLogo.Bitmap);
+                        effect.ImageLogo.Bitmap = IntPtr.Zero;
                         effect.ImageLogo.BitmapWidth = bitmap.Width;
                         effect.ImageLogo.BitmapHeight = bitmap.Height;
 
