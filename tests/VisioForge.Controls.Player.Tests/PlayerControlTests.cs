@@ -125,6 +125,32 @@ public class PlayerControlTests : IDisposable
     }
 
     [Fact]
+    public void Play_WithTheSampleGrabber_AFrameBufferHandlersEdit_ReachesTheBitmapHandler_WhenItSetsUpdateData()
+    {
+        player.Video_Sample_Grabber_UseForVideoEffects = true;
+        Color top = Color.Empty;
+        player.OnVideoFrameBuffer += (s, e) =>
+        {
+            var white = new byte[e.Frame.DataSize];
+            for (int i = 0; i < white.Length; i++)
+            {
+                white[i] = 255;
+            }
+
+            System.Runtime.InteropServices.Marshal.Copy(white, 0, e.Frame.Data, white.Length);
+            e.UpdateData = true;
+        };
+        player.OnVideoFrameBitmap += (s, e) => top = e.Frame.GetPixel(140, 10);
+        player.FilenamesOrURL = new List<string> { Media.Make(Path.Combine(dir, "clip.avi"), 1) };
+
+        Assert.True(player.Play());
+        Assert.True(Media.WaitFor(() => stops.Count > 0, 3000));
+
+        // The clip is red there; the handler painted the whole frame white.
+        Assert.True(top.R > 200 && top.G > 200 && top.B > 200, "top " + top);
+    }
+
+    [Fact]
     public void Play_AVariableRateFile_HandsEachFrameWithTheTimeOfItsPictureInTheFile()
     {
         // testsrc (a seconds counter and a scrolling band) at 25 frames a second with the frames of 1-1.8 s left out:
