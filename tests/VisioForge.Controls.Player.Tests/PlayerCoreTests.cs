@@ -170,6 +170,20 @@ public class PlayerCoreTests : IDisposable
     }
 
     [Fact]
+    public void ReversePlayback_PreviousFrame_WhilePlaying_PausesThePlayer()
+    {
+        core.ReversePlayback_Enabled = true;
+        core.Video_Sample_Grabber_UseForVideoEffects = true;
+        PlayClip();
+        System.Threading.Thread.Sleep(500);
+
+        core.ReversePlayback_PreviousFrame();
+
+        Assert.Equal(VFMediaPlayerStatus.Pause, core.Status);
+        Assert.DoesNotContain(errors, m => m.Contains("reverse playback"));
+    }
+
+    [Fact]
     public void Play_WithALicenceKeyThatFailsItsCheck_DoesNotStart()
     {
         core.SetLicenseKey("not-a-key", "user", "user@example.org");
