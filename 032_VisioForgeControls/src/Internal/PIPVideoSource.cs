@@ -732,8 +732,8 @@ namespace VisioForge.Controls.Internal
                         }
                         else
                         {
-                            // If no input matches the related name, inpin keeps the first route's
-                            // input index, so the related output is routed to that same input.
+                            // If no input matches the related name, the method returns false.
+                            inpin = -1;
                             int related = 0;
                             while (related < this.VideoCrossBarItems.Count)
                             {
@@ -743,6 +743,11 @@ namespace VisioForge.Controls.Internal
                                     break;
                                 }
                                 related++;
+                            }
+
+                            if (inpin == -1)
+                            {
+                                return false;
                             }
 
                             this.AudioCrossBarItems[outpin].RoutedTo = inpin;
