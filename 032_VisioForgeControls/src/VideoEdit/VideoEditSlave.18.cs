@@ -280,32 +280,32 @@ namespace VisioForge.Controls.VideoEdit
 
             if (this.AsqJwWfNie != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 0, this.AsqJwWfNie);
+                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 2, this.AsqJwWfNie);
             }
 
             if (this.iMTJnDCCXX != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 0, this.iMTJnDCCXX);
+                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 3, this.iMTJnDCCXX);
             }
 
             if (this.gwtJyhbAdJ != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 0, this.gwtJyhbAdJ);
+                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 4, this.gwtJyhbAdJ);
             }
 
             if (this.N0NJo6Tn9o != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 0, this.N0NJo6Tn9o);
+                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 5, this.N0NJo6Tn9o);
             }
 
             if (this.t2BJtvFhkI != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 0, this.t2BJtvFhkI);
+                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 6, this.t2BJtvFhkI);
             }
 
             if (this.K38JiA4kjA != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 0, this.K38JiA4kjA);
+                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 7, this.K38JiA4kjA);
             }
 
             // The graph is optimized only after every available audio pin has been connected.
