@@ -153,37 +153,10 @@ namespace VisioForge.Controls.VideoEdit
                     return null;
                 }
 
-                // NJx4qIOe6 is a cached bitmap that is reused across calls. It is only recreated
-                // when the frame size changes.
-                if ((NJx4qIOe6 == null) || (NJx4qIOe6.Width != GYaFHN9oL) || (NJx4qIOe6.Height != ui5ttCWCJ))
-                {
-                    if (NJx4qIOe6 != null)
-                    {
-                        NJx4qIOe6.Dispose();
-                        NJx4qIOe6 = null;
-                    }
-
-                    NJx4qIOe6 = new Bitmap(GYaFHN9oL, ui5ttCWCJ, xX8bpI7KJ);
-                }
-
-                // This second check also catches a change of pixel format at the same size.
-                if ((NJx4qIOe6.Width != GYaFHN9oL) || (NJx4qIOe6.Height != ui5ttCWCJ) || (NJx4qIOe6.PixelFormat != xX8bpI7KJ))
-                {
-                    if (NJx4qIOe6 != null)
-                    {
-                        NJx4qIOe6.Dispose();
-                        NJx4qIOe6 = null;
-                    }
-
-                    NJx4qIOe6 = new Bitmap(GYaFHN9oL, ui5ttCWCJ, xX8bpI7KJ);
-                }
-
-                ImageHelper.ByteArrayToBitmap(TP0oe2Dnf, GYaFHN9oL, ui5ttCWCJ, xX8bpI7KJ, ref NJx4qIOe6, false);
-
-                // The caller receives the cached bitmap itself, not a copy. The next call
-                // overwrites its pixels and may dispose it, so callers must not dispose it or keep
-                // it.
-                frame = NJx4qIOe6;
+                // The returned bitmap is a new instance owned by the caller, so neither a later
+                // call nor the frame callback, which reuses NJx4qIOe6, disposes or overwrites it.
+                frame = new Bitmap(GYaFHN9oL, ui5ttCWCJ, xX8bpI7KJ);
+                ImageHelper.ByteArrayToBitmap(TP0oe2Dnf, GYaFHN9oL, ui5ttCWCJ, xX8bpI7KJ, ref frame, false);
             }
             catch (Exception ex)
             {
