@@ -89,6 +89,24 @@ public class FFMPEGEditTests : IDisposable
     }
 
     [Fact]
+    public void Start_Again_WithAnAudioEffect_ConvertsWithTheSameFilterAgain()
+    {
+        string wav = Path.Combine(dir, "tone.wav"), mp3 = Path.Combine(dir, "tone.mp3");
+        WriteTone(wav, 44100, 1);
+        var editor = NewEditor(mp3, wav);
+        editor.Profile = VFFFMPEGSDKProfile.pfCustom;
+        editor.Output_Audio_Encoder = VFFFMPEGSDKAudioEncoder.MP3;
+        editor.Audio_Effects_Add_Volume(2);
+
+        Run(editor);
+        File.Delete(mp3);
+        Run(editor);
+
+        Assert.Empty(errors);
+        Assert.Contains("codec_name=mp3", Probe(mp3, "-show_entries stream=codec_name"));
+    }
+
+    [Fact]
     public void Start_KeyOfTheWrongFormat_IsRefusedAndTheUnregisteredMarkIsOnTheFrames()
     {
         string clip = Path.Combine(dir, "white.avi"), mp4 = Path.Combine(dir, "white.mp4");
