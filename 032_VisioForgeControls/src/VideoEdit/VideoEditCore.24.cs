@@ -237,8 +237,7 @@ namespace VisioForge.Controls.VideoEdit
 
         private void AddAVIOutputAudio()
         {
-            // Every non-null audio source is connected. Only WFB3M9DWCC uses input 1; the others
-            // all use input 0.
+            // Every non-null audio source is connected, each to its own encoder input.
             if (ldy3aGbYD3 != null)
                 tSp3hvqSMq.ConnectAudioInX(YZW3gJZeFH, 0, ldy3aGbYD3);
 
@@ -246,10 +245,10 @@ namespace VisioForge.Controls.VideoEdit
                 tSp3hvqSMq.ConnectAudioInX(YZW3gJZeFH, 1, WFB3M9DWCC);
 
             if (gTV3H7k2Ss != null)
-                tSp3hvqSMq.ConnectAudioInX(YZW3gJZeFH, 0, gTV3H7k2Ss);
+                tSp3hvqSMq.ConnectAudioInX(YZW3gJZeFH, 2, gTV3H7k2Ss);
 
             if (WnA39mU4hf != null)
-                tSp3hvqSMq.ConnectAudioInX(YZW3gJZeFH, 0, WnA39mU4hf);
+                tSp3hvqSMq.ConnectAudioInX(YZW3gJZeFH, 3, WnA39mU4hf);
 
             // Build runs after all audio inputs are connected.
             tSp3hvqSMq.Build(YZW3gJZeFH);
