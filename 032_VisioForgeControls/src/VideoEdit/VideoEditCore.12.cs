@@ -291,13 +291,15 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            // The audio pin is released only after a successful connection. Nulling it marks it as
-            // consumed.
+            // The audio pin is released only after a successful connection and replaced with output
+            // pin 2 of fXt3N5a82y, so AddAudioOutput still finds an audio pin.
             if (ldy3aGbYD3 != null)
             {
                 Marshal.ReleaseComObject(ldy3aGbYD3);
                 ldy3aGbYD3 = null;
             }
+
+            fXt3N5a82y.GetOutPin(2, out ldy3aGbYD3);
         }
     }
 }

@@ -76,6 +76,8 @@ namespace VisioForge.Controls.VideoEdit
                     Marshal.ReleaseComObject(ldy3aGbYD3);
                     ldy3aGbYD3 = null;
                 }
+
+                fXt3N5a82y.GetOutPin(2, out ldy3aGbYD3);
             }
 
             Hm0K3qDv39.Build(YZW3gJZeFH);
@@ -188,6 +190,8 @@ namespace VisioForge.Controls.VideoEdit
                 Marshal.ReleaseComObject(ldy3aGbYD3);
                 ldy3aGbYD3 = null;
             }
+
+            fXt3N5a82y.GetOutPin(2, out ldy3aGbYD3);
         }
 
         private void AddNetworkStreamingSW()
@@ -232,6 +236,8 @@ namespace VisioForge.Controls.VideoEdit
                     Marshal.ReleaseComObject(ldy3aGbYD3);
                     ldy3aGbYD3 = null;
                 }
+
+                fXt3N5a82y.GetOutPin(2, out ldy3aGbYD3);
             }
         }
 
