@@ -19,7 +19,7 @@ namespace VisioForge.MediaFramework.Classes
         private void InitMuxer(IFilterGraph2 sharedFilterGraph)
         {
             // Encryption takes precedence over network streaming: when both are enabled the
-            // encryptor is chosen, and the later early return still skips setting the output file.
+            // encryptor is chosen, and its file writer gets the output file below.
             if (Encryption_Enabled)
             {
                 // A non-default encryption mode selects the v9 encryptor; the default mode falls
@@ -83,7 +83,7 @@ namespace VisioForge.MediaFramework.Classes
 
             // Network sinks take no file name: once the sink is chosen, no file is set, even if
             // Filename holds a value.
-            if (NetworkStreaming_Enabled)
+            if (NetworkStreaming_Enabled && !Encryption_Enabled)
             {
                 return;
             }
