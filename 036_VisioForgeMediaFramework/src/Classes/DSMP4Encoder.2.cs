@@ -138,19 +138,15 @@ namespace VisioForge.MediaFramework.Classes
                 }
 
                 // In bridge mode the encoder takes the pin directly, with no colour conversion and
-                // without InitVideoEncoder being called.
+                // without InitVideoEncoder being called. The pin is released in the finally block.
                 if (this.UseBridge) // work with any containers
                 {
                     int hr = ((DSSimpleBaseFilter)dsVideoEncoder).ConnectIn(filterGraph, outputPin, false, false, null);
                     if (hr == 0)
                     {
-                        Marshal.ReleaseComObject(outputPin);
                         return 0;
                     }
 
-                    // The pin is also released in the finally block, so it is handed to
-                    // RemComObject a second time there.
-                    RemComObject(outputPin);
                     Logger?.Error("Unable to connect H264 video encoder.");
                     return hr;
                 }
