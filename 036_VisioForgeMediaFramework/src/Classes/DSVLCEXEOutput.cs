@@ -359,12 +359,12 @@ namespace VisioForge.MediaFramework.Classes
                         _logger?.Error("FFMPEG: HEVC quantizer can't be > 51 for 8 bit and 63 for 10 bit, quantizer set to 28.");
                     }
 
-                    // crf is passed through -x265-params. The maxrate below adds a second
-                    // -x265-params option rather than joining the first.
+                    // crf is passed through -x265-params. The maxrate below is a separate
+                    // -maxrate option.
                     sOut += " -x265-params crf=" + VideoH264Quantizer;
 
                     if (VideoH264Mode == X264Mode.Quality && VideoMaxRate > 50)
-                        sOut += " -x265-params maxrate=" + VideoMaxRate.ToString() + "k";
+                        sOut += " -maxrate " + VideoMaxRate.ToString() + "k";
 
                     break;
 
@@ -1079,9 +1079,10 @@ namespace VisioForge.MediaFramework.Classes
                     sOut += " -acodec pcm_alaw";
                     sOut += BuildAudioFormatParams();
                     break;
-                // Both float32 byte orders emit pcm_f32le, and likewise both planar s16 variants
-                // further down emit pcm_s16le_planar.
                 case AudioEncoder.pcm_f32be:
+                    sOut += " -acodec pcm_f32be";
+                    sOut += BuildAudioFormatParams();
+                    break;
                 case AudioEncoder.pcm_f32le:
                     sOut += " -acodec pcm_f32le";
                     sOut += BuildAudioFormatParams();
@@ -1103,6 +1104,9 @@ namespace VisioForge.MediaFramework.Classes
                     sOut += BuildAudioFormatParams();
                     break;
                 case AudioEncoder.pcm_s16be_planar:
+                    sOut += " -acodec pcm_s16be_planar";
+                    sOut += BuildAudioFormatParams();
+                    break;
                 case AudioEncoder.pcm_s16le_planar:
                     sOut += " -acodec pcm_s16le_planar";
                     sOut += BuildAudioFormatParams();
