@@ -338,4 +338,37 @@ public class MediaFrameworkTests
         Assert.Equal(0, unknown.sampleSize);
         Assert.Throws<ArgumentOutOfRangeException>(() => VisioForge.MediaFramework.Decklink.DecklinkVideoFormatsLibrary.GetFormat10bitRGB((VisioForge.Shared.Decklink.SDK._BMDDisplayMode)0x7A7A7A7A));
     }
+
+    private class FFMPEGEXECommandLine : DSFFMPEGEXEOutputBase
+    {
+        public FFMPEGEXECommandLine(VisioForge.Types.FFMPEGEXE.BaseVideoSettings video)
+            : base(null)
+        {
+            Settings = new VisioForge.Types.OutputFormat.VFFFMPEGEXEOutput { Video = video };
+        }
+
+        public string VideoParams => BuildVideoCodecParams();
+    }
+
+    [Fact]
+    public void FFMPEGEXE_VP8InQualityMode_GivesVideoOptionsTheConverterRuns()
+    {
+        var video = new VisioForge.Types.FFMPEGEXE.BaseVideoSettings { Encoder = VisioForge.Types.FFMPEGEXE.VideoEncoder.libvpx, BasicMode = VisioForge.Types.FFMPEGEXE.VideoMode.Quality, Quality = 30 };
+        string file = Path.Combine(Path.GetTempPath(), "vf-vp8-" + Guid.NewGuid().ToString("N") + ".webm");
+        var info = new System.Diagnostics.ProcessStartInfo("ffmpeg", "-v error -f lavfi -i testsrc=size=160x120:rate=10:d=1" + new FFMPEGEXECommandLine(video).VideoParams + " \"" + file + "\"") { UseShellExecute = false };
+        try
+        {
+            using (var ffmpeg = System.Diagnostics.Process.Start(info))
+            {
+                ffmpeg.WaitForExit();
+                Assert.Equal(0, ffmpeg.ExitCode);
+            }
+
+            Assert.True(new FileInfo(file).Length > 0);
+        }
+        finally
+        {
+            File.Delete(file);
+        }
+    }
 }
