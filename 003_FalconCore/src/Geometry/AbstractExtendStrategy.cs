@@ -18,6 +18,10 @@ namespace Falcon.Core.Geometry
         public ExtendResult Extend()
         {
             ExtendImplResult result = ExtendImpl();
+            if (result == null)
+            {
+                return new ExtendResult { Sucess = false, FailureReason = "Lines do not intersect so cannot be extended" };
+            }
             var line1 = result.Entity1 as Line;
             var line2 = result.Entity2 as Line;
             var arc1 = result.Entity1 as Arc;
@@ -85,7 +89,7 @@ namespace Falcon.Core.Geometry
                 }
                 else
                 {
-                    eyeshotEntity = new Arc(eyeshotEntity.EndPoint, ((Arc) eyeshotEntity).MidPoint, intersection);
+                    eyeshotEntity = new Arc(eyeshotEntity.StartPoint, ((Arc) eyeshotEntity).MidPoint, intersection);
                 }
             }
             return eyeshotEntity.CurveToCADEntity().ToEyeshotEntity() as ICurve;
@@ -105,8 +109,8 @@ namespace Falcon.Core.Geometry
                 throw new Exception("Arcs do not intersect so cannot be extended");
             }
             //Normalize the points
-            intersect1.NormalizePoint();
-            intersect2.NormalizePoint();
+            if (intersect1 != null) intersect1.NormalizePoint();
+            if (intersect2 != null) intersect2.NormalizePoint();
 
             //Pick the intersection that needs the least total movement of both curves
             Point3D intersect = intersect1;
