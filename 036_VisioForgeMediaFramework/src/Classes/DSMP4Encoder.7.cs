@@ -44,7 +44,7 @@ namespace VisioForge.MediaFramework.Classes
                     intf.SetProfile(NVEncProfiles.H264_High);
                     break;
                 case VisioForge.Types.VFNVENCVideoEncoderProfile.H264Main_444:
-                    intf.SetProfile(NVEncProfiles.HEVC_Main);
+                    intf.SetProfile(NVEncProfiles.H264_High444);
                     break;
                 case VisioForge.Types.VFNVENCVideoEncoderProfile.H264Progressive_High:
                     intf.SetProfile(NVEncProfiles.H264_Progressive_High);
