@@ -601,10 +601,12 @@ namespace VisioForge.MediaFramework.Classes
 
             PinHelper.GetPinAudioInfo(outputPin, out var waveFormat);
 
-            // Unlike ConnectAudioIn, waveFormat is not checked for null here, so a pin whose audio
-            // format cannot be read fails at this line; the channel count is also overwritten by
-            // each stream connected.
-            audioChannels = waveFormat.nChannels;
+            // As in ConnectAudioIn, when the pin format cannot be read audioChannels keeps its
+            // earlier value; otherwise the channel count is overwritten by each stream connected.
+            if (waveFormat != null)
+            {
+                audioChannels = waveFormat.nChannels;
+            }
 
             // Audio_Use_LAME picks the encoder family for every stream; AAC and LAME encoders are
             // never mixed within one call.
@@ -703,7 +705,8 @@ namespace VisioForge.MediaFramework.Classes
 
             // A failed connection is only logged and does not stop the method, so the pins fetched
             // above are still released below either way.
-            if (filterGraph.Connect(dsInMP4Input, dInSrc) != 0)
+            int hr = filterGraph.Connect(dsInMP4Input, dInSrc);
+            if (hr != 0)
             {
                 var l = Logger;
                 l?.Error("Unable to connect mux filter to audio encoder. (Multiple)");
@@ -723,10 +726,8 @@ namespace VisioForge.MediaFramework.Classes
                 dsInMP4Input = null;
             }
 
-            // Always returns -1, even when the mux connection succeeds, so callers cannot tell
-            // success from the early failure returns by this value alone; only the logged error
-            // marks a failed connect.
-            return -1;
+            // Returns 0 when the mux connection succeeds and -1 when it fails.
+            return hr == 0 ? 0 : -1;
         }
     }
 }
