@@ -555,6 +555,12 @@ namespace VisioForge.MediaFramework.Classes
                 {
                     _audioBuffer = ArrayHelper.ConcatArrays(_audioBuffer, buffer);
                 }
+                else
+                {
+                    // not enough queued audio: output silence, the queued audio waits for the next buffer
+                    Win32API.MemSet(e.Buffer, 0, e.BufferLen);
+                    return;
+                }
             }
 
             Marshal.Copy(_audioBuffer, 0, e.Buffer, srcLen);
