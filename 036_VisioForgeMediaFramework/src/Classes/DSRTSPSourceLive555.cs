@@ -606,12 +606,8 @@ namespace VisioForge.MediaFramework.Classes
             if (this._mediaControl != null)
             {
                 // The private graph is started here once everything is connected, and its media
-                // control reference is dropped afterwards, so Clear has no control object to call
-                // Stop on for this graph.
+                // control reference is kept so Clear can stop this graph.
                 this._mediaControl.Run();
-
-                Marshal.ReleaseComObject(this._mediaControl);
-                this._mediaControl = null;
             }
         }
         
@@ -780,8 +776,8 @@ namespace VisioForge.MediaFramework.Classes
         public IPin GetFreePinByMediaType(PinDirection pinDirection, Guid guid)
         {
             // Callers get pins from the filter that actually sits in their graph: the camera
-            // itself in shared mode, or the bridge sources in independent mode.
-            if (!this.IndependentGraph)
+            // itself in shared or direct mode, or the bridge sources in independent mode.
+            if (!this.IndependentGraph || this.DirectCapture)
             {
                 // use source filter pins directly
 
