@@ -742,6 +742,12 @@ namespace VisioForge.MediaFramework.Classes
                 {
                     _audioBuffer = ArrayHelper.ConcatArrays(_audioBuffer, buffer2);
                 }
+                else
+                {
+                    Win32API.MemSet(e.Buffer, 0, e.BufferLen);
+
+                    return;
+                }
             }
 
             Marshal.Copy(_audioBuffer, 0, e.Buffer, size);
