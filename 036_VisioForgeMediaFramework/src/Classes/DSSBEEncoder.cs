@@ -307,7 +307,8 @@ namespace VisioForge.MediaFramework.Classes
 
         private void OpenRegKey()
         {
-            RegOpenKeyEx(rootKeyHandle, regKeyName, 0, RegAccess.KEY_QUERY_VALUE, out regKeyHandle);
+            // 0x20006 is the Win32 KEY_WRITE access mask.
+            RegOpenKeyEx(rootKeyHandle, regKeyName, 0, RegAccess.KEY_QUERY_VALUE | (RegAccess)0x20006, out regKeyHandle);
         }
 
         private void CloseRegKey()
