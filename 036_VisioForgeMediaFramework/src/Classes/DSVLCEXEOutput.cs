@@ -1284,9 +1284,9 @@ namespace VisioForge.MediaFramework.Classes
                 dsaudioDevice = "VisioForge Network Streamer Audio Source";
             }
 
-            // The dshow input is added only when video is enabled. With audio alone, no input
-            // device args are emitted and the audio device name goes unused.
-            if (!string.IsNullOrEmpty(dsvideoDevice))
+            // The dshow input is added when video or audio is enabled. With audio alone, the
+            // video device is set to none so that only the audio device is captured.
+            if (!string.IsNullOrEmpty(dsvideoDevice) || !string.IsNullOrEmpty(dsaudioDevice))
             {
                 string dsvideoSize = string.Empty;
 
@@ -1295,7 +1295,7 @@ namespace VisioForge.MediaFramework.Classes
                 if (VideoInWidth > 0 && VideoInHeight > 0)
                     dsvideoSize = string.Format(" --dshow-size=\"{0}x{1}\"", VideoInWidth, VideoInHeight);
 
-                sArgsVLC += " --dshow-vdev=\"" + dsvideoDevice + "\"" + dsvideoSize;
+                sArgsVLC += " --dshow-vdev=\"" + (string.IsNullOrEmpty(dsvideoDevice) ? "none" : dsvideoDevice) + "\"" + dsvideoSize;
 
                 if (!string.IsNullOrEmpty(dsaudioDevice))
                     sArgsVLC += " --dshow-adev=\"" + dsaudioDevice + "\"";
@@ -1303,11 +1303,12 @@ namespace VisioForge.MediaFramework.Classes
                 sArgsVLC += " --live-caching=\"300\" \"dshow://\"";
             }
 
-            // The transcode and livehttp sout chain is appended to CustomAllFFMPEGArgs on every
-            // call, so the property is never empty after this line. As a result the else branch
-            // always runs, and the codec, custom-argument and muxer builders below are bypassed.
-            // Calling Build twice appends the chain a second time onto the value already held.
-            CustomAllFFMPEGArgs += @" --sout=""#transcode{width=320,height=240,fps=25,vcodec=h264,vb=256,venc=x264{aud,profile=baseline,level=30,keyint=30,ref=1},acodec=mp3,ab=96}:std{access=livehttp{seglen=10,delsegs=true,numsegs=5,index=C:\inetpub\wwwroot\streaming\mystream.m3u8,index-url=http://localhost/streaming/mystream-########.ts},mux=ts{use-key-frames},dst=C:\inetpub\wwwroot\streaming\mystream-########.ts}""";
+            // The codec and muxer builders below write ffmpeg options, which the player does not
+            // take, so with no custom arguments the fixed transcode and livehttp sout chain is used
+            // as the custom arguments. Custom arguments are used as given, and a repeated Build
+            // keeps the chain once. The output files are not passed to the player.
+            if (string.IsNullOrEmpty(CustomAllFFMPEGArgs))
+                CustomAllFFMPEGArgs += @" --sout=""#transcode{width=320,height=240,fps=25,vcodec=h264,vb=256,venc=x264{aud,profile=baseline,level=30,keyint=30,ref=1},acodec=mp3,ab=96}:std{access=livehttp{seglen=10,delsegs=true,numsegs=5,index=C:\inetpub\wwwroot\streaming\mystream.m3u8,index-url=http://localhost/streaming/mystream-########.ts},mux=ts{use-key-frames},dst=C:\inetpub\wwwroot\streaming\mystream-########.ts}""";
 
             // Only reached with an empty CustomAllFFMPEGArgs; then the video codec args come
             // first, then the audio codec args, then the common args, and the muxer/file pairs
