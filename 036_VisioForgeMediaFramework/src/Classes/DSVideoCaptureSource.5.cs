@@ -103,10 +103,9 @@ namespace VisioForge.MediaFramework.Classes
                 }
             }
 
-            // Ordinal comparison of the upper-cased name: the branch is taken when the name sorts
-            // at or after "FV TOUCHCAM N1", not only when it is equal to it. Names that sort
-            // earlier use the MPEG demultiplexer branch.
-            if (string.Compare(this.Name.ToUpper(), "FV TOUCHCAM N1", StringComparison.Ordinal) != -1)
+            // Ordinal comparison of the upper-cased name: the branch is taken only when the name
+            // is equal to "FV TOUCHCAM N1". Other names use the MPEG demultiplexer branch.
+            if (string.Compare(this.Name.ToUpper(), "FV TOUCHCAM N1", StringComparison.Ordinal) == 0)
             {
                 // for external FaceVision mpeg demuxers
                 this.HDLEVWVyyZe = new DSBaseFilter();
@@ -152,6 +151,8 @@ namespace VisioForge.MediaFramework.Classes
                 // The source's reported size is overwritten with a fixed 1280×720 frame.
                 this.iAsEVl44LkA = 1280; // frame size for FaceVision
                 this.EfQEV6mJO9y = 720; // frame size for FaceVision
+
+                return true;
             }
             else
             {
@@ -201,8 +202,8 @@ namespace VisioForge.MediaFramework.Classes
                 }
             }
 
-            // This runs after either branch. A failed connection is logged only, and the build
-            // still goes on to create and map the demultiplexer outputs.
+            // This runs after the MPEG demultiplexer branch. A failed connection is logged only,
+            // and the build still goes on to create and map the demultiplexer outputs.
             if (this.W51EV31txAS.ConnectDirectIn(fBuilder, this.QfSEqiVk6ZD) != 0)
             {
                 NLog.Logger logger = SNvEqjCDNon;
@@ -244,8 +245,7 @@ namespace VisioForge.MediaFramework.Classes
 
             MPEG2VideoInfo vidInfo;
 
-            // These values replace any frame size set earlier in the build, including the
-            // FaceVision size.
+            // These values replace any frame size set earlier in the build.
             this.iAsEVl44LkA = 1440;
             this.EfQEV6mJO9y = 1080;
 
@@ -305,9 +305,9 @@ namespace VisioForge.MediaFramework.Classes
                     videoOutType.subType = MediaSubType.Mpeg2Video;
                     videoOutType.formatType = FormatType.Mpeg2Video;
 
-                    // Only sizeof(VideoInfoHeader2) is set and allocated here, not
-                    // sizeof(MPEG2VideoInfo). The vidInfo write below fills this same block.
-                    int videoHDRSize = Marshal.SizeOf(typeof(VideoInfoHeader2));
+                    // sizeof(MPEG2VideoInfo) is set and allocated here. The vidInfo write below
+                    // fills this same block.
+                    int videoHDRSize = Marshal.SizeOf(typeof(MPEG2VideoInfo));
                     videoOutType.formatSize = videoHDRSize;
                     videoOutType.formatPtr = Marshal.AllocCoTaskMem(videoOutType.formatSize);
 
@@ -546,9 +546,9 @@ namespace VisioForge.MediaFramework.Classes
                     }
 
                     // The audio pin is replaced by the decoder output only when this test shows
-                    // the demultiplexer pin as not connected. A connected pin stays as the audio
+                    // the demultiplexer pin as connected. An unconnected pin stays as the audio
                     // output.
-                    if (!PinHelper.PinConnected(this.S0eEqq0lL3a))
+                    if (PinHelper.PinConnected(this.S0eEqq0lL3a))
                     {
                         this.S0eEqq0lL3a = null;
                         this.S0eEqq0lL3a = this.ybiEVuxQlZ7.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
