@@ -118,8 +118,11 @@ namespace VisioForge.MediaFramework.Classes
                 if (audioPin == null)
                     audioPin = VisioForge.Shared.Helpers.FilterHelper.GetFreePin(eimEVPgc4vw.Filter, PinDirection.Output);
 
-                xrqEVkaNUmi.ConnectIn(filterGraph, audioPin);
-                Marshal.ReleaseComObject(audioPin);
+                if (audioPin != null)
+                {
+                    xrqEVkaNUmi.ConnectIn(filterGraph, audioPin);
+                    Marshal.ReleaseComObject(audioPin);
+                }
                 xrqEVkaNUmi.GetOut(out S0eEqq0lL3a);
             }
 
