@@ -414,14 +414,19 @@ namespace VisioForge.MediaFramework.DS
                     // The frame is read straight from the buffer as 24-bit RGB with a stride of
                     // width * 3 and a 40-byte offset past the start of the returned data; this
                     // assumes no row padding, so widths whose byte count is not a multiple of four
-                    // would skew rows. The Bitmap wraps the unmanaged buffer rather than copying
-                    // it, so that memory must stay allocated for as long as the Bitmap is used.
-                    b = new Bitmap(
+                    // would skew rows. The wrapping Bitmap does not own the unmanaged buffer, so
+                    // the pixels are cloned into a separate Bitmap before the buffer is freed.
+                    using (Bitmap frame = new Bitmap(
                         width,
                         height,
                         width * 3,
                         PixelFormat.Format24bppRgb,
-                        (IntPtr) (data + 40));
+                        (IntPtr) (data + 40)))
+                    {
+                        b = frame.Clone(new Rectangle(0, 0, width, height), PixelFormat.Format24bppRgb);
+                    }
+
+                    Marshal.FreeHGlobal(data);
 
                     // The bottom-up DIB rows arrive upside down; rotating 180 degrees and flipping
                     // horizontally amounts to a vertical flip that puts the image upright.
