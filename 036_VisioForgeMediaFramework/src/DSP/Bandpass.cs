@@ -485,7 +485,7 @@ namespace VisioForge.MediaFramework.DSP
                     for (j = 0; j < fChannels; j++)
                     {
                         // 32-bit integer input is divided by 32768 before filtering, and output is
-                        // multiplied by 32768 after rounding.
+                        // multiplied by 32768 before rounding.
                         v_in = ibuffer[(i * fChannels) + j] / 32768.0f;
 
                         if (Separate)
@@ -514,7 +514,7 @@ namespace VisioForge.MediaFramework.DSP
                         v1[2][j] = v0[0][j] - v1[0][j] - v1[1][j];
                         v1[1][j] = wc * v1[2][j] + v1[1][j];
 
-                        ibuffer[(i * fChannels) + j] = DSPUtils.Clip32((long)Math.Round(Convert.ToDouble(v1[2][j])) * 32768);
+                        ibuffer[(i * fChannels) + j] = DSPUtils.Clip32((long)Math.Round(Convert.ToDouble(v1[2][j]) * 32768));
                     }
                 }
             }
