@@ -21,6 +21,11 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
         /// </summary>
         private bool FParamsChanged = false;
 
+        /// <summary>
+        /// One bit per setter that has run; fields never set keep the value read from the effect.
+        /// </summary>
+        private int FSetMask = 0;
+
         private VisioForge.Shared.IDirectSoundFXCompressor fDSCompressor;
 
         public DSCompressor(System.Boolean enabled) : base(enabled)
@@ -132,6 +137,7 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
             else
                 FGain = gain;
             m_Gain = FGain;
+            FSetMask |= 1;
             FParamsChanged = true;
         }
 
@@ -151,6 +157,7 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
             else
                 FAttack = attack;
             m_Attack = FAttack;
+            FSetMask |= 2;
             FParamsChanged = true;
         }
 
@@ -170,6 +177,7 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
             else
                 FRelease = release;
             m_Release = FRelease;
+            FSetMask |= 4;
             FParamsChanged = true;
         }
 
@@ -189,6 +197,7 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
             else
                 FThreshold = threshold;
             m_Threshold = FThreshold;
+            FSetMask |= 8;
             FParamsChanged = true;
         }
 
@@ -208,6 +217,7 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
             else
                 FRatio = ratio;
             m_Ratio = FRatio;
+            FSetMask |= 16;
             FParamsChanged = true;
         }
 
@@ -228,6 +238,7 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
                 FPreDelay = predelay;
 
             m_PreDelay = FPreDelay;
+            FSetMask |= 32;
             FParamsChanged = true;
         }
 
@@ -256,14 +267,14 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
         {
             VisioForge.Shared.DSFXCompressor FParam = new VisioForge.Shared.DSFXCompressor();
             // Reads the current settings first so every field of the struct holds a value from the
-            // effect before the six cached ones overwrite it.
+            // effect before the cached ones that were set overwrite it.
             fDSCompressor.GetAllParameters(out FParam);
-            FParam.Gain = m_Gain;
-            FParam.Attack = m_Attack;
-            FParam.Release = m_Release;
-            FParam.Threshold = m_Threshold;
-            FParam.Ratio = m_Ratio;
-            FParam.Predelay = m_PreDelay;
+            if ((FSetMask & 1) != 0) FParam.Gain = m_Gain;
+            if ((FSetMask & 2) != 0) FParam.Attack = m_Attack;
+            if ((FSetMask & 4) != 0) FParam.Release = m_Release;
+            if ((FSetMask & 8) != 0) FParam.Threshold = m_Threshold;
+            if ((FSetMask & 16) != 0) FParam.Ratio = m_Ratio;
+            if ((FSetMask & 32) != 0) FParam.Predelay = m_PreDelay;
 
             UnmanagedDS.SetParams(fDSCompressor, FParam);
             // Reads the settings back from the effect, so the properties afterwards report what
