@@ -91,6 +91,27 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
                 if (m_dsProcessFX.GetAllParameters(out param) == 0)
                 {
                     UnmanagedDS.SetParams(m_dsProcessFX, param);
+
+                    if (!this.propertyChanged)
+                    {
+                        fGain = param.Gain;
+                        fEdge = param.Edge;
+                    }
+
+                    if (fPostEQCenterFrequency == 0)
+                    {
+                        fPostEQCenterFrequency = param.PostEQCenterFrequency;
+                    }
+
+                    if (fPostEQBandwidth == 0)
+                    {
+                        fPostEQBandwidth = param.PostEQBandwidth;
+                    }
+
+                    if (fPreLowpassCutoff == 0)
+                    {
+                        fPreLowpassCutoff = param.PreLowpassCutoff;
+                    }
                 }
             }
 
