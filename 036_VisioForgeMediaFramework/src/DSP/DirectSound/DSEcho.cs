@@ -295,8 +295,6 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
         /// </summary>
         private void ApplyParameters()
         {
-            iPanDelay = 1;
-
             VisioForge.Shared.DSFXEcho Param = new VisioForge.Shared.DSFXEcho();
             // Starts from the engine's current struct, so members not assigned below keep their
             // engine values.
