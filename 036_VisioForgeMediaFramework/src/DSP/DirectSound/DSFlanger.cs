@@ -113,10 +113,15 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
 			InitDS(fSampleRate, fBits, fChannels, fFloat);
 			flanger = pDMO as IDirectSoundFXFlanger;
 			// Settings made before Init are held here, because the effect object does not exist
-			// until InitDMO.
+			// until InitDMO. Without them the fields take the effect's values, which a later setter
+			// then sends back unchanged beside its own.
 			if (parametersChanged)
 			{
 				ApplyParameters();
+			}
+			else if (flanger != null)
+			{
+				GetParameters();
 			}
 		}
 
