@@ -109,7 +109,10 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
 		{
 			DSFXGargle parameters;
 			gargle.GetAllParameters(out parameters);
-			parameters.RateHz = rateHz;
+			if (rateHz > 0)
+			{
+				parameters.RateHz = rateHz;
+			}
 			parameters.WaveShape = (int)waveShape;
 			UnmanagedDS.SetParams(gargle, parameters);
 			// Reading back keeps RateHz and WaveShape equal to what the effect holds after
