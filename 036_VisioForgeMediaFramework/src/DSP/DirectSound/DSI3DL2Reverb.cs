@@ -22,6 +22,11 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
         /// </summary>
         private bool hasChanged;
 
+        /// <summary>
+        /// Set when Preset is given a value other than the one held; only then is the preset sent.
+        /// </summary>
+        private bool presetChanged;
+
         private int _Room;
 
         /// <summary>
@@ -258,6 +263,10 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
             if (this.hasChanged)
             {
                 this.ApplyParameters();
+            }
+            else if (this.fxInterface != null)
+            {
+                this.GetParameters();
             }
         }
 
@@ -718,6 +727,7 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
 		/// </summary>
 		private void SetPreset(DSI3DL2ReverbPreset preset)
 		{
+			this.presetChanged |= preset != this._Preset;
 			this._Preset = preset;
             this.hasChanged = true;
         }
@@ -759,8 +769,9 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
 
 		/// <summary>
 		/// The struct is first filled from the effect so any field not copied below keeps the
-		/// effect's current value instead of a zeroed default. Parameters go in first, then preset
-		/// and quality. Reading everything back at the end makes the cached fields, and so the
+		/// effect's current value instead of a zeroed default. Parameters go in first, then a newly
+		/// chosen preset, which replaces them, and quality; an unchanged preset is not sent again, so
+		/// the parameters stay. Reading everything back at the end makes the cached fields, and so the
 		/// property getters, show what the effect actually holds after all three writes.
 		/// </summary>
 		private void ApplyParameters()
@@ -780,7 +791,12 @@ namespace VisioForge.MediaFramework.DSP.DirectSound
             data.RoomHF = this._RoomHF;
             data.RoomRolloffFactor = this._RoomRolloffFactor;
             UnmanagedDS.SetParams(this.fxInterface, data);
-            this.fxInterface.SetPreset((int)this._Preset);
+            if (this.presetChanged)
+            {
+                this.fxInterface.SetPreset((int)this._Preset);
+                this.presetChanged = false;
+            }
+
             this.fxInterface.SetQuality(this._Quality);
             // After this read-back the getters report the effect's values, which may differ from
             // what the caller last set.
