@@ -51,10 +51,10 @@ namespace VisioForge.MediaFramework.DSP
             this.mStopVolume = new UInt32[10];
 
             for (int i = 0; i < 10; i++)
-                this.mStartVolume[i] = 10000;
+                this.mStartVolume[i] = 100;
 
             for (int i = 0; i < 10; i++)
-                this.mStopVolume[i] = 10000;
+                this.mStopVolume[i] = 100;
         }
 
         /// <summary>
@@ -212,17 +212,17 @@ namespace VisioForge.MediaFramework.DSP
 
             Time = StopTime - StartTime;
 
-            // This is the fraction of the fade span that has passed, and it is not clamped to
+            // This is the fraction of the fade span that has passed, clamped to
             // 0..1. For example, with a span of 0 to 2000 and a current time of 500, dparam is
             // 0.25, so fading from 0 to 100 gives a level of 25.
-            double dparam = (double)(CurrentTime - StartTime) / (double)Time;
+            double dparam = Time == 0 ? (CurrentTime < StartTime ? 0.0 : 1.0) : Math.Max(0.0, Math.Min(1.0, (double)(CurrentTime - StartTime) / (double)Time));
 
             // This counts whole frames. Bytes past the last full frame are left untouched, so 4098
             // bytes of 16-bit stereo gives 1024 frames and leaves 2 bytes.
             NumOfSamples = Size / (fBits / 8) / fChannels;
             // The fade direction is taken from channel 0 and used for every channel. Each branch
-            // subtracts the smaller volume from the larger, so the UInt32 difference stays
-            // non-negative for a channel that fades the same way as channel 0.
+            // takes the volume difference in signed arithmetic, so a channel that fades the
+            // other way than channel 0 is handled as well.
             UpOrDown = mStopVolume[0] > mStartVolume[0];
 
             SampleBits = this.fBits;
@@ -249,9 +249,9 @@ namespace VisioForge.MediaFramework.DSP
                         // So a level of 100 keeps the sample unchanged and 50 halves it.
                         // Math.Round rounds midpoints to even.
                         if (UpOrDown)
-                            l_coef = (long)(Math.Round((mStopVolume[i] - mStartVolume[i]) * dparam) + mStartVolume[i]) * 100;
+                            l_coef = (long)(Math.Round(((long)mStopVolume[i] - mStartVolume[i]) * dparam) + mStartVolume[i]) * 100;
                         else
-                            l_coef = (long)((mStartVolume[i] - Math.Round((mStartVolume[i] - mStopVolume[i]) * dparam)) * 100);
+                            l_coef = (long)((mStartVolume[i] - Math.Round(((long)mStartVolume[i] - mStopVolume[i]) * dparam)) * 100);
 
                         // 8-bit PCM is unsigned around 128. The offset is removed before scaling
                         // and added back after clipping.
@@ -266,9 +266,9 @@ namespace VisioForge.MediaFramework.DSP
                     for (i = 0; i < fChannels; i++)
                     {
                         if (UpOrDown)
-                            l_coef = (long)(Math.Round((mStopVolume[i] - mStartVolume[i]) * dparam) + mStartVolume[i]) * 100;
+                            l_coef = (long)(Math.Round(((long)mStopVolume[i] - mStartVolume[i]) * dparam) + mStartVolume[i]) * 100;
                         else
-                            l_coef = (long)((mStartVolume[i] - Math.Round((mStartVolume[i] - mStopVolume[i]) * dparam)) * 100);
+                            l_coef = (long)((mStartVolume[i] - Math.Round(((long)mStartVolume[i] - mStopVolume[i]) * dparam)) * 100);
 
                         SamplesPointer16[j * fChannels + i] = DSPUtils.Clip16(SamplesPointer16[j * fChannels + i] * l_coef / 10000.0f);
                     }
@@ -281,9 +281,9 @@ namespace VisioForge.MediaFramework.DSP
                     for (i = 0; i < fChannels; i++)
                     {
                         if (UpOrDown)
-                            l_coef = (long)(Math.Round((mStopVolume[i] - mStartVolume[i]) * dparam) + mStartVolume[i]) * 100;
+                            l_coef = (long)(Math.Round(((long)mStopVolume[i] - mStartVolume[i]) * dparam) + mStartVolume[i]) * 100;
                         else
-                            l_coef = (long)((mStartVolume[i] - Math.Round((mStartVolume[i] - mStopVolume[i]) * dparam)) * 100);
+                            l_coef = (long)((mStartVolume[i] - Math.Round(((long)mStartVolume[i] - mStopVolume[i]) * dparam)) * 100);
 
                         // Samples are widened to 32 bits, scaled with truncating long division,
                         // then clipped to the 24-bit range before packing.
@@ -299,9 +299,9 @@ namespace VisioForge.MediaFramework.DSP
                     for (i = 0; i < fChannels; i++)
                     {
                         if (UpOrDown)
-                            l_coef = (long)(Math.Round((mStopVolume[i] - mStartVolume[i]) * dparam) + mStartVolume[i]) * 100;
+                            l_coef = (long)(Math.Round(((long)mStopVolume[i] - mStartVolume[i]) * dparam) + mStartVolume[i]) * 100;
                         else
-                            l_coef = (long)((mStartVolume[i] - Math.Round((mStartVolume[i] - mStopVolume[i]) * dparam)) * 100);
+                            l_coef = (long)((mStartVolume[i] - Math.Round(((long)mStartVolume[i] - mStopVolume[i]) * dparam)) * 100);
 
                         // The sample is promoted to long by l_coef, so the product cannot overflow
                         // before the division and clipping.
@@ -316,9 +316,9 @@ namespace VisioForge.MediaFramework.DSP
                     for (i = 0; i < fChannels; i++)
                     {
                         if (UpOrDown)
-                            l_coef = (long)(Math.Round((mStopVolume[i] - mStartVolume[i]) * dparam) + mStartVolume[i]) * 100;
+                            l_coef = (long)(Math.Round(((long)mStopVolume[i] - mStartVolume[i]) * dparam) + mStartVolume[i]) * 100;
                         else
-                            l_coef = (long)((mStartVolume[i] - Math.Round((mStartVolume[i] - mStopVolume[i]) * dparam)) * 100);
+                            l_coef = (long)((mStartVolume[i] - Math.Round(((long)mStartVolume[i] - mStopVolume[i]) * dparam)) * 100);
 
                         Coef = l_coef / 10000.0f;
                         // Float samples are not clipped and may leave the -1..1 range.
