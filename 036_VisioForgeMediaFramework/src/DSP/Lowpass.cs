@@ -207,7 +207,7 @@ namespace VisioForge.MediaFramework.DSP
 							{
 								double input = data[i * channels + channel] / 32768d;
 								float output = FilterSample(channel, coefficient, input);
-								data[i * channels + channel] = DSPUtils.Clip32((long)Math.Round(output) * 32768L);
+								data[i * channels + channel] = DSPUtils.Clip32((long)Math.Round(output * 32768d));
 							}
 						}
 					}
