@@ -284,7 +284,7 @@ namespace VisioForge.MediaFramework.DSP
                                     _Ym[0][c] = (float)(_Ym[0][c] + fw0 * _Ym[1][c]);
                                     _Ym[2][c] = (float)(sample - _Ym[0][c] - _Ym[1][c]);
                                     _Ym[1][c] = (float)(fw0 * _Ym[2][c] + _Ym[1][c]);
-                                    buf[i * fChannels + c] = DSPUtils.Clip32((long)Math.Round(this._Ym[1][c]) * 32768);
+                                    buf[i * fChannels + c] = DSPUtils.Clip32((long)Math.Round((double)this._Ym[1][c] * 32768));
                                 }
                             }
                         }
