@@ -99,9 +99,9 @@ namespace VisioForge.MediaFramework.DSP
             if (bufferSize > 0)
             {
                 var requirement = 2048 * (fBits / 8) * fChannels;
-                // This reduces to 10 * requirement whatever bufferSize is. For example, 16-bit
-                // stereo gives requirement 2048 * 2 * 2 = 8192 bytes and newsize 81920.
-                var newsize = (int)(Math.Round(bufferSize * 10.0f / (bufferSize / (float)requirement)));
+                // This is 10 * requirement, or bufferSize when that is larger. For example, 16-bit
+                // stereo gives requirement 2048 * 2 * 2 = 8192 bytes and newsize at least 81920.
+                var newsize = Math.Max(bufferSize, (int)(Math.Round(bufferSize * 10.0f / (bufferSize / (float)requirement))));
                 if (newsize > OutBufferSize)
                 {
                     OutBuffer = ReallocMemory(OutBuffer, OutBufferSize, newsize);
@@ -126,6 +126,8 @@ namespace VisioForge.MediaFramework.DSP
                     // Output is written back over the caller's buffer at sizeOut.
                     MoveMemory(OutBuffer, IntPtr.Add(InBuffer, bufferSize - remaining), (uint) sampleReq);
                     var samples = DoDSP(OutBuffer, sampleReq);
+                    if (samples > bufferSize - sizeOut)
+                        samples = bufferSize - sizeOut;
                     if (samples > 0)
                         MoveMemory(IntPtr.Add(tmpBuf, sizeOut), OutBuffer, (uint) samples);
                     sizeOut += samples;
