@@ -18,7 +18,7 @@ namespace VisioForge.MediaFramework.DXVideoEffects.DX9
         [MethodImpl(MethodImplOptions.NoInlining)]
         public RenderTexture(Device device, int width, int height)
         {
-            Texture = new Texture(device, width, height, 1, Usage.RenderTarget, Format.A8R8G8B8, Pool.SystemMemory);
+            Texture = new Texture(device, width, height, 1, Usage.None, Format.A8R8G8B8, Pool.SystemMemory);
             Surface = Texture.GetSurfaceLevel(0);
         }
 
