@@ -21,6 +21,7 @@ namespace VisioForge.MediaFramework.DXVideoEffects
         private readonly object _lock = new object();
 
         private bool _updateRequired = true;
+        private bool _reinitRequired;
         private ChromaKeySettings _chromaKey = null;
 
         /// <summary>
@@ -35,6 +36,7 @@ namespace VisioForge.MediaFramework.DXVideoEffects
                 lock (_lock)
                 {
                     _chromaKey = value;
+                    _reinitRequired = true;
 
                     // The flag causes the next frame to reload the background image and rebuild
                     // the descriptors, so a new settings object takes effect on the following
@@ -104,10 +106,12 @@ namespace VisioForge.MediaFramework.DXVideoEffects
         /// <param name="effect">The effect.</param>
         public void Add(IVFGPUVideoEffect effect)
         {
-            _effects.Add(effect);
-            // Sets the flag that makes the next frame rebuild the descriptors. This method does
-            // not take _lock.
-            _updateRequired = true;
+            lock (_lock)
+            {
+                _effects.Add(effect);
+                // Sets the flag that makes the next frame rebuild the descriptors.
+                _updateRequired = true;
+            }
         }
 
         /// <summary>
@@ -124,8 +128,11 @@ namespace VisioForge.MediaFramework.DXVideoEffects
         /// <param name="effect">The effect.</param>
         public void Remove(IVFGPUVideoEffect effect)
         {
-            _effects.Remove(effect);
-            _updateRequired = true;
+            lock (_lock)
+            {
+                _effects.Remove(effect);
+                _updateRequired = true;
+            }
         }
 
         /// <summary>
@@ -138,12 +145,15 @@ namespace VisioForge.MediaFramework.DXVideoEffects
             {
                 // Only the first effect whose name matches exactly is removed. The comparison is
                 // case-sensitive, unlike Get.
-                for (int i = 0; i < _effects.Count; i++)
+                lock (_lock)
                 {
-                    if (_effects[i].Name == name)
+                    for (int i = 0; i < _effects.Count; i++)
                     {
-                        _effects.RemoveAt(i);
-                        break;
+                        if (_effects[i].Name == name)
+                        {
+                            _effects.RemoveAt(i);
+                            break;
+                        }
                     }
                 }
             }
@@ -183,7 +193,10 @@ namespace VisioForge.MediaFramework.DXVideoEffects
         {
             try
             {
-                _effects.Clear();
+                lock (_lock)
+                {
+                    _effects.Clear();
+                }
             }
             catch (Exception exception)
             {
@@ -476,33 +489,39 @@ namespace VisioForge.MediaFramework.DXVideoEffects
                     if (_chromaKey != null && _backgroundImage.Data == IntPtr.Zero && _chromaKey.BackgroundBitmap != null)
                     {
                         _backgroundImage = ImageHelper.BitmapToRAWImage((System.Drawing.Bitmap)(_chromaKey.BackgroundBitmap));
+                        _reinitRequired = true;
                     }
                 }
 
                 // The native instance is created from the first frame's size and is not recreated
-                // when later frames differ, unless ClearDispose has reset the pointer. With chroma
+                // when later frames differ, unless ClearDispose has reset the pointer or the
+                // chroma-key settings or background image have changed. With chroma
                 // key set, Init also uses the background image's size, so that image has to exist
                 // before this point.
-                if (_ptr == IntPtr.Zero)
+                lock (_lock)
                 {
-                    Init(width, height);
-                }
-
-                // update filters descriptors
-                foreach (var effect in _effects)
-                {
-                    if (effect.UpdateRequired)
+                    if (_ptr == IntPtr.Zero || _reinitRequired)
                     {
-                        effect.UpdateRequired = false;
-                        _updateRequired = true;
-                        break;
+                        _reinitRequired = false;
+                        Init(width, height);
                     }
-                }
 
-                if (_updateRequired)
-                {
-                    _updateRequired = false;
-                    UpdateFilters();
+                    // update filters descriptors
+                    foreach (var effect in _effects)
+                    {
+                        if (effect.UpdateRequired)
+                        {
+                            effect.UpdateRequired = false;
+                            _updateRequired = true;
+                            break;
+                        }
+                    }
+
+                    if (_updateRequired)
+                    {
+                        _updateRequired = false;
+                        UpdateFilters();
+                    }
                 }
 
                 // No native call is made when no enabled effect produced a descriptor. In that
