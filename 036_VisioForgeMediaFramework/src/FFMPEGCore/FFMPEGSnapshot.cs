@@ -54,7 +54,14 @@ namespace VisioForge.MediaFramework.FFMPEGCore
             ff = ff.SetPreview(ffp);
 
             var processor = new FFMpegArgumentProcessor(ff);
-            await processor.ProcessAsynchronously();
+            try
+            {
+                await processor.ProcessAsynchronously();
+            }
+            finally
+            {
+                ffp.Dispose();
+            }
 
             return result;
         }
