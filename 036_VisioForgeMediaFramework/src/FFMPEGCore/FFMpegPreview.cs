@@ -72,11 +72,11 @@ namespace VisioForge.MediaFramework.FFMPEGCore
             this.streamSize = 0;
             this.stop = false;
 
-            Task.Run(this.MemoryReadThread);
-            this.frameSize = ImageHelper.GetStrideRGB24(this.width) * this.height;
+            this.frameSize = this.width * 3 * this.height;
             // Before a read, fewer than frameSize bytes are pending, so one more 4096-byte read
             // always fits.
             this.localBuffer = new byte[this.frameSize + this.buffer.Length];
+            Task.Run(this.MemoryReadThread);
         }
 
         public void Stop()
@@ -110,7 +110,10 @@ namespace VisioForge.MediaFramework.FFMPEGCore
 
                         var data = bmp.LockBits(new Rectangle(0, 0, bmp.Width, bmp.Height), ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
 
-                        Marshal.Copy(this.localBuffer, 0, data.Scan0, this.frameSize);
+                        for (int y = 0; y < this.height; y++)
+                        {
+                            Marshal.Copy(this.localBuffer, y * this.width * 3, data.Scan0 + (y * data.Stride), this.width * 3);
+                        }
 
                         bmp.UnlockBits(data);
 
@@ -122,16 +125,20 @@ namespace VisioForge.MediaFramework.FFMPEGCore
                     if (this.OnBuffer != null)
                     { 
                         // The unmanaged copy is freed once the handlers return, so subscribers
-                        // must copy the data during the call.
-                        var ptr = Marshal.AllocCoTaskMem(this.frameSize);
+                        // must copy the data during the call. Its rows are padded to the RGB24 stride.
+                        int stride = ImageHelper.GetStrideRGB24(this.width);
+                        var ptr = Marshal.AllocCoTaskMem(stride * this.height);
                         bool handled = false;
 
                         try
                         {
-                            Marshal.Copy(this.localBuffer, 0, ptr, this.frameSize);
+                            for (int y = 0; y < this.height; y++)
+                            {
+                                Marshal.Copy(this.localBuffer, y * this.width * 3, ptr + (y * stride), this.width * 3);
+                            }
 
                             VideoFrameBufferEventArgs evArg = new VideoFrameBufferEventArgs(
-                                ptr, this.frameSize, this.width, this.height, ImageHelper.GetStrideRGB24(this.width),
+                                ptr, stride * this.height, this.width, this.height, stride,
                                 RAWImageColorSpace.RGB24, this.frameRate, TimeSpan.Zero, TimeSpan.Zero, TimeSpan.Zero, ref handled, VFVideoStreamType.Decoder);
 
                             this.OnBuffer(this, evArg);
