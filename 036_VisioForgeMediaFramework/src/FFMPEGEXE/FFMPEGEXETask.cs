@@ -245,9 +245,9 @@ public class FFMPEGEXETask
     {
         byte[] array = new byte[32768];
 
-        // The loop ends when the process exits, so output still in the pipe at that moment is not
-        // read here.
-        while (!process.HasExited)
+        // The loop ends once the process has exited and the pipe is drained, so output still in
+        // the pipe at exit is copied too.
+        while (true)
         {
             int num = process.StandardOutput.BaseStream.Read(array, 0, array.Length);
             if (num > 0)
@@ -261,6 +261,11 @@ public class FFMPEGEXETask
                 continue;
             }
 
+            if (process.HasExited)
+            {
+                break;
+            }
+
             // A zero-length read backs off for 30 ms instead of spinning.
             Thread.Sleep(30);
         }
@@ -271,10 +276,11 @@ public class FFMPEGEXETask
     /// </summary>
     public void Wait()
     {
-        // Waits at most 3 s for a normal exit before stopping the stdout copy thread.
+        // Waits at most 3 s for a normal exit, and 1 s more for the stdout copy thread to pass on
+        // the last output, before stopping that thread.
         process.WaitForExit(3000);
 
-        if (readErrorThread != null)
+        if (readErrorThread != null && !readErrorThread.Join(1000))
         {
             readErrorThread.Abort();
         }
@@ -364,7 +370,7 @@ public class FFMPEGEXETask
         if (forceFFMpegQuit)
         {
             // send ctrl+c, or terminate when it fails
-            if (!SendConsoleCtrlC(this.process, this.runnerPath))
+            if (!SendConsoleCtrlC(this.process, Path.GetDirectoryName(this.runnerPath)))
             {
                 Abort();
             }
@@ -376,8 +382,8 @@ public class FFMPEGEXETask
     {
         uint processId = (uint)p.Id;
 
-        // The helper is looked up with Path.Combine on the given path, while Start treats
-        // runnerPath as the tool file itself. A non-zero exit code counts as failure, and VFStop
+        // The helper is looked up with Path.Combine on the given folder, which VFStop derives
+        // from the tool file path. A non-zero exit code counts as failure, and VFStop
         // then falls back to Abort.
         ProcessStartInfo startInfo = new ProcessStartInfo(Path.Combine(ffmpegToolPath, "NReco.VideoConverter.SendCtrlC.exe"), processId.ToString());
         startInfo.WorkingDirectory = ffmpegToolPath;
