@@ -143,10 +143,6 @@ namespace VisioForge.MediaFramework.FFMPEGEXEPipes
                     return true;
                 }
 
-                // Set before validation and process start; a second Start call returns true
-                // without doing anything.
-                this.IsStarted = true;
-
                 if (!this.IsVideoInitiated)
                 {
                     throw new Exception("Video source not initiated!");
@@ -177,8 +173,7 @@ namespace VisioForge.MediaFramework.FFMPEGEXEPipes
 
                 string audioCodec = string.Empty;
 
-                // Only 16 bits per sample is accepted. Any other InitAudio value throws here,
-                // after IsStarted was already set.
+                // Only 16 bits per sample is accepted. Any other InitAudio value throws here.
                 switch (this._sampleBPS)
                 {
                     case 16:
@@ -224,6 +219,9 @@ namespace VisioForge.MediaFramework.FFMPEGEXEPipes
                 // ProcessAudioQueue sleeps, and audio keeps queuing.
                 this._audioPipe = this._process.StandardInput.BaseStream;
 
+                // Set only once the pipes are open; Stop clears it.
+                this.IsStarted = this.IsRunned;
+
                 return this.IsRunned;
             }
         }
@@ -257,8 +255,8 @@ namespace VisioForge.MediaFramework.FFMPEGEXEPipes
         /// </summary>
         private void ProcessingThread()
         {
-            // Exits only after stop is requested and both the video and audio queues are empty.
-            while (!this._requestStop || !this._queueVideo.IsEmpty || !this._queueAudioUnmanaged.IsEmpty)
+            // Exits only after stop is requested and the intake, video and audio queues are empty.
+            while (!this._requestStop || !this._queueVideoUnmanaged.IsEmpty || !this._queueVideo.IsEmpty || !this._queueAudioUnmanaged.IsEmpty)
             {
                 // Each pass moves at most one video frame and one audio frame, interleaving the
                 // two streams.
@@ -280,7 +278,7 @@ namespace VisioForge.MediaFramework.FFMPEGEXEPipes
             {
                 if (this._queueVideo.TryDequeue(out var frame))
                 {
-                    this._videoPipe.WriteAsync(frame.Data, frame.Offset, frame.DataSize);
+                    this._videoPipe.Write(frame.Data, frame.Offset, frame.DataSize);
 
                     this._firstFrame = true;
                 }
@@ -296,12 +294,13 @@ namespace VisioForge.MediaFramework.FFMPEGEXEPipes
             if (this._audioPipe != null)
             {
                 // Audio frames stay queued until at least one video frame has been handed to the
-                // video pipe. FFmpeg therefore receives video data before any audio.
-                if (this._firstFrame)
+                // video pipe, or until a stop is requested. When video is written, FFmpeg
+                // therefore receives video data before any audio.
+                if (this._firstFrame || this._requestStop)
                 {
                     if (this._queueAudioUnmanaged.TryDequeue(out var frame))
                     {
-                        this._audioPipe.WriteAsync(frame.Data, frame.Offset, frame.DataSize);
+                        this._audioPipe.Write(frame.Data, frame.Offset, frame.DataSize);
                     }
                 }
             }
@@ -326,11 +325,11 @@ namespace VisioForge.MediaFramework.FFMPEGEXEPipes
             if (!this._requestStop)
             {
                 var buffer = new byte[count];
-                // Copies count bytes from the start of the native pointer into a new array, so the
+                // Copies count bytes starting at offset in the native memory into a new array, so the
                 // native memory can be released as soon as this returns.
-                Marshal.Copy(data, buffer, 0, count);
+                Marshal.Copy(IntPtr.Add(data, offset), buffer, 0, count);
 
-                this.WriteVideo(buffer, offset, count);
+                this.WriteVideo(buffer, 0, count);
             }
         }
 
@@ -369,8 +368,8 @@ namespace VisioForge.MediaFramework.FFMPEGEXEPipes
             if (!this._requestStop)
             {
                 var buffer = new byte[count];
-                Marshal.Copy(data, buffer, 0, count);
-                this.WriteAudio(buffer, offset, count);
+                Marshal.Copy(IntPtr.Add(data, offset), buffer, 0, count);
+                this.WriteAudio(buffer, 0, count);
             }
         }
 
@@ -408,6 +407,12 @@ namespace VisioForge.MediaFramework.FFMPEGEXEPipes
             // Gives in-flight enqueues and the sorter a moment before the queue checks.
             Thread.Sleep(200);
 
+            // Stop called without a successful Start has no pipes to close.
+            if (this._videoPipe == null)
+            {
+                return;
+            }
+
             // Waits for every queue to empty so no queued frame is lost when the pipes close.
             while (this._queueVideoUnmanaged.IsEmpty == false)
             {
@@ -424,12 +429,6 @@ namespace VisioForge.MediaFramework.FFMPEGEXEPipes
                 Thread.Sleep(10);
             }
 
-            // Stop called without a successful Start has no pipes to close.
-            if (this._videoPipe == null)
-            {
-                return;
-            }
-
             this._videoPipe.Flush();
             // Closing both pipes gives FFmpeg end of input on video and audio. It then finishes
             // the MP4 and exits.
@@ -444,6 +443,8 @@ namespace VisioForge.MediaFramework.FFMPEGEXEPipes
 
             // Blocks until FFmpeg has written and closed out.mp4.
             this._process.WaitForExit();
+
+            this.IsStarted = false;
         }
     }
 }
