@@ -74,6 +74,21 @@ namespace VisioForge.MediaFramework.GIFDecoder
 
         public void Clear()
         {
+            if (frames == null)
+            {
+                return;
+            }
+
+            foreach (var frame in frames)
+            {
+                if (frame.RGB32 != IntPtr.Zero)
+                {
+                    Marshal.FreeCoTaskMem(frame.RGB32);
+                }
+
+                frame.Image.Dispose();
+            }
+
             frames.Clear();
         }
 
@@ -89,7 +104,7 @@ namespace VisioForge.MediaFramework.GIFDecoder
 
             animated = ImageAnimator.CanAnimate(image);
 
-            // A still image leaves Frames null, so Clear and ResizeFrames fail on it.
+            // A still image leaves Frames null.
             if (animated)
             {
                 framesCount = image.GetFrameCount(FrameDimension.Time);
@@ -139,7 +154,8 @@ namespace VisioForge.MediaFramework.GIFDecoder
 
                 // A loop count of 0 means repeat forever, so any value other than 1 counts as
                 // looped.
-                this.LoopCount = BitConverter.ToInt16(image.GetPropertyItem(0x5101).Value, 0);
+                // Without a loop-count extension the animation plays once.
+                this.LoopCount = Array.IndexOf(image.PropertyIdList, 0x5101) >= 0 ? BitConverter.ToInt16(image.GetPropertyItem(0x5101).Value, 0) : 1;
                 // A count of 1 plays the animation once and is not treated as looping.
                 this.IsLooped = this.LoopCount != 1;
             }
@@ -147,6 +163,11 @@ namespace VisioForge.MediaFramework.GIFDecoder
 
         public void ResizeFrames(int width, int height, VFVideoEffectStretchMode mode)
         {
+            if (Frames == null)
+            {
+                return;
+            }
+
             for (int k=0; k < Frames.Count; k++)
             {
                 Frames[k].Resize(width, height, mode);
