@@ -191,7 +191,10 @@ namespace VisioForge.MediaFramework.GIFEncoder
         public void AddFrame(string FilePath, double? frameDelay = null, int XOffset = 0, int YOffset = 0)
         {
             // Any image format Bitmap can load is encoded as GIF by the overload above.
-            this.AddFrame(new Bitmap(FilePath), frameDelay, XOffset, YOffset);
+            using (var bitmap = new Bitmap(FilePath))
+            {
+                this.AddFrame(bitmap, frameDelay, XOffset, YOffset);
+            }
         }
 
         /// <summary>
@@ -205,20 +208,27 @@ namespace VisioForge.MediaFramework.GIFEncoder
         /// <param name="frameDelay">The frame delay.</param>
         public void AddFrame(IntPtr imagePtr, int width, int height, int newWidth = 0, int newHeight = 0, double? frameDelay = null)
         {
-            var bitmap = new Bitmap(width, height);
+            Bitmap bitmap = null;
 
-            // The buffer is read as 24-bit RGB at the given width and height.
+            // The buffer is read as 24-bit RGB at the given width and height into a new bitmap.
             ImageHelper.IntPtrToBitmap(imagePtr, width, height, PixelFormat.Format24bppRgb, ref bitmap, true);
 
             // Resize only when both new sizes are non-zero and differ from the source; 640x480
             // with newWidth 320 and newHeight 0 stays 640x480.
             if (newWidth != 0 && newHeight != 0 && (newWidth != width || newHeight != height))
             {
-                bitmap = ImageHelper.ResizeImage(bitmap, newWidth, newHeight, false);
+                var resized = ImageHelper.ResizeImage(bitmap, newWidth, newHeight, false);
+                if (!ReferenceEquals(resized, bitmap))
+                {
+                    bitmap.Dispose();
+                }
+
+                bitmap = resized;
             }
 
             // No offsets are passed, so raw frames are placed at 0,0.
             this.AddFrame(bitmap, frameDelay);
+            bitmap.Dispose();
         }
 
         /// <summary>
@@ -305,7 +315,11 @@ namespace VisioForge.MediaFramework.GIFEncoder
                 return;
             }
 
-            this.Finish();
+            if (disposing)
+            {
+                this.Finish();
+            }
+
             this.disposed = true;
         }
 
