@@ -32,37 +32,37 @@ namespace VisioForge.MediaFramework.Helpers
             {
                 modeInfo += "Unknown/Proprietary, ";
             }
-            if (mode % 128 == 1)
+            if ((mode & 128) != 0)
             {
                 modeInfo += "Motion Vector Steered, ";
                 mode -= 128;
             }
-            if (mode % 64 == 1)
+            if ((mode & 64) != 0)
             {
                 modeInfo += "Pixel Adaptive, ";
                 mode -= 64;
             }
-            if (mode % 32 == 1)
+            if ((mode & 32) != 0)
             {
                 modeInfo += "Field Adaptive, ";
                 mode -= 32;
             }
-            if (mode % 16 == 1)
+            if ((mode & 16) != 0)
             {
                 modeInfo += "Edge Filtering, ";
                 mode -= 16;
             }
-            if (mode % 4 == 1)
+            if ((mode & 4) != 0)
             {
                 modeInfo += "Median Filtering, ";
                 mode -= 4;
             }
-            if (mode % 2 == 1)
+            if ((mode & 2) != 0)
             {
                 modeInfo += "BOB Vertical Stretch, ";
                 mode -= 2;
             }
-            if (mode % 1 == 1)
+            if ((mode & 1) != 0)
             {
                 modeInfo += "BOB Line Replicate";
             }
@@ -278,6 +278,8 @@ namespace VisioForge.MediaFramework.Helpers
 
                     if (bufferSize == 0)
                     {
+                        mediaControl.Stop();
+                        ReleaseFrameGraphObjects(graph, grabber, gb, ms, mediaControl, lavSrc, grabberFilter, decFilter);
                         return null;
                     }
 
@@ -295,18 +297,24 @@ namespace VisioForge.MediaFramework.Helpers
                     // bad video input, workaround to avoid library crash
                     if ((width & 3) != 0 || width < 32)
                     {
+                        Marshal.FreeCoTaskMem(buffer);
+                        ReleaseFrameGraphObjects(graph, grabber, gb, ms, mediaControl, lavSrc, grabberFilter, decFilter);
                         return null;
                     }
 
                     // bad video input, workaround to avoid library crash
                     if (width > 4096 || height < 32)
                     {
+                        Marshal.FreeCoTaskMem(buffer);
+                        ReleaseFrameGraphObjects(graph, grabber, gb, ms, mediaControl, lavSrc, grabberFilter, decFilter);
                         return null;
                     }
 
                     // bad video input, workaround to avoid library crash
                     if (height > 4096)
                     {
+                        Marshal.FreeCoTaskMem(buffer);
+                        ReleaseFrameGraphObjects(graph, grabber, gb, ms, mediaControl, lavSrc, grabberFilter, decFilter);
                         return null;
                     }
 
@@ -345,6 +353,17 @@ namespace VisioForge.MediaFramework.Helpers
             }
 
             return null;
+        }
+
+        private static void ReleaseFrameGraphObjects(params object[] objects)
+        {
+            foreach (var o in objects)
+            {
+                if (o != null)
+                {
+                    Marshal.ReleaseComObject(o);
+                }
+            }
         }
 
         /// <summary>
@@ -411,9 +430,9 @@ namespace VisioForge.MediaFramework.Helpers
                         }
 
                         // GetBitmapBits puts a 40-byte BITMAPINFOHEADER ahead of the pixels, so
-                        // the bitmap starts 40 bytes in. The stride of width * 3 holds only when
-                        // rows carry no padding.
-                        image = new Bitmap(width, height, width * 3, PixelFormat.Format24bppRgb,
+                        // the bitmap starts 40 bytes in. The stride is width * 3 rounded up to
+                        // the 4-byte row padding.
+                        image = new Bitmap(width, height, (width * 3 + 3) / 4 * 4, PixelFormat.Format24bppRgb,
                                            new IntPtr(buffer.ToInt64() + 40));
 
                         image.RotateFlip(RotateFlipType.Rotate180FlipX);
