@@ -372,7 +372,22 @@ namespace VisioForge.MediaFramework.Helpers
                     frameRate = 1;
                 }
 
-                ((VideoInfoHeader)videoCaptureFormat.VIH).AvgTimePerFrame = (long)Math.Round(10000000.0 / frameRate);
+                if (videoCaptureFormat.FormatType == FormatType.VideoInfo)
+                {
+                    ((VideoInfoHeader)videoCaptureFormat.VIH).AvgTimePerFrame = (long)Math.Round(10000000.0 / frameRate);
+                }
+                else if (videoCaptureFormat.FormatType == FormatType.VideoInfo2)
+                {
+                    ((VideoInfoHeader2)videoCaptureFormat.VIH2).AvgTimePerFrame = (long)Math.Round(10000000.0 / frameRate);
+                }
+                else if (videoCaptureFormat.FormatType == FormatType.Mpeg2Video)
+                {
+                    videoCaptureFormat.MPEG2.hdr.AvgTimePerFrame = (long)Math.Round(10000000.0 / frameRate);
+                }
+                else if (videoCaptureFormat.FormatType == FormatType.MpegVideo)
+                {
+                    videoCaptureFormat.MPEG1.hdr.AvgTimePerFrame = (long)Math.Round(10000000.0 / frameRate);
+                }
 
                 // The format block copied to unmanaged memory must match FormatType. formatSize
                 // tells the device and FreeAMMediaType how many bytes it holds.
