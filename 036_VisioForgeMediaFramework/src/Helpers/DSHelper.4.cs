@@ -79,7 +79,12 @@ namespace VisioForge.MediaFramework.Helpers
 
                     // The name must match a media description exactly, case included.
                     int index = mediaTypeNames.IndexOf(format);
-                    if (index == -1 || iAMStreamConfig.SetFormat(mediaTypes.Items(index)) != 0)
+                    if (index == -1)
+                    {
+                        return 48;
+                    }
+
+                    if (iAMStreamConfig.SetFormat(mediaTypes.Items(index)) != 0)
                     {
                         result = 48;
                     }
