@@ -568,7 +568,7 @@ namespace VisioForge.MediaFramework.Helpers
             VisioForge.Shared.Helpers.FilterHelper.GetPin(dest, PinDirection.Input, 1, out pinIn);
 
             // The HRESULT is returned unchanged, and the pins are released whatever the result.
-            int hr = filterGraph.Connect(pinIn, pinOut);
+            int hr = filterGraph.Connect(pinOut, pinIn);
 
             Marshal.ReleaseComObject(pinOut);
             Marshal.ReleaseComObject(pinIn);
