@@ -304,6 +304,7 @@ namespace VisioForge.MediaFramework.Helpers
                         var internalFormats = new List<VFVideoCaptureFormat>();
 
                         mediaformats.GetVideoFormatsAndFrameRates(pin, ref formats, ref internalFormats, ref videoFrameRates);
+                        formatsObj = internalFormats;
                     }
                     catch
                     {
@@ -372,8 +373,6 @@ namespace VisioForge.MediaFramework.Helpers
                     if (pinOut != null)
                     {
                         VFEnumMediaType mediaFormats = new VFEnumMediaType(pinOut);
-
-                        Marshal.ReleaseComObject(fg);
 
                         return mediaFormats.Descriptions();
                     }
