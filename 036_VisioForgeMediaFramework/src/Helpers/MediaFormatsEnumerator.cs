@@ -200,7 +200,7 @@ namespace VisioForge.MediaFramework.Helpers
                 AMMediaType mediaType;
                 IntPtr ptrVsc;
 
-                // The frame rate and object lists are never cleared here, so results from earlier
+                // The frame rate list is never cleared here, so results from earlier
                 // calls remain.
                 if (videoFormats == null)
                 {
@@ -208,6 +208,7 @@ namespace VisioForge.MediaFramework.Helpers
                 }
 
                 videoFormats.Clear();
+                videoFormatsObj?.Clear();
 
                 if (outputPin == null)
                 {
