@@ -243,15 +243,15 @@ namespace VisioForge.MediaFramework.Helpers
                 if (Count > 1)
                 {
                     // Freeing starts at index 1, so the first media type's buffers are not
-                    // released here. The list is then emptied completely, including the first
+                    // released here. The freed entries are then removed, leaving only the first
                     // entry.
                     for (int i = 1; i < Count; i++)
                         try { DsUtils.FreeAMMediaType(m_items[i]); }
                         catch
                         { }
-                }
 
-                m_items.Clear();
+                    m_items.RemoveRange(1, Count - 1);
+                }
             }
             catch 
             { }
