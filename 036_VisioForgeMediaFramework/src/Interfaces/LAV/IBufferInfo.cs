@@ -18,9 +18,9 @@ namespace VisioForge.MediaFramework.Interfaces.LAV
 		int GetStatus(int i, out int samples, out int size);
 
 		/// <summary>
-		/// Without PreserveSig, the native return is an HRESULT, a failure throws, and the uint
-		/// comes from an added out parameter.
+		/// With PreserveSig, the native return value is passed through directly as the uint.
 		/// </summary>
+		[MethodImpl(MethodImplOptions.PreserveSig)]
 		uint GetPriority();
 	}
 }
