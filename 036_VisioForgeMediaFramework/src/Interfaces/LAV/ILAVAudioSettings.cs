@@ -141,9 +141,10 @@ namespace VisioForge.MediaFramework.Interfaces.LAV
 		bool GetSuppressFormatChanges();
 
 		/// <summary>
-		/// These two lack PreserveSig, so a failing HRESULT throws and the declared return is read
+		/// The setter lacks PreserveSig, so a failing HRESULT throws and the declared return is read
 		/// from an added out parameter.
 		/// </summary>
+		[MethodImpl(MethodImplOptions.PreserveSig)]
 		bool GetOutput51LegacyLayout();
 		int SetOutput51LegacyLayout([MarshalAs(UnmanagedType.Bool)] bool b51Legacy);
 	}
