@@ -304,7 +304,7 @@ namespace VisioForge.MediaFramework
 
                     #endregion
 
-                    info.Fill(device.DevicePath, VFDecklinkDeviceMode.dmIn, haveAudioOutput, videoList, new List<string>());
+                    info.Fill(device.DevicePath, VFDecklinkDeviceMode.dmIn, haveAudioOutput, videoList, audioList);
 
                     // Each flag records whether the filter exposes that kind of property page, so
                     // the matching settings dialog can be offered later.
@@ -700,11 +700,11 @@ namespace VisioForge.MediaFramework
 
                 // The card's format list is rebuilt from scratch, so repeated calls do not pile up
                 // duplicates.
-                this.DecklinkDevices[0].VideoFormats.Clear();
+                this.DecklinkDevices[deviceIndex].VideoFormats.Clear();
 
-                if (this.decklinkDeviceStorage.Devices[0].VideoModes.Any())
+                if (this.decklinkDeviceStorage.Devices[deviceIndex].VideoModes.Any())
                 {
-                    foreach (DecklinkVideoFormat format in this.decklinkDeviceStorage.Devices[0].VideoModes)
+                    foreach (DecklinkVideoFormat format in this.decklinkDeviceStorage.Devices[deviceIndex].VideoModes)
                     {
                         // Each HD mode yields four entries (8 and 10 bit YUV, 8 bit BGRA, 10 bit
                         // RGB). Each 2K, 4K and SD mode yields two YUV entries. For example, 3 HD
@@ -731,19 +731,19 @@ namespace VisioForge.MediaFramework
                                     // stored mode unchanged.
                                     DecklinkVideoFormat df = (DecklinkVideoFormat)format.Clone();
                                     df.Name += " 8 bit YUV";
-                                    this.DecklinkDevices[0].VideoFormats.Add(df);
+                                    this.DecklinkDevices[deviceIndex].VideoFormats.Add(df);
 
                                     DecklinkVideoFormat df2 = (DecklinkVideoFormat)format.Clone();
                                     df2.Name += " 10 bit YUV";
-                                    this.DecklinkDevices[0].VideoFormats.Add(df2);
+                                    this.DecklinkDevices[deviceIndex].VideoFormats.Add(df2);
 
                                     DecklinkVideoFormat df3 = (DecklinkVideoFormat)format.Clone();
                                     df3.Name += " 8 bit BGRA";
-                                    this.DecklinkDevices[0].VideoFormats.Add(df3);
+                                    this.DecklinkDevices[deviceIndex].VideoFormats.Add(df3);
 
                                     DecklinkVideoFormat df4 = (DecklinkVideoFormat)format.Clone();
                                     df4.Name += " 10 bit RGB";
-                                    this.DecklinkDevices[0].VideoFormats.Add(df4);
+                                    this.DecklinkDevices[deviceIndex].VideoFormats.Add(df4);
                                 }
                                 break;
                             case DecklinkVideoMode.Format2KDCI2398:
@@ -771,11 +771,11 @@ namespace VisioForge.MediaFramework
                                 {
                                     DecklinkVideoFormat df = (DecklinkVideoFormat)format.Clone();
                                     df.Name += " 8 bit YUV";
-                                    this.DecklinkDevices[0].VideoFormats.Add(df);
+                                    this.DecklinkDevices[deviceIndex].VideoFormats.Add(df);
 
                                     DecklinkVideoFormat df2 = (DecklinkVideoFormat)format.Clone();
                                     df2.Name += " 10 bit YUV";
-                                    this.DecklinkDevices[0].VideoFormats.Add(df2);
+                                    this.DecklinkDevices[deviceIndex].VideoFormats.Add(df2);
                                 }
                                 break;
                             // Raw and unknown modes add no entry.
@@ -795,7 +795,7 @@ namespace VisioForge.MediaFramework
 
                 // An ordinal sort by name groups the pixel-format variants of each mode next to
                 // each other, independent of culture.
-                this.DecklinkDevices[0].VideoFormats.Sort((a, b) => string.Compare(a.Name, b.Name, StringComparison.Ordinal));
+                this.DecklinkDevices[deviceIndex].VideoFormats.Sort((a, b) => string.Compare(a.Name, b.Name, StringComparison.Ordinal));
             }
             catch (Exception ex)
             {
