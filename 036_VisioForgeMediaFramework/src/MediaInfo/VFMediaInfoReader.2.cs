@@ -366,9 +366,9 @@ namespace VisioForge.MediaFramework.MediaInfo
                         }
 
                         _info.SampleRate = wf.nSamplesPerSec;
-                        // This is the raw nAvgBytesPerSec value from the wave header, stored
-                        // without any unit change.
-                        _info.Bitrate = wf.nAvgBytesPerSec;
+                        // This is the nAvgBytesPerSec value from the wave header, converted
+                        // to bits per second.
+                        _info.Bitrate = wf.nAvgBytesPerSec * 8;
                         // The cast to byte keeps only the low 8 bits of each value.
                         _info.BPS = (byte)wf.wBitsPerSample;
                         _info.Channels = (byte)wf.nChannels;
