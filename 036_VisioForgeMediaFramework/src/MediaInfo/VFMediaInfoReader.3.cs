@@ -73,11 +73,10 @@ namespace VisioForge.MediaFramework.MediaInfo
             }
             else
             {
-                ext = extension.Replace(".", "");
+                ext = extension.Replace(".", "").ToLowerInvariant();
             }
 
-            // The comparison is case-sensitive, so "JPG" or "PNG" goes to the DirectShow check
-            // instead.
+            // The extension is lower-cased first, so "JPG" or "PNG" also takes the image branch.
             switch (ext)
             {
                 case "jpg":
@@ -87,9 +86,13 @@ namespace VisioForge.MediaFramework.MediaInfo
                 case "png":
                 case "tga":
                     FileInfo fi = new FileInfo(filename);
-                    // An empty image file returns false, but errorCode stays fpeNoErrors and
-                    // errorText stays null.
-                    if (fi.Length > 0)
+                    // A missing image file returns false with FileNotFound. An empty one returns
+                    // false, but errorCode stays fpeNoErrors and errorText stays null.
+                    if (!fi.Exists)
+                    {
+                        errorCode = VFFilePlaybackError.FileNotFound;
+                    }
+                    else if (fi.Length > 0)
                     {
                         return true;
                     }
