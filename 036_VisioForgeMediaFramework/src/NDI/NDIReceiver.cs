@@ -308,12 +308,14 @@ namespace VisioForge.MediaFramework.NDI
                                 // convert to interleaved 32 bit float
                                 NDIlib.util_audio_to_interleaved_32f_v2(ref audio_frame, ref _audio_buffer_16s_interleaved);
 
-                                // The handler receives this CoTaskMem buffer; nothing in this loop
-                                // frees it after the event returns.
+                                // The handler receives this CoTaskMem buffer; it is freed after the
+                                // event returns, so handlers must copy audioFrame.Buffer before returning.
                                 audioFrame.Buffer = _audio_buffer_16s_interleaved.p_data;
                                 audioFrame.Timestamp = audio_frame.timestamp;
 
                                 OnAudioFrame?.Invoke(this, new RAWAudioFrameEventArgs(audioFrame));
+
+                                Marshal.FreeCoTaskMem(_audio_buffer_16s_interleaved.p_data);
                             }
 
                             // free frame
