@@ -236,7 +236,7 @@ namespace VisioForge.MediaFramework.NDI
             double bpm = size * 1000.0 / frame.SampleRate / (this._currentDuration / 10000.0);
             // frameSize counts interleaved floats per chunk, not samples per channel. Dividing by
             // channels later gives the per-channel sample count for each AudioFrame.
-            int frameSize = (int)(buffer.Length / bpm);
+            int frameSize = (int)(buffer.Length / bpm) / frame.Channels * frame.Channels;
 
             if (frameSize <= 0)
             {
