@@ -36,7 +36,7 @@ namespace VisioForge.MediaFramework
             get
             {
                 // Runs parallel to the pin list: entry i marks pin i as handed out, so Clear will
-                // not release it; Add, Insert and Remove do not keep it in step.
+                // not release it; Add, Insert and Remove keep it in step.
                 return this.m_Used;
             }
         }
@@ -121,8 +121,8 @@ namespace VisioForge.MediaFramework
             int index = 0;
             foreach (IPin pin in PinList)
             {
-                // Pins marked as used are skipped and stay alive; if the flag list is shorter than
-                // the pin list after Add or Insert, this lookup throws.
+                // Pins marked as used are skipped and stay alive; the flag list is kept the same
+                // length as the pin list.
                 if (!this.m_Used[index] && pin != null)
                 {
                     Marshal.ReleaseComObject(pin);
@@ -154,6 +154,7 @@ namespace VisioForge.MediaFramework
         public void RemoveAt(int index)
         {
             this.PinList.RemoveAt(index);
+            this.m_Used.RemoveAt(index);
         }
 
         /// <summary>
@@ -181,6 +182,7 @@ namespace VisioForge.MediaFramework
         public void Add(IPin item)
         {
             this.PinList.Add(item);
+            this.m_Used.Add(false);
         }
 
         /// <summary>
@@ -232,6 +234,7 @@ namespace VisioForge.MediaFramework
         public void Insert(int index, IPin item)
         {
             this.PinList.Insert(index, item);
+            this.m_Used.Insert(index, false);
         }
 
         /// <summary>
@@ -253,7 +256,15 @@ namespace VisioForge.MediaFramework
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Remove(IPin item)
         {
-            return this.PinList.Remove(item);
+            int index = this.PinList.IndexOf(item);
+            if (index < 0)
+            {
+                return false;
+            }
+
+            this.PinList.RemoveAt(index);
+            this.m_Used.RemoveAt(index);
+            return true;
         }
 
         /// <summary>
@@ -283,7 +294,7 @@ namespace VisioForge.MediaFramework
                 // the loop.
                 while (pinEnum.Next(1, pins, IntPtr.Zero) == 0)
                 {
-                    this.Add(pins[0]);
+                    this.PinList.Add(pins[0]);
 
                     // Every pin read from the filter starts as not used, so Clear will release it.
                     this.m_Used.Add(false);
