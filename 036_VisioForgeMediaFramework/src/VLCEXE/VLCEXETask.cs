@@ -226,7 +226,7 @@ namespace VisioForge.MediaFramework.VLCEXE
             byte[] buffer = new byte[32768];
             // A read of zero bytes while the process is still running is retried after a 30 ms
             // pause instead of ending the copy.
-            while (!process.HasExited)
+            while (true)
             {
                 int num = process.StandardOutput.BaseStream.Read(buffer, 0, buffer.Length);
                 if (num > 0)
@@ -242,6 +242,11 @@ namespace VisioForge.MediaFramework.VLCEXE
                     continue;
                 }
 
+                if (process.HasExited)
+                {
+                    break;
+                }
+
                 Thread.Sleep(30);
             }
         }
@@ -254,9 +259,9 @@ namespace VisioForge.MediaFramework.VLCEXE
         {
             process.WaitForExit(3000);
 
-            // The output thread is stopped only after the first wait, giving it time to pass on
-            // the last output.
-            if (threadOut != null)
+            // The output thread is stopped only after the first wait and up to 1 s more for it to
+            // pass on the last output.
+            if (threadOut != null && !threadOut.Join(1000))
             {
                 threadOut.Abort();
             }
