@@ -50,7 +50,7 @@ namespace VisioForge.MediaFramework
                 }
                 else
                 {
-                    formatName += audioFormat.Bitrate + " kbps, ";
+                    formatName += (audioFormat.Bitrate / 1000) + " kbps, ";
                 }
 
                 formatName += audioFormat.SampleRate + " Hz, ";
