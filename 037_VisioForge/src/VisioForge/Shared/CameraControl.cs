@@ -406,9 +406,8 @@ namespace VisioForge.Shared
                 // only when the method returns true.
                 int hr = procAmp.Get(prop, out value, out var flags);
 
-                // auto becomes true whenever the driver reports any flag bit at all, not only the
-                // auto bit.
-                if (flags != VideoProcAmpFlags.None)
+                // auto becomes true only when the driver reports the auto bit.
+                if ((flags & VideoProcAmpFlags.Auto) != 0)
                 {
                     auto = true;
                 }
@@ -467,8 +466,8 @@ namespace VisioForge.Shared
                     VideoProcAmpProperty prop = (VideoProcAmpProperty)adjustType;
                     int hr = procAmp.GetRange(prop, out min, out max, out steppingDelta, out defaultValue, out var flags);
 
-                    // As in VideoAdjust_Get, any nonzero capability flag sets auto.
-                    if (flags != VideoProcAmpFlags.None)
+                    // As in VideoAdjust_Get, only the auto capability flag sets auto.
+                    if ((flags & VideoProcAmpFlags.Auto) != 0)
                     {
                         auto = true;
                     }
@@ -567,7 +566,6 @@ namespace VisioForge.Shared
             iCam.Flags = vFlags;
 
             // iCameraControl comes from a type check on cameraFilter, not from a separate query.
-            Marshal.ReleaseComObject(iCameraControl);
             iCameraControl = null;
 
             return iCam;
@@ -624,7 +622,6 @@ namespace VisioForge.Shared
             cvr.Default = defaultValue;
             cvr.Flags = vFlags;
 
-            Marshal.ReleaseComObject(iCameraControl);
             iCameraControl = null;
 
             return cvr;
@@ -675,7 +672,6 @@ namespace VisioForge.Shared
             // Every successful set blocks the calling thread for 500 ms before returning.
             Thread.Sleep(500);
 
-            Marshal.ReleaseComObject(iCameraControl);
             iCameraControl = null;
 
             return true;
