@@ -15,11 +15,13 @@ namespace VisioForge.Shared
     public interface IDirectSoundFXWavesReverb
     {
         /// <summary>
-        /// The returned int is the native HRESULT, because COM interop methods in an interface keep
-        /// their signature as declared; callers must check it.
+        /// The returned int is the native HRESULT, because these methods are marked PreserveSig and
+        /// keep their signature as declared; callers must check it.
         /// </summary>
+        [PreserveSig]
         int SetAllParameters([MarshalAs(UnmanagedType.Struct), In] DSFXWavesReverb pcDsFxWavesReverb);
 
+        [PreserveSig]
         int GetAllParameters([MarshalAs(UnmanagedType.Struct), Out] out DSFXWavesReverb pDsFxWavesReverb);
     }
 
@@ -28,6 +30,7 @@ namespace VisioForge.Shared
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IDirectSoundFXParamEq
     {
+        [PreserveSig]
         int SetAllParameters(
             [MarshalAs(UnmanagedType.Struct), In]
             DSFXParamEq pcDsFxParamEq);
@@ -36,6 +39,7 @@ namespace VisioForge.Shared
         /// The struct is filled by the native side; on a failing HRESULT its contents should not be
         /// used.
         /// </summary>
+        [PreserveSig]
         int GetAllParameters(
             [MarshalAs(UnmanagedType.Struct), Out]
             out DSFXParamEq pDsFxParamEq);
