@@ -619,6 +619,11 @@ namespace VisioForge.VideoFingerPrinting.Sources.DirectShow
                 {
                     if (Logger != null) Logger.Error("Unable to query IMFVideoDisplayControl interface.");
                 }
+
+                // Get interface for IMFVideoMixerControl2, also released in Clear.
+                object mixerObj;
+                pService.GetService(MFServices.MR_VIDEO_MIXER_SERVICE, typeof(IMFVideoMixerControl2).GUID, out mixerObj);
+                this.dsMFVideoMixerControl = mixerObj as IMFVideoMixerControl2;
             }
         }
 
@@ -1985,9 +1990,13 @@ namespace VisioForge.VideoFingerPrinting.Sources.DirectShow
 
                     // DIB rows with a positive height are stored bottom-up. Rotate180FlipX is a
                     // net vertical flip, which puts the first image row at the top.
-                    Bitmap v = new Bitmap(bmiHeader.Width, bmiHeader.Height, iStride,
+                    Bitmap v;
+                    using (Bitmap src = new Bitmap(bmiHeader.Width, bmiHeader.Height, iStride,
                                   pf,
-                                  pDib);
+                                  pDib))
+                    {
+                        v = new Bitmap(src);
+                    }
 
                     //Flips bitmap horizontally and vertically
                     v.RotateFlip(RotateFlipType.Rotate180FlipX);
@@ -2050,9 +2059,13 @@ namespace VisioForge.VideoFingerPrinting.Sources.DirectShow
                             throw new Exception("Unknown BitCount");
                     }
 
-                    Bitmap vr = new Bitmap(realWidth, realHeight, iStride,
+                    Bitmap vr;
+                    using (Bitmap src = new Bitmap(realWidth, realHeight, iStride,
                                   pf,
-                                  pDib);
+                                  new IntPtr(pDib.ToInt64() + v.Size)))
+                    {
+                        vr = new Bitmap(src);
+                    }
 
                     //Flips bitmap horizontally and vertically
                     vr.RotateFlip(RotateFlipType.Rotate180FlipX);
