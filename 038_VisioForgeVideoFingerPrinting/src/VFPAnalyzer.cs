@@ -143,6 +143,8 @@ namespace VisioForge.VideoFingerPrinting
                 source.Engine = VFSimplePlayerEngine.DirectShow;
             }
 
+            player.Engine = source.Engine;
+
             // Frames are decoded as fast as possible rather than in real time. Timestamps come
             // from SampleTime, not from the wall clock.
             player.MaximalSpeedPlayback = true;
@@ -170,7 +172,12 @@ namespace VisioForge.VideoFingerPrinting
                 // Frames at or past the computed duration end the run instead of being processed.
                 var positionTime = TimeSpan.FromSeconds(args.SampleTime);
 
-                if (positionTime < duration)
+                if (positionTime < source.StartTime)
+                {
+                    return;
+                }
+
+                if (positionTime - source.StartTime < duration)
                 {
                     if (duration.TotalMilliseconds > 0 && progressDelegate != null)
                     {
@@ -292,6 +299,7 @@ namespace VisioForge.VideoFingerPrinting
             };
 
             player.Start();
+            player.Position_Set_Time(source.StartTime);
 
             // The calling thread polls every 100 ms and pumps Windows messages until a frame, stop
             // or error event clears the flag. Decoder callbacks may depend on this message pump.
@@ -719,7 +727,7 @@ namespace VisioForge.VideoFingerPrinting
 
             // The minimum gap between reported matches, in whole seconds. For example, 10.5 s
             // gives 10.
-            int maxS = (int)(duration.TotalMilliseconds / 1000);
+            int maxS = Math.Max(1, (int)(duration.TotalMilliseconds / 1000));
 
             int shift = 0;
             double diff;
