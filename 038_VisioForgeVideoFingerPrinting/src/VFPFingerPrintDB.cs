@@ -81,7 +81,9 @@ namespace VisioForge.VideoFingerPrinting
             foreach (var it in this.Items)
             {
                 if (it.OriginalFilename == source.Filename &&
-                    CompareIgnoreAreas(it.IgnoredAreas, source.IgnoredAreas))
+                    (it.IgnoredAreas == source.IgnoredAreas ||
+                     (it.IgnoredAreas != null && source.IgnoredAreas != null &&
+                      CompareIgnoreAreas(it.IgnoredAreas, source.IgnoredAreas))))
                 {
                     return it;
                 }
