@@ -52,7 +52,7 @@ namespace VisioForge.VideoFingerPrinting
         /// </summary>
         public static VFPFingerPrintV11 Load(string filename)
         {
-            using (FileStream fileReader = new FileStream(filename, FileMode.Open))
+            using (FileStream fileReader = new FileStream(filename, FileMode.Open, FileAccess.Read))
             {
                 BsonReader reader = new BsonReader(fileReader);
 
@@ -96,9 +96,8 @@ namespace VisioForge.VideoFingerPrinting
             serializer.Serialize(writer, this);
             ms.Seek(0, SeekOrigin.Begin);
 
-            // GetBuffer returns the full backing array, so trailing unused bytes may follow the
-            // BSON document.
-            File.WriteAllBytes(filename, ms.GetBuffer());
+            // ToArray returns only the written bytes of the BSON document.
+            File.WriteAllBytes(filename, ms.ToArray());
             ms.Dispose();
         }
 
@@ -109,9 +108,8 @@ namespace VisioForge.VideoFingerPrinting
             BsonWriter writer = new BsonWriter(ms);
             serializer.Serialize(writer, this);
             ms.Seek(0, SeekOrigin.Begin);
-            // The returned array can be longer than the serialized data, since GetBuffer includes
-            // unused capacity.
-            var res = ms.GetBuffer();
+            // The returned array holds exactly the serialized data.
+            var res = ms.ToArray();
             ms.Dispose();
             return res;
         }
