@@ -27,8 +27,8 @@ namespace VisioForge.VideoFingerPrinting
         public VFPFingerprintFromFrames(double frameRate, int width, int height, TimeSpan totalDuration)
         {
             this._frameRate = frameRate;
-            // Whole milliseconds per frame, truncated: 30 fps gives 33 ms, so frame 300 is stamped
-            // at 9900 ms, not 10000.
+            // Whole milliseconds per frame, truncated: 30 fps gives 33 ms. Frame timestamps are
+            // computed from the frame rate directly so that they do not drift.
             this._frameDuration = (long)(1000.0 / frameRate);
             this._width = width;
             this._height = height;
@@ -116,7 +116,7 @@ namespace VisioForge.VideoFingerPrinting
         {
             // Timestamps come from the frame count, not wall time, so frames must be pushed in
             // order with none dropped.
-            var ts = TimeSpan.FromMilliseconds(_id * _frameDuration);
+            var ts = TimeSpan.FromMilliseconds(_id * 1000.0 / _frameRate);
             VFPSearch.Process(rgb24frame, _width, _height, _width * 3, ts, ref _data);
             _id++;
         }
