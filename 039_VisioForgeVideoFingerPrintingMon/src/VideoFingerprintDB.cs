@@ -81,7 +81,7 @@ namespace VisioForge.VideoFingerPrinting.MongoDB
                 Items.Add(fingerprint);
             }
 
-            return false;
+            return true;
         }
 
         public static IEnumerable<string> SearchFingerprintsInFolder(string folder)
