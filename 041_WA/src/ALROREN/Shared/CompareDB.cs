@@ -89,6 +89,11 @@ namespace ALROREN.Shared
             //
             for (int pos = 0; pos < table1.Columns.Count; ++pos)
                 {
+                if (pos >= table2.Columns.Count)
+                    {
+                    LogHelper.LogInfo("column mismatch");
+                    break;
+                    }
                 DataColumn dc1 = table1.Columns[pos];
                 DataColumn dc2 = table2.Columns[pos];
 
@@ -127,7 +132,7 @@ namespace ALROREN.Shared
                 DataRowView drv1 = dv1[pos];
                 DataRowView drv2 = dv2[pos];
 
-                for (int col = 0; col < table1.Columns.Count; ++col)
+                for (int col = 0; col < table1.Columns.Count && col < table2.Columns.Count; ++col)
                     {
                     DataColumn dc1 = table1.Columns[col];
                     DataColumn dc2 = table2.Columns[col];
@@ -176,10 +181,10 @@ namespace ALROREN.Shared
             connection2.Close();
 
             // Table lists are paired by position, so a table present in only one database shifts
-            // every later pair into a mismatch. table2 must have at least as many rows as table1.
+            // every later pair into a mismatch. Tables of table1 beyond the end of table2 are reported as mismatches.
             for (int pos = 0; pos < table1.Rows.Count; ++pos)
                 {
-                if (!Equals(table1.Rows[pos]["TABLE_NAME"], table2.Rows[pos]["TABLE_NAME"]))
+                if (pos >= table2.Rows.Count || !Equals(table1.Rows[pos]["TABLE_NAME"], table2.Rows[pos]["TABLE_NAME"]))
                     LogHelper.LogInfo("Table mismatch");
                 else
                     CompareTable((string)table1.Rows[pos]["TABLE_NAME"]);
