@@ -71,11 +71,20 @@ namespace ALROREN.Shared
 
 			// Recipients may be split by semicolons or by line breaks, since AddRecipient puts
 			// each contact on its own line; empty pieces from a CRLF pair are skipped.
+			message.To.Clear();
 			foreach (var s in beRecipients.Text.Split(';', '\r', '\n'))
 			{
 				if (!string.IsNullOrEmpty(s))
 				{
-					message.To.Add((new MailAddress(s, "", enc)));
+					try
+					{
+						message.To.Add((new MailAddress(s, "", enc)));
+					}
+					catch (FormatException ex)
+					{
+						CAMessageBox.DisplayError("Cannot send email because a recipient address is not valid: " + s + "\n" + ex.Message);
+						return;
+					}
 				}
 			}
 
