@@ -21,6 +21,7 @@ namespace ALROREN.Shared {
     public FontSetup(string name, int size, FontStyle fontStyle)  {
       Name = name;
       Size = size;
+      FontStyle = fontStyle;
       Font = new Font(Name, Size, fontStyle);
     }
 
