@@ -230,7 +230,7 @@ namespace ALROREN.Shared
 		/// </summary>
 		public static DateTime ReadDate(IniFile ini, string section, string key, DateTime def)
 		{
-			int days = ini.GetValue(section, key, -99);
+			double days = ini.GetValue(section, key, -99.0);
 			if (days != -99)
 				return new DateTime(1899, 12, 30).AddDays(days);
 			return ini.GetValue(section, key, def);
@@ -325,7 +325,7 @@ namespace ALROREN.Shared
 			BackupRestoreSettings.WriteINI(ini);
 			EmailSettings.Instance.WriteINI(ini);
 			WriteSelectionLists(ini);
-			WriteToINI(ini);
+			(writeToINI ?? WriteToINI)(ini);
 			MySQLSettings.WriteINI(ini);
 			ini.RemoveKey("General", "ShowStartChoices");
 			ini.RemoveKey("General", "PrinterName");
