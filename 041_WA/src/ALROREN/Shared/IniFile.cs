@@ -136,7 +136,7 @@ namespace ALROREN.Shared {
       var s = GetValue(section, key);
       if (s == null) return defaultValue;
       try {
-        return Convert.ToDouble(s);
+        return Convert.ToDouble(s, CultureInfo.InvariantCulture);
       }
       catch {
         return defaultValue;
