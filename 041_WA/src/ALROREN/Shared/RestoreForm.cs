@@ -127,6 +127,8 @@ namespace ALROREN.Shared
          }
          //
          zipFile = new ZipFile(backupName);
+         try
+         {
          //
          ExtractFile("backup.ini", Global.AppDataPath);
          // If the zip holds no backup.ini, no file is written, so the ini is expected to give
@@ -166,6 +168,12 @@ namespace ALROREN.Shared
          }
          //
          System.IO.File.Delete(backupFile);
+         }
+         finally
+         {
+            zipFile.Close();
+            zipFile = null;
+         }
       }
       #endregion
 
