@@ -120,9 +120,9 @@ namespace ALROREN.Shared
 
       private void btnDownClick(object sender, EventArgs e)
       {
-         // The last item cannot move down. With nothing selected the index is -1, which passes
-         // this check.
-         if ((listBox.Items.Count > 1) && (listBox.SelectedIndex < (listBox.Items.Count - 1)))
+         // The last item cannot move down. With nothing selected the index is -1, so nothing
+         // is moved then.
+         if ((listBox.Items.Count > 1) && (listBox.SelectedIndex >= 0) && (listBox.SelectedIndex < (listBox.Items.Count - 1)))
          {
             string current = (string)listBox.Items[listBox.SelectedIndex];
             string next = (string)listBox.Items[listBox.SelectedIndex + 1];
