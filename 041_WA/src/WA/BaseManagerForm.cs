@@ -402,7 +402,8 @@ namespace WA
 		private void bindingSourcePositionChanged(object sender, EventArgs e)
 		{
 			LogHelper.LogVerbose("bindingSourcePosition=" + bindingSource.Position);
-			currentRow = (DataRowView)bindingSource.Current;
+			if ( !ignorePositionChange )
+				currentRow = (DataRowView)bindingSource.Current;
 
 			// Position is -1 when the list is empty. Subclass handling and button updates are
 			// suppressed while ignorePositionChange is set during EndEdit and RemoveCurrent.
@@ -914,7 +915,10 @@ namespace WA
 			else if ( e.KeyCode == Keys.Escape )
 				bbCancelItemClick(null,null);
             else if (e.KeyCode == Keys.F2 || (e.Control && e.Shift && e.KeyCode == Keys.C))
-                bbChangeItemClick(null, null);
+            {
+                if (bbChange.Enabled)
+                    bbChangeItemClick(null, null);
+            }
 			else if ( e.Control )
 			{
 				switch ( e.KeyCode )
@@ -935,15 +939,18 @@ namespace WA
 						break;
 
 					case Keys.D:
-						bbDeleteItemClick(null,null);
+						if (bbDelete.Enabled)
+							bbDeleteItemClick(null,null);
 						break;
 
 					case Keys.F:
-						bbFindItemClick(null,null);
+						if (bbFind.Enabled)
+							bbFindItemClick(null,null);
 						break;
 
 					case Keys.S:
-						bbSearchItemClick(null,null);
+						if (bbSearch.Enabled)
+							bbSearchItemClick(null,null);
 						break;
 
 					case Keys.R:
