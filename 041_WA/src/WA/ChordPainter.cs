@@ -30,7 +30,10 @@ namespace WA
             LeftMargin = 20;
             TopMargin = 40;
 
-            ChordForm = new char[NrFrets, NrStrings];
+            if (ChordForm == null)
+            {
+                ChordForm = new char[NrFrets, NrStrings];
+            }
         }
 
         public static ChordPainter Instance
@@ -189,12 +192,14 @@ namespace WA
             // show in a cached image.
             if (!cache.ContainsKey(Convert.ToString(row["UID"])))
             {
-                // Loads the row into the shared grid, replacing whatever is being edited on
-                // screen.
+                // Loads the row into the shared grid for painting, then puts back whatever is
+                // being edited on screen.
+                var saved = (char[,])ChordForm.Clone();
                 FromDataSet(row);
 
                 var bitmap = new Bitmap(r.Width, r.Height);
                 PaintBitmap(Graphics.FromImage(bitmap));
+                Array.Copy(saved, ChordForm, saved.Length);
 
                 cache.Add(Convert.ToString(row["UID"]), bitmap);
             }
