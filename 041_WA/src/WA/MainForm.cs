@@ -636,7 +636,11 @@ namespace WA
 
 						foreach (string dbFile in dbFiles)
 						{
-							File.Copy(dbFile, dstPath + Path.GetFileName(dbFile), true);
+							string dstFile = dstPath + Path.GetFileName(dbFile);
+							if (!string.Equals(Path.GetFullPath(dbFile), Path.GetFullPath(dstFile), StringComparison.OrdinalIgnoreCase))
+							{
+								File.Copy(dbFile, dstFile, true);
+							}
 						}
 
 						// The copy then becomes the current dataset, so later edits go to the new
