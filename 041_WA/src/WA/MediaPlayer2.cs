@@ -25,6 +25,7 @@ namespace WA
 
       private string currentFileName = "";
       private bool fullStop;
+      private int unplayableCount;
 
       public MediaPlayer2()
       {
@@ -132,6 +133,7 @@ namespace WA
       private void MediaPlayerWinFormClosing(object sender, FormClosingEventArgs e)
       {
          LogHelper.LogInfo("Media Player: closing video window");
+         fullStop = true;
          mediaPlayerWin.vfMediaPlayer.Stop();
          mediaPlayerWin = null;
          currentState = PlayState.Init;
@@ -148,10 +150,17 @@ namespace WA
             LogHelper.LogError("Media Player: file is not playable: " + fileName);
             // Passing null for both arguments routes an unplayable file through the normal
             // end-of-video handling, so the chosen stop/repeat/next action still runs. With
-            // "Repeat" selected, the same unplayable file is tried again at once.
+            // "Repeat" selected, or when every playlist entry has failed in turn, playback ends.
+            unplayableCount++;
+            if (radioGroup.SelectedIndex == 1 || unplayableCount >= listBoxControl.ItemCount)
+            {
+               unplayableCount = 0;
+               fullStop = true;
+            }
             MediaPlayerOnStop(null, null);
             return;
          }
+         unplayableCount = 0;
          // set the filepath for the player
          OpenMediaPlayerWin();
          mediaPlayerWin.vfMediaPlayer.FilenamesOrURL = new List<string> { fileName };
