@@ -158,7 +158,7 @@ namespace WA
 							}
 							// Adds a blank separator after each segment unless it already ends
 							// with a blank line.
-							if (Lyrics[segment.EndLine] != "")
+							if (segment.EndLine >= segment.BeginLine && Lyrics[segment.EndLine] != "")
 								ar.Add("");
 							break;
 						}
@@ -301,7 +301,7 @@ namespace WA
 				page.Font = boldLyricFont;
 				page.ForeColor = lyricColor;
 			}
-			if (line.StartsWith("<i>", StringComparison.OrdinalIgnoreCase))
+			else if (line.StartsWith("<i>", StringComparison.OrdinalIgnoreCase))
 			{
 				page.Font = italicLyricFont;
 				page.ForeColor = lyricColor;
