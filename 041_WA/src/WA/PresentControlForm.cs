@@ -161,7 +161,14 @@ namespace WA
 				return;
 			// A list box row index is the slide index, because ShowHidePowerPoint adds one row per
 			// segment.
-			SetItems.Instance.SlideIndex = listBoxControl.SelectedIndex;
+			int slideIndex = listBoxControl.SelectedIndex;
+			int shownItemIndex = (int)listBoxControl.Tag;
+			if (shownItemIndex != SetItems.Instance.ItemIndex)
+			{
+				SetItems.Instance.WaitForSlideChange = true;
+				SetItems.Instance.ItemIndex = shownItemIndex;
+			}
+			SetItems.Instance.SlideIndex = slideIndex;
 		}
 
 		void listBoxControlDrawItem(object sender, ListBoxDrawItemEventArgs e)
