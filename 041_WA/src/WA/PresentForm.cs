@@ -727,7 +727,7 @@ namespace WA
             PresentSettings.TextAlign = WATextAlign.Center;
             var s = SetItems.Instance.CurrentItem.AuthCopy;
             var i = s.IndexOf("Copyright", StringComparison.Ordinal);
-            if (GetLineWidth(s, font) > width && i >= 0)
+            if (GetLineWidth(s, font) > width && i >= 3)
             {
 				// Copyright too long, wrap to 2 lines
                 yPos = textAreaSize.Height - copySize.Height*2;
