@@ -668,6 +668,15 @@ namespace WA
 
         private void btnOKClick(object sender, EventArgs e)
         {
+            int topMargin, leftMargin, rightMargin, shadowDepth, outlineDepth;
+            if(!int.TryParse(edTopMargin.Text, out topMargin) || !int.TryParse(edLeftMargin.Text, out leftMargin) ||
+                !int.TryParse(edRightMargin.Text, out rightMargin) || !int.TryParse(teShadowDepth.Text, out shadowDepth) ||
+                !int.TryParse(teOutlineDepth.Text, out outlineDepth))
+            {
+                CAMessageBox.DisplayError("Please enter whole numbers for the margins and depths.");
+                DialogResult = DialogResult.None;
+                return;
+            }
             // The copies are cloned again, so the form's working objects stay separate from the
             // stored settings.
             PresentSettings.LyricFont = tempLyricFont.Clone();
@@ -675,19 +684,19 @@ namespace WA
             PresentSettings.BackgroundColor = edBackColor.Properties.Appearance.BackColor;
             PresentSettings.TextAlign = (WATextAlign)rgTextAlign.SelectedIndex;
             PresentSettings.Bitmap = edBackground.Text;
-            // Convert.ToInt32 throws on text that is not a number. By then the assignments above
-            // have already taken effect and WriteSettings is not reached.
-            PresentSettings.TopMargin = Convert.ToInt32(edTopMargin.Text);
-            PresentSettings.LeftMargin = Convert.ToInt32(edLeftMargin.Text);
-            PresentSettings.RightMargin = Convert.ToInt32(edRightMargin.Text);
+            // The numeric fields were parsed before any assignment, so text that is not a number
+            // keeps the dialog open and changes nothing.
+            PresentSettings.TopMargin = topMargin;
+            PresentSettings.LeftMargin = leftMargin;
+            PresentSettings.RightMargin = rightMargin;
             PresentSettings.UseMultipleMonitors = cbUseMultiMonitors.Checked;
             PresentSettings.MonitorNr = cbMonitor.SelectedIndex;
             PresentSettings.UseBitmap = cbUseBitmap.Checked;
             PresentSettings.BitmapPosition = rgPosition.SelectedIndex;
             PresentSettings.CenterVertically = cbCenterVertically.Checked;
             PresentSettings.FontStyle = (PresentFontStyles)rgTextFontStyle.SelectedIndex;
-            PresentSettings.ShadowDepth = Convert.ToInt32(teShadowDepth.Text);
-            PresentSettings.OutlineDepth = Convert.ToInt32(teOutlineDepth.Text);
+            PresentSettings.ShadowDepth = shadowDepth;
+            PresentSettings.OutlineDepth = outlineDepth;
             PresentSettings.DarkColor = edDarkColor.Properties.Appearance.BackColor;
             PresentSettings.LightColor = edLightColor.Properties.Appearance.BackColor;
             PresentSettings.ShowImmediately = ceShowImmediately.Checked;
