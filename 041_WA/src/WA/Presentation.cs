@@ -126,10 +126,14 @@ namespace WA
                         string s = Path.Combine(ALROREN.Shared.Global.TempPath, $"pptemp{r}.png");
                         ppPresentation.Slides[i].Export(s, "PNG", 0, 0);
                         FileStream fs = new FileStream(s, FileMode.Open);
-                        Bitmap b = new Bitmap(fs);
+                        Bitmap b;
+                        using (Bitmap loaded = new Bitmap(fs))
+                        {
+                            b = new Bitmap(loaded);
+                        }
                         SlideList.Add(b);
                         // The stream is closed so the temporary file can be deleted; the Bitmap
-                        // was built from it before closing.
+                        // is a copy made from it before closing.
                         fs.Close();
                         File.Delete(s);
                     }
@@ -174,9 +178,10 @@ namespace WA
 					ppWindow = ppPresentation.SlideShowSettings.Run();
 
                     // set position
-                    Rectangle r = System.Windows.Forms.Screen.AllScreens[MonitorNr].Bounds;
+                    Rectangle r = System.Windows.Forms.Screen.AllScreens[Math.Min(MonitorNr, System.Windows.Forms.Screen.AllScreens.Length - 1)].Bounds;
 					// Moves the show window onto the chosen monitor's bounds. MonitorNr indexes
-					// Screen.AllScreens from 0, so the default of 1 means the second screen.
+					// Screen.AllScreens from 0, so the default of 1 means the second screen; the
+					// last screen is used when fewer exist.
 					ALROREN.Shared.NativeMethods.SetWindowPos(new IntPtr(ppWindow.HWND), 0, r.Left, r.Top, r.Width, r.Height, 68);
 				}
 
@@ -206,7 +211,16 @@ namespace WA
 		{
 			get
 			{
-				return ppWindow != null && ppPresentation.SlideShowWindow.Equals(ppWindow);
+				if (ppWindow == null)
+					return false;
+				try
+				{
+					return ppPresentation.SlideShowWindow.Equals(ppWindow);
+				}
+				catch (System.Runtime.InteropServices.COMException)
+				{
+					return false;
+				}
 			}
 		}
 		#endregion
@@ -312,7 +326,7 @@ namespace WA
 		{
 			get
 			{
-				return Loaded & ppPresentation.Name == ppApplication.ActivePresentation.Name;
+				return Loaded && ppPresentation.Name == ppApplication.ActivePresentation.Name;
 			}
 		}
 		#endregion
