@@ -44,17 +44,26 @@ namespace WA
         }
 
         /// <summary>
-        /// Convert.ToSingle parses with the current culture and throws FormatException on text that
-        /// is not a number. Fields assigned before the failing one keep their new values, and the
-        /// rest of the page is left unsaved.
+        /// Margins are parsed with the current culture. A margin whose text is not a number keeps
+        /// its stored value, and the rest of the page is still saved.
         /// </summary>
+        private static void DoneMargins(MarginSetup margins, TextEdit left, TextEdit right, TextEdit top, TextEdit bottom, RadioGroup orientation)
+        {
+            float margin;
+            if (float.TryParse(left.Text, out margin))
+                margins.Left = margin;
+            if (float.TryParse(right.Text, out margin))
+                margins.Right = margin;
+            if (float.TryParse(top.Text, out margin))
+                margins.Top = margin;
+            if (float.TryParse(bottom.Text, out margin))
+                margins.Bottom = margin;
+            margins.Orientation = orientation.SelectedIndex;
+        }
+
         private void DoneOverheadPage()
         {
-            WAGlobal.OverheadSetup.Margins.Left = Convert.ToSingle(teOverLMargin.Text);
-            WAGlobal.OverheadSetup.Margins.Right = Convert.ToSingle(teOverRMargin.Text);
-            WAGlobal.OverheadSetup.Margins.Top = Convert.ToSingle(teOverTMargin.Text);
-            WAGlobal.OverheadSetup.Margins.Bottom = Convert.ToSingle(teOverBMargin.Text);
-            WAGlobal.OverheadSetup.Margins.Orientation = rgOverOrientation.SelectedIndex;
+            DoneMargins(WAGlobal.OverheadSetup.Margins, teOverLMargin, teOverRMargin, teOverTMargin, teOverBMargin, rgOverOrientation);
 
             // Each Tag must hold a FontSetup: any other object throws InvalidCastException, and a
             // null Tag throws NullReferenceException on Clone.
@@ -72,11 +81,7 @@ namespace WA
 
         private void DoneLeadSheetPage()
         {
-            WAGlobal.LeadSheetSetup.Margins.Left = Convert.ToSingle(teLeadLMargin.Text);
-            WAGlobal.LeadSheetSetup.Margins.Right = Convert.ToSingle(teLeadRMargin.Text);
-            WAGlobal.LeadSheetSetup.Margins.Top = Convert.ToSingle(teLeadTMargin.Text);
-            WAGlobal.LeadSheetSetup.Margins.Bottom = Convert.ToSingle(teLeadBMargin.Text);
-            WAGlobal.LeadSheetSetup.Margins.Orientation = rgLeadOrientation.SelectedIndex;
+            DoneMargins(WAGlobal.LeadSheetSetup.Margins, teLeadLMargin, teLeadRMargin, teLeadTMargin, teLeadBMargin, rgLeadOrientation);
 
             WAGlobal.LeadSheetSetup.TitleInCaps = ceLeadTitleInCaps.Checked;
             WAGlobal.LeadSheetSetup.LeftJustifyTitle = ceLeadLeftJustifyTitle.Checked;
@@ -87,22 +92,20 @@ namespace WA
             WAGlobal.LeadSheetSetup.IncludeNotes = ceLeadIncludeSongNotes.Checked;
             WAGlobal.LeadSheetSetup.IncludeComments = ceLeadIncludeComments.Checked;
             WAGlobal.LeadSheetSetup.IncludeRoadmap = ceLeadIncludeRoadmap.Checked;
-            WAGlobal.LeadSheetSetup.Gutter = Convert.ToSingle(teLeadGutter.Text);
-            // The column count must parse to a whole Int32, so text such as "2.5" throws
-            // FormatException.
-            WAGlobal.LeadSheetSetup.NrColumns = Convert.ToInt32(teLeadColumns.Text);
+            if (float.TryParse(teLeadGutter.Text, out var gutter))
+                WAGlobal.LeadSheetSetup.Gutter = gutter;
+            // A column count that is not a whole number, such as "2.5", keeps its stored value.
+            if (int.TryParse(teLeadColumns.Text, out var columns))
+                WAGlobal.LeadSheetSetup.NrColumns = columns;
         }
 
         private void DoneSetListPage()
         {
-            WAGlobal.SetListSetup.Margins.Left = Convert.ToSingle(teSetLMargin.Text);
-            WAGlobal.SetListSetup.Margins.Right = Convert.ToSingle(teSetRMargin.Text);
-            WAGlobal.SetListSetup.Margins.Top = Convert.ToSingle(teSetTMargin.Text);
-            WAGlobal.SetListSetup.Margins.Bottom = Convert.ToSingle(teSetBMargin.Text);
-            WAGlobal.SetListSetup.Margins.Orientation = rgSetOrientation.SelectedIndex;
-            // Copies per page must parse to a whole number from 0 to 255. Larger or negative
-            // values throw OverflowException.
-            WAGlobal.SetListSetup.CopiesPerPage = Convert.ToByte(teSetCopiesPage.Text);
+            DoneMargins(WAGlobal.SetListSetup.Margins, teSetLMargin, teSetRMargin, teSetTMargin, teSetBMargin, rgSetOrientation);
+            // Copies per page must be a whole number from 0 to 255; any other text keeps the
+            // stored value.
+            if (byte.TryParse(teSetCopiesPage.Text, out var copies))
+                WAGlobal.SetListSetup.CopiesPerPage = copies;
             WAGlobal.SetListSetup.IncludeLeader = ceSetIncludeLeader.Checked;
             WAGlobal.SetListSetup.IncludeNumbers = ceSetIncludeNumbers.Checked;
             WAGlobal.SetListSetup.IncludeKey = ceSetIncludeKey.Checked;
@@ -116,11 +119,7 @@ namespace WA
 
         private void DoneSongsheetPage()
         {
-            WAGlobal.SongSheetSetup.Margins.Left = Convert.ToSingle(teSongSLMargin.Text);
-            WAGlobal.SongSheetSetup.Margins.Right = Convert.ToSingle(teSongSRMargin.Text);
-            WAGlobal.SongSheetSetup.Margins.Top = Convert.ToSingle(teSongSTMargin.Text);
-            WAGlobal.SongSheetSetup.Margins.Bottom = Convert.ToSingle(teSongSBMargin.Text);
-            WAGlobal.SongSheetSetup.Margins.Orientation = rgSongSOrientation.SelectedIndex;
+            DoneMargins(WAGlobal.SongSheetSetup.Margins, teSongSLMargin, teSongSRMargin, teSongSTMargin, teSongSBMargin, rgSongSOrientation);
 
             WAGlobal.SongSheetSetup.KeepTogetherPage = ceSongSKeepTogetherPage.Checked;
             WAGlobal.SongSheetSetup.KeepSongsTogether = ceSongSKeepTogetherColumn.Checked;
@@ -132,8 +131,10 @@ namespace WA
             WAGlobal.SongSheetSetup.OneSongPerCol = ceSongSOneSongColumn.Checked;
             WAGlobal.SongSheetSetup.IncludeComments = ceSongSIncludeComments.Checked;
             WAGlobal.SongSheetSetup.IncludeRoadmap = ceSongSIncludeRoadmap.Checked;
-            WAGlobal.SongSheetSetup.Gutter = Convert.ToSingle(teSongSGutter.Text);
-            WAGlobal.SongSheetSetup.NrColumns = Convert.ToInt32(teSongSColumns.Text);
+            if (float.TryParse(teSongSGutter.Text, out var gutter))
+                WAGlobal.SongSheetSetup.Gutter = gutter;
+            if (int.TryParse(teSongSColumns.Text, out var columns))
+                WAGlobal.SongSheetSetup.NrColumns = columns;
             // Sort order and lyric source are saved as the radio item indexes, so the item order
             // in each group must stay fixed.
             WAGlobal.SongSheetSetup.SortOrder = rgSongSSortOrder.SelectedIndex;
@@ -142,29 +143,17 @@ namespace WA
 
         private void DoneSongReportPage()
         {
-            WAGlobal.SongReportSetup.Margins.Left = Convert.ToSingle(teSongRLMargin.Text);
-            WAGlobal.SongReportSetup.Margins.Right = Convert.ToSingle(teSongRRMargin.Text);
-            WAGlobal.SongReportSetup.Margins.Top = Convert.ToSingle(teSongRTMargin.Text);
-            WAGlobal.SongReportSetup.Margins.Bottom = Convert.ToSingle(teSongRBMargin.Text);
-            WAGlobal.SongReportSetup.Margins.Orientation = rgSongROrientation.SelectedIndex;
+            DoneMargins(WAGlobal.SongReportSetup.Margins, teSongRLMargin, teSongRRMargin, teSongRTMargin, teSongRBMargin, rgSongROrientation);
         }
 
         private void DoneTeamReportPage()
         {
-            WAGlobal.TeamReportSetup.Margins.Left = Convert.ToSingle(teTeamLMargin.Text);
-            WAGlobal.TeamReportSetup.Margins.Right = Convert.ToSingle(teTeamRMargin.Text);
-            WAGlobal.TeamReportSetup.Margins.Top = Convert.ToSingle(teTeamTMargin.Text);
-            WAGlobal.TeamReportSetup.Margins.Bottom = Convert.ToSingle(teTeamBMargin.Text);
-            WAGlobal.TeamReportSetup.Margins.Orientation = rgTeamOrientation.SelectedIndex;
+            DoneMargins(WAGlobal.TeamReportSetup.Margins, teTeamLMargin, teTeamRMargin, teTeamTMargin, teTeamBMargin, rgTeamOrientation);
         }
 
         private void DoneCCLIReportPage()
         {
-            WAGlobal.CCLIReportSetup.Margins.Left = Convert.ToSingle(teCCLILMargin.Text);
-            WAGlobal.CCLIReportSetup.Margins.Right = Convert.ToSingle(teCCLIRMargin.Text);
-            WAGlobal.CCLIReportSetup.Margins.Top = Convert.ToSingle(teCCLITMargin.Text);
-            WAGlobal.CCLIReportSetup.Margins.Bottom = Convert.ToSingle(teCCLIBMargin.Text);
-            WAGlobal.CCLIReportSetup.Margins.Orientation = rgCCLIOrientation.SelectedIndex;
+            DoneMargins(WAGlobal.CCLIReportSetup.Margins, teCCLILMargin, teCCLIRMargin, teCCLITMargin, teCCLIBMargin, rgCCLIOrientation);
             WAGlobal.CCLIReportSetup.BeginDate = deCCLIBeginDate.DateTime;
             WAGlobal.CCLIReportSetup.EndDate = deCCLIEndDate.DateTime;
         }
