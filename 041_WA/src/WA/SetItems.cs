@@ -298,14 +298,14 @@ namespace WA
 
         public bool IsFirstItem()
         {
-            // Returns true when the current item is not the first one.
-            return (itemIndex != 0);
+            // Returns true when the current item is the first one.
+            return (itemIndex == 0);
         }
 
         public bool IsLastItem()
         {
-            // Returns true when the current item is not the last one.
-            return (itemIndex != Items.Count - 1);
+            // Returns true when the current item is the last one.
+            return (itemIndex == Items.Count - 1);
         }
 
         public bool IsVeryLastSlide()
@@ -352,10 +352,9 @@ namespace WA
                 "NextSlideAssert");
 
 
-            // Returns when the slide index PowerPoint reports equals the item index. The two are
-            // different counters, so this can drop a real slide change whenever their values
-            // happen to match.
-            if (Instance.CurrentItem.Presentation.SlideIndex == Instance.ItemIndex)
+            // Returns when the slide index PowerPoint reports equals the current roadmap index,
+            // since the slide has not actually changed.
+            if (Instance.CurrentItem.Presentation.SlideIndex == Instance.CurrentItem.RoadmapIndex)
                 return;
 
 
