@@ -719,7 +719,9 @@ namespace WA
 			{
 				EditValueModified();
 				// Clear the existing rows
-				dsSongChords.Tables[0].Rows.Clear();
+				for (var i = dsSongChords.Tables[0].Rows.Count - 1; i >= 0; i--)
+					if (dsSongChords.Tables[0].Rows[i].RowState != DataRowState.Deleted)
+						dsSongChords.Tables[0].Rows[i].Delete();
 				// Refresh the grid
 				gridSongChordsView.RefreshData();
 				// Add a new row for each chord in the list
@@ -910,7 +912,7 @@ namespace WA
 		{
 			// Display the song selector
 			var dialog = new SelectSong { Query = "select * from WA5Songs order by Title", Text = "Select Song to Merge" };
-			if (dialog.ShowDialog() == DialogResult.OK)
+			if (dialog.ShowDialog() == DialogResult.OK && dialog.SelectedID != currentSongID)
 			{
 				Cursor = Cursors.WaitCursor;
 				// Merge in information from this song into the currently selected song ignoring fields that already have a value
@@ -1145,7 +1147,7 @@ namespace WA
 			cclinr++;
 			// Copyright
 			var copyright = "";
-			for (; !parts[cclinr].StartsWith("For use"); cclinr++)
+			for (; cclinr < parts.Length && !parts[cclinr].StartsWith("For use"); cclinr++)
 			{
 				// A line starting with "©" loses its first two characters (the symbol and the
 				// space after it). Every other line is appended after a "|" separator.
