@@ -376,6 +376,11 @@ namespace WA
             {
                 nextLine = Lines[lineIndex + 1];
 
+                if (nextLine.StartsWith("<b>", StringComparison.OrdinalIgnoreCase) || nextLine.StartsWith("<i>", StringComparison.OrdinalIgnoreCase))
+                {
+                    nextLine = nextLine.Remove(0, 3); // style tag is not drawn
+                }
+
                 // One leading space is removed from the lyric so chord offsets match the lyric as
                 // it is drawn, since that space is also removed when drawing.
                 if (nextLine.StartsWith(" "))
