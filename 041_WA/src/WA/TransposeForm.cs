@@ -27,10 +27,10 @@ namespace WA
         private static readonly char[] chordFirstChars = { 'A', 'B', 'C', 'D', 'E', 'F', 'G', 'H' };
         private static readonly char[] chordFlatSharpChars = { 'b', '#' };
         /// <summary>
-        /// A line counts as chords only if every character is in this set, so a space or any other
+        /// A line counts as chords only if every character is in this set, so any other
         /// letter marks it as lyrics.
         /// </summary>
-        private static readonly char[] chordChars = { 'A', 'B', 'C', 'D', 'E', 'F', 'b', '#', 'm', '7', 's', 'u' };
+        private static readonly char[] chordChars = { 'A', 'B', 'C', 'D', 'E', 'F', 'G', 'b', '#', 'm', '7', 's', 'u', ' ' };
         #endregion
         #region Controls
         private System.ComponentModel.IContainer components;
