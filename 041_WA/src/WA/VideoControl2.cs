@@ -123,16 +123,16 @@ namespace WA
 		}}
 
 		public Font ItemFont {set {
-			// A font with the same family and style is ignored even if its size differs, so the
-			// line height does not change in that case.
-			if ((itemFont != null) && value.FontFamily.Equals(itemFont.FontFamily) && (value.Style == itemFont.Style))
+			// A font with the same family, style and size is ignored, so the line height does not
+			// change in that case.
+			if ((itemFont != null) && value.FontFamily.Equals(itemFont.FontFamily) && (value.Style == itemFont.Style) && (value.Size == itemFont.Size) && (value.Unit == itemFont.Unit))
 				return;
 			itemFont = value;
 			LyricHeight = itemFont.Height;
 		}}
 
 		public Font CopyFont {set {
-			if ((copyFont != null) && value.FontFamily.Equals(copyFont.FontFamily) && (value.Style == copyFont.Style))
+			if ((copyFont != null) && value.FontFamily.Equals(copyFont.FontFamily) && (value.Style == copyFont.Style) && (value.Size == copyFont.Size) && (value.Unit == copyFont.Unit))
 				return;
 			copyFont = value;
 			CopyHeight = copyFont.Height;
