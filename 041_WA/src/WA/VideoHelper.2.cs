@@ -77,7 +77,11 @@ namespace WA
 			// Full screen is applied again once the form is loading, so the monitor bounds are set
 			// on the window actually being shown.
 			if (fullScreen)
+			{
+				Rectangle windowed = saveRectangle;
 				SetFullScreen(true);
+				saveRectangle = windowed;
+			}
 		}
 		
 		protected override void OnFormClosing(FormClosingEventArgs e)
