@@ -226,7 +226,7 @@ namespace WA
       /// <summary>
       /// This text and pattern are joined into AudioFilter below.
       /// </summary>
-      private const string AudioFilterPrim = "All audio files (*.mp3 *.jpg *.jpeg *.png)|*.mp3;*.jpg;*.jpeg;*.png";
+      private const string AudioFilterPrim = "All audio files (*.mp3 *.wav *.wma)|*.mp3;*.wav;*.wma";
 
       /// <summary>
       /// Dialog filters are "text|pattern" pairs joined with '|'. "All files" comes last so that
