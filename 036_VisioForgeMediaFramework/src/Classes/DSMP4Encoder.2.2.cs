@@ -524,7 +524,8 @@ namespace VisioForge.MediaFramework.Classes
 
                 // A failed connection is logged but does not stop the method. The encoder stays
                 // connected on its input side, and the pins below are still released.
-                if (filterGraph.Connect(encoderPin, muxerPin) != 0)
+                int hr = filterGraph.Connect(encoderPin, muxerPin);
+                if (hr != 0)
                 {
                     if (this.Logger != null)
                     {
@@ -547,7 +548,7 @@ namespace VisioForge.MediaFramework.Classes
                     encoderPin = null;
                 }
 
-                return -1;
+                return hr == 0 ? 0 : -1;
             }
 
             DSBaseFilter audioEncoder = null;
@@ -603,7 +604,8 @@ namespace VisioForge.MediaFramework.Classes
 
             // As in the LAME path, a connection failure is only logged. Execution continues so the
             // pins are released.
-            if (filterGraph.Connect(audioEncoderPin, freeMuxerPin) != 0)
+            int result = filterGraph.Connect(audioEncoderPin, freeMuxerPin);
+            if (result != 0)
             {
                 if (this.Logger != null)
                 {
@@ -625,7 +627,7 @@ namespace VisioForge.MediaFramework.Classes
                 audioEncoderPin = null;
             }
 
-            return -1;
+            return result == 0 ? 0 : -1;
         }
     }
 }
