@@ -479,13 +479,10 @@ namespace VisioForge.MediaFramework.Classes
 
             FilterGraphTools.SaveGraphAsText(bridgeGraph, null, Logger);
 
-            // The bridge graph is run once, and its control interface is then released, so Clear
-            // has nothing to stop for it later.
+            // The bridge graph is run once, and its control interface is kept so Clear can stop it.
             if (bridgeMediaControl != null)
             {
                 bridgeMediaControl.Run();
-
-                Marshal.ReleaseComObject(bridgeMediaControl); bridgeMediaControl = null;
             }
         }
 
@@ -665,13 +662,13 @@ namespace VisioForge.MediaFramework.Classes
         }
 
         /// <summary>
-        /// With an independent graph, downstream filters must connect to the bridge sources. Audio
-        /// returns null when no audio bridge was created, and any other media type always returns
-        /// null.
+        /// With an independent graph and no direct capture, downstream filters must connect to the
+        /// bridge sources. Audio returns null when no audio bridge was created, and any other media
+        /// type always returns null.
         /// </summary>
         public IPin GetFreePinByMediaType(PinDirection pinDirection, Guid guid)
         {
-            if (!IndependentGraph)
+            if (!IndependentGraph || DirectCapture)
             {
                 return base.GetFreePinByMediaType(pinDirection, guid);
             }
