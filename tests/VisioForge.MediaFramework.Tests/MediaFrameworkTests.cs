@@ -371,4 +371,18 @@ public class MediaFrameworkTests
             File.Delete(file);
         }
     }
+
+    [Fact]
+    public void VLCEXE_AudioOnlyOutput_CapturesTheAudioDevice()
+    {
+        // Set up as the capture core's audio-only VLC output: audio on, video off, one file.
+        var output = new DSVLCEXEOutput(null) { AudioAvailable = true };
+        output.OutputFiles.Add(Path.Combine(Path.GetTempPath(), "vf-vlc.mp4"));
+        string line = null;
+        output.OnFFMPEGInfo += (sender, e) => line = e.Message;
+        output.Build(null);
+
+        Assert.Contains(" --dshow-adev=\"VisioForge Network Streamer Audio Source\"", line);
+        Assert.Contains("\"dshow://\"", line);
+    }
 }
