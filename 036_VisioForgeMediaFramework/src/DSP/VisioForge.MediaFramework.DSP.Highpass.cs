@@ -265,15 +265,14 @@ namespace VisioForge.MediaFramework.DSP
                                 }
                                 else
                                 {
-                                    // The sample is scaled down by 32768 before filtering. Because
-                                    // rounding happens before scaling back up, every written value
-                                    // is a multiple of 32768.
+                                    // The sample is scaled down by 32768 before filtering and scaled
+                                    // back up before rounding.
                                     Sample = (sample32[i * fChannels + j]) / 32768.0;
 
                                     zd[0][j] = (float)(zd[0][j] + a * zd[1][j]);
                                     zd[2][j] = (float)(Sample - zd[0][j] - zd[1][j]);
                                     zd[1][j] = (float)(a * zd[2][j] + zd[1][j]);
-                                    sample32[i * fChannels + j] = (DSPUtils.Clip32((long)Math.Round(Convert.ToDouble(zd[2][j])) * 32768));
+                                    sample32[i * fChannels + j] = (DSPUtils.Clip32((long)Math.Round(Convert.ToDouble(zd[2][j]) * 32768)));
                                 }
                                 break;
                             }
