@@ -201,11 +201,10 @@ namespace VisioForge.MediaFramework.DSP
 
                         for (var i = 0; i < SampleCount / 2; i++)
                         {
-                            // Integer division by 32768 drops the low 15 bits before processing,
-                            // and the result is scaled back up. The rounding that follows is
-                            // coarse at that precision.
-                            var samp = buffer32[i * 2] / 32768;
-                            var samp2 = buffer32[i * 2 + 1] / 32768;
+                            // The samples are scaled down by 32768 for processing and scaled
+                            // back up before rounding.
+                            var samp = buffer32[i * 2] / 32768f;
+                            var samp2 = buffer32[i * 2 + 1] / 32768f;
 
                             var prev = (samp + samp2) / 2.0f;
 
@@ -214,11 +213,11 @@ namespace VisioForge.MediaFramework.DSP
 
                             var n = prev + a * l;
                             n = (n + samp) / 2;
-                            buffer32[i * 2] = DSPUtils.Clip32((long)Math.Round(n) * 32768L);
+                            buffer32[i * 2] = DSPUtils.Clip32((long)Math.Round(n * 32768L));
 
                             n = prev + b * l;
                             n = (n + samp2) / 2;
-                            buffer32[i * 2 + 1] = DSPUtils.Clip32((long)Math.Round(n) * 32768L);
+                            buffer32[i * 2 + 1] = DSPUtils.Clip32((long)Math.Round(n * 32768L));
                         }
                     }
                     else
