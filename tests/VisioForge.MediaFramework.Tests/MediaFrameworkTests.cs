@@ -104,6 +104,55 @@ public class MediaFrameworkTests
     }
 
     [Fact]
+    public void Fade_RampsFromFullLevelToTheStopVolumeAndHoldsIt()
+    {
+        // Only the stop volume is set, so the fade starts at the default full level.
+        var fade = new Fade(true) { FadeStartTime = 1000, FadeStopTime = 3000 };
+        fade.Init(AudioFormat.PCM_16, 48000, 2);
+        fade.SetStopVolume(0);
+
+        var original = Tone(480);
+        var half = Tone(480);
+        Assert.True(Run(fade, half, 2000));
+        for (int i = 0; i < half.Length; i++)
+        {
+            Assert.InRange(half[i] - original[i] / 2, -1, 1);
+        }
+
+        // Past the fade, and for a fade whose start and stop times are equal, the stop volume holds.
+        var after = Tone(480);
+        Assert.True(Run(fade, after, 4000));
+        fade.FadeStopTime = 1000;
+        var instant = Tone(480);
+        Assert.True(Run(fade, instant, 2000));
+        Assert.All(after, v => Assert.Equal(0, v));
+        Assert.All(instant, v => Assert.Equal(0, v));
+    }
+
+    [Fact]
+    public void Tempo_SlowsASecondOfAudioWithinItsBuffer()
+    {
+        // One second of 16-bit stereo at half speed, in an array twice its size whose second half
+        // must stay untouched.
+        var tempo = new Tempo(true) { Value = 500 };
+        tempo.Init(AudioFormat.PCM_16, 48000, 2);
+        var data = new short[2 * 96000];
+        Array.Copy(Tone(48000), data, 96000);
+        var handle = GCHandle.Alloc(data, GCHandleType.Pinned);
+        try
+        {
+            Assert.True(tempo.Process(handle.AddrOfPinnedObject(), 96000 * 2, 0));
+        }
+        finally
+        {
+            handle.Free();
+            tempo.Dispose();
+        }
+
+        Assert.All(new ArraySegment<short>(data, 96000, 96000), v => Assert.Equal(0, v));
+    }
+
+    [Fact]
     public void MFP_ConvertsRGB24ToRGB32AndFlipsRows()
     {
         // 2x2 RGB24 image, rows bottom-up: row 0 = (1,2,3)(4,5,6), row 1 = (7,8,9)(10,11,12).
