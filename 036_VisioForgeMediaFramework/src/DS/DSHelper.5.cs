@@ -412,14 +412,14 @@ namespace VisioForge.MediaFramework.DS
                     }
 
                     // The frame is read straight from the buffer as 24-bit RGB with a stride of
-                    // width * 3 and a 40-byte offset past the start of the returned data; this
-                    // assumes no row padding, so widths whose byte count is not a multiple of four
-                    // would skew rows. The wrapping Bitmap does not own the unmanaged buffer, so
-                    // the pixels are cloned into a separate Bitmap before the buffer is freed.
+                    // width * 3 rounded up to the 4-byte row padding and a 40-byte offset past the
+                    // start of the returned data. The wrapping Bitmap does not own the unmanaged
+                    // buffer, so the pixels are cloned into a separate Bitmap before the buffer is
+                    // freed.
                     using (Bitmap frame = new Bitmap(
                         width,
                         height,
-                        width * 3,
+                        (width * 3 + 3) / 4 * 4,
                         PixelFormat.Format24bppRgb,
                         (IntPtr) (data + 40)))
                     {
