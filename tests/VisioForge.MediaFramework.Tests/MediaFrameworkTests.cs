@@ -388,6 +388,38 @@ public class MediaFrameworkTests
         Assert.Throws<ArgumentOutOfRangeException>(() => VisioForge.MediaFramework.Decklink.DecklinkVideoFormatsLibrary.GetFormat10bitRGB((VisioForge.Shared.Decklink.SDK._BMDDisplayMode)0x7A7A7A7A));
     }
 
+    [Fact]
+    public void MediaInfoReader_GivesTheAudioBitrateOfAWaveFileInBitsPerSecond()
+    {
+        // 1 s of an 8 kHz mono 16-bit tone: 16,000 bytes, 128,000 bits a second.
+        string file = Path.Combine(Path.GetTempPath(), "vf-tone-" + Guid.NewGuid().ToString("N") + ".wav");
+        try
+        {
+            using (var ffmpeg = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("ffmpeg", "-v error -f lavfi -i sine=sample_rate=8000:d=1 -c:a pcm_s16le \"" + file + "\"") { UseShellExecute = false }))
+            {
+                ffmpeg.WaitForExit();
+            }
+
+            var reader = new VisioForge.MediaFramework.MediaInfo.VFMediaInfoReader(file);
+            reader.ReadFileInfo(false);
+
+            Assert.Equal(128000, reader.Audio_Bitrate(0));
+        }
+        finally
+        {
+            File.Delete(file);
+        }
+    }
+
+    [Fact]
+    public void IsFilePlayable_MissingPictureIsNotPlayableWithAnErrorCode()
+    {
+        string missing = Path.Combine(Path.GetTempPath(), "vf-missing-" + Guid.NewGuid().ToString("N") + ".jpg");
+
+        Assert.False(VisioForge.MediaFramework.MediaInfo.VFMediaInfoReader.IsFilePlayable(missing, out VFFilePlaybackError error, out string text));
+        Assert.NotEqual(VFFilePlaybackError.OK, error);
+    }
+
     private class FFMPEGEXECommandLine : DSFFMPEGEXEOutputBase
     {
         public FFMPEGEXECommandLine(VisioForge.Types.FFMPEGEXE.BaseVideoSettings video)
