@@ -46,9 +46,6 @@ namespace VisioForge.MediaFramework.FFMPEGCore
                     result = new Bitmap(args.Frame.Width, args.Frame.Height, PixelFormat.Format24bppRgb);
                     ImageHelper.IntPtrToBitmap(args.Frame.Data, args.Frame.Width, args.Frame.Height, PixelFormat.Format24bppRgb, ref result);
                 }
-
-                // Every frame is freed, including the one just copied into the bitmap.
-                args.Frame.Free();
             };
 
             ff = ff.SetPreview(ffp);
