@@ -213,6 +213,37 @@ public class MediaFrameworkTests
     }
 
     [Fact]
+    public void FFMpegPreview_GivesEveryFrameOfAVideoWhoseRowsAreNotFourByteAligned()
+    {
+        // 322 pixels: a bgr24 row of 966 bytes; red on the left, blue on the right.
+        string file = Path.Combine(Path.GetTempPath(), "vf-preview-" + Guid.NewGuid().ToString("N") + ".avi");
+        var info = new System.Diagnostics.ProcessStartInfo("ffmpeg", "-v error -f lavfi -i color=c=blue:size=322x240:rate=10:d=3 -vf drawbox=w=100:h=240:color=red:t=fill \"" + file + "\"") { UseShellExecute = false };
+        using (var ffmpeg = System.Diagnostics.Process.Start(info))
+        {
+            ffmpeg.WaitForExit();
+        }
+
+        var frames = new System.Collections.Concurrent.BlockingCollection<Bitmap>();
+        var preview = new FFMpegPreview(322, 240, 1);
+        preview.OnBitmap += (sender, bitmap) => frames.Add(bitmap);
+        preview.Start();
+        try
+        {
+            new FFMpegArgumentProcessor(FFMpegArguments.FromFileInput(file).SetPreview(preview)).ProcessAsynchronously().Wait();
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.True(frames.TryTake(out var frame, 10000));
+                Assert.True(frame.GetPixel(10, 200).R > 200 && frame.GetPixel(300, 200).B > 200);
+            }
+        }
+        finally
+        {
+            preview.Dispose();
+            File.Delete(file);
+        }
+    }
+
+    [Fact]
     public void GIFEncoder_WritesAnimatedGifWithAllFrames()
     {
         string file = Path.Combine(Path.GetTempPath(), "vf-gif-" + Guid.NewGuid().ToString("N") + ".gif");
