@@ -13,8 +13,10 @@ namespace VisioForge.Shared
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IDirectSoundFXGargle
     {
+        [PreserveSig]
         int SetAllParameters([MarshalAs(UnmanagedType.Struct), In] DSFXGargle pcDsFxGargle);
 
+        [PreserveSig]
         int GetAllParameters([MarshalAs(UnmanagedType.Struct), Out] out DSFXGargle pDsFxGargle);
     }
 
@@ -23,8 +25,10 @@ namespace VisioForge.Shared
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IDirectSoundFXChorus
     {
+        [PreserveSig]
         int SetAllParameters([MarshalAs(UnmanagedType.Struct), In] DSFXChorus pcDsFxChorus);
 
+        [PreserveSig]
         int GetAllParameters([MarshalAs(UnmanagedType.Struct), Out] out DSFXChorus pDsFxChorus);
     }
 
@@ -33,8 +37,10 @@ namespace VisioForge.Shared
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IDirectSoundFXFlanger
     {
+        [PreserveSig]
         int SetAllParameters([MarshalAs(UnmanagedType.Struct), In] DSFXFlanger pcDsFxFlanger);
 
+        [PreserveSig]
         int GetAllParameters([MarshalAs(UnmanagedType.Struct), Out] out DSFXFlanger pDsFxFlanger);
     }
 
@@ -43,8 +49,10 @@ namespace VisioForge.Shared
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IDirectSoundFXEcho
     {
+        [PreserveSig]
         int SetAllParameters([MarshalAs(UnmanagedType.Struct), In] DSFXEcho pcDsFxEcho);
 
+        [PreserveSig]
         int GetAllParameters([MarshalAs(UnmanagedType.Struct), Out] out DSFXEcho pDsFxEcho);
     }
 
@@ -53,8 +61,10 @@ namespace VisioForge.Shared
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IDirectSoundFXDistortion
     {
+        [PreserveSig]
         int SetAllParameters([MarshalAs(UnmanagedType.Struct), In] DSFXDistortion pcDsFxDistortion);
 
+        [PreserveSig]
         int GetAllParameters([MarshalAs(UnmanagedType.Struct), Out] out DSFXDistortion pDsFxDistortion);
     }
 
@@ -63,8 +73,10 @@ namespace VisioForge.Shared
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IDirectSoundFXCompressor
     {
+        [PreserveSig]
         int SetAllParameters([MarshalAs(UnmanagedType.Struct), In] DSFXCompressor pcDsFxCompressor);
 
+        [PreserveSig]
         int GetAllParameters([MarshalAs(UnmanagedType.Struct), Out] out DSFXCompressor pDsFxCompressor);
     }
 
@@ -73,16 +85,22 @@ namespace VisioForge.Shared
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IDirectSoundFXI3DL2Reverb
     {
+        [PreserveSig]
         int SetAllParameters([MarshalAs(UnmanagedType.Struct), In] DSFXI3DL2Reverb pcDsFxI3DL2Reverb);
 
+        [PreserveSig]
         int GetAllParameters([MarshalAs(UnmanagedType.Struct), Out] out DSFXI3DL2Reverb pDsFxI3DL2Reverb);
 
+        [PreserveSig]
         int SetPreset(int dwPreset);
 
+        [PreserveSig]
         int GetPreset(out int pdwPreset);
 
+        [PreserveSig]
         int SetQuality(int lQuality);
 
+        [PreserveSig]
         int GetQuality(out int plQuality);
     }
 
