@@ -90,7 +90,7 @@ namespace VisioForge.VideoFingerPrinting
         {
             // The file is read as BSON in the format written by Save. Data, IgnoredAreas and the
             // other public properties all round-trip.
-            using (var fs = new FileStream(filename, FileMode.Open))
+            using (var fs = new FileStream(filename, FileMode.Open, FileAccess.Read))
             {
                 var reader = new BsonReader(fs);
                 var serializer = new JsonSerializer();
