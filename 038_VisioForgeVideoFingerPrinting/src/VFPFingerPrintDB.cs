@@ -31,9 +31,8 @@ namespace VisioForge.VideoFingerPrinting
             BsonWriter writer = new BsonWriter(ms);
             serializer.Serialize(writer, this);
             ms.Seek(0, SeekOrigin.Begin);
-            // GetBuffer returns the whole backing array, so the file can carry unused zero bytes
-            // after the BSON document.
-            File.WriteAllBytes(filename, ms.GetBuffer());
+            // ToArray returns only the written bytes of the BSON document.
+            File.WriteAllBytes(filename, ms.ToArray());
             ms.Dispose();
         }
 
@@ -41,7 +40,7 @@ namespace VisioForge.VideoFingerPrinting
         {
             try
             {
-                using (FileStream fileReader = new FileStream(filename, FileMode.Open))
+                using (FileStream fileReader = new FileStream(filename, FileMode.Open, FileAccess.Read))
                 {
                     BsonReader reader = new BsonReader(fileReader);
 
