@@ -196,6 +196,28 @@ namespace VisioForge.VideoFingerPrinting.Tests
         }
 
         [Fact]
+        public void ARangeOfAVideoFileComparesAsTheCutOfThatRange()
+        {
+            // A 5 s test picture and its seconds 2 to 4; the range of the whole file is fingerprinted from its start time.
+            string folder = Path.Combine(Path.GetTempPath(), "fingerprint-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string clip = Path.Combine(folder, "clip.avi"), cut = Path.Combine(folder, "cut.avi");
+            foreach (var arguments in new[] { "-f lavfi -i testsrc=size=160x120:rate=10 -t 5 \"" + clip + "\"", "-ss 2 -i \"" + clip + "\" -t 2 \"" + cut + "\"" })
+            {
+                using (var ffmpeg = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("ffmpeg", "-v error " + arguments) { UseShellExecute = false }))
+                {
+                    ffmpeg.WaitForExit();
+                }
+            }
+
+            var range = VFPAnalyzer.GetComparingFingerprintForVideoFile(new VFPFingerprintSource(clip) { StartTime = TimeSpan.FromSeconds(2), StopTime = TimeSpan.FromSeconds(4) });
+            var part = VFPAnalyzer.GetComparingFingerprintForVideoFile(new VFPFingerprintSource(cut));
+            Directory.Delete(folder, true);
+
+            Assert.True(VFPAnalyzer.Compare(part, range, TimeSpan.Zero) < 500);
+        }
+
+        [Fact]
         public void AnExpiredTrialBuildsNoFingerprint()
         {
             var assembly = typeof(VFPAPI).Assembly.Location;
