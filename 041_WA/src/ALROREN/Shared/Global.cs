@@ -301,7 +301,7 @@ namespace ALROREN.Shared
 
 		public static void WriteFloat(IniFile ini, string keyName, string groupName, float def)
 		{
-			ini.SetValue(keyName, groupName, Convert.ToString(def, CultureInfo.CurrentCulture));
+			ini.SetValue(keyName, groupName, Convert.ToString(def, CultureInfo.InvariantCulture));
 		}
 
 		public static void WriteSettings(Action<IniFile> writeToINI = null)
