@@ -127,5 +127,20 @@ namespace WA.Tests
                 }
             }
         }
+
+        [Fact]
+        public void SaveAsIntoTheCurrentFolderKeepsTheDatasetOpen()
+        {
+            using (var app = new WAApp())
+            {
+                AddSong("Amazing Grace");
+                app.AnswerFolder(app.Dataset);
+                app.Menu("File", "Save Dataset As");
+
+                Assert.True(WAApp.Get<bool>(app.Main, "datasetOpen"));
+                Assert.Equal(app.Dataset, Global.CurrentDataset);
+                Assert.Equal("Amazing Grace", Titles());
+            }
+        }
     }
 }

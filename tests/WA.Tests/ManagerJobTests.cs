@@ -233,5 +233,22 @@ namespace WA.Tests
                 }
             }
         }
+
+        [Fact]
+        public void DeletingAChordLeavesTheOtherChordsAsTheyWere()
+        {
+            using (var app = new WAApp())
+            {
+                var chords = app.Manager<ChordManagerForm>("Chord Manager");
+                string deleted = WAApp.Find<TextEdit>(chords, "teChordName").Text;
+                string Others() => string.Join("\n", DatabaseUtils.OpenQueryTable($"select * from WA5Chords where Chord <> '{deleted}' order by Chord").Rows
+                    .Cast<DataRow>().Select(r => string.Join(",", r.ItemArray)));
+                string before = Others();
+                WAApp.Tool(chords, "Delete");
+
+                Assert.Equal(15L, DatabaseUtils.ExecuteScalar("select count(*) from WA5Chords"));
+                Assert.Equal(before, Others());
+            }
+        }
     }
 }

@@ -61,5 +61,26 @@ namespace WA.Tests
                 player.Close();
             }
         }
+
+        [Fact]
+        public void RepeatingAFileThatCannotPlaySaysSoOnceAndStops()
+        {
+            using (var app = new WAApp())
+            {
+                app.Menu("View", "Media Player");
+                MediaPlayer2 player = Application.OpenForms.OfType<MediaPlayer2>().Single();
+                WAApp.All(player).OfType<RadioButton>().Single(b => b.Text == "Repeat").Checked = true;
+                app.AnswerFile(ManagerJobTests.MakeFile("Offering.mp4"));
+                WAApp.Tool(player, "Add");
+                int shown = app.Messages.Count;
+                WAApp.Tool(player, "Play");
+
+                Assert.Single(app.Messages.Skip(shown));
+                Assert.Empty(Application.OpenForms.OfType<MediaPlayerWin2>());
+                // The player keeps its action for the next start.
+                WAApp.All(player).OfType<RadioButton>().Single(b => b.Text == "Do nothing").Checked = true;
+                player.Close();
+            }
+        }
     }
 }
