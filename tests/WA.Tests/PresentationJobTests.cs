@@ -72,6 +72,25 @@ namespace WA.Tests
         }
 
         [Fact]
+        public void PresentationSetupAsksAgainForAMarginThatIsNotANumber()
+        {
+            using (var app = new WAApp())
+            {
+                app.Answer<PresentSetupForm>(form =>
+                {
+                    WAApp.Find<TextEdit>(form, "edTopMargin").Text = "";
+                    WAApp.Click(form, "OK");
+                    WAApp.Find<TextEdit>(form, "edTopMargin").Text = "2";
+                    WAApp.Click(form, "OK");
+                });
+                app.Menu("Setup", "Presentation Setup");
+
+                Assert.Equal("Please enter whole numbers for the margins and depths.", app.Messages.Single());
+                Assert.Equal(2, PresentSettings.TopMargin);
+            }
+        }
+
+        [Fact]
         public void ASongIsShownFullScreenVerseByVerse()
         {
             using (var app = new WAApp(Look.Concat(new[] { "UseMultiMon=False" }).ToArray()))

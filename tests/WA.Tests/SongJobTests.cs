@@ -151,6 +151,40 @@ namespace WA.Tests
         }
 
         [Fact]
+        public void MergingASongWithItselfKeepsIt()
+        {
+            using (var app = new WAApp())
+            {
+                AddSong(app, "Amazing Grace");
+                SongManagerForm songs = AddSong(app, "How Great Thou Art");
+                app.Answer<SelectSong>(form =>
+                {
+                    WAApp.All(form).OfType<ListBox>().Single().SelectedIndex = 1;
+                    WAApp.Click(form, "OK");
+                });
+                WAApp.Tool(songs, "Tasks", "Merge with another song");
+                Assert.NotNull(Song("How Great Thou Art"));
+            }
+        }
+
+        [Fact]
+        public void AddingTheChordsAgainReplacesTheSongsChords()
+        {
+            using (var app = new WAApp())
+            {
+                SongManagerForm songs = AddSong(app, "Amazing Grace");
+                for (int i = 0; i < 2; i++)
+                {
+                    WAApp.Tool(songs, "Change");
+                    WAApp.Tab(songs, "Chords");
+                    WAApp.Click(songs, "Auto Add ->");
+                    WAApp.Tool(songs, "Post");
+                }
+                Assert.Equal(4L, DatabaseUtils.ExecuteScalar($"select count(*) from WA5SngCrd where SongID = '{Song("Amazing Grace")["SongID"]}'"));
+            }
+        }
+
+        [Fact]
         public void ExportedSongsImportIntoAnotherDataset()
         {
             string file = Path.Combine(TestHome.Folder, "songs-" + Guid.NewGuid().ToString("N") + ".txt");
