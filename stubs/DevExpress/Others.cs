@@ -425,11 +425,18 @@ namespace DevExpress.XtraTab
             get { return Alignment == TabAlignment.Bottom ? TabHeaderLocation.Bottom : Alignment == TabAlignment.Left ? TabHeaderLocation.Left : Alignment == TabAlignment.Right ? TabHeaderLocation.Right : TabHeaderLocation.Top; }
             set { Alignment = value == TabHeaderLocation.Bottom ? TabAlignment.Bottom : value == TabHeaderLocation.Left ? TabAlignment.Left : value == TabHeaderLocation.Right ? TabAlignment.Right : TabAlignment.Top; }
         }
+        /// <summary>The page being left: Mono's tab control has already moved SelectedTab to the new page when it raises Selecting.</summary>
+        private XtraTabPage leaving;
+        protected override void OnDeselecting(TabControlCancelEventArgs e)
+        {
+            base.OnDeselecting(e);
+            leaving = e.TabPage as XtraTabPage;
+        }
         protected override void OnSelecting(TabControlCancelEventArgs e)
         {
             base.OnSelecting(e);
             if (selectingByCode) return;
-            var a = new TabPageChangingEventArgs(SelectedTab as XtraTabPage, e.TabPage as XtraTabPage);
+            var a = new TabPageChangingEventArgs(leaving, e.TabPage as XtraTabPage);
             SelectedPageChanging?.Invoke(this, a);
             e.Cancel = a.Cancel;
         }

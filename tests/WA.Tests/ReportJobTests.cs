@@ -132,6 +132,23 @@ namespace WA.Tests
         }
 
         [Fact]
+        public void PrintSetupKeepsThePageTheUserLeavesForAnother()
+        {
+            using (var app = new WAApp())
+            {
+                WAApp.Tool(MakeSet(app), "Print", "Print Set List");
+                app.Answer<PrintSetupForm>(form =>
+                {
+                    WAApp.Find<CheckEdit>(form, "ceSetIncludeKey").Checked = false;
+                    WAApp.Tab(form, "Overheads");
+                    WAApp.Click(form, "Close");
+                });
+                WAApp.Tool(Viewer(), "Print Setup");
+                Assert.Matches(@"^Description: Easter morning\|Date: .*\|Set Items\|Amazing Grace\|How Great Thou Art$", Text(Viewer()));
+            }
+        }
+
+        [Fact]
         public void APreviewIsMailedAsPdf()
         {
             var smtp = new Smtp();
