@@ -294,8 +294,8 @@ namespace VisioForge.Controls.VideoCapture
                         result = true;
                     }
 
-                    // Add auto flag
-                    if (flags != 0)
+                    // Add auto flag, only when the device reports the auto bit
+                    if ((flags & VideoProcAmpFlags.Auto) != 0)
                     {
                         auto = true;
                     }
