@@ -1963,7 +1963,7 @@ namespace VisioForge.Tools.MediaInfo
                                 }
 
                                 streamInfo.SampleRate = hdr.nSamplesPerSec;
-                                streamInfo.Bitrate = hdr.nAvgBytesPerSec;
+                                streamInfo.Bitrate = hdr.nAvgBytesPerSec * 8;
                                 streamInfo.BPS = (byte)hdr.wBitsPerSample;
                                 streamInfo.Channels = (byte)hdr.nChannels;
                             }

@@ -62,7 +62,7 @@ public class MediaInfoTests : IDisposable
         Assert.Equal(44100, info.Audio_SampleRate(0));
         Assert.Equal(2, info.Audio_Channels(0));
         Assert.Equal(16, info.Audio_BPS(0));
-        Assert.Equal(176400, info.Audio_Bitrate(0));
+        Assert.Equal(1411200, info.Audio_Bitrate(0));
         Assert.Equal(2500, info.Audio_DurationMSec(0));
     }
 
