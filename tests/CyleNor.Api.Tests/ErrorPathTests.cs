@@ -51,6 +51,8 @@ namespace CyleNor.Api.Tests
             Response r = Wait(Sensor.SetLevelMode(LevelMode.Disabled));
             Assert.True(r.IsError);
             Assert.Equal(1, r.ErrorCode);
+            // The command completes inside the level-mode state; the next command runs once the machine is back in Ready.
+            Assert.IsType<SensorDirection>(Wait(Sensor.MeasureAngle()).Result);
             Assert.Equal(SensorState.Ready, Sensor.SensorData.State);
         }
 
