@@ -104,6 +104,55 @@ public class MediaFrameworkTests
     }
 
     [Fact]
+    public void Fade_RampsFromFullLevelToTheStopVolumeAndHoldsIt()
+    {
+        // Only the stop volume is set, so the fade starts at the default full level.
+        var fade = new Fade(true) { FadeStartTime = 1000, FadeStopTime = 3000 };
+        fade.Init(AudioFormat.PCM_16, 48000, 2);
+        fade.SetStopVolume(0);
+
+        var original = Tone(480);
+        var half = Tone(480);
+        Assert.True(Run(fade, half, 2000));
+        for (int i = 0; i < half.Length; i++)
+        {
+            Assert.InRange(half[i] - original[i] / 2, -1, 1);
+        }
+
+        // Past the fade, and for a fade whose start and stop times are equal, the stop volume holds.
+        var after = Tone(480);
+        Assert.True(Run(fade, after, 4000));
+        fade.FadeStopTime = 1000;
+        var instant = Tone(480);
+        Assert.True(Run(fade, instant, 2000));
+        Assert.All(after, v => Assert.Equal(0, v));
+        Assert.All(instant, v => Assert.Equal(0, v));
+    }
+
+    [Fact]
+    public void Tempo_SlowsASecondOfAudioWithinItsBuffer()
+    {
+        // One second of 16-bit stereo at half speed, in an array twice its size whose second half
+        // must stay untouched.
+        var tempo = new Tempo(true) { Value = 500 };
+        tempo.Init(AudioFormat.PCM_16, 48000, 2);
+        var data = new short[2 * 96000];
+        Array.Copy(Tone(48000), data, 96000);
+        var handle = GCHandle.Alloc(data, GCHandleType.Pinned);
+        try
+        {
+            Assert.True(tempo.Process(handle.AddrOfPinnedObject(), 96000 * 2, 0));
+        }
+        finally
+        {
+            handle.Free();
+            tempo.Dispose();
+        }
+
+        Assert.All(new ArraySegment<short>(data, 96000, 96000), v => Assert.Equal(0, v));
+    }
+
+    [Fact]
     public void MFP_ConvertsRGB24ToRGB32AndFlipsRows()
     {
         // 2x2 RGB24 image, rows bottom-up: row 0 = (1,2,3)(4,5,6), row 1 = (7,8,9)(10,11,12).
@@ -161,6 +210,37 @@ public class MediaFrameworkTests
         Assert.Equal(48000, analysis.PrimaryAudioStream.SampleRateHz);
         Assert.Equal(TimeSpan.FromSeconds(5), analysis.Duration);
         Assert.Empty(FFProbe.Parse("none.mp4", "").VideoStreams);
+    }
+
+    [Fact]
+    public void FFMpegPreview_GivesEveryFrameOfAVideoWhoseRowsAreNotFourByteAligned()
+    {
+        // 322 pixels: a bgr24 row of 966 bytes; red on the left, blue on the right.
+        string file = Path.Combine(Path.GetTempPath(), "vf-preview-" + Guid.NewGuid().ToString("N") + ".avi");
+        var info = new System.Diagnostics.ProcessStartInfo("ffmpeg", "-v error -f lavfi -i color=c=blue:size=322x240:rate=10:d=3 -vf drawbox=w=100:h=240:color=red:t=fill \"" + file + "\"") { UseShellExecute = false };
+        using (var ffmpeg = System.Diagnostics.Process.Start(info))
+        {
+            ffmpeg.WaitForExit();
+        }
+
+        var frames = new System.Collections.Concurrent.BlockingCollection<Bitmap>();
+        var preview = new FFMpegPreview(322, 240, 1);
+        preview.OnBitmap += (sender, bitmap) => frames.Add(bitmap);
+        preview.Start();
+        try
+        {
+            new FFMpegArgumentProcessor(FFMpegArguments.FromFileInput(file).SetPreview(preview)).ProcessAsynchronously().Wait();
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.True(frames.TryTake(out var frame, 10000));
+                Assert.True(frame.GetPixel(10, 200).R > 200 && frame.GetPixel(300, 200).B > 200);
+            }
+        }
+        finally
+        {
+            preview.Dispose();
+            File.Delete(file);
+        }
     }
 
     [Fact]
@@ -339,6 +419,38 @@ public class MediaFrameworkTests
         Assert.Throws<ArgumentOutOfRangeException>(() => VisioForge.MediaFramework.Decklink.DecklinkVideoFormatsLibrary.GetFormat10bitRGB((VisioForge.Shared.Decklink.SDK._BMDDisplayMode)0x7A7A7A7A));
     }
 
+    [Fact]
+    public void MediaInfoReader_GivesTheAudioBitrateOfAWaveFileInBitsPerSecond()
+    {
+        // 1 s of an 8 kHz mono 16-bit tone: 16,000 bytes, 128,000 bits a second.
+        string file = Path.Combine(Path.GetTempPath(), "vf-tone-" + Guid.NewGuid().ToString("N") + ".wav");
+        try
+        {
+            using (var ffmpeg = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("ffmpeg", "-v error -f lavfi -i sine=sample_rate=8000:d=1 -c:a pcm_s16le \"" + file + "\"") { UseShellExecute = false }))
+            {
+                ffmpeg.WaitForExit();
+            }
+
+            var reader = new VisioForge.MediaFramework.MediaInfo.VFMediaInfoReader(file);
+            reader.ReadFileInfo(false);
+
+            Assert.Equal(128000, reader.Audio_Bitrate(0));
+        }
+        finally
+        {
+            File.Delete(file);
+        }
+    }
+
+    [Fact]
+    public void IsFilePlayable_MissingPictureIsNotPlayableWithAnErrorCode()
+    {
+        string missing = Path.Combine(Path.GetTempPath(), "vf-missing-" + Guid.NewGuid().ToString("N") + ".jpg");
+
+        Assert.False(VisioForge.MediaFramework.MediaInfo.VFMediaInfoReader.IsFilePlayable(missing, out VFFilePlaybackError error, out string text));
+        Assert.NotEqual(VFFilePlaybackError.OK, error);
+    }
+
     private class FFMPEGEXECommandLine : DSFFMPEGEXEOutputBase
     {
         public FFMPEGEXECommandLine(VisioForge.Types.FFMPEGEXE.BaseVideoSettings video)
@@ -370,5 +482,19 @@ public class MediaFrameworkTests
         {
             File.Delete(file);
         }
+    }
+
+    [Fact]
+    public void VLCEXE_AudioOnlyOutput_CapturesTheAudioDevice()
+    {
+        // Set up as the capture core's audio-only VLC output: audio on, video off, one file.
+        var output = new DSVLCEXEOutput(null) { AudioAvailable = true };
+        output.OutputFiles.Add(Path.Combine(Path.GetTempPath(), "vf-vlc.mp4"));
+        string line = null;
+        output.OnFFMPEGInfo += (sender, e) => line = e.Message;
+        output.Build(null);
+
+        Assert.Contains(" --dshow-adev=\"VisioForge Network Streamer Audio Source\"", line);
+        Assert.Contains("\"dshow://\"", line);
     }
 }
