@@ -172,13 +172,13 @@ namespace VisioForge.VideoFingerPrinting.Tests
             Assert.True(VFPImageCompare.Compare(image, ToBitmap(Clip(2, 1)[0], PixelFormat.Format24bppRgb)) > 500);
         }
 
-        [Fact]
-        public void ACutOfAVideoFileIsFoundInTheFilesFingerprint()
+        /// <summary>A 5 s test picture and its seconds 2 to 4, made by Debian's ffmpeg in a new folder, which is returned.</summary>
+        private static string MakeClipAndCut(out string clip, out string cut)
         {
-            // A 5 s test picture and its seconds 2 to 4, made by Debian's ffmpeg; the files are decoded as they play.
             string folder = Path.Combine(Path.GetTempPath(), "fingerprint-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            string clip = Path.Combine(folder, "clip.avi"), cut = Path.Combine(folder, "cut.avi");
+            clip = Path.Combine(folder, "clip.avi");
+            cut = Path.Combine(folder, "cut.avi");
             foreach (var arguments in new[] { "-f lavfi -i testsrc=size=160x120:rate=10 -t 5 \"" + clip + "\"", "-ss 2 -i \"" + clip + "\" -t 2 \"" + cut + "\"" })
             {
                 using (var ffmpeg = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("ffmpeg", "-v error " + arguments) { UseShellExecute = false }))
@@ -186,6 +186,14 @@ namespace VisioForge.VideoFingerPrinting.Tests
                     ffmpeg.WaitForExit();
                 }
             }
+            return folder;
+        }
+
+        [Fact]
+        public void ACutOfAVideoFileIsFoundInTheFilesFingerprint()
+        {
+            // The files are decoded as they play.
+            string folder = MakeClipAndCut(out string clip, out string cut);
 
             var whole = VFPAnalyzer.GetSearchFingerprintForVideoFile(new VFPFingerprintSource(clip));
             var part = VFPAnalyzer.GetSearchFingerprintForVideoFile(new VFPFingerprintSource(cut));
@@ -198,17 +206,8 @@ namespace VisioForge.VideoFingerPrinting.Tests
         [Fact]
         public void ARangeOfAVideoFileComparesAsTheCutOfThatRange()
         {
-            // A 5 s test picture and its seconds 2 to 4; the range of the whole file is fingerprinted from its start time.
-            string folder = Path.Combine(Path.GetTempPath(), "fingerprint-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            string clip = Path.Combine(folder, "clip.avi"), cut = Path.Combine(folder, "cut.avi");
-            foreach (var arguments in new[] { "-f lavfi -i testsrc=size=160x120:rate=10 -t 5 \"" + clip + "\"", "-ss 2 -i \"" + clip + "\" -t 2 \"" + cut + "\"" })
-            {
-                using (var ffmpeg = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("ffmpeg", "-v error " + arguments) { UseShellExecute = false }))
-                {
-                    ffmpeg.WaitForExit();
-                }
-            }
+            // The range of the whole file is fingerprinted from its start time.
+            string folder = MakeClipAndCut(out string clip, out string cut);
 
             var range = VFPAnalyzer.GetComparingFingerprintForVideoFile(new VFPFingerprintSource(clip) { StartTime = TimeSpan.FromSeconds(2), StopTime = TimeSpan.FromSeconds(4) });
             var part = VFPAnalyzer.GetComparingFingerprintForVideoFile(new VFPFingerprintSource(cut));
