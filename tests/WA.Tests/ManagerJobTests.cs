@@ -242,7 +242,7 @@ namespace WA.Tests
                 var chords = app.Manager<ChordManagerForm>("Chord Manager");
                 string deleted = WAApp.Find<TextEdit>(chords, "teChordName").Text;
                 string Others() => string.Join("\n", DatabaseUtils.OpenQueryTable($"select * from WA5Chords where Chord <> '{deleted}' order by Chord").Rows
-                    .Cast<DataRow>().Select(r => string.Join(",", r.ItemArray)));
+                    .Cast<DataRow>().Select(r => string.Join(",", r.Table.Columns.Cast<DataColumn>().Where(c => c.ColumnName != "Updated").Select(c => r[c]))));
                 string before = Others();
                 WAApp.Tool(chords, "Delete");
 
