@@ -3,7 +3,7 @@ namespace VisioForge.MediaFramework.Classes
     using DirectShowLib;
 
     /// <summary>
-    ///   The built pieces of the MP4 encoder name the filters that DSMP4Encoder.9 declares and
+    ///   The built pieces of the MP4 encoder name the filters that DSMP4Encoder.FieldsAndProperties declares and
     ///   creates under other names; each name below reads and writes the field of the same role.
     /// </summary>
     public sealed partial class DSMP4Encoder
