@@ -12,7 +12,7 @@ namespace VisioForge.MediaFramework.Classes
     /// <summary>
     /// The calls the capture slave makes on the video capture source under the names of its own version of this
     /// class: the device by name in a graph of the caller's, its tuner's name, the video adjustments, format and frame
-    /// rate lists and crossbar routing (the H.264 direct captures are c2's copy in DSVideoCaptureSource.c2.cs).
+    /// rate lists and crossbar routing (the H.264 direct captures are the copy in DSVideoCaptureSource.CoreCalls.cs).
     /// </summary>
     public partial class DSVideoCaptureSource
     {
@@ -44,7 +44,7 @@ namespace VisioForge.MediaFramework.Classes
             set => this.DirectCapture = value;
         }
 
-        /// <summary>The DV decoder's output size (c2's DVDecVideoRes), under the slave's two names.</summary>
+        /// <summary>The DV decoder's output size (CoreCalls' DVDecVideoRes), under the slave's two names.</summary>
         public VFDVVideoResolution Quality
         {
             get => this.DVDecVideoRes;
