@@ -6,12 +6,12 @@ namespace VisioForge.MediaFramework.AudioEffects
     /// </summary>
     public partial class VFDSPFilter
     {
-        public bool Fades_Separate { get => this.GetFades_Separate(); set => this.PNkFcrNPG94?.set_Seperate(value); }
+        public bool Fades_Separate { get => this.GetFades_Separate(); set => this.fadesEffect?.set_Seperate(value); }
 
         /// <summary>Start and stop volume of the fade on the current channel.</summary>
-        public int Fades_StartVolume { get => this.GetFades_StartVolume(); set => this.PNkFcrNPG94?.set_StartVolume(this.Channel, value); }
+        public int Fades_StartVolume { get => this.GetFades_StartVolume(); set => this.fadesEffect?.set_StartVolume(this.Channel, value); }
 
-        public int Fades_StopVolume { get => this.GetFades_StopVolume(); set => this.PNkFcrNPG94?.set_StopVolume(this.Channel, value); }
+        public int Fades_StopVolume { get => this.GetFades_StopVolume(); set => this.fadesEffect?.set_StopVolume(this.Channel, value); }
 
         public int DS_Echo_PanDelay { set => this.DS_Echo_Pan_Delay = value; }
 

@@ -8,65 +8,65 @@ namespace VisioForge.MediaFramework.AudioEffects
     {
         // The effect interfaces of the audio effects filter, one per DCFilterType (the DMO effects
         // are read through IDirectSoundFX* casts of the same objects).
-        private IDCAmplify bJyFc0A65l6;
+        private IDCAmplify amplifyEffect;
 
-        private IDCBandPass aDKFcsqeZe6;
+        private IDCBandPass bandPassEffect;
 
-        private IDCChannelOrder saRFcy6155x;
+        private IDCChannelOrder channelOrderEffect;
 
-        private IDCDownMix HeUFc9kdIm1;
+        private IDCDownMix downMixEffect;
 
-        private IDCDynamicAmplify ElGFcGhBXqG;
+        private IDCDynamicAmplify dynamicAmplifyEffect;
 
-        private IDCEchoDelay tf8FcaKwbbf;
+        private IDCEchoDelay echoDelayEffect;
 
-        private IDCEqualizer E8ZFc27VqQY;
+        private IDCEqualizer equalizerEffect;
 
-        private IDCFlanger esrFcT9wFVx;
+        private IDCFlanger flangerEffect;
 
-        private IDCHighPass iCRFc4xibt3;
+        private IDCHighPass highPassEffect;
 
-        private IDCLowPass TkNFcq2OkVm;
+        private IDCLowPass lowPassEffect;
 
-        private IDCNotch lypFcYAwRFN;
+        private IDCNotch notchEffect;
 
-        private IDCPhaseInvert gdHFBDESfFT;
+        private IDCPhaseInvert phaseInvertEffect;
 
-        private IDCPhaser tpvFBFufw06;
+        private IDCPhaser phaserEffect;
 
-        private IDCPitchScale u2cFBRFPEnl;
+        private IDCPitchScale pitchScaleEffect;
 
-        private IDCPitchShift MpTFBndiaic;
+        private IDCPitchShift pitchShiftEffect;
 
-        private IDCSound3D MCQFBl4eokl;
+        private IDCSound3D sound3DEffect;
 
-        private IDCTempo kRoFBe59HxX;
+        private IDCTempo tempoEffect;
 
-        private IDCTrebleEnhancer tTnFBSrn1C4;
+        private IDCTrebleEnhancer trebleEnhancerEffect;
 
-        private IDCTrueBass FI9FBC9ehFU;
+        private IDCTrueBass trueBassEffect;
 
-        private IDCParametricEQ InfFczroNf9;
+        private IDCParametricEQ parametricEQEffect;
 
-        private IDCFades PNkFcrNPG94;
+        private IDCFades fadesEffect;
 
-        private IDCDMO qqhFcgVuLh9;
+        private IDCDMO dmoChorusEffect;
 
-        private IDCDMO sWTFchVmdFK;
+        private IDCDMO dmoCompressorEffect;
 
-        private IDCDMO sf4Fc1OGD82;
+        private IDCDMO dmoDistortionEffect;
 
-        private IDCDMO IOIFcHq5KQl;
+        private IDCDMO dmoEchoEffect;
 
-        private IDCDMO VeXFcvba2ms;
+        private IDCDMO dmoFlangerEffect;
 
-        private IDCDMO wmKFcUvpWVQ;
+        private IDCDMO dmoGargleEffect;
 
-        private IDCDMO Mv8FcMiyZcf;
+        private IDCDMO dmoI3DL2ReverbEffect;
 
-        private IDCDMO NZSFc6US5Xk;
+        private IDCDMO dmoParamEQEffect;
 
-        private IDCDMO gE9FcAkYvNm;
+        private IDCDMO dmoWavesReverbEffect;
 
         public void Dispose()
         {

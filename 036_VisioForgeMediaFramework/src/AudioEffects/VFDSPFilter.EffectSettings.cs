@@ -34,36 +34,36 @@ namespace VisioForge.MediaFramework.AudioEffects
         {
             switch (this.FilterType)
             {
-                case DCFilterType.Amplify: this.bJyFc0A65l6 = (IDCAmplify)effect; break;
-                case DCFilterType.BandPass: this.aDKFcsqeZe6 = (IDCBandPass)effect; break;
-                case DCFilterType.ChannelOrder: this.saRFcy6155x = (IDCChannelOrder)effect; break;
-                case DCFilterType.DownMix: this.HeUFc9kdIm1 = (IDCDownMix)effect; break;
-                case DCFilterType.DynamicAmplify: this.ElGFcGhBXqG = (IDCDynamicAmplify)effect; break;
-                case DCFilterType.EchoDelay: this.tf8FcaKwbbf = (IDCEchoDelay)effect; break;
-                case DCFilterType.Equalizer: this.E8ZFc27VqQY = (IDCEqualizer)effect; break;
-                case DCFilterType.Flanger: this.esrFcT9wFVx = (IDCFlanger)effect; break;
-                case DCFilterType.HighPass: this.iCRFc4xibt3 = (IDCHighPass)effect; break;
-                case DCFilterType.LowPass: this.TkNFcq2OkVm = (IDCLowPass)effect; break;
-                case DCFilterType.Notch: this.lypFcYAwRFN = (IDCNotch)effect; break;
-                case DCFilterType.PhaseInvert: this.gdHFBDESfFT = (IDCPhaseInvert)effect; break;
-                case DCFilterType.Phaser: this.tpvFBFufw06 = (IDCPhaser)effect; break;
-                case DCFilterType.PitchScale: this.u2cFBRFPEnl = (IDCPitchScale)effect; break;
-                case DCFilterType.PitchShift: this.MpTFBndiaic = (IDCPitchShift)effect; break;
-                case DCFilterType.Sound3D: this.MCQFBl4eokl = (IDCSound3D)effect; break;
-                case DCFilterType.Tempo: this.kRoFBe59HxX = (IDCTempo)effect; break;
-                case DCFilterType.TrebleEnhancer: this.tTnFBSrn1C4 = (IDCTrebleEnhancer)effect; break;
-                case DCFilterType.TrueBass: this.FI9FBC9ehFU = (IDCTrueBass)effect; break;
-                case DCFilterType.DMOChorus: this.qqhFcgVuLh9 = (IDCDMO)effect; break;
-                case DCFilterType.DMOCompressor: this.sWTFchVmdFK = (IDCDMO)effect; break;
-                case DCFilterType.DMODistortion: this.sf4Fc1OGD82 = (IDCDMO)effect; break;
-                case DCFilterType.DMOEcho: this.IOIFcHq5KQl = (IDCDMO)effect; break;
-                case DCFilterType.DMOFlanger: this.VeXFcvba2ms = (IDCDMO)effect; break;
-                case DCFilterType.DMOGargle: this.wmKFcUvpWVQ = (IDCDMO)effect; break;
-                case DCFilterType.DMOI3DL2Reverb: this.Mv8FcMiyZcf = (IDCDMO)effect; break;
-                case DCFilterType.DMOParamEQ: this.NZSFc6US5Xk = (IDCDMO)effect; break;
-                case DCFilterType.DMOWavesReverb: this.gE9FcAkYvNm = (IDCDMO)effect; break;
-                case DCFilterType.ParametricEQ: this.InfFczroNf9 = (IDCParametricEQ)effect; break;
-                case DCFilterType.Fades: this.PNkFcrNPG94 = (IDCFades)effect; break;
+                case DCFilterType.Amplify: this.amplifyEffect = (IDCAmplify)effect; break;
+                case DCFilterType.BandPass: this.bandPassEffect = (IDCBandPass)effect; break;
+                case DCFilterType.ChannelOrder: this.channelOrderEffect = (IDCChannelOrder)effect; break;
+                case DCFilterType.DownMix: this.downMixEffect = (IDCDownMix)effect; break;
+                case DCFilterType.DynamicAmplify: this.dynamicAmplifyEffect = (IDCDynamicAmplify)effect; break;
+                case DCFilterType.EchoDelay: this.echoDelayEffect = (IDCEchoDelay)effect; break;
+                case DCFilterType.Equalizer: this.equalizerEffect = (IDCEqualizer)effect; break;
+                case DCFilterType.Flanger: this.flangerEffect = (IDCFlanger)effect; break;
+                case DCFilterType.HighPass: this.highPassEffect = (IDCHighPass)effect; break;
+                case DCFilterType.LowPass: this.lowPassEffect = (IDCLowPass)effect; break;
+                case DCFilterType.Notch: this.notchEffect = (IDCNotch)effect; break;
+                case DCFilterType.PhaseInvert: this.phaseInvertEffect = (IDCPhaseInvert)effect; break;
+                case DCFilterType.Phaser: this.phaserEffect = (IDCPhaser)effect; break;
+                case DCFilterType.PitchScale: this.pitchScaleEffect = (IDCPitchScale)effect; break;
+                case DCFilterType.PitchShift: this.pitchShiftEffect = (IDCPitchShift)effect; break;
+                case DCFilterType.Sound3D: this.sound3DEffect = (IDCSound3D)effect; break;
+                case DCFilterType.Tempo: this.tempoEffect = (IDCTempo)effect; break;
+                case DCFilterType.TrebleEnhancer: this.trebleEnhancerEffect = (IDCTrebleEnhancer)effect; break;
+                case DCFilterType.TrueBass: this.trueBassEffect = (IDCTrueBass)effect; break;
+                case DCFilterType.DMOChorus: this.dmoChorusEffect = (IDCDMO)effect; break;
+                case DCFilterType.DMOCompressor: this.dmoCompressorEffect = (IDCDMO)effect; break;
+                case DCFilterType.DMODistortion: this.dmoDistortionEffect = (IDCDMO)effect; break;
+                case DCFilterType.DMOEcho: this.dmoEchoEffect = (IDCDMO)effect; break;
+                case DCFilterType.DMOFlanger: this.dmoFlangerEffect = (IDCDMO)effect; break;
+                case DCFilterType.DMOGargle: this.dmoGargleEffect = (IDCDMO)effect; break;
+                case DCFilterType.DMOI3DL2Reverb: this.dmoI3DL2ReverbEffect = (IDCDMO)effect; break;
+                case DCFilterType.DMOParamEQ: this.dmoParamEQEffect = (IDCDMO)effect; break;
+                case DCFilterType.DMOWavesReverb: this.dmoWavesReverbEffect = (IDCDMO)effect; break;
+                case DCFilterType.ParametricEQ: this.parametricEQEffect = (IDCParametricEQ)effect; break;
+                case DCFilterType.Fades: this.fadesEffect = (IDCFades)effect; break;
             }
 
             this.Enabled = this.EnabledDefault;
@@ -79,57 +79,57 @@ namespace VisioForge.MediaFramework.AudioEffects
             {
                 switch (this.FilterType)
                 {
-                    case DCFilterType.Amplify: this.bJyFc0A65l6?.set_Enabled(value); break;
-                    case DCFilterType.BandPass: this.aDKFcsqeZe6?.set_Enabled(value); break;
-                    case DCFilterType.ChannelOrder: this.saRFcy6155x?.set_Enabled(value); break;
-                    case DCFilterType.DownMix: this.HeUFc9kdIm1?.set_Enabled(value); break;
-                    case DCFilterType.DynamicAmplify: this.ElGFcGhBXqG?.set_Enabled(value); break;
-                    case DCFilterType.EchoDelay: this.tf8FcaKwbbf?.set_Enabled(value); break;
-                    case DCFilterType.Equalizer: this.E8ZFc27VqQY?.set_Enabled(value); break;
-                    case DCFilterType.Flanger: this.esrFcT9wFVx?.set_Enabled(value); break;
-                    case DCFilterType.HighPass: this.iCRFc4xibt3?.set_Enabled(value); break;
-                    case DCFilterType.LowPass: this.TkNFcq2OkVm?.set_Enabled(value); break;
-                    case DCFilterType.Notch: this.lypFcYAwRFN?.set_Enabled(value); break;
-                    case DCFilterType.PhaseInvert: this.gdHFBDESfFT?.set_Enabled(value); break;
-                    case DCFilterType.Phaser: this.tpvFBFufw06?.set_Enabled(value); break;
-                    case DCFilterType.PitchScale: this.u2cFBRFPEnl?.set_Enabled(value); break;
-                    case DCFilterType.PitchShift: this.MpTFBndiaic?.set_Enabled(value); break;
-                    case DCFilterType.Sound3D: this.MCQFBl4eokl?.set_Enabled(value); break;
-                    case DCFilterType.Tempo: this.kRoFBe59HxX?.set_Enabled(value); break;
-                    case DCFilterType.TrebleEnhancer: this.tTnFBSrn1C4?.set_Enabled(value); break;
-                    case DCFilterType.TrueBass: this.FI9FBC9ehFU?.set_Enabled(value); break;
-                    case DCFilterType.DMOChorus: this.qqhFcgVuLh9?.set_Enabled(value); break;
-                    case DCFilterType.DMOCompressor: this.sWTFchVmdFK?.set_Enabled(value); break;
-                    case DCFilterType.DMODistortion: this.sf4Fc1OGD82?.set_Enabled(value); break;
-                    case DCFilterType.DMOEcho: this.IOIFcHq5KQl?.set_Enabled(value); break;
-                    case DCFilterType.DMOFlanger: this.VeXFcvba2ms?.set_Enabled(value); break;
-                    case DCFilterType.DMOGargle: this.wmKFcUvpWVQ?.set_Enabled(value); break;
-                    case DCFilterType.DMOI3DL2Reverb: this.Mv8FcMiyZcf?.set_Enabled(value); break;
-                    case DCFilterType.DMOParamEQ: this.NZSFc6US5Xk?.set_Enabled(value); break;
-                    case DCFilterType.DMOWavesReverb: this.gE9FcAkYvNm?.set_Enabled(value); break;
-                    case DCFilterType.ParametricEQ: this.InfFczroNf9?.set_Enabled(value); break;
-                    case DCFilterType.Fades: this.PNkFcrNPG94?.set_Enabled(value); break;
+                    case DCFilterType.Amplify: this.amplifyEffect?.set_Enabled(value); break;
+                    case DCFilterType.BandPass: this.bandPassEffect?.set_Enabled(value); break;
+                    case DCFilterType.ChannelOrder: this.channelOrderEffect?.set_Enabled(value); break;
+                    case DCFilterType.DownMix: this.downMixEffect?.set_Enabled(value); break;
+                    case DCFilterType.DynamicAmplify: this.dynamicAmplifyEffect?.set_Enabled(value); break;
+                    case DCFilterType.EchoDelay: this.echoDelayEffect?.set_Enabled(value); break;
+                    case DCFilterType.Equalizer: this.equalizerEffect?.set_Enabled(value); break;
+                    case DCFilterType.Flanger: this.flangerEffect?.set_Enabled(value); break;
+                    case DCFilterType.HighPass: this.highPassEffect?.set_Enabled(value); break;
+                    case DCFilterType.LowPass: this.lowPassEffect?.set_Enabled(value); break;
+                    case DCFilterType.Notch: this.notchEffect?.set_Enabled(value); break;
+                    case DCFilterType.PhaseInvert: this.phaseInvertEffect?.set_Enabled(value); break;
+                    case DCFilterType.Phaser: this.phaserEffect?.set_Enabled(value); break;
+                    case DCFilterType.PitchScale: this.pitchScaleEffect?.set_Enabled(value); break;
+                    case DCFilterType.PitchShift: this.pitchShiftEffect?.set_Enabled(value); break;
+                    case DCFilterType.Sound3D: this.sound3DEffect?.set_Enabled(value); break;
+                    case DCFilterType.Tempo: this.tempoEffect?.set_Enabled(value); break;
+                    case DCFilterType.TrebleEnhancer: this.trebleEnhancerEffect?.set_Enabled(value); break;
+                    case DCFilterType.TrueBass: this.trueBassEffect?.set_Enabled(value); break;
+                    case DCFilterType.DMOChorus: this.dmoChorusEffect?.set_Enabled(value); break;
+                    case DCFilterType.DMOCompressor: this.dmoCompressorEffect?.set_Enabled(value); break;
+                    case DCFilterType.DMODistortion: this.dmoDistortionEffect?.set_Enabled(value); break;
+                    case DCFilterType.DMOEcho: this.dmoEchoEffect?.set_Enabled(value); break;
+                    case DCFilterType.DMOFlanger: this.dmoFlangerEffect?.set_Enabled(value); break;
+                    case DCFilterType.DMOGargle: this.dmoGargleEffect?.set_Enabled(value); break;
+                    case DCFilterType.DMOI3DL2Reverb: this.dmoI3DL2ReverbEffect?.set_Enabled(value); break;
+                    case DCFilterType.DMOParamEQ: this.dmoParamEQEffect?.set_Enabled(value); break;
+                    case DCFilterType.DMOWavesReverb: this.dmoWavesReverbEffect?.set_Enabled(value); break;
+                    case DCFilterType.ParametricEQ: this.parametricEQEffect?.set_Enabled(value); break;
+                    case DCFilterType.Fades: this.fadesEffect?.set_Enabled(value); break;
                 }
             }
         }
 
-        public int Amplify_Volume { set => this.bJyFc0A65l6?.set_Volume(this.Channel, (uint)value); }
+        public int Amplify_Volume { set => this.amplifyEffect?.set_Volume(this.Channel, (uint)value); }
 
-        public bool Amplify_Separate { set => this.bJyFc0A65l6?.set_Seperate(value); }
+        public bool Amplify_Separate { set => this.amplifyEffect?.set_Seperate(value); }
 
-        public float BandPass_CutOffHigh { set => this.aDKFcsqeZe6?.set_CutoffHigh(this.Channel, value); }
+        public float BandPass_CutOffHigh { set => this.bandPassEffect?.set_CutoffHigh(this.Channel, value); }
 
-        public float BandPass_CutOffLow { set => this.aDKFcsqeZe6?.set_CutoffLow(this.Channel, value); }
+        public float BandPass_CutOffLow { set => this.bandPassEffect?.set_CutoffLow(this.Channel, value); }
 
-        public bool BandPass_Separate { set => this.aDKFcsqeZe6?.set_Seperate(value); }
+        public bool BandPass_Separate { set => this.bandPassEffect?.set_Seperate(value); }
 
-        public int ChannelOrder_Order { set => this.saRFcy6155x?.set_Order(this.Channel, (byte)value); }
+        public int ChannelOrder_Order { set => this.channelOrderEffect?.set_Order(this.Channel, (byte)value); }
 
-        public int DynamicAmplify_AttackTime { get => this.GetDynamicAmplify_AttackTime(); set => this.ElGFcGhBXqG?.set_AttackTime((uint)value); }
+        public int DynamicAmplify_AttackTime { get => this.GetDynamicAmplify_AttackTime(); set => this.dynamicAmplifyEffect?.set_AttackTime((uint)value); }
 
-        public int DynamicAmplify_MaxAmplification { get => this.GetDynamicAmplify_MaxAmplification(); set => this.ElGFcGhBXqG?.set_MaxAmplification((uint)value); }
+        public int DynamicAmplify_MaxAmplification { get => this.GetDynamicAmplify_MaxAmplification(); set => this.dynamicAmplifyEffect?.set_MaxAmplification((uint)value); }
 
-        public int DynamicAmplify_ReleaseTime { get => this.GetDynamicAmplify_ReleaseTime(); set => this.ElGFcGhBXqG?.set_ReleaseTime((uint)value); }
+        public int DynamicAmplify_ReleaseTime { get => this.GetDynamicAmplify_ReleaseTime(); set => this.dynamicAmplifyEffect?.set_ReleaseTime((uint)value); }
 
         /// <summary>
         /// The amplification the dynamic amplifier applies now; 0 when not attached.
@@ -139,24 +139,24 @@ namespace VisioForge.MediaFramework.AudioEffects
             get
             {
                 float amplification = 0f;
-                this.ElGFcGhBXqG?.get_CurrentAmplification(out amplification);
+                this.dynamicAmplifyEffect?.get_CurrentAmplification(out amplification);
                 return amplification;
             }
         }
 
-        public int EchoDelay_Delay { get => this.GetEchoDelay_Delay(); set => this.tf8FcaKwbbf?.set_Delay((ushort)value); }
+        public int EchoDelay_Delay { get => this.GetEchoDelay_Delay(); set => this.echoDelayEffect?.set_Delay((ushort)value); }
 
-        public int EchoDelay_DelayAmp { get => this.GetEchoDelay_DelayAmp(); set => this.tf8FcaKwbbf?.set_DelayAmp((ushort)value); }
+        public int EchoDelay_DelayAmp { get => this.GetEchoDelay_DelayAmp(); set => this.echoDelayEffect?.set_DelayAmp((ushort)value); }
 
-        public bool EchoDelay_Highpass { get => this.GetEchoDelay_Highpass(); set => this.tf8FcaKwbbf?.set_Highpass(value); }
+        public bool EchoDelay_Highpass { get => this.GetEchoDelay_Highpass(); set => this.echoDelayEffect?.set_Highpass(value); }
 
-        public bool EchoDelay_KillMain { get => this.GetEchoDelay_KillMain(); set => this.tf8FcaKwbbf?.set_KillMain(value); }
+        public bool EchoDelay_KillMain { get => this.GetEchoDelay_KillMain(); set => this.echoDelayEffect?.set_KillMain(value); }
 
-        public byte EchoDelay_NumDelays { get => this.GetEchoDelay_NumDelays(); set => this.tf8FcaKwbbf?.set_NumDelays(value); }
+        public byte EchoDelay_NumDelays { get => this.GetEchoDelay_NumDelays(); set => this.echoDelayEffect?.set_NumDelays(value); }
 
-        public DCFFTSize Equalizer_FFTSize { get => this.GetEqualizer_FFTSize(); set => this.E8ZFc27VqQY?.set_FFTSize(value); }
+        public DCFFTSize Equalizer_FFTSize { get => this.GetEqualizer_FFTSize(); set => this.equalizerEffect?.set_FFTSize(value); }
 
-        public bool Equalizer_Separate { get => this.GetEqualizer_Separate(); set => this.E8ZFc27VqQY?.set_Seperate(value); }
+        public bool Equalizer_Separate { get => this.GetEqualizer_Separate(); set => this.equalizerEffect?.set_Seperate(value); }
 
         /// <summary>
         /// Gain of one equalizer band of the current channel; 0 when not attached.
@@ -164,13 +164,13 @@ namespace VisioForge.MediaFramework.AudioEffects
         public int GetEqualizer_Band(int band)
         {
             sbyte gain = 0;
-            this.E8ZFc27VqQY?.get_Band(this.Channel, (ushort)band, out gain);
+            this.equalizerEffect?.get_Band(this.Channel, (ushort)band, out gain);
             return gain;
         }
 
         public void SetEqualizer_Band(int band, int value)
         {
-            this.E8ZFc27VqQY?.set_Band(this.Channel, (ushort)band, (sbyte)value);
+            this.equalizerEffect?.set_Band(this.Channel, (ushort)band, (sbyte)value);
         }
 
         /// <summary>
@@ -185,77 +185,77 @@ namespace VisioForge.MediaFramework.AudioEffects
             }
         }
 
-        public float Flanger_Delay { set => this.esrFcT9wFVx?.set_Delay(this.Channel, value); }
+        public float Flanger_Delay { set => this.flangerEffect?.set_Delay(this.Channel, value); }
 
-        public float Flanger_Frequency { set => this.esrFcT9wFVx?.set_Frequency(this.Channel, value); }
+        public float Flanger_Frequency { set => this.flangerEffect?.set_Frequency(this.Channel, value); }
 
-        public bool Flanger_PhaseInvert { set => this.esrFcT9wFVx?.set_PhaseInvert(this.Channel, value); }
+        public bool Flanger_PhaseInvert { set => this.flangerEffect?.set_PhaseInvert(this.Channel, value); }
 
-        public bool Flanger_Separate { get => this.GetFlanger_Separate(); set => this.esrFcT9wFVx?.set_Seperate(value); }
+        public bool Flanger_Separate { get => this.GetFlanger_Separate(); set => this.flangerEffect?.set_Seperate(value); }
 
-        public int HighPass_CutOff { set => this.iCRFc4xibt3?.set_Cutoff(this.Channel, (uint)value); }
+        public int HighPass_CutOff { set => this.highPassEffect?.set_Cutoff(this.Channel, (uint)value); }
 
-        public bool HighPass_Separate { get => this.GetHighPass_Separate(); set => this.iCRFc4xibt3?.set_Seperate(value); }
+        public bool HighPass_Separate { get => this.GetHighPass_Separate(); set => this.highPassEffect?.set_Seperate(value); }
 
-        public int LowPass_CutOff { set => this.TkNFcq2OkVm?.set_Cutoff(this.Channel, (uint)value); }
+        public int LowPass_CutOff { set => this.lowPassEffect?.set_Cutoff(this.Channel, (uint)value); }
 
-        public bool LowPass_Separate { get => this.GetLowPass_Separate(); set => this.TkNFcq2OkVm?.set_Seperate(value); }
+        public bool LowPass_Separate { get => this.GetLowPass_Separate(); set => this.lowPassEffect?.set_Seperate(value); }
 
-        public int Notch_CutOff { set => this.lypFcYAwRFN?.set_Cutoff(this.Channel, (uint)value); }
+        public int Notch_CutOff { set => this.notchEffect?.set_Cutoff(this.Channel, (uint)value); }
 
-        public bool Notch_Separate { get => this.GetNotch_Separate(); set => this.lypFcYAwRFN?.set_Seperate(value); }
+        public bool Notch_Separate { get => this.GetNotch_Separate(); set => this.notchEffect?.set_Seperate(value); }
 
-        public float ParametricEQ_Frequency { set => this.InfFczroNf9?.set_Frequency(this.Channel, value); }
+        public float ParametricEQ_Frequency { set => this.parametricEQEffect?.set_Frequency(this.Channel, value); }
 
-        public float ParametricEQ_Gain { set => this.InfFczroNf9?.set_Gain(this.Channel, value); }
+        public float ParametricEQ_Gain { set => this.parametricEQEffect?.set_Gain(this.Channel, value); }
 
-        public float ParametricEQ_Q { set => this.InfFczroNf9?.set_Q(this.Channel, value); }
+        public float ParametricEQ_Q { set => this.parametricEQEffect?.set_Q(this.Channel, value); }
 
-        public bool ParametricEQ_Separate { get => this.GetParametricEQ_Separate(); set => this.InfFczroNf9?.set_Seperate(value); }
+        public bool ParametricEQ_Separate { get => this.GetParametricEQ_Separate(); set => this.parametricEQEffect?.set_Seperate(value); }
 
-        public bool PhaseInvert_Invert { set => this.gdHFBDESfFT?.set_Invert(this.Channel, value); }
+        public bool PhaseInvert_Invert { set => this.phaseInvertEffect?.set_Invert(this.Channel, value); }
 
-        public bool PhaseInvert_Separate { get => this.GetPhaseInvert_Separate(); set => this.gdHFBDESfFT?.set_Seperate(value); }
+        public bool PhaseInvert_Separate { get => this.GetPhaseInvert_Separate(); set => this.phaseInvertEffect?.set_Seperate(value); }
 
-        public byte Phaser_Depth { set => this.tpvFBFufw06?.set_Depth(this.Channel, value); }
+        public byte Phaser_Depth { set => this.phaserEffect?.set_Depth(this.Channel, value); }
 
-        public byte Phaser_DryWetRatio { set => this.tpvFBFufw06?.set_DryWetRatio(this.Channel, value); }
+        public byte Phaser_DryWetRatio { set => this.phaserEffect?.set_DryWetRatio(this.Channel, value); }
 
-        public byte Phaser_Feedback { set => this.tpvFBFufw06?.set_Feedback(this.Channel, value); }
+        public byte Phaser_Feedback { set => this.phaserEffect?.set_Feedback(this.Channel, value); }
 
-        public float Phaser_Frequency { set => this.tpvFBFufw06?.set_Frequency(this.Channel, value); }
+        public float Phaser_Frequency { set => this.phaserEffect?.set_Frequency(this.Channel, value); }
 
-        public bool Phaser_Separate { get => this.GetPhaser_Separate(); set => this.tpvFBFufw06?.set_Seperate(value); }
+        public bool Phaser_Separate { get => this.GetPhaser_Separate(); set => this.phaserEffect?.set_Seperate(value); }
 
-        public byte Phaser_Stages { set => this.tpvFBFufw06?.set_Stages(this.Channel, value); }
+        public byte Phaser_Stages { set => this.phaserEffect?.set_Stages(this.Channel, value); }
 
-        public float Phaser_StartPhase { set => this.tpvFBFufw06?.set_StartPhase(this.Channel, value); }
+        public float Phaser_StartPhase { set => this.phaserEffect?.set_StartPhase(this.Channel, value); }
 
-        public DCFFTSize PitchScale_FFTSize { get => this.GetPitchScale_FFTSize(); set => this.u2cFBRFPEnl?.set_FFTSize(value); }
+        public DCFFTSize PitchScale_FFTSize { get => this.GetPitchScale_FFTSize(); set => this.pitchScaleEffect?.set_FFTSize(value); }
 
-        public int PitchScale_Pitch { set => this.u2cFBRFPEnl?.set_Pitch(this.Channel, (ushort)value); }
+        public int PitchScale_Pitch { set => this.pitchScaleEffect?.set_Pitch(this.Channel, (ushort)value); }
 
-        public byte PitchScale_Quality { set => this.u2cFBRFPEnl?.set_Quality(this.Channel, value); }
+        public byte PitchScale_Quality { set => this.pitchScaleEffect?.set_Quality(this.Channel, value); }
 
-        public bool PitchScale_Separate { set => this.u2cFBRFPEnl?.set_Seperate(value); }
+        public bool PitchScale_Separate { set => this.pitchScaleEffect?.set_Seperate(value); }
 
-        public int PitchShift_Pitch { set => this.MpTFBndiaic?.set_Pitch((uint)value); }
+        public int PitchShift_Pitch { set => this.pitchShiftEffect?.set_Pitch((uint)value); }
 
-        public int Sound3D_Volume { set => this.MCQFBl4eokl?.set_Volume((ushort)value); }
+        public int Sound3D_Volume { set => this.sound3DEffect?.set_Volume((ushort)value); }
 
-        public int Tempo_Tempo { set => this.kRoFBe59HxX?.set_Tempo(value); }
+        public int Tempo_Tempo { set => this.tempoEffect?.set_Tempo(value); }
 
-        public int TrebleEnhancer_Frequency { set => this.tTnFBSrn1C4?.set_Frequency(value); }
+        public int TrebleEnhancer_Frequency { set => this.trebleEnhancerEffect?.set_Frequency(value); }
 
-        public bool TrebleEnhancer_Separate { set => this.tTnFBSrn1C4?.set_Seperate(value); }
+        public bool TrebleEnhancer_Separate { set => this.trebleEnhancerEffect?.set_Seperate(value); }
 
-        public int TrebleEnhancer_Volume { set => this.tTnFBSrn1C4?.set_Volume(this.Channel, (ushort)value); }
+        public int TrebleEnhancer_Volume { set => this.trebleEnhancerEffect?.set_Volume(this.Channel, (ushort)value); }
 
-        public int TrueBass_Frequency { set => this.FI9FBC9ehFU?.set_Frequency(value); }
+        public int TrueBass_Frequency { set => this.trueBassEffect?.set_Frequency(value); }
 
-        public bool TrueBass_Separate { set => this.FI9FBC9ehFU?.set_Seperate(value); }
+        public bool TrueBass_Separate { set => this.trueBassEffect?.set_Seperate(value); }
 
-        public int TrueBass_Volume { set => this.FI9FBC9ehFU?.set_Volume(this.Channel, (ushort)value); }
+        public int TrueBass_Volume { set => this.trueBassEffect?.set_Volume(this.Channel, (ushort)value); }
 
         // The DirectSound effects take their whole parameter block at once: read it, change one value,
         // write it back.
@@ -359,10 +359,10 @@ namespace VisioForge.MediaFramework.AudioEffects
         public string DS_Reverb_Preset
         {
             get => this.GetDS_Reverb_Preset();
-            set => (this.Mv8FcMiyZcf as IDirectSoundFXI3DL2Reverb)?.SetPreset(Array.IndexOf(AudioEffectsConsts.ReverbPresetNames(), value));
+            set => (this.dmoI3DL2ReverbEffect as IDirectSoundFXI3DL2Reverb)?.SetPreset(Array.IndexOf(AudioEffectsConsts.ReverbPresetNames(), value));
         }
 
-        public int DS_Reverb_Quality { get => this.GetDS_Reverb_Quality(); set => (this.Mv8FcMiyZcf as IDirectSoundFXI3DL2Reverb)?.SetQuality(value); }
+        public int DS_Reverb_Quality { get => this.GetDS_Reverb_Quality(); set => (this.dmoI3DL2ReverbEffect as IDirectSoundFXI3DL2Reverb)?.SetQuality(value); }
 
         public float DS_WavesReverb_HighFreqRTRatio { get => this.GetDS_WavesReverb_HighFreqRTRatio(); set => this.EditWavesReverb((ref DSFXWavesReverb p) => p.fHighFreqRTRatio = value); }
 
@@ -374,7 +374,7 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private void EditChorus(Edit<DSFXChorus> edit)
         {
-            if (this.qqhFcgVuLh9 is IDirectSoundFXChorus fx)
+            if (this.dmoChorusEffect is IDirectSoundFXChorus fx)
             {
                 fx.GetAllParameters(out var p);
                 edit(ref p);
@@ -384,7 +384,7 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private void EditCompressor(Edit<DSFXCompressor> edit)
         {
-            if (this.sWTFchVmdFK is IDirectSoundFXCompressor fx)
+            if (this.dmoCompressorEffect is IDirectSoundFXCompressor fx)
             {
                 fx.GetAllParameters(out var p);
                 edit(ref p);
@@ -394,7 +394,7 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private void EditDistortion(Edit<DSFXDistortion> edit)
         {
-            if (this.sf4Fc1OGD82 is IDirectSoundFXDistortion fx)
+            if (this.dmoDistortionEffect is IDirectSoundFXDistortion fx)
             {
                 fx.GetAllParameters(out var p);
                 edit(ref p);
@@ -404,7 +404,7 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private void EditEcho(Edit<DSFXEcho> edit)
         {
-            if (this.IOIFcHq5KQl is IDirectSoundFXEcho fx)
+            if (this.dmoEchoEffect is IDirectSoundFXEcho fx)
             {
                 fx.GetAllParameters(out var p);
                 edit(ref p);
@@ -414,7 +414,7 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private void EditFlanger(Edit<DSFXFlanger> edit)
         {
-            if (this.VeXFcvba2ms is IDirectSoundFXFlanger fx)
+            if (this.dmoFlangerEffect is IDirectSoundFXFlanger fx)
             {
                 fx.GetAllParameters(out var p);
                 edit(ref p);
@@ -424,7 +424,7 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private void EditGargle(Edit<DSFXGargle> edit)
         {
-            if (this.wmKFcUvpWVQ is IDirectSoundFXGargle fx)
+            if (this.dmoGargleEffect is IDirectSoundFXGargle fx)
             {
                 fx.GetAllParameters(out var p);
                 edit(ref p);
@@ -434,7 +434,7 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private void EditParamEq(Edit<DSFXParamEq> edit)
         {
-            if (this.NZSFc6US5Xk is IDirectSoundFXParamEq fx)
+            if (this.dmoParamEQEffect is IDirectSoundFXParamEq fx)
             {
                 fx.GetAllParameters(out var p);
                 edit(ref p);
@@ -444,7 +444,7 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private void EditReverb(Edit<DSFXI3DL2Reverb> edit)
         {
-            if (this.Mv8FcMiyZcf is IDirectSoundFXI3DL2Reverb fx)
+            if (this.dmoI3DL2ReverbEffect is IDirectSoundFXI3DL2Reverb fx)
             {
                 fx.GetAllParameters(out var p);
                 edit(ref p);
@@ -454,7 +454,7 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private void EditWavesReverb(Edit<DSFXWavesReverb> edit)
         {
-            if (this.gE9FcAkYvNm is IDirectSoundFXWavesReverb fx)
+            if (this.dmoWavesReverbEffect is IDirectSoundFXWavesReverb fx)
             {
                 fx.GetAllParameters(out var p);
                 edit(ref p);

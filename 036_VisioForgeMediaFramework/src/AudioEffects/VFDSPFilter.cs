@@ -15,10 +15,10 @@ namespace VisioForge.MediaFramework.AudioEffects
         /// </summary>
         private float GetDS_Flanger_Frequency()
         {
-            if (this.VeXFcvba2ms != null)
+            if (this.dmoFlangerEffect != null)
             {
                 DSFXFlanger struct2;
-                ((IDirectSoundFXFlanger)this.VeXFcvba2ms).GetAllParameters(out struct2);
+                ((IDirectSoundFXFlanger)this.dmoFlangerEffect).GetAllParameters(out struct2);
                 return struct2.Frequency;
             }
 
@@ -27,10 +27,10 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private int GetDS_Flanger_Phase()
         {
-            if (this.VeXFcvba2ms != null)
+            if (this.dmoFlangerEffect != null)
             {
                 DSFXFlanger struct2;
-                ((IDirectSoundFXFlanger)this.VeXFcvba2ms).GetAllParameters(out struct2);
+                ((IDirectSoundFXFlanger)this.dmoFlangerEffect).GetAllParameters(out struct2);
                 return struct2.Phase;
             }
 
@@ -43,10 +43,10 @@ namespace VisioForge.MediaFramework.AudioEffects
         /// </summary>
         private bool GetDS_Flanger_Waveform_Triangle()
         {
-            if (this.VeXFcvba2ms != null)
+            if (this.dmoFlangerEffect != null)
             {
                 DSFXFlanger struct2;
-                ((IDirectSoundFXFlanger)this.VeXFcvba2ms).GetAllParameters(out struct2);
+                ((IDirectSoundFXFlanger)this.dmoFlangerEffect).GetAllParameters(out struct2);
                 return struct2.Waveform == 0;
             }
 
@@ -55,10 +55,10 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private float GetDS_Flanger_WetDryMix()
         {
-            if (this.VeXFcvba2ms != null)
+            if (this.dmoFlangerEffect != null)
             {
                 DSFXFlanger struct2;
-                ((IDirectSoundFXFlanger)this.VeXFcvba2ms).GetAllParameters(out struct2);
+                ((IDirectSoundFXFlanger)this.dmoFlangerEffect).GetAllParameters(out struct2);
                 return struct2.WetDryMix;
             }
 
@@ -67,10 +67,10 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private int GetDS_Gargle_RateHz()
         {
-            if (this.wmKFcUvpWVQ != null)
+            if (this.dmoGargleEffect != null)
             {
                 DSFXGargle struct2;
-                ((IDirectSoundFXGargle)this.wmKFcUvpWVQ).GetAllParameters(out struct2);
+                ((IDirectSoundFXGargle)this.dmoGargleEffect).GetAllParameters(out struct2);
                 return struct2.RateHz;
             }
 
@@ -83,10 +83,10 @@ namespace VisioForge.MediaFramework.AudioEffects
         /// </summary>
         private bool GetDS_Gargle_WaveForm_Triangle()
         {
-            if (this.wmKFcUvpWVQ != null)
+            if (this.dmoGargleEffect != null)
             {
                 DSFXGargle struct2;
-                ((IDirectSoundFXGargle)this.wmKFcUvpWVQ).GetAllParameters(out struct2);
+                ((IDirectSoundFXGargle)this.dmoGargleEffect).GetAllParameters(out struct2);
                 return struct2.WaveShape == 0;
             }
 
@@ -99,10 +99,10 @@ namespace VisioForge.MediaFramework.AudioEffects
         /// </summary>
         private float GetDS_ParamEQ_Bandwidth()
         {
-            if (this.NZSFc6US5Xk != null)
+            if (this.dmoParamEQEffect != null)
             {
                 DSFXParamEq struct2;
-                ((IDirectSoundFXParamEq)this.NZSFc6US5Xk).GetAllParameters(out struct2);
+                ((IDirectSoundFXParamEq)this.dmoParamEQEffect).GetAllParameters(out struct2);
                 return struct2.Bandwidth;
             }
 
@@ -111,10 +111,10 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private float GetDS_ParamEQ_Center()
         {
-            if (this.NZSFc6US5Xk != null)
+            if (this.dmoParamEQEffect != null)
             {
                 DSFXParamEq struct2;
-                ((IDirectSoundFXParamEq)this.NZSFc6US5Xk).GetAllParameters(out struct2);
+                ((IDirectSoundFXParamEq)this.dmoParamEQEffect).GetAllParameters(out struct2);
                 return struct2.Center;
             }
 
@@ -123,10 +123,10 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private float GetDS_ParamEQ_Gain()
         {
-            if (this.NZSFc6US5Xk != null)
+            if (this.dmoParamEQEffect != null)
             {
                 DSFXParamEq struct2;
-                ((IDirectSoundFXParamEq)this.NZSFc6US5Xk).GetAllParameters(out struct2);
+                ((IDirectSoundFXParamEq)this.dmoParamEQEffect).GetAllParameters(out struct2);
                 return struct2.Gain;
             }
 
@@ -140,10 +140,10 @@ namespace VisioForge.MediaFramework.AudioEffects
         /// </summary>
         private float GetDS_Reverb_DecayHFRatio()
         {
-            if (this.Mv8FcMiyZcf != null)
+            if (this.dmoI3DL2ReverbEffect != null)
             {
                 DSFXI3DL2Reverb struct2;
-                ((IDirectSoundFXI3DL2Reverb)this.Mv8FcMiyZcf).GetAllParameters(out struct2);
+                ((IDirectSoundFXI3DL2Reverb)this.dmoI3DL2ReverbEffect).GetAllParameters(out struct2);
                 return struct2.DecayHFRatio;
             }
 
@@ -152,10 +152,10 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private float GetDS_Reverb_DecayTime()
         {
-            if (this.Mv8FcMiyZcf != null)
+            if (this.dmoI3DL2ReverbEffect != null)
             {
                 DSFXI3DL2Reverb struct2;
-                ((IDirectSoundFXI3DL2Reverb)this.Mv8FcMiyZcf).GetAllParameters(out struct2);
+                ((IDirectSoundFXI3DL2Reverb)this.dmoI3DL2ReverbEffect).GetAllParameters(out struct2);
                 return struct2.DecayTime;
             }
 
@@ -164,10 +164,10 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private float GetDS_Reverb_Density()
         {
-            if (this.Mv8FcMiyZcf != null)
+            if (this.dmoI3DL2ReverbEffect != null)
             {
                 DSFXI3DL2Reverb struct2;
-                ((IDirectSoundFXI3DL2Reverb)this.Mv8FcMiyZcf).GetAllParameters(out struct2);
+                ((IDirectSoundFXI3DL2Reverb)this.dmoI3DL2ReverbEffect).GetAllParameters(out struct2);
                 return struct2.Density;
             }
 
@@ -176,10 +176,10 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private float GetDS_Reverb_Diffusion()
         {
-            if (this.Mv8FcMiyZcf != null)
+            if (this.dmoI3DL2ReverbEffect != null)
             {
                 DSFXI3DL2Reverb struct2;
-                ((IDirectSoundFXI3DL2Reverb)this.Mv8FcMiyZcf).GetAllParameters(out struct2);
+                ((IDirectSoundFXI3DL2Reverb)this.dmoI3DL2ReverbEffect).GetAllParameters(out struct2);
                 return struct2.Diffusion;
             }
 
@@ -188,10 +188,10 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private float GetDS_Reverb_HFReference()
         {
-            if (this.Mv8FcMiyZcf != null)
+            if (this.dmoI3DL2ReverbEffect != null)
             {
                 DSFXI3DL2Reverb struct2;
-                ((IDirectSoundFXI3DL2Reverb)this.Mv8FcMiyZcf).GetAllParameters(out struct2);
+                ((IDirectSoundFXI3DL2Reverb)this.dmoI3DL2ReverbEffect).GetAllParameters(out struct2);
                 return struct2.HFReference;
             }
 
@@ -204,10 +204,10 @@ namespace VisioForge.MediaFramework.AudioEffects
         /// </summary>
         private string GetDS_Reverb_Preset()
         {
-            if (this.Mv8FcMiyZcf != null)
+            if (this.dmoI3DL2ReverbEffect != null)
             {
                 int num;
-                ((IDirectSoundFXI3DL2Reverb)this.Mv8FcMiyZcf).GetPreset(out num);
+                ((IDirectSoundFXI3DL2Reverb)this.dmoI3DL2ReverbEffect).GetPreset(out num);
                 // Only indices below 31 are looked up in the preset name table; the check has no
                 // lower bound, so the table lookup relies on GetPreset never reporting a negative
                 // index.
@@ -226,10 +226,10 @@ namespace VisioForge.MediaFramework.AudioEffects
         /// </summary>
         private int GetDS_Reverb_Quality()
         {
-            if (this.Mv8FcMiyZcf != null)
+            if (this.dmoI3DL2ReverbEffect != null)
             {
                 int num;
-                ((IDirectSoundFXI3DL2Reverb)this.Mv8FcMiyZcf).GetQuality(out num);
+                ((IDirectSoundFXI3DL2Reverb)this.dmoI3DL2ReverbEffect).GetQuality(out num);
                 return num;
             }
 
@@ -238,10 +238,10 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private int GetDS_Reverb_Reflections()
         {
-            if (this.Mv8FcMiyZcf != null)
+            if (this.dmoI3DL2ReverbEffect != null)
             {
                 DSFXI3DL2Reverb struct2;
-                ((IDirectSoundFXI3DL2Reverb)this.Mv8FcMiyZcf).GetAllParameters(out struct2);
+                ((IDirectSoundFXI3DL2Reverb)this.dmoI3DL2ReverbEffect).GetAllParameters(out struct2);
                 return struct2.Reflections;
             }
 
@@ -250,10 +250,10 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private float GetDS_Reverb_ReflectionsDelay()
         {
-            if (this.Mv8FcMiyZcf != null)
+            if (this.dmoI3DL2ReverbEffect != null)
             {
                 DSFXI3DL2Reverb struct2;
-                ((IDirectSoundFXI3DL2Reverb)this.Mv8FcMiyZcf).GetAllParameters(out struct2);
+                ((IDirectSoundFXI3DL2Reverb)this.dmoI3DL2ReverbEffect).GetAllParameters(out struct2);
                 return struct2.ReflectionsDelay;
             }
 
@@ -262,10 +262,10 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private int GetDS_Reverb_Reverb()
         {
-            if (this.Mv8FcMiyZcf != null)
+            if (this.dmoI3DL2ReverbEffect != null)
             {
                 DSFXI3DL2Reverb struct2;
-                ((IDirectSoundFXI3DL2Reverb)this.Mv8FcMiyZcf).GetAllParameters(out struct2);
+                ((IDirectSoundFXI3DL2Reverb)this.dmoI3DL2ReverbEffect).GetAllParameters(out struct2);
                 return struct2.Reverb;
             }
 
@@ -274,10 +274,10 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private float GetDS_Reverb_ReverbDelay()
         {
-            if (this.Mv8FcMiyZcf != null)
+            if (this.dmoI3DL2ReverbEffect != null)
             {
                 DSFXI3DL2Reverb struct2;
-                ((IDirectSoundFXI3DL2Reverb)this.Mv8FcMiyZcf).GetAllParameters(out struct2);
+                ((IDirectSoundFXI3DL2Reverb)this.dmoI3DL2ReverbEffect).GetAllParameters(out struct2);
                 return struct2.ReverbDelay;
             }
 
@@ -286,10 +286,10 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private int GetDS_Reverb_Room()
         {
-            if (this.Mv8FcMiyZcf != null)
+            if (this.dmoI3DL2ReverbEffect != null)
             {
                 DSFXI3DL2Reverb struct2;
-                ((IDirectSoundFXI3DL2Reverb)this.Mv8FcMiyZcf).GetAllParameters(out struct2);
+                ((IDirectSoundFXI3DL2Reverb)this.dmoI3DL2ReverbEffect).GetAllParameters(out struct2);
                 return struct2.Room;
             }
 
@@ -298,10 +298,10 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private int GetDS_Reverb_RoomHF()
         {
-            if (this.Mv8FcMiyZcf != null)
+            if (this.dmoI3DL2ReverbEffect != null)
             {
                 DSFXI3DL2Reverb struct2;
-                ((IDirectSoundFXI3DL2Reverb)this.Mv8FcMiyZcf).GetAllParameters(out struct2);
+                ((IDirectSoundFXI3DL2Reverb)this.dmoI3DL2ReverbEffect).GetAllParameters(out struct2);
                 return struct2.RoomHF;
             }
 
@@ -310,10 +310,10 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private float GetDS_Reverb_RoomRolloffFactor()
         {
-            if (this.Mv8FcMiyZcf != null)
+            if (this.dmoI3DL2ReverbEffect != null)
             {
                 DSFXI3DL2Reverb struct2;
-                ((IDirectSoundFXI3DL2Reverb)this.Mv8FcMiyZcf).GetAllParameters(out struct2);
+                ((IDirectSoundFXI3DL2Reverb)this.dmoI3DL2ReverbEffect).GetAllParameters(out struct2);
                 return struct2.RoomRolloffFactor;
             }
 
@@ -326,10 +326,10 @@ namespace VisioForge.MediaFramework.AudioEffects
         /// </summary>
         private float GetDS_WavesReverb_HighFreqRTRatio()
         {
-            if (this.gE9FcAkYvNm != null)
+            if (this.dmoWavesReverbEffect != null)
             {
                 DSFXWavesReverb struct2;
-                ((IDirectSoundFXWavesReverb)this.gE9FcAkYvNm).GetAllParameters(out struct2);
+                ((IDirectSoundFXWavesReverb)this.dmoWavesReverbEffect).GetAllParameters(out struct2);
                 return struct2.HighFreqRTRatio;
             }
 
@@ -338,10 +338,10 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private float GetDS_WavesReverb_InGain()
         {
-            if (this.gE9FcAkYvNm != null)
+            if (this.dmoWavesReverbEffect != null)
             {
                 DSFXWavesReverb struct2;
-                ((IDirectSoundFXWavesReverb)this.gE9FcAkYvNm).GetAllParameters(out struct2);
+                ((IDirectSoundFXWavesReverb)this.dmoWavesReverbEffect).GetAllParameters(out struct2);
                 return struct2.InGain;
             }
 
@@ -350,10 +350,10 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private float GetDS_WavesReverb_ReverbMix()
         {
-            if (this.gE9FcAkYvNm != null)
+            if (this.dmoWavesReverbEffect != null)
             {
                 DSFXWavesReverb struct2;
-                ((IDirectSoundFXWavesReverb)this.gE9FcAkYvNm).GetAllParameters(out struct2);
+                ((IDirectSoundFXWavesReverb)this.dmoWavesReverbEffect).GetAllParameters(out struct2);
                 return struct2.ReverbMix;
             }
 
@@ -362,10 +362,10 @@ namespace VisioForge.MediaFramework.AudioEffects
 
         private float GetDS_WavesReverb_ReverbTime()
         {
-            if (this.gE9FcAkYvNm != null)
+            if (this.dmoWavesReverbEffect != null)
             {
                 DSFXWavesReverb struct2;
-                ((IDirectSoundFXWavesReverb)this.gE9FcAkYvNm).GetAllParameters(out struct2);
+                ((IDirectSoundFXWavesReverb)this.dmoWavesReverbEffect).GetAllParameters(out struct2);
                 return struct2.ReverbTime;
             }
 
@@ -379,9 +379,9 @@ namespace VisioForge.MediaFramework.AudioEffects
         private int GetDynamicAmplify_AttackTime()
         {
             uint num = 0u;
-            if (this.ElGFcGhBXqG != null)
+            if (this.dynamicAmplifyEffect != null)
             {
-                this.ElGFcGhBXqG.get_AttackTime(out num);
+                this.dynamicAmplifyEffect.get_AttackTime(out num);
             }
 
             // Unchecked cast: a value above int.MaxValue, such as 3000000000, would wrap to a
@@ -392,9 +392,9 @@ namespace VisioForge.MediaFramework.AudioEffects
         private int GetDynamicAmplify_MaxAmplification()
         {
             uint num = 0u;
-            if (this.ElGFcGhBXqG != null)
+            if (this.dynamicAmplifyEffect != null)
             {
-                this.ElGFcGhBXqG.get_MaxAmplification(out num);
+                this.dynamicAmplifyEffect.get_MaxAmplification(out num);
             }
 
             // Uses the same unchecked uint to int cast as the attack time getter, so values above
@@ -405,9 +405,9 @@ namespace VisioForge.MediaFramework.AudioEffects
         private int GetDynamicAmplify_ReleaseTime()
         {
             uint num = 0u;
-            if (this.ElGFcGhBXqG != null)
+            if (this.dynamicAmplifyEffect != null)
             {
-                this.ElGFcGhBXqG.get_ReleaseTime(out num);
+                this.dynamicAmplifyEffect.get_ReleaseTime(out num);
             }
 
             // Uses the same unchecked uint to int cast, so values above int.MaxValue come back
@@ -422,9 +422,9 @@ namespace VisioForge.MediaFramework.AudioEffects
         private int GetEchoDelay_Delay()
         {
             ushort num = 0;
-            if (this.tf8FcaKwbbf != null)
+            if (this.echoDelayEffect != null)
             {
-                this.tf8FcaKwbbf.get_Delay(out num);
+                this.echoDelayEffect.get_Delay(out num);
             }
 
             return num;
@@ -433,9 +433,9 @@ namespace VisioForge.MediaFramework.AudioEffects
         private int GetEchoDelay_DelayAmp()
         {
             ushort num = 0;
-            if (this.tf8FcaKwbbf != null)
+            if (this.echoDelayEffect != null)
             {
-                this.tf8FcaKwbbf.get_DelayAmp(out num);
+                this.echoDelayEffect.get_DelayAmp(out num);
             }
 
             return num;
@@ -444,9 +444,9 @@ namespace VisioForge.MediaFramework.AudioEffects
         private bool GetEchoDelay_Highpass()
         {
             bool flag = false;
-            if (this.tf8FcaKwbbf != null)
+            if (this.echoDelayEffect != null)
             {
-                this.tf8FcaKwbbf.get_Highpass(out flag);
+                this.echoDelayEffect.get_Highpass(out flag);
             }
 
             return flag;
@@ -455,9 +455,9 @@ namespace VisioForge.MediaFramework.AudioEffects
         private bool GetEchoDelay_KillMain()
         {
             bool flag = false;
-            if (this.tf8FcaKwbbf != null)
+            if (this.echoDelayEffect != null)
             {
-                this.tf8FcaKwbbf.get_KillMain(out flag);
+                this.echoDelayEffect.get_KillMain(out flag);
             }
 
             return flag;
@@ -469,9 +469,9 @@ namespace VisioForge.MediaFramework.AudioEffects
         private byte GetEchoDelay_NumDelays()
         {
             byte num = 0;
-            if (this.tf8FcaKwbbf != null)
+            if (this.echoDelayEffect != null)
             {
-                this.tf8FcaKwbbf.get_NumDelays(out num);
+                this.echoDelayEffect.get_NumDelays(out num);
             }
 
             return num;
@@ -490,94 +490,94 @@ namespace VisioForge.MediaFramework.AudioEffects
             switch (this.FilterType)
             {
                 case DCFilterType.Amplify:
-                    this.bJyFc0A65l6.get_Enabled(out flag);
+                    this.amplifyEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.BandPass:
-                    this.aDKFcsqeZe6.get_Enabled(out flag);
+                    this.bandPassEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.ChannelOrder:
-                    this.saRFcy6155x.get_Enabled(out flag);
+                    this.channelOrderEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.DownMix:
-                    this.HeUFc9kdIm1.get_Enabled(out flag);
+                    this.downMixEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.DynamicAmplify:
-                    this.ElGFcGhBXqG.get_Enabled(out flag);
+                    this.dynamicAmplifyEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.EchoDelay:
-                    this.tf8FcaKwbbf.get_Enabled(out flag);
+                    this.echoDelayEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.Equalizer:
-                    this.E8ZFc27VqQY.get_Enabled(out flag);
+                    this.equalizerEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.Flanger:
-                    this.esrFcT9wFVx.get_Enabled(out flag);
+                    this.flangerEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.HighPass:
-                    this.iCRFc4xibt3.get_Enabled(out flag);
+                    this.highPassEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.LowPass:
-                    this.TkNFcq2OkVm.get_Enabled(out flag);
+                    this.lowPassEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.Notch:
-                    this.lypFcYAwRFN.get_Enabled(out flag);
+                    this.notchEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.PhaseInvert:
-                    this.gdHFBDESfFT.get_Enabled(out flag);
+                    this.phaseInvertEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.Phaser:
-                    this.tpvFBFufw06.get_Enabled(out flag);
+                    this.phaserEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.PitchScale:
-                    this.u2cFBRFPEnl.get_Enabled(out flag);
+                    this.pitchScaleEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.PitchShift:
-                    this.MpTFBndiaic.get_Enabled(out flag);
+                    this.pitchShiftEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.Sound3D:
-                    this.MCQFBl4eokl.get_Enabled(out flag);
+                    this.sound3DEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.Tempo:
-                    this.kRoFBe59HxX.get_Enabled(out flag);
+                    this.tempoEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.TrebleEnhancer:
-                    this.tTnFBSrn1C4.get_Enabled(out flag);
+                    this.trebleEnhancerEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.TrueBass:
-                    this.FI9FBC9ehFU.get_Enabled(out flag);
+                    this.trueBassEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.DMOChorus:
-                    this.qqhFcgVuLh9.get_Enabled(out flag);
+                    this.dmoChorusEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.DMOCompressor:
-                    this.sWTFchVmdFK.get_Enabled(out flag);
+                    this.dmoCompressorEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.DMODistortion:
-                    this.sf4Fc1OGD82.get_Enabled(out flag);
+                    this.dmoDistortionEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.DMOEcho:
-                    this.IOIFcHq5KQl.get_Enabled(out flag);
+                    this.dmoEchoEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.DMOFlanger:
-                    this.VeXFcvba2ms.get_Enabled(out flag);
+                    this.dmoFlangerEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.DMOGargle:
-                    this.wmKFcUvpWVQ.get_Enabled(out flag);
+                    this.dmoGargleEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.DMOI3DL2Reverb:
-                    this.Mv8FcMiyZcf.get_Enabled(out flag);
+                    this.dmoI3DL2ReverbEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.DMOParamEQ:
-                    this.NZSFc6US5Xk.get_Enabled(out flag);
+                    this.dmoParamEQEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.DMOWavesReverb:
-                    this.gE9FcAkYvNm.get_Enabled(out flag);
+                    this.dmoWavesReverbEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.ParametricEQ:
-                    this.InfFczroNf9.get_Enabled(out flag);
+                    this.parametricEQEffect.get_Enabled(out flag);
                     break;
                 case DCFilterType.Fades:
-                    this.PNkFcrNPG94.get_Enabled(out flag);
+                    this.fadesEffect.get_Enabled(out flag);
                     break;
             }
 
@@ -591,9 +591,9 @@ namespace VisioForge.MediaFramework.AudioEffects
         private DCFFTSize GetEqualizer_FFTSize()
         {
             DCFFTSize length = default(DCFFTSize);
-            if (this.E8ZFc27VqQY != null)
+            if (this.equalizerEffect != null)
             {
-                this.E8ZFc27VqQY.get_FFTSize(out length);
+                this.equalizerEffect.get_FFTSize(out length);
             }
 
             return length;
@@ -606,9 +606,9 @@ namespace VisioForge.MediaFramework.AudioEffects
         private bool GetEqualizer_Separate()
         {
             bool flag = false;
-            if (this.E8ZFc27VqQY != null)
+            if (this.equalizerEffect != null)
             {
-                this.E8ZFc27VqQY.get_Seperate(out flag);
+                this.equalizerEffect.get_Seperate(out flag);
             }
 
             return flag;
@@ -617,9 +617,9 @@ namespace VisioForge.MediaFramework.AudioEffects
         private bool GetFades_Separate()
         {
             bool flag = false;
-            if (this.PNkFcrNPG94 != null)
+            if (this.fadesEffect != null)
             {
-                this.PNkFcrNPG94.get_Seperate(out flag);
+                this.fadesEffect.get_Seperate(out flag);
             }
 
             return flag;
@@ -632,9 +632,9 @@ namespace VisioForge.MediaFramework.AudioEffects
         private int GetFades_StartVolume()
         {
             int num = 0;
-            if (this.PNkFcrNPG94 != null)
+            if (this.fadesEffect != null)
             {
-                this.PNkFcrNPG94.get_StartVolume(this.Channel, out num);
+                this.fadesEffect.get_StartVolume(this.Channel, out num);
             }
 
             return num;
@@ -647,9 +647,9 @@ namespace VisioForge.MediaFramework.AudioEffects
         private int GetFades_StopVolume()
         {
             int num = 0;
-            if (this.PNkFcrNPG94 != null)
+            if (this.fadesEffect != null)
             {
-                this.PNkFcrNPG94.get_StopVolume(this.Channel, out num);
+                this.fadesEffect.get_StopVolume(this.Channel, out num);
             }
 
             return num;
@@ -662,9 +662,9 @@ namespace VisioForge.MediaFramework.AudioEffects
         private bool GetFlanger_Separate()
         {
             bool flag = false;
-            if (this.esrFcT9wFVx != null)
+            if (this.flangerEffect != null)
             {
-                this.esrFcT9wFVx.get_Seperate(out flag);
+                this.flangerEffect.get_Seperate(out flag);
             }
 
             return flag;
@@ -673,9 +673,9 @@ namespace VisioForge.MediaFramework.AudioEffects
         private bool GetHighPass_Separate()
         {
             bool flag = false;
-            if (this.iCRFc4xibt3 != null)
+            if (this.highPassEffect != null)
             {
-                this.iCRFc4xibt3.get_Seperate(out flag);
+                this.highPassEffect.get_Seperate(out flag);
             }
 
             return flag;
@@ -684,9 +684,9 @@ namespace VisioForge.MediaFramework.AudioEffects
         private bool GetLowPass_Separate()
         {
             bool flag = false;
-            if (this.TkNFcq2OkVm != null)
+            if (this.lowPassEffect != null)
             {
-                this.TkNFcq2OkVm.get_Seperate(out flag);
+                this.lowPassEffect.get_Seperate(out flag);
             }
 
             return flag;
@@ -695,9 +695,9 @@ namespace VisioForge.MediaFramework.AudioEffects
         private bool GetNotch_Separate()
         {
             bool flag = false;
-            if (this.lypFcYAwRFN != null)
+            if (this.notchEffect != null)
             {
-                this.lypFcYAwRFN.get_Seperate(out flag);
+                this.notchEffect.get_Seperate(out flag);
             }
 
             return flag;
@@ -706,9 +706,9 @@ namespace VisioForge.MediaFramework.AudioEffects
         private bool GetParametricEQ_Separate()
         {
             bool flag = false;
-            if (this.InfFczroNf9 != null)
+            if (this.parametricEQEffect != null)
             {
-                this.InfFczroNf9.get_Seperate(out flag);
+                this.parametricEQEffect.get_Seperate(out flag);
             }
 
             return flag;
@@ -717,9 +717,9 @@ namespace VisioForge.MediaFramework.AudioEffects
         private bool GetPhaseInvert_Separate()
         {
             bool flag = false;
-            if (this.gdHFBDESfFT != null)
+            if (this.phaseInvertEffect != null)
             {
-                this.gdHFBDESfFT.get_Seperate(out flag);
+                this.phaseInvertEffect.get_Seperate(out flag);
             }
 
             return flag;
@@ -728,9 +728,9 @@ namespace VisioForge.MediaFramework.AudioEffects
         private bool GetPhaser_Separate()
         {
             bool flag = false;
-            if (this.tpvFBFufw06 != null)
+            if (this.phaserEffect != null)
             {
-                this.tpvFBFufw06.get_Seperate(out flag);
+                this.phaserEffect.get_Seperate(out flag);
             }
 
             return flag;
@@ -742,9 +742,9 @@ namespace VisioForge.MediaFramework.AudioEffects
         private DCFFTSize GetPitchScale_FFTSize()
         {
             DCFFTSize size = default(DCFFTSize);
-            if (this.u2cFBRFPEnl != null)
+            if (this.pitchScaleEffect != null)
             {
-                this.u2cFBRFPEnl.get_FFTSize(out size);
+                this.pitchScaleEffect.get_FFTSize(out size);
             }
 
             return size;
