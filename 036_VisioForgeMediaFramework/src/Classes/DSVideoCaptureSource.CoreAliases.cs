@@ -59,7 +59,7 @@ namespace VisioForge.MediaFramework.Classes
         /// </summary>
         public bool InitVideoDecoder()
         {
-            IBaseFilter device = this.eimEVPgc4vw?.Filter;
+            IBaseFilter device = this.videoInFilter?.Filter;
             if (device == null || device.QueryFilterInfo(out FilterInfo info) != 0 || info.pGraph == null)
             {
                 return false;

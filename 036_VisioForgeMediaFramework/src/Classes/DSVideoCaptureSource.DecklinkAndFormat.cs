@@ -33,7 +33,7 @@ namespace VisioForge.MediaFramework.Classes
         public DecklinkCaptureTimecodeSource DecklinkCaptureTimecodeSource { get; set; }
 
         /// <summary>The device filter is in the graph and gives a video output pin.</summary>
-        public bool IsVideoCaptureConnected => this.eimEVPgc4vw?.Filter != null && this.QfSEqiVk6ZD != null;
+        public bool IsVideoCaptureConnected => this.videoInFilter?.Filter != null && this.outputVideoPin != null;
 
         /// <summary>
         /// Puts the named format (with <paramref name="useBest"/> or an unknown name: the largest the device lists) on
@@ -41,34 +41,34 @@ namespace VisioForge.MediaFramework.Classes
         /// </summary>
         public bool ApplyVideoFormat(string format, bool useBest, double frameRate)
         {
-            if (!(this.QfSEqiVk6ZD is IAMStreamConfig streamConfig))
+            if (!(this.outputVideoPin is IAMStreamConfig streamConfig))
             {
                 return false;
             }
 
-            if (this.r9VEqcQT6Xe.Count == 0)
+            if (this.videoFormatList.Count == 0)
             {
                 this.GetVideoFormatsAll();
             }
 
-            int index = useBest ? -1 : this.lAuEVAgI1Sm.IndexOf(format ?? string.Empty);
+            int index = useBest ? -1 : this.videoFormatNameList.IndexOf(format ?? string.Empty);
             if (index < 0)
             {
-                for (int i = 0; i < this.r9VEqcQT6Xe.Count; i++)
+                for (int i = 0; i < this.videoFormatList.Count; i++)
                 {
-                    if (index < 0 || Area(this.r9VEqcQT6Xe[i]) > Area(this.r9VEqcQT6Xe[index]))
+                    if (index < 0 || Area(this.videoFormatList[i]) > Area(this.videoFormatList[index]))
                     {
                         index = i;
                     }
                 }
             }
 
-            if (index < 0 || index >= this.r9VEqcQT6Xe.Count || streamConfig.GetFormat(out AMMediaType mediaType) != 0 || mediaType == null)
+            if (index < 0 || index >= this.videoFormatList.Count || streamConfig.GetFormat(out AMMediaType mediaType) != 0 || mediaType == null)
             {
                 return false;
             }
 
-            VFVideoCaptureFormat chosen = this.r9VEqcQT6Xe[index];
+            VFVideoCaptureFormat chosen = this.videoFormatList[index];
             mediaType.majorType = chosen.MajorType;
             mediaType.subType = chosen.SubType;
             if (mediaType.formatType == FormatType.VideoInfo && mediaType.formatPtr != IntPtr.Zero)
@@ -92,11 +92,11 @@ namespace VisioForge.MediaFramework.Classes
             DsUtils.FreeAMMediaType(mediaType);
             if (hr != 0)
             {
-                SNvEqjCDNon?.Error("Unable to set video format: " + format);
+                classLogger?.Error("Unable to set video format: " + format);
                 return false;
             }
 
-            PinHelper.GetPinVideoInfo(this.QfSEqiVk6ZD, out this.iAsEVl44LkA, out this.EfQEV6mJO9y, out this.aCOEV238vSu);
+            PinHelper.GetPinVideoInfo(this.outputVideoPin, out this.videoInputWidth, out this.videoInputHeight, out this.videoInputFrameRate);
             return true;
         }
 
@@ -106,6 +106,6 @@ namespace VisioForge.MediaFramework.Classes
         private static int Area(VFVideoCaptureFormat format) => format.Width * format.Height;
 
         /// <summary>Stops the device filter (a source read for its settings outside a running graph).</summary>
-        public void Stop() => this.eimEVPgc4vw?.Filter?.Stop();
+        public void Stop() => this.videoInFilter?.Filter?.Stop();
     }
 }

@@ -15,50 +15,50 @@ namespace VisioForge.MediaFramework.Classes
     /// </summary>
     public partial class DSVideoCaptureSource : IDisposable
     {
-        private static NLog.Logger SNvEqjCDNon;
+        private static NLog.Logger classLogger;
 
         private bool disposed;
 
         // Device filter, its video and audio output pins, and the video size and rate read from it.
-        private DSCatFilter eimEVPgc4vw;
+        private DSCatFilter videoInFilter;
 
-        private IPin QfSEqiVk6ZD;
+        private IPin outputVideoPin;
 
-        private IPin S0eEqq0lL3a;
+        private IPin outputAudioPin;
 
-        private int iAsEVl44LkA;
+        private int videoInputWidth;
 
-        private int EfQEV6mJO9y;
+        private int videoInputHeight;
 
-        private double aCOEV238vSu;
+        private double videoInputFrameRate;
 
         // Filters added around the device: TV tuner, TV audio, crossbar, hardware encoder,
         // video/audio decoders, MPEG-2 demultiplexer and a demultiplexer added by class id.
-        private DSCatFilter EmxEVoTVItK;
+        private DSCatFilter tvTunerFilter;
 
-        private DSCatFilter KcWEV94H4GI;
+        private DSCatFilter tvAudioFilter;
 
-        private DSCatFilter TkbEVfHFTC0;
+        private DSCatFilter crossbarFilter;
 
-        private DSCatFilter HuCEVvHHjp5;
+        private DSCatFilter muxFilter;
 
-        private DSCatFilter HXCEV8YEonx;
+        private DSCatFilter videoDecoderFilter;
 
-        private DSCatFilter ybiEVuxQlZ7;
+        private DSCatFilter audioDecoderFilter;
 
-        private DSMPEGDemux W51EV31txAS;
+        private DSMPEGDemux mpegDemux;
 
-        private DSBaseFilter HDLEVWVyyZe;
+        private DSBaseFilter classIdDemuxFilter;
 
-        private DSSampleGrabber clLEqdb69iU;
+        private DSSampleGrabber videoSampleGrabber;
 
-        private DSBaseFilter nu9EVZZAWXI;
+        private DSBaseFilter yuv2rgbFilter;
 
-        private EventHandler<ClosedCaptionsBufferEventArgs> PZfEq5ylRpG;
+        private EventHandler<ClosedCaptionsBufferEventArgs> onClosedCaptionsBuffer;
 
-        private EventHandler<ClosedCaptionsTextEventArgs> mdtEqkNp2v9;
+        private EventHandler<ClosedCaptionsTextEventArgs> onClosedCaptionsText;
 
-        private EventHandler<VideoFrameBufferEventArgs> aDLEqXpMOqf;
+        private EventHandler<VideoFrameBufferEventArgs> onVideoFrameBufferRAW;
 
         /// <summary>
         /// Raised for each filter this source adds to the graph.
@@ -70,8 +70,8 @@ namespace VisioForge.MediaFramework.Classes
         /// </summary>
         public event EventHandler<ClosedCaptionsBufferEventArgs> OnClosedCaptionsBuffer
         {
-            add { this.PZfEq5ylRpG += value; }
-            remove { this.PZfEq5ylRpG -= value; }
+            add { this.onClosedCaptionsBuffer += value; }
+            remove { this.onClosedCaptionsBuffer -= value; }
         }
 
         /// <summary>
@@ -79,8 +79,8 @@ namespace VisioForge.MediaFramework.Classes
         /// </summary>
         public event EventHandler<ClosedCaptionsTextEventArgs> OnClosedCaptionsText
         {
-            add { this.mdtEqkNp2v9 += value; }
-            remove { this.mdtEqkNp2v9 -= value; }
+            add { this.onClosedCaptionsText += value; }
+            remove { this.onClosedCaptionsText -= value; }
         }
 
         /// <summary>
@@ -88,8 +88,8 @@ namespace VisioForge.MediaFramework.Classes
         /// </summary>
         public event EventHandler<VideoFrameBufferEventArgs> OnVideoFrameBufferRAW
         {
-            add { this.aDLEqXpMOqf += value; }
-            remove { this.aDLEqXpMOqf -= value; }
+            add { this.onVideoFrameBufferRAW += value; }
+            remove { this.onVideoFrameBufferRAW -= value; }
         }
 
         /// <summary>Device name.</summary>
@@ -138,19 +138,19 @@ namespace VisioForge.MediaFramework.Classes
 
         public string DebugDir { get; set; }
 
-        public DSCatFilter dsVideoIn => this.eimEVPgc4vw;
+        public DSCatFilter dsVideoIn => this.videoInFilter;
 
-        public IPin dsVideoOutputPin => this.QfSEqiVk6ZD;
+        public IPin dsVideoOutputPin => this.outputVideoPin;
 
-        public IPin dsAudioOutputPin => this.S0eEqq0lL3a;
+        public IPin dsAudioOutputPin => this.outputAudioPin;
 
-        public int VideoInWidth => this.iAsEVl44LkA;
+        public int VideoInWidth => this.videoInputWidth;
 
-        public int VideoInHeight => this.EfQEV6mJO9y;
+        public int VideoInHeight => this.videoInputHeight;
 
-        public double VideoInFrameRate => this.aCOEV238vSu;
+        public double VideoInFrameRate => this.videoInputFrameRate;
 
-        private void SXbEVQREKZR(object sender, FilterEventArgs e)
+        private void Filter_OnFilterAdded(object sender, FilterEventArgs e)
         {
             this.OnFilterAdded?.Invoke(sender, e);
         }
@@ -256,19 +256,19 @@ namespace VisioForge.MediaFramework.Classes
 
         private void ReadVideoPinInfo()
         {
-            PinHelper.GetPinVideoInfo(this.QfSEqiVk6ZD, out this.iAsEVl44LkA, out this.EfQEV6mJO9y, out this.aCOEV238vSu);
+            PinHelper.GetPinVideoInfo(this.outputVideoPin, out this.videoInputWidth, out this.videoInputHeight, out this.videoInputFrameRate);
         }
 
         public void GetCrossbarIntf(IFilterGraph2 filterGraph, ICaptureGraphBuilder2 captureGraphBuilder, out IAMCrossbar crossbar)
         {
             crossbar = null;
-            if (captureGraphBuilder == null || this.eimEVPgc4vw?.Filter == null)
+            if (captureGraphBuilder == null || this.videoInFilter?.Filter == null)
             {
                 return;
             }
 
             // Searched upstream of the device, where a crossbar of an analog card sits.
-            if (captureGraphBuilder.FindInterface(FindDirection.UpstreamOnly, null, this.eimEVPgc4vw.Filter, typeof(IAMCrossbar).GUID, out object found) == 0)
+            if (captureGraphBuilder.FindInterface(FindDirection.UpstreamOnly, null, this.videoInFilter.Filter, typeof(IAMCrossbar).GUID, out object found) == 0)
             {
                 crossbar = found as IAMCrossbar;
             }
@@ -278,12 +278,12 @@ namespace VisioForge.MediaFramework.Classes
         {
             tvTuner = null;
             this.TVTuner = false;
-            if (captureGraphBuilder == null || this.eimEVPgc4vw?.Filter == null)
+            if (captureGraphBuilder == null || this.videoInFilter?.Filter == null)
             {
                 return;
             }
 
-            if (captureGraphBuilder.FindInterface(FindDirection.UpstreamOnly, null, this.eimEVPgc4vw.Filter, typeof(IAMTVTuner).GUID, out object found) == 0)
+            if (captureGraphBuilder.FindInterface(FindDirection.UpstreamOnly, null, this.videoInFilter.Filter, typeof(IAMTVTuner).GUID, out object found) == 0)
             {
                 tvTuner = found as IAMTVTuner;
             }
@@ -293,12 +293,12 @@ namespace VisioForge.MediaFramework.Classes
 
         public bool HaveAudioOutput()
         {
-            if (this.S0eEqq0lL3a != null)
+            if (this.outputAudioPin != null)
             {
                 return true;
             }
 
-            IPin pin = GetAudioOutputPin(this.eimEVPgc4vw?.Filter);
+            IPin pin = GetAudioOutputPin(this.videoInFilter?.Filter);
             if (pin == null)
             {
                 return false;
@@ -313,9 +313,9 @@ namespace VisioForge.MediaFramework.Classes
         /// </summary>
         public void FindAudioOutput()
         {
-            if (this.S0eEqq0lL3a == null)
+            if (this.outputAudioPin == null)
             {
-                this.S0eEqq0lL3a = GetAudioOutputPin(this.eimEVPgc4vw?.Filter);
+                this.outputAudioPin = GetAudioOutputPin(this.videoInFilter?.Filter);
             }
         }
 
@@ -329,7 +329,7 @@ namespace VisioForge.MediaFramework.Classes
                 (filterGraph as IMediaControl)?.Stop();
             }
 
-            transport = this.eimEVPgc4vw?.Filter as IAMExtTransport;
+            transport = this.videoInFilter?.Filter as IAMExtTransport;
             this.DVAvailable = transport != null;
         }
 
@@ -343,14 +343,14 @@ namespace VisioForge.MediaFramework.Classes
         /// </summary>
         public void RenderPreview(IFilterGraph2 filterGraph, IMediaControl mediaControl)
         {
-            if (filterGraph == null || this.QfSEqiVk6ZD == null)
+            if (filterGraph == null || this.outputVideoPin == null)
             {
                 return;
             }
 
-            if (filterGraph.Render(this.QfSEqiVk6ZD) != 0)
+            if (filterGraph.Render(this.outputVideoPin) != 0)
             {
-                SNvEqjCDNon?.Error("Unable to render video capture device preview.");
+                classLogger?.Error("Unable to render video capture device preview.");
             }
         }
 
@@ -363,14 +363,14 @@ namespace VisioForge.MediaFramework.Classes
             var formats = new List<VFVideoCaptureFormat>();
             var rates = new List<string>();
 
-            new MediaFormatsEnumerator().GetVideoFormatsAndFrameRates(this.QfSEqiVk6ZD, ref names, ref formats, ref rates);
+            new MediaFormatsEnumerator().GetVideoFormatsAndFrameRates(this.outputVideoPin, ref names, ref formats, ref rates);
 
-            this.lAuEVAgI1Sm.Clear();
-            this.lAuEVAgI1Sm.AddRange(names);
-            this.r9VEqcQT6Xe.Clear();
-            this.r9VEqcQT6Xe.AddRange(formats);
-            this.GnxEVSuUS9o.Clear();
-            this.GnxEVSuUS9o.AddRange(rates);
+            this.videoFormatNameList.Clear();
+            this.videoFormatNameList.AddRange(names);
+            this.videoFormatList.Clear();
+            this.videoFormatList.AddRange(formats);
+            this.videoFrameRateList.Clear();
+            this.videoFrameRateList.AddRange(rates);
         }
 
         /// <summary>
@@ -378,12 +378,12 @@ namespace VisioForge.MediaFramework.Classes
         /// </summary>
         public void GetAudioFormats()
         {
-            if (this.S0eEqq0lL3a == null)
+            if (this.outputAudioPin == null)
             {
                 return;
             }
 
-            var mediaTypes = new VFEnumMediaType(this.S0eEqq0lL3a);
+            var mediaTypes = new VFEnumMediaType(this.outputAudioPin);
             this.audioFormats.Clear();
             for (int i = 0; i < mediaTypes.Count; i++)
             {
@@ -397,18 +397,18 @@ namespace VisioForge.MediaFramework.Classes
         /// </summary>
         public void SetVideoFormats(IFilterGraph2 filterGraph, string videoFormat)
         {
-            int index = this.lAuEVAgI1Sm.IndexOf(videoFormat);
-            var streamConfig = this.QfSEqiVk6ZD as IAMStreamConfig;
-            if (index >= 0 && index < this.r9VEqcQT6Xe.Count && streamConfig != null)
+            int index = this.videoFormatNameList.IndexOf(videoFormat);
+            var streamConfig = this.outputVideoPin as IAMStreamConfig;
+            if (index >= 0 && index < this.videoFormatList.Count && streamConfig != null)
             {
-                VFVideoCaptureFormat format = this.r9VEqcQT6Xe[index];
+                VFVideoCaptureFormat format = this.videoFormatList[index];
                 if (streamConfig.GetFormat(out AMMediaType mediaType) == 0 && mediaType != null)
                 {
                     mediaType.majorType = format.MajorType;
                     mediaType.subType = format.SubType;
                     if (streamConfig.SetFormat(mediaType) != 0)
                     {
-                        SNvEqjCDNon?.Error("Unable to set video format: " + videoFormat);
+                        classLogger?.Error("Unable to set video format: " + videoFormat);
                     }
                 }
             }
@@ -480,41 +480,41 @@ namespace VisioForge.MediaFramework.Classes
         /// </summary>
         public void Clear()
         {
-            if (this.QfSEqiVk6ZD != null)
+            if (this.outputVideoPin != null)
             {
-                Marshal.ReleaseComObject(this.QfSEqiVk6ZD);
-                this.QfSEqiVk6ZD = null;
+                Marshal.ReleaseComObject(this.outputVideoPin);
+                this.outputVideoPin = null;
             }
 
-            if (this.S0eEqq0lL3a != null)
+            if (this.outputAudioPin != null)
             {
-                Marshal.ReleaseComObject(this.S0eEqq0lL3a);
-                this.S0eEqq0lL3a = null;
+                Marshal.ReleaseComObject(this.outputAudioPin);
+                this.outputAudioPin = null;
             }
 
-            if (this.clLEqdb69iU != null)
+            if (this.videoSampleGrabber != null)
             {
-                this.clLEqdb69iU.OnBufferCB -= this.VideoSampleGrabber_OnBufferCB;
-                this.clLEqdb69iU.Clear();
-                this.clLEqdb69iU.Dispose();
-                this.clLEqdb69iU = null;
+                this.videoSampleGrabber.OnBufferCB -= this.VideoSampleGrabber_OnBufferCB;
+                this.videoSampleGrabber.Clear();
+                this.videoSampleGrabber.Dispose();
+                this.videoSampleGrabber = null;
             }
 
-            ClearFilter(ref this.EmxEVoTVItK);
-            ClearFilter(ref this.KcWEV94H4GI);
-            ClearFilter(ref this.TkbEVfHFTC0);
-            ClearFilter(ref this.HuCEVvHHjp5);
-            ClearFilter(ref this.HXCEV8YEonx);
-            ClearFilter(ref this.ybiEVuxQlZ7);
+            ClearFilter(ref this.tvTunerFilter);
+            ClearFilter(ref this.tvAudioFilter);
+            ClearFilter(ref this.crossbarFilter);
+            ClearFilter(ref this.muxFilter);
+            ClearFilter(ref this.videoDecoderFilter);
+            ClearFilter(ref this.audioDecoderFilter);
 
-            if (this.W51EV31txAS != null)
+            if (this.mpegDemux != null)
             {
-                this.W51EV31txAS.Clear();
-                this.W51EV31txAS.Dispose();
-                this.W51EV31txAS = null;
+                this.mpegDemux.Clear();
+                this.mpegDemux.Dispose();
+                this.mpegDemux = null;
             }
 
-            foreach (DSBaseFilter filter in new DSBaseFilter[] { this.HDLEVWVyyZe, this.nu9EVZZAWXI, this.CL2EV5Ugxpm, this.xrqEVkaNUmi, this.nKBEVJvtO7F })
+            foreach (DSBaseFilter filter in new DSBaseFilter[] { this.classIdDemuxFilter, this.yuv2rgbFilter, this.videoTee, this.audioTee, this.dumpFilter })
             {
                 if (filter != null)
                 {
@@ -523,22 +523,22 @@ namespace VisioForge.MediaFramework.Classes
                 }
             }
 
-            this.HDLEVWVyyZe = null;
-            this.nu9EVZZAWXI = null;
-            this.CL2EV5Ugxpm = null;
-            this.xrqEVkaNUmi = null;
-            this.nKBEVJvtO7F = null;
+            this.classIdDemuxFilter = null;
+            this.yuv2rgbFilter = null;
+            this.videoTee = null;
+            this.audioTee = null;
+            this.dumpFilter = null;
 
-            if (this.eimEVPgc4vw != null)
+            if (this.videoInFilter != null)
             {
-                this.eimEVPgc4vw.OnFilterAdded -= this.SXbEVQREKZR;
+                this.videoInFilter.OnFilterAdded -= this.Filter_OnFilterAdded;
             }
 
-            ClearFilter(ref this.eimEVPgc4vw);
+            ClearFilter(ref this.videoInFilter);
 
-            this.lAuEVAgI1Sm.Clear();
-            this.r9VEqcQT6Xe.Clear();
-            this.GnxEVSuUS9o.Clear();
+            this.videoFormatNameList.Clear();
+            this.videoFormatList.Clear();
+            this.videoFrameRateList.Clear();
             this.audioFormats.Clear();
             this.ConfiguredUsingProfile = false;
         }
@@ -550,7 +550,7 @@ namespace VisioForge.MediaFramework.Classes
                 return;
             }
 
-            filter.OnFilterAdded -= this.SXbEVQREKZR;
+            filter.OnFilterAdded -= this.Filter_OnFilterAdded;
             filter.Clear();
             filter.Dispose();
             filter = null;

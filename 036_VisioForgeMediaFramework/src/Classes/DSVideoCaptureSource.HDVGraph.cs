@@ -29,9 +29,9 @@ namespace VisioForge.MediaFramework.Classes
         bool BuildCaptureGraphHDV(IFilterGraph2 fBuilder, IMediaControl fBaseControl)
         {
             // Without the source filter there is no capture pin to build from.
-            if (this.eimEVPgc4vw == null)
+            if (this.videoInFilter == null)
             {
-                NLog.Logger logger = SNvEqjCDNon;
+                NLog.Logger logger = classLogger;
                 if (logger != null)
                 {
                     logger.Error("FVideoIn object is null!");
@@ -41,13 +41,13 @@ namespace VisioForge.MediaFramework.Classes
             }
 
             // Any pin kept from an earlier build is released before it is replaced.
-            if (this.QfSEqiVk6ZD != null)
+            if (this.outputVideoPin != null)
             {
-                Marshal.ReleaseComObject(this.QfSEqiVk6ZD);
-                this.QfSEqiVk6ZD = null;
+                Marshal.ReleaseComObject(this.outputVideoPin);
+                this.outputVideoPin = null;
             }
 
-            this.QfSEqiVk6ZD = (IPin)DirectShowUtils.GetPin(this.eimEVPgc4vw.Filter);
+            this.outputVideoPin = (IPin)DirectShowUtils.GetPin(this.videoInFilter.Filter);
 
             // The raw stream is tee'd to a dump file only for direct MPEG-2 capture on these
             // device types. Every other device connects its capture pin straight to the
@@ -56,34 +56,34 @@ namespace VisioForge.MediaFramework.Classes
             {
                 if (this.DeviceType == VFDeviceType.QT_DV || this.DeviceType == VFDeviceType.VFIN3_LITE || this.DeviceSubtype == VFDeviceSubtype.FacevisionFR1802)
                 {
-                    this.CL2EV5Ugxpm = new DSInfTee();
-                    this.CL2EV5Ugxpm.OnFilterAdded += this.SXbEVQREKZR;
-                    this.CL2EV5Ugxpm.Name = "MPEG Inf Tee";
+                    this.videoTee = new DSInfTee();
+                    this.videoTee.OnFilterAdded += this.Filter_OnFilterAdded;
+                    this.videoTee.Name = "MPEG Inf Tee";
 
-                    this.CL2EV5Ugxpm.Init(fBuilder);
+                    this.videoTee.Init(fBuilder);
 
-                    if (this.CL2EV5Ugxpm.ConnectDirectIn(fBuilder, this.QfSEqiVk6ZD) != 0)
+                    if (this.videoTee.ConnectDirectIn(fBuilder, this.outputVideoPin) != 0)
                     {
-                        NLog.Logger logger = SNvEqjCDNon;
+                        NLog.Logger logger = classLogger;
                         if (logger != null)
                         {
                             logger.Error("Unable to connect MPEG Inf Tee to HDV camcorder.");
                         }
                     }
 
-                    this.nKBEVJvtO7F = new DSDump();
-                    this.nKBEVJvtO7F.OnFilterAdded += this.SXbEVQREKZR;
-                    Win32.SetFilterName(this.nKBEVJvtO7F, "Dump");
-                    this.nKBEVJvtO7F.Init(fBuilder);
-                    this.nKBEVJvtO7F.Filename = this.Filename;
+                    this.dumpFilter = new DSDump();
+                    this.dumpFilter.OnFilterAdded += this.Filter_OnFilterAdded;
+                    Win32.SetFilterName(this.dumpFilter, "Dump");
+                    this.dumpFilter.Init(fBuilder);
+                    this.dumpFilter.Filename = this.Filename;
 
                     // The output pin is released once the dump filter is connected. A failed
                     // connection is logged only and does not end the build.
-                    this.CL2EV5Ugxpm.GetOut(out var outpin);
+                    this.videoTee.GetOut(out var outpin);
 
-                    if (this.nKBEVJvtO7F.ConnectDirectIn(fBuilder, outpin) != 0)
+                    if (this.dumpFilter.ConnectDirectIn(fBuilder, outpin) != 0)
                     {
-                        NLog.Logger logger = SNvEqjCDNon;
+                        NLog.Logger logger = classLogger;
                         if (logger != null)
                         {
                             logger.Error("Unable to connect Dump filter to MPEG Inf Tee.");
@@ -98,8 +98,8 @@ namespace VisioForge.MediaFramework.Classes
                     // The source pin is handed on to the tee, so its reference is dropped without
                     // a release. Output pin 2 of the tee then becomes the stream that feeds the
                     // demultiplexer, while the pin found through GetOut feeds the dump filter.
-                    this.QfSEqiVk6ZD = null;
-                    this.CL2EV5Ugxpm.GetOutPin(2, out this.QfSEqiVk6ZD);
+                    this.outputVideoPin = null;
+                    this.videoTee.GetOutPin(2, out this.outputVideoPin);
                 }
             }
 
@@ -108,13 +108,13 @@ namespace VisioForge.MediaFramework.Classes
             if (string.Compare(this.Name.ToUpper(), "FV TOUCHCAM N1", StringComparison.Ordinal) == 0)
             {
                 // for external FaceVision mpeg demuxers
-                this.HDLEVWVyyZe = new DSBaseFilter();
-                this.HDLEVWVyyZe.OnFilterAdded += this.SXbEVQREKZR;
-                Win32.SetFilterName(this.HDLEVWVyyZe, "FaceVision MPEG Demuxer (QIC1802 Demux)");
+                this.classIdDemuxFilter = new DSBaseFilter();
+                this.classIdDemuxFilter.OnFilterAdded += this.Filter_OnFilterAdded;
+                Win32.SetFilterName(this.classIdDemuxFilter, "FaceVision MPEG Demuxer (QIC1802 Demux)");
 
-                if (!this.HDLEVWVyyZe.InitCLSID(fBuilder, new DSFilterInitInfo(new Guid("CD68278E-B5DD-49CC-A9C1-69C5E025D63E"), "FaceVision MPEG Demuxer (QIC1802 Demux)")))
+                if (!this.classIdDemuxFilter.InitCLSID(fBuilder, new DSFilterInitInfo(new Guid("CD68278E-B5DD-49CC-A9C1-69C5E025D63E"), "FaceVision MPEG Demuxer (QIC1802 Demux)")))
                 {
-                    NLog.Logger logger = SNvEqjCDNon;
+                    NLog.Logger logger = classLogger;
                     if (logger != null)
                     {
                         logger.Error("Unable to init FaceVision MPEG Demuxer (QIC1802 Demux)");
@@ -125,9 +125,9 @@ namespace VisioForge.MediaFramework.Classes
                     return false;
                 }
 
-                if (this.HDLEVWVyyZe.ConnectDirectIn(fBuilder, this.QfSEqiVk6ZD) != 0)
+                if (this.classIdDemuxFilter.ConnectDirectIn(fBuilder, this.outputVideoPin) != 0)
                 {
-                    NLog.Logger logger = SNvEqjCDNon;
+                    NLog.Logger logger = classLogger;
                     if (logger != null)
                     {
                         logger.Error("Unable to connect FaceVision MPEG Demuxer (QIC1802 Demux)");
@@ -136,36 +136,36 @@ namespace VisioForge.MediaFramework.Classes
 
                 // The camera pin is released once it is connected, and the demultiplexer output
                 // takes its place.
-                if (this.QfSEqiVk6ZD != null)
+                if (this.outputVideoPin != null)
                 {
-                    Marshal.ReleaseComObject(this.QfSEqiVk6ZD);
-                    this.QfSEqiVk6ZD = null;
+                    Marshal.ReleaseComObject(this.outputVideoPin);
+                    this.outputVideoPin = null;
                 }
 
-                this.HDLEVWVyyZe.GetOut(out this.QfSEqiVk6ZD);
+                this.classIdDemuxFilter.GetOut(out this.outputVideoPin);
 
                 // This query is made for its last output only. The width and height it returns are
                 // overwritten just below.
-                PinHelper.GetPinVideoInfo(this.QfSEqiVk6ZD, out this.iAsEVl44LkA, out this.EfQEV6mJO9y, out this.aCOEV238vSu);
+                PinHelper.GetPinVideoInfo(this.outputVideoPin, out this.videoInputWidth, out this.videoInputHeight, out this.videoInputFrameRate);
 
                 // The source's reported size is overwritten with a fixed 1280×720 frame.
-                this.iAsEVl44LkA = 1280; // frame size for FaceVision
-                this.EfQEV6mJO9y = 720; // frame size for FaceVision
+                this.videoInputWidth = 1280; // frame size for FaceVision
+                this.videoInputHeight = 720; // frame size for FaceVision
 
                 return true;
             }
             else
             {
-                this.W51EV31txAS = new DSMPEGDemux();
-                this.W51EV31txAS.OnFilterAdded += this.SXbEVQREKZR;
+                this.mpegDemux = new DSMPEGDemux();
+                this.mpegDemux.OnFilterAdded += this.Filter_OnFilterAdded;
 
                 if (!string.IsNullOrEmpty(this.MPEGDemuxer))
                 {
-                    Win32.SetFilterName(this.W51EV31txAS, this.MPEGDemuxer);
+                    Win32.SetFilterName(this.mpegDemux, this.MPEGDemuxer);
 
-                    if (!this.W51EV31txAS.InitCat(fBuilder))
+                    if (!this.mpegDemux.InitCat(fBuilder))
                     {
-                        NLog.Logger logger = SNvEqjCDNon;
+                        NLog.Logger logger = classLogger;
                         if (logger != null)
                         {
                             logger.Error(string.Format("Unable to init {0}.", this.MPEGDemuxer));
@@ -176,11 +176,11 @@ namespace VisioForge.MediaFramework.Classes
                 }
                 else
                 {
-                    Win32.SetFilterName(this.W51EV31txAS, "MPEG Demultiplexer");
+                    Win32.SetFilterName(this.mpegDemux, "MPEG Demultiplexer");
 
-                    if (!this.W51EV31txAS.InitCat(fBuilder))
+                    if (!this.mpegDemux.InitCat(fBuilder))
                     {
-                        NLog.Logger logger = SNvEqjCDNon;
+                        NLog.Logger logger = classLogger;
                         if (logger != null)
                         {
                             logger.Error("Unable to init MPEG-2 Demultiplexor.");
@@ -189,9 +189,9 @@ namespace VisioForge.MediaFramework.Classes
                         return false;
                     }
 
-                    if (!this.W51EV31txAS.IntfAvailable)
+                    if (!this.mpegDemux.IntfAvailable)
                     {
-                        NLog.Logger logger = SNvEqjCDNon;
+                        NLog.Logger logger = classLogger;
                         if (logger != null)
                         {
                             logger.Error("Unable to get MPEG-2 Demultiplexor interface.");
@@ -204,19 +204,19 @@ namespace VisioForge.MediaFramework.Classes
 
             // This runs after the MPEG demultiplexer branch. A failed connection is logged only,
             // and the build still goes on to create and map the demultiplexer outputs.
-            if (this.W51EV31txAS.ConnectDirectIn(fBuilder, this.QfSEqiVk6ZD) != 0)
+            if (this.mpegDemux.ConnectDirectIn(fBuilder, this.outputVideoPin) != 0)
             {
-                NLog.Logger logger = SNvEqjCDNon;
+                NLog.Logger logger = classLogger;
                 if (logger != null)
                 {
                     logger.Error("Unable to connect MPEG-2 Demultiplexor (HDV).");
                 }
             }
 
-            if (this.QfSEqiVk6ZD != null)
+            if (this.outputVideoPin != null)
             {
-                Marshal.ReleaseComObject(this.QfSEqiVk6ZD);
-                this.QfSEqiVk6ZD = null;
+                Marshal.ReleaseComObject(this.outputVideoPin);
+                this.outputVideoPin = null;
             }
 
             // The result is ignored, so this method returns true even when the output pins could
@@ -246,8 +246,8 @@ namespace VisioForge.MediaFramework.Classes
             MPEG2VideoInfo vidInfo;
 
             // These values replace any frame size set earlier in the build.
-            this.iAsEVl44LkA = 1440;
-            this.EfQEV6mJO9y = 1080;
+            this.videoInputWidth = 1440;
+            this.videoInputHeight = 1080;
 
             // This decides how the outputs are found. A named demultiplexer exposes its own output
             // pins. The default demultiplexer has no outputs until they are created and mapped
@@ -258,15 +258,15 @@ namespace VisioForge.MediaFramework.Classes
             {
                 if (!useCustomDemuxer)
                 {
-                    if (!this.W51EV31txAS.IntfAvailable)
+                    if (!this.mpegDemux.IntfAvailable)
                     {
                         return false;
                     }
 
                     // These fields are cleared without a release before new output pins are
                     // created for them.
-                    this.QfSEqiVk6ZD = null;
-                    this.S0eEqq0lL3a = null;
+                    this.outputVideoPin = null;
+                    this.outputAudioPin = null;
 
                     mpegFormat.wfx = new WaveFormatEx();
 
@@ -344,20 +344,20 @@ namespace VisioForge.MediaFramework.Classes
 
                     // A failed pin creation is only logged. The cast below then yields null and
                     // ends the method with false.
-                    hr = this.W51EV31txAS.Intf.CreateOutputPin(videoOutType, "Video", out this.QfSEqiVk6ZD);
+                    hr = this.mpegDemux.Intf.CreateOutputPin(videoOutType, "Video", out this.outputVideoPin);
                     if (hr != 0)
                     {
-                        NLog.Logger logger = SNvEqjCDNon;
+                        NLog.Logger logger = classLogger;
                         if (logger != null)
                         {
                             logger.Error("Unable to create video output pin (HDV).");
                         }
                     }
 
-                    mapVideo = this.QfSEqiVk6ZD as IMPEG2PIDMap;
+                    mapVideo = this.outputVideoPin as IMPEG2PIDMap;
                     if (mapVideo == null)
                     {
-                        NLog.Logger logger = SNvEqjCDNon;
+                        NLog.Logger logger = classLogger;
                         if (logger != null)
                         {
                             logger.Error("Unable to get IMPEG2PIDMap interface (HDV).");
@@ -374,7 +374,7 @@ namespace VisioForge.MediaFramework.Classes
                     hr = mapVideo.MapPID(1, paintabsVideo, MediaSampleContent.ElementaryStream);
                     if (hr != 0)
                     {
-                        NLog.Logger logger = SNvEqjCDNon;
+                        NLog.Logger logger = classLogger;
                         if (logger != null)
                         {
                             logger.Error("Unable to map video stream to pin (HDV).");
@@ -382,10 +382,10 @@ namespace VisioForge.MediaFramework.Classes
                     }
 
                     // audio
-                    hr = this.W51EV31txAS.Intf.CreateOutputPin(audioOutType, "Audio", out this.S0eEqq0lL3a);
+                    hr = this.mpegDemux.Intf.CreateOutputPin(audioOutType, "Audio", out this.outputAudioPin);
                     if (hr != 0)
                     {
-                        NLog.Logger logger = SNvEqjCDNon;
+                        NLog.Logger logger = classLogger;
                         if (logger != null)
                         {
                             logger.Error("Unable to create audio output pin (HDV).");
@@ -397,11 +397,11 @@ namespace VisioForge.MediaFramework.Classes
                     // is forced to -1 so the failure is logged, but the build still continues.
                     paintabsAudio[0] = 2068;
 
-                    mapAudio = this.S0eEqq0lL3a as IMPEG2PIDMap;
+                    mapAudio = this.outputAudioPin as IMPEG2PIDMap;
                     hr = mapAudio != null ? mapAudio.MapPID(1, paintabsAudio, MediaSampleContent.ElementaryStream) : -1;
                     if (hr != 0)
                     {
-                        NLog.Logger logger = SNvEqjCDNon;
+                        NLog.Logger logger = classLogger;
                         if (logger != null)
                         {
                             logger.Error("Unable to map audio stream to pin (HDV).");
@@ -412,7 +412,7 @@ namespace VisioForge.MediaFramework.Classes
                 {
                     if (this.MPEGDemuxer.Contains("Elecard MPEG Push Demultiplexer"))
                     {
-                        NLog.Logger logger = SNvEqjCDNon;
+                        NLog.Logger logger = classLogger;
                         if (logger != null)
                         {
                             logger.Debug("Elecard MPEG Push Demultiplexer special mode used.");
@@ -420,7 +420,7 @@ namespace VisioForge.MediaFramework.Classes
 
                         hr = fBaseControl.Run();
 
-                        logger = SNvEqjCDNon;
+                        logger = classLogger;
                         if (logger != null)
                         {
                             logger.Debug("Elecard MPEG Push Demultiplexer: Run graph:" + hr.ToString("x8"));
@@ -434,28 +434,28 @@ namespace VisioForge.MediaFramework.Classes
 
                         hr = fBaseControl.StopWhenReady();
 
-                        logger = SNvEqjCDNon;
+                        logger = classLogger;
                         if (logger != null)
                         {
                             logger.Debug("Elecard MPEG Push Demultiplexer: Stop graph:" + hr.ToString("x8"));
                         }
                     }
 
-                    this.QfSEqiVk6ZD = this.W51EV31txAS.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+                    this.outputVideoPin = this.mpegDemux.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
 
-                    if (this.QfSEqiVk6ZD == null)
+                    if (this.outputVideoPin == null)
                     {
-                        NLog.Logger logger = SNvEqjCDNon;
+                        NLog.Logger logger = classLogger;
                         if (logger != null)
                         {
                             logger.Error("Unable to get video output pin of custom MPEG-2 demuxer.");
                         }
                     }
 
-                    this.S0eEqq0lL3a = (IPin)DirectShowUtils.GetPin(this.W51EV31txAS, PinDirection.Output, MediaType.Audio);
-                    if (this.S0eEqq0lL3a == null)
+                    this.outputAudioPin = (IPin)DirectShowUtils.GetPin(this.mpegDemux, PinDirection.Output, MediaType.Audio);
+                    if (this.outputAudioPin == null)
                     {
-                        NLog.Logger logger = SNvEqjCDNon;
+                        NLog.Logger logger = classLogger;
                         if (logger != null)
                         {
                             logger.Error("Unable to get audio output pin of custom MPEG-2 demuxer.");
@@ -483,81 +483,81 @@ namespace VisioForge.MediaFramework.Classes
                 // video output.
                 if (!string.IsNullOrEmpty(this.MPEGVideoDecoder) || useMicrosoftMPEG2Video)
                 {
-                    this.HXCEV8YEonx = new DSCatFilter();
-                    this.HXCEV8YEonx.FilterCategory = FilterCategory.LegacyAmFilterCategory;
-                    this.HXCEV8YEonx.OnFilterAdded += this.SXbEVQREKZR;
+                    this.videoDecoderFilter = new DSCatFilter();
+                    this.videoDecoderFilter.FilterCategory = FilterCategory.LegacyAmFilterCategory;
+                    this.videoDecoderFilter.OnFilterAdded += this.Filter_OnFilterAdded;
                     if (!string.IsNullOrEmpty(this.MPEGVideoDecoder))
                     {
-                        this.HXCEV8YEonx.Name = this.MPEGVideoDecoder;
-                        this.HXCEV8YEonx.Init(fBuilder);
+                        this.videoDecoderFilter.Name = this.MPEGVideoDecoder;
+                        this.videoDecoderFilter.Init(fBuilder);
                     }
                     else
                     {
-                        this.HXCEV8YEonx.InitCLSID(fBuilder, DSFilterInitInfoConsts.MSWin7DTVVideoDecoder);
+                        this.videoDecoderFilter.InitCLSID(fBuilder, DSFilterInitInfoConsts.MSWin7DTVVideoDecoder);
                     }
 
                     // If no input pin takes video by media type, the code falls back to input pin
                     // 1 of the decoder.
-                    pinOut = (IPin)DirectShowUtils.GetPin(this.HXCEV8YEonx, PinDirection.Input, MediaType.Video);
+                    pinOut = (IPin)DirectShowUtils.GetPin(this.videoDecoderFilter, PinDirection.Input, MediaType.Video);
                     if (pinOut == null)
                     {
-                        this.HXCEV8YEonx.GetInPin(1, out pinOut);
+                        this.videoDecoderFilter.GetInPin(1, out pinOut);
                     }
 
                     // ConnectDirect is tried first. Connect may insert intermediate filters, and
                     // its result is not checked.
-                    hr = fBuilder.ConnectDirect(this.QfSEqiVk6ZD, pinOut, null);
+                    hr = fBuilder.ConnectDirect(this.outputVideoPin, pinOut, null);
                     if (hr != 0)
                     {
-                        fBuilder.Connect(this.QfSEqiVk6ZD, pinOut);
+                        fBuilder.Connect(this.outputVideoPin, pinOut);
                     }
 
                     // After the decoder connects, the stored video pin moves to the decoder
                     // output, so later stages attach after the decoder.
-                    if (PinHelper.PinConnected(this.QfSEqiVk6ZD))
+                    if (PinHelper.PinConnected(this.outputVideoPin))
                     {
-                        if (this.QfSEqiVk6ZD != null)
+                        if (this.outputVideoPin != null)
                         {
-                            Marshal.ReleaseComObject(this.QfSEqiVk6ZD);
+                            Marshal.ReleaseComObject(this.outputVideoPin);
                         }
 
-                        this.QfSEqiVk6ZD = (IPin)DirectShowUtils.GetPin(this.HXCEV8YEonx, PinDirection.Output, MediaType.Video);
+                        this.outputVideoPin = (IPin)DirectShowUtils.GetPin(this.videoDecoderFilter, PinDirection.Output, MediaType.Video);
                     }
                 }
 
                 if (!string.IsNullOrEmpty(this.MPEGAudioDecoder))
                 {
-                    this.ybiEVuxQlZ7 = new DSCatFilter();
-                    this.ybiEVuxQlZ7.FilterCategory = FilterCategory.LegacyAmFilterCategory;
-                    this.ybiEVuxQlZ7.OnFilterAdded += this.SXbEVQREKZR;
-                    Win32.SetFilterName(this.ybiEVuxQlZ7, this.MPEGAudioDecoder);
-                    this.ybiEVuxQlZ7.Init(fBuilder);
+                    this.audioDecoderFilter = new DSCatFilter();
+                    this.audioDecoderFilter.FilterCategory = FilterCategory.LegacyAmFilterCategory;
+                    this.audioDecoderFilter.OnFilterAdded += this.Filter_OnFilterAdded;
+                    Win32.SetFilterName(this.audioDecoderFilter, this.MPEGAudioDecoder);
+                    this.audioDecoderFilter.Init(fBuilder);
 
-                    pinOut = (IPin)DirectShowUtils.GetPin(this.ybiEVuxQlZ7, PinDirection.Input, MediaType.Audio);
+                    pinOut = (IPin)DirectShowUtils.GetPin(this.audioDecoderFilter, PinDirection.Input, MediaType.Audio);
                     if (pinOut == null)
                     {
-                        this.ybiEVuxQlZ7.GetInPin(1, out pinOut);
+                        this.audioDecoderFilter.GetInPin(1, out pinOut);
                     }
 
-                    hr = fBuilder.ConnectDirect(this.S0eEqq0lL3a, pinOut, null);
+                    hr = fBuilder.ConnectDirect(this.outputAudioPin, pinOut, null);
                     if (hr != 0)
                     {
-                        fBuilder.Connect(this.S0eEqq0lL3a, pinOut);
+                        fBuilder.Connect(this.outputAudioPin, pinOut);
                     }
 
                     // The audio pin is replaced by the decoder output only when this test shows
                     // the demultiplexer pin as connected. An unconnected pin stays as the audio
                     // output.
-                    if (PinHelper.PinConnected(this.S0eEqq0lL3a))
+                    if (PinHelper.PinConnected(this.outputAudioPin))
                     {
-                        this.S0eEqq0lL3a = null;
-                        this.S0eEqq0lL3a = this.ybiEVuxQlZ7.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
+                        this.outputAudioPin = null;
+                        this.outputAudioPin = this.audioDecoderFilter.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
                     }
                 }
             }
             catch (Exception ex)
             {
-                NLog.Logger logger = SNvEqjCDNon;
+                NLog.Logger logger = classLogger;
                 if (logger != null)
                 {
                     logger.Error(ex.ToString(), ex);
@@ -583,9 +583,9 @@ namespace VisioForge.MediaFramework.Classes
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool SignalPresent()
         {
-            if (this.eimEVPgc4vw == null)
+            if (this.videoInFilter == null)
             {
-                NLog.Logger logger = SNvEqjCDNon;
+                NLog.Logger logger = classLogger;
                 if (logger != null)
                 {
                     logger.Error("FVideoIn object is null!");
@@ -598,7 +598,7 @@ namespace VisioForge.MediaFramework.Classes
             {
                 // Only sources that expose an analog video decoder can report lock. Others, and
                 // any COM failure, give false.
-                var decoder = this.eimEVPgc4vw.Filter as IAMAnalogVideoDecoder;
+                var decoder = this.videoInFilter.Filter as IAMAnalogVideoDecoder;
                 if (decoder == null)
                 {
                     return false;

@@ -28,16 +28,16 @@ namespace VisioForge.MediaFramework.Classes
             // swallowed, so one bad sample never reaches the grabber callback's caller.
             try
             {
-                if (this.PZfEq5ylRpG != null)
+                if (this.onClosedCaptionsBuffer != null)
                 {
                     // Sample time is scaled by 1000 and truncated to a long, so 1.2345 becomes
                     // 1234.
                     var ccData = new ClosedCaptionsBufferEventArgs(e.Buffer, e.BufferLen, (long)(e.SampleTime * 1000), 0);
 
-                    this.PZfEq5ylRpG(sender, ccData);
+                    this.onClosedCaptionsBuffer(sender, ccData);
                 }
 
-                if (this.mdtEqkNp2v9 != null)
+                if (this.onClosedCaptionsText != null)
                 {
                     // Only the first CCdata structure is read from the buffer, so a buffer shorter
                     // than that structure must never reach this point.
@@ -83,13 +83,13 @@ namespace VisioForge.MediaFramework.Classes
                     // every other pair raises an event, even with empty text.
                     if (text != "\0\0")
                     {
-                        this.mdtEqkNp2v9(this, new ClosedCaptionsTextEventArgs(text, (long)(e.SampleTime * 1000), 0));
+                        this.onClosedCaptionsText(this, new ClosedCaptionsTextEventArgs(text, (long)(e.SampleTime * 1000), 0));
                     }
                 }
             }
             catch (Exception ex)
             {
-                SNvEqjCDNon?.ErrorException(ex.ToString(), ex);
+                classLogger?.ErrorException(ex.ToString(), ex);
             }
         }
 
@@ -101,9 +101,9 @@ namespace VisioForge.MediaFramework.Classes
         [Localizable(false)]
         private void AddFPS(string s, string fps)
         {
-            this.r9VEqcQT6Xe.Add(new VFVideoCaptureFormat());
-            this.lAuEVAgI1Sm.Add(s);
-            this.GnxEVSuUS9o.Add(fps);
+            this.videoFormatList.Add(new VFVideoCaptureFormat());
+            this.videoFormatNameList.Add(s);
+            this.videoFrameRateList.Add(fps);
         }
 
         /// <summary>
@@ -122,14 +122,14 @@ namespace VisioForge.MediaFramework.Classes
                 return false;
             }
 
-            this.eimEVPgc4vw = new DSCatFilter();
+            this.videoInFilter = new DSCatFilter();
             // The handler is attached before Add so that it sees the filter being placed into the
             // graph.
-            this.eimEVPgc4vw.OnFilterAdded += this.SXbEVQREKZR;
+            this.videoInFilter.OnFilterAdded += this.Filter_OnFilterAdded;
 
-            this.eimEVPgc4vw.Name = this.Name;
-            this.eimEVPgc4vw.Init(FilterCategory.VideoInputDevice);
-            this.eimEVPgc4vw.Add(filterGraph);
+            this.videoInFilter.Name = this.Name;
+            this.videoInFilter.Init(FilterCategory.VideoInputDevice);
+            this.videoInFilter.Add(filterGraph);
 
             // The profile flag and device ID are reset first, so state from an earlier call cannot
             // leak into this one.
@@ -157,14 +157,14 @@ namespace VisioForge.MediaFramework.Classes
             this.DeviceType = this.DetectVideoCaptureDeviceType();
             this.DeviceSubtype = this.DetectVideoCaptureDeviceSubtype();
 
-            this.S0eEqq0lL3a = null;
+            this.outputAudioPin = null;
 
-            this.QfSEqiVk6ZD = null;
+            this.outputVideoPin = null;
             // DV devices get no video output pin here. Their formats come from the transport
             // signal instead.
             if (this.DeviceType != VFDeviceType.DV)
             {
-                this.QfSEqiVk6ZD = (IPin)this.eimEVPgc4vw.Filter.FindPin(PinDirection.Output, MediaType.Video);
+                this.outputVideoPin = (IPin)this.videoInFilter.Filter.FindPin(PinDirection.Output, MediaType.Video);
             }
 
             if (!this.ConfiguredUsingProfile && this.DeviceType != VFDeviceType.DV && this.DeviceType != VFDeviceType.HDV && this.DeviceType != VFDeviceType.Screen && this.DeviceType != VFDeviceType.Decklink)
@@ -176,9 +176,9 @@ namespace VisioForge.MediaFramework.Classes
             {
                 // The three format lists are cleared together to keep them index-aligned. Only
                 // names are added here, so the other two lists stay empty for DeckLink.
-                this.lAuEVAgI1Sm.Clear();
-                this.r9VEqcQT6Xe.Clear();
-                this.GnxEVSuUS9o.Clear();
+                this.videoFormatNameList.Clear();
+                this.videoFormatList.Clear();
+                this.videoFrameRateList.Clear();
 
                 // Modes are read only from the first DeckLink device in the collection. With no
                 // DeckLink devices, the list stays empty.
@@ -188,23 +188,23 @@ namespace VisioForge.MediaFramework.Classes
                     {
                         foreach (var format in mediaDevices.DecklinkDevices[0].VideoFormats)
                         {
-                            this.lAuEVAgI1Sm.Add(format.Name);
+                            this.videoFormatNameList.Add(format.Name);
                         }
                     }
                     else
                     {
-                        this.lAuEVAgI1Sm.Add("No input connected");
+                        this.videoFormatNameList.Add("No input connected");
                     }
                 }
             }
             else if (this.DeviceType == VFDeviceType.DV)
             {
-                this.lAuEVAgI1Sm.Clear();
-                this.r9VEqcQT6Xe.Clear();
-                this.GnxEVSuUS9o.Clear();
+                this.videoFormatNameList.Clear();
+                this.videoFormatList.Clear();
+                this.videoFrameRateList.Clear();
 
                 // A DV filter without transport control gets no format entry at all.
-                IAMExtTransport transport = this.eimEVPgc4vw.Filter as IAMExtTransport;
+                IAMExtTransport transport = this.videoInFilter.Filter as IAMExtTransport;
 
                 if (transport != null)
                 {
@@ -238,7 +238,7 @@ namespace VisioForge.MediaFramework.Classes
 
             // Success depends only on the filter having been created, not on any formats being
             // found.
-            return this.eimEVPgc4vw.Filter != null;
+            return this.videoInFilter.Filter != null;
         }
 
         /// <summary>
@@ -287,10 +287,10 @@ namespace VisioForge.MediaFramework.Classes
 
                 // The interface in this field is released and cleared before FindAudioOutput runs,
                 // so the old reference is not kept or released twice.
-                if (this.S0eEqq0lL3a != null)
+                if (this.outputAudioPin != null)
                 {
-                    Marshal.ReleaseComObject(this.S0eEqq0lL3a);
-                    this.S0eEqq0lL3a = null;
+                    Marshal.ReleaseComObject(this.outputAudioPin);
+                    this.outputAudioPin = null;
                 }
 
                 this.FindAudioOutput();
@@ -298,7 +298,7 @@ namespace VisioForge.MediaFramework.Classes
 
             // Formats are applied only when raw grabbing is on and the grabber field is set. The
             // method returns true either way.
-            if (this.VideoRAWSampleGrabber && this.aDLEqXpMOqf != null)
+            if (this.VideoRAWSampleGrabber && this.onVideoFrameBufferRAW != null)
             {
                 this.SetVideoFormats(filterGraph, videoFormat);
             }

@@ -24,11 +24,11 @@ public partial class DSVideoCaptureSource : IDisposable
 
         IPin videoOut = null;
 
-        if (this.eimEVPgc4vw == null)
+        if (this.videoInFilter == null)
         {
-            if (SNvEqjCDNon != null)
+            if (classLogger != null)
             {
-                SNvEqjCDNon.Error("FVideoIn object is null!");
+                classLogger.Error("FVideoIn object is null!");
             }
 
             return;
@@ -75,9 +75,9 @@ public partial class DSVideoCaptureSource : IDisposable
                     // not stop the rest of the profile.
                     if (!ConnectFilters(audiovideoCaptureGraph, capGraph, deviceProfile.ConnectionsSrc[j], deviceProfile))
                     {
-                        if (SNvEqjCDNon != null)
+                        if (classLogger != null)
                         {
-                            SNvEqjCDNon.Error("DeviceProfile: Unable to connect " + deviceProfile.ConnectionsSrc[j].SrcFilter + "[" + deviceProfile.ConnectionsSrc[j].SrcPin + "] "
+                            classLogger.Error("DeviceProfile: Unable to connect " + deviceProfile.ConnectionsSrc[j].SrcFilter + "[" + deviceProfile.ConnectionsSrc[j].SrcPin + "] "
                                 + "to " + deviceProfile.ConnectionsSrc[j].DestFilter + "[" + deviceProfile.ConnectionsSrc[j].DestPin + "]");
                         }
                     }
@@ -90,18 +90,18 @@ public partial class DSVideoCaptureSource : IDisposable
                 GetCrossbarIntf(audiovideoCaptureGraph, capGraph, out crossbar);
                 GetTVTunerInterfaces(capGraph, out tvTuner);
 
-                this.QfSEqiVk6ZD = GetVideoOutputPin(this.eimEVPgc4vw.Filter);
-                if (this.QfSEqiVk6ZD != null)
+                this.outputVideoPin = GetVideoOutputPin(this.videoInFilter.Filter);
+                if (this.outputVideoPin != null)
                 {
                     ReadVideoPinInfo();
                 }
 
-                this.S0eEqq0lL3a = GetAudioOutputPin(this.eimEVPgc4vw.Filter);
-                if (this.S0eEqq0lL3a == null)
+                this.outputAudioPin = GetAudioOutputPin(this.videoInFilter.Filter);
+                if (this.outputAudioPin == null)
                 {
-                    if (SNvEqjCDNon != null)
+                    if (classLogger != null)
                     {
-                        SNvEqjCDNon.Debug("Video capture device audio output pin in null.");
+                        classLogger.Debug("Video capture device audio output pin in null.");
                     }
                 }
                 else
@@ -115,20 +115,20 @@ public partial class DSVideoCaptureSource : IDisposable
 
                 // The encoder chain is built only outside temp mode, and only when the device has
                 // no video output pin or direct MPEG capture is requested.
-                if (!this.TempMode && (this.QfSEqiVk6ZD == null || directMPEG))
+                if (!this.TempMode && (this.outputVideoPin == null || directMPEG))
                 {
                     // Device pins are released and cleared so the fields can be reused for the
                     // encoder or demux pins.
-                    if (this.QfSEqiVk6ZD != null)
+                    if (this.outputVideoPin != null)
                     {
-                        Marshal.ReleaseComObject(this.QfSEqiVk6ZD);
-                        this.QfSEqiVk6ZD = null;
+                        Marshal.ReleaseComObject(this.outputVideoPin);
+                        this.outputVideoPin = null;
                     }
 
-                    if (this.S0eEqq0lL3a != null)
+                    if (this.outputAudioPin != null)
                     {
-                        Marshal.ReleaseComObject(this.S0eEqq0lL3a);
-                        this.S0eEqq0lL3a = null;
+                        Marshal.ReleaseComObject(this.outputAudioPin);
+                        this.outputAudioPin = null;
                     }
 
                     j = 0;
@@ -136,9 +136,9 @@ public partial class DSVideoCaptureSource : IDisposable
                     {
                         if (!ConnectFilters(audiovideoCaptureGraph, capGraph, deviceProfile.ConnectionsEnc[j], deviceProfile))
                         {
-                            if (SNvEqjCDNon != null)
+                            if (classLogger != null)
                             {
-                                SNvEqjCDNon.Error("DeviceProfile: Unable to connect " + deviceProfile.ConnectionsEnc[j].SrcFilter + "[" + deviceProfile.ConnectionsEnc[j].SrcPin + "] " + "to " +
+                                classLogger.Error("DeviceProfile: Unable to connect " + deviceProfile.ConnectionsEnc[j].SrcFilter + "[" + deviceProfile.ConnectionsEnc[j].SrcPin + "] " + "to " +
                                     deviceProfile.ConnectionsEnc[j].DestFilter + "[" + deviceProfile.ConnectionsEnc[j].DestPin + "]");
                             }
                         }
@@ -148,53 +148,53 @@ public partial class DSVideoCaptureSource : IDisposable
 
                     // Encoder connections are expected to create the MPEG encoder; without it the
                     // method stops, with ConfiguredUsingProfile still false.
-                    if (this.HuCEVvHHjp5 == null)
+                    if (this.muxFilter == null)
                     {
-                        if (SNvEqjCDNon != null)
+                        if (classLogger != null)
                         {
-                            SNvEqjCDNon.Error("dsMPEGEnc is null.");
+                            classLogger.Error("dsMPEGEnc is null.");
                         }
                         return;
                     }
 
-                    if (this.HuCEVvHHjp5.Filter == null)
+                    if (this.muxFilter.Filter == null)
                     {
-                        if (SNvEqjCDNon != null)
+                        if (classLogger != null)
                         {
-                            SNvEqjCDNon.Error("Unable to add MPEG Encoder [profiles].");
+                            classLogger.Error("Unable to add MPEG Encoder [profiles].");
                         }
                         return;
                     }
 
                     // get encoder output pin
-                    videoOut = this.HuCEVvHHjp5.GetFreePinByMediaType(PinDirection.Output, MediaType.Stream);
+                    videoOut = this.muxFilter.GetFreePinByMediaType(PinDirection.Output, MediaType.Stream);
 
                     if (videoOut == null)
                     {
-                        videoOut = this.HuCEVvHHjp5.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+                        videoOut = this.muxFilter.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
                     }
 
                     if (videoOut == null)
                     {
-                        videoOut = this.HuCEVvHHjp5.GetFreePinByMediaType(PinDirection.Output, new Guid("36523B13-8EE5-11d1-8CA3-0060B057664A"));
+                        videoOut = this.muxFilter.GetFreePinByMediaType(PinDirection.Output, new Guid("36523B13-8EE5-11d1-8CA3-0060B057664A"));
                     }
 
                     if (videoOut == null)
                     {
-                        videoOut = this.HuCEVvHHjp5.GetFreePinByMediaType(PinDirection.Output, new Guid("e06d8020-db46-11cf-b4d1-00805f6cbbea"));
+                        videoOut = this.muxFilter.GetFreePinByMediaType(PinDirection.Output, new Guid("e06d8020-db46-11cf-b4d1-00805f6cbbea"));
                     }
 
                     if (videoOut == null)
                     {
                         // try to get pin by mediatype
-                        videoOut = this.HuCEVvHHjp5.GetFreePinByMediaType(PinDirection.Output, MediaType.Mpeg2Sections);
+                        videoOut = this.muxFilter.GetFreePinByMediaType(PinDirection.Output, MediaType.Mpeg2Sections);
                     }
 
                     if (videoOut == null)
                     {
-                        if (SNvEqjCDNon != null)
+                        if (classLogger != null)
                         {
-                            SNvEqjCDNon.Error("Unable to get output pin (MPEG) [profiles].");
+                            classLogger.Error("Unable to get output pin (MPEG) [profiles].");
                         }
                         return;
                     }
@@ -203,39 +203,39 @@ public partial class DSVideoCaptureSource : IDisposable
 
                     if (directMPEG)
                     {
-                        this.CL2EV5Ugxpm.Init(audiovideoCaptureGraph);
+                        this.videoTee.Init(audiovideoCaptureGraph);
                         // videoOut is released right after the tee takes it. It is then reused for
                         // tee output 1, which feeds the dump.
-                        retCode = this.CL2EV5Ugxpm.ConnectDirectIn(audiovideoCaptureGraph, videoOut);
+                        retCode = this.videoTee.ConnectDirectIn(audiovideoCaptureGraph, videoOut);
                         Marshal.ReleaseComObject(videoOut);
 
                         if (retCode != 0)
                         {
-                            if (SNvEqjCDNon != null)
+                            if (classLogger != null)
                             {
-                                SNvEqjCDNon.Error("Unable to connect SrcInfTee (MPEG) [profiles].");
+                                classLogger.Error("Unable to connect SrcInfTee (MPEG) [profiles].");
                             }
                             return;
                         }
 
-                        this.CL2EV5Ugxpm.GetOutPin(1, out videoOut);
+                        this.videoTee.GetOutPin(1, out videoOut);
 
                         // dump
-                        this.nKBEVJvtO7F = new DSDump();
-                        this.nKBEVJvtO7F.OnFilterAdded += this.SXbEVQREKZR;
-                        this.nKBEVJvtO7F.Name = this.Filename;
-                        this.nKBEVJvtO7F.Init(audiovideoCaptureGraph);
-                        this.nKBEVJvtO7F.InitIntf();
+                        this.dumpFilter = new DSDump();
+                        this.dumpFilter.OnFilterAdded += this.Filter_OnFilterAdded;
+                        this.dumpFilter.Name = this.Filename;
+                        this.dumpFilter.Init(audiovideoCaptureGraph);
+                        this.dumpFilter.InitIntf();
 
                         // save the file
-                        this.nKBEVJvtO7F.FileName = this.Filename;
+                        this.dumpFilter.FileName = this.Filename;
 
                         // Direct connection is tried first; ConnectIn is the fallback when it
                         // fails.
-                        retCode = this.nKBEVJvtO7F.ConnectDirectIn(audiovideoCaptureGraph, videoOut);
+                        retCode = this.dumpFilter.ConnectDirectIn(audiovideoCaptureGraph, videoOut);
                         if (retCode != 0)
                         {
-                            retCode = this.nKBEVJvtO7F.ConnectIn(audiovideoCaptureGraph, videoOut, false, false, null);
+                            retCode = this.dumpFilter.ConnectIn(audiovideoCaptureGraph, videoOut, false, false, null);
                         }
 
                         if (videoOut != null)
@@ -245,42 +245,42 @@ public partial class DSVideoCaptureSource : IDisposable
 
                         if (retCode != 0)
                         {
-                            if (SNvEqjCDNon != null)
+                            if (classLogger != null)
                             {
-                                SNvEqjCDNon.Error("Unable to connect Dump to SrcInfTee (MPEG) [profiles].");
+                                classLogger.Error("Unable to connect Dump to SrcInfTee (MPEG) [profiles].");
                             }
                             return;
                         }
 
                         // Tee output 2 becomes the stream fed to the demux, so the dump and the
                         // demux receive the same data.
-                        this.CL2EV5Ugxpm.GetOutPin(2, out this.QfSEqiVk6ZD);
+                        this.videoTee.GetOutPin(2, out this.outputVideoPin);
                     }
                     else
                     {
                         // Without direct capture, the encoder output pin feeds the demux directly
                         // and is kept in the field rather than released.
-                        this.QfSEqiVk6ZD = videoOut;
+                        this.outputVideoPin = videoOut;
                     }
 
                     // connect to mpeg demux
-                    this.W51EV31txAS = new DSMPEGDemux();
-                    this.W51EV31txAS.OnFilterAdded += this.SXbEVQREKZR;
-                    this.W51EV31txAS.Init(audiovideoCaptureGraph);
-                    this.W51EV31txAS.InitIntf();
+                    this.mpegDemux = new DSMPEGDemux();
+                    this.mpegDemux.OnFilterAdded += this.Filter_OnFilterAdded;
+                    this.mpegDemux.Init(audiovideoCaptureGraph);
+                    this.mpegDemux.InitIntf();
 
                     // Direct connection is tried first and ConnectIn is the fallback.
-                    retCode = this.W51EV31txAS.ConnectDirectIn(audiovideoCaptureGraph, this.QfSEqiVk6ZD);
+                    retCode = this.mpegDemux.ConnectDirectIn(audiovideoCaptureGraph, this.outputVideoPin);
                     if (retCode != 0)
                     {
-                        retCode = this.W51EV31txAS.ConnectIn(audiovideoCaptureGraph, this.QfSEqiVk6ZD, false, false, null);
+                        retCode = this.mpegDemux.ConnectIn(audiovideoCaptureGraph, this.outputVideoPin, false, false, null);
                     }
 
                     if (retCode != 0)
                     {
-                        if (SNvEqjCDNon != null)
+                        if (classLogger != null)
                         {
-                            SNvEqjCDNon.Error("Unable to connect MPEG Demux to output pin (MPEG) [profiles].");
+                            classLogger.Error("Unable to connect MPEG Demux to output pin (MPEG) [profiles].");
                         }
                         return;
                     }
@@ -332,7 +332,7 @@ public partial class DSVideoCaptureSource : IDisposable
 
         try
         {
-            if (!CheckSplitter(this.W51EV31txAS))
+            if (!CheckSplitter(this.mpegDemux))
             {
                 return false;
             }
@@ -340,8 +340,8 @@ public partial class DSVideoCaptureSource : IDisposable
             // Both pin fields are cleared without release because the demux output pins created
             // below replace them; the earlier pins were already released or handed on by the
             // caller.
-            this.QfSEqiVk6ZD = null;
-            this.S0eEqq0lL3a = null;
+            this.outputVideoPin = null;
+            this.outputAudioPin = null;
 
             // audio/video pins
             mpeg1audio.wfx = new WaveFormatEx();
@@ -387,21 +387,21 @@ public partial class DSVideoCaptureSource : IDisposable
             mpeg2VideoType.formatPtr = Marshal.AllocCoTaskMem(Marshal.SizeOf(mpeg2VideoInfo));
             Marshal.StructureToPtr(mpeg2VideoInfo, mpeg2VideoType.formatPtr, true);
 
-            this.W51EV31txAS.Intf.CreateOutputPin(mpeg2VideoType, "Video", out this.QfSEqiVk6ZD);
-            this.W51EV31txAS.Intf.CreateOutputPin(mpeg1AudioType, "Audio", out this.S0eEqq0lL3a);
+            this.mpegDemux.Intf.CreateOutputPin(mpeg2VideoType, "Video", out this.outputVideoPin);
+            this.mpegDemux.Intf.CreateOutputPin(mpeg1AudioType, "Audio", out this.outputAudioPin);
 
             // set audio/video stream
-            if (this.QfSEqiVk6ZD is IMPEG2StreamIdMap)
+            if (this.outputVideoPin is IMPEG2StreamIdMap)
             {
-                videoStreamIdMap = this.QfSEqiVk6ZD as IMPEG2StreamIdMap;
+                videoStreamIdMap = this.outputVideoPin as IMPEG2StreamIdMap;
                 // The pins are mapped only when they expose IMPEG2StreamIdMap. Otherwise the demux
                 // pin has no stream mapping and the decoder may get no data.
                 videoStreamIdMap.MapStreamId(224, MPEG2Program.ElementaryStream, 0, 0);
             }
 
-            if (this.S0eEqq0lL3a is IMPEG2StreamIdMap)
+            if (this.outputAudioPin is IMPEG2StreamIdMap)
             {
-                audioStreamIdMap = this.S0eEqq0lL3a as IMPEG2StreamIdMap;
+                audioStreamIdMap = this.outputAudioPin as IMPEG2StreamIdMap;
                 audioStreamIdMap.MapStreamId(192, MPEG2Program.ElementaryStream, 0, 0);
             }
 
@@ -413,14 +413,14 @@ public partial class DSVideoCaptureSource : IDisposable
             // of these, the demux pins stay unconnected and no error is logged.
             if (!string.IsNullOrEmpty(this.MPEGVideoDecoder) || lav || useLAV)
             {
-                this.HXCEV8YEonx = new DSCatFilter();
-                this.HXCEV8YEonx.FilterCategory = FilterCategory.LegacyAmFilterCategory;
-                this.HXCEV8YEonx.OnFilterAdded += this.SXbEVQREKZR;
+                this.videoDecoderFilter = new DSCatFilter();
+                this.videoDecoderFilter.FilterCategory = FilterCategory.LegacyAmFilterCategory;
+                this.videoDecoderFilter.OnFilterAdded += this.Filter_OnFilterAdded;
 
                 if (!string.IsNullOrEmpty(this.MPEGVideoDecoder))
                 {
-                    this.HXCEV8YEonx.Name = this.MPEGVideoDecoder;
-                    this.HXCEV8YEonx.Init(a);
+                    this.videoDecoderFilter.Name = this.MPEGVideoDecoder;
+                    this.videoDecoderFilter.Init(a);
                 }
                 else
                 {
@@ -429,109 +429,109 @@ public partial class DSVideoCaptureSource : IDisposable
                         // An explicitly named decoder wins. Otherwise LAV is used when enabled,
                         // and the Windows DTV decoder is the fallback when only the codec status
                         // reported LAV.
-                        this.HXCEV8YEonx.Filter = FilterGraphTools.AddFilterFromClsid(a, VisioForge.MediaFramework.Interfaces.DSFilterInitInfoConsts.LAVVideoDecoder, null);
+                        this.videoDecoderFilter.Filter = FilterGraphTools.AddFilterFromClsid(a, VisioForge.MediaFramework.Interfaces.DSFilterInitInfoConsts.LAVVideoDecoder, null);
                     }
                     else
                     {
-                        this.HXCEV8YEonx.Filter = FilterGraphTools.AddFilterFromClsid(a, VisioForge.MediaFramework.Interfaces.DSFilterInitInfoConsts.MSWin7DTVVideoDecoder, null);
+                        this.videoDecoderFilter.Filter = FilterGraphTools.AddFilterFromClsid(a, VisioForge.MediaFramework.Interfaces.DSFilterInitInfoConsts.MSWin7DTVVideoDecoder, null);
                     }
                 }
 
-                videoInPin = this.HXCEV8YEonx.GetFreePinByMediaType(PinDirection.Input, MediaType.Video);
+                videoInPin = this.videoDecoderFilter.GetFreePinByMediaType(PinDirection.Input, MediaType.Video);
                 if (videoInPin == null)
                 {
-                    this.HXCEV8YEonx.GetInPin(1, out videoInPin);
+                    this.videoDecoderFilter.GetInPin(1, out videoInPin);
                 }
 
                 // Direct connection is tried first and IFilterGraph2.Connect is the fallback.
                 // Success is judged afterwards by the pin state, not by either return code.
-                if (ConnectDXFilters(a, this.QfSEqiVk6ZD, videoInPin, null) != 0)
+                if (ConnectDXFilters(a, this.outputVideoPin, videoInPin, null) != 0)
                 {
-                    a.Connect(this.QfSEqiVk6ZD, videoInPin);
+                    a.Connect(this.outputVideoPin, videoInPin);
                 }
 
-                if (!PinHelper.PinConnected(this.QfSEqiVk6ZD))
+                if (!PinHelper.PinConnected(this.outputVideoPin))
                 {
-                    if (SNvEqjCDNon != null)
+                    if (classLogger != null)
                     {
-                        SNvEqjCDNon.Error("Unable to connect video decoder to MPEG-2 demux.");
+                        classLogger.Error("Unable to connect video decoder to MPEG-2 demux.");
                     }
                 }
                 else
                 {
                     // The demux video pin is released before the field is pointed at the decoder
                     // output, so each pin is released only once.
-                    if (this.QfSEqiVk6ZD != null)
+                    if (this.outputVideoPin != null)
                     {
-                        Marshal.ReleaseComObject(this.QfSEqiVk6ZD);
+                        Marshal.ReleaseComObject(this.outputVideoPin);
                     }
 
                     // get new free video pin
-                    this.QfSEqiVk6ZD = this.HXCEV8YEonx.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+                    this.outputVideoPin = this.videoDecoderFilter.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
 
-                    if (this.QfSEqiVk6ZD != null)
+                    if (this.outputVideoPin != null)
                     {
                         // Video size and format fields are refreshed from the decoder output,
                         // because the demux type above has an empty MPEG2VideoInfo.
-                        PinHelper.GetPinVideoInfo(this.QfSEqiVk6ZD, out iAsEVl44LkA, out EfQEV6mJO9y, out aCOEV238vSu);
+                        PinHelper.GetPinVideoInfo(this.outputVideoPin, out videoInputWidth, out videoInputHeight, out videoInputFrameRate);
                     }
                 }
             }
 
             if (!string.IsNullOrEmpty(this.MPEGAudioDecoder) || lav || useLAV)
             {
-                this.ybiEVuxQlZ7 = new DSCatFilter();
-                this.ybiEVuxQlZ7.FilterCategory = FilterCategory.LegacyAmFilterCategory;
-                this.ybiEVuxQlZ7.OnFilterAdded += this.SXbEVQREKZR;
+                this.audioDecoderFilter = new DSCatFilter();
+                this.audioDecoderFilter.FilterCategory = FilterCategory.LegacyAmFilterCategory;
+                this.audioDecoderFilter.OnFilterAdded += this.Filter_OnFilterAdded;
 
                 if (!string.IsNullOrEmpty(this.MPEGAudioDecoder))
                 {
-                    this.ybiEVuxQlZ7.Name = this.MPEGAudioDecoder;
-                    this.ybiEVuxQlZ7.Init(a);
+                    this.audioDecoderFilter.Name = this.MPEGAudioDecoder;
+                    this.audioDecoderFilter.Init(a);
                 }
                 else
                 {
                     if (useLAV)
                     {
-                        this.ybiEVuxQlZ7.Filter = FilterGraphTools.AddFilterFromClsid(a, VisioForge.MediaFramework.Interfaces.DSFilterInitInfoConsts.LAVAudioDecoder, null);
+                        this.audioDecoderFilter.Filter = FilterGraphTools.AddFilterFromClsid(a, VisioForge.MediaFramework.Interfaces.DSFilterInitInfoConsts.LAVAudioDecoder, null);
                     }
                     else
                     {
-                        this.ybiEVuxQlZ7.Filter = FilterGraphTools.AddFilterFromClsid(a, VisioForge.MediaFramework.Interfaces.DSFilterInitInfoConsts.MSWin7DTVAudioDecoder, null);
+                        this.audioDecoderFilter.Filter = FilterGraphTools.AddFilterFromClsid(a, VisioForge.MediaFramework.Interfaces.DSFilterInitInfoConsts.MSWin7DTVAudioDecoder, null);
                     }
                 }
 
-                audioInPin = this.ybiEVuxQlZ7.GetFreePinByMediaType(PinDirection.Input, MediaType.Audio);
+                audioInPin = this.audioDecoderFilter.GetFreePinByMediaType(PinDirection.Input, MediaType.Audio);
                 if (audioInPin == null)
                 {
-                    this.ybiEVuxQlZ7.GetInPin(1, out audioInPin);
+                    this.audioDecoderFilter.GetInPin(1, out audioInPin);
                 }
 
-                if (ConnectDXFilters(a, this.S0eEqq0lL3a, audioInPin, null) != 0)
+                if (ConnectDXFilters(a, this.outputAudioPin, audioInPin, null) != 0)
                 {
-                    int hr = a.Connect(this.S0eEqq0lL3a, audioInPin);
+                    int hr = a.Connect(this.outputAudioPin, audioInPin);
                 }
 
-                if (!PinHelper.PinConnected(this.S0eEqq0lL3a))
+                if (!PinHelper.PinConnected(this.outputAudioPin))
                 {
-                    if (SNvEqjCDNon != null)
+                    if (classLogger != null)
                     {
-                        SNvEqjCDNon.Error("Unable to connect audio decoder to MPEG-2 demux.");
+                        classLogger.Error("Unable to connect audio decoder to MPEG-2 demux.");
                     }
                 }
                 else
                 {
                     // On success the audio pin field moves to the decoder's free audio output. The
                     // demux audio pin is not released here, unlike the video path above.
-                    this.S0eEqq0lL3a = this.ybiEVuxQlZ7.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
+                    this.outputAudioPin = this.audioDecoderFilter.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
                 }
             }
         }
         catch (Exception ex)
         {
-            if (SNvEqjCDNon != null)
+            if (classLogger != null)
             {
-                SNvEqjCDNon.Error(ex.Message, ex);
+                classLogger.Error(ex.Message, ex);
             }
         }
         finally

@@ -28,7 +28,7 @@ namespace VisioForge.MediaFramework.Classes
         }
 
         /// <summary>The device filter (null before Init).</summary>
-        public IBaseFilter Filter => this.eimEVPgc4vw?.Filter;
+        public IBaseFilter Filter => this.videoInFilter?.Filter;
 
         /// <summary>The audio format the device captures in when it encodes audio itself.</summary>
         public VFDirectCaptureFormat CurrentDeviceAudioInfo
@@ -93,7 +93,7 @@ namespace VisioForge.MediaFramework.Classes
                     return string.Empty;
                 }
 
-                if (this.eimEVPgc4vw?.Filter == null && !this.InitSimple(this.graph, null))
+                if (this.videoInFilter?.Filter == null && !this.InitSimple(this.graph, null))
                 {
                     return string.Empty;
                 }
@@ -131,8 +131,8 @@ namespace VisioForge.MediaFramework.Classes
         /// <summary>Finds the device's video output pin again and reads its frame size.</summary>
         public bool FindVideoOutputPin()
         {
-            this.QfSEqiVk6ZD = GetVideoOutputPin(this.eimEVPgc4vw?.Filter);
-            if (this.QfSEqiVk6ZD == null)
+            this.outputVideoPin = GetVideoOutputPin(this.videoInFilter?.Filter);
+            if (this.outputVideoPin == null)
             {
                 return false;
             }
@@ -144,7 +144,7 @@ namespace VisioForge.MediaFramework.Classes
         /// <summary>Adds the device to the graph if it is not there yet and reads its video formats and frame rates.</summary>
         public void VideoFormats_Fill(IFilterGraph2 filterGraph)
         {
-            if (this.eimEVPgc4vw?.Filter == null)
+            if (this.videoInFilter?.Filter == null)
             {
                 this.InitSimple(filterGraph, null);
             }
@@ -160,7 +160,7 @@ namespace VisioForge.MediaFramework.Classes
         /// </summary>
         public bool SetCrossbarRouting(string videoFormat, string audioInput, string videoInput)
         {
-            IBaseFilter device = this.eimEVPgc4vw?.Filter;
+            IBaseFilter device = this.videoInFilter?.Filter;
             if (device == null || device.QueryFilterInfo(out FilterInfo info) != 0 || info.pGraph == null)
             {
                 return false;
@@ -232,7 +232,7 @@ namespace VisioForge.MediaFramework.Classes
         {
             min = max = steppingDelta = defaultValue = 0;
             auto = false;
-            if (!(this.eimEVPgc4vw?.Filter is IAMVideoProcAmp procAmp))
+            if (!(this.videoInFilter?.Filter is IAMVideoProcAmp procAmp))
             {
                 return false;
             }
@@ -246,7 +246,7 @@ namespace VisioForge.MediaFramework.Classes
         {
             value = 0;
             auto = false;
-            if (!(this.eimEVPgc4vw?.Filter is IAMVideoProcAmp procAmp))
+            if (!(this.videoInFilter?.Filter is IAMVideoProcAmp procAmp))
             {
                 return false;
             }
@@ -258,7 +258,7 @@ namespace VisioForge.MediaFramework.Classes
 
         public bool VideoAdjust_SetValue(VFVideoHardwareAdjustment adjustType, int value, bool auto)
         {
-            return this.eimEVPgc4vw?.Filter is IAMVideoProcAmp procAmp
+            return this.videoInFilter?.Filter is IAMVideoProcAmp procAmp
                 && procAmp.Set((VideoProcAmpProperty)adjustType, value, auto ? VideoProcAmpFlags.Auto : VideoProcAmpFlags.Manual) == 0;
         }
 

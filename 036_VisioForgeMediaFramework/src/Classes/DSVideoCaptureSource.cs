@@ -31,11 +31,11 @@ namespace VisioForge.MediaFramework.Classes
 
             // Nearly every profile connection involves the capture filter, so the method refuses
             // to run without it.
-            if (this.eimEVPgc4vw == null)
+            if (this.videoInFilter == null)
             {
-                if (SNvEqjCDNon != null)
+                if (classLogger != null)
                 {
-                    SNvEqjCDNon.Error("FVideoIn object is null!");
+                    classLogger.Error("FVideoIn object is null!");
                 }
 
                 return false;
@@ -60,9 +60,9 @@ namespace VisioForge.MediaFramework.Classes
                 }
                 catch (Exception exc)
                 {
-                    if (SNvEqjCDNon != null)
+                    if (classLogger != null)
                     {
-                        SNvEqjCDNon.ErrorException(exc.Message, exc);
+                        classLogger.ErrorException(exc.Message, exc);
                     }
                 }
             }
@@ -75,9 +75,9 @@ namespace VisioForge.MediaFramework.Classes
                 }
                 catch (Exception exc)
                 {
-                    if (SNvEqjCDNon != null)
+                    if (classLogger != null)
                     {
-                        SNvEqjCDNon.ErrorException(exc.Message, exc);
+                        classLogger.ErrorException(exc.Message, exc);
                     }
                 }
             }
@@ -87,23 +87,23 @@ namespace VisioForge.MediaFramework.Classes
             {
                 // The OnFilterAdded handler is attached only when the wrapper is first created, so
                 // repeated calls do not register it twice.
-                if (this.EmxEVoTVItK == null)
+                if (this.tvTunerFilter == null)
                 {
-                    this.EmxEVoTVItK = new DSCatFilter();
-                    this.EmxEVoTVItK.OnFilterAdded += this.SXbEVQREKZR;
+                    this.tvTunerFilter = new DSCatFilter();
+                    this.tvTunerFilter.OnFilterAdded += this.Filter_OnFilterAdded;
                 }
 
                 // The filter is added to the graph only once; later connections that name the same
                 // filter reuse the instance already in the graph.
-                if (this.EmxEVoTVItK.Filter == null)
+                if (this.tvTunerFilter.Filter == null)
                 {
-                    this.EmxEVoTVItK.FilterCategory = FilterCategory.AMKSTVTuner;
-                    this.EmxEVoTVItK.Name = device_profile.TVTuner;
-                    if (!this.AddFilter(this.EmxEVoTVItK, graph_builder))
+                    this.tvTunerFilter.FilterCategory = FilterCategory.AMKSTVTuner;
+                    this.tvTunerFilter.Name = device_profile.TVTuner;
+                    if (!this.AddFilter(this.tvTunerFilter, graph_builder))
                     {
-                        if (SNvEqjCDNon != null)
+                        if (classLogger != null)
                         {
-                            SNvEqjCDNon.Error("Unable to init TV Tuner.");
+                            classLogger.Error("Unable to init TV Tuner.");
                         }
 
                         return false;
@@ -113,21 +113,21 @@ namespace VisioForge.MediaFramework.Classes
 
             if (connection.SrcFilter == "tvaudio" || connection.DestFilter == "tvaudio")
             {
-                if (this.KcWEV94H4GI == null)
+                if (this.tvAudioFilter == null)
                 {
-                    this.KcWEV94H4GI = new DSCatFilter();
-                    this.KcWEV94H4GI.OnFilterAdded += this.SXbEVQREKZR;
+                    this.tvAudioFilter = new DSCatFilter();
+                    this.tvAudioFilter.OnFilterAdded += this.Filter_OnFilterAdded;
                 }
 
-                if (this.KcWEV94H4GI.Filter == null)
+                if (this.tvAudioFilter.Filter == null)
                 {
-                    this.KcWEV94H4GI.FilterCategory = FilterCategory.AMKSTVAudio;
-                    this.KcWEV94H4GI.Name = device_profile.TVAudio;
-                    if (!this.AddFilter(this.KcWEV94H4GI, graph_builder))
+                    this.tvAudioFilter.FilterCategory = FilterCategory.AMKSTVAudio;
+                    this.tvAudioFilter.Name = device_profile.TVAudio;
+                    if (!this.AddFilter(this.tvAudioFilter, graph_builder))
                     {
-                        if (SNvEqjCDNon != null)
+                        if (classLogger != null)
                         {
-                            SNvEqjCDNon.Error("Unable to init TV Audio.");
+                            classLogger.Error("Unable to init TV Audio.");
                         }
 
                         return false;
@@ -137,24 +137,24 @@ namespace VisioForge.MediaFramework.Classes
 
             if (connection.SrcFilter == "crossbar" || connection.DestFilter == "crossbar")
             {
-                if (this.TkbEVfHFTC0 == null)
+                if (this.crossbarFilter == null)
                 {
-                    this.TkbEVfHFTC0 = new DSCatFilter();
+                    this.crossbarFilter = new DSCatFilter();
                 }
 
                 // Unlike the tuner and audio branches, the handler here is attached each time the
                 // filter is about to be added, so a wrapper whose earlier add failed gets one more
                 // subscription on every retry.
-                if (this.TkbEVfHFTC0.Filter == null)
+                if (this.crossbarFilter.Filter == null)
                 {
-                    this.TkbEVfHFTC0.FilterCategory = FilterCategory.AMKSCrossbar;
-                    this.TkbEVfHFTC0.Name = device_profile.GetCrossbarName();
-                    this.TkbEVfHFTC0.OnFilterAdded += this.SXbEVQREKZR;
-                    if (!this.AddFilter(this.TkbEVfHFTC0, graph_builder))
+                    this.crossbarFilter.FilterCategory = FilterCategory.AMKSCrossbar;
+                    this.crossbarFilter.Name = device_profile.GetCrossbarName();
+                    this.crossbarFilter.OnFilterAdded += this.Filter_OnFilterAdded;
+                    if (!this.AddFilter(this.crossbarFilter, graph_builder))
                     {
-                        if (SNvEqjCDNon != null)
+                        if (classLogger != null)
                         {
-                            SNvEqjCDNon.Error("Unable to init Crossbar.");
+                            classLogger.Error("Unable to init Crossbar.");
                         }
 
                         return false;
@@ -164,26 +164,26 @@ namespace VisioForge.MediaFramework.Classes
 
             if (connection.SrcFilter == "mux" || connection.DestFilter == "mux")
             {
-                if (this.HuCEVvHHjp5 == null)
+                if (this.muxFilter == null)
                 {
-                    this.HuCEVvHHjp5 = new DSCatFilter();
+                    this.muxFilter = new DSCatFilter();
                 }
 
-                if (this.HuCEVvHHjp5.Filter == null)
+                if (this.muxFilter.Filter == null)
                 {
                     // As in the crossbar branch, the handler is attached before each attempt to
                     // add the filter rather than once when the wrapper is created.
-                    this.HuCEVvHHjp5.OnFilterAdded += this.SXbEVQREKZR;
+                    this.muxFilter.OnFilterAdded += this.Filter_OnFilterAdded;
                     // Hardware encoders are looked up in this filter category, with the device's
                     // own encoder chosen by the name taken from the profile.
                     mpgMux = new Guid("19689BF6-C384-48fd-AD51-90E58C79F70B");
-                    this.HuCEVvHHjp5.FilterCategory = mpgMux;
-                    this.HuCEVvHHjp5.Name = device_profile.Mux;
-                    if (!this.AddFilter(this.HuCEVvHHjp5, graph_builder))
+                    this.muxFilter.FilterCategory = mpgMux;
+                    this.muxFilter.Name = device_profile.Mux;
+                    if (!this.AddFilter(this.muxFilter, graph_builder))
                     {
-                        if (SNvEqjCDNon != null)
+                        if (classLogger != null)
                         {
-                            SNvEqjCDNon.Error("Unable to init HW Encoder.");
+                            classLogger.Error("Unable to init HW Encoder.");
                         }
 
                         return false;
@@ -194,85 +194,85 @@ namespace VisioForge.MediaFramework.Classes
             // select senders
             if (connection.SrcFilter == "tvtuner")
             {
-                source_filter = this.EmxEVoTVItK.Filter;
+                source_filter = this.tvTunerFilter.Filter;
             }
             else if (connection.SrcFilter == "tvaudio")
             {
-                source_filter = this.KcWEV94H4GI.Filter;
+                source_filter = this.tvAudioFilter.Filter;
             }
             else if (connection.SrcFilter == "crossbar")
             {
-                if (this.TkbEVfHFTC0 == null)
+                if (this.crossbarFilter == null)
                 {
-                    if (SNvEqjCDNon != null)
+                    if (classLogger != null)
                     {
-                        SNvEqjCDNon.Error("dsCrossbar object is null!");
+                        classLogger.Error("dsCrossbar object is null!");
                     }
 
                     return false;
                 }
 
-                source_filter = this.TkbEVfHFTC0.Filter;
+                source_filter = this.crossbarFilter.Filter;
             }
             else if (connection.SrcFilter == "capture")
             {
-                source_filter = this.eimEVPgc4vw.Filter;
+                source_filter = this.videoInFilter.Filter;
             }
             else if (connection.SrcFilter == "mux")
             {
-                if (this.HuCEVvHHjp5 == null)
+                if (this.muxFilter == null)
                 {
-                    if (SNvEqjCDNon != null)
+                    if (classLogger != null)
                     {
-                        SNvEqjCDNon.Error("dsMPEGEnc is null.");
+                        classLogger.Error("dsMPEGEnc is null.");
                     }
 
                     return false;
                 }
 
-                source_filter = this.HuCEVvHHjp5.Filter;
+                source_filter = this.muxFilter.Filter;
             }
 
             // select receivers
             if (connection.DestFilter == "tvtuner")
             {
-                destination_filter = this.EmxEVoTVItK.Filter;
+                destination_filter = this.tvTunerFilter.Filter;
             }
             else if (connection.DestFilter == "tvaudio")
             {
-                destination_filter = this.KcWEV94H4GI.Filter;
+                destination_filter = this.tvAudioFilter.Filter;
             }
             else if (connection.DestFilter == "crossbar")
             {
-                if (this.TkbEVfHFTC0 == null)
+                if (this.crossbarFilter == null)
                 {
-                    if (SNvEqjCDNon != null)
+                    if (classLogger != null)
                     {
-                        SNvEqjCDNon.Error("dsCrossbar object is null!");
+                        classLogger.Error("dsCrossbar object is null!");
                     }
 
                     return false;
                 }
 
-                destination_filter = this.TkbEVfHFTC0.Filter;
+                destination_filter = this.crossbarFilter.Filter;
             }
             else if (connection.DestFilter == "capture")
             {
-                destination_filter = this.eimEVPgc4vw.Filter;
+                destination_filter = this.videoInFilter.Filter;
             }
             else if (connection.DestFilter == "mux")
             {
-                if (this.HuCEVvHHjp5 == null)
+                if (this.muxFilter == null)
                 {
-                    if (SNvEqjCDNon != null)
+                    if (classLogger != null)
                     {
-                        SNvEqjCDNon.Error("dsMPEGEnc is null.");
+                        classLogger.Error("dsMPEGEnc is null.");
                     }
 
                     return false;
                 }
 
-                destination_filter = this.HuCEVvHHjp5.Filter;
+                destination_filter = this.muxFilter.Filter;
             }
 
             // This is also reached when a named filter wrapper exists but its Filter was never
@@ -318,9 +318,9 @@ namespace VisioForge.MediaFramework.Classes
                 hr = graph_builder.Connect(pinout, pinIn);
                 if (hr != 0)
                 {
-                    if (SNvEqjCDNon != null)
+                    if (classLogger != null)
                     {
-                        SNvEqjCDNon.Error("Unable to connect device pins during configure using profile.");
+                        classLogger.Error("Unable to connect device pins during configure using profile.");
                     }
                 }
             }
