@@ -146,7 +146,7 @@ namespace VisioForge.MediaFramework.MediaInfo
             return result;
         }
 
-        public bool Audio_Streams_AllInOne { get => JtMGkDxWwc; set => JtMGkDxWwc = value; }
+        public bool Audio_Streams_AllInOne { get => AudioStreamsAllInOneStorage; set => AudioStreamsAllInOneStorage = value; }
 
         // Pins of the streams found per kind; the stream selector's list replaces them when longer.
         private readonly System.Collections.Generic.List<IPin> Video_Pins = new System.Collections.Generic.List<IPin>();
@@ -156,14 +156,14 @@ namespace VisioForge.MediaFramework.MediaInfo
         private readonly System.Collections.Generic.List<IPin> Texts_Pins = new System.Collections.Generic.List<IPin>();
 
         [Localizable(false)]
-        public string FileFormat { get => MnEGde9FtQ; private set => MnEGde9FtQ = value; }
+        public string FileFormat { get => FileFormatStorage; private set => FileFormatStorage = value; }
 
-        public string Filename { get => WyfGxaKEFm; set => WyfGxaKEFm = value; }
+        public string Filename { get => FilenameStorage; set => FilenameStorage = value; }
     
-        public string WyfGxaKEFm { get; set; }
+        public string FilenameStorage { get; set; }
 
-        public string MnEGde9FtQ { get; set; }
+        public string FileFormatStorage { get; set; }
 
-        public bool JtMGkDxWwc { get; set; }
+        public bool AudioStreamsAllInOneStorage { get; set; }
 }
 }

@@ -515,14 +515,14 @@ namespace VisioForge.MediaFramework.MediaInfo
 
         // The graph's length is the one AddMediaType falls back on when a stream has none of its own (mediaDet
         // is null here): the video fields for video streams, the audio fields for audio streams.
-        private string _streamDurationString { get => mypGO57dfk; set => mypGO57dfk = value; }
+        private string _streamDurationString { get => streamDurationString; set => streamDurationString = value; }
 
-        private string _durationString { get => t5cGcuHQj6; set => t5cGcuHQj6 = value; }
+        private string _durationString { get => durationString; set => durationString = value; }
 
-        private long _streamDurationMilliseconds { get => k4OG5Ie4wt; set => k4OG5Ie4wt = value; }
+        private long _streamDurationMilliseconds { get => streamDurationMilliseconds; set => streamDurationMilliseconds = value; }
 
-        private long _durationMilliseconds { get => diHGBAeh6S; set => diHGBAeh6S = value; }
-        private double _durationSeconds { get => bUHGVOMDp9; set => bUHGVOMDp9 = value; }
+        private long _durationMilliseconds { get => durationMilliseconds; set => durationMilliseconds = value; }
+        private double _durationSeconds { get => durationSeconds; set => durationSeconds = value; }
 
 }
 }

@@ -59,9 +59,9 @@ namespace VisioForge.MediaFramework.MediaInfo
 
                             // These fields keep the last good video duration, so a later stream
                             // whose detector length comes back near zero can reuse it.
-                            mypGO57dfk = _info.Duration;
-                            k4OG5Ie4wt = _info.DurationMSec;
-                            bUHGVOMDp9 = t;
+                            streamDurationString = _info.Duration;
+                            streamDurationMilliseconds = _info.DurationMSec;
+                            durationSeconds = t;
                         }
 
                         // The header is read only when a format block is attached. Without one,
@@ -92,10 +92,10 @@ namespace VisioForge.MediaFramework.MediaInfo
                             // DurationRef is rebuilt from milliseconds: 4,000 ms gives 40,000,000.
                             if (t < 0.01)
                             {
-                                _info.Duration = mypGO57dfk;
-                                _info.DurationMSec = k4OG5Ie4wt;
-                                _info.DurationRef = k4OG5Ie4wt * 10000;
-                                t = bUHGVOMDp9;
+                                _info.Duration = streamDurationString;
+                                _info.DurationMSec = streamDurationMilliseconds;
+                                _info.DurationRef = streamDurationMilliseconds * 10000;
+                                t = durationSeconds;
                             }
 
                             // The detector's rate wins. The header's frame time, in 100 ns units,
@@ -113,7 +113,7 @@ namespace VisioForge.MediaFramework.MediaInfo
 
                         // The stream is added in every case, even if only the detector fields were
                         // filled.
-                        GPjGQ29nm9.Add(_info);
+                        videoStreamList.Add(_info);
                     }
                     else if (mt.formatType == FormatType.VideoInfo2)
                     {
@@ -132,9 +132,9 @@ namespace VisioForge.MediaFramework.MediaInfo
                                 _info.FrameRate = FrameRate;
                             }
 
-                            mypGO57dfk = _info.Duration;
-                            k4OG5Ie4wt = _info.DurationMSec;
-                            bUHGVOMDp9 = t;
+                            streamDurationString = _info.Duration;
+                            streamDurationMilliseconds = _info.DurationMSec;
+                            durationSeconds = t;
                         }
 
                         if ((mt.formatSize > 0) && (mt.formatPtr != IntPtr.Zero))
@@ -180,10 +180,10 @@ namespace VisioForge.MediaFramework.MediaInfo
                             // duration is used, just as in the other video formats.
                             if (t < 0.01)
                             {
-                                _info.Duration = mypGO57dfk;
-                                _info.DurationMSec = k4OG5Ie4wt;
-                                _info.DurationRef = k4OG5Ie4wt * 10000;
-                                t = bUHGVOMDp9;
+                                _info.Duration = streamDurationString;
+                                _info.DurationMSec = streamDurationMilliseconds;
+                                _info.DurationRef = streamDurationMilliseconds * 10000;
+                                t = durationSeconds;
                             }
 
                             if (_info.FrameRate < 0.01 && header.AvgTimePerFrame > 0)
@@ -194,7 +194,7 @@ namespace VisioForge.MediaFramework.MediaInfo
                             _info.FramesCount = (int)(t * _info.FrameRate);
                         }
 
-                        GPjGQ29nm9.Add(_info);
+                        videoStreamList.Add(_info);
                     }
                     else if (mt.formatType == FormatType.MpegVideo)
                     {
@@ -214,9 +214,9 @@ namespace VisioForge.MediaFramework.MediaInfo
                                 _info.FrameRate = FrameRate;
                             }
 
-                            mypGO57dfk = _info.Duration;
-                            k4OG5Ie4wt = _info.DurationMSec;
-                            bUHGVOMDp9 = t;
+                            streamDurationString = _info.Duration;
+                            streamDurationMilliseconds = _info.DurationMSec;
+                            durationSeconds = t;
                         }
 
                         if ((mt.formatSize > 0) && (mt.formatPtr != IntPtr.Zero))
@@ -238,10 +238,10 @@ namespace VisioForge.MediaFramework.MediaInfo
 
                             if (t < 0.01)
                             {
-                                _info.Duration = mypGO57dfk;
-                                _info.DurationMSec = k4OG5Ie4wt;
-                                _info.DurationRef = k4OG5Ie4wt * 10000;
-                                t = bUHGVOMDp9;
+                                _info.Duration = streamDurationString;
+                                _info.DurationMSec = streamDurationMilliseconds;
+                                _info.DurationRef = streamDurationMilliseconds * 10000;
+                                t = durationSeconds;
                             }
 
                             if (_info.FrameRate < 0.01 && info.hdr.AvgTimePerFrame > 0)
@@ -252,7 +252,7 @@ namespace VisioForge.MediaFramework.MediaInfo
                             _info.FramesCount = (int)(t * _info.FrameRate);
                         }
 
-                        GPjGQ29nm9.Add(_info);
+                        videoStreamList.Add(_info);
                     }
                     else if (mt.formatType == FormatType.Mpeg2Video)
                     {
@@ -271,9 +271,9 @@ namespace VisioForge.MediaFramework.MediaInfo
                                 _info.FrameRate = FrameRate;
                             }
 
-                            mypGO57dfk = _info.Duration;
-                            k4OG5Ie4wt = _info.DurationMSec;
-                            bUHGVOMDp9 = t;
+                            streamDurationString = _info.Duration;
+                            streamDurationMilliseconds = _info.DurationMSec;
+                            durationSeconds = t;
                         }
 
                         if ((mt.formatSize > 0) && (mt.formatPtr != IntPtr.Zero))
@@ -313,10 +313,10 @@ namespace VisioForge.MediaFramework.MediaInfo
 
                             if (t < 0.01)
                             {
-                                _info.Duration = mypGO57dfk;
-                                _info.DurationMSec = k4OG5Ie4wt;
-                                _info.DurationRef = k4OG5Ie4wt * 10000;
-                                t = bUHGVOMDp9;
+                                _info.Duration = streamDurationString;
+                                _info.DurationMSec = streamDurationMilliseconds;
+                                _info.DurationRef = streamDurationMilliseconds * 10000;
+                                t = durationSeconds;
                             }
 
                             if (_info.FrameRate < 0.01 && info.HDR.AvgTimePerFrame > 0)
@@ -327,7 +327,7 @@ namespace VisioForge.MediaFramework.MediaInfo
                             _info.FramesCount = (int)(t * _info.FrameRate);
                         }
 
-                        GPjGQ29nm9.Add(_info);
+                        videoStreamList.Add(_info);
                     }
                 }
                 else if (mt.majorType == MediaType.Audio)
@@ -345,8 +345,8 @@ namespace VisioForge.MediaFramework.MediaInfo
                             _info.DurationMSec = (long)(t * 1000);
                             _info.DurationRef = (long)(t * 1000.0 * 10000.0);
 
-                            t5cGcuHQj6 = _info.Duration;
-                            diHGBAeh6S = _info.DurationMSec;
+                            durationString = _info.Duration;
+                            durationMilliseconds = _info.DurationMSec;
                         }
 
                         WaveFormatEx wf =
@@ -360,9 +360,9 @@ namespace VisioForge.MediaFramework.MediaInfo
                         // the last known audio duration.
                         if (t < 0.01)
                         {
-                            _info.Duration = t5cGcuHQj6;
-                            _info.DurationMSec = diHGBAeh6S;
-                            _info.DurationRef = diHGBAeh6S * 10000;
+                            _info.Duration = durationString;
+                            _info.DurationMSec = durationMilliseconds;
+                            _info.DurationRef = durationMilliseconds * 10000;
                         }
 
                         _info.SampleRate = wf.nSamplesPerSec;
@@ -374,41 +374,41 @@ namespace VisioForge.MediaFramework.MediaInfo
                         _info.Channels = (byte)wf.nChannels;
                     }
 
-                    FSBGbGIsis.Add(_info);
+                    audioStreamList.Add(_info);
                 }
-                else if (mt.majorType == chvGDkTVed)
+                else if (mt.majorType == subtitleMediaType)
                 {
                     var textInfo = new VFTextStreamInfo();
 
                     // A subtype that matches none of these leaves Codec at its default value.
-                    if (mt.subType == LqYGFgPxS4)
+                    if (mt.subType == SubtitleUtf8)
                     {
                         textInfo.Codec = "UTF8";
                     }
-                    else if (mt.subType == WmDGR1uLRU)
+                    else if (mt.subType == SubtitleSsa)
                     {
                         textInfo.Codec = "SSA";
                     }
-                    else if (mt.subType == xHeGncpiX8)
+                    else if (mt.subType == subtitleAss)
                     {
                         textInfo.Codec = "ASS";
                     }
-                    else if (mt.subType == fvYGl2KGHZ)
+                    else if (mt.subType == subtitleAss2)
                     {
                         textInfo.Codec = "ASS2";
                     }
-                    else if (mt.subType == h1uGeUANdH)
+                    else if (mt.subType == subtitleUsf)
                     {
                         textInfo.Codec = "USF";
                     }
-                    else if (mt.subType == p0yGSAdEKQ)
+                    else if (mt.subType == subtitleVobSub)
                     {
                         textInfo.Codec = "VOBSUB";
                     }
 
                     // Language and name are read only for this one format type when a block is
                     // present. Otherwise the text stream is added with only a codec.
-                    if (mt.formatType == mVqGCNPggc && mt.formatSize > 0 && mt.formatPtr != IntPtr.Zero)
+                    if (mt.formatType == subtitleInfoFormat && mt.formatSize > 0 && mt.formatPtr != IntPtr.Zero)
                     {
                         try
                         {
@@ -431,7 +431,7 @@ namespace VisioForge.MediaFramework.MediaInfo
                         }
                     }
 
-                    dkEGfhc7uY.Add(textInfo);
+                    textStreamList.Add(textInfo);
                 }
             }
             catch (Exception e)
@@ -442,31 +442,31 @@ namespace VisioForge.MediaFramework.MediaInfo
     
         // The stream lists and subtitle type ids of VFMediaInfoReader.cs under the names these
         // pieces use.
-        private System.Collections.Generic.List<VFVideoStreamInfo> GPjGQ29nm9 => _videoStreams;
+        private System.Collections.Generic.List<VFVideoStreamInfo> videoStreamList => _videoStreams;
 
-        private System.Collections.Generic.List<VFAudioStreamInfo> FSBGbGIsis => _audioStreams;
+        private System.Collections.Generic.List<VFAudioStreamInfo> audioStreamList => _audioStreams;
 
-        private System.Collections.Generic.List<VFTextStreamInfo> dkEGfhc7uY => _textStreams;
+        private System.Collections.Generic.List<VFTextStreamInfo> textStreamList => _textStreams;
 
-        private System.Guid mVqGCNPggc => _subtitleInfoFormat;
+        private System.Guid subtitleInfoFormat => _subtitleInfoFormat;
 
-        private System.Guid p0yGSAdEKQ => _subtitleVobSub;
+        private System.Guid subtitleVobSub => _subtitleVobSub;
 
-        private System.Guid h1uGeUANdH => _subtitleUsf;
+        private System.Guid subtitleUsf => _subtitleUsf;
 
-        private System.Guid fvYGl2KGHZ => _subtitleAss2;
+        private System.Guid subtitleAss2 => _subtitleAss2;
 
-        private System.Guid xHeGncpiX8 => _subtitleAss;
+        private System.Guid subtitleAss => _subtitleAss;
 
-        public System.Guid WmDGR1uLRU => _subtitleSsa;
+        public System.Guid SubtitleSsa => _subtitleSsa;
 
-        public System.Guid LqYGFgPxS4 => _subtitleUtf8;
+        public System.Guid SubtitleUtf8 => _subtitleUtf8;
 
-        private System.Guid chvGDkTVed => _subtitleMediaType;
+        private System.Guid subtitleMediaType => _subtitleMediaType;
 
-        private long diHGBAeh6S;
+        private long durationMilliseconds;
 
-        private string t5cGcuHQj6;
+        private string durationString;
 
         /// <summary>
         /// Display name of a video FOURCC; an unknown code is shown as the code itself.
@@ -521,10 +521,10 @@ namespace VisioForge.MediaFramework.MediaInfo
             }
         }
 
-        private double bUHGVOMDp9;
+        private double durationSeconds;
 
-        private long k4OG5Ie4wt;
+        private long streamDurationMilliseconds;
 
-        private string mypGO57dfk;
+        private string streamDurationString;
 }
 }

@@ -21,14 +21,14 @@ namespace VisioForge.MediaFramework.MediaInfo
             {
                 // With no entries there is no first stream to fill in, so the method leaves
                 // without touching the file.
-                if (this.GPjGQ29nm9.Count <= 0)
+                if (this.videoStreamList.Count <= 0)
                 {
                     return;
                 }
 
                 // Only a missing or non-positive bitrate is replaced. A value that is already set
                 // is kept.
-                if (this.GPjGQ29nm9[0].Bitrate <= 0)
+                if (this.videoStreamList[0].Bitrate <= 0)
                 {
                     // calculate audio+video bitrate from file size
                     FileInfo fi = new FileInfo(this.Filename);
@@ -37,7 +37,7 @@ namespace VisioForge.MediaFramework.MediaInfo
                     // File size divided by duration in seconds. For example, 10,000,000 bytes over
                     // 20,000 ms gives 500,000. The size covers every stream in the file, so the
                     // result is a combined figure stored on entry 0.
-                    this.GPjGQ29nm9[0].Bitrate = size_bytes / (this.GPjGQ29nm9[0].DurationMSec / 1000.0);
+                    this.videoStreamList[0].Bitrate = size_bytes / (this.videoStreamList[0].DurationMSec / 1000.0);
                 }
             }
             catch (Exception ex)
@@ -153,7 +153,7 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>List of audio codecs.</returns>
         public List<string> List_AudioCodecs()
         {
-            return this.T06GI3HZZx;
+            return this.AudioCodecNames;
         }
 
         /// <summary>
@@ -162,7 +162,7 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>List of DirectShow filters.</returns>
         public List<string> List_DirectShowFilters()
         {
-            return this.QZjGXk0RCL;
+            return this.DirectShowFilterNames;
         }
 
         /// <summary>
@@ -171,7 +171,7 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>List of video codecs.</returns>
         public List<string> List_VideoCodecs()
         {
-            return this.rFRGKL1P2S;
+            return this.VideoCodecNames;
         }
 
         /// <summary>
@@ -180,7 +180,7 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>List of TV tuners.</returns>
         public List<string> List_TVTuners()
         {
-            return this.D9QGwEc5IR;
+            return this.TVTunerNames;
         }
 
         /// <summary>
@@ -189,7 +189,7 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>List of video capture devices.</returns>
         public List<string> List_VideoCaptureDevices()
         {
-            return this.xnFGJw4m56;
+            return this.VideoCaptureDeviceNames;
         }
 
         /// <summary>
@@ -198,7 +198,7 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>List of audio capture devices.</returns>
         public List<string> List_AudioCaptureDevices()
         {
-            return this.shPGZaUKXf;
+            return this.AudioCaptureDeviceNames;
         }
 
         /// <summary>
@@ -207,7 +207,7 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>List of audio output devices.</returns>
         public List<string> List_AudioOutputDevices()
         {
-            return this.jitGtOKsVT;
+            return this.AudioOutputDeviceNames;
         }
     }
 }

@@ -101,7 +101,7 @@ namespace VisioForge.MediaFramework.MediaInfo
                             vinfo.Height = frameHeight;
                             vinfo.FrameRate = frameRate;
 
-                            GPjGQ29nm9.Add(vinfo);
+                            videoStreamList.Add(vinfo);
 
                             Marshal.ReleaseComObject(videoout);
                         }
@@ -223,7 +223,7 @@ namespace VisioForge.MediaFramework.MediaInfo
                             }
                         }
 
-                        GPjGQ29nm9.Add(video);
+                        videoStreamList.Add(video);
                     }
                     catch (Exception e)
                     {
@@ -247,7 +247,7 @@ namespace VisioForge.MediaFramework.MediaInfo
                         audio.SetDurationRef(stream.DurationMillis * 10000);
                         audio.SampleRate = stream.SamplingRate;
 
-                        FSBGbGIsis.Add(audio);
+                        audioStreamList.Add(audio);
                     }
                     catch (Exception e)
                     {
@@ -283,9 +283,9 @@ namespace VisioForge.MediaFramework.MediaInfo
             {
                 // All stream lists are cleared first so that an early return for an empty name, a
                 // network address or an empty image leaves no results from a previous call.
-                FSBGbGIsis.Clear();
-                dkEGfhc7uY.Clear();
-                GPjGQ29nm9.Clear();
+                audioStreamList.Clear();
+                textStreamList.Clear();
+                videoStreamList.Clear();
 
                 Audio_Streams_AllInOne = false;
 
@@ -339,7 +339,7 @@ namespace VisioForge.MediaFramework.MediaInfo
 
                             vinfo.Height = screenshot.Height;
 
-                            GPjGQ29nm9.Add(vinfo);
+                            videoStreamList.Add(vinfo);
                         }
 
                         screenshot.Dispose();
@@ -399,19 +399,19 @@ namespace VisioForge.MediaFramework.MediaInfo
             CryptoHelper.ApplyCryptoConfig(cryptoConfig, Logger, keyType, key);
         }
     
-        public System.Collections.Generic.List<string> jitGtOKsVT { get; set; } = new System.Collections.Generic.List<string>();
+        public System.Collections.Generic.List<string> AudioOutputDeviceNames { get; set; } = new System.Collections.Generic.List<string>();
 
-        public System.Collections.Generic.List<string> shPGZaUKXf { get; set; } = new System.Collections.Generic.List<string>();
+        public System.Collections.Generic.List<string> AudioCaptureDeviceNames { get; set; } = new System.Collections.Generic.List<string>();
 
-        public System.Collections.Generic.List<string> xnFGJw4m56 { get; set; } = new System.Collections.Generic.List<string>();
+        public System.Collections.Generic.List<string> VideoCaptureDeviceNames { get; set; } = new System.Collections.Generic.List<string>();
 
-        public System.Collections.Generic.List<string> D9QGwEc5IR { get; set; } = new System.Collections.Generic.List<string>();
+        public System.Collections.Generic.List<string> TVTunerNames { get; set; } = new System.Collections.Generic.List<string>();
 
-        public System.Collections.Generic.List<string> rFRGKL1P2S { get; set; } = new System.Collections.Generic.List<string>();
+        public System.Collections.Generic.List<string> VideoCodecNames { get; set; } = new System.Collections.Generic.List<string>();
 
-        public System.Collections.Generic.List<string> QZjGXk0RCL { get; set; } = new System.Collections.Generic.List<string>();
+        public System.Collections.Generic.List<string> DirectShowFilterNames { get; set; } = new System.Collections.Generic.List<string>();
 
-        public System.Collections.Generic.List<string> T06GI3HZZx { get; set; } = new System.Collections.Generic.List<string>();
+        public System.Collections.Generic.List<string> AudioCodecNames { get; set; } = new System.Collections.Generic.List<string>();
 
         /// <summary>
         /// For encrypted files only the number of audio and video outputs of the decryptor is
@@ -454,11 +454,11 @@ namespace VisioForge.MediaFramework.MediaInfo
                 {
                     if (VisioForge.MediaFramework.PinHelper.PinHaveThisType(pinList[i], MediaType.Audio))
                     {
-                        FSBGbGIsis.Add(new VFAudioStreamInfo());
+                        audioStreamList.Add(new VFAudioStreamInfo());
                     }
                     else if (VisioForge.MediaFramework.PinHelper.PinHaveThisType(pinList[i], MediaType.Video))
                     {
-                        GPjGQ29nm9.Add(new VFVideoStreamInfo());
+                        videoStreamList.Add(new VFVideoStreamInfo());
                     }
                 }
 

@@ -75,15 +75,15 @@ namespace VisioForge.MediaFramework.MediaInfo
                     {
                         // An existing first video stream gets only its duration from the graph.
                         // Its width and height are left unchanged.
-                        if (GPjGQ29nm9.Count > 0)
+                        if (videoStreamList.Count > 0)
                         {
                             // The graph reports duration in 100-nanosecond units, so dividing by
                             // 10,000 gives milliseconds; 1,234,560,000 units is 123,456 ms, and a
                             // further division by 1,000 gives 123 whole seconds for the display
                             // string.
-                            GPjGQ29nm9[0].DurationMSec = (long)(StreamDuration / 10000.0);
-                            GPjGQ29nm9[0].DurationRef = StreamDuration;
-                            GPjGQ29nm9[0].Duration = SecondsToString((int)(StreamDuration / 10000 / 1000));
+                            videoStreamList[0].DurationMSec = (long)(StreamDuration / 10000.0);
+                            videoStreamList[0].DurationRef = StreamDuration;
+                            videoStreamList[0].Duration = SecondsToString((int)(StreamDuration / 10000 / 1000));
                         }
                         else
                         {
@@ -93,7 +93,7 @@ namespace VisioForge.MediaFramework.MediaInfo
                             };
 
                             vFVideoStreamInfo.Duration = SecondsToString((int)(vFVideoStreamInfo.DurationRef / 1000 / 10000));
-                            GPjGQ29nm9.Add(vFVideoStreamInfo);
+                            videoStreamList.Add(vFVideoStreamInfo);
                         }
                     }
                 }
@@ -145,7 +145,7 @@ namespace VisioForge.MediaFramework.MediaInfo
 
                 ReadFullFileInfoEx();
 
-                if (FSBGbGIsis.Count == 0 && GPjGQ29nm9.Count == 0 &&
+                if (audioStreamList.Count == 0 && videoStreamList.Count == 0 &&
                     Filename.IndexOf("http://", StringComparison.Ordinal) == -1 &&
                     Filename.IndexOf("rtsp://", StringComparison.Ordinal) == -1)
                 {
@@ -155,9 +155,9 @@ namespace VisioForge.MediaFramework.MediaInfo
                 bool durationsFound = true;
 
                 int j;
-                for (j = 0; j < GPjGQ29nm9.Count; j++)
+                for (j = 0; j < videoStreamList.Count; j++)
                 {
-                    if (GPjGQ29nm9[j].DurationMSec == 0)
+                    if (videoStreamList[j].DurationMSec == 0)
                     {
                         durationsFound = false;
                         break;
@@ -173,27 +173,27 @@ namespace VisioForge.MediaFramework.MediaInfo
                 // and the string stays empty.
                 if (!durationsFound)
                 {
-                    for (j = 0; j < FSBGbGIsis.Count; j++)
+                    for (j = 0; j < audioStreamList.Count; j++)
                     {
-                        if (FSBGbGIsis[j].DurationMSec > duration)
+                        if (audioStreamList[j].DurationMSec > duration)
                         {
-                            duration = FSBGbGIsis[j].DurationMSec;
-                            str_duration = FSBGbGIsis[j].Duration;
+                            duration = audioStreamList[j].DurationMSec;
+                            str_duration = audioStreamList[j].Duration;
                         }
                     }
 
                     int i;
 
-                    for (i = 0; i < GPjGQ29nm9.Count; i++)
+                    for (i = 0; i < videoStreamList.Count; i++)
                     {
-                        if (GPjGQ29nm9[i].DurationMSec == 0)
+                        if (videoStreamList[i].DurationMSec == 0)
                         {
-                            GPjGQ29nm9[i].DurationMSec = duration;
-                            GPjGQ29nm9[i].DurationRef = duration * 10000;
-                            GPjGQ29nm9[i].Duration = str_duration;
+                            videoStreamList[i].DurationMSec = duration;
+                            videoStreamList[i].DurationRef = duration * 10000;
+                            videoStreamList[i].Duration = str_duration;
                             // The frame count is derived from the borrowed duration; 90,000 ms at
                             // 25 fps gives 2,250 frames.
-                            GPjGQ29nm9[i].FramesCount = (int)((duration / 1000.0) * GPjGQ29nm9[i].FrameRate);
+                            videoStreamList[i].FramesCount = (int)((duration / 1000.0) * videoStreamList[i].FrameRate);
                         }
                     }
                 }
@@ -203,12 +203,12 @@ namespace VisioForge.MediaFramework.MediaInfo
 
                 // When a local file yields nothing at all, one empty audio stream and one empty
                 // video stream are added, so callers see a count of 1 rather than 0.
-                if (FSBGbGIsis.Count == 0 && GPjGQ29nm9.Count == 0 &&
+                if (audioStreamList.Count == 0 && videoStreamList.Count == 0 &&
                     Filename.IndexOf("http://", StringComparison.Ordinal) == -1 &&
                     Filename.IndexOf("rtsp://", StringComparison.Ordinal) == -1)
                 {
-                    FSBGbGIsis.Add(new VFAudioStreamInfo());
-                    GPjGQ29nm9.Add(new VFVideoStreamInfo());
+                    audioStreamList.Add(new VFAudioStreamInfo());
+                    videoStreamList.Add(new VFVideoStreamInfo());
                 }
 
                 result = true;
@@ -234,13 +234,13 @@ namespace VisioForge.MediaFramework.MediaInfo
             {
                 // The lists are cleared first so that repeated calls do not duplicate names. An
                 // exception partway through leaves the later lists empty.
-                T06GI3HZZx.Clear();
-                rFRGKL1P2S.Clear();
-                QZjGXk0RCL.Clear();
-                shPGZaUKXf.Clear();
-                jitGtOKsVT.Clear();
-                D9QGwEc5IR.Clear();
-                xnFGJw4m56.Clear();
+                AudioCodecNames.Clear();
+                VideoCodecNames.Clear();
+                DirectShowFilterNames.Clear();
+                AudioCaptureDeviceNames.Clear();
+                AudioOutputDeviceNames.Clear();
+                TVTunerNames.Clear();
+                VideoCaptureDeviceNames.Clear();
 
                 // audio compressors
 
@@ -249,12 +249,12 @@ namespace VisioForge.MediaFramework.MediaInfo
                 for (var i = 0; i < captureDevices.Length; i++)
                 {
                     DsDevice device = captureDevices[i];
-                    T06GI3HZZx.Add(device.FriendlyName);
+                    AudioCodecNames.Add(device.FriendlyName);
                 }
 
                 // Each list is sorted by friendly name, so its order does not follow enumeration
                 // order.
-                T06GI3HZZx.Sort();
+                AudioCodecNames.Sort();
 
                 // video compressors
 
@@ -263,10 +263,10 @@ namespace VisioForge.MediaFramework.MediaInfo
                 for (var i = 0; i < captureDevices.Length; i++)
                 {
                     DsDevice device = captureDevices[i];
-                    rFRGKL1P2S.Add(device.FriendlyName);
+                    VideoCodecNames.Add(device.FriendlyName);
                 }
 
-                rFRGKL1P2S.Sort();
+                VideoCodecNames.Sort();
 
                 // legacy filters
 
@@ -275,10 +275,10 @@ namespace VisioForge.MediaFramework.MediaInfo
                 for (var i = 0; i < captureDevices.Length; i++)
                 {
                     DsDevice device = captureDevices[i];
-                    QZjGXk0RCL.Add(device.FriendlyName);
+                    DirectShowFilterNames.Add(device.FriendlyName);
                 }
 
-                QZjGXk0RCL.Sort();
+                DirectShowFilterNames.Sort();
 
                 // audio inputs
 
@@ -287,10 +287,10 @@ namespace VisioForge.MediaFramework.MediaInfo
                 for (var i = 0; i < captureDevices.Length; i++)
                 {
                     DsDevice device = captureDevices[i];
-                    shPGZaUKXf.Add(device.FriendlyName);
+                    AudioCaptureDeviceNames.Add(device.FriendlyName);
                 }
 
-                shPGZaUKXf.Sort();
+                AudioCaptureDeviceNames.Sort();
 
                 // audio renderers
 
@@ -299,10 +299,10 @@ namespace VisioForge.MediaFramework.MediaInfo
                 for (var i = 0; i < captureDevices.Length; i++)
                 {
                     DsDevice device = captureDevices[i];
-                    jitGtOKsVT.Add(device.FriendlyName);
+                    AudioOutputDeviceNames.Add(device.FriendlyName);
                 }
 
-                jitGtOKsVT.Sort();
+                AudioOutputDeviceNames.Sort();
 
                 // video inputs
 
@@ -311,10 +311,10 @@ namespace VisioForge.MediaFramework.MediaInfo
                 for (var i = 0; i < captureDevices.Length; i++)
                 {
                     DsDevice device = captureDevices[i];
-                    xnFGJw4m56.Add(device.FriendlyName);
+                    VideoCaptureDeviceNames.Add(device.FriendlyName);
                 }
 
-                xnFGJw4m56.Sort();
+                VideoCaptureDeviceNames.Sort();
             }
             catch (Exception ee)
             {
@@ -365,7 +365,7 @@ namespace VisioForge.MediaFramework.MediaInfo
         public int Text_Streams_Count()
         {
             // The Text_ accessors do no bounds check, so an index out of range throws.
-            return dkEGfhc7uY.Count;
+            return textStreamList.Count;
         }
 
         /// <summary>
@@ -375,7 +375,7 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>Text stream codec.</returns>
         public string Text_Codec(int streamIndex)
         {
-            return dkEGfhc7uY[streamIndex].Codec;
+            return textStreamList[streamIndex].Codec;
         }
 
         /// <summary>
@@ -385,7 +385,7 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>Text stream language.</returns>
         public string Text_Language(int streamIndex)
         {
-            return dkEGfhc7uY[streamIndex].Language;
+            return textStreamList[streamIndex].Language;
         }
 
         /// <summary>
@@ -395,7 +395,7 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>Text stream name.</returns>
         public string Text_Name(int streamIndex)
         {
-            return dkEGfhc7uY[streamIndex].Name;
+            return textStreamList[streamIndex].Name;
         }
 
         /// <summary>
@@ -404,7 +404,7 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>Streams count.</returns>
         public int Video_Streams_Count()
         {
-            return GPjGQ29nm9.Count;
+            return videoStreamList.Count;
         }
 
         /// <summary>
@@ -415,9 +415,9 @@ namespace VisioForge.MediaFramework.MediaInfo
         public VFVideoStreamInfo Video_Stream(int streamIndex)
         {
             // Only the upper bound is checked. A negative index throws instead of returning null.
-            if (streamIndex < GPjGQ29nm9.Count)
+            if (streamIndex < videoStreamList.Count)
             {
-                return GPjGQ29nm9[streamIndex];
+                return videoStreamList[streamIndex];
             }
 
             return null;
@@ -432,9 +432,9 @@ namespace VisioForge.MediaFramework.MediaInfo
         {
             // The Video_ accessors below return 0 or an empty string for an index past the end,
             // and throw for a negative index.
-            if (streamIndex < GPjGQ29nm9.Count)
+            if (streamIndex < videoStreamList.Count)
             {
-                return GPjGQ29nm9[streamIndex].AspectH;
+                return videoStreamList[streamIndex].AspectH;
             }
             return 0;
         }
@@ -446,9 +446,9 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>Video aspect ratio.</returns>
         public double Video_AspectRatio(int streamIndex)
         {
-            if (streamIndex < GPjGQ29nm9.Count)
+            if (streamIndex < videoStreamList.Count)
             {
-                return GPjGQ29nm9[streamIndex].AspectRatio;
+                return videoStreamList[streamIndex].AspectRatio;
             }
             return 0;
         }
@@ -462,7 +462,7 @@ namespace VisioForge.MediaFramework.MediaInfo
         {
             if (streamIndex < Video_Streams_Count())
             {
-                return GPjGQ29nm9[streamIndex].AspectRatioStr;
+                return videoStreamList[streamIndex].AspectRatioStr;
             }
 
             return string.Empty;
@@ -475,9 +475,9 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>Aspect W value.</returns>
         public float Video_AspectW(int streamIndex)
         {
-            if (streamIndex < GPjGQ29nm9.Count)
+            if (streamIndex < videoStreamList.Count)
             {
-                return GPjGQ29nm9[streamIndex].AspectW;
+                return videoStreamList[streamIndex].AspectW;
             }
 
             return 0;
@@ -490,9 +490,9 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>Bitrate.</returns>
         public double Video_Bitrate(int streamIndex)
         {
-            if (streamIndex < GPjGQ29nm9.Count)
+            if (streamIndex < videoStreamList.Count)
             {
-                return GPjGQ29nm9[streamIndex].Bitrate;
+                return videoStreamList[streamIndex].Bitrate;
             }
             return 0;
         }
@@ -504,9 +504,9 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>Codec.</returns>
         public string Video_Codec(int streamIndex)
         {
-            if (streamIndex < GPjGQ29nm9.Count)
+            if (streamIndex < videoStreamList.Count)
             {
-                return GPjGQ29nm9[streamIndex].Codec;
+                return videoStreamList[streamIndex].Codec;
             }
 
             return string.Empty;
@@ -519,9 +519,9 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>Duration (in the string format).</returns>
         public string Video_Duration(int streamIndex)
         {
-            if (streamIndex < GPjGQ29nm9.Count)
+            if (streamIndex < videoStreamList.Count)
             {
-                return GPjGQ29nm9[streamIndex].Duration;
+                return videoStreamList[streamIndex].Duration;
             }
 
             return string.Empty;
@@ -534,9 +534,9 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>Duration (in 100-nanosecond units).</returns>
         public long Video_DurationRef(int streamIndex)
         {
-            if (streamIndex < GPjGQ29nm9.Count)
+            if (streamIndex < videoStreamList.Count)
             {
-                return GPjGQ29nm9[streamIndex].DurationRef;
+                return videoStreamList[streamIndex].DurationRef;
             }
 
             return 0;
@@ -561,9 +561,9 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>Duration (in milliseconds).</returns>
         public long Video_DurationMSec(int streamIndex)
         {
-            if (streamIndex < GPjGQ29nm9.Count)
+            if (streamIndex < videoStreamList.Count)
             {
-                return GPjGQ29nm9[streamIndex].DurationMSec;
+                return videoStreamList[streamIndex].DurationMSec;
             }
 
             return 0;
@@ -576,9 +576,9 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>FourCC string.</returns>
         public string Video_FourCC(int streamIndex)
         {
-            if (streamIndex < GPjGQ29nm9.Count)
+            if (streamIndex < videoStreamList.Count)
             {
-                return GPjGQ29nm9[streamIndex].FourCC;
+                return videoStreamList[streamIndex].FourCC;
             }
 
             return string.Empty;
@@ -591,9 +591,9 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>Frame rate.</returns>
         public double Video_FrameRate(int streamIndex)
         {
-            if (streamIndex < GPjGQ29nm9.Count)
+            if (streamIndex < videoStreamList.Count)
             {
-                return GPjGQ29nm9[streamIndex].FrameRate;
+                return videoStreamList[streamIndex].FrameRate;
             }
 
             return 0;
@@ -606,9 +606,9 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>Frames count.</returns>
         public int Video_FramesCount(int streamIndex)
         {
-            if (streamIndex < GPjGQ29nm9.Count)
+            if (streamIndex < videoStreamList.Count)
             {
-                return GPjGQ29nm9[streamIndex].FramesCount;
+                return videoStreamList[streamIndex].FramesCount;
             }
             return 0;
         }
@@ -620,9 +620,9 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>Height.</returns>
         public int Video_Height(int streamIndex)
         {
-            if (streamIndex < GPjGQ29nm9.Count)
+            if (streamIndex < videoStreamList.Count)
             {
-                return GPjGQ29nm9[streamIndex].Height;
+                return videoStreamList[streamIndex].Height;
             }
 
             return 0;
@@ -635,9 +635,9 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>MPEG audio tag.</returns>
         public string Video_MPEGAudioTag(int streamIndex)
         {
-            if (streamIndex < GPjGQ29nm9.Count)
+            if (streamIndex < videoStreamList.Count)
             {
-                return GPjGQ29nm9[streamIndex].MpegAudioTag;
+                return videoStreamList[streamIndex].MpegAudioTag;
             }
 
             return string.Empty;
@@ -650,9 +650,9 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// <returns>Width.</returns>
         public int Video_Width(int streamIndex)
         {
-            if (streamIndex < GPjGQ29nm9.Count)
+            if (streamIndex < videoStreamList.Count)
             {
-                return GPjGQ29nm9[streamIndex].Width;
+                return videoStreamList[streamIndex].Width;
             }
 
             return 0;
@@ -676,15 +676,15 @@ namespace VisioForge.MediaFramework.MediaInfo
 
             // A missing or non-positive aspect component means the stored frame size is returned
             // unchanged.
-            if (GPjGQ29nm9[streamIndex].AspectH <= 0 || GPjGQ29nm9[streamIndex].AspectW <= 0)
+            if (videoStreamList[streamIndex].AspectH <= 0 || videoStreamList[streamIndex].AspectW <= 0)
             {
-                return new Size(GPjGQ29nm9[streamIndex].Width, GPjGQ29nm9[streamIndex].Height);
+                return new Size(videoStreamList[streamIndex].Width, videoStreamList[streamIndex].Height);
             }
 
-            int Width = GPjGQ29nm9[streamIndex].Width;
-            int Height = GPjGQ29nm9[streamIndex].Height;
-            float AspectW = GPjGQ29nm9[streamIndex].AspectW;
-            float AspectH = GPjGQ29nm9[streamIndex].AspectH;
+            int Width = videoStreamList[streamIndex].Width;
+            int Height = videoStreamList[streamIndex].Height;
+            float AspectW = videoStreamList[streamIndex].AspectW;
+            float AspectH = videoStreamList[streamIndex].AspectH;
 
             var size = Calc.GetAspectResolution(Width,
                 Height,
