@@ -16,13 +16,13 @@ namespace VisioForge.MediaFramework.Classes
         {
             // Each cast yields null when the video filter is absent or lacks that interface, so
             // only the matching settings block runs.
-            IH264Encoder iH264Encoder = mAPFZo1kCHw?.Filter as IH264Encoder;
+            IH264Encoder iH264Encoder = h264EncoderFilter?.Filter as IH264Encoder;
             if (iH264Encoder != null)
             {
                 ApplyH264LegacySettings(iH264Encoder);
             }
 
-            IIntelConfigureVideoEncoder intelConfigureVideoEncoderV = mAPFZo1kCHw?.Filter as IIntelConfigureVideoEncoder;
+            IIntelConfigureVideoEncoder intelConfigureVideoEncoderV = h264EncoderFilter?.Filter as IIntelConfigureVideoEncoder;
             // The Intel V10 and NVEnc paths run only without encryption, and the Intel V9 path
             // only with it. So encryption decides which Intel configuration interface is used.
             if (intelConfigureVideoEncoderV != null && !Encryption_Enabled)
@@ -30,13 +30,13 @@ namespace VisioForge.MediaFramework.Classes
                 ApplyH264SettingsV10(intelConfigureVideoEncoderV);
             }
 
-            INVEncConfig nVEncConfig = mAPFZo1kCHw?.Filter as INVEncConfig;
+            INVEncConfig nVEncConfig = h264EncoderFilter?.Filter as INVEncConfig;
             if (nVEncConfig != null && !Encryption_Enabled)
             {
                 ApplyH264SettingsNVEnc(nVEncConfig);
             }
 
-            IIntelConfigureVideoEncoderV9 intelConfigureVideoEncoderV2 = mAPFZo1kCHw?.Filter as IIntelConfigureVideoEncoderV9;
+            IIntelConfigureVideoEncoderV9 intelConfigureVideoEncoderV2 = h264EncoderFilter?.Filter as IIntelConfigureVideoEncoderV9;
             if (intelConfigureVideoEncoderV2 != null && Encryption_Enabled)
             {
                 ApplyH264SettingsV9(intelConfigureVideoEncoderV2);
@@ -53,27 +53,27 @@ namespace VisioForge.MediaFramework.Classes
                 // null-conditional call.
                 if (Audio_Use_LAME)
                 {
-                    DOjFZMarO0n?.Apply();
-                    HWNFZ645IlE?.Apply();
-                    CkdFZA262eI?.Apply();
-                    r3xFZ9GYJwB?.Apply();
-                    mqkFZGo1oY0?.Apply();
-                    kQ8FZayXSIg?.Apply();
-                    Vu8FZ2Bbnhn?.Apply();
-                    TbUFZrBQaUP?.Apply();
+                    lameFilter1?.Apply();
+                    lameFilter2?.Apply();
+                    lameFilter3?.Apply();
+                    lameFilter4?.Apply();
+                    lameFilter5?.Apply();
+                    lameFilter6?.Apply();
+                    lameFilter7?.Apply();
+                    lameFilter8?.Apply();
                 }
                 else
                 {
                     DSBaseFilter[] aacFilters =
                     {
-                        HhEFZ8B6NB8,
-                        KZGFZpq4Z75,
-                        Jq8FZkCqx3M,
-                        pQFFZdbXyM8,
-                        aQCFZxWMDNV,
-                        NA8FZE309Es,
-                        y4NFZ3pO44d,
-                        amuFZijjupq
+                        aacFilter1,
+                        aacFilter2,
+                        aacFilter3,
+                        aacFilter4,
+                        aacFilter5,
+                        aacFilter6,
+                        aacFilter7,
+                        aacFilter8
                     };
 
                     // Every candidate filter is offered to both AAC interfaces. Each overload
@@ -128,9 +128,9 @@ namespace VisioForge.MediaFramework.Classes
 
                 // The VBR quality is sent only when positive. The value is truncated to short
                 // before widening, so 70000 becomes 4464.
-                if (pKWFZcj3fkf > 0)
+                if (aacVbrQuality > 0)
                 {
-                    intf.SetVbrQuality((uint)(short)pKWFZcj3fkf);
+                    intf.SetVbrQuality((uint)(short)aacVbrQuality);
                 }
             }
         }
@@ -164,7 +164,7 @@ namespace VisioForge.MediaFramework.Classes
         public void BridgeStart()
         {
             // A nonzero HRESULT, including S_FALSE, is only logged. No exception is raised.
-            int num = z1OFtFsYpwi.Run();
+            int num = bridgeGraphControl.Run();
             if (num != 0)
             {
                 Logger?.Error("Unable to run bridge graph. HRESULT=" + num);
@@ -176,7 +176,7 @@ namespace VisioForge.MediaFramework.Classes
         /// </summary>
         public void BridgeStop()
         {
-            int num = z1OFtFsYpwi.Stop();
+            int num = bridgeGraphControl.Stop();
             if (num != 0)
             {
                 Logger?.Error("dsSeparateCaptureMediaControl: unable to stop. hr=0x" + num.ToString("x8"));

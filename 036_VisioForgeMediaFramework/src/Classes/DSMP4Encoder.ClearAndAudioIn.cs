@@ -26,15 +26,15 @@ namespace VisioForge.MediaFramework.Classes
             // Dispose, then set the field to null. Nulling the field makes a second call to this
             // method skip that component, so Clear can run more than once. A component that was
             // never created is skipped without error.
-            if (this.naDG8eCaLDd != null)
+            if (this.fileWriterFilter != null)
             {
-                this.naDG8eCaLDd.Clear(dllCache);
-                this.naDG8eCaLDd.Dispose();
+                this.fileWriterFilter.Clear(dllCache);
+                this.fileWriterFilter.Dispose();
 
-                this.naDG8eCaLDd = null;
+                this.fileWriterFilter = null;
             }
 
-            // The muxer is released second, after naDG8eCaLDd and before every per-stream encoder
+            // The muxer is released second, after fileWriterFilter and before every per-stream encoder
             // field that follows. Keep this order if entries are added or moved.
             if (this.dsMuxer != null)
             {
@@ -44,308 +44,308 @@ namespace VisioForge.MediaFramework.Classes
                 this.dsMuxer = null;
             }
 
-            if (this.nC1G8pfiucg != null)
+            if (this.videoEncoderFilter != null)
             {
-                this.nC1G8pfiucg.Clear(dllCache);
-                this.nC1G8pfiucg.Dispose();
+                this.videoEncoderFilter.Clear(dllCache);
+                this.videoEncoderFilter.Dispose();
 
-                this.nC1G8pfiucg = null;
+                this.videoEncoderFilter = null;
             }
 
-            if (this.nwcG83GDtTn != null)
+            if (this.videoEncoderFilter0 != null)
             {
-                this.nwcG83GDtTn.Clear(dllCache);
-                this.nwcG83GDtTn.Dispose();
+                this.videoEncoderFilter0.Clear(dllCache);
+                this.videoEncoderFilter0.Dispose();
 
-                this.nwcG83GDtTn = null;
+                this.videoEncoderFilter0 = null;
             }
 
-            if (this.lj5G8lpYg7w != null)
+            if (this.videoEncoderFilter1 != null)
             {
-                this.lj5G8lpYg7w.Clear(dllCache);
-                this.lj5G8lpYg7w.Dispose();
+                this.videoEncoderFilter1.Clear(dllCache);
+                this.videoEncoderFilter1.Dispose();
 
-                this.lj5G8lpYg7w = null;
+                this.videoEncoderFilter1 = null;
             }
 
-            if (this.w6jG8vZnL54 != null)
+            if (this.videoEncoderFilter2 != null)
             {
-                this.w6jG8vZnL54.Clear(dllCache);
-                this.w6jG8vZnL54.Dispose();
+                this.videoEncoderFilter2.Clear(dllCache);
+                this.videoEncoderFilter2.Dispose();
 
-                this.w6jG8vZnL54 = null;
+                this.videoEncoderFilter2 = null;
             }
 
-            if (this.A06G86g9HOk != null)
+            if (this.videoEncoderFilter3 != null)
             {
-                this.A06G86g9HOk.Clear(dllCache);
-                this.A06G86g9HOk.Dispose();
+                this.videoEncoderFilter3.Clear(dllCache);
+                this.videoEncoderFilter3.Dispose();
 
-                this.A06G86g9HOk = null;
+                this.videoEncoderFilter3 = null;
             }
 
-            if (this.VijG8XZZSP2 != null)
+            if (this.videoEncoderFilter4 != null)
             {
-                this.VijG8XZZSP2.Clear(dllCache);
-                this.VijG8XZZSP2.Dispose();
+                this.videoEncoderFilter4.Clear(dllCache);
+                this.videoEncoderFilter4.Dispose();
 
-                this.VijG8XZZSP2 = null;
+                this.videoEncoderFilter4 = null;
             }
 
-            if (this.T2UG8zPUQaf != null)
+            if (this.videoEncoderFilter5 != null)
             {
-                this.T2UG8zPUQaf.Clear(dllCache);
-                this.T2UG8zPUQaf.Dispose();
+                this.videoEncoderFilter5.Clear(dllCache);
+                this.videoEncoderFilter5.Dispose();
 
-                this.T2UG8zPUQaf = null;
+                this.videoEncoderFilter5 = null;
             }
 
-            if (this.N35GVCRdQEM != null)
+            if (this.videoEncoderFilter6 != null)
             {
-                this.N35GVCRdQEM.Clear(dllCache);
-                this.N35GVCRdQEM.Dispose();
+                this.videoEncoderFilter6.Clear(dllCache);
+                this.videoEncoderFilter6.Dispose();
 
-                this.N35GVCRdQEM = null;
+                this.videoEncoderFilter6 = null;
             }
 
-            if (this.WvHG8boYGYp != null)
+            if (this.aacEncoderFilter1 != null)
             {
-                this.WvHG8boYGYp.Clear(dllCache);
-                this.WvHG8boYGYp.Dispose();
+                this.aacEncoderFilter1.Clear(dllCache);
+                this.aacEncoderFilter1.Dispose();
 
-                this.WvHG8boYGYp = null;
+                this.aacEncoderFilter1 = null;
             }
 
-            if (this.lyuG8jsv51I != null)
+            if (this.aacEncoderFilter2 != null)
             {
-                this.lyuG8jsv51I.Clear(dllCache);
-                this.lyuG8jsv51I.Dispose();
+                this.aacEncoderFilter2.Clear(dllCache);
+                this.aacEncoderFilter2.Dispose();
 
-                this.lyuG8jsv51I = null;
+                this.aacEncoderFilter2 = null;
             }
 
-            if (this.YBlG82ASXHB != null)
+            if (this.aacEncoderFilter3 != null)
             {
-                this.YBlG82ASXHB.Clear(dllCache);
-                this.YBlG82ASXHB.Dispose();
+                this.aacEncoderFilter3.Clear(dllCache);
+                this.aacEncoderFilter3.Dispose();
 
-                this.YBlG82ASXHB = null;
+                this.aacEncoderFilter3 = null;
             }
 
-            if (this.QiRG8yywObM != null)
+            if (this.aacEncoderFilter4 != null)
             {
-                this.QiRG8yywObM.Clear(dllCache);
-                this.QiRG8yywObM.Dispose();
+                this.aacEncoderFilter4.Clear(dllCache);
+                this.aacEncoderFilter4.Dispose();
 
-                this.QiRG8yywObM = null;
+                this.aacEncoderFilter4 = null;
             }
 
-            if (this.GgcG8rUBe0T != null)
+            if (this.aacEncoderFilter5 != null)
             {
-                this.GgcG8rUBe0T.Clear(dllCache);
-                this.GgcG8rUBe0T.Dispose();
+                this.aacEncoderFilter5.Clear(dllCache);
+                this.aacEncoderFilter5.Dispose();
 
-                this.GgcG8rUBe0T = null;
+                this.aacEncoderFilter5 = null;
             }
 
-            if (this.SICG87ALxrv != null)
+            if (this.aacEncoderFilter6 != null)
             {
-                this.SICG87ALxrv.Clear(dllCache);
-                this.SICG87ALxrv.Dispose();
+                this.aacEncoderFilter6.Clear(dllCache);
+                this.aacEncoderFilter6.Dispose();
 
-                this.SICG87ALxrv = null;
+                this.aacEncoderFilter6 = null;
             }
 
-            if (this.UF0G8Nfsbrk != null)
+            if (this.aacEncoderFilter7 != null)
             {
-                this.UF0G8Nfsbrk.Clear(dllCache);
-                this.UF0G8Nfsbrk.Dispose();
+                this.aacEncoderFilter7.Clear(dllCache);
+                this.aacEncoderFilter7.Dispose();
 
-                this.UF0G8Nfsbrk = null;
+                this.aacEncoderFilter7 = null;
             }
 
-            if (this.Vc1G80KFvDs != null)
+            if (this.aacEncoderFilter8 != null)
             {
-                this.Vc1G80KFvDs.Clear(dllCache);
-                this.Vc1G80KFvDs.Dispose();
+                this.aacEncoderFilter8.Clear(dllCache);
+                this.aacEncoderFilter8.Dispose();
 
-                this.Vc1G80KFvDs = null;
+                this.aacEncoderFilter8 = null;
             }
 
-            if (this.muYGVnFNv6q != null)
+            if (this.rgb2yuvFilter != null)
             {
-                this.muYGVnFNv6q.Clear(dllCache);
-                this.muYGVnFNv6q.Dispose();
+                this.rgb2yuvFilter.Clear(dllCache);
+                this.rgb2yuvFilter.Dispose();
 
-                this.muYGVnFNv6q = null;
+                this.rgb2yuvFilter = null;
             }
 
-            if (this.V7sGVP6yj6v != null)
+            if (this.rgb2yuvFilter0 != null)
             {
-                this.V7sGVP6yj6v.Clear(dllCache);
-                this.V7sGVP6yj6v.Dispose();
+                this.rgb2yuvFilter0.Clear(dllCache);
+                this.rgb2yuvFilter0.Dispose();
 
-                this.V7sGVP6yj6v = null;
+                this.rgb2yuvFilter0 = null;
             }
 
-            if (this.tP4GVgXsgAf != null)
+            if (this.rgb2yuvFilter1 != null)
             {
-                this.tP4GVgXsgAf.Clear(dllCache);
-                this.tP4GVgXsgAf.Dispose();
+                this.rgb2yuvFilter1.Clear(dllCache);
+                this.rgb2yuvFilter1.Dispose();
 
-                this.tP4GVgXsgAf = null;
+                this.rgb2yuvFilter1 = null;
             }
 
-            if (this.CHqGVfxom5v != null)
+            if (this.rgb2yuvFilter2 != null)
             {
-                this.CHqGVfxom5v.Clear(dllCache);
-                this.CHqGVfxom5v.Dispose();
+                this.rgb2yuvFilter2.Clear(dllCache);
+                this.rgb2yuvFilter2.Dispose();
 
-                this.CHqGVfxom5v = null;
+                this.rgb2yuvFilter2 = null;
             }
 
-            if (this.picGVD4VUfE != null)
+            if (this.rgb2yuvFilter3 != null)
             {
-                this.picGVD4VUfE.Clear(dllCache);
-                this.picGVD4VUfE.Dispose();
+                this.rgb2yuvFilter3.Clear(dllCache);
+                this.rgb2yuvFilter3.Dispose();
 
-                this.picGVD4VUfE = null;
+                this.rgb2yuvFilter3 = null;
             }
 
-            if (this.E5UGVsmgJbi != null)
+            if (this.rgb2yuvFilter4 != null)
             {
-                this.E5UGVsmgJbi.Clear(dllCache);
-                this.E5UGVsmgJbi.Dispose();
+                this.rgb2yuvFilter4.Clear(dllCache);
+                this.rgb2yuvFilter4.Dispose();
 
-                this.E5UGVsmgJbi = null;
+                this.rgb2yuvFilter4 = null;
             }
 
-            if (this.yaTGVMgIC1Z != null)
+            if (this.rgb2yuvFilter5 != null)
             {
-                this.yaTGVMgIC1Z.Clear(dllCache);
-                this.yaTGVMgIC1Z.Dispose();
+                this.rgb2yuvFilter5.Clear(dllCache);
+                this.rgb2yuvFilter5.Dispose();
 
-                this.yaTGVMgIC1Z = null;
+                this.rgb2yuvFilter5 = null;
             }
 
-            if (this.QvbGVc1hHL4 != null)
+            if (this.rgb2yuvFilter6 != null)
             {
-                this.QvbGVc1hHL4.Clear(dllCache);
-                this.QvbGVc1hHL4.Dispose();
+                this.rgb2yuvFilter6.Clear(dllCache);
+                this.rgb2yuvFilter6.Dispose();
 
-                this.QvbGVc1hHL4 = null;
+                this.rgb2yuvFilter6 = null;
             }
 
-            if (this.HynGVw1ZoZR != null)
+            if (this.lameEncoderFilter1 != null)
             {
-                this.HynGVw1ZoZR.Clear(dllCache);
-                this.HynGVw1ZoZR.Dispose();
+                this.lameEncoderFilter1.Clear(dllCache);
+                this.lameEncoderFilter1.Dispose();
 
-                this.HynGVw1ZoZR = null;
+                this.lameEncoderFilter1 = null;
             }
 
-            if (this.SSgGVE8o3jc != null)
+            if (this.lameEncoderFilter2 != null)
             {
-                this.SSgGVE8o3jc.Clear(dllCache);
-                this.SSgGVE8o3jc.Dispose();
+                this.lameEncoderFilter2.Clear(dllCache);
+                this.lameEncoderFilter2.Dispose();
 
-                this.SSgGVE8o3jc = null;
+                this.lameEncoderFilter2 = null;
             }
 
-            if (this.CRdGVKPpiAj != null)
+            if (this.lameEncoderFilter3 != null)
             {
-                this.CRdGVKPpiAj.Clear(dllCache);
-                this.CRdGVKPpiAj.Dispose();
+                this.lameEncoderFilter3.Clear(dllCache);
+                this.lameEncoderFilter3.Dispose();
 
-                this.CRdGVKPpiAj = null;
+                this.lameEncoderFilter3 = null;
             }
 
-            if (this.aIwGVHxtkkW != null)
+            if (this.lameEncoderFilter4 != null)
             {
-                this.aIwGVHxtkkW.Clear(dllCache);
-                this.aIwGVHxtkkW.Dispose();
+                this.lameEncoderFilter4.Clear(dllCache);
+                this.lameEncoderFilter4.Dispose();
 
-                this.aIwGVHxtkkW = null;
+                this.lameEncoderFilter4 = null;
             }
 
-            if (this.eueGVZTJXcP != null)
+            if (this.lameEncoderFilter5 != null)
             {
-                this.eueGVZTJXcP.Clear(dllCache);
-                this.eueGVZTJXcP.Dispose();
+                this.lameEncoderFilter5.Clear(dllCache);
+                this.lameEncoderFilter5.Dispose();
 
-                this.eueGVZTJXcP = null;
+                this.lameEncoderFilter5 = null;
             }
 
-            if (this.EU2GV8S5bhA != null)
+            if (this.lameEncoderFilter6 != null)
             {
-                this.EU2GV8S5bhA.Clear(dllCache);
-                this.EU2GV8S5bhA.Dispose();
+                this.lameEncoderFilter6.Clear(dllCache);
+                this.lameEncoderFilter6.Dispose();
 
-                this.EU2GV8S5bhA = null;
+                this.lameEncoderFilter6 = null;
             }
 
-            if (this.TraGVVUkj9V != null)
+            if (this.lameEncoderFilter7 != null)
             {
-                this.TraGVVUkj9V.Clear(dllCache);
-                this.TraGVVUkj9V.Dispose();
+                this.lameEncoderFilter7.Clear(dllCache);
+                this.lameEncoderFilter7.Dispose();
 
-                this.TraGVVUkj9V = null;
+                this.lameEncoderFilter7 = null;
             }
 
-            if (this.PZcGVJR8e9Y != null)
+            if (this.lameEncoderFilter8 != null)
             {
-                this.PZcGVJR8e9Y.Clear(dllCache);
-                this.PZcGVJR8e9Y.Dispose();
+                this.lameEncoderFilter8.Clear(dllCache);
+                this.lameEncoderFilter8.Dispose();
 
-                this.PZcGVJR8e9Y = null;
+                this.lameEncoderFilter8 = null;
             }
 
-            if (this.vU1GVG99YWJ != null)
+            if (this.resizeFilter != null)
             {
-                this.vU1GVG99YWJ.Clear(dllCache);
-                this.vU1GVG99YWJ.Dispose();
+                this.resizeFilter.Clear(dllCache);
+                this.resizeFilter.Dispose();
 
-                this.vU1GVG99YWJ = null;
+                this.resizeFilter = null;
             }
 
-            if (this.fGsGVSwlFkN != null)
+            if (this.resizeCropFilter != null)
             {
-                this.fGsGVSwlFkN.Clear(dllCache);
-                this.fGsGVSwlFkN.Dispose();
+                this.resizeCropFilter.Clear(dllCache);
+                this.resizeCropFilter.Dispose();
 
-                this.fGsGVSwlFkN = null;
+                this.resizeCropFilter = null;
             }
 
-            if (this.Be0GV5gfA7c != null)
+            if (this.bridgeAudioSink != null)
             {
-                this.Be0GV5gfA7c.Clear(dllCache);
-                this.Be0GV5gfA7c.Dispose();
+                this.bridgeAudioSink.Clear(dllCache);
+                this.bridgeAudioSink.Dispose();
 
-                this.Be0GV5gfA7c = null;
+                this.bridgeAudioSink = null;
             }
 
-            if (this.c8lGVxEIPB1 != null)
+            if (this.bridgeAudioSource != null)
             {
-                this.c8lGVxEIPB1.Clear(dllCache);
-                this.c8lGVxEIPB1.Dispose();
+                this.bridgeAudioSource.Clear(dllCache);
+                this.bridgeAudioSource.Dispose();
 
-                this.c8lGVxEIPB1 = null;
+                this.bridgeAudioSource = null;
             }
 
-            if (this.IuoGVdUv3mJ != null)
+            if (this.bridgeVideoSource != null)
             {
-                this.IuoGVdUv3mJ.Clear(dllCache);
-                this.IuoGVdUv3mJ.Dispose();
+                this.bridgeVideoSource.Clear(dllCache);
+                this.bridgeVideoSource.Dispose();
 
-                this.IuoGVdUv3mJ = null;
+                this.bridgeVideoSource = null;
             }
 
-            if (this.bHTGV1q17jr != null)
+            if (this.bridgeVideoSink != null)
             {
-                this.bHTGV1q17jr.Clear(dllCache);
-                this.bHTGV1q17jr.Dispose();
+                this.bridgeVideoSink.Clear(dllCache);
+                this.bridgeVideoSink.Dispose();
 
-                this.bHTGV1q17jr = null;
+                this.bridgeVideoSink = null;
             }
 
             // This flag is set only after every component has been released and nulled. The object
@@ -385,14 +385,14 @@ namespace VisioForge.MediaFramework.Classes
             PinHelper.GetPinAudioInfo(outputPin, out pinAudioInfo);
             if (pinAudioInfo != null)
             {
-                this.fXUG8mWrolm = pinAudioInfo.nChannels;
+                this.lastAudioChannels = pinAudioInfo.nChannels;
             }
 
             // The LAME path returns here. So the sample-rate warning below applies only to the AAC
             // encoder, and LAME input at any rate is connected without a log entry.
             if (this.Audio_Use_LAME)
             {
-                return this.HynGVw1ZoZR.ConnectIn(filterGraphSource, outputPin);
+                return this.lameEncoderFilter1.ConnectIn(filterGraphSource, outputPin);
             }
 
             // Rates above 48000 are only logged, not rejected. For example, a 96000 Hz pin still
@@ -408,7 +408,7 @@ namespace VisioForge.MediaFramework.Classes
             // This is the same encoder that ConnectAudioInX uses for index 0 when LAME is off. A
             // single-stream connection and stream 0 of a multi-stream connection therefore share
             // one encoder.
-            return this.WvHG8boYGYp.ConnectIn(filterGraphSource, outputPin, false, false, null);
+            return this.aacEncoderFilter1.ConnectIn(filterGraphSource, outputPin, false, false, null);
         }
 
         /// <summary>
@@ -458,7 +458,7 @@ namespace VisioForge.MediaFramework.Classes
             // the count from the last pin that reports a format is kept.
             if (wf != null)
             {
-                this.fXUG8mWrolm = wf.nChannels;
+                this.lastAudioChannels = wf.nChannels;
             }
 
             if (this.Audio_Use_LAME)
@@ -469,35 +469,35 @@ namespace VisioForge.MediaFramework.Classes
                 switch (index)
                 {
                     case 0:
-                        encoder = this.HynGVw1ZoZR;
+                        encoder = this.lameEncoderFilter1;
                         break;
 
                     case 1:
-                        encoder = this.SSgGVE8o3jc;
+                        encoder = this.lameEncoderFilter2;
                         break;
 
                     case 2:
-                        encoder = this.CRdGVKPpiAj;
+                        encoder = this.lameEncoderFilter3;
                         break;
 
                     case 3:
-                        encoder = this.aIwGVHxtkkW;
+                        encoder = this.lameEncoderFilter4;
                         break;
 
                     case 4:
-                        encoder = this.eueGVZTJXcP;
+                        encoder = this.lameEncoderFilter5;
                         break;
 
                     case 5:
-                        encoder = this.EU2GV8S5bhA;
+                        encoder = this.lameEncoderFilter6;
                         break;
 
                     case 6:
-                        encoder = this.TraGVVUkj9V;
+                        encoder = this.lameEncoderFilter7;
                         break;
 
                     case 7:
-                        encoder = this.PZcGVJR8e9Y;
+                        encoder = this.lameEncoderFilter8;
                         break;
 
                     default:
@@ -557,35 +557,35 @@ namespace VisioForge.MediaFramework.Classes
             switch (index)
             {
                 case 0:
-                    audioEncoder = this.WvHG8boYGYp;
+                    audioEncoder = this.aacEncoderFilter1;
                     break;
 
                 case 1:
-                    audioEncoder = this.lyuG8jsv51I;
+                    audioEncoder = this.aacEncoderFilter2;
                     break;
 
                 case 2:
-                    audioEncoder = this.YBlG82ASXHB;
+                    audioEncoder = this.aacEncoderFilter3;
                     break;
 
                 case 3:
-                    audioEncoder = this.QiRG8yywObM;
+                    audioEncoder = this.aacEncoderFilter4;
                     break;
 
                 case 4:
-                    audioEncoder = this.GgcG8rUBe0T;
+                    audioEncoder = this.aacEncoderFilter5;
                     break;
 
                 case 5:
-                    audioEncoder = this.SICG87ALxrv;
+                    audioEncoder = this.aacEncoderFilter6;
                     break;
 
                 case 6:
-                    audioEncoder = this.UF0G8Nfsbrk;
+                    audioEncoder = this.aacEncoderFilter7;
                     break;
 
                 case 7:
-                    audioEncoder = this.Vc1G80KFvDs;
+                    audioEncoder = this.aacEncoderFilter8;
                     break;
             }
 

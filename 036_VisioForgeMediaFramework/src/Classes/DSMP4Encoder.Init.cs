@@ -43,10 +43,10 @@ namespace VisioForge.MediaFramework.Classes
             {
                 if (VideoEnabled)
                 {
-                    bHTGV1q17jr = new DSBaseFilter(Logger);
-                    if (bHTGV1q17jr.InitCLSID(filterGraphMain, DSFilterInitInfoConsts.VFBridgeVideoSink))
+                    bridgeVideoSink = new DSBaseFilter(Logger);
+                    if (bridgeVideoSink.InitCLSID(filterGraphMain, DSFilterInitInfoConsts.VFBridgeVideoSink))
                     {
-                        IVFVirtualCamera virtualCam = bHTGV1q17jr.Filter as IVFVirtualCamera;
+                        IVFVirtualCamera virtualCam = bridgeVideoSink.Filter as IVFVirtualCamera;
                         if (virtualCam != null)
                         {
                             virtualCam.set_instance('0');
@@ -60,10 +60,10 @@ namespace VisioForge.MediaFramework.Classes
 
                 if (AudioEnabled)
                 {
-                    Be0GV5gfA7c = new DSBaseFilter(Logger);
-                    if (Be0GV5gfA7c.InitCLSID(filterGraphMain, DSFilterInitInfoConsts.VFBridgeAudioSink))
+                    bridgeAudioSink = new DSBaseFilter(Logger);
+                    if (bridgeAudioSink.InitCLSID(filterGraphMain, DSFilterInitInfoConsts.VFBridgeAudioSink))
                     {
-                        IVFVirtualCamera virtualCam = Be0GV5gfA7c.Filter as IVFVirtualCamera;
+                        IVFVirtualCamera virtualCam = bridgeAudioSink.Filter as IVFVirtualCamera;
                         if (virtualCam != null)
                         {
                             virtualCam.set_instance('0');
@@ -75,12 +75,12 @@ namespace VisioForge.MediaFramework.Classes
                     }
                 }
 
-                LXyGVRnK80m = (IFilterGraph2)new FilterGraph();
-                r3LGVk47EdV = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
-                r3LGVk47EdV.SetFiltergraph(LXyGVRnK80m);
-                mUtGVA7XOfa = LXyGVRnK80m as IMediaControl;
+                bridgeFilterGraph = (IFilterGraph2)new FilterGraph();
+                bridgeCaptureGraphBuilder = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
+                bridgeCaptureGraphBuilder.SetFiltergraph(bridgeFilterGraph);
+                bridgeControl = bridgeFilterGraph as IMediaControl;
 
-                fg = LXyGVRnK80m;
+                fg = bridgeFilterGraph;
             }
             else
             {
@@ -98,7 +98,7 @@ namespace VisioForge.MediaFramework.Classes
                 {
                     PinHelper.GetPinVideoInfo(videoPin, out vih);
 
-                    if (bHTGV1q17jr.ConnectInX(filterGraphMain, 1, videoPin) != 0)
+                    if (bridgeVideoSink.ConnectInX(filterGraphMain, 1, videoPin) != 0)
                     {
                         Logger?.Error("MP4: Unable to connect GMF bridge to video output pin.");
                     }
@@ -106,7 +106,7 @@ namespace VisioForge.MediaFramework.Classes
 
                 if (AudioEnabled)
                 {
-                    if (Be0GV5gfA7c.ConnectInX(filterGraphMain, 1, audioPin) != 0)
+                    if (bridgeAudioSink.ConnectInX(filterGraphMain, 1, audioPin) != 0)
                     {
                         Logger?.Error("MP4: Unable to connect GMF bridge to audio output pin.");
                     }
@@ -115,10 +115,10 @@ namespace VisioForge.MediaFramework.Classes
                 // bridge video source
                 if (VideoEnabled)
                 {
-                    IuoGVdUv3mJ = new DSBaseFilter(Logger);
-                    if (IuoGVdUv3mJ.InitCLSID(LXyGVRnK80m, DSFilterInitInfoConsts.VFBridgeVideoSource))
+                    bridgeVideoSource = new DSBaseFilter(Logger);
+                    if (bridgeVideoSource.InitCLSID(bridgeFilterGraph, DSFilterInitInfoConsts.VFBridgeVideoSource))
                     {
-                        IVFVirtualCamera virtualCam = IuoGVdUv3mJ.Filter as IVFVirtualCamera;
+                        IVFVirtualCamera virtualCam = bridgeVideoSource.Filter as IVFVirtualCamera;
                         if (virtualCam != null)
                         {
                             virtualCam.set_instance('0');
@@ -129,7 +129,7 @@ namespace VisioForge.MediaFramework.Classes
                         Logger?.Error("MP4: Unable add bridge video source.");
                     }
 
-                    pinVideoW = FilterHelper.GetFreePinWithMediaType(IuoGVdUv3mJ.Filter, PinDirection.Output,
+                    pinVideoW = FilterHelper.GetFreePinWithMediaType(bridgeVideoSource.Filter, PinDirection.Output,
                         MediaType.Video, Logger);
 
                     if (pinVideoW != null && vih != null)
@@ -158,7 +158,7 @@ namespace VisioForge.MediaFramework.Classes
 
                         enumTypes.Dispose();
 
-                        ConnectVideoIn(LXyGVRnK80m, ref pinVideoW);
+                        ConnectVideoIn(bridgeFilterGraph, ref pinVideoW);
 
                         Marshal.ReleaseComObject(pinVideoW);
                     }
@@ -171,10 +171,10 @@ namespace VisioForge.MediaFramework.Classes
                 // bridge audio source
                 if (AudioEnabled)
                 {
-                    c8lGVxEIPB1 = new DSBaseFilter(Logger);
-                    if (c8lGVxEIPB1.InitCLSID(LXyGVRnK80m, DSFilterInitInfoConsts.VFBridgeAudioSource))
+                    bridgeAudioSource = new DSBaseFilter(Logger);
+                    if (bridgeAudioSource.InitCLSID(bridgeFilterGraph, DSFilterInitInfoConsts.VFBridgeAudioSource))
                     {
-                        IVFVirtualCamera virtualCam = c8lGVxEIPB1.Filter as IVFVirtualCamera;
+                        IVFVirtualCamera virtualCam = bridgeAudioSource.Filter as IVFVirtualCamera;
                         if (virtualCam != null)
                         {
                             virtualCam.set_instance('0');
@@ -185,12 +185,12 @@ namespace VisioForge.MediaFramework.Classes
                         Logger?.Error("MP4: Unable add bridge audio source.");
                     }
 
-                    pinAudioW = FilterHelper.GetFreePinWithMediaType(c8lGVxEIPB1.Filter, PinDirection.Output,
+                    pinAudioW = FilterHelper.GetFreePinWithMediaType(bridgeAudioSource.Filter, PinDirection.Output,
                         MediaType.Audio, Logger);
 
                     if (pinAudioW != null)
                     {
-                        ConnectAudioIn(LXyGVRnK80m, pinAudioW);
+                        ConnectAudioIn(bridgeFilterGraph, pinAudioW);
 
                         Marshal.ReleaseComObject(pinAudioW);
                     }
@@ -225,7 +225,7 @@ namespace VisioForge.MediaFramework.Classes
 
             if (VideoEnabled)
             {
-                if (dsMuxer.ConnectIn(fg, nC1G8pfiucg, false, null) != 0)
+                if (dsMuxer.ConnectIn(fg, videoEncoderFilter, false, null) != 0)
                 {
                     Logger?.Error("Unable to connect mux filter to video encoder.");
                 }
@@ -235,11 +235,11 @@ namespace VisioForge.MediaFramework.Classes
             {
                 if (Audio_Use_LAME)
                 {
-                    HynGVw1ZoZR.GetOut(out newRendPin);
+                    lameEncoderFilter1.GetOut(out newRendPin);
                 }
                 else
                 {
-                    WvHG8boYGYp.GetOut(out newRendPin);
+                    aacEncoderFilter1.GetOut(out newRendPin);
                 }
 
                 pinFemp = dsMuxer.GetFreePin(PinDirection.Input);
@@ -266,7 +266,7 @@ namespace VisioForge.MediaFramework.Classes
             {
                 dsMuxer.GetOut(out pinFile);
 
-                if (naDG8eCaLDd.ConnectIn(fg, pinFile, false, false, null) != 0)
+                if (fileWriterFilter.ConnectIn(fg, pinFile, false, false, null) != 0)
                 {
                     Logger?.Error("Unable to connect filewriter to muxer.");
                 }
@@ -294,9 +294,9 @@ namespace VisioForge.MediaFramework.Classes
             {
                 if (MP4Mode == VFMP4Mode.StreamFileMode)
                 {
-                    if (naDG8eCaLDd != null)
+                    if (fileWriterFilter != null)
                     {
-                        return naDG8eCaLDd.ChangeFilename(filename);
+                        return fileWriterFilter.ChangeFilename(filename);
                     }
 
                     return -1;
@@ -343,7 +343,7 @@ namespace VisioForge.MediaFramework.Classes
 
             intf.SetFlags((uint)MP4V10Flags);
 
-            if (!iuVGVF084mi)
+            if (!isLive)
             {
                 intf.SetLiveDisabled(true);
             }

@@ -18,11 +18,11 @@ namespace VisioForge.MediaFramework.Classes
         {
             try
             {
-                if (!this.P9vGVUXrjyI)
+                if (!this.disposeCompleted)
                 {
                     this.Clear(null);
 
-                    this.P9vGVUXrjyI = true;
+                    this.disposeCompleted = true;
                 }
             }
             catch (Exception e)
@@ -122,10 +122,10 @@ namespace VisioForge.MediaFramework.Classes
             {
                 // The writer must be initialized and its interface obtained before FileName can be
                 // set.
-                this.naDG8eCaLDd.Init(sharedFilterGraph, string.Empty);
-                this.naDG8eCaLDd.InitIntf();
+                this.fileWriterFilter.Init(sharedFilterGraph, string.Empty);
+                this.fileWriterFilter.InitIntf();
 
-                this.naDG8eCaLDd.FileName = this.Filename;
+                this.fileWriterFilter.FileName = this.Filename;
             }
             else
             {
@@ -144,30 +144,30 @@ namespace VisioForge.MediaFramework.Classes
             // encoder with the encryptor muxer.
             if (this.MP4Mode == VFMP4Mode.Legacy)
             {
-                this.nC1G8pfiucg.Name = "VisioForge H264 Encoder (Legacy)";
-                this.nC1G8pfiucg.InitCLSID(sharedFilterGraph, DSFilterInitInfoConsts.VFH264EncoderLegacy);
+                this.videoEncoderFilter.Name = "VisioForge H264 Encoder (Legacy)";
+                this.videoEncoderFilter.InitCLSID(sharedFilterGraph, DSFilterInitInfoConsts.VFH264EncoderLegacy);
                 return;
             }
 
             // Encrypted output that is not in legacy mode always uses the v9 encoder.
             if (this.Encryption_Enabled)
             {
-                this.nC1G8pfiucg.Name = "H264 Encoder v9";
-                this.nC1G8pfiucg.InitCLSID(sharedFilterGraph, DSFilterInitInfoConsts.VFH264EncoderV9);
+                this.videoEncoderFilter.Name = "H264 Encoder v9";
+                this.videoEncoderFilter.InitCLSID(sharedFilterGraph, DSFilterInitInfoConsts.VFH264EncoderV9);
                 return;
             }
 
             switch (this.MP4Mode)
             {
                 case VFMP4Mode.Automatically:
-                    this.nC1G8pfiucg.Name = "H264 Encoder v10";
-                    this.nC1G8pfiucg.InitCLSID(sharedFilterGraph, DSFilterInitInfoConsts.VFH264EncoderV10);
+                    this.videoEncoderFilter.Name = "H264 Encoder v10";
+                    this.videoEncoderFilter.InitCLSID(sharedFilterGraph, DSFilterInitInfoConsts.VFH264EncoderV10);
                     break;
                 // Every mode other than Legacy and Automatically falls through to the NVENC
                 // encoder.
                 default:
-                    this.nC1G8pfiucg.Name = "H264 Encoder NVENC";
-                    this.nC1G8pfiucg.InitCLSID(sharedFilterGraph, DSFilterInitInfoConsts.VFH264EncoderNVENC);
+                    this.videoEncoderFilter.Name = "H264 Encoder NVENC";
+                    this.videoEncoderFilter.InitCLSID(sharedFilterGraph, DSFilterInitInfoConsts.VFH264EncoderNVENC);
                     break;
             }
         }

@@ -17,7 +17,7 @@ namespace VisioForge.MediaFramework.Classes
             if (filterGraph == null)
                 return -1;
 
-            if (nC1G8pfiucg == null)
+            if (videoEncoderFilter == null)
                 return -1;
 
             int video_width, video_height;
@@ -30,8 +30,8 @@ namespace VisioForge.MediaFramework.Classes
             {
                 if (Video_Resize != null || Video_Crop != null)
                 {
-                    fGsGVSwlFkN = new DSResize(Logger);
-                    fGsGVSwlFkN.Init(filterGraph);
+                    resizeCropFilter = new DSResize(Logger);
+                    resizeCropFilter.Init(filterGraph);
 
                     // Missing crop or resize settings are filled with defaults so both can be
                     // copied to the filter without null checks.
@@ -45,32 +45,32 @@ namespace VisioForge.MediaFramework.Classes
                         Video_Resize = new VideoResizeSettings();
                     }
 
-                    fGsGVSwlFkN.CropBottom = Video_Crop.Bottom;
-                    fGsGVSwlFkN.CropLeft = Video_Crop.Left;
-                    fGsGVSwlFkN.CropRight = Video_Crop.Right;
-                    fGsGVSwlFkN.CropTop = Video_Crop.Top;
+                    resizeCropFilter.CropBottom = Video_Crop.Bottom;
+                    resizeCropFilter.CropLeft = Video_Crop.Left;
+                    resizeCropFilter.CropRight = Video_Crop.Right;
+                    resizeCropFilter.CropTop = Video_Crop.Top;
 
-                    fGsGVSwlFkN.Width = Video_Resize.Width;
-                    fGsGVSwlFkN.Height = Video_Resize.Height;
-                    fGsGVSwlFkN.LetterBox = Video_Resize.LetterBox;
-                    fGsGVSwlFkN.Mode = Video_Resize.Mode;
+                    resizeCropFilter.Width = Video_Resize.Width;
+                    resizeCropFilter.Height = Video_Resize.Height;
+                    resizeCropFilter.LetterBox = Video_Resize.LetterBox;
+                    resizeCropFilter.Mode = Video_Resize.Mode;
 
-                    fGsGVSwlFkN.SrcWidth = video_width;
-                    fGsGVSwlFkN.SrcHeight = video_height;
+                    resizeCropFilter.SrcWidth = video_width;
+                    resizeCropFilter.SrcHeight = video_height;
                     // Apply runs once with the size settings and again after the filter mode is
                     // set, so the filter mode takes effect after the geometry has been applied.
-                    fGsGVSwlFkN.Apply();
+                    resizeCropFilter.Apply();
 
-                    fGsGVSwlFkN.FilterMode = VFResizeFilterMode.BINEAR_NOALIAS; // for more better speed
-                    fGsGVSwlFkN.Apply();
+                    resizeCropFilter.FilterMode = VFResizeFilterMode.BINEAR_NOALIAS; // for more better speed
+                    resizeCropFilter.Apply();
 
                     // On success the caller's pin is released and replaced by the resize output,
                     // so later steps chain from the last filter added. On failure the original pin
                     // stays in use and the stream passes through unresized.
-                    if (fGsGVSwlFkN.ConnectIn(filterGraph, outputPin, false, false) == 0)
+                    if (resizeCropFilter.ConnectIn(filterGraph, outputPin, false, false) == 0)
                     {
                         Marshal.ReleaseComObject(outputPin);
-                        fGsGVSwlFkN.GetOut(out outputPin);
+                        resizeCropFilter.GetOut(out outputPin);
                     }
                     else
                     {
@@ -103,30 +103,30 @@ namespace VisioForge.MediaFramework.Classes
                     // filter, so the pad filter is added only when that source size is unaligned.
                     if (new_width != video_width || new_height != video_height)
                     {
-                        vU1GVG99YWJ = new DSResize(Logger);
+                        resizeFilter = new DSResize(Logger);
 
-                        if (!vU1GVG99YWJ.Init(filterGraph))
+                        if (!resizeFilter.Init(filterGraph))
                         {
                             Logger?.Error("Unable to add resize filter that required for modern H264 encoder.");
                         }
                         else
                         {
-                            vU1GVG99YWJ.Width = new_width;
-                            vU1GVG99YWJ.Height = new_height;
+                            resizeFilter.Width = new_width;
+                            resizeFilter.Height = new_height;
 
                             // Letterboxing keeps the picture at its own size and fills the added
                             // width or height, so padding never stretches the frame.
-                            vU1GVG99YWJ.LetterBox = true;
-                            vU1GVG99YWJ.FilterMode = VFResizeFilterMode.BINEAR_NOALIAS; // for more better speed
-                            vU1GVG99YWJ.Mode = VFResizeMode.NEAREST_NEIGHBOR;
-                            vU1GVG99YWJ.Apply();
+                            resizeFilter.LetterBox = true;
+                            resizeFilter.FilterMode = VFResizeFilterMode.BINEAR_NOALIAS; // for more better speed
+                            resizeFilter.Mode = VFResizeMode.NEAREST_NEIGHBOR;
+                            resizeFilter.Apply();
 
                             // If this connect fails, outputPin is left untouched and the encoder
                             // receives the unpadded pin, which may be rejected further on.
-                            if (vU1GVG99YWJ.ConnectIn(filterGraph, outputPin, false, false) == 0)
+                            if (resizeFilter.ConnectIn(filterGraph, outputPin, false, false) == 0)
                             {
                                 Marshal.ReleaseComObject(outputPin);
-                                vU1GVG99YWJ.GetOut(out outputPin);
+                                resizeFilter.GetOut(out outputPin);
                             }
                         }
                     }
@@ -134,7 +134,7 @@ namespace VisioForge.MediaFramework.Classes
 
                 if (UseBridge)
                 {
-                    result = nC1G8pfiucg.ConnectIn(filterGraph, outputPin, false, false);
+                    result = videoEncoderFilter.ConnectIn(filterGraph, outputPin, false, false);
 
                     // In bridge mode the encoder connects straight to the incoming pin with no
                     // colour conversion, and that pin is released here.
@@ -150,27 +150,27 @@ namespace VisioForge.MediaFramework.Classes
                 }
                 else
                 {
-                    muYGVnFNv6q.Name = "RGB2YUV";
-                    muYGVnFNv6q.InitCLSID(filterGraph, DSFilterInitInfoConsts.VFRGB2YUV);
+                    rgb2yuvFilter.Name = "RGB2YUV";
+                    rgb2yuvFilter.InitCLSID(filterGraph, DSFilterInitInfoConsts.VFRGB2YUV);
 
-                    if (muYGVnFNv6q.ConnectIn(filterGraph, outputPin, false, false) != 0)
+                    if (rgb2yuvFilter.ConnectIn(filterGraph, outputPin, false, false) != 0)
                     {
                         Logger?.Error("Unable to connect H264 video encoder.");
                         result = -1;
                         return result;
                     }
 
-                    muYGVnFNv6q.GetOut(out IPin pin);
+                    rgb2yuvFilter.GetOut(out IPin pin);
 
                     InitVideoEncoder(filterGraph);
 
                     // A direct connection is tried first; the ordinary connect, which may insert
                     // intermediate filters, is the fallback.
-                    result = nC1G8pfiucg.ConnectDirectIn(filterGraph, pin);
+                    result = videoEncoderFilter.ConnectDirectIn(filterGraph, pin);
 
                     if (result != 0)
                     {
-                        result = nC1G8pfiucg.ConnectIn(filterGraph, pin, false, false);
+                        result = videoEncoderFilter.ConnectIn(filterGraph, pin, false, false);
 
                         if (result != 0)
                         {
@@ -216,25 +216,25 @@ namespace VisioForge.MediaFramework.Classes
             switch (index)
             {
                 case 0:
-                    _filter = V7sGVP6yj6v;
+                    _filter = rgb2yuvFilter0;
                     break;
                 case 1:
-                    _filter = tP4GVgXsgAf;
+                    _filter = rgb2yuvFilter1;
                     break;
                 case 2:
-                    _filter = CHqGVfxom5v;
+                    _filter = rgb2yuvFilter2;
                     break;
                 case 3:
-                    _filter = picGVD4VUfE;
+                    _filter = rgb2yuvFilter3;
                     break;
                 case 4:
-                    _filter = E5UGVsmgJbi;
+                    _filter = rgb2yuvFilter4;
                     break;
                 case 5:
-                    _filter = yaTGVMgIC1Z;
+                    _filter = rgb2yuvFilter5;
                     break;
                 case 6:
-                    _filter = QvbGVc1hHL4;
+                    _filter = rgb2yuvFilter6;
                     break;
             }
 
@@ -265,25 +265,25 @@ namespace VisioForge.MediaFramework.Classes
             switch (index)
             {
                 case 0:
-                    encoder = nwcG83GDtTn;
+                    encoder = videoEncoderFilter0;
                     break;
                 case 1:
-                    encoder = lj5G8lpYg7w;
+                    encoder = videoEncoderFilter1;
                     break;
                 case 2:
-                    encoder = w6jG8vZnL54;
+                    encoder = videoEncoderFilter2;
                     break;
                 case 3:
-                    encoder = A06G86g9HOk;
+                    encoder = videoEncoderFilter3;
                     break;
                 case 4:
-                    encoder = VijG8XZZSP2;
+                    encoder = videoEncoderFilter4;
                     break;
                 case 5:
-                    encoder = T2UG8zPUQaf;
+                    encoder = videoEncoderFilter5;
                     break;
                 case 6:
-                    encoder = N35GVCRdQEM;
+                    encoder = videoEncoderFilter6;
                     break;
             }
 
