@@ -647,10 +647,10 @@ namespace CalteTec
         {
             if (System.IO.File.Exists("C:\\test\\" + TLuser.Text + "data.db"))
             {
-                string str = "Data Source=C:\\test\\" + TLuser.Text + "data.db;";
+                string connectionString = "Data Source=C:\\test\\" + TLuser.Text + "data.db;";
                 SqliteConnection SQLiteDBConn = new();
                 SqliteCommand cmd = new();
-                SQLiteDBConn.ConnectionString = str;
+                SQLiteDBConn.ConnectionString = connectionString;
                 SQLiteDBConn.Open();
                 // Timestamps are written zero-padded with the largest unit first, so ordering
                 // tstamp as text is ordering by time.
@@ -691,11 +691,11 @@ namespace CalteTec
                     // colons.
                     var arr = Strings.Split(b, ":", 4);
 
-                    string str = "Data Source=C:\\test\\" + TLuser.Text + "data.db;";
+                    string connectionString = "Data Source=C:\\test\\" + TLuser.Text + "data.db;";
                     SqliteConnection SQLiteDBConn = new();
                     SqliteCommand cmd = new();
 
-                    SQLiteDBConn.ConnectionString = str;
+                    SQLiteDBConn.ConnectionString = connectionString;
                     SQLiteDBConn.Open();
                     string SQLQuery = "insert into messagelog (iofrom,io,message,tstamp) values ($iofrom, 'in', $message, '" + DateAndTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "');";
                     cmd.Connection = SQLiteDBConn;
@@ -740,11 +740,11 @@ namespace CalteTec
         {
             // iofrom holds the other party in both directions. It is the sender for 'in' rows and
             // the recipient from Tto for 'out' rows.
-            string str = "Data Source=C:\\test\\" + TLuser.Text + "data.db;";
+            string connectionString = "Data Source=C:\\test\\" + TLuser.Text + "data.db;";
             SqliteConnection SQLiteDBConn = new();
             SqliteCommand cmd = new();
 
-            SQLiteDBConn.ConnectionString = str;
+            SQLiteDBConn.ConnectionString = connectionString;
             SQLiteDBConn.Open();
             string SQLQuery = "insert into messagelog (iofrom,io,message,tstamp) values ($iofrom, 'out', $message, '" + DateAndTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "');";
             cmd.Connection = SQLiteDBConn;
@@ -762,11 +762,11 @@ namespace CalteTec
         /// </summary>
         public void checkforesponses()
         {
-            string str = "Data Source=C:\\test\\" + TLuser.Text + "data.db;";
+            string connectionString = "Data Source=C:\\test\\" + TLuser.Text + "data.db;";
             SqliteConnection SQLiteDBConn = new();
             SqliteCommand cmd = new();
             SqliteDataReader sqldatareader = null;
-            SQLiteDBConn.ConnectionString = str;
+            SQLiteDBConn.ConnectionString = connectionString;
             var SQLQuery = "";
             SQLiteDBConn.Open();
             cmd.Connection = SQLiteDBConn;
@@ -775,18 +775,18 @@ namespace CalteTec
             {
                 SQLQuery = "SELECT *, max(tstamp) FROM (select * from messagelog where io = 'out'  and (iofrom = $iofrom0";
                 cmd.Parameters.AddWithValue("$iofrom0", DGMessages[0, 0].Value);
-                int num = checked(DGMessages.RowCount - 1);
-                int num5 = 1;
-                while (num5 <= num)
+                int lastSenderRow = checked(DGMessages.RowCount - 1);
+                int senderRow = 1;
+                while (senderRow <= lastSenderRow)
                 {
-                    if (Operators.ConditionalCompareObjectNotEqual(DGMessages[0, num5].Value, "", false))
+                    if (Operators.ConditionalCompareObjectNotEqual(DGMessages[0, senderRow].Value, "", false))
                     {
                         // Parameter names carry the row index. Blank rows are skipped and leave
                         // gaps in the numbering.
-                        SQLQuery = SQLQuery + " or iofrom = $iofrom" + num5.ToString();
-                        cmd.Parameters.AddWithValue("$iofrom" + num5.ToString(), DGMessages[0, num5].Value);
+                        SQLQuery = SQLQuery + " or iofrom = $iofrom" + senderRow.ToString();
+                        cmd.Parameters.AddWithValue("$iofrom" + senderRow.ToString(), DGMessages[0, senderRow].Value);
                     }
-                    checked { num5++; }
+                    checked { senderRow++; }
                 }
                 SQLQuery += ") order by tstamp desc limit 500) t group by iofrom order by tstamp desc";
                 cmd.CommandText = SQLQuery;
@@ -795,35 +795,35 @@ namespace CalteTec
                 {
                     while (sqldatareader.Read())
                     {
-                        int num2 = checked(DGMessages.RowCount - 1);
-                        int num6 = 0;
-                        while (num6 <= num2)
+                        int lastGridRow = checked(DGMessages.RowCount - 1);
+                        int gridRow = 0;
+                        while (gridRow <= lastGridRow)
                         {
                             try
                             {
                                 // Reader columns follow the table order: 1 is iofrom, 3 message, 4
                                 // tstamp.
-                                if (Operators.ConditionalCompareObjectEqual(sqldatareader[1], DGMessages[0, num6].Value, false))
+                                if (Operators.ConditionalCompareObjectEqual(sqldatareader[1], DGMessages[0, gridRow].Value, false))
                                 {
                                     // Both times are rewritten as yyyyMMddHHmmss, so a string
                                     // compare is a time compare.
                                     var Test = DateTime.Parse(Conversions.ToString(sqldatareader[4])).ToString("yyyyMMddHHmmss");
-                                    var Test2 = DateTime.Parse(Conversions.ToString(DGMessages[2, num6].Value)).ToString("yyyyMMddHHmmss");
+                                    var Test2 = DateTime.Parse(Conversions.ToString(DGMessages[2, gridRow].Value)).ToString("yyyyMMddHHmmss");
                                     // A later reply replaces the shown text with the reply in
                                     // green. Otherwise the row is coloured salmon as unanswered.
                                     if (string.Compare(Test, Test2) > 0)
                                     {
-                                        DGMessages[1, num6].Value = DrawMessage.draw_message(Conversions.ToString(sqldatareader[3]), 0);
-                                        DGMessages[0, num6].Style.ForeColor = Color.LightGreen;
-                                        DGMessages[1, num6].Style.ForeColor = Color.LightGreen;
-                                        DGMessages[2, num6].Style.ForeColor = Color.LightGreen;
+                                        DGMessages[1, gridRow].Value = DrawMessage.draw_message(Conversions.ToString(sqldatareader[3]), 0);
+                                        DGMessages[0, gridRow].Style.ForeColor = Color.LightGreen;
+                                        DGMessages[1, gridRow].Style.ForeColor = Color.LightGreen;
+                                        DGMessages[2, gridRow].Style.ForeColor = Color.LightGreen;
                                         break;
                                     }
                                     else
                                     {
-                                        DGMessages[0, num6].Style.ForeColor = Color.FromArgb(250, 180, 160);
-                                        DGMessages[1, num6].Style.ForeColor = Color.FromArgb(250, 180, 160);
-                                        DGMessages[2, num6].Style.ForeColor = Color.FromArgb(250, 180, 160);
+                                        DGMessages[0, gridRow].Style.ForeColor = Color.FromArgb(250, 180, 160);
+                                        DGMessages[1, gridRow].Style.ForeColor = Color.FromArgb(250, 180, 160);
+                                        DGMessages[2, gridRow].Style.ForeColor = Color.FromArgb(250, 180, 160);
                                     }
 
                                 }
@@ -834,7 +834,7 @@ namespace CalteTec
                                 ProjectData.SetProjectError(ex);
                                 ProjectData.ClearProjectError();
                             }
-                            checked { num6++; }
+                            checked { gridRow++; }
                         }
                     }
                 }
@@ -897,11 +897,11 @@ namespace CalteTec
             }
             setupdb();
 
-            string str = "Data Source=C:\\test\\" + TLuser.Text + "data.db;";
+            string connectionString = "Data Source=C:\\test\\" + TLuser.Text + "data.db;";
             SqliteConnection SQLiteDBConn = new();
             SqliteCommand cmd = new();
 
-            SQLiteDBConn.ConnectionString = str;
+            SQLiteDBConn.ConnectionString = connectionString;
             SQLiteDBConn.Open();
 
             SqliteDataReader sqldatareader = null;
@@ -911,19 +911,19 @@ namespace CalteTec
             sqldatareader = cmd.ExecuteReader();
             if (sqldatareader.HasRows)
             {
-                int num = 0;
+                int row = 0;
                 // Starts at one row and adds one per record, leaving a spare row that is trimmed
                 // below. Three records give 4 rows, trimmed to 3.
                 DGHistory.RowCount = 1;
                 while (sqldatareader.Read())
                 {
                     DGHistory.RowCount = checked(DGHistory.RowCount + 1);
-                    DGHistory[0, num].Value = RuntimeHelpers.GetObjectValue(sqldatareader["io"]);
-                    DGHistory[1, num].Value = RuntimeHelpers.GetObjectValue(sqldatareader["iofrom"]);
+                    DGHistory[0, row].Value = RuntimeHelpers.GetObjectValue(sqldatareader["io"]);
+                    DGHistory[1, row].Value = RuntimeHelpers.GetObjectValue(sqldatareader["iofrom"]);
                     DateTime d = DateTime.Parse(Conversions.ToString(sqldatareader["tstamp"]));
                     // tstamp must parse as a date, or the fill throws.
-                    DGHistory[2, num].Value = d.ToString("dd/MM/yy HH:mm");
-                    checked { num++; }
+                    DGHistory[2, row].Value = d.ToString("dd/MM/yy HH:mm");
+                    checked { row++; }
                 }
             }
             DGHistory.AllowUserToAddRows = false;
@@ -947,11 +947,11 @@ namespace CalteTec
             }
             setupdb();
 
-            string str = "Data Source=C:\\test\\" + TLuser.Text + "data.db;";
+            string connectionString = "Data Source=C:\\test\\" + TLuser.Text + "data.db;";
             SqliteConnection SQLiteDBConn = new();
             SqliteCommand cmd = new();
 
-            SQLiteDBConn.ConnectionString = str;
+            SQLiteDBConn.ConnectionString = connectionString;
             SQLiteDBConn.Open();
 
             SqliteDataReader sqldatareader = null;
@@ -962,29 +962,29 @@ namespace CalteTec
             sqldatareader = cmd.ExecuteReader();
             if (sqldatareader.HasRows)
             {
-                int num = 0;
+                int row = 0;
                 DGChat.RowCount = 1;
                 while (sqldatareader.Read())
                 {
                     DGChat.RowCount = checked(DGChat.RowCount + 1);
-                    DGChat[0, num].Value = RuntimeHelpers.GetObjectValue(sqldatareader["iofrom"]);
-                    DGChat[2, num].Value = RuntimeHelpers.GetObjectValue(sqldatareader["tstamp"]);
+                    DGChat[0, row].Value = RuntimeHelpers.GetObjectValue(sqldatareader["iofrom"]);
+                    DGChat[2, row].Value = RuntimeHelpers.GetObjectValue(sqldatareader["tstamp"]);
                     if (Operators.ConditionalCompareObjectEqual(sqldatareader["io"], "out", false))
                     {
-                        DGChat[1, num].Value = DrawMessage.draw_message(Conversions.ToString(sqldatareader["message"]), 0);
+                        DGChat[1, row].Value = DrawMessage.draw_message(Conversions.ToString(sqldatareader["message"]), 0);
 
-                        DGChat[0, num].Style.ForeColor = Color.LightGreen;
-                        DGChat[1, num].Style.ForeColor = Color.LightGreen;
-                        DGChat[2, num].Style.ForeColor = Color.LightGreen;
+                        DGChat[0, row].Style.ForeColor = Color.LightGreen;
+                        DGChat[1, row].Style.ForeColor = Color.LightGreen;
+                        DGChat[2, row].Style.ForeColor = Color.LightGreen;
                     }
                     else
                     {
-                        DGChat[1, num].Value = DrawMessage.draw_message(Conversions.ToString(sqldatareader["message"]), 1);
-                        DGChat[0, num].Style.ForeColor = Color.FromArgb(250, 180, 160);
-                        DGChat[1, num].Style.ForeColor = Color.FromArgb(250, 180, 160);
-                        DGChat[2, num].Style.ForeColor = Color.FromArgb(250, 180, 160);
+                        DGChat[1, row].Value = DrawMessage.draw_message(Conversions.ToString(sqldatareader["message"]), 1);
+                        DGChat[0, row].Style.ForeColor = Color.FromArgb(250, 180, 160);
+                        DGChat[1, row].Style.ForeColor = Color.FromArgb(250, 180, 160);
+                        DGChat[2, row].Style.ForeColor = Color.FromArgb(250, 180, 160);
                     }
-                    checked { num++; }
+                    checked { row++; }
                 }
             }
             DGChat.AllowUserToAddRows = false;
@@ -1008,11 +1008,11 @@ namespace CalteTec
             }
             setupdb();
 
-            string str = "Data Source=C:\\test\\" + TLuser.Text + "data.db";
+            string connectionString = "Data Source=C:\\test\\" + TLuser.Text + "data.db";
             SqliteConnection SQLiteDBConn = new();
             SqliteCommand cmd = new();
 
-            SQLiteDBConn.ConnectionString = str;
+            SQLiteDBConn.ConnectionString = connectionString;
             SQLiteDBConn.Open();
 
             SqliteDataReader sqldatareader = null;
@@ -1022,15 +1022,15 @@ namespace CalteTec
             sqldatareader = cmd.ExecuteReader();
             if (sqldatareader.HasRows)
             {
-                int num = 0;
+                int row = 0;
                 DGMessages.RowCount = 1;
                 while (sqldatareader.Read())
                 {
                     DGMessages.RowCount = checked(DGMessages.RowCount + 1);
-                    DGMessages[0, num].Value = RuntimeHelpers.GetObjectValue(sqldatareader["iofrom"]);
-                    DGMessages[1, num].Value = DrawMessage.draw_message(Conversions.ToString(sqldatareader["message"]), 1);
-                    DGMessages[2, num].Value = RuntimeHelpers.GetObjectValue(sqldatareader["tstamp"]);
-                    checked { num++; }
+                    DGMessages[0, row].Value = RuntimeHelpers.GetObjectValue(sqldatareader["iofrom"]);
+                    DGMessages[1, row].Value = DrawMessage.draw_message(Conversions.ToString(sqldatareader["message"]), 1);
+                    DGMessages[2, row].Value = RuntimeHelpers.GetObjectValue(sqldatareader["tstamp"]);
+                    checked { row++; }
                 }
             }
             DGMessages.AllowUserToAddRows = false;
