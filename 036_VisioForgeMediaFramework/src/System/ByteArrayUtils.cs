@@ -20,9 +20,9 @@ namespace System
         {
             // The caller must ensure array1 holds at least startIndex plus array2.Length bytes, or
             // indexing throws. An empty array2 returns true.
-            int length2 = array2.Length;
+            int patternLength = array2.Length;
             
-            for (int j = 0; j < length2; j++)
+            for (int j = 0; j < patternLength; j++)
             {
                 if (array1[startIndex] != array2[j])
                 {
@@ -48,26 +48,26 @@ namespace System
         /// <exception cref="System.ArgumentOutOfRangeException"/>
         public static int IndexOf(byte[] array1, byte[] array2, int startIndex, int count)
         {
-            int i;
+            int candidateIndex;
 
-            int length1 = array2.Length;
+            int patternLength = array2.Length;
 
             // Stops once the rest of the range is shorter than the pattern.
-            while (count >= length1)
+            while (count >= patternLength)
             {
                 // Only positions where the whole pattern still fits in the range are searched. For
                 // count 10 and a 3-byte pattern, the first 8 positions are candidates.
-                i = Array.IndexOf(array1, array2[0], startIndex, (count - length1) + 1);
-                if (i == -1)
+                candidateIndex = Array.IndexOf(array1, array2[0], startIndex, (count - patternLength) + 1);
+                if (candidateIndex == -1)
                 {
                     return -1;
                 }
 
                 int j = 0;
-                int k = i;
+                int k = candidateIndex;
                 // Stays within the range because the first-byte search left room for the full
                 // pattern.
-                while (j < length1)
+                while (j < patternLength)
                 {
                     if (array1[k] != array2[j])
                         break;
@@ -75,16 +75,16 @@ namespace System
                     k++;
                 }
 
-                if (j == length1)
+                if (j == patternLength)
                 {
-                    return i;
+                    return candidateIndex;
                 }
                 else
                 {
                     // Skips everything up to and including the failed match. With startIndex 2 and
                     // a miss at 5, count drops by 4 and the search resumes at 6.
-                    count -= i - startIndex + 1;
-                    startIndex = i + 1;
+                    count -= candidateIndex - startIndex + 1;
+                    startIndex = candidateIndex + 1;
                 }
             }
 
