@@ -16,7 +16,7 @@ namespace VisioForge.Controls.VideoCapture
     using VisioForge.Types;
 
     /// <summary>
-    /// Handlers, graph steps and frame steps of Core 21-38 that no piece declares (integration of the groups' work),
+    /// Handlers, graph steps and frame steps of the source, PIP, grabber and call proxy pieces that no piece declares (integration of the groups' work),
     /// written from their callers and in the way the player's engine of the same version does them.
     /// </summary>
     public partial class VideoCaptureCore

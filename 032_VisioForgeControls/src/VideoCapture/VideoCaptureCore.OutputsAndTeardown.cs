@@ -1,4 +1,4 @@
-// Private helpers of VideoCaptureCore that its pieces 11-20 and named pieces call and no piece declared:
+// Private helpers of VideoCaptureCore that its init, graph, start, frame and device pieces and named pieces call and no piece declared:
 // the output format kept for the current start, feature tracking, device and codec lists, and the outputs
 // the capture graph adds (Step 12/13 of CaptureMain).
 namespace VisioForge.Controls.VideoCapture

@@ -1,4 +1,4 @@
-// Private helpers of VideoCaptureCore that Core 21-38 use and no piece held (c3): the picture-in-picture
+// Private helpers of VideoCaptureCore that the source, PIP, grabber and call proxy pieces use and no piece held (c3): the picture-in-picture
 // mixer's source entries, the log level converter, and the proxies and handlers written from their uses.
 namespace VisioForge.Controls.VideoCapture
 {
@@ -352,7 +352,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 public DSSampleGrabber GetSampleGrabber() => this.sampleGrabber;
 
-                // The same members under the names the screen source update of Core 23 gives them.
+                // The same members under the names the screen source update of PIPFrames1To3 gives them.
                 public DSScreenSource qZlJ9BU2wb => this.screenSource;
 
                 public ScreenCaptureSourceSettings VvksNEieuX() => this.screenSettings;

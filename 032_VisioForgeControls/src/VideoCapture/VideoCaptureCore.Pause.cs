@@ -1,5 +1,5 @@
-// Pause, which no piece of the Core declared: written from the call proxies left for it (Core 34's
-// PauseFFMPEGOutput, Core 38's PauseMediaControl) as the counterpart of Resume (Core 17).
+// Pause, which no piece of the Core declared: written from the call proxies left for it (DeviceProxies'
+// PauseFFMPEGOutput, SourceProxies' PauseMediaControl) as the counterpart of Resume (ResumeAndUpdate).
 using System;
 using System.Globalization;
 
