@@ -82,9 +82,9 @@ namespace VisioForge.Controls.VideoCapture
                 this.pausedDuration = TimeSpan.Zero;
                 this.pauseStartTime = TimeSpan.Zero;
                 this.paused = false;
-                this.ynw9WhMvSK = 0;
-                this.Gcd9iIawR8 = 0;
-                this.lZI9pNa8JB = 0;
+                this.inputVideoWidth = 0;
+                this.inputVideoHeight = 0;
+                this.inputVideoFrameRate = 0;
                 this.lastVideoTimestamp = TimeSpan.Zero;
                 this.videoFramesCount = 0;
                 this.audioSamplesCount = 0;
@@ -112,7 +112,7 @@ namespace VisioForge.Controls.VideoCapture
                     // A frame rate below 0.1 counts as unset. For device modes, the first frame
                     // rate of the device's first format is used, or 25 if that format lists none;
                     // all other video modes get 25. If the device lists no formats, the rate is
-                    // left as it was and sourceFrameRate copies it. First() throws when no device
+                    // left as it was and inputVideoFrameRate copies it. First() throws when no device
                     // has this name; the catch logs it and the rate is left unchanged.
                     if (videoSourceMode && this.Video_CaptureDevice_FrameRate < 0.1)
                     {
@@ -139,7 +139,7 @@ namespace VisioForge.Controls.VideoCapture
                             this.Video_CaptureDevice_FrameRate = 25;
                         }
 
-                        this.lZI9pNa8JB = this.Video_CaptureDevice_FrameRate;
+                        this.inputVideoFrameRate = this.Video_CaptureDevice_FrameRate;
                     }
                 }
                 catch (Exception ex)
@@ -331,31 +331,31 @@ namespace VisioForge.Controls.VideoCapture
                             switch (this.IP_Camera_Source.Type)
                             {
                                 case VFIPSource.Auto_FFMPEG:
-                                    this.AddIPCameraSourceFFMPEG(this.IP_Camera_Source, this.filterGraph, out this.networkSourceFFMPEG, out this.videoPin, out this.audioOutputPin, out this.ynw9WhMvSK, out this.Gcd9iIawR8, out this.lZI9pNa8JB);
+                                    this.AddIPCameraSourceFFMPEG(this.IP_Camera_Source, this.filterGraph, out this.networkSourceFFMPEG, out this.videoPin, out this.audioOutputPin, out this.inputVideoWidth, out this.inputVideoHeight, out this.inputVideoFrameRate);
                                     break;
                                 case VFIPSource.MMS_WMV:
-                                    this.AddIPCameraSourceWMV(this.IP_Camera_Source, this.filterGraph, out this.networkSourceWMV, out this.videoPin, out this.audioOutputPin, out this.ynw9WhMvSK, out this.Gcd9iIawR8, out this.lZI9pNa8JB, out this.ipSourceWMVAudio);
+                                    this.AddIPCameraSourceWMV(this.IP_Camera_Source, this.filterGraph, out this.networkSourceWMV, out this.videoPin, out this.audioOutputPin, out this.inputVideoWidth, out this.inputVideoHeight, out this.inputVideoFrameRate, out this.ipSourceWMVAudio);
                                     break;
                                 case VFIPSource.Auto_VLC:
-                                    this.AddIPCameraSourceVLC(this.IP_Camera_Source, this.filterGraph, out this.vlcSource, out this.videoPin, out this.audioOutputPin, out this.ynw9WhMvSK, out this.Gcd9iIawR8, out this.lZI9pNa8JB);
+                                    this.AddIPCameraSourceVLC(this.IP_Camera_Source, this.filterGraph, out this.vlcSource, out this.videoPin, out this.audioOutputPin, out this.inputVideoWidth, out this.inputVideoHeight, out this.inputVideoFrameRate);
                                     break;
                                 case VFIPSource.Auto_LAV:
-                                    this.AddIPCameraSourceLAV(this.IP_Camera_Source, this.filterGraph, out this.lavSource, out this.videoPin, out this.audioOutputPin, out this.ynw9WhMvSK, out this.Gcd9iIawR8, out this.lZI9pNa8JB);
+                                    this.AddIPCameraSourceLAV(this.IP_Camera_Source, this.filterGraph, out this.lavSource, out this.videoPin, out this.audioOutputPin, out this.inputVideoWidth, out this.inputVideoHeight, out this.inputVideoFrameRate);
                                     break;
                                 case VFIPSource.RTSP_Live555:
-                                    this.AddIPCameraSourceRTSPLive555(this.IP_Camera_Source, this.filterGraph, out this.rtspSourceLive555, out this.videoPin, out this.audioOutputPin, out this.ynw9WhMvSK, out this.Gcd9iIawR8, out this.lZI9pNa8JB);
+                                    this.AddIPCameraSourceRTSPLive555(this.IP_Camera_Source, this.filterGraph, out this.rtspSourceLive555, out this.videoPin, out this.audioOutputPin, out this.inputVideoWidth, out this.inputVideoHeight, out this.inputVideoFrameRate);
                                     break;
                                 case VFIPSource.HTTP_MJPEG_LowLatency:
-                                    this.AddIPCameraSourceMJPEG(this.IP_Camera_Source, this.filterGraph, out this.mjpegSource, out this.videoPin, out this.audioOutputPin, out this.ynw9WhMvSK, out this.Gcd9iIawR8, out this.lZI9pNa8JB);
+                                    this.AddIPCameraSourceMJPEG(this.IP_Camera_Source, this.filterGraph, out this.mjpegSource, out this.videoPin, out this.audioOutputPin, out this.inputVideoWidth, out this.inputVideoHeight, out this.inputVideoFrameRate);
                                     break;
                                 case VFIPSource.RTSP_LowLatency:
-                                    this.AddIPCameraSourceRTSPLowLatency(this.IP_Camera_Source, this.filterGraph, this, out this.rtspSourceLowLatency, out this.videoPin, out this.audioOutputPin, out this.ynw9WhMvSK, out this.Gcd9iIawR8, out this.lZI9pNa8JB);
+                                    this.AddIPCameraSourceRTSPLowLatency(this.IP_Camera_Source, this.filterGraph, this, out this.rtspSourceLowLatency, out this.videoPin, out this.audioOutputPin, out this.inputVideoWidth, out this.inputVideoHeight, out this.inputVideoFrameRate);
                                     break;
                                 case VFIPSource.NDI:
-                                    this.AddIPCameraSourceNDIDS(this.IP_Camera_Source, this.filterGraph, out this.ndiSourceFilter, out this.videoPin, out this.audioOutputPin, out this.ynw9WhMvSK, out this.Gcd9iIawR8, out this.lZI9pNa8JB);
+                                    this.AddIPCameraSourceNDIDS(this.IP_Camera_Source, this.filterGraph, out this.ndiSourceFilter, out this.videoPin, out this.audioOutputPin, out this.inputVideoWidth, out this.inputVideoHeight, out this.inputVideoFrameRate);
                                     break;
                                 case VFIPSource.NDI_Legacy:
-                                    this.AddIPCameraSourceNDISDK(this.IP_Camera_Source, this.filterGraph, out this.ndiSource, out this.videoPin, out this.audioOutputPin, out this.ynw9WhMvSK, out this.Gcd9iIawR8, out this.lZI9pNa8JB);
+                                    this.AddIPCameraSourceNDISDK(this.IP_Camera_Source, this.filterGraph, out this.ndiSource, out this.videoPin, out this.audioOutputPin, out this.inputVideoWidth, out this.inputVideoHeight, out this.inputVideoFrameRate);
                                     break;
                                 default:
                                     throw new ArgumentOutOfRangeException();

@@ -32,10 +32,10 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // Converts the position into a frame count. The division by 10,000,000
                         // assumes the position is in 100-nanosecond units, and timebase is the
-                        // length of one frame in seconds. For example, if lZI9pNa8JB is 25,
+                        // length of one frame in seconds. For example, if inputVideoFrameRate is 25,
                         // timebase is 0.04, and a position of 20,000,000 gives 20,000,000 /
                         // 400,000 = 50 frames.
-                        double timebase = 1.0 / lZI9pNa8JB;
+                        double timebase = 1.0 / inputVideoFrameRate;
                         res = (long)Math.Round(res / (timebase * 10000000));
                     }
                     catch (Exception ex)

@@ -235,9 +235,9 @@ namespace VisioForge.Controls.VideoCapture
             {
                 videoPin = decklinkSource.dsVideoOutputPin;
                 audioOutputPin = decklinkSource.dsAudioOutputPin;
-                lZI9pNa8JB = decklinkSource.VideoInFrameRate;
-                ynw9WhMvSK = decklinkSource.VideoInWidth;
-                Gcd9iIawR8 = decklinkSource.VideoInHeight;
+                inputVideoFrameRate = decklinkSource.VideoInFrameRate;
+                inputVideoWidth = decklinkSource.VideoInWidth;
+                inputVideoHeight = decklinkSource.VideoInHeight;
 
                 return true;
             }

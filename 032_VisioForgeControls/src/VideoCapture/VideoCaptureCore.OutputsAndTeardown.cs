@@ -750,8 +750,8 @@ namespace VisioForge.Controls.VideoCapture
                 Video_Peak_Bitrate = output.Video_H264_PeakBitrate,
                 Video_QPLevel_InterP = output.Video_H264_QPLevel_InterP,
                 Video_RateControl = output.Video_H264_RateControl,
-                Video_InputWidth = this.ynw9WhMvSK,
-                Video_InputHeight = this.Gcd9iIawR8,
+                Video_InputWidth = this.inputVideoWidth,
+                Video_InputHeight = this.inputVideoHeight,
                 Encryption_Enabled = output.Encryption,
                 Encryption_KeyType = output.Encryption_KeyType,
                 Encryption_Mode = output.Encryption_Mode,
@@ -884,8 +884,8 @@ namespace VisioForge.Controls.VideoCapture
                 encoder.Custom_Video_Mode = wmv.Custom_Video_Mode;
                 encoder.Custom_Video_Quality = wmv.Custom_Video_Quality;
                 encoder.Custom_Video_TVSystem = wmv.Custom_Video_TVSystem;
-                encoder.InputVideoWidth = this.ynw9WhMvSK;
-                encoder.InputVideoHeight = this.Gcd9iIawR8;
+                encoder.InputVideoWidth = this.inputVideoWidth;
+                encoder.InputVideoHeight = this.inputVideoHeight;
             }
             else if (format is VFWMAOutput wma)
             {
@@ -1006,10 +1006,10 @@ namespace VisioForge.Controls.VideoCapture
             this.gifEncoder = new DSGIFEncoder(this.logger)
             {
                 Filename = this.Output_Filename,
-                OriginalVideoFrameRate = this.lZI9pNa8JB,
+                OriginalVideoFrameRate = this.inputVideoFrameRate,
                 VideoFrameRate = output?.FrameRate ?? 0,
-                VideoWidth = output != null && output.ForcedVideoWidth > 0 ? output.ForcedVideoWidth : this.ynw9WhMvSK,
-                VideoHeight = output != null && output.ForcedVideoHeight > 0 ? output.ForcedVideoHeight : this.Gcd9iIawR8,
+                VideoWidth = output != null && output.ForcedVideoWidth > 0 ? output.ForcedVideoWidth : this.inputVideoWidth,
+                VideoHeight = output != null && output.ForcedVideoHeight > 0 ? output.ForcedVideoHeight : this.inputVideoHeight,
             };
 
             if (!this.gifEncoder.Init(this.filterGraph))
@@ -1040,9 +1040,9 @@ namespace VisioForge.Controls.VideoCapture
             output.VideoAvailable = video;
             output.AudioAvailable = audio;
             output.Settings = settings;
-            output.VideoInWidth = this.ynw9WhMvSK;
-            output.VideoInHeight = this.Gcd9iIawR8;
-            output.VideoInFrameRate = this.lZI9pNa8JB;
+            output.VideoInWidth = this.inputVideoWidth;
+            output.VideoInHeight = this.inputVideoHeight;
+            output.VideoInFrameRate = this.inputVideoFrameRate;
         }
 
         /// <summary>
@@ -1193,9 +1193,9 @@ namespace VisioForge.Controls.VideoCapture
                 VideoGOPSize = settings.Video_GOPSize,
                 VideoInterlace = settings.Video_Interlace,
                 RtBufferSize = settings.RtBufferSize,
-                VideoInWidth = this.ynw9WhMvSK,
-                VideoInHeight = this.Gcd9iIawR8,
-                VideoInFrameRate = this.lZI9pNa8JB,
+                VideoInWidth = this.inputVideoWidth,
+                VideoInHeight = this.inputVideoHeight,
+                VideoInFrameRate = this.inputVideoFrameRate,
             };
 
             output.OnFFMPEGInfo += this.FFMPEGInfo;
@@ -1687,8 +1687,8 @@ namespace VisioForge.Controls.VideoCapture
                 Video_MBEncoding = output.Video_H264_MBEncoding,
                 Video_P_Period = output.Video_H264_P_Period,
                 Video_RateControl = output.Video_H264_RateControl,
-                Video_InputWidth = this.ynw9WhMvSK,
-                Video_InputHeight = this.Gcd9iIawR8,
+                Video_InputWidth = this.inputVideoWidth,
+                Video_InputHeight = this.inputVideoHeight,
                 NetworkStreaming_Enabled = true,
                 NetworkStreaming_URL = this.Network_Streaming_URL,
                 NetworkStreaming_Format = this.Network_Streaming_Format,

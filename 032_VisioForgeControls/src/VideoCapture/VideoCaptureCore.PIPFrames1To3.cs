@@ -61,7 +61,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             // With no subscribers there is nothing to do, so the frame is neither mirrored nor
             // copied.
-            if ((this.bD0ZNgNynR == null) && (this.NDxyKUX1Kc == null))
+            if ((this.pipFrameBufferHandler == null) && (this.pipFrameBitmapHandler == null))
             {
                 return;
             }
@@ -92,14 +92,14 @@ namespace VisioForge.Controls.VideoCapture
 
                 // Reallocated only when the frame size changes. For example, 640x480 RGB24 with a
                 // stride of 1920 needs 921600 bytes.
-                if (FJtHoo1p3x == null || this.FJtHoo1p3x.Length != e.BufferLen)
+                if (pip1FrameBuffer == null || this.pip1FrameBuffer.Length != e.BufferLen)
                 {
-                    this.FJtHoo1p3x = new byte[e.BufferLen];
+                    this.pip1FrameBuffer = new byte[e.BufferLen];
                 }
 
-                System.Runtime.InteropServices.Marshal.Copy(e.Buffer, this.FJtHoo1p3x, 0, e.BufferLen);
+                System.Runtime.InteropServices.Marshal.Copy(e.Buffer, this.pip1FrameBuffer, 0, e.BufferLen);
 
-                if (this.bD0ZNgNynR != null)
+                if (this.pipFrameBufferHandler != null)
                 {
                     bool updateData = false;
                     // The stop time assumes 40 ms per frame, which is 25 fps.
@@ -107,40 +107,40 @@ namespace VisioForge.Controls.VideoCapture
                         e.Height, ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), RAWImageColorSpace.CS_RGB,
                         0, TimeSpan.FromSeconds(e.SampleTime), TimeSpan.FromSeconds(e.SampleTime) + TimeSpan.FromMilliseconds(40), TimeSpan.FromSeconds(e.SampleTime), ref updateData, e.SourceStream);
 
-                    this.bD0ZNgNynR(this, item);
+                    this.pipFrameBufferHandler(this, item);
 
                     // A handler sets UpdateData to have its changes to the buffer carried into
                     // the cached copy used below.
                     if (item.UpdateData)
                     {
-                        System.Runtime.InteropServices.Marshal.Copy(e.Buffer, this.FJtHoo1p3x, 0, e.BufferLen);
+                        System.Runtime.InteropServices.Marshal.Copy(e.Buffer, this.pip1FrameBuffer, 0, e.BufferLen);
                     }
                 }
 
-                if (this.NDxyKUX1Kc != null)
+                if (this.pipFrameBitmapHandler != null)
                 {
                     try
                     {
                         // The bitmap is reused across frames and rebuilt only on a size or format
                         // change. The old one is disposed first so GDI handles are not leaked.
-                        if (this.oshH5T0Co3 == null || this.oshH5T0Co3.Width != e.Width || this.oshH5T0Co3.Height != e.Height || this.oshH5T0Co3.PixelFormat != PixelFormat.Format24bppRgb)
+                        if (this.pip1FrameBitmap == null || this.pip1FrameBitmap.Width != e.Width || this.pip1FrameBitmap.Height != e.Height || this.pip1FrameBitmap.PixelFormat != PixelFormat.Format24bppRgb)
                         {
-                            this.oshH5T0Co3?.Dispose();
-                            this.oshH5T0Co3 = new Bitmap(e.Width, e.Height, PixelFormat.Format24bppRgb);
+                            this.pip1FrameBitmap?.Dispose();
+                            this.pip1FrameBitmap = new Bitmap(e.Width, e.Height, PixelFormat.Format24bppRgb);
                         }
 
-                        ImageHelper.ByteArrayToBitmap(this.FJtHoo1p3x, e.Width, e.Height, PixelFormat.Format24bppRgb, ref this.oshH5T0Co3, false);
+                        ImageHelper.ByteArrayToBitmap(this.pip1FrameBuffer, e.Width, e.Height, PixelFormat.Format24bppRgb, ref this.pip1FrameBitmap, false);
 
                         bool updateBitmap = false;
-                        var bmpEventArgs = new VideoFrameBitmapEventArgs(ref oshH5T0Co3, 0, ref updateBitmap, e.SampleTime, e.SampleTime, e.SourceStream);
+                        var bmpEventArgs = new VideoFrameBitmapEventArgs(ref pip1FrameBitmap, 0, ref updateBitmap, e.SampleTime, e.SampleTime, e.SourceStream);
 
                         // Handlers get the cached bitmap by reference and must not keep it past
                         // the call, because the next frame overwrites it.
-                        NDxyKUX1Kc.Invoke(this, bmpEventArgs);
+                        pipFrameBitmapHandler.Invoke(this, bmpEventArgs);
 
                         if (bmpEventArgs.UpdateData)
                         {
-                            ImageHelper.BitmapToIntPtr(oshH5T0Co3, e.Buffer, e.Width, e.Height, PixelFormat.Format24bppRgb);
+                            ImageHelper.BitmapToIntPtr(pip1FrameBitmap, e.Buffer, e.Width, e.Height, PixelFormat.Format24bppRgb);
                         }
                     }
                     catch (Exception exx)
@@ -166,7 +166,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         private void FrameBufferCB24SG_PIP2(object sender, MediaFramework.Classes.SampleGrabberBufferCBEventArgs e)
         {
-            if ((this.bD0ZNgNynR == null) && (this.NDxyKUX1Kc == null))
+            if ((this.pipFrameBufferHandler == null) && (this.pipFrameBitmapHandler == null))
             {
                 return;
             }
@@ -189,48 +189,48 @@ namespace VisioForge.Controls.VideoCapture
 
                 MFP.FlipHorizontalRGB24(e.Buffer, e.Width, e.Height);
 
-                if (this.QyDHBUUIW6 == null || this.QyDHBUUIW6.Length != e.BufferLen)
+                if (this.pip2FrameBuffer == null || this.pip2FrameBuffer.Length != e.BufferLen)
                 {
-                    this.QyDHBUUIW6 = new byte[e.BufferLen];
+                    this.pip2FrameBuffer = new byte[e.BufferLen];
                 }
 
-                Marshal.Copy(e.Buffer, QyDHBUUIW6, 0, e.BufferLen);
+                Marshal.Copy(e.Buffer, pip2FrameBuffer, 0, e.BufferLen);
 
-                if (this.bD0ZNgNynR != null)
+                if (this.pipFrameBufferHandler != null)
                 {
                     bool updateData = false;
                     VideoFrameBufferEventArgs item = new VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height,
                         ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), RAWImageColorSpace.CS_RGB,
                         0, TimeSpan.FromSeconds(e.SampleTime), TimeSpan.FromSeconds(e.SampleTime) + TimeSpan.FromMilliseconds(40), TimeSpan.FromSeconds(e.SampleTime), ref updateData, e.SourceStream);
 
-                    this.bD0ZNgNynR(this, item);
+                    this.pipFrameBufferHandler(this, item);
 
                     if (item.UpdateData)
                     {
-                        Marshal.Copy(e.Buffer, this.QyDHBUUIW6, 0, e.BufferLen);
+                        Marshal.Copy(e.Buffer, this.pip2FrameBuffer, 0, e.BufferLen);
                     }
                 }
 
-                if (this.NDxyKUX1Kc != null)
+                if (this.pipFrameBitmapHandler != null)
                 {
                     try
                     {
-                        if (this.OGaHbUfPr5 == null || this.OGaHbUfPr5.Width != e.Width || this.OGaHbUfPr5.Height != e.Height || this.OGaHbUfPr5.PixelFormat != PixelFormat.Format24bppRgb)
+                        if (this.pip2FrameBitmap == null || this.pip2FrameBitmap.Width != e.Width || this.pip2FrameBitmap.Height != e.Height || this.pip2FrameBitmap.PixelFormat != PixelFormat.Format24bppRgb)
                         {
-                            OGaHbUfPr5?.Dispose();
-                            this.OGaHbUfPr5 = new Bitmap(e.Width, e.Height, PixelFormat.Format24bppRgb);
+                            pip2FrameBitmap?.Dispose();
+                            this.pip2FrameBitmap = new Bitmap(e.Width, e.Height, PixelFormat.Format24bppRgb);
                         }
 
-                        ImageHelper.ByteArrayToBitmap(this.QyDHBUUIW6, e.Width, e.Height, PixelFormat.Format24bppRgb, ref this.OGaHbUfPr5, false);
+                        ImageHelper.ByteArrayToBitmap(this.pip2FrameBuffer, e.Width, e.Height, PixelFormat.Format24bppRgb, ref this.pip2FrameBitmap, false);
 
                         bool updateBitmap = false;
-                        var bmpEventArgs = new VideoFrameBitmapEventArgs(ref OGaHbUfPr5, 0, ref updateBitmap, e.SampleTime, e.SampleTime, e.SourceStream);
+                        var bmpEventArgs = new VideoFrameBitmapEventArgs(ref pip2FrameBitmap, 0, ref updateBitmap, e.SampleTime, e.SampleTime, e.SourceStream);
 
-                        NDxyKUX1Kc.Invoke(this, bmpEventArgs);
+                        pipFrameBitmapHandler.Invoke(this, bmpEventArgs);
 
                         if (bmpEventArgs.UpdateData)
                         {
-                            ImageHelper.BitmapToIntPtr(OGaHbUfPr5, e.Buffer, e.Width, e.Height, PixelFormat.Format24bppRgb);
+                            ImageHelper.BitmapToIntPtr(pip2FrameBitmap, e.Buffer, e.Width, e.Height, PixelFormat.Format24bppRgb);
                         }
                     }
                     catch (Exception exx)
@@ -252,7 +252,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         private void FrameBufferCB24SG_PIP3(object sender, VisioForge.MediaFramework.Classes.SampleGrabberBufferCBEventArgs e)
         {
-            if ((this.bD0ZNgNynR == null) && (this.NDxyKUX1Kc == null))
+            if ((this.pipFrameBufferHandler == null) && (this.pipFrameBitmapHandler == null))
             {
                 return;
             }
@@ -275,47 +275,47 @@ namespace VisioForge.Controls.VideoCapture
 
                 MFP.FlipHorizontalRGB24(e.Buffer, e.Width, e.Height);
 
-                if (this.wIGHSAyELt == null || this.wIGHSAyELt.Length != e.BufferLen)
+                if (this.pip3FrameBuffer == null || this.pip3FrameBuffer.Length != e.BufferLen)
                 {
-                    this.wIGHSAyELt = new byte[e.BufferLen];
+                    this.pip3FrameBuffer = new byte[e.BufferLen];
                 }
                     
-                Marshal.Copy(e.Buffer, wIGHSAyELt, 0, e.BufferLen);
+                Marshal.Copy(e.Buffer, pip3FrameBuffer, 0, e.BufferLen);
 
-                if (this.bD0ZNgNynR != null)
+                if (this.pipFrameBufferHandler != null)
                 {
                     bool updateData = false;
                     VideoFrameBufferEventArgs item = new VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height,
                         ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), RAWImageColorSpace.CS_RGB,
                         0, TimeSpan.FromSeconds(e.SampleTime), TimeSpan.FromSeconds(e.SampleTime) + TimeSpan.FromMilliseconds(40), TimeSpan.FromSeconds(e.SampleTime), ref updateData, e.SourceStream);
 
-                    bD0ZNgNynR(this, item);
+                    pipFrameBufferHandler(this, item);
 
                     if (item.UpdateData)
                     {
-                        Marshal.Copy(e.Buffer, wIGHSAyELt, 0, e.BufferLen);
+                        Marshal.Copy(e.Buffer, pip3FrameBuffer, 0, e.BufferLen);
                     }
                 }
                 
-                if (this.NDxyKUX1Kc != null)
+                if (this.pipFrameBitmapHandler != null)
                 {
                     try
                     {
-                        if (this.d4gH84lZy3 == null || this.d4gH84lZy3.Width != e.Width || this.d4gH84lZy3.Height != e.Height || this.d4gH84lZy3.PixelFormat != PixelFormat.Format24bppRgb)
+                        if (this.pip3FrameBitmap == null || this.pip3FrameBitmap.Width != e.Width || this.pip3FrameBitmap.Height != e.Height || this.pip3FrameBitmap.PixelFormat != PixelFormat.Format24bppRgb)
                         {
-                            this.d4gH84lZy3?.Dispose();
-                            this.d4gH84lZy3 = new Bitmap(e.Width, e.Height, PixelFormat.Format24bppRgb);
+                            this.pip3FrameBitmap?.Dispose();
+                            this.pip3FrameBitmap = new Bitmap(e.Width, e.Height, PixelFormat.Format24bppRgb);
                         }
 
-                        ImageHelper.ByteArrayToBitmap(this.wIGHSAyELt, e.Width, e.Height, PixelFormat.Format24bppRgb, ref this.d4gH84lZy3, false);
+                        ImageHelper.ByteArrayToBitmap(this.pip3FrameBuffer, e.Width, e.Height, PixelFormat.Format24bppRgb, ref this.pip3FrameBitmap, false);
 
                         bool updateBitmap = false;
-                        var bmpEventArgs = new VideoFrameBitmapEventArgs(ref d4gH84lZy3, 0, ref updateBitmap, e.SampleTime, e.SampleTime, e.SourceStream);
+                        var bmpEventArgs = new VideoFrameBitmapEventArgs(ref pip3FrameBitmap, 0, ref updateBitmap, e.SampleTime, e.SampleTime, e.SourceStream);
 
-                        NDxyKUX1Kc.Invoke(this, bmpEventArgs);
+                        pipFrameBitmapHandler.Invoke(this, bmpEventArgs);
                         if (bmpEventArgs.UpdateData)
                         {
-                            ImageHelper.BitmapToIntPtr(d4gH84lZy3, e.Buffer, e.Width, e.Height, PixelFormat.Format24bppRgb);
+                            ImageHelper.BitmapToIntPtr(pip3FrameBitmap, e.Buffer, e.Width, e.Height, PixelFormat.Format24bppRgb);
                         }
                     }
                     catch (Exception exx)

@@ -26,7 +26,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // With neither handler attached there is nothing to do, and the buffer is left
                 // untouched.
-                if (this.bD0ZNgNynR == null && this.NDxyKUX1Kc == null)
+                if (this.pipFrameBufferHandler == null && this.pipFrameBitmapHandler == null)
                 {
                     return;
                 }
@@ -58,33 +58,33 @@ namespace VisioForge.Controls.VideoCapture
 
                 // The copy array is kept between frames and reallocated only when the buffer
                 // length changes. A steady stream with a BufferLen of 921600 keeps the same array.
-                if (this.WuaHpCv9YL == null || this.WuaHpCv9YL.Length != e.BufferLen)
+                if (this.pip4FrameBuffer == null || this.pip4FrameBuffer.Length != e.BufferLen)
                 {
-                    this.WuaHpCv9YL = new byte[e.BufferLen];
+                    this.pip4FrameBuffer = new byte[e.BufferLen];
                 }
 
-                if (this.bD0ZNgNynR != null || this.NDxyKUX1Kc != null)
+                if (this.pipFrameBufferHandler != null || this.pipFrameBitmapHandler != null)
                 {
-                    Marshal.Copy(e.Buffer, this.WuaHpCv9YL, 0, e.BufferLen);
+                    Marshal.Copy(e.Buffer, this.pip4FrameBuffer, 0, e.BufferLen);
                 }
 
-                if (this.bD0ZNgNynR != null)
+                if (this.pipFrameBufferHandler != null)
                 {
                     var updateData = false;
                     // The stop time is always 40 ms after the sample time, which is one frame at
                     // 25 frames per second, whatever the stream's actual rate.
                     VideoFrameBufferEventArgs b = new VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height, ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), RAWImageColorSpace.RGB24, 0, TimeSpan.FromSeconds(e.SampleTime), TimeSpan.FromSeconds(e.SampleTime) + TimeSpan.FromMilliseconds(40), TimeSpan.FromSeconds(e.SampleTime), ref updateData, e.SourceStream);
-                    this.bD0ZNgNynR(this, b);
+                    this.pipFrameBufferHandler(this, b);
 
                     // The copy array is refreshed from the frame buffer only when the handler sets
                     // UpdateData.
                     if (b.UpdateData)
                     {
-                        Marshal.Copy(e.Buffer, this.WuaHpCv9YL, 0, e.BufferLen);
+                        Marshal.Copy(e.Buffer, this.pip4FrameBuffer, 0, e.BufferLen);
                     }
                 }
 
-                if (this.NDxyKUX1Kc != null)
+                if (this.pipFrameBitmapHandler != null)
                 {
                     // Bitmap errors are logged and caught here so the closing flip below still
                     // runs.
@@ -95,9 +95,9 @@ namespace VisioForge.Controls.VideoCapture
                         // The bitmap is kept between frames and rebuilt only when the size or
                         // pixel format changes. The old one is disposed first so its GDI+
                         // resources are not held until finalization.
-                        if (this.SwdH6YtR7O != null)
+                        if (this.pip4FrameBitmap != null)
                         {
-                            if (this.SwdH6YtR7O.Width == e.Width && this.SwdH6YtR7O.Height == e.Height && this.SwdH6YtR7O.PixelFormat == PixelFormat.Format24bppRgb)
+                            if (this.pip4FrameBitmap.Width == e.Width && this.pip4FrameBitmap.Height == e.Height && this.pip4FrameBitmap.PixelFormat == PixelFormat.Format24bppRgb)
                             {
                                 changeBitmap = false;
                             }
@@ -105,27 +105,27 @@ namespace VisioForge.Controls.VideoCapture
 
                         if (changeBitmap)
                         {
-                            if (this.SwdH6YtR7O != null)
+                            if (this.pip4FrameBitmap != null)
                             {
-                                this.SwdH6YtR7O.Dispose();
-                                this.SwdH6YtR7O = null;
+                                this.pip4FrameBitmap.Dispose();
+                                this.pip4FrameBitmap = null;
                             }
 
-                            this.SwdH6YtR7O = new Bitmap(e.Width, e.Height, PixelFormat.Format24bppRgb);
+                            this.pip4FrameBitmap = new Bitmap(e.Width, e.Height, PixelFormat.Format24bppRgb);
                         }
 
                         // The bitmap is filled from the copy array, not from the frame buffer.
-                        ImageHelper.ByteArrayToBitmap(this.WuaHpCv9YL, e.Width, e.Height, PixelFormat.Format24bppRgb, ref this.SwdH6YtR7O, false);
+                        ImageHelper.ByteArrayToBitmap(this.pip4FrameBuffer, e.Width, e.Height, PixelFormat.Format24bppRgb, ref this.pip4FrameBitmap, false);
 
                         var newFrame = false;
-                        var bitmapEvent = new VideoFrameBitmapEventArgs(ref this.SwdH6YtR7O, 0, ref newFrame, e.SampleTime, e.SampleTime, e.SourceStream);
-                        this.NDxyKUX1Kc(this, bitmapEvent);
+                        var bitmapEvent = new VideoFrameBitmapEventArgs(ref this.pip4FrameBitmap, 0, ref newFrame, e.SampleTime, e.SampleTime, e.SourceStream);
+                        this.pipFrameBitmapHandler(this, bitmapEvent);
 
                         // The bitmap is written back into the frame buffer only when the handler
                         // sets UpdateData, and it is still in flipped orientation at that point.
                         if (bitmapEvent.UpdateData)
                         {
-                            ImageHelper.BitmapToIntPtr(this.SwdH6YtR7O, e.Buffer, e.Width, e.Height, PixelFormat.Format24bppRgb);
+                            ImageHelper.BitmapToIntPtr(this.pip4FrameBitmap, e.Buffer, e.Width, e.Height, PixelFormat.Format24bppRgb);
                         }
                     }
                     catch (Exception ex)
@@ -156,7 +156,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (this.bD0ZNgNynR == null && this.NDxyKUX1Kc == null)
+                if (this.pipFrameBufferHandler == null && this.pipFrameBitmapHandler == null)
                 {
                     return;
                 }
@@ -180,57 +180,57 @@ namespace VisioForge.Controls.VideoCapture
 
                 MFP.FlipHorizontalRGB24(e.Buffer, e.Width, e.Height);
 
-                if (this.AHjHi0gPxR == null || this.AHjHi0gPxR.Length != e.BufferLen)
+                if (this.pip5FrameBuffer == null || this.pip5FrameBuffer.Length != e.BufferLen)
                 {
-                    this.AHjHi0gPxR = new byte[e.BufferLen];
+                    this.pip5FrameBuffer = new byte[e.BufferLen];
                 }
 
-                if (this.bD0ZNgNynR != null || this.NDxyKUX1Kc != null)
+                if (this.pipFrameBufferHandler != null || this.pipFrameBitmapHandler != null)
                 {
-                    Marshal.Copy(e.Buffer, this.AHjHi0gPxR, 0, e.BufferLen);
+                    Marshal.Copy(e.Buffer, this.pip5FrameBuffer, 0, e.BufferLen);
                 }
 
-                if (this.bD0ZNgNynR != null)
+                if (this.pipFrameBufferHandler != null)
                 {
                     var updateData = false;
                     VideoFrameBufferEventArgs b = new VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height, ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), RAWImageColorSpace.RGB24, 0, TimeSpan.FromSeconds(e.SampleTime), TimeSpan.FromSeconds(e.SampleTime) + TimeSpan.FromMilliseconds(40), TimeSpan.FromSeconds(e.SampleTime), ref updateData, e.SourceStream);
-                    this.bD0ZNgNynR(this, b);
+                    this.pipFrameBufferHandler(this, b);
 
                     if (b.UpdateData)
                     {
-                        Marshal.Copy(e.Buffer, this.AHjHi0gPxR, 0, e.BufferLen);
+                        Marshal.Copy(e.Buffer, this.pip5FrameBuffer, 0, e.BufferLen);
                     }
                 }
 
-                if (this.NDxyKUX1Kc != null)
+                if (this.pipFrameBitmapHandler != null)
                 {
                     try
                     {
                         // The bitmap is disposed and rebuilt only when its format, width or height
                         // no longer match the frame.
-                        if (this.ighHN3p1oc != null)
+                        if (this.pip5FrameBitmap != null)
                         {
-                            if (this.ighHN3p1oc.PixelFormat != PixelFormat.Format24bppRgb || this.ighHN3p1oc.Width != e.Width || this.ighHN3p1oc.Height != e.Height)
+                            if (this.pip5FrameBitmap.PixelFormat != PixelFormat.Format24bppRgb || this.pip5FrameBitmap.Width != e.Width || this.pip5FrameBitmap.Height != e.Height)
                             {
-                                this.ighHN3p1oc.Dispose();
-                                this.ighHN3p1oc = null;
+                                this.pip5FrameBitmap.Dispose();
+                                this.pip5FrameBitmap = null;
                             }
                         }
 
-                        if (this.ighHN3p1oc == null)
+                        if (this.pip5FrameBitmap == null)
                         {
-                            this.ighHN3p1oc = new Bitmap(e.Width, e.Height, PixelFormat.Format24bppRgb);
+                            this.pip5FrameBitmap = new Bitmap(e.Width, e.Height, PixelFormat.Format24bppRgb);
                         }
 
-                        ImageHelper.ByteArrayToBitmap(this.AHjHi0gPxR, e.Width, e.Height, PixelFormat.Format24bppRgb, ref this.ighHN3p1oc, false);
+                        ImageHelper.ByteArrayToBitmap(this.pip5FrameBuffer, e.Width, e.Height, PixelFormat.Format24bppRgb, ref this.pip5FrameBitmap, false);
 
                         var newFrame = false;
-                        var bitmapEvent = new VideoFrameBitmapEventArgs(ref this.ighHN3p1oc, 0, ref newFrame, e.SampleTime, e.SampleTime, e.SourceStream);
-                        this.NDxyKUX1Kc(this, bitmapEvent);
+                        var bitmapEvent = new VideoFrameBitmapEventArgs(ref this.pip5FrameBitmap, 0, ref newFrame, e.SampleTime, e.SampleTime, e.SourceStream);
+                        this.pipFrameBitmapHandler(this, bitmapEvent);
 
                         if (bitmapEvent.UpdateData)
                         {
-                            ImageHelper.BitmapToIntPtr(this.ighHN3p1oc, e.Buffer, e.Width, e.Height, PixelFormat.Format24bppRgb);
+                            ImageHelper.BitmapToIntPtr(this.pip5FrameBitmap, e.Buffer, e.Width, e.Height, PixelFormat.Format24bppRgb);
                         }
                     }
                     catch (Exception ex)
@@ -260,7 +260,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (this.bD0ZNgNynR == null && this.NDxyKUX1Kc == null)
+                if (this.pipFrameBufferHandler == null && this.pipFrameBitmapHandler == null)
                 {
                     return;
                 }
@@ -284,57 +284,57 @@ namespace VisioForge.Controls.VideoCapture
 
                 MFP.FlipHorizontalRGB24(e.Buffer, e.Width, e.Height);
 
-                if (this.DewHWcmUhy == null || this.DewHWcmUhy.Length != e.BufferLen)
+                if (this.pip6FrameBuffer == null || this.pip6FrameBuffer.Length != e.BufferLen)
                 {
-                    this.DewHWcmUhy = new byte[e.BufferLen];
+                    this.pip6FrameBuffer = new byte[e.BufferLen];
                 }
 
-                if (this.bD0ZNgNynR != null || this.NDxyKUX1Kc != null)
+                if (this.pipFrameBufferHandler != null || this.pipFrameBitmapHandler != null)
                 {
-                    Marshal.Copy(e.Buffer, this.DewHWcmUhy, 0, e.BufferLen);
+                    Marshal.Copy(e.Buffer, this.pip6FrameBuffer, 0, e.BufferLen);
                 }
 
-                if (this.bD0ZNgNynR != null)
+                if (this.pipFrameBufferHandler != null)
                 {
                     var updateData = false;
                     VideoFrameBufferEventArgs b = new VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height, ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), RAWImageColorSpace.RGB24, 0, TimeSpan.FromSeconds(e.SampleTime), TimeSpan.FromSeconds(e.SampleTime) + TimeSpan.FromMilliseconds(40), TimeSpan.FromSeconds(e.SampleTime), ref updateData, e.SourceStream);
-                    this.bD0ZNgNynR(this, b);
+                    this.pipFrameBufferHandler(this, b);
 
                     if (b.UpdateData)
                     {
-                        Marshal.Copy(e.Buffer, this.DewHWcmUhy, 0, e.BufferLen);
+                        Marshal.Copy(e.Buffer, this.pip6FrameBuffer, 0, e.BufferLen);
                     }
                 }
 
-                if (this.NDxyKUX1Kc != null)
+                if (this.pipFrameBitmapHandler != null)
                 {
                     try
                     {
                         // The bitmap is disposed and rebuilt only when its format, width or height
                         // no longer match the frame.
-                        if (this.qZJHEGTpNA != null)
+                        if (this.pip6FrameBitmap != null)
                         {
-                            if (this.qZJHEGTpNA.PixelFormat != PixelFormat.Format24bppRgb || this.qZJHEGTpNA.Width != e.Width || this.qZJHEGTpNA.Height != e.Height)
+                            if (this.pip6FrameBitmap.PixelFormat != PixelFormat.Format24bppRgb || this.pip6FrameBitmap.Width != e.Width || this.pip6FrameBitmap.Height != e.Height)
                             {
-                                this.qZJHEGTpNA.Dispose();
-                                this.qZJHEGTpNA = null;
+                                this.pip6FrameBitmap.Dispose();
+                                this.pip6FrameBitmap = null;
                             }
                         }
 
-                        if (this.qZJHEGTpNA == null)
+                        if (this.pip6FrameBitmap == null)
                         {
-                            this.qZJHEGTpNA = new Bitmap(e.Width, e.Height, PixelFormat.Format24bppRgb);
+                            this.pip6FrameBitmap = new Bitmap(e.Width, e.Height, PixelFormat.Format24bppRgb);
                         }
 
-                        ImageHelper.ByteArrayToBitmap(this.DewHWcmUhy, e.Width, e.Height, PixelFormat.Format24bppRgb, ref this.qZJHEGTpNA, false);
+                        ImageHelper.ByteArrayToBitmap(this.pip6FrameBuffer, e.Width, e.Height, PixelFormat.Format24bppRgb, ref this.pip6FrameBitmap, false);
 
                         var newFrame = false;
-                        var bitmapEvent = new VideoFrameBitmapEventArgs(ref this.qZJHEGTpNA, 0, ref newFrame, e.SampleTime, e.SampleTime, e.SourceStream);
-                        this.NDxyKUX1Kc(this, bitmapEvent);
+                        var bitmapEvent = new VideoFrameBitmapEventArgs(ref this.pip6FrameBitmap, 0, ref newFrame, e.SampleTime, e.SampleTime, e.SourceStream);
+                        this.pipFrameBitmapHandler(this, bitmapEvent);
 
                         if (bitmapEvent.UpdateData)
                         {
-                            ImageHelper.BitmapToIntPtr(this.qZJHEGTpNA, e.Buffer, e.Width, e.Height, PixelFormat.Format24bppRgb);
+                            ImageHelper.BitmapToIntPtr(this.pip6FrameBitmap, e.Buffer, e.Width, e.Height, PixelFormat.Format24bppRgb);
                         }
                     }
                     catch (Exception ex)

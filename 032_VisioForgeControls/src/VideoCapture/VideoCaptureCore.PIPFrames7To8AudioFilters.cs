@@ -26,7 +26,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // With no subscribers, the method returns before touching the buffer or
                 // SourceStream.
-                if (this.bD0ZNgNynR == null && this.NDxyKUX1Kc == null)
+                if (this.pipFrameBufferHandler == null && this.pipFrameBitmapHandler == null)
                 {
                     return;
                 }
@@ -50,58 +50,58 @@ namespace VisioForge.Controls.VideoCapture
 
                 // The array is reused across frames and reallocated only when the buffer length
                 // changes. PIP7 and PIP8 each keep their own array and bitmap.
-                if (this.c8aHF9Kksd == null || this.c8aHF9Kksd.Length != e.BufferLen)
+                if (this.pip7FrameBuffer == null || this.pip7FrameBuffer.Length != e.BufferLen)
                 {
-                    this.c8aHF9Kksd = new byte[e.BufferLen];
+                    this.pip7FrameBuffer = new byte[e.BufferLen];
                 }
 
                 // The snapshot is taken after the first flip and before any subscriber runs. The
                 // bitmap below is built from it, not from e.Buffer.
-                System.Runtime.InteropServices.Marshal.Copy(e.Buffer, this.c8aHF9Kksd, 0, e.BufferLen);
+                System.Runtime.InteropServices.Marshal.Copy(e.Buffer, this.pip7FrameBuffer, 0, e.BufferLen);
 
-                if (this.bD0ZNgNynR != null)
+                if (this.pipFrameBufferHandler != null)
                 {
                     bool updated = false;
                     // The end time assumes a 40 ms frame duration, which is one frame at 25 fps.
                     var args = new VisioForge.Types.VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height, VisioForge.Shared.MFP.ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), VisioForge.Types.RAWImageColorSpace.RGB, 0, TimeSpan.FromSeconds(e.SampleTime), TimeSpan.FromSeconds(e.SampleTime) + TimeSpan.FromMilliseconds(40), TimeSpan.FromSeconds(e.SampleTime), ref updated, e.SourceStream);
 
-                    this.bD0ZNgNynR.Invoke(this, args);
+                    this.pipFrameBufferHandler.Invoke(this, args);
 
                     if (args.UpdateData)
                     {
-                        System.Runtime.InteropServices.Marshal.Copy(e.Buffer, this.c8aHF9Kksd, 0, e.BufferLen);
+                        System.Runtime.InteropServices.Marshal.Copy(e.Buffer, this.pip7FrameBuffer, 0, e.BufferLen);
                     }
                 }
 
-                if (this.NDxyKUX1Kc != null)
+                if (this.pipFrameBitmapHandler != null)
                 {
                     try
                     {
                         // The bitmap is recreated only when its size or pixel format no longer
                         // matches the frame. The old one is disposed first so its GDI handle is
                         // released.
-                        if (this.TBoHfrKQ6Y == null || this.TBoHfrKQ6Y.Width != e.Width || this.TBoHfrKQ6Y.Height != e.Height || this.TBoHfrKQ6Y.PixelFormat != PixelFormat.Format24bppRgb)
+                        if (this.pip7FrameBitmap == null || this.pip7FrameBitmap.Width != e.Width || this.pip7FrameBitmap.Height != e.Height || this.pip7FrameBitmap.PixelFormat != PixelFormat.Format24bppRgb)
                         {
-                            if (this.TBoHfrKQ6Y != null)
+                            if (this.pip7FrameBitmap != null)
                             {
-                                this.TBoHfrKQ6Y.Dispose();
-                                this.TBoHfrKQ6Y = null;
+                                this.pip7FrameBitmap.Dispose();
+                                this.pip7FrameBitmap = null;
                             }
 
-                            this.TBoHfrKQ6Y = new System.Drawing.Bitmap(e.Width, e.Height, PixelFormat.Format24bppRgb);
+                            this.pip7FrameBitmap = new System.Drawing.Bitmap(e.Width, e.Height, PixelFormat.Format24bppRgb);
                         }
 
-                        ImageHelper.ByteArrayToBitmap(this.c8aHF9Kksd, e.Width, e.Height, PixelFormat.Format24bppRgb, ref this.TBoHfrKQ6Y, false);
+                        ImageHelper.ByteArrayToBitmap(this.pip7FrameBuffer, e.Width, e.Height, PixelFormat.Format24bppRgb, ref this.pip7FrameBitmap, false);
 
                         bool bitmapUpdated = false;
-                        VisioForge.Types.VideoFrameBitmapEventArgs args = new VisioForge.Types.VideoFrameBitmapEventArgs(ref this.TBoHfrKQ6Y, 0, ref bitmapUpdated, e.SampleTime, e.SampleTime, e.SourceStream);
-                        this.NDxyKUX1Kc.Invoke(this, args);
+                        VisioForge.Types.VideoFrameBitmapEventArgs args = new VisioForge.Types.VideoFrameBitmapEventArgs(ref this.pip7FrameBitmap, 0, ref bitmapUpdated, e.SampleTime, e.SampleTime, e.SourceStream);
+                        this.pipFrameBitmapHandler.Invoke(this, args);
 
                         if (args.UpdateData)
                         {
                             // This writes into e.Buffer before the final flip, so these pixels are
                             // flipped back along with the rest of the frame.
-                            ImageHelper.BitmapToIntPtr(this.TBoHfrKQ6Y, e.Buffer, e.Width, e.Height, PixelFormat.Format24bppRgb);
+                            ImageHelper.BitmapToIntPtr(this.pip7FrameBitmap, e.Buffer, e.Width, e.Height, PixelFormat.Format24bppRgb);
                         }
                     }
                     catch (Exception ex)
@@ -129,7 +129,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (this.bD0ZNgNynR == null && this.NDxyKUX1Kc == null)
+                if (this.pipFrameBufferHandler == null && this.pipFrameBitmapHandler == null)
                 {
                     return;
                 }
@@ -148,50 +148,50 @@ namespace VisioForge.Controls.VideoCapture
 
                 MFP.FlipHorizontalRGB24(e.Buffer, e.Width, e.Height);
 
-                if (this.bG1HtnvRsf == null || this.bG1HtnvRsf.Length != e.BufferLen)
+                if (this.pip8FrameBuffer == null || this.pip8FrameBuffer.Length != e.BufferLen)
                 {
-                    this.bG1HtnvRsf = new byte[e.BufferLen];
+                    this.pip8FrameBuffer = new byte[e.BufferLen];
                 }
 
-                System.Runtime.InteropServices.Marshal.Copy(e.Buffer, this.bG1HtnvRsf, 0, e.BufferLen);
+                System.Runtime.InteropServices.Marshal.Copy(e.Buffer, this.pip8FrameBuffer, 0, e.BufferLen);
 
-                if (this.bD0ZNgNynR != null)
+                if (this.pipFrameBufferHandler != null)
                 {
                     bool updated = false;
                     var args = new VisioForge.Types.VideoFrameBufferEventArgs(e.Buffer, e.BufferLen, e.Width, e.Height, VisioForge.Shared.MFP.ImageHelper.GetStrideRGB(e.Width, PixelFormat.Format24bppRgb), VisioForge.Types.RAWImageColorSpace.RGB, 0, TimeSpan.FromSeconds(e.SampleTime), TimeSpan.FromSeconds(e.SampleTime) + TimeSpan.FromMilliseconds(40), TimeSpan.FromSeconds(e.SampleTime), ref updated, e.SourceStream);
 
-                    this.bD0ZNgNynR.Invoke(this, args);
+                    this.pipFrameBufferHandler.Invoke(this, args);
 
                     if (args.UpdateData)
                     {
-                        System.Runtime.InteropServices.Marshal.Copy(e.Buffer, this.bG1HtnvRsf, 0, e.BufferLen);
+                        System.Runtime.InteropServices.Marshal.Copy(e.Buffer, this.pip8FrameBuffer, 0, e.BufferLen);
                     }
                 }
 
-                if (this.NDxyKUX1Kc != null)
+                if (this.pipFrameBitmapHandler != null)
                 {
                     try
                     {
-                        if (this.rhLHzdpmYh == null || this.rhLHzdpmYh.Width != e.Width || this.rhLHzdpmYh.Height != e.Height || this.rhLHzdpmYh.PixelFormat != PixelFormat.Format24bppRgb)
+                        if (this.pip8FrameBitmap == null || this.pip8FrameBitmap.Width != e.Width || this.pip8FrameBitmap.Height != e.Height || this.pip8FrameBitmap.PixelFormat != PixelFormat.Format24bppRgb)
                         {
-                            if (this.rhLHzdpmYh != null)
+                            if (this.pip8FrameBitmap != null)
                             {
-                                this.rhLHzdpmYh.Dispose();
-                                this.rhLHzdpmYh = null;
+                                this.pip8FrameBitmap.Dispose();
+                                this.pip8FrameBitmap = null;
                             }
 
-                            this.rhLHzdpmYh = new System.Drawing.Bitmap(e.Width, e.Height, PixelFormat.Format24bppRgb);
+                            this.pip8FrameBitmap = new System.Drawing.Bitmap(e.Width, e.Height, PixelFormat.Format24bppRgb);
                         }
 
-                        ImageHelper.ByteArrayToBitmap(this.bG1HtnvRsf, e.Width, e.Height, PixelFormat.Format24bppRgb, ref this.rhLHzdpmYh, false);
+                        ImageHelper.ByteArrayToBitmap(this.pip8FrameBuffer, e.Width, e.Height, PixelFormat.Format24bppRgb, ref this.pip8FrameBitmap, false);
 
                         bool bitmapUpdated = false;
-                        VisioForge.Types.VideoFrameBitmapEventArgs args = new VisioForge.Types.VideoFrameBitmapEventArgs(ref this.rhLHzdpmYh, 0, ref bitmapUpdated, e.SampleTime, e.SampleTime, e.SourceStream);
-                        this.NDxyKUX1Kc.Invoke(this, args);
+                        VisioForge.Types.VideoFrameBitmapEventArgs args = new VisioForge.Types.VideoFrameBitmapEventArgs(ref this.pip8FrameBitmap, 0, ref bitmapUpdated, e.SampleTime, e.SampleTime, e.SourceStream);
+                        this.pipFrameBitmapHandler.Invoke(this, args);
 
                         if (args.UpdateData)
                         {
-                            ImageHelper.BitmapToIntPtr(this.rhLHzdpmYh, e.Buffer, e.Width, e.Height, PixelFormat.Format24bppRgb);
+                            ImageHelper.BitmapToIntPtr(this.pip8FrameBitmap, e.Buffer, e.Width, e.Height, PixelFormat.Format24bppRgb);
                         }
                     }
                     catch (Exception ex)

@@ -128,7 +128,7 @@ namespace VisioForge.Controls.VideoCapture
 
             _custom_filter.GetOut(out videoPin);
 
-            PinHelper.GetPinVideoInfo(videoPin, out ynw9WhMvSK, out Gcd9iIawR8, out lZI9pNa8JB);
+            PinHelper.GetPinVideoInfo(videoPin, out inputVideoWidth, out inputVideoHeight, out inputVideoFrameRate);
 
             // The handler is added on each call, so calling this twice subscribes it twice.
             this.OnVideoFrameBuffer += CustomSourceInterface_OnVideoFrameBuffer;

@@ -366,9 +366,9 @@ namespace VisioForge.Controls.VideoCapture
 
             // The size and rate from Push_Source are copied both to the core's fields and to the
             // filter.
-            ynw9WhMvSK = Push_Source.VideoWidth;
-            Gcd9iIawR8 = Push_Source.VideoHeight;
-            lZI9pNa8JB = Push_Source.VideoFrameRate;
+            inputVideoWidth = Push_Source.VideoWidth;
+            inputVideoHeight = Push_Source.VideoHeight;
+            inputVideoFrameRate = Push_Source.VideoFrameRate;
 
             pushVideoSource.VideoWidth = Push_Source.VideoWidth;
             pushVideoSource.VideoHeight = Push_Source.VideoHeight;

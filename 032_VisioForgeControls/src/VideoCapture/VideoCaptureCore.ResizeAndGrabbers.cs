@@ -73,13 +73,13 @@ namespace VisioForge.Controls.VideoCapture
                 // crop gives a width of 1800.
                 if (Video_Resize.Mode == VFResizeMode.NearestNeighbor)
                 {
-                    ynw9WhMvSK = (VideoInWidth - Video_Crop.Right - Video_Crop.Left);
-                    Gcd9iIawR8 = (VideoInHeight - Video_Crop.Top - Video_Crop.Bottom);
+                    inputVideoWidth = (VideoInWidth - Video_Crop.Right - Video_Crop.Left);
+                    inputVideoHeight = (VideoInHeight - Video_Crop.Top - Video_Crop.Bottom);
                 }
                 else
                 {
-                    ynw9WhMvSK = (Video_Resize.Width);
-                    Gcd9iIawR8 = (Video_Resize.Height);
+                    inputVideoWidth = (Video_Resize.Width);
+                    inputVideoHeight = (Video_Resize.Height);
                 }
             }
 
@@ -169,8 +169,8 @@ namespace VisioForge.Controls.VideoCapture
                 if (Video_Rotation == VFRotateMode.Rotate270 || Video_Rotation == VFRotateMode.Rotate90)
                 {
                     int height = VideoInHeight;
-                    Gcd9iIawR8 = VideoInWidth;
-                    ynw9WhMvSK = height;
+                    inputVideoHeight = VideoInWidth;
+                    inputVideoWidth = height;
                 }
             }
 

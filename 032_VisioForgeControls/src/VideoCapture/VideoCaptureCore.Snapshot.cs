@@ -26,7 +26,7 @@ namespace VisioForge.Controls.VideoCapture
             try
             {
                 // Returns before the Bitmap constructor, which throws for a zero dimension.
-                if (XEr9YKa9pL == 0 || j0U93Dl64e == 0)
+                if (currentFrameWidth == 0 || currentFrameHeight == 0)
                 {
                     logger?.Error("Unable to get video frame. Width/height is zero. Be sure that sample grabbing enabled.");
                     return null;
@@ -34,23 +34,23 @@ namespace VisioForge.Controls.VideoCapture
 
                 // Reallocates only when the size or pixel format has changed, so repeated grabs
                 // reuse one bitmap.
-                if (lMoH1ywrav == null || lMoH1ywrav.Width != XEr9YKa9pL || lMoH1ywrav.Height != j0U93Dl64e || lMoH1ywrav.PixelFormat != r6V9K8VKiF)
+                if (currentFrameBitmap == null || currentFrameBitmap.Width != currentFrameWidth || currentFrameBitmap.Height != currentFrameHeight || currentFrameBitmap.PixelFormat != currentFramePixelFormat)
                 {
-                    if (lMoH1ywrav != null)
+                    if (currentFrameBitmap != null)
                     {
-                        lMoH1ywrav.Dispose();
+                        currentFrameBitmap.Dispose();
                     }
 
-                    lMoH1ywrav = null;
+                    currentFrameBitmap = null;
 
-                    lMoH1ywrav = new Bitmap(XEr9YKa9pL, j0U93Dl64e, r6V9K8VKiF);
+                    currentFrameBitmap = new Bitmap(currentFrameWidth, currentFrameHeight, currentFramePixelFormat);
                 }
 
-                ImageHelper.ByteArrayToBitmap(pSYHO0PhIR, XEr9YKa9pL, j0U93Dl64e, r6V9K8VKiF, ref lMoH1ywrav, false);
+                ImageHelper.ByteArrayToBitmap(currentFrameData, currentFrameWidth, currentFrameHeight, currentFramePixelFormat, ref currentFrameBitmap, false);
 
-                // The returned bitmap is the cached lMoH1ywrav instance. The next call here or in
+                // The returned bitmap is the cached currentFrameBitmap instance. The next call here or in
                 // Frame_CopyToClipboard overwrites its pixels in place.
-                return lMoH1ywrav;
+                return currentFrameBitmap;
             }
             catch (Exception ex)
             {
@@ -93,29 +93,29 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (XEr9YKa9pL == 0 || j0U93Dl64e == 0)
+                if (currentFrameWidth == 0 || currentFrameHeight == 0)
                 {
                     logger?.Error("Unable to get video frame. Width/height is zero. Be sure that sample grabbing enabled.");
                     return;
                 }
 
-                if (lMoH1ywrav == null || lMoH1ywrav.Width != XEr9YKa9pL || lMoH1ywrav.Height != j0U93Dl64e || lMoH1ywrav.PixelFormat != r6V9K8VKiF)
+                if (currentFrameBitmap == null || currentFrameBitmap.Width != currentFrameWidth || currentFrameBitmap.Height != currentFrameHeight || currentFrameBitmap.PixelFormat != currentFramePixelFormat)
                 {
-                    if (lMoH1ywrav != null)
+                    if (currentFrameBitmap != null)
                     {
-                        lMoH1ywrav.Dispose();
+                        currentFrameBitmap.Dispose();
                     }
 
-                    lMoH1ywrav = null;
+                    currentFrameBitmap = null;
 
-                    lMoH1ywrav = new Bitmap(XEr9YKa9pL, j0U93Dl64e, r6V9K8VKiF);
+                    currentFrameBitmap = new Bitmap(currentFrameWidth, currentFrameHeight, currentFramePixelFormat);
                 }
 
-                ImageHelper.ByteArrayToBitmap(pSYHO0PhIR, XEr9YKa9pL, j0U93Dl64e, r6V9K8VKiF, ref lMoH1ywrav, false);
+                ImageHelper.ByteArrayToBitmap(currentFrameData, currentFrameWidth, currentFrameHeight, currentFramePixelFormat, ref currentFrameBitmap, false);
 
                 // Clipboard.SetImage needs an STA thread. From any other thread it throws, and the
                 // exception is only logged below.
-                System.Windows.Forms.Clipboard.SetImage(lMoH1ywrav);
+                System.Windows.Forms.Clipboard.SetImage(currentFrameBitmap);
             }
             catch (Exception ex)
             {
@@ -133,12 +133,12 @@ namespace VisioForge.Controls.VideoCapture
         {
             // Out parameters are assigned before the try so they are set on every return path,
             // including null.
-            width = XEr9YKa9pL;
-            height = j0U93Dl64e;
+            width = currentFrameWidth;
+            height = currentFrameHeight;
 
             try
             {
-                if (pSYHO0PhIR == null || pSYHO0PhIR.Length == 0)
+                if (currentFrameData == null || currentFrameData.Length == 0)
                 {
                     logger?.Error("Unable to save frame. Be sure that Video_Sample_Grabber_Enabled set to true before Start call.");
 
@@ -148,7 +148,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // Hands out the internal array itself, not a copy. The ref overload copies
                     // into caller storage instead.
-                    return pSYHO0PhIR;
+                    return currentFrameData;
                 }
 
             }
@@ -169,8 +169,8 @@ namespace VisioForge.Controls.VideoCapture
         /// <returns>RGB24 video buffer</returns>
         public bool Frame_GetCurrentAsBuffer(ref byte[] buffer, out int width, out int height)
         {
-            width = XEr9YKa9pL;
-            height = j0U93Dl64e;
+            width = currentFrameWidth;
+            height = currentFrameHeight;
             try
             {
                 // Polls every millisecond until JsjHjDBJxT clears. There is no timeout, so the
@@ -180,20 +180,20 @@ namespace VisioForge.Controls.VideoCapture
                     System.Threading.Thread.Sleep(1);
                 }
 
-                if (pSYHO0PhIR == null || pSYHO0PhIR.Length == 0)
+                if (currentFrameData == null || currentFrameData.Length == 0)
                 {
                     logger?.Error("Unable to save frame. Be sure that Video_Sample_Grabber_Enabled set to true before Start call.");
                     return false;
                 }
 
                 // A non-null buffer is reused without resizing, so it must already hold at least
-                // pSYHO0PhIR.Length bytes.
+                // currentFrameData.Length bytes.
                 if (buffer == null)
                 {
-                    buffer = new byte[pSYHO0PhIR.Length];
+                    buffer = new byte[currentFrameData.Length];
                 }
 
-                Array.Copy(pSYHO0PhIR, buffer, pSYHO0PhIR.Length);
+                Array.Copy(currentFrameData, buffer, currentFrameData.Length);
             }
             catch (Exception ex)
             {
@@ -212,8 +212,8 @@ namespace VisioForge.Controls.VideoCapture
         /// <returns>RGB32 video buffer</returns>
         public bool Frame_GetCurrentAsBuffer32(ref byte[] buffer, out int width, out int height)
         {
-            width = XEr9YKa9pL;
-            height = j0U93Dl64e;
+            width = currentFrameWidth;
+            height = currentFrameHeight;
 
             try
             {
@@ -222,7 +222,7 @@ namespace VisioForge.Controls.VideoCapture
                     System.Threading.Thread.Sleep(1);
                 }
 
-                if (pSYHO0PhIR == null || pSYHO0PhIR.Length == 0)
+                if (currentFrameData == null || currentFrameData.Length == 0)
                 {
                     logger?.Error("Unable to save frame. Be sure that Video_Sample_Grabber_Enabled set to true before Start call.");
                     return false;
@@ -232,10 +232,10 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // Four bytes per pixel, so a 640x480 frame needs 640 * 480 * 4 = 1,228,800
                     // bytes.
-                    buffer = new byte[XEr9YKa9pL * j0U93Dl64e * 4];
+                    buffer = new byte[currentFrameWidth * currentFrameHeight * 4];
                 }
 
-                VisioForge.Shared.MFP.MFP.RGB24ToRGB32AsArray(pSYHO0PhIR, buffer, XEr9YKa9pL, j0U93Dl64e);
+                VisioForge.Shared.MFP.MFP.RGB24ToRGB32AsArray(currentFrameData, buffer, currentFrameWidth, currentFrameHeight);
             }
             catch (Exception ex)
             {
@@ -276,13 +276,13 @@ namespace VisioForge.Controls.VideoCapture
                     System.Threading.Thread.Sleep(1);
                 }
 
-                if (XEr9YKa9pL == 0 || j0U93Dl64e == 0)
+                if (currentFrameWidth == 0 || currentFrameHeight == 0)
                 {
                     logger?.Error("Unable to get video frame. Width/height is zero. Be sure that sample grabbing enabled.");
                     return false;
                 }
 
-                if (pSYHO0PhIR == null || pSYHO0PhIR.Length == 0)
+                if (currentFrameData == null || currentFrameData.Length == 0)
                 {
                     logger?.Error("Unable to save frame. Be sure that Video_Sample_Grabber_Enabled set to true before Start call.");
                     return false;
@@ -332,11 +332,11 @@ namespace VisioForge.Controls.VideoCapture
 
                 try
                 {
-                    // A fresh bitmap is built per save rather than using the cached lMoH1ywrav, so
+                    // A fresh bitmap is built per save rather than using the cached currentFrameBitmap, so
                     // disposing it in the finally block leaves the cached frame intact.
-                    bmp = new Bitmap(XEr9YKa9pL, j0U93Dl64e, r6V9K8VKiF);
+                    bmp = new Bitmap(currentFrameWidth, currentFrameHeight, currentFramePixelFormat);
 
-                    ImageHelper.ByteArrayToBitmap(pSYHO0PhIR, XEr9YKa9pL, j0U93Dl64e, r6V9K8VKiF, ref bmp, false);
+                    ImageHelper.ByteArrayToBitmap(currentFrameData, currentFrameWidth, currentFrameHeight, currentFramePixelFormat, ref bmp, false);
 
                     Bitmap bmpSave = bmp;
 

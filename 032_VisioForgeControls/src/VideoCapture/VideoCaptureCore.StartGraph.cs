@@ -226,11 +226,11 @@ namespace VisioForge.Controls.VideoCapture
                     uint width = GetLowWord((uint)param1);
                     uint height = GetHighWord((uint)param1);
 
-                    ynw9WhMvSK = (int)width;
-                    Gcd9iIawR8 = (int)height;
+                    inputVideoWidth = (int)width;
+                    inputVideoHeight = (int)height;
 
-                    dsMainScreen.VideoInWidth = ynw9WhMvSK;
-                    dsMainScreen.VideoInHeight = Gcd9iIawR8;
+                    dsMainScreen.VideoInWidth = inputVideoWidth;
+                    dsMainScreen.VideoInHeight = inputVideoHeight;
                     dsMainScreen.Update(filterGraph);
                 }
             }

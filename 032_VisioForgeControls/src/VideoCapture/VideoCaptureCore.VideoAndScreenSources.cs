@@ -34,9 +34,9 @@ namespace VisioForge.Controls.VideoCapture
             // Width, height and frame rate are reset to 0 because the check further down treats a
             // zero width as "not read yet". Stale values from an earlier source would skip that
             // fallback.
-            this.ynw9WhMvSK = 0;
-            this.Gcd9iIawR8 = 0;
-            this.lZI9pNa8JB = 0;
+            this.inputVideoWidth = 0;
+            this.inputVideoHeight = 0;
+            this.inputVideoFrameRate = 0;
 
             // The previous source is stopped and disposed before a new one is built. A failure
             // here is logged, not thrown, and setup continues.
@@ -160,9 +160,9 @@ namespace VisioForge.Controls.VideoCapture
             // mode, the format step below can still overwrite it.
             if (this.videoCaptureSource.DirectCapture)
             {
-                this.ynw9WhMvSK = this.videoCaptureSource.VideoInWidth;
-                this.Gcd9iIawR8 = this.videoCaptureSource.VideoInHeight;
-                this.lZI9pNa8JB = this.videoCaptureSource.VideoInFrameRate;
+                this.inputVideoWidth = this.videoCaptureSource.VideoInWidth;
+                this.inputVideoHeight = this.videoCaptureSource.VideoInHeight;
+                this.inputVideoFrameRate = this.videoCaptureSource.VideoInFrameRate;
             }
 
             this.videoPin = this.videoCaptureSource.VideoOutputPin;
@@ -214,9 +214,9 @@ namespace VisioForge.Controls.VideoCapture
                             // pin fetched afresh.
                             this.videoCaptureSource.ApplyDeviceFormat(this.filterGraph, this.Video_CaptureDevice_Format, this.Video_CaptureDevice_Format_UseBest, this.Video_CaptureDevice_FrameRate, this.mediaDevices);
 
-                            this.ynw9WhMvSK = this.videoCaptureSource.VideoInWidth;
-                            this.Gcd9iIawR8 = this.videoCaptureSource.VideoInHeight;
-                            this.lZI9pNa8JB = this.videoCaptureSource.VideoInFrameRate;
+                            this.inputVideoWidth = this.videoCaptureSource.VideoInWidth;
+                            this.inputVideoHeight = this.videoCaptureSource.VideoInHeight;
+                            this.inputVideoFrameRate = this.videoCaptureSource.VideoInFrameRate;
 
                             this.videoCaptureSource.InitVideoOutput(this.filterGraph);
                             this.videoPin = this.videoCaptureSource.VideoOutputPin;
@@ -247,11 +247,11 @@ namespace VisioForge.Controls.VideoCapture
             // The fallback tests only the width. If the width is still 0 here, all three values
             // are re-read from videoCaptureSource. This covers HDV, DV and Decklink devices and the IP
             // modes.
-            if (this.ynw9WhMvSK == 0)
+            if (this.inputVideoWidth == 0)
             {
-                this.ynw9WhMvSK = this.videoCaptureSource.VideoInWidth;
-                this.Gcd9iIawR8 = this.videoCaptureSource.VideoInHeight;
-                this.lZI9pNa8JB = this.videoCaptureSource.VideoInFrameRate;
+                this.inputVideoWidth = this.videoCaptureSource.VideoInWidth;
+                this.inputVideoHeight = this.videoCaptureSource.VideoInHeight;
+                this.inputVideoFrameRate = this.videoCaptureSource.VideoInFrameRate;
             }
 
             this.logger?.Debug("Add video capture source... Done.");
@@ -320,7 +320,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 this.screenSource.GetOut(out this.videoPin);
                 // The size and frame rate come from the media type of the new pin.
-                PinHelper.GetPinVideoInfo(this.videoPin, out this.ynw9WhMvSK, out this.Gcd9iIawR8, out this.lZI9pNa8JB);
+                PinHelper.GetPinVideoInfo(this.videoPin, out this.inputVideoWidth, out this.inputVideoHeight, out this.inputVideoFrameRate);
             }
             else
             {
