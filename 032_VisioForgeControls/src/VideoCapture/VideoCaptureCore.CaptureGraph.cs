@@ -940,7 +940,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         this.SeparateCaptureBridgeConnectVideoInput();
 
-                        if (!this.Audio_RecordAudio && this.Ow0a6wKpZg == null)
+                        if (!this.Audio_RecordAudio && this.bridgeCaptureGraph == null)
                         {
                             this.SeparateCaptureAddBridgeCapturePart();
                         }
@@ -1011,7 +1011,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         this.SeparateCaptureBridgeConnectAudioInput();
 
-                        if (this.Ow0a6wKpZg == null)
+                        if (this.bridgeCaptureGraph == null)
                         {
                             this.SeparateCaptureAddBridgeCapturePart();
                         }

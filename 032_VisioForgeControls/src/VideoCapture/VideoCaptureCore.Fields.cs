@@ -118,8 +118,8 @@ namespace VisioForge.Controls.VideoCapture
         private byte[] pip8FrameBuffer;
         private VisioForge.MediaFramework.Classes.DSFileWriter bLeHCGC1j2;
         private VisioForge.MediaFramework.Classes.DSFileWriter bM9asY31O6;
-        private DirectShowLib.IMediaControl BpYaEOuG2b;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter bQsabD1yEV;
+        private DirectShowLib.IMediaControl bridgeCaptureMediaControl;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeVideoSource;
         private DirectShowLib.ICaptureGraphBuilder2 bridgeSourceCaptureGraphBuilder;
         private VisioForge.MediaFramework.VFGraphCallbacks bridgeSourceFilterBlackList { get => this.graphCallbacks2; set => this.graphCallbacks2 = value; }
         private DirectShowLib.IFilterGraph2 bridgeSourceFilterGraph;
@@ -133,7 +133,7 @@ namespace VisioForge.Controls.VideoCapture
         private byte[] pip6FrameBuffer;
         private VisioForge.MediaFramework.MediaDevices dsDevices;
         private DSVideoCaptureSource dsVideoCaptureSource1;
-        private IGMFBridgeController Dx8aPRhVFg;
+        private IGMFBridgeController bridgeController;
         private VisioForge.MediaFramework.Classes.DSFileWriter E6WMXMrquL;
         private VisioForge.MediaFramework.Classes.DSCatFilter edlH3n7kki;
         private VisioForge.MediaFramework.Classes.DSFileWriter ELJMH519lX;
@@ -166,7 +166,7 @@ namespace VisioForge.Controls.VideoCapture
         private bool isStarted;
         private int currentFrameHeight;
         private bool JsjHjDBJxT;
-        private VisioForge.MediaFramework.Classes.DSFileWriter K3QM1CgJ87;
+        private VisioForge.MediaFramework.Classes.DSFileWriter lameFileWriter;
         private System.EventHandler<SeparateCaptureFileEventArgs> K9xyedOErF;
         private VisioForge.MediaFramework.Classes.DSFFMPEGEXEPipeOutput Ki4HZ27ETV;
         private DirectShowLib.IAMCrossbar KKEMmFf4b2;
@@ -182,14 +182,14 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<System.IntPtr> m_rotMoniker;
         private VisioForge.MediaFramework.Classes.DSVUMeter mediaInfoOutput;
         private System.EventHandler<VideoFrameBitmapEventArgs> pipFrameBitmapHandler;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter NUpa56ZcEf;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeAudioSink;
         private long NXlHvIh0Gk;
         private System.Collections.Generic.List<string> Ock9CRvptJ;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter oeBaFro7yt;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter gmfBridgeSource;
         private System.Drawing.Bitmap pip2FrameBitmap;
         private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> or7y3NOSYd;
         private System.Drawing.Bitmap pip1FrameBitmap;
-        private DirectShowLib.IFilterGraph2 Ow0a6wKpZg;
+        private DirectShowLib.IFilterGraph2 bridgeCaptureGraph;
         private bool paused;
         private System.TimeSpan pausedDuration;
         private byte[] currentFrameData;
@@ -203,11 +203,11 @@ namespace VisioForge.Controls.VideoCapture
         private System.EventHandler<VisioForge.Types.ClosedCaptionsTextEventArgs> Rh0ZWtp9CP;
         private System.Drawing.Bitmap pip8FrameBitmap;
         private bool rq394YyNc4;
-        private VideoInfoHeader rYUaY8q1iJ;
+        private VideoInfoHeader bridgeVideoHeader;
         private VFTVTunerSubChannel s9B9nwFf1n;
         private VisioForge.MediaFramework.Classes.DSFileWriter SDraOUlcZ4;
         private string sHcaigib9L;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter sLFaWixn0Z;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter gmfBridgeSink;
         private double sourceFrameRate;
         private int sourceVideoHeight;
         private int sourceVideoWidth;
@@ -224,11 +224,11 @@ namespace VisioForge.Controls.VideoCapture
         private VFTVTunerSubChannel tvtuner_current_subchannel_2;
         private bool tvtuner_IsSignalOn;
         private bool tvtuner_tune_channel_stop;
-        private bool UHAZ4uioV1;
+        private bool suppressErrorEvents;
         private DirectShowLib.IFilterGraph2 usWafm8EBE;
         private int VA8HkoulLA;
         private System.Collections.Generic.List<string> vd597Z5M2a;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter vh3a84hU8k;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeAudioSource;
         private System.EventHandler<VisioForge.MediaFramework.Classes.FilterEventArgs> VideoCaptureFilter_OnFilterAdded;
         private int videoFramesCount;
         private DirectShowLib.IPin videoPin;
@@ -240,7 +240,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSInfTee wo0MNbLc0A;
         private byte[] pip4FrameBuffer;
         private int currentFrameWidth;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter yBkateO4mx;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeVideoSink;
         private System.Collections.Generic.List<string> ycA9JlyeX2;
         private int inputVideoWidth;
         private System.Collections.Generic.List<string> YoR9QCj2XG;
@@ -265,7 +265,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<VideoFilterEntry> _videoFilters = new System.Collections.Generic.List<VideoFilterEntry>();
         private bool asyncMode;
         private IFilterGraph2 bridgeCaptureFilterGraph;
-        private System.Collections.Generic.List<IntPtr> cKdyjILv9N;
+        private System.Collections.Generic.List<IntPtr> gmfBridgeLibraryHandles;
         private EventHandler<LicenseEventArgs> clqZbny62L;
         private System.Collections.Generic.List<DSDeviceProfile> DevicesProfiles;
         private IAMDroppedFrames droppedFramesInterface;

@@ -27,7 +27,7 @@ namespace VisioForge.Controls.VideoCapture
     {
         private void _loggerSink_OnErrorX(object sender, LogEvent e)
         {
-            if (!this.UHAZ4uioV1)
+            if (!this.suppressErrorEvents)
             {
                 string message;
 
@@ -305,22 +305,22 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (VisioForge.Shared.CustomRedist.Enabled)
                     {
-                        this.Dx8aPRhVFg = GMFBridgeControllerHelper.LoadFromFile(this.logger, out var intPtr);
+                        this.bridgeController = GMFBridgeControllerHelper.LoadFromFile(this.logger, out var intPtr);
 
-                        // Only a non-zero handle from loading the library is kept in cKdyjILv9N.
+                        // Only a non-zero handle from loading the library is kept in gmfBridgeLibraryHandles.
                         if (intPtr != IntPtr.Zero)
                         {
-                            cKdyjILv9N.Add(intPtr);
+                            gmfBridgeLibraryHandles.Add(intPtr);
                         }
                     }
                     else
                     {
-                        this.Dx8aPRhVFg = new GMFBridgeController();
+                        this.bridgeController = new GMFBridgeController();
                     }
 
                     if (IsVideoCaptureMode())
                     {
-                        if (this.Dx8aPRhVFg.AddStream(true, eFormatType.eAny, true) != 0)
+                        if (this.bridgeController.AddStream(true, eFormatType.eAny, true) != 0)
                         {
                             this.logger?.Error("Unable to create separate capture audio stream");
                         }
@@ -330,15 +330,15 @@ namespace VisioForge.Controls.VideoCapture
                     // preview.
                     if (Audio_RecordAudio || Mode == VFVideoCaptureMode.AudioPreview)
                     {
-                        if (this.Dx8aPRhVFg.AddStream(false, eFormatType.eAny, true) != 0)
+                        if (this.bridgeController.AddStream(false, eFormatType.eAny, true) != 0)
                         {
                             this.logger?.Error("Unable to create separate capture video stream");
                         }
                     }
 
-                    this.sLFaWixn0Z = new DSBaseFilter(this.logger);
+                    this.gmfBridgeSink = new DSBaseFilter(this.logger);
 
-                    if (this.Dx8aPRhVFg.InsertSinkFilter(this.filterGraph, out this.sLFaWixn0Z.Filter) != 0)
+                    if (this.bridgeController.InsertSinkFilter(this.filterGraph, out this.gmfBridgeSink.Filter) != 0)
                     {
                         this.logger?.Error("Unable to insert separate capture bridge sink");
                     }
@@ -355,9 +355,9 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (IsVideoCaptureMode())
                 {
-                    this.yBkateO4mx = new DSBaseFilter(this.logger);
+                    this.bridgeVideoSink = new DSBaseFilter(this.logger);
 
-                    if (!this.yBkateO4mx.InitCLSID(this.filterGraph, DSFilterInitInfoConsts.VFBridgeVideoSink))
+                    if (!this.bridgeVideoSink.InitCLSID(this.filterGraph, DSFilterInitInfoConsts.VFBridgeVideoSink))
                     {
                         this.logger?.Error("Unable to create separate capture video sink");
                     }
@@ -365,7 +365,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // The license is set only when the sink exposes IVFVirtualCamera;
                         // otherwise the filter stays in the graph without it.
-                        var videoSink = this.yBkateO4mx.Filter as IVFVirtualCamera;
+                        var videoSink = this.bridgeVideoSink.Filter as IVFVirtualCamera;
                         if (videoSink != null)
                         {
                             videoSink.set_instance(this.decimalSeparator);
@@ -375,15 +375,15 @@ namespace VisioForge.Controls.VideoCapture
 
                 if (Audio_RecordAudio || Mode == VFVideoCaptureMode.AudioPreview)
                 {
-                    this.NUpa56ZcEf = new DSBaseFilter(this.logger);
+                    this.bridgeAudioSink = new DSBaseFilter(this.logger);
 
-                    if (!this.NUpa56ZcEf.InitCLSID(this.filterGraph, DSFilterInitInfoConsts.VFBridgeAudioSink))
+                    if (!this.bridgeAudioSink.InitCLSID(this.filterGraph, DSFilterInitInfoConsts.VFBridgeAudioSink))
                     {
                         this.logger?.Error("Unable to create separate capture audio sink");
                     }
                     else
                     {
-                        var audioSink = this.NUpa56ZcEf.Filter as IVFVirtualCamera;
+                        var audioSink = this.bridgeAudioSink.Filter as IVFVirtualCamera;
                         if (audioSink != null)
                         {
                             audioSink.set_instance(this.decimalSeparator);

@@ -429,9 +429,9 @@ namespace VisioForge.Controls.VideoCapture
             }
 
             // Separate capture's graph stops, so that its writer finishes the file, and goes too.
-            this.BpYaEOuG2b?.Stop();
-            this.Ow0a6wKpZg = null;
-            this.BpYaEOuG2b = null;
+            this.bridgeCaptureMediaControl?.Stop();
+            this.bridgeCaptureGraph = null;
+            this.bridgeCaptureMediaControl = null;
 
             this.captureGraphBuilder = null;
             this.filterGraph = null;
@@ -1445,7 +1445,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (dump)
             {
-                this.K3QM1CgJ87 = this.AddFileWriterAfter(this.lameEncoder);
+                this.lameFileWriter = this.AddFileWriterAfter(this.lameEncoder);
             }
             else
             {

@@ -32,7 +32,7 @@ namespace VisioForge.Controls.VideoCapture
 			{
 				try
 				{
-					if (BpYaEOuG2b != null && GetOutputFormat() != VFVideoCaptureOutputFormat.None)
+					if (bridgeCaptureMediaControl != null && GetOutputFormat() != VFVideoCaptureOutputFormat.None)
 					{
 						// HLS output is never resumed here, even when separate capture is enabled.
 						if (GetOutputFormat() != VFVideoCaptureOutputFormat.HLS)

@@ -126,7 +126,7 @@ namespace VisioForge.Controls.VideoCapture
                         break;
                 }
 
-                if (this.BpYaEOuG2b != null)
+                if (this.bridgeCaptureMediaControl != null)
                 {
                     var format = this.SeparateCapture_OutputFormat;
                     // The separate media control is run only for formats that are not the
@@ -134,10 +134,10 @@ namespace VisioForge.Controls.VideoCapture
                     // the encoder further down.
                     if (format != VFVideoCaptureOutputFormat.MULTIPLEXER && format != VFVideoCaptureOutputFormat.MP4_INTERNAL && format != VFVideoCaptureOutputFormat.MKV_INTERNAL && format != VFVideoCaptureOutputFormat.MKV_INTERNAL_RECURSIVE)
                     {
-                        hr = BpYaEOuG2b.Run();
+                        hr = bridgeCaptureMediaControl.Run();
 
                         // In GMF mode the running graph is then bridged, as Resume does.
-                        if (this.SeparateCapture_GMFMode && this.Dx8aPRhVFg.BridgeGraphs(this.sLFaWixn0Z.Filter, this.oeBaFro7yt.Filter) != 0)
+                        if (this.SeparateCapture_GMFMode && this.bridgeController.BridgeGraphs(this.gmfBridgeSink.Filter, this.gmfBridgeSource.Filter) != 0)
                         {
                             this.logger?.Error(Resources.Resources.Unable_to_bridge_graphs_in_GMF);
                         }
@@ -155,9 +155,9 @@ namespace VisioForge.Controls.VideoCapture
                         {
                             // A failure while removing the old filters is only logged, so the
                             // rebuild still goes ahead.
-                            if (this.Ow0a6wKpZg != null)
+                            if (this.bridgeCaptureGraph != null)
                             {
-                                VisioForge.Shared.MFP.MFP.DSRemoveAllFilters(this.Ow0a6wKpZg);
+                                VisioForge.Shared.MFP.MFP.DSRemoveAllFilters(this.bridgeCaptureGraph);
                             }
                         }
                         catch (Exception ex)
@@ -165,7 +165,7 @@ namespace VisioForge.Controls.VideoCapture
                             this.logger?.Error(ex.Message, ex);
                         }
 
-                        this.oeBaFro7yt.Clear(null);
+                        this.gmfBridgeSource.Clear(null);
 
                         this.SeparateCaptureAddBridgeCapturePart();
 
@@ -174,14 +174,14 @@ namespace VisioForge.Controls.VideoCapture
                         SeparateCaptureBridgeGetAudioOutput();
 
                         // Start GMF graph
-                        if (this.Dx8aPRhVFg.BridgeGraphs(this.sLFaWixn0Z.Filter, this.oeBaFro7yt.Filter) != 0)
+                        if (this.bridgeController.BridgeGraphs(this.gmfBridgeSink.Filter, this.gmfBridgeSource.Filter) != 0)
                         {
                             this.logger?.Error(Resources.Resources.Unable_to_bridge_graphs_in_GMF);
                             return false;
                         }
 
                         // A failed run is logged and ends the call with a false return.
-                        hr = this.Dx8aPRhVFg.Run();
+                        hr = this.bridgeController.Run();
                         if (hr < 0)
                         {
                             // The HRESULT is printed as eight uppercase hex digits. For example,
@@ -265,9 +265,9 @@ namespace VisioForge.Controls.VideoCapture
                 this._separateCaptureActive = false;
                 var hr = 0;
 
-                if (this.BpYaEOuG2b != null)
+                if (this.bridgeCaptureMediaControl != null)
                 {
-                    hr = BpYaEOuG2b.Stop();
+                    hr = bridgeCaptureMediaControl.Stop();
                     if (hr != 0)
                     {
                         this.logger?.Error("dsSeparateCaptureMediaControl: unable to stop. hr=0x" + hr.ToString("x8", CultureInfo.InvariantCulture));
@@ -279,10 +279,10 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         FilterState filterState;
 
-                        hr = this.BpYaEOuG2b.GetState(0, out filterState);
+                        hr = this.bridgeCaptureMediaControl.GetState(0, out filterState);
                         if (hr == 0)
                         {
-                            hr = this.BpYaEOuG2b.Stop();
+                            hr = this.bridgeCaptureMediaControl.Stop();
                         }
 
                         if (hr != 0)
@@ -382,15 +382,15 @@ namespace VisioForge.Controls.VideoCapture
 
                 // When a separate media control exists, Pause always returns true once this branch
                 // is reached.
-                if (this.BpYaEOuG2b != null)
+                if (this.bridgeCaptureMediaControl != null)
                 {
-                    this.BpYaEOuG2b.Pause();
+                    this.bridgeCaptureMediaControl.Pause();
 
                     this._separateCapturePaused = true;
 
                     // Passing nulls disconnects the bridge, so no samples reach the separate graph
                     // while it is paused.
-                    this.Dx8aPRhVFg.BridgeGraphs(null, null);
+                    this.bridgeController.BridgeGraphs(null, null);
 
                     return true;
                 }

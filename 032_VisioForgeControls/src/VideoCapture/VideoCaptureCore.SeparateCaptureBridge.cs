@@ -30,12 +30,12 @@ namespace VisioForge.Controls.VideoCapture
                     if (this.Mode == VFVideoCaptureMode.VideoCapture || this.Mode == VFVideoCaptureMode.ScreenCapture || this.Mode == VFVideoCaptureMode.DecklinkSourceCapture ||
                         this.Mode == VFVideoCaptureMode.IPCapture || this.Mode == VFVideoCaptureMode.MultiScreenPreview || this.Mode == VFVideoCaptureMode.CustomCapture)
                     {
-                        // Reads the preview pin's video header into rYUaY8q1iJ before connecting.
+                        // Reads the preview pin's video header into bridgeVideoHeader before connecting.
                         // SeparateCaptureBridgeGetVideoOutput later rewrites only bit count,
                         // compression and image size, so width and height come from here and this
                         // step has to run first.
-                        PinHelper.GetPinVideoInfo(this.videoPin, out this.rYUaY8q1iJ);
-                        if (this.yBkateO4mx.ConnectInX(this.filterGraph, 1, this.videoPin) != 0)
+                        PinHelper.GetPinVideoInfo(this.videoPin, out this.bridgeVideoHeader);
+                        if (this.bridgeVideoSink.ConnectInX(this.filterGraph, 1, this.videoPin) != 0)
                         {
                             this.logger?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_connect_GMF_bridge_to_video_output_pin);
                         }
@@ -60,7 +60,7 @@ namespace VisioForge.Controls.VideoCapture
                 if (this.Mode == VFVideoCaptureMode.VideoCapture || this.Mode == VFVideoCaptureMode.ScreenCapture || this.Mode == VFVideoCaptureMode.DecklinkSourceCapture ||
                     this.Mode == VFVideoCaptureMode.IPCapture || this.Mode == VFVideoCaptureMode.MultiScreenPreview || this.Mode == VFVideoCaptureMode.CustomCapture)
                 {
-                    if (this.sLFaWixn0Z.ConnectInX(this.filterGraph, 1, this.videoPin) != 0)
+                    if (this.gmfBridgeSink.ConnectInX(this.filterGraph, 1, this.videoPin) != 0)
                     {
                         this.logger?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_connect_GMF_bridge_to_video_output_pin);
                     }
@@ -87,7 +87,7 @@ namespace VisioForge.Controls.VideoCapture
                     // Audio is bridged only when recording audio or in audio-only preview.
                     if (this.Audio_RecordAudio || this.Mode == VFVideoCaptureMode.AudioPreview)
                     {
-                        if (this.NUpa56ZcEf.ConnectInX(this.filterGraph, 1, this.audioOutputPin) != 0)
+                        if (this.bridgeAudioSink.ConnectInX(this.filterGraph, 1, this.audioOutputPin) != 0)
                         {
                             this.logger?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_connect_GMF_bridge_to_audio_output_pin);
                         }
@@ -111,11 +111,11 @@ namespace VisioForge.Controls.VideoCapture
                     // where it takes stream 1.
                     if (this.Mode == VFVideoCaptureMode.AudioCapture)
                     {
-                        result = this.sLFaWixn0Z.ConnectInX(this.filterGraph, 1, this.audioOutputPin);
+                        result = this.gmfBridgeSink.ConnectInX(this.filterGraph, 1, this.audioOutputPin);
                     }
                     else
                     {
-                        result = this.sLFaWixn0Z.ConnectInX(this.filterGraph, 2, this.audioOutputPin);
+                        result = this.gmfBridgeSink.ConnectInX(this.filterGraph, 2, this.audioOutputPin);
                     }
 
                     if (result != 0)
@@ -150,7 +150,7 @@ namespace VisioForge.Controls.VideoCapture
                             Marshal.ReleaseComObject(this.videoPin);
                         }
 
-                        this.videoPin = FilterHelper.GetFreePinWithMediaType(this.bQsabD1yEV.Filter, PinDirection.Output, MediaType.Video, this.logger);
+                        this.videoPin = FilterHelper.GetFreePinWithMediaType(this.bridgeVideoSource.Filter, PinDirection.Output, MediaType.Video, this.logger);
                         if (this.videoPin == null)
                         {
                             ILogger logger = this.logger;
@@ -168,17 +168,17 @@ namespace VisioForge.Controls.VideoCapture
                             IAMStreamConfig aMStreamConfig = this.videoPin as IAMStreamConfig;
                             // The output is always forced to 16-bit YUY2, whatever format the
                             // preview pin delivered.
-                            this.rYUaY8q1iJ.BmiHeader.BitCount = 16;
-                            this.rYUaY8q1iJ.BmiHeader.Compression = 844715353; // YUY2
+                            this.bridgeVideoHeader.BmiHeader.BitCount = 16;
+                            this.bridgeVideoHeader.BmiHeader.Compression = 844715353; // YUY2
                             // YUY2 packs two bytes per pixel, so a 640x480 frame needs 640 * 480 *
                             // 2 = 614400 bytes; the same value becomes the sample size below.
-                            this.rYUaY8q1iJ.BmiHeader.ImageSize = this.rYUaY8q1iJ.BmiHeader.Width * this.rYUaY8q1iJ.BmiHeader.Height * 2;
-                            aMMediaType.sampleSize = this.rYUaY8q1iJ.BmiHeader.ImageSize;
+                            this.bridgeVideoHeader.BmiHeader.ImageSize = this.bridgeVideoHeader.BmiHeader.Width * this.bridgeVideoHeader.BmiHeader.Height * 2;
+                            aMMediaType.sampleSize = this.bridgeVideoHeader.BmiHeader.ImageSize;
                             aMMediaType.subType = MediaSubType.YUY2;
                             // Overwrites the enumerated type's format block with the edited
                             // header; passing true frees what the block held before. The block
                             // must be at least as large as the header structure.
-                            Marshal.StructureToPtr(this.rYUaY8q1iJ, aMMediaType.formatPtr, true);
+                            Marshal.StructureToPtr(this.bridgeVideoHeader, aMMediaType.formatPtr, true);
                             // Pins without IAMStreamConfig keep their default format, and the
                             // edited type is not applied.
                             if (aMStreamConfig != null)
@@ -216,7 +216,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
 
                     // Unlike the path above, no output format is forced in GMF mode.
-                    this.videoPin = (IPin)FilterHelper.GetFreePinWithMediaType(this.oeBaFro7yt.Filter, PinDirection.Output, MediaType.Video, this.logger);
+                    this.videoPin = (IPin)FilterHelper.GetFreePinWithMediaType(this.gmfBridgeSource.Filter, PinDirection.Output, MediaType.Video, this.logger);
                     if (this.videoPin == null)
                     {
                         ILogger logger = this.logger;
@@ -255,7 +255,7 @@ namespace VisioForge.Controls.VideoCapture
                             Marshal.ReleaseComObject(audioOutputPin);
                         }
 
-                        this.audioOutputPin = FilterHelper.GetFreePinWithMediaType(this.vh3a84hU8k.Filter, PinDirection.Output, MediaType.Audio, this.logger);
+                        this.audioOutputPin = FilterHelper.GetFreePinWithMediaType(this.bridgeAudioSource.Filter, PinDirection.Output, MediaType.Audio, this.logger);
                         if (this.audioOutputPin == null)
                         {
                             this.logger?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_get_audio_output_pin_from_GMF_bridge);
@@ -279,7 +279,7 @@ namespace VisioForge.Controls.VideoCapture
                         Marshal.ReleaseComObject(audioOutputPin);
                     }
 
-                    this.audioOutputPin = FilterHelper.GetFreePinWithMediaType(this.oeBaFro7yt.Filter, PinDirection.Output, MediaType.Audio, this.logger);
+                    this.audioOutputPin = FilterHelper.GetFreePinWithMediaType(this.gmfBridgeSource.Filter, PinDirection.Output, MediaType.Audio, this.logger);
                     if (this.audioOutputPin == null)
                     {
                         this.logger?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_get_audio_output_pin_from_GMF_bridge);
@@ -303,21 +303,21 @@ namespace VisioForge.Controls.VideoCapture
 
             // The bridge capture graph, where the bridge's source part and the writer go, is made
             // with its media control by the first build (the capture's steps test it for null).
-            if (this.Ow0a6wKpZg == null)
+            if (this.bridgeCaptureGraph == null)
             {
-                this.Ow0a6wKpZg = (IFilterGraph2)new FilterGraph();
-                this.BpYaEOuG2b = (IMediaControl)this.Ow0a6wKpZg;
+                this.bridgeCaptureGraph = (IFilterGraph2)new FilterGraph();
+                this.bridgeCaptureMediaControl = (IMediaControl)this.bridgeCaptureGraph;
             }
 
             if (this.SeparateCapture_GMFMode)
             {
                 try
                 {
-                    this.oeBaFro7yt = new DSBaseFilter(this.logger);
-                    // The inserted filter lands in oeBaFro7yt.Filter through the out parameter.
+                    this.gmfBridgeSource = new DSBaseFilter(this.logger);
+                    // The inserted filter lands in gmfBridgeSource.Filter through the out parameter.
                     // Both GMF output-pin steps search it for free pins, so this has to run before
                     // them.
-                    if (this.Dx8aPRhVFg.InsertSourceFilter(this.sLFaWixn0Z.Filter, (IGraphBuilder)this.Ow0a6wKpZg, out this.oeBaFro7yt.Filter) != 0)
+                    if (this.bridgeController.InsertSourceFilter(this.gmfBridgeSink.Filter, (IGraphBuilder)this.bridgeCaptureGraph, out this.gmfBridgeSource.Filter) != 0)
                     {
                         this.logger?.Error(VisioForge.MediaFramework.Shared.ErrorStrings.Unable_to_insert_source_filter_to_GMF_bridge);
                     }
@@ -332,16 +332,16 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                // bQsabD1yEV and vh3a84hU8k are the filters the non-GMF output-pin steps search
+                // bridgeVideoSource and bridgeAudioSource are the filters the non-GMF output-pin steps search
                 // for free pins, so this part must be built first.
-                this.bQsabD1yEV = new DSBaseFilter(this.logger);
-                if (!this.bQsabD1yEV.InitCLSID(this.Ow0a6wKpZg, DSFilterInitInfoConsts.VFBridgeVideoSource))
+                this.bridgeVideoSource = new DSBaseFilter(this.logger);
+                if (!this.bridgeVideoSource.InitCLSID(this.bridgeCaptureGraph, DSFilterInitInfoConsts.VFBridgeVideoSource))
                 {
                     this.logger?.Error("Unable to create separate capture video source");
                 }
                 else
                 {
-                    VisioForge.MediaFramework.Interfaces.IVFVirtualCamera iVFVirtualCamera = this.bQsabD1yEV.Filter as VisioForge.MediaFramework.Interfaces.IVFVirtualCamera;
+                    VisioForge.MediaFramework.Interfaces.IVFVirtualCamera iVFVirtualCamera = this.bridgeVideoSource.Filter as VisioForge.MediaFramework.Interfaces.IVFVirtualCamera;
                     if (iVFVirtualCamera != null)
                     {
                         iVFVirtualCamera.set_instance(this.decimalSeparator);
@@ -350,14 +350,14 @@ namespace VisioForge.Controls.VideoCapture
 
                 // Audio source creation still runs when the video source failed; each failure is
                 // only logged.
-                this.vh3a84hU8k = new DSBaseFilter(this.logger);
-                if (!this.vh3a84hU8k.InitCLSID(this.Ow0a6wKpZg, DSFilterInitInfoConsts.VFBridgeAudioSource))
+                this.bridgeAudioSource = new DSBaseFilter(this.logger);
+                if (!this.bridgeAudioSource.InitCLSID(this.bridgeCaptureGraph, DSFilterInitInfoConsts.VFBridgeAudioSource))
                 {
                     this.logger?.Error("Unable to create separate capture audio source");
                 }
                 else
                 {
-                    VisioForge.MediaFramework.Interfaces.IVFVirtualCamera audioVirtualCamera = this.vh3a84hU8k.Filter as VisioForge.MediaFramework.Interfaces.IVFVirtualCamera;
+                    VisioForge.MediaFramework.Interfaces.IVFVirtualCamera audioVirtualCamera = this.bridgeAudioSource.Filter as VisioForge.MediaFramework.Interfaces.IVFVirtualCamera;
                     if (audioVirtualCamera != null)
                     {
                         // Same instance value as the video source above.

@@ -24,16 +24,16 @@ namespace VisioForge.Controls.VideoCapture
                 try
                 {
                     // A graph Run or bridge failure is only logged, and resume still reports true.
-                    if (SeparateCapture_Enabled && BpYaEOuG2b != null)
+                    if (SeparateCapture_Enabled && bridgeCaptureMediaControl != null)
                     {
                         _separateCapturePaused = false;
 
-                        if (BpYaEOuG2b.Run() != 0)
+                        if (bridgeCaptureMediaControl.Run() != 0)
                         {
                             logger?.Error(Resources.Resources.Unable_to_run_GMF_graph);
                         }
 
-                        if (Dx8aPRhVFg.BridgeGraphs(sLFaWixn0Z.Filter, oeBaFro7yt.Filter) != 0)
+                        if (bridgeController.BridgeGraphs(gmfBridgeSink.Filter, gmfBridgeSource.Filter) != 0)
                         {
                             logger?.Error(Resources.Resources.Unable_to_bridge_graphs_in_GMF);
                         }
@@ -70,11 +70,11 @@ namespace VisioForge.Controls.VideoCapture
             {
                 try
                 {
-                    if (this.SeparateCapture_Enabled && BpYaEOuG2b != null)
+                    if (this.SeparateCapture_Enabled && bridgeCaptureMediaControl != null)
                     {
                         _separateCapturePaused = false;
 
-                        var hr = BpYaEOuG2b.Run();
+                        var hr = bridgeCaptureMediaControl.Run();
                         if (hr != 0)
                         {
                             logger?.Error(Resources.Resources.Unable_to_run_graph);
@@ -146,7 +146,7 @@ namespace VisioForge.Controls.VideoCapture
         }
 
         /// <summary>
-        /// Order matters: validate, probe the new path, clear the bridge and stop BpYaEOuG2b,
+        /// Order matters: validate, probe the new path, clear the bridge and stop bridgeCaptureMediaControl,
         /// report the old file as finished, point the writer at the new file, run and rebridge,
         /// report the new file, then tag the finished file.
         /// </summary>
@@ -222,21 +222,21 @@ namespace VisioForge.Controls.VideoCapture
                     }
                 }
 
-                if (BpYaEOuG2b != null)
+                if (bridgeCaptureMediaControl != null)
                 {
-                    // The bridge is cleared before BpYaEOuG2b stops and set again only after it
+                    // The bridge is cleared before bridgeCaptureMediaControl stops and set again only after it
                     // runs at the end; a failure here is logged and the switch goes on.
-                    if (Dx8aPRhVFg.BridgeGraphs(null, null) != 0)
+                    if (bridgeController.BridgeGraphs(null, null) != 0)
                     {
                         logger?.Error(Resources.Resources.Unable_to_bridge_graphs_in_GMF);
                     }
 
-                    BpYaEOuG2b.GetState(0, out FilterState state);
+                    bridgeCaptureMediaControl.GetState(0, out FilterState state);
                     // Stop is called only from Running or Paused; a stopped graph is left as it
                     // is.
                     if (state == FilterState.Running || state == FilterState.Paused)
                     {
-                        BpYaEOuG2b.Stop();
+                        bridgeCaptureMediaControl.Stop();
                     }
                 }
 
@@ -258,9 +258,9 @@ namespace VisioForge.Controls.VideoCapture
                     // filters is logged and the rebuild continues.
                     try
                     {
-                        if (Ow0a6wKpZg != null)
+                        if (bridgeCaptureGraph != null)
                         {
-                            VisioForge.Shared.MFP.MFP.DSRemoveAllFilters(Ow0a6wKpZg);
+                            VisioForge.Shared.MFP.MFP.DSRemoveAllFilters(bridgeCaptureGraph);
                         }
                     }
                     catch (Exception ex)
@@ -268,9 +268,9 @@ namespace VisioForge.Controls.VideoCapture
                         logger?.Error(ex.Message, ex);
                     }
 
-                    oeBaFro7yt.Clear(null);
-                    oeBaFro7yt.Release();
-                    oeBaFro7yt.Dispose();
+                    gmfBridgeSource.Clear(null);
+                    gmfBridgeSource.Release();
+                    gmfBridgeSource.Dispose();
 
                     this.SeparateCaptureAddBridgeCapturePart();
                     this.SeparateCaptureBridgeGetVideoOutput();
@@ -308,7 +308,7 @@ namespace VisioForge.Controls.VideoCapture
                             acmEncoder.ChangeFilename(filename);
                             break;
                         case VFVideoCaptureOutputFormat.MP3:
-                            K3QM1CgJ87.ChangeFilename(filename);
+                            lameFileWriter.ChangeFilename(filename);
                             break;
                         case VFVideoCaptureOutputFormat.Custom:
                             customEncoder.ChangeFilename(filename);
@@ -327,17 +327,17 @@ namespace VisioForge.Controls.VideoCapture
                             break;
                         default:
                             // Throwing here lands in the catch below, so the call returns false
-                            // after BpYaEOuG2b has already stopped and the old file has been
+                            // after bridgeCaptureMediaControl has already stopped and the old file has been
                             // reported as finished.
                             throw new ArgumentOutOfRangeException("Unsupported video format for separate capture.");
                     }
                 }
 
-                if (BpYaEOuG2b != null)
+                if (bridgeCaptureMediaControl != null)
                 {
-                    BpYaEOuG2b.Run();
+                    bridgeCaptureMediaControl.Run();
 
-                    if (Dx8aPRhVFg.BridgeGraphs(sLFaWixn0Z.Filter, oeBaFro7yt.Filter) != 0)
+                    if (bridgeController.BridgeGraphs(gmfBridgeSink.Filter, gmfBridgeSource.Filter) != 0)
                     {
                         logger?.Error(Resources.Resources.Unable_to_bridge_graphs_in_GMF);
                     }

@@ -97,7 +97,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // With autostart, the output filename is stored in _separateCaptureFilename before the separate
             // capture starts on it.
-            if (this.SeparateCapture_Enabled && BpYaEOuG2b != null)
+            if (this.SeparateCapture_Enabled && bridgeCaptureMediaControl != null)
             {
                 if (this.SeparateCapture_AutostartCapture)
                 {

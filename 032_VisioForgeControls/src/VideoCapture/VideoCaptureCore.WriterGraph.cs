@@ -9,6 +9,6 @@ namespace VisioForge.Controls.VideoCapture
         /// The graph the file writer goes in: separate capture's bridge capture graph, whose media
         /// control starts, stops and renames its files, else the main graph.
         /// </summary>
-        private IFilterGraph2 WriterGraph => this.Ow0a6wKpZg ?? this.filterGraph;
+        private IFilterGraph2 WriterGraph => this.bridgeCaptureGraph ?? this.filterGraph;
     }
 }
