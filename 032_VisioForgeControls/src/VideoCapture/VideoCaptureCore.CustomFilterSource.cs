@@ -169,19 +169,19 @@ namespace VisioForge.Controls.VideoCapture
                 // As for video, a set CLSID takes precedence over the name and category.
                 if (Custom_Source.AudioFilterCLSID != Guid.Empty)
                 {
-                    this.vRrHY70IiD = new DSCatFilter(logger) { Name = "Custom Audio Source" };
-                    this.vRrHY70IiD.OnFilterAdded += IOTZpjJAUY;
-                    audioSourceAdded = this.vRrHY70IiD.InitCLSID(this.filterGraph, Custom_Source.AudioFilterCLSID);
+                    this.customSourceAudioFilter = new DSCatFilter(logger) { Name = "Custom Audio Source" };
+                    this.customSourceAudioFilter.OnFilterAdded += IOTZpjJAUY;
+                    audioSourceAdded = this.customSourceAudioFilter.InitCLSID(this.filterGraph, Custom_Source.AudioFilterCLSID);
                 }
                 else
                 {
-                    this.vRrHY70IiD = new DSCatFilter(logger)
+                    this.customSourceAudioFilter = new DSCatFilter(logger)
                     {
                         Name = Custom_Source.AudioFilterName,
                         FilterCategory = DSHelper.ConvertFilterCategory(Custom_Source.AudioFilterCategory)
                     };
-                    this.vRrHY70IiD.OnFilterAdded += IOTZpjJAUY;
-                    audioSourceAdded = this.vRrHY70IiD.Init(this.filterGraph);
+                    this.customSourceAudioFilter.OnFilterAdded += IOTZpjJAUY;
+                    audioSourceAdded = this.customSourceAudioFilter.Init(this.filterGraph);
                 }
 
                 if (!audioSourceAdded)
@@ -196,7 +196,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (!string.IsNullOrEmpty(Custom_Source.AudioFilenameOrURL))
                     {
-                        IFileSourceFilter filter = ((DSSimpleBaseFilter)this.vRrHY70IiD).Filter as IFileSourceFilter;
+                        IFileSourceFilter filter = ((DSSimpleBaseFilter)this.customSourceAudioFilter).Filter as IFileSourceFilter;
 
                         if (filter != null)
                         {
@@ -210,7 +210,7 @@ namespace VisioForge.Controls.VideoCapture
                         }
                     }
 
-                    this.audioOutputPin = this.vRrHY70IiD.GetFreePinByMediaType(PinDirection.Output,
+                    this.audioOutputPin = this.customSourceAudioFilter.GetFreePinByMediaType(PinDirection.Output,
                         MediaType.Audio);
                 }
             }

@@ -24,9 +24,9 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                if (aJUMO4HTtu != null)
+                if (captureMediaSeeking != null)
                 {
-                    aJUMO4HTtu.GetCurrentPosition(out res);
+                    captureMediaSeeking.GetCurrentPosition(out res);
 
                     try
                     {
@@ -44,7 +44,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
 
                     // A zero result, whether from a zero position or a failed conversion, is
-                    // replaced by NXlHvIh0Gk. Callers never get 0 while aJUMO4HTtu is set unless
+                    // replaced by NXlHvIh0Gk. Callers never get 0 while captureMediaSeeking is set unless
                     // NXlHvIh0Gk is also 0.
                     if (res == 0)
                     {
@@ -66,9 +66,9 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                if (aJUMO4HTtu != null)
+                if (captureMediaSeeking != null)
                 {
-                    aJUMO4HTtu.GetCurrentPosition(out cfsn);
+                    captureMediaSeeking.GetCurrentPosition(out cfsn);
                     // Converts 100-nanosecond units to milliseconds. For example, 20,000,000
                     // becomes 2,000 ms. The value is rounded before the cast, so sub-millisecond
                     // parts are lost.
@@ -109,11 +109,11 @@ namespace VisioForge.Controls.VideoCapture
 
             if (videoCaptureSource != null)
             {
-                if (HnjM7sioYt != null)
+                if (dvTransport != null)
                 {
                     // Only an HRESULT of 0 counts as success. Any other code, including other
                     // non-error codes, falls through to Stop.
-                    if (HnjM7sioYt.get_Mode(out localMode) == 0)
+                    if (dvTransport.get_Mode(out localMode) == 0)
                     {
                         switch (localMode)
                         {
@@ -384,12 +384,12 @@ namespace VisioForge.Controls.VideoCapture
                 return false;
             }
 
-            if (HnjM7sioYt == null)
+            if (dvTransport == null)
             {
                 return false;
             }
 
-            int hr = HnjM7sioYt.put_Mode(mode);
+            int hr = dvTransport.put_Mode(mode);
 
             if (hr == 0)
             {

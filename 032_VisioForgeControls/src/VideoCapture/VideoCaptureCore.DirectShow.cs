@@ -198,7 +198,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // The list is emptied before enumerating, so it holds only names from this pass. If
             // enumeration throws, the list stays empty.
-            this.hpS9DTW0M7.Clear();
+            this.problemFilters.Clear();
             
             // The count 41 is the number of major type and subtype pairs, so it must stay half the
             // length of med and cat. Adding a format means growing both arrays and both counts
@@ -260,11 +260,11 @@ namespace VisioForge.Controls.VideoCapture
                         var s = devicePath.ToString();
 
                         // Names are compared exactly and case-sensitively, and a name present in
-                        // V1P9koXU2k is never added. Nothing prevents two filters with the same
+                        // problemFilterExclusions is never added. Nothing prevents two filters with the same
                         // friendly name from both being added.
-                        if (this.V1P9koXU2k.IndexOf(s) == -1)
+                        if (this.problemFilterExclusions.IndexOf(s) == -1)
                         {
-                            this.hpS9DTW0M7.Add(s);
+                            this.problemFilters.Add(s);
                         }
 
                         // The property bag is released here, while the moniker is released below
@@ -293,7 +293,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // The live list is returned, not a copy. A caller that changes it changes what
                 // later calls see, until the next fill clears it.
-                return this.hpS9DTW0M7;
+                return this.problemFilters;
             }
             catch
             {

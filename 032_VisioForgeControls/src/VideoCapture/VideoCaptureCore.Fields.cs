@@ -110,7 +110,7 @@ namespace VisioForge.Controls.VideoCapture
         private DirectShowLib.ICaptureGraphBuilder2 activeCaptureGraphBuilder;
         private DirectShowLib.IFilterGraph2 activeFilterGraph;
         private byte[] pip5FrameBuffer;
-        private IMediaSeeking aJUMO4HTtu;
+        private IMediaSeeking captureMediaSeeking;
         private DSAudioOutput audioRenderer;
         private int audioSamplesCount;
         private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> pipFrameBufferHandler;
@@ -125,7 +125,7 @@ namespace VisioForge.Controls.VideoCapture
         private DirectShowLib.IFilterGraph2 bridgeSourceFilterGraph;
         private DirectShowLib.IMediaControl bridgeSourceMediaControl;
         private byte[] pip7FrameBuffer;
-        private System.Collections.Generic.List<string> cDs9wHNkCQ;
+        private System.Collections.Generic.List<string> specialVideoDecompressors;
         private System.Drawing.Bitmap pip3FrameBitmap;
         private VisioForge.MediaFramework.Classes.DSFileWriter d6fMYlXfCV;
         private bool DC9awJT0aJ;
@@ -148,15 +148,15 @@ namespace VisioForge.Controls.VideoCapture
         private string FoL9mFAUfB;
         private bool FSUsuCTxww;
         private VisioForge.MediaFramework.DSP.AudioProcessor FVideoEffects_DS;
-        private System.Collections.Generic.List<string> g9B9UI4GhE;
+        private System.Collections.Generic.List<string> specialAudioCompressors;
         private VFTVTunerSubChannel Gcd9gdRfRg;
         private int inputVideoHeight;
-        private System.Collections.Generic.List<string> gcg92WVlOy;
+        private System.Collections.Generic.List<string> specialAudioDecompressors;
         private VisioForge.MediaFramework.Classes.DSBaseFilter gkiMoOnfYs;
         private VisioForge.MediaFramework.Classes.DSSampleGrabber GsVMSspCCH;
         private System.Timers.Timer HdJMENTZx2;
-        private DirectShowLib.IAMExtTransport HnjM7sioYt;
-        private System.Collections.Generic.List<string> hpS9DTW0M7;
+        private DirectShowLib.IAMExtTransport dvTransport;
+        private System.Collections.Generic.List<string> problemFilters;
         private VisioForge.Types.VFAudioEnhancerGains hyU9BFbJGf;
         private System.Drawing.Bitmap pip5FrameBitmap;
         private VideoRendererSettingsBase ijmxv8M1D1;
@@ -169,14 +169,14 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSFileWriter lameFileWriter;
         private System.EventHandler<SeparateCaptureFileEventArgs> K9xyedOErF;
         private VisioForge.MediaFramework.Classes.DSFFMPEGEXEPipeOutput Ki4HZ27ETV;
-        private DirectShowLib.IAMCrossbar KKEMmFf4b2;
-        private MFPVideoEffectsProcessor L3Hs3nJgny { get => this._previewEffectsProcessor; set => this._previewEffectsProcessor = value; }
+        private DirectShowLib.IAMCrossbar videoCrossbar;
+        private MFPVideoEffectsProcessor sampleGrabberEffectsProcessor { get => this._previewEffectsProcessor; set => this._previewEffectsProcessor = value; }
         private bool L629PWkpi4;
         private System.TimeSpan lastVideoTimestamp;
         private string licenseKey = string.Empty;
         private int licenseLevel;
         private System.Drawing.Bitmap currentFrameBitmap;
-        private System.EventHandler<VisioForge.Types.ClosedCaptionsBufferEventArgs> lQbZi0B2KY;
+        private System.EventHandler<VisioForge.Types.ClosedCaptionsBufferEventArgs> closedCaptionsBufferHandler;
         private double inputVideoFrameRate;
         private int m_rotCookie;
         private System.Collections.Generic.List<System.IntPtr> m_rotMoniker;
@@ -184,10 +184,10 @@ namespace VisioForge.Controls.VideoCapture
         private System.EventHandler<VideoFrameBitmapEventArgs> pipFrameBitmapHandler;
         private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeAudioSink;
         private long NXlHvIh0Gk;
-        private System.Collections.Generic.List<string> Ock9CRvptJ;
+        private System.Collections.Generic.List<string> specialAudioInputFilters;
         private VisioForge.MediaFramework.Classes.DSBaseFilter gmfBridgeSource;
         private System.Drawing.Bitmap pip2FrameBitmap;
-        private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> or7y3NOSYd;
+        private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> rawVideoFrameBufferHandler;
         private System.Drawing.Bitmap pip1FrameBitmap;
         private DirectShowLib.IFilterGraph2 bridgeCaptureGraph;
         private bool paused;
@@ -200,7 +200,7 @@ namespace VisioForge.Controls.VideoCapture
         private byte[] pip2FrameBuffer;
         private System.Drawing.Bitmap pip6FrameBitmap;
         private System.Drawing.Imaging.PixelFormat currentFramePixelFormat;
-        private System.EventHandler<VisioForge.Types.ClosedCaptionsTextEventArgs> Rh0ZWtp9CP;
+        private System.EventHandler<VisioForge.Types.ClosedCaptionsTextEventArgs> closedCaptionsTextHandler;
         private System.Drawing.Bitmap pip8FrameBitmap;
         private bool rq394YyNc4;
         private VideoInfoHeader bridgeVideoHeader;
@@ -216,7 +216,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.TimeSpan SvlHAt467C;
         private System.Drawing.Bitmap pip4FrameBitmap;
         private VisioForge.MediaFramework.Classes.DSCatFilter SyhMzo8MPk;
-        private MFPVideoEffectsProcessor T2Ysd3Na0e;
+        private MFPVideoEffectsProcessor outputGrabberEffectsProcessor;
         private System.Drawing.Bitmap pip7FrameBitmap;
         private System.Collections.Generic.List<string> tvtuner_current_formats;
         private System.Collections.Generic.List<string> tvtuner_current_modes;
@@ -227,25 +227,25 @@ namespace VisioForge.Controls.VideoCapture
         private bool suppressErrorEvents;
         private DirectShowLib.IFilterGraph2 usWafm8EBE;
         private int VA8HkoulLA;
-        private System.Collections.Generic.List<string> vd597Z5M2a;
+        private System.Collections.Generic.List<string> specialVideoInputFilters;
         private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeAudioSource;
         private System.EventHandler<VisioForge.MediaFramework.Classes.FilterEventArgs> VideoCaptureFilter_OnFilterAdded;
         private int videoFramesCount;
         private DirectShowLib.IPin videoPin;
         private DirectShowLib.IPin videoPreviewPin;
-        private VisioForge.MediaFramework.Classes.DSCatFilter vRrHY70IiD;
+        private VisioForge.MediaFramework.Classes.DSCatFilter customSourceAudioFilter;
         private VisioForge.MediaFramework.Classes.DSFileWriter vTLarUY4h4;
         private VisioForge.MediaFramework.Classes.DSFileWriter vXfM3rCXV3;
         private byte[] pip3FrameBuffer;
-        private VisioForge.MediaFramework.Classes.DSInfTee wo0MNbLc0A;
+        private VisioForge.MediaFramework.Classes.DSInfTee multiscreenInfTee;
         private byte[] pip4FrameBuffer;
         private int currentFrameWidth;
         private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeVideoSink;
-        private System.Collections.Generic.List<string> ycA9JlyeX2;
+        private System.Collections.Generic.List<string> specialAudioOutputFilters;
         private int inputVideoWidth;
-        private System.Collections.Generic.List<string> YoR9QCj2XG;
+        private System.Collections.Generic.List<string> specialVideoCompressors;
         private bool YPfsZowJXf;
-        private System.Collections.Generic.List<string> YTf9Lr8YZN;
+        private System.Collections.Generic.List<string> specialMKVDemuxers;
 
         // The uses don't show these types yet: each is to be typed from the piece that uses it.
         private System.Collections.Generic.List<string> _additional_audio_capture_devices;
@@ -282,7 +282,7 @@ namespace VisioForge.Controls.VideoCapture
         private int tvtuner_max_channel;
         private int tvtuner_min_channel;
         private int uEJ9S2ZUhZ;
-        private System.Collections.Generic.List<string> V1P9koXU2k;
+        private System.Collections.Generic.List<string> problemFilterExclusions;
         private IAMDroppedFrames WWaMhslTUN;
         private FrameWatcher xbhMJbnnuZ;
         private object YAdMLJTVSu;

@@ -135,8 +135,8 @@ namespace VisioForge.Controls.VideoCapture
             _videoCodecs = new List<string>();
             _audioCodecs = new List<string>();
             _directShowFilters = new List<string>();
-            hpS9DTW0M7 = new List<string>();
-            V1P9koXU2k = new List<string>();
+            problemFilters = new List<string>();
+            problemFilterExclusions = new List<string>();
             crossbarOutputPins = new List<VFCrossBarOutputPin>();
             _videoCaptureFormats = new List<string>();
             crossbarInputPins = new List<VFCrossBarInputPin>();

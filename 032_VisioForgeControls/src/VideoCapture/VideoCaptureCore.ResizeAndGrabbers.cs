@@ -294,7 +294,7 @@ namespace VisioForge.Controls.VideoCapture
             // The effects processor for grabbed frames exists only when this option is on.
             if (Video_Sample_Grabber_UseForVideoEffects)
             {
-                L3Hs3nJgny = new MFPVideoEffectsProcessor(logger);
+                sampleGrabberEffectsProcessor = new MFPVideoEffectsProcessor(logger);
             }
 
             GsVMSspCCH.GrabberMediaType = VFSampleGrabberMediaType.Video;
@@ -370,7 +370,7 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            T2Ysd3Na0e = new MFPVideoEffectsProcessor(logger);
+            outputGrabberEffectsProcessor = new MFPVideoEffectsProcessor(logger);
 
             videoEffects.SetEnabled(false, false, false, true, false);
 

@@ -261,44 +261,44 @@ namespace VisioForge.Controls.VideoCapture
                 switch (filterType)
                 {
                     case VFSpecialFilterType.AudioInput:
-                        this.FillSpecialFilters(filterType, this._directShowFilters, ref this.Ock9CRvptJ);
-                        return Ock9CRvptJ;
+                        this.FillSpecialFilters(filterType, this._directShowFilters, ref this.specialAudioInputFilters);
+                        return specialAudioInputFilters;
 
                     case VFSpecialFilterType.AudioOutput:
-                        this.FillSpecialFilters(filterType, this._directShowFilters, ref this.ycA9JlyeX2);
-                        return ycA9JlyeX2;
+                        this.FillSpecialFilters(filterType, this._directShowFilters, ref this.specialAudioOutputFilters);
+                        return specialAudioOutputFilters;
 
                     case VFSpecialFilterType.VideoInput:
-                        this.FillSpecialFilters(filterType, this._directShowFilters, ref this.vd597Z5M2a);
-                        return vd597Z5M2a;
+                        this.FillSpecialFilters(filterType, this._directShowFilters, ref this.specialVideoInputFilters);
+                        return specialVideoInputFilters;
 
                     case VFSpecialFilterType.AudioCompressor:
-                        this.FillSpecialFilters(filterType, this._directShowFilters, ref this.g9B9UI4GhE);
-                        return g9B9UI4GhE;
+                        this.FillSpecialFilters(filterType, this._directShowFilters, ref this.specialAudioCompressors);
+                        return specialAudioCompressors;
 
                     case VFSpecialFilterType.AudioDecompressor:
-                        this.FillSpecialFilters(filterType, this._directShowFilters, ref this.gcg92WVlOy);
-                        return gcg92WVlOy;
+                        this.FillSpecialFilters(filterType, this._directShowFilters, ref this.specialAudioDecompressors);
+                        return specialAudioDecompressors;
 
                     case VFSpecialFilterType.MKV_DEMUX:
-                        this.FillSpecialFilters(filterType, this._directShowFilters, ref this.YTf9Lr8YZN);
-                        return YTf9Lr8YZN;
+                        this.FillSpecialFilters(filterType, this._directShowFilters, ref this.specialMKVDemuxers);
+                        return specialMKVDemuxers;
 
                     case VFSpecialFilterType.VideoDecompress:
-                        this.FillSpecialFilters(filterType, this._directShowFilters, ref this.cDs9wHNkCQ);
-                        return cDs9wHNkCQ;
+                        this.FillSpecialFilters(filterType, this._directShowFilters, ref this.specialVideoDecompressors);
+                        return specialVideoDecompressors;
                     case VFSpecialFilterType.VideoCompress:
-                        YoR9QCj2XG.Clear();
+                        specialVideoCompressors.Clear();
                         // Video compressors are listed straight from this device category. Entries
                         // with an empty friendly name are skipped.
                         foreach (var dair in DsDevice.GetDevicesOfCat(new Guid("19689BF6-C384-48fd-AD51-90E58C79F70B"), true))
                         {
                             if (!string.IsNullOrEmpty(dair.FriendlyName))
                             {
-                                YoR9QCj2XG.Add(dair.FriendlyName);
+                                specialVideoCompressors.Add(dair.FriendlyName);
                             }
                         }
-                        return YoR9QCj2XG;                       
+                        return specialVideoCompressors;                       
                 }
             }
             catch { return new List<string>(); }

@@ -267,17 +267,17 @@ namespace VisioForge.Controls.VideoCapture
                 Video_Renderer = new VideoRendererSettingsBase();
             }
 
-            wo0MNbLc0A = new DSInfTee(logger)
+            multiscreenInfTee = new DSInfTee(logger)
             {
                 Name = "Screen Inf Tee"
             };
 
-            if (wo0MNbLc0A.Init(filterGraph) == false)
+            if (multiscreenInfTee.Init(filterGraph) == false)
             {
                 return 0;
             }
 
-            var hr = ConnectInfTeeIn(wo0MNbLc0A, filterGraph, videoOut); // preview
+            var hr = ConnectInfTeeIn(multiscreenInfTee, filterGraph, videoOut); // preview
             if (hr != 0)
             {
                 logger?.Error((string)GetRendererInfTeeConnectErrorString());
@@ -288,7 +288,7 @@ namespace VisioForge.Controls.VideoCapture
             IPin rendererInPin;
 
             // connect Inf Tee output to main video renderer
-            wo0MNbLc0A.GetOutPin(1, out teeOutPin);
+            multiscreenInfTee.GetOutPin(1, out teeOutPin);
             dsMainScreen.GetInPin(1, out rendererInPin);
 
             hr = filterGraph.Connect(teeOutPin, rendererInPin);
@@ -326,7 +326,7 @@ namespace VisioForge.Controls.VideoCapture
                 vr.Init(filterGraph, 0); // init reference pin
 
                 vr.GetInPin(1, out rendererInPin);
-                wo0MNbLc0A.GetOutPin(i + 2, out teeOutPin);
+                multiscreenInfTee.GetOutPin(i + 2, out teeOutPin);
 
                 hr = filterGraph.Connect(teeOutPin, rendererInPin);
                 if (hr != 0)

@@ -116,21 +116,21 @@ namespace VisioForge.Controls.VideoCapture
             this.videoCaptureSource.VideoRAWSampleGrabber = this.Video_CaptureDevice_UseRAWSampleGrabber;
 
             this.videoCaptureSource.OnFilterAdded += this.IOTZpjJAUY;
-            this.videoCaptureSource.OnClosedCaptionsBuffer += this.lQbZi0B2KY;
-            this.videoCaptureSource.OnClosedCaptionsText += this.Rh0ZWtp9CP;
-            this.videoCaptureSource.OnVideoFrameBufferRAW += this.or7y3NOSYd;
+            this.videoCaptureSource.OnClosedCaptionsBuffer += this.closedCaptionsBufferHandler;
+            this.videoCaptureSource.OnClosedCaptionsText += this.closedCaptionsTextHandler;
+            this.videoCaptureSource.OnVideoFrameBufferRAW += this.rawVideoFrameBufferHandler;
 
-            this.videoCaptureSource.Init(this.filterGraph, this.captureGraphBuilder, out this.KKEMmFf4b2, this.mediaDevices, false, false);
+            this.videoCaptureSource.Init(this.filterGraph, this.captureGraphBuilder, out this.videoCrossbar, this.mediaDevices, false, false);
 
             if (this.Debug_Mode)
             {
                 this.logger?.Debug(Resources.Resources.Video_capture_device_Init___done);
             }
 
-            // Init must run first because it supplies KKEMmFf4b2. The pairs in crossbarConnections are
+            // Init must run first because it supplies videoCrossbar. The pairs in crossbarConnections are
             // routed in list order. The catch sits outside the loop, so one failed route skips all
             // remaining pairs. The error is logged and setup goes on.
-            if (this.KKEMmFf4b2 != null && this.crossbarConnections.Count > 0)
+            if (this.videoCrossbar != null && this.crossbarConnections.Count > 0)
             {
                 try
                 {
@@ -138,7 +138,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     while (i < this.crossbarConnections.Count)
                     {
-                        this.KKEMmFf4b2.Route(this.crossbarConnections[i].OutPin, this.crossbarConnections[i].InPin);
+                        this.videoCrossbar.Route(this.crossbarConnections[i].OutPin, this.crossbarConnections[i].InPin);
 
                         ++i;
                     }
@@ -149,7 +149,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
             }
 
-            this.videoCaptureSource.InitDevice(this.filterGraph, out this.HnjM7sioYt, this.Video_CaptureDevice_Format, this.mediaControl);
+            this.videoCaptureSource.InitDevice(this.filterGraph, out this.dvTransport, this.Video_CaptureDevice_Format, this.mediaControl);
 
             if (this.Debug_Mode)
             {
