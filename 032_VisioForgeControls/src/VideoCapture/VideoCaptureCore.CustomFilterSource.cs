@@ -50,15 +50,15 @@ namespace VisioForge.Controls.VideoCapture
                 // category are ignored.
                 if (Custom_Source.VideoFilterCLSID != Guid.Empty)
                 {
-                    this.SyhMzo8MPk = new DSCatFilter(logger) { Name = "Custom Video Source" };
-                    this.SyhMzo8MPk.OnFilterAdded += IOTZpjJAUY;
-                    videoSourceAdded = this.SyhMzo8MPk.InitCLSID(this.filterGraph, Custom_Source.VideoFilterCLSID);
+                    this.customSourceVideoFilter = new DSCatFilter(logger) { Name = "Custom Video Source" };
+                    this.customSourceVideoFilter.OnFilterAdded += filterAddedHandler;
+                    videoSourceAdded = this.customSourceVideoFilter.InitCLSID(this.filterGraph, Custom_Source.VideoFilterCLSID);
                 }
                 else
                 {
-                    this.SyhMzo8MPk = new DSCatFilter(logger) { FilterCategory = DSHelper.ConvertFilterCategory(Custom_Source.VideoFilterCategory), Name = Custom_Source.GetActualVideoFilterName() };
-                    this.SyhMzo8MPk.OnFilterAdded += IOTZpjJAUY;
-                    videoSourceAdded = this.SyhMzo8MPk.Init(this.filterGraph);
+                    this.customSourceVideoFilter = new DSCatFilter(logger) { FilterCategory = DSHelper.ConvertFilterCategory(Custom_Source.VideoFilterCategory), Name = Custom_Source.GetActualVideoFilterName() };
+                    this.customSourceVideoFilter.OnFilterAdded += filterAddedHandler;
+                    videoSourceAdded = this.customSourceVideoFilter.Init(this.filterGraph);
                 }
 
                 if (!videoSourceAdded)
@@ -74,7 +74,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // The file or URL is loaded only if the filter exposes IFileSourceFilter;
                         // otherwise the path is ignored without a log entry.
-                        vsrc = ((DSSimpleBaseFilter)this.SyhMzo8MPk).Filter as IFileSourceFilter;
+                        vsrc = ((DSSimpleBaseFilter)this.customSourceVideoFilter).Filter as IFileSourceFilter;
 
                         if (vsrc != null)
                         {
@@ -89,7 +89,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
 
                     this.videoPin =
-                        this.SyhMzo8MPk.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+                        this.customSourceVideoFilter.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
             #endregion
 
             #region Video format
@@ -153,12 +153,12 @@ namespace VisioForge.Controls.VideoCapture
 
             // With no separate audio filter, audio is taken from a free audio output pin of the
             // custom video filter, if it has one.
-            if (this.SyhMzo8MPk != null &&
+            if (this.customSourceVideoFilter != null &&
                 Custom_Source.AudioFilterCLSID == Guid.Empty &&
                 string.IsNullOrEmpty(Custom_Source.AudioFilterName))
             {
                 this.audioOutputPin =
-                    this.SyhMzo8MPk.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
+                    this.customSourceVideoFilter.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
             }
 
             if (!string.IsNullOrEmpty(Custom_Source.AudioFilterName) ||
@@ -170,7 +170,7 @@ namespace VisioForge.Controls.VideoCapture
                 if (Custom_Source.AudioFilterCLSID != Guid.Empty)
                 {
                     this.customSourceAudioFilter = new DSCatFilter(logger) { Name = "Custom Audio Source" };
-                    this.customSourceAudioFilter.OnFilterAdded += IOTZpjJAUY;
+                    this.customSourceAudioFilter.OnFilterAdded += filterAddedHandler;
                     audioSourceAdded = this.customSourceAudioFilter.InitCLSID(this.filterGraph, Custom_Source.AudioFilterCLSID);
                 }
                 else
@@ -180,7 +180,7 @@ namespace VisioForge.Controls.VideoCapture
                         Name = Custom_Source.AudioFilterName,
                         FilterCategory = DSHelper.ConvertFilterCategory(Custom_Source.AudioFilterCategory)
                     };
-                    this.customSourceAudioFilter.OnFilterAdded += IOTZpjJAUY;
+                    this.customSourceAudioFilter.OnFilterAdded += filterAddedHandler;
                     audioSourceAdded = this.customSourceAudioFilter.Init(this.filterGraph);
                 }
 
@@ -259,17 +259,17 @@ namespace VisioForge.Controls.VideoCapture
             }
 
             // The converter is looked up by the name "PCM" in the audio compressor category.
-            this.edlH3n7kki = new DSCatFilter(logger)
+            this.customSourcePCMConverter = new DSCatFilter(logger)
             {
                 Name = "PCM",
                 FilterCategory = FilterCategory.AudioCompressorCategory
             };
-            this.edlH3n7kki.OnFilterAdded += IOTZpjJAUY;
+            this.customSourcePCMConverter.OnFilterAdded += filterAddedHandler;
 
-            if (this.edlH3n7kki.Init(this.filterGraph))
+            if (this.customSourcePCMConverter.Init(this.filterGraph))
             {
                 // We got the right filter for this format, connect it
-                int hr = this.edlH3n7kki.ConnectIn(this.filterGraph, this.audioOutputPin, false, false, null);
+                int hr = this.customSourcePCMConverter.ConnectIn(this.filterGraph, this.audioOutputPin, false, false, null);
 
                 // On success audioOutputPin is released and replaced by the converter's output pin, so
                 // everything later connects after the converter. If ConnectIn fails, audioOutputPin
@@ -279,7 +279,7 @@ namespace VisioForge.Controls.VideoCapture
                     // Release the input pin for this filter
                     Marshal.ReleaseComObject(this.audioOutputPin);
                     this.audioOutputPin = null;
-                    this.edlH3n7kki.GetOut(out this.audioOutputPin);
+                    this.customSourcePCMConverter.GetOut(out this.audioOutputPin);
 
                     // Set audio format for PCM filter
                     IAMStreamConfig audio_PCM_converter =

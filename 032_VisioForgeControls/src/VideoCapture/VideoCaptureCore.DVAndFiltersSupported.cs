@@ -76,9 +76,9 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 else
                 {
-                    // With no position source, the duration comes from SvlHAt467C instead of the
+                    // With no position source, the duration comes from captureDuration instead of the
                     // graph.
-                    cfsn = (long)SvlHAt467C.TotalMilliseconds;
+                    cfsn = (long)captureDuration.TotalMilliseconds;
                 }
             }
             catch (Exception exc)

@@ -114,7 +114,7 @@ namespace VisioForge.Controls.VideoCapture
         private DSAudioOutput audioRenderer;
         private int audioSamplesCount;
         private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> pipFrameBufferHandler;
-        private VisioForge.MediaFramework.Classes.DSSampleGrabber bEHMBSRPdk;
+        private VisioForge.MediaFramework.Classes.DSSampleGrabber audioGrabber;
         private byte[] pip8FrameBuffer;
         private VisioForge.MediaFramework.Classes.DSFileWriter bLeHCGC1j2;
         private VisioForge.MediaFramework.Classes.DSFileWriter bM9asY31O6;
@@ -135,7 +135,7 @@ namespace VisioForge.Controls.VideoCapture
         private DSVideoCaptureSource dsVideoCaptureSource1;
         private IGMFBridgeController bridgeController;
         private VisioForge.MediaFramework.Classes.DSFileWriter E6WMXMrquL;
-        private VisioForge.MediaFramework.Classes.DSCatFilter edlH3n7kki;
+        private VisioForge.MediaFramework.Classes.DSCatFilter customSourcePCMConverter;
         private VisioForge.MediaFramework.Classes.DSFileWriter ELJMH519lX;
         private bool ErrorHappen;
         private VisioForge.MediaFramework.DSP.AudioProcessor FAudioFX_DS;
@@ -146,14 +146,14 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.VFGraphCallbacks filterBlackList { get => this.graphCallbacks; set => this.graphCallbacks = value; }
         private byte[] pip1FrameBuffer;
         private string FoL9mFAUfB;
-        private bool FSUsuCTxww;
+        private bool sentryEnabled;
         private VisioForge.MediaFramework.DSP.AudioProcessor FVideoEffects_DS;
         private System.Collections.Generic.List<string> specialAudioCompressors;
         private VFTVTunerSubChannel Gcd9gdRfRg;
         private int inputVideoHeight;
         private System.Collections.Generic.List<string> specialAudioDecompressors;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter gkiMoOnfYs;
-        private VisioForge.MediaFramework.Classes.DSSampleGrabber GsVMSspCCH;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter resizeRotateFilter;
+        private VisioForge.MediaFramework.Classes.DSSampleGrabber videoGrabber;
         private System.Timers.Timer HdJMENTZx2;
         private DirectShowLib.IAMExtTransport dvTransport;
         private System.Collections.Generic.List<string> problemFilters;
@@ -161,11 +161,11 @@ namespace VisioForge.Controls.VideoCapture
         private System.Drawing.Bitmap pip5FrameBitmap;
         private VideoRendererSettingsBase ijmxv8M1D1;
         private string iNn9hQFnGN;
-        private System.EventHandler<VisioForge.MediaFramework.Classes.FilterEventArgs> IOTZpjJAUY;
+        private System.EventHandler<VisioForge.MediaFramework.Classes.FilterEventArgs> filterAddedHandler;
         private VisioForge.MediaFramework.Classes.DSCatFilter ipSourceWMVAudio;
         private bool isStarted;
         private int currentFrameHeight;
-        private bool JsjHjDBJxT;
+        private bool frameBufferBusy;
         private VisioForge.MediaFramework.Classes.DSFileWriter lameFileWriter;
         private System.EventHandler<SeparateCaptureFileEventArgs> K9xyedOErF;
         private VisioForge.MediaFramework.Classes.DSFFMPEGEXEPipeOutput Ki4HZ27ETV;
@@ -194,9 +194,9 @@ namespace VisioForge.Controls.VideoCapture
         private System.TimeSpan pausedDuration;
         private byte[] currentFrameData;
         private VisioForge.Types.VFAudioEnhancerGains pwp9oJ5tAD;
-        private System.EventHandler<SeparateCaptureFileEventArgs> QEqymKkIZr;
+        private System.EventHandler<SeparateCaptureFileEventArgs> _separateCaptureStarted;
         private System.EventHandler<TimeshiftFileEventArgs> QGKZt1yoVL;
-        private System.EventHandler<VisioForge.Types.ErrorsEventArgs> qp9ZFPDXNX;
+        private System.EventHandler<VisioForge.Types.ErrorsEventArgs> errorEventHandler;
         private byte[] pip2FrameBuffer;
         private System.Drawing.Bitmap pip6FrameBitmap;
         private System.Drawing.Imaging.PixelFormat currentFramePixelFormat;
@@ -213,9 +213,9 @@ namespace VisioForge.Controls.VideoCapture
         private int sourceVideoWidth;
         private VisioForge.MediaFramework.VFMeritManager SrC9y9ABbk;
         private System.Timers.Timer statisticsTimer;
-        private System.TimeSpan SvlHAt467C;
+        private System.TimeSpan captureDuration;
         private System.Drawing.Bitmap pip4FrameBitmap;
-        private VisioForge.MediaFramework.Classes.DSCatFilter SyhMzo8MPk;
+        private VisioForge.MediaFramework.Classes.DSCatFilter customSourceVideoFilter;
         private MFPVideoEffectsProcessor outputGrabberEffectsProcessor;
         private System.Drawing.Bitmap pip7FrameBitmap;
         private System.Collections.Generic.List<string> tvtuner_current_formats;
@@ -244,7 +244,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<string> specialAudioOutputFilters;
         private int inputVideoWidth;
         private System.Collections.Generic.List<string> specialVideoCompressors;
-        private bool YPfsZowJXf;
+        private bool sentryInitialized;
         private System.Collections.Generic.List<string> specialMKVDemuxers;
 
         // The uses don't show these types yet: each is to be typed from the piece that uses it.

@@ -229,7 +229,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // The handler is subscribed before Init so that it can receive filters added during
             // Init.
-            decklinkSource.OnFilterAdded += IOTZpjJAUY;
+            decklinkSource.OnFilterAdded += filterAddedHandler;
 
             if (decklinkSource.Init(filterGraph, mediaDevices, false))
             {

@@ -142,10 +142,10 @@ namespace VisioForge.Controls.VideoCapture
                 VideoCaptureCore.staticLogger = this.logger;
 
                 // add Sentry
-                if (this.FSUsuCTxww && !YPfsZowJXf)
+                if (this.sentryEnabled && !sentryInitialized)
                 {
                     SentrySdk.Init(ConfigureSentry);
-                    YPfsZowJXf = true;
+                    sentryInitialized = true;
                 }
             }
             catch (Exception)
@@ -170,9 +170,9 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            if (this.qp9ZFPDXNX != null)
+            if (this.errorEventHandler != null)
             {
-                this.qp9ZFPDXNX.Invoke(this, args);
+                this.errorEventHandler.Invoke(this, args);
             }
             else if (!Debug_DisableMessageDialogs && !VisioForge.Shared.UIUtils.IsInDesignMode())
             {
@@ -196,7 +196,7 @@ namespace VisioForge.Controls.VideoCapture
             }
 
             // Sentry reporting follows whichever path handled the error above.
-            if (this.FSUsuCTxww)
+            if (this.sentryEnabled)
             {
                 InvokeSentryError(args);
             }
@@ -216,7 +216,7 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            if (!YPfsZowJXf)
+            if (!sentryInitialized)
             {
                 return;
             }

@@ -1991,8 +1991,8 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public event EventHandler<SeparateCaptureFileEventArgs> OnSeparateCaptureStarted
         {
-            add => this.QEqymKkIZr += value;
-            remove => this.QEqymKkIZr -= value;
+            add => this._separateCaptureStarted += value;
+            remove => this._separateCaptureStarted -= value;
         }
 
         /// <summary>

@@ -356,7 +356,7 @@ namespace VisioForge.Controls.VideoCapture
             };
 
             // The handler is attached before Init, so a raise during Init reaches it.
-            pushVideoSource.OnFilterAdded += IOTZpjJAUY;
+            pushVideoSource.OnFilterAdded += filterAddedHandler;
 
             if (!pushVideoSource.Init(filterGraph))
             {

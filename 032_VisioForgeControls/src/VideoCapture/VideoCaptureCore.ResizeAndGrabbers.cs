@@ -104,11 +104,11 @@ namespace VisioForge.Controls.VideoCapture
             // fresh filter is still created.
             try
             {
-                if (gkiMoOnfYs != null)
+                if (resizeRotateFilter != null)
                 {
-                    gkiMoOnfYs.ClearDLLCache();
-                    gkiMoOnfYs.Dispose();
-                    gkiMoOnfYs = null;
+                    resizeRotateFilter.ClearDLLCache();
+                    resizeRotateFilter.Dispose();
+                    resizeRotateFilter = null;
                 }
             }
             catch (Exception e)
@@ -119,16 +119,16 @@ namespace VisioForge.Controls.VideoCapture
                 }
             }
 
-            gkiMoOnfYs = new DSBaseFilter(logger);
-            gkiMoOnfYs.Name = "Video Effects Dec";
+            resizeRotateFilter = new DSBaseFilter(logger);
+            resizeRotateFilter.Name = "Video Effects Dec";
 
             // If the effects filter cannot be created, the video pin stays at the resize output.
-            if (!gkiMoOnfYs.InitCLSID(filterGraph, DSFilterInitInfoConsts.VFVideoEffectsPro))
+            if (!resizeRotateFilter.InitCLSID(filterGraph, DSFilterInitInfoConsts.VFVideoEffectsPro))
             {
                 return;
             }
 
-            gkiMoOnfYs.ConnectIn(filterGraph, videoPin, false, false, null);
+            resizeRotateFilter.ConnectIn(filterGraph, videoPin, false, false, null);
 
             if (videoPin != null)
             {
@@ -136,7 +136,7 @@ namespace VisioForge.Controls.VideoCapture
                 videoPin = null;
             }
 
-            gkiMoOnfYs.GetOut(out videoPin);
+            resizeRotateFilter.GetOut(out videoPin);
         }
 
         /// <summary>
@@ -187,11 +187,11 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                if (gkiMoOnfYs != null)
+                if (resizeRotateFilter != null)
                 {
-                    gkiMoOnfYs.ClearDLLCache();
-                    gkiMoOnfYs.Dispose();
-                    gkiMoOnfYs = null;
+                    resizeRotateFilter.ClearDLLCache();
+                    resizeRotateFilter.Dispose();
+                    resizeRotateFilter = null;
                 }
             }
             catch (Exception e)
@@ -202,15 +202,15 @@ namespace VisioForge.Controls.VideoCapture
                 }
             }
 
-            gkiMoOnfYs = new DSBaseFilter(logger);
-            gkiMoOnfYs.Name = "Video Effects Dec";
+            resizeRotateFilter = new DSBaseFilter(logger);
+            resizeRotateFilter.Name = "Video Effects Dec";
 
-            if (!gkiMoOnfYs.InitCLSID(filterGraph, DSFilterInitInfoConsts.VFVideoEffectsPro))
+            if (!resizeRotateFilter.InitCLSID(filterGraph, DSFilterInitInfoConsts.VFVideoEffectsPro))
             {
                 return;
             }
 
-            gkiMoOnfYs.ConnectIn(filterGraph, videoPin, false, false, null);
+            resizeRotateFilter.ConnectIn(filterGraph, videoPin, false, false, null);
 
             if (videoPin != null)
             {
@@ -218,7 +218,7 @@ namespace VisioForge.Controls.VideoCapture
                 videoPin = null;
             }
 
-            gkiMoOnfYs.GetOut(out videoPin);
+            resizeRotateFilter.GetOut(out videoPin);
         }
 
         /// <summary>
@@ -235,26 +235,26 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            bEHMBSRPdk = new DSSampleGrabber(logger);
-            bEHMBSRPdk.Name = "Audio Sample Grabber";
-            bEHMBSRPdk.Init(filterGraph);
+            audioGrabber = new DSSampleGrabber(logger);
+            audioGrabber.Name = "Audio Sample Grabber";
+            audioGrabber.Init(filterGraph);
 
-            bEHMBSRPdk.GrabberMediaType = VFSampleGrabberMediaType.Audio;
+            audioGrabber.GrabberMediaType = VFSampleGrabberMediaType.Audio;
 
-            bEHMBSRPdk.OneShot = false;
-            bEHMBSRPdk.BufferSamples = true;
+            audioGrabber.OneShot = false;
+            audioGrabber.BufferSamples = true;
 
-            bEHMBSRPdk.SetMediaType(null);
+            audioGrabber.SetMediaType(null);
 
             // Unsubscribing before subscribing keeps the callback attached once if this method
             // runs again.
-            bEHMBSRPdk.OnBufferCB -= AudioFrameCB1;
-            bEHMBSRPdk.OnBufferCB += AudioFrameCB1;
+            audioGrabber.OnBufferCB -= AudioFrameCB1;
+            audioGrabber.OnBufferCB += AudioFrameCB1;
 
-            bEHMBSRPdk.MethodToCall = 1;
-            bEHMBSRPdk.MediaTypeFilled = false;
+            audioGrabber.MethodToCall = 1;
+            audioGrabber.MediaTypeFilled = false;
 
-            int ock = bEHMBSRPdk.ConnectIn(filterGraph, audioOutputPin, false, false, null);
+            int ock = audioGrabber.ConnectIn(filterGraph, audioOutputPin, false, false, null);
 
             // On a failed connect the audio pin is kept, so downstream filters attach to the
             // upstream output. Parameters are still applied below.
@@ -273,11 +273,11 @@ namespace VisioForge.Controls.VideoCapture
                     audioOutputPin = null;
                 }
 
-                bEHMBSRPdk.GetOut(out audioOutputPin);
+                audioGrabber.GetOut(out audioOutputPin);
             }
 
-            bEHMBSRPdk.ApplyParameters();
-            bEHMBSRPdk.FillMediaType();
+            audioGrabber.ApplyParameters();
+            audioGrabber.FillMediaType();
         }
 
         /// <summary>
@@ -287,9 +287,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             TrackFeature("AddVideoSampleGrabber.Video", "Main");
 
-            GsVMSspCCH = new DSSampleGrabber(logger);
-            GsVMSspCCH.Name = "Video Sample Grabber";
-            GsVMSspCCH.Init(filterGraph);
+            videoGrabber = new DSSampleGrabber(logger);
+            videoGrabber.Name = "Video Sample Grabber";
+            videoGrabber.Init(filterGraph);
 
             // The effects processor for grabbed frames exists only when this option is on.
             if (Video_Sample_Grabber_UseForVideoEffects)
@@ -297,23 +297,23 @@ namespace VisioForge.Controls.VideoCapture
                 sampleGrabberEffectsProcessor = new MFPVideoEffectsProcessor(logger);
             }
 
-            GsVMSspCCH.GrabberMediaType = VFSampleGrabberMediaType.Video;
-            GsVMSspCCH.Width = VideoInWidth;
-            GsVMSspCCH.Height = VideoInHeight;
+            videoGrabber.GrabberMediaType = VFSampleGrabberMediaType.Video;
+            videoGrabber.Width = VideoInWidth;
+            videoGrabber.Height = VideoInHeight;
 
-            GsVMSspCCH.OneShot = false;
-            GsVMSspCCH.BufferSamples = true;
+            videoGrabber.OneShot = false;
+            videoGrabber.BufferSamples = true;
 
-            GsVMSspCCH.SetMediaType(null);
+            videoGrabber.SetMediaType(null);
 
-            GsVMSspCCH.OnBufferCB -= VideoFrameBufferCB24SG;
-            GsVMSspCCH.OnBufferCB += VideoFrameBufferCB24SG;
+            videoGrabber.OnBufferCB -= VideoFrameBufferCB24SG;
+            videoGrabber.OnBufferCB += VideoFrameBufferCB24SG;
 
-            GsVMSspCCH.MethodToCall = 1;
-            GsVMSspCCH.MediaTypeFilled = false;
-            GsVMSspCCH.SourceStream = VFVideoStreamType.Video;
+            videoGrabber.MethodToCall = 1;
+            videoGrabber.MediaTypeFilled = false;
+            videoGrabber.SourceStream = VFVideoStreamType.Video;
 
-            int ock = GsVMSspCCH.ConnectIn(filterGraph, videoPin, false, false, null);
+            int ock = videoGrabber.ConnectIn(filterGraph, videoPin, false, false, null);
 
             // On a failed connect the current video pin is kept and the grabber stays out of the
             // chain.
@@ -332,11 +332,11 @@ namespace VisioForge.Controls.VideoCapture
                     videoPin = null;
                 }
 
-                GsVMSspCCH.GetOut(out videoPin);
+                videoGrabber.GetOut(out videoPin);
             }
 
-            GsVMSspCCH.ApplyParameters();
-            GsVMSspCCH.FillMediaType();
+            videoGrabber.ApplyParameters();
+            videoGrabber.FillMediaType();
 
             // Motion detection is added after the grabber so it chains onto the grabber's output
             // pin.

@@ -211,9 +211,9 @@ namespace VisioForge.Controls.VideoCapture
                         break;
                     case VFVideoCaptureOutputFormat.MP4_INTERNAL:
                         // The Started event is raised only for MP4_INTERNAL in this method.
-                        if (this.QEqymKkIZr != null)
+                        if (this._separateCaptureStarted != null)
                         {
-                            this.QEqymKkIZr(this, new SeparateCaptureFileEventArgs(_separateCaptureFilename));
+                            this._separateCaptureStarted(this, new SeparateCaptureFileEventArgs(_separateCaptureFilename));
                         }
 
                         break;

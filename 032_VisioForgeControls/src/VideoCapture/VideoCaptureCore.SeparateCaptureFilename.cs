@@ -345,7 +345,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 // Raised only after the writer and bridge are back in place, carrying the new
                 // name.
-                QEqymKkIZr?.Invoke(this, new SeparateCaptureFileEventArgs(_separateCaptureFilename));
+                _separateCaptureStarted?.Invoke(this, new SeparateCaptureFileEventArgs(_separateCaptureFilename));
 
                 // Tags go to the finished file, and only in these preview modes, which include
                 // more modes than the probe check above.

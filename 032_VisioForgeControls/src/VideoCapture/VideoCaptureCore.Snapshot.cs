@@ -173,9 +173,9 @@ namespace VisioForge.Controls.VideoCapture
             height = currentFrameHeight;
             try
             {
-                // Polls every millisecond until JsjHjDBJxT clears. There is no timeout, so the
+                // Polls every millisecond until frameBufferBusy clears. There is no timeout, so the
                 // call blocks for as long as the flag stays set.
-                while (JsjHjDBJxT)
+                while (frameBufferBusy)
                 {
                     System.Threading.Thread.Sleep(1);
                 }
@@ -217,7 +217,7 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                while (JsjHjDBJxT)
+                while (frameBufferBusy)
                 {
                     System.Threading.Thread.Sleep(1);
                 }
@@ -271,7 +271,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                while (JsjHjDBJxT)
+                while (frameBufferBusy)
                 {
                     System.Threading.Thread.Sleep(1);
                 }

@@ -115,7 +115,7 @@ namespace VisioForge.Controls.VideoCapture
             this.videoCaptureSource.UseClosedCaptions = this.Video_CaptureDevice_UseClosedCaptions;
             this.videoCaptureSource.VideoRAWSampleGrabber = this.Video_CaptureDevice_UseRAWSampleGrabber;
 
-            this.videoCaptureSource.OnFilterAdded += this.IOTZpjJAUY;
+            this.videoCaptureSource.OnFilterAdded += this.filterAddedHandler;
             this.videoCaptureSource.OnClosedCaptionsBuffer += this.closedCaptionsBufferHandler;
             this.videoCaptureSource.OnClosedCaptionsText += this.closedCaptionsTextHandler;
             this.videoCaptureSource.OnVideoFrameBufferRAW += this.rawVideoFrameBufferHandler;
