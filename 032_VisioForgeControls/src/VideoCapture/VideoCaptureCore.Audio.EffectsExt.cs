@@ -29,7 +29,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Only the upper bound is checked here. An index below -1 passes this check but
                 // matches no branch below, so the call changes nothing.
-                if (streamIndex < this.VA8HkoulLA)
+                if (streamIndex < this.audioEffectsStreamsCount)
                 {
                     // Each branch runs for its own index and also for -1. That way -1 updates
                     // every stream whose filter list exists.
@@ -103,7 +103,7 @@ namespace VisioForge.Controls.VideoCapture
             try
             {
                 // Indexes below -1 pass this check and change nothing.
-                if (streamIndex < this.VA8HkoulLA)
+                if (streamIndex < this.audioEffectsStreamsCount)
                 {
                     if (streamIndex == -1 || streamIndex == 0) // all streams
                         if (this.audioEffectsProcessor != null)

@@ -17,10 +17,10 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                // Only -1 or an index below VA8HkoulLA gets through; other values change nothing.
+                // Only -1 or an index below audioEffectsStreamsCount gets through; other values change nothing.
                 // Indices above 3 also pass this check but match no case below, so they change
                 // nothing either.
-                if ((streamIndex >= 0 && streamIndex < this.VA8HkoulLA) || streamIndex == -1)
+                if ((streamIndex >= 0 && streamIndex < this.audioEffectsStreamsCount) || streamIndex == -1)
                 {
                     // The four chains are updated in a fixed order. If one throws, the chains
                     // before it keep the new values and the ones after it keep the old values.

@@ -13,10 +13,10 @@ namespace VisioForge.Controls.VideoCapture
 		/// </summary>
 		public void Audio_Effects_Add(int streamIndex, VFAudioEffectType effectType, bool enabled, TimeSpan startTime, TimeSpan stopTime)
 		{
-			// Index -1 selects every chain. Any other index must lie in the range 0 to VA8HkoulLA
+			// Index -1 selects every chain. Any other index must lie in the range 0 to audioEffectsStreamsCount
 			// minus 1. An index that passes this check but is above 3 matches no case and does
 			// nothing.
-			if ((streamIndex >= VA8HkoulLA || streamIndex < 0) && streamIndex != -1)
+			if ((streamIndex >= audioEffectsStreamsCount || streamIndex < 0) && streamIndex != -1)
 			{
 				return;
 			}
@@ -57,7 +57,7 @@ namespace VisioForge.Controls.VideoCapture
 		{
 			try
 			{
-				if ((streamIndex >= VA8HkoulLA || streamIndex < 0) && streamIndex != -1) // not exists
+				if ((streamIndex >= audioEffectsStreamsCount || streamIndex < 0) && streamIndex != -1) // not exists
 				{
 					return;
 				}
@@ -164,7 +164,7 @@ namespace VisioForge.Controls.VideoCapture
 		{
 			try
 			{
-				if ((streamIndex >= VA8HkoulLA || streamIndex < 0) && streamIndex != -1)
+				if ((streamIndex >= audioEffectsStreamsCount || streamIndex < 0) && streamIndex != -1)
 				{
 					return;
 				}

@@ -17,7 +17,7 @@ namespace VisioForge.Controls.VideoCapture
 			{
 				// -1 means all streams. Any other index outside the configured stream count
 				// returns without doing anything.
-				if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= this.VA8HkoulLA))
+				if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= this.audioEffectsStreamsCount))
 				{
 					return;
 				}
@@ -117,7 +117,7 @@ namespace VisioForge.Controls.VideoCapture
 		{
 			try
 			{
-				if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= this.VA8HkoulLA))
+				if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= this.audioEffectsStreamsCount))
 				{
 					return;
 				}
@@ -160,7 +160,7 @@ namespace VisioForge.Controls.VideoCapture
 		{
 			int result = 0;
 			// Returns 0 for an out-of-range index, including -1. Nothing here is caught.
-			if (streamIndex >= this.VA8HkoulLA || streamIndex < 0)
+			if (streamIndex >= this.audioEffectsStreamsCount || streamIndex < 0)
 			{
 				return result;
 			}

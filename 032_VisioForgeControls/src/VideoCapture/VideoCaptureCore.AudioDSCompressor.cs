@@ -23,10 +23,10 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                // Any index outside 0 to VA8HkoulLA - 1, other than the -1 "all streams" value,
-                // returns without a change or a log entry. For example, -2 or VA8HkoulLA itself
+                // Any index outside 0 to audioEffectsStreamsCount - 1, other than the -1 "all streams" value,
+                // returns without a change or a log entry. For example, -2 or audioEffectsStreamsCount itself
                 // does nothing.
-                if ((streamIndex < 0 || streamIndex >= this.VA8HkoulLA) && streamIndex != -1)
+                if ((streamIndex < 0 || streamIndex >= this.audioEffectsStreamsCount) && streamIndex != -1)
                 {
                     return;
                 }

@@ -12,9 +12,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                // -1 passes as "all streams"; any other index outside zero to below VA8HkoulLA
+                // -1 passes as "all streams"; any other index outside zero to below audioEffectsStreamsCount
                 // returns silently.
-                if ((streamIndex >= VA8HkoulLA || streamIndex < 0) && streamIndex != -1)
+                if ((streamIndex >= audioEffectsStreamsCount || streamIndex < 0) && streamIndex != -1)
                 {
                     return;
                 }

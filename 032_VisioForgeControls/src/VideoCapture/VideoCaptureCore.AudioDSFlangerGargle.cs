@@ -31,8 +31,8 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                // -1 means all streams. Any other value outside 0 to VA8HkoulLA - 1 does nothing.
-                if ((streamIndex < 0 || streamIndex >= this.VA8HkoulLA) && streamIndex != -1)
+                // -1 means all streams. Any other value outside 0 to audioEffectsStreamsCount - 1 does nothing.
+                if ((streamIndex < 0 || streamIndex >= this.audioEffectsStreamsCount) && streamIndex != -1)
                 {
                     return;
                 }
@@ -81,7 +81,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if ((streamIndex < 0 || streamIndex >= this.VA8HkoulLA) && streamIndex != -1)
+                if ((streamIndex < 0 || streamIndex >= this.audioEffectsStreamsCount) && streamIndex != -1)
                 {
                     return;
                 }

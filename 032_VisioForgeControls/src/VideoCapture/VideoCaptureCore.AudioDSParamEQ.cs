@@ -11,9 +11,9 @@ namespace VisioForge.Controls.VideoCapture
 		{
 			try
 			{
-				// Only indexes below VA8HkoulLA reach a chain. Any other value except -1 is
+				// Only indexes below audioEffectsStreamsCount reach a chain. Any other value except -1 is
 				// ignored without logging.
-				if (streamIndex >= 0 && streamIndex < this.VA8HkoulLA)
+				if (streamIndex >= 0 && streamIndex < this.audioEffectsStreamsCount)
 				{
 					switch (streamIndex)
 					{
@@ -67,7 +67,7 @@ namespace VisioForge.Controls.VideoCapture
 				}
 				else if (streamIndex == -1)
 				{
-					// -1 applies the same id to all four chains whatever VA8HkoulLA holds, and a
+					// -1 applies the same id to all four chains whatever audioEffectsStreamsCount holds, and a
 					// null chain is skipped. An exception part way through leaves the earlier
 					// chains updated and the later ones unchanged.
 					if (this.audioEffectsProcessor != null)

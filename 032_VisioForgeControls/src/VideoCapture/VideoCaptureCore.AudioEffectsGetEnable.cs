@@ -19,7 +19,7 @@ namespace VisioForge.Controls.VideoCapture
             try
             {
                 // -1 bypasses the range check and selects all four streams.
-                if ((streamIndex >= VA8HkoulLA || streamIndex < 0) && streamIndex != -1)
+                if ((streamIndex >= audioEffectsStreamsCount || streamIndex < 0) && streamIndex != -1)
                 {
                     return 0;
                 }
@@ -85,7 +85,7 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                if ((streamIndex >= VA8HkoulLA || streamIndex < 0) && streamIndex != -1)
+                if ((streamIndex >= audioEffectsStreamsCount || streamIndex < 0) && streamIndex != -1)
                 {
                     return result;
                 }
@@ -143,7 +143,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if ((streamIndex >= VA8HkoulLA || streamIndex < 0) && streamIndex != -1)
+                if ((streamIndex >= audioEffectsStreamsCount || streamIndex < 0) && streamIndex != -1)
                 {
                     return;
                 }

@@ -17,9 +17,9 @@ namespace VisioForge.Controls.VideoCapture
 			try
 			{
 				// Out-of-range indexes return quietly, except -1. Negative values other than -1,
-				// and values from 4 up to VA8HkoulLA, pass this guard but match no case, so
+				// and values from 4 up to audioEffectsStreamsCount, pass this guard but match no case, so
 				// nothing changes.
-				if (streamIndex >= VA8HkoulLA && streamIndex != -1)
+				if (streamIndex >= audioEffectsStreamsCount && streamIndex != -1)
 				{
 					return;
 				}
@@ -92,7 +92,7 @@ namespace VisioForge.Controls.VideoCapture
 		{
 			try
 			{
-				if (streamIndex >= VA8HkoulLA && streamIndex != -1)
+				if (streamIndex >= audioEffectsStreamsCount && streamIndex != -1)
 				{
 					return;
 				}

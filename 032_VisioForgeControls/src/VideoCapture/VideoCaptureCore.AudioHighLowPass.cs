@@ -15,10 +15,10 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                // -1 passes whatever VA8HkoulLA holds. Any other negative index also passes this
+                // -1 passes whatever audioEffectsStreamsCount holds. Any other negative index also passes this
                 // test but matches no case, so it does nothing. Indices from 4 up match no case
                 // either.
-                if (streamIndex < this.VA8HkoulLA || streamIndex == -1)
+                if (streamIndex < this.audioEffectsStreamsCount || streamIndex == -1)
                 {
                     switch (streamIndex)
                     {
@@ -78,7 +78,7 @@ namespace VisioForge.Controls.VideoCapture
                             }
                             break;
                         // Indices 0 to 3 each select a single chain, but only if the index is also
-                        // below VA8HkoulLA.
+                        // below audioEffectsStreamsCount.
                         case 0:
                             if (this.audioEffectsProcessor != null && id < this.audioEffectsProcessor.Filters.Count)
                             {
@@ -144,7 +144,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // -1 always passes. Other negative indices, and indices from 4 up, pass or fail
                 // here but match no case below.
-                if (streamIndex < this.VA8HkoulLA || streamIndex == -1)
+                if (streamIndex < this.audioEffectsStreamsCount || streamIndex == -1)
                 {
                     switch (streamIndex)
                     {

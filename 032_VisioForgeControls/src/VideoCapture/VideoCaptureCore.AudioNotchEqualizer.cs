@@ -16,9 +16,9 @@ namespace VisioForge.Controls.VideoCapture
 		{
 			try
 			{
-				// Indices at or above VA8HkoulLA are ignored. -1 still passes and selects every
+				// Indices at or above audioEffectsStreamsCount are ignored. -1 still passes and selects every
 				// stream. Other values below -1 match no branch and change nothing.
-				if (streamIndex >= VA8HkoulLA)
+				if (streamIndex >= audioEffectsStreamsCount)
 				{
 					return;
 				}
@@ -101,7 +101,7 @@ namespace VisioForge.Controls.VideoCapture
 		{
 			try
 			{
-				if (streamIndex >= VA8HkoulLA)
+				if (streamIndex >= audioEffectsStreamsCount)
 				{
 					return;
 				}
@@ -165,7 +165,7 @@ namespace VisioForge.Controls.VideoCapture
 		{
 			try
 			{
-				if (streamIndex >= VA8HkoulLA)
+				if (streamIndex >= audioEffectsStreamsCount)
 				{
 					return;
 				}

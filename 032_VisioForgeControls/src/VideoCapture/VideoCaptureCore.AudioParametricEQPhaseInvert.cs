@@ -16,7 +16,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Any streamIndex not below this value changes nothing. The -1 "all streams" value
                 // passes only while this value is above -1.
-                if (streamIndex < this.VA8HkoulLA)
+                if (streamIndex < this.audioEffectsStreamsCount)
                 {
                     if (streamIndex == -1 || streamIndex == 0)
                     {
@@ -109,7 +109,7 @@ namespace VisioForge.Controls.VideoCapture
         {            
             try
             {
-                if (streamIndex < this.VA8HkoulLA)
+                if (streamIndex < this.audioEffectsStreamsCount)
                 {
                     if (streamIndex == -1 || streamIndex == 0)
                     {

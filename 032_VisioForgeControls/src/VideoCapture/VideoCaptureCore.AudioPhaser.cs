@@ -14,9 +14,9 @@ namespace VisioForge.Controls.VideoCapture
             try
             {
                 // The stream index -1 gets past this check because it means every stream. Any
-                // other negative index, or one at or above VA8HkoulLA, returns without changing
+                // other negative index, or one at or above audioEffectsStreamsCount, returns without changing
                 // anything.
-                if ((streamIndex < 0 || streamIndex >= VA8HkoulLA) && streamIndex != -1)
+                if ((streamIndex < 0 || streamIndex >= audioEffectsStreamsCount) && streamIndex != -1)
                 {
                     return;
                 }

@@ -92,9 +92,9 @@ namespace VisioForge.Controls.VideoCapture
                 return new[] { audioEffectsProcessor, audioEffectsProcessor2, audioEffectsProcessor3, audioEffectsProcessor4 };
             }
 
-            // Indexes outside 0 to VA8HkoulLA - 1 give an empty sequence, so the caller's loop
+            // Indexes outside 0 to audioEffectsStreamsCount - 1 give an empty sequence, so the caller's loop
             // does nothing.
-            if (streamIndex < 0 || streamIndex >= VA8HkoulLA)
+            if (streamIndex < 0 || streamIndex >= audioEffectsStreamsCount)
             {
                 return new AudioProcessor[0];
             }
@@ -109,7 +109,7 @@ namespace VisioForge.Controls.VideoCapture
                     return new[] { audioEffectsProcessor3 };
                 case 3:
                     return new[] { audioEffectsProcessor4 };
-                // Reached only when VA8HkoulLA exceeds 4; such streams have no processor here.
+                // Reached only when audioEffectsStreamsCount exceeds 4; such streams have no processor here.
                 default:
                     return new AudioProcessor[0];
             }

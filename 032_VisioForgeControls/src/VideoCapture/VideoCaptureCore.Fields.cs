@@ -226,7 +226,7 @@ namespace VisioForge.Controls.VideoCapture
         private bool tvtuner_tune_channel_stop;
         private bool suppressErrorEvents;
         private DirectShowLib.IFilterGraph2 usWafm8EBE;
-        private int VA8HkoulLA;
+        private int audioEffectsStreamsCount;
         private System.Collections.Generic.List<string> specialVideoInputFilters;
         private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeAudioSource;
         private System.EventHandler<VisioForge.MediaFramework.Classes.FilterEventArgs> VideoCaptureFilter_OnFilterAdded;
@@ -283,9 +283,9 @@ namespace VisioForge.Controls.VideoCapture
         private int tvtuner_min_channel;
         private int uEJ9S2ZUhZ;
         private System.Collections.Generic.List<string> problemFilterExclusions;
-        private IAMDroppedFrames WWaMhslTUN;
+        private IAMDroppedFrames videoDroppedFrames;
         private FrameWatcher xbhMJbnnuZ;
-        private object YAdMLJTVSu;
+        private object rtspPositionSource;
         private System.Collections.Generic.List<DSTVCountry> zOMHnMpTns;
     }
 }

@@ -25,19 +25,19 @@ namespace VisioForge.Controls.VideoCapture
 
                     // True is returned only when the item exists and this object is non-null;
                     // otherwise the source is left unchanged.
-                    if (item.VvksNEieuX() != null)
+                    if (item.ScreenSettings() != null)
                     {
                         // Position and cursor setting are written both here and to the source
                         // object below, so both keep the same values.
-                        item.VvksNEieuX().Left = left;
-                        item.VvksNEieuX().Top = top;
-                        this.yImTfBwQYvftsB2NFeA(item.VvksNEieuX(), grabMouseCursor);
+                        item.ScreenSettings().Left = left;
+                        item.ScreenSettings().Top = top;
+                        this.SetScreenGrabMouseCursor(item.ScreenSettings(), grabMouseCursor);
 
-                        this.oX8lLKJIgpFE6b8gyIf(item.qZlJ9BU2wb, left);
-                        item.xW2IUAE1aC().Top = top;
-                        ((DSScreenSource)item.qZlJ9BU2wb).GrabMouseCursor = grabMouseCursor;
+                        this.SetScreenLeft(item.ScreenSourceFilter, left);
+                        item.ScreenFilter().Top = top;
+                        ((DSScreenSource)item.ScreenSourceFilter).GrabMouseCursor = grabMouseCursor;
                         // Called last so it sees the new Top and cursor flag set above.
-                        item.xW2IUAE1aC().Update();
+                        item.ScreenFilter().Update();
 
                         return true;
                     }

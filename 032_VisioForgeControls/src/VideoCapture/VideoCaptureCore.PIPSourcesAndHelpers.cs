@@ -98,7 +98,7 @@ namespace VisioForge.Controls.VideoCapture
         /// <summary>
         /// Sets whether the screen source settings capture the mouse cursor.
         /// </summary>
-        private void yImTfBwQYvftsB2NFeA(ScreenCaptureSourceSettings settings, bool grabMouseCursor)
+        private void SetScreenGrabMouseCursor(ScreenCaptureSourceSettings settings, bool grabMouseCursor)
         {
             settings.GrabMouseCursor = grabMouseCursor;
         }
@@ -106,7 +106,7 @@ namespace VisioForge.Controls.VideoCapture
         /// <summary>
         /// Moves the screen source's capture area to <paramref name="left"/>.
         /// </summary>
-        private void oX8lLKJIgpFE6b8gyIf(object screenSource, int left)
+        private void SetScreenLeft(object screenSource, int left)
         {
             ((DSScreenSource)screenSource).Left = left;
         }
@@ -353,11 +353,11 @@ namespace VisioForge.Controls.VideoCapture
                 public DSSampleGrabber GetSampleGrabber() => this.sampleGrabber;
 
                 // The same members under the names the screen source update of PIPFrames1To3 gives them.
-                public DSScreenSource qZlJ9BU2wb => this.screenSource;
+                public DSScreenSource ScreenSourceFilter => this.screenSource;
 
-                public ScreenCaptureSourceSettings VvksNEieuX() => this.screenSettings;
+                public ScreenCaptureSourceSettings ScreenSettings() => this.screenSettings;
 
-                public DSScreenSource xW2IUAE1aC() => this.screenSource;
+                public DSScreenSource ScreenFilter() => this.screenSource;
             }
         }
     }

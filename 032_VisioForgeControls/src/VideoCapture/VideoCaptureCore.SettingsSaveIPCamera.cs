@@ -282,12 +282,12 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                if (this.YAdMLJTVSu == null)
+                if (this.rtspPositionSource == null)
                 {
                     return false;
                 }
 
-                var ro_seek = ((DSSimpleBaseFilter)this.YAdMLJTVSu).Filter as IMediaSeeking;
+                var ro_seek = ((DSSimpleBaseFilter)this.rtspPositionSource).Filter as IMediaSeeking;
                 if (ro_seek != null)
                 {
                     // DirectShow positions are in 100-nanosecond units, so milliseconds are
@@ -325,9 +325,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (this.YAdMLJTVSu != null)
+                if (this.rtspPositionSource != null)
                 {
-                    var ro_seek = ((DSSimpleBaseFilter)this.YAdMLJTVSu).Filter as IMediaSeeking;
+                    var ro_seek = ((DSSimpleBaseFilter)this.rtspPositionSource).Filter as IMediaSeeking;
                     if (ro_seek != null)
                     {
                         long position;

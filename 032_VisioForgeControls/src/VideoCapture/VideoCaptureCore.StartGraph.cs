@@ -179,7 +179,7 @@ namespace VisioForge.Controls.VideoCapture
             if (Audio_PlayAudio || Audio_RecordAudio)
             {
                 // Set when audio is either played or recorded.
-                VA8HkoulLA = 1;
+                audioEffectsStreamsCount = 1;
             }
 
             if (Timeshift_Settings != null)

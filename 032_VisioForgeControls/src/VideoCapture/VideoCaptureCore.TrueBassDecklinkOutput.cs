@@ -26,9 +26,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                // Only -1 (meaning every stream) or an index from 0 to VA8HkoulLA - 1 is accepted.
+                // Only -1 (meaning every stream) or an index from 0 to audioEffectsStreamsCount - 1 is accepted.
                 // Any other value returns without a change and without logging.
-                if ((streamIndex < 0 || streamIndex >= this.VA8HkoulLA) && streamIndex != -1)
+                if ((streamIndex < 0 || streamIndex >= this.audioEffectsStreamsCount) && streamIndex != -1)
                 {
                     return;
                 }

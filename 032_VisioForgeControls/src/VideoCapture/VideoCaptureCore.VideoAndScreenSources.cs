@@ -191,11 +191,11 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (this.videoPin != null)
                     {
-                        // The dropped-frames interface is looked up only while WWaMhslTUN is null,
+                        // The dropped-frames interface is looked up only while videoDroppedFrames is null,
                         // so a value found earlier is kept.
-                        if (this.WWaMhslTUN == null)
+                        if (this.videoDroppedFrames == null)
                         {
-                            this.videoCaptureSource.FindDroppedFramesIntf(this.captureGraphBuilder, out this.WWaMhslTUN);
+                            this.videoCaptureSource.FindDroppedFramesIntf(this.captureGraphBuilder, out this.videoDroppedFrames);
                         }
 
                         // HDV, DV and Decklink devices keep their own format. For these, no format
