@@ -37,7 +37,7 @@ namespace VisioForge.Controls.VideoCapture
         /// <summary>
         /// The barcode reader found a code.
         /// </summary>
-        private void LUpyDy891U(object sender, BarcodeEventArgs e)
+        private void BarcodeReader_OnBarcodeDetected(object sender, BarcodeEventArgs e)
         {
             this.onBarcodeDetected?.Invoke(this, e);
         }

@@ -220,7 +220,7 @@ namespace VisioForge.Controls.VideoCapture
                 Enabled = Barcode_Reader_Enabled,
                 BarcodeType = Barcode_Reader_Type,
             };
-            this.barcodeReader.OnBarcode += this.LUpyDy891U;
+            this.barcodeReader.OnBarcode += this.BarcodeReader_OnBarcodeDetected;
         }
 
         /// <summary>
