@@ -1,4 +1,4 @@
-// The obfuscator's runtime helpers that Slave.35's proxies call (InitializeRuntime, ResolveTypeHandle): its module
+// The obfuscator's runtime helpers that the Slave's PIPAndVideoEffectProxies call (InitializeRuntime, ResolveTypeHandle): its module
 // start-up, which has nothing left to prepare in this build, and its lookup of a type by metadata token in this
 // assembly. Written from the uses.
 namespace ygLWykUR7bKHe2SVgY

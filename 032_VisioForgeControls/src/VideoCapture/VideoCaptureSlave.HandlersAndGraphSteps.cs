@@ -11,12 +11,12 @@ namespace VisioForge.Controls.VideoCapture
     using VisioForge.Types;
 
     /// <summary>
-    /// Helpers, handlers and call proxies of the Slave pieces 21-40 that no piece declares.
+    /// Helpers, handlers and call proxies that the Slave's graph-building, sample and call proxy pieces use and no piece declares.
     /// </summary>
     public sealed partial class VideoCaptureSlave
     {
         /// <summary>
-        /// A step of the graph building (its name and group), noted as c4's feature tracking notes it.
+        /// A step of the graph building (its name and group), noted as CommonHelpers' feature tracking notes it.
         /// </summary>
         private void LogGraphStep(string name, string group) => this.TrackFeature(name, group);
 
@@ -126,7 +126,7 @@ namespace VisioForge.Controls.VideoCapture
         }
 
         /// <summary>
-        /// The obfuscator's start-up call on this class (Slave.35's InitializeStatic): the static state it would set up
+        /// The obfuscator's start-up call on this class (PIPAndVideoEffectProxies' InitializeStatic): the static state it would set up
         /// is set by the class's own initialisers in this build.
         /// </summary>
         private static void Y2bd6ZX6ek()
