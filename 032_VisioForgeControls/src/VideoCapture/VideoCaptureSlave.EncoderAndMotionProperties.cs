@@ -24,12 +24,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return xm4XNY8Ek7;
+                return _wmvCustomAudioLanguageID;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.xm4XNY8Ek7 = value;
+                this._wmvCustomAudioLanguageID = value;
             }
         }
 
@@ -42,12 +42,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return tvHXDmLWmY;
+                return _wmvCustomAudioStreamPresent;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.tvHXDmLWmY = value;
+                this._wmvCustomAudioStreamPresent = value;
             }
         }
 
@@ -60,12 +60,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return aHaXdZmLpZ;
+                return _wmvCustomAudioQuality;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.aHaXdZmLpZ = value;
+                this._wmvCustomAudioQuality = value;
             }
         }
 
@@ -78,12 +78,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return I86XWYME1r;
+                return _wmvCustomProfileDescription;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.I86XWYME1r = value;
+                this._wmvCustomProfileDescription = value;
             }
         }
 
@@ -92,12 +92,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return EeqXIwfJyY;
+                return _wmvCustomProfileLanguage;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.EeqXIwfJyY = value;
+                this._wmvCustomProfileLanguage = value;
             }
         }
 
@@ -106,12 +106,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return UTmXGQgceW;
+                return _wmvCustomProfileName;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.UTmXGQgceW = value;
+                this._wmvCustomProfileName = value;
             }
         }
 
@@ -120,12 +120,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return Fi0XYZw7BF;
+                return _wmvCustomVideoBitrate;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.Fi0XYZw7BF = value;
+                this._wmvCustomVideoBitrate = value;
             }
         }
 
@@ -134,12 +134,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return VRvXEGBTUI;
+                return _wmvCustomVideoBufferSize;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.VRvXEGBTUI = value;
+                this._wmvCustomVideoBufferSize = value;
             }
         }
 
@@ -152,12 +152,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return yvJXj5qwKa;
+                return _wmvCustomVideoBufferUseDefault;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.yvJXj5qwKa = value;
+                this._wmvCustomVideoBufferUseDefault = value;
             }
         }
 
@@ -166,12 +166,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return mofXPdx34e;
+                return _wmvCustomVideoCodec;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.mofXPdx34e = value;
+                this._wmvCustomVideoCodec = value;
             }
         }
 
@@ -183,12 +183,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return nptXX8WlOu;
+                return _wmvCustomVideoFrameRate;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.nptXX8WlOu = value;
+                this._wmvCustomVideoFrameRate = value;
             }
         }
 
@@ -197,12 +197,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return iUDXh430RJ;
+                return _wmvCustomVideoHeight;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.iUDXh430RJ = value;
+                this._wmvCustomVideoHeight = value;
             }
         }
 
@@ -215,12 +215,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return kObXKL3QwA;
+                return _wmvCustomVideoKeyFrameInterval;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.kObXKL3QwA = value;
+                this._wmvCustomVideoKeyFrameInterval = value;
             }
         }
 
@@ -233,12 +233,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return FffXxB8X7C;
+                return _wmvCustomVideoMode;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.FffXxB8X7C = value;
+                this._wmvCustomVideoMode = value;
             }
         }
 
@@ -251,12 +251,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return dwUXZLv7SK;
+                return _wmvCustomVideoPeakBitRate;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.dwUXZLv7SK = value;
+                this._wmvCustomVideoPeakBitRate = value;
             }
         }
 
@@ -268,12 +268,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return uKqXFN3W6Q;
+                return _wmvCustomVideoPeakBufferSizeSeconds;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.uKqXFN3W6Q = value;
+                this._wmvCustomVideoPeakBufferSizeSeconds = value;
             }
         }
 
@@ -286,12 +286,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return ub3XfPX65M;
+                return _wmvCustomVideoQuality;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.ub3XfPX65M = value;
+                this._wmvCustomVideoQuality = value;
             }
         }
 
@@ -304,12 +304,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return FuDXAxHT3M;
+                return _wmvCustomVideoSizeSameAsInput;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.FuDXAxHT3M = value;
+                this._wmvCustomVideoSizeSameAsInput = value;
             }
         }
 
@@ -321,12 +321,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return B1dX1NhP8N;
+                return _wmvCustomVideoSmoothness;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.B1dX1NhP8N = value;
+                this._wmvCustomVideoSmoothness = value;
             }
         }
 
@@ -335,12 +335,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return XPCXkfAN8s;
+                return _wmvCustomVideoStreamPresent;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.XPCXkfAN8s = value;
+                this._wmvCustomVideoStreamPresent = value;
             }
         }
 
@@ -349,12 +349,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return tdDXrpvIH6;
+                return _wmvCustomVideoTVSystem;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.tdDXrpvIH6 = value;
+                this._wmvCustomVideoTVSystem = value;
             }
         }
 
@@ -363,12 +363,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return mRVXMxFNVN;
+                return _wmvCustomVideoWidth;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.mRVXMxFNVN = value;
+                this._wmvCustomVideoWidth = value;
             }
         }
 
@@ -381,12 +381,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return QZpXR0kcvT;
+                return _wmvExternalProfileFileName;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.QZpXR0kcvT = value;
+                this._wmvExternalProfileFileName = value;
             }
         }
 
@@ -395,12 +395,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return ajSXU36MoV;
+                return _wmvExternalProfileText;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.ajSXU36MoV = value;
+                this._wmvExternalProfileText = value;
             }
         }
 
@@ -414,12 +414,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return a9bXSGm0gQ;
+                return _wmvInternalProfileName;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.a9bXSGm0gQ = value;
+                this._wmvInternalProfileName = value;
             }
         }
 
@@ -432,12 +432,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return CkhXgSjAPf;
+                return _wmvMode;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.CkhXgSjAPf = value;
+                this._wmvMode = value;
             }
         }
 
@@ -446,12 +446,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return X08XsPCFHg;
+                return _wmvV8ProfileName;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.X08XsPCFHg = value;
+                this._wmvV8ProfileName = value;
             }
         }
 
@@ -460,12 +460,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return mK7XlIlsZ6;
+                return _audioSampleGrabberEnabled;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.mK7XlIlsZ6 = value;
+                this._audioSampleGrabberEnabled = value;
             }
         }
 
@@ -478,12 +478,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return V5xXJ7X7cX;
+                return _ffmpegAudioBitrate;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.V5xXJ7X7cX = value;
+                this._ffmpegAudioBitrate = value;
             }
         }
 
@@ -492,12 +492,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return xxXX9nGeo1;
+                return _ffmpegAudioSampleRate;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.xxXX9nGeo1 = value;
+                this._ffmpegAudioSampleRate = value;
             }
         }
 
@@ -506,12 +506,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return H0NXq2wg7P;
+                return _ffmpegAudioChannels;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.H0NXq2wg7P = value;
+                this._ffmpegAudioChannels = value;
             }
         }
 
@@ -524,12 +524,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return hlyX4h7Pwf;
+                return _ffmpegVideoWidth;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.hlyX4h7Pwf = value;
+                this._ffmpegVideoWidth = value;
             }
         }
 
@@ -538,12 +538,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return nldXesRWNj;
+                return _ffmpegVideoHeight;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.nldXesRWNj = value;
+                this._ffmpegVideoHeight = value;
             }
         }
 
@@ -556,12 +556,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return s1jX6QN1LY;
+                return _ffmpegAspectRatioW;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.s1jX6QN1LY = value;
+                this._ffmpegAspectRatioW = value;
             }
         }
 
@@ -570,12 +570,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return jAlXm7G3qZ;
+                return _ffmpegAspectRatioH;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.jAlXm7G3qZ = value;
+                this._ffmpegAspectRatioH = value;
             }
         }
 
@@ -584,12 +584,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return YJKXTaRxbD;
+                return _ffmpegVideoBitrate;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.YJKXTaRxbD = value;
+                this._ffmpegVideoBitrate = value;
             }
         }
 
@@ -602,12 +602,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return f4dXLB0h9W;
+                return _ffmpegVideoMaxBitrate;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.f4dXLB0h9W = value;
+                this._ffmpegVideoMaxBitrate = value;
             }
         }
 
@@ -616,12 +616,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return go7Xu5EYDn;
+                return _ffmpegVideoMinBitrate;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.go7Xu5EYDn = value;
+                this._ffmpegVideoMinBitrate = value;
             }
         }
 
@@ -630,12 +630,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return zsPXHn1iEu;
+                return _ffmpegVideoBufferSize;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.zsPXHn1iEu = value;
+                this._ffmpegVideoBufferSize = value;
             }
         }
 
@@ -647,12 +647,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return xy9XQVZf8C;
+                return _ffmpegInterlace;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.xy9XQVZf8C = value;
+                this._ffmpegInterlace = value;
             }
         }
 
@@ -661,12 +661,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return pxcXOGU5E7;
+                return _ffmpegTVSystem;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.pxcXOGU5E7 = value;
+                this._ffmpegTVSystem = value;
             }
         }
 
@@ -675,12 +675,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return MEFX2nq1H3;
+                return _ffmpegOutputFormat;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.MEFX2nq1H3 = value;
+                this._ffmpegOutputFormat = value;
             }
         }
 
@@ -706,12 +706,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return UBjX78HswR;
+                return _aforgeMotionDetectionProcessorType;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.UBjX78HswR = value;
+                this._aforgeMotionDetectionProcessorType = value;
             }
         }
 
@@ -720,12 +720,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return VKLXCHcFwM;
+                return _aforgeMotionDetectionDetectorType;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.VKLXCHcFwM = value;
+                this._aforgeMotionDetectionDetectorType = value;
             }
         }
 
@@ -737,12 +737,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return EVtX0DmLPn;
+                return _aforgeMotionDetectionDifferenceThreshold;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.EVtX0DmLPn = value;
+                this._aforgeMotionDetectionDifferenceThreshold = value;
             }
         }
 
@@ -751,12 +751,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return Pt8X80JCfF;
+                return _aforgeMotionDetectionSuppressNoise;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.Pt8X80JCfF = value;
+                this._aforgeMotionDetectionSuppressNoise = value;
             }
         }
 
@@ -765,12 +765,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return tHQXcBH3aQ;
+                return _aforgeMotionDetectionKeepObjectsEdges;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.tHQXcBH3aQ = value;
+                this._aforgeMotionDetectionKeepObjectsEdges = value;
             }
         }
 
@@ -783,12 +783,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return XEuXvJZGJi;
+                return _aforgeMotionDetectionHighlightColor;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.XEuXvJZGJi = value;
+                this._aforgeMotionDetectionHighlightColor = value;
             }
         }
 
@@ -797,12 +797,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return YeJXBAuA4N;
+                return _aforgeMotionDetectionHighlightMotionRegions;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.YeJXBAuA4N = value;
+                this._aforgeMotionDetectionHighlightMotionRegions = value;
             }
         }
 
@@ -815,12 +815,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return IF6XwMGmkx;
+                return _aforgeMotionDetectionMinObjectsHeight;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.IF6XwMGmkx = value;
+                this._aforgeMotionDetectionMinObjectsHeight = value;
             }
         }
 
@@ -829,12 +829,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return gGnXng0EBH;
+                return _aforgeMotionDetectionMinObjectsWidth;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.gGnXng0EBH = value;
+                this._aforgeMotionDetectionMinObjectsWidth = value;
             }
         }
 
@@ -846,12 +846,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return p5nXyTaDD5;
+                return _aforgeMotionDetectionGridHeight;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.p5nXyTaDD5 = value;
+                this._aforgeMotionDetectionGridHeight = value;
             }
         }
 
@@ -860,12 +860,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return c8LXobtgUF;
+                return _aforgeMotionDetectionGridWidth;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.c8LXobtgUF = value;
+                this._aforgeMotionDetectionGridWidth = value;
             }
         }
 
@@ -878,12 +878,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return e2vXt5xwvH;
+                return _aforgeMotionDetectionHighlightMotionGrid;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.e2vXt5xwvH = value;
+                this._aforgeMotionDetectionHighlightMotionGrid = value;
             }
         }
 
@@ -895,12 +895,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return CbCXicWsX5;
+                return _aforgeMotionDetectionMotionAmountToHighlight;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.CbCXicWsX5 = value;
+                this._aforgeMotionDetectionMotionAmountToHighlight = value;
             }
         }
 
@@ -913,12 +913,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return w6MXzD9WsC;
+                return _webMAudioMode;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.w6MXzD9WsC = value;
+                this._webMAudioMode = value;
             }
         }
     }

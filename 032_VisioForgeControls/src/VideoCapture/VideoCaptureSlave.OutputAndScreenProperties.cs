@@ -15,14 +15,14 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public bool MotionDetection_Compare_Greyscale
         {
-            get { return soOjrs9RHV; }
-            set { soOjrs9RHV = value; }
+            get { return _motionDetectionCompareGreyscale; }
+            set { _motionDetectionCompareGreyscale = value; }
         }
 
         public bool MotionDetection_Compare_Red
         {
-            get { return xYljM8RK20; }
-            set { xYljM8RK20 = value; }
+            get { return _motionDetectionCompareRed; }
+            set { _motionDetectionCompareRed = value; }
         }
 
         /// <summary>
@@ -31,32 +31,32 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public bool MotionDetection_DropFrames_Enabled
         {
-            get { return itvjRs2VX9; }
-            set { itvjRs2VX9 = value; }
+            get { return _motionDetectionDropFramesEnabled; }
+            set { _motionDetectionDropFramesEnabled = value; }
         }
 
         public int MotionDetection_DropFrames_Threshold
         {
-            get { return x0NjUX2wtW; }
-            set { x0NjUX2wtW = value; }
+            get { return _motionDetectionDropFramesThreshold; }
+            set { _motionDetectionDropFramesThreshold = value; }
         }
 
         public bool MotionDetection_Enabled
         {
-            get { return YJJjS5g0rD; }
-            set { YJJjS5g0rD = value; }
+            get { return _motionDetectionEnabled; }
+            set { _motionDetectionEnabled = value; }
         }
 
         public int MotionDetection_FrameInterval
         {
-            get { return EOAjgXGROb; }
-            set { EOAjgXGROb = value; }
+            get { return _motionDetectionFrameInterval; }
+            set { _motionDetectionFrameInterval = value; }
         }
 
         public VFMotionCHLColor MotionDetection_Highlight_Color
         {
-            get { return PS1jsREes0; }
-            set { PS1jsREes0 = value; }
+            get { return _motionDetectionHighlightColor; }
+            set { _motionDetectionHighlightColor = value; }
         }
 
         /// <summary>
@@ -65,14 +65,14 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public bool MotionDetection_Highlight_Enabled
         {
-            get { return Ahujl59tcH; }
-            set { Ahujl59tcH = value; }
+            get { return _motionDetectionHighlightEnabled; }
+            set { _motionDetectionHighlightEnabled = value; }
         }
 
         public int MotionDetection_Highlight_Threshold
         {
-            get { return YvwjJPaYbA; }
-            set { YvwjJPaYbA = value; }
+            get { return _motionDetectionHighlightThreshold; }
+            set { _motionDetectionHighlightThreshold = value; }
         }
 
         /// <summary>
@@ -81,68 +81,68 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public int MotionDetection_Matrix_Height
         {
-            get { return HLhj9el13R; }
-            set { HLhj9el13R = value; }
+            get { return _motionDetectionMatrixHeight; }
+            set { _motionDetectionMatrixHeight = value; }
         }
 
         public int MotionDetection_Matrix_Width
         {
-            get { return KZAjqU1xFN; }
-            set { KZAjqU1xFN = value; }
+            get { return _motionDetectionMatrixWidth; }
+            set { _motionDetectionMatrixWidth = value; }
         }
 
         public string MPEG_Audio_Decoder
         {
-            get { return PRnj4DMjU1; }
-            set { PRnj4DMjU1 = value; }
+            get { return _mpegAudioDecoder; }
+            set { _mpegAudioDecoder = value; }
         }
 
         public string MPEG_Video_Decoder
         {
-            get { return t7sjerBplL; }
-            set { t7sjerBplL = value; }
+            get { return _mpegVideoDecoder; }
+            set { _mpegVideoDecoder = value; }
         }
 
         public bool MultiScreen_Enabled
         {
-            get { return cldj6o0EF7; }
-            set { cldj6o0EF7 = value; }
+            get { return _multiScreenEnabled; }
+            set { _multiScreenEnabled = value; }
         }
 
         public bool Network_Streaming_Audio_Enabled
         {
-            get { return G4gjm164o4; }
-            set { G4gjm164o4 = value; }
+            get { return _networkStreamingAudioEnabled; }
+            set { _networkStreamingAudioEnabled = value; }
         }
 
         public bool Network_Streaming_Enabled
         {
-            get { return FUJjTs0tsx; }
-            set { FUJjTs0tsx = value; }
+            get { return _networkStreamingEnabled; }
+            set { _networkStreamingEnabled = value; }
         }
 
         public VFNetworkStreamingFormat Network_Streaming_Format
         {
-            get { return dd1jLvgtSE; }
-            set { dd1jLvgtSE = value; }
+            get { return _networkStreamingFormat; }
+            set { _networkStreamingFormat = value; }
         }
 
         public int Network_Streaming_WMV_Maximum_Clients
         {
-            get { return sDUjuobds7; }
-            set { sDUjuobds7 = value; }
+            get { return _networkStreamingWMVMaximumClients; }
+            set { _networkStreamingWMVMaximumClients = value; }
         }
 
         public int Network_Streaming_Network_Port
         {
-            get { return Gp9jHcCZ6x; }
-            set { Gp9jHcCZ6x = value; }
+            get { return _networkStreamingNetworkPort; }
+            set { _networkStreamingNetworkPort = value; }
         }
 
         public string Network_Streaming_URL
         {
-            get { return PXBjQGcuip; }
-            set { PXBjQGcuip = value; }
+            get { return _networkStreamingURL; }
+            set { _networkStreamingURL = value; }
         }
 
         /// <summary>
@@ -151,20 +151,20 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public bool Network_Streaming_WMV_UseMain_WMV_Settings
         {
-            get { return uYcjO3pSdR; }
-            set { uYcjO3pSdR = value; }
+            get { return _networkStreamingWMVUseMainWMVSettings; }
+            set { _networkStreamingWMVUseMainWMVSettings = value; }
         }
 
         public string Network_Streaming_WMV_Profile_FileName
         {
-            get { return QSjj2FxayE; }
-            set { QSjj2FxayE = value; }
+            get { return _networkStreamingWMVProfileFileName; }
+            set { _networkStreamingWMVProfileFileName = value; }
         }
 
         public bool Virtual_Camera_Output_Enabled
         {
-            get { return hEhjbfBWJ2; }
-            set { hEhjbfBWJ2 = value; }
+            get { return _virtualCameraOutputEnabled; }
+            set { _virtualCameraOutputEnabled = value; }
         }
 
         /// <summary>
@@ -179,8 +179,8 @@ namespace VisioForge.Controls.VideoCapture
 
         public DecklinkInput Decklink_Input
         {
-            get { return k5VjCeA1yq; }
-            set { k5VjCeA1yq = value; }
+            get { return _decklinkInput; }
+            set { _decklinkInput = value; }
         }
 
         /// <summary>
@@ -189,92 +189,92 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public bool Decklink_Input_IREUSA
         {
-            get { return NRXj0mbXIQ; }
-            set { NRXj0mbXIQ = value; }
+            get { return _decklinkInputIREUSA; }
+            set { _decklinkInputIREUSA = value; }
         }
 
         public bool Decklink_Input_SMPTE
         {
-            get { return QA1j8H1iE8; }
-            set { QA1j8H1iE8 = value; }
+            get { return _decklinkInputSMPTE; }
+            set { _decklinkInputSMPTE = value; }
         }
 
         public DecklinkCaptureTimecodeSource Decklink_Input_Capture_Timecode_Source
         {
-            get { return GIqjcLDnvj; }
-            set { GIqjcLDnvj = value; }
+            get { return _decklinkInputCaptureTimecodeSource; }
+            set { _decklinkInputCaptureTimecodeSource = value; }
         }
 
         public bool Decklink_Output_Enabled
         {
-            get { return M9ljv6a9LP; }
-            set { M9ljv6a9LP = value; }
+            get { return _decklinkOutputEnabled; }
+            set { _decklinkOutputEnabled = value; }
         }
 
         public bool Decklink_Output_DV_Encoding
         {
-            get { return Tj2jBNxTCZ; }
-            set { Tj2jBNxTCZ = value; }
+            get { return _decklinkOutputDVEncoding; }
+            set { _decklinkOutputDVEncoding = value; }
         }
 
         public DecklinkAnalogOutput Decklink_Output_AnalogOutput
         {
-            get { return x73jwluKLI; }
-            set { x73jwluKLI = value; }
+            get { return _decklinkOutputAnalogOutput; }
+            set { _decklinkOutputAnalogOutput = value; }
         }
 
         public bool Decklink_Output_AnalogOutputIREUSA
         {
-            get { return egCjnA6B4Q; }
-            set { egCjnA6B4Q = value; }
+            get { return _decklinkOutputAnalogOutputIREUSA; }
+            set { _decklinkOutputAnalogOutputIREUSA = value; }
         }
 
         public bool Decklink_Output_AnalogOutputSMPTE
         {
-            get { return A4kjydr3hX; }
-            set { A4kjydr3hX = value; }
+            get { return _decklinkOutputAnalogOutputSMPTE; }
+            set { _decklinkOutputAnalogOutputSMPTE = value; }
         }
 
         public DecklinkDualLinkMode Decklink_Output_DualLinkOutputMode
         {
-            get { return RWcjoBoCEf; }
-            set { RWcjoBoCEf = value; }
+            get { return _decklinkOutputDualLinkOutputMode; }
+            set { _decklinkOutputDualLinkOutputMode = value; }
         }
 
         public DecklinkSingleFieldOutputForSynchronousFrames Decklink_Output_SingleFieldOutputForSynchronousFrames
         {
-            get { return ub6jttLDIV; }
-            set { ub6jttLDIV = value; }
+            get { return _decklinkOutputSingleFieldOutputForSynchronousFrames; }
+            set { _decklinkOutputSingleFieldOutputForSynchronousFrames = value; }
         }
 
         public DecklinkHDTVPulldownOnOutput Decklink_Output_HDTVPulldownOnOutput
         {
-            get { return Mh5jiFODj1; }
-            set { Mh5jiFODj1 = value; }
+            get { return _decklinkOutputHDTVPulldownOnOutput; }
+            set { _decklinkOutputHDTVPulldownOnOutput = value; }
         }
 
         public DecklinkBlackToDeckInCapture Decklink_Output_BlackToDeckInCapture
         {
-            get { return EoajzYjNlB; }
-            set { EoajzYjNlB = value; }
+            get { return _decklinkOutputBlackToDeckInCapture; }
+            set { _decklinkOutputBlackToDeckInCapture = value; }
         }
 
         public DecklinkVideoOutputDownConversionMode Decklink_Output_VideoOutputDownConversionMode
         {
-            get { return v8APaTPxEg; }
-            set { v8APaTPxEg = value; }
+            get { return _decklinkOutputVideoOutputDownConversionMode; }
+            set { _decklinkOutputVideoOutputDownConversionMode = value; }
         }
 
         public bool Decklink_Output_VideoOutputDownConversionModeAnalogUsed
         {
-            get { return yTvP5fpCHT; }
-            set { yTvP5fpCHT = value; }
+            get { return _decklinkOutputVideoOutputDownConversionModeAnalogUsed; }
+            set { _decklinkOutputVideoOutputDownConversionModeAnalogUsed = value; }
         }
 
         public bool Video_Still_Frames_Grabber_Enabled
         {
-            get { return muZPppgKAj; }
-            set { muZPppgKAj = value; }
+            get { return _videoStillFramesGrabberEnabled; }
+            set { _videoStillFramesGrabberEnabled = value; }
         }
 
         /// <summary>
@@ -283,26 +283,26 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public string Output_Filename
         {
-            get { return dvEPVA4NPs; }
-            set { dvEPVA4NPs = value; }
+            get { return _outputFilename; }
+            set { _outputFilename = value; }
         }
 
         public VFVideoCaptureOutputFormat Output_Format
         {
-            get { return w55P31kUBO; }
-            set { w55P31kUBO = value; }
+            get { return _outputFormat; }
+            set { _outputFormat = value; }
         }
 
         public VFPIPMode PIP_Mode
         {
-            get { return ySkPNjuDBc; }
-            set { ySkPNjuDBc = value; }
+            get { return _pipMode; }
+            set { _pipMode = value; }
         }
 
         public bool PIP_AddSampleGrabbers
         {
-            get { return A0KPDx4Lob; }
-            set { A0KPDx4Lob = value; }
+            get { return _pipAddSampleGrabbers; }
+            set { _pipAddSampleGrabbers = value; }
         }
 
         /// <summary>
@@ -312,8 +312,8 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public int Screen_Capture_Bottom
         {
-            get { return FULPdp4S4b; }
-            set { FULPdp4S4b = value; }
+            get { return _screenCaptureBottom; }
+            set { _screenCaptureBottom = value; }
         }
 
         /// <summary>
@@ -322,8 +322,8 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public double Screen_Capture_FrameRate
         {
-            get { return A7fPWxwZ5W; }
-            set { A7fPWxwZ5W = value; }
+            get { return _screenCaptureFrameRate; }
+            set { _screenCaptureFrameRate = value; }
         }
 
         /// <summary>
@@ -332,44 +332,44 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public bool Screen_Capture_FullScreen
         {
-            get { return zk2PIQtkyu; }
-            set { zk2PIQtkyu = value; }
+            get { return _screenCaptureFullScreen; }
+            set { _screenCaptureFullScreen = value; }
         }
 
         public bool Screen_Capture_Grab_Mouse_Cursor
         {
-            get { return XJ2PG59SDi; }
-            set { XJ2PG59SDi = value; }
+            get { return _screenCaptureGrabMouseCursor; }
+            set { _screenCaptureGrabMouseCursor = value; }
         }
 
         public int Screen_Capture_Display_Index
         {
-            get { return jGZPYW36Ab; }
-            set { jGZPYW36Ab = value; }
+            get { return _screenCaptureDisplayIndex; }
+            set { _screenCaptureDisplayIndex = value; }
         }
 
         public int Screen_Capture_Left
         {
-            get { return qJiPEgiK9S; }
-            set { qJiPEgiK9S = value; }
+            get { return _screenCaptureLeft; }
+            set { _screenCaptureLeft = value; }
         }
 
         public int Screen_Capture_Right
         {
-            get { return FBxPj8hpAi; }
-            set { FBxPj8hpAi = value; }
+            get { return _screenCaptureRight; }
+            set { _screenCaptureRight = value; }
         }
 
         public int Screen_Capture_Top
         {
-            get { return MeaPPPql6h; }
-            set { MeaPPPql6h = value; }
+            get { return _screenCaptureTop; }
+            set { _screenCaptureTop = value; }
         }
 
         public VFScreenCaptureMode Screen_Capture_Mode
         {
-            get { return mq6PXIbQQB; }
-            set { mq6PXIbQQB = value; }
+            get { return _screenCaptureMode; }
+            set { _screenCaptureMode = value; }
         }
 
         /// <summary>
@@ -380,8 +380,8 @@ namespace VisioForge.Controls.VideoCapture
         [XmlIgnore]
         public IntPtr Screen_Capture_Window_Handle
         {
-            get { return feOPhvjp5a; }
-            set { feOPhvjp5a = value; }
+            get { return _screenCaptureWindowHandle; }
+            set { _screenCaptureWindowHandle = value; }
         }
 
         /// <summary>
@@ -390,20 +390,20 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public bool Video_Renderer_Flip_Horizontal
         {
-            get { return gf6PKgJc8d; }
-            set { gf6PKgJc8d = value; }
+            get { return _videoRendererFlipHorizontal; }
+            set { _videoRendererFlipHorizontal = value; }
         }
 
         public bool Video_Renderer_Flip_Vertical
         {
-            get { return AmePx92ivn; }
-            set { AmePx92ivn = value; }
+            get { return _videoRendererFlipVertical; }
+            set { _videoRendererFlipVertical = value; }
         }
 
         public bool Video_Renderer_Stretch
         {
-            get { return v3JPZ5NPMx; }
-            set { v3JPZ5NPMx = value; }
+            get { return _videoRendererStretch; }
+            set { _videoRendererStretch = value; }
         }
     }
 }
