@@ -18,10 +18,10 @@ namespace VisioForge.Controls.VideoCapture
             // Each accessor forwards to its own private delegate field, so raising the event means
             // invoking that field. A null handler changes nothing. Removing a handler that was
             // never added is a no-op.
-            add { m7pWjwFsco += value; }
+            add { onClosedCaptionsBufferHandlers += value; }
             // Removing a handler that was added twice takes out only its last occurrence; it still
             // runs once per remaining subscription.
-            remove { m7pWjwFsco -= value; }
+            remove { onClosedCaptionsBufferHandlers -= value; }
         }
 
         /// <summary>
@@ -29,8 +29,8 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public event EventHandler<ClosedCaptionsTextEventArgs> OnClosedCaptionsText
         {
-            add { Dy8WPGlV3u += value; }
-            remove { Dy8WPGlV3u -= value; }
+            add { onClosedCaptionsTextHandlers += value; }
+            remove { onClosedCaptionsTextHandlers -= value; }
         }
 
         /// <summary>
@@ -40,8 +40,8 @@ namespace VisioForge.Controls.VideoCapture
         {
             // These accessors use plain += and -= rather than the interlocked update a field-like
             // event gets. Subscribe and unsubscribe from one thread so that no change is lost.
-            add { mxnWX3SbBC += value; }
-            remove { mxnWX3SbBC -= value; }
+            add { onErrorHandlers += value; }
+            remove { onErrorHandlers -= value; }
         }
 
         /// <summary>
@@ -49,8 +49,8 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public event EventHandler<EventArgs> OnDeviceLost
         {
-            add { LmcWh98hqU += value; }
-            remove { LmcWh98hqU -= value; }
+            add { onDeviceLostHandlers += value; }
+            remove { onDeviceLostHandlers -= value; }
         }
 
         /// <summary>
@@ -58,8 +58,8 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public event EventHandler<AudioFrameBufferEventArgs> OnAudioFrameBuffer
         {
-            add { Ne9WKwiBlS += value; }
-            remove { Ne9WKwiBlS -= value; }
+            add { onAudioFrameBufferHandlers += value; }
+            remove { onAudioFrameBufferHandlers -= value; }
         }
 
         /// <summary>
@@ -68,8 +68,8 @@ namespace VisioForge.Controls.VideoCapture
         public event EventHandler<VideoFrameBufferIntPtrEventArgs> OnVideoFrameBufferOriginal
         {
             // This event carries an unmanaged pointer rather than a managed copy.
-            add { WRwWx7s8qr += value; }
-            remove { WRwWx7s8qr -= value; }
+            add { onVideoFrameBufferOriginalHandlers += value; }
+            remove { onVideoFrameBufferOriginalHandlers -= value; }
         }
 
         /// <summary>
@@ -80,8 +80,8 @@ namespace VisioForge.Controls.VideoCapture
             // OnVideoFrameBuffer, OnVideoFrameBuffer32 and OnVideoFrameBufferWPF share one
             // argument type but have separate backing fields. A handler on one is not called for
             // the others.
-            add { rThWZNWaEQ += value; }
-            remove { rThWZNWaEQ -= value; }
+            add { onVideoFrameBufferHandlers += value; }
+            remove { onVideoFrameBufferHandlers -= value; }
         }
 
         /// <summary>
@@ -89,8 +89,8 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public event EventHandler<VideoFrameBufferEventArgs> OnVideoFrameBuffer32
         {
-            add { safWFaTcF9 += value; }
-            remove { safWFaTcF9 -= value; }
+            add { onVideoFrameBuffer32Handlers += value; }
+            remove { onVideoFrameBuffer32Handlers -= value; }
         }
 
         /// <summary>
@@ -98,8 +98,8 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public event EventHandler<VideoFrameBufferEventArgs> OnVideoFrameBufferWPF
         {
-            add { JCiWfStKw8 += value; }
-            remove { JCiWfStKw8 -= value; }
+            add { onVideoFrameBufferWPFHandlers += value; }
+            remove { onVideoFrameBufferWPFHandlers -= value; }
         }
 
         /// <summary>
@@ -107,8 +107,8 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public event EventHandler<AFFaceDetectionEventArgs> OnFaceDetected
         {
-            add { lpuWATTrMQ += value; }
-            remove { lpuWATTrMQ -= value; }
+            add { onFaceDetectedHandlers += value; }
+            remove { onFaceDetectedHandlers -= value; }
         }
 
         /// <summary>
@@ -116,8 +116,8 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public event EventHandler<VideoFrameRAWBufferEventArgs> OnVideoFrameBufferRAW
         {
-            add { xdUW1epqdB += value; }
-            remove { xdUW1epqdB -= value; }
+            add { onVideoFrameBufferRAWHandlers += value; }
+            remove { onVideoFrameBufferRAWHandlers -= value; }
         }
 
         /// <summary>
@@ -125,8 +125,8 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public event EventHandler<VideoFrameBitmapEventArgs> OnVideoFrameBitmap
         {
-            add { UUeWkltWuN += value; }
-            remove { UUeWkltWuN -= value; }
+            add { onVideoFrameBitmapHandlers += value; }
+            remove { onVideoFrameBitmapHandlers -= value; }
         }
 
         /// <summary>
@@ -136,8 +136,8 @@ namespace VisioForge.Controls.VideoCapture
         {
             // Still-frame events have their own backing fields, apart from the live-frame events.
             // Subscribing to OnVideoFrameBuffer does not deliver still frames.
-            add { LamWrXNOI7 += value; }
-            remove { LamWrXNOI7 -= value; }
+            add { onStillVideoFrameBufferHandlers += value; }
+            remove { onStillVideoFrameBufferHandlers -= value; }
         }
 
         /// <summary>
@@ -147,8 +147,8 @@ namespace VisioForge.Controls.VideoCapture
         {
             // The still-frame bitmap and buffer events are stored separately, so each must be
             // subscribed on its own.
-            add { XU7WMomplU += value; }
-            remove { XU7WMomplU -= value; }
+            add { onStillVideoFrameBitmapHandlers += value; }
+            remove { onStillVideoFrameBitmapHandlers -= value; }
         }
 
         /// <summary>
@@ -156,8 +156,8 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public event EventHandler<VUMeterEventArgs> OnAudioVUMeter
         {
-            add { NCbWRaX5Zq += value; }
-            remove { NCbWRaX5Zq -= value; }
+            add { onAudioVUMeterHandlers += value; }
+            remove { onAudioVUMeterHandlers -= value; }
         }
 
         /// <summary>
@@ -167,8 +167,8 @@ namespace VisioForge.Controls.VideoCapture
         {
             // The two VU meter events and this one each keep their own handler list with their own
             // argument types.
-            add { WweWUjvNxY += value; }
-            remove { WweWUjvNxY -= value; }
+            add { onAudioVUMeterProVolumeHandlers += value; }
+            remove { onAudioVUMeterProVolumeHandlers -= value; }
         }
 
         /// <summary>
@@ -178,8 +178,8 @@ namespace VisioForge.Controls.VideoCapture
         {
             // FFT results arrive only to handlers on this event, not to OnAudioVUMeter or
             // OnAudioVUMeterProVolume.
-            add { HKxWSTDUcC += value; }
-            remove { HKxWSTDUcC -= value; }
+            add { onAudioVUMeterProFFTCalculatedHandlers += value; }
+            remove { onAudioVUMeterProFFTCalculatedHandlers -= value; }
         }
 
         #endregion

@@ -130,7 +130,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSBaseFilter dsVideoEffectsDecoder;
         private string _outputFilename;
         private int _wmvCustomVideoPeakBitRate;
-        private System.EventHandler<VisioForge.Types.ClosedCaptionsTextEventArgs> Dy8WPGlV3u;
+        private System.EventHandler<VisioForge.Types.ClosedCaptionsTextEventArgs> onClosedCaptionsTextHandlers;
         private bool _aforgeMotionDetectionHighlightMotionGrid;
         private DSFFMPEGEncoder e4UGKO9Rx8;
         private byte[] E6gGvSYcdh;
@@ -175,7 +175,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSBaseFilter HavIxYieSM;
         private bool _virtualCameraOutputEnabled;
         private DirectShowLib.IFilterGraph2 hgJIk2JUMy { get => _separateFilterGraph; set => _separateFilterGraph = value; }
-        private System.EventHandler<VUMeterFFTEventArgs> HKxWSTDUcC;
+        private System.EventHandler<VUMeterFFTEventArgs> onAudioVUMeterProFFTCalculatedHandlers;
         private int _motionDetectionMatrixHeight;
         private int _ffmpegVideoWidth;
         private System.Drawing.Bitmap hmvYIiQYDU;
@@ -188,7 +188,7 @@ namespace VisioForge.Controls.VideoCapture
         private int _wmvCustomVideoHeight;
         private System.Collections.Generic.List<string> IyGYnOKukG;
         private int _ffmpegAspectRatioH;
-        private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> JCiWfStKw8;
+        private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> onVideoFrameBufferWPFHandlers;
         private int _screenCaptureDisplayIndex;
         private D3DDISPLAYMODE jiRYhx4lpB;
         private bool JreGBShHWU;
@@ -202,17 +202,17 @@ namespace VisioForge.Controls.VideoCapture
         private int KPlIPBVYUV;
         private System.Drawing.Bitmap krYYGW779v;
         private int _motionDetectionMatrixWidth;
-        private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> LamWrXNOI7;
+        private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> onStillVideoFrameBufferHandlers;
         private VisioForge.MediaFramework.Classes.DSBaseFilter LIPI1aPX4n;
-        private System.EventHandler<System.EventArgs> LmcWh98hqU;
+        private System.EventHandler<System.EventArgs> onDeviceLostHandlers;
         private DirectShowLib.IFilterGraph2 Load_Filter { get => _internalTempFilterGraph; set => _internalTempFilterGraph = value; }
         private System.Resources.ResourceManager LocRM;
-        private System.EventHandler<AFFaceDetectionEventArgs> lpuWATTrMQ;
+        private System.EventHandler<AFFaceDetectionEventArgs> onFaceDetectedHandlers;
         private byte[] LR2Gi4aGLA;
         private bool LvAYocbfbk;
         private VisioForge.MediaFramework.Classes.DSFileWriter m4aFile;
         private int M5TIhYY2Qi;
-        private System.EventHandler<VisioForge.Types.ClosedCaptionsBufferEventArgs> m7pWjwFsco;
+        private System.EventHandler<VisioForge.Types.ClosedCaptionsBufferEventArgs> onClosedCaptionsBufferHandlers;
         private bool _decklinkOutputEnabled;
         private DirectShowLib.IMediaControl m_mediaControl { get => _separateMediaControl; set => _separateMediaControl = value; }
         private int m_set_SP_Height;
@@ -243,7 +243,7 @@ namespace VisioForge.Controls.VideoCapture
         private bool _videoStillFramesGrabberEnabled;
         private int mVideoInHeight;
         private int mVideoInWidth;
-        private System.EventHandler<VisioForge.Types.ErrorsEventArgs> mxnWX3SbBC;
+        private System.EventHandler<VisioForge.Types.ErrorsEventArgs> onErrorHandlers;
         private System.Collections.Generic.List<string> MZSEascBcF;
         private System.Collections.Generic.List<string> nameList10;
         private System.Collections.Generic.List<string> nameList11;
@@ -275,8 +275,8 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<string> nameList8;
         private System.Collections.Generic.List<string> nameList9;
         private NAVUMeter naVUMeter;
-        private System.EventHandler<VisioForge.Types.VUMeterEventArgs> NCbWRaX5Zq;
-        private System.EventHandler<VisioForge.Types.AudioFrameBufferEventArgs> Ne9WKwiBlS;
+        private System.EventHandler<VisioForge.Types.VUMeterEventArgs> onAudioVUMeterHandlers;
+        private System.EventHandler<VisioForge.Types.AudioFrameBufferEventArgs> onAudioFrameBufferHandlers;
         private DSH264CUDAEncoder networkStreamingCUDAEncoder;
         private DSH264Encoder networkStreamingEncoder;
         private int _ffmpegVideoHeight;
@@ -320,13 +320,13 @@ namespace VisioForge.Controls.VideoCapture
         private BarcodeReaderVF rCcI9F2dwm;
         private DirectShowLib.IFilterGraph2 RP1IRWAkma { get => filterGraph; set => filterGraph = value; }
         private DSH264CUDAEncoder rS1II1pwje;
-        private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> rThWZNWaEQ;
+        private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> onVideoFrameBufferHandlers;
         private DirectShowLib.DsDevice[] rtiGhVJRxl;
         private byte[] RTNGoLh6q4;
         private VisioForge.Types.DecklinkDualLinkMode _decklinkOutputDualLinkOutputMode;
         private DSVideoEffectsPro rXCG1QCPXt;
         private int _ffmpegAspectRatioW;
-        private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> safWFaTcF9;
+        private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> onVideoFrameBuffer32Handlers;
         private VisioForge.MediaFramework.Classes.DSSampleGrabber sampleGrabber;
         private string SCFilename;
         private System.Collections.Generic.List<DSScreen> screens;
@@ -366,7 +366,7 @@ namespace VisioForge.Controls.VideoCapture
         private DirectShowLib.IAMCrossbar UIQIuG1mD9;
         private byte _wmvCustomVideoPeakBufferSizeSeconds;
         private string _wmvCustomProfileName;
-        private System.EventHandler<VideoFrameBitmapEventArgs> UUeWkltWuN;
+        private System.EventHandler<VideoFrameBitmapEventArgs> onVideoFrameBitmapHandlers;
         private bool _networkStreamingWMVUseMainWMVSettings;
         private DSNetworkSource UYqIbGbvvk;
         private bool _videoRendererStretch;
@@ -399,13 +399,13 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSWMV8Profile> wmv8Profiles;
         private VisioForge.MediaFramework.Classes.DSFileWriter wmv;
         private VisioForge.MediaFramework.DSWMVCustomProfile wmvCustomProfile;
-        private System.EventHandler<VideoFrameBufferIntPtrEventArgs> WRwWx7s8qr;
-        private System.EventHandler<AudioLevelEventArgs> WweWUjvNxY;
+        private System.EventHandler<VideoFrameBufferIntPtrEventArgs> onVideoFrameBufferOriginalHandlers;
+        private System.EventHandler<AudioLevelEventArgs> onAudioVUMeterProVolumeHandlers;
         private bool WxwXbQwdnb;
         private string _wmvV8ProfileName;
         private int _motionDetectionDropFramesThreshold;
         private DecklinkAnalogOutput _decklinkOutputAnalogOutput;
-        private System.EventHandler<VideoFrameRAWBufferEventArgs> xdUW1epqdB;
+        private System.EventHandler<VideoFrameRAWBufferEventArgs> onVideoFrameBufferRAWHandlers;
         private System.Drawing.Color _aforgeMotionDetectionHighlightColor;
         private byte[] XIlYVNgy7u;
         private System.Drawing.Bitmap XIMG0ZZRac;
@@ -413,7 +413,7 @@ namespace VisioForge.Controls.VideoCapture
         private string _wmvCustomAudioLanguageID;
         private bool _wmvCustomVideoStreamPresent;
         private DSMSMPEGEncoder xtZGAC0IhN;
-        private System.EventHandler<VideoFrameBitmapEventArgs> XU7WMomplU;
+        private System.EventHandler<VideoFrameBitmapEventArgs> onStillVideoFrameBitmapHandlers;
         private DSFFMPEGConverter xWSIcdGqjx;
         private int _ffmpegAudioSampleRate;
         private bool _ffmpegInterlace;
@@ -509,7 +509,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.IDisposable ffmpegDll;
         private DSFFMPEGEncoder ffmpegDllWriter { get => e4UGKO9Rx8; set => e4UGKO9Rx8 = value; }
         private System.Collections.Generic.List<VFCrossBarConnections> Fg7GbRne6Z { get => crossBarConnections; set => crossBarConnections = value; }
-        private System.EventHandler<VisioForge.Types.ErrorsEventArgs> FireAsyncErrorsEvent { get => mxnWX3SbBC; }
+        private System.EventHandler<VisioForge.Types.ErrorsEventArgs> FireAsyncErrorsEvent { get => onErrorHandlers; }
         private System.EventHandler<TVTunerTuneChannelsEventArgs> FireTVTunerScanEvent { get => OnTVTunerTuneChannels; }
         private D3DPRESENT_PARAMETERS FNBYKa7bst;
         private NAVUMeter fTHGdGGXb1 { get => naVUMeter; set => naVUMeter = value; }

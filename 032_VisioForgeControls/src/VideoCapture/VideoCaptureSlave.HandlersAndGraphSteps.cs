@@ -22,12 +22,12 @@ namespace VisioForge.Controls.VideoCapture
 
         private void naVUMeter_OnAudioVolume(object sender, AudioLevelEventArgs e)
         {
-            WweWUjvNxY?.Invoke(this, e);
+            onAudioVUMeterProVolumeHandlers?.Invoke(this, e);
         }
 
         private void naVUMeter_OnFFTCalculated(object sender, VUMeterFFTEventArgs e)
         {
-            HKxWSTDUcC?.Invoke(this, e);
+            onAudioVUMeterProFFTCalculatedHandlers?.Invoke(this, e);
         }
 
         private void naVUMeter_OnMaximumCalculated(object sender, VUMeterMaxSampleEventArgs e)
@@ -37,7 +37,7 @@ namespace VisioForge.Controls.VideoCapture
 
         private void vuMeter_OnAudioVUMeter(object sender, VUMeterEventArgs e)
         {
-            NCbWRaX5Zq?.Invoke(this, e);
+            onAudioVUMeterHandlers?.Invoke(this, e);
         }
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace VisioForge.Controls.VideoCapture
 
         private void EventWindow_OnDeviceLost(object sender, EventArgs e)
         {
-            LmcWh98hqU?.Invoke(this, e);
+            onDeviceLostHandlers?.Invoke(this, e);
         }
 
         /// <summary>

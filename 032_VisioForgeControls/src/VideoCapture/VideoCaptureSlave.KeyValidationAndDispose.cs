@@ -243,9 +243,9 @@ namespace VisioForge.Controls.VideoCapture
 					}
 				}
 
-				if (Ne9WKwiBlS != null)
+				if (onAudioFrameBufferHandlers != null)
 				{
-					Ne9WKwiBlS(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen,
+					onAudioFrameBufferHandlers(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen,
 						GjGGaneGkr.SampleRate,
 						GjGGaneGkr.Channels,
 						GjGGaneGkr.BitsPerSample, 1, e.SampleTime, e.AudioFormat));

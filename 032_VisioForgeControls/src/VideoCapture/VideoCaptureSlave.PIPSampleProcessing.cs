@@ -35,7 +35,7 @@ namespace VisioForge.Controls.VideoCapture
             try
             {
                 // check if not needed
-                if (this.rThWZNWaEQ == null && this.UUeWkltWuN == null)
+                if (this.onVideoFrameBufferHandlers == null && this.onVideoFrameBitmapHandlers == null)
                 {
                     // With no buffer or bitmap subscribers, the frame passes through untouched and
                     // unflipped.
@@ -68,7 +68,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 // Make copy to use buffer for other purposes
-                if ((this.rThWZNWaEQ != null) || (this.UUeWkltWuN != null))
+                if ((this.onVideoFrameBufferHandlers != null) || (this.onVideoFrameBitmapHandlers != null))
                 {
                     // The handlers work on this managed copy. The native buffer is changed only by
                     // the explicit copy-backs below.
@@ -77,7 +77,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 // The byte-array handler runs first. The bitmap below is built from the same
                 // array, so it sees any edits made here even when UpdateData stays false.
-                if (this.rThWZNWaEQ != null)
+                if (this.onVideoFrameBufferHandlers != null)
                 {
                     bool update = false;
                     // The timestamp is SampleTime times 1000, truncated through int. A SampleTime
@@ -91,7 +91,7 @@ namespace VisioForge.Controls.VideoCapture
                         0,
                         ref update,
                         o.SourceName);
-                    this.rThWZNWaEQ(this, fe);
+                    this.onVideoFrameBufferHandlers(this, fe);
 
                     // Only a handler that sets UpdateData gets its edits written back to the
                     // native frame. Otherwise they stay in the managed copy.
@@ -102,7 +102,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 // Low performance version (event and bitmap is returned)
-                if (this.UUeWkltWuN != null)
+                if (this.onVideoFrameBitmapHandlers != null)
                 {
                     // copy array to bitmap if size identical , or create new one
                     try
@@ -137,7 +137,7 @@ namespace VisioForge.Controls.VideoCapture
                             (long)(o.SampleTime * 1000),
                             o.SourceName);
 
-                        this.UUeWkltWuN(this, fe);
+                        this.onVideoFrameBitmapHandlers(this, fe);
                         if (fe.UpdateData)
                         {
                             // Write the handler's bitmap into the native frame only when it asked
@@ -178,7 +178,7 @@ namespace VisioForge.Controls.VideoCapture
             try
             {
                 // check if not needed
-                if (this.rThWZNWaEQ == null && this.UUeWkltWuN == null)
+                if (this.onVideoFrameBufferHandlers == null && this.onVideoFrameBitmapHandlers == null)
                 {
                     return;
                 }
@@ -203,14 +203,14 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 // Make copy to use buffer for other purposes
-                if ((this.rThWZNWaEQ != null) || (this.UUeWkltWuN != null))
+                if ((this.onVideoFrameBufferHandlers != null) || (this.onVideoFrameBitmapHandlers != null))
                 {
                     Marshal.Copy(o.Buffer, this.o4SGzhxjDF, 0, o.BufferLen);
                 }
 
                 // The byte-array handler runs before the bitmap handler, and its array edits feed
                 // the bitmap even without UpdateData.
-                if (this.rThWZNWaEQ != null)
+                if (this.onVideoFrameBufferHandlers != null)
                 {
                     bool update = false;
                     // SampleTime times 1000, truncated through int. A SampleTime of 1.25 gives
@@ -224,7 +224,7 @@ namespace VisioForge.Controls.VideoCapture
                         0,
                         ref update,
                         o.SourceName);
-                    this.rThWZNWaEQ(this, fe);
+                    this.onVideoFrameBufferHandlers(this, fe);
 
                     if (fe.UpdateData)
                     {
@@ -233,7 +233,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 // Low performance version (event and bitmap is returned)
-                if (this.UUeWkltWuN != null)
+                if (this.onVideoFrameBitmapHandlers != null)
                 {
                     // copy array to bitmap if size identical , or create new one
                     try
@@ -265,7 +265,7 @@ namespace VisioForge.Controls.VideoCapture
                             (long)(o.SampleTime * 1000),
                             o.SourceName);
 
-                        this.UUeWkltWuN(this, fe);
+                        this.onVideoFrameBitmapHandlers(this, fe);
                         if (fe.UpdateData)
                         {
                             ImageHelper.BitmapToIntPtr(this.dmqYda8a6Y, o.Buffer, o.Width, o.Height, PixelFormat.Format24bppRgb);
@@ -303,7 +303,7 @@ namespace VisioForge.Controls.VideoCapture
             try
             {
                 // check if not needed
-                if (this.rThWZNWaEQ == null && this.UUeWkltWuN == null)
+                if (this.onVideoFrameBufferHandlers == null && this.onVideoFrameBitmapHandlers == null)
                 {
                     return;
                 }
@@ -330,12 +330,12 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 // Make copy to use buffer for other purposes
-                if ((this.rThWZNWaEQ != null) || (this.UUeWkltWuN != null))
+                if ((this.onVideoFrameBufferHandlers != null) || (this.onVideoFrameBitmapHandlers != null))
                 {
                     Marshal.Copy(o.Buffer, this.MS2YaSfd8K, 0, o.BufferLen);
                 }
 
-                if (this.rThWZNWaEQ != null)
+                if (this.onVideoFrameBufferHandlers != null)
                 {
                     bool update = false;
                     // SampleTime times 1000 through int. A SampleTime of 3.0 gives 3000.
@@ -348,7 +348,7 @@ namespace VisioForge.Controls.VideoCapture
                         0,
                         ref update,
                         o.SourceName);
-                    this.rThWZNWaEQ(this, fe);
+                    this.onVideoFrameBufferHandlers(this, fe);
 
                     // Native memory is overwritten only on request.
                     if (fe.UpdateData)
@@ -358,7 +358,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 // Low performance version (event and bitmap is returned)
-                if (this.UUeWkltWuN != null)
+                if (this.onVideoFrameBitmapHandlers != null)
                 {
                     // copy array to bitmap if size identical , or create new one
                     try
@@ -390,7 +390,7 @@ namespace VisioForge.Controls.VideoCapture
                             (long)(o.SampleTime * 1000),
                             o.SourceName);
 
-                        this.UUeWkltWuN(this, fe);
+                        this.onVideoFrameBitmapHandlers(this, fe);
                         if (fe.UpdateData)
                         {
                             ImageHelper.BitmapToIntPtr(this.MrIYWw6tSx, o.Buffer, o.Width, o.Height, PixelFormat.Format24bppRgb);
@@ -427,7 +427,7 @@ namespace VisioForge.Controls.VideoCapture
             try
             {
                 // check if not needed
-                if (this.rThWZNWaEQ == null && this.UUeWkltWuN == null)
+                if (this.onVideoFrameBufferHandlers == null && this.onVideoFrameBitmapHandlers == null)
                 {
                     return;
                 }
@@ -453,12 +453,12 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 // Make copy to use buffer for other purposes
-                if ((this.rThWZNWaEQ != null) || (this.UUeWkltWuN != null))
+                if ((this.onVideoFrameBufferHandlers != null) || (this.onVideoFrameBitmapHandlers != null))
                 {
                     Marshal.Copy(o.Buffer, this.TFWY5yPoEg, 0, o.BufferLen);
                 }
 
-                if (this.rThWZNWaEQ != null)
+                if (this.onVideoFrameBufferHandlers != null)
                 {
                     bool update = false;
                     // SampleTime times 1000, truncated through int.
@@ -471,7 +471,7 @@ namespace VisioForge.Controls.VideoCapture
                         0,
                         ref update,
                         o.SourceName);
-                    this.rThWZNWaEQ(this, fe);
+                    this.onVideoFrameBufferHandlers(this, fe);
 
                     if (fe.UpdateData)
                     {
@@ -480,7 +480,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 // Low performance version (event and bitmap is returned)
-                if (this.UUeWkltWuN != null)
+                if (this.onVideoFrameBitmapHandlers != null)
                 {
                     // copy array to bitmap if size identical , or create new one
                     try
@@ -510,7 +510,7 @@ namespace VisioForge.Controls.VideoCapture
                             (long)(o.SampleTime * 1000),
                             o.SourceName);
 
-                        this.UUeWkltWuN(this, fe);
+                        this.onVideoFrameBitmapHandlers(this, fe);
                         if (fe.UpdateData)
                         {
                             // Bitmap edits reach the native frame only when UpdateData is set.
@@ -548,7 +548,7 @@ namespace VisioForge.Controls.VideoCapture
             try
             {
                 // check if not needed
-                if (this.rThWZNWaEQ == null && this.UUeWkltWuN == null)
+                if (this.onVideoFrameBufferHandlers == null && this.onVideoFrameBitmapHandlers == null)
                 {
                     return;
                 }
@@ -575,12 +575,12 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 // Make copy to use buffer for other purposes
-                if ((this.rThWZNWaEQ != null) || (this.UUeWkltWuN != null))
+                if ((this.onVideoFrameBufferHandlers != null) || (this.onVideoFrameBitmapHandlers != null))
                 {
                     Marshal.Copy(o.Buffer, this.PUrYpAiq0Q, 0, o.BufferLen);
                 }
 
-                if (this.rThWZNWaEQ != null)
+                if (this.onVideoFrameBufferHandlers != null)
                 {
                     bool update = false;
                     // SampleTime times 1000, truncated through int.
@@ -593,7 +593,7 @@ namespace VisioForge.Controls.VideoCapture
                         0,
                         ref update,
                         o.SourceName);
-                    this.rThWZNWaEQ(this, fe);
+                    this.onVideoFrameBufferHandlers(this, fe);
 
                     if (fe.UpdateData)
                     {
@@ -602,7 +602,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 // Low performance version (event and bitmap is returned)
-                if (this.UUeWkltWuN != null)
+                if (this.onVideoFrameBitmapHandlers != null)
                 {
                     // copy array to bitmap if size identical , or create new one
                     try
@@ -633,7 +633,7 @@ namespace VisioForge.Controls.VideoCapture
                             (long)(o.SampleTime * 1000),
                             o.SourceName);
 
-                        this.UUeWkltWuN(this, fe);
+                        this.onVideoFrameBitmapHandlers(this, fe);
                         if (fe.UpdateData)
                         {
                             // Bitmap edits reach the native frame only when UpdateData is set.

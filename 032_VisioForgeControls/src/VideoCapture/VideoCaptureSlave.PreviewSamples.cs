@@ -44,7 +44,7 @@ namespace VisioForge.Controls.VideoCapture
             try
             {
                 // Nothing is copied or converted unless at least one frame callback is subscribed.
-                if (rThWZNWaEQ == null && UUeWkltWuN == null)
+                if (onVideoFrameBufferHandlers == null && onVideoFrameBitmapHandlers == null)
                 {
                     return;
                 }
@@ -67,19 +67,19 @@ namespace VisioForge.Controls.VideoCapture
                     XIlYVNgy7u = new byte[e.BufferLen];
                 }
 
-                if (rThWZNWaEQ != null || UUeWkltWuN != null)
+                if (onVideoFrameBufferHandlers != null || onVideoFrameBitmapHandlers != null)
                 {
                     Marshal.Copy(e.Buffer, XIlYVNgy7u, 0, e.BufferLen);
                 }
 
-                if (rThWZNWaEQ != null)
+                if (onVideoFrameBufferHandlers != null)
                 {
                     bool needsFlipping = false;
 
                     // The timestamp is multiplied by 1000 here and for the bitmap callback below,
                     // so both callbacks get milliseconds.
                     VideoFrameBufferEventArgs ve = new VideoFrameBufferEventArgs(ref XIlYVNgy7u, e.Width, e.Height, PixelFormat.Format24bppRgb, (int)(e.TimeStart * 1000), 0, ref needsFlipping, e.SourceName);
-                    rThWZNWaEQ(this, ve);
+                    onVideoFrameBufferHandlers(this, ve);
                     if (ve.UpdateData)
                     {
                         // Host changes only reach the pipeline when the callback sets UpdateData;
@@ -88,7 +88,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                 }
 
-                if (UUeWkltWuN != null)
+                if (onVideoFrameBitmapHandlers != null)
                 {
                     try
                     {
@@ -115,7 +115,7 @@ namespace VisioForge.Controls.VideoCapture
                         bool needsFlipping = false;
                         VideoFrameBitmapEventArgs ve = new VideoFrameBitmapEventArgs(ref gKlYYLtcBR, ref needsFlipping, (long)(e.TimeStart * 1000), (long)(e.SampleTime * 1000), e.SourceName);
 
-                        UUeWkltWuN(this, ve);
+                        onVideoFrameBitmapHandlers(this, ve);
 
                         if (ve.UpdateData)
                         {
@@ -224,7 +224,7 @@ namespace VisioForge.Controls.VideoCapture
                             marker.ApplyInPlace(image);
                         }
 
-                        if (lpuWATTrMQ != null)
+                        if (onFaceDetectedHandlers != null)
                         {
                             bool cancel = false;
 
@@ -236,7 +236,7 @@ namespace VisioForge.Controls.VideoCapture
                                 scaled[i] = new Rectangle((int)(result[i].X * scaleX), (int)(result[i].Y * scaleY), (int)(result[i].Width * scaleX), (int)(result[i].Height * scaleY));
                             }
 
-                            this.lpuWATTrMQ(this, new AFFaceDetectionEventArgs(scaled, e.Buffer, e.BufferLen, e.Width, e.Height, e.PixelFormat, (int)e.TimeStart, (int)e.TimeStart, ref cancel));
+                            this.onFaceDetectedHandlers(this, new AFFaceDetectionEventArgs(scaled, e.Buffer, e.BufferLen, e.Width, e.Height, e.PixelFormat, (int)e.TimeStart, (int)e.TimeStart, ref cancel));
                         }
 
                         // enable tracking in next round
@@ -273,13 +273,13 @@ namespace VisioForge.Controls.VideoCapture
                         marker.ApplyInPlace(image);
                     }
 
-                    if (lpuWATTrMQ != null) //tracking done notification
+                    if (onFaceDetectedHandlers != null) //tracking done notification
                     {
                         bool cancel = false;
 
                         Rectangle adjusted = new Rectangle(obj.Rectangle.Left, obj.Rectangle.Top, obj.Rectangle.Width, obj.Rectangle.Height);
 
-                        this.lpuWATTrMQ(this, new AFFaceDetectionEventArgs(new Rectangle[] { adjusted }, e.Buffer,
+                        this.onFaceDetectedHandlers(this, new AFFaceDetectionEventArgs(new Rectangle[] { adjusted }, e.Buffer,
                             e.BufferLen, e.Width, e.Height, e.PixelFormat, (int)e.SampleTime, (int)e.TimeStart, ref cancel));
                     }
                 }
@@ -298,7 +298,7 @@ namespace VisioForge.Controls.VideoCapture
                     return;
                 }
 
-                if (LamWrXNOI7 == null && XU7WMomplU == null)
+                if (onStillVideoFrameBufferHandlers == null && onStillVideoFrameBitmapHandlers == null)
                 {
                     return;
                 }
@@ -312,18 +312,18 @@ namespace VisioForge.Controls.VideoCapture
                 byte[] rgbBuffer = new byte[e.BufferLen];
                 Marshal.Copy(e.Buffer, rgbBuffer, 0, e.BufferLen);
 
-                if (LamWrXNOI7 != null)
+                if (onStillVideoFrameBufferHandlers != null)
                 {
                     bool nf = false;
                     VideoFrameBufferEventArgs ve = new VideoFrameBufferEventArgs(ref rgbBuffer, width, height, format, 0, 0, ref nf, string.Empty);
-                    LamWrXNOI7(this, ve);
+                    onStillVideoFrameBufferHandlers(this, ve);
                     if (ve.UpdateData)
                     {
                         Marshal.Copy(rgbBuffer, 0, e.Buffer, e.BufferLen);
                     }
                 }
 
-                if (XU7WMomplU != null)
+                if (onStillVideoFrameBitmapHandlers != null)
                 {
                     try
                     {
@@ -336,7 +336,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         needsFlip = false;
                         VideoFrameBitmapEventArgs ve = new VideoFrameBitmapEventArgs(ref imgPreview, ref needsFlip, (long)e.SampleTime, (long)e.SampleTime, string.Empty);
-                        XU7WMomplU(this, ve);
+                        onStillVideoFrameBitmapHandlers(this, ve);
 
                         if (ve.UpdateData)
                         {

@@ -232,7 +232,7 @@ namespace VisioForge.Controls.VideoCapture
                     YS2DkM7z2ajR3Jx4gnf(this.tvMatrix, 120, 30, e.Buffer, w, h, 0, 0);
                 }
 
-                if (this.WRwWx7s8qr != null)
+                if (this.onVideoFrameBufferOriginalHandlers != null)
                 {
                     var ev =
                         new VideoFrameBufferIntPtrEventArgs(
@@ -246,7 +246,7 @@ namespace VisioForge.Controls.VideoCapture
                             e.SourceName
                             );
 
-                    this.WRwWx7s8qr(this, ev);
+                    this.onVideoFrameBufferOriginalHandlers(this, ev);
                 }
 
                 // Chroma key, motion detection and the effect list all modify e.Buffer in place,
@@ -339,7 +339,7 @@ namespace VisioForge.Controls.VideoCapture
                     #endregion
                 }
 
-                if (this.rThWZNWaEQ != null)
+                if (this.onVideoFrameBufferHandlers != null)
                 {
                     bool updateData = false;
                     var ev =
@@ -353,7 +353,7 @@ namespace VisioForge.Controls.VideoCapture
                             ref updateData,
                             e.SourceName);
 
-                    this.rThWZNWaEQ(this, ev);
+                    this.onVideoFrameBufferHandlers(this, ev);
 
                     // The buffer is written back only when the handler sets UpdateData. Otherwise,
                     // changes to the array stay local.
@@ -368,7 +368,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                 }
 
-                if (this.UUeWkltWuN != null)
+                if (this.onVideoFrameBitmapHandlers != null)
                 {
                     try
                     {
@@ -410,7 +410,7 @@ namespace VisioForge.Controls.VideoCapture
                                 e.SourceName
                                 );
 
-                        this.UUeWkltWuN(this, ev);
+                        this.onVideoFrameBitmapHandlers(this, ev);
 
                         // When the bitmap handler sets UpdateData, its changes go straight into
                         // e.Buffer. The managed copy is now stale.
@@ -425,10 +425,10 @@ namespace VisioForge.Controls.VideoCapture
                     }
                 }
 
-                if (this.JCiWfStKw8 != null)
+                if (this.onVideoFrameBufferWPFHandlers != null)
                 {
                     // The managed copy is refreshed because the bitmap handler above may have
-                    // rewritten e.Buffer. Without this, JCiWfStKw8 would receive the earlier
+                    // rewritten e.Buffer. Without this, onVideoFrameBufferWPFHandlers would receive the earlier
                     // frame.
                     Marshal.Copy(
                         e.Buffer,
@@ -449,7 +449,7 @@ namespace VisioForge.Controls.VideoCapture
                             ref updateData,
                             e.SourceName);
 
-                    this.JCiWfStKw8(this, ev);
+                    this.onVideoFrameBufferWPFHandlers(this, ev);
 
                     if (ev.UpdateData)
                     {
@@ -462,9 +462,9 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 // && binds tighter than ||. This block runs when GPU processing is enabled with
-                // gGtGkT7a7h set, or whenever safWFaTcF9 is set.
+                // gGtGkT7a7h set, or whenever onVideoFrameBuffer32Handlers is set.
                 if (OpenCL_Enabled && this.gGtGkT7a7h != null ||
-                    this.safWFaTcF9 != null)
+                    this.onVideoFrameBuffer32Handlers != null)
                 {
                     // The 32-bit working buffers need 4 bytes per pixel. At 640×480 that is
                     // 1,228,800 bytes. Both the managed array and the unmanaged block are resized
@@ -520,7 +520,7 @@ namespace VisioForge.Controls.VideoCapture
                             // The 32-bit result is converted back to 24-bit here only when no
                             // 32-bit handler follows. Otherwise, the conversion is deferred until
                             // after that handler.
-                            if (this.safWFaTcF9 == null)
+                            if (this.onVideoFrameBuffer32Handlers == null)
                             {
                                 Marshal.Copy(
                                     GlSGwHvulw,
@@ -533,7 +533,7 @@ namespace VisioForge.Controls.VideoCapture
                         }
                     }
 
-                    if (this.safWFaTcF9 != null)
+                    if (this.onVideoFrameBuffer32Handlers != null)
                     {
                         bool updateData = false;
                         var ev =
@@ -547,7 +547,7 @@ namespace VisioForge.Controls.VideoCapture
                                 ref updateData,
                                 e.SourceName);
 
-                        this.safWFaTcF9(
+                        this.onVideoFrameBuffer32Handlers(
                             this, ev);
 
                         // The write-back also happens when GPU processing ran. The deferred
@@ -589,8 +589,8 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Picture-in-picture frames feed only the two general frame events. With no
                 // subscribers, the frame is left entirely untouched, not even flipped.
-                if (this.rThWZNWaEQ == null &&
-                    this.UUeWkltWuN == null)
+                if (this.onVideoFrameBufferHandlers == null &&
+                    this.onVideoFrameBitmapHandlers == null)
                 {
                     return;
                 }
@@ -622,8 +622,8 @@ namespace VisioForge.Controls.VideoCapture
                         new byte[o.BufferLen];
                 }
 
-                if (this.rThWZNWaEQ != null ||
-                    this.UUeWkltWuN != null)
+                if (this.onVideoFrameBufferHandlers != null ||
+                    this.onVideoFrameBitmapHandlers != null)
                 {
                     Marshal.Copy(
                         o.Buffer,
@@ -632,7 +632,7 @@ namespace VisioForge.Controls.VideoCapture
                         o.BufferLen);
                 }
 
-                if (this.rThWZNWaEQ != null)
+                if (this.onVideoFrameBufferHandlers != null)
                 {
                     bool updated = false;
                     var ev =
@@ -647,7 +647,7 @@ namespace VisioForge.Controls.VideoCapture
                             o.SourceName
                             );
 
-                    this.rThWZNWaEQ(
+                    this.onVideoFrameBufferHandlers(
                         this,
                         ev);
 
@@ -662,7 +662,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                 }
 
-                if (this.UUeWkltWuN != null)
+                if (this.onVideoFrameBitmapHandlers != null)
                 {
                     try
                     {
@@ -707,7 +707,7 @@ namespace VisioForge.Controls.VideoCapture
                                 o.SourceName
                                 );
 
-                        this.UUeWkltWuN(
+                        this.onVideoFrameBitmapHandlers(
                             this,
                             ev);
 
@@ -742,8 +742,8 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (this.rThWZNWaEQ == null &&
-                    this.UUeWkltWuN == null)
+                if (this.onVideoFrameBufferHandlers == null &&
+                    this.onVideoFrameBitmapHandlers == null)
                 {
                     return;
                 }
@@ -770,8 +770,8 @@ namespace VisioForge.Controls.VideoCapture
                         new byte[o.BufferLen];
                 }
 
-                if (this.rThWZNWaEQ != null ||
-                    this.UUeWkltWuN != null)
+                if (this.onVideoFrameBufferHandlers != null ||
+                    this.onVideoFrameBitmapHandlers != null)
                 {
                     Marshal.Copy(
                         o.Buffer,
@@ -780,7 +780,7 @@ namespace VisioForge.Controls.VideoCapture
                         o.BufferLen);
                 }
 
-                if (this.rThWZNWaEQ != null)
+                if (this.onVideoFrameBufferHandlers != null)
                 {
                     bool updated = false;
                     var ev =
@@ -795,7 +795,7 @@ namespace VisioForge.Controls.VideoCapture
                             o.SourceName
                             );
 
-                    this.rThWZNWaEQ(this, ev);
+                    this.onVideoFrameBufferHandlers(this, ev);
 
                     if (ev.UpdateData)
                     {
@@ -806,7 +806,7 @@ namespace VisioForge.Controls.VideoCapture
                     }
                 }
 
-                if (this.UUeWkltWuN != null)
+                if (this.onVideoFrameBitmapHandlers != null)
                 {
                     try
                     {
@@ -846,7 +846,7 @@ namespace VisioForge.Controls.VideoCapture
                                 o.SourceName
                                 );
 
-                        this.UUeWkltWuN(
+                        this.onVideoFrameBitmapHandlers(
                             this,
                             ev);
 

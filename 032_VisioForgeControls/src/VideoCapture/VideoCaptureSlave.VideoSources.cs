@@ -36,8 +36,8 @@ namespace VisioForge.Controls.VideoCapture
             {
                 try
                 {
-                    GfRGjBAIbp.OnClosedCaptionsBuffer -= m7pWjwFsco;
-                    GfRGjBAIbp.OnClosedCaptionsText -= Dy8WPGlV3u;
+                    GfRGjBAIbp.OnClosedCaptionsBuffer -= onClosedCaptionsBufferHandlers;
+                    GfRGjBAIbp.OnClosedCaptionsText -= onClosedCaptionsTextHandlers;
                     GfRGjBAIbp.Clear();
                     GfRGjBAIbp.Dispose();
                     GfRGjBAIbp = null;
@@ -121,8 +121,8 @@ namespace VisioForge.Controls.VideoCapture
                 DecklinkCaptureTimecodeSource = Decklink_Input_Capture_Timecode_Source
             };
 
-            GfRGjBAIbp.OnClosedCaptionsBuffer += m7pWjwFsco;
-            GfRGjBAIbp.OnClosedCaptionsText += Dy8WPGlV3u;
+            GfRGjBAIbp.OnClosedCaptionsBuffer += onClosedCaptionsBufferHandlers;
+            GfRGjBAIbp.OnClosedCaptionsText += onClosedCaptionsTextHandlers;
 
             GfRGjBAIbp.Init(filterGraph, _captureGraphBuilder, out UIQIuG1mD9, false, false);
 
