@@ -264,7 +264,7 @@ namespace VisioForge.Controls.VideoCapture
             VCpDj33iSm("WMV.AddAudio", "VideoCapture");
             // First connects the pending audio pin to the encoder; it is released only if that
             // connection succeeds.
-            if (ConnectWMVAudioIn(TwVGgpCYrE, RP1IRWAkma, _audioOutputPin) != 0)
+            if (ConnectWMVAudioIn(TwVGgpCYrE, mainFilterGraph, _audioOutputPin) != 0)
             {
                 _logger.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.wpxk3wmZG9());
             }

@@ -33,13 +33,13 @@ namespace VisioForge.Controls.VideoCapture
                 // Only the upper bound of id is checked, so a negative id reaches Filters_Get. Any
                 // exception yields 0, and since 0 is also a flat band value, callers cannot tell a
                 // failure from a real reading.
-                if (id >= this.rUwIJ0MEIP.Filters_Count())
+                if (id >= this.captureAudioEffects.Filters_Count())
                 {
                     result = 0;
                 }
                 else
                 {
-                    result = this.rUwIJ0MEIP.Filters_Get(id).GetEqualizer_Band(index);
+                    result = this.captureAudioEffects.Filters_Get(id).GetEqualizer_Band(index);
                 }
             }
             catch
@@ -65,12 +65,12 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Ids at or above the filter count are ignored silently, and any exception is
                 // swallowed; the other effect setters below follow the same rule.
-                if (id >= this.rUwIJ0MEIP.Filters_Count())
+                if (id >= this.captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).SetEqualizer_Band((ushort)index, (sbyte)value);
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).SetEqualizer_Band((ushort)index, (sbyte)value);
             }
             catch
             {
@@ -84,7 +84,7 @@ namespace VisioForge.Controls.VideoCapture
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<string> Audio_Effects_Equalizer_Presets()
         {
-            return this.rUwIJ0MEIP.EqualizerPresets;
+            return this.captureAudioEffects.EqualizerPresets;
         }
 
         /// <summary>
@@ -99,12 +99,12 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Any exception, including one from SetEqualizer_Preset, is swallowed, so the
                 // caller gets no sign whether the preset was applied.
-                if (id >= this.rUwIJ0MEIP.Filters_Count())
+                if (id >= this.captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                this.rUwIJ0MEIP.Filters_Get(id).SetEqualizer_Preset(name);
+                this.captureAudioEffects.Filters_Get(id).SetEqualizer_Preset(name);
             }
             catch
             {
@@ -128,15 +128,15 @@ namespace VisioForge.Controls.VideoCapture
                 // including an InvalidCastException when the filter is not a VFDSPFilter, the
                 // earlier ones stay applied and the rest are skipped. The same holds for every
                 // setter here that assigns several properties.
-                if (id >= this.rUwIJ0MEIP.Filters_Count())
+                if (id >= this.captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).Flanger_Delay = delay;
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).Flanger_Frequency = frequency;
-                this.rUwIJ0MEIP.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
-                this.rUwIJ0MEIP.Filters_Get(id).Flanger_Separate = separate;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).Flanger_Delay = delay;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).Flanger_Frequency = frequency;
+                this.captureAudioEffects.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
+                this.captureAudioEffects.Filters_Get(id).Flanger_Separate = separate;
             }
             catch
             {
@@ -154,13 +154,13 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= this.rUwIJ0MEIP.Filters_Count())
+                if (id >= this.captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).HighPass_CutOff = cutOff;
-                this.rUwIJ0MEIP.Filters_Get(id).HighPass_Separate = separate;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).HighPass_CutOff = cutOff;
+                this.captureAudioEffects.Filters_Get(id).HighPass_Separate = separate;
             }
             catch
             {
@@ -178,13 +178,13 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= this.rUwIJ0MEIP.Filters_Count())
+                if (id >= this.captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).LowPass_CutOff = cutOff;
-                this.rUwIJ0MEIP.Filters_Get(id).LowPass_Separate = separate;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).LowPass_CutOff = cutOff;
+                this.captureAudioEffects.Filters_Get(id).LowPass_Separate = separate;
             }
             catch
             {
@@ -202,13 +202,13 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= this.rUwIJ0MEIP.Filters_Count())
+                if (id >= this.captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).Notch_CutOff = cutOff;
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).Notch_Separate = separate;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).Notch_CutOff = cutOff;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).Notch_Separate = separate;
             }
             catch
             {
@@ -228,15 +228,15 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= this.rUwIJ0MEIP.Filters_Count())
+                if (id >= this.captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).ParametricEQ_Frequency = frequency;
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).ParametricEQ_Gain = gain;
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).ParametricEQ_Q = q;
-                this.rUwIJ0MEIP.Filters_Get(id).ParametricEQ_Separate = separate;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).ParametricEQ_Frequency = frequency;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).ParametricEQ_Gain = gain;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).ParametricEQ_Q = q;
+                this.captureAudioEffects.Filters_Get(id).ParametricEQ_Separate = separate;
             }
             catch
             {
@@ -254,13 +254,13 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= this.rUwIJ0MEIP.Filters_Count())
+                if (id >= this.captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                this.rUwIJ0MEIP.Filters_Get(id).PhaseInvert_Invert = invert;
-                this.rUwIJ0MEIP.Filters_Get(id).PhaseInvert_Separate = separate;
+                this.captureAudioEffects.Filters_Get(id).PhaseInvert_Invert = invert;
+                this.captureAudioEffects.Filters_Get(id).PhaseInvert_Separate = separate;
             }
             catch
             {
@@ -283,7 +283,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= this.rUwIJ0MEIP.Filters_Count())
+                if (id >= this.captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
@@ -291,13 +291,13 @@ namespace VisioForge.Controls.VideoCapture
                 // Arguments go to the filter unchanged. The byte type already limits depth,
                 // dry/wet and feedback to 0-255, but stages and the float values are not
                 // range-checked here.
-                this.rUwIJ0MEIP.Filters_Get(id).Phaser_Depth = depth;
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).Phaser_DryWetRatio = dryWetRatio;
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).Phaser_Feedback = feedback;
-                this.rUwIJ0MEIP.Filters_Get(id).Phaser_Frequency = frequency;
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).Phaser_Stages = stages;
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).Phaser_StartPhase = startPhase;
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).Phaser_Separate = separate;
+                this.captureAudioEffects.Filters_Get(id).Phaser_Depth = depth;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).Phaser_DryWetRatio = dryWetRatio;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).Phaser_Feedback = feedback;
+                this.captureAudioEffects.Filters_Get(id).Phaser_Frequency = frequency;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).Phaser_Stages = stages;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).Phaser_StartPhase = startPhase;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).Phaser_Separate = separate;
             }
             catch
             {
@@ -317,15 +317,15 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= this.rUwIJ0MEIP.Filters_Count())
+                if (id >= this.captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).PitchScale_FFTSize = (DCFFTSize)fftSize;
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).PitchScale_Pitch = pitch;
-                this.rUwIJ0MEIP.Filters_Get(id).PitchScale_Quality = quality;
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).PitchScale_Separate = separate;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).PitchScale_FFTSize = (DCFFTSize)fftSize;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).PitchScale_Pitch = pitch;
+                this.captureAudioEffects.Filters_Get(id).PitchScale_Quality = quality;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).PitchScale_Separate = separate;
             }
             catch
             {
@@ -342,12 +342,12 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= this.rUwIJ0MEIP.Filters_Count())
+                if (id >= this.captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).PitchShift_Pitch = pitch;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).PitchShift_Pitch = pitch;
             }
             catch
             {
@@ -364,12 +364,12 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= this.rUwIJ0MEIP.Filters_Count())
+                if (id >= this.captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                this.rUwIJ0MEIP.Filters_Get(id).Channel = channel;
+                this.captureAudioEffects.Filters_Get(id).Channel = channel;
             }
             catch
             {
@@ -386,12 +386,12 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= this.rUwIJ0MEIP.Filters_Count())
+                if (id >= this.captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).Sound3D_Volume = volume;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).Sound3D_Volume = volume;
             }
             catch
             {
@@ -408,14 +408,14 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= this.rUwIJ0MEIP.Filters_Count())
+                if (id >= this.captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
                 // The documented -95 to 5000 range is not enforced here; the value goes to the
                 // filter unchanged.
-                this.rUwIJ0MEIP.Filters_Get(id).Tempo_Tempo = tempo;
+                this.captureAudioEffects.Filters_Get(id).Tempo_Tempo = tempo;
             }
             catch
             {
@@ -434,14 +434,14 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= this.rUwIJ0MEIP.Filters_Count())
+                if (id >= this.captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).TrebleEnhancer_Frequency = frequency;
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).TrebleEnhancer_Separate = separate;
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).TrebleEnhancer_Volume = volume;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).TrebleEnhancer_Frequency = frequency;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).TrebleEnhancer_Separate = separate;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).TrebleEnhancer_Volume = volume;
             }
             catch
             {
@@ -460,14 +460,14 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= this.rUwIJ0MEIP.Filters_Count())
+                if (id >= this.captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).TrueBass_Frequency = frequency;
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).TrueBass_Separate = separate;
-                ((VFDSPFilter)this.rUwIJ0MEIP.Filters_Get(id)).TrueBass_Volume = volume;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).TrueBass_Frequency = frequency;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).TrueBass_Separate = separate;
+                ((VFDSPFilter)this.captureAudioEffects.Filters_Get(id)).TrueBass_Volume = volume;
             }
             catch
             {
@@ -519,7 +519,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 // Returning here leaves gkqYrjtsMj assigned; OSD_Destroy releases it.
-                if (this.yZxWYLJAGT == null)
+                if (this.videoRendererWindow == null)
                 {
                     return false;
                 }
@@ -530,14 +530,14 @@ namespace VisioForge.Controls.VideoCapture
                 this.gkqYrjtsMj.GetAdapterDisplayMode(0, out this.jiRYhx4lpB);
 
                 object pReturnedDeviceInterface;
-                // The device presents into the window of yZxWYLJAGT, whose size OSD_Layers_Apply
+                // The device presents into the window of videoRendererWindow, whose size OSD_Layers_Apply
                 // also uses for layer surfaces.
                 this.FNBYKa7bst = new D3DPRESENT_PARAMETERS
                 {
                     Windowed = true,
                     SwapEffect = D3DSWAPEFFECT.Discard,
                     BackBufferFormat = this.jiRYhx4lpB.Format,
-                    hDeviceWindow = this.yZxWYLJAGT.Handle
+                    hDeviceWindow = this.videoRendererWindow.Handle
                 };
                 this.gkqYrjtsMj.CreateDevice(0, DirectShowLib.DirectX.D3DDEVTYPE.Hal, IntPtr.Zero, CreateFlags.SoftwareVertexProcessing, ref this.FNBYKa7bst, out pReturnedDeviceInterface);
                 // The "as" cast yields null instead of throwing when the returned object is not an
@@ -568,7 +568,7 @@ namespace VisioForge.Controls.VideoCapture
             object surface;
             try
             {
-                if (this.yZxWYLJAGT == null)
+                if (this.videoRendererWindow == null)
                 {
                     return false;
                 }
@@ -576,18 +576,18 @@ namespace VisioForge.Controls.VideoCapture
                 // Rounds the control size down to even numbers, e.g. 641x481 becomes 640x480, and
                 // writes it back so the control, the bitmap below and a newly created surface all
                 // share one size.
-                width = this.yZxWYLJAGT.Width / 2 * 2;
-                height = this.yZxWYLJAGT.Height / 2 * 2;
-                this.yZxWYLJAGT.Width = width;
-                this.yZxWYLJAGT.Height = height;
+                width = this.videoRendererWindow.Width / 2 * 2;
+                height = this.videoRendererWindow.Height / 2 * 2;
+                this.videoRendererWindow.Width = width;
+                this.videoRendererWindow.Height = height;
 
-                layer = this.yAlYkFidDE[id];
+                layer = this.osdLayerList[id];
                 // The surface is created only on the first call for a layer and keeps the size the
                 // control had then. TkJYMmxILB must have been set by OSD_Init; if it is null the
                 // call throws and the method returns false.
                 if (layer.Surface == null)
                 {
-                    this.TkJYMmxILB.CreateOffscreenPlainSurface((uint)this.yZxWYLJAGT.Width, (uint)this.yZxWYLJAGT.Height, D3DFORMAT.A8R8G8B8, D3DPOOL.SystemMem, out surface, null);
+                    this.TkJYMmxILB.CreateOffscreenPlainSurface((uint)this.videoRendererWindow.Width, (uint)this.videoRendererWindow.Height, D3DFORMAT.A8R8G8B8, D3DPOOL.SystemMem, out surface, null);
                     layer.Surface = surface as IDirect3DSurface9;
                 }
 

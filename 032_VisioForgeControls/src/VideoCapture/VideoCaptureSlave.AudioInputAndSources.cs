@@ -370,14 +370,14 @@ namespace VisioForge.Controls.VideoCapture
             // Each graph building step is announced by name and group before it runs.
             this.VCpDj33iSm("AddBarcodeReader", "Barcode");
 
-            this.rCcI9F2dwm = new BarcodeReaderVF()
+            this.barcodeReaderVF = new BarcodeReaderVF()
             {
                 Enabled = this.Barcode_Reader_Enabled,
                 BarcodeType = this.Barcode_Reader_Type
             };
             // The handler is attached after the reader is configured, so its settings are in place
             // before any barcode event can be raised.
-            this.rCcI9F2dwm.OnBarcode += this.TrMWeYIX2R;
+            this.barcodeReaderVF.OnBarcode += this.TrMWeYIX2R;
         }
 
         /// <summary>
@@ -398,21 +398,21 @@ namespace VisioForge.Controls.VideoCapture
             VideoCaptureSlave._logger.Debug("Adding audio effects...");
 
             // create Audio Effects Source
-            if (!this.rUwIJ0MEIP.Init(this.filterGraph))
+            if (!this.captureAudioEffects.Init(this.filterGraph))
             {
                 VideoCaptureSlave._logger.Error("InitEffects error");
             }
-            else if (!this.rUwIJ0MEIP.InitIntf())
+            else if (!this.captureAudioEffects.InitIntf())
             {
                 VideoCaptureSlave._logger.Error("Audio effects interface error");
             }
             else
             {
-                this.rUwIJ0MEIP.Filters_Fill();
+                this.captureAudioEffects.Filters_Fill();
 
                 // The effects filter is connected to the current audio output pin, so
                 // AddAudioSource must have set that pin before this step.
-                int hr = this.rUwIJ0MEIP.ConnectIn(this.filterGraph, this._audioOutputPin, false, false, null);
+                int hr = this.captureAudioEffects.ConnectIn(this.filterGraph, this._audioOutputPin, false, false, null);
 
                 if (hr != 0)
                 {
@@ -430,7 +430,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     // From here on the effects output replaces the source pin, so later steps such
                     // as the WebM audio render pick up the processed audio.
-                    this.rUwIJ0MEIP.GetOut(out this._audioOutputPin);
+                    this.captureAudioEffects.GetOut(out this._audioOutputPin);
                 }
             }
 
@@ -445,14 +445,14 @@ namespace VisioForge.Controls.VideoCapture
         private void AddAdditionalAudioSources()
         {
             // With no extra inputs the method returns before logging its step.
-            if (this.HBgEY5hj3M.Count <= 0)
+            if (this.additionalAudioSourceNames.Count <= 0)
             {
                 return;
             }
 
             this.VCpDj33iSm("AddAdditionalAudioSources", "Sources");
 
-            foreach (string t in this.HBgEY5hj3M)
+            foreach (string t in this.additionalAudioSourceNames)
             {
                 DSAudioInput audioInput = new DSAudioInput();
                 audioInput.FilterCategory = FilterCategory.AudioInputDevice;
@@ -483,7 +483,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // The video capture source is created only once and then reused; a source
                     // created earlier for video is shared here for its audio pin.
-                    if (this.GfRGjBAIbp == null)
+                    if (this._videoInputDevice == null)
                     {
                         VFDirectCaptureFormat vfFormat = VFDirectCaptureFormat.Preview;
                         bool useDirectCapture = false;
@@ -522,18 +522,18 @@ namespace VisioForge.Controls.VideoCapture
                         }
 
                         // create devices list
-                        this.GfRGjBAIbp = new DSVideoCaptureSource();
-                        GfRGjBAIbp.DevicesProfiles = deviceProfiles;
-                        GfRGjBAIbp.Name = this.Video_CaptureDevice;
-                        GfRGjBAIbp.VideoCaptureMode = this.Mode == VFVideoCaptureMode.VideoCapture;
-                        GfRGjBAIbp.DirectCapture = useDirectCapture;
-                        GfRGjBAIbp.DirectCaptureFormat = vfFormat;
-                        GfRGjBAIbp.Filename = this.Output_Filename;
-                        GfRGjBAIbp.DVDecoderVideoResolution = this.DV_Decoder_Video_Resolution;
-                        GfRGjBAIbp.InternalMPEGEncoderCodecName = this.Video_CaptureDevice_InternalMPEGEncoder_Name;
+                        this._videoInputDevice = new DSVideoCaptureSource();
+                        _videoInputDevice.DevicesProfiles = deviceProfiles;
+                        _videoInputDevice.Name = this.Video_CaptureDevice;
+                        _videoInputDevice.VideoCaptureMode = this.Mode == VFVideoCaptureMode.VideoCapture;
+                        _videoInputDevice.DirectCapture = useDirectCapture;
+                        _videoInputDevice.DirectCaptureFormat = vfFormat;
+                        _videoInputDevice.Filename = this.Output_Filename;
+                        _videoInputDevice.DVDecoderVideoResolution = this.DV_Decoder_Video_Resolution;
+                        _videoInputDevice.InternalMPEGEncoderCodecName = this.Video_CaptureDevice_InternalMPEGEncoder_Name;
 
-                        this.GfRGjBAIbp.InitSimple(this.filterGraph);
-                        this.GfRGjBAIbp.InitDeviceSimple(this.filterGraph);
+                        this._videoInputDevice.InitSimple(this.filterGraph);
+                        this._videoInputDevice.InitDeviceSimple(this.filterGraph);
                     }
 
                     // The previous pin reference is released before it is replaced so the COM
@@ -545,8 +545,8 @@ namespace VisioForge.Controls.VideoCapture
                     }
 
                     // search for the audio output pin
-                    this.GfRGjBAIbp.FindAudioOutput();
-                    this._audioOutputPin = this.GfRGjBAIbp.dsAudioOutputPin;
+                    this._videoInputDevice.FindAudioOutput();
+                    this._audioOutputPin = this._videoInputDevice.dsAudioOutputPin;
 
                     // A missing pin is only logged; the format call below still runs with a null
                     // pin.
@@ -620,8 +620,8 @@ namespace VisioForge.Controls.VideoCapture
             this.VCpDj33iSm("WebM.AddAudio", "VideoCapture");
             // This must run after AddWebMVideo, which creates the encoder; when audio is recorded
             // the build is deferred to this step so both pins are rendered first.
-            this.eHvISKiO9F.Audio_RenderPin(this.RP1IRWAkma, this._audioOutputPin);
-            this.eHvISKiO9F.Build(this.RP1IRWAkma);
+            this.eHvISKiO9F.Audio_RenderPin(this.mainFilterGraph, this._audioOutputPin);
+            this.eHvISKiO9F.Build(this.mainFilterGraph);
         }
 
         /// <summary>
@@ -669,10 +669,10 @@ namespace VisioForge.Controls.VideoCapture
             }
 
             // init video encoder
-            if (this.eHvISKiO9F.Init(this.RP1IRWAkma))
+            if (this.eHvISKiO9F.Init(this.mainFilterGraph))
             {
                 this.eHvISKiO9F.InitIntf();
-                this.eHvISKiO9F.Video_RenderPin(this.RP1IRWAkma, this._videoOutputPin);
+                this.eHvISKiO9F.Video_RenderPin(this.mainFilterGraph, this._videoOutputPin);
 
                 // The video pin reference is released after rendering, so it cannot be used again
                 // by later steps.
@@ -687,7 +687,7 @@ namespace VisioForge.Controls.VideoCapture
             // rendering the audio pin.
             if (!this.Audio_RecordAudio)
             {
-                this.eHvISKiO9F.Build(this.RP1IRWAkma);
+                this.eHvISKiO9F.Build(this.mainFilterGraph);
             }
         }
         #endregion

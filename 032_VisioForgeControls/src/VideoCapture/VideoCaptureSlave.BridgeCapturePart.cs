@@ -32,7 +32,7 @@ namespace VisioForge.Controls.VideoCapture
                 try
                 {
                     OGXIZYuFHu = new DSBaseFilter();
-                    int hr = GuSIYiw6eL.InsertSourceFilter(HavIxYieSM.Filter, hgJIk2JUMy, out OGXIZYuFHu.Filter);
+                    int hr = _graphBridge.InsertSourceFilter(HavIxYieSM.Filter, separateCaptureGraph, out OGXIZYuFHu.Filter);
                     if (hr != 0)
                     {
                         _logger.Error(LocRM.GetString("ErrorGraph"));
@@ -49,7 +49,7 @@ namespace VisioForge.Controls.VideoCapture
             try
             {
                 this.o2YIA1OQcl = new DSBaseFilter();
-                if (!this.o2YIA1OQcl.InitCLSID(hgJIk2JUMy, new Guid("AA4DA14E-644B-487a-40CB-517A390B4BEE")))
+                if (!this.o2YIA1OQcl.InitCLSID(separateCaptureGraph, new Guid("AA4DA14E-644B-487a-40CB-517A390B4BEE")))
                 {
                     _logger.Error("Unable to create separate capture video source");
                 }
@@ -65,7 +65,7 @@ namespace VisioForge.Controls.VideoCapture
                 // source is only reported, and the audio source is still attempted.
                 IVFVirtualCamera virtual_cam_audio;
                 LIPI1aPX4n = new DSBaseFilter();
-                if (!this.LIPI1aPX4n.InitCLSID(this.hgJIk2JUMy, new Guid("B5A463DF-4016-4c40-AA4F-48EC1B51C731")))
+                if (!this.LIPI1aPX4n.InitCLSID(this.separateCaptureGraph, new Guid("B5A463DF-4016-4c40-AA4F-48EC1B51C731")))
                 {
                     _logger.Error("Unable to create separate capture audio source");
                     return;
@@ -86,7 +86,7 @@ namespace VisioForge.Controls.VideoCapture
         private void add_audio()
         {
             VCpDj33iSm("AVI.AddAudio", "VideoCapture");
-            if (uC7IDL4Uas.ConnectAudioIn(this.RP1IRWAkma, this._audioOutputPin) != 0)
+            if (uC7IDL4Uas.ConnectAudioIn(this.mainFilterGraph, this._audioOutputPin) != 0)
             {
                 _logger.Error(("Unable to connect AVI audio"));
             }
@@ -99,7 +99,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     IPin audioInput;
                     cI5Ej7VAAO[num].FindOutput(out audioInput);
-                    uC7IDL4Uas.ConnectAudioIn(this.RP1IRWAkma, num + 1, audioInput);
+                    uC7IDL4Uas.ConnectAudioIn(this.mainFilterGraph, num + 1, audioInput);
                     // FindOutput hands back a pin reference that this loop owns, so it is released
                     // right after the connect call.
                     Marshal.ReleaseComObject(audioInput);
@@ -108,7 +108,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // Audio output is connected only after every audio input, so extra streams enabled in
             // create_avi_graph are already wired when the output is built.
-            if (!uC7IDL4Uas.ConnectAudioOut(this.RP1IRWAkma))
+            if (!uC7IDL4Uas.ConnectAudioOut(this.mainFilterGraph))
             {
                 _logger.Error(("Unable to connect AVI audio"));
             }
@@ -201,12 +201,12 @@ namespace VisioForge.Controls.VideoCapture
                 DSAVIEncoder.AudioStreamEnabled8 = cI5Ej7VAAO.Count > 6;
             }
 
-            if (this.uC7IDL4Uas.Init(this.RP1IRWAkma))
+            if (this.uC7IDL4Uas.Init(this.mainFilterGraph))
             {
                 this.uC7IDL4Uas.AddVideoCapture();
                 // On success the encoder has taken the video pin, so the local reference is
                 // released and cleared so it is not released twice. On failure the pin is kept.
-                if (uC7IDL4Uas.ConnectVideoIn(this.RP1IRWAkma, this._videoOutputPin) != 0)
+                if (uC7IDL4Uas.ConnectVideoIn(this.mainFilterGraph, this._videoOutputPin) != 0)
                 {
                     _logger.Error((LocRM.GetString("InvalidVideoCompressor")));
                 }
@@ -221,7 +221,7 @@ namespace VisioForge.Controls.VideoCapture
             // caller must run add_audio, which builds the graph after connecting its inputs.
             if (!Audio_RecordAudio)
             {
-                this.uC7IDL4Uas.Build(RP1IRWAkma);
+                this.uC7IDL4Uas.Build(mainFilterGraph);
             }
         }
 
@@ -232,12 +232,12 @@ namespace VisioForge.Controls.VideoCapture
         private void create_h264_cuda_graph_audio()
         {
             VCpDj33iSm("MP4CUDA.AddAudio", "VideoCapture");
-            if (rS1II1pwje.ConnectAudioIn(RP1IRWAkma, _audioOutputPin) != 0)
+            if (rS1II1pwje.ConnectAudioIn(mainFilterGraph, _audioOutputPin) != 0)
             {
                 _logger.Error(("Unable to connect H264 CUDA output: audio."));
             }
             // Build runs even if the audio connect failed; both failures are reported separately.
-            if (!rS1II1pwje.Build(this.RP1IRWAkma, this.gF1IUWUvbg))
+            if (!rS1II1pwje.Build(this.mainFilterGraph, this.captureBuilder))
             {
                 _logger.Error(("Unable to build H264 CUDA graph."));
             }
@@ -307,13 +307,13 @@ namespace VisioForge.Controls.VideoCapture
             {
                 MessageBox.Show(("Unregistered Video Encryption SDK usage."));
             }
-            if (rS1II1pwje.Init(this.RP1IRWAkma))
+            if (rS1II1pwje.Init(this.mainFilterGraph))
             {
                 rS1II1pwje.AddVideoCapture();
                 // Settings are applied after the capture filter is added and before video is
                 // connected, so the connected pins use the configured encoder options.
                 rS1II1pwje.Apply();
-                if (rS1II1pwje.ConnectVideoIn(this.RP1IRWAkma, this.gF1IUWUvbg, this._videoOutputPin) != 0)
+                if (rS1II1pwje.ConnectVideoIn(this.mainFilterGraph, this.captureBuilder, this._videoOutputPin) != 0)
                 {
                     _logger.Error(("Unable to connect H264 CUDA output: video."));
                 }
@@ -327,7 +327,7 @@ namespace VisioForge.Controls.VideoCapture
             // Without audio, this is the only place the H.264 graph gets built.
             if (!this.Audio_RecordAudio)
             {
-                rS1II1pwje.Build(this.RP1IRWAkma, this.gF1IUWUvbg);
+                rS1II1pwje.Build(this.mainFilterGraph, this.captureBuilder);
             }
         }
     }

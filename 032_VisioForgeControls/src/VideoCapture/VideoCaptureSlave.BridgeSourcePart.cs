@@ -27,7 +27,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 try
                 {
-                    this.GuSIYiw6eL = (IGMFBridgeController)new GMFBridgeController();
+                    this._graphBridge = (IGMFBridgeController)new GMFBridgeController();
 
                     // The same four preview modes decide everywhere in this file whether a video
                     // path exists; keep the lists in step if a mode is added.
@@ -35,7 +35,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // Streams are added video first, then audio, and this sets the pin
                         // numbering used by ConnectVideoInput and ConnectAudioInput.
-                        hr = this.GuSIYiw6eL.AddStream(true, eFormatType.MuxInputs, true);
+                        hr = this._graphBridge.AddStream(true, eFormatType.MuxInputs, true);
                         if (hr != 0)
                         {
                             _logger.Error("Cannot create separate capture source filter");
@@ -46,7 +46,7 @@ namespace VisioForge.Controls.VideoCapture
                     // preview; the connect and output methods test the same condition.
                     if (this.Audio_RecordAudio || (this.Mode == VFVideoCaptureMode.AudioPreview))
                     {
-                        hr = this.GuSIYiw6eL.AddStream(false, eFormatType.MuxInputs, true);
+                        hr = this._graphBridge.AddStream(false, eFormatType.MuxInputs, true);
                         if (hr != 0)
                         {
                             _logger.Error("Cannot create separate capture source filter");
@@ -56,7 +56,7 @@ namespace VisioForge.Controls.VideoCapture
                     HavIxYieSM = new DSBaseFilter();
                     // The sink filter goes into the graph held in filterGraph after all streams are
                     // added, so it is built with one input per stream.
-                    hr = this.GuSIYiw6eL.InsertSinkFilter(filterGraph, out HavIxYieSM.Filter);
+                    hr = this._graphBridge.InsertSinkFilter(filterGraph, out HavIxYieSM.Filter);
                     if (hr != 0)
                     {
                         _logger.Error("Created bridge filter");

@@ -234,14 +234,14 @@ namespace VisioForge.Controls.VideoCapture
                 VoiceEncodingMode = Audio_LAME_Voice_Encoding_Mode
             };
 
-            if (!vGqIBLk1oC.Init(RP1IRWAkma))
+            if (!vGqIBLk1oC.Init(mainFilterGraph))
             {
                 return;
             }
 
             // The encoder is fed from the current audio output pin. That pin is released
             // afterwards because the encoder's input now holds the connection.
-            vGqIBLk1oC.ConnectIn(RP1IRWAkma, _audioOutputPin);
+            vGqIBLk1oC.ConnectIn(mainFilterGraph, _audioOutputPin);
 
             if (_audioOutputPin != null)
             {
@@ -249,7 +249,7 @@ namespace VisioForge.Controls.VideoCapture
                 _audioOutputPin = null;
             }
 
-            vGqIBLk1oC.Build(RP1IRWAkma);
+            vGqIBLk1oC.Build(mainFilterGraph);
 
             // With a dump the encoder ends the audio chain in a file. Without one, its output pin
             // becomes the new audio pin so further stages can connect after it.
@@ -268,11 +268,11 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                if (nqXW8aHuoA != null)
+                if (audioOnlyEncoder != null)
                 {
-                    nqXW8aHuoA.Clear();
-                    nqXW8aHuoA.Dispose();
-                    nqXW8aHuoA = null;
+                    audioOnlyEncoder.Clear();
+                    audioOnlyEncoder.Dispose();
+                    audioOnlyEncoder = null;
                 }
             }
             catch
@@ -281,7 +281,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // The native codec encoder always writes through a dump to Output_Filename, so it
             // never provides an output pin for chaining.
-            nqXW8aHuoA = new DSACMEncoder
+            audioOnlyEncoder = new DSACMEncoder
             {
                 BPS = Audio_Codec_BPS,
                 Channels = Audio_Codec_Channels,
@@ -293,12 +293,12 @@ namespace VisioForge.Controls.VideoCapture
 
             // If Init fails the method returns early. The audio pin stays in place and the chain
             // stays unchanged.
-            if (!nqXW8aHuoA.Init(RP1IRWAkma))
+            if (!audioOnlyEncoder.Init(mainFilterGraph))
             {
                 return;
             }
 
-            nqXW8aHuoA.ConnectIn(RP1IRWAkma, _audioOutputPin);
+            audioOnlyEncoder.ConnectIn(mainFilterGraph, _audioOutputPin);
 
             if (_audioOutputPin != null)
             {
@@ -306,7 +306,7 @@ namespace VisioForge.Controls.VideoCapture
                 _audioOutputPin = null;
             }
 
-            nqXW8aHuoA.Build(RP1IRWAkma);
+            audioOnlyEncoder.Build(mainFilterGraph);
         }
 
         /// <summary>

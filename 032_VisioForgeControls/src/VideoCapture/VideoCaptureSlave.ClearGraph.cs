@@ -56,9 +56,9 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Handlers come off before DirectXReset, so the monitor cannot call back into this
                 // instance while the reset happens or after teardown.
-                this.zAwYfnJr0m.OnDSEventCode -= this.OnDirectShowEvent;
-                this.zAwYfnJr0m.OnDeviceLost -= this.EventWindow_OnDeviceLost;
-                this.zAwYfnJr0m.DirectXReset();
+                this.vfEventWorker.OnDSEventCode -= this.OnDirectShowEvent;
+                this.vfEventWorker.OnDeviceLost -= this.EventWindow_OnDeviceLost;
+                this.vfEventWorker.DirectXReset();
             }
             catch
             {
@@ -68,12 +68,12 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                if (this.rCcI9F2dwm != null)
+                if (this.barcodeReaderVF != null)
                 {
                     // The handler is removed and the reference dropped, but the reader is not
                     // disposed here. Step 72 sets the field to null again.
-                    this.rCcI9F2dwm.OnBarcode -= this.TrMWeYIX2R;
-                    this.rCcI9F2dwm = null;
+                    this.barcodeReaderVF.OnBarcode -= this.TrMWeYIX2R;
+                    this.barcodeReaderVF = null;
                 }
             }
             catch
@@ -1510,7 +1510,7 @@ namespace VisioForge.Controls.VideoCapture
                 // This repeats the null assignment from the earlier barcode step. It also covers
                 // the case where that earlier step threw before nulling the field, although the
                 // OnBarcode handler would then stay attached.
-                this.rCcI9F2dwm = null;
+                this.barcodeReaderVF = null;
             }
             catch
             {

@@ -190,7 +190,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         private void ResetBaseState()
         {
-            this.anBYzGTlBD = new List<string>();
+            this.captureDeviceNames = new List<string>();
             this.yHkG6VcTUZ = new List<string>();
             this.UVBGTdrCnS = new List<string>();
             this.IyGYnOKukG = new List<string>();
@@ -200,14 +200,14 @@ namespace VisioForge.Controls.VideoCapture
             this.FOsGCw6kSu = new List<string>();
             this.at0YtcXJk8 = new List<string>();
             this.DqLEE7jvqg = new List<string>();
-            this.HBgEY5hj3M = new List<string>();
+            this.additionalAudioSourceNames = new List<string>();
             this.PbvE58alkw = new List<string>();
             this.h3pYy5kGbB = new List<string>();
             this.wjNENBM0CK = new List<string>();
             this._hardwareVideoEncoders = new List<string>();
             this._tvformats = new List<string>();
             this.cI5Ej7VAAO = new List<DSAudioInput>();
-            this.vKfIeS5yVu = new DsDevice[0];
+            this.allFilters = new DsDevice[0];
             this.ESlGX9iWnO = new DsDevice[0];
         }
 
@@ -251,7 +251,7 @@ namespace VisioForge.Controls.VideoCapture
         /// <summary>The graph helper objects: a fresh filter graph for the slave's preview and separate capture graphs.</summary>
         private void InitializeGraphObjects()
         {
-            this.XutGOAJqur = new List<DSTVCountry>();
+            this._tvCountries = new List<DSTVCountry>();
             this.mfpVideoEffects = new List<VFMFPVideoEffect>();
         }
 
@@ -406,19 +406,19 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            int related = this.JEuG2F4D1X[outIndex].RelatedPinIndex;
-            if (related >= 0 && related < this.JEuG2F4D1X.Count)
+            int related = this.crossBarOutputPinList[outIndex].RelatedPinIndex;
+            if (related >= 0 && related < this.crossBarOutputPinList.Count)
             {
-                relatedOutputPin = this.JEuG2F4D1X[related].Name;
+                relatedOutputPin = this.crossBarOutputPinList[related].Name;
             }
 
-            foreach (VFCrossBarInputPin pin in this.WRbG7kJnUM)
+            foreach (VFCrossBarInputPin pin in this.crossBarInputPinList)
             {
                 if (pin.Name == inputPin)
                 {
-                    if (pin.RelatedPinIndex >= 0 && pin.RelatedPinIndex < this.WRbG7kJnUM.Count)
+                    if (pin.RelatedPinIndex >= 0 && pin.RelatedPinIndex < this.crossBarInputPinList.Count)
                     {
-                        relatedInputPin = this.WRbG7kJnUM[pin.RelatedPinIndex].Name;
+                        relatedInputPin = this.crossBarInputPinList[pin.RelatedPinIndex].Name;
                     }
 
                     break;
@@ -525,7 +525,7 @@ namespace VisioForge.Controls.VideoCapture
         /// <summary>The FFMPEG writer of the separate graph for a file, fed with the bridge source's video.</summary>
         private void BuildFFMPEGDLLOutput(string filename)
         {
-            this.e4UGKO9Rx8 = new DSFFMPEGEncoder
+            this._ffmpegDllWriter = new DSFFMPEGEncoder
             {
                 Filename = filename,
                 AudioAvailable = this.Audio_RecordAudio,
@@ -539,9 +539,9 @@ namespace VisioForge.Controls.VideoCapture
                 VideoBufferSize = this.FFMPEG_VideoBufferSize,
             };
 
-            if (this.e4UGKO9Rx8.Init(this._separateFilterGraph) && this.OGXIZYuFHu.GetOutPin(0, out IPin video))
+            if (this._ffmpegDllWriter.Init(this._separateFilterGraph) && this.OGXIZYuFHu.GetOutPin(0, out IPin video))
             {
-                this.e4UGKO9Rx8.ConnectInX(this._separateFilterGraph, 1, video);
+                this._ffmpegDllWriter.ConnectInX(this._separateFilterGraph, 1, video);
             }
         }
 
@@ -550,7 +550,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             if (this.OGXIZYuFHu.GetOutPin(1, out IPin audio))
             {
-                this.e4UGKO9Rx8.ConnectInX(this._separateFilterGraph, 2, audio);
+                this._ffmpegDllWriter.ConnectInX(this._separateFilterGraph, 2, audio);
             }
         }
 

@@ -23,8 +23,8 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                int connection = Video_CaptureDevice_CrossBar_GetRelatedPinNums(JEuG2F4D1X[index]);
-                return WRbG7kJnUM[connection].Name;
+                int connection = Video_CaptureDevice_CrossBar_GetRelatedPinNums(crossBarOutputPinList[index]);
+                return crossBarInputPinList[connection].Name;
             }
             catch
             {
@@ -47,7 +47,7 @@ namespace VisioForge.Controls.VideoCapture
             try
             {
                 List<String> items = new List<String>();
-                foreach (MediaFramework.Classes.VFCrossBarInputPin item in JEuG2F4D1X[index].InputPins)
+                foreach (MediaFramework.Classes.VFCrossBarInputPin item in crossBarOutputPinList[index].InputPins)
                     items.Add(item.Name);
 
                 return items;
@@ -97,10 +97,10 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                JEuG2F4D1X.Clear();
+                crossBarOutputPinList.Clear();
                 FOsGCw6kSu.Clear();
-                WRbG7kJnUM.Clear();
-                Fg7GbRne6Z.Clear();
+                crossBarInputPinList.Clear();
+                crossBarConnectionList.Clear();
 
                 System.Collections.Generic.List<string> pinNames = new System.Collections.Generic.List<string>();
 
@@ -199,7 +199,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         inPin.Name = item;
 
-                        WRbG7kJnUM.Add(inPin);
+                        crossBarInputPinList.Add(inPin);
                     }
 
                     for (int i = 0; i < pinOutCount; i++)
@@ -262,7 +262,7 @@ namespace VisioForge.Controls.VideoCapture
                             }
                         }
 
-                        JEuG2F4D1X.Add(outPin);
+                        crossBarOutputPinList.Add(outPin);
                     }
 
                 }
@@ -559,7 +559,7 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                if (GfRGjBAIbp != null)
+                if (_videoInputDevice != null)
                 {
                     if (jUgIQHtVvD != null)
                     {

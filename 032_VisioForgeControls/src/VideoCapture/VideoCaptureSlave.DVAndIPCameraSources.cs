@@ -21,7 +21,7 @@ namespace VisioForge.Controls.VideoCapture
 
 			VCpDj33iSm("DirectCapture.MP4.Sensoray", "VideoCapture");
 
-			if (GfRGjBAIbp == null)
+			if (_videoInputDevice == null)
 			{
 				return;
 			}
@@ -32,30 +32,30 @@ namespace VisioForge.Controls.VideoCapture
 				// straight to building the H.264 chain.
 				if (Output_Format == VFVideoCaptureOutputFormat.MP3)
 				{
-					GfRGjBAIbp.dsLame.CBRBitrate = Audio_LAME_CBR_Bitrate;
-					SetLameEncoderChannelsMode(GfRGjBAIbp.dsLame, Audio_LAME_Channels_Mode);
-					GfRGjBAIbp.dsLame.Copyright = Audio_LAME_Copyright;
-					GfRGjBAIbp.dsLame.CrcProtected = Audio_LAME_CRC_Protected;
-					SetLameEncoderDisableShortBlocks(GfRGjBAIbp.dsLame, Audio_LAME_Disable_Short_Blocks);
-					GfRGjBAIbp.dsLame.EnableXingVBRTag = Audio_LAME_Enable_Xing_VBR_Tag;
-					GfRGjBAIbp.dsLame.EncodingQuality = Audio_LAME_Encoding_Quality;
-					SetLameEncoderForceMono(GfRGjBAIbp.dsLame, Audio_LAME_Force_Mono);
-					SetLameEncoderKeepAllFrequencies(GfRGjBAIbp.dsLame, Audio_LAME_Keep_All_Frequencies);
-					GfRGjBAIbp.dsLame.ModeFixed = Audio_LAME_Mode_Fixed;
-					SetLameEncoderOriginal(GfRGjBAIbp.dsLame, Audio_LAME_Original);
-					SetLameEncoderSampleRate(GfRGjBAIbp.dsLame, Audio_LAME_Sample_Rate);
-					GfRGjBAIbp.dsLame.StrictlyEnforceVBRMinBitrate = Audio_LAME_Strictly_Enforce_VBR_Min_Bitrate;
-					SetLameEncoderStrictIsoCompliance(GfRGjBAIbp.dsLame, Audio_LAME_Strict_ISO_Compliance);
-					GfRGjBAIbp.dsLame.VBRMaxBitrate = Audio_LAME_VBR_Max_Bitrate;
-					GfRGjBAIbp.dsLame.VBRMinBitrate = Audio_LAME_VBR_Min_Bitrate;
-					SetLameEncoderVBRMode(GfRGjBAIbp.dsLame, Audio_LAME_VBR_Mode);
-					GfRGjBAIbp.dsLame.VBRQuality = Audio_LAME_VBR_Quality;
-					SetLameEncoderVoiceEncodingMode(GfRGjBAIbp.dsLame, Audio_LAME_Voice_Encoding_Mode);
+					_videoInputDevice.dsLame.CBRBitrate = Audio_LAME_CBR_Bitrate;
+					SetLameEncoderChannelsMode(_videoInputDevice.dsLame, Audio_LAME_Channels_Mode);
+					_videoInputDevice.dsLame.Copyright = Audio_LAME_Copyright;
+					_videoInputDevice.dsLame.CrcProtected = Audio_LAME_CRC_Protected;
+					SetLameEncoderDisableShortBlocks(_videoInputDevice.dsLame, Audio_LAME_Disable_Short_Blocks);
+					_videoInputDevice.dsLame.EnableXingVBRTag = Audio_LAME_Enable_Xing_VBR_Tag;
+					_videoInputDevice.dsLame.EncodingQuality = Audio_LAME_Encoding_Quality;
+					SetLameEncoderForceMono(_videoInputDevice.dsLame, Audio_LAME_Force_Mono);
+					SetLameEncoderKeepAllFrequencies(_videoInputDevice.dsLame, Audio_LAME_Keep_All_Frequencies);
+					_videoInputDevice.dsLame.ModeFixed = Audio_LAME_Mode_Fixed;
+					SetLameEncoderOriginal(_videoInputDevice.dsLame, Audio_LAME_Original);
+					SetLameEncoderSampleRate(_videoInputDevice.dsLame, Audio_LAME_Sample_Rate);
+					_videoInputDevice.dsLame.StrictlyEnforceVBRMinBitrate = Audio_LAME_Strictly_Enforce_VBR_Min_Bitrate;
+					SetLameEncoderStrictIsoCompliance(_videoInputDevice.dsLame, Audio_LAME_Strict_ISO_Compliance);
+					_videoInputDevice.dsLame.VBRMaxBitrate = Audio_LAME_VBR_Max_Bitrate;
+					_videoInputDevice.dsLame.VBRMinBitrate = Audio_LAME_VBR_Min_Bitrate;
+					SetLameEncoderVBRMode(_videoInputDevice.dsLame, Audio_LAME_VBR_Mode);
+					_videoInputDevice.dsLame.VBRQuality = Audio_LAME_VBR_Quality;
+					SetLameEncoderVoiceEncodingMode(_videoInputDevice.dsLame, Audio_LAME_Voice_Encoding_Mode);
 				}
 
 				// Audio is requested only when recording is enabled and an audio pin exists.
 				// Exceptions anywhere in this setup are swallowed.
-				GfRGjBAIbp.H264Sensoray(RP1IRWAkma, Audio_RecordAudio && _audioOutputPin != null);
+				_videoInputDevice.H264Sensoray(mainFilterGraph, Audio_RecordAudio && _audioOutputPin != null);
 			}
 			catch
 			{
@@ -103,10 +103,10 @@ namespace VisioForge.Controls.VideoCapture
 			SetCustomEncoderVideoDS(encoder, Custom_Output_Video_Codec_Use_Filters_Category);
 			VASIlvWJMJ = encoder;
 
-			InitCustomEncoder(VASIlvWJMJ, RP1IRWAkma);
+			InitCustomEncoder(VASIlvWJMJ, mainFilterGraph);
 
 			// A non-zero result from connecting the video pin is logged, but setup goes on.
-			if (VASIlvWJMJ.ConnectVideoIn(RP1IRWAkma, _videoOutputPin, false, null) != 0)
+			if (VASIlvWJMJ.ConnectVideoIn(mainFilterGraph, _videoOutputPin, false, null) != 0)
 			{
 				LogError(_logger, "Unable to connect custom encoder to video output pin.");
 			}
@@ -122,7 +122,7 @@ namespace VisioForge.Controls.VideoCapture
 			// The encoder gets this extra call only when audio is not recorded.
 			if (!Audio_RecordAudio)
 			{
-				BuildCustomEncoder(VASIlvWJMJ, gF1IUWUvbg);
+				BuildCustomEncoder(VASIlvWJMJ, captureBuilder);
 			}
 		}
 
@@ -132,8 +132,8 @@ namespace VisioForge.Controls.VideoCapture
 			VCpDj33iSm("DV.AddAudio", "VideoCapture");
 
 			// The DV encoder must already exist here; it is created in AddDVVideo.
-			ENyIqcEPyw.ConnectAudioIn(RP1IRWAkma, _audioOutputPin);
-			BuildDVEncoder(ENyIqcEPyw, RP1IRWAkma);
+			ENyIqcEPyw.ConnectAudioIn(mainFilterGraph, _audioOutputPin);
+			BuildDVEncoder(ENyIqcEPyw, mainFilterGraph);
 
 			// For screen capture, the frame size is taken from the encoder's forced size, not from
 			// a pin.
@@ -184,9 +184,9 @@ namespace VisioForge.Controls.VideoCapture
 				}
 			}
 
-			if (InitDVEncoder(ENyIqcEPyw, RP1IRWAkma))
+			if (InitDVEncoder(ENyIqcEPyw, mainFilterGraph))
 			{
-				if (ConnectDVEncoderVideoIn(ENyIqcEPyw, RP1IRWAkma, _videoOutputPin) != 0)
+				if (ConnectDVEncoderVideoIn(ENyIqcEPyw, mainFilterGraph, _videoOutputPin) != 0)
 				{
 					LogError(_logger, reydQoNeMqXHqOaHoxS());
 				}
@@ -203,7 +203,7 @@ namespace VisioForge.Controls.VideoCapture
 				return;
 			}
 
-			BuildDVEncoder(ENyIqcEPyw, RP1IRWAkma);
+			BuildDVEncoder(ENyIqcEPyw, mainFilterGraph);
 
 			if (Mode == VFVideoCaptureMode.ScreenCaptureStream)
 			{

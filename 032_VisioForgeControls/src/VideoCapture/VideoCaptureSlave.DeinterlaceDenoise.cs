@@ -35,9 +35,9 @@ namespace VisioForge.Controls.VideoCapture
                 // Entries are matched by ID alone, whatever their type. An entry with this ID that
                 // holds another filter is turned into a CAVT filter in place, and any fields set
                 // only by the other type (such as ValueI2) keep their old values.
-                for (int i = 0; i < this.Pr0YF8L1Bq.Count; i++)
+                for (int i = 0; i < this.videoEffectList.Count; i++)
                 {
-                    effect = this.Pr0YF8L1Bq[i];
+                    effect = this.videoEffectList[i];
 
                     if (effect.ID == id)
                     {
@@ -72,7 +72,7 @@ namespace VisioForge.Controls.VideoCapture
                     dElem.StartTime = startTime;
                     dElem.StopTime = stopTime;
 
-                    this.Pr0YF8L1Bq.Add(dElem);
+                    this.videoEffectList.Add(dElem);
                 }
             }
             catch (Exception ex)
@@ -105,9 +105,9 @@ namespace VisioForge.Controls.VideoCapture
                 VFMFPVideoEffect effect;
                 // The lookup is by ID only, as in the other filters. An existing entry of another
                 // type becomes a Mosquito filter and keeps that type's ValueI1 and ValueI2.
-                for (int i = 0; i < this.Pr0YF8L1Bq.Count; i++)
+                for (int i = 0; i < this.videoEffectList.Count; i++)
                 {
-                    effect = this.Pr0YF8L1Bq[i];
+                    effect = this.videoEffectList[i];
 
                     if (effect.ID == id)
                     {
@@ -136,7 +136,7 @@ namespace VisioForge.Controls.VideoCapture
                     dElem.StartTime = startTime;
                     dElem.StopTime = stopTime;
 
-                    this.Pr0YF8L1Bq.Add(dElem);
+                    this.videoEffectList.Add(dElem);
                 }
             }
             catch (Exception ex)
@@ -167,9 +167,9 @@ namespace VisioForge.Controls.VideoCapture
                 VFMFPVideoEffect effect;
                 // An entry with this ID is reused whatever its current type. ValueI1 is
                 // overwritten with the weight, but other type-specific fields stay as they were.
-                for (int i = 0; i < this.Pr0YF8L1Bq.Count; i++)
+                for (int i = 0; i < this.videoEffectList.Count; i++)
                 {
-                    effect = this.Pr0YF8L1Bq[i];
+                    effect = this.videoEffectList[i];
 
                     if (effect.ID == id)
                     {
@@ -199,7 +199,7 @@ namespace VisioForge.Controls.VideoCapture
                     dElem.StartTime = startTime;
                     dElem.StopTime = stopTime;
 
-                    this.Pr0YF8L1Bq.Add(dElem);
+                    this.videoEffectList.Add(dElem);
                 }
             }
             catch (Exception ex)
@@ -232,9 +232,9 @@ namespace VisioForge.Controls.VideoCapture
                 VFMFPVideoEffect effect;
                 // The lookup is by ID only. This method writes both ValueI1 and ValueI2, so no
                 // value from an earlier filter type is left in either slot.
-                for (int i = 0; i < Pr0YF8L1Bq.Count; i++)
+                for (int i = 0; i < videoEffectList.Count; i++)
                 {
-                    effect = this.Pr0YF8L1Bq[i];
+                    effect = this.videoEffectList[i];
 
                     if (effect.ID == id)
                     {
@@ -265,7 +265,7 @@ namespace VisioForge.Controls.VideoCapture
                     dElem.StartTime = startTime;
                     dElem.StopTime = stopTime;
 
-                    this.Pr0YF8L1Bq.Add(dElem);
+                    this.videoEffectList.Add(dElem);
                 }
             }
             catch (Exception ex)
@@ -294,9 +294,9 @@ namespace VisioForge.Controls.VideoCapture
                 bool found = false;
                 VFMFPVideoEffect effect;
                 // The lookup is by ID only. A matching entry of any type becomes a CAST filter.
-                for (int i = 0; i < Pr0YF8L1Bq.Count; i++)
+                for (int i = 0; i < videoEffectList.Count; i++)
                 {
-                    effect = this.Pr0YF8L1Bq[i];
+                    effect = this.videoEffectList[i];
 
                     if (effect.ID == id)
                     {
@@ -347,7 +347,7 @@ namespace VisioForge.Controls.VideoCapture
                     dElem.StartTime = startTime;
                     dElem.StopTime = stopTime;
 
-                    this.Pr0YF8L1Bq.Add(dElem);
+                    this.videoEffectList.Add(dElem);
                 }
             }
             catch (Exception ex)
@@ -389,9 +389,9 @@ namespace VisioForge.Controls.VideoCapture
             {
                 bool found = false;
                 VFMFPVideoEffect effect;
-                for (int i = 0; i < Pr0YF8L1Bq.Count; i++)
+                for (int i = 0; i < videoEffectList.Count; i++)
                 {
-                    effect = this.Pr0YF8L1Bq[i];
+                    effect = this.videoEffectList[i];
 
                     if (effect.ID == id)
                     {
@@ -443,7 +443,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     // The entry is appended, so later calls with this ID, whether from this method
                     // or from Video_Effects_Denoise_CAST, update this entry.
-                    this.Pr0YF8L1Bq.Add(dElem);
+                    this.videoEffectList.Add(dElem);
                 }
             }
             catch (Exception ex)

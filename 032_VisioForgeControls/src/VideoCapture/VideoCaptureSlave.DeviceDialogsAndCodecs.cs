@@ -158,13 +158,13 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Video_CaptureDevice_SignalPresent()
         {
-            // With no GfRGjBAIbp there is nothing to ask, so no signal is reported.
-            if (this.GfRGjBAIbp == null)
+            // With no _videoInputDevice there is nothing to ask, so no signal is reported.
+            if (this._videoInputDevice == null)
             {
                 return false;
             }
 
-            return this.GfRGjBAIbp.SignalPresent();
+            return this._videoInputDevice.SignalPresent();
         }
 
         /// <summary>
@@ -262,11 +262,11 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                // An existing GfRGjBAIbp answers directly. Otherwise the device is opened in a
+                // An existing _videoInputDevice answers directly. Otherwise the device is opened in a
                 // temporary graph just for this query.
-                if (this.GfRGjBAIbp != null)
+                if (this._videoInputDevice != null)
                 {
-                    result = this.GfRGjBAIbp.VideoAdjust_GetRanges(adjustType, out min, out max, out steppingDelta,
+                    result = this._videoInputDevice.VideoAdjust_GetRanges(adjustType, out min, out max, out steppingDelta,
                         out @default, out auto);
 
                     return result;
@@ -324,16 +324,16 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Video_CaptureDevice_VideoAdjust_GetValue(VFVideoHardwareAdjustment adjustType, out int value, out bool auto)
         {
-            // Without GfRGjBAIbp the outs are zeroed and false is returned; no temporary graph is
+            // Without _videoInputDevice the outs are zeroed and false is returned; no temporary graph is
             // tried, unlike GetRanges.
-            if (this.GfRGjBAIbp == null)
+            if (this._videoInputDevice == null)
             {
                 value = 0;
                 auto = false;
                 return false;
             }
 
-            return this.GfRGjBAIbp.VideoAdjust_GetValue(adjustType, out value, out auto);
+            return this._videoInputDevice.VideoAdjust_GetValue(adjustType, out value, out auto);
         }
 
         /// <summary>
@@ -346,8 +346,8 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Video_CaptureDevice_VideoAdjust_SetValue(VFVideoHardwareAdjustment adjustType, int value, bool auto)
         {
-            // False both when GfRGjBAIbp is missing and when setting fails.
-            return this.GfRGjBAIbp != null && this.GfRGjBAIbp.VideoAdjust_SetValue(adjustType, value, auto);
+            // False both when _videoInputDevice is missing and when setting fails.
+            return this._videoInputDevice != null && this._videoInputDevice.VideoAdjust_SetValue(adjustType, value, auto);
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // This also has no try/catch, so any failure in AddFilter reaches the caller. The
             // setters accept an id only while it is below Filters_Count.
-            rUwIJ0MEIP.Filters_Add(newDspFilter);
+            captureAudioEffects.Filters_Add(newDspFilter);
         }        
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -43,15 +43,15 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Only the upper bound is tested. An id below zero goes on to Filters_Get, and any
                 // exception that results is absorbed by the catch.
-                if (id >= rUwIJ0MEIP.Filters_Count())
+                if (id >= captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
                 // Properties are assigned one at a time. If one assignment throws, the earlier
                 // ones stay set and the rest are skipped, which leaves the effect partly updated.
-                rUwIJ0MEIP.Filters_Get(id).Amplify_Separate = separate;
-                rUwIJ0MEIP.Filters_Get(id).Amplify_Volume = volume;
+                captureAudioEffects.Filters_Get(id).Amplify_Separate = separate;
+                captureAudioEffects.Filters_Get(id).Amplify_Volume = volume;
             }
             catch
             {
@@ -63,14 +63,14 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= rUwIJ0MEIP.Filters_Count())
+                if (id >= captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                rUwIJ0MEIP.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
-                rUwIJ0MEIP.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
-                rUwIJ0MEIP.Filters_Get(id).BandPass_Separate = separate;
+                captureAudioEffects.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
+                captureAudioEffects.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
+                captureAudioEffects.Filters_Get(id).BandPass_Separate = separate;
             }
             catch
             {
@@ -82,13 +82,13 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= rUwIJ0MEIP.Filters_Count())
+                if (id >= captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
                 // The byte widens to int without loss, so the stored order is always in 0..255.
-                rUwIJ0MEIP.Filters_Get(id).ChannelOrder_Order = (int)order;
+                captureAudioEffects.Filters_Get(id).ChannelOrder_Order = (int)order;
             }
             catch
             {
@@ -98,11 +98,11 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Audio_Effects_Clear()
         {
-            // The null guard turns Clear into a no-op when rUwIJ0MEIP is unset, instead of
+            // The null guard turns Clear into a no-op when captureAudioEffects is unset, instead of
             // throwing.
-            if (rUwIJ0MEIP != null)
+            if (captureAudioEffects != null)
             {
-                rUwIJ0MEIP.Filters_Clear();
+                captureAudioEffects.Filters_Clear();
             }
         }
 
@@ -110,9 +110,9 @@ namespace VisioForge.Controls.VideoCapture
         public int Audio_Effects_Count()
         {
             // This has no null check and no catch, unlike Clear and the setters. Any exception
-            // from rUwIJ0MEIP reaches the caller, including a NullReferenceException when the
+            // from captureAudioEffects reaches the caller, including a NullReferenceException when the
             // field is null.
-            return rUwIJ0MEIP.Filters_Count();
+            return captureAudioEffects.Filters_Count();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -120,18 +120,18 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= rUwIJ0MEIP.Filters_Count())
+                if (id >= captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                rUwIJ0MEIP.Filters_Get(id).DS_Chorus_Delay = delay;
-                rUwIJ0MEIP.Filters_Get(id).DS_Chorus_Depth = depth;
-                rUwIJ0MEIP.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                rUwIJ0MEIP.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                rUwIJ0MEIP.Filters_Get(id).DS_Chorus_Phase = phase;
-                rUwIJ0MEIP.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                rUwIJ0MEIP.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                captureAudioEffects.Filters_Get(id).DS_Chorus_Delay = delay;
+                captureAudioEffects.Filters_Get(id).DS_Chorus_Depth = depth;
+                captureAudioEffects.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                captureAudioEffects.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                captureAudioEffects.Filters_Get(id).DS_Chorus_Phase = phase;
+                captureAudioEffects.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                captureAudioEffects.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
             }
             catch
             {
@@ -143,17 +143,17 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= rUwIJ0MEIP.Filters_Count())
+                if (id >= captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                rUwIJ0MEIP.Filters_Get(id).DS_Compressor_Attack = attack;
-                rUwIJ0MEIP.Filters_Get(id).DS_Compressor_Gain = gain;
-                rUwIJ0MEIP.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
-                rUwIJ0MEIP.Filters_Get(id).DS_Compressor_Ratio = ratio;
-                rUwIJ0MEIP.Filters_Get(id).DS_Compressor_Release = release;
-                rUwIJ0MEIP.Filters_Get(id).DS_Compressor_Threshold = threshold;
+                captureAudioEffects.Filters_Get(id).DS_Compressor_Attack = attack;
+                captureAudioEffects.Filters_Get(id).DS_Compressor_Gain = gain;
+                captureAudioEffects.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
+                captureAudioEffects.Filters_Get(id).DS_Compressor_Ratio = ratio;
+                captureAudioEffects.Filters_Get(id).DS_Compressor_Release = release;
+                captureAudioEffects.Filters_Get(id).DS_Compressor_Threshold = threshold;
             }
             catch
             {
@@ -165,16 +165,16 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= rUwIJ0MEIP.Filters_Count())
+                if (id >= captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
                 
-                rUwIJ0MEIP.Filters_Get(id).DS_Distortion_Edge = edge;
-                rUwIJ0MEIP.Filters_Get(id).DS_Distortion_Gain = gain;
-                rUwIJ0MEIP.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
-                rUwIJ0MEIP.Filters_Get(id).DS_Distortion_PostEQCenterFrequency = postEQCenterFrequency;
-                rUwIJ0MEIP.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowpassCutoff;
+                captureAudioEffects.Filters_Get(id).DS_Distortion_Edge = edge;
+                captureAudioEffects.Filters_Get(id).DS_Distortion_Gain = gain;
+                captureAudioEffects.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
+                captureAudioEffects.Filters_Get(id).DS_Distortion_PostEQCenterFrequency = postEQCenterFrequency;
+                captureAudioEffects.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowpassCutoff;
             }
             catch
             {
@@ -186,17 +186,17 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= rUwIJ0MEIP.Filters_Count())
+                if (id >= captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                rUwIJ0MEIP.Filters_Get(id).DS_Echo_Feedback = feedback;
-                rUwIJ0MEIP.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                rUwIJ0MEIP.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
-                rUwIJ0MEIP.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
-                rUwIJ0MEIP.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
-                rUwIJ0MEIP.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
+                captureAudioEffects.Filters_Get(id).DS_Echo_Feedback = feedback;
+                captureAudioEffects.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
+                captureAudioEffects.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
+                captureAudioEffects.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
+                captureAudioEffects.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
+                captureAudioEffects.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
             }
             catch
             {
@@ -208,18 +208,18 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= rUwIJ0MEIP.Filters_Count())
+                if (id >= captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                rUwIJ0MEIP.Filters_Get(id).DS_Flanger_Delay = delay;
-                rUwIJ0MEIP.Filters_Get(id).DS_Flanger_Depth = depth;
-                rUwIJ0MEIP.Filters_Get(id).DS_Flanger_Feedback = feedback;
-                rUwIJ0MEIP.Filters_Get(id).DS_Flanger_Frequency = frequency;
-                rUwIJ0MEIP.Filters_Get(id).DS_Flanger_Phase = phase;
-                rUwIJ0MEIP.Filters_Get(id).DS_Flanger_Waveform_Triangle = waveformTriangle;
-                rUwIJ0MEIP.Filters_Get(id).DS_Flanger_WetDryMix = wetDryMix;
+                captureAudioEffects.Filters_Get(id).DS_Flanger_Delay = delay;
+                captureAudioEffects.Filters_Get(id).DS_Flanger_Depth = depth;
+                captureAudioEffects.Filters_Get(id).DS_Flanger_Feedback = feedback;
+                captureAudioEffects.Filters_Get(id).DS_Flanger_Frequency = frequency;
+                captureAudioEffects.Filters_Get(id).DS_Flanger_Phase = phase;
+                captureAudioEffects.Filters_Get(id).DS_Flanger_Waveform_Triangle = waveformTriangle;
+                captureAudioEffects.Filters_Get(id).DS_Flanger_WetDryMix = wetDryMix;
             }
             catch
             {
@@ -231,13 +231,13 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= rUwIJ0MEIP.Filters_Count())
+                if (id >= captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                rUwIJ0MEIP.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                rUwIJ0MEIP.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
+                captureAudioEffects.Filters_Get(id).DS_Gargle_RateHz = rateHz;
+                captureAudioEffects.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
             }
             catch
             {
@@ -249,14 +249,14 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= rUwIJ0MEIP.Filters_Count())
+                if (id >= captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                rUwIJ0MEIP.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
-                rUwIJ0MEIP.Filters_Get(id).DS_ParamEQ_Center = center;
-                rUwIJ0MEIP.Filters_Get(id).DS_ParamEQ_Gain = gain;
+                captureAudioEffects.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
+                captureAudioEffects.Filters_Get(id).DS_ParamEQ_Center = center;
+                captureAudioEffects.Filters_Get(id).DS_ParamEQ_Gain = gain;
             }
             catch
             {
@@ -268,25 +268,25 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= rUwIJ0MEIP.Filters_Count())
+                if (id >= captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                rUwIJ0MEIP.Filters_Get(id).DS_Reverb_DecayHFRatio = decayHFRatio;
-                rUwIJ0MEIP.Filters_Get(id).DS_Reverb_DecayTime = decayTime;
-                rUwIJ0MEIP.Filters_Get(id).DS_Reverb_Density = density;
-                rUwIJ0MEIP.Filters_Get(id).DS_Reverb_Diffusion = diffusion;
-                rUwIJ0MEIP.Filters_Get(id).DS_Reverb_HFReference = HFReference;
-                rUwIJ0MEIP.Filters_Get(id).DS_Reverb_Preset = preset;
-                rUwIJ0MEIP.Filters_Get(id).DS_Reverb_Quality = quality;
-                rUwIJ0MEIP.Filters_Get(id).DS_Reverb_Reflections = reflections;
-                rUwIJ0MEIP.Filters_Get(id).DS_Reverb_ReflectionsDelay = reflectionsDelay;
-                rUwIJ0MEIP.Filters_Get(id).DS_Reverb_Reverb = reverb;
-                rUwIJ0MEIP.Filters_Get(id).DS_Reverb_ReverbDelay = reverbDelay;
-                rUwIJ0MEIP.Filters_Get(id).DS_Reverb_Room = room;
-                rUwIJ0MEIP.Filters_Get(id).DS_Reverb_RoomHF = roomHF;
-                rUwIJ0MEIP.Filters_Get(id).DS_Reverb_RoomRolloffFactor = roomRollOffFactor;
+                captureAudioEffects.Filters_Get(id).DS_Reverb_DecayHFRatio = decayHFRatio;
+                captureAudioEffects.Filters_Get(id).DS_Reverb_DecayTime = decayTime;
+                captureAudioEffects.Filters_Get(id).DS_Reverb_Density = density;
+                captureAudioEffects.Filters_Get(id).DS_Reverb_Diffusion = diffusion;
+                captureAudioEffects.Filters_Get(id).DS_Reverb_HFReference = HFReference;
+                captureAudioEffects.Filters_Get(id).DS_Reverb_Preset = preset;
+                captureAudioEffects.Filters_Get(id).DS_Reverb_Quality = quality;
+                captureAudioEffects.Filters_Get(id).DS_Reverb_Reflections = reflections;
+                captureAudioEffects.Filters_Get(id).DS_Reverb_ReflectionsDelay = reflectionsDelay;
+                captureAudioEffects.Filters_Get(id).DS_Reverb_Reverb = reverb;
+                captureAudioEffects.Filters_Get(id).DS_Reverb_ReverbDelay = reverbDelay;
+                captureAudioEffects.Filters_Get(id).DS_Reverb_Room = room;
+                captureAudioEffects.Filters_Get(id).DS_Reverb_RoomHF = roomHF;
+                captureAudioEffects.Filters_Get(id).DS_Reverb_RoomRolloffFactor = roomRollOffFactor;
             }
             catch
             {
@@ -298,15 +298,15 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= rUwIJ0MEIP.Filters_Count())
+                if (id >= captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                rUwIJ0MEIP.Filters_Get(id).DS_WavesReverb_HighFreqRTRatio = highFreqRTRatio;
-                rUwIJ0MEIP.Filters_Get(id).DS_WavesReverb_InGain = inGain;
-                rUwIJ0MEIP.Filters_Get(id).DS_WavesReverb_ReverbMix = reverbMix;
-                rUwIJ0MEIP.Filters_Get(id).DS_WavesReverb_ReverbTime = reverbTime;
+                captureAudioEffects.Filters_Get(id).DS_WavesReverb_HighFreqRTRatio = highFreqRTRatio;
+                captureAudioEffects.Filters_Get(id).DS_WavesReverb_InGain = inGain;
+                captureAudioEffects.Filters_Get(id).DS_WavesReverb_ReverbMix = reverbMix;
+                captureAudioEffects.Filters_Get(id).DS_WavesReverb_ReverbTime = reverbTime;
             }
             catch
             {
@@ -318,14 +318,14 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= rUwIJ0MEIP.Filters_Count())
+                if (id >= captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                rUwIJ0MEIP.Filters_Get(id).DynamicAmplify_AttackTime = attackTime;
-                rUwIJ0MEIP.Filters_Get(id).DynamicAmplify_MaxAmplification = maxAmplification;
-                rUwIJ0MEIP.Filters_Get(id).DynamicAmplify_ReleaseTime = releaseTime;
+                captureAudioEffects.Filters_Get(id).DynamicAmplify_AttackTime = attackTime;
+                captureAudioEffects.Filters_Get(id).DynamicAmplify_MaxAmplification = maxAmplification;
+                captureAudioEffects.Filters_Get(id).DynamicAmplify_ReleaseTime = releaseTime;
             }
             catch
             {
@@ -341,12 +341,12 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= rUwIJ0MEIP.Filters_Count())
+                if (id >= captureAudioEffects.Filters_Count())
                 {
                     return 0.0d;
                 }
 
-                return rUwIJ0MEIP.Filters_Get(id).DynamicAmplify_CurrentAmplification;
+                return captureAudioEffects.Filters_Get(id).DynamicAmplify_CurrentAmplification;
             }
             catch
             {
@@ -359,17 +359,17 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= rUwIJ0MEIP.Filters_Count())
+                if (id >= captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                rUwIJ0MEIP.Filters_Get(id).EchoDelay_Delay = delay;
-                rUwIJ0MEIP.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
-                rUwIJ0MEIP.Filters_Get(id).EchoDelay_Highpass = highpass;
-                rUwIJ0MEIP.Filters_Get(id).EchoDelay_KillMain = killMain;
+                captureAudioEffects.Filters_Get(id).EchoDelay_Delay = delay;
+                captureAudioEffects.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
+                captureAudioEffects.Filters_Get(id).EchoDelay_Highpass = highpass;
+                captureAudioEffects.Filters_Get(id).EchoDelay_KillMain = killMain;
                 // numDelays is a byte, so the requested count can be at most 255.
-                rUwIJ0MEIP.Filters_Get(id).EchoDelay_NumDelays = numDelays;
+                captureAudioEffects.Filters_Get(id).EchoDelay_NumDelays = numDelays;
             }
             catch
             {
@@ -383,9 +383,9 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // This is the same bound as the other setters, written as the positive test. Ids
                 // at or above the count leave every effect unchanged.
-                if (id < rUwIJ0MEIP.Filters_Count())
+                if (id < captureAudioEffects.Filters_Count())
                 {
-                    rUwIJ0MEIP.Filters_Get(id).Enabled = enable;
+                    captureAudioEffects.Filters_Get(id).Enabled = enable;
                 }
             }
             catch
@@ -398,13 +398,13 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (id >= rUwIJ0MEIP.Filters_Count())
+                if (id >= captureAudioEffects.Filters_Count())
                 {
                     return;
                 }
 
-                rUwIJ0MEIP.Filters_Get(id).Equalizer_FFTSize = (DCFFTSize)fftSize;
-                rUwIJ0MEIP.Filters_Get(id).Equalizer_Separate = separate;
+                captureAudioEffects.Filters_Get(id).Equalizer_FFTSize = (DCFFTSize)fftSize;
+                captureAudioEffects.Filters_Get(id).Equalizer_Separate = separate;
             }
             catch
             {

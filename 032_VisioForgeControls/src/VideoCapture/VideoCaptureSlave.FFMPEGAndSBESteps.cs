@@ -35,7 +35,7 @@ namespace VisioForge.Controls.VideoCapture
 			VCpDj33iSm("FFMPEG.AddAudio", "VideoCapture");
 			// Audio goes to input 2 and video to input 1; the source pin reference is released
 			// once connected.
-			e4UGKO9Rx8.ConnectInX(RP1IRWAkma, 2, _audioOutputPin);
+			_ffmpegDllWriter.ConnectInX(mainFilterGraph, 2, _audioOutputPin);
 			if (_audioOutputPin != null)
 			{
 				gm6AMgXo5UPtGOX6FVC(_audioOutputPin);
@@ -57,11 +57,11 @@ namespace VisioForge.Controls.VideoCapture
 
 			// Any previous encoder is cleared and disposed first so that only one instance is
 			// attached to the graph.
-			if (e4UGKO9Rx8 != null)
+			if (_ffmpegDllWriter != null)
 			{
-				e4UGKO9Rx8.Clear();
-				e4UGKO9Rx8.Dispose();
-				e4UGKO9Rx8 = null;
+				_ffmpegDllWriter.Clear();
+				_ffmpegDllWriter.Dispose();
+				_ffmpegDllWriter = null;
 			}
 
 			DSFFMPEGEncoder encoder = new DSFFMPEGEncoder();
@@ -81,23 +81,23 @@ namespace VisioForge.Controls.VideoCapture
 			encoder.Interlace = FFMPEG_Interlace;
 			SetFFMPEGTVSystem(encoder, FFMPEG_TVSystem);
 			encoder.VideoBufferSize = FFMPEG_VideoBufferSize;
-			e4UGKO9Rx8 = encoder;
+			_ffmpegDllWriter = encoder;
 
 			// If Init fails the video pin is left unconnected and its reference is not released.
-			if (!e4UGKO9Rx8.Init(RP1IRWAkma))
+			if (!_ffmpegDllWriter.Init(mainFilterGraph))
 			{
 				return;
 			}
 
-			InitFFMPEGInterface(e4UGKO9Rx8);
-			FilterConnectInX(e4UGKO9Rx8, RP1IRWAkma, 1, _videoOutputPin);
+			InitFFMPEGInterface(_ffmpegDllWriter);
+			FilterConnectInX(_ffmpegDllWriter, mainFilterGraph, 1, _videoOutputPin);
 			if (_videoOutputPin != null)
 			{
 				Marshal.ReleaseComObject(_videoOutputPin);
 				_videoOutputPin = null;
 			}
 
-			UpdateFFMPEGEncoder(e4UGKO9Rx8);
+			UpdateFFMPEGEncoder(_ffmpegDllWriter);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -130,7 +130,7 @@ namespace VisioForge.Controls.VideoCapture
 		private void SBEAddAudio()
 		{
 			VCpDj33iSm("AddAudio", "SBE");
-			C6aGx3b2Jv.ConnectAudioIn(RP1IRWAkma, _audioOutputPin);
+			C6aGx3b2Jv.ConnectAudioIn(mainFilterGraph, _audioOutputPin);
 			if (_audioOutputPin != null)
 			{
 				gm6AMgXo5UPtGOX6FVC(_audioOutputPin);
@@ -139,7 +139,7 @@ namespace VisioForge.Controls.VideoCapture
 
 			// Build must follow the audio connection, and the source is added only after the
 			// encoder graph is complete.
-			BuildSBEEncoder(C6aGx3b2Jv, RP1IRWAkma);
+			BuildSBEEncoder(C6aGx3b2Jv, mainFilterGraph);
 			SBEAddSource();
 		}
 
@@ -170,10 +170,10 @@ namespace VisioForge.Controls.VideoCapture
 				C6aGx3b2Jv.AudioCodec = Audio_Codec_Name;
 			}
 
-			if (C6aGx3b2Jv.Init(RP1IRWAkma))
+			if (C6aGx3b2Jv.Init(mainFilterGraph))
 			{
 				InitSBEInterface(C6aGx3b2Jv);
-				if (ConnectSBEVideoIn(C6aGx3b2Jv, RP1IRWAkma, _videoOutputPin) != 0)
+				if (ConnectSBEVideoIn(C6aGx3b2Jv, mainFilterGraph, _videoOutputPin) != 0)
 				{
 					_logger.Error("Unable to connect SBE encoder.");
 				}
@@ -189,7 +189,7 @@ namespace VisioForge.Controls.VideoCapture
 			// SBEAddAudio, which runs after the audio input is connected.
 			if (!Audio_RecordAudio)
 			{
-				C6aGx3b2Jv.Build(RP1IRWAkma);
+				C6aGx3b2Jv.Build(mainFilterGraph);
 				SBEAddSource();
 			}
 		}
@@ -198,14 +198,14 @@ namespace VisioForge.Controls.VideoCapture
 		private void MSMPEG2AddAudio()
 		{
 			VCpDj33iSm("MSMPEG2.AddAudio", "VideoCapture");
-			xtZGAC0IhN.ConnectInX(RP1IRWAkma, 2, _audioOutputPin);
+			xtZGAC0IhN.ConnectInX(mainFilterGraph, 2, _audioOutputPin);
 			if (_audioOutputPin != null)
 			{
 				gm6AMgXo5UPtGOX6FVC(_audioOutputPin);
 				_audioOutputPin = null;
 			}
 
-			xtZGAC0IhN.Build(RP1IRWAkma);
+			xtZGAC0IhN.Build(mainFilterGraph);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -230,12 +230,12 @@ namespace VisioForge.Controls.VideoCapture
 			DSMSMPEGEncoder dSMSMPEGEncoder = new DSMSMPEGEncoder();
 			SetMSMPEGFilename(dSMSMPEGEncoder, Output_Filename);
 			xtZGAC0IhN = dSMSMPEGEncoder;
-			if (!InitMSMPEGEncoder(xtZGAC0IhN, RP1IRWAkma))
+			if (!InitMSMPEGEncoder(xtZGAC0IhN, mainFilterGraph))
 			{
 				return;
 			}
 
-			xtZGAC0IhN.ConnectInX(RP1IRWAkma, 1, _videoOutputPin);
+			xtZGAC0IhN.ConnectInX(mainFilterGraph, 1, _videoOutputPin);
 			if (_videoOutputPin != null)
 			{
 				Marshal.ReleaseComObject(_videoOutputPin);
@@ -246,7 +246,7 @@ namespace VisioForge.Controls.VideoCapture
 			// connected first.
 			if (!Audio_RecordAudio)
 			{
-				xtZGAC0IhN.Build(RP1IRWAkma);
+				xtZGAC0IhN.Build(mainFilterGraph);
 			}
 		}
 	}

@@ -32,7 +32,7 @@ namespace VisioForge.Controls.VideoCapture
         private DirectShowLib.IPin _audioOutputPin;
         private DSAudioOutput _audioRenderer;
         private DSSmartTee _audioSmartTee;
-        private IGMFBridgeController _bridgeController { get => GuSIYiw6eL; set => GuSIYiw6eL = value; }
+        private IGMFBridgeController _bridgeController { get => _graphBridge; set => _graphBridge = value; }
         private DirectShowLib.ICaptureGraphBuilder2 _captureGraphBuilder;
         private System.Timers.Timer _captureTimer;
         private int _droppedFramesCount;
@@ -63,7 +63,7 @@ namespace VisioForge.Controls.VideoCapture
         private int _trialMode;
         private System.Collections.Generic.List<string> _tvformats;
         private string _username;
-        private System.Collections.Generic.List<string> _videoCaptureDevices { get => anBYzGTlBD; set => anBYzGTlBD = value; }
+        private System.Collections.Generic.List<string> _videoCaptureDevices { get => captureDeviceNames; set => captureDeviceNames = value; }
         private System.Collections.Generic.List<string> _videoDecoders;
         private System.Collections.Generic.List<string> _videoEffects;
         private System.Collections.Generic.List<string> _videoEncoders;
@@ -132,7 +132,7 @@ namespace VisioForge.Controls.VideoCapture
         private int _wmvCustomVideoPeakBitRate;
         private System.EventHandler<VisioForge.Types.ClosedCaptionsTextEventArgs> onClosedCaptionsTextHandlers;
         private bool _aforgeMotionDetectionHighlightMotionGrid;
-        private DSFFMPEGEncoder e4UGKO9Rx8;
+        private DSFFMPEGEncoder _ffmpegDllWriter;
         private byte[] E6gGvSYcdh;
         private string _wmvCustomProfileLanguage;
         private bool _decklinkOutputAnalogOutputIREUSA;
@@ -158,23 +158,23 @@ namespace VisioForge.Controls.VideoCapture
         private int _screenCaptureBottom;
         private bool _networkStreamingAudioEnabled;
         private bool _videoRendererFlipHorizontal;
-        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource GfRGjBAIbp;
+        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource _videoInputDevice;
         private int _aforgeMotionDetectionMinObjectsWidth;
         private VisioForge.Types.DecklinkCaptureTimecodeSource _decklinkInputCaptureTimecodeSource;
-        private VisioForge.MediaFramework.Classes.DSSampleGrabber GjGGaneGkr { get => audioSampleGrabber; set => audioSampleGrabber = value; }
+        private VisioForge.MediaFramework.Classes.DSSampleGrabber audioGrabber { get => audioSampleGrabber; set => audioSampleGrabber = value; }
         private System.Drawing.Bitmap gKlYYLtcBR;
         private IDirect3D9 gkqYrjtsMj;
         private byte[] GlSGwHvulw;
         private int _ffmpegVideoMinBitrate;
         private int _networkStreamingNetworkPort;
-        private IGMFBridgeController graphBridge { get => GuSIYiw6eL; set => GuSIYiw6eL = value; }
+        private IGMFBridgeController graphBridge { get => _graphBridge; set => _graphBridge = value; }
         private VFGraphCallbacks graphCallbacks;
-        private VisioForge.MediaFramework.IGMFBridgeController GuSIYiw6eL;
+        private VisioForge.MediaFramework.IGMFBridgeController _graphBridge;
         private int _ffmpegAudioChannels;
         private System.Collections.Generic.List<string> h3pYy5kGbB;
         private VisioForge.MediaFramework.Classes.DSBaseFilter HavIxYieSM;
         private bool _virtualCameraOutputEnabled;
-        private DirectShowLib.IFilterGraph2 hgJIk2JUMy { get => _separateFilterGraph; set => _separateFilterGraph = value; }
+        private DirectShowLib.IFilterGraph2 separateCaptureGraph { get => _separateFilterGraph; set => _separateFilterGraph = value; }
         private System.EventHandler<VUMeterFFTEventArgs> onAudioVUMeterProFFTCalculatedHandlers;
         private int _motionDetectionMatrixHeight;
         private int _ffmpegVideoWidth;
@@ -317,8 +317,8 @@ namespace VisioForge.Controls.VideoCapture
         private DSVirtualCameraSink QnfGJcqLSk;
         private string _networkStreamingWMVProfileFileName;
         private string _wmvExternalProfileFileName;
-        private BarcodeReaderVF rCcI9F2dwm;
-        private DirectShowLib.IFilterGraph2 RP1IRWAkma { get => filterGraph; set => filterGraph = value; }
+        private BarcodeReaderVF barcodeReaderVF;
+        private DirectShowLib.IFilterGraph2 mainFilterGraph { get => filterGraph; set => filterGraph = value; }
         private DSH264CUDAEncoder rS1II1pwje;
         private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> onVideoFrameBufferHandlers;
         private DirectShowLib.DsDevice[] rtiGhVJRxl;
@@ -352,7 +352,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.Timers.Timer THVITHy4oR;
         private bool _decklinkOutputDVEncoding;
         private IDirect3DDevice9 TkJYMmxILB;
-        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSTVCountry> tvCountries { get => XutGOAJqur; set => XutGOAJqur = value; }
+        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSTVCountry> tvCountries { get => _tvCountries; set => _tvCountries = value; }
         private bool _wmvCustomAudioStreamPresent;
         private VisioForge.MediaFramework.Classes.DSWMVEncoder TwVGgpCYrE;
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource U4GGYj3dAk;
@@ -380,7 +380,7 @@ namespace VisioForge.Controls.VideoCapture
         private bool videooutput;
         private int videoRotateHeight;
         private int videoRotateWidth;
-        private DirectShowLib.DsDevice[] vKfIeS5yVu;
+        private DirectShowLib.DsDevice[] allFilters;
         private VisioForge.Types.AFMotionDetectorType _aforgeMotionDetectionDetectorType;
         private HaarObjectDetector vMUWB7boEI;
         private Camshift VPtWwYU3mx;
@@ -428,16 +428,16 @@ namespace VisioForge.Controls.VideoCapture
         private bool _wmvCustomVideoBufferUseDefault;
         private DSDecklinkRenderer YVpG9uIgsX;
         private int _motionDetectionHighlightThreshold;
-        private System.Windows.Forms.Control yZxWYLJAGT;
+        private System.Windows.Forms.Control videoRendererWindow;
         private bool _screenCaptureFullScreen;
         private int _ffmpegVideoBufferSize;
 
         // The uses don't show these types yet: each is to be typed from the piece that uses it.
-        private System.Collections.Generic.List<string> _additionalAudioSources { get => HBgEY5hj3M; set => HBgEY5hj3M = value; }
+        private System.Collections.Generic.List<string> _additionalAudioSources { get => additionalAudioSourceNames; set => additionalAudioSourceNames = value; }
         private System.Collections.Generic.List<DSScreen> _additionalScreens { get => screens; set => screens = value; }
-        private DirectShowLib.DsDevice[] _allFilters { get => vKfIeS5yVu; set => vKfIeS5yVu = value; }
+        private DirectShowLib.DsDevice[] _allFilters { get => allFilters; set => allFilters = value; }
         private int _audioBalance;
-        private VisioForge.MediaFramework.Classes.DSACMEncoder _audioOnlyEncoder { get => nqXW8aHuoA; set => nqXW8aHuoA = value; }
+        private VisioForge.MediaFramework.Classes.DSACMEncoder _audioOnlyEncoder { get => audioOnlyEncoder; set => audioOnlyEncoder = value; }
         private System.Windows.Forms.Timer _audioOnlyTimer;
         private int _audioVolume;
         private System.Collections.Generic.List<VFCrossBarConnections> _crossBarConnections { get => crossBarConnections; set => crossBarConnections = value; }
@@ -459,12 +459,12 @@ namespace VisioForge.Controls.VideoCapture
         private DSScreenCapture _screenCaptureSource { get => I5jGW9diAm; set => I5jGW9diAm = value; }
         private VisioForge.MediaFramework.Classes.DSBaseFilter _separateCaptureMuxer { get => OGXIZYuFHu; set => OGXIZYuFHu = value; }
         private System.Collections.Generic.List<VisioForge.Controls.VideoCapture.VFPIP> _sourcesPIP { get => pipSources; set => pipSources = value; }
-        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource _videoCaptureDeviceFilter { get => GfRGjBAIbp; set => GfRGjBAIbp = value; }
-        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource _videoCaptureSource { get => GfRGjBAIbp; set => GfRGjBAIbp = value; }
+        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource _videoCaptureDeviceFilter { get => _videoInputDevice; set => _videoInputDevice = value; }
+        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource _videoCaptureSource { get => _videoInputDevice; set => _videoInputDevice = value; }
         private object _videoEffectsForm;
-        private System.Windows.Forms.Control _videoRendererWindow { get => yZxWYLJAGT; set => yZxWYLJAGT = value; }
+        private System.Windows.Forms.Control _videoRendererWindow { get => videoRendererWindow; set => videoRendererWindow = value; }
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSVideoCaptureSource> allCS;
-        private System.Collections.Generic.List<string> anBYzGTlBD;
+        private System.Collections.Generic.List<string> captureDeviceNames;
         private System.Collections.Generic.List<string> at0YtcXJk8;
         private VisioForge.MediaFramework.Classes.DSBaseFilter audio_capture { get => HavIxYieSM; set => HavIxYieSM = value; }
         private object AudioBufferSample;
@@ -479,7 +479,7 @@ namespace VisioForge.Controls.VideoCapture
         private object audioRendererInterface;
         private object audioSource;
         private object audioSplitter;
-        private BarcodeReaderVF barcodeReader { get => rCcI9F2dwm; set => rCcI9F2dwm = value; }
+        private BarcodeReaderVF barcodeReader { get => barcodeReaderVF; set => barcodeReaderVF = value; }
         private object BLAudio;
         private object BLAVIR;
         private object BLAVIRT;
@@ -491,7 +491,7 @@ namespace VisioForge.Controls.VideoCapture
         private object BLPreviewAudio;
         private object BLVideoEffectPreview;
         private VisioForge.MediaFramework.Classes.DSWMVEncoder BLWMV;
-        private DSAudioOutput c1UIp5hQO1 { get => _audioRenderer; set => _audioRenderer = value; }
+        private DSAudioOutput audioOutputRenderer { get => _audioRenderer; set => _audioRenderer = value; }
         private DirectShowLib.ICaptureGraphBuilder2 captureGraphBuilder { get => _captureGraphBuilder; set => _captureGraphBuilder = value; }
         private object captureSettings;
         private VisioForge.Types.VFChromaColor chromaKeyColor;
@@ -499,7 +499,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSBaseFilter ColorSource;
         private int cscYB19vOP;
         private VisioForge.MediaFramework.Classes.DSRTSPSourceLive555 directCapture;
-        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource directCaptureSource { get => GfRGjBAIbp; set => GfRGjBAIbp = value; }
+        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource directCaptureSource { get => _videoInputDevice; set => _videoInputDevice = value; }
         private System.Collections.Generic.List<string> DqLEE7jvqg;
         private DSWebMEncoder eHvISKiO9F;
         private object error_grabber_not_connected;
@@ -507,26 +507,26 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<string> EUqYZKNO5c;
         private object EventWindow_OnDSEventCode;
         private System.IDisposable ffmpegDll;
-        private DSFFMPEGEncoder ffmpegDllWriter { get => e4UGKO9Rx8; set => e4UGKO9Rx8 = value; }
-        private System.Collections.Generic.List<VFCrossBarConnections> Fg7GbRne6Z { get => crossBarConnections; set => crossBarConnections = value; }
+        private DSFFMPEGEncoder ffmpegDllWriter { get => _ffmpegDllWriter; set => _ffmpegDllWriter = value; }
+        private System.Collections.Generic.List<VFCrossBarConnections> crossBarConnectionList { get => crossBarConnections; set => crossBarConnections = value; }
         private System.EventHandler<VisioForge.Types.ErrorsEventArgs> FireAsyncErrorsEvent { get => onErrorHandlers; }
         private System.EventHandler<TVTunerTuneChannelsEventArgs> FireTVTunerScanEvent { get => OnTVTunerTuneChannels; }
         private D3DPRESENT_PARAMETERS FNBYKa7bst;
-        private NAVUMeter fTHGdGGXb1 { get => naVUMeter; set => naVUMeter = value; }
-        private DirectShowLib.ICaptureGraphBuilder2 gF1IUWUvbg { get => _captureGraphBuilder; set => _captureGraphBuilder = value; }
+        private NAVUMeter naAudioVUMeter { get => naVUMeter; set => naVUMeter = value; }
+        private DirectShowLib.ICaptureGraphBuilder2 captureBuilder { get => _captureGraphBuilder; set => _captureGraphBuilder = value; }
         private VisioForge.MediaFramework.BDA.DSBDASource GgNGPQmvx5;
-        private DSOpenCL gGtGkT7a7h { get => openCL; set => openCL = value; }
+        private DSOpenCL dsOpenCL { get => openCL; set => openCL = value; }
         private DSOpenCL gpu { get => openCL; set => openCL = value; }
-        private VisioForge.MediaFramework.Classes.DSVUMeter Gr1GD90LlX { get => vuMeter; set => vuMeter = value; }
+        private VisioForge.MediaFramework.Classes.DSVUMeter vuMeterFilter { get => vuMeter; set => vuMeter = value; }
         private object graphHelper;
-        private System.Collections.Generic.List<string> HBgEY5hj3M;
+        private System.Collections.Generic.List<string> additionalAudioSourceNames;
         private int hJIY4fnuu7;
         private object ICompressor;
         private VisioForge.MediaFramework.Classes.DSVLCSource IgQIC8s2HA;
         private VisioForge.MediaFramework.Classes.DSBaseFilter IVideoPositionOverlay;
         private VisioForge.MediaFramework.Classes.DSBaseFilter IVideoPositionTimer;
         private VisioForge.MediaFramework.Classes.DSBaseFilter IVisualRenderer;
-        private System.Collections.Generic.List<VFCrossBarOutputPin> JEuG2F4D1X { get => crossBarOutputPins; set => crossBarOutputPins = value; }
+        private System.Collections.Generic.List<VFCrossBarOutputPin> crossBarOutputPinList { get => crossBarOutputPins; set => crossBarOutputPins = value; }
         private IAMExtTransport JRuIOZgDsE;
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSInfTee> L86EP8nnTR;
         private string M6lEIJO8YN;
@@ -542,9 +542,9 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.Shared.NAudio.VisioForge.NAVUMeterSettings naVUMeterSettings;
         private ICaptureGraphBuilder2 networkStreamingCaptureGraphBuilder;
         private IFilterGraph2 networkStreamingFilterGraph;
-        private DSACMEncoder nqXW8aHuoA;
-        private VisioForge.MediaFramework.Classes.DSInfTee ny2I5wUbdD { get => _audioInfTee; set => _audioInfTee = value; }
-        private System.Collections.Generic.List<DSScreen> oAEYJLZADn { get => screens; set => screens = value; }
+        private DSACMEncoder audioOnlyEncoder;
+        private VisioForge.MediaFramework.Classes.DSInfTee dsAudioInfTee { get => _audioInfTee; set => _audioInfTee = value; }
+        private System.Collections.Generic.List<DSScreen> screenList { get => screens; set => screens = value; }
         private object outputEncoder;
         private VisioForge.MediaFramework.Classes.DSBaseFilter outputMuxer;
         private object outputSettings;
@@ -556,18 +556,18 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSBaseFilter pausevideomixer;
         private System.Collections.Generic.List<string> PbvE58alkw;
         private object positionGrabber;
-        private System.Collections.Generic.List<VFMFPVideoEffect> Pr0YF8L1Bq { get => mfpVideoEffects; set => mfpVideoEffects = value; }
+        private System.Collections.Generic.List<VFMFPVideoEffect> videoEffectList { get => mfpVideoEffects; set => mfpVideoEffects = value; }
         private object ProcessingFilter_OnBufferEvent24;
         private object ProcessingFilter_OnBufferEvent32;
         private int Q6FY984X8G;
         private int QUyWOq6VJe;
-        private DSAudioEffects rUwIJ0MEIP { get => audioEffects; set => audioEffects = value; }
+        private DSAudioEffects captureAudioEffects { get => audioEffects; set => audioEffects = value; }
         private object screenSource;
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource secondaryCaptureDevice;
         private VisioForge.MediaFramework.Classes.DSBaseFilter secondaryOutput;
-        private DSSmartTee SgZINWBnBu { get => _audioSmartTee; set => _audioSmartTee = value; }
+        private DSSmartTee dsAudioSmartTee { get => _audioSmartTee; set => _audioSmartTee = value; }
         private int SiEYw9L1Qv;
-        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSWMV8Profile> SmFEDvR7Vs { get => wmv8Profiles; set => wmv8Profiles = value; }
+        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSWMV8Profile> wmv8ProfileList { get => wmv8Profiles; set => wmv8Profiles = value; }
         private VisioForge.MediaFramework.Classes.DSASIOInput SourceASIO;
         private VisioForge.MediaFramework.Classes.DSBaseFilter SpliterFilter;
         private VisioForge.MediaFramework.Classes.DSBaseFilter streamOutput;
@@ -576,7 +576,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.IntPtr tvMatrix;
         private System.Collections.Generic.List<string> U6PGmhrHgl;
         private System.Collections.Generic.List<string> UVBGTdrCnS;
-        private System.Collections.Generic.List<VisioForge.Controls.VideoCapture.VFPIP> VbPYR3PbN0 { get => pipSources; set => pipSources = value; }
+        private System.Collections.Generic.List<VisioForge.Controls.VideoCapture.VFPIP> pipSourceList { get => pipSources; set => pipSources = value; }
         private VisioForge.MediaFramework.Classes.DSBaseFilter VCSecondaryMP4Muxer;
         private VisioForge.MediaFramework.Classes.DSBaseFilter VCSecondaryVideoMuxer;
         private VisioForge.MediaFramework.Classes.DSLameEncoder vGqIBLk1oC;
@@ -589,7 +589,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSBaseFilter VideoCrossbarFilter;
         private object videoEffectsFilter;
         private object VideoGrabber;
-        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource videoInputDevice { get => GfRGjBAIbp; set => GfRGjBAIbp = value; }
+        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource videoInputDevice { get => _videoInputDevice; set => _videoInputDevice = value; }
         private VisioForge.MediaFramework.Classes.DSBaseFilter VideoMixerCapture;
         private VisioForge.MediaFramework.Classes.DSBaseFilter VideoMixerPreview;
         private object VideoMultiRendererFilter;
@@ -603,12 +603,12 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<string> vLvEWVxUon;
         private MFPChromaKey vPMWvl87Uo;
         private VisioForge.MediaFramework.Classes.DSWebMEncoder webmMuxer;
-        private System.Collections.Generic.List<VFCrossBarInputPin> WRbG7kJnUM { get => crossBarInputPins; set => crossBarInputPins = value; }
-        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSTVCountry> XutGOAJqur;
+        private System.Collections.Generic.List<VFCrossBarInputPin> crossBarInputPinList { get => crossBarInputPins; set => crossBarInputPins = value; }
+        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSTVCountry> _tvCountries;
         private int y9OYqQRacS;
-        private System.Collections.Generic.List<VFOSDLayer> yAlYkFidDE { get => osdLayers; set => osdLayers = value; }
+        private System.Collections.Generic.List<VFOSDLayer> osdLayerList { get => osdLayers; set => osdLayers = value; }
         private MFPMotionDetector YblWonfty8;
         private System.Collections.Generic.List<string> yHkG6VcTUZ;
-        private VisioForge.MediaFramework.Classes.VFEventWorker zAwYfnJr0m { get => eventWorker; set => eventWorker = value; }
+        private VisioForge.MediaFramework.Classes.VFEventWorker vfEventWorker { get => eventWorker; set => eventWorker = value; }
     }
 }

@@ -211,7 +211,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // Screens are addressed by their index in this list, which the id parameter of the
             // SetParameters and UpdateSize methods refers to.
-            this.oAEYJLZADn.Add(dsScreen);
+            this.screenList.Add(dsScreen);
         }
 
         /// <summary>
@@ -220,16 +220,16 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void MultiScreen_Clear()
         {
-            for (int i = 0; i < this.oAEYJLZADn.Count; i++)
+            for (int i = 0; i < this.screenList.Count; i++)
             {
                 // Each screen is stopped before it is disposed so it stops rendering before its
                 // resources are released.
-                this.oAEYJLZADn[i].ClearVideoWindow();
-                this.oAEYJLZADn[i].Dispose();
+                this.screenList[i].ClearVideoWindow();
+                this.screenList[i].Dispose();
             }
 
             // After clearing, previously used ids become invalid.
-            this.oAEYJLZADn.Clear();
+            this.screenList.Clear();
         }
 
         /// <summary>
@@ -248,14 +248,14 @@ namespace VisioForge.Controls.VideoCapture
             }
 
             // Out-of-range ids are ignored silently rather than throwing.
-            if (id < this.oAEYJLZADn.Count)
+            if (id < this.screenList.Count)
             {
-                this.oAEYJLZADn[id].Stretch = stretch ? VFVideoRendererStretchMode.Stretch : VFVideoRendererStretchMode.Letterbox;
-                this.oAEYJLZADn[id].FlipHorizontal = flipHorizontal;
-                this.oAEYJLZADn[id].FlipVertical = flipVertical;
+                this.screenList[id].Stretch = stretch ? VFVideoRendererStretchMode.Stretch : VFVideoRendererStretchMode.Letterbox;
+                this.screenList[id].FlipHorizontal = flipHorizontal;
+                this.screenList[id].FlipVertical = flipVertical;
                 // Changes take effect only when the image properties are reapplied with the
                 // current state.
-                this.oAEYJLZADn[id].UpdateRenderer(this.filterGraph);
+                this.screenList[id].UpdateRenderer(this.filterGraph);
             }
         }
 
@@ -273,14 +273,14 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            if (id >= this.oAEYJLZADn.Count)
+            if (id >= this.screenList.Count)
             {
                 return;
             }
 
-            this.oAEYJLZADn[id].Width = width;
-            this.oAEYJLZADn[id].Height = height;
-            this.oAEYJLZADn[id].UpdateRenderer(this.filterGraph);
+            this.screenList[id].Width = width;
+            this.screenList[id].Height = height;
+            this.screenList[id].UpdateRenderer(this.filterGraph);
         }
 
         /// <summary>
@@ -419,7 +419,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // Name lists are cleared before re-enumeration; if enumeration throws, the
                     // lists stay empty or partly filled because the exception is swallowed.
-                    this.anBYzGTlBD.Clear();
+                    this.captureDeviceNames.Clear();
                     this.yHkG6VcTUZ.Clear();
                     this.UVBGTdrCnS.Clear();
                     this.IyGYnOKukG.Clear();
@@ -444,7 +444,7 @@ namespace VisioForge.Controls.VideoCapture
                         // input names.
                         if (dsDevice.Name != "VisioForge Screen Source")
                         {
-                            this.anBYzGTlBD.Add(dsDevice.Name);
+                            this.captureDeviceNames.Add(dsDevice.Name);
                         }
                     }
 
@@ -499,9 +499,9 @@ namespace VisioForge.Controls.VideoCapture
                 if (filters)
                 {
                     this.EUqYZKNO5c.Clear();
-                    this.vKfIeS5yVu = DsDevice.GetDevicesOfCat(FilterCategory.LegacyAmFilterCategory, true);
+                    this.allFilters = DsDevice.GetDevicesOfCat(FilterCategory.LegacyAmFilterCategory, true);
 
-                    DsDevice[] array = this.vKfIeS5yVu;
+                    DsDevice[] array = this.allFilters;
                     for (int i = 0; i < array.Length; i++)
                     {
                         DsDevice dsDevice = array[i];

@@ -211,7 +211,7 @@ namespace VisioForge.Controls.VideoCapture
         private void SetReferenceClock()
         {
             LogGraphStep("SetReferenceClock", "Main");
-            if (GfRGjBAIbp?.dsVideoIn?.Filter is IReferenceClock deviceClock && filterGraph is IMediaFilter mediaFilter)
+            if (_videoInputDevice?.dsVideoIn?.Filter is IReferenceClock deviceClock && filterGraph is IMediaFilter mediaFilter)
             {
                 mediaFilter.SetSyncSource(deviceClock);
                 return;
@@ -259,10 +259,10 @@ namespace VisioForge.Controls.VideoCapture
                 AudioStreamEnabled4 = Audio_RecordAudio && cI5Ej7VAAO.Count > 2,
             };
 
-            if (uC7IDL4Uas.Init(RP1IRWAkma))
+            if (uC7IDL4Uas.Init(mainFilterGraph))
             {
                 uC7IDL4Uas.AddVideoCapture();
-                if (uC7IDL4Uas.ConnectVideoIn(RP1IRWAkma, _videoOutputPin) != 0)
+                if (uC7IDL4Uas.ConnectVideoIn(mainFilterGraph, _videoOutputPin) != 0)
                 {
                     _logger.Error("Unable to connect MKV video.");
                 }
@@ -275,7 +275,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (!Audio_RecordAudio)
             {
-                uC7IDL4Uas.Build(RP1IRWAkma);
+                uC7IDL4Uas.Build(mainFilterGraph);
             }
         }
 

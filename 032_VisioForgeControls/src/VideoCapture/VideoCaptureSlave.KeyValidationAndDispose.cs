@@ -221,34 +221,34 @@ namespace VisioForge.Controls.VideoCapture
 				if (e.Buffer == IntPtr.Zero)
 					return;
 
-				if (GjGGaneGkr.SampleRate == 0 || GjGGaneGkr.Channels == 0)
+				if (audioGrabber.SampleRate == 0 || audioGrabber.Channels == 0)
 					return;
 
 				if (Audio_VUMeter_Enabled)
 				{
-					if (Gr1GD90LlX != null)
+					if (vuMeterFilter != null)
 					{
-						Gr1GD90LlX.ComputeFFT(e.Buffer, e.BufferLen);
+						vuMeterFilter.ComputeFFT(e.Buffer, e.BufferLen);
 					}
 				}
 
 				if (Audio_VUMeter_Pro_Enabled)
 				{
-					if (fTHGdGGXb1 != null)
+					if (naAudioVUMeter != null)
 					{
-						fTHGdGGXb1.ProcessFrame(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen,
-							GjGGaneGkr.SampleRate,
-							GjGGaneGkr.Channels,
-							GjGGaneGkr.BitsPerSample, 1, e.SampleTime, e.AudioFormat));
+						naAudioVUMeter.ProcessFrame(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen,
+							audioGrabber.SampleRate,
+							audioGrabber.Channels,
+							audioGrabber.BitsPerSample, 1, e.SampleTime, e.AudioFormat));
 					}
 				}
 
 				if (onAudioFrameBufferHandlers != null)
 				{
 					onAudioFrameBufferHandlers(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen,
-						GjGGaneGkr.SampleRate,
-						GjGGaneGkr.Channels,
-						GjGGaneGkr.BitsPerSample, 1, e.SampleTime, e.AudioFormat));
+						audioGrabber.SampleRate,
+						audioGrabber.Channels,
+						audioGrabber.BitsPerSample, 1, e.SampleTime, e.AudioFormat));
 				}
 			}
 			catch
@@ -271,7 +271,7 @@ namespace VisioForge.Controls.VideoCapture
 				if (!this.OpenCL_Enabled)
 					return;
 
-				if (this.gGtGkT7a7h == null)
+				if (this.dsOpenCL == null)
 					return;
 
 				if (this.GlSGwHvulw == null || this.GlSGwHvulw.Length != e.BufferLen)
@@ -281,11 +281,11 @@ namespace VisioForge.Controls.VideoCapture
 
 				Marshal.Copy(e.Buffer, GlSGwHvulw, 0, e.BufferLen);
 
-				this.gGtGkT7a7h.UploadToDevice(this.GlSGwHvulw, new Size(e.Width, e.Height));
+				this.dsOpenCL.UploadToDevice(this.GlSGwHvulw, new Size(e.Width, e.Height));
 
-				if (this.gGtGkT7a7h.Effects.Count > 0)
+				if (this.dsOpenCL.Effects.Count > 0)
 				{
-					this.gGtGkT7a7h.ApplyEffects(this.GlSGwHvulw, e.Buffer, e.Width, e.Height);
+					this.dsOpenCL.ApplyEffects(this.GlSGwHvulw, e.Buffer, e.Width, e.Height);
 
 					e.UpdateData = true;
 				}
@@ -312,16 +312,16 @@ namespace VisioForge.Controls.VideoCapture
 
 			try
 			{
-				int related = JEuG2F4D1X[index].RelatedPinIndex;
+				int related = crossBarOutputPinList[index].RelatedPinIndex;
 
 				relatedName = FOsGCw6kSu[related];
 
 				related = -1;
-				for (int i = 0; i < WRbG7kJnUM.Count; i++)
+				for (int i = 0; i < crossBarInputPinList.Count; i++)
 				{
-					if (WRbG7kJnUM[i].Name == name)
+					if (crossBarInputPinList[i].Name == name)
 					{
-						related = WRbG7kJnUM[i].RelatedPinIndex;
+						related = crossBarInputPinList[i].RelatedPinIndex;
 
 						break;
 					}
@@ -330,7 +330,7 @@ namespace VisioForge.Controls.VideoCapture
 				if (related == -1)
 					return;
 
-				outName = WRbG7kJnUM[related].Name;
+				outName = crossBarInputPinList[related].Name;
 
 			}
 			catch { }
@@ -363,8 +363,8 @@ namespace VisioForge.Controls.VideoCapture
 
 			try
 			{
-				SmFEDvR7Vs.Clear();
-				SmFEDvR7Vs = null;
+				wmv8ProfileList.Clear();
+				wmv8ProfileList = null;
 			}
 			catch { }
 
@@ -376,13 +376,13 @@ namespace VisioForge.Controls.VideoCapture
 
 			try
 			{
-				if (zAwYfnJr0m != null)
+				if (vfEventWorker != null)
 				{
-					zAwYfnJr0m.OnDSEventCode -= OnDirectShowEvent;
-					zAwYfnJr0m.OnDeviceLost -= EventWindow_OnDeviceLost;
-					zAwYfnJr0m.Clear();
-					zAwYfnJr0m.Dispose();
-					zAwYfnJr0m = null;
+					vfEventWorker.OnDSEventCode -= OnDirectShowEvent;
+					vfEventWorker.OnDeviceLost -= EventWindow_OnDeviceLost;
+					vfEventWorker.Clear();
+					vfEventWorker.Dispose();
+					vfEventWorker = null;
 				}
 			}
 			catch
@@ -404,11 +404,11 @@ namespace VisioForge.Controls.VideoCapture
 
 			try
 			{
-				if (rUwIJ0MEIP != null)
+				if (captureAudioEffects != null)
 				{
-					rUwIJ0MEIP.Clear();
-					rUwIJ0MEIP.Dispose();
-					rUwIJ0MEIP = null;
+					captureAudioEffects.Clear();
+					captureAudioEffects.Dispose();
+					captureAudioEffects = null;
 				}
 			}
 			catch { }

@@ -9,7 +9,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         public VideoCaptureSlave(Control screen)
         {
-            this.yZxWYLJAGT = screen;
+            this.videoRendererWindow = screen;
 
             this.InitializeDefaults();
         }

@@ -27,7 +27,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // Returns false only when no OpenCL processor exists. The effect is queued and is not
             // applied until capture runs.
-            if (gGtGkT7a7h == null)
+            if (dsOpenCL == null)
             {
                 return false;
             }
@@ -35,13 +35,13 @@ namespace VisioForge.Controls.VideoCapture
             VFOpenCLEffectBase effect = new VFOpenCLEffectBase(name, type, enabled) { };
             effect.Parameters.Add(parameter);
             
-            gGtGkT7a7h.Effects.Add(effect);
+            dsOpenCL.Effects.Add(effect);
 
             // The kernel is rebuilt right away only while capture is running. In other states the
             // added effect is used on the next start.
             if (Status == VFVideoCaptureStatus.Run)
             {
-                gGtGkT7a7h.UpdateKernel();
+                dsOpenCL.UpdateKernel();
             }
 
             return true;
@@ -52,14 +52,14 @@ namespace VisioForge.Controls.VideoCapture
         {
             VCpDj33iSm("UpdateEffect", "OpenCL");
 
-            if (gGtGkT7a7h == null)
+            if (dsOpenCL == null)
             {
                 return false;
             }
 
             // Only the first effect with a matching name is updated. If no name matches, the
             // method still returns true.
-            foreach (VFOpenCLEffectBase effect in gGtGkT7a7h.Effects)
+            foreach (VFOpenCLEffectBase effect in dsOpenCL.Effects)
             {
                 if (effect.Name == name)
                 {
@@ -71,7 +71,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (Status == VFVideoCaptureStatus.Run)
                     {
-                        gGtGkT7a7h.UpdateKernel();
+                        dsOpenCL.UpdateKernel();
                     }
 
                     break;
@@ -86,7 +86,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             VCpDj33iSm("AddEffect", "OpenCL");
 
-            if (gGtGkT7a7h == null)
+            if (dsOpenCL == null)
             {
                 return false;
             }
@@ -94,11 +94,11 @@ namespace VisioForge.Controls.VideoCapture
             VFOpenCLEffectBase effect = new VFOpenCLEffectBase(name, type, enabled) { };
             effect.Parameters.Add(parameter);
 
-            gGtGkT7a7h.Effects.Add(effect);
+            dsOpenCL.Effects.Add(effect);
 
             if (Status == VFVideoCaptureStatus.Run)
             {
-                gGtGkT7a7h.UpdateKernel();
+                dsOpenCL.UpdateKernel();
             }
 
             return true;
@@ -109,12 +109,12 @@ namespace VisioForge.Controls.VideoCapture
         {
             VCpDj33iSm("UpdateEffect", "OpenCL");
 
-            if (gGtGkT7a7h == null)
+            if (dsOpenCL == null)
             {
                 return false;
             }
 
-            foreach (VFOpenCLEffectBase effect in gGtGkT7a7h.Effects)
+            foreach (VFOpenCLEffectBase effect in dsOpenCL.Effects)
             {
                 if (System.String.Equals(effect.Name, name))
                 {
@@ -124,7 +124,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (Status == VFVideoCaptureStatus.Run)
                     {
-                        gGtGkT7a7h.UpdateKernel();
+                        dsOpenCL.UpdateKernel();
                     }
 
                     break;
@@ -139,17 +139,17 @@ namespace VisioForge.Controls.VideoCapture
         {
             VCpDj33iSm("AddEffect", "OpenCL");
 
-            if (gGtGkT7a7h == null)
+            if (dsOpenCL == null)
             {
                 return false;
             }
 
             VFOpenCLEffectBase effect = new VFOpenCLEffectBase(name, type, enabled);
-            gGtGkT7a7h.Effects.Add(effect);
+            dsOpenCL.Effects.Add(effect);
 
             if (Status == VFVideoCaptureStatus.Run)
             {
-                gGtGkT7a7h.UpdateKernel();
+                dsOpenCL.UpdateKernel();
             }
 
             return true;
@@ -160,12 +160,12 @@ namespace VisioForge.Controls.VideoCapture
         {
             VCpDj33iSm("UpdateEffect", "OpenCL");
 
-            if (gGtGkT7a7h == null)
+            if (dsOpenCL == null)
             {
                 return false;
             }
 
-            foreach (VFOpenCLEffectBase effect in gGtGkT7a7h.Effects)
+            foreach (VFOpenCLEffectBase effect in dsOpenCL.Effects)
             {
                 if (System.String.Equals(effect.Name, name))
                 {
@@ -176,7 +176,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (Status == VFVideoCaptureStatus.Run)
                     {
-                        gGtGkT7a7h.UpdateKernel();
+                        dsOpenCL.UpdateKernel();
                     }
 
                     break;
@@ -194,14 +194,14 @@ namespace VisioForge.Controls.VideoCapture
         {
             // The name and format lists are kept index-aligned. Every add must append to both, and
             // clear must empty both.
-            this.HBgEY5hj3M.Add(name);
+            this.additionalAudioSourceNames.Add(name);
             this.DqLEE7jvqg.Add(format);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Additional_Audio_CaptureDevice_Add(string name)
         {
-            this.HBgEY5hj3M.Add(name);
+            this.additionalAudioSourceNames.Add(name);
             // An empty format keeps the two lists the same length when no format is given.
             this.DqLEE7jvqg.Add(string.Empty);
         }
@@ -209,7 +209,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Additional_Audio_CaptureDevice_Clear()
         {
-            this.HBgEY5hj3M.Clear();
+            this.additionalAudioSourceNames.Clear();
             this.DqLEE7jvqg.Clear();
         }
         #endregion

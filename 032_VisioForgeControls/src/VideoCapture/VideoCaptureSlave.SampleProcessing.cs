@@ -141,7 +141,7 @@ namespace VisioForge.Controls.VideoCapture
                                         // The switch is posted with BeginInvoke and is not made
                                         // inline, so this sample callback does not wait on that
                                         // thread.
-                                        this.zAwYfnJr0m.BeginInvoke(
+                                        this.vfEventWorker.BeginInvoke(
                                             new SeparateCaptureDelegate(
                                                 this.
                                                     SeparateCaptureDelegateMethod
@@ -212,9 +212,9 @@ namespace VisioForge.Controls.VideoCapture
 
                             this.dsMainScreen.VideoInHeight = h;
 
-                            if (this.yZxWYLJAGT != null)
+                            if (this.videoRendererWindow != null)
                             {
-                                this.yZxWYLJAGT.BeginInvoke(
+                                this.videoRendererWindow.BeginInvoke(
                                     new ScreenUpdateDelegate(
                                         this.
                                             ScreenUpdateDelegateMethod));
@@ -276,30 +276,30 @@ namespace VisioForge.Controls.VideoCapture
                         #region Video Effects
                         
 
-                        for (int i = 0; i < Pr0YF8L1Bq.Count; i++)
+                        for (int i = 0; i < videoEffectList.Count; i++)
                         {
-                            if (Pr0YF8L1Bq[i].Enabled)
+                            if (videoEffectList[i].Enabled)
                             {
                                 // An effect runs when the sample time in milliseconds falls inside
                                 // [StartTime, StopTime], bounds included. It also runs always when
                                 // both bounds are 0.
-                                if ((Pr0YF8L1Bq[i].StartTime <=
+                                if ((videoEffectList[i].StartTime <=
                                      e.SampleTime * 1000 &&
-                                     Pr0YF8L1Bq[i].StopTime
+                                     videoEffectList[i].StopTime
                                      >= e.SampleTime * 1000) ||
-                                    ((Pr0YF8L1Bq[i].StartTime == 0 &&
-                                      Pr0YF8L1Bq[i].StopTime == 0))
+                                    ((videoEffectList[i].StartTime == 0 &&
+                                      videoEffectList[i].StopTime == 0))
                                     )
                                 {
                                     // A failing effect is logged and skipped, so the remaining
                                     // effects in the list still run.
                                     try
                                     {
-                                        cDvEhJvbjZ.ProcessEffect(e.Buffer, w, h, 0, Pr0YF8L1Bq[i], TimeSpan.FromMilliseconds((int)(e.SampleTime * 1000)), 0);
+                                        cDvEhJvbjZ.ProcessEffect(e.Buffer, w, h, 0, videoEffectList[i], TimeSpan.FromMilliseconds((int)(e.SampleTime * 1000)), 0);
                                     }
                                     catch
                                     {
-                                        _logger.Error("Unable to apply video effect: " + Pr0YF8L1Bq[i].Type);
+                                        _logger.Error("Unable to apply video effect: " + videoEffectList[i].Type);
                                     }
                                 }
                             }
@@ -321,9 +321,9 @@ namespace VisioForge.Controls.VideoCapture
                 if (this.Video_Sample_Grabber_UseForVideoEffects)
                 {
                     #region Barcode reader
-                    if (this.rCcI9F2dwm != null)
+                    if (this.barcodeReaderVF != null)
                     {
-                        this.rCcI9F2dwm.Process(
+                        this.barcodeReaderVF.Process(
                                             this.E6gGvSYcdh, 
                                             w,
                                             h); 
@@ -462,8 +462,8 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 // && binds tighter than ||. This block runs when GPU processing is enabled with
-                // gGtGkT7a7h set, or whenever onVideoFrameBuffer32Handlers is set.
-                if (OpenCL_Enabled && this.gGtGkT7a7h != null ||
+                // dsOpenCL set, or whenever onVideoFrameBuffer32Handlers is set.
+                if (OpenCL_Enabled && this.dsOpenCL != null ||
                     this.onVideoFrameBuffer32Handlers != null)
                 {
                     // The 32-bit working buffers need 4 bytes per pixel. At 640×480 that is
@@ -498,9 +498,9 @@ namespace VisioForge.Controls.VideoCapture
                         VvXGywZVjh);
 
                     if (OpenCL_Enabled &&
-                        this.gGtGkT7a7h != null)
+                        this.dsOpenCL != null)
                     {
-                        this.gGtGkT7a7h.CheckBuffers(
+                        this.dsOpenCL.CheckBuffers(
                             GlSGwHvulw,
                             new System.Drawing.Size(
                                 e.Width,
@@ -508,9 +508,9 @@ namespace VisioForge.Controls.VideoCapture
 
                         // With no GPU effects, the frame is not sent for processing, and e.Buffer
                         // is left as converted.
-                        if (gGtGkT7a7h.Effects.Count() > 0)
+                        if (dsOpenCL.Effects.Count() > 0)
                         {
-                            gGtGkT7a7h.ProcessImage(
+                            dsOpenCL.ProcessImage(
                                 GlSGwHvulw,
                                 e.Buffer,
                                 e.Width,
@@ -555,7 +555,7 @@ namespace VisioForge.Controls.VideoCapture
                         // otherwise be lost even if the handler did not set UpdateData.
                         if (ev.UpdateData ||
                             OpenCL_Enabled &&
-                            this.gGtGkT7a7h != null)
+                            this.dsOpenCL != null)
                         {
                             Marshal.Copy(
                                 this.GlSGwHvulw,

@@ -71,9 +71,9 @@ namespace VisioForge.Controls.VideoCapture
 		    IPin inPin = (IPin) null;
 		    // The byte index caps the loop at 255 screens; with 256 or more entries num wraps to 0
 		    // and the loop never ends.
-		    for (byte num = 0; num < this.oAEYJLZADn.Count; num++)
+		    for (byte num = 0; num < this.screenList.Count; num++)
 		    {
-			    var dsScreen = this.oAEYJLZADn[num];
+			    var dsScreen = this.screenList[num];
 
 			    // Each screen copies the current renderer, deinterlace and size settings before
 			    // SetupGraph, so changes to these properties apply only on the next build.
@@ -119,7 +119,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // The first tee takes priority when both are present; its audio branch is always
             // output pin 2.
-            if (this.SgZINWBnBu != null)
+            if (this.dsAudioSmartTee != null)
             {
                 // _audioOutputPin may still hold a pin from an earlier build, so it is released before
                 // being overwritten by GetOutPin.
@@ -130,9 +130,9 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 // get from tee
-				this.SgZINWBnBu.GetOutPin(2, out this._audioOutputPin);
+				this.dsAudioSmartTee.GetOutPin(2, out this._audioOutputPin);
             }
-            else if (this.ny2I5wUbdD != null)
+            else if (this.dsAudioInfTee != null)
             {
                 // release unused medium
                 if (this._audioOutputPin != null)
@@ -143,15 +143,15 @@ namespace VisioForge.Controls.VideoCapture
 
                 // With more than three pins this tee has an extra output ahead of audio, so audio
                 // moves from pin 2 to pin 3.
-                if (this.ny2I5wUbdD.PinsCount() > 3)
-                    this.ny2I5wUbdD.GetOutPin(3, out this._audioOutputPin);
+                if (this.dsAudioInfTee.PinsCount() > 3)
+                    this.dsAudioInfTee.GetOutPin(3, out this._audioOutputPin);
                 else
-                    this.ny2I5wUbdD.GetOutPin(2, out this._audioOutputPin);
+                    this.dsAudioInfTee.GetOutPin(2, out this._audioOutputPin);
             }
 
             // If neither tee exists, _audioOutputPin is null here and the renderer receives no source
             // pin.
-            this.c1UIp5hQO1.ConnectIn(this.filterGraph, this._audioOutputPin, false, false, null);
+            this.audioOutputRenderer.ConnectIn(this.filterGraph, this._audioOutputPin, false, false, null);
 
             // The pin is only borrowed for the connection and released right after, so the field
             // is null again once this method returns.

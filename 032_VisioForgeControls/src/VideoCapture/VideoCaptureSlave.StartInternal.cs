@@ -140,9 +140,9 @@ namespace VisioForge.Controls.VideoCapture
                 _mediaSeeking = filterGraph as IMediaSeeking;
                 _mediaEvent = filterGraph as IMediaEvent;
 
-                zAwYfnJr0m.MediaEventEx = filterGraph as IMediaEventEx;
+                vfEventWorker.MediaEventEx = filterGraph as IMediaEventEx;
 
-                if (zAwYfnJr0m.MediaEventEx == null)
+                if (vfEventWorker.MediaEventEx == null)
                 {
                     _logger.Error("ERROR: Could not queryInterface IMediaEventEx!");
                 }
@@ -151,15 +151,15 @@ namespace VisioForge.Controls.VideoCapture
                     // DirectShow posts graph events to this window with the given message id.
                     // Without a notify window, device-lost and completion events never reach the
                     // handlers attached below.
-                    zAwYfnJr0m.MediaEventEx.SetNotifyWindow(zAwYfnJr0m.Handle, 0x8081, IntPtr.Zero);
+                    vfEventWorker.MediaEventEx.SetNotifyWindow(vfEventWorker.Handle, 0x8081, IntPtr.Zero);
                 }
 
                 #endregion
 
                 #region events processing
 
-                zAwYfnJr0m.OnDSEventCode += new EventHandler<DSEventCodeEventArgs>(OnDirectShowEvent);
-                zAwYfnJr0m.OnDeviceLost += EventWindow_OnDeviceLost;
+                vfEventWorker.OnDSEventCode += new EventHandler<DSEventCodeEventArgs>(OnDirectShowEvent);
+                vfEventWorker.OnDeviceLost += EventWindow_OnDeviceLost;
 
                 #endregion
 

@@ -70,13 +70,13 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // While running, the interfaces come from the existing graph objects. If any of
                 // them has not been created yet, there is nothing to configure.
-                if (this._captureGraphBuilder == null || this.filterGraph == null || this.GfRGjBAIbp == null)
+                if (this._captureGraphBuilder == null || this.filterGraph == null || this._videoInputDevice == null)
                 {
                     return;
                 }
 
                 object audio;
-                this.GfRGjBAIbp.GetTVTunerInterfaces(this._captureGraphBuilder, out pITVTuner, out audio, out pIAnalogVideoDecoder);
+                this._videoInputDevice.GetTVTunerInterfaces(this._captureGraphBuilder, out pITVTuner, out audio, out pIAnalogVideoDecoder);
 
                 // The decoder is required here as well as the tuner. Without both, the settings
                 // are skipped by setting E_FAIL, so no partial apply happens on the running path.
@@ -105,16 +105,16 @@ namespace VisioForge.Controls.VideoCapture
                 int code;
                 pITVTuner.get_CountryCode(out code);
 
-                for (int i = 0; i < this.XutGOAJqur.Count; i++)
+                for (int i = 0; i < this._tvCountries.Count; i++)
                 {
-                    if (this.XutGOAJqur[i].Name != this.TVTuner_Country)
+                    if (this._tvCountries[i].Name != this.TVTuner_Country)
                     {
                         continue;
                     }
 
-                    if (this.XutGOAJqur[i].Code != code)
+                    if (this._tvCountries[i].Code != code)
                     {
-                        hr = pITVTuner.put_CountryCode(this.XutGOAJqur[i].Code);
+                        hr = pITVTuner.put_CountryCode(this._tvCountries[i].Code);
                         if (hr != 0)
                         {
                             _logger.Error("Unable to set TV tuner country");
@@ -273,7 +273,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitTVTunerCountries()
         {
-            DSHelper.TVTunerGetTVCountryCodes(ref this.XutGOAJqur);
+            DSHelper.TVTunerGetTVCountryCodes(ref this._tvCountries);
         }
 
         /// <summary>
@@ -355,12 +355,12 @@ namespace VisioForge.Controls.VideoCapture
                     return;
                 }
 
-                if (this.GfRGjBAIbp == null)
+                if (this._videoInputDevice == null)
                 {
                     return;
                 }
 
-                this.GfRGjBAIbp.GetTVTunerInterfaces(this._captureGraphBuilder, out pITVTuner);
+                this._videoInputDevice.GetTVTunerInterfaces(this._captureGraphBuilder, out pITVTuner);
             }
 
             if (pITVTuner != null)
@@ -376,11 +376,11 @@ namespace VisioForge.Controls.VideoCapture
                     int tvCountryCode;
                     pITVTuner.get_CountryCode(out tvCountryCode);
 
-                    for (int i = 0; i < this.XutGOAJqur.Count; i++)
+                    for (int i = 0; i < this._tvCountries.Count; i++)
                     {
-                        if (this.XutGOAJqur[i].Code == tvCountryCode)
+                        if (this._tvCountries[i].Code == tvCountryCode)
                         {
-                            this.TVTuner_Country = this.XutGOAJqur[i].Name;
+                            this.TVTuner_Country = this._tvCountries[i].Name;
 
                             break;
                         }
@@ -540,7 +540,7 @@ namespace VisioForge.Controls.VideoCapture
             var countries = new List<string>();
 
             // The cast is redundant; every element is already typed DSTVCountry by the foreach.
-            foreach (DSTVCountry country in this.XutGOAJqur)
+            foreach (DSTVCountry country in this._tvCountries)
             {
                 countries.Add(((DSTVCountry)country).Name);
             }
@@ -558,7 +558,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             // The first country with an exactly matching, case-sensitive name wins. An empty
             // string is returned when none matches.
-            foreach (DSTVCountry c in this.XutGOAJqur)
+            foreach (DSTVCountry c in this._tvCountries)
             {
                 if (c.Name == country)
                     return c.AnalogStandard;

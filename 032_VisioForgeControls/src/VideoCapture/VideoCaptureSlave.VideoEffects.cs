@@ -33,9 +33,9 @@ namespace VisioForge.Controls.VideoCapture
 				// The effect list is keyed by id alone. A matching id is overwritten whatever its
 				// previous type was, so calling Pan with an id first used for Zoom turns that
 				// entry into a Pan.
-				for (int n = 0, loopTo = Pr0YF8L1Bq.Count - 1; n <= loopTo; n++)
+				for (int n = 0, loopTo = videoEffectList.Count - 1; n <= loopTo; n++)
 				{
-					var effect = Pr0YF8L1Bq[n];
+					var effect = videoEffectList[n];
 					if (effect.ID == id)
 					{
 						found = true;
@@ -76,7 +76,7 @@ namespace VisioForge.Controls.VideoCapture
 					effnew.Zoom.zoomY = zoomY;
 					effnew.Zoom.shiftX = shiftX;
 					effnew.Zoom.shiftY = shiftY;
-					Pr0YF8L1Bq.Add(effnew);
+					videoEffectList.Add(effnew);
 				}
 			}
 			catch (Exception ex)
@@ -123,9 +123,9 @@ namespace VisioForge.Controls.VideoCapture
 
 				// A zero stop time has already been rejected, so any stored Pan entry has a
 				// non-zero StopTime.
-				for (int n = 0, loopTo = Pr0YF8L1Bq.Count - 1; n <= loopTo; n++)
+				for (int n = 0, loopTo = videoEffectList.Count - 1; n <= loopTo; n++)
 				{
-					var effect = Pr0YF8L1Bq[n];
+					var effect = videoEffectList[n];
 					if (effect.ID == id)
 					{
 						found = true;
@@ -165,7 +165,7 @@ namespace VisioForge.Controls.VideoCapture
 					effnew.Pan.stopY = stopY;
 					effnew.Pan.stopWidth = stopWidth;
 					effnew.Pan.stopHeight = stopHeight;
-					Pr0YF8L1Bq.Add(effnew);
+					videoEffectList.Add(effnew);
 				}
 			}
 			catch (Exception ex)
@@ -192,9 +192,9 @@ namespace VisioForge.Controls.VideoCapture
 			try
 			{
 				bool found = false;
-				for (int n = 0, loopTo = Pr0YF8L1Bq.Count - 1; n <= loopTo; n++)
+				for (int n = 0, loopTo = videoEffectList.Count - 1; n <= loopTo; n++)
 				{
-					var effect = Pr0YF8L1Bq[n];
+					var effect = videoEffectList[n];
 					if (effect.ID == id)
 					{
 						found = true;
@@ -222,7 +222,7 @@ namespace VisioForge.Controls.VideoCapture
 					effnew.Type = VFVideoEffectType.FilterSimpleRed;
 					effnew.ValueI1 = min;
 					effnew.ValueI2 = max;
-					Pr0YF8L1Bq.Add(effnew);
+					videoEffectList.Add(effnew);
 				}
 			}
 			catch (Exception ex)
@@ -249,9 +249,9 @@ namespace VisioForge.Controls.VideoCapture
 			try
 			{
 				bool found = false;
-				for (int n = 0, loopTo = Pr0YF8L1Bq.Count - 1; n <= loopTo; n++)
+				for (int n = 0, loopTo = videoEffectList.Count - 1; n <= loopTo; n++)
 				{
-					var effect = Pr0YF8L1Bq[n];
+					var effect = videoEffectList[n];
 					if (effect.ID == id)
 					{
 						found = true;
@@ -279,7 +279,7 @@ namespace VisioForge.Controls.VideoCapture
 					effnew.Type = VFVideoEffectType.FilterSimpleGreen;
 					effnew.ValueI1 = min;
 					effnew.ValueI2 = max;
-					Pr0YF8L1Bq.Add(effnew);
+					videoEffectList.Add(effnew);
 				}
 			}
 			catch (Exception ex)
@@ -308,9 +308,9 @@ namespace VisioForge.Controls.VideoCapture
 			try
 			{
 				bool found = false;
-				for (int n = 0, loopTo = Pr0YF8L1Bq.Count - 1; n <= loopTo; n++)
+				for (int n = 0, loopTo = videoEffectList.Count - 1; n <= loopTo; n++)
 				{
-					var effect = Pr0YF8L1Bq[n];
+					var effect = videoEffectList[n];
 					if (effect.ID == id)
 					{
 						found = true;
@@ -338,7 +338,7 @@ namespace VisioForge.Controls.VideoCapture
 					effnew.Type = VFVideoEffectType.Rotate;
 					effnew.Value3B = stretch90Or270;
 					effnew.ValueD1 = angle;
-					Pr0YF8L1Bq.Add(effnew);
+					videoEffectList.Add(effnew);
 				}
 			}
 			catch (Exception ex)
@@ -364,9 +364,9 @@ namespace VisioForge.Controls.VideoCapture
 			try
 			{
 				bool found = false;
-				for (int n = 0, loopTo = Pr0YF8L1Bq.Count - 1; n <= loopTo; n++)
+				for (int n = 0, loopTo = videoEffectList.Count - 1; n <= loopTo; n++)
 				{
-					var effect = Pr0YF8L1Bq[n];
+					var effect = videoEffectList[n];
 					if (effect.ID == id)
 					{
 						found = true;
@@ -392,7 +392,7 @@ namespace VisioForge.Controls.VideoCapture
 					effnew.Enabled = enabled;
 					effnew.Type = VFVideoEffectType.ShakeDown;
 					effnew.ValueI1 = factor;
-					Pr0YF8L1Bq.Add(effnew);
+					videoEffectList.Add(effnew);
 				}
 			}
 			catch (Exception ex)
@@ -419,9 +419,9 @@ namespace VisioForge.Controls.VideoCapture
 			try
 			{
 				bool found = false;
-				for (int n = 0, loopTo = Pr0YF8L1Bq.Count - 1; n <= loopTo; n++)
+				for (int n = 0, loopTo = videoEffectList.Count - 1; n <= loopTo; n++)
 				{
-					var effect = Pr0YF8L1Bq[n];
+					var effect = videoEffectList[n];
 					if (effect.ID == id)
 					{
 						found = true;
@@ -450,7 +450,7 @@ namespace VisioForge.Controls.VideoCapture
 					effnew.Type = VFVideoEffectType.Marble;
 					effnew.ValueD1 = scale;
 					effnew.ValueI2 = turbulence;
-					Pr0YF8L1Bq.Add(effnew);
+					videoEffectList.Add(effnew);
 				}
 			}
 			catch (Exception ex)

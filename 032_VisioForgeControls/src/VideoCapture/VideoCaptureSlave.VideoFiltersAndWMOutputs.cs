@@ -30,9 +30,9 @@ namespace VisioForge.Controls.VideoCapture
                 var newFilter = false;
                 IBaseFilter filter = null;
 
-                for (var i = 0; i < this.vKfIeS5yVu.Length; i++)
+                for (var i = 0; i < this.allFilters.Length; i++)
                 {
-                    var device = this.vKfIeS5yVu[i];
+                    var device = this.allFilters[i];
  
                     if (device.Name.Trim() == this.PbvE58alkw[cameraIndex].Trim())
                     {
@@ -141,23 +141,23 @@ namespace VisioForge.Controls.VideoCapture
                 WMVProfile = this.M6lEIJO8YN, 
                 WMVInternalProfilesData = this.vLvEWVxUon, 
                 WMVInternalProfilesNames = this.mHEEdHje7a, 
-                WMV8Profiles = this.SmFEDvR7Vs, 
+                WMV8Profiles = this.wmv8ProfileList, 
                 AudioPresent = this._audioOutputPin != null && this.Audio_RecordAudio, 
                 VideoPresent = false
             };
 
             this.TwVGgpCYrE = p;
 
-            // This encoder is attached to the RP1IRWAkma graph, not the main graph filterGraph used
+            // This encoder is attached to the mainFilterGraph graph, not the main graph filterGraph used
             // by the network encoder. If Init fails the method returns with the encoder still
             // stored and the audio pin not released.
-            if (!this.TwVGgpCYrE.Init(this.RP1IRWAkma))
+            if (!this.TwVGgpCYrE.Init(this.mainFilterGraph))
             {
                 return;
             }
 
             this.TwVGgpCYrE.ApplyParameters();
-            this.TwVGgpCYrE.ConnectAudioIn(this.RP1IRWAkma, this._audioOutputPin);
+            this.TwVGgpCYrE.ConnectAudioIn(this.mainFilterGraph, this._audioOutputPin);
 
             // The audio pin is released whether or not ConnectAudioIn succeeded, so no later step
             // in this graph can use it.
@@ -231,7 +231,7 @@ namespace VisioForge.Controls.VideoCapture
                 this.P10GsaXUG1.WMVProfile = this.M6lEIJO8YN;
                 this.P10GsaXUG1.WMVInternalProfilesData = this.vLvEWVxUon;
                 this.P10GsaXUG1.WMVInternalProfilesNames = this.mHEEdHje7a;
-                this.P10GsaXUG1.WMV8Profiles = this.SmFEDvR7Vs;
+                this.P10GsaXUG1.WMV8Profiles = this.wmv8ProfileList;
             }
             else
             {

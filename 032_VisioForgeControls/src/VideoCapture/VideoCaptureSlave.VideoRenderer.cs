@@ -80,7 +80,7 @@ namespace VisioForge.Controls.VideoCapture
                               WMVProfile = M6lEIJO8YN,
                               WMVInternalProfilesData = vLvEWVxUon,
                               WMVInternalProfilesNames = mHEEdHje7a,
-                              WMV8Profiles = SmFEDvR7Vs,
+                              WMV8Profiles = wmv8ProfileList,
                               AudioPresent = ((_audioOutputPin != null) && Audio_RecordAudio),
                               VideoPresent = (_videoOutputPin != null),
                               InputVideoWidth = VideoInWidth,
@@ -89,7 +89,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // A failed Init leaves the new writer assigned but unconfigured, and no video or
             // picture-in-picture pins are connected.
-            if (!TwVGgpCYrE.Init(RP1IRWAkma))
+            if (!TwVGgpCYrE.Init(mainFilterGraph))
             {
                 return;
             }
@@ -105,7 +105,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // A nonzero HRESULT is treated as failure. The source output pin is released only
             // after a successful connect, so on failure the reference stays held.
-            if (TwVGgpCYrE.ConnectVideoIn(RP1IRWAkma, _videoOutputPin) != 0)
+            if (TwVGgpCYrE.ConnectVideoIn(mainFilterGraph, _videoOutputPin) != 0)
             {
                 _logger.Error("rendererwriter.Connect()");
             }
@@ -117,26 +117,26 @@ namespace VisioForge.Controls.VideoCapture
 
             // Extra sources are wired to the writer only in multiple-stream picture-in-picture
             // mode. An empty source list also ends the method here.
-            if (PIP_Mode != VFPIPMode.MultipleStreams || VbPYR3PbN0.Count <= 0)
+            if (PIP_Mode != VFPIPMode.MultipleStreams || pipSourceList.Count <= 0)
             {
                 return;
             }
 
-            for (int i = 0; i < VbPYR3PbN0.Count; i++)
+            for (int i = 0; i < pipSourceList.Count; i++)
             {
-                IPin pinin = VbPYR3PbN0[i].dsVideoOutputPin;
+                IPin pinin = pipSourceList[i].dsVideoOutputPin;
                 // A new writer input pin is requested on each pass, so each picture-in-picture
                 // source needs its own free video input on the writer. When none is left, Connect
                 // fails and only an error is logged.
                 IPin pinout = TwVGgpCYrE.GetPin(PinDirection.Input, MediaType.Video);
-                if (RP1IRWAkma.Connect(pinin, pinout) != 0)
+                if (mainFilterGraph.Connect(pinin, pinout) != 0)
                 {
                     _logger.Error("Unable to connect PIP source to pin, PIP device index: " + i);
                 }
 
                 // Pins from capture-device sources are not released here. Only pins from other
                 // source types give up this reference after the connect attempt.
-                if (pinin != null && VbPYR3PbN0[i].SourceType != VFPIPSource.VideoCaptureDevice)
+                if (pinin != null && pipSourceList[i].SourceType != VFPIPSource.VideoCaptureDevice)
                 {
                     Marshal.ReleaseComObject(pinin);
                     pinin = null;
@@ -181,8 +181,8 @@ namespace VisioForge.Controls.VideoCapture
                 // The renderer gets one input per picture-in-picture source, plus one more when a
                 // closed caption output pin exists. ConnectVBIRenderer later needs that spare free
                 // input. For example, two sources plus captions give three inputs.
-                int pinsCount = VbPYR3PbN0.Count;
-                if (GfRGjBAIbp != null && GfRGjBAIbp.dsCCOutputPin != null)
+                int pinsCount = pipSourceList.Count;
+                if (_videoInputDevice != null && _videoInputDevice.dsCCOutputPin != null)
                 {
                     pinsCount++;
                 }
@@ -219,11 +219,11 @@ namespace VisioForge.Controls.VideoCapture
 
             // With no display control, the size is zero and the handle is IntPtr.Zero, which
             // leaves the renderer without a target window.
-            if (yZxWYLJAGT != null)
+            if (videoRendererWindow != null)
             {
-                dsMainScreen.Height = yZxWYLJAGT.Height;
-                dsMainScreen.Width = yZxWYLJAGT.Width;
-                dsMainScreen.ScreenHandle = yZxWYLJAGT.Handle;
+                dsMainScreen.Height = videoRendererWindow.Height;
+                dsMainScreen.Width = videoRendererWindow.Width;
+                dsMainScreen.ScreenHandle = videoRendererWindow.Handle;
             }
             else
             {
@@ -252,7 +252,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // Nothing is done unless the source exposes a closed caption output pin. This matches
             // the extra input counted in AddVideoRenderer.
-            if (GfRGjBAIbp == null || GfRGjBAIbp.dsCCOutputPin == null)
+            if (_videoInputDevice == null || _videoInputDevice.dsCCOutputPin == null)
             {
                 return;
             }
@@ -275,7 +275,7 @@ namespace VisioForge.Controls.VideoCapture
             else
             {
                 // A nonzero HRESULT is only logged, and graph building continues without captions.
-                int hr = filterGraph.Connect(GfRGjBAIbp.dsCCOutputPin, pinCCout);
+                int hr = filterGraph.Connect(_videoInputDevice.dsCCOutputPin, pinCCout);
 
                 if (hr != 0)
                 {

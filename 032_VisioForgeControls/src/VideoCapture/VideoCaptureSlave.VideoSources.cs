@@ -32,15 +32,15 @@ namespace VisioForge.Controls.VideoCapture
             // A source left over from an earlier call is torn down first. Its caption handlers are
             // removed before disposal so the old object cannot raise events into this instance.
             // Any failure is swallowed so teardown never blocks the new source.
-            if (GfRGjBAIbp != null)
+            if (_videoInputDevice != null)
             {
                 try
                 {
-                    GfRGjBAIbp.OnClosedCaptionsBuffer -= onClosedCaptionsBufferHandlers;
-                    GfRGjBAIbp.OnClosedCaptionsText -= onClosedCaptionsTextHandlers;
-                    GfRGjBAIbp.Clear();
-                    GfRGjBAIbp.Dispose();
-                    GfRGjBAIbp = null;
+                    _videoInputDevice.OnClosedCaptionsBuffer -= onClosedCaptionsBufferHandlers;
+                    _videoInputDevice.OnClosedCaptionsText -= onClosedCaptionsTextHandlers;
+                    _videoInputDevice.Clear();
+                    _videoInputDevice.Dispose();
+                    _videoInputDevice = null;
                 }
                 catch
                 {
@@ -102,7 +102,7 @@ namespace VisioForge.Controls.VideoCapture
                 direct = true;
             }
 
-            GfRGjBAIbp = new DSVideoCaptureSource()
+            _videoInputDevice = new DSVideoCaptureSource()
             {
                 DevicesProfiles = deviceProfiles,
                 Name = Video_CaptureDevice,
@@ -121,10 +121,10 @@ namespace VisioForge.Controls.VideoCapture
                 DecklinkCaptureTimecodeSource = Decklink_Input_Capture_Timecode_Source
             };
 
-            GfRGjBAIbp.OnClosedCaptionsBuffer += onClosedCaptionsBufferHandlers;
-            GfRGjBAIbp.OnClosedCaptionsText += onClosedCaptionsTextHandlers;
+            _videoInputDevice.OnClosedCaptionsBuffer += onClosedCaptionsBufferHandlers;
+            _videoInputDevice.OnClosedCaptionsText += onClosedCaptionsTextHandlers;
 
-            GfRGjBAIbp.Init(filterGraph, _captureGraphBuilder, out UIQIuG1mD9, false, false);
+            _videoInputDevice.Init(filterGraph, _captureGraphBuilder, out UIQIuG1mD9, false, false);
 
             if (Debug_Mode)
             {
@@ -134,13 +134,13 @@ namespace VisioForge.Controls.VideoCapture
             // Routes are applied only when Init returned a routing object. One failing Route call
             // stops the remaining pairs and is only logged. Routing happens after Init and before
             // InitDevice.
-            if (UIQIuG1mD9 != null && Fg7GbRne6Z.Count > 0)
+            if (UIQIuG1mD9 != null && crossBarConnectionList.Count > 0)
             {
                 try
                 {
-                    for (int i = 0; i < Fg7GbRne6Z.Count; i++)
+                    for (int i = 0; i < crossBarConnectionList.Count; i++)
                     {
-                        UIQIuG1mD9.Route(Fg7GbRne6Z[i].OutPin, Fg7GbRne6Z[i].InPin);
+                        UIQIuG1mD9.Route(crossBarConnectionList[i].OutPin, crossBarConnectionList[i].InPin);
                     }
                 }
                 catch
@@ -149,7 +149,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
             }
 
-            GfRGjBAIbp.InitDevice(filterGraph, out JRuIOZgDsE, Video_CaptureDevice_Format);
+            _videoInputDevice.InitDevice(filterGraph, out JRuIOZgDsE, Video_CaptureDevice_Format);
 
             if (Debug_Mode)
             {
@@ -158,17 +158,17 @@ namespace VisioForge.Controls.VideoCapture
 
             if (Vi2WE8S6Li != null)
             {
-                Vi2WE8S6Li(this, new FilterEventArgs(Video_CaptureDevice, ((DSSimpleBaseFilter)GfRGjBAIbp.dsVideoIn).Filter, Guid.Empty));
+                Vi2WE8S6Li(this, new FilterEventArgs(Video_CaptureDevice, ((DSSimpleBaseFilter)_videoInputDevice.dsVideoIn).Filter, Guid.Empty));
             }
 
             // When the device is not connected, the previous width and height are kept unchanged.
-            if (GfRGjBAIbp.IsVideoCaptureConnected)
+            if (_videoInputDevice.IsVideoCaptureConnected)
             {
-                uAkE3be1aa = GfRGjBAIbp.VideoInWidth;
-                K1gEVdhQ2y = GfRGjBAIbp.VideoInHeight;
+                uAkE3be1aa = _videoInputDevice.VideoInWidth;
+                K1gEVdhQ2y = _videoInputDevice.VideoInHeight;
             }
 
-            _videoOutputPin = GfRGjBAIbp.dsVideoOutputPin;
+            _videoOutputPin = _videoInputDevice.dsVideoOutputPin;
 
             if (Debug_Mode)
             {
@@ -177,18 +177,18 @@ namespace VisioForge.Controls.VideoCapture
 
             if (_videoOutputPin == null)
             {
-                if (!GfRGjBAIbp.IsVideoCaptureConnected)
+                if (!_videoInputDevice.IsVideoCaptureConnected)
                 {
                     // A missing output pin on an unconnected device is logged, and setup
                     // continues.
                     _logger.Error(Resources.Resources.Unknown_input_media_format);
                 }
 
-                _videoOutputPin = GfRGjBAIbp.dsVideoOutputPin;
+                _videoOutputPin = _videoInputDevice.dsVideoOutputPin;
             }
 
             // The as-cast gives null when the device filter does not expose camera control.
-            mDBIHSdLCe = ((DSSimpleBaseFilter)GfRGjBAIbp.dsVideoIn).Filter as IAMCameraControl;
+            mDBIHSdLCe = ((DSSimpleBaseFilter)_videoInputDevice.dsVideoIn).Filter as IAMCameraControl;
 
             if (Mode == VFVideoCaptureMode.VideoPreview || Mode == VFVideoCaptureMode.VideoCapture)
             {
@@ -198,31 +198,31 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (_videoOutputPin != null)
                     {
-                        GfRGjBAIbp.FindDroppedFramesIntf(_captureGraphBuilder, out jUgIQHtVvD);
+                        _videoInputDevice.FindDroppedFramesIntf(_captureGraphBuilder, out jUgIQHtVvD);
 
                         // HDV, DV and Decklink devices skip format selection and
                         // post-initialization. They keep the pin and size obtained above.
-                        if (GfRGjBAIbp.DeviceType != VFDeviceType.HDV
-                            && GfRGjBAIbp.DeviceType != VFDeviceType.DV
-                            && GfRGjBAIbp.DeviceType != VFDeviceType.Decklink)
+                        if (_videoInputDevice.DeviceType != VFDeviceType.HDV
+                            && _videoInputDevice.DeviceType != VFDeviceType.DV
+                            && _videoInputDevice.DeviceType != VFDeviceType.Decklink)
                         {
                             if (Debug_Mode)
                             {
                                 _logger.Debug("Setting video capture format...");
                             }
 
-                            GfRGjBAIbp.SetVideoFormat(Video_CaptureDevice_Format, Video_CaptureDevice_Format_UseBest, Video_CaptureDevice_FrameRate);
+                            _videoInputDevice.SetVideoFormat(Video_CaptureDevice_Format, Video_CaptureDevice_Format_UseBest, Video_CaptureDevice_FrameRate);
 
                             // Size is read again because the chosen format can change the frame
                             // dimensions.
-                            uAkE3be1aa = GfRGjBAIbp.VideoInWidth;
-                            K1gEVdhQ2y = GfRGjBAIbp.VideoInHeight;
+                            uAkE3be1aa = _videoInputDevice.VideoInWidth;
+                            K1gEVdhQ2y = _videoInputDevice.VideoInHeight;
 
-                            GfRGjBAIbp.PostInit(filterGraph);
+                            _videoInputDevice.PostInit(filterGraph);
 
                             // The output pin is fetched again after PostInit so later filters
                             // connect to the current pin.
-                            _videoOutputPin = GfRGjBAIbp.dsVideoOutputPin;
+                            _videoOutputPin = _videoInputDevice.dsVideoOutputPin;
 
                             if (Debug_Mode)
                             {
@@ -242,7 +242,7 @@ namespace VisioForge.Controls.VideoCapture
                 // fallback.
                 if (_videoOutputPin == null)
                 {
-                    _videoOutputPin = FilterPinExtensions.FindPin(((DSSimpleBaseFilter)GfRGjBAIbp.dsVideoIn).Filter,
+                    _videoOutputPin = FilterPinExtensions.FindPin(((DSSimpleBaseFilter)_videoInputDevice.dsVideoIn).Filter,
                         PinDirection.Output, MediaType.Video);
                 }
             }
@@ -320,17 +320,17 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Returns false when no OpenCL object exists. An object that is already
                 // initialized counts as success without calling Init again.
-                if (gGtGkT7a7h == null)
+                if (dsOpenCL == null)
                 {
                     return false;
                 }
 
-                if (gGtGkT7a7h.Initialized)
+                if (dsOpenCL.Initialized)
                 {
                     return true;
                 }
 
-                if (gGtGkT7a7h.Init())
+                if (dsOpenCL.Init())
                 {
                     return true;
                 }
