@@ -28,11 +28,11 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Replaces any Decklink renderer from an earlier build. Errors during teardown are
                 // swallowed so a stale renderer cannot stop the new one from being created.
-                if (YVpG9uIgsX != null)
+                if (decklinkOutputRenderer != null)
                 {
-                    YVpG9uIgsX.Clear();
-                    YVpG9uIgsX.Dispose();
-                    YVpG9uIgsX = null;
+                    decklinkOutputRenderer.Clear();
+                    decklinkOutputRenderer.Dispose();
+                    decklinkOutputRenderer = null;
                 }
             }
             catch
@@ -53,25 +53,25 @@ namespace VisioForge.Controls.VideoCapture
             decklinkRenderer.VideoOutputDownConversionMode = Decklink_Output_VideoOutputDownConversionMode;
             decklinkRenderer.VideoOutputDownConversionModeAnalogUsed = Decklink_Output_VideoOutputDownConversionModeAnalogUsed;
             decklinkRenderer.SingleFieldOutputForSynchronousFrames = Decklink_Output_SingleFieldOutputForSynchronousFrames;
-            YVpG9uIgsX = decklinkRenderer;
+            decklinkOutputRenderer = decklinkRenderer;
 
             // Each step returns early on failure and leaves the new renderer stored in the field.
             // The video and audio connections are attempted only after it has been set up and
             // added.
-            if (!InitDecklinkRenderer(YVpG9uIgsX, filterGraph))
+            if (!InitDecklinkRenderer(decklinkOutputRenderer, filterGraph))
             {
                 return;
             }
 
-            if (!InitDecklinkInterfaces(YVpG9uIgsX))
+            if (!InitDecklinkInterfaces(decklinkOutputRenderer))
             {
                 return;
             }
 
             // Settings are applied before the pins are connected so that the card's output format
             // is fixed when connection is negotiated.
-            YVpG9uIgsX.Apply();
-            if (YVpG9uIgsX.ConnectVideoIn(filterGraph, _videoOutputPin) != 0)
+            decklinkOutputRenderer.Apply();
+            if (decklinkOutputRenderer.ConnectVideoIn(filterGraph, _videoOutputPin) != 0)
             {
                 _logger.Error("Unable to connect Decklink video renderer to video output pin.");
                 // The connection fails when the source format is not one the card supports. This
@@ -87,15 +87,15 @@ namespace VisioForge.Controls.VideoCapture
                 _videoOutputPin = null;
             }
 
-            if (GetDecklinkAudioEnabled(YVpG9uIgsX))
+            if (GetDecklinkAudioEnabled(decklinkOutputRenderer))
             {
-                if (YVpG9uIgsX.ConnectAudioIn(filterGraph, _audioOutputPin) != 0)
+                if (decklinkOutputRenderer.ConnectAudioIn(filterGraph, _audioOutputPin) != 0)
                 {
                     _logger.Error("Unable to connect Decklink audio renderer to audio output pin.");
                 }
             }
 
-            BuildDecklinkRenderer(YVpG9uIgsX, filterGraph);
+            BuildDecklinkRenderer(decklinkOutputRenderer, filterGraph);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -193,11 +193,11 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Any previous virtual camera sink is disposed before a new one is created;
                 // failures while disposing are ignored.
-                if (cypGllSk3I != null)
+                if (virtualCameraOutputSink != null)
                 {
-                    cypGllSk3I.Clear();
-                    cypGllSk3I.Dispose();
-                    cypGllSk3I = null;
+                    virtualCameraOutputSink.Clear();
+                    virtualCameraOutputSink.Dispose();
+                    virtualCameraOutputSink = null;
                 }
             }
             catch
@@ -209,19 +209,19 @@ namespace VisioForge.Controls.VideoCapture
             // for it as there is for network streaming.
             virtualCameraSink.AudioEnabled = _audioOutputPin != null;
             virtualCameraSink.LicenseKey = Virtual_Camera_Output_LicenseKey;
-            cypGllSk3I = virtualCameraSink;
+            virtualCameraOutputSink = virtualCameraSink;
 
-            if (!InitVirtualCamera(cypGllSk3I, filterGraph))
+            if (!InitVirtualCamera(virtualCameraOutputSink, filterGraph))
             {
                 return;
             }
 
-            if (!InitVirtualCameraInterfaces(cypGllSk3I))
+            if (!InitVirtualCameraInterfaces(virtualCameraOutputSink))
             {
                 return;
             }
 
-            if (cypGllSk3I.ConnectVideoIn(filterGraph, _videoOutputPin) != 0)
+            if (virtualCameraOutputSink.ConnectVideoIn(filterGraph, _videoOutputPin) != 0)
             {
                 n8xLZVqMlD3sNwdS0f6(_logger, "Unable to connect virtual camera sink to video output pin.");
             }
@@ -231,12 +231,12 @@ namespace VisioForge.Controls.VideoCapture
                 _videoOutputPin = null;
             }
 
-            if (!GetVirtualCameraAudioEnabled(cypGllSk3I))
+            if (!GetVirtualCameraAudioEnabled(virtualCameraOutputSink))
             {
                 return;
             }
 
-            if (ConnectVirtualCameraAudioIn(cypGllSk3I, filterGraph, _audioOutputPin) != 0)
+            if (ConnectVirtualCameraAudioIn(virtualCameraOutputSink, filterGraph, _audioOutputPin) != 0)
             {
                 _logger.Error("Unable to connect virtual audio card sink to audio output pin.");
                 return;
@@ -275,7 +275,7 @@ namespace VisioForge.Controls.VideoCapture
             }
 
             // With no extra audio inputs there is nothing more to route.
-            if (cI5Ej7VAAO.Count <= 0)
+            if (additionalAudioInputList.Count <= 0)
             {
                 return;
             }
@@ -312,7 +312,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Without streaming, each audio input source connects directly to a free audio
                 // input pin on the encoder. A failure is logged per source and the loop goes on.
-                foreach (DSAudioInput audioInput in cI5Ej7VAAO)
+                foreach (DSAudioInput audioInput in additionalAudioInputList)
                 {
                     audioInput.FindOutput(out outputPin);
                     encoderPin = DSHelper.GetFreePinWithMediaType(((DSSimpleBaseFilter)TwVGgpCYrE).Filter, PinDirection.Input, MediaType.Audio);

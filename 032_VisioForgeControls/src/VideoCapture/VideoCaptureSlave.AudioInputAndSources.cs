@@ -40,10 +40,10 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // With no audio input created the method reports success and returns volume 0 and
                 // autoGain false.
-                if (this.cKtIa25KbL != null)
+                if (this.audioCaptureInput != null)
                 {
                     // get the audio level
-                    fVolume = this.cKtIa25KbL.VolumeGet(); // from 0 to 1
+                    fVolume = this.audioCaptureInput.VolumeGet(); // from 0 to 1
 
                     // is audio level = -1 => autogain
                     autoGain = Math.Abs(fVolume - -1.0) < 0.0001; // double comparison
@@ -86,10 +86,10 @@ namespace VisioForge.Controls.VideoCapture
             // applied.
             try
             {
-                if (this.cKtIa25KbL != null)
+                if (this.audioCaptureInput != null)
                 {
                     // The value is passed through unchanged; no range is checked here.
-                    this.cKtIa25KbL.BassSet(value);
+                    this.audioCaptureInput.BassSet(value);
                 }
 
                 return true;
@@ -113,9 +113,9 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                if (this.cKtIa25KbL != null)
+                if (this.audioCaptureInput != null)
                 {
-                    value = this.cKtIa25KbL.BassGet();
+                    value = this.audioCaptureInput.BassGet();
                 }
 
                 return true;
@@ -135,9 +135,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (this.cKtIa25KbL != null)
+                if (this.audioCaptureInput != null)
                 {
-                    this.cKtIa25KbL.EnabledSet(enabled);
+                    this.audioCaptureInput.EnabledSet(enabled);
                 }
 
                 return true;
@@ -159,9 +159,9 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                if (this.cKtIa25KbL != null)
+                if (this.audioCaptureInput != null)
                 {
-                    enabled = this.cKtIa25KbL.EnabledGet();
+                    enabled = this.audioCaptureInput.EnabledGet();
                 }
 
                 return true;
@@ -181,9 +181,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (this.cKtIa25KbL != null)
+                if (this.audioCaptureInput != null)
                 {
-                    this.cKtIa25KbL.LoudnessSet(value);
+                    this.audioCaptureInput.LoudnessSet(value);
                 }
 
                 return true;
@@ -205,9 +205,9 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                if (this.cKtIa25KbL != null)
+                if (this.audioCaptureInput != null)
                 {
-                    value = this.cKtIa25KbL.LoudnessGet();
+                    value = this.audioCaptureInput.LoudnessGet();
                 }
 
                 return true;
@@ -227,9 +227,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (this.cKtIa25KbL != null)
+                if (this.audioCaptureInput != null)
                 {
-                    this.cKtIa25KbL.MonoSet(value);
+                    this.audioCaptureInput.MonoSet(value);
                 }
 
                 return true;
@@ -251,9 +251,9 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                if (this.cKtIa25KbL != null)
+                if (this.audioCaptureInput != null)
                 {
-                    value = this.cKtIa25KbL.MonoGet();
+                    value = this.audioCaptureInput.MonoGet();
                 }
 
                 return true;
@@ -273,9 +273,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (this.cKtIa25KbL != null)
+                if (this.audioCaptureInput != null)
                 {
-                    this.cKtIa25KbL.PanSet(value);
+                    this.audioCaptureInput.PanSet(value);
                 }
 
                 return true;
@@ -297,9 +297,9 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                if (this.cKtIa25KbL != null)
+                if (this.audioCaptureInput != null)
                 {
-                    value = this.cKtIa25KbL.PanGet();
+                    value = this.audioCaptureInput.PanGet();
                 }
 
                 return true;
@@ -319,9 +319,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (this.cKtIa25KbL != null)
+                if (this.audioCaptureInput != null)
                 {
-                    this.cKtIa25KbL.TrebleSet(value);
+                    this.audioCaptureInput.TrebleSet(value);
                 }
 
                 return true;
@@ -343,9 +343,9 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                if (this.cKtIa25KbL != null)
+                if (this.audioCaptureInput != null)
                 {
-                    value = this.cKtIa25KbL.TrebleGet();
+                    value = this.audioCaptureInput.TrebleGet();
                 }
 
                 return true;
@@ -463,7 +463,7 @@ namespace VisioForge.Controls.VideoCapture
                 audioInput.Filter = FilterGraphTools.AddFilterByName(this.filterGraph, FilterCategory.AudioInputDevice, t /* audio input name */);
 
                 // add to the list for pause/resume capability
-                this.cI5Ej7VAAO.Add(audioInput);
+                this.additionalAudioInputList.Add(audioInput);
             }
         }
 
@@ -568,11 +568,11 @@ namespace VisioForge.Controls.VideoCapture
                     // second instance in the graph; errors during teardown are ignored.
                     try
                     {
-                        if (this.cKtIa25KbL != null)
+                        if (this.audioCaptureInput != null)
                         {
-                            this.cKtIa25KbL.RemoveInstance();
-                            this.cKtIa25KbL.Dispose();
-                            this.cKtIa25KbL = null;
+                            this.audioCaptureInput.RemoveInstance();
+                            this.audioCaptureInput.Dispose();
+                            this.audioCaptureInput = null;
                         }
                     }
                     catch
@@ -588,16 +588,16 @@ namespace VisioForge.Controls.VideoCapture
                     }
 
                     // Create audio source
-                    this.cKtIa25KbL = new DSAudioInput();
-                    this.cKtIa25KbL.FilterCategory = FilterCategory.AudioInputDevice;
-                    this.cKtIa25KbL.FilterName = this.Audio_CaptureDevice;
-                    this.cKtIa25KbL.Name = this.Audio_CaptureDevice;
-                    this.cKtIa25KbL.Filter = FilterGraphTools.AddFilterByName(this.filterGraph, FilterCategory.AudioInputDevice, this.Audio_CaptureDevice /* audio input name */);
+                    this.audioCaptureInput = new DSAudioInput();
+                    this.audioCaptureInput.FilterCategory = FilterCategory.AudioInputDevice;
+                    this.audioCaptureInput.FilterName = this.Audio_CaptureDevice;
+                    this.audioCaptureInput.Name = this.Audio_CaptureDevice;
+                    this.audioCaptureInput.Filter = FilterGraphTools.AddFilterByName(this.filterGraph, FilterCategory.AudioInputDevice, this.Audio_CaptureDevice /* audio input name */);
 
-                    this.cKtIa25KbL.InitIntf();
+                    this.audioCaptureInput.InitIntf();
                     // The output pin found here becomes the pin later steps use for effects and
                     // encoding.
-                    this.cKtIa25KbL.FindOutput(out this._audioOutputPin);
+                    this.audioCaptureInput.FindOutput(out this._audioOutputPin);
                 }
             }
 
@@ -620,8 +620,8 @@ namespace VisioForge.Controls.VideoCapture
             this.VCpDj33iSm("WebM.AddAudio", "VideoCapture");
             // This must run after AddWebMVideo, which creates the encoder; when audio is recorded
             // the build is deferred to this step so both pins are rendered first.
-            this.eHvISKiO9F.Audio_RenderPin(this.mainFilterGraph, this._audioOutputPin);
-            this.eHvISKiO9F.Build(this.mainFilterGraph);
+            this.webMWriter.Audio_RenderPin(this.mainFilterGraph, this._audioOutputPin);
+            this.webMWriter.Build(this.mainFilterGraph);
         }
 
         /// <summary>
@@ -635,18 +635,18 @@ namespace VisioForge.Controls.VideoCapture
             // encoders; errors during removal are ignored.
             try
             {
-                if (this.eHvISKiO9F != null)
+                if (this.webMWriter != null)
                 {
-                    this.eHvISKiO9F.RemoveInstance();
-                    this.eHvISKiO9F.Dispose();
-                    this.eHvISKiO9F = null;
+                    this.webMWriter.RemoveInstance();
+                    this.webMWriter.Dispose();
+                    this.webMWriter = null;
                 }
             }
             catch
             {
             }
 
-            this.eHvISKiO9F = new DSWebMEncoder
+            this.webMWriter = new DSWebMEncoder
             {
                 FileName = this.Output_Filename,
                 RecordAudio = this.Audio_RecordAudio,
@@ -661,18 +661,18 @@ namespace VisioForge.Controls.VideoCapture
             // its own defaults.
             if (this.Audio_RecordAudio)
             {
-                this.eHvISKiO9F.AudioMode = this.WebM_Audio_Mode;
-                this.eHvISKiO9F.AudioQuality = this.WebM_Audio_Quality;
-                this.eHvISKiO9F.AudioAvgBitRate = this.WebM_Audio_AvgBitRate;
-                this.eHvISKiO9F.AudioMinBitRate = this.WebM_Audio_MinBitRate;
-                this.eHvISKiO9F.AudioMaxBitRate = this.WebM_Audio_MaxBitRate;
+                this.webMWriter.AudioMode = this.WebM_Audio_Mode;
+                this.webMWriter.AudioQuality = this.WebM_Audio_Quality;
+                this.webMWriter.AudioAvgBitRate = this.WebM_Audio_AvgBitRate;
+                this.webMWriter.AudioMinBitRate = this.WebM_Audio_MinBitRate;
+                this.webMWriter.AudioMaxBitRate = this.WebM_Audio_MaxBitRate;
             }
 
             // init video encoder
-            if (this.eHvISKiO9F.Init(this.mainFilterGraph))
+            if (this.webMWriter.Init(this.mainFilterGraph))
             {
-                this.eHvISKiO9F.InitIntf();
-                this.eHvISKiO9F.Video_RenderPin(this.mainFilterGraph, this._videoOutputPin);
+                this.webMWriter.InitIntf();
+                this.webMWriter.Video_RenderPin(this.mainFilterGraph, this._videoOutputPin);
 
                 // The video pin reference is released after rendering, so it cannot be used again
                 // by later steps.
@@ -687,7 +687,7 @@ namespace VisioForge.Controls.VideoCapture
             // rendering the audio pin.
             if (!this.Audio_RecordAudio)
             {
-                this.eHvISKiO9F.Build(this.mainFilterGraph);
+                this.webMWriter.Build(this.mainFilterGraph);
             }
         }
         #endregion

@@ -23,9 +23,9 @@ namespace VisioForge.Controls.VideoCapture
             VCpDj33iSm("SeparateCapture.AddBridgeCapturePart", "SeparateCapture");
             // These three fields are reset at the start of every call, including the early-return
             // path below.
-            UcKIE1TPtZ = false;
-            M5TIhYY2Qi = 0;
-            IcnIX7Rhhm = false;
+            separateCaptureRunning = false;
+            separateCaptureElapsedMs = 0;
+            separateCapturePaused = false;
 
             if (yD1WbZuqmd)
             {
@@ -86,20 +86,20 @@ namespace VisioForge.Controls.VideoCapture
         private void add_audio()
         {
             VCpDj33iSm("AVI.AddAudio", "VideoCapture");
-            if (uC7IDL4Uas.ConnectAudioIn(this.mainFilterGraph, this._audioOutputPin) != 0)
+            if (aviMkvEncoder.ConnectAudioIn(this.mainFilterGraph, this._audioOutputPin) != 0)
             {
                 _logger.Error(("Unable to connect AVI audio"));
             }
 
             // Each extra audio source goes to encoder input num + 1 because input 0 is taken by
             // the main audio source above. A failure on an extra input is not reported.
-            if (cI5Ej7VAAO.Count > 0)
+            if (additionalAudioInputList.Count > 0)
             {
-                for (int num = 0; num < cI5Ej7VAAO.Count; num++)
+                for (int num = 0; num < additionalAudioInputList.Count; num++)
                 {
                     IPin audioInput;
-                    cI5Ej7VAAO[num].FindOutput(out audioInput);
-                    uC7IDL4Uas.ConnectAudioIn(this.mainFilterGraph, num + 1, audioInput);
+                    additionalAudioInputList[num].FindOutput(out audioInput);
+                    aviMkvEncoder.ConnectAudioIn(this.mainFilterGraph, num + 1, audioInput);
                     // FindOutput hands back a pin reference that this loop owns, so it is released
                     // right after the connect call.
                     Marshal.ReleaseComObject(audioInput);
@@ -108,7 +108,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // Audio output is connected only after every audio input, so extra streams enabled in
             // create_avi_graph are already wired when the output is built.
-            if (!uC7IDL4Uas.ConnectAudioOut(this.mainFilterGraph))
+            if (!aviMkvEncoder.ConnectAudioOut(this.mainFilterGraph))
             {
                 _logger.Error(("Unable to connect AVI audio"));
             }
@@ -125,11 +125,11 @@ namespace VisioForge.Controls.VideoCapture
             // errors are ignored so a new encoder is always created.
             try
             {
-                if (this.uC7IDL4Uas != null)
+                if (this.aviMkvEncoder != null)
                 {
-                    this.uC7IDL4Uas.RemoveFilters();
-                    this.uC7IDL4Uas.Dispose();
-                    this.uC7IDL4Uas = null;
+                    this.aviMkvEncoder.RemoveFilters();
+                    this.aviMkvEncoder.Dispose();
+                    this.aviMkvEncoder = null;
                 }
             }
             catch (Exception)
@@ -142,13 +142,13 @@ namespace VisioForge.Controls.VideoCapture
                 this.Video_Use_Compression_DecodeUncompressedToRGB;
             DSAVIEncoder.AudioEnabled = this.Audio_RecordAudio;
             DSAVIEncoder.UseInfTee = useInfTee;
-            this.uC7IDL4Uas = DSAVIEncoder;
+            this.aviMkvEncoder = DSAVIEncoder;
 
             // The codec is set only when compression is on. Otherwise the encoder keeps its own
             // default.
             if (Video_Use_Compression)
             {
-                this.uC7IDL4Uas.VideoCodec = this.Video_Codec;
+                this.aviMkvEncoder.VideoCodec = this.Video_Codec;
             }
 
             if (Audio_RecordAudio)
@@ -192,21 +192,21 @@ namespace VisioForge.Controls.VideoCapture
                 // Extra audio streams 2..8 follow the number of extra sources. For example, with 3
                 // extra sources streams 2, 3 and 4 are on and 5 to 8 are off. Sources past the
                 // seventh have no stream flag here.
-                DSAVIEncoder.AudioStreamEnabled2 = cI5Ej7VAAO.Count > 0;
-                DSAVIEncoder.AudioStreamEnabled3 = cI5Ej7VAAO.Count > 1;
-                DSAVIEncoder.AudioStreamEnabled4 = cI5Ej7VAAO.Count > 2;
-                DSAVIEncoder.AudioStreamEnabled5 = cI5Ej7VAAO.Count > 3;
-                DSAVIEncoder.AudioStreamEnabled6 = cI5Ej7VAAO.Count > 4;
-                DSAVIEncoder.AudioStreamEnabled7 = cI5Ej7VAAO.Count > 5;
-                DSAVIEncoder.AudioStreamEnabled8 = cI5Ej7VAAO.Count > 6;
+                DSAVIEncoder.AudioStreamEnabled2 = additionalAudioInputList.Count > 0;
+                DSAVIEncoder.AudioStreamEnabled3 = additionalAudioInputList.Count > 1;
+                DSAVIEncoder.AudioStreamEnabled4 = additionalAudioInputList.Count > 2;
+                DSAVIEncoder.AudioStreamEnabled5 = additionalAudioInputList.Count > 3;
+                DSAVIEncoder.AudioStreamEnabled6 = additionalAudioInputList.Count > 4;
+                DSAVIEncoder.AudioStreamEnabled7 = additionalAudioInputList.Count > 5;
+                DSAVIEncoder.AudioStreamEnabled8 = additionalAudioInputList.Count > 6;
             }
 
-            if (this.uC7IDL4Uas.Init(this.mainFilterGraph))
+            if (this.aviMkvEncoder.Init(this.mainFilterGraph))
             {
-                this.uC7IDL4Uas.AddVideoCapture();
+                this.aviMkvEncoder.AddVideoCapture();
                 // On success the encoder has taken the video pin, so the local reference is
                 // released and cleared so it is not released twice. On failure the pin is kept.
-                if (uC7IDL4Uas.ConnectVideoIn(this.mainFilterGraph, this._videoOutputPin) != 0)
+                if (aviMkvEncoder.ConnectVideoIn(this.mainFilterGraph, this._videoOutputPin) != 0)
                 {
                     _logger.Error((LocRM.GetString("InvalidVideoCompressor")));
                 }
@@ -221,7 +221,7 @@ namespace VisioForge.Controls.VideoCapture
             // caller must run add_audio, which builds the graph after connecting its inputs.
             if (!Audio_RecordAudio)
             {
-                this.uC7IDL4Uas.Build(mainFilterGraph);
+                this.aviMkvEncoder.Build(mainFilterGraph);
             }
         }
 
@@ -232,12 +232,12 @@ namespace VisioForge.Controls.VideoCapture
         private void create_h264_cuda_graph_audio()
         {
             VCpDj33iSm("MP4CUDA.AddAudio", "VideoCapture");
-            if (rS1II1pwje.ConnectAudioIn(mainFilterGraph, _audioOutputPin) != 0)
+            if (h264CUDAWriter.ConnectAudioIn(mainFilterGraph, _audioOutputPin) != 0)
             {
                 _logger.Error(("Unable to connect H264 CUDA output: audio."));
             }
             // Build runs even if the audio connect failed; both failures are reported separately.
-            if (!rS1II1pwje.Build(this.mainFilterGraph, this.captureBuilder))
+            if (!h264CUDAWriter.Build(this.mainFilterGraph, this.captureBuilder))
             {
                 _logger.Error(("Unable to build H264 CUDA graph."));
             }
@@ -252,11 +252,11 @@ namespace VisioForge.Controls.VideoCapture
             VCpDj33iSm("MP4CUDA.AddVideo", "VideoCapture");
             try
             {
-                if (this.rS1II1pwje != null)
+                if (this.h264CUDAWriter != null)
                 {
-                    this.rS1II1pwje.RemoveFilters();
-                    this.rS1II1pwje.Dispose();
-                    this.rS1II1pwje = null;
+                    this.h264CUDAWriter.RemoveFilters();
+                    this.h264CUDAWriter.Dispose();
+                    this.h264CUDAWriter = null;
                 }
             }
             catch (Exception)
@@ -299,7 +299,7 @@ namespace VisioForge.Controls.VideoCapture
             DSH264CUDAEncoder.Network_Streaming_URL = Network_Streaming_URL;
             DSH264CUDAEncoder.Video_InputWidth = this.VideoInWidth;
             DSH264CUDAEncoder.Video_InputHeight = this.VideoInHeight;
-            rS1II1pwje = DSH264CUDAEncoder;
+            h264CUDAWriter = DSH264CUDAEncoder;
 
             // A failed key check only shows a message box; the graph is still built.
             if (Output_Format == VFVideoCaptureOutputFormat.MP4_H264_CUDA_ENCRYPTED
@@ -307,13 +307,13 @@ namespace VisioForge.Controls.VideoCapture
             {
                 MessageBox.Show(("Unregistered Video Encryption SDK usage."));
             }
-            if (rS1II1pwje.Init(this.mainFilterGraph))
+            if (h264CUDAWriter.Init(this.mainFilterGraph))
             {
-                rS1II1pwje.AddVideoCapture();
+                h264CUDAWriter.AddVideoCapture();
                 // Settings are applied after the capture filter is added and before video is
                 // connected, so the connected pins use the configured encoder options.
-                rS1II1pwje.Apply();
-                if (rS1II1pwje.ConnectVideoIn(this.mainFilterGraph, this.captureBuilder, this._videoOutputPin) != 0)
+                h264CUDAWriter.Apply();
+                if (h264CUDAWriter.ConnectVideoIn(this.mainFilterGraph, this.captureBuilder, this._videoOutputPin) != 0)
                 {
                     _logger.Error(("Unable to connect H264 CUDA output: video."));
                 }
@@ -327,7 +327,7 @@ namespace VisioForge.Controls.VideoCapture
             // Without audio, this is the only place the H.264 graph gets built.
             if (!this.Audio_RecordAudio)
             {
-                rS1II1pwje.Build(this.mainFilterGraph, this.captureBuilder);
+                h264CUDAWriter.Build(this.mainFilterGraph, this.captureBuilder);
             }
         }
     }

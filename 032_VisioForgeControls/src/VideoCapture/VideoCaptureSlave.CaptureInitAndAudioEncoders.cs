@@ -109,7 +109,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 // Stores the source's video width and height. Later stages, such as the resize
                 // stage, read these as the current output size.
-                DSHelper.GetPinVideoInfo(_videoOutputPin, out uAkE3be1aa, out K1gEVdhQ2y);
+                DSHelper.GetPinVideoInfo(_videoOutputPin, out outputVideoWidth, out outputVideoHeight);
             }
             catch (Exception ex)
             {
@@ -316,10 +316,10 @@ namespace VisioForge.Controls.VideoCapture
         {
             TraceMethod("AddVideoResize", "Main");
 
-            wDvItEp0Ro = new DSResize();
-            if (wDvItEp0Ro.Init(filterGraph))
+            videoResizeFilter = new DSResize();
+            if (videoResizeFilter.Init(filterGraph))
             {
-                ((DSSimpleBaseFilter)wDvItEp0Ro).ConnectIn(filterGraph, _videoOutputPin, false, false, (ICaptureGraphBuilder2)null);
+                ((DSSimpleBaseFilter)videoResizeFilter).ConnectIn(filterGraph, _videoOutputPin, false, false, (ICaptureGraphBuilder2)null);
 
                 if (_videoOutputPin != null)
                 {
@@ -327,36 +327,36 @@ namespace VisioForge.Controls.VideoCapture
                     _videoOutputPin = null;
                 }
 
-                ((DSSimpleBaseFilter)wDvItEp0Ro).GetOut(out _videoOutputPin);
+                ((DSSimpleBaseFilter)videoResizeFilter).GetOut(out _videoOutputPin);
 
                 // Crop and resize settings are applied only when the filter actually connected.
                 // Otherwise the stored video size stays as it was.
-                if (wDvItEp0Ro.Connected)
+                if (videoResizeFilter.Connected)
                 {
-                    wDvItEp0Ro.CropBottom = Video_Crop_Bottom;
-                    wDvItEp0Ro.CropLeft = Video_Crop_Left;
-                    wDvItEp0Ro.CropRight = Video_Crop_Right;
-                    wDvItEp0Ro.CropTop = Video_Crop_Top;
-                    wDvItEp0Ro.Width = Video_Resize_NewWidth;
-                    wDvItEp0Ro.Height = Video_Resize_NewHeight;
-                    wDvItEp0Ro.LetterBox = Video_Resize_LetterBox;
-                    wDvItEp0Ro.Mode = Video_Resize_Mode;
-                    wDvItEp0Ro.SrcWidth = VideoInWidth;
-                    wDvItEp0Ro.SrcHeight = VideoInHeight;
-                    wDvItEp0Ro.Apply();
+                    videoResizeFilter.CropBottom = Video_Crop_Bottom;
+                    videoResizeFilter.CropLeft = Video_Crop_Left;
+                    videoResizeFilter.CropRight = Video_Crop_Right;
+                    videoResizeFilter.CropTop = Video_Crop_Top;
+                    videoResizeFilter.Width = Video_Resize_NewWidth;
+                    videoResizeFilter.Height = Video_Resize_NewHeight;
+                    videoResizeFilter.LetterBox = Video_Resize_LetterBox;
+                    videoResizeFilter.Mode = Video_Resize_Mode;
+                    videoResizeFilter.SrcWidth = VideoInWidth;
+                    videoResizeFilter.SrcHeight = VideoInHeight;
+                    videoResizeFilter.Apply();
 
                     // In every mode except NearestNeighbor the output size is the requested new
                     // size. NearestNeighbor gives the cropped input size instead. For example,
                     // 1280 minus right crop 40 minus left crop 40 leaves 1200.
                     if (Video_Resize_Mode != VFResizeMode.NearestNeighbor)
                     {
-                        uAkE3be1aa = Video_Resize_NewWidth;
-                        K1gEVdhQ2y = Video_Resize_NewHeight;
+                        outputVideoWidth = Video_Resize_NewWidth;
+                        outputVideoHeight = Video_Resize_NewHeight;
                     }
                     else
                     {
-                        uAkE3be1aa = VideoInWidth - Video_Crop_Right - Video_Crop_Left;
-                        K1gEVdhQ2y = VideoInHeight - Video_Crop_Top - Video_Crop_Bottom;
+                        outputVideoWidth = VideoInWidth - Video_Crop_Right - Video_Crop_Left;
+                        outputVideoHeight = VideoInHeight - Video_Crop_Top - Video_Crop_Bottom;
                     }
                 }
             }

@@ -198,7 +198,7 @@ namespace VisioForge.Controls.VideoCapture
             this.MZSEascBcF = new List<string>();
             this.EUqYZKNO5c = new List<string>();
             this.FOsGCw6kSu = new List<string>();
-            this.at0YtcXJk8 = new List<string>();
+            this.tvFormatList = new List<string>();
             this.DqLEE7jvqg = new List<string>();
             this.additionalAudioSourceNames = new List<string>();
             this.PbvE58alkw = new List<string>();
@@ -206,7 +206,7 @@ namespace VisioForge.Controls.VideoCapture
             this.wjNENBM0CK = new List<string>();
             this._hardwareVideoEncoders = new List<string>();
             this._tvformats = new List<string>();
-            this.cI5Ej7VAAO = new List<DSAudioInput>();
+            this.additionalAudioInputList = new List<DSAudioInput>();
             this.allFilters = new DsDevice[0];
             this.ESlGX9iWnO = new DsDevice[0];
         }

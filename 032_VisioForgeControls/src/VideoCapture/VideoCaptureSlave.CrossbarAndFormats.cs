@@ -116,11 +116,11 @@ namespace VisioForge.Controls.VideoCapture
                     if (Status != VFVideoCaptureStatus.VideoCaptureStarted)
                         return false;
 
-                    if (U4GGYj3dAk.Name != Video_CaptureDevice)
+                    if (tempVideoCaptureSource.Name != Video_CaptureDevice)
                     {
-                        if (!String.IsNullOrEmpty(U4GGYj3dAk.Name))
+                        if (!String.IsNullOrEmpty(tempVideoCaptureSource.Name))
                         {
-                            U4GGYj3dAk.Dispose();
+                            tempVideoCaptureSource.Dispose();
 
                             if (filterGraph != null)
                             {
@@ -135,7 +135,7 @@ namespace VisioForge.Controls.VideoCapture
                             }
                         }
 
-                        U4GGYj3dAk = new MediaFramework.Classes.DSVideoCaptureSource();
+                        tempVideoCaptureSource = new MediaFramework.Classes.DSVideoCaptureSource();
                         filterGraph = new DirectShowLib.FilterGraph() as DirectShowLib.IFilterGraph2;
                         _captureGraphBuilder = new DirectShowLib.CaptureGraphBuilder2() as DirectShowLib.ICaptureGraphBuilder2;
                         _captureGraphBuilder.SetFiltergraph(filterGraph);
@@ -143,13 +143,13 @@ namespace VisioForge.Controls.VideoCapture
                         _mediaControl = filterGraph as DirectShowLib.IMediaControl;
                         _mediaEvent = filterGraph as DirectShowLib.IMediaEvent;
 
-                        Video_CaptureDevice_Source_Prepare(ref U4GGYj3dAk);
-                        U4GGYj3dAk.TempMode = true;
-                        U4GGYj3dAk.Init(filterGraph, _captureGraphBuilder, out Crossbar, false, false);
+                        Video_CaptureDevice_Source_Prepare(ref tempVideoCaptureSource);
+                        tempVideoCaptureSource.TempMode = true;
+                        tempVideoCaptureSource.Init(filterGraph, _captureGraphBuilder, out Crossbar, false, false);
                     }
                     else
                     {
-                        U4GGYj3dAk.GetCrossbarIntf(filterGraph, _captureGraphBuilder, out Crossbar);
+                        tempVideoCaptureSource.GetCrossbarIntf(filterGraph, _captureGraphBuilder, out Crossbar);
                     }
                 }
                 catch
@@ -405,15 +405,15 @@ namespace VisioForge.Controls.VideoCapture
                 if (Status != VFVideoCaptureStatus.VideoCaptureStarted)
                     return;
 
-                if (U4GGYj3dAk == null)
-                    U4GGYj3dAk = new MediaFramework.Classes.DSVideoCaptureSource();
+                if (tempVideoCaptureSource == null)
+                    tempVideoCaptureSource = new MediaFramework.Classes.DSVideoCaptureSource();
 
-                if (U4GGYj3dAk.Name == Video_CaptureDevice)
+                if (tempVideoCaptureSource.Name == Video_CaptureDevice)
                     return;
 
-                if (!String.IsNullOrEmpty(U4GGYj3dAk.Name))
+                if (!String.IsNullOrEmpty(tempVideoCaptureSource.Name))
                 {
-                    U4GGYj3dAk.Dispose();
+                    tempVideoCaptureSource.Dispose();
 
                     if (filterGraph != null)
                     {
@@ -428,16 +428,16 @@ namespace VisioForge.Controls.VideoCapture
                     }
                 }
 
-                U4GGYj3dAk = new MediaFramework.Classes.DSVideoCaptureSource();
+                tempVideoCaptureSource = new MediaFramework.Classes.DSVideoCaptureSource();
 
                 filterGraph = new DirectShowLib.FilterGraph() as DirectShowLib.IFilterGraph2;
                 _captureGraphBuilder = new DirectShowLib.CaptureGraphBuilder2() as DirectShowLib.ICaptureGraphBuilder2;
                 _captureGraphBuilder.SetFiltergraph(filterGraph);
 
-                Video_CaptureDevice_Source_Prepare(ref U4GGYj3dAk);
-                U4GGYj3dAk.TempMode = true;
+                Video_CaptureDevice_Source_Prepare(ref tempVideoCaptureSource);
+                tempVideoCaptureSource.TempMode = true;
 
-                U4GGYj3dAk.VideoFormats_Fill(filterGraph);
+                tempVideoCaptureSource.VideoFormats_Fill(filterGraph);
             }
 			catch 
             {
@@ -455,7 +455,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                return U4GGYj3dAk.VideoFormats;
+                return tempVideoCaptureSource.VideoFormats;
 			}
 			catch 
             {
@@ -478,11 +478,11 @@ namespace VisioForge.Controls.VideoCapture
                 if (Status != VFVideoCaptureStatus.VideoCaptureStarted)
                     return;
 
-                if (U4GGYj3dAk.Name != Video_CaptureDevice)
+                if (tempVideoCaptureSource.Name != Video_CaptureDevice)
                 {
-                    if (!String.IsNullOrEmpty(U4GGYj3dAk.Name))
+                    if (!String.IsNullOrEmpty(tempVideoCaptureSource.Name))
                     {
-                        U4GGYj3dAk.Dispose();
+                        tempVideoCaptureSource.Dispose();
 
                         if (filterGraph != null)
                         {
@@ -497,16 +497,16 @@ namespace VisioForge.Controls.VideoCapture
                         }
                     }
 
-                    U4GGYj3dAk = new MediaFramework.Classes.DSVideoCaptureSource();
+                    tempVideoCaptureSource = new MediaFramework.Classes.DSVideoCaptureSource();
 
                     filterGraph = new DirectShowLib.FilterGraph() as DirectShowLib.IFilterGraph2;
                     _captureGraphBuilder = new DirectShowLib.CaptureGraphBuilder2() as DirectShowLib.ICaptureGraphBuilder2;
                     _captureGraphBuilder.SetFiltergraph(filterGraph);
 
-                    Video_CaptureDevice_Source_Prepare(ref U4GGYj3dAk);
-                    U4GGYj3dAk.TempMode = true;
+                    Video_CaptureDevice_Source_Prepare(ref tempVideoCaptureSource);
+                    tempVideoCaptureSource.TempMode = true;
 
-                    U4GGYj3dAk.FrameRates_Fill(filterGraph);
+                    tempVideoCaptureSource.FrameRates_Fill(filterGraph);
                 }
             }
             catch
@@ -524,7 +524,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                return U4GGYj3dAk.VideoFrameRates;
+                return tempVideoCaptureSource.VideoFrameRates;
 			}
 			catch 
             {

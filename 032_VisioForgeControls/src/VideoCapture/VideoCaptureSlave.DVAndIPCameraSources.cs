@@ -139,8 +139,8 @@ namespace VisioForge.Controls.VideoCapture
 			// a pin.
 			if (Mode == VFVideoCaptureMode.ScreenCaptureStream)
 			{
-				uAkE3be1aa = ENyIqcEPyw.ForcedVideoWidth;
-				K1gEVdhQ2y = ENyIqcEPyw.ForcedVideoHeight;
+				outputVideoWidth = ENyIqcEPyw.ForcedVideoWidth;
+				outputVideoHeight = ENyIqcEPyw.ForcedVideoHeight;
 			}
 		}
 
@@ -207,8 +207,8 @@ namespace VisioForge.Controls.VideoCapture
 
 			if (Mode == VFVideoCaptureMode.ScreenCaptureStream)
 			{
-				uAkE3be1aa = ENyIqcEPyw.ForcedVideoWidth;
-				K1gEVdhQ2y = GetDVEncoderForcedVideoHeight(ENyIqcEPyw);
+				outputVideoWidth = ENyIqcEPyw.ForcedVideoWidth;
+				outputVideoHeight = GetDVEncoderForcedVideoHeight(ENyIqcEPyw);
 			}
 		}
 
@@ -292,7 +292,7 @@ namespace VisioForge.Controls.VideoCapture
 				return;
 			}
 
-			DSHelper.GetPinVideoInfo(_videoOutputPin, out uAkE3be1aa, out K1gEVdhQ2y);
+			DSHelper.GetPinVideoInfo(_videoOutputPin, out outputVideoWidth, out outputVideoHeight);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -344,30 +344,30 @@ namespace VisioForge.Controls.VideoCapture
 				SetFFMPEGSourceForcedFrameRate(source, IP_Camera_Forced_Framerate);
 				SetFFMPEGSourceIndependentGraph(source, IP_Camera_Forced_Framerate > 0.0);
 				SetFFMPEGSourceForceFrameInstanceID(source, IP_Camera_Forced_Framerate_InstanceID);
-				KeHI75dxyD = source;
+				ipCameraFFMPEGSource = source;
 
 				// The stop handler is attached before Init, so it is already in place by the time
 				// the source is opened.
-				KeHI75dxyD.OnStop += Wx7WqeJG7g;
+				ipCameraFFMPEGSource.OnStop += Wx7WqeJG7g;
 
-				if (!KeHI75dxyD.Init(filterGraph))
+				if (!ipCameraFFMPEGSource.Init(filterGraph))
 				{
 					LogError(_logger, "Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
 					return false;
 				}
 
-				if (!KeHI75dxyD.InitIntf())
+				if (!ipCameraFFMPEGSource.InitIntf())
 				{
 					LogError(_logger, "Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
 					return false;
 				}
 
-				KeHI75dxyD.Apply(true, filterGraph);
-				_videoOutputPin = (IPin)GetFFMPEGSourceFreePin(KeHI75dxyD, PinDirection.Output, MediaType.Video);
+				ipCameraFFMPEGSource.Apply(true, filterGraph);
+				_videoOutputPin = (IPin)GetFFMPEGSourceFreePin(ipCameraFFMPEGSource, PinDirection.Output, MediaType.Video);
 
 				if (IP_Camera_Audio_Capture)
 				{
-					_audioOutputPin = (IPin)GetFFMPEGSourceFreePin(KeHI75dxyD, PinDirection.Output, MediaType.Audio);
+					_audioOutputPin = (IPin)GetFFMPEGSourceFreePin(ipCameraFFMPEGSource, PinDirection.Output, MediaType.Audio);
 
 					if (_audioOutputPin != null)
 					{
@@ -385,7 +385,7 @@ namespace VisioForge.Controls.VideoCapture
 					}
 				}
 
-				DSHelper.GetPinVideoInfo(_videoOutputPin, out uAkE3be1aa, out K1gEVdhQ2y);
+				DSHelper.GetPinVideoInfo(_videoOutputPin, out outputVideoWidth, out outputVideoHeight);
 			}
 			catch (Exception ex)
 			{

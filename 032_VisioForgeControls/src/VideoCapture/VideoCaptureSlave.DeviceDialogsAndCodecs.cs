@@ -193,12 +193,12 @@ namespace VisioForge.Controls.VideoCapture
                 // The tuner source is cached per device name. A different device discards the
                 // cached source, graph and builder, then builds new ones below. The same device
                 // returns the cached tuner name at once.
-                if (this.U4GGYj3dAk.Name != Video_CaptureDevice)
+                if (this.tempVideoCaptureSource.Name != Video_CaptureDevice)
                 {
                     // An empty name means nothing was built yet, so there is nothing to release.
-                    if (!string.IsNullOrEmpty(this.U4GGYj3dAk.Name))
+                    if (!string.IsNullOrEmpty(this.tempVideoCaptureSource.Name))
                     {
-                        this.U4GGYj3dAk.Clear();
+                        this.tempVideoCaptureSource.Clear();
 
                         if (this.filterGraph != null)
                         {
@@ -215,20 +215,20 @@ namespace VisioForge.Controls.VideoCapture
                 }
                 else
                 {
-                    result = this.U4GGYj3dAk.TVTunerName;
+                    result = this.tempVideoCaptureSource.TVTunerName;
                     return result;
                 }
 
                 // These objects stay in fields and are reused by later calls for the same device.
-                this.U4GGYj3dAk = new DSVideoCaptureSource();
+                this.tempVideoCaptureSource = new DSVideoCaptureSource();
                 this.filterGraph = (IFilterGraph2)new FilterGraph();
                 this._captureGraphBuilder = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
                 // The builder is attached to the graph before the source is given the graph.
                 this._captureGraphBuilder.SetFiltergraph((IGraphBuilder)this.filterGraph);
 
-                this.U4GGYj3dAk.SetDevice(Video_CaptureDevice);
-                this.U4GGYj3dAk.Graph = this.filterGraph;
-                result = this.U4GGYj3dAk.TVTunerName;
+                this.tempVideoCaptureSource.SetDevice(Video_CaptureDevice);
+                this.tempVideoCaptureSource.Graph = this.filterGraph;
+                result = this.tempVideoCaptureSource.TVTunerName;
             }
             catch
             {

@@ -120,7 +120,7 @@ namespace VisioForge.Controls.VideoCapture
 
 			// A nonzero result is logged as an error but does not stop the method, so the source
 			// field stays assigned even when setup fails.
-			if (InitSBESource(tNdGZnUHAV, e, null, GetSBERegKeyName(C6aGx3b2Jv), SBE_Player_Screen_Handle, SBE_Player_Screen_Width, SBE_Player_Screen_Height) != 0)
+			if (InitSBESource(tNdGZnUHAV, e, null, GetSBERegKeyName(sbeWriter), SBE_Player_Screen_Handle, SBE_Player_Screen_Width, SBE_Player_Screen_Height) != 0)
 			{
 				_logger.Error("Unable to init SBE source.");
 			}
@@ -130,7 +130,7 @@ namespace VisioForge.Controls.VideoCapture
 		private void SBEAddAudio()
 		{
 			VCpDj33iSm("AddAudio", "SBE");
-			C6aGx3b2Jv.ConnectAudioIn(mainFilterGraph, _audioOutputPin);
+			sbeWriter.ConnectAudioIn(mainFilterGraph, _audioOutputPin);
 			if (_audioOutputPin != null)
 			{
 				gm6AMgXo5UPtGOX6FVC(_audioOutputPin);
@@ -139,7 +139,7 @@ namespace VisioForge.Controls.VideoCapture
 
 			// Build must follow the audio connection, and the source is added only after the
 			// encoder graph is complete.
-			BuildSBEEncoder(C6aGx3b2Jv, mainFilterGraph);
+			BuildSBEEncoder(sbeWriter, mainFilterGraph);
 			SBEAddSource();
 		}
 
@@ -147,11 +147,11 @@ namespace VisioForge.Controls.VideoCapture
 		private void SBEAddVideo()
 		{
 			VCpDj33iSm("AddVideo", "SBE");
-			if (C6aGx3b2Jv != null)
+			if (sbeWriter != null)
 			{
-				ClearSBEEncoder(C6aGx3b2Jv);
-				C6aGx3b2Jv.Dispose();
-				C6aGx3b2Jv = null;
+				ClearSBEEncoder(sbeWriter);
+				sbeWriter.Dispose();
+				sbeWriter = null;
 			}
 
 			DSSBEEncoder encoder = new DSSBEEncoder();
@@ -159,21 +159,21 @@ namespace VisioForge.Controls.VideoCapture
 			encoder.AudioEnabled = Audio_RecordAudio;
 			encoder.UseSBE2 = false;
 			SetSBEOutputFormat(encoder, VFSBEOutputFormat.DV_DISK);
-			C6aGx3b2Jv = encoder;
+			sbeWriter = encoder;
 
 			// The SBE path always forces the DV encoder and DV_DISK format, overwriting any codec
 			// set earlier in Video_Codec.
 			Video_Codec = "DV Video Encoder";
-			C6aGx3b2Jv.VideoCodec = Video_Codec;
+			sbeWriter.VideoCodec = Video_Codec;
 			if (Audio_RecordAudio)
 			{
-				C6aGx3b2Jv.AudioCodec = Audio_Codec_Name;
+				sbeWriter.AudioCodec = Audio_Codec_Name;
 			}
 
-			if (C6aGx3b2Jv.Init(mainFilterGraph))
+			if (sbeWriter.Init(mainFilterGraph))
 			{
-				InitSBEInterface(C6aGx3b2Jv);
-				if (ConnectSBEVideoIn(C6aGx3b2Jv, mainFilterGraph, _videoOutputPin) != 0)
+				InitSBEInterface(sbeWriter);
+				if (ConnectSBEVideoIn(sbeWriter, mainFilterGraph, _videoOutputPin) != 0)
 				{
 					_logger.Error("Unable to connect SBE encoder.");
 				}
@@ -189,7 +189,7 @@ namespace VisioForge.Controls.VideoCapture
 			// SBEAddAudio, which runs after the audio input is connected.
 			if (!Audio_RecordAudio)
 			{
-				C6aGx3b2Jv.Build(mainFilterGraph);
+				sbeWriter.Build(mainFilterGraph);
 				SBEAddSource();
 			}
 		}

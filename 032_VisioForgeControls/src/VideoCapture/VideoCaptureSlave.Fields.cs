@@ -76,7 +76,7 @@ namespace VisioForge.Controls.VideoCapture
         private bool _decklinkOutputAnalogOutputSMPTE;
         private double _screenCaptureFrameRate;
         private string _wmvInternalProfileName;
-        private System.IntPtr adVGnKMg4j;
+        private System.IntPtr rgb32FramePointer;
         private byte _wmvCustomAudioQuality;
         private bool _motionDetectionHighlightEnabled;
         private string _wmvExternalProfileText;
@@ -84,32 +84,32 @@ namespace VisioForge.Controls.VideoCapture
         private string AmUIK7LIHE;
         private VisioForge.MediaFramework.Classes.DSBaseFilter anHIFUwYeF;
         private NASilenceOutput aOuWcYBlle;
-        private int aPqYEbFJPL;
-        private System.Drawing.Imaging.PixelFormat aScYPc0Wyf;
+        private int lastFrameWidth;
+        private System.Drawing.Imaging.PixelFormat lastFramePixelFormat;
         private DSAudioEffects audioEffects;
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSAudioInput> audioInputs;
         private DirectShowLib.IPin audioOutputPin { get => _audioOutputPin; set => _audioOutputPin = value; }
         private VisioForge.MediaFramework.Classes.DSSampleGrabber audioSampleGrabber;
         private DirectShowLib.DsDevice[] aUrWi0MW8P;
         private VisioForge.MediaFramework.Classes.DSFileWriter aviFile;
-        private System.Drawing.Bitmap avNYNiLvn1;
+        private System.Drawing.Bitmap pip2FrameBitmap;
         private string aw4j7WCmYj;
         private VisioForge.MediaFramework.AForge.AFMotionDetector aZNEGfOUPr;
         private byte _wmvCustomVideoSmoothness;
-        private int B1EIjoO2UN;
+        private int frameIntervalMs;
         private VisioForge.Types.VFBDATuningParameters bdaConfiguration;
         private VisioForge.Types.VFBDATuningParameters bdaTuningParameters;
         private DirectShowLib.IGraphBuilder BLWEBM;
         private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeSource { get => OGXIZYuFHu; set => OGXIZYuFHu = value; }
         private VisioForge.Types.VFBDATuningParameters C1eW25uPDq;
-        private VisioForge.MediaFramework.Classes.DSSBEEncoder C6aGx3b2Jv;
+        private VisioForge.MediaFramework.Classes.DSSBEEncoder sbeWriter;
         private int _aforgeMotionDetectionGridWidth;
         private float _aforgeMotionDetectionMotionAmountToHighlight;
         private MFPVideoEffectsProcessor cDvEhJvbjZ;
         private int chromaKeyContrastHigh;
         private int chromaKeyContrastLow;
         private VisioForge.Types.VFWMVMode _wmvMode;
-        private VisioForge.MediaFramework.Classes.DSAudioInput cKtIa25KbL;
+        private VisioForge.MediaFramework.Classes.DSAudioInput audioCaptureInput;
         private bool _multiScreenEnabled;
         private System.Collections.Generic.List<VFCrossBarConnections> crossBarConnections;
         private System.Collections.Generic.List<VFCrossBarInputPin> crossBarInputPins;
@@ -117,7 +117,7 @@ namespace VisioForge.Controls.VideoCapture
         private bool CTJYCf0ytS;
         private DirectShowLib.ICaptureGraphBuilder2 cur_graphBuilder;
         private DSCustomEncoder customEncoder;
-        private DSVirtualCameraSink cypGllSk3I;
+        private DSVirtualCameraSink virtualCameraOutputSink;
         private bool d4qWyaUXkK;
         private VisioForge.Types.VFNetworkStreamingFormat _networkStreamingFormat;
         private int defaultParameterA;
@@ -125,7 +125,7 @@ namespace VisioForge.Controls.VideoCapture
         private int defaultPercentValue;
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSDeviceProfile> deviceProfiles;
         private VisioForge.MediaFramework.Classes.DSCatFilter directCaptureAudioEncoder;
-        private System.Drawing.Bitmap dmqYda8a6Y;
+        private System.Drawing.Bitmap pip4FrameBitmap;
         private VisioForge.MediaFramework.BDA.DSBDASource dsBDASource;
         private VisioForge.MediaFramework.Classes.DSBaseFilter dsVideoEffectsDecoder;
         private string _outputFilename;
@@ -133,7 +133,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.EventHandler<VisioForge.Types.ClosedCaptionsTextEventArgs> onClosedCaptionsTextHandlers;
         private bool _aforgeMotionDetectionHighlightMotionGrid;
         private DSFFMPEGEncoder _ffmpegDllWriter;
-        private byte[] E6gGvSYcdh;
+        private byte[] mainFrameBuffer;
         private string _wmvCustomProfileLanguage;
         private bool _decklinkOutputAnalogOutputIREUSA;
         private int EndFreq;
@@ -141,7 +141,7 @@ namespace VisioForge.Controls.VideoCapture
         private int _motionDetectionFrameInterval;
         private VisioForge.Types.DecklinkBlackToDeckInCapture _decklinkOutputBlackToDeckInCapture;
         private DirectShowLib.DsDevice[] ESlGX9iWnO;
-        private byte[] esPGtJHbhx;
+        private byte[] pip2FrameBuffer;
         private VFEventWorker eventWorker;
         private int _aforgeMotionDetectionDifferenceThreshold;
         private int _ffmpegVideoMaxBitrate;
@@ -164,7 +164,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSSampleGrabber audioGrabber { get => audioSampleGrabber; set => audioSampleGrabber = value; }
         private System.Drawing.Bitmap gKlYYLtcBR;
         private IDirect3D9 gkqYrjtsMj;
-        private byte[] GlSGwHvulw;
+        private byte[] rgb32FrameBuffer;
         private int _ffmpegVideoMinBitrate;
         private int _networkStreamingNetworkPort;
         private IGMFBridgeController graphBridge { get => _graphBridge; set => _graphBridge = value; }
@@ -178,10 +178,10 @@ namespace VisioForge.Controls.VideoCapture
         private System.EventHandler<VUMeterFFTEventArgs> onAudioVUMeterProFFTCalculatedHandlers;
         private int _motionDetectionMatrixHeight;
         private int _ffmpegVideoWidth;
-        private System.Drawing.Bitmap hmvYIiQYDU;
+        private System.Drawing.Bitmap pip6FrameBitmap;
         private DSScreenCapture I5jGW9diAm;
         private string _wmvCustomProfileDescription;
-        private bool IcnIX7Rhhm;
+        private bool separateCapturePaused;
         private int _aforgeMotionDetectionMinObjectsHeight;
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSInfTee> infTees;
         private bool _motionDetectionDropFramesEnabled;
@@ -191,16 +191,16 @@ namespace VisioForge.Controls.VideoCapture
         private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> onVideoFrameBufferWPFHandlers;
         private int _screenCaptureDisplayIndex;
         private D3DDISPLAYMODE jiRYhx4lpB;
-        private bool JreGBShHWU;
+        private bool mainSampleInProgress;
         private IAMDroppedFrames jUgIQHtVvD;
         private System.EventHandler<MotionDetectionEventArgs> jUgWsMmeAk => this.OnMotion;
-        private int K1gEVdhQ2y;
+        private int outputVideoHeight;
         private VisioForge.Types.DecklinkInput _decklinkInput;
-        private int KavYjkSrZp;
-        private DSNetworkSourceFFMPEG KeHI75dxyD;
+        private int lastFrameHeight;
+        private DSNetworkSourceFFMPEG ipCameraFFMPEGSource;
         private byte _wmvCustomVideoKeyFrameInterval;
-        private int KPlIPBVYUV;
-        private System.Drawing.Bitmap krYYGW779v;
+        private int firstSampleTimeMs;
+        private System.Drawing.Bitmap pip7FrameBitmap;
         private int _motionDetectionMatrixWidth;
         private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> onStillVideoFrameBufferHandlers;
         private VisioForge.MediaFramework.Classes.DSBaseFilter LIPI1aPX4n;
@@ -208,10 +208,10 @@ namespace VisioForge.Controls.VideoCapture
         private DirectShowLib.IFilterGraph2 Load_Filter { get => _internalTempFilterGraph; set => _internalTempFilterGraph = value; }
         private System.Resources.ResourceManager LocRM;
         private System.EventHandler<AFFaceDetectionEventArgs> onFaceDetectedHandlers;
-        private byte[] LR2Gi4aGLA;
+        private byte[] pip3FrameBuffer;
         private bool LvAYocbfbk;
         private VisioForge.MediaFramework.Classes.DSFileWriter m4aFile;
-        private int M5TIhYY2Qi;
+        private int separateCaptureElapsedMs;
         private System.EventHandler<VisioForge.Types.ClosedCaptionsBufferEventArgs> onClosedCaptionsBufferHandlers;
         private bool _decklinkOutputEnabled;
         private DirectShowLib.IMediaControl m_mediaControl { get => _separateMediaControl; set => _separateMediaControl = value; }
@@ -236,9 +236,9 @@ namespace VisioForge.Controls.VideoCapture
         private DSH264Encoder mp4Encoder;
         private VisioForge.MediaFramework.Classes.DSFileWriter mp4HwFile;
         private VisioForge.Types.VFScreenCaptureMode _screenCaptureMode;
-        private System.Drawing.Bitmap MrIYWw6tSx;
+        private System.Drawing.Bitmap pip5FrameBitmap;
         private int _wmvCustomVideoWidth;
-        private byte[] MS2YaSfd8K;
+        private byte[] pip5FrameBuffer;
         private bool must_pause;
         private bool _videoStillFramesGrabberEnabled;
         private int mVideoInHeight;
@@ -284,12 +284,12 @@ namespace VisioForge.Controls.VideoCapture
         private bool npUWncN5F3;
         private bool _decklinkInputIREUSA;
         private VisioForge.MediaFramework.Classes.DSBaseFilter o2YIA1OQcl;
-        private byte[] o4SGzhxjDF;
+        private byte[] pip4FrameBuffer;
         private VisioForge.MediaFramework.Classes.DSBaseFilter OGXIZYuFHu;
         private DSOpenCL openCL;
         private DirectShowLib.DsDevice[] OrnIV9Z6RA;
         private System.Collections.Generic.List<VFOSDLayer> osdLayers;
-        private DSWMVEncoder P10GsaXUG1;
+        private DSWMVEncoder wmvNetworkWriter;
         private int _aforgeMotionDetectionGridHeight;
         private VFTVTunerSubChannel pC0YvPknbn;
         private System.IntPtr pData;
@@ -308,10 +308,10 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.Types.VFMotionCHLColor _motionDetectionHighlightColor;
         private VisioForge.MediaFramework.Classes.DSBaseFilter pSUIf3oJmo;
         private bool _aforgeMotionDetectionSuppressNoise;
-        private byte[] PUrYpAiq0Q;
+        private byte[] pip7FrameBuffer;
         private string _networkStreamingURL;
         private VisioForge.Types.VFFFMPEGTVSystem _ffmpegTVSystem;
-        private System.Drawing.Bitmap q1EY33DMGq;
+        private System.Drawing.Bitmap pip1FrameBitmap;
         private bool _decklinkInputSMPTE;
         private int _screenCaptureLeft;
         private DSVirtualCameraSink QnfGJcqLSk;
@@ -319,10 +319,10 @@ namespace VisioForge.Controls.VideoCapture
         private string _wmvExternalProfileFileName;
         private BarcodeReaderVF barcodeReaderVF;
         private DirectShowLib.IFilterGraph2 mainFilterGraph { get => filterGraph; set => filterGraph = value; }
-        private DSH264CUDAEncoder rS1II1pwje;
+        private DSH264CUDAEncoder h264CUDAWriter;
         private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> onVideoFrameBufferHandlers;
         private DirectShowLib.DsDevice[] rtiGhVJRxl;
-        private byte[] RTNGoLh6q4;
+        private byte[] pip1FrameBuffer;
         private VisioForge.Types.DecklinkDualLinkMode _decklinkOutputDualLinkOutputMode;
         private DSVideoEffectsPro rXCG1QCPXt;
         private int _ffmpegAspectRatioW;
@@ -347,7 +347,7 @@ namespace VisioForge.Controls.VideoCapture
         private string _mpegVideoDecoder;
         private VideoInfoHeader t9OWCOjRlP;
         private VisioForge.Types.VFWMVTVSystem _wmvCustomVideoTVSystem;
-        private byte[] TFWY5yPoEg;
+        private byte[] pip6FrameBuffer;
         private bool _aforgeMotionDetectionKeepObjectsEdges;
         private System.Timers.Timer THVITHy4oR;
         private bool _decklinkOutputDVEncoding;
@@ -355,14 +355,14 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSTVCountry> tvCountries { get => _tvCountries; set => _tvCountries = value; }
         private bool _wmvCustomAudioStreamPresent;
         private VisioForge.MediaFramework.Classes.DSWMVEncoder TwVGgpCYrE;
-        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource U4GGYj3dAk;
-        private int uAkE3be1aa;
+        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource tempVideoCaptureSource;
+        private int outputVideoWidth;
         private byte _wmvCustomVideoQuality;
         private DecklinkSingleFieldOutputForSynchronousFrames _decklinkOutputSingleFieldOutputForSynchronousFrames;
-        private System.Drawing.Bitmap UB6YDvk4Qt;
+        private System.Drawing.Bitmap pip3FrameBitmap;
         private VisioForge.Types.AFMotionProcessorType _aforgeMotionDetectionProcessorType;
-        private DSAVIEncoder uC7IDL4Uas;
-        private bool UcKIE1TPtZ;
+        private DSAVIEncoder aviMkvEncoder;
+        private bool separateCaptureRunning;
         private DirectShowLib.IAMCrossbar UIQIuG1mD9;
         private byte _wmvCustomVideoPeakBufferSizeSeconds;
         private string _wmvCustomProfileName;
@@ -386,12 +386,12 @@ namespace VisioForge.Controls.VideoCapture
         private Camshift VPtWwYU3mx;
         private int _wmvCustomVideoBufferSize;
         private VisioForge.MediaFramework.Classes.DSVUMeter vuMeter;
-        private int VvXGywZVjh;
+        private int rgb32FrameSize;
         private char VYrW7QYGKb;
         private VisioForge.Types.VFVideoCaptureOutputFormat _outputFormat;
         private VisioForge.Types.VFVorbisMode _webMAudioMode;
         private VisioForge.MediaFramework.Classes.DSInfTee WcwGIsWC9S;
-        private VisioForge.MediaFramework.Classes.DSResize wDvItEp0Ro;
+        private VisioForge.MediaFramework.Classes.DSResize videoResizeFilter;
         private VisioForge.MediaFramework.Classes.DSFileWriter webmFile;
         private System.Windows.Forms.Control WindowlessCtrl;
         private System.Collections.Generic.List<string> wjNENBM0CK;
@@ -408,7 +408,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.EventHandler<VideoFrameRAWBufferEventArgs> onVideoFrameBufferRAWHandlers;
         private System.Drawing.Color _aforgeMotionDetectionHighlightColor;
         private byte[] XIlYVNgy7u;
-        private System.Drawing.Bitmap XIMG0ZZRac;
+        private System.Drawing.Bitmap mainFrameBitmap;
         private bool _screenCaptureGrabMouseCursor;
         private string _wmvCustomAudioLanguageID;
         private bool _wmvCustomVideoStreamPresent;
@@ -426,7 +426,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.Types.VFPIPMode _pipMode;
         private bool _decklinkOutputVideoOutputDownConversionModeAnalogUsed;
         private bool _wmvCustomVideoBufferUseDefault;
-        private DSDecklinkRenderer YVpG9uIgsX;
+        private DSDecklinkRenderer decklinkOutputRenderer;
         private int _motionDetectionHighlightThreshold;
         private System.Windows.Forms.Control videoRendererWindow;
         private bool _screenCaptureFullScreen;
@@ -465,7 +465,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.Windows.Forms.Control _videoRendererWindow { get => videoRendererWindow; set => videoRendererWindow = value; }
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSVideoCaptureSource> allCS;
         private System.Collections.Generic.List<string> captureDeviceNames;
-        private System.Collections.Generic.List<string> at0YtcXJk8;
+        private System.Collections.Generic.List<string> tvFormatList;
         private VisioForge.MediaFramework.Classes.DSBaseFilter audio_capture { get => HavIxYieSM; set => HavIxYieSM = value; }
         private object AudioBufferSample;
         private VisioForge.MediaFramework.Classes.DSCatFilter audioCatFilter;
@@ -495,13 +495,13 @@ namespace VisioForge.Controls.VideoCapture
         private DirectShowLib.ICaptureGraphBuilder2 captureGraphBuilder { get => _captureGraphBuilder; set => _captureGraphBuilder = value; }
         private object captureSettings;
         private VisioForge.Types.VFChromaColor chromaKeyColor;
-        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSAudioInput> cI5Ej7VAAO;
+        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSAudioInput> additionalAudioInputList;
         private VisioForge.MediaFramework.Classes.DSBaseFilter ColorSource;
         private int cscYB19vOP;
         private VisioForge.MediaFramework.Classes.DSRTSPSourceLive555 directCapture;
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource directCaptureSource { get => _videoInputDevice; set => _videoInputDevice = value; }
         private System.Collections.Generic.List<string> DqLEE7jvqg;
-        private DSWebMEncoder eHvISKiO9F;
+        private DSWebMEncoder webMWriter;
         private object error_grabber_not_connected;
         private object error_renderer;
         private System.Collections.Generic.List<string> EUqYZKNO5c;
@@ -548,7 +548,7 @@ namespace VisioForge.Controls.VideoCapture
         private object outputEncoder;
         private VisioForge.MediaFramework.Classes.DSBaseFilter outputMuxer;
         private object outputSettings;
-        private VisioForge.MediaFramework.Classes.DSNetworkSourceFFMPEG outputWriter { get => KeHI75dxyD; set => KeHI75dxyD = value; }
+        private VisioForge.MediaFramework.Classes.DSNetworkSourceFFMPEG outputWriter { get => ipCameraFFMPEGSource; set => ipCameraFFMPEGSource = value; }
         private object owner;
         private VisioForge.MediaFramework.Classes.DSBaseFilter pauseasmux;
         private VisioForge.MediaFramework.Classes.DSSampleGrabber pausegrabber;

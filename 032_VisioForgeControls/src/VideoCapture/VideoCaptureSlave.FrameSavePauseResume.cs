@@ -28,7 +28,7 @@ namespace VisioForge.Controls.VideoCapture
             Bitmap bitmap = null;
 
             // No frame has been captured yet, so there is nothing to save.
-            if (this.E6gGvSYcdh == null)
+            if (this.mainFrameBuffer == null)
             {
                 return;
             }
@@ -54,13 +54,13 @@ namespace VisioForge.Controls.VideoCapture
                     // The bitmap is sized from the stored frame dimensions; the byte buffer must
                     // match these values or the conversion below fails and the failure is
                     // swallowed.
-                    bitmap2 = new Bitmap(this.aPqYEbFJPL, this.KavYjkSrZp, this.aScYPc0Wyf);
+                    bitmap2 = new Bitmap(this.lastFrameWidth, this.lastFrameHeight, this.lastFramePixelFormat);
 
                     ImageHelper.ByteArrayToBitmap(
-                        this.E6gGvSYcdh, 
-                        this.aPqYEbFJPL, 
-                        this.KavYjkSrZp, 
-                        this.aScYPc0Wyf, 
+                        this.mainFrameBuffer, 
+                        this.lastFrameWidth, 
+                        this.lastFrameHeight, 
+                        this.lastFramePixelFormat, 
                         ref bitmap2);
 
                     // An alias only; disposing bitmap2 in the finally block also releases bitmap3.
@@ -329,9 +329,9 @@ namespace VisioForge.Controls.VideoCapture
             switch (this.Output_Format)
             {
                 case VFVideoCaptureOutputFormat.AVI:
-                    if (this.uC7IDL4Uas != null)
+                    if (this.aviMkvEncoder != null)
                     {
-                        result = this.uC7IDL4Uas.ChangeFilename(filename);
+                        result = this.aviMkvEncoder.ChangeFilename(filename);
                     }
 
                     break;

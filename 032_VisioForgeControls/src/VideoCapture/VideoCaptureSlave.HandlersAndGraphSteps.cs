@@ -235,14 +235,14 @@ namespace VisioForge.Controls.VideoCapture
             LogGraphStep("MKV.AddVideo", "VideoCapture");
             try
             {
-                uC7IDL4Uas?.RemoveFilters();
-                uC7IDL4Uas?.Dispose();
+                aviMkvEncoder?.RemoveFilters();
+                aviMkvEncoder?.Dispose();
             }
             catch
             {
             }
 
-            uC7IDL4Uas = new DSAVIEncoder
+            aviMkvEncoder = new DSAVIEncoder
             {
                 Matroska = true,
                 Filename = Output_Filename,
@@ -254,15 +254,15 @@ namespace VisioForge.Controls.VideoCapture
                 AudioSamplesPerSec = Audio_Codec_SampleRate,
                 AudioCodec = Audio_Codec_Name,
                 AudioUseCompression = Audio_Use_Compression,
-                AudioStreamEnabled2 = Audio_RecordAudio && cI5Ej7VAAO.Count > 0,
-                AudioStreamEnabled3 = Audio_RecordAudio && cI5Ej7VAAO.Count > 1,
-                AudioStreamEnabled4 = Audio_RecordAudio && cI5Ej7VAAO.Count > 2,
+                AudioStreamEnabled2 = Audio_RecordAudio && additionalAudioInputList.Count > 0,
+                AudioStreamEnabled3 = Audio_RecordAudio && additionalAudioInputList.Count > 1,
+                AudioStreamEnabled4 = Audio_RecordAudio && additionalAudioInputList.Count > 2,
             };
 
-            if (uC7IDL4Uas.Init(mainFilterGraph))
+            if (aviMkvEncoder.Init(mainFilterGraph))
             {
-                uC7IDL4Uas.AddVideoCapture();
-                if (uC7IDL4Uas.ConnectVideoIn(mainFilterGraph, _videoOutputPin) != 0)
+                aviMkvEncoder.AddVideoCapture();
+                if (aviMkvEncoder.ConnectVideoIn(mainFilterGraph, _videoOutputPin) != 0)
                 {
                     _logger.Error("Unable to connect MKV video.");
                 }
@@ -275,7 +275,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (!Audio_RecordAudio)
             {
-                uC7IDL4Uas.Build(mainFilterGraph);
+                aviMkvEncoder.Build(mainFilterGraph);
             }
         }
 

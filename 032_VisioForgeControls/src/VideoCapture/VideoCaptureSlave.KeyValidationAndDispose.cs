@@ -274,18 +274,18 @@ namespace VisioForge.Controls.VideoCapture
 				if (this.dsOpenCL == null)
 					return;
 
-				if (this.GlSGwHvulw == null || this.GlSGwHvulw.Length != e.BufferLen)
+				if (this.rgb32FrameBuffer == null || this.rgb32FrameBuffer.Length != e.BufferLen)
 				{
-					this.GlSGwHvulw = new byte[e.BufferLen];
+					this.rgb32FrameBuffer = new byte[e.BufferLen];
 				}
 
-				Marshal.Copy(e.Buffer, GlSGwHvulw, 0, e.BufferLen);
+				Marshal.Copy(e.Buffer, rgb32FrameBuffer, 0, e.BufferLen);
 
-				this.dsOpenCL.UploadToDevice(this.GlSGwHvulw, new Size(e.Width, e.Height));
+				this.dsOpenCL.UploadToDevice(this.rgb32FrameBuffer, new Size(e.Width, e.Height));
 
 				if (this.dsOpenCL.Effects.Count > 0)
 				{
-					this.dsOpenCL.ApplyEffects(this.GlSGwHvulw, e.Buffer, e.Width, e.Height);
+					this.dsOpenCL.ApplyEffects(this.rgb32FrameBuffer, e.Buffer, e.Width, e.Height);
 
 					e.UpdateData = true;
 				}
@@ -391,11 +391,11 @@ namespace VisioForge.Controls.VideoCapture
 
 			try
 			{
-				if (U4GGYj3dAk != null)
+				if (tempVideoCaptureSource != null)
 				{
-					U4GGYj3dAk.Stop();
-					U4GGYj3dAk.Dispose();
-					U4GGYj3dAk = null;
+					tempVideoCaptureSource.Stop();
+					tempVideoCaptureSource.Dispose();
+					tempVideoCaptureSource = null;
 				}
 			}
 			catch

@@ -397,9 +397,9 @@ namespace VisioForge.Controls.VideoCapture
             try
             {
 
-                if (KeHI75dxyD != null)
+                if (ipCameraFFMPEGSource != null)
                 {
-                    IMediaSeeking mediaSeeking = KeHI75dxyD.Filter as IMediaSeeking;
+                    IMediaSeeking mediaSeeking = ipCameraFFMPEGSource.Filter as IMediaSeeking;
 
                     if (mediaSeeking != null)
                     {
@@ -437,9 +437,9 @@ namespace VisioForge.Controls.VideoCapture
             try
             {
 
-                if (KeHI75dxyD != null)
+                if (ipCameraFFMPEGSource != null)
                 {
-                    IMediaSeeking mediaSeeking = KeHI75dxyD.Filter as IMediaSeeking;
+                    IMediaSeeking mediaSeeking = ipCameraFFMPEGSource.Filter as IMediaSeeking;
 
                     if (mediaSeeking != null)
                     {
@@ -474,17 +474,17 @@ namespace VisioForge.Controls.VideoCapture
                 // Maps a percentage to a fraction, so 75 becomes 0.75. The integer is cast to
                 // double first, because integer division would give 0 for every value below 100.
                 double volume1 = (double)volume / 100;
-                if (this.cKtIa25KbL != null)
+                if (this.audioCaptureInput != null)
                 {
                     if (autoGain)
                     {
                         // Passing -1 selects automatic gain in place of a fixed level. The
                         // fractional volume is ignored in this case.
-                        this.cKtIa25KbL.VolumeSet(-1);
+                        this.audioCaptureInput.VolumeSet(-1);
                     }
                     else
                     {
-                        this.cKtIa25KbL.VolumeSet(volume1);
+                        this.audioCaptureInput.VolumeSet(volume1);
                     }
                 }
 

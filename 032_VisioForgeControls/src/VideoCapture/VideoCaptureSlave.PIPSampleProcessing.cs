@@ -27,7 +27,7 @@ namespace VisioForge.Controls.VideoCapture
         ///     The Sample Grabber Event Args.
         /// </param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void DEQdolST0I(object e, SampleGrabberBufferCBEventArgs o)
+        private void OnPIP3SampleProcessing(object e, SampleGrabberBufferCBEventArgs o)
         {
             // Frame callback for the "PIP3" source. The frame is flipped for the handlers and
             // flipped back before it returns to the renderer. The outer catch swallows every
@@ -60,11 +60,11 @@ namespace VisioForge.Controls.VideoCapture
                 MFP.FlipHorizontalRGB24(o.Buffer, o.Width, o.Height);
 
                 // fill array
-                if ((this.LR2Gi4aGLA == null) || (this.LR2Gi4aGLA.Length != o.BufferLen))
+                if ((this.pip3FrameBuffer == null) || (this.pip3FrameBuffer.Length != o.BufferLen))
                 {
                     // The managed copy is reused across frames and reallocated only when the
                     // sample size changes. For example, 640x480 RGB24 gives a BufferLen of 921600.
-                    this.LR2Gi4aGLA = new byte[o.BufferLen];
+                    this.pip3FrameBuffer = new byte[o.BufferLen];
                 }
 
                 // Make copy to use buffer for other purposes
@@ -72,7 +72,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // The handlers work on this managed copy. The native buffer is changed only by
                     // the explicit copy-backs below.
-                    Marshal.Copy(o.Buffer, this.LR2Gi4aGLA, 0, o.BufferLen);
+                    Marshal.Copy(o.Buffer, this.pip3FrameBuffer, 0, o.BufferLen);
                 }
 
                 // The byte-array handler runs first. The bitmap below is built from the same
@@ -83,7 +83,7 @@ namespace VisioForge.Controls.VideoCapture
                     // The timestamp is SampleTime times 1000, truncated through int. A SampleTime
                     // of 2.5 gives 2500.
                     var fe = new VideoFrameBufferEventArgs(
-                        ref this.LR2Gi4aGLA,
+                        ref this.pip3FrameBuffer,
                         o.Width,
                         o.Height,
                         PixelFormat.Format24bppRgb,
@@ -97,7 +97,7 @@ namespace VisioForge.Controls.VideoCapture
                     // native frame. Otherwise they stay in the managed copy.
                     if (fe.UpdateData)
                     {
-                        Marshal.Copy(this.LR2Gi4aGLA, 0, o.Buffer, o.BufferLen);
+                        Marshal.Copy(this.pip3FrameBuffer, 0, o.Buffer, o.BufferLen);
                     }
                 }
 
@@ -109,29 +109,29 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // Reuse the cached bitmap while its width, height and format still match
                         // the frame. Otherwise replace it.
-                        if ((this.UB6YDvk4Qt == null) || (this.UB6YDvk4Qt.Width != o.Width)
-                            || (this.UB6YDvk4Qt.Height != o.Height)
-                            || (this.UB6YDvk4Qt.PixelFormat != PixelFormat.Format24bppRgb))
+                        if ((this.pip3FrameBitmap == null) || (this.pip3FrameBitmap.Width != o.Width)
+                            || (this.pip3FrameBitmap.Height != o.Height)
+                            || (this.pip3FrameBitmap.PixelFormat != PixelFormat.Format24bppRgb))
                         {
-                            if (this.UB6YDvk4Qt != null)
+                            if (this.pip3FrameBitmap != null)
                             {
                                 // Dispose the old bitmap before dropping it so its GDI+ memory is
                                 // freed now rather than at finalization.
-                                this.UB6YDvk4Qt.Dispose();
-                                this.UB6YDvk4Qt = null;
+                                this.pip3FrameBitmap.Dispose();
+                                this.pip3FrameBitmap = null;
                             }
 
-                            this.UB6YDvk4Qt = new Bitmap(o.Width, o.Height, PixelFormat.Format24bppRgb);
+                            this.pip3FrameBitmap = new Bitmap(o.Width, o.Height, PixelFormat.Format24bppRgb);
                         }
 
-                        ImageHelper.ByteArrayToBitmap(this.LR2Gi4aGLA, o.Width, o.Height, PixelFormat.Format24bppRgb, ref this.UB6YDvk4Qt);
+                        ImageHelper.ByteArrayToBitmap(this.pip3FrameBuffer, o.Width, o.Height, PixelFormat.Format24bppRgb, ref this.pip3FrameBitmap);
 
                         bool update = false;
 
                         // This event's time values are SampleTime times 1000. A SampleTime of
                         // 2.5 gives 2500.
                         var fe = new VideoFrameBitmapEventArgs(
-                            ref this.UB6YDvk4Qt,
+                            ref this.pip3FrameBitmap,
                             ref update,
                             (long)(o.SampleTime * 1000),
                             (long)(o.SampleTime * 1000),
@@ -142,14 +142,14 @@ namespace VisioForge.Controls.VideoCapture
                         {
                             // Write the handler's bitmap into the native frame only when it asked
                             // for an update. The frame is still in the flipped orientation here.
-                            ImageHelper.BitmapToIntPtr(this.UB6YDvk4Qt, o.Buffer, o.Width, o.Height, PixelFormat.Format24bppRgb);
+                            ImageHelper.BitmapToIntPtr(this.pip3FrameBitmap, o.Buffer, o.Width, o.Height, PixelFormat.Format24bppRgb);
                         }
                     }
                     catch (Exception ex)
                     {
                         // Failures in the bitmap path are caught here so the final flip back still
                         // runs.
-                        _logger.Error(nameof(qCZdid7e42) + @" Video Capture (Slave) :" + ex.Message);
+                        _logger.Error(nameof(OnPIP5SampleProcessing) + @" Video Capture (Slave) :" + ex.Message);
                     }
                 }
 
@@ -171,7 +171,7 @@ namespace VisioForge.Controls.VideoCapture
         ///     The Sample Grabber Event Args.
         /// </param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void txgdthSgfv(object e, SampleGrabberBufferCBEventArgs o)
+        private void OnPIP4SampleProcessing(object e, SampleGrabberBufferCBEventArgs o)
         {
             // Frame callback for the "PIP4" source. Same flow as the other PIP callbacks, using
             // its own array and bitmap fields.
@@ -196,16 +196,16 @@ namespace VisioForge.Controls.VideoCapture
                 // Flipped here and flipped back at the end. Both flips must stay paired.
                 MFP.FlipHorizontalRGB24(o.Buffer, o.Width, o.Height);
 
-                if ((this.o4SGzhxjDF == null) || (this.o4SGzhxjDF.Length != o.BufferLen))
+                if ((this.pip4FrameBuffer == null) || (this.pip4FrameBuffer.Length != o.BufferLen))
                 {
                     // The array is reallocated only when BufferLen changes between frames.
-                    this.o4SGzhxjDF = new byte[o.BufferLen];
+                    this.pip4FrameBuffer = new byte[o.BufferLen];
                 }
 
                 // Make copy to use buffer for other purposes
                 if ((this.onVideoFrameBufferHandlers != null) || (this.onVideoFrameBitmapHandlers != null))
                 {
-                    Marshal.Copy(o.Buffer, this.o4SGzhxjDF, 0, o.BufferLen);
+                    Marshal.Copy(o.Buffer, this.pip4FrameBuffer, 0, o.BufferLen);
                 }
 
                 // The byte-array handler runs before the bitmap handler, and its array edits feed
@@ -216,7 +216,7 @@ namespace VisioForge.Controls.VideoCapture
                     // SampleTime times 1000, truncated through int. A SampleTime of 1.25 gives
                     // 1250.
                     var fe = new VideoFrameBufferEventArgs(
-                        ref this.o4SGzhxjDF,
+                        ref this.pip4FrameBuffer,
                         o.Width,
                         o.Height,
                         PixelFormat.Format24bppRgb,
@@ -228,7 +228,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (fe.UpdateData)
                     {
-                        Marshal.Copy(this.o4SGzhxjDF, 0, o.Buffer, o.BufferLen);
+                        Marshal.Copy(this.pip4FrameBuffer, 0, o.Buffer, o.BufferLen);
                     }
                 }
 
@@ -240,26 +240,26 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // Rebuild the cached bitmap only on a size or format change, disposing the
                         // old one first.
-                        if ((this.dmqYda8a6Y == null) || (this.dmqYda8a6Y.Width != o.Width)
-                            || (this.dmqYda8a6Y.Height != o.Height)
-                            || (this.dmqYda8a6Y.PixelFormat != PixelFormat.Format24bppRgb))
+                        if ((this.pip4FrameBitmap == null) || (this.pip4FrameBitmap.Width != o.Width)
+                            || (this.pip4FrameBitmap.Height != o.Height)
+                            || (this.pip4FrameBitmap.PixelFormat != PixelFormat.Format24bppRgb))
                         {
-                            if (this.dmqYda8a6Y != null)
+                            if (this.pip4FrameBitmap != null)
                             {
-                                this.dmqYda8a6Y.Dispose();
-                                this.dmqYda8a6Y = null;
+                                this.pip4FrameBitmap.Dispose();
+                                this.pip4FrameBitmap = null;
                             }
 
-                            this.dmqYda8a6Y = new Bitmap(o.Width, o.Height, PixelFormat.Format24bppRgb);
+                            this.pip4FrameBitmap = new Bitmap(o.Width, o.Height, PixelFormat.Format24bppRgb);
                         }
 
-                        ImageHelper.ByteArrayToBitmap(this.o4SGzhxjDF, o.Width, o.Height, PixelFormat.Format24bppRgb, ref this.dmqYda8a6Y);
+                        ImageHelper.ByteArrayToBitmap(this.pip4FrameBuffer, o.Width, o.Height, PixelFormat.Format24bppRgb, ref this.pip4FrameBitmap);
 
                         bool update = false;
 
                         // SampleTime times 1000 is used for both time arguments.
                         var fe = new VideoFrameBitmapEventArgs(
-                            ref this.dmqYda8a6Y,
+                            ref this.pip4FrameBitmap,
                             ref update,
                             (long)(o.SampleTime * 1000),
                             (long)(o.SampleTime * 1000),
@@ -268,14 +268,14 @@ namespace VisioForge.Controls.VideoCapture
                         this.onVideoFrameBitmapHandlers(this, fe);
                         if (fe.UpdateData)
                         {
-                            ImageHelper.BitmapToIntPtr(this.dmqYda8a6Y, o.Buffer, o.Width, o.Height, PixelFormat.Format24bppRgb);
+                            ImageHelper.BitmapToIntPtr(this.pip4FrameBitmap, o.Buffer, o.Width, o.Height, PixelFormat.Format24bppRgb);
                         }
                     }
                     catch (Exception ex)
                     {
                         // Catching here keeps the closing flip running after a bitmap handler
                         // failure.
-                        _logger.Error(nameof(txgdthSgfv) + @" Video Capture (Slave) :" + ex.Message);
+                        _logger.Error(nameof(OnPIP4SampleProcessing) + @" Video Capture (Slave) :" + ex.Message);
                     }
                 }
 
@@ -297,7 +297,7 @@ namespace VisioForge.Controls.VideoCapture
         ///     The Sample Grabber Event Args.
         /// </param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void qCZdid7e42(object e, SampleGrabberBufferCBEventArgs o)
+        private void OnPIP5SampleProcessing(object e, SampleGrabberBufferCBEventArgs o)
         {
             // Frame callback for the "PIP5" source, with its own reusable array and bitmap.
             try
@@ -322,17 +322,17 @@ namespace VisioForge.Controls.VideoCapture
                 // orientation.
                 MFP.FlipHorizontalRGB24(o.Buffer, o.Width, o.Height);
 
-                if ((this.MS2YaSfd8K == null) || (this.MS2YaSfd8K.Length != o.BufferLen))
+                if ((this.pip5FrameBuffer == null) || (this.pip5FrameBuffer.Length != o.BufferLen))
                 {
                     // A new array is allocated only when the frame byte length differs from the
                     // cached one.
-                    this.MS2YaSfd8K = new byte[o.BufferLen];
+                    this.pip5FrameBuffer = new byte[o.BufferLen];
                 }
 
                 // Make copy to use buffer for other purposes
                 if ((this.onVideoFrameBufferHandlers != null) || (this.onVideoFrameBitmapHandlers != null))
                 {
-                    Marshal.Copy(o.Buffer, this.MS2YaSfd8K, 0, o.BufferLen);
+                    Marshal.Copy(o.Buffer, this.pip5FrameBuffer, 0, o.BufferLen);
                 }
 
                 if (this.onVideoFrameBufferHandlers != null)
@@ -340,7 +340,7 @@ namespace VisioForge.Controls.VideoCapture
                     bool update = false;
                     // SampleTime times 1000 through int. A SampleTime of 3.0 gives 3000.
                     var fe = new VideoFrameBufferEventArgs(
-                        ref this.MS2YaSfd8K,
+                        ref this.pip5FrameBuffer,
                         o.Width,
                         o.Height,
                         PixelFormat.Format24bppRgb,
@@ -353,7 +353,7 @@ namespace VisioForge.Controls.VideoCapture
                     // Native memory is overwritten only on request.
                     if (fe.UpdateData)
                     {
-                        Marshal.Copy(this.MS2YaSfd8K, 0, o.Buffer, o.BufferLen);
+                        Marshal.Copy(this.pip5FrameBuffer, 0, o.Buffer, o.BufferLen);
                     }
                 }
 
@@ -365,26 +365,26 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // Replace the cached bitmap when dimensions or format no longer match the
                         // incoming frame.
-                        if ((this.MrIYWw6tSx == null) || (this.MrIYWw6tSx.Width != o.Width)
-                            || (this.MrIYWw6tSx.Height != o.Height)
-                            || (this.MrIYWw6tSx.PixelFormat != PixelFormat.Format24bppRgb))
+                        if ((this.pip5FrameBitmap == null) || (this.pip5FrameBitmap.Width != o.Width)
+                            || (this.pip5FrameBitmap.Height != o.Height)
+                            || (this.pip5FrameBitmap.PixelFormat != PixelFormat.Format24bppRgb))
                         {
-                            if (this.MrIYWw6tSx != null)
+                            if (this.pip5FrameBitmap != null)
                             {
-                                this.MrIYWw6tSx.Dispose();
-                                this.MrIYWw6tSx = null;
+                                this.pip5FrameBitmap.Dispose();
+                                this.pip5FrameBitmap = null;
                             }
 
-                            this.MrIYWw6tSx = new Bitmap(o.Width, o.Height, PixelFormat.Format24bppRgb);
+                            this.pip5FrameBitmap = new Bitmap(o.Width, o.Height, PixelFormat.Format24bppRgb);
                         }
 
-                        ImageHelper.ByteArrayToBitmap(this.MS2YaSfd8K, o.Width, o.Height, PixelFormat.Format24bppRgb, ref this.MrIYWw6tSx);
+                        ImageHelper.ByteArrayToBitmap(this.pip5FrameBuffer, o.Width, o.Height, PixelFormat.Format24bppRgb, ref this.pip5FrameBitmap);
 
                         bool update = false;
 
                         // Both time values are SampleTime times 1000.
                         var fe = new VideoFrameBitmapEventArgs(
-                            ref this.MrIYWw6tSx,
+                            ref this.pip5FrameBitmap,
                             ref update,
                             (long)(o.SampleTime * 1000),
                             (long)(o.SampleTime * 1000),
@@ -393,13 +393,13 @@ namespace VisioForge.Controls.VideoCapture
                         this.onVideoFrameBitmapHandlers(this, fe);
                         if (fe.UpdateData)
                         {
-                            ImageHelper.BitmapToIntPtr(this.MrIYWw6tSx, o.Buffer, o.Width, o.Height, PixelFormat.Format24bppRgb);
+                            ImageHelper.BitmapToIntPtr(this.pip5FrameBitmap, o.Buffer, o.Width, o.Height, PixelFormat.Format24bppRgb);
                         }
                     }
                     catch (Exception ex)
                     {
                         // Logged and contained so the closing flip still happens.
-                        _logger.Error(nameof(qCZdid7e42) + @" Video Capture (Slave) :" + ex.Message);
+                        _logger.Error(nameof(OnPIP5SampleProcessing) + @" Video Capture (Slave) :" + ex.Message);
                     }
                 }
 
@@ -421,7 +421,7 @@ namespace VisioForge.Controls.VideoCapture
         ///     The Sample Grabber Event Args.
         /// </param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void HASdzkNC2T(object e, SampleGrabberBufferCBEventArgs o)
+        private void OnPIP6SampleProcessing(object e, SampleGrabberBufferCBEventArgs o)
         {
             // Frame callback for the "PIP6" source, with its own reusable array and bitmap.
             try
@@ -446,16 +446,16 @@ namespace VisioForge.Controls.VideoCapture
                 MFP.FlipHorizontalRGB24(o.Buffer, o.Width, o.Height);
 
                 // fill array
-                if ((this.TFWY5yPoEg == null) || (this.TFWY5yPoEg.Length != o.BufferLen))
+                if ((this.pip6FrameBuffer == null) || (this.pip6FrameBuffer.Length != o.BufferLen))
                 {
                     // The cached array is resized only when BufferLen changes.
-                    this.TFWY5yPoEg = new byte[o.BufferLen];
+                    this.pip6FrameBuffer = new byte[o.BufferLen];
                 }
 
                 // Make copy to use buffer for other purposes
                 if ((this.onVideoFrameBufferHandlers != null) || (this.onVideoFrameBitmapHandlers != null))
                 {
-                    Marshal.Copy(o.Buffer, this.TFWY5yPoEg, 0, o.BufferLen);
+                    Marshal.Copy(o.Buffer, this.pip6FrameBuffer, 0, o.BufferLen);
                 }
 
                 if (this.onVideoFrameBufferHandlers != null)
@@ -463,7 +463,7 @@ namespace VisioForge.Controls.VideoCapture
                     bool update = false;
                     // SampleTime times 1000, truncated through int.
                     var fe = new VideoFrameBufferEventArgs(
-                        ref this.TFWY5yPoEg,
+                        ref this.pip6FrameBuffer,
                         o.Width,
                         o.Height,
                         PixelFormat.Format24bppRgb,
@@ -475,7 +475,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (fe.UpdateData)
                     {
-                        Marshal.Copy(this.TFWY5yPoEg, 0, o.Buffer, o.BufferLen);
+                        Marshal.Copy(this.pip6FrameBuffer, 0, o.Buffer, o.BufferLen);
                     }
                 }
 
@@ -486,25 +486,25 @@ namespace VisioForge.Controls.VideoCapture
                     try
                     {
                         // Reuse the bitmap unless the size or pixel format changed.
-                        if ((this.hmvYIiQYDU == null) || (this.hmvYIiQYDU.Width != o.Width)
-                            || (this.hmvYIiQYDU.Height != o.Height)
-                            || (this.hmvYIiQYDU.PixelFormat != PixelFormat.Format24bppRgb))
+                        if ((this.pip6FrameBitmap == null) || (this.pip6FrameBitmap.Width != o.Width)
+                            || (this.pip6FrameBitmap.Height != o.Height)
+                            || (this.pip6FrameBitmap.PixelFormat != PixelFormat.Format24bppRgb))
                         {
-                            if (this.hmvYIiQYDU != null)
+                            if (this.pip6FrameBitmap != null)
                             {
-                                this.hmvYIiQYDU.Dispose();
-                                this.hmvYIiQYDU = null;
+                                this.pip6FrameBitmap.Dispose();
+                                this.pip6FrameBitmap = null;
                             }
 
-                            this.hmvYIiQYDU = new Bitmap(o.Width, o.Height, PixelFormat.Format24bppRgb);
+                            this.pip6FrameBitmap = new Bitmap(o.Width, o.Height, PixelFormat.Format24bppRgb);
                         }
 
-                        ImageHelper.ByteArrayToBitmap(this.TFWY5yPoEg, o.Width, o.Height, PixelFormat.Format24bppRgb, ref this.hmvYIiQYDU);
+                        ImageHelper.ByteArrayToBitmap(this.pip6FrameBuffer, o.Width, o.Height, PixelFormat.Format24bppRgb, ref this.pip6FrameBitmap);
 
                         bool update = false;
 
                         var fe = new VideoFrameBitmapEventArgs(
-                            ref this.hmvYIiQYDU,
+                            ref this.pip6FrameBitmap,
                             ref update,
                             (long)(o.SampleTime * 1000),
                             (long)(o.SampleTime * 1000),
@@ -514,13 +514,13 @@ namespace VisioForge.Controls.VideoCapture
                         if (fe.UpdateData)
                         {
                             // Bitmap edits reach the native frame only when UpdateData is set.
-                            ImageHelper.BitmapToIntPtr(this.hmvYIiQYDU, o.Buffer, o.Width, o.Height, PixelFormat.Format24bppRgb);
+                            ImageHelper.BitmapToIntPtr(this.pip6FrameBitmap, o.Buffer, o.Width, o.Height, PixelFormat.Format24bppRgb);
                         }
                     }
                     catch (Exception ex)
                     {
                         // Contained so the closing flip still runs.
-                        _logger.Error(nameof(qCZdid7e42) + @" Video Capture (Slave) :" + ex.Message);
+                        _logger.Error(nameof(OnPIP5SampleProcessing) + @" Video Capture (Slave) :" + ex.Message);
                     }
                 }
 
@@ -542,7 +542,7 @@ namespace VisioForge.Controls.VideoCapture
         ///     The Sample Grabber Event Args.
         /// </param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void rR5Wa9wpA6(object e, SampleGrabberBufferCBEventArgs o)
+        private void OnPIP7SampleProcessing(object e, SampleGrabberBufferCBEventArgs o)
         {
             // Frame callback for the "PIP7" source, with its own reusable array and bitmap.
             try
@@ -568,16 +568,16 @@ namespace VisioForge.Controls.VideoCapture
                 MFP.FlipHorizontalRGB24(o.Buffer, o.Width, o.Height);
 
                 // fill array
-                if ((this.PUrYpAiq0Q == null) || (this.PUrYpAiq0Q.Length != o.BufferLen))
+                if ((this.pip7FrameBuffer == null) || (this.pip7FrameBuffer.Length != o.BufferLen))
                 {
                     // The cached array is resized only when BufferLen changes.
-                    this.PUrYpAiq0Q = new byte[o.BufferLen];
+                    this.pip7FrameBuffer = new byte[o.BufferLen];
                 }
 
                 // Make copy to use buffer for other purposes
                 if ((this.onVideoFrameBufferHandlers != null) || (this.onVideoFrameBitmapHandlers != null))
                 {
-                    Marshal.Copy(o.Buffer, this.PUrYpAiq0Q, 0, o.BufferLen);
+                    Marshal.Copy(o.Buffer, this.pip7FrameBuffer, 0, o.BufferLen);
                 }
 
                 if (this.onVideoFrameBufferHandlers != null)
@@ -585,7 +585,7 @@ namespace VisioForge.Controls.VideoCapture
                     bool update = false;
                     // SampleTime times 1000, truncated through int.
                     var fe = new VideoFrameBufferEventArgs(
-                        ref this.PUrYpAiq0Q,
+                        ref this.pip7FrameBuffer,
                         o.Width,
                         o.Height,
                         PixelFormat.Format24bppRgb,
@@ -597,7 +597,7 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (fe.UpdateData)
                     {
-                        Marshal.Copy(this.PUrYpAiq0Q, 0, o.Buffer, o.BufferLen);
+                        Marshal.Copy(this.pip7FrameBuffer, 0, o.Buffer, o.BufferLen);
                     }
                 }
 
@@ -609,25 +609,25 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // Reuse the bitmap unless the size or pixel format changed, disposing the
                         // old one first.
-                        if ((this.krYYGW779v == null) || (this.krYYGW779v.Width != o.Width)
-                            || (this.krYYGW779v.Height != o.Height)
-                            || (this.krYYGW779v.PixelFormat != PixelFormat.Format24bppRgb))
+                        if ((this.pip7FrameBitmap == null) || (this.pip7FrameBitmap.Width != o.Width)
+                            || (this.pip7FrameBitmap.Height != o.Height)
+                            || (this.pip7FrameBitmap.PixelFormat != PixelFormat.Format24bppRgb))
                         {
-                            if (this.krYYGW779v != null)
+                            if (this.pip7FrameBitmap != null)
                             {
-                                this.krYYGW779v.Dispose();
-                                this.krYYGW779v = null;
+                                this.pip7FrameBitmap.Dispose();
+                                this.pip7FrameBitmap = null;
                             }
 
-                            this.krYYGW779v = new Bitmap(o.Width, o.Height, PixelFormat.Format24bppRgb);
+                            this.pip7FrameBitmap = new Bitmap(o.Width, o.Height, PixelFormat.Format24bppRgb);
                         }
 
-                        ImageHelper.ByteArrayToBitmap(this.PUrYpAiq0Q, o.Width, o.Height, PixelFormat.Format24bppRgb, ref this.krYYGW779v);
+                        ImageHelper.ByteArrayToBitmap(this.pip7FrameBuffer, o.Width, o.Height, PixelFormat.Format24bppRgb, ref this.pip7FrameBitmap);
 
                         bool update = false;
 
                         var fe = new VideoFrameBitmapEventArgs(
-                            ref this.krYYGW779v,
+                            ref this.pip7FrameBitmap,
                             ref update,
                             (long)(o.SampleTime * 1000),
                             (long)(o.SampleTime * 1000),
@@ -637,13 +637,13 @@ namespace VisioForge.Controls.VideoCapture
                         if (fe.UpdateData)
                         {
                             // Bitmap edits reach the native frame only when UpdateData is set.
-                            ImageHelper.BitmapToIntPtr(this.krYYGW779v, o.Buffer, o.Width, o.Height, PixelFormat.Format24bppRgb);
+                            ImageHelper.BitmapToIntPtr(this.pip7FrameBitmap, o.Buffer, o.Width, o.Height, PixelFormat.Format24bppRgb);
                         }
                     }
                     catch (Exception ex)
                     {
                         // Contained so the closing flip still runs.
-                        _logger.Error(nameof(qCZdid7e42) + @" Video Capture (Slave) :" + ex.Message);
+                        _logger.Error(nameof(OnPIP5SampleProcessing) + @" Video Capture (Slave) :" + ex.Message);
                     }
                 }
 

@@ -440,7 +440,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // Applied in place to the raw frame using the stored frame dimensions;
                     // failures are swallowed so one bad frame does not stop the stream.
-                    this.vPMWvl87Uo.ApplyInPlace(e, this.aPqYEbFJPL, this.KavYjkSrZp);
+                    this.vPMWvl87Uo.ApplyInPlace(e, this.lastFrameWidth, this.lastFrameHeight);
                 }
             }
             catch
@@ -455,7 +455,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (YblWonfty8 != null)
                 {
-                    this.YblWonfty8.RunFilter(e, this.aPqYEbFJPL, this.KavYjkSrZp);
+                    this.YblWonfty8.RunFilter(e, this.lastFrameWidth, this.lastFrameHeight);
                 }
             }
             catch

@@ -23,33 +23,33 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                this.JreGBShHWU = true;
+                this.mainSampleInProgress = true;
 
                 e.SourceName = "Main";
 
                 // The frame interval is learned from the first two samples only. The first sample
                 // stores its time in milliseconds, and the second stores the difference. For
-                // example, 1.000 s and then 1.040 s give KPlIPBVYUV = 1000 and B1EIjoO2UN = 40.
-                // Once B1EIjoO2UN is nonzero, this block never runs again. If the first two
+                // example, 1.000 s and then 1.040 s give firstSampleTimeMs = 1000 and frameIntervalMs = 40.
+                // Once frameIntervalMs is nonzero, this block never runs again. If the first two
                 // samples share a time, the difference stays 0 and learning continues.
-                if (this.B1EIjoO2UN == 0)
+                if (this.frameIntervalMs == 0)
                 {
-                    if (this.KPlIPBVYUV == 0)
+                    if (this.firstSampleTimeMs == 0)
                     {
-                        this.KPlIPBVYUV =
+                        this.firstSampleTimeMs =
                             (int)(e.SampleTime * 1000);
                     }
                     else
                     {
-                        this.B1EIjoO2UN =
+                        this.frameIntervalMs =
                             (int)(e.SampleTime * 1000) -
-                            KPlIPBVYUV;
+                            firstSampleTimeMs;
                     }
                 }
 
                 // Splitting waits until a nonzero interval is known, because every threshold check
                 // accumulates that interval.
-                if (this.UcKIE1TPtZ && this.B1EIjoO2UN > 0)
+                if (this.separateCaptureRunning && this.frameIntervalMs > 0)
                 {
                     if (SeparateCapture_Mode ==
                         VFSeparateCaptureMode.TimeInterval ||
@@ -59,16 +59,16 @@ namespace VisioForge.Controls.VideoCapture
                         if (SeparateCapture_Mode ==
                             VFSeparateCaptureMode.TimeInterval)
                         {
-                            if (!this.IcnIX7Rhhm)
+                            if (!this.separateCapturePaused)
                             {
                                 // Each frame adds the learned interval and not the real elapsed
                                 // time, so splits follow the frame count. At 40 ms per frame and a
                                 // 60000 ms threshold, the split happens on frame 1501, when the
                                 // total first exceeds 60000.
-                                this.M5TIhYY2Qi += (int)B1EIjoO2UN;
+                                this.separateCaptureElapsedMs += (int)frameIntervalMs;
                             }
 
-                            if (this.M5TIhYY2Qi >
+                            if (this.separateCaptureElapsedMs >
                                 SeparateCapture_TimeThreshold)
                             {
                                 var date = DateTime.Now;
@@ -95,21 +95,21 @@ namespace VisioForge.Controls.VideoCapture
 
                                 // The counter resets only after a split, so the next file starts
                                 // counting from zero.
-                                this.M5TIhYY2Qi = 0;
+                                this.separateCaptureElapsedMs = 0;
                             }
                         }
                         else
                         {
-                            if (!this.IcnIX7Rhhm)
+                            if (!this.separateCapturePaused)
                             {
                                 // The file size is checked only after more than 500 ms of
                                 // accumulated frame time, not on every frame. At 40 ms per frame,
                                 // that is every 13th frame (13 × 40 = 520).
-                                this.M5TIhYY2Qi += this.B1EIjoO2UN;
+                                this.separateCaptureElapsedMs += this.frameIntervalMs;
 
-                                if (this.M5TIhYY2Qi > 500)
+                                if (this.separateCaptureElapsedMs > 500)
                                 {
-                                    this.M5TIhYY2Qi = 0;
+                                    this.separateCaptureElapsedMs = 0;
 
                                     // AmUIK7LIHE must name an existing file here, because
                                     // FileInfo.Length throws when the file is absent. The outer
@@ -162,30 +162,30 @@ namespace VisioForge.Controls.VideoCapture
                     e.Width == 0 ||
                     e.Height == 0)
                 {
-                    JreGBShHWU = false;
+                    mainSampleInProgress = false;
                     return;
                 }
 
                 int w, h;
 
-                w = aPqYEbFJPL =
-                    uAkE3be1aa =
+                w = lastFrameWidth =
+                    outputVideoWidth =
                     e.Width;
 
-                h = KavYjkSrZp =
-                    K1gEVdhQ2y =
+                h = lastFrameHeight =
+                    outputVideoHeight =
                     e.Height;
 
-                this.aScYPc0Wyf = System.Drawing.Imaging.PixelFormat.Format24bppRgb;
+                this.lastFramePixelFormat = System.Drawing.Imaging.PixelFormat.Format24bppRgb;
                 PixelFormat format = PixelFormat.Format24bppRgb;
 
                 // The managed copy is reallocated only when the sample size changes. Frames of a
                 // steady size reuse one array.
-                if (this.E6gGvSYcdh == null ||
-                    this.E6gGvSYcdh.Length !=
+                if (this.mainFrameBuffer == null ||
+                    this.mainFrameBuffer.Length !=
                     e.BufferLen)
                 {
-                    this.E6gGvSYcdh =
+                    this.mainFrameBuffer =
                         new byte[e.BufferLen];
                 }
 
@@ -314,7 +314,7 @@ namespace VisioForge.Controls.VideoCapture
                 // tracking and the byte-array handler all see the processed frame.
                 Marshal.Copy(
                     e.Buffer,
-                    this.E6gGvSYcdh,
+                    this.mainFrameBuffer,
                     0,
                     e.BufferLen);
 
@@ -324,7 +324,7 @@ namespace VisioForge.Controls.VideoCapture
                     if (this.barcodeReaderVF != null)
                     {
                         this.barcodeReaderVF.Process(
-                                            this.E6gGvSYcdh, 
+                                            this.mainFrameBuffer, 
                                             w,
                                             h); 
                     }
@@ -344,7 +344,7 @@ namespace VisioForge.Controls.VideoCapture
                     bool updateData = false;
                     var ev =
                         new VideoFrameBufferEventArgs(
-                            ref this.E6gGvSYcdh,
+                            ref this.mainFrameBuffer,
                             w,
                             h,
                             format,
@@ -360,7 +360,7 @@ namespace VisioForge.Controls.VideoCapture
                     if (ev.UpdateData)
                     {
                         Marshal.Copy(
-                            this.E6gGvSYcdh,
+                            this.mainFrameBuffer,
                             0,
                             e.Buffer,
                             e.BufferLen
@@ -375,33 +375,33 @@ namespace VisioForge.Controls.VideoCapture
                         // The reusable bitmap is recreated only when the width, height or pixel
                         // format differs. The old one is disposed first so its GDI+ resources are
                         // released.
-                        if (this.XIMG0ZZRac == null ||
-                            this.XIMG0ZZRac.Width !=
+                        if (this.mainFrameBitmap == null ||
+                            this.mainFrameBitmap.Width !=
                             w ||
-                            this.XIMG0ZZRac.Height != h ||
-                            this.XIMG0ZZRac.PixelFormat !=
+                            this.mainFrameBitmap.Height != h ||
+                            this.mainFrameBitmap.PixelFormat !=
                             format
                             )
                         {
 
-                            if (this.XIMG0ZZRac != null)
+                            if (this.mainFrameBitmap != null)
                             {
-                                this.XIMG0ZZRac.Dispose();
-                                this.XIMG0ZZRac = null;
+                                this.mainFrameBitmap.Dispose();
+                                this.mainFrameBitmap = null;
                             }
 
-                            this.XIMG0ZZRac =
+                            this.mainFrameBitmap =
                                 new Bitmap(w, h, format);
                         }
 
-                        VisioForge.Shared.MFP.ImageHelper.ByteArrayToBitmap(this.E6gGvSYcdh, w,
-                            h, format, ref XIMG0ZZRac);
+                        VisioForge.Shared.MFP.ImageHelper.ByteArrayToBitmap(this.mainFrameBuffer, w,
+                            h, format, ref mainFrameBitmap);
 
                         var ya = false;
 
                         var ev =
                             new VideoFrameBitmapEventArgs(
-                                ref XIMG0ZZRac,
+                                ref mainFrameBitmap,
                                 ref ya,
                                 (long)(e.SampleTime *
                                   1000),
@@ -416,7 +416,7 @@ namespace VisioForge.Controls.VideoCapture
                         // e.Buffer. The managed copy is now stale.
                         if (ev.UpdateData)
                         {
-                            VisioForge.Shared.MFP.ImageHelper.BitmapToIntPtr(this.XIMG0ZZRac, e.Buffer, w, h, format);
+                            VisioForge.Shared.MFP.ImageHelper.BitmapToIntPtr(this.mainFrameBitmap, e.Buffer, w, h, format);
                         }
                     }
                     catch (Exception exx)
@@ -432,7 +432,7 @@ namespace VisioForge.Controls.VideoCapture
                     // frame.
                     Marshal.Copy(
                         e.Buffer,
-                        this.E6gGvSYcdh,
+                        this.mainFrameBuffer,
                         0,
                         e.BufferLen
                         );
@@ -440,7 +440,7 @@ namespace VisioForge.Controls.VideoCapture
                     bool updateData = false;
                     var ev =
                         new VideoFrameBufferEventArgs(
-                            ref this.E6gGvSYcdh,
+                            ref this.mainFrameBuffer,
                             w,
                             h,
                             format,
@@ -454,7 +454,7 @@ namespace VisioForge.Controls.VideoCapture
                     if (ev.UpdateData)
                     {
                         Marshal.Copy(
-                            this.E6gGvSYcdh,
+                            this.mainFrameBuffer,
                             0,
                             e.Buffer,
                             e.BufferLen);
@@ -469,39 +469,39 @@ namespace VisioForge.Controls.VideoCapture
                     // The 32-bit working buffers need 4 bytes per pixel. At 640×480 that is
                     // 1,228,800 bytes. Both the managed array and the unmanaged block are resized
                     // together, and the old unmanaged block is freed before reallocation.
-                    if (this.GlSGwHvulw == null ||
-                        this.GlSGwHvulw.Length !=
+                    if (this.rgb32FrameBuffer == null ||
+                        this.rgb32FrameBuffer.Length !=
                         w * h * 4)
                     {
-                        this.GlSGwHvulw =
+                        this.rgb32FrameBuffer =
                             new byte[w * h * 4];
                     }
 
                     if (
-                        this.adVGnKMg4j == IntPtr.Zero ||
-                        this.VvXGywZVjh != w * h * 4
+                        this.rgb32FramePointer == IntPtr.Zero ||
+                        this.rgb32FrameSize != w * h * 4
                         )
                     {
-                        if (this.adVGnKMg4j != IntPtr.Zero)
+                        if (this.rgb32FramePointer != IntPtr.Zero)
                         {
-                            Marshal.FreeHGlobal(this.adVGnKMg4j);
+                            Marshal.FreeHGlobal(this.rgb32FramePointer);
                         }
 
-                        this.VvXGywZVjh = w * h * 4;
-                        this.adVGnKMg4j =
+                        this.rgb32FrameSize = w * h * 4;
+                        this.rgb32FramePointer =
                             Marshal.AllocHGlobal(
-                                this.VvXGywZVjh);
+                                this.rgb32FrameSize);
                     }
 
-                    VisioForge.Shared.MFP.MFP.RGB24ToRGB32(e.Buffer, adVGnKMg4j, w, h);
-                    Marshal.Copy(adVGnKMg4j, GlSGwHvulw, 0,
-                        VvXGywZVjh);
+                    VisioForge.Shared.MFP.MFP.RGB24ToRGB32(e.Buffer, rgb32FramePointer, w, h);
+                    Marshal.Copy(rgb32FramePointer, rgb32FrameBuffer, 0,
+                        rgb32FrameSize);
 
                     if (OpenCL_Enabled &&
                         this.dsOpenCL != null)
                     {
                         this.dsOpenCL.CheckBuffers(
-                            GlSGwHvulw,
+                            rgb32FrameBuffer,
                             new System.Drawing.Size(
                                 e.Width,
                                 e.Height));
@@ -511,7 +511,7 @@ namespace VisioForge.Controls.VideoCapture
                         if (dsOpenCL.Effects.Count() > 0)
                         {
                             dsOpenCL.ProcessImage(
-                                GlSGwHvulw,
+                                rgb32FrameBuffer,
                                 e.Buffer,
                                 e.Width,
                                 e.Height
@@ -523,12 +523,12 @@ namespace VisioForge.Controls.VideoCapture
                             if (this.onVideoFrameBuffer32Handlers == null)
                             {
                                 Marshal.Copy(
-                                    GlSGwHvulw,
+                                    rgb32FrameBuffer,
                                     0,
-                                    this.adVGnKMg4j,
-                                    VvXGywZVjh);
+                                    this.rgb32FramePointer,
+                                    rgb32FrameSize);
 
-                                VisioForge.Shared.MFP.MFP.RGB32ToRGB24(this.adVGnKMg4j, e.Buffer, w, h);
+                                VisioForge.Shared.MFP.MFP.RGB32ToRGB24(this.rgb32FramePointer, e.Buffer, w, h);
                             }
                         }
                     }
@@ -538,7 +538,7 @@ namespace VisioForge.Controls.VideoCapture
                         bool updateData = false;
                         var ev =
                             new VideoFrameBufferEventArgs(
-                                ref this.GlSGwHvulw,
+                                ref this.rgb32FrameBuffer,
                                 w,
                                 h,
                                 PixelFormat.Format32bppArgb,
@@ -558,12 +558,12 @@ namespace VisioForge.Controls.VideoCapture
                             this.dsOpenCL != null)
                         {
                             Marshal.Copy(
-                                this.GlSGwHvulw,
+                                this.rgb32FrameBuffer,
                                 0,
-                                this.adVGnKMg4j,
-                                VvXGywZVjh);
+                                this.rgb32FramePointer,
+                                rgb32FrameSize);
 
-                            VisioForge.Shared.MFP.MFP.RGB32ToRGB24(this.adVGnKMg4j, e.Buffer, w, h);
+                            VisioForge.Shared.MFP.MFP.RGB32ToRGB24(this.rgb32FramePointer, e.Buffer, w, h);
                         }
                     }
                 }
@@ -575,7 +575,7 @@ namespace VisioForge.Controls.VideoCapture
                     e.Width,
                     e.Height);
 
-                this.JreGBShHWU = false;
+                this.mainSampleInProgress = false;
             }
             catch
             {
@@ -614,11 +614,11 @@ namespace VisioForge.Controls.VideoCapture
 
                 // PIP1 keeps its own array and bitmap, separate from the main and PIP2 ones, so
                 // sources of different sizes do not force reallocation on each other.
-                if (this.RTNGoLh6q4 == null ||
-                    this.RTNGoLh6q4.Length !=
+                if (this.pip1FrameBuffer == null ||
+                    this.pip1FrameBuffer.Length !=
                     o.BufferLen)
                 {
-                    this.RTNGoLh6q4 =
+                    this.pip1FrameBuffer =
                         new byte[o.BufferLen];
                 }
 
@@ -627,7 +627,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     Marshal.Copy(
                         o.Buffer,
-                        this.RTNGoLh6q4,
+                        this.pip1FrameBuffer,
                         0,
                         o.BufferLen);
                 }
@@ -637,7 +637,7 @@ namespace VisioForge.Controls.VideoCapture
                     bool updated = false;
                     var ev =
                         new VideoFrameBufferEventArgs(
-                            ref this.RTNGoLh6q4,
+                            ref this.pip1FrameBuffer,
                             o.Width,
                             o.Height,
                             PixelFormat.Format24bppRgb,
@@ -654,7 +654,7 @@ namespace VisioForge.Controls.VideoCapture
                     if (ev.UpdateData)
                     {
                         Marshal.Copy(
-                            this.RTNGoLh6q4,
+                            this.pip1FrameBuffer,
                             0,
                             o.Buffer,
                             o.BufferLen
@@ -666,39 +666,39 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     try
                     {
-                        if (this.q1EY33DMGq == null ||
-                            this.q1EY33DMGq.Width !=
+                        if (this.pip1FrameBitmap == null ||
+                            this.pip1FrameBitmap.Width !=
                             o.Width ||
-                            this.q1EY33DMGq.Height !=
+                            this.pip1FrameBitmap.Height !=
                             o.Height ||
-                            this.q1EY33DMGq.PixelFormat !=
+                            this.pip1FrameBitmap.PixelFormat !=
                             PixelFormat.Format24bppRgb
                             )
                         {
-                            if (this.q1EY33DMGq != null)
+                            if (this.pip1FrameBitmap != null)
                             {
-                                this.q1EY33DMGq.Dispose();
-                                this.q1EY33DMGq = null;
+                                this.pip1FrameBitmap.Dispose();
+                                this.pip1FrameBitmap = null;
                             }
 
-                            this.q1EY33DMGq = new Bitmap(
+                            this.pip1FrameBitmap = new Bitmap(
                                 o.Width, o.Height,
                                 PixelFormat.Format24bppRgb);
                         }
 
                         VisioForge.Shared.MFP.ImageHelper.ByteArrayToBitmap(
-                            this.RTNGoLh6q4,
+                            this.pip1FrameBuffer,
                             o.Width,
                             o.Height,
                             PixelFormat.Format24bppRgb,
-                            ref q1EY33DMGq
+                            ref pip1FrameBitmap
                             );
 
                         var y = false;
 
                         VideoFrameBitmapEventArgs ev =
                             new VideoFrameBitmapEventArgs(
-                                ref q1EY33DMGq,
+                                ref pip1FrameBitmap,
                                 ref y,
                                 (long)(o.SampleTime *
                                   1000),
@@ -714,7 +714,7 @@ namespace VisioForge.Controls.VideoCapture
                         if (ev.UpdateData)
                         {
                             VisioForge.Shared.MFP.ImageHelper.BitmapToIntPtr(
-                                this.q1EY33DMGq,
+                                this.pip1FrameBitmap,
                                 o.Buffer,
                                 o.Width,
                                 o.Height,
@@ -762,11 +762,11 @@ namespace VisioForge.Controls.VideoCapture
                     o.Width,
                     o.Height);
 
-                if (this.esPGtJHbhx == null ||
-                    this.esPGtJHbhx.Length !=
+                if (this.pip2FrameBuffer == null ||
+                    this.pip2FrameBuffer.Length !=
                     o.BufferLen)
                 {
-                    this.esPGtJHbhx =
+                    this.pip2FrameBuffer =
                         new byte[o.BufferLen];
                 }
 
@@ -775,7 +775,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     Marshal.Copy(
                         o.Buffer,
-                        esPGtJHbhx,
+                        pip2FrameBuffer,
                         0,
                         o.BufferLen);
                 }
@@ -785,7 +785,7 @@ namespace VisioForge.Controls.VideoCapture
                     bool updated = false;
                     var ev =
                         new VideoFrameBufferEventArgs(
-                            ref this.esPGtJHbhx,
+                            ref this.pip2FrameBuffer,
                             o.Width,
                             o.Height,
                             PixelFormat.Format24bppRgb,
@@ -800,7 +800,7 @@ namespace VisioForge.Controls.VideoCapture
                     if (ev.UpdateData)
                     {
                         Marshal.Copy(
-                            this.esPGtJHbhx,
+                            this.pip2FrameBuffer,
                             0, o.Buffer,
                             o.BufferLen);
                     }
@@ -810,36 +810,36 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     try
                     {
-                        if (this.avNYNiLvn1 == null ||
-                            this.avNYNiLvn1.Width !=
+                        if (this.pip2FrameBitmap == null ||
+                            this.pip2FrameBitmap.Width !=
                             o.Width ||
-                            this.avNYNiLvn1.Height !=
+                            this.pip2FrameBitmap.Height !=
                             o.Height ||
-                            this.avNYNiLvn1.PixelFormat !=
+                            this.pip2FrameBitmap.PixelFormat !=
                             PixelFormat.Format24bppRgb)
                         {
-                            if (this.avNYNiLvn1 != null)
+                            if (this.pip2FrameBitmap != null)
                             {
-                                this.avNYNiLvn1.Dispose();
-                                this.avNYNiLvn1 = null;
+                                this.pip2FrameBitmap.Dispose();
+                                this.pip2FrameBitmap = null;
                             }
 
-                            this.avNYNiLvn1 = new Bitmap(o.Width, o.Height, PixelFormat.Format24bppRgb);
+                            this.pip2FrameBitmap = new Bitmap(o.Width, o.Height, PixelFormat.Format24bppRgb);
                         }
 
                         VisioForge.Shared.MFP.ImageHelper.ByteArrayToBitmap(
-                            this.esPGtJHbhx,
+                            this.pip2FrameBuffer,
                             o.Width,
                             o.Height,
                             PixelFormat.Format24bppRgb,
-                            ref avNYNiLvn1
+                            ref pip2FrameBitmap
                             );
 
                         bool u = false;
 
                         VideoFrameBitmapEventArgs ev =
                             new VideoFrameBitmapEventArgs(
-                                ref this.avNYNiLvn1,
+                                ref this.pip2FrameBitmap,
                                 ref u,
                                 (long)(o.SampleTime * 1000),
                                 (long)(o.SampleTime * 1000),
@@ -853,7 +853,7 @@ namespace VisioForge.Controls.VideoCapture
                         if (ev.UpdateData)
                         {
                             VisioForge.Shared.MFP.ImageHelper.BitmapToIntPtr(
-                                this.avNYNiLvn1,
+                                this.pip2FrameBitmap,
                                 o.Buffer,
                                 o.Width,
                                 o.Height,

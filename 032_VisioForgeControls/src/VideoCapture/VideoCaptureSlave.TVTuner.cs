@@ -287,27 +287,27 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Entries are display strings. Position 0 is "Current", followed by the named
                 // standards in a fixed order that callers may rely on when indexing.
-                this.at0YtcXJk8.Clear();
-                this.at0YtcXJk8.Add("Current");
-                this.at0YtcXJk8.Add("NTSC M");
-                this.at0YtcXJk8.Add("NTSC M J");
-                this.at0YtcXJk8.Add("NTSC 433");
-                this.at0YtcXJk8.Add("PAL B");
-                this.at0YtcXJk8.Add("PAL D");
-                this.at0YtcXJk8.Add("PAL H");
-                this.at0YtcXJk8.Add("PAL I");
-                this.at0YtcXJk8.Add("PAL M");
-                this.at0YtcXJk8.Add("PAL N");
-                this.at0YtcXJk8.Add("PAL 60");
-                this.at0YtcXJk8.Add("SECAM B");
-                this.at0YtcXJk8.Add("SECAM D");
-                this.at0YtcXJk8.Add("SECAM G");
-                this.at0YtcXJk8.Add("SECAM H");
-                this.at0YtcXJk8.Add("SECAM K");
-                this.at0YtcXJk8.Add("SECAM K1");
-                this.at0YtcXJk8.Add("SECAM L");
-                this.at0YtcXJk8.Add("SECAM L1");
-                this.at0YtcXJk8.Add("PAL N COMBO");
+                this.tvFormatList.Clear();
+                this.tvFormatList.Add("Current");
+                this.tvFormatList.Add("NTSC M");
+                this.tvFormatList.Add("NTSC M J");
+                this.tvFormatList.Add("NTSC 433");
+                this.tvFormatList.Add("PAL B");
+                this.tvFormatList.Add("PAL D");
+                this.tvFormatList.Add("PAL H");
+                this.tvFormatList.Add("PAL I");
+                this.tvFormatList.Add("PAL M");
+                this.tvFormatList.Add("PAL N");
+                this.tvFormatList.Add("PAL 60");
+                this.tvFormatList.Add("SECAM B");
+                this.tvFormatList.Add("SECAM D");
+                this.tvFormatList.Add("SECAM G");
+                this.tvFormatList.Add("SECAM H");
+                this.tvFormatList.Add("SECAM K");
+                this.tvFormatList.Add("SECAM K1");
+                this.tvFormatList.Add("SECAM L");
+                this.tvFormatList.Add("SECAM L1");
+                this.tvFormatList.Add("PAL N COMBO");
             }
             catch
             {

@@ -180,67 +180,67 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                if (this.P10GsaXUG1 != null)
+                if (this.wmvNetworkWriter != null)
                 {
-                    this.P10GsaXUG1.Clear();
-                    this.P10GsaXUG1.Dispose();
-                    this.P10GsaXUG1 = null;
+                    this.wmvNetworkWriter.Clear();
+                    this.wmvNetworkWriter.Dispose();
+                    this.wmvNetworkWriter = null;
                 }
             }
             catch (Exception)
             {
             }
 
-            this.P10GsaXUG1 = new DSWMVEncoder { Name = "WM Writer (NS)" };
+            this.wmvNetworkWriter = new DSWMVEncoder { Name = "WM Writer (NS)" };
 
             // Either every main WMV setting, video fields included, is copied, or only an external
             // profile file is used. In the second case every other WMV field keeps the encoder's
             // defaults.
             if (this.Network_Streaming_WMV_UseMain_WMV_Settings)
             {
-                this.P10GsaXUG1.WMV_Custom_Audio_Codec = this.WMV_Custom_Audio_Codec;
-                this.P10GsaXUG1.WMV_Custom_Audio_Format = this.WMV_Custom_Audio_Format;
-                this.P10GsaXUG1.WMV_Custom_Audio_Mode = this.WMV_Custom_Audio_Mode;
-                this.P10GsaXUG1.WMV_Custom_Audio_PeakBitrate = this.WMV_Custom_Audio_PeakBitrate;
-                this.P10GsaXUG1.WMV_Custom_Audio_PeakBufferSize = this.WMV_Custom_Audio_PeakBufferSize;
-                this.P10GsaXUG1.WMV_Custom_Audio_LanguageID = this.WMV_Custom_Audio_LanguageID;
-                this.P10GsaXUG1.WMV_Custom_Audio_StreamPresent = this.WMV_Custom_Audio_StreamPresent;
-                this.P10GsaXUG1.WMV_Custom_Profile_Description = this.WMV_Custom_Profile_Description;
-                this.P10GsaXUG1.WMV_Custom_Profile_Language = this.WMV_Custom_Profile_Language;
-                this.P10GsaXUG1.WMV_Custom_Profile_Name = this.WMV_Custom_Profile_Name;
-                this.P10GsaXUG1.WMV_Custom_Video_Buffer_Size = this.WMV_Custom_Video_Buffer_Size;
-                this.P10GsaXUG1.WMV_Custom_Video_Buffer_UseDefault = this.WMV_Custom_Video_Buffer_UseDefault;
-                this.P10GsaXUG1.WMV_Custom_Video_Codec = this.WMV_Custom_Video_Codec;
-                this.P10GsaXUG1.WMV_Custom_Video_Bitrate = this.WMV_Custom_Video_Bitrate;
-                this.P10GsaXUG1.WMV_Custom_Video_FrameRate = this.WMV_Custom_Video_FrameRate;
-                this.P10GsaXUG1.WMV_Custom_Video_Height = this.WMV_Custom_Video_Height;
-                this.P10GsaXUG1.WMV_Custom_Video_KeyFrameInterval = this.WMV_Custom_Video_KeyFrameInterval;
-                this.P10GsaXUG1.WMV_Custom_Video_Mode = this.WMV_Custom_Video_Mode;
-                this.P10GsaXUG1.WMV_Custom_Video_PeakBitRate = this.WMV_Custom_Video_PeakBitRate;
-                this.P10GsaXUG1.WMV_Custom_Video_PeakBufferSizeSeconds = this.WMV_Custom_Video_PeakBufferSizeSeconds;
-                this.P10GsaXUG1.WMV_Custom_Video_Quality = this.WMV_Custom_Video_Quality;
-                this.P10GsaXUG1.WMV_Custom_Video_SizeSameAsInput = this.WMV_Custom_Video_SizeSameAsInput;
-                this.P10GsaXUG1.WMV_Custom_Video_Smoothness = this.WMV_Custom_Video_Smoothness;
-                this.P10GsaXUG1.WMV_Custom_Video_StreamPresent = this.WMV_Custom_Video_StreamPresent;
-                this.P10GsaXUG1.WMV_Custom_Video_TVSystem = this.WMV_Custom_Video_TVSystem;
-                this.P10GsaXUG1.WMV_Custom_Video_Width = this.WMV_Custom_Video_Width;
-                this.P10GsaXUG1.WMV_External_Profile_File_Name = this.WMV_External_Profile_File_Name;
-                this.P10GsaXUG1.WMV_Internal_Profile_Name = this.WMV_Internal_Profile_Name;
-                this.P10GsaXUG1.WMV_Mode = this.WMV_Mode;
-                this.P10GsaXUG1.WMV_V8_Profile_Name = this.WMV_V8_Profile_Name;
-                this.P10GsaXUG1.WMVProfile = this.M6lEIJO8YN;
-                this.P10GsaXUG1.WMVInternalProfilesData = this.vLvEWVxUon;
-                this.P10GsaXUG1.WMVInternalProfilesNames = this.mHEEdHje7a;
-                this.P10GsaXUG1.WMV8Profiles = this.wmv8ProfileList;
+                this.wmvNetworkWriter.WMV_Custom_Audio_Codec = this.WMV_Custom_Audio_Codec;
+                this.wmvNetworkWriter.WMV_Custom_Audio_Format = this.WMV_Custom_Audio_Format;
+                this.wmvNetworkWriter.WMV_Custom_Audio_Mode = this.WMV_Custom_Audio_Mode;
+                this.wmvNetworkWriter.WMV_Custom_Audio_PeakBitrate = this.WMV_Custom_Audio_PeakBitrate;
+                this.wmvNetworkWriter.WMV_Custom_Audio_PeakBufferSize = this.WMV_Custom_Audio_PeakBufferSize;
+                this.wmvNetworkWriter.WMV_Custom_Audio_LanguageID = this.WMV_Custom_Audio_LanguageID;
+                this.wmvNetworkWriter.WMV_Custom_Audio_StreamPresent = this.WMV_Custom_Audio_StreamPresent;
+                this.wmvNetworkWriter.WMV_Custom_Profile_Description = this.WMV_Custom_Profile_Description;
+                this.wmvNetworkWriter.WMV_Custom_Profile_Language = this.WMV_Custom_Profile_Language;
+                this.wmvNetworkWriter.WMV_Custom_Profile_Name = this.WMV_Custom_Profile_Name;
+                this.wmvNetworkWriter.WMV_Custom_Video_Buffer_Size = this.WMV_Custom_Video_Buffer_Size;
+                this.wmvNetworkWriter.WMV_Custom_Video_Buffer_UseDefault = this.WMV_Custom_Video_Buffer_UseDefault;
+                this.wmvNetworkWriter.WMV_Custom_Video_Codec = this.WMV_Custom_Video_Codec;
+                this.wmvNetworkWriter.WMV_Custom_Video_Bitrate = this.WMV_Custom_Video_Bitrate;
+                this.wmvNetworkWriter.WMV_Custom_Video_FrameRate = this.WMV_Custom_Video_FrameRate;
+                this.wmvNetworkWriter.WMV_Custom_Video_Height = this.WMV_Custom_Video_Height;
+                this.wmvNetworkWriter.WMV_Custom_Video_KeyFrameInterval = this.WMV_Custom_Video_KeyFrameInterval;
+                this.wmvNetworkWriter.WMV_Custom_Video_Mode = this.WMV_Custom_Video_Mode;
+                this.wmvNetworkWriter.WMV_Custom_Video_PeakBitRate = this.WMV_Custom_Video_PeakBitRate;
+                this.wmvNetworkWriter.WMV_Custom_Video_PeakBufferSizeSeconds = this.WMV_Custom_Video_PeakBufferSizeSeconds;
+                this.wmvNetworkWriter.WMV_Custom_Video_Quality = this.WMV_Custom_Video_Quality;
+                this.wmvNetworkWriter.WMV_Custom_Video_SizeSameAsInput = this.WMV_Custom_Video_SizeSameAsInput;
+                this.wmvNetworkWriter.WMV_Custom_Video_Smoothness = this.WMV_Custom_Video_Smoothness;
+                this.wmvNetworkWriter.WMV_Custom_Video_StreamPresent = this.WMV_Custom_Video_StreamPresent;
+                this.wmvNetworkWriter.WMV_Custom_Video_TVSystem = this.WMV_Custom_Video_TVSystem;
+                this.wmvNetworkWriter.WMV_Custom_Video_Width = this.WMV_Custom_Video_Width;
+                this.wmvNetworkWriter.WMV_External_Profile_File_Name = this.WMV_External_Profile_File_Name;
+                this.wmvNetworkWriter.WMV_Internal_Profile_Name = this.WMV_Internal_Profile_Name;
+                this.wmvNetworkWriter.WMV_Mode = this.WMV_Mode;
+                this.wmvNetworkWriter.WMV_V8_Profile_Name = this.WMV_V8_Profile_Name;
+                this.wmvNetworkWriter.WMVProfile = this.M6lEIJO8YN;
+                this.wmvNetworkWriter.WMVInternalProfilesData = this.vLvEWVxUon;
+                this.wmvNetworkWriter.WMVInternalProfilesNames = this.mHEEdHje7a;
+                this.wmvNetworkWriter.WMV8Profiles = this.wmv8ProfileList;
             }
             else
             {
-                this.P10GsaXUG1.WMV_Mode = VFWMVMode.ExternalProfile;
-                this.P10GsaXUG1.WMV_External_Profile_File_Name = this.Network_Streaming_WMV_Profile_FileName;
+                this.wmvNetworkWriter.WMV_Mode = VFWMVMode.ExternalProfile;
+                this.wmvNetworkWriter.WMV_External_Profile_File_Name = this.Network_Streaming_WMV_Profile_FileName;
             }
 
-            this.P10GsaXUG1.Network_Streaming_WMV_Maximum_Clients = this.Network_Streaming_WMV_Maximum_Clients;
-            this.P10GsaXUG1.Network_Streaming_Network_Port = this.Network_Streaming_Network_Port;
+            this.wmvNetworkWriter.Network_Streaming_WMV_Maximum_Clients = this.Network_Streaming_WMV_Maximum_Clients;
+            this.wmvNetworkWriter.Network_Streaming_Network_Port = this.Network_Streaming_Network_Port;
 
             var tempFilename = Path.GetTempPath();
             if (string.IsNullOrEmpty(tempFilename))
@@ -253,28 +253,28 @@ namespace VisioForge.Controls.VideoCapture
             // relies on.
             tempFilename += "vf_tmp_wmv.wmv";
 
-            this.P10GsaXUG1.Filename = tempFilename;
-            this.P10GsaXUG1.AudioPresent = this._audioOutputPin != null && this.Network_Streaming_Audio_Enabled;
+            this.wmvNetworkWriter.Filename = tempFilename;
+            this.wmvNetworkWriter.AudioPresent = this._audioOutputPin != null && this.Network_Streaming_Audio_Enabled;
             // Video is sent only if a video tail pin exists and the mode is not audio only.
-            this.P10GsaXUG1.VideoPresent = this._videoOutputPin != null
+            this.wmvNetworkWriter.VideoPresent = this._videoOutputPin != null
                                            && this.Mode != VFVideoCaptureMode.AudioPreview
                                            && this.Mode != VFVideoCaptureMode.AudioCapture;
-            this.P10GsaXUG1.InputVideoWidth = this.VideoInWidth;
-            this.P10GsaXUG1.InputVideoHeight = this.VideoInHeight;
+            this.wmvNetworkWriter.InputVideoWidth = this.VideoInWidth;
+            this.wmvNetworkWriter.InputVideoHeight = this.VideoInHeight;
 
-            if (!this.P10GsaXUG1.Init(this.filterGraph))
+            if (!this.wmvNetworkWriter.Init(this.filterGraph))
             {
                 return;
             }
 
-            this.P10GsaXUG1.ApplyParameters();
-            this.P10GsaXUG1.ApplyNetwork();
+            this.wmvNetworkWriter.ApplyParameters();
+            this.wmvNetworkWriter.ApplyNetwork();
 
             // The video tail pin is released only after a successful connect, so it stays
             // available to later steps if the connect fails.
-            if (this.P10GsaXUG1.VideoPresent)
+            if (this.wmvNetworkWriter.VideoPresent)
             {
-                if (this.P10GsaXUG1.ConnectVideoIn(this.filterGraph, this._videoOutputPin) != 0)
+                if (this.wmvNetworkWriter.ConnectVideoIn(this.filterGraph, this._videoOutputPin) != 0)
                 {
                     _logger.Error("Failed to connect video to network encoder");
                 }
@@ -285,9 +285,9 @@ namespace VisioForge.Controls.VideoCapture
                 }
             }
 
-            if (this.P10GsaXUG1.AudioPresent)
+            if (this.wmvNetworkWriter.AudioPresent)
             {
-                if (this.P10GsaXUG1.ConnectAudioIn(this.filterGraph, this._audioOutputPin) != 0)
+                if (this.wmvNetworkWriter.ConnectAudioIn(this.filterGraph, this._audioOutputPin) != 0)
                 {
                     _logger.Error("Failed to connect audio to network encoder");
                 }
@@ -301,7 +301,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 // Extra audio inputs each need their own free audio input pin on the encoder. If
                 // none is left, inPin is null and the connect is logged as failed.
-                if (this.cI5Ej7VAAO.Count > 0)
+                if (this.additionalAudioInputList.Count > 0)
                 {
                     // In WMV preview modes each extra audio source is routed through an infinite
                     // tee. Each tee is kept in L86EP8nnTR so it stays alive with the graph, and
@@ -312,7 +312,7 @@ namespace VisioForge.Controls.VideoCapture
                             || this.Mode == VFVideoCaptureMode.ScreenPreview
                             || this.Mode == VFVideoCaptureMode.VideoPreview))
                     {
-                        foreach (var ai in this.cI5Ej7VAAO)
+                        foreach (var ai in this.additionalAudioInputList)
                         {
                             IPin on;
                             ai.GetOut(out on);
@@ -336,7 +336,7 @@ namespace VisioForge.Controls.VideoCapture
 
                             this.L86EP8nnTR.Add(inf);
 
-                            var inPin = DSHelper.GetFreePinWithMediaType(this.P10GsaXUG1.Filter, PinDirection.Input, MediaType.Audio);
+                            var inPin = DSHelper.GetFreePinWithMediaType(this.wmvNetworkWriter.Filter, PinDirection.Input, MediaType.Audio);
 
                             var res = this.filterGraph.Connect(on, inPin);
                             if (res != 0)
@@ -359,12 +359,12 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     else
                     {
-                        foreach (var audioInput in this.cI5Ej7VAAO)
+                        foreach (var audioInput in this.additionalAudioInputList)
                         {
                             IPin outPin;
                             audioInput.FindOutput(out outPin);
 
-                            var inPin = DSHelper.GetFreePinWithMediaType(this.P10GsaXUG1.Filter, PinDirection.Input, MediaType.Audio);
+                            var inPin = DSHelper.GetFreePinWithMediaType(this.wmvNetworkWriter.Filter, PinDirection.Input, MediaType.Audio);
 
                             var res = this.filterGraph.Connect(outPin, inPin);
                             if (res != 0)
@@ -390,7 +390,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // The URL is copied even if Init failed or an earlier step returned early. When
             // streaming did not start it holds whatever the encoder reports.
-            this.Network_Streaming_URL = this.P10GsaXUG1.Network_Streaming_URL;
+            this.Network_Streaming_URL = this.wmvNetworkWriter.Network_Streaming_URL;
         }
 
         #endregion

@@ -238,8 +238,8 @@ namespace VisioForge.Controls.VideoCapture
             dsMainScreen.RendererZOrder = hJIY4fnuu7;
             dsMainScreen.DeinterlaceMode = Video_Renderer_Deinterlace_Mode;
             dsMainScreen.DeinterlaceUseDefault = Video_Renderer_Deinterlace_UseDefault;
-            dsMainScreen.VideoWidth = uAkE3be1aa;
-            dsMainScreen.VideoHeight = K1gEVdhQ2y;
+            dsMainScreen.VideoWidth = outputVideoWidth;
+            dsMainScreen.VideoHeight = outputVideoHeight;
         }
 
         /// <summary>

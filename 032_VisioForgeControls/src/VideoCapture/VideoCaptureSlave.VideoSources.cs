@@ -48,13 +48,13 @@ namespace VisioForge.Controls.VideoCapture
                 }
             }
 
-            if (U4GGYj3dAk != null)
+            if (tempVideoCaptureSource != null)
             {
                 try
                 {
-                    U4GGYj3dAk.Clear();
-                    U4GGYj3dAk.Dispose();
-                    U4GGYj3dAk = null;
+                    tempVideoCaptureSource.Clear();
+                    tempVideoCaptureSource.Dispose();
+                    tempVideoCaptureSource = null;
                 }
                 catch
                 {
@@ -164,8 +164,8 @@ namespace VisioForge.Controls.VideoCapture
             // When the device is not connected, the previous width and height are kept unchanged.
             if (_videoInputDevice.IsVideoCaptureConnected)
             {
-                uAkE3be1aa = _videoInputDevice.VideoInWidth;
-                K1gEVdhQ2y = _videoInputDevice.VideoInHeight;
+                outputVideoWidth = _videoInputDevice.VideoInWidth;
+                outputVideoHeight = _videoInputDevice.VideoInHeight;
             }
 
             _videoOutputPin = _videoInputDevice.dsVideoOutputPin;
@@ -215,8 +215,8 @@ namespace VisioForge.Controls.VideoCapture
 
                             // Size is read again because the chosen format can change the frame
                             // dimensions.
-                            uAkE3be1aa = _videoInputDevice.VideoInWidth;
-                            K1gEVdhQ2y = _videoInputDevice.VideoInHeight;
+                            outputVideoWidth = _videoInputDevice.VideoInWidth;
+                            outputVideoHeight = _videoInputDevice.VideoInHeight;
 
                             _videoInputDevice.PostInit(filterGraph);
 
@@ -298,7 +298,7 @@ namespace VisioForge.Controls.VideoCapture
                 ((DSSimpleBaseFilter)(I5jGW9diAm)).GetOut(out _videoOutputPin);
 
                 // Frame width and height come from the new pin's video format.
-                DSHelper.GetPinVideoInfo(_videoOutputPin, out uAkE3be1aa, out K1gEVdhQ2y);
+                DSHelper.GetPinVideoInfo(_videoOutputPin, out outputVideoWidth, out outputVideoHeight);
             }
             else
             {
