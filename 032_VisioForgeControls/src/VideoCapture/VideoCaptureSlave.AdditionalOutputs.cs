@@ -115,11 +115,11 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Any previous network sink is torn down first, with errors ignored, so that only
                 // one instance ever stays in the graph.
-                if (QnfGJcqLSk != null)
+                if (networkStreamingSink != null)
                 {
-                    ClearVirtualCamera(QnfGJcqLSk);
-                    QnfGJcqLSk.Dispose();
-                    QnfGJcqLSk = null;
+                    ClearVirtualCamera(networkStreamingSink);
+                    networkStreamingSink.Dispose();
+                    networkStreamingSink = null;
                 }
             }
             catch
@@ -132,19 +132,19 @@ namespace VisioForge.Controls.VideoCapture
             // Audio is enabled only if an audio pin is pending and network streaming audio is
             // turned on; otherwise the sink is built video-only.
             SetVirtualCameraAudioEnabled(networkSink, _audioOutputPin != null && Network_Streaming_Audio_Enabled);
-            QnfGJcqLSk = networkSink;
+            networkStreamingSink = networkSink;
 
-            if (!QnfGJcqLSk.Init(filterGraph))
+            if (!networkStreamingSink.Init(filterGraph))
             {
                 return;
             }
 
-            if (!InitVirtualCameraInterfaces(QnfGJcqLSk))
+            if (!InitVirtualCameraInterfaces(networkStreamingSink))
             {
                 return;
             }
 
-            if (ConnectVirtualCameraVideoIn(QnfGJcqLSk, filterGraph, _videoOutputPin) != 0)
+            if (ConnectVirtualCameraVideoIn(networkStreamingSink, filterGraph, _videoOutputPin) != 0)
             {
                 n8xLZVqMlD3sNwdS0f6(_logger, "Unable to connect network streamer to video output pin.");
             }
@@ -156,12 +156,12 @@ namespace VisioForge.Controls.VideoCapture
                 _videoOutputPin = null;
             }
 
-            if (!GetVirtualCameraAudioEnabled(QnfGJcqLSk))
+            if (!GetVirtualCameraAudioEnabled(networkStreamingSink))
             {
                 return;
             }
 
-            if (QnfGJcqLSk.ConnectAudioIn(filterGraph, _audioOutputPin) != 0)
+            if (networkStreamingSink.ConnectAudioIn(filterGraph, _audioOutputPin) != 0)
             {
                 n8xLZVqMlD3sNwdS0f6(_logger, "Unable to connect network streamer to audio output pin.");
                 // Returns without releasing the audio pin, which stays pending after a failed
@@ -264,7 +264,7 @@ namespace VisioForge.Controls.VideoCapture
             VCpDj33iSm("WMV.AddAudio", "VideoCapture");
             // First connects the pending audio pin to the encoder; it is released only if that
             // connection succeeds.
-            if (ConnectWMVAudioIn(TwVGgpCYrE, mainFilterGraph, _audioOutputPin) != 0)
+            if (ConnectWMVAudioIn(wmvFileWriter, mainFilterGraph, _audioOutputPin) != 0)
             {
                 _logger.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.wpxk3wmZG9());
             }
@@ -288,7 +288,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // The encoder input pin is looked up again on each pass, because every
                     // connection uses up one of its free audio inputs.
-                    teeEncoderPin = (IPin)FilterGetFreePinByMediaType(((DSSimpleBaseFilter)TwVGgpCYrE).Filter, PinDirection.Input, MediaType.Audio);
+                    teeEncoderPin = (IPin)FilterGetFreePinByMediaType(((DSSimpleBaseFilter)wmvFileWriter).Filter, PinDirection.Input, MediaType.Audio);
                     ((DSSimpleBaseFilter)tee).GetOutPin(2, out outputPin);
                     if (filterGraph.Connect(outputPin, teeEncoderPin) != 0)
                     {
@@ -315,7 +315,7 @@ namespace VisioForge.Controls.VideoCapture
                 foreach (DSAudioInput audioInput in additionalAudioInputList)
                 {
                     audioInput.FindOutput(out outputPin);
-                    encoderPin = DSHelper.GetFreePinWithMediaType(((DSSimpleBaseFilter)TwVGgpCYrE).Filter, PinDirection.Input, MediaType.Audio);
+                    encoderPin = DSHelper.GetFreePinWithMediaType(((DSSimpleBaseFilter)wmvFileWriter).Filter, PinDirection.Input, MediaType.Audio);
                     if (filterGraph.Connect(outputPin, encoderPin) != 0)
                     {
                         _logger.Error(string.Concat(HZ0AaPf2mxYY00ySUko(), GetFilterName(audioInput)));

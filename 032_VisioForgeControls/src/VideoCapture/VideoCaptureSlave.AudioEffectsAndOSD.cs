@@ -490,10 +490,10 @@ namespace VisioForge.Controls.VideoCapture
                     this.gkqYrjtsMj = null;
                 }
 
-                if (this.TkJYMmxILB != null)
+                if (this.osdDirect3DDevice != null)
                 {
-                    Marshal.ReleaseComObject(this.TkJYMmxILB);
-                    this.TkJYMmxILB = null;
+                    Marshal.ReleaseComObject(this.osdDirect3DDevice);
+                    this.osdDirect3DDevice = null;
                 }
             }
             catch
@@ -542,7 +542,7 @@ namespace VisioForge.Controls.VideoCapture
                 this.gkqYrjtsMj.CreateDevice(0, DirectShowLib.DirectX.D3DDEVTYPE.Hal, IntPtr.Zero, CreateFlags.SoftwareVertexProcessing, ref this.FNBYKa7bst, out pReturnedDeviceInterface);
                 // The "as" cast yields null instead of throwing when the returned object is not an
                 // IDirect3DDevice9, and the method still returns true.
-                this.TkJYMmxILB = pReturnedDeviceInterface as IDirect3DDevice9;
+                this.osdDirect3DDevice = pReturnedDeviceInterface as IDirect3DDevice9;
                 return true;
             }
             catch
@@ -583,11 +583,11 @@ namespace VisioForge.Controls.VideoCapture
 
                 layer = this.osdLayerList[id];
                 // The surface is created only on the first call for a layer and keeps the size the
-                // control had then. TkJYMmxILB must have been set by OSD_Init; if it is null the
+                // control had then. osdDirect3DDevice must have been set by OSD_Init; if it is null the
                 // call throws and the method returns false.
                 if (layer.Surface == null)
                 {
-                    this.TkJYMmxILB.CreateOffscreenPlainSurface((uint)this.videoRendererWindow.Width, (uint)this.videoRendererWindow.Height, D3DFORMAT.A8R8G8B8, D3DPOOL.SystemMem, out surface, null);
+                    this.osdDirect3DDevice.CreateOffscreenPlainSurface((uint)this.videoRendererWindow.Width, (uint)this.videoRendererWindow.Height, D3DFORMAT.A8R8G8B8, D3DPOOL.SystemMem, out surface, null);
                     layer.Surface = surface as IDirect3DSurface9;
                 }
 

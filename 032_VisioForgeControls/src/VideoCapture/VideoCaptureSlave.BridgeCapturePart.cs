@@ -31,8 +31,8 @@ namespace VisioForge.Controls.VideoCapture
             {
                 try
                 {
-                    OGXIZYuFHu = new DSBaseFilter();
-                    int hr = _graphBridge.InsertSourceFilter(HavIxYieSM.Filter, separateCaptureGraph, out OGXIZYuFHu.Filter);
+                    bridgeSourceFilter = new DSBaseFilter();
+                    int hr = _graphBridge.InsertSourceFilter(bridgeSinkFilter.Filter, separateCaptureGraph, out bridgeSourceFilter.Filter);
                     if (hr != 0)
                     {
                         _logger.Error(LocRM.GetString("ErrorGraph"));

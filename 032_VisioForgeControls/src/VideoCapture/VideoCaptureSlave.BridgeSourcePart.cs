@@ -53,10 +53,10 @@ namespace VisioForge.Controls.VideoCapture
                         }
                     }
 
-                    HavIxYieSM = new DSBaseFilter();
+                    bridgeSinkFilter = new DSBaseFilter();
                     // The sink filter goes into the graph held in filterGraph after all streams are
                     // added, so it is built with one input per stream.
-                    hr = this._graphBridge.InsertSinkFilter(filterGraph, out HavIxYieSM.Filter);
+                    hr = this._graphBridge.InsertSinkFilter(filterGraph, out bridgeSinkFilter.Filter);
                     if (hr != 0)
                     {
                         _logger.Error("Created bridge filter");
@@ -127,7 +127,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // Failures here are only logged; exceptions are swallowed by the empty
                         // catch, so the build continues with the video stream unconnected.
-                        hr = HavIxYieSM.ConnectInX(filterGraph, 1, _videoOutputPin);
+                        hr = bridgeSinkFilter.ConnectInX(filterGraph, 1, _videoOutputPin);
 
                         if (hr != 0)
                         {
@@ -147,7 +147,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // The input format is read before connecting so that GetVideoOutput can
                         // later rebuild the output format from the same size.
-                        PinHelper.GetPinVideoInfo(_videoOutputPin, out t9OWCOjRlP);
+                        PinHelper.GetPinVideoInfo(_videoOutputPin, out bridgeVideoInfoHeader);
 
                         hr = anHIFUwYeF.ConnectInX(filterGraph, 1, _videoOutputPin);
 
@@ -180,9 +180,9 @@ namespace VisioForge.Controls.VideoCapture
                         // is input pin 1; otherwise video holds pin 1 and audio takes pin 2. This
                         // order must match the AddStream calls in AddBridgeSourcePart.
                         if (this.Mode == VFVideoCaptureMode.AudioPreview)
-                            hr = HavIxYieSM.ConnectInX(filterGraph, 1, _audioOutputPin);
+                            hr = bridgeSinkFilter.ConnectInX(filterGraph, 1, _audioOutputPin);
                         else
-                            hr = HavIxYieSM.ConnectInX(filterGraph, 2, _audioOutputPin);
+                            hr = bridgeSinkFilter.ConnectInX(filterGraph, 2, _audioOutputPin);
 
                         if (hr != 0)
                         {
@@ -237,7 +237,7 @@ namespace VisioForge.Controls.VideoCapture
                         }
 
                         // seeking main output video pin
-                        _videoOutputPin = VisioForge.Shared.Helpers.FilterHelper.GetFreePinByMediaType(OGXIZYuFHu.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Video);
+                        _videoOutputPin = VisioForge.Shared.Helpers.FilterHelper.GetFreePinByMediaType(bridgeSourceFilter.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Video);
 
                         if (_videoOutputPin == null)
                         {
@@ -274,21 +274,21 @@ namespace VisioForge.Controls.VideoCapture
                             // The header captured from the input pin in ConnectVideoInput is
                             // reused here, so that method must run first on this side or the width
                             // and height are not set.
-                            t9OWCOjRlP.BmiHeader.BitCount = 16;
-                            t9OWCOjRlP.BmiHeader.Compression = 0x32595559; // YUY2 FourCC
+                            bridgeVideoInfoHeader.BmiHeader.BitCount = 16;
+                            bridgeVideoInfoHeader.BmiHeader.Compression = 0x32595559; // YUY2 FourCC
                             // YUY2 packs 2 bytes per pixel, so the buffer size is width times
                             // height times 2; for example 640 x 480 gives 614400 bytes. BitCount
                             // 16 above must agree with this.
-                            t9OWCOjRlP.BmiHeader.ImageSize = t9OWCOjRlP.BmiHeader.Width * t9OWCOjRlP.BmiHeader.Height * 2;
+                            bridgeVideoInfoHeader.BmiHeader.ImageSize = bridgeVideoInfoHeader.BmiHeader.Width * bridgeVideoInfoHeader.BmiHeader.Height * 2;
 
-                            mt2.sampleSize = t9OWCOjRlP.BmiHeader.ImageSize;
+                            mt2.sampleSize = bridgeVideoInfoHeader.BmiHeader.ImageSize;
 
                             mt2.subType = DirectShowLib.MediaSubType.YUY2;
 
                             // The header is written straight into the format block of the
                             // enumerated media type; the final true frees any old structure
                             // content at that pointer before copying.
-                            Marshal.StructureToPtr(t9OWCOjRlP, mt2.formatPtr, true);
+                            Marshal.StructureToPtr(bridgeVideoInfoHeader, mt2.formatPtr, true);
 
                             // SetFormat is applied only when the pin supports IAMStreamConfig;
                             // otherwise the pin stays on its own default format.
@@ -331,7 +331,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         // The found pin is kept in _audioOutputPin, the same field ConnectAudioInput
                         // connects from, so this must run before that step.
-                        _audioOutputPin = DSHelper.GetFreePinWithMediaType(OGXIZYuFHu.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Audio);
+                        _audioOutputPin = DSHelper.GetFreePinWithMediaType(bridgeSourceFilter.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Audio);
 
                         if (_audioOutputPin == null)
                         {

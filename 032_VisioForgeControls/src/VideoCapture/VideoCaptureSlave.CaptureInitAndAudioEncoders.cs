@@ -61,7 +61,7 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                IgQIC8s2HA = new DSVLCSource
+                ipCameraVLCSource = new DSVLCSource
                 {
                     Username = IP_Camera_Login,
                     Password = IP_Camera_Password,
@@ -72,13 +72,13 @@ namespace VisioForge.Controls.VideoCapture
                     ForceFrameInstanceID = IP_Camera_Forced_Framerate_InstanceID
                 };
 
-                if (!IgQIC8s2HA.Init(filterGraph))
+                if (!ipCameraVLCSource.Init(filterGraph))
                 {
                     _logger.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
                     return false;
                 }
 
-                if (!IgQIC8s2HA.InitIntf())
+                if (!ipCameraVLCSource.InitIntf())
                 {
                     _logger.Error("Unable to open IP camera stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
                     return false;
@@ -86,12 +86,12 @@ namespace VisioForge.Controls.VideoCapture
 
                 // The source is applied to the graph before its output pins are queried, so the
                 // pin lookups below run on a configured filter.
-                IgQIC8s2HA.Apply(true, filterGraph);
-                _videoOutputPin = IgQIC8s2HA.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+                ipCameraVLCSource.Apply(true, filterGraph);
+                _videoOutputPin = ipCameraVLCSource.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
 
                 if (IP_Camera_Audio_Capture)
                 {
-                    _audioOutputPin = IgQIC8s2HA.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
+                    _audioOutputPin = ipCameraVLCSource.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
                     if (_audioOutputPin != null)
                     {
                         VFEnumMediaType mediaTypes = new VFEnumMediaType(_audioOutputPin);
@@ -198,18 +198,18 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Any earlier LAME encoder is cleared and disposed first. Errors during that
                 // teardown are swallowed so a fresh encoder can always be built.
-                if (vGqIBLk1oC != null)
+                if (lameAudioEncoder != null)
                 {
-                    vGqIBLk1oC.Clear();
-                    vGqIBLk1oC.Dispose();
-                    vGqIBLk1oC = null;
+                    lameAudioEncoder.Clear();
+                    lameAudioEncoder.Dispose();
+                    lameAudioEncoder = null;
                 }
             }
             catch
             {
             }
 
-            vGqIBLk1oC = new DSLameEncoder
+            lameAudioEncoder = new DSLameEncoder
             {
                 FileName = Output_Filename,
                 AddDump = addDump,
@@ -234,14 +234,14 @@ namespace VisioForge.Controls.VideoCapture
                 VoiceEncodingMode = Audio_LAME_Voice_Encoding_Mode
             };
 
-            if (!vGqIBLk1oC.Init(mainFilterGraph))
+            if (!lameAudioEncoder.Init(mainFilterGraph))
             {
                 return;
             }
 
             // The encoder is fed from the current audio output pin. That pin is released
             // afterwards because the encoder's input now holds the connection.
-            vGqIBLk1oC.ConnectIn(mainFilterGraph, _audioOutputPin);
+            lameAudioEncoder.ConnectIn(mainFilterGraph, _audioOutputPin);
 
             if (_audioOutputPin != null)
             {
@@ -249,13 +249,13 @@ namespace VisioForge.Controls.VideoCapture
                 _audioOutputPin = null;
             }
 
-            vGqIBLk1oC.Build(mainFilterGraph);
+            lameAudioEncoder.Build(mainFilterGraph);
 
             // With a dump the encoder ends the audio chain in a file. Without one, its output pin
             // becomes the new audio pin so further stages can connect after it.
             if (!addDump)
             {
-                vGqIBLk1oC.GetOut(out _audioOutputPin);
+                lameAudioEncoder.GetOut(out _audioOutputPin);
             }
         }
 
@@ -370,11 +370,11 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                if (SgdIzJDSyF != null)
+                if (videoEffectsDecoder != null)
                 {
-                    ((DSSimpleBaseFilter)SgdIzJDSyF).Clear();
-                    SgdIzJDSyF.Dispose();
-                    SgdIzJDSyF = null;
+                    ((DSSimpleBaseFilter)videoEffectsDecoder).Clear();
+                    videoEffectsDecoder.Dispose();
+                    videoEffectsDecoder = null;
                 }
             }
             catch
@@ -383,16 +383,16 @@ namespace VisioForge.Controls.VideoCapture
 
             DSBaseFilter effectsDecoder = new DSBaseFilter();
             ((DSMostSimpleBaseFilter)effectsDecoder).Name = "Video Effects Dec";
-            SgdIzJDSyF = effectsDecoder;
+            videoEffectsDecoder = effectsDecoder;
 
             // If the effects decoder cannot be created from its CLSID, the method returns and the
             // video pin from the resize stage stays in place.
-            if (!((DSSimpleBaseFilter)SgdIzJDSyF).InitCLSID(filterGraph, new Guid("1D0523AB-7E41-40e8-9A78-839E93BA9444")))
+            if (!((DSSimpleBaseFilter)videoEffectsDecoder).InitCLSID(filterGraph, new Guid("1D0523AB-7E41-40e8-9A78-839E93BA9444")))
             {
                 return;
             }
 
-            SgdIzJDSyF.ConnectIn(filterGraph, _videoOutputPin, false, false, (ICaptureGraphBuilder2)null);
+            videoEffectsDecoder.ConnectIn(filterGraph, _videoOutputPin, false, false, (ICaptureGraphBuilder2)null);
 
             if (_videoOutputPin != null)
             {
@@ -403,7 +403,7 @@ namespace VisioForge.Controls.VideoCapture
             // starts from an empty reference.
             _videoOutputPin = null;
 
-            ((DSSimpleBaseFilter)SgdIzJDSyF).GetOut(out _videoOutputPin);
+            ((DSSimpleBaseFilter)videoEffectsDecoder).GetOut(out _videoOutputPin);
         }
     }
 }

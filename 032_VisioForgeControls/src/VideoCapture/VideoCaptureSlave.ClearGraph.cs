@@ -130,13 +130,13 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                if (this.YblWonfty8 != null)
+                if (this.previewMotionDetector != null)
                 {
                     // The handler comes off first, so a motion event raised during release does
                     // not reach this instance.
-                    this.YblWonfty8.OnMotion -= this.source_OnMotion;
-                    ReleaseFilter(this.YblWonfty8);
-                    this.YblWonfty8 = null;
+                    this.previewMotionDetector.OnMotion -= this.source_OnMotion;
+                    ReleaseFilter(this.previewMotionDetector);
+                    this.previewMotionDetector = null;
                 }
             }
             catch

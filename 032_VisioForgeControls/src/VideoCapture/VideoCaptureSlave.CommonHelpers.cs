@@ -197,7 +197,7 @@ namespace VisioForge.Controls.VideoCapture
             this.U6PGmhrHgl = new List<string>();
             this.MZSEascBcF = new List<string>();
             this.EUqYZKNO5c = new List<string>();
-            this.FOsGCw6kSu = new List<string>();
+            this.crossBarOutputNames = new List<string>();
             this.tvFormatList = new List<string>();
             this.DqLEE7jvqg = new List<string>();
             this.additionalAudioSourceNames = new List<string>();
@@ -208,7 +208,7 @@ namespace VisioForge.Controls.VideoCapture
             this._tvformats = new List<string>();
             this.additionalAudioInputList = new List<DSAudioInput>();
             this.allFilters = new DsDevice[0];
-            this.ESlGX9iWnO = new DsDevice[0];
+            this.videoInputDsDevices = new DsDevice[0];
         }
 
         /// <summary>
@@ -400,7 +400,7 @@ namespace VisioForge.Controls.VideoCapture
             relatedInputPin = string.Empty;
             relatedOutputPin = string.Empty;
 
-            int outIndex = this.FOsGCw6kSu.IndexOf(outputPin);
+            int outIndex = this.crossBarOutputNames.IndexOf(outputPin);
             if (outIndex == -1)
             {
                 return;
@@ -539,7 +539,7 @@ namespace VisioForge.Controls.VideoCapture
                 VideoBufferSize = this.FFMPEG_VideoBufferSize,
             };
 
-            if (this._ffmpegDllWriter.Init(this._separateFilterGraph) && this.OGXIZYuFHu.GetOutPin(0, out IPin video))
+            if (this._ffmpegDllWriter.Init(this._separateFilterGraph) && this.bridgeSourceFilter.GetOutPin(0, out IPin video))
             {
                 this._ffmpegDllWriter.ConnectInX(this._separateFilterGraph, 1, video);
             }
@@ -548,7 +548,7 @@ namespace VisioForge.Controls.VideoCapture
         /// <summary>The bridge source's audio into the separate graph's FFMPEG writer.</summary>
         private void BuildFFMPEGDLLAudio()
         {
-            if (this.OGXIZYuFHu.GetOutPin(1, out IPin audio))
+            if (this.bridgeSourceFilter.GetOutPin(1, out IPin audio))
             {
                 this._ffmpegDllWriter.ConnectInX(this._separateFilterGraph, 2, audio);
             }

@@ -17,7 +17,7 @@ namespace VisioForge.Controls.VideoCapture
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public String Video_CaptureDevice_CrossBar_GetConnectedInputForOutput(String outputPin)
         {
-            int index = FOsGCw6kSu.IndexOf(outputPin);
+            int index = crossBarOutputNames.IndexOf(outputPin);
             if (index == -1)
                 return String.Empty;
 
@@ -40,7 +40,7 @@ namespace VisioForge.Controls.VideoCapture
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<String> Video_CaptureDevice_CrossBar_GetInputsForOutput(String outputPin)
         {
-            int index = FOsGCw6kSu.IndexOf(outputPin);
+            int index = crossBarOutputNames.IndexOf(outputPin);
             if (index == -1)
                 return new List<string>();
 
@@ -98,7 +98,7 @@ namespace VisioForge.Controls.VideoCapture
             try
             {
                 crossBarOutputPinList.Clear();
-                FOsGCw6kSu.Clear();
+                crossBarOutputNames.Clear();
                 crossBarInputPinList.Clear();
                 crossBarConnectionList.Clear();
 
@@ -218,7 +218,7 @@ namespace VisioForge.Controls.VideoCapture
                         Crossbar.get_IsRoutedTo(i, out pr);
                         outPin.RoutedTo = pr;
 
-                        FOsGCw6kSu.Add(outPin.ToString());
+                        crossBarOutputNames.Add(outPin.ToString());
 
                         pinNames.Clear();
 
@@ -287,7 +287,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-				return FOsGCw6kSu;
+				return crossBarOutputNames;
 			}
  			catch
             {
@@ -314,7 +314,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 capture.SetFiltergraph(graph);
 
-                DirectShowLib.DsDevice[] devices = ESlGX9iWnO;
+                DirectShowLib.DsDevice[] devices = videoInputDsDevices;
 
                 for (int i = 0; i < devices.Length; i++)
                 {
@@ -364,7 +364,7 @@ namespace VisioForge.Controls.VideoCapture
                 capture = new DirectShowLib.CaptureGraphBuilder2() as DirectShowLib.ICaptureGraphBuilder2;
                 capture.SetFiltergraph(graph);
 
-                DirectShowLib.DsDevice[] devices = ESlGX9iWnO;
+                DirectShowLib.DsDevice[] devices = videoInputDsDevices;
 
                 for (int i = 0; i < devices.Length; i++)
                 {
@@ -539,10 +539,10 @@ namespace VisioForge.Controls.VideoCapture
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string Video_CaptureDevice_GetDevicePath(int index)
         {
-            if (index >= ESlGX9iWnO.Length || index < 0)
+            if (index >= videoInputDsDevices.Length || index < 0)
                 return String.Empty;
 
-            return ESlGX9iWnO[index].DevicePath;
+            return videoInputDsDevices[index].DevicePath;
         }
 
 #if !(NETFX_CORE)

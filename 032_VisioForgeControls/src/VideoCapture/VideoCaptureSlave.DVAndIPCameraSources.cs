@@ -132,15 +132,15 @@ namespace VisioForge.Controls.VideoCapture
 			VCpDj33iSm("DV.AddAudio", "VideoCapture");
 
 			// The DV encoder must already exist here; it is created in AddDVVideo.
-			ENyIqcEPyw.ConnectAudioIn(mainFilterGraph, _audioOutputPin);
-			BuildDVEncoder(ENyIqcEPyw, mainFilterGraph);
+			dvWriter.ConnectAudioIn(mainFilterGraph, _audioOutputPin);
+			BuildDVEncoder(dvWriter, mainFilterGraph);
 
 			// For screen capture, the frame size is taken from the encoder's forced size, not from
 			// a pin.
 			if (Mode == VFVideoCaptureMode.ScreenCaptureStream)
 			{
-				outputVideoWidth = ENyIqcEPyw.ForcedVideoWidth;
-				outputVideoHeight = ENyIqcEPyw.ForcedVideoHeight;
+				outputVideoWidth = dvWriter.ForcedVideoWidth;
+				outputVideoHeight = dvWriter.ForcedVideoHeight;
 			}
 		}
 
@@ -155,11 +155,11 @@ namespace VisioForge.Controls.VideoCapture
 			VCpDj33iSm("DV.AddVideo", "VideoCapture");
 
 			// Any previous DV encoder is torn down before the new one is built.
-			if (ENyIqcEPyw != null)
+			if (dvWriter != null)
 			{
-				ClearDVEncoder(ENyIqcEPyw);
-				DisposeDVEncoder(ENyIqcEPyw);
-				ENyIqcEPyw = null;
+				ClearDVEncoder(dvWriter);
+				DisposeDVEncoder(dvWriter);
+				dvWriter = null;
 			}
 
 			DSDVEncoder encoder = new DSDVEncoder();
@@ -167,26 +167,26 @@ namespace VisioForge.Controls.VideoCapture
 			encoder.Type2 = DV_Capture_Type2;
 			encoder.VideoFormat = DV_Capture_Video_Format;
 			SetDVEncoderAudioEnabled(encoder, Audio_RecordAudio);
-			ENyIqcEPyw = encoder;
+			dvWriter = encoder;
 
 			// Audio settings are applied before the video pin is connected. For screen capture,
 			// the frame rate is also forced here, but only on this audio branch.
 			if (Audio_RecordAudio)
 			{
-				SetDVEncoderAudioChannels(ENyIqcEPyw, 0);
-				ENyIqcEPyw.AudioChannels = DV_Capture_Audio_Channels;
-				SetDVEncoderAudioSampleRate(ENyIqcEPyw, DV_Capture_Audio_SampleRate);
+				SetDVEncoderAudioChannels(dvWriter, 0);
+				dvWriter.AudioChannels = DV_Capture_Audio_Channels;
+				SetDVEncoderAudioSampleRate(dvWriter, DV_Capture_Audio_SampleRate);
 
 				if (Mode == VFVideoCaptureMode.ScreenCaptureStream)
 				{
-					SetDVEncoderForceVideoFormat(ENyIqcEPyw, true);
-					ENyIqcEPyw.ForcedVideoFrameRate = Screen_Capture_FrameRate;
+					SetDVEncoderForceVideoFormat(dvWriter, true);
+					dvWriter.ForcedVideoFrameRate = Screen_Capture_FrameRate;
 				}
 			}
 
-			if (InitDVEncoder(ENyIqcEPyw, mainFilterGraph))
+			if (InitDVEncoder(dvWriter, mainFilterGraph))
 			{
-				if (ConnectDVEncoderVideoIn(ENyIqcEPyw, mainFilterGraph, _videoOutputPin) != 0)
+				if (ConnectDVEncoderVideoIn(dvWriter, mainFilterGraph, _videoOutputPin) != 0)
 				{
 					LogError(_logger, reydQoNeMqXHqOaHoxS());
 				}
@@ -203,12 +203,12 @@ namespace VisioForge.Controls.VideoCapture
 				return;
 			}
 
-			BuildDVEncoder(ENyIqcEPyw, mainFilterGraph);
+			BuildDVEncoder(dvWriter, mainFilterGraph);
 
 			if (Mode == VFVideoCaptureMode.ScreenCaptureStream)
 			{
-				outputVideoWidth = ENyIqcEPyw.ForcedVideoWidth;
-				outputVideoHeight = GetDVEncoderForcedVideoHeight(ENyIqcEPyw);
+				outputVideoWidth = dvWriter.ForcedVideoWidth;
+				outputVideoHeight = GetDVEncoderForcedVideoHeight(dvWriter);
 			}
 		}
 
@@ -243,21 +243,21 @@ namespace VisioForge.Controls.VideoCapture
 			SetNetworkSourceUseFFMPEG(source, false);
 			source.DebugEnabled = IP_Camera_Debug_Enabled;
 			SetNetworkSourceDebugFilename(source, IP_Camera_Debug_Filename);
-			UYqIbGbvvk = source;
+			ipCameraNetworkSource = source;
 
-			if (!UYqIbGbvvk.Init(filterGraph))
+			if (!ipCameraNetworkSource.Init(filterGraph))
 			{
 				LogError(_logger, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.Vh0APOBww9());
 				return;
 			}
 
-			if (!UYqIbGbvvk.InitIntf())
+			if (!ipCameraNetworkSource.InitIntf())
 			{
 				LogError(_logger, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.u3hMAoYcZP());
 				return;
 			}
 
-			UYqIbGbvvk.Apply();
+			ipCameraNetworkSource.Apply();
 
 			// The previous video pin is released before its field is overwritten, so the old COM
 			// reference is not left behind.
@@ -266,7 +266,7 @@ namespace VisioForge.Controls.VideoCapture
 				ReleaseComObject(_videoOutputPin);
 			}
 
-			_videoOutputPin = UYqIbGbvvk.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+			_videoOutputPin = ipCameraNetworkSource.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
 
 			if (IP_Camera_Audio_Capture)
 			{
@@ -277,7 +277,7 @@ namespace VisioForge.Controls.VideoCapture
 					Marshal.ReleaseComObject(_audioOutputPin);
 				}
 
-				_audioOutputPin = (IPin)FilterGetFreePinByMediaType(UYqIbGbvvk, PinDirection.Output, MediaType.Audio);
+				_audioOutputPin = (IPin)FilterGetFreePinByMediaType(ipCameraNetworkSource, PinDirection.Output, MediaType.Audio);
 			}
 
 			if (_videoOutputPin == null)

@@ -579,16 +579,16 @@ namespace VisioForge.Controls.VideoCapture
             try
             {
                 // The parameters are stored even when not tuning, so they are kept for later use.
-                this.C1eW25uPDq = bdaTuningParameters;
+                this.currentBDATuning = bdaTuningParameters;
 
-                // Tuning is repeated at once only when GgNGPQmvx5 exists.
-                if (this.GgNGPQmvx5 != null)
+                // Tuning is repeated at once only when bdaTuningSource exists.
+                if (this.bdaTuningSource != null)
                 {
                     // repeat tune if started
 
                     this.THVITHy4oR.Stop();
-                    this.GgNGPQmvx5.TuningParameters = this.C1eW25uPDq;
-                    this.GgNGPQmvx5.TuneSet(this.filterGraph);
+                    this.bdaTuningSource.TuningParameters = this.currentBDATuning;
+                    this.bdaTuningSource.TuneSet(this.filterGraph);
                     this.THVITHy4oR.Start();
                 }
             }
@@ -610,14 +610,14 @@ namespace VisioForge.Controls.VideoCapture
 
             try
             {
-                // The result is null when GgNGPQmvx5 is missing or reading fails.
-                if (this.GgNGPQmvx5 != null)
+                // The result is null when bdaTuningSource is missing or reading fails.
+                if (this.bdaTuningSource != null)
                 {
                     // TuneGet refreshes the parameters before they are read, and the stored copy
                     // is replaced with the result.
-                    this.GgNGPQmvx5.TuneGet();
-                    this.C1eW25uPDq = this.GgNGPQmvx5.TuningParameters;
-                    result = this.C1eW25uPDq;
+                    this.bdaTuningSource.TuneGet();
+                    this.currentBDATuning = this.bdaTuningSource.TuningParameters;
+                    result = this.currentBDATuning;
                 }
             }
             catch

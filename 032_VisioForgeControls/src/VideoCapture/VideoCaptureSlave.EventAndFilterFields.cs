@@ -268,7 +268,7 @@ namespace VisioForge.Controls.VideoCapture
 
         private List<DSTVCountry> _countries;
 
-        private List<string> _crossBarOutputPins => FOsGCw6kSu;
+        private List<string> _crossBarOutputPins => crossBarOutputNames;
 
         private List<VFCrossBarConnections> _crossbarPotCons;
 

@@ -104,7 +104,7 @@ namespace VisioForge.Controls.VideoCapture
 		private void SBEAddSource()
 		{
 			VCpDj33iSm("AddSource", "SBE");
-			tNdGZnUHAV = new DSSBESource
+			sbePlayerSource = new DSSBESource
 			{
 				VideoRenderer = Video_Renderer
 			};
@@ -120,7 +120,7 @@ namespace VisioForge.Controls.VideoCapture
 
 			// A nonzero result is logged as an error but does not stop the method, so the source
 			// field stays assigned even when setup fails.
-			if (InitSBESource(tNdGZnUHAV, e, null, GetSBERegKeyName(sbeWriter), SBE_Player_Screen_Handle, SBE_Player_Screen_Width, SBE_Player_Screen_Height) != 0)
+			if (InitSBESource(sbePlayerSource, e, null, GetSBERegKeyName(sbeWriter), SBE_Player_Screen_Handle, SBE_Player_Screen_Width, SBE_Player_Screen_Height) != 0)
 			{
 				_logger.Error("Unable to init SBE source.");
 			}
@@ -198,14 +198,14 @@ namespace VisioForge.Controls.VideoCapture
 		private void MSMPEG2AddAudio()
 		{
 			VCpDj33iSm("MSMPEG2.AddAudio", "VideoCapture");
-			xtZGAC0IhN.ConnectInX(mainFilterGraph, 2, _audioOutputPin);
+			msMPEG2Writer.ConnectInX(mainFilterGraph, 2, _audioOutputPin);
 			if (_audioOutputPin != null)
 			{
 				gm6AMgXo5UPtGOX6FVC(_audioOutputPin);
 				_audioOutputPin = null;
 			}
 
-			xtZGAC0IhN.Build(mainFilterGraph);
+			msMPEG2Writer.Build(mainFilterGraph);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -216,11 +216,11 @@ namespace VisioForge.Controls.VideoCapture
 			{
 				// Teardown errors from a previous encoder are ignored so that a new encoder can
 				// still be created.
-				if (xtZGAC0IhN != null)
+				if (msMPEG2Writer != null)
 				{
-					ClearMSMPEGEncoder(xtZGAC0IhN);
-					DisposeObject(xtZGAC0IhN);
-					xtZGAC0IhN = null;
+					ClearMSMPEGEncoder(msMPEG2Writer);
+					DisposeObject(msMPEG2Writer);
+					msMPEG2Writer = null;
 				}
 			}
 			catch
@@ -229,13 +229,13 @@ namespace VisioForge.Controls.VideoCapture
 
 			DSMSMPEGEncoder dSMSMPEGEncoder = new DSMSMPEGEncoder();
 			SetMSMPEGFilename(dSMSMPEGEncoder, Output_Filename);
-			xtZGAC0IhN = dSMSMPEGEncoder;
-			if (!InitMSMPEGEncoder(xtZGAC0IhN, mainFilterGraph))
+			msMPEG2Writer = dSMSMPEGEncoder;
+			if (!InitMSMPEGEncoder(msMPEG2Writer, mainFilterGraph))
 			{
 				return;
 			}
 
-			xtZGAC0IhN.ConnectInX(mainFilterGraph, 1, _videoOutputPin);
+			msMPEG2Writer.ConnectInX(mainFilterGraph, 1, _videoOutputPin);
 			if (_videoOutputPin != null)
 			{
 				Marshal.ReleaseComObject(_videoOutputPin);
@@ -246,7 +246,7 @@ namespace VisioForge.Controls.VideoCapture
 			// connected first.
 			if (!Audio_RecordAudio)
 			{
-				xtZGAC0IhN.Build(mainFilterGraph);
+				msMPEG2Writer.Build(mainFilterGraph);
 			}
 		}
 	}

@@ -90,18 +90,18 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSAudioInput> audioInputs;
         private DirectShowLib.IPin audioOutputPin { get => _audioOutputPin; set => _audioOutputPin = value; }
         private VisioForge.MediaFramework.Classes.DSSampleGrabber audioSampleGrabber;
-        private DirectShowLib.DsDevice[] aUrWi0MW8P;
+        private DirectShowLib.DsDevice[] audioInputDsDevices;
         private VisioForge.MediaFramework.Classes.DSFileWriter aviFile;
         private System.Drawing.Bitmap pip2FrameBitmap;
         private string aw4j7WCmYj;
-        private VisioForge.MediaFramework.AForge.AFMotionDetector aZNEGfOUPr;
+        private VisioForge.MediaFramework.AForge.AFMotionDetector aforgeDetector;
         private byte _wmvCustomVideoSmoothness;
         private int frameIntervalMs;
         private VisioForge.Types.VFBDATuningParameters bdaConfiguration;
         private VisioForge.Types.VFBDATuningParameters bdaTuningParameters;
         private DirectShowLib.IGraphBuilder BLWEBM;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeSource { get => OGXIZYuFHu; set => OGXIZYuFHu = value; }
-        private VisioForge.Types.VFBDATuningParameters C1eW25uPDq;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeSource { get => bridgeSourceFilter; set => bridgeSourceFilter = value; }
+        private VisioForge.Types.VFBDATuningParameters currentBDATuning;
         private VisioForge.MediaFramework.Classes.DSSBEEncoder sbeWriter;
         private int _aforgeMotionDetectionGridWidth;
         private float _aforgeMotionDetectionMotionAmountToHighlight;
@@ -137,10 +137,10 @@ namespace VisioForge.Controls.VideoCapture
         private string _wmvCustomProfileLanguage;
         private bool _decklinkOutputAnalogOutputIREUSA;
         private int EndFreq;
-        private DSDVEncoder ENyIqcEPyw;
+        private DSDVEncoder dvWriter;
         private int _motionDetectionFrameInterval;
         private VisioForge.Types.DecklinkBlackToDeckInCapture _decklinkOutputBlackToDeckInCapture;
-        private DirectShowLib.DsDevice[] ESlGX9iWnO;
+        private DirectShowLib.DsDevice[] videoInputDsDevices;
         private byte[] pip2FrameBuffer;
         private VFEventWorker eventWorker;
         private int _aforgeMotionDetectionDifferenceThreshold;
@@ -151,7 +151,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSFileWriter ffmpegExe;
         private int _wmvCustomVideoBitrate;
         private DirectShowLib.IFilterGraph2 filterGraph;
-        private System.Collections.Generic.List<string> FOsGCw6kSu;
+        private System.Collections.Generic.List<string> crossBarOutputNames;
         private DSPIPSource FPIPRenderer;
         private bool _wmvCustomVideoSizeSameAsInput;
         private bool _networkStreamingEnabled;
@@ -162,7 +162,7 @@ namespace VisioForge.Controls.VideoCapture
         private int _aforgeMotionDetectionMinObjectsWidth;
         private VisioForge.Types.DecklinkCaptureTimecodeSource _decklinkInputCaptureTimecodeSource;
         private VisioForge.MediaFramework.Classes.DSSampleGrabber audioGrabber { get => audioSampleGrabber; set => audioSampleGrabber = value; }
-        private System.Drawing.Bitmap gKlYYLtcBR;
+        private System.Drawing.Bitmap previewFrameBitmap;
         private IDirect3D9 gkqYrjtsMj;
         private byte[] rgb32FrameBuffer;
         private int _ffmpegVideoMinBitrate;
@@ -172,7 +172,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.IGMFBridgeController _graphBridge;
         private int _ffmpegAudioChannels;
         private System.Collections.Generic.List<string> h3pYy5kGbB;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter HavIxYieSM;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeSinkFilter;
         private bool _virtualCameraOutputEnabled;
         private DirectShowLib.IFilterGraph2 separateCaptureGraph { get => _separateFilterGraph; set => _separateFilterGraph = value; }
         private System.EventHandler<VUMeterFFTEventArgs> onAudioVUMeterProFFTCalculatedHandlers;
@@ -285,9 +285,9 @@ namespace VisioForge.Controls.VideoCapture
         private bool _decklinkInputIREUSA;
         private VisioForge.MediaFramework.Classes.DSBaseFilter o2YIA1OQcl;
         private byte[] pip4FrameBuffer;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter OGXIZYuFHu;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeSourceFilter;
         private DSOpenCL openCL;
-        private DirectShowLib.DsDevice[] OrnIV9Z6RA;
+        private DirectShowLib.DsDevice[] audioRendererDsDevices;
         private System.Collections.Generic.List<VFOSDLayer> osdLayers;
         private DSWMVEncoder wmvNetworkWriter;
         private int _aforgeMotionDetectionGridHeight;
@@ -314,7 +314,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.Drawing.Bitmap pip1FrameBitmap;
         private bool _decklinkInputSMPTE;
         private int _screenCaptureLeft;
-        private DSVirtualCameraSink QnfGJcqLSk;
+        private DSVirtualCameraSink networkStreamingSink;
         private string _networkStreamingWMVProfileFileName;
         private string _wmvExternalProfileFileName;
         private BarcodeReaderVF barcodeReaderVF;
@@ -324,7 +324,7 @@ namespace VisioForge.Controls.VideoCapture
         private DirectShowLib.DsDevice[] rtiGhVJRxl;
         private byte[] pip1FrameBuffer;
         private VisioForge.Types.DecklinkDualLinkMode _decklinkOutputDualLinkOutputMode;
-        private DSVideoEffectsPro rXCG1QCPXt;
+        private DSVideoEffectsPro videoEffectsProFilter;
         private int _ffmpegAspectRatioW;
         private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> onVideoFrameBuffer32Handlers;
         private VisioForge.MediaFramework.Classes.DSSampleGrabber sampleGrabber;
@@ -333,7 +333,7 @@ namespace VisioForge.Controls.VideoCapture
         private int _networkStreamingWMVMaximumClients;
         private VisioForge.MediaFramework.Classes.DSResize sdxresize;
         private DirectShowLib.DsDevice[] SFSWzsLNTC;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter SgdIzJDSyF;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter videoEffectsDecoder;
         private bool _motionDetectionCompareGreyscale;
         private bool start2;
         private int StartFreq;
@@ -345,16 +345,16 @@ namespace VisioForge.Controls.VideoCapture
         private DirectShowLib.IPin stillPin;
         private VisioForge.MediaFramework.Classes.DSSampleGrabber stillSampleGrabber;
         private string _mpegVideoDecoder;
-        private VideoInfoHeader t9OWCOjRlP;
+        private VideoInfoHeader bridgeVideoInfoHeader;
         private VisioForge.Types.VFWMVTVSystem _wmvCustomVideoTVSystem;
         private byte[] pip6FrameBuffer;
         private bool _aforgeMotionDetectionKeepObjectsEdges;
         private System.Timers.Timer THVITHy4oR;
         private bool _decklinkOutputDVEncoding;
-        private IDirect3DDevice9 TkJYMmxILB;
+        private IDirect3DDevice9 osdDirect3DDevice;
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSTVCountry> tvCountries { get => _tvCountries; set => _tvCountries = value; }
         private bool _wmvCustomAudioStreamPresent;
-        private VisioForge.MediaFramework.Classes.DSWMVEncoder TwVGgpCYrE;
+        private VisioForge.MediaFramework.Classes.DSWMVEncoder wmvFileWriter;
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource tempVideoCaptureSource;
         private int outputVideoWidth;
         private byte _wmvCustomVideoQuality;
@@ -368,7 +368,7 @@ namespace VisioForge.Controls.VideoCapture
         private string _wmvCustomProfileName;
         private System.EventHandler<VideoFrameBitmapEventArgs> onVideoFrameBitmapHandlers;
         private bool _networkStreamingWMVUseMainWMVSettings;
-        private DSNetworkSource UYqIbGbvvk;
+        private DSNetworkSource ipCameraNetworkSource;
         private bool _videoRendererStretch;
         private int _ffmpegAudioBitrate;
         private DecklinkVideoOutputDownConversionMode _decklinkOutputVideoOutputDownConversionMode;
@@ -382,8 +382,8 @@ namespace VisioForge.Controls.VideoCapture
         private int videoRotateWidth;
         private DirectShowLib.DsDevice[] allFilters;
         private VisioForge.Types.AFMotionDetectorType _aforgeMotionDetectionDetectorType;
-        private HaarObjectDetector vMUWB7boEI;
-        private Camshift VPtWwYU3mx;
+        private HaarObjectDetector haarFaceDetector;
+        private Camshift camshiftFaceTracker;
         private int _wmvCustomVideoBufferSize;
         private VisioForge.MediaFramework.Classes.DSVUMeter vuMeter;
         private int rgb32FrameSize;
@@ -407,12 +407,12 @@ namespace VisioForge.Controls.VideoCapture
         private DecklinkAnalogOutput _decklinkOutputAnalogOutput;
         private System.EventHandler<VideoFrameRAWBufferEventArgs> onVideoFrameBufferRAWHandlers;
         private System.Drawing.Color _aforgeMotionDetectionHighlightColor;
-        private byte[] XIlYVNgy7u;
+        private byte[] previewFrameBuffer;
         private System.Drawing.Bitmap mainFrameBitmap;
         private bool _screenCaptureGrabMouseCursor;
         private string _wmvCustomAudioLanguageID;
         private bool _wmvCustomVideoStreamPresent;
-        private DSMSMPEGEncoder xtZGAC0IhN;
+        private DSMSMPEGEncoder msMPEG2Writer;
         private System.EventHandler<VideoFrameBitmapEventArgs> onStillVideoFrameBitmapHandlers;
         private DSFFMPEGConverter xWSIcdGqjx;
         private int _ffmpegAudioSampleRate;
@@ -455,9 +455,9 @@ namespace VisioForge.Controls.VideoCapture
         private int _pipOutputAspectX;
         private int _pipOutputAspectY;
         private VisioForge.MediaFramework.Classes.DSBaseFilter _previousFilter;
-        private DSVideoEffectsPro _processingFilter { get => rXCG1QCPXt; set => rXCG1QCPXt = value; }
+        private DSVideoEffectsPro _processingFilter { get => videoEffectsProFilter; set => videoEffectsProFilter = value; }
         private DSScreenCapture _screenCaptureSource { get => I5jGW9diAm; set => I5jGW9diAm = value; }
-        private VisioForge.MediaFramework.Classes.DSBaseFilter _separateCaptureMuxer { get => OGXIZYuFHu; set => OGXIZYuFHu = value; }
+        private VisioForge.MediaFramework.Classes.DSBaseFilter _separateCaptureMuxer { get => bridgeSourceFilter; set => bridgeSourceFilter = value; }
         private System.Collections.Generic.List<VisioForge.Controls.VideoCapture.VFPIP> _sourcesPIP { get => pipSources; set => pipSources = value; }
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource _videoCaptureDeviceFilter { get => _videoInputDevice; set => _videoInputDevice = value; }
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource _videoCaptureSource { get => _videoInputDevice; set => _videoInputDevice = value; }
@@ -466,7 +466,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSVideoCaptureSource> allCS;
         private System.Collections.Generic.List<string> captureDeviceNames;
         private System.Collections.Generic.List<string> tvFormatList;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter audio_capture { get => HavIxYieSM; set => HavIxYieSM = value; }
+        private VisioForge.MediaFramework.Classes.DSBaseFilter audio_capture { get => bridgeSinkFilter; set => bridgeSinkFilter = value; }
         private object AudioBufferSample;
         private VisioForge.MediaFramework.Classes.DSCatFilter audioCatFilter;
         private VisioForge.MediaFramework.Classes.DSBaseFilter audioCompressor;
@@ -514,7 +514,7 @@ namespace VisioForge.Controls.VideoCapture
         private D3DPRESENT_PARAMETERS FNBYKa7bst;
         private NAVUMeter naAudioVUMeter { get => naVUMeter; set => naVUMeter = value; }
         private DirectShowLib.ICaptureGraphBuilder2 captureBuilder { get => _captureGraphBuilder; set => _captureGraphBuilder = value; }
-        private VisioForge.MediaFramework.BDA.DSBDASource GgNGPQmvx5;
+        private VisioForge.MediaFramework.BDA.DSBDASource bdaTuningSource;
         private DSOpenCL dsOpenCL { get => openCL; set => openCL = value; }
         private DSOpenCL gpu { get => openCL; set => openCL = value; }
         private VisioForge.MediaFramework.Classes.DSVUMeter vuMeterFilter { get => vuMeter; set => vuMeter = value; }
@@ -522,7 +522,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<string> additionalAudioSourceNames;
         private int hJIY4fnuu7;
         private object ICompressor;
-        private VisioForge.MediaFramework.Classes.DSVLCSource IgQIC8s2HA;
+        private VisioForge.MediaFramework.Classes.DSVLCSource ipCameraVLCSource;
         private VisioForge.MediaFramework.Classes.DSBaseFilter IVideoPositionOverlay;
         private VisioForge.MediaFramework.Classes.DSBaseFilter IVideoPositionTimer;
         private VisioForge.MediaFramework.Classes.DSBaseFilter IVisualRenderer;
@@ -571,7 +571,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSASIOInput SourceASIO;
         private VisioForge.MediaFramework.Classes.DSBaseFilter SpliterFilter;
         private VisioForge.MediaFramework.Classes.DSBaseFilter streamOutput;
-        private DSSBESource tNdGZnUHAV;
+        private DSSBESource sbePlayerSource;
         private object TS_MPEG2;
         private System.IntPtr tvMatrix;
         private System.Collections.Generic.List<string> U6PGmhrHgl;
@@ -579,7 +579,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<VisioForge.Controls.VideoCapture.VFPIP> pipSourceList { get => pipSources; set => pipSources = value; }
         private VisioForge.MediaFramework.Classes.DSBaseFilter VCSecondaryMP4Muxer;
         private VisioForge.MediaFramework.Classes.DSBaseFilter VCSecondaryVideoMuxer;
-        private VisioForge.MediaFramework.Classes.DSLameEncoder vGqIBLk1oC;
+        private VisioForge.MediaFramework.Classes.DSLameEncoder lameAudioEncoder;
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource vidCapDevice2;
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource vidCapDevice;
         private object videoAnalyzer;
@@ -601,13 +601,13 @@ namespace VisioForge.Controls.VideoCapture
         private object videoSplitter;
         private object videoWindow;
         private System.Collections.Generic.List<string> vLvEWVxUon;
-        private MFPChromaKey vPMWvl87Uo;
+        private MFPChromaKey chromaKeyFilter;
         private VisioForge.MediaFramework.Classes.DSWebMEncoder webmMuxer;
         private System.Collections.Generic.List<VFCrossBarInputPin> crossBarInputPinList { get => crossBarInputPins; set => crossBarInputPins = value; }
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSTVCountry> _tvCountries;
         private int y9OYqQRacS;
         private System.Collections.Generic.List<VFOSDLayer> osdLayerList { get => osdLayers; set => osdLayers = value; }
-        private MFPMotionDetector YblWonfty8;
+        private MFPMotionDetector previewMotionDetector;
         private System.Collections.Generic.List<string> yHkG6VcTUZ;
         private VisioForge.MediaFramework.Classes.VFEventWorker vfEventWorker { get => eventWorker; set => eventWorker = value; }
     }

@@ -167,30 +167,30 @@ namespace VisioForge.Controls.VideoCapture
         {
             // No motion detection filter exists until it is created, so calling this earlier
             // changes nothing; the properties are reapplied on a later call.
-            if (this.YblWonfty8 == null)
+            if (this.previewMotionDetector == null)
             {
                 return;
             }
 
-            this.YblWonfty8.CHLThreshold =
+            this.previewMotionDetector.CHLThreshold =
                 this.MotionDetection_Highlight_Threshold;
-            this.YblWonfty8.CHLColor = this.MotionDetection_Highlight_Color;
-            this.YblWonfty8.CompareBlue =
+            this.previewMotionDetector.CHLColor = this.MotionDetection_Highlight_Color;
+            this.previewMotionDetector.CompareBlue =
                 this.MotionDetection_Compare_Blue;
-            this.YblWonfty8.CompareGreen =
+            this.previewMotionDetector.CompareGreen =
                 this.MotionDetection_Compare_Green;
-            this.YblWonfty8.CompareGreyscale =
+            this.previewMotionDetector.CompareGreyscale =
                 this.MotionDetection_Compare_Greyscale;
-            this.YblWonfty8.CompareRed = this.MotionDetection_Compare_Red;
-            this.YblWonfty8.DropFrames =
+            this.previewMotionDetector.CompareRed = this.MotionDetection_Compare_Red;
+            this.previewMotionDetector.DropFrames =
                 this.MotionDetection_DropFrames_Enabled;
-            this.YblWonfty8.DropFramesThreshold =
+            this.previewMotionDetector.DropFramesThreshold =
                 this.MotionDetection_DropFrames_Threshold;
-            this.YblWonfty8.FrameInterval = this.MotionDetection_FrameInterval;
-            this.YblWonfty8.LinesY =
+            this.previewMotionDetector.FrameInterval = this.MotionDetection_FrameInterval;
+            this.previewMotionDetector.LinesY =
                 this.MotionDetection_Matrix_Height;
-            this.YblWonfty8.MatrixX = this.MotionDetection_Matrix_Width;
-            this.YblWonfty8.CHLEnabled =
+            this.previewMotionDetector.MatrixX = this.MotionDetection_Matrix_Width;
+            this.previewMotionDetector.CHLEnabled =
                 this.MotionDetection_Highlight_Enabled;
         }
 
@@ -336,9 +336,9 @@ namespace VisioForge.Controls.VideoCapture
 
                     break;
                 case VFVideoCaptureOutputFormat.WMV:
-                    if (this.TwVGgpCYrE != null)
+                    if (this.wmvFileWriter != null)
                     {
-                        result = this.TwVGgpCYrE.ChangeFilename(filename);
+                        result = this.wmvFileWriter.ChangeFilename(filename);
                     }
 
                     break;
@@ -424,19 +424,19 @@ namespace VisioForge.Controls.VideoCapture
                     this.UVBGTdrCnS.Clear();
                     this.IyGYnOKukG.Clear();
 
-                    this.aUrWi0MW8P = DsDevice.GetDevicesOfCat(FilterCategory.AudioInputDevice, true);
-                    this.ESlGX9iWnO = DsDevice.GetDevicesOfCat(FilterCategory.VideoInputDevice, true);
-                    this.OrnIV9Z6RA = DsDevice.GetDevicesOfCat(FilterCategory.AudioRendererCategory, true);
+                    this.audioInputDsDevices = DsDevice.GetDevicesOfCat(FilterCategory.AudioInputDevice, true);
+                    this.videoInputDsDevices = DsDevice.GetDevicesOfCat(FilterCategory.VideoInputDevice, true);
+                    this.audioRendererDsDevices = DsDevice.GetDevicesOfCat(FilterCategory.AudioRendererCategory, true);
                     this.YqJGEcScCN = DsDevice.GetDevicesOfCat(FilterCategory.AMKSTVTuner, true);
 
-                    DsDevice[] audioInputs = this.aUrWi0MW8P;
+                    DsDevice[] audioInputs = this.audioInputDsDevices;
                     for (int i = 0; i < audioInputs.Length; i++)
                     {
                         DsDevice dsDevice = audioInputs[i];
                         this.yHkG6VcTUZ.Add(dsDevice.Name);
                     }
 
-                    DsDevice[] videoInputs = this.ESlGX9iWnO;
+                    DsDevice[] videoInputs = this.videoInputDsDevices;
                     for (int i = 0; i < videoInputs.Length; i++)
                     {
                         DsDevice dsDevice = videoInputs[i];
@@ -448,7 +448,7 @@ namespace VisioForge.Controls.VideoCapture
                         }
                     }
 
-                    DsDevice[] audioRenderers = this.OrnIV9Z6RA;
+                    DsDevice[] audioRenderers = this.audioRendererDsDevices;
                     for (int i = 0; i < audioRenderers.Length; i++)
                     {
                         DsDevice dsDevice = audioRenderers[i];

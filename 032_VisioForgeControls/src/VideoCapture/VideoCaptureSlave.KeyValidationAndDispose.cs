@@ -302,7 +302,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void TranslatePinInternalHelper(string name, string device, out string outName, out string relatedName)
 		{
-			int index = FOsGCw6kSu.IndexOf(device);
+			int index = crossBarOutputNames.IndexOf(device);
 
 			outName = string.Empty;
 			relatedName = string.Empty;
@@ -314,7 +314,7 @@ namespace VisioForge.Controls.VideoCapture
 			{
 				int related = crossBarOutputPinList[index].RelatedPinIndex;
 
-				relatedName = FOsGCw6kSu[related];
+				relatedName = crossBarOutputNames[related];
 
 				related = -1;
 				for (int i = 0; i < crossBarInputPinList.Count; i++)
@@ -419,15 +419,15 @@ namespace VisioForge.Controls.VideoCapture
         {
             VCpDj33iSm("AddMotionDetector", "AForge");
 
-            if (aZNEGfOUPr != null)
+            if (aforgeDetector != null)
             {
-                aZNEGfOUPr.Clean();
-                aZNEGfOUPr = null;
+                aforgeDetector.Clean();
+                aforgeDetector = null;
             }
 
             if (AForge_Motion_Detection_Enabled)
             {
-                if (aZNEGfOUPr == null)
+                if (aforgeDetector == null)
                 {
                     AFMotionDetector detector = new AFMotionDetector();
 
@@ -446,12 +446,12 @@ namespace VisioForge.Controls.VideoCapture
                     detector.ProcessorType = AForge_Motion_Detection_ProcessorType;
                     detector.SuppressNoise = this.AForge_Motion_Detection_SuppressNoise;
 
-                    this.aZNEGfOUPr = detector;
+                    this.aforgeDetector = detector;
 
-                    this.aZNEGfOUPr.OnMotionDetection -= this.AForge_MotionDetection;
-                    this.aZNEGfOUPr.OnMotionDetection += this.AForge_MotionDetection;
+                    this.aforgeDetector.OnMotionDetection -= this.AForge_MotionDetection;
+                    this.aforgeDetector.OnMotionDetection += this.AForge_MotionDetection;
 
-                    this.aZNEGfOUPr.Init();
+                    this.aforgeDetector.Init();
                 }
             }
         }
@@ -462,8 +462,8 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ApplyFilters(ref VideoFrameBufferEventArgs2 e)
         {
-            if (aZNEGfOUPr != null && AForge_Motion_Detection_Enabled)
-				aZNEGfOUPr.ProcessFrame(ref e);
+            if (aforgeDetector != null && AForge_Motion_Detection_Enabled)
+				aforgeDetector.ProcessFrame(ref e);
         }
 
         /// <summary>
@@ -472,11 +472,11 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ApplyFilters(ref SampleGrabberBufferCBEventArgs e)
         {
-            if (aZNEGfOUPr != null && AForge_Motion_Detection_Enabled)
+            if (aforgeDetector != null && AForge_Motion_Detection_Enabled)
             {
                 bool updateData = false;
                 var frame = new VideoFrameBufferEventArgs2(e.Buffer, e.BufferLen, e.Width, e.Height, e.PixelFormat, (long)(e.SampleTime * 1000), (long)(e.SampleTime * 1000), ref updateData, string.Empty);
-				aZNEGfOUPr.ProcessFrame(ref frame);
+				aforgeDetector.ProcessFrame(ref frame);
             }
         }
     }

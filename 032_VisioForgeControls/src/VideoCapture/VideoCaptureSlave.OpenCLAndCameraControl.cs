@@ -298,31 +298,31 @@ namespace VisioForge.Controls.VideoCapture
         {
             // Start reports success only for a zero return. A missing player yields false rather
             // than throwing.
-            return (this.tNdGZnUHAV != null) && (this.tNdGZnUHAV.Start() == 0);
+            return (this.sbePlayerSource != null) && (this.sbePlayerSource.Start() == 0);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool SBE_Player_Stop()
         {
-            return (this.tNdGZnUHAV != null) && this.tNdGZnUHAV.Stop();
+            return (this.sbePlayerSource != null) && this.sbePlayerSource.Stop();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool SBE_Player_Pause()
         {
-            return (this.tNdGZnUHAV != null) && this.tNdGZnUHAV.Pause();
+            return (this.sbePlayerSource != null) && this.sbePlayerSource.Pause();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool SBE_Player_Resume()
         {
-            return (this.tNdGZnUHAV != null) && this.tNdGZnUHAV.Run();
+            return (this.sbePlayerSource != null) && this.sbePlayerSource.Run();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool SBE_Player_SetPosition(int position)
         {
-            return (this.tNdGZnUHAV != null) && this.tNdGZnUHAV.SetPosition(position);
+            return (this.sbePlayerSource != null) && this.sbePlayerSource.SetPosition(position);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -330,13 +330,13 @@ namespace VisioForge.Controls.VideoCapture
         {
             // Zero is returned when no player exists, which is indistinguishable from an empty
             // recording.
-            return this.tNdGZnUHAV != null ? this.tNdGZnUHAV.GetDuration() : 0;
+            return this.sbePlayerSource != null ? this.sbePlayerSource.GetDuration() : 0;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int SBE_Player_GetPosition()
         {
-            return this.tNdGZnUHAV != null ? this.tNdGZnUHAV.GetPosition() : 0;
+            return this.sbePlayerSource != null ? this.sbePlayerSource.GetPosition() : 0;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

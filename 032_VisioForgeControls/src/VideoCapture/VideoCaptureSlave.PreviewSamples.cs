@@ -62,14 +62,14 @@ namespace VisioForge.Controls.VideoCapture
 
                 // The managed copy is reused across frames and only reallocated when the sample
                 // size changes.
-                if (XIlYVNgy7u == null || XIlYVNgy7u.Length != e.BufferLen)
+                if (previewFrameBuffer == null || previewFrameBuffer.Length != e.BufferLen)
                 {
-                    XIlYVNgy7u = new byte[e.BufferLen];
+                    previewFrameBuffer = new byte[e.BufferLen];
                 }
 
                 if (onVideoFrameBufferHandlers != null || onVideoFrameBitmapHandlers != null)
                 {
-                    Marshal.Copy(e.Buffer, XIlYVNgy7u, 0, e.BufferLen);
+                    Marshal.Copy(e.Buffer, previewFrameBuffer, 0, e.BufferLen);
                 }
 
                 if (onVideoFrameBufferHandlers != null)
@@ -78,13 +78,13 @@ namespace VisioForge.Controls.VideoCapture
 
                     // The timestamp is multiplied by 1000 here and for the bitmap callback below,
                     // so both callbacks get milliseconds.
-                    VideoFrameBufferEventArgs ve = new VideoFrameBufferEventArgs(ref XIlYVNgy7u, e.Width, e.Height, PixelFormat.Format24bppRgb, (int)(e.TimeStart * 1000), 0, ref needsFlipping, e.SourceName);
+                    VideoFrameBufferEventArgs ve = new VideoFrameBufferEventArgs(ref previewFrameBuffer, e.Width, e.Height, PixelFormat.Format24bppRgb, (int)(e.TimeStart * 1000), 0, ref needsFlipping, e.SourceName);
                     onVideoFrameBufferHandlers(this, ve);
                     if (ve.UpdateData)
                     {
                         // Host changes only reach the pipeline when the callback sets UpdateData;
                         // otherwise edits to the array are discarded.
-                        Marshal.Copy(XIlYVNgy7u, 0, e.Buffer, e.BufferLen);
+                        Marshal.Copy(previewFrameBuffer, 0, e.Buffer, e.BufferLen);
                     }
                 }
 
@@ -92,34 +92,34 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     try
                     {
-                        if (gKlYYLtcBR != null)
+                        if (previewFrameBitmap != null)
                         {
                             // The cached bitmap is rebuilt when frame size or format changes,
                             // since the conversion writes into it in place.
-                            if (gKlYYLtcBR.Height != e.Height || gKlYYLtcBR.PixelFormat != PixelFormat.Format24bppRgb || gKlYYLtcBR.Width != e.Width)
+                            if (previewFrameBitmap.Height != e.Height || previewFrameBitmap.PixelFormat != PixelFormat.Format24bppRgb || previewFrameBitmap.Width != e.Width)
                             {
-                                gKlYYLtcBR.Dispose();
-                                gKlYYLtcBR = null;
+                                previewFrameBitmap.Dispose();
+                                previewFrameBitmap = null;
                             }
                         }
 
-                        if (gKlYYLtcBR == null)
+                        if (previewFrameBitmap == null)
                         {
-                            gKlYYLtcBR = new Bitmap(e.Width, e.Height, PixelFormat.Format24bppRgb);
+                            previewFrameBitmap = new Bitmap(e.Width, e.Height, PixelFormat.Format24bppRgb);
                         }
 
                         // Conversion uses the managed copy taken before the buffer callback, so
                         // edits written back by that callback are not reflected in this bitmap.
-                        ImageHelper.ByteArrayToBitmap(XIlYVNgy7u, e.Width, e.Height, PixelFormat.Format24bppRgb, ref gKlYYLtcBR);
+                        ImageHelper.ByteArrayToBitmap(previewFrameBuffer, e.Width, e.Height, PixelFormat.Format24bppRgb, ref previewFrameBitmap);
 
                         bool needsFlipping = false;
-                        VideoFrameBitmapEventArgs ve = new VideoFrameBitmapEventArgs(ref gKlYYLtcBR, ref needsFlipping, (long)(e.TimeStart * 1000), (long)(e.SampleTime * 1000), e.SourceName);
+                        VideoFrameBitmapEventArgs ve = new VideoFrameBitmapEventArgs(ref previewFrameBitmap, ref needsFlipping, (long)(e.TimeStart * 1000), (long)(e.SampleTime * 1000), e.SourceName);
 
                         onVideoFrameBitmapHandlers(this, ve);
 
                         if (ve.UpdateData)
                         {
-                            ImageHelper.BitmapToIntPtr(gKlYYLtcBR, e.Buffer, e.Width, e.Height, PixelFormat.Format24bppRgb);
+                            ImageHelper.BitmapToIntPtr(previewFrameBitmap, e.Buffer, e.Width, e.Height, PixelFormat.Format24bppRgb);
                         }
                     }
                     catch (Exception exception)
@@ -154,15 +154,15 @@ namespace VisioForge.Controls.VideoCapture
 
             // The detector and tracker are created lazily once; later changes to the face tracking
             // settings do not reach them.
-            if (vMUWB7boEI == null)
+            if (haarFaceDetector == null)
             {
                 HaarCascade cascade = new FaceHaarCascade();
-                vMUWB7boEI = new HaarObjectDetector(cascade, FaceTracking_MinimumWindowSize, (ObjectDetectorSearchMode)FaceTracking_SearchMode, FaceTracking_ScaleFactor, (ObjectDetectorScalingMode)FaceTracking_ScalingMode);
+                haarFaceDetector = new HaarObjectDetector(cascade, FaceTracking_MinimumWindowSize, (ObjectDetectorSearchMode)FaceTracking_SearchMode, FaceTracking_ScaleFactor, (ObjectDetectorScalingMode)FaceTracking_ScalingMode);
             }
 
-            if (VPtWwYU3mx == null)
+            if (camshiftFaceTracker == null)
             {
-                VPtWwYU3mx = new Camshift
+                camshiftFaceTracker = new Camshift
                 {
                     Mode = (CamshiftMode)FaceTracking_ColorMode,
                     Conservative = true,
@@ -195,14 +195,14 @@ namespace VisioForge.Controls.VideoCapture
 
                     // Detection runs on a 160x120 nearest-neighbour copy to keep the cascade
                     // cheap; rectangles in the result are in that reduced space, not frame space.
-                    Rectangle[] result = vMUWB7boEI.ProcessFrame(resizeFilter.Apply(image));
+                    Rectangle[] result = haarFaceDetector.ProcessFrame(resizeFilter.Apply(image));
 
                     if (result.Length > 0)
                     {
                         // discover only ONE face
                         Rectangle face = result[0];
 
-                        VPtWwYU3mx.Reset();
+                        camshiftFaceTracker.Reset();
 
                         // found start point for camshift
                         Rectangle adjusted = new Rectangle((int)((face.X + face.Width / 2.0f) * scaleX), (int)((face.Y + face.Height / 2.0f) * scaleY), 1, 1);
@@ -212,8 +212,8 @@ namespace VisioForge.Controls.VideoCapture
                         adjusted.Inflate((int)(0.2f * face.Width * scaleX), (int)(0.4f * face.Height * scaleY));
 
                         // start tracking with camshift
-                        VPtWwYU3mx.SearchWindow = adjusted;
-                        VPtWwYU3mx.ProcessFrame(image);
+                        camshiftFaceTracker.SearchWindow = adjusted;
+                        camshiftFaceTracker.ProcessFrame(image);
 
                         if (FaceTracking_Highlight)
                         {
@@ -252,15 +252,15 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     UnmanagedImage image = new UnmanagedImage(e.Buffer, e.Width, e.Height, e.Width * 3, e.PixelFormat);
 
-                    VPtWwYU3mx.ProcessFrame(image);
+                    camshiftFaceTracker.ProcessFrame(image);
 
-                    var obj = VPtWwYU3mx.TrackingObject;
+                    var obj = camshiftFaceTracker.TrackingObject;
 
                     // An empty tracking result resets Camshift and sends the next frame back to
                     // detection, but the highlight and notification below still run for this frame.
                     if (obj.IsEmpty)
                     {
-                        VPtWwYU3mx.Reset();
+                        camshiftFaceTracker.Reset();
                         npUWncN5F3 = true;
                     }
 
@@ -373,7 +373,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (ChromaKey_Enabled)
             {
-                vPMWvl87Uo = new MFPChromaKey
+                chromaKeyFilter = new MFPChromaKey
                 {
                     ImageFilename = ChromaKey_ImageFilename,
                     Color = ChromaKey_Color,
@@ -393,7 +393,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (MotionDetection_Enabled)
             {
-                YblWonfty8 = new MFPMotionDetector
+                previewMotionDetector = new MFPMotionDetector
                 {
                     CHLColor = MotionDetection_Highlight_Color,
                     CHLEnabled = MotionDetection_Highlight_Enabled,
@@ -411,7 +411,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 // A new detector is created each time this runs without unsubscribing any earlier
                 // one.
-                YblWonfty8.OnMotion += source_OnMotion;
+                previewMotionDetector.OnMotion += source_OnMotion;
             }
         }
 
@@ -436,11 +436,11 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (vPMWvl87Uo != null)
+                if (chromaKeyFilter != null)
                 {
                     // Applied in place to the raw frame using the stored frame dimensions;
                     // failures are swallowed so one bad frame does not stop the stream.
-                    this.vPMWvl87Uo.ApplyInPlace(e, this.lastFrameWidth, this.lastFrameHeight);
+                    this.chromaKeyFilter.ApplyInPlace(e, this.lastFrameWidth, this.lastFrameHeight);
                 }
             }
             catch
@@ -453,9 +453,9 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                if (YblWonfty8 != null)
+                if (previewMotionDetector != null)
                 {
-                    this.YblWonfty8.RunFilter(e, this.lastFrameWidth, this.lastFrameHeight);
+                    this.previewMotionDetector.RunFilter(e, this.lastFrameWidth, this.lastFrameHeight);
                 }
             }
             catch

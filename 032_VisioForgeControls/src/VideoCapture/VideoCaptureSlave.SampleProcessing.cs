@@ -253,7 +253,7 @@ namespace VisioForge.Controls.VideoCapture
                 // so their order decides what each later step sees.
                 if (this.Video_Sample_Grabber_UseForVideoEffects)
                 {
-                    if (this.vPMWvl87Uo != null)
+                    if (this.chromaKeyFilter != null)
                     {
                         #region Chromakey
 
@@ -262,7 +262,7 @@ namespace VisioForge.Controls.VideoCapture
                         #endregion
                     }
 
-                    if (this.YblWonfty8 != null)
+                    if (this.previewMotionDetector != null)
                     {
                         #region Motion detector
                         streamBuffer_Source_OnPreviewSampleMotionDetection(e.Buffer);

@@ -110,11 +110,11 @@ namespace VisioForge.Controls.VideoCapture
             // built.
             try
             {
-                if (this.TwVGgpCYrE != null)
+                if (this.wmvFileWriter != null)
                 {
-                    this.TwVGgpCYrE.Clear();
-                    this.TwVGgpCYrE.Dispose();
-                    this.TwVGgpCYrE = null;
+                    this.wmvFileWriter.Clear();
+                    this.wmvFileWriter.Dispose();
+                    this.wmvFileWriter = null;
                 }
             }
             catch (Exception)
@@ -146,18 +146,18 @@ namespace VisioForge.Controls.VideoCapture
                 VideoPresent = false
             };
 
-            this.TwVGgpCYrE = p;
+            this.wmvFileWriter = p;
 
             // This encoder is attached to the mainFilterGraph graph, not the main graph filterGraph used
             // by the network encoder. If Init fails the method returns with the encoder still
             // stored and the audio pin not released.
-            if (!this.TwVGgpCYrE.Init(this.mainFilterGraph))
+            if (!this.wmvFileWriter.Init(this.mainFilterGraph))
             {
                 return;
             }
 
-            this.TwVGgpCYrE.ApplyParameters();
-            this.TwVGgpCYrE.ConnectAudioIn(this.mainFilterGraph, this._audioOutputPin);
+            this.wmvFileWriter.ApplyParameters();
+            this.wmvFileWriter.ConnectAudioIn(this.mainFilterGraph, this._audioOutputPin);
 
             // The audio pin is released whether or not ConnectAudioIn succeeded, so no later step
             // in this graph can use it.

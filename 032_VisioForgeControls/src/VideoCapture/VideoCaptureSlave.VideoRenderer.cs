@@ -31,18 +31,18 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // The previous writer is torn down first. Errors during its cleanup are ignored so
                 // that a stale writer never prevents a new one from being built.
-                if (TwVGgpCYrE != null)
+                if (wmvFileWriter != null)
                 {
-                    TwVGgpCYrE.Clear();
-                    TwVGgpCYrE.Dispose();
-                    TwVGgpCYrE = null;
+                    wmvFileWriter.Clear();
+                    wmvFileWriter.Dispose();
+                    wmvFileWriter = null;
                 }
             }
             catch
             {
             }
 
-            TwVGgpCYrE = new DSWMVEncoder()
+            wmvFileWriter = new DSWMVEncoder()
                           {
                               Name = "WM Writer",
                               Filename = Output_Filename,
@@ -89,23 +89,23 @@ namespace VisioForge.Controls.VideoCapture
 
             // A failed Init leaves the new writer assigned but unconfigured, and no video or
             // picture-in-picture pins are connected.
-            if (!TwVGgpCYrE.Init(mainFilterGraph))
+            if (!wmvFileWriter.Init(mainFilterGraph))
             {
                 return;
             }
 
-            TwVGgpCYrE.ApplyParameters();
+            wmvFileWriter.ApplyParameters();
 
             // VideoPresent is read after ApplyParameters, so a value changed by the writer's own
             // settings is honoured here.
-            if (!TwVGgpCYrE.VideoPresent)
+            if (!wmvFileWriter.VideoPresent)
             {
                 return;
             }
 
             // A nonzero HRESULT is treated as failure. The source output pin is released only
             // after a successful connect, so on failure the reference stays held.
-            if (TwVGgpCYrE.ConnectVideoIn(mainFilterGraph, _videoOutputPin) != 0)
+            if (wmvFileWriter.ConnectVideoIn(mainFilterGraph, _videoOutputPin) != 0)
             {
                 _logger.Error("rendererwriter.Connect()");
             }
@@ -128,7 +128,7 @@ namespace VisioForge.Controls.VideoCapture
                 // A new writer input pin is requested on each pass, so each picture-in-picture
                 // source needs its own free video input on the writer. When none is left, Connect
                 // fails and only an error is logged.
-                IPin pinout = TwVGgpCYrE.GetPin(PinDirection.Input, MediaType.Video);
+                IPin pinout = wmvFileWriter.GetPin(PinDirection.Input, MediaType.Video);
                 if (mainFilterGraph.Connect(pinin, pinout) != 0)
                 {
                     _logger.Error("Unable to connect PIP source to pin, PIP device index: " + i);

@@ -355,13 +355,13 @@ namespace VisioForge.Controls.VideoCapture
 
             _logger.Debug("Adding video effects...");
 
-            rXCG1QCPXt = new DSVideoEffectsPro();
+            videoEffectsProFilter = new DSVideoEffectsPro();
             cDvEhJvbjZ = new MFPVideoEffectsProcessor();
-            if (rXCG1QCPXt.Init(filterGraph))
+            if (videoEffectsProFilter.Init(filterGraph))
             {
                 // The effects filter is inserted after the current output pin. On a nonzero result
                 // the pin is kept, so the chain continues from the previous filter.
-                int hr = rXCG1QCPXt.Insert(filterGraph, _videoOutputPin, false, false, null);
+                int hr = videoEffectsProFilter.Insert(filterGraph, _videoOutputPin, false, false, null);
                 if (hr != 0)
                 {
                     _logger.Error("Failed to insert the video effects source filter. Maybe OpenCL is enabled? Trying to insert without OpenCL support.");
@@ -376,49 +376,49 @@ namespace VisioForge.Controls.VideoCapture
                         _videoOutputPin = null;
                     }
 
-                    ((DSSimpleBaseFilter)(rXCG1QCPXt)).GetOut(out _videoOutputPin);
+                    ((DSSimpleBaseFilter)(videoEffectsProFilter)).GetOut(out _videoOutputPin);
                 }
 
-                rXCG1QCPXt.InitIntf();
+                videoEffectsProFilter.InitIntf();
 
-                rXCG1QCPXt.SetEnabled(Video_Effects_Enabled, MotionDetection_Enabled, false, true, true);
-                rXCG1QCPXt.OnBufferEvent24 += VideoCaptureSlave_OnVideoFrameBuffer;
+                videoEffectsProFilter.SetEnabled(Video_Effects_Enabled, MotionDetection_Enabled, false, true, true);
+                videoEffectsProFilter.OnBufferEvent24 += VideoCaptureSlave_OnVideoFrameBuffer;
 
                 // The 32-bit buffer handler is attached only for madVideoRenderer or when OpenCL
                 // is enabled. The 24-bit handler is always attached.
                 if (Video_Renderer == VFVideoRendererInternal.madVideoRenderer || OpenCL_Enabled)
                 {
-                    rXCG1QCPXt.OnBufferEvent32 += VideoCaptureSlave_OnVideoFrameBuffer;
+                    videoEffectsProFilter.OnBufferEvent32 += VideoCaptureSlave_OnVideoFrameBuffer;
                 }
 
                 // A zero handle is set, so the effects filter gets no window.
-                rXCG1QCPXt.Handle = IntPtr.Zero;
+                videoEffectsProFilter.Handle = IntPtr.Zero;
 
-                rXCG1QCPXt.MotionEnabled = MotionDetection_Enabled;
-                rXCG1QCPXt.MotionRed = MotionDetection_Compare_Red;
-                rXCG1QCPXt.MotionGreen = MotionDetection_Compare_Green;
-                rXCG1QCPXt.MotionBlue = MotionDetection_Compare_Blue;
-                rXCG1QCPXt.MotionGrayscale = MotionDetection_Compare_Greyscale;
+                videoEffectsProFilter.MotionEnabled = MotionDetection_Enabled;
+                videoEffectsProFilter.MotionRed = MotionDetection_Compare_Red;
+                videoEffectsProFilter.MotionGreen = MotionDetection_Compare_Green;
+                videoEffectsProFilter.MotionBlue = MotionDetection_Compare_Blue;
+                videoEffectsProFilter.MotionGrayscale = MotionDetection_Compare_Greyscale;
 
-                rXCG1QCPXt.MotionCHLEnabled = MotionDetection_Highlight_Enabled;
-                rXCG1QCPXt.MotionCHLColor = (int)MotionDetection_Highlight_Color;
-                rXCG1QCPXt.MotionCHLThreshold = MotionDetection_Highlight_Threshold;
+                videoEffectsProFilter.MotionCHLEnabled = MotionDetection_Highlight_Enabled;
+                videoEffectsProFilter.MotionCHLColor = (int)MotionDetection_Highlight_Color;
+                videoEffectsProFilter.MotionCHLThreshold = MotionDetection_Highlight_Threshold;
 
-                rXCG1QCPXt.MotionMatrixWidth = MotionDetection_Matrix_Width;
-                rXCG1QCPXt.MotionMatrixHeight = MotionDetection_Matrix_Height;
-                rXCG1QCPXt.MotionFrameInterval = MotionDetection_FrameInterval;
+                videoEffectsProFilter.MotionMatrixWidth = MotionDetection_Matrix_Width;
+                videoEffectsProFilter.MotionMatrixHeight = MotionDetection_Matrix_Height;
+                videoEffectsProFilter.MotionFrameInterval = MotionDetection_FrameInterval;
 
-                rXCG1QCPXt.MotionDetectDropFrames = MotionDetection_DropFrames_Enabled;
-                rXCG1QCPXt.MotionDetectDropFramesThreshold = MotionDetection_DropFrames_Threshold;
+                videoEffectsProFilter.MotionDetectDropFrames = MotionDetection_DropFrames_Enabled;
+                videoEffectsProFilter.MotionDetectDropFramesThreshold = MotionDetection_DropFrames_Threshold;
 
                 // Removing the handler before adding it keeps a single subscription if this method
                 // runs more than once on the same filter.
-                rXCG1QCPXt.OnMotionEvent -= VideoEffects_OnMotion;
-                rXCG1QCPXt.OnMotionEvent += VideoEffects_OnMotion;
+                videoEffectsProFilter.OnMotionEvent -= VideoEffects_OnMotion;
+                videoEffectsProFilter.OnMotionEvent += VideoEffects_OnMotion;
 
                 // Update runs after all motion settings are assigned, so they take effect
                 // together.
-                rXCG1QCPXt.Update();
+                videoEffectsProFilter.Update();
 
                 // Chroma key setup runs only once the effects filter is initialized and
                 // configured.
