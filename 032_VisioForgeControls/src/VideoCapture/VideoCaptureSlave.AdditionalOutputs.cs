@@ -284,7 +284,7 @@ namespace VisioForge.Controls.VideoCapture
             // output pin (index 2) is connected to an audio input pin on the encoder.
             if (Network_Streaming_Enabled)
             {
-                foreach (DSInfTee tee in L86EP8nnTR)
+                foreach (DSInfTee tee in wmNetworkAudioTees)
                 {
                     // The encoder input pin is looked up again on each pass, because every
                     // connection uses up one of its free audio inputs.

@@ -583,8 +583,8 @@ namespace VisioForge.Controls.VideoCapture
                     // This named source gets a silent output started alongside it.
                     if (this.Audio_CaptureDevice == "VisioForge What You Hear Source")
                     {
-                        this.aOuWcYBlle = new NASilenceOutput();
-                        this.aOuWcYBlle.Start();
+                        this.naSilenceOutput = new NASilenceOutput();
+                        this.naSilenceOutput.Start();
                     }
 
                     // Create audio source

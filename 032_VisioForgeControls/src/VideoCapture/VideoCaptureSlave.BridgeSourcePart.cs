@@ -76,14 +76,14 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (this.Mode == VFVideoCaptureMode.VideoPreview || this.Mode == VFVideoCaptureMode.ScreenPreview || this.Mode == VFVideoCaptureMode.DecklinkSourcePreview || this.Mode == VFVideoCaptureMode.IPPreview)
                     {
-                        anHIFUwYeF = new DSBaseFilter();
+                        bridgeVirtualCameraFilter = new DSBaseFilter();
                         // InitCLSID returns false when the filter cannot be created, and the sink
                         // is then left without a filter. The video connect step below still calls
                         // ConnectInX on it, and the empty catch there swallows the failure.
-                        vc_strm = anHIFUwYeF.InitCLSID(filterGraph, new Guid("AA6AB4DF-9670-4913-40BB-2CB381C193EE"));
+                        vc_strm = bridgeVirtualCameraFilter.InitCLSID(filterGraph, new Guid("AA6AB4DF-9670-4913-40BB-2CB381C193EE"));
                         if (vc_strm)
                         {
-                            iVCC = anHIFUwYeF.Filter as IVFVirtualCamera;
+                            iVCC = bridgeVirtualCameraFilter.Filter as IVFVirtualCamera;
                             // Both sinks get the same instance value from VYrW7QYGKb, so a video
                             // and an audio sink are tied together under one instance.
                             if (iVCC != null) iVCC.set_instance(VYrW7QYGKb);
@@ -149,7 +149,7 @@ namespace VisioForge.Controls.VideoCapture
                         // later rebuild the output format from the same size.
                         PinHelper.GetPinVideoInfo(_videoOutputPin, out bridgeVideoInfoHeader);
 
-                        hr = anHIFUwYeF.ConnectInX(filterGraph, 1, _videoOutputPin);
+                        hr = bridgeVirtualCameraFilter.ConnectInX(filterGraph, 1, _videoOutputPin);
 
                         if (hr != 0)
                         {

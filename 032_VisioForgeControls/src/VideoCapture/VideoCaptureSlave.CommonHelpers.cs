@@ -191,18 +191,18 @@ namespace VisioForge.Controls.VideoCapture
         private void ResetBaseState()
         {
             this.captureDeviceNames = new List<string>();
-            this.yHkG6VcTUZ = new List<string>();
-            this.UVBGTdrCnS = new List<string>();
-            this.IyGYnOKukG = new List<string>();
-            this.U6PGmhrHgl = new List<string>();
-            this.MZSEascBcF = new List<string>();
+            this.audioInputNames = new List<string>();
+            this.audioOutputNames = new List<string>();
+            this.tvTunerNames = new List<string>();
+            this.audioCodecNames = new List<string>();
+            this.videoCodecNames = new List<string>();
             this.EUqYZKNO5c = new List<string>();
             this.crossBarOutputNames = new List<string>();
             this.tvFormatList = new List<string>();
             this.DqLEE7jvqg = new List<string>();
             this.additionalAudioSourceNames = new List<string>();
-            this.PbvE58alkw = new List<string>();
-            this.h3pYy5kGbB = new List<string>();
+            this.videoFilterNames = new List<string>();
+            this.tvTunerModeNames = new List<string>();
             this.wjNENBM0CK = new List<string>();
             this._hardwareVideoEncoders = new List<string>();
             this._tvformats = new List<string>();

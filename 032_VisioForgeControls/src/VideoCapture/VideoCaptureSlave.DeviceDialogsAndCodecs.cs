@@ -358,7 +358,7 @@ namespace VisioForge.Controls.VideoCapture
         public List<string> Video_Codecs()
         {
             // The field itself is returned, so changes made by the caller affect the stored list.
-            return MZSEascBcF;
+            return videoCodecNames;
         }
 
         /// <summary>
@@ -406,7 +406,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Video_Filters_Add(string name)
         {
-            PbvE58alkw.Add(name);
+            videoFilterNames.Add(name);
         }
 
         /// <summary>
@@ -415,7 +415,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Video_Filters_Clear()
         {
-            PbvE58alkw.Clear();
+            videoFilterNames.Clear();
         }
 
         /// <summary>
@@ -427,9 +427,9 @@ namespace VisioForge.Controls.VideoCapture
         public bool Video_Filters_Delete(string name)
         {
             // Add allows duplicates; Remove drops only the first matching entry.
-            if (PbvE58alkw.IndexOf(name) != -1)
+            if (videoFilterNames.IndexOf(name) != -1)
             {
-                PbvE58alkw.Remove(name);
+                videoFilterNames.Remove(name);
                 return true;
             }
             else

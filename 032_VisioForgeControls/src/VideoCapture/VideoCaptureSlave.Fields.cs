@@ -82,8 +82,8 @@ namespace VisioForge.Controls.VideoCapture
         private string _wmvExternalProfileText;
         private bool _videoRendererFlipVertical;
         private string AmUIK7LIHE;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter anHIFUwYeF;
-        private NASilenceOutput aOuWcYBlle;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeVirtualCameraFilter;
+        private NASilenceOutput naSilenceOutput;
         private int lastFrameWidth;
         private System.Drawing.Imaging.PixelFormat lastFramePixelFormat;
         private DSAudioEffects audioEffects;
@@ -105,7 +105,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSSBEEncoder sbeWriter;
         private int _aforgeMotionDetectionGridWidth;
         private float _aforgeMotionDetectionMotionAmountToHighlight;
-        private MFPVideoEffectsProcessor cDvEhJvbjZ;
+        private MFPVideoEffectsProcessor mfpEffectsProcessor;
         private int chromaKeyContrastHigh;
         private int chromaKeyContrastLow;
         private VisioForge.Types.VFWMVMode _wmvMode;
@@ -171,7 +171,7 @@ namespace VisioForge.Controls.VideoCapture
         private VFGraphCallbacks graphCallbacks;
         private VisioForge.MediaFramework.IGMFBridgeController _graphBridge;
         private int _ffmpegAudioChannels;
-        private System.Collections.Generic.List<string> h3pYy5kGbB;
+        private System.Collections.Generic.List<string> tvTunerModeNames;
         private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeSinkFilter;
         private bool _virtualCameraOutputEnabled;
         private DirectShowLib.IFilterGraph2 separateCaptureGraph { get => _separateFilterGraph; set => _separateFilterGraph = value; }
@@ -179,14 +179,14 @@ namespace VisioForge.Controls.VideoCapture
         private int _motionDetectionMatrixHeight;
         private int _ffmpegVideoWidth;
         private System.Drawing.Bitmap pip6FrameBitmap;
-        private DSScreenCapture I5jGW9diAm;
+        private DSScreenCapture screenCaptureFilter;
         private string _wmvCustomProfileDescription;
         private bool separateCapturePaused;
         private int _aforgeMotionDetectionMinObjectsHeight;
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSInfTee> infTees;
         private bool _motionDetectionDropFramesEnabled;
         private int _wmvCustomVideoHeight;
-        private System.Collections.Generic.List<string> IyGYnOKukG;
+        private System.Collections.Generic.List<string> tvTunerNames;
         private int _ffmpegAspectRatioH;
         private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> onVideoFrameBufferWPFHandlers;
         private int _screenCaptureDisplayIndex;
@@ -244,7 +244,7 @@ namespace VisioForge.Controls.VideoCapture
         private int mVideoInHeight;
         private int mVideoInWidth;
         private System.EventHandler<VisioForge.Types.ErrorsEventArgs> onErrorHandlers;
-        private System.Collections.Generic.List<string> MZSEascBcF;
+        private System.Collections.Generic.List<string> videoCodecNames;
         private System.Collections.Generic.List<string> nameList10;
         private System.Collections.Generic.List<string> nameList11;
         private System.Collections.Generic.List<string> nameList12;
@@ -321,7 +321,7 @@ namespace VisioForge.Controls.VideoCapture
         private DirectShowLib.IFilterGraph2 mainFilterGraph { get => filterGraph; set => filterGraph = value; }
         private DSH264CUDAEncoder h264CUDAWriter;
         private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> onVideoFrameBufferHandlers;
-        private DirectShowLib.DsDevice[] rtiGhVJRxl;
+        private DirectShowLib.DsDevice[] videoCodecDsDevices;
         private byte[] pip1FrameBuffer;
         private VisioForge.Types.DecklinkDualLinkMode _decklinkOutputDualLinkOutputMode;
         private DSVideoEffectsPro videoEffectsProFilter;
@@ -332,7 +332,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<DSScreen> screens;
         private int _networkStreamingWMVMaximumClients;
         private VisioForge.MediaFramework.Classes.DSResize sdxresize;
-        private DirectShowLib.DsDevice[] SFSWzsLNTC;
+        private DirectShowLib.DsDevice[] audioCodecDsDevices;
         private VisioForge.MediaFramework.Classes.DSBaseFilter videoEffectsDecoder;
         private bool _motionDetectionCompareGreyscale;
         private bool start2;
@@ -422,7 +422,7 @@ namespace VisioForge.Controls.VideoCapture
         private bool _aforgeMotionDetectionHighlightMotionRegions;
         private bool _motionDetectionEnabled;
         private int _ffmpegVideoBitrate;
-        private DirectShowLib.DsDevice[] YqJGEcScCN;
+        private DirectShowLib.DsDevice[] tvTunerDsDevices;
         private VisioForge.Types.VFPIPMode _pipMode;
         private bool _decklinkOutputVideoOutputDownConversionModeAnalogUsed;
         private bool _wmvCustomVideoBufferUseDefault;
@@ -456,7 +456,7 @@ namespace VisioForge.Controls.VideoCapture
         private int _pipOutputAspectY;
         private VisioForge.MediaFramework.Classes.DSBaseFilter _previousFilter;
         private DSVideoEffectsPro _processingFilter { get => videoEffectsProFilter; set => videoEffectsProFilter = value; }
-        private DSScreenCapture _screenCaptureSource { get => I5jGW9diAm; set => I5jGW9diAm = value; }
+        private DSScreenCapture _screenCaptureSource { get => screenCaptureFilter; set => screenCaptureFilter = value; }
         private VisioForge.MediaFramework.Classes.DSBaseFilter _separateCaptureMuxer { get => bridgeSourceFilter; set => bridgeSourceFilter = value; }
         private System.Collections.Generic.List<VisioForge.Controls.VideoCapture.VFPIP> _sourcesPIP { get => pipSources; set => pipSources = value; }
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource _videoCaptureDeviceFilter { get => _videoInputDevice; set => _videoInputDevice = value; }
@@ -528,11 +528,11 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSBaseFilter IVisualRenderer;
         private System.Collections.Generic.List<VFCrossBarOutputPin> crossBarOutputPinList { get => crossBarOutputPins; set => crossBarOutputPins = value; }
         private IAMExtTransport JRuIOZgDsE;
-        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSInfTee> L86EP8nnTR;
+        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSInfTee> wmNetworkAudioTees;
         private string M6lEIJO8YN;
         private IMediaControl mediaControl;
         private IMediaEvent mediaEvent;
-        private System.Collections.Generic.List<string> mHEEdHje7a;
+        private System.Collections.Generic.List<string> wmInternalProfileNames;
         private VisioForge.MediaFramework.Classes.DSMP4Encoder MP4Muxer;
         private VisioForge.MediaFramework.Classes.DSBaseFilter mp4Output;
         private VisioForge.MediaFramework.Classes.DSBaseFilter mp4VideoMuxer;
@@ -554,7 +554,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSSampleGrabber pausegrabber;
         private VisioForge.MediaFramework.Classes.DSBaseFilter pausemux;
         private VisioForge.MediaFramework.Classes.DSBaseFilter pausevideomixer;
-        private System.Collections.Generic.List<string> PbvE58alkw;
+        private System.Collections.Generic.List<string> videoFilterNames;
         private object positionGrabber;
         private System.Collections.Generic.List<VFMFPVideoEffect> videoEffectList { get => mfpVideoEffects; set => mfpVideoEffects = value; }
         private object ProcessingFilter_OnBufferEvent24;
@@ -574,8 +574,8 @@ namespace VisioForge.Controls.VideoCapture
         private DSSBESource sbePlayerSource;
         private object TS_MPEG2;
         private System.IntPtr tvMatrix;
-        private System.Collections.Generic.List<string> U6PGmhrHgl;
-        private System.Collections.Generic.List<string> UVBGTdrCnS;
+        private System.Collections.Generic.List<string> audioCodecNames;
+        private System.Collections.Generic.List<string> audioOutputNames;
         private System.Collections.Generic.List<VisioForge.Controls.VideoCapture.VFPIP> pipSourceList { get => pipSources; set => pipSources = value; }
         private VisioForge.MediaFramework.Classes.DSBaseFilter VCSecondaryMP4Muxer;
         private VisioForge.MediaFramework.Classes.DSBaseFilter VCSecondaryVideoMuxer;
@@ -600,7 +600,7 @@ namespace VisioForge.Controls.VideoCapture
         private object videoSampleBuffer;
         private object videoSplitter;
         private object videoWindow;
-        private System.Collections.Generic.List<string> vLvEWVxUon;
+        private System.Collections.Generic.List<string> wmInternalProfileData;
         private MFPChromaKey chromaKeyFilter;
         private VisioForge.MediaFramework.Classes.DSWebMEncoder webmMuxer;
         private System.Collections.Generic.List<VFCrossBarInputPin> crossBarInputPinList { get => crossBarInputPins; set => crossBarInputPins = value; }
@@ -608,7 +608,7 @@ namespace VisioForge.Controls.VideoCapture
         private int y9OYqQRacS;
         private System.Collections.Generic.List<VFOSDLayer> osdLayerList { get => osdLayers; set => osdLayers = value; }
         private MFPMotionDetector previewMotionDetector;
-        private System.Collections.Generic.List<string> yHkG6VcTUZ;
+        private System.Collections.Generic.List<string> audioInputNames;
         private VisioForge.MediaFramework.Classes.VFEventWorker vfEventWorker { get => eventWorker; set => eventWorker = value; }
     }
 }

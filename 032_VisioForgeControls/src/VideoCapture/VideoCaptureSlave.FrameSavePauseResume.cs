@@ -420,20 +420,20 @@ namespace VisioForge.Controls.VideoCapture
                     // Name lists are cleared before re-enumeration; if enumeration throws, the
                     // lists stay empty or partly filled because the exception is swallowed.
                     this.captureDeviceNames.Clear();
-                    this.yHkG6VcTUZ.Clear();
-                    this.UVBGTdrCnS.Clear();
-                    this.IyGYnOKukG.Clear();
+                    this.audioInputNames.Clear();
+                    this.audioOutputNames.Clear();
+                    this.tvTunerNames.Clear();
 
                     this.audioInputDsDevices = DsDevice.GetDevicesOfCat(FilterCategory.AudioInputDevice, true);
                     this.videoInputDsDevices = DsDevice.GetDevicesOfCat(FilterCategory.VideoInputDevice, true);
                     this.audioRendererDsDevices = DsDevice.GetDevicesOfCat(FilterCategory.AudioRendererCategory, true);
-                    this.YqJGEcScCN = DsDevice.GetDevicesOfCat(FilterCategory.AMKSTVTuner, true);
+                    this.tvTunerDsDevices = DsDevice.GetDevicesOfCat(FilterCategory.AMKSTVTuner, true);
 
                     DsDevice[] audioInputs = this.audioInputDsDevices;
                     for (int i = 0; i < audioInputs.Length; i++)
                     {
                         DsDevice dsDevice = audioInputs[i];
-                        this.yHkG6VcTUZ.Add(dsDevice.Name);
+                        this.audioInputNames.Add(dsDevice.Name);
                     }
 
                     DsDevice[] videoInputs = this.videoInputDsDevices;
@@ -452,26 +452,26 @@ namespace VisioForge.Controls.VideoCapture
                     for (int i = 0; i < audioRenderers.Length; i++)
                     {
                         DsDevice dsDevice = audioRenderers[i];
-                        this.UVBGTdrCnS.Add(dsDevice.Name);
+                        this.audioOutputNames.Add(dsDevice.Name);
                     }
 
-                    DsDevice[] tuners = this.YqJGEcScCN;
+                    DsDevice[] tuners = this.tvTunerDsDevices;
                     for (int i = 0; i < tuners.Length; i++)
                     {
                         DsDevice dsDevice = tuners[i];
-                        this.IyGYnOKukG.Add(dsDevice.Name);
+                        this.tvTunerNames.Add(dsDevice.Name);
                     }
                 }
 
                 if (codecs)
                 {
-                    this.U6PGmhrHgl.Clear();
-                    this.MZSEascBcF.Clear();
+                    this.audioCodecNames.Clear();
+                    this.videoCodecNames.Clear();
 
-                    this.SFSWzsLNTC = DsDevice.GetDevicesOfCat(FilterCategory.AudioCompressorCategory, true);
-                    this.rtiGhVJRxl = DsDevice.GetDevicesOfCat(FilterCategory.VideoCompressorCategory, true);
+                    this.audioCodecDsDevices = DsDevice.GetDevicesOfCat(FilterCategory.AudioCompressorCategory, true);
+                    this.videoCodecDsDevices = DsDevice.GetDevicesOfCat(FilterCategory.VideoCompressorCategory, true);
 
-                    DsDevice[] audioCodecs = this.SFSWzsLNTC;
+                    DsDevice[] audioCodecs = this.audioCodecDsDevices;
                     for (int i = 0; i < audioCodecs.Length; i++)
                     {
                         DsDevice dsDevice = audioCodecs[i];
@@ -480,18 +480,18 @@ namespace VisioForge.Controls.VideoCapture
                         if (dsDevice.Name.IndexOf("[no name]", StringComparison.Ordinal) == -1
                             && dsDevice.Name.IndexOf("DMO", StringComparison.Ordinal) == -1)
                         {
-                            this.U6PGmhrHgl.Add(dsDevice.Name);
+                            this.audioCodecNames.Add(dsDevice.Name);
                         }
                     }
 
-                    DsDevice[] videoCodecs = this.rtiGhVJRxl;
+                    DsDevice[] videoCodecs = this.videoCodecDsDevices;
                     for (int i = 0; i < videoCodecs.Length; i++)
                     {
                         DsDevice dsDevice = videoCodecs[i];
                         if (dsDevice.Name.IndexOf("[no name]", StringComparison.Ordinal) == -1
                             && dsDevice.Name.IndexOf("DMO", StringComparison.Ordinal) == -1)
                         {
-                            this.MZSEascBcF.Add(dsDevice.Name);
+                            this.videoCodecNames.Add(dsDevice.Name);
                         }
                     }
                 }

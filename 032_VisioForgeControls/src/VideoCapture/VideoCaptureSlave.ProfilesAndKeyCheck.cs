@@ -347,7 +347,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void LoadWMInternalProfilesLocal()
         {
-            SharedResources.LoadWMInternalProfiles(ref mHEEdHje7a, ref vLvEWVxUon);
+            SharedResources.LoadWMInternalProfiles(ref wmInternalProfileNames, ref wmInternalProfileData);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

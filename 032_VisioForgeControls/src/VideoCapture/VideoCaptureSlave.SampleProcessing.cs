@@ -270,7 +270,7 @@ namespace VisioForge.Controls.VideoCapture
                         #endregion
                     }
 
-                    if (this.cDvEhJvbjZ != null &&
+                    if (this.mfpEffectsProcessor != null &&
                         this.Video_Effects_Enabled)
                     {
                         #region Video Effects
@@ -295,7 +295,7 @@ namespace VisioForge.Controls.VideoCapture
                                     // effects in the list still run.
                                     try
                                     {
-                                        cDvEhJvbjZ.ProcessEffect(e.Buffer, w, h, 0, videoEffectList[i], TimeSpan.FromMilliseconds((int)(e.SampleTime * 1000)), 0);
+                                        mfpEffectsProcessor.ProcessEffect(e.Buffer, w, h, 0, videoEffectList[i], TimeSpan.FromMilliseconds((int)(e.SampleTime * 1000)), 0);
                                     }
                                     catch
                                     {

@@ -422,7 +422,7 @@ namespace VisioForge.Controls.VideoCapture
                     AMTunerModeType availableModes;
                     // The mode list is cleared before querying, so it holds only the modes
                     // reported by the last successful read.
-                    this.h3pYy5kGbB.Clear();
+                    this.tvTunerModeNames.Clear();
 
                     pITVTuner.GetAvailableModes(out availableModes);
 
@@ -433,35 +433,35 @@ namespace VisioForge.Controls.VideoCapture
                     int modesAv = (int)availableModes / 8;
                     if (modesAv > 0)
                     {
-                        this.h3pYy5kGbB.Add("DSS");
+                        this.tvTunerModeNames.Add("DSS");
                         availableModes -= 8;
                     }
 
                     modesAv = (int)availableModes / 4;
                     if (modesAv > 0)
                     {
-                        this.h3pYy5kGbB.Add("AM Radio");
+                        this.tvTunerModeNames.Add("AM Radio");
                         availableModes -= 4;
                     }
 
                     modesAv = (int)availableModes / 2;
                     if (modesAv > 0)
                     {
-                        this.h3pYy5kGbB.Add("FM Radio");
+                        this.tvTunerModeNames.Add("FM Radio");
                         availableModes -= 2;
                     }
 
                     modesAv = (int)availableModes / 1;
                     if (modesAv > 0)
                     {
-                        this.h3pYy5kGbB.Add("TV");
+                        this.tvTunerModeNames.Add("TV");
                         availableModes -= 1;
                     }
 
                     // "Default" is listed only when no other mode bits were reported, because the
                     // remainder is zero once every known bit has been subtracted.
                     if (availableModes == AMTunerModeType.Default)
-                        this.h3pYy5kGbB.Add("Default");
+                        this.tvTunerModeNames.Add("Default");
 
                     AMTunerModeType mode;
                     pITVTuner.get_Mode(out mode);
@@ -577,7 +577,7 @@ namespace VisioForge.Controls.VideoCapture
             // component's own list.
             try
             {
-                return this.IyGYnOKukG;
+                return this.tvTunerNames;
             }
             catch
             {
@@ -595,7 +595,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // This is the same list instance that ReadTVTunerSettings clears and refills, so a
                 // reference held by a caller changes on the next read.
-                return this.h3pYy5kGbB;
+                return this.tvTunerModeNames;
             }
             catch
             {

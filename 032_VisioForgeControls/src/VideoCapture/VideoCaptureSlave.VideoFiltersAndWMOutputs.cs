@@ -25,7 +25,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // Names are compared after trimming on both sides, so stray spaces in the configured
             // names or in device names do not prevent a match.
-            for (var cameraIndex = 0; cameraIndex < this.PbvE58alkw.Count; cameraIndex++)
+            for (var cameraIndex = 0; cameraIndex < this.videoFilterNames.Count; cameraIndex++)
             {
                 var newFilter = false;
                 IBaseFilter filter = null;
@@ -34,10 +34,10 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     var device = this.allFilters[i];
  
-                    if (device.Name.Trim() == this.PbvE58alkw[cameraIndex].Trim())
+                    if (device.Name.Trim() == this.videoFilterNames[cameraIndex].Trim())
                     {
                         this.filterGraph.AddSourceFilterForMoniker(
-                            device.Mon, null, "Custom: " + this.PbvE58alkw[cameraIndex], out filter);
+                            device.Mon, null, "Custom: " + this.videoFilterNames[cameraIndex], out filter);
 
                         newFilter = true;
                         break;
@@ -139,8 +139,8 @@ namespace VisioForge.Controls.VideoCapture
                 WMV_Mode = this.WMV_Mode, 
                 WMV_V8_Profile_Name = this.WMV_V8_Profile_Name, 
                 WMVProfile = this.M6lEIJO8YN, 
-                WMVInternalProfilesData = this.vLvEWVxUon, 
-                WMVInternalProfilesNames = this.mHEEdHje7a, 
+                WMVInternalProfilesData = this.wmInternalProfileData, 
+                WMVInternalProfilesNames = this.wmInternalProfileNames, 
                 WMV8Profiles = this.wmv8ProfileList, 
                 AudioPresent = this._audioOutputPin != null && this.Audio_RecordAudio, 
                 VideoPresent = false
@@ -229,8 +229,8 @@ namespace VisioForge.Controls.VideoCapture
                 this.wmvNetworkWriter.WMV_Mode = this.WMV_Mode;
                 this.wmvNetworkWriter.WMV_V8_Profile_Name = this.WMV_V8_Profile_Name;
                 this.wmvNetworkWriter.WMVProfile = this.M6lEIJO8YN;
-                this.wmvNetworkWriter.WMVInternalProfilesData = this.vLvEWVxUon;
-                this.wmvNetworkWriter.WMVInternalProfilesNames = this.mHEEdHje7a;
+                this.wmvNetworkWriter.WMVInternalProfilesData = this.wmInternalProfileData;
+                this.wmvNetworkWriter.WMVInternalProfilesNames = this.wmInternalProfileNames;
                 this.wmvNetworkWriter.WMV8Profiles = this.wmv8ProfileList;
             }
             else
@@ -304,7 +304,7 @@ namespace VisioForge.Controls.VideoCapture
                 if (this.additionalAudioInputList.Count > 0)
                 {
                     // In WMV preview modes each extra audio source is routed through an infinite
-                    // tee. Each tee is kept in L86EP8nnTR so it stays alive with the graph, and
+                    // tee. Each tee is kept in wmNetworkAudioTees so it stays alive with the graph, and
                     // presumably so its other outputs can still feed other parts of the graph.
                     if (this.Output_Format == VFVideoCaptureOutputFormat.WMV
                         && (this.Mode == VFVideoCaptureMode.BDAPreview
@@ -334,7 +334,7 @@ namespace VisioForge.Controls.VideoCapture
 
                             inf.GetOut(out on);
 
-                            this.L86EP8nnTR.Add(inf);
+                            this.wmNetworkAudioTees.Add(inf);
 
                             var inPin = DSHelper.GetFreePinWithMediaType(this.wmvNetworkWriter.Filter, PinDirection.Input, MediaType.Audio);
 

@@ -269,7 +269,7 @@ namespace VisioForge.Controls.VideoCapture
                 Screen_Capture_Display_Index = Convert.ToInt32(Screen.AllScreens[0].DeviceName.Replace(@"\\.\DISPLAY", string.Empty));
             }
 
-            I5jGW9diAm = new DSScreenCapture()
+            screenCaptureFilter = new DSScreenCapture()
             {
                 FrameRate = Screen_Capture_FrameRate,
                 GrabMouseCursor = Screen_Capture_Grab_Mouse_Cursor,
@@ -283,9 +283,9 @@ namespace VisioForge.Controls.VideoCapture
                 Bottom = Screen_Capture_Bottom
             };
             // If Init fails, the pin and size fields are left as they were.
-            if (I5jGW9diAm.Init(filterGraph))
+            if (screenCaptureFilter.Init(filterGraph))
             {
-                I5jGW9diAm.Update();
+                screenCaptureFilter.Update();
 
                 // The previous pin's COM reference is released before the screen filter's pin
                 // replaces it.
@@ -295,7 +295,7 @@ namespace VisioForge.Controls.VideoCapture
                     _videoOutputPin = null;
                 }
 
-                ((DSSimpleBaseFilter)(I5jGW9diAm)).GetOut(out _videoOutputPin);
+                ((DSSimpleBaseFilter)(screenCaptureFilter)).GetOut(out _videoOutputPin);
 
                 // Frame width and height come from the new pin's video format.
                 DSHelper.GetPinVideoInfo(_videoOutputPin, out outputVideoWidth, out outputVideoHeight);
@@ -356,7 +356,7 @@ namespace VisioForge.Controls.VideoCapture
             _logger.Debug("Adding video effects...");
 
             videoEffectsProFilter = new DSVideoEffectsPro();
-            cDvEhJvbjZ = new MFPVideoEffectsProcessor();
+            mfpEffectsProcessor = new MFPVideoEffectsProcessor();
             if (videoEffectsProFilter.Init(filterGraph))
             {
                 // The effects filter is inserted after the current output pin. On a nonzero result
