@@ -484,10 +484,10 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Each field is set to null after release, so a repeated call does nothing; false
                 // comes back only if a release throws.
-                if (this.gkqYrjtsMj != null)
+                if (this.osdDirect3D != null)
                 {
-                    Marshal.ReleaseComObject(this.gkqYrjtsMj);
-                    this.gkqYrjtsMj = null;
+                    Marshal.ReleaseComObject(this.osdDirect3D);
+                    this.osdDirect3D = null;
                 }
 
                 if (this.osdDirect3DDevice != null)
@@ -512,13 +512,13 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                this.gkqYrjtsMj = Direct3D.Direct3DCreate9(32);
-                if (this.gkqYrjtsMj == null)
+                this.osdDirect3D = Direct3D.Direct3DCreate9(32);
+                if (this.osdDirect3D == null)
                 {
                     return false;
                 }
 
-                // Returning here leaves gkqYrjtsMj assigned; OSD_Destroy releases it.
+                // Returning here leaves osdDirect3D assigned; OSD_Destroy releases it.
                 if (this.videoRendererWindow == null)
                 {
                     return false;
@@ -526,20 +526,20 @@ namespace VisioForge.Controls.VideoCapture
 
                 // Adapter 0's current display format is used for the back buffer so the windowed
                 // device matches the desktop.
-                this.jiRYhx4lpB = default(D3DDISPLAYMODE);
-                this.gkqYrjtsMj.GetAdapterDisplayMode(0, out this.jiRYhx4lpB);
+                this.osdDisplayMode = default(D3DDISPLAYMODE);
+                this.osdDirect3D.GetAdapterDisplayMode(0, out this.osdDisplayMode);
 
                 object pReturnedDeviceInterface;
                 // The device presents into the window of videoRendererWindow, whose size OSD_Layers_Apply
                 // also uses for layer surfaces.
-                this.FNBYKa7bst = new D3DPRESENT_PARAMETERS
+                this.osdPresentParameters = new D3DPRESENT_PARAMETERS
                 {
                     Windowed = true,
                     SwapEffect = D3DSWAPEFFECT.Discard,
-                    BackBufferFormat = this.jiRYhx4lpB.Format,
+                    BackBufferFormat = this.osdDisplayMode.Format,
                     hDeviceWindow = this.videoRendererWindow.Handle
                 };
-                this.gkqYrjtsMj.CreateDevice(0, DirectShowLib.DirectX.D3DDEVTYPE.Hal, IntPtr.Zero, CreateFlags.SoftwareVertexProcessing, ref this.FNBYKa7bst, out pReturnedDeviceInterface);
+                this.osdDirect3D.CreateDevice(0, DirectShowLib.DirectX.D3DDEVTYPE.Hal, IntPtr.Zero, CreateFlags.SoftwareVertexProcessing, ref this.osdPresentParameters, out pReturnedDeviceInterface);
                 // The "as" cast yields null instead of throwing when the returned object is not an
                 // IDirect3DDevice9, and the method still returns true.
                 this.osdDirect3DDevice = pReturnedDeviceInterface as IDirect3DDevice9;

@@ -48,32 +48,32 @@ namespace VisioForge.Controls.VideoCapture
             }
             try
             {
-                this.o2YIA1OQcl = new DSBaseFilter();
-                if (!this.o2YIA1OQcl.InitCLSID(separateCaptureGraph, new Guid("AA4DA14E-644B-487a-40CB-517A390B4BEE")))
+                this.bridgeVirtualCameraVideoSource = new DSBaseFilter();
+                if (!this.bridgeVirtualCameraVideoSource.InitCLSID(separateCaptureGraph, new Guid("AA4DA14E-644B-487a-40CB-517A390B4BEE")))
                 {
                     _logger.Error("Unable to create separate capture video source");
                 }
                 else
                 {
-                    IVFVirtualCamera virtual_cam = this.o2YIA1OQcl.Filter as IVFVirtualCamera;
+                    IVFVirtualCamera virtual_cam = this.bridgeVirtualCameraVideoSource.Filter as IVFVirtualCamera;
                     if (virtual_cam != null)
                     {
-                        DSCommon.configure_virtual_camera(virtual_cam, VYrW7QYGKb);
+                        DSCommon.configure_virtual_camera(virtual_cam, virtualCameraInstance);
                     }
                 }
                 // Unlike the video source, a failed audio source stops the method. A failed video
                 // source is only reported, and the audio source is still attempted.
                 IVFVirtualCamera virtual_cam_audio;
-                LIPI1aPX4n = new DSBaseFilter();
-                if (!this.LIPI1aPX4n.InitCLSID(this.separateCaptureGraph, new Guid("B5A463DF-4016-4c40-AA4F-48EC1B51C731")))
+                bridgeVirtualCameraAudioSource = new DSBaseFilter();
+                if (!this.bridgeVirtualCameraAudioSource.InitCLSID(this.separateCaptureGraph, new Guid("B5A463DF-4016-4c40-AA4F-48EC1B51C731")))
                 {
                     _logger.Error("Unable to create separate capture audio source");
                     return;
                 }
-                virtual_cam_audio = this.LIPI1aPX4n.Filter as IVFVirtualCamera;
+                virtual_cam_audio = this.bridgeVirtualCameraAudioSource.Filter as IVFVirtualCamera;
                 if (virtual_cam_audio != null)
                 {
-                    DSCommon.configure_virtual_camera(virtual_cam_audio, VYrW7QYGKb);
+                    DSCommon.configure_virtual_camera(virtual_cam_audio, virtualCameraInstance);
                 }
             }
             catch (Exception)

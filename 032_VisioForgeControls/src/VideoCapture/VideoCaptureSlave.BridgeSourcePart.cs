@@ -84,9 +84,9 @@ namespace VisioForge.Controls.VideoCapture
                         if (vc_strm)
                         {
                             iVCC = bridgeVirtualCameraFilter.Filter as IVFVirtualCamera;
-                            // Both sinks get the same instance value from VYrW7QYGKb, so a video
+                            // Both sinks get the same instance value from virtualCameraInstance, so a video
                             // and an audio sink are tied together under one instance.
-                            if (iVCC != null) iVCC.set_instance(VYrW7QYGKb);
+                            if (iVCC != null) iVCC.set_instance(virtualCameraInstance);
                         }
                         else
                             _logger.Error("Unable to create separate capture video sink");
@@ -94,12 +94,12 @@ namespace VisioForge.Controls.VideoCapture
 
                     if (this.Audio_RecordAudio || (this.Mode == VFVideoCaptureMode.AudioPreview))
                     {
-                        pSUIf3oJmo = new DSBaseFilter();
-                        vc_strm = pSUIf3oJmo.InitCLSID(filterGraph, new Guid("1A2673B0-553E-4040-AECC-839405468951"));
+                        bridgeVirtualCameraAudioFilter = new DSBaseFilter();
+                        vc_strm = bridgeVirtualCameraAudioFilter.InitCLSID(filterGraph, new Guid("1A2673B0-553E-4040-AECC-839405468951"));
                         if (vc_strm)
                         {
-                            var IVCAC = pSUIf3oJmo.Filter as IVFVirtualCamera;
-                            if (IVCAC != null) IVCAC.set_instance(VYrW7QYGKb);
+                            var IVCAC = bridgeVirtualCameraAudioFilter.Filter as IVFVirtualCamera;
+                            if (IVCAC != null) IVCAC.set_instance(virtualCameraInstance);
                         }
                         else
                             _logger.Error("Unable to create separate capture audio sink");
@@ -200,7 +200,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (this.Audio_RecordAudio || (this.Mode == VFVideoCaptureMode.AudioPreview))
                     {
-                        hr = pSUIf3oJmo.ConnectInX(filterGraph, 1, _audioOutputPin);
+                        hr = bridgeVirtualCameraAudioFilter.ConnectInX(filterGraph, 1, _audioOutputPin);
 
                         if (hr != 0)
                         {
@@ -262,7 +262,7 @@ namespace VisioForge.Controls.VideoCapture
 
                         // Only an unconnected video output pin is taken, so a pin already joined
                         // to a downstream filter is skipped.
-                        _videoOutputPin = DSHelper.GetFreePinWithMediaType(o2YIA1OQcl.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Video);
+                        _videoOutputPin = DSHelper.GetFreePinWithMediaType(bridgeVirtualCameraVideoSource.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Video);
                         if (_videoOutputPin != null)
                         {
                             mt = new VisioForge.MediaFramework.Helpers.VFEnumMediaType(_videoOutputPin);
@@ -355,7 +355,7 @@ namespace VisioForge.Controls.VideoCapture
                         }
 
                         // seeking main output audio pin
-                        _audioOutputPin = DSHelper.GetFreePinWithMediaType(LIPI1aPX4n.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Audio);
+                        _audioOutputPin = DSHelper.GetFreePinWithMediaType(bridgeVirtualCameraAudioSource.Filter, DirectShowLib.PinDirection.Output, DirectShowLib.MediaType.Audio);
 
                         if (_audioOutputPin == null)
                         {

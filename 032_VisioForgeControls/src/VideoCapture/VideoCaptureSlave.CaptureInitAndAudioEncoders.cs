@@ -161,7 +161,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // DirectCapture records the stream straight to Output_Filename through FFmpeg without
             // building a DirectShow preview chain.
-            xWSIcdGqjx = new DSFFMPEGConverter();
+            ffmpegDirectCaptureConverter = new DSFFMPEGConverter();
 
             VFFFMPEGSDKMuxFormat muxFormat;
             // Every output format other than MP4 is muxed as AVI.
@@ -174,13 +174,13 @@ namespace VisioForge.Controls.VideoCapture
                 muxFormat = VFFFMPEGSDKMuxFormat.AVI;
             }
 
-            if (!xWSIcdGqjx.Init())
+            if (!ffmpegDirectCaptureConverter.Init())
             {
                 _logger.Error("Unable to init DirectCapture v7");
                 return false;
             }
 
-            xWSIcdGqjx.Start(IP_Camera_URL, Output_Filename, muxFormat);
+            ffmpegDirectCaptureConverter.Start(IP_Camera_URL, Output_Filename, muxFormat);
             return true;
         }
 

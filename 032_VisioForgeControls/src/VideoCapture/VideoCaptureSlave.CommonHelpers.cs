@@ -196,14 +196,14 @@ namespace VisioForge.Controls.VideoCapture
             this.tvTunerNames = new List<string>();
             this.audioCodecNames = new List<string>();
             this.videoCodecNames = new List<string>();
-            this.EUqYZKNO5c = new List<string>();
+            this.filterDeviceNames = new List<string>();
             this.crossBarOutputNames = new List<string>();
             this.tvFormatList = new List<string>();
-            this.DqLEE7jvqg = new List<string>();
+            this.additionalAudioSourceFormatList = new List<string>();
             this.additionalAudioSourceNames = new List<string>();
             this.videoFilterNames = new List<string>();
             this.tvTunerModeNames = new List<string>();
-            this.wjNENBM0CK = new List<string>();
+            this.deinterlaceModeNames = new List<string>();
             this._hardwareVideoEncoders = new List<string>();
             this._tvformats = new List<string>();
             this.additionalAudioInputList = new List<DSAudioInput>();

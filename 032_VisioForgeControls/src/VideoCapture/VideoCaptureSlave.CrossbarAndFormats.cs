@@ -561,10 +561,10 @@ namespace VisioForge.Controls.VideoCapture
             {
                 if (_videoInputDevice != null)
                 {
-                    if (jUgIQHtVvD != null)
+                    if (droppedFramesIntf != null)
                     {
-                        jUgIQHtVvD.GetNumDropped(out dropped);
-                        jUgIQHtVvD.GetNumNotDropped(out notDropped);
+                        droppedFramesIntf.GetNumDropped(out dropped);
+                        droppedFramesIntf.GetNumNotDropped(out notDropped);
                     }
                 }
             }

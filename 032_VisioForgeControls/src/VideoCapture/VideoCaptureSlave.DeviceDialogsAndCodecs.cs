@@ -452,7 +452,7 @@ namespace VisioForge.Controls.VideoCapture
                 // The list is cleared before any early return. A non-VMR-9 renderer or a failed
                 // step then leaves it empty rather than holding old entries. Exceptions here are
                 // not caught; only the COM objects are released in finally.
-                wjNENBM0CK.Clear();
+                deinterlaceModeNames.Clear();
 
                 if (this.Video_Renderer != VFVideoRendererInternal.VideoMixingRenderer9)
                 {
@@ -534,9 +534,9 @@ namespace VisioForge.Controls.VideoCapture
 
                             // Different mode GUIDs can map to the same technology name, so each
                             // name is added once.
-                            if (wjNENBM0CK.IndexOf(mycaps) == -1)
+                            if (deinterlaceModeNames.IndexOf(mycaps) == -1)
                             {
-                                wjNENBM0CK.Add(mycaps);
+                                deinterlaceModeNames.Add(mycaps);
                             }
                         }
                     }
@@ -565,7 +565,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             // The list is filled by Video_Renderer_Deinterlace_Modes_Fill and returned without
             // copying.
-            return wjNENBM0CK;
+            return deinterlaceModeNames;
         }
 
         /// <summary>
@@ -586,10 +586,10 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // repeat tune if started
 
-                    this.THVITHy4oR.Stop();
+                    this.bdaTuningTimer.Stop();
                     this.bdaTuningSource.TuningParameters = this.currentBDATuning;
                     this.bdaTuningSource.TuneSet(this.filterGraph);
-                    this.THVITHy4oR.Start();
+                    this.bdaTuningTimer.Start();
                 }
             }
             catch

@@ -81,7 +81,7 @@ namespace VisioForge.Controls.VideoCapture
         private bool _motionDetectionHighlightEnabled;
         private string _wmvExternalProfileText;
         private bool _videoRendererFlipVertical;
-        private string AmUIK7LIHE;
+        private string separateCaptureFilename;
         private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeVirtualCameraFilter;
         private NASilenceOutput naSilenceOutput;
         private int lastFrameWidth;
@@ -114,7 +114,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<VFCrossBarConnections> crossBarConnections;
         private System.Collections.Generic.List<VFCrossBarInputPin> crossBarInputPins;
         private System.Collections.Generic.List<VFCrossBarOutputPin> crossBarOutputPins;
-        private bool CTJYCf0ytS;
+        private bool tvTuneChannelsStopRequested;
         private DirectShowLib.ICaptureGraphBuilder2 cur_graphBuilder;
         private DSCustomEncoder customEncoder;
         private DSVirtualCameraSink virtualCameraOutputSink;
@@ -163,7 +163,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.Types.DecklinkCaptureTimecodeSource _decklinkInputCaptureTimecodeSource;
         private VisioForge.MediaFramework.Classes.DSSampleGrabber audioGrabber { get => audioSampleGrabber; set => audioSampleGrabber = value; }
         private System.Drawing.Bitmap previewFrameBitmap;
-        private IDirect3D9 gkqYrjtsMj;
+        private IDirect3D9 osdDirect3D;
         private byte[] rgb32FrameBuffer;
         private int _ffmpegVideoMinBitrate;
         private int _networkStreamingNetworkPort;
@@ -190,10 +190,10 @@ namespace VisioForge.Controls.VideoCapture
         private int _ffmpegAspectRatioH;
         private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> onVideoFrameBufferWPFHandlers;
         private int _screenCaptureDisplayIndex;
-        private D3DDISPLAYMODE jiRYhx4lpB;
+        private D3DDISPLAYMODE osdDisplayMode;
         private bool mainSampleInProgress;
-        private IAMDroppedFrames jUgIQHtVvD;
-        private System.EventHandler<MotionDetectionEventArgs> jUgWsMmeAk => this.OnMotion;
+        private IAMDroppedFrames droppedFramesIntf;
+        private System.EventHandler<MotionDetectionEventArgs> FireMotionEvent => this.OnMotion;
         private int outputVideoHeight;
         private VisioForge.Types.DecklinkInput _decklinkInput;
         private int lastFrameHeight;
@@ -203,7 +203,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.Drawing.Bitmap pip7FrameBitmap;
         private int _motionDetectionMatrixWidth;
         private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> onStillVideoFrameBufferHandlers;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter LIPI1aPX4n;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeVirtualCameraAudioSource;
         private System.EventHandler<System.EventArgs> onDeviceLostHandlers;
         private DirectShowLib.IFilterGraph2 Load_Filter { get => _internalTempFilterGraph; set => _internalTempFilterGraph = value; }
         private System.Resources.ResourceManager LocRM;
@@ -283,7 +283,7 @@ namespace VisioForge.Controls.VideoCapture
         private double _wmvCustomVideoFrameRate;
         private bool npUWncN5F3;
         private bool _decklinkInputIREUSA;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter o2YIA1OQcl;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeVirtualCameraVideoSource;
         private byte[] pip4FrameBuffer;
         private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeSourceFilter;
         private DSOpenCL openCL;
@@ -291,10 +291,10 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<VFOSDLayer> osdLayers;
         private DSWMVEncoder wmvNetworkWriter;
         private int _aforgeMotionDetectionGridHeight;
-        private VFTVTunerSubChannel pC0YvPknbn;
+        private VFTVTunerSubChannel tvTunerAudioSubChannel;
         private System.IntPtr pData;
         private int pDataSize;
-        private VFTVTunerSubChannel PErYcdEpxG;
+        private VFTVTunerSubChannel tvTunerVideoSubChannel;
         private System.EventHandler<VisioForge.MediaFramework.Classes.SampleGrabberBufferCBEventArgs> pip_OnBufferCB0;
         private System.EventHandler<VisioForge.MediaFramework.Classes.SampleGrabberBufferCBEventArgs> pip_OnBufferCB1;
         private System.EventHandler<VisioForge.MediaFramework.Classes.SampleGrabberBufferCBEventArgs> pip_OnBufferCB2;
@@ -306,7 +306,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<VisioForge.Controls.VideoCapture.VFPIP> pipSources;
         private string _mpegAudioDecoder;
         private VisioForge.Types.VFMotionCHLColor _motionDetectionHighlightColor;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter pSUIf3oJmo;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeVirtualCameraAudioFilter;
         private bool _aforgeMotionDetectionSuppressNoise;
         private byte[] pip7FrameBuffer;
         private string _networkStreamingURL;
@@ -349,7 +349,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.Types.VFWMVTVSystem _wmvCustomVideoTVSystem;
         private byte[] pip6FrameBuffer;
         private bool _aforgeMotionDetectionKeepObjectsEdges;
-        private System.Timers.Timer THVITHy4oR;
+        private System.Timers.Timer bdaTuningTimer;
         private bool _decklinkOutputDVEncoding;
         private IDirect3DDevice9 osdDirect3DDevice;
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSTVCountry> tvCountries { get => _tvCountries; set => _tvCountries = value; }
@@ -363,7 +363,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.Types.AFMotionProcessorType _aforgeMotionDetectionProcessorType;
         private DSAVIEncoder aviMkvEncoder;
         private bool separateCaptureRunning;
-        private DirectShowLib.IAMCrossbar UIQIuG1mD9;
+        private DirectShowLib.IAMCrossbar crossbarInterface;
         private byte _wmvCustomVideoPeakBufferSizeSeconds;
         private string _wmvCustomProfileName;
         private System.EventHandler<VideoFrameBitmapEventArgs> onVideoFrameBitmapHandlers;
@@ -373,7 +373,7 @@ namespace VisioForge.Controls.VideoCapture
         private int _ffmpegAudioBitrate;
         private DecklinkVideoOutputDownConversionMode _decklinkOutputVideoOutputDownConversionMode;
         private DSCustomEncoder VASIlvWJMJ;
-        private System.EventHandler<VisioForge.MediaFramework.Classes.FilterEventArgs> Vi2WE8S6Li;
+        private System.EventHandler<VisioForge.MediaFramework.Classes.FilterEventArgs> onFilterCreatedHandlers;
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource videoCaptureSource;
         private IAMVideoControl videoControl;
         private MFPVideoEffectsProcessor videoEffectsProcessor;
@@ -387,14 +387,14 @@ namespace VisioForge.Controls.VideoCapture
         private int _wmvCustomVideoBufferSize;
         private VisioForge.MediaFramework.Classes.DSVUMeter vuMeter;
         private int rgb32FrameSize;
-        private char VYrW7QYGKb;
+        private char virtualCameraInstance;
         private VisioForge.Types.VFVideoCaptureOutputFormat _outputFormat;
         private VisioForge.Types.VFVorbisMode _webMAudioMode;
-        private VisioForge.MediaFramework.Classes.DSInfTee WcwGIsWC9S;
+        private VisioForge.MediaFramework.Classes.DSInfTee multiscreenTee;
         private VisioForge.MediaFramework.Classes.DSResize videoResizeFilter;
         private VisioForge.MediaFramework.Classes.DSFileWriter webmFile;
         private System.Windows.Forms.Control WindowlessCtrl;
-        private System.Collections.Generic.List<string> wjNENBM0CK;
+        private System.Collections.Generic.List<string> deinterlaceModeNames;
         private VisioForge.MediaFramework.Classes.DSFileWriter wmaFile;
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSWMV8Profile> wmv8Profiles;
         private VisioForge.MediaFramework.Classes.DSFileWriter wmv;
@@ -414,7 +414,7 @@ namespace VisioForge.Controls.VideoCapture
         private bool _wmvCustomVideoStreamPresent;
         private DSMSMPEGEncoder msMPEG2Writer;
         private System.EventHandler<VideoFrameBitmapEventArgs> onStillVideoFrameBitmapHandlers;
-        private DSFFMPEGConverter xWSIcdGqjx;
+        private DSFFMPEGConverter ffmpegDirectCaptureConverter;
         private int _ffmpegAudioSampleRate;
         private bool _ffmpegInterlace;
         private bool _motionDetectionCompareRed;
@@ -443,7 +443,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<VFCrossBarConnections> _crossBarConnections { get => crossBarConnections; set => crossBarConnections = value; }
         private System.Collections.Generic.List<VFCrossBarInputPin> _crossBarInputPins { get => crossBarInputPins; set => crossBarInputPins = value; }
         private System.Collections.Generic.List<VFCrossBarOutputPin> _crossBarOutputs { get => crossBarOutputPins; set => crossBarOutputPins = value; }
-        private DSFFMPEGConverter _directCaptureFilter { get => xWSIcdGqjx; set => xWSIcdGqjx = value; }
+        private DSFFMPEGConverter _directCaptureFilter { get => ffmpegDirectCaptureConverter; set => ffmpegDirectCaptureConverter = value; }
         private VisioForge.MediaFramework.Classes.DSRTSPSourceLive555 _directCaptureOutput;
         private IAMDroppedFrames _droppedFramesIntf;
         private System.Collections.Generic.List<VFMFPVideoEffect> _effects { get => mfpVideoEffects; set => mfpVideoEffects = value; }
@@ -497,21 +497,21 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.Types.VFChromaColor chromaKeyColor;
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSAudioInput> additionalAudioInputList;
         private VisioForge.MediaFramework.Classes.DSBaseFilter ColorSource;
-        private int cscYB19vOP;
+        private int tvTunerChannelMax;
         private VisioForge.MediaFramework.Classes.DSRTSPSourceLive555 directCapture;
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource directCaptureSource { get => _videoInputDevice; set => _videoInputDevice = value; }
-        private System.Collections.Generic.List<string> DqLEE7jvqg;
+        private System.Collections.Generic.List<string> additionalAudioSourceFormatList;
         private DSWebMEncoder webMWriter;
         private object error_grabber_not_connected;
         private object error_renderer;
-        private System.Collections.Generic.List<string> EUqYZKNO5c;
+        private System.Collections.Generic.List<string> filterDeviceNames;
         private object EventWindow_OnDSEventCode;
         private System.IDisposable ffmpegDll;
         private DSFFMPEGEncoder ffmpegDllWriter { get => _ffmpegDllWriter; set => _ffmpegDllWriter = value; }
         private System.Collections.Generic.List<VFCrossBarConnections> crossBarConnectionList { get => crossBarConnections; set => crossBarConnections = value; }
         private System.EventHandler<VisioForge.Types.ErrorsEventArgs> FireAsyncErrorsEvent { get => onErrorHandlers; }
         private System.EventHandler<TVTunerTuneChannelsEventArgs> FireTVTunerScanEvent { get => OnTVTunerTuneChannels; }
-        private D3DPRESENT_PARAMETERS FNBYKa7bst;
+        private D3DPRESENT_PARAMETERS osdPresentParameters;
         private NAVUMeter naAudioVUMeter { get => naVUMeter; set => naVUMeter = value; }
         private DirectShowLib.ICaptureGraphBuilder2 captureBuilder { get => _captureGraphBuilder; set => _captureGraphBuilder = value; }
         private VisioForge.MediaFramework.BDA.DSBDASource bdaTuningSource;
@@ -520,14 +520,14 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSVUMeter vuMeterFilter { get => vuMeter; set => vuMeter = value; }
         private object graphHelper;
         private System.Collections.Generic.List<string> additionalAudioSourceNames;
-        private int hJIY4fnuu7;
+        private int mainScreenZOrder;
         private object ICompressor;
         private VisioForge.MediaFramework.Classes.DSVLCSource ipCameraVLCSource;
         private VisioForge.MediaFramework.Classes.DSBaseFilter IVideoPositionOverlay;
         private VisioForge.MediaFramework.Classes.DSBaseFilter IVideoPositionTimer;
         private VisioForge.MediaFramework.Classes.DSBaseFilter IVisualRenderer;
         private System.Collections.Generic.List<VFCrossBarOutputPin> crossBarOutputPinList { get => crossBarOutputPins; set => crossBarOutputPins = value; }
-        private IAMExtTransport JRuIOZgDsE;
+        private IAMExtTransport extTransportInterface;
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSInfTee> wmNetworkAudioTees;
         private string M6lEIJO8YN;
         private IMediaControl mediaControl;
@@ -538,7 +538,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSBaseFilter mp4VideoMuxer;
         private VisioForge.MediaFramework.Classes.DSMSMPEGEncoder mpeg2Encoder;
         private object MPEG2EncoderSource;
-        private int mYTYi19VOF;
+        private int tvTunerVideoFrequency;
         private VisioForge.Shared.NAudio.VisioForge.NAVUMeterSettings naVUMeterSettings;
         private ICaptureGraphBuilder2 networkStreamingCaptureGraphBuilder;
         private IFilterGraph2 networkStreamingFilterGraph;
@@ -559,14 +559,14 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<VFMFPVideoEffect> videoEffectList { get => mfpVideoEffects; set => mfpVideoEffects = value; }
         private object ProcessingFilter_OnBufferEvent24;
         private object ProcessingFilter_OnBufferEvent32;
-        private int Q6FY984X8G;
-        private int QUyWOq6VJe;
+        private int mainScreenLeft;
+        private int tvTunerCurrentChannel;
         private DSAudioEffects captureAudioEffects { get => audioEffects; set => audioEffects = value; }
         private object screenSource;
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource secondaryCaptureDevice;
         private VisioForge.MediaFramework.Classes.DSBaseFilter secondaryOutput;
         private DSSmartTee dsAudioSmartTee { get => _audioSmartTee; set => _audioSmartTee = value; }
-        private int SiEYw9L1Qv;
+        private int tvTunerChannelMin;
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSWMV8Profile> wmv8ProfileList { get => wmv8Profiles; set => wmv8Profiles = value; }
         private VisioForge.MediaFramework.Classes.DSASIOInput SourceASIO;
         private VisioForge.MediaFramework.Classes.DSBaseFilter SpliterFilter;
@@ -605,7 +605,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSWebMEncoder webmMuxer;
         private System.Collections.Generic.List<VFCrossBarInputPin> crossBarInputPinList { get => crossBarInputPins; set => crossBarInputPins = value; }
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSTVCountry> _tvCountries;
-        private int y9OYqQRacS;
+        private int mainScreenTop;
         private System.Collections.Generic.List<VFOSDLayer> osdLayerList { get => osdLayers; set => osdLayers = value; }
         private MFPMotionDetector previewMotionDetector;
         private System.Collections.Generic.List<string> audioInputNames;

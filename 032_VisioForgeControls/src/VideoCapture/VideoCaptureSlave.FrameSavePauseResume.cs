@@ -498,7 +498,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 if (filters)
                 {
-                    this.EUqYZKNO5c.Clear();
+                    this.filterDeviceNames.Clear();
                     this.allFilters = DsDevice.GetDevicesOfCat(FilterCategory.LegacyAmFilterCategory, true);
 
                     DsDevice[] array = this.allFilters;
@@ -510,7 +510,7 @@ namespace VisioForge.Controls.VideoCapture
                         // placeholder names are dropped.
                         if (dsDevice.Name.IndexOf("[no name]", StringComparison.Ordinal) == -1)
                         {
-                            this.EUqYZKNO5c.Add(dsDevice.Name);
+                            this.filterDeviceNames.Add(dsDevice.Name);
                         }
                     }
                 }

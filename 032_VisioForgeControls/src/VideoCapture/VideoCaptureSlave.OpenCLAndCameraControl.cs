@@ -195,7 +195,7 @@ namespace VisioForge.Controls.VideoCapture
             // The name and format lists are kept index-aligned. Every add must append to both, and
             // clear must empty both.
             this.additionalAudioSourceNames.Add(name);
-            this.DqLEE7jvqg.Add(format);
+            this.additionalAudioSourceFormatList.Add(format);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -203,14 +203,14 @@ namespace VisioForge.Controls.VideoCapture
         {
             this.additionalAudioSourceNames.Add(name);
             // An empty format keeps the two lists the same length when no format is given.
-            this.DqLEE7jvqg.Add(string.Empty);
+            this.additionalAudioSourceFormatList.Add(string.Empty);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Additional_Audio_CaptureDevice_Clear()
         {
             this.additionalAudioSourceNames.Clear();
-            this.DqLEE7jvqg.Clear();
+            this.additionalAudioSourceFormatList.Clear();
         }
         #endregion
 

@@ -418,11 +418,11 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void source_OnMotion(object sender, MotionDetectionEventArgs e)
         {
-            if (this.jUgWsMmeAk != null)
+            if (this.FireMotionEvent != null)
             {
                 // The motion matrix is cloned so the subscriber gets an array the detector will
                 // not overwrite on the next frame.
-                this.jUgWsMmeAk(this, new MotionDetectionEventArgs(e.Level, (byte[])e.Matrix.Clone()));
+                this.FireMotionEvent(this, new MotionDetectionEventArgs(e.Level, (byte[])e.Matrix.Clone()));
             }
         }
         #endregion

@@ -89,7 +89,7 @@ namespace VisioForge.Controls.VideoCapture
                                 // replace collapses the doubled separator back into one.
                                 filename = filename.Substring(0, 1) + filename.Substring(1).Replace("\\\\", "\\");
 
-                                AmUIK7LIHE = filename;
+                                separateCaptureFilename = filename;
 
                                 this.SeparateCapture_ChangeFilenameOnTheFly(filename);
 
@@ -111,10 +111,10 @@ namespace VisioForge.Controls.VideoCapture
                                 {
                                     this.separateCaptureElapsedMs = 0;
 
-                                    // AmUIK7LIHE must name an existing file here, because
+                                    // separateCaptureFilename must name an existing file here, because
                                     // FileInfo.Length throws when the file is absent. The outer
                                     // catch would then swallow the whole frame.
-                                    FileInfo file = new FileInfo(AmUIK7LIHE);
+                                    FileInfo file = new FileInfo(separateCaptureFilename);
 
                                     if (file.Length >
                                         SeparateCapture_FileSizeThreshold)
@@ -136,7 +136,7 @@ namespace VisioForge.Controls.VideoCapture
 
                                         // The new name is stored before the switch is posted. The
                                         // next size check therefore measures the new file.
-                                        this.AmUIK7LIHE = str;
+                                        this.separateCaptureFilename = str;
 
                                         // The switch is posted with BeginInvoke and is not made
                                         // inline, so this sample callback does not wait on that

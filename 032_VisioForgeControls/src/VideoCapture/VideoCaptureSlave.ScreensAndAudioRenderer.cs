@@ -27,17 +27,17 @@ namespace VisioForge.Controls.VideoCapture
 		const string filterName = "Main";
 		LogGraphStep(nameof (ConfigureMultiscreen), filterName);
 
-		this.WcwGIsWC9S = new VisioForge.MediaFramework.Classes.DSInfTee()
+		this.multiscreenTee = new VisioForge.MediaFramework.Classes.DSInfTee()
 		{
 			Name = "Screen Inf Tee"
 		};
 
-		if (!this.WcwGIsWC9S.Init(this.filterGraph))
+		if (!this.multiscreenTee.Init(this.filterGraph))
 			return;
 
 		// A failed tee input connection is only logged and setup continues, so the main screen and
 		// extra screens may then fail to connect and log their own messages.
-		int num1 = this.WcwGIsWC9S.ConnectIn(this.filterGraph, aInput);
+		int num1 = this.multiscreenTee.ConnectIn(this.filterGraph, aInput);
 
 		if (num1 != 0)
 			_logger.Info("Cannot connect screen inf tee.");
@@ -46,7 +46,7 @@ namespace VisioForge.Controls.VideoCapture
 		IPin inPin1 = null;
 		// The returned HRESULTs are not checked, so either pin can stay null and Connect below is
 		// then expected to fail and log instead of throwing here.
-		this.WcwGIsWC9S.GetOutPin(1, out outPin1);
+		this.multiscreenTee.GetOutPin(1, out outPin1);
 		this.dsMainScreen.GetInPin(1, out inPin1);
 		num1 = this.filterGraph.Connect(outPin1, inPin1);
 
@@ -88,7 +88,7 @@ namespace VisioForge.Controls.VideoCapture
 			    dsScreen.GetInPin(1, out inPin);
 			    // Screen 0 takes tee output 2, screen 1 takes output 3, and so on, as output 1
 			    // belongs to the main screen.
-			    this.WcwGIsWC9S.GetOutPin((int)num + 2, out outPin2);
+			    this.multiscreenTee.GetOutPin((int)num + 2, out outPin2);
 			    int num2 = this.filterGraph.Connect(outPin2, inPin);
 
 			    if (num2 != 0)

@@ -196,8 +196,8 @@ namespace VisioForge.Controls.VideoCapture
                     // The current sub-channels are stored before tuning. The new channel is then
                     // put with Default sub-channels.
                     pITVTuner.get_Channel(out channel, out videoSubChannel, out audioSubChannel);
-                    this.PErYcdEpxG = (VFTVTunerSubChannel)videoSubChannel;
-                    this.pC0YvPknbn = (VFTVTunerSubChannel)audioSubChannel;
+                    this.tvTunerVideoSubChannel = (VFTVTunerSubChannel)videoSubChannel;
+                    this.tvTunerAudioSubChannel = (VFTVTunerSubChannel)audioSubChannel;
 
                     if (channel != this.TVTuner_Channel)
                     {
@@ -217,8 +217,8 @@ namespace VisioForge.Controls.VideoCapture
                     if (mode2 == AMTunerModeType.FMRadio)
                     {
                         pITVTuner.get_Channel(out channel, out videoSubChannel, out audioSubChannel);
-                        this.PErYcdEpxG = (VFTVTunerSubChannel)videoSubChannel;
-                        this.pC0YvPknbn = (VFTVTunerSubChannel)audioSubChannel;
+                        this.tvTunerVideoSubChannel = (VFTVTunerSubChannel)videoSubChannel;
+                        this.tvTunerAudioSubChannel = (VFTVTunerSubChannel)audioSubChannel;
 
                         if (channel != this.TVTuner_Frequency)
                         {
@@ -367,7 +367,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 try
                 {
-                    pITVTuner.get_VideoFrequency(out this.mYTYi19VOF);
+                    pITVTuner.get_VideoFrequency(out this.tvTunerVideoFrequency);
 
                     // The country stays "Unknown" when the tuner's code matches no entry in the
                     // country list.
@@ -391,9 +391,9 @@ namespace VisioForge.Controls.VideoCapture
 
                     AMTunerSubChannel videoSubChannel;
                     AMTunerSubChannel audioSubChannel;
-                    pITVTuner.get_Channel(out this.QUyWOq6VJe, out videoSubChannel, out audioSubChannel);
-                    this.PErYcdEpxG = (VFTVTunerSubChannel)videoSubChannel;
-                    this.pC0YvPknbn = (VFTVTunerSubChannel)audioSubChannel;
+                    pITVTuner.get_Channel(out this.tvTunerCurrentChannel, out videoSubChannel, out audioSubChannel);
+                    this.tvTunerVideoSubChannel = (VFTVTunerSubChannel)videoSubChannel;
+                    this.tvTunerAudioSubChannel = (VFTVTunerSubChannel)audioSubChannel;
 
                     int connectInput;
                     pITVTuner.get_ConnectInput(out connectInput);
@@ -410,7 +410,7 @@ namespace VisioForge.Controls.VideoCapture
                     else
                         this.TVTuner_InputType = "Antenna";
 
-                    pITVTuner.ChannelMinMax(out this.SiEYw9L1Qv, out this.cscYB19vOP);
+                    pITVTuner.ChannelMinMax(out this.tvTunerChannelMin, out this.tvTunerChannelMax);
 
                     AMTunerSignalStrength signalPresent;
                     pITVTuner.SignalPresent(out signalPresent);
@@ -641,7 +641,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             // This only sets a flag; the scan started by TVTuner_TuneChannels_Start is expected to
             // observe it and stop, so the stop is not immediate.
-            this.CTJYCf0ytS = true;
+            this.tvTuneChannelsStopRequested = true;
         }
     }
 }

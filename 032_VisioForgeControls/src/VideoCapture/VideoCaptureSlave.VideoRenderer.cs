@@ -233,9 +233,9 @@ namespace VisioForge.Controls.VideoCapture
             }
 
             dsMainScreen.Stretch = Video_Renderer_Stretch ? VFVideoRendererStretchMode.Stretch : VFVideoRendererStretchMode.Letterbox;
-            dsMainScreen.ScreenLeft = Q6FY984X8G;
-            dsMainScreen.ScreenTop = y9OYqQRacS;
-            dsMainScreen.RendererZOrder = hJIY4fnuu7;
+            dsMainScreen.ScreenLeft = mainScreenLeft;
+            dsMainScreen.ScreenTop = mainScreenTop;
+            dsMainScreen.RendererZOrder = mainScreenZOrder;
             dsMainScreen.DeinterlaceMode = Video_Renderer_Deinterlace_Mode;
             dsMainScreen.DeinterlaceUseDefault = Video_Renderer_Deinterlace_UseDefault;
             dsMainScreen.VideoWidth = outputVideoWidth;

@@ -124,7 +124,7 @@ namespace VisioForge.Controls.VideoCapture
             _videoInputDevice.OnClosedCaptionsBuffer += onClosedCaptionsBufferHandlers;
             _videoInputDevice.OnClosedCaptionsText += onClosedCaptionsTextHandlers;
 
-            _videoInputDevice.Init(filterGraph, _captureGraphBuilder, out UIQIuG1mD9, false, false);
+            _videoInputDevice.Init(filterGraph, _captureGraphBuilder, out crossbarInterface, false, false);
 
             if (Debug_Mode)
             {
@@ -134,13 +134,13 @@ namespace VisioForge.Controls.VideoCapture
             // Routes are applied only when Init returned a routing object. One failing Route call
             // stops the remaining pairs and is only logged. Routing happens after Init and before
             // InitDevice.
-            if (UIQIuG1mD9 != null && crossBarConnectionList.Count > 0)
+            if (crossbarInterface != null && crossBarConnectionList.Count > 0)
             {
                 try
                 {
                     for (int i = 0; i < crossBarConnectionList.Count; i++)
                     {
-                        UIQIuG1mD9.Route(crossBarConnectionList[i].OutPin, crossBarConnectionList[i].InPin);
+                        crossbarInterface.Route(crossBarConnectionList[i].OutPin, crossBarConnectionList[i].InPin);
                     }
                 }
                 catch
@@ -149,16 +149,16 @@ namespace VisioForge.Controls.VideoCapture
                 }
             }
 
-            _videoInputDevice.InitDevice(filterGraph, out JRuIOZgDsE, Video_CaptureDevice_Format);
+            _videoInputDevice.InitDevice(filterGraph, out extTransportInterface, Video_CaptureDevice_Format);
 
             if (Debug_Mode)
             {
                 _logger.Debug("Video capture device initialized.");
             }
 
-            if (Vi2WE8S6Li != null)
+            if (onFilterCreatedHandlers != null)
             {
-                Vi2WE8S6Li(this, new FilterEventArgs(Video_CaptureDevice, ((DSSimpleBaseFilter)_videoInputDevice.dsVideoIn).Filter, Guid.Empty));
+                onFilterCreatedHandlers(this, new FilterEventArgs(Video_CaptureDevice, ((DSSimpleBaseFilter)_videoInputDevice.dsVideoIn).Filter, Guid.Empty));
             }
 
             // When the device is not connected, the previous width and height are kept unchanged.
@@ -198,7 +198,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     if (_videoOutputPin != null)
                     {
-                        _videoInputDevice.FindDroppedFramesIntf(_captureGraphBuilder, out jUgIQHtVvD);
+                        _videoInputDevice.FindDroppedFramesIntf(_captureGraphBuilder, out droppedFramesIntf);
 
                         // HDV, DV and Decklink devices skip format selection and
                         // post-initialization. They keep the pin and size obtained above.
