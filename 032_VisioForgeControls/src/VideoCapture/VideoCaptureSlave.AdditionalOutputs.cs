@@ -22,7 +22,7 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            VCpDj33iSm("AddRenderer", "Decklink");
+            NoteFeature("AddRenderer", "Decklink");
 
             try
             {
@@ -83,7 +83,7 @@ namespace VisioForge.Controls.VideoCapture
                 // A successful connect consumes the pending video pin, so it is released and
                 // cleared; later outputs then see null. On failure the pin is kept and stays
                 // available to another renderer.
-                gm6AMgXo5UPtGOX6FVC(_videoOutputPin);
+                ReleasePinObject(_videoOutputPin);
                 _videoOutputPin = null;
             }
 
@@ -109,7 +109,7 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            VCpDj33iSm("External", "NetworkStreaming");
+            NoteFeature("External", "NetworkStreaming");
 
             try
             {
@@ -146,7 +146,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (ConnectVirtualCameraVideoIn(networkStreamingSink, filterGraph, _videoOutputPin) != 0)
             {
-                n8xLZVqMlD3sNwdS0f6(_logger, "Unable to connect network streamer to video output pin.");
+                LogErrorMessage(_logger, "Unable to connect network streamer to video output pin.");
             }
             else if (_videoOutputPin != null)
             {
@@ -163,7 +163,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (networkStreamingSink.ConnectAudioIn(filterGraph, _audioOutputPin) != 0)
             {
-                n8xLZVqMlD3sNwdS0f6(_logger, "Unable to connect network streamer to audio output pin.");
+                LogErrorMessage(_logger, "Unable to connect network streamer to audio output pin.");
                 // Returns without releasing the audio pin, which stays pending after a failed
                 // connection.
                 return;
@@ -187,7 +187,7 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            VCpDj33iSm("AddSink", "VirtualCamera");
+            NoteFeature("AddSink", "VirtualCamera");
 
             try
             {
@@ -223,7 +223,7 @@ namespace VisioForge.Controls.VideoCapture
 
             if (virtualCameraOutputSink.ConnectVideoIn(filterGraph, _videoOutputPin) != 0)
             {
-                n8xLZVqMlD3sNwdS0f6(_logger, "Unable to connect virtual camera sink to video output pin.");
+                LogErrorMessage(_logger, "Unable to connect virtual camera sink to video output pin.");
             }
             else if (_videoOutputPin != null)
             {
@@ -261,7 +261,7 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            VCpDj33iSm("WMV.AddAudio", "VideoCapture");
+            NoteFeature("WMV.AddAudio", "VideoCapture");
             // First connects the pending audio pin to the encoder; it is released only if that
             // connection succeeds.
             if (ConnectWMVAudioIn(wmvFileWriter, mainFilterGraph, _audioOutputPin) != 0)
@@ -325,7 +325,7 @@ namespace VisioForge.Controls.VideoCapture
                     // succeeded, so no COM references are left behind.
                     if (outputPin != null)
                     {
-                        gm6AMgXo5UPtGOX6FVC(outputPin);
+                        ReleasePinObject(outputPin);
                         outputPin = null;
                     }
 

@@ -368,7 +368,7 @@ namespace VisioForge.Controls.VideoCapture
         private void AddBarcodeReader()
         {
             // Each graph building step is announced by name and group before it runs.
-            this.VCpDj33iSm("AddBarcodeReader", "Barcode");
+            this.NoteFeature("AddBarcodeReader", "Barcode");
 
             this.barcodeReaderVF = new BarcodeReaderVF()
             {
@@ -377,7 +377,7 @@ namespace VisioForge.Controls.VideoCapture
             };
             // The handler is attached after the reader is configured, so its settings are in place
             // before any barcode event can be raised.
-            this.barcodeReaderVF.OnBarcode += this.TrMWeYIX2R;
+            this.barcodeReaderVF.OnBarcode += this.barcodeReader_OnBarcode;
         }
 
         /// <summary>
@@ -385,7 +385,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         private void AddAudioEffects()
         {
-            this.VCpDj33iSm("AddAudioEffects", "AudioEffects");
+            this.NoteFeature("AddAudioEffects", "AudioEffects");
 
             // On an x64 process the step is skipped with a debug message and the audio pin stays
             // as it was, so the graph is built without effects.
@@ -450,7 +450,7 @@ namespace VisioForge.Controls.VideoCapture
                 return;
             }
 
-            this.VCpDj33iSm("AddAdditionalAudioSources", "Sources");
+            this.NoteFeature("AddAdditionalAudioSources", "Sources");
 
             foreach (string t in this.additionalAudioSourceNames)
             {
@@ -477,7 +477,7 @@ namespace VisioForge.Controls.VideoCapture
             if (this._audioOutputPin == null)
             {
                 VideoCaptureSlave._logger.Debug("Add audio source!");
-                this.VCpDj33iSm("AddAudioSource", "Sources");
+                this.NoteFeature("AddAudioSource", "Sources");
 
                 if (this.Video_CaptureDevice_IsAudioSource)
                 {
@@ -617,7 +617,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         private void AddWebMAudio()
         {
-            this.VCpDj33iSm("WebM.AddAudio", "VideoCapture");
+            this.NoteFeature("WebM.AddAudio", "VideoCapture");
             // This must run after AddWebMVideo, which creates the encoder; when audio is recorded
             // the build is deferred to this step so both pins are rendered first.
             this.webMWriter.Audio_RenderPin(this.mainFilterGraph, this._audioOutputPin);
@@ -629,7 +629,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         private void AddWebMVideo()
         {
-            this.VCpDj33iSm("WebM.AddVideo", "VideoCapture");
+            this.NoteFeature("WebM.AddVideo", "VideoCapture");
 
             // Any previous encoder is removed and disposed so repeated graph builds do not stack
             // encoders; errors during removal are ignored.

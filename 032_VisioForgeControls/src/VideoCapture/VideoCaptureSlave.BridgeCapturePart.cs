@@ -20,7 +20,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         private void AddBridgeCapturePart()
         {
-            VCpDj33iSm("SeparateCapture.AddBridgeCapturePart", "SeparateCapture");
+            NoteFeature("SeparateCapture.AddBridgeCapturePart", "SeparateCapture");
             // These three fields are reset at the start of every call, including the early-return
             // path below.
             separateCaptureRunning = false;
@@ -85,7 +85,7 @@ namespace VisioForge.Controls.VideoCapture
 
         private void add_audio()
         {
-            VCpDj33iSm("AVI.AddAudio", "VideoCapture");
+            NoteFeature("AVI.AddAudio", "VideoCapture");
             if (aviMkvEncoder.ConnectAudioIn(this.mainFilterGraph, this._audioOutputPin) != 0)
             {
                 _logger.Error(("Unable to connect AVI audio"));
@@ -120,7 +120,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         private void create_avi_graph(bool useInfTee)
         {
-            VCpDj33iSm("AVI.AddVideo", "VideoCapture");
+            NoteFeature("AVI.AddVideo", "VideoCapture");
             // Any previous encoder is torn down so its filters are not left in the graph. Teardown
             // errors are ignored so a new encoder is always created.
             try
@@ -231,7 +231,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         private void create_h264_cuda_graph_audio()
         {
-            VCpDj33iSm("MP4CUDA.AddAudio", "VideoCapture");
+            NoteFeature("MP4CUDA.AddAudio", "VideoCapture");
             if (h264CUDAWriter.ConnectAudioIn(mainFilterGraph, _audioOutputPin) != 0)
             {
                 _logger.Error(("Unable to connect H264 CUDA output: audio."));
@@ -249,7 +249,7 @@ namespace VisioForge.Controls.VideoCapture
         /// </summary>
         private void create_h264_cuda_graph_video()
         {
-            VCpDj33iSm("MP4CUDA.AddVideo", "VideoCapture");
+            NoteFeature("MP4CUDA.AddVideo", "VideoCapture");
             try
             {
                 if (this.h264CUDAWriter != null)

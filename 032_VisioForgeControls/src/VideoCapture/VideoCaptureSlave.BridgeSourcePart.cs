@@ -19,7 +19,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             int hr = 0;
 
-            VCpDj33iSm("SeparateCapture.AddBridgeSourcePart", "SeparateCapture");
+            NoteFeature("SeparateCapture.AddBridgeSourcePart", "SeparateCapture");
 
             // The true branch builds the bridge sink side with GMFBridge. The false branch builds
             // the two virtual camera sinks, one for video and one for audio.
@@ -117,7 +117,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             int hr = 0;
 
-            VCpDj33iSm("SeparateCapture.ConnectVideoInput", "SeparateCapture");
+            NoteFeature("SeparateCapture.ConnectVideoInput", "SeparateCapture");
 
             if (yD1WbZuqmd)
             {
@@ -168,7 +168,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             int hr = 0;
 
-            VCpDj33iSm("SeparateCapture.ConnectAudioInput", "SeparateCapture");
+            NoteFeature("SeparateCapture.ConnectAudioInput", "SeparateCapture");
 
             if (yD1WbZuqmd)
             {
@@ -221,7 +221,7 @@ namespace VisioForge.Controls.VideoCapture
             DirectShowLib.AMMediaType mt2;
             IAMStreamConfig StreamConfig = null;
 
-            VCpDj33iSm("SeparateCapture.GetVideoOutput", "SeparateCapture");
+            NoteFeature("SeparateCapture.GetVideoOutput", "SeparateCapture");
 
             if (yD1WbZuqmd)
             {
@@ -316,7 +316,7 @@ namespace VisioForge.Controls.VideoCapture
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void GetAudioOutput()
         {
-            VCpDj33iSm("SeparateCapture.GetAudioOutput", "SeparateCapture");
+            NoteFeature("SeparateCapture.GetAudioOutput", "SeparateCapture");
 
             if (yD1WbZuqmd)
             {

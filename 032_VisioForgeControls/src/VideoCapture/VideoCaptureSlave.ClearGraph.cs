@@ -72,7 +72,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // The handler is removed and the reference dropped, but the reader is not
                     // disposed here. Step 72 sets the field to null again.
-                    this.barcodeReaderVF.OnBarcode -= this.TrMWeYIX2R;
+                    this.barcodeReaderVF.OnBarcode -= this.barcodeReader_OnBarcode;
                     this.barcodeReaderVF = null;
                 }
             }
@@ -219,7 +219,7 @@ namespace VisioForge.Controls.VideoCapture
                 {
                     // OnStop is detached before StopWriter, so stopping the writer here does not
                     // raise this instance's stop handler.
-                    this.outputWriter.OnStop -= this.Wx7WqeJG7g;
+                    this.outputWriter.OnStop -= this.networkSource_OnStop;
                     // The writer is stopped and then released. Reversing these would release a
                     // filter that may still be writing.
                     StopFilter(this.outputWriter);

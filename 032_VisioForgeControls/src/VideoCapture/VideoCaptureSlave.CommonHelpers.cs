@@ -31,7 +31,7 @@ namespace VisioForge.Controls.VideoCapture
             }
         }
 
-        private void VCpDj33iSm(string feature, string category) => this.TrackFeature(feature, category);
+        private void NoteFeature(string feature, string category) => this.TrackFeature(feature, category);
 
         private void LogCall(string feature, string category) => this.TrackFeature(feature, category);
 
@@ -65,9 +65,9 @@ namespace VisioForge.Controls.VideoCapture
 
         private static void ShowMessage(string text) => MessageBox.Show(text);
 
-        private static void n8xLZVqMlD3sNwdS0f6(NLog.Logger log, string message) => log.Error(message);
+        private static void LogErrorMessage(NLog.Logger log, string message) => log.Error(message);
 
-        private static int gm6AMgXo5UPtGOX6FVC(object comObject) => System.Runtime.InteropServices.Marshal.ReleaseComObject(comObject);
+        private static int ReleasePinObject(object comObject) => System.Runtime.InteropServices.Marshal.ReleaseComObject(comObject);
 
         // Proxies that hand back one of the code's hidden strings: each gives a reference to its entry, never text.
         private static string reydQoNeMqXHqOaHoxS() => "#reydQoNeMqXHqOaHoxS";
@@ -494,9 +494,9 @@ namespace VisioForge.Controls.VideoCapture
         #region IP camera proxies
 
         /// <summary>A credential as it goes into the address: percent-encoded.</summary>
-        private static object zvUl7wNfu3f2asrFIyv(string text) => Uri.EscapeDataString(text);
+        private static object EscapeUrlCredential(string text) => Uri.EscapeDataString(text);
 
-        private static int LUtW5xwbOQA1DO4FD85(VisioForge.MediaFramework.Helpers.VFEnumMediaType mediaTypes) => mediaTypes.Count;
+        private static int CountMediaTypes(VisioForge.MediaFramework.Helpers.VFEnumMediaType mediaTypes) => mediaTypes.Count;
 
         #endregion
 
@@ -577,7 +577,7 @@ namespace VisioForge.Controls.VideoCapture
         }
 
         /// <summary>The IP camera source stopped: the slave tells its host.</summary>
-        private void Wx7WqeJG7g(object sender, EventArgs e) => this.OnNetworkSourceStop?.Invoke(this, e);
+        private void networkSource_OnStop(object sender, EventArgs e) => this.OnNetworkSourceStop?.Invoke(this, e);
 
         /// <summary>Sets up a virtual camera filter of the separate capture graph: the instance it serves.</summary>
         private static class DSCommon

@@ -19,7 +19,7 @@ namespace VisioForge.Controls.VideoCapture
 				return;
 			}
 
-			VCpDj33iSm("DirectCapture.MP4.Sensoray", "VideoCapture");
+			NoteFeature("DirectCapture.MP4.Sensoray", "VideoCapture");
 
 			if (_videoInputDevice == null)
 			{
@@ -70,7 +70,7 @@ namespace VisioForge.Controls.VideoCapture
 				return;
 			}
 
-			VCpDj33iSm("OutputTo.Custom", "VideoCapture");
+			NoteFeature("OutputTo.Custom", "VideoCapture");
 
 			try
 			{
@@ -129,7 +129,7 @@ namespace VisioForge.Controls.VideoCapture
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void AddDVAudio()
 		{
-			VCpDj33iSm("DV.AddAudio", "VideoCapture");
+			NoteFeature("DV.AddAudio", "VideoCapture");
 
 			// The DV encoder must already exist here; it is created in AddDVVideo.
 			dvWriter.ConnectAudioIn(mainFilterGraph, _audioOutputPin);
@@ -152,7 +152,7 @@ namespace VisioForge.Controls.VideoCapture
 				return;
 			}
 
-			VCpDj33iSm("DV.AddVideo", "VideoCapture");
+			NoteFeature("DV.AddVideo", "VideoCapture");
 
 			// Any previous DV encoder is torn down before the new one is built.
 			if (dvWriter != null)
@@ -222,7 +222,7 @@ namespace VisioForge.Controls.VideoCapture
 				return;
 			}
 
-			VCpDj33iSm("IPCamera.WMV", "Sources");
+			NoteFeature("IPCamera.WMV", "Sources");
 
 			// Both network sources stop here when the process runs as 64-bit.
 			if (DSHelper.IsX64App())
@@ -298,7 +298,7 @@ namespace VisioForge.Controls.VideoCapture
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool AddIPCameraFFMPEGSource()
 		{
-			VCpDj33iSm("IPCamera.FFMPEG", "Sources");
+			NoteFeature("IPCamera.FFMPEG", "Sources");
 
 			if (DSHelper.IsX64App())
 			{
@@ -330,7 +330,7 @@ namespace VisioForge.Controls.VideoCapture
 			if (StringsNotEqual(IP_Camera_Login.Trim(), string.Empty) && IP_Camera_Password.Trim() != string.Empty && !IP_Camera_URL.Contains("@"))
 			{
 				int position = IndexOfString(IP_Camera_URL, "//", StringComparison.Ordinal) + 2;
-				IP_Camera_URL = IP_Camera_URL.Insert(position, (string)zvUl7wNfu3f2asrFIyv(IP_Camera_Login) + ":" + (string)zvUl7wNfu3f2asrFIyv(IP_Camera_Password) + "@").Trim();
+				IP_Camera_URL = IP_Camera_URL.Insert(position, (string)EscapeUrlCredential(IP_Camera_Login) + ":" + (string)EscapeUrlCredential(IP_Camera_Password) + "@").Trim();
 			}
 
 			try
@@ -348,7 +348,7 @@ namespace VisioForge.Controls.VideoCapture
 
 				// The stop handler is attached before Init, so it is already in place by the time
 				// the source is opened.
-				ipCameraFFMPEGSource.OnStop += Wx7WqeJG7g;
+				ipCameraFFMPEGSource.OnStop += networkSource_OnStop;
 
 				if (!ipCameraFFMPEGSource.Init(filterGraph))
 				{
@@ -375,7 +375,7 @@ namespace VisioForge.Controls.VideoCapture
 
 						// An audio pin that offers no media types is released and dropped, so
 						// later steps treat the stream as having no audio.
-						if (LUtW5xwbOQA1DO4FD85(mediaTypes) == 0)
+						if (CountMediaTypes(mediaTypes) == 0)
 						{
 							ReleaseComObject(_audioOutputPin);
 							_audioOutputPin = null;

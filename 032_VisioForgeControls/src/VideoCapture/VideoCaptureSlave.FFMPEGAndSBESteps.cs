@@ -32,13 +32,13 @@ namespace VisioForge.Controls.VideoCapture
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void FFMPEGAddAudio()
 		{
-			VCpDj33iSm("FFMPEG.AddAudio", "VideoCapture");
+			NoteFeature("FFMPEG.AddAudio", "VideoCapture");
 			// Audio goes to input 2 and video to input 1; the source pin reference is released
 			// once connected.
 			_ffmpegDllWriter.ConnectInX(mainFilterGraph, 2, _audioOutputPin);
 			if (_audioOutputPin != null)
 			{
-				gm6AMgXo5UPtGOX6FVC(_audioOutputPin);
+				ReleasePinObject(_audioOutputPin);
 				_audioOutputPin = null;
 			}
 		}
@@ -46,7 +46,7 @@ namespace VisioForge.Controls.VideoCapture
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void FFMPEGAddVideo(string filename)
 		{
-			VCpDj33iSm("FFMPEG.AddVideo", "VideoCapture");
+			NoteFeature("FFMPEG.AddVideo", "VideoCapture");
 			// The encoder library is not loaded in 64-bit processes, so video and audio output are
 			// skipped here after logging.
 			if (DSHelper.IsX64App())
@@ -103,7 +103,7 @@ namespace VisioForge.Controls.VideoCapture
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void SBEAddSource()
 		{
-			VCpDj33iSm("AddSource", "SBE");
+			NoteFeature("AddSource", "SBE");
 			sbePlayerSource = new DSSBESource
 			{
 				VideoRenderer = Video_Renderer
@@ -129,11 +129,11 @@ namespace VisioForge.Controls.VideoCapture
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void SBEAddAudio()
 		{
-			VCpDj33iSm("AddAudio", "SBE");
+			NoteFeature("AddAudio", "SBE");
 			sbeWriter.ConnectAudioIn(mainFilterGraph, _audioOutputPin);
 			if (_audioOutputPin != null)
 			{
-				gm6AMgXo5UPtGOX6FVC(_audioOutputPin);
+				ReleasePinObject(_audioOutputPin);
 				_audioOutputPin = null;
 			}
 
@@ -146,7 +146,7 @@ namespace VisioForge.Controls.VideoCapture
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void SBEAddVideo()
 		{
-			VCpDj33iSm("AddVideo", "SBE");
+			NoteFeature("AddVideo", "SBE");
 			if (sbeWriter != null)
 			{
 				ClearSBEEncoder(sbeWriter);
@@ -180,7 +180,7 @@ namespace VisioForge.Controls.VideoCapture
 
 				if (_videoOutputPin != null)
 				{
-					gm6AMgXo5UPtGOX6FVC(_videoOutputPin);
+					ReleasePinObject(_videoOutputPin);
 					_videoOutputPin = null;
 				}
 			}
@@ -197,11 +197,11 @@ namespace VisioForge.Controls.VideoCapture
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void MSMPEG2AddAudio()
 		{
-			VCpDj33iSm("MSMPEG2.AddAudio", "VideoCapture");
+			NoteFeature("MSMPEG2.AddAudio", "VideoCapture");
 			msMPEG2Writer.ConnectInX(mainFilterGraph, 2, _audioOutputPin);
 			if (_audioOutputPin != null)
 			{
-				gm6AMgXo5UPtGOX6FVC(_audioOutputPin);
+				ReleasePinObject(_audioOutputPin);
 				_audioOutputPin = null;
 			}
 
@@ -211,7 +211,7 @@ namespace VisioForge.Controls.VideoCapture
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void MSMPEG2AddVideo()
 		{
-			VCpDj33iSm("MSMPEG2.AddVideo", "VideoCapture");
+			NoteFeature("MSMPEG2.AddVideo", "VideoCapture");
 			try
 			{
 				// Teardown errors from a previous encoder are ignored so that a new encoder can

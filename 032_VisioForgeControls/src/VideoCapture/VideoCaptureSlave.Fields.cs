@@ -529,7 +529,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<VFCrossBarOutputPin> crossBarOutputPinList { get => crossBarOutputPins; set => crossBarOutputPins = value; }
         private IAMExtTransport extTransportInterface;
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSInfTee> wmNetworkAudioTees;
-        private string M6lEIJO8YN;
+        private string wmvProfile;
         private IMediaControl mediaControl;
         private IMediaEvent mediaEvent;
         private System.Collections.Generic.List<string> wmInternalProfileNames;

@@ -291,7 +291,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool OutputFilename_ChangeOnTheFly(string filename)
         {
-            VCpDj33iSm("ChangeFilenameOnTheFly", "VideoCapture");
+            NoteFeature("ChangeFilenameOnTheFly", "VideoCapture");
 
             if (this._mediaControl == null)
             {

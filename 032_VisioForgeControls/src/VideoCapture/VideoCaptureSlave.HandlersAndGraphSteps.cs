@@ -43,7 +43,7 @@ namespace VisioForge.Controls.VideoCapture
         /// <summary>
         /// The barcode reader found a code.
         /// </summary>
-        private void TrMWeYIX2R(object sender, BarcodeEventArgs e)
+        private void barcodeReader_OnBarcode(object sender, BarcodeEventArgs e)
         {
             OnBarcodeDetected?.Invoke(this, e);
         }

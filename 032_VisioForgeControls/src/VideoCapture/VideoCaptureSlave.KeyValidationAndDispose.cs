@@ -357,7 +357,7 @@ namespace VisioForge.Controls.VideoCapture
 
 			try
 			{
-				M6lEIJO8YN = null;
+				wmvProfile = null;
 			}
 			catch { }
 
@@ -417,7 +417,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SetupMotionDetection()
         {
-            VCpDj33iSm("AddMotionDetector", "AForge");
+            NoteFeature("AddMotionDetector", "AForge");
 
             if (aforgeDetector != null)
             {

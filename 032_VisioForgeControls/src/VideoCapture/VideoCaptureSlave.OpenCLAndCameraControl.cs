@@ -23,7 +23,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             // Every OpenCL entry point calls this with an action and category name before touching
             // the effect list.
-            VCpDj33iSm("AddEffect", "OpenCL");
+            NoteFeature("AddEffect", "OpenCL");
 
             // Returns false only when no OpenCL processor exists. The effect is queued and is not
             // applied until capture runs.
@@ -50,7 +50,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool OpenCL_UpdateEffect(string name, bool enabled, int parameter)
         {
-            VCpDj33iSm("UpdateEffect", "OpenCL");
+            NoteFeature("UpdateEffect", "OpenCL");
 
             if (dsOpenCL == null)
             {
@@ -84,7 +84,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool OpenCL_AddEffect(string name, VFOpenCLEffectType type, bool enabled, float parameter)
         {
-            VCpDj33iSm("AddEffect", "OpenCL");
+            NoteFeature("AddEffect", "OpenCL");
 
             if (dsOpenCL == null)
             {
@@ -107,7 +107,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool OpenCL_UpdateEffect(string name, bool enabled, float parameter)
         {
-            VCpDj33iSm("UpdateEffect", "OpenCL");
+            NoteFeature("UpdateEffect", "OpenCL");
 
             if (dsOpenCL == null)
             {
@@ -137,7 +137,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool OpenCL_AddEffect(string name, VFOpenCLEffectType type, bool enabled)
         {
-            VCpDj33iSm("AddEffect", "OpenCL");
+            NoteFeature("AddEffect", "OpenCL");
 
             if (dsOpenCL == null)
             {
@@ -158,7 +158,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool OpenCL_UpdateEffect(string name, bool enabled)
         {
-            VCpDj33iSm("UpdateEffect", "OpenCL");
+            NoteFeature("UpdateEffect", "OpenCL");
 
             if (dsOpenCL == null)
             {
@@ -376,7 +376,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool IP_Camera_CheckAvailable(string url)
         {
-            VCpDj33iSm("IPCamera.CheckAvailable", "Main");
+            NoteFeature("IPCamera.CheckAvailable", "Main");
 
             try
             {
@@ -392,7 +392,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool IP_Camera_RTSP_SetPosition(int position)
         {
-            VCpDj33iSm("IPCamera.RTSP.SetPosition", "Main");
+            NoteFeature("IPCamera.RTSP.SetPosition", "Main");
 
             try
             {
@@ -432,7 +432,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool IP_Camera_RTSP_GetPosition(out int position)
         {
-            VCpDj33iSm("IPCamera.RTSP.GetPosition", "Main");
+            NoteFeature("IPCamera.RTSP.GetPosition", "Main");
 
             try
             {

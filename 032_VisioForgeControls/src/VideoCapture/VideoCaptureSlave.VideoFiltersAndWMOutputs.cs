@@ -138,7 +138,7 @@ namespace VisioForge.Controls.VideoCapture
                 WMV_Internal_Profile_Name = this.WMV_Internal_Profile_Name, 
                 WMV_Mode = this.WMV_Mode, 
                 WMV_V8_Profile_Name = this.WMV_V8_Profile_Name, 
-                WMVProfile = this.M6lEIJO8YN, 
+                WMVProfile = this.wmvProfile, 
                 WMVInternalProfilesData = this.wmInternalProfileData, 
                 WMVInternalProfilesNames = this.wmInternalProfileNames, 
                 WMV8Profiles = this.wmv8ProfileList, 
@@ -228,7 +228,7 @@ namespace VisioForge.Controls.VideoCapture
                 this.wmvNetworkWriter.WMV_Internal_Profile_Name = this.WMV_Internal_Profile_Name;
                 this.wmvNetworkWriter.WMV_Mode = this.WMV_Mode;
                 this.wmvNetworkWriter.WMV_V8_Profile_Name = this.WMV_V8_Profile_Name;
-                this.wmvNetworkWriter.WMVProfile = this.M6lEIJO8YN;
+                this.wmvNetworkWriter.WMVProfile = this.wmvProfile;
                 this.wmvNetworkWriter.WMVInternalProfilesData = this.wmInternalProfileData;
                 this.wmvNetworkWriter.WMVInternalProfilesNames = this.wmInternalProfileNames;
                 this.wmvNetworkWriter.WMV8Profiles = this.wmv8ProfileList;

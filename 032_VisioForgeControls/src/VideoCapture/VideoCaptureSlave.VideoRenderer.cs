@@ -77,7 +77,7 @@ namespace VisioForge.Controls.VideoCapture
                               WMV_Internal_Profile_Name = WMV_Internal_Profile_Name,
                               WMV_Mode        = WMV_Mode,
                               WMV_V8_Profile_Name = WMV_V8_Profile_Name,
-                              WMVProfile = M6lEIJO8YN,
+                              WMVProfile = wmvProfile,
                               WMVInternalProfilesData = wmInternalProfileData,
                               WMVInternalProfilesNames = wmInternalProfileNames,
                               WMV8Profiles = wmv8ProfileList,

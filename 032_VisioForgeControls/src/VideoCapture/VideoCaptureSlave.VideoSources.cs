@@ -25,7 +25,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             #region Sources
 
-            VCpDj33iSm("VideoCaptureSource", "Sources");
+            NoteFeature("VideoCaptureSource", "Sources");
 
             _logger.Debug("Add video capture source...");
 
@@ -258,7 +258,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AddVideoCaptureSourceFromDesktopScreen()
         {
-            VCpDj33iSm("Screen", "Sources");
+            NoteFeature("Screen", "Sources");
             _logger.Debug("Add screen capture source...");
 
             // A negative index means no display was chosen, so the number is taken from the first
@@ -314,7 +314,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool AddOpenCL()
         {
-            VCpDj33iSm("AddOpenCL", "Main");
+            NoteFeature("AddOpenCL", "Main");
 
             try
             {
@@ -351,7 +351,7 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AddVideoEffects()
         {
-            VCpDj33iSm("AddVideoEffects", "Main");
+            NoteFeature("AddVideoEffects", "Main");
 
             _logger.Debug("Adding video effects...");
 
