@@ -27,7 +27,7 @@ namespace VisioForge.Controls.VideoCapture
             separateCaptureElapsedMs = 0;
             separateCapturePaused = false;
 
-            if (yD1WbZuqmd)
+            if (useGMFBridge)
             {
                 try
                 {

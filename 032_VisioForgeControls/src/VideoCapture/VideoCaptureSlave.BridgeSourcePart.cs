@@ -23,7 +23,7 @@ namespace VisioForge.Controls.VideoCapture
 
             // The true branch builds the bridge sink side with GMFBridge. The false branch builds
             // the two virtual camera sinks, one for video and one for audio.
-            if (yD1WbZuqmd)
+            if (useGMFBridge)
             {
                 try
                 {
@@ -119,7 +119,7 @@ namespace VisioForge.Controls.VideoCapture
 
             NoteFeature("SeparateCapture.ConnectVideoInput", "SeparateCapture");
 
-            if (yD1WbZuqmd)
+            if (useGMFBridge)
             {
                 try
                 {
@@ -170,7 +170,7 @@ namespace VisioForge.Controls.VideoCapture
 
             NoteFeature("SeparateCapture.ConnectAudioInput", "SeparateCapture");
 
-            if (yD1WbZuqmd)
+            if (useGMFBridge)
             {
                 try
                 {
@@ -223,7 +223,7 @@ namespace VisioForge.Controls.VideoCapture
 
             NoteFeature("SeparateCapture.GetVideoOutput", "SeparateCapture");
 
-            if (yD1WbZuqmd)
+            if (useGMFBridge)
             {
                 try
                 {
@@ -318,7 +318,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             NoteFeature("SeparateCapture.GetAudioOutput", "SeparateCapture");
 
-            if (yD1WbZuqmd)
+            if (useGMFBridge)
             {
                 try
                 {

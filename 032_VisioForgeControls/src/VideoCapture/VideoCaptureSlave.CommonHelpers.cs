@@ -570,7 +570,7 @@ namespace VisioForge.Controls.VideoCapture
         #region Tuner and sources
 
         /// <summary>Starts the channel scan of the tuner on a worker thread.</summary>
-        private static void QnKDYFCIMM(VideoCaptureSlave slave)
+        private static void StartChannelScanThread(VideoCaptureSlave slave)
         {
             var thread = new System.Threading.Thread(slave.scan_thread_tvt) { IsBackground = true };
             thread.Start(slave);

@@ -74,11 +74,11 @@ namespace VisioForge.Controls.VideoCapture
 
 			try
 			{
-				if (VASIlvWJMJ != null)
+				if (customOutputEncoder != null)
 				{
-					ClearCustomEncoder(VASIlvWJMJ);
-					VASIlvWJMJ.Dispose();
-					VASIlvWJMJ = null;
+					ClearCustomEncoder(customOutputEncoder);
+					customOutputEncoder.Dispose();
+					customOutputEncoder = null;
 				}
 			}
 			catch
@@ -101,12 +101,12 @@ namespace VisioForge.Controls.VideoCapture
 			encoder.SpecialFileWriterNeeded = Custom_Output_Special_FileWriter_Needed;
 			encoder.Filename = Output_Filename;
 			SetCustomEncoderVideoDS(encoder, Custom_Output_Video_Codec_Use_Filters_Category);
-			VASIlvWJMJ = encoder;
+			customOutputEncoder = encoder;
 
-			InitCustomEncoder(VASIlvWJMJ, mainFilterGraph);
+			InitCustomEncoder(customOutputEncoder, mainFilterGraph);
 
 			// A non-zero result from connecting the video pin is logged, but setup goes on.
-			if (VASIlvWJMJ.ConnectVideoIn(mainFilterGraph, _videoOutputPin, false, null) != 0)
+			if (customOutputEncoder.ConnectVideoIn(mainFilterGraph, _videoOutputPin, false, null) != 0)
 			{
 				LogError(_logger, "Unable to connect custom encoder to video output pin.");
 			}
@@ -122,7 +122,7 @@ namespace VisioForge.Controls.VideoCapture
 			// The encoder gets this extra call only when audio is not recorded.
 			if (!Audio_RecordAudio)
 			{
-				BuildCustomEncoder(VASIlvWJMJ, captureBuilder);
+				BuildCustomEncoder(customOutputEncoder, captureBuilder);
 			}
 		}
 

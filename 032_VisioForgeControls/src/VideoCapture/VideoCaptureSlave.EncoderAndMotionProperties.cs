@@ -692,12 +692,12 @@ namespace VisioForge.Controls.VideoCapture
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return WxwXbQwdnb;
+                return _aforgeMotionDetectionEnabled;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.WxwXbQwdnb = value;
+                this._aforgeMotionDetectionEnabled = value;
             }
         }
 

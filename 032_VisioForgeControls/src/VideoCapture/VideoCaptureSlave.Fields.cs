@@ -118,7 +118,7 @@ namespace VisioForge.Controls.VideoCapture
         private DirectShowLib.ICaptureGraphBuilder2 cur_graphBuilder;
         private DSCustomEncoder customEncoder;
         private DSVirtualCameraSink virtualCameraOutputSink;
-        private bool d4qWyaUXkK;
+        private bool faceTrackingActive;
         private VisioForge.Types.VFNetworkStreamingFormat _networkStreamingFormat;
         private int defaultParameterA;
         private int defaultParameterB;
@@ -209,7 +209,7 @@ namespace VisioForge.Controls.VideoCapture
         private System.Resources.ResourceManager LocRM;
         private System.EventHandler<AFFaceDetectionEventArgs> onFaceDetectedHandlers;
         private byte[] pip3FrameBuffer;
-        private bool LvAYocbfbk;
+        private bool tvTunerSignalPresent;
         private VisioForge.MediaFramework.Classes.DSFileWriter m4aFile;
         private int separateCaptureElapsedMs;
         private System.EventHandler<VisioForge.Types.ClosedCaptionsBufferEventArgs> onClosedCaptionsBufferHandlers;
@@ -218,7 +218,7 @@ namespace VisioForge.Controls.VideoCapture
         private int m_set_SP_Height;
         private int m_set_SP_Width;
         private DirectShowLib.IMediaControl mc;
-        private DirectShowLib.IAMCameraControl mDBIHSdLCe;
+        private DirectShowLib.IAMCameraControl cameraControlInterface;
         private int _screenCaptureTop;
         private VisioForge.MediaFramework.Classes.DSFileWriter mediaOutput;
         private VisioForge.Types.VFFFMPEGOutputFormat _ffmpegOutputFormat;
@@ -281,7 +281,7 @@ namespace VisioForge.Controls.VideoCapture
         private DSH264Encoder networkStreamingEncoder;
         private int _ffmpegVideoHeight;
         private double _wmvCustomVideoFrameRate;
-        private bool npUWncN5F3;
+        private bool faceDetectionPending;
         private bool _decklinkInputIREUSA;
         private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeVirtualCameraVideoSource;
         private byte[] pip4FrameBuffer;
@@ -372,7 +372,7 @@ namespace VisioForge.Controls.VideoCapture
         private bool _videoRendererStretch;
         private int _ffmpegAudioBitrate;
         private DecklinkVideoOutputDownConversionMode _decklinkOutputVideoOutputDownConversionMode;
-        private DSCustomEncoder VASIlvWJMJ;
+        private DSCustomEncoder customOutputEncoder;
         private System.EventHandler<VisioForge.MediaFramework.Classes.FilterEventArgs> onFilterCreatedHandlers;
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource videoCaptureSource;
         private IAMVideoControl videoControl;
@@ -401,7 +401,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.DSWMVCustomProfile wmvCustomProfile;
         private System.EventHandler<VideoFrameBufferIntPtrEventArgs> onVideoFrameBufferOriginalHandlers;
         private System.EventHandler<AudioLevelEventArgs> onAudioVUMeterProVolumeHandlers;
-        private bool WxwXbQwdnb;
+        private bool _aforgeMotionDetectionEnabled;
         private string _wmvV8ProfileName;
         private int _motionDetectionDropFramesThreshold;
         private DecklinkAnalogOutput _decklinkOutputAnalogOutput;
@@ -418,7 +418,7 @@ namespace VisioForge.Controls.VideoCapture
         private int _ffmpegAudioSampleRate;
         private bool _ffmpegInterlace;
         private bool _motionDetectionCompareRed;
-        private bool yD1WbZuqmd;
+        private bool useGMFBridge;
         private bool _aforgeMotionDetectionHighlightMotionRegions;
         private bool _motionDetectionEnabled;
         private int _ffmpegVideoBitrate;

@@ -217,12 +217,12 @@ namespace VisioForge.Controls.VideoCapture
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Video_CaptureDevice_CameraControl_Set(VFCameraControlProperty property, int value, VFCameraControlFlags flags)
         {
-            if (mDBIHSdLCe == null)
+            if (cameraControlInterface == null)
             {
                 return false;
             }
 
-            int result = mDBIHSdLCe.Set((CameraControlProperty)property, value, (CameraControlFlags)flags);
+            int result = cameraControlInterface.Set((CameraControlProperty)property, value, (CameraControlFlags)flags);
 
             // Waits half a second after every Set call, including failed ones, so each call blocks
             // the calling thread for at least that long.
@@ -247,12 +247,12 @@ namespace VisioForge.Controls.VideoCapture
             value = 0;
             flags = 0;
 
-            if (mDBIHSdLCe == null)
+            if (cameraControlInterface == null)
             {
                 return false;
             }
 
-            int result = mDBIHSdLCe.Get((CameraControlProperty)property, out value, out CameraControlFlags dsflags);
+            int result = cameraControlInterface.Get((CameraControlProperty)property, out value, out CameraControlFlags dsflags);
             // The flags are converted before the result is checked, so they are set even when the
             // call fails.
             flags = (VFCameraControlFlags)dsflags;
@@ -275,12 +275,12 @@ namespace VisioForge.Controls.VideoCapture
             default_ = 0;
             flags = 0;
 
-            if (mDBIHSdLCe == null)
+            if (cameraControlInterface == null)
             {
                 return false;
             }
 
-            int res = mDBIHSdLCe.GetRange((CameraControlProperty)property, out min, out max, out step, out default_, out CameraControlFlags dsflags);
+            int res = cameraControlInterface.GetRange((CameraControlProperty)property, out min, out max, out step, out default_, out CameraControlFlags dsflags);
 
             flags = (VFCameraControlFlags)dsflags;
 

@@ -176,10 +176,10 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Detection and tracking alternate through two flags: a successful detection turns
                 // tracking on, and a lost track or a frame with no face turns detection back on.
-                if (npUWncN5F3)
+                if (faceDetectionPending)
                 {
-                    npUWncN5F3 = false;
-                    d4qWyaUXkK = false;
+                    faceDetectionPending = false;
+                    faceTrackingActive = false;
 
                     // Wraps the native sample buffer without copying, assuming a packed
                     // 3-bytes-per-pixel row with no padding; markers drawn on this image land
@@ -240,15 +240,15 @@ namespace VisioForge.Controls.VideoCapture
                         }
 
                         // enable tracking in next round
-                        this.d4qWyaUXkK = true;
+                        this.faceTrackingActive = true;
                     }
                     else
                     {
                         // nothing found, detect again next time
-                        npUWncN5F3 = true;
+                        faceDetectionPending = true;
                     }
                 }
-                else if (this.d4qWyaUXkK)
+                else if (this.faceTrackingActive)
                 {
                     UnmanagedImage image = new UnmanagedImage(e.Buffer, e.Width, e.Height, e.Width * 3, e.PixelFormat);
 
@@ -261,7 +261,7 @@ namespace VisioForge.Controls.VideoCapture
                     if (obj.IsEmpty)
                     {
                         camshiftFaceTracker.Reset();
-                        npUWncN5F3 = true;
+                        faceDetectionPending = true;
                     }
 
                     if (FaceTracking_Highlight)

@@ -415,9 +415,9 @@ namespace VisioForge.Controls.VideoCapture
                     AMTunerSignalStrength signalPresent;
                     pITVTuner.SignalPresent(out signalPresent);
                     if (signalPresent == AMTunerSignalStrength.SignalPresent)
-                        this.LvAYocbfbk = true;
+                        this.tvTunerSignalPresent = true;
                     else
-                        this.LvAYocbfbk = false;
+                        this.tvTunerSignalPresent = false;
 
                     AMTunerModeType availableModes;
                     // The mode list is cleared before querying, so it holds only the modes
@@ -626,7 +626,7 @@ namespace VisioForge.Controls.VideoCapture
         {
             try
             {
-                QnKDYFCIMM(this);
+                StartChannelScanThread(this);
             }
             catch
             {

@@ -188,7 +188,7 @@ namespace VisioForge.Controls.VideoCapture
             }
 
             // The as-cast gives null when the device filter does not expose camera control.
-            mDBIHSdLCe = ((DSSimpleBaseFilter)_videoInputDevice.dsVideoIn).Filter as IAMCameraControl;
+            cameraControlInterface = ((DSSimpleBaseFilter)_videoInputDevice.dsVideoIn).Filter as IAMCameraControl;
 
             if (Mode == VFVideoCaptureMode.VideoPreview || Mode == VFVideoCaptureMode.VideoCapture)
             {
