@@ -32,7 +32,7 @@ namespace VisioForge.Controls.VideoCapture
         private DirectShowLib.IPin _audioOutputPin;
         private DSAudioOutput _audioRenderer;
         private DSSmartTee _audioSmartTee;
-        private IGMFBridgeController _bridgeController { get => GuSIYiw6eL; set => GuSIYiw6eL = value; }
+        private IGMFBridgeController _bridgeController { get => _graphBridge; set => _graphBridge = value; }
         private DirectShowLib.ICaptureGraphBuilder2 _captureGraphBuilder;
         private System.Timers.Timer _captureTimer;
         private int _droppedFramesCount;
@@ -63,7 +63,7 @@ namespace VisioForge.Controls.VideoCapture
         private int _trialMode;
         private System.Collections.Generic.List<string> _tvformats;
         private string _username;
-        private System.Collections.Generic.List<string> _videoCaptureDevices { get => anBYzGTlBD; set => anBYzGTlBD = value; }
+        private System.Collections.Generic.List<string> _videoCaptureDevices { get => captureDeviceNames; set => captureDeviceNames = value; }
         private System.Collections.Generic.List<string> _videoDecoders;
         private System.Collections.Generic.List<string> _videoEffects;
         private System.Collections.Generic.List<string> _videoEncoders;
@@ -72,179 +72,179 @@ namespace VisioForge.Controls.VideoCapture
         private DirectShowLib.IPin _videoOutputPin;
         private DirectShowLib.IPin _videoPreviewPin;
         private DSSmartTee _videoSmartTee;
-        private bool A0KPDx4Lob;
-        private bool A4kjydr3hX;
-        private double A7fPWxwZ5W;
-        private string a9bXSGm0gQ;
-        private System.IntPtr adVGnKMg4j;
-        private byte aHaXdZmLpZ;
-        private bool Ahujl59tcH;
-        private string ajSXU36MoV;
-        private bool AmePx92ivn;
-        private string AmUIK7LIHE;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter anHIFUwYeF;
-        private NASilenceOutput aOuWcYBlle;
-        private int aPqYEbFJPL;
-        private System.Drawing.Imaging.PixelFormat aScYPc0Wyf;
+        private bool _pipAddSampleGrabbers;
+        private bool _decklinkOutputAnalogOutputSMPTE;
+        private double _screenCaptureFrameRate;
+        private string _wmvInternalProfileName;
+        private System.IntPtr rgb32FramePointer;
+        private byte _wmvCustomAudioQuality;
+        private bool _motionDetectionHighlightEnabled;
+        private string _wmvExternalProfileText;
+        private bool _videoRendererFlipVertical;
+        private string separateCaptureFilename;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeVirtualCameraFilter;
+        private NASilenceOutput naSilenceOutput;
+        private int lastFrameWidth;
+        private System.Drawing.Imaging.PixelFormat lastFramePixelFormat;
         private DSAudioEffects audioEffects;
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSAudioInput> audioInputs;
         private DirectShowLib.IPin audioOutputPin { get => _audioOutputPin; set => _audioOutputPin = value; }
         private VisioForge.MediaFramework.Classes.DSSampleGrabber audioSampleGrabber;
-        private DirectShowLib.DsDevice[] aUrWi0MW8P;
+        private DirectShowLib.DsDevice[] audioInputDsDevices;
         private VisioForge.MediaFramework.Classes.DSFileWriter aviFile;
-        private System.Drawing.Bitmap avNYNiLvn1;
+        private System.Drawing.Bitmap pip2FrameBitmap;
         private string aw4j7WCmYj;
-        private VisioForge.MediaFramework.AForge.AFMotionDetector aZNEGfOUPr;
-        private byte B1dX1NhP8N;
-        private int B1EIjoO2UN;
+        private VisioForge.MediaFramework.AForge.AFMotionDetector aforgeDetector;
+        private byte _wmvCustomVideoSmoothness;
+        private int frameIntervalMs;
         private VisioForge.Types.VFBDATuningParameters bdaConfiguration;
         private VisioForge.Types.VFBDATuningParameters bdaTuningParameters;
         private DirectShowLib.IGraphBuilder BLWEBM;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeSource { get => OGXIZYuFHu; set => OGXIZYuFHu = value; }
-        private VisioForge.Types.VFBDATuningParameters C1eW25uPDq;
-        private VisioForge.MediaFramework.Classes.DSSBEEncoder C6aGx3b2Jv;
-        private int c8LXobtgUF;
-        private float CbCXicWsX5;
-        private MFPVideoEffectsProcessor cDvEhJvbjZ;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeSource { get => bridgeSourceFilter; set => bridgeSourceFilter = value; }
+        private VisioForge.Types.VFBDATuningParameters currentBDATuning;
+        private VisioForge.MediaFramework.Classes.DSSBEEncoder sbeWriter;
+        private int _aforgeMotionDetectionGridWidth;
+        private float _aforgeMotionDetectionMotionAmountToHighlight;
+        private MFPVideoEffectsProcessor mfpEffectsProcessor;
         private int chromaKeyContrastHigh;
         private int chromaKeyContrastLow;
-        private VisioForge.Types.VFWMVMode CkhXgSjAPf;
-        private VisioForge.MediaFramework.Classes.DSAudioInput cKtIa25KbL;
-        private bool cldj6o0EF7;
+        private VisioForge.Types.VFWMVMode _wmvMode;
+        private VisioForge.MediaFramework.Classes.DSAudioInput audioCaptureInput;
+        private bool _multiScreenEnabled;
         private System.Collections.Generic.List<VFCrossBarConnections> crossBarConnections;
         private System.Collections.Generic.List<VFCrossBarInputPin> crossBarInputPins;
         private System.Collections.Generic.List<VFCrossBarOutputPin> crossBarOutputPins;
-        private bool CTJYCf0ytS;
+        private bool tvTuneChannelsStopRequested;
         private DirectShowLib.ICaptureGraphBuilder2 cur_graphBuilder;
         private DSCustomEncoder customEncoder;
-        private DSVirtualCameraSink cypGllSk3I;
-        private bool d4qWyaUXkK;
-        private VisioForge.Types.VFNetworkStreamingFormat dd1jLvgtSE;
+        private DSVirtualCameraSink virtualCameraOutputSink;
+        private bool faceTrackingActive;
+        private VisioForge.Types.VFNetworkStreamingFormat _networkStreamingFormat;
         private int defaultParameterA;
         private int defaultParameterB;
         private int defaultPercentValue;
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSDeviceProfile> deviceProfiles;
         private VisioForge.MediaFramework.Classes.DSCatFilter directCaptureAudioEncoder;
-        private System.Drawing.Bitmap dmqYda8a6Y;
+        private System.Drawing.Bitmap pip4FrameBitmap;
         private VisioForge.MediaFramework.BDA.DSBDASource dsBDASource;
         private VisioForge.MediaFramework.Classes.DSBaseFilter dsVideoEffectsDecoder;
-        private string dvEPVA4NPs;
-        private int dwUXZLv7SK;
-        private System.EventHandler<VisioForge.Types.ClosedCaptionsTextEventArgs> Dy8WPGlV3u;
-        private bool e2vXt5xwvH;
-        private DSFFMPEGEncoder e4UGKO9Rx8;
-        private byte[] E6gGvSYcdh;
-        private string EeqXIwfJyY;
-        private bool egCjnA6B4Q;
+        private string _outputFilename;
+        private int _wmvCustomVideoPeakBitRate;
+        private System.EventHandler<VisioForge.Types.ClosedCaptionsTextEventArgs> onClosedCaptionsTextHandlers;
+        private bool _aforgeMotionDetectionHighlightMotionGrid;
+        private DSFFMPEGEncoder _ffmpegDllWriter;
+        private byte[] mainFrameBuffer;
+        private string _wmvCustomProfileLanguage;
+        private bool _decklinkOutputAnalogOutputIREUSA;
         private int EndFreq;
-        private DSDVEncoder ENyIqcEPyw;
-        private int EOAjgXGROb;
-        private VisioForge.Types.DecklinkBlackToDeckInCapture EoajzYjNlB;
-        private DirectShowLib.DsDevice[] ESlGX9iWnO;
-        private byte[] esPGtJHbhx;
+        private DSDVEncoder dvWriter;
+        private int _motionDetectionFrameInterval;
+        private VisioForge.Types.DecklinkBlackToDeckInCapture _decklinkOutputBlackToDeckInCapture;
+        private DirectShowLib.DsDevice[] videoInputDsDevices;
+        private byte[] pip2FrameBuffer;
         private VFEventWorker eventWorker;
-        private int EVtX0DmLPn;
-        private int f4dXLB0h9W;
-        private int FBxPj8hpAi;
-        private System.IntPtr feOPhvjp5a;
-        private VisioForge.Types.VFWMVStreamMode FffXxB8X7C;
+        private int _aforgeMotionDetectionDifferenceThreshold;
+        private int _ffmpegVideoMaxBitrate;
+        private int _screenCaptureRight;
+        private System.IntPtr _screenCaptureWindowHandle;
+        private VisioForge.Types.VFWMVStreamMode _wmvCustomVideoMode;
         private VisioForge.MediaFramework.Classes.DSFileWriter ffmpegExe;
-        private int Fi0XYZw7BF;
+        private int _wmvCustomVideoBitrate;
         private DirectShowLib.IFilterGraph2 filterGraph;
-        private System.Collections.Generic.List<string> FOsGCw6kSu;
+        private System.Collections.Generic.List<string> crossBarOutputNames;
         private DSPIPSource FPIPRenderer;
-        private bool FuDXAxHT3M;
-        private bool FUJjTs0tsx;
-        private int FULPdp4S4b;
-        private bool G4gjm164o4;
-        private bool gf6PKgJc8d;
-        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource GfRGjBAIbp;
-        private int gGnXng0EBH;
-        private VisioForge.Types.DecklinkCaptureTimecodeSource GIqjcLDnvj;
-        private VisioForge.MediaFramework.Classes.DSSampleGrabber GjGGaneGkr { get => audioSampleGrabber; set => audioSampleGrabber = value; }
-        private System.Drawing.Bitmap gKlYYLtcBR;
-        private IDirect3D9 gkqYrjtsMj;
-        private byte[] GlSGwHvulw;
-        private int go7Xu5EYDn;
-        private int Gp9jHcCZ6x;
-        private IGMFBridgeController graphBridge { get => GuSIYiw6eL; set => GuSIYiw6eL = value; }
+        private bool _wmvCustomVideoSizeSameAsInput;
+        private bool _networkStreamingEnabled;
+        private int _screenCaptureBottom;
+        private bool _networkStreamingAudioEnabled;
+        private bool _videoRendererFlipHorizontal;
+        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource _videoInputDevice;
+        private int _aforgeMotionDetectionMinObjectsWidth;
+        private VisioForge.Types.DecklinkCaptureTimecodeSource _decklinkInputCaptureTimecodeSource;
+        private VisioForge.MediaFramework.Classes.DSSampleGrabber audioGrabber { get => audioSampleGrabber; set => audioSampleGrabber = value; }
+        private System.Drawing.Bitmap previewFrameBitmap;
+        private IDirect3D9 osdDirect3D;
+        private byte[] rgb32FrameBuffer;
+        private int _ffmpegVideoMinBitrate;
+        private int _networkStreamingNetworkPort;
+        private IGMFBridgeController graphBridge { get => _graphBridge; set => _graphBridge = value; }
         private VFGraphCallbacks graphCallbacks;
-        private VisioForge.MediaFramework.IGMFBridgeController GuSIYiw6eL;
-        private int H0NXq2wg7P;
-        private System.Collections.Generic.List<string> h3pYy5kGbB;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter HavIxYieSM;
-        private bool hEhjbfBWJ2;
-        private DirectShowLib.IFilterGraph2 hgJIk2JUMy { get => _separateFilterGraph; set => _separateFilterGraph = value; }
-        private System.EventHandler<VUMeterFFTEventArgs> HKxWSTDUcC;
-        private int HLhj9el13R;
-        private int hlyX4h7Pwf;
-        private System.Drawing.Bitmap hmvYIiQYDU;
-        private DSScreenCapture I5jGW9diAm;
-        private string I86XWYME1r;
-        private bool IcnIX7Rhhm;
-        private int IF6XwMGmkx;
+        private VisioForge.MediaFramework.IGMFBridgeController _graphBridge;
+        private int _ffmpegAudioChannels;
+        private System.Collections.Generic.List<string> tvTunerModeNames;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeSinkFilter;
+        private bool _virtualCameraOutputEnabled;
+        private DirectShowLib.IFilterGraph2 separateCaptureGraph { get => _separateFilterGraph; set => _separateFilterGraph = value; }
+        private System.EventHandler<VUMeterFFTEventArgs> onAudioVUMeterProFFTCalculatedHandlers;
+        private int _motionDetectionMatrixHeight;
+        private int _ffmpegVideoWidth;
+        private System.Drawing.Bitmap pip6FrameBitmap;
+        private DSScreenCapture screenCaptureFilter;
+        private string _wmvCustomProfileDescription;
+        private bool separateCapturePaused;
+        private int _aforgeMotionDetectionMinObjectsHeight;
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSInfTee> infTees;
-        private bool itvjRs2VX9;
-        private int iUDXh430RJ;
-        private System.Collections.Generic.List<string> IyGYnOKukG;
-        private int jAlXm7G3qZ;
-        private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> JCiWfStKw8;
-        private int jGZPYW36Ab;
-        private D3DDISPLAYMODE jiRYhx4lpB;
-        private bool JreGBShHWU;
-        private IAMDroppedFrames jUgIQHtVvD;
-        private System.EventHandler<MotionDetectionEventArgs> jUgWsMmeAk => this.OnMotion;
-        private int K1gEVdhQ2y;
-        private VisioForge.Types.DecklinkInput k5VjCeA1yq;
-        private int KavYjkSrZp;
-        private DSNetworkSourceFFMPEG KeHI75dxyD;
-        private byte kObXKL3QwA;
-        private int KPlIPBVYUV;
-        private System.Drawing.Bitmap krYYGW779v;
-        private int KZAjqU1xFN;
-        private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> LamWrXNOI7;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter LIPI1aPX4n;
-        private System.EventHandler<System.EventArgs> LmcWh98hqU;
+        private bool _motionDetectionDropFramesEnabled;
+        private int _wmvCustomVideoHeight;
+        private System.Collections.Generic.List<string> tvTunerNames;
+        private int _ffmpegAspectRatioH;
+        private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> onVideoFrameBufferWPFHandlers;
+        private int _screenCaptureDisplayIndex;
+        private D3DDISPLAYMODE osdDisplayMode;
+        private bool mainSampleInProgress;
+        private IAMDroppedFrames droppedFramesIntf;
+        private System.EventHandler<MotionDetectionEventArgs> FireMotionEvent => this.OnMotion;
+        private int outputVideoHeight;
+        private VisioForge.Types.DecklinkInput _decklinkInput;
+        private int lastFrameHeight;
+        private DSNetworkSourceFFMPEG ipCameraFFMPEGSource;
+        private byte _wmvCustomVideoKeyFrameInterval;
+        private int firstSampleTimeMs;
+        private System.Drawing.Bitmap pip7FrameBitmap;
+        private int _motionDetectionMatrixWidth;
+        private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> onStillVideoFrameBufferHandlers;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeVirtualCameraAudioSource;
+        private System.EventHandler<System.EventArgs> onDeviceLostHandlers;
         private DirectShowLib.IFilterGraph2 Load_Filter { get => _internalTempFilterGraph; set => _internalTempFilterGraph = value; }
         private System.Resources.ResourceManager LocRM;
-        private System.EventHandler<AFFaceDetectionEventArgs> lpuWATTrMQ;
-        private byte[] LR2Gi4aGLA;
-        private bool LvAYocbfbk;
+        private System.EventHandler<AFFaceDetectionEventArgs> onFaceDetectedHandlers;
+        private byte[] pip3FrameBuffer;
+        private bool tvTunerSignalPresent;
         private VisioForge.MediaFramework.Classes.DSFileWriter m4aFile;
-        private int M5TIhYY2Qi;
-        private System.EventHandler<VisioForge.Types.ClosedCaptionsBufferEventArgs> m7pWjwFsco;
-        private bool M9ljv6a9LP;
+        private int separateCaptureElapsedMs;
+        private System.EventHandler<VisioForge.Types.ClosedCaptionsBufferEventArgs> onClosedCaptionsBufferHandlers;
+        private bool _decklinkOutputEnabled;
         private DirectShowLib.IMediaControl m_mediaControl { get => _separateMediaControl; set => _separateMediaControl = value; }
         private int m_set_SP_Height;
         private int m_set_SP_Width;
         private DirectShowLib.IMediaControl mc;
-        private DirectShowLib.IAMCameraControl mDBIHSdLCe;
-        private int MeaPPPql6h;
+        private DirectShowLib.IAMCameraControl cameraControlInterface;
+        private int _screenCaptureTop;
         private VisioForge.MediaFramework.Classes.DSFileWriter mediaOutput;
-        private VisioForge.Types.VFFFMPEGOutputFormat MEFX2nq1H3;
+        private VisioForge.Types.VFFFMPEGOutputFormat _ffmpegOutputFormat;
         private System.Collections.Generic.List<VFMFPVideoEffect> mfpVideoEffects;
-        private DecklinkHDTVPulldownOnOutput Mh5jiFODj1;
+        private DecklinkHDTVPulldownOnOutput _decklinkOutputHDTVPulldownOnOutput;
         private VisioForge.Types.VFIPSource mIP_Camera_Type;
         private String mIP_Camera_URL;
-        private bool mK7XlIlsZ6;
+        private bool _audioSampleGrabberEnabled;
         private VisioForge.MediaFramework.Classes.DSFileWriter mkvFile;
-        private string mofXPdx34e;
+        private string _wmvCustomVideoCodec;
         private bool MotionDetection_Compare_Blue;
         private bool MotionDetection_Compare_Green;
         private VisioForge.Controls.VideoCapture.VideoCaptureSlave motionDetector;
         private VisioForge.MediaFramework.Classes.DSFileWriter mp4CudaFile;
         private DSH264Encoder mp4Encoder;
         private VisioForge.MediaFramework.Classes.DSFileWriter mp4HwFile;
-        private VisioForge.Types.VFScreenCaptureMode mq6PXIbQQB;
-        private System.Drawing.Bitmap MrIYWw6tSx;
-        private int mRVXMxFNVN;
-        private byte[] MS2YaSfd8K;
+        private VisioForge.Types.VFScreenCaptureMode _screenCaptureMode;
+        private System.Drawing.Bitmap pip5FrameBitmap;
+        private int _wmvCustomVideoWidth;
+        private byte[] pip5FrameBuffer;
         private bool must_pause;
-        private bool muZPppgKAj;
+        private bool _videoStillFramesGrabberEnabled;
         private int mVideoInHeight;
         private int mVideoInWidth;
-        private System.EventHandler<VisioForge.Types.ErrorsEventArgs> mxnWX3SbBC;
-        private System.Collections.Generic.List<string> MZSEascBcF;
+        private System.EventHandler<VisioForge.Types.ErrorsEventArgs> onErrorHandlers;
+        private System.Collections.Generic.List<string> videoCodecNames;
         private System.Collections.Generic.List<string> nameList10;
         private System.Collections.Generic.List<string> nameList11;
         private System.Collections.Generic.List<string> nameList12;
@@ -275,26 +275,26 @@ namespace VisioForge.Controls.VideoCapture
         private System.Collections.Generic.List<string> nameList8;
         private System.Collections.Generic.List<string> nameList9;
         private NAVUMeter naVUMeter;
-        private System.EventHandler<VisioForge.Types.VUMeterEventArgs> NCbWRaX5Zq;
-        private System.EventHandler<VisioForge.Types.AudioFrameBufferEventArgs> Ne9WKwiBlS;
+        private System.EventHandler<VisioForge.Types.VUMeterEventArgs> onAudioVUMeterHandlers;
+        private System.EventHandler<VisioForge.Types.AudioFrameBufferEventArgs> onAudioFrameBufferHandlers;
         private DSH264CUDAEncoder networkStreamingCUDAEncoder;
         private DSH264Encoder networkStreamingEncoder;
-        private int nldXesRWNj;
-        private double nptXX8WlOu;
-        private bool npUWncN5F3;
-        private bool NRXj0mbXIQ;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter o2YIA1OQcl;
-        private byte[] o4SGzhxjDF;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter OGXIZYuFHu;
+        private int _ffmpegVideoHeight;
+        private double _wmvCustomVideoFrameRate;
+        private bool faceDetectionPending;
+        private bool _decklinkInputIREUSA;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeVirtualCameraVideoSource;
+        private byte[] pip4FrameBuffer;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeSourceFilter;
         private DSOpenCL openCL;
-        private DirectShowLib.DsDevice[] OrnIV9Z6RA;
+        private DirectShowLib.DsDevice[] audioRendererDsDevices;
         private System.Collections.Generic.List<VFOSDLayer> osdLayers;
-        private DSWMVEncoder P10GsaXUG1;
-        private int p5nXyTaDD5;
-        private VFTVTunerSubChannel pC0YvPknbn;
+        private DSWMVEncoder wmvNetworkWriter;
+        private int _aforgeMotionDetectionGridHeight;
+        private VFTVTunerSubChannel tvTunerAudioSubChannel;
         private System.IntPtr pData;
         private int pDataSize;
-        private VFTVTunerSubChannel PErYcdEpxG;
+        private VFTVTunerSubChannel tvTunerVideoSubChannel;
         private System.EventHandler<VisioForge.MediaFramework.Classes.SampleGrabberBufferCBEventArgs> pip_OnBufferCB0;
         private System.EventHandler<VisioForge.MediaFramework.Classes.SampleGrabberBufferCBEventArgs> pip_OnBufferCB1;
         private System.EventHandler<VisioForge.MediaFramework.Classes.SampleGrabberBufferCBEventArgs> pip_OnBufferCB2;
@@ -304,37 +304,37 @@ namespace VisioForge.Controls.VideoCapture
         private System.EventHandler<VisioForge.MediaFramework.Classes.SampleGrabberBufferCBEventArgs> pip_OnBufferCB6;
         private System.EventHandler<VisioForge.MediaFramework.Classes.SampleGrabberBufferCBEventArgs> pip_OnBufferCB7;
         private System.Collections.Generic.List<VisioForge.Controls.VideoCapture.VFPIP> pipSources;
-        private string PRnj4DMjU1;
-        private VisioForge.Types.VFMotionCHLColor PS1jsREes0;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter pSUIf3oJmo;
-        private bool Pt8X80JCfF;
-        private byte[] PUrYpAiq0Q;
-        private string PXBjQGcuip;
-        private VisioForge.Types.VFFFMPEGTVSystem pxcXOGU5E7;
-        private System.Drawing.Bitmap q1EY33DMGq;
-        private bool QA1j8H1iE8;
-        private int qJiPEgiK9S;
-        private DSVirtualCameraSink QnfGJcqLSk;
-        private string QSjj2FxayE;
-        private string QZpXR0kcvT;
-        private BarcodeReaderVF rCcI9F2dwm;
-        private DirectShowLib.IFilterGraph2 RP1IRWAkma { get => filterGraph; set => filterGraph = value; }
-        private DSH264CUDAEncoder rS1II1pwje;
-        private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> rThWZNWaEQ;
-        private DirectShowLib.DsDevice[] rtiGhVJRxl;
-        private byte[] RTNGoLh6q4;
-        private VisioForge.Types.DecklinkDualLinkMode RWcjoBoCEf;
-        private DSVideoEffectsPro rXCG1QCPXt;
-        private int s1jX6QN1LY;
-        private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> safWFaTcF9;
+        private string _mpegAudioDecoder;
+        private VisioForge.Types.VFMotionCHLColor _motionDetectionHighlightColor;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter bridgeVirtualCameraAudioFilter;
+        private bool _aforgeMotionDetectionSuppressNoise;
+        private byte[] pip7FrameBuffer;
+        private string _networkStreamingURL;
+        private VisioForge.Types.VFFFMPEGTVSystem _ffmpegTVSystem;
+        private System.Drawing.Bitmap pip1FrameBitmap;
+        private bool _decklinkInputSMPTE;
+        private int _screenCaptureLeft;
+        private DSVirtualCameraSink networkStreamingSink;
+        private string _networkStreamingWMVProfileFileName;
+        private string _wmvExternalProfileFileName;
+        private BarcodeReaderVF barcodeReaderVF;
+        private DirectShowLib.IFilterGraph2 mainFilterGraph { get => filterGraph; set => filterGraph = value; }
+        private DSH264CUDAEncoder h264CUDAWriter;
+        private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> onVideoFrameBufferHandlers;
+        private DirectShowLib.DsDevice[] videoCodecDsDevices;
+        private byte[] pip1FrameBuffer;
+        private VisioForge.Types.DecklinkDualLinkMode _decklinkOutputDualLinkOutputMode;
+        private DSVideoEffectsPro videoEffectsProFilter;
+        private int _ffmpegAspectRatioW;
+        private System.EventHandler<VisioForge.Types.VideoFrameBufferEventArgs> onVideoFrameBuffer32Handlers;
         private VisioForge.MediaFramework.Classes.DSSampleGrabber sampleGrabber;
         private string SCFilename;
         private System.Collections.Generic.List<DSScreen> screens;
-        private int sDUjuobds7;
+        private int _networkStreamingWMVMaximumClients;
         private VisioForge.MediaFramework.Classes.DSResize sdxresize;
-        private DirectShowLib.DsDevice[] SFSWzsLNTC;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter SgdIzJDSyF;
-        private bool soOjrs9RHV;
+        private DirectShowLib.DsDevice[] audioCodecDsDevices;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter videoEffectsDecoder;
+        private bool _motionDetectionCompareGreyscale;
         private bool start2;
         private int StartFreq;
         private int startrec;
@@ -344,106 +344,106 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSNullRenderer stillNullRenderer;
         private DirectShowLib.IPin stillPin;
         private VisioForge.MediaFramework.Classes.DSSampleGrabber stillSampleGrabber;
-        private string t7sjerBplL;
-        private VideoInfoHeader t9OWCOjRlP;
-        private VisioForge.Types.VFWMVTVSystem tdDXrpvIH6;
-        private byte[] TFWY5yPoEg;
-        private bool tHQXcBH3aQ;
-        private System.Timers.Timer THVITHy4oR;
-        private bool Tj2jBNxTCZ;
-        private IDirect3DDevice9 TkJYMmxILB;
-        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSTVCountry> tvCountries { get => XutGOAJqur; set => XutGOAJqur = value; }
-        private bool tvHXDmLWmY;
-        private VisioForge.MediaFramework.Classes.DSWMVEncoder TwVGgpCYrE;
-        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource U4GGYj3dAk;
-        private int uAkE3be1aa;
-        private byte ub3XfPX65M;
-        private DecklinkSingleFieldOutputForSynchronousFrames ub6jttLDIV;
-        private System.Drawing.Bitmap UB6YDvk4Qt;
-        private VisioForge.Types.AFMotionProcessorType UBjX78HswR;
-        private DSAVIEncoder uC7IDL4Uas;
-        private bool UcKIE1TPtZ;
-        private DirectShowLib.IAMCrossbar UIQIuG1mD9;
-        private byte uKqXFN3W6Q;
-        private string UTmXGQgceW;
-        private System.EventHandler<VideoFrameBitmapEventArgs> UUeWkltWuN;
-        private bool uYcjO3pSdR;
-        private DSNetworkSource UYqIbGbvvk;
-        private bool v3JPZ5NPMx;
-        private int V5xXJ7X7cX;
-        private DecklinkVideoOutputDownConversionMode v8APaTPxEg;
-        private DSCustomEncoder VASIlvWJMJ;
-        private System.EventHandler<VisioForge.MediaFramework.Classes.FilterEventArgs> Vi2WE8S6Li;
+        private string _mpegVideoDecoder;
+        private VideoInfoHeader bridgeVideoInfoHeader;
+        private VisioForge.Types.VFWMVTVSystem _wmvCustomVideoTVSystem;
+        private byte[] pip6FrameBuffer;
+        private bool _aforgeMotionDetectionKeepObjectsEdges;
+        private System.Timers.Timer bdaTuningTimer;
+        private bool _decklinkOutputDVEncoding;
+        private IDirect3DDevice9 osdDirect3DDevice;
+        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSTVCountry> tvCountries { get => _tvCountries; set => _tvCountries = value; }
+        private bool _wmvCustomAudioStreamPresent;
+        private VisioForge.MediaFramework.Classes.DSWMVEncoder wmvFileWriter;
+        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource tempVideoCaptureSource;
+        private int outputVideoWidth;
+        private byte _wmvCustomVideoQuality;
+        private DecklinkSingleFieldOutputForSynchronousFrames _decklinkOutputSingleFieldOutputForSynchronousFrames;
+        private System.Drawing.Bitmap pip3FrameBitmap;
+        private VisioForge.Types.AFMotionProcessorType _aforgeMotionDetectionProcessorType;
+        private DSAVIEncoder aviMkvEncoder;
+        private bool separateCaptureRunning;
+        private DirectShowLib.IAMCrossbar crossbarInterface;
+        private byte _wmvCustomVideoPeakBufferSizeSeconds;
+        private string _wmvCustomProfileName;
+        private System.EventHandler<VideoFrameBitmapEventArgs> onVideoFrameBitmapHandlers;
+        private bool _networkStreamingWMVUseMainWMVSettings;
+        private DSNetworkSource ipCameraNetworkSource;
+        private bool _videoRendererStretch;
+        private int _ffmpegAudioBitrate;
+        private DecklinkVideoOutputDownConversionMode _decklinkOutputVideoOutputDownConversionMode;
+        private DSCustomEncoder customOutputEncoder;
+        private System.EventHandler<VisioForge.MediaFramework.Classes.FilterEventArgs> onFilterCreatedHandlers;
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource videoCaptureSource;
         private IAMVideoControl videoControl;
         private MFPVideoEffectsProcessor videoEffectsProcessor;
         private bool videooutput;
         private int videoRotateHeight;
         private int videoRotateWidth;
-        private DirectShowLib.DsDevice[] vKfIeS5yVu;
-        private VisioForge.Types.AFMotionDetectorType VKLXCHcFwM;
-        private HaarObjectDetector vMUWB7boEI;
-        private Camshift VPtWwYU3mx;
-        private int VRvXEGBTUI;
+        private DirectShowLib.DsDevice[] allFilters;
+        private VisioForge.Types.AFMotionDetectorType _aforgeMotionDetectionDetectorType;
+        private HaarObjectDetector haarFaceDetector;
+        private Camshift camshiftFaceTracker;
+        private int _wmvCustomVideoBufferSize;
         private VisioForge.MediaFramework.Classes.DSVUMeter vuMeter;
-        private int VvXGywZVjh;
-        private char VYrW7QYGKb;
-        private VisioForge.Types.VFVideoCaptureOutputFormat w55P31kUBO;
-        private VisioForge.Types.VFVorbisMode w6MXzD9WsC;
-        private VisioForge.MediaFramework.Classes.DSInfTee WcwGIsWC9S;
-        private VisioForge.MediaFramework.Classes.DSResize wDvItEp0Ro;
+        private int rgb32FrameSize;
+        private char virtualCameraInstance;
+        private VisioForge.Types.VFVideoCaptureOutputFormat _outputFormat;
+        private VisioForge.Types.VFVorbisMode _webMAudioMode;
+        private VisioForge.MediaFramework.Classes.DSInfTee multiscreenTee;
+        private VisioForge.MediaFramework.Classes.DSResize videoResizeFilter;
         private VisioForge.MediaFramework.Classes.DSFileWriter webmFile;
         private System.Windows.Forms.Control WindowlessCtrl;
-        private System.Collections.Generic.List<string> wjNENBM0CK;
+        private System.Collections.Generic.List<string> deinterlaceModeNames;
         private VisioForge.MediaFramework.Classes.DSFileWriter wmaFile;
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSWMV8Profile> wmv8Profiles;
         private VisioForge.MediaFramework.Classes.DSFileWriter wmv;
         private VisioForge.MediaFramework.DSWMVCustomProfile wmvCustomProfile;
-        private System.EventHandler<VideoFrameBufferIntPtrEventArgs> WRwWx7s8qr;
-        private System.EventHandler<AudioLevelEventArgs> WweWUjvNxY;
-        private bool WxwXbQwdnb;
-        private string X08XsPCFHg;
-        private int x0NjUX2wtW;
-        private DecklinkAnalogOutput x73jwluKLI;
-        private System.EventHandler<VideoFrameRAWBufferEventArgs> xdUW1epqdB;
-        private System.Drawing.Color XEuXvJZGJi;
-        private byte[] XIlYVNgy7u;
-        private System.Drawing.Bitmap XIMG0ZZRac;
-        private bool XJ2PG59SDi;
-        private string xm4XNY8Ek7;
-        private bool XPCXkfAN8s;
-        private DSMSMPEGEncoder xtZGAC0IhN;
-        private System.EventHandler<VideoFrameBitmapEventArgs> XU7WMomplU;
-        private DSFFMPEGConverter xWSIcdGqjx;
-        private int xxXX9nGeo1;
-        private bool xy9XQVZf8C;
-        private bool xYljM8RK20;
-        private bool yD1WbZuqmd;
-        private bool YeJXBAuA4N;
-        private bool YJJjS5g0rD;
-        private int YJKXTaRxbD;
-        private DirectShowLib.DsDevice[] YqJGEcScCN;
-        private VisioForge.Types.VFPIPMode ySkPNjuDBc;
-        private bool yTvP5fpCHT;
-        private bool yvJXj5qwKa;
-        private DSDecklinkRenderer YVpG9uIgsX;
-        private int YvwjJPaYbA;
-        private System.Windows.Forms.Control yZxWYLJAGT;
-        private bool zk2PIQtkyu;
-        private int zsPXHn1iEu;
+        private System.EventHandler<VideoFrameBufferIntPtrEventArgs> onVideoFrameBufferOriginalHandlers;
+        private System.EventHandler<AudioLevelEventArgs> onAudioVUMeterProVolumeHandlers;
+        private bool _aforgeMotionDetectionEnabled;
+        private string _wmvV8ProfileName;
+        private int _motionDetectionDropFramesThreshold;
+        private DecklinkAnalogOutput _decklinkOutputAnalogOutput;
+        private System.EventHandler<VideoFrameRAWBufferEventArgs> onVideoFrameBufferRAWHandlers;
+        private System.Drawing.Color _aforgeMotionDetectionHighlightColor;
+        private byte[] previewFrameBuffer;
+        private System.Drawing.Bitmap mainFrameBitmap;
+        private bool _screenCaptureGrabMouseCursor;
+        private string _wmvCustomAudioLanguageID;
+        private bool _wmvCustomVideoStreamPresent;
+        private DSMSMPEGEncoder msMPEG2Writer;
+        private System.EventHandler<VideoFrameBitmapEventArgs> onStillVideoFrameBitmapHandlers;
+        private DSFFMPEGConverter ffmpegDirectCaptureConverter;
+        private int _ffmpegAudioSampleRate;
+        private bool _ffmpegInterlace;
+        private bool _motionDetectionCompareRed;
+        private bool useGMFBridge;
+        private bool _aforgeMotionDetectionHighlightMotionRegions;
+        private bool _motionDetectionEnabled;
+        private int _ffmpegVideoBitrate;
+        private DirectShowLib.DsDevice[] tvTunerDsDevices;
+        private VisioForge.Types.VFPIPMode _pipMode;
+        private bool _decklinkOutputVideoOutputDownConversionModeAnalogUsed;
+        private bool _wmvCustomVideoBufferUseDefault;
+        private DSDecklinkRenderer decklinkOutputRenderer;
+        private int _motionDetectionHighlightThreshold;
+        private System.Windows.Forms.Control videoRendererWindow;
+        private bool _screenCaptureFullScreen;
+        private int _ffmpegVideoBufferSize;
 
         // The uses don't show these types yet: each is to be typed from the piece that uses it.
-        private System.Collections.Generic.List<string> _additionalAudioSources { get => HBgEY5hj3M; set => HBgEY5hj3M = value; }
+        private System.Collections.Generic.List<string> _additionalAudioSources { get => additionalAudioSourceNames; set => additionalAudioSourceNames = value; }
         private System.Collections.Generic.List<DSScreen> _additionalScreens { get => screens; set => screens = value; }
-        private DirectShowLib.DsDevice[] _allFilters { get => vKfIeS5yVu; set => vKfIeS5yVu = value; }
+        private DirectShowLib.DsDevice[] _allFilters { get => allFilters; set => allFilters = value; }
         private int _audioBalance;
-        private VisioForge.MediaFramework.Classes.DSACMEncoder _audioOnlyEncoder { get => nqXW8aHuoA; set => nqXW8aHuoA = value; }
+        private VisioForge.MediaFramework.Classes.DSACMEncoder _audioOnlyEncoder { get => audioOnlyEncoder; set => audioOnlyEncoder = value; }
         private System.Windows.Forms.Timer _audioOnlyTimer;
         private int _audioVolume;
         private System.Collections.Generic.List<VFCrossBarConnections> _crossBarConnections { get => crossBarConnections; set => crossBarConnections = value; }
         private System.Collections.Generic.List<VFCrossBarInputPin> _crossBarInputPins { get => crossBarInputPins; set => crossBarInputPins = value; }
         private System.Collections.Generic.List<VFCrossBarOutputPin> _crossBarOutputs { get => crossBarOutputPins; set => crossBarOutputPins = value; }
-        private DSFFMPEGConverter _directCaptureFilter { get => xWSIcdGqjx; set => xWSIcdGqjx = value; }
+        private DSFFMPEGConverter _directCaptureFilter { get => ffmpegDirectCaptureConverter; set => ffmpegDirectCaptureConverter = value; }
         private VisioForge.MediaFramework.Classes.DSRTSPSourceLive555 _directCaptureOutput;
         private IAMDroppedFrames _droppedFramesIntf;
         private System.Collections.Generic.List<VFMFPVideoEffect> _effects { get => mfpVideoEffects; set => mfpVideoEffects = value; }
@@ -455,18 +455,18 @@ namespace VisioForge.Controls.VideoCapture
         private int _pipOutputAspectX;
         private int _pipOutputAspectY;
         private VisioForge.MediaFramework.Classes.DSBaseFilter _previousFilter;
-        private DSVideoEffectsPro _processingFilter { get => rXCG1QCPXt; set => rXCG1QCPXt = value; }
-        private DSScreenCapture _screenCaptureSource { get => I5jGW9diAm; set => I5jGW9diAm = value; }
-        private VisioForge.MediaFramework.Classes.DSBaseFilter _separateCaptureMuxer { get => OGXIZYuFHu; set => OGXIZYuFHu = value; }
+        private DSVideoEffectsPro _processingFilter { get => videoEffectsProFilter; set => videoEffectsProFilter = value; }
+        private DSScreenCapture _screenCaptureSource { get => screenCaptureFilter; set => screenCaptureFilter = value; }
+        private VisioForge.MediaFramework.Classes.DSBaseFilter _separateCaptureMuxer { get => bridgeSourceFilter; set => bridgeSourceFilter = value; }
         private System.Collections.Generic.List<VisioForge.Controls.VideoCapture.VFPIP> _sourcesPIP { get => pipSources; set => pipSources = value; }
-        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource _videoCaptureDeviceFilter { get => GfRGjBAIbp; set => GfRGjBAIbp = value; }
-        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource _videoCaptureSource { get => GfRGjBAIbp; set => GfRGjBAIbp = value; }
+        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource _videoCaptureDeviceFilter { get => _videoInputDevice; set => _videoInputDevice = value; }
+        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource _videoCaptureSource { get => _videoInputDevice; set => _videoInputDevice = value; }
         private object _videoEffectsForm;
-        private System.Windows.Forms.Control _videoRendererWindow { get => yZxWYLJAGT; set => yZxWYLJAGT = value; }
+        private System.Windows.Forms.Control _videoRendererWindow { get => videoRendererWindow; set => videoRendererWindow = value; }
         private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSVideoCaptureSource> allCS;
-        private System.Collections.Generic.List<string> anBYzGTlBD;
-        private System.Collections.Generic.List<string> at0YtcXJk8;
-        private VisioForge.MediaFramework.Classes.DSBaseFilter audio_capture { get => HavIxYieSM; set => HavIxYieSM = value; }
+        private System.Collections.Generic.List<string> captureDeviceNames;
+        private System.Collections.Generic.List<string> tvFormatList;
+        private VisioForge.MediaFramework.Classes.DSBaseFilter audio_capture { get => bridgeSinkFilter; set => bridgeSinkFilter = value; }
         private object AudioBufferSample;
         private VisioForge.MediaFramework.Classes.DSCatFilter audioCatFilter;
         private VisioForge.MediaFramework.Classes.DSBaseFilter audioCompressor;
@@ -479,7 +479,7 @@ namespace VisioForge.Controls.VideoCapture
         private object audioRendererInterface;
         private object audioSource;
         private object audioSplitter;
-        private BarcodeReaderVF barcodeReader { get => rCcI9F2dwm; set => rCcI9F2dwm = value; }
+        private BarcodeReaderVF barcodeReader { get => barcodeReaderVF; set => barcodeReaderVF = value; }
         private object BLAudio;
         private object BLAVIR;
         private object BLAVIRT;
@@ -491,95 +491,95 @@ namespace VisioForge.Controls.VideoCapture
         private object BLPreviewAudio;
         private object BLVideoEffectPreview;
         private VisioForge.MediaFramework.Classes.DSWMVEncoder BLWMV;
-        private DSAudioOutput c1UIp5hQO1 { get => _audioRenderer; set => _audioRenderer = value; }
+        private DSAudioOutput audioOutputRenderer { get => _audioRenderer; set => _audioRenderer = value; }
         private DirectShowLib.ICaptureGraphBuilder2 captureGraphBuilder { get => _captureGraphBuilder; set => _captureGraphBuilder = value; }
         private object captureSettings;
         private VisioForge.Types.VFChromaColor chromaKeyColor;
-        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSAudioInput> cI5Ej7VAAO;
+        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSAudioInput> additionalAudioInputList;
         private VisioForge.MediaFramework.Classes.DSBaseFilter ColorSource;
-        private int cscYB19vOP;
+        private int tvTunerChannelMax;
         private VisioForge.MediaFramework.Classes.DSRTSPSourceLive555 directCapture;
-        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource directCaptureSource { get => GfRGjBAIbp; set => GfRGjBAIbp = value; }
-        private System.Collections.Generic.List<string> DqLEE7jvqg;
-        private DSWebMEncoder eHvISKiO9F;
+        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource directCaptureSource { get => _videoInputDevice; set => _videoInputDevice = value; }
+        private System.Collections.Generic.List<string> additionalAudioSourceFormatList;
+        private DSWebMEncoder webMWriter;
         private object error_grabber_not_connected;
         private object error_renderer;
-        private System.Collections.Generic.List<string> EUqYZKNO5c;
+        private System.Collections.Generic.List<string> filterDeviceNames;
         private object EventWindow_OnDSEventCode;
         private System.IDisposable ffmpegDll;
-        private DSFFMPEGEncoder ffmpegDllWriter { get => e4UGKO9Rx8; set => e4UGKO9Rx8 = value; }
-        private System.Collections.Generic.List<VFCrossBarConnections> Fg7GbRne6Z { get => crossBarConnections; set => crossBarConnections = value; }
-        private System.EventHandler<VisioForge.Types.ErrorsEventArgs> FireAsyncErrorsEvent { get => mxnWX3SbBC; }
+        private DSFFMPEGEncoder ffmpegDllWriter { get => _ffmpegDllWriter; set => _ffmpegDllWriter = value; }
+        private System.Collections.Generic.List<VFCrossBarConnections> crossBarConnectionList { get => crossBarConnections; set => crossBarConnections = value; }
+        private System.EventHandler<VisioForge.Types.ErrorsEventArgs> FireAsyncErrorsEvent { get => onErrorHandlers; }
         private System.EventHandler<TVTunerTuneChannelsEventArgs> FireTVTunerScanEvent { get => OnTVTunerTuneChannels; }
-        private D3DPRESENT_PARAMETERS FNBYKa7bst;
-        private NAVUMeter fTHGdGGXb1 { get => naVUMeter; set => naVUMeter = value; }
-        private DirectShowLib.ICaptureGraphBuilder2 gF1IUWUvbg { get => _captureGraphBuilder; set => _captureGraphBuilder = value; }
-        private VisioForge.MediaFramework.BDA.DSBDASource GgNGPQmvx5;
-        private DSOpenCL gGtGkT7a7h { get => openCL; set => openCL = value; }
+        private D3DPRESENT_PARAMETERS osdPresentParameters;
+        private NAVUMeter naAudioVUMeter { get => naVUMeter; set => naVUMeter = value; }
+        private DirectShowLib.ICaptureGraphBuilder2 captureBuilder { get => _captureGraphBuilder; set => _captureGraphBuilder = value; }
+        private VisioForge.MediaFramework.BDA.DSBDASource bdaTuningSource;
+        private DSOpenCL dsOpenCL { get => openCL; set => openCL = value; }
         private DSOpenCL gpu { get => openCL; set => openCL = value; }
-        private VisioForge.MediaFramework.Classes.DSVUMeter Gr1GD90LlX { get => vuMeter; set => vuMeter = value; }
+        private VisioForge.MediaFramework.Classes.DSVUMeter vuMeterFilter { get => vuMeter; set => vuMeter = value; }
         private object graphHelper;
-        private System.Collections.Generic.List<string> HBgEY5hj3M;
-        private int hJIY4fnuu7;
+        private System.Collections.Generic.List<string> additionalAudioSourceNames;
+        private int mainScreenZOrder;
         private object ICompressor;
-        private VisioForge.MediaFramework.Classes.DSVLCSource IgQIC8s2HA;
+        private VisioForge.MediaFramework.Classes.DSVLCSource ipCameraVLCSource;
         private VisioForge.MediaFramework.Classes.DSBaseFilter IVideoPositionOverlay;
         private VisioForge.MediaFramework.Classes.DSBaseFilter IVideoPositionTimer;
         private VisioForge.MediaFramework.Classes.DSBaseFilter IVisualRenderer;
-        private System.Collections.Generic.List<VFCrossBarOutputPin> JEuG2F4D1X { get => crossBarOutputPins; set => crossBarOutputPins = value; }
-        private IAMExtTransport JRuIOZgDsE;
-        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSInfTee> L86EP8nnTR;
-        private string M6lEIJO8YN;
+        private System.Collections.Generic.List<VFCrossBarOutputPin> crossBarOutputPinList { get => crossBarOutputPins; set => crossBarOutputPins = value; }
+        private IAMExtTransport extTransportInterface;
+        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSInfTee> wmNetworkAudioTees;
+        private string wmvProfile;
         private IMediaControl mediaControl;
         private IMediaEvent mediaEvent;
-        private System.Collections.Generic.List<string> mHEEdHje7a;
+        private System.Collections.Generic.List<string> wmInternalProfileNames;
         private VisioForge.MediaFramework.Classes.DSMP4Encoder MP4Muxer;
         private VisioForge.MediaFramework.Classes.DSBaseFilter mp4Output;
         private VisioForge.MediaFramework.Classes.DSBaseFilter mp4VideoMuxer;
         private VisioForge.MediaFramework.Classes.DSMSMPEGEncoder mpeg2Encoder;
         private object MPEG2EncoderSource;
-        private int mYTYi19VOF;
+        private int tvTunerVideoFrequency;
         private VisioForge.Shared.NAudio.VisioForge.NAVUMeterSettings naVUMeterSettings;
         private ICaptureGraphBuilder2 networkStreamingCaptureGraphBuilder;
         private IFilterGraph2 networkStreamingFilterGraph;
-        private DSACMEncoder nqXW8aHuoA;
-        private VisioForge.MediaFramework.Classes.DSInfTee ny2I5wUbdD { get => _audioInfTee; set => _audioInfTee = value; }
-        private System.Collections.Generic.List<DSScreen> oAEYJLZADn { get => screens; set => screens = value; }
+        private DSACMEncoder audioOnlyEncoder;
+        private VisioForge.MediaFramework.Classes.DSInfTee dsAudioInfTee { get => _audioInfTee; set => _audioInfTee = value; }
+        private System.Collections.Generic.List<DSScreen> screenList { get => screens; set => screens = value; }
         private object outputEncoder;
         private VisioForge.MediaFramework.Classes.DSBaseFilter outputMuxer;
         private object outputSettings;
-        private VisioForge.MediaFramework.Classes.DSNetworkSourceFFMPEG outputWriter { get => KeHI75dxyD; set => KeHI75dxyD = value; }
+        private VisioForge.MediaFramework.Classes.DSNetworkSourceFFMPEG outputWriter { get => ipCameraFFMPEGSource; set => ipCameraFFMPEGSource = value; }
         private object owner;
         private VisioForge.MediaFramework.Classes.DSBaseFilter pauseasmux;
         private VisioForge.MediaFramework.Classes.DSSampleGrabber pausegrabber;
         private VisioForge.MediaFramework.Classes.DSBaseFilter pausemux;
         private VisioForge.MediaFramework.Classes.DSBaseFilter pausevideomixer;
-        private System.Collections.Generic.List<string> PbvE58alkw;
+        private System.Collections.Generic.List<string> videoFilterNames;
         private object positionGrabber;
-        private System.Collections.Generic.List<VFMFPVideoEffect> Pr0YF8L1Bq { get => mfpVideoEffects; set => mfpVideoEffects = value; }
+        private System.Collections.Generic.List<VFMFPVideoEffect> videoEffectList { get => mfpVideoEffects; set => mfpVideoEffects = value; }
         private object ProcessingFilter_OnBufferEvent24;
         private object ProcessingFilter_OnBufferEvent32;
-        private int Q6FY984X8G;
-        private int QUyWOq6VJe;
-        private DSAudioEffects rUwIJ0MEIP { get => audioEffects; set => audioEffects = value; }
+        private int mainScreenLeft;
+        private int tvTunerCurrentChannel;
+        private DSAudioEffects captureAudioEffects { get => audioEffects; set => audioEffects = value; }
         private object screenSource;
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource secondaryCaptureDevice;
         private VisioForge.MediaFramework.Classes.DSBaseFilter secondaryOutput;
-        private DSSmartTee SgZINWBnBu { get => _audioSmartTee; set => _audioSmartTee = value; }
-        private int SiEYw9L1Qv;
-        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSWMV8Profile> SmFEDvR7Vs { get => wmv8Profiles; set => wmv8Profiles = value; }
+        private DSSmartTee dsAudioSmartTee { get => _audioSmartTee; set => _audioSmartTee = value; }
+        private int tvTunerChannelMin;
+        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSWMV8Profile> wmv8ProfileList { get => wmv8Profiles; set => wmv8Profiles = value; }
         private VisioForge.MediaFramework.Classes.DSASIOInput SourceASIO;
         private VisioForge.MediaFramework.Classes.DSBaseFilter SpliterFilter;
         private VisioForge.MediaFramework.Classes.DSBaseFilter streamOutput;
-        private DSSBESource tNdGZnUHAV;
+        private DSSBESource sbePlayerSource;
         private object TS_MPEG2;
         private System.IntPtr tvMatrix;
-        private System.Collections.Generic.List<string> U6PGmhrHgl;
-        private System.Collections.Generic.List<string> UVBGTdrCnS;
-        private System.Collections.Generic.List<VisioForge.Controls.VideoCapture.VFPIP> VbPYR3PbN0 { get => pipSources; set => pipSources = value; }
+        private System.Collections.Generic.List<string> audioCodecNames;
+        private System.Collections.Generic.List<string> audioOutputNames;
+        private System.Collections.Generic.List<VisioForge.Controls.VideoCapture.VFPIP> pipSourceList { get => pipSources; set => pipSources = value; }
         private VisioForge.MediaFramework.Classes.DSBaseFilter VCSecondaryMP4Muxer;
         private VisioForge.MediaFramework.Classes.DSBaseFilter VCSecondaryVideoMuxer;
-        private VisioForge.MediaFramework.Classes.DSLameEncoder vGqIBLk1oC;
+        private VisioForge.MediaFramework.Classes.DSLameEncoder lameAudioEncoder;
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource vidCapDevice2;
         private VisioForge.MediaFramework.Classes.DSVideoCaptureSource vidCapDevice;
         private object videoAnalyzer;
@@ -589,7 +589,7 @@ namespace VisioForge.Controls.VideoCapture
         private VisioForge.MediaFramework.Classes.DSBaseFilter VideoCrossbarFilter;
         private object videoEffectsFilter;
         private object VideoGrabber;
-        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource videoInputDevice { get => GfRGjBAIbp; set => GfRGjBAIbp = value; }
+        private VisioForge.MediaFramework.Classes.DSVideoCaptureSource videoInputDevice { get => _videoInputDevice; set => _videoInputDevice = value; }
         private VisioForge.MediaFramework.Classes.DSBaseFilter VideoMixerCapture;
         private VisioForge.MediaFramework.Classes.DSBaseFilter VideoMixerPreview;
         private object VideoMultiRendererFilter;
@@ -600,15 +600,15 @@ namespace VisioForge.Controls.VideoCapture
         private object videoSampleBuffer;
         private object videoSplitter;
         private object videoWindow;
-        private System.Collections.Generic.List<string> vLvEWVxUon;
-        private MFPChromaKey vPMWvl87Uo;
+        private System.Collections.Generic.List<string> wmInternalProfileData;
+        private MFPChromaKey chromaKeyFilter;
         private VisioForge.MediaFramework.Classes.DSWebMEncoder webmMuxer;
-        private System.Collections.Generic.List<VFCrossBarInputPin> WRbG7kJnUM { get => crossBarInputPins; set => crossBarInputPins = value; }
-        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSTVCountry> XutGOAJqur;
-        private int y9OYqQRacS;
-        private System.Collections.Generic.List<VFOSDLayer> yAlYkFidDE { get => osdLayers; set => osdLayers = value; }
-        private MFPMotionDetector YblWonfty8;
-        private System.Collections.Generic.List<string> yHkG6VcTUZ;
-        private VisioForge.MediaFramework.Classes.VFEventWorker zAwYfnJr0m { get => eventWorker; set => eventWorker = value; }
+        private System.Collections.Generic.List<VFCrossBarInputPin> crossBarInputPinList { get => crossBarInputPins; set => crossBarInputPins = value; }
+        private System.Collections.Generic.List<VisioForge.MediaFramework.Classes.DSTVCountry> _tvCountries;
+        private int mainScreenTop;
+        private System.Collections.Generic.List<VFOSDLayer> osdLayerList { get => osdLayers; set => osdLayers = value; }
+        private MFPMotionDetector previewMotionDetector;
+        private System.Collections.Generic.List<string> audioInputNames;
+        private VisioForge.MediaFramework.Classes.VFEventWorker vfEventWorker { get => eventWorker; set => eventWorker = value; }
     }
 }
