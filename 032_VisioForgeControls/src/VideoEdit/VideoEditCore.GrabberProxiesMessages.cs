@@ -1,4 +1,7 @@
-// Members of VideoEditCore that pieces 23-33 (and 13, 15, 18, 19, 20 beside them) use and no piece declares: the
+// Members of VideoEditCore that its pieces SettingsSaveEnhancer, NetworkStreamingEnhancer, FFMPEGEXEWebMOutputs,
+// EncoderOutputs, WMVDecklinkGIF, EnhancerSampleGrabbers, AudioMotionCallbacks, VideoFrameCallback, OutputCallProxies and
+// the left-out TimelineWrapperTransitions and MixerWriterProxies (and StreamingVUMeters, ConvertMain, ProgressFrames,
+// ResumeLicense and Start beside them) use and no piece declares: the
 // handler of the AForge motion detector, the obfuscator's call proxies of the audio sample grabbers (written as their uses show), and
 // the message holders the pieces read, which forward to the resource strings (their names' text where none exists).
 namespace VisioForge.Controls.VideoEdit

@@ -1010,7 +1010,7 @@ namespace VisioForge.Controls.VideoEdit
     }
 
     /// <summary>
-    /// The pixel format of a frame colour space (VideoEdit.Core's motion detector calls it on the frame).
+    /// The pixel format of a frame colour space (VideoEditCore.Events' motion detector calls it on the frame).
     /// </summary>
     internal static class RAWImageColorSpaceExtensions
     {
