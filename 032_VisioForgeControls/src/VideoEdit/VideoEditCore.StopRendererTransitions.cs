@@ -499,10 +499,10 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // Defaults for this overload: black border, and no softness, width, offset or
                 // replication. Scale is 1 on both axes.
-                var transition = new phXdwFuphGmQy6cLSx.eo6P6ClZpFBEgYyrQT();
-                transition.DMjXpPqmsH(startTime);
-                transition.N7YXFQZoxh(stopTime);
-                transition.cYhXbMU87b(id);
+                var transition = new TransitionItems.EditTransitionItem();
+                transition.SetStart(startTime);
+                transition.SetStop(stopTime);
+                transition.SetWipeCode(id);
                 transition.BorderColor = Color.Black;
                 transition.BorderSoftness = 0;
                 transition.BorderWidth = 0;
@@ -514,9 +514,9 @@ namespace VisioForge.Controls.VideoEdit
                 transition.ScaleY = 1;
                 // These three calls get the same fixed values in every overload, so callers cannot
                 // change them through these methods.
-                transition.Ja2lT3SLEK(-1);
-                transition.tWKlm0YOTN(-1);
-                transition.MmUl9RKoPD(Color.Black);
+                transition.SetFadeInPercent(-1);
+                transition.SetFadeOutPercent(-1);
+                transition.SetFadeColor(Color.Black);
 
                 // Times and id are stored without checks. Any exception is logged and swallowed,
                 // so on failure nothing is added and the caller gets no signal.
@@ -539,10 +539,10 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                var transition = new phXdwFuphGmQy6cLSx.eo6P6ClZpFBEgYyrQT();
-                transition.DMjXpPqmsH(startTime);
-                transition.N7YXFQZoxh(stopTime);
-                transition.cYhXbMU87b(id);
+                var transition = new TransitionItems.EditTransitionItem();
+                transition.SetStart(startTime);
+                transition.SetStop(stopTime);
+                transition.SetWipeCode(id);
                 transition.BorderColor = Color.Black;
                 transition.BorderSoftness = 0;
                 transition.BorderWidth = 0;
@@ -552,12 +552,12 @@ namespace VisioForge.Controls.VideoEdit
                 transition.ReplicateY = 0;
                 transition.ScaleX = 1;
                 transition.ScaleY = 1.0;
-                transition.Ja2lT3SLEK(-1);
-                transition.tWKlm0YOTN(-1);
-                transition.MmUl9RKoPD(Color.Black);
+                transition.SetFadeInPercent(-1);
+                transition.SetFadeOutPercent(-1);
+                transition.SetFadeColor(Color.Black);
                 // Only the overloads that take reverse make this call; the others leave the
                 // object's default.
-                transition.KIhl7TMg7x(reverse);
+                transition.SetReverse(reverse);
                 qdMKJAwVQl.Add(transition);
             }
             catch (Exception ex)
@@ -586,10 +586,10 @@ namespace VisioForge.Controls.VideoEdit
             try
             {
                 {
-                    var transition = new phXdwFuphGmQy6cLSx.eo6P6ClZpFBEgYyrQT();
-                    transition.DMjXpPqmsH(startTime);
-                    transition.N7YXFQZoxh(stopTime);
-                    transition.cYhXbMU87b(id);
+                    var transition = new TransitionItems.EditTransitionItem();
+                    transition.SetStart(startTime);
+                    transition.SetStop(stopTime);
+                    transition.SetWipeCode(id);
                     // Values are passed through unchanged; the ranges in the parameter docs are
                     // not enforced here.
                     transition.BorderColor = borderColor;
@@ -601,9 +601,9 @@ namespace VisioForge.Controls.VideoEdit
                     transition.ReplicateY = replicateY;
                     transition.ScaleX = scaleX;
                     transition.ScaleY = scaleY;
-                    transition.Ja2lT3SLEK(-1);
-                    transition.tWKlm0YOTN(-1);
-                    transition.MmUl9RKoPD(Color.Black);
+                    transition.SetFadeInPercent(-1);
+                    transition.SetFadeOutPercent(-1);
+                    transition.SetFadeColor(Color.Black);
                     qdMKJAwVQl.Add(transition);
                 }
             }
@@ -633,10 +633,10 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                var transition = new phXdwFuphGmQy6cLSx.eo6P6ClZpFBEgYyrQT();
-                transition.DMjXpPqmsH(startTime);
-                transition.N7YXFQZoxh(stopTime);
-                transition.cYhXbMU87b(id);
+                var transition = new TransitionItems.EditTransitionItem();
+                transition.SetStart(startTime);
+                transition.SetStop(stopTime);
+                transition.SetWipeCode(id);
                 transition.BorderColor = borderColor;
                 transition.BorderSoftness = borderSoftness;
                 transition.BorderWidth = borderWidth;
@@ -646,10 +646,10 @@ namespace VisioForge.Controls.VideoEdit
                 transition.ReplicateY = replicateY;
                 transition.ScaleX = scaleX;
                 transition.ScaleY = scaleY;
-                transition.Ja2lT3SLEK(-1);
-                transition.tWKlm0YOTN(-1);
-                transition.MmUl9RKoPD(Color.Black);
-                transition.KIhl7TMg7x(reverse);
+                transition.SetFadeInPercent(-1);
+                transition.SetFadeOutPercent(-1);
+                transition.SetFadeColor(Color.Black);
+                transition.SetReverse(reverse);
                 qdMKJAwVQl.Add(transition);
             }
             catch (Exception ex)

@@ -1,27 +1,27 @@
-// The transition items VideoEditCore's Video_Transition_Add overloads build, under the obfuscator's names (its
+// The transition items VideoEditCore's Video_Transition_Add overloads build (its
 // setters: times, code, the two fade percentages and colour, reverse), and those of its fade methods.
 using System;
 using System.Drawing;
 
 namespace VisioForge.Controls.VideoEdit
 {
-    internal static class phXdwFuphGmQy6cLSx
+    internal static class TransitionItems
     {
-        internal sealed class eo6P6ClZpFBEgYyrQT : VisioForge.Controls.VideoEdit.Timeline.Timeline.Transition
+        internal sealed class EditTransitionItem : VisioForge.Controls.VideoEdit.Timeline.Timeline.Transition
         {
-            public void DMjXpPqmsH(TimeSpan startTime) => StartTime = startTime;
+            public void SetStart(TimeSpan startTime) => StartTime = startTime;
 
-            public void N7YXFQZoxh(TimeSpan stopTime) => StopTime = stopTime;
+            public void SetStop(TimeSpan stopTime) => StopTime = stopTime;
 
-            public void cYhXbMU87b(int id) => WipeCode = id;
+            public void SetWipeCode(int id) => WipeCode = id;
 
-            public void Ja2lT3SLEK(int percent) => FadeInPerc = percent;
+            public void SetFadeInPercent(int percent) => FadeInPerc = percent;
 
-            public void tWKlm0YOTN(int percent) => FadeOutPerc = percent;
+            public void SetFadeOutPercent(int percent) => FadeOutPerc = percent;
 
-            public void MmUl9RKoPD(Color color) => FadeColor = color;
+            public void SetFadeColor(Color color) => FadeColor = color;
 
-            public void KIhl7TMg7x(bool reverse) => Reverse = reverse;
+            public void SetReverse(bool reverse) => Reverse = reverse;
         }
     }
 
