@@ -19,10 +19,10 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                // Only -1 is let through regardless of F283eIbxsf. Other negative values also pass
+                // Only -1 is let through regardless of audioGroupCount. Other negative values also pass
                 // this check but match no case below, so they change nothing; so do indexes of 4
                 // or more.
-                if (streamIndex != -1 && streamIndex >= F283eIbxsf)
+                if (streamIndex != -1 && streamIndex >= audioGroupCount)
                 {
                     return;
                 }
@@ -34,71 +34,71 @@ namespace VisioForge.Controls.VideoEdit
                             // Each stream is handled on its own, so a null one here does not stop
                             // the streams after it. An exception thrown for one stream does stop
                             // the rest, and the streams before it keep their new values.
-                            if (eMCzWLdXR != null)
+                            if (audioProcessor0 != null)
                             {
                                 // Only the upper bound of id is checked. A negative id reaches the
                                 // indexer, and whatever it throws is caught and logged below.
-                                if (id < eMCzWLdXR.Filters.Count)
+                                if (id < audioProcessor0.Filters.Count)
                                 {
                                     // This is an exact type match, so an instance of a class
                                     // derived from DSCompressor is skipped, unlike with "is". A
                                     // null entry makes GetType throw, which is caught and logged.
-                                    if (eMCzWLdXR.Filters[id].GetType() == typeof(DSCompressor))
+                                    if (audioProcessor0.Filters[id].GetType() == typeof(DSCompressor))
                                     {
-                                        ((DSCompressor)eMCzWLdXR.Filters[id]).Attack = attack;
-                                        ((DSCompressor)eMCzWLdXR.Filters[id]).Gain = gain;
-                                        ((DSCompressor)eMCzWLdXR.Filters[id]).PreDelay = preDelay;
-                                        ((DSCompressor)eMCzWLdXR.Filters[id]).Ratio = ratio;
-                                        ((DSCompressor)eMCzWLdXR.Filters[id]).Release = release;
-                                        ((DSCompressor)eMCzWLdXR.Filters[id]).Threshold = threshold;
+                                        ((DSCompressor)audioProcessor0.Filters[id]).Attack = attack;
+                                        ((DSCompressor)audioProcessor0.Filters[id]).Gain = gain;
+                                        ((DSCompressor)audioProcessor0.Filters[id]).PreDelay = preDelay;
+                                        ((DSCompressor)audioProcessor0.Filters[id]).Ratio = ratio;
+                                        ((DSCompressor)audioProcessor0.Filters[id]).Release = release;
+                                        ((DSCompressor)audioProcessor0.Filters[id]).Threshold = threshold;
                                     }
                                 }
                             }
 
-                            if (s3I3YSHc5x != null)
+                            if (audioProcessor1 != null)
                             {
-                                if (id < s3I3YSHc5x.Filters.Count)
+                                if (id < audioProcessor1.Filters.Count)
                                 {
-                                    if (s3I3YSHc5x.Filters[id].GetType() == typeof(DSCompressor))
+                                    if (audioProcessor1.Filters[id].GetType() == typeof(DSCompressor))
                                     {
-                                        ((DSCompressor)s3I3YSHc5x.Filters[id]).Attack = attack;
-                                        ((DSCompressor)s3I3YSHc5x.Filters[id]).Gain = gain;
-                                        ((DSCompressor)s3I3YSHc5x.Filters[id]).PreDelay = preDelay;
-                                        ((DSCompressor)s3I3YSHc5x.Filters[id]).Ratio = ratio;
-                                        ((DSCompressor)s3I3YSHc5x.Filters[id]).Release = release;
-                                        ((DSCompressor)s3I3YSHc5x.Filters[id]).Threshold = threshold;
+                                        ((DSCompressor)audioProcessor1.Filters[id]).Attack = attack;
+                                        ((DSCompressor)audioProcessor1.Filters[id]).Gain = gain;
+                                        ((DSCompressor)audioProcessor1.Filters[id]).PreDelay = preDelay;
+                                        ((DSCompressor)audioProcessor1.Filters[id]).Ratio = ratio;
+                                        ((DSCompressor)audioProcessor1.Filters[id]).Release = release;
+                                        ((DSCompressor)audioProcessor1.Filters[id]).Threshold = threshold;
                                     }
                                 }
                             }
 
-                            if (SMt33byQ6s != null)
+                            if (audioProcessor2 != null)
                             {
-                                if (id < SMt33byQ6s.Filters.Count)
+                                if (id < audioProcessor2.Filters.Count)
                                 {
-                                    if (SMt33byQ6s.Filters[id].GetType() == typeof(DSCompressor))
+                                    if (audioProcessor2.Filters[id].GetType() == typeof(DSCompressor))
                                     {
-                                        ((DSCompressor)SMt33byQ6s.Filters[id]).Attack = attack;
-                                        ((DSCompressor)SMt33byQ6s.Filters[id]).Gain = gain;
-                                        ((DSCompressor)SMt33byQ6s.Filters[id]).PreDelay = preDelay;
-                                        ((DSCompressor)SMt33byQ6s.Filters[id]).Ratio = ratio;
-                                        ((DSCompressor)SMt33byQ6s.Filters[id]).Release = release;
-                                        ((DSCompressor)SMt33byQ6s.Filters[id]).Threshold = threshold;
+                                        ((DSCompressor)audioProcessor2.Filters[id]).Attack = attack;
+                                        ((DSCompressor)audioProcessor2.Filters[id]).Gain = gain;
+                                        ((DSCompressor)audioProcessor2.Filters[id]).PreDelay = preDelay;
+                                        ((DSCompressor)audioProcessor2.Filters[id]).Ratio = ratio;
+                                        ((DSCompressor)audioProcessor2.Filters[id]).Release = release;
+                                        ((DSCompressor)audioProcessor2.Filters[id]).Threshold = threshold;
                                     }
                                 }
                             }
 
-                            if (jBi3KkN7ef != null)
+                            if (audioProcessor3 != null)
                             {
-                                if (id < jBi3KkN7ef.Filters.Count)
+                                if (id < audioProcessor3.Filters.Count)
                                 {
-                                    if (jBi3KkN7ef.Filters[id].GetType() == typeof(DSCompressor))
+                                    if (audioProcessor3.Filters[id].GetType() == typeof(DSCompressor))
                                     {
-                                        ((DSCompressor)jBi3KkN7ef.Filters[id]).Attack = attack;
-                                        ((DSCompressor)jBi3KkN7ef.Filters[id]).Gain = gain;
-                                        ((DSCompressor)jBi3KkN7ef.Filters[id]).PreDelay = preDelay;
-                                        ((DSCompressor)jBi3KkN7ef.Filters[id]).Ratio = ratio;
-                                        ((DSCompressor)jBi3KkN7ef.Filters[id]).Release = release;
-                                        ((DSCompressor)jBi3KkN7ef.Filters[id]).Threshold = threshold;
+                                        ((DSCompressor)audioProcessor3.Filters[id]).Attack = attack;
+                                        ((DSCompressor)audioProcessor3.Filters[id]).Gain = gain;
+                                        ((DSCompressor)audioProcessor3.Filters[id]).PreDelay = preDelay;
+                                        ((DSCompressor)audioProcessor3.Filters[id]).Ratio = ratio;
+                                        ((DSCompressor)audioProcessor3.Filters[id]).Release = release;
+                                        ((DSCompressor)audioProcessor3.Filters[id]).Threshold = threshold;
                                     }
                                 }
                             }
@@ -110,18 +110,18 @@ namespace VisioForge.Controls.VideoEdit
                         {
                             // Streams 0 to 3 map to the same four fields, in the same order as the
                             // -1 branch uses.
-                            if (eMCzWLdXR != null)
+                            if (audioProcessor0 != null)
                             {
-                                if (id < eMCzWLdXR.Filters.Count)
+                                if (id < audioProcessor0.Filters.Count)
                                 {
-                                    if (eMCzWLdXR.Filters[id].GetType() == typeof(DSCompressor))
+                                    if (audioProcessor0.Filters[id].GetType() == typeof(DSCompressor))
                                     {
-                                        ((DSCompressor)eMCzWLdXR.Filters[id]).Attack = attack;
-                                        ((DSCompressor)eMCzWLdXR.Filters[id]).Gain = gain;
-                                        ((DSCompressor)eMCzWLdXR.Filters[id]).PreDelay = preDelay;
-                                        ((DSCompressor)eMCzWLdXR.Filters[id]).Ratio = ratio;
-                                        ((DSCompressor)eMCzWLdXR.Filters[id]).Release = release;
-                                        ((DSCompressor)eMCzWLdXR.Filters[id]).Threshold = threshold;
+                                        ((DSCompressor)audioProcessor0.Filters[id]).Attack = attack;
+                                        ((DSCompressor)audioProcessor0.Filters[id]).Gain = gain;
+                                        ((DSCompressor)audioProcessor0.Filters[id]).PreDelay = preDelay;
+                                        ((DSCompressor)audioProcessor0.Filters[id]).Ratio = ratio;
+                                        ((DSCompressor)audioProcessor0.Filters[id]).Release = release;
+                                        ((DSCompressor)audioProcessor0.Filters[id]).Threshold = threshold;
                                     }
                                 }
                             }
@@ -131,18 +131,18 @@ namespace VisioForge.Controls.VideoEdit
 
                     case 1:
                         {
-                            if (s3I3YSHc5x != null)
+                            if (audioProcessor1 != null)
                             {
-                                if (id < s3I3YSHc5x.Filters.Count)
+                                if (id < audioProcessor1.Filters.Count)
                                 {
-                                    if (s3I3YSHc5x.Filters[id].GetType() == typeof(DSCompressor))
+                                    if (audioProcessor1.Filters[id].GetType() == typeof(DSCompressor))
                                     {
-                                        ((DSCompressor)s3I3YSHc5x.Filters[id]).Attack = attack;
-                                        ((DSCompressor)s3I3YSHc5x.Filters[id]).Gain = gain;
-                                        ((DSCompressor)s3I3YSHc5x.Filters[id]).PreDelay = preDelay;
-                                        ((DSCompressor)s3I3YSHc5x.Filters[id]).Ratio = ratio;
-                                        ((DSCompressor)s3I3YSHc5x.Filters[id]).Release = release;
-                                        ((DSCompressor)s3I3YSHc5x.Filters[id]).Threshold = threshold;
+                                        ((DSCompressor)audioProcessor1.Filters[id]).Attack = attack;
+                                        ((DSCompressor)audioProcessor1.Filters[id]).Gain = gain;
+                                        ((DSCompressor)audioProcessor1.Filters[id]).PreDelay = preDelay;
+                                        ((DSCompressor)audioProcessor1.Filters[id]).Ratio = ratio;
+                                        ((DSCompressor)audioProcessor1.Filters[id]).Release = release;
+                                        ((DSCompressor)audioProcessor1.Filters[id]).Threshold = threshold;
                                     }
                                 }
                             }
@@ -152,18 +152,18 @@ namespace VisioForge.Controls.VideoEdit
 
                     case 2:
                         {
-                            if (SMt33byQ6s != null)
+                            if (audioProcessor2 != null)
                             {
-                                if (id < SMt33byQ6s.Filters.Count)
+                                if (id < audioProcessor2.Filters.Count)
                                 {
-                                    if (SMt33byQ6s.Filters[id].GetType() == typeof(DSCompressor))
+                                    if (audioProcessor2.Filters[id].GetType() == typeof(DSCompressor))
                                     {
-                                        ((DSCompressor)SMt33byQ6s.Filters[id]).Attack = attack;
-                                        ((DSCompressor)SMt33byQ6s.Filters[id]).Gain = gain;
-                                        ((DSCompressor)SMt33byQ6s.Filters[id]).PreDelay = preDelay;
-                                        ((DSCompressor)SMt33byQ6s.Filters[id]).Ratio = ratio;
-                                        ((DSCompressor)SMt33byQ6s.Filters[id]).Release = release;
-                                        ((DSCompressor)SMt33byQ6s.Filters[id]).Threshold = threshold;
+                                        ((DSCompressor)audioProcessor2.Filters[id]).Attack = attack;
+                                        ((DSCompressor)audioProcessor2.Filters[id]).Gain = gain;
+                                        ((DSCompressor)audioProcessor2.Filters[id]).PreDelay = preDelay;
+                                        ((DSCompressor)audioProcessor2.Filters[id]).Ratio = ratio;
+                                        ((DSCompressor)audioProcessor2.Filters[id]).Release = release;
+                                        ((DSCompressor)audioProcessor2.Filters[id]).Threshold = threshold;
                                     }
                                 }
                             }
@@ -173,18 +173,18 @@ namespace VisioForge.Controls.VideoEdit
 
                     case 3:
                         {
-                            if (jBi3KkN7ef != null)
+                            if (audioProcessor3 != null)
                             {
-                                if (id < jBi3KkN7ef.Filters.Count)
+                                if (id < audioProcessor3.Filters.Count)
                                 {
-                                    if (jBi3KkN7ef.Filters[id].GetType() == typeof(DSCompressor))
+                                    if (audioProcessor3.Filters[id].GetType() == typeof(DSCompressor))
                                     {
-                                        ((DSCompressor)jBi3KkN7ef.Filters[id]).Attack = attack;
-                                        ((DSCompressor)jBi3KkN7ef.Filters[id]).Gain = gain;
-                                        ((DSCompressor)jBi3KkN7ef.Filters[id]).PreDelay = preDelay;
-                                        ((DSCompressor)jBi3KkN7ef.Filters[id]).Ratio = ratio;
-                                        ((DSCompressor)jBi3KkN7ef.Filters[id]).Release = release;
-                                        ((DSCompressor)jBi3KkN7ef.Filters[id]).Threshold = threshold;
+                                        ((DSCompressor)audioProcessor3.Filters[id]).Attack = attack;
+                                        ((DSCompressor)audioProcessor3.Filters[id]).Gain = gain;
+                                        ((DSCompressor)audioProcessor3.Filters[id]).PreDelay = preDelay;
+                                        ((DSCompressor)audioProcessor3.Filters[id]).Ratio = ratio;
+                                        ((DSCompressor)audioProcessor3.Filters[id]).Release = release;
+                                        ((DSCompressor)audioProcessor3.Filters[id]).Threshold = threshold;
                                     }
                                 }
                             }
@@ -198,7 +198,7 @@ namespace VisioForge.Controls.VideoEdit
                 // When the logger is null the exception is dropped without a trace. Either way the
                 // method never throws to its caller, and setters that ran before the failure stay
                 // applied.
-                mVqdKCY8OM?.Error(ex.ToString(), ex);
+                coreLogger?.Error(ex.ToString(), ex);
             }
         }
     }

@@ -64,7 +64,7 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     // Each stream passes its own field by ref, so effect state is kept per stream
                     // and ProcessAudio may replace that field.
-                    ProcessAudio(ref eMCzWLdXR, e);
+                    ProcessAudio(ref audioProcessor0, e);
                 }
 
                 // Only the first stream feeds the level meters; the other streams only raise the
@@ -112,9 +112,9 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // Errors are logged at Debug level and swallowed, so one bad frame does not escape
                 // the callback.
-                if (mVqdKCY8OM != null)
+                if (coreLogger != null)
                 {
-                    mVqdKCY8OM.Debug(ex, ex.Message);
+                    coreLogger.Debug(ex, ex.Message);
                 }
             }
         }
@@ -155,14 +155,14 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (Audio_Effects_Enabled)
                 {
-                    ProcessAudio(ref s3I3YSHc5x, e);
+                    ProcessAudio(ref audioProcessor1, e);
                 }
             }
             catch (Exception ex)
             {
-                if (mVqdKCY8OM != null)
+                if (coreLogger != null)
                 {
-                    mVqdKCY8OM.Debug(ex, ex.Message);
+                    coreLogger.Debug(ex, ex.Message);
                 }
             }
         }
@@ -199,14 +199,14 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (Audio_Effects_Enabled)
                 {
-                    ProcessAudio(ref SMt33byQ6s, e);
+                    ProcessAudio(ref audioProcessor2, e);
                 }
             }
             catch (Exception ex)
             {
-                if (mVqdKCY8OM != null)
+                if (coreLogger != null)
                 {
-                    mVqdKCY8OM.Debug(ex, ex.Message);
+                    coreLogger.Debug(ex, ex.Message);
                 }
             }
         }
@@ -234,14 +234,14 @@ namespace VisioForge.Controls.VideoEdit
 
                     if (Audio_Effects_Enabled)
                     {
-                        ProcessAudio(ref jBi3KkN7ef, e);
+                        ProcessAudio(ref audioProcessor3, e);
                     }
                 }
                 catch (Exception ex)
                 {
-                    if (mVqdKCY8OM != null)
+                    if (coreLogger != null)
                     {
-                        mVqdKCY8OM.Debug(ex, ex.Message);
+                        coreLogger.Debug(ex, ex.Message);
                     }
                 }
             }
@@ -289,10 +289,10 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception ex)
             {
-                if (mVqdKCY8OM != null)
+                if (coreLogger != null)
                 {
                     // Unlike the audio callbacks, motion failures are logged at Error level.
-                    mVqdKCY8OM.Error(ex, ex.Message);
+                    coreLogger.Error(ex, ex.Message);
                 }
             }
         }
@@ -312,9 +312,9 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception e)
             {
-                if (mVqdKCY8OM != null)
+                if (coreLogger != null)
                 {
-                    mVqdKCY8OM.Debug(e, e.Message);
+                    coreLogger.Debug(e, e.Message);
                 }
             }
         }

@@ -33,19 +33,19 @@ namespace VisioForge.Controls.VideoEdit
 
             try
             {
-                // -1 means every stream; any other index outside 0 to F283eIbxsf-1 is ignored
+                // -1 means every stream; any other index outside 0 to audioGroupCount-1 is ignored
                 // without error.
-                if ((streamIndex < 0 || streamIndex >= this.F283eIbxsf) && streamIndex != -1)
+                if ((streamIndex < 0 || streamIndex >= this.audioGroupCount) && streamIndex != -1)
                 {
                     return;
                 }
 
                 if (streamIndex == -1)
                 {
-                    ApplyEcho(this.eMCzWLdXR);
-                    ApplyEcho(this.s3I3YSHc5x);
-                    ApplyEcho(this.SMt33byQ6s);
-                    ApplyEcho(this.jBi3KkN7ef);
+                    ApplyEcho(this.audioProcessor0);
+                    ApplyEcho(this.audioProcessor1);
+                    ApplyEcho(this.audioProcessor2);
+                    ApplyEcho(this.audioProcessor3);
                     return;
                 }
 
@@ -54,23 +54,23 @@ namespace VisioForge.Controls.VideoEdit
                 switch (streamIndex)
                 {
                     case 0:
-                        ApplyEcho(this.eMCzWLdXR);
+                        ApplyEcho(this.audioProcessor0);
                         break;
                     case 1:
-                        ApplyEcho(this.s3I3YSHc5x);
+                        ApplyEcho(this.audioProcessor1);
                         break;
                     case 2:
-                        ApplyEcho(this.SMt33byQ6s);
+                        ApplyEcho(this.audioProcessor2);
                         break;
                     case 3:
-                        ApplyEcho(this.jBi3KkN7ef);
+                        ApplyEcho(this.audioProcessor3);
                         break;
                 }
             }
             catch (Exception ex)
             {
                 // Errors are logged, not rethrown; with no logger they are dropped.
-                this.mVqdKCY8OM?.Error(ex.Message, ex);
+                this.coreLogger?.Error(ex.Message, ex);
             }
         }
     }

@@ -33,28 +33,28 @@ namespace VisioForge.Controls.VideoEdit
             // caller gets no sign that an update failed.
             try
             {
-                // Only -1 or an index below F283eIbxsf gets past this test; anything else returns
-                // without changing a filter. Other negative values also pass when F283eIbxsf is
+                // Only -1 or an index below audioGroupCount gets past this test; anything else returns
+                // without changing a filter. Other negative values also pass when audioGroupCount is
                 // positive, but no branch below matches them, so they change nothing.
-                if (streamIndex < F283eIbxsf || streamIndex == -1)
+                if (streamIndex < audioGroupCount || streamIndex == -1)
                 {
                     // -1 applies the settings to every filter holder that exists. A null holder is
                     // skipped and does not stop the others from being updated.
                     if (streamIndex == -1)
                     {
-                        if (eMCzWLdXR != null)
+                        if (audioProcessor0 != null)
                         {
-                            for (var index = 0; index < eMCzWLdXR.Filters.Count; index++)
+                            for (var index = 0; index < audioProcessor0.Filters.Count; index++)
                             {
                                 // This is an exact type match, so a subclass of DSFlanger is not
                                 // updated. The id parameter is never used: every flanger in the
                                 // list gets the same values.
-                                if (eMCzWLdXR.Filters[index].GetType() == typeof(DSFlanger))
+                                if (audioProcessor0.Filters[index].GetType() == typeof(DSFlanger))
                                 {
                                     // The values are written to the filter already in the list. If
                                     // the list holds no flanger, nothing is added and the call has
                                     // no effect.
-                                    DSFlanger f = (DSFlanger)eMCzWLdXR.Filters[index];
+                                    DSFlanger f = (DSFlanger)audioProcessor0.Filters[index];
                                     f.Delay = delay;
                                     f.Depth = depth;
                                     f.Feedback = feedback;
@@ -66,13 +66,13 @@ namespace VisioForge.Controls.VideoEdit
                             }
                         }
 
-                        if (s3I3YSHc5x != null)
+                        if (audioProcessor1 != null)
                         {
-                            for (var index = 0; index < s3I3YSHc5x.Filters.Count; index++)
+                            for (var index = 0; index < audioProcessor1.Filters.Count; index++)
                             {
-                                if (s3I3YSHc5x.Filters[index].GetType() == typeof(DSFlanger))
+                                if (audioProcessor1.Filters[index].GetType() == typeof(DSFlanger))
                                 {
-                                    DSFlanger f = (DSFlanger)s3I3YSHc5x.Filters[index];
+                                    DSFlanger f = (DSFlanger)audioProcessor1.Filters[index];
                                     f.Delay = delay;
                                     f.Depth = depth;
                                     f.Feedback = feedback;
@@ -84,13 +84,13 @@ namespace VisioForge.Controls.VideoEdit
                             }
                         }
 
-                        if (SMt33byQ6s != null)
+                        if (audioProcessor2 != null)
                         {
-                            for (var index = 0; index < SMt33byQ6s.Filters.Count; index++)
+                            for (var index = 0; index < audioProcessor2.Filters.Count; index++)
                             {
-                                if (SMt33byQ6s.Filters[index].GetType() == typeof(DSFlanger))
+                                if (audioProcessor2.Filters[index].GetType() == typeof(DSFlanger))
                                 {
-                                    DSFlanger f = (DSFlanger)SMt33byQ6s.Filters[index];
+                                    DSFlanger f = (DSFlanger)audioProcessor2.Filters[index];
                                     f.Delay = delay;
                                     f.Depth = depth;
                                     f.Feedback = feedback;
@@ -102,13 +102,13 @@ namespace VisioForge.Controls.VideoEdit
                             }
                         }
 
-                        if (jBi3KkN7ef != null)
+                        if (audioProcessor3 != null)
                         {
-                            for (var index = 0; index < jBi3KkN7ef.Filters.Count; index++)
+                            for (var index = 0; index < audioProcessor3.Filters.Count; index++)
                             {
-                                if (jBi3KkN7ef.Filters[index].GetType() == typeof(DSFlanger))
+                                if (audioProcessor3.Filters[index].GetType() == typeof(DSFlanger))
                                 {
-                                    DSFlanger f = (DSFlanger)jBi3KkN7ef.Filters[index];
+                                    DSFlanger f = (DSFlanger)audioProcessor3.Filters[index];
                                     f.Delay = delay;
                                     f.Depth = depth;
                                     f.Feedback = feedback;
@@ -125,13 +125,13 @@ namespace VisioForge.Controls.VideoEdit
                     // -1, so no holder is updated twice.
                     if (streamIndex == 0)
                     {
-                        if (eMCzWLdXR != null)
+                        if (audioProcessor0 != null)
                         {
-                            for (var index = 0; index < eMCzWLdXR.Filters.Count; index++)
+                            for (var index = 0; index < audioProcessor0.Filters.Count; index++)
                             {
-                                if (eMCzWLdXR.Filters[index].GetType() == typeof(DSFlanger))
+                                if (audioProcessor0.Filters[index].GetType() == typeof(DSFlanger))
                                 {
-                                    DSFlanger f = (DSFlanger)eMCzWLdXR.Filters[index];
+                                    DSFlanger f = (DSFlanger)audioProcessor0.Filters[index];
                                     f.Delay = delay;
                                     f.Depth = depth;
                                     f.Feedback = feedback;
@@ -150,13 +150,13 @@ namespace VisioForge.Controls.VideoEdit
 
                     if (streamIndex == 1)
                     {
-                        if (s3I3YSHc5x != null)
+                        if (audioProcessor1 != null)
                         {
-                            for (var index = 0; index < s3I3YSHc5x.Filters.Count; index++)
+                            for (var index = 0; index < audioProcessor1.Filters.Count; index++)
                             {
-                                if (s3I3YSHc5x.Filters[index].GetType() == typeof(DSFlanger))
+                                if (audioProcessor1.Filters[index].GetType() == typeof(DSFlanger))
                                 {
-                                    DSFlanger f = (DSFlanger)s3I3YSHc5x.Filters[index];
+                                    DSFlanger f = (DSFlanger)audioProcessor1.Filters[index];
                                     f.Delay = delay;
                                     f.Depth = depth;
                                     f.Feedback = feedback;
@@ -173,13 +173,13 @@ namespace VisioForge.Controls.VideoEdit
 
                     if (streamIndex == 2)
                     {
-                        if (SMt33byQ6s != null)
+                        if (audioProcessor2 != null)
                         {
-                            for (var index = 0; index < SMt33byQ6s.Filters.Count; index++)
+                            for (var index = 0; index < audioProcessor2.Filters.Count; index++)
                             {
-                                if (SMt33byQ6s.Filters[index].GetType() == typeof(DSFlanger))
+                                if (audioProcessor2.Filters[index].GetType() == typeof(DSFlanger))
                                 {
-                                    DSFlanger f = (DSFlanger)SMt33byQ6s.Filters[index];
+                                    DSFlanger f = (DSFlanger)audioProcessor2.Filters[index];
                                     f.Delay = delay;
                                     f.Depth = depth;
                                     f.Feedback = feedback;
@@ -194,15 +194,15 @@ namespace VisioForge.Controls.VideoEdit
                         return;
                     }
 
-                    // 3 is the highest stream handled. An index from 4 up to F283eIbxsf passes the
+                    // 3 is the highest stream handled. An index from 4 up to audioGroupCount passes the
                     // outer test but changes nothing.
-                    if (streamIndex == 3 && jBi3KkN7ef != null)
+                    if (streamIndex == 3 && audioProcessor3 != null)
                     {
-                        for (var index = 0; index < jBi3KkN7ef.Filters.Count; index++)
+                        for (var index = 0; index < audioProcessor3.Filters.Count; index++)
                         {
-                            if (jBi3KkN7ef.Filters[index].GetType() == typeof(DSFlanger))
+                            if (audioProcessor3.Filters[index].GetType() == typeof(DSFlanger))
                             {
-                                DSFlanger f = (DSFlanger)jBi3KkN7ef.Filters[index];
+                                DSFlanger f = (DSFlanger)audioProcessor3.Filters[index];
                                 f.Delay = delay;
                                 f.Depth = depth;
                                 f.Feedback = feedback;
@@ -218,7 +218,7 @@ namespace VisioForge.Controls.VideoEdit
             catch (Exception ex)
             {
                 // If there is no logger, the error is dropped silently.
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                coreLogger?.Error(ex.Message, ex);
             }
         }
         #endregion
@@ -237,51 +237,51 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // Same stream rules as the flanger method: -1 means every track, and 0 to 3 pick
                 // one track.
-                if (streamIndex < F283eIbxsf || streamIndex == -1)
+                if (streamIndex < audioGroupCount || streamIndex == -1)
                 {
                     // For -1 the same id is looked up in every holder. A track is only updated
                     // when its gargle sits at that same position in its list.
                     if (streamIndex == -1)
                     {
-                        if (eMCzWLdXR != null)
+                        if (audioProcessor0 != null)
                         {
                             // Unlike the flanger method, only the filter at position id is
                             // changed, and only when its type is exactly DSGargle. The count check
                             // runs first, so an id past the end is never read. Example: with three
                             // filters, id 2 updates Filters[2], while id 3 changes nothing.
-                            if (id < eMCzWLdXR.Filters.Count && eMCzWLdXR.Filters[id].GetType() == typeof(DSGargle))
+                            if (id < audioProcessor0.Filters.Count && audioProcessor0.Filters[id].GetType() == typeof(DSGargle))
                             {
-                                DSGargle g = (DSGargle)eMCzWLdXR.Filters[id];
+                                DSGargle g = (DSGargle)audioProcessor0.Filters[id];
                                 g.RateHz = rateHz;
                                 g.WaveShape = waveForm;
                             }
                         }
 
-                        if (s3I3YSHc5x != null)
+                        if (audioProcessor1 != null)
                         {
-                            if (id < s3I3YSHc5x.Filters.Count && s3I3YSHc5x.Filters[id].GetType() == typeof(DSGargle))
+                            if (id < audioProcessor1.Filters.Count && audioProcessor1.Filters[id].GetType() == typeof(DSGargle))
                             {
-                                DSGargle g = (DSGargle)s3I3YSHc5x.Filters[id];
+                                DSGargle g = (DSGargle)audioProcessor1.Filters[id];
                                 g.RateHz = rateHz;
                                 g.WaveShape = waveForm;
                             }
                         }
 
-                        if (SMt33byQ6s != null)
+                        if (audioProcessor2 != null)
                         {
-                            if (id < SMt33byQ6s.Filters.Count && SMt33byQ6s.Filters[id].GetType() == typeof(DSGargle))
+                            if (id < audioProcessor2.Filters.Count && audioProcessor2.Filters[id].GetType() == typeof(DSGargle))
                             {
-                                DSGargle g = (DSGargle)SMt33byQ6s.Filters[id];
+                                DSGargle g = (DSGargle)audioProcessor2.Filters[id];
                                 g.RateHz = rateHz;
                                 g.WaveShape = waveForm;
                             }
                         }
 
-                        if (jBi3KkN7ef != null)
+                        if (audioProcessor3 != null)
                         {
-                            if (id < jBi3KkN7ef.Filters.Count && jBi3KkN7ef.Filters[id].GetType() == typeof(DSGargle))
+                            if (id < audioProcessor3.Filters.Count && audioProcessor3.Filters[id].GetType() == typeof(DSGargle))
                             {
-                                DSGargle g = (DSGargle)jBi3KkN7ef.Filters[id];
+                                DSGargle g = (DSGargle)audioProcessor3.Filters[id];
                                 g.RateHz = rateHz;
                                 g.WaveShape = waveForm;
                             }
@@ -290,14 +290,14 @@ namespace VisioForge.Controls.VideoEdit
 
                     if (streamIndex == 0)
                     {
-                        if (eMCzWLdXR != null)
+                        if (audioProcessor0 != null)
                         {
                             // Same position and type rule as the -1 branch, applied to this track
                             // only.
-                            if (id < eMCzWLdXR.Filters.Count && eMCzWLdXR.Filters[id].GetType() == typeof(DSGargle))
+                            if (id < audioProcessor0.Filters.Count && audioProcessor0.Filters[id].GetType() == typeof(DSGargle))
                             {
-                                ((DSGargle)eMCzWLdXR.Filters[id]).RateHz = rateHz;
-                                ((DSGargle)eMCzWLdXR.Filters[id]).WaveShape = waveForm;
+                                ((DSGargle)audioProcessor0.Filters[id]).RateHz = rateHz;
+                                ((DSGargle)audioProcessor0.Filters[id]).WaveShape = waveForm;
                             }
                         }
 
@@ -307,12 +307,12 @@ namespace VisioForge.Controls.VideoEdit
 
                     if (streamIndex == 1)
                     {
-                        if (s3I3YSHc5x != null)
+                        if (audioProcessor1 != null)
                         {
-                            if (id < s3I3YSHc5x.Filters.Count && s3I3YSHc5x.Filters[id].GetType() == typeof(DSGargle))
+                            if (id < audioProcessor1.Filters.Count && audioProcessor1.Filters[id].GetType() == typeof(DSGargle))
                             {
-                                ((DSGargle)s3I3YSHc5x.Filters[id]).RateHz = rateHz;
-                                ((DSGargle)s3I3YSHc5x.Filters[id]).WaveShape = waveForm;
+                                ((DSGargle)audioProcessor1.Filters[id]).RateHz = rateHz;
+                                ((DSGargle)audioProcessor1.Filters[id]).WaveShape = waveForm;
                             }
                         }
 
@@ -321,12 +321,12 @@ namespace VisioForge.Controls.VideoEdit
 
                     if (streamIndex == 2)
                     {
-                        if (SMt33byQ6s != null)
+                        if (audioProcessor2 != null)
                         {
-                            if (id < SMt33byQ6s.Filters.Count && SMt33byQ6s.Filters[id].GetType() == typeof(DSGargle))
+                            if (id < audioProcessor2.Filters.Count && audioProcessor2.Filters[id].GetType() == typeof(DSGargle))
                             {
-                                ((DSGargle)SMt33byQ6s.Filters[id]).RateHz = rateHz;
-                                ((DSGargle)SMt33byQ6s.Filters[id]).WaveShape = waveForm;
+                                ((DSGargle)audioProcessor2.Filters[id]).RateHz = rateHz;
+                                ((DSGargle)audioProcessor2.Filters[id]).WaveShape = waveForm;
                             }
                         }
 
@@ -335,10 +335,10 @@ namespace VisioForge.Controls.VideoEdit
 
                     // All conditions are joined with short-circuit &&, so Filters is only read
                     // when the holder exists and id is below its count.
-                    if (streamIndex == 3 && jBi3KkN7ef != null && id < jBi3KkN7ef.Filters.Count && jBi3KkN7ef.Filters[id].GetType() == typeof(DSGargle))
+                    if (streamIndex == 3 && audioProcessor3 != null && id < audioProcessor3.Filters.Count && audioProcessor3.Filters[id].GetType() == typeof(DSGargle))
                     {
-                        ((DSGargle)jBi3KkN7ef.Filters[id]).RateHz = rateHz;
-                        ((DSGargle)jBi3KkN7ef.Filters[id]).WaveShape = waveForm;
+                        ((DSGargle)audioProcessor3.Filters[id]).RateHz = rateHz;
+                        ((DSGargle)audioProcessor3.Filters[id]).WaveShape = waveForm;
                     }
                 }
             }
@@ -346,7 +346,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // Logged, not rethrown. A failed update leaves the filters it had already changed
                 // as they are.
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                coreLogger?.Error(ex.Message, ex);
             }
         }
         #endregion

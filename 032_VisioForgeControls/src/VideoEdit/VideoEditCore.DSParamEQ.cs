@@ -16,20 +16,20 @@ namespace VisioForge.Controls.VideoEdit
             try
             {
                 // A streamIndex of -1 fails this range check and is handled below. Indexes from 4
-                // up to F283eIbxsf - 1 pass here but match no branch, so nothing changes.
-                if (streamIndex < F283eIbxsf && streamIndex >= 0)
+                // up to audioGroupCount - 1 pass here but match no branch, so nothing changes.
+                if (streamIndex < audioGroupCount && streamIndex >= 0)
                 {
                     if (streamIndex == 0)
                     {
-                        if (eMCzWLdXR != null && id < eMCzWLdXR.Filters.Count)
+                        if (audioProcessor0 != null && id < audioProcessor0.Filters.Count)
                         {
                             // An exact type match: a subclass of DSParamEQ at this position is
                             // skipped. A null entry throws here, and the catch below logs it.
-                            if (eMCzWLdXR.Filters[id].GetType() == typeof(DSParamEQ))
+                            if (audioProcessor0.Filters[id].GetType() == typeof(DSParamEQ))
                             {
-                                ((DSParamEQ)eMCzWLdXR.Filters[id]).Bandwidth = bandwidth;
-                                ((DSParamEQ)eMCzWLdXR.Filters[id]).Center = center;
-                                ((DSParamEQ)eMCzWLdXR.Filters[id]).Gain = gain;
+                                ((DSParamEQ)audioProcessor0.Filters[id]).Bandwidth = bandwidth;
+                                ((DSParamEQ)audioProcessor0.Filters[id]).Center = center;
+                                ((DSParamEQ)audioProcessor0.Filters[id]).Gain = gain;
                             }
                         }
 
@@ -38,13 +38,13 @@ namespace VisioForge.Controls.VideoEdit
                     }
                     else if (streamIndex == 1)
                     {
-                        if (s3I3YSHc5x != null && id < s3I3YSHc5x.Filters.Count)
+                        if (audioProcessor1 != null && id < audioProcessor1.Filters.Count)
                         {
-                            if (s3I3YSHc5x.Filters[id].GetType() == typeof(DSParamEQ))
+                            if (audioProcessor1.Filters[id].GetType() == typeof(DSParamEQ))
                             {
-                                ((DSParamEQ)s3I3YSHc5x.Filters[id]).Bandwidth = bandwidth;
-                                ((DSParamEQ)s3I3YSHc5x.Filters[id]).Center = center;
-                                ((DSParamEQ)s3I3YSHc5x.Filters[id]).Gain = gain;
+                                ((DSParamEQ)audioProcessor1.Filters[id]).Bandwidth = bandwidth;
+                                ((DSParamEQ)audioProcessor1.Filters[id]).Center = center;
+                                ((DSParamEQ)audioProcessor1.Filters[id]).Gain = gain;
                             }
                         }
 
@@ -52,15 +52,15 @@ namespace VisioForge.Controls.VideoEdit
                     }
                     else if (streamIndex == 2)
                     {
-                        if (SMt33byQ6s != null)
+                        if (audioProcessor2 != null)
                         {
-                            if (id < SMt33byQ6s.Filters.Count)
+                            if (id < audioProcessor2.Filters.Count)
                             {
-                                if (SMt33byQ6s.Filters[id].GetType() == typeof(DSParamEQ))
+                                if (audioProcessor2.Filters[id].GetType() == typeof(DSParamEQ))
                                 {
-                                    ((DSParamEQ)SMt33byQ6s.Filters[id]).Bandwidth = bandwidth;
-                                    ((DSParamEQ)SMt33byQ6s.Filters[id]).Center = center;
-                                    ((DSParamEQ)SMt33byQ6s.Filters[id]).Gain = gain;
+                                    ((DSParamEQ)audioProcessor2.Filters[id]).Bandwidth = bandwidth;
+                                    ((DSParamEQ)audioProcessor2.Filters[id]).Center = center;
+                                    ((DSParamEQ)audioProcessor2.Filters[id]).Gain = gain;
                                 }
                             }
                         }
@@ -69,15 +69,15 @@ namespace VisioForge.Controls.VideoEdit
                     }
                     else if (streamIndex == 3)
                     {
-                        if (jBi3KkN7ef != null)
+                        if (audioProcessor3 != null)
                         {
-                            if (id < jBi3KkN7ef.Filters.Count)
+                            if (id < audioProcessor3.Filters.Count)
                             {
-                                if (jBi3KkN7ef.Filters[id].GetType() == typeof(DSParamEQ))
+                                if (audioProcessor3.Filters[id].GetType() == typeof(DSParamEQ))
                                 {
-                                    ((DSParamEQ)jBi3KkN7ef.Filters[id]).Bandwidth = bandwidth;
-                                    ((DSParamEQ)jBi3KkN7ef.Filters[id]).Center = center;
-                                    ((DSParamEQ)jBi3KkN7ef.Filters[id]).Gain = gain;
+                                    ((DSParamEQ)audioProcessor3.Filters[id]).Bandwidth = bandwidth;
+                                    ((DSParamEQ)audioProcessor3.Filters[id]).Center = center;
+                                    ((DSParamEQ)audioProcessor3.Filters[id]).Gain = gain;
                                 }
                             }
                         }
@@ -91,52 +91,52 @@ namespace VisioForge.Controls.VideoEdit
                     // Each chain is checked on its own, so a null chain or a short list does not
                     // skip the others. An exception in one chain does skip the chains after it,
                     // because one try covers all four.
-                    if (eMCzWLdXR != null && id < eMCzWLdXR.Filters.Count)
+                    if (audioProcessor0 != null && id < audioProcessor0.Filters.Count)
                     {
-                        if (eMCzWLdXR.Filters[id].GetType() == typeof(DSParamEQ))
+                        if (audioProcessor0.Filters[id].GetType() == typeof(DSParamEQ))
                         {
-                            ((DSParamEQ)eMCzWLdXR.Filters[id]).Bandwidth = bandwidth;
-                            ((DSParamEQ)eMCzWLdXR.Filters[id]).Center = center;
-                            ((DSParamEQ)eMCzWLdXR.Filters[id]).Gain = gain;
+                            ((DSParamEQ)audioProcessor0.Filters[id]).Bandwidth = bandwidth;
+                            ((DSParamEQ)audioProcessor0.Filters[id]).Center = center;
+                            ((DSParamEQ)audioProcessor0.Filters[id]).Gain = gain;
                         }
                     }
 
-                    if (s3I3YSHc5x != null && id < s3I3YSHc5x.Filters.Count)
+                    if (audioProcessor1 != null && id < audioProcessor1.Filters.Count)
                     {
-                        if (s3I3YSHc5x.Filters[id].GetType() == typeof(DSParamEQ))
+                        if (audioProcessor1.Filters[id].GetType() == typeof(DSParamEQ))
                         {
-                            ((DSParamEQ)s3I3YSHc5x.Filters[id]).Bandwidth = bandwidth;
-                            ((DSParamEQ)s3I3YSHc5x.Filters[id]).Center = center;
-                            ((DSParamEQ)s3I3YSHc5x.Filters[id]).Gain = gain;
+                            ((DSParamEQ)audioProcessor1.Filters[id]).Bandwidth = bandwidth;
+                            ((DSParamEQ)audioProcessor1.Filters[id]).Center = center;
+                            ((DSParamEQ)audioProcessor1.Filters[id]).Gain = gain;
                         }
                     }
 
-                    if (SMt33byQ6s != null && id < SMt33byQ6s.Filters.Count)
+                    if (audioProcessor2 != null && id < audioProcessor2.Filters.Count)
                     {
-                        if (SMt33byQ6s.Filters[id].GetType() == typeof(DSParamEQ))
+                        if (audioProcessor2.Filters[id].GetType() == typeof(DSParamEQ))
                         {
-                            ((DSParamEQ)SMt33byQ6s.Filters[id]).Bandwidth = bandwidth;
-                            ((DSParamEQ)SMt33byQ6s.Filters[id]).Center = center;
-                            ((DSParamEQ)SMt33byQ6s.Filters[id]).Gain = gain;
+                            ((DSParamEQ)audioProcessor2.Filters[id]).Bandwidth = bandwidth;
+                            ((DSParamEQ)audioProcessor2.Filters[id]).Center = center;
+                            ((DSParamEQ)audioProcessor2.Filters[id]).Gain = gain;
                         }
                     }
 
-                    if (jBi3KkN7ef != null && id < jBi3KkN7ef.Filters.Count)
+                    if (audioProcessor3 != null && id < audioProcessor3.Filters.Count)
                     {
-                        if (jBi3KkN7ef.Filters[id].GetType() == typeof(DSParamEQ))
+                        if (audioProcessor3.Filters[id].GetType() == typeof(DSParamEQ))
                         {
-                            ((DSParamEQ)jBi3KkN7ef.Filters[id]).Bandwidth = bandwidth;
-                            ((DSParamEQ)jBi3KkN7ef.Filters[id]).Center = center;
-                            ((DSParamEQ)jBi3KkN7ef.Filters[id]).Gain = gain;
+                            ((DSParamEQ)audioProcessor3.Filters[id]).Bandwidth = bandwidth;
+                            ((DSParamEQ)audioProcessor3.Filters[id]).Center = center;
+                            ((DSParamEQ)audioProcessor3.Filters[id]).Gain = gain;
                         }
                     }
                 }
             }
             catch (Exception exception)
             {
-                // If mVqdKCY8OM is null, the exception is dropped without a log entry. Setters
+                // If coreLogger is null, the exception is dropped without a log entry. Setters
                 // that ran before the failure keep their new values.
-                mVqdKCY8OM?.Error(exception.Message, exception);
+                coreLogger?.Error(exception.Message, exception);
             }
         }
     }

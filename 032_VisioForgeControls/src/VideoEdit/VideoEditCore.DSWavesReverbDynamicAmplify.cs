@@ -25,10 +25,10 @@ namespace VisioForge.Controls.VideoEdit
             // set before the throw keep their new values.
             try
             {
-                // -1 is the only accepted value outside 0 to F283eIbxsf - 1. Any other
+                // -1 is the only accepted value outside 0 to audioGroupCount - 1. Any other
                 // out-of-range index returns without logging. An index that passes this check but
                 // is 4 or more matches no case below and changes nothing.
-                if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= this.F283eIbxsf))
+                if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= this.audioGroupCount))
                 {
                     return;
                 }
@@ -40,133 +40,133 @@ namespace VisioForge.Controls.VideoEdit
                 if (streamIndex == -1)
                 {
                     // A null field here is skipped, not treated as an error.
-                    if (this.eMCzWLdXR != null)
+                    if (this.audioProcessor0 != null)
                     {
                         // The list must hold at least id + 1 entries, e.g. id 2 needs a Count of 3
                         // or more.
-                        if (id < this.eMCzWLdXR.Filters.Count)
+                        if (id < this.audioProcessor0.Filters.Count)
                         {
                             // This compares exact types, so a class derived from DSWavesReverb
                             // does not match, unlike an is check.
-                            if (this.eMCzWLdXR.Filters[id].GetType() == typeof(DSWavesReverb))
+                            if (this.audioProcessor0.Filters[id].GetType() == typeof(DSWavesReverb))
                             {
-                                ((DSWavesReverb)this.eMCzWLdXR.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
-                                ((DSWavesReverb)this.eMCzWLdXR.Filters[id]).InGain = inGain;
-                                ((DSWavesReverb)this.eMCzWLdXR.Filters[id]).ReverbMix = reverbMix;
-                                ((DSWavesReverb)this.eMCzWLdXR.Filters[id]).ReverbTime = reverbTime;
+                                ((DSWavesReverb)this.audioProcessor0.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
+                                ((DSWavesReverb)this.audioProcessor0.Filters[id]).InGain = inGain;
+                                ((DSWavesReverb)this.audioProcessor0.Filters[id]).ReverbMix = reverbMix;
+                                ((DSWavesReverb)this.audioProcessor0.Filters[id]).ReverbTime = reverbTime;
                             }
                         }
                     }
 
                     // If an earlier list threw, execution never reaches here. The lists already
                     // visited keep the new values and this one and later ones stay unchanged.
-                    if (this.s3I3YSHc5x != null)
+                    if (this.audioProcessor1 != null)
                     {
-                        if (id < this.s3I3YSHc5x.Filters.Count)
+                        if (id < this.audioProcessor1.Filters.Count)
                         {
-                            if (this.s3I3YSHc5x.Filters[id].GetType() == typeof(DSWavesReverb))
+                            if (this.audioProcessor1.Filters[id].GetType() == typeof(DSWavesReverb))
                             {
-                                ((DSWavesReverb)this.s3I3YSHc5x.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
-                                ((DSWavesReverb)this.s3I3YSHc5x.Filters[id]).InGain = inGain;
-                                ((DSWavesReverb)this.s3I3YSHc5x.Filters[id]).ReverbMix = reverbMix;
-                                ((DSWavesReverb)this.s3I3YSHc5x.Filters[id]).ReverbTime = reverbTime;
+                                ((DSWavesReverb)this.audioProcessor1.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
+                                ((DSWavesReverb)this.audioProcessor1.Filters[id]).InGain = inGain;
+                                ((DSWavesReverb)this.audioProcessor1.Filters[id]).ReverbMix = reverbMix;
+                                ((DSWavesReverb)this.audioProcessor1.Filters[id]).ReverbTime = reverbTime;
                             }
                         }
                     }
 
-                    if (this.SMt33byQ6s != null)
+                    if (this.audioProcessor2 != null)
                     {
-                        if (id < this.SMt33byQ6s.Filters.Count)
+                        if (id < this.audioProcessor2.Filters.Count)
                         {
-                            if (this.SMt33byQ6s.Filters[id].GetType() == typeof(DSWavesReverb))
+                            if (this.audioProcessor2.Filters[id].GetType() == typeof(DSWavesReverb))
                             {
-                                ((DSWavesReverb)this.SMt33byQ6s.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
-                                ((DSWavesReverb)this.SMt33byQ6s.Filters[id]).InGain = inGain;
-                                ((DSWavesReverb)this.SMt33byQ6s.Filters[id]).ReverbMix = reverbMix;
-                                ((DSWavesReverb)this.SMt33byQ6s.Filters[id]).ReverbTime = reverbTime;
+                                ((DSWavesReverb)this.audioProcessor2.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
+                                ((DSWavesReverb)this.audioProcessor2.Filters[id]).InGain = inGain;
+                                ((DSWavesReverb)this.audioProcessor2.Filters[id]).ReverbMix = reverbMix;
+                                ((DSWavesReverb)this.audioProcessor2.Filters[id]).ReverbTime = reverbTime;
                             }
                         }
                     }
 
-                    if (this.jBi3KkN7ef != null)
+                    if (this.audioProcessor3 != null)
                     {
-                        if (id < this.jBi3KkN7ef.Filters.Count)
+                        if (id < this.audioProcessor3.Filters.Count)
                         {
-                            if (this.jBi3KkN7ef.Filters[id].GetType() == typeof(DSWavesReverb))
+                            if (this.audioProcessor3.Filters[id].GetType() == typeof(DSWavesReverb))
                             {
-                                ((DSWavesReverb)this.jBi3KkN7ef.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
-                                ((DSWavesReverb)this.jBi3KkN7ef.Filters[id]).InGain = inGain;
-                                ((DSWavesReverb)this.jBi3KkN7ef.Filters[id]).ReverbMix = reverbMix;
-                                ((DSWavesReverb)this.jBi3KkN7ef.Filters[id]).ReverbTime = reverbTime;
+                                ((DSWavesReverb)this.audioProcessor3.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
+                                ((DSWavesReverb)this.audioProcessor3.Filters[id]).InGain = inGain;
+                                ((DSWavesReverb)this.audioProcessor3.Filters[id]).ReverbMix = reverbMix;
+                                ((DSWavesReverb)this.audioProcessor3.Filters[id]).ReverbTime = reverbTime;
                             }
                         }
                     }
                 }
                 else
                 {
-                    // Streams 0 to 3 map to eMCzWLdXR, s3I3YSHc5x, SMt33byQ6s and jBi3KkN7ef in
+                    // Streams 0 to 3 map to audioProcessor0, audioProcessor1, audioProcessor2 and audioProcessor3 in
                     // that order. The all-streams branch visits them in the same order.
                     switch (streamIndex)
                     {
                         case 0:
-                            if (this.eMCzWLdXR != null)
+                            if (this.audioProcessor0 != null)
                             {
-                                if (id < this.eMCzWLdXR.Filters.Count)
+                                if (id < this.audioProcessor0.Filters.Count)
                                 {
-                                    if (this.eMCzWLdXR.Filters[id].GetType() == typeof(DSWavesReverb))
+                                    if (this.audioProcessor0.Filters[id].GetType() == typeof(DSWavesReverb))
                                     {
-                                        ((DSWavesReverb)this.eMCzWLdXR.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
-                                        ((DSWavesReverb)this.eMCzWLdXR.Filters[id]).InGain = inGain;
-                                        ((DSWavesReverb)this.eMCzWLdXR.Filters[id]).ReverbMix = reverbMix;
-                                        ((DSWavesReverb)this.eMCzWLdXR.Filters[id]).ReverbTime = reverbTime;
+                                        ((DSWavesReverb)this.audioProcessor0.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
+                                        ((DSWavesReverb)this.audioProcessor0.Filters[id]).InGain = inGain;
+                                        ((DSWavesReverb)this.audioProcessor0.Filters[id]).ReverbMix = reverbMix;
+                                        ((DSWavesReverb)this.audioProcessor0.Filters[id]).ReverbTime = reverbTime;
                                     }
                                 }
                             }
 
                             break;
                         case 1:
-                            if (this.s3I3YSHc5x != null)
+                            if (this.audioProcessor1 != null)
                             {
-                                if (id < this.s3I3YSHc5x.Filters.Count)
+                                if (id < this.audioProcessor1.Filters.Count)
                                 {
-                                    if (this.s3I3YSHc5x.Filters[id].GetType() == typeof(DSWavesReverb))
+                                    if (this.audioProcessor1.Filters[id].GetType() == typeof(DSWavesReverb))
                                     {
-                                        ((DSWavesReverb)this.s3I3YSHc5x.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
-                                        ((DSWavesReverb)this.s3I3YSHc5x.Filters[id]).InGain = inGain;
-                                        ((DSWavesReverb)this.s3I3YSHc5x.Filters[id]).ReverbMix = reverbMix;
-                                        ((DSWavesReverb)this.s3I3YSHc5x.Filters[id]).ReverbTime = reverbTime;
+                                        ((DSWavesReverb)this.audioProcessor1.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
+                                        ((DSWavesReverb)this.audioProcessor1.Filters[id]).InGain = inGain;
+                                        ((DSWavesReverb)this.audioProcessor1.Filters[id]).ReverbMix = reverbMix;
+                                        ((DSWavesReverb)this.audioProcessor1.Filters[id]).ReverbTime = reverbTime;
                                     }
                                 }
                             }
 
                             break;
                         case 2:
-                            if (this.SMt33byQ6s != null)
+                            if (this.audioProcessor2 != null)
                             {
-                                if (id < this.SMt33byQ6s.Filters.Count)
+                                if (id < this.audioProcessor2.Filters.Count)
                                 {
-                                    if (this.SMt33byQ6s.Filters[id].GetType() == typeof(DSWavesReverb))
+                                    if (this.audioProcessor2.Filters[id].GetType() == typeof(DSWavesReverb))
                                     {
-                                        ((DSWavesReverb)this.SMt33byQ6s.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
-                                        ((DSWavesReverb)this.SMt33byQ6s.Filters[id]).InGain = inGain;
-                                        ((DSWavesReverb)this.SMt33byQ6s.Filters[id]).ReverbMix = reverbMix;
-                                        ((DSWavesReverb)this.SMt33byQ6s.Filters[id]).ReverbTime = reverbTime;
+                                        ((DSWavesReverb)this.audioProcessor2.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
+                                        ((DSWavesReverb)this.audioProcessor2.Filters[id]).InGain = inGain;
+                                        ((DSWavesReverb)this.audioProcessor2.Filters[id]).ReverbMix = reverbMix;
+                                        ((DSWavesReverb)this.audioProcessor2.Filters[id]).ReverbTime = reverbTime;
                                     }
                                 }
                             }
 
                             break;
                         case 3:
-                            if (this.jBi3KkN7ef != null)
+                            if (this.audioProcessor3 != null)
                             {
-                                if (id < this.jBi3KkN7ef.Filters.Count)
+                                if (id < this.audioProcessor3.Filters.Count)
                                 {
-                                    if (this.jBi3KkN7ef.Filters[id].GetType() == typeof(DSWavesReverb))
+                                    if (this.audioProcessor3.Filters[id].GetType() == typeof(DSWavesReverb))
                                     {
-                                        ((DSWavesReverb)this.jBi3KkN7ef.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
-                                        ((DSWavesReverb)this.jBi3KkN7ef.Filters[id]).InGain = inGain;
-                                        ((DSWavesReverb)this.jBi3KkN7ef.Filters[id]).ReverbMix = reverbMix;
-                                        ((DSWavesReverb)this.jBi3KkN7ef.Filters[id]).ReverbTime = reverbTime;
+                                        ((DSWavesReverb)this.audioProcessor3.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
+                                        ((DSWavesReverb)this.audioProcessor3.Filters[id]).InGain = inGain;
+                                        ((DSWavesReverb)this.audioProcessor3.Filters[id]).ReverbMix = reverbMix;
+                                        ((DSWavesReverb)this.audioProcessor3.Filters[id]).ReverbTime = reverbTime;
                                     }
                                 }
                             }
@@ -178,8 +178,8 @@ namespace VisioForge.Controls.VideoEdit
             catch (Exception ex)
             {
                 // Because of the null-conditional call, the error is dropped silently when
-                // mVqdKCY8OM is null.
-                this.mVqdKCY8OM?.Error(ex.Message, ex);
+                // coreLogger is null.
+                this.coreLogger?.Error(ex.Message, ex);
             }
         }
 
@@ -197,8 +197,8 @@ namespace VisioForge.Controls.VideoEdit
             try
             {
                 // Same range rule as the reverb method: -1 selects all streams, and any other
-                // value outside 0 to F283eIbxsf - 1 returns silently.
-                if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= this.F283eIbxsf))
+                // value outside 0 to audioGroupCount - 1 returns silently.
+                if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= this.audioGroupCount))
                 {
                     return;
                 }
@@ -210,20 +210,20 @@ namespace VisioForge.Controls.VideoEdit
                     switch (streamIndex)
                     {
                         case 0:
-                            if (this.eMCzWLdXR != null)
+                            if (this.audioProcessor0 != null)
                             {
-                                if (id < this.eMCzWLdXR.Filters.Count)
+                                if (id < this.audioProcessor0.Filters.Count)
                                 {
                                     // Exact type match, as in the reverb method. A derived class
                                     // is left untouched.
-                                    if (this.eMCzWLdXR.Filters[id].GetType() ==
+                                    if (this.audioProcessor0.Filters[id].GetType() ==
                                         typeof(DynamicAmplify))
                                     {
-                                        ((DynamicAmplify)this.eMCzWLdXR.Filters[id]).AttackTime =
+                                        ((DynamicAmplify)this.audioProcessor0.Filters[id]).AttackTime =
                                             (uint)attackTime;
-                                        ((DynamicAmplify)this.eMCzWLdXR.Filters[id]).MaxAmplification =
+                                        ((DynamicAmplify)this.audioProcessor0.Filters[id]).MaxAmplification =
                                             (uint)maxAmplification;
-                                        ((DynamicAmplify)this.eMCzWLdXR.Filters[id]).ReleaseTime =
+                                        ((DynamicAmplify)this.audioProcessor0.Filters[id]).ReleaseTime =
                                             (uint)releaseTime;
                                     }
                                 }
@@ -231,17 +231,17 @@ namespace VisioForge.Controls.VideoEdit
 
                             break;
                         case 1:
-                            if (this.s3I3YSHc5x != null)
+                            if (this.audioProcessor1 != null)
                             {
-                                if (id < this.s3I3YSHc5x.Filters.Count)
+                                if (id < this.audioProcessor1.Filters.Count)
                                 {
-                                    if (this.s3I3YSHc5x.Filters[id].GetType() == typeof(DynamicAmplify))
+                                    if (this.audioProcessor1.Filters[id].GetType() == typeof(DynamicAmplify))
                                     {
-                                        ((DynamicAmplify)this.s3I3YSHc5x.Filters[id]).AttackTime =
+                                        ((DynamicAmplify)this.audioProcessor1.Filters[id]).AttackTime =
                                             (uint)attackTime;
-                                        ((DynamicAmplify)this.s3I3YSHc5x.Filters[id]).MaxAmplification =
+                                        ((DynamicAmplify)this.audioProcessor1.Filters[id]).MaxAmplification =
                                             (uint)maxAmplification;
-                                        ((DynamicAmplify)this.s3I3YSHc5x.Filters[id]).ReleaseTime =
+                                        ((DynamicAmplify)this.audioProcessor1.Filters[id]).ReleaseTime =
                                             (uint)releaseTime;
                                     }
                                 }
@@ -249,17 +249,17 @@ namespace VisioForge.Controls.VideoEdit
 
                             break;
                         case 2:
-                            if (this.SMt33byQ6s != null)
+                            if (this.audioProcessor2 != null)
                             {
-                                if (id < this.SMt33byQ6s.Filters.Count)
+                                if (id < this.audioProcessor2.Filters.Count)
                                 {
-                                    if (this.SMt33byQ6s.Filters[id].GetType() == typeof(DynamicAmplify))
+                                    if (this.audioProcessor2.Filters[id].GetType() == typeof(DynamicAmplify))
                                     {
-                                        ((DynamicAmplify)this.SMt33byQ6s.Filters[id]).AttackTime =
+                                        ((DynamicAmplify)this.audioProcessor2.Filters[id]).AttackTime =
                                             (uint)attackTime;
-                                        ((DynamicAmplify)this.SMt33byQ6s.Filters[id]).MaxAmplification =
+                                        ((DynamicAmplify)this.audioProcessor2.Filters[id]).MaxAmplification =
                                             (uint)maxAmplification;
-                                        ((DynamicAmplify)this.SMt33byQ6s.Filters[id]).ReleaseTime =
+                                        ((DynamicAmplify)this.audioProcessor2.Filters[id]).ReleaseTime =
                                             (uint)releaseTime;
                                     }
                                 }
@@ -267,17 +267,17 @@ namespace VisioForge.Controls.VideoEdit
 
                             break;
                         case 3:
-                            if (this.jBi3KkN7ef != null)
+                            if (this.audioProcessor3 != null)
                             {
-                                if (id < this.jBi3KkN7ef.Filters.Count)
+                                if (id < this.audioProcessor3.Filters.Count)
                                 {
-                                    if (this.jBi3KkN7ef.Filters[id].GetType() == typeof(DynamicAmplify))
+                                    if (this.audioProcessor3.Filters[id].GetType() == typeof(DynamicAmplify))
                                     {
-                                        ((DynamicAmplify)this.jBi3KkN7ef.Filters[id]).AttackTime =
+                                        ((DynamicAmplify)this.audioProcessor3.Filters[id]).AttackTime =
                                             (uint)attackTime;
-                                        ((DynamicAmplify)this.jBi3KkN7ef.Filters[id]).MaxAmplification =
+                                        ((DynamicAmplify)this.audioProcessor3.Filters[id]).MaxAmplification =
                                             (uint)maxAmplification;
-                                        ((DynamicAmplify)this.jBi3KkN7ef.Filters[id]).ReleaseTime =
+                                        ((DynamicAmplify)this.audioProcessor3.Filters[id]).ReleaseTime =
                                             (uint)releaseTime;
                                     }
                                 }
@@ -291,58 +291,58 @@ namespace VisioForge.Controls.VideoEdit
                     // All-streams mode applies one id to every list. A list where that slot is not
                     // a DynamicAmplify is skipped and the others still change. If one list throws,
                     // those already visited keep the new values and later ones are left unchanged.
-                    if (this.eMCzWLdXR != null)
+                    if (this.audioProcessor0 != null)
                     {
-                        if (id < this.eMCzWLdXR.Filters.Count)
+                        if (id < this.audioProcessor0.Filters.Count)
                         {
-                            if (this.eMCzWLdXR.Filters[id].GetType() == typeof(DynamicAmplify))
+                            if (this.audioProcessor0.Filters[id].GetType() == typeof(DynamicAmplify))
                             {
-                                ((DynamicAmplify)this.eMCzWLdXR.Filters[id]).AttackTime = (uint)attackTime;
-                                ((DynamicAmplify)this.eMCzWLdXR.Filters[id]).MaxAmplification =
+                                ((DynamicAmplify)this.audioProcessor0.Filters[id]).AttackTime = (uint)attackTime;
+                                ((DynamicAmplify)this.audioProcessor0.Filters[id]).MaxAmplification =
                                     (uint)maxAmplification;
-                                ((DynamicAmplify)this.eMCzWLdXR.Filters[id]).ReleaseTime = (uint)releaseTime;
+                                ((DynamicAmplify)this.audioProcessor0.Filters[id]).ReleaseTime = (uint)releaseTime;
                             }
                         }
                     }
 
-                    if (this.s3I3YSHc5x != null)
+                    if (this.audioProcessor1 != null)
                     {
-                        if (id < this.s3I3YSHc5x.Filters.Count)
+                        if (id < this.audioProcessor1.Filters.Count)
                         {
-                            if (this.s3I3YSHc5x.Filters[id].GetType() == typeof(DynamicAmplify))
+                            if (this.audioProcessor1.Filters[id].GetType() == typeof(DynamicAmplify))
                             {
-                                ((DynamicAmplify)this.s3I3YSHc5x.Filters[id]).AttackTime = (uint)attackTime;
-                                ((DynamicAmplify)this.s3I3YSHc5x.Filters[id]).MaxAmplification =
+                                ((DynamicAmplify)this.audioProcessor1.Filters[id]).AttackTime = (uint)attackTime;
+                                ((DynamicAmplify)this.audioProcessor1.Filters[id]).MaxAmplification =
                                     (uint)maxAmplification;
-                                ((DynamicAmplify)this.s3I3YSHc5x.Filters[id]).ReleaseTime = (uint)releaseTime;
+                                ((DynamicAmplify)this.audioProcessor1.Filters[id]).ReleaseTime = (uint)releaseTime;
                             }
                         }
                     }
 
-                    if (this.SMt33byQ6s != null)
+                    if (this.audioProcessor2 != null)
                     {
-                        if (id < this.SMt33byQ6s.Filters.Count)
+                        if (id < this.audioProcessor2.Filters.Count)
                         {
-                            if (this.SMt33byQ6s.Filters[id].GetType() == typeof(DynamicAmplify))
+                            if (this.audioProcessor2.Filters[id].GetType() == typeof(DynamicAmplify))
                             {
-                                ((DynamicAmplify)this.SMt33byQ6s.Filters[id]).AttackTime = (uint)attackTime;
-                                ((DynamicAmplify)this.SMt33byQ6s.Filters[id]).MaxAmplification =
+                                ((DynamicAmplify)this.audioProcessor2.Filters[id]).AttackTime = (uint)attackTime;
+                                ((DynamicAmplify)this.audioProcessor2.Filters[id]).MaxAmplification =
                                     (uint)maxAmplification;
-                                ((DynamicAmplify)this.SMt33byQ6s.Filters[id]).ReleaseTime = (uint)releaseTime;
+                                ((DynamicAmplify)this.audioProcessor2.Filters[id]).ReleaseTime = (uint)releaseTime;
                             }
                         }
                     }
 
-                    if (this.jBi3KkN7ef != null)
+                    if (this.audioProcessor3 != null)
                     {
-                        if (id < this.jBi3KkN7ef.Filters.Count)
+                        if (id < this.audioProcessor3.Filters.Count)
                         {
-                            if (this.jBi3KkN7ef.Filters[id].GetType() == typeof(DynamicAmplify))
+                            if (this.audioProcessor3.Filters[id].GetType() == typeof(DynamicAmplify))
                             {
-                                ((DynamicAmplify)this.jBi3KkN7ef.Filters[id]).AttackTime = (uint)attackTime;
-                                ((DynamicAmplify)this.jBi3KkN7ef.Filters[id]).MaxAmplification =
+                                ((DynamicAmplify)this.audioProcessor3.Filters[id]).AttackTime = (uint)attackTime;
+                                ((DynamicAmplify)this.audioProcessor3.Filters[id]).MaxAmplification =
                                     (uint)maxAmplification;
-                                ((DynamicAmplify)this.jBi3KkN7ef.Filters[id]).ReleaseTime = (uint)releaseTime;
+                                ((DynamicAmplify)this.audioProcessor3.Filters[id]).ReleaseTime = (uint)releaseTime;
                             }
                         }
                     }
@@ -350,8 +350,8 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception ex)
             {
-                // When mVqdKCY8OM is null, the exception is dropped without trace.
-                this.mVqdKCY8OM?.Error(ex.Message, ex);
+                // When coreLogger is null, the exception is dropped without trace.
+                this.coreLogger?.Error(ex.Message, ex);
             }
         }
     }

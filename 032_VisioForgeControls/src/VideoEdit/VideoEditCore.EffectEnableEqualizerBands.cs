@@ -19,10 +19,10 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                // -1 selects all streams and is exempt from the bound check against F283eIbxsf.
-                // Any other value outside 0 to F283eIbxsf minus one does nothing and falls through
+                // -1 selects all streams and is exempt from the bound check against audioGroupCount.
+                // Any other value outside 0 to audioGroupCount minus one does nothing and falls through
                 // to the default return.
-                if ((streamIndex >= 0 && streamIndex < this.F283eIbxsf) || streamIndex == -1)
+                if ((streamIndex >= 0 && streamIndex < this.audioGroupCount) || streamIndex == -1)
                 {
                     double currentAmp;
 
@@ -30,40 +30,40 @@ namespace VisioForge.Controls.VideoEdit
                     {
                         // A stream whose list is null or shorter than id is skipped, and the next
                         // stream is tried instead of failing the whole call.
-                        if (this.eMCzWLdXR != null && id < this.eMCzWLdXR.Filters.Count)
+                        if (this.audioProcessor0 != null && id < this.audioProcessor0.Filters.Count)
                         {
                             // This is an exact type comparison, so a subclass of DynamicAmplify
                             // does not match here, even though the as cast below would accept it.
-                            if (this.eMCzWLdXR.Filters[id].GetType() == typeof(DynamicAmplify))
+                            if (this.audioProcessor0.Filters[id].GetType() == typeof(DynamicAmplify))
                             {
-                                currentAmp = (this.eMCzWLdXR.Filters[id] as DynamicAmplify)?.CurrentAmplification ?? 0;
+                                currentAmp = (this.audioProcessor0.Filters[id] as DynamicAmplify)?.CurrentAmplification ?? 0;
                                 return currentAmp;
                             }
                         }
 
-                        if (this.s3I3YSHc5x != null && id < this.s3I3YSHc5x.Filters.Count)
+                        if (this.audioProcessor1 != null && id < this.audioProcessor1.Filters.Count)
                         {
-                            if (this.s3I3YSHc5x.Filters[id].GetType() == typeof(DynamicAmplify))
+                            if (this.audioProcessor1.Filters[id].GetType() == typeof(DynamicAmplify))
                             {
-                                currentAmp = (this.s3I3YSHc5x.Filters[id] as DynamicAmplify)?.CurrentAmplification ?? 0;
+                                currentAmp = (this.audioProcessor1.Filters[id] as DynamicAmplify)?.CurrentAmplification ?? 0;
                                 return currentAmp;
                             }
                         }
 
-                        if (this.SMt33byQ6s != null && id < this.SMt33byQ6s.Filters.Count)
+                        if (this.audioProcessor2 != null && id < this.audioProcessor2.Filters.Count)
                         {
-                            if (this.SMt33byQ6s.Filters[id].GetType() == typeof(DynamicAmplify))
+                            if (this.audioProcessor2.Filters[id].GetType() == typeof(DynamicAmplify))
                             {
-                                currentAmp = (this.SMt33byQ6s.Filters[id] as DynamicAmplify)?.CurrentAmplification ?? 0;
+                                currentAmp = (this.audioProcessor2.Filters[id] as DynamicAmplify)?.CurrentAmplification ?? 0;
                                 return currentAmp;
                             }
                         }
 
-                        if (this.jBi3KkN7ef != null && id < this.jBi3KkN7ef.Filters.Count)
+                        if (this.audioProcessor3 != null && id < this.audioProcessor3.Filters.Count)
                         {
-                            if (this.jBi3KkN7ef.Filters[id].GetType() == typeof(DynamicAmplify))
+                            if (this.audioProcessor3.Filters[id].GetType() == typeof(DynamicAmplify))
                             {
-                                currentAmp = (this.jBi3KkN7ef.Filters[id] as DynamicAmplify)?.CurrentAmplification ?? 0;
+                                currentAmp = (this.audioProcessor3.Filters[id] as DynamicAmplify)?.CurrentAmplification ?? 0;
                                 return currentAmp;
                             }
                         }
@@ -75,13 +75,13 @@ namespace VisioForge.Controls.VideoEdit
                         switch (streamIndex)
                         {
                             case 0:
-                                if (this.eMCzWLdXR != null)
+                                if (this.audioProcessor0 != null)
                                 {
-                                    if (id < this.eMCzWLdXR.Filters.Count)
+                                    if (id < this.audioProcessor0.Filters.Count)
                                     {
-                                        if (this.eMCzWLdXR.Filters[id].GetType() == typeof(DynamicAmplify))
+                                        if (this.audioProcessor0.Filters[id].GetType() == typeof(DynamicAmplify))
                                         {
-                                            currentAmp = (this.eMCzWLdXR.Filters[id] as DynamicAmplify)?.CurrentAmplification ?? 0;
+                                            currentAmp = (this.audioProcessor0.Filters[id] as DynamicAmplify)?.CurrentAmplification ?? 0;
                                             return currentAmp;
                                         }
                                     }
@@ -89,13 +89,13 @@ namespace VisioForge.Controls.VideoEdit
                                 break;
 
                             case 1:
-                                if (this.s3I3YSHc5x != null)
+                                if (this.audioProcessor1 != null)
                                 {
-                                    if (id < this.s3I3YSHc5x.Filters.Count)
+                                    if (id < this.audioProcessor1.Filters.Count)
                                     {
-                                        if (this.s3I3YSHc5x.Filters[id].GetType() == typeof(DynamicAmplify))
+                                        if (this.audioProcessor1.Filters[id].GetType() == typeof(DynamicAmplify))
                                         {
-                                            currentAmp = (this.s3I3YSHc5x.Filters[id] as DynamicAmplify)?.CurrentAmplification ?? 0;
+                                            currentAmp = (this.audioProcessor1.Filters[id] as DynamicAmplify)?.CurrentAmplification ?? 0;
                                             return currentAmp;
                                         }
                                     }
@@ -103,13 +103,13 @@ namespace VisioForge.Controls.VideoEdit
                                 break;
 
                             case 2:
-                                if (this.SMt33byQ6s != null)
+                                if (this.audioProcessor2 != null)
                                 {
-                                    if (id < this.SMt33byQ6s.Filters.Count)
+                                    if (id < this.audioProcessor2.Filters.Count)
                                     {
-                                        if (this.SMt33byQ6s.Filters[id].GetType() == typeof(DynamicAmplify))
+                                        if (this.audioProcessor2.Filters[id].GetType() == typeof(DynamicAmplify))
                                         {
-                                            currentAmp = (this.SMt33byQ6s.Filters[id] as DynamicAmplify)?.CurrentAmplification ?? 0;
+                                            currentAmp = (this.audioProcessor2.Filters[id] as DynamicAmplify)?.CurrentAmplification ?? 0;
                                             return currentAmp;
                                         }
                                     }
@@ -117,13 +117,13 @@ namespace VisioForge.Controls.VideoEdit
                                 break;
 
                             case 3:
-                                if (this.jBi3KkN7ef != null)
+                                if (this.audioProcessor3 != null)
                                 {
-                                    if (id < this.jBi3KkN7ef.Filters.Count)
+                                    if (id < this.audioProcessor3.Filters.Count)
                                     {
-                                        if (this.jBi3KkN7ef.Filters[id].GetType() == typeof(DynamicAmplify))
+                                        if (this.audioProcessor3.Filters[id].GetType() == typeof(DynamicAmplify))
                                         {
-                                            currentAmp = (this.jBi3KkN7ef.Filters[id] as DynamicAmplify)?.CurrentAmplification ?? 0;
+                                            currentAmp = (this.audioProcessor3.Filters[id] as DynamicAmplify)?.CurrentAmplification ?? 0;
                                             return currentAmp;
                                         }
                                     }
@@ -137,7 +137,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // The logger is optional. When it is null, the exception is swallowed with no
                 // trace.
-                this.mVqdKCY8OM?.Error(ex.Message, ex);
+                this.coreLogger?.Error(ex.Message, ex);
             }
 
             // Every path that found no matching filter ends here, so the not-found result and the
@@ -155,31 +155,31 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                if ((streamIndex >= 0 && streamIndex < this.F283eIbxsf) || streamIndex == -1)
+                if ((streamIndex >= 0 && streamIndex < this.audioGroupCount) || streamIndex == -1)
                 {
                     if (streamIndex == -1)
                     {
                         // This branch has no early return. Each stream is handled on its own, and
                         // a stream whose list is null or shorter than id is skipped without
                         // stopping the others.
-                        if (this.eMCzWLdXR != null && id < this.eMCzWLdXR.Filters.Count)
+                        if (this.audioProcessor0 != null && id < this.audioProcessor0.Filters.Count)
                         {
-                            this.eMCzWLdXR.Filters[id].Enabled = enable;
+                            this.audioProcessor0.Filters[id].Enabled = enable;
                         }
 
-                        if (this.s3I3YSHc5x != null && id < this.s3I3YSHc5x.Filters.Count)
+                        if (this.audioProcessor1 != null && id < this.audioProcessor1.Filters.Count)
                         {
-                            this.s3I3YSHc5x.Filters[id].Enabled = enable;
+                            this.audioProcessor1.Filters[id].Enabled = enable;
                         }
 
-                        if (this.SMt33byQ6s != null && id < this.SMt33byQ6s.Filters.Count)
+                        if (this.audioProcessor2 != null && id < this.audioProcessor2.Filters.Count)
                         {
-                            this.SMt33byQ6s.Filters[id].Enabled = enable;
+                            this.audioProcessor2.Filters[id].Enabled = enable;
                         }
 
-                        if (this.jBi3KkN7ef != null && id < this.jBi3KkN7ef.Filters.Count)
+                        if (this.audioProcessor3 != null && id < this.audioProcessor3.Filters.Count)
                         {
-                            this.jBi3KkN7ef.Filters[id].Enabled = enable;
+                            this.audioProcessor3.Filters[id].Enabled = enable;
                         }
                     }
                     else
@@ -190,44 +190,44 @@ namespace VisioForge.Controls.VideoEdit
                         switch (streamIndex)
                         {
                             case 0:
-                                if (this.eMCzWLdXR != null)
+                                if (this.audioProcessor0 != null)
                                 {
-                                    if (id < this.eMCzWLdXR.Filters.Count)
+                                    if (id < this.audioProcessor0.Filters.Count)
                                     {
-                                        this.eMCzWLdXR.Filters[id].Enabled = enable;
+                                        this.audioProcessor0.Filters[id].Enabled = enable;
                                         return;
                                     }
                                 }
                                 break;
 
                             case 1:
-                                if (this.s3I3YSHc5x != null)
+                                if (this.audioProcessor1 != null)
                                 {
-                                    if (id < this.s3I3YSHc5x.Filters.Count)
+                                    if (id < this.audioProcessor1.Filters.Count)
                                     {
-                                        this.s3I3YSHc5x.Filters[id].Enabled = enable;
+                                        this.audioProcessor1.Filters[id].Enabled = enable;
                                         return;
                                     }
                                 }
                                 break;
 
                             case 2:
-                                if (this.SMt33byQ6s != null)
+                                if (this.audioProcessor2 != null)
                                 {
-                                    if (id < this.SMt33byQ6s.Filters.Count)
+                                    if (id < this.audioProcessor2.Filters.Count)
                                     {
-                                        this.SMt33byQ6s.Filters[id].Enabled = enable;
+                                        this.audioProcessor2.Filters[id].Enabled = enable;
                                         return;
                                     }
                                 }
                                 break;
 
                             case 3:
-                                if (this.jBi3KkN7ef != null)
+                                if (this.audioProcessor3 != null)
                                 {
-                                    if (id < this.jBi3KkN7ef.Filters.Count)
+                                    if (id < this.audioProcessor3.Filters.Count)
                                     {
-                                        this.jBi3KkN7ef.Filters[id].Enabled = enable;
+                                        this.audioProcessor3.Filters[id].Enabled = enable;
                                         return;
                                     }
                                 }
@@ -240,7 +240,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // An exception thrown for one stream in the -1 branch skips the remaining streams.
                 // Streams already updated keep the new state.
-                this.mVqdKCY8OM?.Error(ex.Message, ex);
+                this.coreLogger?.Error(ex.Message, ex);
             }
 
             return;
@@ -256,49 +256,49 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                if ((streamIndex >= 0 && streamIndex < this.F283eIbxsf) || streamIndex == -1)
+                if ((streamIndex >= 0 && streamIndex < this.audioGroupCount) || streamIndex == -1)
                 {
                     int gain;
 
                     if (streamIndex == -1)
                     {
-                        if (this.eMCzWLdXR != null && id < this.eMCzWLdXR.Filters.Count)
+                        if (this.audioProcessor0 != null && id < this.audioProcessor0.Filters.Count)
                         {
                             // This is an exact type match. A stream whose filter at id is another
                             // effect is skipped rather than treated as an error.
-                            if (this.eMCzWLdXR.Filters[id].GetType() == typeof(EqualizerEffect))
+                            if (this.audioProcessor0.Filters[id].GetType() == typeof(EqualizerEffect))
                             {
                                 // The band index is passed through unchecked, so range handling is
                                 // left to GetGain. Anything it throws is caught and logged below,
                                 // and the result is then 0.
-                                gain = (this.eMCzWLdXR.Filters[id] as EqualizerEffect).GetGain(index);
+                                gain = (this.audioProcessor0.Filters[id] as EqualizerEffect).GetGain(index);
                                 return gain;
                             }
                         }
 
-                        if (this.s3I3YSHc5x != null && id < this.s3I3YSHc5x.Filters.Count)
+                        if (this.audioProcessor1 != null && id < this.audioProcessor1.Filters.Count)
                         {
-                            if (this.s3I3YSHc5x.Filters[id].GetType() == typeof(EqualizerEffect))
+                            if (this.audioProcessor1.Filters[id].GetType() == typeof(EqualizerEffect))
                             {
-                                gain = (this.s3I3YSHc5x.Filters[id] as EqualizerEffect).GetGain(index);
+                                gain = (this.audioProcessor1.Filters[id] as EqualizerEffect).GetGain(index);
                                 return gain;
                             }
                         }
 
-                        if (this.SMt33byQ6s != null && id < this.SMt33byQ6s.Filters.Count)
+                        if (this.audioProcessor2 != null && id < this.audioProcessor2.Filters.Count)
                         {
-                            if (this.SMt33byQ6s.Filters[id].GetType() == typeof(EqualizerEffect))
+                            if (this.audioProcessor2.Filters[id].GetType() == typeof(EqualizerEffect))
                             {
-                                gain = (this.SMt33byQ6s.Filters[id] as EqualizerEffect).GetGain(index);
+                                gain = (this.audioProcessor2.Filters[id] as EqualizerEffect).GetGain(index);
                                 return gain;
                             }
                         }
 
-                        if (this.jBi3KkN7ef != null && id < this.jBi3KkN7ef.Filters.Count)
+                        if (this.audioProcessor3 != null && id < this.audioProcessor3.Filters.Count)
                         {
-                            if (this.jBi3KkN7ef.Filters[id].GetType() == typeof(EqualizerEffect))
+                            if (this.audioProcessor3.Filters[id].GetType() == typeof(EqualizerEffect))
                             {
-                                gain = (this.jBi3KkN7ef.Filters[id] as EqualizerEffect).GetGain(index);
+                                gain = (this.audioProcessor3.Filters[id] as EqualizerEffect).GetGain(index);
                                 return gain;
                             }
                         }
@@ -308,13 +308,13 @@ namespace VisioForge.Controls.VideoEdit
                         switch (streamIndex)
                         {
                             case 0:
-                                if (this.eMCzWLdXR != null)
+                                if (this.audioProcessor0 != null)
                                 {
-                                    if (id < this.eMCzWLdXR.Filters.Count)
+                                    if (id < this.audioProcessor0.Filters.Count)
                                     {
-                                        if (this.eMCzWLdXR.Filters[id].GetType() == typeof(EqualizerEffect))
+                                        if (this.audioProcessor0.Filters[id].GetType() == typeof(EqualizerEffect))
                                         {
-                                            gain = (this.eMCzWLdXR.Filters[id] as EqualizerEffect).GetGain(index);
+                                            gain = (this.audioProcessor0.Filters[id] as EqualizerEffect).GetGain(index);
                                             return gain;
                                         }
                                     }
@@ -322,13 +322,13 @@ namespace VisioForge.Controls.VideoEdit
                                 break;
 
                             case 1:
-                                if (this.s3I3YSHc5x != null)
+                                if (this.audioProcessor1 != null)
                                 {
-                                    if (id < this.s3I3YSHc5x.Filters.Count)
+                                    if (id < this.audioProcessor1.Filters.Count)
                                     {
-                                        if (this.s3I3YSHc5x.Filters[id].GetType() == typeof(EqualizerEffect))
+                                        if (this.audioProcessor1.Filters[id].GetType() == typeof(EqualizerEffect))
                                         {
-                                            gain = (this.s3I3YSHc5x.Filters[id] as EqualizerEffect).GetGain(index);
+                                            gain = (this.audioProcessor1.Filters[id] as EqualizerEffect).GetGain(index);
                                             return gain;
                                         }
                                     }
@@ -336,13 +336,13 @@ namespace VisioForge.Controls.VideoEdit
                                 break;
 
                             case 2:
-                                if (this.SMt33byQ6s != null)
+                                if (this.audioProcessor2 != null)
                                 {
-                                    if (id < this.SMt33byQ6s.Filters.Count)
+                                    if (id < this.audioProcessor2.Filters.Count)
                                     {
-                                        if (this.SMt33byQ6s.Filters[id].GetType() == typeof(EqualizerEffect))
+                                        if (this.audioProcessor2.Filters[id].GetType() == typeof(EqualizerEffect))
                                         {
-                                            gain = (this.SMt33byQ6s.Filters[id] as EqualizerEffect).GetGain(index);
+                                            gain = (this.audioProcessor2.Filters[id] as EqualizerEffect).GetGain(index);
                                             return gain;
                                         }
                                     }
@@ -350,13 +350,13 @@ namespace VisioForge.Controls.VideoEdit
                                 break;
 
                             case 3:
-                                if (this.jBi3KkN7ef != null)
+                                if (this.audioProcessor3 != null)
                                 {
-                                    if (id < this.jBi3KkN7ef.Filters.Count)
+                                    if (id < this.audioProcessor3.Filters.Count)
                                     {
-                                        if (this.jBi3KkN7ef.Filters[id].GetType() == typeof(EqualizerEffect))
+                                        if (this.audioProcessor3.Filters[id].GetType() == typeof(EqualizerEffect))
                                         {
-                                            gain = (this.jBi3KkN7ef.Filters[id] as EqualizerEffect).GetGain(index);
+                                            gain = (this.audioProcessor3.Filters[id] as EqualizerEffect).GetGain(index);
                                             return gain;
                                         }
                                     }
@@ -368,7 +368,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception ex)
             {
-                this.mVqdKCY8OM?.Error(ex.Message, ex);
+                this.coreLogger?.Error(ex.Message, ex);
             }
 
             return 0;
@@ -383,41 +383,41 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                if ((streamIndex >= 0 && streamIndex < this.F283eIbxsf) || streamIndex == -1)
+                if ((streamIndex >= 0 && streamIndex < this.audioGroupCount) || streamIndex == -1)
                 {
                     if (streamIndex == -1)
                     {
                         // A stream is skipped when its list is null, shorter than id, or holds
                         // another effect type at id. The remaining streams are still updated.
-                        if (this.eMCzWLdXR != null && id < this.eMCzWLdXR.Filters.Count)
+                        if (this.audioProcessor0 != null && id < this.audioProcessor0.Filters.Count)
                         {
-                            if (this.eMCzWLdXR.Filters[id].GetType() == typeof(EqualizerEffect))
+                            if (this.audioProcessor0.Filters[id].GetType() == typeof(EqualizerEffect))
                             {
-                                (this.eMCzWLdXR.Filters[id] as EqualizerEffect).SetGain(index, value);
+                                (this.audioProcessor0.Filters[id] as EqualizerEffect).SetGain(index, value);
                             }
                         }
 
-                        if (this.s3I3YSHc5x != null && id < this.s3I3YSHc5x.Filters.Count)
+                        if (this.audioProcessor1 != null && id < this.audioProcessor1.Filters.Count)
                         {
-                            if (this.s3I3YSHc5x.Filters[id].GetType() == typeof(EqualizerEffect))
+                            if (this.audioProcessor1.Filters[id].GetType() == typeof(EqualizerEffect))
                             {
-                                (this.s3I3YSHc5x.Filters[id] as EqualizerEffect).SetGain(index, value);
+                                (this.audioProcessor1.Filters[id] as EqualizerEffect).SetGain(index, value);
                             }
                         }
 
-                        if (this.SMt33byQ6s != null && id < this.SMt33byQ6s.Filters.Count)
+                        if (this.audioProcessor2 != null && id < this.audioProcessor2.Filters.Count)
                         {
-                            if (this.SMt33byQ6s.Filters[id].GetType() == typeof(EqualizerEffect))
+                            if (this.audioProcessor2.Filters[id].GetType() == typeof(EqualizerEffect))
                             {
-                                (this.SMt33byQ6s.Filters[id] as EqualizerEffect).SetGain(index, value);
+                                (this.audioProcessor2.Filters[id] as EqualizerEffect).SetGain(index, value);
                             }
                         }
 
-                        if (this.jBi3KkN7ef != null && id < this.jBi3KkN7ef.Filters.Count)
+                        if (this.audioProcessor3 != null && id < this.audioProcessor3.Filters.Count)
                         {
-                            if (this.jBi3KkN7ef.Filters[id].GetType() == typeof(EqualizerEffect))
+                            if (this.audioProcessor3.Filters[id].GetType() == typeof(EqualizerEffect))
                             {
-                                (this.jBi3KkN7ef.Filters[id] as EqualizerEffect).SetGain(index, value);
+                                (this.audioProcessor3.Filters[id] as EqualizerEffect).SetGain(index, value);
                             }
                         }
                     }
@@ -428,13 +428,13 @@ namespace VisioForge.Controls.VideoEdit
                         switch (streamIndex)
                         {
                             case 0:
-                                if (this.eMCzWLdXR != null)
+                                if (this.audioProcessor0 != null)
                                 {
-                                    if (id < this.eMCzWLdXR.Filters.Count)
+                                    if (id < this.audioProcessor0.Filters.Count)
                                     {
-                                        if (this.eMCzWLdXR.Filters[id].GetType() == typeof(EqualizerEffect))
+                                        if (this.audioProcessor0.Filters[id].GetType() == typeof(EqualizerEffect))
                                         {
-                                            (this.eMCzWLdXR.Filters[id] as EqualizerEffect).SetGain(index, value);
+                                            (this.audioProcessor0.Filters[id] as EqualizerEffect).SetGain(index, value);
                                             return;
                                         }
                                     }
@@ -442,13 +442,13 @@ namespace VisioForge.Controls.VideoEdit
                                 break;
 
                             case 1:
-                                if (this.s3I3YSHc5x != null)
+                                if (this.audioProcessor1 != null)
                                 {
-                                    if (id < this.s3I3YSHc5x.Filters.Count)
+                                    if (id < this.audioProcessor1.Filters.Count)
                                     {
-                                        if (this.s3I3YSHc5x.Filters[id].GetType() == typeof(EqualizerEffect))
+                                        if (this.audioProcessor1.Filters[id].GetType() == typeof(EqualizerEffect))
                                         {
-                                            (this.s3I3YSHc5x.Filters[id] as EqualizerEffect).SetGain(index, value);
+                                            (this.audioProcessor1.Filters[id] as EqualizerEffect).SetGain(index, value);
                                             return;
                                         }
                                     }
@@ -456,13 +456,13 @@ namespace VisioForge.Controls.VideoEdit
                                 break;
 
                             case 2:
-                                if (this.SMt33byQ6s != null)
+                                if (this.audioProcessor2 != null)
                                 {
-                                    if (id < this.SMt33byQ6s.Filters.Count)
+                                    if (id < this.audioProcessor2.Filters.Count)
                                     {
-                                        if (this.SMt33byQ6s.Filters[id].GetType() == typeof(EqualizerEffect))
+                                        if (this.audioProcessor2.Filters[id].GetType() == typeof(EqualizerEffect))
                                         {
-                                            (this.SMt33byQ6s.Filters[id] as EqualizerEffect).SetGain(index, value);
+                                            (this.audioProcessor2.Filters[id] as EqualizerEffect).SetGain(index, value);
                                             return;
                                         }
                                     }
@@ -470,13 +470,13 @@ namespace VisioForge.Controls.VideoEdit
                                 break;
 
                             case 3:
-                                if (this.jBi3KkN7ef != null)
+                                if (this.audioProcessor3 != null)
                                 {
-                                    if (id < this.jBi3KkN7ef.Filters.Count)
+                                    if (id < this.audioProcessor3.Filters.Count)
                                     {
-                                        if (this.jBi3KkN7ef.Filters[id].GetType() == typeof(EqualizerEffect))
+                                        if (this.audioProcessor3.Filters[id].GetType() == typeof(EqualizerEffect))
                                         {
-                                            (this.jBi3KkN7ef.Filters[id] as EqualizerEffect).SetGain(index, value);
+                                            (this.audioProcessor3.Filters[id] as EqualizerEffect).SetGain(index, value);
                                             return;
                                         }
                                     }
@@ -490,7 +490,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // An exception partway through the -1 branch leaves earlier streams with the new
                 // gain and later ones without it.
-                this.mVqdKCY8OM?.Error(ex.Message, ex);
+                this.coreLogger?.Error(ex.Message, ex);
             }
         }
     }

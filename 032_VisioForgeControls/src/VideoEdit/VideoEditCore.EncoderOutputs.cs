@@ -28,7 +28,7 @@ namespace VisioForge.Controls.VideoEdit
 
             // Video is enabled only when Jap3bb1gns is present, while audio follows the xqRKuik3yu
             // flag rather than any audio pin.
-            this.InA327kmQY = new DSMFEncoder(mVqdKCY8OM)
+            this.InA327kmQY = new DSMFEncoder(coreLogger)
             {
                 Filename = this.Output_Filename,
                 AudioEnabled = this.xqRKuik3yu,
@@ -75,7 +75,7 @@ namespace VisioForge.Controls.VideoEdit
                 // encoder is wired in.
                 if (width > 1920 || height > 1080)
                 {
-                    mVqdKCY8OM?.Error(string.Format("MS H264 encoder: unsupported resolution {0}x{1}. Use v10 or NVENC or QVS or AMD engines.", width, height));
+                    coreLogger?.Error(string.Format("MS H264 encoder: unsupported resolution {0}x{1}. Use v10 or NVENC or QVS or AMD engines.", width, height));
                     return false;
                 }
             }
@@ -83,7 +83,7 @@ namespace VisioForge.Controls.VideoEdit
             // The video pin is released and nulled only when Init succeeds; on failure it stays
             // held, and the method still returns true, so false comes only from the resolution
             // check.
-            if (this.InA327kmQY.Init(this.YZW3gJZeFH, this.Jap3bb1gns, this.ldy3aGbYD3, false, false))
+            if (this.InA327kmQY.Init(this.dsGraph, this.Jap3bb1gns, this.ldy3aGbYD3, false, false))
             {
                 if (this.Jap3bb1gns != null)
                 {
@@ -103,17 +103,17 @@ namespace VisioForge.Controls.VideoEdit
         {
             if (this.ldy3aGbYD3 != null)
             {
-                this.EVL3JTjyU3.ConnectAudioInX(this.YZW3gJZeFH, 0, this.ldy3aGbYD3);
+                this.EVL3JTjyU3.ConnectAudioInX(this.dsGraph, 0, this.ldy3aGbYD3);
             }
 
             if (this.WFB3M9DWCC != null)
             {
-                this.EVL3JTjyU3.ConnectAudioInX(this.YZW3gJZeFH, 1, this.WFB3M9DWCC);
+                this.EVL3JTjyU3.ConnectAudioInX(this.dsGraph, 1, this.WFB3M9DWCC);
             }
 
             if (this.gTV3H7k2Ss != null)
             {
-                this.EVL3JTjyU3.ConnectAudioInX(this.YZW3gJZeFH, 2, this.gTV3H7k2Ss);
+                this.EVL3JTjyU3.ConnectAudioInX(this.dsGraph, 2, this.gTV3H7k2Ss);
             }
 
             if (this.WnA39mU4hf == null)
@@ -121,7 +121,7 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            this.EVL3JTjyU3.ConnectAudioInX(this.YZW3gJZeFH, 3, this.WnA39mU4hf);
+            this.EVL3JTjyU3.ConnectAudioInX(this.dsGraph, 3, this.WnA39mU4hf);
         }
 
         private void AddMP4OutputVideo()
@@ -147,7 +147,7 @@ namespace VisioForge.Controls.VideoEdit
                 output.Audio_LAME = new VFMP3Output();
             }
 
-            this.EVL3JTjyU3 = new DSMP4Encoder(false, mVqdKCY8OM)
+            this.EVL3JTjyU3 = new DSMP4Encoder(false, coreLogger)
             {
                 Filename = this.Output_Filename,
                 AudioEnabled = this.ldy3aGbYD3 != null,
@@ -183,7 +183,7 @@ namespace VisioForge.Controls.VideoEdit
 
             // On Init failure both pins stay held; on success the video pin and the first audio
             // pin are released and nulled, so later steps cannot connect them again.
-            if (!this.EVL3JTjyU3.Init(this.YZW3gJZeFH, this.Jap3bb1gns, this.ldy3aGbYD3))
+            if (!this.EVL3JTjyU3.Init(this.dsGraph, this.Jap3bb1gns, this.ldy3aGbYD3))
             {
                 return;
             }
@@ -205,7 +205,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             var output = (VFMP3Output)this.Output_Format;
 
-            this.xyP31TPbYI = new DSLameEncoder(mVqdKCY8OM)
+            this.xyP31TPbYI = new DSLameEncoder(coreLogger)
             {
                 FileName = this.Output_Filename,
                 CBRBitrate = output.CBR_Bitrate,
@@ -232,13 +232,13 @@ namespace VisioForge.Controls.VideoEdit
 
             // The source pin is connected only after Init succeeds; on failure ldy3aGbYD3 is left
             // as it was.
-            if (this.xyP31TPbYI.Init(this.YZW3gJZeFH))
+            if (this.xyP31TPbYI.Init(this.dsGraph))
             {
-                this.xyP31TPbYI.ConnectIn(this.YZW3gJZeFH, this.ldy3aGbYD3);
+                this.xyP31TPbYI.ConnectIn(this.dsGraph, this.ldy3aGbYD3);
             }
             else
             {
-                mVqdKCY8OM?.Error(Localization.Strings.Unable_to_init_LAME_encoder);
+                coreLogger?.Error(Localization.Strings.Unable_to_init_LAME_encoder);
                 return;
             }
 
@@ -250,7 +250,7 @@ namespace VisioForge.Controls.VideoEdit
             // Cleared before Build so that, in dump mode, no stale source pin remains.
             this.ldy3aGbYD3 = null;
 
-            this.xyP31TPbYI.Build(this.YZW3gJZeFH);
+            this.xyP31TPbYI.Build(this.dsGraph);
 
             if (!dump)
             {
@@ -268,7 +268,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 var output = (VisioForge.Types.OutputFormat.VFOGGVorbisOutput)this.Output_Format;
 
-                this.Kn03OuMJ1Z = new DSOggVorbisEncoder(mVqdKCY8OM)
+                this.Kn03OuMJ1Z = new DSOggVorbisEncoder(coreLogger)
                 {
                     FileName = this.Output_Filename,
                     AvgBitRate = output.AvgBitRate,
@@ -278,13 +278,13 @@ namespace VisioForge.Controls.VideoEdit
                     Quality = output.Quality
                 };
 
-                if (!this.Kn03OuMJ1Z.Init(this.YZW3gJZeFH))
+                if (!this.Kn03OuMJ1Z.Init(this.dsGraph))
                 {
-                    mVqdKCY8OM?.Error(Localization.Strings.Unable_to_init_OGG_Vorbis_encoder);
+                    coreLogger?.Error(Localization.Strings.Unable_to_init_OGG_Vorbis_encoder);
                     return;
                 }
 
-                this.Kn03OuMJ1Z.ConnectIn(this.YZW3gJZeFH, this.ldy3aGbYD3);
+                this.Kn03OuMJ1Z.ConnectIn(this.dsGraph, this.ldy3aGbYD3);
 
                 if (this.ldy3aGbYD3 != null)
                 {
@@ -294,11 +294,11 @@ namespace VisioForge.Controls.VideoEdit
                 // Cleared even when it was already null, so after this point no step sees the
                 // source pin.
                 this.ldy3aGbYD3 = null;
-                this.Kn03OuMJ1Z.Build(this.YZW3gJZeFH);
+                this.Kn03OuMJ1Z.Build(this.dsGraph);
             }
             catch (Exception ex)
             {
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                coreLogger?.Error(ex.Message, ex);
             }
         }
 
@@ -310,7 +310,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 var output = (VisioForge.Types.OutputFormat.VFSpeexOutput)this.Output_Format;
 
-                this.rjq3j5Bwgr = new DSSpeexEncoder(mVqdKCY8OM)
+                this.rjq3j5Bwgr = new DSSpeexEncoder(coreLogger)
                 {
                     FileName = this.Output_Filename,
                     BitRate = output.BitRate,
@@ -325,13 +325,13 @@ namespace VisioForge.Controls.VideoEdit
                     UseDenoise = output.UseDenoise
                 };
 
-                if (this.rjq3j5Bwgr.Init(this.YZW3gJZeFH))
+                if (this.rjq3j5Bwgr.Init(this.dsGraph))
                 {
-                    this.rjq3j5Bwgr.ConnectIn(this.YZW3gJZeFH, this.ldy3aGbYD3);
+                    this.rjq3j5Bwgr.ConnectIn(this.dsGraph, this.ldy3aGbYD3);
                 }
                 else
                 {
-                    mVqdKCY8OM?.Error("Unable to init Speex encoder");
+                    coreLogger?.Error("Unable to init Speex encoder");
                     return;
                 }
 
@@ -341,11 +341,11 @@ namespace VisioForge.Controls.VideoEdit
                 }
 
                 this.ldy3aGbYD3 = null;
-                this.rjq3j5Bwgr.Build(this.YZW3gJZeFH);
+                this.rjq3j5Bwgr.Build(this.dsGraph);
             }
             catch (Exception ex)
             {
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                coreLogger?.Error(ex.Message, ex);
             }
         }
 
@@ -355,13 +355,13 @@ namespace VisioForge.Controls.VideoEdit
             // is left untouched.
             if (DSHelper.IsX64App())
             {
-                mVqdKCY8OM?.Error("FLAC output not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
+                coreLogger?.Error("FLAC output not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
                 return;
             }
 
             var output = (VisioForge.Types.OutputFormat.VFFLACOutput)this.Output_Format;
 
-            this.lAY6Xn8gd = new DSFLACEncoder(mVqdKCY8OM)
+            this.lAY6Xn8gd = new DSFLACEncoder(coreLogger)
             {
                 Filename = this.Output_Filename,
                 Level = output.Level,
@@ -374,9 +374,9 @@ namespace VisioForge.Controls.VideoEdit
                 RiceMax = output.RiceMax
             };
 
-            if (this.lAY6Xn8gd.Init(this.YZW3gJZeFH))
+            if (this.lAY6Xn8gd.Init(this.dsGraph))
             {
-                this.lAY6Xn8gd.ConnectIn(this.YZW3gJZeFH, this.ldy3aGbYD3);
+                this.lAY6Xn8gd.ConnectIn(this.dsGraph, this.ldy3aGbYD3);
             }
             else
             {
@@ -391,14 +391,14 @@ namespace VisioForge.Controls.VideoEdit
 
             this.ldy3aGbYD3 = null;
 
-            this.lAY6Xn8gd.Build(this.YZW3gJZeFH);
+            this.lAY6Xn8gd.Build(this.dsGraph);
         }
 
         private void AddPCMOutput()
         {
             var encoder = (VFACMOutput)this.Output_Format;
 
-            this.GVa8YOAUN = new DSACMEncoder(mVqdKCY8OM)
+            this.GVa8YOAUN = new DSACMEncoder(coreLogger)
             {
                 Format = encoder.Type,
                 Channels = encoder.Channels,
@@ -410,13 +410,13 @@ namespace VisioForge.Controls.VideoEdit
 
             // The output format must be selected before Connect; failure logs and returns with the
             // pin still held.
-            if (!this.GVa8YOAUN.SelectOutputFormat(this.YZW3gJZeFH))
+            if (!this.GVa8YOAUN.SelectOutputFormat(this.dsGraph))
             {
-                mVqdKCY8OM?.Error(Localization.Strings.Unable_to_select_output_format_for_PCM_encoder);
+                coreLogger?.Error(Localization.Strings.Unable_to_select_output_format_for_PCM_encoder);
                 return;
             }
 
-            this.GVa8YOAUN.ConnectIn(this.YZW3gJZeFH, this.ldy3aGbYD3);
+            this.GVa8YOAUN.ConnectIn(this.dsGraph, this.ldy3aGbYD3);
 
             if (this.ldy3aGbYD3 != null)
             {
@@ -425,14 +425,14 @@ namespace VisioForge.Controls.VideoEdit
 
             this.ldy3aGbYD3 = null;
 
-            this.GVa8YOAUN.Build(this.YZW3gJZeFH);
+            this.GVa8YOAUN.Build(this.dsGraph);
         }
 
         private void AddWMAOutput()
         {
             var output = (VFWMAOutput)this.Output_Format;
 
-            this.sch3E2KGYa = new DSWMVEncoder(mVqdKCY8OM)
+            this.sch3E2KGYa = new DSWMVEncoder(coreLogger)
             {
                 Filename = this.Output_Filename
             };
@@ -464,10 +464,10 @@ namespace VisioForge.Controls.VideoEdit
 
             // On Init failure the profile is not created, the pin stays held and only the error is
             // logged.
-            if (this.sch3E2KGYa.Init(this.YZW3gJZeFH))
+            if (this.sch3E2KGYa.Init(this.dsGraph))
             {
                 this.sch3E2KGYa.ApplyParameters();
-                this.sch3E2KGYa.ConnectAudioIn(this.YZW3gJZeFH, this.ldy3aGbYD3);
+                this.sch3E2KGYa.ConnectAudioIn(this.dsGraph, this.ldy3aGbYD3);
 
                 if (this.ldy3aGbYD3 != null)
                 {
@@ -478,21 +478,21 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            this.mVqdKCY8OM?.Error(Localization.Strings.Unable_to_init_Windows_Media_encoder);
+            this.coreLogger?.Error(Localization.Strings.Unable_to_init_Windows_Media_encoder);
         }
 
         private void AddWMVOutput_Audio()
         {
             // A return of 0 is treated as success, and only then is the pin released and nulled;
             // any other value leaves it held and logs. sch3E2KGYa must already exist.
-            if (this.sch3E2KGYa.ConnectAudioIn(this.YZW3gJZeFH, this.ldy3aGbYD3) == 0)
+            if (this.sch3E2KGYa.ConnectAudioIn(this.dsGraph, this.ldy3aGbYD3) == 0)
             {
                 Marshal.ReleaseComObject(this.ldy3aGbYD3);
                 this.ldy3aGbYD3 = null;
                 return;
             }
 
-            this.mVqdKCY8OM?.Error(Localization.Strings.Unable_to_connect_WMV_Encoder_to_audio_source);
+            this.coreLogger?.Error(Localization.Strings.Unable_to_connect_WMV_Encoder_to_audio_source);
         }
     }
 }

@@ -24,17 +24,17 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Each of the four blocks below is independent. A null pin skips only its own stream,
             // and a failure on one stream does not stop the others.
-            if (this.mVqdKCY8OM != null)
+            if (this.coreLogger != null)
             {
-                this.mVqdKCY8OM.Debug("Adding audio enhancer...");
+                this.coreLogger.Debug("Adding audio enhancer...");
             }
 
             // Stream 1. Its settings are read from index 0 of each per-stream array. Streams 2 to
             // 4 use indexes 1 to 3, so those arrays need at least four entries.
             if (this.ldy3aGbYD3 != null)
             {
-                this.JAh3VUrtNJ = new DSAudioEnhancer(this.mVqdKCY8OM);
-                if (this.JAh3VUrtNJ.Init(this.YZW3gJZeFH))
+                this.JAh3VUrtNJ = new DSAudioEnhancer(this.coreLogger);
+                if (this.JAh3VUrtNJ.Init(this.dsGraph))
                 {
                     if (this.JAh3VUrtNJ.InitIntf())
                     {
@@ -48,7 +48,7 @@ namespace VisioForge.Controls.VideoEdit
 
                         // A return value of 0 means the enhancer is now downstream of the current
                         // stream pin.
-                        if (((DSSimpleBaseFilter)this.JAh3VUrtNJ).ConnectIn(this.YZW3gJZeFH, this.ldy3aGbYD3, false, false, (ICaptureGraphBuilder2)null) == 0)
+                        if (((DSSimpleBaseFilter)this.JAh3VUrtNJ).ConnectIn(this.dsGraph, this.ldy3aGbYD3, false, false, (ICaptureGraphBuilder2)null) == 0)
                         {
                             // The field is about to be overwritten with the enhancer's output pin.
                             // Releasing the old pin first avoids holding a stale reference. Later
@@ -60,25 +60,25 @@ namespace VisioForge.Controls.VideoEdit
                         {
                             // On failure the stream pin is left untouched, so later stages connect
                             // directly to the original upstream pin.
-                            if (this.mVqdKCY8OM != null)
+                            if (this.coreLogger != null)
                             {
-                                this.mVqdKCY8OM.Error("Unable to connect audio enhancer filter.");
+                                this.coreLogger.Error("Unable to connect audio enhancer filter.");
                             }
                         }
                     }
                     else
                     {
-                        if (this.mVqdKCY8OM != null)
+                        if (this.coreLogger != null)
                         {
-                            this.mVqdKCY8OM.Error("Unable to get audio enhancer filter interface.");
+                            this.coreLogger.Error("Unable to get audio enhancer filter interface.");
                         }
                     }
                 }
                 else
                 {
-                    if (this.mVqdKCY8OM != null)
+                    if (this.coreLogger != null)
                     {
-                        this.mVqdKCY8OM.Error("Unable to create audio enhancer filter.");
+                        this.coreLogger.Error("Unable to create audio enhancer filter.");
                     }
                 }
             }
@@ -86,8 +86,8 @@ namespace VisioForge.Controls.VideoEdit
             // Stream 2 uses array index 1 and follows the same steps as stream 1.
             if (this.WFB3M9DWCC != null)
             {
-                this.HL13Z0rMRI = new DSAudioEnhancer(this.mVqdKCY8OM);
-                if (this.HL13Z0rMRI.Init(this.YZW3gJZeFH))
+                this.HL13Z0rMRI = new DSAudioEnhancer(this.coreLogger);
+                if (this.HL13Z0rMRI.Init(this.dsGraph))
                 {
                     if (this.HL13Z0rMRI.InitIntf())
                     {
@@ -97,32 +97,32 @@ namespace VisioForge.Controls.VideoEdit
                         this.HL13Z0rMRI.OutputGains = this.TPUKbr3DEE[1];
                         this.HL13Z0rMRI.Timeshift = this.GAAK8O5eCB[1];
 
-                        if (((DSSimpleBaseFilter)this.HL13Z0rMRI).ConnectIn(this.YZW3gJZeFH, this.WFB3M9DWCC, false, false, (ICaptureGraphBuilder2)null) == 0)
+                        if (((DSSimpleBaseFilter)this.HL13Z0rMRI).ConnectIn(this.dsGraph, this.WFB3M9DWCC, false, false, (ICaptureGraphBuilder2)null) == 0)
                         {
                             Marshal.ReleaseComObject(this.WFB3M9DWCC);
                             ((DSSimpleBaseFilter)this.HL13Z0rMRI).GetOut(out this.WFB3M9DWCC);
                         }
                         else
                         {
-                            if (this.mVqdKCY8OM != null)
+                            if (this.coreLogger != null)
                             {
-                                this.mVqdKCY8OM.Error("Unable to connect audio enhancer filter.");
+                                this.coreLogger.Error("Unable to connect audio enhancer filter.");
                             }
                         }
                     }
                     else
                     {
-                        if (this.mVqdKCY8OM != null)
+                        if (this.coreLogger != null)
                         {
-                            this.mVqdKCY8OM.Error("Unable to get audio enhancer filter interface.");
+                            this.coreLogger.Error("Unable to get audio enhancer filter interface.");
                         }
                     }
                 }
                 else
                 {
-                    if (this.mVqdKCY8OM != null)
+                    if (this.coreLogger != null)
                     {
-                        this.mVqdKCY8OM.Error("Unable to create audio enhancer filter.");
+                        this.coreLogger.Error("Unable to create audio enhancer filter.");
                     }
                 }
             }
@@ -130,8 +130,8 @@ namespace VisioForge.Controls.VideoEdit
             // Stream 3 uses array index 2.
             if (this.gTV3H7k2Ss != null)
             {
-                this.yD23yV9OfN = new DSAudioEnhancer(this.mVqdKCY8OM);
-                if (this.yD23yV9OfN.Init(this.YZW3gJZeFH))
+                this.yD23yV9OfN = new DSAudioEnhancer(this.coreLogger);
+                if (this.yD23yV9OfN.Init(this.dsGraph))
                 {
                     if (this.yD23yV9OfN.InitIntf())
                     {
@@ -141,32 +141,32 @@ namespace VisioForge.Controls.VideoEdit
                         this.yD23yV9OfN.OutputGains = this.TPUKbr3DEE[2];
                         this.yD23yV9OfN.Timeshift = this.GAAK8O5eCB[2];
 
-                        if (((DSSimpleBaseFilter)this.yD23yV9OfN).ConnectIn(this.YZW3gJZeFH, this.gTV3H7k2Ss, false, false, (ICaptureGraphBuilder2)null) == 0)
+                        if (((DSSimpleBaseFilter)this.yD23yV9OfN).ConnectIn(this.dsGraph, this.gTV3H7k2Ss, false, false, (ICaptureGraphBuilder2)null) == 0)
                         {
                             Marshal.ReleaseComObject(this.gTV3H7k2Ss);
                             ((DSSimpleBaseFilter)this.yD23yV9OfN).GetOut(out this.gTV3H7k2Ss);
                         }
                         else
                         {
-                            if (this.mVqdKCY8OM != null)
+                            if (this.coreLogger != null)
                             {
-                                this.mVqdKCY8OM.Error("Unable to connect audio enhancer filter.");
+                                this.coreLogger.Error("Unable to connect audio enhancer filter.");
                             }
                         }
                     }
                     else
                     {
-                        if (this.mVqdKCY8OM != null)
+                        if (this.coreLogger != null)
                         {
-                            this.mVqdKCY8OM.Error("Unable to get audio enhancer filter interface.");
+                            this.coreLogger.Error("Unable to get audio enhancer filter interface.");
                         }
                     }
                 }
                 else
                 {
-                    if (this.mVqdKCY8OM != null)
+                    if (this.coreLogger != null)
                     {
-                        this.mVqdKCY8OM.Error("Unable to create audio enhancer filter.");
+                        this.coreLogger.Error("Unable to create audio enhancer filter.");
                     }
                 }
             }
@@ -174,8 +174,8 @@ namespace VisioForge.Controls.VideoEdit
             // Stream 4 uses array index 3.
             if (this.WnA39mU4hf != null)
             {
-                this.jEQ3xuhZ5H = new DSAudioEnhancer(this.mVqdKCY8OM);
-                if (this.jEQ3xuhZ5H.Init(this.YZW3gJZeFH))
+                this.jEQ3xuhZ5H = new DSAudioEnhancer(this.coreLogger);
+                if (this.jEQ3xuhZ5H.Init(this.dsGraph))
                 {
                     if (this.jEQ3xuhZ5H.InitIntf())
                     {
@@ -185,39 +185,39 @@ namespace VisioForge.Controls.VideoEdit
                         this.jEQ3xuhZ5H.OutputGains = this.TPUKbr3DEE[3];
                         this.jEQ3xuhZ5H.Timeshift = this.GAAK8O5eCB[3];
 
-                        if (((DSSimpleBaseFilter)this.jEQ3xuhZ5H).ConnectIn(this.YZW3gJZeFH, this.WnA39mU4hf, false, false, (ICaptureGraphBuilder2)null) == 0)
+                        if (((DSSimpleBaseFilter)this.jEQ3xuhZ5H).ConnectIn(this.dsGraph, this.WnA39mU4hf, false, false, (ICaptureGraphBuilder2)null) == 0)
                         {
                             Marshal.ReleaseComObject(this.WnA39mU4hf);
                             ((DSSimpleBaseFilter)this.jEQ3xuhZ5H).GetOut(out this.WnA39mU4hf);
                         }
                         else
                         {
-                            if (this.mVqdKCY8OM != null)
+                            if (this.coreLogger != null)
                             {
-                                this.mVqdKCY8OM.Error("Unable to connect audio enhancer filter.");
+                                this.coreLogger.Error("Unable to connect audio enhancer filter.");
                             }
                         }
                     }
                     else
                     {
-                        if (this.mVqdKCY8OM != null)
+                        if (this.coreLogger != null)
                         {
-                            this.mVqdKCY8OM.Error("Unable to get audio enhancer filter interface.");
+                            this.coreLogger.Error("Unable to get audio enhancer filter interface.");
                         }
                     }
                 }
                 else
                 {
-                    if (this.mVqdKCY8OM != null)
+                    if (this.coreLogger != null)
                     {
-                        this.mVqdKCY8OM.Error("Unable to create audio enhancer filter.");
+                        this.coreLogger.Error("Unable to create audio enhancer filter.");
                     }
                 }
             }
 
-            if (this.mVqdKCY8OM != null)
+            if (this.coreLogger != null)
             {
-                this.mVqdKCY8OM.Debug("Adding audio enhancer... Done.");
+                this.coreLogger.Debug("Adding audio enhancer... Done.");
             }
         }
         #endregion
@@ -279,8 +279,8 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            this.sLCKIRiFoZ = new DSSampleGrabber(this.mVqdKCY8OM);
-            this.sLCKIRiFoZ.Init(this.YZW3gJZeFH);
+            this.sLCKIRiFoZ = new DSSampleGrabber(this.coreLogger);
+            this.sLCKIRiFoZ.Init(this.dsGraph);
             this.sLCKIRiFoZ.GrabberMediaType = VFSampleGrabberMediaType.Audio;
             // OneShot is false so the grabber keeps delivering every buffer instead of stopping
             // after the first one.
@@ -298,7 +298,7 @@ namespace VisioForge.Controls.VideoEdit
 
             // As with the enhancer, a successful connect makes the grabber's output the new end of
             // this stream.
-            if (((DSSimpleBaseFilter)this.sLCKIRiFoZ).ConnectIn(this.YZW3gJZeFH, this.ldy3aGbYD3, false, false, (ICaptureGraphBuilder2)null) == 0)
+            if (((DSSimpleBaseFilter)this.sLCKIRiFoZ).ConnectIn(this.dsGraph, this.ldy3aGbYD3, false, false, (ICaptureGraphBuilder2)null) == 0)
             {
                 if (this.ldy3aGbYD3 != null)
                 {
@@ -312,9 +312,9 @@ namespace VisioForge.Controls.VideoEdit
             }
             else
             {
-                if (this.mVqdKCY8OM != null)
+                if (this.coreLogger != null)
                 {
-                    this.mVqdKCY8OM.Error((string)LXJjCvcoX4FsKTPhmi9());
+                    this.coreLogger.Error((string)LXJjCvcoX4FsKTPhmi9());
                 }
             }
 
@@ -328,8 +328,8 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            this.fpPKTrsa8V = new DSSampleGrabber(this.mVqdKCY8OM);
-            this.fpPKTrsa8V.Init(this.YZW3gJZeFH);
+            this.fpPKTrsa8V = new DSSampleGrabber(this.coreLogger);
+            this.fpPKTrsa8V.Init(this.dsGraph);
             this.fpPKTrsa8V.GrabberMediaType = VFSampleGrabberMediaType.Audio;
             this.fpPKTrsa8V.OneShot = false;
             CGSYQbckx5KqyjGDGV2(this.fpPKTrsa8V, true);
@@ -339,7 +339,7 @@ namespace VisioForge.Controls.VideoEdit
             this.fpPKTrsa8V.MethodToCall = 1;
             this.fpPKTrsa8V.MediaTypeFilled = false;
 
-            if (((DSSimpleBaseFilter)this.fpPKTrsa8V).ConnectIn(this.YZW3gJZeFH, this.WFB3M9DWCC, false, false, (ICaptureGraphBuilder2)null) == 0)
+            if (((DSSimpleBaseFilter)this.fpPKTrsa8V).ConnectIn(this.dsGraph, this.WFB3M9DWCC, false, false, (ICaptureGraphBuilder2)null) == 0)
             {
                 if (this.WFB3M9DWCC != null)
                 {
@@ -351,9 +351,9 @@ namespace VisioForge.Controls.VideoEdit
             }
             else
             {
-                if (this.mVqdKCY8OM != null)
+                if (this.coreLogger != null)
                 {
-                    this.mVqdKCY8OM.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_connect_audio_sample_grabber);
+                    this.coreLogger.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_connect_audio_sample_grabber);
                 }
             }
 
@@ -366,8 +366,8 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            this.BewKD0k0rx = new DSSampleGrabber(this.mVqdKCY8OM);
-            this.BewKD0k0rx.Init(this.YZW3gJZeFH);
+            this.BewKD0k0rx = new DSSampleGrabber(this.coreLogger);
+            this.BewKD0k0rx.Init(this.dsGraph);
             this.BewKD0k0rx.GrabberMediaType = VFSampleGrabberMediaType.Audio;
             this.BewKD0k0rx.OneShot = false;
             CGSYQbckx5KqyjGDGV2(this.BewKD0k0rx, true);
@@ -377,7 +377,7 @@ namespace VisioForge.Controls.VideoEdit
             this.BewKD0k0rx.MethodToCall = 1;
             this.BewKD0k0rx.MediaTypeFilled = false;
 
-            if (((DSSimpleBaseFilter)this.BewKD0k0rx).ConnectIn(this.YZW3gJZeFH, this.gTV3H7k2Ss, false, false, (ICaptureGraphBuilder2)null) == 0)
+            if (((DSSimpleBaseFilter)this.BewKD0k0rx).ConnectIn(this.dsGraph, this.gTV3H7k2Ss, false, false, (ICaptureGraphBuilder2)null) == 0)
             {
                 if (this.gTV3H7k2Ss != null)
                 {
@@ -389,9 +389,9 @@ namespace VisioForge.Controls.VideoEdit
             }
             else
             {
-                if (this.mVqdKCY8OM != null)
+                if (this.coreLogger != null)
                 {
-                    this.mVqdKCY8OM.Error((string)LXJjCvcoX4FsKTPhmi9());
+                    this.coreLogger.Error((string)LXJjCvcoX4FsKTPhmi9());
                 }
             }
 
@@ -404,8 +404,8 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            this.QHKKqPH5Oq = new DSSampleGrabber(this.mVqdKCY8OM);
-            this.QHKKqPH5Oq.Init(this.YZW3gJZeFH);
+            this.QHKKqPH5Oq = new DSSampleGrabber(this.coreLogger);
+            this.QHKKqPH5Oq.Init(this.dsGraph);
             this.QHKKqPH5Oq.GrabberMediaType = VFSampleGrabberMediaType.Audio;
             this.QHKKqPH5Oq.OneShot = false;
             CGSYQbckx5KqyjGDGV2(this.QHKKqPH5Oq, true);
@@ -415,7 +415,7 @@ namespace VisioForge.Controls.VideoEdit
             this.QHKKqPH5Oq.MethodToCall = 1;
             this.QHKKqPH5Oq.MediaTypeFilled = false;
 
-            if (((DSSimpleBaseFilter)this.QHKKqPH5Oq).ConnectIn(this.YZW3gJZeFH, this.WnA39mU4hf, false, false, (ICaptureGraphBuilder2)null) == 0)
+            if (((DSSimpleBaseFilter)this.QHKKqPH5Oq).ConnectIn(this.dsGraph, this.WnA39mU4hf, false, false, (ICaptureGraphBuilder2)null) == 0)
             {
                 if (this.WnA39mU4hf != null)
                 {
@@ -427,9 +427,9 @@ namespace VisioForge.Controls.VideoEdit
             }
             else
             {
-                if (this.mVqdKCY8OM != null)
+                if (this.coreLogger != null)
                 {
-                    this.mVqdKCY8OM.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_connect_audio_sample_grabber);
+                    this.coreLogger.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_connect_audio_sample_grabber);
                 }
             }
 

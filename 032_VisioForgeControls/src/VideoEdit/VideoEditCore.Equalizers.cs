@@ -17,14 +17,14 @@ namespace VisioForge.Controls.VideoEdit
             try
             {
                 // Only -1 is let through without the upper-bound check, so the all-streams path
-                // never depends on F283eIbxsf.
-                if ((streamIndex < this.F283eIbxsf) || (streamIndex == -1))
+                // never depends on audioGroupCount.
+                if ((streamIndex < this.audioGroupCount) || (streamIndex == -1))
                 {
                     if (streamIndex == -1)
                     {
                         // Null processors in this fixed array of four are skipped, so the
                         // broadcast reaches whichever of the four streams exist.
-                        foreach (AudioProcessor processor in new[] { this.eMCzWLdXR, this.s3I3YSHc5x, this.SMt33byQ6s, this.jBi3KkN7ef })
+                        foreach (AudioProcessor processor in new[] { this.audioProcessor0, this.audioProcessor1, this.audioProcessor2, this.audioProcessor3 })
                         {
                             // GetType().Equals matches the exact type only, so a subclass of
                             // EqualizerEffect at this position is left unchanged. Keep it this way
@@ -45,64 +45,64 @@ namespace VisioForge.Controls.VideoEdit
                     switch (streamIndex)
                     {
                         case 0:
-                            if (this.eMCzWLdXR == null)
+                            if (this.audioProcessor0 == null)
                             {
                                 return;
                             }
-                            if (id < this.eMCzWLdXR.Filters.Count)
+                            if (id < this.audioProcessor0.Filters.Count)
                             {
-                                if (!this.eMCzWLdXR.Filters[id].GetType().Equals(typeof(EqualizerEffect)))
+                                if (!this.audioProcessor0.Filters[id].GetType().Equals(typeof(EqualizerEffect)))
                                 {
                                     return;
                                 }
-                                ((EqualizerEffect) this.eMCzWLdXR.Filters[id]).Separate = separate;
-                                ((EqualizerEffect) this.eMCzWLdXR.Filters[id]).MaxGain = maxGainDB;
+                                ((EqualizerEffect) this.audioProcessor0.Filters[id]).Separate = separate;
+                                ((EqualizerEffect) this.audioProcessor0.Filters[id]).MaxGain = maxGainDB;
                             }
                             return;
 
                         case 1:
-                            if (this.s3I3YSHc5x != null)
+                            if (this.audioProcessor1 != null)
                             {
-                                if (id >= this.s3I3YSHc5x.Filters.Count)
+                                if (id >= this.audioProcessor1.Filters.Count)
                                 {
                                     return;
                                 }
-                                if (!this.s3I3YSHc5x.Filters[id].GetType().Equals(typeof(EqualizerEffect)))
+                                if (!this.audioProcessor1.Filters[id].GetType().Equals(typeof(EqualizerEffect)))
                                 {
                                     return;
                                 }
-                                ((EqualizerEffect) this.s3I3YSHc5x.Filters[id]).Separate = separate;
-                                ((EqualizerEffect) this.s3I3YSHc5x.Filters[id]).MaxGain = maxGainDB;
+                                ((EqualizerEffect) this.audioProcessor1.Filters[id]).Separate = separate;
+                                ((EqualizerEffect) this.audioProcessor1.Filters[id]).MaxGain = maxGainDB;
                                 return;
                             }
                             return;
 
                         case 2:
-                            if (this.SMt33byQ6s != null)
+                            if (this.audioProcessor2 != null)
                             {
-                                if (id >= this.SMt33byQ6s.Filters.Count)
+                                if (id >= this.audioProcessor2.Filters.Count)
                                 {
                                     return;
                                 }
-                                if (this.SMt33byQ6s.Filters[id].GetType().Equals(typeof(EqualizerEffect)))
+                                if (this.audioProcessor2.Filters[id].GetType().Equals(typeof(EqualizerEffect)))
                                 {
-                                    ((EqualizerEffect) this.SMt33byQ6s.Filters[id]).Separate = separate;
-                                    ((EqualizerEffect) this.SMt33byQ6s.Filters[id]).MaxGain = maxGainDB;
+                                    ((EqualizerEffect) this.audioProcessor2.Filters[id]).Separate = separate;
+                                    ((EqualizerEffect) this.audioProcessor2.Filters[id]).MaxGain = maxGainDB;
                                 }
                             }
                             return;
 
                         case 3:
-                            if (this.jBi3KkN7ef != null)
+                            if (this.audioProcessor3 != null)
                             {
-                                if (id >= this.jBi3KkN7ef.Filters.Count)
+                                if (id >= this.audioProcessor3.Filters.Count)
                                 {
                                     return;
                                 }
-                                if (this.jBi3KkN7ef.Filters[id].GetType().Equals(typeof(EqualizerEffect)))
+                                if (this.audioProcessor3.Filters[id].GetType().Equals(typeof(EqualizerEffect)))
                                 {
-                                    ((EqualizerEffect) this.jBi3KkN7ef.Filters[id]).Separate = separate;
-                                    ((EqualizerEffect) this.jBi3KkN7ef.Filters[id]).MaxGain = maxGainDB;
+                                    ((EqualizerEffect) this.audioProcessor3.Filters[id]).Separate = separate;
+                                    ((EqualizerEffect) this.audioProcessor3.Filters[id]).MaxGain = maxGainDB;
                                 }
                             }
                             return;
@@ -114,9 +114,9 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception exception)
             {
-                // Failures are logged and never rethrown, so callers get no signal. If mVqdKCY8OM
+                // Failures are logged and never rethrown, so callers get no signal. If coreLogger
                 // is null, the exception is dropped entirely.
-                this.mVqdKCY8OM?.Error(exception.Message, exception);
+                this.coreLogger?.Error(exception.Message, exception);
             }
         }
 
@@ -130,12 +130,12 @@ namespace VisioForge.Controls.VideoEdit
             try
             {
                 // Uses the same bound rule as the equalizer method. Only -1 bypasses the
-                // F283eIbxsf comparison.
-                if ((streamIndex < this.F283eIbxsf) || (streamIndex == -1))
+                // audioGroupCount comparison.
+                if ((streamIndex < this.audioGroupCount) || (streamIndex == -1))
                 {
                     if (streamIndex == -1)
                     {
-                        foreach (AudioProcessor processor in new[] { this.eMCzWLdXR, this.s3I3YSHc5x, this.SMt33byQ6s, this.jBi3KkN7ef })
+                        foreach (AudioProcessor processor in new[] { this.audioProcessor0, this.audioProcessor1, this.audioProcessor2, this.audioProcessor3 })
                         {
                             // The exact-type test means a filter derived from ParametricEQ is not
                             // updated. The same id may hold different filter types on different
@@ -159,74 +159,74 @@ namespace VisioForge.Controls.VideoEdit
                     switch (streamIndex)
                     {
                         case 0:
-                            if (this.eMCzWLdXR == null)
+                            if (this.audioProcessor0 == null)
                             {
                                 return;
                             }
-                            if (id < this.eMCzWLdXR.Filters.Count)
+                            if (id < this.audioProcessor0.Filters.Count)
                             {
-                                if (!this.eMCzWLdXR.Filters[id].GetType().Equals(typeof(ParametricEQ)))
+                                if (!this.audioProcessor0.Filters[id].GetType().Equals(typeof(ParametricEQ)))
                                 {
                                     return;
                                 }
-                                ((ParametricEQ) this.eMCzWLdXR.Filters[id]).SetFrequency(frequency);
-                                ((ParametricEQ) this.eMCzWLdXR.Filters[id]).SetGainDB(gain);
-                                ((ParametricEQ) this.eMCzWLdXR.Filters[id]).SetQ(q);
-                                ((ParametricEQ) this.eMCzWLdXR.Filters[id]).Separate = separate;
+                                ((ParametricEQ) this.audioProcessor0.Filters[id]).SetFrequency(frequency);
+                                ((ParametricEQ) this.audioProcessor0.Filters[id]).SetGainDB(gain);
+                                ((ParametricEQ) this.audioProcessor0.Filters[id]).SetQ(q);
+                                ((ParametricEQ) this.audioProcessor0.Filters[id]).Separate = separate;
                             }
                             break;
 
                         case 1:
-                            if (this.s3I3YSHc5x != null)
+                            if (this.audioProcessor1 != null)
                             {
-                                if (id >= this.s3I3YSHc5x.Filters.Count)
+                                if (id >= this.audioProcessor1.Filters.Count)
                                 {
                                     return;
                                 }
-                                if (!this.s3I3YSHc5x.Filters[id].GetType().Equals(typeof(ParametricEQ)))
+                                if (!this.audioProcessor1.Filters[id].GetType().Equals(typeof(ParametricEQ)))
                                 {
                                     return;
                                 }
-                                ((ParametricEQ) this.s3I3YSHc5x.Filters[id]).SetFrequency(frequency);
-                                ((ParametricEQ) this.s3I3YSHc5x.Filters[id]).SetGainDB(gain);
-                                ((ParametricEQ) this.s3I3YSHc5x.Filters[id]).SetQ(q);
-                                ((ParametricEQ) this.s3I3YSHc5x.Filters[id]).Separate = separate;
+                                ((ParametricEQ) this.audioProcessor1.Filters[id]).SetFrequency(frequency);
+                                ((ParametricEQ) this.audioProcessor1.Filters[id]).SetGainDB(gain);
+                                ((ParametricEQ) this.audioProcessor1.Filters[id]).SetQ(q);
+                                ((ParametricEQ) this.audioProcessor1.Filters[id]).Separate = separate;
                             }
                             break;
 
                         case 2:
-                            if (this.SMt33byQ6s != null)
+                            if (this.audioProcessor2 != null)
                             {
-                                if (id >= this.SMt33byQ6s.Filters.Count)
+                                if (id >= this.audioProcessor2.Filters.Count)
                                 {
                                     return;
                                 }
-                                if (!this.SMt33byQ6s.Filters[id].GetType().Equals(typeof(ParametricEQ)))
+                                if (!this.audioProcessor2.Filters[id].GetType().Equals(typeof(ParametricEQ)))
                                 {
                                     return;
                                 }
-                                ((ParametricEQ) this.SMt33byQ6s.Filters[id]).SetFrequency(frequency);
-                                ((ParametricEQ) this.SMt33byQ6s.Filters[id]).SetGainDB(gain);
-                                ((ParametricEQ) this.SMt33byQ6s.Filters[id]).SetQ(q);
-                                ((ParametricEQ) this.SMt33byQ6s.Filters[id]).Separate = separate;
+                                ((ParametricEQ) this.audioProcessor2.Filters[id]).SetFrequency(frequency);
+                                ((ParametricEQ) this.audioProcessor2.Filters[id]).SetGainDB(gain);
+                                ((ParametricEQ) this.audioProcessor2.Filters[id]).SetQ(q);
+                                ((ParametricEQ) this.audioProcessor2.Filters[id]).Separate = separate;
                             }
                             break;
 
                         case 3:
-                            if (this.jBi3KkN7ef != null)
+                            if (this.audioProcessor3 != null)
                             {
-                                if (id >= this.jBi3KkN7ef.Filters.Count)
+                                if (id >= this.audioProcessor3.Filters.Count)
                                 {
                                     return;
                                 }
-                                if (!this.jBi3KkN7ef.Filters[id].GetType().Equals(typeof(ParametricEQ)))
+                                if (!this.audioProcessor3.Filters[id].GetType().Equals(typeof(ParametricEQ)))
                                 {
                                     return;
                                 }
-                                ((ParametricEQ) this.jBi3KkN7ef.Filters[id]).SetFrequency(frequency);
-                                ((ParametricEQ) this.jBi3KkN7ef.Filters[id]).SetGainDB(gain);
-                                ((ParametricEQ) this.jBi3KkN7ef.Filters[id]).SetQ(q);
-                                ((ParametricEQ) this.jBi3KkN7ef.Filters[id]).Separate = separate;
+                                ((ParametricEQ) this.audioProcessor3.Filters[id]).SetFrequency(frequency);
+                                ((ParametricEQ) this.audioProcessor3.Filters[id]).SetGainDB(gain);
+                                ((ParametricEQ) this.audioProcessor3.Filters[id]).SetQ(q);
+                                ((ParametricEQ) this.audioProcessor3.Filters[id]).Separate = separate;
                             }
                             break;
                     }
@@ -236,7 +236,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // As above, errors thrown by the setters are only logged, and a partially applied
                 // band, for example a new frequency with the old Q, can remain.
-                this.mVqdKCY8OM?.Error(exception.Message, exception);
+                this.coreLogger?.Error(exception.Message, exception);
             }
         }
     }

@@ -33,7 +33,7 @@ namespace VisioForge.Controls.VideoEdit
         private DirectShowLib.ICaptureGraphBuilder2 EOJ3GXgkSh;
         private DSMP4Encoder EVL3JTjyU3;
         private bool ErrorHappen;
-        private int F283eIbxsf;
+        private int audioGroupCount;
         private DSGIFEncoder FYk38F6V8u;
         private string FneK7eGDUV;
         private bool G8fvJG1E1;
@@ -70,7 +70,7 @@ namespace VisioForge.Controls.VideoEdit
         private DSSampleGrabber QHKKqPH5Oq;
         private System.IntPtr R8DiPWq4S;
         private System.TimeSpan S2MKyQRtg4;
-        private AudioProcessor SMt33byQ6s;
+        private AudioProcessor audioProcessor2;
         private byte[] TP0oe2Dnf;
         private VFAudioEnhancerGains[] TPUKbr3DEE = new VFAudioEnhancerGains[8];
         private DSAudioOutput TQg3DMt8PN;
@@ -173,7 +173,7 @@ namespace VisioForge.Controls.VideoEdit
         private DSSampleGrabber dsVideoSampleGrabberOutput;
         private DSSampleGrabber dsVideoSampleGrabberPreview;
         private DSDVEncoder dvOutput;
-        private AudioProcessor eMCzWLdXR;
+        private AudioProcessor audioProcessor0;
         private VisioForge.Controls.VideoEdit.Timeline.Timeline.DefaultTimeline editTimeline;
         private DESErrorLogCB errorLogCallback;
         private VFEventWorker eventWorker;
@@ -190,7 +190,7 @@ namespace VisioForge.Controls.VideoEdit
         private string hngK17gJ76;
         private VFGraphCallbacks iMn3cuAbyr;
         private List<DSWMV8Profile> idWKcmWWL3 = new List<DSWMV8Profile>();
-        private AudioProcessor jBi3KkN7ef;
+        private AudioProcessor audioProcessor3;
         private DSAudioEnhancer jEQ3xuhZ5H;
         private DSWMVEncoder k1PKYfUlOI;
         private List<string> l3yKwaInRc = new List<string>();
@@ -221,7 +221,7 @@ namespace VisioForge.Controls.VideoEdit
         private IRenderEngine renderEngine;
         private bool renderEngineReady;
         private DSSpeexEncoder rjq3j5Bwgr;
-        private AudioProcessor s3I3YSHc5x;
+        private AudioProcessor audioProcessor1;
         private DSSampleGrabber sLCKIRiFoZ;
         private ISampleGrabber sampleGrabber;
         private DSWMVEncoder sch3E2KGYa;
@@ -257,28 +257,28 @@ namespace VisioForge.Controls.VideoEdit
         private int JrdKAw1u1j { get => _licenseLevel; set => _licenseLevel = value; }
         private EventHandler<ProgressEventArgs> L4xsrfpU7 { get => OnProgress; set => OnProgress = value; }
         private DSFFMPEGEXEOutput MZeKpUdglU { get => ffmpegOutput; set => ffmpegOutput = value; }
-        private IRenderEngine NlM3PJNBPP { get => renderEngine; set => renderEngine = value; }
+        private IRenderEngine dsRenderEngine { get => renderEngine; set => renderEngine = value; }
         private TimeSpan S7eKZYCQSd { get => totalDuration; set => totalDuration = value; }
         private EventHandler<VideoFrameBufferEventArgs> Ta6URifMC { get => OnVideoFrameBuffer; set => OnVideoFrameBuffer = value; }
         private IMediaSeeking UI23v0wJSS { get => mediaSeeking; set => mediaSeeking = value; }
         private bool Vu4ArHFpn { get => _isRunning; set => _isRunning = value; }
         private string Y9HKh0efA0 { get => _licenseKey; set => _licenseKey = value; }
-        private DirectShowLib.IFilterGraph2 YZW3gJZeFH { get => filterGraph; set => filterGraph = value; }
-        private AudioProcessor _DSInput0 { get => eMCzWLdXR; set => eMCzWLdXR = value; }
-        private AudioProcessor _DSInput1 { get => s3I3YSHc5x; set => s3I3YSHc5x = value; }
-        private AudioProcessor _DSInput2 { get => SMt33byQ6s; set => SMt33byQ6s = value; }
-        private AudioProcessor _DSInput3 { get => jBi3KkN7ef; set => jBi3KkN7ef = value; }
+        private DirectShowLib.IFilterGraph2 dsGraph { get => filterGraph; set => filterGraph = value; }
+        private AudioProcessor _DSInput0 { get => audioProcessor0; set => audioProcessor0 = value; }
+        private AudioProcessor _DSInput1 { get => audioProcessor1; set => audioProcessor1 = value; }
+        private AudioProcessor _DSInput2 { get => audioProcessor2; set => audioProcessor2 = value; }
+        private AudioProcessor _DSInput3 { get => audioProcessor3; set => audioProcessor3 = value; }
         private bool _audioAvailable { get => hasAudio; set => hasAudio = value; }
-        private int _audioEffectsCount { get => F283eIbxsf; set => F283eIbxsf = value; }
-        private AudioProcessor _audioProcessor_1 { get => eMCzWLdXR; set => eMCzWLdXR = value; }
-        private AudioProcessor _audioProcessor_2 { get => s3I3YSHc5x; set => s3I3YSHc5x = value; }
-        private AudioProcessor _audioProcessor_3 { get => SMt33byQ6s; set => SMt33byQ6s = value; }
-        private AudioProcessor _audioProcessor_4 { get => jBi3KkN7ef; set => jBi3KkN7ef = value; }
-        private int _audioStreamsCount { get => F283eIbxsf; set => F283eIbxsf = value; }
-        private AudioProcessor _changeFilterAudio0Processor { get => eMCzWLdXR; set => eMCzWLdXR = value; }
-        private AudioProcessor _changeFilterAudio1Processor { get => s3I3YSHc5x; set => s3I3YSHc5x = value; }
-        private AudioProcessor _changeFilterAudio2Processor { get => SMt33byQ6s; set => SMt33byQ6s = value; }
-        private AudioProcessor _changeFilterAudio3Processor { get => jBi3KkN7ef; set => jBi3KkN7ef = value; }
+        private int _audioEffectsCount { get => audioGroupCount; set => audioGroupCount = value; }
+        private AudioProcessor _audioProcessor_1 { get => audioProcessor0; set => audioProcessor0 = value; }
+        private AudioProcessor _audioProcessor_2 { get => audioProcessor1; set => audioProcessor1 = value; }
+        private AudioProcessor _audioProcessor_3 { get => audioProcessor2; set => audioProcessor2 = value; }
+        private AudioProcessor _audioProcessor_4 { get => audioProcessor3; set => audioProcessor3 = value; }
+        private int _audioStreamsCount { get => audioGroupCount; set => audioGroupCount = value; }
+        private AudioProcessor _changeFilterAudio0Processor { get => audioProcessor0; set => audioProcessor0 = value; }
+        private AudioProcessor _changeFilterAudio1Processor { get => audioProcessor1; set => audioProcessor1 = value; }
+        private AudioProcessor _changeFilterAudio2Processor { get => audioProcessor2; set => audioProcessor2 = value; }
+        private AudioProcessor _changeFilterAudio3Processor { get => audioProcessor3; set => audioProcessor3 = value; }
         private List<VFCustomProcessingFilter> _customFilters { get => JZ3KQICi4Q; set => JZ3KQICi4Q = value; }
         private EventHandler<LicenseEventArgs> _licenseRequirements { get => OnLicenseRequired; set => OnLicenseRequired = value; }
         private Serilog.ILogger _log { get => logger; set => logger = value; }
@@ -293,13 +293,13 @@ namespace VisioForge.Controls.VideoEdit
         private EventHandler<VideoFrameBitmapEventArgs> _onVideoFrameBitmapHandler { get => OnVideoFrameBitmap; set => OnVideoFrameBitmap = value; }
         private EventHandler<VideoFrameBufferEventArgs> _onVideoFrameBufferHandler { get => OnVideoFrameBuffer; set => OnVideoFrameBuffer = value; }
         private System.Windows.Forms.Control _parentControl { get => parentControl; set => parentControl = value; }
-        private int _readStreamsCount { get => F283eIbxsf; set => F283eIbxsf = value; }
+        private int _readStreamsCount { get => audioGroupCount; set => audioGroupCount = value; }
         private List<Transition> _transitions { get => qdMKJAwVQl; set => qdMKJAwVQl = value; }
         private System.Windows.Forms.Control _videoView { get => parentControl; set => parentControl = value; }
-        private AudioProcessor additionalAudioProcessor { get => jBi3KkN7ef; set => jBi3KkN7ef = value; }
-        private AudioProcessor audioProcessorMain { get => eMCzWLdXR; set => eMCzWLdXR = value; }
-        private AudioProcessor audioProcessorRead1 { get => s3I3YSHc5x; set => s3I3YSHc5x = value; }
-        private AudioProcessor audioProcessorRead2 { get => SMt33byQ6s; set => SMt33byQ6s = value; }
+        private AudioProcessor additionalAudioProcessor { get => audioProcessor3; set => audioProcessor3 = value; }
+        private AudioProcessor audioProcessorMain { get => audioProcessor0; set => audioProcessor0 = value; }
+        private AudioProcessor audioProcessorRead1 { get => audioProcessor1; set => audioProcessor1 = value; }
+        private AudioProcessor audioProcessorRead2 { get => audioProcessor2; set => audioProcessor2 = value; }
         private EventHandler<AudioFrameBufferEventArgs> audioSampleHandler { get => OnAudioFrameBuffer; set => OnAudioFrameBuffer = value; }
         private VisioForge.MediaFramework.Classes.DSAVIEncoder aviOutput { get => tSp3hvqSMq; set => tSp3hvqSMq = value; }
         private VFEventWorker bGCKPdFTnT { get => eventWorker; set => eventWorker = value; }
@@ -328,7 +328,7 @@ namespace VisioForge.Controls.VideoEdit
         private IMediaControl jTG3ASSAFS { get => mediaControl; set => mediaControl = value; }
         private int lastProgress { get => Ml9KeYT5c6; set => Ml9KeYT5c6 = value; }
         private bool lbO1GQ3IE { get => _isStarting; set => _isStarting = value; }
-        private Serilog.ILogger mVqdKCY8OM { get => logger; set => logger = value; }
+        private Serilog.ILogger coreLogger { get => logger; set => logger = value; }
         private MFPMotionDetector motionDetector { get => Gig3iXW7HQ; set => Gig3iXW7HQ = value; }
         private DSLameEncoder mp3Output { get => xyP31TPbYI; set => xyP31TPbYI = value; }
         private long mrhBoQn3A { get => processedFrames; set => processedFrames = value; }

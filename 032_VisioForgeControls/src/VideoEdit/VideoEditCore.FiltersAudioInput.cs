@@ -377,7 +377,7 @@ namespace VisioForge.Controls.VideoEdit
             // returns false without any message.
             if (!System.IO.File.Exists(filename))
             {
-                mVqdKCY8OM?.Error("Source file does not exists: " + filename);
+                coreLogger?.Error("Source file does not exists: " + filename);
                 return false;
             }
 

@@ -23,10 +23,10 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                // Any index other than -1 that falls outside 0 up to F283eIbxsf returns without
+                // Any index other than -1 that falls outside 0 up to audioGroupCount returns without
                 // change. An index that passes this check but is above 3 matches no branch below,
                 // so it also changes nothing.
-                if ((streamIndex < 0 || streamIndex >= F283eIbxsf) && streamIndex != -1)
+                if ((streamIndex < 0 || streamIndex >= audioGroupCount) && streamIndex != -1)
                 {
                     return;
                 }
@@ -36,102 +36,102 @@ namespace VisioForge.Controls.VideoEdit
                 // skip every stream after it, because the catch sits outside all four blocks.
                 if (streamIndex == -1)
                 {
-                    if ((this.eMCzWLdXR != null) && (this.eMCzWLdXR.Filters.Count > id))
+                    if ((this.audioProcessor0 != null) && (this.audioProcessor0.Filters.Count > id))
                     {
                         // This is an exact type comparison, so a class derived from Flanger at
                         // this position is left unchanged, as is any other effect. The setters run
                         // in order, so if one throws, the values set before it stay applied.
-                        if (this.eMCzWLdXR.Filters[id].GetType() == typeof(Flanger))
+                        if (this.audioProcessor0.Filters[id].GetType() == typeof(Flanger))
                         {
-                            ((Flanger)this.eMCzWLdXR.Filters[id]).SetDelay(delay);
-                            ((Flanger)this.eMCzWLdXR.Filters[id]).SetFrequency(frequency);
-                            ((Flanger)this.eMCzWLdXR.Filters[id]).SetPhaseInvert(phaseInvert);
-                            ((BaseAudioEffect)(Flanger)this.eMCzWLdXR.Filters[id]).Separate = separate;
+                            ((Flanger)this.audioProcessor0.Filters[id]).SetDelay(delay);
+                            ((Flanger)this.audioProcessor0.Filters[id]).SetFrequency(frequency);
+                            ((Flanger)this.audioProcessor0.Filters[id]).SetPhaseInvert(phaseInvert);
+                            ((BaseAudioEffect)(Flanger)this.audioProcessor0.Filters[id]).Separate = separate;
                         }
                     }
 
-                    if ((this.s3I3YSHc5x != null) && (this.s3I3YSHc5x.Filters.Count > id))
+                    if ((this.audioProcessor1 != null) && (this.audioProcessor1.Filters.Count > id))
                     {
-                        if (this.s3I3YSHc5x.Filters[id].GetType() == typeof(Flanger))
+                        if (this.audioProcessor1.Filters[id].GetType() == typeof(Flanger))
                         {
-                            ((Flanger)this.s3I3YSHc5x.Filters[id]).SetDelay(delay);
-                            ((Flanger)this.s3I3YSHc5x.Filters[id]).SetFrequency(frequency);
-                            ((Flanger)this.s3I3YSHc5x.Filters[id]).SetPhaseInvert(phaseInvert);
-                            ((BaseAudioEffect)(Flanger)this.s3I3YSHc5x.Filters[id]).Separate = separate;
+                            ((Flanger)this.audioProcessor1.Filters[id]).SetDelay(delay);
+                            ((Flanger)this.audioProcessor1.Filters[id]).SetFrequency(frequency);
+                            ((Flanger)this.audioProcessor1.Filters[id]).SetPhaseInvert(phaseInvert);
+                            ((BaseAudioEffect)(Flanger)this.audioProcessor1.Filters[id]).Separate = separate;
                         }
                     }
 
-                    if ((this.SMt33byQ6s != null) && (this.SMt33byQ6s.Filters.Count > id))
+                    if ((this.audioProcessor2 != null) && (this.audioProcessor2.Filters.Count > id))
                     {
-                        if (this.SMt33byQ6s.Filters[id].GetType() == typeof(Flanger))
+                        if (this.audioProcessor2.Filters[id].GetType() == typeof(Flanger))
                         {
-                            ((Flanger)this.SMt33byQ6s.Filters[id]).SetDelay(delay);
-                            ((Flanger)this.SMt33byQ6s.Filters[id]).SetFrequency(frequency);
-                            ((Flanger)this.SMt33byQ6s.Filters[id]).SetPhaseInvert(phaseInvert);
-                            ((BaseAudioEffect)(Flanger)this.SMt33byQ6s.Filters[id]).Separate = separate;
+                            ((Flanger)this.audioProcessor2.Filters[id]).SetDelay(delay);
+                            ((Flanger)this.audioProcessor2.Filters[id]).SetFrequency(frequency);
+                            ((Flanger)this.audioProcessor2.Filters[id]).SetPhaseInvert(phaseInvert);
+                            ((BaseAudioEffect)(Flanger)this.audioProcessor2.Filters[id]).Separate = separate;
                         }
                     }
 
-                    if ((this.jBi3KkN7ef != null) && (this.jBi3KkN7ef.Filters.Count > id))
+                    if ((this.audioProcessor3 != null) && (this.audioProcessor3.Filters.Count > id))
                     {
-                        if (this.jBi3KkN7ef.Filters[id].GetType() == typeof(Flanger))
+                        if (this.audioProcessor3.Filters[id].GetType() == typeof(Flanger))
                         {
-                            ((Flanger)this.jBi3KkN7ef.Filters[id]).SetDelay(delay);
-                            ((Flanger)this.jBi3KkN7ef.Filters[id]).SetFrequency(frequency);
-                            ((Flanger)this.jBi3KkN7ef.Filters[id]).SetPhaseInvert(phaseInvert);
-                            ((BaseAudioEffect)(Flanger)this.jBi3KkN7ef.Filters[id]).Separate = separate;
+                            ((Flanger)this.audioProcessor3.Filters[id]).SetDelay(delay);
+                            ((Flanger)this.audioProcessor3.Filters[id]).SetFrequency(frequency);
+                            ((Flanger)this.audioProcessor3.Filters[id]).SetPhaseInvert(phaseInvert);
+                            ((BaseAudioEffect)(Flanger)this.audioProcessor3.Filters[id]).Separate = separate;
                         }
                     }
                 }
                 else if (streamIndex == 0)
                 {
-                    if ((this.eMCzWLdXR != null) && (this.eMCzWLdXR.Filters.Count > id))
+                    if ((this.audioProcessor0 != null) && (this.audioProcessor0.Filters.Count > id))
                     {
-                        if (this.eMCzWLdXR.Filters[id].GetType() == typeof(Flanger))
+                        if (this.audioProcessor0.Filters[id].GetType() == typeof(Flanger))
                         {
-                            ((Flanger)this.eMCzWLdXR.Filters[id]).SetDelay(delay);
-                            ((Flanger)this.eMCzWLdXR.Filters[id]).SetFrequency(frequency);
-                            ((Flanger)this.eMCzWLdXR.Filters[id]).SetPhaseInvert(phaseInvert);
-                            ((BaseAudioEffect)(Flanger)this.eMCzWLdXR.Filters[id]).Separate = separate;
+                            ((Flanger)this.audioProcessor0.Filters[id]).SetDelay(delay);
+                            ((Flanger)this.audioProcessor0.Filters[id]).SetFrequency(frequency);
+                            ((Flanger)this.audioProcessor0.Filters[id]).SetPhaseInvert(phaseInvert);
+                            ((BaseAudioEffect)(Flanger)this.audioProcessor0.Filters[id]).Separate = separate;
                         }
                     }
                 }
                 else if (streamIndex == 1)
                 {
-                    if ((this.s3I3YSHc5x != null) && (this.s3I3YSHc5x.Filters.Count > id))
+                    if ((this.audioProcessor1 != null) && (this.audioProcessor1.Filters.Count > id))
                     {
-                        if (this.s3I3YSHc5x.Filters[id].GetType() == typeof(Flanger))
+                        if (this.audioProcessor1.Filters[id].GetType() == typeof(Flanger))
                         {
-                            ((Flanger)this.s3I3YSHc5x.Filters[id]).SetDelay(delay);
-                            ((Flanger)this.s3I3YSHc5x.Filters[id]).SetFrequency(frequency);
-                            ((Flanger)this.s3I3YSHc5x.Filters[id]).SetPhaseInvert(phaseInvert);
-                            ((BaseAudioEffect)(Flanger)this.s3I3YSHc5x.Filters[id]).Separate = separate;
+                            ((Flanger)this.audioProcessor1.Filters[id]).SetDelay(delay);
+                            ((Flanger)this.audioProcessor1.Filters[id]).SetFrequency(frequency);
+                            ((Flanger)this.audioProcessor1.Filters[id]).SetPhaseInvert(phaseInvert);
+                            ((BaseAudioEffect)(Flanger)this.audioProcessor1.Filters[id]).Separate = separate;
                         }
                     }
                 }
                 else if (streamIndex == 2)
                 {
-                    if ((this.SMt33byQ6s != null) && (this.SMt33byQ6s.Filters.Count > id))
+                    if ((this.audioProcessor2 != null) && (this.audioProcessor2.Filters.Count > id))
                     {
-                        if (this.SMt33byQ6s.Filters[id].GetType() == typeof(Flanger))
+                        if (this.audioProcessor2.Filters[id].GetType() == typeof(Flanger))
                         {
-                            ((Flanger)this.SMt33byQ6s.Filters[id]).SetDelay(delay);
-                            ((Flanger)this.SMt33byQ6s.Filters[id]).SetFrequency(frequency);
-                            ((Flanger)this.SMt33byQ6s.Filters[id]).SetPhaseInvert(phaseInvert);
-                            ((BaseAudioEffect)(Flanger)this.SMt33byQ6s.Filters[id]).Separate = separate;
+                            ((Flanger)this.audioProcessor2.Filters[id]).SetDelay(delay);
+                            ((Flanger)this.audioProcessor2.Filters[id]).SetFrequency(frequency);
+                            ((Flanger)this.audioProcessor2.Filters[id]).SetPhaseInvert(phaseInvert);
+                            ((BaseAudioEffect)(Flanger)this.audioProcessor2.Filters[id]).Separate = separate;
                         }
                     }
                 }
                 else if (streamIndex == 3)
                 {
-                    if ((this.jBi3KkN7ef != null) && (this.jBi3KkN7ef.Filters.Count > id))
+                    if ((this.audioProcessor3 != null) && (this.audioProcessor3.Filters.Count > id))
                     {
-                        if (this.jBi3KkN7ef.Filters[id].GetType() == typeof(Flanger))
+                        if (this.audioProcessor3.Filters[id].GetType() == typeof(Flanger))
                         {
-                            ((Flanger)this.jBi3KkN7ef.Filters[id]).SetDelay(delay);
-                            ((Flanger)this.jBi3KkN7ef.Filters[id]).SetFrequency(frequency);
-                            ((Flanger)this.jBi3KkN7ef.Filters[id]).SetPhaseInvert(phaseInvert);
-                            ((BaseAudioEffect)(Flanger)this.jBi3KkN7ef.Filters[id]).Separate = separate;
+                            ((Flanger)this.audioProcessor3.Filters[id]).SetDelay(delay);
+                            ((Flanger)this.audioProcessor3.Filters[id]).SetFrequency(frequency);
+                            ((Flanger)this.audioProcessor3.Filters[id]).SetPhaseInvert(phaseInvert);
+                            ((BaseAudioEffect)(Flanger)this.audioProcessor3.Filters[id]).Separate = separate;
                         }
                     }
                 }
@@ -139,8 +139,8 @@ namespace VisioForge.Controls.VideoEdit
             catch (Exception ex)
             {
                 // Because of the null-conditional call, a failure is neither logged nor rethrown
-                // when mVqdKCY8OM is null. Playback carries on either way.
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                // when coreLogger is null. Playback carries on either way.
+                coreLogger?.Error(ex.Message, ex);
             }
         }
 
@@ -152,9 +152,9 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                // This uses the same range rule as the flanger: -1, or 0 up to F283eIbxsf.
+                // This uses the same range rule as the flanger: -1, or 0 up to audioGroupCount.
                 // Anything else returns without change.
-                if ((streamIndex < 0 || streamIndex >= F283eIbxsf) && streamIndex != -1)
+                if ((streamIndex < 0 || streamIndex >= audioGroupCount) && streamIndex != -1)
                 {
                     return;
                 }
@@ -163,86 +163,86 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     // The cutoff is cast to uint with no range check. In the default unchecked
                     // context a negative value wraps, so -1 reaches SetCutoff as 4294967295.
-                    if ((this.eMCzWLdXR != null) && (this.eMCzWLdXR.Filters.Count > id))
+                    if ((this.audioProcessor0 != null) && (this.audioProcessor0.Filters.Count > id))
                     {
                         // Only an object whose exact type is Highpass is changed. The cutoff is
                         // set before Separate, so if SetCutoff throws, Separate keeps its old
                         // value.
-                        if (this.eMCzWLdXR.Filters[id].GetType() == typeof(Highpass))
+                        if (this.audioProcessor0.Filters[id].GetType() == typeof(Highpass))
                         {
-                            ((Highpass)this.eMCzWLdXR.Filters[id]).SetCutoff((uint)cutOff);
-                            ((BaseAudioEffect)(Highpass)this.eMCzWLdXR.Filters[id]).Separate = separate;
+                            ((Highpass)this.audioProcessor0.Filters[id]).SetCutoff((uint)cutOff);
+                            ((BaseAudioEffect)(Highpass)this.audioProcessor0.Filters[id]).Separate = separate;
                         }
                     }
 
-                    if ((this.s3I3YSHc5x != null) && (this.s3I3YSHc5x.Filters.Count > id))
+                    if ((this.audioProcessor1 != null) && (this.audioProcessor1.Filters.Count > id))
                     {
-                        if (this.s3I3YSHc5x.Filters[id].GetType() == typeof(Highpass))
+                        if (this.audioProcessor1.Filters[id].GetType() == typeof(Highpass))
                         {
-                            ((Highpass)this.s3I3YSHc5x.Filters[id]).SetCutoff((uint)cutOff);
-                            ((BaseAudioEffect)(Highpass)this.s3I3YSHc5x.Filters[id]).Separate = separate;
+                            ((Highpass)this.audioProcessor1.Filters[id]).SetCutoff((uint)cutOff);
+                            ((BaseAudioEffect)(Highpass)this.audioProcessor1.Filters[id]).Separate = separate;
                         }
                     }
 
-                    if ((this.SMt33byQ6s != null) && (this.SMt33byQ6s.Filters.Count > id))
+                    if ((this.audioProcessor2 != null) && (this.audioProcessor2.Filters.Count > id))
                     {
-                        if (this.SMt33byQ6s.Filters[id].GetType() == typeof(Highpass))
+                        if (this.audioProcessor2.Filters[id].GetType() == typeof(Highpass))
                         {
-                            ((Highpass)this.SMt33byQ6s.Filters[id]).SetCutoff((uint)cutOff);
-                            ((BaseAudioEffect)(Highpass)this.SMt33byQ6s.Filters[id]).Separate = separate;
+                            ((Highpass)this.audioProcessor2.Filters[id]).SetCutoff((uint)cutOff);
+                            ((BaseAudioEffect)(Highpass)this.audioProcessor2.Filters[id]).Separate = separate;
                         }
                     }
 
-                    if ((this.jBi3KkN7ef != null) && (this.jBi3KkN7ef.Filters.Count > id))
+                    if ((this.audioProcessor3 != null) && (this.audioProcessor3.Filters.Count > id))
                     {
-                        if (this.jBi3KkN7ef.Filters[id].GetType() == typeof(Highpass))
+                        if (this.audioProcessor3.Filters[id].GetType() == typeof(Highpass))
                         {
-                            ((Highpass)this.jBi3KkN7ef.Filters[id]).SetCutoff((uint)cutOff);
-                            ((BaseAudioEffect)(Highpass)this.jBi3KkN7ef.Filters[id]).Separate = separate;
+                            ((Highpass)this.audioProcessor3.Filters[id]).SetCutoff((uint)cutOff);
+                            ((BaseAudioEffect)(Highpass)this.audioProcessor3.Filters[id]).Separate = separate;
                         }
                     }
                 }
                 else if (streamIndex == 0)
                 {
-                    if ((this.eMCzWLdXR != null) && (this.eMCzWLdXR.Filters.Count > id))
+                    if ((this.audioProcessor0 != null) && (this.audioProcessor0.Filters.Count > id))
                     {
-                        if (this.eMCzWLdXR.Filters[id].GetType() == typeof(Highpass))
+                        if (this.audioProcessor0.Filters[id].GetType() == typeof(Highpass))
                         {
-                            ((Highpass)this.eMCzWLdXR.Filters[id]).SetCutoff((uint)cutOff);
-                            ((BaseAudioEffect)(Highpass)this.eMCzWLdXR.Filters[id]).Separate = separate;
+                            ((Highpass)this.audioProcessor0.Filters[id]).SetCutoff((uint)cutOff);
+                            ((BaseAudioEffect)(Highpass)this.audioProcessor0.Filters[id]).Separate = separate;
                         }
                     }
                 }
                 else if (streamIndex == 1)
                 {
-                    if ((this.s3I3YSHc5x != null) && (this.s3I3YSHc5x.Filters.Count > id))
+                    if ((this.audioProcessor1 != null) && (this.audioProcessor1.Filters.Count > id))
                     {
-                        if (this.s3I3YSHc5x.Filters[id].GetType() == typeof(Highpass))
+                        if (this.audioProcessor1.Filters[id].GetType() == typeof(Highpass))
                         {
-                            ((Highpass)this.s3I3YSHc5x.Filters[id]).SetCutoff((uint)cutOff);
-                            ((BaseAudioEffect)(Highpass)this.s3I3YSHc5x.Filters[id]).Separate = separate;
+                            ((Highpass)this.audioProcessor1.Filters[id]).SetCutoff((uint)cutOff);
+                            ((BaseAudioEffect)(Highpass)this.audioProcessor1.Filters[id]).Separate = separate;
                         }
                     }
                 }
                 else if (streamIndex == 2)
                 {
-                    if ((this.SMt33byQ6s != null) && (this.SMt33byQ6s.Filters.Count > id))
+                    if ((this.audioProcessor2 != null) && (this.audioProcessor2.Filters.Count > id))
                     {
-                        if (this.SMt33byQ6s.Filters[id].GetType() == typeof(Highpass))
+                        if (this.audioProcessor2.Filters[id].GetType() == typeof(Highpass))
                         {
-                            ((Highpass)this.SMt33byQ6s.Filters[id]).SetCutoff((uint)cutOff);
-                            ((BaseAudioEffect)(Highpass)this.SMt33byQ6s.Filters[id]).Separate = separate;
+                            ((Highpass)this.audioProcessor2.Filters[id]).SetCutoff((uint)cutOff);
+                            ((BaseAudioEffect)(Highpass)this.audioProcessor2.Filters[id]).Separate = separate;
                         }
                     }
                 }
                 else if (streamIndex == 3)
                 {
-                    if ((this.jBi3KkN7ef != null) && (this.jBi3KkN7ef.Filters.Count > id))
+                    if ((this.audioProcessor3 != null) && (this.audioProcessor3.Filters.Count > id))
                     {
-                        if (this.jBi3KkN7ef.Filters[id].GetType() == typeof(Highpass))
+                        if (this.audioProcessor3.Filters[id].GetType() == typeof(Highpass))
                         {
-                            ((Highpass)this.jBi3KkN7ef.Filters[id]).SetCutoff((uint)cutOff);
-                            ((BaseAudioEffect)(Highpass)this.jBi3KkN7ef.Filters[id]).Separate = separate;
+                            ((Highpass)this.audioProcessor3.Filters[id]).SetCutoff((uint)cutOff);
+                            ((BaseAudioEffect)(Highpass)this.audioProcessor3.Filters[id]).Separate = separate;
                         }
                     }
                 }
@@ -251,7 +251,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // As in the flanger method, a null logger means the error is dropped without
                 // trace.
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                coreLogger?.Error(ex.Message, ex);
             }
         }
     }

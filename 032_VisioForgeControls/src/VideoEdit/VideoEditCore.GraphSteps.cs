@@ -263,19 +263,19 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         private void BuildTimeline()
         {
-            this.NlM3PJNBPP = (IRenderEngine)new RenderEngine();
-            if (this.NlM3PJNBPP.SetTimelineObject(this.cJe348ZPdQ.Timeline) != 0)
+            this.dsRenderEngine = (IRenderEngine)new RenderEngine();
+            if (this.dsRenderEngine.SetTimelineObject(this.cJe348ZPdQ.Timeline) != 0)
             {
                 this.logger?.Error("Unable to set timeline object.");
             }
 
-            if (this.NlM3PJNBPP.ConnectFrontEnd() != 0)
+            if (this.dsRenderEngine.ConnectFrontEnd() != 0)
             {
                 this.logger?.Error("Unable to connect render engine front end.");
             }
 
             this.EOJ3GXgkSh = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
-            if (this.NlM3PJNBPP.GetFilterGraph(out IGraphBuilder graph) != 0)
+            if (this.dsRenderEngine.GetFilterGraph(out IGraphBuilder graph) != 0)
             {
                 this.logger?.Error("Unable to get filter graph from render engine.");
             }

@@ -16,9 +16,9 @@ namespace VisioForge.Controls.VideoEdit
 		{
 			try
 			{
-				// Only -1 passes below zero, and it runs all four blocks whatever F283eIbxsf
-				// holds. Any other index at or above F283eIbxsf returns with nothing changed.
-				if ((streamIndex < 0 || streamIndex >= this.F283eIbxsf) && streamIndex != -1)
+				// Only -1 passes below zero, and it runs all four blocks whatever audioGroupCount
+				// holds. Any other index at or above audioGroupCount returns with nothing changed.
+				if ((streamIndex < 0 || streamIndex >= this.audioGroupCount) && streamIndex != -1)
 				{
 					return;
 				}
@@ -28,43 +28,43 @@ namespace VisioForge.Controls.VideoEdit
 					// The test uses the exact type, so an effect derived from Lowpass is left
 					// alone. A null processor or an id past the end of Filters is skipped without
 					// error.
-					if (this.eMCzWLdXR != null && id < this.eMCzWLdXR.Filters.Count && this.eMCzWLdXR.Filters[id].GetType() == typeof(Lowpass))
+					if (this.audioProcessor0 != null && id < this.audioProcessor0.Filters.Count && this.audioProcessor0.Filters[id].GetType() == typeof(Lowpass))
 					{
-						((Lowpass)this.eMCzWLdXR.Filters[id]).SetCutoff((uint)cutOff);
-						((Lowpass)this.eMCzWLdXR.Filters[id]).Separate = separate;
+						((Lowpass)this.audioProcessor0.Filters[id]).SetCutoff((uint)cutOff);
+						((Lowpass)this.audioProcessor0.Filters[id]).Separate = separate;
 					}
 				}
 
 				if (streamIndex == -1 || streamIndex == 1)
 				{
-					if (this.s3I3YSHc5x != null && id < this.s3I3YSHc5x.Filters.Count && this.s3I3YSHc5x.Filters[id].GetType() == typeof(Lowpass))
+					if (this.audioProcessor1 != null && id < this.audioProcessor1.Filters.Count && this.audioProcessor1.Filters[id].GetType() == typeof(Lowpass))
 					{
-						((Lowpass)this.s3I3YSHc5x.Filters[id]).SetCutoff((uint)cutOff);
-						((Lowpass)this.s3I3YSHc5x.Filters[id]).Separate = separate;
+						((Lowpass)this.audioProcessor1.Filters[id]).SetCutoff((uint)cutOff);
+						((Lowpass)this.audioProcessor1.Filters[id]).Separate = separate;
 					}
 				}
 
 				if (streamIndex == -1 || streamIndex == 2)
 				{
-					if (this.SMt33byQ6s != null && id < this.SMt33byQ6s.Filters.Count && this.SMt33byQ6s.Filters[id].GetType() == typeof(Lowpass))
+					if (this.audioProcessor2 != null && id < this.audioProcessor2.Filters.Count && this.audioProcessor2.Filters[id].GetType() == typeof(Lowpass))
 					{
-						((Lowpass)this.SMt33byQ6s.Filters[id]).SetCutoff((uint)cutOff);
-						((Lowpass)this.SMt33byQ6s.Filters[id]).Separate = separate;
+						((Lowpass)this.audioProcessor2.Filters[id]).SetCutoff((uint)cutOff);
+						((Lowpass)this.audioProcessor2.Filters[id]).Separate = separate;
 					}
 				}
 
 				if (streamIndex == -1 || streamIndex == 3)
 				{
-					if (this.jBi3KkN7ef != null && id < this.jBi3KkN7ef.Filters.Count && this.jBi3KkN7ef.Filters[id].GetType() == typeof(Lowpass))
+					if (this.audioProcessor3 != null && id < this.audioProcessor3.Filters.Count && this.audioProcessor3.Filters[id].GetType() == typeof(Lowpass))
 					{
-						((Lowpass)this.jBi3KkN7ef.Filters[id]).SetCutoff((uint)cutOff);
-						((Lowpass)this.jBi3KkN7ef.Filters[id]).Separate = separate;
+						((Lowpass)this.audioProcessor3.Filters[id]).SetCutoff((uint)cutOff);
+						((Lowpass)this.audioProcessor3.Filters[id]).Separate = separate;
 					}
 				}
 			}
 			catch (Exception ex)
 			{
-				ILogger logger = this.mVqdKCY8OM;
+				ILogger logger = this.coreLogger;
 				if (logger != null)
 				{
 					// Errors are logged, not rethrown, and are dropped when no logger is set. With
@@ -77,7 +77,7 @@ namespace VisioForge.Controls.VideoEdit
 		{
 			try
 			{
-				if ((streamIndex < 0 || streamIndex >= this.F283eIbxsf) && streamIndex != -1)
+				if ((streamIndex < 0 || streamIndex >= this.audioGroupCount) && streamIndex != -1)
 				{
 					return;
 				}
@@ -86,43 +86,43 @@ namespace VisioForge.Controls.VideoEdit
 				{
 					// Only an effect whose exact type is Notch is changed. Other kinds at this id
 					// are ignored.
-					if (this.eMCzWLdXR != null && id < this.eMCzWLdXR.Filters.Count && this.eMCzWLdXR.Filters[id].GetType() == typeof(Notch))
+					if (this.audioProcessor0 != null && id < this.audioProcessor0.Filters.Count && this.audioProcessor0.Filters[id].GetType() == typeof(Notch))
 					{
-						((Notch)this.eMCzWLdXR.Filters[id]).SetCutoff((uint)cutOff);
-						((Notch)this.eMCzWLdXR.Filters[id]).Separate = separate;
+						((Notch)this.audioProcessor0.Filters[id]).SetCutoff((uint)cutOff);
+						((Notch)this.audioProcessor0.Filters[id]).Separate = separate;
 					}
 				}
 
 				if (streamIndex == -1 || streamIndex == 1)
 				{
-					if (this.s3I3YSHc5x != null && id < this.s3I3YSHc5x.Filters.Count && this.s3I3YSHc5x.Filters[id].GetType() == typeof(Notch))
+					if (this.audioProcessor1 != null && id < this.audioProcessor1.Filters.Count && this.audioProcessor1.Filters[id].GetType() == typeof(Notch))
 					{
-						((Notch)this.s3I3YSHc5x.Filters[id]).SetCutoff((uint)cutOff);
-						((Notch)this.s3I3YSHc5x.Filters[id]).Separate = separate;
+						((Notch)this.audioProcessor1.Filters[id]).SetCutoff((uint)cutOff);
+						((Notch)this.audioProcessor1.Filters[id]).Separate = separate;
 					}
 				}
 
 				if (streamIndex == -1 || streamIndex == 2)
 				{
-					if (this.SMt33byQ6s != null && id < this.SMt33byQ6s.Filters.Count && this.SMt33byQ6s.Filters[id].GetType() == typeof(Notch))
+					if (this.audioProcessor2 != null && id < this.audioProcessor2.Filters.Count && this.audioProcessor2.Filters[id].GetType() == typeof(Notch))
 					{
-						((Notch)this.SMt33byQ6s.Filters[id]).SetCutoff((uint)cutOff);
-						((Notch)this.SMt33byQ6s.Filters[id]).Separate = separate;
+						((Notch)this.audioProcessor2.Filters[id]).SetCutoff((uint)cutOff);
+						((Notch)this.audioProcessor2.Filters[id]).Separate = separate;
 					}
 				}
 
 				if (streamIndex == -1 || streamIndex == 3)
 				{
-					if (this.jBi3KkN7ef != null && id < this.jBi3KkN7ef.Filters.Count && this.jBi3KkN7ef.Filters[id].GetType() == typeof(Notch))
+					if (this.audioProcessor3 != null && id < this.audioProcessor3.Filters.Count && this.audioProcessor3.Filters[id].GetType() == typeof(Notch))
 					{
-						((Notch)this.jBi3KkN7ef.Filters[id]).SetCutoff((uint)cutOff);
-						((Notch)this.jBi3KkN7ef.Filters[id]).Separate = separate;
+						((Notch)this.audioProcessor3.Filters[id]).SetCutoff((uint)cutOff);
+						((Notch)this.audioProcessor3.Filters[id]).Separate = separate;
 					}
 				}
 			}
 			catch (Exception ex)
 			{
-				ILogger logger = this.mVqdKCY8OM;
+				ILogger logger = this.coreLogger;
 				if (logger != null)
 				{
 					logger.Error<Exception>(ex.Message, ex);
@@ -141,46 +141,46 @@ namespace VisioForge.Controls.VideoEdit
 		{
 			try
 			{
-				if ((streamIndex < 0 || streamIndex >= this.F283eIbxsf) && streamIndex != -1)
+				if ((streamIndex < 0 || streamIndex >= this.audioGroupCount) && streamIndex != -1)
 				{
 					return;
 				}
 
 				if (streamIndex == -1 || streamIndex == 0)
 				{
-					if (this.eMCzWLdXR != null && id < this.eMCzWLdXR.Filters.Count && this.eMCzWLdXR.Filters[id].GetType() == typeof(EqualizerEffect))
+					if (this.audioProcessor0 != null && id < this.audioProcessor0.Filters.Count && this.audioProcessor0.Filters[id].GetType() == typeof(EqualizerEffect))
 					{
-						((EqualizerEffect)this.eMCzWLdXR.Filters[id]).Preset = preset;
+						((EqualizerEffect)this.audioProcessor0.Filters[id]).Preset = preset;
 					}
 				}
 
 				if (streamIndex == -1 || streamIndex == 1)
 				{
-					if (this.s3I3YSHc5x != null && id < this.s3I3YSHc5x.Filters.Count && this.s3I3YSHc5x.Filters[id].GetType() == typeof(EqualizerEffect))
+					if (this.audioProcessor1 != null && id < this.audioProcessor1.Filters.Count && this.audioProcessor1.Filters[id].GetType() == typeof(EqualizerEffect))
 					{
-						((EqualizerEffect)this.s3I3YSHc5x.Filters[id]).Preset = preset;
+						((EqualizerEffect)this.audioProcessor1.Filters[id]).Preset = preset;
 					}
 				}
 
 				if (streamIndex == -1 || streamIndex == 2)
 				{
-					if (this.SMt33byQ6s != null && id < this.SMt33byQ6s.Filters.Count && this.SMt33byQ6s.Filters[id].GetType() == typeof(EqualizerEffect))
+					if (this.audioProcessor2 != null && id < this.audioProcessor2.Filters.Count && this.audioProcessor2.Filters[id].GetType() == typeof(EqualizerEffect))
 					{
-						((EqualizerEffect)this.SMt33byQ6s.Filters[id]).Preset = preset;
+						((EqualizerEffect)this.audioProcessor2.Filters[id]).Preset = preset;
 					}
 				}
 
 				if (streamIndex == -1 || streamIndex == 3)
 				{
-					if (this.jBi3KkN7ef != null && id < this.jBi3KkN7ef.Filters.Count && this.jBi3KkN7ef.Filters[id].GetType() == typeof(EqualizerEffect))
+					if (this.audioProcessor3 != null && id < this.audioProcessor3.Filters.Count && this.audioProcessor3.Filters[id].GetType() == typeof(EqualizerEffect))
 					{
-						((EqualizerEffect)this.jBi3KkN7ef.Filters[id]).Preset = preset;
+						((EqualizerEffect)this.audioProcessor3.Filters[id]).Preset = preset;
 					}
 				}
 			}
 			catch (Exception ex)
 			{
-				ILogger logger = this.mVqdKCY8OM;
+				ILogger logger = this.coreLogger;
 				if (logger != null)
 				{
 					logger.Error<Exception>(ex.Message, ex);

@@ -25,7 +25,7 @@ namespace VisioForge.Controls.VideoEdit
             // output type.
             var settings = (VFFFMPEGEXEOutput)Network_Streaming_Output;
 
-            Hm0K3qDv39 = new DSFFMPEGEXEOutput(mVqdKCY8OM)
+            Hm0K3qDv39 = new DSFFMPEGEXEOutput(coreLogger)
             {
                 DebugMode = this.Debug_Mode,
                 CustomAdditionalVideoArgs = settings.Custom_AdditionalVideoArgs,
@@ -48,14 +48,14 @@ namespace VisioForge.Controls.VideoEdit
             Hm0K3qDv39.OnFFMPEGInfo += FFMPEG_OnInfo;
 
             // If Init fails, the method returns silently and nothing is connected.
-            if (!Hm0K3qDv39.Init(YZW3gJZeFH))
+            if (!Hm0K3qDv39.Init(dsGraph))
             {
                 return;
             }
 
             // Only on a zero result is the held video pin reference released and replaced by
             // output pin 2 of AR2360JDn4, so the next chain gets a pin that is not already in use.
-            if (Hm0K3qDv39.ConnectVideoIn(YZW3gJZeFH, Jap3bb1gns) == 0)
+            if (Hm0K3qDv39.ConnectVideoIn(dsGraph, Jap3bb1gns) == 0)
             {
                 if (Jap3bb1gns != null)
                 {
@@ -69,7 +69,7 @@ namespace VisioForge.Controls.VideoEdit
             if (Network_Streaming_Audio_Enabled)
             {
                 // The audio reference is released after this call without checking its result.
-                Hm0K3qDv39.ConnectAudioIn(YZW3gJZeFH, ldy3aGbYD3);
+                Hm0K3qDv39.ConnectAudioIn(dsGraph, ldy3aGbYD3);
 
                 if (ldy3aGbYD3 != null)
                 {
@@ -80,7 +80,7 @@ namespace VisioForge.Controls.VideoEdit
                 fXt3N5a82y.GetOutPin(2, out ldy3aGbYD3);
             }
 
-            Hm0K3qDv39.Build(YZW3gJZeFH);
+            Hm0K3qDv39.Build(dsGraph);
         }
 
         private void AddNetworkStreamingCUDA()
@@ -89,7 +89,7 @@ namespace VisioForge.Controls.VideoEdit
 
             // AudioEnabled is decided here from whether an audio pin is present before any
             // connection is tried.
-            this.L9a3CfJH7I = new DSMP4CUDAEncoder(mVqdKCY8OM)
+            this.L9a3CfJH7I = new DSMP4CUDAEncoder(coreLogger)
             {
                 Filename = this.Output_Filename,
                 AudioEnabled = ldy3aGbYD3 != null,
@@ -115,17 +115,17 @@ namespace VisioForge.Controls.VideoEdit
                 NetworkStreaming_Format = this.Network_Streaming_Format
             };
 
-            if (L9a3CfJH7I.Init(YZW3gJZeFH))
+            if (L9a3CfJH7I.Init(dsGraph))
             {
                 L9a3CfJH7I.InitIntf();
                 L9a3CfJH7I.Apply();
 
-                // Connection failures below are only logged through mVqdKCY8OM; the method never
+                // Connection failures below are only logged through coreLogger; the method never
                 // throws for them.
-                var res = L9a3CfJH7I.ConnectVideoIn(YZW3gJZeFH, EOJ3GXgkSh, Jap3bb1gns);
+                var res = L9a3CfJH7I.ConnectVideoIn(dsGraph, EOJ3GXgkSh, Jap3bb1gns);
                 if (res != 0)
                 {
-                    this.mVqdKCY8OM?.Error("Unable to connect network streamer CUDA output: video.");
+                    this.coreLogger?.Error("Unable to connect network streamer CUDA output: video.");
                 }
                 else
                 {
@@ -141,32 +141,32 @@ namespace VisioForge.Controls.VideoEdit
 
             if (ldy3aGbYD3 != null)
             {
-                if (L9a3CfJH7I.ConnectAudioIn(YZW3gJZeFH, ldy3aGbYD3) != 0)
+                if (L9a3CfJH7I.ConnectAudioIn(dsGraph, ldy3aGbYD3) != 0)
                 {
-                    this.mVqdKCY8OM?.Error("Unable to connect network streamer CUDA output: audio.");
+                    this.coreLogger?.Error("Unable to connect network streamer CUDA output: audio.");
                 }
             }
 
-            if (!L9a3CfJH7I.Build(YZW3gJZeFH, EOJ3GXgkSh))
+            if (!L9a3CfJH7I.Build(dsGraph, EOJ3GXgkSh))
             {
-                this.mVqdKCY8OM?.Error("Unable to build network streamer CUDA graph.");
+                this.coreLogger?.Error("Unable to build network streamer CUDA graph.");
             }
         }
 
         private void AddNetworkStreamingNDI()
         {
             var output = (VFNDIOutput)Network_Streaming_Output;
-            Pci3wEZUhc = new DSNDISender(this.mVqdKCY8OM, output.Name);
+            Pci3wEZUhc = new DSNDISender(this.coreLogger, output.Name);
 
-            if (!Pci3wEZUhc.Init(YZW3gJZeFH))
+            if (!Pci3wEZUhc.Init(dsGraph))
             {
                 return;
             }
 
             // Video must be connected in two steps, start then finish. The pin is replaced by
             // output pin 2 without checking the connection result.
-            Pci3wEZUhc.ConnectVideoInStart(this.YZW3gJZeFH, this.Jap3bb1gns);
-            Pci3wEZUhc.ConnectVideoInFinish(this.YZW3gJZeFH);
+            Pci3wEZUhc.ConnectVideoInStart(this.dsGraph, this.Jap3bb1gns);
+            Pci3wEZUhc.ConnectVideoInFinish(this.dsGraph);
 
             if (Jap3bb1gns != null)
             {
@@ -182,8 +182,8 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            Pci3wEZUhc.ConnectAudioInStart(this.YZW3gJZeFH, this.ldy3aGbYD3);
-            Pci3wEZUhc.ConnectAudioInFinish(this.YZW3gJZeFH);
+            Pci3wEZUhc.ConnectAudioInStart(this.dsGraph, this.ldy3aGbYD3);
+            Pci3wEZUhc.ConnectAudioInFinish(this.dsGraph);
 
             if (ldy3aGbYD3 != null)
             {
@@ -200,7 +200,7 @@ namespace VisioForge.Controls.VideoEdit
 
             // VideoEnabled and both audio flags follow whether the pins are null at this point, so
             // they must be set before Init consumes the pins.
-            this.YYS3LbpDUx = new DSMP4Encoder(false, mVqdKCY8OM)
+            this.YYS3LbpDUx = new DSMP4Encoder(false, coreLogger)
             {
                 Filename = this.Output_Filename,
                 AudioEnabled = ldy3aGbYD3 != null,
@@ -221,7 +221,7 @@ namespace VisioForge.Controls.VideoEdit
 
             // Init receives both pins. Only on success is the video pin swapped for output pin 2
             // and the audio reference released.
-            if (YYS3LbpDUx.Init(this.YZW3gJZeFH, Jap3bb1gns, ldy3aGbYD3))
+            if (YYS3LbpDUx.Init(this.dsGraph, Jap3bb1gns, ldy3aGbYD3))
             {
                 if (Jap3bb1gns != null)
                 {
@@ -245,19 +245,19 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Every non-null audio source is connected, each to its own encoder input.
             if (ldy3aGbYD3 != null)
-                tSp3hvqSMq.ConnectAudioInX(YZW3gJZeFH, 0, ldy3aGbYD3);
+                tSp3hvqSMq.ConnectAudioInX(dsGraph, 0, ldy3aGbYD3);
 
             if (WFB3M9DWCC != null)
-                tSp3hvqSMq.ConnectAudioInX(YZW3gJZeFH, 1, WFB3M9DWCC);
+                tSp3hvqSMq.ConnectAudioInX(dsGraph, 1, WFB3M9DWCC);
 
             if (gTV3H7k2Ss != null)
-                tSp3hvqSMq.ConnectAudioInX(YZW3gJZeFH, 2, gTV3H7k2Ss);
+                tSp3hvqSMq.ConnectAudioInX(dsGraph, 2, gTV3H7k2Ss);
 
             if (WnA39mU4hf != null)
-                tSp3hvqSMq.ConnectAudioInX(YZW3gJZeFH, 3, WnA39mU4hf);
+                tSp3hvqSMq.ConnectAudioInX(dsGraph, 3, WnA39mU4hf);
 
             // Build runs after all audio inputs are connected.
-            tSp3hvqSMq.Build(YZW3gJZeFH);
+            tSp3hvqSMq.Build(dsGraph);
         }
 
         /// <summary>

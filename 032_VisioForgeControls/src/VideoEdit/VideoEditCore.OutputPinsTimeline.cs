@@ -34,7 +34,7 @@ namespace VisioForge.Controls.VideoEdit
 
             // Counts every audio group found below, including any beyond the four held pins, so it
             // can exceed the number of audio pins kept.
-            F283eIbxsf = 0;
+            audioGroupCount = 0;
 
             // Pins from an earlier call are released and cleared first, so a rebuilt graph never
             // keeps stale pins.
@@ -77,7 +77,7 @@ namespace VisioForge.Controls.VideoEdit
             // returned.
             if (hr != 0)
             {
-                mVqdKCY8OM?.Error(Resources.Resources.Unable_to_get_group_count);
+                coreLogger?.Error(Resources.Resources.Unable_to_get_group_count);
             }
 
             // In Convert mode, preview is switched off on every group before any output pin is
@@ -108,33 +108,33 @@ namespace VisioForge.Controls.VideoEdit
             {
                 IPin outputPin;
 
-                hr = NlM3PJNBPP.GetGroupOutputPin(i2, out outputPin);
+                hr = dsRenderEngine.GetGroupOutputPin(i2, out outputPin);
 
                 if (hr != 0)
                 {
                     if (hr == -2147483645)
                     {
-                        mVqdKCY8OM?.Error("GetGroupOutputPin: Invalid argument.");
+                        coreLogger?.Error("GetGroupOutputPin: Invalid argument.");
                     }
                     else if (hr == -2147467261)
                     {
-                        mVqdKCY8OM?.Error("GetGroupOutputPin: Invalid pointer.");
+                        coreLogger?.Error("GetGroupOutputPin: Invalid pointer.");
                     }
                     else if (hr == -2147418113)
                     {
-                        mVqdKCY8OM?.Error("GetGroupOutputPin: Unexpected error.");
+                        coreLogger?.Error("GetGroupOutputPin: Unexpected error.");
                     }
                     else if (hr == -2147220479)
                     {
-                        mVqdKCY8OM?.Error("GetGroupOutputPin: Operation failed because project was not rendered successfully.");
+                        coreLogger?.Error("GetGroupOutputPin: Operation failed because project was not rendered successfully.");
                     }
                     else if (hr == -2147220478)
                     {
-                        mVqdKCY8OM?.Error("GetGroupOutputPin: Render engine failed to initialize.");
+                        coreLogger?.Error("GetGroupOutputPin: Render engine failed to initialize.");
                     }
                     else if (hr == 1)
                     {
-                        mVqdKCY8OM?.Error("GetGroupOutputPin: Group does not have an output pin.");
+                        coreLogger?.Error("GetGroupOutputPin: Group does not have an output pin.");
                     }
 
                     continue;
@@ -145,53 +145,53 @@ namespace VisioForge.Controls.VideoEdit
                 if (PinHelper.PinHaveThisType(outputPin, MediaType.Video))
                 {
                     // Only one video pin is held, so a later video group takes this field.
-                    hr = NlM3PJNBPP.GetGroupOutputPin(i2, out Jap3bb1gns);
+                    hr = dsRenderEngine.GetGroupOutputPin(i2, out Jap3bb1gns);
 
                     if (hr != 0)
                     {
-                        mVqdKCY8OM?.Error(string.Empty);
+                        coreLogger?.Error(string.Empty);
                     }
                 }
                 else if (PinHelper.PinHaveThisType(outputPin, MediaType.Audio))
                 {
-                    F283eIbxsf++;
+                    audioGroupCount++;
 
                     // Audio slots fill in group order. From the fifth audio group on, groups are
                     // counted but no pin is kept.
                     if (ldy3aGbYD3 == null)
                     {
-                        hr = NlM3PJNBPP.GetGroupOutputPin(i2, out ldy3aGbYD3);
+                        hr = dsRenderEngine.GetGroupOutputPin(i2, out ldy3aGbYD3);
 
                         if (hr != 0)
                         {
-                            mVqdKCY8OM?.Error(string.Empty);
+                            coreLogger?.Error(string.Empty);
                         }
                     }
                     else if (WFB3M9DWCC == null)
                     {
-                        hr = NlM3PJNBPP.GetGroupOutputPin(i2, out WFB3M9DWCC);
+                        hr = dsRenderEngine.GetGroupOutputPin(i2, out WFB3M9DWCC);
 
                         if (hr != 0)
                         {
-                            mVqdKCY8OM?.Error(Resources.Resources.Unable_to_get_audio_group_2_output_pin);
+                            coreLogger?.Error(Resources.Resources.Unable_to_get_audio_group_2_output_pin);
                         }
                     }
                     else if (gTV3H7k2Ss == null)
                     {
-                        hr = NlM3PJNBPP.GetGroupOutputPin(i2, out gTV3H7k2Ss);
+                        hr = dsRenderEngine.GetGroupOutputPin(i2, out gTV3H7k2Ss);
 
                         if (hr != 0)
                         {
-                            mVqdKCY8OM?.Error(string.Empty);
+                            coreLogger?.Error(string.Empty);
                         }
                     }
                     else if (WnA39mU4hf == null)
                     {
-                        hr = NlM3PJNBPP.GetGroupOutputPin(i2, out WnA39mU4hf);
+                        hr = dsRenderEngine.GetGroupOutputPin(i2, out WnA39mU4hf);
 
                         if (hr != 0)
                         {
-                            mVqdKCY8OM?.Error(string.Empty);
+                            coreLogger?.Error(string.Empty);
                         }
                     }
                 }

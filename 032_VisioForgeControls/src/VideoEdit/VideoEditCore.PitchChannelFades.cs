@@ -24,10 +24,10 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                // Indices at or above F283eIbxsf return before any list is touched, even when the
+                // Indices at or above audioGroupCount return before any list is touched, even when the
                 // list for index 2 or 3 is set. This check runs first, so -1 gets past it whenever
-                // F283eIbxsf is zero or more.
-                if (streamIndex >= F283eIbxsf)
+                // audioGroupCount is zero or more.
+                if (streamIndex >= audioGroupCount)
                 {
                     return;
                 }
@@ -43,49 +43,49 @@ namespace VisioForge.Controls.VideoEdit
                 // unchanged.
                 if (streamIndex == -1)
                 {
-                    if (eMCzWLdXR != null)
+                    if (audioProcessor0 != null)
                     {
-                        if (id < eMCzWLdXR.Filters.Count)
+                        if (id < audioProcessor0.Filters.Count)
                         {
                             // GetType() equality matches the exact type only. A class derived from
                             // PitchShift at this position is left as it is, and a filter of
                             // another type is skipped without notice.
-                            if (eMCzWLdXR.Filters[id].GetType() == typeof(PitchShift))
+                            if (audioProcessor0.Filters[id].GetType() == typeof(PitchShift))
                             {
-                                ((PitchShift)eMCzWLdXR.Filters[id]).Pitch = pitch;
+                                ((PitchShift)audioProcessor0.Filters[id]).Pitch = pitch;
                             }
                         }
                     }
 
-                    if (s3I3YSHc5x != null)
+                    if (audioProcessor1 != null)
                     {
-                        if (id < s3I3YSHc5x.Filters.Count)
+                        if (id < audioProcessor1.Filters.Count)
                         {
-                            if (s3I3YSHc5x.Filters[id].GetType() == typeof(PitchShift))
+                            if (audioProcessor1.Filters[id].GetType() == typeof(PitchShift))
                             {
-                                ((PitchShift)s3I3YSHc5x.Filters[id]).Pitch = pitch;
+                                ((PitchShift)audioProcessor1.Filters[id]).Pitch = pitch;
                             }
                         }
                     }
 
-                    if (SMt33byQ6s != null)
+                    if (audioProcessor2 != null)
                     {
-                        if (id < SMt33byQ6s.Filters.Count)
+                        if (id < audioProcessor2.Filters.Count)
                         {
-                            if (SMt33byQ6s.Filters[id].GetType() == typeof(PitchShift))
+                            if (audioProcessor2.Filters[id].GetType() == typeof(PitchShift))
                             {
-                                ((PitchShift)SMt33byQ6s.Filters[id]).Pitch = pitch;
+                                ((PitchShift)audioProcessor2.Filters[id]).Pitch = pitch;
                             }
                         }
                     }
 
-                    if (jBi3KkN7ef != null)
+                    if (audioProcessor3 != null)
                     {
-                        if (id < jBi3KkN7ef.Filters.Count)
+                        if (id < audioProcessor3.Filters.Count)
                         {
-                            if (jBi3KkN7ef.Filters[id].GetType() == typeof(PitchShift))
+                            if (audioProcessor3.Filters[id].GetType() == typeof(PitchShift))
                             {
-                                ((PitchShift)jBi3KkN7ef.Filters[id]).Pitch = pitch;
+                                ((PitchShift)audioProcessor3.Filters[id]).Pitch = pitch;
                             }
                         }
                     }
@@ -97,52 +97,52 @@ namespace VisioForge.Controls.VideoEdit
                     switch (streamIndex)
                     {
                         case 0:
-                            if (eMCzWLdXR != null)
+                            if (audioProcessor0 != null)
                             {
-                                if (id < eMCzWLdXR.Filters.Count)
+                                if (id < audioProcessor0.Filters.Count)
                                 {
-                                    if (eMCzWLdXR.Filters[id].GetType() == typeof(PitchShift))
+                                    if (audioProcessor0.Filters[id].GetType() == typeof(PitchShift))
                                     {
-                                        ((PitchShift)eMCzWLdXR.Filters[id]).Pitch = pitch;
+                                        ((PitchShift)audioProcessor0.Filters[id]).Pitch = pitch;
                                     }
                                 }
                             }
 
                             break;
                         case 1:
-                            if (s3I3YSHc5x != null)
+                            if (audioProcessor1 != null)
                             {
-                                if (id < s3I3YSHc5x.Filters.Count)
+                                if (id < audioProcessor1.Filters.Count)
                                 {
-                                    if (s3I3YSHc5x.Filters[id].GetType() == typeof(PitchShift))
+                                    if (audioProcessor1.Filters[id].GetType() == typeof(PitchShift))
                                     {
-                                        ((PitchShift)s3I3YSHc5x.Filters[id]).Pitch = pitch;
+                                        ((PitchShift)audioProcessor1.Filters[id]).Pitch = pitch;
                                     }
                                 }
                             }
 
                             break;
                         case 2:
-                            if (SMt33byQ6s != null)
+                            if (audioProcessor2 != null)
                             {
-                                if (id < SMt33byQ6s.Filters.Count)
+                                if (id < audioProcessor2.Filters.Count)
                                 {
-                                    if (SMt33byQ6s.Filters[id].GetType() == typeof(PitchShift))
+                                    if (audioProcessor2.Filters[id].GetType() == typeof(PitchShift))
                                     {
-                                        ((PitchShift)SMt33byQ6s.Filters[id]).Pitch = pitch;
+                                        ((PitchShift)audioProcessor2.Filters[id]).Pitch = pitch;
                                     }
                                 }
                             }
 
                             break;
                         case 3:
-                            if (jBi3KkN7ef != null)
+                            if (audioProcessor3 != null)
                             {
-                                if (id < jBi3KkN7ef.Filters.Count)
+                                if (id < audioProcessor3.Filters.Count)
                                 {
-                                    if (jBi3KkN7ef.Filters[id].GetType() == typeof(PitchShift))
+                                    if (audioProcessor3.Filters[id].GetType() == typeof(PitchShift))
                                     {
-                                        ((PitchShift)jBi3KkN7ef.Filters[id]).Pitch = pitch;
+                                        ((PitchShift)audioProcessor3.Filters[id]).Pitch = pitch;
                                     }
                                 }
                             }
@@ -153,9 +153,9 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception ex)
             {
-                // Failures are logged and never rethrown. When mVqdKCY8OM is null they are dropped
+                // Failures are logged and never rethrown. When coreLogger is null they are dropped
                 // silently, so a caller cannot tell a failed change from a skipped one.
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                coreLogger?.Error(ex.Message, ex);
             }
         }
 
@@ -167,7 +167,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                if (streamIndex >= F283eIbxsf)
+                if (streamIndex >= audioGroupCount)
                 {
                     return;
                 }
@@ -179,37 +179,37 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (streamIndex == -1)
                 {
-                    if (eMCzWLdXR != null)
+                    if (audioProcessor0 != null)
                     {
-                        if (id < eMCzWLdXR.Filters.Count)
+                        if (id < audioProcessor0.Filters.Count)
                         {
                             // There is no type check here, unlike the pitch and fade setters, so
                             // any filter at this position takes the channel.
-                            eMCzWLdXR.Filters[id].ChannelToProcess = channel;
+                            audioProcessor0.Filters[id].ChannelToProcess = channel;
                         }
                     }
 
-                    if (s3I3YSHc5x != null)
+                    if (audioProcessor1 != null)
                     {
-                        if (id < s3I3YSHc5x.Filters.Count)
+                        if (id < audioProcessor1.Filters.Count)
                         {
-                            s3I3YSHc5x.Filters[id].ChannelToProcess = channel;
+                            audioProcessor1.Filters[id].ChannelToProcess = channel;
                         }
                     }
 
-                    if (SMt33byQ6s != null)
+                    if (audioProcessor2 != null)
                     {
-                        if (id < SMt33byQ6s.Filters.Count)
+                        if (id < audioProcessor2.Filters.Count)
                         {
-                            SMt33byQ6s.Filters[id].ChannelToProcess = channel;
+                            audioProcessor2.Filters[id].ChannelToProcess = channel;
                         }
                     }
 
-                    if (jBi3KkN7ef != null)
+                    if (audioProcessor3 != null)
                     {
-                        if (id < jBi3KkN7ef.Filters.Count)
+                        if (id < audioProcessor3.Filters.Count)
                         {
-                            jBi3KkN7ef.Filters[id].ChannelToProcess = channel;
+                            audioProcessor3.Filters[id].ChannelToProcess = channel;
                         }
                     }
                 }
@@ -218,41 +218,41 @@ namespace VisioForge.Controls.VideoEdit
                     switch (streamIndex)
                     {
                         case 0:
-                            if (eMCzWLdXR != null)
+                            if (audioProcessor0 != null)
                             {
-                                if (id < eMCzWLdXR.Filters.Count)
+                                if (id < audioProcessor0.Filters.Count)
                                 {
-                                    eMCzWLdXR.Filters[id].ChannelToProcess = channel;
+                                    audioProcessor0.Filters[id].ChannelToProcess = channel;
                                 }
                             }
 
                             break;
                         case 1:
-                            if (s3I3YSHc5x != null)
+                            if (audioProcessor1 != null)
                             {
-                                if (id < s3I3YSHc5x.Filters.Count)
+                                if (id < audioProcessor1.Filters.Count)
                                 {
-                                    s3I3YSHc5x.Filters[id].ChannelToProcess = channel;
+                                    audioProcessor1.Filters[id].ChannelToProcess = channel;
                                 }
                             }
 
                             break;
                         case 2:
-                            if (SMt33byQ6s != null)
+                            if (audioProcessor2 != null)
                             {
-                                if (id < SMt33byQ6s.Filters.Count)
+                                if (id < audioProcessor2.Filters.Count)
                                 {
-                                    SMt33byQ6s.Filters[id].ChannelToProcess = channel;
+                                    audioProcessor2.Filters[id].ChannelToProcess = channel;
                                 }
                             }
 
                             break;
                         case 3:
-                            if (jBi3KkN7ef != null)
+                            if (audioProcessor3 != null)
                             {
-                                if (id < jBi3KkN7ef.Filters.Count)
+                                if (id < audioProcessor3.Filters.Count)
                                 {
-                                    jBi3KkN7ef.Filters[id].ChannelToProcess = channel;
+                                    audioProcessor3.Filters[id].ChannelToProcess = channel;
                                 }
                             }
 
@@ -262,7 +262,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception ex)
             {
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                coreLogger?.Error(ex.Message, ex);
             }
         }
 
@@ -284,67 +284,67 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (streamIndex == -1)
                 {
-                    if (eMCzWLdXR != null)
+                    if (audioProcessor0 != null)
                     {
-                        if (id < eMCzWLdXR.Filters.Count)
+                        if (id < audioProcessor0.Filters.Count)
                         {
                             // Only an exact Fade is updated. Its five values are set one at a
                             // time, so if a setter throws, the ones already set stay and the rest
                             // keep their old values. Times are stored as whole milliseconds with
                             // the fraction cut off: 1.5 s plus 0.4 ms gives 1500.4, which is
                             // stored as 1500.
-                            if (eMCzWLdXR.Filters[id].GetType() == typeof(Fade))
+                            if (audioProcessor0.Filters[id].GetType() == typeof(Fade))
                             {
-                                ((Fade)eMCzWLdXR.Filters[id]).SetStartVolume((uint)startVolume);
-                                ((Fade)eMCzWLdXR.Filters[id]).SetStopVolume((uint)stopVolume);
-                                ((BaseAudioEffect)eMCzWLdXR.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
-                                ((BaseAudioEffect)eMCzWLdXR.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
-                                ((BaseAudioEffect)eMCzWLdXR.Filters[id]).Separate = separate;
+                                ((Fade)audioProcessor0.Filters[id]).SetStartVolume((uint)startVolume);
+                                ((Fade)audioProcessor0.Filters[id]).SetStopVolume((uint)stopVolume);
+                                ((BaseAudioEffect)audioProcessor0.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
+                                ((BaseAudioEffect)audioProcessor0.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
+                                ((BaseAudioEffect)audioProcessor0.Filters[id]).Separate = separate;
                             }
                         }
                     }
 
-                    if (s3I3YSHc5x != null)
+                    if (audioProcessor1 != null)
                     {
-                        if (id < s3I3YSHc5x.Filters.Count)
+                        if (id < audioProcessor1.Filters.Count)
                         {
-                            if (s3I3YSHc5x.Filters[id].GetType() == typeof(Fade))
+                            if (audioProcessor1.Filters[id].GetType() == typeof(Fade))
                             {
-                                ((Fade)s3I3YSHc5x.Filters[id]).SetStartVolume((uint)startVolume);
-                                ((Fade)s3I3YSHc5x.Filters[id]).SetStopVolume((uint)stopVolume);
-                                ((BaseAudioEffect)s3I3YSHc5x.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
-                                ((BaseAudioEffect)s3I3YSHc5x.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
-                                ((BaseAudioEffect)s3I3YSHc5x.Filters[id]).Separate = separate;
+                                ((Fade)audioProcessor1.Filters[id]).SetStartVolume((uint)startVolume);
+                                ((Fade)audioProcessor1.Filters[id]).SetStopVolume((uint)stopVolume);
+                                ((BaseAudioEffect)audioProcessor1.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
+                                ((BaseAudioEffect)audioProcessor1.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
+                                ((BaseAudioEffect)audioProcessor1.Filters[id]).Separate = separate;
                             }
                         }
                     }
 
-                    if (SMt33byQ6s != null)
+                    if (audioProcessor2 != null)
                     {
-                        if (id < SMt33byQ6s.Filters.Count)
+                        if (id < audioProcessor2.Filters.Count)
                         {
-                            if (SMt33byQ6s.Filters[id].GetType() == typeof(Fade))
+                            if (audioProcessor2.Filters[id].GetType() == typeof(Fade))
                             {
-                                ((Fade)SMt33byQ6s.Filters[id]).SetStartVolume((uint)startVolume);
-                                ((Fade)SMt33byQ6s.Filters[id]).SetStopVolume((uint)stopVolume);
-                                ((BaseAudioEffect)SMt33byQ6s.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
-                                ((BaseAudioEffect)SMt33byQ6s.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
-                                ((BaseAudioEffect)SMt33byQ6s.Filters[id]).Separate = separate;
+                                ((Fade)audioProcessor2.Filters[id]).SetStartVolume((uint)startVolume);
+                                ((Fade)audioProcessor2.Filters[id]).SetStopVolume((uint)stopVolume);
+                                ((BaseAudioEffect)audioProcessor2.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
+                                ((BaseAudioEffect)audioProcessor2.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
+                                ((BaseAudioEffect)audioProcessor2.Filters[id]).Separate = separate;
                             }
                         }
                     }
 
-                    if (jBi3KkN7ef != null)
+                    if (audioProcessor3 != null)
                     {
-                        if (id < jBi3KkN7ef.Filters.Count)
+                        if (id < audioProcessor3.Filters.Count)
                         {
-                            if (jBi3KkN7ef.Filters[id].GetType() == typeof(Fade))
+                            if (audioProcessor3.Filters[id].GetType() == typeof(Fade))
                             {
-                                ((Fade)jBi3KkN7ef.Filters[id]).SetStartVolume((uint)startVolume);
-                                ((Fade)jBi3KkN7ef.Filters[id]).SetStopVolume((uint)stopVolume);
-                                ((BaseAudioEffect)jBi3KkN7ef.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
-                                ((BaseAudioEffect)jBi3KkN7ef.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
-                                ((BaseAudioEffect)jBi3KkN7ef.Filters[id]).Separate = separate;
+                                ((Fade)audioProcessor3.Filters[id]).SetStartVolume((uint)startVolume);
+                                ((Fade)audioProcessor3.Filters[id]).SetStopVolume((uint)stopVolume);
+                                ((BaseAudioEffect)audioProcessor3.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
+                                ((BaseAudioEffect)audioProcessor3.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
+                                ((BaseAudioEffect)audioProcessor3.Filters[id]).Separate = separate;
                             }
                         }
                     }
@@ -354,71 +354,71 @@ namespace VisioForge.Controls.VideoEdit
                     switch (streamIndex)
                     {
                         case 0:
-                            if (eMCzWLdXR != null)
+                            if (audioProcessor0 != null)
                             {
-                                if (id < eMCzWLdXR.Filters.Count)
+                                if (id < audioProcessor0.Filters.Count)
                                 {
                                     // This is the same update as the -1 path, applied to the first
                                     // list only.
-                                    if (eMCzWLdXR.Filters[id].GetType() == typeof(Fade))
+                                    if (audioProcessor0.Filters[id].GetType() == typeof(Fade))
                                     {
-                                        ((Fade)eMCzWLdXR.Filters[id]).SetStartVolume((uint)startVolume);
-                                        ((Fade)eMCzWLdXR.Filters[id]).SetStopVolume((uint)stopVolume);
-                                        ((BaseAudioEffect)eMCzWLdXR.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
-                                        ((BaseAudioEffect)eMCzWLdXR.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
-                                        ((BaseAudioEffect)eMCzWLdXR.Filters[id]).Separate = separate;
+                                        ((Fade)audioProcessor0.Filters[id]).SetStartVolume((uint)startVolume);
+                                        ((Fade)audioProcessor0.Filters[id]).SetStopVolume((uint)stopVolume);
+                                        ((BaseAudioEffect)audioProcessor0.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
+                                        ((BaseAudioEffect)audioProcessor0.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
+                                        ((BaseAudioEffect)audioProcessor0.Filters[id]).Separate = separate;
                                     }
                                 }
                             }
 
                             break;
                         case 1:
-                            if (s3I3YSHc5x != null)
+                            if (audioProcessor1 != null)
                             {
-                                if (id < s3I3YSHc5x.Filters.Count)
+                                if (id < audioProcessor1.Filters.Count)
                                 {
-                                    if (s3I3YSHc5x.Filters[id].GetType() == typeof(Fade))
+                                    if (audioProcessor1.Filters[id].GetType() == typeof(Fade))
                                     {
-                                        ((Fade)s3I3YSHc5x.Filters[id]).SetStartVolume((uint)startVolume);
-                                        ((Fade)s3I3YSHc5x.Filters[id]).SetStopVolume((uint)stopVolume);
-                                        ((BaseAudioEffect)s3I3YSHc5x.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
-                                        ((BaseAudioEffect)s3I3YSHc5x.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
-                                        ((BaseAudioEffect)s3I3YSHc5x.Filters[id]).Separate = separate;
+                                        ((Fade)audioProcessor1.Filters[id]).SetStartVolume((uint)startVolume);
+                                        ((Fade)audioProcessor1.Filters[id]).SetStopVolume((uint)stopVolume);
+                                        ((BaseAudioEffect)audioProcessor1.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
+                                        ((BaseAudioEffect)audioProcessor1.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
+                                        ((BaseAudioEffect)audioProcessor1.Filters[id]).Separate = separate;
                                     }
                                 }
                             }
 
                             break;
                         case 2:
-                            if (SMt33byQ6s != null)
+                            if (audioProcessor2 != null)
                             {
-                                if (id < SMt33byQ6s.Filters.Count)
+                                if (id < audioProcessor2.Filters.Count)
                                 {
-                                    if (SMt33byQ6s.Filters[id].GetType() == typeof(Fade))
+                                    if (audioProcessor2.Filters[id].GetType() == typeof(Fade))
                                     {
-                                        ((Fade)SMt33byQ6s.Filters[id]).SetStartVolume((uint)startVolume);
-                                        ((Fade)SMt33byQ6s.Filters[id]).SetStopVolume((uint)stopVolume);
-                                        ((BaseAudioEffect)SMt33byQ6s.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
-                                        ((BaseAudioEffect)SMt33byQ6s.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
-                                        ((BaseAudioEffect)SMt33byQ6s.Filters[id]).Separate = separate;
+                                        ((Fade)audioProcessor2.Filters[id]).SetStartVolume((uint)startVolume);
+                                        ((Fade)audioProcessor2.Filters[id]).SetStopVolume((uint)stopVolume);
+                                        ((BaseAudioEffect)audioProcessor2.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
+                                        ((BaseAudioEffect)audioProcessor2.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
+                                        ((BaseAudioEffect)audioProcessor2.Filters[id]).Separate = separate;
                                     }
                                 }
                             }
 
                             break;
                         case 3:
-                            if (jBi3KkN7ef != null)
+                            if (audioProcessor3 != null)
                             {
-                                if (id < jBi3KkN7ef.Filters.Count)
+                                if (id < audioProcessor3.Filters.Count)
                                 {
-                                    if (jBi3KkN7ef.Filters[id].GetType() == typeof(Fade))
+                                    if (audioProcessor3.Filters[id].GetType() == typeof(Fade))
                                     {
-                                        ((Fade)jBi3KkN7ef.Filters[id]).SetStartVolume((uint)startVolume);
-                                        ((Fade)jBi3KkN7ef.Filters[id]).SetStopVolume((uint)stopVolume);
-                                        ((BaseAudioEffect)jBi3KkN7ef.Filters[id]).StartTime =
+                                        ((Fade)audioProcessor3.Filters[id]).SetStartVolume((uint)startVolume);
+                                        ((Fade)audioProcessor3.Filters[id]).SetStopVolume((uint)stopVolume);
+                                        ((BaseAudioEffect)audioProcessor3.Filters[id]).StartTime =
                                             (long)startTime.TotalMilliseconds;
-                                        ((BaseAudioEffect)jBi3KkN7ef.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
-                                        ((BaseAudioEffect)jBi3KkN7ef.Filters[id]).Separate = separate;
+                                        ((BaseAudioEffect)audioProcessor3.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
+                                        ((BaseAudioEffect)audioProcessor3.Filters[id]).Separate = separate;
                                     }
                                 }
                             }
@@ -429,7 +429,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception ex)
             {
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                coreLogger?.Error(ex.Message, ex);
             }
         }
     }

@@ -80,7 +80,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception ex)
             {
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                coreLogger?.Error(ex.Message, ex);
             }
         }
 
@@ -128,7 +128,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception ex)
             {
-                mVqdKCY8OM?.Error(ex, ex.Message);
+                coreLogger?.Error(ex, ex.Message);
             }
 
             return null;
@@ -148,7 +148,7 @@ namespace VisioForge.Controls.VideoEdit
                 // convert.
                 if ((GYaFHN9oL == 0) || (ui5ttCWCJ == 0))
                 {
-                    mVqdKCY8OM?.Error("Unable to get video frame. Width/height is zero. Be sure that sample grabbing enabled.");
+                    coreLogger?.Error("Unable to get video frame. Width/height is zero. Be sure that sample grabbing enabled.");
 
                     return null;
                 }
@@ -160,7 +160,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception ex)
             {
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                coreLogger?.Error(ex.Message, ex);
 
                 return null;
             }
@@ -177,7 +177,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 if ((GYaFHN9oL == 0) || (ui5ttCWCJ == 0))
                 {
-                    mVqdKCY8OM?.Error("Unable to get video frame. Width/height is zero. Be sure that sample grabbing enabled.");
+                    coreLogger?.Error("Unable to get video frame. Width/height is zero. Be sure that sample grabbing enabled.");
                     return;
                 }
 
@@ -212,7 +212,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception ex)
             {
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                coreLogger?.Error(ex.Message, ex);
             }
         }
 
@@ -236,7 +236,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception ex)
             {
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                coreLogger?.Error(ex.Message, ex);
             }
 
             return null;
@@ -278,7 +278,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 if ((GYaFHN9oL == 0) || (ui5ttCWCJ == 0))
                 {
-                    mVqdKCY8OM?.Error("Unable to get video frame. Width/height is zero. Be sure that sample grabbing enabled.");
+                    coreLogger?.Error("Unable to get video frame. Width/height is zero. Be sure that sample grabbing enabled.");
 
                     return false;
                 }
@@ -325,7 +325,7 @@ namespace VisioForge.Controls.VideoEdit
                 }
                 catch
                 {
-                    mVqdKCY8OM?.Error(Resources.Resources.Unable_to_create_output_file);
+                    coreLogger?.Error(Resources.Resources.Unable_to_create_output_file);
 
                     return false;
                 }
@@ -424,7 +424,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception exc)
             {
-                mVqdKCY8OM?.Error(exc.Message, exc);
+                coreLogger?.Error(exc.Message, exc);
 
                 return false;
             }
@@ -451,7 +451,7 @@ namespace VisioForge.Controls.VideoEdit
 
             if (Motion_Detection == null)
             {
-                mVqdKCY8OM?.Error("Motion_Detection is null, please set settings.");
+                coreLogger?.Error("Motion_Detection is null, please set settings.");
 
                 return;
             }
@@ -479,7 +479,7 @@ namespace VisioForge.Controls.VideoEdit
             // no detector exists.
             if (Motion_DetectionEx == null)
             {
-                mVqdKCY8OM?.Error("Unable to update object detection settings.");
+                coreLogger?.Error("Unable to update object detection settings.");
 
                 return;
             }

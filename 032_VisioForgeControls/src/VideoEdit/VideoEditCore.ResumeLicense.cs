@@ -99,7 +99,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // Errors are logged and not rethrown, so callers get no sign that the lists may be
                 // incomplete.
-                this.mVqdKCY8OM?.Error(ex.Message, ex);
+                this.coreLogger?.Error(ex.Message, ex);
             }
         }
 
@@ -126,7 +126,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception ex)
             {
-                this.mVqdKCY8OM?.Error(ex.Message, ex);
+                this.coreLogger?.Error(ex.Message, ex);
             }
 
             try
@@ -138,7 +138,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception ex)
             {
-                this.mVqdKCY8OM?.Error(ex.Message, ex);
+                this.coreLogger?.Error(ex.Message, ex);
             }
 
             // This call is outside any try block, so its exceptions reach the caller or the task
@@ -164,12 +164,12 @@ namespace VisioForge.Controls.VideoEdit
                 if (this.Status == VFVideoEditStatus.Work)
                 {
                     this.ScreenParametersFill();
-                    this.dsMainScreen?.Update(this.YZW3gJZeFH);
+                    this.dsMainScreen?.Update(this.dsGraph);
                 }
             }
             catch (Exception ex)
             {
-                this.mVqdKCY8OM?.Error(ex.Message, ex);
+                this.coreLogger?.Error(ex.Message, ex);
             }
         }
 
@@ -317,7 +317,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // A refused start returns an already completed task holding null, so awaiting it
                 // does not show the failure.
-                this.mVqdKCY8OM?.Error("Unable to start. Already starting on start in progress.");
+                this.coreLogger?.Error("Unable to start. Already starting on start in progress.");
                 return Task.FromResult<object>(null);
             }
 

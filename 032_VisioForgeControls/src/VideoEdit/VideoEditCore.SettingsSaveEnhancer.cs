@@ -63,9 +63,9 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception e)
             {
-                // This logs through mVqdKCY8OM when it is set. The caller learns of the failure
+                // This logs through coreLogger when it is set. The caller learns of the failure
                 // only through the false result.
-                mVqdKCY8OM?.Error(LogMessages.VideoEditSettingsSaving + " | " + e.Message, e);
+                coreLogger?.Error(LogMessages.VideoEditSettingsSaving + " | " + e.Message, e);
                 return false;
             }
 
@@ -134,7 +134,7 @@ namespace VisioForge.Controls.VideoEdit
 
                 // Audio effects are written only when they are enabled and at least one filter
                 // exists. Otherwise no audio effects file is written or deleted.
-                if (this.Audio_Effects_Enabled && this.eMCzWLdXR != null && this.eMCzWLdXR.Filters.Count > 0)
+                if (this.Audio_Effects_Enabled && this.audioProcessor0 != null && this.audioProcessor0.Filters.Count > 0)
                 {
                     // write audio effects to JSON file
                     string audioEffectsFilename = Path.Combine(Path.GetDirectoryName(jsonFilename), Path.GetFileNameWithoutExtension(jsonFilename) + "_audio_effects.json");
@@ -146,7 +146,7 @@ namespace VisioForge.Controls.VideoEdit
                         File.Delete(audioEffectsFilename);
                     }
 
-                    List<BaseAudioEffect> filters = this.eMCzWLdXR?.Filters;
+                    List<BaseAudioEffect> filters = this.audioProcessor0?.Filters;
 
                     var output = JsonConvert.SerializeObject(filters, Formatting.Indented);
 
@@ -157,7 +157,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception e)
             {
-                mVqdKCY8OM?.Error(LogMessages.VideoEditSettingsSaving + " | " + e.Message, e);
+                coreLogger?.Error(LogMessages.VideoEditSettingsSaving + " | " + e.Message, e);
                 return false;
             }
         }

@@ -16,9 +16,9 @@ namespace VisioForge.Controls.VideoEdit
 			{
 				try
 				{
-					// Only -1 or 0 up to F283eIbxsf - 1 gets past this. Any other value returns
+					// Only -1 or 0 up to audioGroupCount - 1 gets past this. Any other value returns
 					// without changing anything.
-					if ((streamIndex >= this.F283eIbxsf || streamIndex < 0) && streamIndex != -1)
+					if ((streamIndex >= this.audioGroupCount || streamIndex < 0) && streamIndex != -1)
 					{
 						return;
 					}
@@ -31,24 +31,24 @@ namespace VisioForge.Controls.VideoEdit
 						// The exact type comparison means a subclass of Sound3D at this position
 						// is not updated. A negative id passes the count check, and whatever the
 						// indexer then throws ends in the catch below.
-						if (this.eMCzWLdXR != null && id < this.eMCzWLdXR.Filters.Count && this.eMCzWLdXR.Filters[id].GetType() == typeof(Sound3D))
+						if (this.audioProcessor0 != null && id < this.audioProcessor0.Filters.Count && this.audioProcessor0.Filters[id].GetType() == typeof(Sound3D))
 						{
-							((Sound3D)this.eMCzWLdXR.Filters[id]).Volume = (uint)volume;
+							((Sound3D)this.audioProcessor0.Filters[id]).Volume = (uint)volume;
 						}
 
-						if (this.s3I3YSHc5x != null && id < this.s3I3YSHc5x.Filters.Count && this.s3I3YSHc5x.Filters[id].GetType() == typeof(Sound3D))
+						if (this.audioProcessor1 != null && id < this.audioProcessor1.Filters.Count && this.audioProcessor1.Filters[id].GetType() == typeof(Sound3D))
 						{
-							((Sound3D)this.s3I3YSHc5x.Filters[id]).Volume = (uint)volume;
+							((Sound3D)this.audioProcessor1.Filters[id]).Volume = (uint)volume;
 						}
 
-						if (this.SMt33byQ6s != null && id < this.SMt33byQ6s.Filters.Count && this.SMt33byQ6s.Filters[id].GetType() == typeof(Sound3D))
+						if (this.audioProcessor2 != null && id < this.audioProcessor2.Filters.Count && this.audioProcessor2.Filters[id].GetType() == typeof(Sound3D))
 						{
-							((Sound3D)this.SMt33byQ6s.Filters[id]).Volume = (uint)volume;
+							((Sound3D)this.audioProcessor2.Filters[id]).Volume = (uint)volume;
 						}
 
-						if (this.jBi3KkN7ef != null && id < this.jBi3KkN7ef.Filters.Count && this.jBi3KkN7ef.Filters[id].GetType() == typeof(Sound3D))
+						if (this.audioProcessor3 != null && id < this.audioProcessor3.Filters.Count && this.audioProcessor3.Filters[id].GetType() == typeof(Sound3D))
 						{
-							((Sound3D)this.jBi3KkN7ef.Filters[id]).Volume = (uint)volume;
+							((Sound3D)this.audioProcessor3.Filters[id]).Volume = (uint)volume;
 						}
 
 						return;
@@ -59,27 +59,27 @@ namespace VisioForge.Controls.VideoEdit
 					switch (streamIndex)
 					{
 					case 0:
-						if (this.eMCzWLdXR != null && id < this.eMCzWLdXR.Filters.Count && this.eMCzWLdXR.Filters[id].GetType() == typeof(Sound3D))
+						if (this.audioProcessor0 != null && id < this.audioProcessor0.Filters.Count && this.audioProcessor0.Filters[id].GetType() == typeof(Sound3D))
 						{
-							((Sound3D)this.eMCzWLdXR.Filters[id]).Volume = (uint)volume;
+							((Sound3D)this.audioProcessor0.Filters[id]).Volume = (uint)volume;
 						}
 						break;
 					case 1:
-						if (this.s3I3YSHc5x != null && id < this.s3I3YSHc5x.Filters.Count && this.s3I3YSHc5x.Filters[id].GetType() == typeof(Sound3D))
+						if (this.audioProcessor1 != null && id < this.audioProcessor1.Filters.Count && this.audioProcessor1.Filters[id].GetType() == typeof(Sound3D))
 						{
-							((Sound3D)this.s3I3YSHc5x.Filters[id]).Volume = (uint)volume;
+							((Sound3D)this.audioProcessor1.Filters[id]).Volume = (uint)volume;
 						}
 						break;
 					case 2:
-						if (this.SMt33byQ6s != null && id < this.SMt33byQ6s.Filters.Count && this.SMt33byQ6s.Filters[id].GetType() == typeof(Sound3D))
+						if (this.audioProcessor2 != null && id < this.audioProcessor2.Filters.Count && this.audioProcessor2.Filters[id].GetType() == typeof(Sound3D))
 						{
-							((Sound3D)this.SMt33byQ6s.Filters[id]).Volume = (uint)volume;
+							((Sound3D)this.audioProcessor2.Filters[id]).Volume = (uint)volume;
 						}
 						break;
 					case 3:
-						if (this.jBi3KkN7ef != null && id < this.jBi3KkN7ef.Filters.Count && this.jBi3KkN7ef.Filters[id].GetType() == typeof(Sound3D))
+						if (this.audioProcessor3 != null && id < this.audioProcessor3.Filters.Count && this.audioProcessor3.Filters[id].GetType() == typeof(Sound3D))
 						{
-							((Sound3D)this.jBi3KkN7ef.Filters[id]).Volume = (uint)volume;
+							((Sound3D)this.audioProcessor3.Filters[id]).Volume = (uint)volume;
 						}
 						break;
 					}
@@ -87,7 +87,7 @@ namespace VisioForge.Controls.VideoEdit
 				catch (Exception ex)
 				{
 					// With no logger set, the exception is swallowed with no trace.
-					ILogger ilogger = this.mVqdKCY8OM;
+					ILogger ilogger = this.coreLogger;
 					if (ilogger != null)
 					{
 						ilogger.Error(ex.Message, ex);
@@ -103,7 +103,7 @@ namespace VisioForge.Controls.VideoEdit
 			{
 				try
 				{
-					if ((streamIndex >= this.F283eIbxsf || streamIndex < 0) && streamIndex != -1)
+					if ((streamIndex >= this.audioGroupCount || streamIndex < 0) && streamIndex != -1)
 					{
 						return;
 					}
@@ -112,24 +112,24 @@ namespace VisioForge.Controls.VideoEdit
 					{
 						// Only a filter whose runtime type is exactly Tempo is changed. The value
 						// is passed through without any range check here.
-						if (this.eMCzWLdXR != null && id < this.eMCzWLdXR.Filters.Count && this.eMCzWLdXR.Filters[id].GetType() == typeof(Tempo))
+						if (this.audioProcessor0 != null && id < this.audioProcessor0.Filters.Count && this.audioProcessor0.Filters[id].GetType() == typeof(Tempo))
 						{
-							((Tempo)this.eMCzWLdXR.Filters[id]).Value = tempo;
+							((Tempo)this.audioProcessor0.Filters[id]).Value = tempo;
 						}
 
-						if (this.s3I3YSHc5x != null && id < this.s3I3YSHc5x.Filters.Count && this.s3I3YSHc5x.Filters[id].GetType() == typeof(Tempo))
+						if (this.audioProcessor1 != null && id < this.audioProcessor1.Filters.Count && this.audioProcessor1.Filters[id].GetType() == typeof(Tempo))
 						{
-							((Tempo)this.s3I3YSHc5x.Filters[id]).Value = tempo;
+							((Tempo)this.audioProcessor1.Filters[id]).Value = tempo;
 						}
 
-						if (this.SMt33byQ6s != null && id < this.SMt33byQ6s.Filters.Count && this.SMt33byQ6s.Filters[id].GetType() == typeof(Tempo))
+						if (this.audioProcessor2 != null && id < this.audioProcessor2.Filters.Count && this.audioProcessor2.Filters[id].GetType() == typeof(Tempo))
 						{
-							((Tempo)this.SMt33byQ6s.Filters[id]).Value = tempo;
+							((Tempo)this.audioProcessor2.Filters[id]).Value = tempo;
 						}
 
-						if (this.jBi3KkN7ef != null && id < this.jBi3KkN7ef.Filters.Count && this.jBi3KkN7ef.Filters[id].GetType() == typeof(Tempo))
+						if (this.audioProcessor3 != null && id < this.audioProcessor3.Filters.Count && this.audioProcessor3.Filters[id].GetType() == typeof(Tempo))
 						{
-							((Tempo)this.jBi3KkN7ef.Filters[id]).Value = tempo;
+							((Tempo)this.audioProcessor3.Filters[id]).Value = tempo;
 						}
 
 						return;
@@ -138,34 +138,34 @@ namespace VisioForge.Controls.VideoEdit
 					switch (streamIndex)
 					{
 					case 0:
-						if (this.eMCzWLdXR != null && id < this.eMCzWLdXR.Filters.Count && this.eMCzWLdXR.Filters[id].GetType() == typeof(Tempo))
+						if (this.audioProcessor0 != null && id < this.audioProcessor0.Filters.Count && this.audioProcessor0.Filters[id].GetType() == typeof(Tempo))
 						{
-							((Tempo)this.eMCzWLdXR.Filters[id]).Value = tempo;
+							((Tempo)this.audioProcessor0.Filters[id]).Value = tempo;
 						}
 						break;
 					case 1:
-						if (this.s3I3YSHc5x != null && id < this.s3I3YSHc5x.Filters.Count && this.s3I3YSHc5x.Filters[id].GetType() == typeof(Tempo))
+						if (this.audioProcessor1 != null && id < this.audioProcessor1.Filters.Count && this.audioProcessor1.Filters[id].GetType() == typeof(Tempo))
 						{
-							((Tempo)this.s3I3YSHc5x.Filters[id]).Value = tempo;
+							((Tempo)this.audioProcessor1.Filters[id]).Value = tempo;
 						}
 						break;
 					case 2:
-						if (this.SMt33byQ6s != null && id < this.SMt33byQ6s.Filters.Count && this.SMt33byQ6s.Filters[id].GetType() == typeof(Tempo))
+						if (this.audioProcessor2 != null && id < this.audioProcessor2.Filters.Count && this.audioProcessor2.Filters[id].GetType() == typeof(Tempo))
 						{
-							((Tempo)this.SMt33byQ6s.Filters[id]).Value = tempo;
+							((Tempo)this.audioProcessor2.Filters[id]).Value = tempo;
 						}
 						break;
 					case 3:
-						if (this.jBi3KkN7ef != null && id < this.jBi3KkN7ef.Filters.Count && this.jBi3KkN7ef.Filters[id].GetType() == typeof(Tempo))
+						if (this.audioProcessor3 != null && id < this.audioProcessor3.Filters.Count && this.audioProcessor3.Filters[id].GetType() == typeof(Tempo))
 						{
-							((Tempo)this.jBi3KkN7ef.Filters[id]).Value = tempo;
+							((Tempo)this.audioProcessor3.Filters[id]).Value = tempo;
 						}
 						break;
 					}
 				}
 				catch (Exception ex)
 				{
-					ILogger ilogger = this.mVqdKCY8OM;
+					ILogger ilogger = this.coreLogger;
 					if (ilogger != null)
 					{
 						ilogger.Error(ex.Message, ex);
@@ -181,39 +181,39 @@ namespace VisioForge.Controls.VideoEdit
 			{
 				try
 				{
-					if ((streamIndex >= this.F283eIbxsf || streamIndex < 0) && streamIndex != -1)
+					if ((streamIndex >= this.audioGroupCount || streamIndex < 0) && streamIndex != -1)
 					{
 						return;
 					}
 
 					if (streamIndex == -1)
 					{
-						if (this.eMCzWLdXR != null && id < this.eMCzWLdXR.Filters.Count && this.eMCzWLdXR.Filters[id].GetType() == typeof(TrebleEnhancer))
+						if (this.audioProcessor0 != null && id < this.audioProcessor0.Filters.Count && this.audioProcessor0.Filters[id].GetType() == typeof(TrebleEnhancer))
 						{
-							((TrebleEnhancer)this.eMCzWLdXR.Filters[id]).SetFrequency(frequency);
-							((TrebleEnhancer)this.eMCzWLdXR.Filters[id]).Separate = separate;
-							((TrebleEnhancer)this.eMCzWLdXR.Filters[id]).SetVolume((ushort)volume);
+							((TrebleEnhancer)this.audioProcessor0.Filters[id]).SetFrequency(frequency);
+							((TrebleEnhancer)this.audioProcessor0.Filters[id]).Separate = separate;
+							((TrebleEnhancer)this.audioProcessor0.Filters[id]).SetVolume((ushort)volume);
 						}
 
-						if (this.s3I3YSHc5x != null && id < this.s3I3YSHc5x.Filters.Count && this.s3I3YSHc5x.Filters[id].GetType() == typeof(TrebleEnhancer))
+						if (this.audioProcessor1 != null && id < this.audioProcessor1.Filters.Count && this.audioProcessor1.Filters[id].GetType() == typeof(TrebleEnhancer))
 						{
-							((TrebleEnhancer)this.s3I3YSHc5x.Filters[id]).SetFrequency(frequency);
-							((TrebleEnhancer)this.s3I3YSHc5x.Filters[id]).Separate = separate;
-							((TrebleEnhancer)this.s3I3YSHc5x.Filters[id]).SetVolume((ushort)volume);
+							((TrebleEnhancer)this.audioProcessor1.Filters[id]).SetFrequency(frequency);
+							((TrebleEnhancer)this.audioProcessor1.Filters[id]).Separate = separate;
+							((TrebleEnhancer)this.audioProcessor1.Filters[id]).SetVolume((ushort)volume);
 						}
 
-						if (this.SMt33byQ6s != null && id < this.SMt33byQ6s.Filters.Count && this.SMt33byQ6s.Filters[id].GetType() == typeof(TrebleEnhancer))
+						if (this.audioProcessor2 != null && id < this.audioProcessor2.Filters.Count && this.audioProcessor2.Filters[id].GetType() == typeof(TrebleEnhancer))
 						{
-							((TrebleEnhancer)this.SMt33byQ6s.Filters[id]).SetFrequency(frequency);
-							((TrebleEnhancer)this.SMt33byQ6s.Filters[id]).Separate = separate;
-							((TrebleEnhancer)this.SMt33byQ6s.Filters[id]).SetVolume((ushort)volume);
+							((TrebleEnhancer)this.audioProcessor2.Filters[id]).SetFrequency(frequency);
+							((TrebleEnhancer)this.audioProcessor2.Filters[id]).Separate = separate;
+							((TrebleEnhancer)this.audioProcessor2.Filters[id]).SetVolume((ushort)volume);
 						}
 
-						if (this.jBi3KkN7ef != null && id < this.jBi3KkN7ef.Filters.Count && this.jBi3KkN7ef.Filters[id].GetType() == typeof(TrebleEnhancer))
+						if (this.audioProcessor3 != null && id < this.audioProcessor3.Filters.Count && this.audioProcessor3.Filters[id].GetType() == typeof(TrebleEnhancer))
 						{
-							((TrebleEnhancer)this.jBi3KkN7ef.Filters[id]).SetFrequency(frequency);
-							((TrebleEnhancer)this.jBi3KkN7ef.Filters[id]).Separate = separate;
-							((TrebleEnhancer)this.jBi3KkN7ef.Filters[id]).SetVolume((ushort)volume);
+							((TrebleEnhancer)this.audioProcessor3.Filters[id]).SetFrequency(frequency);
+							((TrebleEnhancer)this.audioProcessor3.Filters[id]).Separate = separate;
+							((TrebleEnhancer)this.audioProcessor3.Filters[id]).SetVolume((ushort)volume);
 						}
 
 						return;
@@ -222,42 +222,42 @@ namespace VisioForge.Controls.VideoEdit
 					switch (streamIndex)
 					{
 					case 0:
-						if (this.eMCzWLdXR != null && id < this.eMCzWLdXR.Filters.Count && this.eMCzWLdXR.Filters[id].GetType() == typeof(TrebleEnhancer))
+						if (this.audioProcessor0 != null && id < this.audioProcessor0.Filters.Count && this.audioProcessor0.Filters[id].GetType() == typeof(TrebleEnhancer))
 						{
-							((TrebleEnhancer)this.eMCzWLdXR.Filters[id]).SetFrequency(frequency);
-							((TrebleEnhancer)this.eMCzWLdXR.Filters[id]).Separate = separate;
-							((TrebleEnhancer)this.eMCzWLdXR.Filters[id]).SetVolume((ushort)volume);
+							((TrebleEnhancer)this.audioProcessor0.Filters[id]).SetFrequency(frequency);
+							((TrebleEnhancer)this.audioProcessor0.Filters[id]).Separate = separate;
+							((TrebleEnhancer)this.audioProcessor0.Filters[id]).SetVolume((ushort)volume);
 						}
 						break;
 					case 1:
-						if (this.s3I3YSHc5x != null && id < this.s3I3YSHc5x.Filters.Count && this.s3I3YSHc5x.Filters[id].GetType() == typeof(TrebleEnhancer))
+						if (this.audioProcessor1 != null && id < this.audioProcessor1.Filters.Count && this.audioProcessor1.Filters[id].GetType() == typeof(TrebleEnhancer))
 						{
-							((TrebleEnhancer)this.s3I3YSHc5x.Filters[id]).SetFrequency(frequency);
-							((TrebleEnhancer)this.s3I3YSHc5x.Filters[id]).Separate = separate;
-							((TrebleEnhancer)this.s3I3YSHc5x.Filters[id]).SetVolume((ushort)volume);
+							((TrebleEnhancer)this.audioProcessor1.Filters[id]).SetFrequency(frequency);
+							((TrebleEnhancer)this.audioProcessor1.Filters[id]).Separate = separate;
+							((TrebleEnhancer)this.audioProcessor1.Filters[id]).SetVolume((ushort)volume);
 						}
 						break;
 					case 2:
-						if (this.SMt33byQ6s != null && id < this.SMt33byQ6s.Filters.Count && this.SMt33byQ6s.Filters[id].GetType() == typeof(TrebleEnhancer))
+						if (this.audioProcessor2 != null && id < this.audioProcessor2.Filters.Count && this.audioProcessor2.Filters[id].GetType() == typeof(TrebleEnhancer))
 						{
-							((TrebleEnhancer)this.SMt33byQ6s.Filters[id]).SetFrequency(frequency);
-							((TrebleEnhancer)this.SMt33byQ6s.Filters[id]).Separate = separate;
-							((TrebleEnhancer)this.SMt33byQ6s.Filters[id]).SetVolume((ushort)volume);
+							((TrebleEnhancer)this.audioProcessor2.Filters[id]).SetFrequency(frequency);
+							((TrebleEnhancer)this.audioProcessor2.Filters[id]).Separate = separate;
+							((TrebleEnhancer)this.audioProcessor2.Filters[id]).SetVolume((ushort)volume);
 						}
 						break;
 					case 3:
-						if (this.jBi3KkN7ef != null && id < this.jBi3KkN7ef.Filters.Count && this.jBi3KkN7ef.Filters[id].GetType() == typeof(TrebleEnhancer))
+						if (this.audioProcessor3 != null && id < this.audioProcessor3.Filters.Count && this.audioProcessor3.Filters[id].GetType() == typeof(TrebleEnhancer))
 						{
-							((TrebleEnhancer)this.jBi3KkN7ef.Filters[id]).SetFrequency(frequency);
-							((TrebleEnhancer)this.jBi3KkN7ef.Filters[id]).Separate = separate;
-							((TrebleEnhancer)this.jBi3KkN7ef.Filters[id]).SetVolume((ushort)volume);
+							((TrebleEnhancer)this.audioProcessor3.Filters[id]).SetFrequency(frequency);
+							((TrebleEnhancer)this.audioProcessor3.Filters[id]).Separate = separate;
+							((TrebleEnhancer)this.audioProcessor3.Filters[id]).SetVolume((ushort)volume);
 						}
 						break;
 					}
 				}
 				catch (Exception ex)
 				{
-					ILogger ilogger = this.mVqdKCY8OM;
+					ILogger ilogger = this.coreLogger;
 					if (ilogger != null)
 					{
 						ilogger.Error(ex.Message, ex);

@@ -55,7 +55,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             else
             {
-                var logger = mVqdKCY8OM;
+                var logger = coreLogger;
                 if (logger is object)
                 {
                     logger.Error("Unable to perform Stop because stopping is in progress.");
@@ -86,7 +86,7 @@ namespace VisioForge.Controls.VideoEdit
                 }
                 catch (Exception ex)
                 {
-                    mVqdKCY8OM?.Error(ex.Message, ex);
+                    coreLogger?.Error(ex.Message, ex);
                 }
 
                 try
@@ -96,7 +96,7 @@ namespace VisioForge.Controls.VideoEdit
                 }
                 catch (Exception ex)
                 {
-                    mVqdKCY8OM?.Error(ex.Message, ex);
+                    coreLogger?.Error(ex.Message, ex);
                 }
 
                 try
@@ -106,7 +106,7 @@ namespace VisioForge.Controls.VideoEdit
                 }
                 catch (Exception ex)
                 {
-                    mVqdKCY8OM?.Error(ex.Message, ex);
+                    coreLogger?.Error(ex.Message, ex);
                 }
 
                 // This stop has no try of its own. If it throws, the outer catch skips the graph
@@ -137,7 +137,7 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     if (iMn3cuAbyr is object)
                     {
-                        iMn3cuAbyr.Clear(YZW3gJZeFH);
+                        iMn3cuAbyr.Clear(dsGraph);
                         // The field is nulled only after Clear succeeds, so a later Stop skips
                         // this step. If Clear throws, the reference is kept.
                         iMn3cuAbyr = null;
@@ -145,7 +145,7 @@ namespace VisioForge.Controls.VideoEdit
                 }
                 catch (Exception ex)
                 {
-                    mVqdKCY8OM?.Error(ex.Message, ex);
+                    coreLogger?.Error(ex.Message, ex);
                 }
 
                 // Runs only after every component above has been stopped.
@@ -154,7 +154,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception ex)
             {
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                coreLogger?.Error(ex.Message, ex);
 
                 // A failed stop still ends in Idle, so Status never keeps its pre-stop value once
                 // Stop returns.
@@ -219,7 +219,7 @@ namespace VisioForge.Controls.VideoEdit
             // Returns before the try, while no COM object exists yet to release.
             if (Video_Renderer == null)
             {
-                mVqdKCY8OM?.Error("Video_Renderer is null, please fill it first.");
+                coreLogger?.Error("Video_Renderer is null, please fill it first.");
                 return;
             }
 
@@ -524,7 +524,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception ex)
             {
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                coreLogger?.Error(ex.Message, ex);
             }
         }
 
@@ -562,7 +562,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception ex)
             {
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                coreLogger?.Error(ex.Message, ex);
             }
         }
 
@@ -609,7 +609,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception ex)
             {
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                coreLogger?.Error(ex.Message, ex);
             }
         }
 
@@ -654,7 +654,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception ex)
             {
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                coreLogger?.Error(ex.Message, ex);
             }
         }
     }

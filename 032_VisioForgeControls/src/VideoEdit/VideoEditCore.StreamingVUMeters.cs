@@ -26,7 +26,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Audio is enabled only when an audio pin exists and the setting is on. Otherwise
             // every audio step below is skipped.
-            DSVirtualCameraSink mostSimpleBaseFilter = new DSVirtualCameraSink(mVqdKCY8OM)
+            DSVirtualCameraSink mostSimpleBaseFilter = new DSVirtualCameraSink(coreLogger)
                 {
                     Name = ("Network Streamer Sink"),
                     NetworkStreamer = true,
@@ -36,7 +36,7 @@ namespace VisioForge.Controls.VideoEdit
 
             // If Init or InitIntf fails, the sink stays assigned but nothing is connected, and
             // both pin fields keep their current values.
-            if (!oK2KKp12FQ.Init(YZW3gJZeFH))
+            if (!oK2KKp12FQ.Init(dsGraph))
             {
                 return;
             }
@@ -46,9 +46,9 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            if (oK2KKp12FQ.ConnectVideoIn(YZW3gJZeFH, Jap3bb1gns) != 0)
+            if (oK2KKp12FQ.ConnectVideoIn(dsGraph, Jap3bb1gns) != 0)
             {
-                mVqdKCY8OM?.Error("Unable to connect network streamer to video output pin.");
+                coreLogger?.Error("Unable to connect network streamer to video output pin.");
             }
             else
             {
@@ -71,9 +71,9 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             // On failure, ldy3aGbYD3 keeps its pin, so later stages can still connect to it.
-            if (oK2KKp12FQ.ConnectAudioIn(YZW3gJZeFH, ldy3aGbYD3) != 0)
+            if (oK2KKp12FQ.ConnectAudioIn(dsGraph, ldy3aGbYD3) != 0)
             {
-                mVqdKCY8OM?.Error("Unable to connect network streamer to audio output pin.");
+                coreLogger?.Error("Unable to connect network streamer to audio output pin.");
                 return;
             }
 
@@ -91,7 +91,7 @@ namespace VisioForge.Controls.VideoEdit
         [Localizable(false)]
         private void AddNetworkStreamingWMV()
         {
-            DSWMVEncoder mostSimpleBaseFilter = new DSWMVEncoder(mVqdKCY8OM)
+            DSWMVEncoder mostSimpleBaseFilter = new DSWMVEncoder(coreLogger)
                 {
                     Name = ("WM Writer (NS)")
                 };
@@ -144,7 +144,7 @@ namespace VisioForge.Controls.VideoEdit
             string filename = Path.GetTempPath();
             if (string.IsNullOrEmpty(filename))
             {
-                mVqdKCY8OM?.Error(Resources.Resources.Unable_to_create_temp_WMV_file_for_WMV_network_translation__NS);
+                coreLogger?.Error(Resources.Resources.Unable_to_create_temp_WMV_file_for_WMV_network_translation__NS);
                 return;
             }
 
@@ -159,7 +159,7 @@ namespace VisioForge.Controls.VideoEdit
             k1PKYfUlOI.InputVideoWidth = oFlKgkS3RK;
             k1PKYfUlOI.InputVideoHeight = w1pKGtNoum;
 
-            if (!k1PKYfUlOI.Init(YZW3gJZeFH))
+            if (!k1PKYfUlOI.Init(dsGraph))
             {
                 return;
             }
@@ -169,9 +169,9 @@ namespace VisioForge.Controls.VideoEdit
 
             if (k1PKYfUlOI.VideoPresent)
             {
-                if (k1PKYfUlOI.ConnectVideoIn(YZW3gJZeFH, Jap3bb1gns) != 0)
+                if (k1PKYfUlOI.ConnectVideoIn(dsGraph, Jap3bb1gns) != 0)
                 {
-                    mVqdKCY8OM?.Error("Network streamer WMV create error: WMV file path is empty.");
+                    coreLogger?.Error("Network streamer WMV create error: WMV file path is empty.");
                 }
                 else
                 {
@@ -189,7 +189,7 @@ namespace VisioForge.Controls.VideoEdit
 
             if (k1PKYfUlOI.AudioPresent)
             {
-                if (k1PKYfUlOI.ConnectAudioIn(YZW3gJZeFH, ldy3aGbYD3) == 0)
+                if (k1PKYfUlOI.ConnectAudioIn(dsGraph, ldy3aGbYD3) == 0)
                 {
                     if (ldy3aGbYD3 != null)
                     {
@@ -203,7 +203,7 @@ namespace VisioForge.Controls.VideoEdit
                 }
                 else
                 {
-                    mVqdKCY8OM?.Error("Unable to create temporary WMV file for WMV network translation.");
+                    coreLogger?.Error("Unable to create temporary WMV file for WMV network translation.");
                 }
             }
 
@@ -242,7 +242,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception Ex)
             {
-                mVqdKCY8OM?.Error(Ex.Message, Ex);
+                coreLogger?.Error(Ex.Message, Ex);
             }
         }
 
@@ -256,7 +256,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 if (ATd3IOytmX == null)
                 {
-                    ATd3IOytmX = new VUMeterProcessor(mVqdKCY8OM);
+                    ATd3IOytmX = new VUMeterProcessor(coreLogger);
                 }
 
                 ATd3IOytmX.SampleRate = sLCKIRiFoZ.SampleRate;
@@ -277,7 +277,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception ex)
             {
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                coreLogger?.Error(ex.Message, ex);
             }
         }
 
@@ -290,61 +290,61 @@ namespace VisioForge.Controls.VideoEdit
         {
             if (ldy3aGbYD3 != null)
             {
-                Bcs3TmB9MG = new DSAudioOutput(mVqdKCY8OM)
+                Bcs3TmB9MG = new DSAudioOutput(coreLogger)
                     {
                         Name = ("Default DirectSound Device"),
                         FilterCategory = FilterCategory.AudioRendererCategory
                     };
 
-                if (Bcs3TmB9MG.Init(YZW3gJZeFH))
+                if (Bcs3TmB9MG.Init(dsGraph))
                 {
-                    Bcs3TmB9MG.InitIntf(YZW3gJZeFH);
-                    Bcs3TmB9MG.ConnectIn(YZW3gJZeFH, ldy3aGbYD3, false, false, null);
+                    Bcs3TmB9MG.InitIntf(dsGraph);
+                    Bcs3TmB9MG.ConnectIn(dsGraph, ldy3aGbYD3, false, false, null);
                 }
             }
 
             if (WFB3M9DWCC != null)
             {
-                TQg3DMt8PN = new DSAudioOutput(mVqdKCY8OM)
+                TQg3DMt8PN = new DSAudioOutput(coreLogger)
                     {
                         Name = ("Default DirectSound Device"),
                         FilterCategory = FilterCategory.AudioRendererCategory
                     };
 
-                if (TQg3DMt8PN.Init(YZW3gJZeFH))
+                if (TQg3DMt8PN.Init(dsGraph))
                 {
-                    TQg3DMt8PN.InitIntf(YZW3gJZeFH);
-                    TQg3DMt8PN.ConnectIn(YZW3gJZeFH, WFB3M9DWCC, false, false, null);
+                    TQg3DMt8PN.InitIntf(dsGraph);
+                    TQg3DMt8PN.ConnectIn(dsGraph, WFB3M9DWCC, false, false, null);
                 }
             }
 
             if (gTV3H7k2Ss != null)
             {
-                dHX3q9v7m9 = new DSAudioOutput(mVqdKCY8OM)
+                dHX3q9v7m9 = new DSAudioOutput(coreLogger)
                     {
                         Name = ("Default DirectSound Device"),
                         FilterCategory = FilterCategory.AudioRendererCategory
                     };
 
-                if (dHX3q9v7m9.Init(YZW3gJZeFH))
+                if (dHX3q9v7m9.Init(dsGraph))
                 {
-                    dHX3q9v7m9.InitIntf(YZW3gJZeFH);
-                    dHX3q9v7m9.ConnectIn(YZW3gJZeFH, gTV3H7k2Ss, false, false, null);
+                    dHX3q9v7m9.InitIntf(dsGraph);
+                    dHX3q9v7m9.ConnectIn(dsGraph, gTV3H7k2Ss, false, false, null);
                 }
             }
 
             if (WnA39mU4hf != null)
             {
-                Yn23mlL3qb = new DSAudioOutput(mVqdKCY8OM)
+                Yn23mlL3qb = new DSAudioOutput(coreLogger)
                     {
                         Name = ("Default DirectSound Device"),
                         FilterCategory = FilterCategory.AudioRendererCategory
                     };
 
-                if (Yn23mlL3qb.Init(YZW3gJZeFH))
+                if (Yn23mlL3qb.Init(dsGraph))
                 {
-                    Yn23mlL3qb.InitIntf(YZW3gJZeFH);
-                    Yn23mlL3qb.ConnectIn(YZW3gJZeFH, WnA39mU4hf, false, false, null);
+                    Yn23mlL3qb.InitIntf(dsGraph);
+                    Yn23mlL3qb.ConnectIn(dsGraph, WnA39mU4hf, false, false, null);
                 }
             }
         }

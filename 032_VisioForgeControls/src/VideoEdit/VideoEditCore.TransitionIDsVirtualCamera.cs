@@ -207,7 +207,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Audio is enabled only if an audio output pin exists at this moment. Later steps
             // follow this flag instead of checking the pin again.
-            DSVirtualCameraSink vss = new DSVirtualCameraSink(mVqdKCY8OM)
+            DSVirtualCameraSink vss = new DSVirtualCameraSink(coreLogger)
             {
                 AudioEnabled = ldy3aGbYD3 != null
             };
@@ -219,7 +219,7 @@ namespace VisioForge.Controls.VideoEdit
             // and the method returns early.
             D473fT98Yy = vss;
 
-            if (!D473fT98Yy.Init(YZW3gJZeFH))
+            if (!D473fT98Yy.Init(dsGraph))
             {
                 return;
             }
@@ -231,18 +231,18 @@ namespace VisioForge.Controls.VideoEdit
 
             // Video goes through the RGB2YUV filter instead of connecting straight to the sink. If
             // that filter cannot be added, audio is not connected either.
-            Jqy3zf6Wvb = new DSBaseFilter(mVqdKCY8OM);
-            if (!Jqy3zf6Wvb.InitCLSID(YZW3gJZeFH, DSFilterInitInfoConsts.VFRGB2YUV))
+            Jqy3zf6Wvb = new DSBaseFilter(coreLogger);
+            if (!Jqy3zf6Wvb.InitCLSID(dsGraph, DSFilterInitInfoConsts.VFRGB2YUV))
             {
-                mVqdKCY8OM?.Error("Unable to add RGB2YUV filter.");
+                coreLogger?.Error("Unable to add RGB2YUV filter.");
                 return;
             }
 
             // A nonzero result means the connection failed. On failure, the original video pin
             // stays in the field and the code moves on to audio.
-            if (Jqy3zf6Wvb.ConnectIn(YZW3gJZeFH, Jap3bb1gns, false, false, null) != 0)
+            if (Jqy3zf6Wvb.ConnectIn(dsGraph, Jap3bb1gns, false, false, null) != 0)
             {
-                mVqdKCY8OM?.Error("Unable to connect RGB2YUV filter to video output pin.");
+                coreLogger?.Error("Unable to connect RGB2YUV filter to video output pin.");
             }
             else
             {
@@ -258,9 +258,9 @@ namespace VisioForge.Controls.VideoEdit
                 // to the sink.
                 Jqy3zf6Wvb.GetOut(out Jap3bb1gns);
 
-                if (D473fT98Yy.ConnectVideoIn(YZW3gJZeFH, Jap3bb1gns) != 0)
+                if (D473fT98Yy.ConnectVideoIn(dsGraph, Jap3bb1gns) != 0)
                 {
-                    mVqdKCY8OM?.Error("Unable to connect RTSP streamer to RGB2YUV filter.");
+                    coreLogger?.Error("Unable to connect RTSP streamer to RGB2YUV filter.");
                 }
                 else
                 {
@@ -285,9 +285,9 @@ namespace VisioForge.Controls.VideoEdit
 
             // If the connection fails, the method returns before the release, so the audio pin is
             // kept in the field.
-            if (D473fT98Yy.ConnectAudioIn(YZW3gJZeFH, ldy3aGbYD3) != 0)
+            if (D473fT98Yy.ConnectAudioIn(dsGraph, ldy3aGbYD3) != 0)
             {
-                mVqdKCY8OM?.Error("Unable to connect virtual audio card sink to audio output pin.");
+                coreLogger?.Error("Unable to connect virtual audio card sink to audio output pin.");
                 return;
             }
 

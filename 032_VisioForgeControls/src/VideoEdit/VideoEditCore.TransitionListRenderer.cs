@@ -181,7 +181,7 @@ namespace VisioForge.Controls.VideoEdit
                 dsMainScreen = null;
             }
 
-            dsMainScreen = DSVideoRendererBase.CreateRenderer(mVqdKCY8OM, usydClmnYY.VideoRendererInternal, ugJRM9BpR);
+            dsMainScreen = DSVideoRendererBase.CreateRenderer(coreLogger, usydClmnYY.VideoRendererInternal, ugJRM9BpR);
         }
 
         /// <summary>
@@ -192,7 +192,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             if (dsMainScreen == null)
             {
-                dsMainScreen = DSVideoRendererBase.CreateRenderer(mVqdKCY8OM, usydClmnYY.VideoRendererInternal, ugJRM9BpR);
+                dsMainScreen = DSVideoRendererBase.CreateRenderer(coreLogger, usydClmnYY.VideoRendererInternal, ugJRM9BpR);
             }
 
             // Falls back to default settings so the property reads below never hit null.
@@ -248,7 +248,7 @@ namespace VisioForge.Controls.VideoEdit
                     // With None, no window is needed.
                     if (Video_Renderer.VideoRendererInternal != VFVideoRendererInternal.None)
                     {
-                        mVqdKCY8OM?.Error("Unable to allocate window handle.");
+                        coreLogger?.Error("Unable to allocate window handle.");
                     }
                 }
 

@@ -218,7 +218,7 @@ namespace VisioForge.Controls.VideoEdit
                             }
                             catch
                             {
-                                this.mVqdKCY8OM?.Error(@"Unable to apply video effect: " + this.ssrKxPqMuS[i].GetEffectType().ToString());
+                                this.coreLogger?.Error(@"Unable to apply video effect: " + this.ssrKxPqMuS[i].GetEffectType().ToString());
                             }
                         }
                     }
@@ -320,7 +320,7 @@ namespace VisioForge.Controls.VideoEdit
                         }
                         catch (Exception ex)
                         {
-                            this.mVqdKCY8OM?.Error($"OnVideoFrameBitmap: {ex}");
+                            this.coreLogger?.Error($"OnVideoFrameBitmap: {ex}");
                         }
                     }
 
@@ -338,7 +338,7 @@ namespace VisioForge.Controls.VideoEdit
                         }
                         catch (Exception ex)
                         {
-                            this.mVqdKCY8OM?.Error(ex.Message);
+                            this.coreLogger?.Error(ex.Message);
                         }
                     }
 
@@ -386,7 +386,7 @@ namespace VisioForge.Controls.VideoEdit
             catch (Exception ex)
             {
                 // Every failure is logged, so an exception never leaves the frame callback.
-                this.mVqdKCY8OM?.Error(ex, ex.Message);
+                this.coreLogger?.Error(ex, ex.Message);
             }
         }
         #endregion

@@ -20,7 +20,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             if (!File.Exists(filename))
             {
-                mVqdKCY8OM?.Error("Source file does not exists: " + filename);
+                coreLogger?.Error("Source file does not exists: " + filename);
                 return false;
             }
 

@@ -27,7 +27,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             VFWMVOutput wmvSettings = (VFWMVOutput)this.Output_Format;
 
-            this.sch3E2KGYa = new DSWMVEncoder(this.mVqdKCY8OM)
+            this.sch3E2KGYa = new DSWMVEncoder(this.coreLogger)
             {
                 Name = "WM Writer",
                 Filename = this.Output_Filename,
@@ -71,9 +71,9 @@ namespace VisioForge.Controls.VideoEdit
                 InputVideoHeight = this.VideoHeight
             };
 
-            if (!this.sch3E2KGYa.Init(this.YZW3gJZeFH))
+            if (!this.sch3E2KGYa.Init(this.dsGraph))
             {
-                this.mVqdKCY8OM?.Error("Unable to connect WMV/ASF encoding filter");
+                this.coreLogger?.Error("Unable to connect WMV/ASF encoding filter");
                 return;
             }
 
@@ -86,10 +86,10 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            int hr = this.sch3E2KGYa.ConnectIn(this.YZW3gJZeFH, this.Jap3bb1gns);
+            int hr = this.sch3E2KGYa.ConnectIn(this.dsGraph, this.Jap3bb1gns);
             if (hr != 0)
             {
-                this.mVqdKCY8OM?.Error("Unable to connect WMV/ASF encoding filter");
+                this.coreLogger?.Error("Unable to connect WMV/ASF encoding filter");
                 return;
             }
 
@@ -112,11 +112,11 @@ namespace VisioForge.Controls.VideoEdit
         {
             if (this.Decklink_Output == null)
             {
-                this.mVqdKCY8OM?.Error("Decklink_Output is null, please set output settings.");
+                this.coreLogger?.Error("Decklink_Output is null, please set output settings.");
                 return;
             }
 
-            this.KJIKd1oe31 = new DSDecklinkRenderer(this.mVqdKCY8OM)
+            this.KJIKd1oe31 = new DSDecklinkRenderer(this.coreLogger)
             {
                 Name = "Decklink Video Renderer",
                 AudioEnabled = this.ldy3aGbYD3 != null,
@@ -132,7 +132,7 @@ namespace VisioForge.Controls.VideoEdit
                 SingleFieldOutputForSynchronousFrames = this.Decklink_Output.SingleFieldOutputForSynchronousFrames
             };
 
-            if (!this.KJIKd1oe31.Init(this.YZW3gJZeFH))
+            if (!this.KJIKd1oe31.Init(this.dsGraph))
             {
                 return;
             }
@@ -146,10 +146,10 @@ namespace VisioForge.Controls.VideoEdit
 
             // If the connection fails, Jap3bb1gns is left as it was and only errors are logged.
             // Audio and the clock are still set up.
-            if (this.KJIKd1oe31.ConnectVideoIn(this.YZW3gJZeFH, this.Jap3bb1gns) != 0)
+            if (this.KJIKd1oe31.ConnectVideoIn(this.dsGraph, this.Jap3bb1gns) != 0)
             {
-                this.mVqdKCY8OM?.Error("Unable to connect Decklink video renderer to video output pin.");
-                this.mVqdKCY8OM?.Error("Source video must be compatible with Blackmagic card supported  formats.");
+                this.coreLogger?.Error("Unable to connect Decklink video renderer to video output pin.");
+                this.coreLogger?.Error("Source video must be compatible with Blackmagic card supported  formats.");
             }
             else
             {
@@ -166,9 +166,9 @@ namespace VisioForge.Controls.VideoEdit
 
             if (this.KJIKd1oe31.AudioEnabled)
             {
-                if (this.KJIKd1oe31.ConnectAudioIn(this.YZW3gJZeFH, this.ldy3aGbYD3) != 0)
+                if (this.KJIKd1oe31.ConnectAudioIn(this.dsGraph, this.ldy3aGbYD3) != 0)
                 {
-                    this.mVqdKCY8OM?.Error("Unable to connect Decklink audio renderer to audio output pin.");
+                    this.coreLogger?.Error("Unable to connect Decklink audio renderer to audio output pin.");
                 }
                 else
                 {
@@ -185,7 +185,7 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             // Runs even when a connection failed above.
-            this.KJIKd1oe31.SetReferenceClock(this.YZW3gJZeFH);
+            this.KJIKd1oe31.SetReferenceClock(this.dsGraph);
         }
 
         private void AddGIFOutput()
@@ -193,7 +193,7 @@ namespace VisioForge.Controls.VideoEdit
             VFAnimatedGIFOutput animatedGIFSettings = (VFAnimatedGIFOutput)this.Output_Format;
 
             // Output_Format must hold a VFAnimatedGIFOutput for the cast above to succeed.
-            this.FYk38F6V8u = new DSGIFEncoder(this.mVqdKCY8OM) { Filename = this.Output_Filename };
+            this.FYk38F6V8u = new DSGIFEncoder(this.coreLogger) { Filename = this.Output_Filename };
             this.FYk38F6V8u.SetFramerate(animatedGIFSettings.FrameRate);
             this.FYk38F6V8u.OriginalVideoFrameRate = this.Video_FrameRate;
 
@@ -228,7 +228,7 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         private void AddAudioChannelMapper()
         {
-            this.mVqdKCY8OM?.Debug("Adding audio channel mapper...");
+            this.coreLogger?.Debug("Adding audio channel mapper...");
 
             if (this.ldy3aGbYD3 != null)
             {
@@ -244,20 +244,20 @@ namespace VisioForge.Controls.VideoEdit
 
                     if (channels == 0)
                     {
-                        this.mVqdKCY8OM?.Error("Channels amount is 0, unable to add audio channel mapper");
+                        this.coreLogger?.Error("Channels amount is 0, unable to add audio channel mapper");
                         // Returning here also skips the other three streams.
                         return;
                     }
                 }
 
-                this.Hvy3dwEKRa = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.mVqdKCY8OM);
-                if (!this.Hvy3dwEKRa.Init(this.YZW3gJZeFH))
+                this.Hvy3dwEKRa = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.coreLogger);
+                if (!this.Hvy3dwEKRa.Init(this.dsGraph))
                 {
-                    this.mVqdKCY8OM?.Error("Unable to create audio channel mapper filter.");
+                    this.coreLogger?.Error("Unable to create audio channel mapper filter.");
                 }
-                else if (this.Hvy3dwEKRa.ConnectIn(this.YZW3gJZeFH, this.ldy3aGbYD3, false, false, null) != 0)
+                else if (this.Hvy3dwEKRa.ConnectIn(this.dsGraph, this.ldy3aGbYD3, false, false, null) != 0)
                 {
-                    this.mVqdKCY8OM?.Error("Unable to connect audio channel mapper filter.");
+                    this.coreLogger?.Error("Unable to connect audio channel mapper filter.");
                 }
                 else
                 {
@@ -271,14 +271,14 @@ namespace VisioForge.Controls.VideoEdit
 
             if (this.WFB3M9DWCC != null)
             {
-                this.wDk3XM6Hme = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.mVqdKCY8OM);
-                if (!this.wDk3XM6Hme.Init(this.YZW3gJZeFH))
+                this.wDk3XM6Hme = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.coreLogger);
+                if (!this.wDk3XM6Hme.Init(this.dsGraph))
                 {
-                    this.mVqdKCY8OM?.Error("Unable to create audio channel mapper filter.");
+                    this.coreLogger?.Error("Unable to create audio channel mapper filter.");
                 }
-                else if (this.wDk3XM6Hme.ConnectIn(this.YZW3gJZeFH, this.WFB3M9DWCC, false, false, null) != 0)
+                else if (this.wDk3XM6Hme.ConnectIn(this.dsGraph, this.WFB3M9DWCC, false, false, null) != 0)
                 {
-                    this.mVqdKCY8OM?.Error("Unable to connect audio channel mapper filter.");
+                    this.coreLogger?.Error("Unable to connect audio channel mapper filter.");
                 }
                 else
                 {
@@ -290,14 +290,14 @@ namespace VisioForge.Controls.VideoEdit
 
             if (this.gTV3H7k2Ss != null)
             {
-                this.yXG3ltSGbm = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.mVqdKCY8OM);
-                if (!this.yXG3ltSGbm.Init(this.YZW3gJZeFH))
+                this.yXG3ltSGbm = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.coreLogger);
+                if (!this.yXG3ltSGbm.Init(this.dsGraph))
                 {
-                    this.mVqdKCY8OM?.Error("Unable to create audio channel mapper filter.");
+                    this.coreLogger?.Error("Unable to create audio channel mapper filter.");
                 }
-                else if (this.yXG3ltSGbm.ConnectIn(this.YZW3gJZeFH, this.gTV3H7k2Ss, false, false, null) != 0)
+                else if (this.yXG3ltSGbm.ConnectIn(this.dsGraph, this.gTV3H7k2Ss, false, false, null) != 0)
                 {
-                    this.mVqdKCY8OM?.Error("Unable to connect audio channel mapper filter.");
+                    this.coreLogger?.Error("Unable to connect audio channel mapper filter.");
                 }
                 else
                 {
@@ -309,14 +309,14 @@ namespace VisioForge.Controls.VideoEdit
 
             if (this.WnA39mU4hf != null)
             {
-                this.UOy3uX57Q4 = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.mVqdKCY8OM);
-                if (!this.UOy3uX57Q4.Init(this.YZW3gJZeFH))
+                this.UOy3uX57Q4 = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.coreLogger);
+                if (!this.UOy3uX57Q4.Init(this.dsGraph))
                 {
-                    this.mVqdKCY8OM?.Error("Unable to create audio channel mapper filter.");
+                    this.coreLogger?.Error("Unable to create audio channel mapper filter.");
                 }
-                else if (this.UOy3uX57Q4.ConnectIn(this.YZW3gJZeFH, this.WnA39mU4hf, false, false, null) != 0)
+                else if (this.UOy3uX57Q4.ConnectIn(this.dsGraph, this.WnA39mU4hf, false, false, null) != 0)
                 {
-                    this.mVqdKCY8OM?.Error("Unable to connect audio channel mapper filter.");
+                    this.coreLogger?.Error("Unable to connect audio channel mapper filter.");
                 }
                 else
                 {
@@ -326,7 +326,7 @@ namespace VisioForge.Controls.VideoEdit
                 }
             }
 
-            this.mVqdKCY8OM?.Debug("Adding audio channel mapper... Done.");
+            this.coreLogger?.Debug("Adding audio channel mapper... Done.");
         }
         #endregion
     }

@@ -41,19 +41,19 @@ namespace VisioForge.Controls.VideoEdit
 
             try
             {
-                // Any index outside 0 to F283eIbxsf minus one is ignored silently, except -1,
+                // Any index outside 0 to audioGroupCount minus one is ignored silently, except -1,
                 // which stands for all four streams.
-                if ((streamIndex < 0 || streamIndex >= this.F283eIbxsf) && streamIndex != -1)
+                if ((streamIndex < 0 || streamIndex >= this.audioGroupCount) && streamIndex != -1)
                 {
                     return;
                 }
 
                 if (streamIndex == -1)
                 {
-                    ApplyChorus(this.eMCzWLdXR);
-                    ApplyChorus(this.s3I3YSHc5x);
-                    ApplyChorus(this.SMt33byQ6s);
-                    ApplyChorus(this.jBi3KkN7ef);
+                    ApplyChorus(this.audioProcessor0);
+                    ApplyChorus(this.audioProcessor1);
+                    ApplyChorus(this.audioProcessor2);
+                    ApplyChorus(this.audioProcessor3);
                     return;
                 }
 
@@ -62,22 +62,22 @@ namespace VisioForge.Controls.VideoEdit
                 switch (streamIndex)
                 {
                     case 0:
-                        ApplyChorus(this.eMCzWLdXR);
+                        ApplyChorus(this.audioProcessor0);
                         break;
                     case 1:
-                        ApplyChorus(this.s3I3YSHc5x);
+                        ApplyChorus(this.audioProcessor1);
                         break;
                     case 2:
-                        ApplyChorus(this.SMt33byQ6s);
+                        ApplyChorus(this.audioProcessor2);
                         break;
                     case 3:
-                        ApplyChorus(this.jBi3KkN7ef);
+                        ApplyChorus(this.audioProcessor3);
                         break;
                 }
             }
             catch (Exception ex)
             {
-                var logger = mVqdKCY8OM;
+                var logger = coreLogger;
 
                 // With no logger set, the exception is swallowed unrecorded.
                 logger?.Error(ex.Message, ex);

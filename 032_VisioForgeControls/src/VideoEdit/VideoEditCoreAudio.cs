@@ -19,9 +19,9 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                // -1 means every stream. Any other index must be below F283eIbxsf, or the call
+                // -1 means every stream. Any other index must be below audioGroupCount, or the call
                 // does nothing.
-                if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= this.F283eIbxsf))
+                if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= this.audioGroupCount))
                 {
                     return;
                 }
@@ -31,31 +31,31 @@ namespace VisioForge.Controls.VideoEdit
                 switch (streamIndex)
                 {
                     case -1:
-                        // All four processors are tried whatever F283eIbxsf holds. Null processors
+                        // All four processors are tried whatever audioGroupCount holds. Null processors
                         // are skipped inside the helper.
-                        Audio_Effects_ChannelOrderSet(this.eMCzWLdXR, id, orders);
-                        Audio_Effects_ChannelOrderSet(this.s3I3YSHc5x, id, orders);
-                        Audio_Effects_ChannelOrderSet(this.SMt33byQ6s, id, orders);
-                        Audio_Effects_ChannelOrderSet(this.jBi3KkN7ef, id, orders);
+                        Audio_Effects_ChannelOrderSet(this.audioProcessor0, id, orders);
+                        Audio_Effects_ChannelOrderSet(this.audioProcessor1, id, orders);
+                        Audio_Effects_ChannelOrderSet(this.audioProcessor2, id, orders);
+                        Audio_Effects_ChannelOrderSet(this.audioProcessor3, id, orders);
                         break;
                     case 0:
-                        Audio_Effects_ChannelOrderSet(this.eMCzWLdXR, id, orders);
+                        Audio_Effects_ChannelOrderSet(this.audioProcessor0, id, orders);
                         break;
                     case 1:
-                        Audio_Effects_ChannelOrderSet(this.s3I3YSHc5x, id, orders);
+                        Audio_Effects_ChannelOrderSet(this.audioProcessor1, id, orders);
                         break;
                     case 2:
-                        Audio_Effects_ChannelOrderSet(this.SMt33byQ6s, id, orders);
+                        Audio_Effects_ChannelOrderSet(this.audioProcessor2, id, orders);
                         break;
                     case 3:
-                        Audio_Effects_ChannelOrderSet(this.jBi3KkN7ef, id, orders);
+                        Audio_Effects_ChannelOrderSet(this.audioProcessor3, id, orders);
                         break;
                 }
             }
             catch (Exception ex)
             {
                 // Exceptions are never rethrown. With no logger set, the failure passes silently.
-                ILogger ilogger = this.mVqdKCY8OM;
+                ILogger ilogger = this.coreLogger;
                 if (ilogger == null)
                 {
                     return;
@@ -69,7 +69,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= this.F283eIbxsf))
+                if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= this.audioGroupCount))
                 {
                     return;
                 }
@@ -79,28 +79,28 @@ namespace VisioForge.Controls.VideoEdit
                     case -1:
                         // Streams are cleared in order. An exception on one stops the later ones
                         // and is only logged.
-                        this.eMCzWLdXR.Filters.Clear();
-                        this.s3I3YSHc5x.Filters.Clear();
-                        this.SMt33byQ6s.Filters.Clear();
-                        this.jBi3KkN7ef.Filters.Clear();
+                        this.audioProcessor0.Filters.Clear();
+                        this.audioProcessor1.Filters.Clear();
+                        this.audioProcessor2.Filters.Clear();
+                        this.audioProcessor3.Filters.Clear();
                         break;
                     case 0:
-                        this.eMCzWLdXR.Filters.Clear();
+                        this.audioProcessor0.Filters.Clear();
                         break;
                     case 1:
-                        this.s3I3YSHc5x.Filters.Clear();
+                        this.audioProcessor1.Filters.Clear();
                         break;
                     case 2:
-                        this.SMt33byQ6s.Filters.Clear();
+                        this.audioProcessor2.Filters.Clear();
                         break;
                     case 3:
-                        this.jBi3KkN7ef.Filters.Clear();
+                        this.audioProcessor3.Filters.Clear();
                         break;
                 }
             }
             catch (Exception ex)
             {
-                ILogger ilogger = this.mVqdKCY8OM;
+                ILogger ilogger = this.coreLogger;
                 if (ilogger == null)
                 {
                     return;
@@ -113,7 +113,7 @@ namespace VisioForge.Controls.VideoEdit
         public int Audio_Effects_Count(int streamIndex)
         {
             // Unlike the other methods, -1 is not accepted here and yields 0 rather than a total.
-            if (streamIndex >= this.F283eIbxsf || streamIndex < 0)
+            if (streamIndex >= this.audioGroupCount || streamIndex < 0)
             {
                 return 0;
             }
@@ -121,13 +121,13 @@ namespace VisioForge.Controls.VideoEdit
             switch (streamIndex)
             {
                 case 0:
-                    return this.eMCzWLdXR.Filters.Count;
+                    return this.audioProcessor0.Filters.Count;
                 case 1:
-                    return this.s3I3YSHc5x.Filters.Count;
+                    return this.audioProcessor1.Filters.Count;
                 case 2:
-                    return this.SMt33byQ6s.Filters.Count;
+                    return this.audioProcessor2.Filters.Count;
                 case 3:
-                    return this.jBi3KkN7ef.Filters.Count;
+                    return this.audioProcessor3.Filters.Count;
                 default:
                     return 0;
             }
