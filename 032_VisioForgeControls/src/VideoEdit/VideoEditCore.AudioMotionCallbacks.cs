@@ -76,7 +76,7 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (Audio_VUMeter_Pro_Enabled && ATd3IOytmX != null)
                 {
-                    ATd3IOytmX.ProcessFrame(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, sLCKIRiFoZ.SampleRate, (int)sLCKIRiFoZ.Channels, (int)sLCKIRiFoZ.BitsPerSample, 1, e.SampleTime, e.AudioFormat));
+                    ATd3IOytmX.ProcessFrame(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, audioSampleGrabber0.SampleRate, (int)audioSampleGrabber0.Channels, (int)audioSampleGrabber0.BitsPerSample, 1, e.SampleTime, e.AudioFormat));
                 }
 
                 // When MpNK0wbOru is set, listeners, effects and meters have still run; only

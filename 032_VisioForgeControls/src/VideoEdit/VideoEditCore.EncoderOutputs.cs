@@ -26,13 +26,13 @@ namespace VisioForge.Controls.VideoEdit
                 output.Video.MaxBitrate = output.Video.AvgBitrate * 2;
             }
 
-            // Video is enabled only when Jap3bb1gns is present, while audio follows the xqRKuik3yu
+            // Video is enabled only when videoOutputPin0 is present, while audio follows the xqRKuik3yu
             // flag rather than any audio pin.
             this.InA327kmQY = new DSMFEncoder(coreLogger)
             {
                 Filename = this.Output_Filename,
                 AudioEnabled = this.xqRKuik3yu,
-                VideoEnabled = this.Jap3bb1gns != null
+                VideoEnabled = this.videoOutputPin0 != null
             };
 
             this.InA327kmQY.VideoSettings = output.Video;
@@ -69,7 +69,7 @@ namespace VisioForge.Controls.VideoEdit
 
             if (this.InA327kmQY.VideoSettings.Encoder == VFMFVideoEncoder.MSH264)
             {
-                PinHelper.GetPinVideoInfo(this.Jap3bb1gns, out int width, out int height);
+                PinHelper.GetPinVideoInfo(this.videoOutputPin0, out int width, out int height);
                 // Rejected when either side is over the limit, so 1920x1200 fails on height and a
                 // portrait 1080x1920 fails too; the method returns false before Init, so no
                 // encoder is wired in.
@@ -83,12 +83,12 @@ namespace VisioForge.Controls.VideoEdit
             // The video pin is released and nulled only when Init succeeds; on failure it stays
             // held, and the method still returns true, so false comes only from the resolution
             // check.
-            if (this.InA327kmQY.Init(this.dsGraph, this.Jap3bb1gns, this.ldy3aGbYD3, false, false))
+            if (this.InA327kmQY.Init(this.dsGraph, this.videoOutputPin0, this.audioOutputPin0, false, false))
             {
-                if (this.Jap3bb1gns != null)
+                if (this.videoOutputPin0 != null)
                 {
-                    Marshal.ReleaseComObject(this.Jap3bb1gns);
-                    this.Jap3bb1gns = null;
+                    Marshal.ReleaseComObject(this.videoOutputPin0);
+                    this.videoOutputPin0 = null;
                 }
             }
 
@@ -101,27 +101,27 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         private void AddMP4OutputAudio()
         {
-            if (this.ldy3aGbYD3 != null)
+            if (this.audioOutputPin0 != null)
             {
-                this.EVL3JTjyU3.ConnectAudioInX(this.dsGraph, 0, this.ldy3aGbYD3);
+                this.EVL3JTjyU3.ConnectAudioInX(this.dsGraph, 0, this.audioOutputPin0);
             }
 
-            if (this.WFB3M9DWCC != null)
+            if (this.audioOutputPin1 != null)
             {
-                this.EVL3JTjyU3.ConnectAudioInX(this.dsGraph, 1, this.WFB3M9DWCC);
+                this.EVL3JTjyU3.ConnectAudioInX(this.dsGraph, 1, this.audioOutputPin1);
             }
 
-            if (this.gTV3H7k2Ss != null)
+            if (this.audioOutputPin2 != null)
             {
-                this.EVL3JTjyU3.ConnectAudioInX(this.dsGraph, 2, this.gTV3H7k2Ss);
+                this.EVL3JTjyU3.ConnectAudioInX(this.dsGraph, 2, this.audioOutputPin2);
             }
 
-            if (this.WnA39mU4hf == null)
+            if (this.audioOutputPin3 == null)
             {
                 return;
             }
 
-            this.EVL3JTjyU3.ConnectAudioInX(this.dsGraph, 3, this.WnA39mU4hf);
+            this.EVL3JTjyU3.ConnectAudioInX(this.dsGraph, 3, this.audioOutputPin3);
         }
 
         private void AddMP4OutputVideo()
@@ -150,8 +150,8 @@ namespace VisioForge.Controls.VideoEdit
             this.EVL3JTjyU3 = new DSMP4Encoder(false, coreLogger)
             {
                 Filename = this.Output_Filename,
-                AudioEnabled = this.ldy3aGbYD3 != null,
-                VideoEnabled = this.Jap3bb1gns != null
+                AudioEnabled = this.audioOutputPin0 != null,
+                VideoEnabled = this.videoOutputPin0 != null
             };
 
             this.EVL3JTjyU3.H264 = output.Video;
@@ -164,10 +164,10 @@ namespace VisioForge.Controls.VideoEdit
 
             this.EVL3JTjyU3.MP4Mode = output.MP4Mode;
 
-            this.EVL3JTjyU3.AudioStreamEnabled1 = this.ldy3aGbYD3 != null;
-            this.EVL3JTjyU3.AudioStreamEnabled2 = this.WFB3M9DWCC != null;
-            this.EVL3JTjyU3.AudioStreamEnabled3 = this.gTV3H7k2Ss != null;
-            this.EVL3JTjyU3.AudioStreamEnabled4 = this.WnA39mU4hf != null;
+            this.EVL3JTjyU3.AudioStreamEnabled1 = this.audioOutputPin0 != null;
+            this.EVL3JTjyU3.AudioStreamEnabled2 = this.audioOutputPin1 != null;
+            this.EVL3JTjyU3.AudioStreamEnabled3 = this.audioOutputPin2 != null;
+            this.EVL3JTjyU3.AudioStreamEnabled4 = this.audioOutputPin3 != null;
 
             this.EVL3JTjyU3.Encryption_Enabled = output.Encryption;
             this.EVL3JTjyU3.Encryption_Key = output.Encryption_Key;
@@ -183,21 +183,21 @@ namespace VisioForge.Controls.VideoEdit
 
             // On Init failure both pins stay held; on success the video pin and the first audio
             // pin are released and nulled, so later steps cannot connect them again.
-            if (!this.EVL3JTjyU3.Init(this.dsGraph, this.Jap3bb1gns, this.ldy3aGbYD3))
+            if (!this.EVL3JTjyU3.Init(this.dsGraph, this.videoOutputPin0, this.audioOutputPin0))
             {
                 return;
             }
 
-            if (this.Jap3bb1gns != null)
+            if (this.videoOutputPin0 != null)
             {
-                VisioForge.Shared.ComHelper.ReleaseComObject(this.Jap3bb1gns);
-                this.Jap3bb1gns = null;
+                VisioForge.Shared.ComHelper.ReleaseComObject(this.videoOutputPin0);
+                this.videoOutputPin0 = null;
             }
 
-            if (this.ldy3aGbYD3 != null)
+            if (this.audioOutputPin0 != null)
             {
-                VisioForge.Shared.ComHelper.ReleaseComObject(this.ldy3aGbYD3);
-                this.ldy3aGbYD3 = null;
+                VisioForge.Shared.ComHelper.ReleaseComObject(this.audioOutputPin0);
+                this.audioOutputPin0 = null;
             }
         }
 
@@ -230,11 +230,11 @@ namespace VisioForge.Controls.VideoEdit
                 AddDump = dump
             };
 
-            // The source pin is connected only after Init succeeds; on failure ldy3aGbYD3 is left
+            // The source pin is connected only after Init succeeds; on failure audioOutputPin0 is left
             // as it was.
             if (this.xyP31TPbYI.Init(this.dsGraph))
             {
-                this.xyP31TPbYI.ConnectIn(this.dsGraph, this.ldy3aGbYD3);
+                this.xyP31TPbYI.ConnectIn(this.dsGraph, this.audioOutputPin0);
             }
             else
             {
@@ -242,21 +242,21 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            if (this.ldy3aGbYD3 != null)
+            if (this.audioOutputPin0 != null)
             {
-                Marshal.ReleaseComObject(this.ldy3aGbYD3);
+                Marshal.ReleaseComObject(this.audioOutputPin0);
             }
 
             // Cleared before Build so that, in dump mode, no stale source pin remains.
-            this.ldy3aGbYD3 = null;
+            this.audioOutputPin0 = null;
 
             this.xyP31TPbYI.Build(this.dsGraph);
 
             if (!dump)
             {
-                // In dump mode ldy3aGbYD3 is left null; otherwise it now holds the LAME encoder's
+                // In dump mode audioOutputPin0 is left null; otherwise it now holds the LAME encoder's
                 // output pin instead of the source pin released above.
-                this.xyP31TPbYI.GetOut(out this.ldy3aGbYD3);
+                this.xyP31TPbYI.GetOut(out this.audioOutputPin0);
             }
         }
 
@@ -284,16 +284,16 @@ namespace VisioForge.Controls.VideoEdit
                     return;
                 }
 
-                this.Kn03OuMJ1Z.ConnectIn(this.dsGraph, this.ldy3aGbYD3);
+                this.Kn03OuMJ1Z.ConnectIn(this.dsGraph, this.audioOutputPin0);
 
-                if (this.ldy3aGbYD3 != null)
+                if (this.audioOutputPin0 != null)
                 {
-                    Marshal.ReleaseComObject(this.ldy3aGbYD3);
+                    Marshal.ReleaseComObject(this.audioOutputPin0);
                 }
 
                 // Cleared even when it was already null, so after this point no step sees the
                 // source pin.
-                this.ldy3aGbYD3 = null;
+                this.audioOutputPin0 = null;
                 this.Kn03OuMJ1Z.Build(this.dsGraph);
             }
             catch (Exception ex)
@@ -327,7 +327,7 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (this.rjq3j5Bwgr.Init(this.dsGraph))
                 {
-                    this.rjq3j5Bwgr.ConnectIn(this.dsGraph, this.ldy3aGbYD3);
+                    this.rjq3j5Bwgr.ConnectIn(this.dsGraph, this.audioOutputPin0);
                 }
                 else
                 {
@@ -335,12 +335,12 @@ namespace VisioForge.Controls.VideoEdit
                     return;
                 }
 
-                if (this.ldy3aGbYD3 != null)
+                if (this.audioOutputPin0 != null)
                 {
-                    Marshal.ReleaseComObject(this.ldy3aGbYD3);
+                    Marshal.ReleaseComObject(this.audioOutputPin0);
                 }
 
-                this.ldy3aGbYD3 = null;
+                this.audioOutputPin0 = null;
                 this.rjq3j5Bwgr.Build(this.dsGraph);
             }
             catch (Exception ex)
@@ -351,7 +351,7 @@ namespace VisioForge.Controls.VideoEdit
 
         private void AddFLACOutput()
         {
-            // FLAC is only built in a 32-bit process; under x64 nothing is created and ldy3aGbYD3
+            // FLAC is only built in a 32-bit process; under x64 nothing is created and audioOutputPin0
             // is left untouched.
             if (DSHelper.IsX64App())
             {
@@ -376,20 +376,20 @@ namespace VisioForge.Controls.VideoEdit
 
             if (this.lAY6Xn8gd.Init(this.dsGraph))
             {
-                this.lAY6Xn8gd.ConnectIn(this.dsGraph, this.ldy3aGbYD3);
+                this.lAY6Xn8gd.ConnectIn(this.dsGraph, this.audioOutputPin0);
             }
             else
             {
-                // An Init failure returns without logging and keeps ldy3aGbYD3 held.
+                // An Init failure returns without logging and keeps audioOutputPin0 held.
                 return;
             }
 
-            if (this.ldy3aGbYD3 != null)
+            if (this.audioOutputPin0 != null)
             {
-                Marshal.ReleaseComObject(this.ldy3aGbYD3);
+                Marshal.ReleaseComObject(this.audioOutputPin0);
             }
 
-            this.ldy3aGbYD3 = null;
+            this.audioOutputPin0 = null;
 
             this.lAY6Xn8gd.Build(this.dsGraph);
         }
@@ -416,14 +416,14 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            this.GVa8YOAUN.ConnectIn(this.dsGraph, this.ldy3aGbYD3);
+            this.GVa8YOAUN.ConnectIn(this.dsGraph, this.audioOutputPin0);
 
-            if (this.ldy3aGbYD3 != null)
+            if (this.audioOutputPin0 != null)
             {
-                Marshal.ReleaseComObject(this.ldy3aGbYD3);
+                Marshal.ReleaseComObject(this.audioOutputPin0);
             }
 
-            this.ldy3aGbYD3 = null;
+            this.audioOutputPin0 = null;
 
             this.GVa8YOAUN.Build(this.dsGraph);
         }
@@ -459,7 +459,7 @@ namespace VisioForge.Controls.VideoEdit
             this.sch3E2KGYa.WMVInternalProfilesNames = this.N6oKRPc4OB;
             this.sch3E2KGYa.WMV8Profiles = this.idWKcmWWL3;
             // Audio is declared only when a pin exists and xqRKuik3yu is set; both are needed.
-            this.sch3E2KGYa.AudioPresent = this.ldy3aGbYD3 != null && this.xqRKuik3yu;
+            this.sch3E2KGYa.AudioPresent = this.audioOutputPin0 != null && this.xqRKuik3yu;
             this.sch3E2KGYa.V9_PlusOne = false;
 
             // On Init failure the profile is not created, the pin stays held and only the error is
@@ -467,12 +467,12 @@ namespace VisioForge.Controls.VideoEdit
             if (this.sch3E2KGYa.Init(this.dsGraph))
             {
                 this.sch3E2KGYa.ApplyParameters();
-                this.sch3E2KGYa.ConnectAudioIn(this.dsGraph, this.ldy3aGbYD3);
+                this.sch3E2KGYa.ConnectAudioIn(this.dsGraph, this.audioOutputPin0);
 
-                if (this.ldy3aGbYD3 != null)
+                if (this.audioOutputPin0 != null)
                 {
-                    Marshal.ReleaseComObject(this.ldy3aGbYD3);
-                    this.ldy3aGbYD3 = null;
+                    Marshal.ReleaseComObject(this.audioOutputPin0);
+                    this.audioOutputPin0 = null;
                 }
 
                 return;
@@ -485,10 +485,10 @@ namespace VisioForge.Controls.VideoEdit
         {
             // A return of 0 is treated as success, and only then is the pin released and nulled;
             // any other value leaves it held and logs. sch3E2KGYa must already exist.
-            if (this.sch3E2KGYa.ConnectAudioIn(this.dsGraph, this.ldy3aGbYD3) == 0)
+            if (this.sch3E2KGYa.ConnectAudioIn(this.dsGraph, this.audioOutputPin0) == 0)
             {
-                Marshal.ReleaseComObject(this.ldy3aGbYD3);
-                this.ldy3aGbYD3 = null;
+                Marshal.ReleaseComObject(this.audioOutputPin0);
+                this.audioOutputPin0 = null;
                 return;
             }
 

@@ -31,30 +31,30 @@ namespace VisioForge.Controls.VideoEdit
 
             // Stream 1. Its settings are read from index 0 of each per-stream array. Streams 2 to
             // 4 use indexes 1 to 3, so those arrays need at least four entries.
-            if (this.ldy3aGbYD3 != null)
+            if (this.audioOutputPin0 != null)
             {
-                this.JAh3VUrtNJ = new DSAudioEnhancer(this.coreLogger);
-                if (this.JAh3VUrtNJ.Init(this.dsGraph))
+                this.audioEnhancer0 = new DSAudioEnhancer(this.coreLogger);
+                if (this.audioEnhancer0.Init(this.dsGraph))
                 {
-                    if (this.JAh3VUrtNJ.InitIntf())
+                    if (this.audioEnhancer0.InitIntf())
                     {
                         // Settings are applied after InitIntf succeeds and before the filter joins
                         // the graph.
-                        this.JAh3VUrtNJ.Normalize = this.bURKFP3JRV[0];
-                        this.JAh3VUrtNJ.AutoGain = this.DcLKt5S098[0];
-                        this.JAh3VUrtNJ.InputGains = this.fGHK5GQLwu[0];
-                        this.JAh3VUrtNJ.OutputGains = this.TPUKbr3DEE[0];
-                        this.JAh3VUrtNJ.Timeshift = this.GAAK8O5eCB[0];
+                        this.audioEnhancer0.Normalize = this.enhancerNormalize[0];
+                        this.audioEnhancer0.AutoGain = this.enhancerAutoGain[0];
+                        this.audioEnhancer0.InputGains = this.enhancerInputGains[0];
+                        this.audioEnhancer0.OutputGains = this.enhancerOutputGains[0];
+                        this.audioEnhancer0.Timeshift = this.enhancerTimeshift[0];
 
                         // A return value of 0 means the enhancer is now downstream of the current
                         // stream pin.
-                        if (((DSSimpleBaseFilter)this.JAh3VUrtNJ).ConnectIn(this.dsGraph, this.ldy3aGbYD3, false, false, (ICaptureGraphBuilder2)null) == 0)
+                        if (((DSSimpleBaseFilter)this.audioEnhancer0).ConnectIn(this.dsGraph, this.audioOutputPin0, false, false, (ICaptureGraphBuilder2)null) == 0)
                         {
                             // The field is about to be overwritten with the enhancer's output pin.
                             // Releasing the old pin first avoids holding a stale reference. Later
                             // stages, such as the sample grabbers, then attach after the enhancer.
-                            Marshal.ReleaseComObject(this.ldy3aGbYD3);
-                            ((DSSimpleBaseFilter)this.JAh3VUrtNJ).GetOut(out this.ldy3aGbYD3);
+                            Marshal.ReleaseComObject(this.audioOutputPin0);
+                            ((DSSimpleBaseFilter)this.audioEnhancer0).GetOut(out this.audioOutputPin0);
                         }
                         else
                         {
@@ -84,23 +84,23 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             // Stream 2 uses array index 1 and follows the same steps as stream 1.
-            if (this.WFB3M9DWCC != null)
+            if (this.audioOutputPin1 != null)
             {
-                this.HL13Z0rMRI = new DSAudioEnhancer(this.coreLogger);
-                if (this.HL13Z0rMRI.Init(this.dsGraph))
+                this.audioEnhancer1 = new DSAudioEnhancer(this.coreLogger);
+                if (this.audioEnhancer1.Init(this.dsGraph))
                 {
-                    if (this.HL13Z0rMRI.InitIntf())
+                    if (this.audioEnhancer1.InitIntf())
                     {
-                        this.HL13Z0rMRI.Normalize = this.bURKFP3JRV[1];
-                        this.HL13Z0rMRI.AutoGain = this.DcLKt5S098[1];
-                        this.HL13Z0rMRI.InputGains = this.fGHK5GQLwu[1];
-                        this.HL13Z0rMRI.OutputGains = this.TPUKbr3DEE[1];
-                        this.HL13Z0rMRI.Timeshift = this.GAAK8O5eCB[1];
+                        this.audioEnhancer1.Normalize = this.enhancerNormalize[1];
+                        this.audioEnhancer1.AutoGain = this.enhancerAutoGain[1];
+                        this.audioEnhancer1.InputGains = this.enhancerInputGains[1];
+                        this.audioEnhancer1.OutputGains = this.enhancerOutputGains[1];
+                        this.audioEnhancer1.Timeshift = this.enhancerTimeshift[1];
 
-                        if (((DSSimpleBaseFilter)this.HL13Z0rMRI).ConnectIn(this.dsGraph, this.WFB3M9DWCC, false, false, (ICaptureGraphBuilder2)null) == 0)
+                        if (((DSSimpleBaseFilter)this.audioEnhancer1).ConnectIn(this.dsGraph, this.audioOutputPin1, false, false, (ICaptureGraphBuilder2)null) == 0)
                         {
-                            Marshal.ReleaseComObject(this.WFB3M9DWCC);
-                            ((DSSimpleBaseFilter)this.HL13Z0rMRI).GetOut(out this.WFB3M9DWCC);
+                            Marshal.ReleaseComObject(this.audioOutputPin1);
+                            ((DSSimpleBaseFilter)this.audioEnhancer1).GetOut(out this.audioOutputPin1);
                         }
                         else
                         {
@@ -128,23 +128,23 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             // Stream 3 uses array index 2.
-            if (this.gTV3H7k2Ss != null)
+            if (this.audioOutputPin2 != null)
             {
-                this.yD23yV9OfN = new DSAudioEnhancer(this.coreLogger);
-                if (this.yD23yV9OfN.Init(this.dsGraph))
+                this.audioEnhancer2 = new DSAudioEnhancer(this.coreLogger);
+                if (this.audioEnhancer2.Init(this.dsGraph))
                 {
-                    if (this.yD23yV9OfN.InitIntf())
+                    if (this.audioEnhancer2.InitIntf())
                     {
-                        this.yD23yV9OfN.Normalize = this.bURKFP3JRV[2];
-                        this.yD23yV9OfN.AutoGain = this.DcLKt5S098[2];
-                        this.yD23yV9OfN.InputGains = this.fGHK5GQLwu[2];
-                        this.yD23yV9OfN.OutputGains = this.TPUKbr3DEE[2];
-                        this.yD23yV9OfN.Timeshift = this.GAAK8O5eCB[2];
+                        this.audioEnhancer2.Normalize = this.enhancerNormalize[2];
+                        this.audioEnhancer2.AutoGain = this.enhancerAutoGain[2];
+                        this.audioEnhancer2.InputGains = this.enhancerInputGains[2];
+                        this.audioEnhancer2.OutputGains = this.enhancerOutputGains[2];
+                        this.audioEnhancer2.Timeshift = this.enhancerTimeshift[2];
 
-                        if (((DSSimpleBaseFilter)this.yD23yV9OfN).ConnectIn(this.dsGraph, this.gTV3H7k2Ss, false, false, (ICaptureGraphBuilder2)null) == 0)
+                        if (((DSSimpleBaseFilter)this.audioEnhancer2).ConnectIn(this.dsGraph, this.audioOutputPin2, false, false, (ICaptureGraphBuilder2)null) == 0)
                         {
-                            Marshal.ReleaseComObject(this.gTV3H7k2Ss);
-                            ((DSSimpleBaseFilter)this.yD23yV9OfN).GetOut(out this.gTV3H7k2Ss);
+                            Marshal.ReleaseComObject(this.audioOutputPin2);
+                            ((DSSimpleBaseFilter)this.audioEnhancer2).GetOut(out this.audioOutputPin2);
                         }
                         else
                         {
@@ -172,23 +172,23 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             // Stream 4 uses array index 3.
-            if (this.WnA39mU4hf != null)
+            if (this.audioOutputPin3 != null)
             {
-                this.jEQ3xuhZ5H = new DSAudioEnhancer(this.coreLogger);
-                if (this.jEQ3xuhZ5H.Init(this.dsGraph))
+                this.audioEnhancer3 = new DSAudioEnhancer(this.coreLogger);
+                if (this.audioEnhancer3.Init(this.dsGraph))
                 {
-                    if (this.jEQ3xuhZ5H.InitIntf())
+                    if (this.audioEnhancer3.InitIntf())
                     {
-                        this.jEQ3xuhZ5H.Normalize = this.bURKFP3JRV[3];
-                        this.jEQ3xuhZ5H.AutoGain = this.DcLKt5S098[3];
-                        this.jEQ3xuhZ5H.InputGains = this.fGHK5GQLwu[3];
-                        this.jEQ3xuhZ5H.OutputGains = this.TPUKbr3DEE[3];
-                        this.jEQ3xuhZ5H.Timeshift = this.GAAK8O5eCB[3];
+                        this.audioEnhancer3.Normalize = this.enhancerNormalize[3];
+                        this.audioEnhancer3.AutoGain = this.enhancerAutoGain[3];
+                        this.audioEnhancer3.InputGains = this.enhancerInputGains[3];
+                        this.audioEnhancer3.OutputGains = this.enhancerOutputGains[3];
+                        this.audioEnhancer3.Timeshift = this.enhancerTimeshift[3];
 
-                        if (((DSSimpleBaseFilter)this.jEQ3xuhZ5H).ConnectIn(this.dsGraph, this.WnA39mU4hf, false, false, (ICaptureGraphBuilder2)null) == 0)
+                        if (((DSSimpleBaseFilter)this.audioEnhancer3).ConnectIn(this.dsGraph, this.audioOutputPin3, false, false, (ICaptureGraphBuilder2)null) == 0)
                         {
-                            Marshal.ReleaseComObject(this.WnA39mU4hf);
-                            ((DSSimpleBaseFilter)this.jEQ3xuhZ5H).GetOut(out this.WnA39mU4hf);
+                            Marshal.ReleaseComObject(this.audioOutputPin3);
+                            ((DSSimpleBaseFilter)this.audioEnhancer3).GetOut(out this.audioOutputPin3);
                         }
                         else
                         {
@@ -274,41 +274,41 @@ namespace VisioForge.Controls.VideoEdit
             // Grabbers are added in stream order and stop at the first null pin. This differs from
             // the enhancer, which skips only the missing stream. A null first pin means no grabber
             // is added for any stream.
-            if (this.ldy3aGbYD3 == null)
+            if (this.audioOutputPin0 == null)
             {
                 return;
             }
 
-            this.sLCKIRiFoZ = new DSSampleGrabber(this.coreLogger);
-            this.sLCKIRiFoZ.Init(this.dsGraph);
-            this.sLCKIRiFoZ.GrabberMediaType = VFSampleGrabberMediaType.Audio;
+            this.audioSampleGrabber0 = new DSSampleGrabber(this.coreLogger);
+            this.audioSampleGrabber0.Init(this.dsGraph);
+            this.audioSampleGrabber0.GrabberMediaType = VFSampleGrabberMediaType.Audio;
             // OneShot is false so the grabber keeps delivering every buffer instead of stopping
             // after the first one.
-            this.sLCKIRiFoZ.OneShot = false;
-            CGSYQbckx5KqyjGDGV2(this.sLCKIRiFoZ, true);
-            this.sLCKIRiFoZ.SetMediaType((string)null);
+            this.audioSampleGrabber0.OneShot = false;
+            CGSYQbckx5KqyjGDGV2(this.audioSampleGrabber0, true);
+            this.audioSampleGrabber0.SetMediaType((string)null);
             // Each grabber raises a distinct callback, AudioFrameCB1 to AudioFrameCB4, so buffers
             // from each stream stay separate. Unsubscribing first keeps a single subscription.
-            this.sLCKIRiFoZ.OnBufferCB -= this.AudioFrameCB1;
-            this.sLCKIRiFoZ.OnBufferCB += this.AudioFrameCB1;
-            this.sLCKIRiFoZ.MethodToCall = 1;
+            this.audioSampleGrabber0.OnBufferCB -= this.AudioFrameCB1;
+            this.audioSampleGrabber0.OnBufferCB += this.AudioFrameCB1;
+            this.audioSampleGrabber0.MethodToCall = 1;
             // MediaTypeFilled is cleared before connecting. FillMediaType runs only after the
             // connection attempt, once a format can have been negotiated.
-            this.sLCKIRiFoZ.MediaTypeFilled = false;
+            this.audioSampleGrabber0.MediaTypeFilled = false;
 
             // As with the enhancer, a successful connect makes the grabber's output the new end of
             // this stream.
-            if (((DSSimpleBaseFilter)this.sLCKIRiFoZ).ConnectIn(this.dsGraph, this.ldy3aGbYD3, false, false, (ICaptureGraphBuilder2)null) == 0)
+            if (((DSSimpleBaseFilter)this.audioSampleGrabber0).ConnectIn(this.dsGraph, this.audioOutputPin0, false, false, (ICaptureGraphBuilder2)null) == 0)
             {
-                if (this.ldy3aGbYD3 != null)
+                if (this.audioOutputPin0 != null)
                 {
                     // The pin is released and nulled before GetOut replaces it. If GetOut yields
                     // nothing, the field is left null rather than pointing at a released object.
-                    Marshal.ReleaseComObject(this.ldy3aGbYD3);
-                    this.ldy3aGbYD3 = null;
+                    Marshal.ReleaseComObject(this.audioOutputPin0);
+                    this.audioOutputPin0 = null;
                 }
 
-                ((DSSimpleBaseFilter)this.sLCKIRiFoZ).GetOut(out this.ldy3aGbYD3);
+                ((DSSimpleBaseFilter)this.audioSampleGrabber0).GetOut(out this.audioOutputPin0);
             }
             else
             {
@@ -319,35 +319,35 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             // These two calls run whether or not the connection succeeded.
-            this.sLCKIRiFoZ.ApplyParameters();
-            this.sLCKIRiFoZ.FillMediaType();
+            this.audioSampleGrabber0.ApplyParameters();
+            this.audioSampleGrabber0.FillMediaType();
 
             // Stream 2. It is reached only if stream 1 had a pin.
-            if (this.WFB3M9DWCC == null)
+            if (this.audioOutputPin1 == null)
             {
                 return;
             }
 
-            this.fpPKTrsa8V = new DSSampleGrabber(this.coreLogger);
-            this.fpPKTrsa8V.Init(this.dsGraph);
-            this.fpPKTrsa8V.GrabberMediaType = VFSampleGrabberMediaType.Audio;
-            this.fpPKTrsa8V.OneShot = false;
-            CGSYQbckx5KqyjGDGV2(this.fpPKTrsa8V, true);
-            this.fpPKTrsa8V.SetMediaType((string)null);
-            this.fpPKTrsa8V.OnBufferCB -= this.AudioFrameCB2;
-            this.fpPKTrsa8V.OnBufferCB += this.AudioFrameCB2;
-            this.fpPKTrsa8V.MethodToCall = 1;
-            this.fpPKTrsa8V.MediaTypeFilled = false;
+            this.audioSampleGrabber1 = new DSSampleGrabber(this.coreLogger);
+            this.audioSampleGrabber1.Init(this.dsGraph);
+            this.audioSampleGrabber1.GrabberMediaType = VFSampleGrabberMediaType.Audio;
+            this.audioSampleGrabber1.OneShot = false;
+            CGSYQbckx5KqyjGDGV2(this.audioSampleGrabber1, true);
+            this.audioSampleGrabber1.SetMediaType((string)null);
+            this.audioSampleGrabber1.OnBufferCB -= this.AudioFrameCB2;
+            this.audioSampleGrabber1.OnBufferCB += this.AudioFrameCB2;
+            this.audioSampleGrabber1.MethodToCall = 1;
+            this.audioSampleGrabber1.MediaTypeFilled = false;
 
-            if (((DSSimpleBaseFilter)this.fpPKTrsa8V).ConnectIn(this.dsGraph, this.WFB3M9DWCC, false, false, (ICaptureGraphBuilder2)null) == 0)
+            if (((DSSimpleBaseFilter)this.audioSampleGrabber1).ConnectIn(this.dsGraph, this.audioOutputPin1, false, false, (ICaptureGraphBuilder2)null) == 0)
             {
-                if (this.WFB3M9DWCC != null)
+                if (this.audioOutputPin1 != null)
                 {
-                    Marshal.ReleaseComObject(this.WFB3M9DWCC);
-                    this.WFB3M9DWCC = null;
+                    Marshal.ReleaseComObject(this.audioOutputPin1);
+                    this.audioOutputPin1 = null;
                 }
 
-                ((DSSimpleBaseFilter)this.fpPKTrsa8V).GetOut(out this.WFB3M9DWCC);
+                ((DSSimpleBaseFilter)this.audioSampleGrabber1).GetOut(out this.audioOutputPin1);
             }
             else
             {
@@ -357,35 +357,35 @@ namespace VisioForge.Controls.VideoEdit
                 }
             }
 
-            this.fpPKTrsa8V.ApplyParameters();
-            this.fpPKTrsa8V.FillMediaType();
+            this.audioSampleGrabber1.ApplyParameters();
+            this.audioSampleGrabber1.FillMediaType();
 
             // Stream 3. It is reached only if streams 1 and 2 had pins.
-            if (this.gTV3H7k2Ss == null)
+            if (this.audioOutputPin2 == null)
             {
                 return;
             }
 
-            this.BewKD0k0rx = new DSSampleGrabber(this.coreLogger);
-            this.BewKD0k0rx.Init(this.dsGraph);
-            this.BewKD0k0rx.GrabberMediaType = VFSampleGrabberMediaType.Audio;
-            this.BewKD0k0rx.OneShot = false;
-            CGSYQbckx5KqyjGDGV2(this.BewKD0k0rx, true);
-            this.BewKD0k0rx.SetMediaType((string)null);
-            this.BewKD0k0rx.OnBufferCB -= this.AudioFrameCB3;
-            this.BewKD0k0rx.OnBufferCB += this.AudioFrameCB3;
-            this.BewKD0k0rx.MethodToCall = 1;
-            this.BewKD0k0rx.MediaTypeFilled = false;
+            this.audioSampleGrabber2 = new DSSampleGrabber(this.coreLogger);
+            this.audioSampleGrabber2.Init(this.dsGraph);
+            this.audioSampleGrabber2.GrabberMediaType = VFSampleGrabberMediaType.Audio;
+            this.audioSampleGrabber2.OneShot = false;
+            CGSYQbckx5KqyjGDGV2(this.audioSampleGrabber2, true);
+            this.audioSampleGrabber2.SetMediaType((string)null);
+            this.audioSampleGrabber2.OnBufferCB -= this.AudioFrameCB3;
+            this.audioSampleGrabber2.OnBufferCB += this.AudioFrameCB3;
+            this.audioSampleGrabber2.MethodToCall = 1;
+            this.audioSampleGrabber2.MediaTypeFilled = false;
 
-            if (((DSSimpleBaseFilter)this.BewKD0k0rx).ConnectIn(this.dsGraph, this.gTV3H7k2Ss, false, false, (ICaptureGraphBuilder2)null) == 0)
+            if (((DSSimpleBaseFilter)this.audioSampleGrabber2).ConnectIn(this.dsGraph, this.audioOutputPin2, false, false, (ICaptureGraphBuilder2)null) == 0)
             {
-                if (this.gTV3H7k2Ss != null)
+                if (this.audioOutputPin2 != null)
                 {
-                    Marshal.ReleaseComObject(this.gTV3H7k2Ss);
-                    this.gTV3H7k2Ss = null;
+                    Marshal.ReleaseComObject(this.audioOutputPin2);
+                    this.audioOutputPin2 = null;
                 }
 
-                ((DSSimpleBaseFilter)this.BewKD0k0rx).GetOut(out this.gTV3H7k2Ss);
+                ((DSSimpleBaseFilter)this.audioSampleGrabber2).GetOut(out this.audioOutputPin2);
             }
             else
             {
@@ -395,35 +395,35 @@ namespace VisioForge.Controls.VideoEdit
                 }
             }
 
-            this.BewKD0k0rx.ApplyParameters();
-            this.BewKD0k0rx.FillMediaType();
+            this.audioSampleGrabber2.ApplyParameters();
+            this.audioSampleGrabber2.FillMediaType();
 
             // Stream 4. It is reached only if streams 1 to 3 had pins.
-            if (this.WnA39mU4hf == null)
+            if (this.audioOutputPin3 == null)
             {
                 return;
             }
 
-            this.QHKKqPH5Oq = new DSSampleGrabber(this.coreLogger);
-            this.QHKKqPH5Oq.Init(this.dsGraph);
-            this.QHKKqPH5Oq.GrabberMediaType = VFSampleGrabberMediaType.Audio;
-            this.QHKKqPH5Oq.OneShot = false;
-            CGSYQbckx5KqyjGDGV2(this.QHKKqPH5Oq, true);
-            this.QHKKqPH5Oq.SetMediaType((string)null);
-            this.QHKKqPH5Oq.OnBufferCB -= this.AudioFrameCB4;
-            this.QHKKqPH5Oq.OnBufferCB += this.AudioFrameCB4;
-            this.QHKKqPH5Oq.MethodToCall = 1;
-            this.QHKKqPH5Oq.MediaTypeFilled = false;
+            this.audioSampleGrabber3 = new DSSampleGrabber(this.coreLogger);
+            this.audioSampleGrabber3.Init(this.dsGraph);
+            this.audioSampleGrabber3.GrabberMediaType = VFSampleGrabberMediaType.Audio;
+            this.audioSampleGrabber3.OneShot = false;
+            CGSYQbckx5KqyjGDGV2(this.audioSampleGrabber3, true);
+            this.audioSampleGrabber3.SetMediaType((string)null);
+            this.audioSampleGrabber3.OnBufferCB -= this.AudioFrameCB4;
+            this.audioSampleGrabber3.OnBufferCB += this.AudioFrameCB4;
+            this.audioSampleGrabber3.MethodToCall = 1;
+            this.audioSampleGrabber3.MediaTypeFilled = false;
 
-            if (((DSSimpleBaseFilter)this.QHKKqPH5Oq).ConnectIn(this.dsGraph, this.WnA39mU4hf, false, false, (ICaptureGraphBuilder2)null) == 0)
+            if (((DSSimpleBaseFilter)this.audioSampleGrabber3).ConnectIn(this.dsGraph, this.audioOutputPin3, false, false, (ICaptureGraphBuilder2)null) == 0)
             {
-                if (this.WnA39mU4hf != null)
+                if (this.audioOutputPin3 != null)
                 {
-                    Marshal.ReleaseComObject(this.WnA39mU4hf);
-                    this.WnA39mU4hf = null;
+                    Marshal.ReleaseComObject(this.audioOutputPin3);
+                    this.audioOutputPin3 = null;
                 }
 
-                ((DSSimpleBaseFilter)this.QHKKqPH5Oq).GetOut(out this.WnA39mU4hf);
+                ((DSSimpleBaseFilter)this.audioSampleGrabber3).GetOut(out this.audioOutputPin3);
             }
             else
             {
@@ -433,8 +433,8 @@ namespace VisioForge.Controls.VideoEdit
                 }
             }
 
-            this.QHKKqPH5Oq.ApplyParameters();
-            this.QHKKqPH5Oq.FillMediaType();
+            this.audioSampleGrabber3.ApplyParameters();
+            this.audioSampleGrabber3.FillMediaType();
         }
 
         /// <summary>

@@ -25,11 +25,11 @@ namespace VisioForge.Controls.VideoEdit
     {
         private VUMeterProcessor ATd3IOytmX;
         private AFMotionDetector B1yPjErhu;
-        private DSAudioOutput Bcs3TmB9MG;
-        private DSSampleGrabber BewKD0k0rx;
+        private DSAudioOutput audioRenderer0;
+        private DSSampleGrabber audioSampleGrabber2;
         private VisioForge.Shared.MFP.MFPVideoEffectsProcessor D2VKvVLs9B;
         private DSVirtualCameraSink D473fT98Yy;
-        private bool[] DcLKt5S098 = new bool[8];
+        private bool[] enhancerAutoGain = new bool[8];
         private DirectShowLib.ICaptureGraphBuilder2 EOJ3GXgkSh;
         private DSMP4Encoder EVL3JTjyU3;
         private bool ErrorHappen;
@@ -37,20 +37,20 @@ namespace VisioForge.Controls.VideoEdit
         private DSGIFEncoder FYk38F6V8u;
         private string FneK7eGDUV;
         private bool G8fvJG1E1;
-        private int[] GAAK8O5eCB = new int[8];
+        private int[] enhancerTimeshift = new int[8];
         private DSACMEncoder GVa8YOAUN;
         private int GYaFHN9oL;
         private MFPMotionDetector Gig3iXW7HQ;
-        private DSAudioEnhancer HL13Z0rMRI;
+        private DSAudioEnhancer audioEnhancer1;
         private DirectShowLib.DsDevice[] HeH3nlg6ya;
         private DSFFMPEGEXEOutput Hm0K3qDv39;
-        private DSAudioChannelMapper Hvy3dwEKRa;
+        private DSAudioChannelMapper audioChannelMapper0;
         private string IKpKUsBcAu;
         private DSMFEncoder InA327kmQY;
-        private DSAudioEnhancer JAh3VUrtNJ;
+        private DSAudioEnhancer audioEnhancer0;
         private List<string> JSBKmaMiNE = new List<string>();
         private List<VFCustomProcessingFilter> JZ3KQICi4Q = new List<VFCustomProcessingFilter>();
-        private DirectShowLib.IPin Jap3bb1gns;
+        private DirectShowLib.IPin videoOutputPin0;
         private DSBaseFilter Jqy3zf6Wvb;
         private DSDecklinkRenderer KJIKd1oe31;
         private List<string> KOQKrJjsja = new List<string>();
@@ -67,25 +67,25 @@ namespace VisioForge.Controls.VideoEdit
         private EventHandler OnVideoRendererCreated;
         private DirectShowLib.DsDevice[] P5OE6ETZj;
         private DSNDISender Pci3wEZUhc;
-        private DSSampleGrabber QHKKqPH5Oq;
+        private DSSampleGrabber audioSampleGrabber3;
         private System.IntPtr R8DiPWq4S;
         private System.TimeSpan S2MKyQRtg4;
         private AudioProcessor audioProcessor2;
         private byte[] TP0oe2Dnf;
-        private VFAudioEnhancerGains[] TPUKbr3DEE = new VFAudioEnhancerGains[8];
-        private DSAudioOutput TQg3DMt8PN;
+        private VFAudioEnhancerGains[] enhancerOutputGains = new VFAudioEnhancerGains[8];
+        private DSAudioOutput audioRenderer1;
         private System.IntPtr TRVpoEXX8;
-        private DSAudioChannelMapper UOy3uX57Q4;
+        private DSAudioChannelMapper audioChannelMapper3;
         private BarcodeReaderVF Uc6f5sARX;
         private object VMl3t5oERh;
         private readonly object VW9dEmEWOQ = new object();
         private DSVideoEffectsPro VidEffectsPro;
-        private DirectShowLib.IPin WFB3M9DWCC;
+        private DirectShowLib.IPin audioOutputPin1;
         private int WQPdHCgr5A = 100;
-        private DirectShowLib.IPin WnA39mU4hf;
+        private DirectShowLib.IPin audioOutputPin3;
         private VisioForge.Shared.MFP.MFPVideoEffectsProcessor WpKKOidV84;
         private DSMP4Encoder YYS3LbpDUx;
-        private DSAudioOutput Yn23mlL3qb;
+        private DSAudioOutput audioRenderer3;
         private IDisposable _audioMixer;
         private static Serilog.ILogger _defaultLogger;
         private System.Threading.Timer _eventTimer;
@@ -113,12 +113,12 @@ namespace VisioForge.Controls.VideoEdit
         private IntPtr audioInfoPtr;
         private AudioProcessor audioProcessorExtra;
         private List<AudioProcessor> audioSettings = new List<AudioProcessor>();
-        private bool[] bURKFP3JRV = new bool[8];
+        private bool[] enhancerNormalize = new bool[8];
         private IBaseFilter baseSourceFilter;
         private bool completed;
         private DSMP4CUDAEncoder cudaOutput;
         private DSCustomEncoder customOutput;
-        private DSAudioOutput dHX3q9v7m9;
+        private DSAudioOutput audioRenderer2;
         private List<string> dUcKX2gQs4 = new List<string>();
         private DSAudioChannelMapper dsAudioChannelMapper;
         private DSSimpleBaseFilter dsAudioEffects;
@@ -177,28 +177,28 @@ namespace VisioForge.Controls.VideoEdit
         private VisioForge.Controls.VideoEdit.Timeline.Timeline.DefaultTimeline editTimeline;
         private DESErrorLogCB errorLogCallback;
         private VFEventWorker eventWorker;
-        private VFAudioEnhancerGains[] fGHK5GQLwu = new VFAudioEnhancerGains[8];
+        private VFAudioEnhancerGains[] enhancerInputGains = new VFAudioEnhancerGains[8];
         private DSFFMPEGEXEOutput ffmpegOutput;
         private DSFFMPEGEncoder ffmpegDLLOutput;
         private DSFFMPEGEXEPipeOutput ffmpegPipeOutput;
         private DirectShowLib.IFilterGraph2 filterGraph;
-        private DSSampleGrabber fpPKTrsa8V;
+        private DSSampleGrabber audioSampleGrabber1;
         private DSVUMeter fto3sQl7xo;
-        private DirectShowLib.IPin gTV3H7k2Ss;
+        private DirectShowLib.IPin audioOutputPin2;
         private bool hasAudio;
         private bool hasVideo;
         private string hngK17gJ76;
         private VFGraphCallbacks iMn3cuAbyr;
         private List<DSWMV8Profile> idWKcmWWL3 = new List<DSWMV8Profile>();
         private AudioProcessor audioProcessor3;
-        private DSAudioEnhancer jEQ3xuhZ5H;
+        private DSAudioEnhancer audioEnhancer3;
         private DSWMVEncoder k1PKYfUlOI;
         private List<string> l3yKwaInRc = new List<string>();
         private DSFLACEncoder lAY6Xn8gd;
         private readonly object lFDduEeKnT = new object();
         private EventHandler lILkd66OG;
         private byte[] lPdj7IM1y;
-        private DirectShowLib.IPin ldy3aGbYD3;
+        private DirectShowLib.IPin audioOutputPin0;
         private VisioForge.Shared.MFP.MFPVideoEffectsProcessor loAKjZ3Cva;
         private List<IntPtr> loadedLibraries = new List<IntPtr>();
         private Serilog.ILogger logger;
@@ -222,7 +222,7 @@ namespace VisioForge.Controls.VideoEdit
         private bool renderEngineReady;
         private DSSpeexEncoder rjq3j5Bwgr;
         private AudioProcessor audioProcessor1;
-        private DSSampleGrabber sLCKIRiFoZ;
+        private DSSampleGrabber audioSampleGrabber0;
         private ISampleGrabber sampleGrabber;
         private DSWMVEncoder sch3E2KGYa;
         private DSSimpleBaseFilter simpleFilter;
@@ -243,15 +243,15 @@ namespace VisioForge.Controls.VideoEdit
         private IntPtr videoInfoPtr;
         private int videoWidth;
         private int w1pKGtNoum;
-        private DSAudioChannelMapper wDk3XM6Hme;
+        private DSAudioChannelMapper audioChannelMapper1;
         private DSWebMEncoder webm;
         private System.Drawing.Imaging.PixelFormat xX8bpI7KJ;
         private DSLameEncoder xyP31TPbYI;
-        private DSAudioEnhancer yD23yV9OfN;
-        private DSAudioChannelMapper yXG3ltSGbm;
+        private DSAudioEnhancer audioEnhancer2;
+        private DSAudioChannelMapper audioChannelMapper2;
 
         // Names the pieces give the same state: forwards to the field that holds it.
-        private DSInfTee AR2360JDn4 { get => videoInfTee; set => videoInfTee = value; }
+        private DSInfTee videoOutputTee { get => videoInfTee; set => videoInfTee = value; }
         private Serilog.ILogger FDebugLogger { get => logger; set => logger = value; }
         private DirectShowLib.IFilterGraph2 FGraph { get => filterGraph; set => filterGraph = value; }
         private int JrdKAw1u1j { get => _licenseLevel; set => _licenseLevel = value; }
@@ -321,7 +321,7 @@ namespace VisioForge.Controls.VideoEdit
         private TimeSpan duration { get => totalDuration; set => totalDuration = value; }
         private bool eventWorkerParameter { get => us7rHKipL; set => us7rHKipL = value; }
         private DSFFMPEGEXEPipeOutput fTEKi7Oeh3 { get => ffmpegPipeOutput; set => ffmpegPipeOutput = value; }
-        private DSInfTee fXt3N5a82y { get => audioInfTee; set => audioInfTee = value; }
+        private DSInfTee audioOutputTee { get => audioInfTee; set => audioInfTee = value; }
         private DSFLACEncoder flacOutput { get => lAY6Xn8gd; set => lAY6Xn8gd = value; }
         private EventHandler<VideoFrameBufferEventArgs> gcZJY8jWY { get => OnVideoFrameBufferWPF; set => OnVideoFrameBufferWPF = value; }
         private DirectShowLib.IFilterGraph2 graphObject { get => filterGraph; set => filterGraph = value; }
@@ -347,10 +347,10 @@ namespace VisioForge.Controls.VideoEdit
         private DSWMVEncoder wmvWriter { get => sch3E2KGYa; set => sch3E2KGYa = value; }
         private bool xqRKuik3yu { get => hasAudio; set => hasAudio = value; }
         private EventHandler<AudioFrameBufferEventArgs> znYqItxTX { get => OnAudioFrameBuffer; set => OnAudioFrameBuffer = value; }
-        private ref DirectShowLib.IPin IP_A_Mem => ref this.ldy3aGbYD3;
-        private ref DirectShowLib.IPin IP_V_Mem => ref this.Jap3bb1gns;
-        private ref DirectShowLib.IPin audioOutputPin => ref this.ldy3aGbYD3;
-        private ref DirectShowLib.IPin videoOutputPin => ref this.Jap3bb1gns;
+        private ref DirectShowLib.IPin IP_A_Mem => ref this.audioOutputPin0;
+        private ref DirectShowLib.IPin IP_V_Mem => ref this.videoOutputPin0;
+        private ref DirectShowLib.IPin audioOutputPin => ref this.audioOutputPin0;
+        private ref DirectShowLib.IPin videoOutputPin => ref this.videoOutputPin0;
         private string State => SDK_State;
     }
 }

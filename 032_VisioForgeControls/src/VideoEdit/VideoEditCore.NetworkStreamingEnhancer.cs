@@ -54,30 +54,30 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             // Only on a zero result is the held video pin reference released and replaced by
-            // output pin 2 of AR2360JDn4, so the next chain gets a pin that is not already in use.
-            if (Hm0K3qDv39.ConnectVideoIn(dsGraph, Jap3bb1gns) == 0)
+            // output pin 2 of videoOutputTee, so the next chain gets a pin that is not already in use.
+            if (Hm0K3qDv39.ConnectVideoIn(dsGraph, videoOutputPin0) == 0)
             {
-                if (Jap3bb1gns != null)
+                if (videoOutputPin0 != null)
                 {
-                    Marshal.ReleaseComObject(Jap3bb1gns);
-                    Jap3bb1gns = null;
+                    Marshal.ReleaseComObject(videoOutputPin0);
+                    videoOutputPin0 = null;
                 }
 
-                this.AR2360JDn4.GetOutPin(2, out Jap3bb1gns);
+                this.videoOutputTee.GetOutPin(2, out videoOutputPin0);
             }
 
             if (Network_Streaming_Audio_Enabled)
             {
                 // The audio reference is released after this call without checking its result.
-                Hm0K3qDv39.ConnectAudioIn(dsGraph, ldy3aGbYD3);
+                Hm0K3qDv39.ConnectAudioIn(dsGraph, audioOutputPin0);
 
-                if (ldy3aGbYD3 != null)
+                if (audioOutputPin0 != null)
                 {
-                    Marshal.ReleaseComObject(ldy3aGbYD3);
-                    ldy3aGbYD3 = null;
+                    Marshal.ReleaseComObject(audioOutputPin0);
+                    audioOutputPin0 = null;
                 }
 
-                fXt3N5a82y.GetOutPin(2, out ldy3aGbYD3);
+                audioOutputTee.GetOutPin(2, out audioOutputPin0);
             }
 
             Hm0K3qDv39.Build(dsGraph);
@@ -92,7 +92,7 @@ namespace VisioForge.Controls.VideoEdit
             this.L9a3CfJH7I = new DSMP4CUDAEncoder(coreLogger)
             {
                 Filename = this.Output_Filename,
-                AudioEnabled = ldy3aGbYD3 != null,
+                AudioEnabled = audioOutputPin0 != null,
 
                 Video_Bitrate = output.Video_H264_Bitrate,
                 Video_BitrateAuto = output.Video_H264_Bitrate_Auto,
@@ -122,26 +122,26 @@ namespace VisioForge.Controls.VideoEdit
 
                 // Connection failures below are only logged through coreLogger; the method never
                 // throws for them.
-                var res = L9a3CfJH7I.ConnectVideoIn(dsGraph, EOJ3GXgkSh, Jap3bb1gns);
+                var res = L9a3CfJH7I.ConnectVideoIn(dsGraph, EOJ3GXgkSh, videoOutputPin0);
                 if (res != 0)
                 {
                     this.coreLogger?.Error("Unable to connect network streamer CUDA output: video.");
                 }
                 else
                 {
-                    if (Jap3bb1gns != null)
+                    if (videoOutputPin0 != null)
                     {
-                        Marshal.ReleaseComObject(Jap3bb1gns);
-                        Jap3bb1gns = null;
+                        Marshal.ReleaseComObject(videoOutputPin0);
+                        videoOutputPin0 = null;
                     }
 
-                    this.AR2360JDn4.GetOutPin(2, out Jap3bb1gns);
+                    this.videoOutputTee.GetOutPin(2, out videoOutputPin0);
                 }
             }
 
-            if (ldy3aGbYD3 != null)
+            if (audioOutputPin0 != null)
             {
-                if (L9a3CfJH7I.ConnectAudioIn(dsGraph, ldy3aGbYD3) != 0)
+                if (L9a3CfJH7I.ConnectAudioIn(dsGraph, audioOutputPin0) != 0)
                 {
                     this.coreLogger?.Error("Unable to connect network streamer CUDA output: audio.");
                 }
@@ -165,33 +165,33 @@ namespace VisioForge.Controls.VideoEdit
 
             // Video must be connected in two steps, start then finish. The pin is replaced by
             // output pin 2 without checking the connection result.
-            Pci3wEZUhc.ConnectVideoInStart(this.dsGraph, this.Jap3bb1gns);
+            Pci3wEZUhc.ConnectVideoInStart(this.dsGraph, this.videoOutputPin0);
             Pci3wEZUhc.ConnectVideoInFinish(this.dsGraph);
 
-            if (Jap3bb1gns != null)
+            if (videoOutputPin0 != null)
             {
-                Marshal.ReleaseComObject(Jap3bb1gns);
-                this.Jap3bb1gns = null;
+                Marshal.ReleaseComObject(videoOutputPin0);
+                this.videoOutputPin0 = null;
             }
 
-            this.AR2360JDn4.GetOutPin(2, out Jap3bb1gns);
+            this.videoOutputTee.GetOutPin(2, out videoOutputPin0);
 
-            // With audio disabled, ldy3aGbYD3 is left untouched for later chains.
+            // With audio disabled, audioOutputPin0 is left untouched for later chains.
             if (!Network_Streaming_Audio_Enabled)
             {
                 return;
             }
 
-            Pci3wEZUhc.ConnectAudioInStart(this.dsGraph, this.ldy3aGbYD3);
+            Pci3wEZUhc.ConnectAudioInStart(this.dsGraph, this.audioOutputPin0);
             Pci3wEZUhc.ConnectAudioInFinish(this.dsGraph);
 
-            if (ldy3aGbYD3 != null)
+            if (audioOutputPin0 != null)
             {
-                Marshal.ReleaseComObject(ldy3aGbYD3);
-                ldy3aGbYD3 = null;
+                Marshal.ReleaseComObject(audioOutputPin0);
+                audioOutputPin0 = null;
             }
 
-            fXt3N5a82y.GetOutPin(2, out ldy3aGbYD3);
+            audioOutputTee.GetOutPin(2, out audioOutputPin0);
         }
 
         private void AddNetworkStreamingSW()
@@ -203,14 +203,14 @@ namespace VisioForge.Controls.VideoEdit
             this.YYS3LbpDUx = new DSMP4Encoder(false, coreLogger)
             {
                 Filename = this.Output_Filename,
-                AudioEnabled = ldy3aGbYD3 != null,
+                AudioEnabled = audioOutputPin0 != null,
 
-                VideoEnabled = Jap3bb1gns != null,
+                VideoEnabled = videoOutputPin0 != null,
                 H264 = output.Video,
                 Video_Resize = output.Video_Resize,
                 Video_Crop = output.Video_Crop,
 
-                AudioEnabled_DSAudio = ldy3aGbYD3 != null,
+                AudioEnabled_DSAudio = audioOutputPin0 != null,
                 AAC = (VFM4AOutput)(output.Audio_AAC),
                 Audio_UseKeyframes = output.Audio_Use_keyframes,
 
@@ -221,40 +221,40 @@ namespace VisioForge.Controls.VideoEdit
 
             // Init receives both pins. Only on success is the video pin swapped for output pin 2
             // and the audio reference released.
-            if (YYS3LbpDUx.Init(this.dsGraph, Jap3bb1gns, ldy3aGbYD3))
+            if (YYS3LbpDUx.Init(this.dsGraph, videoOutputPin0, audioOutputPin0))
             {
-                if (Jap3bb1gns != null)
+                if (videoOutputPin0 != null)
                 {
-                    Marshal.ReleaseComObject(Jap3bb1gns);
-                    this.Jap3bb1gns = null;
+                    Marshal.ReleaseComObject(videoOutputPin0);
+                    this.videoOutputPin0 = null;
                 }
 
-                this.AR2360JDn4.GetOutPin(2, out Jap3bb1gns);
+                this.videoOutputTee.GetOutPin(2, out videoOutputPin0);
 
-                if (ldy3aGbYD3 != null)
+                if (audioOutputPin0 != null)
                 {
-                    Marshal.ReleaseComObject(ldy3aGbYD3);
-                    ldy3aGbYD3 = null;
+                    Marshal.ReleaseComObject(audioOutputPin0);
+                    audioOutputPin0 = null;
                 }
 
-                fXt3N5a82y.GetOutPin(2, out ldy3aGbYD3);
+                audioOutputTee.GetOutPin(2, out audioOutputPin0);
             }
         }
 
         private void AddAVIOutputAudio()
         {
             // Every non-null audio source is connected, each to its own encoder input.
-            if (ldy3aGbYD3 != null)
-                tSp3hvqSMq.ConnectAudioInX(dsGraph, 0, ldy3aGbYD3);
+            if (audioOutputPin0 != null)
+                tSp3hvqSMq.ConnectAudioInX(dsGraph, 0, audioOutputPin0);
 
-            if (WFB3M9DWCC != null)
-                tSp3hvqSMq.ConnectAudioInX(dsGraph, 1, WFB3M9DWCC);
+            if (audioOutputPin1 != null)
+                tSp3hvqSMq.ConnectAudioInX(dsGraph, 1, audioOutputPin1);
 
-            if (gTV3H7k2Ss != null)
-                tSp3hvqSMq.ConnectAudioInX(dsGraph, 2, gTV3H7k2Ss);
+            if (audioOutputPin2 != null)
+                tSp3hvqSMq.ConnectAudioInX(dsGraph, 2, audioOutputPin2);
 
-            if (WnA39mU4hf != null)
-                tSp3hvqSMq.ConnectAudioInX(dsGraph, 3, WnA39mU4hf);
+            if (audioOutputPin3 != null)
+                tSp3hvqSMq.ConnectAudioInX(dsGraph, 3, audioOutputPin3);
 
             // Build runs after all audio inputs are connected.
             tSp3hvqSMq.Build(dsGraph);
@@ -297,64 +297,64 @@ namespace VisioForge.Controls.VideoEdit
             {
                 for (int i = 0; i < 8; i++)
                 {
-                    TPUKbr3DEE[i] = gains;
+                    enhancerOutputGains[i] = gains;
                 }
             }
             else
             {
-                TPUKbr3DEE[streamIndex] = gains;
+                enhancerOutputGains[streamIndex] = gains;
             }
 
             // Only indexes 0–3 map to one object each. Any other index, including 4–7, pushes the
             // gains to all four non-null objects.
             if (streamIndex == 0)
             {
-                if (JAh3VUrtNJ != null)
+                if (audioEnhancer0 != null)
                 {
-                    JAh3VUrtNJ.OutputGains = gains;
+                    audioEnhancer0.OutputGains = gains;
                 }
             }
             else if (streamIndex == 1)
             {
-                if (HL13Z0rMRI != null)
+                if (audioEnhancer1 != null)
                 {
-                    HL13Z0rMRI.OutputGains = gains;
+                    audioEnhancer1.OutputGains = gains;
                 }
             }
             else if (streamIndex == 2)
             {
-                if (yD23yV9OfN != null)
+                if (audioEnhancer2 != null)
                 {
-                    yD23yV9OfN.OutputGains = gains;
+                    audioEnhancer2.OutputGains = gains;
                 }
             }
             else if (streamIndex == 3)
             {
-                if (jEQ3xuhZ5H != null)
+                if (audioEnhancer3 != null)
                 {
-                    jEQ3xuhZ5H.OutputGains = gains;
+                    audioEnhancer3.OutputGains = gains;
                 }
             }
             else
             {
-                if (JAh3VUrtNJ != null)
+                if (audioEnhancer0 != null)
                 {
-                    JAh3VUrtNJ.OutputGains = gains;
+                    audioEnhancer0.OutputGains = gains;
                 }
 
-                if (HL13Z0rMRI != null)
+                if (audioEnhancer1 != null)
                 {
-                    HL13Z0rMRI.OutputGains = gains;
+                    audioEnhancer1.OutputGains = gains;
                 }
 
-                if (yD23yV9OfN != null)
+                if (audioEnhancer2 != null)
                 {
-                    yD23yV9OfN.OutputGains = gains;
+                    audioEnhancer2.OutputGains = gains;
                 }
 
-                if (jEQ3xuhZ5H != null)
+                if (audioEnhancer3 != null)
                 {
-                    jEQ3xuhZ5H.OutputGains = gains;
+                    audioEnhancer3.OutputGains = gains;
                 }
             }
         }
@@ -396,64 +396,64 @@ namespace VisioForge.Controls.VideoEdit
             {
                 for (int i = 0; i < 8; i++)
                 {
-                    GAAK8O5eCB[i] = timeshift;
+                    enhancerTimeshift[i] = timeshift;
                 }
             }
             else
             {
-                GAAK8O5eCB[streamIndex] = timeshift;
+                enhancerTimeshift[streamIndex] = timeshift;
             }
 
             // As with the gains, indexes 0–3 each target one object, and every other index updates
             // all four non-null objects.
             if (streamIndex == 0)
             {
-                if (JAh3VUrtNJ != null)
+                if (audioEnhancer0 != null)
                 {
-                    JAh3VUrtNJ.Timeshift = timeshift;
+                    audioEnhancer0.Timeshift = timeshift;
                 }
             }
             else if (streamIndex == 1)
             {
-                if (HL13Z0rMRI != null)
+                if (audioEnhancer1 != null)
                 {
-                    HL13Z0rMRI.Timeshift = timeshift;
+                    audioEnhancer1.Timeshift = timeshift;
                 }
             }
             else if (streamIndex == 2)
             {
-                if (yD23yV9OfN != null)
+                if (audioEnhancer2 != null)
                 {
-                    yD23yV9OfN.Timeshift = timeshift;
+                    audioEnhancer2.Timeshift = timeshift;
                 }
             }
             else if (streamIndex == 3)
             {
-                if (jEQ3xuhZ5H != null)
+                if (audioEnhancer3 != null)
                 {
-                    jEQ3xuhZ5H.Timeshift = timeshift;
+                    audioEnhancer3.Timeshift = timeshift;
                 }
             }
             else
             {
-                if (JAh3VUrtNJ != null)
+                if (audioEnhancer0 != null)
                 {
-                    JAh3VUrtNJ.Timeshift = timeshift;
+                    audioEnhancer0.Timeshift = timeshift;
                 }
 
-                if (HL13Z0rMRI != null)
+                if (audioEnhancer1 != null)
                 {
-                    HL13Z0rMRI.Timeshift = timeshift;
+                    audioEnhancer1.Timeshift = timeshift;
                 }
 
-                if (yD23yV9OfN != null)
+                if (audioEnhancer2 != null)
                 {
-                    yD23yV9OfN.Timeshift = timeshift;
+                    audioEnhancer2.Timeshift = timeshift;
                 }
 
-                if (jEQ3xuhZ5H != null)
+                if (audioEnhancer3 != null)
                 {
-                    jEQ3xuhZ5H.Timeshift = timeshift;
+                    audioEnhancer3.Timeshift = timeshift;
                 }
             }
         }

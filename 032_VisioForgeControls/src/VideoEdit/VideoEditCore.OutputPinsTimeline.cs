@@ -38,34 +38,34 @@ namespace VisioForge.Controls.VideoEdit
 
             // Pins from an earlier call are released and cleared first, so a rebuilt graph never
             // keeps stale pins.
-            if (Jap3bb1gns != null)
+            if (videoOutputPin0 != null)
             {
-                Marshal.ReleaseComObject(Jap3bb1gns);
-                Jap3bb1gns = null;
+                Marshal.ReleaseComObject(videoOutputPin0);
+                videoOutputPin0 = null;
             }
 
-            if (ldy3aGbYD3 != null)
+            if (audioOutputPin0 != null)
             {
-                Marshal.ReleaseComObject(ldy3aGbYD3);
-                ldy3aGbYD3 = null;
+                Marshal.ReleaseComObject(audioOutputPin0);
+                audioOutputPin0 = null;
             }
 
-            if (WFB3M9DWCC != null)
+            if (audioOutputPin1 != null)
             {
-                Marshal.ReleaseComObject(WFB3M9DWCC);
-                WFB3M9DWCC = null;
+                Marshal.ReleaseComObject(audioOutputPin1);
+                audioOutputPin1 = null;
             }
 
-            if (gTV3H7k2Ss != null)
+            if (audioOutputPin2 != null)
             {
-                Marshal.ReleaseComObject(gTV3H7k2Ss);
-                gTV3H7k2Ss = null;
+                Marshal.ReleaseComObject(audioOutputPin2);
+                audioOutputPin2 = null;
             }
 
-            if (WnA39mU4hf != null)
+            if (audioOutputPin3 != null)
             {
-                Marshal.ReleaseComObject(WnA39mU4hf);
-                WnA39mU4hf = null;
+                Marshal.ReleaseComObject(audioOutputPin3);
+                audioOutputPin3 = null;
             }
 
             IAMTimelineObj sourceObject;
@@ -145,7 +145,7 @@ namespace VisioForge.Controls.VideoEdit
                 if (PinHelper.PinHaveThisType(outputPin, MediaType.Video))
                 {
                     // Only one video pin is held, so a later video group takes this field.
-                    hr = dsRenderEngine.GetGroupOutputPin(i2, out Jap3bb1gns);
+                    hr = dsRenderEngine.GetGroupOutputPin(i2, out videoOutputPin0);
 
                     if (hr != 0)
                     {
@@ -158,36 +158,36 @@ namespace VisioForge.Controls.VideoEdit
 
                     // Audio slots fill in group order. From the fifth audio group on, groups are
                     // counted but no pin is kept.
-                    if (ldy3aGbYD3 == null)
+                    if (audioOutputPin0 == null)
                     {
-                        hr = dsRenderEngine.GetGroupOutputPin(i2, out ldy3aGbYD3);
+                        hr = dsRenderEngine.GetGroupOutputPin(i2, out audioOutputPin0);
 
                         if (hr != 0)
                         {
                             coreLogger?.Error(string.Empty);
                         }
                     }
-                    else if (WFB3M9DWCC == null)
+                    else if (audioOutputPin1 == null)
                     {
-                        hr = dsRenderEngine.GetGroupOutputPin(i2, out WFB3M9DWCC);
+                        hr = dsRenderEngine.GetGroupOutputPin(i2, out audioOutputPin1);
 
                         if (hr != 0)
                         {
                             coreLogger?.Error(Resources.Resources.Unable_to_get_audio_group_2_output_pin);
                         }
                     }
-                    else if (gTV3H7k2Ss == null)
+                    else if (audioOutputPin2 == null)
                     {
-                        hr = dsRenderEngine.GetGroupOutputPin(i2, out gTV3H7k2Ss);
+                        hr = dsRenderEngine.GetGroupOutputPin(i2, out audioOutputPin2);
 
                         if (hr != 0)
                         {
                             coreLogger?.Error(string.Empty);
                         }
                     }
-                    else if (WnA39mU4hf == null)
+                    else if (audioOutputPin3 == null)
                     {
-                        hr = dsRenderEngine.GetGroupOutputPin(i2, out WnA39mU4hf);
+                        hr = dsRenderEngine.GetGroupOutputPin(i2, out audioOutputPin3);
 
                         if (hr != 0)
                         {

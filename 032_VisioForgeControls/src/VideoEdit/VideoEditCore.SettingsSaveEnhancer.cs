@@ -227,12 +227,12 @@ namespace VisioForge.Controls.VideoEdit
             {
                 for (int i = 0; i < 8; i++)
                 {
-                    this.bURKFP3JRV[i] = enabled;
+                    this.enhancerNormalize[i] = enabled;
                 }
             }
             else
             {
-                this.bURKFP3JRV[streamIndex] = enabled;
+                this.enhancerNormalize[streamIndex] = enabled;
             }
 
             // Only streams 0-3 have an enhancer filter here. Indexes 4-7 and out-of-range values
@@ -244,9 +244,9 @@ namespace VisioForge.Controls.VideoEdit
                     {
                         // The filter for this stream may not exist yet. The flag is still recorded
                         // in the array above.
-                        if (this.JAh3VUrtNJ != null)
+                        if (this.audioEnhancer0 != null)
                         {
-                            this.JAh3VUrtNJ.Normalize = enabled;
+                            this.audioEnhancer0.Normalize = enabled;
                         }
 
                         break;
@@ -254,9 +254,9 @@ namespace VisioForge.Controls.VideoEdit
 
                 case 1:
                     {
-                        if (this.HL13Z0rMRI != null)
+                        if (this.audioEnhancer1 != null)
                         {
-                            this.HL13Z0rMRI.Normalize = enabled;
+                            this.audioEnhancer1.Normalize = enabled;
                         }
 
                         break;
@@ -264,9 +264,9 @@ namespace VisioForge.Controls.VideoEdit
 
                 case 2:
                     {
-                        if (this.yD23yV9OfN != null)
+                        if (this.audioEnhancer2 != null)
                         {
-                            this.yD23yV9OfN.Normalize = enabled;
+                            this.audioEnhancer2.Normalize = enabled;
                         }
 
                         break;
@@ -274,9 +274,9 @@ namespace VisioForge.Controls.VideoEdit
 
                 case 3:
                     {
-                        if (this.jEQ3xuhZ5H != null)
+                        if (this.audioEnhancer3 != null)
                         {
-                            this.jEQ3xuhZ5H.Normalize = enabled;
+                            this.audioEnhancer3.Normalize = enabled;
                         }
 
                         break;
@@ -284,24 +284,24 @@ namespace VisioForge.Controls.VideoEdit
 
                 default:
                     {
-                        if (this.JAh3VUrtNJ != null)
+                        if (this.audioEnhancer0 != null)
                         {
-                            this.JAh3VUrtNJ.Normalize = enabled;
+                            this.audioEnhancer0.Normalize = enabled;
                         }
 
-                        if (this.HL13Z0rMRI != null)
+                        if (this.audioEnhancer1 != null)
                         {
-                            this.HL13Z0rMRI.Normalize = enabled;
+                            this.audioEnhancer1.Normalize = enabled;
                         }
 
-                        if (this.yD23yV9OfN != null)
+                        if (this.audioEnhancer2 != null)
                         {
-                            this.yD23yV9OfN.Normalize = enabled;
+                            this.audioEnhancer2.Normalize = enabled;
                         }
 
-                        if (this.jEQ3xuhZ5H != null)
+                        if (this.audioEnhancer3 != null)
                         {
-                            this.jEQ3xuhZ5H.Normalize = enabled;
+                            this.audioEnhancer3.Normalize = enabled;
                         }
 
                         break;
@@ -340,12 +340,12 @@ namespace VisioForge.Controls.VideoEdit
             {
                 for (int i = 0; i < 8; i++)
                 {
-                    this.DcLKt5S098[i] = enabled;
+                    this.enhancerAutoGain[i] = enabled;
                 }
             }
             else
             {
-                this.DcLKt5S098[streamIndex] = enabled;
+                this.enhancerAutoGain[streamIndex] = enabled;
             }
 
             // As with normalization, only streams 0-3 map to filters. Every other index updates
@@ -354,9 +354,9 @@ namespace VisioForge.Controls.VideoEdit
             {
                 case 0:
                     {
-                        if (this.JAh3VUrtNJ != null)
+                        if (this.audioEnhancer0 != null)
                         {
-                            this.JAh3VUrtNJ.AutoGain = enabled;
+                            this.audioEnhancer0.AutoGain = enabled;
                         }
 
                         break;
@@ -364,9 +364,9 @@ namespace VisioForge.Controls.VideoEdit
 
                 case 1:
                     {
-                        if (this.HL13Z0rMRI != null)
+                        if (this.audioEnhancer1 != null)
                         {
-                            this.HL13Z0rMRI.AutoGain = enabled;
+                            this.audioEnhancer1.AutoGain = enabled;
                         }
 
                         break;
@@ -374,9 +374,9 @@ namespace VisioForge.Controls.VideoEdit
 
                 case 2:
                     {
-                        if (this.yD23yV9OfN != null)
+                        if (this.audioEnhancer2 != null)
                         {
-                            this.yD23yV9OfN.AutoGain = enabled;
+                            this.audioEnhancer2.AutoGain = enabled;
                         }
 
                         break;
@@ -384,9 +384,9 @@ namespace VisioForge.Controls.VideoEdit
 
                 case 3:
                     {
-                        if (this.jEQ3xuhZ5H != null)
+                        if (this.audioEnhancer3 != null)
                         {
-                            this.jEQ3xuhZ5H.AutoGain = enabled;
+                            this.audioEnhancer3.AutoGain = enabled;
                         }
 
                         break;
@@ -394,24 +394,24 @@ namespace VisioForge.Controls.VideoEdit
 
                 default:
                     {
-                        if (this.JAh3VUrtNJ != null)
+                        if (this.audioEnhancer0 != null)
                         {
-                            this.JAh3VUrtNJ.AutoGain = enabled;
+                            this.audioEnhancer0.AutoGain = enabled;
                         }
 
-                        if (this.HL13Z0rMRI != null)
+                        if (this.audioEnhancer1 != null)
                         {
-                            this.HL13Z0rMRI.AutoGain = enabled;
+                            this.audioEnhancer1.AutoGain = enabled;
                         }
 
-                        if (this.yD23yV9OfN != null)
+                        if (this.audioEnhancer2 != null)
                         {
-                            this.yD23yV9OfN.AutoGain = enabled;
+                            this.audioEnhancer2.AutoGain = enabled;
                         }
 
-                        if (this.jEQ3xuhZ5H != null)
+                        if (this.audioEnhancer3 != null)
                         {
-                            this.jEQ3xuhZ5H.AutoGain = enabled;
+                            this.audioEnhancer3.AutoGain = enabled;
                         }
 
                         break;
@@ -450,12 +450,12 @@ namespace VisioForge.Controls.VideoEdit
             {
                 for (int i = 0; i < 8; i++)
                 {
-                    this.fGHK5GQLwu[i] = gains;
+                    this.enhancerInputGains[i] = gains;
                 }
             }
             else
             {
-                this.fGHK5GQLwu[streamIndex] = gains;
+                this.enhancerInputGains[streamIndex] = gains;
             }
 
             // Only streams 0-3 have filters. Indexes 4-7 and out-of-range values push the gains to
@@ -464,9 +464,9 @@ namespace VisioForge.Controls.VideoEdit
             {
                 case 0:
                     {
-                        if (this.JAh3VUrtNJ != null)
+                        if (this.audioEnhancer0 != null)
                         {
-                            this.JAh3VUrtNJ.InputGains = gains;
+                            this.audioEnhancer0.InputGains = gains;
                         }
 
                         break;
@@ -474,9 +474,9 @@ namespace VisioForge.Controls.VideoEdit
 
                 case 1:
                     {
-                        if (this.HL13Z0rMRI != null)
+                        if (this.audioEnhancer1 != null)
                         {
-                            this.HL13Z0rMRI.InputGains = gains;
+                            this.audioEnhancer1.InputGains = gains;
                         }
 
                         break;
@@ -484,9 +484,9 @@ namespace VisioForge.Controls.VideoEdit
 
                 case 2:
                     {
-                        if (this.yD23yV9OfN != null)
+                        if (this.audioEnhancer2 != null)
                         {
-                            this.yD23yV9OfN.InputGains = gains;
+                            this.audioEnhancer2.InputGains = gains;
                         }
 
                         break;
@@ -494,9 +494,9 @@ namespace VisioForge.Controls.VideoEdit
 
                 case 3:
                     {
-                        if (this.jEQ3xuhZ5H != null)
+                        if (this.audioEnhancer3 != null)
                         {
-                            this.jEQ3xuhZ5H.InputGains = gains;
+                            this.audioEnhancer3.InputGains = gains;
                         }
 
                         break;
@@ -504,24 +504,24 @@ namespace VisioForge.Controls.VideoEdit
 
                 default:
                     {
-                        if (this.JAh3VUrtNJ != null)
+                        if (this.audioEnhancer0 != null)
                         {
-                            this.JAh3VUrtNJ.InputGains = gains;
+                            this.audioEnhancer0.InputGains = gains;
                         }
 
-                        if (this.HL13Z0rMRI != null)
+                        if (this.audioEnhancer1 != null)
                         {
-                            this.HL13Z0rMRI.InputGains = gains;
+                            this.audioEnhancer1.InputGains = gains;
                         }
 
-                        if (this.yD23yV9OfN != null)
+                        if (this.audioEnhancer2 != null)
                         {
-                            this.yD23yV9OfN.InputGains = gains;
+                            this.audioEnhancer2.InputGains = gains;
                         }
 
-                        if (this.jEQ3xuhZ5H != null)
+                        if (this.audioEnhancer3 != null)
                         {
-                            this.jEQ3xuhZ5H.InputGains = gains;
+                            this.audioEnhancer3.InputGains = gains;
                         }
 
                         break;

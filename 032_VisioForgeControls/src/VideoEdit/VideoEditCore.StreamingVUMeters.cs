@@ -30,7 +30,7 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     Name = ("Network Streamer Sink"),
                     NetworkStreamer = true,
-                    AudioEnabled = ((ldy3aGbYD3 != null) && Network_Streaming_Audio_Enabled)
+                    AudioEnabled = ((audioOutputPin0 != null) && Network_Streaming_Audio_Enabled)
                 };
             oK2KKp12FQ = mostSimpleBaseFilter;
 
@@ -46,7 +46,7 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            if (oK2KKp12FQ.ConnectVideoIn(dsGraph, Jap3bb1gns) != 0)
+            if (oK2KKp12FQ.ConnectVideoIn(dsGraph, videoOutputPin0) != 0)
             {
                 coreLogger?.Error("Unable to connect network streamer to video output pin.");
             }
@@ -54,15 +54,15 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // The sink now holds the old video pin. Release our COM reference before
                 // overwriting the field so that reference is not leaked.
-                if (Jap3bb1gns != null)
+                if (videoOutputPin0 != null)
                 {
-                    Marshal.ReleaseComObject(Jap3bb1gns);
-                    Jap3bb1gns = null;
+                    Marshal.ReleaseComObject(videoOutputPin0);
+                    videoOutputPin0 = null;
                 }
 
-                // Later stages attach to output pin 2 of AR2360JDn4, which becomes the new video
+                // Later stages attach to output pin 2 of videoOutputTee, which becomes the new video
                 // tap point.
-                AR2360JDn4.GetOutPin(2, out Jap3bb1gns);
+                videoOutputTee.GetOutPin(2, out videoOutputPin0);
             }
 
             if (!oK2KKp12FQ.AudioEnabled)
@@ -70,22 +70,22 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            // On failure, ldy3aGbYD3 keeps its pin, so later stages can still connect to it.
-            if (oK2KKp12FQ.ConnectAudioIn(dsGraph, ldy3aGbYD3) != 0)
+            // On failure, audioOutputPin0 keeps its pin, so later stages can still connect to it.
+            if (oK2KKp12FQ.ConnectAudioIn(dsGraph, audioOutputPin0) != 0)
             {
                 coreLogger?.Error("Unable to connect network streamer to audio output pin.");
                 return;
             }
 
             // After a successful audio connect, the pin is released and replaced with output pin 2
-            // of fXt3N5a82y, so AddAudioOutput still finds an audio pin.
-            if (ldy3aGbYD3 != null)
+            // of audioOutputTee, so AddAudioOutput still finds an audio pin.
+            if (audioOutputPin0 != null)
             {
-                Marshal.ReleaseComObject(ldy3aGbYD3);
-                ldy3aGbYD3 = null;
+                Marshal.ReleaseComObject(audioOutputPin0);
+                audioOutputPin0 = null;
             }
 
-            fXt3N5a82y.GetOutPin(2, out ldy3aGbYD3);
+            audioOutputTee.GetOutPin(2, out audioOutputPin0);
         }
 
         [Localizable(false)]
@@ -153,9 +153,9 @@ namespace VisioForge.Controls.VideoEdit
 
             // These values are assigned before Init. ApplyParameters and ApplyNetwork run only
             // after Init succeeds.
-            k1PKYfUlOI.AudioPresent = ((ldy3aGbYD3 != null) && Network_Streaming_Audio_Enabled);
+            k1PKYfUlOI.AudioPresent = ((audioOutputPin0 != null) && Network_Streaming_Audio_Enabled);
             // Video is written only when a video pin is available at this point.
-            k1PKYfUlOI.VideoPresent = Jap3bb1gns != null;
+            k1PKYfUlOI.VideoPresent = videoOutputPin0 != null;
             k1PKYfUlOI.InputVideoWidth = oFlKgkS3RK;
             k1PKYfUlOI.InputVideoHeight = w1pKGtNoum;
 
@@ -169,37 +169,37 @@ namespace VisioForge.Controls.VideoEdit
 
             if (k1PKYfUlOI.VideoPresent)
             {
-                if (k1PKYfUlOI.ConnectVideoIn(dsGraph, Jap3bb1gns) != 0)
+                if (k1PKYfUlOI.ConnectVideoIn(dsGraph, videoOutputPin0) != 0)
                 {
                     coreLogger?.Error("Network streamer WMV create error: WMV file path is empty.");
                 }
                 else
                 {
-                    if (Jap3bb1gns != null)
+                    if (videoOutputPin0 != null)
                     {
-                        Marshal.ReleaseComObject(Jap3bb1gns);
-                        Jap3bb1gns = null;
+                        Marshal.ReleaseComObject(videoOutputPin0);
+                        videoOutputPin0 = null;
                     }
 
                     // As in the external sink path, the video tap moves to output pin 2 of
-                    // AR2360JDn4.
-                    AR2360JDn4.GetOutPin(2, out Jap3bb1gns);
+                    // videoOutputTee.
+                    videoOutputTee.GetOutPin(2, out videoOutputPin0);
                 }
             }
 
             if (k1PKYfUlOI.AudioPresent)
             {
-                if (k1PKYfUlOI.ConnectAudioIn(dsGraph, ldy3aGbYD3) == 0)
+                if (k1PKYfUlOI.ConnectAudioIn(dsGraph, audioOutputPin0) == 0)
                 {
-                    if (ldy3aGbYD3 != null)
+                    if (audioOutputPin0 != null)
                     {
-                        Marshal.ReleaseComObject(ldy3aGbYD3);
-                        ldy3aGbYD3 = null;
+                        Marshal.ReleaseComObject(audioOutputPin0);
+                        audioOutputPin0 = null;
                     }
 
                     // As in the external sink path, the audio tap is replaced with output pin 2
-                    // of fXt3N5a82y, so AddAudioOutput still finds an audio pin.
-                    fXt3N5a82y.GetOutPin(2, out ldy3aGbYD3);
+                    // of audioOutputTee, so AddAudioOutput still finds an audio pin.
+                    audioOutputTee.GetOutPin(2, out audioOutputPin0);
                 }
                 else
                 {
@@ -215,7 +215,7 @@ namespace VisioForge.Controls.VideoEdit
 
         #region Construction/Cleanup/Initialization Related Functions
         /// <summary>
-        /// The meter is created once and reused. Its format is copied from sLCKIRiFoZ on every
+        /// The meter is created once and reused. Its format is copied from audioSampleGrabber0 on every
         /// call, so it follows the current audio format. Errors are logged and not rethrown.
         /// </summary>
         private void AddAudioVUMeter()
@@ -227,11 +227,11 @@ namespace VisioForge.Controls.VideoEdit
                     fto3sQl7xo = new DSVUMeter();
                 }
 
-                fto3sQl7xo.SampleRate = sLCKIRiFoZ.SampleRate;
-                fto3sQl7xo.Channels = (int)(sLCKIRiFoZ.Channels);
-                fto3sQl7xo.BytesPerSecond = sLCKIRiFoZ.BytesPerSecond;
-                fto3sQl7xo.BitsPerSample = (int)(sLCKIRiFoZ.BitsPerSample);
-                fto3sQl7xo.BlockAlign = sLCKIRiFoZ.BlockAlign;
+                fto3sQl7xo.SampleRate = audioSampleGrabber0.SampleRate;
+                fto3sQl7xo.Channels = (int)(audioSampleGrabber0.Channels);
+                fto3sQl7xo.BytesPerSecond = audioSampleGrabber0.BytesPerSecond;
+                fto3sQl7xo.BitsPerSample = (int)(audioSampleGrabber0.BitsPerSample);
+                fto3sQl7xo.BlockAlign = audioSampleGrabber0.BlockAlign;
 
                 // Removing the handler before adding it keeps exactly one subscription when this
                 // method runs more than once.
@@ -259,9 +259,9 @@ namespace VisioForge.Controls.VideoEdit
                     ATd3IOytmX = new VUMeterProcessor(coreLogger);
                 }
 
-                ATd3IOytmX.SampleRate = sLCKIRiFoZ.SampleRate;
-                ATd3IOytmX.Channels = (int)(sLCKIRiFoZ.Channels);
-                ATd3IOytmX.BitsPerSample = (int)(sLCKIRiFoZ.BitsPerSample);
+                ATd3IOytmX.SampleRate = audioSampleGrabber0.SampleRate;
+                ATd3IOytmX.Channels = (int)(audioSampleGrabber0.Channels);
+                ATd3IOytmX.BitsPerSample = (int)(audioSampleGrabber0.BitsPerSample);
                 ATd3IOytmX.Volume = WQPdHCgr5A;
 
                 // Each remove-then-add pair keeps a single subscription per event across repeated
@@ -288,63 +288,63 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         private void AddAudioOutput()
         {
-            if (ldy3aGbYD3 != null)
+            if (audioOutputPin0 != null)
             {
-                Bcs3TmB9MG = new DSAudioOutput(coreLogger)
+                audioRenderer0 = new DSAudioOutput(coreLogger)
                     {
                         Name = ("Default DirectSound Device"),
                         FilterCategory = FilterCategory.AudioRendererCategory
                     };
 
-                if (Bcs3TmB9MG.Init(dsGraph))
+                if (audioRenderer0.Init(dsGraph))
                 {
-                    Bcs3TmB9MG.InitIntf(dsGraph);
-                    Bcs3TmB9MG.ConnectIn(dsGraph, ldy3aGbYD3, false, false, null);
+                    audioRenderer0.InitIntf(dsGraph);
+                    audioRenderer0.ConnectIn(dsGraph, audioOutputPin0, false, false, null);
                 }
             }
 
-            if (WFB3M9DWCC != null)
+            if (audioOutputPin1 != null)
             {
-                TQg3DMt8PN = new DSAudioOutput(coreLogger)
+                audioRenderer1 = new DSAudioOutput(coreLogger)
                     {
                         Name = ("Default DirectSound Device"),
                         FilterCategory = FilterCategory.AudioRendererCategory
                     };
 
-                if (TQg3DMt8PN.Init(dsGraph))
+                if (audioRenderer1.Init(dsGraph))
                 {
-                    TQg3DMt8PN.InitIntf(dsGraph);
-                    TQg3DMt8PN.ConnectIn(dsGraph, WFB3M9DWCC, false, false, null);
+                    audioRenderer1.InitIntf(dsGraph);
+                    audioRenderer1.ConnectIn(dsGraph, audioOutputPin1, false, false, null);
                 }
             }
 
-            if (gTV3H7k2Ss != null)
+            if (audioOutputPin2 != null)
             {
-                dHX3q9v7m9 = new DSAudioOutput(coreLogger)
+                audioRenderer2 = new DSAudioOutput(coreLogger)
                     {
                         Name = ("Default DirectSound Device"),
                         FilterCategory = FilterCategory.AudioRendererCategory
                     };
 
-                if (dHX3q9v7m9.Init(dsGraph))
+                if (audioRenderer2.Init(dsGraph))
                 {
-                    dHX3q9v7m9.InitIntf(dsGraph);
-                    dHX3q9v7m9.ConnectIn(dsGraph, gTV3H7k2Ss, false, false, null);
+                    audioRenderer2.InitIntf(dsGraph);
+                    audioRenderer2.ConnectIn(dsGraph, audioOutputPin2, false, false, null);
                 }
             }
 
-            if (WnA39mU4hf != null)
+            if (audioOutputPin3 != null)
             {
-                Yn23mlL3qb = new DSAudioOutput(coreLogger)
+                audioRenderer3 = new DSAudioOutput(coreLogger)
                     {
                         Name = ("Default DirectSound Device"),
                         FilterCategory = FilterCategory.AudioRendererCategory
                     };
 
-                if (Yn23mlL3qb.Init(dsGraph))
+                if (audioRenderer3.Init(dsGraph))
                 {
-                    Yn23mlL3qb.InitIntf(dsGraph);
-                    Yn23mlL3qb.ConnectIn(dsGraph, WnA39mU4hf, false, false, null);
+                    audioRenderer3.InitIntf(dsGraph);
+                    audioRenderer3.ConnectIn(dsGraph, audioOutputPin3, false, false, null);
                 }
             }
         }

@@ -209,7 +209,7 @@ namespace VisioForge.Controls.VideoEdit
             // follow this flag instead of checking the pin again.
             DSVirtualCameraSink vss = new DSVirtualCameraSink(coreLogger)
             {
-                AudioEnabled = ldy3aGbYD3 != null
+                AudioEnabled = audioOutputPin0 != null
             };
             // The licence is registered before Init so that it applies to the filter when it is
             // created.
@@ -240,7 +240,7 @@ namespace VisioForge.Controls.VideoEdit
 
             // A nonzero result means the connection failed. On failure, the original video pin
             // stays in the field and the code moves on to audio.
-            if (Jqy3zf6Wvb.ConnectIn(dsGraph, Jap3bb1gns, false, false, null) != 0)
+            if (Jqy3zf6Wvb.ConnectIn(dsGraph, videoOutputPin0, false, false, null) != 0)
             {
                 coreLogger?.Error("Unable to connect RGB2YUV filter to video output pin.");
             }
@@ -248,35 +248,35 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // The old pin is released and nulled before the field is reused, so no reference
                 // leaks and the released object is never used again.
-                if (Jap3bb1gns != null)
+                if (videoOutputPin0 != null)
                 {
-                    Marshal.ReleaseComObject(Jap3bb1gns);
-                    Jap3bb1gns = null;
+                    Marshal.ReleaseComObject(videoOutputPin0);
+                    videoOutputPin0 = null;
                 }
 
                 // From here on, the field holds the converter's output pin, which is the pin fed
                 // to the sink.
-                Jqy3zf6Wvb.GetOut(out Jap3bb1gns);
+                Jqy3zf6Wvb.GetOut(out videoOutputPin0);
 
-                if (D473fT98Yy.ConnectVideoIn(dsGraph, Jap3bb1gns) != 0)
+                if (D473fT98Yy.ConnectVideoIn(dsGraph, videoOutputPin0) != 0)
                 {
                     coreLogger?.Error("Unable to connect RTSP streamer to RGB2YUV filter.");
                 }
                 else
                 {
                     // Once the sink has taken the converter's output, that pin is released. The
-                    // field is then pointed at output pin 2 of AR2360JDn4.
-                    if (Jap3bb1gns != null)
+                    // field is then pointed at output pin 2 of videoOutputTee.
+                    if (videoOutputPin0 != null)
                     {
-                        Marshal.ReleaseComObject(Jap3bb1gns);
-                        Jap3bb1gns = null;
+                        Marshal.ReleaseComObject(videoOutputPin0);
+                        videoOutputPin0 = null;
                     }
 
-                    AR2360JDn4.GetOutPin(2, out Jap3bb1gns);
+                    videoOutputTee.GetOutPin(2, out videoOutputPin0);
                 }
             }
 
-            // When no audio pin was found at construction, the method ends here and ldy3aGbYD3 is
+            // When no audio pin was found at construction, the method ends here and audioOutputPin0 is
             // left as it is.
             if (!D473fT98Yy.AudioEnabled)
             {
@@ -285,21 +285,21 @@ namespace VisioForge.Controls.VideoEdit
 
             // If the connection fails, the method returns before the release, so the audio pin is
             // kept in the field.
-            if (D473fT98Yy.ConnectAudioIn(dsGraph, ldy3aGbYD3) != 0)
+            if (D473fT98Yy.ConnectAudioIn(dsGraph, audioOutputPin0) != 0)
             {
                 coreLogger?.Error("Unable to connect virtual audio card sink to audio output pin.");
                 return;
             }
 
             // The audio pin is released only after a successful connection and replaced with output
-            // pin 2 of fXt3N5a82y, so AddAudioOutput still finds an audio pin.
-            if (ldy3aGbYD3 != null)
+            // pin 2 of audioOutputTee, so AddAudioOutput still finds an audio pin.
+            if (audioOutputPin0 != null)
             {
-                Marshal.ReleaseComObject(ldy3aGbYD3);
-                ldy3aGbYD3 = null;
+                Marshal.ReleaseComObject(audioOutputPin0);
+                audioOutputPin0 = null;
             }
 
-            fXt3N5a82y.GetOutPin(2, out ldy3aGbYD3);
+            audioOutputTee.GetOutPin(2, out audioOutputPin0);
         }
     }
 }

@@ -65,8 +65,8 @@ namespace VisioForge.Controls.VideoEdit
                 WMVInternalProfilesData = this.KOQKrJjsja,
                 WMVInternalProfilesNames = this.N6oKRPc4OB,
                 WMV8Profiles = this.idWKcmWWL3,
-                AudioPresent = this.ldy3aGbYD3 != null && this.xqRKuik3yu,
-                VideoPresent = this.Jap3bb1gns != null,
+                AudioPresent = this.audioOutputPin0 != null && this.xqRKuik3yu,
+                VideoPresent = this.videoOutputPin0 != null,
                 InputVideoWidth = this.VideoWidth,
                 InputVideoHeight = this.VideoHeight
             };
@@ -86,7 +86,7 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            int hr = this.sch3E2KGYa.ConnectIn(this.dsGraph, this.Jap3bb1gns);
+            int hr = this.sch3E2KGYa.ConnectIn(this.dsGraph, this.videoOutputPin0);
             if (hr != 0)
             {
                 this.coreLogger?.Error("Unable to connect WMV/ASF encoding filter");
@@ -96,10 +96,10 @@ namespace VisioForge.Controls.VideoEdit
             // Once the encoder has taken the pin, the field is released and nulled so no later
             // step connects to it again. On any failure above, the method returns early and the
             // field is kept.
-            if (this.Jap3bb1gns != null)
+            if (this.videoOutputPin0 != null)
             {
-                Marshal.ReleaseComObject(this.Jap3bb1gns);
-                this.Jap3bb1gns = null;
+                Marshal.ReleaseComObject(this.videoOutputPin0);
+                this.videoOutputPin0 = null;
             }
         }
 
@@ -119,7 +119,7 @@ namespace VisioForge.Controls.VideoEdit
             this.KJIKd1oe31 = new DSDecklinkRenderer(this.coreLogger)
             {
                 Name = "Decklink Video Renderer",
-                AudioEnabled = this.ldy3aGbYD3 != null,
+                AudioEnabled = this.audioOutputPin0 != null,
                 UseDV = this.Decklink_Output.DVEncoding,
                 AnalogOutput = this.Decklink_Output.AnalogOutput,
                 AnalogOutputSMPTE = this.Decklink_Output.AnalogOutputSMPTE,
@@ -144,9 +144,9 @@ namespace VisioForge.Controls.VideoEdit
 
             this.KJIKd1oe31.Apply();
 
-            // If the connection fails, Jap3bb1gns is left as it was and only errors are logged.
+            // If the connection fails, videoOutputPin0 is left as it was and only errors are logged.
             // Audio and the clock are still set up.
-            if (this.KJIKd1oe31.ConnectVideoIn(this.dsGraph, this.Jap3bb1gns) != 0)
+            if (this.KJIKd1oe31.ConnectVideoIn(this.dsGraph, this.videoOutputPin0) != 0)
             {
                 this.coreLogger?.Error("Unable to connect Decklink video renderer to video output pin.");
                 this.coreLogger?.Error("Source video must be compatible with Blackmagic card supported  formats.");
@@ -155,32 +155,32 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // The old pin is released before the field is overwritten, so its COM reference is
                 // not held twice.
-                if (this.Jap3bb1gns != null)
+                if (this.videoOutputPin0 != null)
                 {
-                    Marshal.ReleaseComObject(this.Jap3bb1gns);
-                    this.Jap3bb1gns = null;
+                    Marshal.ReleaseComObject(this.videoOutputPin0);
+                    this.videoOutputPin0 = null;
                 }
 
-                this.AR2360JDn4.GetOutPin(2, out this.Jap3bb1gns);
+                this.videoOutputTee.GetOutPin(2, out this.videoOutputPin0);
             }
 
             if (this.KJIKd1oe31.AudioEnabled)
             {
-                if (this.KJIKd1oe31.ConnectAudioIn(this.dsGraph, this.ldy3aGbYD3) != 0)
+                if (this.KJIKd1oe31.ConnectAudioIn(this.dsGraph, this.audioOutputPin0) != 0)
                 {
                     this.coreLogger?.Error("Unable to connect Decklink audio renderer to audio output pin.");
                 }
                 else
                 {
-                    if (this.ldy3aGbYD3 != null)
+                    if (this.audioOutputPin0 != null)
                     {
-                        Marshal.ReleaseComObject(this.ldy3aGbYD3);
-                        this.ldy3aGbYD3 = null;
+                        Marshal.ReleaseComObject(this.audioOutputPin0);
+                        this.audioOutputPin0 = null;
                     }
 
-                    // As with video, the field now points at fXt3N5a82y's pin 2 instead of the
+                    // As with video, the field now points at audioOutputTee's pin 2 instead of the
                     // consumed one.
-                    this.fXt3N5a82y.GetOutPin(2, out this.ldy3aGbYD3);
+                    this.audioOutputTee.GetOutPin(2, out this.audioOutputPin0);
                 }
             }
 
@@ -230,14 +230,14 @@ namespace VisioForge.Controls.VideoEdit
         {
             this.coreLogger?.Debug("Adding audio channel mapper...");
 
-            if (this.ldy3aGbYD3 != null)
+            if (this.audioOutputPin0 != null)
             {
                 // An OutputChannelsCount of 0 means the count is taken from the first audio pin.
                 // That count is then used for all four streams. If this pin is null, the count
                 // stays 0 for the others.
                 if (this.Audio_Channel_Mapper.OutputChannelsCount == 0)
                 {
-                    PinHelper.GetPinAudioInfo(this.ldy3aGbYD3, out int channels, out int bits, out int sample_rate);
+                    PinHelper.GetPinAudioInfo(this.audioOutputPin0, out int channels, out int bits, out int sample_rate);
                     // The count is stored before the zero check, so the shared settings keep 0
                     // when detection fails.
                     this.Audio_Channel_Mapper.OutputChannelsCount = channels;
@@ -250,12 +250,12 @@ namespace VisioForge.Controls.VideoEdit
                     }
                 }
 
-                this.Hvy3dwEKRa = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.coreLogger);
-                if (!this.Hvy3dwEKRa.Init(this.dsGraph))
+                this.audioChannelMapper0 = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.coreLogger);
+                if (!this.audioChannelMapper0.Init(this.dsGraph))
                 {
                     this.coreLogger?.Error("Unable to create audio channel mapper filter.");
                 }
-                else if (this.Hvy3dwEKRa.ConnectIn(this.dsGraph, this.ldy3aGbYD3, false, false, null) != 0)
+                else if (this.audioChannelMapper0.ConnectIn(this.dsGraph, this.audioOutputPin0, false, false, null) != 0)
                 {
                     this.coreLogger?.Error("Unable to connect audio channel mapper filter.");
                 }
@@ -263,66 +263,66 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     // The incoming pin is released and replaced by the mapper's output, so
                     // downstream filters connect after the mapper. GetOut runs before Apply.
-                    Marshal.ReleaseComObject(this.ldy3aGbYD3);
-                    this.Hvy3dwEKRa.GetOut(out this.ldy3aGbYD3);
-                    this.Hvy3dwEKRa.Apply();
+                    Marshal.ReleaseComObject(this.audioOutputPin0);
+                    this.audioChannelMapper0.GetOut(out this.audioOutputPin0);
+                    this.audioChannelMapper0.Apply();
                 }
             }
 
-            if (this.WFB3M9DWCC != null)
+            if (this.audioOutputPin1 != null)
             {
-                this.wDk3XM6Hme = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.coreLogger);
-                if (!this.wDk3XM6Hme.Init(this.dsGraph))
+                this.audioChannelMapper1 = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.coreLogger);
+                if (!this.audioChannelMapper1.Init(this.dsGraph))
                 {
                     this.coreLogger?.Error("Unable to create audio channel mapper filter.");
                 }
-                else if (this.wDk3XM6Hme.ConnectIn(this.dsGraph, this.WFB3M9DWCC, false, false, null) != 0)
+                else if (this.audioChannelMapper1.ConnectIn(this.dsGraph, this.audioOutputPin1, false, false, null) != 0)
                 {
                     this.coreLogger?.Error("Unable to connect audio channel mapper filter.");
                 }
                 else
                 {
-                    Marshal.ReleaseComObject(this.WFB3M9DWCC);
-                    this.wDk3XM6Hme.GetOut(out this.WFB3M9DWCC);
-                    this.wDk3XM6Hme.Apply();
+                    Marshal.ReleaseComObject(this.audioOutputPin1);
+                    this.audioChannelMapper1.GetOut(out this.audioOutputPin1);
+                    this.audioChannelMapper1.Apply();
                 }
             }
 
-            if (this.gTV3H7k2Ss != null)
+            if (this.audioOutputPin2 != null)
             {
-                this.yXG3ltSGbm = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.coreLogger);
-                if (!this.yXG3ltSGbm.Init(this.dsGraph))
+                this.audioChannelMapper2 = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.coreLogger);
+                if (!this.audioChannelMapper2.Init(this.dsGraph))
                 {
                     this.coreLogger?.Error("Unable to create audio channel mapper filter.");
                 }
-                else if (this.yXG3ltSGbm.ConnectIn(this.dsGraph, this.gTV3H7k2Ss, false, false, null) != 0)
+                else if (this.audioChannelMapper2.ConnectIn(this.dsGraph, this.audioOutputPin2, false, false, null) != 0)
                 {
                     this.coreLogger?.Error("Unable to connect audio channel mapper filter.");
                 }
                 else
                 {
-                    Marshal.ReleaseComObject(this.gTV3H7k2Ss);
-                    this.yXG3ltSGbm.GetOut(out this.gTV3H7k2Ss);
-                    this.yXG3ltSGbm.Apply();
+                    Marshal.ReleaseComObject(this.audioOutputPin2);
+                    this.audioChannelMapper2.GetOut(out this.audioOutputPin2);
+                    this.audioChannelMapper2.Apply();
                 }
             }
 
-            if (this.WnA39mU4hf != null)
+            if (this.audioOutputPin3 != null)
             {
-                this.UOy3uX57Q4 = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.coreLogger);
-                if (!this.UOy3uX57Q4.Init(this.dsGraph))
+                this.audioChannelMapper3 = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.coreLogger);
+                if (!this.audioChannelMapper3.Init(this.dsGraph))
                 {
                     this.coreLogger?.Error("Unable to create audio channel mapper filter.");
                 }
-                else if (this.UOy3uX57Q4.ConnectIn(this.dsGraph, this.WnA39mU4hf, false, false, null) != 0)
+                else if (this.audioChannelMapper3.ConnectIn(this.dsGraph, this.audioOutputPin3, false, false, null) != 0)
                 {
                     this.coreLogger?.Error("Unable to connect audio channel mapper filter.");
                 }
                 else
                 {
-                    Marshal.ReleaseComObject(this.WnA39mU4hf);
-                    this.UOy3uX57Q4.GetOut(out this.WnA39mU4hf);
-                    this.UOy3uX57Q4.Apply();
+                    Marshal.ReleaseComObject(this.audioOutputPin3);
+                    this.audioChannelMapper3.GetOut(out this.audioOutputPin3);
+                    this.audioChannelMapper3.Apply();
                 }
             }
 
