@@ -28,46 +28,46 @@ namespace VisioForge.Controls.VideoEdit
 
             // Video is enabled only when videoOutputPin0 is present, while audio follows the xqRKuik3yu
             // flag rather than any audio pin.
-            this.InA327kmQY = new DSMFEncoder(coreLogger)
+            this.dsMFEncoder = new DSMFEncoder(coreLogger)
             {
                 Filename = this.Output_Filename,
                 AudioEnabled = this.xqRKuik3yu,
                 VideoEnabled = this.videoOutputPin0 != null
             };
 
-            this.InA327kmQY.VideoSettings = output.Video;
-            this.InA327kmQY.AudioSettings = output.Audio;
-            this.InA327kmQY.Name = "MF output";
+            this.dsMFEncoder.VideoSettings = output.Video;
+            this.dsMFEncoder.AudioSettings = output.Audio;
+            this.dsMFEncoder.Name = "MF output";
 
             // Only these four formats have a muxer here; any other throws
-            // ArgumentOutOfRangeException after InA327kmQY has already been created and assigned.
+            // ArgumentOutOfRangeException after dsMFEncoder has already been created and assigned.
             switch (format)
             {
                 case VFVideoEditOutputFormat.MP4v11:
                     if (((VFMP4v11Output)this.Output_Format).UseFFMPEGMuxer)
                     {
-                        this.InA327kmQY.CustomMuxer = VFMFMuxer.FFMPEG;
+                        this.dsMFEncoder.CustomMuxer = VFMFMuxer.FFMPEG;
                     }
                     else
                     {
-                        this.InA327kmQY.CustomMuxer = VFMFMuxer.MP4;
+                        this.dsMFEncoder.CustomMuxer = VFMFMuxer.MP4;
                     }
 
                     break;
                 case VFVideoEditOutputFormat.MPEGTS:
-                    this.InA327kmQY.CustomMuxer = VFMFMuxer.MPEGTS;
+                    this.dsMFEncoder.CustomMuxer = VFMFMuxer.MPEGTS;
                     break;
                 case VFVideoEditOutputFormat.MOV:
-                    this.InA327kmQY.CustomMuxer = VFMFMuxer.MOV;
+                    this.dsMFEncoder.CustomMuxer = VFMFMuxer.MOV;
                     break;
                 case VFVideoEditOutputFormat.MKVv2:
-                    this.InA327kmQY.CustomMuxer = VFMFMuxer.MKV;
+                    this.dsMFEncoder.CustomMuxer = VFMFMuxer.MKV;
                     break;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(format), format, null);
             }
 
-            if (this.InA327kmQY.VideoSettings.Encoder == VFMFVideoEncoder.MSH264)
+            if (this.dsMFEncoder.VideoSettings.Encoder == VFMFVideoEncoder.MSH264)
             {
                 PinHelper.GetPinVideoInfo(this.videoOutputPin0, out int width, out int height);
                 // Rejected when either side is over the limit, so 1920x1200 fails on height and a
@@ -83,7 +83,7 @@ namespace VisioForge.Controls.VideoEdit
             // The video pin is released and nulled only when Init succeeds; on failure it stays
             // held, and the method still returns true, so false comes only from the resolution
             // check.
-            if (this.InA327kmQY.Init(this.dsGraph, this.videoOutputPin0, this.audioOutputPin0, false, false))
+            if (this.dsMFEncoder.Init(this.dsGraph, this.videoOutputPin0, this.audioOutputPin0, false, false))
             {
                 if (this.videoOutputPin0 != null)
                 {
@@ -97,23 +97,23 @@ namespace VisioForge.Controls.VideoEdit
 
         /// <summary>
         /// Connects each audio pin that exists to the MP4 encoder and skips the null ones;
-        /// EVL3JTjyU3 must already be created.
+        /// dsMP4Encoder must already be created.
         /// </summary>
         private void AddMP4OutputAudio()
         {
             if (this.audioOutputPin0 != null)
             {
-                this.EVL3JTjyU3.ConnectAudioInX(this.dsGraph, 0, this.audioOutputPin0);
+                this.dsMP4Encoder.ConnectAudioInX(this.dsGraph, 0, this.audioOutputPin0);
             }
 
             if (this.audioOutputPin1 != null)
             {
-                this.EVL3JTjyU3.ConnectAudioInX(this.dsGraph, 1, this.audioOutputPin1);
+                this.dsMP4Encoder.ConnectAudioInX(this.dsGraph, 1, this.audioOutputPin1);
             }
 
             if (this.audioOutputPin2 != null)
             {
-                this.EVL3JTjyU3.ConnectAudioInX(this.dsGraph, 2, this.audioOutputPin2);
+                this.dsMP4Encoder.ConnectAudioInX(this.dsGraph, 2, this.audioOutputPin2);
             }
 
             if (this.audioOutputPin3 == null)
@@ -121,7 +121,7 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            this.EVL3JTjyU3.ConnectAudioInX(this.dsGraph, 3, this.audioOutputPin3);
+            this.dsMP4Encoder.ConnectAudioInX(this.dsGraph, 3, this.audioOutputPin3);
         }
 
         private void AddMP4OutputVideo()
@@ -147,43 +147,43 @@ namespace VisioForge.Controls.VideoEdit
                 output.Audio_LAME = new VFMP3Output();
             }
 
-            this.EVL3JTjyU3 = new DSMP4Encoder(false, coreLogger)
+            this.dsMP4Encoder = new DSMP4Encoder(false, coreLogger)
             {
                 Filename = this.Output_Filename,
                 AudioEnabled = this.audioOutputPin0 != null,
                 VideoEnabled = this.videoOutputPin0 != null
             };
 
-            this.EVL3JTjyU3.H264 = output.Video;
-            this.EVL3JTjyU3.NVENC = output.Video_NVENC;
-            this.EVL3JTjyU3.ProfileMode = output.ProfileMode;
-            this.EVL3JTjyU3.Video_Resize = output.Video_Resize;
-            this.EVL3JTjyU3.Video_Crop = output.Video_Crop;
-            this.EVL3JTjyU3.AAC = (VFM4AOutput)output.Audio_AAC;
-            this.EVL3JTjyU3.LAME = output.Audio_LAME;
+            this.dsMP4Encoder.H264 = output.Video;
+            this.dsMP4Encoder.NVENC = output.Video_NVENC;
+            this.dsMP4Encoder.ProfileMode = output.ProfileMode;
+            this.dsMP4Encoder.Video_Resize = output.Video_Resize;
+            this.dsMP4Encoder.Video_Crop = output.Video_Crop;
+            this.dsMP4Encoder.AAC = (VFM4AOutput)output.Audio_AAC;
+            this.dsMP4Encoder.LAME = output.Audio_LAME;
 
-            this.EVL3JTjyU3.MP4Mode = output.MP4Mode;
+            this.dsMP4Encoder.MP4Mode = output.MP4Mode;
 
-            this.EVL3JTjyU3.AudioStreamEnabled1 = this.audioOutputPin0 != null;
-            this.EVL3JTjyU3.AudioStreamEnabled2 = this.audioOutputPin1 != null;
-            this.EVL3JTjyU3.AudioStreamEnabled3 = this.audioOutputPin2 != null;
-            this.EVL3JTjyU3.AudioStreamEnabled4 = this.audioOutputPin3 != null;
+            this.dsMP4Encoder.AudioStreamEnabled1 = this.audioOutputPin0 != null;
+            this.dsMP4Encoder.AudioStreamEnabled2 = this.audioOutputPin1 != null;
+            this.dsMP4Encoder.AudioStreamEnabled3 = this.audioOutputPin2 != null;
+            this.dsMP4Encoder.AudioStreamEnabled4 = this.audioOutputPin3 != null;
 
-            this.EVL3JTjyU3.Encryption_Enabled = output.Encryption;
-            this.EVL3JTjyU3.Encryption_Key = output.Encryption_Key;
-            this.EVL3JTjyU3.Encryption_KeyType = output.Encryption_KeyType;
-            this.EVL3JTjyU3.Encryption_Format = output.Encryption_Format;
-            this.EVL3JTjyU3.Encryption_Mode = output.Encryption_Mode;
+            this.dsMP4Encoder.Encryption_Enabled = output.Encryption;
+            this.dsMP4Encoder.Encryption_Key = output.Encryption_Key;
+            this.dsMP4Encoder.Encryption_KeyType = output.Encryption_KeyType;
+            this.dsMP4Encoder.Encryption_Format = output.Encryption_Format;
+            this.dsMP4Encoder.Encryption_Mode = output.Encryption_Mode;
 
             // Fragmentation follows the selected output format, not a setting on the MP4 output
             // object.
-            this.EVL3JTjyU3.UseFragmentedMP4 = this.GetOutputFormat() == VFVideoEditOutputFormat.FragmentedMP4;
+            this.dsMP4Encoder.UseFragmentedMP4 = this.GetOutputFormat() == VFVideoEditOutputFormat.FragmentedMP4;
 
-            this.EVL3JTjyU3.Audio_Use_LAME = output.AudioFormat == VFMP4AudioEncoder.LAME;
+            this.dsMP4Encoder.Audio_Use_LAME = output.AudioFormat == VFMP4AudioEncoder.LAME;
 
             // On Init failure both pins stay held; on success the video pin and the first audio
             // pin are released and nulled, so later steps cannot connect them again.
-            if (!this.EVL3JTjyU3.Init(this.dsGraph, this.videoOutputPin0, this.audioOutputPin0))
+            if (!this.dsMP4Encoder.Init(this.dsGraph, this.videoOutputPin0, this.audioOutputPin0))
             {
                 return;
             }
@@ -205,7 +205,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             var output = (VFMP3Output)this.Output_Format;
 
-            this.xyP31TPbYI = new DSLameEncoder(coreLogger)
+            this.dsLameEncoder = new DSLameEncoder(coreLogger)
             {
                 FileName = this.Output_Filename,
                 CBRBitrate = output.CBR_Bitrate,
@@ -232,9 +232,9 @@ namespace VisioForge.Controls.VideoEdit
 
             // The source pin is connected only after Init succeeds; on failure audioOutputPin0 is left
             // as it was.
-            if (this.xyP31TPbYI.Init(this.dsGraph))
+            if (this.dsLameEncoder.Init(this.dsGraph))
             {
-                this.xyP31TPbYI.ConnectIn(this.dsGraph, this.audioOutputPin0);
+                this.dsLameEncoder.ConnectIn(this.dsGraph, this.audioOutputPin0);
             }
             else
             {
@@ -250,13 +250,13 @@ namespace VisioForge.Controls.VideoEdit
             // Cleared before Build so that, in dump mode, no stale source pin remains.
             this.audioOutputPin0 = null;
 
-            this.xyP31TPbYI.Build(this.dsGraph);
+            this.dsLameEncoder.Build(this.dsGraph);
 
             if (!dump)
             {
                 // In dump mode audioOutputPin0 is left null; otherwise it now holds the LAME encoder's
                 // output pin instead of the source pin released above.
-                this.xyP31TPbYI.GetOut(out this.audioOutputPin0);
+                this.dsLameEncoder.GetOut(out this.audioOutputPin0);
             }
         }
 
@@ -268,7 +268,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 var output = (VisioForge.Types.OutputFormat.VFOGGVorbisOutput)this.Output_Format;
 
-                this.Kn03OuMJ1Z = new DSOggVorbisEncoder(coreLogger)
+                this.dsOggVorbisEncoder = new DSOggVorbisEncoder(coreLogger)
                 {
                     FileName = this.Output_Filename,
                     AvgBitRate = output.AvgBitRate,
@@ -278,13 +278,13 @@ namespace VisioForge.Controls.VideoEdit
                     Quality = output.Quality
                 };
 
-                if (!this.Kn03OuMJ1Z.Init(this.dsGraph))
+                if (!this.dsOggVorbisEncoder.Init(this.dsGraph))
                 {
                     coreLogger?.Error(Localization.Strings.Unable_to_init_OGG_Vorbis_encoder);
                     return;
                 }
 
-                this.Kn03OuMJ1Z.ConnectIn(this.dsGraph, this.audioOutputPin0);
+                this.dsOggVorbisEncoder.ConnectIn(this.dsGraph, this.audioOutputPin0);
 
                 if (this.audioOutputPin0 != null)
                 {
@@ -294,7 +294,7 @@ namespace VisioForge.Controls.VideoEdit
                 // Cleared even when it was already null, so after this point no step sees the
                 // source pin.
                 this.audioOutputPin0 = null;
-                this.Kn03OuMJ1Z.Build(this.dsGraph);
+                this.dsOggVorbisEncoder.Build(this.dsGraph);
             }
             catch (Exception ex)
             {
@@ -310,7 +310,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 var output = (VisioForge.Types.OutputFormat.VFSpeexOutput)this.Output_Format;
 
-                this.rjq3j5Bwgr = new DSSpeexEncoder(coreLogger)
+                this.dsSpeexEncoder = new DSSpeexEncoder(coreLogger)
                 {
                     FileName = this.Output_Filename,
                     BitRate = output.BitRate,
@@ -325,9 +325,9 @@ namespace VisioForge.Controls.VideoEdit
                     UseDenoise = output.UseDenoise
                 };
 
-                if (this.rjq3j5Bwgr.Init(this.dsGraph))
+                if (this.dsSpeexEncoder.Init(this.dsGraph))
                 {
-                    this.rjq3j5Bwgr.ConnectIn(this.dsGraph, this.audioOutputPin0);
+                    this.dsSpeexEncoder.ConnectIn(this.dsGraph, this.audioOutputPin0);
                 }
                 else
                 {
@@ -341,7 +341,7 @@ namespace VisioForge.Controls.VideoEdit
                 }
 
                 this.audioOutputPin0 = null;
-                this.rjq3j5Bwgr.Build(this.dsGraph);
+                this.dsSpeexEncoder.Build(this.dsGraph);
             }
             catch (Exception ex)
             {
@@ -361,7 +361,7 @@ namespace VisioForge.Controls.VideoEdit
 
             var output = (VisioForge.Types.OutputFormat.VFFLACOutput)this.Output_Format;
 
-            this.lAY6Xn8gd = new DSFLACEncoder(coreLogger)
+            this.dsFLACEncoder = new DSFLACEncoder(coreLogger)
             {
                 Filename = this.Output_Filename,
                 Level = output.Level,
@@ -374,9 +374,9 @@ namespace VisioForge.Controls.VideoEdit
                 RiceMax = output.RiceMax
             };
 
-            if (this.lAY6Xn8gd.Init(this.dsGraph))
+            if (this.dsFLACEncoder.Init(this.dsGraph))
             {
-                this.lAY6Xn8gd.ConnectIn(this.dsGraph, this.audioOutputPin0);
+                this.dsFLACEncoder.ConnectIn(this.dsGraph, this.audioOutputPin0);
             }
             else
             {
@@ -391,14 +391,14 @@ namespace VisioForge.Controls.VideoEdit
 
             this.audioOutputPin0 = null;
 
-            this.lAY6Xn8gd.Build(this.dsGraph);
+            this.dsFLACEncoder.Build(this.dsGraph);
         }
 
         private void AddPCMOutput()
         {
             var encoder = (VFACMOutput)this.Output_Format;
 
-            this.GVa8YOAUN = new DSACMEncoder(coreLogger)
+            this.dsACMEncoder = new DSACMEncoder(coreLogger)
             {
                 Format = encoder.Type,
                 Channels = encoder.Channels,
@@ -410,13 +410,13 @@ namespace VisioForge.Controls.VideoEdit
 
             // The output format must be selected before Connect; failure logs and returns with the
             // pin still held.
-            if (!this.GVa8YOAUN.SelectOutputFormat(this.dsGraph))
+            if (!this.dsACMEncoder.SelectOutputFormat(this.dsGraph))
             {
                 coreLogger?.Error(Localization.Strings.Unable_to_select_output_format_for_PCM_encoder);
                 return;
             }
 
-            this.GVa8YOAUN.ConnectIn(this.dsGraph, this.audioOutputPin0);
+            this.dsACMEncoder.ConnectIn(this.dsGraph, this.audioOutputPin0);
 
             if (this.audioOutputPin0 != null)
             {
@@ -425,49 +425,49 @@ namespace VisioForge.Controls.VideoEdit
 
             this.audioOutputPin0 = null;
 
-            this.GVa8YOAUN.Build(this.dsGraph);
+            this.dsACMEncoder.Build(this.dsGraph);
         }
 
         private void AddWMAOutput()
         {
             var output = (VFWMAOutput)this.Output_Format;
 
-            this.sch3E2KGYa = new DSWMVEncoder(coreLogger)
+            this.dsWMVEncoder = new DSWMVEncoder(coreLogger)
             {
                 Filename = this.Output_Filename
             };
 
-            this.sch3E2KGYa.Custom_Audio_Codec = output.Custom_Audio_Codec;
-            this.sch3E2KGYa.Custom_Audio_Format = output.Custom_Audio_Format;
-            this.sch3E2KGYa.Custom_Audio_Mode = output.Custom_Audio_Mode;
-            this.sch3E2KGYa.Custom_Audio_PeakBitrate = output.Custom_Audio_PeakBitrate;
-            this.sch3E2KGYa.Custom_Audio_PeakBufferSize = output.Custom_Audio_PeakBufferSize;
-            this.sch3E2KGYa.Custom_Audio_rfc1766langid = output.Custom_Audio_LanguageID;
-            this.sch3E2KGYa.Custom_Audio_StreamPresent = output.Custom_Audio_StreamPresent;
+            this.dsWMVEncoder.Custom_Audio_Codec = output.Custom_Audio_Codec;
+            this.dsWMVEncoder.Custom_Audio_Format = output.Custom_Audio_Format;
+            this.dsWMVEncoder.Custom_Audio_Mode = output.Custom_Audio_Mode;
+            this.dsWMVEncoder.Custom_Audio_PeakBitrate = output.Custom_Audio_PeakBitrate;
+            this.dsWMVEncoder.Custom_Audio_PeakBufferSize = output.Custom_Audio_PeakBufferSize;
+            this.dsWMVEncoder.Custom_Audio_rfc1766langid = output.Custom_Audio_LanguageID;
+            this.dsWMVEncoder.Custom_Audio_StreamPresent = output.Custom_Audio_StreamPresent;
 
-            this.sch3E2KGYa.Custom_Profile_Description = output.Custom_Profile_Description;
-            this.sch3E2KGYa.Custom_Profile_Language = output.Custom_Profile_Language;
-            this.sch3E2KGYa.Custom_Profile_Name = output.Custom_Profile_Name;
-            this.sch3E2KGYa.External_Profile_File_Name = output.External_Profile_FileName;
-            this.sch3E2KGYa.Internal_Profile_Name = output.Internal_Profile_Name;
+            this.dsWMVEncoder.Custom_Profile_Description = output.Custom_Profile_Description;
+            this.dsWMVEncoder.Custom_Profile_Language = output.Custom_Profile_Language;
+            this.dsWMVEncoder.Custom_Profile_Name = output.Custom_Profile_Name;
+            this.dsWMVEncoder.External_Profile_File_Name = output.External_Profile_FileName;
+            this.dsWMVEncoder.Internal_Profile_Name = output.Internal_Profile_Name;
 
-            this.sch3E2KGYa.Mode = output.Mode;
-            this.sch3E2KGYa.V8_Profile_Name = output.V8ProfileName;
+            this.dsWMVEncoder.Mode = output.Mode;
+            this.dsWMVEncoder.V8_Profile_Name = output.V8ProfileName;
 
-            this.sch3E2KGYa.WMVProfile = this.hngK17gJ76;
-            this.sch3E2KGYa.WMVInternalProfilesData = this.KOQKrJjsja;
-            this.sch3E2KGYa.WMVInternalProfilesNames = this.N6oKRPc4OB;
-            this.sch3E2KGYa.WMV8Profiles = this.idWKcmWWL3;
+            this.dsWMVEncoder.WMVProfile = this.hngK17gJ76;
+            this.dsWMVEncoder.WMVInternalProfilesData = this.KOQKrJjsja;
+            this.dsWMVEncoder.WMVInternalProfilesNames = this.N6oKRPc4OB;
+            this.dsWMVEncoder.WMV8Profiles = this.idWKcmWWL3;
             // Audio is declared only when a pin exists and xqRKuik3yu is set; both are needed.
-            this.sch3E2KGYa.AudioPresent = this.audioOutputPin0 != null && this.xqRKuik3yu;
-            this.sch3E2KGYa.V9_PlusOne = false;
+            this.dsWMVEncoder.AudioPresent = this.audioOutputPin0 != null && this.xqRKuik3yu;
+            this.dsWMVEncoder.V9_PlusOne = false;
 
             // On Init failure the profile is not created, the pin stays held and only the error is
             // logged.
-            if (this.sch3E2KGYa.Init(this.dsGraph))
+            if (this.dsWMVEncoder.Init(this.dsGraph))
             {
-                this.sch3E2KGYa.ApplyParameters();
-                this.sch3E2KGYa.ConnectAudioIn(this.dsGraph, this.audioOutputPin0);
+                this.dsWMVEncoder.ApplyParameters();
+                this.dsWMVEncoder.ConnectAudioIn(this.dsGraph, this.audioOutputPin0);
 
                 if (this.audioOutputPin0 != null)
                 {
@@ -484,8 +484,8 @@ namespace VisioForge.Controls.VideoEdit
         private void AddWMVOutput_Audio()
         {
             // A return of 0 is treated as success, and only then is the pin released and nulled;
-            // any other value leaves it held and logs. sch3E2KGYa must already exist.
-            if (this.sch3E2KGYa.ConnectAudioIn(this.dsGraph, this.audioOutputPin0) == 0)
+            // any other value leaves it held and logs. dsWMVEncoder must already exist.
+            if (this.dsWMVEncoder.ConnectAudioIn(this.dsGraph, this.audioOutputPin0) == 0)
             {
                 Marshal.ReleaseComObject(this.audioOutputPin0);
                 this.audioOutputPin0 = null;

@@ -28,35 +28,35 @@ namespace VisioForge.Controls.VideoEdit
         private DSAudioOutput audioRenderer0;
         private DSSampleGrabber audioSampleGrabber2;
         private VisioForge.Shared.MFP.MFPVideoEffectsProcessor D2VKvVLs9B;
-        private DSVirtualCameraSink D473fT98Yy;
+        private DSVirtualCameraSink dsVirtualCameraSink;
         private bool[] enhancerAutoGain = new bool[8];
-        private DirectShowLib.ICaptureGraphBuilder2 EOJ3GXgkSh;
-        private DSMP4Encoder EVL3JTjyU3;
+        private DirectShowLib.ICaptureGraphBuilder2 dsCaptureGraphBuilder;
+        private DSMP4Encoder dsMP4Encoder;
         private bool ErrorHappen;
         private int audioGroupCount;
-        private DSGIFEncoder FYk38F6V8u;
+        private DSGIFEncoder dsGIFEncoder;
         private string FneK7eGDUV;
         private bool G8fvJG1E1;
         private int[] enhancerTimeshift = new int[8];
-        private DSACMEncoder GVa8YOAUN;
+        private DSACMEncoder dsACMEncoder;
         private int GYaFHN9oL;
         private MFPMotionDetector Gig3iXW7HQ;
         private DSAudioEnhancer audioEnhancer1;
         private DirectShowLib.DsDevice[] HeH3nlg6ya;
-        private DSFFMPEGEXEOutput Hm0K3qDv39;
+        private DSFFMPEGEXEOutput ffmpegNetworkStreamer;
         private DSAudioChannelMapper audioChannelMapper0;
         private string IKpKUsBcAu;
-        private DSMFEncoder InA327kmQY;
+        private DSMFEncoder dsMFEncoder;
         private DSAudioEnhancer audioEnhancer0;
         private List<string> JSBKmaMiNE = new List<string>();
         private List<VFCustomProcessingFilter> JZ3KQICi4Q = new List<VFCustomProcessingFilter>();
         private DirectShowLib.IPin videoOutputPin0;
-        private DSBaseFilter Jqy3zf6Wvb;
-        private DSDecklinkRenderer KJIKd1oe31;
+        private DSBaseFilter rgbToYuvFilter;
+        private DSDecklinkRenderer dsDecklinkRenderer;
         private List<string> KOQKrJjsja = new List<string>();
-        private DSOggVorbisEncoder Kn03OuMJ1Z;
+        private DSOggVorbisEncoder dsOggVorbisEncoder;
         private DirectShowLib.DsDevice[] KvhNkyHm9;
-        private DSMP4CUDAEncoder L9a3CfJH7I;
+        private DSMP4CUDAEncoder cudaNetworkStreamer;
         private List<string> LKZKnhkTbn = new List<string>();
         private DSMP4Encoder MP4;
         private int Ml9KeYT5c6;
@@ -66,7 +66,7 @@ namespace VisioForge.Controls.VideoEdit
         private List<string> O9SKVx0Tce = new List<string>();
         private EventHandler OnVideoRendererCreated;
         private DirectShowLib.DsDevice[] P5OE6ETZj;
-        private DSNDISender Pci3wEZUhc;
+        private DSNDISender ndiNetworkStreamer;
         private DSSampleGrabber audioSampleGrabber3;
         private System.IntPtr R8DiPWq4S;
         private System.TimeSpan S2MKyQRtg4;
@@ -84,7 +84,7 @@ namespace VisioForge.Controls.VideoEdit
         private int WQPdHCgr5A = 100;
         private DirectShowLib.IPin audioOutputPin3;
         private VisioForge.Shared.MFP.MFPVideoEffectsProcessor WpKKOidV84;
-        private DSMP4Encoder YYS3LbpDUx;
+        private DSMP4Encoder mp4NetworkStreamer;
         private DSAudioOutput audioRenderer3;
         private IDisposable _audioMixer;
         private static Serilog.ILogger _defaultLogger;
@@ -192,9 +192,9 @@ namespace VisioForge.Controls.VideoEdit
         private List<DSWMV8Profile> idWKcmWWL3 = new List<DSWMV8Profile>();
         private AudioProcessor audioProcessor3;
         private DSAudioEnhancer audioEnhancer3;
-        private DSWMVEncoder k1PKYfUlOI;
+        private DSWMVEncoder wmvNetworkStreamer;
         private List<string> l3yKwaInRc = new List<string>();
-        private DSFLACEncoder lAY6Xn8gd;
+        private DSFLACEncoder dsFLACEncoder;
         private readonly object lFDduEeKnT = new object();
         private EventHandler lILkd66OG;
         private byte[] lPdj7IM1y;
@@ -208,7 +208,7 @@ namespace VisioForge.Controls.VideoEdit
         private IMediaSeeking mediaSeeking;
         private List<string> nJTK24PQiO = new List<string>();
         private int oFlKgkS3RK;
-        private DSVirtualCameraSink oK2KKp12FQ;
+        private DSVirtualCameraSink externalNetworkStreamer;
         private VFVideoEditOutputFormat outputFormat;
         private DSVideoRendererBase outputMainScreen;
         private System.Windows.Forms.Control parentControl;
@@ -220,17 +220,17 @@ namespace VisioForge.Controls.VideoEdit
         private List<string> r583R1bvLr = new List<string>();
         private IRenderEngine renderEngine;
         private bool renderEngineReady;
-        private DSSpeexEncoder rjq3j5Bwgr;
+        private DSSpeexEncoder dsSpeexEncoder;
         private AudioProcessor audioProcessor1;
         private DSSampleGrabber audioSampleGrabber0;
         private ISampleGrabber sampleGrabber;
-        private DSWMVEncoder sch3E2KGYa;
+        private DSWMVEncoder dsWMVEncoder;
         private DSSimpleBaseFilter simpleFilter;
         private IBaseFilter sourceFilterWrapper;
         private IntPtr sourceHandle;
         private object sourceInfo;
         private List<IVFVideoEffect> ssrKxPqMuS = new List<IVFVideoEffect>();
-        private VisioForge.MediaFramework.Classes.DSAVIEncoder tSp3hvqSMq;
+        private VisioForge.MediaFramework.Classes.DSAVIEncoder dsAVIEncoder;
         private DXVideoEffectsProcessor11 tXvKaGk7fT;
         private List<string> tempFiles = new List<string>();
         private TimeSpan totalDuration;
@@ -246,7 +246,7 @@ namespace VisioForge.Controls.VideoEdit
         private DSAudioChannelMapper audioChannelMapper1;
         private DSWebMEncoder webm;
         private System.Drawing.Imaging.PixelFormat xX8bpI7KJ;
-        private DSLameEncoder xyP31TPbYI;
+        private DSLameEncoder dsLameEncoder;
         private DSAudioEnhancer audioEnhancer2;
         private DSAudioChannelMapper audioChannelMapper2;
 
@@ -301,28 +301,28 @@ namespace VisioForge.Controls.VideoEdit
         private AudioProcessor audioProcessorRead1 { get => audioProcessor1; set => audioProcessor1 = value; }
         private AudioProcessor audioProcessorRead2 { get => audioProcessor2; set => audioProcessor2 = value; }
         private EventHandler<AudioFrameBufferEventArgs> audioSampleHandler { get => OnAudioFrameBuffer; set => OnAudioFrameBuffer = value; }
-        private VisioForge.MediaFramework.Classes.DSAVIEncoder aviOutput { get => tSp3hvqSMq; set => tSp3hvqSMq = value; }
+        private VisioForge.MediaFramework.Classes.DSAVIEncoder aviOutput { get => dsAVIEncoder; set => dsAVIEncoder = value; }
         private VFEventWorker bGCKPdFTnT { get => eventWorker; set => eventWorker = value; }
         private EventHandler<LicenseEventArgs> c1wDpARRB { get => OnLicenseRequired; set => OnLicenseRequired = value; }
         private EventHandler<VideoFrameBitmapEventArgs> c5M2XtJ94 { get => OnVideoFrameBitmap; set => OnVideoFrameBitmap = value; }
         private VisioForge.Controls.VideoEdit.Timeline.Timeline.DefaultTimeline cJe348ZPdQ { get => editTimeline; set => editTimeline = value; }
-        private DirectShowLib.ICaptureGraphBuilder2 captureGraph { get => EOJ3GXgkSh; set => EOJ3GXgkSh = value; }
+        private DirectShowLib.ICaptureGraphBuilder2 captureGraph { get => dsCaptureGraphBuilder; set => dsCaptureGraphBuilder = value; }
         private EventHandler<VideoFrameBufferEventArgs> d0DCFQawf { get => OnVideoFrameBufferOriginal; set => OnVideoFrameBufferOriginal = value; }
         private BarcodeReaderVF dsBarcodeReader { get => Uc6f5sARX; set => Uc6f5sARX = value; }
         private DXVideoEffectsProcessor11 dsDXVideoEffects11 { get => tXvKaGk7fT; set => tXvKaGk7fT = value; }
         private DSFFMPEGEXEOutput dsFFMPEGEXE { get => ffmpegOutput; set => ffmpegOutput = value; }
-        private DSFFMPEGEXEOutput dsFFMPEGEXENetworkStreamer { get => Hm0K3qDv39; set => Hm0K3qDv39 = value; }
+        private DSFFMPEGEXEOutput dsFFMPEGEXENetworkStreamer { get => ffmpegNetworkStreamer; set => ffmpegNetworkStreamer = value; }
         private DSFFMPEGEXEPipeOutput dsFFMPEGEXEPipe { get => ffmpegPipeOutput; set => ffmpegPipeOutput = value; }
-        private DSFLACEncoder dsFileWriter { get => lAY6Xn8gd; set => lAY6Xn8gd = value; }
-        private DSGIFEncoder dsGIFEnc { get => FYk38F6V8u; set => FYk38F6V8u = value; }
+        private DSFLACEncoder dsFileWriter { get => dsFLACEncoder; set => dsFLACEncoder = value; }
+        private DSGIFEncoder dsGIFEnc { get => dsGIFEncoder; set => dsGIFEncoder = value; }
         private VFGraphCallbacks dsGraphFilter { get => iMn3cuAbyr; set => iMn3cuAbyr = value; }
         private VUMeterProcessor dsNAVUMeter { get => ATd3IOytmX; set => ATd3IOytmX = value; }
-        private DSNDISender dsNDIStreamer { get => Pci3wEZUhc; set => Pci3wEZUhc = value; }
+        private DSNDISender dsNDIStreamer { get => ndiNetworkStreamer; set => ndiNetworkStreamer = value; }
         private TimeSpan duration { get => totalDuration; set => totalDuration = value; }
         private bool eventWorkerParameter { get => us7rHKipL; set => us7rHKipL = value; }
         private DSFFMPEGEXEPipeOutput fTEKi7Oeh3 { get => ffmpegPipeOutput; set => ffmpegPipeOutput = value; }
         private DSInfTee audioOutputTee { get => audioInfTee; set => audioInfTee = value; }
-        private DSFLACEncoder flacOutput { get => lAY6Xn8gd; set => lAY6Xn8gd = value; }
+        private DSFLACEncoder flacOutput { get => dsFLACEncoder; set => dsFLACEncoder = value; }
         private EventHandler<VideoFrameBufferEventArgs> gcZJY8jWY { get => OnVideoFrameBufferWPF; set => OnVideoFrameBufferWPF = value; }
         private DirectShowLib.IFilterGraph2 graphObject { get => filterGraph; set => filterGraph = value; }
         private IMediaControl jTG3ASSAFS { get => mediaControl; set => mediaControl = value; }
@@ -330,9 +330,9 @@ namespace VisioForge.Controls.VideoEdit
         private bool lbO1GQ3IE { get => _isStarting; set => _isStarting = value; }
         private Serilog.ILogger coreLogger { get => logger; set => logger = value; }
         private MFPMotionDetector motionDetector { get => Gig3iXW7HQ; set => Gig3iXW7HQ = value; }
-        private DSLameEncoder mp3Output { get => xyP31TPbYI; set => xyP31TPbYI = value; }
+        private DSLameEncoder mp3Output { get => dsLameEncoder; set => dsLameEncoder = value; }
         private long mrhBoQn3A { get => processedFrames; set => processedFrames = value; }
-        private DSOggVorbisEncoder oggOutput { get => Kn03OuMJ1Z; set => Kn03OuMJ1Z = value; }
+        private DSOggVorbisEncoder oggOutput { get => dsOggVorbisEncoder; set => dsOggVorbisEncoder = value; }
         private TimeSpan progressDuration { get => S2MKyQRtg4; set => S2MKyQRtg4 = value; }
         private IRenderEngine renderEngineObject { get => renderEngine; set => renderEngine = value; }
         private EventHandler<MotionDetectionEventArgs> sJJLQvfvh { get => OnMotionDetection; set => OnMotionDetection = value; }
@@ -342,9 +342,9 @@ namespace VisioForge.Controls.VideoEdit
         private List<IVFVideoEffect> videoEffects { get => ssrKxPqMuS; set => ssrKxPqMuS = value; }
         private List<VFCustomProcessingFilter> videoEffectsList { get => JZ3KQICi4Q; set => JZ3KQICi4Q = value; }
         private System.Windows.Forms.Control videoView { get => parentControl; set => parentControl = value; }
-        private DSACMEncoder wavOutput { get => GVa8YOAUN; set => GVa8YOAUN = value; }
+        private DSACMEncoder wavOutput { get => dsACMEncoder; set => dsACMEncoder = value; }
         private DSWebMEncoder webMOutput { get => webm; set => webm = value; }
-        private DSWMVEncoder wmvWriter { get => sch3E2KGYa; set => sch3E2KGYa = value; }
+        private DSWMVEncoder wmvWriter { get => dsWMVEncoder; set => dsWMVEncoder = value; }
         private bool xqRKuik3yu { get => hasAudio; set => hasAudio = value; }
         private EventHandler<AudioFrameBufferEventArgs> znYqItxTX { get => OnAudioFrameBuffer; set => OnAudioFrameBuffer = value; }
         private ref DirectShowLib.IPin IP_A_Mem => ref this.audioOutputPin0;

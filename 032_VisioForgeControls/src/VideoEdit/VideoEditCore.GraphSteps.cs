@@ -274,7 +274,7 @@ namespace VisioForge.Controls.VideoEdit
                 this.logger?.Error("Unable to connect render engine front end.");
             }
 
-            this.EOJ3GXgkSh = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
+            this.dsCaptureGraphBuilder = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
             if (this.dsRenderEngine.GetFilterGraph(out IGraphBuilder graph) != 0)
             {
                 this.logger?.Error("Unable to get filter graph from render engine.");
@@ -287,7 +287,7 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            this.EOJ3GXgkSh.SetFiltergraph(graph);
+            this.dsCaptureGraphBuilder.SetFiltergraph(graph);
 
             this.iMn3cuAbyr = new VFGraphCallbacks();
             this.iMn3cuAbyr.BlackList.AddRange(this.r583R1bvLr);
@@ -467,7 +467,7 @@ namespace VisioForge.Controls.VideoEdit
         private void AddAVIOutputVideo(bool matroska)
         {
             var output = this.Output_Format as VFAVIOutput;
-            this.tSp3hvqSMq = new DSAVIEncoder(this.logger)
+            this.dsAVIEncoder = new DSAVIEncoder(this.logger)
             {
                 Filename = this.Output_Filename,
                 Matroska = matroska,
@@ -478,14 +478,14 @@ namespace VisioForge.Controls.VideoEdit
                 AudioUseLame = output?.MP3 != null,
             };
 
-            if (!this.tSp3hvqSMq.Init(this.filterGraph))
+            if (!this.dsAVIEncoder.Init(this.filterGraph))
             {
                 this.logger?.Error("Unable to init AVI / MKV writer.");
                 return;
             }
 
-            this.tSp3hvqSMq.InitIntf();
-            if (this.tSp3hvqSMq.ConnectVideoIn(this.filterGraph, this.videoOutputPin) != 0)
+            this.dsAVIEncoder.InitIntf();
+            if (this.dsAVIEncoder.ConnectVideoIn(this.filterGraph, this.videoOutputPin) != 0)
             {
                 this.logger?.Error(Resources.Resources.Unable_to_connect_AVI_output__video);
                 return;
@@ -494,7 +494,7 @@ namespace VisioForge.Controls.VideoEdit
             ReleasePin(ref this.videoOutputPin);
             if (!this.hasAudio)
             {
-                this.tSp3hvqSMq.Build(this.filterGraph);
+                this.dsAVIEncoder.Build(this.filterGraph);
             }
         }
 
@@ -570,7 +570,7 @@ namespace VisioForge.Controls.VideoEdit
 
             if (!this.hasAudio)
             {
-                this.customOutput.Build(this.EOJ3GXgkSh);
+                this.customOutput.Build(this.dsCaptureGraphBuilder);
             }
         }
 
@@ -583,7 +583,7 @@ namespace VisioForge.Controls.VideoEdit
 
             this.customOutput.ConnectAudioIn(this.filterGraph, this.audioOutputPin);
             ReleasePin(ref this.audioOutputPin);
-            this.customOutput.Build(this.EOJ3GXgkSh);
+            this.customOutput.Build(this.dsCaptureGraphBuilder);
         }
 
         /// <summary>The FFMPEG encoder filter writing the output file with the output's settings.</summary>
@@ -673,7 +673,7 @@ namespace VisioForge.Controls.VideoEdit
 
             this.cudaOutput.InitIntf();
             this.cudaOutput.Apply();
-            if (this.cudaOutput.ConnectVideoIn(this.filterGraph, this.EOJ3GXgkSh, this.videoOutputPin) != 0)
+            if (this.cudaOutput.ConnectVideoIn(this.filterGraph, this.dsCaptureGraphBuilder, this.videoOutputPin) != 0)
             {
                 this.logger?.Error("Unable to connect CUDA MP4 output: video.");
                 return;
@@ -682,7 +682,7 @@ namespace VisioForge.Controls.VideoEdit
             ReleasePin(ref this.videoOutputPin);
             if (!this.hasAudio)
             {
-                this.cudaOutput.Build(this.filterGraph, this.EOJ3GXgkSh);
+                this.cudaOutput.Build(this.filterGraph, this.dsCaptureGraphBuilder);
             }
         }
 
@@ -699,7 +699,7 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             ReleasePin(ref this.audioOutputPin);
-            this.cudaOutput.Build(this.filterGraph, this.EOJ3GXgkSh);
+            this.cudaOutput.Build(this.filterGraph, this.dsCaptureGraphBuilder);
         }
 
         #endregion

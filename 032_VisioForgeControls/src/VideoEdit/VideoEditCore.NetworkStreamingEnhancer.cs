@@ -25,7 +25,7 @@ namespace VisioForge.Controls.VideoEdit
             // output type.
             var settings = (VFFFMPEGEXEOutput)Network_Streaming_Output;
 
-            Hm0K3qDv39 = new DSFFMPEGEXEOutput(coreLogger)
+            ffmpegNetworkStreamer = new DSFFMPEGEXEOutput(coreLogger)
             {
                 DebugMode = this.Debug_Mode,
                 CustomAdditionalVideoArgs = settings.Custom_AdditionalVideoArgs,
@@ -43,19 +43,19 @@ namespace VisioForge.Controls.VideoEdit
 
             // OutputFiles and OutputMuxers are added in the same order, so each URL lines up with
             // its muxer.
-            Hm0K3qDv39.OutputFiles.Add(Network_Streaming_URL);
-            Hm0K3qDv39.OutputMuxers.Add(settings.OutputMuxer);
-            Hm0K3qDv39.OnFFMPEGInfo += FFMPEG_OnInfo;
+            ffmpegNetworkStreamer.OutputFiles.Add(Network_Streaming_URL);
+            ffmpegNetworkStreamer.OutputMuxers.Add(settings.OutputMuxer);
+            ffmpegNetworkStreamer.OnFFMPEGInfo += FFMPEG_OnInfo;
 
             // If Init fails, the method returns silently and nothing is connected.
-            if (!Hm0K3qDv39.Init(dsGraph))
+            if (!ffmpegNetworkStreamer.Init(dsGraph))
             {
                 return;
             }
 
             // Only on a zero result is the held video pin reference released and replaced by
             // output pin 2 of videoOutputTee, so the next chain gets a pin that is not already in use.
-            if (Hm0K3qDv39.ConnectVideoIn(dsGraph, videoOutputPin0) == 0)
+            if (ffmpegNetworkStreamer.ConnectVideoIn(dsGraph, videoOutputPin0) == 0)
             {
                 if (videoOutputPin0 != null)
                 {
@@ -69,7 +69,7 @@ namespace VisioForge.Controls.VideoEdit
             if (Network_Streaming_Audio_Enabled)
             {
                 // The audio reference is released after this call without checking its result.
-                Hm0K3qDv39.ConnectAudioIn(dsGraph, audioOutputPin0);
+                ffmpegNetworkStreamer.ConnectAudioIn(dsGraph, audioOutputPin0);
 
                 if (audioOutputPin0 != null)
                 {
@@ -80,7 +80,7 @@ namespace VisioForge.Controls.VideoEdit
                 audioOutputTee.GetOutPin(2, out audioOutputPin0);
             }
 
-            Hm0K3qDv39.Build(dsGraph);
+            ffmpegNetworkStreamer.Build(dsGraph);
         }
 
         private void AddNetworkStreamingCUDA()
@@ -89,7 +89,7 @@ namespace VisioForge.Controls.VideoEdit
 
             // AudioEnabled is decided here from whether an audio pin is present before any
             // connection is tried.
-            this.L9a3CfJH7I = new DSMP4CUDAEncoder(coreLogger)
+            this.cudaNetworkStreamer = new DSMP4CUDAEncoder(coreLogger)
             {
                 Filename = this.Output_Filename,
                 AudioEnabled = audioOutputPin0 != null,
@@ -115,14 +115,14 @@ namespace VisioForge.Controls.VideoEdit
                 NetworkStreaming_Format = this.Network_Streaming_Format
             };
 
-            if (L9a3CfJH7I.Init(dsGraph))
+            if (cudaNetworkStreamer.Init(dsGraph))
             {
-                L9a3CfJH7I.InitIntf();
-                L9a3CfJH7I.Apply();
+                cudaNetworkStreamer.InitIntf();
+                cudaNetworkStreamer.Apply();
 
                 // Connection failures below are only logged through coreLogger; the method never
                 // throws for them.
-                var res = L9a3CfJH7I.ConnectVideoIn(dsGraph, EOJ3GXgkSh, videoOutputPin0);
+                var res = cudaNetworkStreamer.ConnectVideoIn(dsGraph, dsCaptureGraphBuilder, videoOutputPin0);
                 if (res != 0)
                 {
                     this.coreLogger?.Error("Unable to connect network streamer CUDA output: video.");
@@ -141,13 +141,13 @@ namespace VisioForge.Controls.VideoEdit
 
             if (audioOutputPin0 != null)
             {
-                if (L9a3CfJH7I.ConnectAudioIn(dsGraph, audioOutputPin0) != 0)
+                if (cudaNetworkStreamer.ConnectAudioIn(dsGraph, audioOutputPin0) != 0)
                 {
                     this.coreLogger?.Error("Unable to connect network streamer CUDA output: audio.");
                 }
             }
 
-            if (!L9a3CfJH7I.Build(dsGraph, EOJ3GXgkSh))
+            if (!cudaNetworkStreamer.Build(dsGraph, dsCaptureGraphBuilder))
             {
                 this.coreLogger?.Error("Unable to build network streamer CUDA graph.");
             }
@@ -156,17 +156,17 @@ namespace VisioForge.Controls.VideoEdit
         private void AddNetworkStreamingNDI()
         {
             var output = (VFNDIOutput)Network_Streaming_Output;
-            Pci3wEZUhc = new DSNDISender(this.coreLogger, output.Name);
+            ndiNetworkStreamer = new DSNDISender(this.coreLogger, output.Name);
 
-            if (!Pci3wEZUhc.Init(dsGraph))
+            if (!ndiNetworkStreamer.Init(dsGraph))
             {
                 return;
             }
 
             // Video must be connected in two steps, start then finish. The pin is replaced by
             // output pin 2 without checking the connection result.
-            Pci3wEZUhc.ConnectVideoInStart(this.dsGraph, this.videoOutputPin0);
-            Pci3wEZUhc.ConnectVideoInFinish(this.dsGraph);
+            ndiNetworkStreamer.ConnectVideoInStart(this.dsGraph, this.videoOutputPin0);
+            ndiNetworkStreamer.ConnectVideoInFinish(this.dsGraph);
 
             if (videoOutputPin0 != null)
             {
@@ -182,8 +182,8 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            Pci3wEZUhc.ConnectAudioInStart(this.dsGraph, this.audioOutputPin0);
-            Pci3wEZUhc.ConnectAudioInFinish(this.dsGraph);
+            ndiNetworkStreamer.ConnectAudioInStart(this.dsGraph, this.audioOutputPin0);
+            ndiNetworkStreamer.ConnectAudioInFinish(this.dsGraph);
 
             if (audioOutputPin0 != null)
             {
@@ -200,7 +200,7 @@ namespace VisioForge.Controls.VideoEdit
 
             // VideoEnabled and both audio flags follow whether the pins are null at this point, so
             // they must be set before Init consumes the pins.
-            this.YYS3LbpDUx = new DSMP4Encoder(false, coreLogger)
+            this.mp4NetworkStreamer = new DSMP4Encoder(false, coreLogger)
             {
                 Filename = this.Output_Filename,
                 AudioEnabled = audioOutputPin0 != null,
@@ -221,7 +221,7 @@ namespace VisioForge.Controls.VideoEdit
 
             // Init receives both pins. Only on success is the video pin swapped for output pin 2
             // and the audio reference released.
-            if (YYS3LbpDUx.Init(this.dsGraph, videoOutputPin0, audioOutputPin0))
+            if (mp4NetworkStreamer.Init(this.dsGraph, videoOutputPin0, audioOutputPin0))
             {
                 if (videoOutputPin0 != null)
                 {
@@ -245,19 +245,19 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Every non-null audio source is connected, each to its own encoder input.
             if (audioOutputPin0 != null)
-                tSp3hvqSMq.ConnectAudioInX(dsGraph, 0, audioOutputPin0);
+                dsAVIEncoder.ConnectAudioInX(dsGraph, 0, audioOutputPin0);
 
             if (audioOutputPin1 != null)
-                tSp3hvqSMq.ConnectAudioInX(dsGraph, 1, audioOutputPin1);
+                dsAVIEncoder.ConnectAudioInX(dsGraph, 1, audioOutputPin1);
 
             if (audioOutputPin2 != null)
-                tSp3hvqSMq.ConnectAudioInX(dsGraph, 2, audioOutputPin2);
+                dsAVIEncoder.ConnectAudioInX(dsGraph, 2, audioOutputPin2);
 
             if (audioOutputPin3 != null)
-                tSp3hvqSMq.ConnectAudioInX(dsGraph, 3, audioOutputPin3);
+                dsAVIEncoder.ConnectAudioInX(dsGraph, 3, audioOutputPin3);
 
             // Build runs after all audio inputs are connected.
-            tSp3hvqSMq.Build(dsGraph);
+            dsAVIEncoder.Build(dsGraph);
         }
 
         /// <summary>

@@ -170,12 +170,12 @@ namespace VisioForge.Controls.VideoEdit
         public DecklinkRendererProps Decklink_Output_GetVideoProps()
         {
             // This returns null, rather than throwing, when no DeckLink output is set up.
-            if (this.KJIKd1oe31 == null)
+            if (this.dsDecklinkRenderer == null)
             {
                 return null;
             }
 
-            return this.KJIKd1oe31.GetVideoQualProps();
+            return this.dsDecklinkRenderer.GetVideoQualProps();
         }
 
         /// <summary>
@@ -185,14 +185,14 @@ namespace VisioForge.Controls.VideoEdit
         /// <exception cref="Exception">Exception is raised if something goes wrong.</exception>
         public DecklinkRendererProps Decklink_Output_GetAudioProps()
         {
-            if (this.KJIKd1oe31 == null)
+            if (this.dsDecklinkRenderer == null)
             {
                 return null;
             }
 
             // GetAudioQualProps needs this cast to return the same props type as the video
             // variant.
-            return (DecklinkRendererProps)this.KJIKd1oe31.GetAudioQualProps();
+            return (DecklinkRendererProps)this.dsDecklinkRenderer.GetAudioQualProps();
         }
 
         /// <summary>

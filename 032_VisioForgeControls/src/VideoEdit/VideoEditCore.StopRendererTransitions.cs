@@ -81,8 +81,8 @@ namespace VisioForge.Controls.VideoEdit
                 // next still runs, in this order.
                 try
                 {
-                    if (Hm0K3qDv39 is object)
-                        Hm0K3qDv39.Stop();
+                    if (ffmpegNetworkStreamer is object)
+                        ffmpegNetworkStreamer.Stop();
                 }
                 catch (Exception ex)
                 {
@@ -111,9 +111,9 @@ namespace VisioForge.Controls.VideoEdit
 
                 // This stop has no try of its own. If it throws, the outer catch skips the graph
                 // stop, the clearing of iMn3cuAbyr and Clear(), and only sets Status to Idle.
-                if (Pci3wEZUhc is object)
+                if (ndiNetworkStreamer is object)
                 {
-                    Pci3wEZUhc.Stop();
+                    ndiNetworkStreamer.Stop();
                     // Fixed 300 ms pause before the graph state is read. It blocks the calling
                     // thread, as does the lock wait; StopAsync runs Stop on a thread pool thread
                     // to keep that off the caller.

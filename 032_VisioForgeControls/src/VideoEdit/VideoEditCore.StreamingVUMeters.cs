@@ -32,21 +32,21 @@ namespace VisioForge.Controls.VideoEdit
                     NetworkStreamer = true,
                     AudioEnabled = ((audioOutputPin0 != null) && Network_Streaming_Audio_Enabled)
                 };
-            oK2KKp12FQ = mostSimpleBaseFilter;
+            externalNetworkStreamer = mostSimpleBaseFilter;
 
             // If Init or InitIntf fails, the sink stays assigned but nothing is connected, and
             // both pin fields keep their current values.
-            if (!oK2KKp12FQ.Init(dsGraph))
+            if (!externalNetworkStreamer.Init(dsGraph))
             {
                 return;
             }
 
-            if (!oK2KKp12FQ.InitIntf())
+            if (!externalNetworkStreamer.InitIntf())
             {
                 return;
             }
 
-            if (oK2KKp12FQ.ConnectVideoIn(dsGraph, videoOutputPin0) != 0)
+            if (externalNetworkStreamer.ConnectVideoIn(dsGraph, videoOutputPin0) != 0)
             {
                 coreLogger?.Error("Unable to connect network streamer to video output pin.");
             }
@@ -65,13 +65,13 @@ namespace VisioForge.Controls.VideoEdit
                 videoOutputTee.GetOutPin(2, out videoOutputPin0);
             }
 
-            if (!oK2KKp12FQ.AudioEnabled)
+            if (!externalNetworkStreamer.AudioEnabled)
             {
                 return;
             }
 
             // On failure, audioOutputPin0 keeps its pin, so later stages can still connect to it.
-            if (oK2KKp12FQ.ConnectAudioIn(dsGraph, audioOutputPin0) != 0)
+            if (externalNetworkStreamer.ConnectAudioIn(dsGraph, audioOutputPin0) != 0)
             {
                 coreLogger?.Error("Unable to connect network streamer to audio output pin.");
                 return;
@@ -95,48 +95,48 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     Name = ("WM Writer (NS)")
                 };
-            k1PKYfUlOI = mostSimpleBaseFilter;
+            wmvNetworkStreamer = mostSimpleBaseFilter;
 
             // This cast throws InvalidCastException when Network_Streaming_Output is not a
             // VFWMVOutput.
             VFWMVOutput wmv_settings = (VFWMVOutput)Network_Streaming_Output;
 
-            k1PKYfUlOI.Custom_Audio_Codec = wmv_settings.Custom_Audio_Codec;
-            k1PKYfUlOI.Custom_Audio_Format = wmv_settings.Custom_Audio_Format;
-            k1PKYfUlOI.Custom_Audio_Mode = wmv_settings.Custom_Audio_Mode;
-            k1PKYfUlOI.Custom_Audio_PeakBitrate = wmv_settings.Custom_Audio_PeakBitrate;
-            k1PKYfUlOI.Custom_Audio_PeakBufferSize = wmv_settings.Custom_Audio_PeakBufferSize;
-            k1PKYfUlOI.Custom_Audio_rfc1766langid = wmv_settings.Custom_Audio_LanguageID;
-            k1PKYfUlOI.Custom_Audio_StreamPresent = wmv_settings.Custom_Audio_StreamPresent;
-            k1PKYfUlOI.Custom_Profile_Description = wmv_settings.Custom_Profile_Description;
-            k1PKYfUlOI.Custom_Profile_Language = wmv_settings.Custom_Profile_Language;
-            k1PKYfUlOI.Custom_Profile_Name = wmv_settings.Custom_Profile_Name;
-            k1PKYfUlOI.Custom_Video_Buffer_Size = wmv_settings.Custom_Video_Buffer_Size;
-            k1PKYfUlOI.Custom_Video_Buffer_UseDefault = wmv_settings.Custom_Video_Buffer_UseDefault;
-            k1PKYfUlOI.Custom_Video_Codec = wmv_settings.Custom_Video_Codec;
-            k1PKYfUlOI.Custom_Video_Bitrate = wmv_settings.Custom_Video_Bitrate;
-            k1PKYfUlOI.Custom_Video_FrameRate = wmv_settings.Custom_Video_FrameRate;
-            k1PKYfUlOI.Custom_Video_Height = wmv_settings.Custom_Video_Height;
-            k1PKYfUlOI.Custom_Video_KeyFrameInterval = wmv_settings.Custom_Video_KeyFrameInterval;
-            k1PKYfUlOI.Custom_Video_Mode = wmv_settings.Custom_Video_Mode;
-            k1PKYfUlOI.Custom_Video_PeakBitRate = wmv_settings.Custom_Video_Peak_BitRate;
-            k1PKYfUlOI.Custom_Video_PeakBufferSizeSeconds = wmv_settings.Custom_Video_Peak_BufferSizeSeconds;
-            k1PKYfUlOI.Custom_Video_Quality = wmv_settings.Custom_Video_Quality;
-            k1PKYfUlOI.Custom_Video_SizeSameAsInput = wmv_settings.Custom_Video_SizeSameAsInput;
-            k1PKYfUlOI.Custom_Video_Smoothness = wmv_settings.Custom_Video_Smoothness;
-            k1PKYfUlOI.Custom_Video_StreamPresent = wmv_settings.Custom_Video_StreamPresent;
-            k1PKYfUlOI.Custom_Video_TVSystem = wmv_settings.Custom_Video_TVSystem;
-            k1PKYfUlOI.Custom_Video_Width = wmv_settings.Custom_Video_Width;
-            k1PKYfUlOI.External_Profile_File_Name = wmv_settings.External_Profile_FileName;
-            k1PKYfUlOI.Internal_Profile_Name = wmv_settings.Internal_Profile_Name;
-            k1PKYfUlOI.Mode = wmv_settings.Mode;
-            k1PKYfUlOI.V8_Profile_Name = wmv_settings.V8ProfileName;
-            k1PKYfUlOI.WMVProfile = hngK17gJ76;
-            k1PKYfUlOI.WMVInternalProfilesData = KOQKrJjsja;
-            k1PKYfUlOI.WMVInternalProfilesNames = N6oKRPc4OB;
-            k1PKYfUlOI.WMV8Profiles = idWKcmWWL3;
-            k1PKYfUlOI.Network_Streaming_WMV_Maximum_Clients = Network_Streaming_WMV_Maximum_Clients;
-            k1PKYfUlOI.Network_Streaming_Network_Port = Network_Streaming_Network_Port;
+            wmvNetworkStreamer.Custom_Audio_Codec = wmv_settings.Custom_Audio_Codec;
+            wmvNetworkStreamer.Custom_Audio_Format = wmv_settings.Custom_Audio_Format;
+            wmvNetworkStreamer.Custom_Audio_Mode = wmv_settings.Custom_Audio_Mode;
+            wmvNetworkStreamer.Custom_Audio_PeakBitrate = wmv_settings.Custom_Audio_PeakBitrate;
+            wmvNetworkStreamer.Custom_Audio_PeakBufferSize = wmv_settings.Custom_Audio_PeakBufferSize;
+            wmvNetworkStreamer.Custom_Audio_rfc1766langid = wmv_settings.Custom_Audio_LanguageID;
+            wmvNetworkStreamer.Custom_Audio_StreamPresent = wmv_settings.Custom_Audio_StreamPresent;
+            wmvNetworkStreamer.Custom_Profile_Description = wmv_settings.Custom_Profile_Description;
+            wmvNetworkStreamer.Custom_Profile_Language = wmv_settings.Custom_Profile_Language;
+            wmvNetworkStreamer.Custom_Profile_Name = wmv_settings.Custom_Profile_Name;
+            wmvNetworkStreamer.Custom_Video_Buffer_Size = wmv_settings.Custom_Video_Buffer_Size;
+            wmvNetworkStreamer.Custom_Video_Buffer_UseDefault = wmv_settings.Custom_Video_Buffer_UseDefault;
+            wmvNetworkStreamer.Custom_Video_Codec = wmv_settings.Custom_Video_Codec;
+            wmvNetworkStreamer.Custom_Video_Bitrate = wmv_settings.Custom_Video_Bitrate;
+            wmvNetworkStreamer.Custom_Video_FrameRate = wmv_settings.Custom_Video_FrameRate;
+            wmvNetworkStreamer.Custom_Video_Height = wmv_settings.Custom_Video_Height;
+            wmvNetworkStreamer.Custom_Video_KeyFrameInterval = wmv_settings.Custom_Video_KeyFrameInterval;
+            wmvNetworkStreamer.Custom_Video_Mode = wmv_settings.Custom_Video_Mode;
+            wmvNetworkStreamer.Custom_Video_PeakBitRate = wmv_settings.Custom_Video_Peak_BitRate;
+            wmvNetworkStreamer.Custom_Video_PeakBufferSizeSeconds = wmv_settings.Custom_Video_Peak_BufferSizeSeconds;
+            wmvNetworkStreamer.Custom_Video_Quality = wmv_settings.Custom_Video_Quality;
+            wmvNetworkStreamer.Custom_Video_SizeSameAsInput = wmv_settings.Custom_Video_SizeSameAsInput;
+            wmvNetworkStreamer.Custom_Video_Smoothness = wmv_settings.Custom_Video_Smoothness;
+            wmvNetworkStreamer.Custom_Video_StreamPresent = wmv_settings.Custom_Video_StreamPresent;
+            wmvNetworkStreamer.Custom_Video_TVSystem = wmv_settings.Custom_Video_TVSystem;
+            wmvNetworkStreamer.Custom_Video_Width = wmv_settings.Custom_Video_Width;
+            wmvNetworkStreamer.External_Profile_File_Name = wmv_settings.External_Profile_FileName;
+            wmvNetworkStreamer.Internal_Profile_Name = wmv_settings.Internal_Profile_Name;
+            wmvNetworkStreamer.Mode = wmv_settings.Mode;
+            wmvNetworkStreamer.V8_Profile_Name = wmv_settings.V8ProfileName;
+            wmvNetworkStreamer.WMVProfile = hngK17gJ76;
+            wmvNetworkStreamer.WMVInternalProfilesData = KOQKrJjsja;
+            wmvNetworkStreamer.WMVInternalProfilesNames = N6oKRPc4OB;
+            wmvNetworkStreamer.WMV8Profiles = idWKcmWWL3;
+            wmvNetworkStreamer.Network_Streaming_WMV_Maximum_Clients = Network_Streaming_WMV_Maximum_Clients;
+            wmvNetworkStreamer.Network_Streaming_Network_Port = Network_Streaming_Network_Port;
 
             // Path.GetTempPath returns the path with a trailing separator. For example, "C:\Temp\"
             // plus the name below gives "C:\Temp\vf_tmp_wmv.wmv". The name is fixed, so each run
@@ -149,27 +149,27 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             filename += "vf_tmp_wmv.wmv";
-            k1PKYfUlOI.Filename = filename;
+            wmvNetworkStreamer.Filename = filename;
 
             // These values are assigned before Init. ApplyParameters and ApplyNetwork run only
             // after Init succeeds.
-            k1PKYfUlOI.AudioPresent = ((audioOutputPin0 != null) && Network_Streaming_Audio_Enabled);
+            wmvNetworkStreamer.AudioPresent = ((audioOutputPin0 != null) && Network_Streaming_Audio_Enabled);
             // Video is written only when a video pin is available at this point.
-            k1PKYfUlOI.VideoPresent = videoOutputPin0 != null;
-            k1PKYfUlOI.InputVideoWidth = oFlKgkS3RK;
-            k1PKYfUlOI.InputVideoHeight = w1pKGtNoum;
+            wmvNetworkStreamer.VideoPresent = videoOutputPin0 != null;
+            wmvNetworkStreamer.InputVideoWidth = oFlKgkS3RK;
+            wmvNetworkStreamer.InputVideoHeight = w1pKGtNoum;
 
-            if (!k1PKYfUlOI.Init(dsGraph))
+            if (!wmvNetworkStreamer.Init(dsGraph))
             {
                 return;
             }
 
-            k1PKYfUlOI.ApplyParameters();
-            k1PKYfUlOI.ApplyNetwork();
+            wmvNetworkStreamer.ApplyParameters();
+            wmvNetworkStreamer.ApplyNetwork();
 
-            if (k1PKYfUlOI.VideoPresent)
+            if (wmvNetworkStreamer.VideoPresent)
             {
-                if (k1PKYfUlOI.ConnectVideoIn(dsGraph, videoOutputPin0) != 0)
+                if (wmvNetworkStreamer.ConnectVideoIn(dsGraph, videoOutputPin0) != 0)
                 {
                     coreLogger?.Error("Network streamer WMV create error: WMV file path is empty.");
                 }
@@ -187,9 +187,9 @@ namespace VisioForge.Controls.VideoEdit
                 }
             }
 
-            if (k1PKYfUlOI.AudioPresent)
+            if (wmvNetworkStreamer.AudioPresent)
             {
-                if (k1PKYfUlOI.ConnectAudioIn(dsGraph, audioOutputPin0) == 0)
+                if (wmvNetworkStreamer.ConnectAudioIn(dsGraph, audioOutputPin0) == 0)
                 {
                     if (audioOutputPin0 != null)
                     {
@@ -209,7 +209,7 @@ namespace VisioForge.Controls.VideoEdit
 
             // This is reached after any connection result, but not after an Init failure or a
             // missing temp path, because those return early.
-            Network_Streaming_URL = k1PKYfUlOI.Network_Streaming_URL;
+            Network_Streaming_URL = wmvNetworkStreamer.Network_Streaming_URL;
         }
         #endregion
 

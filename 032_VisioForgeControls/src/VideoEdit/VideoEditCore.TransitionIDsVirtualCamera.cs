@@ -217,22 +217,22 @@ namespace VisioForge.Controls.VideoEdit
 
             // The sink is stored before Init, so it stays assigned even if Init or InitIntf fails
             // and the method returns early.
-            D473fT98Yy = vss;
+            dsVirtualCameraSink = vss;
 
-            if (!D473fT98Yy.Init(dsGraph))
+            if (!dsVirtualCameraSink.Init(dsGraph))
             {
                 return;
             }
 
-            if (!D473fT98Yy.InitIntf())
+            if (!dsVirtualCameraSink.InitIntf())
             {
                 return;
             }
 
             // Video goes through the RGB2YUV filter instead of connecting straight to the sink. If
             // that filter cannot be added, audio is not connected either.
-            Jqy3zf6Wvb = new DSBaseFilter(coreLogger);
-            if (!Jqy3zf6Wvb.InitCLSID(dsGraph, DSFilterInitInfoConsts.VFRGB2YUV))
+            rgbToYuvFilter = new DSBaseFilter(coreLogger);
+            if (!rgbToYuvFilter.InitCLSID(dsGraph, DSFilterInitInfoConsts.VFRGB2YUV))
             {
                 coreLogger?.Error("Unable to add RGB2YUV filter.");
                 return;
@@ -240,7 +240,7 @@ namespace VisioForge.Controls.VideoEdit
 
             // A nonzero result means the connection failed. On failure, the original video pin
             // stays in the field and the code moves on to audio.
-            if (Jqy3zf6Wvb.ConnectIn(dsGraph, videoOutputPin0, false, false, null) != 0)
+            if (rgbToYuvFilter.ConnectIn(dsGraph, videoOutputPin0, false, false, null) != 0)
             {
                 coreLogger?.Error("Unable to connect RGB2YUV filter to video output pin.");
             }
@@ -256,9 +256,9 @@ namespace VisioForge.Controls.VideoEdit
 
                 // From here on, the field holds the converter's output pin, which is the pin fed
                 // to the sink.
-                Jqy3zf6Wvb.GetOut(out videoOutputPin0);
+                rgbToYuvFilter.GetOut(out videoOutputPin0);
 
-                if (D473fT98Yy.ConnectVideoIn(dsGraph, videoOutputPin0) != 0)
+                if (dsVirtualCameraSink.ConnectVideoIn(dsGraph, videoOutputPin0) != 0)
                 {
                     coreLogger?.Error("Unable to connect RTSP streamer to RGB2YUV filter.");
                 }
@@ -278,14 +278,14 @@ namespace VisioForge.Controls.VideoEdit
 
             // When no audio pin was found at construction, the method ends here and audioOutputPin0 is
             // left as it is.
-            if (!D473fT98Yy.AudioEnabled)
+            if (!dsVirtualCameraSink.AudioEnabled)
             {
                 return;
             }
 
             // If the connection fails, the method returns before the release, so the audio pin is
             // kept in the field.
-            if (D473fT98Yy.ConnectAudioIn(dsGraph, audioOutputPin0) != 0)
+            if (dsVirtualCameraSink.ConnectAudioIn(dsGraph, audioOutputPin0) != 0)
             {
                 coreLogger?.Error("Unable to connect virtual audio card sink to audio output pin.");
                 return;

@@ -80,9 +80,9 @@ namespace VisioForge.Controls.VideoEdit
                     this.mrhBoQn3A++;
 
                     // decoration user bitmap
-                    if (this.FYk38F6V8u != null)
+                    if (this.dsGIFEncoder != null)
                     {
-                        this.FYk38F6V8u.OnBuffer(sender, bufferData);
+                        this.dsGIFEncoder.OnBuffer(sender, bufferData);
                     }
 
                     width = this.GYaFHN9oL = this.oFlKgkS3RK = bufferData.Width;

@@ -27,7 +27,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             VFWMVOutput wmvSettings = (VFWMVOutput)this.Output_Format;
 
-            this.sch3E2KGYa = new DSWMVEncoder(this.coreLogger)
+            this.dsWMVEncoder = new DSWMVEncoder(this.coreLogger)
             {
                 Name = "WM Writer",
                 Filename = this.Output_Filename,
@@ -71,7 +71,7 @@ namespace VisioForge.Controls.VideoEdit
                 InputVideoHeight = this.VideoHeight
             };
 
-            if (!this.sch3E2KGYa.Init(this.dsGraph))
+            if (!this.dsWMVEncoder.Init(this.dsGraph))
             {
                 this.coreLogger?.Error("Unable to connect WMV/ASF encoding filter");
                 return;
@@ -79,14 +79,14 @@ namespace VisioForge.Controls.VideoEdit
 
             // Parameters are applied before InitIntf here. The Decklink path applies them after
             // InitIntf.
-            this.sch3E2KGYa.ApplyParameters();
+            this.dsWMVEncoder.ApplyParameters();
 
-            if (!this.sch3E2KGYa.InitIntf())
+            if (!this.dsWMVEncoder.InitIntf())
             {
                 return;
             }
 
-            int hr = this.sch3E2KGYa.ConnectIn(this.dsGraph, this.videoOutputPin0);
+            int hr = this.dsWMVEncoder.ConnectIn(this.dsGraph, this.videoOutputPin0);
             if (hr != 0)
             {
                 this.coreLogger?.Error("Unable to connect WMV/ASF encoding filter");
@@ -116,7 +116,7 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            this.KJIKd1oe31 = new DSDecklinkRenderer(this.coreLogger)
+            this.dsDecklinkRenderer = new DSDecklinkRenderer(this.coreLogger)
             {
                 Name = "Decklink Video Renderer",
                 AudioEnabled = this.audioOutputPin0 != null,
@@ -132,21 +132,21 @@ namespace VisioForge.Controls.VideoEdit
                 SingleFieldOutputForSynchronousFrames = this.Decklink_Output.SingleFieldOutputForSynchronousFrames
             };
 
-            if (!this.KJIKd1oe31.Init(this.dsGraph))
+            if (!this.dsDecklinkRenderer.Init(this.dsGraph))
             {
                 return;
             }
 
-            if (!this.KJIKd1oe31.InitIntf())
+            if (!this.dsDecklinkRenderer.InitIntf())
             {
                 return;
             }
 
-            this.KJIKd1oe31.Apply();
+            this.dsDecklinkRenderer.Apply();
 
             // If the connection fails, videoOutputPin0 is left as it was and only errors are logged.
             // Audio and the clock are still set up.
-            if (this.KJIKd1oe31.ConnectVideoIn(this.dsGraph, this.videoOutputPin0) != 0)
+            if (this.dsDecklinkRenderer.ConnectVideoIn(this.dsGraph, this.videoOutputPin0) != 0)
             {
                 this.coreLogger?.Error("Unable to connect Decklink video renderer to video output pin.");
                 this.coreLogger?.Error("Source video must be compatible with Blackmagic card supported  formats.");
@@ -164,9 +164,9 @@ namespace VisioForge.Controls.VideoEdit
                 this.videoOutputTee.GetOutPin(2, out this.videoOutputPin0);
             }
 
-            if (this.KJIKd1oe31.AudioEnabled)
+            if (this.dsDecklinkRenderer.AudioEnabled)
             {
-                if (this.KJIKd1oe31.ConnectAudioIn(this.dsGraph, this.audioOutputPin0) != 0)
+                if (this.dsDecklinkRenderer.ConnectAudioIn(this.dsGraph, this.audioOutputPin0) != 0)
                 {
                     this.coreLogger?.Error("Unable to connect Decklink audio renderer to audio output pin.");
                 }
@@ -185,7 +185,7 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             // Runs even when a connection failed above.
-            this.KJIKd1oe31.SetReferenceClock(this.dsGraph);
+            this.dsDecklinkRenderer.SetReferenceClock(this.dsGraph);
         }
 
         private void AddGIFOutput()
@@ -193,32 +193,32 @@ namespace VisioForge.Controls.VideoEdit
             VFAnimatedGIFOutput animatedGIFSettings = (VFAnimatedGIFOutput)this.Output_Format;
 
             // Output_Format must hold a VFAnimatedGIFOutput for the cast above to succeed.
-            this.FYk38F6V8u = new DSGIFEncoder(this.coreLogger) { Filename = this.Output_Filename };
-            this.FYk38F6V8u.SetFramerate(animatedGIFSettings.FrameRate);
-            this.FYk38F6V8u.OriginalVideoFrameRate = this.Video_FrameRate;
+            this.dsGIFEncoder = new DSGIFEncoder(this.coreLogger) { Filename = this.Output_Filename };
+            this.dsGIFEncoder.SetFramerate(animatedGIFSettings.FrameRate);
+            this.dsGIFEncoder.OriginalVideoFrameRate = this.Video_FrameRate;
 
             // A forced size of 0 means the source size is used. Width and height are chosen
             // independently and aspect is not preserved. For example, ForcedVideoWidth 320 and
             // ForcedVideoHeight 0 on a 1920x1080 source gives 320x1080.
             if (animatedGIFSettings.ForcedVideoWidth != 0)
             {
-                this.FYk38F6V8u.VideoWidth = animatedGIFSettings.ForcedVideoWidth;
+                this.dsGIFEncoder.VideoWidth = animatedGIFSettings.ForcedVideoWidth;
             }
             else
             {
-                this.FYk38F6V8u.VideoWidth = this.VideoWidth;
+                this.dsGIFEncoder.VideoWidth = this.VideoWidth;
             }
 
             if (animatedGIFSettings.ForcedVideoHeight != 0)
             {
-                this.FYk38F6V8u.VideoHeight = animatedGIFSettings.ForcedVideoHeight;
+                this.dsGIFEncoder.VideoHeight = animatedGIFSettings.ForcedVideoHeight;
             }
             else
             {
-                this.FYk38F6V8u.VideoHeight = this.VideoHeight;
+                this.dsGIFEncoder.VideoHeight = this.VideoHeight;
             }
 
-            this.FYk38F6V8u.InitDES();
+            this.dsGIFEncoder.InitDES();
         }
 
         /// <summary>
