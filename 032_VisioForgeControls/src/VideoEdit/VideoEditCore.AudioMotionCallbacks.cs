@@ -69,19 +69,19 @@ namespace VisioForge.Controls.VideoEdit
 
                 // Only the first stream feeds the level meters; the other streams only raise the
                 // event and apply effects.
-                if (Audio_VUMeter_Enabled && fto3sQl7xo != null)
+                if (Audio_VUMeter_Enabled && audioVUMeter != null)
                 {
-                    fto3sQl7xo.ComputeFFT(e.Buffer, e.BufferLen);
+                    audioVUMeter.ComputeFFT(e.Buffer, e.BufferLen);
                 }
 
-                if (Audio_VUMeter_Pro_Enabled && ATd3IOytmX != null)
+                if (Audio_VUMeter_Pro_Enabled && proVUMeter != null)
                 {
-                    ATd3IOytmX.ProcessFrame(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, audioSampleGrabber0.SampleRate, (int)audioSampleGrabber0.Channels, (int)audioSampleGrabber0.BitsPerSample, 1, e.SampleTime, e.AudioFormat));
+                    proVUMeter.ProcessFrame(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, audioSampleGrabber0.SampleRate, (int)audioSampleGrabber0.Channels, (int)audioSampleGrabber0.BitsPerSample, 1, e.SampleTime, e.AudioFormat));
                 }
 
-                // When MpNK0wbOru is set, listeners, effects and meters have still run; only
+                // When skipAudioProgress is set, listeners, effects and meters have still run; only
                 // progress reporting is skipped.
-                if (MpNK0wbOru)
+                if (skipAudioProgress)
                 {
                     return;
                 }
@@ -272,19 +272,19 @@ namespace VisioForge.Controls.VideoEdit
 
                 // The array is reused while the length stays the same and is only reallocated when
                 // the frame size changes.
-                if (lPdj7IM1y == null || lPdj7IM1y.Length != e.BufferLen)
+                if (motionMatrix == null || motionMatrix.Length != e.BufferLen)
                 {
-                    lPdj7IM1y = new byte[e.BufferLen];
+                    motionMatrix = new byte[e.BufferLen];
                 }
              
-                Marshal.Copy(e.Buffer, lPdj7IM1y, 0, e.BufferLen);
+                Marshal.Copy(e.Buffer, motionMatrix, 0, e.BufferLen);
 
                 if (sJJLQvfvh != null)
                 {
                     // The same array is handed to listeners on every frame and is overwritten by
                     // the next copy, so a listener that keeps the data past this call must copy
                     // it.
-                    sJJLQvfvh(this, new MotionDetectionEventArgs(e.Similarity, lPdj7IM1y));
+                    sJJLQvfvh(this, new MotionDetectionEventArgs(e.Similarity, motionMatrix));
                 }
             }
             catch (Exception ex)
@@ -307,8 +307,8 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                // No detection runs while Gig3iXW7HQ is null.
-                Gig3iXW7HQ?.RunFilter(frame, GYaFHN9oL, ui5ttCWCJ);
+                // No detection runs while mfpDetector is null.
+                mfpDetector?.RunFilter(frame, grabbedFrameWidth, grabbedFrameHeight);
             }
             catch (Exception e)
             {

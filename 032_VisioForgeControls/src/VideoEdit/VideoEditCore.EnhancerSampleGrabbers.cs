@@ -229,19 +229,19 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Any previous detector is cleaned and dropped on every call. The graph therefore
             // never keeps two detectors, and a null Motion_DetectionEx leaves detection off.
-            if (this.B1yPjErhu != null)
+            if (this.aforgeDetector != null)
             {
-                this.B1yPjErhu.Clean();
-                this.B1yPjErhu = null;
+                this.aforgeDetector.Clean();
+                this.aforgeDetector = null;
             }
 
             if (this.Motion_DetectionEx != null)
             {
-                if (this.B1yPjErhu == null)
+                if (this.aforgeDetector == null)
                 {
                     // Settings are read from Motion_DetectionEx at this moment, while the graph is
                     // being built.
-                    this.B1yPjErhu = new AFMotionDetector
+                    this.aforgeDetector = new AFMotionDetector
                     {
                         DetectorType = Motion_DetectionEx.DetectorType,
                         DifferenceThreshold = Motion_DetectionEx.DifferenceThreshold,
@@ -259,9 +259,9 @@ namespace VisioForge.Controls.VideoEdit
                     };
 
                     // Removing the handler before adding it ensures it is attached at most once.
-                    this.B1yPjErhu.OnMotionDetection -= this.S9DcMJAcD;
-                    this.B1yPjErhu.OnMotionDetection += this.S9DcMJAcD;
-                    this.B1yPjErhu.Init();
+                    this.aforgeDetector.OnMotionDetection -= this.S9DcMJAcD;
+                    this.aforgeDetector.OnMotionDetection += this.S9DcMJAcD;
+                    this.aforgeDetector.Init();
                 }
             }
         }

@@ -147,12 +147,12 @@ namespace VisioForge.Controls.VideoEdit
         #endregion
 
         /// <summary>
-        /// Hands a frame to B1yPjErhu only when both B1yPjErhu and Motion_DetectionEx are set. If
+        /// Hands a frame to aforgeDetector only when both aforgeDetector and Motion_DetectionEx are set. If
         /// either is null, the frame is dropped silently and nothing is raised or reported.
         /// </summary>
         private void OnAForgeData(ref VideoFrameBufferEventArgs data)
         {
-            if (this.B1yPjErhu != null)
+            if (this.aforgeDetector != null)
             {
                 if (this.Motion_DetectionEx != null)
                 {
@@ -160,25 +160,25 @@ namespace VisioForge.Controls.VideoEdit
                     // size and format always describe that buffer. The colorspace goes through
                     // ToPixelFormat so that both overloads call Process with the same kind of
                     // format argument.
-                    this.B1yPjErhu.ProcessFrame(data.Frame.Data, data.Frame.Width, data.Frame.Height, data.Frame.ColorSpace.ToPixelFormat());
+                    this.aforgeDetector.ProcessFrame(data.Frame.Data, data.Frame.Width, data.Frame.Height, data.Frame.ColorSpace.ToPixelFormat());
                 }
             }
         }
 
         /// <summary>
-        /// Same rule as the frame buffer overload: nothing reaches B1yPjErhu unless both it and
+        /// Same rule as the frame buffer overload: nothing reaches aforgeDetector unless both it and
         /// Motion_DetectionEx are non-null.
         /// </summary>
         private void OnAForgeData(ref SampleGrabberBufferCBEventArgs data)
         {
-            if (this.B1yPjErhu != null)
+            if (this.aforgeDetector != null)
             {
                 if (this.Motion_DetectionEx != null)
                 {
                     // The sample grabber arguments already carry a pixel format, so no conversion
                     // is needed here. The buffer is passed as received, with the width and height
                     // from the same arguments.
-                    this.B1yPjErhu.ProcessFrame(data.Buffer, data.Width, data.Height, data.PixelFormat);
+                    this.aforgeDetector.ProcessFrame(data.Buffer, data.Width, data.Height, data.PixelFormat);
                 }
             }
         }

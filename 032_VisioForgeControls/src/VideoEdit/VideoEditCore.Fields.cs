@@ -23,11 +23,11 @@ namespace VisioForge.Controls.VideoEdit
 {
     public sealed partial class VideoEditCore
     {
-        private VUMeterProcessor ATd3IOytmX;
-        private AFMotionDetector B1yPjErhu;
+        private VUMeterProcessor proVUMeter;
+        private AFMotionDetector aforgeDetector;
         private DSAudioOutput audioRenderer0;
         private DSSampleGrabber audioSampleGrabber2;
-        private VisioForge.Shared.MFP.MFPVideoEffectsProcessor D2VKvVLs9B;
+        private VisioForge.Shared.MFP.MFPVideoEffectsProcessor mfpEffectsProcessorFirst;
         private DSVirtualCameraSink dsVirtualCameraSink;
         private bool[] enhancerAutoGain = new bool[8];
         private DirectShowLib.ICaptureGraphBuilder2 dsCaptureGraphBuilder;
@@ -36,11 +36,11 @@ namespace VisioForge.Controls.VideoEdit
         private int audioGroupCount;
         private DSGIFEncoder dsGIFEncoder;
         private string FneK7eGDUV;
-        private bool G8fvJG1E1;
+        private bool stopInProgress;
         private int[] enhancerTimeshift = new int[8];
         private DSACMEncoder dsACMEncoder;
-        private int GYaFHN9oL;
-        private MFPMotionDetector Gig3iXW7HQ;
+        private int grabbedFrameWidth;
+        private MFPMotionDetector mfpDetector;
         private DSAudioEnhancer audioEnhancer1;
         private DirectShowLib.DsDevice[] HeH3nlg6ya;
         private DSFFMPEGEXEOutput ffmpegNetworkStreamer;
@@ -59,31 +59,31 @@ namespace VisioForge.Controls.VideoEdit
         private DSMP4CUDAEncoder cudaNetworkStreamer;
         private List<string> LKZKnhkTbn = new List<string>();
         private DSMP4Encoder MP4;
-        private int Ml9KeYT5c6;
-        private bool MpNK0wbOru;
+        private int lastProgressPercent;
+        private bool skipAudioProgress;
         private List<string> N6oKRPc4OB = new List<string>();
-        private Bitmap NJx4qIOe6;
+        private Bitmap grabbedFrameBitmap;
         private List<string> O9SKVx0Tce = new List<string>();
         private EventHandler OnVideoRendererCreated;
         private DirectShowLib.DsDevice[] P5OE6ETZj;
         private DSNDISender ndiNetworkStreamer;
         private DSSampleGrabber audioSampleGrabber3;
-        private System.IntPtr R8DiPWq4S;
-        private System.TimeSpan S2MKyQRtg4;
+        private System.IntPtr rgb24Buffer;
+        private System.TimeSpan progressTotalDuration;
         private AudioProcessor audioProcessor2;
-        private byte[] TP0oe2Dnf;
+        private byte[] grabbedFrameBuffer;
         private VFAudioEnhancerGains[] enhancerOutputGains = new VFAudioEnhancerGains[8];
         private DSAudioOutput audioRenderer1;
-        private System.IntPtr TRVpoEXX8;
+        private System.IntPtr wpfFrameBuffer;
         private DSAudioChannelMapper audioChannelMapper3;
         private BarcodeReaderVF Uc6f5sARX;
         private object VMl3t5oERh;
-        private readonly object VW9dEmEWOQ = new object();
+        private readonly object videoEffectsLock = new object();
         private DSVideoEffectsPro VidEffectsPro;
         private DirectShowLib.IPin audioOutputPin1;
-        private int WQPdHCgr5A = 100;
+        private int vuMeterVolume = 100;
         private DirectShowLib.IPin audioOutputPin3;
-        private VisioForge.Shared.MFP.MFPVideoEffectsProcessor WpKKOidV84;
+        private VisioForge.Shared.MFP.MFPVideoEffectsProcessor mfpEffectsProcessorSecond;
         private DSMP4Encoder mp4NetworkStreamer;
         private DSAudioOutput audioRenderer3;
         private IDisposable _audioMixer;
@@ -183,7 +183,7 @@ namespace VisioForge.Controls.VideoEdit
         private DSFFMPEGEXEPipeOutput ffmpegPipeOutput;
         private DirectShowLib.IFilterGraph2 filterGraph;
         private DSSampleGrabber audioSampleGrabber1;
-        private DSVUMeter fto3sQl7xo;
+        private DSVUMeter audioVUMeter;
         private DirectShowLib.IPin audioOutputPin2;
         private bool hasAudio;
         private bool hasVideo;
@@ -195,19 +195,19 @@ namespace VisioForge.Controls.VideoEdit
         private DSWMVEncoder wmvNetworkStreamer;
         private List<string> l3yKwaInRc = new List<string>();
         private DSFLACEncoder dsFLACEncoder;
-        private readonly object lFDduEeKnT = new object();
+        private readonly object stopIntlLock = new object();
         private EventHandler lILkd66OG;
-        private byte[] lPdj7IM1y;
+        private byte[] motionMatrix;
         private DirectShowLib.IPin audioOutputPin0;
-        private VisioForge.Shared.MFP.MFPVideoEffectsProcessor loAKjZ3Cva;
+        private VisioForge.Shared.MFP.MFPVideoEffectsProcessor mfpEffectsProcessorThird;
         private List<IntPtr> loadedLibraries = new List<IntPtr>();
         private Serilog.ILogger logger;
-        private bool mP5KkGOdNK;
+        private bool deinterlaceModesFilled;
         private IMediaControl mediaControl;
         private IMediaEventEx mediaEvent;
         private IMediaSeeking mediaSeeking;
         private List<string> nJTK24PQiO = new List<string>();
-        private int oFlKgkS3RK;
+        private int inputVideoWidth;
         private DSVirtualCameraSink externalNetworkStreamer;
         private VFVideoEditOutputFormat outputFormat;
         private DSVideoRendererBase outputMainScreen;
@@ -235,17 +235,17 @@ namespace VisioForge.Controls.VideoEdit
         private List<string> tempFiles = new List<string>();
         private TimeSpan totalDuration;
         private readonly List<VFDESTrack> tracks = new List<VFDESTrack>();
-        private int ui5ttCWCJ;
+        private int grabbedFrameHeight;
         private VFMeritManager urDK4RkkTl;
-        private bool us7rHKipL;
+        private bool startedAsync;
         private int videoHeight;
         private DSInfTee videoInfTee;
         private IntPtr videoInfoPtr;
         private int videoWidth;
-        private int w1pKGtNoum;
+        private int inputVideoHeight;
         private DSAudioChannelMapper audioChannelMapper1;
         private DSWebMEncoder webm;
-        private System.Drawing.Imaging.PixelFormat xX8bpI7KJ;
+        private System.Drawing.Imaging.PixelFormat grabbedPixelFormat;
         private DSLameEncoder dsLameEncoder;
         private DSAudioEnhancer audioEnhancer2;
         private DSAudioChannelMapper audioChannelMapper2;
@@ -316,24 +316,24 @@ namespace VisioForge.Controls.VideoEdit
         private DSFLACEncoder dsFileWriter { get => dsFLACEncoder; set => dsFLACEncoder = value; }
         private DSGIFEncoder dsGIFEnc { get => dsGIFEncoder; set => dsGIFEncoder = value; }
         private VFGraphCallbacks dsGraphFilter { get => iMn3cuAbyr; set => iMn3cuAbyr = value; }
-        private VUMeterProcessor dsNAVUMeter { get => ATd3IOytmX; set => ATd3IOytmX = value; }
+        private VUMeterProcessor dsNAVUMeter { get => proVUMeter; set => proVUMeter = value; }
         private DSNDISender dsNDIStreamer { get => ndiNetworkStreamer; set => ndiNetworkStreamer = value; }
         private TimeSpan duration { get => totalDuration; set => totalDuration = value; }
-        private bool eventWorkerParameter { get => us7rHKipL; set => us7rHKipL = value; }
+        private bool eventWorkerParameter { get => startedAsync; set => startedAsync = value; }
         private DSFFMPEGEXEPipeOutput fTEKi7Oeh3 { get => ffmpegPipeOutput; set => ffmpegPipeOutput = value; }
         private DSInfTee audioOutputTee { get => audioInfTee; set => audioInfTee = value; }
         private DSFLACEncoder flacOutput { get => dsFLACEncoder; set => dsFLACEncoder = value; }
         private EventHandler<VideoFrameBufferEventArgs> gcZJY8jWY { get => OnVideoFrameBufferWPF; set => OnVideoFrameBufferWPF = value; }
         private DirectShowLib.IFilterGraph2 graphObject { get => filterGraph; set => filterGraph = value; }
         private IMediaControl jTG3ASSAFS { get => mediaControl; set => mediaControl = value; }
-        private int lastProgress { get => Ml9KeYT5c6; set => Ml9KeYT5c6 = value; }
+        private int lastProgress { get => lastProgressPercent; set => lastProgressPercent = value; }
         private bool lbO1GQ3IE { get => _isStarting; set => _isStarting = value; }
         private Serilog.ILogger coreLogger { get => logger; set => logger = value; }
-        private MFPMotionDetector motionDetector { get => Gig3iXW7HQ; set => Gig3iXW7HQ = value; }
+        private MFPMotionDetector motionDetector { get => mfpDetector; set => mfpDetector = value; }
         private DSLameEncoder mp3Output { get => dsLameEncoder; set => dsLameEncoder = value; }
         private long mrhBoQn3A { get => processedFrames; set => processedFrames = value; }
         private DSOggVorbisEncoder oggOutput { get => dsOggVorbisEncoder; set => dsOggVorbisEncoder = value; }
-        private TimeSpan progressDuration { get => S2MKyQRtg4; set => S2MKyQRtg4 = value; }
+        private TimeSpan progressDuration { get => progressTotalDuration; set => progressTotalDuration = value; }
         private IRenderEngine renderEngineObject { get => renderEngine; set => renderEngine = value; }
         private EventHandler<MotionDetectionEventArgs> sJJLQvfvh { get => OnMotionDetection; set => OnMotionDetection = value; }
         private List<Transition> transitionsList { get => qdMKJAwVQl; set => qdMKJAwVQl = value; }

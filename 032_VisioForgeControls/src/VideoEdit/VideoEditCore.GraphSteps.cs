@@ -866,7 +866,7 @@ namespace VisioForge.Controls.VideoEdit
         /// <summary>Removes every video effect.</summary>
         public void Video_Effects_Clear()
         {
-            lock (this.VW9dEmEWOQ)
+            lock (this.videoEffectsLock)
             {
                 this.ssrKxPqMuS.Clear();
             }

@@ -361,11 +361,11 @@ namespace VisioForge.Controls.VideoEdit
 
         public void Audio_Enhancer_Timeshift(int streamIndex, int timeshift)
         {
-            // While us7rHKipL is set, the call is queued on the thread pool and returns before
+            // While startedAsync is set, the call is queued on the thread pool and returns before
             // anything is applied. The queued call checks the flag again, so it keeps requeuing
             // until the flag is false. The task is not awaited, so its exceptions are not observed
             // here.
-            if(this.us7rHKipL)
+            if(this.startedAsync)
             {
                 var streamIndexL = streamIndex;
                 var timeshiftL = timeshift;

@@ -34,13 +34,13 @@ namespace VisioForge.Controls.VideoEdit
                     }
 
                     int value = 0;
-                    // S2MKyQRtg4 is converted from milliseconds to 100-nanosecond units, the unit
+                    // progressTotalDuration is converted from milliseconds to 100-nanosecond units, the unit
                     // GetCurrentPosition reports. For example, 120000 ms gives 1,200,000,000
                     // units, and a position of 600,000,000 then yields 50 percent.
-                    long d = (long)(S2MKyQRtg4.TotalMilliseconds * 10000);
+                    long d = (long)(progressTotalDuration.TotalMilliseconds * 10000);
                     UI23v0wJSS.GetCurrentPosition(out long pos);
 
-                    // When S2MKyQRtg4 is zero, S7eKZYCQSd is used as the duration instead. If both
+                    // When progressTotalDuration is zero, S7eKZYCQSd is used as the duration instead. If both
                     // are zero, value stays 0 and nothing is raised.
                     if (d == 0)
                     {
@@ -55,21 +55,21 @@ namespace VisioForge.Controls.VideoEdit
                     // In Convert mode the percentage only moves forward, so a position that
                     // briefly reads lower is ignored. Other modes accept any new value, including
                     // a drop.
-                    if (Mode != VFVideoEditMode.Convert || value > Ml9KeYT5c6)
+                    if (Mode != VFVideoEditMode.Convert || value > lastProgressPercent)
                     {
-                        Ml9KeYT5c6 = value;
+                        lastProgressPercent = value;
 
                         // The value is clamped because the position can run past the duration
                         // used, which would give a result above 100.
-                        if (Ml9KeYT5c6 > 100)
+                        if (lastProgressPercent > 100)
                         {
-                            Ml9KeYT5c6 = 100;
+                            lastProgressPercent = 100;
                         }
 
                         // A zero percentage is stored but never raised as an event.
-                        if (Ml9KeYT5c6 > 0)
+                        if (lastProgressPercent > 0)
                         {
-                            L4xsrfpU7(this, new ProgressEventArgs(Ml9KeYT5c6));
+                            L4xsrfpU7(this, new ProgressEventArgs(lastProgressPercent));
                         }
                     }
 
@@ -90,9 +90,9 @@ namespace VisioForge.Controls.VideoEdit
         /// <param name="state">The state.</param>
         private void ProgressTimerProc(object state)
         {
-            // When us7rHKipL is set, the delegate runs directly on the timer thread instead of
+            // When startedAsync is set, the delegate runs directly on the timer thread instead of
             // being marshalled to the control's thread.
-            if (us7rHKipL)
+            if (startedAsync)
             {
                 bGCKPdFTnT?.ProgressDelegateMethod();
                 return;
@@ -146,7 +146,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // A zero width or height means no sample has been grabbed, so there is nothing to
                 // convert.
-                if ((GYaFHN9oL == 0) || (ui5ttCWCJ == 0))
+                if ((grabbedFrameWidth == 0) || (grabbedFrameHeight == 0))
                 {
                     coreLogger?.Error("Unable to get video frame. Width/height is zero. Be sure that sample grabbing enabled.");
 
@@ -154,9 +154,9 @@ namespace VisioForge.Controls.VideoEdit
                 }
 
                 // The returned bitmap is a new instance owned by the caller, so neither a later
-                // call nor the frame callback, which reuses NJx4qIOe6, disposes or overwrites it.
-                frame = new Bitmap(GYaFHN9oL, ui5ttCWCJ, xX8bpI7KJ);
-                ImageHelper.ByteArrayToBitmap(TP0oe2Dnf, GYaFHN9oL, ui5ttCWCJ, xX8bpI7KJ, ref frame, false);
+                // call nor the frame callback, which reuses grabbedFrameBitmap, disposes or overwrites it.
+                frame = new Bitmap(grabbedFrameWidth, grabbedFrameHeight, grabbedPixelFormat);
+                ImageHelper.ByteArrayToBitmap(grabbedFrameBuffer, grabbedFrameWidth, grabbedFrameHeight, grabbedPixelFormat, ref frame, false);
             }
             catch (Exception ex)
             {
@@ -175,40 +175,40 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                if ((GYaFHN9oL == 0) || (ui5ttCWCJ == 0))
+                if ((grabbedFrameWidth == 0) || (grabbedFrameHeight == 0))
                 {
                     coreLogger?.Error("Unable to get video frame. Width/height is zero. Be sure that sample grabbing enabled.");
                     return;
                 }
 
-                if ((NJx4qIOe6 == null) || (NJx4qIOe6.Width != GYaFHN9oL) || (NJx4qIOe6.Height != ui5ttCWCJ))
+                if ((grabbedFrameBitmap == null) || (grabbedFrameBitmap.Width != grabbedFrameWidth) || (grabbedFrameBitmap.Height != grabbedFrameHeight))
                 {
-                    if (NJx4qIOe6 != null)
+                    if (grabbedFrameBitmap != null)
                     {
-                        NJx4qIOe6.Dispose();
-                        NJx4qIOe6 = null;
+                        grabbedFrameBitmap.Dispose();
+                        grabbedFrameBitmap = null;
                     }
 
-                    NJx4qIOe6 = new Bitmap(GYaFHN9oL, ui5ttCWCJ, xX8bpI7KJ);
+                    grabbedFrameBitmap = new Bitmap(grabbedFrameWidth, grabbedFrameHeight, grabbedPixelFormat);
                 }
 
-                if ((NJx4qIOe6.Width != GYaFHN9oL) || (NJx4qIOe6.Height != ui5ttCWCJ) || (NJx4qIOe6.PixelFormat != xX8bpI7KJ))
+                if ((grabbedFrameBitmap.Width != grabbedFrameWidth) || (grabbedFrameBitmap.Height != grabbedFrameHeight) || (grabbedFrameBitmap.PixelFormat != grabbedPixelFormat))
                 {
-                    if (NJx4qIOe6 != null)
+                    if (grabbedFrameBitmap != null)
                     {
-                        NJx4qIOe6.Dispose();
-                        NJx4qIOe6 = null;
+                        grabbedFrameBitmap.Dispose();
+                        grabbedFrameBitmap = null;
                     }
 
-                    NJx4qIOe6 = new Bitmap(GYaFHN9oL, ui5ttCWCJ, xX8bpI7KJ);
+                    grabbedFrameBitmap = new Bitmap(grabbedFrameWidth, grabbedFrameHeight, grabbedPixelFormat);
 
                 }
 
-                ImageHelper.ByteArrayToBitmap(TP0oe2Dnf, GYaFHN9oL, ui5ttCWCJ, xX8bpI7KJ, ref NJx4qIOe6, false);
+                ImageHelper.ByteArrayToBitmap(grabbedFrameBuffer, grabbedFrameWidth, grabbedFrameHeight, grabbedPixelFormat, ref grabbedFrameBitmap, false);
 
                 // Clipboard access needs an STA thread. On any other thread it throws, and the
                 // exception is caught and logged below.
-                Clipboard.SetImage(NJx4qIOe6);
+                Clipboard.SetImage(grabbedFrameBitmap);
             }
             catch (Exception ex)
             {
@@ -224,15 +224,15 @@ namespace VisioForge.Controls.VideoEdit
         /// <returns>Frame buffer as a byte array.</returns>
         public byte[] Frame_GetCurrentAsBuffer(out int width, out int height)
         {
-            width = GYaFHN9oL;
-            height = ui5ttCWCJ;
+            width = grabbedFrameWidth;
+            height = grabbedFrameHeight;
 
             try
             {
                 // This returns the internal frame array itself. Its contents and size can change
                 // with the next frame, so width and height only match it at the moment of the
                 // call.
-                return TP0oe2Dnf;
+                return grabbedFrameBuffer;
             }
             catch (Exception ex)
             {
@@ -276,14 +276,14 @@ namespace VisioForge.Controls.VideoEdit
 
             try
             {
-                if ((GYaFHN9oL == 0) || (ui5ttCWCJ == 0))
+                if ((grabbedFrameWidth == 0) || (grabbedFrameHeight == 0))
                 {
                     coreLogger?.Error("Unable to get video frame. Width/height is zero. Be sure that sample grabbing enabled.");
 
                     return false;
                 }
 
-                if ((TP0oe2Dnf == null))
+                if ((grabbedFrameBuffer == null))
                 {
                     return false;
                 }
@@ -331,9 +331,9 @@ namespace VisioForge.Controls.VideoEdit
                 }
 
                 // srcBitmap is a fresh bitmap owned by this call. It does not touch the cached
-                // NJx4qIOe6.
-                srcBitmap = new Bitmap(GYaFHN9oL, ui5ttCWCJ, xX8bpI7KJ);
-                ImageHelper.ByteArrayToBitmap(TP0oe2Dnf, GYaFHN9oL, ui5ttCWCJ, xX8bpI7KJ, ref srcBitmap, false); // current frame
+                // grabbedFrameBitmap.
+                srcBitmap = new Bitmap(grabbedFrameWidth, grabbedFrameHeight, grabbedPixelFormat);
+                ImageHelper.ByteArrayToBitmap(grabbedFrameBuffer, grabbedFrameWidth, grabbedFrameHeight, grabbedPixelFormat, ref srcBitmap, false); // current frame
                 // tempBitmap only points at srcBitmap or backgroundBitmap and is never disposed
                 // itself. The finally block disposes both of those.
                 Bitmap tempBitmap = srcBitmap; // tmp image, which will be saved
@@ -376,7 +376,7 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     if (customHeight > 0)
                     {
-                        // The scaled bitmap uses the default pixel format, not xX8bpI7KJ, and the
+                        // The scaled bitmap uses the default pixel format, not grabbedPixelFormat, and the
                         // image is stretched without keeping the aspect ratio.
                         backgroundBitmap = new Bitmap(customWidth, customHeight);
                         using (var gr = Graphics.FromImage(backgroundBitmap))
@@ -444,7 +444,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             // If the detector does not exist, the method returns silently, even when the settings
             // are null.
-            if (Gig3iXW7HQ == null)
+            if (mfpDetector == null)
             {
                 return;
             }
@@ -456,18 +456,18 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            Gig3iXW7HQ.CHLColor = Motion_Detection.Highlight_Color;
-            Gig3iXW7HQ.CHLEnabled = Motion_Detection.Highlight_Enabled;
-            Gig3iXW7HQ.CHLThreshold = Motion_Detection.Highlight_Threshold;
-            Gig3iXW7HQ.CompareBlue = Motion_Detection.Compare_Blue;
-            Gig3iXW7HQ.CompareGreen = Motion_Detection.Compare_Green;
-            Gig3iXW7HQ.CompareGreyscale = Motion_Detection.Compare_Greyscale;
-            Gig3iXW7HQ.CompareRed = Motion_Detection.Compare_Red;
-            Gig3iXW7HQ.DropFrames = Motion_Detection.DropFrames_Enabled;
-            Gig3iXW7HQ.DropFramesThreshold = Motion_Detection.DropFrames_Threshold;
-            Gig3iXW7HQ.FrameInterval = Motion_Detection.FrameInterval;
-            Gig3iXW7HQ.MatrixX = Motion_Detection.Matrix_Width;
-            Gig3iXW7HQ.LinesY = Motion_Detection.Matrix_Height;
+            mfpDetector.CHLColor = Motion_Detection.Highlight_Color;
+            mfpDetector.CHLEnabled = Motion_Detection.Highlight_Enabled;
+            mfpDetector.CHLThreshold = Motion_Detection.Highlight_Threshold;
+            mfpDetector.CompareBlue = Motion_Detection.Compare_Blue;
+            mfpDetector.CompareGreen = Motion_Detection.Compare_Green;
+            mfpDetector.CompareGreyscale = Motion_Detection.Compare_Greyscale;
+            mfpDetector.CompareRed = Motion_Detection.Compare_Red;
+            mfpDetector.DropFrames = Motion_Detection.DropFrames_Enabled;
+            mfpDetector.DropFramesThreshold = Motion_Detection.DropFrames_Threshold;
+            mfpDetector.FrameInterval = Motion_Detection.FrameInterval;
+            mfpDetector.MatrixX = Motion_Detection.Matrix_Width;
+            mfpDetector.LinesY = Motion_Detection.Matrix_Height;
         }
 
         /// <summary>
@@ -484,24 +484,24 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            if (B1yPjErhu == null)
+            if (aforgeDetector == null)
             {
                 return;
             }
 
-            B1yPjErhu.DetectorType = Motion_DetectionEx.DetectorType;
-            B1yPjErhu.DifferenceThreshold = Motion_DetectionEx.DifferenceThreshold;
-            B1yPjErhu.MinObjectsHeight = Motion_DetectionEx.MinObjectsHeight;
-            B1yPjErhu.MinObjectsWidth = Motion_DetectionEx.MinObjectsWidth;
-            B1yPjErhu.ProcessorType = Motion_DetectionEx.ProcessorType;
-            B1yPjErhu.SuppressNoise = Motion_DetectionEx.SuppressNoise;
-            B1yPjErhu.HighlightColor = Motion_DetectionEx.HighlightColor;
-            B1yPjErhu.HighlightMotionRegions = Motion_DetectionEx.HighlightMotionRegions;
-            B1yPjErhu.HighlightMotionGrid = Motion_DetectionEx.HighlightMotionGrid;
-            B1yPjErhu.KeepObjectsEdges = Motion_DetectionEx.KeepObjectsEdges;
-            B1yPjErhu.MotionAmountToHighlight = Motion_DetectionEx.MotionAmountToHighlight;
-            B1yPjErhu.GridHeight = Motion_DetectionEx.GridHeight;
-            B1yPjErhu.GridWidth = Motion_DetectionEx.GridWidth;
+            aforgeDetector.DetectorType = Motion_DetectionEx.DetectorType;
+            aforgeDetector.DifferenceThreshold = Motion_DetectionEx.DifferenceThreshold;
+            aforgeDetector.MinObjectsHeight = Motion_DetectionEx.MinObjectsHeight;
+            aforgeDetector.MinObjectsWidth = Motion_DetectionEx.MinObjectsWidth;
+            aforgeDetector.ProcessorType = Motion_DetectionEx.ProcessorType;
+            aforgeDetector.SuppressNoise = Motion_DetectionEx.SuppressNoise;
+            aforgeDetector.HighlightColor = Motion_DetectionEx.HighlightColor;
+            aforgeDetector.HighlightMotionRegions = Motion_DetectionEx.HighlightMotionRegions;
+            aforgeDetector.HighlightMotionGrid = Motion_DetectionEx.HighlightMotionGrid;
+            aforgeDetector.KeepObjectsEdges = Motion_DetectionEx.KeepObjectsEdges;
+            aforgeDetector.MotionAmountToHighlight = Motion_DetectionEx.MotionAmountToHighlight;
+            aforgeDetector.GridHeight = Motion_DetectionEx.GridHeight;
+            aforgeDetector.GridWidth = Motion_DetectionEx.GridWidth;
         }
     }
 }

@@ -311,7 +311,7 @@ namespace VisioForge.Controls.VideoEdit
         public Task StartAsync()
         {
             // The flag is set before the guard, so it stays set even when the start is refused.
-            this.us7rHKipL = true;
+            this.startedAsync = true;
 
             if (this.lbO1GQ3IE || this.Vu4ArHFpn)
             {

@@ -100,7 +100,7 @@ namespace VisioForge.Controls.VideoEdit
 
                 // The video effects list is read under the same lock object that guards it, so it
                 // is not changed while it is being serialized.
-                lock (this.VW9dEmEWOQ)
+                lock (this.videoEffectsLock)
                 {
                     if (this.Video_Effects_Enabled && this.ssrKxPqMuS != null && this.ssrKxPqMuS.Count > 0)
                     {
@@ -202,10 +202,10 @@ namespace VisioForge.Controls.VideoEdit
         /// <param name="enabled">Enabled (true) or disabled (false).</param>
         public void Audio_Enhancer_Normalize(int streamIndex, bool enabled)
         {
-            // When us7rHKipL is set, the change runs on the thread pool. The call returns before
+            // When startedAsync is set, the change runs on the thread pool. The call returns before
             // the filter is updated, exceptions are not seen by the caller, and two quick calls
             // may apply in either order.
-            if (this.us7rHKipL)
+            if (this.startedAsync)
             {
                 Task.Run(() => this.Audio_Enhancer_NormalizeIntl(streamIndex, enabled));
             }
@@ -316,9 +316,9 @@ namespace VisioForge.Controls.VideoEdit
         /// <param name="enabled">Enabled (true) or disabled (false).</param>
         public void Audio_Enhancer_AutoGain(int streamIndex, bool enabled)
         {
-            // When us7rHKipL is set, this applies asynchronously on the thread pool, and the
+            // When startedAsync is set, this applies asynchronously on the thread pool, and the
             // caller cannot observe completion or errors.
-            if (this.us7rHKipL)
+            if (this.startedAsync)
             {
                 Task.Run(() => this.Audio_Enhancer_AutoGainIntl(streamIndex, enabled));
             }
@@ -426,9 +426,9 @@ namespace VisioForge.Controls.VideoEdit
         /// <param name="gains">Input gains.</param>
         public void Audio_Enhancer_InputGains(int streamIndex, VFAudioEnhancerGains gains)
         {
-            // When us7rHKipL is set, the gains are applied on the thread pool after this call
+            // When startedAsync is set, the gains are applied on the thread pool after this call
             // returns.
-            if (this.us7rHKipL)
+            if (this.startedAsync)
             {
                 Task.Run(() => this.Audio_Enhancer_InputGainsIntl(streamIndex, gains));
             }
@@ -536,9 +536,9 @@ namespace VisioForge.Controls.VideoEdit
         /// <param name="gains">Output gains.</param>
         public void Audio_Enhancer_OutputGains(int streamIndex, VFAudioEnhancerGains gains)
         {
-            // When us7rHKipL is set, the output gains are applied on the thread pool after this
+            // When startedAsync is set, the output gains are applied on the thread pool after this
             // call returns.
-            if (this.us7rHKipL)
+            if (this.startedAsync)
             {
                 Task.Run(() => this.Audio_Enhancer_OutputGainsIntl(streamIndex, gains));
             }

@@ -33,13 +33,13 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public void Stop()
         {
-            // G8fvJG1E1 is true only while StopIntl runs. A call arriving then logs an error and
+            // stopInProgress is true only while StopIntl runs. A call arriving then logs an error and
             // returns at once instead of waiting on the lock for a second pass.
-            if (!G8fvJG1E1)
+            if (!stopInProgress)
             {
                 // Acquire the lock so this method runs on only one thread at a time.
                 bool lockTaken = false;
-                object lockObject = lFDduEeKnT;
+                object lockObject = stopIntlLock;
                 try
                 {
                     // Enter with the ref flag sets lockTaken only once the lock is actually held,
@@ -68,14 +68,14 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         private void StopIntl()
         {
-            // G8fvJG1E1 is set before any component is touched and cleared only at the end, so any
+            // stopInProgress is set before any component is touched and cleared only at the end, so any
             // Stop call arriving meanwhile is refused by the check in Stop. The try and the catch
             // both fall through to the reset below.
-            G8fvJG1E1 = true;
+            stopInProgress = true;
 
             try
             {
-                us7rHKipL = false;
+                startedAsync = false;
 
                 // Each of these three stops has its own try, so one that throws is logged and the
                 // next still runs, in this order.
@@ -161,7 +161,7 @@ namespace VisioForge.Controls.VideoEdit
                 Status = VFVideoEditStatus.Idle;
             }
 
-            G8fvJG1E1 = false;
+            stopInProgress = false;
             Vu4ArHFpn = false;
         }
 
@@ -202,7 +202,7 @@ namespace VisioForge.Controls.VideoEdit
 
         private void Video_Renderer_Deinterlace_Modes_Fill()
         {
-            if (mP5KkGOdNK)
+            if (deinterlaceModesFilled)
             {
                 return;
             }
@@ -211,7 +211,7 @@ namespace VisioForge.Controls.VideoEdit
             // early return leaves the list empty for good, even if Video_Renderer is filled later.
             // Early returns happen when there is no Video_Renderer, when the renderer is not
             // VMR-9, or when a COM query fails.
-            mP5KkGOdNK = true;
+            deinterlaceModesFilled = true;
 
             IFilterGraph2 graph = null;
             IBaseFilter renderer = null;
@@ -343,7 +343,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Returns the cached list itself, not a copy, so changes a caller makes show up in
             // later calls.
-            if (!mP5KkGOdNK)
+            if (!deinterlaceModesFilled)
             {
                 Video_Renderer_Deinterlace_Modes_Fill();
             }

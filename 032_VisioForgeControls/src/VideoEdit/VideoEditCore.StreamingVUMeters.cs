@@ -156,8 +156,8 @@ namespace VisioForge.Controls.VideoEdit
             wmvNetworkStreamer.AudioPresent = ((audioOutputPin0 != null) && Network_Streaming_Audio_Enabled);
             // Video is written only when a video pin is available at this point.
             wmvNetworkStreamer.VideoPresent = videoOutputPin0 != null;
-            wmvNetworkStreamer.InputVideoWidth = oFlKgkS3RK;
-            wmvNetworkStreamer.InputVideoHeight = w1pKGtNoum;
+            wmvNetworkStreamer.InputVideoWidth = inputVideoWidth;
+            wmvNetworkStreamer.InputVideoHeight = inputVideoHeight;
 
             if (!wmvNetworkStreamer.Init(dsGraph))
             {
@@ -222,23 +222,23 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                if (fto3sQl7xo == null)
+                if (audioVUMeter == null)
                 {
-                    fto3sQl7xo = new DSVUMeter();
+                    audioVUMeter = new DSVUMeter();
                 }
 
-                fto3sQl7xo.SampleRate = audioSampleGrabber0.SampleRate;
-                fto3sQl7xo.Channels = (int)(audioSampleGrabber0.Channels);
-                fto3sQl7xo.BytesPerSecond = audioSampleGrabber0.BytesPerSecond;
-                fto3sQl7xo.BitsPerSample = (int)(audioSampleGrabber0.BitsPerSample);
-                fto3sQl7xo.BlockAlign = audioSampleGrabber0.BlockAlign;
+                audioVUMeter.SampleRate = audioSampleGrabber0.SampleRate;
+                audioVUMeter.Channels = (int)(audioSampleGrabber0.Channels);
+                audioVUMeter.BytesPerSecond = audioSampleGrabber0.BytesPerSecond;
+                audioVUMeter.BitsPerSample = (int)(audioSampleGrabber0.BitsPerSample);
+                audioVUMeter.BlockAlign = audioSampleGrabber0.BlockAlign;
 
                 // Removing the handler before adding it keeps exactly one subscription when this
                 // method runs more than once.
-                fto3sQl7xo.OnAudioVUMeter -= YrUmiIsxV;
-                fto3sQl7xo.OnAudioVUMeter += YrUmiIsxV;
+                audioVUMeter.OnAudioVUMeter -= YrUmiIsxV;
+                audioVUMeter.OnAudioVUMeter += YrUmiIsxV;
 
-                fto3sQl7xo.Start();
+                audioVUMeter.Start();
             }
             catch (Exception Ex)
             {
@@ -254,26 +254,26 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                if (ATd3IOytmX == null)
+                if (proVUMeter == null)
                 {
-                    ATd3IOytmX = new VUMeterProcessor(coreLogger);
+                    proVUMeter = new VUMeterProcessor(coreLogger);
                 }
 
-                ATd3IOytmX.SampleRate = audioSampleGrabber0.SampleRate;
-                ATd3IOytmX.Channels = (int)(audioSampleGrabber0.Channels);
-                ATd3IOytmX.BitsPerSample = (int)(audioSampleGrabber0.BitsPerSample);
-                ATd3IOytmX.Volume = WQPdHCgr5A;
+                proVUMeter.SampleRate = audioSampleGrabber0.SampleRate;
+                proVUMeter.Channels = (int)(audioSampleGrabber0.Channels);
+                proVUMeter.BitsPerSample = (int)(audioSampleGrabber0.BitsPerSample);
+                proVUMeter.Volume = vuMeterVolume;
 
                 // Each remove-then-add pair keeps a single subscription per event across repeated
                 // calls.
-                ATd3IOytmX.OnAudioVolume -= SCsejKUoD;
-                ATd3IOytmX.OnAudioVolume += SCsejKUoD;
+                proVUMeter.OnAudioVolume -= SCsejKUoD;
+                proVUMeter.OnAudioVolume += SCsejKUoD;
 
-                ATd3IOytmX.OnFFTCalculated -= quFhSHERP;
-                ATd3IOytmX.OnFFTCalculated += quFhSHERP;
+                proVUMeter.OnFFTCalculated -= quFhSHERP;
+                proVUMeter.OnFFTCalculated += quFhSHERP;
 
-                ATd3IOytmX.OnMaximumCalculated -= NH37XjVyN;
-                ATd3IOytmX.OnMaximumCalculated += NH37XjVyN;
+                proVUMeter.OnMaximumCalculated -= NH37XjVyN;
+                proVUMeter.OnMaximumCalculated += NH37XjVyN;
             }
             catch (Exception ex)
             {

@@ -55,16 +55,16 @@ namespace VisioForge.Controls.VideoEdit
                     // buffer.
                     bufferData = new SampleGrabberBufferCBEventArgs(e) { PixelFormat = PixelFormat.Format24bppRgb };
 
-                    if (this.R8DiPWq4S == IntPtr.Zero)
+                    if (this.rgb24Buffer == IntPtr.Zero)
                     {
                         // The buffer is allocated once and reused across frames at 3 bytes per
                         // pixel, so 1920x1080 takes 6,220,800 bytes.
-                        this.R8DiPWq4S = Marshal.AllocCoTaskMem(e.Width * e.Height * 3);
+                        this.rgb24Buffer = Marshal.AllocCoTaskMem(e.Width * e.Height * 3);
                     }
 
-                    MFP.RGB32ToRGB24(e.Buffer, this.R8DiPWq4S, e.Width, e.Height);
+                    MFP.RGB32ToRGB24(e.Buffer, this.rgb24Buffer, e.Width, e.Height);
 
-                    bufferData.Buffer = this.R8DiPWq4S;
+                    bufferData.Buffer = this.rgb24Buffer;
                     bufferData.BufferLen = e.Width * e.Height * 3;
                 }
 
@@ -85,17 +85,17 @@ namespace VisioForge.Controls.VideoEdit
                         this.dsGIFEncoder.OnBuffer(sender, bufferData);
                     }
 
-                    width = this.GYaFHN9oL = this.oFlKgkS3RK = bufferData.Width;
-                    height = this.ui5ttCWCJ = this.w1pKGtNoum = bufferData.Height;
+                    width = this.grabbedFrameWidth = this.inputVideoWidth = bufferData.Width;
+                    height = this.grabbedFrameHeight = this.inputVideoHeight = bufferData.Height;
                     stride = this.FImageStride = bufferData.Stride;
-                    pixelFormat = this.xX8bpI7KJ = PixelFormat.Format24bppRgb;
+                    pixelFormat = this.grabbedPixelFormat = PixelFormat.Format24bppRgb;
 
                     // actualize buffer for effects
-                    if (this.TP0oe2Dnf == null || this.TP0oe2Dnf.Length != bufferData.BufferLen)
+                    if (this.grabbedFrameBuffer == null || this.grabbedFrameBuffer.Length != bufferData.BufferLen)
                     {
                         // The managed copy is reallocated only when the frame length changes, and
                         // otherwise reused.
-                        this.TP0oe2Dnf = new byte[bufferData.BufferLen];
+                        this.grabbedFrameBuffer = new byte[bufferData.BufferLen];
                     }
 
                     if (this.VMl3t5oERh == null)
@@ -142,7 +142,7 @@ namespace VisioForge.Controls.VideoEdit
                     }
 
                     // video frame detection
-                    if (this.Gig3iXW7HQ != null)
+                    if (this.mfpDetector != null)
                     {
                         this.ProcessMotion(bufferData.Buffer);
                     }
@@ -164,7 +164,7 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     // The lock is held for the whole loop so the effect list cannot change while
                     // frames are being processed.
-                    lock (this.VW9dEmEWOQ)
+                    lock (this.videoEffectsLock)
                     {
                         for (var i = 0; i < this.ssrKxPqMuS.Count; i++)
                         {
@@ -190,13 +190,13 @@ namespace VisioForge.Controls.VideoEdit
                                 switch (this.ssrKxPqMuS[i].Stream)
                                 {
                                     case VFVideoStreamType.First:
-                                        processor = this.D2VKvVLs9B;
+                                        processor = this.mfpEffectsProcessorFirst;
                                         break;
                                     case VFVideoStreamType.Second:
-                                        processor = this.WpKKOidV84;
+                                        processor = this.mfpEffectsProcessorSecond;
                                         break;
                                     case VFVideoStreamType.Third:
-                                        processor = this.loAKjZ3Cva;
+                                        processor = this.mfpEffectsProcessorThird;
                                         break;
                                     default:
                                         // The exception is caught by the catch of this loop,
@@ -230,11 +230,11 @@ namespace VisioForge.Controls.VideoEdit
 
                     // This is a snapshot of the frame after the AForge step. It feeds the
                     // processor below and the bitmap event.
-                    Marshal.Copy(bufferData.Buffer, this.TP0oe2Dnf, 0, bufferData.BufferLen);
+                    Marshal.Copy(bufferData.Buffer, this.grabbedFrameBuffer, 0, bufferData.BufferLen);
 
                     if (this.Uc6f5sARX != null)
                     {
-                        this.Uc6f5sARX.Process(this.TP0oe2Dnf, width, height);
+                        this.Uc6f5sARX.Process(this.grabbedFrameBuffer, width, height);
                     }
 
                     // position
@@ -247,10 +247,10 @@ namespace VisioForge.Controls.VideoEdit
                         // 60 s gives 25. It is posted only when it rises above the last value and
                         // is above zero.
                         var progress = (int)(timeStamp.TotalMilliseconds / this.S7eKZYCQSd.TotalMilliseconds * 100d);
-                        if (progress > this.Ml9KeYT5c6)
+                        if (progress > this.lastProgressPercent)
                         {
-                            this.Ml9KeYT5c6 = progress;
-                            if (this.Ml9KeYT5c6 > 0)
+                            this.lastProgressPercent = progress;
+                            if (this.lastProgressPercent > 0)
                             {
                                 // BeginInvoke posts the update asynchronously, so the frame
                                 // callback does not wait for the progress handler.
@@ -282,7 +282,7 @@ namespace VisioForge.Controls.VideoEdit
 
                         if (frameBufferArgs.UpdateData)
                         {
-                            Marshal.Copy(bufferData.Buffer, this.TP0oe2Dnf, 0, bufferData.BufferLen);
+                            Marshal.Copy(bufferData.Buffer, this.grabbedFrameBuffer, 0, bufferData.BufferLen);
                         }
                     }
 
@@ -292,30 +292,30 @@ namespace VisioForge.Controls.VideoEdit
                         {
                             // The bitmap is reused across frames and rebuilt, after the old one is
                             // disposed, only when the size or the pixel format changes.
-                            if (this.NJx4qIOe6 == null
-                                || this.NJx4qIOe6.Width != width
-                                || this.NJx4qIOe6.Height != height
-                                || this.NJx4qIOe6.PixelFormat != pixelFormat)
+                            if (this.grabbedFrameBitmap == null
+                                || this.grabbedFrameBitmap.Width != width
+                                || this.grabbedFrameBitmap.Height != height
+                                || this.grabbedFrameBitmap.PixelFormat != pixelFormat)
                             {
-                                if (this.NJx4qIOe6 != null)
+                                if (this.grabbedFrameBitmap != null)
                                 {
-                                    this.NJx4qIOe6.Dispose();
-                                    this.NJx4qIOe6 = null;
+                                    this.grabbedFrameBitmap.Dispose();
+                                    this.grabbedFrameBitmap = null;
                                 }
 
-                                this.NJx4qIOe6 = new Bitmap(width, height, pixelFormat);
+                                this.grabbedFrameBitmap = new Bitmap(width, height, pixelFormat);
                             }
 
-                            ImageHelper.ByteArrayToBitmap(this.TP0oe2Dnf, width, height, pixelFormat, ref this.NJx4qIOe6, false);
+                            ImageHelper.ByteArrayToBitmap(this.grabbedFrameBuffer, width, height, pixelFormat, ref this.grabbedFrameBitmap, false);
 
                             bool dataModified = false;
-                            var vframeBitmapArgs = new VideoFrameBitmapEventArgs(ref this.NJx4qIOe6, this.Video_FrameRate, ref dataModified, bufferData.SampleTime, bufferData.SampleTime, e.SourceStream);
+                            var vframeBitmapArgs = new VideoFrameBitmapEventArgs(ref this.grabbedFrameBitmap, this.Video_FrameRate, ref dataModified, bufferData.SampleTime, bufferData.SampleTime, e.SourceStream);
                             this.c5M2XtJ94(this, vframeBitmapArgs);
                             if (vframeBitmapArgs.UpdateData)
                             {
                                 // Handler changes go back into the frame only when the handler
                                 // sets UpdateData.
-                                ImageHelper.BitmapToIntPtr(this.NJx4qIOe6, bufferData.Buffer, width, height, pixelFormat);
+                                ImageHelper.BitmapToIntPtr(this.grabbedFrameBitmap, bufferData.Buffer, width, height, pixelFormat);
                             }
                         }
                         catch (Exception ex)
@@ -344,19 +344,19 @@ namespace VisioForge.Controls.VideoEdit
 
                     if (this.gcZJY8jWY != null)
                     {
-                        if (this.TRVpoEXX8 == IntPtr.Zero)
+                        if (this.wpfFrameBuffer == IntPtr.Zero)
                         {
                             // This handler gets a private copy, so its edits never reach the
                             // output frame. The copy is allocated once, at the first frame's
                             // length.
-                            this.TRVpoEXX8 = Marshal.AllocCoTaskMem(bufferData.BufferLen);
+                            this.wpfFrameBuffer = Marshal.AllocCoTaskMem(bufferData.BufferLen);
                         }
 
-                        ImageHelper.CopyMemory(this.TRVpoEXX8, bufferData.Buffer, bufferData.BufferLen);
+                        ImageHelper.CopyMemory(this.wpfFrameBuffer, bufferData.Buffer, bufferData.BufferLen);
 
                         var updateVFrameData = false;
                         var frameBufferArgs = new VideoFrameBufferEventArgs(
-                            this.TRVpoEXX8,
+                            this.wpfFrameBuffer,
                             bufferData.BufferLen,
                             width,
                             height,
@@ -380,7 +380,7 @@ namespace VisioForge.Controls.VideoEdit
                     // The 32-bit path did all its work on the shared 24-bit buffer, so converting
                     // it back into the original buffer is what carries the changes into the 32-bit
                     // stream.
-                    MFP.RGB24ToRGB32(this.R8DiPWq4S, e.Buffer, e.Width, e.Height);
+                    MFP.RGB24ToRGB32(this.rgb24Buffer, e.Buffer, e.Width, e.Height);
                 }
             }
             catch (Exception ex)
