@@ -454,10 +454,10 @@ namespace VisioForge.Controls.VideoEdit
             this.dsWMVEncoder.Mode = output.Mode;
             this.dsWMVEncoder.V8_Profile_Name = output.V8ProfileName;
 
-            this.dsWMVEncoder.WMVProfile = this.hngK17gJ76;
-            this.dsWMVEncoder.WMVInternalProfilesData = this.KOQKrJjsja;
-            this.dsWMVEncoder.WMVInternalProfilesNames = this.N6oKRPc4OB;
-            this.dsWMVEncoder.WMV8Profiles = this.idWKcmWWL3;
+            this.dsWMVEncoder.WMVProfile = this.wmvProfile;
+            this.dsWMVEncoder.WMVInternalProfilesData = this.wmvInternalProfilesData;
+            this.dsWMVEncoder.WMVInternalProfilesNames = this.wmvInternalProfilesNames;
+            this.dsWMVEncoder.WMV8Profiles = this.wmv8ProfileList;
             // Audio is declared only when a pin exists and xqRKuik3yu is set; both are needed.
             this.dsWMVEncoder.AudioPresent = this.audioOutputPin0 != null && this.xqRKuik3yu;
             this.dsWMVEncoder.V9_PlusOne = false;

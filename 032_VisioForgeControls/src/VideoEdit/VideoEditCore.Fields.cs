@@ -42,30 +42,30 @@ namespace VisioForge.Controls.VideoEdit
         private int grabbedFrameWidth;
         private MFPMotionDetector mfpDetector;
         private DSAudioEnhancer audioEnhancer1;
-        private DirectShowLib.DsDevice[] HeH3nlg6ya;
+        private DirectShowLib.DsDevice[] legacyFilters;
         private DSFFMPEGEXEOutput ffmpegNetworkStreamer;
         private DSAudioChannelMapper audioChannelMapper0;
         private string IKpKUsBcAu;
         private DSMFEncoder dsMFEncoder;
         private DSAudioEnhancer audioEnhancer0;
-        private List<string> JSBKmaMiNE = new List<string>();
-        private List<VFCustomProcessingFilter> JZ3KQICi4Q = new List<VFCustomProcessingFilter>();
+        private List<string> problemFilterNames = new List<string>();
+        private List<VFCustomProcessingFilter> customFilterList = new List<VFCustomProcessingFilter>();
         private DirectShowLib.IPin videoOutputPin0;
         private DSBaseFilter rgbToYuvFilter;
         private DSDecklinkRenderer dsDecklinkRenderer;
-        private List<string> KOQKrJjsja = new List<string>();
+        private List<string> wmvInternalProfilesData = new List<string>();
         private DSOggVorbisEncoder dsOggVorbisEncoder;
-        private DirectShowLib.DsDevice[] KvhNkyHm9;
+        private DirectShowLib.DsDevice[] audioCompressorDevices;
         private DSMP4CUDAEncoder cudaNetworkStreamer;
-        private List<string> LKZKnhkTbn = new List<string>();
+        private List<string> deinterlaceModeNames = new List<string>();
         private DSMP4Encoder MP4;
         private int lastProgressPercent;
         private bool skipAudioProgress;
-        private List<string> N6oKRPc4OB = new List<string>();
+        private List<string> wmvInternalProfilesNames = new List<string>();
         private Bitmap grabbedFrameBitmap;
-        private List<string> O9SKVx0Tce = new List<string>();
+        private List<string> legacyFilterNames = new List<string>();
         private EventHandler OnVideoRendererCreated;
-        private DirectShowLib.DsDevice[] P5OE6ETZj;
+        private DirectShowLib.DsDevice[] videoCompressorDevices;
         private DSNDISender ndiNetworkStreamer;
         private DSSampleGrabber audioSampleGrabber3;
         private System.IntPtr rgb24Buffer;
@@ -76,7 +76,7 @@ namespace VisioForge.Controls.VideoEdit
         private DSAudioOutput audioRenderer1;
         private System.IntPtr wpfFrameBuffer;
         private DSAudioChannelMapper audioChannelMapper3;
-        private BarcodeReaderVF Uc6f5sARX;
+        private BarcodeReaderVF vfBarcodeReader;
         private object VMl3t5oERh;
         private readonly object videoEffectsLock = new object();
         private DSVideoEffectsPro VidEffectsPro;
@@ -119,7 +119,7 @@ namespace VisioForge.Controls.VideoEdit
         private DSMP4CUDAEncoder cudaOutput;
         private DSCustomEncoder customOutput;
         private DSAudioOutput audioRenderer2;
-        private List<string> dUcKX2gQs4 = new List<string>();
+        private List<string> audioCodecNames = new List<string>();
         private DSAudioChannelMapper dsAudioChannelMapper;
         private DSSimpleBaseFilter dsAudioEffects;
         private DSSimpleBaseFilter dsAudioEncoder;
@@ -187,13 +187,13 @@ namespace VisioForge.Controls.VideoEdit
         private DirectShowLib.IPin audioOutputPin2;
         private bool hasAudio;
         private bool hasVideo;
-        private string hngK17gJ76;
-        private VFGraphCallbacks iMn3cuAbyr;
-        private List<DSWMV8Profile> idWKcmWWL3 = new List<DSWMV8Profile>();
+        private string wmvProfile;
+        private VFGraphCallbacks dsGraphCallbacks;
+        private List<DSWMV8Profile> wmv8ProfileList = new List<DSWMV8Profile>();
         private AudioProcessor audioProcessor3;
         private DSAudioEnhancer audioEnhancer3;
         private DSWMVEncoder wmvNetworkStreamer;
-        private List<string> l3yKwaInRc = new List<string>();
+        private List<string> videoCodecNames = new List<string>();
         private DSFLACEncoder dsFLACEncoder;
         private readonly object stopIntlLock = new object();
         private EventHandler lILkd66OG;
@@ -206,7 +206,7 @@ namespace VisioForge.Controls.VideoEdit
         private IMediaControl mediaControl;
         private IMediaEventEx mediaEvent;
         private IMediaSeeking mediaSeeking;
-        private List<string> nJTK24PQiO = new List<string>();
+        private List<string> knownFilterNames = new List<string>();
         private int inputVideoWidth;
         private DSVirtualCameraSink externalNetworkStreamer;
         private VFVideoEditOutputFormat outputFormat;
@@ -216,8 +216,8 @@ namespace VisioForge.Controls.VideoEdit
         private DSVideoRendererBase previewMainScreen;
         private long processedFrames;
         private System.IntPtr qYEWq049G;
-        private List<Transition> qdMKJAwVQl = new List<Transition>();
-        private List<string> r583R1bvLr = new List<string>();
+        private List<Transition> addedTransitions = new List<Transition>();
+        private List<string> filterBlacklist = new List<string>();
         private IRenderEngine renderEngine;
         private bool renderEngineReady;
         private DSSpeexEncoder dsSpeexEncoder;
@@ -229,14 +229,14 @@ namespace VisioForge.Controls.VideoEdit
         private IBaseFilter sourceFilterWrapper;
         private IntPtr sourceHandle;
         private object sourceInfo;
-        private List<IVFVideoEffect> ssrKxPqMuS = new List<IVFVideoEffect>();
+        private List<IVFVideoEffect> videoEffectList = new List<IVFVideoEffect>();
         private VisioForge.MediaFramework.Classes.DSAVIEncoder dsAVIEncoder;
-        private DXVideoEffectsProcessor11 tXvKaGk7fT;
+        private DXVideoEffectsProcessor11 dxVideoEffects;
         private List<string> tempFiles = new List<string>();
         private TimeSpan totalDuration;
         private readonly List<VFDESTrack> tracks = new List<VFDESTrack>();
         private int grabbedFrameHeight;
-        private VFMeritManager urDK4RkkTl;
+        private VFMeritManager filterMeritManager;
         private bool startedAsync;
         private int videoHeight;
         private DSInfTee videoInfTee;
@@ -279,7 +279,7 @@ namespace VisioForge.Controls.VideoEdit
         private AudioProcessor _changeFilterAudio1Processor { get => audioProcessor1; set => audioProcessor1 = value; }
         private AudioProcessor _changeFilterAudio2Processor { get => audioProcessor2; set => audioProcessor2 = value; }
         private AudioProcessor _changeFilterAudio3Processor { get => audioProcessor3; set => audioProcessor3 = value; }
-        private List<VFCustomProcessingFilter> _customFilters { get => JZ3KQICi4Q; set => JZ3KQICi4Q = value; }
+        private List<VFCustomProcessingFilter> _customFilters { get => customFilterList; set => customFilterList = value; }
         private EventHandler<LicenseEventArgs> _licenseRequirements { get => OnLicenseRequired; set => OnLicenseRequired = value; }
         private Serilog.ILogger _log { get => logger; set => logger = value; }
         private Serilog.ILogger _logger { get => logger; set => logger = value; }
@@ -294,7 +294,7 @@ namespace VisioForge.Controls.VideoEdit
         private EventHandler<VideoFrameBufferEventArgs> _onVideoFrameBufferHandler { get => OnVideoFrameBuffer; set => OnVideoFrameBuffer = value; }
         private System.Windows.Forms.Control _parentControl { get => parentControl; set => parentControl = value; }
         private int _readStreamsCount { get => audioGroupCount; set => audioGroupCount = value; }
-        private List<Transition> _transitions { get => qdMKJAwVQl; set => qdMKJAwVQl = value; }
+        private List<Transition> _transitions { get => addedTransitions; set => addedTransitions = value; }
         private System.Windows.Forms.Control _videoView { get => parentControl; set => parentControl = value; }
         private AudioProcessor additionalAudioProcessor { get => audioProcessor3; set => audioProcessor3 = value; }
         private AudioProcessor audioProcessorMain { get => audioProcessor0; set => audioProcessor0 = value; }
@@ -308,14 +308,14 @@ namespace VisioForge.Controls.VideoEdit
         private VisioForge.Controls.VideoEdit.Timeline.Timeline.DefaultTimeline cJe348ZPdQ { get => editTimeline; set => editTimeline = value; }
         private DirectShowLib.ICaptureGraphBuilder2 captureGraph { get => dsCaptureGraphBuilder; set => dsCaptureGraphBuilder = value; }
         private EventHandler<VideoFrameBufferEventArgs> d0DCFQawf { get => OnVideoFrameBufferOriginal; set => OnVideoFrameBufferOriginal = value; }
-        private BarcodeReaderVF dsBarcodeReader { get => Uc6f5sARX; set => Uc6f5sARX = value; }
-        private DXVideoEffectsProcessor11 dsDXVideoEffects11 { get => tXvKaGk7fT; set => tXvKaGk7fT = value; }
+        private BarcodeReaderVF dsBarcodeReader { get => vfBarcodeReader; set => vfBarcodeReader = value; }
+        private DXVideoEffectsProcessor11 dsDXVideoEffects11 { get => dxVideoEffects; set => dxVideoEffects = value; }
         private DSFFMPEGEXEOutput dsFFMPEGEXE { get => ffmpegOutput; set => ffmpegOutput = value; }
         private DSFFMPEGEXEOutput dsFFMPEGEXENetworkStreamer { get => ffmpegNetworkStreamer; set => ffmpegNetworkStreamer = value; }
         private DSFFMPEGEXEPipeOutput dsFFMPEGEXEPipe { get => ffmpegPipeOutput; set => ffmpegPipeOutput = value; }
         private DSFLACEncoder dsFileWriter { get => dsFLACEncoder; set => dsFLACEncoder = value; }
         private DSGIFEncoder dsGIFEnc { get => dsGIFEncoder; set => dsGIFEncoder = value; }
-        private VFGraphCallbacks dsGraphFilter { get => iMn3cuAbyr; set => iMn3cuAbyr = value; }
+        private VFGraphCallbacks dsGraphFilter { get => dsGraphCallbacks; set => dsGraphCallbacks = value; }
         private VUMeterProcessor dsNAVUMeter { get => proVUMeter; set => proVUMeter = value; }
         private DSNDISender dsNDIStreamer { get => ndiNetworkStreamer; set => ndiNetworkStreamer = value; }
         private TimeSpan duration { get => totalDuration; set => totalDuration = value; }
@@ -336,11 +336,11 @@ namespace VisioForge.Controls.VideoEdit
         private TimeSpan progressDuration { get => progressTotalDuration; set => progressTotalDuration = value; }
         private IRenderEngine renderEngineObject { get => renderEngine; set => renderEngine = value; }
         private EventHandler<MotionDetectionEventArgs> sJJLQvfvh { get => OnMotionDetection; set => OnMotionDetection = value; }
-        private List<Transition> transitionsList { get => qdMKJAwVQl; set => qdMKJAwVQl = value; }
+        private List<Transition> transitionsList { get => addedTransitions; set => addedTransitions = value; }
         private System.Windows.Forms.Control ugJRM9BpR { get => parentControl; set => parentControl = value; }
         private VideoRendererSettingsBase usydClmnYY { get => Video_Renderer; set => Video_Renderer = value; }
-        private List<IVFVideoEffect> videoEffects { get => ssrKxPqMuS; set => ssrKxPqMuS = value; }
-        private List<VFCustomProcessingFilter> videoEffectsList { get => JZ3KQICi4Q; set => JZ3KQICi4Q = value; }
+        private List<IVFVideoEffect> videoEffects { get => videoEffectList; set => videoEffectList = value; }
+        private List<VFCustomProcessingFilter> videoEffectsList { get => customFilterList; set => customFilterList = value; }
         private System.Windows.Forms.Control videoView { get => parentControl; set => parentControl = value; }
         private DSACMEncoder wavOutput { get => dsACMEncoder; set => dsACMEncoder = value; }
         private DSWebMEncoder webMOutput { get => webm; set => webm = value; }

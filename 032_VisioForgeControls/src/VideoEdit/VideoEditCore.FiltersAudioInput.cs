@@ -24,7 +24,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Clearing first means an early return leaves an empty list, and repeated calls
             // replace the previous results instead of adding to them.
-            JSBKmaMiNE.Clear();
+            problemFilterNames.Clear();
 
             // This COM mapper is released on both exit paths below. Any new return must release it
             // too.
@@ -250,9 +250,9 @@ namespace VisioForge.Controls.VideoEdit
                         // name is compared as a whole string with case intact. A name not on the
                         // list is added every time it is seen, so two filters sharing a friendly
                         // name appear twice.
-                        if (nJTK24PQiO.IndexOf(name) == -1)
+                        if (knownFilterNames.IndexOf(name) == -1)
                         {
-                            JSBKmaMiNE.Add(name);
+                            problemFilterNames.Add(name);
                         }
 
                         // The bag and the moniker are released on each pass so that references are
@@ -271,12 +271,12 @@ namespace VisioForge.Controls.VideoEdit
         /// Adds the filter to the blacklist.
         /// </summary>
         /// <param name="filter">The filter.</param>
-        public void DirectShow_Filters_Blacklist_Add(string filter) => this.r583R1bvLr.Add(filter);
+        public void DirectShow_Filters_Blacklist_Add(string filter) => this.filterBlacklist.Add(filter);
 
         /// <summary>
         /// Clears the filters blacklist.
         /// </summary>
-        public void DirectShow_Filters_Blacklist_Clear() => this.r583R1bvLr.Clear();
+        public void DirectShow_Filters_Blacklist_Clear() => this.filterBlacklist.Clear();
 
         /// <summary>
         /// Returns the list of problem filters.
@@ -288,7 +288,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // This returns the same instance that the fill method clears and refills, so a
                 // caller holding it sees later changes.
-                return JSBKmaMiNE;
+                return problemFilterNames;
             }
             catch
             {
@@ -308,7 +308,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // An empty string is passed for the CLSID. Any failure gives 0, which callers
                 // cannot tell apart from a filter whose merit really is 0.
-                return urDK4RkkTl.GetFilterMerit(name, string.Empty);
+                return filterMeritManager.GetFilterMerit(name, string.Empty);
             }
             catch
             {
@@ -327,7 +327,7 @@ namespace VisioForge.Controls.VideoEdit
             try
             {
                 // A failure is reported as false, the same as an unsuccessful set.
-                return urDK4RkkTl.SetFilterMerit(name, string.Empty, merit);
+                return filterMeritManager.SetFilterMerit(name, string.Empty, merit);
             }
             catch
             {
@@ -344,19 +344,19 @@ namespace VisioForge.Controls.VideoEdit
         /// Check if Matroska Muxer filter exists.
         /// </summary>
         /// <returns></returns>
-        public bool Filter_Exists_Matroska_Muxer() => DSHelper.FilterExists(this.HeH3nlg6ya, "Matroska Muxer");
+        public bool Filter_Exists_Matroska_Muxer() => DSHelper.FilterExists(this.legacyFilters, "Matroska Muxer");
 
         /// <summary>
         /// Check if OGG Muxer filter exists.
         /// </summary>
         /// <returns></returns>
-        public bool Filter_Exists_OGG_Muxer() => DSHelper.FilterExists(this.HeH3nlg6ya, "Ogg Multiplexer");
+        public bool Filter_Exists_OGG_Muxer() => DSHelper.FilterExists(this.legacyFilters, "Ogg Multiplexer");
 
         /// <summary>
         /// Check if Vorbis Encoder filter exists.
         /// </summary>
         /// <returns></returns>
-        public bool Filter_Exists_Vorbis_Encoder() => DSHelper.FilterExists(this.HeH3nlg6ya, "Vorbis Encoder");
+        public bool Filter_Exists_Vorbis_Encoder() => DSHelper.FilterExists(this.legacyFilters, "Vorbis Encoder");
 
         /// <summary>
         /// Adds the audio file to end.

@@ -52,7 +52,7 @@ namespace VisioForge.Controls.VideoEdit
             this.LoadWMInternalProfiles();
             this.LoadWMSystemProfiles();
             this.RefreshLists(true, true);
-            this.urDK4RkkTl = new VFMeritManager(this.HeH3nlg6ya);
+            this.filterMeritManager = new VFMeritManager(this.legacyFilters);
 
             // The mark an unlicensed copy draws over the frames (Start sets the level).
             this.qYEWq049G = SharedResources.TVMatrix();
@@ -289,9 +289,9 @@ namespace VisioForge.Controls.VideoEdit
 
             this.dsCaptureGraphBuilder.SetFiltergraph(graph);
 
-            this.iMn3cuAbyr = new VFGraphCallbacks();
-            this.iMn3cuAbyr.BlackList.AddRange(this.r583R1bvLr);
-            this.iMn3cuAbyr.AssignToGraph(this.filterGraph);
+            this.dsGraphCallbacks = new VFGraphCallbacks();
+            this.dsGraphCallbacks.BlackList.AddRange(this.filterBlacklist);
+            this.dsGraphCallbacks.AssignToGraph(this.filterGraph);
         }
 
         /// <summary>Drops the render engine and the timeline's groups and tracks.</summary>
@@ -309,12 +309,12 @@ namespace VisioForge.Controls.VideoEdit
 
         private void BanLAV()
         {
-            this.r583R1bvLr.AddRange(LAVFilters.Where(f => !this.r583R1bvLr.Contains(f)));
+            this.filterBlacklist.AddRange(LAVFilters.Where(f => !this.filterBlacklist.Contains(f)));
         }
 
         private void UnbanLAV()
         {
-            this.r583R1bvLr.RemoveAll(f => LAVFilters.Contains(f));
+            this.filterBlacklist.RemoveAll(f => LAVFilters.Contains(f));
         }
 
         #endregion
@@ -332,9 +332,9 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            foreach (VFCustomProcessingFilter filter in this.JZ3KQICi4Q)
+            foreach (VFCustomProcessingFilter filter in this.customFilterList)
             {
-                DsDevice device = this.HeH3nlg6ya?.FirstOrDefault(d => d != null && string.Equals(d.Name, filter.Name, StringComparison.OrdinalIgnoreCase));
+                DsDevice device = this.legacyFilters?.FirstOrDefault(d => d != null && string.Equals(d.Name, filter.Name, StringComparison.OrdinalIgnoreCase));
                 if (device == null || this.filterGraph.AddSourceFilterForMoniker(device.Mon, null, "Custom: " + filter.Name, out IBaseFilter added) != 0 || added == null)
                 {
                     this.logger?.Error(Resources.Resources.Unable_to_add_3rd_party_DirectShow_filter);
@@ -868,7 +868,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             lock (this.videoEffectsLock)
             {
-                this.ssrKxPqMuS.Clear();
+                this.videoEffectList.Clear();
             }
         }
 

@@ -29,70 +29,70 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     // Both lists are emptied before enumeration. If enumeration throws, the catch
                     // below leaves them empty or partly filled.
-                    this.dUcKX2gQs4.Clear();
-                    this.l3yKwaInRc.Clear();
+                    this.audioCodecNames.Clear();
+                    this.videoCodecNames.Clear();
 
-                    this.KvhNkyHm9 = DsDevice.GetDevicesOfCat(FilterCategory.AudioCompressorCategory, true);
-                    this.P5OE6ETZj = DsDevice.GetDevicesOfCat(FilterCategory.VideoCompressorCategory, true);
+                    this.audioCompressorDevices = DsDevice.GetDevicesOfCat(FilterCategory.AudioCompressorCategory, true);
+                    this.videoCompressorDevices = DsDevice.GetDevicesOfCat(FilterCategory.VideoCompressorCategory, true);
 
-                    for (int i = 0; i < this.KvhNkyHm9.Length; i++)
+                    for (int i = 0; i < this.audioCompressorDevices.Length; i++)
                     {
                         // Ordinal matching is case-sensitive, so only names containing exactly
                         // "[no name]" or "DMO" are left out of the audio encoder list.
-                        if (this.KvhNkyHm9[i].FriendlyName.IndexOf("[no name]", StringComparison.Ordinal) != -1)
+                        if (this.audioCompressorDevices[i].FriendlyName.IndexOf("[no name]", StringComparison.Ordinal) != -1)
                         {
                             continue;
                         }
 
-                        if (this.KvhNkyHm9[i].FriendlyName.IndexOf("DMO", StringComparison.Ordinal) != -1)
+                        if (this.audioCompressorDevices[i].FriendlyName.IndexOf("DMO", StringComparison.Ordinal) != -1)
                         {
                             continue;
                         }
 
-                        this.dUcKX2gQs4.Add(this.KvhNkyHm9[i].FriendlyName);
+                        this.audioCodecNames.Add(this.audioCompressorDevices[i].FriendlyName);
                     }
 
-                    this.dUcKX2gQs4.Sort();
+                    this.audioCodecNames.Sort();
 
                     // Video encoders use the same two exclusions as audio encoders, so both lists
                     // show the same kinds of names.
-                    for (int i = 0; i < this.P5OE6ETZj.Length; i++)
+                    for (int i = 0; i < this.videoCompressorDevices.Length; i++)
                     {
-                        if (this.P5OE6ETZj[i].FriendlyName.IndexOf("[no name]", StringComparison.Ordinal) != -1)
+                        if (this.videoCompressorDevices[i].FriendlyName.IndexOf("[no name]", StringComparison.Ordinal) != -1)
                         {
                             continue;
                         }
 
-                        if (this.P5OE6ETZj[i].FriendlyName.IndexOf("DMO", StringComparison.Ordinal) != -1)
+                        if (this.videoCompressorDevices[i].FriendlyName.IndexOf("DMO", StringComparison.Ordinal) != -1)
                         {
                             continue;
                         }
 
-                        this.l3yKwaInRc.Add(this.P5OE6ETZj[i].FriendlyName);
+                        this.videoCodecNames.Add(this.videoCompressorDevices[i].FriendlyName);
                     }
 
-                    this.l3yKwaInRc.Sort();
+                    this.videoCodecNames.Sort();
                 }
 
                 if (filters)
                 {
-                    this.O9SKVx0Tce.Clear();
+                    this.legacyFilterNames.Clear();
 
-                    this.HeH3nlg6ya = DsDevice.GetDevicesOfCat(FilterCategory.LegacyAmFilterCategory, true);
+                    this.legacyFilters = DsDevice.GetDevicesOfCat(FilterCategory.LegacyAmFilterCategory, true);
 
                     // Unlike the encoder lists, this list drops only "[no name]" entries and keeps
                     // names containing "DMO".
-                    for (int i = 0; i < this.HeH3nlg6ya.Length; i++)
+                    for (int i = 0; i < this.legacyFilters.Length; i++)
                     {
-                        if (this.HeH3nlg6ya[i].FriendlyName.IndexOf("[no name]", StringComparison.Ordinal) != -1)
+                        if (this.legacyFilters[i].FriendlyName.IndexOf("[no name]", StringComparison.Ordinal) != -1)
                         {
                             continue;
                         }
 
-                        this.O9SKVx0Tce.Add(this.HeH3nlg6ya[i].FriendlyName);
+                        this.legacyFilterNames.Add(this.legacyFilters[i].FriendlyName);
                     }
 
-                    this.O9SKVx0Tce.Sort();
+                    this.legacyFilterNames.Sort();
                 }
             }
             catch (Exception ex)
@@ -275,7 +275,7 @@ namespace VisioForge.Controls.VideoEdit
                 reqPrem = true;
             }
 
-            if (tXvKaGk7fT.EnabledEffectsCount > 0)
+            if (dxVideoEffects.EnabledEffectsCount > 0)
             {
                 message += "GPU effects require PREMIUM edition." + Environment.NewLine;
                 reqPrem = true;

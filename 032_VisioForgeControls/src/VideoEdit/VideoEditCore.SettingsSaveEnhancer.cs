@@ -102,7 +102,7 @@ namespace VisioForge.Controls.VideoEdit
                 // is not changed while it is being serialized.
                 lock (this.videoEffectsLock)
                 {
-                    if (this.Video_Effects_Enabled && this.ssrKxPqMuS != null && this.ssrKxPqMuS.Count > 0)
+                    if (this.Video_Effects_Enabled && this.videoEffectList != null && this.videoEffectList.Count > 0)
                     {
                         // write video effects to JSON file
                         var videoEffectsFilename = Path.Combine(Path.GetDirectoryName(jsonFilename), Path.GetFileNameWithoutExtension(jsonFilename) + "_video_effects.json");
@@ -115,20 +115,20 @@ namespace VisioForge.Controls.VideoEdit
                             File.Delete(videoEffectsFilename);
                         }
 
-                        var outputString = JsonConvert.SerializeObject(this.ssrKxPqMuS, Formatting.Indented);
+                        var outputString = JsonConvert.SerializeObject(this.videoEffectList, Formatting.Indented);
                         File.AppendAllText(videoEffectsFilename, outputString);
                     }
                 }
 
                 // DX11 Video Effects
-                if (this.tXvKaGk7fT != null)
+                if (this.dxVideoEffects != null)
                 {
                     // DX11 effects are saved whenever the collection has items, whether or not
                     // Video_Effects_Enabled is set.
-                    if (this.tXvKaGk7fT.Count() > 0)
+                    if (this.dxVideoEffects.Count() > 0)
                     {
                         var directoryDX11 = Path.Combine(Path.GetDirectoryName(jsonFilename), Path.GetFileNameWithoutExtension(jsonFilename) + "_video_effects_dx11.json");
-                        this.tXvKaGk7fT.SaveToJSON(directoryDX11);
+                        this.dxVideoEffects.SaveToJSON(directoryDX11);
                     }
                 }
 

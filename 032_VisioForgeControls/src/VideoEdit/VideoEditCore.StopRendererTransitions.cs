@@ -110,7 +110,7 @@ namespace VisioForge.Controls.VideoEdit
                 }
 
                 // This stop has no try of its own. If it throws, the outer catch skips the graph
-                // stop, the clearing of iMn3cuAbyr and Clear(), and only sets Status to Idle.
+                // stop, the clearing of dsGraphCallbacks and Clear(), and only sets Status to Idle.
                 if (ndiNetworkStreamer is object)
                 {
                     ndiNetworkStreamer.Stop();
@@ -135,12 +135,12 @@ namespace VisioForge.Controls.VideoEdit
 
                 try
                 {
-                    if (iMn3cuAbyr is object)
+                    if (dsGraphCallbacks is object)
                     {
-                        iMn3cuAbyr.Clear(dsGraph);
+                        dsGraphCallbacks.Clear(dsGraph);
                         // The field is nulled only after Clear succeeds, so a later Stop skips
                         // this step. If Clear throws, the reference is kept.
-                        iMn3cuAbyr = null;
+                        dsGraphCallbacks = null;
                     }
                 }
                 catch (Exception ex)
@@ -180,7 +180,7 @@ namespace VisioForge.Controls.VideoEdit
         public List<string> Video_Codecs()
         {
             // Returns the stored list itself, not a copy.
-            return l3yKwaInRc;
+            return videoCodecNames;
         }
 
         /// <summary>
@@ -189,7 +189,7 @@ namespace VisioForge.Controls.VideoEdit
         /// <param name="filter">Video filter.</param>
         public void Video_Filters_Add(VFCustomProcessingFilter filter)
         {
-            JZ3KQICi4Q.Add(filter);
+            customFilterList.Add(filter);
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public void Video_Filters_Clear()
         {
-            JZ3KQICi4Q.Clear();
+            customFilterList.Clear();
         }
 
         private void Video_Renderer_Deinterlace_Modes_Fill()
@@ -225,12 +225,12 @@ namespace VisioForge.Controls.VideoEdit
 
             try
             {
-                LKZKnhkTbn.Clear();
+                deinterlaceModeNames.Clear();
 
                 // Only VMR-9 is queried; every other renderer yields an empty list.
                 if (Video_Renderer.VideoRendererInternal != VFVideoRendererInternal.VMR9)
                 {
-                    LKZKnhkTbn.Clear();
+                    deinterlaceModeNames.Clear();
                     return;
                 }
 
@@ -302,9 +302,9 @@ namespace VisioForge.Controls.VideoEdit
                     // so two modes reporting the same technology produce one entry.
                     deinterlaceControl.GetDeinterlaceModeCaps(modes[i], ref videoDesc, ref caps);
                     string modeName = caps.DeinterlaceTechnology.ToString();
-                    if (LKZKnhkTbn.IndexOf(modeName) == -1)
+                    if (deinterlaceModeNames.IndexOf(modeName) == -1)
                     {
-                        LKZKnhkTbn.Add(modeName);
+                        deinterlaceModeNames.Add(modeName);
                     }
                 }
             }
@@ -348,7 +348,7 @@ namespace VisioForge.Controls.VideoEdit
                 Video_Renderer_Deinterlace_Modes_Fill();
             }
 
-            return LKZKnhkTbn;
+            return deinterlaceModeNames;
         }
 
         /// <summary>
@@ -520,7 +520,7 @@ namespace VisioForge.Controls.VideoEdit
 
                 // Times and id are stored without checks. Any exception is logged and swallowed,
                 // so on failure nothing is added and the caller gets no signal.
-                qdMKJAwVQl.Add(transition);
+                addedTransitions.Add(transition);
             }
             catch (Exception ex)
             {
@@ -558,7 +558,7 @@ namespace VisioForge.Controls.VideoEdit
                 // Only the overloads that take reverse make this call; the others leave the
                 // object's default.
                 transition.SetReverse(reverse);
-                qdMKJAwVQl.Add(transition);
+                addedTransitions.Add(transition);
             }
             catch (Exception ex)
             {
@@ -604,7 +604,7 @@ namespace VisioForge.Controls.VideoEdit
                     transition.SetFadeInPercent(-1);
                     transition.SetFadeOutPercent(-1);
                     transition.SetFadeColor(Color.Black);
-                    qdMKJAwVQl.Add(transition);
+                    addedTransitions.Add(transition);
                 }
             }
             catch (Exception ex)
@@ -650,7 +650,7 @@ namespace VisioForge.Controls.VideoEdit
                 transition.SetFadeOutPercent(-1);
                 transition.SetFadeColor(Color.Black);
                 transition.SetReverse(reverse);
-                qdMKJAwVQl.Add(transition);
+                addedTransitions.Add(transition);
             }
             catch (Exception ex)
             {

@@ -131,10 +131,10 @@ namespace VisioForge.Controls.VideoEdit
             wmvNetworkStreamer.Internal_Profile_Name = wmv_settings.Internal_Profile_Name;
             wmvNetworkStreamer.Mode = wmv_settings.Mode;
             wmvNetworkStreamer.V8_Profile_Name = wmv_settings.V8ProfileName;
-            wmvNetworkStreamer.WMVProfile = hngK17gJ76;
-            wmvNetworkStreamer.WMVInternalProfilesData = KOQKrJjsja;
-            wmvNetworkStreamer.WMVInternalProfilesNames = N6oKRPc4OB;
-            wmvNetworkStreamer.WMV8Profiles = idWKcmWWL3;
+            wmvNetworkStreamer.WMVProfile = wmvProfile;
+            wmvNetworkStreamer.WMVInternalProfilesData = wmvInternalProfilesData;
+            wmvNetworkStreamer.WMVInternalProfilesNames = wmvInternalProfilesNames;
+            wmvNetworkStreamer.WMV8Profiles = wmv8ProfileList;
             wmvNetworkStreamer.Network_Streaming_WMV_Maximum_Clients = Network_Streaming_WMV_Maximum_Clients;
             wmvNetworkStreamer.Network_Streaming_Network_Port = Network_Streaming_Network_Port;
 

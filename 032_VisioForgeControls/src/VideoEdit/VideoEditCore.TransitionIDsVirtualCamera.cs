@@ -193,10 +193,10 @@ namespace VisioForge.Controls.VideoEdit
             barcodeReaderDS.Enabled = Barcode_Reader_Enabled;
             barcodeReaderDS.BarcodeType = Barcode_Reader_Type;
 
-            Uc6f5sARX = barcodeReaderDS;
+            vfBarcodeReader = barcodeReaderDS;
             // The handler is attached after the field is set, so events are forwarded from the
             // reader stored here.
-            Uc6f5sARX.OnBarcode += LgJQpIBQy;
+            vfBarcodeReader.OnBarcode += LgJQpIBQy;
         }
 
         /// <summary>

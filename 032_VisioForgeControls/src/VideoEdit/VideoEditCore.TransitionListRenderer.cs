@@ -282,7 +282,7 @@ namespace VisioForge.Controls.VideoEdit
 
         private void LoadWMInternalProfiles()
         {
-            SharedResources.LoadWMInternalProfiles(ref N6oKRPc4OB, ref KOQKrJjsja);
+            SharedResources.LoadWMInternalProfiles(ref wmvInternalProfilesNames, ref wmvInternalProfilesData);
         }
 
         private void LoadWMSystemProfiles()
@@ -294,7 +294,7 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            // idWKcmWWL3 is not cleared first, so these profiles are appended after any entries it
+            // wmv8ProfileList is not cleared first, so these profiles are appended after any entries it
             // already holds.
             for (int i = 0; i < pNames.Count; i++)
             {
@@ -304,41 +304,41 @@ namespace VisioForge.Controls.VideoEdit
                     Description = pDesc[i]
                 };
 
-                idWKcmWWL3.Add(profi);
+                wmv8ProfileList.Add(profi);
             }
 
             // IDs are set by position, so each GUID belongs to whatever name WMV8Profiles returns
             // at that index. Indexes 0 to 26 are written, so the list must hold at least 27
             // entries here. Otherwise the indexer throws ArgumentOutOfRangeException.
-            if (idWKcmWWL3.Count > 0)
+            if (wmv8ProfileList.Count > 0)
             {
-                idWKcmWWL3[0].ID = new Guid("FEEDBCDF-3FAC-4c93-AC0D-47941EC72C0B");
-                idWKcmWWL3[1].ID = new Guid("AEE16DFA-2C14-4a2f-AD3F-A3034031784F");
-                idWKcmWWL3[2].ID = new Guid("D66920C4-C21F-4ec8-A0B4-95CF2BD57FC4");
-                idWKcmWWL3[3].ID = new Guid("5bdb5a0e-979e-47d3-9596-73b386392a55");
-                idWKcmWWL3[4].ID = new Guid("D8722C69-2419-4b36-B4E0-6E17B60564E5");
-                idWKcmWWL3[5].ID = new Guid("3DF678D9-1352-4186-BBF8-74F0C19B6AE2");
-                idWKcmWWL3[6].ID = new Guid("254E8A96-2612-405c-8039-F0BF725CED7D");
-                idWKcmWWL3[7].ID = new Guid("a2e300b4-c2d4-4fc0-b5dd-ecbd948dc0df");
-                idWKcmWWL3[8].ID = new Guid("bbc75500-33d2-4466-b86b-122b201cc9ae");
-                idWKcmWWL3[9].ID = new Guid("29b00c2b-09a9-48bd-ad09-cdae117d1da7");
-                idWKcmWWL3[10].ID = new Guid("74d01102-e71a-4820-8f0d-13d2ec1e4872");
-                idWKcmWWL3[11].ID = new Guid("c8c2985f-e5d9-4538-9e23-9b21bf78f745");
-                idWKcmWWL3[12].ID = new Guid("931D1BEE-617A-4bcd-9905-CCD0786683EE");
-                idWKcmWWL3[13].ID = new Guid("9227c692-ae62-4f72-a7ea-736062d0e21e");
-                idWKcmWWL3[14].ID = new Guid("ec298949-639b-45e2-96fd-4ab32d5919c2");
-                idWKcmWWL3[15].ID = new Guid("7ea3126d-e1ba-4716-89af-f65cee0c0c67");
-                idWKcmWWL3[16].ID = new Guid("7E4CAB5C-35DC-45bb-A7C0-19B28070D0CC");
-                idWKcmWWL3[17].ID = new Guid("60907F9F-B352-47e5-B210-0EF1F47E9F9D");
-                idWKcmWWL3[18].ID = new Guid("5ee06be5-492b-480a-8a8f-12f373ecf9d4");
-                idWKcmWWL3[19].ID = new Guid("09BB5BC4-3176-457f-8DD6-3CD919123E2D");
-                idWKcmWWL3[20].ID = new Guid("1fc81930-61f2-436f-9d33-349f2a1c0f10");
-                idWKcmWWL3[21].ID = new Guid("407b9450-8bdc-4ee5-88b8-6f527bd941f2");
-                idWKcmWWL3[22].ID = new Guid("8c45b4c7-4aeb-4f78-a5ec-88420b9dadef");
-                idWKcmWWL3[23].ID = new Guid("6e2a6955-81df-4943-ba50-68a986a708f6");
-                idWKcmWWL3[24].ID = new Guid("3510a862-5850-4886-835f-d78ec6a64042");
-                idWKcmWWL3[25].ID = new Guid("0f10d9d3-3b04-4fb0-a3d3-88d4ac854acc");
-                idWKcmWWL3[26].ID = new Guid("048439ba-309c-440e-9cb4-3dcca3756423");
+                wmv8ProfileList[0].ID = new Guid("FEEDBCDF-3FAC-4c93-AC0D-47941EC72C0B");
+                wmv8ProfileList[1].ID = new Guid("AEE16DFA-2C14-4a2f-AD3F-A3034031784F");
+                wmv8ProfileList[2].ID = new Guid("D66920C4-C21F-4ec8-A0B4-95CF2BD57FC4");
+                wmv8ProfileList[3].ID = new Guid("5bdb5a0e-979e-47d3-9596-73b386392a55");
+                wmv8ProfileList[4].ID = new Guid("D8722C69-2419-4b36-B4E0-6E17B60564E5");
+                wmv8ProfileList[5].ID = new Guid("3DF678D9-1352-4186-BBF8-74F0C19B6AE2");
+                wmv8ProfileList[6].ID = new Guid("254E8A96-2612-405c-8039-F0BF725CED7D");
+                wmv8ProfileList[7].ID = new Guid("a2e300b4-c2d4-4fc0-b5dd-ecbd948dc0df");
+                wmv8ProfileList[8].ID = new Guid("bbc75500-33d2-4466-b86b-122b201cc9ae");
+                wmv8ProfileList[9].ID = new Guid("29b00c2b-09a9-48bd-ad09-cdae117d1da7");
+                wmv8ProfileList[10].ID = new Guid("74d01102-e71a-4820-8f0d-13d2ec1e4872");
+                wmv8ProfileList[11].ID = new Guid("c8c2985f-e5d9-4538-9e23-9b21bf78f745");
+                wmv8ProfileList[12].ID = new Guid("931D1BEE-617A-4bcd-9905-CCD0786683EE");
+                wmv8ProfileList[13].ID = new Guid("9227c692-ae62-4f72-a7ea-736062d0e21e");
+                wmv8ProfileList[14].ID = new Guid("ec298949-639b-45e2-96fd-4ab32d5919c2");
+                wmv8ProfileList[15].ID = new Guid("7ea3126d-e1ba-4716-89af-f65cee0c0c67");
+                wmv8ProfileList[16].ID = new Guid("7E4CAB5C-35DC-45bb-A7C0-19B28070D0CC");
+                wmv8ProfileList[17].ID = new Guid("60907F9F-B352-47e5-B210-0EF1F47E9F9D");
+                wmv8ProfileList[18].ID = new Guid("5ee06be5-492b-480a-8a8f-12f373ecf9d4");
+                wmv8ProfileList[19].ID = new Guid("09BB5BC4-3176-457f-8DD6-3CD919123E2D");
+                wmv8ProfileList[20].ID = new Guid("1fc81930-61f2-436f-9d33-349f2a1c0f10");
+                wmv8ProfileList[21].ID = new Guid("407b9450-8bdc-4ee5-88b8-6f527bd941f2");
+                wmv8ProfileList[22].ID = new Guid("8c45b4c7-4aeb-4f78-a5ec-88420b9dadef");
+                wmv8ProfileList[23].ID = new Guid("6e2a6955-81df-4943-ba50-68a986a708f6");
+                wmv8ProfileList[24].ID = new Guid("3510a862-5850-4886-835f-d78ec6a64042");
+                wmv8ProfileList[25].ID = new Guid("0f10d9d3-3b04-4fb0-a3d3-88d4ac854acc");
+                wmv8ProfileList[26].ID = new Guid("048439ba-309c-440e-9cb4-3dcca3756423");
             }
         }
 

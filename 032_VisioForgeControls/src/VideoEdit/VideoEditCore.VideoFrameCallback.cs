@@ -166,9 +166,9 @@ namespace VisioForge.Controls.VideoEdit
                     // frames are being processed.
                     lock (this.videoEffectsLock)
                     {
-                        for (var i = 0; i < this.ssrKxPqMuS.Count; i++)
+                        for (var i = 0; i < this.videoEffectList.Count; i++)
                         {
-                            if (!this.ssrKxPqMuS[i].Enabled || this.ssrKxPqMuS[i].Stream != bufferData.SourceStream)
+                            if (!this.videoEffectList[i].Enabled || this.videoEffectList[i].Stream != bufferData.SourceStream)
                             {
                                 continue;
                             }
@@ -176,8 +176,8 @@ namespace VisioForge.Controls.VideoEdit
                             // Effects are active when the sample time lies in the inclusive range
                             // from StartTime to StopTime, or when both are zero, which keeps them
                             // on for the whole timeline.
-                            var inTimeRange = this.ssrKxPqMuS[i].StartTime <= bufferData.SampleTime * 1000 && this.ssrKxPqMuS[i].StopTime >= bufferData.SampleTime * 1000;
-                            var alwaysOn = this.ssrKxPqMuS[i].StartTime == 0 && this.ssrKxPqMuS[i].StopTime == 0;
+                            var inTimeRange = this.videoEffectList[i].StartTime <= bufferData.SampleTime * 1000 && this.videoEffectList[i].StopTime >= bufferData.SampleTime * 1000;
+                            var alwaysOn = this.videoEffectList[i].StartTime == 0 && this.videoEffectList[i].StopTime == 0;
                             if (!inTimeRange && !alwaysOn)
                             {
                                 continue;
@@ -187,7 +187,7 @@ namespace VisioForge.Controls.VideoEdit
                             {
                                 MFPVideoEffectsProcessor processor;
 
-                                switch (this.ssrKxPqMuS[i].Stream)
+                                switch (this.videoEffectList[i].Stream)
                                 {
                                     case VFVideoStreamType.First:
                                         processor = this.mfpEffectsProcessorFirst;
@@ -211,14 +211,14 @@ namespace VisioForge.Controls.VideoEdit
                                         width,
                                         height,
                                         stride,
-                                        this.ssrKxPqMuS[i],
+                                        this.videoEffectList[i],
                                         TimeSpan.FromSeconds(bufferData.SampleTime),
                                         this.mrhBoQn3A);
                                 }
                             }
                             catch
                             {
-                                this.coreLogger?.Error(@"Unable to apply video effect: " + this.ssrKxPqMuS[i].GetEffectType().ToString());
+                                this.coreLogger?.Error(@"Unable to apply video effect: " + this.videoEffectList[i].GetEffectType().ToString());
                             }
                         }
                     }
@@ -232,9 +232,9 @@ namespace VisioForge.Controls.VideoEdit
                     // processor below and the bitmap event.
                     Marshal.Copy(bufferData.Buffer, this.grabbedFrameBuffer, 0, bufferData.BufferLen);
 
-                    if (this.Uc6f5sARX != null)
+                    if (this.vfBarcodeReader != null)
                     {
-                        this.Uc6f5sARX.Process(this.grabbedFrameBuffer, width, height);
+                        this.vfBarcodeReader.Process(this.grabbedFrameBuffer, width, height);
                     }
 
                     // position
@@ -325,11 +325,11 @@ namespace VisioForge.Controls.VideoEdit
                     }
 
                     // GPU video effects
-                    if (this.Video_Effects_GPU_Enabled || this.ChromaKey != null || this.tXvKaGk7fT.Count() > 0)
+                    if (this.Video_Effects_GPU_Enabled || this.ChromaKey != null || this.dxVideoEffects.Count() > 0)
                     {
                         try
                         {
-                            this.tXvKaGk7fT.ProcessRGB24(
+                            this.dxVideoEffects.ProcessRGB24(
                                 bufferData.Buffer,
                                 bufferData.BufferLen,
                                 width,
