@@ -52,7 +52,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // The event is read into a local once, so a listener leaving between the null
                 // check and the call cannot cause a null reference.
-                var frameEvent = znYqItxTX;
+                var frameEvent = audioFrameEvent;
                 if (frameEvent != null)
                 {
                     // The stream number tells listeners which of the four streams the frame came
@@ -86,24 +86,24 @@ namespace VisioForge.Controls.VideoEdit
                     return;
                 }
 
-                // Progress comes from this stream only in Decode mode, and only when UI23v0wJSS is
+                // Progress comes from this stream only in Decode mode, and only when dsMediaSeeking is
                 // null or the output format is FFMPEG_EXE.
-                if (Mode == VFVideoEditMode.Decode && (UI23v0wJSS == null || GetOutputFormat() == VFVideoEditOutputFormat.FFMPEG_EXE))
+                if (Mode == VFVideoEditMode.Decode && (dsMediaSeeking == null || GetOutputFormat() == VFVideoEditOutputFormat.FFMPEG_EXE))
                 {
-                    if (L4xsrfpU7 != null)
+                    if (progressEvent != null)
                     {
                         var time = TimeSpan.FromSeconds(e.SampleTime);
 
-                        // A sample time of 30 s with S7eKZYCQSd at 120 s gives 30000 / 120000 *
+                        // A sample time of 30 s with timelineDuration at 120 s gives 30000 / 120000 *
                         // 100 = 25.
-                        int percent = (int)(time.TotalMilliseconds / S7eKZYCQSd.TotalMilliseconds * 100);
+                        int percent = (int)(time.TotalMilliseconds / timelineDuration.TotalMilliseconds * 100);
                         // Zero is never reported, so progress only starts once the first whole
                         // percent is reached.
                         if (percent > 0)
                         {
                             // BeginInvoke queues the update and returns, so the audio callback
                             // does not wait for the progress handler.
-                            bGCKPdFTnT.BeginInvoke(new ProgressDelegate(bGCKPdFTnT.ProgressDelegateMethodFF), percent);
+                            progressEventWorker.BeginInvoke(new ProgressDelegate(progressEventWorker.ProgressDelegateMethodFF), percent);
                         }
                     }
                 }
@@ -147,7 +147,7 @@ namespace VisioForge.Controls.VideoEdit
 
             try
             {
-                var frameEvent = znYqItxTX;
+                var frameEvent = audioFrameEvent;
                 if (frameEvent != null)
                 {
                     frameEvent(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 2, e.SampleTime, e.AudioFormat));
@@ -191,7 +191,7 @@ namespace VisioForge.Controls.VideoEdit
                     return;
                 }
 
-                var frameEvent = znYqItxTX;
+                var frameEvent = audioFrameEvent;
                 if (frameEvent != null)
                 {
                     frameEvent(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 3, e.SampleTime, e.AudioFormat));
@@ -226,7 +226,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 try
                 {
-                    var frameEvent = znYqItxTX;
+                    var frameEvent = audioFrameEvent;
                     if (frameEvent != null)
                     {
                         frameEvent(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 4, e.SampleTime, e.AudioFormat));
@@ -279,12 +279,12 @@ namespace VisioForge.Controls.VideoEdit
              
                 Marshal.Copy(e.Buffer, motionMatrix, 0, e.BufferLen);
 
-                if (sJJLQvfvh != null)
+                if (motionDetectionEvent != null)
                 {
                     // The same array is handed to listeners on every frame and is overwritten by
                     // the next copy, so a listener that keeps the data past this call must copy
                     // it.
-                    sJJLQvfvh(this, new MotionDetectionEventArgs(e.Similarity, motionMatrix));
+                    motionDetectionEvent(this, new MotionDetectionEventArgs(e.Similarity, motionMatrix));
                 }
             }
             catch (Exception ex)

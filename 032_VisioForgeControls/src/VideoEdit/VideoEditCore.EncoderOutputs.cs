@@ -26,12 +26,12 @@ namespace VisioForge.Controls.VideoEdit
                 output.Video.MaxBitrate = output.Video.AvgBitrate * 2;
             }
 
-            // Video is enabled only when videoOutputPin0 is present, while audio follows the xqRKuik3yu
+            // Video is enabled only when videoOutputPin0 is present, while audio follows the hasAudioStream
             // flag rather than any audio pin.
             this.dsMFEncoder = new DSMFEncoder(coreLogger)
             {
                 Filename = this.Output_Filename,
-                AudioEnabled = this.xqRKuik3yu,
+                AudioEnabled = this.hasAudioStream,
                 VideoEnabled = this.videoOutputPin0 != null
             };
 
@@ -458,8 +458,8 @@ namespace VisioForge.Controls.VideoEdit
             this.dsWMVEncoder.WMVInternalProfilesData = this.wmvInternalProfilesData;
             this.dsWMVEncoder.WMVInternalProfilesNames = this.wmvInternalProfilesNames;
             this.dsWMVEncoder.WMV8Profiles = this.wmv8ProfileList;
-            // Audio is declared only when a pin exists and xqRKuik3yu is set; both are needed.
-            this.dsWMVEncoder.AudioPresent = this.audioOutputPin0 != null && this.xqRKuik3yu;
+            // Audio is declared only when a pin exists and hasAudioStream is set; both are needed.
+            this.dsWMVEncoder.AudioPresent = this.audioOutputPin0 != null && this.hasAudioStream;
             this.dsWMVEncoder.V9_PlusOne = false;
 
             // On Init failure the profile is not created, the pin stays held and only the error is

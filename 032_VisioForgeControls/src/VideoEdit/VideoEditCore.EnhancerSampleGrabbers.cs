@@ -259,8 +259,8 @@ namespace VisioForge.Controls.VideoEdit
                     };
 
                     // Removing the handler before adding it ensures it is attached at most once.
-                    this.aforgeDetector.OnMotionDetection -= this.S9DcMJAcD;
-                    this.aforgeDetector.OnMotionDetection += this.S9DcMJAcD;
+                    this.aforgeDetector.OnMotionDetection -= this.AForgeDetector_OnMotionDetection;
+                    this.aforgeDetector.OnMotionDetection += this.AForgeDetector_OnMotionDetection;
                     this.aforgeDetector.Init();
                 }
             }
@@ -285,7 +285,7 @@ namespace VisioForge.Controls.VideoEdit
             // OneShot is false so the grabber keeps delivering every buffer instead of stopping
             // after the first one.
             this.audioSampleGrabber0.OneShot = false;
-            CGSYQbckx5KqyjGDGV2(this.audioSampleGrabber0, true);
+            SetGrabberBufferSamples(this.audioSampleGrabber0, true);
             this.audioSampleGrabber0.SetMediaType((string)null);
             // Each grabber raises a distinct callback, AudioFrameCB1 to AudioFrameCB4, so buffers
             // from each stream stay separate. Unsubscribing first keeps a single subscription.
@@ -332,7 +332,7 @@ namespace VisioForge.Controls.VideoEdit
             this.audioSampleGrabber1.Init(this.dsGraph);
             this.audioSampleGrabber1.GrabberMediaType = VFSampleGrabberMediaType.Audio;
             this.audioSampleGrabber1.OneShot = false;
-            CGSYQbckx5KqyjGDGV2(this.audioSampleGrabber1, true);
+            SetGrabberBufferSamples(this.audioSampleGrabber1, true);
             this.audioSampleGrabber1.SetMediaType((string)null);
             this.audioSampleGrabber1.OnBufferCB -= this.AudioFrameCB2;
             this.audioSampleGrabber1.OnBufferCB += this.AudioFrameCB2;
@@ -370,7 +370,7 @@ namespace VisioForge.Controls.VideoEdit
             this.audioSampleGrabber2.Init(this.dsGraph);
             this.audioSampleGrabber2.GrabberMediaType = VFSampleGrabberMediaType.Audio;
             this.audioSampleGrabber2.OneShot = false;
-            CGSYQbckx5KqyjGDGV2(this.audioSampleGrabber2, true);
+            SetGrabberBufferSamples(this.audioSampleGrabber2, true);
             this.audioSampleGrabber2.SetMediaType((string)null);
             this.audioSampleGrabber2.OnBufferCB -= this.AudioFrameCB3;
             this.audioSampleGrabber2.OnBufferCB += this.AudioFrameCB3;
@@ -408,7 +408,7 @@ namespace VisioForge.Controls.VideoEdit
             this.audioSampleGrabber3.Init(this.dsGraph);
             this.audioSampleGrabber3.GrabberMediaType = VFSampleGrabberMediaType.Audio;
             this.audioSampleGrabber3.OneShot = false;
-            CGSYQbckx5KqyjGDGV2(this.audioSampleGrabber3, true);
+            SetGrabberBufferSamples(this.audioSampleGrabber3, true);
             this.audioSampleGrabber3.SetMediaType((string)null);
             this.audioSampleGrabber3.OnBufferCB -= this.AudioFrameCB4;
             this.audioSampleGrabber3.OnBufferCB += this.AudioFrameCB4;
@@ -449,12 +449,12 @@ namespace VisioForge.Controls.VideoEdit
             // differ.
             if (!processor.Initiated)
             {
-                processor.InitEffects(NqpEkhcjHIFC5GGaFuT(e), e.SampleRate, (byte)IDBVMMcF6lPRZY0qkqe(e));
+                processor.InitEffects(GetGrabberAudioFormat(e), e.SampleRate, (byte)GetGrabberChannels(e));
             }
 
             // Every buffer, including the first, is passed on along with its length and sample
             // time.
-            suKTY3cKOaN8RCL8rEc(processor, KtuZtWc5hnxOTGFkRRU(e), e.BufferLen, e.SampleTime);
+            ProcessAudioBuffer(processor, GetGrabberBufferPtr(e), e.BufferLen, e.SampleTime);
         }
     }
 }

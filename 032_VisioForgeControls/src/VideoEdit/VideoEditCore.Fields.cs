@@ -196,7 +196,7 @@ namespace VisioForge.Controls.VideoEdit
         private List<string> videoCodecNames = new List<string>();
         private DSFLACEncoder dsFLACEncoder;
         private readonly object stopIntlLock = new object();
-        private EventHandler lILkd66OG;
+        private EventHandler rendererSettingsReady;
         private byte[] motionMatrix;
         private DirectShowLib.IPin audioOutputPin0;
         private VisioForge.Shared.MFP.MFPVideoEffectsProcessor mfpEffectsProcessorThird;
@@ -255,13 +255,13 @@ namespace VisioForge.Controls.VideoEdit
         private Serilog.ILogger FDebugLogger { get => logger; set => logger = value; }
         private DirectShowLib.IFilterGraph2 FGraph { get => filterGraph; set => filterGraph = value; }
         private int JrdKAw1u1j { get => _licenseLevel; set => _licenseLevel = value; }
-        private EventHandler<ProgressEventArgs> L4xsrfpU7 { get => OnProgress; set => OnProgress = value; }
-        private DSFFMPEGEXEOutput MZeKpUdglU { get => ffmpegOutput; set => ffmpegOutput = value; }
+        private EventHandler<ProgressEventArgs> progressEvent { get => OnProgress; set => OnProgress = value; }
+        private DSFFMPEGEXEOutput ffmpegExeWriter { get => ffmpegOutput; set => ffmpegOutput = value; }
         private IRenderEngine dsRenderEngine { get => renderEngine; set => renderEngine = value; }
-        private TimeSpan S7eKZYCQSd { get => totalDuration; set => totalDuration = value; }
-        private EventHandler<VideoFrameBufferEventArgs> Ta6URifMC { get => OnVideoFrameBuffer; set => OnVideoFrameBuffer = value; }
-        private IMediaSeeking UI23v0wJSS { get => mediaSeeking; set => mediaSeeking = value; }
-        private bool Vu4ArHFpn { get => _isRunning; set => _isRunning = value; }
+        private TimeSpan timelineDuration { get => totalDuration; set => totalDuration = value; }
+        private EventHandler<VideoFrameBufferEventArgs> videoFrameBufferEvent { get => OnVideoFrameBuffer; set => OnVideoFrameBuffer = value; }
+        private IMediaSeeking dsMediaSeeking { get => mediaSeeking; set => mediaSeeking = value; }
+        private bool isRunning { get => _isRunning; set => _isRunning = value; }
         private string Y9HKh0efA0 { get => _licenseKey; set => _licenseKey = value; }
         private DirectShowLib.IFilterGraph2 dsGraph { get => filterGraph; set => filterGraph = value; }
         private AudioProcessor _DSInput0 { get => audioProcessor0; set => audioProcessor0 = value; }
@@ -302,12 +302,12 @@ namespace VisioForge.Controls.VideoEdit
         private AudioProcessor audioProcessorRead2 { get => audioProcessor2; set => audioProcessor2 = value; }
         private EventHandler<AudioFrameBufferEventArgs> audioSampleHandler { get => OnAudioFrameBuffer; set => OnAudioFrameBuffer = value; }
         private VisioForge.MediaFramework.Classes.DSAVIEncoder aviOutput { get => dsAVIEncoder; set => dsAVIEncoder = value; }
-        private VFEventWorker bGCKPdFTnT { get => eventWorker; set => eventWorker = value; }
+        private VFEventWorker progressEventWorker { get => eventWorker; set => eventWorker = value; }
         private EventHandler<LicenseEventArgs> c1wDpARRB { get => OnLicenseRequired; set => OnLicenseRequired = value; }
-        private EventHandler<VideoFrameBitmapEventArgs> c5M2XtJ94 { get => OnVideoFrameBitmap; set => OnVideoFrameBitmap = value; }
-        private VisioForge.Controls.VideoEdit.Timeline.Timeline.DefaultTimeline cJe348ZPdQ { get => editTimeline; set => editTimeline = value; }
+        private EventHandler<VideoFrameBitmapEventArgs> videoFrameBitmapEvent { get => OnVideoFrameBitmap; set => OnVideoFrameBitmap = value; }
+        private VisioForge.Controls.VideoEdit.Timeline.Timeline.DefaultTimeline defaultTimeline { get => editTimeline; set => editTimeline = value; }
         private DirectShowLib.ICaptureGraphBuilder2 captureGraph { get => dsCaptureGraphBuilder; set => dsCaptureGraphBuilder = value; }
-        private EventHandler<VideoFrameBufferEventArgs> d0DCFQawf { get => OnVideoFrameBufferOriginal; set => OnVideoFrameBufferOriginal = value; }
+        private EventHandler<VideoFrameBufferEventArgs> videoFrameBufferOriginalEvent { get => OnVideoFrameBufferOriginal; set => OnVideoFrameBufferOriginal = value; }
         private BarcodeReaderVF dsBarcodeReader { get => vfBarcodeReader; set => vfBarcodeReader = value; }
         private DXVideoEffectsProcessor11 dsDXVideoEffects11 { get => dxVideoEffects; set => dxVideoEffects = value; }
         private DSFFMPEGEXEOutput dsFFMPEGEXE { get => ffmpegOutput; set => ffmpegOutput = value; }
@@ -320,33 +320,33 @@ namespace VisioForge.Controls.VideoEdit
         private DSNDISender dsNDIStreamer { get => ndiNetworkStreamer; set => ndiNetworkStreamer = value; }
         private TimeSpan duration { get => totalDuration; set => totalDuration = value; }
         private bool eventWorkerParameter { get => startedAsync; set => startedAsync = value; }
-        private DSFFMPEGEXEPipeOutput fTEKi7Oeh3 { get => ffmpegPipeOutput; set => ffmpegPipeOutput = value; }
+        private DSFFMPEGEXEPipeOutput ffmpegPipeWriter { get => ffmpegPipeOutput; set => ffmpegPipeOutput = value; }
         private DSInfTee audioOutputTee { get => audioInfTee; set => audioInfTee = value; }
         private DSFLACEncoder flacOutput { get => dsFLACEncoder; set => dsFLACEncoder = value; }
-        private EventHandler<VideoFrameBufferEventArgs> gcZJY8jWY { get => OnVideoFrameBufferWPF; set => OnVideoFrameBufferWPF = value; }
+        private EventHandler<VideoFrameBufferEventArgs> videoFrameBufferWPFEvent { get => OnVideoFrameBufferWPF; set => OnVideoFrameBufferWPF = value; }
         private DirectShowLib.IFilterGraph2 graphObject { get => filterGraph; set => filterGraph = value; }
-        private IMediaControl jTG3ASSAFS { get => mediaControl; set => mediaControl = value; }
+        private IMediaControl dsMediaControl { get => mediaControl; set => mediaControl = value; }
         private int lastProgress { get => lastProgressPercent; set => lastProgressPercent = value; }
-        private bool lbO1GQ3IE { get => _isStarting; set => _isStarting = value; }
+        private bool startInProgress { get => _isStarting; set => _isStarting = value; }
         private Serilog.ILogger coreLogger { get => logger; set => logger = value; }
         private MFPMotionDetector motionDetector { get => mfpDetector; set => mfpDetector = value; }
         private DSLameEncoder mp3Output { get => dsLameEncoder; set => dsLameEncoder = value; }
-        private long mrhBoQn3A { get => processedFrames; set => processedFrames = value; }
+        private long processedFrameCount { get => processedFrames; set => processedFrames = value; }
         private DSOggVorbisEncoder oggOutput { get => dsOggVorbisEncoder; set => dsOggVorbisEncoder = value; }
         private TimeSpan progressDuration { get => progressTotalDuration; set => progressTotalDuration = value; }
         private IRenderEngine renderEngineObject { get => renderEngine; set => renderEngine = value; }
-        private EventHandler<MotionDetectionEventArgs> sJJLQvfvh { get => OnMotionDetection; set => OnMotionDetection = value; }
+        private EventHandler<MotionDetectionEventArgs> motionDetectionEvent { get => OnMotionDetection; set => OnMotionDetection = value; }
         private List<Transition> transitionsList { get => addedTransitions; set => addedTransitions = value; }
-        private System.Windows.Forms.Control ugJRM9BpR { get => parentControl; set => parentControl = value; }
-        private VideoRendererSettingsBase usydClmnYY { get => Video_Renderer; set => Video_Renderer = value; }
+        private System.Windows.Forms.Control rendererParent { get => parentControl; set => parentControl = value; }
+        private VideoRendererSettingsBase rendererSettings { get => Video_Renderer; set => Video_Renderer = value; }
         private List<IVFVideoEffect> videoEffects { get => videoEffectList; set => videoEffectList = value; }
         private List<VFCustomProcessingFilter> videoEffectsList { get => customFilterList; set => customFilterList = value; }
         private System.Windows.Forms.Control videoView { get => parentControl; set => parentControl = value; }
         private DSACMEncoder wavOutput { get => dsACMEncoder; set => dsACMEncoder = value; }
         private DSWebMEncoder webMOutput { get => webm; set => webm = value; }
         private DSWMVEncoder wmvWriter { get => dsWMVEncoder; set => dsWMVEncoder = value; }
-        private bool xqRKuik3yu { get => hasAudio; set => hasAudio = value; }
-        private EventHandler<AudioFrameBufferEventArgs> znYqItxTX { get => OnAudioFrameBuffer; set => OnAudioFrameBuffer = value; }
+        private bool hasAudioStream { get => hasAudio; set => hasAudio = value; }
+        private EventHandler<AudioFrameBufferEventArgs> audioFrameEvent { get => OnAudioFrameBuffer; set => OnAudioFrameBuffer = value; }
         private ref DirectShowLib.IPin IP_A_Mem => ref this.audioOutputPin0;
         private ref DirectShowLib.IPin IP_V_Mem => ref this.videoOutputPin0;
         private ref DirectShowLib.IPin audioOutputPin => ref this.audioOutputPin0;

@@ -338,7 +338,7 @@ namespace VisioForge.Controls.VideoEdit
         /// <summary>
         /// Get media file duration.
         /// </summary>
-        public TimeSpan Duration() => this.S7eKZYCQSd;
+        public TimeSpan Duration() => this.timelineDuration;
 
         /// <summary>
         /// Check if Matroska Muxer filter exists.

@@ -24,25 +24,25 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public event EventHandler<AFMotionDetectionEventArgs> OnAForgeMotionDetection;
 
-        private void S9DcMJAcD(object sender, AFMotionDetectionEventArgs e)
+        private void AForgeDetector_OnMotionDetection(object sender, AFMotionDetectionEventArgs e)
         {
             this.OnAForgeMotionDetection?.Invoke(this, e);
         }
 
-        private static void CGSYQbckx5KqyjGDGV2(DSSampleGrabber grabber, bool bufferSamples) => grabber.BufferSamples = bufferSamples;
+        private static void SetGrabberBufferSamples(DSSampleGrabber grabber, bool bufferSamples) => grabber.BufferSamples = bufferSamples;
 
         private static object LXJjCvcoX4FsKTPhmi9() => Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_connect_audio_sample_grabber;
 
-        private static AudioFormat NqpEkhcjHIFC5GGaFuT(SampleGrabberBufferCBEventArgs e) => e.AudioFormat;
+        private static AudioFormat GetGrabberAudioFormat(SampleGrabberBufferCBEventArgs e) => e.AudioFormat;
 
-        private static short IDBVMMcF6lPRZY0qkqe(SampleGrabberBufferCBEventArgs e) => e.Channels;
+        private static short GetGrabberChannels(SampleGrabberBufferCBEventArgs e) => e.Channels;
 
-        private static IntPtr KtuZtWc5hnxOTGFkRRU(SampleGrabberBufferCBEventArgs e) => e.Buffer;
+        private static IntPtr GetGrabberBufferPtr(SampleGrabberBufferCBEventArgs e) => e.Buffer;
 
         /// <summary>
         /// Runs the effects on one buffer; the grabber's sample time is in seconds.
         /// </summary>
-        private static bool suKTY3cKOaN8RCL8rEc(AudioProcessor processor, IntPtr buffer, int size, double sampleTime)
+        private static bool ProcessAudioBuffer(AudioProcessor processor, IntPtr buffer, int size, double sampleTime)
         {
             return processor.Process(buffer, size, TimeSpan.FromSeconds(sampleTime));
         }

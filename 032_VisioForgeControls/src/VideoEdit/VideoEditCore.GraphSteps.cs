@@ -87,7 +87,7 @@ namespace VisioForge.Controls.VideoEdit
             try
             {
                 this.AddTimeline();
-                IAMTimeline timeline = this.cJe348ZPdQ.Timeline;
+                IAMTimeline timeline = this.defaultTimeline.Timeline;
 
                 long duration = GetAudioLength(string.IsNullOrEmpty(source.ConnectedVideoFile) ? source.Filename : source.ConnectedVideoFile);
                 if (duration <= 0)
@@ -202,7 +202,7 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         private void AddTransitions()
         {
-            IAMTimeline timeline = this.cJe348ZPdQ?.Timeline;
+            IAMTimeline timeline = this.defaultTimeline?.Timeline;
             if (timeline == null)
             {
                 return;
@@ -264,7 +264,7 @@ namespace VisioForge.Controls.VideoEdit
         private void BuildTimeline()
         {
             this.dsRenderEngine = (IRenderEngine)new RenderEngine();
-            if (this.dsRenderEngine.SetTimelineObject(this.cJe348ZPdQ.Timeline) != 0)
+            if (this.dsRenderEngine.SetTimelineObject(this.defaultTimeline.Timeline) != 0)
             {
                 this.logger?.Error("Unable to set timeline object.");
             }
@@ -303,7 +303,7 @@ namespace VisioForge.Controls.VideoEdit
                 this.renderEngine = null;
             }
 
-            this.cJe348ZPdQ?.Timeline.ClearAllGroups();
+            this.defaultTimeline?.Timeline.ClearAllGroups();
             this.tracks.Clear();
         }
 
@@ -793,27 +793,27 @@ namespace VisioForge.Controls.VideoEdit
 
         private EventHandler<FFMPEGInfoEventArgs> FFMPEGInfo => this.FFMPEG_OnInfo;
 
-        private EventHandler<FFMPEGInfoEventArgs> RnPT41g0h => this.FFMPEG_OnInfo;
+        private EventHandler<FFMPEGInfoEventArgs> onFFMPEGInfoHandler => this.FFMPEG_OnInfo;
 
         private void BarcodeReader_OnBarcode(object sender, BarcodeEventArgs e) => this.OnBarcodeDetected?.Invoke(this, e);
 
-        private EventHandler<BarcodeEventArgs> LgJQpIBQy => this.BarcodeReader_OnBarcode;
+        private EventHandler<BarcodeEventArgs> onBarcodeHandler => this.BarcodeReader_OnBarcode;
 
         private void Subtitles_OnSubtitlesSettings(object sender, SubtitlesSettingsEventArgs e) => this.OnSubtitlesSettings?.Invoke(this, e);
 
-        private void YrUmiIsxV(object sender, VUMeterEventArgs e) => this.OnAudioVUMeter?.Invoke(this, e);
+        private void VUMeter_OnAudioVUMeter(object sender, VUMeterEventArgs e) => this.OnAudioVUMeter?.Invoke(this, e);
 
         private void VUMeter_OnAudioVolume(object sender, AudioLevelEventArgs e) => this.OnAudioVUMeterProVolume?.Invoke(this, e);
 
-        private EventHandler<AudioLevelEventArgs> SCsejKUoD => this.VUMeter_OnAudioVolume;
+        private EventHandler<AudioLevelEventArgs> onAudioVolumeHandler => this.VUMeter_OnAudioVolume;
 
         private void VUMeter_OnFFTCalculated(object sender, VUMeterFFTEventArgs e) => this.OnAudioVUMeterProFFTCalculated?.Invoke(this, e);
 
-        private EventHandler<VUMeterFFTEventArgs> quFhSHERP => this.VUMeter_OnFFTCalculated;
+        private EventHandler<VUMeterFFTEventArgs> onFFTCalculatedHandler => this.VUMeter_OnFFTCalculated;
 
         private void VUMeter_OnMaximumCalculated(object sender, VUMeterMaxSampleEventArgs e) => this.OnAudioVUMeterProMaximumCalculated?.Invoke(this, e);
 
-        private EventHandler<VUMeterMaxSampleEventArgs> NH37XjVyN => this.VUMeter_OnMaximumCalculated;
+        private EventHandler<VUMeterMaxSampleEventArgs> onMaximumCalculatedHandler => this.VUMeter_OnMaximumCalculated;
 
         #endregion
 

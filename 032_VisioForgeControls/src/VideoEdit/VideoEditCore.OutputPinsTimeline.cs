@@ -71,7 +71,7 @@ namespace VisioForge.Controls.VideoEdit
             IAMTimelineObj sourceObject;
 
             // get count of groups
-            hr = cJe348ZPdQ.Timeline.GetGroupCount(out int groupCount);
+            hr = defaultTimeline.Timeline.GetGroupCount(out int groupCount);
 
             // A failed count is only logged; the steps below still run with whatever count was
             // returned.
@@ -86,7 +86,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 for (int i = groupCount - 1; i >= 0; i--)
                 {
-                    hr = cJe348ZPdQ.Timeline.GetGroup(out sourceObject, i);
+                    hr = defaultTimeline.Timeline.GetGroup(out sourceObject, i);
                     DESError.ThrowExceptionForHR(hr);
 
                     // The finally block releases each group even when SetPreviewMode throws.
@@ -217,9 +217,9 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             // An existing timeline is kept, so a later frame rate change does not reach it here.
-            if (cJe348ZPdQ == null)
+            if (defaultTimeline == null)
             {
-                cJe348ZPdQ = new DefaultTimeline(Video_FrameRate);
+                defaultTimeline = new DefaultTimeline(Video_FrameRate);
             }
         }
     }

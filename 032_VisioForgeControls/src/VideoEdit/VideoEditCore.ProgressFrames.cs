@@ -20,9 +20,9 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                if (L4xsrfpU7 != null)
+                if (progressEvent != null)
                 {
-                    if (UI23v0wJSS == null)
+                    if (dsMediaSeeking == null)
                     {
                         return;
                     }
@@ -38,13 +38,13 @@ namespace VisioForge.Controls.VideoEdit
                     // GetCurrentPosition reports. For example, 120000 ms gives 1,200,000,000
                     // units, and a position of 600,000,000 then yields 50 percent.
                     long d = (long)(progressTotalDuration.TotalMilliseconds * 10000);
-                    UI23v0wJSS.GetCurrentPosition(out long pos);
+                    dsMediaSeeking.GetCurrentPosition(out long pos);
 
-                    // When progressTotalDuration is zero, S7eKZYCQSd is used as the duration instead. If both
+                    // When progressTotalDuration is zero, timelineDuration is used as the duration instead. If both
                     // are zero, value stays 0 and nothing is raised.
                     if (d == 0)
                     {
-                        d = (long)(S7eKZYCQSd.TotalMilliseconds * 10000);
+                        d = (long)(timelineDuration.TotalMilliseconds * 10000);
                     }
 
                     if (d > 0)
@@ -69,7 +69,7 @@ namespace VisioForge.Controls.VideoEdit
                         // A zero percentage is stored but never raised as an event.
                         if (lastProgressPercent > 0)
                         {
-                            L4xsrfpU7(this, new ProgressEventArgs(lastProgressPercent));
+                            progressEvent(this, new ProgressEventArgs(lastProgressPercent));
                         }
                     }
 
@@ -94,15 +94,15 @@ namespace VisioForge.Controls.VideoEdit
             // being marshalled to the control's thread.
             if (startedAsync)
             {
-                bGCKPdFTnT?.ProgressDelegateMethod();
+                progressEventWorker?.ProgressDelegateMethod();
                 return;
             }
 
             // BeginInvoke throws if the control has no window handle yet, so ticks that arrive
             // before it is created, or after it is gone, are dropped.
-            if (bGCKPdFTnT.IsHandleCreated)
+            if (progressEventWorker.IsHandleCreated)
             {
-                bGCKPdFTnT.BeginInvoke(new MethodInvoker(bGCKPdFTnT.ProgressDelegateMethod));
+                progressEventWorker.BeginInvoke(new MethodInvoker(progressEventWorker.ProgressDelegateMethod));
             }
         }
 

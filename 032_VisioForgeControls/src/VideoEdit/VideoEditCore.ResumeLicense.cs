@@ -119,9 +119,9 @@ namespace VisioForge.Controls.VideoEdit
             // run.
             try
             {
-                if (this.MZeKpUdglU != null)
+                if (this.ffmpegExeWriter != null)
                 {
-                    this.MZeKpUdglU.Resume();
+                    this.ffmpegExeWriter.Resume();
                 }
             }
             catch (Exception ex)
@@ -131,9 +131,9 @@ namespace VisioForge.Controls.VideoEdit
 
             try
             {
-                if (this.fTEKi7Oeh3 != null)
+                if (this.ffmpegPipeWriter != null)
                 {
-                    this.fTEKi7Oeh3.Resume();
+                    this.ffmpegPipeWriter.Resume();
                 }
             }
             catch (Exception ex)
@@ -143,7 +143,7 @@ namespace VisioForge.Controls.VideoEdit
 
             // This call is outside any try block, so its exceptions reach the caller or the task
             // from ResumeAsync.
-            this.jTG3ASSAFS?.Run();
+            this.dsMediaControl?.Run();
         }
 
         public Task Video_Renderer_UpdateAsync()
@@ -313,7 +313,7 @@ namespace VisioForge.Controls.VideoEdit
             // The flag is set before the guard, so it stays set even when the start is refused.
             this.startedAsync = true;
 
-            if (this.lbO1GQ3IE || this.Vu4ArHFpn)
+            if (this.startInProgress || this.isRunning)
             {
                 // A refused start returns an already completed task holding null, so awaiting it
                 // does not show the failure.

@@ -91,8 +91,8 @@ namespace VisioForge.Controls.VideoEdit
 
                 try
                 {
-                    if (MZeKpUdglU is object)
-                        MZeKpUdglU.Stop();
+                    if (ffmpegExeWriter is object)
+                        ffmpegExeWriter.Stop();
                 }
                 catch (Exception ex)
                 {
@@ -101,8 +101,8 @@ namespace VisioForge.Controls.VideoEdit
 
                 try
                 {
-                    if (fTEKi7Oeh3 is object)
-                        fTEKi7Oeh3.Stop();
+                    if (ffmpegPipeWriter is object)
+                        ffmpegPipeWriter.Stop();
                 }
                 catch (Exception ex)
                 {
@@ -120,16 +120,16 @@ namespace VisioForge.Controls.VideoEdit
                     Thread.Sleep(300);
                 }
 
-                if (jTG3ASSAFS is object)
+                if (dsMediaControl is object)
                 {
                     FilterState state;
                     // A timeout of 0 returns the current state without waiting for a pending
                     // change. Stop is called only on a Running or Paused graph; a Stopped one is
                     // left alone.
-                    jTG3ASSAFS.GetState(0, out state);
+                    dsMediaControl.GetState(0, out state);
                     if (state == FilterState.Running || state == FilterState.Paused)
                     {
-                        jTG3ASSAFS.Stop();
+                        dsMediaControl.Stop();
                     }
                 }
 
@@ -162,7 +162,7 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             stopInProgress = false;
-            Vu4ArHFpn = false;
+            isRunning = false;
         }
 
         /// <summary>

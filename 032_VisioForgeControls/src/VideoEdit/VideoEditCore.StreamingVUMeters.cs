@@ -235,8 +235,8 @@ namespace VisioForge.Controls.VideoEdit
 
                 // Removing the handler before adding it keeps exactly one subscription when this
                 // method runs more than once.
-                audioVUMeter.OnAudioVUMeter -= YrUmiIsxV;
-                audioVUMeter.OnAudioVUMeter += YrUmiIsxV;
+                audioVUMeter.OnAudioVUMeter -= VUMeter_OnAudioVUMeter;
+                audioVUMeter.OnAudioVUMeter += VUMeter_OnAudioVUMeter;
 
                 audioVUMeter.Start();
             }
@@ -266,14 +266,14 @@ namespace VisioForge.Controls.VideoEdit
 
                 // Each remove-then-add pair keeps a single subscription per event across repeated
                 // calls.
-                proVUMeter.OnAudioVolume -= SCsejKUoD;
-                proVUMeter.OnAudioVolume += SCsejKUoD;
+                proVUMeter.OnAudioVolume -= onAudioVolumeHandler;
+                proVUMeter.OnAudioVolume += onAudioVolumeHandler;
 
-                proVUMeter.OnFFTCalculated -= quFhSHERP;
-                proVUMeter.OnFFTCalculated += quFhSHERP;
+                proVUMeter.OnFFTCalculated -= onFFTCalculatedHandler;
+                proVUMeter.OnFFTCalculated += onFFTCalculatedHandler;
 
-                proVUMeter.OnMaximumCalculated -= NH37XjVyN;
-                proVUMeter.OnMaximumCalculated += NH37XjVyN;
+                proVUMeter.OnMaximumCalculated -= onMaximumCalculatedHandler;
+                proVUMeter.OnMaximumCalculated += onMaximumCalculatedHandler;
             }
             catch (Exception ex)
             {

@@ -196,7 +196,7 @@ namespace VisioForge.Controls.VideoEdit
             vfBarcodeReader = barcodeReaderDS;
             // The handler is attached after the field is set, so events are forwarded from the
             // reader stored here.
-            vfBarcodeReader.OnBarcode += LgJQpIBQy;
+            vfBarcodeReader.OnBarcode += onBarcodeHandler;
         }
 
         /// <summary>

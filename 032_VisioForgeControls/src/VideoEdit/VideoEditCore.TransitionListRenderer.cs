@@ -181,7 +181,7 @@ namespace VisioForge.Controls.VideoEdit
                 dsMainScreen = null;
             }
 
-            dsMainScreen = DSVideoRendererBase.CreateRenderer(coreLogger, usydClmnYY.VideoRendererInternal, ugJRM9BpR);
+            dsMainScreen = DSVideoRendererBase.CreateRenderer(coreLogger, rendererSettings.VideoRendererInternal, rendererParent);
         }
 
         /// <summary>
@@ -192,7 +192,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             if (dsMainScreen == null)
             {
-                dsMainScreen = DSVideoRendererBase.CreateRenderer(coreLogger, usydClmnYY.VideoRendererInternal, ugJRM9BpR);
+                dsMainScreen = DSVideoRendererBase.CreateRenderer(coreLogger, rendererSettings.VideoRendererInternal, rendererParent);
             }
 
             // Falls back to default settings so the property reads below never hit null.
@@ -203,7 +203,7 @@ namespace VisioForge.Controls.VideoEdit
 
             // Raised once the renderer and settings exist, and before any value is copied onto the
             // renderer.
-            lILkd66OG?.Invoke(this, new EventArgs());
+            rendererSettingsReady?.Invoke(this, new EventArgs());
 
             // Cleared before the display properties are reassigned below.
             dsMainScreen.ForceRect = false;
@@ -219,25 +219,25 @@ namespace VisioForge.Controls.VideoEdit
             dsMainScreen.RotationAngle = Video_Renderer.RotationAngle;
             dsMainScreen.BackgroundColor = Video_Renderer.BackgroundColor;
 
-            if (ugJRM9BpR != null)
+            if (rendererParent != null)
             {
-                dsMainScreen.Height = ugJRM9BpR.Height;
-                dsMainScreen.Width = ugJRM9BpR.Width;
+                dsMainScreen.Height = rendererParent.Height;
+                dsMainScreen.Width = rendererParent.Width;
 
                 // Reading Handle on a control without one would force the handle to be created.
                 // Checking IsHandleCreated first leaves that to the control and falls back to a
                 // zero handle.
-                if (ugJRM9BpR.IsHandleCreated)
+                if (rendererParent.IsHandleCreated)
                 {
                     // Handle is read on the control's own thread. Invoke blocks until the
                     // assignment has run, so the handle is set before the zoom settings below.
-                    if (ugJRM9BpR.InvokeRequired)
+                    if (rendererParent.InvokeRequired)
                     {
-                        ugJRM9BpR.Invoke(new Action(() => { dsMainScreen.ScreenHandle = ugJRM9BpR.Handle; }));
+                        rendererParent.Invoke(new Action(() => { dsMainScreen.ScreenHandle = rendererParent.Handle; }));
                     }
                     else
                     {
-                        dsMainScreen.ScreenHandle = ugJRM9BpR.Handle;
+                        dsMainScreen.ScreenHandle = rendererParent.Handle;
                     }
                 }
                 else
@@ -253,7 +253,7 @@ namespace VisioForge.Controls.VideoEdit
                 }
 
                 // Forces a repaint of the control with the new settings.
-                ugJRM9BpR.Invalidate();
+                rendererParent.Invalidate();
             }
             else
             {
@@ -348,11 +348,11 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         private void FEventWorker_OnProgressFF(object sender, ProgressEventArgs e)
         {
-            if (L4xsrfpU7 != null)
+            if (progressEvent != null)
             {
                 if (e.Progress > 0)
                 {
-                    L4xsrfpU7(this, new ProgressEventArgs(e.Progress));
+                    progressEvent(this, new ProgressEventArgs(e.Progress));
                 }
             }
         }

@@ -77,7 +77,7 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     // The frame counter counts first-stream frames only and is passed to every
                     // effect as the frame index.
-                    this.mrhBoQn3A++;
+                    this.processedFrameCount++;
 
                     // decoration user bitmap
                     if (this.dsGIFEncoder != null)
@@ -103,7 +103,7 @@ namespace VisioForge.Controls.VideoEdit
                         MFP.FlipHorizontalRGB24(bufferData.Buffer, bufferData.Width, bufferData.Height);
                     }
 
-                    if (this.d0DCFQawf != null)
+                    if (this.videoFrameBufferOriginalEvent != null)
                     {
                         var canUpdate = false;
                         // UpdateData is not read afterwards. The handler gets the live buffer, so
@@ -122,7 +122,7 @@ namespace VisioForge.Controls.VideoEdit
                             ref canUpdate,
                             bufferData.SourceStream);
 
-                        this.d0DCFQawf(this, frameBufferArgs);
+                        this.videoFrameBufferOriginalEvent(this, frameBufferArgs);
                     }
 
                     if (this.JrdKAw1u1j > 0)
@@ -213,7 +213,7 @@ namespace VisioForge.Controls.VideoEdit
                                         stride,
                                         this.videoEffectList[i],
                                         TimeSpan.FromSeconds(bufferData.SampleTime),
-                                        this.mrhBoQn3A);
+                                        this.processedFrameCount);
                                 }
                             }
                             catch
@@ -239,14 +239,14 @@ namespace VisioForge.Controls.VideoEdit
 
                     // position
                     if (this.Mode == VFVideoEditMode.Standard
-                        && (this.UI23v0wJSS == null || this.GetOutputFormat() == VFVideoEditOutputFormat.AnimatedGIF)
-                        && this.L4xsrfpU7 != null)
+                        && (this.dsMediaSeeking == null || this.GetOutputFormat() == VFVideoEditOutputFormat.AnimatedGIF)
+                        && this.progressEvent != null)
                     {
                         var timeStamp = TimeSpan.FromSeconds(bufferData.SampleTime);
                         // Progress is a whole-number percentage of the total duration, so 15 s of
                         // 60 s gives 25. It is posted only when it rises above the last value and
                         // is above zero.
-                        var progress = (int)(timeStamp.TotalMilliseconds / this.S7eKZYCQSd.TotalMilliseconds * 100d);
+                        var progress = (int)(timeStamp.TotalMilliseconds / this.timelineDuration.TotalMilliseconds * 100d);
                         if (progress > this.lastProgressPercent)
                         {
                             this.lastProgressPercent = progress;
@@ -254,14 +254,14 @@ namespace VisioForge.Controls.VideoEdit
                             {
                                 // BeginInvoke posts the update asynchronously, so the frame
                                 // callback does not wait for the progress handler.
-                                this.bGCKPdFTnT.BeginInvoke(
-                                    new Action<int>(this.bGCKPdFTnT.ProgressDelegateMethodFF),
+                                this.progressEventWorker.BeginInvoke(
+                                    new Action<int>(this.progressEventWorker.ProgressDelegateMethodFF),
                                     new object[] { progress });
                             }
                         }
                     }
 
-                    if (this.Ta6URifMC != null)
+                    if (this.videoFrameBufferEvent != null)
                     {
                         var updateData = false;
                         var frameBufferArgs = new VideoFrameBufferEventArgs(
@@ -278,7 +278,7 @@ namespace VisioForge.Controls.VideoEdit
                             ref updateData,
                             e.SourceStream);
 
-                        this.Ta6URifMC(this, frameBufferArgs);
+                        this.videoFrameBufferEvent(this, frameBufferArgs);
 
                         if (frameBufferArgs.UpdateData)
                         {
@@ -286,7 +286,7 @@ namespace VisioForge.Controls.VideoEdit
                         }
                     }
 
-                    if (this.c5M2XtJ94 != null)
+                    if (this.videoFrameBitmapEvent != null)
                     {
                         try
                         {
@@ -310,7 +310,7 @@ namespace VisioForge.Controls.VideoEdit
 
                             bool dataModified = false;
                             var vframeBitmapArgs = new VideoFrameBitmapEventArgs(ref this.grabbedFrameBitmap, this.Video_FrameRate, ref dataModified, bufferData.SampleTime, bufferData.SampleTime, e.SourceStream);
-                            this.c5M2XtJ94(this, vframeBitmapArgs);
+                            this.videoFrameBitmapEvent(this, vframeBitmapArgs);
                             if (vframeBitmapArgs.UpdateData)
                             {
                                 // Handler changes go back into the frame only when the handler
@@ -342,7 +342,7 @@ namespace VisioForge.Controls.VideoEdit
                         }
                     }
 
-                    if (this.gcZJY8jWY != null)
+                    if (this.videoFrameBufferWPFEvent != null)
                     {
                         if (this.wpfFrameBuffer == IntPtr.Zero)
                         {
@@ -369,7 +369,7 @@ namespace VisioForge.Controls.VideoEdit
                             ref updateVFrameData,
                             e.SourceStream);
 
-                        this.gcZJY8jWY(this, frameBufferArgs);
+                        this.videoFrameBufferWPFEvent(this, frameBufferArgs);
                     }
                 }
 

@@ -27,7 +27,7 @@ namespace VisioForge.Controls.VideoEdit
             try
             {
                 this.AddTimeline();
-                IAMTimeline timeline = this.cJe348ZPdQ.Timeline;
+                IAMTimeline timeline = this.defaultTimeline.Timeline;
 
                 long duration = GetVideoInfo(filename, out int width, out int height);
                 if (duration <= 0)

@@ -65,7 +65,7 @@ namespace VisioForge.Controls.VideoEdit
                 WMVInternalProfilesData = this.wmvInternalProfilesData,
                 WMVInternalProfilesNames = this.wmvInternalProfilesNames,
                 WMV8Profiles = this.wmv8ProfileList,
-                AudioPresent = this.audioOutputPin0 != null && this.xqRKuik3yu,
+                AudioPresent = this.audioOutputPin0 != null && this.hasAudioStream,
                 VideoPresent = this.videoOutputPin0 != null,
                 InputVideoWidth = this.VideoWidth,
                 InputVideoHeight = this.VideoHeight
