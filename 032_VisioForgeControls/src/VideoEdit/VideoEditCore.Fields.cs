@@ -231,7 +231,7 @@ namespace VisioForge.Controls.VideoEdit
         private object sourceInfo;
         private List<IVFVideoEffect> videoEffectList = new List<IVFVideoEffect>();
         private VisioForge.MediaFramework.Classes.DSAVIEncoder dsAVIEncoder;
-        private DXVideoEffectsProcessor11 dxVideoEffects;
+        private DXVideoEffectsProcessor11 tXvKaGk7fT;
         private List<string> tempFiles = new List<string>();
         private TimeSpan totalDuration;
         private readonly List<VFDESTrack> tracks = new List<VFDESTrack>();
@@ -309,7 +309,7 @@ namespace VisioForge.Controls.VideoEdit
         private DirectShowLib.ICaptureGraphBuilder2 captureGraph { get => dsCaptureGraphBuilder; set => dsCaptureGraphBuilder = value; }
         private EventHandler<VideoFrameBufferEventArgs> videoFrameBufferOriginalEvent { get => OnVideoFrameBufferOriginal; set => OnVideoFrameBufferOriginal = value; }
         private BarcodeReaderVF dsBarcodeReader { get => vfBarcodeReader; set => vfBarcodeReader = value; }
-        private DXVideoEffectsProcessor11 dsDXVideoEffects11 { get => dxVideoEffects; set => dxVideoEffects = value; }
+        private DXVideoEffectsProcessor11 dsDXVideoEffects11 { get => tXvKaGk7fT; set => tXvKaGk7fT = value; }
         private DSFFMPEGEXEOutput dsFFMPEGEXE { get => ffmpegOutput; set => ffmpegOutput = value; }
         private DSFFMPEGEXEOutput dsFFMPEGEXENetworkStreamer { get => ffmpegNetworkStreamer; set => ffmpegNetworkStreamer = value; }
         private DSFFMPEGEXEPipeOutput dsFFMPEGEXEPipe { get => ffmpegPipeOutput; set => ffmpegPipeOutput = value; }

@@ -275,7 +275,7 @@ namespace VisioForge.Controls.VideoEdit
                 reqPrem = true;
             }
 
-            if (dxVideoEffects.EnabledEffectsCount > 0)
+            if (tXvKaGk7fT.EnabledEffectsCount > 0)
             {
                 message += "GPU effects require PREMIUM edition." + Environment.NewLine;
                 reqPrem = true;

@@ -121,14 +121,14 @@ namespace VisioForge.Controls.VideoEdit
                 }
 
                 // DX11 Video Effects
-                if (this.dxVideoEffects != null)
+                if (this.tXvKaGk7fT != null)
                 {
                     // DX11 effects are saved whenever the collection has items, whether or not
                     // Video_Effects_Enabled is set.
-                    if (this.dxVideoEffects.Count() > 0)
+                    if (this.tXvKaGk7fT.Count() > 0)
                     {
                         var directoryDX11 = Path.Combine(Path.GetDirectoryName(jsonFilename), Path.GetFileNameWithoutExtension(jsonFilename) + "_video_effects_dx11.json");
-                        this.dxVideoEffects.SaveToJSON(directoryDX11);
+                        this.tXvKaGk7fT.SaveToJSON(directoryDX11);
                     }
                 }
 

@@ -325,11 +325,11 @@ namespace VisioForge.Controls.VideoEdit
                     }
 
                     // GPU video effects
-                    if (this.Video_Effects_GPU_Enabled || this.ChromaKey != null || this.dxVideoEffects.Count() > 0)
+                    if (this.Video_Effects_GPU_Enabled || this.ChromaKey != null || this.tXvKaGk7fT.Count() > 0)
                     {
                         try
                         {
-                            this.dxVideoEffects.ProcessRGB24(
+                            this.tXvKaGk7fT.ProcessRGB24(
                                 bufferData.Buffer,
                                 bufferData.BufferLen,
                                 width,
