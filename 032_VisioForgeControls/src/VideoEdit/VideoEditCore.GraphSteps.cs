@@ -52,7 +52,7 @@ namespace VisioForge.Controls.VideoEdit
             this.LoadWMInternalProfiles();
             this.LoadWMSystemProfiles();
             this.RefreshLists(true, true);
-            this.urDK4RkkTl = new VFMeritManager(this.HeH3nlg6ya);
+            this.filterMeritManager = new VFMeritManager(this.legacyFilters);
 
             // The mark an unlicensed copy draws over the frames (Start sets the level).
             this.qYEWq049G = SharedResources.TVMatrix();
@@ -87,7 +87,7 @@ namespace VisioForge.Controls.VideoEdit
             try
             {
                 this.AddTimeline();
-                IAMTimeline timeline = this.cJe348ZPdQ.Timeline;
+                IAMTimeline timeline = this.defaultTimeline.Timeline;
 
                 long duration = GetAudioLength(string.IsNullOrEmpty(source.ConnectedVideoFile) ? source.Filename : source.ConnectedVideoFile);
                 if (duration <= 0)
@@ -202,7 +202,7 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         private void AddTransitions()
         {
-            IAMTimeline timeline = this.cJe348ZPdQ?.Timeline;
+            IAMTimeline timeline = this.defaultTimeline?.Timeline;
             if (timeline == null)
             {
                 return;
@@ -263,19 +263,19 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         private void BuildTimeline()
         {
-            this.NlM3PJNBPP = (IRenderEngine)new RenderEngine();
-            if (this.NlM3PJNBPP.SetTimelineObject(this.cJe348ZPdQ.Timeline) != 0)
+            this.dsRenderEngine = (IRenderEngine)new RenderEngine();
+            if (this.dsRenderEngine.SetTimelineObject(this.defaultTimeline.Timeline) != 0)
             {
                 this.logger?.Error("Unable to set timeline object.");
             }
 
-            if (this.NlM3PJNBPP.ConnectFrontEnd() != 0)
+            if (this.dsRenderEngine.ConnectFrontEnd() != 0)
             {
                 this.logger?.Error("Unable to connect render engine front end.");
             }
 
-            this.EOJ3GXgkSh = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
-            if (this.NlM3PJNBPP.GetFilterGraph(out IGraphBuilder graph) != 0)
+            this.dsCaptureGraphBuilder = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
+            if (this.dsRenderEngine.GetFilterGraph(out IGraphBuilder graph) != 0)
             {
                 this.logger?.Error("Unable to get filter graph from render engine.");
             }
@@ -287,11 +287,11 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            this.EOJ3GXgkSh.SetFiltergraph(graph);
+            this.dsCaptureGraphBuilder.SetFiltergraph(graph);
 
-            this.iMn3cuAbyr = new VFGraphCallbacks();
-            this.iMn3cuAbyr.BlackList.AddRange(this.r583R1bvLr);
-            this.iMn3cuAbyr.AssignToGraph(this.filterGraph);
+            this.dsGraphCallbacks = new VFGraphCallbacks();
+            this.dsGraphCallbacks.BlackList.AddRange(this.filterBlacklist);
+            this.dsGraphCallbacks.AssignToGraph(this.filterGraph);
         }
 
         /// <summary>Drops the render engine and the timeline's groups and tracks.</summary>
@@ -303,18 +303,18 @@ namespace VisioForge.Controls.VideoEdit
                 this.renderEngine = null;
             }
 
-            this.cJe348ZPdQ?.Timeline.ClearAllGroups();
+            this.defaultTimeline?.Timeline.ClearAllGroups();
             this.tracks.Clear();
         }
 
         private void BanLAV()
         {
-            this.r583R1bvLr.AddRange(LAVFilters.Where(f => !this.r583R1bvLr.Contains(f)));
+            this.filterBlacklist.AddRange(LAVFilters.Where(f => !this.filterBlacklist.Contains(f)));
         }
 
         private void UnbanLAV()
         {
-            this.r583R1bvLr.RemoveAll(f => LAVFilters.Contains(f));
+            this.filterBlacklist.RemoveAll(f => LAVFilters.Contains(f));
         }
 
         #endregion
@@ -332,9 +332,9 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            foreach (VFCustomProcessingFilter filter in this.JZ3KQICi4Q)
+            foreach (VFCustomProcessingFilter filter in this.customFilterList)
             {
-                DsDevice device = this.HeH3nlg6ya?.FirstOrDefault(d => d != null && string.Equals(d.Name, filter.Name, StringComparison.OrdinalIgnoreCase));
+                DsDevice device = this.legacyFilters?.FirstOrDefault(d => d != null && string.Equals(d.Name, filter.Name, StringComparison.OrdinalIgnoreCase));
                 if (device == null || this.filterGraph.AddSourceFilterForMoniker(device.Mon, null, "Custom: " + filter.Name, out IBaseFilter added) != 0 || added == null)
                 {
                     this.logger?.Error(Resources.Resources.Unable_to_add_3rd_party_DirectShow_filter);
@@ -467,7 +467,7 @@ namespace VisioForge.Controls.VideoEdit
         private void AddAVIOutputVideo(bool matroska)
         {
             var output = this.Output_Format as VFAVIOutput;
-            this.tSp3hvqSMq = new DSAVIEncoder(this.logger)
+            this.dsAVIEncoder = new DSAVIEncoder(this.logger)
             {
                 Filename = this.Output_Filename,
                 Matroska = matroska,
@@ -478,14 +478,14 @@ namespace VisioForge.Controls.VideoEdit
                 AudioUseLame = output?.MP3 != null,
             };
 
-            if (!this.tSp3hvqSMq.Init(this.filterGraph))
+            if (!this.dsAVIEncoder.Init(this.filterGraph))
             {
                 this.logger?.Error("Unable to init AVI / MKV writer.");
                 return;
             }
 
-            this.tSp3hvqSMq.InitIntf();
-            if (this.tSp3hvqSMq.ConnectVideoIn(this.filterGraph, this.videoOutputPin) != 0)
+            this.dsAVIEncoder.InitIntf();
+            if (this.dsAVIEncoder.ConnectVideoIn(this.filterGraph, this.videoOutputPin) != 0)
             {
                 this.logger?.Error(Resources.Resources.Unable_to_connect_AVI_output__video);
                 return;
@@ -494,7 +494,7 @@ namespace VisioForge.Controls.VideoEdit
             ReleasePin(ref this.videoOutputPin);
             if (!this.hasAudio)
             {
-                this.tSp3hvqSMq.Build(this.filterGraph);
+                this.dsAVIEncoder.Build(this.filterGraph);
             }
         }
 
@@ -570,7 +570,7 @@ namespace VisioForge.Controls.VideoEdit
 
             if (!this.hasAudio)
             {
-                this.customOutput.Build(this.EOJ3GXgkSh);
+                this.customOutput.Build(this.dsCaptureGraphBuilder);
             }
         }
 
@@ -583,7 +583,7 @@ namespace VisioForge.Controls.VideoEdit
 
             this.customOutput.ConnectAudioIn(this.filterGraph, this.audioOutputPin);
             ReleasePin(ref this.audioOutputPin);
-            this.customOutput.Build(this.EOJ3GXgkSh);
+            this.customOutput.Build(this.dsCaptureGraphBuilder);
         }
 
         /// <summary>The FFMPEG encoder filter writing the output file with the output's settings.</summary>
@@ -673,7 +673,7 @@ namespace VisioForge.Controls.VideoEdit
 
             this.cudaOutput.InitIntf();
             this.cudaOutput.Apply();
-            if (this.cudaOutput.ConnectVideoIn(this.filterGraph, this.EOJ3GXgkSh, this.videoOutputPin) != 0)
+            if (this.cudaOutput.ConnectVideoIn(this.filterGraph, this.dsCaptureGraphBuilder, this.videoOutputPin) != 0)
             {
                 this.logger?.Error("Unable to connect CUDA MP4 output: video.");
                 return;
@@ -682,7 +682,7 @@ namespace VisioForge.Controls.VideoEdit
             ReleasePin(ref this.videoOutputPin);
             if (!this.hasAudio)
             {
-                this.cudaOutput.Build(this.filterGraph, this.EOJ3GXgkSh);
+                this.cudaOutput.Build(this.filterGraph, this.dsCaptureGraphBuilder);
             }
         }
 
@@ -699,7 +699,7 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             ReleasePin(ref this.audioOutputPin);
-            this.cudaOutput.Build(this.filterGraph, this.EOJ3GXgkSh);
+            this.cudaOutput.Build(this.filterGraph, this.dsCaptureGraphBuilder);
         }
 
         #endregion
@@ -793,27 +793,27 @@ namespace VisioForge.Controls.VideoEdit
 
         private EventHandler<FFMPEGInfoEventArgs> FFMPEGInfo => this.FFMPEG_OnInfo;
 
-        private EventHandler<FFMPEGInfoEventArgs> RnPT41g0h => this.FFMPEG_OnInfo;
+        private EventHandler<FFMPEGInfoEventArgs> onFFMPEGInfoHandler => this.FFMPEG_OnInfo;
 
         private void BarcodeReader_OnBarcode(object sender, BarcodeEventArgs e) => this.OnBarcodeDetected?.Invoke(this, e);
 
-        private EventHandler<BarcodeEventArgs> LgJQpIBQy => this.BarcodeReader_OnBarcode;
+        private EventHandler<BarcodeEventArgs> onBarcodeHandler => this.BarcodeReader_OnBarcode;
 
         private void Subtitles_OnSubtitlesSettings(object sender, SubtitlesSettingsEventArgs e) => this.OnSubtitlesSettings?.Invoke(this, e);
 
-        private void YrUmiIsxV(object sender, VUMeterEventArgs e) => this.OnAudioVUMeter?.Invoke(this, e);
+        private void VUMeter_OnAudioVUMeter(object sender, VUMeterEventArgs e) => this.OnAudioVUMeter?.Invoke(this, e);
 
         private void VUMeter_OnAudioVolume(object sender, AudioLevelEventArgs e) => this.OnAudioVUMeterProVolume?.Invoke(this, e);
 
-        private EventHandler<AudioLevelEventArgs> SCsejKUoD => this.VUMeter_OnAudioVolume;
+        private EventHandler<AudioLevelEventArgs> onAudioVolumeHandler => this.VUMeter_OnAudioVolume;
 
         private void VUMeter_OnFFTCalculated(object sender, VUMeterFFTEventArgs e) => this.OnAudioVUMeterProFFTCalculated?.Invoke(this, e);
 
-        private EventHandler<VUMeterFFTEventArgs> quFhSHERP => this.VUMeter_OnFFTCalculated;
+        private EventHandler<VUMeterFFTEventArgs> onFFTCalculatedHandler => this.VUMeter_OnFFTCalculated;
 
         private void VUMeter_OnMaximumCalculated(object sender, VUMeterMaxSampleEventArgs e) => this.OnAudioVUMeterProMaximumCalculated?.Invoke(this, e);
 
-        private EventHandler<VUMeterMaxSampleEventArgs> NH37XjVyN => this.VUMeter_OnMaximumCalculated;
+        private EventHandler<VUMeterMaxSampleEventArgs> onMaximumCalculatedHandler => this.VUMeter_OnMaximumCalculated;
 
         #endregion
 
@@ -866,9 +866,9 @@ namespace VisioForge.Controls.VideoEdit
         /// <summary>Removes every video effect.</summary>
         public void Video_Effects_Clear()
         {
-            lock (this.VW9dEmEWOQ)
+            lock (this.videoEffectsLock)
             {
-                this.ssrKxPqMuS.Clear();
+                this.videoEffectList.Clear();
             }
         }
 
@@ -1010,7 +1010,7 @@ namespace VisioForge.Controls.VideoEdit
     }
 
     /// <summary>
-    /// The pixel format of a frame colour space (VideoEdit.Core's motion detector calls it on the frame).
+    /// The pixel format of a frame colour space (VideoEditCore.Events' motion detector calls it on the frame).
     /// </summary>
     internal static class RAWImageColorSpaceExtensions
     {

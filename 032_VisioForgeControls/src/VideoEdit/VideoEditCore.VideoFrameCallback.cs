@@ -55,16 +55,16 @@ namespace VisioForge.Controls.VideoEdit
                     // buffer.
                     bufferData = new SampleGrabberBufferCBEventArgs(e) { PixelFormat = PixelFormat.Format24bppRgb };
 
-                    if (this.R8DiPWq4S == IntPtr.Zero)
+                    if (this.rgb24Buffer == IntPtr.Zero)
                     {
                         // The buffer is allocated once and reused across frames at 3 bytes per
                         // pixel, so 1920x1080 takes 6,220,800 bytes.
-                        this.R8DiPWq4S = Marshal.AllocCoTaskMem(e.Width * e.Height * 3);
+                        this.rgb24Buffer = Marshal.AllocCoTaskMem(e.Width * e.Height * 3);
                     }
 
-                    MFP.RGB32ToRGB24(e.Buffer, this.R8DiPWq4S, e.Width, e.Height);
+                    MFP.RGB32ToRGB24(e.Buffer, this.rgb24Buffer, e.Width, e.Height);
 
-                    bufferData.Buffer = this.R8DiPWq4S;
+                    bufferData.Buffer = this.rgb24Buffer;
                     bufferData.BufferLen = e.Width * e.Height * 3;
                 }
 
@@ -77,25 +77,25 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     // The frame counter counts first-stream frames only and is passed to every
                     // effect as the frame index.
-                    this.mrhBoQn3A++;
+                    this.processedFrameCount++;
 
                     // decoration user bitmap
-                    if (this.FYk38F6V8u != null)
+                    if (this.dsGIFEncoder != null)
                     {
-                        this.FYk38F6V8u.OnBuffer(sender, bufferData);
+                        this.dsGIFEncoder.OnBuffer(sender, bufferData);
                     }
 
-                    width = this.GYaFHN9oL = this.oFlKgkS3RK = bufferData.Width;
-                    height = this.ui5ttCWCJ = this.w1pKGtNoum = bufferData.Height;
+                    width = this.grabbedFrameWidth = this.inputVideoWidth = bufferData.Width;
+                    height = this.grabbedFrameHeight = this.inputVideoHeight = bufferData.Height;
                     stride = this.FImageStride = bufferData.Stride;
-                    pixelFormat = this.xX8bpI7KJ = PixelFormat.Format24bppRgb;
+                    pixelFormat = this.grabbedPixelFormat = PixelFormat.Format24bppRgb;
 
                     // actualize buffer for effects
-                    if (this.TP0oe2Dnf == null || this.TP0oe2Dnf.Length != bufferData.BufferLen)
+                    if (this.grabbedFrameBuffer == null || this.grabbedFrameBuffer.Length != bufferData.BufferLen)
                     {
                         // The managed copy is reallocated only when the frame length changes, and
                         // otherwise reused.
-                        this.TP0oe2Dnf = new byte[bufferData.BufferLen];
+                        this.grabbedFrameBuffer = new byte[bufferData.BufferLen];
                     }
 
                     if (this.VMl3t5oERh == null)
@@ -103,7 +103,7 @@ namespace VisioForge.Controls.VideoEdit
                         MFP.FlipHorizontalRGB24(bufferData.Buffer, bufferData.Width, bufferData.Height);
                     }
 
-                    if (this.d0DCFQawf != null)
+                    if (this.videoFrameBufferOriginalEvent != null)
                     {
                         var canUpdate = false;
                         // UpdateData is not read afterwards. The handler gets the live buffer, so
@@ -122,7 +122,7 @@ namespace VisioForge.Controls.VideoEdit
                             ref canUpdate,
                             bufferData.SourceStream);
 
-                        this.d0DCFQawf(this, frameBufferArgs);
+                        this.videoFrameBufferOriginalEvent(this, frameBufferArgs);
                     }
 
                     if (this.JrdKAw1u1j > 0)
@@ -142,7 +142,7 @@ namespace VisioForge.Controls.VideoEdit
                     }
 
                     // video frame detection
-                    if (this.Gig3iXW7HQ != null)
+                    if (this.mfpDetector != null)
                     {
                         this.ProcessMotion(bufferData.Buffer);
                     }
@@ -164,11 +164,11 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     // The lock is held for the whole loop so the effect list cannot change while
                     // frames are being processed.
-                    lock (this.VW9dEmEWOQ)
+                    lock (this.videoEffectsLock)
                     {
-                        for (var i = 0; i < this.ssrKxPqMuS.Count; i++)
+                        for (var i = 0; i < this.videoEffectList.Count; i++)
                         {
-                            if (!this.ssrKxPqMuS[i].Enabled || this.ssrKxPqMuS[i].Stream != bufferData.SourceStream)
+                            if (!this.videoEffectList[i].Enabled || this.videoEffectList[i].Stream != bufferData.SourceStream)
                             {
                                 continue;
                             }
@@ -176,8 +176,8 @@ namespace VisioForge.Controls.VideoEdit
                             // Effects are active when the sample time lies in the inclusive range
                             // from StartTime to StopTime, or when both are zero, which keeps them
                             // on for the whole timeline.
-                            var inTimeRange = this.ssrKxPqMuS[i].StartTime <= bufferData.SampleTime * 1000 && this.ssrKxPqMuS[i].StopTime >= bufferData.SampleTime * 1000;
-                            var alwaysOn = this.ssrKxPqMuS[i].StartTime == 0 && this.ssrKxPqMuS[i].StopTime == 0;
+                            var inTimeRange = this.videoEffectList[i].StartTime <= bufferData.SampleTime * 1000 && this.videoEffectList[i].StopTime >= bufferData.SampleTime * 1000;
+                            var alwaysOn = this.videoEffectList[i].StartTime == 0 && this.videoEffectList[i].StopTime == 0;
                             if (!inTimeRange && !alwaysOn)
                             {
                                 continue;
@@ -187,16 +187,16 @@ namespace VisioForge.Controls.VideoEdit
                             {
                                 MFPVideoEffectsProcessor processor;
 
-                                switch (this.ssrKxPqMuS[i].Stream)
+                                switch (this.videoEffectList[i].Stream)
                                 {
                                     case VFVideoStreamType.First:
-                                        processor = this.D2VKvVLs9B;
+                                        processor = this.mfpEffectsProcessorFirst;
                                         break;
                                     case VFVideoStreamType.Second:
-                                        processor = this.WpKKOidV84;
+                                        processor = this.mfpEffectsProcessorSecond;
                                         break;
                                     case VFVideoStreamType.Third:
-                                        processor = this.loAKjZ3Cva;
+                                        processor = this.mfpEffectsProcessorThird;
                                         break;
                                     default:
                                         // The exception is caught by the catch of this loop,
@@ -211,14 +211,14 @@ namespace VisioForge.Controls.VideoEdit
                                         width,
                                         height,
                                         stride,
-                                        this.ssrKxPqMuS[i],
+                                        this.videoEffectList[i],
                                         TimeSpan.FromSeconds(bufferData.SampleTime),
-                                        this.mrhBoQn3A);
+                                        this.processedFrameCount);
                                 }
                             }
                             catch
                             {
-                                this.mVqdKCY8OM?.Error(@"Unable to apply video effect: " + this.ssrKxPqMuS[i].GetEffectType().ToString());
+                                this.coreLogger?.Error(@"Unable to apply video effect: " + this.videoEffectList[i].GetEffectType().ToString());
                             }
                         }
                     }
@@ -230,38 +230,38 @@ namespace VisioForge.Controls.VideoEdit
 
                     // This is a snapshot of the frame after the AForge step. It feeds the
                     // processor below and the bitmap event.
-                    Marshal.Copy(bufferData.Buffer, this.TP0oe2Dnf, 0, bufferData.BufferLen);
+                    Marshal.Copy(bufferData.Buffer, this.grabbedFrameBuffer, 0, bufferData.BufferLen);
 
-                    if (this.Uc6f5sARX != null)
+                    if (this.vfBarcodeReader != null)
                     {
-                        this.Uc6f5sARX.Process(this.TP0oe2Dnf, width, height);
+                        this.vfBarcodeReader.Process(this.grabbedFrameBuffer, width, height);
                     }
 
                     // position
                     if (this.Mode == VFVideoEditMode.Standard
-                        && (this.UI23v0wJSS == null || this.GetOutputFormat() == VFVideoEditOutputFormat.AnimatedGIF)
-                        && this.L4xsrfpU7 != null)
+                        && (this.dsMediaSeeking == null || this.GetOutputFormat() == VFVideoEditOutputFormat.AnimatedGIF)
+                        && this.progressEvent != null)
                     {
                         var timeStamp = TimeSpan.FromSeconds(bufferData.SampleTime);
                         // Progress is a whole-number percentage of the total duration, so 15 s of
                         // 60 s gives 25. It is posted only when it rises above the last value and
                         // is above zero.
-                        var progress = (int)(timeStamp.TotalMilliseconds / this.S7eKZYCQSd.TotalMilliseconds * 100d);
-                        if (progress > this.Ml9KeYT5c6)
+                        var progress = (int)(timeStamp.TotalMilliseconds / this.timelineDuration.TotalMilliseconds * 100d);
+                        if (progress > this.lastProgressPercent)
                         {
-                            this.Ml9KeYT5c6 = progress;
-                            if (this.Ml9KeYT5c6 > 0)
+                            this.lastProgressPercent = progress;
+                            if (this.lastProgressPercent > 0)
                             {
                                 // BeginInvoke posts the update asynchronously, so the frame
                                 // callback does not wait for the progress handler.
-                                this.bGCKPdFTnT.BeginInvoke(
-                                    new Action<int>(this.bGCKPdFTnT.ProgressDelegateMethodFF),
+                                this.progressEventWorker.BeginInvoke(
+                                    new Action<int>(this.progressEventWorker.ProgressDelegateMethodFF),
                                     new object[] { progress });
                             }
                         }
                     }
 
-                    if (this.Ta6URifMC != null)
+                    if (this.videoFrameBufferEvent != null)
                     {
                         var updateData = false;
                         var frameBufferArgs = new VideoFrameBufferEventArgs(
@@ -278,49 +278,49 @@ namespace VisioForge.Controls.VideoEdit
                             ref updateData,
                             e.SourceStream);
 
-                        this.Ta6URifMC(this, frameBufferArgs);
+                        this.videoFrameBufferEvent(this, frameBufferArgs);
 
                         if (frameBufferArgs.UpdateData)
                         {
-                            Marshal.Copy(bufferData.Buffer, this.TP0oe2Dnf, 0, bufferData.BufferLen);
+                            Marshal.Copy(bufferData.Buffer, this.grabbedFrameBuffer, 0, bufferData.BufferLen);
                         }
                     }
 
-                    if (this.c5M2XtJ94 != null)
+                    if (this.videoFrameBitmapEvent != null)
                     {
                         try
                         {
                             // The bitmap is reused across frames and rebuilt, after the old one is
                             // disposed, only when the size or the pixel format changes.
-                            if (this.NJx4qIOe6 == null
-                                || this.NJx4qIOe6.Width != width
-                                || this.NJx4qIOe6.Height != height
-                                || this.NJx4qIOe6.PixelFormat != pixelFormat)
+                            if (this.grabbedFrameBitmap == null
+                                || this.grabbedFrameBitmap.Width != width
+                                || this.grabbedFrameBitmap.Height != height
+                                || this.grabbedFrameBitmap.PixelFormat != pixelFormat)
                             {
-                                if (this.NJx4qIOe6 != null)
+                                if (this.grabbedFrameBitmap != null)
                                 {
-                                    this.NJx4qIOe6.Dispose();
-                                    this.NJx4qIOe6 = null;
+                                    this.grabbedFrameBitmap.Dispose();
+                                    this.grabbedFrameBitmap = null;
                                 }
 
-                                this.NJx4qIOe6 = new Bitmap(width, height, pixelFormat);
+                                this.grabbedFrameBitmap = new Bitmap(width, height, pixelFormat);
                             }
 
-                            ImageHelper.ByteArrayToBitmap(this.TP0oe2Dnf, width, height, pixelFormat, ref this.NJx4qIOe6, false);
+                            ImageHelper.ByteArrayToBitmap(this.grabbedFrameBuffer, width, height, pixelFormat, ref this.grabbedFrameBitmap, false);
 
                             bool dataModified = false;
-                            var vframeBitmapArgs = new VideoFrameBitmapEventArgs(ref this.NJx4qIOe6, this.Video_FrameRate, ref dataModified, bufferData.SampleTime, bufferData.SampleTime, e.SourceStream);
-                            this.c5M2XtJ94(this, vframeBitmapArgs);
+                            var vframeBitmapArgs = new VideoFrameBitmapEventArgs(ref this.grabbedFrameBitmap, this.Video_FrameRate, ref dataModified, bufferData.SampleTime, bufferData.SampleTime, e.SourceStream);
+                            this.videoFrameBitmapEvent(this, vframeBitmapArgs);
                             if (vframeBitmapArgs.UpdateData)
                             {
                                 // Handler changes go back into the frame only when the handler
                                 // sets UpdateData.
-                                ImageHelper.BitmapToIntPtr(this.NJx4qIOe6, bufferData.Buffer, width, height, pixelFormat);
+                                ImageHelper.BitmapToIntPtr(this.grabbedFrameBitmap, bufferData.Buffer, width, height, pixelFormat);
                             }
                         }
                         catch (Exception ex)
                         {
-                            this.mVqdKCY8OM?.Error($"OnVideoFrameBitmap: {ex}");
+                            this.coreLogger?.Error($"OnVideoFrameBitmap: {ex}");
                         }
                     }
 
@@ -338,25 +338,25 @@ namespace VisioForge.Controls.VideoEdit
                         }
                         catch (Exception ex)
                         {
-                            this.mVqdKCY8OM?.Error(ex.Message);
+                            this.coreLogger?.Error(ex.Message);
                         }
                     }
 
-                    if (this.gcZJY8jWY != null)
+                    if (this.videoFrameBufferWPFEvent != null)
                     {
-                        if (this.TRVpoEXX8 == IntPtr.Zero)
+                        if (this.wpfFrameBuffer == IntPtr.Zero)
                         {
                             // This handler gets a private copy, so its edits never reach the
                             // output frame. The copy is allocated once, at the first frame's
                             // length.
-                            this.TRVpoEXX8 = Marshal.AllocCoTaskMem(bufferData.BufferLen);
+                            this.wpfFrameBuffer = Marshal.AllocCoTaskMem(bufferData.BufferLen);
                         }
 
-                        ImageHelper.CopyMemory(this.TRVpoEXX8, bufferData.Buffer, bufferData.BufferLen);
+                        ImageHelper.CopyMemory(this.wpfFrameBuffer, bufferData.Buffer, bufferData.BufferLen);
 
                         var updateVFrameData = false;
                         var frameBufferArgs = new VideoFrameBufferEventArgs(
-                            this.TRVpoEXX8,
+                            this.wpfFrameBuffer,
                             bufferData.BufferLen,
                             width,
                             height,
@@ -369,7 +369,7 @@ namespace VisioForge.Controls.VideoEdit
                             ref updateVFrameData,
                             e.SourceStream);
 
-                        this.gcZJY8jWY(this, frameBufferArgs);
+                        this.videoFrameBufferWPFEvent(this, frameBufferArgs);
                     }
                 }
 
@@ -380,13 +380,13 @@ namespace VisioForge.Controls.VideoEdit
                     // The 32-bit path did all its work on the shared 24-bit buffer, so converting
                     // it back into the original buffer is what carries the changes into the 32-bit
                     // stream.
-                    MFP.RGB24ToRGB32(this.R8DiPWq4S, e.Buffer, e.Width, e.Height);
+                    MFP.RGB24ToRGB32(this.rgb24Buffer, e.Buffer, e.Width, e.Height);
                 }
             }
             catch (Exception ex)
             {
                 // Every failure is logged, so an exception never leaves the frame callback.
-                this.mVqdKCY8OM?.Error(ex, ex.Message);
+                this.coreLogger?.Error(ex, ex.Message);
             }
         }
         #endregion

@@ -25,7 +25,7 @@ namespace VisioForge.Controls.VideoEdit
             // output type.
             var settings = (VFFFMPEGEXEOutput)Network_Streaming_Output;
 
-            Hm0K3qDv39 = new DSFFMPEGEXEOutput(mVqdKCY8OM)
+            ffmpegNetworkStreamer = new DSFFMPEGEXEOutput(coreLogger)
             {
                 DebugMode = this.Debug_Mode,
                 CustomAdditionalVideoArgs = settings.Custom_AdditionalVideoArgs,
@@ -43,44 +43,44 @@ namespace VisioForge.Controls.VideoEdit
 
             // OutputFiles and OutputMuxers are added in the same order, so each URL lines up with
             // its muxer.
-            Hm0K3qDv39.OutputFiles.Add(Network_Streaming_URL);
-            Hm0K3qDv39.OutputMuxers.Add(settings.OutputMuxer);
-            Hm0K3qDv39.OnFFMPEGInfo += FFMPEG_OnInfo;
+            ffmpegNetworkStreamer.OutputFiles.Add(Network_Streaming_URL);
+            ffmpegNetworkStreamer.OutputMuxers.Add(settings.OutputMuxer);
+            ffmpegNetworkStreamer.OnFFMPEGInfo += FFMPEG_OnInfo;
 
             // If Init fails, the method returns silently and nothing is connected.
-            if (!Hm0K3qDv39.Init(YZW3gJZeFH))
+            if (!ffmpegNetworkStreamer.Init(dsGraph))
             {
                 return;
             }
 
             // Only on a zero result is the held video pin reference released and replaced by
-            // output pin 2 of AR2360JDn4, so the next chain gets a pin that is not already in use.
-            if (Hm0K3qDv39.ConnectVideoIn(YZW3gJZeFH, Jap3bb1gns) == 0)
+            // output pin 2 of videoOutputTee, so the next chain gets a pin that is not already in use.
+            if (ffmpegNetworkStreamer.ConnectVideoIn(dsGraph, videoOutputPin0) == 0)
             {
-                if (Jap3bb1gns != null)
+                if (videoOutputPin0 != null)
                 {
-                    Marshal.ReleaseComObject(Jap3bb1gns);
-                    Jap3bb1gns = null;
+                    Marshal.ReleaseComObject(videoOutputPin0);
+                    videoOutputPin0 = null;
                 }
 
-                this.AR2360JDn4.GetOutPin(2, out Jap3bb1gns);
+                this.videoOutputTee.GetOutPin(2, out videoOutputPin0);
             }
 
             if (Network_Streaming_Audio_Enabled)
             {
                 // The audio reference is released after this call without checking its result.
-                Hm0K3qDv39.ConnectAudioIn(YZW3gJZeFH, ldy3aGbYD3);
+                ffmpegNetworkStreamer.ConnectAudioIn(dsGraph, audioOutputPin0);
 
-                if (ldy3aGbYD3 != null)
+                if (audioOutputPin0 != null)
                 {
-                    Marshal.ReleaseComObject(ldy3aGbYD3);
-                    ldy3aGbYD3 = null;
+                    Marshal.ReleaseComObject(audioOutputPin0);
+                    audioOutputPin0 = null;
                 }
 
-                fXt3N5a82y.GetOutPin(2, out ldy3aGbYD3);
+                audioOutputTee.GetOutPin(2, out audioOutputPin0);
             }
 
-            Hm0K3qDv39.Build(YZW3gJZeFH);
+            ffmpegNetworkStreamer.Build(dsGraph);
         }
 
         private void AddNetworkStreamingCUDA()
@@ -89,10 +89,10 @@ namespace VisioForge.Controls.VideoEdit
 
             // AudioEnabled is decided here from whether an audio pin is present before any
             // connection is tried.
-            this.L9a3CfJH7I = new DSMP4CUDAEncoder(mVqdKCY8OM)
+            this.cudaNetworkStreamer = new DSMP4CUDAEncoder(coreLogger)
             {
                 Filename = this.Output_Filename,
-                AudioEnabled = ldy3aGbYD3 != null,
+                AudioEnabled = audioOutputPin0 != null,
 
                 Video_Bitrate = output.Video_H264_Bitrate,
                 Video_BitrateAuto = output.Video_H264_Bitrate_Auto,
@@ -115,83 +115,83 @@ namespace VisioForge.Controls.VideoEdit
                 NetworkStreaming_Format = this.Network_Streaming_Format
             };
 
-            if (L9a3CfJH7I.Init(YZW3gJZeFH))
+            if (cudaNetworkStreamer.Init(dsGraph))
             {
-                L9a3CfJH7I.InitIntf();
-                L9a3CfJH7I.Apply();
+                cudaNetworkStreamer.InitIntf();
+                cudaNetworkStreamer.Apply();
 
-                // Connection failures below are only logged through mVqdKCY8OM; the method never
+                // Connection failures below are only logged through coreLogger; the method never
                 // throws for them.
-                var res = L9a3CfJH7I.ConnectVideoIn(YZW3gJZeFH, EOJ3GXgkSh, Jap3bb1gns);
+                var res = cudaNetworkStreamer.ConnectVideoIn(dsGraph, dsCaptureGraphBuilder, videoOutputPin0);
                 if (res != 0)
                 {
-                    this.mVqdKCY8OM?.Error("Unable to connect network streamer CUDA output: video.");
+                    this.coreLogger?.Error("Unable to connect network streamer CUDA output: video.");
                 }
                 else
                 {
-                    if (Jap3bb1gns != null)
+                    if (videoOutputPin0 != null)
                     {
-                        Marshal.ReleaseComObject(Jap3bb1gns);
-                        Jap3bb1gns = null;
+                        Marshal.ReleaseComObject(videoOutputPin0);
+                        videoOutputPin0 = null;
                     }
 
-                    this.AR2360JDn4.GetOutPin(2, out Jap3bb1gns);
+                    this.videoOutputTee.GetOutPin(2, out videoOutputPin0);
                 }
             }
 
-            if (ldy3aGbYD3 != null)
+            if (audioOutputPin0 != null)
             {
-                if (L9a3CfJH7I.ConnectAudioIn(YZW3gJZeFH, ldy3aGbYD3) != 0)
+                if (cudaNetworkStreamer.ConnectAudioIn(dsGraph, audioOutputPin0) != 0)
                 {
-                    this.mVqdKCY8OM?.Error("Unable to connect network streamer CUDA output: audio.");
+                    this.coreLogger?.Error("Unable to connect network streamer CUDA output: audio.");
                 }
             }
 
-            if (!L9a3CfJH7I.Build(YZW3gJZeFH, EOJ3GXgkSh))
+            if (!cudaNetworkStreamer.Build(dsGraph, dsCaptureGraphBuilder))
             {
-                this.mVqdKCY8OM?.Error("Unable to build network streamer CUDA graph.");
+                this.coreLogger?.Error("Unable to build network streamer CUDA graph.");
             }
         }
 
         private void AddNetworkStreamingNDI()
         {
             var output = (VFNDIOutput)Network_Streaming_Output;
-            Pci3wEZUhc = new DSNDISender(this.mVqdKCY8OM, output.Name);
+            ndiNetworkStreamer = new DSNDISender(this.coreLogger, output.Name);
 
-            if (!Pci3wEZUhc.Init(YZW3gJZeFH))
+            if (!ndiNetworkStreamer.Init(dsGraph))
             {
                 return;
             }
 
             // Video must be connected in two steps, start then finish. The pin is replaced by
             // output pin 2 without checking the connection result.
-            Pci3wEZUhc.ConnectVideoInStart(this.YZW3gJZeFH, this.Jap3bb1gns);
-            Pci3wEZUhc.ConnectVideoInFinish(this.YZW3gJZeFH);
+            ndiNetworkStreamer.ConnectVideoInStart(this.dsGraph, this.videoOutputPin0);
+            ndiNetworkStreamer.ConnectVideoInFinish(this.dsGraph);
 
-            if (Jap3bb1gns != null)
+            if (videoOutputPin0 != null)
             {
-                Marshal.ReleaseComObject(Jap3bb1gns);
-                this.Jap3bb1gns = null;
+                Marshal.ReleaseComObject(videoOutputPin0);
+                this.videoOutputPin0 = null;
             }
 
-            this.AR2360JDn4.GetOutPin(2, out Jap3bb1gns);
+            this.videoOutputTee.GetOutPin(2, out videoOutputPin0);
 
-            // With audio disabled, ldy3aGbYD3 is left untouched for later chains.
+            // With audio disabled, audioOutputPin0 is left untouched for later chains.
             if (!Network_Streaming_Audio_Enabled)
             {
                 return;
             }
 
-            Pci3wEZUhc.ConnectAudioInStart(this.YZW3gJZeFH, this.ldy3aGbYD3);
-            Pci3wEZUhc.ConnectAudioInFinish(this.YZW3gJZeFH);
+            ndiNetworkStreamer.ConnectAudioInStart(this.dsGraph, this.audioOutputPin0);
+            ndiNetworkStreamer.ConnectAudioInFinish(this.dsGraph);
 
-            if (ldy3aGbYD3 != null)
+            if (audioOutputPin0 != null)
             {
-                Marshal.ReleaseComObject(ldy3aGbYD3);
-                ldy3aGbYD3 = null;
+                Marshal.ReleaseComObject(audioOutputPin0);
+                audioOutputPin0 = null;
             }
 
-            fXt3N5a82y.GetOutPin(2, out ldy3aGbYD3);
+            audioOutputTee.GetOutPin(2, out audioOutputPin0);
         }
 
         private void AddNetworkStreamingSW()
@@ -200,17 +200,17 @@ namespace VisioForge.Controls.VideoEdit
 
             // VideoEnabled and both audio flags follow whether the pins are null at this point, so
             // they must be set before Init consumes the pins.
-            this.YYS3LbpDUx = new DSMP4Encoder(false, mVqdKCY8OM)
+            this.mp4NetworkStreamer = new DSMP4Encoder(false, coreLogger)
             {
                 Filename = this.Output_Filename,
-                AudioEnabled = ldy3aGbYD3 != null,
+                AudioEnabled = audioOutputPin0 != null,
 
-                VideoEnabled = Jap3bb1gns != null,
+                VideoEnabled = videoOutputPin0 != null,
                 H264 = output.Video,
                 Video_Resize = output.Video_Resize,
                 Video_Crop = output.Video_Crop,
 
-                AudioEnabled_DSAudio = ldy3aGbYD3 != null,
+                AudioEnabled_DSAudio = audioOutputPin0 != null,
                 AAC = (VFM4AOutput)(output.Audio_AAC),
                 Audio_UseKeyframes = output.Audio_Use_keyframes,
 
@@ -221,43 +221,43 @@ namespace VisioForge.Controls.VideoEdit
 
             // Init receives both pins. Only on success is the video pin swapped for output pin 2
             // and the audio reference released.
-            if (YYS3LbpDUx.Init(this.YZW3gJZeFH, Jap3bb1gns, ldy3aGbYD3))
+            if (mp4NetworkStreamer.Init(this.dsGraph, videoOutputPin0, audioOutputPin0))
             {
-                if (Jap3bb1gns != null)
+                if (videoOutputPin0 != null)
                 {
-                    Marshal.ReleaseComObject(Jap3bb1gns);
-                    this.Jap3bb1gns = null;
+                    Marshal.ReleaseComObject(videoOutputPin0);
+                    this.videoOutputPin0 = null;
                 }
 
-                this.AR2360JDn4.GetOutPin(2, out Jap3bb1gns);
+                this.videoOutputTee.GetOutPin(2, out videoOutputPin0);
 
-                if (ldy3aGbYD3 != null)
+                if (audioOutputPin0 != null)
                 {
-                    Marshal.ReleaseComObject(ldy3aGbYD3);
-                    ldy3aGbYD3 = null;
+                    Marshal.ReleaseComObject(audioOutputPin0);
+                    audioOutputPin0 = null;
                 }
 
-                fXt3N5a82y.GetOutPin(2, out ldy3aGbYD3);
+                audioOutputTee.GetOutPin(2, out audioOutputPin0);
             }
         }
 
         private void AddAVIOutputAudio()
         {
             // Every non-null audio source is connected, each to its own encoder input.
-            if (ldy3aGbYD3 != null)
-                tSp3hvqSMq.ConnectAudioInX(YZW3gJZeFH, 0, ldy3aGbYD3);
+            if (audioOutputPin0 != null)
+                dsAVIEncoder.ConnectAudioInX(dsGraph, 0, audioOutputPin0);
 
-            if (WFB3M9DWCC != null)
-                tSp3hvqSMq.ConnectAudioInX(YZW3gJZeFH, 1, WFB3M9DWCC);
+            if (audioOutputPin1 != null)
+                dsAVIEncoder.ConnectAudioInX(dsGraph, 1, audioOutputPin1);
 
-            if (gTV3H7k2Ss != null)
-                tSp3hvqSMq.ConnectAudioInX(YZW3gJZeFH, 2, gTV3H7k2Ss);
+            if (audioOutputPin2 != null)
+                dsAVIEncoder.ConnectAudioInX(dsGraph, 2, audioOutputPin2);
 
-            if (WnA39mU4hf != null)
-                tSp3hvqSMq.ConnectAudioInX(YZW3gJZeFH, 3, WnA39mU4hf);
+            if (audioOutputPin3 != null)
+                dsAVIEncoder.ConnectAudioInX(dsGraph, 3, audioOutputPin3);
 
             // Build runs after all audio inputs are connected.
-            tSp3hvqSMq.Build(YZW3gJZeFH);
+            dsAVIEncoder.Build(dsGraph);
         }
 
         /// <summary>
@@ -297,75 +297,75 @@ namespace VisioForge.Controls.VideoEdit
             {
                 for (int i = 0; i < 8; i++)
                 {
-                    TPUKbr3DEE[i] = gains;
+                    enhancerOutputGains[i] = gains;
                 }
             }
             else
             {
-                TPUKbr3DEE[streamIndex] = gains;
+                enhancerOutputGains[streamIndex] = gains;
             }
 
             // Only indexes 0–3 map to one object each. Any other index, including 4–7, pushes the
             // gains to all four non-null objects.
             if (streamIndex == 0)
             {
-                if (JAh3VUrtNJ != null)
+                if (audioEnhancer0 != null)
                 {
-                    JAh3VUrtNJ.OutputGains = gains;
+                    audioEnhancer0.OutputGains = gains;
                 }
             }
             else if (streamIndex == 1)
             {
-                if (HL13Z0rMRI != null)
+                if (audioEnhancer1 != null)
                 {
-                    HL13Z0rMRI.OutputGains = gains;
+                    audioEnhancer1.OutputGains = gains;
                 }
             }
             else if (streamIndex == 2)
             {
-                if (yD23yV9OfN != null)
+                if (audioEnhancer2 != null)
                 {
-                    yD23yV9OfN.OutputGains = gains;
+                    audioEnhancer2.OutputGains = gains;
                 }
             }
             else if (streamIndex == 3)
             {
-                if (jEQ3xuhZ5H != null)
+                if (audioEnhancer3 != null)
                 {
-                    jEQ3xuhZ5H.OutputGains = gains;
+                    audioEnhancer3.OutputGains = gains;
                 }
             }
             else
             {
-                if (JAh3VUrtNJ != null)
+                if (audioEnhancer0 != null)
                 {
-                    JAh3VUrtNJ.OutputGains = gains;
+                    audioEnhancer0.OutputGains = gains;
                 }
 
-                if (HL13Z0rMRI != null)
+                if (audioEnhancer1 != null)
                 {
-                    HL13Z0rMRI.OutputGains = gains;
+                    audioEnhancer1.OutputGains = gains;
                 }
 
-                if (yD23yV9OfN != null)
+                if (audioEnhancer2 != null)
                 {
-                    yD23yV9OfN.OutputGains = gains;
+                    audioEnhancer2.OutputGains = gains;
                 }
 
-                if (jEQ3xuhZ5H != null)
+                if (audioEnhancer3 != null)
                 {
-                    jEQ3xuhZ5H.OutputGains = gains;
+                    audioEnhancer3.OutputGains = gains;
                 }
             }
         }
 
         public void Audio_Enhancer_Timeshift(int streamIndex, int timeshift)
         {
-            // While us7rHKipL is set, the call is queued on the thread pool and returns before
+            // While startedAsync is set, the call is queued on the thread pool and returns before
             // anything is applied. The queued call checks the flag again, so it keeps requeuing
             // until the flag is false. The task is not awaited, so its exceptions are not observed
             // here.
-            if(this.us7rHKipL)
+            if(this.startedAsync)
             {
                 var streamIndexL = streamIndex;
                 var timeshiftL = timeshift;
@@ -396,64 +396,64 @@ namespace VisioForge.Controls.VideoEdit
             {
                 for (int i = 0; i < 8; i++)
                 {
-                    GAAK8O5eCB[i] = timeshift;
+                    enhancerTimeshift[i] = timeshift;
                 }
             }
             else
             {
-                GAAK8O5eCB[streamIndex] = timeshift;
+                enhancerTimeshift[streamIndex] = timeshift;
             }
 
             // As with the gains, indexes 0–3 each target one object, and every other index updates
             // all four non-null objects.
             if (streamIndex == 0)
             {
-                if (JAh3VUrtNJ != null)
+                if (audioEnhancer0 != null)
                 {
-                    JAh3VUrtNJ.Timeshift = timeshift;
+                    audioEnhancer0.Timeshift = timeshift;
                 }
             }
             else if (streamIndex == 1)
             {
-                if (HL13Z0rMRI != null)
+                if (audioEnhancer1 != null)
                 {
-                    HL13Z0rMRI.Timeshift = timeshift;
+                    audioEnhancer1.Timeshift = timeshift;
                 }
             }
             else if (streamIndex == 2)
             {
-                if (yD23yV9OfN != null)
+                if (audioEnhancer2 != null)
                 {
-                    yD23yV9OfN.Timeshift = timeshift;
+                    audioEnhancer2.Timeshift = timeshift;
                 }
             }
             else if (streamIndex == 3)
             {
-                if (jEQ3xuhZ5H != null)
+                if (audioEnhancer3 != null)
                 {
-                    jEQ3xuhZ5H.Timeshift = timeshift;
+                    audioEnhancer3.Timeshift = timeshift;
                 }
             }
             else
             {
-                if (JAh3VUrtNJ != null)
+                if (audioEnhancer0 != null)
                 {
-                    JAh3VUrtNJ.Timeshift = timeshift;
+                    audioEnhancer0.Timeshift = timeshift;
                 }
 
-                if (HL13Z0rMRI != null)
+                if (audioEnhancer1 != null)
                 {
-                    HL13Z0rMRI.Timeshift = timeshift;
+                    audioEnhancer1.Timeshift = timeshift;
                 }
 
-                if (yD23yV9OfN != null)
+                if (audioEnhancer2 != null)
                 {
-                    yD23yV9OfN.Timeshift = timeshift;
+                    audioEnhancer2.Timeshift = timeshift;
                 }
 
-                if (jEQ3xuhZ5H != null)
+                if (audioEnhancer3 != null)
                 {
-                    jEQ3xuhZ5H.Timeshift = timeshift;
+                    audioEnhancer3.Timeshift = timeshift;
                 }
             }
         }

@@ -29,77 +29,77 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     // Both lists are emptied before enumeration. If enumeration throws, the catch
                     // below leaves them empty or partly filled.
-                    this.dUcKX2gQs4.Clear();
-                    this.l3yKwaInRc.Clear();
+                    this.audioCodecNames.Clear();
+                    this.videoCodecNames.Clear();
 
-                    this.KvhNkyHm9 = DsDevice.GetDevicesOfCat(FilterCategory.AudioCompressorCategory, true);
-                    this.P5OE6ETZj = DsDevice.GetDevicesOfCat(FilterCategory.VideoCompressorCategory, true);
+                    this.audioCompressorDevices = DsDevice.GetDevicesOfCat(FilterCategory.AudioCompressorCategory, true);
+                    this.videoCompressorDevices = DsDevice.GetDevicesOfCat(FilterCategory.VideoCompressorCategory, true);
 
-                    for (int i = 0; i < this.KvhNkyHm9.Length; i++)
+                    for (int i = 0; i < this.audioCompressorDevices.Length; i++)
                     {
                         // Ordinal matching is case-sensitive, so only names containing exactly
                         // "[no name]" or "DMO" are left out of the audio encoder list.
-                        if (this.KvhNkyHm9[i].FriendlyName.IndexOf("[no name]", StringComparison.Ordinal) != -1)
+                        if (this.audioCompressorDevices[i].FriendlyName.IndexOf("[no name]", StringComparison.Ordinal) != -1)
                         {
                             continue;
                         }
 
-                        if (this.KvhNkyHm9[i].FriendlyName.IndexOf("DMO", StringComparison.Ordinal) != -1)
+                        if (this.audioCompressorDevices[i].FriendlyName.IndexOf("DMO", StringComparison.Ordinal) != -1)
                         {
                             continue;
                         }
 
-                        this.dUcKX2gQs4.Add(this.KvhNkyHm9[i].FriendlyName);
+                        this.audioCodecNames.Add(this.audioCompressorDevices[i].FriendlyName);
                     }
 
-                    this.dUcKX2gQs4.Sort();
+                    this.audioCodecNames.Sort();
 
                     // Video encoders use the same two exclusions as audio encoders, so both lists
                     // show the same kinds of names.
-                    for (int i = 0; i < this.P5OE6ETZj.Length; i++)
+                    for (int i = 0; i < this.videoCompressorDevices.Length; i++)
                     {
-                        if (this.P5OE6ETZj[i].FriendlyName.IndexOf("[no name]", StringComparison.Ordinal) != -1)
+                        if (this.videoCompressorDevices[i].FriendlyName.IndexOf("[no name]", StringComparison.Ordinal) != -1)
                         {
                             continue;
                         }
 
-                        if (this.P5OE6ETZj[i].FriendlyName.IndexOf("DMO", StringComparison.Ordinal) != -1)
+                        if (this.videoCompressorDevices[i].FriendlyName.IndexOf("DMO", StringComparison.Ordinal) != -1)
                         {
                             continue;
                         }
 
-                        this.l3yKwaInRc.Add(this.P5OE6ETZj[i].FriendlyName);
+                        this.videoCodecNames.Add(this.videoCompressorDevices[i].FriendlyName);
                     }
 
-                    this.l3yKwaInRc.Sort();
+                    this.videoCodecNames.Sort();
                 }
 
                 if (filters)
                 {
-                    this.O9SKVx0Tce.Clear();
+                    this.legacyFilterNames.Clear();
 
-                    this.HeH3nlg6ya = DsDevice.GetDevicesOfCat(FilterCategory.LegacyAmFilterCategory, true);
+                    this.legacyFilters = DsDevice.GetDevicesOfCat(FilterCategory.LegacyAmFilterCategory, true);
 
                     // Unlike the encoder lists, this list drops only "[no name]" entries and keeps
                     // names containing "DMO".
-                    for (int i = 0; i < this.HeH3nlg6ya.Length; i++)
+                    for (int i = 0; i < this.legacyFilters.Length; i++)
                     {
-                        if (this.HeH3nlg6ya[i].FriendlyName.IndexOf("[no name]", StringComparison.Ordinal) != -1)
+                        if (this.legacyFilters[i].FriendlyName.IndexOf("[no name]", StringComparison.Ordinal) != -1)
                         {
                             continue;
                         }
 
-                        this.O9SKVx0Tce.Add(this.HeH3nlg6ya[i].FriendlyName);
+                        this.legacyFilterNames.Add(this.legacyFilters[i].FriendlyName);
                     }
 
-                    this.O9SKVx0Tce.Sort();
+                    this.legacyFilterNames.Sort();
                 }
             }
             catch (Exception ex)
             {
                 // Errors are logged and not rethrown, so callers get no sign that the lists may be
                 // incomplete.
-                this.mVqdKCY8OM?.Error(ex.Message, ex);
+                this.coreLogger?.Error(ex.Message, ex);
             }
         }
 
@@ -119,31 +119,31 @@ namespace VisioForge.Controls.VideoEdit
             // run.
             try
             {
-                if (this.MZeKpUdglU != null)
+                if (this.ffmpegExeWriter != null)
                 {
-                    this.MZeKpUdglU.Resume();
+                    this.ffmpegExeWriter.Resume();
                 }
             }
             catch (Exception ex)
             {
-                this.mVqdKCY8OM?.Error(ex.Message, ex);
+                this.coreLogger?.Error(ex.Message, ex);
             }
 
             try
             {
-                if (this.fTEKi7Oeh3 != null)
+                if (this.ffmpegPipeWriter != null)
                 {
-                    this.fTEKi7Oeh3.Resume();
+                    this.ffmpegPipeWriter.Resume();
                 }
             }
             catch (Exception ex)
             {
-                this.mVqdKCY8OM?.Error(ex.Message, ex);
+                this.coreLogger?.Error(ex.Message, ex);
             }
 
             // This call is outside any try block, so its exceptions reach the caller or the task
             // from ResumeAsync.
-            this.jTG3ASSAFS?.Run();
+            this.dsMediaControl?.Run();
         }
 
         public Task Video_Renderer_UpdateAsync()
@@ -164,12 +164,12 @@ namespace VisioForge.Controls.VideoEdit
                 if (this.Status == VFVideoEditStatus.Work)
                 {
                     this.ScreenParametersFill();
-                    this.dsMainScreen?.Update(this.YZW3gJZeFH);
+                    this.dsMainScreen?.Update(this.dsGraph);
                 }
             }
             catch (Exception ex)
             {
-                this.mVqdKCY8OM?.Error(ex.Message, ex);
+                this.coreLogger?.Error(ex.Message, ex);
             }
         }
 
@@ -311,13 +311,13 @@ namespace VisioForge.Controls.VideoEdit
         public Task StartAsync()
         {
             // The flag is set before the guard, so it stays set even when the start is refused.
-            this.us7rHKipL = true;
+            this.startedAsync = true;
 
-            if (this.lbO1GQ3IE || this.Vu4ArHFpn)
+            if (this.startInProgress || this.isRunning)
             {
                 // A refused start returns an already completed task holding null, so awaiting it
                 // does not show the failure.
-                this.mVqdKCY8OM?.Error("Unable to start. Already starting on start in progress.");
+                this.coreLogger?.Error("Unable to start. Already starting on start in progress.");
                 return Task.FromResult<object>(null);
             }
 

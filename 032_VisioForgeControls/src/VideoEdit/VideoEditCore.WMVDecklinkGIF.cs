@@ -27,7 +27,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             VFWMVOutput wmvSettings = (VFWMVOutput)this.Output_Format;
 
-            this.sch3E2KGYa = new DSWMVEncoder(this.mVqdKCY8OM)
+            this.dsWMVEncoder = new DSWMVEncoder(this.coreLogger)
             {
                 Name = "WM Writer",
                 Filename = this.Output_Filename,
@@ -61,45 +61,45 @@ namespace VisioForge.Controls.VideoEdit
                 External_Profile_Text = wmvSettings.External_Profile_Text,
                 Mode = wmvSettings.Mode,
                 V8_Profile_Name = wmvSettings.V8ProfileName,
-                WMVProfile = this.hngK17gJ76,
-                WMVInternalProfilesData = this.KOQKrJjsja,
-                WMVInternalProfilesNames = this.N6oKRPc4OB,
-                WMV8Profiles = this.idWKcmWWL3,
-                AudioPresent = this.ldy3aGbYD3 != null && this.xqRKuik3yu,
-                VideoPresent = this.Jap3bb1gns != null,
+                WMVProfile = this.wmvProfile,
+                WMVInternalProfilesData = this.wmvInternalProfilesData,
+                WMVInternalProfilesNames = this.wmvInternalProfilesNames,
+                WMV8Profiles = this.wmv8ProfileList,
+                AudioPresent = this.audioOutputPin0 != null && this.hasAudioStream,
+                VideoPresent = this.videoOutputPin0 != null,
                 InputVideoWidth = this.VideoWidth,
                 InputVideoHeight = this.VideoHeight
             };
 
-            if (!this.sch3E2KGYa.Init(this.YZW3gJZeFH))
+            if (!this.dsWMVEncoder.Init(this.dsGraph))
             {
-                this.mVqdKCY8OM?.Error("Unable to connect WMV/ASF encoding filter");
+                this.coreLogger?.Error("Unable to connect WMV/ASF encoding filter");
                 return;
             }
 
             // Parameters are applied before InitIntf here. The Decklink path applies them after
             // InitIntf.
-            this.sch3E2KGYa.ApplyParameters();
+            this.dsWMVEncoder.ApplyParameters();
 
-            if (!this.sch3E2KGYa.InitIntf())
+            if (!this.dsWMVEncoder.InitIntf())
             {
                 return;
             }
 
-            int hr = this.sch3E2KGYa.ConnectIn(this.YZW3gJZeFH, this.Jap3bb1gns);
+            int hr = this.dsWMVEncoder.ConnectIn(this.dsGraph, this.videoOutputPin0);
             if (hr != 0)
             {
-                this.mVqdKCY8OM?.Error("Unable to connect WMV/ASF encoding filter");
+                this.coreLogger?.Error("Unable to connect WMV/ASF encoding filter");
                 return;
             }
 
             // Once the encoder has taken the pin, the field is released and nulled so no later
             // step connects to it again. On any failure above, the method returns early and the
             // field is kept.
-            if (this.Jap3bb1gns != null)
+            if (this.videoOutputPin0 != null)
             {
-                Marshal.ReleaseComObject(this.Jap3bb1gns);
-                this.Jap3bb1gns = null;
+                Marshal.ReleaseComObject(this.videoOutputPin0);
+                this.videoOutputPin0 = null;
             }
         }
 
@@ -112,14 +112,14 @@ namespace VisioForge.Controls.VideoEdit
         {
             if (this.Decklink_Output == null)
             {
-                this.mVqdKCY8OM?.Error("Decklink_Output is null, please set output settings.");
+                this.coreLogger?.Error("Decklink_Output is null, please set output settings.");
                 return;
             }
 
-            this.KJIKd1oe31 = new DSDecklinkRenderer(this.mVqdKCY8OM)
+            this.dsDecklinkRenderer = new DSDecklinkRenderer(this.coreLogger)
             {
                 Name = "Decklink Video Renderer",
-                AudioEnabled = this.ldy3aGbYD3 != null,
+                AudioEnabled = this.audioOutputPin0 != null,
                 UseDV = this.Decklink_Output.DVEncoding,
                 AnalogOutput = this.Decklink_Output.AnalogOutput,
                 AnalogOutputSMPTE = this.Decklink_Output.AnalogOutputSMPTE,
@@ -132,60 +132,60 @@ namespace VisioForge.Controls.VideoEdit
                 SingleFieldOutputForSynchronousFrames = this.Decklink_Output.SingleFieldOutputForSynchronousFrames
             };
 
-            if (!this.KJIKd1oe31.Init(this.YZW3gJZeFH))
+            if (!this.dsDecklinkRenderer.Init(this.dsGraph))
             {
                 return;
             }
 
-            if (!this.KJIKd1oe31.InitIntf())
+            if (!this.dsDecklinkRenderer.InitIntf())
             {
                 return;
             }
 
-            this.KJIKd1oe31.Apply();
+            this.dsDecklinkRenderer.Apply();
 
-            // If the connection fails, Jap3bb1gns is left as it was and only errors are logged.
+            // If the connection fails, videoOutputPin0 is left as it was and only errors are logged.
             // Audio and the clock are still set up.
-            if (this.KJIKd1oe31.ConnectVideoIn(this.YZW3gJZeFH, this.Jap3bb1gns) != 0)
+            if (this.dsDecklinkRenderer.ConnectVideoIn(this.dsGraph, this.videoOutputPin0) != 0)
             {
-                this.mVqdKCY8OM?.Error("Unable to connect Decklink video renderer to video output pin.");
-                this.mVqdKCY8OM?.Error("Source video must be compatible with Blackmagic card supported  formats.");
+                this.coreLogger?.Error("Unable to connect Decklink video renderer to video output pin.");
+                this.coreLogger?.Error("Source video must be compatible with Blackmagic card supported  formats.");
             }
             else
             {
                 // The old pin is released before the field is overwritten, so its COM reference is
                 // not held twice.
-                if (this.Jap3bb1gns != null)
+                if (this.videoOutputPin0 != null)
                 {
-                    Marshal.ReleaseComObject(this.Jap3bb1gns);
-                    this.Jap3bb1gns = null;
+                    Marshal.ReleaseComObject(this.videoOutputPin0);
+                    this.videoOutputPin0 = null;
                 }
 
-                this.AR2360JDn4.GetOutPin(2, out this.Jap3bb1gns);
+                this.videoOutputTee.GetOutPin(2, out this.videoOutputPin0);
             }
 
-            if (this.KJIKd1oe31.AudioEnabled)
+            if (this.dsDecklinkRenderer.AudioEnabled)
             {
-                if (this.KJIKd1oe31.ConnectAudioIn(this.YZW3gJZeFH, this.ldy3aGbYD3) != 0)
+                if (this.dsDecklinkRenderer.ConnectAudioIn(this.dsGraph, this.audioOutputPin0) != 0)
                 {
-                    this.mVqdKCY8OM?.Error("Unable to connect Decklink audio renderer to audio output pin.");
+                    this.coreLogger?.Error("Unable to connect Decklink audio renderer to audio output pin.");
                 }
                 else
                 {
-                    if (this.ldy3aGbYD3 != null)
+                    if (this.audioOutputPin0 != null)
                     {
-                        Marshal.ReleaseComObject(this.ldy3aGbYD3);
-                        this.ldy3aGbYD3 = null;
+                        Marshal.ReleaseComObject(this.audioOutputPin0);
+                        this.audioOutputPin0 = null;
                     }
 
-                    // As with video, the field now points at fXt3N5a82y's pin 2 instead of the
+                    // As with video, the field now points at audioOutputTee's pin 2 instead of the
                     // consumed one.
-                    this.fXt3N5a82y.GetOutPin(2, out this.ldy3aGbYD3);
+                    this.audioOutputTee.GetOutPin(2, out this.audioOutputPin0);
                 }
             }
 
             // Runs even when a connection failed above.
-            this.KJIKd1oe31.SetReferenceClock(this.YZW3gJZeFH);
+            this.dsDecklinkRenderer.SetReferenceClock(this.dsGraph);
         }
 
         private void AddGIFOutput()
@@ -193,32 +193,32 @@ namespace VisioForge.Controls.VideoEdit
             VFAnimatedGIFOutput animatedGIFSettings = (VFAnimatedGIFOutput)this.Output_Format;
 
             // Output_Format must hold a VFAnimatedGIFOutput for the cast above to succeed.
-            this.FYk38F6V8u = new DSGIFEncoder(this.mVqdKCY8OM) { Filename = this.Output_Filename };
-            this.FYk38F6V8u.SetFramerate(animatedGIFSettings.FrameRate);
-            this.FYk38F6V8u.OriginalVideoFrameRate = this.Video_FrameRate;
+            this.dsGIFEncoder = new DSGIFEncoder(this.coreLogger) { Filename = this.Output_Filename };
+            this.dsGIFEncoder.SetFramerate(animatedGIFSettings.FrameRate);
+            this.dsGIFEncoder.OriginalVideoFrameRate = this.Video_FrameRate;
 
             // A forced size of 0 means the source size is used. Width and height are chosen
             // independently and aspect is not preserved. For example, ForcedVideoWidth 320 and
             // ForcedVideoHeight 0 on a 1920x1080 source gives 320x1080.
             if (animatedGIFSettings.ForcedVideoWidth != 0)
             {
-                this.FYk38F6V8u.VideoWidth = animatedGIFSettings.ForcedVideoWidth;
+                this.dsGIFEncoder.VideoWidth = animatedGIFSettings.ForcedVideoWidth;
             }
             else
             {
-                this.FYk38F6V8u.VideoWidth = this.VideoWidth;
+                this.dsGIFEncoder.VideoWidth = this.VideoWidth;
             }
 
             if (animatedGIFSettings.ForcedVideoHeight != 0)
             {
-                this.FYk38F6V8u.VideoHeight = animatedGIFSettings.ForcedVideoHeight;
+                this.dsGIFEncoder.VideoHeight = animatedGIFSettings.ForcedVideoHeight;
             }
             else
             {
-                this.FYk38F6V8u.VideoHeight = this.VideoHeight;
+                this.dsGIFEncoder.VideoHeight = this.VideoHeight;
             }
 
-            this.FYk38F6V8u.InitDES();
+            this.dsGIFEncoder.InitDES();
         }
 
         /// <summary>
@@ -228,105 +228,105 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         private void AddAudioChannelMapper()
         {
-            this.mVqdKCY8OM?.Debug("Adding audio channel mapper...");
+            this.coreLogger?.Debug("Adding audio channel mapper...");
 
-            if (this.ldy3aGbYD3 != null)
+            if (this.audioOutputPin0 != null)
             {
                 // An OutputChannelsCount of 0 means the count is taken from the first audio pin.
                 // That count is then used for all four streams. If this pin is null, the count
                 // stays 0 for the others.
                 if (this.Audio_Channel_Mapper.OutputChannelsCount == 0)
                 {
-                    PinHelper.GetPinAudioInfo(this.ldy3aGbYD3, out int channels, out int bits, out int sample_rate);
+                    PinHelper.GetPinAudioInfo(this.audioOutputPin0, out int channels, out int bits, out int sample_rate);
                     // The count is stored before the zero check, so the shared settings keep 0
                     // when detection fails.
                     this.Audio_Channel_Mapper.OutputChannelsCount = channels;
 
                     if (channels == 0)
                     {
-                        this.mVqdKCY8OM?.Error("Channels amount is 0, unable to add audio channel mapper");
+                        this.coreLogger?.Error("Channels amount is 0, unable to add audio channel mapper");
                         // Returning here also skips the other three streams.
                         return;
                     }
                 }
 
-                this.Hvy3dwEKRa = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.mVqdKCY8OM);
-                if (!this.Hvy3dwEKRa.Init(this.YZW3gJZeFH))
+                this.audioChannelMapper0 = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.coreLogger);
+                if (!this.audioChannelMapper0.Init(this.dsGraph))
                 {
-                    this.mVqdKCY8OM?.Error("Unable to create audio channel mapper filter.");
+                    this.coreLogger?.Error("Unable to create audio channel mapper filter.");
                 }
-                else if (this.Hvy3dwEKRa.ConnectIn(this.YZW3gJZeFH, this.ldy3aGbYD3, false, false, null) != 0)
+                else if (this.audioChannelMapper0.ConnectIn(this.dsGraph, this.audioOutputPin0, false, false, null) != 0)
                 {
-                    this.mVqdKCY8OM?.Error("Unable to connect audio channel mapper filter.");
+                    this.coreLogger?.Error("Unable to connect audio channel mapper filter.");
                 }
                 else
                 {
                     // The incoming pin is released and replaced by the mapper's output, so
                     // downstream filters connect after the mapper. GetOut runs before Apply.
-                    Marshal.ReleaseComObject(this.ldy3aGbYD3);
-                    this.Hvy3dwEKRa.GetOut(out this.ldy3aGbYD3);
-                    this.Hvy3dwEKRa.Apply();
+                    Marshal.ReleaseComObject(this.audioOutputPin0);
+                    this.audioChannelMapper0.GetOut(out this.audioOutputPin0);
+                    this.audioChannelMapper0.Apply();
                 }
             }
 
-            if (this.WFB3M9DWCC != null)
+            if (this.audioOutputPin1 != null)
             {
-                this.wDk3XM6Hme = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.mVqdKCY8OM);
-                if (!this.wDk3XM6Hme.Init(this.YZW3gJZeFH))
+                this.audioChannelMapper1 = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.coreLogger);
+                if (!this.audioChannelMapper1.Init(this.dsGraph))
                 {
-                    this.mVqdKCY8OM?.Error("Unable to create audio channel mapper filter.");
+                    this.coreLogger?.Error("Unable to create audio channel mapper filter.");
                 }
-                else if (this.wDk3XM6Hme.ConnectIn(this.YZW3gJZeFH, this.WFB3M9DWCC, false, false, null) != 0)
+                else if (this.audioChannelMapper1.ConnectIn(this.dsGraph, this.audioOutputPin1, false, false, null) != 0)
                 {
-                    this.mVqdKCY8OM?.Error("Unable to connect audio channel mapper filter.");
+                    this.coreLogger?.Error("Unable to connect audio channel mapper filter.");
                 }
                 else
                 {
-                    Marshal.ReleaseComObject(this.WFB3M9DWCC);
-                    this.wDk3XM6Hme.GetOut(out this.WFB3M9DWCC);
-                    this.wDk3XM6Hme.Apply();
+                    Marshal.ReleaseComObject(this.audioOutputPin1);
+                    this.audioChannelMapper1.GetOut(out this.audioOutputPin1);
+                    this.audioChannelMapper1.Apply();
                 }
             }
 
-            if (this.gTV3H7k2Ss != null)
+            if (this.audioOutputPin2 != null)
             {
-                this.yXG3ltSGbm = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.mVqdKCY8OM);
-                if (!this.yXG3ltSGbm.Init(this.YZW3gJZeFH))
+                this.audioChannelMapper2 = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.coreLogger);
+                if (!this.audioChannelMapper2.Init(this.dsGraph))
                 {
-                    this.mVqdKCY8OM?.Error("Unable to create audio channel mapper filter.");
+                    this.coreLogger?.Error("Unable to create audio channel mapper filter.");
                 }
-                else if (this.yXG3ltSGbm.ConnectIn(this.YZW3gJZeFH, this.gTV3H7k2Ss, false, false, null) != 0)
+                else if (this.audioChannelMapper2.ConnectIn(this.dsGraph, this.audioOutputPin2, false, false, null) != 0)
                 {
-                    this.mVqdKCY8OM?.Error("Unable to connect audio channel mapper filter.");
+                    this.coreLogger?.Error("Unable to connect audio channel mapper filter.");
                 }
                 else
                 {
-                    Marshal.ReleaseComObject(this.gTV3H7k2Ss);
-                    this.yXG3ltSGbm.GetOut(out this.gTV3H7k2Ss);
-                    this.yXG3ltSGbm.Apply();
+                    Marshal.ReleaseComObject(this.audioOutputPin2);
+                    this.audioChannelMapper2.GetOut(out this.audioOutputPin2);
+                    this.audioChannelMapper2.Apply();
                 }
             }
 
-            if (this.WnA39mU4hf != null)
+            if (this.audioOutputPin3 != null)
             {
-                this.UOy3uX57Q4 = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.mVqdKCY8OM);
-                if (!this.UOy3uX57Q4.Init(this.YZW3gJZeFH))
+                this.audioChannelMapper3 = new DSAudioChannelMapper(this.Audio_Channel_Mapper, this.coreLogger);
+                if (!this.audioChannelMapper3.Init(this.dsGraph))
                 {
-                    this.mVqdKCY8OM?.Error("Unable to create audio channel mapper filter.");
+                    this.coreLogger?.Error("Unable to create audio channel mapper filter.");
                 }
-                else if (this.UOy3uX57Q4.ConnectIn(this.YZW3gJZeFH, this.WnA39mU4hf, false, false, null) != 0)
+                else if (this.audioChannelMapper3.ConnectIn(this.dsGraph, this.audioOutputPin3, false, false, null) != 0)
                 {
-                    this.mVqdKCY8OM?.Error("Unable to connect audio channel mapper filter.");
+                    this.coreLogger?.Error("Unable to connect audio channel mapper filter.");
                 }
                 else
                 {
-                    Marshal.ReleaseComObject(this.WnA39mU4hf);
-                    this.UOy3uX57Q4.GetOut(out this.WnA39mU4hf);
-                    this.UOy3uX57Q4.Apply();
+                    Marshal.ReleaseComObject(this.audioOutputPin3);
+                    this.audioChannelMapper3.GetOut(out this.audioOutputPin3);
+                    this.audioChannelMapper3.Apply();
                 }
             }
 
-            this.mVqdKCY8OM?.Debug("Adding audio channel mapper... Done.");
+            this.coreLogger?.Debug("Adding audio channel mapper... Done.");
         }
         #endregion
     }

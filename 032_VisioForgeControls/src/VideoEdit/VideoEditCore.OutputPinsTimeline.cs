@@ -34,50 +34,50 @@ namespace VisioForge.Controls.VideoEdit
 
             // Counts every audio group found below, including any beyond the four held pins, so it
             // can exceed the number of audio pins kept.
-            F283eIbxsf = 0;
+            audioGroupCount = 0;
 
             // Pins from an earlier call are released and cleared first, so a rebuilt graph never
             // keeps stale pins.
-            if (Jap3bb1gns != null)
+            if (videoOutputPin0 != null)
             {
-                Marshal.ReleaseComObject(Jap3bb1gns);
-                Jap3bb1gns = null;
+                Marshal.ReleaseComObject(videoOutputPin0);
+                videoOutputPin0 = null;
             }
 
-            if (ldy3aGbYD3 != null)
+            if (audioOutputPin0 != null)
             {
-                Marshal.ReleaseComObject(ldy3aGbYD3);
-                ldy3aGbYD3 = null;
+                Marshal.ReleaseComObject(audioOutputPin0);
+                audioOutputPin0 = null;
             }
 
-            if (WFB3M9DWCC != null)
+            if (audioOutputPin1 != null)
             {
-                Marshal.ReleaseComObject(WFB3M9DWCC);
-                WFB3M9DWCC = null;
+                Marshal.ReleaseComObject(audioOutputPin1);
+                audioOutputPin1 = null;
             }
 
-            if (gTV3H7k2Ss != null)
+            if (audioOutputPin2 != null)
             {
-                Marshal.ReleaseComObject(gTV3H7k2Ss);
-                gTV3H7k2Ss = null;
+                Marshal.ReleaseComObject(audioOutputPin2);
+                audioOutputPin2 = null;
             }
 
-            if (WnA39mU4hf != null)
+            if (audioOutputPin3 != null)
             {
-                Marshal.ReleaseComObject(WnA39mU4hf);
-                WnA39mU4hf = null;
+                Marshal.ReleaseComObject(audioOutputPin3);
+                audioOutputPin3 = null;
             }
 
             IAMTimelineObj sourceObject;
 
             // get count of groups
-            hr = cJe348ZPdQ.Timeline.GetGroupCount(out int groupCount);
+            hr = defaultTimeline.Timeline.GetGroupCount(out int groupCount);
 
             // A failed count is only logged; the steps below still run with whatever count was
             // returned.
             if (hr != 0)
             {
-                mVqdKCY8OM?.Error(Resources.Resources.Unable_to_get_group_count);
+                coreLogger?.Error(Resources.Resources.Unable_to_get_group_count);
             }
 
             // In Convert mode, preview is switched off on every group before any output pin is
@@ -86,7 +86,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 for (int i = groupCount - 1; i >= 0; i--)
                 {
-                    hr = cJe348ZPdQ.Timeline.GetGroup(out sourceObject, i);
+                    hr = defaultTimeline.Timeline.GetGroup(out sourceObject, i);
                     DESError.ThrowExceptionForHR(hr);
 
                     // The finally block releases each group even when SetPreviewMode throws.
@@ -108,33 +108,33 @@ namespace VisioForge.Controls.VideoEdit
             {
                 IPin outputPin;
 
-                hr = NlM3PJNBPP.GetGroupOutputPin(i2, out outputPin);
+                hr = dsRenderEngine.GetGroupOutputPin(i2, out outputPin);
 
                 if (hr != 0)
                 {
                     if (hr == -2147483645)
                     {
-                        mVqdKCY8OM?.Error("GetGroupOutputPin: Invalid argument.");
+                        coreLogger?.Error("GetGroupOutputPin: Invalid argument.");
                     }
                     else if (hr == -2147467261)
                     {
-                        mVqdKCY8OM?.Error("GetGroupOutputPin: Invalid pointer.");
+                        coreLogger?.Error("GetGroupOutputPin: Invalid pointer.");
                     }
                     else if (hr == -2147418113)
                     {
-                        mVqdKCY8OM?.Error("GetGroupOutputPin: Unexpected error.");
+                        coreLogger?.Error("GetGroupOutputPin: Unexpected error.");
                     }
                     else if (hr == -2147220479)
                     {
-                        mVqdKCY8OM?.Error("GetGroupOutputPin: Operation failed because project was not rendered successfully.");
+                        coreLogger?.Error("GetGroupOutputPin: Operation failed because project was not rendered successfully.");
                     }
                     else if (hr == -2147220478)
                     {
-                        mVqdKCY8OM?.Error("GetGroupOutputPin: Render engine failed to initialize.");
+                        coreLogger?.Error("GetGroupOutputPin: Render engine failed to initialize.");
                     }
                     else if (hr == 1)
                     {
-                        mVqdKCY8OM?.Error("GetGroupOutputPin: Group does not have an output pin.");
+                        coreLogger?.Error("GetGroupOutputPin: Group does not have an output pin.");
                     }
 
                     continue;
@@ -145,53 +145,53 @@ namespace VisioForge.Controls.VideoEdit
                 if (PinHelper.PinHaveThisType(outputPin, MediaType.Video))
                 {
                     // Only one video pin is held, so a later video group takes this field.
-                    hr = NlM3PJNBPP.GetGroupOutputPin(i2, out Jap3bb1gns);
+                    hr = dsRenderEngine.GetGroupOutputPin(i2, out videoOutputPin0);
 
                     if (hr != 0)
                     {
-                        mVqdKCY8OM?.Error(string.Empty);
+                        coreLogger?.Error(string.Empty);
                     }
                 }
                 else if (PinHelper.PinHaveThisType(outputPin, MediaType.Audio))
                 {
-                    F283eIbxsf++;
+                    audioGroupCount++;
 
                     // Audio slots fill in group order. From the fifth audio group on, groups are
                     // counted but no pin is kept.
-                    if (ldy3aGbYD3 == null)
+                    if (audioOutputPin0 == null)
                     {
-                        hr = NlM3PJNBPP.GetGroupOutputPin(i2, out ldy3aGbYD3);
+                        hr = dsRenderEngine.GetGroupOutputPin(i2, out audioOutputPin0);
 
                         if (hr != 0)
                         {
-                            mVqdKCY8OM?.Error(string.Empty);
+                            coreLogger?.Error(string.Empty);
                         }
                     }
-                    else if (WFB3M9DWCC == null)
+                    else if (audioOutputPin1 == null)
                     {
-                        hr = NlM3PJNBPP.GetGroupOutputPin(i2, out WFB3M9DWCC);
+                        hr = dsRenderEngine.GetGroupOutputPin(i2, out audioOutputPin1);
 
                         if (hr != 0)
                         {
-                            mVqdKCY8OM?.Error(Resources.Resources.Unable_to_get_audio_group_2_output_pin);
+                            coreLogger?.Error(Resources.Resources.Unable_to_get_audio_group_2_output_pin);
                         }
                     }
-                    else if (gTV3H7k2Ss == null)
+                    else if (audioOutputPin2 == null)
                     {
-                        hr = NlM3PJNBPP.GetGroupOutputPin(i2, out gTV3H7k2Ss);
+                        hr = dsRenderEngine.GetGroupOutputPin(i2, out audioOutputPin2);
 
                         if (hr != 0)
                         {
-                            mVqdKCY8OM?.Error(string.Empty);
+                            coreLogger?.Error(string.Empty);
                         }
                     }
-                    else if (WnA39mU4hf == null)
+                    else if (audioOutputPin3 == null)
                     {
-                        hr = NlM3PJNBPP.GetGroupOutputPin(i2, out WnA39mU4hf);
+                        hr = dsRenderEngine.GetGroupOutputPin(i2, out audioOutputPin3);
 
                         if (hr != 0)
                         {
-                            mVqdKCY8OM?.Error(string.Empty);
+                            coreLogger?.Error(string.Empty);
                         }
                     }
                 }
@@ -217,9 +217,9 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             // An existing timeline is kept, so a later frame rate change does not reach it here.
-            if (cJe348ZPdQ == null)
+            if (defaultTimeline == null)
             {
-                cJe348ZPdQ = new DefaultTimeline(Video_FrameRate);
+                defaultTimeline = new DefaultTimeline(Video_FrameRate);
             }
         }
     }

@@ -193,10 +193,10 @@ namespace VisioForge.Controls.VideoEdit
             barcodeReaderDS.Enabled = Barcode_Reader_Enabled;
             barcodeReaderDS.BarcodeType = Barcode_Reader_Type;
 
-            Uc6f5sARX = barcodeReaderDS;
+            vfBarcodeReader = barcodeReaderDS;
             // The handler is attached after the field is set, so events are forwarded from the
             // reader stored here.
-            Uc6f5sARX.OnBarcode += LgJQpIBQy;
+            vfBarcodeReader.OnBarcode += onBarcodeHandler;
         }
 
         /// <summary>
@@ -207,9 +207,9 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Audio is enabled only if an audio output pin exists at this moment. Later steps
             // follow this flag instead of checking the pin again.
-            DSVirtualCameraSink vss = new DSVirtualCameraSink(mVqdKCY8OM)
+            DSVirtualCameraSink vss = new DSVirtualCameraSink(coreLogger)
             {
-                AudioEnabled = ldy3aGbYD3 != null
+                AudioEnabled = audioOutputPin0 != null
             };
             // The licence is registered before Init so that it applies to the filter when it is
             // created.
@@ -217,89 +217,89 @@ namespace VisioForge.Controls.VideoEdit
 
             // The sink is stored before Init, so it stays assigned even if Init or InitIntf fails
             // and the method returns early.
-            D473fT98Yy = vss;
+            dsVirtualCameraSink = vss;
 
-            if (!D473fT98Yy.Init(YZW3gJZeFH))
+            if (!dsVirtualCameraSink.Init(dsGraph))
             {
                 return;
             }
 
-            if (!D473fT98Yy.InitIntf())
+            if (!dsVirtualCameraSink.InitIntf())
             {
                 return;
             }
 
             // Video goes through the RGB2YUV filter instead of connecting straight to the sink. If
             // that filter cannot be added, audio is not connected either.
-            Jqy3zf6Wvb = new DSBaseFilter(mVqdKCY8OM);
-            if (!Jqy3zf6Wvb.InitCLSID(YZW3gJZeFH, DSFilterInitInfoConsts.VFRGB2YUV))
+            rgbToYuvFilter = new DSBaseFilter(coreLogger);
+            if (!rgbToYuvFilter.InitCLSID(dsGraph, DSFilterInitInfoConsts.VFRGB2YUV))
             {
-                mVqdKCY8OM?.Error("Unable to add RGB2YUV filter.");
+                coreLogger?.Error("Unable to add RGB2YUV filter.");
                 return;
             }
 
             // A nonzero result means the connection failed. On failure, the original video pin
             // stays in the field and the code moves on to audio.
-            if (Jqy3zf6Wvb.ConnectIn(YZW3gJZeFH, Jap3bb1gns, false, false, null) != 0)
+            if (rgbToYuvFilter.ConnectIn(dsGraph, videoOutputPin0, false, false, null) != 0)
             {
-                mVqdKCY8OM?.Error("Unable to connect RGB2YUV filter to video output pin.");
+                coreLogger?.Error("Unable to connect RGB2YUV filter to video output pin.");
             }
             else
             {
                 // The old pin is released and nulled before the field is reused, so no reference
                 // leaks and the released object is never used again.
-                if (Jap3bb1gns != null)
+                if (videoOutputPin0 != null)
                 {
-                    Marshal.ReleaseComObject(Jap3bb1gns);
-                    Jap3bb1gns = null;
+                    Marshal.ReleaseComObject(videoOutputPin0);
+                    videoOutputPin0 = null;
                 }
 
                 // From here on, the field holds the converter's output pin, which is the pin fed
                 // to the sink.
-                Jqy3zf6Wvb.GetOut(out Jap3bb1gns);
+                rgbToYuvFilter.GetOut(out videoOutputPin0);
 
-                if (D473fT98Yy.ConnectVideoIn(YZW3gJZeFH, Jap3bb1gns) != 0)
+                if (dsVirtualCameraSink.ConnectVideoIn(dsGraph, videoOutputPin0) != 0)
                 {
-                    mVqdKCY8OM?.Error("Unable to connect RTSP streamer to RGB2YUV filter.");
+                    coreLogger?.Error("Unable to connect RTSP streamer to RGB2YUV filter.");
                 }
                 else
                 {
                     // Once the sink has taken the converter's output, that pin is released. The
-                    // field is then pointed at output pin 2 of AR2360JDn4.
-                    if (Jap3bb1gns != null)
+                    // field is then pointed at output pin 2 of videoOutputTee.
+                    if (videoOutputPin0 != null)
                     {
-                        Marshal.ReleaseComObject(Jap3bb1gns);
-                        Jap3bb1gns = null;
+                        Marshal.ReleaseComObject(videoOutputPin0);
+                        videoOutputPin0 = null;
                     }
 
-                    AR2360JDn4.GetOutPin(2, out Jap3bb1gns);
+                    videoOutputTee.GetOutPin(2, out videoOutputPin0);
                 }
             }
 
-            // When no audio pin was found at construction, the method ends here and ldy3aGbYD3 is
+            // When no audio pin was found at construction, the method ends here and audioOutputPin0 is
             // left as it is.
-            if (!D473fT98Yy.AudioEnabled)
+            if (!dsVirtualCameraSink.AudioEnabled)
             {
                 return;
             }
 
             // If the connection fails, the method returns before the release, so the audio pin is
             // kept in the field.
-            if (D473fT98Yy.ConnectAudioIn(YZW3gJZeFH, ldy3aGbYD3) != 0)
+            if (dsVirtualCameraSink.ConnectAudioIn(dsGraph, audioOutputPin0) != 0)
             {
-                mVqdKCY8OM?.Error("Unable to connect virtual audio card sink to audio output pin.");
+                coreLogger?.Error("Unable to connect virtual audio card sink to audio output pin.");
                 return;
             }
 
             // The audio pin is released only after a successful connection and replaced with output
-            // pin 2 of fXt3N5a82y, so AddAudioOutput still finds an audio pin.
-            if (ldy3aGbYD3 != null)
+            // pin 2 of audioOutputTee, so AddAudioOutput still finds an audio pin.
+            if (audioOutputPin0 != null)
             {
-                Marshal.ReleaseComObject(ldy3aGbYD3);
-                ldy3aGbYD3 = null;
+                Marshal.ReleaseComObject(audioOutputPin0);
+                audioOutputPin0 = null;
             }
 
-            fXt3N5a82y.GetOutPin(2, out ldy3aGbYD3);
+            audioOutputTee.GetOutPin(2, out audioOutputPin0);
         }
     }
 }

@@ -20,14 +20,14 @@ namespace VisioForge.Controls.VideoEdit
         {
             if (!File.Exists(filename))
             {
-                mVqdKCY8OM?.Error("Source file does not exists: " + filename);
+                coreLogger?.Error("Source file does not exists: " + filename);
                 return false;
             }
 
             try
             {
                 this.AddTimeline();
-                IAMTimeline timeline = this.cJe348ZPdQ.Timeline;
+                IAMTimeline timeline = this.defaultTimeline.Timeline;
 
                 long duration = GetVideoInfo(filename, out int width, out int height);
                 if (duration <= 0)

@@ -1,4 +1,7 @@
-// Members of VideoEditCore that pieces 23-33 (and 13, 15, 18, 19, 20 beside them) use and no piece declares: the
+// Members of VideoEditCore that its pieces SettingsSaveEnhancer, NetworkStreamingEnhancer, FFMPEGEXEWebMOutputs,
+// EncoderOutputs, WMVDecklinkGIF, EnhancerSampleGrabbers, AudioMotionCallbacks, VideoFrameCallback, OutputCallProxies and
+// the left-out TimelineWrapperTransitions and MixerWriterProxies (and StreamingVUMeters, ConvertMain, ProgressFrames,
+// ResumeLicense and Start beside them) use and no piece declares: the
 // handler of the AForge motion detector, the obfuscator's call proxies of the audio sample grabbers (written as their uses show), and
 // the message holders the pieces read, which forward to the resource strings (their names' text where none exists).
 namespace VisioForge.Controls.VideoEdit
@@ -21,25 +24,25 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public event EventHandler<AFMotionDetectionEventArgs> OnAForgeMotionDetection;
 
-        private void S9DcMJAcD(object sender, AFMotionDetectionEventArgs e)
+        private void AForgeDetector_OnMotionDetection(object sender, AFMotionDetectionEventArgs e)
         {
             this.OnAForgeMotionDetection?.Invoke(this, e);
         }
 
-        private static void CGSYQbckx5KqyjGDGV2(DSSampleGrabber grabber, bool bufferSamples) => grabber.BufferSamples = bufferSamples;
+        private static void SetGrabberBufferSamples(DSSampleGrabber grabber, bool bufferSamples) => grabber.BufferSamples = bufferSamples;
 
         private static object LXJjCvcoX4FsKTPhmi9() => Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_connect_audio_sample_grabber;
 
-        private static AudioFormat NqpEkhcjHIFC5GGaFuT(SampleGrabberBufferCBEventArgs e) => e.AudioFormat;
+        private static AudioFormat GetGrabberAudioFormat(SampleGrabberBufferCBEventArgs e) => e.AudioFormat;
 
-        private static short IDBVMMcF6lPRZY0qkqe(SampleGrabberBufferCBEventArgs e) => e.Channels;
+        private static short GetGrabberChannels(SampleGrabberBufferCBEventArgs e) => e.Channels;
 
-        private static IntPtr KtuZtWc5hnxOTGFkRRU(SampleGrabberBufferCBEventArgs e) => e.Buffer;
+        private static IntPtr GetGrabberBufferPtr(SampleGrabberBufferCBEventArgs e) => e.Buffer;
 
         /// <summary>
         /// Runs the effects on one buffer; the grabber's sample time is in seconds.
         /// </summary>
-        private static bool suKTY3cKOaN8RCL8rEc(AudioProcessor processor, IntPtr buffer, int size, double sampleTime)
+        private static bool ProcessAudioBuffer(AudioProcessor processor, IntPtr buffer, int size, double sampleTime)
         {
             return processor.Process(buffer, size, TimeSpan.FromSeconds(sampleTime));
         }

@@ -52,7 +52,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // The event is read into a local once, so a listener leaving between the null
                 // check and the call cannot cause a null reference.
-                var frameEvent = znYqItxTX;
+                var frameEvent = audioFrameEvent;
                 if (frameEvent != null)
                 {
                     // The stream number tells listeners which of the four streams the frame came
@@ -64,46 +64,46 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     // Each stream passes its own field by ref, so effect state is kept per stream
                     // and ProcessAudio may replace that field.
-                    ProcessAudio(ref eMCzWLdXR, e);
+                    ProcessAudio(ref audioProcessor0, e);
                 }
 
                 // Only the first stream feeds the level meters; the other streams only raise the
                 // event and apply effects.
-                if (Audio_VUMeter_Enabled && fto3sQl7xo != null)
+                if (Audio_VUMeter_Enabled && audioVUMeter != null)
                 {
-                    fto3sQl7xo.ComputeFFT(e.Buffer, e.BufferLen);
+                    audioVUMeter.ComputeFFT(e.Buffer, e.BufferLen);
                 }
 
-                if (Audio_VUMeter_Pro_Enabled && ATd3IOytmX != null)
+                if (Audio_VUMeter_Pro_Enabled && proVUMeter != null)
                 {
-                    ATd3IOytmX.ProcessFrame(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, sLCKIRiFoZ.SampleRate, (int)sLCKIRiFoZ.Channels, (int)sLCKIRiFoZ.BitsPerSample, 1, e.SampleTime, e.AudioFormat));
+                    proVUMeter.ProcessFrame(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, audioSampleGrabber0.SampleRate, (int)audioSampleGrabber0.Channels, (int)audioSampleGrabber0.BitsPerSample, 1, e.SampleTime, e.AudioFormat));
                 }
 
-                // When MpNK0wbOru is set, listeners, effects and meters have still run; only
+                // When skipAudioProgress is set, listeners, effects and meters have still run; only
                 // progress reporting is skipped.
-                if (MpNK0wbOru)
+                if (skipAudioProgress)
                 {
                     return;
                 }
 
-                // Progress comes from this stream only in Decode mode, and only when UI23v0wJSS is
+                // Progress comes from this stream only in Decode mode, and only when dsMediaSeeking is
                 // null or the output format is FFMPEG_EXE.
-                if (Mode == VFVideoEditMode.Decode && (UI23v0wJSS == null || GetOutputFormat() == VFVideoEditOutputFormat.FFMPEG_EXE))
+                if (Mode == VFVideoEditMode.Decode && (dsMediaSeeking == null || GetOutputFormat() == VFVideoEditOutputFormat.FFMPEG_EXE))
                 {
-                    if (L4xsrfpU7 != null)
+                    if (progressEvent != null)
                     {
                         var time = TimeSpan.FromSeconds(e.SampleTime);
 
-                        // A sample time of 30 s with S7eKZYCQSd at 120 s gives 30000 / 120000 *
+                        // A sample time of 30 s with timelineDuration at 120 s gives 30000 / 120000 *
                         // 100 = 25.
-                        int percent = (int)(time.TotalMilliseconds / S7eKZYCQSd.TotalMilliseconds * 100);
+                        int percent = (int)(time.TotalMilliseconds / timelineDuration.TotalMilliseconds * 100);
                         // Zero is never reported, so progress only starts once the first whole
                         // percent is reached.
                         if (percent > 0)
                         {
                             // BeginInvoke queues the update and returns, so the audio callback
                             // does not wait for the progress handler.
-                            bGCKPdFTnT.BeginInvoke(new ProgressDelegate(bGCKPdFTnT.ProgressDelegateMethodFF), percent);
+                            progressEventWorker.BeginInvoke(new ProgressDelegate(progressEventWorker.ProgressDelegateMethodFF), percent);
                         }
                     }
                 }
@@ -112,9 +112,9 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // Errors are logged at Debug level and swallowed, so one bad frame does not escape
                 // the callback.
-                if (mVqdKCY8OM != null)
+                if (coreLogger != null)
                 {
-                    mVqdKCY8OM.Debug(ex, ex.Message);
+                    coreLogger.Debug(ex, ex.Message);
                 }
             }
         }
@@ -147,7 +147,7 @@ namespace VisioForge.Controls.VideoEdit
 
             try
             {
-                var frameEvent = znYqItxTX;
+                var frameEvent = audioFrameEvent;
                 if (frameEvent != null)
                 {
                     frameEvent(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 2, e.SampleTime, e.AudioFormat));
@@ -155,14 +155,14 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (Audio_Effects_Enabled)
                 {
-                    ProcessAudio(ref s3I3YSHc5x, e);
+                    ProcessAudio(ref audioProcessor1, e);
                 }
             }
             catch (Exception ex)
             {
-                if (mVqdKCY8OM != null)
+                if (coreLogger != null)
                 {
-                    mVqdKCY8OM.Debug(ex, ex.Message);
+                    coreLogger.Debug(ex, ex.Message);
                 }
             }
         }
@@ -191,7 +191,7 @@ namespace VisioForge.Controls.VideoEdit
                     return;
                 }
 
-                var frameEvent = znYqItxTX;
+                var frameEvent = audioFrameEvent;
                 if (frameEvent != null)
                 {
                     frameEvent(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 3, e.SampleTime, e.AudioFormat));
@@ -199,14 +199,14 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (Audio_Effects_Enabled)
                 {
-                    ProcessAudio(ref SMt33byQ6s, e);
+                    ProcessAudio(ref audioProcessor2, e);
                 }
             }
             catch (Exception ex)
             {
-                if (mVqdKCY8OM != null)
+                if (coreLogger != null)
                 {
-                    mVqdKCY8OM.Debug(ex, ex.Message);
+                    coreLogger.Debug(ex, ex.Message);
                 }
             }
         }
@@ -226,7 +226,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 try
                 {
-                    var frameEvent = znYqItxTX;
+                    var frameEvent = audioFrameEvent;
                     if (frameEvent != null)
                     {
                         frameEvent(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 4, e.SampleTime, e.AudioFormat));
@@ -234,14 +234,14 @@ namespace VisioForge.Controls.VideoEdit
 
                     if (Audio_Effects_Enabled)
                     {
-                        ProcessAudio(ref jBi3KkN7ef, e);
+                        ProcessAudio(ref audioProcessor3, e);
                     }
                 }
                 catch (Exception ex)
                 {
-                    if (mVqdKCY8OM != null)
+                    if (coreLogger != null)
                     {
-                        mVqdKCY8OM.Debug(ex, ex.Message);
+                        coreLogger.Debug(ex, ex.Message);
                     }
                 }
             }
@@ -272,27 +272,27 @@ namespace VisioForge.Controls.VideoEdit
 
                 // The array is reused while the length stays the same and is only reallocated when
                 // the frame size changes.
-                if (lPdj7IM1y == null || lPdj7IM1y.Length != e.BufferLen)
+                if (motionMatrix == null || motionMatrix.Length != e.BufferLen)
                 {
-                    lPdj7IM1y = new byte[e.BufferLen];
+                    motionMatrix = new byte[e.BufferLen];
                 }
              
-                Marshal.Copy(e.Buffer, lPdj7IM1y, 0, e.BufferLen);
+                Marshal.Copy(e.Buffer, motionMatrix, 0, e.BufferLen);
 
-                if (sJJLQvfvh != null)
+                if (motionDetectionEvent != null)
                 {
                     // The same array is handed to listeners on every frame and is overwritten by
                     // the next copy, so a listener that keeps the data past this call must copy
                     // it.
-                    sJJLQvfvh(this, new MotionDetectionEventArgs(e.Similarity, lPdj7IM1y));
+                    motionDetectionEvent(this, new MotionDetectionEventArgs(e.Similarity, motionMatrix));
                 }
             }
             catch (Exception ex)
             {
-                if (mVqdKCY8OM != null)
+                if (coreLogger != null)
                 {
                     // Unlike the audio callbacks, motion failures are logged at Error level.
-                    mVqdKCY8OM.Error(ex, ex.Message);
+                    coreLogger.Error(ex, ex.Message);
                 }
             }
         }
@@ -307,14 +307,14 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                // No detection runs while Gig3iXW7HQ is null.
-                Gig3iXW7HQ?.RunFilter(frame, GYaFHN9oL, ui5ttCWCJ);
+                // No detection runs while mfpDetector is null.
+                mfpDetector?.RunFilter(frame, grabbedFrameWidth, grabbedFrameHeight);
             }
             catch (Exception e)
             {
-                if (mVqdKCY8OM != null)
+                if (coreLogger != null)
                 {
-                    mVqdKCY8OM.Debug(e, e.Message);
+                    coreLogger.Debug(e, e.Message);
                 }
             }
         }

@@ -33,13 +33,13 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public void Stop()
         {
-            // G8fvJG1E1 is true only while StopIntl runs. A call arriving then logs an error and
+            // stopInProgress is true only while StopIntl runs. A call arriving then logs an error and
             // returns at once instead of waiting on the lock for a second pass.
-            if (!G8fvJG1E1)
+            if (!stopInProgress)
             {
                 // Acquire the lock so this method runs on only one thread at a time.
                 bool lockTaken = false;
-                object lockObject = lFDduEeKnT;
+                object lockObject = stopIntlLock;
                 try
                 {
                     // Enter with the ref flag sets lockTaken only once the lock is actually held,
@@ -55,7 +55,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             else
             {
-                var logger = mVqdKCY8OM;
+                var logger = coreLogger;
                 if (logger is object)
                 {
                     logger.Error("Unable to perform Stop because stopping is in progress.");
@@ -68,84 +68,84 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         private void StopIntl()
         {
-            // G8fvJG1E1 is set before any component is touched and cleared only at the end, so any
+            // stopInProgress is set before any component is touched and cleared only at the end, so any
             // Stop call arriving meanwhile is refused by the check in Stop. The try and the catch
             // both fall through to the reset below.
-            G8fvJG1E1 = true;
+            stopInProgress = true;
 
             try
             {
-                us7rHKipL = false;
+                startedAsync = false;
 
                 // Each of these three stops has its own try, so one that throws is logged and the
                 // next still runs, in this order.
                 try
                 {
-                    if (Hm0K3qDv39 is object)
-                        Hm0K3qDv39.Stop();
+                    if (ffmpegNetworkStreamer is object)
+                        ffmpegNetworkStreamer.Stop();
                 }
                 catch (Exception ex)
                 {
-                    mVqdKCY8OM?.Error(ex.Message, ex);
+                    coreLogger?.Error(ex.Message, ex);
                 }
 
                 try
                 {
-                    if (MZeKpUdglU is object)
-                        MZeKpUdglU.Stop();
+                    if (ffmpegExeWriter is object)
+                        ffmpegExeWriter.Stop();
                 }
                 catch (Exception ex)
                 {
-                    mVqdKCY8OM?.Error(ex.Message, ex);
+                    coreLogger?.Error(ex.Message, ex);
                 }
 
                 try
                 {
-                    if (fTEKi7Oeh3 is object)
-                        fTEKi7Oeh3.Stop();
+                    if (ffmpegPipeWriter is object)
+                        ffmpegPipeWriter.Stop();
                 }
                 catch (Exception ex)
                 {
-                    mVqdKCY8OM?.Error(ex.Message, ex);
+                    coreLogger?.Error(ex.Message, ex);
                 }
 
                 // This stop has no try of its own. If it throws, the outer catch skips the graph
-                // stop, the clearing of iMn3cuAbyr and Clear(), and only sets Status to Idle.
-                if (Pci3wEZUhc is object)
+                // stop, the clearing of dsGraphCallbacks and Clear(), and only sets Status to Idle.
+                if (ndiNetworkStreamer is object)
                 {
-                    Pci3wEZUhc.Stop();
+                    ndiNetworkStreamer.Stop();
                     // Fixed 300 ms pause before the graph state is read. It blocks the calling
                     // thread, as does the lock wait; StopAsync runs Stop on a thread pool thread
                     // to keep that off the caller.
                     Thread.Sleep(300);
                 }
 
-                if (jTG3ASSAFS is object)
+                if (dsMediaControl is object)
                 {
                     FilterState state;
                     // A timeout of 0 returns the current state without waiting for a pending
                     // change. Stop is called only on a Running or Paused graph; a Stopped one is
                     // left alone.
-                    jTG3ASSAFS.GetState(0, out state);
+                    dsMediaControl.GetState(0, out state);
                     if (state == FilterState.Running || state == FilterState.Paused)
                     {
-                        jTG3ASSAFS.Stop();
+                        dsMediaControl.Stop();
                     }
                 }
 
                 try
                 {
-                    if (iMn3cuAbyr is object)
+                    if (dsGraphCallbacks is object)
                     {
-                        iMn3cuAbyr.Clear(YZW3gJZeFH);
+                        dsGraphCallbacks.Clear(dsGraph);
                         // The field is nulled only after Clear succeeds, so a later Stop skips
                         // this step. If Clear throws, the reference is kept.
-                        iMn3cuAbyr = null;
+                        dsGraphCallbacks = null;
                     }
                 }
                 catch (Exception ex)
                 {
-                    mVqdKCY8OM?.Error(ex.Message, ex);
+                    coreLogger?.Error(ex.Message, ex);
                 }
 
                 // Runs only after every component above has been stopped.
@@ -154,15 +154,15 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception ex)
             {
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                coreLogger?.Error(ex.Message, ex);
 
                 // A failed stop still ends in Idle, so Status never keeps its pre-stop value once
                 // Stop returns.
                 Status = VFVideoEditStatus.Idle;
             }
 
-            G8fvJG1E1 = false;
-            Vu4ArHFpn = false;
+            stopInProgress = false;
+            isRunning = false;
         }
 
         /// <summary>
@@ -180,7 +180,7 @@ namespace VisioForge.Controls.VideoEdit
         public List<string> Video_Codecs()
         {
             // Returns the stored list itself, not a copy.
-            return l3yKwaInRc;
+            return videoCodecNames;
         }
 
         /// <summary>
@@ -189,7 +189,7 @@ namespace VisioForge.Controls.VideoEdit
         /// <param name="filter">Video filter.</param>
         public void Video_Filters_Add(VFCustomProcessingFilter filter)
         {
-            JZ3KQICi4Q.Add(filter);
+            customFilterList.Add(filter);
         }
 
         /// <summary>
@@ -197,12 +197,12 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public void Video_Filters_Clear()
         {
-            JZ3KQICi4Q.Clear();
+            customFilterList.Clear();
         }
 
         private void Video_Renderer_Deinterlace_Modes_Fill()
         {
-            if (mP5KkGOdNK)
+            if (deinterlaceModesFilled)
             {
                 return;
             }
@@ -211,7 +211,7 @@ namespace VisioForge.Controls.VideoEdit
             // early return leaves the list empty for good, even if Video_Renderer is filled later.
             // Early returns happen when there is no Video_Renderer, when the renderer is not
             // VMR-9, or when a COM query fails.
-            mP5KkGOdNK = true;
+            deinterlaceModesFilled = true;
 
             IFilterGraph2 graph = null;
             IBaseFilter renderer = null;
@@ -219,18 +219,18 @@ namespace VisioForge.Controls.VideoEdit
             // Returns before the try, while no COM object exists yet to release.
             if (Video_Renderer == null)
             {
-                mVqdKCY8OM?.Error("Video_Renderer is null, please fill it first.");
+                coreLogger?.Error("Video_Renderer is null, please fill it first.");
                 return;
             }
 
             try
             {
-                LKZKnhkTbn.Clear();
+                deinterlaceModeNames.Clear();
 
                 // Only VMR-9 is queried; every other renderer yields an empty list.
                 if (Video_Renderer.VideoRendererInternal != VFVideoRendererInternal.VMR9)
                 {
-                    LKZKnhkTbn.Clear();
+                    deinterlaceModeNames.Clear();
                     return;
                 }
 
@@ -302,9 +302,9 @@ namespace VisioForge.Controls.VideoEdit
                     // so two modes reporting the same technology produce one entry.
                     deinterlaceControl.GetDeinterlaceModeCaps(modes[i], ref videoDesc, ref caps);
                     string modeName = caps.DeinterlaceTechnology.ToString();
-                    if (LKZKnhkTbn.IndexOf(modeName) == -1)
+                    if (deinterlaceModeNames.IndexOf(modeName) == -1)
                     {
-                        LKZKnhkTbn.Add(modeName);
+                        deinterlaceModeNames.Add(modeName);
                     }
                 }
             }
@@ -343,12 +343,12 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Returns the cached list itself, not a copy, so changes a caller makes show up in
             // later calls.
-            if (!mP5KkGOdNK)
+            if (!deinterlaceModesFilled)
             {
                 Video_Renderer_Deinterlace_Modes_Fill();
             }
 
-            return LKZKnhkTbn;
+            return deinterlaceModeNames;
         }
 
         /// <summary>
@@ -499,10 +499,10 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // Defaults for this overload: black border, and no softness, width, offset or
                 // replication. Scale is 1 on both axes.
-                var transition = new phXdwFuphGmQy6cLSx.eo6P6ClZpFBEgYyrQT();
-                transition.DMjXpPqmsH(startTime);
-                transition.N7YXFQZoxh(stopTime);
-                transition.cYhXbMU87b(id);
+                var transition = new TransitionItems.EditTransitionItem();
+                transition.SetStart(startTime);
+                transition.SetStop(stopTime);
+                transition.SetWipeCode(id);
                 transition.BorderColor = Color.Black;
                 transition.BorderSoftness = 0;
                 transition.BorderWidth = 0;
@@ -514,17 +514,17 @@ namespace VisioForge.Controls.VideoEdit
                 transition.ScaleY = 1;
                 // These three calls get the same fixed values in every overload, so callers cannot
                 // change them through these methods.
-                transition.Ja2lT3SLEK(-1);
-                transition.tWKlm0YOTN(-1);
-                transition.MmUl9RKoPD(Color.Black);
+                transition.SetFadeInPercent(-1);
+                transition.SetFadeOutPercent(-1);
+                transition.SetFadeColor(Color.Black);
 
                 // Times and id are stored without checks. Any exception is logged and swallowed,
                 // so on failure nothing is added and the caller gets no signal.
-                qdMKJAwVQl.Add(transition);
+                addedTransitions.Add(transition);
             }
             catch (Exception ex)
             {
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                coreLogger?.Error(ex.Message, ex);
             }
         }
 
@@ -539,10 +539,10 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                var transition = new phXdwFuphGmQy6cLSx.eo6P6ClZpFBEgYyrQT();
-                transition.DMjXpPqmsH(startTime);
-                transition.N7YXFQZoxh(stopTime);
-                transition.cYhXbMU87b(id);
+                var transition = new TransitionItems.EditTransitionItem();
+                transition.SetStart(startTime);
+                transition.SetStop(stopTime);
+                transition.SetWipeCode(id);
                 transition.BorderColor = Color.Black;
                 transition.BorderSoftness = 0;
                 transition.BorderWidth = 0;
@@ -552,17 +552,17 @@ namespace VisioForge.Controls.VideoEdit
                 transition.ReplicateY = 0;
                 transition.ScaleX = 1;
                 transition.ScaleY = 1.0;
-                transition.Ja2lT3SLEK(-1);
-                transition.tWKlm0YOTN(-1);
-                transition.MmUl9RKoPD(Color.Black);
+                transition.SetFadeInPercent(-1);
+                transition.SetFadeOutPercent(-1);
+                transition.SetFadeColor(Color.Black);
                 // Only the overloads that take reverse make this call; the others leave the
                 // object's default.
-                transition.KIhl7TMg7x(reverse);
-                qdMKJAwVQl.Add(transition);
+                transition.SetReverse(reverse);
+                addedTransitions.Add(transition);
             }
             catch (Exception ex)
             {
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                coreLogger?.Error(ex.Message, ex);
             }
         }
 
@@ -586,10 +586,10 @@ namespace VisioForge.Controls.VideoEdit
             try
             {
                 {
-                    var transition = new phXdwFuphGmQy6cLSx.eo6P6ClZpFBEgYyrQT();
-                    transition.DMjXpPqmsH(startTime);
-                    transition.N7YXFQZoxh(stopTime);
-                    transition.cYhXbMU87b(id);
+                    var transition = new TransitionItems.EditTransitionItem();
+                    transition.SetStart(startTime);
+                    transition.SetStop(stopTime);
+                    transition.SetWipeCode(id);
                     // Values are passed through unchanged; the ranges in the parameter docs are
                     // not enforced here.
                     transition.BorderColor = borderColor;
@@ -601,15 +601,15 @@ namespace VisioForge.Controls.VideoEdit
                     transition.ReplicateY = replicateY;
                     transition.ScaleX = scaleX;
                     transition.ScaleY = scaleY;
-                    transition.Ja2lT3SLEK(-1);
-                    transition.tWKlm0YOTN(-1);
-                    transition.MmUl9RKoPD(Color.Black);
-                    qdMKJAwVQl.Add(transition);
+                    transition.SetFadeInPercent(-1);
+                    transition.SetFadeOutPercent(-1);
+                    transition.SetFadeColor(Color.Black);
+                    addedTransitions.Add(transition);
                 }
             }
             catch (Exception ex)
             {
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                coreLogger?.Error(ex.Message, ex);
             }
         }
 
@@ -633,10 +633,10 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                var transition = new phXdwFuphGmQy6cLSx.eo6P6ClZpFBEgYyrQT();
-                transition.DMjXpPqmsH(startTime);
-                transition.N7YXFQZoxh(stopTime);
-                transition.cYhXbMU87b(id);
+                var transition = new TransitionItems.EditTransitionItem();
+                transition.SetStart(startTime);
+                transition.SetStop(stopTime);
+                transition.SetWipeCode(id);
                 transition.BorderColor = borderColor;
                 transition.BorderSoftness = borderSoftness;
                 transition.BorderWidth = borderWidth;
@@ -646,15 +646,15 @@ namespace VisioForge.Controls.VideoEdit
                 transition.ReplicateY = replicateY;
                 transition.ScaleX = scaleX;
                 transition.ScaleY = scaleY;
-                transition.Ja2lT3SLEK(-1);
-                transition.tWKlm0YOTN(-1);
-                transition.MmUl9RKoPD(Color.Black);
-                transition.KIhl7TMg7x(reverse);
-                qdMKJAwVQl.Add(transition);
+                transition.SetFadeInPercent(-1);
+                transition.SetFadeOutPercent(-1);
+                transition.SetFadeColor(Color.Black);
+                transition.SetReverse(reverse);
+                addedTransitions.Add(transition);
             }
             catch (Exception ex)
             {
-                mVqdKCY8OM?.Error(ex.Message, ex);
+                coreLogger?.Error(ex.Message, ex);
             }
         }
     }

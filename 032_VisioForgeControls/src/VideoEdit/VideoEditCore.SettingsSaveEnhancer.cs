@@ -63,9 +63,9 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception e)
             {
-                // This logs through mVqdKCY8OM when it is set. The caller learns of the failure
+                // This logs through coreLogger when it is set. The caller learns of the failure
                 // only through the false result.
-                mVqdKCY8OM?.Error(LogMessages.VideoEditSettingsSaving + " | " + e.Message, e);
+                coreLogger?.Error(LogMessages.VideoEditSettingsSaving + " | " + e.Message, e);
                 return false;
             }
 
@@ -100,9 +100,9 @@ namespace VisioForge.Controls.VideoEdit
 
                 // The video effects list is read under the same lock object that guards it, so it
                 // is not changed while it is being serialized.
-                lock (this.VW9dEmEWOQ)
+                lock (this.videoEffectsLock)
                 {
-                    if (this.Video_Effects_Enabled && this.ssrKxPqMuS != null && this.ssrKxPqMuS.Count > 0)
+                    if (this.Video_Effects_Enabled && this.videoEffectList != null && this.videoEffectList.Count > 0)
                     {
                         // write video effects to JSON file
                         var videoEffectsFilename = Path.Combine(Path.GetDirectoryName(jsonFilename), Path.GetFileNameWithoutExtension(jsonFilename) + "_video_effects.json");
@@ -115,7 +115,7 @@ namespace VisioForge.Controls.VideoEdit
                             File.Delete(videoEffectsFilename);
                         }
 
-                        var outputString = JsonConvert.SerializeObject(this.ssrKxPqMuS, Formatting.Indented);
+                        var outputString = JsonConvert.SerializeObject(this.videoEffectList, Formatting.Indented);
                         File.AppendAllText(videoEffectsFilename, outputString);
                     }
                 }
@@ -134,7 +134,7 @@ namespace VisioForge.Controls.VideoEdit
 
                 // Audio effects are written only when they are enabled and at least one filter
                 // exists. Otherwise no audio effects file is written or deleted.
-                if (this.Audio_Effects_Enabled && this.eMCzWLdXR != null && this.eMCzWLdXR.Filters.Count > 0)
+                if (this.Audio_Effects_Enabled && this.audioProcessor0 != null && this.audioProcessor0.Filters.Count > 0)
                 {
                     // write audio effects to JSON file
                     string audioEffectsFilename = Path.Combine(Path.GetDirectoryName(jsonFilename), Path.GetFileNameWithoutExtension(jsonFilename) + "_audio_effects.json");
@@ -146,7 +146,7 @@ namespace VisioForge.Controls.VideoEdit
                         File.Delete(audioEffectsFilename);
                     }
 
-                    List<BaseAudioEffect> filters = this.eMCzWLdXR?.Filters;
+                    List<BaseAudioEffect> filters = this.audioProcessor0?.Filters;
 
                     var output = JsonConvert.SerializeObject(filters, Formatting.Indented);
 
@@ -157,7 +157,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch (Exception e)
             {
-                mVqdKCY8OM?.Error(LogMessages.VideoEditSettingsSaving + " | " + e.Message, e);
+                coreLogger?.Error(LogMessages.VideoEditSettingsSaving + " | " + e.Message, e);
                 return false;
             }
         }
@@ -170,12 +170,12 @@ namespace VisioForge.Controls.VideoEdit
         public DecklinkRendererProps Decklink_Output_GetVideoProps()
         {
             // This returns null, rather than throwing, when no DeckLink output is set up.
-            if (this.KJIKd1oe31 == null)
+            if (this.dsDecklinkRenderer == null)
             {
                 return null;
             }
 
-            return this.KJIKd1oe31.GetVideoQualProps();
+            return this.dsDecklinkRenderer.GetVideoQualProps();
         }
 
         /// <summary>
@@ -185,14 +185,14 @@ namespace VisioForge.Controls.VideoEdit
         /// <exception cref="Exception">Exception is raised if something goes wrong.</exception>
         public DecklinkRendererProps Decklink_Output_GetAudioProps()
         {
-            if (this.KJIKd1oe31 == null)
+            if (this.dsDecklinkRenderer == null)
             {
                 return null;
             }
 
             // GetAudioQualProps needs this cast to return the same props type as the video
             // variant.
-            return (DecklinkRendererProps)this.KJIKd1oe31.GetAudioQualProps();
+            return (DecklinkRendererProps)this.dsDecklinkRenderer.GetAudioQualProps();
         }
 
         /// <summary>
@@ -202,10 +202,10 @@ namespace VisioForge.Controls.VideoEdit
         /// <param name="enabled">Enabled (true) or disabled (false).</param>
         public void Audio_Enhancer_Normalize(int streamIndex, bool enabled)
         {
-            // When us7rHKipL is set, the change runs on the thread pool. The call returns before
+            // When startedAsync is set, the change runs on the thread pool. The call returns before
             // the filter is updated, exceptions are not seen by the caller, and two quick calls
             // may apply in either order.
-            if (this.us7rHKipL)
+            if (this.startedAsync)
             {
                 Task.Run(() => this.Audio_Enhancer_NormalizeIntl(streamIndex, enabled));
             }
@@ -227,12 +227,12 @@ namespace VisioForge.Controls.VideoEdit
             {
                 for (int i = 0; i < 8; i++)
                 {
-                    this.bURKFP3JRV[i] = enabled;
+                    this.enhancerNormalize[i] = enabled;
                 }
             }
             else
             {
-                this.bURKFP3JRV[streamIndex] = enabled;
+                this.enhancerNormalize[streamIndex] = enabled;
             }
 
             // Only streams 0-3 have an enhancer filter here. Indexes 4-7 and out-of-range values
@@ -244,9 +244,9 @@ namespace VisioForge.Controls.VideoEdit
                     {
                         // The filter for this stream may not exist yet. The flag is still recorded
                         // in the array above.
-                        if (this.JAh3VUrtNJ != null)
+                        if (this.audioEnhancer0 != null)
                         {
-                            this.JAh3VUrtNJ.Normalize = enabled;
+                            this.audioEnhancer0.Normalize = enabled;
                         }
 
                         break;
@@ -254,9 +254,9 @@ namespace VisioForge.Controls.VideoEdit
 
                 case 1:
                     {
-                        if (this.HL13Z0rMRI != null)
+                        if (this.audioEnhancer1 != null)
                         {
-                            this.HL13Z0rMRI.Normalize = enabled;
+                            this.audioEnhancer1.Normalize = enabled;
                         }
 
                         break;
@@ -264,9 +264,9 @@ namespace VisioForge.Controls.VideoEdit
 
                 case 2:
                     {
-                        if (this.yD23yV9OfN != null)
+                        if (this.audioEnhancer2 != null)
                         {
-                            this.yD23yV9OfN.Normalize = enabled;
+                            this.audioEnhancer2.Normalize = enabled;
                         }
 
                         break;
@@ -274,9 +274,9 @@ namespace VisioForge.Controls.VideoEdit
 
                 case 3:
                     {
-                        if (this.jEQ3xuhZ5H != null)
+                        if (this.audioEnhancer3 != null)
                         {
-                            this.jEQ3xuhZ5H.Normalize = enabled;
+                            this.audioEnhancer3.Normalize = enabled;
                         }
 
                         break;
@@ -284,24 +284,24 @@ namespace VisioForge.Controls.VideoEdit
 
                 default:
                     {
-                        if (this.JAh3VUrtNJ != null)
+                        if (this.audioEnhancer0 != null)
                         {
-                            this.JAh3VUrtNJ.Normalize = enabled;
+                            this.audioEnhancer0.Normalize = enabled;
                         }
 
-                        if (this.HL13Z0rMRI != null)
+                        if (this.audioEnhancer1 != null)
                         {
-                            this.HL13Z0rMRI.Normalize = enabled;
+                            this.audioEnhancer1.Normalize = enabled;
                         }
 
-                        if (this.yD23yV9OfN != null)
+                        if (this.audioEnhancer2 != null)
                         {
-                            this.yD23yV9OfN.Normalize = enabled;
+                            this.audioEnhancer2.Normalize = enabled;
                         }
 
-                        if (this.jEQ3xuhZ5H != null)
+                        if (this.audioEnhancer3 != null)
                         {
-                            this.jEQ3xuhZ5H.Normalize = enabled;
+                            this.audioEnhancer3.Normalize = enabled;
                         }
 
                         break;
@@ -316,9 +316,9 @@ namespace VisioForge.Controls.VideoEdit
         /// <param name="enabled">Enabled (true) or disabled (false).</param>
         public void Audio_Enhancer_AutoGain(int streamIndex, bool enabled)
         {
-            // When us7rHKipL is set, this applies asynchronously on the thread pool, and the
+            // When startedAsync is set, this applies asynchronously on the thread pool, and the
             // caller cannot observe completion or errors.
-            if (this.us7rHKipL)
+            if (this.startedAsync)
             {
                 Task.Run(() => this.Audio_Enhancer_AutoGainIntl(streamIndex, enabled));
             }
@@ -340,12 +340,12 @@ namespace VisioForge.Controls.VideoEdit
             {
                 for (int i = 0; i < 8; i++)
                 {
-                    this.DcLKt5S098[i] = enabled;
+                    this.enhancerAutoGain[i] = enabled;
                 }
             }
             else
             {
-                this.DcLKt5S098[streamIndex] = enabled;
+                this.enhancerAutoGain[streamIndex] = enabled;
             }
 
             // As with normalization, only streams 0-3 map to filters. Every other index updates
@@ -354,9 +354,9 @@ namespace VisioForge.Controls.VideoEdit
             {
                 case 0:
                     {
-                        if (this.JAh3VUrtNJ != null)
+                        if (this.audioEnhancer0 != null)
                         {
-                            this.JAh3VUrtNJ.AutoGain = enabled;
+                            this.audioEnhancer0.AutoGain = enabled;
                         }
 
                         break;
@@ -364,9 +364,9 @@ namespace VisioForge.Controls.VideoEdit
 
                 case 1:
                     {
-                        if (this.HL13Z0rMRI != null)
+                        if (this.audioEnhancer1 != null)
                         {
-                            this.HL13Z0rMRI.AutoGain = enabled;
+                            this.audioEnhancer1.AutoGain = enabled;
                         }
 
                         break;
@@ -374,9 +374,9 @@ namespace VisioForge.Controls.VideoEdit
 
                 case 2:
                     {
-                        if (this.yD23yV9OfN != null)
+                        if (this.audioEnhancer2 != null)
                         {
-                            this.yD23yV9OfN.AutoGain = enabled;
+                            this.audioEnhancer2.AutoGain = enabled;
                         }
 
                         break;
@@ -384,9 +384,9 @@ namespace VisioForge.Controls.VideoEdit
 
                 case 3:
                     {
-                        if (this.jEQ3xuhZ5H != null)
+                        if (this.audioEnhancer3 != null)
                         {
-                            this.jEQ3xuhZ5H.AutoGain = enabled;
+                            this.audioEnhancer3.AutoGain = enabled;
                         }
 
                         break;
@@ -394,24 +394,24 @@ namespace VisioForge.Controls.VideoEdit
 
                 default:
                     {
-                        if (this.JAh3VUrtNJ != null)
+                        if (this.audioEnhancer0 != null)
                         {
-                            this.JAh3VUrtNJ.AutoGain = enabled;
+                            this.audioEnhancer0.AutoGain = enabled;
                         }
 
-                        if (this.HL13Z0rMRI != null)
+                        if (this.audioEnhancer1 != null)
                         {
-                            this.HL13Z0rMRI.AutoGain = enabled;
+                            this.audioEnhancer1.AutoGain = enabled;
                         }
 
-                        if (this.yD23yV9OfN != null)
+                        if (this.audioEnhancer2 != null)
                         {
-                            this.yD23yV9OfN.AutoGain = enabled;
+                            this.audioEnhancer2.AutoGain = enabled;
                         }
 
-                        if (this.jEQ3xuhZ5H != null)
+                        if (this.audioEnhancer3 != null)
                         {
-                            this.jEQ3xuhZ5H.AutoGain = enabled;
+                            this.audioEnhancer3.AutoGain = enabled;
                         }
 
                         break;
@@ -426,9 +426,9 @@ namespace VisioForge.Controls.VideoEdit
         /// <param name="gains">Input gains.</param>
         public void Audio_Enhancer_InputGains(int streamIndex, VFAudioEnhancerGains gains)
         {
-            // When us7rHKipL is set, the gains are applied on the thread pool after this call
+            // When startedAsync is set, the gains are applied on the thread pool after this call
             // returns.
-            if (this.us7rHKipL)
+            if (this.startedAsync)
             {
                 Task.Run(() => this.Audio_Enhancer_InputGainsIntl(streamIndex, gains));
             }
@@ -450,12 +450,12 @@ namespace VisioForge.Controls.VideoEdit
             {
                 for (int i = 0; i < 8; i++)
                 {
-                    this.fGHK5GQLwu[i] = gains;
+                    this.enhancerInputGains[i] = gains;
                 }
             }
             else
             {
-                this.fGHK5GQLwu[streamIndex] = gains;
+                this.enhancerInputGains[streamIndex] = gains;
             }
 
             // Only streams 0-3 have filters. Indexes 4-7 and out-of-range values push the gains to
@@ -464,9 +464,9 @@ namespace VisioForge.Controls.VideoEdit
             {
                 case 0:
                     {
-                        if (this.JAh3VUrtNJ != null)
+                        if (this.audioEnhancer0 != null)
                         {
-                            this.JAh3VUrtNJ.InputGains = gains;
+                            this.audioEnhancer0.InputGains = gains;
                         }
 
                         break;
@@ -474,9 +474,9 @@ namespace VisioForge.Controls.VideoEdit
 
                 case 1:
                     {
-                        if (this.HL13Z0rMRI != null)
+                        if (this.audioEnhancer1 != null)
                         {
-                            this.HL13Z0rMRI.InputGains = gains;
+                            this.audioEnhancer1.InputGains = gains;
                         }
 
                         break;
@@ -484,9 +484,9 @@ namespace VisioForge.Controls.VideoEdit
 
                 case 2:
                     {
-                        if (this.yD23yV9OfN != null)
+                        if (this.audioEnhancer2 != null)
                         {
-                            this.yD23yV9OfN.InputGains = gains;
+                            this.audioEnhancer2.InputGains = gains;
                         }
 
                         break;
@@ -494,9 +494,9 @@ namespace VisioForge.Controls.VideoEdit
 
                 case 3:
                     {
-                        if (this.jEQ3xuhZ5H != null)
+                        if (this.audioEnhancer3 != null)
                         {
-                            this.jEQ3xuhZ5H.InputGains = gains;
+                            this.audioEnhancer3.InputGains = gains;
                         }
 
                         break;
@@ -504,24 +504,24 @@ namespace VisioForge.Controls.VideoEdit
 
                 default:
                     {
-                        if (this.JAh3VUrtNJ != null)
+                        if (this.audioEnhancer0 != null)
                         {
-                            this.JAh3VUrtNJ.InputGains = gains;
+                            this.audioEnhancer0.InputGains = gains;
                         }
 
-                        if (this.HL13Z0rMRI != null)
+                        if (this.audioEnhancer1 != null)
                         {
-                            this.HL13Z0rMRI.InputGains = gains;
+                            this.audioEnhancer1.InputGains = gains;
                         }
 
-                        if (this.yD23yV9OfN != null)
+                        if (this.audioEnhancer2 != null)
                         {
-                            this.yD23yV9OfN.InputGains = gains;
+                            this.audioEnhancer2.InputGains = gains;
                         }
 
-                        if (this.jEQ3xuhZ5H != null)
+                        if (this.audioEnhancer3 != null)
                         {
-                            this.jEQ3xuhZ5H.InputGains = gains;
+                            this.audioEnhancer3.InputGains = gains;
                         }
 
                         break;
@@ -536,9 +536,9 @@ namespace VisioForge.Controls.VideoEdit
         /// <param name="gains">Output gains.</param>
         public void Audio_Enhancer_OutputGains(int streamIndex, VFAudioEnhancerGains gains)
         {
-            // When us7rHKipL is set, the output gains are applied on the thread pool after this
+            // When startedAsync is set, the output gains are applied on the thread pool after this
             // call returns.
-            if (this.us7rHKipL)
+            if (this.startedAsync)
             {
                 Task.Run(() => this.Audio_Enhancer_OutputGainsIntl(streamIndex, gains));
             }
