@@ -1,6 +1,8 @@
-// Private helpers and call proxies of VideoEditSlave that the Slave pieces of group e3 (Slave 2-18 and the named
-// pieces) call and no piece declared, written from their callers; the graph events' handlers under the names the
-// readable build (Slave.27) gives them forward to the handlers the other pieces hold.
+// Private helpers and call proxies of VideoEditSlave that the pieces once numbered Slave 2-18 (group e3: the audio
+// effect pieces, TransitionIDsBarcodeVirtualCamera, NetworkStreamingDecklinkOutputs, AudioStreamEffectsRenderers and
+// AudioGroupsInputs) and the named pieces call and no piece declared, written from their callers;
+// the graph events' handlers under the names the readable build (VideoEditSlave.StartProcessing.cs) gives them
+// forward to the handlers the other pieces hold.
 using System;
 using System.Runtime.InteropServices;
 using DirectShowLib;
@@ -13,7 +15,7 @@ namespace VisioForge.Controls.VideoEdit
 {
     public sealed partial class VideoEditSlave
     {
-        #region Call proxies of the audio effect and output steps (Slave.17)
+        #region Call proxies of the audio effect and output steps (VideoEditSlave.AudioStreamEffectsRenderers.cs)
 
         private static bool GPYvpPo20eTsG4WhUXR() => IntPtr.Size == 8;
 
@@ -52,7 +54,7 @@ namespace VisioForge.Controls.VideoEdit
             internal static bool Available() => WindowsMediaSupport.IsCUDAAvailable;
         }
 
-        /// <summary>The network WMV writer's messages (Slave.16), from the resources.</summary>
+        /// <summary>The network WMV writer's messages (VideoEditSlave.NetworkStreamingDecklinkOutputs.cs), from the resources.</summary>
         private static class NetworkStreamingMessages
         {
             internal static string TempFolderNotFound() => Resources.Resources.Unable_to_create_temp_WMV_file_for_WMV_network_translation__NS;

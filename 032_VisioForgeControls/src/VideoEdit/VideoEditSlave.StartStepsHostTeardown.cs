@@ -1,4 +1,5 @@
-// Members of VideoEditSlave that Slave 19-55 call and no piece declared (group e4), written from their uses.
+// Members of VideoEditSlave that the pieces once numbered Slave 19-55 (group e4: the graph steps from
+// AVIH264StreamingOutputs on, the public API, the call proxies) call and no piece declared, written from their uses.
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -14,12 +15,12 @@ namespace VisioForge.Controls.VideoEdit
 {
     public sealed partial class VideoEditSlave
     {
-        /// <summary>The progress methods the event worker is handed through BeginInvoke (Slave.30).</summary>
+        /// <summary>The progress methods the event worker is handed through BeginInvoke (VideoEditSlave.ProgressChromaKeyGrabber.cs).</summary>
         private delegate void zdCUmvDYon3mrdqgTJ();
 
         private delegate void XlUrdm5O0iU6kS7oBw(int progress);
 
-        /// <summary>The custom output's filters are reported as the graph's own are (Slave.29's OnFilterCreated).</summary>
+        /// <summary>The custom output's filters are reported as the graph's own are (VideoEditSlave.TransitionNamesScreenGrabber.cs's OnFilterCreated).</summary>
         private void encoder_OnFilterAdded(object sender, FilterEventArgs e)
         {
             this.OnFilterCreated(e.Filter, e.Name, e.CLSID);
@@ -151,7 +152,7 @@ namespace VisioForge.Controls.VideoEdit
             }
         }
 
-        /// <summary>The Windows Media file writer of the output settings (Slave.16's network writer is the model).</summary>
+        /// <summary>The Windows Media file writer of the output settings (VideoEditSlave.NetworkStreamingDecklinkOutputs.cs's network writer is the model).</summary>
         private void BuildWMWriter(bool video)
         {
             Release(ref this.asfWriter);
@@ -234,7 +235,7 @@ namespace VisioForge.Controls.VideoEdit
 
         private static string GetMediaControlMessage() => Resources.Resources.Unable_to_query_IMediaControl_interface;
 
-        /// <summary>Messages of the start (Slave.27), from the resources.</summary>
+        /// <summary>Messages of the start (VideoEditSlave.StartProcessing.cs), from the resources.</summary>
         private sealed class ErrorMessages
         {
             internal static readonly ErrorMessages Default = new ErrorMessages();
@@ -253,7 +254,7 @@ namespace VisioForge.Controls.VideoEdit
 
         #endregion
 
-        #region The other frame handler's names (Slave.31)
+        #region The other frame handler's names (VideoEditSlave.FramesMotionDetection.cs)
 
         private NLog.Logger Log => logger;
 
@@ -280,10 +281,10 @@ namespace VisioForge.Controls.VideoEdit
 
         #endregion
 
-        #region Inputs (Slave.36's Input_Add* methods)
+        #region Inputs (VideoEditSlave.InputsAndPlayback.cs's Input_Add* methods)
 
         /// <summary>
-        /// An audio input (the same step as Slave.25's AddAudioFile of another version). Times are in milliseconds,
+        /// An audio input (the same step as VideoEditSlave.AudioOnlyWMVBuildGraph.cs's AddAudioFile of another version). Times are in milliseconds,
         /// -1: the whole file, after the previous input.
         /// </summary>
         private void AddAudioStream(string filename, int fileBeginTime, int fileEndTime, int timelineInsertTime, string connectedVideoFile, int sourceStreamIndex, double rate, int targetStreamIndex)
@@ -404,7 +405,7 @@ namespace VisioForge.Controls.VideoEdit
 
         /// <summary>
         /// Takes down what a start built (Stop, the graph's completion, a failed start and the disposal call it), in
-        /// the order of Slave.53's teardown proxies: the host handlers, the screen and the progress timer, the
+        /// the order of VideoEditSlave.TeardownFrameProxies.cs's teardown proxies: the host handlers, the screen and the progress timer, the
         /// outputs, renderers and processing stages (each taken out of the graph), the timeline's tracks and groups,
         /// the audio effect chains (cleared only: their settings are the caller's), the pins, then the render engine
         /// and the graph it made.
@@ -529,7 +530,7 @@ namespace VisioForge.Controls.VideoEdit
         #endregion
 
         /// <summary>
-        /// The hidden strings Slave.54's GetUtilsObject proxies read (their holder, as the readable pieces name it):
+        /// The hidden strings VideoEditSlave.MotionTransitionStringProxies.cs's GetUtilsObject proxies read (their holder, as the readable pieces name it):
         /// each getter gives "#" + its name, as the hidden-string getters do.
         /// </summary>
         private static class Utils
@@ -549,7 +550,7 @@ namespace VisioForge.Controls.VideoEdit
             internal static object GetObject7() => "#" + nameof(GetObject7);
         }
 
-        // Call proxies of hidden strings that no readable proxy names (Slave.23/24 log them): each gives "#" + its
+        // Call proxies of hidden strings that no readable proxy names (VideoEditSlave.VideoFilterChain.cs and .TimelineTracks.cs log them): each gives "#" + its
         // name, as the hidden-string getters do.
         private static object OYR4brW8TuwQAZot2eO() => "#" + nameof(OYR4brW8TuwQAZot2eO);
 
