@@ -18,8 +18,8 @@ namespace VisioForge.Controls.VideoEdit
         public string WMV_Internal_Profile_Name
         {
             // Plain storage; the name is not verified against the installed profiles here.
-            get { return kkpeAPOt2K; }
-            set { kkpeAPOt2K = value; }
+            get { return wmvInternalProfileName; }
+            set { wmvInternalProfileName = value; }
         }
 
         /// <summary>
@@ -50,8 +50,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public bool MotionDetection_Compare_Blue
         {
-            get { return a2jer195DH; }
-            set { a2jer195DH = value; }
+            get { return motionDetectionCompareBlue; }
+            set { motionDetectionCompareBlue = value; }
         }
 
         /// <summary>
@@ -59,8 +59,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public bool MotionDetection_Compare_Green
         {
-            get { return jt3eMnUFno; }
-            set { jt3eMnUFno = value; }
+            get { return motionDetectionCompareGreen; }
+            set { motionDetectionCompareGreen = value; }
         }
 
         /// <summary>
@@ -68,8 +68,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public bool MotionDetection_Compare_Greyscale
         {
-            get { return zOFeRxd3fL; }
-            set { zOFeRxd3fL = value; }
+            get { return motionDetectionCompareGreyscale; }
+            set { motionDetectionCompareGreyscale = value; }
         }
 
         /// <summary>
@@ -86,8 +86,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public bool MotionDetection_DropFrames_Enabled
         {
-            get { return iOneSTdqdF; }
-            set { iOneSTdqdF = value; }
+            get { return motionDetectionDropFramesEnabled; }
+            set { motionDetectionDropFramesEnabled = value; }
         }
 
         /// <summary>
@@ -96,8 +96,8 @@ namespace VisioForge.Controls.VideoEdit
         public int MotionDetection_DropFrames_Threshold
         {
             // No range check; any int, including zero or a negative value, is stored as given.
-            get { return hAPegDGIjL; }
-            set { hAPegDGIjL = value; }
+            get { return motionDetectionDropFramesThreshold; }
+            set { motionDetectionDropFramesThreshold = value; }
         }
 
         /// <summary>
@@ -124,8 +124,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public VFMotionCHLColor MotionDetection_Highlight_Color
         {
-            get { return F5PeJsZItV; }
-            set { F5PeJsZItV = value; }
+            get { return motionDetectionHighlightColor; }
+            set { motionDetectionHighlightColor = value; }
         }
 
         /// <summary>
@@ -133,8 +133,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public bool MotionDetection_Highlight_Enabled
         {
-            get { return kbPe9S93kB; }
-            set { kbPe9S93kB = value; }
+            get { return motionDetectionHighlightEnabled; }
+            set { motionDetectionHighlightEnabled = value; }
         }
 
         /// <summary>
@@ -154,8 +154,8 @@ namespace VisioForge.Controls.VideoEdit
         {
             // The matrix size is kept as two separate values, and neither is checked against the
             // frame size.
-            get { return XMHe4VibGB; }
-            set { XMHe4VibGB = value; }
+            get { return motionDetectionMatrixHeight; }
+            set { motionDetectionMatrixHeight = value; }
         }
 
         /// <summary>
@@ -163,8 +163,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public int MotionDetection_Matrix_Width
         {
-            get { return hVJeeLHI1A; }
-            set { hVJeeLHI1A = value; }
+            get { return motionDetectionMatrixWidth; }
+            set { motionDetectionMatrixWidth = value; }
         }
         #endregion
 
@@ -246,11 +246,11 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public string ChromaKey_ImageFilename
         {
-            get { return VAqqTj9wbl; }
+            get { return chromaKeyImageFilename; }
             set
             {
                 // The filename is stored as given; null or an empty string is not rejected here.
-                VAqqTj9wbl = value;
+                chromaKeyImageFilename = value;
 
                 // Only a present dc8qrnPx0m receives the new image, so setting the name before it
                 // exists only records it.
@@ -272,8 +272,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public bool Frame_Save_Resize
         {
-            get { return Sq1emcEM28; }
-            set { Sq1emcEM28 = value; }
+            get { return frameSaveResize; }
+            set { frameSaveResize = value; }
         }
 
         /// <summary>
@@ -302,8 +302,8 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Used together with Frame_Save_Resize_Width; no check ties either value to
             // Frame_Save_Resize being on.
-            get { return k97euX3LXb; }
-            set { k97euX3LXb = value; }
+            get { return frameSaveResizeHeight; }
+            set { frameSaveResizeHeight = value; }
         }
 
         /// <summary>
@@ -311,8 +311,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public int Frame_Save_Resize_Width
         {
-            get { return HCZeHT56st; }
-            set { HCZeHT56st = value; }
+            get { return frameSaveResizeWidth; }
+            set { frameSaveResizeWidth = value; }
         }
 
         /// <summary>
@@ -321,8 +321,8 @@ namespace VisioForge.Controls.VideoEdit
         public double Frame_Save_ZoomRatio
         {
             // Any double, including zero or a negative value, is stored as given.
-            get { return a88eQqi4pV; }
-            set { a88eQqi4pV = value; }
+            get { return frameSaveZoomRatio; }
+            set { frameSaveZoomRatio = value; }
         }
         #endregion
 
@@ -384,8 +384,8 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Holds only the numerator of the ratio, for example 16 for 16:9; paired with
             // FFMPEG_AspectRatioH = 9 it gives about 1.78.
-            get { return ptJe0Zno8A; }
-            set { ptJe0Zno8A = value; }
+            get { return ffmpegAspectRatioW; }
+            set { ffmpegAspectRatioW = value; }
         }
 
         /// <summary>
@@ -395,8 +395,8 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Holds only the denominator, for example 3 for 4:3, which with FFMPEG_AspectRatioW =
             // 4 gives about 1.33. Zero is not rejected here.
-            get { return JoBe8NxCfF; }
-            set { JoBe8NxCfF = value; }
+            get { return ffmpegAspectRatioH; }
+            set { ffmpegAspectRatioH = value; }
         }
 
         /// <summary>
@@ -503,8 +503,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public int AForge_Motion_Detection_DifferenceThreshold
         {
-            get { return sRn6avDwAR; }
-            set { sRn6avDwAR = value; }
+            get { return aforgeMotionDetectionDifferenceThreshold; }
+            set { aforgeMotionDetectionDifferenceThreshold = value; }
         }
 
         /// <summary>
@@ -512,8 +512,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public bool AForge_Motion_Detection_SuppressNoise
         {
-            get { return fEh651Cg4u; }
-            set { fEh651Cg4u = value; }
+            get { return aforgeMotionDetectionSuppressNoise; }
+            set { aforgeMotionDetectionSuppressNoise = value; }
         }
 
         /// <summary>
@@ -521,8 +521,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public bool AForge_Motion_Detection_KeepObjectsEdges
         {
-            get { return acQ6pCAipk; }
-            set { acQ6pCAipk = value; }
+            get { return aforgeMotionDetectionKeepObjectsEdges; }
+            set { aforgeMotionDetectionKeepObjectsEdges = value; }
         }
 
         /// <summary>
@@ -530,8 +530,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public System.Drawing.Color AForge_Motion_Detection_HighlightColor
         {
-            get { return fZr6VbnQ96; }
-            set { fZr6VbnQ96 = value; }
+            get { return aforgeMotionDetectionHighlightColor; }
+            set { aforgeMotionDetectionHighlightColor = value; }
         }
 
         /// <summary>
@@ -539,8 +539,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public bool AForge_Motion_Detection_HighlightMotionRegions
         {
-            get { return Wij63ZfJ6b; }
-            set { Wij63ZfJ6b = value; }
+            get { return aforgeMotionDetectionHighlightMotionRegions; }
+            set { aforgeMotionDetectionHighlightMotionRegions = value; }
         }
 
         // Highlight moving objects
@@ -549,8 +549,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public int AForge_Motion_Detection_MinObjectsHeight
         {
-            get { return T4C6NLVp7K; }
-            set { T4C6NLVp7K = value; }
+            get { return aforgeMotionDetectionMinObjectsHeight; }
+            set { aforgeMotionDetectionMinObjectsHeight = value; }
         }
 
         /// <summary>
@@ -558,8 +558,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public int AForge_Motion_Detection_MinObjectsWidth
         {
-            get { return nIN6DQlqF9; }
-            set { nIN6DQlqF9 = value; }
+            get { return aforgeMotionDetectionMinObjectsWidth; }
+            set { aforgeMotionDetectionMinObjectsWidth = value; }
         }
         #endregion
 
@@ -570,8 +570,8 @@ namespace VisioForge.Controls.VideoEdit
         public int AForge_Motion_Detection_GridHeight
         {
             // Grid size is stored without validation; zero or negative values are accepted.
-            get { return A216dxSJIC; }
-            set { A216dxSJIC = value; }
+            get { return aforgeMotionDetectionGridHeight; }
+            set { aforgeMotionDetectionGridHeight = value; }
         }
 
         /// <summary>
@@ -579,8 +579,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public int AForge_Motion_Detection_GridWidth
         {
-            get { return QSV6WfoK7r; }
-            set { QSV6WfoK7r = value; }
+            get { return aforgeMotionDetectionGridWidth; }
+            set { aforgeMotionDetectionGridWidth = value; }
         }
         #endregion
     }

@@ -4,28 +4,28 @@ namespace VisioForge.Controls.VideoEdit
     {
         public VisioForge.Types.VFMP4AudioEncoder MP4_Audio_Format
         {
-            get { return this.RGAmV0aL90; }
-            set { this.RGAmV0aL90 = value; }
+            get { return this.mp4AudioFormat; }
+            set { this.mp4AudioFormat = value; }
         }
 
         public bool MP4_LegacyCodecs
         {
-            get { return this.TYWm3mdrOA; }
-            set { this.TYWm3mdrOA = value; }
+            get { return this.mp4LegacyCodecs; }
+            set { this.mp4LegacyCodecs = value; }
         }
 
         public int MP4_Video_VBV_Buffer_Size
         {
-            get { return this.LSamN8AL9H; }
-            set { this.LSamN8AL9H = value; }
+            get { return this.mp4VideoVbvBufferSize; }
+            set { this.mp4VideoVbvBufferSize = value; }
         }
 
         public bool Barcode_Reader_Enabled
         {
-            get { return this.urxqLTv48O; }
+            get { return this.barcodeReaderEnabled; }
             set
             {
-                this.urxqLTv48O = value;
+                this.barcodeReaderEnabled = value;
                 // The flag is stored even when no reader object exists yet, so the setting is
                 // kept. A reader that already exists is switched at once.
                 if (this.q7kJuiWMyS != null)
@@ -67,8 +67,8 @@ namespace VisioForge.Controls.VideoEdit
 
         public VisioForge.Types.DecklinkCaptureTimecodeSource Decklink_Input_Capture_Timecode_Source
         {
-            get { return this.Y1emY8spZa; }
-            set { this.Y1emY8spZa = value; }
+            get { return this.decklinkInputCaptureTimecodeSource; }
+            set { this.decklinkInputCaptureTimecodeSource = value; }
         }
 
         public bool Decklink_Output_Enabled
@@ -79,14 +79,14 @@ namespace VisioForge.Controls.VideoEdit
 
         public bool Decklink_Output_DV_Encoding
         {
-            get { return this.n19mjWBHVp; }
-            set { this.n19mjWBHVp = value; }
+            get { return this.decklinkOutputDvEncoding; }
+            set { this.decklinkOutputDvEncoding = value; }
         }
 
         public VisioForge.Types.DecklinkAnalogOutput Decklink_Output_AnalogOutput
         {
-            get { return this.geCmPDYyIX; }
-            set { this.geCmPDYyIX = value; }
+            get { return this.decklinkOutputAnalogOutput; }
+            set { this.decklinkOutputAnalogOutput = value; }
         }
 
         public bool Decklink_Output_AnalogOutputIREUSA
@@ -103,8 +103,8 @@ namespace VisioForge.Controls.VideoEdit
 
         public VisioForge.Types.DecklinkDualLinkMode Decklink_Output_DualLinkOutputMode
         {
-            get { return this.QQomKR56Ly; }
-            set { this.QQomKR56Ly = value; }
+            get { return this.decklinkOutputDualLinkOutputMode; }
+            set { this.decklinkOutputDualLinkOutputMode = value; }
         }
 
         public VisioForge.Types.DecklinkSingleFieldOutputForSynchronousFrames Decklink_Output_SingleFieldOutputForSynchronousFrames
@@ -115,20 +115,20 @@ namespace VisioForge.Controls.VideoEdit
 
         public VisioForge.Types.DecklinkHDTVPulldownOnOutput Decklink_Output_HDTVPulldownOnOutput
         {
-            get { return this.mpEmZvFy24; }
-            set { this.mpEmZvFy24 = value; }
+            get { return this.decklinkOutputHDTVPulldownOnOutput; }
+            set { this.decklinkOutputHDTVPulldownOnOutput = value; }
         }
 
         public VisioForge.Types.DecklinkBlackToDeckInCapture Decklink_Output_BlackToDeckInCapture
         {
-            get { return this.VKrmFZd5h5; }
-            set { this.VKrmFZd5h5 = value; }
+            get { return this.decklinkOutputBlackToDeckInCapture; }
+            set { this.decklinkOutputBlackToDeckInCapture = value; }
         }
 
         public VisioForge.Types.DecklinkVideoOutputDownConversionMode Decklink_Output_VideoOutputDownConversionMode
         {
-            get { return this.iZkmfabLuM; }
-            set { this.iZkmfabLuM = value; }
+            get { return this.decklinkOutputVideoOutputDownConversionMode; }
+            set { this.decklinkOutputVideoOutputDownConversionMode = value; }
         }
 
         public bool Decklink_Output_VideoOutputDownConversionModeAnalogUsed
@@ -157,8 +157,8 @@ namespace VisioForge.Controls.VideoEdit
 
         public int Network_Streaming_WMV_Maximum_Clients
         {
-            get { return this.n56mM01USc; }
-            set { this.n56mM01USc = value; }
+            get { return this.networkStreamingWmvMaximumClients; }
+            set { this.networkStreamingWmvMaximumClients = value; }
         }
 
         /// <summary>
@@ -166,8 +166,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public int Network_Streaming_Network_Port
         {
-            get { return this.JbQmRNoeFh; }
-            set { this.JbQmRNoeFh = value; }
+            get { return this.networkStreamingNetworkPort; }
+            set { this.networkStreamingNetworkPort = value; }
         }
 
         public string Network_Streaming_URL
@@ -196,8 +196,8 @@ namespace VisioForge.Controls.VideoEdit
 
         public bool Input_Images_NewEngine
         {
-            get { return this.GuWmljDpF0; }
-            set { this.GuWmljDpF0 = value; }
+            get { return this.inputImagesNewEngine; }
+            set { this.inputImagesNewEngine = value; }
         }
 
         /// <summary>

@@ -34,12 +34,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.w0K491O7Gd;
+                return this.videoRendererRotationAngle;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.w0K491O7Gd = value;
+                this.videoRendererRotationAngle = value;
             }
         }
 
@@ -144,12 +144,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.HWG44DHvC9;
+                return this.videoAvi10Compatibility;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.HWG44DHvC9 = value;
+                this.videoAvi10Compatibility = value;
             }
         }
 
@@ -158,12 +158,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.KpA4e37TDc;
+                return this.videoAviInterleaving;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.KpA4e37TDc = value;
+                this.videoAviInterleaving = value;
             }
         }
 
@@ -236,12 +236,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.sRH4uFpRLw;
+                return this.videoRendererDeinterlaceMode;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.sRH4uFpRLw = value;
+                this.videoRendererDeinterlaceMode = value;
             }
         }
 
@@ -250,12 +250,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.c2o4Ht9Zxl;
+                return this.videoRendererDeinterlaceUseDefault;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.c2o4Ht9Zxl = value;
+                this.videoRendererDeinterlaceUseDefault = value;
             }
         }
 
@@ -285,12 +285,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.IyO4O6JeqS;
+                return this.videoResizeHeight;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.IyO4O6JeqS = value;
+                this.videoResizeHeight = value;
             }
         }
 
@@ -299,12 +299,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.lok42oRhDM;
+                return this.videoResizeWidth;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.lok42oRhDM = value;
+                this.videoResizeWidth = value;
             }
         }
 
@@ -331,12 +331,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.IMF474RC5e;
+                return this.videoCropBottom;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.IMF474RC5e = value;
+                this.videoCropBottom = value;
             }
         }
 
@@ -345,12 +345,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.kK64CYVylo;
+                return this.videoCropLeft;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.kK64CYVylo = value;
+                this.videoCropLeft = value;
             }
         }
 
@@ -359,12 +359,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.HYY40dffW4;
+                return this.videoCropRight;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.HYY40dffW4 = value;
+                this.videoCropRight = value;
             }
         }
 
@@ -373,12 +373,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.fUP48qGys8;
+                return this.videoCropTop;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.fUP48qGys8 = value;
+                this.videoCropTop = value;
             }
         }
 
@@ -405,12 +405,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.GuH4vX2NUy;
+                return this.videoUseCompression;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.GuH4vX2NUy = value;
+                this.videoUseCompression = value;
             }
         }
 
@@ -419,12 +419,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.nTW4BEG6CN;
+                return this.videoUseCompressionDecodeUncompressedToRGB;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.nTW4BEG6CN = value;
+                this.videoUseCompressionDecodeUncompressedToRGB = value;
             }
         }
 
@@ -447,12 +447,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.VKk4nSKJE5;
+                return this.wmvCustomAudioCodec;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.VKk4nSKJE5 = value;
+                this.wmvCustomAudioCodec = value;
             }
         }
 
@@ -461,12 +461,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.H244yuo7VJ;
+                return this.wmvCustomAudioFormat;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.H244yuo7VJ = value;
+                this.wmvCustomAudioFormat = value;
             }
         }
 
@@ -475,12 +475,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.Ujd4oYxk4b;
+                return this.wmvCustomAudioMode;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.Ujd4oYxk4b = value;
+                this.wmvCustomAudioMode = value;
             }
         }
 
@@ -489,12 +489,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.aLt4tNIuUr;
+                return this.wmvCustomAudioPeakBitrate;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.aLt4tNIuUr = value;
+                this.wmvCustomAudioPeakBitrate = value;
             }
         }
 
@@ -507,12 +507,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.EXl4iOhJ8Y;
+                return this.wmvCustomAudioPeakBufferSize;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.EXl4iOhJ8Y = value;
+                this.wmvCustomAudioPeakBufferSize = value;
             }
         }
 
@@ -524,12 +524,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.NSb4zkGkii;
+                return this.wmvCustomAudioQuality;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.NSb4zkGkii = value;
+                this.wmvCustomAudioQuality = value;
             }
         }
 
@@ -559,12 +559,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.I3oe5gmO0F;
+                return this.wmvCustomAudioStreamPresent;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.I3oe5gmO0F = value;
+                this.wmvCustomAudioStreamPresent = value;
             }
         }
 
@@ -573,12 +573,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.xmCephIb2e;
+                return this.wmvCustomProfileDescription;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.xmCephIb2e = value;
+                this.wmvCustomProfileDescription = value;
             }
         }
 
@@ -587,12 +587,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.pEYeVeFLBT;
+                return this.wmvCustomProfileLanguage;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.pEYeVeFLBT = value;
+                this.wmvCustomProfileLanguage = value;
             }
         }
 
@@ -601,12 +601,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.DL5e3Nnm4o;
+                return this.wmvCustomProfileName;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.DL5e3Nnm4o = value;
+                this.wmvCustomProfileName = value;
             }
         }
 
@@ -615,12 +615,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.K4BeNj1oEm;
+                return this.wmvCustomVideoBitrate;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.K4BeNj1oEm = value;
+                this.wmvCustomVideoBitrate = value;
             }
         }
 
@@ -633,12 +633,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.OMBeDe9Aum;
+                return this.wmvCustomVideoBufferSize;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.OMBeDe9Aum = value;
+                this.wmvCustomVideoBufferSize = value;
             }
         }
 
@@ -647,12 +647,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.kQnedYPwU4;
+                return this.wmvCustomVideoBufferUseDefault;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.kQnedYPwU4 = value;
+                this.wmvCustomVideoBufferUseDefault = value;
             }
         }
 
@@ -661,12 +661,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.tcMeWcjekO;
+                return this.wmvCustomVideoCodec;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.tcMeWcjekO = value;
+                this.wmvCustomVideoCodec = value;
             }
         }
 
@@ -689,12 +689,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.OSkeGHnIL7;
+                return this.wmvCustomVideoHeight;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.OSkeGHnIL7 = value;
+                this.wmvCustomVideoHeight = value;
             }
         }
 
@@ -706,12 +706,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.hXUeYlCYKG;
+                return this.wmvCustomVideoKeyFrameInterval;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.hXUeYlCYKG = value;
+                this.wmvCustomVideoKeyFrameInterval = value;
             }
         }
 
@@ -720,12 +720,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.tnseE0cmLS;
+                return this.wmvCustomVideoMode;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.tnseE0cmLS = value;
+                this.wmvCustomVideoMode = value;
             }
         }
 
@@ -734,12 +734,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.dVWejcsJX3;
+                return this.wmvCustomVideoPeakBitRate;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.dVWejcsJX3 = value;
+                this.wmvCustomVideoPeakBitRate = value;
             }
         }
 
@@ -751,12 +751,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.rp1ePsJayl;
+                return this.wmvCustomVideoPeakBufferSizeSeconds;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.rp1ePsJayl = value;
+                this.wmvCustomVideoPeakBufferSizeSeconds = value;
             }
         }
 
@@ -765,12 +765,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.aY1eXDCUsq;
+                return this.wmvCustomVideoQuality;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.aY1eXDCUsq = value;
+                this.wmvCustomVideoQuality = value;
             }
         }
 
@@ -782,12 +782,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.C6UehqWesu;
+                return this.wmvCustomVideoSizeSameAsInput;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.C6UehqWesu = value;
+                this.wmvCustomVideoSizeSameAsInput = value;
             }
         }
 
@@ -799,12 +799,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.DC0eKsdu2y;
+                return this.wmvCustomVideoSmoothness;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.DC0eKsdu2y = value;
+                this.wmvCustomVideoSmoothness = value;
             }
         }
 
@@ -844,12 +844,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.RraeFFDX5G;
+                return this.wmvCustomVideoWidth;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.RraeFFDX5G = value;
+                this.wmvCustomVideoWidth = value;
             }
         }
 
@@ -861,12 +861,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.YiHef2orbJ;
+                return this.wmvExternalProfileFileName;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.YiHef2orbJ = value;
+                this.wmvExternalProfileFileName = value;
             }
         }
     }

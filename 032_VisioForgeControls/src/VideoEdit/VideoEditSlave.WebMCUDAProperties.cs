@@ -16,14 +16,14 @@ namespace VisioForge.Controls.VideoEdit
         {
             get
             {
-                return qVk6InTNV9;
+                return aforgeMotionDetectionHighlightMotionGrid;
             }
 
             // The setter stores the flag as given. It raises no event and does nothing else, so a
             // change only has an effect wherever this class next reads the field.
             set
             {
-                qVk6InTNV9 = value;
+                aforgeMotionDetectionHighlightMotionGrid = value;
             }
         }
 
@@ -37,14 +37,14 @@ namespace VisioForge.Controls.VideoEdit
         {
             get
             {
-                return hYC6GqXgnH;
+                return aforgeMotionDetectionMotionAmountToHighlight;
             }
 
             // Any float is kept, including zero, negative values and NaN. Nothing here clamps the
             // amount to a range.
             set
             {
-                hYC6GqXgnH = value;
+                aforgeMotionDetectionMotionAmountToHighlight = value;
             }
         }
 
@@ -56,9 +56,9 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public VFVorbisMode WebM_Audio_Mode
         {
-            get { return Y9D6YYjBtg; }
+            get { return webmAudioMode; }
 
-            set { Y9D6YYjBtg = value; }
+            set { webmAudioMode = value; }
         }
 
         /// <summary>
@@ -69,12 +69,12 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public int WebM_Audio_AvgBitRate
         {
-            get { return g8w6EuPfnP; }
+            get { return webmAudioAvgBitRate; }
 
             // The average, maximum and minimum WebM audio bitrates are three separate fields, and
             // nothing here keeps them in order. For example, min 64, avg 48 and max 32 are all
             // stored unchanged, so any ordering the caller needs must be kept by the caller.
-            set { g8w6EuPfnP = value; }
+            set { webmAudioAvgBitRate = value; }
         }
 
         /// <summary>
@@ -85,10 +85,10 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public int WebM_Audio_MaxBitRate
         {
-            get { return T4P6j8HkYL; }
+            get { return webmAudioMaxBitRate; }
 
             // Setting the maximum does not adjust or check the average or the minimum bitrate.
-            set { T4P6j8HkYL = value; }
+            set { webmAudioMaxBitRate = value; }
         }
 
         /// <summary>
@@ -99,10 +99,10 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public int WebM_Audio_MinBitRate
         {
-            get { return CoN6PP7gmF; }
+            get { return webmAudioMinBitRate; }
 
             // Setting the minimum does not adjust or check the average or the maximum bitrate.
-            set { CoN6PP7gmF = value; }
+            set { webmAudioMinBitRate = value; }
         }
 
         /// <summary>
@@ -113,10 +113,10 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public int WebM_Audio_Quality
         {
-            get { return QBF6XuYCS1; }
+            get { return webmAudioQuality; }
 
             // The quality value is stored as an int with no range check.
-            set { QBF6XuYCS1 = value; }
+            set { webmAudioQuality = value; }
         }
 
         /// <summary>
@@ -129,9 +129,9 @@ namespace VisioForge.Controls.VideoEdit
         {
             // A thread count of zero or a negative count is stored unchanged. Nothing here limits
             // it to the number of processors.
-            get { return eKy6hrUDXk; }
+            get { return webmVideoThreadCount; }
 
-            set { eKy6hrUDXk = value; }
+            set { webmVideoThreadCount = value; }
         }
 
         /// <summary>
@@ -157,9 +157,9 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public VP8QualityMode WebM_Video_Mode
         {
-            get { return HxN6xeNygc; }
+            get { return webmVideoMode; }
 
-            set { HxN6xeNygc = value; }
+            set { webmVideoMode = value; }
         }
 
         /// <summary>
@@ -172,9 +172,9 @@ namespace VisioForge.Controls.VideoEdit
         {
             // The end-usage mode is stored independently of WebM_Video_Mode and
             // WebM_Video_Bitrate. No combination is rejected here.
-            get { return OPM6ZHfA9d; }
+            get { return webmVideoEndUsage; }
 
-            set { OPM6ZHfA9d = value; }
+            set { webmVideoEndUsage = value; }
         }
 
         /// <summary>
@@ -185,9 +185,9 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public VFCUDAH264LevelIDC MP4_CUDA_Video_Level
         {
-            get { return aP66FnVPCQ; }
+            get { return mp4CudaVideoLevel; }
 
-            set { aP66FnVPCQ = value; }
+            set { mp4CudaVideoLevel = value; }
         }
 
         /// <summary>
@@ -198,9 +198,9 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public VFCUDAH264ProfileIDC MP4_CUDA_Video_Profile
         {
-            get { return VPu6f7HEXv; }
+            get { return mp4CudaVideoProfile; }
 
-            set { VPu6f7HEXv = value; }
+            set { mp4CudaVideoProfile = value; }
         }
 
         /// <summary>
@@ -213,9 +213,9 @@ namespace VisioForge.Controls.VideoEdit
         {
             // The CUDA rate control mode is stored without touching the CUDA bitrate, peak bitrate
             // or QP fields. Switching modes leaves those values as they were.
-            get { return WFH6AdQiUs; }
+            get { return mp4CudaVideoRateControl; }
 
-            set { WFH6AdQiUs = value; }
+            set { mp4CudaVideoRateControl = value; }
         }
 
         /// <summary>
@@ -226,9 +226,9 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public VFCUDAH264MBEncoding MP4_CUDA_Video_MBEncoding
         {
-            get { return JUm61ihLE0; }
+            get { return mp4CudaVideoMBEncoding; }
 
-            set { JUm61ihLE0 = value; }
+            set { mp4CudaVideoMBEncoding = value; }
         }
 
         /// <summary>
@@ -239,9 +239,9 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public int MP4_CUDA_Video_Bitrate
         {
-            get { return hjY6kQRt6S; }
+            get { return mp4CudaVideoBitrate; }
 
-            set { hjY6kQRt6S = value; }
+            set { mp4CudaVideoBitrate = value; }
         }
 
         /// <summary>
@@ -252,9 +252,9 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public bool MP4_CUDA_Video_GOP
         {
-            get { return Kye6rBnpXd; }
+            get { return mp4CudaVideoGop; }
 
-            set { Kye6rBnpXd = value; }
+            set { mp4CudaVideoGop = value; }
         }
 
         /// <summary>
@@ -265,9 +265,9 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public bool MP4_CUDA_Video_Deblocking
         {
-            get { return K5f6MUH564; }
+            get { return mp4CudaVideoDeblocking; }
 
-            set { K5f6MUH564 = value; }
+            set { mp4CudaVideoDeblocking = value; }
         }
 
         /// <summary>
@@ -281,9 +281,9 @@ namespace VisioForge.Controls.VideoEdit
             // MP4_CUDA_Video_BitrateAuto and MP4_CUDA_Video_Bitrate are independent fields.
             // Turning the auto flag on keeps the stored bitrate value, and setting a bitrate does
             // not turn the flag off.
-            get { return nAc6Rh64EW; }
+            get { return mp4CudaVideoBitrateAuto; }
 
-            set { nAc6Rh64EW = value; }
+            set { mp4CudaVideoBitrateAuto = value; }
         }
 
         /// <summary>
@@ -297,9 +297,9 @@ namespace VisioForge.Controls.VideoEdit
             // The IDR period and the P period are separate ints, and no relation between them is
             // checked. An IDR period of 30 with a P period of 60 is stored unchanged, as are zero
             // and negative values.
-            get { return aoa6UIsnX2; }
+            get { return mp4CudaVideoIdrPeriod; }
 
-            set { aoa6UIsnX2 = value; }
+            set { mp4CudaVideoIdrPeriod = value; }
         }
 
         /// <summary>
@@ -310,9 +310,9 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public int MP4_CUDA_Video_P_Period
         {
-            get { return rKn6SYhCK6; }
+            get { return mp4CudaVideoPPeriod; }
 
-            set { rKn6SYhCK6 = value; }
+            set { mp4CudaVideoPPeriod = value; }
         }
 
         /// <summary>
@@ -323,9 +323,9 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public VFAACVersion MP4_CUDA_Audio_AAC_Version
         {
-            get { return Q3k6gEtrJD; }
+            get { return mp4CudaAudioAacVersion; }
 
-            set { Q3k6gEtrJD = value; }
+            set { mp4CudaAudioAacVersion = value; }
         }
 
         /// <summary>
@@ -336,9 +336,9 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public VFAACObject MP4_CUDA_Audio_AAC_Object
         {
-            get { return rFk6s9EtQu; }
+            get { return mp4CudaAudioAacObject; }
 
-            set { rFk6s9EtQu = value; }
+            set { mp4CudaAudioAacObject = value; }
         }
 
         /// <summary>
@@ -349,9 +349,9 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public VFAACOutput MP4_CUDA_Audio_AAC_Output
         {
-            get { return zay6lVPx1B; }
+            get { return mp4CudaAudioAacOutput; }
 
-            set { zay6lVPx1B = value; }
+            set { mp4CudaAudioAacOutput = value; }
         }
 
         /// <summary>
@@ -364,9 +364,9 @@ namespace VisioForge.Controls.VideoEdit
         {
             // The CUDA AAC bitrate is a plain int. It is not checked against MP4_CUDA_Audio_Format
             // or the AAC object type.
-            get { return M9v6JLVH8J; }
+            get { return mp4CudaAudioAacBitrate; }
 
-            set { M9v6JLVH8J = value; }
+            set { mp4CudaAudioAacBitrate = value; }
         }
 
         /// <summary>
@@ -377,9 +377,9 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public VFMP4AudioEncoder MP4_CUDA_Audio_Format
         {
-            get { return a9w69CmNaj; }
+            get { return mp4CudaAudioFormat; }
 
-            set { a9w69CmNaj = value; }
+            set { mp4CudaAudioFormat = value; }
         }
 
         /// <summary>
@@ -390,9 +390,9 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public VFCUDAVideoEncoder MP4_CUDA_Video_Encoder
         {
-            get { return Xch6qCLrCk; }
+            get { return mp4CudaVideoEncoder; }
 
-            set { Xch6qCLrCk = value; }
+            set { mp4CudaVideoEncoder = value; }
         }
 
         /// <summary>
@@ -405,9 +405,9 @@ namespace VisioForge.Controls.VideoEdit
         {
             // The peak bitrate is not compared with MP4_CUDA_Video_Bitrate. A peak of 1000 with a
             // bitrate of 4000 is kept exactly as set.
-            get { return vEw64rAIqG; }
+            get { return mp4CudaVideoPeakBitrate; }
 
-            set { vEw64rAIqG = value; }
+            set { mp4CudaVideoPeakBitrate = value; }
         }
 
         /// <summary>
@@ -433,9 +433,9 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public bool MP4_CUDA_Video_Deinterlace
         {
-            get { return p0Z66twrT2; }
+            get { return mp4CudaVideoDeinterlace; }
 
-            set { p0Z66twrT2 = value; }
+            set { mp4CudaVideoDeinterlace = value; }
         }
 
         /// <summary>
@@ -446,9 +446,9 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public bool MP4_CUDA_Video_ForceIntra
         {
-            get { return UW56mrQxJY; }
+            get { return mp4CudaVideoForceIntra; }
 
-            set { UW56mrQxJY = value; }
+            set { mp4CudaVideoForceIntra = value; }
         }
 
         /// <summary>
@@ -459,9 +459,9 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public VFCUDAH264FieldEncoding MP4_CUDA_Video_FieldEncoding
         {
-            get { return UKK6TO88ZN; }
+            get { return mp4CudaVideoFieldEncoding; }
 
-            set { UKK6TO88ZN = value; }
+            set { mp4CudaVideoFieldEncoding = value; }
         }
 
         /// <summary>
@@ -474,9 +474,9 @@ namespace VisioForge.Controls.VideoEdit
         {
             // The three QP levels (InterP, InterB, Intra) are separate ints with no range check
             // and no ordering between them. Any int, including negatives, is stored.
-            get { return UuC6LAibU9; }
+            get { return mp4CudaVideoQPLevelInterP; }
 
-            set { UuC6LAibU9 = value; }
+            set { mp4CudaVideoQPLevelInterP = value; }
         }
 
         /// <summary>
@@ -487,9 +487,9 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public int MP4_CUDA_Video_QPLevel_InterB
         {
-            get { return UAb6u7k852; }
+            get { return mp4CudaVideoQPLevelInterB; }
 
-            set { UAb6u7k852 = value; }
+            set { mp4CudaVideoQPLevelInterB = value; }
         }
 
         /// <summary>
@@ -500,9 +500,9 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public int MP4_CUDA_Video_QPLevel_Intra
         {
-            get { return FaI6HFbcB3; }
+            get { return mp4CudaVideoQPLevelIntra; }
 
-            set { FaI6HFbcB3 = value; }
+            set { mp4CudaVideoQPLevelIntra = value; }
         }
 
         /// <summary>
@@ -513,9 +513,9 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public bool MP4_CUDA_Video_MultiGPU
         {
-            get { return MQy6QJ7bUU; }
+            get { return mp4CudaVideoMultiGPU; }
 
-            set { MQy6QJ7bUU = value; }
+            set { mp4CudaVideoMultiGPU = value; }
         }
 
         /// <summary>
@@ -528,9 +528,9 @@ namespace VisioForge.Controls.VideoEdit
         {
             // The GPU index is stored without checking it against MP4_CUDA_Video_MultiGPU, so both
             // can be set at the same time. Negative values are kept too.
-            get { return yGi6Ow5YqH; }
+            get { return mp4CudaVideoForceGPUId; }
 
-            set { yGi6Ow5YqH = value; }
+            set { mp4CudaVideoForceGPUId = value; }
         }
 
         /// <summary>
@@ -543,8 +543,8 @@ namespace VisioForge.Controls.VideoEdit
         {
             // The software MP4 level uses its own field, separate from MP4_CUDA_Video_Level. The
             // two settings can differ, and setting one leaves the other as it was.
-            get { return syr62m0VV0; }
-            set { syr62m0VV0 = value; }
+            get { return mp4VideoLevel; }
+            set { mp4VideoLevel = value; }
         }
 
         /// <summary>
@@ -556,8 +556,8 @@ namespace VisioForge.Controls.VideoEdit
         public VFH264Profile MP4_Video_Profile
         {
             // The software MP4 profile is kept apart from MP4_CUDA_Video_Profile in the same way.
-            get { return oDP6buT3xB; }
-            set { oDP6buT3xB = value; }
+            get { return mp4VideoProfile; }
+            set { mp4VideoProfile = value; }
         }
 
 
@@ -569,8 +569,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public VFH264TargetUsage MP4_Video_Target_Usage
         {
-            get { return akF67ZW5xJ; }
-            set { akF67ZW5xJ = value; }
+            get { return mp4VideoTargetUsage; }
+            set { mp4VideoTargetUsage = value; }
         }
 
         /// <summary>
@@ -581,8 +581,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public VFH264TimeType MP4_Video_Sequential_Timing
         {
-            get { return t5A6Cxfl9Y; }
-            set { t5A6Cxfl9Y = value; }
+            get { return mp4VideoSequentialTiming; }
+            set { mp4VideoSequentialTiming = value; }
         }
 
         /// <summary>
@@ -595,8 +595,8 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Changing the software rate control mode does not reset MP4_Video_Bitrate,
             // MP4_Video_MaxBitrate or MP4_Video_MinBitrate.
-            get { return TlI60mveTg; }
-            set { TlI60mveTg = value; }
+            get { return mp4VideoRateControl; }
+            set { mp4VideoRateControl = value; }
         }
 
         /// <summary>
@@ -619,8 +619,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public int MP4_Video_Bitrate
         {
-            get { return P0o6chNmCX; }
-            set { P0o6chNmCX = value; }
+            get { return mp4VideoBitrate; }
+            set { mp4VideoBitrate = value; }
         }
 
         /// <summary>
@@ -633,8 +633,8 @@ namespace VisioForge.Controls.VideoEdit
         {
             // The software MP4 maximum bitrate is not compared with MP4_Video_Bitrate or
             // MP4_Video_MinBitrate. A maximum of 1000 below a bitrate of 2000 is stored as is.
-            get { return VEd6v7mFSo; }
-            set { VEd6v7mFSo = value; }
+            get { return mp4VideoMaxBitrate; }
+            set { mp4VideoMaxBitrate = value; }
         }
 
         /// <summary>
@@ -647,8 +647,8 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Setting the minimum leaves the maximum and the target bitrate untouched, and no
             // order between the three is enforced here.
-            get { return GoJ6BZacxw; }
-            set { GoJ6BZacxw = value; }
+            get { return mp4VideoMinBitrate; }
+            set { mp4VideoMinBitrate = value; }
         }
 
         /// <summary>
@@ -659,8 +659,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public bool MP4_Video_GOP
         {
-            get { return x3S6wcwJ1A; }
-            set { x3S6wcwJ1A = value; }
+            get { return mp4VideoGop; }
+            set { mp4VideoGop = value; }
         }
 
         /// <summary>
@@ -685,8 +685,8 @@ namespace VisioForge.Controls.VideoEdit
         {
             // As with the CUDA pair, this flag and MP4_Video_Bitrate are stored side by side.
             // Neither setter changes the other field.
-            get { return jNX6y7J38f; }
-            set { jNX6y7J38f = value; }
+            get { return mp4VideoBitrateAuto; }
+            set { mp4VideoBitrateAuto = value; }
         }
 
         /// <summary>
@@ -699,8 +699,8 @@ namespace VisioForge.Controls.VideoEdit
         {
             // The software MP4 IDR period is independent of MP4_CUDA_Video_IDR_Period. Setting one
             // never changes the other.
-            get { return pFs6oTgCxL; }
-            set { pFs6oTgCxL = value; }
+            get { return mp4VideoIdrPeriod; }
+            set { mp4VideoIdrPeriod = value; }
         }
 
         /// <summary>
@@ -711,8 +711,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public int MP4_Video_P_Period
         {
-            get { return i6t6tH6LZK; }
-            set { i6t6tH6LZK = value; }
+            get { return mp4VideoPPeriod; }
+            set { mp4VideoPPeriod = value; }
         }
 
 
@@ -727,8 +727,8 @@ namespace VisioForge.Controls.VideoEdit
             // The software MP4 AAC settings (version, object, output, bitrate) each have their own
             // fields, separate from the MP4_CUDA_Audio_AAC_* properties. Configuring one encoding
             // path leaves the other path's audio settings at whatever they held before.
-            get { return Fcs6intTuI; }
-            set { Fcs6intTuI = value; }
+            get { return mp4AudioAacVersion; }
+            set { mp4AudioAacVersion = value; }
         }
 
         /// <summary>
@@ -739,8 +739,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public VFAACObject MP4_Audio_AAC_Object
         {
-            get { return L7Q6zUZHcK; }
-            set { L7Q6zUZHcK = value; }
+            get { return mp4AudioAacObject; }
+            set { mp4AudioAacObject = value; }
         }
 
         /// <summary>
@@ -765,8 +765,8 @@ namespace VisioForge.Controls.VideoEdit
         {
             // The software AAC bitrate is stored with no range check, and it is independent of
             // MP4_CUDA_Audio_AAC_Bitrate.
-            get { return WBqm5yGJMq; }
-            set { WBqm5yGJMq = value; }
+            get { return mp4AudioAacBitrate; }
+            set { mp4AudioAacBitrate = value; }
         }
 
         /// <summary>
@@ -777,8 +777,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public VFH264PictureType MP4_Video_PictureType
         {
-            get { return aZ8mpIdnc2; }
-            set { aZ8mpIdnc2 = value; }
+            get { return mp4VideoPictureType; }
+            set { mp4VideoPictureType = value; }
         }
     }
 }
