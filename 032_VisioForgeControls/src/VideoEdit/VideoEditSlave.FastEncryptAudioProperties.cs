@@ -85,9 +85,9 @@ namespace VisioForge.Controls.VideoEdit
         public int Audio_Codec_SampleRate
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.SKLqOc5ni0;
+            get => this.audioCodecSampleRate;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.SKLqOc5ni0 = value;
+            set => this.audioCodecSampleRate = value;
         }
 
         public bool Audio_Effects_Enabled
@@ -101,41 +101,41 @@ namespace VisioForge.Controls.VideoEdit
         public int Audio_LAME_CBR_Bitrate
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.rN9qboC5Hq;
+            get => this.audioLameCbrBitrate;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.rN9qboC5Hq = value;
+            set => this.audioLameCbrBitrate = value;
         }
 
         public VFLameChannelsMode Audio_LAME_Channels_Mode
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.jUMq7jDbsh;
+            get => this.audioLameChannelsMode;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.jUMq7jDbsh = value;
+            set => this.audioLameChannelsMode = value;
         }
 
         public bool Audio_LAME_Copyright
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.WLwqC0c72b;
+            get => this.audioLameCopyright;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.WLwqC0c72b = value;
+            set => this.audioLameCopyright = value;
         }
 
         public bool Audio_LAME_CRC_Protected
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.XZ3q0TTfGe;
+            get => this.audioLameCrcProtected;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.XZ3q0TTfGe = value;
+            set => this.audioLameCrcProtected = value;
         }
 
         public bool Audio_LAME_Disable_Short_Blocks
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.J25q8ueAAZ;
+            get => this.audioLameDisableShortBlocks;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.J25q8ueAAZ = value;
+            set => this.audioLameDisableShortBlocks = value;
         }
 
         public bool Audio_LAME_Enable_Xing_VBR_Tag
@@ -149,9 +149,9 @@ namespace VisioForge.Controls.VideoEdit
         public int Audio_LAME_Encoding_Quality
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.LJWqv4EqX2;
+            get => this.audioLameEncodingQuality;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.LJWqv4EqX2 = value;
+            set => this.audioLameEncodingQuality = value;
         }
 
         public bool Audio_LAME_Force_Mono
@@ -165,33 +165,33 @@ namespace VisioForge.Controls.VideoEdit
         public bool Audio_LAME_Keep_All_Frequencies
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.eQyqwA9C7U;
+            get => this.audioLameKeepAllFrequencies;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.eQyqwA9C7U = value;
+            set => this.audioLameKeepAllFrequencies = value;
         }
 
         public bool Audio_LAME_Mode_Fixed
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.vLOqnaeWH8;
+            get => this.audioLameModeFixed;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.vLOqnaeWH8 = value;
+            set => this.audioLameModeFixed = value;
         }
 
         public bool Audio_LAME_Original
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.BZ1qyNjyPn;
+            get => this.audioLameOriginal;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.BZ1qyNjyPn = value;
+            set => this.audioLameOriginal = value;
         }
 
         public int Audio_LAME_Sample_Rate
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.cMrqomCa8J;
+            get => this.audioLameSampleRate;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.cMrqomCa8J = value;
+            set => this.audioLameSampleRate = value;
         }
 
         public bool Audio_LAME_Strictly_Enforce_VBR_Min_Bitrate
@@ -205,17 +205,17 @@ namespace VisioForge.Controls.VideoEdit
         public bool Audio_LAME_Strict_ISO_Compliance
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.R1pqiZYSoc;
+            get => this.audioLameStrictIsoCompliance;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.R1pqiZYSoc = value;
+            set => this.audioLameStrictIsoCompliance = value;
         }
 
         public bool Audio_LAME_UseInAVI
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.xe5qz4vF9E;
+            get => this.audioLameUseInAVI;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.xe5qz4vF9E = value;
+            set => this.audioLameUseInAVI = value;
         }
 
         public int Audio_LAME_VBR_Max_Bitrate
@@ -233,25 +233,25 @@ namespace VisioForge.Controls.VideoEdit
         public int Audio_LAME_VBR_Min_Bitrate
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.SUV45hA2a4;
+            get => this.audioLameVbrMinBitrate;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.SUV45hA2a4 = value;
+            set => this.audioLameVbrMinBitrate = value;
         }
 
         public bool Audio_LAME_VBR_Mode
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.ViC4pautdV;
+            get => this.audioLameVbrMode;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.ViC4pautdV = value;
+            set => this.audioLameVbrMode = value;
         }
 
         public int Audio_LAME_VBR_Quality
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.B4o4Vxisj8;
+            get => this.audioLameVbrQuality;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.B4o4Vxisj8 = value;
+            set => this.audioLameVbrQuality = value;
         }
 
         public bool Audio_LAME_Voice_Encoding_Mode
@@ -273,9 +273,9 @@ namespace VisioForge.Controls.VideoEdit
         public int Audio_OggVorbis_MaxBitRate
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.rx24DcSc3T;
+            get => this.audioOggVorbisMaxBitRate;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.rx24DcSc3T = value;
+            set => this.audioOggVorbisMaxBitRate = value;
         }
 
         /// <summary>
@@ -285,108 +285,108 @@ namespace VisioForge.Controls.VideoEdit
         public int Audio_OggVorbis_MinBitRate
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.vGY4d1LjM6;
+            get => this.audioOggVorbisMinBitRate;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.vGY4d1LjM6 = value;
+            set => this.audioOggVorbisMinBitRate = value;
         }
 
         public VFVorbisMode Audio_OggVorbis_Mode
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.fOq4W8ETHN;
+            get => this.audioOggVorbisMode;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.fOq4W8ETHN = value;
+            set => this.audioOggVorbisMode = value;
         }
 
         public int Audio_OggVorbis_Quality
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.O0y4IZcmEP;
+            get => this.audioOggVorbisQuality;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.O0y4IZcmEP = value;
+            set => this.audioOggVorbisQuality = value;
         }
 
         public bool Audio_Preview_Enabled
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.I7n4G6sk9t;
+            get => this.audioPreviewEnabled;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.I7n4G6sk9t = value;
+            set => this.audioPreviewEnabled = value;
         }
 
         public bool Audio_Use_Compression
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.DAt4Y5bnRB;
+            get => this.audioUseCompression;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.DAt4Y5bnRB = value;
+            set => this.audioUseCompression = value;
         }
 
         [Localizable(false)]
         public string Custom_Output_Audio_Codec
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.a6h4Ev4ktS;
+            get => this.customOutputAudioCodec;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.a6h4Ev4ktS = value;
+            set => this.customOutputAudioCodec = value;
         }
 
         public bool Custom_Output_Audio_Codec_Use_Filters_Category
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.WXv4jtRxGC;
+            get => this.customOutputAudioCodecUseFiltersCategory;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.WXv4jtRxGC = value;
+            set => this.customOutputAudioCodecUseFiltersCategory = value;
         }
 
         public bool Custom_Output_Mux_Filter_Is_Encoder
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.jLl4PAkNKX;
+            get => this.customOutputMuxFilterIsEncoder;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.jLl4PAkNKX = value;
+            set => this.customOutputMuxFilterIsEncoder = value;
         }
 
         [Localizable(false)]
         public string Custom_Output_Mux_Filter_Name
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.L8u4X9kqgl;
+            get => this.customOutputMuxFilterName;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.L8u4X9kqgl = value;
+            set => this.customOutputMuxFilterName = value;
         }
 
         public string Custom_Output_Special_FileWriter_Filter_Name
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.geF4hnsKE8;
+            get => this.customOutputSpecialFileWriterFilterName;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.geF4hnsKE8 = value;
+            set => this.customOutputSpecialFileWriterFilterName = value;
         }
 
         public bool Custom_Output_Special_FileWriter_Needed
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.w7W4KoAypV;
+            get => this.customOutputSpecialFileWriterNeeded;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.w7W4KoAypV = value;
+            set => this.customOutputSpecialFileWriterNeeded = value;
         }
 
         [Localizable(false)]
         public string Custom_Output_Video_Codec
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.SL74xP4jJ8;
+            get => this.customOutputVideoCodec;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.SL74xP4jJ8 = value;
+            set => this.customOutputVideoCodec = value;
         }
 
         public bool Custom_Output_Video_Codec_Use_Filters_Category
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.tqX4ZdTkeo;
+            get => this.customOutputVideoCodecUseFiltersCategory;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.tqX4ZdTkeo = value;
+            set => this.customOutputVideoCodecUseFiltersCategory = value;
         }
 
         [Localizable(false)]
@@ -421,9 +421,9 @@ namespace VisioForge.Controls.VideoEdit
         public int DV_Capture_Audio_Channels
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.wAh4FQEZ1N;
+            get => this.dvCaptureAudioChannels;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.wAh4FQEZ1N = value;
+            set => this.dvCaptureAudioChannels = value;
         }
 
         public int DV_Capture_Audio_SampleRate
@@ -445,9 +445,9 @@ namespace VisioForge.Controls.VideoEdit
         public VFDVVideoFormat DV_Capture_Video_Format
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.x2e41Q0FET;
+            get => this.dvCaptureVideoFormat;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.x2e41Q0FET = value;
+            set => this.dvCaptureVideoFormat = value;
         }
 
         public VFVideoEditMode Mode
@@ -478,9 +478,9 @@ namespace VisioForge.Controls.VideoEdit
         public bool Video_Renderer_Aspect_Ratio_Override
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.QYo4RhoXY1;
+            get => this.videoRendererAspectRatioOverride;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.QYo4RhoXY1 = value;
+            set => this.videoRendererAspectRatioOverride = value;
         }
 
         /// <summary>
@@ -490,17 +490,17 @@ namespace VisioForge.Controls.VideoEdit
         public int Video_Renderer_Aspect_Ratio_X
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.J4Y4U17o4o;
+            get => this.videoRendererAspectRatioX;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.J4Y4U17o4o = value;
+            set => this.videoRendererAspectRatioX = value;
         }
 
         public int Video_Renderer_Aspect_Ratio_Y
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.CuN4SnT6LK;
+            get => this.videoRendererAspectRatioY;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.CuN4SnT6LK = value;
+            set => this.videoRendererAspectRatioY = value;
         }
 
         public Color Video_Renderer_BackgroundColor
@@ -514,17 +514,17 @@ namespace VisioForge.Controls.VideoEdit
         public bool Video_Renderer_Flip_Horizontal
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.G7F4sSjr19;
+            get => this.videoRendererFlipHorizontal;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.G7F4sSjr19 = value;
+            set => this.videoRendererFlipHorizontal = value;
         }
 
         public bool Video_Renderer_Flip_Vertical
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.rjL4lEnCkK;
+            get => this.videoRendererFlipVertical;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.rjL4lEnCkK = value;
+            set => this.videoRendererFlipVertical = value;
         }
     }
 }
