@@ -47,14 +47,14 @@ namespace VisioForge.Controls.VideoEdit
                 this.nI19IDZpDY.AudioUseLame = this.Audio_LAME_UseInAVI;
                 // Each stream flag follows whether its source is non-null, so gaps are allowed;
                 // for example, sources 1 and 3 set give flags true, false, true.
-                this.nI19IDZpDY.AudioStreamEnabled1 = this.RlBJv5nsBO != null;
-                this.nI19IDZpDY.AudioStreamEnabled2 = this.ri9JBs2KT9 != null;
-                this.nI19IDZpDY.AudioStreamEnabled3 = this.AsqJwWfNie != null;
-                this.nI19IDZpDY.AudioStreamEnabled4 = this.iMTJnDCCXX != null;
-                this.nI19IDZpDY.AudioStreamEnabled5 = this.gwtJyhbAdJ != null;
-                this.nI19IDZpDY.AudioStreamEnabled6 = this.N0NJo6Tn9o != null;
-                this.nI19IDZpDY.AudioStreamEnabled7 = this.t2BJtvFhkI != null;
-                this.nI19IDZpDY.AudioStreamEnabled8 = this.K38JiA4kjA != null;
+                this.nI19IDZpDY.AudioStreamEnabled1 = this.audioOutPin0 != null;
+                this.nI19IDZpDY.AudioStreamEnabled2 = this.audioOutPin1 != null;
+                this.nI19IDZpDY.AudioStreamEnabled3 = this.audioOutPin2 != null;
+                this.nI19IDZpDY.AudioStreamEnabled4 = this.audioOutPin3 != null;
+                this.nI19IDZpDY.AudioStreamEnabled5 = this.audioOutPin4 != null;
+                this.nI19IDZpDY.AudioStreamEnabled6 = this.audioOutPin5 != null;
+                this.nI19IDZpDY.AudioStreamEnabled7 = this.audioOutPin6 != null;
+                this.nI19IDZpDY.AudioStreamEnabled8 = this.audioOutPin7 != null;
                 // The LAME settings are copied only when LAME is used in AVI; otherwise the
                 // encoder keeps its own values.
                 if (this.Audio_LAME_UseInAVI)
@@ -127,10 +127,10 @@ namespace VisioForge.Controls.VideoEdit
             }
             this.lOa9jPenea = new DSH264Encoder {
                 Filename = this.Output_Filename,
-                AudioEnabled = this.RlBJv5nsBO != null
+                AudioEnabled = this.audioOutPin0 != null
             };
             // Both audio flags are set from the same test so they cannot disagree.
-            this.lOa9jPenea.Audio_Enabled = this.RlBJv5nsBO != null;
+            this.lOa9jPenea.Audio_Enabled = this.audioOutPin0 != null;
             this.lOa9jPenea.Video_Bitrate = this.MP4_Video_Bitrate;
             this.lOa9jPenea.Video_BitrateAuto = this.MP4_Video_BitrateAuto;
             this.lOa9jPenea.Video_GOP = this.MP4_Video_GOP;
@@ -175,9 +175,9 @@ namespace VisioForge.Controls.VideoEdit
                 }
             }
             // This runs even when Init or the video connection failed.
-            if (this.RlBJv5nsBO != null)
+            if (this.audioOutPin0 != null)
             {
-                if (this.lOa9jPenea.ConnectAudioIn(this.eAG9fUyaVX, this.RlBJv5nsBO) != 0)
+                if (this.lOa9jPenea.ConnectAudioIn(this.eAG9fUyaVX, this.audioOutPin0) != 0)
                 {
                     Cwrq9A2HZC.Error("Unable to connect network streamer output: audio.");
                 }
@@ -207,7 +207,7 @@ namespace VisioForge.Controls.VideoEdit
             this.QTs9YgjPmg = new DSH264CUDAEncoder {
                 Filename = this.Output_Filename
             };
-            this.QTs9YgjPmg.AudioEnabled = this.RlBJv5nsBO != null;
+            this.QTs9YgjPmg.AudioEnabled = this.audioOutPin0 != null;
             this.QTs9YgjPmg.Video_Bitrate = this.MP4_CUDA_Video_Bitrate;
             this.QTs9YgjPmg.Video_BitrateAuto = this.MP4_CUDA_Video_BitrateAuto;
             this.QTs9YgjPmg.Video_Deblocking = this.MP4_CUDA_Video_Deblocking;
@@ -245,9 +245,9 @@ namespace VisioForge.Controls.VideoEdit
                     this.L1R9ugWCOe.GetOutPin(2, out this.arp9LLYTwg);
                 }
             }
-            if (this.RlBJv5nsBO != null)
+            if (this.audioOutPin0 != null)
             {
-                if (this.QTs9YgjPmg.ConnectAudioIn(this.eAG9fUyaVX, this.RlBJv5nsBO) != 0)
+                if (this.QTs9YgjPmg.ConnectAudioIn(this.eAG9fUyaVX, this.audioOutPin0) != 0)
                 {
                     Cwrq9A2HZC.Error("Unable to connect network streamer CUDA output: audio.");
                 }
@@ -266,37 +266,37 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         private void ConnectH264AudioAndBuild()
         {
-            if (this.RlBJv5nsBO != null)
+            if (this.audioOutPin0 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 0, this.RlBJv5nsBO);
+                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 0, this.audioOutPin0);
             }
-            if (this.ri9JBs2KT9 != null)
+            if (this.audioOutPin1 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 1, this.ri9JBs2KT9);
+                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 1, this.audioOutPin1);
             }
-            if (this.AsqJwWfNie != null)
+            if (this.audioOutPin2 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 2, this.AsqJwWfNie);
+                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 2, this.audioOutPin2);
             }
-            if (this.iMTJnDCCXX != null)
+            if (this.audioOutPin3 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 3, this.iMTJnDCCXX);
+                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 3, this.audioOutPin3);
             }
-            if (this.gwtJyhbAdJ != null)
+            if (this.audioOutPin4 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 4, this.gwtJyhbAdJ);
+                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 4, this.audioOutPin4);
             }
-            if (this.N0NJo6Tn9o != null)
+            if (this.audioOutPin5 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 5, this.N0NJo6Tn9o);
+                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 5, this.audioOutPin5);
             }
-            if (this.t2BJtvFhkI != null)
+            if (this.audioOutPin6 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 6, this.t2BJtvFhkI);
+                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 6, this.audioOutPin6);
             }
-            if (this.K38JiA4kjA != null)
+            if (this.audioOutPin7 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 7, this.K38JiA4kjA);
+                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 7, this.audioOutPin7);
             }
             // A Build failure is only logged.
             if (!this.opb9EfZhZi.Build(this.eAG9fUyaVX))

@@ -29,37 +29,37 @@ namespace VisioForge.Controls.VideoEdit
                 // clears nothing, without an error.
                 case -1:
                     this.Bv9JHJlWTR.Filters_Clear();
-                    this.hn5JQuLQLg.Filters_Clear();
-                    this.sL7JOqs1hb.Filters_Clear();
-                    this.SHqJ2jD3g0.Filters_Clear();
-                    this.G5pJb5kLcw.Filters_Clear();
-                    this.TkdJ7xFR7y.Filters_Clear();
-                    this.eItJCFcx3w.Filters_Clear();
-                    this.GoQJ0eAFvN.Filters_Clear();
+                    this.audioStreamEffects1.Filters_Clear();
+                    this.audioStreamEffects2.Filters_Clear();
+                    this.audioStreamEffects3.Filters_Clear();
+                    this.audioStreamEffects4.Filters_Clear();
+                    this.audioStreamEffects5.Filters_Clear();
+                    this.audioStreamEffects6.Filters_Clear();
+                    this.audioStreamEffects7.Filters_Clear();
                     break;
                 case 0:
                     this.Bv9JHJlWTR.Filters_Clear();
                     break;
                 case 1:
-                    this.hn5JQuLQLg.Filters_Clear();
+                    this.audioStreamEffects1.Filters_Clear();
                     break;
                 case 2:
-                    this.sL7JOqs1hb.Filters_Clear();
+                    this.audioStreamEffects2.Filters_Clear();
                     break;
                 case 3:
-                    this.SHqJ2jD3g0.Filters_Clear();
+                    this.audioStreamEffects3.Filters_Clear();
                     break;
                 case 4:
-                    this.G5pJb5kLcw.Filters_Clear();
+                    this.audioStreamEffects4.Filters_Clear();
                     break;
                 case 5:
-                    this.TkdJ7xFR7y.Filters_Clear();
+                    this.audioStreamEffects5.Filters_Clear();
                     break;
                 case 6:
-                    this.eItJCFcx3w.Filters_Clear();
+                    this.audioStreamEffects6.Filters_Clear();
                     break;
                 case 7:
-                    this.GoQJ0eAFvN.Filters_Clear();
+                    this.audioStreamEffects7.Filters_Clear();
                     break;
             }
         }
@@ -85,25 +85,25 @@ namespace VisioForge.Controls.VideoEdit
                     num = this.Bv9JHJlWTR.Filters_Count();
                     break;
                 case 1:
-                    num = this.hn5JQuLQLg.Filters_Count();
+                    num = this.audioStreamEffects1.Filters_Count();
                     break;
                 case 2:
-                    num = this.sL7JOqs1hb.Filters_Count();
+                    num = this.audioStreamEffects2.Filters_Count();
                     break;
                 case 3:
-                    num = this.SHqJ2jD3g0.Filters_Count();
+                    num = this.audioStreamEffects3.Filters_Count();
                     break;
                 case 4:
-                    num = this.G5pJb5kLcw.Filters_Count();
+                    num = this.audioStreamEffects4.Filters_Count();
                     break;
                 case 5:
-                    num = this.TkdJ7xFR7y.Filters_Count();
+                    num = this.audioStreamEffects5.Filters_Count();
                     break;
                 case 6:
-                    num = this.eItJCFcx3w.Filters_Count();
+                    num = this.audioStreamEffects6.Filters_Count();
                     break;
                 case 7:
-                    num = this.GoQJ0eAFvN.Filters_Count();
+                    num = this.audioStreamEffects7.Filters_Count();
                     break;
                 default:
                     return num;
@@ -162,25 +162,25 @@ namespace VisioForge.Controls.VideoEdit
                             num2 = this.Bv9JHJlWTR.Filters_Count();
                             break;
                         case 1:
-                            num2 = this.hn5JQuLQLg.Filters_Count();
+                            num2 = this.audioStreamEffects1.Filters_Count();
                             break;
                         case 2:
-                            num2 = this.sL7JOqs1hb.Filters_Count();
+                            num2 = this.audioStreamEffects2.Filters_Count();
                             break;
                         case 3:
-                            num2 = this.SHqJ2jD3g0.Filters_Count();
+                            num2 = this.audioStreamEffects3.Filters_Count();
                             break;
                         case 4:
-                            num2 = this.G5pJb5kLcw.Filters_Count();
+                            num2 = this.audioStreamEffects4.Filters_Count();
                             break;
                         case 5:
-                            num2 = this.TkdJ7xFR7y.Filters_Count();
+                            num2 = this.audioStreamEffects5.Filters_Count();
                             break;
                         case 6:
-                            num2 = this.eItJCFcx3w.Filters_Count();
+                            num2 = this.audioStreamEffects6.Filters_Count();
                             break;
                         case 7:
-                            num2 = this.GoQJ0eAFvN.Filters_Count();
+                            num2 = this.audioStreamEffects7.Filters_Count();
                             break;
                         // Indices above 7 reach this branch and end the call without changing
                         // anything or raising an error.
@@ -207,67 +207,67 @@ namespace VisioForge.Controls.VideoEdit
                                 this.Bv9JHJlWTR.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                                 break;
                             case 1:
-                                this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Delay = delay;
-                                this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Depth = depth;
-                                this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                                this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                                this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Phase = phase;
-                                this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                                this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                                this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Delay = delay;
+                                this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Depth = depth;
+                                this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                                this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                                this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Phase = phase;
+                                this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                                this.audioStreamEffects1.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                                 break;
                             case 2:
-                                this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Delay = delay;
-                                this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Depth = depth;
-                                this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                                this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                                this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Phase = phase;
-                                this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                                this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                                this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Delay = delay;
+                                this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Depth = depth;
+                                this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                                this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                                this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Phase = phase;
+                                this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                                this.audioStreamEffects2.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                                 break;
                             case 3:
-                                this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Delay = delay;
-                                this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Depth = depth;
-                                this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                                this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                                this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Phase = phase;
-                                this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                                this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                                this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Delay = delay;
+                                this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Depth = depth;
+                                this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                                this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                                this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Phase = phase;
+                                this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                                this.audioStreamEffects3.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                                 break;
                             case 4:
-                                this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Delay = delay;
-                                this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Depth = depth;
-                                this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                                this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                                this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Phase = phase;
-                                this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                                this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                                this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Delay = delay;
+                                this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Depth = depth;
+                                this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                                this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                                this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Phase = phase;
+                                this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                                this.audioStreamEffects4.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                                 break;
                             case 5:
-                                this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Delay = delay;
-                                this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Depth = depth;
-                                this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                                this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                                this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Phase = phase;
-                                this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                                this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                                this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Delay = delay;
+                                this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Depth = depth;
+                                this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                                this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                                this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Phase = phase;
+                                this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                                this.audioStreamEffects5.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                                 break;
                             case 6:
-                                this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Delay = delay;
-                                this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Depth = depth;
-                                this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                                this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                                this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Phase = phase;
-                                this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                                this.eItJCFcx3w.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                                this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Delay = delay;
+                                this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Depth = depth;
+                                this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                                this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                                this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Phase = phase;
+                                this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                                this.audioStreamEffects6.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                                 break;
                             case 7:
-                                this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Delay = delay;
-                                this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Depth = depth;
-                                this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                                this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                                this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Phase = phase;
-                                this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                                this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                                this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Delay = delay;
+                                this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Depth = depth;
+                                this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                                this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                                this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Phase = phase;
+                                this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                                this.audioStreamEffects7.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                                 break;
                         }
                     }
@@ -288,75 +288,75 @@ namespace VisioForge.Controls.VideoEdit
                         this.Bv9JHJlWTR.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
                         this.Bv9JHJlWTR.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                     }
-                    if (id < this.hn5JQuLQLg.Filters_Count())
+                    if (id < this.audioStreamEffects1.Filters_Count())
                     {
-                        this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Delay = delay;
-                        this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Depth = depth;
-                        this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                        this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                        this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Phase = phase;
-                        this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                        this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                        this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Delay = delay;
+                        this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Depth = depth;
+                        this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                        this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                        this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Phase = phase;
+                        this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                        this.audioStreamEffects1.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                     }
-                    if (id < this.sL7JOqs1hb.Filters_Count())
+                    if (id < this.audioStreamEffects2.Filters_Count())
                     {
-                        this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Delay = delay;
-                        this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Depth = depth;
-                        this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                        this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                        this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Phase = phase;
-                        this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                        this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                        this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Delay = delay;
+                        this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Depth = depth;
+                        this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                        this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                        this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Phase = phase;
+                        this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                        this.audioStreamEffects2.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                     }
-                    if (id < this.SHqJ2jD3g0.Filters_Count())
+                    if (id < this.audioStreamEffects3.Filters_Count())
                     {
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Delay = delay;
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Depth = depth;
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Phase = phase;
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                        this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Delay = delay;
+                        this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Depth = depth;
+                        this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                        this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                        this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Phase = phase;
+                        this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                        this.audioStreamEffects3.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                     }
-                    if (id < this.G5pJb5kLcw.Filters_Count())
+                    if (id < this.audioStreamEffects4.Filters_Count())
                     {
-                        this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Delay = delay;
-                        this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Depth = depth;
-                        this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                        this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                        this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Phase = phase;
-                        this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                        this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                        this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Delay = delay;
+                        this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Depth = depth;
+                        this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                        this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                        this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Phase = phase;
+                        this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                        this.audioStreamEffects4.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                     }
-                    if (id < this.TkdJ7xFR7y.Filters_Count())
+                    if (id < this.audioStreamEffects5.Filters_Count())
                     {
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Delay = delay;
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Depth = depth;
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Phase = phase;
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                        this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Delay = delay;
+                        this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Depth = depth;
+                        this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                        this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                        this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Phase = phase;
+                        this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                        this.audioStreamEffects5.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                     }
-                    if (id < this.eItJCFcx3w.Filters_Count())
+                    if (id < this.audioStreamEffects6.Filters_Count())
                     {
-                        this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Delay = delay;
-                        this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Depth = depth;
-                        this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                        this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                        this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Phase = phase;
-                        this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                        this.eItJCFcx3w.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                        this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Delay = delay;
+                        this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Depth = depth;
+                        this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                        this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                        this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Phase = phase;
+                        this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                        this.audioStreamEffects6.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                     }
-                    if (id < this.GoQJ0eAFvN.Filters_Count())
+                    if (id < this.audioStreamEffects7.Filters_Count())
                     {
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Delay = delay;
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Depth = depth;
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Phase = phase;
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                        this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Delay = delay;
+                        this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Depth = depth;
+                        this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                        this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                        this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Phase = phase;
+                        this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                        this.audioStreamEffects7.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                     }
                 }
             }

@@ -35,46 +35,46 @@ namespace VisioForge.Controls.VideoEdit{
                         }
                         break;
                     case 1:
-                        if(id < this.hn5JQuLQLg.Filters_Count()) {
-                            this.hn5JQuLQLg.Filters_Get(id).Amplify_Separate = separate;
-                            this.hn5JQuLQLg.Filters_Get(id).Amplify_Volume = volume;
+                        if(id < this.audioStreamEffects1.Filters_Count()) {
+                            this.audioStreamEffects1.Filters_Get(id).Amplify_Separate = separate;
+                            this.audioStreamEffects1.Filters_Get(id).Amplify_Volume = volume;
                         }
                         break;
                     case 2:
-                        if(id < this.sL7JOqs1hb.Filters_Count()) {
-                            this.sL7JOqs1hb.Filters_Get(id).Amplify_Separate = separate;
-                            this.sL7JOqs1hb.Filters_Get(id).Amplify_Volume = volume;
+                        if(id < this.audioStreamEffects2.Filters_Count()) {
+                            this.audioStreamEffects2.Filters_Get(id).Amplify_Separate = separate;
+                            this.audioStreamEffects2.Filters_Get(id).Amplify_Volume = volume;
                         }
                         break;
                     case 3:
-                        if(id < this.SHqJ2jD3g0.Filters_Count()) {
-                            this.SHqJ2jD3g0.Filters_Get(id).Amplify_Separate = separate;
-                            this.SHqJ2jD3g0.Filters_Get(id).Amplify_Volume = volume;
+                        if(id < this.audioStreamEffects3.Filters_Count()) {
+                            this.audioStreamEffects3.Filters_Get(id).Amplify_Separate = separate;
+                            this.audioStreamEffects3.Filters_Get(id).Amplify_Volume = volume;
                         }
                         break;
                     case 4:
-                        if(id < this.G5pJb5kLcw.Filters_Count()) {
-                            this.G5pJb5kLcw.Filters_Get(id).Amplify_Separate = separate;
-                            this.G5pJb5kLcw.Filters_Get(id).Amplify_Volume = volume;
+                        if(id < this.audioStreamEffects4.Filters_Count()) {
+                            this.audioStreamEffects4.Filters_Get(id).Amplify_Separate = separate;
+                            this.audioStreamEffects4.Filters_Get(id).Amplify_Volume = volume;
                         }
 
                         break;
                     case 5:
-                        if(id < this.TkdJ7xFR7y.Filters_Count()) {
-                            this.TkdJ7xFR7y.Filters_Get(id).Amplify_Separate = separate;
-                            this.TkdJ7xFR7y.Filters_Get(id).Amplify_Volume = volume;
+                        if(id < this.audioStreamEffects5.Filters_Count()) {
+                            this.audioStreamEffects5.Filters_Get(id).Amplify_Separate = separate;
+                            this.audioStreamEffects5.Filters_Get(id).Amplify_Volume = volume;
                         }
                         break;
                     case 6:
-                        if(id < this.eItJCFcx3w.Filters_Count()) {
-                            this.eItJCFcx3w.Filters_Get(id).Amplify_Separate = separate;
-                            this.eItJCFcx3w.Filters_Get(id).Amplify_Volume = volume;
+                        if(id < this.audioStreamEffects6.Filters_Count()) {
+                            this.audioStreamEffects6.Filters_Get(id).Amplify_Separate = separate;
+                            this.audioStreamEffects6.Filters_Get(id).Amplify_Volume = volume;
                         }
                         break;
                     case 7:
-                        if(id < this.GoQJ0eAFvN.Filters_Count()) {
-                            this.GoQJ0eAFvN.Filters_Get(id).Amplify_Separate = separate;
-                            this.GoQJ0eAFvN.Filters_Get(id).Amplify_Volume = volume;
+                        if(id < this.audioStreamEffects7.Filters_Count()) {
+                            this.audioStreamEffects7.Filters_Get(id).Amplify_Separate = separate;
+                            this.audioStreamEffects7.Filters_Get(id).Amplify_Volume = volume;
                         }
                         break;
                     // Indexes 8 and above are ignored without an error.
@@ -94,39 +94,39 @@ namespace VisioForge.Controls.VideoEdit{
                         this.Bv9JHJlWTR.Filters_Get(id).Amplify_Volume = volume;
                     }
 
-                    if(id < this.hn5JQuLQLg.Filters_Count()) {
-                        this.hn5JQuLQLg.Filters_Get(id).Amplify_Separate = separate;
-                        this.hn5JQuLQLg.Filters_Get(id).Amplify_Volume = volume;
+                    if(id < this.audioStreamEffects1.Filters_Count()) {
+                        this.audioStreamEffects1.Filters_Get(id).Amplify_Separate = separate;
+                        this.audioStreamEffects1.Filters_Get(id).Amplify_Volume = volume;
                     }
 
-                    if(id < this.sL7JOqs1hb.Filters_Count()) {
-                        this.sL7JOqs1hb.Filters_Get(id).Amplify_Separate = separate;
-                        this.sL7JOqs1hb.Filters_Get(id).Amplify_Volume = volume;
+                    if(id < this.audioStreamEffects2.Filters_Count()) {
+                        this.audioStreamEffects2.Filters_Get(id).Amplify_Separate = separate;
+                        this.audioStreamEffects2.Filters_Get(id).Amplify_Volume = volume;
                     }
 
-                    if(id < this.SHqJ2jD3g0.Filters_Count()) {
-                        this.SHqJ2jD3g0.Filters_Get(id).Amplify_Separate = separate;
-                        this.SHqJ2jD3g0.Filters_Get(id).Amplify_Volume = volume;
+                    if(id < this.audioStreamEffects3.Filters_Count()) {
+                        this.audioStreamEffects3.Filters_Get(id).Amplify_Separate = separate;
+                        this.audioStreamEffects3.Filters_Get(id).Amplify_Volume = volume;
                     }
 
-                    if(id < this.G5pJb5kLcw.Filters_Count()) {
-                        this.G5pJb5kLcw.Filters_Get(id).Amplify_Separate = separate;
-                        this.G5pJb5kLcw.Filters_Get(id).Amplify_Volume = volume;
+                    if(id < this.audioStreamEffects4.Filters_Count()) {
+                        this.audioStreamEffects4.Filters_Get(id).Amplify_Separate = separate;
+                        this.audioStreamEffects4.Filters_Get(id).Amplify_Volume = volume;
                     }
 
-                    if(id < this.TkdJ7xFR7y.Filters_Count()) {
-                        this.TkdJ7xFR7y.Filters_Get(id).Amplify_Separate = separate;
-                        this.TkdJ7xFR7y.Filters_Get(id).Amplify_Volume = volume;
+                    if(id < this.audioStreamEffects5.Filters_Count()) {
+                        this.audioStreamEffects5.Filters_Get(id).Amplify_Separate = separate;
+                        this.audioStreamEffects5.Filters_Get(id).Amplify_Volume = volume;
                     }
 
-                    if(id < this.eItJCFcx3w.Filters_Count()) {
-                        this.eItJCFcx3w.Filters_Get(id).Amplify_Separate = separate;
-                        this.eItJCFcx3w.Filters_Get(id).Amplify_Volume = volume;
+                    if(id < this.audioStreamEffects6.Filters_Count()) {
+                        this.audioStreamEffects6.Filters_Get(id).Amplify_Separate = separate;
+                        this.audioStreamEffects6.Filters_Get(id).Amplify_Volume = volume;
                     }
 
-                    if(id < this.GoQJ0eAFvN.Filters_Count()) {
-                        this.GoQJ0eAFvN.Filters_Get(id).Amplify_Separate = separate;
-                        this.GoQJ0eAFvN.Filters_Get(id).Amplify_Volume = volume;
+                    if(id < this.audioStreamEffects7.Filters_Count()) {
+                        this.audioStreamEffects7.Filters_Get(id).Amplify_Separate = separate;
+                        this.audioStreamEffects7.Filters_Get(id).Amplify_Volume = volume;
                     }
                 }
             }
@@ -161,52 +161,52 @@ namespace VisioForge.Controls.VideoEdit{
                         }
                         break;
                     case 1:
-                        if(id < this.hn5JQuLQLg.Filters_Count()) {
-                            this.hn5JQuLQLg.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
-                            this.hn5JQuLQLg.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
-                            this.hn5JQuLQLg.Filters_Get(id).BandPass_Separate = separate;
+                        if(id < this.audioStreamEffects1.Filters_Count()) {
+                            this.audioStreamEffects1.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
+                            this.audioStreamEffects1.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
+                            this.audioStreamEffects1.Filters_Get(id).BandPass_Separate = separate;
                         }
                         break;
                     case 2:
-                        if(id < this.sL7JOqs1hb.Filters_Count()) {
-                            this.sL7JOqs1hb.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
-                            this.sL7JOqs1hb.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
-                            this.sL7JOqs1hb.Filters_Get(id).BandPass_Separate = separate;
+                        if(id < this.audioStreamEffects2.Filters_Count()) {
+                            this.audioStreamEffects2.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
+                            this.audioStreamEffects2.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
+                            this.audioStreamEffects2.Filters_Get(id).BandPass_Separate = separate;
                         }
                         break;
                     case 3:
-                        if(id < this.SHqJ2jD3g0.Filters_Count()) {
-                            this.SHqJ2jD3g0.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
-                            this.SHqJ2jD3g0.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
-                            this.SHqJ2jD3g0.Filters_Get(id).BandPass_Separate = separate;
+                        if(id < this.audioStreamEffects3.Filters_Count()) {
+                            this.audioStreamEffects3.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
+                            this.audioStreamEffects3.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
+                            this.audioStreamEffects3.Filters_Get(id).BandPass_Separate = separate;
                         }
                         break;
                     case 4:
-                        if(id < this.G5pJb5kLcw.Filters_Count()) {
-                            this.G5pJb5kLcw.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
-                            this.G5pJb5kLcw.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
-                            this.G5pJb5kLcw.Filters_Get(id).BandPass_Separate = separate;
+                        if(id < this.audioStreamEffects4.Filters_Count()) {
+                            this.audioStreamEffects4.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
+                            this.audioStreamEffects4.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
+                            this.audioStreamEffects4.Filters_Get(id).BandPass_Separate = separate;
                         }
                         break;
                     case 5:
-                        if(id < this.TkdJ7xFR7y.Filters_Count()) {
-                            this.TkdJ7xFR7y.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
-                            this.TkdJ7xFR7y.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
-                            this.TkdJ7xFR7y.Filters_Get(id).BandPass_Separate = separate;
+                        if(id < this.audioStreamEffects5.Filters_Count()) {
+                            this.audioStreamEffects5.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
+                            this.audioStreamEffects5.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
+                            this.audioStreamEffects5.Filters_Get(id).BandPass_Separate = separate;
                         }
                         break;
                     case 6:
-                        if(id < this.eItJCFcx3w.Filters_Count()) {
-                            this.eItJCFcx3w.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
-                            this.eItJCFcx3w.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
-                            this.eItJCFcx3w.Filters_Get(id).BandPass_Separate = separate;
+                        if(id < this.audioStreamEffects6.Filters_Count()) {
+                            this.audioStreamEffects6.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
+                            this.audioStreamEffects6.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
+                            this.audioStreamEffects6.Filters_Get(id).BandPass_Separate = separate;
                         }
                         break;
                     case 7:
-                        if(id < this.GoQJ0eAFvN.Filters_Count()) {
-                            this.GoQJ0eAFvN.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
-                            this.GoQJ0eAFvN.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
-                            this.GoQJ0eAFvN.Filters_Get(id).BandPass_Separate = separate;
+                        if(id < this.audioStreamEffects7.Filters_Count()) {
+                            this.audioStreamEffects7.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
+                            this.audioStreamEffects7.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
+                            this.audioStreamEffects7.Filters_Get(id).BandPass_Separate = separate;
                         }
                         break;
                     // Stream indexes above 7 change nothing.
@@ -225,46 +225,46 @@ namespace VisioForge.Controls.VideoEdit{
                         this.Bv9JHJlWTR.Filters_Get(id).BandPass_Separate = separate;
                     }
 
-                    if(id < this.hn5JQuLQLg.Filters_Count()) {
-                        this.hn5JQuLQLg.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
-                        this.hn5JQuLQLg.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
-                        this.hn5JQuLQLg.Filters_Get(id).BandPass_Separate = separate;
+                    if(id < this.audioStreamEffects1.Filters_Count()) {
+                        this.audioStreamEffects1.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
+                        this.audioStreamEffects1.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
+                        this.audioStreamEffects1.Filters_Get(id).BandPass_Separate = separate;
                     }
 
-                    if(id < this.sL7JOqs1hb.Filters_Count()) {
-                        this.sL7JOqs1hb.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
-                        this.sL7JOqs1hb.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
-                        this.sL7JOqs1hb.Filters_Get(id).BandPass_Separate = separate;
+                    if(id < this.audioStreamEffects2.Filters_Count()) {
+                        this.audioStreamEffects2.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
+                        this.audioStreamEffects2.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
+                        this.audioStreamEffects2.Filters_Get(id).BandPass_Separate = separate;
                     }
 
-                    if(id < this.SHqJ2jD3g0.Filters_Count()) {
-                        this.SHqJ2jD3g0.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
-                        this.SHqJ2jD3g0.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
-                        this.SHqJ2jD3g0.Filters_Get(id).BandPass_Separate = separate;
+                    if(id < this.audioStreamEffects3.Filters_Count()) {
+                        this.audioStreamEffects3.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
+                        this.audioStreamEffects3.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
+                        this.audioStreamEffects3.Filters_Get(id).BandPass_Separate = separate;
                     }
 
-                    if(id < this.G5pJb5kLcw.Filters_Count()) {
-                        this.G5pJb5kLcw.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
-                        this.G5pJb5kLcw.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
-                        this.G5pJb5kLcw.Filters_Get(id).BandPass_Separate = separate;
+                    if(id < this.audioStreamEffects4.Filters_Count()) {
+                        this.audioStreamEffects4.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
+                        this.audioStreamEffects4.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
+                        this.audioStreamEffects4.Filters_Get(id).BandPass_Separate = separate;
                     }
 
-                    if(id < this.TkdJ7xFR7y.Filters_Count()) {
-                        this.TkdJ7xFR7y.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
-                        this.TkdJ7xFR7y.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
-                        this.TkdJ7xFR7y.Filters_Get(id).BandPass_Separate = separate;
+                    if(id < this.audioStreamEffects5.Filters_Count()) {
+                        this.audioStreamEffects5.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
+                        this.audioStreamEffects5.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
+                        this.audioStreamEffects5.Filters_Get(id).BandPass_Separate = separate;
                     }
 
-                    if(id < this.eItJCFcx3w.Filters_Count()) {
-                        this.eItJCFcx3w.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
-                        this.eItJCFcx3w.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
-                        this.eItJCFcx3w.Filters_Get(id).BandPass_Separate = separate;
+                    if(id < this.audioStreamEffects6.Filters_Count()) {
+                        this.audioStreamEffects6.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
+                        this.audioStreamEffects6.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
+                        this.audioStreamEffects6.Filters_Get(id).BandPass_Separate = separate;
                     }
 
-                    if(id < this.GoQJ0eAFvN.Filters_Count()) {
-                        this.GoQJ0eAFvN.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
-                        this.GoQJ0eAFvN.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
-                        this.GoQJ0eAFvN.Filters_Get(id).BandPass_Separate = separate;
+                    if(id < this.audioStreamEffects7.Filters_Count()) {
+                        this.audioStreamEffects7.Filters_Get(id).BandPass_CutOffHigh = cutOffHigh;
+                        this.audioStreamEffects7.Filters_Get(id).BandPass_CutOffLow = cutOffLow;
+                        this.audioStreamEffects7.Filters_Get(id).BandPass_Separate = separate;
                     }
                 }
             }
@@ -295,38 +295,38 @@ namespace VisioForge.Controls.VideoEdit{
                             }
                             break;
                         case 1:
-                            if(id < this.hn5JQuLQLg.Filters_Count()) {
-                                this.hn5JQuLQLg.Filters_Get(id).ChannelOrder_Order = order;
+                            if(id < this.audioStreamEffects1.Filters_Count()) {
+                                this.audioStreamEffects1.Filters_Get(id).ChannelOrder_Order = order;
                             }
                             break;
                         case 2:
-                            if(id < this.sL7JOqs1hb.Filters_Count()) {
-                                this.sL7JOqs1hb.Filters_Get(id).ChannelOrder_Order = order;
+                            if(id < this.audioStreamEffects2.Filters_Count()) {
+                                this.audioStreamEffects2.Filters_Get(id).ChannelOrder_Order = order;
                             }
                             break;
                         case 3:
-                            if(id < this.SHqJ2jD3g0.Filters_Count()) {
-                                this.SHqJ2jD3g0.Filters_Get(id).ChannelOrder_Order = order;
+                            if(id < this.audioStreamEffects3.Filters_Count()) {
+                                this.audioStreamEffects3.Filters_Get(id).ChannelOrder_Order = order;
                             }
                             break;
                         case 4:
-                            if(id < this.G5pJb5kLcw.Filters_Count()) {
-                                this.G5pJb5kLcw.Filters_Get(id).ChannelOrder_Order = order;
+                            if(id < this.audioStreamEffects4.Filters_Count()) {
+                                this.audioStreamEffects4.Filters_Get(id).ChannelOrder_Order = order;
                             }
                             break;
                         case 5:
-                            if(id < this.TkdJ7xFR7y.Filters_Count()) {
-                                this.TkdJ7xFR7y.Filters_Get(id).ChannelOrder_Order = order;
+                            if(id < this.audioStreamEffects5.Filters_Count()) {
+                                this.audioStreamEffects5.Filters_Get(id).ChannelOrder_Order = order;
                             }
                             break;
                         case 6:
-                            if(id < this.eItJCFcx3w.Filters_Count()) {
-                                this.eItJCFcx3w.Filters_Get(id).ChannelOrder_Order = order;
+                            if(id < this.audioStreamEffects6.Filters_Count()) {
+                                this.audioStreamEffects6.Filters_Get(id).ChannelOrder_Order = order;
                             }
                             break;
                         case 7:
-                            if(id < this.GoQJ0eAFvN.Filters_Count()) {
-                                this.GoQJ0eAFvN.Filters_Get(id).ChannelOrder_Order = order;
+                            if(id < this.audioStreamEffects7.Filters_Count()) {
+                                this.audioStreamEffects7.Filters_Get(id).ChannelOrder_Order = order;
                             }
                             break;
                         // Indexes above 7 fall through here and change nothing.
@@ -343,32 +343,32 @@ namespace VisioForge.Controls.VideoEdit{
                         this.Bv9JHJlWTR.Filters_Get(id).ChannelOrder_Order = order;
                     }
 
-                    if(id < this.hn5JQuLQLg.Filters_Count()) {
-                        this.hn5JQuLQLg.Filters_Get(id).ChannelOrder_Order = order;
+                    if(id < this.audioStreamEffects1.Filters_Count()) {
+                        this.audioStreamEffects1.Filters_Get(id).ChannelOrder_Order = order;
                     }
 
-                    if(id < this.sL7JOqs1hb.Filters_Count()) {
-                        this.sL7JOqs1hb.Filters_Get(id).ChannelOrder_Order = order;
+                    if(id < this.audioStreamEffects2.Filters_Count()) {
+                        this.audioStreamEffects2.Filters_Get(id).ChannelOrder_Order = order;
                     }
 
-                    if(id < this.SHqJ2jD3g0.Filters_Count()) {
-                        this.SHqJ2jD3g0.Filters_Get(id).ChannelOrder_Order = order;
+                    if(id < this.audioStreamEffects3.Filters_Count()) {
+                        this.audioStreamEffects3.Filters_Get(id).ChannelOrder_Order = order;
                     }
 
-                    if(id < this.G5pJb5kLcw.Filters_Count()) {
-                        this.G5pJb5kLcw.Filters_Get(id).ChannelOrder_Order = order;
+                    if(id < this.audioStreamEffects4.Filters_Count()) {
+                        this.audioStreamEffects4.Filters_Get(id).ChannelOrder_Order = order;
                     }
 
-                    if(id < this.TkdJ7xFR7y.Filters_Count()) {
-                        this.TkdJ7xFR7y.Filters_Get(id).ChannelOrder_Order = order;
+                    if(id < this.audioStreamEffects5.Filters_Count()) {
+                        this.audioStreamEffects5.Filters_Get(id).ChannelOrder_Order = order;
                     }
 
-                    if(id < this.eItJCFcx3w.Filters_Count()) {
-                        this.eItJCFcx3w.Filters_Get(id).ChannelOrder_Order = order;
+                    if(id < this.audioStreamEffects6.Filters_Count()) {
+                        this.audioStreamEffects6.Filters_Get(id).ChannelOrder_Order = order;
                     }
 
-                    if(id < this.GoQJ0eAFvN.Filters_Count()) {
-                        this.GoQJ0eAFvN.Filters_Get(id).ChannelOrder_Order = order;
+                    if(id < this.audioStreamEffects7.Filters_Count()) {
+                        this.audioStreamEffects7.Filters_Get(id).ChannelOrder_Order = order;
                     }
                 }
             }

@@ -32,20 +32,20 @@ namespace VisioForge.Controls.VideoEdit
                         // checked.
                         if (id < this.Bv9JHJlWTR.Filters_Count())
                             num = this.Bv9JHJlWTR.Filters_Get(id).DynamicAmplify_CurrentAmplification;
-                        if (id < this.hn5JQuLQLg.Filters_Count())
-                            num = this.hn5JQuLQLg.Filters_Get(id).DynamicAmplify_CurrentAmplification;
-                        if (id < this.sL7JOqs1hb.Filters_Count())
-                            num = this.sL7JOqs1hb.Filters_Get(id).DynamicAmplify_CurrentAmplification;
-                        if (id < this.SHqJ2jD3g0.Filters_Count())
-                            num = this.SHqJ2jD3g0.Filters_Get(id).DynamicAmplify_CurrentAmplification;
-                        if (id < this.G5pJb5kLcw.Filters_Count())
-                            num = this.G5pJb5kLcw.Filters_Get(id).DynamicAmplify_CurrentAmplification;
-                        if (id < this.TkdJ7xFR7y.Filters_Count())
-                            num = this.TkdJ7xFR7y.Filters_Get(id).DynamicAmplify_CurrentAmplification;
-                        if (id < this.eItJCFcx3w.Filters_Count())
-                            num = this.eItJCFcx3w.Filters_Get(id).DynamicAmplify_CurrentAmplification;
-                        if (id < this.GoQJ0eAFvN.Filters_Count())
-                            num = this.GoQJ0eAFvN.Filters_Get(id).DynamicAmplify_CurrentAmplification;
+                        if (id < this.audioStreamEffects1.Filters_Count())
+                            num = this.audioStreamEffects1.Filters_Get(id).DynamicAmplify_CurrentAmplification;
+                        if (id < this.audioStreamEffects2.Filters_Count())
+                            num = this.audioStreamEffects2.Filters_Get(id).DynamicAmplify_CurrentAmplification;
+                        if (id < this.audioStreamEffects3.Filters_Count())
+                            num = this.audioStreamEffects3.Filters_Get(id).DynamicAmplify_CurrentAmplification;
+                        if (id < this.audioStreamEffects4.Filters_Count())
+                            num = this.audioStreamEffects4.Filters_Get(id).DynamicAmplify_CurrentAmplification;
+                        if (id < this.audioStreamEffects5.Filters_Count())
+                            num = this.audioStreamEffects5.Filters_Get(id).DynamicAmplify_CurrentAmplification;
+                        if (id < this.audioStreamEffects6.Filters_Count())
+                            num = this.audioStreamEffects6.Filters_Get(id).DynamicAmplify_CurrentAmplification;
+                        if (id < this.audioStreamEffects7.Filters_Count())
+                            num = this.audioStreamEffects7.Filters_Get(id).DynamicAmplify_CurrentAmplification;
                         break;
                     // A single-stream case reads only that stream's filter list, and id indexes
                     // into that list alone.
@@ -54,32 +54,32 @@ namespace VisioForge.Controls.VideoEdit
                             num = this.Bv9JHJlWTR.Filters_Get(id).DynamicAmplify_CurrentAmplification;
                         break;
                     case 1:
-                        if (id < this.hn5JQuLQLg.Filters_Count())
-                            num = this.hn5JQuLQLg.Filters_Get(id).DynamicAmplify_CurrentAmplification;
+                        if (id < this.audioStreamEffects1.Filters_Count())
+                            num = this.audioStreamEffects1.Filters_Get(id).DynamicAmplify_CurrentAmplification;
                         break;
                     case 2:
-                        if (id < this.sL7JOqs1hb.Filters_Count())
-                            num = this.sL7JOqs1hb.Filters_Get(id).DynamicAmplify_CurrentAmplification;
+                        if (id < this.audioStreamEffects2.Filters_Count())
+                            num = this.audioStreamEffects2.Filters_Get(id).DynamicAmplify_CurrentAmplification;
                         break;
                     case 3:
-                        if (id < this.SHqJ2jD3g0.Filters_Count())
-                            num = this.SHqJ2jD3g0.Filters_Get(id).DynamicAmplify_CurrentAmplification;
+                        if (id < this.audioStreamEffects3.Filters_Count())
+                            num = this.audioStreamEffects3.Filters_Get(id).DynamicAmplify_CurrentAmplification;
                         break;
                     case 4:
-                        if (id < this.G5pJb5kLcw.Filters_Count())
-                            num = this.G5pJb5kLcw.Filters_Get(id).DynamicAmplify_CurrentAmplification;
+                        if (id < this.audioStreamEffects4.Filters_Count())
+                            num = this.audioStreamEffects4.Filters_Get(id).DynamicAmplify_CurrentAmplification;
                         break;
                     case 5:
-                        if (id < this.TkdJ7xFR7y.Filters_Count())
-                            num = this.TkdJ7xFR7y.Filters_Get(id).DynamicAmplify_CurrentAmplification;
+                        if (id < this.audioStreamEffects5.Filters_Count())
+                            num = this.audioStreamEffects5.Filters_Get(id).DynamicAmplify_CurrentAmplification;
                         break;
                     case 6:
-                        if (id < this.eItJCFcx3w.Filters_Count())
-                            num = this.eItJCFcx3w.Filters_Get(id).DynamicAmplify_CurrentAmplification;
+                        if (id < this.audioStreamEffects6.Filters_Count())
+                            num = this.audioStreamEffects6.Filters_Get(id).DynamicAmplify_CurrentAmplification;
                         break;
                     case 7:
-                        if (id < this.GoQJ0eAFvN.Filters_Count())
-                            num = this.GoQJ0eAFvN.Filters_Get(id).DynamicAmplify_CurrentAmplification;
+                        if (id < this.audioStreamEffects7.Filters_Count())
+                            num = this.audioStreamEffects7.Filters_Get(id).DynamicAmplify_CurrentAmplification;
                         break;
                 }
             }
@@ -119,61 +119,61 @@ namespace VisioForge.Controls.VideoEdit
                             this.Bv9JHJlWTR.Filters_Get(id).EchoDelay_KillMain = killMain;
                             this.Bv9JHJlWTR.Filters_Get(id).EchoDelay_NumDelays = numDelays;
                         }
-                        if (id < this.hn5JQuLQLg.Filters_Count())
+                        if (id < this.audioStreamEffects1.Filters_Count())
                         {
-                            this.hn5JQuLQLg.Filters_Get(id).EchoDelay_Delay = delay;
-                            this.hn5JQuLQLg.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
-                            this.hn5JQuLQLg.Filters_Get(id).EchoDelay_Highpass = highpass;
-                            this.hn5JQuLQLg.Filters_Get(id).EchoDelay_KillMain = killMain;
-                            this.hn5JQuLQLg.Filters_Get(id).EchoDelay_NumDelays = numDelays;
+                            this.audioStreamEffects1.Filters_Get(id).EchoDelay_Delay = delay;
+                            this.audioStreamEffects1.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
+                            this.audioStreamEffects1.Filters_Get(id).EchoDelay_Highpass = highpass;
+                            this.audioStreamEffects1.Filters_Get(id).EchoDelay_KillMain = killMain;
+                            this.audioStreamEffects1.Filters_Get(id).EchoDelay_NumDelays = numDelays;
                         }
-                        if (id < this.sL7JOqs1hb.Filters_Count())
+                        if (id < this.audioStreamEffects2.Filters_Count())
                         {
-                            this.sL7JOqs1hb.Filters_Get(id).EchoDelay_Delay = delay;
-                            this.sL7JOqs1hb.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
-                            this.sL7JOqs1hb.Filters_Get(id).EchoDelay_Highpass = highpass;
-                            this.sL7JOqs1hb.Filters_Get(id).EchoDelay_KillMain = killMain;
-                            this.sL7JOqs1hb.Filters_Get(id).EchoDelay_NumDelays = numDelays;
+                            this.audioStreamEffects2.Filters_Get(id).EchoDelay_Delay = delay;
+                            this.audioStreamEffects2.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
+                            this.audioStreamEffects2.Filters_Get(id).EchoDelay_Highpass = highpass;
+                            this.audioStreamEffects2.Filters_Get(id).EchoDelay_KillMain = killMain;
+                            this.audioStreamEffects2.Filters_Get(id).EchoDelay_NumDelays = numDelays;
                         }
-                        if (id < this.SHqJ2jD3g0.Filters_Count())
+                        if (id < this.audioStreamEffects3.Filters_Count())
                         {
-                            this.SHqJ2jD3g0.Filters_Get(id).EchoDelay_Delay = delay;
-                            this.SHqJ2jD3g0.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
-                            this.SHqJ2jD3g0.Filters_Get(id).EchoDelay_Highpass = highpass;
-                            this.SHqJ2jD3g0.Filters_Get(id).EchoDelay_KillMain = killMain;
-                            this.SHqJ2jD3g0.Filters_Get(id).EchoDelay_NumDelays = numDelays;
+                            this.audioStreamEffects3.Filters_Get(id).EchoDelay_Delay = delay;
+                            this.audioStreamEffects3.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
+                            this.audioStreamEffects3.Filters_Get(id).EchoDelay_Highpass = highpass;
+                            this.audioStreamEffects3.Filters_Get(id).EchoDelay_KillMain = killMain;
+                            this.audioStreamEffects3.Filters_Get(id).EchoDelay_NumDelays = numDelays;
                         }
-                        if (id < this.G5pJb5kLcw.Filters_Count())
+                        if (id < this.audioStreamEffects4.Filters_Count())
                         {
-                            this.G5pJb5kLcw.Filters_Get(id).EchoDelay_Delay = delay;
-                            this.G5pJb5kLcw.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
-                            this.G5pJb5kLcw.Filters_Get(id).EchoDelay_Highpass = highpass;
-                            this.G5pJb5kLcw.Filters_Get(id).EchoDelay_KillMain = killMain;
-                            this.G5pJb5kLcw.Filters_Get(id).EchoDelay_NumDelays = numDelays;
+                            this.audioStreamEffects4.Filters_Get(id).EchoDelay_Delay = delay;
+                            this.audioStreamEffects4.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
+                            this.audioStreamEffects4.Filters_Get(id).EchoDelay_Highpass = highpass;
+                            this.audioStreamEffects4.Filters_Get(id).EchoDelay_KillMain = killMain;
+                            this.audioStreamEffects4.Filters_Get(id).EchoDelay_NumDelays = numDelays;
                         }
-                        if (id < this.TkdJ7xFR7y.Filters_Count())
+                        if (id < this.audioStreamEffects5.Filters_Count())
                         {
-                            this.TkdJ7xFR7y.Filters_Get(id).EchoDelay_Delay = delay;
-                            this.TkdJ7xFR7y.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
-                            this.TkdJ7xFR7y.Filters_Get(id).EchoDelay_Highpass = highpass;
-                            this.TkdJ7xFR7y.Filters_Get(id).EchoDelay_KillMain = killMain;
-                            this.TkdJ7xFR7y.Filters_Get(id).EchoDelay_NumDelays = numDelays;
+                            this.audioStreamEffects5.Filters_Get(id).EchoDelay_Delay = delay;
+                            this.audioStreamEffects5.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
+                            this.audioStreamEffects5.Filters_Get(id).EchoDelay_Highpass = highpass;
+                            this.audioStreamEffects5.Filters_Get(id).EchoDelay_KillMain = killMain;
+                            this.audioStreamEffects5.Filters_Get(id).EchoDelay_NumDelays = numDelays;
                         }
-                        if (id < this.eItJCFcx3w.Filters_Count())
+                        if (id < this.audioStreamEffects6.Filters_Count())
                         {
-                            this.eItJCFcx3w.Filters_Get(id).EchoDelay_Delay = delay;
-                            this.eItJCFcx3w.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
-                            this.eItJCFcx3w.Filters_Get(id).EchoDelay_Highpass = highpass;
-                            this.eItJCFcx3w.Filters_Get(id).EchoDelay_KillMain = killMain;
-                            this.eItJCFcx3w.Filters_Get(id).EchoDelay_NumDelays = numDelays;
+                            this.audioStreamEffects6.Filters_Get(id).EchoDelay_Delay = delay;
+                            this.audioStreamEffects6.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
+                            this.audioStreamEffects6.Filters_Get(id).EchoDelay_Highpass = highpass;
+                            this.audioStreamEffects6.Filters_Get(id).EchoDelay_KillMain = killMain;
+                            this.audioStreamEffects6.Filters_Get(id).EchoDelay_NumDelays = numDelays;
                         }
-                        if (id < this.GoQJ0eAFvN.Filters_Count())
+                        if (id < this.audioStreamEffects7.Filters_Count())
                         {
-                            this.GoQJ0eAFvN.Filters_Get(id).EchoDelay_Delay = delay;
-                            this.GoQJ0eAFvN.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
-                            this.GoQJ0eAFvN.Filters_Get(id).EchoDelay_Highpass = highpass;
-                            this.GoQJ0eAFvN.Filters_Get(id).EchoDelay_KillMain = killMain;
-                            this.GoQJ0eAFvN.Filters_Get(id).EchoDelay_NumDelays = numDelays;
+                            this.audioStreamEffects7.Filters_Get(id).EchoDelay_Delay = delay;
+                            this.audioStreamEffects7.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
+                            this.audioStreamEffects7.Filters_Get(id).EchoDelay_Highpass = highpass;
+                            this.audioStreamEffects7.Filters_Get(id).EchoDelay_KillMain = killMain;
+                            this.audioStreamEffects7.Filters_Get(id).EchoDelay_NumDelays = numDelays;
                         }
                         break;
                     // A single-stream case touches only that stream's filter at id, and other
@@ -189,73 +189,73 @@ namespace VisioForge.Controls.VideoEdit
                         }
                         break;
                     case 1:
-                        if (id < this.hn5JQuLQLg.Filters_Count())
+                        if (id < this.audioStreamEffects1.Filters_Count())
                         {
-                            this.hn5JQuLQLg.Filters_Get(id).EchoDelay_Delay = delay;
-                            this.hn5JQuLQLg.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
-                            this.hn5JQuLQLg.Filters_Get(id).EchoDelay_Highpass = highpass;
-                            this.hn5JQuLQLg.Filters_Get(id).EchoDelay_KillMain = killMain;
-                            this.hn5JQuLQLg.Filters_Get(id).EchoDelay_NumDelays = numDelays;
+                            this.audioStreamEffects1.Filters_Get(id).EchoDelay_Delay = delay;
+                            this.audioStreamEffects1.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
+                            this.audioStreamEffects1.Filters_Get(id).EchoDelay_Highpass = highpass;
+                            this.audioStreamEffects1.Filters_Get(id).EchoDelay_KillMain = killMain;
+                            this.audioStreamEffects1.Filters_Get(id).EchoDelay_NumDelays = numDelays;
                         }
                         break;
                     case 2:
-                        if (id < this.sL7JOqs1hb.Filters_Count())
+                        if (id < this.audioStreamEffects2.Filters_Count())
                         {
-                            this.sL7JOqs1hb.Filters_Get(id).EchoDelay_Delay = delay;
-                            this.sL7JOqs1hb.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
-                            this.sL7JOqs1hb.Filters_Get(id).EchoDelay_Highpass = highpass;
-                            this.sL7JOqs1hb.Filters_Get(id).EchoDelay_KillMain = killMain;
-                            this.sL7JOqs1hb.Filters_Get(id).EchoDelay_NumDelays = numDelays;
+                            this.audioStreamEffects2.Filters_Get(id).EchoDelay_Delay = delay;
+                            this.audioStreamEffects2.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
+                            this.audioStreamEffects2.Filters_Get(id).EchoDelay_Highpass = highpass;
+                            this.audioStreamEffects2.Filters_Get(id).EchoDelay_KillMain = killMain;
+                            this.audioStreamEffects2.Filters_Get(id).EchoDelay_NumDelays = numDelays;
                         }
                         break;
                     case 3:
-                        if (id < this.SHqJ2jD3g0.Filters_Count())
+                        if (id < this.audioStreamEffects3.Filters_Count())
                         {
-                            this.SHqJ2jD3g0.Filters_Get(id).EchoDelay_Delay = delay;
-                            this.SHqJ2jD3g0.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
-                            this.SHqJ2jD3g0.Filters_Get(id).EchoDelay_Highpass = highpass;
-                            this.SHqJ2jD3g0.Filters_Get(id).EchoDelay_KillMain = killMain;
-                            this.SHqJ2jD3g0.Filters_Get(id).EchoDelay_NumDelays = numDelays;
+                            this.audioStreamEffects3.Filters_Get(id).EchoDelay_Delay = delay;
+                            this.audioStreamEffects3.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
+                            this.audioStreamEffects3.Filters_Get(id).EchoDelay_Highpass = highpass;
+                            this.audioStreamEffects3.Filters_Get(id).EchoDelay_KillMain = killMain;
+                            this.audioStreamEffects3.Filters_Get(id).EchoDelay_NumDelays = numDelays;
                         }
                         break;
                     case 4:
-                        if (id < this.G5pJb5kLcw.Filters_Count())
+                        if (id < this.audioStreamEffects4.Filters_Count())
                         {
-                            this.G5pJb5kLcw.Filters_Get(id).EchoDelay_Delay = delay;
-                            this.G5pJb5kLcw.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
-                            this.G5pJb5kLcw.Filters_Get(id).EchoDelay_Highpass = highpass;
-                            this.G5pJb5kLcw.Filters_Get(id).EchoDelay_KillMain = killMain;
-                            this.G5pJb5kLcw.Filters_Get(id).EchoDelay_NumDelays = numDelays;
+                            this.audioStreamEffects4.Filters_Get(id).EchoDelay_Delay = delay;
+                            this.audioStreamEffects4.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
+                            this.audioStreamEffects4.Filters_Get(id).EchoDelay_Highpass = highpass;
+                            this.audioStreamEffects4.Filters_Get(id).EchoDelay_KillMain = killMain;
+                            this.audioStreamEffects4.Filters_Get(id).EchoDelay_NumDelays = numDelays;
                         }
                         break;
                     case 5:
-                        if (id < this.TkdJ7xFR7y.Filters_Count())
+                        if (id < this.audioStreamEffects5.Filters_Count())
                         {
-                            this.TkdJ7xFR7y.Filters_Get(id).EchoDelay_Delay = delay;
-                            this.TkdJ7xFR7y.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
-                            this.TkdJ7xFR7y.Filters_Get(id).EchoDelay_Highpass = highpass;
-                            this.TkdJ7xFR7y.Filters_Get(id).EchoDelay_KillMain = killMain;
-                            this.TkdJ7xFR7y.Filters_Get(id).EchoDelay_NumDelays = numDelays;
+                            this.audioStreamEffects5.Filters_Get(id).EchoDelay_Delay = delay;
+                            this.audioStreamEffects5.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
+                            this.audioStreamEffects5.Filters_Get(id).EchoDelay_Highpass = highpass;
+                            this.audioStreamEffects5.Filters_Get(id).EchoDelay_KillMain = killMain;
+                            this.audioStreamEffects5.Filters_Get(id).EchoDelay_NumDelays = numDelays;
                         }
                         break;
                     case 6:
-                        if (id < this.eItJCFcx3w.Filters_Count())
+                        if (id < this.audioStreamEffects6.Filters_Count())
                         {
-                            this.eItJCFcx3w.Filters_Get(id).EchoDelay_Delay = delay;
-                            this.eItJCFcx3w.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
-                            this.eItJCFcx3w.Filters_Get(id).EchoDelay_Highpass = highpass;
-                            this.eItJCFcx3w.Filters_Get(id).EchoDelay_KillMain = killMain;
-                            this.eItJCFcx3w.Filters_Get(id).EchoDelay_NumDelays = numDelays;
+                            this.audioStreamEffects6.Filters_Get(id).EchoDelay_Delay = delay;
+                            this.audioStreamEffects6.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
+                            this.audioStreamEffects6.Filters_Get(id).EchoDelay_Highpass = highpass;
+                            this.audioStreamEffects6.Filters_Get(id).EchoDelay_KillMain = killMain;
+                            this.audioStreamEffects6.Filters_Get(id).EchoDelay_NumDelays = numDelays;
                         }
                         break;
                     case 7:
-                        if (id < this.GoQJ0eAFvN.Filters_Count())
+                        if (id < this.audioStreamEffects7.Filters_Count())
                         {
-                            this.GoQJ0eAFvN.Filters_Get(id).EchoDelay_Delay = delay;
-                            this.GoQJ0eAFvN.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
-                            this.GoQJ0eAFvN.Filters_Get(id).EchoDelay_Highpass = highpass;
-                            this.GoQJ0eAFvN.Filters_Get(id).EchoDelay_KillMain = killMain;
-                            this.GoQJ0eAFvN.Filters_Get(id).EchoDelay_NumDelays = numDelays;
+                            this.audioStreamEffects7.Filters_Get(id).EchoDelay_Delay = delay;
+                            this.audioStreamEffects7.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
+                            this.audioStreamEffects7.Filters_Get(id).EchoDelay_Highpass = highpass;
+                            this.audioStreamEffects7.Filters_Get(id).EchoDelay_KillMain = killMain;
+                            this.audioStreamEffects7.Filters_Get(id).EchoDelay_NumDelays = numDelays;
                         }
                         break;
                 }

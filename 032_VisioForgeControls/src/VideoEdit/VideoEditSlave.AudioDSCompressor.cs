@@ -74,74 +74,74 @@ namespace VisioForge.Controls.VideoEdit
 
                     // This block repeats the check and the six assignments for the next stream,
                     // independently of the result for the stream before.
-                    if (id < this.hn5JQuLQLg.Filters_Count())
+                    if (id < this.audioStreamEffects1.Filters_Count())
                     {
-                        this.hn5JQuLQLg.Filters_Get(id).DS_Compressor_Attack = attack;
-                        this.hn5JQuLQLg.Filters_Get(id).DS_Compressor_Gain = gain;
-                        this.hn5JQuLQLg.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
-                        this.hn5JQuLQLg.Filters_Get(id).DS_Compressor_Ratio = ratio;
-                        this.hn5JQuLQLg.Filters_Get(id).DS_Compressor_Release = release;
-                        this.hn5JQuLQLg.Filters_Get(id).DS_Compressor_Threshold = threshold;
+                        this.audioStreamEffects1.Filters_Get(id).DS_Compressor_Attack = attack;
+                        this.audioStreamEffects1.Filters_Get(id).DS_Compressor_Gain = gain;
+                        this.audioStreamEffects1.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
+                        this.audioStreamEffects1.Filters_Get(id).DS_Compressor_Ratio = ratio;
+                        this.audioStreamEffects1.Filters_Get(id).DS_Compressor_Release = release;
+                        this.audioStreamEffects1.Filters_Get(id).DS_Compressor_Threshold = threshold;
                     }
 
-                    if (id < this.sL7JOqs1hb.Filters_Count())
+                    if (id < this.audioStreamEffects2.Filters_Count())
                     {
-                        this.sL7JOqs1hb.Filters_Get(id).DS_Compressor_Attack = attack;
-                        this.sL7JOqs1hb.Filters_Get(id).DS_Compressor_Gain = gain;
-                        this.sL7JOqs1hb.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
-                        this.sL7JOqs1hb.Filters_Get(id).DS_Compressor_Ratio = ratio;
-                        this.sL7JOqs1hb.Filters_Get(id).DS_Compressor_Release = release;
-                        this.sL7JOqs1hb.Filters_Get(id).DS_Compressor_Threshold = threshold;
+                        this.audioStreamEffects2.Filters_Get(id).DS_Compressor_Attack = attack;
+                        this.audioStreamEffects2.Filters_Get(id).DS_Compressor_Gain = gain;
+                        this.audioStreamEffects2.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
+                        this.audioStreamEffects2.Filters_Get(id).DS_Compressor_Ratio = ratio;
+                        this.audioStreamEffects2.Filters_Get(id).DS_Compressor_Release = release;
+                        this.audioStreamEffects2.Filters_Get(id).DS_Compressor_Threshold = threshold;
                     }
 
-                    if (id < this.SHqJ2jD3g0.Filters_Count())
+                    if (id < this.audioStreamEffects3.Filters_Count())
                     {
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_Compressor_Attack = attack;
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_Compressor_Gain = gain;
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_Compressor_Ratio = ratio;
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_Compressor_Release = release;
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_Compressor_Threshold = threshold;
+                        this.audioStreamEffects3.Filters_Get(id).DS_Compressor_Attack = attack;
+                        this.audioStreamEffects3.Filters_Get(id).DS_Compressor_Gain = gain;
+                        this.audioStreamEffects3.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
+                        this.audioStreamEffects3.Filters_Get(id).DS_Compressor_Ratio = ratio;
+                        this.audioStreamEffects3.Filters_Get(id).DS_Compressor_Release = release;
+                        this.audioStreamEffects3.Filters_Get(id).DS_Compressor_Threshold = threshold;
                     }
 
-                    if (id < this.G5pJb5kLcw.Filters_Count())
+                    if (id < this.audioStreamEffects4.Filters_Count())
                     {
-                        this.G5pJb5kLcw.Filters_Get(id).DS_Compressor_Attack = attack;
-                        this.G5pJb5kLcw.Filters_Get(id).DS_Compressor_Gain = gain;
-                        this.G5pJb5kLcw.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
-                        this.G5pJb5kLcw.Filters_Get(id).DS_Compressor_Ratio = ratio;
-                        this.G5pJb5kLcw.Filters_Get(id).DS_Compressor_Release = release;
-                        this.G5pJb5kLcw.Filters_Get(id).DS_Compressor_Threshold = threshold;
+                        this.audioStreamEffects4.Filters_Get(id).DS_Compressor_Attack = attack;
+                        this.audioStreamEffects4.Filters_Get(id).DS_Compressor_Gain = gain;
+                        this.audioStreamEffects4.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
+                        this.audioStreamEffects4.Filters_Get(id).DS_Compressor_Ratio = ratio;
+                        this.audioStreamEffects4.Filters_Get(id).DS_Compressor_Release = release;
+                        this.audioStreamEffects4.Filters_Get(id).DS_Compressor_Threshold = threshold;
                     }
 
-                    if (id < this.TkdJ7xFR7y.Filters_Count())
+                    if (id < this.audioStreamEffects5.Filters_Count())
                     {
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_Compressor_Attack = attack;
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_Compressor_Gain = gain;
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_Compressor_Ratio = ratio;
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_Compressor_Release = release;
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_Compressor_Threshold = threshold;
+                        this.audioStreamEffects5.Filters_Get(id).DS_Compressor_Attack = attack;
+                        this.audioStreamEffects5.Filters_Get(id).DS_Compressor_Gain = gain;
+                        this.audioStreamEffects5.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
+                        this.audioStreamEffects5.Filters_Get(id).DS_Compressor_Ratio = ratio;
+                        this.audioStreamEffects5.Filters_Get(id).DS_Compressor_Release = release;
+                        this.audioStreamEffects5.Filters_Get(id).DS_Compressor_Threshold = threshold;
                     }
 
-                    if (id < this.eItJCFcx3w.Filters_Count())
+                    if (id < this.audioStreamEffects6.Filters_Count())
                     {
-                        this.eItJCFcx3w.Filters_Get(id).DS_Compressor_Attack = attack;
-                        this.eItJCFcx3w.Filters_Get(id).DS_Compressor_Gain = gain;
-                        this.eItJCFcx3w.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
-                        this.eItJCFcx3w.Filters_Get(id).DS_Compressor_Ratio = ratio;
-                        this.eItJCFcx3w.Filters_Get(id).DS_Compressor_Release = release;
-                        this.eItJCFcx3w.Filters_Get(id).DS_Compressor_Threshold = threshold;
+                        this.audioStreamEffects6.Filters_Get(id).DS_Compressor_Attack = attack;
+                        this.audioStreamEffects6.Filters_Get(id).DS_Compressor_Gain = gain;
+                        this.audioStreamEffects6.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
+                        this.audioStreamEffects6.Filters_Get(id).DS_Compressor_Ratio = ratio;
+                        this.audioStreamEffects6.Filters_Get(id).DS_Compressor_Release = release;
+                        this.audioStreamEffects6.Filters_Get(id).DS_Compressor_Threshold = threshold;
                     }
 
-                    if (id < this.GoQJ0eAFvN.Filters_Count())
+                    if (id < this.audioStreamEffects7.Filters_Count())
                     {
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_Compressor_Attack = attack;
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_Compressor_Gain = gain;
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_Compressor_Ratio = ratio;
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_Compressor_Release = release;
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_Compressor_Threshold = threshold;
+                        this.audioStreamEffects7.Filters_Get(id).DS_Compressor_Attack = attack;
+                        this.audioStreamEffects7.Filters_Get(id).DS_Compressor_Gain = gain;
+                        this.audioStreamEffects7.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
+                        this.audioStreamEffects7.Filters_Get(id).DS_Compressor_Ratio = ratio;
+                        this.audioStreamEffects7.Filters_Get(id).DS_Compressor_Release = release;
+                        this.audioStreamEffects7.Filters_Get(id).DS_Compressor_Threshold = threshold;
                     }
 
                     // Returning here keeps the all-streams path from reaching the switch below.
@@ -172,86 +172,86 @@ namespace VisioForge.Controls.VideoEdit
 
                         break;
                     case 1:
-                        if (id < this.hn5JQuLQLg.Filters_Count())
+                        if (id < this.audioStreamEffects1.Filters_Count())
                         {
-                            this.hn5JQuLQLg.Filters_Get(id).DS_Compressor_Attack = attack;
-                            this.hn5JQuLQLg.Filters_Get(id).DS_Compressor_Gain = gain;
-                            this.hn5JQuLQLg.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
-                            this.hn5JQuLQLg.Filters_Get(id).DS_Compressor_Ratio = ratio;
-                            this.hn5JQuLQLg.Filters_Get(id).DS_Compressor_Release = release;
-                            this.hn5JQuLQLg.Filters_Get(id).DS_Compressor_Threshold = threshold;
+                            this.audioStreamEffects1.Filters_Get(id).DS_Compressor_Attack = attack;
+                            this.audioStreamEffects1.Filters_Get(id).DS_Compressor_Gain = gain;
+                            this.audioStreamEffects1.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
+                            this.audioStreamEffects1.Filters_Get(id).DS_Compressor_Ratio = ratio;
+                            this.audioStreamEffects1.Filters_Get(id).DS_Compressor_Release = release;
+                            this.audioStreamEffects1.Filters_Get(id).DS_Compressor_Threshold = threshold;
                         }
 
                         break;
                     case 2:
-                        if (id < this.sL7JOqs1hb.Filters_Count())
+                        if (id < this.audioStreamEffects2.Filters_Count())
                         {
-                            this.sL7JOqs1hb.Filters_Get(id).DS_Compressor_Attack = attack;
-                            this.sL7JOqs1hb.Filters_Get(id).DS_Compressor_Gain = gain;
-                            this.sL7JOqs1hb.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
-                            this.sL7JOqs1hb.Filters_Get(id).DS_Compressor_Ratio = ratio;
-                            this.sL7JOqs1hb.Filters_Get(id).DS_Compressor_Release = release;
-                            this.sL7JOqs1hb.Filters_Get(id).DS_Compressor_Threshold = threshold;
+                            this.audioStreamEffects2.Filters_Get(id).DS_Compressor_Attack = attack;
+                            this.audioStreamEffects2.Filters_Get(id).DS_Compressor_Gain = gain;
+                            this.audioStreamEffects2.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
+                            this.audioStreamEffects2.Filters_Get(id).DS_Compressor_Ratio = ratio;
+                            this.audioStreamEffects2.Filters_Get(id).DS_Compressor_Release = release;
+                            this.audioStreamEffects2.Filters_Get(id).DS_Compressor_Threshold = threshold;
                         }
 
                         break;
                     case 3:
-                        if (id < this.SHqJ2jD3g0.Filters_Count())
+                        if (id < this.audioStreamEffects3.Filters_Count())
                         {
-                            this.SHqJ2jD3g0.Filters_Get(id).DS_Compressor_Attack = attack;
-                            this.SHqJ2jD3g0.Filters_Get(id).DS_Compressor_Gain = gain;
-                            this.SHqJ2jD3g0.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
-                            this.SHqJ2jD3g0.Filters_Get(id).DS_Compressor_Ratio = ratio;
-                            this.SHqJ2jD3g0.Filters_Get(id).DS_Compressor_Release = release;
-                            this.SHqJ2jD3g0.Filters_Get(id).DS_Compressor_Threshold = threshold;
+                            this.audioStreamEffects3.Filters_Get(id).DS_Compressor_Attack = attack;
+                            this.audioStreamEffects3.Filters_Get(id).DS_Compressor_Gain = gain;
+                            this.audioStreamEffects3.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
+                            this.audioStreamEffects3.Filters_Get(id).DS_Compressor_Ratio = ratio;
+                            this.audioStreamEffects3.Filters_Get(id).DS_Compressor_Release = release;
+                            this.audioStreamEffects3.Filters_Get(id).DS_Compressor_Threshold = threshold;
                         }
 
                         break;
                     case 4:
-                        if (id < this.G5pJb5kLcw.Filters_Count())
+                        if (id < this.audioStreamEffects4.Filters_Count())
                         {
-                            this.G5pJb5kLcw.Filters_Get(id).DS_Compressor_Attack = attack;
-                            this.G5pJb5kLcw.Filters_Get(id).DS_Compressor_Gain = gain;
-                            this.G5pJb5kLcw.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
-                            this.G5pJb5kLcw.Filters_Get(id).DS_Compressor_Ratio = ratio;
-                            this.G5pJb5kLcw.Filters_Get(id).DS_Compressor_Release = release;
-                            this.G5pJb5kLcw.Filters_Get(id).DS_Compressor_Threshold = threshold;
+                            this.audioStreamEffects4.Filters_Get(id).DS_Compressor_Attack = attack;
+                            this.audioStreamEffects4.Filters_Get(id).DS_Compressor_Gain = gain;
+                            this.audioStreamEffects4.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
+                            this.audioStreamEffects4.Filters_Get(id).DS_Compressor_Ratio = ratio;
+                            this.audioStreamEffects4.Filters_Get(id).DS_Compressor_Release = release;
+                            this.audioStreamEffects4.Filters_Get(id).DS_Compressor_Threshold = threshold;
                         }
 
                         break;
                     case 5:
-                        if (id < this.TkdJ7xFR7y.Filters_Count())
+                        if (id < this.audioStreamEffects5.Filters_Count())
                         {
-                            this.TkdJ7xFR7y.Filters_Get(id).DS_Compressor_Attack = attack;
-                            this.TkdJ7xFR7y.Filters_Get(id).DS_Compressor_Gain = gain;
-                            this.TkdJ7xFR7y.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
-                            this.TkdJ7xFR7y.Filters_Get(id).DS_Compressor_Ratio = ratio;
-                            this.TkdJ7xFR7y.Filters_Get(id).DS_Compressor_Release = release;
-                            this.TkdJ7xFR7y.Filters_Get(id).DS_Compressor_Threshold = threshold;
+                            this.audioStreamEffects5.Filters_Get(id).DS_Compressor_Attack = attack;
+                            this.audioStreamEffects5.Filters_Get(id).DS_Compressor_Gain = gain;
+                            this.audioStreamEffects5.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
+                            this.audioStreamEffects5.Filters_Get(id).DS_Compressor_Ratio = ratio;
+                            this.audioStreamEffects5.Filters_Get(id).DS_Compressor_Release = release;
+                            this.audioStreamEffects5.Filters_Get(id).DS_Compressor_Threshold = threshold;
                         }
 
                         break;
                     case 6:
-                        if (id < this.eItJCFcx3w.Filters_Count())
+                        if (id < this.audioStreamEffects6.Filters_Count())
                         {
-                            this.eItJCFcx3w.Filters_Get(id).DS_Compressor_Attack = attack;
-                            this.eItJCFcx3w.Filters_Get(id).DS_Compressor_Gain = gain;
-                            this.eItJCFcx3w.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
-                            this.eItJCFcx3w.Filters_Get(id).DS_Compressor_Ratio = ratio;
-                            this.eItJCFcx3w.Filters_Get(id).DS_Compressor_Release = release;
-                            this.eItJCFcx3w.Filters_Get(id).DS_Compressor_Threshold = threshold;
+                            this.audioStreamEffects6.Filters_Get(id).DS_Compressor_Attack = attack;
+                            this.audioStreamEffects6.Filters_Get(id).DS_Compressor_Gain = gain;
+                            this.audioStreamEffects6.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
+                            this.audioStreamEffects6.Filters_Get(id).DS_Compressor_Ratio = ratio;
+                            this.audioStreamEffects6.Filters_Get(id).DS_Compressor_Release = release;
+                            this.audioStreamEffects6.Filters_Get(id).DS_Compressor_Threshold = threshold;
                         }
 
                         break;
                     case 7:
-                        if (id < this.GoQJ0eAFvN.Filters_Count())
+                        if (id < this.audioStreamEffects7.Filters_Count())
                         {
-                            this.GoQJ0eAFvN.Filters_Get(id).DS_Compressor_Attack = attack;
-                            this.GoQJ0eAFvN.Filters_Get(id).DS_Compressor_Gain = gain;
-                            this.GoQJ0eAFvN.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
-                            this.GoQJ0eAFvN.Filters_Get(id).DS_Compressor_Ratio = ratio;
-                            this.GoQJ0eAFvN.Filters_Get(id).DS_Compressor_Release = release;
-                            this.GoQJ0eAFvN.Filters_Get(id).DS_Compressor_Threshold = threshold;
+                            this.audioStreamEffects7.Filters_Get(id).DS_Compressor_Attack = attack;
+                            this.audioStreamEffects7.Filters_Get(id).DS_Compressor_Gain = gain;
+                            this.audioStreamEffects7.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
+                            this.audioStreamEffects7.Filters_Get(id).DS_Compressor_Ratio = ratio;
+                            this.audioStreamEffects7.Filters_Get(id).DS_Compressor_Release = release;
+                            this.audioStreamEffects7.Filters_Get(id).DS_Compressor_Threshold = threshold;
                         }
 
                         break;

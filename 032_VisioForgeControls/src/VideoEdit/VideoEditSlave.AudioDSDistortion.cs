@@ -51,74 +51,74 @@ namespace VisioForge.Controls.VideoEdit
                                 Bv9JHJlWTR.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
                             }
 
-                            if (id < hn5JQuLQLg.Filters_Count())
+                            if (id < audioStreamEffects1.Filters_Count())
                             {
-                                hn5JQuLQLg.Filters_Get(id).DS_Distortion_Edge = edge;
-                                hn5JQuLQLg.Filters_Get(id).DS_Distortion_Gain = gain;
-                                hn5JQuLQLg.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
-                                hn5JQuLQLg.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
+                                audioStreamEffects1.Filters_Get(id).DS_Distortion_Edge = edge;
+                                audioStreamEffects1.Filters_Get(id).DS_Distortion_Gain = gain;
+                                audioStreamEffects1.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
+                                audioStreamEffects1.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
                                     postEQCenterFrequency;
-                                hn5JQuLQLg.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
+                                audioStreamEffects1.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
                             }
 
-                            if (id < sL7JOqs1hb.Filters_Count())
+                            if (id < audioStreamEffects2.Filters_Count())
                             {
-                                sL7JOqs1hb.Filters_Get(id).DS_Distortion_Edge = edge;
-                                sL7JOqs1hb.Filters_Get(id).DS_Distortion_Gain = gain;
-                                sL7JOqs1hb.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
-                                sL7JOqs1hb.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
+                                audioStreamEffects2.Filters_Get(id).DS_Distortion_Edge = edge;
+                                audioStreamEffects2.Filters_Get(id).DS_Distortion_Gain = gain;
+                                audioStreamEffects2.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
+                                audioStreamEffects2.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
                                     postEQCenterFrequency;
-                                sL7JOqs1hb.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
+                                audioStreamEffects2.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
                             }
 
-                            if (id < SHqJ2jD3g0.Filters_Count())
+                            if (id < audioStreamEffects3.Filters_Count())
                             {
-                                SHqJ2jD3g0.Filters_Get(id).DS_Distortion_Edge = edge;
-                                SHqJ2jD3g0.Filters_Get(id).DS_Distortion_Gain = gain;
-                                SHqJ2jD3g0.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
-                                SHqJ2jD3g0.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
+                                audioStreamEffects3.Filters_Get(id).DS_Distortion_Edge = edge;
+                                audioStreamEffects3.Filters_Get(id).DS_Distortion_Gain = gain;
+                                audioStreamEffects3.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
+                                audioStreamEffects3.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
                                     postEQCenterFrequency;
-                                SHqJ2jD3g0.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
+                                audioStreamEffects3.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
                             }
 
-                            if (id < G5pJb5kLcw.Filters_Count())
+                            if (id < audioStreamEffects4.Filters_Count())
                             {
-                                G5pJb5kLcw.Filters_Get(id).DS_Distortion_Edge = edge;
-                                G5pJb5kLcw.Filters_Get(id).DS_Distortion_Gain = gain;
-                                G5pJb5kLcw.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
-                                G5pJb5kLcw.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
+                                audioStreamEffects4.Filters_Get(id).DS_Distortion_Edge = edge;
+                                audioStreamEffects4.Filters_Get(id).DS_Distortion_Gain = gain;
+                                audioStreamEffects4.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
+                                audioStreamEffects4.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
                                     postEQCenterFrequency;
-                                G5pJb5kLcw.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
+                                audioStreamEffects4.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
                             }
 
-                            if (id < TkdJ7xFR7y.Filters_Count())
+                            if (id < audioStreamEffects5.Filters_Count())
                             {
-                                TkdJ7xFR7y.Filters_Get(id).DS_Distortion_Edge = edge;
-                                TkdJ7xFR7y.Filters_Get(id).DS_Distortion_Gain = gain;
-                                TkdJ7xFR7y.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
-                                TkdJ7xFR7y.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
+                                audioStreamEffects5.Filters_Get(id).DS_Distortion_Edge = edge;
+                                audioStreamEffects5.Filters_Get(id).DS_Distortion_Gain = gain;
+                                audioStreamEffects5.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
+                                audioStreamEffects5.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
                                     postEQCenterFrequency;
-                                TkdJ7xFR7y.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
+                                audioStreamEffects5.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
                             }
 
-                            if (id < eItJCFcx3w.Filters_Count())
+                            if (id < audioStreamEffects6.Filters_Count())
                             {
-                                eItJCFcx3w.Filters_Get(id).DS_Distortion_Edge = edge;
-                                eItJCFcx3w.Filters_Get(id).DS_Distortion_Gain = gain;
-                                eItJCFcx3w.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
-                                eItJCFcx3w.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
+                                audioStreamEffects6.Filters_Get(id).DS_Distortion_Edge = edge;
+                                audioStreamEffects6.Filters_Get(id).DS_Distortion_Gain = gain;
+                                audioStreamEffects6.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
+                                audioStreamEffects6.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
                                     postEQCenterFrequency;
-                                eItJCFcx3w.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
+                                audioStreamEffects6.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
                             }
 
-                            if (id < GoQJ0eAFvN.Filters_Count())
+                            if (id < audioStreamEffects7.Filters_Count())
                             {
-                                GoQJ0eAFvN.Filters_Get(id).DS_Distortion_Edge = edge;
-                                GoQJ0eAFvN.Filters_Get(id).DS_Distortion_Gain = gain;
-                                GoQJ0eAFvN.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
-                                GoQJ0eAFvN.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
+                                audioStreamEffects7.Filters_Get(id).DS_Distortion_Edge = edge;
+                                audioStreamEffects7.Filters_Get(id).DS_Distortion_Gain = gain;
+                                audioStreamEffects7.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
+                                audioStreamEffects7.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
                                     postEQCenterFrequency;
-                                GoQJ0eAFvN.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
+                                audioStreamEffects7.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
                             }
                             // The blocks above come in the same order as cases 0 through 7 below.
                             // Stream index n updates the same chain as the block at position n
@@ -145,98 +145,98 @@ namespace VisioForge.Controls.VideoEdit
 
                     case 1:
                         {
-                            if (id < hn5JQuLQLg.Filters_Count())
+                            if (id < audioStreamEffects1.Filters_Count())
                             {
-                                hn5JQuLQLg.Filters_Get(id).DS_Distortion_Edge = edge;
-                                hn5JQuLQLg.Filters_Get(id).DS_Distortion_Gain = gain;
-                                hn5JQuLQLg.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
-                                hn5JQuLQLg.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
+                                audioStreamEffects1.Filters_Get(id).DS_Distortion_Edge = edge;
+                                audioStreamEffects1.Filters_Get(id).DS_Distortion_Gain = gain;
+                                audioStreamEffects1.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
+                                audioStreamEffects1.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
                                     postEQCenterFrequency;
-                                hn5JQuLQLg.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
+                                audioStreamEffects1.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
                             }
                             break;
                         }
 
                     case 2:
                         {
-                            if (id < sL7JOqs1hb.Filters_Count())
+                            if (id < audioStreamEffects2.Filters_Count())
                             {
-                                sL7JOqs1hb.Filters_Get(id).DS_Distortion_Edge = edge;
-                                sL7JOqs1hb.Filters_Get(id).DS_Distortion_Gain = gain;
-                                sL7JOqs1hb.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
-                                sL7JOqs1hb.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
+                                audioStreamEffects2.Filters_Get(id).DS_Distortion_Edge = edge;
+                                audioStreamEffects2.Filters_Get(id).DS_Distortion_Gain = gain;
+                                audioStreamEffects2.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
+                                audioStreamEffects2.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
                                     postEQCenterFrequency;
-                                sL7JOqs1hb.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
+                                audioStreamEffects2.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
                             }
                             break;
                         }
 
                     case 3:
                         {
-                            if (id < SHqJ2jD3g0.Filters_Count())
+                            if (id < audioStreamEffects3.Filters_Count())
                             {
-                                SHqJ2jD3g0.Filters_Get(id).DS_Distortion_Edge = edge;
-                                SHqJ2jD3g0.Filters_Get(id).DS_Distortion_Gain = gain;
-                                SHqJ2jD3g0.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
-                                SHqJ2jD3g0.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
+                                audioStreamEffects3.Filters_Get(id).DS_Distortion_Edge = edge;
+                                audioStreamEffects3.Filters_Get(id).DS_Distortion_Gain = gain;
+                                audioStreamEffects3.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
+                                audioStreamEffects3.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
                                     postEQCenterFrequency;
-                                SHqJ2jD3g0.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
+                                audioStreamEffects3.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
                             }
                             break;
                         }
 
                     case 4:
                         {
-                            if (id < G5pJb5kLcw.Filters_Count())
+                            if (id < audioStreamEffects4.Filters_Count())
                             {
-                                G5pJb5kLcw.Filters_Get(id).DS_Distortion_Edge = edge;
-                                G5pJb5kLcw.Filters_Get(id).DS_Distortion_Gain = gain;
-                                G5pJb5kLcw.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
-                                G5pJb5kLcw.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
+                                audioStreamEffects4.Filters_Get(id).DS_Distortion_Edge = edge;
+                                audioStreamEffects4.Filters_Get(id).DS_Distortion_Gain = gain;
+                                audioStreamEffects4.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
+                                audioStreamEffects4.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
                                     postEQCenterFrequency;
-                                G5pJb5kLcw.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
+                                audioStreamEffects4.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
                             }
                             break;
                         }
 
                     case 5:
                         {
-                            if (id < TkdJ7xFR7y.Filters_Count())
+                            if (id < audioStreamEffects5.Filters_Count())
                             {
-                                TkdJ7xFR7y.Filters_Get(id).DS_Distortion_Edge = edge;
-                                TkdJ7xFR7y.Filters_Get(id).DS_Distortion_Gain = gain;
-                                TkdJ7xFR7y.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
-                                TkdJ7xFR7y.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
+                                audioStreamEffects5.Filters_Get(id).DS_Distortion_Edge = edge;
+                                audioStreamEffects5.Filters_Get(id).DS_Distortion_Gain = gain;
+                                audioStreamEffects5.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
+                                audioStreamEffects5.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
                                     postEQCenterFrequency;
-                                TkdJ7xFR7y.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
+                                audioStreamEffects5.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
                             }
                             break;
                         }
 
                     case 6:
                         {
-                            if (id < eItJCFcx3w.Filters_Count())
+                            if (id < audioStreamEffects6.Filters_Count())
                             {
-                                eItJCFcx3w.Filters_Get(id).DS_Distortion_Edge = edge;
-                                eItJCFcx3w.Filters_Get(id).DS_Distortion_Gain = gain;
-                                eItJCFcx3w.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
-                                eItJCFcx3w.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
+                                audioStreamEffects6.Filters_Get(id).DS_Distortion_Edge = edge;
+                                audioStreamEffects6.Filters_Get(id).DS_Distortion_Gain = gain;
+                                audioStreamEffects6.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
+                                audioStreamEffects6.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
                                     postEQCenterFrequency;
-                                eItJCFcx3w.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
+                                audioStreamEffects6.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
                             }
                             break;
                         }
 
                     case 7:
                         {
-                            if (id < GoQJ0eAFvN.Filters_Count())
+                            if (id < audioStreamEffects7.Filters_Count())
                             {
-                                GoQJ0eAFvN.Filters_Get(id).DS_Distortion_Edge = edge;
-                                GoQJ0eAFvN.Filters_Get(id).DS_Distortion_Gain = gain;
-                                GoQJ0eAFvN.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
-                                GoQJ0eAFvN.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
+                                audioStreamEffects7.Filters_Get(id).DS_Distortion_Edge = edge;
+                                audioStreamEffects7.Filters_Get(id).DS_Distortion_Gain = gain;
+                                audioStreamEffects7.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
+                                audioStreamEffects7.Filters_Get(id).DS_Distortion_PostEQCenterFrequency =
                                     postEQCenterFrequency;
-                                GoQJ0eAFvN.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
+                                audioStreamEffects7.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowPassCutOff;
                             }
                             break;
                         }

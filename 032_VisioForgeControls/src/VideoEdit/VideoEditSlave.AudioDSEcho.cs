@@ -46,74 +46,74 @@ namespace VisioForge.Controls.VideoEdit
 
                         // These are separate ifs, not else-ifs, so every stream is checked even
                         // after an earlier stream has been updated.
-                        if (id < hn5JQuLQLg.Filters_Count())
+                        if (id < audioStreamEffects1.Filters_Count())
                         {
-                            hn5JQuLQLg.Filters_Get(id).DS_Echo_Feedback = feedback;
-                            hn5JQuLQLg.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                            hn5JQuLQLg.Filters_Get(id).DS_Echo_PanDelay = panDelay;
-                            hn5JQuLQLg.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
-                            hn5JQuLQLg.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
-                            hn5JQuLQLg.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
+                            audioStreamEffects1.Filters_Get(id).DS_Echo_Feedback = feedback;
+                            audioStreamEffects1.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
+                            audioStreamEffects1.Filters_Get(id).DS_Echo_PanDelay = panDelay;
+                            audioStreamEffects1.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
+                            audioStreamEffects1.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
+                            audioStreamEffects1.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
                         }
 
-                        if (id < sL7JOqs1hb.Filters_Count())
+                        if (id < audioStreamEffects2.Filters_Count())
                         {
-                            sL7JOqs1hb.Filters_Get(id).DS_Echo_Feedback = feedback;
-                            sL7JOqs1hb.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                            sL7JOqs1hb.Filters_Get(id).DS_Echo_PanDelay = panDelay;
-                            sL7JOqs1hb.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
-                            sL7JOqs1hb.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
-                            sL7JOqs1hb.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
+                            audioStreamEffects2.Filters_Get(id).DS_Echo_Feedback = feedback;
+                            audioStreamEffects2.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
+                            audioStreamEffects2.Filters_Get(id).DS_Echo_PanDelay = panDelay;
+                            audioStreamEffects2.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
+                            audioStreamEffects2.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
+                            audioStreamEffects2.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
                         }
 
-                        if (id < SHqJ2jD3g0.Filters_Count())
+                        if (id < audioStreamEffects3.Filters_Count())
                         {
-                            SHqJ2jD3g0.Filters_Get(id).DS_Echo_Feedback = feedback;
-                            SHqJ2jD3g0.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                            SHqJ2jD3g0.Filters_Get(id).DS_Echo_PanDelay = panDelay;
-                            SHqJ2jD3g0.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
-                            SHqJ2jD3g0.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
-                            SHqJ2jD3g0.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
+                            audioStreamEffects3.Filters_Get(id).DS_Echo_Feedback = feedback;
+                            audioStreamEffects3.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
+                            audioStreamEffects3.Filters_Get(id).DS_Echo_PanDelay = panDelay;
+                            audioStreamEffects3.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
+                            audioStreamEffects3.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
+                            audioStreamEffects3.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
                         }
 
-                        if (id < G5pJb5kLcw.Filters_Count())
+                        if (id < audioStreamEffects4.Filters_Count())
                         {
-                            G5pJb5kLcw.Filters_Get(id).DS_Echo_Feedback = feedback;
-                            G5pJb5kLcw.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                            G5pJb5kLcw.Filters_Get(id).DS_Echo_PanDelay = panDelay;
-                            G5pJb5kLcw.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
-                            G5pJb5kLcw.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
-                            G5pJb5kLcw.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
+                            audioStreamEffects4.Filters_Get(id).DS_Echo_Feedback = feedback;
+                            audioStreamEffects4.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
+                            audioStreamEffects4.Filters_Get(id).DS_Echo_PanDelay = panDelay;
+                            audioStreamEffects4.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
+                            audioStreamEffects4.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
+                            audioStreamEffects4.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
                         }
 
-                        if (id < TkdJ7xFR7y.Filters_Count())
+                        if (id < audioStreamEffects5.Filters_Count())
                         {
-                            TkdJ7xFR7y.Filters_Get(id).DS_Echo_Feedback = feedback;
-                            TkdJ7xFR7y.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                            TkdJ7xFR7y.Filters_Get(id).DS_Echo_PanDelay = panDelay;
-                            TkdJ7xFR7y.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
-                            TkdJ7xFR7y.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
-                            TkdJ7xFR7y.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
+                            audioStreamEffects5.Filters_Get(id).DS_Echo_Feedback = feedback;
+                            audioStreamEffects5.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
+                            audioStreamEffects5.Filters_Get(id).DS_Echo_PanDelay = panDelay;
+                            audioStreamEffects5.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
+                            audioStreamEffects5.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
+                            audioStreamEffects5.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
                         }
 
-                        if (id < eItJCFcx3w.Filters_Count())
+                        if (id < audioStreamEffects6.Filters_Count())
                         {
-                            eItJCFcx3w.Filters_Get(id).DS_Echo_Feedback = feedback;
-                            eItJCFcx3w.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                            eItJCFcx3w.Filters_Get(id).DS_Echo_PanDelay = panDelay;
-                            eItJCFcx3w.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
-                            eItJCFcx3w.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
-                            eItJCFcx3w.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
+                            audioStreamEffects6.Filters_Get(id).DS_Echo_Feedback = feedback;
+                            audioStreamEffects6.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
+                            audioStreamEffects6.Filters_Get(id).DS_Echo_PanDelay = panDelay;
+                            audioStreamEffects6.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
+                            audioStreamEffects6.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
+                            audioStreamEffects6.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
                         }
 
-                        if (id < GoQJ0eAFvN.Filters_Count())
+                        if (id < audioStreamEffects7.Filters_Count())
                         {
-                            GoQJ0eAFvN.Filters_Get(id).DS_Echo_Feedback = feedback;
-                            GoQJ0eAFvN.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                            GoQJ0eAFvN.Filters_Get(id).DS_Echo_PanDelay = panDelay;
-                            GoQJ0eAFvN.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
-                            GoQJ0eAFvN.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
-                            GoQJ0eAFvN.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
+                            audioStreamEffects7.Filters_Get(id).DS_Echo_Feedback = feedback;
+                            audioStreamEffects7.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
+                            audioStreamEffects7.Filters_Get(id).DS_Echo_PanDelay = panDelay;
+                            audioStreamEffects7.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
+                            audioStreamEffects7.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
+                            audioStreamEffects7.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
                         }
 
                         // Returning here keeps the all-streams call from also going through the
@@ -146,114 +146,114 @@ namespace VisioForge.Controls.VideoEdit
                             }
 
                         case 1:
-                            if (id >= hn5JQuLQLg.Filters_Count())
+                            if (id >= audioStreamEffects1.Filters_Count())
                             {
                                 return;
                             }
                             else
                             {
-                                hn5JQuLQLg.Filters_Get(id).DS_Echo_Feedback = feedback;
-                                hn5JQuLQLg.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                                hn5JQuLQLg.Filters_Get(id).DS_Echo_PanDelay = panDelay;
-                                hn5JQuLQLg.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
-                                hn5JQuLQLg.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
-                                hn5JQuLQLg.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
+                                audioStreamEffects1.Filters_Get(id).DS_Echo_Feedback = feedback;
+                                audioStreamEffects1.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
+                                audioStreamEffects1.Filters_Get(id).DS_Echo_PanDelay = panDelay;
+                                audioStreamEffects1.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
+                                audioStreamEffects1.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
+                                audioStreamEffects1.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
                                 return;
                             }
 
                         case 2:
-                            if (id >= sL7JOqs1hb.Filters_Count())
+                            if (id >= audioStreamEffects2.Filters_Count())
                             {
                                 return;
                             }
                             else
                             {
-                                sL7JOqs1hb.Filters_Get(id).DS_Echo_Feedback = feedback;
-                                sL7JOqs1hb.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                                sL7JOqs1hb.Filters_Get(id).DS_Echo_PanDelay = panDelay;
-                                sL7JOqs1hb.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
-                                sL7JOqs1hb.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
-                                sL7JOqs1hb.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
+                                audioStreamEffects2.Filters_Get(id).DS_Echo_Feedback = feedback;
+                                audioStreamEffects2.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
+                                audioStreamEffects2.Filters_Get(id).DS_Echo_PanDelay = panDelay;
+                                audioStreamEffects2.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
+                                audioStreamEffects2.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
+                                audioStreamEffects2.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
                                 return;
                             }
 
                         case 3:
-                            if (id >= SHqJ2jD3g0.Filters_Count())
+                            if (id >= audioStreamEffects3.Filters_Count())
                             {
                                 return;
                             }
                             else
                             {
-                                SHqJ2jD3g0.Filters_Get(id).DS_Echo_Feedback = feedback;
-                                SHqJ2jD3g0.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                                SHqJ2jD3g0.Filters_Get(id).DS_Echo_PanDelay = panDelay;
-                                SHqJ2jD3g0.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
-                                SHqJ2jD3g0.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
-                                SHqJ2jD3g0.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
+                                audioStreamEffects3.Filters_Get(id).DS_Echo_Feedback = feedback;
+                                audioStreamEffects3.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
+                                audioStreamEffects3.Filters_Get(id).DS_Echo_PanDelay = panDelay;
+                                audioStreamEffects3.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
+                                audioStreamEffects3.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
+                                audioStreamEffects3.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
                                 return;
                             }
 
                         case 4:
-                            if (id >= G5pJb5kLcw.Filters_Count())
+                            if (id >= audioStreamEffects4.Filters_Count())
                             {
                                 return;
                             }
                             else
                             {
-                                G5pJb5kLcw.Filters_Get(id).DS_Echo_Feedback = feedback;
-                                G5pJb5kLcw.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                                G5pJb5kLcw.Filters_Get(id).DS_Echo_PanDelay = panDelay;
-                                G5pJb5kLcw.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
-                                G5pJb5kLcw.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
-                                G5pJb5kLcw.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
+                                audioStreamEffects4.Filters_Get(id).DS_Echo_Feedback = feedback;
+                                audioStreamEffects4.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
+                                audioStreamEffects4.Filters_Get(id).DS_Echo_PanDelay = panDelay;
+                                audioStreamEffects4.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
+                                audioStreamEffects4.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
+                                audioStreamEffects4.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
                                 return;
                             }
 
                         case 5:
-                            if (id >= TkdJ7xFR7y.Filters_Count())
+                            if (id >= audioStreamEffects5.Filters_Count())
                             {
                                 return;
                             }
                             else
                             {
-                                TkdJ7xFR7y.Filters_Get(id).DS_Echo_Feedback = feedback;
-                                TkdJ7xFR7y.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                                TkdJ7xFR7y.Filters_Get(id).DS_Echo_PanDelay = panDelay;
-                                TkdJ7xFR7y.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
-                                TkdJ7xFR7y.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
-                                TkdJ7xFR7y.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
+                                audioStreamEffects5.Filters_Get(id).DS_Echo_Feedback = feedback;
+                                audioStreamEffects5.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
+                                audioStreamEffects5.Filters_Get(id).DS_Echo_PanDelay = panDelay;
+                                audioStreamEffects5.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
+                                audioStreamEffects5.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
+                                audioStreamEffects5.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
                                 return;
                             }
 
                         case 6:
-                            if (id >= eItJCFcx3w.Filters_Count())
+                            if (id >= audioStreamEffects6.Filters_Count())
                             {
                                 return;
                             }
                             else
                             {
-                                eItJCFcx3w.Filters_Get(id).DS_Echo_Feedback = feedback;
-                                eItJCFcx3w.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                                eItJCFcx3w.Filters_Get(id).DS_Echo_PanDelay = panDelay;
-                                eItJCFcx3w.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
-                                eItJCFcx3w.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
-                                eItJCFcx3w.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
+                                audioStreamEffects6.Filters_Get(id).DS_Echo_Feedback = feedback;
+                                audioStreamEffects6.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
+                                audioStreamEffects6.Filters_Get(id).DS_Echo_PanDelay = panDelay;
+                                audioStreamEffects6.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
+                                audioStreamEffects6.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
+                                audioStreamEffects6.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
                                 return;
                             }
 
                         case 7:
-                            if (id >= GoQJ0eAFvN.Filters_Count())
+                            if (id >= audioStreamEffects7.Filters_Count())
                             {
                                 return;
                             }
                             else
                             {
-                                GoQJ0eAFvN.Filters_Get(id).DS_Echo_Feedback = feedback;
-                                GoQJ0eAFvN.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                                GoQJ0eAFvN.Filters_Get(id).DS_Echo_PanDelay = panDelay;
-                                GoQJ0eAFvN.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
-                                GoQJ0eAFvN.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
-                                GoQJ0eAFvN.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
+                                audioStreamEffects7.Filters_Get(id).DS_Echo_Feedback = feedback;
+                                audioStreamEffects7.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
+                                audioStreamEffects7.Filters_Get(id).DS_Echo_PanDelay = panDelay;
+                                audioStreamEffects7.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
+                                audioStreamEffects7.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
+                                audioStreamEffects7.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
                                 return;
                             }
                     }

@@ -14,13 +14,13 @@ namespace VisioForge.Controls.VideoEdit
 					DSAudioEffects[] effects = new DSAudioEffects[]
 					{
 						this.Bv9JHJlWTR,
-						this.hn5JQuLQLg,
-						this.sL7JOqs1hb,
-						this.SHqJ2jD3g0,
-						this.G5pJb5kLcw,
-						this.TkdJ7xFR7y,
-						this.eItJCFcx3w,
-						this.GoQJ0eAFvN
+						this.audioStreamEffects1,
+						this.audioStreamEffects2,
+						this.audioStreamEffects3,
+						this.audioStreamEffects4,
+						this.audioStreamEffects5,
+						this.audioStreamEffects6,
+						this.audioStreamEffects7
 					};
 
 					// -1 applies the settings to all eight streams; any other index outside 0..7

@@ -40,46 +40,46 @@ namespace VisioForge.Controls.VideoEdit
                         this.Bv9JHJlWTR.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
                     }
 
-                    if (id < this.hn5JQuLQLg.Filters_Count())
+                    if (id < this.audioStreamEffects1.Filters_Count())
                     {
-                        this.hn5JQuLQLg.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                        this.hn5JQuLQLg.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
+                        this.audioStreamEffects1.Filters_Get(id).DS_Gargle_RateHz = rateHz;
+                        this.audioStreamEffects1.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
                     }
 
-                    if (id < this.sL7JOqs1hb.Filters_Count())
+                    if (id < this.audioStreamEffects2.Filters_Count())
                     {
-                        this.sL7JOqs1hb.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                        this.sL7JOqs1hb.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
+                        this.audioStreamEffects2.Filters_Get(id).DS_Gargle_RateHz = rateHz;
+                        this.audioStreamEffects2.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
                     }
 
-                    if (id < this.SHqJ2jD3g0.Filters_Count())
+                    if (id < this.audioStreamEffects3.Filters_Count())
                     {
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
+                        this.audioStreamEffects3.Filters_Get(id).DS_Gargle_RateHz = rateHz;
+                        this.audioStreamEffects3.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
                     }
 
-                    if (id < this.G5pJb5kLcw.Filters_Count())
+                    if (id < this.audioStreamEffects4.Filters_Count())
                     {
-                        this.G5pJb5kLcw.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                        this.G5pJb5kLcw.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
+                        this.audioStreamEffects4.Filters_Get(id).DS_Gargle_RateHz = rateHz;
+                        this.audioStreamEffects4.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
                     }
 
-                    if (id < this.TkdJ7xFR7y.Filters_Count())
+                    if (id < this.audioStreamEffects5.Filters_Count())
                     {
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
+                        this.audioStreamEffects5.Filters_Get(id).DS_Gargle_RateHz = rateHz;
+                        this.audioStreamEffects5.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
                     }
 
-                    if (id < this.eItJCFcx3w.Filters_Count())
+                    if (id < this.audioStreamEffects6.Filters_Count())
                     {
-                        this.eItJCFcx3w.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                        this.eItJCFcx3w.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
+                        this.audioStreamEffects6.Filters_Get(id).DS_Gargle_RateHz = rateHz;
+                        this.audioStreamEffects6.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
                     }
 
-                    if (id < this.GoQJ0eAFvN.Filters_Count())
+                    if (id < this.audioStreamEffects7.Filters_Count())
                     {
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
+                        this.audioStreamEffects7.Filters_Get(id).DS_Gargle_RateHz = rateHz;
+                        this.audioStreamEffects7.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
                     }
 
                     return;
@@ -99,58 +99,58 @@ namespace VisioForge.Controls.VideoEdit
 
                         break;
                     case 1:
-                        if (id < this.hn5JQuLQLg.Filters_Count())
+                        if (id < this.audioStreamEffects1.Filters_Count())
                         {
-                            this.hn5JQuLQLg.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                            this.hn5JQuLQLg.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
+                            this.audioStreamEffects1.Filters_Get(id).DS_Gargle_RateHz = rateHz;
+                            this.audioStreamEffects1.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
                         }
 
                         break;
                     case 2:
-                        if (id < this.sL7JOqs1hb.Filters_Count())
+                        if (id < this.audioStreamEffects2.Filters_Count())
                         {
-                            this.sL7JOqs1hb.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                            this.sL7JOqs1hb.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
+                            this.audioStreamEffects2.Filters_Get(id).DS_Gargle_RateHz = rateHz;
+                            this.audioStreamEffects2.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
                         }
 
                         break;
                     case 3:
-                        if (id < this.SHqJ2jD3g0.Filters_Count())
+                        if (id < this.audioStreamEffects3.Filters_Count())
                         {
-                            this.SHqJ2jD3g0.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                            this.SHqJ2jD3g0.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
+                            this.audioStreamEffects3.Filters_Get(id).DS_Gargle_RateHz = rateHz;
+                            this.audioStreamEffects3.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
                         }
 
                         break;
                     case 4:
-                        if (id < this.G5pJb5kLcw.Filters_Count())
+                        if (id < this.audioStreamEffects4.Filters_Count())
                         {
-                            this.G5pJb5kLcw.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                            this.G5pJb5kLcw.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
+                            this.audioStreamEffects4.Filters_Get(id).DS_Gargle_RateHz = rateHz;
+                            this.audioStreamEffects4.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
                         }
 
                         break;
                     case 5:
-                        if (id < this.TkdJ7xFR7y.Filters_Count())
+                        if (id < this.audioStreamEffects5.Filters_Count())
                         {
-                            this.TkdJ7xFR7y.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                            this.TkdJ7xFR7y.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
+                            this.audioStreamEffects5.Filters_Get(id).DS_Gargle_RateHz = rateHz;
+                            this.audioStreamEffects5.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
                         }
 
                         break;
                     case 6:
-                        if (id < this.eItJCFcx3w.Filters_Count())
+                        if (id < this.audioStreamEffects6.Filters_Count())
                         {
-                            this.eItJCFcx3w.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                            this.eItJCFcx3w.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
+                            this.audioStreamEffects6.Filters_Get(id).DS_Gargle_RateHz = rateHz;
+                            this.audioStreamEffects6.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
                         }
 
                         break;
                     case 7:
-                        if (id < this.GoQJ0eAFvN.Filters_Count())
+                        if (id < this.audioStreamEffects7.Filters_Count())
                         {
-                            this.GoQJ0eAFvN.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                            this.GoQJ0eAFvN.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
+                            this.audioStreamEffects7.Filters_Get(id).DS_Gargle_RateHz = rateHz;
+                            this.audioStreamEffects7.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
                         }
 
                         break;
@@ -193,53 +193,53 @@ namespace VisioForge.Controls.VideoEdit
                         this.Bv9JHJlWTR.Filters_Get(id).DS_ParamEQ_Gain = gain;
                     }
 
-                    if (id < this.hn5JQuLQLg.Filters_Count())
+                    if (id < this.audioStreamEffects1.Filters_Count())
                     {
-                        this.hn5JQuLQLg.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
-                        this.hn5JQuLQLg.Filters_Get(id).DS_ParamEQ_Center = center;
-                        this.hn5JQuLQLg.Filters_Get(id).DS_ParamEQ_Gain = gain;
+                        this.audioStreamEffects1.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
+                        this.audioStreamEffects1.Filters_Get(id).DS_ParamEQ_Center = center;
+                        this.audioStreamEffects1.Filters_Get(id).DS_ParamEQ_Gain = gain;
                     }
 
-                    if (id < this.sL7JOqs1hb.Filters_Count())
+                    if (id < this.audioStreamEffects2.Filters_Count())
                     {
-                        this.sL7JOqs1hb.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
-                        this.sL7JOqs1hb.Filters_Get(id).DS_ParamEQ_Center = center;
-                        this.sL7JOqs1hb.Filters_Get(id).DS_ParamEQ_Gain = gain;
+                        this.audioStreamEffects2.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
+                        this.audioStreamEffects2.Filters_Get(id).DS_ParamEQ_Center = center;
+                        this.audioStreamEffects2.Filters_Get(id).DS_ParamEQ_Gain = gain;
                     }
 
-                    if (id < this.SHqJ2jD3g0.Filters_Count())
+                    if (id < this.audioStreamEffects3.Filters_Count())
                     {
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_ParamEQ_Center = center;
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_ParamEQ_Gain = gain;
+                        this.audioStreamEffects3.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
+                        this.audioStreamEffects3.Filters_Get(id).DS_ParamEQ_Center = center;
+                        this.audioStreamEffects3.Filters_Get(id).DS_ParamEQ_Gain = gain;
                     }
 
-                    if (id < this.G5pJb5kLcw.Filters_Count())
+                    if (id < this.audioStreamEffects4.Filters_Count())
                     {
-                        this.G5pJb5kLcw.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
-                        this.G5pJb5kLcw.Filters_Get(id).DS_ParamEQ_Center = center;
-                        this.G5pJb5kLcw.Filters_Get(id).DS_ParamEQ_Gain = gain;
+                        this.audioStreamEffects4.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
+                        this.audioStreamEffects4.Filters_Get(id).DS_ParamEQ_Center = center;
+                        this.audioStreamEffects4.Filters_Get(id).DS_ParamEQ_Gain = gain;
                     }
 
-                    if (id < this.TkdJ7xFR7y.Filters_Count())
+                    if (id < this.audioStreamEffects5.Filters_Count())
                     {
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_ParamEQ_Center = center;
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_ParamEQ_Gain = gain;
+                        this.audioStreamEffects5.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
+                        this.audioStreamEffects5.Filters_Get(id).DS_ParamEQ_Center = center;
+                        this.audioStreamEffects5.Filters_Get(id).DS_ParamEQ_Gain = gain;
                     }
 
-                    if (id < this.eItJCFcx3w.Filters_Count())
+                    if (id < this.audioStreamEffects6.Filters_Count())
                     {
-                        this.eItJCFcx3w.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
-                        this.eItJCFcx3w.Filters_Get(id).DS_ParamEQ_Center = center;
-                        this.eItJCFcx3w.Filters_Get(id).DS_ParamEQ_Gain = gain;
+                        this.audioStreamEffects6.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
+                        this.audioStreamEffects6.Filters_Get(id).DS_ParamEQ_Center = center;
+                        this.audioStreamEffects6.Filters_Get(id).DS_ParamEQ_Gain = gain;
                     }
 
-                    if (id < this.GoQJ0eAFvN.Filters_Count())
+                    if (id < this.audioStreamEffects7.Filters_Count())
                     {
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_ParamEQ_Center = center;
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_ParamEQ_Gain = gain;
+                        this.audioStreamEffects7.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
+                        this.audioStreamEffects7.Filters_Get(id).DS_ParamEQ_Center = center;
+                        this.audioStreamEffects7.Filters_Get(id).DS_ParamEQ_Gain = gain;
                     }
 
                     return;
@@ -259,65 +259,65 @@ namespace VisioForge.Controls.VideoEdit
 
                         break;
                     case 1:
-                        if (id < this.hn5JQuLQLg.Filters_Count())
+                        if (id < this.audioStreamEffects1.Filters_Count())
                         {
-                            this.hn5JQuLQLg.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
-                            this.hn5JQuLQLg.Filters_Get(id).DS_ParamEQ_Center = center;
-                            this.hn5JQuLQLg.Filters_Get(id).DS_ParamEQ_Gain = gain;
+                            this.audioStreamEffects1.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
+                            this.audioStreamEffects1.Filters_Get(id).DS_ParamEQ_Center = center;
+                            this.audioStreamEffects1.Filters_Get(id).DS_ParamEQ_Gain = gain;
                         }
 
                         break;
                     case 2:
-                        if (id < this.sL7JOqs1hb.Filters_Count())
+                        if (id < this.audioStreamEffects2.Filters_Count())
                         {
-                            this.sL7JOqs1hb.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
-                            this.sL7JOqs1hb.Filters_Get(id).DS_ParamEQ_Center = center;
-                            this.sL7JOqs1hb.Filters_Get(id).DS_ParamEQ_Gain = gain;
+                            this.audioStreamEffects2.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
+                            this.audioStreamEffects2.Filters_Get(id).DS_ParamEQ_Center = center;
+                            this.audioStreamEffects2.Filters_Get(id).DS_ParamEQ_Gain = gain;
                         }
 
                         break;
                     case 3:
-                        if (id < this.SHqJ2jD3g0.Filters_Count())
+                        if (id < this.audioStreamEffects3.Filters_Count())
                         {
-                            this.SHqJ2jD3g0.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
-                            this.SHqJ2jD3g0.Filters_Get(id).DS_ParamEQ_Center = center;
-                            this.SHqJ2jD3g0.Filters_Get(id).DS_ParamEQ_Gain = gain;
+                            this.audioStreamEffects3.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
+                            this.audioStreamEffects3.Filters_Get(id).DS_ParamEQ_Center = center;
+                            this.audioStreamEffects3.Filters_Get(id).DS_ParamEQ_Gain = gain;
                         }
 
                         break;
                     case 4:
-                        if (id < this.G5pJb5kLcw.Filters_Count())
+                        if (id < this.audioStreamEffects4.Filters_Count())
                         {
-                            this.G5pJb5kLcw.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
-                            this.G5pJb5kLcw.Filters_Get(id).DS_ParamEQ_Center = center;
-                            this.G5pJb5kLcw.Filters_Get(id).DS_ParamEQ_Gain = gain;
+                            this.audioStreamEffects4.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
+                            this.audioStreamEffects4.Filters_Get(id).DS_ParamEQ_Center = center;
+                            this.audioStreamEffects4.Filters_Get(id).DS_ParamEQ_Gain = gain;
                         }
 
                         break;
                     case 5:
-                        if (id < this.TkdJ7xFR7y.Filters_Count())
+                        if (id < this.audioStreamEffects5.Filters_Count())
                         {
-                            this.TkdJ7xFR7y.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
-                            this.TkdJ7xFR7y.Filters_Get(id).DS_ParamEQ_Center = center;
-                            this.TkdJ7xFR7y.Filters_Get(id).DS_ParamEQ_Gain = gain;
+                            this.audioStreamEffects5.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
+                            this.audioStreamEffects5.Filters_Get(id).DS_ParamEQ_Center = center;
+                            this.audioStreamEffects5.Filters_Get(id).DS_ParamEQ_Gain = gain;
                         }
 
                         break;
                     case 6:
-                        if (id < this.eItJCFcx3w.Filters_Count())
+                        if (id < this.audioStreamEffects6.Filters_Count())
                         {
-                            this.eItJCFcx3w.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
-                            this.eItJCFcx3w.Filters_Get(id).DS_ParamEQ_Center = center;
-                            this.eItJCFcx3w.Filters_Get(id).DS_ParamEQ_Gain = gain;
+                            this.audioStreamEffects6.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
+                            this.audioStreamEffects6.Filters_Get(id).DS_ParamEQ_Center = center;
+                            this.audioStreamEffects6.Filters_Get(id).DS_ParamEQ_Gain = gain;
                         }
 
                         break;
                     case 7:
-                        if (id < this.GoQJ0eAFvN.Filters_Count())
+                        if (id < this.audioStreamEffects7.Filters_Count())
                         {
-                            this.GoQJ0eAFvN.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
-                            this.GoQJ0eAFvN.Filters_Get(id).DS_ParamEQ_Center = center;
-                            this.GoQJ0eAFvN.Filters_Get(id).DS_ParamEQ_Gain = gain;
+                            this.audioStreamEffects7.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
+                            this.audioStreamEffects7.Filters_Get(id).DS_ParamEQ_Center = center;
+                            this.audioStreamEffects7.Filters_Get(id).DS_ParamEQ_Gain = gain;
                         }
 
                         break;

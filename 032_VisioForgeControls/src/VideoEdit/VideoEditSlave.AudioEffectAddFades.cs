@@ -28,7 +28,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Array order fixes the stream index: 0 selects the first field and 7 the last, and -1
             // selects all eight.
-            DSAudioEffects[] streams = { Bv9JHJlWTR, hn5JQuLQLg, sL7JOqs1hb, SHqJ2jD3g0, G5pJb5kLcw, TkdJ7xFR7y, eItJCFcx3w, GoQJ0eAFvN };
+            DSAudioEffects[] streams = { Bv9JHJlWTR, audioStreamEffects1, audioStreamEffects2, audioStreamEffects3, audioStreamEffects4, audioStreamEffects5, audioStreamEffects6, audioStreamEffects7 };
 
             if (streamIndex == -1)
             {
@@ -82,7 +82,7 @@ namespace VisioForge.Controls.VideoEdit
             // Every exception is swallowed, so callers get no signal that a fade was not applied.
             try
             {
-                DSAudioEffects[] streams = { Bv9JHJlWTR, hn5JQuLQLg, sL7JOqs1hb, SHqJ2jD3g0, G5pJb5kLcw, TkdJ7xFR7y, eItJCFcx3w, GoQJ0eAFvN };
+                DSAudioEffects[] streams = { Bv9JHJlWTR, audioStreamEffects1, audioStreamEffects2, audioStreamEffects3, audioStreamEffects4, audioStreamEffects5, audioStreamEffects6, audioStreamEffects7 };
 
                 if (streamIndex == -1)
                 {

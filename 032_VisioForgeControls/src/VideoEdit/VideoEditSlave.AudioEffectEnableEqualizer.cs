@@ -34,39 +34,39 @@ namespace VisioForge.Controls.VideoEdit
                         this.Bv9JHJlWTR.Filters_Get(id).Enabled = enable;
                     }
 
-                    if (id < this.hn5JQuLQLg.Filters_Count())
+                    if (id < this.audioStreamEffects1.Filters_Count())
                     {
-                        this.hn5JQuLQLg.Filters_Get(id).Enabled = enable;
+                        this.audioStreamEffects1.Filters_Get(id).Enabled = enable;
                     }
 
-                    if (id < this.sL7JOqs1hb.Filters_Count())
+                    if (id < this.audioStreamEffects2.Filters_Count())
                     {
-                        this.sL7JOqs1hb.Filters_Get(id).Enabled = enable;
+                        this.audioStreamEffects2.Filters_Get(id).Enabled = enable;
                     }
 
-                    if (id < this.SHqJ2jD3g0.Filters_Count())
+                    if (id < this.audioStreamEffects3.Filters_Count())
                     {
-                        this.SHqJ2jD3g0.Filters_Get(id).Enabled = enable;
+                        this.audioStreamEffects3.Filters_Get(id).Enabled = enable;
                     }
 
-                    if (id < this.G5pJb5kLcw.Filters_Count())
+                    if (id < this.audioStreamEffects4.Filters_Count())
                     {
-                        this.G5pJb5kLcw.Filters_Get(id).Enabled = enable;
+                        this.audioStreamEffects4.Filters_Get(id).Enabled = enable;
                     }
 
-                    if (id < this.TkdJ7xFR7y.Filters_Count())
+                    if (id < this.audioStreamEffects5.Filters_Count())
                     {
-                        this.TkdJ7xFR7y.Filters_Get(id).Enabled = enable;
+                        this.audioStreamEffects5.Filters_Get(id).Enabled = enable;
                     }
 
-                    if (id < this.eItJCFcx3w.Filters_Count())
+                    if (id < this.audioStreamEffects6.Filters_Count())
                     {
-                        this.eItJCFcx3w.Filters_Get(id).Enabled = enable;
+                        this.audioStreamEffects6.Filters_Get(id).Enabled = enable;
                     }
 
-                    if (id < this.GoQJ0eAFvN.Filters_Count())
+                    if (id < this.audioStreamEffects7.Filters_Count())
                     {
-                        this.GoQJ0eAFvN.Filters_Get(id).Enabled = enable;
+                        this.audioStreamEffects7.Filters_Get(id).Enabled = enable;
                     }
                 }
                 else if (this.vsk9cWiI6x)
@@ -77,8 +77,8 @@ namespace VisioForge.Controls.VideoEdit
                     {
                         // Cases are listed out of numeric order, but each index maps to the same
                         // field as its position in the all-streams branch above. The mapping is 0
-                        // to Bv9JHJlWTR, 1 to hn5JQuLQLg, 2 to sL7JOqs1hb, 3 to SHqJ2jD3g0, 4 to
-                        // G5pJb5kLcw, 5 to TkdJ7xFR7y, 6 to eItJCFcx3w and 7 to GoQJ0eAFvN. Keep
+                        // to Bv9JHJlWTR, 1 to audioStreamEffects1, 2 to audioStreamEffects2, 3 to audioStreamEffects3, 4 to
+                        // audioStreamEffects4, 5 to audioStreamEffects5, 6 to audioStreamEffects6 and 7 to audioStreamEffects7. Keep
                         // the two branches in step when adding a stream.
                         case 0:
                             if (id < this.Bv9JHJlWTR.Filters_Count())
@@ -87,45 +87,45 @@ namespace VisioForge.Controls.VideoEdit
                             }
                             break;
                         case 1:
-                            if (id < this.hn5JQuLQLg.Filters_Count())
+                            if (id < this.audioStreamEffects1.Filters_Count())
                             {
-                                this.hn5JQuLQLg.Filters_Get(id).Enabled = enable;
+                                this.audioStreamEffects1.Filters_Get(id).Enabled = enable;
                             }
                             break;
                         case 3:
-                            if (id < this.SHqJ2jD3g0.Filters_Count())
+                            if (id < this.audioStreamEffects3.Filters_Count())
                             {
-                                this.SHqJ2jD3g0.Filters_Get(id).Enabled = enable;
+                                this.audioStreamEffects3.Filters_Get(id).Enabled = enable;
                             }
                             break;
                         case 6:
-                            if (id < this.eItJCFcx3w.Filters_Count())
+                            if (id < this.audioStreamEffects6.Filters_Count())
                             {
-                                this.eItJCFcx3w.Filters_Get(id).Enabled = enable;
+                                this.audioStreamEffects6.Filters_Get(id).Enabled = enable;
                             }
                             break;
                         case 7:
-                            if (id < this.GoQJ0eAFvN.Filters_Count())
+                            if (id < this.audioStreamEffects7.Filters_Count())
                             {
-                                this.GoQJ0eAFvN.Filters_Get(id).Enabled = enable;
+                                this.audioStreamEffects7.Filters_Get(id).Enabled = enable;
                             }
                             break;
                         case 2:
-                            if (id < this.sL7JOqs1hb.Filters_Count())
+                            if (id < this.audioStreamEffects2.Filters_Count())
                             {
-                                this.sL7JOqs1hb.Filters_Get(id).Enabled = enable;
+                                this.audioStreamEffects2.Filters_Get(id).Enabled = enable;
                             }
                             break;
                         case 4:
-                            if (id < this.G5pJb5kLcw.Filters_Count())
+                            if (id < this.audioStreamEffects4.Filters_Count())
                             {
-                                this.G5pJb5kLcw.Filters_Get(id).Enabled = enable;
+                                this.audioStreamEffects4.Filters_Get(id).Enabled = enable;
                             }
                             break;
                         case 5:
-                            if (id < this.TkdJ7xFR7y.Filters_Count())
+                            if (id < this.audioStreamEffects5.Filters_Count())
                             {
-                                this.TkdJ7xFR7y.Filters_Get(id).Enabled = enable;
+                                this.audioStreamEffects5.Filters_Get(id).Enabled = enable;
                             }
                             break;
                     }
@@ -161,46 +161,46 @@ namespace VisioForge.Controls.VideoEdit
                         this.Bv9JHJlWTR.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
-                    if (id < this.hn5JQuLQLg.Filters_Count())
+                    if (id < this.audioStreamEffects1.Filters_Count())
                     {
-                        this.hn5JQuLQLg.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
-                        this.hn5JQuLQLg.Filters_Get(id).Equalizer_Separate = separate;
+                        this.audioStreamEffects1.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
+                        this.audioStreamEffects1.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
-                    if (id < this.sL7JOqs1hb.Filters_Count())
+                    if (id < this.audioStreamEffects2.Filters_Count())
                     {
-                        this.sL7JOqs1hb.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
-                        this.sL7JOqs1hb.Filters_Get(id).Equalizer_Separate = separate;
+                        this.audioStreamEffects2.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
+                        this.audioStreamEffects2.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
-                    if (id < this.SHqJ2jD3g0.Filters_Count())
+                    if (id < this.audioStreamEffects3.Filters_Count())
                     {
-                        this.SHqJ2jD3g0.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
-                        this.SHqJ2jD3g0.Filters_Get(id).Equalizer_Separate = separate;
+                        this.audioStreamEffects3.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
+                        this.audioStreamEffects3.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
-                    if (id < this.G5pJb5kLcw.Filters_Count())
+                    if (id < this.audioStreamEffects4.Filters_Count())
                     {
-                        this.G5pJb5kLcw.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
-                        this.G5pJb5kLcw.Filters_Get(id).Equalizer_Separate = separate;
+                        this.audioStreamEffects4.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
+                        this.audioStreamEffects4.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
-                    if (id < this.TkdJ7xFR7y.Filters_Count())
+                    if (id < this.audioStreamEffects5.Filters_Count())
                     {
-                        this.TkdJ7xFR7y.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
-                        this.TkdJ7xFR7y.Filters_Get(id).Equalizer_Separate = separate;
+                        this.audioStreamEffects5.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
+                        this.audioStreamEffects5.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
-                    if (id < this.eItJCFcx3w.Filters_Count())
+                    if (id < this.audioStreamEffects6.Filters_Count())
                     {
-                        this.eItJCFcx3w.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
-                        this.eItJCFcx3w.Filters_Get(id).Equalizer_Separate = separate;
+                        this.audioStreamEffects6.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
+                        this.audioStreamEffects6.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
-                    if (id < this.GoQJ0eAFvN.Filters_Count())
+                    if (id < this.audioStreamEffects7.Filters_Count())
                     {
-                        this.GoQJ0eAFvN.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
-                        this.GoQJ0eAFvN.Filters_Get(id).Equalizer_Separate = separate;
+                        this.audioStreamEffects7.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
+                        this.audioStreamEffects7.Filters_Get(id).Equalizer_Separate = separate;
                     }
                 }
                 else
@@ -218,53 +218,53 @@ namespace VisioForge.Controls.VideoEdit
                             }
                             break;
                         case 1:
-                            if (id < this.hn5JQuLQLg.Filters_Count())
+                            if (id < this.audioStreamEffects1.Filters_Count())
                             {
-                                this.hn5JQuLQLg.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
-                                this.hn5JQuLQLg.Filters_Get(id).Equalizer_Separate = separate;
+                                this.audioStreamEffects1.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
+                                this.audioStreamEffects1.Filters_Get(id).Equalizer_Separate = separate;
                             }
                             break;
                         case 3:
-                            if (id < this.SHqJ2jD3g0.Filters_Count())
+                            if (id < this.audioStreamEffects3.Filters_Count())
                             {
-                                this.SHqJ2jD3g0.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
-                                this.SHqJ2jD3g0.Filters_Get(id).Equalizer_Separate = separate;
+                                this.audioStreamEffects3.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
+                                this.audioStreamEffects3.Filters_Get(id).Equalizer_Separate = separate;
                             }
                             break;
                         case 4:
-                            if (id < this.G5pJb5kLcw.Filters_Count())
+                            if (id < this.audioStreamEffects4.Filters_Count())
                             {
-                                this.G5pJb5kLcw.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
-                                this.G5pJb5kLcw.Filters_Get(id).Equalizer_Separate = separate;
+                                this.audioStreamEffects4.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
+                                this.audioStreamEffects4.Filters_Get(id).Equalizer_Separate = separate;
                             }
                             break;
                         case 5:
-                            if (id < this.TkdJ7xFR7y.Filters_Count())
+                            if (id < this.audioStreamEffects5.Filters_Count())
                             {
-                                this.TkdJ7xFR7y.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
-                                this.TkdJ7xFR7y.Filters_Get(id).Equalizer_Separate = separate;
+                                this.audioStreamEffects5.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
+                                this.audioStreamEffects5.Filters_Get(id).Equalizer_Separate = separate;
                             }
 
                             break;
                         case 6:
-                            if (id < this.eItJCFcx3w.Filters_Count())
+                            if (id < this.audioStreamEffects6.Filters_Count())
                             {
-                                this.eItJCFcx3w.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
-                                this.eItJCFcx3w.Filters_Get(id).Equalizer_Separate = separate;
+                                this.audioStreamEffects6.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
+                                this.audioStreamEffects6.Filters_Get(id).Equalizer_Separate = separate;
                             }
                             break;
                         case 7:
-                            if (id < this.GoQJ0eAFvN.Filters_Count())
+                            if (id < this.audioStreamEffects7.Filters_Count())
                             {
-                                this.GoQJ0eAFvN.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
-                                this.GoQJ0eAFvN.Filters_Get(id).Equalizer_Separate = separate;
+                                this.audioStreamEffects7.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
+                                this.audioStreamEffects7.Filters_Get(id).Equalizer_Separate = separate;
                             }
                             break;
                         case 2:
-                            if (id < this.sL7JOqs1hb.Filters_Count())
+                            if (id < this.audioStreamEffects2.Filters_Count())
                             {
-                                this.sL7JOqs1hb.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
-                                this.sL7JOqs1hb.Filters_Get(id).Equalizer_Separate = separate;
+                                this.audioStreamEffects2.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
+                                this.audioStreamEffects2.Filters_Get(id).Equalizer_Separate = separate;
                             }
                             break;
                     }
@@ -303,39 +303,39 @@ namespace VisioForge.Controls.VideoEdit
                         result = this.Bv9JHJlWTR.Filters_Get(id).GetEqualizer_Band(index);
                     }
 
-                    if (id < this.hn5JQuLQLg.Filters_Count())
+                    if (id < this.audioStreamEffects1.Filters_Count())
                     {
-                        result = this.hn5JQuLQLg.Filters_Get(id).GetEqualizer_Band(index);
+                        result = this.audioStreamEffects1.Filters_Get(id).GetEqualizer_Band(index);
                     }
 
-                    if (id < this.sL7JOqs1hb.Filters_Count())
+                    if (id < this.audioStreamEffects2.Filters_Count())
                     {
-                        result = this.sL7JOqs1hb.Filters_Get(id).GetEqualizer_Band(index);
+                        result = this.audioStreamEffects2.Filters_Get(id).GetEqualizer_Band(index);
                     }
 
-                    if (id < this.SHqJ2jD3g0.Filters_Count())
+                    if (id < this.audioStreamEffects3.Filters_Count())
                     {
-                        result = this.SHqJ2jD3g0.Filters_Get(id).GetEqualizer_Band(index);
+                        result = this.audioStreamEffects3.Filters_Get(id).GetEqualizer_Band(index);
                     }
 
-                    if (id < this.G5pJb5kLcw.Filters_Count())
+                    if (id < this.audioStreamEffects4.Filters_Count())
                     {
-                        result = this.G5pJb5kLcw.Filters_Get(id).GetEqualizer_Band(index);
+                        result = this.audioStreamEffects4.Filters_Get(id).GetEqualizer_Band(index);
                     }
 
-                    if (id < this.TkdJ7xFR7y.Filters_Count())
+                    if (id < this.audioStreamEffects5.Filters_Count())
                     {
-                        result = this.TkdJ7xFR7y.Filters_Get(id).GetEqualizer_Band(index);
+                        result = this.audioStreamEffects5.Filters_Get(id).GetEqualizer_Band(index);
                     }
 
-                    if (id < this.eItJCFcx3w.Filters_Count())
+                    if (id < this.audioStreamEffects6.Filters_Count())
                     {
-                        result = this.eItJCFcx3w.Filters_Get(id).GetEqualizer_Band(index);
+                        result = this.audioStreamEffects6.Filters_Get(id).GetEqualizer_Band(index);
                     }
 
-                    if (id < this.GoQJ0eAFvN.Filters_Count())
+                    if (id < this.audioStreamEffects7.Filters_Count())
                     {
-                        result = this.GoQJ0eAFvN.Filters_Get(id).GetEqualizer_Band(index);
+                        result = this.audioStreamEffects7.Filters_Get(id).GetEqualizer_Band(index);
                     }
                 }
                 else
@@ -351,45 +351,45 @@ namespace VisioForge.Controls.VideoEdit
                             }
                             break;
                         case 1:
-                            if (id < this.hn5JQuLQLg.Filters_Count())
+                            if (id < this.audioStreamEffects1.Filters_Count())
                             {
-                                result = this.hn5JQuLQLg.Filters_Get(id).GetEqualizer_Band(index);
+                                result = this.audioStreamEffects1.Filters_Get(id).GetEqualizer_Band(index);
                             }
                             break;
                         case 3:
-                            if (id < this.SHqJ2jD3g0.Filters_Count())
+                            if (id < this.audioStreamEffects3.Filters_Count())
                             {
-                                result = this.SHqJ2jD3g0.Filters_Get(id).GetEqualizer_Band(index);
+                                result = this.audioStreamEffects3.Filters_Get(id).GetEqualizer_Band(index);
                             }
                             break;
                         case 4:
-                            if (id < this.G5pJb5kLcw.Filters_Count())
+                            if (id < this.audioStreamEffects4.Filters_Count())
                             {
-                                result = this.G5pJb5kLcw.Filters_Get(id).GetEqualizer_Band(index);
+                                result = this.audioStreamEffects4.Filters_Get(id).GetEqualizer_Band(index);
                             }
                             break;
                         case 5:
-                            if (id < this.TkdJ7xFR7y.Filters_Count())
+                            if (id < this.audioStreamEffects5.Filters_Count())
                             {
-                                result = this.TkdJ7xFR7y.Filters_Get(id).GetEqualizer_Band(index);
+                                result = this.audioStreamEffects5.Filters_Get(id).GetEqualizer_Band(index);
                             }
                             break;
                         case 6:
-                            if (id < this.eItJCFcx3w.Filters_Count())
+                            if (id < this.audioStreamEffects6.Filters_Count())
                             {
-                                result = this.eItJCFcx3w.Filters_Get(id).GetEqualizer_Band(index);
+                                result = this.audioStreamEffects6.Filters_Get(id).GetEqualizer_Band(index);
                             }
                             break;
                         case 7:
-                            if (id < this.GoQJ0eAFvN.Filters_Count())
+                            if (id < this.audioStreamEffects7.Filters_Count())
                             {
-                                result = this.GoQJ0eAFvN.Filters_Get(id).GetEqualizer_Band(index);
+                                result = this.audioStreamEffects7.Filters_Get(id).GetEqualizer_Band(index);
                             }
                             break;
                         case 2:
-                            if (id < this.sL7JOqs1hb.Filters_Count())
+                            if (id < this.audioStreamEffects2.Filters_Count())
                             {
-                                result = this.sL7JOqs1hb.Filters_Get(id).GetEqualizer_Band(index);
+                                result = this.audioStreamEffects2.Filters_Get(id).GetEqualizer_Band(index);
                             }
                             break;
                     }

@@ -39,39 +39,39 @@ namespace VisioForge.Controls.VideoEdit
 						this.Bv9JHJlWTR.Filters_Get(id).SetEqualizer_Band(index, value);
 					}
 
-					if (id < this.hn5JQuLQLg.Filters_Count())
+					if (id < this.audioStreamEffects1.Filters_Count())
 					{
-						this.hn5JQuLQLg.Filters_Get(id).SetEqualizer_Band(index, value);
+						this.audioStreamEffects1.Filters_Get(id).SetEqualizer_Band(index, value);
 					}
 
-					if (id < this.sL7JOqs1hb.Filters_Count())
+					if (id < this.audioStreamEffects2.Filters_Count())
 					{
-						this.sL7JOqs1hb.Filters_Get(id).SetEqualizer_Band(index, value);
+						this.audioStreamEffects2.Filters_Get(id).SetEqualizer_Band(index, value);
 					}
 
-					if (id < this.SHqJ2jD3g0.Filters_Count())
+					if (id < this.audioStreamEffects3.Filters_Count())
 					{
-						this.SHqJ2jD3g0.Filters_Get(id).SetEqualizer_Band(index, value);
+						this.audioStreamEffects3.Filters_Get(id).SetEqualizer_Band(index, value);
 					}
 
-					if (id < this.G5pJb5kLcw.Filters_Count())
+					if (id < this.audioStreamEffects4.Filters_Count())
 					{
-						this.G5pJb5kLcw.Filters_Get(id).SetEqualizer_Band(index, value);
+						this.audioStreamEffects4.Filters_Get(id).SetEqualizer_Band(index, value);
 					}
 
-					if (id < this.TkdJ7xFR7y.Filters_Count())
+					if (id < this.audioStreamEffects5.Filters_Count())
 					{
-						this.TkdJ7xFR7y.Filters_Get(id).SetEqualizer_Band(index, value);
+						this.audioStreamEffects5.Filters_Get(id).SetEqualizer_Band(index, value);
 					}
 
-					if (id < this.eItJCFcx3w.Filters_Count())
+					if (id < this.audioStreamEffects6.Filters_Count())
 					{
-						this.eItJCFcx3w.Filters_Get(id).SetEqualizer_Band(index, value);
+						this.audioStreamEffects6.Filters_Get(id).SetEqualizer_Band(index, value);
 					}
 
-					if (id < this.GoQJ0eAFvN.Filters_Count())
+					if (id < this.audioStreamEffects7.Filters_Count())
 					{
-						this.GoQJ0eAFvN.Filters_Get(id).SetEqualizer_Band(index, value);
+						this.audioStreamEffects7.Filters_Get(id).SetEqualizer_Band(index, value);
 					}
 				}
 				else
@@ -86,45 +86,45 @@ namespace VisioForge.Controls.VideoEdit
 							}
 							break;
 						case 1:
-							if (id < this.hn5JQuLQLg.Filters_Count())
+							if (id < this.audioStreamEffects1.Filters_Count())
 							{
-								this.hn5JQuLQLg.Filters_Get(id).SetEqualizer_Band(index, value);
+								this.audioStreamEffects1.Filters_Get(id).SetEqualizer_Band(index, value);
 							}
 							break;
 						case 2:
-							if (id < this.sL7JOqs1hb.Filters_Count())
+							if (id < this.audioStreamEffects2.Filters_Count())
 							{
-								this.sL7JOqs1hb.Filters_Get(id).SetEqualizer_Band(index, value);
+								this.audioStreamEffects2.Filters_Get(id).SetEqualizer_Band(index, value);
 							}
 							break;
 						case 3:
-							if (id < this.SHqJ2jD3g0.Filters_Count())
+							if (id < this.audioStreamEffects3.Filters_Count())
 							{
-								this.SHqJ2jD3g0.Filters_Get(id).SetEqualizer_Band(index, value);
+								this.audioStreamEffects3.Filters_Get(id).SetEqualizer_Band(index, value);
 							}
 							break;
 						case 4:
-							if (id < this.G5pJb5kLcw.Filters_Count())
+							if (id < this.audioStreamEffects4.Filters_Count())
 							{
-								this.G5pJb5kLcw.Filters_Get(id).SetEqualizer_Band(index, value);
+								this.audioStreamEffects4.Filters_Get(id).SetEqualizer_Band(index, value);
 							}
 							break;
 						case 5:
-							if (id < this.TkdJ7xFR7y.Filters_Count())
+							if (id < this.audioStreamEffects5.Filters_Count())
 							{
-								this.TkdJ7xFR7y.Filters_Get(id).SetEqualizer_Band(index, value);
+								this.audioStreamEffects5.Filters_Get(id).SetEqualizer_Band(index, value);
 							}
 							break;
 						case 6:
-							if (id < this.eItJCFcx3w.Filters_Count())
+							if (id < this.audioStreamEffects6.Filters_Count())
 							{
-								this.eItJCFcx3w.Filters_Get(id).SetEqualizer_Band(index, value);
+								this.audioStreamEffects6.Filters_Get(id).SetEqualizer_Band(index, value);
 							}
 							break;
 						case 7:
-							if (id < this.GoQJ0eAFvN.Filters_Count())
+							if (id < this.audioStreamEffects7.Filters_Count())
 							{
-								this.GoQJ0eAFvN.Filters_Get(id).SetEqualizer_Band(index, value);
+								this.audioStreamEffects7.Filters_Get(id).SetEqualizer_Band(index, value);
 							}
 							break;
 					}
@@ -168,39 +168,39 @@ namespace VisioForge.Controls.VideoEdit
 							this.Bv9JHJlWTR.Filters_Get(id).Equalizer_Preset = name;
 						}
 
-						if (id < this.hn5JQuLQLg.Filters_Count())
+						if (id < this.audioStreamEffects1.Filters_Count())
 						{
-							this.hn5JQuLQLg.Filters_Get(id).Equalizer_Preset = name;
+							this.audioStreamEffects1.Filters_Get(id).Equalizer_Preset = name;
 						}
 
-						if (id < this.sL7JOqs1hb.Filters_Count())
+						if (id < this.audioStreamEffects2.Filters_Count())
 						{
-							this.sL7JOqs1hb.Filters_Get(id).Equalizer_Preset = name;
+							this.audioStreamEffects2.Filters_Get(id).Equalizer_Preset = name;
 						}
 
-						if (id < this.SHqJ2jD3g0.Filters_Count())
+						if (id < this.audioStreamEffects3.Filters_Count())
 						{
-							this.SHqJ2jD3g0.Filters_Get(id).Equalizer_Preset = name;
+							this.audioStreamEffects3.Filters_Get(id).Equalizer_Preset = name;
 						}
 
-						if (id < this.G5pJb5kLcw.Filters_Count())
+						if (id < this.audioStreamEffects4.Filters_Count())
 						{
-							this.G5pJb5kLcw.Filters_Get(id).Equalizer_Preset = name;
+							this.audioStreamEffects4.Filters_Get(id).Equalizer_Preset = name;
 						}
 
-						if (id < this.TkdJ7xFR7y.Filters_Count())
+						if (id < this.audioStreamEffects5.Filters_Count())
 						{
-							this.TkdJ7xFR7y.Filters_Get(id).Equalizer_Preset = name;
+							this.audioStreamEffects5.Filters_Get(id).Equalizer_Preset = name;
 						}
 
-						if (id < this.eItJCFcx3w.Filters_Count())
+						if (id < this.audioStreamEffects6.Filters_Count())
 						{
-							this.eItJCFcx3w.Filters_Get(id).Equalizer_Preset = name;
+							this.audioStreamEffects6.Filters_Get(id).Equalizer_Preset = name;
 						}
 
-						if (id < this.GoQJ0eAFvN.Filters_Count())
+						if (id < this.audioStreamEffects7.Filters_Count())
 						{
-							this.GoQJ0eAFvN.Filters_Get(id).Equalizer_Preset = name;
+							this.audioStreamEffects7.Filters_Get(id).Equalizer_Preset = name;
 						}
 					}
 					else
@@ -214,45 +214,45 @@ namespace VisioForge.Controls.VideoEdit
 								}
 								break;
 							case 1:
-								if (id < this.hn5JQuLQLg.Filters_Count())
+								if (id < this.audioStreamEffects1.Filters_Count())
 								{
-									this.hn5JQuLQLg.Filters_Get(id).Equalizer_Preset = name;
+									this.audioStreamEffects1.Filters_Get(id).Equalizer_Preset = name;
 								}
 								break;
 							case 2:
-								if (id < this.sL7JOqs1hb.Filters_Count())
+								if (id < this.audioStreamEffects2.Filters_Count())
 								{
-									this.sL7JOqs1hb.Filters_Get(id).Equalizer_Preset = name;
+									this.audioStreamEffects2.Filters_Get(id).Equalizer_Preset = name;
 								}
 								break;
 							case 3:
-								if (id < this.SHqJ2jD3g0.Filters_Count())
+								if (id < this.audioStreamEffects3.Filters_Count())
 								{
-									this.SHqJ2jD3g0.Filters_Get(id).Equalizer_Preset = name;
+									this.audioStreamEffects3.Filters_Get(id).Equalizer_Preset = name;
 								}
 								break;
 							case 4:
-								if (id < this.G5pJb5kLcw.Filters_Count())
+								if (id < this.audioStreamEffects4.Filters_Count())
 								{
-									this.G5pJb5kLcw.Filters_Get(id).Equalizer_Preset = name;
+									this.audioStreamEffects4.Filters_Get(id).Equalizer_Preset = name;
 								}
 								break;
 							case 5:
-								if (id < this.TkdJ7xFR7y.Filters_Count())
+								if (id < this.audioStreamEffects5.Filters_Count())
 								{
-									this.TkdJ7xFR7y.Filters_Get(id).Equalizer_Preset = name;
+									this.audioStreamEffects5.Filters_Get(id).Equalizer_Preset = name;
 								}
 								break;
 							case 6:
-								if (id < this.eItJCFcx3w.Filters_Count())
+								if (id < this.audioStreamEffects6.Filters_Count())
 								{
-									this.eItJCFcx3w.Filters_Get(id).Equalizer_Preset = name;
+									this.audioStreamEffects6.Filters_Get(id).Equalizer_Preset = name;
 								}
 								break;
 							case 7:
-								if (id < this.GoQJ0eAFvN.Filters_Count())
+								if (id < this.audioStreamEffects7.Filters_Count())
 								{
-									this.GoQJ0eAFvN.Filters_Get(id).Equalizer_Preset = name;
+									this.audioStreamEffects7.Filters_Get(id).Equalizer_Preset = name;
 								}
 								break;
 						}
@@ -291,60 +291,60 @@ namespace VisioForge.Controls.VideoEdit
 							this.Bv9JHJlWTR.Filters_Get(id).Flanger_Separate = separate;
 						}
 
-						if (id < this.hn5JQuLQLg.Filters_Count())
+						if (id < this.audioStreamEffects1.Filters_Count())
 						{
-							this.hn5JQuLQLg.Filters_Get(id).Flanger_Delay = delay;
-							this.hn5JQuLQLg.Filters_Get(id).Flanger_Frequency = frequency;
-							this.hn5JQuLQLg.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
-							this.hn5JQuLQLg.Filters_Get(id).Flanger_Separate = separate;
+							this.audioStreamEffects1.Filters_Get(id).Flanger_Delay = delay;
+							this.audioStreamEffects1.Filters_Get(id).Flanger_Frequency = frequency;
+							this.audioStreamEffects1.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
+							this.audioStreamEffects1.Filters_Get(id).Flanger_Separate = separate;
 						}
 
-						if (id < this.sL7JOqs1hb.Filters_Count())
+						if (id < this.audioStreamEffects2.Filters_Count())
 						{
-							this.sL7JOqs1hb.Filters_Get(id).Flanger_Delay = delay;
-							this.sL7JOqs1hb.Filters_Get(id).Flanger_Frequency = frequency;
-							this.sL7JOqs1hb.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
-							this.sL7JOqs1hb.Filters_Get(id).Flanger_Separate = separate;
+							this.audioStreamEffects2.Filters_Get(id).Flanger_Delay = delay;
+							this.audioStreamEffects2.Filters_Get(id).Flanger_Frequency = frequency;
+							this.audioStreamEffects2.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
+							this.audioStreamEffects2.Filters_Get(id).Flanger_Separate = separate;
 						}
 
-						if (id < this.SHqJ2jD3g0.Filters_Count())
+						if (id < this.audioStreamEffects3.Filters_Count())
 						{
-							this.SHqJ2jD3g0.Filters_Get(id).Flanger_Delay = delay;
-							this.SHqJ2jD3g0.Filters_Get(id).Flanger_Frequency = frequency;
-							this.SHqJ2jD3g0.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
-							this.SHqJ2jD3g0.Filters_Get(id).Flanger_Separate = separate;
+							this.audioStreamEffects3.Filters_Get(id).Flanger_Delay = delay;
+							this.audioStreamEffects3.Filters_Get(id).Flanger_Frequency = frequency;
+							this.audioStreamEffects3.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
+							this.audioStreamEffects3.Filters_Get(id).Flanger_Separate = separate;
 						}
 
-						if (id < this.G5pJb5kLcw.Filters_Count())
+						if (id < this.audioStreamEffects4.Filters_Count())
 						{
-							this.G5pJb5kLcw.Filters_Get(id).Flanger_Delay = delay;
-							this.G5pJb5kLcw.Filters_Get(id).Flanger_Frequency = frequency;
-							this.G5pJb5kLcw.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
-							this.G5pJb5kLcw.Filters_Get(id).Flanger_Separate = separate;
+							this.audioStreamEffects4.Filters_Get(id).Flanger_Delay = delay;
+							this.audioStreamEffects4.Filters_Get(id).Flanger_Frequency = frequency;
+							this.audioStreamEffects4.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
+							this.audioStreamEffects4.Filters_Get(id).Flanger_Separate = separate;
 						}
 
-						if (id < this.TkdJ7xFR7y.Filters_Count())
+						if (id < this.audioStreamEffects5.Filters_Count())
 						{
-							this.TkdJ7xFR7y.Filters_Get(id).Flanger_Delay = delay;
-							this.TkdJ7xFR7y.Filters_Get(id).Flanger_Frequency = frequency;
-							this.TkdJ7xFR7y.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
-							this.TkdJ7xFR7y.Filters_Get(id).Flanger_Separate = separate;
+							this.audioStreamEffects5.Filters_Get(id).Flanger_Delay = delay;
+							this.audioStreamEffects5.Filters_Get(id).Flanger_Frequency = frequency;
+							this.audioStreamEffects5.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
+							this.audioStreamEffects5.Filters_Get(id).Flanger_Separate = separate;
 						}
 
-						if (id < this.eItJCFcx3w.Filters_Count())
+						if (id < this.audioStreamEffects6.Filters_Count())
 						{
-							this.eItJCFcx3w.Filters_Get(id).Flanger_Delay = delay;
-							this.eItJCFcx3w.Filters_Get(id).Flanger_Frequency = frequency;
-							this.eItJCFcx3w.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
-							this.eItJCFcx3w.Filters_Get(id).Flanger_Separate = separate;
+							this.audioStreamEffects6.Filters_Get(id).Flanger_Delay = delay;
+							this.audioStreamEffects6.Filters_Get(id).Flanger_Frequency = frequency;
+							this.audioStreamEffects6.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
+							this.audioStreamEffects6.Filters_Get(id).Flanger_Separate = separate;
 						}
 
-						if (id < this.GoQJ0eAFvN.Filters_Count())
+						if (id < this.audioStreamEffects7.Filters_Count())
 						{
-							this.GoQJ0eAFvN.Filters_Get(id).Flanger_Delay = delay;
-							this.GoQJ0eAFvN.Filters_Get(id).Flanger_Frequency = frequency;
-							this.GoQJ0eAFvN.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
-							this.GoQJ0eAFvN.Filters_Get(id).Flanger_Separate = separate;
+							this.audioStreamEffects7.Filters_Get(id).Flanger_Delay = delay;
+							this.audioStreamEffects7.Filters_Get(id).Flanger_Frequency = frequency;
+							this.audioStreamEffects7.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
+							this.audioStreamEffects7.Filters_Get(id).Flanger_Separate = separate;
 						}
 					}
 					else
@@ -364,66 +364,66 @@ namespace VisioForge.Controls.VideoEdit
 								}
 								break;
 							case 1:
-								if (id < this.hn5JQuLQLg.Filters_Count())
+								if (id < this.audioStreamEffects1.Filters_Count())
 								{
-									this.hn5JQuLQLg.Filters_Get(id).Flanger_Delay = delay;
-									this.hn5JQuLQLg.Filters_Get(id).Flanger_Frequency = frequency;
-									this.hn5JQuLQLg.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
-									this.hn5JQuLQLg.Filters_Get(id).Flanger_Separate = separate;
+									this.audioStreamEffects1.Filters_Get(id).Flanger_Delay = delay;
+									this.audioStreamEffects1.Filters_Get(id).Flanger_Frequency = frequency;
+									this.audioStreamEffects1.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
+									this.audioStreamEffects1.Filters_Get(id).Flanger_Separate = separate;
 								}
 								break;
 							case 2:
-								if (id < this.sL7JOqs1hb.Filters_Count())
+								if (id < this.audioStreamEffects2.Filters_Count())
 								{
-									this.sL7JOqs1hb.Filters_Get(id).Flanger_Delay = delay;
-									this.sL7JOqs1hb.Filters_Get(id).Flanger_Frequency = frequency;
-									this.sL7JOqs1hb.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
-									this.sL7JOqs1hb.Filters_Get(id).Flanger_Separate = separate;
+									this.audioStreamEffects2.Filters_Get(id).Flanger_Delay = delay;
+									this.audioStreamEffects2.Filters_Get(id).Flanger_Frequency = frequency;
+									this.audioStreamEffects2.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
+									this.audioStreamEffects2.Filters_Get(id).Flanger_Separate = separate;
 								}
 								break;
 							case 3:
-								if (id < this.SHqJ2jD3g0.Filters_Count())
+								if (id < this.audioStreamEffects3.Filters_Count())
 								{
-									this.SHqJ2jD3g0.Filters_Get(id).Flanger_Delay = delay;
-									this.SHqJ2jD3g0.Filters_Get(id).Flanger_Frequency = frequency;
-									this.SHqJ2jD3g0.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
-									this.SHqJ2jD3g0.Filters_Get(id).Flanger_Separate = separate;
+									this.audioStreamEffects3.Filters_Get(id).Flanger_Delay = delay;
+									this.audioStreamEffects3.Filters_Get(id).Flanger_Frequency = frequency;
+									this.audioStreamEffects3.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
+									this.audioStreamEffects3.Filters_Get(id).Flanger_Separate = separate;
 								}
 								break;
 							case 4:
-								if (id < this.G5pJb5kLcw.Filters_Count())
+								if (id < this.audioStreamEffects4.Filters_Count())
 								{
-									this.G5pJb5kLcw.Filters_Get(id).Flanger_Delay = delay;
-									this.G5pJb5kLcw.Filters_Get(id).Flanger_Frequency = frequency;
-									this.G5pJb5kLcw.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
-									this.G5pJb5kLcw.Filters_Get(id).Flanger_Separate = separate;
+									this.audioStreamEffects4.Filters_Get(id).Flanger_Delay = delay;
+									this.audioStreamEffects4.Filters_Get(id).Flanger_Frequency = frequency;
+									this.audioStreamEffects4.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
+									this.audioStreamEffects4.Filters_Get(id).Flanger_Separate = separate;
 								}
 								break;
 							case 5:
-								if (id < this.TkdJ7xFR7y.Filters_Count())
+								if (id < this.audioStreamEffects5.Filters_Count())
 								{
-									this.TkdJ7xFR7y.Filters_Get(id).Flanger_Delay = delay;
-									this.TkdJ7xFR7y.Filters_Get(id).Flanger_Frequency = frequency;
-									this.TkdJ7xFR7y.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
-									this.TkdJ7xFR7y.Filters_Get(id).Flanger_Separate = separate;
+									this.audioStreamEffects5.Filters_Get(id).Flanger_Delay = delay;
+									this.audioStreamEffects5.Filters_Get(id).Flanger_Frequency = frequency;
+									this.audioStreamEffects5.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
+									this.audioStreamEffects5.Filters_Get(id).Flanger_Separate = separate;
 								}
 								break;
 							case 6:
-								if (id < this.eItJCFcx3w.Filters_Count())
+								if (id < this.audioStreamEffects6.Filters_Count())
 								{
-									this.eItJCFcx3w.Filters_Get(id).Flanger_Delay = delay;
-									this.eItJCFcx3w.Filters_Get(id).Flanger_Frequency = frequency;
-									this.eItJCFcx3w.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
-									this.eItJCFcx3w.Filters_Get(id).Flanger_Separate = separate;
+									this.audioStreamEffects6.Filters_Get(id).Flanger_Delay = delay;
+									this.audioStreamEffects6.Filters_Get(id).Flanger_Frequency = frequency;
+									this.audioStreamEffects6.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
+									this.audioStreamEffects6.Filters_Get(id).Flanger_Separate = separate;
 								}
 								break;
 							case 7:
-								if (id < this.GoQJ0eAFvN.Filters_Count())
+								if (id < this.audioStreamEffects7.Filters_Count())
 								{
-									this.GoQJ0eAFvN.Filters_Get(id).Flanger_Delay = delay;
-									this.GoQJ0eAFvN.Filters_Get(id).Flanger_Frequency = frequency;
-									this.GoQJ0eAFvN.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
-									this.GoQJ0eAFvN.Filters_Get(id).Flanger_Separate = separate;
+									this.audioStreamEffects7.Filters_Get(id).Flanger_Delay = delay;
+									this.audioStreamEffects7.Filters_Get(id).Flanger_Frequency = frequency;
+									this.audioStreamEffects7.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
+									this.audioStreamEffects7.Filters_Get(id).Flanger_Separate = separate;
 								}
 								break;
 						}

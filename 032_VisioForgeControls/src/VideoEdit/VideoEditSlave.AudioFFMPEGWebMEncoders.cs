@@ -59,28 +59,28 @@ namespace VisioForge.Controls.VideoEdit
                           };
 
             // If Init fails, the failure is only logged. X3j9MRF6e3 still keeps the new,
-            // uninitialised encoder, and RlBJv5nsBO is left as it was.
+            // uninitialised encoder, and audioOutPin0 is left as it was.
             if (this.X3j9MRF6e3.Init(this.eAG9fUyaVX))
             {
-                this.X3j9MRF6e3.ConnectIn(this.eAG9fUyaVX, this.RlBJv5nsBO);
+                this.X3j9MRF6e3.ConnectIn(this.eAG9fUyaVX, this.audioOutPin0);
 
-                // ConnectIn has consumed the object held in RlBJv5nsBO, so it is released and
+                // ConnectIn has consumed the object held in audioOutPin0, so it is released and
                 // cleared here. From this point the field holds nothing until GetOut below refills
                 // it.
-                if (this.RlBJv5nsBO != null)
+                if (this.audioOutPin0 != null)
                 {
-                    Marshal.ReleaseComObject(this.RlBJv5nsBO);
-                    this.RlBJv5nsBO = null;
+                    Marshal.ReleaseComObject(this.audioOutPin0);
+                    this.audioOutPin0 = null;
                 }
 
                 this.X3j9MRF6e3.Build(this.eAG9fUyaVX);
 
                 if (!preview_mode)
                 {
-                    // GetOut runs only outside preview mode, so RlBJv5nsBO is refilled for a later
+                    // GetOut runs only outside preview mode, so audioOutPin0 is refilled for a later
                     // stage to connect to. In preview mode the field is left null after this
                     // method.
-                    this.X3j9MRF6e3.GetOut(out this.RlBJv5nsBO);
+                    this.X3j9MRF6e3.GetOut(out this.audioOutPin0);
                 }
             }
             else
@@ -144,7 +144,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 this.glXqsyYrs1.ConnectInX(this.eAG9fUyaVX, 1, this.arp9LLYTwg);
 
-                // As with RlBJv5nsBO in the audio encoders, arp9LLYTwg is released once it is
+                // As with audioOutPin0 in the audio encoders, arp9LLYTwg is released once it is
                 // connected and stays null afterwards.
                 if (this.arp9LLYTwg != null)
                 {
@@ -205,12 +205,12 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (this.HUx9gvNSDV.Init(this.eAG9fUyaVX))
                 {
-                    this.HUx9gvNSDV.ConnectIn(this.eAG9fUyaVX, this.RlBJv5nsBO);
+                    this.HUx9gvNSDV.ConnectIn(this.eAG9fUyaVX, this.audioOutPin0);
 
-                    if (this.RlBJv5nsBO != null)
+                    if (this.audioOutPin0 != null)
                     {
-                        Marshal.ReleaseComObject(this.RlBJv5nsBO);
-                        this.RlBJv5nsBO = null;
+                        Marshal.ReleaseComObject(this.audioOutPin0);
+                        this.audioOutPin0 = null;
                     }
 
                     this.HUx9gvNSDV.Build(this.eAG9fUyaVX);
@@ -256,12 +256,12 @@ namespace VisioForge.Controls.VideoEdit
 
             if (HJ2J6RgfIs.Init(this.eAG9fUyaVX))
             {
-                HJ2J6RgfIs.ConnectIn(this.eAG9fUyaVX, this.RlBJv5nsBO);
+                HJ2J6RgfIs.ConnectIn(this.eAG9fUyaVX, this.audioOutPin0);
 
-                if (this.RlBJv5nsBO != null)
+                if (this.audioOutPin0 != null)
                 {
-                    Marshal.ReleaseComObject(this.RlBJv5nsBO);
-                    this.RlBJv5nsBO = null;
+                    Marshal.ReleaseComObject(this.audioOutPin0);
+                    this.audioOutPin0 = null;
                 }
 
                 HJ2J6RgfIs.Build(this.eAG9fUyaVX);
@@ -361,8 +361,8 @@ namespace VisioForge.Controls.VideoEdit
         private void MakeWebMEncoderAfter()
         {
             // Precondition: MakeWebMEncoder must already have run, or kZZqgFiExA is null and this
-            // throws. Unlike the other encoders, RlBJv5nsBO is not released here after connecting.
-            this.kZZqgFiExA.ConnectAudioIn(this.eAG9fUyaVX, this.RlBJv5nsBO);
+            // throws. Unlike the other encoders, audioOutPin0 is not released here after connecting.
+            this.kZZqgFiExA.ConnectAudioIn(this.eAG9fUyaVX, this.audioOutPin0);
             this.kZZqgFiExA.Build(this.eAG9fUyaVX);
         }
 

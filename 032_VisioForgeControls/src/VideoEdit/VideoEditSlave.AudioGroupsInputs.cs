@@ -268,44 +268,44 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             // Only pins that exist are connected; each null pin is skipped.
-            if (this.RlBJv5nsBO != null)
+            if (this.audioOutPin0 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 0, this.RlBJv5nsBO);
+                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 0, this.audioOutPin0);
             }
 
-            if (this.ri9JBs2KT9 != null)
+            if (this.audioOutPin1 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 1, this.ri9JBs2KT9);
+                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 1, this.audioOutPin1);
             }
 
-            if (this.AsqJwWfNie != null)
+            if (this.audioOutPin2 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 2, this.AsqJwWfNie);
+                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 2, this.audioOutPin2);
             }
 
-            if (this.iMTJnDCCXX != null)
+            if (this.audioOutPin3 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 3, this.iMTJnDCCXX);
+                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 3, this.audioOutPin3);
             }
 
-            if (this.gwtJyhbAdJ != null)
+            if (this.audioOutPin4 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 4, this.gwtJyhbAdJ);
+                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 4, this.audioOutPin4);
             }
 
-            if (this.N0NJo6Tn9o != null)
+            if (this.audioOutPin5 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 5, this.N0NJo6Tn9o);
+                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 5, this.audioOutPin5);
             }
 
-            if (this.t2BJtvFhkI != null)
+            if (this.audioOutPin6 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 6, this.t2BJtvFhkI);
+                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 6, this.audioOutPin6);
             }
 
-            if (this.K38JiA4kjA != null)
+            if (this.audioOutPin7 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 7, this.K38JiA4kjA);
+                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 7, this.audioOutPin7);
             }
 
             // The graph is optimized only after every available audio pin has been connected.

@@ -44,52 +44,52 @@ namespace VisioForge.Controls.VideoEdit
                             }
                             break;
                         case 1:
-                            if (id < this.hn5JQuLQLg.Filters_Count())
+                            if (id < this.audioStreamEffects1.Filters_Count())
                             {
-                                this.hn5JQuLQLg.Filters_Get(id).HighPass_CutOff = cutOff;
-                                this.hn5JQuLQLg.Filters_Get(id).HighPass_Separate = separate;
+                                this.audioStreamEffects1.Filters_Get(id).HighPass_CutOff = cutOff;
+                                this.audioStreamEffects1.Filters_Get(id).HighPass_Separate = separate;
                             }
                             break;
                         case 2:
-                            if (id < this.sL7JOqs1hb.Filters_Count())
+                            if (id < this.audioStreamEffects2.Filters_Count())
                             {
-                                this.sL7JOqs1hb.Filters_Get(id).HighPass_CutOff = cutOff;
-                                this.sL7JOqs1hb.Filters_Get(id).HighPass_Separate = separate;
+                                this.audioStreamEffects2.Filters_Get(id).HighPass_CutOff = cutOff;
+                                this.audioStreamEffects2.Filters_Get(id).HighPass_Separate = separate;
                             }
                             break;
                         case 3:
-                            if (id < this.SHqJ2jD3g0.Filters_Count())
+                            if (id < this.audioStreamEffects3.Filters_Count())
                             {
-                                this.SHqJ2jD3g0.Filters_Get(id).HighPass_CutOff = cutOff;
-                                this.SHqJ2jD3g0.Filters_Get(id).HighPass_Separate = separate;
+                                this.audioStreamEffects3.Filters_Get(id).HighPass_CutOff = cutOff;
+                                this.audioStreamEffects3.Filters_Get(id).HighPass_Separate = separate;
                             }
                             break;
                         case 4:
-                            if (id < this.G5pJb5kLcw.Filters_Count())
+                            if (id < this.audioStreamEffects4.Filters_Count())
                             {
-                                this.G5pJb5kLcw.Filters_Get(id).HighPass_CutOff = cutOff;
-                                this.G5pJb5kLcw.Filters_Get(id).HighPass_Separate = separate;
+                                this.audioStreamEffects4.Filters_Get(id).HighPass_CutOff = cutOff;
+                                this.audioStreamEffects4.Filters_Get(id).HighPass_Separate = separate;
                             }
                             break;
                         case 5:
-                            if (id < this.TkdJ7xFR7y.Filters_Count())
+                            if (id < this.audioStreamEffects5.Filters_Count())
                             {
-                                this.TkdJ7xFR7y.Filters_Get(id).HighPass_CutOff = cutOff;
-                                this.TkdJ7xFR7y.Filters_Get(id).HighPass_Separate = separate;
+                                this.audioStreamEffects5.Filters_Get(id).HighPass_CutOff = cutOff;
+                                this.audioStreamEffects5.Filters_Get(id).HighPass_Separate = separate;
                             }
                             break;
                         case 6:
-                            if (id < this.eItJCFcx3w.Filters_Count())
+                            if (id < this.audioStreamEffects6.Filters_Count())
                             {
-                                this.eItJCFcx3w.Filters_Get(id).HighPass_CutOff = cutOff;
-                                this.eItJCFcx3w.Filters_Get(id).HighPass_Separate = separate;
+                                this.audioStreamEffects6.Filters_Get(id).HighPass_CutOff = cutOff;
+                                this.audioStreamEffects6.Filters_Get(id).HighPass_Separate = separate;
                             }
                             break;
                         case 7:
-                            if (id < this.GoQJ0eAFvN.Filters_Count())
+                            if (id < this.audioStreamEffects7.Filters_Count())
                             {
-                                this.GoQJ0eAFvN.Filters_Get(id).HighPass_CutOff = cutOff;
-                                this.GoQJ0eAFvN.Filters_Get(id).HighPass_Separate = separate;
+                                this.audioStreamEffects7.Filters_Get(id).HighPass_CutOff = cutOff;
+                                this.audioStreamEffects7.Filters_Get(id).HighPass_Separate = separate;
                             }
                             break;
                     }
@@ -102,7 +102,7 @@ namespace VisioForge.Controls.VideoEdit
                     {
                         // All eight blocks share one try, so an exception stops the sequence at
                         // that field. Fields before it keep the new settings and fields after it
-                        // keep their old ones. Example: a throw while updating hn5JQuLQLg leaves
+                        // keep their old ones. Example: a throw while updating audioStreamEffects1 leaves
                         // Bv9JHJlWTR fully updated and the six fields after it unchanged. Each
                         // field is tested against its own count, so one id can reach some streams
                         // and miss others.
@@ -112,46 +112,46 @@ namespace VisioForge.Controls.VideoEdit
                             this.Bv9JHJlWTR.Filters_Get(id).HighPass_Separate = separate;
                         }
 
-                        if (id < this.hn5JQuLQLg.Filters_Count())
+                        if (id < this.audioStreamEffects1.Filters_Count())
                         {
-                            this.hn5JQuLQLg.Filters_Get(id).HighPass_CutOff = cutOff;
-                            this.hn5JQuLQLg.Filters_Get(id).HighPass_Separate = separate;
+                            this.audioStreamEffects1.Filters_Get(id).HighPass_CutOff = cutOff;
+                            this.audioStreamEffects1.Filters_Get(id).HighPass_Separate = separate;
                         }
 
-                        if (id < this.sL7JOqs1hb.Filters_Count())
+                        if (id < this.audioStreamEffects2.Filters_Count())
                         {
-                            this.sL7JOqs1hb.Filters_Get(id).HighPass_CutOff = cutOff;
-                            this.sL7JOqs1hb.Filters_Get(id).HighPass_Separate = separate;
+                            this.audioStreamEffects2.Filters_Get(id).HighPass_CutOff = cutOff;
+                            this.audioStreamEffects2.Filters_Get(id).HighPass_Separate = separate;
                         }
 
-                        if (id < this.SHqJ2jD3g0.Filters_Count())
+                        if (id < this.audioStreamEffects3.Filters_Count())
                         {
-                            this.SHqJ2jD3g0.Filters_Get(id).HighPass_CutOff = cutOff;
-                            this.SHqJ2jD3g0.Filters_Get(id).HighPass_Separate = separate;
+                            this.audioStreamEffects3.Filters_Get(id).HighPass_CutOff = cutOff;
+                            this.audioStreamEffects3.Filters_Get(id).HighPass_Separate = separate;
                         }
 
-                        if (id < this.G5pJb5kLcw.Filters_Count())
+                        if (id < this.audioStreamEffects4.Filters_Count())
                         {
-                            this.G5pJb5kLcw.Filters_Get(id).HighPass_CutOff = cutOff;
-                            this.G5pJb5kLcw.Filters_Get(id).HighPass_Separate = separate;
+                            this.audioStreamEffects4.Filters_Get(id).HighPass_CutOff = cutOff;
+                            this.audioStreamEffects4.Filters_Get(id).HighPass_Separate = separate;
                         }
 
-                        if (id < this.TkdJ7xFR7y.Filters_Count())
+                        if (id < this.audioStreamEffects5.Filters_Count())
                         {
-                            this.TkdJ7xFR7y.Filters_Get(id).HighPass_CutOff = cutOff;
-                            this.TkdJ7xFR7y.Filters_Get(id).HighPass_Separate = separate;
+                            this.audioStreamEffects5.Filters_Get(id).HighPass_CutOff = cutOff;
+                            this.audioStreamEffects5.Filters_Get(id).HighPass_Separate = separate;
                         }
 
-                        if (id < this.eItJCFcx3w.Filters_Count())
+                        if (id < this.audioStreamEffects6.Filters_Count())
                         {
-                            this.eItJCFcx3w.Filters_Get(id).HighPass_CutOff = cutOff;
-                            this.eItJCFcx3w.Filters_Get(id).HighPass_Separate = separate;
+                            this.audioStreamEffects6.Filters_Get(id).HighPass_CutOff = cutOff;
+                            this.audioStreamEffects6.Filters_Get(id).HighPass_Separate = separate;
                         }
 
-                        if (id < this.GoQJ0eAFvN.Filters_Count())
+                        if (id < this.audioStreamEffects7.Filters_Count())
                         {
-                            this.GoQJ0eAFvN.Filters_Get(id).HighPass_CutOff = cutOff;
-                            this.GoQJ0eAFvN.Filters_Get(id).HighPass_Separate = separate;
+                            this.audioStreamEffects7.Filters_Get(id).HighPass_CutOff = cutOff;
+                            this.audioStreamEffects7.Filters_Get(id).HighPass_Separate = separate;
                         }
                     }
                 }
@@ -190,52 +190,52 @@ namespace VisioForge.Controls.VideoEdit
                             }
                             break;
                         case 1:
-                            if (id < this.hn5JQuLQLg.Filters_Count())
+                            if (id < this.audioStreamEffects1.Filters_Count())
                             {
-                                this.hn5JQuLQLg.Filters_Get(id).LowPass_CutOff = cutOff;
-                                this.hn5JQuLQLg.Filters_Get(id).LowPass_Separate = separate;
+                                this.audioStreamEffects1.Filters_Get(id).LowPass_CutOff = cutOff;
+                                this.audioStreamEffects1.Filters_Get(id).LowPass_Separate = separate;
                             }
                             break;
                         case 2:
-                            if (id < this.sL7JOqs1hb.Filters_Count())
+                            if (id < this.audioStreamEffects2.Filters_Count())
                             {
-                                this.sL7JOqs1hb.Filters_Get(id).LowPass_CutOff = cutOff;
-                                this.sL7JOqs1hb.Filters_Get(id).LowPass_Separate = separate;
+                                this.audioStreamEffects2.Filters_Get(id).LowPass_CutOff = cutOff;
+                                this.audioStreamEffects2.Filters_Get(id).LowPass_Separate = separate;
                             }
                             break;
                         case 3:
-                            if (id < this.SHqJ2jD3g0.Filters_Count())
+                            if (id < this.audioStreamEffects3.Filters_Count())
                             {
-                                this.SHqJ2jD3g0.Filters_Get(id).LowPass_CutOff = cutOff;
-                                this.SHqJ2jD3g0.Filters_Get(id).LowPass_Separate = separate;
+                                this.audioStreamEffects3.Filters_Get(id).LowPass_CutOff = cutOff;
+                                this.audioStreamEffects3.Filters_Get(id).LowPass_Separate = separate;
                             }
                             break;
                         case 4:
-                            if (id < this.G5pJb5kLcw.Filters_Count())
+                            if (id < this.audioStreamEffects4.Filters_Count())
                             {
-                                this.G5pJb5kLcw.Filters_Get(id).LowPass_CutOff = cutOff;
-                                this.G5pJb5kLcw.Filters_Get(id).LowPass_Separate = separate;
+                                this.audioStreamEffects4.Filters_Get(id).LowPass_CutOff = cutOff;
+                                this.audioStreamEffects4.Filters_Get(id).LowPass_Separate = separate;
                             }
                             break;
                         case 5:
-                            if (id < this.TkdJ7xFR7y.Filters_Count())
+                            if (id < this.audioStreamEffects5.Filters_Count())
                             {
-                                this.TkdJ7xFR7y.Filters_Get(id).LowPass_CutOff = cutOff;
-                                this.TkdJ7xFR7y.Filters_Get(id).LowPass_Separate = separate;
+                                this.audioStreamEffects5.Filters_Get(id).LowPass_CutOff = cutOff;
+                                this.audioStreamEffects5.Filters_Get(id).LowPass_Separate = separate;
                             }
                             break;
                         case 6:
-                            if (id < this.eItJCFcx3w.Filters_Count())
+                            if (id < this.audioStreamEffects6.Filters_Count())
                             {
-                                this.eItJCFcx3w.Filters_Get(id).LowPass_CutOff = cutOff;
-                                this.eItJCFcx3w.Filters_Get(id).LowPass_Separate = separate;
+                                this.audioStreamEffects6.Filters_Get(id).LowPass_CutOff = cutOff;
+                                this.audioStreamEffects6.Filters_Get(id).LowPass_Separate = separate;
                             }
                             break;
                         case 7:
-                            if (id < this.GoQJ0eAFvN.Filters_Count())
+                            if (id < this.audioStreamEffects7.Filters_Count())
                             {
-                                this.GoQJ0eAFvN.Filters_Get(id).LowPass_CutOff = cutOff;
-                                this.GoQJ0eAFvN.Filters_Get(id).LowPass_Separate = separate;
+                                this.audioStreamEffects7.Filters_Get(id).LowPass_CutOff = cutOff;
+                                this.audioStreamEffects7.Filters_Get(id).LowPass_Separate = separate;
                             }
                             break;
                     }
@@ -255,46 +255,46 @@ namespace VisioForge.Controls.VideoEdit
                             this.Bv9JHJlWTR.Filters_Get(id).LowPass_Separate = separate;
                         }
 
-                        if (id < this.hn5JQuLQLg.Filters_Count())
+                        if (id < this.audioStreamEffects1.Filters_Count())
                         {
-                            this.hn5JQuLQLg.Filters_Get(id).LowPass_CutOff = cutOff;
-                            this.hn5JQuLQLg.Filters_Get(id).LowPass_Separate = separate;
+                            this.audioStreamEffects1.Filters_Get(id).LowPass_CutOff = cutOff;
+                            this.audioStreamEffects1.Filters_Get(id).LowPass_Separate = separate;
                         }
 
-                        if (id < this.sL7JOqs1hb.Filters_Count())
+                        if (id < this.audioStreamEffects2.Filters_Count())
                         {
-                            this.sL7JOqs1hb.Filters_Get(id).LowPass_CutOff = cutOff;
-                            this.sL7JOqs1hb.Filters_Get(id).LowPass_Separate = separate;
+                            this.audioStreamEffects2.Filters_Get(id).LowPass_CutOff = cutOff;
+                            this.audioStreamEffects2.Filters_Get(id).LowPass_Separate = separate;
                         }
 
-                        if (id < this.SHqJ2jD3g0.Filters_Count())
+                        if (id < this.audioStreamEffects3.Filters_Count())
                         {
-                            this.SHqJ2jD3g0.Filters_Get(id).LowPass_CutOff = cutOff;
-                            this.SHqJ2jD3g0.Filters_Get(id).LowPass_Separate = separate;
+                            this.audioStreamEffects3.Filters_Get(id).LowPass_CutOff = cutOff;
+                            this.audioStreamEffects3.Filters_Get(id).LowPass_Separate = separate;
                         }
 
-                        if (id < this.G5pJb5kLcw.Filters_Count())
+                        if (id < this.audioStreamEffects4.Filters_Count())
                         {
-                            this.G5pJb5kLcw.Filters_Get(id).LowPass_CutOff = cutOff;
-                            this.G5pJb5kLcw.Filters_Get(id).LowPass_Separate = separate;
+                            this.audioStreamEffects4.Filters_Get(id).LowPass_CutOff = cutOff;
+                            this.audioStreamEffects4.Filters_Get(id).LowPass_Separate = separate;
                         }
 
-                        if (id < this.TkdJ7xFR7y.Filters_Count())
+                        if (id < this.audioStreamEffects5.Filters_Count())
                         {
-                            this.TkdJ7xFR7y.Filters_Get(id).LowPass_CutOff = cutOff;
-                            this.TkdJ7xFR7y.Filters_Get(id).LowPass_Separate = separate;
+                            this.audioStreamEffects5.Filters_Get(id).LowPass_CutOff = cutOff;
+                            this.audioStreamEffects5.Filters_Get(id).LowPass_Separate = separate;
                         }
 
-                        if (id < this.eItJCFcx3w.Filters_Count())
+                        if (id < this.audioStreamEffects6.Filters_Count())
                         {
-                            this.eItJCFcx3w.Filters_Get(id).LowPass_CutOff = cutOff;
-                            this.eItJCFcx3w.Filters_Get(id).LowPass_Separate = separate;
+                            this.audioStreamEffects6.Filters_Get(id).LowPass_CutOff = cutOff;
+                            this.audioStreamEffects6.Filters_Get(id).LowPass_Separate = separate;
                         }
 
-                        if (id < this.GoQJ0eAFvN.Filters_Count())
+                        if (id < this.audioStreamEffects7.Filters_Count())
                         {
-                            this.GoQJ0eAFvN.Filters_Get(id).LowPass_CutOff = cutOff;
-                            this.GoQJ0eAFvN.Filters_Get(id).LowPass_Separate = separate;
+                            this.audioStreamEffects7.Filters_Get(id).LowPass_CutOff = cutOff;
+                            this.audioStreamEffects7.Filters_Get(id).LowPass_Separate = separate;
                         }
                     }
                 }
@@ -332,52 +332,52 @@ namespace VisioForge.Controls.VideoEdit
                             }
                             break;
                         case 1:
-                            if (id < this.hn5JQuLQLg.Filters_Count())
+                            if (id < this.audioStreamEffects1.Filters_Count())
                             {
-                                this.hn5JQuLQLg.Filters_Get(id).Notch_CutOff = cutOff;
-                                this.hn5JQuLQLg.Filters_Get(id).Notch_Separate = separate;
+                                this.audioStreamEffects1.Filters_Get(id).Notch_CutOff = cutOff;
+                                this.audioStreamEffects1.Filters_Get(id).Notch_Separate = separate;
                             }
                             break;
                         case 2:
-                            if (id < this.sL7JOqs1hb.Filters_Count())
+                            if (id < this.audioStreamEffects2.Filters_Count())
                             {
-                                this.sL7JOqs1hb.Filters_Get(id).Notch_CutOff = cutOff;
-                                this.sL7JOqs1hb.Filters_Get(id).Notch_Separate = separate;
+                                this.audioStreamEffects2.Filters_Get(id).Notch_CutOff = cutOff;
+                                this.audioStreamEffects2.Filters_Get(id).Notch_Separate = separate;
                             }
                             break;
                         case 3:
-                            if (id < this.SHqJ2jD3g0.Filters_Count())
+                            if (id < this.audioStreamEffects3.Filters_Count())
                             {
-                                this.SHqJ2jD3g0.Filters_Get(id).Notch_CutOff = cutOff;
-                                this.SHqJ2jD3g0.Filters_Get(id).Notch_Separate = separate;
+                                this.audioStreamEffects3.Filters_Get(id).Notch_CutOff = cutOff;
+                                this.audioStreamEffects3.Filters_Get(id).Notch_Separate = separate;
                             }
                             break;
                         case 4:
-                            if (id < this.G5pJb5kLcw.Filters_Count())
+                            if (id < this.audioStreamEffects4.Filters_Count())
                             {
-                                this.G5pJb5kLcw.Filters_Get(id).Notch_CutOff = cutOff;
-                                this.G5pJb5kLcw.Filters_Get(id).Notch_Separate = separate;
+                                this.audioStreamEffects4.Filters_Get(id).Notch_CutOff = cutOff;
+                                this.audioStreamEffects4.Filters_Get(id).Notch_Separate = separate;
                             }
                             break;
                         case 5:
-                            if (id < this.TkdJ7xFR7y.Filters_Count())
+                            if (id < this.audioStreamEffects5.Filters_Count())
                             {
-                                this.TkdJ7xFR7y.Filters_Get(id).Notch_CutOff = cutOff;
-                                this.TkdJ7xFR7y.Filters_Get(id).Notch_Separate = separate;
+                                this.audioStreamEffects5.Filters_Get(id).Notch_CutOff = cutOff;
+                                this.audioStreamEffects5.Filters_Get(id).Notch_Separate = separate;
                             }
                             break;
                         case 6:
-                            if (id < this.eItJCFcx3w.Filters_Count())
+                            if (id < this.audioStreamEffects6.Filters_Count())
                             {
-                                this.eItJCFcx3w.Filters_Get(id).Notch_CutOff = cutOff;
-                                this.eItJCFcx3w.Filters_Get(id).Notch_Separate = separate;
+                                this.audioStreamEffects6.Filters_Get(id).Notch_CutOff = cutOff;
+                                this.audioStreamEffects6.Filters_Get(id).Notch_Separate = separate;
                             }
                             break;
                         case 7:
-                            if (id < this.GoQJ0eAFvN.Filters_Count())
+                            if (id < this.audioStreamEffects7.Filters_Count())
                             {
-                                this.GoQJ0eAFvN.Filters_Get(id).Notch_CutOff = cutOff;
-                                this.GoQJ0eAFvN.Filters_Get(id).Notch_Separate = separate;
+                                this.audioStreamEffects7.Filters_Get(id).Notch_CutOff = cutOff;
+                                this.audioStreamEffects7.Filters_Get(id).Notch_Separate = separate;
                             }
                             break;
                     }
@@ -397,46 +397,46 @@ namespace VisioForge.Controls.VideoEdit
                             this.Bv9JHJlWTR.Filters_Get(id).Notch_Separate = separate;
                         }
 
-                        if (id < this.hn5JQuLQLg.Filters_Count())
+                        if (id < this.audioStreamEffects1.Filters_Count())
                         {
-                            this.hn5JQuLQLg.Filters_Get(id).Notch_CutOff = cutOff;
-                            this.hn5JQuLQLg.Filters_Get(id).Notch_Separate = separate;
+                            this.audioStreamEffects1.Filters_Get(id).Notch_CutOff = cutOff;
+                            this.audioStreamEffects1.Filters_Get(id).Notch_Separate = separate;
                         }
 
-                        if (id < this.sL7JOqs1hb.Filters_Count())
+                        if (id < this.audioStreamEffects2.Filters_Count())
                         {
-                            this.sL7JOqs1hb.Filters_Get(id).Notch_CutOff = cutOff;
-                            this.sL7JOqs1hb.Filters_Get(id).Notch_Separate = separate;
+                            this.audioStreamEffects2.Filters_Get(id).Notch_CutOff = cutOff;
+                            this.audioStreamEffects2.Filters_Get(id).Notch_Separate = separate;
                         }
 
-                        if (id < this.SHqJ2jD3g0.Filters_Count())
+                        if (id < this.audioStreamEffects3.Filters_Count())
                         {
-                            this.SHqJ2jD3g0.Filters_Get(id).Notch_CutOff = cutOff;
-                            this.SHqJ2jD3g0.Filters_Get(id).Notch_Separate = separate;
+                            this.audioStreamEffects3.Filters_Get(id).Notch_CutOff = cutOff;
+                            this.audioStreamEffects3.Filters_Get(id).Notch_Separate = separate;
                         }
 
-                        if (id < this.G5pJb5kLcw.Filters_Count())
+                        if (id < this.audioStreamEffects4.Filters_Count())
                         {
-                            this.G5pJb5kLcw.Filters_Get(id).Notch_CutOff = cutOff;
-                            this.G5pJb5kLcw.Filters_Get(id).Notch_Separate = separate;
+                            this.audioStreamEffects4.Filters_Get(id).Notch_CutOff = cutOff;
+                            this.audioStreamEffects4.Filters_Get(id).Notch_Separate = separate;
                         }
 
-                        if (id < this.TkdJ7xFR7y.Filters_Count())
+                        if (id < this.audioStreamEffects5.Filters_Count())
                         {
-                            this.TkdJ7xFR7y.Filters_Get(id).Notch_CutOff = cutOff;
-                            this.TkdJ7xFR7y.Filters_Get(id).Notch_Separate = separate;
+                            this.audioStreamEffects5.Filters_Get(id).Notch_CutOff = cutOff;
+                            this.audioStreamEffects5.Filters_Get(id).Notch_Separate = separate;
                         }
 
-                        if (id < this.eItJCFcx3w.Filters_Count())
+                        if (id < this.audioStreamEffects6.Filters_Count())
                         {
-                            this.eItJCFcx3w.Filters_Get(id).Notch_CutOff = cutOff;
-                            this.eItJCFcx3w.Filters_Get(id).Notch_Separate = separate;
+                            this.audioStreamEffects6.Filters_Get(id).Notch_CutOff = cutOff;
+                            this.audioStreamEffects6.Filters_Get(id).Notch_Separate = separate;
                         }
 
-                        if (id < this.GoQJ0eAFvN.Filters_Count())
+                        if (id < this.audioStreamEffects7.Filters_Count())
                         {
-                            this.GoQJ0eAFvN.Filters_Get(id).Notch_CutOff = cutOff;
-                            this.GoQJ0eAFvN.Filters_Get(id).Notch_Separate = separate;
+                            this.audioStreamEffects7.Filters_Get(id).Notch_CutOff = cutOff;
+                            this.audioStreamEffects7.Filters_Get(id).Notch_Separate = separate;
                         }
                     }
                 }

@@ -41,11 +41,11 @@ namespace VisioForge.Controls.VideoEdit
 				WMVInternalProfilesData = this.zMbqfIkwLe,
 				WMVInternalProfilesNames = this.aAYqFpt6ZL,
 				WMV8Profiles = this.zABqZa5Cvt,
-				AudioPresent = (this.RlBJv5nsBO != null && this.vsk9cWiI6x),
+				AudioPresent = (this.audioOutPin0 != null && this.vsk9cWiI6x),
 				VideoPresent = false
 			};
 
-			// If init fails the method returns before connecting, so RlBJv5nsBO keeps its
+			// If init fails the method returns before connecting, so audioOutPin0 keeps its
 			// reference and the new encoder stays assigned.
 			if (!this.QXG9Qq7Qcy.Init(this.eAG9fUyaVX))
 			{
@@ -54,39 +54,39 @@ namespace VisioForge.Controls.VideoEdit
 			}
 
 			this.QXG9Qq7Qcy.ApplyParameters();
-			this.QXG9Qq7Qcy.ConnectAudioInput(this.eAG9fUyaVX, this.RlBJv5nsBO);
+			this.QXG9Qq7Qcy.ConnectAudioInput(this.eAG9fUyaVX, this.audioOutPin0);
 
 			// After the connect call the COM reference is released and the field is nulled, so no
 			// later step can release or use it a second time.
-			if (this.RlBJv5nsBO != null)
+			if (this.audioOutPin0 != null)
 			{
-				Marshal.ReleaseComObject(this.RlBJv5nsBO);
-				this.RlBJv5nsBO = null;
+				Marshal.ReleaseComObject(this.audioOutPin0);
+				this.audioOutPin0 = null;
 			}
 		}
 
 		/// <summary>
 		/// Uses the QXG9Qq7Qcy that already exists, so an encoder must have been built first.
-		/// RlBJv5nsBO is released only when the connect returns zero. On any other result it stays
+		/// audioOutPin0 is released only when the connect returns zero. On any other result it stays
 		/// held.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void CompleteFileWriter()
 		{
-			if (this.QXG9Qq7Qcy.ConnectAudioInput(this.eAG9fUyaVX, this.RlBJv5nsBO) != 0)
+			if (this.QXG9Qq7Qcy.ConnectAudioInput(this.eAG9fUyaVX, this.audioOutPin0) != 0)
 			{
 				VideoEditSlave.Cwrq9A2HZC.Error("VideoEdit: Cannot connect audio output of WMV encoder to renderer!");
 				return;
 			}
 
-			Marshal.ReleaseComObject(this.RlBJv5nsBO);
-			this.RlBJv5nsBO = null;
+			Marshal.ReleaseComObject(this.audioOutPin0);
+			this.audioOutPin0 = null;
 		}
 
 		/// <summary>
 		/// Builds the audio and video encoder. Video is enabled only when arp9LLYTwg is set, and
 		/// the frame size comes from VideoWidth and VideoHeight. As in BuildGraph, audio needs both
-		/// RlBJv5nsBO and vsk9cWiI6x.
+		/// audioOutPin0 and vsk9cWiI6x.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ValidateParametersWM()
@@ -136,7 +136,7 @@ namespace VisioForge.Controls.VideoEdit
 				WMVInternalProfilesData = this.zMbqfIkwLe,
 				WMVInternalProfilesNames = this.aAYqFpt6ZL,
 				WMV8Profiles = this.zABqZa5Cvt,
-				AudioPresent = (this.RlBJv5nsBO != null && this.vsk9cWiI6x),
+				AudioPresent = (this.audioOutPin0 != null && this.vsk9cWiI6x),
 				VideoPresent = (this.arp9LLYTwg != null),
 				VideoWidth = this.VideoWidth,
 				VideoHeight = this.VideoHeight

@@ -25,7 +25,7 @@ namespace VisioForge.Controls.VideoEdit
             // it. Writes made before the throw stay in place, and later holders are not updated.
             try
             {
-                // A streamIndex of -1 updates all eight holders, from Bv9JHJlWTR to GoQJ0eAFvN.
+                // A streamIndex of -1 updates all eight holders, from Bv9JHJlWTR to audioStreamEffects7.
                 if (streamIndex == -1)
                 {
                     // Each holder is checked on its own count. A holder with too few filters is
@@ -42,60 +42,60 @@ namespace VisioForge.Controls.VideoEdit
                         this.Bv9JHJlWTR.Filters_Get(id).ParametricEQ_Separate = separate;
                     }
 
-                    if (id < this.hn5JQuLQLg.Filters_Count())
+                    if (id < this.audioStreamEffects1.Filters_Count())
                     {
-                        this.hn5JQuLQLg.Filters_Get(id).ParametricEQ_Frequency = frequency;
-                        this.hn5JQuLQLg.Filters_Get(id).ParametricEQ_Gain = gain;
-                        this.hn5JQuLQLg.Filters_Get(id).ParametricEQ_Q = q;
-                        this.hn5JQuLQLg.Filters_Get(id).ParametricEQ_Separate = separate;
+                        this.audioStreamEffects1.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                        this.audioStreamEffects1.Filters_Get(id).ParametricEQ_Gain = gain;
+                        this.audioStreamEffects1.Filters_Get(id).ParametricEQ_Q = q;
+                        this.audioStreamEffects1.Filters_Get(id).ParametricEQ_Separate = separate;
                     }
 
-                    if (id < this.sL7JOqs1hb.Filters_Count())
+                    if (id < this.audioStreamEffects2.Filters_Count())
                     {
-                        this.sL7JOqs1hb.Filters_Get(id).ParametricEQ_Frequency = frequency;
-                        this.sL7JOqs1hb.Filters_Get(id).ParametricEQ_Gain = gain;
-                        this.sL7JOqs1hb.Filters_Get(id).ParametricEQ_Q = q;
-                        this.sL7JOqs1hb.Filters_Get(id).ParametricEQ_Separate = separate;
+                        this.audioStreamEffects2.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                        this.audioStreamEffects2.Filters_Get(id).ParametricEQ_Gain = gain;
+                        this.audioStreamEffects2.Filters_Get(id).ParametricEQ_Q = q;
+                        this.audioStreamEffects2.Filters_Get(id).ParametricEQ_Separate = separate;
                     }
 
-                    if (id < this.SHqJ2jD3g0.Filters_Count())
+                    if (id < this.audioStreamEffects3.Filters_Count())
                     {
-                        this.SHqJ2jD3g0.Filters_Get(id).ParametricEQ_Frequency = frequency;
-                        this.SHqJ2jD3g0.Filters_Get(id).ParametricEQ_Gain = gain;
-                        this.SHqJ2jD3g0.Filters_Get(id).ParametricEQ_Q = q;
-                        this.SHqJ2jD3g0.Filters_Get(id).ParametricEQ_Separate = separate;
+                        this.audioStreamEffects3.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                        this.audioStreamEffects3.Filters_Get(id).ParametricEQ_Gain = gain;
+                        this.audioStreamEffects3.Filters_Get(id).ParametricEQ_Q = q;
+                        this.audioStreamEffects3.Filters_Get(id).ParametricEQ_Separate = separate;
                     }
 
-                    if (id < this.G5pJb5kLcw.Filters_Count())
+                    if (id < this.audioStreamEffects4.Filters_Count())
                     {
-                        this.G5pJb5kLcw.Filters_Get(id).ParametricEQ_Frequency = frequency;
-                        this.G5pJb5kLcw.Filters_Get(id).ParametricEQ_Gain = gain;
-                        this.G5pJb5kLcw.Filters_Get(id).ParametricEQ_Q = q;
-                        this.G5pJb5kLcw.Filters_Get(id).ParametricEQ_Separate = separate;
+                        this.audioStreamEffects4.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                        this.audioStreamEffects4.Filters_Get(id).ParametricEQ_Gain = gain;
+                        this.audioStreamEffects4.Filters_Get(id).ParametricEQ_Q = q;
+                        this.audioStreamEffects4.Filters_Get(id).ParametricEQ_Separate = separate;
                     }
 
-                    if (id < this.TkdJ7xFR7y.Filters_Count())
+                    if (id < this.audioStreamEffects5.Filters_Count())
                     {
-                        this.TkdJ7xFR7y.Filters_Get(id).ParametricEQ_Frequency = frequency;
-                        this.TkdJ7xFR7y.Filters_Get(id).ParametricEQ_Gain = gain;
-                        this.TkdJ7xFR7y.Filters_Get(id).ParametricEQ_Q = q;
-                        this.TkdJ7xFR7y.Filters_Get(id).ParametricEQ_Separate = separate;
+                        this.audioStreamEffects5.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                        this.audioStreamEffects5.Filters_Get(id).ParametricEQ_Gain = gain;
+                        this.audioStreamEffects5.Filters_Get(id).ParametricEQ_Q = q;
+                        this.audioStreamEffects5.Filters_Get(id).ParametricEQ_Separate = separate;
                     }
 
-                    if (id < this.eItJCFcx3w.Filters_Count())
+                    if (id < this.audioStreamEffects6.Filters_Count())
                     {
-                        this.eItJCFcx3w.Filters_Get(id).ParametricEQ_Frequency = frequency;
-                        this.eItJCFcx3w.Filters_Get(id).ParametricEQ_Gain = gain;
-                        this.eItJCFcx3w.Filters_Get(id).ParametricEQ_Q = q;
-                        this.eItJCFcx3w.Filters_Get(id).ParametricEQ_Separate = separate;
+                        this.audioStreamEffects6.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                        this.audioStreamEffects6.Filters_Get(id).ParametricEQ_Gain = gain;
+                        this.audioStreamEffects6.Filters_Get(id).ParametricEQ_Q = q;
+                        this.audioStreamEffects6.Filters_Get(id).ParametricEQ_Separate = separate;
                     }
 
-                    if (id < this.GoQJ0eAFvN.Filters_Count())
+                    if (id < this.audioStreamEffects7.Filters_Count())
                     {
-                        this.GoQJ0eAFvN.Filters_Get(id).ParametricEQ_Frequency = frequency;
-                        this.GoQJ0eAFvN.Filters_Get(id).ParametricEQ_Gain = gain;
-                        this.GoQJ0eAFvN.Filters_Get(id).ParametricEQ_Q = q;
-                        this.GoQJ0eAFvN.Filters_Get(id).ParametricEQ_Separate = separate;
+                        this.audioStreamEffects7.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                        this.audioStreamEffects7.Filters_Get(id).ParametricEQ_Gain = gain;
+                        this.audioStreamEffects7.Filters_Get(id).ParametricEQ_Q = q;
+                        this.audioStreamEffects7.Filters_Get(id).ParametricEQ_Separate = separate;
                     }
                 }
                 else
@@ -117,66 +117,66 @@ namespace VisioForge.Controls.VideoEdit
                             }
                             break;
                         case 1:
-                            if (id < this.hn5JQuLQLg.Filters_Count())
+                            if (id < this.audioStreamEffects1.Filters_Count())
                             {
-                                this.hn5JQuLQLg.Filters_Get(id).ParametricEQ_Frequency = frequency;
-                                this.hn5JQuLQLg.Filters_Get(id).ParametricEQ_Gain = gain;
-                                this.hn5JQuLQLg.Filters_Get(id).ParametricEQ_Q = q;
-                                this.hn5JQuLQLg.Filters_Get(id).ParametricEQ_Separate = separate;
+                                this.audioStreamEffects1.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                                this.audioStreamEffects1.Filters_Get(id).ParametricEQ_Gain = gain;
+                                this.audioStreamEffects1.Filters_Get(id).ParametricEQ_Q = q;
+                                this.audioStreamEffects1.Filters_Get(id).ParametricEQ_Separate = separate;
                             }
                             break;
                         case 2:
-                            if (id < this.sL7JOqs1hb.Filters_Count())
+                            if (id < this.audioStreamEffects2.Filters_Count())
                             {
-                                this.sL7JOqs1hb.Filters_Get(id).ParametricEQ_Frequency = frequency;
-                                this.sL7JOqs1hb.Filters_Get(id).ParametricEQ_Gain = gain;
-                                this.sL7JOqs1hb.Filters_Get(id).ParametricEQ_Q = q;
-                                this.sL7JOqs1hb.Filters_Get(id).ParametricEQ_Separate = separate;
+                                this.audioStreamEffects2.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                                this.audioStreamEffects2.Filters_Get(id).ParametricEQ_Gain = gain;
+                                this.audioStreamEffects2.Filters_Get(id).ParametricEQ_Q = q;
+                                this.audioStreamEffects2.Filters_Get(id).ParametricEQ_Separate = separate;
                             }
                             break;
                         case 3:
-                            if (id < this.SHqJ2jD3g0.Filters_Count())
+                            if (id < this.audioStreamEffects3.Filters_Count())
                             {
-                                this.SHqJ2jD3g0.Filters_Get(id).ParametricEQ_Frequency = frequency;
-                                this.SHqJ2jD3g0.Filters_Get(id).ParametricEQ_Gain = gain;
-                                this.SHqJ2jD3g0.Filters_Get(id).ParametricEQ_Q = q;
-                                this.SHqJ2jD3g0.Filters_Get(id).ParametricEQ_Separate = separate;
+                                this.audioStreamEffects3.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                                this.audioStreamEffects3.Filters_Get(id).ParametricEQ_Gain = gain;
+                                this.audioStreamEffects3.Filters_Get(id).ParametricEQ_Q = q;
+                                this.audioStreamEffects3.Filters_Get(id).ParametricEQ_Separate = separate;
                             }
                             break;
                         case 4:
-                            if (id < this.G5pJb5kLcw.Filters_Count())
+                            if (id < this.audioStreamEffects4.Filters_Count())
                             {
-                                this.G5pJb5kLcw.Filters_Get(id).ParametricEQ_Frequency = frequency;
-                                this.G5pJb5kLcw.Filters_Get(id).ParametricEQ_Gain = gain;
-                                this.G5pJb5kLcw.Filters_Get(id).ParametricEQ_Q = q;
-                                this.G5pJb5kLcw.Filters_Get(id).ParametricEQ_Separate = separate;
+                                this.audioStreamEffects4.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                                this.audioStreamEffects4.Filters_Get(id).ParametricEQ_Gain = gain;
+                                this.audioStreamEffects4.Filters_Get(id).ParametricEQ_Q = q;
+                                this.audioStreamEffects4.Filters_Get(id).ParametricEQ_Separate = separate;
                             }
                             break;
                         case 5:
-                            if (id < this.TkdJ7xFR7y.Filters_Count())
+                            if (id < this.audioStreamEffects5.Filters_Count())
                             {
-                                this.TkdJ7xFR7y.Filters_Get(id).ParametricEQ_Frequency = frequency;
-                                this.TkdJ7xFR7y.Filters_Get(id).ParametricEQ_Gain = gain;
-                                this.TkdJ7xFR7y.Filters_Get(id).ParametricEQ_Q = q;
-                                this.TkdJ7xFR7y.Filters_Get(id).ParametricEQ_Separate = separate;
+                                this.audioStreamEffects5.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                                this.audioStreamEffects5.Filters_Get(id).ParametricEQ_Gain = gain;
+                                this.audioStreamEffects5.Filters_Get(id).ParametricEQ_Q = q;
+                                this.audioStreamEffects5.Filters_Get(id).ParametricEQ_Separate = separate;
                             }
                             break;
                         case 6:
-                            if (id < this.eItJCFcx3w.Filters_Count())
+                            if (id < this.audioStreamEffects6.Filters_Count())
                             {
-                                this.eItJCFcx3w.Filters_Get(id).ParametricEQ_Frequency = frequency;
-                                this.eItJCFcx3w.Filters_Get(id).ParametricEQ_Gain = gain;
-                                this.eItJCFcx3w.Filters_Get(id).ParametricEQ_Q = q;
-                                this.eItJCFcx3w.Filters_Get(id).ParametricEQ_Separate = separate;
+                                this.audioStreamEffects6.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                                this.audioStreamEffects6.Filters_Get(id).ParametricEQ_Gain = gain;
+                                this.audioStreamEffects6.Filters_Get(id).ParametricEQ_Q = q;
+                                this.audioStreamEffects6.Filters_Get(id).ParametricEQ_Separate = separate;
                             }
                             break;
                         case 7:
-                            if (id < this.GoQJ0eAFvN.Filters_Count())
+                            if (id < this.audioStreamEffects7.Filters_Count())
                             {
-                                this.GoQJ0eAFvN.Filters_Get(id).ParametricEQ_Frequency = frequency;
-                                this.GoQJ0eAFvN.Filters_Get(id).ParametricEQ_Gain = gain;
-                                this.GoQJ0eAFvN.Filters_Get(id).ParametricEQ_Q = q;
-                                this.GoQJ0eAFvN.Filters_Get(id).ParametricEQ_Separate = separate;
+                                this.audioStreamEffects7.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                                this.audioStreamEffects7.Filters_Get(id).ParametricEQ_Gain = gain;
+                                this.audioStreamEffects7.Filters_Get(id).ParametricEQ_Q = q;
+                                this.audioStreamEffects7.Filters_Get(id).ParametricEQ_Separate = separate;
                             }
                             break;
                     }
@@ -212,46 +212,46 @@ namespace VisioForge.Controls.VideoEdit
                         this.Bv9JHJlWTR.Filters_Get(id).PhaseInvert_Separate = separate;
                     }
 
-                    if (id < this.hn5JQuLQLg.Filters_Count())
+                    if (id < this.audioStreamEffects1.Filters_Count())
                     {
-                        this.hn5JQuLQLg.Filters_Get(id).PhaseInvert_Invert = invert;
-                        this.hn5JQuLQLg.Filters_Get(id).PhaseInvert_Separate = separate;
+                        this.audioStreamEffects1.Filters_Get(id).PhaseInvert_Invert = invert;
+                        this.audioStreamEffects1.Filters_Get(id).PhaseInvert_Separate = separate;
                     }
 
-                    if (id < this.sL7JOqs1hb.Filters_Count())
+                    if (id < this.audioStreamEffects2.Filters_Count())
                     {
-                        this.sL7JOqs1hb.Filters_Get(id).PhaseInvert_Invert = invert;
-                        this.sL7JOqs1hb.Filters_Get(id).PhaseInvert_Separate = separate;
+                        this.audioStreamEffects2.Filters_Get(id).PhaseInvert_Invert = invert;
+                        this.audioStreamEffects2.Filters_Get(id).PhaseInvert_Separate = separate;
                     }
 
-                    if (id < this.SHqJ2jD3g0.Filters_Count())
+                    if (id < this.audioStreamEffects3.Filters_Count())
                     {
-                        this.SHqJ2jD3g0.Filters_Get(id).PhaseInvert_Invert = invert;
-                        this.SHqJ2jD3g0.Filters_Get(id).PhaseInvert_Separate = separate;
+                        this.audioStreamEffects3.Filters_Get(id).PhaseInvert_Invert = invert;
+                        this.audioStreamEffects3.Filters_Get(id).PhaseInvert_Separate = separate;
                     }
 
-                    if (id < this.G5pJb5kLcw.Filters_Count())
+                    if (id < this.audioStreamEffects4.Filters_Count())
                     {
-                        this.G5pJb5kLcw.Filters_Get(id).PhaseInvert_Invert = invert;
-                        this.G5pJb5kLcw.Filters_Get(id).PhaseInvert_Separate = separate;
+                        this.audioStreamEffects4.Filters_Get(id).PhaseInvert_Invert = invert;
+                        this.audioStreamEffects4.Filters_Get(id).PhaseInvert_Separate = separate;
                     }
 
-                    if (id < this.TkdJ7xFR7y.Filters_Count())
+                    if (id < this.audioStreamEffects5.Filters_Count())
                     {
-                        this.TkdJ7xFR7y.Filters_Get(id).PhaseInvert_Invert = invert;
-                        this.TkdJ7xFR7y.Filters_Get(id).PhaseInvert_Separate = separate;
+                        this.audioStreamEffects5.Filters_Get(id).PhaseInvert_Invert = invert;
+                        this.audioStreamEffects5.Filters_Get(id).PhaseInvert_Separate = separate;
                     }
 
-                    if (id < this.eItJCFcx3w.Filters_Count())
+                    if (id < this.audioStreamEffects6.Filters_Count())
                     {
-                        this.eItJCFcx3w.Filters_Get(id).PhaseInvert_Invert = invert;
-                        this.eItJCFcx3w.Filters_Get(id).PhaseInvert_Separate = separate;
+                        this.audioStreamEffects6.Filters_Get(id).PhaseInvert_Invert = invert;
+                        this.audioStreamEffects6.Filters_Get(id).PhaseInvert_Separate = separate;
                     }
 
-                    if (id < this.GoQJ0eAFvN.Filters_Count())
+                    if (id < this.audioStreamEffects7.Filters_Count())
                     {
-                        this.GoQJ0eAFvN.Filters_Get(id).PhaseInvert_Invert = invert;
-                        this.GoQJ0eAFvN.Filters_Get(id).PhaseInvert_Separate = separate;
+                        this.audioStreamEffects7.Filters_Get(id).PhaseInvert_Invert = invert;
+                        this.audioStreamEffects7.Filters_Get(id).PhaseInvert_Separate = separate;
                     }
                 }
                 else
@@ -270,52 +270,52 @@ namespace VisioForge.Controls.VideoEdit
                             }
                             break;
                         case 1:
-                            if (id < this.hn5JQuLQLg.Filters_Count())
+                            if (id < this.audioStreamEffects1.Filters_Count())
                             {
-                                this.hn5JQuLQLg.Filters_Get(id).PhaseInvert_Invert = invert;
-                                this.hn5JQuLQLg.Filters_Get(id).PhaseInvert_Separate = separate;
+                                this.audioStreamEffects1.Filters_Get(id).PhaseInvert_Invert = invert;
+                                this.audioStreamEffects1.Filters_Get(id).PhaseInvert_Separate = separate;
                             }
                             break;
                         case 2:
-                            if (id < this.sL7JOqs1hb.Filters_Count())
+                            if (id < this.audioStreamEffects2.Filters_Count())
                             {
-                                this.sL7JOqs1hb.Filters_Get(id).PhaseInvert_Invert = invert;
-                                this.sL7JOqs1hb.Filters_Get(id).PhaseInvert_Separate = separate;
+                                this.audioStreamEffects2.Filters_Get(id).PhaseInvert_Invert = invert;
+                                this.audioStreamEffects2.Filters_Get(id).PhaseInvert_Separate = separate;
                             }
                             break;
                         case 3:
-                            if (id < this.SHqJ2jD3g0.Filters_Count())
+                            if (id < this.audioStreamEffects3.Filters_Count())
                             {
-                                this.SHqJ2jD3g0.Filters_Get(id).PhaseInvert_Invert = invert;
-                                this.SHqJ2jD3g0.Filters_Get(id).PhaseInvert_Separate = separate;
+                                this.audioStreamEffects3.Filters_Get(id).PhaseInvert_Invert = invert;
+                                this.audioStreamEffects3.Filters_Get(id).PhaseInvert_Separate = separate;
                             }
                             break;
                         case 4:
-                            if (id < this.G5pJb5kLcw.Filters_Count())
+                            if (id < this.audioStreamEffects4.Filters_Count())
                             {
-                                this.G5pJb5kLcw.Filters_Get(id).PhaseInvert_Invert = invert;
-                                this.G5pJb5kLcw.Filters_Get(id).PhaseInvert_Separate = separate;
+                                this.audioStreamEffects4.Filters_Get(id).PhaseInvert_Invert = invert;
+                                this.audioStreamEffects4.Filters_Get(id).PhaseInvert_Separate = separate;
                             }
                             break;
                         case 5:
-                            if (id < this.TkdJ7xFR7y.Filters_Count())
+                            if (id < this.audioStreamEffects5.Filters_Count())
                             {
-                                this.TkdJ7xFR7y.Filters_Get(id).PhaseInvert_Invert = invert;
-                                this.TkdJ7xFR7y.Filters_Get(id).PhaseInvert_Separate = separate;
+                                this.audioStreamEffects5.Filters_Get(id).PhaseInvert_Invert = invert;
+                                this.audioStreamEffects5.Filters_Get(id).PhaseInvert_Separate = separate;
                             }
                             break;
                         case 6:
-                            if (id < this.eItJCFcx3w.Filters_Count())
+                            if (id < this.audioStreamEffects6.Filters_Count())
                             {
-                                this.eItJCFcx3w.Filters_Get(id).PhaseInvert_Invert = invert;
-                                this.eItJCFcx3w.Filters_Get(id).PhaseInvert_Separate = separate;
+                                this.audioStreamEffects6.Filters_Get(id).PhaseInvert_Invert = invert;
+                                this.audioStreamEffects6.Filters_Get(id).PhaseInvert_Separate = separate;
                             }
                             break;
                         case 7:
-                            if (id < this.GoQJ0eAFvN.Filters_Count())
+                            if (id < this.audioStreamEffects7.Filters_Count())
                             {
-                                this.GoQJ0eAFvN.Filters_Get(id).PhaseInvert_Invert = invert;
-                                this.GoQJ0eAFvN.Filters_Get(id).PhaseInvert_Separate = separate;
+                                this.audioStreamEffects7.Filters_Get(id).PhaseInvert_Invert = invert;
+                                this.audioStreamEffects7.Filters_Get(id).PhaseInvert_Separate = separate;
                             }
                             break;
                     }

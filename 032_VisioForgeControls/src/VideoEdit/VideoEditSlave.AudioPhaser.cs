@@ -19,13 +19,13 @@ namespace VisioForge.Controls.VideoEdit
                 if (streamIndex == -1)
                 {
                     ApplyPhaser(this.Bv9JHJlWTR, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
-                    ApplyPhaser(this.hn5JQuLQLg, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
-                    ApplyPhaser(this.sL7JOqs1hb, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
-                    ApplyPhaser(this.SHqJ2jD3g0, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
-                    ApplyPhaser(this.G5pJb5kLcw, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
-                    ApplyPhaser(this.TkdJ7xFR7y, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
-                    ApplyPhaser(this.eItJCFcx3w, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
-                    ApplyPhaser(this.GoQJ0eAFvN, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
+                    ApplyPhaser(this.audioStreamEffects1, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
+                    ApplyPhaser(this.audioStreamEffects2, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
+                    ApplyPhaser(this.audioStreamEffects3, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
+                    ApplyPhaser(this.audioStreamEffects4, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
+                    ApplyPhaser(this.audioStreamEffects5, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
+                    ApplyPhaser(this.audioStreamEffects6, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
+                    ApplyPhaser(this.audioStreamEffects7, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
                     return;
                 }
 
@@ -37,31 +37,31 @@ namespace VisioForge.Controls.VideoEdit
                         break;
 
                     case 1:
-                        ApplyPhaser(this.hn5JQuLQLg, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
+                        ApplyPhaser(this.audioStreamEffects1, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
                         break;
 
                     case 2:
-                        ApplyPhaser(this.sL7JOqs1hb, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
+                        ApplyPhaser(this.audioStreamEffects2, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
                         break;
 
                     case 3:
-                        ApplyPhaser(this.SHqJ2jD3g0, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
+                        ApplyPhaser(this.audioStreamEffects3, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
                         break;
 
                     case 4:
-                        ApplyPhaser(this.G5pJb5kLcw, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
+                        ApplyPhaser(this.audioStreamEffects4, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
                         break;
 
                     case 5:
-                        ApplyPhaser(this.TkdJ7xFR7y, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
+                        ApplyPhaser(this.audioStreamEffects5, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
                         break;
 
                     case 6:
-                        ApplyPhaser(this.eItJCFcx3w, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
+                        ApplyPhaser(this.audioStreamEffects6, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
                         break;
 
                     case 7:
-                        ApplyPhaser(this.GoQJ0eAFvN, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
+                        ApplyPhaser(this.audioStreamEffects7, id, depth, dryWetRatio, feedback, frequency, separate, stages, startPhase);
                         break;
                 }
             }

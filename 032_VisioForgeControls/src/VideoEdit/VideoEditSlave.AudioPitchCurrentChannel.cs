@@ -28,8 +28,8 @@ namespace VisioForge.Controls.VideoEdit
         public void Audio_Effects_PitchScale(int streamIndex, int id, VFFFTSize fftSize, int pitch, byte quality, bool separate)
         {
             // Each of the eight stream fields holds its own filter list, and the switch below
-            // fixes which field an index selects: 0 is Bv9JHJlWTR, 1 is hn5JQuLQLg, and so on up
-            // to 7, which is GoQJ0eAFvN. The -1 branch walks the same fields in that same order.
+            // fixes which field an index selects: 0 is Bv9JHJlWTR, 1 is audioStreamEffects1, and so on up
+            // to 7, which is audioStreamEffects7. The -1 branch walks the same fields in that same order.
             // Any exception ends the whole call silently. With -1, streams before the one that
             // threw keep the new settings, and streams after it keep their old ones.
             try
@@ -54,60 +54,60 @@ namespace VisioForge.Controls.VideoEdit
                         this.Bv9JHJlWTR.Filters_Get(id).PitchScale_Separate = separate;
                     }
 
-                    if (id < this.hn5JQuLQLg.Filters_Count())
+                    if (id < this.audioStreamEffects1.Filters_Count())
                     {
-                        this.hn5JQuLQLg.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
-                        this.hn5JQuLQLg.Filters_Get(id).PitchScale_Pitch = pitch;
-                        this.hn5JQuLQLg.Filters_Get(id).PitchScale_Quality = quality;
-                        this.hn5JQuLQLg.Filters_Get(id).PitchScale_Separate = separate;
+                        this.audioStreamEffects1.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
+                        this.audioStreamEffects1.Filters_Get(id).PitchScale_Pitch = pitch;
+                        this.audioStreamEffects1.Filters_Get(id).PitchScale_Quality = quality;
+                        this.audioStreamEffects1.Filters_Get(id).PitchScale_Separate = separate;
                     }
 
-                    if (id < this.sL7JOqs1hb.Filters_Count())
+                    if (id < this.audioStreamEffects2.Filters_Count())
                     {
-                        this.sL7JOqs1hb.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
-                        this.sL7JOqs1hb.Filters_Get(id).PitchScale_Pitch = pitch;
-                        this.sL7JOqs1hb.Filters_Get(id).PitchScale_Quality = quality;
-                        this.sL7JOqs1hb.Filters_Get(id).PitchScale_Separate = separate;
+                        this.audioStreamEffects2.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
+                        this.audioStreamEffects2.Filters_Get(id).PitchScale_Pitch = pitch;
+                        this.audioStreamEffects2.Filters_Get(id).PitchScale_Quality = quality;
+                        this.audioStreamEffects2.Filters_Get(id).PitchScale_Separate = separate;
                     }
 
-                    if (id < this.SHqJ2jD3g0.Filters_Count())
+                    if (id < this.audioStreamEffects3.Filters_Count())
                     {
-                        this.SHqJ2jD3g0.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
-                        this.SHqJ2jD3g0.Filters_Get(id).PitchScale_Pitch = pitch;
-                        this.SHqJ2jD3g0.Filters_Get(id).PitchScale_Quality = quality;
-                        this.SHqJ2jD3g0.Filters_Get(id).PitchScale_Separate = separate;
+                        this.audioStreamEffects3.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
+                        this.audioStreamEffects3.Filters_Get(id).PitchScale_Pitch = pitch;
+                        this.audioStreamEffects3.Filters_Get(id).PitchScale_Quality = quality;
+                        this.audioStreamEffects3.Filters_Get(id).PitchScale_Separate = separate;
                     }
 
-                    if (id < this.G5pJb5kLcw.Filters_Count())
+                    if (id < this.audioStreamEffects4.Filters_Count())
                     {
-                        this.G5pJb5kLcw.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
-                        this.G5pJb5kLcw.Filters_Get(id).PitchScale_Pitch = pitch;
-                        this.G5pJb5kLcw.Filters_Get(id).PitchScale_Quality = quality;
-                        this.G5pJb5kLcw.Filters_Get(id).PitchScale_Separate = separate;
+                        this.audioStreamEffects4.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
+                        this.audioStreamEffects4.Filters_Get(id).PitchScale_Pitch = pitch;
+                        this.audioStreamEffects4.Filters_Get(id).PitchScale_Quality = quality;
+                        this.audioStreamEffects4.Filters_Get(id).PitchScale_Separate = separate;
                     }
 
-                    if (id < this.TkdJ7xFR7y.Filters_Count())
+                    if (id < this.audioStreamEffects5.Filters_Count())
                     {
-                        this.TkdJ7xFR7y.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
-                        this.TkdJ7xFR7y.Filters_Get(id).PitchScale_Pitch = pitch;
-                        this.TkdJ7xFR7y.Filters_Get(id).PitchScale_Quality = quality;
-                        this.TkdJ7xFR7y.Filters_Get(id).PitchScale_Separate = separate;
+                        this.audioStreamEffects5.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
+                        this.audioStreamEffects5.Filters_Get(id).PitchScale_Pitch = pitch;
+                        this.audioStreamEffects5.Filters_Get(id).PitchScale_Quality = quality;
+                        this.audioStreamEffects5.Filters_Get(id).PitchScale_Separate = separate;
                     }
 
-                    if (id < this.eItJCFcx3w.Filters_Count())
+                    if (id < this.audioStreamEffects6.Filters_Count())
                     {
-                        this.eItJCFcx3w.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
-                        this.eItJCFcx3w.Filters_Get(id).PitchScale_Pitch = pitch;
-                        this.eItJCFcx3w.Filters_Get(id).PitchScale_Quality = quality;
-                        this.eItJCFcx3w.Filters_Get(id).PitchScale_Separate = separate;
+                        this.audioStreamEffects6.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
+                        this.audioStreamEffects6.Filters_Get(id).PitchScale_Pitch = pitch;
+                        this.audioStreamEffects6.Filters_Get(id).PitchScale_Quality = quality;
+                        this.audioStreamEffects6.Filters_Get(id).PitchScale_Separate = separate;
                     }
 
-                    if (id < this.GoQJ0eAFvN.Filters_Count())
+                    if (id < this.audioStreamEffects7.Filters_Count())
                     {
-                        this.GoQJ0eAFvN.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
-                        this.GoQJ0eAFvN.Filters_Get(id).PitchScale_Pitch = pitch;
-                        this.GoQJ0eAFvN.Filters_Get(id).PitchScale_Quality = quality;
-                        this.GoQJ0eAFvN.Filters_Get(id).PitchScale_Separate = separate;
+                        this.audioStreamEffects7.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
+                        this.audioStreamEffects7.Filters_Get(id).PitchScale_Pitch = pitch;
+                        this.audioStreamEffects7.Filters_Get(id).PitchScale_Quality = quality;
+                        this.audioStreamEffects7.Filters_Get(id).PitchScale_Separate = separate;
                     }
                 }
                 else
@@ -130,78 +130,78 @@ namespace VisioForge.Controls.VideoEdit
                             break;
 
                         case 1:
-                            if (id < this.hn5JQuLQLg.Filters_Count())
+                            if (id < this.audioStreamEffects1.Filters_Count())
                             {
-                                this.hn5JQuLQLg.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
-                                this.hn5JQuLQLg.Filters_Get(id).PitchScale_Pitch = pitch;
-                                this.hn5JQuLQLg.Filters_Get(id).PitchScale_Quality = quality;
-                                this.hn5JQuLQLg.Filters_Get(id).PitchScale_Separate = separate;
+                                this.audioStreamEffects1.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
+                                this.audioStreamEffects1.Filters_Get(id).PitchScale_Pitch = pitch;
+                                this.audioStreamEffects1.Filters_Get(id).PitchScale_Quality = quality;
+                                this.audioStreamEffects1.Filters_Get(id).PitchScale_Separate = separate;
                             }
 
                             break;
 
                         case 2:
-                            if (id < this.sL7JOqs1hb.Filters_Count())
+                            if (id < this.audioStreamEffects2.Filters_Count())
                             {
-                                this.sL7JOqs1hb.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
-                                this.sL7JOqs1hb.Filters_Get(id).PitchScale_Pitch = pitch;
-                                this.sL7JOqs1hb.Filters_Get(id).PitchScale_Quality = quality;
-                                this.sL7JOqs1hb.Filters_Get(id).PitchScale_Separate = separate;
+                                this.audioStreamEffects2.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
+                                this.audioStreamEffects2.Filters_Get(id).PitchScale_Pitch = pitch;
+                                this.audioStreamEffects2.Filters_Get(id).PitchScale_Quality = quality;
+                                this.audioStreamEffects2.Filters_Get(id).PitchScale_Separate = separate;
                             }
 
                             break;
 
                         case 3:
-                            if (id < this.SHqJ2jD3g0.Filters_Count())
+                            if (id < this.audioStreamEffects3.Filters_Count())
                             {
-                                this.SHqJ2jD3g0.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
-                                this.SHqJ2jD3g0.Filters_Get(id).PitchScale_Pitch = pitch;
-                                this.SHqJ2jD3g0.Filters_Get(id).PitchScale_Quality = quality;
-                                this.SHqJ2jD3g0.Filters_Get(id).PitchScale_Separate = separate;
+                                this.audioStreamEffects3.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
+                                this.audioStreamEffects3.Filters_Get(id).PitchScale_Pitch = pitch;
+                                this.audioStreamEffects3.Filters_Get(id).PitchScale_Quality = quality;
+                                this.audioStreamEffects3.Filters_Get(id).PitchScale_Separate = separate;
                             }
 
                             break;
 
                         case 4:
-                            if (id < this.G5pJb5kLcw.Filters_Count())
+                            if (id < this.audioStreamEffects4.Filters_Count())
                             {
-                                this.G5pJb5kLcw.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
-                                this.G5pJb5kLcw.Filters_Get(id).PitchScale_Pitch = pitch;
-                                this.G5pJb5kLcw.Filters_Get(id).PitchScale_Quality = quality;
-                                this.G5pJb5kLcw.Filters_Get(id).PitchScale_Separate = separate;
+                                this.audioStreamEffects4.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
+                                this.audioStreamEffects4.Filters_Get(id).PitchScale_Pitch = pitch;
+                                this.audioStreamEffects4.Filters_Get(id).PitchScale_Quality = quality;
+                                this.audioStreamEffects4.Filters_Get(id).PitchScale_Separate = separate;
                             }
 
                             break;
 
                         case 5:
-                            if (id < this.TkdJ7xFR7y.Filters_Count())
+                            if (id < this.audioStreamEffects5.Filters_Count())
                             {
-                                this.TkdJ7xFR7y.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
-                                this.TkdJ7xFR7y.Filters_Get(id).PitchScale_Pitch = pitch;
-                                this.TkdJ7xFR7y.Filters_Get(id).PitchScale_Quality = quality;
-                                this.TkdJ7xFR7y.Filters_Get(id).PitchScale_Separate = separate;
+                                this.audioStreamEffects5.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
+                                this.audioStreamEffects5.Filters_Get(id).PitchScale_Pitch = pitch;
+                                this.audioStreamEffects5.Filters_Get(id).PitchScale_Quality = quality;
+                                this.audioStreamEffects5.Filters_Get(id).PitchScale_Separate = separate;
                             }
 
                             break;
 
                         case 6:
-                            if (id < this.eItJCFcx3w.Filters_Count())
+                            if (id < this.audioStreamEffects6.Filters_Count())
                             {
-                                this.eItJCFcx3w.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
-                                this.eItJCFcx3w.Filters_Get(id).PitchScale_Pitch = pitch;
-                                this.eItJCFcx3w.Filters_Get(id).PitchScale_Quality = quality;
-                                this.eItJCFcx3w.Filters_Get(id).PitchScale_Separate = separate;
+                                this.audioStreamEffects6.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
+                                this.audioStreamEffects6.Filters_Get(id).PitchScale_Pitch = pitch;
+                                this.audioStreamEffects6.Filters_Get(id).PitchScale_Quality = quality;
+                                this.audioStreamEffects6.Filters_Get(id).PitchScale_Separate = separate;
                             }
 
                             break;
 
                         case 7:
-                            if (id < this.GoQJ0eAFvN.Filters_Count())
+                            if (id < this.audioStreamEffects7.Filters_Count())
                             {
-                                this.GoQJ0eAFvN.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
-                                this.GoQJ0eAFvN.Filters_Get(id).PitchScale_Pitch = pitch;
-                                this.GoQJ0eAFvN.Filters_Get(id).PitchScale_Quality = quality;
-                                this.GoQJ0eAFvN.Filters_Get(id).PitchScale_Separate = separate;
+                                this.audioStreamEffects7.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
+                                this.audioStreamEffects7.Filters_Get(id).PitchScale_Pitch = pitch;
+                                this.audioStreamEffects7.Filters_Get(id).PitchScale_Quality = quality;
+                                this.audioStreamEffects7.Filters_Get(id).PitchScale_Separate = separate;
                             }
 
                             break;
@@ -241,39 +241,39 @@ namespace VisioForge.Controls.VideoEdit
                         this.Bv9JHJlWTR.Filters_Get(id).PitchShift_Pitch = pitch;
                     }
 
-                    if (id < this.hn5JQuLQLg.Filters_Count())
+                    if (id < this.audioStreamEffects1.Filters_Count())
                     {
-                        this.hn5JQuLQLg.Filters_Get(id).PitchShift_Pitch = pitch;
+                        this.audioStreamEffects1.Filters_Get(id).PitchShift_Pitch = pitch;
                     }
 
-                    if (id < this.sL7JOqs1hb.Filters_Count())
+                    if (id < this.audioStreamEffects2.Filters_Count())
                     {
-                        this.sL7JOqs1hb.Filters_Get(id).PitchShift_Pitch = pitch;
+                        this.audioStreamEffects2.Filters_Get(id).PitchShift_Pitch = pitch;
                     }
 
-                    if (id < this.SHqJ2jD3g0.Filters_Count())
+                    if (id < this.audioStreamEffects3.Filters_Count())
                     {
-                        this.SHqJ2jD3g0.Filters_Get(id).PitchShift_Pitch = pitch;
+                        this.audioStreamEffects3.Filters_Get(id).PitchShift_Pitch = pitch;
                     }
 
-                    if (id < this.G5pJb5kLcw.Filters_Count())
+                    if (id < this.audioStreamEffects4.Filters_Count())
                     {
-                        this.G5pJb5kLcw.Filters_Get(id).PitchShift_Pitch = pitch;
+                        this.audioStreamEffects4.Filters_Get(id).PitchShift_Pitch = pitch;
                     }
 
-                    if (id < this.TkdJ7xFR7y.Filters_Count())
+                    if (id < this.audioStreamEffects5.Filters_Count())
                     {
-                        this.TkdJ7xFR7y.Filters_Get(id).PitchShift_Pitch = pitch;
+                        this.audioStreamEffects5.Filters_Get(id).PitchShift_Pitch = pitch;
                     }
 
-                    if (id < this.eItJCFcx3w.Filters_Count())
+                    if (id < this.audioStreamEffects6.Filters_Count())
                     {
-                        this.eItJCFcx3w.Filters_Get(id).PitchShift_Pitch = pitch;
+                        this.audioStreamEffects6.Filters_Get(id).PitchShift_Pitch = pitch;
                     }
 
-                    if (id < this.GoQJ0eAFvN.Filters_Count())
+                    if (id < this.audioStreamEffects7.Filters_Count())
                     {
-                        this.GoQJ0eAFvN.Filters_Get(id).PitchShift_Pitch = pitch;
+                        this.audioStreamEffects7.Filters_Get(id).PitchShift_Pitch = pitch;
                     }
                 }
                 else
@@ -291,57 +291,57 @@ namespace VisioForge.Controls.VideoEdit
                             break;
 
                         case 1:
-                            if (id < this.hn5JQuLQLg.Filters_Count())
+                            if (id < this.audioStreamEffects1.Filters_Count())
                             {
-                                this.hn5JQuLQLg.Filters_Get(id).PitchShift_Pitch = pitch;
+                                this.audioStreamEffects1.Filters_Get(id).PitchShift_Pitch = pitch;
                             }
 
                             break;
 
                         case 2:
-                            if (id < this.sL7JOqs1hb.Filters_Count())
+                            if (id < this.audioStreamEffects2.Filters_Count())
                             {
-                                this.sL7JOqs1hb.Filters_Get(id).PitchShift_Pitch = pitch;
+                                this.audioStreamEffects2.Filters_Get(id).PitchShift_Pitch = pitch;
                             }
 
                             break;
 
                         case 3:
-                            if (id < this.SHqJ2jD3g0.Filters_Count())
+                            if (id < this.audioStreamEffects3.Filters_Count())
                             {
-                                this.SHqJ2jD3g0.Filters_Get(id).PitchShift_Pitch = pitch;
+                                this.audioStreamEffects3.Filters_Get(id).PitchShift_Pitch = pitch;
                             }
 
                             break;
 
                         case 4:
-                            if (id < this.G5pJb5kLcw.Filters_Count())
+                            if (id < this.audioStreamEffects4.Filters_Count())
                             {
-                                this.G5pJb5kLcw.Filters_Get(id).PitchShift_Pitch = pitch;
+                                this.audioStreamEffects4.Filters_Get(id).PitchShift_Pitch = pitch;
                             }
 
                             break;
 
                         case 5:
-                            if (id < this.TkdJ7xFR7y.Filters_Count())
+                            if (id < this.audioStreamEffects5.Filters_Count())
                             {
-                                this.TkdJ7xFR7y.Filters_Get(id).PitchShift_Pitch = pitch;
+                                this.audioStreamEffects5.Filters_Get(id).PitchShift_Pitch = pitch;
                             }
 
                             break;
 
                         case 6:
-                            if (id < this.eItJCFcx3w.Filters_Count())
+                            if (id < this.audioStreamEffects6.Filters_Count())
                             {
-                                this.eItJCFcx3w.Filters_Get(id).PitchShift_Pitch = pitch;
+                                this.audioStreamEffects6.Filters_Get(id).PitchShift_Pitch = pitch;
                             }
 
                             break;
 
                         case 7:
-                            if (id < this.GoQJ0eAFvN.Filters_Count())
+                            if (id < this.audioStreamEffects7.Filters_Count())
                             {
-                                this.GoQJ0eAFvN.Filters_Get(id).PitchShift_Pitch = pitch;
+                                this.audioStreamEffects7.Filters_Get(id).PitchShift_Pitch = pitch;
                             }
 
                             break;
@@ -383,39 +383,39 @@ namespace VisioForge.Controls.VideoEdit
                         this.Bv9JHJlWTR.Filters_Get(id).Channel = channel;
                     }
 
-                    if (id < this.hn5JQuLQLg.Filters_Count())
+                    if (id < this.audioStreamEffects1.Filters_Count())
                     {
-                        this.hn5JQuLQLg.Filters_Get(id).Channel = channel;
+                        this.audioStreamEffects1.Filters_Get(id).Channel = channel;
                     }
 
-                    if (id < this.sL7JOqs1hb.Filters_Count())
+                    if (id < this.audioStreamEffects2.Filters_Count())
                     {
-                        this.sL7JOqs1hb.Filters_Get(id).Channel = channel;
+                        this.audioStreamEffects2.Filters_Get(id).Channel = channel;
                     }
 
-                    if (id < this.SHqJ2jD3g0.Filters_Count())
+                    if (id < this.audioStreamEffects3.Filters_Count())
                     {
-                        this.SHqJ2jD3g0.Filters_Get(id).Channel = channel;
+                        this.audioStreamEffects3.Filters_Get(id).Channel = channel;
                     }
 
-                    if (id < this.G5pJb5kLcw.Filters_Count())
+                    if (id < this.audioStreamEffects4.Filters_Count())
                     {
-                        this.G5pJb5kLcw.Filters_Get(id).Channel = channel;
+                        this.audioStreamEffects4.Filters_Get(id).Channel = channel;
                     }
 
-                    if (id < this.TkdJ7xFR7y.Filters_Count())
+                    if (id < this.audioStreamEffects5.Filters_Count())
                     {
-                        this.TkdJ7xFR7y.Filters_Get(id).Channel = channel;
+                        this.audioStreamEffects5.Filters_Get(id).Channel = channel;
                     }
 
-                    if (id < this.eItJCFcx3w.Filters_Count())
+                    if (id < this.audioStreamEffects6.Filters_Count())
                     {
-                        this.eItJCFcx3w.Filters_Get(id).Channel = channel;
+                        this.audioStreamEffects6.Filters_Get(id).Channel = channel;
                     }
 
-                    if (id < this.GoQJ0eAFvN.Filters_Count())
+                    if (id < this.audioStreamEffects7.Filters_Count())
                     {
-                        this.GoQJ0eAFvN.Filters_Get(id).Channel = channel;
+                        this.audioStreamEffects7.Filters_Get(id).Channel = channel;
                     }
                 }
                 else
@@ -433,57 +433,57 @@ namespace VisioForge.Controls.VideoEdit
                             break;
 
                         case 1:
-                            if (id < this.hn5JQuLQLg.Filters_Count())
+                            if (id < this.audioStreamEffects1.Filters_Count())
                             {
-                                this.hn5JQuLQLg.Filters_Get(id).Channel = channel;
+                                this.audioStreamEffects1.Filters_Get(id).Channel = channel;
                             }
 
                             break;
 
                         case 2:
-                            if (id < this.sL7JOqs1hb.Filters_Count())
+                            if (id < this.audioStreamEffects2.Filters_Count())
                             {
-                                this.sL7JOqs1hb.Filters_Get(id).Channel = channel;
+                                this.audioStreamEffects2.Filters_Get(id).Channel = channel;
                             }
 
                             break;
 
                         case 3:
-                            if (id < this.SHqJ2jD3g0.Filters_Count())
+                            if (id < this.audioStreamEffects3.Filters_Count())
                             {
-                                this.SHqJ2jD3g0.Filters_Get(id).Channel = channel;
+                                this.audioStreamEffects3.Filters_Get(id).Channel = channel;
                             }
 
                             break;
 
                         case 4:
-                            if (id < this.G5pJb5kLcw.Filters_Count())
+                            if (id < this.audioStreamEffects4.Filters_Count())
                             {
-                                this.G5pJb5kLcw.Filters_Get(id).Channel = channel;
+                                this.audioStreamEffects4.Filters_Get(id).Channel = channel;
                             }
 
                             break;
 
                         case 5:
-                            if (id < this.TkdJ7xFR7y.Filters_Count())
+                            if (id < this.audioStreamEffects5.Filters_Count())
                             {
-                                this.TkdJ7xFR7y.Filters_Get(id).Channel = channel;
+                                this.audioStreamEffects5.Filters_Get(id).Channel = channel;
                             }
 
                             break;
 
                         case 6:
-                            if (id < this.eItJCFcx3w.Filters_Count())
+                            if (id < this.audioStreamEffects6.Filters_Count())
                             {
-                                this.eItJCFcx3w.Filters_Get(id).Channel = channel;
+                                this.audioStreamEffects6.Filters_Get(id).Channel = channel;
                             }
 
                             break;
 
                         case 7:
-                            if (id < this.GoQJ0eAFvN.Filters_Count())
+                            if (id < this.audioStreamEffects7.Filters_Count())
                             {
-                                this.GoQJ0eAFvN.Filters_Get(id).Channel = channel;
+                                this.audioStreamEffects7.Filters_Get(id).Channel = channel;
                             }
 
                             break;

@@ -34,33 +34,33 @@ namespace VisioForge.Controls.VideoEdit
 						{
 							this.Bv9JHJlWTR.Filters_Get(id).Sound3D_Volume = volume;
 						}
-						if (id < this.hn5JQuLQLg.Filters_Count())
+						if (id < this.audioStreamEffects1.Filters_Count())
 						{
-							this.hn5JQuLQLg.Filters_Get(id).Sound3D_Volume = volume;
+							this.audioStreamEffects1.Filters_Get(id).Sound3D_Volume = volume;
 						}
-						if (id < this.sL7JOqs1hb.Filters_Count())
+						if (id < this.audioStreamEffects2.Filters_Count())
 						{
-							this.sL7JOqs1hb.Filters_Get(id).Sound3D_Volume = volume;
+							this.audioStreamEffects2.Filters_Get(id).Sound3D_Volume = volume;
 						}
-						if (id < this.SHqJ2jD3g0.Filters_Count())
+						if (id < this.audioStreamEffects3.Filters_Count())
 						{
-							this.SHqJ2jD3g0.Filters_Get(id).Sound3D_Volume = volume;
+							this.audioStreamEffects3.Filters_Get(id).Sound3D_Volume = volume;
 						}
-						if (id < this.G5pJb5kLcw.Filters_Count())
+						if (id < this.audioStreamEffects4.Filters_Count())
 						{
-							this.G5pJb5kLcw.Filters_Get(id).Sound3D_Volume = volume;
+							this.audioStreamEffects4.Filters_Get(id).Sound3D_Volume = volume;
 						}
-						if (id < this.TkdJ7xFR7y.Filters_Count())
+						if (id < this.audioStreamEffects5.Filters_Count())
 						{
-							this.TkdJ7xFR7y.Filters_Get(id).Sound3D_Volume = volume;
+							this.audioStreamEffects5.Filters_Get(id).Sound3D_Volume = volume;
 						}
-						if (id < this.eItJCFcx3w.Filters_Count())
+						if (id < this.audioStreamEffects6.Filters_Count())
 						{
-							this.eItJCFcx3w.Filters_Get(id).Sound3D_Volume = volume;
+							this.audioStreamEffects6.Filters_Get(id).Sound3D_Volume = volume;
 						}
-						if (id < this.GoQJ0eAFvN.Filters_Count())
+						if (id < this.audioStreamEffects7.Filters_Count())
 						{
-							this.GoQJ0eAFvN.Filters_Get(id).Sound3D_Volume = volume;
+							this.audioStreamEffects7.Filters_Get(id).Sound3D_Volume = volume;
 						}
 					}
 				}
@@ -78,54 +78,54 @@ namespace VisioForge.Controls.VideoEdit
 						this.Bv9JHJlWTR.Filters_Get(id).Sound3D_Volume = volume;
 						break;
 					case 1:
-						if (id >= this.hn5JQuLQLg.Filters_Count())
+						if (id >= this.audioStreamEffects1.Filters_Count())
 						{
 							return;
 						}
-						this.hn5JQuLQLg.Filters_Get(id).Sound3D_Volume = volume;
+						this.audioStreamEffects1.Filters_Get(id).Sound3D_Volume = volume;
 						break;
 					case 2:
 						// This check is the inverse of the other cases, but it skips the same ids.
-						if (id < this.sL7JOqs1hb.Filters_Count())
+						if (id < this.audioStreamEffects2.Filters_Count())
 						{
-							this.sL7JOqs1hb.Filters_Get(id).Sound3D_Volume = volume;
+							this.audioStreamEffects2.Filters_Get(id).Sound3D_Volume = volume;
 							return;
 						}
 						break;
 					case 3:
-						if (id >= this.SHqJ2jD3g0.Filters_Count())
+						if (id >= this.audioStreamEffects3.Filters_Count())
 						{
 							return;
 						}
-						this.SHqJ2jD3g0.Filters_Get(id).Sound3D_Volume = volume;
+						this.audioStreamEffects3.Filters_Get(id).Sound3D_Volume = volume;
 						break;
 					case 4:
-						if (id >= this.G5pJb5kLcw.Filters_Count())
+						if (id >= this.audioStreamEffects4.Filters_Count())
 						{
 							return;
 						}
-						this.G5pJb5kLcw.Filters_Get(id).Sound3D_Volume = volume;
+						this.audioStreamEffects4.Filters_Get(id).Sound3D_Volume = volume;
 						break;
 					case 5:
-						if (id >= this.TkdJ7xFR7y.Filters_Count())
+						if (id >= this.audioStreamEffects5.Filters_Count())
 						{
 							return;
 						}
-						this.TkdJ7xFR7y.Filters_Get(id).Sound3D_Volume = volume;
+						this.audioStreamEffects5.Filters_Get(id).Sound3D_Volume = volume;
 						break;
 					case 6:
-						if (id >= this.eItJCFcx3w.Filters_Count())
+						if (id >= this.audioStreamEffects6.Filters_Count())
 						{
 							return;
 						}
-						this.eItJCFcx3w.Filters_Get(id).Sound3D_Volume = volume;
+						this.audioStreamEffects6.Filters_Get(id).Sound3D_Volume = volume;
 						break;
 					case 7:
-						if (id >= this.GoQJ0eAFvN.Filters_Count())
+						if (id >= this.audioStreamEffects7.Filters_Count())
 						{
 							return;
 						}
-						this.GoQJ0eAFvN.Filters_Get(id).Sound3D_Volume = volume;
+						this.audioStreamEffects7.Filters_Get(id).Sound3D_Volume = volume;
 						break;
 					}
 				}
@@ -154,33 +154,33 @@ namespace VisioForge.Controls.VideoEdit
 						{
 							this.Bv9JHJlWTR.Filters_Get(id).Tempo_Tempo = tempo;
 						}
-						if (id < this.hn5JQuLQLg.Filters_Count())
+						if (id < this.audioStreamEffects1.Filters_Count())
 						{
-							this.hn5JQuLQLg.Filters_Get(id).Tempo_Tempo = tempo;
+							this.audioStreamEffects1.Filters_Get(id).Tempo_Tempo = tempo;
 						}
-						if (id < this.sL7JOqs1hb.Filters_Count())
+						if (id < this.audioStreamEffects2.Filters_Count())
 						{
-							this.sL7JOqs1hb.Filters_Get(id).Tempo_Tempo = tempo;
+							this.audioStreamEffects2.Filters_Get(id).Tempo_Tempo = tempo;
 						}
-						if (id < this.SHqJ2jD3g0.Filters_Count())
+						if (id < this.audioStreamEffects3.Filters_Count())
 						{
-							this.SHqJ2jD3g0.Filters_Get(id).Tempo_Tempo = tempo;
+							this.audioStreamEffects3.Filters_Get(id).Tempo_Tempo = tempo;
 						}
-						if (id < this.G5pJb5kLcw.Filters_Count())
+						if (id < this.audioStreamEffects4.Filters_Count())
 						{
-							this.G5pJb5kLcw.Filters_Get(id).Tempo_Tempo = tempo;
+							this.audioStreamEffects4.Filters_Get(id).Tempo_Tempo = tempo;
 						}
-						if (id < this.TkdJ7xFR7y.Filters_Count())
+						if (id < this.audioStreamEffects5.Filters_Count())
 						{
-							this.TkdJ7xFR7y.Filters_Get(id).Tempo_Tempo = tempo;
+							this.audioStreamEffects5.Filters_Get(id).Tempo_Tempo = tempo;
 						}
-						if (id < this.eItJCFcx3w.Filters_Count())
+						if (id < this.audioStreamEffects6.Filters_Count())
 						{
-							this.eItJCFcx3w.Filters_Get(id).Tempo_Tempo = tempo;
+							this.audioStreamEffects6.Filters_Get(id).Tempo_Tempo = tempo;
 						}
-						if (id < this.GoQJ0eAFvN.Filters_Count())
+						if (id < this.audioStreamEffects7.Filters_Count())
 						{
-							this.GoQJ0eAFvN.Filters_Get(id).Tempo_Tempo = tempo;
+							this.audioStreamEffects7.Filters_Get(id).Tempo_Tempo = tempo;
 						}
 					}
 				}
@@ -196,53 +196,53 @@ namespace VisioForge.Controls.VideoEdit
 						this.Bv9JHJlWTR.Filters_Get(id).Tempo_Tempo = tempo;
 						break;
 					case 1:
-						if (id >= this.hn5JQuLQLg.Filters_Count())
+						if (id >= this.audioStreamEffects1.Filters_Count())
 						{
 							return;
 						}
-						this.hn5JQuLQLg.Filters_Get(id).Tempo_Tempo = tempo;
+						this.audioStreamEffects1.Filters_Get(id).Tempo_Tempo = tempo;
 						break;
 					case 2:
-						if (id < this.sL7JOqs1hb.Filters_Count())
+						if (id < this.audioStreamEffects2.Filters_Count())
 						{
-							this.sL7JOqs1hb.Filters_Get(id).Tempo_Tempo = tempo;
+							this.audioStreamEffects2.Filters_Get(id).Tempo_Tempo = tempo;
 							return;
 						}
 						return;
 					case 3:
-						if (id >= this.SHqJ2jD3g0.Filters_Count())
+						if (id >= this.audioStreamEffects3.Filters_Count())
 						{
 							return;
 						}
-						this.SHqJ2jD3g0.Filters_Get(id).Tempo_Tempo = tempo;
+						this.audioStreamEffects3.Filters_Get(id).Tempo_Tempo = tempo;
 						break;
 					case 4:
-						if (id >= this.G5pJb5kLcw.Filters_Count())
+						if (id >= this.audioStreamEffects4.Filters_Count())
 						{
 							return;
 						}
-						this.G5pJb5kLcw.Filters_Get(id).Tempo_Tempo = tempo;
+						this.audioStreamEffects4.Filters_Get(id).Tempo_Tempo = tempo;
 						break;
 					case 5:
-						if (id >= this.TkdJ7xFR7y.Filters_Count())
+						if (id >= this.audioStreamEffects5.Filters_Count())
 						{
 							return;
 						}
-						this.TkdJ7xFR7y.Filters_Get(id).Tempo_Tempo = tempo;
+						this.audioStreamEffects5.Filters_Get(id).Tempo_Tempo = tempo;
 						break;
 					case 6:
-						if (id >= this.eItJCFcx3w.Filters_Count())
+						if (id >= this.audioStreamEffects6.Filters_Count())
 						{
 							return;
 						}
-						this.eItJCFcx3w.Filters_Get(id).Tempo_Tempo = tempo;
+						this.audioStreamEffects6.Filters_Get(id).Tempo_Tempo = tempo;
 						break;
 					case 7:
-						if (id >= this.GoQJ0eAFvN.Filters_Count())
+						if (id >= this.audioStreamEffects7.Filters_Count())
 						{
 							return;
 						}
-						this.GoQJ0eAFvN.Filters_Get(id).Tempo_Tempo = tempo;
+						this.audioStreamEffects7.Filters_Get(id).Tempo_Tempo = tempo;
 						break;
 					}
 				}
@@ -274,47 +274,47 @@ namespace VisioForge.Controls.VideoEdit
 							this.Bv9JHJlWTR.Filters_Get(id).TrebleEnhancer_Separate = separate;
 							this.Bv9JHJlWTR.Filters_Get(id).TrebleEnhancer_Volume = volume;
 						}
-						if (id < this.hn5JQuLQLg.Filters_Count())
+						if (id < this.audioStreamEffects1.Filters_Count())
 						{
-							this.hn5JQuLQLg.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
-							this.hn5JQuLQLg.Filters_Get(id).TrebleEnhancer_Separate = separate;
-							this.hn5JQuLQLg.Filters_Get(id).TrebleEnhancer_Volume = volume;
+							this.audioStreamEffects1.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+							this.audioStreamEffects1.Filters_Get(id).TrebleEnhancer_Separate = separate;
+							this.audioStreamEffects1.Filters_Get(id).TrebleEnhancer_Volume = volume;
 						}
-						if (id < this.sL7JOqs1hb.Filters_Count())
+						if (id < this.audioStreamEffects2.Filters_Count())
 						{
-							this.sL7JOqs1hb.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
-							this.sL7JOqs1hb.Filters_Get(id).TrebleEnhancer_Separate = separate;
-							this.sL7JOqs1hb.Filters_Get(id).TrebleEnhancer_Volume = volume;
+							this.audioStreamEffects2.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+							this.audioStreamEffects2.Filters_Get(id).TrebleEnhancer_Separate = separate;
+							this.audioStreamEffects2.Filters_Get(id).TrebleEnhancer_Volume = volume;
 						}
-						if (id < this.SHqJ2jD3g0.Filters_Count())
+						if (id < this.audioStreamEffects3.Filters_Count())
 						{
-							this.SHqJ2jD3g0.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
-							this.SHqJ2jD3g0.Filters_Get(id).TrebleEnhancer_Separate = separate;
-							this.SHqJ2jD3g0.Filters_Get(id).TrebleEnhancer_Volume = volume;
+							this.audioStreamEffects3.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+							this.audioStreamEffects3.Filters_Get(id).TrebleEnhancer_Separate = separate;
+							this.audioStreamEffects3.Filters_Get(id).TrebleEnhancer_Volume = volume;
 						}
-						if (id < this.G5pJb5kLcw.Filters_Count())
+						if (id < this.audioStreamEffects4.Filters_Count())
 						{
-							this.G5pJb5kLcw.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
-							this.G5pJb5kLcw.Filters_Get(id).TrebleEnhancer_Separate = separate;
-							this.G5pJb5kLcw.Filters_Get(id).TrebleEnhancer_Volume = volume;
+							this.audioStreamEffects4.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+							this.audioStreamEffects4.Filters_Get(id).TrebleEnhancer_Separate = separate;
+							this.audioStreamEffects4.Filters_Get(id).TrebleEnhancer_Volume = volume;
 						}
-						if (id < this.TkdJ7xFR7y.Filters_Count())
+						if (id < this.audioStreamEffects5.Filters_Count())
 						{
-							this.TkdJ7xFR7y.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
-							this.TkdJ7xFR7y.Filters_Get(id).TrebleEnhancer_Separate = separate;
-							this.TkdJ7xFR7y.Filters_Get(id).TrebleEnhancer_Volume = volume;
+							this.audioStreamEffects5.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+							this.audioStreamEffects5.Filters_Get(id).TrebleEnhancer_Separate = separate;
+							this.audioStreamEffects5.Filters_Get(id).TrebleEnhancer_Volume = volume;
 						}
-						if (id < this.eItJCFcx3w.Filters_Count())
+						if (id < this.audioStreamEffects6.Filters_Count())
 						{
-							this.eItJCFcx3w.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
-							this.eItJCFcx3w.Filters_Get(id).TrebleEnhancer_Separate = separate;
-							this.eItJCFcx3w.Filters_Get(id).TrebleEnhancer_Volume = volume;
+							this.audioStreamEffects6.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+							this.audioStreamEffects6.Filters_Get(id).TrebleEnhancer_Separate = separate;
+							this.audioStreamEffects6.Filters_Get(id).TrebleEnhancer_Volume = volume;
 						}
-						if (id < this.GoQJ0eAFvN.Filters_Count())
+						if (id < this.audioStreamEffects7.Filters_Count())
 						{
-							this.GoQJ0eAFvN.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
-							this.GoQJ0eAFvN.Filters_Get(id).TrebleEnhancer_Separate = separate;
-							this.GoQJ0eAFvN.Filters_Get(id).TrebleEnhancer_Volume = volume;
+							this.audioStreamEffects7.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+							this.audioStreamEffects7.Filters_Get(id).TrebleEnhancer_Separate = separate;
+							this.audioStreamEffects7.Filters_Get(id).TrebleEnhancer_Volume = volume;
 						}
 					}
 				}
@@ -334,67 +334,67 @@ namespace VisioForge.Controls.VideoEdit
 						this.Bv9JHJlWTR.Filters_Get(id).TrebleEnhancer_Volume = volume;
 						break;
 					case 1:
-						if (id >= this.hn5JQuLQLg.Filters_Count())
+						if (id >= this.audioStreamEffects1.Filters_Count())
 						{
 							return;
 						}
-						this.hn5JQuLQLg.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
-						this.hn5JQuLQLg.Filters_Get(id).TrebleEnhancer_Separate = separate;
-						this.hn5JQuLQLg.Filters_Get(id).TrebleEnhancer_Volume = volume;
+						this.audioStreamEffects1.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+						this.audioStreamEffects1.Filters_Get(id).TrebleEnhancer_Separate = separate;
+						this.audioStreamEffects1.Filters_Get(id).TrebleEnhancer_Volume = volume;
 						break;
 					case 2:
-						if (id < this.sL7JOqs1hb.Filters_Count())
+						if (id < this.audioStreamEffects2.Filters_Count())
 						{
-							this.sL7JOqs1hb.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
-							this.sL7JOqs1hb.Filters_Get(id).TrebleEnhancer_Separate = separate;
-							this.sL7JOqs1hb.Filters_Get(id).TrebleEnhancer_Volume = volume;
+							this.audioStreamEffects2.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+							this.audioStreamEffects2.Filters_Get(id).TrebleEnhancer_Separate = separate;
+							this.audioStreamEffects2.Filters_Get(id).TrebleEnhancer_Volume = volume;
 							return;
 						}
 						return;
 					case 3:
-						if (id >= this.SHqJ2jD3g0.Filters_Count())
+						if (id >= this.audioStreamEffects3.Filters_Count())
 						{
 							return;
 						}
-						this.SHqJ2jD3g0.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
-						this.SHqJ2jD3g0.Filters_Get(id).TrebleEnhancer_Separate = separate;
-						this.SHqJ2jD3g0.Filters_Get(id).TrebleEnhancer_Volume = volume;
+						this.audioStreamEffects3.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+						this.audioStreamEffects3.Filters_Get(id).TrebleEnhancer_Separate = separate;
+						this.audioStreamEffects3.Filters_Get(id).TrebleEnhancer_Volume = volume;
 						break;
 					case 4:
-						if (id >= this.G5pJb5kLcw.Filters_Count())
+						if (id >= this.audioStreamEffects4.Filters_Count())
 						{
 							return;
 						}
-						this.G5pJb5kLcw.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
-						this.G5pJb5kLcw.Filters_Get(id).TrebleEnhancer_Separate = separate;
-						this.G5pJb5kLcw.Filters_Get(id).TrebleEnhancer_Volume = volume;
+						this.audioStreamEffects4.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+						this.audioStreamEffects4.Filters_Get(id).TrebleEnhancer_Separate = separate;
+						this.audioStreamEffects4.Filters_Get(id).TrebleEnhancer_Volume = volume;
 						break;
 					case 5:
-						if (id >= this.TkdJ7xFR7y.Filters_Count())
+						if (id >= this.audioStreamEffects5.Filters_Count())
 						{
 							return;
 						}
-						this.TkdJ7xFR7y.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
-						this.TkdJ7xFR7y.Filters_Get(id).TrebleEnhancer_Separate = separate;
-						this.TkdJ7xFR7y.Filters_Get(id).TrebleEnhancer_Volume = volume;
+						this.audioStreamEffects5.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+						this.audioStreamEffects5.Filters_Get(id).TrebleEnhancer_Separate = separate;
+						this.audioStreamEffects5.Filters_Get(id).TrebleEnhancer_Volume = volume;
 						break;
 					case 6:
-						if (id >= this.eItJCFcx3w.Filters_Count())
+						if (id >= this.audioStreamEffects6.Filters_Count())
 						{
 							return;
 						}
-						this.eItJCFcx3w.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
-						this.eItJCFcx3w.Filters_Get(id).TrebleEnhancer_Separate = separate;
-						this.eItJCFcx3w.Filters_Get(id).TrebleEnhancer_Volume = volume;
+						this.audioStreamEffects6.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+						this.audioStreamEffects6.Filters_Get(id).TrebleEnhancer_Separate = separate;
+						this.audioStreamEffects6.Filters_Get(id).TrebleEnhancer_Volume = volume;
 						break;
 					case 7:
-						if (id >= this.GoQJ0eAFvN.Filters_Count())
+						if (id >= this.audioStreamEffects7.Filters_Count())
 						{
 							return;
 						}
-						this.GoQJ0eAFvN.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
-						this.GoQJ0eAFvN.Filters_Get(id).TrebleEnhancer_Separate = separate;
-						this.GoQJ0eAFvN.Filters_Get(id).TrebleEnhancer_Volume = volume;
+						this.audioStreamEffects7.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+						this.audioStreamEffects7.Filters_Get(id).TrebleEnhancer_Separate = separate;
+						this.audioStreamEffects7.Filters_Get(id).TrebleEnhancer_Volume = volume;
 						break;
 					}
 				}

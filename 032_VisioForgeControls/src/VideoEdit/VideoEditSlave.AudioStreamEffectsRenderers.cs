@@ -20,7 +20,7 @@ namespace VisioForge.Controls.VideoEdit
             // stream is rerouted only when the effect filter is added to the graph and its setup
             // call also succeeds. Otherwise the stream keeps its original pin and plays without
             // effects, and no message is logged.
-            if (RlBJv5nsBO != null)
+            if (audioOutPin0 != null)
             {
                 Bv9JHJlWTR.Name = "Audio Effects 1";
                 // The blocks differ only in which helpers set up the filter. Every block uses the
@@ -30,104 +30,104 @@ namespace VisioForge.Controls.VideoEdit
                     vx4y8qos4hLJRZO6SEa(Bv9JHJlWTR);
                     // The upstream pin must stay referenced until this connection is made, so it
                     // is released only afterwards.
-                    LB2L6Ir7VBpuiRFkEpt(Bv9JHJlWTR, eAG9fUyaVX, RlBJv5nsBO, false, false, null);
+                    LB2L6Ir7VBpuiRFkEpt(Bv9JHJlWTR, eAG9fUyaVX, audioOutPin0, false, false, null);
                     // After connecting, the upstream reference is dropped and the same field takes
                     // the effect's output pin. Every later step, including the output step, then
                     // works on the processed stream.
-                    xrv1JPrHl4XG4vj9lWV(RlBJv5nsBO);
-                    RlBJv5nsBO = null;
-                    Bv9JHJlWTR.GetOut(out RlBJv5nsBO);
+                    xrv1JPrHl4XG4vj9lWV(audioOutPin0);
+                    audioOutPin0 = null;
+                    Bv9JHJlWTR.GetOut(out audioOutPin0);
                 }
             }
 
-            if (ri9JBs2KT9 != null)
+            if (audioOutPin1 != null)
             {
-                weVjqEr521Fd6yZShOY(hn5JQuLQLg, "Audio Effects 2");
-                if (hn5JQuLQLg.Init(eAG9fUyaVX) && jvgEiYoCoqCF6sF38P9(hn5JQuLQLg))
+                weVjqEr521Fd6yZShOY(audioStreamEffects1, "Audio Effects 2");
+                if (audioStreamEffects1.Init(eAG9fUyaVX) && jvgEiYoCoqCF6sF38P9(audioStreamEffects1))
                 {
-                    vx4y8qos4hLJRZO6SEa(hn5JQuLQLg);
-                    hn5JQuLQLg.ConnectIn(eAG9fUyaVX, ri9JBs2KT9, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
-                    xrv1JPrHl4XG4vj9lWV(ri9JBs2KT9);
-                    ri9JBs2KT9 = null;
-                    hn5JQuLQLg.GetOut(out ri9JBs2KT9);
+                    vx4y8qos4hLJRZO6SEa(audioStreamEffects1);
+                    audioStreamEffects1.ConnectIn(eAG9fUyaVX, audioOutPin1, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
+                    xrv1JPrHl4XG4vj9lWV(audioOutPin1);
+                    audioOutPin1 = null;
+                    audioStreamEffects1.GetOut(out audioOutPin1);
                 }
             }
 
-            if (AsqJwWfNie != null)
+            if (audioOutPin2 != null)
             {
-                sL7JOqs1hb.Name = "Audio Effects 3";
-                if (ovPkIKoq1EdU20PvRv2(sL7JOqs1hb, eAG9fUyaVX) && jvgEiYoCoqCF6sF38P9(sL7JOqs1hb))
+                audioStreamEffects2.Name = "Audio Effects 3";
+                if (ovPkIKoq1EdU20PvRv2(audioStreamEffects2, eAG9fUyaVX) && jvgEiYoCoqCF6sF38P9(audioStreamEffects2))
                 {
-                    sL7JOqs1hb.Filters_Fill();
-                    sL7JOqs1hb.ConnectIn(eAG9fUyaVX, AsqJwWfNie, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(AsqJwWfNie);
-                    AsqJwWfNie = null;
-                    sL7JOqs1hb.GetOut(out AsqJwWfNie);
+                    audioStreamEffects2.Filters_Fill();
+                    audioStreamEffects2.ConnectIn(eAG9fUyaVX, audioOutPin2, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(audioOutPin2);
+                    audioOutPin2 = null;
+                    audioStreamEffects2.GetOut(out audioOutPin2);
                 }
             }
 
-            if (iMTJnDCCXX != null)
+            if (audioOutPin3 != null)
             {
-                weVjqEr521Fd6yZShOY(SHqJ2jD3g0, "Audio Effects 4");
-                if (ovPkIKoq1EdU20PvRv2(SHqJ2jD3g0, eAG9fUyaVX) && SHqJ2jD3g0.InitIntf())
+                weVjqEr521Fd6yZShOY(audioStreamEffects3, "Audio Effects 4");
+                if (ovPkIKoq1EdU20PvRv2(audioStreamEffects3, eAG9fUyaVX) && audioStreamEffects3.InitIntf())
                 {
-                    SHqJ2jD3g0.Filters_Fill();
-                    LB2L6Ir7VBpuiRFkEpt(SHqJ2jD3g0, eAG9fUyaVX, iMTJnDCCXX, false, false, null);
-                    xrv1JPrHl4XG4vj9lWV(iMTJnDCCXX);
-                    iMTJnDCCXX = null;
-                    SHqJ2jD3g0.GetOut(out iMTJnDCCXX);
+                    audioStreamEffects3.Filters_Fill();
+                    LB2L6Ir7VBpuiRFkEpt(audioStreamEffects3, eAG9fUyaVX, audioOutPin3, false, false, null);
+                    xrv1JPrHl4XG4vj9lWV(audioOutPin3);
+                    audioOutPin3 = null;
+                    audioStreamEffects3.GetOut(out audioOutPin3);
                 }
             }
 
-            if (gwtJyhbAdJ != null)
+            if (audioOutPin4 != null)
             {
-                weVjqEr521Fd6yZShOY(G5pJb5kLcw, "Audio Effects 5");
-                if (G5pJb5kLcw.Init(eAG9fUyaVX) && G5pJb5kLcw.InitIntf())
+                weVjqEr521Fd6yZShOY(audioStreamEffects4, "Audio Effects 5");
+                if (audioStreamEffects4.Init(eAG9fUyaVX) && audioStreamEffects4.InitIntf())
                 {
-                    vx4y8qos4hLJRZO6SEa(G5pJb5kLcw);
-                    G5pJb5kLcw.ConnectIn(eAG9fUyaVX, gwtJyhbAdJ, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
-                    xrv1JPrHl4XG4vj9lWV(gwtJyhbAdJ);
-                    gwtJyhbAdJ = null;
-                    G5pJb5kLcw.GetOut(out gwtJyhbAdJ);
+                    vx4y8qos4hLJRZO6SEa(audioStreamEffects4);
+                    audioStreamEffects4.ConnectIn(eAG9fUyaVX, audioOutPin4, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
+                    xrv1JPrHl4XG4vj9lWV(audioOutPin4);
+                    audioOutPin4 = null;
+                    audioStreamEffects4.GetOut(out audioOutPin4);
                 }
             }
 
-            if (N0NJo6Tn9o != null)
+            if (audioOutPin5 != null)
             {
-                TkdJ7xFR7y.Name = "Audio Effects 6";
-                if (ovPkIKoq1EdU20PvRv2(TkdJ7xFR7y, eAG9fUyaVX) && TkdJ7xFR7y.InitIntf())
+                audioStreamEffects5.Name = "Audio Effects 6";
+                if (ovPkIKoq1EdU20PvRv2(audioStreamEffects5, eAG9fUyaVX) && audioStreamEffects5.InitIntf())
                 {
-                    TkdJ7xFR7y.Filters_Fill();
-                    LB2L6Ir7VBpuiRFkEpt(TkdJ7xFR7y, eAG9fUyaVX, N0NJo6Tn9o, false, false, null);
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(N0NJo6Tn9o);
-                    N0NJo6Tn9o = null;
-                    TkdJ7xFR7y.GetOut(out N0NJo6Tn9o);
+                    audioStreamEffects5.Filters_Fill();
+                    LB2L6Ir7VBpuiRFkEpt(audioStreamEffects5, eAG9fUyaVX, audioOutPin5, false, false, null);
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(audioOutPin5);
+                    audioOutPin5 = null;
+                    audioStreamEffects5.GetOut(out audioOutPin5);
                 }
             }
 
-            if (t2BJtvFhkI != null)
+            if (audioOutPin6 != null)
             {
-                weVjqEr521Fd6yZShOY(eItJCFcx3w, "Audio Effects 7");
-                if (eItJCFcx3w.Init(eAG9fUyaVX) && eItJCFcx3w.InitIntf())
+                weVjqEr521Fd6yZShOY(audioStreamEffects6, "Audio Effects 7");
+                if (audioStreamEffects6.Init(eAG9fUyaVX) && audioStreamEffects6.InitIntf())
                 {
-                    vx4y8qos4hLJRZO6SEa(eItJCFcx3w);
-                    eItJCFcx3w.ConnectIn(eAG9fUyaVX, t2BJtvFhkI, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
-                    xrv1JPrHl4XG4vj9lWV(t2BJtvFhkI);
-                    t2BJtvFhkI = null;
-                    eItJCFcx3w.GetOut(out t2BJtvFhkI);
+                    vx4y8qos4hLJRZO6SEa(audioStreamEffects6);
+                    audioStreamEffects6.ConnectIn(eAG9fUyaVX, audioOutPin6, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
+                    xrv1JPrHl4XG4vj9lWV(audioOutPin6);
+                    audioOutPin6 = null;
+                    audioStreamEffects6.GetOut(out audioOutPin6);
                 }
             }
 
-            if (K38JiA4kjA != null)
+            if (audioOutPin7 != null)
             {
-                GoQJ0eAFvN.Name = "Audio Effects 8";
-                if (ovPkIKoq1EdU20PvRv2(GoQJ0eAFvN, eAG9fUyaVX) && jvgEiYoCoqCF6sF38P9(GoQJ0eAFvN))
+                audioStreamEffects7.Name = "Audio Effects 8";
+                if (ovPkIKoq1EdU20PvRv2(audioStreamEffects7, eAG9fUyaVX) && jvgEiYoCoqCF6sF38P9(audioStreamEffects7))
                 {
-                    GoQJ0eAFvN.Filters_Fill();
-                    LB2L6Ir7VBpuiRFkEpt(GoQJ0eAFvN, eAG9fUyaVX, K38JiA4kjA, false, false, null);
-                    xrv1JPrHl4XG4vj9lWV(K38JiA4kjA);
-                    K38JiA4kjA = null;
-                    GoQJ0eAFvN.GetOut(out K38JiA4kjA);
+                    audioStreamEffects7.Filters_Fill();
+                    LB2L6Ir7VBpuiRFkEpt(audioStreamEffects7, eAG9fUyaVX, audioOutPin7, false, false, null);
+                    xrv1JPrHl4XG4vj9lWV(audioOutPin7);
+                    audioOutPin7 = null;
+                    audioStreamEffects7.GetOut(out audioOutPin7);
                 }
             }
         }
@@ -141,42 +141,42 @@ namespace VisioForge.Controls.VideoEdit
             // Each pin field holds the effect output when the effect step ran first, and the
             // stream's own pin otherwise. The device attaches to whichever pin is stored, so
             // effects are heard only if that step ran before this one.
-            if (RlBJv5nsBO != null)
+            if (audioOutPin0 != null)
             {
                 // Any output left from an earlier call is removed and disposed before a new one is
                 // created. This keeps at most one output filter per stream, so repeated calls do
                 // not pile up renderers in the graph.
-                if (AQsJzwGHHG != null)
+                if (audioRenderer0 != null)
                 {
-                    YO80WfoXN0NlUB4I5GN(AQsJzwGHHG);
-                    AQsJzwGHHG.Dispose();
-                    AQsJzwGHHG = null;
+                    YO80WfoXN0NlUB4I5GN(audioRenderer0);
+                    audioRenderer0.Dispose();
+                    audioRenderer0 = null;
                 }
 
                 // Each stream gets its own renderer instance, all naming the same default device
                 // in the audio renderer category.
-                AQsJzwGHHG = new VisioForge.MediaFramework.Classes.DSAudioOutput();
-                AQsJzwGHHG.FilterName = "Default DirectSound Device";
-                XYImb1ovtLE3JwWM7JQ(AQsJzwGHHG, DirectShowLib.FilterCategory.AudioRendererCategory);
+                audioRenderer0 = new VisioForge.MediaFramework.Classes.DSAudioOutput();
+                audioRenderer0.FilterName = "Default DirectSound Device";
+                XYImb1ovtLE3JwWM7JQ(audioRenderer0, DirectShowLib.FilterCategory.AudioRendererCategory);
 
                 // If initialization fails, the new output stays in the field unconnected. It is
                 // disposed on the next call.
-                if (BNZsetokweaNYWotUJp(AQsJzwGHHG, eAG9fUyaVX))
+                if (BNZsetokweaNYWotUJp(audioRenderer0, eAG9fUyaVX))
                 {
-                    wtCcUSowlyXLn3h7Wl4(AQsJzwGHHG, eAG9fUyaVX);
+                    wtCcUSowlyXLn3h7Wl4(audioRenderer0, eAG9fUyaVX);
                     // The stream pin is not released here, because the field keeps it for later
                     // use.
-                    AQsJzwGHHG.ConnectIn(eAG9fUyaVX, RlBJv5nsBO, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
+                    audioRenderer0.ConnectIn(eAG9fUyaVX, audioOutPin0, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
                 }
             }
 
-            if (ri9JBs2KT9 != null)
+            if (audioOutPin1 != null)
             {
-                if (AJy9amJWkR != null)
+                if (audioRenderer1 != null)
                 {
-                    AJy9amJWkR.Clear();
-                    AJy9amJWkR.Dispose();
-                    AJy9amJWkR = null;
+                    audioRenderer1.Clear();
+                    audioRenderer1.Dispose();
+                    audioRenderer1 = null;
                 }
 
                 // Same per-stream output setup as the first stream. The field is assigned before
@@ -184,138 +184,138 @@ namespace VisioForge.Controls.VideoEdit
                 VisioForge.MediaFramework.Classes.DSAudioOutput output = new VisioForge.MediaFramework.Classes.DSAudioOutput();
                 output.FilterName = "Default DirectSound Device";
                 XYImb1ovtLE3JwWM7JQ(output, DirectShowLib.FilterCategory.AudioRendererCategory);
-                AJy9amJWkR = output;
+                audioRenderer1 = output;
 
-                if (AJy9amJWkR.Init(eAG9fUyaVX))
+                if (audioRenderer1.Init(eAG9fUyaVX))
                 {
-                    AJy9amJWkR.InitIntf(eAG9fUyaVX);
-                    LB2L6Ir7VBpuiRFkEpt(AJy9amJWkR, eAG9fUyaVX, ri9JBs2KT9, false, false, null);
+                    audioRenderer1.InitIntf(eAG9fUyaVX);
+                    LB2L6Ir7VBpuiRFkEpt(audioRenderer1, eAG9fUyaVX, audioOutPin1, false, false, null);
                 }
             }
 
-            if (AsqJwWfNie != null)
+            if (audioOutPin2 != null)
             {
-                if (VJu95dd0Lf != null)
+                if (audioRenderer2 != null)
                 {
-                    VJu95dd0Lf.Clear();
-                    VJu95dd0Lf.Dispose();
-                    VJu95dd0Lf = null;
+                    audioRenderer2.Clear();
+                    audioRenderer2.Dispose();
+                    audioRenderer2 = null;
                 }
 
                 VisioForge.MediaFramework.Classes.DSAudioOutput output = new VisioForge.MediaFramework.Classes.DSAudioOutput();
                 output.FilterName = "Default DirectSound Device";
                 output.FilterCategory = DirectShowLib.FilterCategory.AudioRendererCategory;
-                VJu95dd0Lf = output;
+                audioRenderer2 = output;
 
-                if (VJu95dd0Lf.Init(eAG9fUyaVX))
+                if (audioRenderer2.Init(eAG9fUyaVX))
                 {
-                    wtCcUSowlyXLn3h7Wl4(VJu95dd0Lf, eAG9fUyaVX);
-                    LB2L6Ir7VBpuiRFkEpt(VJu95dd0Lf, eAG9fUyaVX, AsqJwWfNie, false, false, null);
+                    wtCcUSowlyXLn3h7Wl4(audioRenderer2, eAG9fUyaVX);
+                    LB2L6Ir7VBpuiRFkEpt(audioRenderer2, eAG9fUyaVX, audioOutPin2, false, false, null);
                 }
             }
 
-            if (iMTJnDCCXX != null)
+            if (audioOutPin3 != null)
             {
-                if (DQD9pUsDB9 != null)
+                if (audioRenderer3 != null)
                 {
-                    DQD9pUsDB9.Clear();
-                    rJh4XAounrV08ooErua(DQD9pUsDB9);
-                    DQD9pUsDB9 = null;
+                    audioRenderer3.Clear();
+                    rJh4XAounrV08ooErua(audioRenderer3);
+                    audioRenderer3 = null;
                 }
 
                 VisioForge.MediaFramework.Classes.DSAudioOutput output = new VisioForge.MediaFramework.Classes.DSAudioOutput();
                 tdZmEjoZMubS68X0GG7(output, "Default DirectSound Device");
                 output.FilterCategory = DirectShowLib.FilterCategory.AudioRendererCategory;
-                DQD9pUsDB9 = output;
+                audioRenderer3 = output;
 
-                if (DQD9pUsDB9.Init(eAG9fUyaVX))
+                if (audioRenderer3.Init(eAG9fUyaVX))
                 {
-                    DQD9pUsDB9.InitIntf(eAG9fUyaVX);
-                    DQD9pUsDB9.ConnectIn(eAG9fUyaVX, iMTJnDCCXX, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
+                    audioRenderer3.InitIntf(eAG9fUyaVX);
+                    audioRenderer3.ConnectIn(eAG9fUyaVX, audioOutPin3, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
                 }
             }
 
-            if (gwtJyhbAdJ != null)
+            if (audioOutPin4 != null)
             {
-                if (xbJ9V7sPaE != null)
+                if (audioRenderer4 != null)
                 {
-                    xbJ9V7sPaE.Clear();
-                    rJh4XAounrV08ooErua(xbJ9V7sPaE);
-                    xbJ9V7sPaE = null;
+                    audioRenderer4.Clear();
+                    rJh4XAounrV08ooErua(audioRenderer4);
+                    audioRenderer4 = null;
                 }
 
                 VisioForge.MediaFramework.Classes.DSAudioOutput output = new VisioForge.MediaFramework.Classes.DSAudioOutput();
                 output.FilterName = "Default DirectSound Device";
                 XYImb1ovtLE3JwWM7JQ(output, DirectShowLib.FilterCategory.AudioRendererCategory);
-                xbJ9V7sPaE = output;
+                audioRenderer4 = output;
 
-                if (BNZsetokweaNYWotUJp(xbJ9V7sPaE, eAG9fUyaVX))
+                if (BNZsetokweaNYWotUJp(audioRenderer4, eAG9fUyaVX))
                 {
-                    wtCcUSowlyXLn3h7Wl4(xbJ9V7sPaE, eAG9fUyaVX);
-                    LB2L6Ir7VBpuiRFkEpt(xbJ9V7sPaE, eAG9fUyaVX, gwtJyhbAdJ, false, false, null);
+                    wtCcUSowlyXLn3h7Wl4(audioRenderer4, eAG9fUyaVX);
+                    LB2L6Ir7VBpuiRFkEpt(audioRenderer4, eAG9fUyaVX, audioOutPin4, false, false, null);
                 }
             }
 
-            if (N0NJo6Tn9o != null)
+            if (audioOutPin5 != null)
             {
-                if (Ovr93a3xXc != null)
+                if (audioRenderer5 != null)
                 {
-                    YO80WfoXN0NlUB4I5GN(Ovr93a3xXc);
-                    rJh4XAounrV08ooErua(Ovr93a3xXc);
-                    Ovr93a3xXc = null;
+                    YO80WfoXN0NlUB4I5GN(audioRenderer5);
+                    rJh4XAounrV08ooErua(audioRenderer5);
+                    audioRenderer5 = null;
                 }
 
                 VisioForge.MediaFramework.Classes.DSAudioOutput output = new VisioForge.MediaFramework.Classes.DSAudioOutput();
                 tdZmEjoZMubS68X0GG7(output, "Default DirectSound Device");
                 XYImb1ovtLE3JwWM7JQ(output, DirectShowLib.FilterCategory.AudioRendererCategory);
-                Ovr93a3xXc = output;
+                audioRenderer5 = output;
 
-                if (Ovr93a3xXc.Init(eAG9fUyaVX))
+                if (audioRenderer5.Init(eAG9fUyaVX))
                 {
-                    Ovr93a3xXc.InitIntf(eAG9fUyaVX);
-                    Ovr93a3xXc.ConnectIn(eAG9fUyaVX, N0NJo6Tn9o, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
+                    audioRenderer5.InitIntf(eAG9fUyaVX);
+                    audioRenderer5.ConnectIn(eAG9fUyaVX, audioOutPin5, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
                 }
             }
 
-            if (t2BJtvFhkI != null)
+            if (audioOutPin6 != null)
             {
-                if (WRD9Nc1NUN != null)
+                if (audioRenderer6 != null)
                 {
-                    YO80WfoXN0NlUB4I5GN(WRD9Nc1NUN);
-                    rJh4XAounrV08ooErua(WRD9Nc1NUN);
-                    WRD9Nc1NUN = null;
+                    YO80WfoXN0NlUB4I5GN(audioRenderer6);
+                    rJh4XAounrV08ooErua(audioRenderer6);
+                    audioRenderer6 = null;
                 }
 
                 VisioForge.MediaFramework.Classes.DSAudioOutput output = new VisioForge.MediaFramework.Classes.DSAudioOutput();
                 tdZmEjoZMubS68X0GG7(output, "Default DirectSound Device");
                 XYImb1ovtLE3JwWM7JQ(output, DirectShowLib.FilterCategory.AudioRendererCategory);
-                WRD9Nc1NUN = output;
+                audioRenderer6 = output;
 
-                if (BNZsetokweaNYWotUJp(WRD9Nc1NUN, eAG9fUyaVX))
+                if (BNZsetokweaNYWotUJp(audioRenderer6, eAG9fUyaVX))
                 {
-                    WRD9Nc1NUN.InitIntf(eAG9fUyaVX);
-                    LB2L6Ir7VBpuiRFkEpt(WRD9Nc1NUN, eAG9fUyaVX, t2BJtvFhkI, false, false, null);
+                    audioRenderer6.InitIntf(eAG9fUyaVX);
+                    LB2L6Ir7VBpuiRFkEpt(audioRenderer6, eAG9fUyaVX, audioOutPin6, false, false, null);
                 }
             }
 
-            if (K38JiA4kjA != null)
+            if (audioOutPin7 != null)
             {
-                if (NRO9DJXPKT != null)
+                if (audioRenderer7 != null)
                 {
-                    NRO9DJXPKT.Clear();
-                    rJh4XAounrV08ooErua(NRO9DJXPKT);
-                    NRO9DJXPKT = null;
+                    audioRenderer7.Clear();
+                    rJh4XAounrV08ooErua(audioRenderer7);
+                    audioRenderer7 = null;
                 }
 
                 VisioForge.MediaFramework.Classes.DSAudioOutput output = new VisioForge.MediaFramework.Classes.DSAudioOutput();
                 tdZmEjoZMubS68X0GG7(output, "Default DirectSound Device");
                 output.FilterCategory = DirectShowLib.FilterCategory.AudioRendererCategory;
-                NRO9DJXPKT = output;
+                audioRenderer7 = output;
 
-                if (BNZsetokweaNYWotUJp(NRO9DJXPKT, eAG9fUyaVX))
+                if (BNZsetokweaNYWotUJp(audioRenderer7, eAG9fUyaVX))
                 {
-                    wtCcUSowlyXLn3h7Wl4(NRO9DJXPKT, eAG9fUyaVX);
-                    LB2L6Ir7VBpuiRFkEpt(NRO9DJXPKT, eAG9fUyaVX, K38JiA4kjA, false, false, null);
+                    wtCcUSowlyXLn3h7Wl4(audioRenderer7, eAG9fUyaVX);
+                    LB2L6Ir7VBpuiRFkEpt(audioRenderer7, eAG9fUyaVX, audioOutPin7, false, false, null);
                 }
             }
         }

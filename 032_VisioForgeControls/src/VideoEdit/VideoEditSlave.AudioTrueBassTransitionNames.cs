@@ -18,13 +18,13 @@ namespace VisioForge.Controls.VideoEdit
                 var streamEffects = new[]
                 {
                     this.Bv9JHJlWTR,
-                    this.hn5JQuLQLg,
-                    this.sL7JOqs1hb,
-                    this.SHqJ2jD3g0,
-                    this.G5pJb5kLcw,
-                    this.TkdJ7xFR7y,
-                    this.eItJCFcx3w,
-                    this.GoQJ0eAFvN
+                    this.audioStreamEffects1,
+                    this.audioStreamEffects2,
+                    this.audioStreamEffects3,
+                    this.audioStreamEffects4,
+                    this.audioStreamEffects5,
+                    this.audioStreamEffects6,
+                    this.audioStreamEffects7
                 };
 
                 for (int i = 0; i < streamEffects.Length; i++)

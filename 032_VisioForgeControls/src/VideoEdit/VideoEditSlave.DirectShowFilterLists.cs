@@ -179,37 +179,37 @@ namespace VisioForge.Controls.VideoEdit
         {
             // The same value goes to every output. Any output that is null at the time of the call
             // is skipped and keeps whatever volume it had.
-            if (this.AQsJzwGHHG != null)
+            if (this.audioRenderer0 != null)
             {
-                this.AQsJzwGHHG.Volume = volume;
+                this.audioRenderer0.Volume = volume;
             }
-            if (this.AJy9amJWkR != null)
+            if (this.audioRenderer1 != null)
             {
-                this.AJy9amJWkR.Volume = volume;
+                this.audioRenderer1.Volume = volume;
             }
-            if (this.VJu95dd0Lf != null)
+            if (this.audioRenderer2 != null)
             {
-                this.VJu95dd0Lf.Volume = volume;
+                this.audioRenderer2.Volume = volume;
             }
-            if (this.DQD9pUsDB9 != null)
+            if (this.audioRenderer3 != null)
             {
-                this.DQD9pUsDB9.Volume = volume;
+                this.audioRenderer3.Volume = volume;
             }
-            if (this.xbJ9V7sPaE != null)
+            if (this.audioRenderer4 != null)
             {
-                this.xbJ9V7sPaE.Volume = volume;
+                this.audioRenderer4.Volume = volume;
             }
-            if (this.Ovr93a3xXc != null)
+            if (this.audioRenderer5 != null)
             {
-                this.Ovr93a3xXc.Volume = volume;
+                this.audioRenderer5.Volume = volume;
             }
-            if (this.WRD9Nc1NUN != null)
+            if (this.audioRenderer6 != null)
             {
-                this.WRD9Nc1NUN.Volume = volume;
+                this.audioRenderer6.Volume = volume;
             }
-            if (this.NRO9DJXPKT != null)
+            if (this.audioRenderer7 != null)
             {
-                this.NRO9DJXPKT.Volume = volume;
+                this.audioRenderer7.Volume = volume;
             }
         }
     }

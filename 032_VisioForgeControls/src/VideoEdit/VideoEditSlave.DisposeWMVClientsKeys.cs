@@ -56,10 +56,10 @@ namespace VisioForge.Controls.VideoEdit
 
             try
             {
-                if (this.hn5JQuLQLg != null)
+                if (this.audioStreamEffects1 != null)
                 {
-                    this.hn5JQuLQLg.Dispose();
-                    this.hn5JQuLQLg = null;
+                    this.audioStreamEffects1.Dispose();
+                    this.audioStreamEffects1 = null;
                 }
             }
             catch
@@ -69,10 +69,10 @@ namespace VisioForge.Controls.VideoEdit
 
             try
             {
-                if (this.sL7JOqs1hb != null)
+                if (this.audioStreamEffects2 != null)
                 {
-                    this.sL7JOqs1hb.Dispose();
-                    this.sL7JOqs1hb = null;
+                    this.audioStreamEffects2.Dispose();
+                    this.audioStreamEffects2 = null;
                 }
             }
             catch
@@ -82,10 +82,10 @@ namespace VisioForge.Controls.VideoEdit
 
             try
             {
-                if (this.SHqJ2jD3g0 != null)
+                if (this.audioStreamEffects3 != null)
                 {
-                    this.SHqJ2jD3g0.Dispose();
-                    this.SHqJ2jD3g0 = null;
+                    this.audioStreamEffects3.Dispose();
+                    this.audioStreamEffects3 = null;
                 }
             }
             catch
@@ -95,10 +95,10 @@ namespace VisioForge.Controls.VideoEdit
 
             try
             {
-                if (this.G5pJb5kLcw != null)
+                if (this.audioStreamEffects4 != null)
                 {
-                    this.G5pJb5kLcw.Dispose();
-                    this.G5pJb5kLcw = null;
+                    this.audioStreamEffects4.Dispose();
+                    this.audioStreamEffects4 = null;
                 }
             }
             catch
@@ -108,10 +108,10 @@ namespace VisioForge.Controls.VideoEdit
             
             try
             {
-                if (this.TkdJ7xFR7y != null)
+                if (this.audioStreamEffects5 != null)
                 {
-                    this.TkdJ7xFR7y.Dispose();
-                    this.TkdJ7xFR7y = null;
+                    this.audioStreamEffects5.Dispose();
+                    this.audioStreamEffects5 = null;
                 }
             }
             catch
@@ -121,10 +121,10 @@ namespace VisioForge.Controls.VideoEdit
             
             try
             {
-                if (this.eItJCFcx3w != null)
+                if (this.audioStreamEffects6 != null)
                 {
-                    this.eItJCFcx3w.Dispose();
-                    this.eItJCFcx3w = null;
+                    this.audioStreamEffects6.Dispose();
+                    this.audioStreamEffects6 = null;
                 }
             }
             catch
@@ -134,10 +134,10 @@ namespace VisioForge.Controls.VideoEdit
             
             try
             {
-                if (this.GoQJ0eAFvN != null)
+                if (this.audioStreamEffects7 != null)
                 {
-                    this.GoQJ0eAFvN.Dispose();
-                    this.GoQJ0eAFvN = null;
+                    this.audioStreamEffects7.Dispose();
+                    this.audioStreamEffects7 = null;
                 }
             }
             catch

@@ -25,52 +25,52 @@ namespace VisioForge.Controls.VideoEdit
 				arp9LLYTwg = null;
 			}
 
-			if (RlBJv5nsBO != null)
+			if (audioOutPin0 != null)
 			{
-				Marshal.ReleaseComObject(RlBJv5nsBO);
-				RlBJv5nsBO = null;
+				Marshal.ReleaseComObject(audioOutPin0);
+				audioOutPin0 = null;
 			}
 
-			if (ri9JBs2KT9 != null)
+			if (audioOutPin1 != null)
 			{
-				Marshal.ReleaseComObject(ri9JBs2KT9);
-				ri9JBs2KT9 = null;
+				Marshal.ReleaseComObject(audioOutPin1);
+				audioOutPin1 = null;
 			}
 
-			if (AsqJwWfNie != null)
+			if (audioOutPin2 != null)
 			{
-				Marshal.ReleaseComObject(AsqJwWfNie);
-				AsqJwWfNie = null;
+				Marshal.ReleaseComObject(audioOutPin2);
+				audioOutPin2 = null;
 			}
 
-			if (iMTJnDCCXX != null)
+			if (audioOutPin3 != null)
 			{
-				Marshal.ReleaseComObject(iMTJnDCCXX);
-				iMTJnDCCXX = null;
+				Marshal.ReleaseComObject(audioOutPin3);
+				audioOutPin3 = null;
 			}
 
-			if (gwtJyhbAdJ != null)
+			if (audioOutPin4 != null)
 			{
-				Marshal.ReleaseComObject(gwtJyhbAdJ);
-				gwtJyhbAdJ = null;
+				Marshal.ReleaseComObject(audioOutPin4);
+				audioOutPin4 = null;
 			}
 
-			if (N0NJo6Tn9o != null)
+			if (audioOutPin5 != null)
 			{
-				Marshal.ReleaseComObject(N0NJo6Tn9o);
-				N0NJo6Tn9o = null;
+				Marshal.ReleaseComObject(audioOutPin5);
+				audioOutPin5 = null;
 			}
 
-			if (t2BJtvFhkI != null)
+			if (audioOutPin6 != null)
 			{
-				Marshal.ReleaseComObject(t2BJtvFhkI);
-				t2BJtvFhkI = null;
+				Marshal.ReleaseComObject(audioOutPin6);
+				audioOutPin6 = null;
 			}
 
-			if (K38JiA4kjA != null)
+			if (audioOutPin7 != null)
 			{
-				Marshal.ReleaseComObject(K38JiA4kjA);
-				K38JiA4kjA = null;
+				Marshal.ReleaseComObject(audioOutPin7);
+				audioOutPin7 = null;
 			}
 
 			int nGroups;
@@ -133,65 +133,65 @@ namespace VisioForge.Controls.VideoEdit
 				{
 					// Audio pins fill the first empty slot in group order; audio groups beyond the
 					// eighth are ignored, as are video groups after the first.
-					if (RlBJv5nsBO == null)
+					if (audioOutPin0 == null)
 					{
-						hr = cAA9sQtEny.GetGroupOutputPin(i, out RlBJv5nsBO);
+						hr = cAA9sQtEny.GetGroupOutputPin(i, out audioOutPin0);
 						if (hr != 0)
 						{
 							Cwrq9A2HZC.Error("SetupAudioPins: Unable to get audio output pin 1.");
 						}
 					}
-					else if (ri9JBs2KT9 == null)
+					else if (audioOutPin1 == null)
 					{
-						hr = cAA9sQtEny.GetGroupOutputPin(i, out ri9JBs2KT9);
+						hr = cAA9sQtEny.GetGroupOutputPin(i, out audioOutPin1);
 						if (hr != 0)
 						{
 							Cwrq9A2HZC.Error("SetupAudioPins: Unable to get audio output pin 2.");
 						}
 					}
-					else if (AsqJwWfNie == null)
+					else if (audioOutPin2 == null)
 					{
-						hr = cAA9sQtEny.GetGroupOutputPin(i, out AsqJwWfNie);
+						hr = cAA9sQtEny.GetGroupOutputPin(i, out audioOutPin2);
 						if (hr != 0)
 						{
 							Cwrq9A2HZC.Error("SetupAudioPins: Unable to get audio output pin 3.");
 						}
 					}
-					else if (iMTJnDCCXX == null)
+					else if (audioOutPin3 == null)
 					{
-						hr = cAA9sQtEny.GetGroupOutputPin(i, out iMTJnDCCXX);
+						hr = cAA9sQtEny.GetGroupOutputPin(i, out audioOutPin3);
 						if (hr != 0)
 						{
 							Cwrq9A2HZC.Error("SetupAudioPins: Unable to get audio output pin 4.");
 						}
 					}
-					else if (gwtJyhbAdJ == null)
+					else if (audioOutPin4 == null)
 					{
-						hr = cAA9sQtEny.GetGroupOutputPin(i, out gwtJyhbAdJ);
+						hr = cAA9sQtEny.GetGroupOutputPin(i, out audioOutPin4);
 						if (hr != 0)
 						{
 							Cwrq9A2HZC.Error("SetupAudioPins: Unable to get audio output pin 5.");
 						}
 					}
-					else if (N0NJo6Tn9o == null)
+					else if (audioOutPin5 == null)
 					{
-						hr = cAA9sQtEny.GetGroupOutputPin(i, out N0NJo6Tn9o);
+						hr = cAA9sQtEny.GetGroupOutputPin(i, out audioOutPin5);
 						if (hr != 0)
 						{
 							Cwrq9A2HZC.Error("SetupAudioPins: Unable to get audio output pin 6.");
 						}
 					}
-					else if (t2BJtvFhkI == null)
+					else if (audioOutPin6 == null)
 					{
-						hr = cAA9sQtEny.GetGroupOutputPin(i, out t2BJtvFhkI);
+						hr = cAA9sQtEny.GetGroupOutputPin(i, out audioOutPin6);
 						if (hr != 0)
 						{
 							Cwrq9A2HZC.Error("SetupAudioPins: Unable to get audio output pin 7.");
 						}
 					}
-					else if (K38JiA4kjA == null)
+					else if (audioOutPin7 == null)
 					{
-						hr = cAA9sQtEny.GetGroupOutputPin(i, out K38JiA4kjA);
+						hr = cAA9sQtEny.GetGroupOutputPin(i, out audioOutPin7);
 						if (hr != 0)
 						{
 							Cwrq9A2HZC.Error("SetupAudioPins: Unable to get audio output pin 8.");

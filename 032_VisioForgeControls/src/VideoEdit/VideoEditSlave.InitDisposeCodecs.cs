@@ -303,13 +303,13 @@ namespace VisioForge.Controls.VideoEdit
                 TDN9Z2AtN5 = DsDevice.GetDevicesOfCat(FilterCategory.LegacyAmFilterCategory, true);
 
                 Bv9JHJlWTR = new DSAudioEffects();
-                hn5JQuLQLg = new DSAudioEffects();
-                sL7JOqs1hb = new DSAudioEffects();
-                SHqJ2jD3g0 = new DSAudioEffects();
-                G5pJb5kLcw = new DSAudioEffects();
-                TkdJ7xFR7y = new DSAudioEffects();
-                eItJCFcx3w = new DSAudioEffects();
-                GoQJ0eAFvN = new DSAudioEffects();
+                audioStreamEffects1 = new DSAudioEffects();
+                audioStreamEffects2 = new DSAudioEffects();
+                audioStreamEffects3 = new DSAudioEffects();
+                audioStreamEffects4 = new DSAudioEffects();
+                audioStreamEffects5 = new DSAudioEffects();
+                audioStreamEffects6 = new DSAudioEffects();
+                audioStreamEffects7 = new DSAudioEffects();
 
                 mr99A4wKAO = new VFGraphCallbacks();
                 dsMainScreen = new DSScreen();

@@ -106,7 +106,7 @@ namespace VisioForge.Controls.VideoEdit
 			KZB9bJaNKJ.Filename = str;
 
 			// Audio needs both an audio pin and the network audio switch. Video needs only a pin.
-			KZB9bJaNKJ.AudioPresent = RlBJv5nsBO != null && Network_Streaming_Audio_Enabled;
+			KZB9bJaNKJ.AudioPresent = audioOutPin0 != null && Network_Streaming_Audio_Enabled;
 			KZB9bJaNKJ.VideoPresent = arp9LLYTwg != null;
 
 			KZB9bJaNKJ.InputVideoWidth = vckqxJf1CD;
@@ -146,19 +146,19 @@ namespace VisioForge.Controls.VideoEdit
 
 			if (KZB9bJaNKJ.AudioPresent)
 			{
-				if (KZB9bJaNKJ.ConnectAudioIn(eAG9fUyaVX, RlBJv5nsBO) != 0)
+				if (KZB9bJaNKJ.ConnectAudioIn(eAG9fUyaVX, audioOutPin0) != 0)
 				{
 					Cwrq9A2HZC.Error(NetworkStreamingMessages.AudioConnectError());
 				}
 				else
 				{
-					if (RlBJv5nsBO != null)
+					if (audioOutPin0 != null)
 					{
-						Marshal.ReleaseComObject(RlBJv5nsBO);
-						RlBJv5nsBO = null;
+						Marshal.ReleaseComObject(audioOutPin0);
+						audioOutPin0 = null;
 					}
 
-					kF69HwmYMV.GetOutPin(2, out RlBJv5nsBO);
+					kF69HwmYMV.GetOutPin(2, out audioOutPin0);
 				}
 			}
 
@@ -187,7 +187,7 @@ namespace VisioForge.Controls.VideoEdit
 			dYj97Zbyin.Name = "Network Streamer Sink";
 			dYj97Zbyin.NetworkStreamer = true;
 
-			dYj97Zbyin.AudioEnabled = (RlBJv5nsBO != null) && Network_Streaming_Audio_Enabled;
+			dYj97Zbyin.AudioEnabled = (audioOutPin0 != null) && Network_Streaming_Audio_Enabled;
 			
 			if (!dYj97Zbyin.Init(eAG9fUyaVX))
 			{
@@ -218,16 +218,16 @@ namespace VisioForge.Controls.VideoEdit
 
 			if (dYj97Zbyin.AudioEnabled)
 			{
-				if (dYj97Zbyin.ConnectAudioIn(eAG9fUyaVX, RlBJv5nsBO) != 0)
+				if (dYj97Zbyin.ConnectAudioIn(eAG9fUyaVX, audioOutPin0) != 0)
 				{
 					Cwrq9A2HZC.Error("Unable to connect network streamer to audio output pin.");
 				}
-				else if (RlBJv5nsBO != null)
+				else if (audioOutPin0 != null)
 				{
 					// After a successful audio connect the pin is released and the field stays
 					// null. No replacement pin is fetched.
-					Marshal.ReleaseComObject(RlBJv5nsBO);
-					RlBJv5nsBO = null;
+					Marshal.ReleaseComObject(audioOutPin0);
+					audioOutPin0 = null;
 				}
 			}
 		}
@@ -256,7 +256,7 @@ namespace VisioForge.Controls.VideoEdit
 
 			// Unlike the network outputs, audio here does not depend on
 			// Network_Streaming_Audio_Enabled.
-			WNh9CsJLH2.AudioEnabled = RlBJv5nsBO != null;
+			WNh9CsJLH2.AudioEnabled = audioOutPin0 != null;
 			
 			WNh9CsJLH2.UseDV = Decklink_Output_DV_Encoding;
 			WNh9CsJLH2.AnalogOutput = Decklink_Output_AnalogOutput;
@@ -298,7 +298,7 @@ namespace VisioForge.Controls.VideoEdit
 			}
 
 			// The audio pin is neither released nor replaced after connecting.
-			if (WNh9CsJLH2.AudioEnabled && WNh9CsJLH2.ConnectAudioIn(eAG9fUyaVX, RlBJv5nsBO) != 0)
+			if (WNh9CsJLH2.AudioEnabled && WNh9CsJLH2.ConnectAudioIn(eAG9fUyaVX, audioOutPin0) != 0)
 			{
 				Cwrq9A2HZC.Error("Unable to connect Decklink audio renderer to audio output pin.");
 			}

@@ -118,15 +118,15 @@ namespace VisioForge.Controls.VideoEdit
                 Cwrq9A2HZC.Error("Unable to connect NDI sender to video output pin.");
             }
 
-            if (this.RlBJv5nsBO == null || !this.Network_Streaming_Audio_Enabled)
+            if (this.audioOutPin0 == null || !this.Network_Streaming_Audio_Enabled)
             {
                 return;
             }
 
-            if (this.ndiSender.ConnectAudioInStart(this.eAG9fUyaVX, this.RlBJv5nsBO) == 0 && this.ndiSender.ConnectAudioInFinish(this.eAG9fUyaVX) == 0)
+            if (this.ndiSender.ConnectAudioInStart(this.eAG9fUyaVX, this.audioOutPin0) == 0 && this.ndiSender.ConnectAudioInFinish(this.eAG9fUyaVX) == 0)
             {
-                ReleasePin(ref this.RlBJv5nsBO);
-                this.audioTee?.GetOutPin(2, out this.RlBJv5nsBO);
+                ReleasePin(ref this.audioOutPin0);
+                this.audioTee?.GetOutPin(2, out this.audioOutPin0);
             }
             else
             {
@@ -146,7 +146,7 @@ namespace VisioForge.Controls.VideoEdit
 
         private void ConnectWMVAudio()
         {
-            if (this.asfWriter != null && this.asfWriter.AudioPresent && this.asfWriter.ConnectAudioIn(this.eAG9fUyaVX, this.RlBJv5nsBO) != 0)
+            if (this.asfWriter != null && this.asfWriter.AudioPresent && this.asfWriter.ConnectAudioIn(this.eAG9fUyaVX, this.audioOutPin0) != 0)
             {
                 Cwrq9A2HZC.Error("Unable to connect WMV writer: audio.");
             }
@@ -451,14 +451,14 @@ namespace VisioForge.Controls.VideoEdit
             Release(ref this.MUN96bxULQ);
             Release(ref this.L1R9ugWCOe);
             Release(ref this.audioTee);
-            Release(ref this.AQsJzwGHHG);
-            Release(ref this.AJy9amJWkR);
-            Release(ref this.VJu95dd0Lf);
-            Release(ref this.DQD9pUsDB9);
-            Release(ref this.xbJ9V7sPaE);
-            Release(ref this.Ovr93a3xXc);
-            Release(ref this.WRD9Nc1NUN);
-            Release(ref this.NRO9DJXPKT);
+            Release(ref this.audioRenderer0);
+            Release(ref this.audioRenderer1);
+            Release(ref this.audioRenderer2);
+            Release(ref this.audioRenderer3);
+            Release(ref this.audioRenderer4);
+            Release(ref this.audioRenderer5);
+            Release(ref this.audioRenderer6);
+            Release(ref this.audioRenderer7);
             Release(ref this.ndiSender);
             Release(ref this.asfWriter);
 
@@ -468,7 +468,7 @@ namespace VisioForge.Controls.VideoEdit
                 ClearTimelineGroups(this.timeline);
             }
 
-            foreach (var effects in new[] { this.Bv9JHJlWTR, this.hn5JQuLQLg, this.sL7JOqs1hb, this.SHqJ2jD3g0, this.G5pJb5kLcw, this.TkdJ7xFR7y, this.eItJCFcx3w, this.GoQJ0eAFvN })
+            foreach (var effects in new[] { this.Bv9JHJlWTR, this.audioStreamEffects1, this.audioStreamEffects2, this.audioStreamEffects3, this.audioStreamEffects4, this.audioStreamEffects5, this.audioStreamEffects6, this.audioStreamEffects7 })
             {
                 if (effects != null)
                 {
@@ -477,14 +477,14 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             ReleasePin(ref this.arp9LLYTwg);
-            ReleasePin(ref this.RlBJv5nsBO);
-            ReleasePin(ref this.ri9JBs2KT9);
-            ReleasePin(ref this.AsqJwWfNie);
-            ReleasePin(ref this.iMTJnDCCXX);
-            ReleasePin(ref this.gwtJyhbAdJ);
-            ReleasePin(ref this.N0NJo6Tn9o);
-            ReleasePin(ref this.t2BJtvFhkI);
-            ReleasePin(ref this.K38JiA4kjA);
+            ReleasePin(ref this.audioOutPin0);
+            ReleasePin(ref this.audioOutPin1);
+            ReleasePin(ref this.audioOutPin2);
+            ReleasePin(ref this.audioOutPin3);
+            ReleasePin(ref this.audioOutPin4);
+            ReleasePin(ref this.audioOutPin5);
+            ReleasePin(ref this.audioOutPin6);
+            ReleasePin(ref this.audioOutPin7);
 
             if (this.eventWorker != null)
             {

@@ -356,9 +356,9 @@ namespace VisioForge.Controls.VideoEdit
 
             // A new sink is created on every call, after any previous one has been released above.
             kKN9OdmhCj = new DSVirtualCameraSink();
-            // Audio is decided here from RlBJv5nsBO, not at the audio step below. A null audio pin
+            // Audio is decided here from audioOutPin0, not at the audio step below. A null audio pin
             // means the sink is set up for video only.
-            kKN9OdmhCj.AudioEnabled = RlBJv5nsBO != null;
+            kKN9OdmhCj.AudioEnabled = audioOutPin0 != null;
 
             // InitIntf runs only if Init succeeds. On either failure the method returns without
             // logging, and neither video nor audio is connected.
@@ -422,16 +422,16 @@ namespace VisioForge.Controls.VideoEdit
             // Audio is attempted whatever the outcome of the video connections above.
             if (kKN9OdmhCj.AudioEnabled) // connect audio
             {
-                if (kKN9OdmhCj.ConnectAudioIn(eAG9fUyaVX, RlBJv5nsBO) != 0)
+                if (kKN9OdmhCj.ConnectAudioIn(eAG9fUyaVX, audioOutPin0) != 0)
                 {
                     Cwrq9A2HZC.Error("Unable to connect virtual audio card sink to audio output pin.");
                 }
-                else if (RlBJv5nsBO != null)
+                else if (audioOutPin0 != null)
                 {
-                    // RlBJv5nsBO is released only after a successful connection. On failure the
+                    // audioOutPin0 is released only after a successful connection. On failure the
                     // pin is kept, so a later call enables audio again.
-                    Marshal.ReleaseComObject(RlBJv5nsBO);
-                    RlBJv5nsBO = null;
+                    Marshal.ReleaseComObject(audioOutPin0);
+                    audioOutPin0 = null;
                 }
             }
         }

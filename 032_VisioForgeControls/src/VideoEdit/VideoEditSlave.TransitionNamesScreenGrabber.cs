@@ -318,19 +318,19 @@ namespace VisioForge.Controls.VideoEdit
 
 			// A nonzero result means the grabber could not be connected. The error is reported,
 			// the stored pin is kept, and parameters are still applied below.
-			if (ConnectFilterIn(Qyy9zJp8gA, eAG9fUyaVX, RlBJv5nsBO, false, false, null) != 0)
+			if (ConnectFilterIn(Qyy9zJp8gA, eAG9fUyaVX, audioOutPin0, false, false, null) != 0)
 			{
 				LogError(Cwrq9A2HZC, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.qKyAiV3Afe());
 			}
 			else
 			{
-				if (RlBJv5nsBO != null)
+				if (audioOutPin0 != null)
 				{
-					Marshal.ReleaseComObject(RlBJv5nsBO);
-					RlBJv5nsBO = null;
+					Marshal.ReleaseComObject(audioOutPin0);
+					audioOutPin0 = null;
 				}
 
-				((DSSimpleBaseFilter)Qyy9zJp8gA).GetOut(out RlBJv5nsBO);
+				((DSSimpleBaseFilter)Qyy9zJp8gA).GetOut(out audioOutPin0);
 			}
 
 			Qyy9zJp8gA.ApplyParameters();

@@ -33,13 +33,13 @@ namespace VisioForge.Controls.VideoEdit
                 zABqZa5Cvt.Clear();
 
                 Bv9JHJlWTR.Dispose();
-                hn5JQuLQLg.Dispose();
-                sL7JOqs1hb.Dispose();
-                SHqJ2jD3g0.Dispose();
-                G5pJb5kLcw.Dispose();
-                TkdJ7xFR7y.Dispose();
-                eItJCFcx3w.Dispose();
-                GoQJ0eAFvN.Dispose();
+                audioStreamEffects1.Dispose();
+                audioStreamEffects2.Dispose();
+                audioStreamEffects3.Dispose();
+                audioStreamEffects4.Dispose();
+                audioStreamEffects5.Dispose();
+                audioStreamEffects6.Dispose();
+                audioStreamEffects7.Dispose();
 
                 dsMainScreen.Dispose();
             }

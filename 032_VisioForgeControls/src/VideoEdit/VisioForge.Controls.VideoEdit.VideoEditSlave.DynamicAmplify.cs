@@ -116,19 +116,19 @@ namespace VisioForge.Controls.VideoEdit
                 case 0:
                     return Bv9JHJlWTR;
                 case 1:
-                    return hn5JQuLQLg;
+                    return audioStreamEffects1;
                 case 2:
-                    return sL7JOqs1hb;
+                    return audioStreamEffects2;
                 case 3:
-                    return SHqJ2jD3g0;
+                    return audioStreamEffects3;
                 case 4:
-                    return G5pJb5kLcw;
+                    return audioStreamEffects4;
                 case 5:
-                    return TkdJ7xFR7y;
+                    return audioStreamEffects5;
                 case 6:
-                    return eItJCFcx3w;
+                    return audioStreamEffects6;
                 case 7:
-                    return GoQJ0eAFvN;
+                    return audioStreamEffects7;
                 default:
                     return null;
             }
