@@ -82,16 +82,16 @@ namespace VisioForge.Controls.VideoEdit
             }
             // If Init fails, the error is only logged. Execution continues, and Build still runs
             // when audio is off.
-            if (this.nI19IDZpDY.Init(this.eAG9fUyaVX))
+            if (this.nI19IDZpDY.Init(this.engineFilterGraph))
             {
                 this.nI19IDZpDY.InitIntf();
-                this.nI19IDZpDY.ConnectVideoIn(this.eAG9fUyaVX, this.arp9LLYTwg);
+                this.nI19IDZpDY.ConnectVideoIn(this.engineFilterGraph, this.videoChainEndPin);
                 // The pin has been handed to ConnectVideoIn. Setting the field to null after the
                 // release keeps a later cleanup from releasing it a second time.
-                if (this.arp9LLYTwg != null)
+                if (this.videoChainEndPin != null)
                 {
-                    Marshal.ReleaseComObject(this.arp9LLYTwg);
-                    this.arp9LLYTwg = null;
+                    Marshal.ReleaseComObject(this.videoChainEndPin);
+                    this.videoChainEndPin = null;
                 }
             }
             else
@@ -102,7 +102,7 @@ namespace VisioForge.Controls.VideoEdit
             // method.
             if (!this.vsk9cWiI6x)
             {
-                this.nI19IDZpDY.Build(this.eAG9fUyaVX);
+                this.nI19IDZpDY.Build(this.engineFilterGraph);
             }
         }
 
@@ -151,14 +151,14 @@ namespace VisioForge.Controls.VideoEdit
             this.lOa9jPenea.NetworkStreaming_URL = this.Network_Streaming_URL;
             this.lOa9jPenea.NetworkStreaming_Format = this.Network_Streaming_Format;
             // An Init failure is not logged here. The audio connection and Build below still run.
-            if (this.lOa9jPenea.Init(this.eAG9fUyaVX))
+            if (this.lOa9jPenea.Init(this.engineFilterGraph))
             {
                 this.lOa9jPenea.InitIntf();
                 // Apply runs before any pin is connected, so the settings are in place when video
                 // connects.
                 this.lOa9jPenea.Apply();
                 // A nonzero return means the connection failed.
-                if (this.lOa9jPenea.ConnectVideoIn(this.eAG9fUyaVX, this.eyy9XbPC53, this.arp9LLYTwg) != 0)
+                if (this.lOa9jPenea.ConnectVideoIn(this.engineFilterGraph, this.eyy9XbPC53, this.videoChainEndPin) != 0)
                 {
                     Cwrq9A2HZC.Error("Unable to connect network streamer output: video.");
                 }
@@ -166,24 +166,24 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     // On success, the pin just consumed is released and the field is reassigned
                     // from output pin 2. The result of GetOutPin is not checked.
-                    if (this.arp9LLYTwg != null)
+                    if (this.videoChainEndPin != null)
                     {
-                        Marshal.ReleaseComObject(this.arp9LLYTwg);
-                        this.arp9LLYTwg = null;
+                        Marshal.ReleaseComObject(this.videoChainEndPin);
+                        this.videoChainEndPin = null;
                     }
-                    this.L1R9ugWCOe.GetOutPin(2, out this.arp9LLYTwg);
+                    this.videoTeeFilter.GetOutPin(2, out this.videoChainEndPin);
                 }
             }
             // This runs even when Init or the video connection failed.
             if (this.audioOutPin0 != null)
             {
-                if (this.lOa9jPenea.ConnectAudioIn(this.eAG9fUyaVX, this.audioOutPin0) != 0)
+                if (this.lOa9jPenea.ConnectAudioIn(this.engineFilterGraph, this.audioOutPin0) != 0)
                 {
                     Cwrq9A2HZC.Error("Unable to connect network streamer output: audio.");
                 }
             }
             // The result of Build is ignored, unlike in the CUDA path.
-            this.lOa9jPenea.Build(this.eAG9fUyaVX);
+            this.lOa9jPenea.Build(this.engineFilterGraph);
         }
 
         /// <summary>
@@ -225,35 +225,35 @@ namespace VisioForge.Controls.VideoEdit
             this.QTs9YgjPmg.NetworkStreaming_Enabled = true;
             this.QTs9YgjPmg.NetworkStreaming_URL = this.Network_Streaming_URL;
             this.QTs9YgjPmg.NetworkStreaming_Format = this.Network_Streaming_Format;
-            if (this.QTs9YgjPmg.Init(this.eAG9fUyaVX))
+            if (this.QTs9YgjPmg.Init(this.engineFilterGraph))
             {
                 this.QTs9YgjPmg.InitIntf();
                 this.QTs9YgjPmg.Apply();
-                if (this.QTs9YgjPmg.ConnectVideoIn(this.eAG9fUyaVX, this.eyy9XbPC53, this.arp9LLYTwg) != 0)
+                if (this.QTs9YgjPmg.ConnectVideoIn(this.engineFilterGraph, this.eyy9XbPC53, this.videoChainEndPin) != 0)
                 {
                     Cwrq9A2HZC.Error("Unable to connect network streamer CUDA output: video.");
                 }
                 else
                 {
-                    if (this.arp9LLYTwg != null)
+                    if (this.videoChainEndPin != null)
                     {
-                        Marshal.ReleaseComObject(this.arp9LLYTwg);
-                        this.arp9LLYTwg = null;
+                        Marshal.ReleaseComObject(this.videoChainEndPin);
+                        this.videoChainEndPin = null;
                     }
                     // The field ends up holding output pin 2 only when the video connection
                     // succeeded; otherwise it keeps the pin passed in.
-                    this.L1R9ugWCOe.GetOutPin(2, out this.arp9LLYTwg);
+                    this.videoTeeFilter.GetOutPin(2, out this.videoChainEndPin);
                 }
             }
             if (this.audioOutPin0 != null)
             {
-                if (this.QTs9YgjPmg.ConnectAudioIn(this.eAG9fUyaVX, this.audioOutPin0) != 0)
+                if (this.QTs9YgjPmg.ConnectAudioIn(this.engineFilterGraph, this.audioOutPin0) != 0)
                 {
                     Cwrq9A2HZC.Error("Unable to connect network streamer CUDA output: audio.");
                 }
             }
             // A Build failure is logged, not thrown, so callers get no signal of it.
-            if (!this.QTs9YgjPmg.Build(this.eAG9fUyaVX, this.eyy9XbPC53))
+            if (!this.QTs9YgjPmg.Build(this.engineFilterGraph, this.eyy9XbPC53))
             {
                 Cwrq9A2HZC.Error("Unable to build network streamer CUDA graph.");
             }
@@ -268,38 +268,38 @@ namespace VisioForge.Controls.VideoEdit
         {
             if (this.audioOutPin0 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 0, this.audioOutPin0);
+                this.opb9EfZhZi.ConnectAudioInX(this.engineFilterGraph, 0, this.audioOutPin0);
             }
             if (this.audioOutPin1 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 1, this.audioOutPin1);
+                this.opb9EfZhZi.ConnectAudioInX(this.engineFilterGraph, 1, this.audioOutPin1);
             }
             if (this.audioOutPin2 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 2, this.audioOutPin2);
+                this.opb9EfZhZi.ConnectAudioInX(this.engineFilterGraph, 2, this.audioOutPin2);
             }
             if (this.audioOutPin3 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 3, this.audioOutPin3);
+                this.opb9EfZhZi.ConnectAudioInX(this.engineFilterGraph, 3, this.audioOutPin3);
             }
             if (this.audioOutPin4 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 4, this.audioOutPin4);
+                this.opb9EfZhZi.ConnectAudioInX(this.engineFilterGraph, 4, this.audioOutPin4);
             }
             if (this.audioOutPin5 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 5, this.audioOutPin5);
+                this.opb9EfZhZi.ConnectAudioInX(this.engineFilterGraph, 5, this.audioOutPin5);
             }
             if (this.audioOutPin6 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 6, this.audioOutPin6);
+                this.opb9EfZhZi.ConnectAudioInX(this.engineFilterGraph, 6, this.audioOutPin6);
             }
             if (this.audioOutPin7 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.eAG9fUyaVX, 7, this.audioOutPin7);
+                this.opb9EfZhZi.ConnectAudioInX(this.engineFilterGraph, 7, this.audioOutPin7);
             }
             // A Build failure is only logged.
-            if (!this.opb9EfZhZi.Build(this.eAG9fUyaVX))
+            if (!this.opb9EfZhZi.Build(this.engineFilterGraph))
             {
                 Cwrq9A2HZC.Error("Unable to build H264 graph.");
             }

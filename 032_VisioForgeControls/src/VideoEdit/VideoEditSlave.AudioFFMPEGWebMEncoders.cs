@@ -60,9 +60,9 @@ namespace VisioForge.Controls.VideoEdit
 
             // If Init fails, the failure is only logged. X3j9MRF6e3 still keeps the new,
             // uninitialised encoder, and audioOutPin0 is left as it was.
-            if (this.X3j9MRF6e3.Init(this.eAG9fUyaVX))
+            if (this.X3j9MRF6e3.Init(this.engineFilterGraph))
             {
-                this.X3j9MRF6e3.ConnectIn(this.eAG9fUyaVX, this.audioOutPin0);
+                this.X3j9MRF6e3.ConnectIn(this.engineFilterGraph, this.audioOutPin0);
 
                 // ConnectIn has consumed the object held in audioOutPin0, so it is released and
                 // cleared here. From this point the field holds nothing until GetOut below refills
@@ -73,7 +73,7 @@ namespace VisioForge.Controls.VideoEdit
                     this.audioOutPin0 = null;
                 }
 
-                this.X3j9MRF6e3.Build(this.eAG9fUyaVX);
+                this.X3j9MRF6e3.Build(this.engineFilterGraph);
 
                 if (!preview_mode)
                 {
@@ -99,7 +99,7 @@ namespace VisioForge.Controls.VideoEdit
         private void MakeFFMPEGEncoder()
         {
             // This check comes before the old encoder is torn down, so on x64 the previous
-            // glXqsyYrs1 and arp9LLYTwg stay as they were.
+            // glXqsyYrs1 and videoChainEndPin stay as they were.
             if (DSHelper.IsX64App())
             {
                 Cwrq9A2HZC.Error("FFMPEG output not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
@@ -140,16 +140,16 @@ namespace VisioForge.Controls.VideoEdit
                                       VideoBufferSize = FFMPEG_VideoBufferSize
                                   };
 
-            if (this.glXqsyYrs1.Init(this.eAG9fUyaVX))
+            if (this.glXqsyYrs1.Init(this.engineFilterGraph))
             {
-                this.glXqsyYrs1.ConnectInX(this.eAG9fUyaVX, 1, this.arp9LLYTwg);
+                this.glXqsyYrs1.ConnectInX(this.engineFilterGraph, 1, this.videoChainEndPin);
 
-                // As with audioOutPin0 in the audio encoders, arp9LLYTwg is released once it is
+                // As with audioOutPin0 in the audio encoders, videoChainEndPin is released once it is
                 // connected and stays null afterwards.
-                if (this.arp9LLYTwg != null)
+                if (this.videoChainEndPin != null)
                 {
-                    Marshal.ReleaseComObject(this.arp9LLYTwg);
-                    this.arp9LLYTwg = null;
+                    Marshal.ReleaseComObject(this.videoChainEndPin);
+                    this.videoChainEndPin = null;
                 }
 
                 this.glXqsyYrs1.Update();
@@ -203,9 +203,9 @@ namespace VisioForge.Controls.VideoEdit
                                     Quality = this.Audio_OggVorbis_Quality
                                 };
 
-                if (this.HUx9gvNSDV.Init(this.eAG9fUyaVX))
+                if (this.HUx9gvNSDV.Init(this.engineFilterGraph))
                 {
-                    this.HUx9gvNSDV.ConnectIn(this.eAG9fUyaVX, this.audioOutPin0);
+                    this.HUx9gvNSDV.ConnectIn(this.engineFilterGraph, this.audioOutPin0);
 
                     if (this.audioOutPin0 != null)
                     {
@@ -213,7 +213,7 @@ namespace VisioForge.Controls.VideoEdit
                         this.audioOutPin0 = null;
                     }
 
-                    this.HUx9gvNSDV.Build(this.eAG9fUyaVX);
+                    this.HUx9gvNSDV.Build(this.engineFilterGraph);
                 }
                 else
                 {
@@ -254,9 +254,9 @@ namespace VisioForge.Controls.VideoEdit
                                   ClockSupport = true
                               };
 
-            if (HJ2J6RgfIs.Init(this.eAG9fUyaVX))
+            if (HJ2J6RgfIs.Init(this.engineFilterGraph))
             {
-                HJ2J6RgfIs.ConnectIn(this.eAG9fUyaVX, this.audioOutPin0);
+                HJ2J6RgfIs.ConnectIn(this.engineFilterGraph, this.audioOutPin0);
 
                 if (this.audioOutPin0 != null)
                 {
@@ -264,7 +264,7 @@ namespace VisioForge.Controls.VideoEdit
                     this.audioOutPin0 = null;
                 }
 
-                HJ2J6RgfIs.Build(this.eAG9fUyaVX);
+                HJ2J6RgfIs.Build(this.engineFilterGraph);
             }
             else
             {
@@ -314,36 +314,36 @@ namespace VisioForge.Controls.VideoEdit
                 this.kZZqgFiExA.AudioMaxBitRate = this.WebM_Audio_MaxBitRate;
             }
 
-            if (this.kZZqgFiExA.Init(this.eAG9fUyaVX))
+            if (this.kZZqgFiExA.Init(this.engineFilterGraph))
             {
                 // A new effects stage is created each time this runs, and J3c9TIBmA0 is
                 // overwritten without the previous one being cleared.
                 this.J3c9TIBmA0 = new DSVideoEffectsPro();
 
-                // If the effects stage fails Init, arp9LLYTwg is left untouched and is connected
+                // If the effects stage fails Init, videoChainEndPin is left untouched and is connected
                 // straight to the encoder below, so the video bypasses the effects.
-                if (this.J3c9TIBmA0.Init(this.eAG9fUyaVX))
+                if (this.J3c9TIBmA0.Init(this.engineFilterGraph))
                 {
-                    this.J3c9TIBmA0.ConnectIn(this.eAG9fUyaVX, this.arp9LLYTwg);
+                    this.J3c9TIBmA0.ConnectIn(this.engineFilterGraph, this.videoChainEndPin);
 
-                    if (this.arp9LLYTwg != null)
+                    if (this.videoChainEndPin != null)
                     {
-                        Marshal.ReleaseComObject(this.arp9LLYTwg);
-                        this.arp9LLYTwg = null;
+                        Marshal.ReleaseComObject(this.videoChainEndPin);
+                        this.videoChainEndPin = null;
                     }
 
-                    // arp9LLYTwg now holds the effects output, so the encoder below takes the
+                    // videoChainEndPin now holds the effects output, so the encoder below takes the
                     // processed video.
-                    this.J3c9TIBmA0.GetOut(out this.arp9LLYTwg);
+                    this.J3c9TIBmA0.GetOut(out this.videoChainEndPin);
                 }
 
-                this.kZZqgFiExA.ConnectVideoIn(this.eAG9fUyaVX, this.arp9LLYTwg);
+                this.kZZqgFiExA.ConnectVideoIn(this.engineFilterGraph, this.videoChainEndPin);
 
-                // After this, arp9LLYTwg is null whichever path was taken.
-                if (this.arp9LLYTwg != null)
+                // After this, videoChainEndPin is null whichever path was taken.
+                if (this.videoChainEndPin != null)
                 {
-                    Marshal.ReleaseComObject(this.arp9LLYTwg);
-                    this.arp9LLYTwg = null;
+                    Marshal.ReleaseComObject(this.videoChainEndPin);
+                    this.videoChainEndPin = null;
                 }
             }
 
@@ -351,7 +351,7 @@ namespace VisioForge.Controls.VideoEdit
             // the audio first. That method is then the only place the encoder gets built.
             if (!this.vsk9cWiI6x)
             {
-                this.kZZqgFiExA.Build(this.eAG9fUyaVX);
+                this.kZZqgFiExA.Build(this.engineFilterGraph);
             }
         }
 
@@ -362,8 +362,8 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Precondition: MakeWebMEncoder must already have run, or kZZqgFiExA is null and this
             // throws. Unlike the other encoders, audioOutPin0 is not released here after connecting.
-            this.kZZqgFiExA.ConnectAudioIn(this.eAG9fUyaVX, this.audioOutPin0);
-            this.kZZqgFiExA.Build(this.eAG9fUyaVX);
+            this.kZZqgFiExA.ConnectAudioIn(this.engineFilterGraph, this.audioOutPin0);
+            this.kZZqgFiExA.Build(this.engineFilterGraph);
         }
 
         #endregion

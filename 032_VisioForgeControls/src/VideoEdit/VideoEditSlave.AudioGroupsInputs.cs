@@ -73,14 +73,14 @@ namespace VisioForge.Controls.VideoEdit
 
                     // One group per used slot, each given the same 48 kHz stereo PCM media
                     // type.
-                    this.O5e99hda7r.CreateEmptyNode(out this.NebJcan62x, TimelineMajorType.Group);
-                    this.L3nJ8oxEQJ = this.NebJcan62x as IAMTimelineGroup;
-                    if (this.L3nJ8oxEQJ != null)
+                    this.desTimeline.CreateEmptyNode(out this.NebJcan62x, TimelineMajorType.Group);
+                    this.audioTimelineGroup = this.NebJcan62x as IAMTimelineGroup;
+                    if (this.audioTimelineGroup != null)
                     {
-                        this.L3nJ8oxEQJ.SetMediaType(this.dw5JrsbVsS);
+                        this.audioTimelineGroup.SetMediaType(this.dw5JrsbVsS);
                     }
 
-                    this.O5e99hda7r.AddGroup(this.NebJcan62x);
+                    this.desTimeline.AddGroup(this.NebJcan62x);
 
                     long position = 0L;
                     AMMediaType amMediaType = new AMMediaType();
@@ -128,15 +128,15 @@ namespace VisioForge.Controls.VideoEdit
                             break;
                         }
 
-                        this.O5e99hda7r.CreateEmptyNode(out this.EyR9Wt1hmv, TimelineMajorType.Track);
-                        this.vcbJLDyjTv = this.L3nJ8oxEQJ as IAMTimelineComp;
+                        this.desTimeline.CreateEmptyNode(out this.EyR9Wt1hmv, TimelineMajorType.Track);
+                        this.vcbJLDyjTv = this.audioTimelineGroup as IAMTimelineComp;
                         if (this.vcbJLDyjTv != null)
                         {
                             this.vcbJLDyjTv.VTrackInsBefore(this.EyR9Wt1hmv, 0);
                         }
 
                         this.iMC9dbsGfk = this.EyR9Wt1hmv as IAMTimelineTrack;
-                        this.O5e99hda7r.CreateEmptyNode(out this.IpH9JUISRA, TimelineMajorType.Source);
+                        this.desTimeline.CreateEmptyNode(out this.IpH9JUISRA, TimelineMajorType.Source);
                         this.j9S9lvDhwG = this.IpH9JUISRA as IAMTimelineSrc;
                         if (this.j9S9lvDhwG != null)
                         {
@@ -204,7 +204,7 @@ namespace VisioForge.Controls.VideoEdit
                             }
 
                             IAMTimelineObj effectObj;
-                            this.O5e99hda7r.CreateEmptyNode(out effectObj, TimelineMajorType.Effect);
+                            this.desTimeline.CreateEmptyNode(out effectObj, TimelineMajorType.Effect);
                             effectObj.SetStartStop(fade.StartTime * 10000L, fade.StopTime * 10000L);
                             effectObj.SetSubObjectGUID(typeof(EffectVolume).GUID);
 
@@ -270,46 +270,46 @@ namespace VisioForge.Controls.VideoEdit
             // Only pins that exist are connected; each null pin is skipped.
             if (this.audioOutPin0 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 0, this.audioOutPin0);
+                this.nI19IDZpDY.ConnectAudioInX(this.engineFilterGraph, 0, this.audioOutPin0);
             }
 
             if (this.audioOutPin1 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 1, this.audioOutPin1);
+                this.nI19IDZpDY.ConnectAudioInX(this.engineFilterGraph, 1, this.audioOutPin1);
             }
 
             if (this.audioOutPin2 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 2, this.audioOutPin2);
+                this.nI19IDZpDY.ConnectAudioInX(this.engineFilterGraph, 2, this.audioOutPin2);
             }
 
             if (this.audioOutPin3 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 3, this.audioOutPin3);
+                this.nI19IDZpDY.ConnectAudioInX(this.engineFilterGraph, 3, this.audioOutPin3);
             }
 
             if (this.audioOutPin4 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 4, this.audioOutPin4);
+                this.nI19IDZpDY.ConnectAudioInX(this.engineFilterGraph, 4, this.audioOutPin4);
             }
 
             if (this.audioOutPin5 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 5, this.audioOutPin5);
+                this.nI19IDZpDY.ConnectAudioInX(this.engineFilterGraph, 5, this.audioOutPin5);
             }
 
             if (this.audioOutPin6 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 6, this.audioOutPin6);
+                this.nI19IDZpDY.ConnectAudioInX(this.engineFilterGraph, 6, this.audioOutPin6);
             }
 
             if (this.audioOutPin7 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.eAG9fUyaVX, 7, this.audioOutPin7);
+                this.nI19IDZpDY.ConnectAudioInX(this.engineFilterGraph, 7, this.audioOutPin7);
             }
 
             // The graph is optimized only after every available audio pin has been connected.
-            this.nI19IDZpDY.OptimizeGraph(this.eAG9fUyaVX);
+            this.nI19IDZpDY.OptimizeGraph(this.engineFilterGraph);
         }
     }
 }

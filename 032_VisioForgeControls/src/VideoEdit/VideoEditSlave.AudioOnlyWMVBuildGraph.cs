@@ -47,14 +47,14 @@ namespace VisioForge.Controls.VideoEdit
 
 			// If init fails the method returns before connecting, so audioOutPin0 keeps its
 			// reference and the new encoder stays assigned.
-			if (!this.QXG9Qq7Qcy.Init(this.eAG9fUyaVX))
+			if (!this.QXG9Qq7Qcy.Init(this.engineFilterGraph))
 			{
 				VideoEditSlave.Cwrq9A2HZC.Error("VideoEdit: Unable to initialize WMV/MP4 encoder.");
 				return;
 			}
 
 			this.QXG9Qq7Qcy.ApplyParameters();
-			this.QXG9Qq7Qcy.ConnectAudioInput(this.eAG9fUyaVX, this.audioOutPin0);
+			this.QXG9Qq7Qcy.ConnectAudioInput(this.engineFilterGraph, this.audioOutPin0);
 
 			// After the connect call the COM reference is released and the field is nulled, so no
 			// later step can release or use it a second time.
@@ -73,7 +73,7 @@ namespace VisioForge.Controls.VideoEdit
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void CompleteFileWriter()
 		{
-			if (this.QXG9Qq7Qcy.ConnectAudioInput(this.eAG9fUyaVX, this.audioOutPin0) != 0)
+			if (this.QXG9Qq7Qcy.ConnectAudioInput(this.engineFilterGraph, this.audioOutPin0) != 0)
 			{
 				VideoEditSlave.Cwrq9A2HZC.Error("VideoEdit: Cannot connect audio output of WMV encoder to renderer!");
 				return;
@@ -84,7 +84,7 @@ namespace VisioForge.Controls.VideoEdit
 		}
 
 		/// <summary>
-		/// Builds the audio and video encoder. Video is enabled only when arp9LLYTwg is set, and
+		/// Builds the audio and video encoder. Video is enabled only when videoChainEndPin is set, and
 		/// the frame size comes from VideoWidth and VideoHeight. As in BuildGraph, audio needs both
 		/// audioOutPin0 and vsk9cWiI6x.
 		/// </summary>
@@ -137,12 +137,12 @@ namespace VisioForge.Controls.VideoEdit
 				WMVInternalProfilesNames = this.aAYqFpt6ZL,
 				WMV8Profiles = this.zABqZa5Cvt,
 				AudioPresent = (this.audioOutPin0 != null && this.vsk9cWiI6x),
-				VideoPresent = (this.arp9LLYTwg != null),
+				VideoPresent = (this.videoChainEndPin != null),
 				VideoWidth = this.VideoWidth,
 				VideoHeight = this.VideoHeight
 			};
 
-			if (!this.QXG9Qq7Qcy.Init(this.eAG9fUyaVX))
+			if (!this.QXG9Qq7Qcy.Init(this.engineFilterGraph))
 			{
 				VideoEditSlave.Cwrq9A2HZC.Error("VideoEdit: Unable to initialize WMV/MP4 encoder.");
 				return;
@@ -157,7 +157,7 @@ namespace VisioForge.Controls.VideoEdit
 				return;
 			}
 
-			if (this.QXG9Qq7Qcy.ConnectVideoInput(this.eAG9fUyaVX, this.arp9LLYTwg) != 0)
+			if (this.QXG9Qq7Qcy.ConnectVideoInput(this.engineFilterGraph, this.videoChainEndPin) != 0)
 			{
 				VideoEditSlave.Cwrq9A2HZC.Error("VideoEdit: Cannot connect output of WMV encoder MP4 to renderer!");
 				return;
@@ -165,10 +165,10 @@ namespace VisioForge.Controls.VideoEdit
 
 			// Reached only after a zero result from the video connect, so the reference is
 			// released and nulled just once.
-			if (this.arp9LLYTwg != null)
+			if (this.videoChainEndPin != null)
 			{
-				Marshal.ReleaseComObject(this.arp9LLYTwg);
-				this.arp9LLYTwg = null;
+				Marshal.ReleaseComObject(this.videoChainEndPin);
+				this.videoChainEndPin = null;
 			}
 		}
 

@@ -24,13 +24,13 @@ namespace VisioForge.Controls.VideoEdit
             {
                 Bv9JHJlWTR.Name = "Audio Effects 1";
                 // The blocks differ only in which helpers set up the filter. Every block uses the
-                // same graph, eAG9fUyaVX, for both setup and connection.
-                if (Bv9JHJlWTR.Init(eAG9fUyaVX) && jvgEiYoCoqCF6sF38P9(Bv9JHJlWTR))
+                // same graph, engineFilterGraph, for both setup and connection.
+                if (Bv9JHJlWTR.Init(engineFilterGraph) && jvgEiYoCoqCF6sF38P9(Bv9JHJlWTR))
                 {
                     vx4y8qos4hLJRZO6SEa(Bv9JHJlWTR);
                     // The upstream pin must stay referenced until this connection is made, so it
                     // is released only afterwards.
-                    LB2L6Ir7VBpuiRFkEpt(Bv9JHJlWTR, eAG9fUyaVX, audioOutPin0, false, false, null);
+                    LB2L6Ir7VBpuiRFkEpt(Bv9JHJlWTR, engineFilterGraph, audioOutPin0, false, false, null);
                     // After connecting, the upstream reference is dropped and the same field takes
                     // the effect's output pin. Every later step, including the output step, then
                     // works on the processed stream.
@@ -43,10 +43,10 @@ namespace VisioForge.Controls.VideoEdit
             if (audioOutPin1 != null)
             {
                 weVjqEr521Fd6yZShOY(audioStreamEffects1, "Audio Effects 2");
-                if (audioStreamEffects1.Init(eAG9fUyaVX) && jvgEiYoCoqCF6sF38P9(audioStreamEffects1))
+                if (audioStreamEffects1.Init(engineFilterGraph) && jvgEiYoCoqCF6sF38P9(audioStreamEffects1))
                 {
                     vx4y8qos4hLJRZO6SEa(audioStreamEffects1);
-                    audioStreamEffects1.ConnectIn(eAG9fUyaVX, audioOutPin1, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
+                    audioStreamEffects1.ConnectIn(engineFilterGraph, audioOutPin1, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
                     xrv1JPrHl4XG4vj9lWV(audioOutPin1);
                     audioOutPin1 = null;
                     audioStreamEffects1.GetOut(out audioOutPin1);
@@ -56,10 +56,10 @@ namespace VisioForge.Controls.VideoEdit
             if (audioOutPin2 != null)
             {
                 audioStreamEffects2.Name = "Audio Effects 3";
-                if (ovPkIKoq1EdU20PvRv2(audioStreamEffects2, eAG9fUyaVX) && jvgEiYoCoqCF6sF38P9(audioStreamEffects2))
+                if (ovPkIKoq1EdU20PvRv2(audioStreamEffects2, engineFilterGraph) && jvgEiYoCoqCF6sF38P9(audioStreamEffects2))
                 {
                     audioStreamEffects2.Filters_Fill();
-                    audioStreamEffects2.ConnectIn(eAG9fUyaVX, audioOutPin2, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
+                    audioStreamEffects2.ConnectIn(engineFilterGraph, audioOutPin2, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(audioOutPin2);
                     audioOutPin2 = null;
                     audioStreamEffects2.GetOut(out audioOutPin2);
@@ -69,10 +69,10 @@ namespace VisioForge.Controls.VideoEdit
             if (audioOutPin3 != null)
             {
                 weVjqEr521Fd6yZShOY(audioStreamEffects3, "Audio Effects 4");
-                if (ovPkIKoq1EdU20PvRv2(audioStreamEffects3, eAG9fUyaVX) && audioStreamEffects3.InitIntf())
+                if (ovPkIKoq1EdU20PvRv2(audioStreamEffects3, engineFilterGraph) && audioStreamEffects3.InitIntf())
                 {
                     audioStreamEffects3.Filters_Fill();
-                    LB2L6Ir7VBpuiRFkEpt(audioStreamEffects3, eAG9fUyaVX, audioOutPin3, false, false, null);
+                    LB2L6Ir7VBpuiRFkEpt(audioStreamEffects3, engineFilterGraph, audioOutPin3, false, false, null);
                     xrv1JPrHl4XG4vj9lWV(audioOutPin3);
                     audioOutPin3 = null;
                     audioStreamEffects3.GetOut(out audioOutPin3);
@@ -82,10 +82,10 @@ namespace VisioForge.Controls.VideoEdit
             if (audioOutPin4 != null)
             {
                 weVjqEr521Fd6yZShOY(audioStreamEffects4, "Audio Effects 5");
-                if (audioStreamEffects4.Init(eAG9fUyaVX) && audioStreamEffects4.InitIntf())
+                if (audioStreamEffects4.Init(engineFilterGraph) && audioStreamEffects4.InitIntf())
                 {
                     vx4y8qos4hLJRZO6SEa(audioStreamEffects4);
-                    audioStreamEffects4.ConnectIn(eAG9fUyaVX, audioOutPin4, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
+                    audioStreamEffects4.ConnectIn(engineFilterGraph, audioOutPin4, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
                     xrv1JPrHl4XG4vj9lWV(audioOutPin4);
                     audioOutPin4 = null;
                     audioStreamEffects4.GetOut(out audioOutPin4);
@@ -95,10 +95,10 @@ namespace VisioForge.Controls.VideoEdit
             if (audioOutPin5 != null)
             {
                 audioStreamEffects5.Name = "Audio Effects 6";
-                if (ovPkIKoq1EdU20PvRv2(audioStreamEffects5, eAG9fUyaVX) && audioStreamEffects5.InitIntf())
+                if (ovPkIKoq1EdU20PvRv2(audioStreamEffects5, engineFilterGraph) && audioStreamEffects5.InitIntf())
                 {
                     audioStreamEffects5.Filters_Fill();
-                    LB2L6Ir7VBpuiRFkEpt(audioStreamEffects5, eAG9fUyaVX, audioOutPin5, false, false, null);
+                    LB2L6Ir7VBpuiRFkEpt(audioStreamEffects5, engineFilterGraph, audioOutPin5, false, false, null);
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(audioOutPin5);
                     audioOutPin5 = null;
                     audioStreamEffects5.GetOut(out audioOutPin5);
@@ -108,10 +108,10 @@ namespace VisioForge.Controls.VideoEdit
             if (audioOutPin6 != null)
             {
                 weVjqEr521Fd6yZShOY(audioStreamEffects6, "Audio Effects 7");
-                if (audioStreamEffects6.Init(eAG9fUyaVX) && audioStreamEffects6.InitIntf())
+                if (audioStreamEffects6.Init(engineFilterGraph) && audioStreamEffects6.InitIntf())
                 {
                     vx4y8qos4hLJRZO6SEa(audioStreamEffects6);
-                    audioStreamEffects6.ConnectIn(eAG9fUyaVX, audioOutPin6, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
+                    audioStreamEffects6.ConnectIn(engineFilterGraph, audioOutPin6, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
                     xrv1JPrHl4XG4vj9lWV(audioOutPin6);
                     audioOutPin6 = null;
                     audioStreamEffects6.GetOut(out audioOutPin6);
@@ -121,10 +121,10 @@ namespace VisioForge.Controls.VideoEdit
             if (audioOutPin7 != null)
             {
                 audioStreamEffects7.Name = "Audio Effects 8";
-                if (ovPkIKoq1EdU20PvRv2(audioStreamEffects7, eAG9fUyaVX) && jvgEiYoCoqCF6sF38P9(audioStreamEffects7))
+                if (ovPkIKoq1EdU20PvRv2(audioStreamEffects7, engineFilterGraph) && jvgEiYoCoqCF6sF38P9(audioStreamEffects7))
                 {
                     audioStreamEffects7.Filters_Fill();
-                    LB2L6Ir7VBpuiRFkEpt(audioStreamEffects7, eAG9fUyaVX, audioOutPin7, false, false, null);
+                    LB2L6Ir7VBpuiRFkEpt(audioStreamEffects7, engineFilterGraph, audioOutPin7, false, false, null);
                     xrv1JPrHl4XG4vj9lWV(audioOutPin7);
                     audioOutPin7 = null;
                     audioStreamEffects7.GetOut(out audioOutPin7);
@@ -161,12 +161,12 @@ namespace VisioForge.Controls.VideoEdit
 
                 // If initialization fails, the new output stays in the field unconnected. It is
                 // disposed on the next call.
-                if (BNZsetokweaNYWotUJp(audioRenderer0, eAG9fUyaVX))
+                if (BNZsetokweaNYWotUJp(audioRenderer0, engineFilterGraph))
                 {
-                    wtCcUSowlyXLn3h7Wl4(audioRenderer0, eAG9fUyaVX);
+                    wtCcUSowlyXLn3h7Wl4(audioRenderer0, engineFilterGraph);
                     // The stream pin is not released here, because the field keeps it for later
                     // use.
-                    audioRenderer0.ConnectIn(eAG9fUyaVX, audioOutPin0, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
+                    audioRenderer0.ConnectIn(engineFilterGraph, audioOutPin0, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
                 }
             }
 
@@ -186,10 +186,10 @@ namespace VisioForge.Controls.VideoEdit
                 XYImb1ovtLE3JwWM7JQ(output, DirectShowLib.FilterCategory.AudioRendererCategory);
                 audioRenderer1 = output;
 
-                if (audioRenderer1.Init(eAG9fUyaVX))
+                if (audioRenderer1.Init(engineFilterGraph))
                 {
-                    audioRenderer1.InitIntf(eAG9fUyaVX);
-                    LB2L6Ir7VBpuiRFkEpt(audioRenderer1, eAG9fUyaVX, audioOutPin1, false, false, null);
+                    audioRenderer1.InitIntf(engineFilterGraph);
+                    LB2L6Ir7VBpuiRFkEpt(audioRenderer1, engineFilterGraph, audioOutPin1, false, false, null);
                 }
             }
 
@@ -207,10 +207,10 @@ namespace VisioForge.Controls.VideoEdit
                 output.FilterCategory = DirectShowLib.FilterCategory.AudioRendererCategory;
                 audioRenderer2 = output;
 
-                if (audioRenderer2.Init(eAG9fUyaVX))
+                if (audioRenderer2.Init(engineFilterGraph))
                 {
-                    wtCcUSowlyXLn3h7Wl4(audioRenderer2, eAG9fUyaVX);
-                    LB2L6Ir7VBpuiRFkEpt(audioRenderer2, eAG9fUyaVX, audioOutPin2, false, false, null);
+                    wtCcUSowlyXLn3h7Wl4(audioRenderer2, engineFilterGraph);
+                    LB2L6Ir7VBpuiRFkEpt(audioRenderer2, engineFilterGraph, audioOutPin2, false, false, null);
                 }
             }
 
@@ -228,10 +228,10 @@ namespace VisioForge.Controls.VideoEdit
                 output.FilterCategory = DirectShowLib.FilterCategory.AudioRendererCategory;
                 audioRenderer3 = output;
 
-                if (audioRenderer3.Init(eAG9fUyaVX))
+                if (audioRenderer3.Init(engineFilterGraph))
                 {
-                    audioRenderer3.InitIntf(eAG9fUyaVX);
-                    audioRenderer3.ConnectIn(eAG9fUyaVX, audioOutPin3, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
+                    audioRenderer3.InitIntf(engineFilterGraph);
+                    audioRenderer3.ConnectIn(engineFilterGraph, audioOutPin3, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
                 }
             }
 
@@ -249,10 +249,10 @@ namespace VisioForge.Controls.VideoEdit
                 XYImb1ovtLE3JwWM7JQ(output, DirectShowLib.FilterCategory.AudioRendererCategory);
                 audioRenderer4 = output;
 
-                if (BNZsetokweaNYWotUJp(audioRenderer4, eAG9fUyaVX))
+                if (BNZsetokweaNYWotUJp(audioRenderer4, engineFilterGraph))
                 {
-                    wtCcUSowlyXLn3h7Wl4(audioRenderer4, eAG9fUyaVX);
-                    LB2L6Ir7VBpuiRFkEpt(audioRenderer4, eAG9fUyaVX, audioOutPin4, false, false, null);
+                    wtCcUSowlyXLn3h7Wl4(audioRenderer4, engineFilterGraph);
+                    LB2L6Ir7VBpuiRFkEpt(audioRenderer4, engineFilterGraph, audioOutPin4, false, false, null);
                 }
             }
 
@@ -270,10 +270,10 @@ namespace VisioForge.Controls.VideoEdit
                 XYImb1ovtLE3JwWM7JQ(output, DirectShowLib.FilterCategory.AudioRendererCategory);
                 audioRenderer5 = output;
 
-                if (audioRenderer5.Init(eAG9fUyaVX))
+                if (audioRenderer5.Init(engineFilterGraph))
                 {
-                    audioRenderer5.InitIntf(eAG9fUyaVX);
-                    audioRenderer5.ConnectIn(eAG9fUyaVX, audioOutPin5, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
+                    audioRenderer5.InitIntf(engineFilterGraph);
+                    audioRenderer5.ConnectIn(engineFilterGraph, audioOutPin5, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
                 }
             }
 
@@ -291,10 +291,10 @@ namespace VisioForge.Controls.VideoEdit
                 XYImb1ovtLE3JwWM7JQ(output, DirectShowLib.FilterCategory.AudioRendererCategory);
                 audioRenderer6 = output;
 
-                if (BNZsetokweaNYWotUJp(audioRenderer6, eAG9fUyaVX))
+                if (BNZsetokweaNYWotUJp(audioRenderer6, engineFilterGraph))
                 {
-                    audioRenderer6.InitIntf(eAG9fUyaVX);
-                    LB2L6Ir7VBpuiRFkEpt(audioRenderer6, eAG9fUyaVX, audioOutPin6, false, false, null);
+                    audioRenderer6.InitIntf(engineFilterGraph);
+                    LB2L6Ir7VBpuiRFkEpt(audioRenderer6, engineFilterGraph, audioOutPin6, false, false, null);
                 }
             }
 
@@ -312,10 +312,10 @@ namespace VisioForge.Controls.VideoEdit
                 output.FilterCategory = DirectShowLib.FilterCategory.AudioRendererCategory;
                 audioRenderer7 = output;
 
-                if (BNZsetokweaNYWotUJp(audioRenderer7, eAG9fUyaVX))
+                if (BNZsetokweaNYWotUJp(audioRenderer7, engineFilterGraph))
                 {
-                    wtCcUSowlyXLn3h7Wl4(audioRenderer7, eAG9fUyaVX);
-                    LB2L6Ir7VBpuiRFkEpt(audioRenderer7, eAG9fUyaVX, audioOutPin7, false, false, null);
+                    wtCcUSowlyXLn3h7Wl4(audioRenderer7, engineFilterGraph);
+                    LB2L6Ir7VBpuiRFkEpt(audioRenderer7, engineFilterGraph, audioOutPin7, false, false, null);
                 }
             }
         }

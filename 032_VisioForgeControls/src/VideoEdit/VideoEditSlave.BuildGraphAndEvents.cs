@@ -37,14 +37,14 @@ namespace VisioForge.Controls.VideoEdit
                 try
                 {
                     FilterState pfs;
-                    this.ymt9U2k5iy.GetState(0, out pfs);
+                    this.graphMediaControl.GetState(0, out pfs);
 
                     // Zero timeout reads the current state without waiting; the graph is stopped
                     // only when running or paused, and any failure here is swallowed so the
                     // cleanup below still runs.
                     if ((pfs == FilterState.Running) || (pfs == FilterState.Paused))
                     {
-                        StopMediaControl(this.ymt9U2k5iy);
+                        StopMediaControl(this.graphMediaControl);
                     }
                 }
                 catch
@@ -56,12 +56,12 @@ namespace VisioForge.Controls.VideoEdit
 
                 Destroy_Graph();
 
-                if (this.cAA9sQtEny != null)
+                if (this.desRenderEngine != null)
                 {
-                    ReleaseComObject(this.cAA9sQtEny);
+                    ReleaseComObject(this.desRenderEngine);
                     // Clearing the field after release keeps a later stop from releasing the same
                     // render engine again.
-                    this.cAA9sQtEny = null;
+                    this.desRenderEngine = null;
                 }
 
                 // Status is set before listeners are notified, so handlers already see Stopped.
@@ -120,11 +120,11 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             int hr;
-            this.cAA9sQtEny = (IRenderEngine)new RenderEngine();
+            this.desRenderEngine = (IRenderEngine)new RenderEngine();
 
             if (!this.Dynamic_Reconnection)
             {
-                hr = this.cAA9sQtEny.SetDynamicReconnectLevel(ConnectFDynamic.None);
+                hr = this.desRenderEngine.SetDynamicReconnectLevel(ConnectFDynamic.None);
                 // Any result other than zero, including S_FALSE, counts as failure here and below;
                 // failures are only logged and the build never stops early.
                 if (hr != 0)
@@ -134,7 +134,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             else
             {
-                hr = this.cAA9sQtEny.SetDynamicReconnectLevel(ConnectFDynamic.Sources);
+                hr = this.desRenderEngine.SetDynamicReconnectLevel(ConnectFDynamic.Sources);
                 if (hr != 0)
                 {
                     Cwrq9A2HZC.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.GrhRniNxhA());
@@ -152,7 +152,7 @@ namespace VisioForge.Controls.VideoEdit
                         AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.a4DxhEo9lZ() + this.Video_Custom_Resizer_CLSID);
                 }
 
-                var renderEngine2 = this.cAA9sQtEny as IRenderEngine2;
+                var renderEngine2 = this.desRenderEngine as IRenderEngine2;
                 if (renderEngine2 == null)
                 {
                     Cwrq9A2HZC.Info(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.z7Ir7asnTR());
@@ -167,42 +167,42 @@ namespace VisioForge.Controls.VideoEdit
                 }
             }
 
-            hr = ScrapRenderEngine(this.cAA9sQtEny);
+            hr = ScrapRenderEngine(this.desRenderEngine);
             if (hr != 0)
             {
                 Cwrq9A2HZC.Info(GetStaticValue3());
             }
 
-            hr = this.cAA9sQtEny.SetTimelineObject(this.O5e99hda7r);
+            hr = this.desRenderEngine.SetTimelineObject(this.desTimeline);
             if (hr != 0)
             {
                 Cwrq9A2HZC.Error(GetStaticValue4());
             }
 
-            ConnectRenderEngineFrontEnd(this.cAA9sQtEny);
+            ConnectRenderEngineFrontEnd(this.desRenderEngine);
             this.eyy9XbPC53 = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
-            hr = this.cAA9sQtEny.GetFilterGraph(out this.U2Q91KG35v);
+            hr = this.desRenderEngine.GetFilterGraph(out this.engineGraphBuilder);
             if (hr != 0)
             {
                 Cwrq9A2HZC.Info(GetStaticValue5());
             }
 
-            this.eAG9fUyaVX = this.U2Q91KG35v as IFilterGraph2;
-            if (this.eAG9fUyaVX == null)
+            this.engineFilterGraph = this.engineGraphBuilder as IFilterGraph2;
+            if (this.engineFilterGraph == null)
             {
                 Cwrq9A2HZC.Error(GetStaticValue6());
             }
 
             // The capture builder is attached to the filter graph the render engine just produced,
             // so this has to follow GetFilterGraph.
-            hr = this.eyy9XbPC53.SetFiltergraph(this.U2Q91KG35v);
+            hr = this.eyy9XbPC53.SetFiltergraph(this.engineGraphBuilder);
             if (hr != 0)
             {
                 Cwrq9A2HZC.Error(GetStaticValue7());
             }
 
             // set up the graph callback
-            AssignGraphCallbacksToGraph(this.mr99A4wKAO, this.eAG9fUyaVX);
+            AssignGraphCallbacksToGraph(this.mr99A4wKAO, this.engineFilterGraph);
         }
     }
 }

@@ -160,10 +160,10 @@ namespace VisioForge.Controls.VideoEdit
 
             try
             {
-                if (this.UN2qRU72o1 != null)
+                if (this.graphEventWorker != null)
                 {
-                    this.UN2qRU72o1.Dispose();
-                    this.UN2qRU72o1 = null;
+                    this.graphEventWorker.Dispose();
+                    this.graphEventWorker = null;
                 }
             }
             catch

@@ -25,29 +25,29 @@ namespace VisioForge.Controls.VideoEdit
             // subscription per event rather than one per earlier call. Removing a handler that is
             // not attached does nothing. Both handlers are attached before Start runs, so events
             // raised while Start is still executing already reach this class.
-            this.ATAqlRUF7W.OnComplete -= this.FastEncrypt_OnComplete;
-            this.ATAqlRUF7W.OnComplete += this.FastEncrypt_OnComplete;
+            this.fastEncryptor.OnComplete -= this.FastEncrypt_OnComplete;
+            this.fastEncryptor.OnComplete += this.FastEncrypt_OnComplete;
             // Progress uses the same remove-then-add step, for the same reason.
-            this.ATAqlRUF7W.OnProgress -= this.y6IJDDdKL8;
-            this.ATAqlRUF7W.OnProgress += this.y6IJDDdKL8;
+            this.fastEncryptor.OnProgress -= this.y6IJDDdKL8;
+            this.fastEncryptor.OnProgress += this.y6IJDDdKL8;
             // The result of Start is returned unchanged. This method does not check the file list,
             // output path or password itself, so an empty list or a null password reaches Start as
             // given.
-            return this.ATAqlRUF7W.Start(sourceFiles, outputFile, password, consoleUsage, debugDir);
+            return this.fastEncryptor.Start(sourceFiles, outputFile, password, consoleUsage, debugDir);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void FastEncrypt_Stop() => this.ATAqlRUF7W.Stop();
+        public void FastEncrypt_Stop() => this.fastEncryptor.Stop();
 
         /// <summary>
         /// Pause goes through a member of this class that receives the encryptor, while Stop and
         /// Resume call the encryptor directly.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void FastEncrypt_Pause() => PauseFastEncrypt(this.ATAqlRUF7W);
+        public void FastEncrypt_Pause() => PauseFastEncrypt(this.fastEncryptor);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void FastEncrypt_Resume() => this.ATAqlRUF7W.Resume();
+        public void FastEncrypt_Resume() => this.fastEncryptor.Resume();
 
         /// <summary>
         /// The audio, output and renderer settings in this class are plain field stores with no

@@ -26,8 +26,8 @@ namespace VisioForge.Controls.VideoEdit
         private string A4uea3f0hp;
         private VisioForge.MediaFramework.Classes.DSAudioOutput audioRenderer1;
         private VisioForge.MediaFramework.Classes.DSAudioOutput audioRenderer0;
-        private FastEncrypt ATAqlRUF7W;
-        private List<string> AY3qjWQi0u;
+        private FastEncrypt fastEncryptor;
+        private List<string> videoCodecNames;
         private DirectShowLib.IPin audioOutPin2;
         private VFVideoRendererInternal AvR4LCKSIp;
         private int audioLameVbrQuality;
@@ -111,8 +111,8 @@ namespace VisioForge.Controls.VideoEdit
         private bool KoMeTqwsxu;
         private VFAVIInterleaving videoAviInterleaving;
         private bool mp4CudaVideoGop;
-        private ref VisioForge.MediaFramework.Classes.DSInfTee L1R9ugWCOe => ref this.videoTee;
-        private ref IAMTimelineGroup L3nJ8oxEQJ => ref this.audioGroup;
+        private ref VisioForge.MediaFramework.Classes.DSInfTee videoTeeFilter => ref this.videoTee;
+        private ref IAMTimelineGroup audioTimelineGroup => ref this.audioGroup;
         private VFAACObject mp4AudioAacObject;
         private string customOutputMuxFilterName;
         private int audioLameEncodingQuality;
@@ -130,7 +130,7 @@ namespace VisioForge.Controls.VideoEdit
         private DirectShowLib.DES.IAMTimelineObj NebJcan62x;
         private int Nove2E0A3g;
         private int audioOggVorbisQuality;
-        private ref IAMTimeline O5e99hda7r => ref this.timeline;
+        private ref IAMTimeline desTimeline => ref this.timeline;
         private int OI7qkmv28F;
         private int wmvCustomVideoBufferSize;
         private VP8EndUsageMode webmVideoEndUsage;
@@ -160,7 +160,7 @@ namespace VisioForge.Controls.VideoEdit
         private int RPF6KrnY3Y;
         private bool RUemsIat1p;
         private EventHandler<ErrorsEventArgs> Rc3JdaDPrd;
-        private ref IMediaSeeking Rkh9SaVGcQ => ref this.mediaSeeking;
+        private ref IMediaSeeking graphMediaSeeking => ref this.mediaSeeking;
         private ref DirectShowLib.IPin audioOutPin0 => ref this.audioOutPin;
         private int wmvCustomVideoWidth;
         private ref DSAudioEffects audioStreamEffects3 => ref this.audioEffects3;
@@ -175,11 +175,11 @@ namespace VisioForge.Controls.VideoEdit
         private ref DSAudioEffects audioStreamEffects5 => ref this.audioEffects5;
         private VFH264RateControl mp4VideoRateControl;
         private EventHandler<EventArgs> TsIJxpHeq6;
-        private ref IGraphBuilder U2Q91KG35v => ref this.graphBuilder;
+        private ref IGraphBuilder engineGraphBuilder => ref this.graphBuilder;
         private int mp4CudaVideoQPLevelInterB;
         private EventHandler<EventArgs> UHDJFsUXV4;
         private VFCUDAH264FieldEncoding mp4CudaVideoFieldEncoding;
-        private ref VFEventWorker UN2qRU72o1 => ref this.eventWorker;
+        private ref VFEventWorker graphEventWorker => ref this.eventWorker;
         private bool UTpeULHecq;
         private bool mp4CudaVideoForceIntra;
         private bool UfeetdTKsp;
@@ -245,7 +245,7 @@ namespace VisioForge.Controls.VideoEdit
         private ref DirectShowLib.IPin agrabber7 => ref this.audioOutPin7;
         private VFH264TargetUsage mp4VideoTargetUsage;
         private int mp4CudaVideoIdrPeriod;
-        private ref DirectShowLib.IPin arp9LLYTwg => ref this.videoOutPin;
+        private ref DirectShowLib.IPin videoChainEndPin => ref this.videoOutPin;
         private ref DSWMVEncoder asfWriter => ref this.wmvEncoder;
         private ref DSAudioEffects audioEffects0 => ref this.Bv9JHJlWTR;
         private bool audioFound;
@@ -255,7 +255,7 @@ namespace VisioForge.Controls.VideoEdit
         private Bitmap bitmapOverlay;
         private bool videoRendererDeinterlaceUseDefault;
         private int c4wq5PNS5Q;
-        private ref IRenderEngine cAA9sQtEny => ref this.renderEngine;
+        private ref IRenderEngine desRenderEngine => ref this.renderEngine;
         private ref System.Windows.Forms.Control cJsJkSb4Pp => ref this.parentControl;
         private int audioLameSampleRate;
         private ref ICaptureGraphBuilder2 captureGraph => ref this.eyy9XbPC53;
@@ -277,7 +277,7 @@ namespace VisioForge.Controls.VideoEdit
         private DSDVEncoder dv_encoder;
         private AMMediaType dw5JrsbVsS;
         private Bitmap e4QJUXJ8UI;
-        private ref IFilterGraph2 eAG9fUyaVX => ref this.filterGraph;
+        private ref IFilterGraph2 engineFilterGraph => ref this.filterGraph;
         private ref DSAudioEffects audioStreamEffects6 => ref this.audioEffects6;
         private int webmVideoThreadCount;
         private IAMTimelineEffectable eMY9x7raTH;
@@ -332,7 +332,7 @@ namespace VisioForge.Controls.VideoEdit
         private bool motionDetectionCompareGreen;
         private List<string> k4fqY0dVFa;
         private int frameSaveResizeHeight;
-        private ref VisioForge.MediaFramework.Classes.DSInfTee kF69HwmYMV => ref this.audioTee;
+        private ref VisioForge.MediaFramework.Classes.DSInfTee audioTeeFilter => ref this.audioTee;
         private int videoCropLeft;
         private DSVirtualCameraSink kKN9OdmhCj;
         private bool wmvCustomVideoBufferUseDefault;
@@ -470,7 +470,7 @@ namespace VisioForge.Controls.VideoEdit
         private EventHandler<ProgressEventArgs> y6IJDDdKL8;
         private int mp4CudaVideoForceGPUId;
         private bool ymPqJPGqOn;
-        private ref IMediaControl ymt9U2k5iy => ref this.mediaControl;
+        private ref IMediaControl graphMediaControl => ref this.mediaControl;
         private List<DSWMV8Profile> zABqZa5Cvt;
         private List<string> zMbqfIkwLe;
         private bool motionDetectionCompareGreyscale;

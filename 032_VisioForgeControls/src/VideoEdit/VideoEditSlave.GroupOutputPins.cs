@@ -19,10 +19,10 @@ namespace VisioForge.Controls.VideoEdit
 		{
 			// Release and clear every held pin first; the loop below only fills empty slots, so
 			// pins left here would stay and the new ones would never be taken.
-			if (arp9LLYTwg != null)
+			if (videoChainEndPin != null)
 			{
-				Marshal.ReleaseComObject(arp9LLYTwg);
-				arp9LLYTwg = null;
+				Marshal.ReleaseComObject(videoChainEndPin);
+				videoChainEndPin = null;
 			}
 
 			if (audioOutPin0 != null)
@@ -74,7 +74,7 @@ namespace VisioForge.Controls.VideoEdit
 			}
 
 			int nGroups;
-			int hr = O5e99hda7r.GetGroupCount(out nGroups);
+			int hr = desTimeline.GetGroupCount(out nGroups);
 			// A failure is only logged; the loop still runs with whatever count was returned.
 			if (hr != 0)
 			{
@@ -84,7 +84,7 @@ namespace VisioForge.Controls.VideoEdit
 			for (int i = 0; i < nGroups; i++)
 			{
 				IPin pIPin;
-				hr = cAA9sQtEny.GetGroupOutputPin(i, out pIPin);
+				hr = desRenderEngine.GetGroupOutputPin(i, out pIPin);
 				if (hr != 0)
 				{
 					// Codes not listed go unlogged, but the group is still skipped.
@@ -117,12 +117,12 @@ namespace VisioForge.Controls.VideoEdit
 				// A group that is neither video nor audio gets no slot.
 				if (DSHelper.PinHaveThisType(pIPin, MediaType.Video))
 				{
-					if (arp9LLYTwg == null)
+					if (videoChainEndPin == null)
 					{
 						// Fetch the pin again into the field instead of keeping pIPin, because
 						// pIPin is released at the end of this pass and the field must hold its
 						// own reference.
-						hr = cAA9sQtEny.GetGroupOutputPin(i, out arp9LLYTwg);
+						hr = desRenderEngine.GetGroupOutputPin(i, out videoChainEndPin);
 						if (hr != 0)
 						{
 							Cwrq9A2HZC.Error("SetupVideoPins: Group does not have an output pin.");
@@ -135,7 +135,7 @@ namespace VisioForge.Controls.VideoEdit
 					// eighth are ignored, as are video groups after the first.
 					if (audioOutPin0 == null)
 					{
-						hr = cAA9sQtEny.GetGroupOutputPin(i, out audioOutPin0);
+						hr = desRenderEngine.GetGroupOutputPin(i, out audioOutPin0);
 						if (hr != 0)
 						{
 							Cwrq9A2HZC.Error("SetupAudioPins: Unable to get audio output pin 1.");
@@ -143,7 +143,7 @@ namespace VisioForge.Controls.VideoEdit
 					}
 					else if (audioOutPin1 == null)
 					{
-						hr = cAA9sQtEny.GetGroupOutputPin(i, out audioOutPin1);
+						hr = desRenderEngine.GetGroupOutputPin(i, out audioOutPin1);
 						if (hr != 0)
 						{
 							Cwrq9A2HZC.Error("SetupAudioPins: Unable to get audio output pin 2.");
@@ -151,7 +151,7 @@ namespace VisioForge.Controls.VideoEdit
 					}
 					else if (audioOutPin2 == null)
 					{
-						hr = cAA9sQtEny.GetGroupOutputPin(i, out audioOutPin2);
+						hr = desRenderEngine.GetGroupOutputPin(i, out audioOutPin2);
 						if (hr != 0)
 						{
 							Cwrq9A2HZC.Error("SetupAudioPins: Unable to get audio output pin 3.");
@@ -159,7 +159,7 @@ namespace VisioForge.Controls.VideoEdit
 					}
 					else if (audioOutPin3 == null)
 					{
-						hr = cAA9sQtEny.GetGroupOutputPin(i, out audioOutPin3);
+						hr = desRenderEngine.GetGroupOutputPin(i, out audioOutPin3);
 						if (hr != 0)
 						{
 							Cwrq9A2HZC.Error("SetupAudioPins: Unable to get audio output pin 4.");
@@ -167,7 +167,7 @@ namespace VisioForge.Controls.VideoEdit
 					}
 					else if (audioOutPin4 == null)
 					{
-						hr = cAA9sQtEny.GetGroupOutputPin(i, out audioOutPin4);
+						hr = desRenderEngine.GetGroupOutputPin(i, out audioOutPin4);
 						if (hr != 0)
 						{
 							Cwrq9A2HZC.Error("SetupAudioPins: Unable to get audio output pin 5.");
@@ -175,7 +175,7 @@ namespace VisioForge.Controls.VideoEdit
 					}
 					else if (audioOutPin5 == null)
 					{
-						hr = cAA9sQtEny.GetGroupOutputPin(i, out audioOutPin5);
+						hr = desRenderEngine.GetGroupOutputPin(i, out audioOutPin5);
 						if (hr != 0)
 						{
 							Cwrq9A2HZC.Error("SetupAudioPins: Unable to get audio output pin 6.");
@@ -183,7 +183,7 @@ namespace VisioForge.Controls.VideoEdit
 					}
 					else if (audioOutPin6 == null)
 					{
-						hr = cAA9sQtEny.GetGroupOutputPin(i, out audioOutPin6);
+						hr = desRenderEngine.GetGroupOutputPin(i, out audioOutPin6);
 						if (hr != 0)
 						{
 							Cwrq9A2HZC.Error("SetupAudioPins: Unable to get audio output pin 7.");
@@ -191,7 +191,7 @@ namespace VisioForge.Controls.VideoEdit
 					}
 					else if (audioOutPin7 == null)
 					{
-						hr = cAA9sQtEny.GetGroupOutputPin(i, out audioOutPin7);
+						hr = desRenderEngine.GetGroupOutputPin(i, out audioOutPin7);
 						if (hr != 0)
 						{
 							Cwrq9A2HZC.Error("SetupAudioPins: Unable to get audio output pin 8.");

@@ -271,7 +271,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 mLR90FsRnX = new List<string>();
 
-                AY3qjWQi0u = new List<string>();
+                videoCodecNames = new List<string>();
                 j6G9BfIaje = new List<string>();
                 DFo9nx7GU6 = new List<VFMFPVideoEffect>();
                 JKE9yk27PX = new List<VFMFPVideoEffect>();
@@ -292,7 +292,7 @@ namespace VisioForge.Controls.VideoEdit
                 y48qAogJcl = new DSWMVCustomProfile();
                 aAYqFpt6ZL = new List<string>();
                 zABqZa5Cvt = new List<DSWMV8Profile>();
-                UN2qRU72o1 = new VFEventWorker();
+                graphEventWorker = new VFEventWorker();
                 hqUqPdIoBW = new List<string>();
 
                 WLqJJYSgvc = GetTVMatrix();
@@ -313,7 +313,7 @@ namespace VisioForge.Controls.VideoEdit
 
                 mr99A4wKAO = new VFGraphCallbacks();
                 dsMainScreen = new DSScreen();
-                ATAqlRUF7W = new FastEncrypt();
+                fastEncryptor = new FastEncrypt();
 
                 RefreshLists(true, true);
 

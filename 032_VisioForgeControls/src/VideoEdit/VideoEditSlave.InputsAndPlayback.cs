@@ -170,9 +170,9 @@ namespace VisioForge.Controls.VideoEdit
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Pause()
 		{
-			if (ymt9U2k5iy != null)
+			if (graphMediaControl != null)
 			{
-				ymt9U2k5iy.Pause();
+				graphMediaControl.Pause();
 			}
 		}
 
@@ -206,10 +206,10 @@ namespace VisioForge.Controls.VideoEdit
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int Position_Get()
 		{
-			if (Rkh9SaVGcQ != null)
+			if (graphMediaSeeking != null)
 			{
 				long dsLong;
-				Rkh9SaVGcQ.GetCurrentPosition(out dsLong);
+				graphMediaSeeking.GetCurrentPosition(out dsLong);
 				// Turns 100-ns reference time into milliseconds, so 15,000,000 gives 1500. Returns
 				// 0 when there is no seeking interface.
 				return (int) ((double) dsLong / 10000d);
@@ -225,26 +225,26 @@ namespace VisioForge.Controls.VideoEdit
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Position_Set(int position)
 		{
-			if (Rkh9SaVGcQ != null)
+			if (graphMediaSeeking != null)
 			{
 				long dsLong;
-				Rkh9SaVGcQ.GetDuration(out dsLong);
+				graphMediaSeeking.GetDuration(out dsLong);
 				long dsLong1 = (long) position * (long) 10000;
 				if (dsLong1 < dsLong)
 				{
 					FilterState filterState;
-					ymt9U2k5iy.Pause();
+					graphMediaControl.Pause();
 					// A timeout of -1 waits until the pause has taken effect. The seek is issued
 					// only once the graph reports Paused.
-					ymt9U2k5iy.GetState(-1, out filterState);
+					graphMediaControl.GetState(-1, out filterState);
 					if (filterState == FilterState.Paused)
 					{
-						Rkh9SaVGcQ.SetPositions(dsLong1, AMSeekingSeekingFlags.AbsolutePositioning, 
+						graphMediaSeeking.SetPositions(dsLong1, AMSeekingSeekingFlags.AbsolutePositioning, 
 							new DsLong((long) 0), AMSeekingSeekingFlags.NoPositioning);
 					}
 					// Run is called whether or not the seek happened, so seeking always leaves the
 					// graph running, even if it was paused beforehand.
-					ymt9U2k5iy.Run();
+					graphMediaControl.Run();
 				}
 			}
 		}
@@ -274,7 +274,7 @@ namespace VisioForge.Controls.VideoEdit
 						// The lists are cleared in place before refilling. An exception part-way
 						// leaves them partly filled, with no error reported.
 						this.mLR90FsRnX.Clear();
-						this.AY3qjWQi0u.Clear();
+						this.videoCodecNames.Clear();
 						this.jLoJmrMO96 = DsDevice.GetDevicesOfCat(FilterCategory.AudioCompressorCategory, true);
 						this.uIgJT6fpUH = DsDevice.GetDevicesOfCat(FilterCategory.VideoCompressorCategory, true);
 						for (int i = 0; i < this.jLoJmrMO96.Length; i++)
@@ -296,7 +296,7 @@ namespace VisioForge.Controls.VideoEdit
 							}
 							if (this.uIgJT6fpUH[num2].Name.IndexOf("DMO", StringComparison.Ordinal) == -1)
 							{
-								this.AY3qjWQi0u.Add(this.uIgJT6fpUH[num2].Name);
+								this.videoCodecNames.Add(this.uIgJT6fpUH[num2].Name);
 							}
 						}
 					}
@@ -325,9 +325,9 @@ namespace VisioForge.Controls.VideoEdit
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Resume()
 		{
-			if (ymt9U2k5iy != null)
+			if (graphMediaControl != null)
 			{
-				ymt9U2k5iy.Run();
+				graphMediaControl.Run();
 			}
 		}
 
@@ -343,7 +343,7 @@ namespace VisioForge.Controls.VideoEdit
                     this.InitScreen();
                     if (this.dsMainScreen != null)
                     {
-                        this.dsMainScreen.UpdateRenderer(this.eAG9fUyaVX);
+                        this.dsMainScreen.UpdateRenderer(this.engineFilterGraph);
                     }
                 }
             }
@@ -567,13 +567,13 @@ namespace VisioForge.Controls.VideoEdit
 			FilterState filterState;
 			try
 			{
-				if (this.ymt9U2k5iy != null)
+				if (this.graphMediaControl != null)
 				{
 					// A timeout of 0 reads the state without waiting for any transition to finish.
-					this.ymt9U2k5iy.GetState(0, out filterState);
+					this.graphMediaControl.GetState(0, out filterState);
 					if (filterState == FilterState.Running || filterState == FilterState.Paused)
 					{
-						this.ymt9U2k5iy.Stop();
+						this.graphMediaControl.Stop();
 					}
 				}
 				this.Destroy_Graph();
@@ -597,7 +597,7 @@ namespace VisioForge.Controls.VideoEdit
 		{
 			// Returns the internal list itself. RefreshLists clears and refills it, and callers
 			// can change it.
-			return this.AY3qjWQi0u;
+			return this.videoCodecNames;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -107,13 +107,13 @@ namespace VisioForge.Controls.VideoEdit
 
 			// Audio needs both an audio pin and the network audio switch. Video needs only a pin.
 			KZB9bJaNKJ.AudioPresent = audioOutPin0 != null && Network_Streaming_Audio_Enabled;
-			KZB9bJaNKJ.VideoPresent = arp9LLYTwg != null;
+			KZB9bJaNKJ.VideoPresent = videoChainEndPin != null;
 
 			KZB9bJaNKJ.InputVideoWidth = vckqxJf1CD;
 			KZB9bJaNKJ.InputVideoHeight = te7qX5NFmV;
 
 			// On failure nothing is connected and Network_Streaming_URL keeps its previous value.
-			if (!KZB9bJaNKJ.Init(eAG9fUyaVX))
+			if (!KZB9bJaNKJ.Init(engineFilterGraph))
 			{
 				return;
 			}
@@ -124,7 +124,7 @@ namespace VisioForge.Controls.VideoEdit
 
 			if (KZB9bJaNKJ.VideoPresent)
 			{
-				int hr = KZB9bJaNKJ.ConnectVideoIn(eAG9fUyaVX, arp9LLYTwg);
+				int hr = KZB9bJaNKJ.ConnectVideoIn(engineFilterGraph, videoChainEndPin);
 				if (hr != 0)
 				{
 					Cwrq9A2HZC.Error(NetworkStreamingMessages.VideoConnectError());
@@ -132,21 +132,21 @@ namespace VisioForge.Controls.VideoEdit
 				else
 				{
 					// On success the connected pin is released and replaced by output pin 2 of
-					// L1R9ugWCOe, so anything connected later attaches there. A failed connect
+					// videoTeeFilter, so anything connected later attaches there. A failed connect
 					// only logs and keeps the old pin.
-					if (arp9LLYTwg != null)
+					if (videoChainEndPin != null)
 					{
-						Marshal.ReleaseComObject(arp9LLYTwg);
-						arp9LLYTwg = null;
+						Marshal.ReleaseComObject(videoChainEndPin);
+						videoChainEndPin = null;
 					}
 
-					L1R9ugWCOe.GetOutPin(2, out arp9LLYTwg);
+					videoTeeFilter.GetOutPin(2, out videoChainEndPin);
 				}
 			}
 
 			if (KZB9bJaNKJ.AudioPresent)
 			{
-				if (KZB9bJaNKJ.ConnectAudioIn(eAG9fUyaVX, audioOutPin0) != 0)
+				if (KZB9bJaNKJ.ConnectAudioIn(engineFilterGraph, audioOutPin0) != 0)
 				{
 					Cwrq9A2HZC.Error(NetworkStreamingMessages.AudioConnectError());
 				}
@@ -158,7 +158,7 @@ namespace VisioForge.Controls.VideoEdit
 						audioOutPin0 = null;
 					}
 
-					kF69HwmYMV.GetOutPin(2, out audioOutPin0);
+					audioTeeFilter.GetOutPin(2, out audioOutPin0);
 				}
 			}
 
@@ -189,7 +189,7 @@ namespace VisioForge.Controls.VideoEdit
 
 			dYj97Zbyin.AudioEnabled = (audioOutPin0 != null) && Network_Streaming_Audio_Enabled;
 			
-			if (!dYj97Zbyin.Init(eAG9fUyaVX))
+			if (!dYj97Zbyin.Init(engineFilterGraph))
 			{
 				return;
 			}
@@ -199,26 +199,26 @@ namespace VisioForge.Controls.VideoEdit
 				return;
 			}
 
-			// Video is connected whenever Init and InitIntf succeed, even if arp9LLYTwg is null.
-			int hr = dYj97Zbyin.ConnectVideoIn(eAG9fUyaVX, arp9LLYTwg);
+			// Video is connected whenever Init and InitIntf succeed, even if videoChainEndPin is null.
+			int hr = dYj97Zbyin.ConnectVideoIn(engineFilterGraph, videoChainEndPin);
 			if (hr != 0)
 			{
 				Cwrq9A2HZC.Error("Unable to connect network streamer to video output pin.");
 			}
 			else
 			{
-				if (arp9LLYTwg != null)
+				if (videoChainEndPin != null)
 				{
-					Marshal.ReleaseComObject(arp9LLYTwg);
-					arp9LLYTwg = null;
+					Marshal.ReleaseComObject(videoChainEndPin);
+					videoChainEndPin = null;
 				}
 
-				L1R9ugWCOe.GetOutPin(2, out arp9LLYTwg);
+				videoTeeFilter.GetOutPin(2, out videoChainEndPin);
 			}
 
 			if (dYj97Zbyin.AudioEnabled)
 			{
-				if (dYj97Zbyin.ConnectAudioIn(eAG9fUyaVX, audioOutPin0) != 0)
+				if (dYj97Zbyin.ConnectAudioIn(engineFilterGraph, audioOutPin0) != 0)
 				{
 					Cwrq9A2HZC.Error("Unable to connect network streamer to audio output pin.");
 				}
@@ -269,7 +269,7 @@ namespace VisioForge.Controls.VideoEdit
 			WNh9CsJLH2.VideoOutputDownConversionModeAnalogUsed = Decklink_Output_VideoOutputDownConversionModeAnalogUsed;
 			WNh9CsJLH2.SingleFieldOutputForSynchronousFrames = Decklink_Output_SingleFieldOutputForSynchronousFrames;
 
-			if (!WNh9CsJLH2.Init(eAG9fUyaVX))
+			if (!WNh9CsJLH2.Init(engineFilterGraph))
 			{
 				return;
 			}
@@ -281,30 +281,30 @@ namespace VisioForge.Controls.VideoEdit
 
 			WNh9CsJLH2.Apply();
 
-			if (WNh9CsJLH2.ConnectVideoIn(eAG9fUyaVX, arp9LLYTwg) != 0)
+			if (WNh9CsJLH2.ConnectVideoIn(engineFilterGraph, videoChainEndPin) != 0)
 			{
 				Cwrq9A2HZC.Error("Unable to connect Decklink video renderer to video output pin.");
 				Cwrq9A2HZC.Error("Source video must be compatible with Blackmagic card supported  formats.");
 			}
 			else
 			{
-				if (arp9LLYTwg != null)
+				if (videoChainEndPin != null)
 				{
-					Marshal.ReleaseComObject(arp9LLYTwg);
-					arp9LLYTwg = null;
+					Marshal.ReleaseComObject(videoChainEndPin);
+					videoChainEndPin = null;
 				}
 
-				L1R9ugWCOe.GetOutPin(2, out arp9LLYTwg);
+				videoTeeFilter.GetOutPin(2, out videoChainEndPin);
 			}
 
 			// The audio pin is neither released nor replaced after connecting.
-			if (WNh9CsJLH2.AudioEnabled && WNh9CsJLH2.ConnectAudioIn(eAG9fUyaVX, audioOutPin0) != 0)
+			if (WNh9CsJLH2.AudioEnabled && WNh9CsJLH2.ConnectAudioIn(engineFilterGraph, audioOutPin0) != 0)
 			{
 				Cwrq9A2HZC.Error("Unable to connect Decklink audio renderer to audio output pin.");
 			}
 
 			// Build runs even when a connect failed. Only an Init or InitIntf failure skips it.
-			WNh9CsJLH2.Build(eAG9fUyaVX);
+			WNh9CsJLH2.Build(engineFilterGraph);
 		}
         #endregion
     }

@@ -121,7 +121,7 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     // No progress is computed here in these two cases. For AVI_PCM in Cut mode it
                     // comes from the frame callback instead.
-                    if (this.Rkh9SaVGcQ == null || this.Output_Format == VFVideoEditOutputFormat.AVI_PCM)
+                    if (this.graphMediaSeeking == null || this.Output_Format == VFVideoEditOutputFormat.AVI_PCM)
                     {
                         return;
                     }
@@ -130,11 +130,11 @@ namespace VisioForge.Controls.VideoEdit
 
                     long duration = 0;
 
-                    this.Rkh9SaVGcQ.GetDuration(out duration);
+                    this.graphMediaSeeking.GetDuration(out duration);
 
                     long stream_time = 0;
 
-                    this.Rkh9SaVGcQ.GetCurrentPosition(out stream_time);
+                    this.graphMediaSeeking.GetCurrentPosition(out stream_time);
 
                     // A zero duration falls back to Wet9wD404v, so the percentage still has a
                     // divisor.
@@ -187,7 +187,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             // The call is posted with BeginInvoke, so the caller does not wait for the progress
             // handler.
-            this.UN2qRU72o1.BeginInvoke(new zdCUmvDYon3mrdqgTJ(this.UN2qRU72o1.ProgressDelegateMethod), null);
+            this.graphEventWorker.BeginInvoke(new zdCUmvDYon3mrdqgTJ(this.graphEventWorker.ProgressDelegateMethod), null);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -381,7 +381,7 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     // This is the same case in which Application_Idle reports nothing, so here
                     // progress comes from frame times instead.
-                    if (this.Rkh9SaVGcQ == null || this.Output_Format == VFVideoEditOutputFormat.AVI_PCM)
+                    if (this.graphMediaSeeking == null || this.Output_Format == VFVideoEditOutputFormat.AVI_PCM)
                     {
                         if (this.y6IJDDdKL8 != null)
                         {
@@ -392,9 +392,9 @@ namespace VisioForge.Controls.VideoEdit
 
                             if (videoEditProgress > 0)
                             {
-                                this.UN2qRU72o1.BeginInvoke(
+                                this.graphEventWorker.BeginInvoke(
                                     new XlUrdm5O0iU6kS7oBw(
-                                        this.UN2qRU72o1.ProgressDelegateMethodFF), videoEditProgress);
+                                        this.graphEventWorker.ProgressDelegateMethodFF), videoEditProgress);
                             }
                         }
                     }

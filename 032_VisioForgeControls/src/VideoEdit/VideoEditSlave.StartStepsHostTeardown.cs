@@ -77,21 +77,21 @@ namespace VisioForge.Controls.VideoEdit
         private void AddVideoEffects()
         {
             this.J3c9TIBmA0 = new DSVideoEffectsPro();
-            if (!InitVideoEffectsPro(this.J3c9TIBmA0, this.eAG9fUyaVX) || !InitVideoEffectsProInterface(this.J3c9TIBmA0))
+            if (!InitVideoEffectsPro(this.J3c9TIBmA0, this.engineFilterGraph) || !InitVideoEffectsProInterface(this.J3c9TIBmA0))
             {
                 Cwrq9A2HZC.Error("Unable to add video effects filter.");
                 return;
             }
 
             SetVideoEffectsProEnabled(this.J3c9TIBmA0, this.Video_Effects_Enabled, false, false, false, false);
-            if (this.J3c9TIBmA0.ConnectIn(this.eAG9fUyaVX, this.arp9LLYTwg, false, false, null) != 0)
+            if (this.J3c9TIBmA0.ConnectIn(this.engineFilterGraph, this.videoChainEndPin, false, false, null) != 0)
             {
                 Cwrq9A2HZC.Error("Unable to connect video effects filter.");
                 return;
             }
 
-            ReleasePin(ref this.arp9LLYTwg);
-            this.J3c9TIBmA0.GetOut(out this.arp9LLYTwg);
+            ReleasePin(ref this.videoChainEndPin);
+            this.J3c9TIBmA0.GetOut(out this.videoChainEndPin);
         }
 
         /// <summary>
@@ -102,16 +102,16 @@ namespace VisioForge.Controls.VideoEdit
         private void AddNetworkStreamingNDI()
         {
             this.ndiSender = new DSNDISender(null, this.Network_Streaming_URL);
-            if (!this.ndiSender.Init(this.eAG9fUyaVX))
+            if (!this.ndiSender.Init(this.engineFilterGraph))
             {
                 Cwrq9A2HZC.Error("Unable to init NDI sender.");
                 return;
             }
 
-            if (this.ndiSender.ConnectVideoInStart(this.eAG9fUyaVX, this.arp9LLYTwg) == 0 && this.ndiSender.ConnectVideoInFinish(this.eAG9fUyaVX) == 0)
+            if (this.ndiSender.ConnectVideoInStart(this.engineFilterGraph, this.videoChainEndPin) == 0 && this.ndiSender.ConnectVideoInFinish(this.engineFilterGraph) == 0)
             {
-                ReleasePin(ref this.arp9LLYTwg);
-                this.L1R9ugWCOe.GetOutPin(2, out this.arp9LLYTwg);
+                ReleasePin(ref this.videoChainEndPin);
+                this.videoTeeFilter.GetOutPin(2, out this.videoChainEndPin);
             }
             else
             {
@@ -123,7 +123,7 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            if (this.ndiSender.ConnectAudioInStart(this.eAG9fUyaVX, this.audioOutPin0) == 0 && this.ndiSender.ConnectAudioInFinish(this.eAG9fUyaVX) == 0)
+            if (this.ndiSender.ConnectAudioInStart(this.engineFilterGraph, this.audioOutPin0) == 0 && this.ndiSender.ConnectAudioInFinish(this.engineFilterGraph) == 0)
             {
                 ReleasePin(ref this.audioOutPin0);
                 this.audioTee?.GetOutPin(2, out this.audioOutPin0);
@@ -146,7 +146,7 @@ namespace VisioForge.Controls.VideoEdit
 
         private void ConnectWMVAudio()
         {
-            if (this.asfWriter != null && this.asfWriter.AudioPresent && this.asfWriter.ConnectAudioIn(this.eAG9fUyaVX, this.audioOutPin0) != 0)
+            if (this.asfWriter != null && this.asfWriter.AudioPresent && this.asfWriter.ConnectAudioIn(this.engineFilterGraph, this.audioOutPin0) != 0)
             {
                 Cwrq9A2HZC.Error("Unable to connect WMV writer: audio.");
             }
@@ -192,19 +192,19 @@ namespace VisioForge.Controls.VideoEdit
                 WMV_Custom_Video_Smoothness = this.WMV_Custom_Video_Smoothness,
                 WMV_Custom_Video_TVSystem = this.WMV_Custom_Video_TVSystem,
                 AudioPresent = this.audioFound,
-                VideoPresent = video && this.arp9LLYTwg != null,
+                VideoPresent = video && this.videoChainEndPin != null,
                 InputVideoWidth = this.VideoWidth,
                 InputVideoHeight = this.VideoHeight
             };
 
-            if (!this.asfWriter.Init(this.eAG9fUyaVX))
+            if (!this.asfWriter.Init(this.engineFilterGraph))
             {
                 Cwrq9A2HZC.Error("Unable to initialize WMV writer.");
                 return;
             }
 
             this.asfWriter.ApplyParameters();
-            if (this.asfWriter.VideoPresent && this.asfWriter.ConnectVideoIn(this.eAG9fUyaVX, this.arp9LLYTwg) != 0)
+            if (this.asfWriter.VideoPresent && this.asfWriter.ConnectVideoIn(this.engineFilterGraph, this.videoChainEndPin) != 0)
             {
                 Cwrq9A2HZC.Error("Unable to connect WMV writer: video.");
             }
@@ -449,7 +449,7 @@ namespace VisioForge.Controls.VideoEdit
             Release(ref this.Qyy9zJp8gA);
             Release(ref this.pHC9micXMF);
             Release(ref this.MUN96bxULQ);
-            Release(ref this.L1R9ugWCOe);
+            Release(ref this.videoTeeFilter);
             Release(ref this.audioTee);
             Release(ref this.audioRenderer0);
             Release(ref this.audioRenderer1);
@@ -476,7 +476,7 @@ namespace VisioForge.Controls.VideoEdit
                 }
             }
 
-            ReleasePin(ref this.arp9LLYTwg);
+            ReleasePin(ref this.videoChainEndPin);
             ReleasePin(ref this.audioOutPin0);
             ReleasePin(ref this.audioOutPin1);
             ReleasePin(ref this.audioOutPin2);
@@ -491,17 +491,17 @@ namespace VisioForge.Controls.VideoEdit
                 this.eventWorker.MediaEventEx = null;
             }
 
-            if (this.cAA9sQtEny != null)
+            if (this.desRenderEngine != null)
             {
-                ScrapRenderEngine(this.cAA9sQtEny);
-                ReleasePin(ref this.cAA9sQtEny);
+                ScrapRenderEngine(this.desRenderEngine);
+                ReleasePin(ref this.desRenderEngine);
             }
 
-            this.ymt9U2k5iy = null;
-            this.Rkh9SaVGcQ = null;
+            this.graphMediaControl = null;
+            this.graphMediaSeeking = null;
             this.eyy9XbPC53 = null;
-            this.eAG9fUyaVX = null;
-            this.U2Q91KG35v = null;
+            this.engineFilterGraph = null;
+            this.engineGraphBuilder = null;
         }
 
         /// <summary>Disposes a filter or helper the start made (which takes it out of the graph) and drops it.</summary>

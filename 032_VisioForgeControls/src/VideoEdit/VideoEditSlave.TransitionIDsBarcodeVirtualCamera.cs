@@ -362,7 +362,7 @@ namespace VisioForge.Controls.VideoEdit
 
             // InitIntf runs only if Init succeeds. On either failure the method returns without
             // logging, and neither video nor audio is connected.
-            if (!kKN9OdmhCj.Init(eAG9fUyaVX) || !kKN9OdmhCj.InitIntf())
+            if (!kKN9OdmhCj.Init(engineFilterGraph) || !kKN9OdmhCj.InitIntf())
             {
                 return;
             }
@@ -372,16 +372,16 @@ namespace VisioForge.Controls.VideoEdit
 
             // If the converter cannot be created, the sink is left in place but nothing is
             // connected to it, and audio is skipped as well.
-            if (!wdc92lOMPr.InitCLSID(eAG9fUyaVX, new Guid("3BDA461E-12DB-4C24-9815-B68D1AA4D34A"))) // CLSID_RGB2YUV
+            if (!wdc92lOMPr.InitCLSID(engineFilterGraph, new Guid("3BDA461E-12DB-4C24-9815-B68D1AA4D34A"))) // CLSID_RGB2YUV
             {
                 Cwrq9A2HZC.Error("Unable to add RGB2YUV filter.");
                 return;
             }
 
             // rgb2yuv input
-            if (wdc92lOMPr.ConnectIn(eAG9fUyaVX, arp9LLYTwg, false, false, null) != 0)
+            if (wdc92lOMPr.ConnectIn(engineFilterGraph, videoChainEndPin, false, false, null) != 0)
             {
-                // On a failed input connection, arp9LLYTwg still holds the original video output
+                // On a failed input connection, videoChainEndPin still holds the original video output
                 // pin, and the audio step below still runs.
                 Cwrq9A2HZC.Error("Unable to connect RGB2YUV filter to video output pin.");
             }
@@ -389,17 +389,17 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // Once the converter input is connected, the original output pin is released. The
                 // field then takes the converter's output pin.
-                if (arp9LLYTwg != null)
+                if (videoChainEndPin != null)
                 {
-                    Marshal.ReleaseComObject(arp9LLYTwg);
-                    arp9LLYTwg = null;
+                    Marshal.ReleaseComObject(videoChainEndPin);
+                    videoChainEndPin = null;
                 }
 
                 // rgb2yuv output
-                wdc92lOMPr.GetOut(out arp9LLYTwg);
+                wdc92lOMPr.GetOut(out videoChainEndPin);
 
-                // If this connection fails, arp9LLYTwg keeps the converter's output pin.
-                if (kKN9OdmhCj.ConnectVideoIn(eAG9fUyaVX, arp9LLYTwg) != 0)
+                // If this connection fails, videoChainEndPin keeps the converter's output pin.
+                if (kKN9OdmhCj.ConnectVideoIn(engineFilterGraph, videoChainEndPin) != 0)
                 {
                     Cwrq9A2HZC.Error("Unable to connect RTSP streamer to RGB2YUV filter.");
                 }
@@ -407,22 +407,22 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     // When the sink is connected, the converter's output pin is no longer held
                     // here.
-                    if (arp9LLYTwg != null)
+                    if (videoChainEndPin != null)
                     {
-                        Marshal.ReleaseComObject(arp9LLYTwg);
+                        Marshal.ReleaseComObject(videoChainEndPin);
                     }
 
-                    arp9LLYTwg = null;
-                    // After a successful chain, arp9LLYTwg points at output pin 2 of L1R9ugWCOe
+                    videoChainEndPin = null;
+                    // After a successful chain, videoChainEndPin points at output pin 2 of videoTeeFilter
                     // rather than at the converter.
-                    L1R9ugWCOe.GetOutPin(2, out arp9LLYTwg);
+                    videoTeeFilter.GetOutPin(2, out videoChainEndPin);
                 }
             }
 
             // Audio is attempted whatever the outcome of the video connections above.
             if (kKN9OdmhCj.AudioEnabled) // connect audio
             {
-                if (kKN9OdmhCj.ConnectAudioIn(eAG9fUyaVX, audioOutPin0) != 0)
+                if (kKN9OdmhCj.ConnectAudioIn(engineFilterGraph, audioOutPin0) != 0)
                 {
                     Cwrq9A2HZC.Error("Unable to connect virtual audio card sink to audio output pin.");
                 }

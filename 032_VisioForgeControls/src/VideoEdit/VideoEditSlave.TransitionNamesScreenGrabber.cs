@@ -297,7 +297,7 @@ namespace VisioForge.Controls.VideoEdit
 			}
 
 			Qyy9zJp8gA = new DSSampleGrabber();
-			Qyy9zJp8gA.Init(eAG9fUyaVX);
+			Qyy9zJp8gA.Init(engineFilterGraph);
 
 			if (!InitSampleGrabberInterfaces(Qyy9zJp8gA))
 			{
@@ -318,7 +318,7 @@ namespace VisioForge.Controls.VideoEdit
 
 			// A nonzero result means the grabber could not be connected. The error is reported,
 			// the stored pin is kept, and parameters are still applied below.
-			if (ConnectFilterIn(Qyy9zJp8gA, eAG9fUyaVX, audioOutPin0, false, false, null) != 0)
+			if (ConnectFilterIn(Qyy9zJp8gA, engineFilterGraph, audioOutPin0, false, false, null) != 0)
 			{
 				LogError(Cwrq9A2HZC, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.qKyAiV3Afe());
 			}

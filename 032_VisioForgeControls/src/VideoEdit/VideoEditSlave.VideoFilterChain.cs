@@ -19,23 +19,23 @@ namespace VisioForge.Controls.VideoEdit
             this.pHC9micXMF = new DSResize();
 
             // If Init fails, the chain end and the stored sizes stay unchanged.
-            if (!this.pHC9micXMF.Init(this.eAG9fUyaVX))
+            if (!this.pHC9micXMF.Init(this.engineFilterGraph))
             {
                 return;
             }
 
-            // The new stage's input is fed from the current end of the chain, held in arp9LLYTwg.
+            // The new stage's input is fed from the current end of the chain, held in videoChainEndPin.
             // That pin is released only after the connection has used it, and the stage's output
             // pin then becomes the new end.
-            this.pHC9micXMF.ConnectIn(this.eAG9fUyaVX, this.arp9LLYTwg, false, false, null);
+            this.pHC9micXMF.ConnectIn(this.engineFilterGraph, this.videoChainEndPin, false, false, null);
 
-            if (this.arp9LLYTwg != null)
+            if (this.videoChainEndPin != null)
             {
-                Marshal.ReleaseComObject(this.arp9LLYTwg);
-                this.arp9LLYTwg = null;
+                Marshal.ReleaseComObject(this.videoChainEndPin);
+                this.videoChainEndPin = null;
             }
 
-            this.pHC9micXMF.GetOut(out this.arp9LLYTwg);
+            this.pHC9micXMF.GetOut(out this.videoChainEndPin);
 
             if (this.pHC9micXMF.InitIntf())
             {
@@ -72,20 +72,20 @@ namespace VisioForge.Controls.VideoEdit
                 FilterMode = VFResizeFilterMode.Rotate,
             };
 
-            if (!this.MUN96bxULQ.Init(this.eAG9fUyaVX))
+            if (!this.MUN96bxULQ.Init(this.engineFilterGraph))
             {
                 return;
             }
 
-            this.MUN96bxULQ.ConnectIn(this.eAG9fUyaVX, this.arp9LLYTwg, false, false, null);
+            this.MUN96bxULQ.ConnectIn(this.engineFilterGraph, this.videoChainEndPin, false, false, null);
 
-            if (this.arp9LLYTwg != null)
+            if (this.videoChainEndPin != null)
             {
-                Marshal.ReleaseComObject(this.arp9LLYTwg);
-                this.arp9LLYTwg = null;
+                Marshal.ReleaseComObject(this.videoChainEndPin);
+                this.videoChainEndPin = null;
             }
 
-            this.MUN96bxULQ.GetOut(out this.arp9LLYTwg);
+            this.MUN96bxULQ.GetOut(out this.videoChainEndPin);
 
             if (this.MUN96bxULQ.InitIntf())
             {
@@ -143,7 +143,7 @@ namespace VisioForge.Controls.VideoEdit
         private void AddSampleGrabber()
         {
             this.D7M945QVA3 = new DSSampleGrabber();
-            this.D7M945QVA3.Init(this.eAG9fUyaVX);
+            this.D7M945QVA3.Init(this.engineFilterGraph);
             this.aORqMaIkmJ = new MFPVideoEffectsProcessor();
 
             if (this.D7M945QVA3.InitIntf())
@@ -170,15 +170,15 @@ namespace VisioForge.Controls.VideoEdit
 
                 // A zero result means the connection succeeded. On failure the previous chain end
                 // is kept, and the grabber's parameters are still applied.
-                if (0 == this.D7M945QVA3.ConnectIn(this.eAG9fUyaVX, this.arp9LLYTwg, false, false, null))
+                if (0 == this.D7M945QVA3.ConnectIn(this.engineFilterGraph, this.videoChainEndPin, false, false, null))
                 {
-                    if (null != this.arp9LLYTwg)
+                    if (null != this.videoChainEndPin)
                     {
-                        Marshal.ReleaseComObject(this.arp9LLYTwg);
-                        this.arp9LLYTwg = null;
+                        Marshal.ReleaseComObject(this.videoChainEndPin);
+                        this.videoChainEndPin = null;
                     }
 
-                    this.D7M945QVA3.GetOut(out this.arp9LLYTwg);
+                    this.D7M945QVA3.GetOut(out this.videoChainEndPin);
                 }
                 else
                 {
@@ -208,7 +208,7 @@ namespace VisioForge.Controls.VideoEdit
             // as it was, so the next filter connects to the same pin.
             for (int cnt = 0; cnt < this.hqUqPdIoBW.Count; cnt++)
             {
-                var vr = VisioForge.MediaFramework.FilterGraphTools.AddFilterByName(this.eAG9fUyaVX, FilterCategory.LegacyAmFilterCategory, this.hqUqPdIoBW[cnt]);
+                var vr = VisioForge.MediaFramework.FilterGraphTools.AddFilterByName(this.engineFilterGraph, FilterCategory.LegacyAmFilterCategory, this.hqUqPdIoBW[cnt]);
                 if (null != vr)
                 {
                     DSHelper.GetPin(vr, PinDirection.Input, 1, out IPin plug_in);
@@ -218,22 +218,22 @@ namespace VisioForge.Controls.VideoEdit
                         continue;
                     }
 
-                    var result = this.eAG9fUyaVX.Connect(this.arp9LLYTwg, plug_in);
+                    var result = this.engineFilterGraph.Connect(this.videoChainEndPin, plug_in);
                     if (result != 0)
                     {
                         Cwrq9A2HZC.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.Cfu1c9xQsv());
                         continue;
                     }
 
-                    if (null != this.arp9LLYTwg)
+                    if (null != this.videoChainEndPin)
                     {
-                        Marshal.ReleaseComObject(this.arp9LLYTwg);
-                        this.arp9LLYTwg = null;
+                        Marshal.ReleaseComObject(this.videoChainEndPin);
+                        this.videoChainEndPin = null;
                     }
 
-                    DSHelper.GetPin(vr, PinDirection.Output, 1, out this.arp9LLYTwg);
+                    DSHelper.GetPin(vr, PinDirection.Output, 1, out this.videoChainEndPin);
 
-                    if (null == this.arp9LLYTwg)
+                    if (null == this.videoChainEndPin)
                     {
                         Cwrq9A2HZC.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.P2vMaUGwg4());
                     }

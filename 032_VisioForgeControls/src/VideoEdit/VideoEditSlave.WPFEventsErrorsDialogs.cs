@@ -281,13 +281,13 @@ namespace VisioForge.Controls.VideoEdit
                     }
                     else
                     {
-                        // With no host control, delivery goes through UN2qRU72o1. If that Invoke
+                        // With no host control, delivery goes through graphEventWorker. If that Invoke
                         // throws, the handler is called on the current thread instead.
-                        if (UN2qRU72o1 != null)
+                        if (graphEventWorker != null)
                         {
                             try
                             {
-                                UN2qRU72o1.Invoke(new Action<ErrorsEventArgs>(FireOnError), new object[] { e });
+                                graphEventWorker.Invoke(new Action<ErrorsEventArgs>(FireOnError), new object[] { e });
                             }
                             catch
                             {
