@@ -19,73 +19,73 @@ namespace VisioForge.Controls.VideoEdit
             // The old encoder is cleared and disposed before a new one is made. Unlike the
             // streaming builders, this teardown is not wrapped in a try/catch, so its exceptions
             // propagate.
-            if (this.nI19IDZpDY != null)
+            if (this.avi_encoder != null)
             {
-                this.nI19IDZpDY.Clear();
-                this.nI19IDZpDY.Dispose();
-                this.nI19IDZpDY = null;
+                this.avi_encoder.Clear();
+                this.avi_encoder.Dispose();
+                this.avi_encoder = null;
             }
-            this.nI19IDZpDY = new DSAVIEncoder {
+            this.avi_encoder = new DSAVIEncoder {
                 Filename = this.Output_Filename,
                 VideoUseCompression = this.Video_Use_Compression
             };
             // The codec is assigned only with compression on; otherwise the encoder keeps whatever
             // codec it defaults to.
-            if (this.nI19IDZpDY.VideoUseCompression)
+            if (this.avi_encoder.VideoUseCompression)
             {
-                this.nI19IDZpDY.VideoCodec = this.Video_Codec;
+                this.avi_encoder.VideoCodec = this.Video_Codec;
             }
-            this.nI19IDZpDY.VideoUseCompressionDecodeUncompressedToRGB = this.Video_Use_Compression_DecodeUncompressedToRGB;
-            this.nI19IDZpDY.AudioEnabled = this.vsk9cWiI6x;
+            this.avi_encoder.VideoUseCompressionDecodeUncompressedToRGB = this.Video_Use_Compression_DecodeUncompressedToRGB;
+            this.avi_encoder.AudioEnabled = this.vsk9cWiI6x;
             if (this.vsk9cWiI6x)
             {
-                this.nI19IDZpDY.AudioBPS = this.Audio_Codec_BPS;
-                this.nI19IDZpDY.AudioChannels = this.Audio_Codec_Channels;
-                this.nI19IDZpDY.AudioSampleRate = this.Audio_Codec_SampleRate;
-                this.nI19IDZpDY.AudioCodec = this.Audio_Codec_Name;
-                this.nI19IDZpDY.AudioUseCompression = this.Audio_Use_Compression;
-                this.nI19IDZpDY.AudioUseLame = this.Audio_LAME_UseInAVI;
+                this.avi_encoder.AudioBPS = this.Audio_Codec_BPS;
+                this.avi_encoder.AudioChannels = this.Audio_Codec_Channels;
+                this.avi_encoder.AudioSampleRate = this.Audio_Codec_SampleRate;
+                this.avi_encoder.AudioCodec = this.Audio_Codec_Name;
+                this.avi_encoder.AudioUseCompression = this.Audio_Use_Compression;
+                this.avi_encoder.AudioUseLame = this.Audio_LAME_UseInAVI;
                 // Each stream flag follows whether its source is non-null, so gaps are allowed;
                 // for example, sources 1 and 3 set give flags true, false, true.
-                this.nI19IDZpDY.AudioStreamEnabled1 = this.audioOutPin0 != null;
-                this.nI19IDZpDY.AudioStreamEnabled2 = this.audioOutPin1 != null;
-                this.nI19IDZpDY.AudioStreamEnabled3 = this.audioOutPin2 != null;
-                this.nI19IDZpDY.AudioStreamEnabled4 = this.audioOutPin3 != null;
-                this.nI19IDZpDY.AudioStreamEnabled5 = this.audioOutPin4 != null;
-                this.nI19IDZpDY.AudioStreamEnabled6 = this.audioOutPin5 != null;
-                this.nI19IDZpDY.AudioStreamEnabled7 = this.audioOutPin6 != null;
-                this.nI19IDZpDY.AudioStreamEnabled8 = this.audioOutPin7 != null;
+                this.avi_encoder.AudioStreamEnabled1 = this.audioOutPin0 != null;
+                this.avi_encoder.AudioStreamEnabled2 = this.audioOutPin1 != null;
+                this.avi_encoder.AudioStreamEnabled3 = this.audioOutPin2 != null;
+                this.avi_encoder.AudioStreamEnabled4 = this.audioOutPin3 != null;
+                this.avi_encoder.AudioStreamEnabled5 = this.audioOutPin4 != null;
+                this.avi_encoder.AudioStreamEnabled6 = this.audioOutPin5 != null;
+                this.avi_encoder.AudioStreamEnabled7 = this.audioOutPin6 != null;
+                this.avi_encoder.AudioStreamEnabled8 = this.audioOutPin7 != null;
                 // The LAME settings are copied only when LAME is used in AVI; otherwise the
                 // encoder keeps its own values.
                 if (this.Audio_LAME_UseInAVI)
                 {
-                    this.nI19IDZpDY.AudioLameCbrBitrate = this.Audio_LAME_CBR_Bitrate;
-                    this.nI19IDZpDY.AudioLameChannelsMode = this.Audio_LAME_Channels_Mode;
-                    this.nI19IDZpDY.AudioLameCopyright = this.Audio_LAME_Copyright;
-                    this.nI19IDZpDY.AudioLameCrcProtected = this.Audio_LAME_CRC_Protected;
-                    this.nI19IDZpDY.AudioLameDisableShortBlocks = this.Audio_LAME_Disable_Short_Blocks;
-                    this.nI19IDZpDY.AudioLameEnableXingVbrTag = this.Audio_LAME_Enable_Xing_VBR_Tag;
-                    this.nI19IDZpDY.AudioLameEncodingQuality = this.Audio_LAME_Encoding_Quality;
-                    this.nI19IDZpDY.AudioLameForceMono = this.Audio_LAME_Force_Mono;
-                    this.nI19IDZpDY.AudioLameKeepAllFrequencies = this.Audio_LAME_Keep_All_Frequencies;
-                    this.nI19IDZpDY.AudioLameModeFixed = this.Audio_LAME_Mode_Fixed;
-                    this.nI19IDZpDY.AudioLameOriginal = this.Audio_LAME_Original;
-                    this.nI19IDZpDY.AudioLameSampleRate = this.Audio_LAME_Sample_Rate;
-                    this.nI19IDZpDY.AudioLameStrictlyEnforceVbrMinBitrate = this.Audio_LAME_Strictly_Enforce_VBR_Min_Bitrate;
-                    this.nI19IDZpDY.AudioLameStrictIsoCompliance = this.Audio_LAME_Strict_ISO_Compliance;
-                    this.nI19IDZpDY.AudioLameVbrMaxBitrate = this.Audio_LAME_VBR_Max_Bitrate;
-                    this.nI19IDZpDY.AudioLameVbrMinBitrate = this.Audio_LAME_VBR_Min_Bitrate;
-                    this.nI19IDZpDY.AudioLameVbrMode = this.Audio_LAME_VBR_Mode;
-                    this.nI19IDZpDY.AudioLameVbrQuality = this.Audio_LAME_VBR_Quality;
-                    this.nI19IDZpDY.AudioLameVoiceEncodingMode = this.Audio_LAME_Voice_Encoding_Mode;
+                    this.avi_encoder.AudioLameCbrBitrate = this.Audio_LAME_CBR_Bitrate;
+                    this.avi_encoder.AudioLameChannelsMode = this.Audio_LAME_Channels_Mode;
+                    this.avi_encoder.AudioLameCopyright = this.Audio_LAME_Copyright;
+                    this.avi_encoder.AudioLameCrcProtected = this.Audio_LAME_CRC_Protected;
+                    this.avi_encoder.AudioLameDisableShortBlocks = this.Audio_LAME_Disable_Short_Blocks;
+                    this.avi_encoder.AudioLameEnableXingVbrTag = this.Audio_LAME_Enable_Xing_VBR_Tag;
+                    this.avi_encoder.AudioLameEncodingQuality = this.Audio_LAME_Encoding_Quality;
+                    this.avi_encoder.AudioLameForceMono = this.Audio_LAME_Force_Mono;
+                    this.avi_encoder.AudioLameKeepAllFrequencies = this.Audio_LAME_Keep_All_Frequencies;
+                    this.avi_encoder.AudioLameModeFixed = this.Audio_LAME_Mode_Fixed;
+                    this.avi_encoder.AudioLameOriginal = this.Audio_LAME_Original;
+                    this.avi_encoder.AudioLameSampleRate = this.Audio_LAME_Sample_Rate;
+                    this.avi_encoder.AudioLameStrictlyEnforceVbrMinBitrate = this.Audio_LAME_Strictly_Enforce_VBR_Min_Bitrate;
+                    this.avi_encoder.AudioLameStrictIsoCompliance = this.Audio_LAME_Strict_ISO_Compliance;
+                    this.avi_encoder.AudioLameVbrMaxBitrate = this.Audio_LAME_VBR_Max_Bitrate;
+                    this.avi_encoder.AudioLameVbrMinBitrate = this.Audio_LAME_VBR_Min_Bitrate;
+                    this.avi_encoder.AudioLameVbrMode = this.Audio_LAME_VBR_Mode;
+                    this.avi_encoder.AudioLameVbrQuality = this.Audio_LAME_VBR_Quality;
+                    this.avi_encoder.AudioLameVoiceEncodingMode = this.Audio_LAME_Voice_Encoding_Mode;
                 }
             }
             // If Init fails, the error is only logged. Execution continues, and Build still runs
             // when audio is off.
-            if (this.nI19IDZpDY.Init(this.engineFilterGraph))
+            if (this.avi_encoder.Init(this.engineFilterGraph))
             {
-                this.nI19IDZpDY.InitIntf();
-                this.nI19IDZpDY.ConnectVideoIn(this.engineFilterGraph, this.videoChainEndPin);
+                this.avi_encoder.InitIntf();
+                this.avi_encoder.ConnectVideoIn(this.engineFilterGraph, this.videoChainEndPin);
                 // The pin has been handed to ConnectVideoIn. Setting the field to null after the
                 // release keeps a later cleanup from releasing it a second time.
                 if (this.videoChainEndPin != null)
@@ -102,7 +102,7 @@ namespace VisioForge.Controls.VideoEdit
             // method.
             if (!this.vsk9cWiI6x)
             {
-                this.nI19IDZpDY.Build(this.engineFilterGraph);
+                this.avi_encoder.Build(this.engineFilterGraph);
             }
         }
 
@@ -115,50 +115,50 @@ namespace VisioForge.Controls.VideoEdit
             // new one from being created.
             try
             {
-                if (this.lOa9jPenea != null)
+                if (this.networkH264Encoder != null)
                 {
-                    this.lOa9jPenea.Clear();
-                    this.lOa9jPenea.Dispose();
-                    this.lOa9jPenea = null;
+                    this.networkH264Encoder.Clear();
+                    this.networkH264Encoder.Dispose();
+                    this.networkH264Encoder = null;
                 }
             }
             catch
             {
             }
-            this.lOa9jPenea = new DSH264Encoder {
+            this.networkH264Encoder = new DSH264Encoder {
                 Filename = this.Output_Filename,
                 AudioEnabled = this.audioOutPin0 != null
             };
             // Both audio flags are set from the same test so they cannot disagree.
-            this.lOa9jPenea.Audio_Enabled = this.audioOutPin0 != null;
-            this.lOa9jPenea.Video_Bitrate = this.MP4_Video_Bitrate;
-            this.lOa9jPenea.Video_BitrateAuto = this.MP4_Video_BitrateAuto;
-            this.lOa9jPenea.Video_GOP = this.MP4_Video_GOP;
-            this.lOa9jPenea.Video_IDR_Period = this.MP4_Video_IDR_Period;
-            this.lOa9jPenea.Video_Level = this.MP4_Video_Level;
-            this.lOa9jPenea.Video_MBEncoding = this.MP4_Video_MBEncoding;
-            this.lOa9jPenea.Video_P_Period = this.MP4_Video_P_Period;
-            this.lOa9jPenea.Video_Profile = this.MP4_Video_Profile;
-            this.lOa9jPenea.Video_RateControl = this.MP4_Video_RateControl;
-            this.lOa9jPenea.Audio_AAC_Bitrate = this.MP4_Audio_AAC_Bitrate;
-            this.lOa9jPenea.Audio_AAC_Object = this.MP4_Audio_AAC_Object;
-            this.lOa9jPenea.Audio_AAC_Output = this.MP4_Audio_AAC_Output;
-            this.lOa9jPenea.Audio_AAC_Version = this.MP4_Audio_AAC_Version;
-            this.lOa9jPenea.Video_Target_Usage = this.MP4_Video_Target_Usage;
-            this.lOa9jPenea.Video_Sequential_Timing = this.MP4_Video_Sequential_Timing;
-            this.lOa9jPenea.Video_PictureType = this.MP4_Video_PictureType;
-            this.lOa9jPenea.NetworkStreaming_Enabled = true;
-            this.lOa9jPenea.NetworkStreaming_URL = this.Network_Streaming_URL;
-            this.lOa9jPenea.NetworkStreaming_Format = this.Network_Streaming_Format;
+            this.networkH264Encoder.Audio_Enabled = this.audioOutPin0 != null;
+            this.networkH264Encoder.Video_Bitrate = this.MP4_Video_Bitrate;
+            this.networkH264Encoder.Video_BitrateAuto = this.MP4_Video_BitrateAuto;
+            this.networkH264Encoder.Video_GOP = this.MP4_Video_GOP;
+            this.networkH264Encoder.Video_IDR_Period = this.MP4_Video_IDR_Period;
+            this.networkH264Encoder.Video_Level = this.MP4_Video_Level;
+            this.networkH264Encoder.Video_MBEncoding = this.MP4_Video_MBEncoding;
+            this.networkH264Encoder.Video_P_Period = this.MP4_Video_P_Period;
+            this.networkH264Encoder.Video_Profile = this.MP4_Video_Profile;
+            this.networkH264Encoder.Video_RateControl = this.MP4_Video_RateControl;
+            this.networkH264Encoder.Audio_AAC_Bitrate = this.MP4_Audio_AAC_Bitrate;
+            this.networkH264Encoder.Audio_AAC_Object = this.MP4_Audio_AAC_Object;
+            this.networkH264Encoder.Audio_AAC_Output = this.MP4_Audio_AAC_Output;
+            this.networkH264Encoder.Audio_AAC_Version = this.MP4_Audio_AAC_Version;
+            this.networkH264Encoder.Video_Target_Usage = this.MP4_Video_Target_Usage;
+            this.networkH264Encoder.Video_Sequential_Timing = this.MP4_Video_Sequential_Timing;
+            this.networkH264Encoder.Video_PictureType = this.MP4_Video_PictureType;
+            this.networkH264Encoder.NetworkStreaming_Enabled = true;
+            this.networkH264Encoder.NetworkStreaming_URL = this.Network_Streaming_URL;
+            this.networkH264Encoder.NetworkStreaming_Format = this.Network_Streaming_Format;
             // An Init failure is not logged here. The audio connection and Build below still run.
-            if (this.lOa9jPenea.Init(this.engineFilterGraph))
+            if (this.networkH264Encoder.Init(this.engineFilterGraph))
             {
-                this.lOa9jPenea.InitIntf();
+                this.networkH264Encoder.InitIntf();
                 // Apply runs before any pin is connected, so the settings are in place when video
                 // connects.
-                this.lOa9jPenea.Apply();
+                this.networkH264Encoder.Apply();
                 // A nonzero return means the connection failed.
-                if (this.lOa9jPenea.ConnectVideoIn(this.engineFilterGraph, this.eyy9XbPC53, this.videoChainEndPin) != 0)
+                if (this.networkH264Encoder.ConnectVideoIn(this.engineFilterGraph, this.eyy9XbPC53, this.videoChainEndPin) != 0)
                 {
                     Cwrq9A2HZC.Error("Unable to connect network streamer output: video.");
                 }
@@ -177,13 +177,13 @@ namespace VisioForge.Controls.VideoEdit
             // This runs even when Init or the video connection failed.
             if (this.audioOutPin0 != null)
             {
-                if (this.lOa9jPenea.ConnectAudioIn(this.engineFilterGraph, this.audioOutPin0) != 0)
+                if (this.networkH264Encoder.ConnectAudioIn(this.engineFilterGraph, this.audioOutPin0) != 0)
                 {
                     Cwrq9A2HZC.Error("Unable to connect network streamer output: audio.");
                 }
             }
             // The result of Build is ignored, unlike in the CUDA path.
-            this.lOa9jPenea.Build(this.engineFilterGraph);
+            this.networkH264Encoder.Build(this.engineFilterGraph);
         }
 
         /// <summary>
@@ -194,42 +194,42 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                if (this.QTs9YgjPmg != null)
+                if (this.networkCudaEncoder != null)
                 {
-                    this.QTs9YgjPmg.Clear();
-                    this.QTs9YgjPmg.Dispose();
-                    this.QTs9YgjPmg = null;
+                    this.networkCudaEncoder.Clear();
+                    this.networkCudaEncoder.Dispose();
+                    this.networkCudaEncoder = null;
                 }
             }
             catch
             {
             }
-            this.QTs9YgjPmg = new DSH264CUDAEncoder {
+            this.networkCudaEncoder = new DSH264CUDAEncoder {
                 Filename = this.Output_Filename
             };
-            this.QTs9YgjPmg.AudioEnabled = this.audioOutPin0 != null;
-            this.QTs9YgjPmg.Video_Bitrate = this.MP4_CUDA_Video_Bitrate;
-            this.QTs9YgjPmg.Video_BitrateAuto = this.MP4_CUDA_Video_BitrateAuto;
-            this.QTs9YgjPmg.Video_Deblocking = this.MP4_CUDA_Video_Deblocking;
-            this.QTs9YgjPmg.Video_GOP = this.MP4_CUDA_Video_GOP;
-            this.QTs9YgjPmg.Video_IDR_Period = this.MP4_CUDA_Video_IDR_Period;
-            this.QTs9YgjPmg.Video_Level = this.MP4_CUDA_Video_Level;
-            this.QTs9YgjPmg.Video_MBEncoding = this.MP4_CUDA_Video_MBEncoding;
-            this.QTs9YgjPmg.Video_P_Period = this.MP4_CUDA_Video_P_Period;
-            this.QTs9YgjPmg.Video_Profile = this.MP4_CUDA_Video_Profile;
-            this.QTs9YgjPmg.Video_RateControl = this.MP4_CUDA_Video_RateControl;
-            this.QTs9YgjPmg.Audio_AAC_Bitrate = this.MP4_CUDA_Audio_AAC_Bitrate;
-            this.QTs9YgjPmg.Audio_AAC_Object = this.MP4_CUDA_Audio_AAC_Object;
-            this.QTs9YgjPmg.Audio_AAC_Output = this.MP4_CUDA_Audio_AAC_Output;
-            this.QTs9YgjPmg.Audio_AAC_Version = this.MP4_CUDA_Audio_AAC_Version;
-            this.QTs9YgjPmg.NetworkStreaming_Enabled = true;
-            this.QTs9YgjPmg.NetworkStreaming_URL = this.Network_Streaming_URL;
-            this.QTs9YgjPmg.NetworkStreaming_Format = this.Network_Streaming_Format;
-            if (this.QTs9YgjPmg.Init(this.engineFilterGraph))
+            this.networkCudaEncoder.AudioEnabled = this.audioOutPin0 != null;
+            this.networkCudaEncoder.Video_Bitrate = this.MP4_CUDA_Video_Bitrate;
+            this.networkCudaEncoder.Video_BitrateAuto = this.MP4_CUDA_Video_BitrateAuto;
+            this.networkCudaEncoder.Video_Deblocking = this.MP4_CUDA_Video_Deblocking;
+            this.networkCudaEncoder.Video_GOP = this.MP4_CUDA_Video_GOP;
+            this.networkCudaEncoder.Video_IDR_Period = this.MP4_CUDA_Video_IDR_Period;
+            this.networkCudaEncoder.Video_Level = this.MP4_CUDA_Video_Level;
+            this.networkCudaEncoder.Video_MBEncoding = this.MP4_CUDA_Video_MBEncoding;
+            this.networkCudaEncoder.Video_P_Period = this.MP4_CUDA_Video_P_Period;
+            this.networkCudaEncoder.Video_Profile = this.MP4_CUDA_Video_Profile;
+            this.networkCudaEncoder.Video_RateControl = this.MP4_CUDA_Video_RateControl;
+            this.networkCudaEncoder.Audio_AAC_Bitrate = this.MP4_CUDA_Audio_AAC_Bitrate;
+            this.networkCudaEncoder.Audio_AAC_Object = this.MP4_CUDA_Audio_AAC_Object;
+            this.networkCudaEncoder.Audio_AAC_Output = this.MP4_CUDA_Audio_AAC_Output;
+            this.networkCudaEncoder.Audio_AAC_Version = this.MP4_CUDA_Audio_AAC_Version;
+            this.networkCudaEncoder.NetworkStreaming_Enabled = true;
+            this.networkCudaEncoder.NetworkStreaming_URL = this.Network_Streaming_URL;
+            this.networkCudaEncoder.NetworkStreaming_Format = this.Network_Streaming_Format;
+            if (this.networkCudaEncoder.Init(this.engineFilterGraph))
             {
-                this.QTs9YgjPmg.InitIntf();
-                this.QTs9YgjPmg.Apply();
-                if (this.QTs9YgjPmg.ConnectVideoIn(this.engineFilterGraph, this.eyy9XbPC53, this.videoChainEndPin) != 0)
+                this.networkCudaEncoder.InitIntf();
+                this.networkCudaEncoder.Apply();
+                if (this.networkCudaEncoder.ConnectVideoIn(this.engineFilterGraph, this.eyy9XbPC53, this.videoChainEndPin) != 0)
                 {
                     Cwrq9A2HZC.Error("Unable to connect network streamer CUDA output: video.");
                 }
@@ -247,13 +247,13 @@ namespace VisioForge.Controls.VideoEdit
             }
             if (this.audioOutPin0 != null)
             {
-                if (this.QTs9YgjPmg.ConnectAudioIn(this.engineFilterGraph, this.audioOutPin0) != 0)
+                if (this.networkCudaEncoder.ConnectAudioIn(this.engineFilterGraph, this.audioOutPin0) != 0)
                 {
                     Cwrq9A2HZC.Error("Unable to connect network streamer CUDA output: audio.");
                 }
             }
             // A Build failure is logged, not thrown, so callers get no signal of it.
-            if (!this.QTs9YgjPmg.Build(this.engineFilterGraph, this.eyy9XbPC53))
+            if (!this.networkCudaEncoder.Build(this.engineFilterGraph, this.eyy9XbPC53))
             {
                 Cwrq9A2HZC.Error("Unable to build network streamer CUDA graph.");
             }

@@ -21,20 +21,20 @@ namespace VisioForge.Controls.VideoEdit
         private void MakeMP3Encoder(bool preview_mode)
         {
             // check
-            if (this.X3j9MRF6e3 != null)
+            if (this.mp3_encoder != null)
             {
                 // disconnect
-                this.X3j9MRF6e3.Clear();
+                this.mp3_encoder.Clear();
 
                 // release
-                DsROTEntry.RemoveROTEntryEx(this.X3j9MRF6e3);
+                DsROTEntry.RemoveROTEntryEx(this.mp3_encoder);
 
-                this.X3j9MRF6e3 = null;
+                this.mp3_encoder = null;
             }
 
             // The properties are read once, here. Changing them later has no effect until this
             // method runs again.
-            this.X3j9MRF6e3 = new DSLameEncoder
+            this.mp3_encoder = new DSLameEncoder
                           {
                               FileName = Output_Filename,
                               CBRBitrate = this.Audio_LAME_CBR_Bitrate,
@@ -58,11 +58,11 @@ namespace VisioForge.Controls.VideoEdit
                               VoiceEncodingMode = this.Audio_LAME_Voice_Encoding_Mode
                           };
 
-            // If Init fails, the failure is only logged. X3j9MRF6e3 still keeps the new,
+            // If Init fails, the failure is only logged. mp3_encoder still keeps the new,
             // uninitialised encoder, and audioOutPin0 is left as it was.
-            if (this.X3j9MRF6e3.Init(this.engineFilterGraph))
+            if (this.mp3_encoder.Init(this.engineFilterGraph))
             {
-                this.X3j9MRF6e3.ConnectIn(this.engineFilterGraph, this.audioOutPin0);
+                this.mp3_encoder.ConnectIn(this.engineFilterGraph, this.audioOutPin0);
 
                 // ConnectIn has consumed the object held in audioOutPin0, so it is released and
                 // cleared here. From this point the field holds nothing until GetOut below refills
@@ -73,14 +73,14 @@ namespace VisioForge.Controls.VideoEdit
                     this.audioOutPin0 = null;
                 }
 
-                this.X3j9MRF6e3.Build(this.engineFilterGraph);
+                this.mp3_encoder.Build(this.engineFilterGraph);
 
                 if (!preview_mode)
                 {
                     // GetOut runs only outside preview mode, so audioOutPin0 is refilled for a later
                     // stage to connect to. In preview mode the field is left null after this
                     // method.
-                    this.X3j9MRF6e3.GetOut(out this.audioOutPin0);
+                    this.mp3_encoder.GetOut(out this.audioOutPin0);
                 }
             }
             else
@@ -99,7 +99,7 @@ namespace VisioForge.Controls.VideoEdit
         private void MakeFFMPEGEncoder()
         {
             // This check comes before the old encoder is torn down, so on x64 the previous
-            // glXqsyYrs1 and videoChainEndPin stay as they were.
+            // ffmpeg_encoder and videoChainEndPin stay as they were.
             if (DSHelper.IsX64App())
             {
                 Cwrq9A2HZC.Error("FFMPEG output not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
@@ -107,20 +107,20 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             // check
-            if (this.glXqsyYrs1 != null)
+            if (this.ffmpeg_encoder != null)
             {
                 // disconnect
-                this.glXqsyYrs1.Clear();
+                this.ffmpeg_encoder.Clear();
 
                 // release
-                DsROTEntry.RemoveROTEntryEx(this.glXqsyYrs1);
+                DsROTEntry.RemoveROTEntryEx(this.ffmpeg_encoder);
 
-                this.glXqsyYrs1 = null;
+                this.ffmpeg_encoder = null;
             }
 
             // AudioAvailable tells the encoder whether to expect an audio stream. Only the video
             // input is connected in this method.
-            this.glXqsyYrs1 = new DSFFMPEGEncoder
+            this.ffmpeg_encoder = new DSFFMPEGEncoder
                                   {
                                       Filename = Output_Filename,
                                       OutputFormat = (VisioForge.Types.FFMPEGOutputFormat)this.FFMPEG_OutputFormat,
@@ -140,9 +140,9 @@ namespace VisioForge.Controls.VideoEdit
                                       VideoBufferSize = FFMPEG_VideoBufferSize
                                   };
 
-            if (this.glXqsyYrs1.Init(this.engineFilterGraph))
+            if (this.ffmpeg_encoder.Init(this.engineFilterGraph))
             {
-                this.glXqsyYrs1.ConnectInX(this.engineFilterGraph, 1, this.videoChainEndPin);
+                this.ffmpeg_encoder.ConnectInX(this.engineFilterGraph, 1, this.videoChainEndPin);
 
                 // As with audioOutPin0 in the audio encoders, videoChainEndPin is released once it is
                 // connected and stays null afterwards.
@@ -152,7 +152,7 @@ namespace VisioForge.Controls.VideoEdit
                     this.videoChainEndPin = null;
                 }
 
-                this.glXqsyYrs1.Update();
+                this.ffmpeg_encoder.Update();
             }
             else
             {
@@ -174,26 +174,26 @@ namespace VisioForge.Controls.VideoEdit
             try
             {
                 // check
-                if (this.HUx9gvNSDV != null)
+                if (this.ogg_encoder != null)
                 {
                     // If Clear or RemoveROTEntryEx throws, the field is not set to null, but the
                     // assignment below replaces it anyway.
                     try
                     {
                         // disconnect
-                        this.HUx9gvNSDV.Clear();
+                        this.ogg_encoder.Clear();
 
                         // release
-                        DsROTEntry.RemoveROTEntryEx(this.HUx9gvNSDV);
+                        DsROTEntry.RemoveROTEntryEx(this.ogg_encoder);
 
-                        this.HUx9gvNSDV = null;
+                        this.ogg_encoder = null;
                     }
                     catch
                     {
                     }
                 }
 
-                this.HUx9gvNSDV = new DSOggVorbisEncoder
+                this.ogg_encoder = new DSOggVorbisEncoder
                                 {
                                     FileName = Output_Filename,
                                     AvgBitRate = this.Audio_OggVorbis_AvgBitRate,
@@ -203,9 +203,9 @@ namespace VisioForge.Controls.VideoEdit
                                     Quality = this.Audio_OggVorbis_Quality
                                 };
 
-                if (this.HUx9gvNSDV.Init(this.engineFilterGraph))
+                if (this.ogg_encoder.Init(this.engineFilterGraph))
                 {
-                    this.HUx9gvNSDV.ConnectIn(this.engineFilterGraph, this.audioOutPin0);
+                    this.ogg_encoder.ConnectIn(this.engineFilterGraph, this.audioOutPin0);
 
                     if (this.audioOutPin0 != null)
                     {
@@ -213,7 +213,7 @@ namespace VisioForge.Controls.VideoEdit
                         this.audioOutPin0 = null;
                     }
 
-                    this.HUx9gvNSDV.Build(this.engineFilterGraph);
+                    this.ogg_encoder.Build(this.engineFilterGraph);
                 }
                 else
                 {
@@ -237,14 +237,14 @@ namespace VisioForge.Controls.VideoEdit
         {
             // The previous ACM encoder is disposed rather than removed from the ROT, unlike the
             // other encoders in this file.
-            if (this.HJ2J6RgfIs != null)
+            if (this.acm_encoder != null)
             {
-                this.HJ2J6RgfIs.Clear();
-                this.HJ2J6RgfIs.Dispose();
-                this.HJ2J6RgfIs = null;
+                this.acm_encoder.Clear();
+                this.acm_encoder.Dispose();
+                this.acm_encoder = null;
             }
 
-            HJ2J6RgfIs = new DSACMEncoder
+            acm_encoder = new DSACMEncoder
                               {
                                   BitPerSample = Audio_Codec_BPS,
                                   Channels = Audio_Codec_Channels,
@@ -254,9 +254,9 @@ namespace VisioForge.Controls.VideoEdit
                                   ClockSupport = true
                               };
 
-            if (HJ2J6RgfIs.Init(this.engineFilterGraph))
+            if (acm_encoder.Init(this.engineFilterGraph))
             {
-                HJ2J6RgfIs.ConnectIn(this.engineFilterGraph, this.audioOutPin0);
+                acm_encoder.ConnectIn(this.engineFilterGraph, this.audioOutPin0);
 
                 if (this.audioOutPin0 != null)
                 {
@@ -264,7 +264,7 @@ namespace VisioForge.Controls.VideoEdit
                     this.audioOutPin0 = null;
                 }
 
-                HJ2J6RgfIs.Build(this.engineFilterGraph);
+                acm_encoder.Build(this.engineFilterGraph);
             }
             else
             {
@@ -282,18 +282,18 @@ namespace VisioForge.Controls.VideoEdit
         private void MakeWebMEncoder()
         {
             // check
-            if (this.kZZqgFiExA != null)
+            if (this.webm_encoder != null)
             {
                 // disconnect
-                this.kZZqgFiExA.Clear();
+                this.webm_encoder.Clear();
 
                 // release
-                DsROTEntry.RemoveROTEntryEx(this.kZZqgFiExA);
+                DsROTEntry.RemoveROTEntryEx(this.webm_encoder);
 
-                this.kZZqgFiExA = null;
+                this.webm_encoder = null;
             }
 
-            this.kZZqgFiExA = new DSWebMEncoder
+            this.webm_encoder = new DSWebMEncoder
                           {
                               Filename = Output_Filename,
                               AudioEnabled = this.vsk9cWiI6x,
@@ -307,24 +307,24 @@ namespace VisioForge.Controls.VideoEdit
             // its own defaults for them.
             if (this.vsk9cWiI6x)
             {
-                kZZqgFiExA.AudioMode = this.WebM_Audio_Mode;
-                this.kZZqgFiExA.AudioQuality = this.WebM_Audio_Quality;
-                this.kZZqgFiExA.AudioAvgBitRate = this.WebM_Audio_AvgBitRate;
-                this.kZZqgFiExA.AudioMinBitRate = this.WebM_Audio_MinBitRate;
-                this.kZZqgFiExA.AudioMaxBitRate = this.WebM_Audio_MaxBitRate;
+                webm_encoder.AudioMode = this.WebM_Audio_Mode;
+                this.webm_encoder.AudioQuality = this.WebM_Audio_Quality;
+                this.webm_encoder.AudioAvgBitRate = this.WebM_Audio_AvgBitRate;
+                this.webm_encoder.AudioMinBitRate = this.WebM_Audio_MinBitRate;
+                this.webm_encoder.AudioMaxBitRate = this.WebM_Audio_MaxBitRate;
             }
 
-            if (this.kZZqgFiExA.Init(this.engineFilterGraph))
+            if (this.webm_encoder.Init(this.engineFilterGraph))
             {
-                // A new effects stage is created each time this runs, and J3c9TIBmA0 is
+                // A new effects stage is created each time this runs, and videoEffectsProFilter is
                 // overwritten without the previous one being cleared.
-                this.J3c9TIBmA0 = new DSVideoEffectsPro();
+                this.videoEffectsProFilter = new DSVideoEffectsPro();
 
                 // If the effects stage fails Init, videoChainEndPin is left untouched and is connected
                 // straight to the encoder below, so the video bypasses the effects.
-                if (this.J3c9TIBmA0.Init(this.engineFilterGraph))
+                if (this.videoEffectsProFilter.Init(this.engineFilterGraph))
                 {
-                    this.J3c9TIBmA0.ConnectIn(this.engineFilterGraph, this.videoChainEndPin);
+                    this.videoEffectsProFilter.ConnectIn(this.engineFilterGraph, this.videoChainEndPin);
 
                     if (this.videoChainEndPin != null)
                     {
@@ -334,10 +334,10 @@ namespace VisioForge.Controls.VideoEdit
 
                     // videoChainEndPin now holds the effects output, so the encoder below takes the
                     // processed video.
-                    this.J3c9TIBmA0.GetOut(out this.videoChainEndPin);
+                    this.videoEffectsProFilter.GetOut(out this.videoChainEndPin);
                 }
 
-                this.kZZqgFiExA.ConnectVideoIn(this.engineFilterGraph, this.videoChainEndPin);
+                this.webm_encoder.ConnectVideoIn(this.engineFilterGraph, this.videoChainEndPin);
 
                 // After this, videoChainEndPin is null whichever path was taken.
                 if (this.videoChainEndPin != null)
@@ -351,7 +351,7 @@ namespace VisioForge.Controls.VideoEdit
             // the audio first. That method is then the only place the encoder gets built.
             if (!this.vsk9cWiI6x)
             {
-                this.kZZqgFiExA.Build(this.engineFilterGraph);
+                this.webm_encoder.Build(this.engineFilterGraph);
             }
         }
 
@@ -360,10 +360,10 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         private void MakeWebMEncoderAfter()
         {
-            // Precondition: MakeWebMEncoder must already have run, or kZZqgFiExA is null and this
+            // Precondition: MakeWebMEncoder must already have run, or webm_encoder is null and this
             // throws. Unlike the other encoders, audioOutPin0 is not released here after connecting.
-            this.kZZqgFiExA.ConnectAudioIn(this.engineFilterGraph, this.audioOutPin0);
-            this.kZZqgFiExA.Build(this.engineFilterGraph);
+            this.webm_encoder.ConnectAudioIn(this.engineFilterGraph, this.audioOutPin0);
+            this.webm_encoder.Build(this.engineFilterGraph);
         }
 
         #endregion

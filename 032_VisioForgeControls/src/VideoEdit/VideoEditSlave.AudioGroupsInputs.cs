@@ -270,46 +270,46 @@ namespace VisioForge.Controls.VideoEdit
             // Only pins that exist are connected; each null pin is skipped.
             if (this.audioOutPin0 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.engineFilterGraph, 0, this.audioOutPin0);
+                this.avi_encoder.ConnectAudioInX(this.engineFilterGraph, 0, this.audioOutPin0);
             }
 
             if (this.audioOutPin1 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.engineFilterGraph, 1, this.audioOutPin1);
+                this.avi_encoder.ConnectAudioInX(this.engineFilterGraph, 1, this.audioOutPin1);
             }
 
             if (this.audioOutPin2 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.engineFilterGraph, 2, this.audioOutPin2);
+                this.avi_encoder.ConnectAudioInX(this.engineFilterGraph, 2, this.audioOutPin2);
             }
 
             if (this.audioOutPin3 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.engineFilterGraph, 3, this.audioOutPin3);
+                this.avi_encoder.ConnectAudioInX(this.engineFilterGraph, 3, this.audioOutPin3);
             }
 
             if (this.audioOutPin4 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.engineFilterGraph, 4, this.audioOutPin4);
+                this.avi_encoder.ConnectAudioInX(this.engineFilterGraph, 4, this.audioOutPin4);
             }
 
             if (this.audioOutPin5 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.engineFilterGraph, 5, this.audioOutPin5);
+                this.avi_encoder.ConnectAudioInX(this.engineFilterGraph, 5, this.audioOutPin5);
             }
 
             if (this.audioOutPin6 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.engineFilterGraph, 6, this.audioOutPin6);
+                this.avi_encoder.ConnectAudioInX(this.engineFilterGraph, 6, this.audioOutPin6);
             }
 
             if (this.audioOutPin7 != null)
             {
-                this.nI19IDZpDY.ConnectAudioInX(this.engineFilterGraph, 7, this.audioOutPin7);
+                this.avi_encoder.ConnectAudioInX(this.engineFilterGraph, 7, this.audioOutPin7);
             }
 
             // The graph is optimized only after every available audio pin has been connected.
-            this.nI19IDZpDY.OptimizeGraph(this.engineFilterGraph);
+            this.avi_encoder.OptimizeGraph(this.engineFilterGraph);
         }
     }
 }

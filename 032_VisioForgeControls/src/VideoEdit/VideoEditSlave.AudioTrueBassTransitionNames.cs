@@ -58,7 +58,7 @@ namespace VisioForge.Controls.VideoEdit
         public List<string> Video_Transition_Names()
         {
             // Returns the stored list itself, so caller changes alter it.
-            return this.vM6qIbEOwb;
+            return this.transitionNameList;
         }
     }
 }

@@ -25,7 +25,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // This returns the live list, not a copy, so callers who change it change this
                 // instance's state.
-                return this.j6G9BfIaje;
+                return this.directShowFilterNames;
             }
             catch
             {

@@ -174,7 +174,7 @@ namespace VisioForge.Controls.VideoEdit
             try
             {
                 // This field is only cleared, not disposed.
-                this.y48qAogJcl = null;
+                this.customWmvProfile = null;
             }
             catch
             {
@@ -199,24 +199,24 @@ namespace VisioForge.Controls.VideoEdit
         {
             int hr;
 
-            if (this.KZB9bJaNKJ == null)
+            if (this.networkWmvEncoder == null)
             {
                 return false;
             }
 
             // The access list works only when the address-access interface is present. Without it
             // the call reports failure instead of throwing.
-            if (this.KZB9bJaNKJ.dsWMAddressAccess2 != null)
+            if (this.networkWmvEncoder.dsWMAddressAccess2 != null)
             {
                 // A blocked entry goes to the Exclude (deny) list, and any other entry goes to the
                 // Include (allow) list.
                 if (blocked)
                 {
-                    hr = this.KZB9bJaNKJ.dsWMAddressAccess2.AddAccessEntryEx(WindowsMediaLib.AEType.Exclude, ip, mask);
+                    hr = this.networkWmvEncoder.dsWMAddressAccess2.AddAccessEntryEx(WindowsMediaLib.AEType.Exclude, ip, mask);
                 }
                 else
                 {
-                    hr = this.KZB9bJaNKJ.dsWMAddressAccess2.AddAccessEntryEx(WindowsMediaLib.AEType.Include, ip, mask);
+                    hr = this.networkWmvEncoder.dsWMAddressAccess2.AddAccessEntryEx(WindowsMediaLib.AEType.Include, ip, mask);
                 }
             }
             else
@@ -245,22 +245,22 @@ namespace VisioForge.Controls.VideoEdit
         {
             int hr;
 
-            if (this.KZB9bJaNKJ == null)
+            if (this.networkWmvEncoder == null)
             {
                 return false;
             }
 
-            if (this.KZB9bJaNKJ.dsWMAddressAccess2 != null)
+            if (this.networkWmvEncoder.dsWMAddressAccess2 != null)
             {
                 if (blocked)
                 {
                     // index is a position within the chosen list only, so the same index can mean
                     // different entries in the Exclude and Include lists.
-                    hr = this.KZB9bJaNKJ.dsWMAddressAccess2.RemoveAccessEntry(WindowsMediaLib.AEType.Exclude, index);
+                    hr = this.networkWmvEncoder.dsWMAddressAccess2.RemoveAccessEntry(WindowsMediaLib.AEType.Exclude, index);
                 }
                 else
                 {
-                    hr = this.KZB9bJaNKJ.dsWMAddressAccess2.RemoveAccessEntry(WindowsMediaLib.AEType.Include, index);
+                    hr = this.networkWmvEncoder.dsWMAddressAccess2.RemoveAccessEntry(WindowsMediaLib.AEType.Include, index);
                 }
             }
             else
@@ -286,22 +286,22 @@ namespace VisioForge.Controls.VideoEdit
         {
             int count;
 
-            if (this.KZB9bJaNKJ == null)
+            if (this.networkWmvEncoder == null)
             {
                 return 0;
             }
 
             // The HRESULT of GetAccessEntryCount is not checked here. The returned count is
             // whatever the call wrote to count.
-            if (this.KZB9bJaNKJ.dsWMAddressAccess2 != null)
+            if (this.networkWmvEncoder.dsWMAddressAccess2 != null)
             {
                 if (blocked)
                 {
-                    this.KZB9bJaNKJ.dsWMAddressAccess2.GetAccessEntryCount(WindowsMediaLib.AEType.Exclude, out count);
+                    this.networkWmvEncoder.dsWMAddressAccess2.GetAccessEntryCount(WindowsMediaLib.AEType.Exclude, out count);
                 }
                 else
                 {
-                    this.KZB9bJaNKJ.dsWMAddressAccess2.GetAccessEntryCount(WindowsMediaLib.AEType.Include, out count);
+                    this.networkWmvEncoder.dsWMAddressAccess2.GetAccessEntryCount(WindowsMediaLib.AEType.Include, out count);
                 }
 
                 return count;
@@ -320,18 +320,18 @@ namespace VisioForge.Controls.VideoEdit
             WindowsMediaLib.IWMClientConnections2 pmc;
             int count = 0, ret = 0;
 
-            if (this.KZB9bJaNKJ == null)
+            if (this.networkWmvEncoder == null)
             {
                 return 0;
             }
 
             try
             {
-                if (this.KZB9bJaNKJ.dsWMWriterNetworkSink != null)
+                if (this.networkWmvEncoder.dsWMWriterNetworkSink != null)
                 {
                     // The as cast gives null when the sink does not expose IWMClientConnections2,
                     // and the count then stays 0.
-                    pmc = this.KZB9bJaNKJ.dsWMWriterNetworkSink as WindowsMediaLib.IWMClientConnections2;
+                    pmc = this.networkWmvEncoder.dsWMWriterNetworkSink as WindowsMediaLib.IWMClientConnections2;
 
                     if (pmc != null)
                     {
@@ -367,14 +367,14 @@ namespace VisioForge.Controls.VideoEdit
 
             try
             {
-                if (this.KZB9bJaNKJ == null)
+                if (this.networkWmvEncoder == null)
                 {
                     return;
                 }
 
-                if (this.KZB9bJaNKJ.dsWMWriterNetworkSink != null)
+                if (this.networkWmvEncoder.dsWMWriterNetworkSink != null)
                 {
-                    WindowsMediaLib.IWMClientConnections2 pmc = this.KZB9bJaNKJ.dsWMWriterNetworkSink as WindowsMediaLib.IWMClientConnections2;
+                    WindowsMediaLib.IWMClientConnections2 pmc = this.networkWmvEncoder.dsWMWriterNetworkSink as WindowsMediaLib.IWMClientConnections2;
                     if (pmc != null)
                     {
                         int pdwBufferLength1 = 0;

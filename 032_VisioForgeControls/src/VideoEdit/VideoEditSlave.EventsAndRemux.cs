@@ -712,11 +712,11 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         public DecklinkRendererProps Decklink_Output_GetVideoProps()
         {
-            // Returns null when WNh9CsJLH2 is not set, so callers must handle a null result rather
+            // Returns null when decklinkOutputRenderer is not set, so callers must handle a null result rather
             // than expect an exception.
-            if (this.WNh9CsJLH2 != null)
+            if (this.decklinkOutputRenderer != null)
             {
-                return this.WNh9CsJLH2.GetVideoQualProps();
+                return this.decklinkOutputRenderer.GetVideoQualProps();
             }
             return null;
         }
@@ -728,9 +728,9 @@ namespace VisioForge.Controls.VideoEdit
         public DecklinkRendererProps Decklink_Output_GetAudioProps()
         {
             // Same null rule as the video properties getter, checked against the same field.
-            if (this.WNh9CsJLH2 != null)
+            if (this.decklinkOutputRenderer != null)
             {
-                return this.WNh9CsJLH2.GetAudioQualProps();
+                return this.decklinkOutputRenderer.GetAudioQualProps();
             }
             return null;
         }

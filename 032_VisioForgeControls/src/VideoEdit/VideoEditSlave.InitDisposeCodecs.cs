@@ -269,38 +269,38 @@ namespace VisioForge.Controls.VideoEdit
             // then keeps the reset value set above, and any collection not yet created stays null.
             try
             {
-                mLR90FsRnX = new List<string>();
+                audioCodecNames = new List<string>();
 
                 videoCodecNames = new List<string>();
-                j6G9BfIaje = new List<string>();
+                directShowFilterNames = new List<string>();
                 DFo9nx7GU6 = new List<VFMFPVideoEffect>();
                 JKE9yk27PX = new List<VFMFPVideoEffect>();
                 oCX9t5algf = new List<VFStream>();
                 KgrqGj3t51 = new List<VFTransition>();
-                vM6qIbEOwb = new List<string>();
+                transitionNameList = new List<string>();
                 WPE9vrwuwg = new List<VFDESTrack>();
                 OxSqangCwk = new List<string>();
                 k4fqY0dVFa = new List<string>();
 
                 ulr9owvvpC = new ArrayList();
                 ocM98QV9AL = new List<VFAudioFade>();
-                BwmqKt6FFw = new List<String>();
+                deinterlaceModes = new List<String>();
                 Debug_Dir = String.Empty;
                 Debug_Mode = false;
                 Video_Preview_Enabled = true;
 
-                y48qAogJcl = new DSWMVCustomProfile();
-                aAYqFpt6ZL = new List<string>();
-                zABqZa5Cvt = new List<DSWMV8Profile>();
+                customWmvProfile = new DSWMVCustomProfile();
+                wmvInternalProfileNames = new List<string>();
+                wmv8ProfileList = new List<DSWMV8Profile>();
                 graphEventWorker = new VFEventWorker();
                 hqUqPdIoBW = new List<string>();
 
                 WLqJJYSgvc = GetTVMatrix();
                 // Compressor and legacy filter devices are enumerated once here. Codecs installed
                 // later are not seen by these lists.
-                jLoJmrMO96 = DsDevice.GetDevicesOfCat(FilterCategory.AudioCompressorCategory, true);
-                uIgJT6fpUH = DsDevice.GetDevicesOfCat(FilterCategory.VideoCompressorCategory, true);
-                TDN9Z2AtN5 = DsDevice.GetDevicesOfCat(FilterCategory.LegacyAmFilterCategory, true);
+                audioCompressorDevices = DsDevice.GetDevicesOfCat(FilterCategory.AudioCompressorCategory, true);
+                videoCompressorDevices = DsDevice.GetDevicesOfCat(FilterCategory.VideoCompressorCategory, true);
+                directShowFilterDevices = DsDevice.GetDevicesOfCat(FilterCategory.LegacyAmFilterCategory, true);
 
                 Bv9JHJlWTR = new DSAudioEffects();
                 audioStreamEffects1 = new DSAudioEffects();
@@ -322,7 +322,7 @@ namespace VisioForge.Controls.VideoEdit
                 Video_Use_Compression = true;
                 Audio_Use_Compression = true;
                 Video_Use_Compression_DecodeUncompressedToRGB = true;
-                FillTransitionNames(ref vM6qIbEOwb);
+                FillTransitionNames(ref transitionNameList);
                 Output_Filename = "c:\\output.avi";
 
                 // The default output is AVI with MJPEG video and PCM audio. Video_Codec and
@@ -379,13 +379,13 @@ namespace VisioForge.Controls.VideoEdit
                 Oi1qpsLyYP = 0;
                 Ib0qV9Lb3M = 0;
                 xF0q3qwVQu = 0;
-                zMbqfIkwLe = new List<string>();
+                wmvInternalProfileData = new List<string>();
 
                 LoadWMProfiles();
                 WMV8Profile_Init();
                 Video_Renderer_Deinterlace_Modes_Fill();
 
-                OxxqULGiWH = new VFMeritManager(TDN9Z2AtN5);
+                OxxqULGiWH = new VFMeritManager(directShowFilterDevices);
             }
             catch
             {
@@ -412,7 +412,7 @@ namespace VisioForge.Controls.VideoEdit
                 // This returns the stored list itself, not a copy, so changes made by the caller
                 // alter the control's list. It returns null if VideoEditSlaveInit never reached
                 // the point where the list is created.
-                return mLR90FsRnX;
+                return audioCodecNames;
             }
             catch
             {

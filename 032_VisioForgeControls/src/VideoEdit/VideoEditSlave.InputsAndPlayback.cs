@@ -62,19 +62,19 @@ namespace VisioForge.Controls.VideoEdit
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool Filter_Exists_Matroska_Muxer()
 		{
-			return DSHelper.FilterExists(TDN9Z2AtN5, "Matroska Muxer");
+			return DSHelper.FilterExists(directShowFilterDevices, "Matroska Muxer");
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool Filter_Exists_OGG_Muxer()
 		{
-			return DSHelper.FilterExists(TDN9Z2AtN5, "Ogg Multiplexer");
+			return DSHelper.FilterExists(directShowFilterDevices, "Ogg Multiplexer");
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool Filter_Exists_Vorbis_Encoder()
 		{
-			return DSHelper.FilterExists(TDN9Z2AtN5, "Vorbis Encoder");
+			return DSHelper.FilterExists(directShowFilterDevices, "Vorbis Encoder");
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -273,46 +273,46 @@ namespace VisioForge.Controls.VideoEdit
 					{
 						// The lists are cleared in place before refilling. An exception part-way
 						// leaves them partly filled, with no error reported.
-						this.mLR90FsRnX.Clear();
+						this.audioCodecNames.Clear();
 						this.videoCodecNames.Clear();
-						this.jLoJmrMO96 = DsDevice.GetDevicesOfCat(FilterCategory.AudioCompressorCategory, true);
-						this.uIgJT6fpUH = DsDevice.GetDevicesOfCat(FilterCategory.VideoCompressorCategory, true);
-						for (int i = 0; i < this.jLoJmrMO96.Length; i++)
+						this.audioCompressorDevices = DsDevice.GetDevicesOfCat(FilterCategory.AudioCompressorCategory, true);
+						this.videoCompressorDevices = DsDevice.GetDevicesOfCat(FilterCategory.VideoCompressorCategory, true);
+						for (int i = 0; i < this.audioCompressorDevices.Length; i++)
 						{
 							// Audio entries are filtered on FriendlyName, video entries on Name.
 							// Both skip "[no name]" and anything containing "DMO", compared
 							// ordinally and case-sensitively.
-							if (this.jLoJmrMO96[i].FriendlyName.IndexOf("[no name]", StringComparison.Ordinal) != -1 || this.jLoJmrMO96[i].FriendlyName.IndexOf("DMO", StringComparison.Ordinal) != -1)
+							if (this.audioCompressorDevices[i].FriendlyName.IndexOf("[no name]", StringComparison.Ordinal) != -1 || this.audioCompressorDevices[i].FriendlyName.IndexOf("DMO", StringComparison.Ordinal) != -1)
 							{
 								continue;
 							}
-							this.mLR90FsRnX.Add(this.jLoJmrMO96[i].Name);
+							this.audioCodecNames.Add(this.audioCompressorDevices[i].Name);
 						}
-						for (int num2 = 0; num2 < this.uIgJT6fpUH.Length; num2++)
+						for (int num2 = 0; num2 < this.videoCompressorDevices.Length; num2++)
 						{
-							if (this.uIgJT6fpUH[num2].Name.IndexOf("[no name]", StringComparison.Ordinal) != -1)
+							if (this.videoCompressorDevices[num2].Name.IndexOf("[no name]", StringComparison.Ordinal) != -1)
 							{
 								continue;
 							}
-							if (this.uIgJT6fpUH[num2].Name.IndexOf("DMO", StringComparison.Ordinal) == -1)
+							if (this.videoCompressorDevices[num2].Name.IndexOf("DMO", StringComparison.Ordinal) == -1)
 							{
-								this.videoCodecNames.Add(this.uIgJT6fpUH[num2].Name);
+								this.videoCodecNames.Add(this.videoCompressorDevices[num2].Name);
 							}
 						}
 					}
 					if (filters)
 					{
-						this.j6G9BfIaje.Clear();
+						this.directShowFilterNames.Clear();
 						// The Filter_Exists_* methods search this array, so they reflect the last
 						// RefreshLists call with filters set.
-						this.TDN9Z2AtN5 = DsDevice.GetDevicesOfCat(FilterCategory.LegacyAmFilterCategory, true);
-						for (int num3 = 0; num3 < this.TDN9Z2AtN5.Length; num3++)
+						this.directShowFilterDevices = DsDevice.GetDevicesOfCat(FilterCategory.LegacyAmFilterCategory, true);
+						for (int num3 = 0; num3 < this.directShowFilterDevices.Length; num3++)
 						{
-							if (this.TDN9Z2AtN5[num3].FriendlyName.IndexOf("[no name]", StringComparison.Ordinal) != -1)
+							if (this.directShowFilterDevices[num3].FriendlyName.IndexOf("[no name]", StringComparison.Ordinal) != -1)
 							{
 								continue;
 							}
-							this.j6G9BfIaje.Add(this.TDN9Z2AtN5[num3].Name);
+							this.directShowFilterNames.Add(this.directShowFilterDevices[num3].Name);
 						}
 					}
 				}

@@ -50,42 +50,42 @@ namespace VisioForge.Controls.VideoEdit
                 v.Name = names[c];
                 v.Description = descriptions[c];
 
-                this.zABqZa5Cvt.Add(v);
+                this.wmv8ProfileList.Add(v);
 
                 c++;
             }
 
             // IDs are assigned by position, so each profile's ID depends on the order in which
             // SharedResources.WMV8Profiles returns the names.
-            if (this.zABqZa5Cvt.Count > 0)
+            if (this.wmv8ProfileList.Count > 0)
             {
-                this.zABqZa5Cvt[0].ID = new Guid("FEEDBCDF-3FAC-4c93-AC0D-47941EC72C0B");
-                this.zABqZa5Cvt[1].ID = new Guid("AEE16DFA-2C14-4a2f-AD3F-A3034031784F");
-                this.zABqZa5Cvt[2].ID = new Guid("D66920C4-C21F-4ec8-A0B4-95CF2BD57FC4");
-                this.zABqZa5Cvt[3].ID = new Guid("5BDB5A0E-979E-47d3-9596-73B386392A55");
-                this.zABqZa5Cvt[4].ID = new Guid("D8722C69-2419-4b36-B4E0-6E17B60564E5");
-                this.zABqZa5Cvt[5].ID = new Guid("3DF678D9-1352-4186-BBF8-74F0C19B6AE2");
-                this.zABqZa5Cvt[6].ID = new Guid("254E8A96-2612-405c-8039-F0BF725CED7D");
-                this.zABqZa5Cvt[7].ID = new Guid("A2E300B4-C2D4-4fc0-B5DD-ECBD948DC0DF");
-                this.zABqZa5Cvt[8].ID = new Guid("BBC75500-33D2-4466-B86B-122B201CC9AE");
-                this.zABqZa5Cvt[9].ID = new Guid("29B00C2B-09A9-48bd-AD09-CDAE117D1DA7");
-                this.zABqZa5Cvt[10].ID = new Guid("74D01102-E71A-4820-8F0D-13D2EC1E4872");
-                this.zABqZa5Cvt[11].ID = new Guid("C8C2985F-E5D9-4538-9E23-9B21BF78F745");
-                this.zABqZa5Cvt[12].ID = new Guid("931D1BEE-617A-4bcd-9905-CCD0786683EE");
-                this.zABqZa5Cvt[13].ID = new Guid("9227C692-AE62-4f72-A7EA-736062D0E21E");
-                this.zABqZa5Cvt[14].ID = new Guid("EC298949-639B-45e2-96FD-4AB32D5919C2");
-                this.zABqZa5Cvt[15].ID = new Guid("7EA3126D-E1BA-4716-89AF-F65CEE0C0C67");
-                this.zABqZa5Cvt[16].ID = new Guid("7E4CAB5C-35DC-45bb-A7C0-19B28070D0CC");
-                this.zABqZa5Cvt[17].ID = new Guid("60907F9F-B352-47e5-B210-0EF1F47E9F9D");
-                this.zABqZa5Cvt[18].ID = new Guid("5EE06BE5-492B-480a-8A8F-12F373ECF9D4");
-                this.zABqZa5Cvt[19].ID = new Guid("09BB5BC4-3176-457f-8DD6-3CD919123E2D");
-                this.zABqZa5Cvt[20].ID = new Guid("1FC81930-61F2-436f-9D33-349F2A1C0F10");
-                this.zABqZa5Cvt[21].ID = new Guid("407B9450-8BDC-4ee5-88B8-6F527BD941F2");
-                this.zABqZa5Cvt[22].ID = new Guid("8C45B4C7-4AEB-4f78-A5EC-88420B9DADEF");
-                this.zABqZa5Cvt[23].ID = new Guid("6E2A6955-81DF-4943-BA50-68A986A708F6");
-                this.zABqZa5Cvt[24].ID = new Guid("3510A862-5850-4886-835F-D78EC6A64042");
-                this.zABqZa5Cvt[25].ID = new Guid("0F10D9D3-3B04-4fb0-A3D3-88D4AC854ACC");
-                this.zABqZa5Cvt[26].ID = new Guid("048439BA-309C-440e-9CB4-3DCCA3756423");
+                this.wmv8ProfileList[0].ID = new Guid("FEEDBCDF-3FAC-4c93-AC0D-47941EC72C0B");
+                this.wmv8ProfileList[1].ID = new Guid("AEE16DFA-2C14-4a2f-AD3F-A3034031784F");
+                this.wmv8ProfileList[2].ID = new Guid("D66920C4-C21F-4ec8-A0B4-95CF2BD57FC4");
+                this.wmv8ProfileList[3].ID = new Guid("5BDB5A0E-979E-47d3-9596-73B386392A55");
+                this.wmv8ProfileList[4].ID = new Guid("D8722C69-2419-4b36-B4E0-6E17B60564E5");
+                this.wmv8ProfileList[5].ID = new Guid("3DF678D9-1352-4186-BBF8-74F0C19B6AE2");
+                this.wmv8ProfileList[6].ID = new Guid("254E8A96-2612-405c-8039-F0BF725CED7D");
+                this.wmv8ProfileList[7].ID = new Guid("A2E300B4-C2D4-4fc0-B5DD-ECBD948DC0DF");
+                this.wmv8ProfileList[8].ID = new Guid("BBC75500-33D2-4466-B86B-122B201CC9AE");
+                this.wmv8ProfileList[9].ID = new Guid("29B00C2B-09A9-48bd-AD09-CDAE117D1DA7");
+                this.wmv8ProfileList[10].ID = new Guid("74D01102-E71A-4820-8F0D-13D2EC1E4872");
+                this.wmv8ProfileList[11].ID = new Guid("C8C2985F-E5D9-4538-9E23-9B21BF78F745");
+                this.wmv8ProfileList[12].ID = new Guid("931D1BEE-617A-4bcd-9905-CCD0786683EE");
+                this.wmv8ProfileList[13].ID = new Guid("9227C692-AE62-4f72-A7EA-736062D0E21E");
+                this.wmv8ProfileList[14].ID = new Guid("EC298949-639B-45e2-96FD-4AB32D5919C2");
+                this.wmv8ProfileList[15].ID = new Guid("7EA3126D-E1BA-4716-89AF-F65CEE0C0C67");
+                this.wmv8ProfileList[16].ID = new Guid("7E4CAB5C-35DC-45bb-A7C0-19B28070D0CC");
+                this.wmv8ProfileList[17].ID = new Guid("60907F9F-B352-47e5-B210-0EF1F47E9F9D");
+                this.wmv8ProfileList[18].ID = new Guid("5EE06BE5-492B-480a-8A8F-12F373ECF9D4");
+                this.wmv8ProfileList[19].ID = new Guid("09BB5BC4-3176-457f-8DD6-3CD919123E2D");
+                this.wmv8ProfileList[20].ID = new Guid("1FC81930-61F2-436f-9D33-349F2A1C0F10");
+                this.wmv8ProfileList[21].ID = new Guid("407B9450-8BDC-4ee5-88B8-6F527BD941F2");
+                this.wmv8ProfileList[22].ID = new Guid("8C45B4C7-4AEB-4f78-A5EC-88420B9DADEF");
+                this.wmv8ProfileList[23].ID = new Guid("6E2A6955-81DF-4943-BA50-68A986A708F6");
+                this.wmv8ProfileList[24].ID = new Guid("3510A862-5850-4886-835F-D78EC6A64042");
+                this.wmv8ProfileList[25].ID = new Guid("0F10D9D3-3B04-4fb0-A3D3-88D4AC854ACC");
+                this.wmv8ProfileList[26].ID = new Guid("048439BA-309C-440e-9CB4-3DCCA3756423");
             }
         }
 
@@ -341,7 +341,7 @@ namespace VisioForge.Controls.VideoEdit
                     this._process_MD(e.Buffer);
                 }
 
-                if (this.aORqMaIkmJ != null && this.Video_Effects_Enabled)
+                if (this.mfpEffectsProcessor != null && this.Video_Effects_Enabled)
                 {
                     // run all video effects
                     for (int i = 0; i < this.DFo9nx7GU6.Count; i ++)
@@ -355,7 +355,7 @@ namespace VisioForge.Controls.VideoEdit
                             {
                                 try
                                 {
-                                    this.aORqMaIkmJ.Process(e.Buffer, width, height, ImageHelper.GetStrideRGB24(width), this.DFo9nx7GU6[i], TimeSpan.FromMilliseconds((int)(e.SampleTime / 1000)), 0);
+                                    this.mfpEffectsProcessor.Process(e.Buffer, width, height, ImageHelper.GetStrideRGB24(width), this.DFo9nx7GU6[i], TimeSpan.FromMilliseconds((int)(e.SampleTime / 1000)), 0);
                                 }
                                 catch
                                 {

@@ -76,22 +76,22 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         private void AddVideoEffects()
         {
-            this.J3c9TIBmA0 = new DSVideoEffectsPro();
-            if (!InitVideoEffectsPro(this.J3c9TIBmA0, this.engineFilterGraph) || !InitVideoEffectsProInterface(this.J3c9TIBmA0))
+            this.videoEffectsProFilter = new DSVideoEffectsPro();
+            if (!InitVideoEffectsPro(this.videoEffectsProFilter, this.engineFilterGraph) || !InitVideoEffectsProInterface(this.videoEffectsProFilter))
             {
                 Cwrq9A2HZC.Error("Unable to add video effects filter.");
                 return;
             }
 
-            SetVideoEffectsProEnabled(this.J3c9TIBmA0, this.Video_Effects_Enabled, false, false, false, false);
-            if (this.J3c9TIBmA0.ConnectIn(this.engineFilterGraph, this.videoChainEndPin, false, false, null) != 0)
+            SetVideoEffectsProEnabled(this.videoEffectsProFilter, this.Video_Effects_Enabled, false, false, false, false);
+            if (this.videoEffectsProFilter.ConnectIn(this.engineFilterGraph, this.videoChainEndPin, false, false, null) != 0)
             {
                 Cwrq9A2HZC.Error("Unable to connect video effects filter.");
                 return;
             }
 
             ReleasePin(ref this.videoChainEndPin);
-            this.J3c9TIBmA0.GetOut(out this.videoChainEndPin);
+            this.videoEffectsProFilter.GetOut(out this.videoChainEndPin);
         }
 
         /// <summary>
@@ -258,7 +258,7 @@ namespace VisioForge.Controls.VideoEdit
 
         private NLog.Logger Log => logger;
 
-        private MFPVideoEffectsProcessor Bitmap_Effect_Manager => this.aORqMaIkmJ;
+        private MFPVideoEffectsProcessor Bitmap_Effect_Manager => this.mfpEffectsProcessor;
 
         private VFEventWorker FileNameProgressWorker => this.eventWorker;
 
@@ -425,30 +425,30 @@ namespace VisioForge.Controls.VideoEdit
                 this.progressTimer = null;
             }
 
-            Release(ref this.glXqsyYrs1);
-            Release(ref this.dYj97Zbyin);
-            Release(ref this.kKN9OdmhCj);
-            Release(ref this.WNh9CsJLH2);
-            Release(ref this.nI19IDZpDY);
+            Release(ref this.ffmpeg_encoder);
+            Release(ref this.networkStreamerSink);
+            Release(ref this.virtualCameraOutputSink);
+            Release(ref this.decklinkOutputRenderer);
+            Release(ref this.avi_encoder);
             Release(ref this.opb9EfZhZi);
-            Release(ref this.lOa9jPenea);
-            Release(ref this.QTs9YgjPmg);
+            Release(ref this.networkH264Encoder);
+            Release(ref this.networkCudaEncoder);
             Release(ref this.h264_encoder);
             Release(ref this.custom_encoder);
             Release(ref this.dv_encoder);
-            Release(ref this.kZZqgFiExA);
-            Release(ref this.KZB9bJaNKJ);
-            Release(ref this.HJ2J6RgfIs);
-            Release(ref this.X3j9MRF6e3);
-            Release(ref this.HUx9gvNSDV);
-            Release(ref this.J3c9TIBmA0);
-            Release(ref this.aORqMaIkmJ);
+            Release(ref this.webm_encoder);
+            Release(ref this.networkWmvEncoder);
+            Release(ref this.acm_encoder);
+            Release(ref this.mp3_encoder);
+            Release(ref this.ogg_encoder);
+            Release(ref this.videoEffectsProFilter);
+            Release(ref this.mfpEffectsProcessor);
             Release(ref this.w309eoInkc);
             Release(ref this.dc8qrnPx0m);
-            Release(ref this.D7M945QVA3);
-            Release(ref this.Qyy9zJp8gA);
-            Release(ref this.pHC9micXMF);
-            Release(ref this.MUN96bxULQ);
+            Release(ref this.videoGrabberFilter);
+            Release(ref this.audioGrabberFilter);
+            Release(ref this.cropFilter);
+            Release(ref this.rotateFilter);
             Release(ref this.videoTeeFilter);
             Release(ref this.audioTee);
             Release(ref this.audioRenderer0);

@@ -328,13 +328,13 @@ namespace VisioForge.Controls.VideoEdit
             // below.
             try
             {
-                if (kKN9OdmhCj != null)
+                if (virtualCameraOutputSink != null)
                 {
                     // Clear runs before Dispose. If either throws, the field keeps its old
                     // reference until the assignment below replaces it.
-                    kKN9OdmhCj.Clear();
-                    kKN9OdmhCj.Dispose();
-                    kKN9OdmhCj = null;
+                    virtualCameraOutputSink.Clear();
+                    virtualCameraOutputSink.Dispose();
+                    virtualCameraOutputSink = null;
                 }
             }
             catch
@@ -343,11 +343,11 @@ namespace VisioForge.Controls.VideoEdit
 
             try
             {
-                if (wdc92lOMPr != null)
+                if (rgb2YuvFilter != null)
                 {
-                    wdc92lOMPr.Clear();
-                    wdc92lOMPr.Dispose();
-                    wdc92lOMPr = null;
+                    rgb2YuvFilter.Clear();
+                    rgb2YuvFilter.Dispose();
+                    rgb2YuvFilter = null;
                 }
             }
             catch
@@ -355,31 +355,31 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             // A new sink is created on every call, after any previous one has been released above.
-            kKN9OdmhCj = new DSVirtualCameraSink();
+            virtualCameraOutputSink = new DSVirtualCameraSink();
             // Audio is decided here from audioOutPin0, not at the audio step below. A null audio pin
             // means the sink is set up for video only.
-            kKN9OdmhCj.AudioEnabled = audioOutPin0 != null;
+            virtualCameraOutputSink.AudioEnabled = audioOutPin0 != null;
 
             // InitIntf runs only if Init succeeds. On either failure the method returns without
             // logging, and neither video nor audio is connected.
-            if (!kKN9OdmhCj.Init(engineFilterGraph) || !kKN9OdmhCj.InitIntf())
+            if (!virtualCameraOutputSink.Init(engineFilterGraph) || !virtualCameraOutputSink.InitIntf())
             {
                 return;
             }
 
             // add rgb2yuv
-            wdc92lOMPr = new DSBaseFilter();
+            rgb2YuvFilter = new DSBaseFilter();
 
             // If the converter cannot be created, the sink is left in place but nothing is
             // connected to it, and audio is skipped as well.
-            if (!wdc92lOMPr.InitCLSID(engineFilterGraph, new Guid("3BDA461E-12DB-4C24-9815-B68D1AA4D34A"))) // CLSID_RGB2YUV
+            if (!rgb2YuvFilter.InitCLSID(engineFilterGraph, new Guid("3BDA461E-12DB-4C24-9815-B68D1AA4D34A"))) // CLSID_RGB2YUV
             {
                 Cwrq9A2HZC.Error("Unable to add RGB2YUV filter.");
                 return;
             }
 
             // rgb2yuv input
-            if (wdc92lOMPr.ConnectIn(engineFilterGraph, videoChainEndPin, false, false, null) != 0)
+            if (rgb2YuvFilter.ConnectIn(engineFilterGraph, videoChainEndPin, false, false, null) != 0)
             {
                 // On a failed input connection, videoChainEndPin still holds the original video output
                 // pin, and the audio step below still runs.
@@ -396,10 +396,10 @@ namespace VisioForge.Controls.VideoEdit
                 }
 
                 // rgb2yuv output
-                wdc92lOMPr.GetOut(out videoChainEndPin);
+                rgb2YuvFilter.GetOut(out videoChainEndPin);
 
                 // If this connection fails, videoChainEndPin keeps the converter's output pin.
-                if (kKN9OdmhCj.ConnectVideoIn(engineFilterGraph, videoChainEndPin) != 0)
+                if (virtualCameraOutputSink.ConnectVideoIn(engineFilterGraph, videoChainEndPin) != 0)
                 {
                     Cwrq9A2HZC.Error("Unable to connect RTSP streamer to RGB2YUV filter.");
                 }
@@ -420,9 +420,9 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             // Audio is attempted whatever the outcome of the video connections above.
-            if (kKN9OdmhCj.AudioEnabled) // connect audio
+            if (virtualCameraOutputSink.AudioEnabled) // connect audio
             {
-                if (kKN9OdmhCj.ConnectAudioIn(engineFilterGraph, audioOutPin0) != 0)
+                if (virtualCameraOutputSink.ConnectAudioIn(engineFilterGraph, audioOutPin0) != 0)
                 {
                     Cwrq9A2HZC.Error("Unable to connect virtual audio card sink to audio output pin.");
                 }

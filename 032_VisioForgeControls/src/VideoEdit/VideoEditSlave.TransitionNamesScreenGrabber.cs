@@ -289,36 +289,36 @@ namespace VisioForge.Controls.VideoEdit
 			}
 
 			// Any earlier grabber is released and disposed first, so only one instance is live.
-			if (Qyy9zJp8gA != null)
+			if (audioGrabberFilter != null)
 			{
-				ClearSampleGrabber(Qyy9zJp8gA);
-				((DSBaseFilter)Qyy9zJp8gA).Dispose();
-				Qyy9zJp8gA = null;
+				ClearSampleGrabber(audioGrabberFilter);
+				((DSBaseFilter)audioGrabberFilter).Dispose();
+				audioGrabberFilter = null;
 			}
 
-			Qyy9zJp8gA = new DSSampleGrabber();
-			Qyy9zJp8gA.Init(engineFilterGraph);
+			audioGrabberFilter = new DSSampleGrabber();
+			audioGrabberFilter.Init(engineFilterGraph);
 
-			if (!InitSampleGrabberInterfaces(Qyy9zJp8gA))
+			if (!InitSampleGrabberInterfaces(audioGrabberFilter))
 			{
 				return;
 			}
 
-			SampleGrabberSetGrabberMediaType(Qyy9zJp8gA, VFSampleGrabberMediaType.vfsgOther);
-			Qyy9zJp8gA.OneShot = false;
-			SetSampleGrabberBufferSamples(Qyy9zJp8gA, true);
-			Qyy9zJp8gA.SetMediaType();
+			SampleGrabberSetGrabberMediaType(audioGrabberFilter, VFSampleGrabberMediaType.vfsgOther);
+			audioGrabberFilter.OneShot = false;
+			SetSampleGrabberBufferSamples(audioGrabberFilter, true);
+			audioGrabberFilter.SetMediaType();
 
 			// Removing before adding keeps the handler subscribed exactly once, even if this
 			// method runs again.
-			Qyy9zJp8gA.OnBufferCB -= OnAudioSampleGrabberBuffer;
-			Qyy9zJp8gA.OnBufferCB += OnAudioSampleGrabberBuffer;
-			SetSampleGrabberMethodToCall(Qyy9zJp8gA, 1);
-			SampleGrabberSetMediaTypeFilled(Qyy9zJp8gA, false);
+			audioGrabberFilter.OnBufferCB -= OnAudioSampleGrabberBuffer;
+			audioGrabberFilter.OnBufferCB += OnAudioSampleGrabberBuffer;
+			SetSampleGrabberMethodToCall(audioGrabberFilter, 1);
+			SampleGrabberSetMediaTypeFilled(audioGrabberFilter, false);
 
 			// A nonzero result means the grabber could not be connected. The error is reported,
 			// the stored pin is kept, and parameters are still applied below.
-			if (ConnectFilterIn(Qyy9zJp8gA, engineFilterGraph, audioOutPin0, false, false, null) != 0)
+			if (ConnectFilterIn(audioGrabberFilter, engineFilterGraph, audioOutPin0, false, false, null) != 0)
 			{
 				LogError(Cwrq9A2HZC, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.qKyAiV3Afe());
 			}
@@ -330,11 +330,11 @@ namespace VisioForge.Controls.VideoEdit
 					audioOutPin0 = null;
 				}
 
-				((DSSimpleBaseFilter)Qyy9zJp8gA).GetOut(out audioOutPin0);
+				((DSSimpleBaseFilter)audioGrabberFilter).GetOut(out audioOutPin0);
 			}
 
-			Qyy9zJp8gA.ApplyParameters();
-			SampleGrabberFillMediaType(Qyy9zJp8gA);
+			audioGrabberFilter.ApplyParameters();
+			SampleGrabberFillMediaType(audioGrabberFilter);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -350,19 +350,19 @@ namespace VisioForge.Controls.VideoEdit
 
 				// Buffers are dropped until the grabber reports a nonzero sample rate and channel
 				// count, because handlers could not interpret them otherwise.
-				if (Qyy9zJp8gA.SampleRate == 0)
+				if (audioGrabberFilter.SampleRate == 0)
 				{
 					return;
 				}
 
-				if (Qyy9zJp8gA.Channels == 0)
+				if (audioGrabberFilter.Channels == 0)
 				{
 					return;
 				}
 
 				if (xuBJW2g8pL != null)
 				{
-					xuBJW2g8pL(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, GetSampleGrabberSampleRate(Qyy9zJp8gA), Qyy9zJp8gA.Channels, GetSampleGrabberBitsPerSample(Qyy9zJp8gA), 1, e.SampleTime, Qyy9zJp8gA.AudioFormat));
+					xuBJW2g8pL(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, GetSampleGrabberSampleRate(audioGrabberFilter), audioGrabberFilter.Channels, GetSampleGrabberBitsPerSample(audioGrabberFilter), 1, e.SampleTime, audioGrabberFilter.AudioFormat));
 				}
 			}
 			catch
@@ -409,7 +409,7 @@ namespace VisioForge.Controls.VideoEdit
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void LoadWMProfiles()
 		{
-			SharedResources.LoadWMInternalProfiles(ref aAYqFpt6ZL, ref zMbqfIkwLe);
+			SharedResources.LoadWMInternalProfiles(ref wmvInternalProfileNames, ref wmvInternalProfileData);
 		}
 	}
 }

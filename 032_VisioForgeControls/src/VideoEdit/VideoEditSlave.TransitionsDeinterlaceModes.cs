@@ -22,7 +22,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Cleared first, so any early return below leaves the list empty. A renderer other
             // than VMR9 also leaves it empty.
-            BwmqKt6FFw.Clear();
+            deinterlaceModes.Clear();
 
             IFilterGraph2 fg = null;
             IBaseFilter r = null;
@@ -104,8 +104,8 @@ namespace VisioForge.Controls.VideoEdit
 
                             // Several mode GUIDs can map to the same technology name, so each name
                             // is added only once, in first-seen order.
-                            if (BwmqKt6FFw.IndexOf(strDeintTech) == -1)
-                                BwmqKt6FFw.Add(strDeintTech);
+                            if (deinterlaceModes.IndexOf(strDeintTech) == -1)
+                                deinterlaceModes.Add(strDeintTech);
                         }
                     }
                 }
@@ -130,7 +130,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Returns the internal list itself, not a copy. A later refill clears and changes what
             // callers hold.
-            return BwmqKt6FFw;
+            return deinterlaceModes;
         }
 
         #region Video_Transition

@@ -16,10 +16,10 @@ namespace VisioForge.Controls.VideoEdit
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void AddCropFilter()
         {
-            this.pHC9micXMF = new DSResize();
+            this.cropFilter = new DSResize();
 
             // If Init fails, the chain end and the stored sizes stay unchanged.
-            if (!this.pHC9micXMF.Init(this.engineFilterGraph))
+            if (!this.cropFilter.Init(this.engineFilterGraph))
             {
                 return;
             }
@@ -27,7 +27,7 @@ namespace VisioForge.Controls.VideoEdit
             // The new stage's input is fed from the current end of the chain, held in videoChainEndPin.
             // That pin is released only after the connection has used it, and the stage's output
             // pin then becomes the new end.
-            this.pHC9micXMF.ConnectIn(this.engineFilterGraph, this.videoChainEndPin, false, false, null);
+            this.cropFilter.ConnectIn(this.engineFilterGraph, this.videoChainEndPin, false, false, null);
 
             if (this.videoChainEndPin != null)
             {
@@ -35,25 +35,25 @@ namespace VisioForge.Controls.VideoEdit
                 this.videoChainEndPin = null;
             }
 
-            this.pHC9micXMF.GetOut(out this.videoChainEndPin);
+            this.cropFilter.GetOut(out this.videoChainEndPin);
 
-            if (this.pHC9micXMF.InitIntf())
+            if (this.cropFilter.InitIntf())
             {
-                this.pHC9micXMF.CropBottom = this.Video_Crop_Bottom;
-                this.pHC9micXMF.CropLeft = this.Video_Crop_Left;
+                this.cropFilter.CropBottom = this.Video_Crop_Bottom;
+                this.cropFilter.CropLeft = this.Video_Crop_Left;
 
-                this.pHC9micXMF.CropRight = this.Video_Crop_Right;
-                this.pHC9micXMF.CropTop = this.Video_Crop_Top;
-                this.pHC9micXMF.UseCrop = true;
+                this.cropFilter.CropRight = this.Video_Crop_Right;
+                this.cropFilter.CropTop = this.Video_Crop_Top;
+                this.cropFilter.UseCrop = true;
 
-                this.pHC9micXMF.Mode = VFResizeMode.NearestNeighbor;
+                this.cropFilter.Mode = VFResizeMode.NearestNeighbor;
 
                 // SrcWidth and SrcHeight take the size from before the crop. The cropped size is
                 // stored only after Update.
-                this.pHC9micXMF.SrcWidth = this.vckqxJf1CD;
+                this.cropFilter.SrcWidth = this.vckqxJf1CD;
 
-                this.pHC9micXMF.SrcHeight = this.te7qX5NFmV;
-                this.pHC9micXMF.Update();
+                this.cropFilter.SrcHeight = this.te7qX5NFmV;
+                this.cropFilter.Update();
 
                 // The cropped size comes from the full frame size, not the earlier value. For
                 // example, 1920 wide with Left 100 and Right 20 gives 1800. These fields change
@@ -67,17 +67,17 @@ namespace VisioForge.Controls.VideoEdit
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void AddRotateFilter()
         {
-            this.MUN96bxULQ = new DSResize
+            this.rotateFilter = new DSResize
             {
                 FilterMode = VFResizeFilterMode.Rotate,
             };
 
-            if (!this.MUN96bxULQ.Init(this.engineFilterGraph))
+            if (!this.rotateFilter.Init(this.engineFilterGraph))
             {
                 return;
             }
 
-            this.MUN96bxULQ.ConnectIn(this.engineFilterGraph, this.videoChainEndPin, false, false, null);
+            this.rotateFilter.ConnectIn(this.engineFilterGraph, this.videoChainEndPin, false, false, null);
 
             if (this.videoChainEndPin != null)
             {
@@ -85,12 +85,12 @@ namespace VisioForge.Controls.VideoEdit
                 this.videoChainEndPin = null;
             }
 
-            this.MUN96bxULQ.GetOut(out this.videoChainEndPin);
+            this.rotateFilter.GetOut(out this.videoChainEndPin);
 
-            if (this.MUN96bxULQ.InitIntf())
+            if (this.rotateFilter.InitIntf())
             {
-                this.MUN96bxULQ.RotateMode = this.Video_Rotation;
-                this.MUN96bxULQ.Update();
+                this.rotateFilter.RotateMode = this.Video_Rotation;
+                this.rotateFilter.Update();
 
                 // Only quarter turns swap the stored size, so 1920x1080 becomes 1080x1920. Later
                 // stages read VideoWidth and VideoHeight.
@@ -142,35 +142,35 @@ namespace VisioForge.Controls.VideoEdit
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void AddSampleGrabber()
         {
-            this.D7M945QVA3 = new DSSampleGrabber();
-            this.D7M945QVA3.Init(this.engineFilterGraph);
-            this.aORqMaIkmJ = new MFPVideoEffectsProcessor();
+            this.videoGrabberFilter = new DSSampleGrabber();
+            this.videoGrabberFilter.Init(this.engineFilterGraph);
+            this.mfpEffectsProcessor = new MFPVideoEffectsProcessor();
 
-            if (this.D7M945QVA3.InitIntf())
+            if (this.videoGrabberFilter.InitIntf())
             {
-                this.D7M945QVA3.InitVideo(VFSampleGrabberMediaType.Primary);
+                this.videoGrabberFilter.InitVideo(VFSampleGrabberMediaType.Primary);
                 // The grabber takes the size held in these fields. After AddCropFilter has run,
                 // that is the cropped size.
-                this.D7M945QVA3.Width = this.vckqxJf1CD;
+                this.videoGrabberFilter.Width = this.vckqxJf1CD;
 
-                this.D7M945QVA3.Height = this.te7qX5NFmV;
+                this.videoGrabberFilter.Height = this.te7qX5NFmV;
 
-                this.D7M945QVA3.OneShot = false;
+                this.videoGrabberFilter.OneShot = false;
 
-                this.D7M945QVA3.BufferSamples = true;
-                this.D7M945QVA3.ApplyMediaType();
+                this.videoGrabberFilter.BufferSamples = true;
+                this.videoGrabberFilter.ApplyMediaType();
 
                 // Removing the handler before adding it keeps it to a single subscription if this
                 // method runs again.
-                this.D7M945QVA3.OnBufferCB -= this._DataGrabber_Buffer;
-                this.D7M945QVA3.OnBufferCB += this._DataGrabber_Buffer;
-                this.D7M945QVA3.MethodToCall = 1;
+                this.videoGrabberFilter.OnBufferCB -= this._DataGrabber_Buffer;
+                this.videoGrabberFilter.OnBufferCB += this._DataGrabber_Buffer;
+                this.videoGrabberFilter.MethodToCall = 1;
 
-                this.D7M945QVA3.FlipHorizontal = false;
+                this.videoGrabberFilter.FlipHorizontal = false;
 
                 // A zero result means the connection succeeded. On failure the previous chain end
                 // is kept, and the grabber's parameters are still applied.
-                if (0 == this.D7M945QVA3.ConnectIn(this.engineFilterGraph, this.videoChainEndPin, false, false, null))
+                if (0 == this.videoGrabberFilter.ConnectIn(this.engineFilterGraph, this.videoChainEndPin, false, false, null))
                 {
                     if (null != this.videoChainEndPin)
                     {
@@ -178,15 +178,15 @@ namespace VisioForge.Controls.VideoEdit
                         this.videoChainEndPin = null;
                     }
 
-                    this.D7M945QVA3.GetOut(out this.videoChainEndPin);
+                    this.videoGrabberFilter.GetOut(out this.videoChainEndPin);
                 }
                 else
                 {
                     Cwrq9A2HZC.Error("Unable to connect video sample grabber");
                 }
 
-                this.D7M945QVA3.ApplyParameters();
-                this.D7M945QVA3.Apply();
+                this.videoGrabberFilter.ApplyParameters();
+                this.videoGrabberFilter.Apply();
             }
 
             if (this.ChromaKey_Enabled)

@@ -30,7 +30,7 @@ namespace VisioForge.Controls.VideoEdit
             try
             {
                 e4QJUXJ8UI.Dispose();
-                zABqZa5Cvt.Clear();
+                wmv8ProfileList.Clear();
 
                 Bv9JHJlWTR.Dispose();
                 audioStreamEffects1.Dispose();
