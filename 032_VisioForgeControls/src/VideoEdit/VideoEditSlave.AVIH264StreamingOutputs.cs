@@ -158,7 +158,7 @@ namespace VisioForge.Controls.VideoEdit
                 // connects.
                 this.networkH264Encoder.Apply();
                 // A nonzero return means the connection failed.
-                if (this.networkH264Encoder.ConnectVideoIn(this.engineFilterGraph, this.eyy9XbPC53, this.videoChainEndPin) != 0)
+                if (this.networkH264Encoder.ConnectVideoIn(this.engineFilterGraph, this.captureGraphBuilder2, this.videoChainEndPin) != 0)
                 {
                     Cwrq9A2HZC.Error("Unable to connect network streamer output: video.");
                 }
@@ -188,7 +188,7 @@ namespace VisioForge.Controls.VideoEdit
 
         /// <summary>
         /// This mirrors the H.264 streaming path, using the MP4_CUDA settings and an encoder whose
-        /// Build also takes eyy9XbPC53.
+        /// Build also takes captureGraphBuilder2.
         /// </summary>
         private void BuildNetworkStreamingCUDAOutput()
         {
@@ -229,7 +229,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 this.networkCudaEncoder.InitIntf();
                 this.networkCudaEncoder.Apply();
-                if (this.networkCudaEncoder.ConnectVideoIn(this.engineFilterGraph, this.eyy9XbPC53, this.videoChainEndPin) != 0)
+                if (this.networkCudaEncoder.ConnectVideoIn(this.engineFilterGraph, this.captureGraphBuilder2, this.videoChainEndPin) != 0)
                 {
                     Cwrq9A2HZC.Error("Unable to connect network streamer CUDA output: video.");
                 }
@@ -253,7 +253,7 @@ namespace VisioForge.Controls.VideoEdit
                 }
             }
             // A Build failure is logged, not thrown, so callers get no signal of it.
-            if (!this.networkCudaEncoder.Build(this.engineFilterGraph, this.eyy9XbPC53))
+            if (!this.networkCudaEncoder.Build(this.engineFilterGraph, this.captureGraphBuilder2))
             {
                 Cwrq9A2HZC.Error("Unable to build network streamer CUDA graph.");
             }

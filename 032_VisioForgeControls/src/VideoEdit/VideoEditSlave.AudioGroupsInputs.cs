@@ -42,15 +42,15 @@ namespace VisioForge.Controls.VideoEdit
                 // 48000 frames/s * 4 bytes = 192000 bytes per second.
                 waveFormatEx.nAvgBytesPerSec = waveFormatEx.nSamplesPerSec * waveFormatEx.nBlockAlign;
                 waveFormatEx.cbSize = 0;
-                this.dw5JrsbVsS = new AMMediaType
+                this.audioGroupMediaType = new AMMediaType
                 {
                     majorType = MediaType.Audio,
                     subType = MediaSubType.PCM,
                     formatType = FormatType.WaveEx,
                     formatPtr = Marshal.AllocCoTaskMem(Marshal.SizeOf(waveFormatEx))
                 };
-                Marshal.StructureToPtr(waveFormatEx, this.dw5JrsbVsS.formatPtr, true);
-                this.dw5JrsbVsS.formatSize = Marshal.SizeOf(typeof(WaveFormatEx));
+                Marshal.StructureToPtr(waveFormatEx, this.audioGroupMediaType.formatPtr, true);
+                this.audioGroupMediaType.formatSize = Marshal.SizeOf(typeof(WaveFormatEx));
 
                 // Each target slot from 0 to 7 that holds at least one file clip gets a group; slots
                 // without one are skipped, so there are at most 8 groups.
@@ -73,14 +73,14 @@ namespace VisioForge.Controls.VideoEdit
 
                     // One group per used slot, each given the same 48 kHz stereo PCM media
                     // type.
-                    this.desTimeline.CreateEmptyNode(out this.NebJcan62x, TimelineMajorType.Group);
-                    this.audioTimelineGroup = this.NebJcan62x as IAMTimelineGroup;
+                    this.desTimeline.CreateEmptyNode(out this.audioGroupNode, TimelineMajorType.Group);
+                    this.audioTimelineGroup = this.audioGroupNode as IAMTimelineGroup;
                     if (this.audioTimelineGroup != null)
                     {
-                        this.audioTimelineGroup.SetMediaType(this.dw5JrsbVsS);
+                        this.audioTimelineGroup.SetMediaType(this.audioGroupMediaType);
                     }
 
-                    this.desTimeline.AddGroup(this.NebJcan62x);
+                    this.desTimeline.AddGroup(this.audioGroupNode);
 
                     long position = 0L;
                     AMMediaType amMediaType = new AMMediaType();
@@ -128,36 +128,36 @@ namespace VisioForge.Controls.VideoEdit
                             break;
                         }
 
-                        this.desTimeline.CreateEmptyNode(out this.EyR9Wt1hmv, TimelineMajorType.Track);
-                        this.vcbJLDyjTv = this.audioTimelineGroup as IAMTimelineComp;
-                        if (this.vcbJLDyjTv != null)
+                        this.desTimeline.CreateEmptyNode(out this.audioTrackNode, TimelineMajorType.Track);
+                        this.audioGroupComp = this.audioTimelineGroup as IAMTimelineComp;
+                        if (this.audioGroupComp != null)
                         {
-                            this.vcbJLDyjTv.VTrackInsBefore(this.EyR9Wt1hmv, 0);
+                            this.audioGroupComp.VTrackInsBefore(this.audioTrackNode, 0);
                         }
 
-                        this.iMC9dbsGfk = this.EyR9Wt1hmv as IAMTimelineTrack;
-                        this.desTimeline.CreateEmptyNode(out this.IpH9JUISRA, TimelineMajorType.Source);
-                        this.j9S9lvDhwG = this.IpH9JUISRA as IAMTimelineSrc;
-                        if (this.j9S9lvDhwG != null)
+                        this.audioTimelineTrack = this.audioTrackNode as IAMTimelineTrack;
+                        this.desTimeline.CreateEmptyNode(out this.audioSourceNode, TimelineMajorType.Source);
+                        this.audioTimelineSource = this.audioSourceNode as IAMTimelineSrc;
+                        if (this.audioTimelineSource != null)
                         {
-                            this.j9S9lvDhwG.SetMediaName(fileName);
+                            this.audioTimelineSource.SetMediaName(fileName);
                             // A negative AudioStreamNumber keeps the source's default stream.
                             if (stream.AudioStreamNumber >= 0)
                             {
-                                this.j9S9lvDhwG.SetStreamNumber(stream.AudioStreamNumber);
+                                this.audioTimelineSource.SetStreamNumber(stream.AudioStreamNumber);
                             }
 
                             // Begin and end both -1 mean the whole measured file is used.
                             if (stream.FileBeginTime == -1L && stream.FileEndTime == -1L)
                             {
-                                this.j9S9lvDhwG.SetMediaTimes(0L, duration);
+                                this.audioTimelineSource.SetMediaTimes(0L, duration);
                             }
                             else
                             {
                                 // File times are in milliseconds; multiplying by 10000 gives 100
                                 // ns units, so 1500 ms becomes 15,000,000.
                                 duration = stream.FileEndTime * 10000L - stream.FileBeginTime * 10000L;
-                                this.j9S9lvDhwG.SetMediaTimes(stream.FileBeginTime * 10000L, stream.FileEndTime * 10000L);
+                                this.audioTimelineSource.SetMediaTimes(stream.FileBeginTime * 10000L, stream.FileEndTime * 10000L);
                             }
                         }
 
@@ -172,7 +172,7 @@ namespace VisioForge.Controls.VideoEdit
                             // the previous auto-placed clip ended.
                             start = position;
                             stop = duration + position;
-                            this.IpH9JUISRA.SetStartStop(start, stop);
+                            this.audioSourceNode.SetStartStop(start, stop);
                             position += duration;
                         }
                         else
@@ -182,16 +182,16 @@ namespace VisioForge.Controls.VideoEdit
                             // point.
                             start = stream.TimelineInsertTime * 10000L;
                             stop = duration + stream.TimelineInsertTime * 10000L;
-                            this.IpH9JUISRA.SetStartStop(start, stop);
+                            this.audioSourceNode.SetStartStop(start, stop);
                             position = stop;
                         }
 
-                        if (this.iMC9dbsGfk == null)
+                        if (this.audioTimelineTrack == null)
                         {
                             continue;
                         }
 
-                        this.iMC9dbsGfk.SrcAdd(this.IpH9JUISRA);
+                        this.audioTimelineTrack.SrcAdd(this.audioSourceNode);
 
                         for (int j = 0; j < this.ocM98QV9AL.Count; j++)
                         {
@@ -210,15 +210,15 @@ namespace VisioForge.Controls.VideoEdit
 
                             // Clears the field from the previous pass before it takes the current
                             // track again; the wrapper is shared with the track, so it is not released.
-                            if (this.eMY9x7raTH != null)
+                            if (this.audioTrackEffectable != null)
                             {
-                                this.eMY9x7raTH = null;
+                                this.audioTrackEffectable = null;
                             }
 
-                            this.eMY9x7raTH = this.iMC9dbsGfk as IAMTimelineEffectable;
-                            if (this.eMY9x7raTH != null)
+                            this.audioTrackEffectable = this.audioTimelineTrack as IAMTimelineEffectable;
+                            if (this.audioTrackEffectable != null)
                             {
-                                this.eMY9x7raTH.EffectInsBefore(effectObj, -1);
+                                this.audioTrackEffectable.EffectInsBefore(effectObj, -1);
                             }
 
                             IPropertySetter setter = (IPropertySetter)new PropertySetter();

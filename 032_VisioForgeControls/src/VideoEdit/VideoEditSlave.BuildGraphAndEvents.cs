@@ -31,7 +31,7 @@ namespace VisioForge.Controls.VideoEdit
             // An exception in any step ends the handler silently and skips the steps after it.
             try
             {
-                this.Wet9wD404v = 0;
+                this.timelineDuration = 0;
 
                 // stop if needed
                 try
@@ -180,7 +180,7 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             ConnectRenderEngineFrontEnd(this.desRenderEngine);
-            this.eyy9XbPC53 = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
+            this.captureGraphBuilder2 = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
             hr = this.desRenderEngine.GetFilterGraph(out this.engineGraphBuilder);
             if (hr != 0)
             {
@@ -195,14 +195,14 @@ namespace VisioForge.Controls.VideoEdit
 
             // The capture builder is attached to the filter graph the render engine just produced,
             // so this has to follow GetFilterGraph.
-            hr = this.eyy9XbPC53.SetFiltergraph(this.engineGraphBuilder);
+            hr = this.captureGraphBuilder2.SetFiltergraph(this.engineGraphBuilder);
             if (hr != 0)
             {
                 Cwrq9A2HZC.Error(GetStaticValue7());
             }
 
             // set up the graph callback
-            AssignGraphCallbacksToGraph(this.mr99A4wKAO, this.engineFilterGraph);
+            AssignGraphCallbacksToGraph(this.filterGraphCallbacks, this.engineFilterGraph);
         }
     }
 }

@@ -40,7 +40,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DirectShow_Filters_Blacklist_Add(string filter)
         {
-            this.mr99A4wKAO.BlackList.Add(filter);
+            this.filterGraphCallbacks.BlackList.Add(filter);
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DirectShow_Filters_Blacklist_Clear()
         {
-            this.mr99A4wKAO.BlackList.Clear();
+            this.filterGraphCallbacks.BlackList.Clear();
         }
 
         /// <summary>

@@ -407,13 +407,13 @@ namespace VisioForge.Controls.VideoEdit
         public bool Debug_Mode
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.w88q4V3Wt4;
+            get => this.debugModeEnabled;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 // The flag is stored first so the call below sees it. As with Debug_Dir, the call
                 // runs on every set, including repeats of the same value.
-                this.w88q4V3Wt4 = value;
+                this.debugModeEnabled = value;
                 this.NLogInit();
             }
         }

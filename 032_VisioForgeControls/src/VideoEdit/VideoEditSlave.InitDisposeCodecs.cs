@@ -311,7 +311,7 @@ namespace VisioForge.Controls.VideoEdit
                 audioStreamEffects6 = new DSAudioEffects();
                 audioStreamEffects7 = new DSAudioEffects();
 
-                mr99A4wKAO = new VFGraphCallbacks();
+                filterGraphCallbacks = new VFGraphCallbacks();
                 dsMainScreen = new DSScreen();
                 fastEncryptor = new FastEncrypt();
 
@@ -376,9 +376,9 @@ namespace VisioForge.Controls.VideoEdit
                 Video_Renderer_Aspect_Ratio_X = 16;
                 Video_Renderer_Aspect_Ratio_Y = 9;
 
-                Oi1qpsLyYP = 0;
-                Ib0qV9Lb3M = 0;
-                xF0q3qwVQu = 0;
+                videoRendererZoomRatio = 0;
+                videoRendererZoomShiftX = 0;
+                videoRendererZoomShiftY = 0;
                 wmvInternalProfileData = new List<string>();
 
                 LoadWMProfiles();

@@ -56,7 +56,7 @@ namespace VisioForge.Controls.VideoEdit
 		public int Duration()
 		{
 			// Divides by 10,000, the same factor Position_Get uses, so 600,000,000 gives 60000.
-			return (int) ((double) Wet9wD404v / 10000d);
+			return (int) ((double) timelineDuration / 10000d);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -255,7 +255,7 @@ namespace VisioForge.Controls.VideoEdit
 			if (Status == VFVideoEditStatus.Running)
 			{
 				// Returns 0 unless Status is Running.
-				return c4wq5PNS5Q;
+				return currentProgress;
 			}
 			return 0;
 		}

@@ -28,9 +28,9 @@ namespace VisioForge.Controls.VideoEdit
                 this.barcodeReaderEnabled = value;
                 // The flag is stored even when no reader object exists yet, so the setting is
                 // kept. A reader that already exists is switched at once.
-                if (this.q7kJuiWMyS != null)
+                if (this.frameBarcodeReader != null)
                 {
-                    this.q7kJuiWMyS.Enabled = value;
+                    this.frameBarcodeReader.Enabled = value;
                 }
             }
         }

@@ -136,11 +136,11 @@ namespace VisioForge.Controls.VideoEdit
 
                     this.graphMediaSeeking.GetCurrentPosition(out stream_time);
 
-                    // A zero duration falls back to Wet9wD404v, so the percentage still has a
+                    // A zero duration falls back to timelineDuration, so the percentage still has a
                     // divisor.
                     if (duration == 0)
                     {
-                        duration = this.Wet9wD404v;
+                        duration = this.timelineDuration;
                     }
 
                     if (duration > 0)
@@ -154,23 +154,23 @@ namespace VisioForge.Controls.VideoEdit
                     // passed on. Other modes report each reading, even if it falls.
                     if (this.Mode == VFVideoEditMode.Cut)
                     {
-                        if (newval > this.c4wq5PNS5Q)
+                        if (newval > this.currentProgress)
                         {
-                            this.c4wq5PNS5Q = newval;
+                            this.currentProgress = newval;
 
-                            if (this.c4wq5PNS5Q > 0)
+                            if (this.currentProgress > 0)
                             {
-                                this.y6IJDDdKL8(this, new ProgressEventArgs(this.c4wq5PNS5Q));
+                                this.y6IJDDdKL8(this, new ProgressEventArgs(this.currentProgress));
                             }
                         }
                     }
                     else
                     {
-                        this.c4wq5PNS5Q = newval;
+                        this.currentProgress = newval;
 
-                        if (this.c4wq5PNS5Q > 0)
+                        if (this.currentProgress > 0)
                         {
-                            this.y6IJDDdKL8(this, new ProgressEventArgs(this.c4wq5PNS5Q));
+                            this.y6IJDDdKL8(this, new ProgressEventArgs(this.currentProgress));
                         }
                     }
 
@@ -256,7 +256,7 @@ namespace VisioForge.Controls.VideoEdit
 
                 PixelFormat pix_fmt = PixelFormat.Format24bppRgb;
 
-                this.a1xJ4fjfTH = pix_fmt;
+                this.grabberPixelFormat = pix_fmt;
 
                 // The scratch array is reallocated only when the buffer length changes.
                 if (this.VgCJSGYgGS == null || this.VgCJSGYgGS.Length != e.BufferLen)
@@ -372,9 +372,9 @@ namespace VisioForge.Controls.VideoEdit
                 // the array sees the processed frame.
                 Marshal.Copy(e.Buffer, this.VgCJSGYgGS, 0, e.BufferLen);
 
-                if (this.q7kJuiWMyS != null)
+                if (this.frameBarcodeReader != null)
                 {
-                    this.q7kJuiWMyS.Process(this.VgCJSGYgGS, width, height);
+                    this.frameBarcodeReader.Process(this.VgCJSGYgGS, width, height);
                 }
 
                 if (this.Mode == VFVideoEditMode.Cut)
@@ -385,10 +385,10 @@ namespace VisioForge.Controls.VideoEdit
                     {
                         if (this.y6IJDDdKL8 != null)
                         {
-                            // SampleTime is scaled to 100 ns units before dividing by Wet9wD404v.
+                            // SampleTime is scaled to 100 ns units before dividing by timelineDuration.
                             // For example, 30 s gives 300,000,000, and over 1,200,000,000 that is
                             // 0.25, reported as 25.
-                            int videoEditProgress = (int)(((Double) e.SampleTime * 1000 * 10000 / this.Wet9wD404v) * 100);
+                            int videoEditProgress = (int)(((Double) e.SampleTime * 1000 * 10000 / this.timelineDuration) * 100);
 
                             if (videoEditProgress > 0)
                             {
@@ -479,27 +479,27 @@ namespace VisioForge.Controls.VideoEdit
                     // Four bytes per pixel. For example, 640x480 gives 1,228,800 bytes.
                     int len = width * height * 4;
 
-                    if (this.kygJg2yhAD == null || this.kygJg2yhAD.Length != len)
+                    if (this.frameBufferRGB32 == null || this.frameBufferRGB32.Length != len)
                     {
-                        this.kygJg2yhAD = new byte[len];
+                        this.frameBufferRGB32 = new byte[len];
                     }
 
                     // The unmanaged buffer is reused while the frame size stays the same.
-                    if (this.IqUJssBXLo == IntPtr.Zero || this.mTkJlAte60 != len)
+                    if (this.frameBufferRGB32Ptr == IntPtr.Zero || this.frameBufferRGB32Size != len)
                     {
-                        this.mTkJlAte60 = width * height * 4;
-                        this.IqUJssBXLo = Marshal.AllocCoTaskMem(this.mTkJlAte60);
+                        this.frameBufferRGB32Size = width * height * 4;
+                        this.frameBufferRGB32Ptr = Marshal.AllocCoTaskMem(this.frameBufferRGB32Size);
                     }
 
-                    MFP.RGB24ToRGB32(e.Buffer, this.IqUJssBXLo, width, height);
+                    MFP.RGB24ToRGB32(e.Buffer, this.frameBufferRGB32Ptr, width, height);
 
-                    Marshal.Copy(this.IqUJssBXLo, this.kygJg2yhAD, 0, this.mTkJlAte60);
+                    Marshal.Copy(this.frameBufferRGB32Ptr, this.frameBufferRGB32, 0, this.frameBufferRGB32Size);
 
                     if (this.LcpJY0scj5 != null)
                     {
                         bool updateData = false;
 
-                        var v = new VideoFrameBufferEventArgs(ref this.kygJg2yhAD, width, height, PixelFormat.Format32bppArgb, (long)(e.SampleTime * 1000), (long)(e.MediaSampleEndTime * 1000), ref updateData, string.Empty);
+                        var v = new VideoFrameBufferEventArgs(ref this.frameBufferRGB32, width, height, PixelFormat.Format32bppArgb, (long)(e.SampleTime * 1000), (long)(e.MediaSampleEndTime * 1000), ref updateData, string.Empty);
 
                         this.LcpJY0scj5(this, v);
 
@@ -507,9 +507,9 @@ namespace VisioForge.Controls.VideoEdit
                         // only when the handler sets UpdateData.
                         if (v.UpdateData)
                         {
-                            Marshal.Copy(this.kygJg2yhAD, 0, this.IqUJssBXLo, this.mTkJlAte60);
+                            Marshal.Copy(this.frameBufferRGB32, 0, this.frameBufferRGB32Ptr, this.frameBufferRGB32Size);
                             
-                            MFP.RGB32ToRGB24(this.IqUJssBXLo, e.Buffer, width, height);
+                            MFP.RGB32ToRGB24(this.frameBufferRGB32Ptr, e.Buffer, width, height);
                         }
                     }
                 }

@@ -499,7 +499,7 @@ namespace VisioForge.Controls.VideoEdit
 
             this.graphMediaControl = null;
             this.graphMediaSeeking = null;
-            this.eyy9XbPC53 = null;
+            this.captureGraphBuilder2 = null;
             this.engineFilterGraph = null;
             this.engineGraphBuilder = null;
         }

@@ -312,11 +312,11 @@ namespace VisioForge.Controls.VideoEdit
             var slaveBarcodeReader = new BarcodeReaderVF();
             slaveBarcodeReader.Enabled = Barcode_Reader_Enabled;
             slaveBarcodeReader.BarcodeType = Barcode_Reader_Type;
-            this.q7kJuiWMyS = slaveBarcodeReader;
+            this.frameBarcodeReader = slaveBarcodeReader;
 
             // The handler is attached after the field is set, so it is bound to the instance now
-            // held in q7kJuiWMyS.
-            q7kJuiWMyS.OnBarcode += EUaJKYemA2;
+            // held in frameBarcodeReader.
+            frameBarcodeReader.OnBarcode += EUaJKYemA2;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -270,9 +270,9 @@ namespace VisioForge.Controls.VideoEdit
 			}
 
 			dsMainScreen.Stretch = Video_Renderer_Stretch ? VFVideoRendererStretchMode.Stretch : VFVideoRendererStretchMode.Letterbox;
-			SetScreenZoomRatio(dsMainScreen, Oi1qpsLyYP);
-			SetScreenZoomShiftX(dsMainScreen, Ib0qV9Lb3M);
-			SetScreenZoomShiftY(dsMainScreen, xF0q3qwVQu);
+			SetScreenZoomRatio(dsMainScreen, videoRendererZoomRatio);
+			SetScreenZoomShiftX(dsMainScreen, videoRendererZoomShiftX);
+			SetScreenZoomShiftY(dsMainScreen, videoRendererZoomShiftY);
 			dsMainScreen.Renderer = Video_Renderer;
 			SetScreenDeinterlaceMode(dsMainScreen, Video_Renderer_Deinterlace_Mode);
 			SetScreenDeinterlaceUseDefault(dsMainScreen, Video_Renderer_Deinterlace_UseDefault);
@@ -386,19 +386,19 @@ namespace VisioForge.Controls.VideoEdit
 				}
 
 				// A new array is made only on the first call or when the buffer length changes.
-				if (egKJMLdS9C == null || egKJMLdS9C.Length != e.BufferLen)
+				if (motionDetectionMatrix == null || motionDetectionMatrix.Length != e.BufferLen)
 				{
-					egKJMLdS9C = new byte[e.BufferLen];
+					motionDetectionMatrix = new byte[e.BufferLen];
 				}
 
 				// The same array is reused while the length stays the same, so a handler that
 				// keeps it past this call will see it overwritten by the next detection. Handlers
 				// should copy it if they need it later.
-				Marshal.Copy(e.Buffer, egKJMLdS9C, 0, e.BufferLen);
+				Marshal.Copy(e.Buffer, motionDetectionMatrix, 0, e.BufferLen);
 
 				if (chFJXgnwSF != null)
 				{
-					chFJXgnwSF(this, new MotionDetectionEventArgs(e.Similarity, egKJMLdS9C));
+					chFJXgnwSF(this, new MotionDetectionEventArgs(e.Similarity, motionDetectionMatrix));
 				}
 			}
 			catch

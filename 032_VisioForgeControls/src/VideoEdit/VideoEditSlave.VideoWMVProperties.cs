@@ -53,7 +53,7 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.Oi1qpsLyYP;
+                return this.videoRendererZoomRatio;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
@@ -62,7 +62,7 @@ namespace VisioForge.Controls.VideoEdit
                 // value. Zero is accepted.
                 if (value >= 0)
                 {
-                    this.Oi1qpsLyYP = value;
+                    this.videoRendererZoomRatio = value;
                 }
 
                 // This check runs even when the value was rejected above, so assigning a negative
@@ -83,12 +83,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.Ib0qV9Lb3M;
+                return this.videoRendererZoomShiftX;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.Ib0qV9Lb3M = value;
+                this.videoRendererZoomShiftX = value;
 
                 // While Status is Work, the new shift is stored but no refresh is made from this
                 // setter. Setting both ShiftX and ShiftY outside Work causes two separate
@@ -105,12 +105,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.xF0q3qwVQu;
+                return this.videoRendererZoomShiftY;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.xF0q3qwVQu = value;
+                this.videoRendererZoomShiftY = value;
 
                 // The same Work check as ShiftX: the store always happens, and the refresh is
                 // skipped during Work.

@@ -349,9 +349,9 @@ namespace VisioForge.Controls.VideoEdit
 
             if (level == "Debug")
             {
-                // Debug messages reach the handler only while w88q4V3Wt4 is set, even if NLog lets
+                // Debug messages reach the handler only while debugModeEnabled is set, even if NLog lets
                 // them through.
-                if (w88q4V3Wt4)
+                if (debugModeEnabled)
                 {
                     Rc3JdaDPrd(null, new ErrorsEventArgs(DebugLevel.Debug, message));
                 }
@@ -391,7 +391,7 @@ namespace VisioForge.Controls.VideoEdit
 
                 // This is set only when the whole configuration succeeded. A failure leaves it
                 // unchanged and reports through the error event instead.
-                ymPqJPGqOn = true;
+                nlogConfigured = true;
             }
             catch
             {
