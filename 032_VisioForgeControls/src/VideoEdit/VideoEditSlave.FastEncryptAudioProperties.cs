@@ -56,17 +56,17 @@ namespace VisioForge.Controls.VideoEdit
         public int Audio_Codec_BPS
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.nXQqubURHO;
+            get => this.audioCodecBps;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.nXQqubURHO = value;
+            set => this.audioCodecBps = value;
         }
 
         public int Audio_Codec_Channels
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.IjfqHuiiZv;
+            get => this.audioCodecChannels;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.IjfqHuiiZv = value;
+            set => this.audioCodecChannels = value;
         }
 
         /// <summary>
@@ -77,9 +77,9 @@ namespace VisioForge.Controls.VideoEdit
         public string Audio_Codec_Name
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.up8qQQAYin;
+            get => this.audioCodecNameSetting;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.up8qQQAYin = value;
+            set => this.audioCodecNameSetting = value;
         }
 
         public int Audio_Codec_SampleRate
@@ -93,9 +93,9 @@ namespace VisioForge.Controls.VideoEdit
         public bool Audio_Effects_Enabled
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.v7tq29iC4b;
+            get => this.audioEffectsEnabledSetting;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.v7tq29iC4b = value;
+            set => this.audioEffectsEnabledSetting = value;
         }
 
         public int Audio_LAME_CBR_Bitrate
@@ -141,9 +141,9 @@ namespace VisioForge.Controls.VideoEdit
         public bool Audio_LAME_Enable_Xing_VBR_Tag
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.odwqceSbuG;
+            get => this.audioLameEnableXingVbrTag;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.odwqceSbuG = value;
+            set => this.audioLameEnableXingVbrTag = value;
         }
 
         public int Audio_LAME_Encoding_Quality
@@ -157,9 +157,9 @@ namespace VisioForge.Controls.VideoEdit
         public bool Audio_LAME_Force_Mono
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.IgQqBGRPEl;
+            get => this.audioLameForceMono;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.IgQqBGRPEl = value;
+            set => this.audioLameForceMono = value;
         }
 
         public bool Audio_LAME_Keep_All_Frequencies
@@ -197,9 +197,9 @@ namespace VisioForge.Controls.VideoEdit
         public bool Audio_LAME_Strictly_Enforce_VBR_Min_Bitrate
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.BYaqtnQKcn;
+            get => this.audioLameStrictlyEnforceVbrMinBitrate;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.BYaqtnQKcn = value;
+            set => this.audioLameStrictlyEnforceVbrMinBitrate = value;
         }
 
         public bool Audio_LAME_Strict_ISO_Compliance
@@ -221,9 +221,9 @@ namespace VisioForge.Controls.VideoEdit
         public int Audio_LAME_VBR_Max_Bitrate
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.do74apuyJl;
+            get => this.audioLameVbrMaxBitrate;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.do74apuyJl = value;
+            set => this.audioLameVbrMaxBitrate = value;
         }
 
         /// <summary>
@@ -257,17 +257,17 @@ namespace VisioForge.Controls.VideoEdit
         public bool Audio_LAME_Voice_Encoding_Mode
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.xt843UYXCT;
+            get => this.audioLameVoiceEncodingMode;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.xt843UYXCT = value;
+            set => this.audioLameVoiceEncodingMode = value;
         }
 
         public int Audio_OggVorbis_AvgBitRate
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.Qp04NLWMpy;
+            get => this.audioOggVorbisAvgBitRate;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.Qp04NLWMpy = value;
+            set => this.audioOggVorbisAvgBitRate = value;
         }
 
         public int Audio_OggVorbis_MaxBitRate
@@ -393,13 +393,13 @@ namespace VisioForge.Controls.VideoEdit
         public string Debug_Dir
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.H3Hqq7N1dq;
+            get => this.debugDirSetting;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 // The field is set before the call below, so that call sees the new directory. The
                 // call runs on every assignment, even when the value is unchanged.
-                this.H3Hqq7N1dq = value;
+                this.debugDirSetting = value;
                 this.NLogInit();
             }
         }
@@ -429,17 +429,17 @@ namespace VisioForge.Controls.VideoEdit
         public int DV_Capture_Audio_SampleRate
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.ora4f9xUaa;
+            get => this.dvCaptureAudioSampleRate;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.ora4f9xUaa = value;
+            set => this.dvCaptureAudioSampleRate = value;
         }
 
         public bool DV_Capture_Type2
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.zw04ALGNTT;
+            get => this.dvCaptureType2;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.zw04ALGNTT = value;
+            set => this.dvCaptureType2 = value;
         }
 
         public VFDVVideoFormat DV_Capture_Video_Format
@@ -462,9 +462,9 @@ namespace VisioForge.Controls.VideoEdit
         public string Output_Filename
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.wmF4r76bDQ;
+            get => this.outputFilenameSetting;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.wmF4r76bDQ = value;
+            set => this.outputFilenameSetting = value;
         }
 
         public VFVideoEditOutputFormat Output_Format
@@ -506,9 +506,9 @@ namespace VisioForge.Controls.VideoEdit
         public Color Video_Renderer_BackgroundColor
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => this.qLy4gg8nlv;
+            get => this.videoRendererBackgroundColor;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set => this.qLy4gg8nlv = value;
+            set => this.videoRendererBackgroundColor = value;
         }
 
         public bool Video_Renderer_Flip_Horizontal

@@ -29,8 +29,8 @@ namespace VisioForge.Controls.VideoEdit
         {
             // The mode is stored on its own; it is not checked against whichever profile name is
             // set.
-            get { return q2He1PKl7V; }
-            set { q2He1PKl7V = value; }
+            get { return wmvModeSetting; }
+            set { wmvModeSetting = value; }
         }
 
         /// <summary>
@@ -38,8 +38,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public string WMV_V8_Profile_Name
         {
-            get { return i2UekU7atP; }
-            set { i2UekU7atP = value; }
+            get { return wmvV8ProfileNameSetting; }
+            set { wmvV8ProfileNameSetting = value; }
         }
         #endregion
 
@@ -77,8 +77,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public bool MotionDetection_Compare_Red
         {
-            get { return UTpeULHecq; }
-            set { UTpeULHecq = value; }
+            get { return motionDetectionCompareRed; }
+            set { motionDetectionCompareRed = value; }
         }
 
         /// <summary>
@@ -115,8 +115,8 @@ namespace VisioForge.Controls.VideoEdit
         public int MotionDetection_FrameInterval
         {
             // Stored without validation; zero or a negative interval is accepted here.
-            get { return XSyelps28q; }
-            set { XSyelps28q = value; }
+            get { return motionDetectionFrameInterval; }
+            set { motionDetectionFrameInterval = value; }
         }
 
         /// <summary>
@@ -142,8 +142,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public int MotionDetection_Highlight_Threshold
         {
-            get { return FjheqJigJe; }
-            set { FjheqJigJe = value; }
+            get { return motionDetectionHighlightThreshold; }
+            set { motionDetectionHighlightThreshold = value; }
         }
 
 
@@ -175,12 +175,12 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public int ChromaKey_ContrastHigh
         {
-            get { return PExqeAXXbC; }
+            get { return chromaKeyContrastHighSetting; }
             set
             {
                 // The field is written before the null check, so the getter returns the new value
                 // whether or not dc8qrnPx0m exists yet.
-                PExqeAXXbC = value;
+                chromaKeyContrastHighSetting = value;
                 // With no dc8qrnPx0m object the value is only stored here; nothing else happens in
                 // this setter.
                 if (dc8qrnPx0m == null)
@@ -197,12 +197,12 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public int ChromaKey_ContrastLow
         {
-            get { return qFiq6EBjy3; }
+            get { return chromaKeyContrastLowSetting; }
             set
             {
                 // Same order as ChromaKey_ContrastHigh: store first, then forward only when
                 // dc8qrnPx0m is set.
-                qFiq6EBjy3 = value;
+                chromaKeyContrastLowSetting = value;
                 if (dc8qrnPx0m == null)
                     return;
 
@@ -228,11 +228,11 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public VFChromaColor ChromaKey_Color
         {
-            get { return FOMqmouoB2; }
+            get { return chromaKeyColorSetting; }
             set
             {
                 // Stored before the null check so the getter and dc8qrnPx0m agree after the set.
-                FOMqmouoB2 = value;
+                chromaKeyColorSetting = value;
                 if (dc8qrnPx0m == null)
                     return;
 
@@ -281,8 +281,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public bool Dynamic_Reconnection
         {
-            get { return KoMeTqwsxu; }
-            set { KoMeTqwsxu = value; }
+            get { return dynamicReconnection; }
+            set { dynamicReconnection = value; }
         }
 
         /// <summary>
@@ -291,8 +291,8 @@ namespace VisioForge.Controls.VideoEdit
         public Guid Video_Custom_Resizer_CLSID
         {
             // Guid.Empty is accepted like any other value.
-            get { return nteeLIfnTp; }
-            set { nteeLIfnTp = value; }
+            get { return videoCustomResizerClsid; }
+            set { videoCustomResizerClsid = value; }
         }
 
         /// <summary>
@@ -335,8 +335,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public int FFMPEG_AudioBitrate
         {
-            get { return GGqeO8FtdX; }
-            set { GGqeO8FtdX = value; }
+            get { return ffmpegAudioBitrateSetting; }
+            set { ffmpegAudioBitrateSetting = value; }
         }
 
         /// <summary>
@@ -344,8 +344,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public int FFMPEG_AudioSampleRate
         {
-            get { return Nove2E0A3g; }
-            set { Nove2E0A3g = value; }
+            get { return ffmpegAudioSampleRateSetting; }
+            set { ffmpegAudioSampleRateSetting = value; }
         }
 
         /// <summary>
@@ -353,8 +353,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public int FFMPEG_AudioChannels
         {
-            get { return Iuoeb987uC; }
-            set { Iuoeb987uC = value; }
+            get { return ffmpegAudioChannelsSetting; }
+            set { ffmpegAudioChannelsSetting = value; }
         }
         #endregion
 
@@ -364,8 +364,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public int FFMPEG_VideoWidth
         {
-            get { return qsle7L7rtO; }
-            set { qsle7L7rtO = value; }
+            get { return ffmpegVideoWidthSetting; }
+            set { ffmpegVideoWidthSetting = value; }
         }
 
         /// <summary>
@@ -373,8 +373,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public int FFMPEG_VideoHeight
         {
-            get { return Bc1eC07JeW; }
-            set { Bc1eC07JeW = value; }
+            get { return ffmpegVideoHeightSetting; }
+            set { ffmpegVideoHeightSetting = value; }
         }
 
         /// <summary>
@@ -404,8 +404,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public int FFMPEG_VideoBitrate
         {
-            get { return vlUecbnWlI; }
-            set { vlUecbnWlI = value; }
+            get { return ffmpegVideoBitrateSetting; }
+            set { ffmpegVideoBitrateSetting = value; }
         }
 
         /// <summary>
@@ -415,8 +415,8 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Stored independently of FFMPEG_VideoBitrate and FFMPEG_VideoMinBitrate; their order
             // is not checked here.
-            get { return pgpevxpWJO; }
-            set { pgpevxpWJO = value; }
+            get { return ffmpegVideoMaxBitrateSetting; }
+            set { ffmpegVideoMaxBitrateSetting = value; }
         }
 
         /// <summary>
@@ -424,8 +424,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public int FFMPEG_VideoMinBitrate
         {
-            get { return vDKeBc27p9; }
-            set { vDKeBc27p9 = value; }
+            get { return ffmpegVideoMinBitrateSetting; }
+            set { ffmpegVideoMinBitrateSetting = value; }
         }
 
         /// <summary>
@@ -433,8 +433,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public int FFMPEG_VideoBufferSize
         {
-            get { return sbXew3eCxA; }
-            set { sbXew3eCxA = value; }
+            get { return ffmpegVideoBufferSizeSetting; }
+            set { ffmpegVideoBufferSizeSetting = value; }
         }
 
         /// <summary>
@@ -442,8 +442,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public bool FFMPEG_Interlace
         {
-            get { return x4LenaRuMB; }
-            set { x4LenaRuMB = value; }
+            get { return ffmpegInterlaceSetting; }
+            set { ffmpegInterlaceSetting = value; }
         }
 
         /// <summary>
@@ -451,8 +451,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public VFFFMPEGTVSystem FFMPEG_TVSystem
         {
-            get { return vvqey2a06P; }
-            set { vvqey2a06P = value; }
+            get { return ffmpegTVSystemSetting; }
+            set { ffmpegTVSystemSetting = value; }
         }
         #endregion
 
@@ -462,8 +462,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public VFFFMPEGOutputFormat FFMPEG_OutputFormat
         {
-            get { return xxZeof9MRu; }
-            set { xxZeof9MRu = value; }
+            get { return ffmpegOutputFormatSetting; }
+            set { ffmpegOutputFormatSetting = value; }
         }
         #endregion
         #endregion
@@ -476,8 +476,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public bool AForge_Motion_Detection_Enabled
         {
-            get { return UfeetdTKsp; }
-            set { UfeetdTKsp = value; }
+            get { return aforgeMotionDetectionEnabled; }
+            set { aforgeMotionDetectionEnabled = value; }
         }
 
         /// <summary>
@@ -485,8 +485,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public AFMotionProcessorType AForge_Motion_Detection_ProcessorType
         {
-            get { return dfheixgsjN; }
-            set { dfheixgsjN = value; }
+            get { return aforgeMotionDetectionProcessorType; }
+            set { aforgeMotionDetectionProcessorType = value; }
         }
 
         /// <summary>
@@ -494,8 +494,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         public AFMotionDetectorType AForge_Motion_Detection_DetectorType
         {
-            get { return BLQez4DXGS; }
-            set { BLQez4DXGS = value; }
+            get { return aforgeMotionDetectionDetectorType; }
+            set { aforgeMotionDetectionDetectorType = value; }
         }
 
         /// <summary>

@@ -37,20 +37,20 @@ namespace VisioForge.Controls.VideoEdit
 
         public VisioForge.Types.VFBarcodeType Barcode_Reader_Type
         {
-            get { return this.XTWmDUNdbJ; }
-            set { this.XTWmDUNdbJ = value; }
+            get { return this.barcodeReaderType; }
+            set { this.barcodeReaderType = value; }
         }
 
         public string Encryption_Password
         {
-            get { return this.EISmd5PBG8; }
-            set { this.EISmd5PBG8 = value; }
+            get { return this.encryptionPasswordSetting; }
+            set { this.encryptionPasswordSetting = value; }
         }
 
         public VisioForge.Types.VFEncryptionFormat Encryption_Format
         {
-            get { return this.WmrmWJWPf3; }
-            set { this.WmrmWJWPf3 = value; }
+            get { return this.encryptionFormatSetting; }
+            set { this.encryptionFormatSetting = value; }
         }
 
         public string Encryption_LicenseKey
@@ -61,8 +61,8 @@ namespace VisioForge.Controls.VideoEdit
 
         public bool ConsoleUsage
         {
-            get { return this.feomGlhSAA; }
-            set { this.feomGlhSAA = value; }
+            get { return this.consoleUsageSetting; }
+            set { this.consoleUsageSetting = value; }
         }
 
         public VisioForge.Types.DecklinkCaptureTimecodeSource Decklink_Input_Capture_Timecode_Source
@@ -91,14 +91,14 @@ namespace VisioForge.Controls.VideoEdit
 
         public bool Decklink_Output_AnalogOutputIREUSA
         {
-            get { return this.spfmXRgsCe; }
-            set { this.spfmXRgsCe = value; }
+            get { return this.decklinkOutputAnalogOutputIREUSA; }
+            set { this.decklinkOutputAnalogOutputIREUSA = value; }
         }
 
         public bool Decklink_Output_AnalogOutputSMPTE
         {
-            get { return this.GXCmhcfBEJ; }
-            set { this.GXCmhcfBEJ = value; }
+            get { return this.decklinkOutputAnalogOutputSMPTE; }
+            set { this.decklinkOutputAnalogOutputSMPTE = value; }
         }
 
         public VisioForge.Types.DecklinkDualLinkMode Decklink_Output_DualLinkOutputMode
@@ -109,8 +109,8 @@ namespace VisioForge.Controls.VideoEdit
 
         public VisioForge.Types.DecklinkSingleFieldOutputForSynchronousFrames Decklink_Output_SingleFieldOutputForSynchronousFrames
         {
-            get { return this.FXsmxoWhBf; }
-            set { this.FXsmxoWhBf = value; }
+            get { return this.decklinkOutputSingleFieldOutputForSynchronousFrames; }
+            set { this.decklinkOutputSingleFieldOutputForSynchronousFrames = value; }
         }
 
         public VisioForge.Types.DecklinkHDTVPulldownOnOutput Decklink_Output_HDTVPulldownOnOutput
@@ -133,14 +133,14 @@ namespace VisioForge.Controls.VideoEdit
 
         public bool Decklink_Output_VideoOutputDownConversionModeAnalogUsed
         {
-            get { return this.EBQmApUXdy; }
-            set { this.EBQmApUXdy = value; }
+            get { return this.decklinkOutputVideoOutputDownConversionModeAnalogUsed; }
+            set { this.decklinkOutputVideoOutputDownConversionModeAnalogUsed = value; }
         }
 
         public bool Network_Streaming_Audio_Enabled
         {
-            get { return this.KNVm1yBiVF; }
-            set { this.KNVm1yBiVF = value; }
+            get { return this.networkStreamingAudioEnabledSetting; }
+            set { this.networkStreamingAudioEnabledSetting = value; }
         }
 
         public bool Network_Streaming_Enabled
@@ -172,20 +172,20 @@ namespace VisioForge.Controls.VideoEdit
 
         public string Network_Streaming_URL
         {
-            get { return this.dKWmUpTkPF; }
-            set { this.dKWmUpTkPF = value; }
+            get { return this.networkStreamingUrlSetting; }
+            set { this.networkStreamingUrlSetting = value; }
         }
 
         public bool Network_Streaming_WMV_UseMain_WMV_Settings
         {
-            get { return this.EavmSBMJTq; }
-            set { this.EavmSBMJTq = value; }
+            get { return this.networkStreamingWmvUseMainWmvSettings; }
+            set { this.networkStreamingWmvUseMainWmvSettings = value; }
         }
 
         public string Network_Streaming_WMV_Profile_FileName
         {
-            get { return this.DHbmgcTYCu; }
-            set { this.DHbmgcTYCu = value; }
+            get { return this.networkStreamingWmvProfileFileName; }
+            set { this.networkStreamingWmvProfileFileName = value; }
         }
 
         public bool Virtual_Camera_Output_Enabled

@@ -17,12 +17,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.dkD4JtO0lr;
+                return this.videoRendererStretchSetting;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.dkD4JtO0lr = value;
+                this.videoRendererStretchSetting = value;
             }
         }
 
@@ -130,12 +130,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.LwY4q72Hvv;
+                return this.editStatus;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.LwY4q72Hvv = value;
+                this.editStatus = value;
             }
         }
 
@@ -177,12 +177,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.nGT46HumXv;
+                return this.videoCodecSetting;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.nGT46HumXv = value;
+                this.videoCodecSetting = value;
             }
         }
 
@@ -194,12 +194,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.rpA4mtu5ZD;
+                return this.videoFrameRateSetting;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.rpA4mtu5ZD = value;
+                this.videoFrameRateSetting = value;
             }
         }
 
@@ -208,12 +208,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.iB84TRLTv4;
+                return this.videoPreviewEnabledSetting;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.iB84TRLTv4 = value;
+                this.videoPreviewEnabledSetting = value;
             }
         }
 
@@ -222,12 +222,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.AvR4LCKSIp;
+                return this.videoRendererSetting;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.AvR4LCKSIp = value;
+                this.videoRendererSetting = value;
             }
         }
 
@@ -268,12 +268,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.EB24QZWNdh;
+                return this.videoResize;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.EB24QZWNdh = value;
+                this.videoResize = value;
             }
         }
 
@@ -317,12 +317,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.K3u4bd6FLS;
+                return this.videoCropEnabledSetting;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.K3u4bd6FLS = value;
+                this.videoCropEnabledSetting = value;
             }
         }
 
@@ -387,12 +387,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.C7k4c0Dl8S;
+                return this.videoRotationSetting;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.C7k4c0Dl8S = value;
+                this.videoRotationSetting = value;
             }
         }
 
@@ -433,12 +433,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.pG74wWddQh;
+                return this.videoEffectsEnabledSetting;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.pG74wWddQh = value;
+                this.videoEffectsEnabledSetting = value;
             }
         }
 
@@ -541,12 +541,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.A4uea3f0hp;
+                return this.wmvCustomAudioLanguageID;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.A4uea3f0hp = value;
+                this.wmvCustomAudioLanguageID = value;
             }
         }
 
@@ -675,12 +675,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.RHaeItgxJs;
+                return this.wmvCustomVideoFrameRate;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.RHaeItgxJs = value;
+                this.wmvCustomVideoFrameRate = value;
             }
         }
 
@@ -816,12 +816,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.PZTexfkexf;
+                return this.wmvCustomVideoStreamPresent;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.PZTexfkexf = value;
+                this.wmvCustomVideoStreamPresent = value;
             }
         }
 
@@ -830,12 +830,12 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.wbkeZxjsPt;
+                return this.wmvCustomVideoTVSystem;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.wbkeZxjsPt = value;
+                this.wmvCustomVideoTVSystem = value;
             }
         }
 

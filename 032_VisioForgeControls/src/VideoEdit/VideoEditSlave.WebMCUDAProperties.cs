@@ -144,9 +144,9 @@ namespace VisioForge.Controls.VideoEdit
         {
             // The WebM video bitrate is a plain int with no lower bound, so zero and negative
             // values are kept.
-            get { return RPF6KrnY3Y; }
+            get { return webmVideoBitrateSetting; }
 
-            set { RPF6KrnY3Y = value; }
+            set { webmVideoBitrateSetting = value; }
         }
 
         /// <summary>
@@ -420,9 +420,9 @@ namespace VisioForge.Controls.VideoEdit
         {
             // ForceIDR and ForceIntra are separate flags, and both can be true at once. Neither
             // setter clears the other.
-            get { return g2o6emksnM; }
+            get { return mp4CudaVideoForceIDR; }
 
-            set { g2o6emksnM = value; }
+            set { mp4CudaVideoForceIDR = value; }
         }
 
         /// <summary>
@@ -607,8 +607,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public VFH264MBEncoding MP4_Video_MBEncoding
         {
-            get { return rcg68u6ntR; }
-            set { rcg68u6ntR = value; }
+            get { return mp4VideoMBEncoding; }
+            set { mp4VideoMBEncoding = value; }
         }
 
         /// <summary>
@@ -671,8 +671,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public bool MP4_Video_Deblocking
         {
-            get { return ln16nW44io; }
-            set { ln16nW44io = value; }
+            get { return mp4VideoDeblocking; }
+            set { mp4VideoDeblocking = value; }
         }
 
         /// <summary>
@@ -751,8 +751,8 @@ namespace VisioForge.Controls.VideoEdit
         /// </value>
         public VFAACOutput MP4_Audio_AAC_Output
         {
-            get { return OSkmafrHta; }
-            set { OSkmafrHta = value; }
+            get { return mp4AudioAacOutput; }
+            set { mp4AudioAacOutput = value; }
         }
 
         /// <summary>
