@@ -77,7 +77,7 @@ namespace VisioForge.Controls.VideoEdit
         private void EventWorker_OnVideoWindowNotify(object sender, MessageEventArgs e) => this.OnScreenMessage(sender, e);
 
         /// <summary>The AForge detector's result goes to the OnAForgeMotionDetection handlers.</summary>
-        private void MotionDetector_OnMotionDetection(object sender, AFMotionDetectionEventArgs e) => this.aACJ1ijToC?.Invoke(this, e);
+        private void MotionDetector_OnMotionDetection(object sender, AFMotionDetectionEventArgs e) => this.onAForgeMotionDetectionHandlers?.Invoke(this, e);
 
         #endregion
     }

@@ -73,9 +73,9 @@ namespace VisioForge.Controls.VideoEdit
                 }
 
                 // This event is raised only for the Overlay renderer.
-                if ((this.Video_Renderer == VFVideoRendererInternal.Overlay) && (this.WN5JArxGM9 != null))
+                if ((this.Video_Renderer == VFVideoRendererInternal.Overlay) && (this.wpfCloseHandlers != null))
                 {
-                    this.WN5JArxGM9(this, new EventArgs());
+                    this.wpfCloseHandlers(this, new EventArgs());
                 }
 
                 FireEvent(new EventArgs());

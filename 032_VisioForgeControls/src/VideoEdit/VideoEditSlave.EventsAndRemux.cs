@@ -25,7 +25,7 @@ namespace VisioForge.Controls.VideoEdit
                 // built from a snapshot of the backing field. It is published only if the field
                 // still holds that snapshot; otherwise the loop retries with the value another
                 // thread just stored, so concurrent add and remove calls never lose a handler.
-                EventHandler<FilterEventArgs> eventHandler1 = a57JNqnM42;
+                EventHandler<FilterEventArgs> eventHandler1 = onFilterAddedHandlers;
                 EventHandler<FilterEventArgs> eventHandler2;
                 do
                 {
@@ -39,7 +39,7 @@ namespace VisioForge.Controls.VideoEdit
                     // CompareExchange returns the field's previous content. That equals the
                     // snapshot only when the swap took place, which is exactly the loop's exit
                     // condition.
-                    eventHandler1 = Interlocked.CompareExchange(ref a57JNqnM42, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onFilterAddedHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
@@ -48,7 +48,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // Unsubscribe uses the same retry loop as add, so it is safe against concurrent
                 // subscribe calls.
-                EventHandler<FilterEventArgs> eventHandler1 = a57JNqnM42;
+                EventHandler<FilterEventArgs> eventHandler1 = onFilterAddedHandlers;
                 EventHandler<FilterEventArgs> eventHandler2;
                 do
                 {
@@ -58,7 +58,7 @@ namespace VisioForge.Controls.VideoEdit
                     // Removing the only handler yields null, which the raise methods treat as "no
                     // subscribers".
                     EventHandler<FilterEventArgs> eventHandler3 = (EventHandler<FilterEventArgs>) Delegate.Remove(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref a57JNqnM42, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onFilterAddedHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
@@ -75,26 +75,26 @@ namespace VisioForge.Controls.VideoEdit
                 // Same compare-and-swap loop as OnFilterAdded. Every event below follows it, each
                 // on its own backing field, so a handler attached to one event never fires for
                 // another.
-                EventHandler<ProgressEventArgs> eventHandler1 = y6IJDDdKL8;
+                EventHandler<ProgressEventArgs> eventHandler1 = onProgressHandlers;
                 EventHandler<ProgressEventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<ProgressEventArgs> eventHandler3 = (EventHandler< ProgressEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref y6IJDDdKL8, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onProgressHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                EventHandler<ProgressEventArgs> eventHandler1 = y6IJDDdKL8;
+                EventHandler<ProgressEventArgs> eventHandler1 = onProgressHandlers;
                 EventHandler<ProgressEventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<ProgressEventArgs> eventHandler3 = (EventHandler<ProgressEventArgs>) Delegate.Remove(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref y6IJDDdKL8, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onProgressHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
@@ -106,7 +106,7 @@ namespace VisioForge.Controls.VideoEdit
             // Read the backing field once into a local. A concurrent unsubscribe can set the field
             // to null between the null check and the call; the local copy keeps the check and the
             // invocation consistent.
-            EventHandler<FilterEventArgs> eventHandler = a57JNqnM42;
+            EventHandler<FilterEventArgs> eventHandler = onFilterAddedHandlers;
             FilterEventArgs filterEventArgs;
 
             if (eventHandler != null)
@@ -127,26 +127,26 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                EventHandler<ErrorsEventArgs> eventHandler1 = Rc3JdaDPrd;
+                EventHandler<ErrorsEventArgs> eventHandler1 = onErrorHandlers;
                 EventHandler<ErrorsEventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<ErrorsEventArgs> eventHandler3 = (EventHandler<ErrorsEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref Rc3JdaDPrd, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onErrorHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                EventHandler<ErrorsEventArgs> eventHandler1 = Rc3JdaDPrd;
+                EventHandler<ErrorsEventArgs> eventHandler1 = onErrorHandlers;
                 EventHandler<ErrorsEventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<ErrorsEventArgs> eventHandler3 = (EventHandler<ErrorsEventArgs>) Delegate.Remove(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref Rc3JdaDPrd, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onErrorHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
@@ -160,26 +160,26 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                EventHandler<AudioFrameBufferEventArgs> eventHandler1 = xuBJW2g8pL;
+                EventHandler<AudioFrameBufferEventArgs> eventHandler1 = onAudioFrameBufferHandlers;
                 EventHandler<AudioFrameBufferEventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<AudioFrameBufferEventArgs> eventHandler3 = (EventHandler<AudioFrameBufferEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref xuBJW2g8pL, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onAudioFrameBufferHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                EventHandler<AudioFrameBufferEventArgs> eventHandler1 = xuBJW2g8pL;
+                EventHandler<AudioFrameBufferEventArgs> eventHandler1 = onAudioFrameBufferHandlers;
                 EventHandler<AudioFrameBufferEventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<AudioFrameBufferEventArgs> eventHandler3 = (EventHandler<AudioFrameBufferEventArgs>) Delegate.Remove(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref xuBJW2g8pL, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onAudioFrameBufferHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
@@ -193,26 +193,26 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                EventHandler<VideoFrameBufferEventArgs> eventHandler1 = icDJIZXWKA;
+                EventHandler<VideoFrameBufferEventArgs> eventHandler1 = onVideoFrameBufferHandlers;
                 EventHandler<VideoFrameBufferEventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<VideoFrameBufferEventArgs> eventHandler3 = (EventHandler<VideoFrameBufferEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref icDJIZXWKA, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onVideoFrameBufferHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                EventHandler<VideoFrameBufferEventArgs> eventHandler1 = icDJIZXWKA;
+                EventHandler<VideoFrameBufferEventArgs> eventHandler1 = onVideoFrameBufferHandlers;
                 EventHandler<VideoFrameBufferEventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<VideoFrameBufferEventArgs> eventHandler3 = (EventHandler<VideoFrameBufferEventArgs>) Delegate.Remove(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref icDJIZXWKA, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onVideoFrameBufferHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
@@ -226,26 +226,26 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                EventHandler<VideoFrameBufferIntPtrEventArgs> eventHandler1 = CTUJGe32Fv;
+                EventHandler<VideoFrameBufferIntPtrEventArgs> eventHandler1 = onVideoFrameBufferOriginalHandlers;
                 EventHandler<VideoFrameBufferIntPtrEventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<VideoFrameBufferIntPtrEventArgs> eventHandler3 = (EventHandler<VideoFrameBufferIntPtrEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref CTUJGe32Fv, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onVideoFrameBufferOriginalHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                EventHandler<VideoFrameBufferIntPtrEventArgs> eventHandler1 = CTUJGe32Fv;
+                EventHandler<VideoFrameBufferIntPtrEventArgs> eventHandler1 = onVideoFrameBufferOriginalHandlers;
                 EventHandler<VideoFrameBufferIntPtrEventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<VideoFrameBufferIntPtrEventArgs> eventHandler3 = (EventHandler<VideoFrameBufferIntPtrEventArgs>) Delegate.Remove(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref CTUJGe32Fv, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onVideoFrameBufferOriginalHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
@@ -259,26 +259,26 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                EventHandler<VideoFrameBufferEventArgs> eventHandler1 = LcpJY0scj5;
+                EventHandler<VideoFrameBufferEventArgs> eventHandler1 = onVideoFrameBuffer32Handlers;
                 EventHandler<VideoFrameBufferEventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<VideoFrameBufferEventArgs> eventHandler3 = (EventHandler<VideoFrameBufferEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref LcpJY0scj5, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onVideoFrameBuffer32Handlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                EventHandler<VideoFrameBufferEventArgs> eventHandler1 = LcpJY0scj5;
+                EventHandler<VideoFrameBufferEventArgs> eventHandler1 = onVideoFrameBuffer32Handlers;
                 EventHandler<VideoFrameBufferEventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<VideoFrameBufferEventArgs> eventHandler3 = (EventHandler<VideoFrameBufferEventArgs>) Delegate.Remove(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref LcpJY0scj5, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onVideoFrameBuffer32Handlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
@@ -292,26 +292,26 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                EventHandler<VideoFrameBufferEventArgs> eventHandler1 = i8nJEk6LnH;
+                EventHandler<VideoFrameBufferEventArgs> eventHandler1 = onVideoFrameBufferWPFHandlers;
                 EventHandler<VideoFrameBufferEventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<VideoFrameBufferEventArgs> eventHandler3 = (EventHandler<VideoFrameBufferEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref i8nJEk6LnH, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onVideoFrameBufferWPFHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                EventHandler<VideoFrameBufferEventArgs> eventHandler1 = i8nJEk6LnH;
+                EventHandler<VideoFrameBufferEventArgs> eventHandler1 = onVideoFrameBufferWPFHandlers;
                 EventHandler<VideoFrameBufferEventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<VideoFrameBufferEventArgs> eventHandler3 = (EventHandler<VideoFrameBufferEventArgs>) Delegate.Remove(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref i8nJEk6LnH, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onVideoFrameBufferWPFHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
@@ -325,26 +325,26 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                EventHandler<VideoFrameBitmapEventArgs> eventHandler1 = MrqJjfHl6J;
+                EventHandler<VideoFrameBitmapEventArgs> eventHandler1 = onVideoFrameBitmapHandlers;
                 EventHandler<VideoFrameBitmapEventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<VideoFrameBitmapEventArgs> eventHandler3 = (EventHandler<VideoFrameBitmapEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref MrqJjfHl6J, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onVideoFrameBitmapHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                EventHandler<VideoFrameBitmapEventArgs> eventHandler1 = MrqJjfHl6J;
+                EventHandler<VideoFrameBitmapEventArgs> eventHandler1 = onVideoFrameBitmapHandlers;
                 EventHandler<VideoFrameBitmapEventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<VideoFrameBitmapEventArgs> eventHandler3 = (EventHandler<VideoFrameBitmapEventArgs>) Delegate.Remove(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref MrqJjfHl6J, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onVideoFrameBitmapHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
@@ -358,26 +358,26 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                EventHandler<VUMeterEventArgs> eventHandler1 = llRJPxHvKP;
+                EventHandler<VUMeterEventArgs> eventHandler1 = onAudioVUMeterHandlers;
                 EventHandler<VUMeterEventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<VUMeterEventArgs> eventHandler3 = (EventHandler<VUMeterEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref llRJPxHvKP, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onAudioVUMeterHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                EventHandler<VUMeterEventArgs> eventHandler1 = llRJPxHvKP;
+                EventHandler<VUMeterEventArgs> eventHandler1 = onAudioVUMeterHandlers;
                 EventHandler<VUMeterEventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<VUMeterEventArgs> eventHandler3 = (EventHandler<VUMeterEventArgs>) Delegate.Remove(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref llRJPxHvKP, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onAudioVUMeterHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
@@ -391,26 +391,26 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                EventHandler<MotionDetectionEventArgs> eventHandler1 = chFJXgnwSF;
+                EventHandler<MotionDetectionEventArgs> eventHandler1 = onMotionHandlers;
                 EventHandler<MotionDetectionEventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<MotionDetectionEventArgs> eventHandler3 = (EventHandler<MotionDetectionEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref chFJXgnwSF, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onMotionHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                EventHandler<MotionDetectionEventArgs> eventHandler1 = chFJXgnwSF;
+                EventHandler<MotionDetectionEventArgs> eventHandler1 = onMotionHandlers;
                 EventHandler<MotionDetectionEventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<MotionDetectionEventArgs> eventHandler3 = (EventHandler<MotionDetectionEventArgs>)Delegate.Remove(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref chFJXgnwSF, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onMotionHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
@@ -424,26 +424,26 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                EventHandler<EventArgs> eventHandler1 = nyFJheelmV;
+                EventHandler<EventArgs> eventHandler1 = onStartHandlers;
                 EventHandler<EventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<EventArgs> eventHandler3 = (EventHandler<EventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref nyFJheelmV, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onStartHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                EventHandler<EventArgs> eventHandler1 = nyFJheelmV;
+                EventHandler<EventArgs> eventHandler1 = onStartHandlers;
                 EventHandler<EventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<EventArgs> eventHandler3 = (EventHandler<EventArgs>) Delegate.Remove(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref nyFJheelmV, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onStartHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
@@ -457,26 +457,26 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                EventHandler<BarcodeEventArgs> eventHandler1 = EUaJKYemA2;
+                EventHandler<BarcodeEventArgs> eventHandler1 = onBarcodeDetectedHandlers;
                 EventHandler<BarcodeEventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<BarcodeEventArgs> eventHandler3 = (EventHandler<BarcodeEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref EUaJKYemA2, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onBarcodeDetectedHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                EventHandler<BarcodeEventArgs> eventHandler1 = EUaJKYemA2;
+                EventHandler<BarcodeEventArgs> eventHandler1 = onBarcodeDetectedHandlers;
                 EventHandler<BarcodeEventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<BarcodeEventArgs> eventHandler3 = (EventHandler<BarcodeEventArgs>) Delegate.Remove(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref EUaJKYemA2, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onBarcodeDetectedHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
@@ -487,7 +487,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             // Same single-read snapshot as RaiseOnFilterAdded, for the same reason. With no
             // subscribers, raising is a no-op.
-            EventHandler<EventArgs> eventHandler = nyFJheelmV;
+            EventHandler<EventArgs> eventHandler = onStartHandlers;
             EventArgs eventArgs;
             if (eventHandler != null)
             {
@@ -504,26 +504,26 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                EventHandler<EventArgs> eventHandler1 = TsIJxpHeq6;
+                EventHandler<EventArgs> eventHandler1 = onStopHandlers;
                 EventHandler<EventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<EventArgs> eventHandler3 = (EventHandler<EventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref TsIJxpHeq6, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onStopHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                EventHandler<EventArgs> eventHandler1 = TsIJxpHeq6;
+                EventHandler<EventArgs> eventHandler1 = onStopHandlers;
                 EventHandler<EventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<EventArgs> eventHandler3 = (EventHandler<EventArgs>) Delegate.Remove(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange(ref TsIJxpHeq6, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange(ref onStopHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
@@ -537,26 +537,26 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                EventHandler<EventArgs> eventHandler1 = YApJZbU6x2;
+                EventHandler<EventArgs> eventHandler1 = onWPFFillParametersHandlers;
                 EventHandler<EventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<EventArgs> eventHandler3 = (EventHandler<EventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange<EventHandler<EventArgs>>(ref YApJZbU6x2, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange<EventHandler<EventArgs>>(ref onWPFFillParametersHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                EventHandler<EventArgs> eventHandler1 = YApJZbU6x2;
+                EventHandler<EventArgs> eventHandler1 = onWPFFillParametersHandlers;
                 EventHandler<EventArgs> eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler1;
                     EventHandler<EventArgs> eventHandler3 = (EventHandler<EventArgs>)Delegate.Remove(eventHandler2, value);
-                    eventHandler1 = Interlocked.CompareExchange<EventHandler<EventArgs>>(ref YApJZbU6x2, eventHandler3, eventHandler2);
+                    eventHandler1 = Interlocked.CompareExchange<EventHandler<EventArgs>>(ref onWPFFillParametersHandlers, eventHandler3, eventHandler2);
                 }
                 while (eventHandler1 != eventHandler2);
             }

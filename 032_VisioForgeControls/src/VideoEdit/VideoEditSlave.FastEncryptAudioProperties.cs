@@ -28,8 +28,8 @@ namespace VisioForge.Controls.VideoEdit
             this.fastEncryptor.OnComplete -= this.FastEncrypt_OnComplete;
             this.fastEncryptor.OnComplete += this.FastEncrypt_OnComplete;
             // Progress uses the same remove-then-add step, for the same reason.
-            this.fastEncryptor.OnProgress -= this.y6IJDDdKL8;
-            this.fastEncryptor.OnProgress += this.y6IJDDdKL8;
+            this.fastEncryptor.OnProgress -= this.onProgressHandlers;
+            this.fastEncryptor.OnProgress += this.onProgressHandlers;
             // The result of Start is returned unchanged. This method does not check the file list,
             // output path or password itself, so an empty list or a null password reaches Start as
             // given.

@@ -120,16 +120,16 @@ public sealed partial class VideoEditSlave : IDisposable
             }
 
             // Past this point only host events remain.
-            if (this.MrqJjfHl6J == null && this.icDJIZXWKA == null && this.OnVideoFrameBuffer2 == null)
+            if (this.onVideoFrameBitmapHandlers == null && this.onVideoFrameBufferHandlers == null && this.OnVideoFrameBuffer2 == null)
             {
                 return;
             }
 
-            if (this.icDJIZXWKA != null)
+            if (this.onVideoFrameBufferHandlers != null)
             {
                 bool disposed = false;
                 var veBuffer = new VideoFrameBufferEventArgs(ref this.FrameCurrentBuffer, width, height, pixelformat, o.StartTime, o.StopTime, ref disposed, string.Empty);
-                this.icDJIZXWKA(this, veBuffer);
+                this.onVideoFrameBufferHandlers(this, veBuffer);
 
                 // Changes reach the output only when the handler sets Updated. The write-back
                 // copies BufferLen bytes, so the array must still be at least that long.
@@ -139,7 +139,7 @@ public sealed partial class VideoEditSlave : IDisposable
                 }
             }
 
-            if (this.MrqJjfHl6J != null)
+            if (this.onVideoFrameBitmapHandlers != null)
             {
                 try
                 {
@@ -162,7 +162,7 @@ public sealed partial class VideoEditSlave : IDisposable
                     bool disposed = false;
 
                     var veBitmap = new VideoFrameBitmapEventArgs(ref this.FrameCurrent, ref disposed, o.StartTime, o.StopTime, string.Empty);
-                    this.MrqJjfHl6J(this, veBitmap);
+                    this.onVideoFrameBitmapHandlers(this, veBitmap);
 
                     if (veBitmap.UpdateData)
                     {

@@ -92,12 +92,12 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void _WMV9_ProgressCallback(object sender, ProgressEventArgs e)
         {
-            if (this.y6IJDDdKL8 != null)
+            if (this.onProgressHandlers != null)
             {
                 // Only positive progress is forwarded, so subscribers never receive 0.
                 if (e.Progress > 0)
                 {
-                    this.y6IJDDdKL8(this, new ProgressEventArgs(e.Progress));
+                    this.onProgressHandlers(this, new ProgressEventArgs(e.Progress));
                 }
             }
         }
@@ -117,7 +117,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                if (this.y6IJDDdKL8 != null)
+                if (this.onProgressHandlers != null)
                 {
                     // No progress is computed here in these two cases. For AVI_PCM in Cut mode it
                     // comes from the frame callback instead.
@@ -160,7 +160,7 @@ namespace VisioForge.Controls.VideoEdit
 
                             if (this.currentProgress > 0)
                             {
-                                this.y6IJDDdKL8(this, new ProgressEventArgs(this.currentProgress));
+                                this.onProgressHandlers(this, new ProgressEventArgs(this.currentProgress));
                             }
                         }
                     }
@@ -170,7 +170,7 @@ namespace VisioForge.Controls.VideoEdit
 
                         if (this.currentProgress > 0)
                         {
-                            this.y6IJDDdKL8(this, new ProgressEventArgs(this.currentProgress));
+                            this.onProgressHandlers(this, new ProgressEventArgs(this.currentProgress));
                         }
                     }
 
@@ -269,11 +269,11 @@ namespace VisioForge.Controls.VideoEdit
                 // returned to the graph keeps its orientation.
                 MFP.FlipHorizontalRGB24(e.Buffer, e.Width, e.Height);
 
-                if (this.CTUJGe32Fv != null)
+                if (this.onVideoFrameBufferOriginalHandlers != null)
                 {
                     var v = new VideoFrameBufferIntPtrEventArgs(e.Buffer, e.BufferLen, width, height, pix_fmt, (int)(e.SampleTime * 1000), 0L, e.SourceName);
 
-                    this.CTUJGe32Fv(this, v);
+                    this.onVideoFrameBufferOriginalHandlers(this, v);
                 }
 
                 if (this.WPE9vrwuwg.Count > 0)
@@ -383,7 +383,7 @@ namespace VisioForge.Controls.VideoEdit
                     // progress comes from frame times instead.
                     if (this.graphMediaSeeking == null || this.Output_Format == VFVideoEditOutputFormat.AVI_PCM)
                     {
-                        if (this.y6IJDDdKL8 != null)
+                        if (this.onProgressHandlers != null)
                         {
                             // SampleTime is scaled to 100 ns units before dividing by timelineDuration.
                             // For example, 30 s gives 300,000,000, and over 1,200,000,000 that is
@@ -400,7 +400,7 @@ namespace VisioForge.Controls.VideoEdit
                     }
                 }
 
-                if (this.icDJIZXWKA != null)
+                if (this.onVideoFrameBufferHandlers != null)
                 {
                     bool updateData = false;
 
@@ -408,7 +408,7 @@ namespace VisioForge.Controls.VideoEdit
                     // only if it sets UpdateData.
                     var v = new VideoFrameBufferEventArgs(ref this.VgCJSGYgGS, width, height, pix_fmt, 0L, 0L, ref updateData, string.Empty);
 
-                    this.icDJIZXWKA(this, v);
+                    this.onVideoFrameBufferHandlers(this, v);
 
                     if (v.UpdateData)
                     {
@@ -416,7 +416,7 @@ namespace VisioForge.Controls.VideoEdit
                     }
                 }
 
-                if (this.MrqJjfHl6J != null)
+                if (this.onVideoFrameBitmapHandlers != null)
                 {
                     try
                     {
@@ -442,7 +442,7 @@ namespace VisioForge.Controls.VideoEdit
 
                         var v = new VideoFrameBitmapEventArgs(ref this.e4QJUXJ8UI, ref updateData, (long)(e.SampleTime * 1000), (long)(e.SampleTime * 1000), String.Empty);
 
-                        this.MrqJjfHl6J(this, v);
+                        this.onVideoFrameBitmapHandlers(this, v);
 
                         if (v.UpdateData)
                         {
@@ -456,7 +456,7 @@ namespace VisioForge.Controls.VideoEdit
                     }
                 }
 
-                if (this.i8nJEk6LnH != null)
+                if (this.onVideoFrameBufferWPFHandlers != null)
                 {
                     // The copy is taken again because the handlers above may have written changes
                     // back into e.Buffer.
@@ -466,7 +466,7 @@ namespace VisioForge.Controls.VideoEdit
 
                     var v = new VideoFrameBufferEventArgs(ref this.VgCJSGYgGS, width, height, pix_fmt, 0L, 0L, ref updateData, string.Empty);
 
-                    this.i8nJEk6LnH(this, v);
+                    this.onVideoFrameBufferWPFHandlers(this, v);
 
                     if (v.UpdateData)
                     {
@@ -474,7 +474,7 @@ namespace VisioForge.Controls.VideoEdit
                     }
                 }
 
-                if (this.LcpJY0scj5 != null)
+                if (this.onVideoFrameBuffer32Handlers != null)
                 {
                     // Four bytes per pixel. For example, 640x480 gives 1,228,800 bytes.
                     int len = width * height * 4;
@@ -495,13 +495,13 @@ namespace VisioForge.Controls.VideoEdit
 
                     Marshal.Copy(this.frameBufferRGB32Ptr, this.frameBufferRGB32, 0, this.frameBufferRGB32Size);
 
-                    if (this.LcpJY0scj5 != null)
+                    if (this.onVideoFrameBuffer32Handlers != null)
                     {
                         bool updateData = false;
 
                         var v = new VideoFrameBufferEventArgs(ref this.frameBufferRGB32, width, height, PixelFormat.Format32bppArgb, (long)(e.SampleTime * 1000), (long)(e.MediaSampleEndTime * 1000), ref updateData, string.Empty);
 
-                        this.LcpJY0scj5(this, v);
+                        this.onVideoFrameBuffer32Handlers(this, v);
 
                         // Changes go back into the frame only through the conversion below, and
                         // only when the handler sets UpdateData.

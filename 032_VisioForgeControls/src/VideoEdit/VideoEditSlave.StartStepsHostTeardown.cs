@@ -229,7 +229,7 @@ namespace VisioForge.Controls.VideoEdit
         private object SettingsSave() => ObjectToXmlString(this);
 
         /// <summary>The encryptor's end goes to the OnStop handlers, as a conversion's does.</summary>
-        private void FastEncrypt_OnComplete(object sender, VideoEditStopEventArgs e) => this.TsIJxpHeq6?.Invoke(this, e);
+        private void FastEncrypt_OnComplete(object sender, VideoEditStopEventArgs e) => this.onStopHandlers?.Invoke(this, e);
 
         private static string GetNoSourcesMessage() => Resources.Resources.Input_files_not_found;
 

@@ -316,7 +316,7 @@ namespace VisioForge.Controls.VideoEdit
 
             // The handler is attached after the field is set, so it is bound to the instance now
             // held in frameBarcodeReader.
-            frameBarcodeReader.OnBarcode += EUaJKYemA2;
+            frameBarcodeReader.OnBarcode += onBarcodeDetectedHandlers;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -244,9 +244,9 @@ namespace VisioForge.Controls.VideoEdit
 
 			// The event fires before the Video_Renderer settings are read below, so a handler can
 			// still change them and have the change applied.
-			if (YApJZbU6x2 != null)
+			if (onWPFFillParametersHandlers != null)
 			{
-				YApJZbU6x2(this, new EventArgs());
+				onWPFFillParametersHandlers(this, new EventArgs());
 			}
 
 			dsMainScreen.ForceRect = false;
@@ -360,9 +360,9 @@ namespace VisioForge.Controls.VideoEdit
 					return;
 				}
 
-				if (xuBJW2g8pL != null)
+				if (onAudioFrameBufferHandlers != null)
 				{
-					xuBJW2g8pL(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, GetSampleGrabberSampleRate(audioGrabberFilter), audioGrabberFilter.Channels, GetSampleGrabberBitsPerSample(audioGrabberFilter), 1, e.SampleTime, audioGrabberFilter.AudioFormat));
+					onAudioFrameBufferHandlers(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, GetSampleGrabberSampleRate(audioGrabberFilter), audioGrabberFilter.Channels, GetSampleGrabberBitsPerSample(audioGrabberFilter), 1, e.SampleTime, audioGrabberFilter.AudioFormat));
 				}
 			}
 			catch
@@ -396,9 +396,9 @@ namespace VisioForge.Controls.VideoEdit
 				// should copy it if they need it later.
 				Marshal.Copy(e.Buffer, motionDetectionMatrix, 0, e.BufferLen);
 
-				if (chFJXgnwSF != null)
+				if (onMotionHandlers != null)
 				{
-					chFJXgnwSF(this, new MotionDetectionEventArgs(e.Similarity, motionDetectionMatrix));
+					onMotionHandlers(this, new MotionDetectionEventArgs(e.Similarity, motionDetectionMatrix));
 				}
 			}
 			catch

@@ -136,7 +136,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             // The event is raised again with this object as sender and new arguments. When there
             // are no subscribers, nothing happens.
-            this.chFJXgnwSF?.Invoke(this, new MotionDetectionEventArgs(e.Level, e.Matrix));
+            this.onMotionHandlers?.Invoke(this, new MotionDetectionEventArgs(e.Level, e.Matrix));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -95,13 +95,13 @@ namespace VisioForge.Controls.VideoEdit
                 // This is a lock-free subscribe loop. If another thread changed the field between
                 // the read and CompareExchange, the exchange fails and the loop retries with the
                 // newer list. Adding null leaves the list unchanged and ends after one pass.
-                EventHandler<EventArgs> current = UHDJFsUXV4;
+                EventHandler<EventArgs> current = wpfPropertiesChangedHandlers;
                 EventHandler<EventArgs> original;
                 do
                 {
                     original = current;
                     var combined = (EventHandler<EventArgs>)Delegate.Combine(original, value);
-                    current = Interlocked.CompareExchange(ref UHDJFsUXV4, combined, original);
+                    current = Interlocked.CompareExchange(ref wpfPropertiesChangedHandlers, combined, original);
                 }
                 while (current != original);
             }
@@ -110,13 +110,13 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // This is a lock-free unsubscribe loop. Removing a handler that is not in the list
                 // yields the same list, so the exchange succeeds and the loop ends.
-                EventHandler<EventArgs> current = UHDJFsUXV4;
+                EventHandler<EventArgs> current = wpfPropertiesChangedHandlers;
                 EventHandler<EventArgs> original;
                 do
                 {
                     original = current;
                     var reduced = (EventHandler<EventArgs>)Delegate.Remove(original, value);
-                    current = Interlocked.CompareExchange(ref UHDJFsUXV4, reduced, original);
+                    current = Interlocked.CompareExchange(ref wpfPropertiesChangedHandlers, reduced, original);
                 }
                 while (current != original);
             }
@@ -130,26 +130,26 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                EventHandler<EventArgs> current = mUjJfuvTUf;
+                EventHandler<EventArgs> current = wpfNewFrameArrivedHandlers;
                 EventHandler<EventArgs> original;
                 do
                 {
                     original = current;
                     var combined = (EventHandler<EventArgs>)Delegate.Combine(original, value);
-                    current = Interlocked.CompareExchange(ref mUjJfuvTUf, combined, original);
+                    current = Interlocked.CompareExchange(ref wpfNewFrameArrivedHandlers, combined, original);
                 }
                 while (current != original);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                EventHandler<EventArgs> current = mUjJfuvTUf;
+                EventHandler<EventArgs> current = wpfNewFrameArrivedHandlers;
                 EventHandler<EventArgs> original;
                 do
                 {
                     original = current;
                     var reduced = (EventHandler<EventArgs>)Delegate.Remove(original, value);
-                    current = Interlocked.CompareExchange(ref mUjJfuvTUf, reduced, original);
+                    current = Interlocked.CompareExchange(ref wpfNewFrameArrivedHandlers, reduced, original);
                 }
                 while (current != original);
             }
@@ -163,26 +163,26 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                EventHandler<EventArgs> current = WN5JArxGM9;
+                EventHandler<EventArgs> current = wpfCloseHandlers;
                 EventHandler<EventArgs> original;
                 do
                 {
                     original = current;
                     var combined = (EventHandler<EventArgs>)Delegate.Combine(original, value);
-                    current = Interlocked.CompareExchange(ref WN5JArxGM9, combined, original);
+                    current = Interlocked.CompareExchange(ref wpfCloseHandlers, combined, original);
                 }
                 while (current != original);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                EventHandler<EventArgs> current = WN5JArxGM9;
+                EventHandler<EventArgs> current = wpfCloseHandlers;
                 EventHandler<EventArgs> original;
                 do
                 {
                     original = current;
                     var reduced = (EventHandler<EventArgs>)Delegate.Remove(original, value);
-                    current = Interlocked.CompareExchange(ref WN5JArxGM9, reduced, original);
+                    current = Interlocked.CompareExchange(ref wpfCloseHandlers, reduced, original);
                 }
                 while (current != original);
             }
@@ -197,7 +197,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             // The field is copied to a local first, so an unsubscribe on another thread cannot
             // make it null between the check and the call.
-            EventHandler<EventArgs> handler = TsIJxpHeq6;
+            EventHandler<EventArgs> handler = onStopHandlers;
             if (handler != null)
             {
                 handler(this, e);
@@ -216,26 +216,26 @@ namespace VisioForge.Controls.VideoEdit
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                EventHandler<AFMotionDetectionEventArgs> current = aACJ1ijToC;
+                EventHandler<AFMotionDetectionEventArgs> current = onAForgeMotionDetectionHandlers;
                 EventHandler<AFMotionDetectionEventArgs> original;
                 do
                 {
                     original = current;
                     var combined = (EventHandler<AFMotionDetectionEventArgs>)Delegate.Combine(original, value);
-                    current = Interlocked.CompareExchange(ref aACJ1ijToC, combined, original);
+                    current = Interlocked.CompareExchange(ref onAForgeMotionDetectionHandlers, combined, original);
                 }
                 while (current != original);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                EventHandler<AFMotionDetectionEventArgs> current = aACJ1ijToC;
+                EventHandler<AFMotionDetectionEventArgs> current = onAForgeMotionDetectionHandlers;
                 EventHandler<AFMotionDetectionEventArgs> original;
                 do
                 {
                     original = current;
                     var reduced = (EventHandler<AFMotionDetectionEventArgs>)Delegate.Remove(original, value);
-                    current = Interlocked.CompareExchange(ref aACJ1ijToC, reduced, original);
+                    current = Interlocked.CompareExchange(ref onAForgeMotionDetectionHandlers, reduced, original);
                 }
                 while (current != original);
             }
@@ -264,7 +264,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void FireOnError(object sender, ErrorsEventArgs e)
         {
-            if (Rc3JdaDPrd != null)
+            if (onErrorHandlers != null)
             {
                 try
                 {
@@ -276,7 +276,7 @@ namespace VisioForge.Controls.VideoEdit
                         }
                         else
                         {
-                            Rc3JdaDPrd(this, e);
+                            onErrorHandlers(this, e);
                         }
                     }
                     else
@@ -291,12 +291,12 @@ namespace VisioForge.Controls.VideoEdit
                             }
                             catch
                             {
-                                Rc3JdaDPrd(this, e);
+                                onErrorHandlers(this, e);
                             }
                         }
                         else
                         {
-                            Rc3JdaDPrd(this, e);
+                            onErrorHandlers(this, e);
                         }
                     }
                 }
@@ -314,9 +314,9 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void FireOnError(ErrorsEventArgs e)
         {
-            if (Rc3JdaDPrd != null)
+            if (onErrorHandlers != null)
             {
-                Rc3JdaDPrd(this, e);
+                onErrorHandlers(this, e);
             }
         }
 
@@ -328,7 +328,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Error(string level, string message)
         {
-            if (Rc3JdaDPrd == null)
+            if (onErrorHandlers == null)
             {
                 return;
             }
@@ -337,13 +337,13 @@ namespace VisioForge.Controls.VideoEdit
             // other than Error, Warn or Debug, including Info, Trace and Fatal, is dropped.
             if (level == "Error")
             {
-                Rc3JdaDPrd(null, new ErrorsEventArgs(DebugLevel.Error, message));
+                onErrorHandlers(null, new ErrorsEventArgs(DebugLevel.Error, message));
                 return;
             }
 
             if (level == "Warn")
             {
-                Rc3JdaDPrd(null, new ErrorsEventArgs(DebugLevel.Warning, message));
+                onErrorHandlers(null, new ErrorsEventArgs(DebugLevel.Warning, message));
                 return;
             }
 
@@ -353,7 +353,7 @@ namespace VisioForge.Controls.VideoEdit
                 // them through.
                 if (debugModeEnabled)
                 {
-                    Rc3JdaDPrd(null, new ErrorsEventArgs(DebugLevel.Debug, message));
+                    onErrorHandlers(null, new ErrorsEventArgs(DebugLevel.Debug, message));
                 }
             }
         }
@@ -395,9 +395,9 @@ namespace VisioForge.Controls.VideoEdit
             }
             catch
             {
-                if (Rc3JdaDPrd != null)
+                if (onErrorHandlers != null)
                 {
-                    Rc3JdaDPrd(this, new ErrorsEventArgs(DebugLevel.Error, "Unable to init NLog. Error reporting disabled."));
+                    onErrorHandlers(this, new ErrorsEventArgs(DebugLevel.Error, "Unable to init NLog. Error reporting disabled."));
                 }
             }
         }
