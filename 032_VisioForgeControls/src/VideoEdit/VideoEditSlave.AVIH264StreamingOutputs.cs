@@ -36,8 +36,8 @@ namespace VisioForge.Controls.VideoEdit
                 this.avi_encoder.VideoCodec = this.Video_Codec;
             }
             this.avi_encoder.VideoUseCompressionDecodeUncompressedToRGB = this.Video_Use_Compression_DecodeUncompressedToRGB;
-            this.avi_encoder.AudioEnabled = this.vsk9cWiI6x;
-            if (this.vsk9cWiI6x)
+            this.avi_encoder.AudioEnabled = this.audioStreamsFound;
+            if (this.audioStreamsFound)
             {
                 this.avi_encoder.AudioBPS = this.Audio_Codec_BPS;
                 this.avi_encoder.AudioChannels = this.Audio_Codec_Channels;
@@ -100,7 +100,7 @@ namespace VisioForge.Controls.VideoEdit
             }
             // With audio enabled, Build is not called here, so the graph stays unbuilt after this
             // method.
-            if (!this.vsk9cWiI6x)
+            if (!this.audioStreamsFound)
             {
                 this.avi_encoder.Build(this.engineFilterGraph);
             }
@@ -268,38 +268,38 @@ namespace VisioForge.Controls.VideoEdit
         {
             if (this.audioOutPin0 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.engineFilterGraph, 0, this.audioOutPin0);
+                this.h264OutputEncoder.ConnectAudioInX(this.engineFilterGraph, 0, this.audioOutPin0);
             }
             if (this.audioOutPin1 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.engineFilterGraph, 1, this.audioOutPin1);
+                this.h264OutputEncoder.ConnectAudioInX(this.engineFilterGraph, 1, this.audioOutPin1);
             }
             if (this.audioOutPin2 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.engineFilterGraph, 2, this.audioOutPin2);
+                this.h264OutputEncoder.ConnectAudioInX(this.engineFilterGraph, 2, this.audioOutPin2);
             }
             if (this.audioOutPin3 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.engineFilterGraph, 3, this.audioOutPin3);
+                this.h264OutputEncoder.ConnectAudioInX(this.engineFilterGraph, 3, this.audioOutPin3);
             }
             if (this.audioOutPin4 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.engineFilterGraph, 4, this.audioOutPin4);
+                this.h264OutputEncoder.ConnectAudioInX(this.engineFilterGraph, 4, this.audioOutPin4);
             }
             if (this.audioOutPin5 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.engineFilterGraph, 5, this.audioOutPin5);
+                this.h264OutputEncoder.ConnectAudioInX(this.engineFilterGraph, 5, this.audioOutPin5);
             }
             if (this.audioOutPin6 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.engineFilterGraph, 6, this.audioOutPin6);
+                this.h264OutputEncoder.ConnectAudioInX(this.engineFilterGraph, 6, this.audioOutPin6);
             }
             if (this.audioOutPin7 != null)
             {
-                this.opb9EfZhZi.ConnectAudioInX(this.engineFilterGraph, 7, this.audioOutPin7);
+                this.h264OutputEncoder.ConnectAudioInX(this.engineFilterGraph, 7, this.audioOutPin7);
             }
             // A Build failure is only logged.
-            if (!this.opb9EfZhZi.Build(this.engineFilterGraph))
+            if (!this.h264OutputEncoder.Build(this.engineFilterGraph))
             {
                 Cwrq9A2HZC.Error("Unable to build H264 graph.");
             }

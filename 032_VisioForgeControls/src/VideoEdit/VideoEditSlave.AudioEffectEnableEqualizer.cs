@@ -69,9 +69,9 @@ namespace VisioForge.Controls.VideoEdit
                         this.audioStreamEffects7.Filters_Get(id).Enabled = enable;
                     }
                 }
-                else if (this.vsk9cWiI6x)
+                else if (this.audioStreamsFound)
                 {
-                    // Setting a single stream only happens while vsk9cWiI6x is true. Otherwise any
+                    // Setting a single stream only happens while audioStreamsFound is true. Otherwise any
                     // index other than -1 does nothing.
                     switch (streamIndex)
                     {
@@ -206,7 +206,7 @@ namespace VisioForge.Controls.VideoEdit
                 else
                 {
                     // Unlike Audio_Effects_Enable, this per-stream branch is not gated on
-                    // vsk9cWiI6x. Indexes outside 0 to 7 fall through the switch and change
+                    // audioStreamsFound. Indexes outside 0 to 7 fall through the switch and change
                     // nothing.
                     switch (streamIndex)
                     {

@@ -124,7 +124,7 @@ namespace VisioForge.Controls.VideoEdit
                                   {
                                       Filename = Output_Filename,
                                       OutputFormat = (VisioForge.Types.FFMPEGOutputFormat)this.FFMPEG_OutputFormat,
-                                      AudioAvailable = this.vsk9cWiI6x,
+                                      AudioAvailable = this.audioStreamsFound,
                                       VideoBitrate = FFMPEG_VideoBitrate,
                                       VideoMaxRate = FFMPEG_VideoMaxBitrate,
                                       VideoMinRate = FFMPEG_VideoMinBitrate,
@@ -296,16 +296,16 @@ namespace VisioForge.Controls.VideoEdit
             this.webm_encoder = new DSWebMEncoder
                           {
                               Filename = Output_Filename,
-                              AudioEnabled = this.vsk9cWiI6x,
+                              AudioEnabled = this.audioStreamsFound,
                               VideoBitrate = this.WebM_Video_Bitrate,
                               VideoMode = this.WebM_Video_Mode,
                               VideoEndUsage = this.WebM_Video_EndUsage,
                               VideoThreadCount = this.WebM_Video_ThreadCount
                           };
 
-            // Audio settings are applied only when vsk9cWiI6x is true. Otherwise the encoder keeps
+            // Audio settings are applied only when audioStreamsFound is true. Otherwise the encoder keeps
             // its own defaults for them.
-            if (this.vsk9cWiI6x)
+            if (this.audioStreamsFound)
             {
                 webm_encoder.AudioMode = this.WebM_Audio_Mode;
                 this.webm_encoder.AudioQuality = this.WebM_Audio_Quality;
@@ -347,9 +347,9 @@ namespace VisioForge.Controls.VideoEdit
                 }
             }
 
-            // When vsk9cWiI6x is true, Build is deferred to MakeWebMEncoderAfter, which connects
+            // When audioStreamsFound is true, Build is deferred to MakeWebMEncoderAfter, which connects
             // the audio first. That method is then the only place the encoder gets built.
-            if (!this.vsk9cWiI6x)
+            if (!this.audioStreamsFound)
             {
                 this.webm_encoder.Build(this.engineFilterGraph);
             }

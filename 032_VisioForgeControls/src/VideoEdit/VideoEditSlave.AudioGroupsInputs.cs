@@ -57,9 +57,9 @@ namespace VisioForge.Controls.VideoEdit
                 for (int track = 0; track < 8; track++)
                 {
                     bool slotUsed = false;
-                    for (int i = 0; i < this.oCX9t5algf.Count; i++)
+                    for (int i = 0; i < this.inputStreamList.Count; i++)
                     {
-                        if (this.oCX9t5algf[i].StreamType == VFVideoEditStreamType.ltFile && this.oCX9t5algf[i].TargetAudioStream == track)
+                        if (this.inputStreamList[i].StreamType == VFVideoEditStreamType.ltFile && this.inputStreamList[i].TargetAudioStream == track)
                         {
                             slotUsed = true;
                             break;
@@ -85,9 +85,9 @@ namespace VisioForge.Controls.VideoEdit
                     long position = 0L;
                     AMMediaType amMediaType = new AMMediaType();
 
-                    for (int i = 0; i < this.oCX9t5algf.Count; i++)
+                    for (int i = 0; i < this.inputStreamList.Count; i++)
                     {
-                        VFStream stream = this.oCX9t5algf[i];
+                        VFStream stream = this.inputStreamList[i];
                         if (stream.StreamType != VFVideoEditStreamType.ltFile || stream.TargetAudioStream != track)
                         {
                             continue;
@@ -193,9 +193,9 @@ namespace VisioForge.Controls.VideoEdit
 
                         this.audioTimelineTrack.SrcAdd(this.audioSourceNode);
 
-                        for (int j = 0; j < this.ocM98QV9AL.Count; j++)
+                        for (int j = 0; j < this.audioFadeList.Count; j++)
                         {
-                            VFAudioFade fade = this.ocM98QV9AL[j];
+                            VFAudioFade fade = this.audioFadeList[j];
                             // A fade is applied only when it belongs to this track and lies wholly
                             // inside the clip's start..stop span.
                             if (fade.TrackNum != track || fade.StartTime * 10000L < start || fade.StopTime * 10000L > stop)

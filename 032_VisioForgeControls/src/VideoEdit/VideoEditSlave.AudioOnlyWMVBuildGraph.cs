@@ -41,7 +41,7 @@ namespace VisioForge.Controls.VideoEdit
 				WMVInternalProfilesData = this.wmvInternalProfileData,
 				WMVInternalProfilesNames = this.wmvInternalProfileNames,
 				WMV8Profiles = this.wmv8ProfileList,
-				AudioPresent = (this.audioOutPin0 != null && this.vsk9cWiI6x),
+				AudioPresent = (this.audioOutPin0 != null && this.audioStreamsFound),
 				VideoPresent = false
 			};
 
@@ -86,7 +86,7 @@ namespace VisioForge.Controls.VideoEdit
 		/// <summary>
 		/// Builds the audio and video encoder. Video is enabled only when videoChainEndPin is set, and
 		/// the frame size comes from VideoWidth and VideoHeight. As in BuildGraph, audio needs both
-		/// audioOutPin0 and vsk9cWiI6x.
+		/// audioOutPin0 and audioStreamsFound.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ValidateParametersWM()
@@ -136,7 +136,7 @@ namespace VisioForge.Controls.VideoEdit
 				WMVInternalProfilesData = this.wmvInternalProfileData,
 				WMVInternalProfilesNames = this.wmvInternalProfileNames,
 				WMV8Profiles = this.wmv8ProfileList,
-				AudioPresent = (this.audioOutPin0 != null && this.vsk9cWiI6x),
+				AudioPresent = (this.audioOutPin0 != null && this.audioStreamsFound),
 				VideoPresent = (this.videoChainEndPin != null),
 				VideoWidth = this.VideoWidth,
 				VideoHeight = this.VideoHeight
@@ -202,7 +202,7 @@ namespace VisioForge.Controls.VideoEdit
 				vFStream.SourceAudioStream = sourceStream;
 				vFStream.TargetAudioStream = targetStream;
 
-				this.oCX9t5algf.Add(vFStream);
+				this.inputStreamList.Add(vFStream);
 			}
 			catch
 			{
@@ -229,7 +229,7 @@ namespace VisioForge.Controls.VideoEdit
 				vFStream.Stretch = an;
 				vFStream.Rate = av;
 
-				this.oCX9t5algf.Add(vFStream);
+				this.inputStreamList.Add(vFStream);
 			}
 			catch
 			{
@@ -262,7 +262,7 @@ namespace VisioForge.Controls.VideoEdit
 				// at its default.
 				vFStream.TargetAudioStream = 0;
 
-				this.oCX9t5algf.Add(vFStream);
+				this.inputStreamList.Add(vFStream);
 			}
 			catch
 			{

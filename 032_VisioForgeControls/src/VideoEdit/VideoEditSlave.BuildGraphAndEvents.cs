@@ -52,7 +52,7 @@ namespace VisioForge.Controls.VideoEdit
                 }
 
                 // cleanup
-                ClearTransitionList(this.KgrqGj3t51);
+                ClearTransitionList(this.transitionList);
 
                 Destroy_Graph();
 
@@ -67,9 +67,9 @@ namespace VisioForge.Controls.VideoEdit
                 // Status is set before listeners are notified, so handlers already see Stopped.
                 this.Status = VFVideoEditStatus.Stopped;
 
-                if (this.cJsJkSb4Pp != null)
+                if (this.screenHostControl != null)
                 {
-                    this.cJsJkSb4Pp.Invalidate();
+                    this.screenHostControl.Invalidate();
                 }
 
                 // This event is raised only for the Overlay renderer.

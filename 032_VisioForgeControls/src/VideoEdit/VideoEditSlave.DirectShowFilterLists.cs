@@ -64,7 +64,7 @@ namespace VisioForge.Controls.VideoEdit
                 // The live list is returned here as well. It is empty until
                 // DirectShow_Filters_ProblemFilters_Fill has run, and it changes on each later
                 // fill.
-                return this.OxSqangCwk;
+                return this.problemFilterNames;
             }
             catch
             {
@@ -79,7 +79,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DirectShow_Filters_EventWatcher_Add(string name)
         {
-            this.ulr9owvvpC.Add(name);
+            this.eventWatcherFilterNames.Add(name);
         }
 
         /// <summary>
@@ -88,7 +88,7 @@ namespace VisioForge.Controls.VideoEdit
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DirectShow_Filters_EventWatcher_Clear()
         {
-            this.ulr9owvvpC.Clear();
+            this.eventWatcherFilterNames.Clear();
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             IntPtr zero = IntPtr.Zero;
             // Each fill replaces the earlier result instead of adding to it.
-            this.OxSqangCwk.Clear();
+            this.problemFilterNames.Clear();
             IFilterMapper2 mapper = (IFilterMapper2)new FilterMapper2();
             IEnumMoniker ppEnumMoniker = null;
             // Output types. Entries come in pairs of major type then subtype, so this array must
@@ -156,7 +156,7 @@ namespace VisioForge.Controls.VideoEdit
                             // added more than once.
                             if (this.k4fqY0dVFa.IndexOf(filter) == -1)
                             {
-                                this.OxSqangCwk.Add(filter);
+                                this.problemFilterNames.Add(filter);
                             }
                             Marshal.ReleaseComObject(bag2);
                         }

@@ -147,10 +147,10 @@ namespace VisioForge.Controls.VideoEdit
 
             try
             {
-                if (this.e4QJUXJ8UI != null)
+                if (this.frameEventBitmap != null)
                 {
-                    this.e4QJUXJ8UI.Dispose();
-                    this.e4QJUXJ8UI = null;
+                    this.frameEventBitmap.Dispose();
+                    this.frameEventBitmap = null;
                 }
             }
             catch

@@ -275,15 +275,15 @@ namespace VisioForge.Controls.VideoEdit
                 directShowFilterNames = new List<string>();
                 DFo9nx7GU6 = new List<VFMFPVideoEffect>();
                 JKE9yk27PX = new List<VFMFPVideoEffect>();
-                oCX9t5algf = new List<VFStream>();
-                KgrqGj3t51 = new List<VFTransition>();
+                inputStreamList = new List<VFStream>();
+                transitionList = new List<VFTransition>();
                 transitionNameList = new List<string>();
-                WPE9vrwuwg = new List<VFDESTrack>();
-                OxSqangCwk = new List<string>();
+                desTrackList = new List<VFDESTrack>();
+                problemFilterNames = new List<string>();
                 k4fqY0dVFa = new List<string>();
 
-                ulr9owvvpC = new ArrayList();
-                ocM98QV9AL = new List<VFAudioFade>();
+                eventWatcherFilterNames = new ArrayList();
+                audioFadeList = new List<VFAudioFade>();
                 deinterlaceModes = new List<String>();
                 Debug_Dir = String.Empty;
                 Debug_Mode = false;
@@ -293,7 +293,7 @@ namespace VisioForge.Controls.VideoEdit
                 wmvInternalProfileNames = new List<string>();
                 wmv8ProfileList = new List<DSWMV8Profile>();
                 graphEventWorker = new VFEventWorker();
-                hqUqPdIoBW = new List<string>();
+                videoFilterNames = new List<string>();
 
                 WLqJJYSgvc = GetTVMatrix();
                 // Compressor and legacy filter devices are enumerated once here. Codecs installed
@@ -385,7 +385,7 @@ namespace VisioForge.Controls.VideoEdit
                 WMV8Profile_Init();
                 Video_Renderer_Deinterlace_Modes_Fill();
 
-                OxxqULGiWH = new VFMeritManager(directShowFilterDevices);
+                filterMeritManager = new VFMeritManager(directShowFilterDevices);
             }
             catch
             {
@@ -470,7 +470,7 @@ namespace VisioForge.Controls.VideoEdit
 
             // This throws NullReferenceException if VideoEditSlaveInit has not created the fade
             // list.
-            ocM98QV9AL.Add(t);
+            audioFadeList.Add(t);
         }
 
         /// <summary>
@@ -480,7 +480,7 @@ namespace VisioForge.Controls.VideoEdit
         public void Audio_Fades_Clear()
         {
             // This removes the fades for every stream index, not just one.
-            ocM98QV9AL.Clear();
+            audioFadeList.Clear();
         }
     }
 }

@@ -31,7 +31,7 @@ namespace VisioForge.Controls.VideoEdit
 			try
 			{
 				// Any failure returns 0, which cannot be told apart from a real merit of 0.
-				return OxxqULGiWH.GetFilterMerit(name, String.Empty);
+				return filterMeritManager.GetFilterMerit(name, String.Empty);
 			}
 			catch
 			{
@@ -44,7 +44,7 @@ namespace VisioForge.Controls.VideoEdit
 		{
 			try
 			{
-				return OxxqULGiWH.SetFilterMerit(name, String.Empty, merit);
+				return filterMeritManager.SetFilterMerit(name, String.Empty, merit);
 			}
 			catch
 			{
@@ -153,7 +153,7 @@ namespace VisioForge.Controls.VideoEdit
                 vFStream.SetBlankColor(color);
 
                 // If anything above throws, the exception is swallowed and no clip is added.
-                this.oCX9t5algf.Add(vFStream);
+                this.inputStreamList.Add(vFStream);
             }
              catch
             {
@@ -164,7 +164,7 @@ namespace VisioForge.Controls.VideoEdit
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Input_Clear_List()
 		{
-			oCX9t5algf.Clear();
+			inputStreamList.Clear();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -195,7 +195,7 @@ namespace VisioForge.Controls.VideoEdit
                 vFTransition.PIPOffsetY = top;
                 vFTransition.PIPWidth = width;
                 vFTransition.PIPHeight = height;
-                this.KgrqGj3t51.Add(vFTransition);
+                this.transitionList.Add(vFTransition);
             }
             catch 
             {
@@ -603,22 +603,22 @@ namespace VisioForge.Controls.VideoEdit
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Video_Filters_Add(String name)
 		{
-			this.hqUqPdIoBW.Add(name);
+			this.videoFilterNames.Add(name);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Video_Filters_Clear()
 		{
-			this.hqUqPdIoBW.Clear();
+			this.videoFilterNames.Clear();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Video_Filters_Delete(String name)
 		{
-			if (this.hqUqPdIoBW.IndexOf(name) != -1)
+			if (this.videoFilterNames.IndexOf(name) != -1)
 			{
 				// Remove drops only the first match, and Add allows duplicates.
-				this.hqUqPdIoBW.Remove(name);
+				this.videoFilterNames.Remove(name);
 			}
 		}
 		#endregion

@@ -179,16 +179,16 @@ namespace VisioForge.Controls.VideoEdit
             set
             {
                 // The field is written before the null check, so the getter returns the new value
-                // whether or not dc8qrnPx0m exists yet.
+                // whether or not chromaKeyProcessor exists yet.
                 chromaKeyContrastHighSetting = value;
-                // With no dc8qrnPx0m object the value is only stored here; nothing else happens in
+                // With no chromaKeyProcessor object the value is only stored here; nothing else happens in
                 // this setter.
-                if (dc8qrnPx0m == null)
+                if (chromaKeyProcessor == null)
                     return;
 
-                // Pushes the value straight into dc8qrnPx0m, so a change made while it exists
+                // Pushes the value straight into chromaKeyProcessor, so a change made while it exists
                 // takes effect at once rather than on the next start.
-                dc8qrnPx0m.ContrastHigh = value;
+                chromaKeyProcessor.ContrastHigh = value;
             }
         }
 
@@ -201,14 +201,14 @@ namespace VisioForge.Controls.VideoEdit
             set
             {
                 // Same order as ChromaKey_ContrastHigh: store first, then forward only when
-                // dc8qrnPx0m is set.
+                // chromaKeyProcessor is set.
                 chromaKeyContrastLowSetting = value;
-                if (dc8qrnPx0m == null)
+                if (chromaKeyProcessor == null)
                     return;
 
                 // No check against ChromaKey_ContrastHigh is made here, so a low value above the
                 // high value is passed through unchanged.
-                dc8qrnPx0m.ContrastLow = value;
+                chromaKeyProcessor.ContrastLow = value;
             }
         }
 
@@ -218,7 +218,7 @@ namespace VisioForge.Controls.VideoEdit
         public bool ChromaKey_Enabled
         {
             get { return i0Je6fRIJ1; }
-            // Unlike the other chroma key setters, this one never touches dc8qrnPx0m; toggling it
+            // Unlike the other chroma key setters, this one never touches chromaKeyProcessor; toggling it
             // does not reach an existing object from here.
             set { i0Je6fRIJ1 = value; }
         }
@@ -231,13 +231,13 @@ namespace VisioForge.Controls.VideoEdit
             get { return chromaKeyColorSetting; }
             set
             {
-                // Stored before the null check so the getter and dc8qrnPx0m agree after the set.
+                // Stored before the null check so the getter and chromaKeyProcessor agree after the set.
                 chromaKeyColorSetting = value;
-                if (dc8qrnPx0m == null)
+                if (chromaKeyProcessor == null)
                     return;
 
-                // Forwards the color to dc8qrnPx0m immediately when it exists.
-                dc8qrnPx0m.Color = value;
+                // Forwards the color to chromaKeyProcessor immediately when it exists.
+                chromaKeyProcessor.Color = value;
             }
         }
 
@@ -252,13 +252,13 @@ namespace VisioForge.Controls.VideoEdit
                 // The filename is stored as given; null or an empty string is not rejected here.
                 chromaKeyImageFilename = value;
 
-                // Only a present dc8qrnPx0m receives the new image, so setting the name before it
+                // Only a present chromaKeyProcessor receives the new image, so setting the name before it
                 // exists only records it.
-                if (dc8qrnPx0m != null)
+                if (chromaKeyProcessor != null)
                 {
                     // The image goes through SetChromaKeyImageFilename instead of a direct
-                    // property set, with dc8qrnPx0m passed in as the target.
-                    SetChromaKeyImageFilename(dc8qrnPx0m, value);
+                    // property set, with chromaKeyProcessor passed in as the target.
+                    SetChromaKeyImageFilename(chromaKeyProcessor, value);
                 }
             }
         }

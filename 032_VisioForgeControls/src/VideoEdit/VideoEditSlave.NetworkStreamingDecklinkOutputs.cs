@@ -109,8 +109,8 @@ namespace VisioForge.Controls.VideoEdit
 			networkWmvEncoder.AudioPresent = audioOutPin0 != null && Network_Streaming_Audio_Enabled;
 			networkWmvEncoder.VideoPresent = videoChainEndPin != null;
 
-			networkWmvEncoder.InputVideoWidth = vckqxJf1CD;
-			networkWmvEncoder.InputVideoHeight = te7qX5NFmV;
+			networkWmvEncoder.InputVideoWidth = currentVideoWidth;
+			networkWmvEncoder.InputVideoHeight = currentVideoHeight;
 
 			// On failure nothing is connected and Network_Streaming_URL keeps its previous value.
 			if (!networkWmvEncoder.Init(engineFilterGraph))

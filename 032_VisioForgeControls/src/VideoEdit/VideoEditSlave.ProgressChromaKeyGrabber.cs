@@ -197,7 +197,7 @@ namespace VisioForge.Controls.VideoEdit
             // nothing.
             if (this.ChromaKey_Enabled)
             {
-                this.dc8qrnPx0m = new MFPChromaKey()
+                this.chromaKeyProcessor = new MFPChromaKey()
                 {
                     ImageFilename = this.ChromaKey_ImageFilename, Color = this.ChromaKey_Color, ContrastHigh = this.ChromaKey_ContrastHigh, ContrastLow = this.ChromaKey_ContrastLow
                 };
@@ -209,10 +209,10 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                if (this.dc8qrnPx0m != null)
+                if (this.chromaKeyProcessor != null)
                 {
                     // The width and height come from the last frame seen by _DataGrabber_Buffer.
-                    this.dc8qrnPx0m.ApplyInPlace(Data, this.d66J9Q5ivM, this.ho7JqD98jV);
+                    this.chromaKeyProcessor.ApplyInPlace(Data, this.grabberFrameWidth, this.grabberFrameHeight);
                 }
             }
             catch
@@ -225,9 +225,9 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                if (this.w309eoInkc != null)
+                if (this.frameMotionDetector != null)
                 {
-                    this.w309eoInkc.RunFilter(buffer, this.d66J9Q5ivM, this.ho7JqD98jV);
+                    this.frameMotionDetector.RunFilter(buffer, this.grabberFrameWidth, this.grabberFrameHeight);
                 }
             }
             catch
@@ -251,17 +251,17 @@ namespace VisioForge.Controls.VideoEdit
 
                 // The frame size is stored in fields because chroma keying and motion detection
                 // read it from there, not from their arguments.
-                int width = this.d66J9Q5ivM = this.vckqxJf1CD = e.Width;
-                int height = this.ho7JqD98jV = this.te7qX5NFmV = e.Height;
+                int width = this.grabberFrameWidth = this.currentVideoWidth = e.Width;
+                int height = this.grabberFrameHeight = this.currentVideoHeight = e.Height;
 
                 PixelFormat pix_fmt = PixelFormat.Format24bppRgb;
 
                 this.grabberPixelFormat = pix_fmt;
 
                 // The scratch array is reallocated only when the buffer length changes.
-                if (this.VgCJSGYgGS == null || this.VgCJSGYgGS.Length != e.BufferLen)
+                if (this.grabberFrameBuffer == null || this.grabberFrameBuffer.Length != e.BufferLen)
                 {
-                    this.VgCJSGYgGS = new byte[e.BufferLen];
+                    this.grabberFrameBuffer = new byte[e.BufferLen];
                 }
 
                 // The frame is flipped here and flipped back at the end, so every step in between,
@@ -276,7 +276,7 @@ namespace VisioForge.Controls.VideoEdit
                     this.onVideoFrameBufferOriginalHandlers(this, v);
                 }
 
-                if (this.WPE9vrwuwg.Count > 0)
+                if (this.desTrackList.Count > 0)
                 {
                     // Frame times go from seconds to milliseconds and then, below, to 100 ns units
                     // to match track and image times. For example, SampleTime 2.5 s gives 2500 ms
@@ -287,7 +287,7 @@ namespace VisioForge.Controls.VideoEdit
                     time_start *= 10000;
                     time_end *= 10000;
 
-                    foreach (VFDESTrack track in this.WPE9vrwuwg)
+                    foreach (VFDESTrack track in this.desTrackList)
                     {
                         // Only the first image track that covers the whole frame interval is used.
                         // The break below stops the search even when that track draws nothing.
@@ -331,12 +331,12 @@ namespace VisioForge.Controls.VideoEdit
                     MFP.Draw_RGB24OnRGB24S(this.WLqJJYSgvc, 120, 30, ImageHelper.GetStrideRGB24(120), e.Buffer, width, height, ImageHelper.GetStrideRGB24(width), 0, 0);
                 }
 
-                if (this.dc8qrnPx0m != null)
+                if (this.chromaKeyProcessor != null)
                 {
                     this.ChromaKey_Process(e.Buffer);
                 }
 
-                if (this.w309eoInkc != null)
+                if (this.frameMotionDetector != null)
                 {
                     this._process_MD(e.Buffer);
                 }
@@ -370,11 +370,11 @@ namespace VisioForge.Controls.VideoEdit
 
                 // The managed copy is taken after the overlays and effects, so the code reading
                 // the array sees the processed frame.
-                Marshal.Copy(e.Buffer, this.VgCJSGYgGS, 0, e.BufferLen);
+                Marshal.Copy(e.Buffer, this.grabberFrameBuffer, 0, e.BufferLen);
 
                 if (this.frameBarcodeReader != null)
                 {
-                    this.frameBarcodeReader.Process(this.VgCJSGYgGS, width, height);
+                    this.frameBarcodeReader.Process(this.grabberFrameBuffer, width, height);
                 }
 
                 if (this.Mode == VFVideoEditMode.Cut)
@@ -406,13 +406,13 @@ namespace VisioForge.Controls.VideoEdit
 
                     // The handler gets the array copied above. Its changes go back into the frame
                     // only if it sets UpdateData.
-                    var v = new VideoFrameBufferEventArgs(ref this.VgCJSGYgGS, width, height, pix_fmt, 0L, 0L, ref updateData, string.Empty);
+                    var v = new VideoFrameBufferEventArgs(ref this.grabberFrameBuffer, width, height, pix_fmt, 0L, 0L, ref updateData, string.Empty);
 
                     this.onVideoFrameBufferHandlers(this, v);
 
                     if (v.UpdateData)
                     {
-                        Marshal.Copy(this.VgCJSGYgGS, 0, e.Buffer, e.BufferLen);
+                        Marshal.Copy(this.grabberFrameBuffer, 0, e.Buffer, e.BufferLen);
                     }
                 }
 
@@ -420,34 +420,34 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     try
                     {
-                        if (this.e4QJUXJ8UI != null)
+                        if (this.frameEventBitmap != null)
                         {
                             // The bitmap is kept across frames and is recreated only when the
                             // frame size or pixel format changes.
-                            if (this.e4QJUXJ8UI.Height != height || this.e4QJUXJ8UI.Width != width || this.e4QJUXJ8UI.PixelFormat != pix_fmt)
+                            if (this.frameEventBitmap.Height != height || this.frameEventBitmap.Width != width || this.frameEventBitmap.PixelFormat != pix_fmt)
                             {
-                                this.e4QJUXJ8UI.Dispose();
-                                this.e4QJUXJ8UI = null;
+                                this.frameEventBitmap.Dispose();
+                                this.frameEventBitmap = null;
                             }
                         }
 
-                        if (this.e4QJUXJ8UI == null)
+                        if (this.frameEventBitmap == null)
                         {
-                            this.e4QJUXJ8UI = new Bitmap(width, height, pix_fmt);
+                            this.frameEventBitmap = new Bitmap(width, height, pix_fmt);
                         }
 
-                        ImageHelper.ByteArrayToBitmap(this.VgCJSGYgGS, width, height, pix_fmt, ref this.e4QJUXJ8UI);
+                        ImageHelper.ByteArrayToBitmap(this.grabberFrameBuffer, width, height, pix_fmt, ref this.frameEventBitmap);
 
                         bool updateData = false;
 
-                        var v = new VideoFrameBitmapEventArgs(ref this.e4QJUXJ8UI, ref updateData, (long)(e.SampleTime * 1000), (long)(e.SampleTime * 1000), String.Empty);
+                        var v = new VideoFrameBitmapEventArgs(ref this.frameEventBitmap, ref updateData, (long)(e.SampleTime * 1000), (long)(e.SampleTime * 1000), String.Empty);
 
                         this.onVideoFrameBitmapHandlers(this, v);
 
                         if (v.UpdateData)
                         {
                             // update input buffer from bitmap
-                            ImageHelper.BitmapToIntPtr(this.e4QJUXJ8UI, e.Buffer, width, height, pix_fmt);
+                            ImageHelper.BitmapToIntPtr(this.frameEventBitmap, e.Buffer, width, height, pix_fmt);
                         }
                     }
                     catch (Exception ex)
@@ -460,17 +460,17 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     // The copy is taken again because the handlers above may have written changes
                     // back into e.Buffer.
-                    Marshal.Copy(e.Buffer, this.VgCJSGYgGS, 0, e.BufferLen);
+                    Marshal.Copy(e.Buffer, this.grabberFrameBuffer, 0, e.BufferLen);
 
                     bool updateData = false;
 
-                    var v = new VideoFrameBufferEventArgs(ref this.VgCJSGYgGS, width, height, pix_fmt, 0L, 0L, ref updateData, string.Empty);
+                    var v = new VideoFrameBufferEventArgs(ref this.grabberFrameBuffer, width, height, pix_fmt, 0L, 0L, ref updateData, string.Empty);
 
                     this.onVideoFrameBufferWPFHandlers(this, v);
 
                     if (v.UpdateData)
                     {
-                        Marshal.Copy(this.VgCJSGYgGS, 0, e.Buffer, e.BufferLen);
+                        Marshal.Copy(this.grabberFrameBuffer, 0, e.Buffer, e.BufferLen);
                     }
                 }
 

@@ -289,7 +289,7 @@ namespace VisioForge.Controls.VideoEdit
         /// </summary>
         private void AddAudioStream(string filename, int fileBeginTime, int fileEndTime, int timelineInsertTime, string connectedVideoFile, int sourceStreamIndex, double rate, int targetStreamIndex)
         {
-            this.oCX9t5algf.Add(new VFStream
+            this.inputStreamList.Add(new VFStream
             {
                 Filename = filename,
                 FileBeginTime = fileBeginTime,
@@ -306,7 +306,7 @@ namespace VisioForge.Controls.VideoEdit
         /// <summary>A still image shown for <paramref name="duration"/> ms.</summary>
         private void AddImageStream(string filename, int duration, int timelineInsertTime, VFVideoEditStretchMode stretchMode, double rate)
         {
-            this.oCX9t5algf.Add(new VFStream
+            this.inputStreamList.Add(new VFStream
             {
                 Filename = filename,
                 FileBeginTime = 0,
@@ -321,7 +321,7 @@ namespace VisioForge.Controls.VideoEdit
         /// <summary>A video input; its audio goes to output stream 0.</summary>
         private void AddVideoStream(string filename, int fileBeginTime, int fileEndTime, int timelineInsertTime, VFVideoEditStretchMode stretchMode, double rate)
         {
-            this.oCX9t5algf.Add(new VFStream
+            this.inputStreamList.Add(new VFStream
             {
                 Filename = filename,
                 FileBeginTime = fileBeginTime,
@@ -345,10 +345,10 @@ namespace VisioForge.Controls.VideoEdit
         private void AttachHostControl()
         {
             this.DetachHostControl();
-            if (this.cJsJkSb4Pp != null)
+            if (this.screenHostControl != null)
             {
-                this.cJsJkSb4Pp.Resize += this.HostControl_Resize;
-                this.cJsJkSb4Pp.Paint += this.HostControl_Paint;
+                this.screenHostControl.Resize += this.HostControl_Resize;
+                this.screenHostControl.Paint += this.HostControl_Paint;
             }
 
             SystemEvents.DisplaySettingsChanged += this.HostDisplay_SettingsChanged;
@@ -356,10 +356,10 @@ namespace VisioForge.Controls.VideoEdit
 
         private void DetachHostControl()
         {
-            if (this.cJsJkSb4Pp != null)
+            if (this.screenHostControl != null)
             {
-                RemoveResizeHandler(this.cJsJkSb4Pp, this.HostControl_Resize);
-                RemovePaintHandler(this.cJsJkSb4Pp, this.HostControl_Paint);
+                RemoveResizeHandler(this.screenHostControl, this.HostControl_Resize);
+                RemovePaintHandler(this.screenHostControl, this.HostControl_Paint);
             }
 
             RemoveDisplaySettingsChangedHandler(this.HostDisplay_SettingsChanged);
@@ -383,7 +383,7 @@ namespace VisioForge.Controls.VideoEdit
             IntPtr hdc = GetGraphicsHdc(e.Graphics);
             try
             {
-                RepaintWindowlessVideo(windowless, this.cJsJkSb4Pp.Handle, hdc);
+                RepaintWindowlessVideo(windowless, this.screenHostControl.Handle, hdc);
             }
             finally
             {
@@ -430,7 +430,7 @@ namespace VisioForge.Controls.VideoEdit
             Release(ref this.virtualCameraOutputSink);
             Release(ref this.decklinkOutputRenderer);
             Release(ref this.avi_encoder);
-            Release(ref this.opb9EfZhZi);
+            Release(ref this.h264OutputEncoder);
             Release(ref this.networkH264Encoder);
             Release(ref this.networkCudaEncoder);
             Release(ref this.h264_encoder);
@@ -443,8 +443,8 @@ namespace VisioForge.Controls.VideoEdit
             Release(ref this.ogg_encoder);
             Release(ref this.videoEffectsProFilter);
             Release(ref this.mfpEffectsProcessor);
-            Release(ref this.w309eoInkc);
-            Release(ref this.dc8qrnPx0m);
+            Release(ref this.frameMotionDetector);
+            Release(ref this.chromaKeyProcessor);
             Release(ref this.videoGrabberFilter);
             Release(ref this.audioGrabberFilter);
             Release(ref this.cropFilter);

@@ -36,7 +36,7 @@ namespace VisioForge.Controls.VideoEdit
 					return;
 				}
 
-				if (ulr9owvvpC.IndexOf(name) < 0)
+				if (eventWatcherFilterNames.IndexOf(name) < 0)
 				{
 					return;
 				}
@@ -256,7 +256,7 @@ namespace VisioForge.Controls.VideoEdit
 			SetScreenBackgroundColor(dsMainScreen, Video_Renderer_BackgroundColor);
 
 			// Without a target control the screen gets zero size and a null window handle.
-			if (cJsJkSb4Pp == null)
+			if (screenHostControl == null)
 			{
 				dsMainScreen.Height = 0;
 				dsMainScreen.Width = 0;
@@ -264,9 +264,9 @@ namespace VisioForge.Controls.VideoEdit
 			}
 			else
 			{
-				dsMainScreen.Height = cJsJkSb4Pp.Height;
-				dsMainScreen.Width = cJsJkSb4Pp.Width;
-				dsMainScreen.ScreenHandle = cJsJkSb4Pp.Handle;
+				dsMainScreen.Height = screenHostControl.Height;
+				dsMainScreen.Width = screenHostControl.Width;
+				dsMainScreen.ScreenHandle = screenHostControl.Handle;
 			}
 
 			dsMainScreen.Stretch = Video_Renderer_Stretch ? VFVideoRendererStretchMode.Stretch : VFVideoRendererStretchMode.Letterbox;

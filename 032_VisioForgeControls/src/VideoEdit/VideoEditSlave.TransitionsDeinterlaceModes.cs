@@ -168,7 +168,7 @@ namespace VisioForge.Controls.VideoEdit
                 sc = tr;
                 // Entries are appended in call order, with no sorting, overlap or duplicate check.
                 // Any exception is swallowed and nothing is added.
-                KgrqGj3t51.Add(sc);
+                transitionList.Add(sc);
             }
             catch
             {
@@ -207,7 +207,7 @@ namespace VisioForge.Controls.VideoEdit
                 tr.ReplicateY = 0;
                 tr.Reverse = reverse;
                 sc = tr;
-                KgrqGj3t51.Add(sc);
+                transitionList.Add(sc);
             }
             catch
             {
@@ -255,7 +255,7 @@ namespace VisioForge.Controls.VideoEdit
                 tr.ReplicateX = replicateX;
                 tr.ReplicateY = replicateY;
                 sc = tr;
-                KgrqGj3t51.Add(sc);
+                transitionList.Add(sc);
             }
             catch
             {
@@ -303,7 +303,7 @@ namespace VisioForge.Controls.VideoEdit
                 tr.ReplicateY = replicateY;
                 tr.Reverse = reverse;
                 sc = tr;
-                KgrqGj3t51.Add(sc);
+                transitionList.Add(sc);
             }
             catch
             {
@@ -335,7 +335,7 @@ namespace VisioForge.Controls.VideoEdit
                 tr.ID = 900; // fade in / out
                 tr.FadeColor = color;
                 sc = tr;
-                KgrqGj3t51.Add(sc);
+                transitionList.Add(sc);
             }
             catch
             {
@@ -365,7 +365,7 @@ namespace VisioForge.Controls.VideoEdit
                 tr.ID = 900; // fade in / out
                 tr.FadeColor = color;
                 sc = tr;
-                KgrqGj3t51.Add(sc);
+                transitionList.Add(sc);
             }
             catch
             {
@@ -409,7 +409,7 @@ namespace VisioForge.Controls.VideoEdit
                 tr.PIPSrcHeight = srcHeight;
                 tr.ID = 1000;
                 sc = tr;
-                KgrqGj3t51.Add(sc);
+                transitionList.Add(sc);
             }
             catch
             {
@@ -426,7 +426,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // Removes fades and PIP entries along with wipes. A failure is swallowed, and the
                 // list may then be left as it was.
-                KgrqGj3t51.Clear();
+                transitionList.Clear();
             }
             catch
             {

@@ -50,17 +50,17 @@ namespace VisioForge.Controls.VideoEdit
 
                 // SrcWidth and SrcHeight take the size from before the crop. The cropped size is
                 // stored only after Update.
-                this.cropFilter.SrcWidth = this.vckqxJf1CD;
+                this.cropFilter.SrcWidth = this.currentVideoWidth;
 
-                this.cropFilter.SrcHeight = this.te7qX5NFmV;
+                this.cropFilter.SrcHeight = this.currentVideoHeight;
                 this.cropFilter.Update();
 
                 // The cropped size comes from the full frame size, not the earlier value. For
                 // example, 1920 wide with Left 100 and Right 20 gives 1800. These fields change
                 // only when InitIntf succeeds.
-                this.vckqxJf1CD = this.VideoWidth - this.Video_Crop_Right - this.Video_Crop_Left;
+                this.currentVideoWidth = this.VideoWidth - this.Video_Crop_Right - this.Video_Crop_Left;
 
-                this.te7qX5NFmV = this.VideoHeight - this.Video_Crop_Top - this.Video_Crop_Bottom;
+                this.currentVideoHeight = this.VideoHeight - this.Video_Crop_Top - this.Video_Crop_Bottom;
             }
         }
 
@@ -112,7 +112,7 @@ namespace VisioForge.Controls.VideoEdit
                 return;
             }
 
-            this.w309eoInkc = new MFPMotionDetector
+            this.frameMotionDetector = new MFPMotionDetector
             {
                 CHLColor = this.MotionDetection_Highlight_Color,
                 CHLEnabled = this.MotionDetection_Highlight_Enabled,
@@ -128,7 +128,7 @@ namespace VisioForge.Controls.VideoEdit
                 LinesY = this.MotionDetection_Matrix_Height,
             };
 
-            this.w309eoInkc.OnMotion += this.MotionDetector_OnMotion;
+            this.frameMotionDetector.OnMotion += this.MotionDetector_OnMotion;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -151,9 +151,9 @@ namespace VisioForge.Controls.VideoEdit
                 this.videoGrabberFilter.InitVideo(VFSampleGrabberMediaType.Primary);
                 // The grabber takes the size held in these fields. After AddCropFilter has run,
                 // that is the cropped size.
-                this.videoGrabberFilter.Width = this.vckqxJf1CD;
+                this.videoGrabberFilter.Width = this.currentVideoWidth;
 
-                this.videoGrabberFilter.Height = this.te7qX5NFmV;
+                this.videoGrabberFilter.Height = this.currentVideoHeight;
 
                 this.videoGrabberFilter.OneShot = false;
 
@@ -206,9 +206,9 @@ namespace VisioForge.Controls.VideoEdit
             // Each name is looked up among legacy DirectShow filters. A filter that is missing,
             // has no input pin, or fails to connect is logged and skipped. The chain end is left
             // as it was, so the next filter connects to the same pin.
-            for (int cnt = 0; cnt < this.hqUqPdIoBW.Count; cnt++)
+            for (int cnt = 0; cnt < this.videoFilterNames.Count; cnt++)
             {
-                var vr = VisioForge.MediaFramework.FilterGraphTools.AddFilterByName(this.engineFilterGraph, FilterCategory.LegacyAmFilterCategory, this.hqUqPdIoBW[cnt]);
+                var vr = VisioForge.MediaFramework.FilterGraphTools.AddFilterByName(this.engineFilterGraph, FilterCategory.LegacyAmFilterCategory, this.videoFilterNames[cnt]);
                 if (null != vr)
                 {
                     DSHelper.GetPin(vr, PinDirection.Input, 1, out IPin plug_in);

@@ -29,7 +29,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             try
             {
-                e4QJUXJ8UI.Dispose();
+                frameEventBitmap.Dispose();
                 wmv8ProfileList.Clear();
 
                 Bv9JHJlWTR.Dispose();
@@ -66,9 +66,9 @@ namespace VisioForge.Controls.VideoEdit
             // No range check is made. Any int is stored as given, including zero and negative
             // values.
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return te7qX5NFmV; }
+            get { return currentVideoHeight; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { te7qX5NFmV = value; }
+            set { currentVideoHeight = value; }
         }
 
         /// <summary>
@@ -77,9 +77,9 @@ namespace VisioForge.Controls.VideoEdit
         public int VideoWidth
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return vckqxJf1CD; }
+            get { return currentVideoWidth; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { vckqxJf1CD = value; }
+            set { currentVideoWidth = value; }
         }
 
         #region Windows Presentation Foundation support
@@ -252,7 +252,7 @@ namespace VisioForge.Controls.VideoEdit
             // Detach runs while the field still refers to the old control. Attach then runs
             // against the new one.
             DetachHostControl();
-            cJsJkSb4Pp = hostControl;
+            screenHostControl = hostControl;
             AttachHostControl();
         }
 
@@ -268,11 +268,11 @@ namespace VisioForge.Controls.VideoEdit
             {
                 try
                 {
-                    if (cJsJkSb4Pp != null)
+                    if (screenHostControl != null)
                     {
-                        if (cJsJkSb4Pp.InvokeRequired)
+                        if (screenHostControl.InvokeRequired)
                         {
-                            cJsJkSb4Pp.Invoke(new Action<ErrorsEventArgs>(FireOnError), new object[] { e });
+                            screenHostControl.Invoke(new Action<ErrorsEventArgs>(FireOnError), new object[] { e });
                         }
                         else
                         {
