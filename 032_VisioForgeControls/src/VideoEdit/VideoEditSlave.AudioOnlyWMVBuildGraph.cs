@@ -8,19 +8,19 @@ namespace VisioForge.Controls.VideoEdit
 	{
 		/// <summary>
 		/// Builds an audio-only encoder, since VideoPresent is always false here. Any earlier
-		/// encoder in QXG9Qq7Qcy is cleared and disposed first, so only one is held at a time.
+		/// encoder in audioOnlyWmvEncoder is cleared and disposed first, so only one is held at a time.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void BuildGraph()
 		{
-			if (this.QXG9Qq7Qcy != null)
+			if (this.audioOnlyWmvEncoder != null)
 			{
-				this.QXG9Qq7Qcy.Clear();
-				this.QXG9Qq7Qcy.Dispose();
-				this.QXG9Qq7Qcy = null;
+				this.audioOnlyWmvEncoder.Clear();
+				this.audioOnlyWmvEncoder.Dispose();
+				this.audioOnlyWmvEncoder = null;
 			}
 
-			this.QXG9Qq7Qcy = new VisioForge.MediaFramework.Classes.DSWMVEncoder
+			this.audioOnlyWmvEncoder = new VisioForge.MediaFramework.Classes.DSWMVEncoder
 			{
 				Filename = this.Output_Filename,
 				WMV_Custom_Audio_Codec = this.WMV_Custom_Audio_Codec,
@@ -47,14 +47,14 @@ namespace VisioForge.Controls.VideoEdit
 
 			// If init fails the method returns before connecting, so audioOutPin0 keeps its
 			// reference and the new encoder stays assigned.
-			if (!this.QXG9Qq7Qcy.Init(this.engineFilterGraph))
+			if (!this.audioOnlyWmvEncoder.Init(this.engineFilterGraph))
 			{
 				VideoEditSlave.Cwrq9A2HZC.Error("VideoEdit: Unable to initialize WMV/MP4 encoder.");
 				return;
 			}
 
-			this.QXG9Qq7Qcy.ApplyParameters();
-			this.QXG9Qq7Qcy.ConnectAudioInput(this.engineFilterGraph, this.audioOutPin0);
+			this.audioOnlyWmvEncoder.ApplyParameters();
+			this.audioOnlyWmvEncoder.ConnectAudioInput(this.engineFilterGraph, this.audioOutPin0);
 
 			// After the connect call the COM reference is released and the field is nulled, so no
 			// later step can release or use it a second time.
@@ -66,14 +66,14 @@ namespace VisioForge.Controls.VideoEdit
 		}
 
 		/// <summary>
-		/// Uses the QXG9Qq7Qcy that already exists, so an encoder must have been built first.
+		/// Uses the audioOnlyWmvEncoder that already exists, so an encoder must have been built first.
 		/// audioOutPin0 is released only when the connect returns zero. On any other result it stays
 		/// held.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void CompleteFileWriter()
 		{
-			if (this.QXG9Qq7Qcy.ConnectAudioInput(this.engineFilterGraph, this.audioOutPin0) != 0)
+			if (this.audioOnlyWmvEncoder.ConnectAudioInput(this.engineFilterGraph, this.audioOutPin0) != 0)
 			{
 				VideoEditSlave.Cwrq9A2HZC.Error("VideoEdit: Cannot connect audio output of WMV encoder to renderer!");
 				return;
@@ -91,14 +91,14 @@ namespace VisioForge.Controls.VideoEdit
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ValidateParametersWM()
 		{
-			if (this.QXG9Qq7Qcy != null)
+			if (this.audioOnlyWmvEncoder != null)
 			{
-				this.QXG9Qq7Qcy.Clear();
-				this.QXG9Qq7Qcy.Dispose();
-				this.QXG9Qq7Qcy = null;
+				this.audioOnlyWmvEncoder.Clear();
+				this.audioOnlyWmvEncoder.Dispose();
+				this.audioOnlyWmvEncoder = null;
 			}
 
-			this.QXG9Qq7Qcy = new VisioForge.MediaFramework.Classes.DSWMVEncoder
+			this.audioOnlyWmvEncoder = new VisioForge.MediaFramework.Classes.DSWMVEncoder
 			{
 				StreamName = "WM Writer",
 				Filename = this.Output_Filename,
@@ -142,22 +142,22 @@ namespace VisioForge.Controls.VideoEdit
 				VideoHeight = this.VideoHeight
 			};
 
-			if (!this.QXG9Qq7Qcy.Init(this.engineFilterGraph))
+			if (!this.audioOnlyWmvEncoder.Init(this.engineFilterGraph))
 			{
 				VideoEditSlave.Cwrq9A2HZC.Error("VideoEdit: Unable to initialize WMV/MP4 encoder.");
 				return;
 			}
 
-			this.QXG9Qq7Qcy.ApplyParameters();
+			this.audioOnlyWmvEncoder.ApplyParameters();
 
 			// With no video source there is nothing left to connect. This method never connects
 			// audio.
-			if (!this.QXG9Qq7Qcy.VideoPresent)
+			if (!this.audioOnlyWmvEncoder.VideoPresent)
 			{
 				return;
 			}
 
-			if (this.QXG9Qq7Qcy.ConnectVideoInput(this.engineFilterGraph, this.videoChainEndPin) != 0)
+			if (this.audioOnlyWmvEncoder.ConnectVideoInput(this.engineFilterGraph, this.videoChainEndPin) != 0)
 			{
 				VideoEditSlave.Cwrq9A2HZC.Error("VideoEdit: Cannot connect output of WMV encoder MP4 to renderer!");
 				return;

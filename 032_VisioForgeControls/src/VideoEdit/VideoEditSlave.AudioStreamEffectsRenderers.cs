@@ -3,7 +3,7 @@ namespace VisioForge.Controls.VideoEdit
     public sealed partial class VideoEditSlave : System.IDisposable
     {
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void iqOsu7I0Ok()
+        private void InsertAudioStreamEffects()
         {
             if (!Afxh57ORCk2mm46rjt.lb5JcSkILaLw4eC37E.D9MTB6cc7v(1212))
                 return;
@@ -133,7 +133,7 @@ namespace VisioForge.Controls.VideoEdit
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void mnIsHgC5eY()
+        private void AddAudioStreamRenderers()
         {
             if (Afxh57ORCk2mm46rjt.lb5JcSkILaLw4eC37E.D9MTB6cc7v(1216))
                 return;

@@ -15,7 +15,7 @@ namespace VisioForge.Controls.VideoEdit
 		#region Funcs
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void hrdlhyqEEk()
+		private void GetGroupOutputPins()
 		{
 			// Release and clear every held pin first; the loop below only fills empty slots, so
 			// pins left here would stay and the new ones would never be taken.

@@ -187,7 +187,7 @@ namespace VisioForge.Controls.VideoEdit
         {
             // The call is posted with BeginInvoke, so the caller does not wait for the progress
             // handler.
-            this.graphEventWorker.BeginInvoke(new zdCUmvDYon3mrdqgTJ(this.graphEventWorker.ProgressDelegateMethod), null);
+            this.graphEventWorker.BeginInvoke(new WorkerProgressDelegate(this.graphEventWorker.ProgressDelegateMethod), null);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -393,7 +393,7 @@ namespace VisioForge.Controls.VideoEdit
                             if (videoEditProgress > 0)
                             {
                                 this.graphEventWorker.BeginInvoke(
-                                    new XlUrdm5O0iU6kS7oBw(
+                                    new WorkerProgressFFDelegate(
                                         this.graphEventWorker.ProgressDelegateMethodFF), videoEditProgress);
                             }
                         }

@@ -339,7 +339,7 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     if (Audio_Effects_Enabled)
                     {
-                        iqOsu7I0Ok();
+                        InsertAudioStreamEffects();
                     }
 
                     InitAudioSampleGrabber();
@@ -560,7 +560,7 @@ namespace VisioForge.Controls.VideoEdit
 
                     if (Audio_Preview_Enabled && audioFound)
                     {
-                        mnIsHgC5eY();
+                        AddAudioStreamRenderers();
                     }
                 }
 
@@ -574,7 +574,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 if (Audio_Effects_Enabled)
                 {
-                    iqOsu7I0Ok();
+                    InsertAudioStreamEffects();
                 }
 
                 InitAudioSampleGrabber();
@@ -608,7 +608,7 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (Audio_Preview_Enabled)
                 {
-                    mnIsHgC5eY();
+                    AddAudioStreamRenderers();
                 }
             }
 

@@ -16,9 +16,9 @@ namespace VisioForge.Controls.VideoEdit
     public sealed partial class VideoEditSlave
     {
         /// <summary>The progress methods the event worker is handed through BeginInvoke (VideoEditSlave.ProgressChromaKeyGrabber.cs).</summary>
-        private delegate void zdCUmvDYon3mrdqgTJ();
+        private delegate void WorkerProgressDelegate();
 
-        private delegate void XlUrdm5O0iU6kS7oBw(int progress);
+        private delegate void WorkerProgressFFDelegate(int progress);
 
         /// <summary>The custom output's filters are reported as the graph's own are (VideoEditSlave.TransitionNamesScreenGrabber.cs's OnFilterCreated).</summary>
         private void encoder_OnFilterAdded(object sender, FilterEventArgs e)
@@ -47,7 +47,7 @@ namespace VisioForge.Controls.VideoEdit
         private void RenderTimeline()
         {
             this.BuildGraph();
-            this.hrdlhyqEEk();
+            this.GetGroupOutputPins();
         }
 
         /// <summary>
