@@ -17,34 +17,34 @@ namespace VisioForge.Controls.VideoEdit
     {
         #region Call proxies of the audio effect and output steps (VideoEditSlave.AudioStreamEffectsRenderers.cs)
 
-        private static bool GPYvpPo20eTsG4WhUXR() => IntPtr.Size == 8;
+        private static bool IsX64Build() => IntPtr.Size == 8;
 
-        private static void g79XahrU1RJkutQxs4j(NLog.Logger log, string message) => log.Error(message);
+        private static void LogErrorMessage(NLog.Logger log, string message) => log.Error(message);
 
-        private static bool jvgEiYoCoqCF6sF38P9(DSAudioEffects effects) => effects.InitIntf();
+        private static bool InitAudioEffectsIntf(DSAudioEffects effects) => effects.InitIntf();
 
-        private static void vx4y8qos4hLJRZO6SEa(DSAudioEffects effects) => effects.Filters_Fill();
+        private static void FillAudioEffectsFilterList(DSAudioEffects effects) => effects.Filters_Fill();
 
-        private static bool ovPkIKoq1EdU20PvRv2(DSAudioEffects effects, IFilterGraph2 graph) => effects.Init(graph);
+        private static bool InitAudioEffectsInGraph(DSAudioEffects effects, IFilterGraph2 graph) => effects.Init(graph);
 
-        private static void weVjqEr521Fd6yZShOY(DSMostSimpleBaseFilter filter, string name) => filter.Name = name;
+        private static void SetSimpleFilterName(DSMostSimpleBaseFilter filter, string name) => filter.Name = name;
 
-        private static int LB2L6Ir7VBpuiRFkEpt(DSSimpleBaseFilter filter, IFilterGraph2 graph, IPin outputPin, bool firstFreePin, bool useCaptureGraphBuilder, ICaptureGraphBuilder2 captureGraphBuilder)
+        private static int ConnectFilterInput(DSSimpleBaseFilter filter, IFilterGraph2 graph, IPin outputPin, bool firstFreePin, bool useCaptureGraphBuilder, ICaptureGraphBuilder2 captureGraphBuilder)
             => filter.ConnectIn(graph, outputPin, firstFreePin, useCaptureGraphBuilder, captureGraphBuilder);
 
-        private static int xrv1JPrHl4XG4vj9lWV(object comObject) => Marshal.ReleaseComObject(comObject);
+        private static int ReleasePinObject(object comObject) => Marshal.ReleaseComObject(comObject);
 
-        private static void YO80WfoXN0NlUB4I5GN(DSSimpleBaseFilter filter) => filter.Clear();
+        private static void ClearOutputFilter(DSSimpleBaseFilter filter) => filter.Clear();
 
-        private static void rJh4XAounrV08ooErua(DSCatFilter filter) => filter.Dispose();
+        private static void DisposeCategoryFilter(DSCatFilter filter) => filter.Dispose();
 
-        private static void tdZmEjoZMubS68X0GG7(DSCatFilter filter, string name) => filter.FilterName = name;
+        private static void SetCategoryFilterName(DSCatFilter filter, string name) => filter.FilterName = name;
 
-        private static void XYImb1ovtLE3JwWM7JQ(DSCatFilter filter, Guid category) => filter.FilterCategory = category;
+        private static void SetCategoryFilterCategory(DSCatFilter filter, Guid category) => filter.FilterCategory = category;
 
-        private static bool BNZsetokweaNYWotUJp(DSCatFilter filter, IFilterGraph2 graph) => filter.Init(graph);
+        private static bool InitCategoryFilter(DSCatFilter filter, IFilterGraph2 graph) => filter.Init(graph);
 
-        private static bool wtCcUSowlyXLn3h7Wl4(DSAudioOutput output, IFilterGraph2 graph) => output.InitIntf(graph);
+        private static bool InitAudioOutputIntf(DSAudioOutput output, IFilterGraph2 graph) => output.InitIntf(graph);
 
         #endregion
 

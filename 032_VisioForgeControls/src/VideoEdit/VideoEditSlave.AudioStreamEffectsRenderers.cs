@@ -10,9 +10,9 @@ namespace VisioForge.Controls.VideoEdit
 
             // On 64-bit builds no stream is rerouted, so the output step later attaches the device
             // straight to each stream's own pin.
-            if (GPYvpPo20eTsG4WhUXR())
+            if (IsX64Build())
             {
-                g79XahrU1RJkutQxs4j(Cwrq9A2HZC, "Audio effects not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
+                LogErrorMessage(Cwrq9A2HZC, "Audio effects not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
                 return;
             }
 
@@ -25,16 +25,16 @@ namespace VisioForge.Controls.VideoEdit
                 Bv9JHJlWTR.Name = "Audio Effects 1";
                 // The blocks differ only in which helpers set up the filter. Every block uses the
                 // same graph, engineFilterGraph, for both setup and connection.
-                if (Bv9JHJlWTR.Init(engineFilterGraph) && jvgEiYoCoqCF6sF38P9(Bv9JHJlWTR))
+                if (Bv9JHJlWTR.Init(engineFilterGraph) && InitAudioEffectsIntf(Bv9JHJlWTR))
                 {
-                    vx4y8qos4hLJRZO6SEa(Bv9JHJlWTR);
+                    FillAudioEffectsFilterList(Bv9JHJlWTR);
                     // The upstream pin must stay referenced until this connection is made, so it
                     // is released only afterwards.
-                    LB2L6Ir7VBpuiRFkEpt(Bv9JHJlWTR, engineFilterGraph, audioOutPin0, false, false, null);
+                    ConnectFilterInput(Bv9JHJlWTR, engineFilterGraph, audioOutPin0, false, false, null);
                     // After connecting, the upstream reference is dropped and the same field takes
                     // the effect's output pin. Every later step, including the output step, then
                     // works on the processed stream.
-                    xrv1JPrHl4XG4vj9lWV(audioOutPin0);
+                    ReleasePinObject(audioOutPin0);
                     audioOutPin0 = null;
                     Bv9JHJlWTR.GetOut(out audioOutPin0);
                 }
@@ -42,12 +42,12 @@ namespace VisioForge.Controls.VideoEdit
 
             if (audioOutPin1 != null)
             {
-                weVjqEr521Fd6yZShOY(audioStreamEffects1, "Audio Effects 2");
-                if (audioStreamEffects1.Init(engineFilterGraph) && jvgEiYoCoqCF6sF38P9(audioStreamEffects1))
+                SetSimpleFilterName(audioStreamEffects1, "Audio Effects 2");
+                if (audioStreamEffects1.Init(engineFilterGraph) && InitAudioEffectsIntf(audioStreamEffects1))
                 {
-                    vx4y8qos4hLJRZO6SEa(audioStreamEffects1);
+                    FillAudioEffectsFilterList(audioStreamEffects1);
                     audioStreamEffects1.ConnectIn(engineFilterGraph, audioOutPin1, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
-                    xrv1JPrHl4XG4vj9lWV(audioOutPin1);
+                    ReleasePinObject(audioOutPin1);
                     audioOutPin1 = null;
                     audioStreamEffects1.GetOut(out audioOutPin1);
                 }
@@ -56,7 +56,7 @@ namespace VisioForge.Controls.VideoEdit
             if (audioOutPin2 != null)
             {
                 audioStreamEffects2.Name = "Audio Effects 3";
-                if (ovPkIKoq1EdU20PvRv2(audioStreamEffects2, engineFilterGraph) && jvgEiYoCoqCF6sF38P9(audioStreamEffects2))
+                if (InitAudioEffectsInGraph(audioStreamEffects2, engineFilterGraph) && InitAudioEffectsIntf(audioStreamEffects2))
                 {
                     audioStreamEffects2.Filters_Fill();
                     audioStreamEffects2.ConnectIn(engineFilterGraph, audioOutPin2, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
@@ -68,12 +68,12 @@ namespace VisioForge.Controls.VideoEdit
 
             if (audioOutPin3 != null)
             {
-                weVjqEr521Fd6yZShOY(audioStreamEffects3, "Audio Effects 4");
-                if (ovPkIKoq1EdU20PvRv2(audioStreamEffects3, engineFilterGraph) && audioStreamEffects3.InitIntf())
+                SetSimpleFilterName(audioStreamEffects3, "Audio Effects 4");
+                if (InitAudioEffectsInGraph(audioStreamEffects3, engineFilterGraph) && audioStreamEffects3.InitIntf())
                 {
                     audioStreamEffects3.Filters_Fill();
-                    LB2L6Ir7VBpuiRFkEpt(audioStreamEffects3, engineFilterGraph, audioOutPin3, false, false, null);
-                    xrv1JPrHl4XG4vj9lWV(audioOutPin3);
+                    ConnectFilterInput(audioStreamEffects3, engineFilterGraph, audioOutPin3, false, false, null);
+                    ReleasePinObject(audioOutPin3);
                     audioOutPin3 = null;
                     audioStreamEffects3.GetOut(out audioOutPin3);
                 }
@@ -81,12 +81,12 @@ namespace VisioForge.Controls.VideoEdit
 
             if (audioOutPin4 != null)
             {
-                weVjqEr521Fd6yZShOY(audioStreamEffects4, "Audio Effects 5");
+                SetSimpleFilterName(audioStreamEffects4, "Audio Effects 5");
                 if (audioStreamEffects4.Init(engineFilterGraph) && audioStreamEffects4.InitIntf())
                 {
-                    vx4y8qos4hLJRZO6SEa(audioStreamEffects4);
+                    FillAudioEffectsFilterList(audioStreamEffects4);
                     audioStreamEffects4.ConnectIn(engineFilterGraph, audioOutPin4, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
-                    xrv1JPrHl4XG4vj9lWV(audioOutPin4);
+                    ReleasePinObject(audioOutPin4);
                     audioOutPin4 = null;
                     audioStreamEffects4.GetOut(out audioOutPin4);
                 }
@@ -95,10 +95,10 @@ namespace VisioForge.Controls.VideoEdit
             if (audioOutPin5 != null)
             {
                 audioStreamEffects5.Name = "Audio Effects 6";
-                if (ovPkIKoq1EdU20PvRv2(audioStreamEffects5, engineFilterGraph) && audioStreamEffects5.InitIntf())
+                if (InitAudioEffectsInGraph(audioStreamEffects5, engineFilterGraph) && audioStreamEffects5.InitIntf())
                 {
                     audioStreamEffects5.Filters_Fill();
-                    LB2L6Ir7VBpuiRFkEpt(audioStreamEffects5, engineFilterGraph, audioOutPin5, false, false, null);
+                    ConnectFilterInput(audioStreamEffects5, engineFilterGraph, audioOutPin5, false, false, null);
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(audioOutPin5);
                     audioOutPin5 = null;
                     audioStreamEffects5.GetOut(out audioOutPin5);
@@ -107,12 +107,12 @@ namespace VisioForge.Controls.VideoEdit
 
             if (audioOutPin6 != null)
             {
-                weVjqEr521Fd6yZShOY(audioStreamEffects6, "Audio Effects 7");
+                SetSimpleFilterName(audioStreamEffects6, "Audio Effects 7");
                 if (audioStreamEffects6.Init(engineFilterGraph) && audioStreamEffects6.InitIntf())
                 {
-                    vx4y8qos4hLJRZO6SEa(audioStreamEffects6);
+                    FillAudioEffectsFilterList(audioStreamEffects6);
                     audioStreamEffects6.ConnectIn(engineFilterGraph, audioOutPin6, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
-                    xrv1JPrHl4XG4vj9lWV(audioOutPin6);
+                    ReleasePinObject(audioOutPin6);
                     audioOutPin6 = null;
                     audioStreamEffects6.GetOut(out audioOutPin6);
                 }
@@ -121,11 +121,11 @@ namespace VisioForge.Controls.VideoEdit
             if (audioOutPin7 != null)
             {
                 audioStreamEffects7.Name = "Audio Effects 8";
-                if (ovPkIKoq1EdU20PvRv2(audioStreamEffects7, engineFilterGraph) && jvgEiYoCoqCF6sF38P9(audioStreamEffects7))
+                if (InitAudioEffectsInGraph(audioStreamEffects7, engineFilterGraph) && InitAudioEffectsIntf(audioStreamEffects7))
                 {
                     audioStreamEffects7.Filters_Fill();
-                    LB2L6Ir7VBpuiRFkEpt(audioStreamEffects7, engineFilterGraph, audioOutPin7, false, false, null);
-                    xrv1JPrHl4XG4vj9lWV(audioOutPin7);
+                    ConnectFilterInput(audioStreamEffects7, engineFilterGraph, audioOutPin7, false, false, null);
+                    ReleasePinObject(audioOutPin7);
                     audioOutPin7 = null;
                     audioStreamEffects7.GetOut(out audioOutPin7);
                 }
@@ -148,7 +148,7 @@ namespace VisioForge.Controls.VideoEdit
                 // not pile up renderers in the graph.
                 if (audioRenderer0 != null)
                 {
-                    YO80WfoXN0NlUB4I5GN(audioRenderer0);
+                    ClearOutputFilter(audioRenderer0);
                     audioRenderer0.Dispose();
                     audioRenderer0 = null;
                 }
@@ -157,13 +157,13 @@ namespace VisioForge.Controls.VideoEdit
                 // in the audio renderer category.
                 audioRenderer0 = new VisioForge.MediaFramework.Classes.DSAudioOutput();
                 audioRenderer0.FilterName = "Default DirectSound Device";
-                XYImb1ovtLE3JwWM7JQ(audioRenderer0, DirectShowLib.FilterCategory.AudioRendererCategory);
+                SetCategoryFilterCategory(audioRenderer0, DirectShowLib.FilterCategory.AudioRendererCategory);
 
                 // If initialization fails, the new output stays in the field unconnected. It is
                 // disposed on the next call.
-                if (BNZsetokweaNYWotUJp(audioRenderer0, engineFilterGraph))
+                if (InitCategoryFilter(audioRenderer0, engineFilterGraph))
                 {
-                    wtCcUSowlyXLn3h7Wl4(audioRenderer0, engineFilterGraph);
+                    InitAudioOutputIntf(audioRenderer0, engineFilterGraph);
                     // The stream pin is not released here, because the field keeps it for later
                     // use.
                     audioRenderer0.ConnectIn(engineFilterGraph, audioOutPin0, false, false, (DirectShowLib.ICaptureGraphBuilder2)null);
@@ -183,13 +183,13 @@ namespace VisioForge.Controls.VideoEdit
                 // initialization, so a failed output is still disposed on the next call.
                 VisioForge.MediaFramework.Classes.DSAudioOutput output = new VisioForge.MediaFramework.Classes.DSAudioOutput();
                 output.FilterName = "Default DirectSound Device";
-                XYImb1ovtLE3JwWM7JQ(output, DirectShowLib.FilterCategory.AudioRendererCategory);
+                SetCategoryFilterCategory(output, DirectShowLib.FilterCategory.AudioRendererCategory);
                 audioRenderer1 = output;
 
                 if (audioRenderer1.Init(engineFilterGraph))
                 {
                     audioRenderer1.InitIntf(engineFilterGraph);
-                    LB2L6Ir7VBpuiRFkEpt(audioRenderer1, engineFilterGraph, audioOutPin1, false, false, null);
+                    ConnectFilterInput(audioRenderer1, engineFilterGraph, audioOutPin1, false, false, null);
                 }
             }
 
@@ -209,8 +209,8 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (audioRenderer2.Init(engineFilterGraph))
                 {
-                    wtCcUSowlyXLn3h7Wl4(audioRenderer2, engineFilterGraph);
-                    LB2L6Ir7VBpuiRFkEpt(audioRenderer2, engineFilterGraph, audioOutPin2, false, false, null);
+                    InitAudioOutputIntf(audioRenderer2, engineFilterGraph);
+                    ConnectFilterInput(audioRenderer2, engineFilterGraph, audioOutPin2, false, false, null);
                 }
             }
 
@@ -219,12 +219,12 @@ namespace VisioForge.Controls.VideoEdit
                 if (audioRenderer3 != null)
                 {
                     audioRenderer3.Clear();
-                    rJh4XAounrV08ooErua(audioRenderer3);
+                    DisposeCategoryFilter(audioRenderer3);
                     audioRenderer3 = null;
                 }
 
                 VisioForge.MediaFramework.Classes.DSAudioOutput output = new VisioForge.MediaFramework.Classes.DSAudioOutput();
-                tdZmEjoZMubS68X0GG7(output, "Default DirectSound Device");
+                SetCategoryFilterName(output, "Default DirectSound Device");
                 output.FilterCategory = DirectShowLib.FilterCategory.AudioRendererCategory;
                 audioRenderer3 = output;
 
@@ -240,19 +240,19 @@ namespace VisioForge.Controls.VideoEdit
                 if (audioRenderer4 != null)
                 {
                     audioRenderer4.Clear();
-                    rJh4XAounrV08ooErua(audioRenderer4);
+                    DisposeCategoryFilter(audioRenderer4);
                     audioRenderer4 = null;
                 }
 
                 VisioForge.MediaFramework.Classes.DSAudioOutput output = new VisioForge.MediaFramework.Classes.DSAudioOutput();
                 output.FilterName = "Default DirectSound Device";
-                XYImb1ovtLE3JwWM7JQ(output, DirectShowLib.FilterCategory.AudioRendererCategory);
+                SetCategoryFilterCategory(output, DirectShowLib.FilterCategory.AudioRendererCategory);
                 audioRenderer4 = output;
 
-                if (BNZsetokweaNYWotUJp(audioRenderer4, engineFilterGraph))
+                if (InitCategoryFilter(audioRenderer4, engineFilterGraph))
                 {
-                    wtCcUSowlyXLn3h7Wl4(audioRenderer4, engineFilterGraph);
-                    LB2L6Ir7VBpuiRFkEpt(audioRenderer4, engineFilterGraph, audioOutPin4, false, false, null);
+                    InitAudioOutputIntf(audioRenderer4, engineFilterGraph);
+                    ConnectFilterInput(audioRenderer4, engineFilterGraph, audioOutPin4, false, false, null);
                 }
             }
 
@@ -260,14 +260,14 @@ namespace VisioForge.Controls.VideoEdit
             {
                 if (audioRenderer5 != null)
                 {
-                    YO80WfoXN0NlUB4I5GN(audioRenderer5);
-                    rJh4XAounrV08ooErua(audioRenderer5);
+                    ClearOutputFilter(audioRenderer5);
+                    DisposeCategoryFilter(audioRenderer5);
                     audioRenderer5 = null;
                 }
 
                 VisioForge.MediaFramework.Classes.DSAudioOutput output = new VisioForge.MediaFramework.Classes.DSAudioOutput();
-                tdZmEjoZMubS68X0GG7(output, "Default DirectSound Device");
-                XYImb1ovtLE3JwWM7JQ(output, DirectShowLib.FilterCategory.AudioRendererCategory);
+                SetCategoryFilterName(output, "Default DirectSound Device");
+                SetCategoryFilterCategory(output, DirectShowLib.FilterCategory.AudioRendererCategory);
                 audioRenderer5 = output;
 
                 if (audioRenderer5.Init(engineFilterGraph))
@@ -281,20 +281,20 @@ namespace VisioForge.Controls.VideoEdit
             {
                 if (audioRenderer6 != null)
                 {
-                    YO80WfoXN0NlUB4I5GN(audioRenderer6);
-                    rJh4XAounrV08ooErua(audioRenderer6);
+                    ClearOutputFilter(audioRenderer6);
+                    DisposeCategoryFilter(audioRenderer6);
                     audioRenderer6 = null;
                 }
 
                 VisioForge.MediaFramework.Classes.DSAudioOutput output = new VisioForge.MediaFramework.Classes.DSAudioOutput();
-                tdZmEjoZMubS68X0GG7(output, "Default DirectSound Device");
-                XYImb1ovtLE3JwWM7JQ(output, DirectShowLib.FilterCategory.AudioRendererCategory);
+                SetCategoryFilterName(output, "Default DirectSound Device");
+                SetCategoryFilterCategory(output, DirectShowLib.FilterCategory.AudioRendererCategory);
                 audioRenderer6 = output;
 
-                if (BNZsetokweaNYWotUJp(audioRenderer6, engineFilterGraph))
+                if (InitCategoryFilter(audioRenderer6, engineFilterGraph))
                 {
                     audioRenderer6.InitIntf(engineFilterGraph);
-                    LB2L6Ir7VBpuiRFkEpt(audioRenderer6, engineFilterGraph, audioOutPin6, false, false, null);
+                    ConnectFilterInput(audioRenderer6, engineFilterGraph, audioOutPin6, false, false, null);
                 }
             }
 
@@ -303,19 +303,19 @@ namespace VisioForge.Controls.VideoEdit
                 if (audioRenderer7 != null)
                 {
                     audioRenderer7.Clear();
-                    rJh4XAounrV08ooErua(audioRenderer7);
+                    DisposeCategoryFilter(audioRenderer7);
                     audioRenderer7 = null;
                 }
 
                 VisioForge.MediaFramework.Classes.DSAudioOutput output = new VisioForge.MediaFramework.Classes.DSAudioOutput();
-                tdZmEjoZMubS68X0GG7(output, "Default DirectSound Device");
+                SetCategoryFilterName(output, "Default DirectSound Device");
                 output.FilterCategory = DirectShowLib.FilterCategory.AudioRendererCategory;
                 audioRenderer7 = output;
 
-                if (BNZsetokweaNYWotUJp(audioRenderer7, engineFilterGraph))
+                if (InitCategoryFilter(audioRenderer7, engineFilterGraph))
                 {
-                    wtCcUSowlyXLn3h7Wl4(audioRenderer7, engineFilterGraph);
-                    LB2L6Ir7VBpuiRFkEpt(audioRenderer7, engineFilterGraph, audioOutPin7, false, false, null);
+                    InitAudioOutputIntf(audioRenderer7, engineFilterGraph);
+                    ConnectFilterInput(audioRenderer7, engineFilterGraph, audioOutPin7, false, false, null);
                 }
             }
         }
