@@ -8,10 +8,10 @@ namespace VisioForge.Controls.MediaPlayer
 {
     public partial class MediaPlayerCore
     {
-        /// <summary>Runs the next playlist item once the current one has stopped (Core.12 posts it to the event worker).</summary>
+        /// <summary>Runs the next playlist item once the current one has stopped (Core.DirectShowEventsAndSplitter posts it to the event worker).</summary>
         private delegate void PlaylistPlayDelegate();
 
-        /// <summary>Redraws the host after a frame (Core.25 posts ScreenUpdateDelegateMethod to the host control).</summary>
+        /// <summary>Redraws the host after a frame (Core.VideoFrameProcessing posts ScreenUpdateDelegateMethod to the host control).</summary>
         private delegate void MediaPlayerCore_OnFrame_OneArgDelegate();
 
         /// <summary>
@@ -25,7 +25,7 @@ namespace VisioForge.Controls.MediaPlayer
             public IDisposable Screen;
         }
 
-        /// <summary>The DVD navigator's messages, under the names Core.12 reads (the resource strings where they exist).</summary>
+        /// <summary>The DVD navigator's messages, under the names Core.DirectShowEventsAndSplitter reads (the resource strings where they exist).</summary>
         private static class Languages
         {
             public static class Strings
