@@ -26,7 +26,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     IBaseFilter tFile;
                     // Source filter names are 1-based and follow the order of the list.
-                    int r = cnIDkQ5QQQ.AddSourceFilter(F5DTSbOULL[i], "AUDIO " + (i + 1), out tFile);
+                    int r = playerGraph.AddSourceFilter(F5DTSbOULL[i], "AUDIO " + (i + 1), out tFile);
 
                     // A failed file is skipped but still uses up its index, so later files keep
                     // their stream ids.
@@ -35,7 +35,7 @@ namespace VisioForge.Controls.MediaPlayer
                         continue;
                     }
 
-                    int streams = wfsDstbq9Y.Audio_Streams_Count();
+                    int streams = sourceFileInfo.Audio_Streams_Count();
 
                     // Each extra file follows the container's own audio streams. With 2 streams in
                     // the main source, the first extra file (i = 0) gets id 3 and the second gets
@@ -81,19 +81,19 @@ namespace VisioForge.Controls.MediaPlayer
                 // FileMultitoraw skips the splitter and stream selector lookup.
                 if (Source_Mode != VFMediaPlayerSource.FileMultitoraw)
                 {
-                    if (wfsDstbq9Y.Audio_Streams_Count() > 0)
+                    if (sourceFileInfo.Audio_Streams_Count() > 0)
                     {
-                        if (OAfq2qf1S4 == null)
+                        if (sourceSplitter == null)
                         {
                             string splitter;
-                            DSHelper.FindSplitter(cnIDkQ5QQQ, out splitter);
+                            DSHelper.FindSplitter(playerGraph, out splitter);
 
-                            cnIDkQ5QQQ.FindFilterByName(splitter, out OAfq2qf1S4);
+                            playerGraph.FindFilterByName(splitter, out sourceSplitter);
                         }
 
-                        if (OAfq2qf1S4 != null && UKJqLx0jl8 == null)
+                        if (sourceSplitter != null && UKJqLx0jl8 == null)
                         {
-                            UKJqLx0jl8 = OAfq2qf1S4 as IAMStreamSelect;
+                            UKJqLx0jl8 = sourceSplitter as IAMStreamSelect;
                         }
                     }
                 }
@@ -150,7 +150,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             // This method has no try block, so exceptions from enumeration or filter creation
             // reach the caller.
-            BsTq3aPO2Q = FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.MidiRendererCategory, renderer);
+            BsTq3aPO2Q = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.MidiRendererCategory, renderer);
 
             if (BsTq3aPO2Q == null)
             {
@@ -179,7 +179,7 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                     else
                     {
-                        KqyqiWAe9D = wfsDstbq9Y.Audio_Streams_Count() + F5DTSbOULL.Count;
+                        KqyqiWAe9D = sourceFileInfo.Audio_Streams_Count() + F5DTSbOULL.Count;
                     }
                 }
 
@@ -189,17 +189,17 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     // find audio splitter
 
-                    if (OAfq2qf1S4 == null)
+                    if (sourceSplitter == null)
                     {
                         string splitter;
-                        DSHelper.FindSplitter(cnIDkQ5QQQ, out splitter);
+                        DSHelper.FindSplitter(playerGraph, out splitter);
 
-                        cnIDkQ5QQQ.FindFilterByName(splitter, out OAfq2qf1S4);
+                        playerGraph.FindFilterByName(splitter, out sourceSplitter);
                     }
 
-                    if (OAfq2qf1S4 != null)
+                    if (sourceSplitter != null)
                     {
-                        IPin pin = FilterGraphTools.FindPinByMediaType(OAfq2qf1S4, PinDirection.Output, MediaType.Audio, Guid.Empty, false, false);
+                        IPin pin = FilterGraphTools.FindPinByMediaType(sourceSplitter, PinDirection.Output, MediaType.Audio, Guid.Empty, false, false);
 
                         if (pin != null)
                         {
@@ -211,9 +211,9 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                 }
 
-                if (OAfq2qf1S4 != null && this.UKJqLx0jl8 == null)
+                if (sourceSplitter != null && this.UKJqLx0jl8 == null)
                 {
-                    this.UKJqLx0jl8 = OAfq2qf1S4 as IAMStreamSelect;
+                    this.UKJqLx0jl8 = sourceSplitter as IAMStreamSelect;
                 }
 
                 var nullRendererGuid = new Guid("C1F400A4-3F08-11D3-9F0B-006008039E37");
@@ -226,11 +226,11 @@ namespace VisioForge.Controls.MediaPlayer
                     // CLSID instead of looking up an audio device.
                     if (name == "null")
                     {
-                        BsTq3aPO2Q = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, new DSFilterInitInfo(nullRendererGuid, "Null Renderer"), null);
+                        BsTq3aPO2Q = FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(nullRendererGuid, "Null Renderer"), null);
                     }
                     else
                     {
-                        BsTq3aPO2Q = FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.AudioRendererCategory, this.Audio_OutputDevice);
+                        BsTq3aPO2Q = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.AudioRendererCategory, this.Audio_OutputDevice);
                     }
                 }
 
@@ -249,11 +249,11 @@ namespace VisioForge.Controls.MediaPlayer
 
                     if (name == "null")
                     {
-                        MmCqKnILJN = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, new DSFilterInitInfo(nullRendererGuid, "Null Renderer"), null);
+                        MmCqKnILJN = FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(nullRendererGuid, "Null Renderer"), null);
                     }
                     else
                     {
-                        MmCqKnILJN = FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.AudioRendererCategory, this.Audio_OutputDevice);
+                        MmCqKnILJN = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.AudioRendererCategory, this.Audio_OutputDevice);
                     }
                 }
 
@@ -263,11 +263,11 @@ namespace VisioForge.Controls.MediaPlayer
 
                     if (name == "null")
                     {
-                        wetqdHXJwa = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, new DSFilterInitInfo(nullRendererGuid, "Null Renderer"), null);
+                        wetqdHXJwa = FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(nullRendererGuid, "Null Renderer"), null);
                     }
                     else
                     {
-                        wetqdHXJwa = FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.AudioRendererCategory, Audio_OutputDevice);
+                        wetqdHXJwa = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.AudioRendererCategory, Audio_OutputDevice);
                     }
                 }
 
@@ -277,11 +277,11 @@ namespace VisioForge.Controls.MediaPlayer
 
                     if (name == "null")
                     {
-                        Jj4qXbb6KU = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, new DSFilterInitInfo(nullRendererGuid, "Null Renderer"), null);
+                        Jj4qXbb6KU = FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(nullRendererGuid, "Null Renderer"), null);
                     }
                     else
                     {
-                        Jj4qXbb6KU = FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.AudioRendererCategory, Audio_OutputDevice);
+                        Jj4qXbb6KU = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.AudioRendererCategory, Audio_OutputDevice);
                     }
                 }
             }
@@ -303,27 +303,27 @@ namespace VisioForge.Controls.MediaPlayer
                 }
                 else
                 {
-                    KqyqiWAe9D = wfsDstbq9Y.Audio_Streams_Count() + this.F5DTSbOULL.Count;
+                    KqyqiWAe9D = sourceFileInfo.Audio_Streams_Count() + this.F5DTSbOULL.Count;
                 }
 
                 if (KqyqiWAe9D > 0)
                 {
-                    BsTq3aPO2Q = FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                    BsTq3aPO2Q = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
                 }
 
                 if (KqyqiWAe9D > 1)
                 {
-                    MmCqKnILJN = FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                    MmCqKnILJN = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
                 }
 
                 if (KqyqiWAe9D > 2)
                 {
-                    wetqdHXJwa = FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                    wetqdHXJwa = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
                 }
 
                 if (KqyqiWAe9D > 3)
                 {
-                    Jj4qXbb6KU = FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                    Jj4qXbb6KU = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
                 }
             }
             catch (Exception)

@@ -31,32 +31,32 @@ namespace VisioForge.Controls.MediaPlayer
 
             var hr = 0;
 
-            S6AqeU3ncv = (IBaseFilter)FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, DSFilterInitInfoConsts.LAVSplitterSource, null);
-            OnSourceFilterAdded(S6AqeU3ncv);
+            mainSourceFilter = (IBaseFilter)FilterGraphTools.AddFilterFromClsid(playerGraph, DSFilterInitInfoConsts.LAVSplitterSource, null);
+            OnSourceFilterAdded(mainSourceFilter);
 
-            iFileSource = S6AqeU3ncv as IFileSourceFilter;
+            iFileSource = mainSourceFilter as IFileSourceFilter;
             if (iFileSource != null)
             {
-                if (iFileSource.Load(vJ4m7oO1t5, null) != 0)
+                if (iFileSource.Load(currentFilenameOrURL, null) != 0)
                 {
-                    Logger?.Error("Blu-Ray: Unable to load source file or stream: " + vJ4m7oO1t5);
+                    Logger?.Error("Blu-Ray: Unable to load source file or stream: " + currentFilenameOrURL);
                     // Released and nulled so that no later step uses a filter that failed to load.
-                    Marshal.ReleaseComObject(S6AqeU3ncv);
-                    S6AqeU3ncv = null;
+                    Marshal.ReleaseComObject(mainSourceFilter);
+                    mainSourceFilter = null;
                     return false;
                 }
 
                 // Stream selection is taken only after a successful load.
-                UKJqLx0jl8 = S6AqeU3ncv as IAMStreamSelect;
+                UKJqLx0jl8 = mainSourceFilter as IAMStreamSelect;
             }
 
-            destinationPin0 = FilterHelper.GetFreePinWithMediaType(S6AqeU3ncv, PinDirection.Output, MediaType.Video, Logger);
+            destinationPin0 = FilterHelper.GetFreePinWithMediaType(mainSourceFilter, PinDirection.Output, MediaType.Video, Logger);
             if (destinationPin0 != null)
             {
-                bjCqUsMCw2 = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, DSFilterInitInfoConsts.LAVVideoDecoder, null);
+                videoOutputFilter = FilterGraphTools.AddFilterFromClsid(playerGraph, DSFilterInitInfoConsts.LAVVideoDecoder, null);
 
-                FilterHelper.GetPin(bjCqUsMCw2, PinDirection.Input, 1, out destinationPin1);
-                hr = cnIDkQ5QQQ.Connect(destinationPin0, destinationPin1);
+                FilterHelper.GetPin(videoOutputFilter, PinDirection.Input, 1, out destinationPin1);
+                hr = playerGraph.Connect(destinationPin0, destinationPin1);
 
                 if (hr != 0)
                 {
@@ -64,13 +64,13 @@ namespace VisioForge.Controls.MediaPlayer
                 }
                 else
                 {
-                    var videoPin = FilterHelper.GetFreePinWithMediaType(bjCqUsMCw2, PinDirection.Output, MediaType.Video, Logger);
+                    var videoPin = FilterHelper.GetFreePinWithMediaType(videoOutputFilter, PinDirection.Output, MediaType.Video, Logger);
                     if (videoPin != null)
                     {
-                        NZnDCcZ4Tr = true;
+                        videoStreamPresent = true;
                         // Frame size and rate are read from the decoder's output pin, because that
                         // is where decoded video leaves.
-                        PinHelper.GetPinVideoInfo(videoPin, out noTD2DcxYS, out EKrDJbIb6J, out VaoDLApZgC);
+                        PinHelper.GetPinVideoInfo(videoPin, out currentVideoWidth, out currentVideoHeight, out currentVideoFrameRate);
                         Marshal.ReleaseComObject(videoPin);
                     }
                 }
@@ -80,20 +80,20 @@ namespace VisioForge.Controls.MediaPlayer
                 Marshal.ReleaseComObject(destinationPin0);
             }
 
-            destinationPin0 = FilterHelper.GetFreePinWithMediaType(S6AqeU3ncv, PinDirection.Output, MediaType.Audio, Logger);
+            destinationPin0 = FilterHelper.GetFreePinWithMediaType(mainSourceFilter, PinDirection.Output, MediaType.Audio, Logger);
             if (destinationPin0 != null)
             {
-                rYBqCoBAxV = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, DSFilterInitInfoConsts.LAVAudioDecoder, null);
+                audioOutputFilter = FilterGraphTools.AddFilterFromClsid(playerGraph, DSFilterInitInfoConsts.LAVAudioDecoder, null);
 
-                FilterHelper.GetPin(rYBqCoBAxV, PinDirection.Input, 1, out destinationPin1);
+                FilterHelper.GetPin(audioOutputFilter, PinDirection.Input, 1, out destinationPin1);
 
-                if (cnIDkQ5QQQ.Connect(destinationPin0, destinationPin1) != 0)
+                if (playerGraph.Connect(destinationPin0, destinationPin1) != 0)
                 {
                     Logger?.Error("Blu-Ray: Unable to connect LAV Video Decoder to LAV Splitter.");
                 }
                 else
                 {
-                    xmmTBr7Poh = true;
+                    audioStreamPresent = true;
                     KqyqiWAe9D = 1;
                 }
                 Marshal.ReleaseComObject(destinationPin0);
@@ -107,7 +107,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             IPin destinationPin0;
 
-            K0DqNyDxpZ.Clear();
+            blackListedFilters.Clear();
 
             h14q7UldTG = new DSSBESource(Logger)
             {
@@ -115,7 +115,7 @@ namespace VisioForge.Controls.MediaPlayer
                 UseVideoDecoder = true 
             };
 
-            var res = h14q7UldTG.Init(vJ4m7oO1t5, null, null, null, cnIDkQ5QQQ, jZ1DA1R7FD);
+            var res = h14q7UldTG.Init(currentFilenameOrURL, null, null, null, playerGraph, graphControl);
 
             if (res != 0)
             {
@@ -127,25 +127,25 @@ namespace VisioForge.Controls.MediaPlayer
                 return false;
             }
 
-            S6AqeU3ncv = h14q7UldTG.Filter;
-            bjCqUsMCw2 = h14q7UldTG.VideoDecoder.Filter;
+            mainSourceFilter = h14q7UldTG.Filter;
+            videoOutputFilter = h14q7UldTG.VideoDecoder.Filter;
             // The timeshift source exposes audio itself, so the audio filter is the source filter
             // and no audio decoder is added.
-            rYBqCoBAxV = S6AqeU3ncv;
+            audioOutputFilter = mainSourceFilter;
 
             // Video presence and size are read from the decoder's output, not from the source.
-            destinationPin0 = FilterHelper.GetFreePinWithMediaType(bjCqUsMCw2, PinDirection.Output, MediaType.Video, Logger);
+            destinationPin0 = FilterHelper.GetFreePinWithMediaType(videoOutputFilter, PinDirection.Output, MediaType.Video, Logger);
             if (destinationPin0 != null)
             {
-                NZnDCcZ4Tr = true;
-                PinHelper.GetPinVideoInfo(destinationPin0, out noTD2DcxYS, out EKrDJbIb6J, out VaoDLApZgC);
+                videoStreamPresent = true;
+                PinHelper.GetPinVideoInfo(destinationPin0, out currentVideoWidth, out currentVideoHeight, out currentVideoFrameRate);
                 Marshal.ReleaseComObject(destinationPin0);
             }
 
-            destinationPin0 = FilterHelper.GetFreePinWithMediaType(rYBqCoBAxV, PinDirection.Output, MediaType.Audio, Logger);
+            destinationPin0 = FilterHelper.GetFreePinWithMediaType(audioOutputFilter, PinDirection.Output, MediaType.Audio, Logger);
             if (destinationPin0 != null)
             {
-                xmmTBr7Poh = true;
+                audioStreamPresent = true;
                 Marshal.ReleaseComObject(destinationPin0);
             }
 
@@ -156,14 +156,14 @@ namespace VisioForge.Controls.MediaPlayer
         {
             var guid = new Guid("187463A0-5BB7-11D3-ACBE-0080C75E246E");
 
-            S6AqeU3ncv = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, new DSFilterInitInfo(guid, "WM ASF Reader"), null);
+            mainSourceFilter = FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(guid, "WM ASF Reader"), null);
 
-            wQJTqtFD3n?.Invoke(this, new FilterEventArgs("SRC", S6AqeU3ncv, Guid.Empty));
+            wQJTqtFD3n?.Invoke(this, new FilterEventArgs("SRC", mainSourceFilter, Guid.Empty));
 
-            var sourceFilter = S6AqeU3ncv as IFileSourceFilter;
+            var sourceFilter = mainSourceFilter as IFileSourceFilter;
             if (sourceFilter != null)
             {
-                if (sourceFilter.Load(vJ4m7oO1t5, null) != 0)
+                if (sourceFilter.Load(currentFilenameOrURL, null) != 0)
                 {
                     Logger?.Error("Unable to load file for WM ASF Source");
                     // Load failures are only logged, because the method returns void; the reader
@@ -177,7 +177,7 @@ namespace VisioForge.Controls.MediaPlayer
                 return;
             }
 
-            var pin0 = FilterHelper.GetFreePinWithMediaType(S6AqeU3ncv, PinDirection.Output, MediaType.Video, Logger); // video
+            var pin0 = FilterHelper.GetFreePinWithMediaType(mainSourceFilter, PinDirection.Output, MediaType.Video, Logger); // video
             if (pin0 != null)
             {
                 AMMediaType mt;
@@ -188,18 +188,18 @@ namespace VisioForge.Controls.MediaPlayer
                 if (mt != null && (mt.subType == MediaSubType.WMV1 || mt.subType == MediaSubType.WMV2 || mt.subType == MediaSubType.WMV3 || mt.subType == MediaSubType.MSS1 ||
                     mt.subType == MediaSubType.MSS2 || mt.subType == MediaSubType.WMVA))
                 {
-                    bjCqUsMCw2 = (IBaseFilter)FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.LegacyAmFilterCategory, "WMVideo Decoder DMO");
+                    videoOutputFilter = (IBaseFilter)FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, "WMVideo Decoder DMO");
 
-                    wQJTqtFD3n?.Invoke(this, new FilterEventArgs("WMVideo Decoder DMO", bjCqUsMCw2, Guid.Empty));
+                    wQJTqtFD3n?.Invoke(this, new FilterEventArgs("WMVideo Decoder DMO", videoOutputFilter, Guid.Empty));
 
                     IPin destinationPin0;
-                    FilterHelper.GetPin(bjCqUsMCw2, PinDirection.Input, 1, out destinationPin0);
+                    FilterHelper.GetPin(videoOutputFilter, PinDirection.Input, 1, out destinationPin0);
 
                     // A direct connection adds no intermediate filters; if it fails, intelligent
                     // Connect may insert converters.
-                    if (cnIDkQ5QQQ.ConnectDirect(pin0, destinationPin0, null) != 0)
+                    if (playerGraph.ConnectDirect(pin0, destinationPin0, null) != 0)
                     {
-                        if (cnIDkQ5QQQ.Connect(pin0, destinationPin0) != 0)
+                        if (playerGraph.Connect(pin0, destinationPin0) != 0)
                         {
                             Logger?.Error("Unable to connect WMVideo Decoder DMO to ASF Reader.");
                         }
@@ -209,7 +209,7 @@ namespace VisioForge.Controls.MediaPlayer
                 }
                 else
                 {
-                    bjCqUsMCw2 = S6AqeU3ncv;
+                    videoOutputFilter = mainSourceFilter;
                 }
 
                 // The media type owns its format block, and Free releases it; mt may be null when
@@ -219,7 +219,7 @@ namespace VisioForge.Controls.MediaPlayer
                 Marshal.ReleaseComObject(pin0);
             }
 
-            var pin1 = FilterHelper.GetFreePinWithMediaType(S6AqeU3ncv, PinDirection.Output, MediaType.Audio, Logger);
+            var pin1 = FilterHelper.GetFreePinWithMediaType(mainSourceFilter, PinDirection.Output, MediaType.Audio, Logger);
             // With no audio pin, the method returns here and no Null Renderer is added.
             if (pin1 == null)
             {
@@ -232,16 +232,16 @@ namespace VisioForge.Controls.MediaPlayer
             if (audioMt != null && (audioMt.subType == MediaSubType.WMAudio_Lossless || audioMt.subType == MediaSubType.WMAudioV8 || audioMt.subType == MediaSubType.WMAudioV9 ||
                 audioMt.subType == MediaSubType.WMSP1))
             {
-                rYBqCoBAxV = (IBaseFilter)FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.LegacyAmFilterCategory, "WMAudio Decoder DMO");
+                audioOutputFilter = (IBaseFilter)FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, "WMAudio Decoder DMO");
 
-                wQJTqtFD3n?.Invoke(this, new FilterEventArgs("WMAudio Decoder DMO", rYBqCoBAxV, Guid.Empty));
+                wQJTqtFD3n?.Invoke(this, new FilterEventArgs("WMAudio Decoder DMO", audioOutputFilter, Guid.Empty));
 
                 IPin destinationPin;
-                FilterHelper.GetPin(rYBqCoBAxV, PinDirection.Input, 1, out destinationPin);
+                FilterHelper.GetPin(audioOutputFilter, PinDirection.Input, 1, out destinationPin);
 
-                if (cnIDkQ5QQQ.ConnectDirect(pin1, destinationPin, null) != 0)
+                if (playerGraph.ConnectDirect(pin1, destinationPin, null) != 0)
                 {
-                    if (cnIDkQ5QQQ.Connect(pin1, destinationPin) != 0)
+                    if (playerGraph.Connect(pin1, destinationPin) != 0)
                     {
                         Logger?.Error("Unable to connect WMAudio Decoder DMO to ASF Reader.");
                     }
@@ -253,7 +253,7 @@ namespace VisioForge.Controls.MediaPlayer
             else
             {
                 // For other audio types, the reader's own pin is the audio output.
-                rYBqCoBAxV = S6AqeU3ncv;
+                audioOutputFilter = mainSourceFilter;
             }
 
             DsUtils.FreeAMMediaType(audioMt);
@@ -268,10 +268,10 @@ namespace VisioForge.Controls.MediaPlayer
                 return;
             }
 
-            BsTq3aPO2Q = (IBaseFilter)FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+            BsTq3aPO2Q = (IBaseFilter)FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
             if (BsTq3aPO2Q != null)
             {
-                if (FilterGraphTools.ConnectFilters(BsTq3aPO2Q, rYBqCoBAxV, cnIDkQ5QQQ) != 0)
+                if (FilterGraphTools.ConnectFilters(BsTq3aPO2Q, audioOutputFilter, playerGraph) != 0)
                 {
                     Logger?.Error("Unable to connect WM Audio Decoder to Null renderer.");
                 }
@@ -290,40 +290,40 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     var lavSplitterGuid = new Guid("B98D13E7-55DB-4385-A33D-09FD1BA26338");
 
-                    S6AqeU3ncv = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, new DSFilterInitInfo(lavSplitterGuid, "LAV Splitter Source"), null);
+                    mainSourceFilter = FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(lavSplitterGuid, "LAV Splitter Source"), null);
 
-                    wQJTqtFD3n?.Invoke(this, new FilterEventArgs("LAV Splitter Source", S6AqeU3ncv, lavSplitterGuid));
+                    wQJTqtFD3n?.Invoke(this, new FilterEventArgs("LAV Splitter Source", mainSourceFilter, lavSplitterGuid));
 
-                    var lav_source = S6AqeU3ncv as IFileSourceFilter;
-                    lav_source?.Load(vJ4m7oO1t5, null);
+                    var lav_source = mainSourceFilter as IFileSourceFilter;
+                    lav_source?.Load(currentFilenameOrURL, null);
 
                     // The LAV splitter is both the video and the audio output filter; no decoders
                     // are added here.
-                    bjCqUsMCw2 = S6AqeU3ncv;
-                    rYBqCoBAxV = S6AqeU3ncv;
+                    videoOutputFilter = mainSourceFilter;
+                    audioOutputFilter = mainSourceFilter;
                 }
                 else
                 {
-                    S6AqeU3ncv = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, new DSFilterInitInfo(asyncGuid, "File source (Async.)"), null);
+                    mainSourceFilter = FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(asyncGuid, "File source (Async.)"), null);
 
-                    wQJTqtFD3n?.Invoke(this, new FilterEventArgs("File source (Async.)", S6AqeU3ncv, asyncGuid));
+                    wQJTqtFD3n?.Invoke(this, new FilterEventArgs("File source (Async.)", mainSourceFilter, asyncGuid));
 
-                    var file_source = S6AqeU3ncv as IFileSourceFilter;
-                    file_source?.Load(vJ4m7oO1t5, null);
+                    var file_source = mainSourceFilter as IFileSourceFilter;
+                    file_source?.Load(currentFilenameOrURL, null);
 
                     // The splitter is passed by ref and may replace the source filter, so the
                     // assignments below take whatever it leaves in place.
-                    AddCustomSplitter(ref S6AqeU3ncv);
+                    AddCustomSplitter(ref mainSourceFilter);
 
-                    bjCqUsMCw2 = S6AqeU3ncv;
-                    rYBqCoBAxV = S6AqeU3ncv;
+                    videoOutputFilter = mainSourceFilter;
+                    audioOutputFilter = mainSourceFilter;
                 }
 
                 return;
             }
 
             // The extension is lowercased, so ".WMV" and ".Asf" also go to the ASF reader.
-            var filter_ext = Path.GetExtension(vJ4m7oO1t5).ToLowerInvariant();
+            var filter_ext = Path.GetExtension(currentFilenameOrURL).ToLowerInvariant();
             if (filter_ext.Equals(".wmv") || filter_ext.Equals(".asf"))
             {
                 AddFileSourceWMV();
@@ -332,10 +332,10 @@ namespace VisioForge.Controls.MediaPlayer
 
             // DirectShow picks the source filter for the file, and that filter serves as both the
             // video and the audio output.
-            cnIDkQ5QQQ.AddSourceFilter(vJ4m7oO1t5, "SRC", out S6AqeU3ncv);
+            playerGraph.AddSourceFilter(currentFilenameOrURL, "SRC", out mainSourceFilter);
 
-            bjCqUsMCw2 = S6AqeU3ncv;
-            rYBqCoBAxV = S6AqeU3ncv;
+            videoOutputFilter = mainSourceFilter;
+            audioOutputFilter = mainSourceFilter;
         }
 
         #endregion

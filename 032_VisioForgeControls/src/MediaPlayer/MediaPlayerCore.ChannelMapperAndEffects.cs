@@ -34,15 +34,15 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // With no per-stream filter, the mapper is connected after the shared fallback
                 // filter.
-                source1 = WPBDSDD8N2?.Filter ?? rYBqCoBAxV;
+                source1 = WPBDSDD8N2?.Filter ?? audioOutputFilter;
 
                 // Zero means "use the first audio stream's channel count". The value is written
                 // into the shared settings, so the mappers for later streams get it too.
                 if (Audio_Channel_Mapper.OutputChannelsCount == 0)
                 {
-                    if (wfsDstbq9Y.Audio_Streams_Count() > 0)
+                    if (sourceFileInfo.Audio_Streams_Count() > 0)
                     {
-                        Audio_Channel_Mapper.OutputChannelsCount = (int)wfsDstbq9Y.Audio_Channels(0);
+                        Audio_Channel_Mapper.OutputChannelsCount = (int)sourceFileInfo.Audio_Channels(0);
                     }
                     else
                     {
@@ -62,7 +62,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // adding audio mapper
                 F7EDFLThTV = new DSAudioChannelMapper(Audio_Channel_Mapper, Logger);
 
-                if (!F7EDFLThTV.Init(cnIDkQ5QQQ))
+                if (!F7EDFLThTV.Init(playerGraph))
                 {
                     Logger?.Error("Unable to create audio channel mapper filter.");
                 }
@@ -71,7 +71,7 @@ namespace VisioForge.Controls.MediaPlayer
                     F7EDFLThTV.Apply();
 
                     // Any nonzero HRESULT, including S_FALSE, is logged as a failed connection.
-                    if (syIT42bEUC.RenderStream(null, MediaType.Audio,
+                    if (captureBuilder.RenderStream(null, MediaType.Audio,
                         source1, null, F7EDFLThTV.Filter) != 0)
                     {
                         Logger?.Error("Unable to connect audio channel mapper filter.");
@@ -82,11 +82,11 @@ namespace VisioForge.Controls.MediaPlayer
             // second audio stream
             if (streamsCount > 1)
             {
-                source2 = yDpDpXt73C?.Filter ?? rYBqCoBAxV;
+                source2 = yDpDpXt73C?.Filter ?? audioOutputFilter;
 
                 scuDtC4Od0 = new DSAudioChannelMapper(Audio_Channel_Mapper, Logger);
 
-                if (!scuDtC4Od0.Init(cnIDkQ5QQQ))
+                if (!scuDtC4Od0.Init(playerGraph))
                 {
                     Logger?.Error("Unable to create audio channel mapper filter.");
                 }
@@ -94,7 +94,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     scuDtC4Od0.Apply();
 
-                    if (syIT42bEUC.RenderStream(null, MediaType.Audio,
+                    if (captureBuilder.RenderStream(null, MediaType.Audio,
                         source2, null, scuDtC4Od0.Filter) != 0)
                     {
                         Logger?.Error("Unable to connect audio channel mapper filter.");
@@ -105,11 +105,11 @@ namespace VisioForge.Controls.MediaPlayer
             // third audio stream
             if (streamsCount > 2)
             {
-                source3 = Uo2DihpvVU?.Filter ?? rYBqCoBAxV;
+                source3 = Uo2DihpvVU?.Filter ?? audioOutputFilter;
 
                 CBMD5ucAWZ = new DSAudioChannelMapper(Audio_Channel_Mapper, Logger);
 
-                if (!CBMD5ucAWZ.Init(cnIDkQ5QQQ))
+                if (!CBMD5ucAWZ.Init(playerGraph))
                 {
                     Logger?.Error("Unable to create audio channel mapper filter.");
                 }
@@ -117,7 +117,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     CBMD5ucAWZ.Apply();
 
-                    if (syIT42bEUC.RenderStream(null, MediaType.Audio,
+                    if (captureBuilder.RenderStream(null, MediaType.Audio,
                         source3, null, CBMD5ucAWZ.Filter) != 0)
                     {
                         Logger?.Error("Unable to connect audio channel mapper filter.");
@@ -128,11 +128,11 @@ namespace VisioForge.Controls.MediaPlayer
             // fourth audio stream
             if (streamsCount > 3)
             {
-                source4 = oOnDWeep9e?.Filter ?? rYBqCoBAxV;
+                source4 = oOnDWeep9e?.Filter ?? audioOutputFilter;
 
                 EerDb0eGdP = new DSAudioChannelMapper(Audio_Channel_Mapper, Logger);
 
-                if (!EerDb0eGdP.Init(cnIDkQ5QQQ))
+                if (!EerDb0eGdP.Init(playerGraph))
                 {
                     Logger?.Error("Unable to create audio channel mapper filter.");
                     return;
@@ -140,7 +140,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 EerDb0eGdP.Apply();
 
-                if (syIT42bEUC.RenderStream(null, MediaType.Audio,
+                if (captureBuilder.RenderStream(null, MediaType.Audio,
                     source4, null, EerDb0eGdP.Filter) != 0)
                 {
                     Logger?.Error("Unable to connect audio channel mapper filter.");

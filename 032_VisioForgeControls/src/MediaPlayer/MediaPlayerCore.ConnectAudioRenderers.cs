@@ -32,7 +32,7 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                     else
                     {
-                        KqyqiWAe9D = wfsDstbq9Y.Audio_Streams_Count();
+                        KqyqiWAe9D = sourceFileInfo.Audio_Streams_Count();
                     }
                 }
 
@@ -40,15 +40,15 @@ namespace VisioForge.Controls.MediaPlayer
                 // The pin is released at once because only its existence matters.
                 if (KqyqiWAe9D == 0)
                 {
-                    if (OAfq2qf1S4 == null)
+                    if (sourceSplitter == null)
                     {
-                        DSHelper.FindSplitter(cnIDkQ5QQQ, out string splitter);
-                        cnIDkQ5QQQ.FindFilterByName(splitter, out OAfq2qf1S4);
+                        DSHelper.FindSplitter(playerGraph, out string splitter);
+                        playerGraph.FindFilterByName(splitter, out sourceSplitter);
                     }
 
-                    if (OAfq2qf1S4 != null)
+                    if (sourceSplitter != null)
                     {
-                        IPin pin = FilterHelper.GetPinWithMediaTypeAndSubtype(OAfq2qf1S4, PinDirection.Output, MediaType.Audio, Guid.Empty, false, false);
+                        IPin pin = FilterHelper.GetPinWithMediaTypeAndSubtype(sourceSplitter, PinDirection.Output, MediaType.Audio, Guid.Empty, false, false);
                         if (pin != null)
                         {
                             Marshal.ReleaseComObject(pin);
@@ -71,9 +71,9 @@ namespace VisioForge.Controls.MediaPlayer
                     // A zero RenderStream result alone is not enough; the renderer must also end
                     // up connected. The Audio media type is tried before Stream.
                     bool connected =
-                        (syIT42bEUC.RenderStream(null, MediaType.Audio, sourceFilter, grabberFilter, rendererFilter) == 0
+                        (captureBuilder.RenderStream(null, MediaType.Audio, sourceFilter, grabberFilter, rendererFilter) == 0
                          && FilterHelper.IsFilterConnected(rendererFilter, false))
-                        || (syIT42bEUC.RenderStream(null, MediaType.Stream, sourceFilter, grabberFilter, rendererFilter) == 0
+                        || (captureBuilder.RenderStream(null, MediaType.Stream, sourceFilter, grabberFilter, rendererFilter) == 0
                          && FilterHelper.IsFilterConnected(rendererFilter, false));
 
                     if (connected)
@@ -84,7 +84,7 @@ namespace VisioForge.Controls.MediaPlayer
                             sampleGrabber.FillMediaType();
                         }
                     }
-                    else if (syIT42bEUC.RenderStream(null, null, sourceFilter, grabberFilter, rendererFilter) != 0)
+                    else if (captureBuilder.RenderStream(null, null, sourceFilter, grabberFilter, rendererFilter) != 0)
                     {
                         Logger?.Error("Unable to connect audio renderer to source.");
                     }
@@ -92,26 +92,26 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (streamCount - F5DTSbOULL.Count > 0)
                 {
-                    // The first non-null candidate wins, with rYBqCoBAxV as the default.
-                    IBaseFilter sourceFilter = F7EDFLThTV?.Filter ?? s9Kq44dPPb?.Filter ?? WPBDSDD8N2?.Filter ?? rYBqCoBAxV;
+                    // The first non-null candidate wins, with audioOutputFilter as the default.
+                    IBaseFilter sourceFilter = F7EDFLThTV?.Filter ?? s9Kq44dPPb?.Filter ?? WPBDSDD8N2?.Filter ?? audioOutputFilter;
                     ConnectChannel(sourceFilter, jxHqlfD1yx, BsTq3aPO2Q);
                 }
 
                 if (streamCount - F5DTSbOULL.Count > 1)
                 {
-                    IBaseFilter sourceFilter = scuDtC4Od0?.Filter ?? UGiqoSJZwH?.Filter ?? yDpDpXt73C?.Filter ?? rYBqCoBAxV;
+                    IBaseFilter sourceFilter = scuDtC4Od0?.Filter ?? UGiqoSJZwH?.Filter ?? yDpDpXt73C?.Filter ?? audioOutputFilter;
                     ConnectChannel(sourceFilter, Uddqu7q245, MmCqKnILJN);
                 }
 
                 if (streamCount - F5DTSbOULL.Count > 2)
                 {
-                    IBaseFilter sourceFilter = CBMD5ucAWZ?.Filter ?? b9lqBJrcco?.Filter ?? Uo2DihpvVU?.Filter ?? rYBqCoBAxV;
+                    IBaseFilter sourceFilter = CBMD5ucAWZ?.Filter ?? b9lqBJrcco?.Filter ?? Uo2DihpvVU?.Filter ?? audioOutputFilter;
                     ConnectChannel(sourceFilter, xebqV8fcVf, wetqdHXJwa);
                 }
 
                 if (streamCount - F5DTSbOULL.Count > 3)
                 {
-                    IBaseFilter sourceFilter = EerDb0eGdP?.Filter ?? h1qqSrl4MF?.Filter ?? oOnDWeep9e?.Filter ?? rYBqCoBAxV;
+                    IBaseFilter sourceFilter = EerDb0eGdP?.Filter ?? h1qqSrl4MF?.Filter ?? oOnDWeep9e?.Filter ?? audioOutputFilter;
                     ConnectChannel(sourceFilter, FQtqZ38bsC, Jj4qXbb6KU);
                 }
             }
@@ -130,19 +130,19 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // The attempt order here, Stream, then no type, then Audio, differs from the order
                 // in ConnectChannel.
-                if (syIT42bEUC.RenderStream(null, MediaType.Stream, sourceFilter, null, destFilter) == 0
+                if (captureBuilder.RenderStream(null, MediaType.Stream, sourceFilter, null, destFilter) == 0
                     && FilterHelper.IsFilterConnected(destFilter, false))
                 {
                     return 0;
                 }
 
-                if (syIT42bEUC.RenderStream(null, null, sourceFilter, null, destFilter) == 0
+                if (captureBuilder.RenderStream(null, null, sourceFilter, null, destFilter) == 0
                     && FilterHelper.IsFilterConnected(destFilter, false))
                 {
                     return 0;
                 }
 
-                if (syIT42bEUC.RenderStream(null, MediaType.Audio, sourceFilter, null, destFilter) == 0
+                if (captureBuilder.RenderStream(null, MediaType.Audio, sourceFilter, null, destFilter) == 0
                     && FilterHelper.IsFilterConnected(destFilter, false))
                 {
                     return 0;

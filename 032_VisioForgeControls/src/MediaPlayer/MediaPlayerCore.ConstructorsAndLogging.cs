@@ -39,14 +39,14 @@ namespace VisioForge.Controls.MediaPlayer
             remove => BuST1CUX7U -= value;
         }
 
-        public int Video_Height => EKrDJbIb6J;
+        public int Video_Height => currentVideoHeight;
 
-        public int Video_Width => noTD2DcxYS;
+        public int Video_Width => currentVideoWidth;
 
-        public double Video_FrameRate => VaoDLApZgC;
+        public double Video_FrameRate => currentVideoFrameRate;
 
         [XmlIgnore]
-        public DSVideoRendererBase MainScreen => rg0DchXwYU;
+        public DSVideoRendererBase MainScreen => mainVideoRenderer;
 
         public event EventHandler<MotionDetectionExEventArgs> OnMotionDetectionEx
         {
@@ -150,7 +150,7 @@ namespace VisioForge.Controls.MediaPlayer
         }
 
         /// <summary>
-        /// Errors are routed to one of three places: the host control's UI thread, the pSWq5gOg2I
+        /// Errors are routed to one of three places: the host control's UI thread, the playerEventWorker
         /// control's UI thread, or the current thread. Every failure is swallowed, so error
         /// reporting never throws back into the caller.
         /// </summary>
@@ -179,9 +179,9 @@ namespace VisioForge.Controls.MediaPlayer
                 // Invoke fails, the handler still runs on the current thread.
                 try
                 {
-                    if (pSWq5gOg2I != null && pSWq5gOg2I.IsHandleCreated)
+                    if (playerEventWorker != null && playerEventWorker.IsHandleCreated)
                     {
-                        pSWq5gOg2I.Invoke(new Action<ErrorsEventArgs>(VFErrorProviderOnOnErrorInvoker),
+                        playerEventWorker.Invoke(new Action<ErrorsEventArgs>(VFErrorProviderOnOnErrorInvoker),
                             new object[] {errorsEventArgs});
                     }
                     else

@@ -57,8 +57,8 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                wfsDstbq9Y.Filename = FilenamesOrURL?.Count > 0 ? FilenamesOrURL[0] : vJ4m7oO1t5;
-                wfsDstbq9Y.ReadFileInfo(encryptionKey != null, encryptionKey, Encryption_KeyType, allowLibMediaInfoUsage);
+                sourceFileInfo.Filename = FilenamesOrURL?.Count > 0 ? FilenamesOrURL[0] : currentFilenameOrURL;
+                sourceFileInfo.ReadFileInfo(encryptionKey != null, encryptionKey, Encryption_KeyType, allowLibMediaInfoUsage);
                 return true;
             }
             catch (Exception ex)

@@ -22,10 +22,10 @@ namespace VisioForge.Controls.MediaPlayer
                 }
 
                 // Create DVDNavigator filter
-                this.S6AqeU3ncv = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, new DSFilterInitInfo(new Guid("9B8C4620-2C1A-11d0-8493-00A02438AD48"), "DVD Navigator"), null);
+                this.mainSourceFilter = FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(new Guid("9B8C4620-2C1A-11d0-8493-00A02438AD48"), "DVD Navigator"), null);
 
-                this.MbHqDnIBJa = this.S6AqeU3ncv as IDvdInfo2;
-                this.kx7D05N7YE = this.S6AqeU3ncv as IDvdControl2;
+                this.MbHqDnIBJa = this.mainSourceFilter as IDvdInfo2;
+                this.kx7D05N7YE = this.mainSourceFilter as IDvdControl2;
 
                 // Both the info and control interfaces are required; if either is missing the
                 // method returns with nothing logged and no video or audio chain is built.
@@ -36,9 +36,9 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // A nonzero result only logs the error; setup still continues with whatever disc
                 // the navigator finds.
-                if (kx7D05N7YE.SetDVDDirectory(vJ4m7oO1t5) != 0)
+                if (kx7D05N7YE.SetDVDDirectory(currentFilenameOrURL) != 0)
                 {
-                    Logger?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_set_DVD_directory + " (" + vJ4m7oO1t5 + ")");
+                    Logger?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_set_DVD_directory + " (" + currentFilenameOrURL + ")");
                 }
 
                 // Source size comes from the first title's main attributes. With no titles it is 0
@@ -47,17 +47,17 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     this.zx6S86fIBnemENV3AwN(hW0DIi51cH, 0);
 
-                    this.noTD2DcxYS = this.hW0DIi51cH.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
-                    this.EKrDJbIb6J = this.hW0DIi51cH.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
+                    this.currentVideoWidth = this.hW0DIi51cH.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+                    this.currentVideoHeight = this.hW0DIi51cH.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
                 }
                 else
                 {
-                    this.noTD2DcxYS = 0;
-                    this.EKrDJbIb6J = 0;
+                    this.currentVideoWidth = 0;
+                    this.currentVideoHeight = 0;
                 }
 
-                this.NZnDCcZ4Tr = true;
-                this.xmmTBr7Poh = true;
+                this.videoStreamPresent = true;
+                this.audioStreamPresent = true;
 
                 // The WPF renderer is refused only after the navigator is already in the graph and
                 // both flags are set, so these stay in place after this return.
@@ -78,7 +78,7 @@ namespace VisioForge.Controls.MediaPlayer
                         Name = Custom_Video_Decoder
                     };
 
-                    if (!this.MPgDoIwmYD.Init(this.cnIDkQ5QQQ))
+                    if (!this.MPgDoIwmYD.Init(this.playerGraph))
                     {
                         var logger = Logger;
                         if (logger != null)
@@ -93,9 +93,9 @@ namespace VisioForge.Controls.MediaPlayer
                     {
                         // The decoder is fed only from the navigator's free MPEG-2 video output
                         // pin.
-                        IPin outPin = FilterHelper.GetFreePinWithMediaSubType(this.S6AqeU3ncv, PinDirection.Output, MediaSubType.Mpeg2Video);
+                        IPin outPin = FilterHelper.GetFreePinWithMediaSubType(this.mainSourceFilter, PinDirection.Output, MediaSubType.Mpeg2Video);
 
-                        if (this.MPgDoIwmYD.ConnectIn(this.cnIDkQ5QQQ, outPin, false, false, null) != 0)
+                        if (this.MPgDoIwmYD.ConnectIn(this.playerGraph, outPin, false, false, null) != 0)
                         {
                             var logger = Logger;
                             if (logger != null)
@@ -113,11 +113,11 @@ namespace VisioForge.Controls.MediaPlayer
 
                     // This is null when the decoder failed to init. The navigator is not used as a
                     // fallback here.
-                    this.bjCqUsMCw2 = this.MPgDoIwmYD?.Filter;
+                    this.videoOutputFilter = this.MPgDoIwmYD?.Filter;
                 }
                 else
                 {
-                    this.bjCqUsMCw2 = this.S6AqeU3ncv;
+                    this.videoOutputFilter = this.mainSourceFilter;
                 }
 
                 // The sample grabber and video effects are alternatives. The motion detector is
@@ -138,23 +138,23 @@ namespace VisioForge.Controls.MediaPlayer
 
                 this.FirstVideoRender();
 
-                if (this.TMcq6AtrNI.Count > 0)
+                if (this.videoFilters.Count > 0)
                 {
                     this.AddVideoFilters();
                 }
 
                 // An existing renderer is reused, and it is updated only after the video chain is
                 // connected.
-                if (this.rg0DchXwYU == null)
+                if (this.mainVideoRenderer == null)
                 {
                     this.AddVideoRenderer();
                 }
 
                 this.ConnectVideoRenderer();
 
-                if (this.rg0DchXwYU != null)
+                if (this.mainVideoRenderer != null)
                 {
-                    this.rg0DchXwYU.Update(this.cnIDkQ5QQQ);
+                    this.mainVideoRenderer.Update(this.playerGraph);
                 }
 
                 // Audio and subpicture are configured only after the video path is complete.
@@ -199,7 +199,7 @@ namespace VisioForge.Controls.MediaPlayer
                     Name = Custom_Audio_Decoder
                 };
 
-                if (!WPBDSDD8N2.Init(cnIDkQ5QQQ))
+                if (!WPBDSDD8N2.Init(playerGraph))
                 {
                     var logger = Logger;
                     if (logger != null)
@@ -214,19 +214,19 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     // Output pins are tried in this order: AC-3, MPEG-1 audio, then MPEG-2 audio.
                     // The first free one is used.
-                    outPin = FilterHelper.GetFreePinWithMediaSubType(this.S6AqeU3ncv, PinDirection.Output, MediaSubType.DolbyAC3);
+                    outPin = FilterHelper.GetFreePinWithMediaSubType(this.mainSourceFilter, PinDirection.Output, MediaSubType.DolbyAC3);
 
                     if (outPin == null)
                     {
-                        outPin = FilterHelper.GetFreePinWithMediaSubType(this.S6AqeU3ncv, PinDirection.Output, MediaSubType.MPEG1Audio);
+                        outPin = FilterHelper.GetFreePinWithMediaSubType(this.mainSourceFilter, PinDirection.Output, MediaSubType.MPEG1Audio);
                     }
 
                     if (outPin == null)
                     {
-                        outPin = FilterHelper.GetFreePinWithMediaSubType(this.S6AqeU3ncv, PinDirection.Output, MediaSubType.Mpeg2Audio);
+                        outPin = FilterHelper.GetFreePinWithMediaSubType(this.mainSourceFilter, PinDirection.Output, MediaSubType.Mpeg2Audio);
                     }
 
-                    if (this.WPBDSDD8N2.ConnectIn(this.cnIDkQ5QQQ, outPin, false, false, null) != 0)
+                    if (this.WPBDSDD8N2.ConnectIn(this.playerGraph, outPin, false, false, null) != 0)
                     {
                         var logger = Logger;
                         if (logger != null)
@@ -243,11 +243,11 @@ namespace VisioForge.Controls.MediaPlayer
                     outPin = null;
                 }
 
-                this.rYBqCoBAxV = this.WPBDSDD8N2?.Filter;
+                this.audioOutputFilter = this.WPBDSDD8N2?.Filter;
             }
             else
             {
-                this.rYBqCoBAxV = this.S6AqeU3ncv;
+                this.audioOutputFilter = this.mainSourceFilter;
             }
 
             try

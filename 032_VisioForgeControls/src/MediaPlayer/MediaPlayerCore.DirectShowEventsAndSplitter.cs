@@ -96,13 +96,13 @@ namespace VisioForge.Controls.MediaPlayer
                                 var rtStart = (long)Selection_Start * 10000;
                                 var rtStop = (long)Selection_Stop * 10000;
 
-                                M0yDv26RLA.SetPositions(new DsLong(rtStart), AMSeekingSeekingFlags.AbsolutePositioning, new DsLong(rtStop), AMSeekingSeekingFlags.AbsolutePositioning);
+                                graphSeeking.SetPositions(new DsLong(rtStart), AMSeekingSeekingFlags.AbsolutePositioning, new DsLong(rtStop), AMSeekingSeekingFlags.AbsolutePositioning);
                             }
                             else
                             {
                                 // Seek back to zero while NoPositioning leaves the current stop
                                 // position unchanged.
-                                M0yDv26RLA.SetPositions(new DsLong(0), AMSeekingSeekingFlags.AbsolutePositioning, new DsLong(0), AMSeekingSeekingFlags.NoPositioning);
+                                graphSeeking.SetPositions(new DsLong(0), AMSeekingSeekingFlags.AbsolutePositioning, new DsLong(0), AMSeekingSeekingFlags.NoPositioning);
                             }
                         }
 
@@ -124,9 +124,9 @@ namespace VisioForge.Controls.MediaPlayer
                         // The next playlist item is queued with BeginInvoke, so it starts after
                         // this handler has returned. Nothing is queued when there is no file list,
                         // the list is empty, or the invoke target is null.
-                        if (FilenamesOrURL != null && FilenamesOrURL.Count > 0 && pSWq5gOg2I != null)
+                        if (FilenamesOrURL != null && FilenamesOrURL.Count > 0 && playerEventWorker != null)
                         {
-                            pSWq5gOg2I.BeginInvoke(new PlaylistPlayDelegate(PlaylistPlayDelegateDelegateMethod), null);
+                            playerEventWorker.BeginInvoke(new PlaylistPlayDelegate(PlaylistPlayDelegateDelegateMethod), null);
                         }
                     }
                     break;
@@ -170,20 +170,20 @@ namespace VisioForge.Controls.MediaPlayer
                     if (EAaDqgWbLo > 0)
                     {
                         hW0DIi51cH.DVD_Fill_Title_Info(EAaDqgWbLo - 1);
-                        noTD2DcxYS = hW0DIi51cH.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
-                        EKrDJbIb6J = hW0DIi51cH.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
+                        currentVideoWidth = hW0DIi51cH.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+                        currentVideoHeight = hW0DIi51cH.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
                     }
                     else
                     {
                         // Outside a title, the input size is reported as 0 x 0.
-                        noTD2DcxYS = 0;
-                        EKrDJbIb6J = 0;
+                        currentVideoWidth = 0;
+                        currentVideoHeight = 0;
                     }
 
-                    rg0DchXwYU.VideoInWidth = noTD2DcxYS;
-                    rg0DchXwYU.VideoInHeight = EKrDJbIb6J;
+                    mainVideoRenderer.VideoInWidth = currentVideoWidth;
+                    mainVideoRenderer.VideoInHeight = currentVideoHeight;
                     // Update runs after both dimensions are set, so it sees the new size.
-                    rg0DchXwYU.Update(cnIDkQ5QQQ);
+                    mainVideoRenderer.Update(playerGraph);
 
                     MbHqDnIBJa.GetTotalTitleTime(totalTitleTime, out _);
 
@@ -200,18 +200,18 @@ namespace VisioForge.Controls.MediaPlayer
                     if (EAaDqgWbLo > 0)
                     {
                         hW0DIi51cH.DVD_Fill_Title_Info(EAaDqgWbLo - 1);
-                        noTD2DcxYS = hW0DIi51cH.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
-                        EKrDJbIb6J = hW0DIi51cH.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
+                        currentVideoWidth = hW0DIi51cH.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+                        currentVideoHeight = hW0DIi51cH.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
                     }
                     else
                     {
-                        noTD2DcxYS = 0;
-                        EKrDJbIb6J = 0;
+                        currentVideoWidth = 0;
+                        currentVideoHeight = 0;
                     }
 
-                    rg0DchXwYU.VideoInWidth = noTD2DcxYS;
-                    rg0DchXwYU.VideoInHeight = EKrDJbIb6J;
-                    rg0DchXwYU.Update(cnIDkQ5QQQ);
+                    mainVideoRenderer.VideoInWidth = currentVideoWidth;
+                    mainVideoRenderer.VideoInHeight = currentVideoHeight;
+                    mainVideoRenderer.Update(playerGraph);
 
                     MbHqDnIBJa.GetTotalTitleTime(totalTitleTime, out _);
 
@@ -389,8 +389,8 @@ namespace VisioForge.Controls.MediaPlayer
         private void AddCustomSplitter(ref IBaseFilter connectTo)
         {
             // The splitter is looked up by its name in the legacy filter category.
-            OAfq2qf1S4 = FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.LegacyAmFilterCategory, Custom_Splitter);
-            if (OAfq2qf1S4 == null)
+            sourceSplitter = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, Custom_Splitter);
+            if (sourceSplitter == null)
             {
                 Logger?.Error("Unable to add custom splitter: " + Custom_Splitter);
             }
@@ -413,11 +413,11 @@ namespace VisioForge.Controls.MediaPlayer
             }
 
             // The splitter's first input pin is used.
-            FilterHelper.GetPin(OAfq2qf1S4, PinDirection.Input, 1, out IPin pin2);
+            FilterHelper.GetPin(sourceSplitter, PinDirection.Input, 1, out IPin pin2);
 
             if (pin2 != null)
             {
-                var num = cnIDkQ5QQQ.Connect(pin, pin2);
+                var num = playerGraph.Connect(pin, pin2);
                 if (num != 0)
                 {
                     Logger?.Error("Unable to connect custom splitter to source.");
@@ -428,7 +428,7 @@ namespace VisioForge.Controls.MediaPlayer
                     // with the splitter, so later connections start from the splitter's outputs.
                     // On failure connectTo is left as it was.
                     Marshal.ReleaseComObject(connectTo);
-                    connectTo = OAfq2qf1S4;
+                    connectTo = sourceSplitter;
                 }
 
                 // Pin references are released whether or not the connection succeeded.

@@ -188,7 +188,7 @@ namespace VisioForge.Controls.MediaPlayer
 
         private void ScreenUpdateDelegateMethod()
         {
-            if (this.rg0DchXwYU == null)
+            if (this.mainVideoRenderer == null)
             {
                 return;
             }

@@ -45,7 +45,7 @@ namespace VisioForge.Controls.MediaPlayer
         private EventHandler<VUMeterFFTEventArgs> AudioLevelMeter_OnFFTCalculated { get => As1TQEPmWQ; set => As1TQEPmWQ = value; }
         private EventHandler<VUMeterMaxSampleEventArgs> AudioLevelMeter_OnMaximumCalculated { get => IaeTGR9Hqj; set => IaeTGR9Hqj = value; }
         private EventHandler<EventArgs> AudioOutput_OnStop;
-        private bool _audioPresent { get => xmmTBr7Poh; set => xmmTBr7Poh = value; }
+        private bool _audioPresent { get => audioStreamPresent; set => audioStreamPresent = value; }
         private List<string> audioStreams;
         private int _audioStreams { get => KqyqiWAe9D; set => KqyqiWAe9D = value; }
         private int _audioStreamsCount { get => KqyqiWAe9D; set => KqyqiWAe9D = value; }
@@ -53,19 +53,19 @@ namespace VisioForge.Controls.MediaPlayer
         private DSNDISender AVEDr4apI5;
         private bool[] AYQmbO2LDW;
         private DSAudioEnhancer b9lqBJrcco;
-        private IntPtr B9qD1Je5lG;
+        private IntPtr rendererScreenHandle;
         private EventHandler<BarcodeEventArgs> BarcodeReader_OnBarcode { get => lgnqfeb28S; set => lgnqfeb28S = value; }
         private IBasicAudio basicAudio;
-        private IBaseFilter bjCqUsMCw2;
+        private IBaseFilter videoOutputFilter;
         private MFPVideoEffectsProcessor BQMqA2DoI0;
         private IBaseFilter BsTq3aPO2Q;
         private EventHandler<MIDIInfoEventArgs> BuST1CUX7U;
         private EventHandler<ErrorsEventArgs> bYRTmSJdS4 { get => OnError; set => OnError = value; }
         private DsDevice[] c2aD8fnvwm;
-        private ICaptureGraphBuilder2 captureGraph { get => syIT42bEUC; set => syIT42bEUC = value; }
+        private ICaptureGraphBuilder2 captureGraph { get => captureBuilder; set => captureBuilder = value; }
         private DSAudioChannelMapper CBMD5ucAWZ;
         private DvdHMSFTimeCode ceCDDKfcfq;
-        private IFilterGraph2 cnIDkQ5QQQ { get => _filterGraph; set => _filterGraph = value; }
+        private IFilterGraph2 playerGraph { get => _filterGraph; set => _filterGraph = value; }
         private string ConfigureSentry;
         private PictureBox csRTMGyDij;
         private EventHandler<FilterEventArgs> CustomFilterHost_OnFilterAdded;
@@ -137,7 +137,7 @@ namespace VisioForge.Controls.MediaPlayer
         private int EEnT6M6ymk;
         private DSAudioChannelMapper EerDb0eGdP;
         private DSResize EJtDBDxG1W;
-        private int EKrDJbIb6J;
+        private int currentVideoHeight;
         private bool ErrorHappen;
         private EventHandler<VUMeterEventArgs> eVtTLSotCo { get => OnVUMeter; set => OnVUMeter = value; }
         private List<string> F5DTSbOULL;
@@ -150,7 +150,7 @@ namespace VisioForge.Controls.MediaPlayer
         private AudioProcessor FDSOutput { get => OxdqvSxWYK; set => OxdqvSxWYK = value; }
         private AudioProcessor FDSOutput2 { get => KNcqjApA2O; set => KNcqjApA2O = value; }
         private EventHandler<VideoFrameBufferEventArgs> FgDTUOo3QS { get => OnVideoFrameBufferWPF; set => OnVideoFrameBufferWPF = value; }
-        private VFMediaInfoReader _fileInfo { get => wfsDstbq9Y; set => wfsDstbq9Y = value; }
+        private VFMediaInfoReader _fileInfo { get => sourceFileInfo; set => sourceFileInfo = value; }
         private AudioProcessor filter_music { get => tsaqOjyQbf; set => tsaqOjyQbf = value; }
         private AudioProcessor filter_post_output { get => kkxqPVpEkt; set => kkxqPVpEkt = value; }
         private AudioProcessor filter_pre_output { get => KNcqjApA2O; set => KNcqjApA2O = value; }
@@ -165,11 +165,11 @@ namespace VisioForge.Controls.MediaPlayer
         private HaarObjectDetector Fv8qnR4kS8;
         private VisioForge.Controls.UI.Dialogs.LogDialog GG6mutAZm3;
         private ILogger gJOmlUXu2O;
-        private IFilterGraph2 graphBuilder { get => cnIDkQ5QQQ; set => cnIDkQ5QQQ = value; }
+        private IFilterGraph2 graphBuilder { get => playerGraph; set => playerGraph = value; }
         private DSSBESource h14q7UldTG;
         private DSAudioEnhancer h1qqSrl4MF;
         private int H73T8yUcLp;
-        private List<DSVideoRendererBase> hI9qWeHVkq;
+        private List<DSVideoRendererBase> multiScreenRenderers;
         private int[] HK6mEsOsTn;
         private VFMeritManager HKEqYu63I9;
         private DSVUMeter HVcqx2g6QZ;
@@ -188,8 +188,8 @@ namespace VisioForge.Controls.MediaPlayer
         private string jolDed4bPV;
         private IntPtr JVMq1JVmhR;
         private DSSampleGrabber jxHqlfD1yx;
-        private IMediaControl jZ1DA1R7FD;
-        private List<string> K0DqNyDxpZ;
+        private IMediaControl graphControl;
+        private List<string> blackListedFilters;
         private int Kg5TtW6jbA;
         private AudioProcessor kkxqPVpEkt;
         private AudioProcessor KNcqjApA2O;
@@ -201,35 +201,35 @@ namespace VisioForge.Controls.MediaPlayer
         private Camshift L0vqgny8ca;
         private EventHandler<BarcodeEventArgs> lgnqfeb28S;
         private Control LGpTAhTo2r;
-        private List<IntPtr> lmcDO7R2sq;
+        private List<IntPtr> loadedModules;
         private bool[] LSkm81fxmd;
         private int lsUTWcBj5W;
         private bool lT0m5WVSst;
         private IBasicAudio lviqHD3eUt;
         private int LxFDdl0aKP;
-        private IMediaSeeking M0yDv26RLA;
-        private IVideoFrameStep m1Vqmu7SPI;
+        private IMediaSeeking graphSeeking;
+        private IVideoFrameStep graphFrameStep;
         private IDvdInfo2 MbHqDnIBJa;
-        private IMediaControl mediaControl { get => jZ1DA1R7FD; set => jZ1DA1R7FD = value; }
+        private IMediaControl mediaControl { get => graphControl; set => graphControl = value; }
         private IMediaEventEx mediaEvent;
         private VFMediaInfoReader mediaInfo;
-        private IMediaSeeking _mediaSeeking { get => M0yDv26RLA; set => M0yDv26RLA = value; }
-        private IMediaSeeking mediaSeeking { get => M0yDv26RLA; set => M0yDv26RLA = value; }
+        private IMediaSeeking _mediaSeeking { get => graphSeeking; set => graphSeeking = value; }
+        private IMediaSeeking mediaSeeking { get => graphSeeking; set => graphSeeking = value; }
         private bool mH5qcSl47h;
         private DSInfTee mjlqplvSb4;
         private IBaseFilter MmCqKnILJN;
         private DSCatFilter MPgDoIwmYD;
         private List<MultiScreenItem> multiScreenItems = new List<MultiScreenItem>();
-        private List<DSVideoRendererBase> _multiscreenWindows { get => hI9qWeHVkq; set => hI9qWeHVkq = value; }
+        private List<DSVideoRendererBase> _multiscreenWindows { get => multiScreenRenderers; set => multiScreenRenderers = value; }
         private DSNDISender _ndiOutputFilter { get => AVEDr4apI5; set => AVEDr4apI5 = value; }
-        private int noTD2DcxYS;
+        private int currentVideoWidth;
         private List<FifMCXM0DFQawfVcZY.SSHERPaBH3XjVyN5a6> NsNmyQkue3;
         private IBaseFilter ntdqhuLY0n;
         private byte[] nvUDwqJiwg;
-        private bool NZnDCcZ4Tr;
+        private bool videoStreamPresent;
         private AFMotionDetector O1EDGvYfNy;
-        private VFGraphCallbacks o1FDg4lvYR;
-        private IBaseFilter OAfq2qf1S4;
+        private VFGraphCallbacks graphFilterCallbacks;
+        private IBaseFilter sourceSplitter;
         private EventHandler<EventArgs> OG5TgTBVV1 { get => OnPause; set => OnPause = value; }
         private object OmjexvaO9v = new object();
         private List<VFOSDLayer> OonDUVtiUZ;
@@ -239,36 +239,36 @@ namespace VisioForge.Controls.MediaPlayer
         private DSSampleGrabber p6pDj8Sy31;
         private VFAudioEnhancerGains[] Pghm6xJhCM;
         private List<string> _pipSources { get => z7VqtMnZLI; set => z7VqtMnZLI = value; }
-        private VFEventWorker pSWq5gOg2I;
+        private VFEventWorker playerEventWorker;
         private bool PvcTPBKZg0;
         private int Q8RTbLCLFf;
         private MFPMotionDetector QGtqr7PX2N;
         private DSNetworkSourceWMV QxdDN95PoZ;
-        private List<IntPtr> releasePointers { get => lmcDO7R2sq; set => lmcDO7R2sq = value; }
+        private List<IntPtr> releasePointers { get => loadedModules; set => loadedModules = value; }
         private DSResize _resizeFilter;
-        private DSVideoRendererBase rg0DchXwYU;
+        private DSVideoRendererBase mainVideoRenderer;
         private DXVideoEffectsProcessor11 rHQD4NIwYa;
         private List<string> rpWTp8d5Z6;
         private IAsyncExControl RrxDzpV2bt;
         // The frame loop's bitmap handlers: OnVideoFrameBitmap's and those of its older name, OnBitmap.
         private EventHandler<VideoFrameBitmapEventArgs> rUMTJIIpsd => OnVideoFrameBitmap + OnBitmap;
         private bool RxgqRnSH3l;
-        private IBaseFilter rYBqCoBAxV;
+        private IBaseFilter audioOutputFilter;
         private IBasicAudio RYnq9oUgvE;
-        private IBaseFilter S6AqeU3ncv;
+        private IBaseFilter mainSourceFilter;
         private DSAudioEnhancer s9Kq44dPPb;
         private DSAudioChannelMapper scuDtC4Od0;
         private PixelFormat SdnDyvyvn3;
         private DSBaseFilter SdNqJYA4tJ;
         private int sE1DKxnoFF;
-        private IBaseFilter _sourceFilter { get => S6AqeU3ncv; set => S6AqeU3ncv = value; }
+        private IBaseFilter _sourceFilter { get => mainSourceFilter; set => mainSourceFilter = value; }
         private byte[] sSUDx7MHe3;
         private TimeSpan startPosition;
-        private ICaptureGraphBuilder2 syIT42bEUC;
+        private ICaptureGraphBuilder2 captureBuilder;
         private int Tb8Ti79OSk;
         private EventHandler<NewFilePlaybackEventArgs> tLjTrT1JJ4;
         private int TluDZAyFM9;
-        private List<string> TMcq6AtrNI;
+        private List<string> videoFilters;
         private EventHandler<AFFaceDetectionEventArgs> ToWT2w2ZHr { get => OnFaceDetected; set => OnFaceDetected = value; }
         private int _trialMode;
         private AudioProcessor tsaqOjyQbf;
@@ -284,26 +284,26 @@ namespace VisioForge.Controls.MediaPlayer
         private bool UvaTvvoGVJ;
         private bool V5nm3v60f5;
         private IntPtr VafD9Wh2lU;
-        private double VaoDLApZgC;
+        private double currentVideoFrameRate;
         private DSVideoEffectsPro _videoEffectsFilter { get => yDwDPhVjC0; set => yDwDPhVjC0 = value; }
         private object _videoEffectsOptions;
         private MFPVideoEffectsProcessor _videoEffectsProcessor { get => BQMqA2DoI0; set => BQMqA2DoI0 = value; }
-        private List<string> _videoFilters { get => TMcq6AtrNI; set => TMcq6AtrNI = value; }
+        private List<string> _videoFilters { get => videoFilters; set => videoFilters = value; }
         private DSSampleGrabber _videoFormat;
         private IntPtr videoFormatMemory;
-        private double _videoFrameRate { get => VaoDLApZgC; set => VaoDLApZgC = value; }
-        private bool _videoPresent { get => NZnDCcZ4Tr; set => NZnDCcZ4Tr = value; }
-        private DSVideoRendererBase _videoRenderer { get => rg0DchXwYU; set => rg0DchXwYU = value; }
-        private DSVideoRendererBase videoRenderer { get => rg0DchXwYU; set => rg0DchXwYU = value; }
+        private double _videoFrameRate { get => currentVideoFrameRate; set => currentVideoFrameRate = value; }
+        private bool _videoPresent { get => videoStreamPresent; set => videoStreamPresent = value; }
+        private DSVideoRendererBase _videoRenderer { get => mainVideoRenderer; set => mainVideoRenderer = value; }
+        private DSVideoRendererBase videoRenderer { get => mainVideoRenderer; set => mainVideoRenderer = value; }
         private List<string> videoStreams;
         private IDisposable videoStreamsInfo;
         private Control videoView { get => LGpTAhTo2r; set => LGpTAhTo2r = value; }
         private IVideoWindow videoWindow;
-        private string vJ4m7oO1t5;
+        private string currentFilenameOrURL;
         private int VJeqTTr5yg;
         private VUMeterProcessor WamqyOnJAK;
         private IBaseFilter wetqdHXJwa;
-        private VFMediaInfoReader wfsDstbq9Y;
+        private VFMediaInfoReader sourceFileInfo;
         private EventHandler<EventArgs> WkIT9Rls4t;
         private DSCatFilter WPBDSDD8N2;
         private int WPmTHBsycq;
@@ -311,7 +311,7 @@ namespace VisioForge.Controls.MediaPlayer
         private DSSampleGrabber xebqV8fcVf;
         private Queue<IntPtr> xFgTav4XNC;
         private int XIdmeukdlK;
-        private bool xmmTBr7Poh;
+        private bool audioStreamPresent;
         private TimeSpan XruDMWxSQe;
         private bool XUyDXF67KJ;
         private string yaLDhVk0eG;
@@ -320,7 +320,7 @@ namespace VisioForge.Controls.MediaPlayer
         private int yjJD37sjKE;
         private EventHandler<AudioLevelEventArgs> YoHTw7sYMg { get => OnAudioLevel; set => OnAudioLevel = value; }
         private int YQgT55tR9G;
-        private VideoRendererSettingsBase YV2mU2NMLe { get => _videoRendererSettings; set => _videoRendererSettings = value; }
+        private VideoRendererSettingsBase rendererSettings { get => _videoRendererSettings; set => _videoRendererSettings = value; }
         private Bitmap YZSDlD3clh;
         private EventHandler<VideoFrameBufferEventArgs> z1FT7FDyxm { get => OnVideoFrameBuffer; set => OnVideoFrameBuffer = value; }
         private SerilogObservableWorker z2rmXfwL9c;

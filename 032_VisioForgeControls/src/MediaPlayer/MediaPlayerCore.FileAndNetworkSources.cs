@@ -16,9 +16,9 @@ namespace VisioForge.Controls.MediaPlayer
 		{
 			// File info is re-read only when the file name changes, so repeated calls for the same
 			// file reuse the earlier parse.
-			if (wfsDstbq9Y.Filename != vJ4m7oO1t5)
+			if (sourceFileInfo.Filename != currentFilenameOrURL)
 			{
-				wfsDstbq9Y.Filename = vJ4m7oO1t5;
+				sourceFileInfo.Filename = currentFilenameOrURL;
 
 				bool useLibMediaInfo = Info_UseLibMediaInfo;
 				if (Source_Mode == VFMediaPlayerSource.File_DS)
@@ -27,30 +27,30 @@ namespace VisioForge.Controls.MediaPlayer
 					useLibMediaInfo = false;
 				}
 
-				wfsDstbq9Y.ReadFileInfo(Source_Mode == VFMediaPlayerSource.Encrypted_File_DS, Encryption_Key, Encryption_KeyType, useLibMediaInfo);
+				sourceFileInfo.ReadFileInfo(Source_Mode == VFMediaPlayerSource.Encrypted_File_DS, Encryption_Key, Encryption_KeyType, useLibMediaInfo);
 			}
 
 			// Video stream selection takes priority over Source_Mode. A nonzero Video_Stream_Index
 			// or any entry in IRvToMYWey routes every mode through this branch.
 			if (Video_Stream_Index > 0 || IRvToMYWey.Count > 0)
 			{
-				string extension = Path.GetExtension(vJ4m7oO1t5).ToLowerInvariant();
+				string extension = Path.GetExtension(currentFilenameOrURL).ToLowerInvariant();
 				// The extension is compared in lower case, so ".WMV" also gets the WM ASF Reader.
 				// Other extensions go through the graph's AddSourceFilter.
 				if (extension == ".asf" || extension == ".wmv")
 				{
 					var wmAsfReaderGuid = new Guid("187463A0-5BB7-11D3-ACBE-0080C75E246E");
-					S6AqeU3ncv = (IBaseFilter)FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, new DSFilterInitInfo(wmAsfReaderGuid, "WM ASF Reader"), null);
-					wQJTqtFD3n?.Invoke(this, new FilterEventArgs("SRC", S6AqeU3ncv, Guid.Empty));
+					mainSourceFilter = (IBaseFilter)FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(wmAsfReaderGuid, "WM ASF Reader"), null);
+					wQJTqtFD3n?.Invoke(this, new FilterEventArgs("SRC", mainSourceFilter, Guid.Empty));
 
-					var fileSourceFilter = S6AqeU3ncv as IFileSourceFilter;
+					var fileSourceFilter = mainSourceFilter as IFileSourceFilter;
 					if (fileSourceFilter == null)
 					{
 						Logger?.Error("Unable to get IFileSourceFilter for WM ASF Source");
 						return false;
 					}
 
-					var hr = fileSourceFilter.Load(vJ4m7oO1t5, null);
+					var hr = fileSourceFilter.Load(currentFilenameOrURL, null);
 					// Any nonzero HRESULT from Load aborts the build.
 					if (hr != 0)
 					{
@@ -60,29 +60,29 @@ namespace VisioForge.Controls.MediaPlayer
 				}
 				else
 				{
-					cnIDkQ5QQQ.AddSourceFilter(vJ4m7oO1t5, "SRC", out S6AqeU3ncv);
-					wQJTqtFD3n?.Invoke(this, new FilterEventArgs("SRC", S6AqeU3ncv, Guid.Empty));
+					playerGraph.AddSourceFilter(currentFilenameOrURL, "SRC", out mainSourceFilter);
+					wQJTqtFD3n?.Invoke(this, new FilterEventArgs("SRC", mainSourceFilter, Guid.Empty));
 				}
 
 				IPin source_pin;
 				// Video_Stream_Index chooses which video output pin feeds the converter.
-				FilterHelper.GetFilterVideoOutputPin(S6AqeU3ncv, out source_pin, Video_Stream_Index);
+				FilterHelper.GetFilterVideoOutputPin(mainSourceFilter, out source_pin, Video_Stream_Index);
 
-				ntdqhuLY0n = (IBaseFilter)FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.LegacyAmFilterCategory, "Color Space Converter");
+				ntdqhuLY0n = (IBaseFilter)FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, "Color Space Converter");
 				wQJTqtFD3n?.Invoke(this, new FilterEventArgs("Color Space Converter", ntdqhuLY0n, Guid.Empty));
 
 				IPin conv_pin_in;
 				FilterHelper.GetPin(ntdqhuLY0n, PinDirection.Input, 1, out conv_pin_in);
 
-				int hr2 = cnIDkQ5QQQ.Connect(source_pin, conv_pin_in);
+				int hr2 = playerGraph.Connect(source_pin, conv_pin_in);
 				if (hr2 != 0)
 				{
 					Logger?.Error("Unable to connect color space converter to source filter (video stream selection mode)" + hr2);
 					return false;
 				}
 
-				bjCqUsMCw2 = ntdqhuLY0n;
-				rYBqCoBAxV = S6AqeU3ncv;
+				videoOutputFilter = ntdqhuLY0n;
+				audioOutputFilter = mainSourceFilter;
 				MultipleVideoStreamsCreateMapping();
 			}
 			else if (Source_Mode == VFMediaPlayerSource.File_DS)
@@ -125,34 +125,34 @@ namespace VisioForge.Controls.MediaPlayer
 				}
 			}
 
-			// Any one of the three sources is enough to set xmmTBr7Poh.
-			if (wfsDstbq9Y.Audio_Streams_Count() > 0 || F5DTSbOULL.Count > 0 || KqyqiWAe9D > 0)
+			// Any one of the three sources is enough to set audioStreamPresent.
+			if (sourceFileInfo.Audio_Streams_Count() > 0 || F5DTSbOULL.Count > 0 || KqyqiWAe9D > 0)
 			{
-				xmmTBr7Poh = true;
+				audioStreamPresent = true;
 			}
 
 			// FillFileFormat must run before FileFormat is compared below.
-			wfsDstbq9Y.FillFileFormat();
+			sourceFileInfo.FillFileFormat();
 
-			// These MPEG-family formats and encrypted mode set NZnDCcZ4Tr even when
+			// These MPEG-family formats and encrypted mode set videoStreamPresent even when
 			// Video_Streams_Count() is zero.
-			if (wfsDstbq9Y.Video_Streams_Count() > 0
-				|| wfsDstbq9Y.FileFormat == "VOB"
-				|| wfsDstbq9Y.FileFormat == "MPG"
-				|| wfsDstbq9Y.FileFormat == "MPS"
-				|| wfsDstbq9Y.FileFormat == "MPEG"
-				|| wfsDstbq9Y.FileFormat == "MPEG 1/2"
+			if (sourceFileInfo.Video_Streams_Count() > 0
+				|| sourceFileInfo.FileFormat == "VOB"
+				|| sourceFileInfo.FileFormat == "MPG"
+				|| sourceFileInfo.FileFormat == "MPS"
+				|| sourceFileInfo.FileFormat == "MPEG"
+				|| sourceFileInfo.FileFormat == "MPEG 1/2"
 				|| Source_Mode == VFMediaPlayerSource.Encrypted_File_DS)
 			{
-				NZnDCcZ4Tr = true;
+				videoStreamPresent = true;
 			}
 
 			// If neither flag was set, both are assumed true rather than leaving the graph with
 			// neither.
-			if (!xmmTBr7Poh && !NZnDCcZ4Tr)
+			if (!audioStreamPresent && !videoStreamPresent)
 			{
-				NZnDCcZ4Tr = true;
-				xmmTBr7Poh = true;
+				videoStreamPresent = true;
+				audioStreamPresent = true;
 			}
 
 			return true;
@@ -164,14 +164,14 @@ namespace VisioForge.Controls.MediaPlayer
 			{
 				FrpDfbL2ZJ = new DSVLCSource(Logger)
 				{
-					URL = vJ4m7oO1t5,
+					URL = currentFilenameOrURL,
 					ForcedFrameRate = 0,
 					IndependentGraph = false
 				};
 
 				// A false result means the VLC filter could not be added, so the redist message is
 				// shown.
-				if (!FrpDfbL2ZJ.Init(cnIDkQ5QQQ))
+				if (!FrpDfbL2ZJ.Init(playerGraph))
 				{
 					string message = "Unable to add VLC source filter. Please install VLC x86 (" + RedistLinks.VLCX86 + ") or x64 (" + RedistLinks.VLCX64 + ") redist, depending from your app target architecture.";
 					Logger?.Error(message);
@@ -181,9 +181,9 @@ namespace VisioForge.Controls.MediaPlayer
 
 				// The same filter is stored in all three fields before Open, so they are set even
 				// if Open fails.
-				S6AqeU3ncv = FrpDfbL2ZJ.Filter;
-				bjCqUsMCw2 = S6AqeU3ncv;
-				rYBqCoBAxV = S6AqeU3ncv;
+				mainSourceFilter = FrpDfbL2ZJ.Filter;
+				videoOutputFilter = mainSourceFilter;
+				audioOutputFilter = mainSourceFilter;
 
 				if (!FrpDfbL2ZJ.Open())
 				{
@@ -191,26 +191,26 @@ namespace VisioForge.Controls.MediaPlayer
 					return false;
 				}
 
-				FrpDfbL2ZJ.Apply(true, cnIDkQ5QQQ);
+				FrpDfbL2ZJ.Apply(true, playerGraph);
 
 				// Output pins are queried only after Open and Apply.
 				IPin pin_out = FrpDfbL2ZJ.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
 				if (pin_out != null)
 				{
-					NZnDCcZ4Tr = true;
-					PinHelper.GetPinVideoInfo(pin_out, out noTD2DcxYS, out EKrDJbIb6J, out VaoDLApZgC);
+					videoStreamPresent = true;
+					PinHelper.GetPinVideoInfo(pin_out, out currentVideoWidth, out currentVideoHeight, out currentVideoFrameRate);
 					Marshal.ReleaseComObject(pin_out);
 				}
 				else
 				{
-					noTD2DcxYS = 0;
-					EKrDJbIb6J = 0;
+					currentVideoWidth = 0;
+					currentVideoHeight = 0;
 				}
 
 				pin_out = FrpDfbL2ZJ.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
 				if (pin_out != null)
 				{
-					xmmTBr7Poh = true;
+					audioStreamPresent = true;
 					Marshal.ReleaseComObject(pin_out);
 				}
 			}
@@ -230,46 +230,46 @@ namespace VisioForge.Controls.MediaPlayer
 		{
 			QxdDN95PoZ = new DSNetworkSourceWMV(Logger);
 
-			if (string.IsNullOrEmpty(vJ4m7oO1t5))
+			if (string.IsNullOrEmpty(currentFilenameOrURL))
 			{
 				Logger?.Error(Resources.Resources.MMS_URL_is_incorrect);
 				return;
 			}
 
 			QxdDN95PoZ.SourceType = VFIPSource.MMS_WMV;
-			QxdDN95PoZ.URL = vJ4m7oO1t5;
+			QxdDN95PoZ.URL = currentFilenameOrURL;
 			QxdDN95PoZ.UseFFMPEG = false;
 
-			if (!QxdDN95PoZ.Init(cnIDkQ5QQQ))
+			if (!QxdDN95PoZ.Init(playerGraph))
 			{
 				Logger?.Error(Resources.Resources.Unable_to_init_MMS_source_filter);
 				return;
 			}
 
-			S6AqeU3ncv = QxdDN95PoZ.Filter;
-			bjCqUsMCw2 = S6AqeU3ncv;
-			rYBqCoBAxV = S6AqeU3ncv;
+			mainSourceFilter = QxdDN95PoZ.Filter;
+			videoOutputFilter = mainSourceFilter;
+			audioOutputFilter = mainSourceFilter;
 
 			QxdDN95PoZ.Apply();
 
 			IPin pin = QxdDN95PoZ.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
 			if (pin != null)
 			{
-				NZnDCcZ4Tr = true;
-				PinHelper.GetPinVideoInfo(pin, out noTD2DcxYS, out EKrDJbIb6J, out VaoDLApZgC);
+				videoStreamPresent = true;
+				PinHelper.GetPinVideoInfo(pin, out currentVideoWidth, out currentVideoHeight, out currentVideoFrameRate);
 				Marshal.ReleaseComObject(pin);
 			}
 			else
 			{
-				noTD2DcxYS = 0;
-				EKrDJbIb6J = 0;
-				VaoDLApZgC = 0;
+				currentVideoWidth = 0;
+				currentVideoHeight = 0;
+				currentVideoFrameRate = 0;
 			}
 
 			pin = QxdDN95PoZ.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
 			if (pin != null)
 			{
-				xmmTBr7Poh = true;
+				audioStreamPresent = true;
 				Marshal.ReleaseComObject(pin);
 			}
 		}

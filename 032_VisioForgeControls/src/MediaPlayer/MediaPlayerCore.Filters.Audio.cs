@@ -24,10 +24,10 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 jxHqlfD1yx = new DSSampleGrabber(Logger);
                 jxHqlfD1yx.Name = "Main Audio Sample Grabber (1)";
-                jxHqlfD1yx.Init(cnIDkQ5QQQ);
+                jxHqlfD1yx.Init(playerGraph);
 
                 // The first of these filters that exists feeds the grabber, tried in this order,
-                // with rYBqCoBAxV as the last resort.
+                // with audioOutputFilter as the last resort.
                 if (F7EDFLThTV?.Filter != null)
                     tfilter = F7EDFLThTV.Filter;
                 else if (s9Kq44dPPb?.Filter != null)
@@ -35,7 +35,7 @@ namespace VisioForge.Controls.MediaPlayer
                 else if (WPBDSDD8N2?.Filter != null)
                     tfilter = WPBDSDD8N2.Filter;
                 else
-                    tfilter = rYBqCoBAxV;
+                    tfilter = audioOutputFilter;
 
                 int channels = 0;
                 int sample_rate = 0;
@@ -50,11 +50,11 @@ namespace VisioForge.Controls.MediaPlayer
                     // grabber setup.
                     Marshal.ReleaseComObject(pin);
                 }
-                else if (wfsDstbq9Y.Audio_Streams_Count() > 0)
+                else if (sourceFileInfo.Audio_Streams_Count() > 0)
                 {
-                    channels = wfsDstbq9Y.Audio_Channels(0);
-                    sample_rate = wfsDstbq9Y.Audio_SampleRate(0);
-                    bps = wfsDstbq9Y.Audio_BPS(0);
+                    channels = sourceFileInfo.Audio_Channels(0);
+                    sample_rate = sourceFileInfo.Audio_SampleRate(0);
+                    bps = sourceFileInfo.Audio_BPS(0);
 
                     // A stream reporting zero bits per sample is taken as 16-bit.
                     if (bps == 0)
@@ -101,7 +101,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 Uddqu7q245 = new DSSampleGrabber(Logger);
                 Uddqu7q245.Name = "Main Audio Sample Grabber (2)";
-                Uddqu7q245.Init(cnIDkQ5QQQ);
+                Uddqu7q245.Init(playerGraph);
 
                 if (scuDtC4Od0?.Filter != null)
                     tfilter = scuDtC4Od0.Filter;
@@ -110,7 +110,7 @@ namespace VisioForge.Controls.MediaPlayer
                 else if (yDpDpXt73C?.Filter != null)
                     tfilter = yDpDpXt73C.Filter;
                 else
-                    tfilter = rYBqCoBAxV;
+                    tfilter = audioOutputFilter;
 
                 int channels = 0;
                 int sample_rate = 0;
@@ -123,11 +123,11 @@ namespace VisioForge.Controls.MediaPlayer
                     PinHelper.GetPinAudioInfo(pin, out channels, out sample_rate, out bps, out floatSample);
                     Marshal.ReleaseComObject(pin);
                 }
-                else if (wfsDstbq9Y.Audio_Streams_Count() > 1)
+                else if (sourceFileInfo.Audio_Streams_Count() > 1)
                 {
-                    channels = wfsDstbq9Y.Audio_Channels(1);
-                    sample_rate = wfsDstbq9Y.Audio_SampleRate(1);
-                    bps = wfsDstbq9Y.Audio_BPS(1);
+                    channels = sourceFileInfo.Audio_Channels(1);
+                    sample_rate = sourceFileInfo.Audio_SampleRate(1);
+                    bps = sourceFileInfo.Audio_BPS(1);
 
                     if (bps == 0)
                     {
@@ -160,7 +160,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 xebqV8fcVf = new DSSampleGrabber(Logger);
                 xebqV8fcVf.Name = "Main Audio Sample Grabber (3)";
-                xebqV8fcVf.Init(cnIDkQ5QQQ);
+                xebqV8fcVf.Init(playerGraph);
 
                 if (CBMD5ucAWZ?.Filter != null)
                     tfilter = CBMD5ucAWZ.Filter;
@@ -169,7 +169,7 @@ namespace VisioForge.Controls.MediaPlayer
                 else if (Uo2DihpvVU?.Filter != null)
                     tfilter = Uo2DihpvVU.Filter;
                 else
-                    tfilter = rYBqCoBAxV;
+                    tfilter = audioOutputFilter;
 
                 int channels = 0;
                 int sample_rate = 0;
@@ -182,11 +182,11 @@ namespace VisioForge.Controls.MediaPlayer
                     PinHelper.GetPinAudioInfo(pin, out channels, out sample_rate, out bps, out floatSample);
                     Marshal.ReleaseComObject(pin);
                 }
-                else if (wfsDstbq9Y.Audio_Streams_Count() > 2)
+                else if (sourceFileInfo.Audio_Streams_Count() > 2)
                 {
-                    channels = wfsDstbq9Y.Audio_Channels(2);
-                    sample_rate = wfsDstbq9Y.Audio_SampleRate(2);
-                    bps = wfsDstbq9Y.Audio_BPS(2);
+                    channels = sourceFileInfo.Audio_Channels(2);
+                    sample_rate = sourceFileInfo.Audio_SampleRate(2);
+                    bps = sourceFileInfo.Audio_BPS(2);
 
                     if (bps == 0)
                     {
@@ -219,7 +219,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 FQtqZ38bsC = new DSSampleGrabber(Logger);
                 FQtqZ38bsC.Name = "Main Audio Sample Grabber (4)";
-                FQtqZ38bsC.Init(cnIDkQ5QQQ);
+                FQtqZ38bsC.Init(playerGraph);
 
                 if (EerDb0eGdP?.Filter != null)
                     tfilter = EerDb0eGdP.Filter;
@@ -228,7 +228,7 @@ namespace VisioForge.Controls.MediaPlayer
                 else if (oOnDWeep9e?.Filter != null)
                     tfilter = oOnDWeep9e.Filter;
                 else
-                    tfilter = rYBqCoBAxV;
+                    tfilter = audioOutputFilter;
 
                 int channels = 0;
                 int sample_rate = 0;
@@ -241,11 +241,11 @@ namespace VisioForge.Controls.MediaPlayer
                     PinHelper.GetPinAudioInfo(pin, out channels, out sample_rate, out bps, out floatSample);
                     Marshal.ReleaseComObject(pin);
                 }
-                else if (wfsDstbq9Y.Audio_Streams_Count() > 3)
+                else if (sourceFileInfo.Audio_Streams_Count() > 3)
                 {
-                    channels = wfsDstbq9Y.Audio_Channels(3);
-                    sample_rate = wfsDstbq9Y.Audio_SampleRate(3);
-                    bps = wfsDstbq9Y.Audio_BPS(3);
+                    channels = sourceFileInfo.Audio_Channels(3);
+                    sample_rate = sourceFileInfo.Audio_SampleRate(3);
+                    bps = sourceFileInfo.Audio_BPS(3);
 
                     if (bps == 0)
                     {

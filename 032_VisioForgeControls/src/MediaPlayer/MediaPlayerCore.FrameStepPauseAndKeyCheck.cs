@@ -19,44 +19,44 @@ namespace VisioForge.Controls.MediaPlayer
         {
             // An id outside the list is ignored without error. All three settings are assigned
             // before one Update call, so they are applied together.
-            if (id < 0 || id >= this.hI9qWeHVkq.Count)
+            if (id < 0 || id >= this.multiScreenRenderers.Count)
             {
                 return;
             }
 
-            this.hI9qWeHVkq[id].Stretch = stretch;
-            this.hI9qWeHVkq[id].FlipHorizontal = flipHorizontal;
+            this.multiScreenRenderers[id].Stretch = stretch;
+            this.multiScreenRenderers[id].FlipHorizontal = flipHorizontal;
 
-            this.hI9qWeHVkq[id].FlipVertical = flipVertical;
+            this.multiScreenRenderers[id].FlipVertical = flipVertical;
 
-            this.hI9qWeHVkq[id].Update(this.cnIDkQ5QQQ);
+            this.multiScreenRenderers[id].Update(this.playerGraph);
         }
     
         public void MultiScreen_UpdateSize(int id, int width, int height)
         {
-            if (id < 0 || id >= this.hI9qWeHVkq.Count)
+            if (id < 0 || id >= this.multiScreenRenderers.Count)
             {
                 return;
             }
 
             // A size change only moves and resizes the window; it does not run the full Update.
-            this.hI9qWeHVkq[id].Width = width;
-            this.hI9qWeHVkq[id].Height = height;
-            this.hI9qWeHVkq[id].UpdateWindowPosition(this.cnIDkQ5QQQ);
+            this.multiScreenRenderers[id].Width = width;
+            this.multiScreenRenderers[id].Height = height;
+            this.multiScreenRenderers[id].UpdateWindowPosition(this.playerGraph);
         }
 
         public void MultiScreen_SetZoom(int id, int ratio, int shiftX, int shiftY)
         {
-            if (id < 0 || id >= this.hI9qWeHVkq.Count)
+            if (id < 0 || id >= this.multiScreenRenderers.Count)
             {
                 return;
             }
 
             // The shifts and ratio are set first and then applied in a single Update.
-            this.hI9qWeHVkq[id].ZoomShiftX = shiftX;
-            this.hI9qWeHVkq[id].ZoomShiftY = shiftY;
-            this.hI9qWeHVkq[id].ZoomRatio = ratio;
-            this.hI9qWeHVkq[id].Update(this.cnIDkQ5QQQ);
+            this.multiScreenRenderers[id].ZoomShiftX = shiftX;
+            this.multiScreenRenderers[id].ZoomShiftY = shiftY;
+            this.multiScreenRenderers[id].ZoomRatio = ratio;
+            this.multiScreenRenderers[id].Update(this.playerGraph);
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                if (this.m1Vqmu7SPI == null)
+                if (this.graphFrameStep == null)
                 {
                     ILogger log = this.Logger;
                     if (log != null)
@@ -80,13 +80,13 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (this.Status != VFMediaPlayerStatus.Paused)
                 {
-                    this.jZ1DA1R7FD.Pause();
+                    this.graphControl.Pause();
                     this.Status = VFMediaPlayerStatus.Paused;
                 }
 
                 // Step returns an HRESULT, and anything other than 0 counts as failure. The call
                 // asks for exactly one frame.
-                if (this.m1Vqmu7SPI.Step(1, null) != 0)
+                if (this.graphFrameStep.Step(1, null) != 0)
                 {
                     return false;
                 }
@@ -123,13 +123,13 @@ namespace VisioForge.Controls.MediaPlayer
                 // pause event, unlike Pause.
                 if (this.Status != VFMediaPlayerStatus.Paused)
                 {
-                    this.jZ1DA1R7FD.Pause();
+                    this.graphControl.Pause();
                     this.Status = VFMediaPlayerStatus.Paused;
                 }
 
                 // Positions are read and written in MediaTime (100-ns units), so this format must
                 // be set before the current position is read and offset.
-                if (this.M0yDv26RLA.SetTimeFormat(TimeFormat.MediaTime) != 0)
+                if (this.graphSeeking.SetTimeFormat(TimeFormat.MediaTime) != 0)
                 {
                     ILogger log = this.Logger;
                     if (log != null)
@@ -143,10 +143,10 @@ namespace VisioForge.Controls.MediaPlayer
                 long currentPos;
                 // If GetCurrentPosition fails, GetPositions is tried and its first output is used
                 // as the current position. The step fails only when both calls fail.
-                if (this.M0yDv26RLA.GetCurrentPosition(out currentPos) != 0)
+                if (this.graphSeeking.GetCurrentPosition(out currentPos) != 0)
                 {
                     long stopTime;
-                    if (this.M0yDv26RLA.GetPositions(out currentPos, out stopTime) != 0)
+                    if (this.graphSeeking.GetPositions(out currentPos, out stopTime) != 0)
                     {
                         ILogger log = this.Logger;
                         if (log != null)
@@ -163,12 +163,12 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (duration <= 0)
                 {
-                    if (this.VaoDLApZgC > 0)
+                    if (this.currentVideoFrameRate > 0)
                     {
-                        // When the first value is not positive but this.VaoDLApZgC is, one step
+                        // When the first value is not positive but this.currentVideoFrameRate is, one step
                         // becomes 10,000,000 divided by it in 100-ns MediaTime units. For 25 that
                         // is 400,000 units, or 40 ms.
-                        duration = (long)((double)10000000 / this.VaoDLApZgC);
+                        duration = (long)((double)10000000 / this.currentVideoFrameRate);
                     }
                     else
                     {
@@ -182,14 +182,14 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                 }
 
-                if (this.M0yDv26RLA != null)
+                if (this.graphSeeking != null)
                 {
-                    bool res = this.M0yDv26RLA.SetPositions(new DsLong(currentPos + duration), AMSeekingSeekingFlags.AbsolutePositioning | AMSeekingSeekingFlags.ReturnTime, new DsLong(long.MaxValue), AMSeekingSeekingFlags.AbsolutePositioning) == 0;
+                    bool res = this.graphSeeking.SetPositions(new DsLong(currentPos + duration), AMSeekingSeekingFlags.AbsolutePositioning | AMSeekingSeekingFlags.ReturnTime, new DsLong(long.MaxValue), AMSeekingSeekingFlags.AbsolutePositioning) == 0;
 
                     return res;
                 }
 
-                string ext = System.IO.Path.GetExtension(this.vJ4m7oO1t5);
+                string ext = System.IO.Path.GetExtension(this.currentFilenameOrURL);
 
                 if (ext == ".wmv" || ext == ".asf")
                 {
@@ -214,11 +214,11 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 if (this.Status != VFMediaPlayerStatus.Paused)
                 {
-                    this.jZ1DA1R7FD.Pause();
+                    this.graphControl.Pause();
                     this.Status = VFMediaPlayerStatus.Paused;
                 }
 
-                if (this.M0yDv26RLA.SetTimeFormat(TimeFormat.MediaTime) != 0)
+                if (this.graphSeeking.SetTimeFormat(TimeFormat.MediaTime) != 0)
                 {
                     ILogger log = this.Logger;
                     if (log != null)
@@ -230,10 +230,10 @@ namespace VisioForge.Controls.MediaPlayer
                 }
 
                 long currentPos;
-                if (this.M0yDv26RLA.GetCurrentPosition(out currentPos) != 0)
+                if (this.graphSeeking.GetCurrentPosition(out currentPos) != 0)
                 {
                     long stopTime;
-                    if (this.M0yDv26RLA.GetPositions(out currentPos, out stopTime) != 0)
+                    if (this.graphSeeking.GetPositions(out currentPos, out stopTime) != 0)
                     {
                         ILogger log = this.Logger;
                         if (log != null)
@@ -250,9 +250,9 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (duration <= 0)
                 {
-                    if (this.VaoDLApZgC > 0)
+                    if (this.currentVideoFrameRate > 0)
                     {
-                        duration = (long)((double)10000000 / this.VaoDLApZgC);
+                        duration = (long)((double)10000000 / this.currentVideoFrameRate);
                     }
                     else
                     {
@@ -268,12 +268,12 @@ namespace VisioForge.Controls.MediaPlayer
 
                 long pos = currentPos - duration;
 
-                if (this.M0yDv26RLA == null)
+                if (this.graphSeeking == null)
                 {
                     return false;
                 }
 
-                bool res = this.M0yDv26RLA.SetPositions(new DsLong(pos), AMSeekingSeekingFlags.AbsolutePositioning, new DsLong(long.MaxValue), AMSeekingSeekingFlags.AbsolutePositioning) == 0;
+                bool res = this.graphSeeking.SetPositions(new DsLong(pos), AMSeekingSeekingFlags.AbsolutePositioning, new DsLong(long.MaxValue), AMSeekingSeekingFlags.AbsolutePositioning) == 0;
 
                 return res;
             }
@@ -311,9 +311,9 @@ namespace VisioForge.Controls.MediaPlayer
                 // left unchanged, with no event.
                 if (this.Status == VFMediaPlayerStatus.Playing)
                 {
-                    if (this.jZ1DA1R7FD != null)
+                    if (this.graphControl != null)
                     {
-                        this.jZ1DA1R7FD.Pause();
+                        this.graphControl.Pause();
                         this.Status = VFMediaPlayerStatus.Paused;
 
                         // The handler is copied to a local first, so a handler removed on another

@@ -87,7 +87,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // If Init fails the method returns early. BQMqA2DoI0 has already been replaced by
                 // then, and motion detection is not added.
-                if (!yDwDPhVjC0.Init(cnIDkQ5QQQ))
+                if (!yDwDPhVjC0.Init(playerGraph))
                 {
                     Logger?.Debug("Unable to add Video Effects filter. Usually that means that SDK is not deployed correctly. Please check Help file, Deployment aticle.");
                     return;
@@ -134,7 +134,7 @@ namespace VisioForge.Controls.MediaPlayer
                 Name = "Main Video Sample Grabber"
             };
 
-            this.p6pDj8Sy31.AddToGraph(cnIDkQ5QQQ);
+            this.p6pDj8Sy31.AddToGraph(playerGraph);
 
             // The effects processor is created here only when the grabber is meant to drive video
             // effects.
@@ -145,8 +145,8 @@ namespace VisioForge.Controls.MediaPlayer
 
             p6pDj8Sy31.SetMediaType(VFSampleGrabberMediaType.Video);
 
-            this.p6pDj8Sy31.Width = noTD2DcxYS;
-            this.p6pDj8Sy31.Height = EKrDJbIb6J;
+            this.p6pDj8Sy31.Width = currentVideoWidth;
+            this.p6pDj8Sy31.Height = currentVideoHeight;
 
             p6pDj8Sy31.OneShot = false;
             p6pDj8Sy31.BufferSamples = true;

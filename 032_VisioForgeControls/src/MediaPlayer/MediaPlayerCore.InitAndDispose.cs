@@ -32,7 +32,7 @@ namespace VisioForge.Controls.MediaPlayer
                 }
 
                 MOcJdEtt1nYbZVT6ERN();
-                lmcDO7R2sq = new List<IntPtr>();
+                loadedModules = new List<IntPtr>();
                 OxdqvSxWYK = new VisioForge.MediaFramework.DSP.AudioProcessor();
                 tsaqOjyQbf = new VisioForge.MediaFramework.DSP.AudioProcessor();
                 KNcqjApA2O = new VisioForge.MediaFramework.DSP.AudioProcessor();
@@ -41,11 +41,11 @@ namespace VisioForge.Controls.MediaPlayer
                 FCvDmvkWZq = new List<IVFVideoEffect>();
                 Info_UseLibMediaInfo = true;
                 NsNmyQkue3 = new List<FifMCXM0DFQawfVcZY.SSHERPaBH3XjVyN5a6>();
-                TMcq6AtrNI = new List<string>();
-                K0DqNyDxpZ = new List<string>();
+                videoFilters = new List<string>();
+                blackListedFilters = new List<string>();
                 KqIDQynKje = new List<Guid>();
                 Video_Stream_Index = 0;
-                vJ4m7oO1t5 = string.Empty;
+                currentFilenameOrURL = string.Empty;
                 Audio_OutputDevice = string.Empty;
                 // Each of these four-slot arrays is indexed 0 to 3.
                 LSkm81fxmd = new bool[4];
@@ -53,16 +53,16 @@ namespace VisioForge.Controls.MediaPlayer
                 HK6mEsOsTn = new int[4];
                 Pghm6xJhCM = new VFAudioEnhancerGains[4];
                 kYrmNfQ010 = new VFAudioEnhancerGains[4];
-                wfsDstbq9Y = new VFMediaInfoReader();
+                sourceFileInfo = new VFMediaInfoReader();
                 hW0DIi51cH = new VisioForge.MediaFramework.MediaInfo.VFDVDInfoReader(Logger);
-                pSWq5gOg2I = new VFEventWorker();
-                yf6LgZtdYmwDvrkTYKx(pSWq5gOg2I, true);
+                playerEventWorker = new VFEventWorker();
+                yf6LgZtdYmwDvrkTYKx(playerEventWorker, true);
                 // The handle is created while the control is still visible and hidden only
                 // afterwards, because Windows Forms' CreateControl skips controls whose Visible is
                 // false.
-                pSWq5gOg2I.CreateControl();
-                pSWq5gOg2I.Visible = false;
-                pSWq5gOg2I.SaveHandle();
+                playerEventWorker.CreateControl();
+                playerEventWorker.Visible = false;
+                playerEventWorker.SaveHandle();
                 JVMq1JVmhR = SharedResources.TVMatrix();
                 Selection_Active = false;
                 Status = VFMediaPlayerStatus.Closed;
@@ -83,7 +83,7 @@ namespace VisioForge.Controls.MediaPlayer
                 AlFDYdkgmA = 700;
                 LxFDdl0aKP = 0;
                 sE1DKxnoFF = 700;
-                B9qD1Je5lG = IntPtr.Zero;
+                rendererScreenHandle = IntPtr.Zero;
                 aSFq8HJUAP = string.Empty;
                 iFJqbAuSfH = 0;
                 Source_Stream_AudioPresent = true;
@@ -92,7 +92,7 @@ namespace VisioForge.Controls.MediaPlayer
                 OonDUVtiUZ = new List<VFOSDLayer>();
                 F5DTSbOULL = new List<string>();
                 uAFD6b5e1i = new List<string>();
-                hI9qWeHVkq = new List<DSVideoRendererBase>();
+                multiScreenRenderers = new List<DSVideoRendererBase>();
                 z7VqtMnZLI = new List<string>();
                 IRvToMYWey = new List<MultipleVideoStreamsMap>();
                 // Below Windows 10, the Enhanced Video Renderer is chosen only when the major
@@ -102,16 +102,16 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     if (Environment.OSVersion.Version.Major >= 6 && Environment.OSVersion.Version.Minor >= 1)
                     {
-                        YV2mU2NMLe.VideoRendererInternal = VFVideoRendererInternal.EnhancedVideoRenderer;
+                        rendererSettings.VideoRendererInternal = VFVideoRendererInternal.EnhancedVideoRenderer;
                     }
                     else
                     {
-                        YV2mU2NMLe.VideoRendererInternal = VFVideoRendererInternal.VideoMixingRenderer9;
+                        rendererSettings.VideoRendererInternal = VFVideoRendererInternal.VideoMixingRenderer9;
                     }
                 }
                 else
                 {
-                    YV2mU2NMLe.VideoRendererInternal = VFVideoRendererInternal.EnhancedVideoRenderer;
+                    rendererSettings.VideoRendererInternal = VFVideoRendererInternal.EnhancedVideoRenderer;
                 }
 
                 VJeqTTr5yg = 1;
@@ -145,8 +145,8 @@ namespace VisioForge.Controls.MediaPlayer
                 // not by source.
                 uAFD6b5e1i.Sort();
 
-                K0DqNyDxpZ.Add("WebM Color Conversion Filter");
-                K0DqNyDxpZ.Add("Microsoft DTV-DVD Video Decoder");
+                blackListedFilters.Add("WebM Color Conversion Filter");
+                blackListedFilters.Add("Microsoft DTV-DVD Video Decoder");
 
                 HKEqYu63I9 = new VFMeritManager(dsDevice);
                 hJOhGytyYPm8YxFHN5u();

@@ -21,23 +21,23 @@ namespace VisioForge.Controls.MediaPlayer
     {
         private void AddMIDISource()
         {
-            this.NZnDCcZ4Tr = false;
-            this.xmmTBr7Poh = true;
+            this.videoStreamPresent = false;
+            this.audioStreamPresent = true;
             this.KqyqiWAe9D = 1;
             this.Audio_Effects_Enabled = false;
             this.Audio_Sample_Grabber_Enabled = false;
 
             // add source
-            this.cnIDkQ5QQQ.AddSourceFilter(this.vJ4m7oO1t5, "SRC", out this.S6AqeU3ncv);
+            this.playerGraph.AddSourceFilter(this.currentFilenameOrURL, "SRC", out this.mainSourceFilter);
 
             // There is no video decoder in the MIDI chain.
-            this.bjCqUsMCw2 = null;
+            this.videoOutputFilter = null;
 
             Guid midiParserClsid = new Guid("D51BD5A2-7548-11CF-A520-0080C77EF58A");
-            this.rYBqCoBAxV = (IBaseFilter)FilterGraphTools.AddFilterFromClsid(this.cnIDkQ5QQQ, new DSFilterInitInfo(midiParserClsid, "MIDI Parser"), null);
+            this.audioOutputFilter = (IBaseFilter)FilterGraphTools.AddFilterFromClsid(this.playerGraph, new DSFilterInitInfo(midiParserClsid, "MIDI Parser"), null);
 
             // now connect
-            int hrConnect = FilterGraphTools.ConnectFilters(this.rYBqCoBAxV, this.S6AqeU3ncv, this.cnIDkQ5QQQ);
+            int hrConnect = FilterGraphTools.ConnectFilters(this.audioOutputFilter, this.mainSourceFilter, this.playerGraph);
             // A connection failure is only logged. The method returns without throwing, and the
             // added filters stay in the graph.
             if (hrConnect != 0)
@@ -58,7 +58,7 @@ namespace VisioForge.Controls.MediaPlayer
                 return;
             }
 
-            IAMMediaContent content = this.rYBqCoBAxV as IAMMediaContent;
+            IAMMediaContent content = this.audioOutputFilter as IAMMediaContent;
 
             if (content != null)
             {
@@ -107,7 +107,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             string[] fileExts = { ".ssa", ".ass", ".srt" };
 
-            string curExt = Path.GetExtension(this.vJ4m7oO1t5);
+            string curExt = Path.GetExtension(this.currentFilenameOrURL);
 
             // With no extension, stop here, because String.Replace throws on an empty search
             // string.
@@ -122,7 +122,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // For "movie.mkv" this checks "movie.ssa", "movie.ass" and "movie.srt" in that
                 // order and stops at the first file that exists.
-                if (File.Exists(this.vJ4m7oO1t5.Replace(curExt, fileExt)))
+                if (File.Exists(this.currentFilenameOrURL.Replace(curExt, fileExt)))
                 {
                     return true;
                 }
@@ -140,9 +140,9 @@ namespace VisioForge.Controls.MediaPlayer
             // add source
             // always use LAV Splitter to play file
             IntPtr zeroE = IntPtr.Zero;
-            this.S6AqeU3ncv = FilterGraphTools.AddFilterFromClsidOrFile(this.Logger, this.cnIDkQ5QQQ, DSFilterInitInfoConsts.LAVSplitterSource, out zeroE, $"LAV Splitter Source ({this.vJ4m7oO1t5})");
+            this.mainSourceFilter = FilterGraphTools.AddFilterFromClsidOrFile(this.Logger, this.playerGraph, DSFilterInitInfoConsts.LAVSplitterSource, out zeroE, $"LAV Splitter Source ({this.currentFilenameOrURL})");
 
-            this.lmcDO7R2sq.Add(zeroE);
+            this.loadedModules.Add(zeroE);
 
             // The event is raised before the null check, so subscribers can receive a null filter
             // when the splitter could not be added.
@@ -150,32 +150,32 @@ namespace VisioForge.Controls.MediaPlayer
 
             if (filterAdd != null)
             {
-                filterAdd(this, new FilterEventArgs("LAV Splitter Source", this.S6AqeU3ncv, DSFilterInitInfoConsts.LAVSplitterSource.CLSID));
+                filterAdd(this, new FilterEventArgs("LAV Splitter Source", this.mainSourceFilter, DSFilterInitInfoConsts.LAVSplitterSource.CLSID));
             }
 
-            if (this.S6AqeU3ncv == null)
+            if (this.mainSourceFilter == null)
             {
                 this.Logger?.Error("LAV Splitter Source not found.");
                 return false;
             }
 
-            LAVHelper.EnableAllFormats(this.S6AqeU3ncv);
+            LAVHelper.EnableAllFormats(this.mainSourceFilter);
 
-            IFileSourceFilter fileSource = this.S6AqeU3ncv as IFileSourceFilter;
+            IFileSourceFilter fileSource = this.mainSourceFilter as IFileSourceFilter;
 
             // Load is only attempted when the splitter exposes IFileSourceFilter. On failure the
             // filter is released and the field cleared so no stale reference is kept.
-            if (fileSource != null && fileSource.Load(this.vJ4m7oO1t5, null) != 0)
+            if (fileSource != null && fileSource.Load(this.currentFilenameOrURL, null) != 0)
             {
-                this.Logger?.Error("Unable to load source file or stream: " + this.vJ4m7oO1t5);
+                this.Logger?.Error("Unable to load source file or stream: " + this.currentFilenameOrURL);
 
-                global::VisioForge.Shared.ComHelper.ReleaseComObject(this.S6AqeU3ncv);
-                this.S6AqeU3ncv = null;
+                global::VisioForge.Shared.ComHelper.ReleaseComObject(this.mainSourceFilter);
+                this.mainSourceFilter = null;
 
                 return false;
             }
 
-            string fileExt = Path.GetExtension(this.vJ4m7oO1t5)?.ToLowerInvariant();
+            string fileExt = Path.GetExtension(this.currentFilenameOrURL)?.ToLowerInvariant();
 
             // This only logs a warning. Playback of these files still goes on through LAV.
             if (fileExt == ".wmv" || fileExt == ".asf")
@@ -183,25 +183,25 @@ namespace VisioForge.Controls.MediaPlayer
                 this.Logger?.Error("Please use File DirectShow (DS) mode to play ASF and WMV files. LAV can cause problems with seeking.");
             }
 
-            IPin videoPin = FilterHelper.GetFreePinWithMediaType(this.S6AqeU3ncv, PinDirection.Output, MediaType.Video, this.Logger);
+            IPin videoPin = FilterHelper.GetFreePinWithMediaType(this.mainSourceFilter, PinDirection.Output, MediaType.Video, this.Logger);
 
             if (videoPin != null)
             {
-                this.NZnDCcZ4Tr = true;
+                this.videoStreamPresent = true;
 
-                PinHelper.GetPinVideoInfo(videoPin, out this.noTD2DcxYS, out this.EKrDJbIb6J, out this.VaoDLApZgC);
+                PinHelper.GetPinVideoInfo(videoPin, out this.currentVideoWidth, out this.currentVideoHeight, out this.currentVideoFrameRate);
 
-                this.bjCqUsMCw2 = FilterGraphTools.AddFilterFromClsidOrFile(this.Logger, this.cnIDkQ5QQQ, DSFilterInitInfoConsts.LAVVideoDecoder, out zeroE, null);
-                this.lmcDO7R2sq.Add(zeroE);
+                this.videoOutputFilter = FilterGraphTools.AddFilterFromClsidOrFile(this.Logger, this.playerGraph, DSFilterInitInfoConsts.LAVVideoDecoder, out zeroE, null);
+                this.loadedModules.Add(zeroE);
 
                 EventHandler<FilterEventArgs> filterEventAdd1 = this.wQJTqtFD3n;
 
                 if (filterEventAdd1 != null)
                 {
-                    filterEventAdd1(this, new FilterEventArgs("LAV Video Decoder", this.bjCqUsMCw2, DSFilterInitInfoConsts.LAVVideoDecoder.CLSID));
+                    filterEventAdd1(this, new FilterEventArgs("LAV Video Decoder", this.videoOutputFilter, DSFilterInitInfoConsts.LAVVideoDecoder.CLSID));
                 }
 
-                var lav = this.bjCqUsMCw2 as ILAVVideoSettings;
+                var lav = this.videoOutputFilter as ILAVVideoSettings;
 
                 if (lav != null)
                 {
@@ -248,14 +248,14 @@ namespace VisioForge.Controls.MediaPlayer
 
                 IPin decoderInput;
 
-                FilterHelper.GetPin(this.bjCqUsMCw2, PinDirection.Input, 1, out decoderInput);
+                FilterHelper.GetPin(this.videoOutputFilter, PinDirection.Input, 1, out decoderInput);
 
                 // ConnectDirect joins the two pins with nothing in between. If it fails, Connect
                 // lets the graph insert intermediate filters. If both fail, the error is only
                 // logged and the decoder stays unconnected.
-                if (this.cnIDkQ5QQQ.ConnectDirect(videoPin, decoderInput, null) != 0)
+                if (this.playerGraph.ConnectDirect(videoPin, decoderInput, null) != 0)
                 {
-                    if (this.cnIDkQ5QQQ.Connect(videoPin, decoderInput) != 0)
+                    if (this.playerGraph.Connect(videoPin, decoderInput) != 0)
                     {
                         this.Logger?.Error("Unable to connect LAV Video Decoder to LAV Splitter.");
                     }
@@ -270,9 +270,9 @@ namespace VisioForge.Controls.MediaPlayer
                 // the filter name is found in uAFD6b5e1i.
                 if (this.IsSubtitleFileAvailable() && this.uAFD6b5e1i.Contains("VSFilter (auto-loading version)"))
                 {
-                    var vsFilter = FilterGraphTools.AddFilterFromClsidOrFile(this.Logger, this.cnIDkQ5QQQ, DSFilterInitInfoConsts.VSFilterAuto, out zeroE, null);
+                    var vsFilter = FilterGraphTools.AddFilterFromClsidOrFile(this.Logger, this.playerGraph, DSFilterInitInfoConsts.VSFilterAuto, out zeroE, null);
 
-                    this.lmcDO7R2sq.Add(zeroE);
+                    this.loadedModules.Add(zeroE);
 
                     EventHandler<FilterEventArgs> filterEventAdd2 = this.wQJTqtFD3n;
                     if (filterEventAdd2 != null)
@@ -287,12 +287,12 @@ namespace VisioForge.Controls.MediaPlayer
                         // reference is released; the decoder stays in the graph. If the connection
                         // fails, the subtitle filter stays in the graph unconnected and the
                         // decoder reference is kept.
-                        if (FilterGraphTools.ConnectFilters(vsFilter, this.bjCqUsMCw2, this.cnIDkQ5QQQ) == 0)
+                        if (FilterGraphTools.ConnectFilters(vsFilter, this.videoOutputFilter, this.playerGraph) == 0)
                         {
-                            global::VisioForge.Shared.ComHelper.ReleaseComObject(this.bjCqUsMCw2);
-                            this.bjCqUsMCw2 = null;
+                            global::VisioForge.Shared.ComHelper.ReleaseComObject(this.videoOutputFilter);
+                            this.videoOutputFilter = null;
 
-                            this.bjCqUsMCw2 = vsFilter;
+                            this.videoOutputFilter = vsFilter;
                             vsFilter = null;
                         }
                     }
@@ -304,31 +304,31 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // The audio decoder is added only when audio playback is on and the splitter has a
                 // free audio output pin.
-                IPin soundPin = FilterHelper.GetFreePinWithMediaType(this.S6AqeU3ncv, PinDirection.Output, MediaType.Audio, this.Logger);
+                IPin soundPin = FilterHelper.GetFreePinWithMediaType(this.mainSourceFilter, PinDirection.Output, MediaType.Audio, this.Logger);
 
                 if (soundPin != null)
                 {
-                    this.xmmTBr7Poh = true;
+                    this.audioStreamPresent = true;
 
-                    this.rYBqCoBAxV = FilterGraphTools.AddFilterFromClsidOrFile(this.Logger, this.cnIDkQ5QQQ, DSFilterInitInfoConsts.LAVAudioDecoder, out zeroE, null);
+                    this.audioOutputFilter = FilterGraphTools.AddFilterFromClsidOrFile(this.Logger, this.playerGraph, DSFilterInitInfoConsts.LAVAudioDecoder, out zeroE, null);
 
-                    this.lmcDO7R2sq.Add(zeroE);
+                    this.loadedModules.Add(zeroE);
 
                     EventHandler<FilterEventArgs> filterEventAdd3 = this.wQJTqtFD3n;
                     if (filterEventAdd3 != null)
                     {
-                        filterEventAdd3(this, new FilterEventArgs("LAV Audio Decoder", this.rYBqCoBAxV, DSFilterInitInfoConsts.LAVAudioDecoder.CLSID));
+                        filterEventAdd3(this, new FilterEventArgs("LAV Audio Decoder", this.audioOutputFilter, DSFilterInitInfoConsts.LAVAudioDecoder.CLSID));
                     }
 
-                    this.d5yH1dmAHAJttWXi2tj(this.rYBqCoBAxV);
+                    this.d5yH1dmAHAJttWXi2tj(this.audioOutputFilter);
 
                     IPin audioDecoderInput;
 
-                    FilterHelper.GetPin(this.rYBqCoBAxV, PinDirection.Input, 1, out audioDecoderInput);
+                    FilterHelper.GetPin(this.audioOutputFilter, PinDirection.Input, 1, out audioDecoderInput);
 
-                    if (this.cnIDkQ5QQQ.ConnectDirect(soundPin, audioDecoderInput, null) != 0)
+                    if (this.playerGraph.ConnectDirect(soundPin, audioDecoderInput, null) != 0)
                     {
-                        if (this.cnIDkQ5QQQ.Connect(soundPin, audioDecoderInput) != 0)
+                        if (this.playerGraph.Connect(soundPin, audioDecoderInput) != 0)
                         {
                             this.Logger?.Error("Unable to connect LAV Audio Decoder to LAV Splitter.");
                         }
@@ -340,7 +340,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
 
             // This is null when the splitter does not implement IAMStreamSelect.
-            this.UKJqLx0jl8 = this.S6AqeU3ncv as IAMStreamSelect;
+            this.UKJqLx0jl8 = this.mainSourceFilter as IAMStreamSelect;
 
             return true;
         }

@@ -36,7 +36,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (!CustomRedist_Enabled)
                 {
-                    this.S6AqeU3ncv = (IBaseFilter)Activator.CreateInstance(Type.GetTypeFromCLSID(DSFilterInitInfoConsts.AsyncEx.CLSID));
+                    this.mainSourceFilter = (IBaseFilter)Activator.CreateInstance(Type.GetTypeFromCLSID(DSFilterInitInfoConsts.AsyncEx.CLSID));
                 }
                 else
                 {
@@ -71,14 +71,14 @@ namespace VisioForge.Controls.MediaPlayer
 
                     // If no folder loads the module, hModule stays IntPtr.Zero and last stays
                     // empty, so only the bare filename reaches CreateInstance.
-                    this.S6AqeU3ncv = (IBaseFilter)ComHelper.CreateInstance(hModule, Path.Combine(last, filename), cLSID_AsyncReader);
-                    this.lmcDO7R2sq.Add(hModule);
+                    this.mainSourceFilter = (IBaseFilter)ComHelper.CreateInstance(hModule, Path.Combine(last, filename), cLSID_AsyncReader);
+                    this.loadedModules.Add(hModule);
 
-                    wQJTqtFD3n?.Invoke(this, new FilterEventArgs("AsyncEx", this.S6AqeU3ncv, DSFilterInitInfoConsts.AsyncEx.CLSID));
+                    wQJTqtFD3n?.Invoke(this, new FilterEventArgs("AsyncEx", this.mainSourceFilter, DSFilterInitInfoConsts.AsyncEx.CLSID));
                 }
 
                 // This check covers both creation branches.
-                if (this.S6AqeU3ncv == null)
+                if (this.mainSourceFilter == null)
                 {
                     Logger?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_create_AsyncEx_filter);
                     Logger?.Error((string)qC3F9PfbnGv0ZC7kBsp());
@@ -87,7 +87,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // The "as" cast gives null instead of throwing when the filter lacks the
                 // interface, so the failure is logged here.
-                this.RrxDzpV2bt = (this.S6AqeU3ncv as IAsyncExControl);
+                this.RrxDzpV2bt = (this.mainSourceFilter as IAsyncExControl);
 
                 if (this.RrxDzpV2bt == null)
                 {
@@ -99,47 +99,47 @@ namespace VisioForge.Controls.MediaPlayer
                 // is only logged, and this method still goes on and can return true.
                 ApplyAsyncEx();
 
-                this.cnIDkQ5QQQ.AddFilter(this.S6AqeU3ncv, "AsyncEx filter");
+                this.playerGraph.AddFilter(this.mainSourceFilter, "AsyncEx filter");
 
                 if (!string.IsNullOrEmpty(Custom_Splitter))
                 {
-                    this.AddCustomSplitter(ref this.S6AqeU3ncv);
+                    this.AddCustomSplitter(ref this.mainSourceFilter);
                 }
 
                 // Both branch heads start at the source filter (or the custom splitter). The LAV
                 // block below replaces each head only when the splitter exposes a pin of that
                 // media type; otherwise the head stays at the source.
-                this.bjCqUsMCw2 = this.S6AqeU3ncv;
-                this.rYBqCoBAxV = this.S6AqeU3ncv;
+                this.videoOutputFilter = this.mainSourceFilter;
+                this.audioOutputFilter = this.mainSourceFilter;
 
                 if (ppabOifQMZp0hKLqOEa(CustomRedist_Enabled))
                 {
-                    this.OAfq2qf1S4 = FilterGraphTools.AddFilterFromClsidOrFile(Logger, (IGraphBuilder)this.cnIDkQ5QQQ, DSFilterInitInfoConsts.LAVSplitter, out IntPtr splitterModule, "LAV Splitter");
-                    this.lmcDO7R2sq.Add(splitterModule);
+                    this.sourceSplitter = FilterGraphTools.AddFilterFromClsidOrFile(Logger, (IGraphBuilder)this.playerGraph, DSFilterInitInfoConsts.LAVSplitter, out IntPtr splitterModule, "LAV Splitter");
+                    this.loadedModules.Add(splitterModule);
 
-                    wQJTqtFD3n?.Invoke(this, new FilterEventArgs("LAV Splitter", this.OAfq2qf1S4, DSFilterInitInfoConsts.LAVSplitter.CLSID));
+                    wQJTqtFD3n?.Invoke(this, new FilterEventArgs("LAV Splitter", this.sourceSplitter, DSFilterInitInfoConsts.LAVSplitter.CLSID));
 
                     // A failed connection is only logged. The pin lookups below still run, and
                     // find nothing if the splitter has no output.
-                    if (FilterGraphTools.ConnectFilters(this.OAfq2qf1S4, this.S6AqeU3ncv, cnIDkQ5QQQ) != 0)
+                    if (FilterGraphTools.ConnectFilters(this.sourceSplitter, this.mainSourceFilter, playerGraph) != 0)
                     {
                         Logger?.Error("Unable to connect LAV Splitter to memory source.");
                     }
 
-                    var outPin = (IPin)k30Hs7UReMGmM9HUiHT(this.OAfq2qf1S4, PinDirection.Output, MediaType.Video, this.Logger);
+                    var outPin = (IPin)k30Hs7UReMGmM9HUiHT(this.sourceSplitter, PinDirection.Output, MediaType.Video, this.Logger);
 
                     if (outPin != null)
                     {
-                        this.bjCqUsMCw2 = FilterGraphTools.AddFilterFromClsidOrFile(Logger, (IGraphBuilder)this.cnIDkQ5QQQ, DSFilterInitInfoConsts.LAVVideoDecoder, out IntPtr videoDecoderModule, null);
-                        this.lmcDO7R2sq.Add(videoDecoderModule);
+                        this.videoOutputFilter = FilterGraphTools.AddFilterFromClsidOrFile(Logger, (IGraphBuilder)this.playerGraph, DSFilterInitInfoConsts.LAVVideoDecoder, out IntPtr videoDecoderModule, null);
+                        this.loadedModules.Add(videoDecoderModule);
 
-                        wQJTqtFD3n?.Invoke(this, new FilterEventArgs("LAV Video Decoder", this.bjCqUsMCw2, DSFilterInitInfoConsts.LAVVideoDecoder.CLSID));
+                        wQJTqtFD3n?.Invoke(this, new FilterEventArgs("LAV Video Decoder", this.videoOutputFilter, DSFilterInitInfoConsts.LAVVideoDecoder.CLSID));
 
-                        FilterHelper.GetPin(this.bjCqUsMCw2, PinDirection.Input, 1, out IPin inPin);
+                        FilterHelper.GetPin(this.videoOutputFilter, PinDirection.Input, 1, out IPin inPin);
 
                         // Connect runs only when ConnectDirect returns non-zero. The error is
                         // logged only when both attempts fail.
-                        if (this.cnIDkQ5QQQ.ConnectDirect(outPin, inPin, null) != 0 && this.cnIDkQ5QQQ.Connect(outPin, inPin) != 0)
+                        if (this.playerGraph.ConnectDirect(outPin, inPin, null) != 0 && this.playerGraph.Connect(outPin, inPin) != 0)
                         {
                             Logger?.Error("Unable to connect LAV Video Decoder to LAV Splitter.");
                         }
@@ -150,22 +150,22 @@ namespace VisioForge.Controls.MediaPlayer
                         outPin = null;
                     }
 
-                    var outPin2 = (IPin)k30Hs7UReMGmM9HUiHT(this.OAfq2qf1S4, PinDirection.Output, MediaType.Audio, this.Logger);
+                    var outPin2 = (IPin)k30Hs7UReMGmM9HUiHT(this.sourceSplitter, PinDirection.Output, MediaType.Audio, this.Logger);
 
                     if (outPin2 != null)
                     {
-                        this.rYBqCoBAxV = FilterGraphTools.AddFilterFromClsidOrFile(Logger, (IGraphBuilder)this.cnIDkQ5QQQ, DSFilterInitInfoConsts.LAVAudioDecoder, out IntPtr audioDecoderModule, null);
-                        this.lmcDO7R2sq.Add(audioDecoderModule);
+                        this.audioOutputFilter = FilterGraphTools.AddFilterFromClsidOrFile(Logger, (IGraphBuilder)this.playerGraph, DSFilterInitInfoConsts.LAVAudioDecoder, out IntPtr audioDecoderModule, null);
+                        this.loadedModules.Add(audioDecoderModule);
 
-                        wQJTqtFD3n?.Invoke(this, new FilterEventArgs("LAV Audio Decoder", this.rYBqCoBAxV, DSFilterInitInfoConsts.LAVAudioDecoder.CLSID));
+                        wQJTqtFD3n?.Invoke(this, new FilterEventArgs("LAV Audio Decoder", this.audioOutputFilter, DSFilterInitInfoConsts.LAVAudioDecoder.CLSID));
 
                         // The 16-bit output setting is applied before the decoder input is
                         // connected.
-                        VisioForge.MediaFramework.Helpers.LAVHelper.AudioSet16BitOnly(rYBqCoBAxV);
+                        VisioForge.MediaFramework.Helpers.LAVHelper.AudioSet16BitOnly(audioOutputFilter);
 
-                        FilterHelper.GetPin(this.rYBqCoBAxV, PinDirection.Input, 1, out IPin inPin2);
+                        FilterHelper.GetPin(this.audioOutputFilter, PinDirection.Input, 1, out IPin inPin2);
 
-                        if (this.cnIDkQ5QQQ.ConnectDirect(outPin2, inPin2, null) != 0 && cnIDkQ5QQQ.Connect(outPin2, inPin2) != 0)
+                        if (this.playerGraph.ConnectDirect(outPin2, inPin2, null) != 0 && playerGraph.Connect(outPin2, inPin2) != 0)
                         {
                             Logger?.Error("Unable to connect LAV Audio Decoder to LAV Splitter.");
                         }
@@ -176,8 +176,8 @@ namespace VisioForge.Controls.MediaPlayer
                 }
 
                 // These flags are copied only on the success path. An exception skips them.
-                this.xmmTBr7Poh = Source_Stream_AudioPresent;
-                this.NZnDCcZ4Tr = Source_Stream_VideoPresent;
+                this.audioStreamPresent = Source_Stream_AudioPresent;
+                this.videoStreamPresent = Source_Stream_VideoPresent;
             }
             catch
             {
@@ -237,7 +237,7 @@ namespace VisioForge.Controls.MediaPlayer
         private void AddAudioDecoders()
         {
             // Each step adds one more decoder, so values above four still add only four. All of
-            // them use the same Custom_Audio_Decoder name and render from rYBqCoBAxV. That field
+            // them use the same Custom_Audio_Decoder name and render from audioOutputFilter. That field
             // must already be set, as AddMemorySourceDS does.
             if (this.KqyqiWAe9D > 0)
             {
@@ -247,9 +247,9 @@ namespace VisioForge.Controls.MediaPlayer
                     Name = Custom_Audio_Decoder
                 };
 
-                if (this.WPBDSDD8N2.Init(this.cnIDkQ5QQQ))
+                if (this.WPBDSDD8N2.Init(this.playerGraph))
                 {
-                    this.syIT42bEUC.RenderStream(null, MediaType.Audio, this.rYBqCoBAxV, null, WPBDSDD8N2.Filter);
+                    this.captureBuilder.RenderStream(null, MediaType.Audio, this.audioOutputFilter, null, WPBDSDD8N2.Filter);
                 }
                 else
                 {
@@ -269,9 +269,9 @@ namespace VisioForge.Controls.MediaPlayer
                     Name = Custom_Audio_Decoder
                 };
 
-                if (this.yDpDpXt73C.Init(this.cnIDkQ5QQQ))
+                if (this.yDpDpXt73C.Init(this.playerGraph))
                 {
-                    this.syIT42bEUC.RenderStream(null, MediaType.Audio, this.rYBqCoBAxV, null, yDpDpXt73C.Filter);
+                    this.captureBuilder.RenderStream(null, MediaType.Audio, this.audioOutputFilter, null, yDpDpXt73C.Filter);
                 }
                 else
                 {
@@ -289,9 +289,9 @@ namespace VisioForge.Controls.MediaPlayer
                     Name = Custom_Audio_Decoder
                 };
 
-                if (this.Uo2DihpvVU.Init(this.cnIDkQ5QQQ))
+                if (this.Uo2DihpvVU.Init(this.playerGraph))
                 {
-                    this.syIT42bEUC.RenderStream(null, MediaType.Audio, this.rYBqCoBAxV, null, Uo2DihpvVU.Filter);
+                    this.captureBuilder.RenderStream(null, MediaType.Audio, this.audioOutputFilter, null, Uo2DihpvVU.Filter);
                 }
                 else
                 {
@@ -309,9 +309,9 @@ namespace VisioForge.Controls.MediaPlayer
                     Name = Custom_Audio_Decoder
                 };
 
-                if (this.oOnDWeep9e.Init(this.cnIDkQ5QQQ))
+                if (this.oOnDWeep9e.Init(this.playerGraph))
                 {
-                    this.syIT42bEUC.RenderStream(null, MediaType.Audio, rYBqCoBAxV, null, oOnDWeep9e.Filter);
+                    this.captureBuilder.RenderStream(null, MediaType.Audio, audioOutputFilter, null, oOnDWeep9e.Filter);
                 }
                 else
                 {

@@ -31,9 +31,9 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                if (Status == VFMediaPlayerStatus.Pause && jZ1DA1R7FD != null)
+                if (Status == VFMediaPlayerStatus.Pause && graphControl != null)
                 {
-                    jZ1DA1R7FD.Run();
+                    graphControl.Run();
                     Status = VFMediaPlayerStatus.Play;
                     OnResume?.Invoke(this, EventArgs.Empty);
                     return true;
@@ -49,13 +49,13 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (FilenamesOrURL != null && FilenamesOrURL.Count > 0)
                 {
-                    vJ4m7oO1t5 = FilenamesOrURL[0];
+                    currentFilenameOrURL = FilenamesOrURL[0];
                     FilenamesOrURL.RemoveAt(0);
                 }
 
-                if (IsFileSource() && !File.Exists(vJ4m7oO1t5) && !((Source_Mode == VFMediaPlayerSource.DVD_DS || Source_Mode == VFMediaPlayerSource.BluRay) && Directory.Exists(vJ4m7oO1t5)))
+                if (IsFileSource() && !File.Exists(currentFilenameOrURL) && !((Source_Mode == VFMediaPlayerSource.DVD_DS || Source_Mode == VFMediaPlayerSource.BluRay) && Directory.Exists(currentFilenameOrURL)))
                 {
-                    Logger?.Error("File not found: " + vJ4m7oO1t5);
+                    Logger?.Error("File not found: " + currentFilenameOrURL);
                     return false;
                 }
 
@@ -129,12 +129,12 @@ namespace VisioForge.Controls.MediaPlayer
                     return h14q7UldTG == null ? TimeSpan.Zero : TimeSpan.FromSeconds(h14q7UldTG.GetPosition());
                 }
 
-                if (M0yDv26RLA == null)
+                if (graphSeeking == null)
                 {
                     return TimeSpan.Zero;
                 }
 
-                if (M0yDv26RLA.GetCurrentPosition(out long position) != 0)
+                if (graphSeeking.GetCurrentPosition(out long position) != 0)
                 {
                     Logger?.Error("Unable to get current position.");
                 }
@@ -171,9 +171,9 @@ namespace VisioForge.Controls.MediaPlayer
                     return TimeSpan.FromSeconds(Helpful_DVDTimeToSeconds(title));
                 }
 
-                if (M0yDv26RLA != null)
+                if (graphSeeking != null)
                 {
-                    M0yDv26RLA.GetDuration(out long duration);
+                    graphSeeking.GetDuration(out long duration);
                     _videoDuration = TimeSpan.FromTicks(duration);
                 }
 
@@ -204,10 +204,10 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                if (rg0DchXwYU != null && Status != VFMediaPlayerStatus.Stop)
+                if (mainVideoRenderer != null && Status != VFMediaPlayerStatus.Stop)
                 {
                     MainScreenFillParameters(newWidth, newHeight);
-                    rg0DchXwYU.Update(cnIDkQ5QQQ);
+                    mainVideoRenderer.Update(playerGraph);
                 }
             }
             catch (Exception ex)
@@ -219,12 +219,12 @@ namespace VisioForge.Controls.MediaPlayer
         /// <summary>Clears the multiscreen renderers.</summary>
         public void MultiScreen_Clear()
         {
-            foreach (var renderer in hI9qWeHVkq)
+            foreach (var renderer in multiScreenRenderers)
             {
                 renderer.Clear();
             }
 
-            hI9qWeHVkq.Clear();
+            multiScreenRenderers.Clear();
         }
 
         /// <summary>
@@ -235,7 +235,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                pSWq5gOg2I?.Clear();
+                playerEventWorker?.Clear();
                 Clear();
             }
             catch (Exception ex)
@@ -243,10 +243,10 @@ namespace VisioForge.Controls.MediaPlayer
                 Logger?.Error(ex.Message, ex);
             }
 
-            cnIDkQ5QQQ = null;
-            jZ1DA1R7FD = null;
-            M0yDv26RLA = null;
-            m1Vqmu7SPI = null;
+            playerGraph = null;
+            graphControl = null;
+            graphSeeking = null;
+            graphFrameStep = null;
         }
 
         /// <summary>The internal test that <see cref="Test"/> starts; as the other cores' test, it does nothing here.</summary>
@@ -275,7 +275,7 @@ namespace VisioForge.Controls.MediaPlayer
             Stop();
             Close();
             RemoveHandlers();
-            pSWq5gOg2I?.Dispose();
+            playerEventWorker?.Dispose();
             GG6mutAZm3?.Dispose();
             LoggerClose();
         }
@@ -325,7 +325,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             if (Status == VFMediaPlayerStatus.Play || Status == VFMediaPlayerStatus.Pause)
             {
-                rg0DchXwYU?.Update(cnIDkQ5QQQ);
+                mainVideoRenderer?.Update(playerGraph);
             }
         }
 
@@ -352,8 +352,8 @@ namespace VisioForge.Controls.MediaPlayer
         {
             foreach (var name in _pipSources)
             {
-                var device = FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.VideoInputDevice, name);
-                if (device == null || rg0DchXwYU == null || rg0DchXwYU.RenderToFilter(syIT42bEUC, device, MediaType.Video) != 0)
+                var device = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.VideoInputDevice, name);
+                if (device == null || mainVideoRenderer == null || mainVideoRenderer.RenderToFilter(captureBuilder, device, MediaType.Video) != 0)
                 {
                     Logger?.Error(Resources.Resources.Unable_to_connect_PIP_filter_to_Video_Capture_Source + " (" + name + ")");
                 }
@@ -368,19 +368,19 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                VisioForge.MediaFramework.Helpers.DSHelper.FilterConnectedTo(S6AqeU3ncv, PinDirection.Output, out IBaseFilter destination);
+                VisioForge.MediaFramework.Helpers.DSHelper.FilterConnectedTo(mainSourceFilter, PinDirection.Output, out IBaseFilter destination);
                 if (destination == null)
                 {
                     return;
                 }
 
-                if (syIT42bEUC.RenderStream(null, null, S6AqeU3ncv, null, destination) != 0)
+                if (captureBuilder.RenderStream(null, null, mainSourceFilter, null, destination) != 0)
                 {
                     Logger?.Error("Unable to connect subpicture and Line21.");
                 }
 
                 FilterHelper.CountFilterPins(destination, out int _, out int outputs);
-                if (outputs > 0 && rg0DchXwYU != null && rg0DchXwYU.RenderToFilter(syIT42bEUC, destination, MediaType.Video) != 0)
+                if (outputs > 0 && mainVideoRenderer != null && mainVideoRenderer.RenderToFilter(captureBuilder, destination, MediaType.Video) != 0)
                 {
                     Logger?.Error("Unable to connect subpicture.");
                 }

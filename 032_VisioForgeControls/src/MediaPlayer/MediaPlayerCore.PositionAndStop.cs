@@ -91,9 +91,9 @@ namespace VisioForge.Controls.MediaPlayer
                     // 10000 gives 15,000,000.
                     timeposition = (long)(position.TotalMilliseconds * 10000);
 
-                    if (this.M0yDv26RLA != null)
+                    if (this.graphSeeking != null)
                     {
-                        iRetVal = this.M0yDv26RLA.SetTimeFormat(TimeFormat.MediaTime);
+                        iRetVal = this.graphSeeking.SetTimeFormat(TimeFormat.MediaTime);
 
                         // A failure to set the format is only logged, and the seek is still
                         // attempted.
@@ -105,7 +105,7 @@ namespace VisioForge.Controls.MediaPlayer
                             }
                         }
 
-                        iRetVal = this.M0yDv26RLA.SetPositions(new DsLong(timeposition), AMSeekingSeekingFlags.AbsolutePositioning,
+                        iRetVal = this.graphSeeking.SetPositions(new DsLong(timeposition), AMSeekingSeekingFlags.AbsolutePositioning,
                             new DsLong(currentposition), AMSeekingSeekingFlags.NoPositioning);
 
                         // Any non-negative HRESULT counts as success here. The DVD branch accepts
@@ -122,7 +122,7 @@ namespace VisioForge.Controls.MediaPlayer
                             }
                         }
 
-                        string ext = Path.GetExtension(this.vJ4m7oO1t5)?.ToLowerInvariant();
+                        string ext = Path.GetExtension(this.currentFilenameOrURL)?.ToLowerInvariant();
                         // The extension is compared in lowercase. A null path gives a null
                         // extension, so no pause happens.
                         if (ext == ".wmv" || ext == ".asf")
@@ -171,12 +171,12 @@ namespace VisioForge.Controls.MediaPlayer
                 timeposition = position; // frame index
                 currentposition = 0;
 
-                if (this.M0yDv26RLA == null)
+                if (this.graphSeeking == null)
                 {
                     return false;
                 }
 
-                iRetVal = this.M0yDv26RLA.SetTimeFormat(TimeFormat.Frame);
+                iRetVal = this.graphSeeking.SetTimeFormat(TimeFormat.Frame);
 
                 if (iRetVal != 0)
                 {
@@ -186,7 +186,7 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                 }
 
-                iRetVal = this.M0yDv26RLA.SetPositions(new DsLong(timeposition), AMSeekingSeekingFlags.AbsolutePositioning,
+                iRetVal = this.graphSeeking.SetPositions(new DsLong(timeposition), AMSeekingSeekingFlags.AbsolutePositioning,
                     new DsLong(currentposition), AMSeekingSeekingFlags.NoPositioning);
 
                 if (iRetVal != 0)
@@ -199,7 +199,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // The format is switched back to MediaTime so later time-based seeks and reads see
                 // that format. Only a failure here makes the method return false.
-                iRetVal = this.M0yDv26RLA.SetTimeFormat(TimeFormat.MediaTime);
+                iRetVal = this.graphSeeking.SetTimeFormat(TimeFormat.MediaTime);
 
                 if (iRetVal != 0)
                 {
@@ -237,7 +237,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                if (this.M0yDv26RLA == null)
+                if (this.graphSeeking == null)
                 {
                     return false;
                 }
@@ -249,13 +249,13 @@ namespace VisioForge.Controls.MediaPlayer
                 if (this.Status != VFMediaPlayerStatus.Pause)
                 {
                     needResume = true;
-                    this.jZ1DA1R7FD.Pause();
+                    this.graphControl.Pause();
                     this.Status = VFMediaPlayerStatus.Pause;
                 }
 
                 try
                 {
-                    if (this.M0yDv26RLA.SetRate(speed) != 0)
+                    if (this.graphSeeking.SetRate(speed) != 0)
                     {
                         result = false;
                     }
@@ -271,7 +271,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (needResume && this.Status != VFMediaPlayerStatus.Play)
                 {
-                    this.jZ1DA1R7FD.Run();
+                    this.graphControl.Run();
                     this.Status = VFMediaPlayerStatus.Play;
                 }
 
@@ -368,14 +368,14 @@ namespace VisioForge.Controls.MediaPlayer
 
                     try
                     {
-                        if (this.jZ1DA1R7FD != null)
+                        if (this.graphControl != null)
                         {
                             FilterState state;
-                            this.jZ1DA1R7FD.GetState(0, out state);
+                            this.graphControl.GetState(0, out state);
                             if (state == FilterState.Running || state == FilterState.Paused)
                             {
-                                this.jZ1DA1R7FD.StopWhenReady();
-                                this.jZ1DA1R7FD.Stop();
+                                this.graphControl.StopWhenReady();
+                                this.graphControl.Stop();
                             }
                         }
                     }
@@ -389,17 +389,17 @@ namespace VisioForge.Controls.MediaPlayer
 
                     try
                     {
-                        if (this.pSWq5gOg2I != null)
+                        if (this.playerEventWorker != null)
                         {
                             // The handler is detached before waiting, so graph events raised
                             // during teardown no longer reach this player.
-                            this.pSWq5gOg2I.OnDSEventCode -= this.OnDSEventCode;
+                            this.playerEventWorker.OnDSEventCode -= this.OnDSEventCode;
 
-                            if (this.pSWq5gOg2I.MediaEventEx != null)
+                            if (this.playerEventWorker.MediaEventEx != null)
                             {
                                 EventCode evCode;
                                 // A timeout of -1 means the wait has no time limit.
-                                this.pSWq5gOg2I.MediaEventEx.WaitForCompletion(-1, out evCode);
+                                this.playerEventWorker.MediaEventEx.WaitForCompletion(-1, out evCode);
                             }
                         }
                     }
@@ -483,11 +483,11 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                if (this.rg0DchXwYU != null)
+                if (this.mainVideoRenderer != null)
                 {
                     // Returns null, with the timestamp left at zero, when no renderer is set or
                     // the grab throws.
-                    return this.rg0DchXwYU.GetFrame(out timestamp);
+                    return this.mainVideoRenderer.GetFrame(out timestamp);
                 }
             }
             catch (Exception ex)

@@ -181,7 +181,7 @@ namespace VisioForge.Controls.MediaPlayer
             // box. The queue stays null when either dimension is zero.
             FrameCacheClear();
 
-            if (noTD2DcxYS != 0 && EKrDJbIb6J != 0)
+            if (currentVideoWidth != 0 && currentVideoHeight != 0)
             {
                 // Capacity is one above the cache size because FrameCacheFill enqueues before
                 // trimming, so Count briefly reaches ReversePlayback_CacheSize + 1.
@@ -191,13 +191,13 @@ namespace VisioForge.Controls.MediaPlayer
 
         private void FrameCacheFill(IntPtr currentFrame)
         {
-            // Each cached frame is a separate unmanaged 24-bit RGB buffer of noTD2DcxYS *
-            // EKrDJbIb6J * 3 bytes (the same values later serve as bitmap width and height), so
+            // Each cached frame is a separate unmanaged 24-bit RGB buffer of currentVideoWidth *
+            // currentVideoHeight * 3 bytes (the same values later serve as bitmap width and height), so
             // 640 x 480 takes 921,600 bytes. The queue must already exist: FrameCacheAdd creates
             // it only when both values are non-zero.
-            IntPtr newFrame = Marshal.AllocCoTaskMem(noTD2DcxYS * EKrDJbIb6J * 3);
+            IntPtr newFrame = Marshal.AllocCoTaskMem(currentVideoWidth * currentVideoHeight * 3);
 
-            Win32API.CopyMemory(newFrame, currentFrame, noTD2DcxYS * EKrDJbIb6J * 3);
+            Win32API.CopyMemory(newFrame, currentFrame, currentVideoWidth * currentVideoHeight * 3);
 
             // add to queue
             xFgTav4XNC.Enqueue(newFrame);
@@ -234,7 +234,7 @@ namespace VisioForge.Controls.MediaPlayer
                     csRTMGyDij.Height = LGpTAhTo2r.Height;
                     // The bitmap is created once with the current dimensions and reused for every
                     // draw. A size change needs FrameCacheClear to recreate it.
-                    csRTMGyDij.Image = new Bitmap(noTD2DcxYS, EKrDJbIb6J, PixelFormat.Format24bppRgb);
+                    csRTMGyDij.Image = new Bitmap(currentVideoWidth, currentVideoHeight, PixelFormat.Format24bppRgb);
                     csRTMGyDij.SizeMode = PictureBoxSizeMode.Zoom;
                     csRTMGyDij.BringToFront();
                 }
@@ -243,7 +243,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // ToArray copies the queue's pointers on every draw, so indexing follows enqueue
                 // order.
-                ImageHelper.IntPtrToBitmap(xFgTav4XNC.ToArray()[frameId], noTD2DcxYS, EKrDJbIb6J, PixelFormat.Format24bppRgb, ref bmp, false);
+                ImageHelper.IntPtrToBitmap(xFgTav4XNC.ToArray()[frameId], currentVideoWidth, currentVideoHeight, PixelFormat.Format24bppRgb, ref bmp, false);
                 csRTMGyDij.Image = bmp;
 
                 LGpTAhTo2r.Refresh();
@@ -260,13 +260,13 @@ namespace VisioForge.Controls.MediaPlayer
 
             IntPtr frame = xFgTav4XNC.ToArray()[frameId];
 
-            int cur_size = noTD2DcxYS * EKrDJbIb6J * 3;
+            int cur_size = currentVideoWidth * currentVideoHeight * 3;
             // sSUDx7MHe3 must hold at least cur_size bytes, or Marshal.Copy throws.
             Marshal.Copy(frame, sSUDx7MHe3, 0, cur_size);
 
             bool defp = false;
 
-            var e = new VideoFrameBufferEventArgs(frame, cur_size, noTD2DcxYS, EKrDJbIb6J, 0, RAWImageColorSpace.RGB, VaoDLApZgC, TimeSpan.Zero, TimeSpan.Zero, TimeSpan.Zero, ref defp, VFVideoStreamType.Main);
+            var e = new VideoFrameBufferEventArgs(frame, cur_size, currentVideoWidth, currentVideoHeight, 0, RAWImageColorSpace.RGB, currentVideoFrameRate, TimeSpan.Zero, TimeSpan.Zero, TimeSpan.Zero, ref defp, VFVideoStreamType.Main);
 
             FgDTUOo3QS(this, e);
 

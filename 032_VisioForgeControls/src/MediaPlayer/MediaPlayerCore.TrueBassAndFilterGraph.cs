@@ -175,19 +175,19 @@ namespace VisioForge.Controls.MediaPlayer
                 // The builder must be linked to this graph before the control, seeking, event and
                 // frame-step interfaces are taken from it, because they all come from the same
                 // graph object.
-                cnIDkQ5QQQ = (IFilterGraph2)new FilterGraph();
+                playerGraph = (IFilterGraph2)new FilterGraph();
 
-                syIT42bEUC = (ICaptureGraphBuilder2)new CaptureGraphBuilder2(); //Gets the GraphBuilder
-                syIT42bEUC.SetFiltergraph(cnIDkQ5QQQ); // Links the GraphBuilder with the Graph
+                captureBuilder = (ICaptureGraphBuilder2)new CaptureGraphBuilder2(); //Gets the GraphBuilder
+                captureBuilder.SetFiltergraph(playerGraph); // Links the GraphBuilder with the Graph
 
-                jZ1DA1R7FD = cnIDkQ5QQQ as IMediaControl;
+                graphControl = playerGraph as IMediaControl;
 
-                M0yDv26RLA = cnIDkQ5QQQ as IMediaSeeking;
-                if (M0yDv26RLA != null)
+                graphSeeking = playerGraph as IMediaSeeking;
+                if (graphSeeking != null)
                 {
                     // Positions are read and set in media time (100 ns units). A failure here is
                     // only logged and graph setup continues.
-                    var hr = M0yDv26RLA.SetTimeFormat(TimeFormat.MediaTime);
+                    var hr = graphSeeking.SetTimeFormat(TimeFormat.MediaTime);
                     if (hr != 0)
                     {
                         var loggerLocal = Logger;
@@ -198,28 +198,28 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                 }
 
-                pSWq5gOg2I.MediaEventEx = cnIDkQ5QQQ as IMediaEventEx;
-                if (pSWq5gOg2I.MediaEventEx != null)
+                playerEventWorker.MediaEventEx = playerGraph as IMediaEventEx;
+                if (playerEventWorker.MediaEventEx != null)
                 {
                     // Events are delivered through OnDSEventCode only when the graph exposes
                     // IMediaEventEx.
-                    pSWq5gOg2I.SetNotifyWindow(IntPtr.Zero, UvaTvvoGVJ);
-                    pSWq5gOg2I.OnDSEventCode += OnDSEventCode;
+                    playerEventWorker.SetNotifyWindow(IntPtr.Zero, UvaTvvoGVJ);
+                    playerEventWorker.OnDSEventCode += OnDSEventCode;
                 }
 
-                m1Vqmu7SPI = cnIDkQ5QQQ as IVideoFrameStep;
+                graphFrameStep = playerGraph as IVideoFrameStep;
 
                 // Callbacks are created and attached only when the blacklist has entries.
-                // Otherwise o1FDg4lvYR keeps whatever value it had before.
-                if (K0DqNyDxpZ.Count > 0)
+                // Otherwise graphFilterCallbacks keeps whatever value it had before.
+                if (blackListedFilters.Count > 0)
                 {
-                    o1FDg4lvYR = new VFGraphCallbacks();
-                    foreach (string text in K0DqNyDxpZ)
+                    graphFilterCallbacks = new VFGraphCallbacks();
+                    foreach (string text in blackListedFilters)
                     {
-                        o1FDg4lvYR.BlackList.Add(text);
+                        graphFilterCallbacks.BlackList.Add(text);
                     }
 
-                    o1FDg4lvYR.AssignToGraph(this.cnIDkQ5QQQ);
+                    graphFilterCallbacks.AssignToGraph(this.playerGraph);
                 }
             }
             catch
@@ -241,7 +241,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             Thread.Sleep(100);
 
-            while (Status != VFMediaPlayerStatus.Stopped || cnIDkQ5QQQ != null)
+            while (Status != VFMediaPlayerStatus.Stopped || playerGraph != null)
             {
                 Thread.Sleep(100);
             }

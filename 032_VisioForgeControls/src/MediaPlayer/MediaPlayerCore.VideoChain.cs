@@ -24,13 +24,13 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         private void ConfigureMultiscreen()
         {
-            if (this.rg0DchXwYU == null)
+            if (this.mainVideoRenderer == null)
             {
                 return;
             }
 
             // Without an initiated main renderer there is no input pin to splice the tee into.
-            if (!this.rg0DchXwYU.Initiated)
+            if (!this.mainVideoRenderer.Initiated)
             {
                 return;
             }
@@ -55,10 +55,10 @@ namespace VisioForge.Controls.MediaPlayer
             }
 
             mjlqplvSb4 = new DSInfTee(Logger) {Name = "Screen Inf Tee"};
-            mjlqplvSb4.Init(cnIDkQ5QQQ);
+            mjlqplvSb4.Init(playerGraph);
 
             IPin iPinIn, pinOut;
-            rg0DchXwYU.GetInPin(1, out iPinIn);
+            mainVideoRenderer.GetInPin(1, out iPinIn);
             if (iPinIn == null)
             {
                 Logger?.Error("Video renderer input pin not found.");
@@ -69,9 +69,9 @@ namespace VisioForge.Controls.MediaPlayer
             pinOut = PinHelper.PinConnectedTo(iPinIn);
             // Both ends are disconnected so the tee can be placed between the upstream pin and the
             // renderer input.
-            cnIDkQ5QQQ.Disconnect(iPinIn);
-            cnIDkQ5QQQ.Disconnect(pinOut);
-            mjlqplvSb4.ConnectIn(cnIDkQ5QQQ, pinOut);
+            playerGraph.Disconnect(iPinIn);
+            playerGraph.Disconnect(pinOut);
+            mjlqplvSb4.ConnectIn(playerGraph, pinOut);
 
             if (pinOut != null)
             {
@@ -81,7 +81,7 @@ namespace VisioForge.Controls.MediaPlayer
             mjlqplvSb4.GetOutPin(1, out pinOut);
             // The main renderer is reconnected through tee output 1, so it keeps its original
             // input pin.
-            cnIDkQ5QQQ.Connect(pinOut, iPinIn);
+            playerGraph.Connect(pinOut, iPinIn);
 
             if (iPinIn != null)
             {
@@ -95,10 +95,10 @@ namespace VisioForge.Controls.MediaPlayer
                 pinOut = null;
             }
 
-            mjlqplvSb4.CheckConnection(cnIDkQ5QQQ);
+            mjlqplvSb4.CheckConnection(playerGraph);
 
             int index = 0;
-            foreach (DSVideoRendererBase renderer in hI9qWeHVkq)
+            foreach (DSVideoRendererBase renderer in multiScreenRenderers)
             {
                 if (renderer is DSVideoRendererVMR9)
                 {
@@ -108,10 +108,10 @@ namespace VisioForge.Controls.MediaPlayer
                 }
 
                 // Every extra renderer gets the same input size before Init.
-                renderer.VideoInWidth = noTD2DcxYS;
-                renderer.VideoInHeight = EKrDJbIb6J;
+                renderer.VideoInWidth = currentVideoWidth;
+                renderer.VideoInHeight = currentVideoHeight;
 
-                renderer.Init(cnIDkQ5QQQ, TargetMode.Video);
+                renderer.Init(playerGraph, TargetMode.Video);
 
                 // Pins left from the previous pass are released before the variables are reused,
                 // so each pin is released once.
@@ -131,10 +131,10 @@ namespace VisioForge.Controls.MediaPlayer
                 // Tee output 1 feeds the main renderer, so extra renderers start at output 2: the
                 // first gets pin 2, the second pin 3.
                 mjlqplvSb4.GetOutPin(index + 2, out pinOut);
-                cnIDkQ5QQQ.Connect(pinOut, iPinIn);
+                playerGraph.Connect(pinOut, iPinIn);
 
                 // Update display window
-                renderer.Update(cnIDkQ5QQQ);
+                renderer.Update(playerGraph);
                 
                 index++;
             }
@@ -159,20 +159,20 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                if (cnIDkQ5QQQ == null)
+                if (playerGraph == null)
                 {
                     return;
                 }
 
                 // Once a decoder has been found it is kept, so the search runs only while none is
                 // set.
-                if (S6AqeU3ncv != null)
+                if (mainSourceFilter != null)
                 {
                     return;
                 }
 
                 // Enumerate the filters in the graph
-                VFFilterList filters = new VFFilterList(cnIDkQ5QQQ);
+                VFFilterList filters = new VFFilterList(playerGraph);
 
                 for (int i = 0; i < filters.Count; i++)
                 {
@@ -208,7 +208,7 @@ namespace VisioForge.Controls.MediaPlayer
                         continue;
                     }
 
-                    S6AqeU3ncv = filters[i];
+                    mainSourceFilter = filters[i];
                     // The chosen entry is flagged as used before the list is disposed.
                     filters.Used[i] = true;
                     break;
@@ -234,37 +234,37 @@ namespace VisioForge.Controls.MediaPlayer
 
             // Filters are chained in list order. Each one that connects becomes the new chain end,
             // so the next filter attaches after it.
-            for (int i = 0; i < TMcq6AtrNI.Count; i++)
+            for (int i = 0; i < videoFilters.Count; i++)
             {
                 foreach (DsDevice device in devices)
                 {
                     // Names are compared after trimming. Only the first matching device is tried
                     // for each name.
-                    if (device.Name.Trim() == TMcq6AtrNI[i].Trim())
+                    if (device.Name.Trim() == videoFilters[i].Trim())
                     {
-                        IBaseFilter filter = FilterGraphTools.AddFilterByName(cnIDkQ5QQQ, FilterCategory.LegacyAmFilterCategory, device.Name);
+                        IBaseFilter filter = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, device.Name);
                         if (filter == null)
                         {
                             Logger?.Error("Unable to create DirectShow filter.");
                             break;
                         }
 
-                        int hr = syIT42bEUC.RenderStream(null, MediaType.Video, bjCqUsMCw2, null, filter);
+                        int hr = captureBuilder.RenderStream(null, MediaType.Video, videoOutputFilter, null, filter);
                         bool connected = FilterHelper.IsFilterConnected(filter, false);
 
                         if (hr == 0 && connected)
                         {
-                            bjCqUsMCw2 = filter;
+                            videoOutputFilter = filter;
                             break;
                         }
 
                         // If rendering as video fails, any media type is tried before giving up.
-                        int hr2 = syIT42bEUC.RenderStream(null, null, bjCqUsMCw2, null, filter);
+                        int hr2 = captureBuilder.RenderStream(null, null, videoOutputFilter, null, filter);
                         connected = FilterHelper.IsFilterConnected(filter, false);
 
                         if (hr2 == 0 && connected)
                         {
-                            bjCqUsMCw2 = filter;
+                            videoOutputFilter = filter;
                             break;
                         }
 
@@ -315,7 +315,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     // Each stage is tried as video, then as stream, then with no media type. The
                     // first two also require the filter to report a connection.
-                    var hr = syIT42bEUC.RenderStream((DsGuid)null, (DsGuid)MediaType.Video, (object)bjCqUsMCw2, (IBaseFilter)null, catFilter);
+                    var hr = captureBuilder.RenderStream((DsGuid)null, (DsGuid)MediaType.Video, (object)videoOutputFilter, (IBaseFilter)null, catFilter);
                     isConnected = FilterHelper.IsFilterConnected(catFilter, false);
 
                     if (hr == 0 && isConnected)
@@ -325,7 +325,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     if (!res)
                     {
-                        hr = syIT42bEUC.RenderStream((DsGuid)null, (DsGuid)MediaType.Stream, (object)bjCqUsMCw2, (IBaseFilter)null, catFilter);
+                        hr = captureBuilder.RenderStream((DsGuid)null, (DsGuid)MediaType.Stream, (object)videoOutputFilter, (IBaseFilter)null, catFilter);
                         isConnected = FilterHelper.IsFilterConnected(catFilter, false);
 
                         if (hr == 0 && isConnected)
@@ -337,7 +337,7 @@ namespace VisioForge.Controls.MediaPlayer
                     if (!res)
                     {
                         // The last try accepts a zero result alone, without a connection check.
-                        if (syIT42bEUC.RenderStream((DsGuid)null, null, (object)bjCqUsMCw2, (IBaseFilter)null, catFilter) == 0)
+                        if (captureBuilder.RenderStream((DsGuid)null, null, (object)videoOutputFilter, (IBaseFilter)null, catFilter) == 0)
                         {
                             res = true;
                         }
@@ -350,7 +350,7 @@ namespace VisioForge.Controls.MediaPlayer
                     // The chain end moves only on success, so a failed stage is bypassed.
                     if (res)
                     {
-                        bjCqUsMCw2 = catFilter;
+                        videoOutputFilter = catFilter;
                     }
                 }
 
@@ -364,7 +364,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 try
                 {
-                    var hr = syIT42bEUC.RenderStream((DsGuid)null, (DsGuid)MediaType.Video, (object)bjCqUsMCw2, (IBaseFilter)null, sourceFilter);
+                    var hr = captureBuilder.RenderStream((DsGuid)null, (DsGuid)MediaType.Video, (object)videoOutputFilter, (IBaseFilter)null, sourceFilter);
                     isConnected = FilterHelper.IsFilterConnected(sourceFilter, false);
 
                     if (hr == 0 && isConnected)
@@ -383,7 +383,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     try
                     {
-                        var hr = syIT42bEUC.RenderStream((DsGuid)null, (DsGuid)MediaType.Stream, (object)bjCqUsMCw2, (IBaseFilter)null, sourceFilter);
+                        var hr = captureBuilder.RenderStream((DsGuid)null, (DsGuid)MediaType.Stream, (object)videoOutputFilter, (IBaseFilter)null, sourceFilter);
                         isConnected = FilterHelper.IsFilterConnected(sourceFilter, false);
 
                         if (hr == 0 && isConnected)
@@ -401,7 +401,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     try
                     {
-                        if (syIT42bEUC.RenderStream((DsGuid)null, null, (object)bjCqUsMCw2, (IBaseFilter)null, sourceFilter) == 0)
+                        if (captureBuilder.RenderStream((DsGuid)null, null, (object)videoOutputFilter, (IBaseFilter)null, sourceFilter) == 0)
                         {
                             res = true;
                         }
@@ -418,7 +418,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (res)
                 {
-                    bjCqUsMCw2 = sourceFilter;
+                    videoOutputFilter = sourceFilter;
                 }
             }
             catch
@@ -430,7 +430,7 @@ namespace VisioForge.Controls.MediaPlayer
         private void ConnectVideoRenderer()
         {
             IPin iPinIn;
-            if (rg0DchXwYU == null)
+            if (mainVideoRenderer == null)
             {
                 if (Logger != null)
                 {
@@ -440,15 +440,15 @@ namespace VisioForge.Controls.MediaPlayer
                 return;
             }
 
-            IBaseFilter sourceFilter = bjCqUsMCw2;
+            IBaseFilter sourceFilter = videoOutputFilter;
 
             // The extra stage goes before the renderer only if both Init and ConnectIn succeed.
             // Otherwise the renderer connects to the chain end directly.
             if (EJtDBDxG1W != null)
             {
-                if (EJtDBDxG1W.Init(cnIDkQ5QQQ))
+                if (EJtDBDxG1W.Init(playerGraph))
                 {
-                    if (EJtDBDxG1W.ConnectIn(cnIDkQ5QQQ, bjCqUsMCw2, true, syIT42bEUC) == 0)
+                    if (EJtDBDxG1W.ConnectIn(playerGraph, videoOutputFilter, true, captureBuilder) == 0)
                     {
                         EJtDBDxG1W.Apply();
                         sourceFilter = EJtDBDxG1W.Filter;
@@ -465,8 +465,8 @@ namespace VisioForge.Controls.MediaPlayer
                             // read from the stage output pin.
                             if (w > 0 && h > 0)
                             {
-                                rg0DchXwYU.VideoInWidth = w;
-                                rg0DchXwYU.VideoInHeight = h;
+                                mainVideoRenderer.VideoInWidth = w;
+                                mainVideoRenderer.VideoInHeight = h;
                             }
 
                             Marshal.ReleaseComObject(iPinIn);
@@ -478,23 +478,23 @@ namespace VisioForge.Controls.MediaPlayer
 
             // Video is tried first, then stream, then any media type. The first attempt that
             // connects returns.
-            int hr1 = rg0DchXwYU.RenderToFilter(syIT42bEUC, sourceFilter, MediaType.Video);
-            var isConnected1 = FilterHelper.IsFilterConnected(rg0DchXwYU.BaseFilter, false);
+            int hr1 = mainVideoRenderer.RenderToFilter(captureBuilder, sourceFilter, MediaType.Video);
+            var isConnected1 = FilterHelper.IsFilterConnected(mainVideoRenderer.BaseFilter, false);
 
             if (hr1 == 0 && isConnected1)
             {
                 return;
             }
             
-            int hr2 = rg0DchXwYU.RenderToFilter(syIT42bEUC, sourceFilter, MediaType.Stream);
-            var isConnected2 = FilterHelper.IsFilterConnected(rg0DchXwYU.BaseFilter, false);
+            int hr2 = mainVideoRenderer.RenderToFilter(captureBuilder, sourceFilter, MediaType.Stream);
+            var isConnected2 = FilterHelper.IsFilterConnected(mainVideoRenderer.BaseFilter, false);
 
             if (hr2 == 0 && isConnected2)
             {
                 return;
             }
 
-            int result = rg0DchXwYU.RenderToFilter(syIT42bEUC, sourceFilter, null);
+            int result = mainVideoRenderer.RenderToFilter(captureBuilder, sourceFilter, null);
 
             if (result != 0)
             {

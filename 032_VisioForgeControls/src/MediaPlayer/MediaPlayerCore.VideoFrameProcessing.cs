@@ -51,8 +51,8 @@ namespace VisioForge.Controls.MediaPlayer
                     return;
                 }
 
-                noTD2DcxYS = A2lDusluZO = width;
-                EKrDJbIb6J = TluDZAyFM9 = height;
+                currentVideoWidth = A2lDusluZO = width;
+                currentVideoHeight = TluDZAyFM9 = height;
                 System.Drawing.Imaging.PixelFormat format = SdnDyvyvn3 = System.Drawing.Imaging.PixelFormat.Format24bppRgb;
 
                 // The frame duration is taken from the first two start times. For example, 1.000 s
@@ -99,12 +99,12 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // A size change is pushed to the screen through BeginInvoke so the video thread
                 // does not wait on the UI thread.
-                if (rg0DchXwYU != null && (rg0DchXwYU.VideoInWidth != width || rg0DchXwYU.VideoInHeight != height))
+                if (mainVideoRenderer != null && (mainVideoRenderer.VideoInWidth != width || mainVideoRenderer.VideoInHeight != height))
                 {
                     try
                     {
-                        this.rg0DchXwYU.VideoInWidth = width;
-                        this.rg0DchXwYU.VideoInHeight = height;
+                        this.mainVideoRenderer.VideoInWidth = width;
+                        this.mainVideoRenderer.VideoInHeight = height;
 
                         LGpTAhTo2r?.BeginInvoke(new MediaPlayerCore_OnFrame_OneArgDelegate(ScreenUpdateDelegateMethod));
                     }
@@ -193,7 +193,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     bool preventDefault = false;
 
-                    VideoFrameBufferEventArgs bufferArgs = new VideoFrameBufferEventArgs(data, dataSize, width, height, stride, RAWImageColorSpaceHelper.ToColorSpace(format), this.VaoDLApZgC, startTime, stopTime, startTime, ref preventDefault, streamType);
+                    VideoFrameBufferEventArgs bufferArgs = new VideoFrameBufferEventArgs(data, dataSize, width, height, stride, RAWImageColorSpaceHelper.ToColorSpace(format), this.currentVideoFrameRate, startTime, stopTime, startTime, ref preventDefault, streamType);
                     z1FT7FDyxm(this, bufferArgs);
                     if (bufferArgs.UpdateData)
                     {
@@ -221,7 +221,7 @@ namespace VisioForge.Controls.MediaPlayer
                         VisioForge.Shared.MFP.ImageHelper.ByteArrayToBitmap(sSUDx7MHe3, width, height, format, ref YZSDlD3clh, false);
 
                         bool preventDefault = false;
-                        VideoFrameBitmapEventArgs bitmapArgs = new VideoFrameBitmapEventArgs(ref YZSDlD3clh, this.VaoDLApZgC, ref preventDefault, startTime, stopTime, streamType);
+                        VideoFrameBitmapEventArgs bitmapArgs = new VideoFrameBitmapEventArgs(ref YZSDlD3clh, this.currentVideoFrameRate, ref preventDefault, startTime, stopTime, streamType);
                         rUMTJIIpsd(this, bitmapArgs);
 
                         if (bitmapArgs.UpdateData)
@@ -265,7 +265,7 @@ namespace VisioForge.Controls.MediaPlayer
                     VisioForge.Shared.WIN32.Win32API.CopyMemory(VafD9Wh2lU, data, dataSize);
 
                     bool preventDefault = false;
-                    VideoFrameBufferEventArgs e8 = new VideoFrameBufferEventArgs(VafD9Wh2lU, dataSize, width, height, stride, RAWImageColorSpaceHelper.ToColorSpace(format), this.VaoDLApZgC, startTime, stopTime, startTime, ref preventDefault, streamType);
+                    VideoFrameBufferEventArgs e8 = new VideoFrameBufferEventArgs(VafD9Wh2lU, dataSize, width, height, stride, RAWImageColorSpaceHelper.ToColorSpace(format), this.currentVideoFrameRate, startTime, stopTime, startTime, ref preventDefault, streamType);
                     FgDTUOo3QS(this, e8);
                 }
 

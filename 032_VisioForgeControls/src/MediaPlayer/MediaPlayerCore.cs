@@ -214,8 +214,8 @@ namespace VisioForge.Controls.MediaPlayer
 
         #region Audio and video information
 
-        private int _videoWidth { get => noTD2DcxYS; set => noTD2DcxYS = value; }
-        private int _videoHeight { get => EKrDJbIb6J; set => EKrDJbIb6J = value; }
+        private int _videoWidth { get => currentVideoWidth; set => currentVideoWidth = value; }
+        private int _videoHeight { get => currentVideoHeight; set => currentVideoHeight = value; }
         private int _sourceVideoWidth;
         private int _sourceVideoHeight;
 

@@ -28,13 +28,13 @@ namespace VisioForge.Controls.MediaPlayer
             if (num > 0)
             {
                 // The upstream filter falls back in order: the first field's Filter, then the
-                // second's, then rYBqCoBAxV.
+                // second's, then audioOutputFilter.
                 if (F7EDFLThTV?.Filter != null)
                     tempAudioSource = F7EDFLThTV.Filter;
                 else if (WPBDSDD8N2?.Filter != null)
                     tempAudioSource = WPBDSDD8N2.Filter;
                 else
-                    tempAudioSource = rYBqCoBAxV;
+                    tempAudioSource = audioOutputFilter;
 
                 s9Kq44dPPb = new VisioForge.MediaFramework.Classes.DSAudioEnhancer(Logger)
                 {
@@ -43,7 +43,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // A failure on one stream is logged and the remaining streams are still attempted.
                 // The new enhancer stays in its field even when Init fails.
-                if (!s9Kq44dPPb.Init(cnIDkQ5QQQ))
+                if (!s9Kq44dPPb.Init(playerGraph))
                 {
                     Logger?.Error("Unable to create audio enhancer filter.");
                 }
@@ -59,7 +59,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     // Only a zero return counts as connected. Any other value, including a
                     // non-zero success code, is logged as a connection failure.
-                    if (syIT42bEUC.RenderStream(null, DirectShowLib.MediaType.Audio, tempAudioSource, null, s9Kq44dPPb.Filter) != 0)
+                    if (captureBuilder.RenderStream(null, DirectShowLib.MediaType.Audio, tempAudioSource, null, s9Kq44dPPb.Filter) != 0)
                     {
                         Logger?.Error("Unable to connect audio enhancer filter.");
                     }
@@ -73,14 +73,14 @@ namespace VisioForge.Controls.MediaPlayer
                 else if (yDpDpXt73C?.Filter != null)
                     tempAudioSourceR = yDpDpXt73C.Filter;
                 else
-                    tempAudioSourceR = rYBqCoBAxV;
+                    tempAudioSourceR = audioOutputFilter;
 
                 UGiqoSJZwH = new VisioForge.MediaFramework.Classes.DSAudioEnhancer(Logger)
                 {
                     Name = "Audio Enhancer 2"
                 };
 
-                if (!UGiqoSJZwH.Init(cnIDkQ5QQQ))
+                if (!UGiqoSJZwH.Init(playerGraph))
                 {
                     Logger?.Error("Unable to create audio enhancer filter.");
                 }
@@ -92,7 +92,7 @@ namespace VisioForge.Controls.MediaPlayer
                     UGiqoSJZwH.OutputGains = kYrmNfQ010[1];
                     UGiqoSJZwH.Timeshift = HK6mEsOsTn[1];
 
-                    if (syIT42bEUC.RenderStream(null, DirectShowLib.MediaType.Audio, tempAudioSourceR, null, UGiqoSJZwH.Filter) != 0)
+                    if (captureBuilder.RenderStream(null, DirectShowLib.MediaType.Audio, tempAudioSourceR, null, UGiqoSJZwH.Filter) != 0)
                     {
                         Logger?.Error("Unable to connect audio enhancer filter.");
                     }
@@ -106,14 +106,14 @@ namespace VisioForge.Controls.MediaPlayer
                 else if (Uo2DihpvVU?.Filter != null)
                     tempCombiner = Uo2DihpvVU.Filter;
                 else
-                    tempCombiner = rYBqCoBAxV;
+                    tempCombiner = audioOutputFilter;
 
                 b9lqBJrcco = new VisioForge.MediaFramework.Classes.DSAudioEnhancer(Logger)
                 {
                     Name = "Audio Enhancer 3"
                 };
 
-                if (!b9lqBJrcco.Init(cnIDkQ5QQQ))
+                if (!b9lqBJrcco.Init(playerGraph))
                 {
                     Logger?.Error("Unable to create audio enhancer filter.");
                 }
@@ -125,7 +125,7 @@ namespace VisioForge.Controls.MediaPlayer
                     b9lqBJrcco.OutputGains = kYrmNfQ010[2];
                     b9lqBJrcco.Timeshift = HK6mEsOsTn[2];
 
-                    if (syIT42bEUC.RenderStream(null, DirectShowLib.MediaType.Audio, tempCombiner, null, b9lqBJrcco.Filter) != 0)
+                    if (captureBuilder.RenderStream(null, DirectShowLib.MediaType.Audio, tempCombiner, null, b9lqBJrcco.Filter) != 0)
                     {
                         Logger?.Error("Unable to connect audio enhancer filter.");
                     }
@@ -144,14 +144,14 @@ namespace VisioForge.Controls.MediaPlayer
             else if (oOnDWeep9e?.Filter != null)
                 tempCombinerR = oOnDWeep9e.Filter;
             else
-                tempCombinerR = rYBqCoBAxV;
+                tempCombinerR = audioOutputFilter;
 
             h1qqSrl4MF = new VisioForge.MediaFramework.Classes.DSAudioEnhancer(Logger)
             {
                 Name = "Audio Enhancer 4"
             };
 
-            if (!h1qqSrl4MF.Init(cnIDkQ5QQQ))
+            if (!h1qqSrl4MF.Init(playerGraph))
             {
                 Logger?.Error("Unable to create audio enhancer filter.");
                 // Returning here ends the method the same way falling through would, since the
@@ -172,7 +172,7 @@ namespace VisioForge.Controls.MediaPlayer
             h1qqSrl4MF.OutputGains = kYrmNfQ010[3];
             h1qqSrl4MF.Timeshift = HK6mEsOsTn[3];
 
-            if (syIT42bEUC.RenderStream(null, DirectShowLib.MediaType.Audio, tempCombinerR, null, h1qqSrl4MF.Filter) != 0)
+            if (captureBuilder.RenderStream(null, DirectShowLib.MediaType.Audio, tempCombinerR, null, h1qqSrl4MF.Filter) != 0)
             {
                 Logger?.Error("Unable to connect audio enhancer filter.");
             }

@@ -13,7 +13,7 @@ namespace VisioForge.Controls.MediaPlayer
         private void StartGraph()
         {
             // run the graph
-            int hr = jZ1DA1R7FD.Run();
+            int hr = graphControl.Run();
 
             try
             {
@@ -23,14 +23,14 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     if (Debug_Mode)
                     {
-                        FilterGraphTools.SaveGraphFile(cnIDkQ5QQQ, Path.Combine(Debug_Dir, "play_run_false.grf"));
-                        FilterGraphTools.SaveGraphAsText(cnIDkQ5QQQ, Path.Combine(Debug_Dir, "play_run_false.txt"), Logger);
+                        FilterGraphTools.SaveGraphFile(playerGraph, Path.Combine(Debug_Dir, "play_run_false.grf"));
+                        FilterGraphTools.SaveGraphAsText(playerGraph, Path.Combine(Debug_Dir, "play_run_false.txt"), Logger);
                     }
 
                     FilterState state;
                     // After a failed Run, GetState blocks for up to 10000 ms (10 s) while the
                     // graph state settles. Its result is not used.
-                    jZ1DA1R7FD.GetState(10000, out state);
+                    graphControl.GetState(10000, out state);
                 }
             }
             catch (Exception ex)
@@ -41,16 +41,16 @@ namespace VisioForge.Controls.MediaPlayer
             }
 
             // update video renderer
-            if (NZnDCcZ4Tr && rg0DchXwYU != null)
+            if (videoStreamPresent && mainVideoRenderer != null)
             {
                 // This runs whether or not Run succeeded.
-                rg0DchXwYU.Update(cnIDkQ5QQQ);
+                mainVideoRenderer.Update(playerGraph);
             }
 
             if (Debug_Mode)
             {
-                FilterGraphTools.SaveGraphFile(cnIDkQ5QQQ, Path.Combine(Debug_Dir, "play_last.grf"));
-                FilterGraphTools.SaveGraphAsText(cnIDkQ5QQQ, Path.Combine(Debug_Dir, "play_last.txt"), Logger);
+                FilterGraphTools.SaveGraphFile(playerGraph, Path.Combine(Debug_Dir, "play_last.grf"));
+                FilterGraphTools.SaveGraphAsText(playerGraph, Path.Combine(Debug_Dir, "play_last.txt"), Logger);
             }
         }
 
@@ -58,7 +58,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             for (int i = 0; i < IRvToMYWey.Count; i++)
             {
-                this.IRvToMYWey[i].Screen.Update(cnIDkQ5QQQ);
+                this.IRvToMYWey[i].Screen.Update(playerGraph);
             }
         }
 
@@ -81,7 +81,7 @@ namespace VisioForge.Controls.MediaPlayer
                 IPin inputPin;
                 // The index is offset by one so the first video output pin stays with the main
                 // renderer. Stream i takes pin i + 1, so stream 0 takes pin 1.
-                FilterHelper.GetFilterVideoOutputPin(S6AqeU3ncv, out inputPin, i + 1);
+                FilterHelper.GetFilterVideoOutputPin(mainSourceFilter, out inputPin, i + 1);
 
                 if (inputPin == null)
                 {
@@ -105,14 +105,14 @@ namespace VisioForge.Controls.MediaPlayer
                 IRvToMYWey[i].Screen.Height = IRvToMYWey[i].ScreenHeight;
                 // Init runs before GetInPin, so the input pin is fetched only after the renderer
                 // is set up in the graph.
-                IRvToMYWey[i].Screen.Init(cnIDkQ5QQQ, 0);
+                IRvToMYWey[i].Screen.Init(playerGraph, 0);
 
                 IPin outputPin;
                 IRvToMYWey[i].Screen.GetInPin(1, out outputPin);
 
                 // Any nonzero HRESULT, including positive codes, is logged as a failure. The loop
                 // still continues.
-                if (cnIDkQ5QQQ.Connect(inputPin, outputPin) != 0)
+                if (playerGraph.Connect(inputPin, outputPin) != 0)
                 {
                     Logger?.Error($"Unable to connect mapped pins {i}");
                 }
@@ -132,32 +132,32 @@ namespace VisioForge.Controls.MediaPlayer
                 return;
             }
 
-            rg0DchXwYU.FlipHorizontal = Video_Renderer.Flip_Horizontal;
-            rg0DchXwYU.FlipVertical = Video_Renderer.Flip_Vertical;
+            mainVideoRenderer.FlipHorizontal = Video_Renderer.Flip_Horizontal;
+            mainVideoRenderer.FlipVertical = Video_Renderer.Flip_Vertical;
 
             // Zoom_Ratio is set here only for EVR. ZoomRatio below is set for every renderer type.
-            if (rg0DchXwYU is DSVideoRendererEVR evr)
+            if (mainVideoRenderer is DSVideoRendererEVR evr)
             {
                 evr.ZoomRatio = Video_Renderer.Zoom_Ratio;
             }
 
-            rg0DchXwYU.Aspect_Ratio_Override = Video_Renderer.Aspect_Ratio_Override;
-            rg0DchXwYU.Aspect_Ratio_X = Video_Renderer.Aspect_Ratio_X;
-            rg0DchXwYU.Aspect_Ratio_Y = Video_Renderer.Aspect_Ratio_Y;
-            rg0DchXwYU.RotationAngle = Video_Renderer.RotationAngle;
-            rg0DchXwYU.BackgroundColor = Video_Renderer.BackgroundColor;
+            mainVideoRenderer.Aspect_Ratio_Override = Video_Renderer.Aspect_Ratio_Override;
+            mainVideoRenderer.Aspect_Ratio_X = Video_Renderer.Aspect_Ratio_X;
+            mainVideoRenderer.Aspect_Ratio_Y = Video_Renderer.Aspect_Ratio_Y;
+            mainVideoRenderer.RotationAngle = Video_Renderer.RotationAngle;
+            mainVideoRenderer.BackgroundColor = Video_Renderer.BackgroundColor;
 
             if (LGpTAhTo2r != null)
             {
                 if (newWidth > 0 && newHeight > 0)
                 {
-                    rg0DchXwYU.Height = newHeight;
-                    rg0DchXwYU.Width = newWidth;
+                    mainVideoRenderer.Height = newHeight;
+                    mainVideoRenderer.Width = newWidth;
                 }
                 else
                 {
-                    rg0DchXwYU.Height = LGpTAhTo2r.Height;
-                    rg0DchXwYU.Width = LGpTAhTo2r.Width;
+                    mainVideoRenderer.Height = LGpTAhTo2r.Height;
+                    mainVideoRenderer.Width = LGpTAhTo2r.Width;
                 }
 
                 // Handle is read only when it already exists, because reading Control.Handle
@@ -169,17 +169,17 @@ namespace VisioForge.Controls.MediaPlayer
                     {
                         LGpTAhTo2r.Invoke(new Action(() =>
                         {
-                            rg0DchXwYU.ScreenHandle = LGpTAhTo2r.Handle;
+                            mainVideoRenderer.ScreenHandle = LGpTAhTo2r.Handle;
                         }));
                     }
                     else
                     {
-                        rg0DchXwYU.ScreenHandle = LGpTAhTo2r.Handle;
+                        mainVideoRenderer.ScreenHandle = LGpTAhTo2r.Handle;
                     }
                 }
                 else
                 {
-                    rg0DchXwYU.ScreenHandle = IntPtr.Zero;
+                    mainVideoRenderer.ScreenHandle = IntPtr.Zero;
 
                     // The missing handle is not logged for the DirectX renderer.
                     if (Video_Renderer.VideoRendererInternal != VFVideoRendererInternal.DirectX)
@@ -194,25 +194,25 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 if (newWidth > 0 && newHeight > 0)
                 {
-                    rg0DchXwYU.Height = newHeight;
-                    rg0DchXwYU.Width = newWidth;
+                    mainVideoRenderer.Height = newHeight;
+                    mainVideoRenderer.Width = newWidth;
                 }
                 else
                 {
-                    rg0DchXwYU.Height = 0;
-                    rg0DchXwYU.Width = 0;
+                    mainVideoRenderer.Height = 0;
+                    mainVideoRenderer.Width = 0;
                 }
 
-                // Without a control, the renderer draws to B9qD1Je5lG.
-                rg0DchXwYU.ScreenHandle = B9qD1Je5lG;
+                // Without a control, the renderer draws to rendererScreenHandle.
+                mainVideoRenderer.ScreenHandle = rendererScreenHandle;
             }
 
-            rg0DchXwYU.Stretch = Video_Renderer.StretchMode;
-            rg0DchXwYU.ZoomRatio = Video_Renderer.Zoom_Ratio;
-            rg0DchXwYU.ZoomShiftX = Video_Renderer.Zoom_ShiftX;
-            rg0DchXwYU.ZoomShiftY = Video_Renderer.Zoom_ShiftY;
+            mainVideoRenderer.Stretch = Video_Renderer.StretchMode;
+            mainVideoRenderer.ZoomRatio = Video_Renderer.Zoom_Ratio;
+            mainVideoRenderer.ZoomShiftX = Video_Renderer.Zoom_ShiftX;
+            mainVideoRenderer.ZoomShiftY = Video_Renderer.Zoom_ShiftY;
 
-            if (rg0DchXwYU is DSVideoRendererVMR9 vmr9 && vmr9 != null)
+            if (mainVideoRenderer is DSVideoRendererVMR9 vmr9 && vmr9 != null)
             {
                 vmr9.DeinterlaceVMR9Mode = Video_Renderer.Deinterlace_VMR9_Mode;
                 vmr9.DeinterlaceVMR9UseDefault = Video_Renderer.Deinterlace_VMR9_UseDefault;
@@ -223,44 +223,44 @@ namespace VisioForge.Controls.MediaPlayer
         {
             IBaseFilter ndiOut = null;
             AVEDr4apI5 = new DSNDISender(Logger, NDI_Output.Name);
-            if (AVEDr4apI5.Init(cnIDkQ5QQQ))
+            if (AVEDr4apI5.Init(playerGraph))
             {
-                // Audio goes to NDI only when rYBqCoBAxV is set.
-                if (rYBqCoBAxV != null)
+                // Audio goes to NDI only when audioOutputFilter is set.
+                if (audioOutputFilter != null)
                 {
-                    AVEDr4apI5.ConnectAudioInStart(cnIDkQ5QQQ, null);
+                    AVEDr4apI5.ConnectAudioInStart(playerGraph, null);
 
                     BsTq3aPO2Q = AVEDr4apI5.GetAudioFilter();
                 }
 
-                AVEDr4apI5.ConnectVideoInStart(cnIDkQ5QQQ, null);
+                AVEDr4apI5.ConnectVideoInStart(playerGraph, null);
 
                 ndiOut = (IBaseFilter)AVEDr4apI5.GetVideoFilter();
 
                 // A zero result alone is not taken as success. The NDI video filter's input must
                 // also be connected.
-                int renderVideoResult = syIT42bEUC.RenderStream(null, MediaType.Video, bjCqUsMCw2, null, ndiOut);
+                int renderVideoResult = captureBuilder.RenderStream(null, MediaType.Video, videoOutputFilter, null, ndiOut);
 
                 bool ndiOutAdded = FilterHelper.IsFilterConnected(ndiOut, false);
                 if ((renderVideoResult == 0) && ndiOutAdded)
                 {
-                    AVEDr4apI5.ConnectVideoInFinish(cnIDkQ5QQQ);
+                    AVEDr4apI5.ConnectVideoInFinish(playerGraph);
                 }
                 else
                 {
                     // try Stream
-                    int renderStreamResult = syIT42bEUC.RenderStream(null, MediaType.Stream, bjCqUsMCw2, null, ndiOut);
+                    int renderStreamResult = captureBuilder.RenderStream(null, MediaType.Stream, videoOutputFilter, null, ndiOut);
                     ndiOutAdded = FilterHelper.IsFilterConnected(ndiOut, false);
 
                     if ((renderStreamResult == 0) && ndiOutAdded)
                     {
-                        AVEDr4apI5.ConnectVideoInFinish(cnIDkQ5QQQ);
+                        AVEDr4apI5.ConnectVideoInFinish(playerGraph);
                     }
                     else
                     {
-                        if (this.syIT42bEUC.RenderStream(null, null, bjCqUsMCw2, null, ndiOut) == 0)
+                        if (this.captureBuilder.RenderStream(null, null, videoOutputFilter, null, ndiOut) == 0)
                         {
-                            AVEDr4apI5.ConnectVideoInFinish(cnIDkQ5QQQ);
+                            AVEDr4apI5.ConnectVideoInFinish(playerGraph);
                         }
                         else
                         {
@@ -275,12 +275,12 @@ namespace VisioForge.Controls.MediaPlayer
         {
             this.FPfDRcqVB7 = new DSVirtualCameraSink(this.Logger)
             {
-                AudioEnabled = (KqyqiWAe9D > 0) || (this.rYBqCoBAxV != null),
+                AudioEnabled = (KqyqiWAe9D > 0) || (this.audioOutputFilter != null),
                 LicenseKey = this.Virtual_Camera_Output_LicenseKey
             };
 
             // If Init fails, FPfDRcqVB7 stays assigned but nothing is connected.
-            if (!this.FPfDRcqVB7.Init(this.cnIDkQ5QQQ))
+            if (!this.FPfDRcqVB7.Init(this.playerGraph))
             {
                 return;
             }
@@ -292,7 +292,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             var ndiOut = (IBaseFilter)this.FPfDRcqVB7.GetVideoFilter();
 
-            int renderVideoResult = this.syIT42bEUC.RenderStream(null, MediaType.Video, bjCqUsMCw2, null, ndiOut);
+            int renderVideoResult = this.captureBuilder.RenderStream(null, MediaType.Video, videoOutputFilter, null, ndiOut);
 
             bool ndiOutAdded = FilterHelper.IsFilterConnected(ndiOut, false);
 
@@ -302,7 +302,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
 
             // try Stream
-            int renderStreamResult = this.syIT42bEUC.RenderStream(null, MediaType.Stream, bjCqUsMCw2, null, ndiOut);
+            int renderStreamResult = this.captureBuilder.RenderStream(null, MediaType.Stream, videoOutputFilter, null, ndiOut);
             ndiOutAdded = FilterHelper.IsFilterConnected(ndiOut, false);
 
             if ((renderStreamResult == 0) && ndiOutAdded)
@@ -312,7 +312,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             // This is the last fallback, with no media type. Its result is not checked and nothing
             // is logged.
-            this.syIT42bEUC.RenderStream(null, null, bjCqUsMCw2, null, ndiOut);
+            this.captureBuilder.RenderStream(null, null, videoOutputFilter, null, ndiOut);
         }
 
         private void AddVideoRenderer()
@@ -321,15 +321,15 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // The previous renderer is disposed so that repeated calls do not leave two
                 // renderers alive.
-                if (rg0DchXwYU != null)
+                if (mainVideoRenderer != null)
                 {
-                    rg0DchXwYU.Dispose();
-                    rg0DchXwYU = null;
+                    mainVideoRenderer.Dispose();
+                    mainVideoRenderer = null;
                 }
 
-                rg0DchXwYU = VisioForge.MediaFramework.Classes.DSVideoRendererBase.CreateRenderer(this.Logger, YV2mU2NMLe.VideoRendererInternal, LGpTAhTo2r);
+                mainVideoRenderer = VisioForge.MediaFramework.Classes.DSVideoRendererBase.CreateRenderer(this.Logger, rendererSettings.VideoRendererInternal, LGpTAhTo2r);
 
-                rg0DchXwYU.UseOSD = OSD_Enabled;
+                mainVideoRenderer.UseOSD = OSD_Enabled;
 
                 // listen for this events
                 AddVideoHandlers();
@@ -338,10 +338,10 @@ namespace VisioForge.Controls.MediaPlayer
                 // this so it is not overwritten.
                 MainScreenFillParameters(0, 0);
 
-                rg0DchXwYU.VideoInWidth = this.noTD2DcxYS;
-                rg0DchXwYU.VideoInHeight = this.EKrDJbIb6J;
+                mainVideoRenderer.VideoInWidth = this.currentVideoWidth;
+                mainVideoRenderer.VideoInHeight = this.currentVideoHeight;
 
-                rg0DchXwYU.Init(cnIDkQ5QQQ, NsNmyQkue3.Count + 2);
+                mainVideoRenderer.Init(playerGraph, NsNmyQkue3.Count + 2);
             }
             catch (Exception ex)
             {
@@ -354,27 +354,27 @@ namespace VisioForge.Controls.MediaPlayer
             try
             {
                 // The splitter is looked up once and kept for later calls.
-                if (OAfq2qf1S4 == null)
+                if (sourceSplitter == null)
                 {
-                    DSHelper.FindSplitter(cnIDkQ5QQQ, out string splitter);
+                    DSHelper.FindSplitter(playerGraph, out string splitter);
 
                     // When the source filter is itself the splitter, that instance is reused
                     // instead of being looked up by name.
-                    if (FilterHelper.GetName(S6AqeU3ncv) == splitter)
+                    if (FilterHelper.GetName(mainSourceFilter) == splitter)
                     {
-                        OAfq2qf1S4 = S6AqeU3ncv;
+                        sourceSplitter = mainSourceFilter;
                     }
                     else
                     {
-                        cnIDkQ5QQQ.FindFilterByName(splitter, out var tmp);
+                        playerGraph.FindFilterByName(splitter, out var tmp);
 
-                        OAfq2qf1S4 = tmp;
+                        sourceSplitter = tmp;
                     }
                 }
             }
             catch (Exception ex)
             {
-                // A failed lookup is logged at Debug level, and OAfq2qf1S4 stays null.
+                // A failed lookup is logged at Debug level, and sourceSplitter stays null.
                 Logger?.Debug(ex.Message, ex);
             }
         }

@@ -33,25 +33,25 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         private bool AddFileSourceEncryptedDS()
         {
-            S6AqeU3ncv = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, new DSFilterInitInfo(new Guid("E436EBB5-524F-11CE-9F53-0020AF0BA770"), "File source (async.)"), null);
+            mainSourceFilter = FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(new Guid("E436EBB5-524F-11CE-9F53-0020AF0BA770"), "File source (async.)"), null);
 
-            int hr = (S6AqeU3ncv as IFileSourceFilter).Load(vJ4m7oO1t5, null);
+            int hr = (mainSourceFilter as IFileSourceFilter).Load(currentFilenameOrURL, null);
 
             if (hr != 0)
             {
-                Logger?.Error("Unable to open encrypted file: " + vJ4m7oO1t5);
+                Logger?.Error("Unable to open encrypted file: " + currentFilenameOrURL);
                 return false;
             }
 
             // Cleared so that a decryptor left from an earlier call cannot skip the v9 attempt or
             // the null check further down.
-            bjCqUsMCw2 = null;
+            videoOutputFilter = null;
 
             if (wQJTqtFD3n != null)
             {
                 // Reported before the key check, so subscribers see the source even when the
                 // method fails afterwards.
-                wQJTqtFD3n(this, new FilterEventArgs("SRC", S6AqeU3ncv, Guid.Empty));
+                wQJTqtFD3n(this, new FilterEventArgs("SRC", mainSourceFilter, Guid.Empty));
             }
 
             if (Encryption_Key == null)
@@ -63,21 +63,21 @@ namespace VisioForge.Controls.MediaPlayer
             // Decryptor v8
             if (FilterGraphTools.IsThisComObjectInstalled(DSFilterInitInfoConsts.VFVideoDecryptor8.CLSID))
             {
-                bjCqUsMCw2 = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, DSFilterInitInfoConsts.VFVideoDecryptor8, null);
+                videoOutputFilter = FilterGraphTools.AddFilterFromClsid(playerGraph, DSFilterInitInfoConsts.VFVideoDecryptor8, null);
 
                 // try to apply encoding key (for encrypted files)
-                if (bjCqUsMCw2 is IVFCryptoConfig cryptoConfig8)
+                if (videoOutputFilter is IVFCryptoConfig cryptoConfig8)
                 {
                     // The key is applied before connecting, so it is in place when the connection
                     // is made.
                     ApplyCryptoConfig(cryptoConfig8);
                 }
 
-                hr = DSHelper.ConnectFilters(S6AqeU3ncv, bjCqUsMCw2, cnIDkQ5QQQ);
+                hr = DSHelper.ConnectFilters(mainSourceFilter, videoOutputFilter, playerGraph);
                 // A direct pin connection is tried first, and RenderStream is the fallback.
                 if (hr != 0)
                 {
-                    hr = syIT42bEUC.RenderStream(null, null, S6AqeU3ncv, null, bjCqUsMCw2);
+                    hr = captureBuilder.RenderStream(null, null, mainSourceFilter, null, videoOutputFilter);
                 }
 
                 if (hr != 0)
@@ -86,9 +86,9 @@ namespace VisioForge.Controls.MediaPlayer
 
                     // The v8 filter is removed, released and nulled so that the v9 block below
                     // runs.
-                    FilterGraphTools.DSRemoveFilter(cnIDkQ5QQQ, bjCqUsMCw2);
-                    Marshal.ReleaseComObject(bjCqUsMCw2);
-                    bjCqUsMCw2 = null;
+                    FilterGraphTools.DSRemoveFilter(playerGraph, videoOutputFilter);
+                    Marshal.ReleaseComObject(videoOutputFilter);
+                    videoOutputFilter = null;
                 }
                 else
                 {
@@ -97,17 +97,17 @@ namespace VisioForge.Controls.MediaPlayer
             }
 
             // Decryptor v9
-            if (bjCqUsMCw2 == null && FilterGraphTools.IsThisComObjectInstalled(DSFilterInitInfoConsts.VFVideoDecryptor9.CLSID))
+            if (videoOutputFilter == null && FilterGraphTools.IsThisComObjectInstalled(DSFilterInitInfoConsts.VFVideoDecryptor9.CLSID))
             {
-                bjCqUsMCw2 = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, DSFilterInitInfoConsts.VFVideoDecryptor9, null);
+                videoOutputFilter = FilterGraphTools.AddFilterFromClsid(playerGraph, DSFilterInitInfoConsts.VFVideoDecryptor9, null);
 
                 // try to apply encoding key (for encrypted files)
-                if (bjCqUsMCw2 is IVFCryptoConfig cryptoConfig9)
+                if (videoOutputFilter is IVFCryptoConfig cryptoConfig9)
                 {
                     ApplyCryptoConfig(cryptoConfig9);
                 }
 
-                hr = syIT42bEUC.RenderStream(null, null, S6AqeU3ncv, null, bjCqUsMCw2);
+                hr = captureBuilder.RenderStream(null, null, mainSourceFilter, null, videoOutputFilter);
                 if (hr != 0)
                 {
                     Logger?.Debug("Source filter NOT connected to decryptor 9 filter");
@@ -115,14 +115,14 @@ namespace VisioForge.Controls.MediaPlayer
             }
 
             // Null here means v8 was missing or failed to connect, and v9 is not installed.
-            if (bjCqUsMCw2 == null)
+            if (videoOutputFilter == null)
             {
                 Logger?.Error("Unable to create corresponding decryptor v8/v9 for source file. Enable logging to know more.");
                 return false;
             }
 
             // Find audio pin
-            VFPinList SourcePins = new VFPinList(bjCqUsMCw2); // out_pin
+            VFPinList SourcePins = new VFPinList(videoOutputFilter); // out_pin
             // Reset so that counts from an earlier open do not add up.
             KqyqiWAe9D = 0;
             int PinIndex = 0;
@@ -139,13 +139,13 @@ namespace VisioForge.Controls.MediaPlayer
             SourcePins.Dispose();
             SourcePins = null;
 
-            rYBqCoBAxV = bjCqUsMCw2;
+            audioOutputFilter = videoOutputFilter;
 
             return true;
         }
 
         /// <summary>
-        /// Adds the FFmpeg source, loads the file into it and sets bjCqUsMCw2 and rYBqCoBAxV to
+        /// Adds the FFmpeg source, loads the file into it and sets videoOutputFilter and audioOutputFilter to
         /// that source filter itself.
         /// </summary>
         private bool AddFileSourceFFMPEG()
@@ -153,24 +153,24 @@ namespace VisioForge.Controls.MediaPlayer
             int hr = 0;
             IntPtr p;
 
-            S6AqeU3ncv = FilterGraphTools.AddFilterFromClsidOrFile(Logger, cnIDkQ5QQQ, DSFilterInitInfoConsts.VFFFMPEGSource, out p, "FFMPEG Source (" + vJ4m7oO1t5 + ")");
+            mainSourceFilter = FilterGraphTools.AddFilterFromClsidOrFile(Logger, playerGraph, DSFilterInitInfoConsts.VFFFMPEGSource, out p, "FFMPEG Source (" + currentFilenameOrURL + ")");
 
             // p is stored before the null check, so it is kept even when adding the filter fails.
-            lmcDO7R2sq.Add(p);
+            loadedModules.Add(p);
 
             if (wQJTqtFD3n != null)
             {
                 // Raised before the null check, so handlers can receive a null filter.
-                wQJTqtFD3n(this, new FilterEventArgs("FFMPEG Source", S6AqeU3ncv, DSFilterInitInfoConsts.VFFFMPEGSource.CLSID));
+                wQJTqtFD3n(this, new FilterEventArgs("FFMPEG Source", mainSourceFilter, DSFilterInitInfoConsts.VFFFMPEGSource.CLSID));
             }
 
-            if (S6AqeU3ncv == null)
+            if (mainSourceFilter == null)
             {
                 Logger?.Error("Unable to add FFMPEG source filter.");
                 return false;
             }
 
-            IVFRegisterInt registerInt = S6AqeU3ncv as IVFRegisterInt;
+            IVFRegisterInt registerInt = mainSourceFilter as IVFRegisterInt;
             if (registerInt == null)
             {
                 return false;
@@ -180,22 +180,22 @@ namespace VisioForge.Controls.MediaPlayer
             registerInt = null;
 
             // Query the source filter for the IFileSourceFilter interface.
-            IFileSourceFilter fileSourceFilter = S6AqeU3ncv as IFileSourceFilter;
+            IFileSourceFilter fileSourceFilter = mainSourceFilter as IFileSourceFilter;
 
             // A filter without IFileSourceFilter skips loading and the method still goes on.
             if (fileSourceFilter != null)
             {
                 try
                 {
-                    hr = fileSourceFilter.Load(vJ4m7oO1t5, null);
+                    hr = fileSourceFilter.Load(currentFilenameOrURL, null);
                     // Any nonzero result fails here, including positive success codes; the custom
                     // and VLC paths below fail only on negative results.
                     if (hr != 0)
                     {
-                        Logger?.Error("Unable to load source file or stream: " + vJ4m7oO1t5);
+                        Logger?.Error("Unable to load source file or stream: " + currentFilenameOrURL);
 
-                        Marshal.ReleaseComObject(S6AqeU3ncv);
-                        S6AqeU3ncv = null;
+                        Marshal.ReleaseComObject(mainSourceFilter);
+                        mainSourceFilter = null;
 
                         return false;
                     }
@@ -206,10 +206,10 @@ namespace VisioForge.Controls.MediaPlayer
                 }
             }
 
-            bjCqUsMCw2 = S6AqeU3ncv;
-            rYBqCoBAxV = S6AqeU3ncv;
+            videoOutputFilter = mainSourceFilter;
+            audioOutputFilter = mainSourceFilter;
             // Null when the filter does not implement IAMStreamSelect.
-            UKJqLx0jl8 = S6AqeU3ncv as IAMStreamSelect;
+            UKJqLx0jl8 = mainSourceFilter as IAMStreamSelect;
 
             Thread.Sleep(200);
 
@@ -230,9 +230,9 @@ namespace VisioForge.Controls.MediaPlayer
                 return false;
             }
 
-            S6AqeU3ncv = FilterGraphTools.AddFilterFromClsid(cnIDkQ5QQQ, new DSFilterInitInfo(new Guid(Source_Custom_CLSID), "Custom Source Filter - " + Source_Custom_CLSID), null);
+            mainSourceFilter = FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(new Guid(Source_Custom_CLSID), "Custom Source Filter - " + Source_Custom_CLSID), null);
 
-            if (S6AqeU3ncv == null)
+            if (mainSourceFilter == null)
             {
                 Logger?.Error("Unable to add Custom Source Filter - " + Source_Custom_CLSID);
                 return false;
@@ -240,11 +240,11 @@ namespace VisioForge.Controls.MediaPlayer
 
             int hr = 0;
 
-            if (S6AqeU3ncv is IFileSourceFilter fileSourceFilter)
+            if (mainSourceFilter is IFileSourceFilter fileSourceFilter)
             {
                 try
                 {
-                    hr = fileSourceFilter.Load(vJ4m7oO1t5, null);
+                    hr = fileSourceFilter.Load(currentFilenameOrURL, null);
                     if (hr < 0)
                     {
                         Logger?.Error("Unable to open source file");
@@ -262,8 +262,8 @@ namespace VisioForge.Controls.MediaPlayer
                 return false;
             }
 
-            bjCqUsMCw2 = S6AqeU3ncv;
-            rYBqCoBAxV = S6AqeU3ncv;
+            videoOutputFilter = mainSourceFilter;
+            audioOutputFilter = mainSourceFilter;
 
             return true;
         }
@@ -276,17 +276,17 @@ namespace VisioForge.Controls.MediaPlayer
         {
             IntPtr p;
 
-            S6AqeU3ncv = FilterGraphTools.AddFilterFromClsidOrFile(Logger, cnIDkQ5QQQ, DSFilterInitInfoConsts.VFVLCSource, out p, "VLC Source (" + vJ4m7oO1t5 + ")");
+            mainSourceFilter = FilterGraphTools.AddFilterFromClsidOrFile(Logger, playerGraph, DSFilterInitInfoConsts.VFVLCSource, out p, "VLC Source (" + currentFilenameOrURL + ")");
 
-            lmcDO7R2sq.Add(p);
+            loadedModules.Add(p);
 
             if (wQJTqtFD3n != null)
             {
                 // As with FFmpeg, raised before the null check.
-                wQJTqtFD3n(this, new FilterEventArgs("VLC Source", S6AqeU3ncv, DSFilterInitInfoConsts.VFVLCSource.CLSID));
+                wQJTqtFD3n(this, new FilterEventArgs("VLC Source", mainSourceFilter, DSFilterInitInfoConsts.VFVLCSource.CLSID));
             }
 
-            if (S6AqeU3ncv == null)
+            if (mainSourceFilter == null)
             {
                 string message = "Unable to add VLC source filter. Please install VLC x86 (" + RedistLinks.VLCX86 + ") or x64 (" + RedistLinks.VLCX64 + ") redist, depending from your app target architecture.";
                 Logger?.Error(message);
@@ -296,13 +296,13 @@ namespace VisioForge.Controls.MediaPlayer
                 return false;
             }
 
-            if (S6AqeU3ncv is IVFRegisterInt registerInt)
+            if (mainSourceFilter is IVFRegisterInt registerInt)
             {
                 registerInt.SetRegistered();
             }
 
             // Query the source filter for the IFileSourceFilter interface.
-            IFileSourceFilter fileSourceFilter = S6AqeU3ncv as IFileSourceFilter;
+            IFileSourceFilter fileSourceFilter = mainSourceFilter as IFileSourceFilter;
             if (fileSourceFilter == null)
             {
                 return false;
@@ -310,7 +310,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                if (fileSourceFilter.Load(vJ4m7oO1t5, null) < 0)
+                if (fileSourceFilter.Load(currentFilenameOrURL, null) < 0)
                 {
                     Logger?.Error("Unable to open source file");
                     return false;
@@ -321,26 +321,26 @@ namespace VisioForge.Controls.MediaPlayer
                 Logger?.Debug(ex.Message, ex);
             }
 
-            bjCqUsMCw2 = S6AqeU3ncv;
-            rYBqCoBAxV = S6AqeU3ncv;
+            videoOutputFilter = mainSourceFilter;
+            audioOutputFilter = mainSourceFilter;
 
-            IPin pVideoPin = FilterHelper.GetFreePinWithMediaType(S6AqeU3ncv, PinDirection.Output, MediaType.Video, Logger);
+            IPin pVideoPin = FilterHelper.GetFreePinWithMediaType(mainSourceFilter, PinDirection.Output, MediaType.Video, Logger);
 
             if (pVideoPin != null)
             {
                 // Set whenever a video pin exists, even if the converter below fails to connect.
-                NZnDCcZ4Tr = true;
+                videoStreamPresent = true;
 
                 SdNqJYA4tJ = new DSBaseFilter(Logger);
                 // Subscribed before InitCLSID so that the converter's own addition is reported
                 // too.
                 SdNqJYA4tJ.OnFilterAdded += wQJTqtFD3n;
-                bool result = SdNqJYA4tJ.InitCLSID(cnIDkQ5QQQ, DSFilterInitInfoConsts.VFYUV2RGB);
-                if (result && SdNqJYA4tJ.ConnectIn(cnIDkQ5QQQ, pVideoPin, false, false, null) == 0)
+                bool result = SdNqJYA4tJ.InitCLSID(playerGraph, DSFilterInitInfoConsts.VFYUV2RGB);
+                if (result && SdNqJYA4tJ.ConnectIn(playerGraph, pVideoPin, false, false, null) == 0)
                 {
-                    // bjCqUsMCw2 moves to the converter only when both init and connection
+                    // videoOutputFilter moves to the converter only when both init and connection
                     // succeed; otherwise it stays the source filter.
-                    bjCqUsMCw2 = SdNqJYA4tJ.Filter;
+                    videoOutputFilter = SdNqJYA4tJ.Filter;
                 }
 
                 // The pin is released in both outcomes.
@@ -348,17 +348,17 @@ namespace VisioForge.Controls.MediaPlayer
                 pVideoPin = null;
             }
 
-            IPin pAudioPin = FilterHelper.GetFreePinWithMediaType(S6AqeU3ncv, PinDirection.Output, MediaType.Audio, Logger);
+            IPin pAudioPin = FilterHelper.GetFreePinWithMediaType(mainSourceFilter, PinDirection.Output, MediaType.Audio, Logger);
 
             if (pAudioPin != null)
             {
-                xmmTBr7Poh = true;
+                audioStreamPresent = true;
 
                 Marshal.ReleaseComObject(pAudioPin);
                 pAudioPin = null;
             }
 
-            if (!NZnDCcZ4Tr && !xmmTBr7Poh)
+            if (!videoStreamPresent && !audioStreamPresent)
             {
                 Logger?.Error("Unable to open source file (2)");
             }
