@@ -21,10 +21,10 @@ namespace VisioForge.Controls.MediaPlayer
             // updated keep their new settings.
             try
             {
-                // Only -1 or an index from 0 up to, but not including, KqyqiWAe9D gets past this
+                // Only -1 or an index from 0 up to, but not including, totalAudioStreams gets past this
                 // check. Any other value returns silently, so the caller gets no sign that nothing
                 // changed.
-                if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= KqyqiWAe9D))
+                if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= totalAudioStreams))
                 {
                     return;
                 }
@@ -32,57 +32,57 @@ namespace VisioForge.Controls.MediaPlayer
                 switch (streamIndex)
                 {
                     // -1 updates the same four fields as cases 0 to 3, without checking
-                    // KqyqiWAe9D. A stream is skipped when its field is null, its filter list is
+                    // totalAudioStreams. A stream is skipped when its field is null, its filter list is
                     // shorter than id, or the filter at id is not an Amplify. The other streams
                     // are still updated.
                     case -1:
-                        if (OxdqvSxWYK != null)
+                        if (audioProcessor0 != null)
                         {
-                            if (id < OxdqvSxWYK.Filters.Count)
+                            if (id < audioProcessor0.Filters.Count)
                             {
                                 // This is an exact type match. A filter of a type derived from
                                 // Amplify is skipped here, even though a cast to Amplify would
                                 // succeed.
-                                if (OxdqvSxWYK.Filters[id].GetType() == typeof(Amplify))
+                                if (audioProcessor0.Filters[id].GetType() == typeof(Amplify))
                                 {
-                                    ((BaseAudioEffect)(Amplify)OxdqvSxWYK.Filters[id]).Separate = separate;
-                                    ((Amplify)OxdqvSxWYK.Filters[id]).SetVolume((uint)volume);
+                                    ((BaseAudioEffect)(Amplify)audioProcessor0.Filters[id]).Separate = separate;
+                                    ((Amplify)audioProcessor0.Filters[id]).SetVolume((uint)volume);
                                 }
                             }
                         }
 
-                        if (tsaqOjyQbf != null)
+                        if (audioProcessor1 != null)
                         {
-                            if (id < tsaqOjyQbf.Filters.Count)
+                            if (id < audioProcessor1.Filters.Count)
                             {
-                                if (tsaqOjyQbf.Filters[id].GetType() == typeof(Amplify))
+                                if (audioProcessor1.Filters[id].GetType() == typeof(Amplify))
                                 {
-                                    ((BaseAudioEffect)(Amplify)tsaqOjyQbf.Filters[id]).Separate = separate;
-                                    ((Amplify)tsaqOjyQbf.Filters[id]).SetVolume((uint)volume);
+                                    ((BaseAudioEffect)(Amplify)audioProcessor1.Filters[id]).Separate = separate;
+                                    ((Amplify)audioProcessor1.Filters[id]).SetVolume((uint)volume);
                                 }
                             }
                         }
 
-                        if (KNcqjApA2O != null)
+                        if (audioProcessor2 != null)
                         {
-                            if (id < KNcqjApA2O.Filters.Count)
+                            if (id < audioProcessor2.Filters.Count)
                             {
-                                if (KNcqjApA2O.Filters[id].GetType() == typeof(Amplify))
+                                if (audioProcessor2.Filters[id].GetType() == typeof(Amplify))
                                 {
-                                    ((BaseAudioEffect)(Amplify)KNcqjApA2O.Filters[id]).Separate = separate;
-                                    ((Amplify)KNcqjApA2O.Filters[id]).SetVolume((uint)volume);
+                                    ((BaseAudioEffect)(Amplify)audioProcessor2.Filters[id]).Separate = separate;
+                                    ((Amplify)audioProcessor2.Filters[id]).SetVolume((uint)volume);
                                 }
                             }
                         }
 
-                        if (kkxqPVpEkt != null)
+                        if (audioProcessor3 != null)
                         {
-                            if (id < kkxqPVpEkt.Filters.Count)
+                            if (id < audioProcessor3.Filters.Count)
                             {
-                                if (kkxqPVpEkt.Filters[id].GetType() == typeof(Amplify))
+                                if (audioProcessor3.Filters[id].GetType() == typeof(Amplify))
                                 {
-                                    ((BaseAudioEffect)(Amplify)kkxqPVpEkt.Filters[id]).Separate = separate;
-                                    ((Amplify)kkxqPVpEkt.Filters[id]).SetVolume((uint)volume);
+                                    ((BaseAudioEffect)(Amplify)audioProcessor3.Filters[id]).Separate = separate;
+                                    ((Amplify)audioProcessor3.Filters[id]).SetVolume((uint)volume);
                                 }
                             }
                         }
@@ -91,22 +91,22 @@ namespace VisioForge.Controls.MediaPlayer
                     // Each break below leaves the whole switch, so a short filter list or a
                     // different effect type at id ends the call for this stream.
                     case 0:
-                        if (OxdqvSxWYK != null)
+                        if (audioProcessor0 != null)
                         {
                             // A count of zero or a null Filters property is not treated as "all
                             // streams" here. It simply skips this stream.
-                            if (id >= OxdqvSxWYK.Filters.Count)
+                            if (id >= audioProcessor0.Filters.Count)
                             {
                                 break;
                             }
 
-                            if (OxdqvSxWYK.Filters[id].GetType() != typeof(Amplify))
+                            if (audioProcessor0.Filters[id].GetType() != typeof(Amplify))
                             {
                                 break;
                             }
 
-                            ((BaseAudioEffect)(Amplify)OxdqvSxWYK.Filters[id]).Separate = separate;
-                            ((Amplify)OxdqvSxWYK.Filters[id]).SetVolume((uint)volume);
+                            ((BaseAudioEffect)(Amplify)audioProcessor0.Filters[id]).Separate = separate;
+                            ((Amplify)audioProcessor0.Filters[id]).SetVolume((uint)volume);
                             // Separate is set before the volume for the single filter at id. The
                             // other filters in the chain keep their own settings.
                             break;
@@ -114,63 +114,63 @@ namespace VisioForge.Controls.MediaPlayer
 
                         break;
                     case 1:
-                        if (tsaqOjyQbf != null)
+                        if (audioProcessor1 != null)
                         {
-                            if (id >= tsaqOjyQbf.Filters.Count)
+                            if (id >= audioProcessor1.Filters.Count)
                             {
                                 break;
                             }
 
-                            if (tsaqOjyQbf.Filters[id].GetType() != typeof(Amplify))
+                            if (audioProcessor1.Filters[id].GetType() != typeof(Amplify))
                             {
                                 break;
                             }
 
-                            ((BaseAudioEffect)(Amplify)tsaqOjyQbf.Filters[id]).Separate = separate;
-                            ((Amplify)tsaqOjyQbf.Filters[id]).SetVolume((uint)volume);
+                            ((BaseAudioEffect)(Amplify)audioProcessor1.Filters[id]).Separate = separate;
+                            ((Amplify)audioProcessor1.Filters[id]).SetVolume((uint)volume);
                             break;
                         }
 
                         break;
                     case 2:
-                        if (KNcqjApA2O != null)
+                        if (audioProcessor2 != null)
                         {
-                            if (id >= KNcqjApA2O.Filters.Count)
+                            if (id >= audioProcessor2.Filters.Count)
                             {
                                 break;
                             }
 
-                            if (KNcqjApA2O.Filters[id].GetType() != typeof(Amplify))
+                            if (audioProcessor2.Filters[id].GetType() != typeof(Amplify))
                             {
                                 break;
                             }
 
-                            ((BaseAudioEffect)(Amplify)KNcqjApA2O.Filters[id]).Separate = separate;
-                            ((Amplify)KNcqjApA2O.Filters[id]).SetVolume((uint)volume);
+                            ((BaseAudioEffect)(Amplify)audioProcessor2.Filters[id]).Separate = separate;
+                            ((Amplify)audioProcessor2.Filters[id]).SetVolume((uint)volume);
                             break;
                         }
 
                         break;
                     case 3:
-                        if (kkxqPVpEkt != null)
+                        if (audioProcessor3 != null)
                         {
-                            if (id >= kkxqPVpEkt.Filters.Count)
+                            if (id >= audioProcessor3.Filters.Count)
                             {
                                 break;
                             }
 
-                            if (kkxqPVpEkt.Filters[id].GetType() != typeof(Amplify))
+                            if (audioProcessor3.Filters[id].GetType() != typeof(Amplify))
                             {
                                 break;
                             }
 
-                            ((BaseAudioEffect)(Amplify)kkxqPVpEkt.Filters[id]).Separate = separate;
-                            ((Amplify)kkxqPVpEkt.Filters[id]).SetVolume((uint)volume);
+                            ((BaseAudioEffect)(Amplify)audioProcessor3.Filters[id]).Separate = separate;
+                            ((Amplify)audioProcessor3.Filters[id]).SetVolume((uint)volume);
                             break;
                         }
 
                         break;
-                    // An index above 3 that passes the KqyqiWAe9D check ends here and changes
+                    // An index above 3 that passes the totalAudioStreams check ends here and changes
                     // nothing.
                     default:
                         break;
@@ -200,8 +200,8 @@ namespace VisioForge.Controls.MediaPlayer
             try
             {
                 // The range rule is the same as for Amplify: -1 means all streams, and any other
-                // value outside 0 up to KqyqiWAe9D returns without a change.
-                if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= KqyqiWAe9D))
+                // value outside 0 up to totalAudioStreams returns without a change.
+                if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= totalAudioStreams))
                 {
                     return;
                 }
@@ -212,112 +212,112 @@ namespace VisioForge.Controls.MediaPlayer
                     // stream, a short filter list or a filter at id that is not a Bandpass skips
                     // only that stream.
                     case -1:
-                        if (OxdqvSxWYK != null)
+                        if (audioProcessor0 != null)
                         {
-                            if (id < OxdqvSxWYK.Filters.Count)
+                            if (id < audioProcessor0.Filters.Count)
                             {
                                 // This is an exact type match, so a filter derived from Bandpass
                                 // is left unchanged.
-                                if (OxdqvSxWYK.Filters[id].GetType() == typeof(Bandpass))
+                                if (audioProcessor0.Filters[id].GetType() == typeof(Bandpass))
                                 {
-                                    ((BaseAudioEffect)(Bandpass)OxdqvSxWYK.Filters[id]).Separate = separate;
-                                    ((Bandpass)OxdqvSxWYK.Filters[id]).SetCutoffHigh(cutOffHigh);
-                                    ((Bandpass)OxdqvSxWYK.Filters[id]).SetCutoffLow(cutOffLow);
+                                    ((BaseAudioEffect)(Bandpass)audioProcessor0.Filters[id]).Separate = separate;
+                                    ((Bandpass)audioProcessor0.Filters[id]).SetCutoffHigh(cutOffHigh);
+                                    ((Bandpass)audioProcessor0.Filters[id]).SetCutoffLow(cutOffLow);
                                 }
                             }
                         }
 
-                        if (tsaqOjyQbf != null)
+                        if (audioProcessor1 != null)
                         {
-                            if (id < tsaqOjyQbf.Filters.Count)
+                            if (id < audioProcessor1.Filters.Count)
                             {
-                                if (tsaqOjyQbf.Filters[id].GetType() == typeof(Bandpass))
+                                if (audioProcessor1.Filters[id].GetType() == typeof(Bandpass))
                                 {
-                                    ((BaseAudioEffect)(Bandpass)tsaqOjyQbf.Filters[id]).Separate = separate;
-                                    ((Bandpass)tsaqOjyQbf.Filters[id]).SetCutoffHigh(cutOffHigh);
-                                    ((Bandpass)tsaqOjyQbf.Filters[id]).SetCutoffLow(cutOffLow);
+                                    ((BaseAudioEffect)(Bandpass)audioProcessor1.Filters[id]).Separate = separate;
+                                    ((Bandpass)audioProcessor1.Filters[id]).SetCutoffHigh(cutOffHigh);
+                                    ((Bandpass)audioProcessor1.Filters[id]).SetCutoffLow(cutOffLow);
                                 }
                             }
                         }
 
-                        if (KNcqjApA2O != null)
+                        if (audioProcessor2 != null)
                         {
-                            if (id < KNcqjApA2O.Filters.Count)
+                            if (id < audioProcessor2.Filters.Count)
                             {
-                                if (KNcqjApA2O.Filters[id].GetType() == typeof(Bandpass))
+                                if (audioProcessor2.Filters[id].GetType() == typeof(Bandpass))
                                 {
-                                    ((BaseAudioEffect)(Bandpass)KNcqjApA2O.Filters[id]).Separate = separate;
-                                    ((Bandpass)KNcqjApA2O.Filters[id]).SetCutoffHigh(cutOffHigh);
-                                    ((Bandpass)KNcqjApA2O.Filters[id]).SetCutoffLow(cutOffLow);
+                                    ((BaseAudioEffect)(Bandpass)audioProcessor2.Filters[id]).Separate = separate;
+                                    ((Bandpass)audioProcessor2.Filters[id]).SetCutoffHigh(cutOffHigh);
+                                    ((Bandpass)audioProcessor2.Filters[id]).SetCutoffLow(cutOffLow);
                                 }
                             }
                         }
 
-                        if (kkxqPVpEkt != null)
+                        if (audioProcessor3 != null)
                         {
-                            if (id < kkxqPVpEkt.Filters.Count)
+                            if (id < audioProcessor3.Filters.Count)
                             {
-                                if (kkxqPVpEkt.Filters[id].GetType() == typeof(Bandpass))
+                                if (audioProcessor3.Filters[id].GetType() == typeof(Bandpass))
                                 {
-                                    ((BaseAudioEffect)(Bandpass)kkxqPVpEkt.Filters[id]).Separate = separate;
-                                    ((Bandpass)kkxqPVpEkt.Filters[id]).SetCutoffHigh(cutOffHigh);
-                                    ((Bandpass)kkxqPVpEkt.Filters[id]).SetCutoffLow(cutOffLow);
+                                    ((BaseAudioEffect)(Bandpass)audioProcessor3.Filters[id]).Separate = separate;
+                                    ((Bandpass)audioProcessor3.Filters[id]).SetCutoffHigh(cutOffHigh);
+                                    ((Bandpass)audioProcessor3.Filters[id]).SetCutoffLow(cutOffLow);
                                 }
                             }
                         }
                         break;
                     case 0:
-                        if (OxdqvSxWYK != null)
+                        if (audioProcessor0 != null)
                         {
-                            if (id < OxdqvSxWYK.Filters.Count)
+                            if (id < audioProcessor0.Filters.Count)
                             {
-                                if (OxdqvSxWYK.Filters[id].GetType() == typeof(Bandpass))
+                                if (audioProcessor0.Filters[id].GetType() == typeof(Bandpass))
                                 {
-                                    ((BaseAudioEffect)(Bandpass)OxdqvSxWYK.Filters[id]).Separate = separate;
-                                    ((Bandpass)OxdqvSxWYK.Filters[id]).SetCutoffHigh(cutOffHigh);
-                                    ((Bandpass)OxdqvSxWYK.Filters[id]).SetCutoffLow(cutOffLow);
+                                    ((BaseAudioEffect)(Bandpass)audioProcessor0.Filters[id]).Separate = separate;
+                                    ((Bandpass)audioProcessor0.Filters[id]).SetCutoffHigh(cutOffHigh);
+                                    ((Bandpass)audioProcessor0.Filters[id]).SetCutoffLow(cutOffLow);
                                 }
                             }
                         }
                         break;
                     case 1:
-                        if (tsaqOjyQbf != null)
+                        if (audioProcessor1 != null)
                         {
-                            if (id < tsaqOjyQbf.Filters.Count)
+                            if (id < audioProcessor1.Filters.Count)
                             {
-                                if (tsaqOjyQbf.Filters[id].GetType() == typeof(Bandpass))
+                                if (audioProcessor1.Filters[id].GetType() == typeof(Bandpass))
                                 {
-                                    ((BaseAudioEffect)(Bandpass)tsaqOjyQbf.Filters[id]).Separate = separate;
-                                    ((Bandpass)tsaqOjyQbf.Filters[id]).SetCutoffHigh(cutOffHigh);
-                                    ((Bandpass)tsaqOjyQbf.Filters[id]).SetCutoffLow(cutOffLow);
+                                    ((BaseAudioEffect)(Bandpass)audioProcessor1.Filters[id]).Separate = separate;
+                                    ((Bandpass)audioProcessor1.Filters[id]).SetCutoffHigh(cutOffHigh);
+                                    ((Bandpass)audioProcessor1.Filters[id]).SetCutoffLow(cutOffLow);
                                 }
                             }
                         }
                         break;
                     case 2:
-                        if (KNcqjApA2O != null)
+                        if (audioProcessor2 != null)
                         {
-                            if (id < KNcqjApA2O.Filters.Count)
+                            if (id < audioProcessor2.Filters.Count)
                             {
-                                if (KNcqjApA2O.Filters[id].GetType() == typeof(Bandpass))
+                                if (audioProcessor2.Filters[id].GetType() == typeof(Bandpass))
                                 {
-                                    ((BaseAudioEffect)(Bandpass)KNcqjApA2O.Filters[id]).Separate = separate;
-                                    ((Bandpass)KNcqjApA2O.Filters[id]).SetCutoffHigh(cutOffHigh);
-                                    ((Bandpass)KNcqjApA2O.Filters[id]).SetCutoffLow(cutOffLow);
+                                    ((BaseAudioEffect)(Bandpass)audioProcessor2.Filters[id]).Separate = separate;
+                                    ((Bandpass)audioProcessor2.Filters[id]).SetCutoffHigh(cutOffHigh);
+                                    ((Bandpass)audioProcessor2.Filters[id]).SetCutoffLow(cutOffLow);
                                 }
                             }
                         }
                         break;
                     case 3:
-                        if (kkxqPVpEkt != null)
+                        if (audioProcessor3 != null)
                         {
-                            if (id < kkxqPVpEkt.Filters.Count)
+                            if (id < audioProcessor3.Filters.Count)
                             {
-                                if (kkxqPVpEkt.Filters[id].GetType() == typeof(Bandpass))
+                                if (audioProcessor3.Filters[id].GetType() == typeof(Bandpass))
                                 {
-                                    ((BaseAudioEffect)(Bandpass)kkxqPVpEkt.Filters[id]).Separate = separate;
-                                    ((Bandpass)kkxqPVpEkt.Filters[id]).SetCutoffHigh(cutOffHigh);
-                                    ((Bandpass)kkxqPVpEkt.Filters[id]).SetCutoffLow(cutOffLow);
+                                    ((BaseAudioEffect)(Bandpass)audioProcessor3.Filters[id]).Separate = separate;
+                                    ((Bandpass)audioProcessor3.Filters[id]).SetCutoffHigh(cutOffHigh);
+                                    ((Bandpass)audioProcessor3.Filters[id]).SetCutoffLow(cutOffLow);
                                 }
                             }
                         }

@@ -25,7 +25,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // Only the upper end of streamIndex is checked. -1 passes and selects all four
                 // blocks below. Any other negative value matches no block, so the call does
                 // nothing.
-                if (streamIndex >= this.KqyqiWAe9D)
+                if (streamIndex >= this.totalAudioStreams)
                 {
                     return;
                 }
@@ -34,18 +34,18 @@ namespace VisioForge.Controls.MediaPlayer
                 // block.
                 if (streamIndex == -1 || streamIndex == 0)
                 {
-                    if (this.OxdqvSxWYK != null)
+                    if (this.audioProcessor0 != null)
                     {
                         // Only an upper bound is checked on id, so a negative id reaches the
                         // indexer and ends in the catch below.
-                        if (id < this.OxdqvSxWYK.Filters.Count)
+                        if (id < this.audioProcessor0.Filters.Count)
                         {
                             // This is an exact type match, so a subclass of Sound3D at this
                             // position is skipped as well as effects of other kinds. The cast to
                             // uint is unchecked by default, so a volume of -1 becomes 4294967295.
-                            if (this.OxdqvSxWYK.Filters[id].GetType() == typeof(Sound3D))
+                            if (this.audioProcessor0.Filters[id].GetType() == typeof(Sound3D))
                             {
-                                ((Sound3D)this.OxdqvSxWYK.Filters[id]).Volume = (uint)volume;
+                                ((Sound3D)this.audioProcessor0.Filters[id]).Volume = (uint)volume;
                             }
                         }
                     }
@@ -53,13 +53,13 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (streamIndex == -1 || streamIndex == 1)
                 {
-                    if (this.tsaqOjyQbf != null)
+                    if (this.audioProcessor1 != null)
                     {
-                        if (id < this.tsaqOjyQbf.Filters.Count)
+                        if (id < this.audioProcessor1.Filters.Count)
                         {
-                            if (this.tsaqOjyQbf.Filters[id].GetType() == typeof(Sound3D))
+                            if (this.audioProcessor1.Filters[id].GetType() == typeof(Sound3D))
                             {
-                                ((Sound3D)this.tsaqOjyQbf.Filters[id]).Volume = (uint)volume;
+                                ((Sound3D)this.audioProcessor1.Filters[id]).Volume = (uint)volume;
                             }
                         }
                     }
@@ -67,13 +67,13 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (streamIndex == -1 || streamIndex == 2)
                 {
-                    if (this.KNcqjApA2O != null)
+                    if (this.audioProcessor2 != null)
                     {
-                        if (id < this.KNcqjApA2O.Filters.Count)
+                        if (id < this.audioProcessor2.Filters.Count)
                         {
-                            if (this.KNcqjApA2O.Filters[id].GetType() == typeof(Sound3D))
+                            if (this.audioProcessor2.Filters[id].GetType() == typeof(Sound3D))
                             {
-                                ((Sound3D)this.KNcqjApA2O.Filters[id]).Volume = (uint)volume;
+                                ((Sound3D)this.audioProcessor2.Filters[id]).Volume = (uint)volume;
                             }
                         }
                     }
@@ -81,13 +81,13 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (streamIndex == -1 || streamIndex == 3)
                 {
-                    if (this.kkxqPVpEkt != null)
+                    if (this.audioProcessor3 != null)
                     {
-                        if (id < this.kkxqPVpEkt.Filters.Count)
+                        if (id < this.audioProcessor3.Filters.Count)
                         {
-                            if (this.kkxqPVpEkt.Filters[id].GetType() == typeof(Sound3D))
+                            if (this.audioProcessor3.Filters[id].GetType() == typeof(Sound3D))
                             {
-                                ((Sound3D)this.kkxqPVpEkt.Filters[id]).Volume = (uint)volume;
+                                ((Sound3D)this.audioProcessor3.Filters[id]).Volume = (uint)volume;
                             }
                         }
                     }
@@ -112,22 +112,22 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // The bounds rule is the same as in Audio_Effects_Sound3D: -1 means all streams,
                 // and other negative values do nothing.
-                if (streamIndex >= this.KqyqiWAe9D)
+                if (streamIndex >= this.totalAudioStreams)
                 {
                     return;
                 }
 
                 if (streamIndex == -1 || streamIndex == 0)
                 {
-                    if (this.OxdqvSxWYK != null)
+                    if (this.audioProcessor0 != null)
                     {
-                        if (id < this.OxdqvSxWYK.Filters.Count)
+                        if (id < this.audioProcessor0.Filters.Count)
                         {
                             // Only an effect whose type is exactly Tempo is updated. The tempo
                             // value is passed on without any range check here.
-                            if (this.OxdqvSxWYK.Filters[id].GetType() == typeof(Tempo))
+                            if (this.audioProcessor0.Filters[id].GetType() == typeof(Tempo))
                             {
-                                ((Tempo)this.OxdqvSxWYK.Filters[id]).Value = tempo;
+                                ((Tempo)this.audioProcessor0.Filters[id]).Value = tempo;
                             }
                         }
                     }
@@ -135,13 +135,13 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (streamIndex == -1 || streamIndex == 1)
                 {
-                    if (this.tsaqOjyQbf != null)
+                    if (this.audioProcessor1 != null)
                     {
-                        if (id < this.tsaqOjyQbf.Filters.Count)
+                        if (id < this.audioProcessor1.Filters.Count)
                         {
-                            if (this.tsaqOjyQbf.Filters[id].GetType() == typeof(Tempo))
+                            if (this.audioProcessor1.Filters[id].GetType() == typeof(Tempo))
                             {
-                                ((Tempo)this.tsaqOjyQbf.Filters[id]).Value = tempo;
+                                ((Tempo)this.audioProcessor1.Filters[id]).Value = tempo;
                             }
                         }
                     }
@@ -149,13 +149,13 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (streamIndex == -1 || streamIndex == 2)
                 {
-                    if (this.KNcqjApA2O != null)
+                    if (this.audioProcessor2 != null)
                     {
-                        if (id < this.KNcqjApA2O.Filters.Count)
+                        if (id < this.audioProcessor2.Filters.Count)
                         {
-                            if (this.KNcqjApA2O.Filters[id].GetType() == typeof(Tempo))
+                            if (this.audioProcessor2.Filters[id].GetType() == typeof(Tempo))
                             {
-                                ((Tempo)this.KNcqjApA2O.Filters[id]).Value = tempo;
+                                ((Tempo)this.audioProcessor2.Filters[id]).Value = tempo;
                             }
                         }
                     }
@@ -163,13 +163,13 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (streamIndex == -1 || streamIndex == 3)
                 {
-                    if (this.kkxqPVpEkt != null)
+                    if (this.audioProcessor3 != null)
                     {
-                        if (id < this.kkxqPVpEkt.Filters.Count)
+                        if (id < this.audioProcessor3.Filters.Count)
                         {
-                            if (this.kkxqPVpEkt.Filters[id].GetType() == typeof(Tempo))
+                            if (this.audioProcessor3.Filters[id].GetType() == typeof(Tempo))
                             {
-                                ((Tempo)this.kkxqPVpEkt.Filters[id]).Value = tempo;
+                                ((Tempo)this.audioProcessor3.Filters[id]).Value = tempo;
                             }
                         }
                     }
@@ -195,26 +195,26 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // As in the other methods, -1 selects all streams and one exception ends the whole
                 // call.
-                if (streamIndex >= this.KqyqiWAe9D)
+                if (streamIndex >= this.totalAudioStreams)
                 {
                     return;
                 }
 
                 if (streamIndex == -1 || streamIndex == 0)
                 {
-                    if (this.OxdqvSxWYK != null)
+                    if (this.audioProcessor0 != null)
                     {
-                        if (id < this.OxdqvSxWYK.Filters.Count)
+                        if (id < this.audioProcessor0.Filters.Count)
                         {
                             // The three settings are applied in order. If one throws, the settings
                             // before it stay applied to this effect and no later stream is
                             // touched. The cast to ushort keeps only the low 16 bits of volume, so
                             // 70000 becomes 4464.
-                            if (this.OxdqvSxWYK.Filters[id].GetType() == typeof(TrebleEnhancer))
+                            if (this.audioProcessor0.Filters[id].GetType() == typeof(TrebleEnhancer))
                             {
-                                ((TrebleEnhancer)this.OxdqvSxWYK.Filters[id]).SetFrequency(frequency);
-                                ((TrebleEnhancer)this.OxdqvSxWYK.Filters[id]).Separate = separate;
-                                ((TrebleEnhancer)this.OxdqvSxWYK.Filters[id]).SetVolume((ushort)volume);
+                                ((TrebleEnhancer)this.audioProcessor0.Filters[id]).SetFrequency(frequency);
+                                ((TrebleEnhancer)this.audioProcessor0.Filters[id]).Separate = separate;
+                                ((TrebleEnhancer)this.audioProcessor0.Filters[id]).SetVolume((ushort)volume);
                             }
                         }
                     }
@@ -222,15 +222,15 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (streamIndex == -1 || streamIndex == 1)
                 {
-                    if (this.tsaqOjyQbf != null)
+                    if (this.audioProcessor1 != null)
                     {
-                        if (id < this.tsaqOjyQbf.Filters.Count)
+                        if (id < this.audioProcessor1.Filters.Count)
                         {
-                            if (this.tsaqOjyQbf.Filters[id].GetType() == typeof(TrebleEnhancer))
+                            if (this.audioProcessor1.Filters[id].GetType() == typeof(TrebleEnhancer))
                             {
-                                ((TrebleEnhancer)this.tsaqOjyQbf.Filters[id]).SetFrequency(frequency);
-                                ((TrebleEnhancer)this.tsaqOjyQbf.Filters[id]).Separate = separate;
-                                ((TrebleEnhancer)this.tsaqOjyQbf.Filters[id]).SetVolume((ushort)volume);
+                                ((TrebleEnhancer)this.audioProcessor1.Filters[id]).SetFrequency(frequency);
+                                ((TrebleEnhancer)this.audioProcessor1.Filters[id]).Separate = separate;
+                                ((TrebleEnhancer)this.audioProcessor1.Filters[id]).SetVolume((ushort)volume);
                             }
                         }
                     }
@@ -238,15 +238,15 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (streamIndex == -1 || streamIndex == 2)
                 {
-                    if (this.KNcqjApA2O != null)
+                    if (this.audioProcessor2 != null)
                     {
-                        if (id < this.KNcqjApA2O.Filters.Count)
+                        if (id < this.audioProcessor2.Filters.Count)
                         {
-                            if (this.KNcqjApA2O.Filters[id].GetType() == typeof(TrebleEnhancer))
+                            if (this.audioProcessor2.Filters[id].GetType() == typeof(TrebleEnhancer))
                             {
-                                ((TrebleEnhancer)this.KNcqjApA2O.Filters[id]).SetFrequency(frequency);
-                                ((TrebleEnhancer)this.KNcqjApA2O.Filters[id]).Separate = separate;
-                                ((TrebleEnhancer)this.KNcqjApA2O.Filters[id]).SetVolume((ushort)volume);
+                                ((TrebleEnhancer)this.audioProcessor2.Filters[id]).SetFrequency(frequency);
+                                ((TrebleEnhancer)this.audioProcessor2.Filters[id]).Separate = separate;
+                                ((TrebleEnhancer)this.audioProcessor2.Filters[id]).SetVolume((ushort)volume);
                             }
                         }
                     }
@@ -254,15 +254,15 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (streamIndex == -1 || streamIndex == 3)
                 {
-                    if (this.kkxqPVpEkt != null)
+                    if (this.audioProcessor3 != null)
                     {
-                        if (id < this.kkxqPVpEkt.Filters.Count)
+                        if (id < this.audioProcessor3.Filters.Count)
                         {
-                            if (this.kkxqPVpEkt.Filters[id].GetType() == typeof(TrebleEnhancer))
+                            if (this.audioProcessor3.Filters[id].GetType() == typeof(TrebleEnhancer))
                             {
-                                ((TrebleEnhancer)this.kkxqPVpEkt.Filters[id]).SetFrequency(frequency);
-                                ((TrebleEnhancer)this.kkxqPVpEkt.Filters[id]).Separate = separate;
-                                ((TrebleEnhancer)this.kkxqPVpEkt.Filters[id]).SetVolume((ushort)volume);
+                                ((TrebleEnhancer)this.audioProcessor3.Filters[id]).SetFrequency(frequency);
+                                ((TrebleEnhancer)this.audioProcessor3.Filters[id]).Separate = separate;
+                                ((TrebleEnhancer)this.audioProcessor3.Filters[id]).SetVolume((ushort)volume);
                             }
                         }
                     }

@@ -20,13 +20,13 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                if (F5DTSbOULL.Count == 0) return;
+                if (extraAudioFiles.Count == 0) return;
 
-                for (int i = 0; i < F5DTSbOULL.Count; ++i)
+                for (int i = 0; i < extraAudioFiles.Count; ++i)
                 {
                     IBaseFilter tFile;
                     // Source filter names are 1-based and follow the order of the list.
-                    int r = playerGraph.AddSourceFilter(F5DTSbOULL[i], "AUDIO " + (i + 1), out tFile);
+                    int r = playerGraph.AddSourceFilter(extraAudioFiles[i], "AUDIO " + (i + 1), out tFile);
 
                     // A failed file is skipped but still uses up its index, so later files keep
                     // their stream ids.
@@ -45,19 +45,19 @@ namespace VisioForge.Controls.MediaPlayer
 
                     if (streamId == 1)
                     {
-                        AudioRenderStream(tFile, BsTq3aPO2Q);
+                        AudioRenderStream(tFile, audioRenderer1);
                     }
                     else if (streamId == 2)
                     {
-                        AudioRenderStream(tFile, MmCqKnILJN);
+                        AudioRenderStream(tFile, audioRenderer2);
                     }
                     else if (streamId == 3)
                     {
-                        AudioRenderStream(tFile, wetqdHXJwa);
+                        AudioRenderStream(tFile, audioRenderer3);
                     }
                     else if (streamId == 4)
                     {
-                        AudioRenderStream(tFile, Jj4qXbb6KU);
+                        AudioRenderStream(tFile, audioRenderer4);
                     }
 
                     // Drops this method's reference only. The filter stays in the graph.
@@ -91,33 +91,33 @@ namespace VisioForge.Controls.MediaPlayer
                             playerGraph.FindFilterByName(splitter, out sourceSplitter);
                         }
 
-                        if (sourceSplitter != null && UKJqLx0jl8 == null)
+                        if (sourceSplitter != null && streamSelector == null)
                         {
-                            UKJqLx0jl8 = sourceSplitter as IAMStreamSelect;
+                            streamSelector = sourceSplitter as IAMStreamSelect;
                         }
                     }
                 }
 
                 // Each volume control matches one renderer slot. It stays null if the renderer
                 // lacks IBasicAudio.
-                if (BsTq3aPO2Q != null)
+                if (audioRenderer1 != null)
                 {
-                    uibqadwqpD = BsTq3aPO2Q as IBasicAudio;
+                    audioVolume1 = audioRenderer1 as IBasicAudio;
                 }
 
-                if (MmCqKnILJN != null)
+                if (audioRenderer2 != null)
                 {
-                    fSWqMndchG = MmCqKnILJN as IBasicAudio;
+                    audioVolume2 = audioRenderer2 as IBasicAudio;
                 }
 
-                if (wetqdHXJwa != null)
+                if (audioRenderer3 != null)
                 {
-                    lviqHD3eUt = wetqdHXJwa as IBasicAudio;
+                    audioVolume3 = audioRenderer3 as IBasicAudio;
                 }
 
-                if (Jj4qXbb6KU != null)
+                if (audioRenderer4 != null)
                 {
-                    RYnq9oUgvE = Jj4qXbb6KU as IBasicAudio;
+                    audioVolume4 = audioRenderer4 as IBasicAudio;
                 }
             }
             catch (Exception)
@@ -150,9 +150,9 @@ namespace VisioForge.Controls.MediaPlayer
 
             // This method has no try block, so exceptions from enumeration or filter creation
             // reach the caller.
-            BsTq3aPO2Q = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.MidiRendererCategory, renderer);
+            audioRenderer1 = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.MidiRendererCategory, renderer);
 
-            if (BsTq3aPO2Q == null)
+            if (audioRenderer1 == null)
             {
                 this.Logger?.Error("Unable to add MIDI renderer: " + renderer);
             }
@@ -171,21 +171,21 @@ namespace VisioForge.Controls.MediaPlayer
                 // A count that is already nonzero is kept. Video-renderer modes and FileMultitoraw
                 // get one renderer; other modes get one per container stream plus one per extra
                 // audio file.
-                if (KqyqiWAe9D == 0)
+                if (totalAudioStreams == 0)
                 {
                     if (this.Source_Mode == VFMediaPlayerSource.VMR9 || this.Source_Mode == VFMediaPlayerSource.Auto || this.Source_Mode == VFMediaPlayerSource.EVR || this.Source_Mode == VFMediaPlayerSource.VMR7DX9_FM || this.Source_Mode == VFMediaPlayerSource.FileMultitoraw)
                     {
-                        KqyqiWAe9D = 1;
+                        totalAudioStreams = 1;
                     }
                     else
                     {
-                        KqyqiWAe9D = sourceFileInfo.Audio_Streams_Count() + F5DTSbOULL.Count;
+                        totalAudioStreams = sourceFileInfo.Audio_Streams_Count() + extraAudioFiles.Count;
                     }
                 }
 
                 // The stream count was zero, so probe the splitter for any audio output pin. The
                 // pin is released at once because only its existence matters.
-                if (KqyqiWAe9D == 0)
+                if (totalAudioStreams == 0)
                 {
                     // find audio splitter
 
@@ -206,19 +206,19 @@ namespace VisioForge.Controls.MediaPlayer
                             global::VisioForge.Shared.ComHelper.ReleaseComObject(pin);
                             pin = null;
 
-                            KqyqiWAe9D = 1;
+                            totalAudioStreams = 1;
                         }
                     }
                 }
 
-                if (sourceSplitter != null && this.UKJqLx0jl8 == null)
+                if (sourceSplitter != null && this.streamSelector == null)
                 {
-                    this.UKJqLx0jl8 = sourceSplitter as IAMStreamSelect;
+                    this.streamSelector = sourceSplitter as IAMStreamSelect;
                 }
 
                 var nullRendererGuid = new Guid("C1F400A4-3F08-11D3-9F0B-006008039E37");
 
-                if (KqyqiWAe9D > 0)
+                if (totalAudioStreams > 0)
                 {
                     string name = Audio_OutputDevice?.ToLowerInvariant();
 
@@ -226,62 +226,62 @@ namespace VisioForge.Controls.MediaPlayer
                     // CLSID instead of looking up an audio device.
                     if (name == "null")
                     {
-                        BsTq3aPO2Q = FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(nullRendererGuid, "Null Renderer"), null);
+                        audioRenderer1 = FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(nullRendererGuid, "Null Renderer"), null);
                     }
                     else
                     {
-                        BsTq3aPO2Q = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.AudioRendererCategory, this.Audio_OutputDevice);
+                        audioRenderer1 = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.AudioRendererCategory, this.Audio_OutputDevice);
                     }
                 }
 
                 // If the splitter exposes stream selection, only the first renderer is added and
                 // streams are switched through the selector. Otherwise one renderer is added per
                 // stream, up to four.
-                if (this.UKJqLx0jl8 != null)
+                if (this.streamSelector != null)
                 {
                     return;
                 }
 
                 // No more than four renderer slots exist. Counts above four add nothing further.
-                if (KqyqiWAe9D > 1)
+                if (totalAudioStreams > 1)
                 {
                     string name = Audio_OutputDevice?.ToLowerInvariant();
 
                     if (name == "null")
                     {
-                        MmCqKnILJN = FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(nullRendererGuid, "Null Renderer"), null);
+                        audioRenderer2 = FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(nullRendererGuid, "Null Renderer"), null);
                     }
                     else
                     {
-                        MmCqKnILJN = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.AudioRendererCategory, this.Audio_OutputDevice);
+                        audioRenderer2 = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.AudioRendererCategory, this.Audio_OutputDevice);
                     }
                 }
 
-                if (KqyqiWAe9D > 2)
+                if (totalAudioStreams > 2)
                 {
                     string name = Audio_OutputDevice?.ToLowerInvariant();
 
                     if (name == "null")
                     {
-                        wetqdHXJwa = FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(nullRendererGuid, "Null Renderer"), null);
+                        audioRenderer3 = FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(nullRendererGuid, "Null Renderer"), null);
                     }
                     else
                     {
-                        wetqdHXJwa = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.AudioRendererCategory, Audio_OutputDevice);
+                        audioRenderer3 = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.AudioRendererCategory, Audio_OutputDevice);
                     }
                 }
 
-                if (KqyqiWAe9D > 3)
+                if (totalAudioStreams > 3)
                 {
                     string name = Audio_OutputDevice?.ToLowerInvariant();
 
                     if (name == "null")
                     {
-                        Jj4qXbb6KU = FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(nullRendererGuid, "Null Renderer"), null);
+                        audioRenderer4 = FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(nullRendererGuid, "Null Renderer"), null);
                     }
                     else
                     {
-                        Jj4qXbb6KU = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.AudioRendererCategory, Audio_OutputDevice);
+                        audioRenderer4 = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.AudioRendererCategory, Audio_OutputDevice);
                     }
                 }
             }
@@ -299,31 +299,31 @@ namespace VisioForge.Controls.MediaPlayer
                 // preset value.
                 if (Source_Mode == VFMediaPlayerSource.VMR9 || Source_Mode == VFMediaPlayerSource.Auto || Source_Mode == VFMediaPlayerSource.EVR || Source_Mode == VFMediaPlayerSource.VMR7DX9_FM || Source_Mode == VFMediaPlayerSource.FileMultitoraw)
                 {
-                    KqyqiWAe9D = 1;
+                    totalAudioStreams = 1;
                 }
                 else
                 {
-                    KqyqiWAe9D = sourceFileInfo.Audio_Streams_Count() + this.F5DTSbOULL.Count;
+                    totalAudioStreams = sourceFileInfo.Audio_Streams_Count() + this.extraAudioFiles.Count;
                 }
 
-                if (KqyqiWAe9D > 0)
+                if (totalAudioStreams > 0)
                 {
-                    BsTq3aPO2Q = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                    audioRenderer1 = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
                 }
 
-                if (KqyqiWAe9D > 1)
+                if (totalAudioStreams > 1)
                 {
-                    MmCqKnILJN = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                    audioRenderer2 = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
                 }
 
-                if (KqyqiWAe9D > 2)
+                if (totalAudioStreams > 2)
                 {
-                    wetqdHXJwa = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                    audioRenderer3 = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
                 }
 
-                if (KqyqiWAe9D > 3)
+                if (totalAudioStreams > 3)
                 {
-                    Jj4qXbb6KU = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                    audioRenderer4 = FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
                 }
             }
             catch (Exception)

@@ -47,7 +47,7 @@ namespace VisioForge.Controls.MediaPlayer
                 }
 
                 // Stream selection is taken only after a successful load.
-                UKJqLx0jl8 = mainSourceFilter as IAMStreamSelect;
+                streamSelector = mainSourceFilter as IAMStreamSelect;
             }
 
             destinationPin0 = FilterHelper.GetFreePinWithMediaType(mainSourceFilter, PinDirection.Output, MediaType.Video, Logger);
@@ -94,7 +94,7 @@ namespace VisioForge.Controls.MediaPlayer
                 else
                 {
                     audioStreamPresent = true;
-                    KqyqiWAe9D = 1;
+                    totalAudioStreams = 1;
                 }
                 Marshal.ReleaseComObject(destinationPin0);
                 destinationPin0 = null;
@@ -268,10 +268,10 @@ namespace VisioForge.Controls.MediaPlayer
                 return;
             }
 
-            BsTq3aPO2Q = (IBaseFilter)FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
-            if (BsTq3aPO2Q != null)
+            audioRenderer1 = (IBaseFilter)FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+            if (audioRenderer1 != null)
             {
-                if (FilterGraphTools.ConnectFilters(BsTq3aPO2Q, audioOutputFilter, playerGraph) != 0)
+                if (FilterGraphTools.ConnectFilters(audioRenderer1, audioOutputFilter, playerGraph) != 0)
                 {
                     Logger?.Error("Unable to connect WM Audio Decoder to Null renderer.");
                 }

@@ -26,7 +26,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             else
             {
-                streamsCount = KqyqiWAe9D;
+                streamsCount = totalAudioStreams;
             }
 
             // first audio stream
@@ -34,7 +34,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // With no per-stream filter, the mapper is connected after the shared fallback
                 // filter.
-                source1 = WPBDSDD8N2?.Filter ?? audioOutputFilter;
+                source1 = customAudioDecoder1?.Filter ?? audioOutputFilter;
 
                 // Zero means "use the first audio stream's channel count". The value is written
                 // into the shared settings, so the mappers for later streams get it too.
@@ -60,19 +60,19 @@ namespace VisioForge.Controls.MediaPlayer
                 }
 
                 // adding audio mapper
-                F7EDFLThTV = new DSAudioChannelMapper(Audio_Channel_Mapper, Logger);
+                audioChannelMapper1 = new DSAudioChannelMapper(Audio_Channel_Mapper, Logger);
 
-                if (!F7EDFLThTV.Init(playerGraph))
+                if (!audioChannelMapper1.Init(playerGraph))
                 {
                     Logger?.Error("Unable to create audio channel mapper filter.");
                 }
                 else
                 {
-                    F7EDFLThTV.Apply();
+                    audioChannelMapper1.Apply();
 
                     // Any nonzero HRESULT, including S_FALSE, is logged as a failed connection.
                     if (captureBuilder.RenderStream(null, MediaType.Audio,
-                        source1, null, F7EDFLThTV.Filter) != 0)
+                        source1, null, audioChannelMapper1.Filter) != 0)
                     {
                         Logger?.Error("Unable to connect audio channel mapper filter.");
                     }
@@ -82,20 +82,20 @@ namespace VisioForge.Controls.MediaPlayer
             // second audio stream
             if (streamsCount > 1)
             {
-                source2 = yDpDpXt73C?.Filter ?? audioOutputFilter;
+                source2 = customAudioDecoder2?.Filter ?? audioOutputFilter;
 
-                scuDtC4Od0 = new DSAudioChannelMapper(Audio_Channel_Mapper, Logger);
+                audioChannelMapper2 = new DSAudioChannelMapper(Audio_Channel_Mapper, Logger);
 
-                if (!scuDtC4Od0.Init(playerGraph))
+                if (!audioChannelMapper2.Init(playerGraph))
                 {
                     Logger?.Error("Unable to create audio channel mapper filter.");
                 }
                 else
                 {
-                    scuDtC4Od0.Apply();
+                    audioChannelMapper2.Apply();
 
                     if (captureBuilder.RenderStream(null, MediaType.Audio,
-                        source2, null, scuDtC4Od0.Filter) != 0)
+                        source2, null, audioChannelMapper2.Filter) != 0)
                     {
                         Logger?.Error("Unable to connect audio channel mapper filter.");
                     }
@@ -105,20 +105,20 @@ namespace VisioForge.Controls.MediaPlayer
             // third audio stream
             if (streamsCount > 2)
             {
-                source3 = Uo2DihpvVU?.Filter ?? audioOutputFilter;
+                source3 = customAudioDecoder3?.Filter ?? audioOutputFilter;
 
-                CBMD5ucAWZ = new DSAudioChannelMapper(Audio_Channel_Mapper, Logger);
+                audioChannelMapper3 = new DSAudioChannelMapper(Audio_Channel_Mapper, Logger);
 
-                if (!CBMD5ucAWZ.Init(playerGraph))
+                if (!audioChannelMapper3.Init(playerGraph))
                 {
                     Logger?.Error("Unable to create audio channel mapper filter.");
                 }
                 else
                 {
-                    CBMD5ucAWZ.Apply();
+                    audioChannelMapper3.Apply();
 
                     if (captureBuilder.RenderStream(null, MediaType.Audio,
-                        source3, null, CBMD5ucAWZ.Filter) != 0)
+                        source3, null, audioChannelMapper3.Filter) != 0)
                     {
                         Logger?.Error("Unable to connect audio channel mapper filter.");
                     }
@@ -128,20 +128,20 @@ namespace VisioForge.Controls.MediaPlayer
             // fourth audio stream
             if (streamsCount > 3)
             {
-                source4 = oOnDWeep9e?.Filter ?? audioOutputFilter;
+                source4 = customAudioDecoder4?.Filter ?? audioOutputFilter;
 
-                EerDb0eGdP = new DSAudioChannelMapper(Audio_Channel_Mapper, Logger);
+                audioChannelMapper4 = new DSAudioChannelMapper(Audio_Channel_Mapper, Logger);
 
-                if (!EerDb0eGdP.Init(playerGraph))
+                if (!audioChannelMapper4.Init(playerGraph))
                 {
                     Logger?.Error("Unable to create audio channel mapper filter.");
                     return;
                 }
 
-                EerDb0eGdP.Apply();
+                audioChannelMapper4.Apply();
 
                 if (captureBuilder.RenderStream(null, MediaType.Audio,
-                    source4, null, EerDb0eGdP.Filter) != 0)
+                    source4, null, audioChannelMapper4.Filter) != 0)
                 {
                     Logger?.Error("Unable to connect audio channel mapper filter.");
                 }
@@ -157,27 +157,27 @@ namespace VisioForge.Controls.MediaPlayer
         {
             if (Audio_Effects_Enabled)
             {
-                if (Uddqu7q245 != null)
+                if (audioSampleGrabber2 != null)
                 {
-                    if (!tsaqOjyQbf.Initiated)
+                    if (!audioProcessor1.Initiated)
                     {
-                        ConfigureProcessor(tsaqOjyQbf, Uddqu7q245.AudioFormat, Uddqu7q245.SampleRate, (byte)Uddqu7q245.Channels);
+                        ConfigureProcessor(audioProcessor1, audioSampleGrabber2.AudioFormat, audioSampleGrabber2.SampleRate, (byte)audioSampleGrabber2.Channels);
                     }
                 }
 
-                if (xebqV8fcVf != null)
+                if (audioSampleGrabber3 != null)
                 {
-                    if (!KNcqjApA2O.Initiated)
+                    if (!audioProcessor2.Initiated)
                     {
-                        ConfigureProcessor(KNcqjApA2O, xebqV8fcVf.AudioFormat, xebqV8fcVf.SampleRate, (byte)xebqV8fcVf.Channels);
+                        ConfigureProcessor(audioProcessor2, audioSampleGrabber3.AudioFormat, audioSampleGrabber3.SampleRate, (byte)audioSampleGrabber3.Channels);
                     }
                 }
 
-                if (FQtqZ38bsC != null)
+                if (audioSampleGrabber4 != null)
                 {
-                    if (kkxqPVpEkt.Initiated == false)
+                    if (audioProcessor3.Initiated == false)
                     {
-                        ConfigureProcessor(kkxqPVpEkt, FQtqZ38bsC.AudioFormat, FQtqZ38bsC.SampleRate, (byte)FQtqZ38bsC.Channels);
+                        ConfigureProcessor(audioProcessor3, audioSampleGrabber4.AudioFormat, audioSampleGrabber4.SampleRate, (byte)audioSampleGrabber4.Channels);
                     }
                 }
             }

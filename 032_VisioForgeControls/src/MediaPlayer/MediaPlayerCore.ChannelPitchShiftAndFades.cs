@@ -18,58 +18,58 @@ namespace VisioForge.Controls.MediaPlayer
             // to the stages after it. The error is only logged, never rethrown.
             try
             {
-                // -1 is the broadcast value. Any other index outside 0 to KqyqiWAe9D - 1 leaves
+                // -1 is the broadcast value. Any other index outside 0 to totalAudioStreams - 1 leaves
                 // every filter unchanged.
                 if (streamIndex == -1)
                 {
-                    if (OxdqvSxWYK != null && id < OxdqvSxWYK.Filters.Count)
+                    if (audioProcessor0 != null && id < audioProcessor0.Filters.Count)
                     {
-                        OxdqvSxWYK.Filters[id].ChannelToProcess = channel;
+                        audioProcessor0.Filters[id].ChannelToProcess = channel;
                     }
 
-                    if (tsaqOjyQbf != null && id < tsaqOjyQbf.Filters.Count)
+                    if (audioProcessor1 != null && id < audioProcessor1.Filters.Count)
                     {
-                        tsaqOjyQbf.Filters[id].ChannelToProcess = channel;
+                        audioProcessor1.Filters[id].ChannelToProcess = channel;
                     }
 
-                    if (KNcqjApA2O != null && id < KNcqjApA2O.Filters.Count)
+                    if (audioProcessor2 != null && id < audioProcessor2.Filters.Count)
                     {
-                        KNcqjApA2O.Filters[id].ChannelToProcess = channel;
+                        audioProcessor2.Filters[id].ChannelToProcess = channel;
                     }
 
-                    if (kkxqPVpEkt != null && id < kkxqPVpEkt.Filters.Count)
+                    if (audioProcessor3 != null && id < audioProcessor3.Filters.Count)
                     {
-                        kkxqPVpEkt.Filters[id].ChannelToProcess = channel;
+                        audioProcessor3.Filters[id].ChannelToProcess = channel;
                     }
                 }
-                else if (streamIndex >= 0 && streamIndex < KqyqiWAe9D)
+                else if (streamIndex >= 0 && streamIndex < totalAudioStreams)
                 {
                     // Cases 0 to 3 map to the four stage fields in this fixed order. An index that
                     // passes the range check but is above 3 matches no case.
                     switch (streamIndex)
                     {
                         case 0:
-                            if (OxdqvSxWYK != null && id < OxdqvSxWYK.Filters.Count)
+                            if (audioProcessor0 != null && id < audioProcessor0.Filters.Count)
                             {
-                                OxdqvSxWYK.Filters[id].ChannelToProcess = channel;
+                                audioProcessor0.Filters[id].ChannelToProcess = channel;
                             }
                             break;
                         case 1:
-                            if (tsaqOjyQbf != null && id < tsaqOjyQbf.Filters.Count)
+                            if (audioProcessor1 != null && id < audioProcessor1.Filters.Count)
                             {
-                                tsaqOjyQbf.Filters[id].ChannelToProcess = channel;
+                                audioProcessor1.Filters[id].ChannelToProcess = channel;
                             }
                             break;
                         case 2:
-                            if (KNcqjApA2O != null && id < KNcqjApA2O.Filters.Count)
+                            if (audioProcessor2 != null && id < audioProcessor2.Filters.Count)
                             {
-                                KNcqjApA2O.Filters[id].ChannelToProcess = channel;
+                                audioProcessor2.Filters[id].ChannelToProcess = channel;
                             }
                             break;
                         case 3:
-                            if (kkxqPVpEkt != null && id < kkxqPVpEkt.Filters.Count)
+                            if (audioProcessor3 != null && id < audioProcessor3.Filters.Count)
                             {
-                                kkxqPVpEkt.Filters[id].ChannelToProcess = channel;
+                                audioProcessor3.Filters[id].ChannelToProcess = channel;
                             }
                             break;
                     }
@@ -96,52 +96,52 @@ namespace VisioForge.Controls.MediaPlayer
                     // The exact type comparison skips any filter whose type only derives from
                     // PitchShift, so only a PitchShift instance itself is changed. A filter of
                     // another type at this position is left as it is.
-                    if (OxdqvSxWYK != null && id < OxdqvSxWYK.Filters.Count && OxdqvSxWYK.Filters[id].GetType() == typeof(PitchShift))
+                    if (audioProcessor0 != null && id < audioProcessor0.Filters.Count && audioProcessor0.Filters[id].GetType() == typeof(PitchShift))
                     {
-                        ((PitchShift)OxdqvSxWYK.Filters[id]).Pitch = pitch;
+                        ((PitchShift)audioProcessor0.Filters[id]).Pitch = pitch;
                     }
 
-                    if (tsaqOjyQbf != null && id < tsaqOjyQbf.Filters.Count && tsaqOjyQbf.Filters[id].GetType() == typeof(PitchShift))
+                    if (audioProcessor1 != null && id < audioProcessor1.Filters.Count && audioProcessor1.Filters[id].GetType() == typeof(PitchShift))
                     {
-                        ((PitchShift)tsaqOjyQbf.Filters[id]).Pitch = pitch;
+                        ((PitchShift)audioProcessor1.Filters[id]).Pitch = pitch;
                     }
 
-                    if (KNcqjApA2O != null && id < KNcqjApA2O.Filters.Count && KNcqjApA2O.Filters[id].GetType() == typeof(PitchShift))
+                    if (audioProcessor2 != null && id < audioProcessor2.Filters.Count && audioProcessor2.Filters[id].GetType() == typeof(PitchShift))
                     {
-                        ((PitchShift)KNcqjApA2O.Filters[id]).Pitch = pitch;
+                        ((PitchShift)audioProcessor2.Filters[id]).Pitch = pitch;
                     }
 
-                    if (kkxqPVpEkt != null && id < kkxqPVpEkt.Filters.Count && kkxqPVpEkt.Filters[id].GetType() == typeof(PitchShift))
+                    if (audioProcessor3 != null && id < audioProcessor3.Filters.Count && audioProcessor3.Filters[id].GetType() == typeof(PitchShift))
                     {
-                        ((PitchShift)kkxqPVpEkt.Filters[id]).Pitch = pitch;
+                        ((PitchShift)audioProcessor3.Filters[id]).Pitch = pitch;
                     }
                 }
-                else if (streamIndex >= 0 && streamIndex < KqyqiWAe9D)
+                else if (streamIndex >= 0 && streamIndex < totalAudioStreams)
                 {
                     switch (streamIndex)
                     {
                         case 0:
-                            if (OxdqvSxWYK != null && id < OxdqvSxWYK.Filters.Count && OxdqvSxWYK.Filters[id].GetType() == typeof(PitchShift))
+                            if (audioProcessor0 != null && id < audioProcessor0.Filters.Count && audioProcessor0.Filters[id].GetType() == typeof(PitchShift))
                             {
-                                ((PitchShift)OxdqvSxWYK.Filters[id]).Pitch = pitch;
+                                ((PitchShift)audioProcessor0.Filters[id]).Pitch = pitch;
                             }
                             break;
                         case 1:
-                            if (tsaqOjyQbf != null && id < tsaqOjyQbf.Filters.Count && tsaqOjyQbf.Filters[id].GetType() == typeof(PitchShift))
+                            if (audioProcessor1 != null && id < audioProcessor1.Filters.Count && audioProcessor1.Filters[id].GetType() == typeof(PitchShift))
                             {
-                                ((PitchShift)tsaqOjyQbf.Filters[id]).Pitch = pitch;
+                                ((PitchShift)audioProcessor1.Filters[id]).Pitch = pitch;
                             }
                             break;
                         case 2:
-                            if (KNcqjApA2O != null && id < KNcqjApA2O.Filters.Count && KNcqjApA2O.Filters[id].GetType() == typeof(PitchShift))
+                            if (audioProcessor2 != null && id < audioProcessor2.Filters.Count && audioProcessor2.Filters[id].GetType() == typeof(PitchShift))
                             {
-                                ((PitchShift)KNcqjApA2O.Filters[id]).Pitch = pitch;
+                                ((PitchShift)audioProcessor2.Filters[id]).Pitch = pitch;
                             }
                             break;
                         case 3:
-                            if (kkxqPVpEkt != null && id < kkxqPVpEkt.Filters.Count && kkxqPVpEkt.Filters[id].GetType() == typeof(PitchShift))
+                            if (audioProcessor3 != null && id < audioProcessor3.Filters.Count && audioProcessor3.Filters[id].GetType() == typeof(PitchShift))
                             {
-                                ((PitchShift)kkxqPVpEkt.Filters[id]).Pitch = pitch;
+                                ((PitchShift)audioProcessor3.Filters[id]).Pitch = pitch;
                             }
                             break;
                     }
@@ -170,90 +170,90 @@ namespace VisioForge.Controls.MediaPlayer
                     // Only an exact Fade instance is updated; derived types and filters of other
                     // types are skipped. All five settings are written in this order on each
                     // matching filter.
-                    if (OxdqvSxWYK != null && id < OxdqvSxWYK.Filters.Count && OxdqvSxWYK.Filters[id].GetType() == typeof(Fade))
+                    if (audioProcessor0 != null && id < audioProcessor0.Filters.Count && audioProcessor0.Filters[id].GetType() == typeof(Fade))
                     {
-                        ((Fade)OxdqvSxWYK.Filters[id]).Separate = separate;
-                        ((Fade)OxdqvSxWYK.Filters[id]).SetStartVolume((uint)startVolume);
-                        ((Fade)OxdqvSxWYK.Filters[id]).SetStopVolume((uint)stopVolume);
-                        ((Fade)OxdqvSxWYK.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
-                        ((Fade)OxdqvSxWYK.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
+                        ((Fade)audioProcessor0.Filters[id]).Separate = separate;
+                        ((Fade)audioProcessor0.Filters[id]).SetStartVolume((uint)startVolume);
+                        ((Fade)audioProcessor0.Filters[id]).SetStopVolume((uint)stopVolume);
+                        ((Fade)audioProcessor0.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
+                        ((Fade)audioProcessor0.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
                     }
 
-                    if (tsaqOjyQbf != null && id < tsaqOjyQbf.Filters.Count && tsaqOjyQbf.Filters[id].GetType() == typeof(Fade))
+                    if (audioProcessor1 != null && id < audioProcessor1.Filters.Count && audioProcessor1.Filters[id].GetType() == typeof(Fade))
                     {
-                        ((Fade)tsaqOjyQbf.Filters[id]).Separate = separate;
-                        ((Fade)tsaqOjyQbf.Filters[id]).SetStartVolume((uint)startVolume);
-                        ((Fade)tsaqOjyQbf.Filters[id]).SetStopVolume((uint)stopVolume);
-                        ((Fade)tsaqOjyQbf.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
-                        ((Fade)tsaqOjyQbf.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
+                        ((Fade)audioProcessor1.Filters[id]).Separate = separate;
+                        ((Fade)audioProcessor1.Filters[id]).SetStartVolume((uint)startVolume);
+                        ((Fade)audioProcessor1.Filters[id]).SetStopVolume((uint)stopVolume);
+                        ((Fade)audioProcessor1.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
+                        ((Fade)audioProcessor1.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
                     }
 
-                    if (KNcqjApA2O != null && id < KNcqjApA2O.Filters.Count && KNcqjApA2O.Filters[id].GetType() == typeof(Fade))
+                    if (audioProcessor2 != null && id < audioProcessor2.Filters.Count && audioProcessor2.Filters[id].GetType() == typeof(Fade))
                     {
-                        ((Fade)KNcqjApA2O.Filters[id]).Separate = separate;
-                        ((Fade)KNcqjApA2O.Filters[id]).SetStartVolume((uint)startVolume);
-                        ((Fade)KNcqjApA2O.Filters[id]).SetStopVolume((uint)stopVolume);
-                        ((Fade)KNcqjApA2O.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
-                        ((Fade)KNcqjApA2O.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
+                        ((Fade)audioProcessor2.Filters[id]).Separate = separate;
+                        ((Fade)audioProcessor2.Filters[id]).SetStartVolume((uint)startVolume);
+                        ((Fade)audioProcessor2.Filters[id]).SetStopVolume((uint)stopVolume);
+                        ((Fade)audioProcessor2.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
+                        ((Fade)audioProcessor2.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
                     }
 
-                    if (kkxqPVpEkt != null && id < kkxqPVpEkt.Filters.Count && kkxqPVpEkt.Filters[id].GetType() == typeof(Fade))
+                    if (audioProcessor3 != null && id < audioProcessor3.Filters.Count && audioProcessor3.Filters[id].GetType() == typeof(Fade))
                     {
-                        ((Fade)kkxqPVpEkt.Filters[id]).Separate = separate;
-                        ((Fade)kkxqPVpEkt.Filters[id]).SetStartVolume((uint)startVolume);
-                        ((Fade)kkxqPVpEkt.Filters[id]).SetStopVolume((uint)stopVolume);
-                        ((Fade)kkxqPVpEkt.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
-                        ((Fade)kkxqPVpEkt.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
+                        ((Fade)audioProcessor3.Filters[id]).Separate = separate;
+                        ((Fade)audioProcessor3.Filters[id]).SetStartVolume((uint)startVolume);
+                        ((Fade)audioProcessor3.Filters[id]).SetStopVolume((uint)stopVolume);
+                        ((Fade)audioProcessor3.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
+                        ((Fade)audioProcessor3.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
                     }
                 }
                 else
                 {
-                    // This branch has no check against KqyqiWAe9D, so indexes 0 to 3 reach their
+                    // This branch has no check against totalAudioStreams, so indexes 0 to 3 reach their
                     // stage whenever that field is set. Any other value, including negatives below
                     // -1, matches no case.
                     switch (streamIndex)
                     {
                         case 0:
-                            if (OxdqvSxWYK != null && id < OxdqvSxWYK.Filters.Count && OxdqvSxWYK.Filters[id].GetType() == typeof(Fade))
+                            if (audioProcessor0 != null && id < audioProcessor0.Filters.Count && audioProcessor0.Filters[id].GetType() == typeof(Fade))
                             {
-                                ((Fade)OxdqvSxWYK.Filters[id]).Separate = separate;
-                                ((Fade)OxdqvSxWYK.Filters[id]).SetStartVolume((uint)startVolume);
-                                ((Fade)OxdqvSxWYK.Filters[id]).SetStopVolume((uint)stopVolume);
-                                ((Fade)OxdqvSxWYK.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
-                                ((Fade)OxdqvSxWYK.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
+                                ((Fade)audioProcessor0.Filters[id]).Separate = separate;
+                                ((Fade)audioProcessor0.Filters[id]).SetStartVolume((uint)startVolume);
+                                ((Fade)audioProcessor0.Filters[id]).SetStopVolume((uint)stopVolume);
+                                ((Fade)audioProcessor0.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
+                                ((Fade)audioProcessor0.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
                             }
 
                             break;
                         case 1:
-                            if (tsaqOjyQbf != null && id < tsaqOjyQbf.Filters.Count && tsaqOjyQbf.Filters[id].GetType() == typeof(Fade))
+                            if (audioProcessor1 != null && id < audioProcessor1.Filters.Count && audioProcessor1.Filters[id].GetType() == typeof(Fade))
                             {
-                                ((Fade)tsaqOjyQbf.Filters[id]).Separate = separate;
-                                ((Fade)tsaqOjyQbf.Filters[id]).SetStartVolume((uint)startVolume);
-                                ((Fade)tsaqOjyQbf.Filters[id]).SetStopVolume((uint)stopVolume);
-                                ((Fade)tsaqOjyQbf.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
-                                ((Fade)tsaqOjyQbf.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
+                                ((Fade)audioProcessor1.Filters[id]).Separate = separate;
+                                ((Fade)audioProcessor1.Filters[id]).SetStartVolume((uint)startVolume);
+                                ((Fade)audioProcessor1.Filters[id]).SetStopVolume((uint)stopVolume);
+                                ((Fade)audioProcessor1.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
+                                ((Fade)audioProcessor1.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
                             }
 
                             break;
                         case 2:
-                            if (KNcqjApA2O != null && id < KNcqjApA2O.Filters.Count && KNcqjApA2O.Filters[id].GetType() == typeof(Fade))
+                            if (audioProcessor2 != null && id < audioProcessor2.Filters.Count && audioProcessor2.Filters[id].GetType() == typeof(Fade))
                             {
-                                ((Fade)KNcqjApA2O.Filters[id]).Separate = separate;
-                                ((Fade)KNcqjApA2O.Filters[id]).SetStartVolume((uint)startVolume);
-                                ((Fade)KNcqjApA2O.Filters[id]).SetStopVolume((uint)stopVolume);
-                                ((Fade)KNcqjApA2O.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
-                                ((Fade)KNcqjApA2O.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
+                                ((Fade)audioProcessor2.Filters[id]).Separate = separate;
+                                ((Fade)audioProcessor2.Filters[id]).SetStartVolume((uint)startVolume);
+                                ((Fade)audioProcessor2.Filters[id]).SetStopVolume((uint)stopVolume);
+                                ((Fade)audioProcessor2.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
+                                ((Fade)audioProcessor2.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
                             }
 
                             break;
                         case 3:
-                            if (kkxqPVpEkt != null && id < kkxqPVpEkt.Filters.Count && kkxqPVpEkt.Filters[id].GetType() == typeof(Fade))
+                            if (audioProcessor3 != null && id < audioProcessor3.Filters.Count && audioProcessor3.Filters[id].GetType() == typeof(Fade))
                             {
-                                ((Fade)kkxqPVpEkt.Filters[id]).Separate = separate;
-                                ((Fade)kkxqPVpEkt.Filters[id]).SetStartVolume((uint)startVolume);
-                                ((Fade)kkxqPVpEkt.Filters[id]).SetStopVolume((uint)stopVolume);
-                                ((Fade)kkxqPVpEkt.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
-                                ((Fade)kkxqPVpEkt.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
+                                ((Fade)audioProcessor3.Filters[id]).Separate = separate;
+                                ((Fade)audioProcessor3.Filters[id]).SetStartVolume((uint)startVolume);
+                                ((Fade)audioProcessor3.Filters[id]).SetStopVolume((uint)stopVolume);
+                                ((Fade)audioProcessor3.Filters[id]).StartTime = (long)startTime.TotalMilliseconds;
+                                ((Fade)audioProcessor3.Filters[id]).StopTime = (long)stopTime.TotalMilliseconds;
                             }
 
                             break;

@@ -11,16 +11,16 @@ namespace VisioForge.Controls.MediaPlayer
     {
         /// <summary>
         /// Connects up to four audio renderers, each optionally through its sample grabber. The
-        /// number of channels wired is streamCount minus F5DTSbOULL.Count. For example, 3 streams
+        /// number of channels wired is streamCount minus extraAudioFiles.Count. For example, 3 streams
         /// with a Count of 1 wire only the first two.
         /// </summary>
         private void ConnectAudioRenderers()
         {
             try
             {
-                // A non-zero KqyqiWAe9D is kept as is. These source modes are always treated as
+                // A non-zero totalAudioStreams is kept as is. These source modes are always treated as
                 // having one audio stream.
-                if (KqyqiWAe9D == 0)
+                if (totalAudioStreams == 0)
                 {
                     if (Source_Mode == VFMediaPlayerSource.MMS_WMV_DS
                         || Source_Mode == VFMediaPlayerSource.LAV
@@ -28,17 +28,17 @@ namespace VisioForge.Controls.MediaPlayer
                         || Source_Mode == VFMediaPlayerSource.Memory_DS
                         || Source_Mode == VFMediaPlayerSource.File_FFMPEG)
                     {
-                        KqyqiWAe9D = 1;
+                        totalAudioStreams = 1;
                     }
                     else
                     {
-                        KqyqiWAe9D = sourceFileInfo.Audio_Streams_Count();
+                        totalAudioStreams = sourceFileInfo.Audio_Streams_Count();
                     }
                 }
 
                 // If no stream was counted, the splitter's audio output pin is used as a fallback.
                 // The pin is released at once because only its existence matters.
-                if (KqyqiWAe9D == 0)
+                if (totalAudioStreams == 0)
                 {
                     if (sourceSplitter == null)
                     {
@@ -52,14 +52,14 @@ namespace VisioForge.Controls.MediaPlayer
                         if (pin != null)
                         {
                             Marshal.ReleaseComObject(pin);
-                            KqyqiWAe9D = 1;
+                            totalAudioStreams = 1;
                         }
                     }
                 }
 
-                int streamCount = KqyqiWAe9D;
-                // When UKJqLx0jl8 is set, at most one channel is connected.
-                if (UKJqLx0jl8 != null && streamCount > 0)
+                int streamCount = totalAudioStreams;
+                // When streamSelector is set, at most one channel is connected.
+                if (streamSelector != null && streamCount > 0)
                 {
                     streamCount = 1;
                 }
@@ -90,29 +90,29 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                 }
 
-                if (streamCount - F5DTSbOULL.Count > 0)
+                if (streamCount - extraAudioFiles.Count > 0)
                 {
                     // The first non-null candidate wins, with audioOutputFilter as the default.
-                    IBaseFilter sourceFilter = F7EDFLThTV?.Filter ?? s9Kq44dPPb?.Filter ?? WPBDSDD8N2?.Filter ?? audioOutputFilter;
-                    ConnectChannel(sourceFilter, jxHqlfD1yx, BsTq3aPO2Q);
+                    IBaseFilter sourceFilter = audioChannelMapper1?.Filter ?? audioEnhancer1?.Filter ?? customAudioDecoder1?.Filter ?? audioOutputFilter;
+                    ConnectChannel(sourceFilter, audioSampleGrabber1, audioRenderer1);
                 }
 
-                if (streamCount - F5DTSbOULL.Count > 1)
+                if (streamCount - extraAudioFiles.Count > 1)
                 {
-                    IBaseFilter sourceFilter = scuDtC4Od0?.Filter ?? UGiqoSJZwH?.Filter ?? yDpDpXt73C?.Filter ?? audioOutputFilter;
-                    ConnectChannel(sourceFilter, Uddqu7q245, MmCqKnILJN);
+                    IBaseFilter sourceFilter = audioChannelMapper2?.Filter ?? audioEnhancer2?.Filter ?? customAudioDecoder2?.Filter ?? audioOutputFilter;
+                    ConnectChannel(sourceFilter, audioSampleGrabber2, audioRenderer2);
                 }
 
-                if (streamCount - F5DTSbOULL.Count > 2)
+                if (streamCount - extraAudioFiles.Count > 2)
                 {
-                    IBaseFilter sourceFilter = CBMD5ucAWZ?.Filter ?? b9lqBJrcco?.Filter ?? Uo2DihpvVU?.Filter ?? audioOutputFilter;
-                    ConnectChannel(sourceFilter, xebqV8fcVf, wetqdHXJwa);
+                    IBaseFilter sourceFilter = audioChannelMapper3?.Filter ?? audioEnhancer3?.Filter ?? customAudioDecoder3?.Filter ?? audioOutputFilter;
+                    ConnectChannel(sourceFilter, audioSampleGrabber3, audioRenderer3);
                 }
 
-                if (streamCount - F5DTSbOULL.Count > 3)
+                if (streamCount - extraAudioFiles.Count > 3)
                 {
-                    IBaseFilter sourceFilter = EerDb0eGdP?.Filter ?? h1qqSrl4MF?.Filter ?? oOnDWeep9e?.Filter ?? audioOutputFilter;
-                    ConnectChannel(sourceFilter, FQtqZ38bsC, Jj4qXbb6KU);
+                    IBaseFilter sourceFilter = audioChannelMapper4?.Filter ?? audioEnhancer4?.Filter ?? customAudioDecoder4?.Filter ?? audioOutputFilter;
+                    ConnectChannel(sourceFilter, audioSampleGrabber4, audioRenderer4);
                 }
             }
             catch

@@ -39,7 +39,7 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public void Audio_OutputDevice_Volume_Set(int index, int volume)
         {
-            IBasicAudio[] outputs = { uibqadwqpD, fSWqMndchG, lviqHD3eUt, RYnq9oUgvE };
+            IBasicAudio[] outputs = { audioVolume1, audioVolume2, audioVolume3, audioVolume4 };
             if (index < 0 || index >= outputs.Length || outputs[index] == null)
             {
                 return;

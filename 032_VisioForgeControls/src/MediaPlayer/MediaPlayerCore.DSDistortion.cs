@@ -44,35 +44,35 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                // Any index other than -1 must lie below KqyqiWAe9D; otherwise the call does
+                // Any index other than -1 must lie below totalAudioStreams; otherwise the call does
                 // nothing.
-                if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= KqyqiWAe9D))
+                if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= totalAudioStreams))
                 {
                     return;
                 }
 
                 if (streamIndex == -1)
                 {
-                    ApplyDistortion(OxdqvSxWYK);
-                    ApplyDistortion(tsaqOjyQbf);
-                    ApplyDistortion(KNcqjApA2O);
-                    ApplyDistortion(kkxqPVpEkt);
+                    ApplyDistortion(audioProcessor0);
+                    ApplyDistortion(audioProcessor1);
+                    ApplyDistortion(audioProcessor2);
+                    ApplyDistortion(audioProcessor3);
                     return;
                 }
 
                 switch (streamIndex)
                 {
                     case 0:
-                        ApplyDistortion(OxdqvSxWYK);
+                        ApplyDistortion(audioProcessor0);
                         break;
                     case 1:
-                        ApplyDistortion(tsaqOjyQbf);
+                        ApplyDistortion(audioProcessor1);
                         break;
                     case 2:
-                        ApplyDistortion(KNcqjApA2O);
+                        ApplyDistortion(audioProcessor2);
                         break;
                     case 3:
-                        ApplyDistortion(kkxqPVpEkt);
+                        ApplyDistortion(audioProcessor3);
                         break;
                 }
             }

@@ -27,10 +27,10 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                // -1 means every stream. Any index at or above KqyqiWAe9D returns without a log
+                // -1 means every stream. Any index at or above totalAudioStreams returns without a log
                 // entry. Other negative values pass this check but match no case, so they also do
                 // nothing.
-                if (streamIndex != -1 && streamIndex >= KqyqiWAe9D)
+                if (streamIndex != -1 && streamIndex >= totalAudioStreams)
                 {
                     return;
                 }
@@ -41,125 +41,125 @@ namespace VisioForge.Controls.MediaPlayer
                     case -1:
                         // id is checked only against the upper bound. A negative id reaches the
                         // indexer, and anything it throws ends in the catch below.
-                        if (OxdqvSxWYK != null && id < OxdqvSxWYK.Filters.Count)
+                        if (audioProcessor0 != null && id < audioProcessor0.Filters.Count)
                         {
                             // GetType() is an exact match, so a subclass of DSEcho in slot id is
                             // skipped, as is a filter of any other type. Either case passes
                             // silently.
-                            if (OxdqvSxWYK.Filters[id].GetType() == typeof(DSEcho))
+                            if (audioProcessor0.Filters[id].GetType() == typeof(DSEcho))
                             {
-                                ((DSEcho)OxdqvSxWYK.Filters[id]).Feedback = feedback;
-                                ((DSEcho)OxdqvSxWYK.Filters[id]).LeftDelay = leftDelay;
-                                ((DSEcho)OxdqvSxWYK.Filters[id]).PanDelay = panDelay;
-                                ((DSEcho)OxdqvSxWYK.Filters[id]).RightDelay = rightDelay;
-                                ((DSEcho)OxdqvSxWYK.Filters[id]).WetDryMix = wetDryMix;
+                                ((DSEcho)audioProcessor0.Filters[id]).Feedback = feedback;
+                                ((DSEcho)audioProcessor0.Filters[id]).LeftDelay = leftDelay;
+                                ((DSEcho)audioProcessor0.Filters[id]).PanDelay = panDelay;
+                                ((DSEcho)audioProcessor0.Filters[id]).RightDelay = rightDelay;
+                                ((DSEcho)audioProcessor0.Filters[id]).WetDryMix = wetDryMix;
                             }
                         }
-                        if (tsaqOjyQbf != null && id < tsaqOjyQbf.Filters.Count)
+                        if (audioProcessor1 != null && id < audioProcessor1.Filters.Count)
                         {
-                            if (tsaqOjyQbf.Filters[id].GetType() == typeof(DSEcho))
+                            if (audioProcessor1.Filters[id].GetType() == typeof(DSEcho))
                             {
-                                ((DSEcho)tsaqOjyQbf.Filters[id]).Feedback = feedback;
-                                ((DSEcho)tsaqOjyQbf.Filters[id]).LeftDelay = leftDelay;
-                                ((DSEcho)tsaqOjyQbf.Filters[id]).PanDelay = panDelay;
-                                ((DSEcho)tsaqOjyQbf.Filters[id]).RightDelay = rightDelay;
-                                ((DSEcho)tsaqOjyQbf.Filters[id]).WetDryMix = wetDryMix;
+                                ((DSEcho)audioProcessor1.Filters[id]).Feedback = feedback;
+                                ((DSEcho)audioProcessor1.Filters[id]).LeftDelay = leftDelay;
+                                ((DSEcho)audioProcessor1.Filters[id]).PanDelay = panDelay;
+                                ((DSEcho)audioProcessor1.Filters[id]).RightDelay = rightDelay;
+                                ((DSEcho)audioProcessor1.Filters[id]).WetDryMix = wetDryMix;
                             }
                         }
-                        if (KNcqjApA2O != null && id < KNcqjApA2O.Filters.Count)
+                        if (audioProcessor2 != null && id < audioProcessor2.Filters.Count)
                         {
-                            if (KNcqjApA2O.Filters[id].GetType() == typeof(DSEcho))
+                            if (audioProcessor2.Filters[id].GetType() == typeof(DSEcho))
                             {
-                                ((DSEcho)KNcqjApA2O.Filters[id]).Feedback = feedback;
-                                ((DSEcho)KNcqjApA2O.Filters[id]).LeftDelay = leftDelay;
-                                ((DSEcho)KNcqjApA2O.Filters[id]).PanDelay = panDelay;
-                                ((DSEcho)KNcqjApA2O.Filters[id]).RightDelay = rightDelay;
-                                ((DSEcho)KNcqjApA2O.Filters[id]).WetDryMix = wetDryMix;
+                                ((DSEcho)audioProcessor2.Filters[id]).Feedback = feedback;
+                                ((DSEcho)audioProcessor2.Filters[id]).LeftDelay = leftDelay;
+                                ((DSEcho)audioProcessor2.Filters[id]).PanDelay = panDelay;
+                                ((DSEcho)audioProcessor2.Filters[id]).RightDelay = rightDelay;
+                                ((DSEcho)audioProcessor2.Filters[id]).WetDryMix = wetDryMix;
                             }
                         }
-                        if (kkxqPVpEkt != null && id < kkxqPVpEkt.Filters.Count)
+                        if (audioProcessor3 != null && id < audioProcessor3.Filters.Count)
                         {
-                            if (kkxqPVpEkt.Filters[id].GetType() == typeof(DSEcho))
+                            if (audioProcessor3.Filters[id].GetType() == typeof(DSEcho))
                             {
-                                ((DSEcho)kkxqPVpEkt.Filters[id]).Feedback = feedback;
-                                ((DSEcho)kkxqPVpEkt.Filters[id]).LeftDelay = leftDelay;
-                                ((DSEcho)kkxqPVpEkt.Filters[id]).PanDelay = panDelay;
-                                ((DSEcho)kkxqPVpEkt.Filters[id]).RightDelay = rightDelay;
-                                ((DSEcho)kkxqPVpEkt.Filters[id]).WetDryMix = wetDryMix;
+                                ((DSEcho)audioProcessor3.Filters[id]).Feedback = feedback;
+                                ((DSEcho)audioProcessor3.Filters[id]).LeftDelay = leftDelay;
+                                ((DSEcho)audioProcessor3.Filters[id]).PanDelay = panDelay;
+                                ((DSEcho)audioProcessor3.Filters[id]).RightDelay = rightDelay;
+                                ((DSEcho)audioProcessor3.Filters[id]).WetDryMix = wetDryMix;
                             }
                         }
                         break;
                     case 0:
                         // With a single stream, a missing holder or an out-of-range id ends the
                         // call, as nothing else would run after this case.
-                        if (OxdqvSxWYK == null)
+                        if (audioProcessor0 == null)
                         {
                             return;
                         }
-                        if (id >= OxdqvSxWYK.Filters.Count)
+                        if (id >= audioProcessor0.Filters.Count)
                         {
                             return;
                         }
-                        if (OxdqvSxWYK.Filters[id].GetType() == typeof(DSEcho))
+                        if (audioProcessor0.Filters[id].GetType() == typeof(DSEcho))
                         {
-                            ((DSEcho)OxdqvSxWYK.Filters[id]).Feedback = feedback;
-                            ((DSEcho)OxdqvSxWYK.Filters[id]).LeftDelay = leftDelay;
-                            ((DSEcho)OxdqvSxWYK.Filters[id]).PanDelay = panDelay;
-                            ((DSEcho)OxdqvSxWYK.Filters[id]).RightDelay = rightDelay;
-                            ((DSEcho)OxdqvSxWYK.Filters[id]).WetDryMix = wetDryMix;
+                            ((DSEcho)audioProcessor0.Filters[id]).Feedback = feedback;
+                            ((DSEcho)audioProcessor0.Filters[id]).LeftDelay = leftDelay;
+                            ((DSEcho)audioProcessor0.Filters[id]).PanDelay = panDelay;
+                            ((DSEcho)audioProcessor0.Filters[id]).RightDelay = rightDelay;
+                            ((DSEcho)audioProcessor0.Filters[id]).WetDryMix = wetDryMix;
                         }
                         break;
                     case 1:
                         // This nested null check has the same effect as the early returns in cases
                         // 0 and 2, because only break follows it.
-                        if (tsaqOjyQbf != null)
+                        if (audioProcessor1 != null)
                         {
-                            if (id >= tsaqOjyQbf.Filters.Count)
+                            if (id >= audioProcessor1.Filters.Count)
                             {
                                 return;
                             }
-                            if (tsaqOjyQbf.Filters[id].GetType() == typeof(DSEcho))
+                            if (audioProcessor1.Filters[id].GetType() == typeof(DSEcho))
                             {
-                                ((DSEcho)tsaqOjyQbf.Filters[id]).Feedback = feedback;
-                                ((DSEcho)tsaqOjyQbf.Filters[id]).LeftDelay = leftDelay;
-                                ((DSEcho)tsaqOjyQbf.Filters[id]).PanDelay = panDelay;
-                                ((DSEcho)tsaqOjyQbf.Filters[id]).RightDelay = rightDelay;
-                                ((DSEcho)tsaqOjyQbf.Filters[id]).WetDryMix = wetDryMix;
+                                ((DSEcho)audioProcessor1.Filters[id]).Feedback = feedback;
+                                ((DSEcho)audioProcessor1.Filters[id]).LeftDelay = leftDelay;
+                                ((DSEcho)audioProcessor1.Filters[id]).PanDelay = panDelay;
+                                ((DSEcho)audioProcessor1.Filters[id]).RightDelay = rightDelay;
+                                ((DSEcho)audioProcessor1.Filters[id]).WetDryMix = wetDryMix;
                             }
                         }
                         break;
                     case 2:
-                        if (KNcqjApA2O == null)
+                        if (audioProcessor2 == null)
                         {
                             return;
                         }
-                        if (id >= KNcqjApA2O.Filters.Count)
+                        if (id >= audioProcessor2.Filters.Count)
                         {
                             return;
                         }
-                        if (KNcqjApA2O.Filters[id].GetType() == typeof(DSEcho))
+                        if (audioProcessor2.Filters[id].GetType() == typeof(DSEcho))
                         {
-                            ((DSEcho)KNcqjApA2O.Filters[id]).Feedback = feedback;
-                            ((DSEcho)KNcqjApA2O.Filters[id]).LeftDelay = leftDelay;
-                            ((DSEcho)KNcqjApA2O.Filters[id]).PanDelay = panDelay;
-                            ((DSEcho)KNcqjApA2O.Filters[id]).RightDelay = rightDelay;
-                            ((DSEcho)KNcqjApA2O.Filters[id]).WetDryMix = wetDryMix;
+                            ((DSEcho)audioProcessor2.Filters[id]).Feedback = feedback;
+                            ((DSEcho)audioProcessor2.Filters[id]).LeftDelay = leftDelay;
+                            ((DSEcho)audioProcessor2.Filters[id]).PanDelay = panDelay;
+                            ((DSEcho)audioProcessor2.Filters[id]).RightDelay = rightDelay;
+                            ((DSEcho)audioProcessor2.Filters[id]).WetDryMix = wetDryMix;
                         }
                         break;
                     case 3:
-                        if (kkxqPVpEkt != null)
+                        if (audioProcessor3 != null)
                         {
-                            if (id >= kkxqPVpEkt.Filters.Count)
+                            if (id >= audioProcessor3.Filters.Count)
                             {
                                 return;
                             }
-                            if (kkxqPVpEkt.Filters[id].GetType() == typeof(DSEcho))
+                            if (audioProcessor3.Filters[id].GetType() == typeof(DSEcho))
                             {
-                                ((DSEcho)kkxqPVpEkt.Filters[id]).Feedback = feedback;
-                                ((DSEcho)kkxqPVpEkt.Filters[id]).LeftDelay = leftDelay;
-                                ((DSEcho)kkxqPVpEkt.Filters[id]).PanDelay = panDelay;
-                                ((DSEcho)kkxqPVpEkt.Filters[id]).RightDelay = rightDelay;
-                                ((DSEcho)kkxqPVpEkt.Filters[id]).WetDryMix = wetDryMix;
+                                ((DSEcho)audioProcessor3.Filters[id]).Feedback = feedback;
+                                ((DSEcho)audioProcessor3.Filters[id]).LeftDelay = leftDelay;
+                                ((DSEcho)audioProcessor3.Filters[id]).PanDelay = panDelay;
+                                ((DSEcho)audioProcessor3.Filters[id]).RightDelay = rightDelay;
+                                ((DSEcho)audioProcessor3.Filters[id]).WetDryMix = wetDryMix;
                             }
                         }
                         break;

@@ -23,33 +23,33 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                // Only indexes 0 to 3 map to a processor; an index below KqyqiWAe9D but above 3
+                // Only indexes 0 to 3 map to a processor; an index below totalAudioStreams but above 3
                 // does nothing. Values below -1 fall through both branches and are ignored.
-                if (streamIndex < this.KqyqiWAe9D && streamIndex >= 0)
+                if (streamIndex < this.totalAudioStreams && streamIndex >= 0)
                 {
                     switch (streamIndex)
                     {
                         case 0:
-                            ApplyDSParamEQSettings(this.OxdqvSxWYK, id, bandwidth, center, gain);
+                            ApplyDSParamEQSettings(this.audioProcessor0, id, bandwidth, center, gain);
                             break;
                         case 1:
-                            ApplyDSParamEQSettings(this.tsaqOjyQbf, id, bandwidth, center, gain);
+                            ApplyDSParamEQSettings(this.audioProcessor1, id, bandwidth, center, gain);
                             break;
                         case 2:
-                            ApplyDSParamEQSettings(this.KNcqjApA2O, id, bandwidth, center, gain);
+                            ApplyDSParamEQSettings(this.audioProcessor2, id, bandwidth, center, gain);
                             break;
                         case 3:
-                            ApplyDSParamEQSettings(this.kkxqPVpEkt, id, bandwidth, center, gain);
+                            ApplyDSParamEQSettings(this.audioProcessor3, id, bandwidth, center, gain);
                             break;
                     }
                 }
                 else if (streamIndex == -1)
                 {
                     // -1 applies the same settings to all four processors.
-                    ApplyDSParamEQSettings(this.OxdqvSxWYK, id, bandwidth, center, gain);
-                    ApplyDSParamEQSettings(this.tsaqOjyQbf, id, bandwidth, center, gain);
-                    ApplyDSParamEQSettings(this.KNcqjApA2O, id, bandwidth, center, gain);
-                    ApplyDSParamEQSettings(this.kkxqPVpEkt, id, bandwidth, center, gain);
+                    ApplyDSParamEQSettings(this.audioProcessor0, id, bandwidth, center, gain);
+                    ApplyDSParamEQSettings(this.audioProcessor1, id, bandwidth, center, gain);
+                    ApplyDSParamEQSettings(this.audioProcessor2, id, bandwidth, center, gain);
+                    ApplyDSParamEQSettings(this.audioProcessor3, id, bandwidth, center, gain);
                 }
             }
             catch (Exception ex)

@@ -19,10 +19,10 @@ namespace VisioForge.Controls.MediaPlayer
 		{
 			try
 			{
-				// A streamIndex at or above KqyqiWAe9D leaves every filter untouched. Indexes
+				// A streamIndex at or above totalAudioStreams leaves every filter untouched. Indexes
 				// below it that have no case, such as -2, also fall through the switch and change
 				// nothing.
-				if (streamIndex >= KqyqiWAe9D) return;
+				if (streamIndex >= totalAudioStreams) return;
 				switch (streamIndex)
 				{
 					// The four values are assigned one after another, so if a setter throws, the
@@ -32,88 +32,88 @@ namespace VisioForge.Controls.MediaPlayer
 						// type is skipped silently. A subclass of DSWavesReverb also counts as
 						// another type. A null entry at id makes GetType throw, which is caught
 						// and logged below.
-						if (OxdqvSxWYK != null)
-							if (id < OxdqvSxWYK.Filters.Count)
-								if (OxdqvSxWYK.Filters[id].GetType() == typeof(DSWavesReverb))
+						if (audioProcessor0 != null)
+							if (id < audioProcessor0.Filters.Count)
+								if (audioProcessor0.Filters[id].GetType() == typeof(DSWavesReverb))
 								{
-									((DSWavesReverb)OxdqvSxWYK.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
-									((DSWavesReverb)OxdqvSxWYK.Filters[id]).InGain = inGain;
-									((DSWavesReverb)OxdqvSxWYK.Filters[id]).ReverbMix = reverbMix;
-									((DSWavesReverb)OxdqvSxWYK.Filters[id]).ReverbTime = reverbTime;
+									((DSWavesReverb)audioProcessor0.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
+									((DSWavesReverb)audioProcessor0.Filters[id]).InGain = inGain;
+									((DSWavesReverb)audioProcessor0.Filters[id]).ReverbMix = reverbMix;
+									((DSWavesReverb)audioProcessor0.Filters[id]).ReverbTime = reverbTime;
 								}
 						break;
 					case (1):
-						if (tsaqOjyQbf != null)
-							if (id < tsaqOjyQbf.Filters.Count)
-								if (tsaqOjyQbf.Filters[id].GetType() == typeof(DSWavesReverb))
+						if (audioProcessor1 != null)
+							if (id < audioProcessor1.Filters.Count)
+								if (audioProcessor1.Filters[id].GetType() == typeof(DSWavesReverb))
 								{
-									((DSWavesReverb)tsaqOjyQbf.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
-									((DSWavesReverb)tsaqOjyQbf.Filters[id]).InGain = inGain;
-									((DSWavesReverb)tsaqOjyQbf.Filters[id]).ReverbMix = reverbMix;
-									((DSWavesReverb)tsaqOjyQbf.Filters[id]).ReverbTime = reverbTime;
+									((DSWavesReverb)audioProcessor1.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
+									((DSWavesReverb)audioProcessor1.Filters[id]).InGain = inGain;
+									((DSWavesReverb)audioProcessor1.Filters[id]).ReverbMix = reverbMix;
+									((DSWavesReverb)audioProcessor1.Filters[id]).ReverbTime = reverbTime;
 								}
 						break;
 					case (2):
-						if (KNcqjApA2O != null)
-							if (id < KNcqjApA2O.Filters.Count)
-								if (KNcqjApA2O.Filters[id].GetType() == typeof(DSWavesReverb))
+						if (audioProcessor2 != null)
+							if (id < audioProcessor2.Filters.Count)
+								if (audioProcessor2.Filters[id].GetType() == typeof(DSWavesReverb))
 								{
-									((DSWavesReverb)KNcqjApA2O.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
-									((DSWavesReverb)KNcqjApA2O.Filters[id]).InGain = inGain;
-									((DSWavesReverb)KNcqjApA2O.Filters[id]).ReverbMix = reverbMix;
-									((DSWavesReverb)KNcqjApA2O.Filters[id]).ReverbTime = reverbTime;
+									((DSWavesReverb)audioProcessor2.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
+									((DSWavesReverb)audioProcessor2.Filters[id]).InGain = inGain;
+									((DSWavesReverb)audioProcessor2.Filters[id]).ReverbMix = reverbMix;
+									((DSWavesReverb)audioProcessor2.Filters[id]).ReverbTime = reverbTime;
 								}
 						break;
 					case (3):
-						if (kkxqPVpEkt != null)
-							if (id < kkxqPVpEkt.Filters.Count)
-								if (kkxqPVpEkt.Filters[id].GetType() == typeof(DSWavesReverb))
+						if (audioProcessor3 != null)
+							if (id < audioProcessor3.Filters.Count)
+								if (audioProcessor3.Filters[id].GetType() == typeof(DSWavesReverb))
 								{
-									((DSWavesReverb)kkxqPVpEkt.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
-									((DSWavesReverb)kkxqPVpEkt.Filters[id]).InGain = inGain;
-									((DSWavesReverb)kkxqPVpEkt.Filters[id]).ReverbMix = reverbMix;
-									((DSWavesReverb)kkxqPVpEkt.Filters[id]).ReverbTime = reverbTime;
+									((DSWavesReverb)audioProcessor3.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
+									((DSWavesReverb)audioProcessor3.Filters[id]).InGain = inGain;
+									((DSWavesReverb)audioProcessor3.Filters[id]).ReverbMix = reverbMix;
+									((DSWavesReverb)audioProcessor3.Filters[id]).ReverbTime = reverbTime;
 								}
 						break;
 					// Each stream is checked on its own, so a missing or mismatched one does not
 					// stop the rest. An exception ends the whole pass, though, and leaves the
 					// later streams unchanged.
 					case (-1):
-						if (OxdqvSxWYK != null)
-							if (id < OxdqvSxWYK.Filters.Count)
-								if (OxdqvSxWYK.Filters[id].GetType() == typeof(DSWavesReverb))
+						if (audioProcessor0 != null)
+							if (id < audioProcessor0.Filters.Count)
+								if (audioProcessor0.Filters[id].GetType() == typeof(DSWavesReverb))
 								{
-									((DSWavesReverb)OxdqvSxWYK.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
-									((DSWavesReverb)OxdqvSxWYK.Filters[id]).InGain = inGain;
-									((DSWavesReverb)OxdqvSxWYK.Filters[id]).ReverbMix = reverbMix;
-									((DSWavesReverb)OxdqvSxWYK.Filters[id]).ReverbTime = reverbTime;
+									((DSWavesReverb)audioProcessor0.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
+									((DSWavesReverb)audioProcessor0.Filters[id]).InGain = inGain;
+									((DSWavesReverb)audioProcessor0.Filters[id]).ReverbMix = reverbMix;
+									((DSWavesReverb)audioProcessor0.Filters[id]).ReverbTime = reverbTime;
 								}
-						if (tsaqOjyQbf != null)
-							if (id < tsaqOjyQbf.Filters.Count)
-								if (tsaqOjyQbf.Filters[id].GetType() == typeof(DSWavesReverb))
+						if (audioProcessor1 != null)
+							if (id < audioProcessor1.Filters.Count)
+								if (audioProcessor1.Filters[id].GetType() == typeof(DSWavesReverb))
 								{
-									((DSWavesReverb)tsaqOjyQbf.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
-									((DSWavesReverb)tsaqOjyQbf.Filters[id]).InGain = inGain;
-									((DSWavesReverb)tsaqOjyQbf.Filters[id]).ReverbMix = reverbMix;
-									((DSWavesReverb)tsaqOjyQbf.Filters[id]).ReverbTime = reverbTime;
+									((DSWavesReverb)audioProcessor1.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
+									((DSWavesReverb)audioProcessor1.Filters[id]).InGain = inGain;
+									((DSWavesReverb)audioProcessor1.Filters[id]).ReverbMix = reverbMix;
+									((DSWavesReverb)audioProcessor1.Filters[id]).ReverbTime = reverbTime;
 								}
-						if (KNcqjApA2O != null)
-							if (id < KNcqjApA2O.Filters.Count)
-								if (KNcqjApA2O.Filters[id].GetType() == typeof(DSWavesReverb))
+						if (audioProcessor2 != null)
+							if (id < audioProcessor2.Filters.Count)
+								if (audioProcessor2.Filters[id].GetType() == typeof(DSWavesReverb))
 								{
-									((DSWavesReverb)KNcqjApA2O.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
-									((DSWavesReverb)KNcqjApA2O.Filters[id]).InGain = inGain;
-									((DSWavesReverb)KNcqjApA2O.Filters[id]).ReverbMix = reverbMix;
-									((DSWavesReverb)KNcqjApA2O.Filters[id]).ReverbTime = reverbTime;
+									((DSWavesReverb)audioProcessor2.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
+									((DSWavesReverb)audioProcessor2.Filters[id]).InGain = inGain;
+									((DSWavesReverb)audioProcessor2.Filters[id]).ReverbMix = reverbMix;
+									((DSWavesReverb)audioProcessor2.Filters[id]).ReverbTime = reverbTime;
 								}
-						if (kkxqPVpEkt != null)
-							if (id < kkxqPVpEkt.Filters.Count)
-								if (kkxqPVpEkt.Filters[id].GetType() == typeof(DSWavesReverb))
+						if (audioProcessor3 != null)
+							if (id < audioProcessor3.Filters.Count)
+								if (audioProcessor3.Filters[id].GetType() == typeof(DSWavesReverb))
 								{
-									((DSWavesReverb)kkxqPVpEkt.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
-									((DSWavesReverb)kkxqPVpEkt.Filters[id]).InGain = inGain;
-									((DSWavesReverb)kkxqPVpEkt.Filters[id]).ReverbMix = reverbMix;
-									((DSWavesReverb)kkxqPVpEkt.Filters[id]).ReverbTime = reverbTime;
+									((DSWavesReverb)audioProcessor3.Filters[id]).HighFreqRTRatio = highFreqRTRatio;
+									((DSWavesReverb)audioProcessor3.Filters[id]).InGain = inGain;
+									((DSWavesReverb)audioProcessor3.Filters[id]).ReverbMix = reverbMix;
+									((DSWavesReverb)audioProcessor3.Filters[id]).ReverbTime = reverbTime;
 								}
 
 						break;
@@ -137,85 +137,85 @@ namespace VisioForge.Controls.MediaPlayer
 		{
 			try
 			{
-				if (streamIndex >= KqyqiWAe9D) return;
+				if (streamIndex >= totalAudioStreams) return;
 				switch (streamIndex)
 				{
 					case (0):
 						// The int arguments are cast to uint. In the default unchecked context a
 						// negative value wraps instead of failing, so -1 becomes 4294967295.
-						if (OxdqvSxWYK != null)
-							if (id < OxdqvSxWYK.Filters.Count)
-								if (OxdqvSxWYK.Filters[id].GetType() == typeof(DynamicAmplify))
+						if (audioProcessor0 != null)
+							if (id < audioProcessor0.Filters.Count)
+								if (audioProcessor0.Filters[id].GetType() == typeof(DynamicAmplify))
 								{
-									((DynamicAmplify)OxdqvSxWYK.Filters[id]).AttackTime = (uint)attackTime;
-									((DynamicAmplify)OxdqvSxWYK.Filters[id]).MaxAmplification = (uint)maxAmplification;
-									((DynamicAmplify)OxdqvSxWYK.Filters[id]).ReleaseTime = (uint)releaseTime;
+									((DynamicAmplify)audioProcessor0.Filters[id]).AttackTime = (uint)attackTime;
+									((DynamicAmplify)audioProcessor0.Filters[id]).MaxAmplification = (uint)maxAmplification;
+									((DynamicAmplify)audioProcessor0.Filters[id]).ReleaseTime = (uint)releaseTime;
 								}
 						break;
 					case (1):
-						if (tsaqOjyQbf != null)
-							if (id < tsaqOjyQbf.Filters.Count)
-								if (tsaqOjyQbf.Filters[id].GetType() == typeof(DynamicAmplify))
+						if (audioProcessor1 != null)
+							if (id < audioProcessor1.Filters.Count)
+								if (audioProcessor1.Filters[id].GetType() == typeof(DynamicAmplify))
 								{
-									((DynamicAmplify)tsaqOjyQbf.Filters[id]).AttackTime = (uint)attackTime;
-									((DynamicAmplify)tsaqOjyQbf.Filters[id]).MaxAmplification = (uint)maxAmplification;
-									((DynamicAmplify)tsaqOjyQbf.Filters[id]).ReleaseTime = (uint)releaseTime;
+									((DynamicAmplify)audioProcessor1.Filters[id]).AttackTime = (uint)attackTime;
+									((DynamicAmplify)audioProcessor1.Filters[id]).MaxAmplification = (uint)maxAmplification;
+									((DynamicAmplify)audioProcessor1.Filters[id]).ReleaseTime = (uint)releaseTime;
 								}
 						break;
 					case (2):
-						if (KNcqjApA2O != null)
-							if (id < KNcqjApA2O.Filters.Count)
-								if (KNcqjApA2O.Filters[id].GetType() == typeof(DynamicAmplify))
+						if (audioProcessor2 != null)
+							if (id < audioProcessor2.Filters.Count)
+								if (audioProcessor2.Filters[id].GetType() == typeof(DynamicAmplify))
 								{
-									((DynamicAmplify)KNcqjApA2O.Filters[id]).AttackTime = (uint)attackTime;
-									((DynamicAmplify)KNcqjApA2O.Filters[id]).MaxAmplification = (uint)maxAmplification;
-									((DynamicAmplify)KNcqjApA2O.Filters[id]).ReleaseTime = (uint)releaseTime;
+									((DynamicAmplify)audioProcessor2.Filters[id]).AttackTime = (uint)attackTime;
+									((DynamicAmplify)audioProcessor2.Filters[id]).MaxAmplification = (uint)maxAmplification;
+									((DynamicAmplify)audioProcessor2.Filters[id]).ReleaseTime = (uint)releaseTime;
 								}
 						break;
 					case (3):
-						if (kkxqPVpEkt != null)
-							if (id < kkxqPVpEkt.Filters.Count)
-								if (kkxqPVpEkt.Filters[id].GetType() == typeof(DynamicAmplify))
+						if (audioProcessor3 != null)
+							if (id < audioProcessor3.Filters.Count)
+								if (audioProcessor3.Filters[id].GetType() == typeof(DynamicAmplify))
 								{
-									((DynamicAmplify)kkxqPVpEkt.Filters[id]).AttackTime = (uint)attackTime;
-									((DynamicAmplify)kkxqPVpEkt.Filters[id]).MaxAmplification = (uint)maxAmplification;
-									((DynamicAmplify)kkxqPVpEkt.Filters[id]).ReleaseTime = (uint)releaseTime;
+									((DynamicAmplify)audioProcessor3.Filters[id]).AttackTime = (uint)attackTime;
+									((DynamicAmplify)audioProcessor3.Filters[id]).MaxAmplification = (uint)maxAmplification;
+									((DynamicAmplify)audioProcessor3.Filters[id]).ReleaseTime = (uint)releaseTime;
 								}
 						break;
 					// Streams are updated in turn from 0 to 3. An exception in one stops the
 					// updates for the streams after it.
 					case (-1):
-						if (OxdqvSxWYK != null)
-							if (id < OxdqvSxWYK.Filters.Count)
-								if (OxdqvSxWYK.Filters[id].GetType() == typeof(DynamicAmplify))
+						if (audioProcessor0 != null)
+							if (id < audioProcessor0.Filters.Count)
+								if (audioProcessor0.Filters[id].GetType() == typeof(DynamicAmplify))
 								{
-									((DynamicAmplify)OxdqvSxWYK.Filters[id]).AttackTime = (uint)attackTime;
-									((DynamicAmplify)OxdqvSxWYK.Filters[id]).MaxAmplification = (uint)maxAmplification;
-									((DynamicAmplify)OxdqvSxWYK.Filters[id]).ReleaseTime = (uint)releaseTime;
+									((DynamicAmplify)audioProcessor0.Filters[id]).AttackTime = (uint)attackTime;
+									((DynamicAmplify)audioProcessor0.Filters[id]).MaxAmplification = (uint)maxAmplification;
+									((DynamicAmplify)audioProcessor0.Filters[id]).ReleaseTime = (uint)releaseTime;
 								}
-						if (tsaqOjyQbf != null)
-							if (id < tsaqOjyQbf.Filters.Count)
-								if (tsaqOjyQbf.Filters[id].GetType() == typeof(DynamicAmplify))
+						if (audioProcessor1 != null)
+							if (id < audioProcessor1.Filters.Count)
+								if (audioProcessor1.Filters[id].GetType() == typeof(DynamicAmplify))
 								{
-									((DynamicAmplify)tsaqOjyQbf.Filters[id]).AttackTime = (uint)attackTime;
-									((DynamicAmplify)tsaqOjyQbf.Filters[id]).MaxAmplification = (uint)maxAmplification;
-									((DynamicAmplify)tsaqOjyQbf.Filters[id]).ReleaseTime = (uint)releaseTime;
+									((DynamicAmplify)audioProcessor1.Filters[id]).AttackTime = (uint)attackTime;
+									((DynamicAmplify)audioProcessor1.Filters[id]).MaxAmplification = (uint)maxAmplification;
+									((DynamicAmplify)audioProcessor1.Filters[id]).ReleaseTime = (uint)releaseTime;
 								}
-						if (KNcqjApA2O != null)
-							if (id < KNcqjApA2O.Filters.Count)
-								if (KNcqjApA2O.Filters[id].GetType() == typeof(DynamicAmplify))
+						if (audioProcessor2 != null)
+							if (id < audioProcessor2.Filters.Count)
+								if (audioProcessor2.Filters[id].GetType() == typeof(DynamicAmplify))
 								{
-									((DynamicAmplify)KNcqjApA2O.Filters[id]).AttackTime = (uint)attackTime;
-									((DynamicAmplify)KNcqjApA2O.Filters[id]).MaxAmplification = (uint)maxAmplification;
-									((DynamicAmplify)KNcqjApA2O.Filters[id]).ReleaseTime = (uint)releaseTime;
+									((DynamicAmplify)audioProcessor2.Filters[id]).AttackTime = (uint)attackTime;
+									((DynamicAmplify)audioProcessor2.Filters[id]).MaxAmplification = (uint)maxAmplification;
+									((DynamicAmplify)audioProcessor2.Filters[id]).ReleaseTime = (uint)releaseTime;
 								}
-						if (kkxqPVpEkt != null)
-							if (id < kkxqPVpEkt.Filters.Count)
-								if (kkxqPVpEkt.Filters[id].GetType() == typeof(DynamicAmplify))
+						if (audioProcessor3 != null)
+							if (id < audioProcessor3.Filters.Count)
+								if (audioProcessor3.Filters[id].GetType() == typeof(DynamicAmplify))
 								{
-									((DynamicAmplify)kkxqPVpEkt.Filters[id]).AttackTime = (uint)attackTime;
-									((DynamicAmplify)kkxqPVpEkt.Filters[id]).MaxAmplification = (uint)maxAmplification;
-									((DynamicAmplify)kkxqPVpEkt.Filters[id]).ReleaseTime = (uint)releaseTime;
+									((DynamicAmplify)audioProcessor3.Filters[id]).AttackTime = (uint)attackTime;
+									((DynamicAmplify)audioProcessor3.Filters[id]).MaxAmplification = (uint)maxAmplification;
+									((DynamicAmplify)audioProcessor3.Filters[id]).ReleaseTime = (uint)releaseTime;
 								}
 
 						break;

@@ -72,13 +72,13 @@ namespace VisioForge.Controls.MediaPlayer
                 // The other branch treats the navigator itself as the upstream video filter.
                 if (!this.WVyvHXUgtVrNk6yS3Gq(Custom_Video_Decoder))
                 {
-                    this.MPgDoIwmYD = new DSCatFilter(this.Logger)
+                    this.customVideoDecoder = new DSCatFilter(this.Logger)
                     {
                         FilterCategory = FilterCategory.LegacyAmFilterCategory,
                         Name = Custom_Video_Decoder
                     };
 
-                    if (!this.MPgDoIwmYD.Init(this.playerGraph))
+                    if (!this.customVideoDecoder.Init(this.playerGraph))
                     {
                         var logger = Logger;
                         if (logger != null)
@@ -86,8 +86,8 @@ namespace VisioForge.Controls.MediaPlayer
                             logger.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_init_custom_video_decoder + Custom_Video_Decoder);
                         }
 
-                        this.MPgDoIwmYD.Dispose();
-                        this.MPgDoIwmYD = null;
+                        this.customVideoDecoder.Dispose();
+                        this.customVideoDecoder = null;
                     }
                     else
                     {
@@ -95,7 +95,7 @@ namespace VisioForge.Controls.MediaPlayer
                         // pin.
                         IPin outPin = FilterHelper.GetFreePinWithMediaSubType(this.mainSourceFilter, PinDirection.Output, MediaSubType.Mpeg2Video);
 
-                        if (this.MPgDoIwmYD.ConnectIn(this.playerGraph, outPin, false, false, null) != 0)
+                        if (this.customVideoDecoder.ConnectIn(this.playerGraph, outPin, false, false, null) != 0)
                         {
                             var logger = Logger;
                             if (logger != null)
@@ -113,7 +113,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     // This is null when the decoder failed to init. The navigator is not used as a
                     // fallback here.
-                    this.videoOutputFilter = this.MPgDoIwmYD?.Filter;
+                    this.videoOutputFilter = this.customVideoDecoder?.Filter;
                 }
                 else
                 {
@@ -193,13 +193,13 @@ namespace VisioForge.Controls.MediaPlayer
 
             if (!this.WVyvHXUgtVrNk6yS3Gq(Custom_Audio_Decoder))
             {
-                this.WPBDSDD8N2 = new DSCatFilter(this.Logger)
+                this.customAudioDecoder1 = new DSCatFilter(this.Logger)
                 {
                     FilterCategory = FilterCategory.LegacyAmFilterCategory,
                     Name = Custom_Audio_Decoder
                 };
 
-                if (!WPBDSDD8N2.Init(playerGraph))
+                if (!customAudioDecoder1.Init(playerGraph))
                 {
                     var logger = Logger;
                     if (logger != null)
@@ -207,8 +207,8 @@ namespace VisioForge.Controls.MediaPlayer
                         logger.Error("Unable to init custom audio decoder " + Custom_Audio_Decoder);
                     }
 
-                    this.WPBDSDD8N2.Dispose();
-                    this.WPBDSDD8N2 = null;
+                    this.customAudioDecoder1.Dispose();
+                    this.customAudioDecoder1 = null;
                 }
                 else
                 {
@@ -226,7 +226,7 @@ namespace VisioForge.Controls.MediaPlayer
                         outPin = FilterHelper.GetFreePinWithMediaSubType(this.mainSourceFilter, PinDirection.Output, MediaSubType.Mpeg2Audio);
                     }
 
-                    if (this.WPBDSDD8N2.ConnectIn(this.playerGraph, outPin, false, false, null) != 0)
+                    if (this.customAudioDecoder1.ConnectIn(this.playerGraph, outPin, false, false, null) != 0)
                     {
                         var logger = Logger;
                         if (logger != null)
@@ -243,7 +243,7 @@ namespace VisioForge.Controls.MediaPlayer
                     outPin = null;
                 }
 
-                this.audioOutputFilter = this.WPBDSDD8N2?.Filter;
+                this.audioOutputFilter = this.customAudioDecoder1?.Filter;
             }
             else
             {
@@ -252,7 +252,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                this.KqyqiWAe9D = 1;
+                this.totalAudioStreams = 1;
 
                 // Null renderers take precedence over the MIDI check and the normal audio
                 // renderers.

@@ -22,57 +22,57 @@ namespace VisioForge.Controls.MediaPlayer
             // so a failed update gives no signal.
             try
             {
-                // Indices at or above KqyqiWAe9D are ignored. -1 always passes this gate; other
+                // Indices at or above totalAudioStreams are ignored. -1 always passes this gate; other
                 // negative values pass too but end in the default branch without changes.
-                if (streamIndex < KqyqiWAe9D || streamIndex == -1)
+                if (streamIndex < totalAudioStreams || streamIndex == -1)
                 {
                     // With -1 the same effect slot is changed on each of the four streams in turn.
                     // A stream that is null, has too few filters, or holds another type at that
                     // slot is skipped, and the rest are still handled.
                     if (streamIndex == -1)
                     {
-                        if (OxdqvSxWYK != null)
+                        if (audioProcessor0 != null)
                         {
-                            if (id < OxdqvSxWYK.Filters.Count)
+                            if (id < audioProcessor0.Filters.Count)
                             {
                                 // This is an exact type match, so a type derived from ChannelOrder
                                 // at this slot is left unchanged.
-                                if (OxdqvSxWYK.Filters[id].GetType() == typeof(ChannelOrder))
+                                if (audioProcessor0.Filters[id].GetType() == typeof(ChannelOrder))
                                 {
-                                    ((ChannelOrder)OxdqvSxWYK.Filters[id]).SetOrder(orders);
+                                    ((ChannelOrder)audioProcessor0.Filters[id]).SetOrder(orders);
                                 }
                             }
                         }
 
-                        if (tsaqOjyQbf != null)
+                        if (audioProcessor1 != null)
                         {
-                            if (id < tsaqOjyQbf.Filters.Count)
+                            if (id < audioProcessor1.Filters.Count)
                             {
-                                if (tsaqOjyQbf.Filters[id].GetType() == typeof(ChannelOrder))
+                                if (audioProcessor1.Filters[id].GetType() == typeof(ChannelOrder))
                                 {
-                                    ((ChannelOrder)tsaqOjyQbf.Filters[id]).SetOrder(orders);
+                                    ((ChannelOrder)audioProcessor1.Filters[id]).SetOrder(orders);
                                 }
                             }
                         }
 
-                        if (KNcqjApA2O != null)
+                        if (audioProcessor2 != null)
                         {
-                            if (id < KNcqjApA2O.Filters.Count)
+                            if (id < audioProcessor2.Filters.Count)
                             {
-                                if (KNcqjApA2O.Filters[id].GetType() == typeof(ChannelOrder))
+                                if (audioProcessor2.Filters[id].GetType() == typeof(ChannelOrder))
                                 {
-                                    ((ChannelOrder)KNcqjApA2O.Filters[id]).SetOrder(orders);
+                                    ((ChannelOrder)audioProcessor2.Filters[id]).SetOrder(orders);
                                 }
                             }
                         }
 
-                        if (kkxqPVpEkt != null)
+                        if (audioProcessor3 != null)
                         {
-                            if (id < kkxqPVpEkt.Filters.Count)
+                            if (id < audioProcessor3.Filters.Count)
                             {
-                                if (kkxqPVpEkt.Filters[id].GetType() == typeof(ChannelOrder))
+                                if (audioProcessor3.Filters[id].GetType() == typeof(ChannelOrder))
                                 {
-                                    ((ChannelOrder)kkxqPVpEkt.Filters[id]).SetOrder(orders);
+                                    ((ChannelOrder)audioProcessor3.Filters[id]).SetOrder(orders);
                                 }
                             }
                         }
@@ -85,50 +85,50 @@ namespace VisioForge.Controls.MediaPlayer
                     switch (streamIndex)
                     {
                         case 0:
-                            if (OxdqvSxWYK != null)
+                            if (audioProcessor0 != null)
                             {
-                                if (id < OxdqvSxWYK.Filters.Count)
+                                if (id < audioProcessor0.Filters.Count)
                                 {
-                                    if (OxdqvSxWYK.Filters[id].GetType() ==
+                                    if (audioProcessor0.Filters[id].GetType() ==
                                         typeof(ChannelOrder))
                                     {
-                                        ((ChannelOrder)OxdqvSxWYK.Filters[id]).SetOrder(orders);
+                                        ((ChannelOrder)audioProcessor0.Filters[id]).SetOrder(orders);
                                     }
                                 }
                             }
                             break;
                         case 1:
-                            if (tsaqOjyQbf != null)
+                            if (audioProcessor1 != null)
                             {
-                                if (id < tsaqOjyQbf.Filters.Count)
+                                if (id < audioProcessor1.Filters.Count)
                                 {
-                                    if (tsaqOjyQbf.Filters[id].GetType() == typeof(ChannelOrder))
+                                    if (audioProcessor1.Filters[id].GetType() == typeof(ChannelOrder))
                                     {
-                                        ((ChannelOrder)tsaqOjyQbf.Filters[id]).SetOrder(orders);
+                                        ((ChannelOrder)audioProcessor1.Filters[id]).SetOrder(orders);
                                     }
                                 }
                             }
                             break;
                         case 2:
-                            if (KNcqjApA2O != null)
+                            if (audioProcessor2 != null)
                             {
-                                if (id < KNcqjApA2O.Filters.Count)
+                                if (id < audioProcessor2.Filters.Count)
                                 {
-                                    if (KNcqjApA2O.Filters[id].GetType() == typeof(ChannelOrder))
+                                    if (audioProcessor2.Filters[id].GetType() == typeof(ChannelOrder))
                                     {
-                                        ((ChannelOrder)KNcqjApA2O.Filters[id]).SetOrder(orders);
+                                        ((ChannelOrder)audioProcessor2.Filters[id]).SetOrder(orders);
                                     }
                                 }
                             }
                             break;
                         case 3:
-                            if (kkxqPVpEkt != null)
+                            if (audioProcessor3 != null)
                             {
-                                if (id < kkxqPVpEkt.Filters.Count)
+                                if (id < audioProcessor3.Filters.Count)
                                 {
-                                    if (kkxqPVpEkt.Filters[id].GetType() == typeof(ChannelOrder))
+                                    if (audioProcessor3.Filters[id].GetType() == typeof(ChannelOrder))
                                     {
-                                        ((ChannelOrder)kkxqPVpEkt.Filters[id]).SetOrder(orders);
+                                        ((ChannelOrder)audioProcessor3.Filters[id]).SetOrder(orders);
                                     }
                                 }
                             }
@@ -155,24 +155,24 @@ namespace VisioForge.Controls.MediaPlayer
             try
             {
                 // This is the same gate as in Audio_Effects_ChannelOrderEx: indices at or above
-                // KqyqiWAe9D do nothing.
-                if (streamIndex < KqyqiWAe9D || streamIndex == -1)
+                // totalAudioStreams do nothing.
+                if (streamIndex < totalAudioStreams || streamIndex == -1)
                 {
                     // Each case returns, so a single stream is cleared and the -1 block below is
                     // not reached.
                     switch (streamIndex)
                     {
                         case 0:
-                            OxdqvSxWYK.Filters.Clear();
+                            audioProcessor0.Filters.Clear();
                             return;
                         case 1:
-                            tsaqOjyQbf.Filters.Clear();
+                            audioProcessor1.Filters.Clear();
                             return;
                         case 2:
-                            KNcqjApA2O.Filters.Clear();
+                            audioProcessor2.Filters.Clear();
                             return;
                         case 3:
-                            kkxqPVpEkt.Filters.Clear();
+                            audioProcessor3.Filters.Clear();
                             return;
                     }
 
@@ -180,15 +180,15 @@ namespace VisioForge.Controls.MediaPlayer
                     // order, and if one throws, the streams after it keep their effects.
                     if (streamIndex == -1)
                     {
-                        OxdqvSxWYK.Filters.Clear();
-                        if (tsaqOjyQbf != null)
+                        audioProcessor0.Filters.Clear();
+                        if (audioProcessor1 != null)
                         {
-                            tsaqOjyQbf.Filters.Clear();
+                            audioProcessor1.Filters.Clear();
                         }
-                        KNcqjApA2O.Filters.Clear();
-                        if (kkxqPVpEkt != null)
+                        audioProcessor2.Filters.Clear();
+                        if (audioProcessor3 != null)
                         {
-                            kkxqPVpEkt.Filters.Clear();
+                            audioProcessor3.Filters.Clear();
                         }
                     }
                 }
@@ -210,18 +210,18 @@ namespace VisioForge.Controls.MediaPlayer
         {
             // Unlike the two methods above, nothing here catches exceptions, so a throw reaches
             // the caller.
-            if (streamIndex < KqyqiWAe9D)
+            if (streamIndex < totalAudioStreams)
             {
                 switch (streamIndex)
                 {
                     case 0:
-                        return OxdqvSxWYK.Filters.Count;
+                        return audioProcessor0.Filters.Count;
                     case 1:
-                        return tsaqOjyQbf.Filters.Count;
+                        return audioProcessor1.Filters.Count;
                     case 2:
-                        return KNcqjApA2O.Filters.Count;
+                        return audioProcessor2.Filters.Count;
                     case 3:
-                        return kkxqPVpEkt.Filters.Count;
+                        return audioProcessor3.Filters.Count;
                 }
             }
             // Any index outside 0 to 3, including -1, returns 0 instead of a total across streams.

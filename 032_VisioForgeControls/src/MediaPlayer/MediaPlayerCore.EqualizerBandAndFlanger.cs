@@ -28,10 +28,10 @@ namespace VisioForge.Controls.MediaPlayer
             // new gain.
             try
             {
-                // Indices at or above KqyqiWAe9D end the call with no change. Other negative
+                // Indices at or above totalAudioStreams end the call with no change. Other negative
                 // values such as -2 pass this test but match neither -1 nor any case below, so
                 // they also change nothing.
-                if (streamIndex >= this.KqyqiWAe9D && streamIndex != -1)
+                if (streamIndex >= this.totalAudioStreams && streamIndex != -1)
                 {
                     return;
                 }
@@ -40,106 +40,106 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     // Each chain is tested on its own. A null chain, or one holding too few
                     // filters for id, is skipped, and the remaining chains still get the gain.
-                    if (this.OxdqvSxWYK != null && id < this.OxdqvSxWYK.Filters.Count)
+                    if (this.audioProcessor0 != null && id < this.audioProcessor0.Filters.Count)
                     {
                         // The type test is an exact match. A filter whose type derives from
                         // EqualizerEffect is left unchanged at this id, and so is any other kind
                         // of filter, with no error raised.
-                        if (this.OxdqvSxWYK.Filters[id].GetType() == typeof(EqualizerEffect))
+                        if (this.audioProcessor0.Filters[id].GetType() == typeof(EqualizerEffect))
                         {
-                            ((EqualizerEffect)this.OxdqvSxWYK.Filters[id]).SetGain(index, value);
+                            ((EqualizerEffect)this.audioProcessor0.Filters[id]).SetGain(index, value);
                         }
                     }
 
-                    if (this.tsaqOjyQbf != null && id < this.tsaqOjyQbf.Filters.Count)
+                    if (this.audioProcessor1 != null && id < this.audioProcessor1.Filters.Count)
                     {
-                        if (this.tsaqOjyQbf.Filters[id].GetType() == typeof(EqualizerEffect))
+                        if (this.audioProcessor1.Filters[id].GetType() == typeof(EqualizerEffect))
                         {
-                            ((EqualizerEffect)this.tsaqOjyQbf.Filters[id]).SetGain(index, value);
+                            ((EqualizerEffect)this.audioProcessor1.Filters[id]).SetGain(index, value);
                         }
                     }
 
-                    if (this.KNcqjApA2O != null && id < this.KNcqjApA2O.Filters.Count)
+                    if (this.audioProcessor2 != null && id < this.audioProcessor2.Filters.Count)
                     {
-                        if (this.KNcqjApA2O.Filters[id].GetType() == typeof(EqualizerEffect))
+                        if (this.audioProcessor2.Filters[id].GetType() == typeof(EqualizerEffect))
                         {
-                            ((EqualizerEffect)this.KNcqjApA2O.Filters[id]).SetGain(index, value);
+                            ((EqualizerEffect)this.audioProcessor2.Filters[id]).SetGain(index, value);
                         }
                     }
 
-                    if (this.kkxqPVpEkt != null && id < this.kkxqPVpEkt.Filters.Count)
+                    if (this.audioProcessor3 != null && id < this.audioProcessor3.Filters.Count)
                     {
-                        if (this.kkxqPVpEkt.Filters[id].GetType() == typeof(EqualizerEffect))
+                        if (this.audioProcessor3.Filters[id].GetType() == typeof(EqualizerEffect))
                         {
-                            ((EqualizerEffect)this.kkxqPVpEkt.Filters[id]).SetGain(index, value);
+                            ((EqualizerEffect)this.audioProcessor3.Filters[id]).SetGain(index, value);
                         }
                     }
 
                     return;
                 }
 
-                // Only indices 0 to 3 map to a chain. An index below KqyqiWAe9D but above 3
+                // Only indices 0 to 3 map to a chain. An index below totalAudioStreams but above 3
                 // matches no case and changes nothing.
                 switch (streamIndex)
                 {
                     case 0:
-                        if (this.OxdqvSxWYK != null)
+                        if (this.audioProcessor0 != null)
                         {
                             // An id past the end of this chain ends the call with no change, the
                             // same outcome as reaching break.
-                            if (id >= this.OxdqvSxWYK.Filters.Count)
+                            if (id >= this.audioProcessor0.Filters.Count)
                             {
                                 return;
                             }
 
-                            if (this.OxdqvSxWYK.Filters[id].GetType() == typeof(EqualizerEffect))
+                            if (this.audioProcessor0.Filters[id].GetType() == typeof(EqualizerEffect))
                             {
-                                ((EqualizerEffect)this.OxdqvSxWYK.Filters[id]).SetGain(index, value);
+                                ((EqualizerEffect)this.audioProcessor0.Filters[id]).SetGain(index, value);
                             }
                         }
 
                         break;
                     case 1:
-                        if (this.tsaqOjyQbf != null)
+                        if (this.audioProcessor1 != null)
                         {
-                            if (id >= this.tsaqOjyQbf.Filters.Count)
+                            if (id >= this.audioProcessor1.Filters.Count)
                             {
                                 return;
                             }
 
-                            if (this.tsaqOjyQbf.Filters[id].GetType() == typeof(EqualizerEffect))
+                            if (this.audioProcessor1.Filters[id].GetType() == typeof(EqualizerEffect))
                             {
-                                ((EqualizerEffect)this.tsaqOjyQbf.Filters[id]).SetGain(index, value);
+                                ((EqualizerEffect)this.audioProcessor1.Filters[id]).SetGain(index, value);
                             }
                         }
 
                         break;
                     case 2:
-                        if (this.KNcqjApA2O != null)
+                        if (this.audioProcessor2 != null)
                         {
-                            if (id >= this.KNcqjApA2O.Filters.Count)
+                            if (id >= this.audioProcessor2.Filters.Count)
                             {
                                 return;
                             }
 
-                            if (this.KNcqjApA2O.Filters[id].GetType() == typeof(EqualizerEffect))
+                            if (this.audioProcessor2.Filters[id].GetType() == typeof(EqualizerEffect))
                             {
-                                ((EqualizerEffect)this.KNcqjApA2O.Filters[id]).SetGain(index, value);
+                                ((EqualizerEffect)this.audioProcessor2.Filters[id]).SetGain(index, value);
                             }
                         }
 
                         break;
                     case 3:
-                        if (this.kkxqPVpEkt != null)
+                        if (this.audioProcessor3 != null)
                         {
-                            if (id >= this.kkxqPVpEkt.Filters.Count)
+                            if (id >= this.audioProcessor3.Filters.Count)
                             {
                                 return;
                             }
 
-                            if (this.kkxqPVpEkt.Filters[id].GetType() == typeof(EqualizerEffect))
+                            if (this.audioProcessor3.Filters[id].GetType() == typeof(EqualizerEffect))
                             {
-                                ((EqualizerEffect)this.kkxqPVpEkt.Filters[id]).SetGain(index, value);
+                                ((EqualizerEffect)this.audioProcessor3.Filters[id]).SetGain(index, value);
                             }
                         }
 
@@ -167,9 +167,9 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                // Indices at or above KqyqiWAe9D return with no change. Negative values other than
+                // Indices at or above totalAudioStreams return with no change. Negative values other than
                 // -1 reach the switch and match no case.
-                if (streamIndex >= this.KqyqiWAe9D && streamIndex != -1)
+                if (streamIndex >= this.totalAudioStreams && streamIndex != -1)
                 {
                     return;
                 }
@@ -178,50 +178,50 @@ namespace VisioForge.Controls.MediaPlayer
                 // is exactly a Flanger. Other chains are skipped without error.
                 if (streamIndex == -1)
                 {
-                    if (this.OxdqvSxWYK != null && id < this.OxdqvSxWYK.Filters.Count)
+                    if (this.audioProcessor0 != null && id < this.audioProcessor0.Filters.Count)
                     {
                         // The setters run in this order. If one throws, settings already applied
                         // stay, the remaining setters are skipped, and chains later in this branch
                         // are not reached.
-                        if (this.OxdqvSxWYK.Filters[id].GetType() == typeof(Flanger))
+                        if (this.audioProcessor0.Filters[id].GetType() == typeof(Flanger))
                         {
-                            ((Flanger)this.OxdqvSxWYK.Filters[id]).SetDelay(delay);
-                            ((Flanger)this.OxdqvSxWYK.Filters[id]).SetFrequency(frequency);
-                            ((Flanger)this.OxdqvSxWYK.Filters[id]).SetPhaseInvert(phaseInvert);
-                            ((BaseAudioEffect)this.OxdqvSxWYK.Filters[id]).Separate = separate;
+                            ((Flanger)this.audioProcessor0.Filters[id]).SetDelay(delay);
+                            ((Flanger)this.audioProcessor0.Filters[id]).SetFrequency(frequency);
+                            ((Flanger)this.audioProcessor0.Filters[id]).SetPhaseInvert(phaseInvert);
+                            ((BaseAudioEffect)this.audioProcessor0.Filters[id]).Separate = separate;
                         }
                     }
 
-                    if (this.tsaqOjyQbf != null && id < this.tsaqOjyQbf.Filters.Count)
+                    if (this.audioProcessor1 != null && id < this.audioProcessor1.Filters.Count)
                     {
-                        if (this.tsaqOjyQbf.Filters[id].GetType() == typeof(Flanger))
+                        if (this.audioProcessor1.Filters[id].GetType() == typeof(Flanger))
                         {
-                            ((Flanger)this.tsaqOjyQbf.Filters[id]).SetDelay(delay);
-                            ((Flanger)this.tsaqOjyQbf.Filters[id]).SetFrequency(frequency);
-                            ((Flanger)this.tsaqOjyQbf.Filters[id]).SetPhaseInvert(phaseInvert);
-                            ((BaseAudioEffect)this.tsaqOjyQbf.Filters[id]).Separate = separate;
+                            ((Flanger)this.audioProcessor1.Filters[id]).SetDelay(delay);
+                            ((Flanger)this.audioProcessor1.Filters[id]).SetFrequency(frequency);
+                            ((Flanger)this.audioProcessor1.Filters[id]).SetPhaseInvert(phaseInvert);
+                            ((BaseAudioEffect)this.audioProcessor1.Filters[id]).Separate = separate;
                         }
                     }
 
-                    if (this.KNcqjApA2O != null && id < this.KNcqjApA2O.Filters.Count)
+                    if (this.audioProcessor2 != null && id < this.audioProcessor2.Filters.Count)
                     {
-                        if (this.KNcqjApA2O.Filters[id].GetType() == typeof(Flanger))
+                        if (this.audioProcessor2.Filters[id].GetType() == typeof(Flanger))
                         {
-                            ((Flanger)this.KNcqjApA2O.Filters[id]).SetDelay(delay);
-                            ((Flanger)this.KNcqjApA2O.Filters[id]).SetFrequency(frequency);
-                            ((Flanger)this.KNcqjApA2O.Filters[id]).SetPhaseInvert(phaseInvert);
-                            ((BaseAudioEffect)this.KNcqjApA2O.Filters[id]).Separate = separate;
+                            ((Flanger)this.audioProcessor2.Filters[id]).SetDelay(delay);
+                            ((Flanger)this.audioProcessor2.Filters[id]).SetFrequency(frequency);
+                            ((Flanger)this.audioProcessor2.Filters[id]).SetPhaseInvert(phaseInvert);
+                            ((BaseAudioEffect)this.audioProcessor2.Filters[id]).Separate = separate;
                         }
                     }
 
-                    if (this.kkxqPVpEkt != null && id < this.kkxqPVpEkt.Filters.Count)
+                    if (this.audioProcessor3 != null && id < this.audioProcessor3.Filters.Count)
                     {
-                        if (this.kkxqPVpEkt.Filters[id].GetType() == typeof(Flanger))
+                        if (this.audioProcessor3.Filters[id].GetType() == typeof(Flanger))
                         {
-                            ((Flanger)this.kkxqPVpEkt.Filters[id]).SetDelay(delay);
-                            ((Flanger)this.kkxqPVpEkt.Filters[id]).SetFrequency(frequency);
-                            ((Flanger)this.kkxqPVpEkt.Filters[id]).SetPhaseInvert(phaseInvert);
-                            ((BaseAudioEffect)this.kkxqPVpEkt.Filters[id]).Separate = separate;
+                            ((Flanger)this.audioProcessor3.Filters[id]).SetDelay(delay);
+                            ((Flanger)this.audioProcessor3.Filters[id]).SetFrequency(frequency);
+                            ((Flanger)this.audioProcessor3.Filters[id]).SetPhaseInvert(phaseInvert);
+                            ((BaseAudioEffect)this.audioProcessor3.Filters[id]).Separate = separate;
                         }
                     }
 
@@ -233,75 +233,75 @@ namespace VisioForge.Controls.MediaPlayer
                 switch (streamIndex)
                 {
                     case 0:
-                        if (this.OxdqvSxWYK != null)
+                        if (this.audioProcessor0 != null)
                         {
-                            if (id >= this.OxdqvSxWYK.Filters.Count)
+                            if (id >= this.audioProcessor0.Filters.Count)
                             {
                                 return;
                             }
 
                             // A filter that is not exactly a Flanger is left as it is, so none of
                             // the four settings is applied to it.
-                            if (this.OxdqvSxWYK.Filters[id].GetType() == typeof(Flanger))
+                            if (this.audioProcessor0.Filters[id].GetType() == typeof(Flanger))
                             {
-                                ((Flanger)this.OxdqvSxWYK.Filters[id]).SetDelay(delay);
-                                ((Flanger)this.OxdqvSxWYK.Filters[id]).SetFrequency(frequency);
-                                ((Flanger)this.OxdqvSxWYK.Filters[id]).SetPhaseInvert(phaseInvert);
-                                ((BaseAudioEffect)this.OxdqvSxWYK.Filters[id]).Separate = separate;
+                                ((Flanger)this.audioProcessor0.Filters[id]).SetDelay(delay);
+                                ((Flanger)this.audioProcessor0.Filters[id]).SetFrequency(frequency);
+                                ((Flanger)this.audioProcessor0.Filters[id]).SetPhaseInvert(phaseInvert);
+                                ((BaseAudioEffect)this.audioProcessor0.Filters[id]).Separate = separate;
                             }
                         }
 
                         break;
                     case 1:
-                        if (this.tsaqOjyQbf != null)
+                        if (this.audioProcessor1 != null)
                         {
-                            if (id >= this.tsaqOjyQbf.Filters.Count)
+                            if (id >= this.audioProcessor1.Filters.Count)
                             {
                                 return;
                             }
 
-                            if (this.tsaqOjyQbf.Filters[id].GetType() == typeof(Flanger))
+                            if (this.audioProcessor1.Filters[id].GetType() == typeof(Flanger))
                             {
-                                ((Flanger)this.tsaqOjyQbf.Filters[id]).SetDelay(delay);
-                                ((Flanger)this.tsaqOjyQbf.Filters[id]).SetFrequency(frequency);
-                                ((Flanger)this.tsaqOjyQbf.Filters[id]).SetPhaseInvert(phaseInvert);
-                                ((BaseAudioEffect)this.tsaqOjyQbf.Filters[id]).Separate = separate;
+                                ((Flanger)this.audioProcessor1.Filters[id]).SetDelay(delay);
+                                ((Flanger)this.audioProcessor1.Filters[id]).SetFrequency(frequency);
+                                ((Flanger)this.audioProcessor1.Filters[id]).SetPhaseInvert(phaseInvert);
+                                ((BaseAudioEffect)this.audioProcessor1.Filters[id]).Separate = separate;
                             }
                         }
 
                         break;
                     case 2:
-                        if (this.KNcqjApA2O != null)
+                        if (this.audioProcessor2 != null)
                         {
-                            if (id >= this.KNcqjApA2O.Filters.Count)
+                            if (id >= this.audioProcessor2.Filters.Count)
                             {
                                 return;
                             }
 
-                            if (this.KNcqjApA2O.Filters[id].GetType() == typeof(Flanger))
+                            if (this.audioProcessor2.Filters[id].GetType() == typeof(Flanger))
                             {
-                                ((Flanger)this.KNcqjApA2O.Filters[id]).SetDelay(delay);
-                                ((Flanger)this.KNcqjApA2O.Filters[id]).SetFrequency(frequency);
-                                ((Flanger)this.KNcqjApA2O.Filters[id]).SetPhaseInvert(phaseInvert);
-                                ((BaseAudioEffect)this.KNcqjApA2O.Filters[id]).Separate = separate;
+                                ((Flanger)this.audioProcessor2.Filters[id]).SetDelay(delay);
+                                ((Flanger)this.audioProcessor2.Filters[id]).SetFrequency(frequency);
+                                ((Flanger)this.audioProcessor2.Filters[id]).SetPhaseInvert(phaseInvert);
+                                ((BaseAudioEffect)this.audioProcessor2.Filters[id]).Separate = separate;
                             }
                         }
 
                         break;
                     case 3:
-                        if (this.kkxqPVpEkt != null)
+                        if (this.audioProcessor3 != null)
                         {
-                            if (id >= this.kkxqPVpEkt.Filters.Count)
+                            if (id >= this.audioProcessor3.Filters.Count)
                             {
                                 return;
                             }
 
-                            if (this.kkxqPVpEkt.Filters[id].GetType() == typeof(Flanger))
+                            if (this.audioProcessor3.Filters[id].GetType() == typeof(Flanger))
                             {
-                                ((Flanger)this.kkxqPVpEkt.Filters[id]).SetDelay(delay);
-                                ((Flanger)this.kkxqPVpEkt.Filters[id]).SetFrequency(frequency);
-                                ((Flanger)this.kkxqPVpEkt.Filters[id]).SetPhaseInvert(phaseInvert);
-                                ((BaseAudioEffect)this.kkxqPVpEkt.Filters[id]).Separate = separate;
+                                ((Flanger)this.audioProcessor3.Filters[id]).SetDelay(delay);
+                                ((Flanger)this.audioProcessor3.Filters[id]).SetFrequency(frequency);
+                                ((Flanger)this.audioProcessor3.Filters[id]).SetPhaseInvert(phaseInvert);
+                                ((BaseAudioEffect)this.audioProcessor3.Filters[id]).Separate = separate;
                             }
                         }
 

@@ -31,15 +31,15 @@ namespace VisioForge.Controls.MediaPlayer
     public partial class MediaPlayerCore
     {
         private int A2lDusluZO;
-        private List<string> _additionalAudioSources { get => F5DTSbOULL; set => F5DTSbOULL = value; }
+        private List<string> _additionalAudioSources { get => extraAudioFiles; set => extraAudioFiles = value; }
         private int AlFDYdkgmA;
         private int Am8TFEWSjB;
         private EventHandler<VUMeterFFTEventArgs> As1TQEPmWQ { get => OnVUMeterFFT; set => OnVUMeterFFT = value; }
         private string aSFq8HJUAP;
-        private AudioProcessor audioEffectsStream0 { get => OxdqvSxWYK; set => OxdqvSxWYK = value; }
-        private AudioProcessor audioEffectsStream1 { get => tsaqOjyQbf; set => tsaqOjyQbf = value; }
-        private AudioProcessor audioEffectsStream2 { get => KNcqjApA2O; set => KNcqjApA2O = value; }
-        private AudioProcessor audioEffectsStream3 { get => kkxqPVpEkt; set => kkxqPVpEkt = value; }
+        private AudioProcessor audioEffectsStream0 { get => audioProcessor0; set => audioProcessor0 = value; }
+        private AudioProcessor audioEffectsStream1 { get => audioProcessor1; set => audioProcessor1 = value; }
+        private AudioProcessor audioEffectsStream2 { get => audioProcessor2; set => audioProcessor2 = value; }
+        private AudioProcessor audioEffectsStream3 { get => audioProcessor3; set => audioProcessor3 = value; }
         private IntPtr audioFormatMemory;
         private EventHandler<AudioLevelEventArgs> AudioLevelMeter_OnAudioVolume { get => YoHTw7sYMg; set => YoHTw7sYMg = value; }
         private EventHandler<VUMeterFFTEventArgs> AudioLevelMeter_OnFFTCalculated { get => As1TQEPmWQ; set => As1TQEPmWQ = value; }
@@ -47,29 +47,29 @@ namespace VisioForge.Controls.MediaPlayer
         private EventHandler<EventArgs> AudioOutput_OnStop;
         private bool _audioPresent { get => audioStreamPresent; set => audioStreamPresent = value; }
         private List<string> audioStreams;
-        private int _audioStreams { get => KqyqiWAe9D; set => KqyqiWAe9D = value; }
-        private int _audioStreamsCount { get => KqyqiWAe9D; set => KqyqiWAe9D = value; }
+        private int _audioStreams { get => totalAudioStreams; set => totalAudioStreams = value; }
+        private int _audioStreamsCount { get => totalAudioStreams; set => totalAudioStreams = value; }
         private IDisposable audioStreamsInfo;
         private DSNDISender AVEDr4apI5;
-        private bool[] AYQmbO2LDW;
-        private DSAudioEnhancer b9lqBJrcco;
+        private bool[] enhancerNormalize;
+        private DSAudioEnhancer audioEnhancer3;
         private IntPtr rendererScreenHandle;
         private EventHandler<BarcodeEventArgs> BarcodeReader_OnBarcode { get => lgnqfeb28S; set => lgnqfeb28S = value; }
         private IBasicAudio basicAudio;
         private IBaseFilter videoOutputFilter;
         private MFPVideoEffectsProcessor BQMqA2DoI0;
-        private IBaseFilter BsTq3aPO2Q;
+        private IBaseFilter audioRenderer1;
         private EventHandler<MIDIInfoEventArgs> BuST1CUX7U;
         private EventHandler<ErrorsEventArgs> bYRTmSJdS4 { get => OnError; set => OnError = value; }
         private DsDevice[] c2aD8fnvwm;
         private ICaptureGraphBuilder2 captureGraph { get => captureBuilder; set => captureBuilder = value; }
-        private DSAudioChannelMapper CBMD5ucAWZ;
+        private DSAudioChannelMapper audioChannelMapper3;
         private DvdHMSFTimeCode ceCDDKfcfq;
         private IFilterGraph2 playerGraph { get => _filterGraph; set => _filterGraph = value; }
         private string ConfigureSentry;
         private PictureBox csRTMGyDij;
         private EventHandler<FilterEventArgs> CustomFilterHost_OnFilterAdded;
-        private DSCatFilter _customVideoDecoder { get => MPgDoIwmYD; set => MPgDoIwmYD = value; }
+        private DSCatFilter _customVideoDecoder { get => customVideoDecoder; set => customVideoDecoder = value; }
         private EventHandler<MotionDetectionExEventArgs> dPPqESrgxr;
         private string dPWD7IIkZA;
         private DSAudioChannelMapper dsAudioChannelMapper;
@@ -81,7 +81,7 @@ namespace VisioForge.Controls.MediaPlayer
         private DSAudioEnhancer dsAudioEnhancer;
         private DSBaseFilter dsAudioEqualizer;
         private IPin dsAudioInPin;
-        private VUMeterProcessor dsAudioLevelMeter { get => WamqyOnJAK; set => WamqyOnJAK = value; }
+        private VUMeterProcessor dsAudioLevelMeter { get => proVUMeter; set => proVUMeter = value; }
         private DSBaseFilter dsAudioMixer;
         private IPin dsAudioOutPin;
         private DSAudioOutput dsAudioOutput;
@@ -102,8 +102,8 @@ namespace VisioForge.Controls.MediaPlayer
         private IBaseFilter dsFileSourceFilter;
         private MFPMotionDetector dsMotionDetector { get => QGtqr7PX2N; set => QGtqr7PX2N = value; }
         private IBaseFilter dsNullRenderer;
-        private AudioProcessor DSOutput { get => tsaqOjyQbf; set => tsaqOjyQbf = value; }
-        private AudioProcessor DSOutput2 { get => kkxqPVpEkt; set => kkxqPVpEkt = value; }
+        private AudioProcessor DSOutput { get => audioProcessor1; set => audioProcessor1 = value; }
+        private AudioProcessor DSOutput2 { get => audioProcessor3; set => audioProcessor3 = value; }
         private IBaseFilter dsSource;
         private IPin dsSourceAudioPin;
         private IPin dsSourceVideoPin;
@@ -135,44 +135,44 @@ namespace VisioForge.Controls.MediaPlayer
         private BarcodeReaderVF dZyqI1qO1V;
         private int EAaDqgWbLo;
         private int EEnT6M6ymk;
-        private DSAudioChannelMapper EerDb0eGdP;
+        private DSAudioChannelMapper audioChannelMapper4;
         private DSResize EJtDBDxG1W;
         private int currentVideoHeight;
         private bool ErrorHappen;
         private EventHandler<VUMeterEventArgs> eVtTLSotCo { get => OnVUMeter; set => OnVUMeter = value; }
-        private List<string> F5DTSbOULL;
+        private List<string> extraAudioFiles;
         private EventHandler<AudioFrameBufferEventArgs> F5eThsict7 { get => OnAudioFrameBuffer; set => OnAudioFrameBuffer = value; }
-        private DSAudioChannelMapper F7EDFLThTV;
+        private DSAudioChannelMapper audioChannelMapper1;
         private bool _faceTrackingEnabled;
         private TimeSpan fbuDa09kca;
-        private int FChannelCount { get => KqyqiWAe9D; set => KqyqiWAe9D = value; }
+        private int FChannelCount { get => totalAudioStreams; set => totalAudioStreams = value; }
         private List<IVFVideoEffect> FCvDmvkWZq;
-        private AudioProcessor FDSOutput { get => OxdqvSxWYK; set => OxdqvSxWYK = value; }
-        private AudioProcessor FDSOutput2 { get => KNcqjApA2O; set => KNcqjApA2O = value; }
+        private AudioProcessor FDSOutput { get => audioProcessor0; set => audioProcessor0 = value; }
+        private AudioProcessor FDSOutput2 { get => audioProcessor2; set => audioProcessor2 = value; }
         private EventHandler<VideoFrameBufferEventArgs> FgDTUOo3QS { get => OnVideoFrameBufferWPF; set => OnVideoFrameBufferWPF = value; }
         private VFMediaInfoReader _fileInfo { get => sourceFileInfo; set => sourceFileInfo = value; }
-        private AudioProcessor filter_music { get => tsaqOjyQbf; set => tsaqOjyQbf = value; }
-        private AudioProcessor filter_post_output { get => kkxqPVpEkt; set => kkxqPVpEkt = value; }
-        private AudioProcessor filter_pre_output { get => KNcqjApA2O; set => KNcqjApA2O = value; }
-        private AudioProcessor filter_voice { get => OxdqvSxWYK; set => OxdqvSxWYK = value; }
+        private AudioProcessor filter_music { get => audioProcessor1; set => audioProcessor1 = value; }
+        private AudioProcessor filter_post_output { get => audioProcessor3; set => audioProcessor3 = value; }
+        private AudioProcessor filter_pre_output { get => audioProcessor2; set => audioProcessor2 = value; }
+        private AudioProcessor filter_voice { get => audioProcessor0; set => audioProcessor0 = value; }
         private bool FKImVEsPAI;
         private DSVirtualCameraSink FPfDRcqVB7;
         private bool fQcTjckTW6;
-        private DSSampleGrabber FQtqZ38bsC;
+        private DSSampleGrabber audioSampleGrabber4;
         private bool frameCacheEnabled { get => lT0m5WVSst; set => lT0m5WVSst = value; }
         private DSVLCSource FrpDfbL2ZJ;
-        private IBasicAudio fSWqMndchG;
+        private IBasicAudio audioVolume2;
         private HaarObjectDetector Fv8qnR4kS8;
         private VisioForge.Controls.UI.Dialogs.LogDialog GG6mutAZm3;
         private ILogger gJOmlUXu2O;
         private IFilterGraph2 graphBuilder { get => playerGraph; set => playerGraph = value; }
         private DSSBESource h14q7UldTG;
-        private DSAudioEnhancer h1qqSrl4MF;
+        private DSAudioEnhancer audioEnhancer4;
         private int H73T8yUcLp;
         private List<DSVideoRendererBase> multiScreenRenderers;
-        private int[] HK6mEsOsTn;
+        private int[] enhancerTimeshifts;
         private VFMeritManager HKEqYu63I9;
-        private DSVUMeter HVcqx2g6QZ;
+        private DSVUMeter vuMeterFilter;
         private VFDVDInfoReader hW0DIi51cH;
         private int I9YDVxIiLv;
         private EventHandler<VUMeterMaxSampleEventArgs> IaeTGR9Hqj { get => OnVUMeterMaxSample; set => OnVUMeterMaxSample = value; }
@@ -180,24 +180,24 @@ namespace VisioForge.Controls.MediaPlayer
         private int iFJqbAuSfH;
         private bool IFxmdcuso2;
         private EventHandler<EventArgs> ilGTneZq0G;
-        private int internal_filter_voice_count { get => KqyqiWAe9D; set => KqyqiWAe9D = value; }
+        private int internal_filter_voice_count { get => totalAudioStreams; set => totalAudioStreams = value; }
         private List<MultipleVideoStreamsMap> IRvToMYWey;
         private int ItLTzj4eWt;
-        private IBaseFilter Jj4qXbb6KU;
+        private IBaseFilter audioRenderer4;
         private EventHandler<MotionDetectionEventArgs> jo1T09wopy { get => OnMotionDetected; set => OnMotionDetected = value; }
         private string jolDed4bPV;
         private IntPtr JVMq1JVmhR;
-        private DSSampleGrabber jxHqlfD1yx;
+        private DSSampleGrabber audioSampleGrabber1;
         private IMediaControl graphControl;
         private List<string> blackListedFilters;
         private int Kg5TtW6jbA;
-        private AudioProcessor kkxqPVpEkt;
-        private AudioProcessor KNcqjApA2O;
+        private AudioProcessor audioProcessor3;
+        private AudioProcessor audioProcessor2;
         private List<Guid> KqIDQynKje;
         private int KQwTNGd3aZ;
-        private int KqyqiWAe9D;
+        private int totalAudioStreams;
         private IDvdControl2 kx7D05N7YE;
-        private VFAudioEnhancerGains[] kYrmNfQ010;
+        private VFAudioEnhancerGains[] enhancerOutputGains;
         private Camshift L0vqgny8ca;
         private EventHandler<BarcodeEventArgs> lgnqfeb28S;
         private Control LGpTAhTo2r;
@@ -205,7 +205,7 @@ namespace VisioForge.Controls.MediaPlayer
         private bool[] LSkm81fxmd;
         private int lsUTWcBj5W;
         private bool lT0m5WVSst;
-        private IBasicAudio lviqHD3eUt;
+        private IBasicAudio audioVolume3;
         private int LxFDdl0aKP;
         private IMediaSeeking graphSeeking;
         private IVideoFrameStep graphFrameStep;
@@ -217,8 +217,8 @@ namespace VisioForge.Controls.MediaPlayer
         private IMediaSeeking mediaSeeking { get => graphSeeking; set => graphSeeking = value; }
         private bool mH5qcSl47h;
         private DSInfTee mjlqplvSb4;
-        private IBaseFilter MmCqKnILJN;
-        private DSCatFilter MPgDoIwmYD;
+        private IBaseFilter audioRenderer2;
+        private DSCatFilter customVideoDecoder;
         private List<MultiScreenItem> multiScreenItems = new List<MultiScreenItem>();
         private List<DSVideoRendererBase> _multiscreenWindows { get => multiScreenRenderers; set => multiScreenRenderers = value; }
         private DSNDISender _ndiOutputFilter { get => AVEDr4apI5; set => AVEDr4apI5 = value; }
@@ -233,11 +233,11 @@ namespace VisioForge.Controls.MediaPlayer
         private EventHandler<EventArgs> OG5TgTBVV1 { get => OnPause; set => OnPause = value; }
         private object OmjexvaO9v = new object();
         private List<VFOSDLayer> OonDUVtiUZ;
-        private DSCatFilter oOnDWeep9e;
+        private DSCatFilter customAudioDecoder4;
         private Control _ownerForm;
-        private AudioProcessor OxdqvSxWYK;
+        private AudioProcessor audioProcessor0;
         private DSSampleGrabber p6pDj8Sy31;
-        private VFAudioEnhancerGains[] Pghm6xJhCM;
+        private VFAudioEnhancerGains[] enhancerInputGains;
         private List<string> _pipSources { get => z7VqtMnZLI; set => z7VqtMnZLI = value; }
         private VFEventWorker playerEventWorker;
         private bool PvcTPBKZg0;
@@ -254,10 +254,10 @@ namespace VisioForge.Controls.MediaPlayer
         private EventHandler<VideoFrameBitmapEventArgs> rUMTJIIpsd => OnVideoFrameBitmap + OnBitmap;
         private bool RxgqRnSH3l;
         private IBaseFilter audioOutputFilter;
-        private IBasicAudio RYnq9oUgvE;
+        private IBasicAudio audioVolume4;
         private IBaseFilter mainSourceFilter;
-        private DSAudioEnhancer s9Kq44dPPb;
-        private DSAudioChannelMapper scuDtC4Od0;
+        private DSAudioEnhancer audioEnhancer1;
+        private DSAudioChannelMapper audioChannelMapper2;
         private PixelFormat SdnDyvyvn3;
         private DSBaseFilter SdNqJYA4tJ;
         private int sE1DKxnoFF;
@@ -271,15 +271,15 @@ namespace VisioForge.Controls.MediaPlayer
         private List<string> videoFilters;
         private EventHandler<AFFaceDetectionEventArgs> ToWT2w2ZHr { get => OnFaceDetected; set => OnFaceDetected = value; }
         private int _trialMode;
-        private AudioProcessor tsaqOjyQbf;
+        private AudioProcessor audioProcessor1;
         private List<string> uAFD6b5e1i;
         private bool uCtmK7vFKo;
-        private DSSampleGrabber Uddqu7q245;
-        private DSAudioEnhancer UGiqoSJZwH;
-        private IBasicAudio uibqadwqpD;
-        private IAMStreamSelect UKJqLx0jl8;
+        private DSSampleGrabber audioSampleGrabber2;
+        private DSAudioEnhancer audioEnhancer2;
+        private IBasicAudio audioVolume1;
+        private IAMStreamSelect streamSelector;
         private bool ULnmYAP3wq;
-        private DSCatFilter Uo2DihpvVU;
+        private DSCatFilter customAudioDecoder3;
         private int uv7DTdvn1U;
         private bool UvaTvvoGVJ;
         private bool V5nm3v60f5;
@@ -301,21 +301,21 @@ namespace VisioForge.Controls.MediaPlayer
         private IVideoWindow videoWindow;
         private string currentFilenameOrURL;
         private int VJeqTTr5yg;
-        private VUMeterProcessor WamqyOnJAK;
-        private IBaseFilter wetqdHXJwa;
+        private VUMeterProcessor proVUMeter;
+        private IBaseFilter audioRenderer3;
         private VFMediaInfoReader sourceFileInfo;
         private EventHandler<EventArgs> WkIT9Rls4t;
-        private DSCatFilter WPBDSDD8N2;
+        private DSCatFilter customAudioDecoder1;
         private int WPmTHBsycq;
         private EventHandler<FilterEventArgs> wQJTqtFD3n { get => OnFilterAdded; set => OnFilterAdded = value; }
-        private DSSampleGrabber xebqV8fcVf;
+        private DSSampleGrabber audioSampleGrabber3;
         private Queue<IntPtr> xFgTav4XNC;
         private int XIdmeukdlK;
         private bool audioStreamPresent;
         private TimeSpan XruDMWxSQe;
         private bool XUyDXF67KJ;
         private string yaLDhVk0eG;
-        private DSCatFilter yDpDpXt73C;
+        private DSCatFilter customAudioDecoder2;
         private DSVideoEffectsPro yDwDPhVjC0;
         private int yjJD37sjKE;
         private EventHandler<AudioLevelEventArgs> YoHTw7sYMg { get => OnAudioLevel; set => OnAudioLevel = value; }

@@ -126,7 +126,7 @@ namespace VisioForge.Controls.MediaPlayer
 			}
 
 			// Any one of the three sources is enough to set audioStreamPresent.
-			if (sourceFileInfo.Audio_Streams_Count() > 0 || F5DTSbOULL.Count > 0 || KqyqiWAe9D > 0)
+			if (sourceFileInfo.Audio_Streams_Count() > 0 || extraAudioFiles.Count > 0 || totalAudioStreams > 0)
 			{
 				audioStreamPresent = true;
 			}

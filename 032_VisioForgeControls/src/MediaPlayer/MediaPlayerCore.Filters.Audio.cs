@@ -20,20 +20,20 @@ namespace VisioForge.Controls.MediaPlayer
 
             // Each block runs only when this value exceeds its zero-based track index, so 2 sets
             // up at most the first two grabbers.
-            if (KqyqiWAe9D > 0)
+            if (totalAudioStreams > 0)
             {
-                jxHqlfD1yx = new DSSampleGrabber(Logger);
-                jxHqlfD1yx.Name = "Main Audio Sample Grabber (1)";
-                jxHqlfD1yx.Init(playerGraph);
+                audioSampleGrabber1 = new DSSampleGrabber(Logger);
+                audioSampleGrabber1.Name = "Main Audio Sample Grabber (1)";
+                audioSampleGrabber1.Init(playerGraph);
 
                 // The first of these filters that exists feeds the grabber, tried in this order,
                 // with audioOutputFilter as the last resort.
-                if (F7EDFLThTV?.Filter != null)
-                    tfilter = F7EDFLThTV.Filter;
-                else if (s9Kq44dPPb?.Filter != null)
-                    tfilter = s9Kq44dPPb.Filter;
-                else if (WPBDSDD8N2?.Filter != null)
-                    tfilter = WPBDSDD8N2.Filter;
+                if (audioChannelMapper1?.Filter != null)
+                    tfilter = audioChannelMapper1.Filter;
+                else if (audioEnhancer1?.Filter != null)
+                    tfilter = audioEnhancer1.Filter;
+                else if (customAudioDecoder1?.Filter != null)
+                    tfilter = customAudioDecoder1.Filter;
                 else
                     tfilter = audioOutputFilter;
 
@@ -73,42 +73,42 @@ namespace VisioForge.Controls.MediaPlayer
                 // Only the pin path can set floatSample, so a format taken from the stream info
                 // always becomes integer PCM.
                 if (!floatSample)
-                    jxHqlfD1yx.GrabberMediaType = VFSampleGrabberMediaType.PCM;
+                    audioSampleGrabber1.GrabberMediaType = VFSampleGrabberMediaType.PCM;
                 else
-                    jxHqlfD1yx.GrabberMediaType = VFSampleGrabberMediaType.PCMFloat;
+                    audioSampleGrabber1.GrabberMediaType = VFSampleGrabberMediaType.PCMFloat;
 
                 // Capture is continuous, with buffers delivered for every sample instead of
                 // stopping after the first one.
-                jxHqlfD1yx.OneShot = false;
-                jxHqlfD1yx.BufferSamples = true;
+                audioSampleGrabber1.OneShot = false;
+                audioSampleGrabber1.BufferSamples = true;
 
                 // Removing the handler before adding it keeps it attached exactly once.
-                jxHqlfD1yx.OnBufferCB -= AudioFrameCB1;
-                jxHqlfD1yx.OnBufferCB += AudioFrameCB1;
+                audioSampleGrabber1.OnBufferCB -= AudioFrameCB1;
+                audioSampleGrabber1.OnBufferCB += AudioFrameCB1;
 
-                jxHqlfD1yx.MethodToCall = 1;
-                jxHqlfD1yx.MediaTypeFilled = false;
+                audioSampleGrabber1.MethodToCall = 1;
+                audioSampleGrabber1.MediaTypeFilled = false;
             }
 
             // When this is set, setup stops after the first grabber, so tracks two to four get no
             // capture.
-            if (UKJqLx0jl8 != null)
+            if (streamSelector != null)
             {
                 return;
             }
 
-            if (KqyqiWAe9D > 1)
+            if (totalAudioStreams > 1)
             {
-                Uddqu7q245 = new DSSampleGrabber(Logger);
-                Uddqu7q245.Name = "Main Audio Sample Grabber (2)";
-                Uddqu7q245.Init(playerGraph);
+                audioSampleGrabber2 = new DSSampleGrabber(Logger);
+                audioSampleGrabber2.Name = "Main Audio Sample Grabber (2)";
+                audioSampleGrabber2.Init(playerGraph);
 
-                if (scuDtC4Od0?.Filter != null)
-                    tfilter = scuDtC4Od0.Filter;
-                else if (UGiqoSJZwH?.Filter != null)
-                    tfilter = UGiqoSJZwH.Filter;
-                else if (yDpDpXt73C?.Filter != null)
-                    tfilter = yDpDpXt73C.Filter;
+                if (audioChannelMapper2?.Filter != null)
+                    tfilter = audioChannelMapper2.Filter;
+                else if (audioEnhancer2?.Filter != null)
+                    tfilter = audioEnhancer2.Filter;
+                else if (customAudioDecoder2?.Filter != null)
+                    tfilter = customAudioDecoder2.Filter;
                 else
                     tfilter = audioOutputFilter;
 
@@ -142,32 +142,32 @@ namespace VisioForge.Controls.MediaPlayer
                 }
 
                 if (!floatSample)
-                    Uddqu7q245.GrabberMediaType = VFSampleGrabberMediaType.PCM;
+                    audioSampleGrabber2.GrabberMediaType = VFSampleGrabberMediaType.PCM;
                 else
-                    Uddqu7q245.GrabberMediaType = VFSampleGrabberMediaType.PCMFloat;
+                    audioSampleGrabber2.GrabberMediaType = VFSampleGrabberMediaType.PCMFloat;
 
-                Uddqu7q245.OneShot = false;
-                Uddqu7q245.BufferSamples = true;
+                audioSampleGrabber2.OneShot = false;
+                audioSampleGrabber2.BufferSamples = true;
 
-                Uddqu7q245.OnBufferCB -= AudioFrameCB2;
-                Uddqu7q245.OnBufferCB += AudioFrameCB2;
+                audioSampleGrabber2.OnBufferCB -= AudioFrameCB2;
+                audioSampleGrabber2.OnBufferCB += AudioFrameCB2;
 
-                Uddqu7q245.MethodToCall = 1;
-                Uddqu7q245.MediaTypeFilled = false;
+                audioSampleGrabber2.MethodToCall = 1;
+                audioSampleGrabber2.MediaTypeFilled = false;
             }
 
-            if (KqyqiWAe9D > 2)
+            if (totalAudioStreams > 2)
             {
-                xebqV8fcVf = new DSSampleGrabber(Logger);
-                xebqV8fcVf.Name = "Main Audio Sample Grabber (3)";
-                xebqV8fcVf.Init(playerGraph);
+                audioSampleGrabber3 = new DSSampleGrabber(Logger);
+                audioSampleGrabber3.Name = "Main Audio Sample Grabber (3)";
+                audioSampleGrabber3.Init(playerGraph);
 
-                if (CBMD5ucAWZ?.Filter != null)
-                    tfilter = CBMD5ucAWZ.Filter;
-                else if (b9lqBJrcco?.Filter != null)
-                    tfilter = b9lqBJrcco.Filter;
-                else if (Uo2DihpvVU?.Filter != null)
-                    tfilter = Uo2DihpvVU.Filter;
+                if (audioChannelMapper3?.Filter != null)
+                    tfilter = audioChannelMapper3.Filter;
+                else if (audioEnhancer3?.Filter != null)
+                    tfilter = audioEnhancer3.Filter;
+                else if (customAudioDecoder3?.Filter != null)
+                    tfilter = customAudioDecoder3.Filter;
                 else
                     tfilter = audioOutputFilter;
 
@@ -201,32 +201,32 @@ namespace VisioForge.Controls.MediaPlayer
                 }
 
                 if (!floatSample)
-                    xebqV8fcVf.GrabberMediaType = VFSampleGrabberMediaType.PCM;
+                    audioSampleGrabber3.GrabberMediaType = VFSampleGrabberMediaType.PCM;
                 else
-                    xebqV8fcVf.GrabberMediaType = VFSampleGrabberMediaType.PCMFloat;
+                    audioSampleGrabber3.GrabberMediaType = VFSampleGrabberMediaType.PCMFloat;
 
-                xebqV8fcVf.OneShot = false;
-                xebqV8fcVf.BufferSamples = true;
+                audioSampleGrabber3.OneShot = false;
+                audioSampleGrabber3.BufferSamples = true;
 
-                xebqV8fcVf.OnBufferCB -= AudioFrameCB3;
-                xebqV8fcVf.OnBufferCB += AudioFrameCB3;
+                audioSampleGrabber3.OnBufferCB -= AudioFrameCB3;
+                audioSampleGrabber3.OnBufferCB += AudioFrameCB3;
 
-                xebqV8fcVf.MethodToCall = 1;
-                xebqV8fcVf.MediaTypeFilled = false;
+                audioSampleGrabber3.MethodToCall = 1;
+                audioSampleGrabber3.MediaTypeFilled = false;
             }
 
-            if (KqyqiWAe9D > 3)
+            if (totalAudioStreams > 3)
             {
-                FQtqZ38bsC = new DSSampleGrabber(Logger);
-                FQtqZ38bsC.Name = "Main Audio Sample Grabber (4)";
-                FQtqZ38bsC.Init(playerGraph);
+                audioSampleGrabber4 = new DSSampleGrabber(Logger);
+                audioSampleGrabber4.Name = "Main Audio Sample Grabber (4)";
+                audioSampleGrabber4.Init(playerGraph);
 
-                if (EerDb0eGdP?.Filter != null)
-                    tfilter = EerDb0eGdP.Filter;
-                else if (h1qqSrl4MF?.Filter != null)
-                    tfilter = h1qqSrl4MF.Filter;
-                else if (oOnDWeep9e?.Filter != null)
-                    tfilter = oOnDWeep9e.Filter;
+                if (audioChannelMapper4?.Filter != null)
+                    tfilter = audioChannelMapper4.Filter;
+                else if (audioEnhancer4?.Filter != null)
+                    tfilter = audioEnhancer4.Filter;
+                else if (customAudioDecoder4?.Filter != null)
+                    tfilter = customAudioDecoder4.Filter;
                 else
                     tfilter = audioOutputFilter;
 
@@ -259,18 +259,18 @@ namespace VisioForge.Controls.MediaPlayer
                 }
 
                 if (!floatSample)
-                    FQtqZ38bsC.GrabberMediaType = VFSampleGrabberMediaType.PCM;
+                    audioSampleGrabber4.GrabberMediaType = VFSampleGrabberMediaType.PCM;
                 else
-                    FQtqZ38bsC.GrabberMediaType = VFSampleGrabberMediaType.PCMFloat;
+                    audioSampleGrabber4.GrabberMediaType = VFSampleGrabberMediaType.PCMFloat;
 
-                FQtqZ38bsC.OneShot = false;
-                FQtqZ38bsC.BufferSamples = true;
+                audioSampleGrabber4.OneShot = false;
+                audioSampleGrabber4.BufferSamples = true;
 
-                FQtqZ38bsC.OnBufferCB -= AudioFrameCB4;
-                FQtqZ38bsC.OnBufferCB += AudioFrameCB4;
+                audioSampleGrabber4.OnBufferCB -= AudioFrameCB4;
+                audioSampleGrabber4.OnBufferCB += AudioFrameCB4;
 
-                FQtqZ38bsC.MethodToCall = 1;
-                FQtqZ38bsC.MediaTypeFilled = false;
+                audioSampleGrabber4.MethodToCall = 1;
+                audioSampleGrabber4.MediaTypeFilled = false;
             }
         }
 
@@ -283,25 +283,25 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // An existing meter is reused, and its format is overwritten from the first
                 // grabber on every call.
-                if (HVcqx2g6QZ == null)
+                if (vuMeterFilter == null)
                 {
-                    HVcqx2g6QZ = new DSVUMeter();
+                    vuMeterFilter = new DSVUMeter();
                 }
 
                 // The meter takes its format from the first grabber only, so it measures track
                 // one's audio.
-                HVcqx2g6QZ.SampleRate = jxHqlfD1yx.SampleRate;
-                HVcqx2g6QZ.Channels = (int)jxHqlfD1yx.Channels;
-                HVcqx2g6QZ.BytesPerSecond = jxHqlfD1yx.BytesPerSecond;
-                HVcqx2g6QZ.BitsPerSample = (int)jxHqlfD1yx.BitsPerSample;
-                HVcqx2g6QZ.BlockAlign = jxHqlfD1yx.BlockAlign;
+                vuMeterFilter.SampleRate = audioSampleGrabber1.SampleRate;
+                vuMeterFilter.Channels = (int)audioSampleGrabber1.Channels;
+                vuMeterFilter.BytesPerSecond = audioSampleGrabber1.BytesPerSecond;
+                vuMeterFilter.BitsPerSample = (int)audioSampleGrabber1.BitsPerSample;
+                vuMeterFilter.BlockAlign = audioSampleGrabber1.BlockAlign;
 
                 // Removing before adding keeps a reused meter from raising the handler twice per
                 // level report.
-                HVcqx2g6QZ.OnAudioVUMeter -= eVtTLSotCo;
-                HVcqx2g6QZ.OnAudioVUMeter += eVtTLSotCo;
+                vuMeterFilter.OnAudioVUMeter -= eVtTLSotCo;
+                vuMeterFilter.OnAudioVUMeter += eVtTLSotCo;
 
-                HVcqx2g6QZ.Start();
+                vuMeterFilter.Start();
             }
             catch (Exception e)
             {

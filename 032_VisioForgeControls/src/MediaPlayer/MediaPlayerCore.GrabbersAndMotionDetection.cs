@@ -27,38 +27,38 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // The processor is kept across calls, so a second call reconfigures the existing
                 // one instead of creating another.
-                if (WamqyOnJAK == null)
+                if (proVUMeter == null)
                 {
-                    WamqyOnJAK = new VUMeterProcessor(this.Logger);
+                    proVUMeter = new VUMeterProcessor(this.Logger);
                 }
 
-                // The meter's format comes from jxHqlfD1yx and must match the audio blocks later
+                // The meter's format comes from audioSampleGrabber1 and must match the audio blocks later
                 // given to ProcessDataNet in AudioFrameCB1.
-                WamqyOnJAK.SampleRate = jxHqlfD1yx.SampleRate;
-                WamqyOnJAK.Channels = (int)jxHqlfD1yx.Channels;
-                WamqyOnJAK.BitsPerSample = (int)jxHqlfD1yx.BitsPerSample;
+                proVUMeter.SampleRate = audioSampleGrabber1.SampleRate;
+                proVUMeter.Channels = (int)audioSampleGrabber1.Channels;
+                proVUMeter.BitsPerSample = (int)audioSampleGrabber1.BitsPerSample;
 
-                WamqyOnJAK.Volume = XIdmeukdlK;
+                proVUMeter.Volume = XIdmeukdlK;
 
                 // Each handler is removed before it is added, so repeated calls leave at most one
                 // subscription per handler. Removing a null or unsubscribed handler does nothing.
-                WamqyOnJAK.OnAudioVolume -= YoHTw7sYMg;
-                WamqyOnJAK.OnFFTCalculated -= As1TQEPmWQ;
-                WamqyOnJAK.OnMaximumCalculated -= IaeTGR9Hqj;
+                proVUMeter.OnAudioVolume -= YoHTw7sYMg;
+                proVUMeter.OnFFTCalculated -= As1TQEPmWQ;
+                proVUMeter.OnMaximumCalculated -= IaeTGR9Hqj;
 
                 if (YoHTw7sYMg != null)
                 {
-                    WamqyOnJAK.OnAudioVolume += YoHTw7sYMg;
+                    proVUMeter.OnAudioVolume += YoHTw7sYMg;
                 }
 
                 if (As1TQEPmWQ != null)
                 {
-                    WamqyOnJAK.OnFFTCalculated += As1TQEPmWQ;
+                    proVUMeter.OnFFTCalculated += As1TQEPmWQ;
                 }
 
                 if (IaeTGR9Hqj != null)
                 {
-                    WamqyOnJAK.OnMaximumCalculated += IaeTGR9Hqj;
+                    proVUMeter.OnMaximumCalculated += IaeTGR9Hqj;
                 }
             }
             catch (Exception e)
@@ -315,17 +315,17 @@ namespace VisioForge.Controls.MediaPlayer
                 // subscribers.
                 if (Audio_Effects_Enabled)
                 {
-                    ProcessAudio(ref OxdqvSxWYK, e);
+                    ProcessAudio(ref audioProcessor0, e);
                 }
 
-                if (HVcqx2g6QZ != null && Audio_VUMeter_Enabled)
+                if (vuMeterFilter != null && Audio_VUMeter_Enabled)
                 {
-                    HVcqx2g6QZ.ComputeFFT(e.Buffer, e.BufferLen);
+                    vuMeterFilter.ComputeFFT(e.Buffer, e.BufferLen);
                 }
 
-                if (WamqyOnJAK != null && Audio_VUMeter_Pro_Enabled)
+                if (proVUMeter != null && Audio_VUMeter_Pro_Enabled)
                 {
-                    WamqyOnJAK.ProcessFrame(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 1, e.SampleTime, e.AudioFormat));
+                    proVUMeter.ProcessFrame(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 1, e.SampleTime, e.AudioFormat));
                 }
 
                 if (this.F5eThsict7 != null)
@@ -356,7 +356,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (Audio_Effects_Enabled)
                 {
-                    ProcessAudio(ref this.tsaqOjyQbf, e);
+                    ProcessAudio(ref this.audioProcessor1, e);
                 }
 
                 if (this.F5eThsict7 != null)
@@ -386,7 +386,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (Audio_Effects_Enabled)
                 {
-                    ProcessAudio(ref this.KNcqjApA2O, e);
+                    ProcessAudio(ref this.audioProcessor2, e);
                 }
 
                 this.F5eThsict7?.Invoke(
@@ -413,7 +413,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (Audio_Effects_Enabled)
                 {
-                    ProcessAudio(ref this.kkxqPVpEkt, e);
+                    ProcessAudio(ref this.audioProcessor3, e);
                 }
 
                 this.F5eThsict7?.Invoke(

@@ -20,64 +20,64 @@ namespace VisioForge.Controls.MediaPlayer
             // skipped.
             try
             {
-                // Only -1 or an index below KqyqiWAe9D gets through. Anything else returns without
+                // Only -1 or an index below totalAudioStreams gets through. Anything else returns without
                 // effect or log. Only 0 to 3 have a branch below, so a larger index that passes
                 // this check also changes nothing.
-                if (streamIndex == -1 || (streamIndex >= 0 && streamIndex < KqyqiWAe9D))
+                if (streamIndex == -1 || (streamIndex >= 0 && streamIndex < totalAudioStreams))
                 {
                     // All-streams mode checks each processor on its own. A missing processor, or
                     // one with fewer filters, is skipped while the others are still set.
                     if (streamIndex == -1)
                     {
                         // A null processor is skipped without logging.
-                        if (this.OxdqvSxWYK != null)
+                        if (this.audioProcessor0 != null)
                         {
                             // Only the upper bound of id is checked here. A negative id reaches
                             // the indexer, and anything it throws goes to the catch.
-                            if (id < this.OxdqvSxWYK.Filters.Count)
+                            if (id < this.audioProcessor0.Filters.Count)
                             {
                                 // Exact type match: a subclass of Highpass, or any other filter at
                                 // this position, is left untouched without a log. In the default
                                 // unchecked context, (uint)cutOff turns a negative value into a
                                 // large one, e.g. -1 becomes 4294967295. SetCutoff runs before
                                 // Separate, so if it throws, the flag keeps its old value.
-                                if (this.OxdqvSxWYK.Filters[id].GetType() == typeof(Highpass))
+                                if (this.audioProcessor0.Filters[id].GetType() == typeof(Highpass))
                                 {
-                                    ((Highpass)this.OxdqvSxWYK.Filters[id]).SetCutoff((uint)cutOff);
-                                    ((Highpass)this.OxdqvSxWYK.Filters[id]).Separate = separate;
+                                    ((Highpass)this.audioProcessor0.Filters[id]).SetCutoff((uint)cutOff);
+                                    ((Highpass)this.audioProcessor0.Filters[id]).Separate = separate;
                                 }
                             }
                         }
-                        if (this.tsaqOjyQbf != null)
+                        if (this.audioProcessor1 != null)
                         {
-                            if (id < this.tsaqOjyQbf.Filters.Count)
+                            if (id < this.audioProcessor1.Filters.Count)
                             {
-                                if (this.tsaqOjyQbf.Filters[id].GetType() == typeof(Highpass))
+                                if (this.audioProcessor1.Filters[id].GetType() == typeof(Highpass))
                                 {
-                                    ((Highpass)this.tsaqOjyQbf.Filters[id]).SetCutoff((uint)cutOff);
-                                    ((Highpass)this.tsaqOjyQbf.Filters[id]).Separate = separate;
+                                    ((Highpass)this.audioProcessor1.Filters[id]).SetCutoff((uint)cutOff);
+                                    ((Highpass)this.audioProcessor1.Filters[id]).Separate = separate;
                                 }
                             }
                         }
-                        if (this.KNcqjApA2O != null)
+                        if (this.audioProcessor2 != null)
                         {
-                            if (id < this.KNcqjApA2O.Filters.Count)
+                            if (id < this.audioProcessor2.Filters.Count)
                             {
-                                if (this.KNcqjApA2O.Filters[id].GetType() == typeof(Highpass))
+                                if (this.audioProcessor2.Filters[id].GetType() == typeof(Highpass))
                                 {
-                                    ((Highpass)this.KNcqjApA2O.Filters[id]).SetCutoff((uint)cutOff);
-                                    ((Highpass)this.KNcqjApA2O.Filters[id]).Separate = separate;
+                                    ((Highpass)this.audioProcessor2.Filters[id]).SetCutoff((uint)cutOff);
+                                    ((Highpass)this.audioProcessor2.Filters[id]).Separate = separate;
                                 }
                             }
                         }
-                        if (this.kkxqPVpEkt != null)
+                        if (this.audioProcessor3 != null)
                         {
-                            if (id < this.kkxqPVpEkt.Filters.Count)
+                            if (id < this.audioProcessor3.Filters.Count)
                             {
-                                if (this.kkxqPVpEkt.Filters[id].GetType() == typeof(Highpass))
+                                if (this.audioProcessor3.Filters[id].GetType() == typeof(Highpass))
                                 {
-                                    ((Highpass)this.kkxqPVpEkt.Filters[id]).SetCutoff((uint)cutOff);
-                                    ((Highpass)this.kkxqPVpEkt.Filters[id]).Separate = separate;
+                                    ((Highpass)this.audioProcessor3.Filters[id]).SetCutoff((uint)cutOff);
+                                    ((Highpass)this.audioProcessor3.Filters[id]).Separate = separate;
                                 }
                             }
                         }
@@ -88,56 +88,56 @@ namespace VisioForge.Controls.MediaPlayer
                         // order as the all-streams pass above.
                         if (streamIndex == 0)
                         {
-                            if (this.OxdqvSxWYK != null)
+                            if (this.audioProcessor0 != null)
                             {
-                                if (id < this.OxdqvSxWYK.Filters.Count)
+                                if (id < this.audioProcessor0.Filters.Count)
                                 {
-                                    if (this.OxdqvSxWYK.Filters[id].GetType() == typeof(Highpass))
+                                    if (this.audioProcessor0.Filters[id].GetType() == typeof(Highpass))
                                     {
-                                        ((Highpass)this.OxdqvSxWYK.Filters[id]).SetCutoff((uint)cutOff);
-                                        ((Highpass)this.OxdqvSxWYK.Filters[id]).Separate = separate;
+                                        ((Highpass)this.audioProcessor0.Filters[id]).SetCutoff((uint)cutOff);
+                                        ((Highpass)this.audioProcessor0.Filters[id]).Separate = separate;
                                     }
                                 }
                             }
                         }
                         else if (streamIndex == 1)
                         {
-                            if (this.tsaqOjyQbf != null)
+                            if (this.audioProcessor1 != null)
                             {
-                                if (id < this.tsaqOjyQbf.Filters.Count)
+                                if (id < this.audioProcessor1.Filters.Count)
                                 {
-                                    if (this.tsaqOjyQbf.Filters[id].GetType() == typeof(Highpass))
+                                    if (this.audioProcessor1.Filters[id].GetType() == typeof(Highpass))
                                     {
-                                        ((Highpass)this.tsaqOjyQbf.Filters[id]).SetCutoff((uint)cutOff);
-                                        ((Highpass)this.tsaqOjyQbf.Filters[id]).Separate = separate;
+                                        ((Highpass)this.audioProcessor1.Filters[id]).SetCutoff((uint)cutOff);
+                                        ((Highpass)this.audioProcessor1.Filters[id]).Separate = separate;
                                     }
                                 }
                             }
                         }
                         else if (streamIndex == 2)
                         {
-                            if (this.KNcqjApA2O != null)
+                            if (this.audioProcessor2 != null)
                             {
-                                if (id < this.KNcqjApA2O.Filters.Count)
+                                if (id < this.audioProcessor2.Filters.Count)
                                 {
-                                    if (this.KNcqjApA2O.Filters[id].GetType() == typeof(Highpass))
+                                    if (this.audioProcessor2.Filters[id].GetType() == typeof(Highpass))
                                     {
-                                        ((Highpass)this.KNcqjApA2O.Filters[id]).SetCutoff((uint)cutOff);
-                                        ((Highpass)this.KNcqjApA2O.Filters[id]).Separate = separate;
+                                        ((Highpass)this.audioProcessor2.Filters[id]).SetCutoff((uint)cutOff);
+                                        ((Highpass)this.audioProcessor2.Filters[id]).Separate = separate;
                                     }
                                 }
                             }
                         }
                         else if (streamIndex == 3)
                         {
-                            if (this.kkxqPVpEkt != null)
+                            if (this.audioProcessor3 != null)
                             {
-                                if (id < this.kkxqPVpEkt.Filters.Count)
+                                if (id < this.audioProcessor3.Filters.Count)
                                 {
-                                    if (this.kkxqPVpEkt.Filters[id].GetType() == typeof(Highpass))
+                                    if (this.audioProcessor3.Filters[id].GetType() == typeof(Highpass))
                                     {
-                                        ((Highpass)this.kkxqPVpEkt.Filters[id]).SetCutoff((uint)cutOff);
-                                        ((Highpass)this.kkxqPVpEkt.Filters[id]).Separate = separate;
+                                        ((Highpass)this.audioProcessor3.Filters[id]).SetCutoff((uint)cutOff);
+                                        ((Highpass)this.audioProcessor3.Filters[id]).Separate = separate;
                                     }
                                 }
                             }
@@ -163,57 +163,57 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                // -1 targets all four processors. Indexes 0 to 3 pass only while below KqyqiWAe9D,
+                // -1 targets all four processors. Indexes 0 to 3 pass only while below totalAudioStreams,
                 // and any other value is ignored without a log.
-                if (streamIndex == -1 || (streamIndex >= 0 && streamIndex < KqyqiWAe9D))
+                if (streamIndex == -1 || (streamIndex >= 0 && streamIndex < totalAudioStreams))
                 {
                     if (streamIndex == -1)
                     {
                         // In all-streams mode one processor throwing stops the pass. The ones
                         // before it keep their new settings.
-                        if (this.OxdqvSxWYK != null)
+                        if (this.audioProcessor0 != null)
                         {
-                            if (id < this.OxdqvSxWYK.Filters.Count)
+                            if (id < this.audioProcessor0.Filters.Count)
                             {
                                 // Exact type match against Lowpass. A filter of any other type at
                                 // position id, including a subclass, is left as is.
-                                if (this.OxdqvSxWYK.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Lowpass))
+                                if (this.audioProcessor0.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Lowpass))
                                 {
-                                    ((VisioForge.MediaFramework.DSP.Lowpass)this.OxdqvSxWYK.Filters[id]).SetCutoff((uint)cutOff);
-                                    ((VisioForge.MediaFramework.DSP.Lowpass)this.OxdqvSxWYK.Filters[id]).Separate = separate;
+                                    ((VisioForge.MediaFramework.DSP.Lowpass)this.audioProcessor0.Filters[id]).SetCutoff((uint)cutOff);
+                                    ((VisioForge.MediaFramework.DSP.Lowpass)this.audioProcessor0.Filters[id]).Separate = separate;
                                 }
                             }
                         }
-                        if (this.tsaqOjyQbf != null)
+                        if (this.audioProcessor1 != null)
                         {
-                            if (id < this.tsaqOjyQbf.Filters.Count)
+                            if (id < this.audioProcessor1.Filters.Count)
                             {
-                                if (this.tsaqOjyQbf.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Lowpass))
+                                if (this.audioProcessor1.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Lowpass))
                                 {
-                                    ((VisioForge.MediaFramework.DSP.Lowpass)this.tsaqOjyQbf.Filters[id]).SetCutoff((uint)cutOff);
-                                    ((VisioForge.MediaFramework.DSP.Lowpass)this.tsaqOjyQbf.Filters[id]).Separate = separate;
+                                    ((VisioForge.MediaFramework.DSP.Lowpass)this.audioProcessor1.Filters[id]).SetCutoff((uint)cutOff);
+                                    ((VisioForge.MediaFramework.DSP.Lowpass)this.audioProcessor1.Filters[id]).Separate = separate;
                                 }
                             }
                         }
-                        if (this.KNcqjApA2O != null)
+                        if (this.audioProcessor2 != null)
                         {
-                            if (id < this.KNcqjApA2O.Filters.Count)
+                            if (id < this.audioProcessor2.Filters.Count)
                             {
-                                if (this.KNcqjApA2O.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Lowpass))
+                                if (this.audioProcessor2.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Lowpass))
                                 {
-                                    ((VisioForge.MediaFramework.DSP.Lowpass)this.KNcqjApA2O.Filters[id]).SetCutoff((uint)cutOff);
-                                    ((VisioForge.MediaFramework.DSP.Lowpass)this.KNcqjApA2O.Filters[id]).Separate = separate;
+                                    ((VisioForge.MediaFramework.DSP.Lowpass)this.audioProcessor2.Filters[id]).SetCutoff((uint)cutOff);
+                                    ((VisioForge.MediaFramework.DSP.Lowpass)this.audioProcessor2.Filters[id]).Separate = separate;
                                 }
                             }
                         }
-                        if (this.kkxqPVpEkt != null)
+                        if (this.audioProcessor3 != null)
                         {
-                            if (id < this.kkxqPVpEkt.Filters.Count)
+                            if (id < this.audioProcessor3.Filters.Count)
                             {
-                                if (this.kkxqPVpEkt.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Lowpass))
+                                if (this.audioProcessor3.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Lowpass))
                                 {
-                                    ((VisioForge.MediaFramework.DSP.Lowpass)this.kkxqPVpEkt.Filters[id]).SetCutoff((uint)cutOff);
-                                    ((VisioForge.MediaFramework.DSP.Lowpass)this.kkxqPVpEkt.Filters[id]).Separate = separate;
+                                    ((VisioForge.MediaFramework.DSP.Lowpass)this.audioProcessor3.Filters[id]).SetCutoff((uint)cutOff);
+                                    ((VisioForge.MediaFramework.DSP.Lowpass)this.audioProcessor3.Filters[id]).Separate = separate;
                                 }
                             }
                         }
@@ -222,56 +222,56 @@ namespace VisioForge.Controls.MediaPlayer
                     {
                         if (streamIndex == 0)
                         {
-                            if (this.OxdqvSxWYK != null)
+                            if (this.audioProcessor0 != null)
                             {
-                                if (id < this.OxdqvSxWYK.Filters.Count)
+                                if (id < this.audioProcessor0.Filters.Count)
                                 {
-                                    if (this.OxdqvSxWYK.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Lowpass))
+                                    if (this.audioProcessor0.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Lowpass))
                                     {
-                                        ((VisioForge.MediaFramework.DSP.Lowpass)this.OxdqvSxWYK.Filters[id]).SetCutoff((uint)cutOff);
-                                        ((VisioForge.MediaFramework.DSP.Lowpass)this.OxdqvSxWYK.Filters[id]).Separate = separate;
+                                        ((VisioForge.MediaFramework.DSP.Lowpass)this.audioProcessor0.Filters[id]).SetCutoff((uint)cutOff);
+                                        ((VisioForge.MediaFramework.DSP.Lowpass)this.audioProcessor0.Filters[id]).Separate = separate;
                                     }
                                 }
                             }
                         }
                         else if (streamIndex == 1)
                         {
-                            if (this.tsaqOjyQbf != null)
+                            if (this.audioProcessor1 != null)
                             {
-                                if (id < this.tsaqOjyQbf.Filters.Count)
+                                if (id < this.audioProcessor1.Filters.Count)
                                 {
-                                    if (this.tsaqOjyQbf.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Lowpass))
+                                    if (this.audioProcessor1.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Lowpass))
                                     {
-                                        ((VisioForge.MediaFramework.DSP.Lowpass)this.tsaqOjyQbf.Filters[id]).SetCutoff((uint)cutOff);
-                                        ((VisioForge.MediaFramework.DSP.Lowpass)this.tsaqOjyQbf.Filters[id]).Separate = separate;
+                                        ((VisioForge.MediaFramework.DSP.Lowpass)this.audioProcessor1.Filters[id]).SetCutoff((uint)cutOff);
+                                        ((VisioForge.MediaFramework.DSP.Lowpass)this.audioProcessor1.Filters[id]).Separate = separate;
                                     }
                                 }
                             }
                         }
                         else if (streamIndex == 2)
                         {
-                            if (this.KNcqjApA2O != null)
+                            if (this.audioProcessor2 != null)
                             {
-                                if (id < this.KNcqjApA2O.Filters.Count)
+                                if (id < this.audioProcessor2.Filters.Count)
                                 {
-                                    if (this.KNcqjApA2O.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Lowpass))
+                                    if (this.audioProcessor2.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Lowpass))
                                     {
-                                        ((VisioForge.MediaFramework.DSP.Lowpass)this.KNcqjApA2O.Filters[id]).SetCutoff((uint)cutOff);
-                                        ((VisioForge.MediaFramework.DSP.Lowpass)this.KNcqjApA2O.Filters[id]).Separate = separate;
+                                        ((VisioForge.MediaFramework.DSP.Lowpass)this.audioProcessor2.Filters[id]).SetCutoff((uint)cutOff);
+                                        ((VisioForge.MediaFramework.DSP.Lowpass)this.audioProcessor2.Filters[id]).Separate = separate;
                                     }
                                 }
                             }
                         }
                         else if (streamIndex == 3)
                         {
-                            if (this.kkxqPVpEkt != null)
+                            if (this.audioProcessor3 != null)
                             {
-                                if (id < this.kkxqPVpEkt.Filters.Count)
+                                if (id < this.audioProcessor3.Filters.Count)
                                 {
-                                    if (this.kkxqPVpEkt.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Lowpass))
+                                    if (this.audioProcessor3.Filters[id].GetType() == typeof(VisioForge.MediaFramework.DSP.Lowpass))
                                     {
-                                        ((VisioForge.MediaFramework.DSP.Lowpass)this.kkxqPVpEkt.Filters[id]).SetCutoff((uint)cutOff);
-                                        ((VisioForge.MediaFramework.DSP.Lowpass)this.kkxqPVpEkt.Filters[id]).Separate = separate;
+                                        ((VisioForge.MediaFramework.DSP.Lowpass)this.audioProcessor3.Filters[id]).SetCutoff((uint)cutOff);
+                                        ((VisioForge.MediaFramework.DSP.Lowpass)this.audioProcessor3.Filters[id]).Separate = separate;
                                     }
                                 }
                             }

@@ -33,10 +33,10 @@ namespace VisioForge.Controls.MediaPlayer
 
                 MOcJdEtt1nYbZVT6ERN();
                 loadedModules = new List<IntPtr>();
-                OxdqvSxWYK = new VisioForge.MediaFramework.DSP.AudioProcessor();
-                tsaqOjyQbf = new VisioForge.MediaFramework.DSP.AudioProcessor();
-                KNcqjApA2O = new VisioForge.MediaFramework.DSP.AudioProcessor();
-                kkxqPVpEkt = new VisioForge.MediaFramework.DSP.AudioProcessor();
+                audioProcessor0 = new VisioForge.MediaFramework.DSP.AudioProcessor();
+                audioProcessor1 = new VisioForge.MediaFramework.DSP.AudioProcessor();
+                audioProcessor2 = new VisioForge.MediaFramework.DSP.AudioProcessor();
+                audioProcessor3 = new VisioForge.MediaFramework.DSP.AudioProcessor();
                 Video_Renderer = new VideoRendererSettingsBase();
                 FCvDmvkWZq = new List<IVFVideoEffect>();
                 Info_UseLibMediaInfo = true;
@@ -49,10 +49,10 @@ namespace VisioForge.Controls.MediaPlayer
                 Audio_OutputDevice = string.Empty;
                 // Each of these four-slot arrays is indexed 0 to 3.
                 LSkm81fxmd = new bool[4];
-                AYQmbO2LDW = new bool[4];
-                HK6mEsOsTn = new int[4];
-                Pghm6xJhCM = new VFAudioEnhancerGains[4];
-                kYrmNfQ010 = new VFAudioEnhancerGains[4];
+                enhancerNormalize = new bool[4];
+                enhancerTimeshifts = new int[4];
+                enhancerInputGains = new VFAudioEnhancerGains[4];
+                enhancerOutputGains = new VFAudioEnhancerGains[4];
                 sourceFileInfo = new VFMediaInfoReader();
                 hW0DIi51cH = new VisioForge.MediaFramework.MediaInfo.VFDVDInfoReader(Logger);
                 playerEventWorker = new VFEventWorker();
@@ -90,7 +90,7 @@ namespace VisioForge.Controls.MediaPlayer
                 Source_Stream_VideoPresent = true;
                 rpWTp8d5Z6 = new List<string>();
                 OonDUVtiUZ = new List<VFOSDLayer>();
-                F5DTSbOULL = new List<string>();
+                extraAudioFiles = new List<string>();
                 uAFD6b5e1i = new List<string>();
                 multiScreenRenderers = new List<DSVideoRendererBase>();
                 z7VqtMnZLI = new List<string>();

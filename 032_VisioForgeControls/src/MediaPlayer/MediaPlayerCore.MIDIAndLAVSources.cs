@@ -23,7 +23,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             this.videoStreamPresent = false;
             this.audioStreamPresent = true;
-            this.KqyqiWAe9D = 1;
+            this.totalAudioStreams = 1;
             this.Audio_Effects_Enabled = false;
             this.Audio_Sample_Grabber_Enabled = false;
 
@@ -340,7 +340,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
 
             // This is null when the splitter does not implement IAMStreamSelect.
-            this.UKJqLx0jl8 = this.mainSourceFilter as IAMStreamSelect;
+            this.streamSelector = this.mainSourceFilter as IAMStreamSelect;
 
             return true;
         }

@@ -239,85 +239,85 @@ namespace VisioForge.Controls.MediaPlayer
             // Each step adds one more decoder, so values above four still add only four. All of
             // them use the same Custom_Audio_Decoder name and render from audioOutputFilter. That field
             // must already be set, as AddMemorySourceDS does.
-            if (this.KqyqiWAe9D > 0)
+            if (this.totalAudioStreams > 0)
             {
-                this.WPBDSDD8N2 = new DSCatFilter(Logger)
+                this.customAudioDecoder1 = new DSCatFilter(Logger)
                 {
                     FilterCategory = FilterCategory.LegacyAmFilterCategory,
                     Name = Custom_Audio_Decoder
                 };
 
-                if (this.WPBDSDD8N2.Init(this.playerGraph))
+                if (this.customAudioDecoder1.Init(this.playerGraph))
                 {
-                    this.captureBuilder.RenderStream(null, MediaType.Audio, this.audioOutputFilter, null, WPBDSDD8N2.Filter);
+                    this.captureBuilder.RenderStream(null, MediaType.Audio, this.audioOutputFilter, null, customAudioDecoder1.Filter);
                 }
                 else
                 {
                     // After a failed Init the filter is disposed and its field set to null, so the
                     // field never keeps a filter that did not initialise.
                     Logger?.Error("Unable to init custom audio decoder " + Custom_Audio_Decoder);
-                    this.WPBDSDD8N2.Dispose();
-                    this.WPBDSDD8N2 = null;
+                    this.customAudioDecoder1.Dispose();
+                    this.customAudioDecoder1 = null;
                 }
             }
 
-            if (this.KqyqiWAe9D > 1)
+            if (this.totalAudioStreams > 1)
             {
-                this.yDpDpXt73C = new DSCatFilter(Logger)
+                this.customAudioDecoder2 = new DSCatFilter(Logger)
                 {
                     FilterCategory = FilterCategory.LegacyAmFilterCategory,
                     Name = Custom_Audio_Decoder
                 };
 
-                if (this.yDpDpXt73C.Init(this.playerGraph))
+                if (this.customAudioDecoder2.Init(this.playerGraph))
                 {
-                    this.captureBuilder.RenderStream(null, MediaType.Audio, this.audioOutputFilter, null, yDpDpXt73C.Filter);
+                    this.captureBuilder.RenderStream(null, MediaType.Audio, this.audioOutputFilter, null, customAudioDecoder2.Filter);
                 }
                 else
                 {
                     Logger?.Error("Unable to init custom audio decoder " + Custom_Audio_Decoder);
-                    this.yDpDpXt73C.Dispose();
-                    this.yDpDpXt73C = null;
+                    this.customAudioDecoder2.Dispose();
+                    this.customAudioDecoder2 = null;
                 }
             }
 
-            if (this.KqyqiWAe9D > 2)
+            if (this.totalAudioStreams > 2)
             {
-                this.Uo2DihpvVU = new DSCatFilter(Logger)
+                this.customAudioDecoder3 = new DSCatFilter(Logger)
                 {
                     FilterCategory = FilterCategory.LegacyAmFilterCategory,
                     Name = Custom_Audio_Decoder
                 };
 
-                if (this.Uo2DihpvVU.Init(this.playerGraph))
+                if (this.customAudioDecoder3.Init(this.playerGraph))
                 {
-                    this.captureBuilder.RenderStream(null, MediaType.Audio, this.audioOutputFilter, null, Uo2DihpvVU.Filter);
+                    this.captureBuilder.RenderStream(null, MediaType.Audio, this.audioOutputFilter, null, customAudioDecoder3.Filter);
                 }
                 else
                 {
                     Logger?.Error("Unable to init custom audio decoder " + Custom_Audio_Decoder);
-                    this.Uo2DihpvVU.Dispose();
-                    this.Uo2DihpvVU = null;
+                    this.customAudioDecoder3.Dispose();
+                    this.customAudioDecoder3 = null;
                 }
             }
 
-            if (this.KqyqiWAe9D > 3)
+            if (this.totalAudioStreams > 3)
             {
-                this.oOnDWeep9e = new DSCatFilter(Logger)
+                this.customAudioDecoder4 = new DSCatFilter(Logger)
                 {
                     FilterCategory = FilterCategory.LegacyAmFilterCategory,
                     Name = Custom_Audio_Decoder
                 };
 
-                if (this.oOnDWeep9e.Init(this.playerGraph))
+                if (this.customAudioDecoder4.Init(this.playerGraph))
                 {
-                    this.captureBuilder.RenderStream(null, MediaType.Audio, audioOutputFilter, null, oOnDWeep9e.Filter);
+                    this.captureBuilder.RenderStream(null, MediaType.Audio, audioOutputFilter, null, customAudioDecoder4.Filter);
                 }
                 else
                 {
                     Logger?.Error("Unable to init custom audio decoder " + Custom_Audio_Decoder);
-                    this.oOnDWeep9e.Dispose();
-                    this.oOnDWeep9e = null;
+                    this.customAudioDecoder4.Dispose();
+                    this.customAudioDecoder4 = null;
                 }
             }
         }

@@ -18,16 +18,16 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                // Only -1 (every processor) or 0 up to below KqyqiWAe9D gets past here. Any other
+                // Only -1 (every processor) or 0 up to below totalAudioStreams gets past here. Any other
                 // index returns silently, with nothing logged.
-                if ((streamIndex >= KqyqiWAe9D || streamIndex < 0) && streamIndex != -1)
+                if ((streamIndex >= totalAudioStreams || streamIndex < 0) && streamIndex != -1)
                 {
                     return;
                 }
 
                 // The array position is the stream index, so this order fixes which processor each
                 // index reaches.
-                var processors = new[] { OxdqvSxWYK, tsaqOjyQbf, KNcqjApA2O, kkxqPVpEkt };
+                var processors = new[] { audioProcessor0, audioProcessor1, audioProcessor2, audioProcessor3 };
 
                 for (int i = 0; i < processors.Length; i++)
                 {
@@ -82,12 +82,12 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                if ((streamIndex >= KqyqiWAe9D || streamIndex < 0) && streamIndex != -1)
+                if ((streamIndex >= totalAudioStreams || streamIndex < 0) && streamIndex != -1)
                 {
                     return;
                 }
 
-                var processors = new[] { OxdqvSxWYK, tsaqOjyQbf, KNcqjApA2O, kkxqPVpEkt };
+                var processors = new[] { audioProcessor0, audioProcessor1, audioProcessor2, audioProcessor3 };
 
                 for (int i = 0; i < processors.Length; i++)
                 {
@@ -127,12 +127,12 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                if ((streamIndex >= KqyqiWAe9D || streamIndex < 0) && streamIndex != -1)
+                if ((streamIndex >= totalAudioStreams || streamIndex < 0) && streamIndex != -1)
                 {
                     return;
                 }
 
-                var processors = new[] { OxdqvSxWYK, tsaqOjyQbf, KNcqjApA2O, kkxqPVpEkt };
+                var processors = new[] { audioProcessor0, audioProcessor1, audioProcessor2, audioProcessor3 };
 
                 for (int i = 0; i < processors.Length; i++)
                 {

@@ -51,10 +51,10 @@ namespace VisioForge.Controls.MediaPlayer
             // below.
             try
             {
-                // Only an index below KqyqiWAe9D reaches the switch, and -1 is held back for the
-                // all-streams branch. An index at or above KqyqiWAe9D, or one the switch has no
+                // Only an index below totalAudioStreams reaches the switch, and -1 is held back for the
+                // all-streams branch. An index at or above totalAudioStreams, or one the switch has no
                 // case for (such as -2 or 4), changes nothing and raises no error.
-                if (streamIndex < KqyqiWAe9D
+                if (streamIndex < totalAudioStreams
                     && streamIndex != -1)
                 {
                     // Each case holds the same check-then-set steps for one of the four streams. A
@@ -65,7 +65,7 @@ namespace VisioForge.Controls.MediaPlayer
                         case 0:
                             // No filter chain for this stream means nothing to set. The break
                             // leaves the switch, not just the if.
-                            if (OxdqvSxWYK == null)
+                            if (audioProcessor0 == null)
                             {
                                 break;
                             }
@@ -73,76 +73,76 @@ namespace VisioForge.Controls.MediaPlayer
                             // GetType() must equal typeof(Phaser) exactly, so a class derived from
                             // Phaser at this slot is left untouched. An id at or past
                             // Filters.Count is skipped without error.
-                            if (id < OxdqvSxWYK.Filters.Count)
-                                if (OxdqvSxWYK.Filters[id].GetType() == typeof(Phaser))
+                            if (id < audioProcessor0.Filters.Count)
+                                if (audioProcessor0.Filters[id].GetType() == typeof(Phaser))
                                 {
-                                    ((Phaser)OxdqvSxWYK.Filters[id]).SetDepth(depth);
-                                    ((Phaser)OxdqvSxWYK.Filters[id]).SetDryWetRatio(dryWetRatio);
-                                    ((Phaser)OxdqvSxWYK.Filters[id]).SetFeedback(feedback);
-                                    ((Phaser)OxdqvSxWYK.Filters[id]).SetFrequency(frequency);
-                                    ((Phaser)OxdqvSxWYK.Filters[id]).SetStages(stages);
-                                    ((Phaser)OxdqvSxWYK.Filters[id]).SetStartPhase(startPhase);
-                                    ((Phaser)OxdqvSxWYK.Filters[id]).Separate = separate;
+                                    ((Phaser)audioProcessor0.Filters[id]).SetDepth(depth);
+                                    ((Phaser)audioProcessor0.Filters[id]).SetDryWetRatio(dryWetRatio);
+                                    ((Phaser)audioProcessor0.Filters[id]).SetFeedback(feedback);
+                                    ((Phaser)audioProcessor0.Filters[id]).SetFrequency(frequency);
+                                    ((Phaser)audioProcessor0.Filters[id]).SetStages(stages);
+                                    ((Phaser)audioProcessor0.Filters[id]).SetStartPhase(startPhase);
+                                    ((Phaser)audioProcessor0.Filters[id]).Separate = separate;
                                 }
 
                             break;
                         case 1:
                             // No filter chain for this stream means nothing to set.
-                            if (tsaqOjyQbf == null)
+                            if (audioProcessor1 == null)
                             {
                                 break;
                             }
 
-                            if (id < tsaqOjyQbf.Filters.Count)
-                                if (tsaqOjyQbf.Filters[id].GetType() == typeof(Phaser))
+                            if (id < audioProcessor1.Filters.Count)
+                                if (audioProcessor1.Filters[id].GetType() == typeof(Phaser))
                                 {
-                                    ((Phaser)tsaqOjyQbf.Filters[id]).SetDepth(depth);
-                                    ((Phaser)tsaqOjyQbf.Filters[id]).SetDryWetRatio(dryWetRatio);
-                                    ((Phaser)tsaqOjyQbf.Filters[id]).SetFeedback(feedback);
-                                    ((Phaser)tsaqOjyQbf.Filters[id]).SetFrequency(frequency);
-                                    ((Phaser)tsaqOjyQbf.Filters[id]).SetStages(stages);
-                                    ((Phaser)tsaqOjyQbf.Filters[id]).SetStartPhase(startPhase);
-                                    ((Phaser)tsaqOjyQbf.Filters[id]).Separate = separate;
+                                    ((Phaser)audioProcessor1.Filters[id]).SetDepth(depth);
+                                    ((Phaser)audioProcessor1.Filters[id]).SetDryWetRatio(dryWetRatio);
+                                    ((Phaser)audioProcessor1.Filters[id]).SetFeedback(feedback);
+                                    ((Phaser)audioProcessor1.Filters[id]).SetFrequency(frequency);
+                                    ((Phaser)audioProcessor1.Filters[id]).SetStages(stages);
+                                    ((Phaser)audioProcessor1.Filters[id]).SetStartPhase(startPhase);
+                                    ((Phaser)audioProcessor1.Filters[id]).Separate = separate;
                                 }
 
                             break;
                         case 2:
                             // No filter chain for this stream means nothing to set.
-                            if (KNcqjApA2O == null)
+                            if (audioProcessor2 == null)
                             {
                                 break;
                             }
 
-                            if (id < KNcqjApA2O.Filters.Count)
-                                if (KNcqjApA2O.Filters[id].GetType() == typeof(Phaser))
+                            if (id < audioProcessor2.Filters.Count)
+                                if (audioProcessor2.Filters[id].GetType() == typeof(Phaser))
                                 {
-                                    ((Phaser)KNcqjApA2O.Filters[id]).SetDepth(depth);
-                                    ((Phaser)KNcqjApA2O.Filters[id]).SetDryWetRatio(dryWetRatio);
-                                    ((Phaser)KNcqjApA2O.Filters[id]).SetFeedback(feedback);
-                                    ((Phaser)KNcqjApA2O.Filters[id]).SetFrequency(frequency);
-                                    ((Phaser)KNcqjApA2O.Filters[id]).SetStages(stages);
-                                    ((Phaser)KNcqjApA2O.Filters[id]).SetStartPhase(startPhase);
-                                    ((Phaser)KNcqjApA2O.Filters[id]).Separate = separate;
+                                    ((Phaser)audioProcessor2.Filters[id]).SetDepth(depth);
+                                    ((Phaser)audioProcessor2.Filters[id]).SetDryWetRatio(dryWetRatio);
+                                    ((Phaser)audioProcessor2.Filters[id]).SetFeedback(feedback);
+                                    ((Phaser)audioProcessor2.Filters[id]).SetFrequency(frequency);
+                                    ((Phaser)audioProcessor2.Filters[id]).SetStages(stages);
+                                    ((Phaser)audioProcessor2.Filters[id]).SetStartPhase(startPhase);
+                                    ((Phaser)audioProcessor2.Filters[id]).Separate = separate;
                                 }
 
                             break;
                         case 3:
                             // No filter chain for this stream means nothing to set.
-                            if (kkxqPVpEkt == null)
+                            if (audioProcessor3 == null)
                             {
                                 break;
                             }
 
-                            if (id < kkxqPVpEkt.Filters.Count)
-                                if (kkxqPVpEkt.Filters[id].GetType() == typeof(Phaser))
+                            if (id < audioProcessor3.Filters.Count)
+                                if (audioProcessor3.Filters[id].GetType() == typeof(Phaser))
                                 {
-                                    ((Phaser)kkxqPVpEkt.Filters[id]).SetDepth(depth);
-                                    ((Phaser)kkxqPVpEkt.Filters[id]).SetDryWetRatio(dryWetRatio);
-                                    ((Phaser)kkxqPVpEkt.Filters[id]).SetFeedback(feedback);
-                                    ((Phaser)kkxqPVpEkt.Filters[id]).SetFrequency(frequency);
-                                    ((Phaser)kkxqPVpEkt.Filters[id]).SetStages(stages);
-                                    ((Phaser)kkxqPVpEkt.Filters[id]).SetStartPhase(startPhase);
-                                    ((Phaser)kkxqPVpEkt.Filters[id]).Separate = separate;
+                                    ((Phaser)audioProcessor3.Filters[id]).SetDepth(depth);
+                                    ((Phaser)audioProcessor3.Filters[id]).SetDryWetRatio(dryWetRatio);
+                                    ((Phaser)audioProcessor3.Filters[id]).SetFeedback(feedback);
+                                    ((Phaser)audioProcessor3.Filters[id]).SetFrequency(frequency);
+                                    ((Phaser)audioProcessor3.Filters[id]).SetStages(stages);
+                                    ((Phaser)audioProcessor3.Filters[id]).SetStartPhase(startPhase);
+                                    ((Phaser)audioProcessor3.Filters[id]).Separate = separate;
                                 }
 
                             break;
@@ -151,70 +151,70 @@ namespace VisioForge.Controls.MediaPlayer
                 else
                 {
                     // Applies the same settings to each of the four streams on its own. This
-                    // branch ignores KqyqiWAe9D and acts on every stream that is not null. A
+                    // branch ignores totalAudioStreams and acts on every stream that is not null. A
                     // stream with too few filters, or a different filter at id, is skipped while
                     // the others are still set.
                     if (streamIndex == -1)
                     {
-                        if (OxdqvSxWYK != null)
+                        if (audioProcessor0 != null)
                         {
                             // The same rules apply as in the single-stream cases: the id must be
                             // in range and the filter must be exactly Phaser.
-                            if (id < OxdqvSxWYK.Filters.Count)
-                                if (OxdqvSxWYK.Filters[id].GetType() == typeof(Phaser))
+                            if (id < audioProcessor0.Filters.Count)
+                                if (audioProcessor0.Filters[id].GetType() == typeof(Phaser))
                                 {
-                                    ((Phaser)OxdqvSxWYK.Filters[id]).SetDepth(depth);
-                                    ((Phaser)OxdqvSxWYK.Filters[id]).SetDryWetRatio(dryWetRatio);
-                                    ((Phaser)OxdqvSxWYK.Filters[id]).SetFeedback(feedback);
-                                    ((Phaser)OxdqvSxWYK.Filters[id]).SetFrequency(frequency);
-                                    ((Phaser)OxdqvSxWYK.Filters[id]).SetStages(stages);
-                                    ((Phaser)OxdqvSxWYK.Filters[id]).SetStartPhase(startPhase);
-                                    ((Phaser)OxdqvSxWYK.Filters[id]).Separate = separate;
+                                    ((Phaser)audioProcessor0.Filters[id]).SetDepth(depth);
+                                    ((Phaser)audioProcessor0.Filters[id]).SetDryWetRatio(dryWetRatio);
+                                    ((Phaser)audioProcessor0.Filters[id]).SetFeedback(feedback);
+                                    ((Phaser)audioProcessor0.Filters[id]).SetFrequency(frequency);
+                                    ((Phaser)audioProcessor0.Filters[id]).SetStages(stages);
+                                    ((Phaser)audioProcessor0.Filters[id]).SetStartPhase(startPhase);
+                                    ((Phaser)audioProcessor0.Filters[id]).Separate = separate;
                                 }
                         }
 
-                        if (tsaqOjyQbf != null)
+                        if (audioProcessor1 != null)
                         {
-                            if (id < tsaqOjyQbf.Filters.Count)
-                                if (tsaqOjyQbf.Filters[id].GetType() == typeof(Phaser))
+                            if (id < audioProcessor1.Filters.Count)
+                                if (audioProcessor1.Filters[id].GetType() == typeof(Phaser))
                                 {
-                                    ((Phaser)tsaqOjyQbf.Filters[id]).SetDepth(depth);
-                                    ((Phaser)tsaqOjyQbf.Filters[id]).SetDryWetRatio(dryWetRatio);
-                                    ((Phaser)tsaqOjyQbf.Filters[id]).SetFeedback(feedback);
-                                    ((Phaser)tsaqOjyQbf.Filters[id]).SetFrequency(frequency);
-                                    ((Phaser)tsaqOjyQbf.Filters[id]).SetStages(stages);
-                                    ((Phaser)tsaqOjyQbf.Filters[id]).SetStartPhase(startPhase);
-                                    ((Phaser)tsaqOjyQbf.Filters[id]).Separate = separate;
+                                    ((Phaser)audioProcessor1.Filters[id]).SetDepth(depth);
+                                    ((Phaser)audioProcessor1.Filters[id]).SetDryWetRatio(dryWetRatio);
+                                    ((Phaser)audioProcessor1.Filters[id]).SetFeedback(feedback);
+                                    ((Phaser)audioProcessor1.Filters[id]).SetFrequency(frequency);
+                                    ((Phaser)audioProcessor1.Filters[id]).SetStages(stages);
+                                    ((Phaser)audioProcessor1.Filters[id]).SetStartPhase(startPhase);
+                                    ((Phaser)audioProcessor1.Filters[id]).Separate = separate;
                                 }
                         }
 
-                        if (KNcqjApA2O != null)
+                        if (audioProcessor2 != null)
                         {
-                            if (id < KNcqjApA2O.Filters.Count)
-                                if (KNcqjApA2O.Filters[id].GetType() == typeof(Phaser))
+                            if (id < audioProcessor2.Filters.Count)
+                                if (audioProcessor2.Filters[id].GetType() == typeof(Phaser))
                                 {
-                                    ((Phaser)KNcqjApA2O.Filters[id]).SetDepth(depth);
-                                    ((Phaser)KNcqjApA2O.Filters[id]).SetDryWetRatio(dryWetRatio);
-                                    ((Phaser)KNcqjApA2O.Filters[id]).SetFeedback(feedback);
-                                    ((Phaser)KNcqjApA2O.Filters[id]).SetFrequency(frequency);
-                                    ((Phaser)KNcqjApA2O.Filters[id]).SetStages(stages);
-                                    ((Phaser)KNcqjApA2O.Filters[id]).SetStartPhase(startPhase);
-                                    ((Phaser)KNcqjApA2O.Filters[id]).Separate = separate;
+                                    ((Phaser)audioProcessor2.Filters[id]).SetDepth(depth);
+                                    ((Phaser)audioProcessor2.Filters[id]).SetDryWetRatio(dryWetRatio);
+                                    ((Phaser)audioProcessor2.Filters[id]).SetFeedback(feedback);
+                                    ((Phaser)audioProcessor2.Filters[id]).SetFrequency(frequency);
+                                    ((Phaser)audioProcessor2.Filters[id]).SetStages(stages);
+                                    ((Phaser)audioProcessor2.Filters[id]).SetStartPhase(startPhase);
+                                    ((Phaser)audioProcessor2.Filters[id]).Separate = separate;
                                 }
                         }
 
-                        if (kkxqPVpEkt != null)
+                        if (audioProcessor3 != null)
                         {
-                            if (id < kkxqPVpEkt.Filters.Count)
-                                if (kkxqPVpEkt.Filters[id].GetType() == typeof(Phaser))
+                            if (id < audioProcessor3.Filters.Count)
+                                if (audioProcessor3.Filters[id].GetType() == typeof(Phaser))
                                 {
-                                    ((Phaser)kkxqPVpEkt.Filters[id]).SetDepth(depth);
-                                    ((Phaser)kkxqPVpEkt.Filters[id]).SetDryWetRatio(dryWetRatio);
-                                    ((Phaser)kkxqPVpEkt.Filters[id]).SetFeedback(feedback);
-                                    ((Phaser)kkxqPVpEkt.Filters[id]).SetFrequency(frequency);
-                                    ((Phaser)kkxqPVpEkt.Filters[id]).SetStages(stages);
-                                    ((Phaser)kkxqPVpEkt.Filters[id]).SetStartPhase(startPhase);
-                                    ((Phaser)kkxqPVpEkt.Filters[id]).Separate = separate;
+                                    ((Phaser)audioProcessor3.Filters[id]).SetDepth(depth);
+                                    ((Phaser)audioProcessor3.Filters[id]).SetDryWetRatio(dryWetRatio);
+                                    ((Phaser)audioProcessor3.Filters[id]).SetFeedback(feedback);
+                                    ((Phaser)audioProcessor3.Filters[id]).SetFrequency(frequency);
+                                    ((Phaser)audioProcessor3.Filters[id]).SetStages(stages);
+                                    ((Phaser)audioProcessor3.Filters[id]).SetStartPhase(startPhase);
+                                    ((Phaser)audioProcessor3.Filters[id]).Separate = separate;
                                 }
                         }
                     }

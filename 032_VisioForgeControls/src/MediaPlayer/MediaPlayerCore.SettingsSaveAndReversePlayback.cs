@@ -118,7 +118,7 @@ namespace VisioForge.Controls.MediaPlayer
                     rHQD4NIwYa.SaveToJSON(dxEffectsFilename);
                 }
 
-                if (Audio_Effects_Enabled && OxdqvSxWYK?.Filters.Count > 0)
+                if (Audio_Effects_Enabled && audioProcessor0?.Filters.Count > 0)
                 {
                     string audioEffectsFilename = Path.Combine(Path.GetDirectoryName(jsonFilename), Path.GetFileNameWithoutExtension(jsonFilename) + "_audio_effects.json");
                     if (File.Exists(audioEffectsFilename))
@@ -126,7 +126,7 @@ namespace VisioForge.Controls.MediaPlayer
                         File.Delete(audioEffectsFilename);
                     }
 
-                    string audioEffectsJson = JsonConvert.SerializeObject(OxdqvSxWYK?.Filters, Formatting.Indented);
+                    string audioEffectsJson = JsonConvert.SerializeObject(audioProcessor0?.Filters, Formatting.Indented);
                     File.WriteAllText(audioEffectsFilename, audioEffectsJson);
                 }
 

@@ -16,102 +16,102 @@ namespace VisioForge.Controls.MediaPlayer
     {
         /// <summary>
         /// Sets the TrueBass filter at position id in one audio stream's chain (streamIndex 0 to 3,
-        /// and below KqyqiWAe9D) or in every chain (-1). Any other index does nothing. Volume is
+        /// and below totalAudioStreams) or in every chain (-1). Any other index does nothing. Volume is
         /// cast to ushort unchecked, so -1 becomes 65535 and 70000 becomes 4464.
         /// </summary>
         public void Audio_Effects_TrueBass(int streamIndex, int id, int frequency, bool separate, int volume)
         {
             try
             {
-                // The upper bound applies only here; the -1 branch below ignores KqyqiWAe9D and
+                // The upper bound applies only here; the -1 branch below ignores totalAudioStreams and
                 // touches every chain that exists.
-                if (streamIndex < KqyqiWAe9D && streamIndex >= 0)
+                if (streamIndex < totalAudioStreams && streamIndex >= 0)
                 {
                     if (streamIndex == 0)
                     {
-                        if (OxdqvSxWYK == null)
+                        if (audioProcessor0 == null)
                         {
                             return;
                         }
 
-                        if (id >= OxdqvSxWYK.Filters.Count)
+                        if (id >= audioProcessor0.Filters.Count)
                         {
                             return;
                         }
 
                         // This is an exact type match, so a filter of a type derived from TrueBass
                         // at this position is left unchanged.
-                        if (OxdqvSxWYK.Filters[id].GetType() != typeof(TrueBass))
+                        if (audioProcessor0.Filters[id].GetType() != typeof(TrueBass))
                         {
                             return;
                         }
 
-                        ((TrueBass)OxdqvSxWYK.Filters[id]).Frequency = frequency;
-                        ((TrueBass)OxdqvSxWYK.Filters[id]).Separate = separate;
-                        ((TrueBass)OxdqvSxWYK.Filters[id]).SetVolume((ushort)volume);
+                        ((TrueBass)audioProcessor0.Filters[id]).Frequency = frequency;
+                        ((TrueBass)audioProcessor0.Filters[id]).Separate = separate;
+                        ((TrueBass)audioProcessor0.Filters[id]).SetVolume((ushort)volume);
                     }
                     else if (streamIndex == 1)
                     {
-                        if (tsaqOjyQbf == null)
+                        if (audioProcessor1 == null)
                         {
                             return;
                         }
 
-                        if (id >= tsaqOjyQbf.Filters.Count)
+                        if (id >= audioProcessor1.Filters.Count)
                         {
                             return;
                         }
 
-                        if (tsaqOjyQbf.Filters[id].GetType() != typeof(TrueBass))
+                        if (audioProcessor1.Filters[id].GetType() != typeof(TrueBass))
                         {
                             return;
                         }
 
-                        ((TrueBass)tsaqOjyQbf.Filters[id]).Frequency = frequency;
-                        ((TrueBass)tsaqOjyQbf.Filters[id]).Separate = separate;
-                        ((TrueBass)tsaqOjyQbf.Filters[id]).SetVolume((ushort)volume);
+                        ((TrueBass)audioProcessor1.Filters[id]).Frequency = frequency;
+                        ((TrueBass)audioProcessor1.Filters[id]).Separate = separate;
+                        ((TrueBass)audioProcessor1.Filters[id]).SetVolume((ushort)volume);
                     }
                     else if (streamIndex == 3)
                     {
-                        if (kkxqPVpEkt == null)
+                        if (audioProcessor3 == null)
                         {
                             return;
                         }
 
-                        if (id >= kkxqPVpEkt.Filters.Count)
+                        if (id >= audioProcessor3.Filters.Count)
                         {
                             return;
                         }
 
-                        if (kkxqPVpEkt.Filters[id].GetType() != typeof(TrueBass))
+                        if (audioProcessor3.Filters[id].GetType() != typeof(TrueBass))
                         {
                             return;
                         }
 
-                        ((TrueBass)kkxqPVpEkt.Filters[id]).Frequency = frequency;
-                        ((TrueBass)kkxqPVpEkt.Filters[id]).Separate = separate;
-                        ((TrueBass)kkxqPVpEkt.Filters[id]).SetVolume((ushort)volume);
+                        ((TrueBass)audioProcessor3.Filters[id]).Frequency = frequency;
+                        ((TrueBass)audioProcessor3.Filters[id]).Separate = separate;
+                        ((TrueBass)audioProcessor3.Filters[id]).SetVolume((ushort)volume);
                     }
                     else if (streamIndex == 2)
                     {
-                        if (KNcqjApA2O == null)
+                        if (audioProcessor2 == null)
                         {
                             return;
                         }
 
-                        if (id >= KNcqjApA2O.Filters.Count)
+                        if (id >= audioProcessor2.Filters.Count)
                         {
                             return;
                         }
 
-                        if (KNcqjApA2O.Filters[id].GetType() != typeof(TrueBass))
+                        if (audioProcessor2.Filters[id].GetType() != typeof(TrueBass))
                         {
                             return;
                         }
 
-                        ((TrueBass)KNcqjApA2O.Filters[id]).Frequency = frequency;
-                        ((TrueBass)KNcqjApA2O.Filters[id]).Separate = separate;
-                        ((TrueBass)KNcqjApA2O.Filters[id]).SetVolume((ushort)volume);
+                        ((TrueBass)audioProcessor2.Filters[id]).Frequency = frequency;
+                        ((TrueBass)audioProcessor2.Filters[id]).Separate = separate;
+                        ((TrueBass)audioProcessor2.Filters[id]).SetVolume((ushort)volume);
                     }
                 }
 
@@ -119,43 +119,43 @@ namespace VisioForge.Controls.MediaPlayer
                 // skips only that stream and never stops the others.
                 if (streamIndex == -1)
                 {
-                    if (OxdqvSxWYK != null && id < OxdqvSxWYK.Filters.Count)
+                    if (audioProcessor0 != null && id < audioProcessor0.Filters.Count)
                     {
-                        if (OxdqvSxWYK.Filters[id].GetType() == typeof(TrueBass))
+                        if (audioProcessor0.Filters[id].GetType() == typeof(TrueBass))
                         {
-                            ((TrueBass)OxdqvSxWYK.Filters[id]).Frequency = frequency;
-                            ((TrueBass)OxdqvSxWYK.Filters[id]).Separate = separate;
-                            ((TrueBass)OxdqvSxWYK.Filters[id]).SetVolume((ushort)volume);
+                            ((TrueBass)audioProcessor0.Filters[id]).Frequency = frequency;
+                            ((TrueBass)audioProcessor0.Filters[id]).Separate = separate;
+                            ((TrueBass)audioProcessor0.Filters[id]).SetVolume((ushort)volume);
                         }
                     }
 
-                    if (tsaqOjyQbf != null && id < tsaqOjyQbf.Filters.Count)
+                    if (audioProcessor1 != null && id < audioProcessor1.Filters.Count)
                     {
-                        if (tsaqOjyQbf.Filters[id].GetType() == typeof(TrueBass))
+                        if (audioProcessor1.Filters[id].GetType() == typeof(TrueBass))
                         {
-                            ((TrueBass)tsaqOjyQbf.Filters[id]).Frequency = frequency;
-                            ((TrueBass)tsaqOjyQbf.Filters[id]).Separate = separate;
-                            ((TrueBass)tsaqOjyQbf.Filters[id]).SetVolume((ushort)volume);
+                            ((TrueBass)audioProcessor1.Filters[id]).Frequency = frequency;
+                            ((TrueBass)audioProcessor1.Filters[id]).Separate = separate;
+                            ((TrueBass)audioProcessor1.Filters[id]).SetVolume((ushort)volume);
                         }
                     }
 
-                    if (KNcqjApA2O != null && id < KNcqjApA2O.Filters.Count)
+                    if (audioProcessor2 != null && id < audioProcessor2.Filters.Count)
                     {
-                        if (KNcqjApA2O.Filters[id].GetType() == typeof(TrueBass))
+                        if (audioProcessor2.Filters[id].GetType() == typeof(TrueBass))
                         {
-                            ((TrueBass)KNcqjApA2O.Filters[id]).Frequency = frequency;
-                            ((TrueBass)KNcqjApA2O.Filters[id]).Separate = separate;
-                            ((TrueBass)KNcqjApA2O.Filters[id]).SetVolume((ushort)volume);
+                            ((TrueBass)audioProcessor2.Filters[id]).Frequency = frequency;
+                            ((TrueBass)audioProcessor2.Filters[id]).Separate = separate;
+                            ((TrueBass)audioProcessor2.Filters[id]).SetVolume((ushort)volume);
                         }
                     }
 
-                    if (kkxqPVpEkt != null && id < kkxqPVpEkt.Filters.Count)
+                    if (audioProcessor3 != null && id < audioProcessor3.Filters.Count)
                     {
-                        if (kkxqPVpEkt.Filters[id].GetType() == typeof(TrueBass))
+                        if (audioProcessor3.Filters[id].GetType() == typeof(TrueBass))
                         {
-                            ((TrueBass)kkxqPVpEkt.Filters[id]).Frequency = frequency;
-                            ((TrueBass)kkxqPVpEkt.Filters[id]).Separate = separate;
-                            ((TrueBass)kkxqPVpEkt.Filters[id]).SetVolume((ushort)volume);
+                            ((TrueBass)audioProcessor3.Filters[id]).Frequency = frequency;
+                            ((TrueBass)audioProcessor3.Filters[id]).Separate = separate;
+                            ((TrueBass)audioProcessor3.Filters[id]).SetVolume((ushort)volume);
                         }
                     }
                 }

@@ -306,9 +306,9 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                 }
 
-                if (MPgDoIwmYD != null)
+                if (customVideoDecoder != null)
                 {
-                    catFilter = MPgDoIwmYD.Filter;
+                    catFilter = customVideoDecoder.Filter;
                 }
 
                 if (catFilter != null)

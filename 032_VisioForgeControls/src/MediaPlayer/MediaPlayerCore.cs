@@ -519,10 +519,10 @@ namespace VisioForge.Controls.MediaPlayer
         /// Processors 1 to 4 serve stream indexes 0 to 3 in Audio_Effects_Add, and index -1
         /// addresses all four at once.
         /// </summary>
-        private AudioProcessor _audioProcessor1 { get => OxdqvSxWYK; set => OxdqvSxWYK = value; }
-        private AudioProcessor _audioProcessor2 { get => tsaqOjyQbf; set => tsaqOjyQbf = value; }
-        private AudioProcessor _audioProcessor3 { get => KNcqjApA2O; set => KNcqjApA2O = value; }
-        private AudioProcessor _audioProcessor4 { get => kkxqPVpEkt; set => kkxqPVpEkt = value; }
+        private AudioProcessor _audioProcessor1 { get => audioProcessor0; set => audioProcessor0 = value; }
+        private AudioProcessor _audioProcessor2 { get => audioProcessor1; set => audioProcessor1 = value; }
+        private AudioProcessor _audioProcessor3 { get => audioProcessor2; set => audioProcessor2 = value; }
+        private AudioProcessor _audioProcessor4 { get => audioProcessor3; set => audioProcessor3 = value; }
         private DSAudioEnhancer _audioEnhancer1;
         private DSAudioEnhancer _audioEnhancer2;
         private DSAudioEnhancer _audioEnhancer3;
@@ -534,7 +534,7 @@ namespace VisioForge.Controls.MediaPlayer
 
         #region Multi stream (multiple video, audio) 
 
-        private int _streamCount { get => KqyqiWAe9D; set => KqyqiWAe9D = value; }
+        private int _streamCount { get => totalAudioStreams; set => totalAudioStreams = value; }
         private List<DSVideoRendererBase> _videoRenderers;
         private bool _isUsingCustomVideoRenderer;
 

@@ -16,9 +16,9 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                // Only 0 to KqyqiWAe9D - 1, or -1 for all streams, get past this check. Any other
+                // Only 0 to totalAudioStreams - 1, or -1 for all streams, get past this check. Any other
                 // value returns 0 without touching a filter chain.
-                if ((streamIndex < 0 || streamIndex >= KqyqiWAe9D) && streamIndex != -1)
+                if ((streamIndex < 0 || streamIndex >= totalAudioStreams) && streamIndex != -1)
                 {
                     return 0;
                 }
@@ -29,36 +29,36 @@ namespace VisioForge.Controls.MediaPlayer
                         // The exact type comparison does not match a subclass of DynamicAmplify,
                         // which then reads as 0. A negative id is not excluded by the Count check,
                         // so whatever the indexer throws is caught below.
-                        if (OxdqvSxWYK != null && id < OxdqvSxWYK.Filters.Count && OxdqvSxWYK.Filters[id].GetType() == typeof(DynamicAmplify))
+                        if (audioProcessor0 != null && id < audioProcessor0.Filters.Count && audioProcessor0.Filters[id].GetType() == typeof(DynamicAmplify))
                         {
-                            return ((DynamicAmplify)OxdqvSxWYK.Filters[id]).CurrentAmplification;
+                            return ((DynamicAmplify)audioProcessor0.Filters[id]).CurrentAmplification;
                         }
                         break;
 
                     case 1:
-                        if (tsaqOjyQbf != null && id < tsaqOjyQbf.Filters.Count && tsaqOjyQbf.Filters[id].GetType() == typeof(DynamicAmplify))
+                        if (audioProcessor1 != null && id < audioProcessor1.Filters.Count && audioProcessor1.Filters[id].GetType() == typeof(DynamicAmplify))
                         {
-                            return ((DynamicAmplify)tsaqOjyQbf.Filters[id]).CurrentAmplification;
+                            return ((DynamicAmplify)audioProcessor1.Filters[id]).CurrentAmplification;
                         }
                         break;
 
                     case 2:
-                        if (KNcqjApA2O != null && id < KNcqjApA2O.Filters.Count && KNcqjApA2O.Filters[id].GetType() == typeof(DynamicAmplify))
+                        if (audioProcessor2 != null && id < audioProcessor2.Filters.Count && audioProcessor2.Filters[id].GetType() == typeof(DynamicAmplify))
                         {
-                            return ((DynamicAmplify)KNcqjApA2O.Filters[id]).CurrentAmplification;
+                            return ((DynamicAmplify)audioProcessor2.Filters[id]).CurrentAmplification;
                         }
                         break;
 
                     case 3:
-                        if (kkxqPVpEkt != null && id < kkxqPVpEkt.Filters.Count && kkxqPVpEkt.Filters[id].GetType() == typeof(DynamicAmplify))
+                        if (audioProcessor3 != null && id < audioProcessor3.Filters.Count && audioProcessor3.Filters[id].GetType() == typeof(DynamicAmplify))
                         {
-                            return ((DynamicAmplify)kkxqPVpEkt.Filters[id]).CurrentAmplification;
+                            return ((DynamicAmplify)audioProcessor3.Filters[id]).CurrentAmplification;
                         }
                         break;
                     default:
-                        // Indexes from 4 up to KqyqiWAe9D - 1 pass the check above but have no
+                        // Indexes from 4 up to totalAudioStreams - 1 pass the check above but have no
                         // chain here, so they return 0.
-                        if (streamIndex < KqyqiWAe9D && streamIndex > -1)
+                        if (streamIndex < totalAudioStreams && streamIndex > -1)
                         {
                             return 0;
                         }
@@ -66,23 +66,23 @@ namespace VisioForge.Controls.MediaPlayer
                         {
                             // With -1, every chain is read in turn and each match overwrites
                             // currentAmp. The last chain holding a DynamicAmplify at id wins. For
-                            // example, if both OxdqvSxWYK and kkxqPVpEkt match, the value from
-                            // kkxqPVpEkt is returned.
-                            if (OxdqvSxWYK != null && id < OxdqvSxWYK.Filters.Count && OxdqvSxWYK.Filters[id].GetType() == typeof(DynamicAmplify))
+                            // example, if both audioProcessor0 and audioProcessor3 match, the value from
+                            // audioProcessor3 is returned.
+                            if (audioProcessor0 != null && id < audioProcessor0.Filters.Count && audioProcessor0.Filters[id].GetType() == typeof(DynamicAmplify))
                             {
-                                currentAmp = ((DynamicAmplify)OxdqvSxWYK.Filters[id]).CurrentAmplification;
+                                currentAmp = ((DynamicAmplify)audioProcessor0.Filters[id]).CurrentAmplification;
                             }
-                            if (tsaqOjyQbf != null && id < tsaqOjyQbf.Filters.Count && tsaqOjyQbf.Filters[id].GetType() == typeof(DynamicAmplify))
+                            if (audioProcessor1 != null && id < audioProcessor1.Filters.Count && audioProcessor1.Filters[id].GetType() == typeof(DynamicAmplify))
                             {
-                                currentAmp = ((DynamicAmplify)tsaqOjyQbf.Filters[id]).CurrentAmplification;
+                                currentAmp = ((DynamicAmplify)audioProcessor1.Filters[id]).CurrentAmplification;
                             }
-                            if (KNcqjApA2O != null && id < KNcqjApA2O.Filters.Count && KNcqjApA2O.Filters[id].GetType() == typeof(DynamicAmplify))
+                            if (audioProcessor2 != null && id < audioProcessor2.Filters.Count && audioProcessor2.Filters[id].GetType() == typeof(DynamicAmplify))
                             {
-                                currentAmp = ((DynamicAmplify)KNcqjApA2O.Filters[id]).CurrentAmplification;
+                                currentAmp = ((DynamicAmplify)audioProcessor2.Filters[id]).CurrentAmplification;
                             }
-                            if (kkxqPVpEkt != null && id < kkxqPVpEkt.Filters.Count && kkxqPVpEkt.Filters[id].GetType() == typeof(DynamicAmplify))
+                            if (audioProcessor3 != null && id < audioProcessor3.Filters.Count && audioProcessor3.Filters[id].GetType() == typeof(DynamicAmplify))
                             {
-                                currentAmp = ((DynamicAmplify)kkxqPVpEkt.Filters[id]).CurrentAmplification;
+                                currentAmp = ((DynamicAmplify)audioProcessor3.Filters[id]).CurrentAmplification;
                             }
                         }
                         break;
@@ -109,7 +109,7 @@ namespace VisioForge.Controls.MediaPlayer
             try
             {
                 // An invalid stream index leaves every filter unchanged and reports nothing.
-                if ((streamIndex < 0 || streamIndex >= KqyqiWAe9D) && streamIndex != -1)
+                if ((streamIndex < 0 || streamIndex >= totalAudioStreams) && streamIndex != -1)
                 {
                     return;
                 }
@@ -117,35 +117,35 @@ namespace VisioForge.Controls.MediaPlayer
                 switch (streamIndex)
                 {
                     case 0:
-                        if (OxdqvSxWYK != null && id < OxdqvSxWYK.Filters.Count)
+                        if (audioProcessor0 != null && id < audioProcessor0.Filters.Count)
                         {
                             // There is no type check here, so any filter at id is switched,
                             // whatever effect it is.
-                            OxdqvSxWYK.Filters[id].Enabled = enable;
+                            audioProcessor0.Filters[id].Enabled = enable;
                         }
                         break;
                     case 1:
-                        if (tsaqOjyQbf != null && id < tsaqOjyQbf.Filters.Count)
+                        if (audioProcessor1 != null && id < audioProcessor1.Filters.Count)
                         {
-                            tsaqOjyQbf.Filters[id].Enabled = enable;
+                            audioProcessor1.Filters[id].Enabled = enable;
                         }
                         break;
                     case 2:
-                        if (KNcqjApA2O != null && id < KNcqjApA2O.Filters.Count)
+                        if (audioProcessor2 != null && id < audioProcessor2.Filters.Count)
                         {
-                            KNcqjApA2O.Filters[id].Enabled = enable;
+                            audioProcessor2.Filters[id].Enabled = enable;
                         }
                         break;
                     case 3:
-                        if (kkxqPVpEkt != null && id < kkxqPVpEkt.Filters.Count)
+                        if (audioProcessor3 != null && id < audioProcessor3.Filters.Count)
                         {
-                            kkxqPVpEkt.Filters[id].Enabled = enable;
+                            audioProcessor3.Filters[id].Enabled = enable;
                         }
                         break;
                     default:
                         // Index 0 is always handled by its own case, so this test matches only
                         // indexes 4 and above that passed the check. Those are left unchanged.
-                        if (streamIndex > 0 && streamIndex < KqyqiWAe9D)
+                        if (streamIndex > 0 && streamIndex < totalAudioStreams)
                         {
                             return;
                         }
@@ -154,24 +154,24 @@ namespace VisioForge.Controls.MediaPlayer
                             // With -1, the flag is set on the filter at id in every chain that is
                             // non-null and long enough. Chains that are too short are skipped
                             // without error.
-                            if (OxdqvSxWYK != null && id < OxdqvSxWYK.Filters.Count)
+                            if (audioProcessor0 != null && id < audioProcessor0.Filters.Count)
                             {
-                                OxdqvSxWYK.Filters[id].Enabled = enable;
+                                audioProcessor0.Filters[id].Enabled = enable;
                             }
 
-                            if (tsaqOjyQbf != null && id < tsaqOjyQbf.Filters.Count)
+                            if (audioProcessor1 != null && id < audioProcessor1.Filters.Count)
                             {
-                                tsaqOjyQbf.Filters[id].Enabled = enable;
+                                audioProcessor1.Filters[id].Enabled = enable;
                             }
 
-                            if (KNcqjApA2O != null && id < KNcqjApA2O.Filters.Count)
+                            if (audioProcessor2 != null && id < audioProcessor2.Filters.Count)
                             {
-                                KNcqjApA2O.Filters[id].Enabled = enable;
+                                audioProcessor2.Filters[id].Enabled = enable;
                             }
 
-                            if (kkxqPVpEkt != null && id < kkxqPVpEkt.Filters.Count)
+                            if (audioProcessor3 != null && id < audioProcessor3.Filters.Count)
                             {
-                                kkxqPVpEkt.Filters[id].Enabled = enable;
+                                audioProcessor3.Filters[id].Enabled = enable;
                             }
                         }
                         break;
@@ -194,7 +194,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // Out-of-range stream indexes return 0, which cannot be told apart from a band set
                 // to 0 dB.
-                if ((streamIndex < 0 || streamIndex >= KqyqiWAe9D) && streamIndex != -1)
+                if ((streamIndex < 0 || streamIndex >= totalAudioStreams) && streamIndex != -1)
                 {
                     return 0;
                 }
@@ -202,52 +202,52 @@ namespace VisioForge.Controls.MediaPlayer
                 switch (streamIndex)
                 {
                     case 0:
-                        if (OxdqvSxWYK != null && id < OxdqvSxWYK.Filters.Count)
+                        if (audioProcessor0 != null && id < audioProcessor0.Filters.Count)
                         {
-                            if (OxdqvSxWYK.Filters[id].GetType() == typeof(EqualizerEffect))
+                            if (audioProcessor0.Filters[id].GetType() == typeof(EqualizerEffect))
                             {
                                 // The band index is passed on without a range check. A failure
                                 // inside GetGain is logged and turns into a 0 dB result.
-                                return ((EqualizerEffect)OxdqvSxWYK.Filters[id]).GetGain(index);
+                                return ((EqualizerEffect)audioProcessor0.Filters[id]).GetGain(index);
                             }
                         }
                         break;
 
                     case 1:
-                        if (tsaqOjyQbf != null && id < tsaqOjyQbf.Filters.Count)
+                        if (audioProcessor1 != null && id < audioProcessor1.Filters.Count)
                         {
-                            if (tsaqOjyQbf.Filters[id].GetType() == typeof(EqualizerEffect))
+                            if (audioProcessor1.Filters[id].GetType() == typeof(EqualizerEffect))
                             {
-                                return ((EqualizerEffect)tsaqOjyQbf.Filters[id]).GetGain(index);
+                                return ((EqualizerEffect)audioProcessor1.Filters[id]).GetGain(index);
                             }
                         }
 
                         break;
 
                     case 2:
-                        if (KNcqjApA2O != null && id < KNcqjApA2O.Filters.Count)
+                        if (audioProcessor2 != null && id < audioProcessor2.Filters.Count)
                         {
-                            if (KNcqjApA2O.Filters[id].GetType() == typeof(EqualizerEffect))
+                            if (audioProcessor2.Filters[id].GetType() == typeof(EqualizerEffect))
                             {
-                                return ((EqualizerEffect)KNcqjApA2O.Filters[id]).GetGain(index);
+                                return ((EqualizerEffect)audioProcessor2.Filters[id]).GetGain(index);
                             }
                         }
 
                         break;
 
                     case 3:
-                        if (kkxqPVpEkt != null && id < kkxqPVpEkt.Filters.Count)
+                        if (audioProcessor3 != null && id < audioProcessor3.Filters.Count)
                         {
-                            if (kkxqPVpEkt.Filters[id].GetType() == typeof(EqualizerEffect))
+                            if (audioProcessor3.Filters[id].GetType() == typeof(EqualizerEffect))
                             {
-                                return ((EqualizerEffect)kkxqPVpEkt.Filters[id]).GetGain(index);
+                                return ((EqualizerEffect)audioProcessor3.Filters[id]).GetGain(index);
                             }
                         }
 
                         break;
 
                     default:
-                        if (streamIndex >= 0 && streamIndex < KqyqiWAe9D)
+                        if (streamIndex >= 0 && streamIndex < totalAudioStreams)
                         {
                             return 0;
                         }
@@ -256,35 +256,35 @@ namespace VisioForge.Controls.MediaPlayer
                             // With -1, chains are tried in a fixed order and the first
                             // EqualizerEffect at id returns at once. Chains after it are never
                             // read.
-                            if (OxdqvSxWYK != null && id < OxdqvSxWYK.Filters.Count)
+                            if (audioProcessor0 != null && id < audioProcessor0.Filters.Count)
                             {
-                                if (OxdqvSxWYK.Filters[id].GetType() == typeof(EqualizerEffect))
+                                if (audioProcessor0.Filters[id].GetType() == typeof(EqualizerEffect))
                                 {
-                                    return ((EqualizerEffect)OxdqvSxWYK.Filters[id]).GetGain(index);
+                                    return ((EqualizerEffect)audioProcessor0.Filters[id]).GetGain(index);
                                 }
                             }
 
-                            if (tsaqOjyQbf != null && id < tsaqOjyQbf.Filters.Count)
+                            if (audioProcessor1 != null && id < audioProcessor1.Filters.Count)
                             {
-                                if (tsaqOjyQbf.Filters[id].GetType() == typeof(EqualizerEffect))
+                                if (audioProcessor1.Filters[id].GetType() == typeof(EqualizerEffect))
                                 {
-                                    return ((EqualizerEffect)tsaqOjyQbf.Filters[id]).GetGain(index);
+                                    return ((EqualizerEffect)audioProcessor1.Filters[id]).GetGain(index);
                                 }
                             }
 
-                            if (KNcqjApA2O != null && id < KNcqjApA2O.Filters.Count)
+                            if (audioProcessor2 != null && id < audioProcessor2.Filters.Count)
                             {
-                                if (KNcqjApA2O.Filters[id].GetType() == typeof(EqualizerEffect))
+                                if (audioProcessor2.Filters[id].GetType() == typeof(EqualizerEffect))
                                 {
-                                    return ((EqualizerEffect)KNcqjApA2O.Filters[id]).GetGain(index);
+                                    return ((EqualizerEffect)audioProcessor2.Filters[id]).GetGain(index);
                                 }
                             }
 
-                            if (kkxqPVpEkt != null && id < kkxqPVpEkt.Filters.Count)
+                            if (audioProcessor3 != null && id < audioProcessor3.Filters.Count)
                             {
-                                if (kkxqPVpEkt.Filters[id].GetType() == typeof(EqualizerEffect))
+                                if (audioProcessor3.Filters[id].GetType() == typeof(EqualizerEffect))
                                 {
-                                    return ((EqualizerEffect)kkxqPVpEkt.Filters[id]).GetGain(index);
+                                    return ((EqualizerEffect)audioProcessor3.Filters[id]).GetGain(index);
                                 }
                             }
                         }

@@ -230,7 +230,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     AVEDr4apI5.ConnectAudioInStart(playerGraph, null);
 
-                    BsTq3aPO2Q = AVEDr4apI5.GetAudioFilter();
+                    audioRenderer1 = AVEDr4apI5.GetAudioFilter();
                 }
 
                 AVEDr4apI5.ConnectVideoInStart(playerGraph, null);
@@ -275,7 +275,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             this.FPfDRcqVB7 = new DSVirtualCameraSink(this.Logger)
             {
-                AudioEnabled = (KqyqiWAe9D > 0) || (this.audioOutputFilter != null),
+                AudioEnabled = (totalAudioStreams > 0) || (this.audioOutputFilter != null),
                 LicenseKey = this.Virtual_Camera_Output_LicenseKey
             };
 
@@ -287,7 +287,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             if (FPfDRcqVB7.AudioEnabled)
             {
-                this.BsTq3aPO2Q = FPfDRcqVB7.GetAudioFilter();
+                this.audioRenderer1 = FPfDRcqVB7.GetAudioFilter();
             }
 
             var ndiOut = (IBaseFilter)this.FPfDRcqVB7.GetVideoFilter();

@@ -29,7 +29,7 @@ namespace VisioForge.Controls.MediaPlayer
         /// <summary>
         /// Opens the encrypted file with a generic async file reader and connects it to a
         /// decryptor, trying v8 before v9. Returns true once a decryptor is in the graph, with its
-        /// audio pins counted in KqyqiWAe9D.
+        /// audio pins counted in totalAudioStreams.
         /// </summary>
         private bool AddFileSourceEncryptedDS()
         {
@@ -124,13 +124,13 @@ namespace VisioForge.Controls.MediaPlayer
             // Find audio pin
             VFPinList SourcePins = new VFPinList(videoOutputFilter); // out_pin
             // Reset so that counts from an earlier open do not add up.
-            KqyqiWAe9D = 0;
+            totalAudioStreams = 0;
             int PinIndex = 0;
             while (PinIndex < SourcePins.Count())
             {
                 if (PinHelper.PinHaveThisType(SourcePins[PinIndex], MediaType.Audio))
                 {
-                    KqyqiWAe9D++;
+                    totalAudioStreams++;
                 }
 
                 PinIndex++;
@@ -209,7 +209,7 @@ namespace VisioForge.Controls.MediaPlayer
             videoOutputFilter = mainSourceFilter;
             audioOutputFilter = mainSourceFilter;
             // Null when the filter does not implement IAMStreamSelect.
-            UKJqLx0jl8 = mainSourceFilter as IAMStreamSelect;
+            streamSelector = mainSourceFilter as IAMStreamSelect;
 
             Thread.Sleep(200);
 
