@@ -158,7 +158,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             mainSourceFilter = FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(guid, "WM ASF Reader"), null);
 
-            wQJTqtFD3n?.Invoke(this, new FilterEventArgs("SRC", mainSourceFilter, Guid.Empty));
+            filterAddedEvent?.Invoke(this, new FilterEventArgs("SRC", mainSourceFilter, Guid.Empty));
 
             var sourceFilter = mainSourceFilter as IFileSourceFilter;
             if (sourceFilter != null)
@@ -190,7 +190,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     videoOutputFilter = (IBaseFilter)FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, "WMVideo Decoder DMO");
 
-                    wQJTqtFD3n?.Invoke(this, new FilterEventArgs("WMVideo Decoder DMO", videoOutputFilter, Guid.Empty));
+                    filterAddedEvent?.Invoke(this, new FilterEventArgs("WMVideo Decoder DMO", videoOutputFilter, Guid.Empty));
 
                     IPin destinationPin0;
                     FilterHelper.GetPin(videoOutputFilter, PinDirection.Input, 1, out destinationPin0);
@@ -234,7 +234,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 audioOutputFilter = (IBaseFilter)FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, "WMAudio Decoder DMO");
 
-                wQJTqtFD3n?.Invoke(this, new FilterEventArgs("WMAudio Decoder DMO", audioOutputFilter, Guid.Empty));
+                filterAddedEvent?.Invoke(this, new FilterEventArgs("WMAudio Decoder DMO", audioOutputFilter, Guid.Empty));
 
                 IPin destinationPin;
                 FilterHelper.GetPin(audioOutputFilter, PinDirection.Input, 1, out destinationPin);
@@ -292,7 +292,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     mainSourceFilter = FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(lavSplitterGuid, "LAV Splitter Source"), null);
 
-                    wQJTqtFD3n?.Invoke(this, new FilterEventArgs("LAV Splitter Source", mainSourceFilter, lavSplitterGuid));
+                    filterAddedEvent?.Invoke(this, new FilterEventArgs("LAV Splitter Source", mainSourceFilter, lavSplitterGuid));
 
                     var lav_source = mainSourceFilter as IFileSourceFilter;
                     lav_source?.Load(currentFilenameOrURL, null);
@@ -306,7 +306,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     mainSourceFilter = FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(asyncGuid, "File source (Async.)"), null);
 
-                    wQJTqtFD3n?.Invoke(this, new FilterEventArgs("File source (Async.)", mainSourceFilter, asyncGuid));
+                    filterAddedEvent?.Invoke(this, new FilterEventArgs("File source (Async.)", mainSourceFilter, asyncGuid));
 
                     var file_source = mainSourceFilter as IFileSourceFilter;
                     file_source?.Load(currentFilenameOrURL, null);

@@ -29,14 +29,14 @@ namespace VisioForge.Controls.MediaPlayer
 
         public event EventHandler<NewFilePlaybackEventArgs> OnNewFilePlaybackStarted
         {
-            add => tLjTrT1JJ4 += value;
-            remove => tLjTrT1JJ4 -= value;
+            add => newFilePlaybackStartedEvent += value;
+            remove => newFilePlaybackStartedEvent -= value;
         }
 
         public event EventHandler<MIDIInfoEventArgs> OnMIDIFileInfo
         {
-            add => BuST1CUX7U += value;
-            remove => BuST1CUX7U -= value;
+            add => midiFileInfoEvent += value;
+            remove => midiFileInfoEvent -= value;
         }
 
         public int Video_Height => currentVideoHeight;
@@ -50,14 +50,14 @@ namespace VisioForge.Controls.MediaPlayer
 
         public event EventHandler<MotionDetectionExEventArgs> OnMotionDetectionEx
         {
-            add => dPPqESrgxr += value;
-            remove => dPPqESrgxr -= value;
+            add => motionDetectionExEvent += value;
+            remove => motionDetectionExEvent -= value;
         }
 
         public event EventHandler<BarcodeEventArgs> OnBarcodeDetected
         {
-            add => lgnqfeb28S += value;
-            remove => lgnqfeb28S -= value;
+            add => barcodeDetectedEvent += value;
+            remove => barcodeDetectedEvent -= value;
         }
 
         #endregion
@@ -337,9 +337,9 @@ namespace VisioForge.Controls.MediaPlayer
 
             // Subscribers take precedence. The log dialog appears only when there are none,
             // dialogs are not disabled and the code is not running in the designer.
-            if (bYRTmSJdS4 != null)
+            if (errorOccurredEvent != null)
             {
-                bYRTmSJdS4(this, args);
+                errorOccurredEvent(this, args);
             }
             else if (!Debug_DisableMessageDialogs && !UIUtils.IsInDesignMode())
             {

@@ -97,11 +97,11 @@ namespace VisioForge.Controls.MediaPlayer
                                     }
                                 }
 
-                                if (this.ToWT2w2ZHr != null)
+                                if (this.faceDetectedEvent != null)
                                 {
                                     System.Drawing.Rectangle faceRectangle = new System.Drawing.Rectangle(trackingObject.Rectangle.Left, trackingObject.Rectangle.Top,
                                         trackingObject.Rectangle.Width, trackingObject.Rectangle.Height);
-                                    this.ToWT2w2ZHr(this,
+                                    this.faceDetectedEvent(this,
                                         new AFFaceDetectionEventArgs(new[] { faceRectangle }, buffer, bufferLen, width, height,
                                             pixelFormat, (long)timeStamp.TotalMilliseconds, (long)timeStamp.TotalMilliseconds, ref flag));
                                 }
@@ -149,14 +149,14 @@ namespace VisioForge.Controls.MediaPlayer
                         rectanglesMarker.ApplyInPlace(unmanagedImage);
                     }
 
-                    if (this.ToWT2w2ZHr != null)
+                    if (this.faceDetectedEvent != null)
                     {
                         for (int i = 0; i < array.Length; i++)
                         {
                             array[i] = new System.Drawing.Rectangle((int)(array[i].X * scale), (int)(array[i].Y * scale2), (int)(array[i].Width * scale), (int)(array[i].Height * scale2));
                         }
 
-                        this.ToWT2w2ZHr(this,
+                        this.faceDetectedEvent(this,
                             new AFFaceDetectionEventArgs(array, buffer, bufferLen, width, height, pixelFormat, (long)timeStamp.TotalMilliseconds,
                                 (long)timeStamp.TotalMilliseconds, ref flag));
                     }
@@ -198,12 +198,12 @@ namespace VisioForge.Controls.MediaPlayer
 
         private void dsMotionDetector_OnMotion(object sender, MotionDetectionEventArgs e)
         {
-            if (this.jo1T09wopy == null)
+            if (this.motionDetectedEvent == null)
             {
                 return;
             }
 
-            this.jo1T09wopy(this, new MotionDetectionEventArgs(e.Level, e.Matrix));
+            this.motionDetectedEvent(this, new MotionDetectionEventArgs(e.Level, e.Matrix));
         }
 
         private void VideoFrameBufferCB24(object sender, VideoFrameBufferEventArgs2 e)

@@ -34,16 +34,16 @@ namespace VisioForge.Controls.MediaPlayer
         private List<string> _additionalAudioSources { get => extraAudioFiles; set => extraAudioFiles = value; }
         private int AlFDYdkgmA;
         private int Am8TFEWSjB;
-        private EventHandler<VUMeterFFTEventArgs> As1TQEPmWQ { get => OnVUMeterFFT; set => OnVUMeterFFT = value; }
+        private EventHandler<VUMeterFFTEventArgs> vuMeterFFTEvent { get => OnVUMeterFFT; set => OnVUMeterFFT = value; }
         private string aSFq8HJUAP;
         private AudioProcessor audioEffectsStream0 { get => audioProcessor0; set => audioProcessor0 = value; }
         private AudioProcessor audioEffectsStream1 { get => audioProcessor1; set => audioProcessor1 = value; }
         private AudioProcessor audioEffectsStream2 { get => audioProcessor2; set => audioProcessor2 = value; }
         private AudioProcessor audioEffectsStream3 { get => audioProcessor3; set => audioProcessor3 = value; }
         private IntPtr audioFormatMemory;
-        private EventHandler<AudioLevelEventArgs> AudioLevelMeter_OnAudioVolume { get => YoHTw7sYMg; set => YoHTw7sYMg = value; }
-        private EventHandler<VUMeterFFTEventArgs> AudioLevelMeter_OnFFTCalculated { get => As1TQEPmWQ; set => As1TQEPmWQ = value; }
-        private EventHandler<VUMeterMaxSampleEventArgs> AudioLevelMeter_OnMaximumCalculated { get => IaeTGR9Hqj; set => IaeTGR9Hqj = value; }
+        private EventHandler<AudioLevelEventArgs> AudioLevelMeter_OnAudioVolume { get => audioLevelEvent; set => audioLevelEvent = value; }
+        private EventHandler<VUMeterFFTEventArgs> AudioLevelMeter_OnFFTCalculated { get => vuMeterFFTEvent; set => vuMeterFFTEvent = value; }
+        private EventHandler<VUMeterMaxSampleEventArgs> AudioLevelMeter_OnMaximumCalculated { get => vuMeterMaxSampleEvent; set => vuMeterMaxSampleEvent = value; }
         private EventHandler<EventArgs> AudioOutput_OnStop;
         private bool _audioPresent { get => audioStreamPresent; set => audioStreamPresent = value; }
         private List<string> audioStreams;
@@ -54,13 +54,13 @@ namespace VisioForge.Controls.MediaPlayer
         private bool[] enhancerNormalize;
         private DSAudioEnhancer audioEnhancer3;
         private IntPtr rendererScreenHandle;
-        private EventHandler<BarcodeEventArgs> BarcodeReader_OnBarcode { get => lgnqfeb28S; set => lgnqfeb28S = value; }
+        private EventHandler<BarcodeEventArgs> BarcodeReader_OnBarcode { get => barcodeDetectedEvent; set => barcodeDetectedEvent = value; }
         private IBasicAudio basicAudio;
         private IBaseFilter videoOutputFilter;
         private MFPVideoEffectsProcessor BQMqA2DoI0;
         private IBaseFilter audioRenderer1;
-        private EventHandler<MIDIInfoEventArgs> BuST1CUX7U;
-        private EventHandler<ErrorsEventArgs> bYRTmSJdS4 { get => OnError; set => OnError = value; }
+        private EventHandler<MIDIInfoEventArgs> midiFileInfoEvent;
+        private EventHandler<ErrorsEventArgs> errorOccurredEvent { get => OnError; set => OnError = value; }
         private DsDevice[] c2aD8fnvwm;
         private ICaptureGraphBuilder2 captureGraph { get => captureBuilder; set => captureBuilder = value; }
         private DSAudioChannelMapper audioChannelMapper3;
@@ -70,7 +70,7 @@ namespace VisioForge.Controls.MediaPlayer
         private PictureBox csRTMGyDij;
         private EventHandler<FilterEventArgs> CustomFilterHost_OnFilterAdded;
         private DSCatFilter _customVideoDecoder { get => customVideoDecoder; set => customVideoDecoder = value; }
-        private EventHandler<MotionDetectionExEventArgs> dPPqESrgxr;
+        private EventHandler<MotionDetectionExEventArgs> motionDetectionExEvent;
         private string dPWD7IIkZA;
         private DSAudioChannelMapper dsAudioChannelMapper;
         private IBaseFilter dsAudioCompressor;
@@ -139,9 +139,9 @@ namespace VisioForge.Controls.MediaPlayer
         private DSResize EJtDBDxG1W;
         private int currentVideoHeight;
         private bool ErrorHappen;
-        private EventHandler<VUMeterEventArgs> eVtTLSotCo { get => OnVUMeter; set => OnVUMeter = value; }
+        private EventHandler<VUMeterEventArgs> vuMeterEvent { get => OnVUMeter; set => OnVUMeter = value; }
         private List<string> extraAudioFiles;
-        private EventHandler<AudioFrameBufferEventArgs> F5eThsict7 { get => OnAudioFrameBuffer; set => OnAudioFrameBuffer = value; }
+        private EventHandler<AudioFrameBufferEventArgs> audioFrameEvent { get => OnAudioFrameBuffer; set => OnAudioFrameBuffer = value; }
         private DSAudioChannelMapper audioChannelMapper1;
         private bool _faceTrackingEnabled;
         private TimeSpan fbuDa09kca;
@@ -149,7 +149,7 @@ namespace VisioForge.Controls.MediaPlayer
         private List<IVFVideoEffect> FCvDmvkWZq;
         private AudioProcessor FDSOutput { get => audioProcessor0; set => audioProcessor0 = value; }
         private AudioProcessor FDSOutput2 { get => audioProcessor2; set => audioProcessor2 = value; }
-        private EventHandler<VideoFrameBufferEventArgs> FgDTUOo3QS { get => OnVideoFrameBufferWPF; set => OnVideoFrameBufferWPF = value; }
+        private EventHandler<VideoFrameBufferEventArgs> videoFrameBufferWPFEvent { get => OnVideoFrameBufferWPF; set => OnVideoFrameBufferWPF = value; }
         private VFMediaInfoReader _fileInfo { get => sourceFileInfo; set => sourceFileInfo = value; }
         private AudioProcessor filter_music { get => audioProcessor1; set => audioProcessor1 = value; }
         private AudioProcessor filter_post_output { get => audioProcessor3; set => audioProcessor3 = value; }
@@ -175,7 +175,7 @@ namespace VisioForge.Controls.MediaPlayer
         private DSVUMeter vuMeterFilter;
         private VFDVDInfoReader hW0DIi51cH;
         private int I9YDVxIiLv;
-        private EventHandler<VUMeterMaxSampleEventArgs> IaeTGR9Hqj { get => OnVUMeterMaxSample; set => OnVUMeterMaxSample = value; }
+        private EventHandler<VUMeterMaxSampleEventArgs> vuMeterMaxSampleEvent { get => OnVUMeterMaxSample; set => OnVUMeterMaxSample = value; }
         private int IArTEqsvZp;
         private int iFJqbAuSfH;
         private bool IFxmdcuso2;
@@ -184,7 +184,7 @@ namespace VisioForge.Controls.MediaPlayer
         private List<MultipleVideoStreamsMap> IRvToMYWey;
         private int ItLTzj4eWt;
         private IBaseFilter audioRenderer4;
-        private EventHandler<MotionDetectionEventArgs> jo1T09wopy { get => OnMotionDetected; set => OnMotionDetected = value; }
+        private EventHandler<MotionDetectionEventArgs> motionDetectedEvent { get => OnMotionDetected; set => OnMotionDetected = value; }
         private string jolDed4bPV;
         private IntPtr JVMq1JVmhR;
         private DSSampleGrabber audioSampleGrabber1;
@@ -199,7 +199,7 @@ namespace VisioForge.Controls.MediaPlayer
         private IDvdControl2 kx7D05N7YE;
         private VFAudioEnhancerGains[] enhancerOutputGains;
         private Camshift L0vqgny8ca;
-        private EventHandler<BarcodeEventArgs> lgnqfeb28S;
+        private EventHandler<BarcodeEventArgs> barcodeDetectedEvent;
         private Control LGpTAhTo2r;
         private List<IntPtr> loadedModules;
         private bool[] LSkm81fxmd;
@@ -230,7 +230,7 @@ namespace VisioForge.Controls.MediaPlayer
         private AFMotionDetector O1EDGvYfNy;
         private VFGraphCallbacks graphFilterCallbacks;
         private IBaseFilter sourceSplitter;
-        private EventHandler<EventArgs> OG5TgTBVV1 { get => OnPause; set => OnPause = value; }
+        private EventHandler<EventArgs> pauseEvent { get => OnPause; set => OnPause = value; }
         private object OmjexvaO9v = new object();
         private List<VFOSDLayer> OonDUVtiUZ;
         private DSCatFilter customAudioDecoder4;
@@ -266,10 +266,10 @@ namespace VisioForge.Controls.MediaPlayer
         private TimeSpan startPosition;
         private ICaptureGraphBuilder2 captureBuilder;
         private int Tb8Ti79OSk;
-        private EventHandler<NewFilePlaybackEventArgs> tLjTrT1JJ4;
+        private EventHandler<NewFilePlaybackEventArgs> newFilePlaybackStartedEvent;
         private int TluDZAyFM9;
         private List<string> videoFilters;
-        private EventHandler<AFFaceDetectionEventArgs> ToWT2w2ZHr { get => OnFaceDetected; set => OnFaceDetected = value; }
+        private EventHandler<AFFaceDetectionEventArgs> faceDetectedEvent { get => OnFaceDetected; set => OnFaceDetected = value; }
         private int _trialMode;
         private AudioProcessor audioProcessor1;
         private List<string> uAFD6b5e1i;
@@ -304,10 +304,10 @@ namespace VisioForge.Controls.MediaPlayer
         private VUMeterProcessor proVUMeter;
         private IBaseFilter audioRenderer3;
         private VFMediaInfoReader sourceFileInfo;
-        private EventHandler<EventArgs> WkIT9Rls4t;
+        private EventHandler<EventArgs> dvdChapterChangedEvent;
         private DSCatFilter customAudioDecoder1;
         private int WPmTHBsycq;
-        private EventHandler<FilterEventArgs> wQJTqtFD3n { get => OnFilterAdded; set => OnFilterAdded = value; }
+        private EventHandler<FilterEventArgs> filterAddedEvent { get => OnFilterAdded; set => OnFilterAdded = value; }
         private DSSampleGrabber audioSampleGrabber3;
         private Queue<IntPtr> xFgTav4XNC;
         private int XIdmeukdlK;
@@ -318,11 +318,11 @@ namespace VisioForge.Controls.MediaPlayer
         private DSCatFilter customAudioDecoder2;
         private DSVideoEffectsPro yDwDPhVjC0;
         private int yjJD37sjKE;
-        private EventHandler<AudioLevelEventArgs> YoHTw7sYMg { get => OnAudioLevel; set => OnAudioLevel = value; }
+        private EventHandler<AudioLevelEventArgs> audioLevelEvent { get => OnAudioLevel; set => OnAudioLevel = value; }
         private int YQgT55tR9G;
         private VideoRendererSettingsBase rendererSettings { get => _videoRendererSettings; set => _videoRendererSettings = value; }
         private Bitmap YZSDlD3clh;
-        private EventHandler<VideoFrameBufferEventArgs> z1FT7FDyxm { get => OnVideoFrameBuffer; set => OnVideoFrameBuffer = value; }
+        private EventHandler<VideoFrameBufferEventArgs> videoFrameBufferEvent { get => OnVideoFrameBuffer; set => OnVideoFrameBuffer = value; }
         private SerilogObservableWorker z2rmXfwL9c;
         private List<string> z7VqtMnZLI;
         private string zU3qz2gDIb;

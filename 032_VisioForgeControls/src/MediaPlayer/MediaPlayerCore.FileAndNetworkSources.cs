@@ -41,7 +41,7 @@ namespace VisioForge.Controls.MediaPlayer
 				{
 					var wmAsfReaderGuid = new Guid("187463A0-5BB7-11D3-ACBE-0080C75E246E");
 					mainSourceFilter = (IBaseFilter)FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(wmAsfReaderGuid, "WM ASF Reader"), null);
-					wQJTqtFD3n?.Invoke(this, new FilterEventArgs("SRC", mainSourceFilter, Guid.Empty));
+					filterAddedEvent?.Invoke(this, new FilterEventArgs("SRC", mainSourceFilter, Guid.Empty));
 
 					var fileSourceFilter = mainSourceFilter as IFileSourceFilter;
 					if (fileSourceFilter == null)
@@ -61,7 +61,7 @@ namespace VisioForge.Controls.MediaPlayer
 				else
 				{
 					playerGraph.AddSourceFilter(currentFilenameOrURL, "SRC", out mainSourceFilter);
-					wQJTqtFD3n?.Invoke(this, new FilterEventArgs("SRC", mainSourceFilter, Guid.Empty));
+					filterAddedEvent?.Invoke(this, new FilterEventArgs("SRC", mainSourceFilter, Guid.Empty));
 				}
 
 				IPin source_pin;
@@ -69,7 +69,7 @@ namespace VisioForge.Controls.MediaPlayer
 				FilterHelper.GetFilterVideoOutputPin(mainSourceFilter, out source_pin, Video_Stream_Index);
 
 				ntdqhuLY0n = (IBaseFilter)FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, "Color Space Converter");
-				wQJTqtFD3n?.Invoke(this, new FilterEventArgs("Color Space Converter", ntdqhuLY0n, Guid.Empty));
+				filterAddedEvent?.Invoke(this, new FilterEventArgs("Color Space Converter", ntdqhuLY0n, Guid.Empty));
 
 				IPin conv_pin_in;
 				FilterHelper.GetPin(ntdqhuLY0n, PinDirection.Input, 1, out conv_pin_in);

@@ -298,8 +298,8 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // Removing before adding keeps a reused meter from raising the handler twice per
                 // level report.
-                vuMeterFilter.OnAudioVUMeter -= eVtTLSotCo;
-                vuMeterFilter.OnAudioVUMeter += eVtTLSotCo;
+                vuMeterFilter.OnAudioVUMeter -= vuMeterEvent;
+                vuMeterFilter.OnAudioVUMeter += vuMeterEvent;
 
                 vuMeterFilter.Start();
             }

@@ -318,7 +318,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                         // The handler is copied to a local first, so a handler removed on another
                         // thread between the check and the call cannot cause a null call.
-                        var evt = this.OG5TgTBVV1;
+                        var evt = this.pauseEvent;
                         if (evt != null)
                         {
                             evt(this, EventArgs.Empty);

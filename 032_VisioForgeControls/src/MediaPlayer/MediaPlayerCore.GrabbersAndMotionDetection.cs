@@ -42,23 +42,23 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // Each handler is removed before it is added, so repeated calls leave at most one
                 // subscription per handler. Removing a null or unsubscribed handler does nothing.
-                proVUMeter.OnAudioVolume -= YoHTw7sYMg;
-                proVUMeter.OnFFTCalculated -= As1TQEPmWQ;
-                proVUMeter.OnMaximumCalculated -= IaeTGR9Hqj;
+                proVUMeter.OnAudioVolume -= audioLevelEvent;
+                proVUMeter.OnFFTCalculated -= vuMeterFFTEvent;
+                proVUMeter.OnMaximumCalculated -= vuMeterMaxSampleEvent;
 
-                if (YoHTw7sYMg != null)
+                if (audioLevelEvent != null)
                 {
-                    proVUMeter.OnAudioVolume += YoHTw7sYMg;
+                    proVUMeter.OnAudioVolume += audioLevelEvent;
                 }
 
-                if (As1TQEPmWQ != null)
+                if (vuMeterFFTEvent != null)
                 {
-                    proVUMeter.OnFFTCalculated += As1TQEPmWQ;
+                    proVUMeter.OnFFTCalculated += vuMeterFFTEvent;
                 }
 
-                if (IaeTGR9Hqj != null)
+                if (vuMeterMaxSampleEvent != null)
                 {
-                    proVUMeter.OnMaximumCalculated += IaeTGR9Hqj;
+                    proVUMeter.OnMaximumCalculated += vuMeterMaxSampleEvent;
                 }
             }
             catch (Exception e)
@@ -328,9 +328,9 @@ namespace VisioForge.Controls.MediaPlayer
                     proVUMeter.ProcessFrame(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 1, e.SampleTime, e.AudioFormat));
                 }
 
-                if (this.F5eThsict7 != null)
+                if (this.audioFrameEvent != null)
                 {
-                    this.F5eThsict7(
+                    this.audioFrameEvent(
                         this,
                         new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 1, e.SampleTime, e.AudioFormat));
                 }
@@ -359,9 +359,9 @@ namespace VisioForge.Controls.MediaPlayer
                     ProcessAudio(ref this.audioProcessor1, e);
                 }
 
-                if (this.F5eThsict7 != null)
+                if (this.audioFrameEvent != null)
                 {
-                    this.F5eThsict7(
+                    this.audioFrameEvent(
                         this,
                         new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 2, e.SampleTime, e.AudioFormat));
                 }
@@ -389,7 +389,7 @@ namespace VisioForge.Controls.MediaPlayer
                     ProcessAudio(ref this.audioProcessor2, e);
                 }
 
-                this.F5eThsict7?.Invoke(
+                this.audioFrameEvent?.Invoke(
                         this,
                         new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 3, e.SampleTime, e.AudioFormat));
             }
@@ -416,7 +416,7 @@ namespace VisioForge.Controls.MediaPlayer
                     ProcessAudio(ref this.audioProcessor3, e);
                 }
 
-                this.F5eThsict7?.Invoke(
+                this.audioFrameEvent?.Invoke(
                         this,
                         new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 4, e.SampleTime, e.AudioFormat));
             }

@@ -53,7 +53,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             // With no subscriber to the MIDI info event, the parser's metadata is not read. The
             // graph is still complete.
-            if (this.BuST1CUX7U == null)
+            if (this.midiFileInfoEvent == null)
             {
                 return;
             }
@@ -95,7 +95,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // Copying the delegate to a local keeps the null check and the call on the same
                 // instance if a handler unsubscribes meanwhile.
-                EventHandler<MIDIInfoEventArgs> onMidiInfoEvent = this.BuST1CUX7U;
+                EventHandler<MIDIInfoEventArgs> onMidiInfoEvent = this.midiFileInfoEvent;
                 if (onMidiInfoEvent != null)
                 {
                     onMidiInfoEvent(this, new MIDIInfoEventArgs(info));
@@ -146,7 +146,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             // The event is raised before the null check, so subscribers can receive a null filter
             // when the splitter could not be added.
-            EventHandler<FilterEventArgs> filterAdd = this.wQJTqtFD3n;
+            EventHandler<FilterEventArgs> filterAdd = this.filterAddedEvent;
 
             if (filterAdd != null)
             {
@@ -194,7 +194,7 @@ namespace VisioForge.Controls.MediaPlayer
                 this.videoOutputFilter = FilterGraphTools.AddFilterFromClsidOrFile(this.Logger, this.playerGraph, DSFilterInitInfoConsts.LAVVideoDecoder, out zeroE, null);
                 this.loadedModules.Add(zeroE);
 
-                EventHandler<FilterEventArgs> filterEventAdd1 = this.wQJTqtFD3n;
+                EventHandler<FilterEventArgs> filterEventAdd1 = this.filterAddedEvent;
 
                 if (filterEventAdd1 != null)
                 {
@@ -274,7 +274,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     this.loadedModules.Add(zeroE);
 
-                    EventHandler<FilterEventArgs> filterEventAdd2 = this.wQJTqtFD3n;
+                    EventHandler<FilterEventArgs> filterEventAdd2 = this.filterAddedEvent;
                     if (filterEventAdd2 != null)
                     {
                         filterEventAdd2(this, new FilterEventArgs("VSFilter (auto-loading version)", vsFilter, DSFilterInitInfoConsts.VSFilterAuto.CLSID));
@@ -314,7 +314,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     this.loadedModules.Add(zeroE);
 
-                    EventHandler<FilterEventArgs> filterEventAdd3 = this.wQJTqtFD3n;
+                    EventHandler<FilterEventArgs> filterEventAdd3 = this.filterAddedEvent;
                     if (filterEventAdd3 != null)
                     {
                         filterEventAdd3(this, new FilterEventArgs("LAV Audio Decoder", this.audioOutputFilter, DSFilterInitInfoConsts.LAVAudioDecoder.CLSID));

@@ -74,7 +74,7 @@ namespace VisioForge.Controls.MediaPlayer
                     this.mainSourceFilter = (IBaseFilter)ComHelper.CreateInstance(hModule, Path.Combine(last, filename), cLSID_AsyncReader);
                     this.loadedModules.Add(hModule);
 
-                    wQJTqtFD3n?.Invoke(this, new FilterEventArgs("AsyncEx", this.mainSourceFilter, DSFilterInitInfoConsts.AsyncEx.CLSID));
+                    filterAddedEvent?.Invoke(this, new FilterEventArgs("AsyncEx", this.mainSourceFilter, DSFilterInitInfoConsts.AsyncEx.CLSID));
                 }
 
                 // This check covers both creation branches.
@@ -117,7 +117,7 @@ namespace VisioForge.Controls.MediaPlayer
                     this.sourceSplitter = FilterGraphTools.AddFilterFromClsidOrFile(Logger, (IGraphBuilder)this.playerGraph, DSFilterInitInfoConsts.LAVSplitter, out IntPtr splitterModule, "LAV Splitter");
                     this.loadedModules.Add(splitterModule);
 
-                    wQJTqtFD3n?.Invoke(this, new FilterEventArgs("LAV Splitter", this.sourceSplitter, DSFilterInitInfoConsts.LAVSplitter.CLSID));
+                    filterAddedEvent?.Invoke(this, new FilterEventArgs("LAV Splitter", this.sourceSplitter, DSFilterInitInfoConsts.LAVSplitter.CLSID));
 
                     // A failed connection is only logged. The pin lookups below still run, and
                     // find nothing if the splitter has no output.
@@ -133,7 +133,7 @@ namespace VisioForge.Controls.MediaPlayer
                         this.videoOutputFilter = FilterGraphTools.AddFilterFromClsidOrFile(Logger, (IGraphBuilder)this.playerGraph, DSFilterInitInfoConsts.LAVVideoDecoder, out IntPtr videoDecoderModule, null);
                         this.loadedModules.Add(videoDecoderModule);
 
-                        wQJTqtFD3n?.Invoke(this, new FilterEventArgs("LAV Video Decoder", this.videoOutputFilter, DSFilterInitInfoConsts.LAVVideoDecoder.CLSID));
+                        filterAddedEvent?.Invoke(this, new FilterEventArgs("LAV Video Decoder", this.videoOutputFilter, DSFilterInitInfoConsts.LAVVideoDecoder.CLSID));
 
                         FilterHelper.GetPin(this.videoOutputFilter, PinDirection.Input, 1, out IPin inPin);
 
@@ -157,7 +157,7 @@ namespace VisioForge.Controls.MediaPlayer
                         this.audioOutputFilter = FilterGraphTools.AddFilterFromClsidOrFile(Logger, (IGraphBuilder)this.playerGraph, DSFilterInitInfoConsts.LAVAudioDecoder, out IntPtr audioDecoderModule, null);
                         this.loadedModules.Add(audioDecoderModule);
 
-                        wQJTqtFD3n?.Invoke(this, new FilterEventArgs("LAV Audio Decoder", this.audioOutputFilter, DSFilterInitInfoConsts.LAVAudioDecoder.CLSID));
+                        filterAddedEvent?.Invoke(this, new FilterEventArgs("LAV Audio Decoder", this.audioOutputFilter, DSFilterInitInfoConsts.LAVAudioDecoder.CLSID));
 
                         // The 16-bit output setting is applied before the decoder input is
                         // connected.
@@ -228,7 +228,7 @@ namespace VisioForge.Controls.MediaPlayer
                 BarcodeType = this.Barcode_Reader_Type
             };
 
-            this.dZyqI1qO1V.OnBarcode += lgnqfeb28S;
+            this.dZyqI1qO1V.OnBarcode += barcodeDetectedEvent;
         }
 
         /// <summary>

@@ -338,7 +338,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             var clsid = Guid.Empty;
             filter?.GetClassID(out clsid);
-            wQJTqtFD3n?.Invoke(this, new FilterEventArgs("SRC", filter, clsid));
+            filterAddedEvent?.Invoke(this, new FilterEventArgs("SRC", filter, clsid));
         }
 
         /// <summary>A setting given to the process by name (its environment); null when not set.</summary>
@@ -398,7 +398,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             var rectangles = e.ObjectRectangles;
             var grid = e.MotionGrid;
-            dPPqESrgxr?.Invoke(this, new MotionDetectionExEventArgs(e.Level, e.ObjectsCount, ref rectangles, ref grid));
+            motionDetectionExEvent?.Invoke(this, new MotionDetectionExEventArgs(e.Level, e.ObjectsCount, ref rectangles, ref grid));
         }
 
         private static PixelFormat ToPixelFormat(RAWImageColorSpace colorSpace)

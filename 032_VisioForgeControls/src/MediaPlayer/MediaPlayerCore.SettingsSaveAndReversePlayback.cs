@@ -253,7 +253,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             // With no host control and no frame handler there is nothing to draw, yet the frame
             // still counts as handled.
-            if (FgDTUOo3QS == null)
+            if (videoFrameBufferWPFEvent == null)
             {
                 return true;
             }
@@ -268,7 +268,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             var e = new VideoFrameBufferEventArgs(frame, cur_size, currentVideoWidth, currentVideoHeight, 0, RAWImageColorSpace.RGB, currentVideoFrameRate, TimeSpan.Zero, TimeSpan.Zero, TimeSpan.Zero, ref defp, VFVideoStreamType.Main);
 
-            FgDTUOo3QS(this, e);
+            videoFrameBufferWPFEvent(this, e);
 
             return true;
         }
@@ -402,15 +402,15 @@ namespace VisioForge.Controls.MediaPlayer
 
         public event EventHandler<EventArgs> OnDVDChapterChanged
         {
-            add { WkIT9Rls4t += value; }
-            remove { WkIT9Rls4t -= value; }
+            add { dvdChapterChangedEvent += value; }
+            remove { dvdChapterChangedEvent -= value; }
         }
 
         private void InvokeOnDVDChapterChanged(EventArgs e)
         {
             // The local copy keeps a handler removed on another thread from turning the delegate
             // null between the check and the call.
-            var handler = WkIT9Rls4t;
+            var handler = dvdChapterChangedEvent;
             if (handler != null)
             {
                 handler(this, e);

@@ -189,12 +189,12 @@ namespace VisioForge.Controls.MediaPlayer
                     dZyqI1qO1V.Process(sSUDx7MHe3, width, height);
                 }
 
-                if (z1FT7FDyxm != null)
+                if (videoFrameBufferEvent != null)
                 {
                     bool preventDefault = false;
 
                     VideoFrameBufferEventArgs bufferArgs = new VideoFrameBufferEventArgs(data, dataSize, width, height, stride, RAWImageColorSpaceHelper.ToColorSpace(format), this.currentVideoFrameRate, startTime, stopTime, startTime, ref preventDefault, streamType);
-                    z1FT7FDyxm(this, bufferArgs);
+                    videoFrameBufferEvent(this, bufferArgs);
                     if (bufferArgs.UpdateData)
                     {
                         Marshal.Copy(data, sSUDx7MHe3, 0, dataSize);
@@ -251,7 +251,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // This handler receives a copy in a separately allocated buffer, so its changes do
                 // not reach the rendered frame.
-                if (this.FgDTUOo3QS != null)
+                if (this.videoFrameBufferWPFEvent != null)
                 {
                     if (VafD9Wh2lU == IntPtr.Zero)
                     {
@@ -266,7 +266,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     bool preventDefault = false;
                     VideoFrameBufferEventArgs e8 = new VideoFrameBufferEventArgs(VafD9Wh2lU, dataSize, width, height, stride, RAWImageColorSpaceHelper.ToColorSpace(format), this.currentVideoFrameRate, startTime, stopTime, startTime, ref preventDefault, streamType);
-                    FgDTUOo3QS(this, e8);
+                    videoFrameBufferWPFEvent(this, e8);
                 }
 
                 if (flip)
@@ -304,7 +304,7 @@ namespace VisioForge.Controls.MediaPlayer
                 }
 
                 Marshal.Copy(e.Buffer, nvUDwqJiwg, 0, e.BufferLen);
-                jo1T09wopy?.Invoke(this, new MotionDetectionEventArgs(e.Similarity, nvUDwqJiwg));
+                motionDetectedEvent?.Invoke(this, new MotionDetectionEventArgs(e.Similarity, nvUDwqJiwg));
             }
             catch
             {

@@ -47,11 +47,11 @@ namespace VisioForge.Controls.MediaPlayer
             // the null check further down.
             videoOutputFilter = null;
 
-            if (wQJTqtFD3n != null)
+            if (filterAddedEvent != null)
             {
                 // Reported before the key check, so subscribers see the source even when the
                 // method fails afterwards.
-                wQJTqtFD3n(this, new FilterEventArgs("SRC", mainSourceFilter, Guid.Empty));
+                filterAddedEvent(this, new FilterEventArgs("SRC", mainSourceFilter, Guid.Empty));
             }
 
             if (Encryption_Key == null)
@@ -158,10 +158,10 @@ namespace VisioForge.Controls.MediaPlayer
             // p is stored before the null check, so it is kept even when adding the filter fails.
             loadedModules.Add(p);
 
-            if (wQJTqtFD3n != null)
+            if (filterAddedEvent != null)
             {
                 // Raised before the null check, so handlers can receive a null filter.
-                wQJTqtFD3n(this, new FilterEventArgs("FFMPEG Source", mainSourceFilter, DSFilterInitInfoConsts.VFFFMPEGSource.CLSID));
+                filterAddedEvent(this, new FilterEventArgs("FFMPEG Source", mainSourceFilter, DSFilterInitInfoConsts.VFFFMPEGSource.CLSID));
             }
 
             if (mainSourceFilter == null)
@@ -280,10 +280,10 @@ namespace VisioForge.Controls.MediaPlayer
 
             loadedModules.Add(p);
 
-            if (wQJTqtFD3n != null)
+            if (filterAddedEvent != null)
             {
                 // As with FFmpeg, raised before the null check.
-                wQJTqtFD3n(this, new FilterEventArgs("VLC Source", mainSourceFilter, DSFilterInitInfoConsts.VFVLCSource.CLSID));
+                filterAddedEvent(this, new FilterEventArgs("VLC Source", mainSourceFilter, DSFilterInitInfoConsts.VFVLCSource.CLSID));
             }
 
             if (mainSourceFilter == null)
@@ -334,7 +334,7 @@ namespace VisioForge.Controls.MediaPlayer
                 SdNqJYA4tJ = new DSBaseFilter(Logger);
                 // Subscribed before InitCLSID so that the converter's own addition is reported
                 // too.
-                SdNqJYA4tJ.OnFilterAdded += wQJTqtFD3n;
+                SdNqJYA4tJ.OnFilterAdded += filterAddedEvent;
                 bool result = SdNqJYA4tJ.InitCLSID(playerGraph, DSFilterInitInfoConsts.VFYUV2RGB);
                 if (result && SdNqJYA4tJ.ConnectIn(playerGraph, pVideoPin, false, false, null) == 0)
                 {
