@@ -109,13 +109,13 @@ namespace VisioForge.Controls.MediaPlayer
 
             blackListedFilters.Clear();
 
-            h14q7UldTG = new DSSBESource(Logger)
+            sbeSourceFilter = new DSSBESource(Logger)
             {
                 VideoRenderer = Video_Renderer.VideoRendererInternal, 
                 UseVideoDecoder = true 
             };
 
-            var res = h14q7UldTG.Init(currentFilenameOrURL, null, null, null, playerGraph, graphControl);
+            var res = sbeSourceFilter.Init(currentFilenameOrURL, null, null, null, playerGraph, graphControl);
 
             if (res != 0)
             {
@@ -127,8 +127,8 @@ namespace VisioForge.Controls.MediaPlayer
                 return false;
             }
 
-            mainSourceFilter = h14q7UldTG.Filter;
-            videoOutputFilter = h14q7UldTG.VideoDecoder.Filter;
+            mainSourceFilter = sbeSourceFilter.Filter;
+            videoOutputFilter = sbeSourceFilter.VideoDecoder.Filter;
             // The timeshift source exposes audio itself, so the audio filter is the source filter
             // and no audio decoder is added.
             audioOutputFilter = mainSourceFilter;

@@ -24,31 +24,31 @@ namespace VisioForge.Controls.MediaPlayer
                 // Create DVDNavigator filter
                 this.mainSourceFilter = FilterGraphTools.AddFilterFromClsid(playerGraph, new DSFilterInitInfo(new Guid("9B8C4620-2C1A-11d0-8493-00A02438AD48"), "DVD Navigator"), null);
 
-                this.MbHqDnIBJa = this.mainSourceFilter as IDvdInfo2;
-                this.kx7D05N7YE = this.mainSourceFilter as IDvdControl2;
+                this.dvdNavigatorInfo = this.mainSourceFilter as IDvdInfo2;
+                this.dvdNavigatorControl = this.mainSourceFilter as IDvdControl2;
 
                 // Both the info and control interfaces are required; if either is missing the
                 // method returns with nothing logged and no video or audio chain is built.
-                if (this.kx7D05N7YE == null || this.MbHqDnIBJa == null)
+                if (this.dvdNavigatorControl == null || this.dvdNavigatorInfo == null)
                 {
                     return;
                 }
 
                 // A nonzero result only logs the error; setup still continues with whatever disc
                 // the navigator finds.
-                if (kx7D05N7YE.SetDVDDirectory(currentFilenameOrURL) != 0)
+                if (dvdNavigatorControl.SetDVDDirectory(currentFilenameOrURL) != 0)
                 {
                     Logger?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_set_DVD_directory + " (" + currentFilenameOrURL + ")");
                 }
 
                 // Source size comes from the first title's main attributes. With no titles it is 0
                 // x 0.
-                if (hW0DIi51cH.DVD_Disc_NumOfTitles > 0)
+                if (dvdInfoReader.DVD_Disc_NumOfTitles > 0)
                 {
-                    this.zx6S86fIBnemENV3AwN(hW0DIi51cH, 0);
+                    this.zx6S86fIBnemENV3AwN(dvdInfoReader, 0);
 
-                    this.currentVideoWidth = this.hW0DIi51cH.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
-                    this.currentVideoHeight = this.hW0DIi51cH.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
+                    this.currentVideoWidth = this.dvdInfoReader.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+                    this.currentVideoHeight = this.dvdInfoReader.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
                 }
                 else
                 {
@@ -161,15 +161,15 @@ namespace VisioForge.Controls.MediaPlayer
                 this.DVDAudioConfigure();
                 this.DVDSubpictureConfigure();
 
-                if (this.kx7D05N7YE != null)
+                if (this.dvdNavigatorControl != null)
                 {
                     // Frame-accurate time code events, position kept on stop, navigation calls
                     // that return without waiting for completion, and no throttling on still
                     // frames.
-                    this.kx7D05N7YE.SetOption(DvdOptionFlag.HMSFTimeCodeEvents, true);
-                    this.kx7D05N7YE.SetOption(DvdOptionFlag.ResetOnStop, false);
-                    this.kx7D05N7YE.SetOption(DvdOptionFlag.EnableNonblockingAPIs, true);
-                    this.kx7D05N7YE.SetOption(DvdOptionFlag.DisableStillThrottle, true);
+                    this.dvdNavigatorControl.SetOption(DvdOptionFlag.HMSFTimeCodeEvents, true);
+                    this.dvdNavigatorControl.SetOption(DvdOptionFlag.ResetOnStop, false);
+                    this.dvdNavigatorControl.SetOption(DvdOptionFlag.EnableNonblockingAPIs, true);
+                    this.dvdNavigatorControl.SetOption(DvdOptionFlag.DisableStillThrottle, true);
                 }
             }
             catch

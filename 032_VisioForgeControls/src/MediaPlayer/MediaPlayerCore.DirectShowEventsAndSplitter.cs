@@ -165,13 +165,13 @@ namespace VisioForge.Controls.MediaPlayer
                 case EventCode.DvdTitleChange:
                     // Title numbers start at 1, and 0 means playback is not inside a title. Title
                     // info takes a zero-based index, so title 1 maps to index 0.
-                    EAaDqgWbLo = e.Param1.ToInt32();
+                    dvdTitle = e.Param1.ToInt32();
 
-                    if (EAaDqgWbLo > 0)
+                    if (dvdTitle > 0)
                     {
-                        hW0DIi51cH.DVD_Fill_Title_Info(EAaDqgWbLo - 1);
-                        currentVideoWidth = hW0DIi51cH.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
-                        currentVideoHeight = hW0DIi51cH.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
+                        dvdInfoReader.DVD_Fill_Title_Info(dvdTitle - 1);
+                        currentVideoWidth = dvdInfoReader.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+                        currentVideoHeight = dvdInfoReader.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
                     }
                     else
                     {
@@ -185,7 +185,7 @@ namespace VisioForge.Controls.MediaPlayer
                     // Update runs after both dimensions are set, so it sees the new size.
                     mainVideoRenderer.Update(playerGraph);
 
-                    MbHqDnIBJa.GetTotalTitleTime(totalTitleTime, out _);
+                    dvdNavigatorInfo.GetTotalTitleTime(totalTitleTime, out _);
 
                     // Inform the user the title has changed
                     InvokeOnDVDTitleChanged(new EventArgs());
@@ -193,15 +193,15 @@ namespace VisioForge.Controls.MediaPlayer
                 #endregion
                 #region DVD chapter start
                 case EventCode.DvdChapterStart:
-                    uv7DTdvn1U = e.Param1.ToInt32();
+                    dvdChapter = e.Param1.ToInt32();
 
                     // A chapter start carries no title number, so it reuses the title stored by
                     // the last title change.
-                    if (EAaDqgWbLo > 0)
+                    if (dvdTitle > 0)
                     {
-                        hW0DIi51cH.DVD_Fill_Title_Info(EAaDqgWbLo - 1);
-                        currentVideoWidth = hW0DIi51cH.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
-                        currentVideoHeight = hW0DIi51cH.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
+                        dvdInfoReader.DVD_Fill_Title_Info(dvdTitle - 1);
+                        currentVideoWidth = dvdInfoReader.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+                        currentVideoHeight = dvdInfoReader.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
                     }
                     else
                     {
@@ -213,7 +213,7 @@ namespace VisioForge.Controls.MediaPlayer
                     mainVideoRenderer.VideoInHeight = currentVideoHeight;
                     mainVideoRenderer.Update(playerGraph);
 
-                    MbHqDnIBJa.GetTotalTitleTime(totalTitleTime, out _);
+                    dvdNavigatorInfo.GetTotalTitleTime(totalTitleTime, out _);
 
                     InvokeOnDVDChapterChanged(new EventArgs());
                     break;
@@ -298,7 +298,7 @@ namespace VisioForge.Controls.MediaPlayer
                 case EventCode.DvdNoFpPgc:
                     // The disc has no first-play program chain, so playback starts at title 1
                     // directly. The returned command object is not needed and is released at once.
-                    kx7D05N7YE.PlayTitle(1, DvdCmdFlags.None, out IDvdCmd cmd);
+                    dvdNavigatorControl.PlayTitle(1, DvdCmdFlags.None, out IDvdCmd cmd);
                     if (cmd != null)
                     {
                         Marshal.ReleaseComObject(cmd);
@@ -311,7 +311,7 @@ namespace VisioForge.Controls.MediaPlayer
                     // through. A handler can refuse it by setting the ref flag to false.
                     bool accept = true;
                     OnDVDParentalLevelChanged?.Invoke(this, new DVDParentalLevelChangedEventArgs(ref accept));
-                    kx7D05N7YE.AcceptParentalLevelChange(accept);
+                    dvdNavigatorControl.AcceptParentalLevelChange(accept);
                     break;
                 #endregion
                 #region DVD current time
@@ -324,8 +324,8 @@ namespace VisioForge.Controls.MediaPlayer
                     dvdtimeinfo.bMinutes = bytearray[1];
                     dvdtimeinfo.bSeconds = bytearray[2];
                     dvdtimeinfo.bFrames = bytearray[3];
-                    ceCDDKfcfq = dvdtimeinfo;
-                    MbHqDnIBJa.GetTotalTitleTime(totalTitleTime, out _);
+                    dvdCurrentTime = dvdtimeinfo;
+                    dvdNavigatorInfo.GetTotalTitleTime(totalTitleTime, out _);
                     break;
                 #endregion
             }

@@ -50,7 +50,7 @@ namespace VisioForge.Controls.MediaPlayer
         private int _audioStreams { get => totalAudioStreams; set => totalAudioStreams = value; }
         private int _audioStreamsCount { get => totalAudioStreams; set => totalAudioStreams = value; }
         private IDisposable audioStreamsInfo;
-        private DSNDISender AVEDr4apI5;
+        private DSNDISender ndiSenderFilter;
         private bool[] enhancerNormalize;
         private DSAudioEnhancer audioEnhancer3;
         private IntPtr rendererScreenHandle;
@@ -64,7 +64,7 @@ namespace VisioForge.Controls.MediaPlayer
         private DsDevice[] c2aD8fnvwm;
         private ICaptureGraphBuilder2 captureGraph { get => captureBuilder; set => captureBuilder = value; }
         private DSAudioChannelMapper audioChannelMapper3;
-        private DvdHMSFTimeCode ceCDDKfcfq;
+        private DvdHMSFTimeCode dvdCurrentTime;
         private IFilterGraph2 playerGraph { get => _filterGraph; set => _filterGraph = value; }
         private string ConfigureSentry;
         private PictureBox csRTMGyDij;
@@ -130,10 +130,10 @@ namespace VisioForge.Controls.MediaPlayer
         private DSBaseFilter dsVirtualCamera;
         private IBaseFilter dsWMAsfReader;
         private TimeSpan duration;
-        private IDvdControl2 dvdControl { get => kx7D05N7YE; set => kx7D05N7YE = value; }
-        private IDvdInfo2 dvdInfo { get => MbHqDnIBJa; set => MbHqDnIBJa = value; }
+        private IDvdControl2 dvdControl { get => dvdNavigatorControl; set => dvdNavigatorControl = value; }
+        private IDvdInfo2 dvdInfo { get => dvdNavigatorInfo; set => dvdNavigatorInfo = value; }
         private BarcodeReaderVF dZyqI1qO1V;
-        private int EAaDqgWbLo;
+        private int dvdTitle;
         private int EEnT6M6ymk;
         private DSAudioChannelMapper audioChannelMapper4;
         private DSResize EJtDBDxG1W;
@@ -160,20 +160,20 @@ namespace VisioForge.Controls.MediaPlayer
         private bool fQcTjckTW6;
         private DSSampleGrabber audioSampleGrabber4;
         private bool frameCacheEnabled { get => lT0m5WVSst; set => lT0m5WVSst = value; }
-        private DSVLCSource FrpDfbL2ZJ;
+        private DSVLCSource vlcSourceFilter;
         private IBasicAudio audioVolume2;
         private HaarObjectDetector Fv8qnR4kS8;
         private VisioForge.Controls.UI.Dialogs.LogDialog GG6mutAZm3;
         private ILogger gJOmlUXu2O;
         private IFilterGraph2 graphBuilder { get => playerGraph; set => playerGraph = value; }
-        private DSSBESource h14q7UldTG;
+        private DSSBESource sbeSourceFilter;
         private DSAudioEnhancer audioEnhancer4;
         private int H73T8yUcLp;
         private List<DSVideoRendererBase> multiScreenRenderers;
         private int[] enhancerTimeshifts;
         private VFMeritManager HKEqYu63I9;
         private DSVUMeter vuMeterFilter;
-        private VFDVDInfoReader hW0DIi51cH;
+        private VFDVDInfoReader dvdInfoReader;
         private int I9YDVxIiLv;
         private EventHandler<VUMeterMaxSampleEventArgs> vuMeterMaxSampleEvent { get => OnVUMeterMaxSample; set => OnVUMeterMaxSample = value; }
         private int IArTEqsvZp;
@@ -196,7 +196,7 @@ namespace VisioForge.Controls.MediaPlayer
         private List<Guid> KqIDQynKje;
         private int KQwTNGd3aZ;
         private int totalAudioStreams;
-        private IDvdControl2 kx7D05N7YE;
+        private IDvdControl2 dvdNavigatorControl;
         private VFAudioEnhancerGains[] enhancerOutputGains;
         private Camshift L0vqgny8ca;
         private EventHandler<BarcodeEventArgs> barcodeDetectedEvent;
@@ -209,7 +209,7 @@ namespace VisioForge.Controls.MediaPlayer
         private int LxFDdl0aKP;
         private IMediaSeeking graphSeeking;
         private IVideoFrameStep graphFrameStep;
-        private IDvdInfo2 MbHqDnIBJa;
+        private IDvdInfo2 dvdNavigatorInfo;
         private IMediaControl mediaControl { get => graphControl; set => graphControl = value; }
         private IMediaEventEx mediaEvent;
         private VFMediaInfoReader mediaInfo;
@@ -221,10 +221,10 @@ namespace VisioForge.Controls.MediaPlayer
         private DSCatFilter customVideoDecoder;
         private List<MultiScreenItem> multiScreenItems = new List<MultiScreenItem>();
         private List<DSVideoRendererBase> _multiscreenWindows { get => multiScreenRenderers; set => multiScreenRenderers = value; }
-        private DSNDISender _ndiOutputFilter { get => AVEDr4apI5; set => AVEDr4apI5 = value; }
+        private DSNDISender _ndiOutputFilter { get => ndiSenderFilter; set => ndiSenderFilter = value; }
         private int currentVideoWidth;
         private List<FifMCXM0DFQawfVcZY.SSHERPaBH3XjVyN5a6> NsNmyQkue3;
-        private IBaseFilter ntdqhuLY0n;
+        private IBaseFilter colorSpaceConverter;
         private byte[] nvUDwqJiwg;
         private bool videoStreamPresent;
         private AFMotionDetector O1EDGvYfNy;
@@ -243,13 +243,13 @@ namespace VisioForge.Controls.MediaPlayer
         private bool PvcTPBKZg0;
         private int Q8RTbLCLFf;
         private MFPMotionDetector QGtqr7PX2N;
-        private DSNetworkSourceWMV QxdDN95PoZ;
+        private DSNetworkSourceWMV mmsSourceFilter;
         private List<IntPtr> releasePointers { get => loadedModules; set => loadedModules = value; }
         private DSResize _resizeFilter;
         private DSVideoRendererBase mainVideoRenderer;
         private DXVideoEffectsProcessor11 rHQD4NIwYa;
         private List<string> rpWTp8d5Z6;
-        private IAsyncExControl RrxDzpV2bt;
+        private IAsyncExControl asyncExSourceControl;
         // The frame loop's bitmap handlers: OnVideoFrameBitmap's and those of its older name, OnBitmap.
         private EventHandler<VideoFrameBitmapEventArgs> rUMTJIIpsd => OnVideoFrameBitmap + OnBitmap;
         private bool RxgqRnSH3l;
@@ -259,7 +259,7 @@ namespace VisioForge.Controls.MediaPlayer
         private DSAudioEnhancer audioEnhancer1;
         private DSAudioChannelMapper audioChannelMapper2;
         private PixelFormat SdnDyvyvn3;
-        private DSBaseFilter SdNqJYA4tJ;
+        private DSBaseFilter yuvToRgbFilter;
         private int sE1DKxnoFF;
         private IBaseFilter _sourceFilter { get => mainSourceFilter; set => mainSourceFilter = value; }
         private byte[] sSUDx7MHe3;
@@ -280,7 +280,7 @@ namespace VisioForge.Controls.MediaPlayer
         private IAMStreamSelect streamSelector;
         private bool ULnmYAP3wq;
         private DSCatFilter customAudioDecoder3;
-        private int uv7DTdvn1U;
+        private int dvdChapter;
         private bool UvaTvvoGVJ;
         private bool V5nm3v60f5;
         private IntPtr VafD9Wh2lU;

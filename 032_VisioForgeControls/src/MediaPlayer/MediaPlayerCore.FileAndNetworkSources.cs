@@ -68,11 +68,11 @@ namespace VisioForge.Controls.MediaPlayer
 				// Video_Stream_Index chooses which video output pin feeds the converter.
 				FilterHelper.GetFilterVideoOutputPin(mainSourceFilter, out source_pin, Video_Stream_Index);
 
-				ntdqhuLY0n = (IBaseFilter)FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, "Color Space Converter");
-				filterAddedEvent?.Invoke(this, new FilterEventArgs("Color Space Converter", ntdqhuLY0n, Guid.Empty));
+				colorSpaceConverter = (IBaseFilter)FilterGraphTools.AddFilterByName(playerGraph, FilterCategory.LegacyAmFilterCategory, "Color Space Converter");
+				filterAddedEvent?.Invoke(this, new FilterEventArgs("Color Space Converter", colorSpaceConverter, Guid.Empty));
 
 				IPin conv_pin_in;
-				FilterHelper.GetPin(ntdqhuLY0n, PinDirection.Input, 1, out conv_pin_in);
+				FilterHelper.GetPin(colorSpaceConverter, PinDirection.Input, 1, out conv_pin_in);
 
 				int hr2 = playerGraph.Connect(source_pin, conv_pin_in);
 				if (hr2 != 0)
@@ -81,7 +81,7 @@ namespace VisioForge.Controls.MediaPlayer
 					return false;
 				}
 
-				videoOutputFilter = ntdqhuLY0n;
+				videoOutputFilter = colorSpaceConverter;
 				audioOutputFilter = mainSourceFilter;
 				MultipleVideoStreamsCreateMapping();
 			}
@@ -162,7 +162,7 @@ namespace VisioForge.Controls.MediaPlayer
 		{
 			try
 			{
-				FrpDfbL2ZJ = new DSVLCSource(Logger)
+				vlcSourceFilter = new DSVLCSource(Logger)
 				{
 					URL = currentFilenameOrURL,
 					ForcedFrameRate = 0,
@@ -171,7 +171,7 @@ namespace VisioForge.Controls.MediaPlayer
 
 				// A false result means the VLC filter could not be added, so the redist message is
 				// shown.
-				if (!FrpDfbL2ZJ.Init(playerGraph))
+				if (!vlcSourceFilter.Init(playerGraph))
 				{
 					string message = "Unable to add VLC source filter. Please install VLC x86 (" + RedistLinks.VLCX86 + ") or x64 (" + RedistLinks.VLCX64 + ") redist, depending from your app target architecture.";
 					Logger?.Error(message);
@@ -181,20 +181,20 @@ namespace VisioForge.Controls.MediaPlayer
 
 				// The same filter is stored in all three fields before Open, so they are set even
 				// if Open fails.
-				mainSourceFilter = FrpDfbL2ZJ.Filter;
+				mainSourceFilter = vlcSourceFilter.Filter;
 				videoOutputFilter = mainSourceFilter;
 				audioOutputFilter = mainSourceFilter;
 
-				if (!FrpDfbL2ZJ.Open())
+				if (!vlcSourceFilter.Open())
 				{
 					Logger?.Error("Unable to open network stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
 					return false;
 				}
 
-				FrpDfbL2ZJ.Apply(true, playerGraph);
+				vlcSourceFilter.Apply(true, playerGraph);
 
 				// Output pins are queried only after Open and Apply.
-				IPin pin_out = FrpDfbL2ZJ.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+				IPin pin_out = vlcSourceFilter.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
 				if (pin_out != null)
 				{
 					videoStreamPresent = true;
@@ -207,7 +207,7 @@ namespace VisioForge.Controls.MediaPlayer
 					currentVideoHeight = 0;
 				}
 
-				pin_out = FrpDfbL2ZJ.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
+				pin_out = vlcSourceFilter.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
 				if (pin_out != null)
 				{
 					audioStreamPresent = true;
@@ -224,11 +224,11 @@ namespace VisioForge.Controls.MediaPlayer
 		}
 
 		/// <summary>
-		/// Failures here are only logged. QxdDN95PoZ is created even when the URL is empty.
+		/// Failures here are only logged. mmsSourceFilter is created even when the URL is empty.
 		/// </summary>
 		private void AddMMSSource()
 		{
-			QxdDN95PoZ = new DSNetworkSourceWMV(Logger);
+			mmsSourceFilter = new DSNetworkSourceWMV(Logger);
 
 			if (string.IsNullOrEmpty(currentFilenameOrURL))
 			{
@@ -236,23 +236,23 @@ namespace VisioForge.Controls.MediaPlayer
 				return;
 			}
 
-			QxdDN95PoZ.SourceType = VFIPSource.MMS_WMV;
-			QxdDN95PoZ.URL = currentFilenameOrURL;
-			QxdDN95PoZ.UseFFMPEG = false;
+			mmsSourceFilter.SourceType = VFIPSource.MMS_WMV;
+			mmsSourceFilter.URL = currentFilenameOrURL;
+			mmsSourceFilter.UseFFMPEG = false;
 
-			if (!QxdDN95PoZ.Init(playerGraph))
+			if (!mmsSourceFilter.Init(playerGraph))
 			{
 				Logger?.Error(Resources.Resources.Unable_to_init_MMS_source_filter);
 				return;
 			}
 
-			mainSourceFilter = QxdDN95PoZ.Filter;
+			mainSourceFilter = mmsSourceFilter.Filter;
 			videoOutputFilter = mainSourceFilter;
 			audioOutputFilter = mainSourceFilter;
 
-			QxdDN95PoZ.Apply();
+			mmsSourceFilter.Apply();
 
-			IPin pin = QxdDN95PoZ.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
+			IPin pin = mmsSourceFilter.GetFreePinByMediaType(PinDirection.Output, MediaType.Video);
 			if (pin != null)
 			{
 				videoStreamPresent = true;
@@ -266,7 +266,7 @@ namespace VisioForge.Controls.MediaPlayer
 				currentVideoFrameRate = 0;
 			}
 
-			pin = QxdDN95PoZ.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
+			pin = mmsSourceFilter.GetFreePinByMediaType(PinDirection.Output, MediaType.Audio);
 			if (pin != null)
 			{
 				audioStreamPresent = true;

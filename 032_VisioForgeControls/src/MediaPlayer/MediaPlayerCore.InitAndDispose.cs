@@ -54,7 +54,7 @@ namespace VisioForge.Controls.MediaPlayer
                 enhancerInputGains = new VFAudioEnhancerGains[4];
                 enhancerOutputGains = new VFAudioEnhancerGains[4];
                 sourceFileInfo = new VFMediaInfoReader();
-                hW0DIi51cH = new VisioForge.MediaFramework.MediaInfo.VFDVDInfoReader(Logger);
+                dvdInfoReader = new VisioForge.MediaFramework.MediaInfo.VFDVDInfoReader(Logger);
                 playerEventWorker = new VFEventWorker();
                 yf6LgZtdYmwDvrkTYKx(playerEventWorker, true);
                 // The handle is created while the control is still visible and hidden only

@@ -87,9 +87,9 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // The "as" cast gives null instead of throwing when the filter lacks the
                 // interface, so the failure is logged here.
-                this.RrxDzpV2bt = (this.mainSourceFilter as IAsyncExControl);
+                this.asyncExSourceControl = (this.mainSourceFilter as IAsyncExControl);
 
-                if (this.RrxDzpV2bt == null)
+                if (this.asyncExSourceControl == null)
                 {
                     Logger?.Error(Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.Unable_to_get_AsyncEx_filter_interface);
                     return false;
@@ -198,7 +198,7 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         private void ApplyAsyncEx()
         {
-            if (this.RrxDzpV2bt != null)
+            if (this.asyncExSourceControl != null)
             {
                 if (Source_Stream == null)
                 {
@@ -206,7 +206,7 @@ namespace VisioForge.Controls.MediaPlayer
                     return;
                 }
 
-                if (RrxDzpV2bt.SetLoadFromStream(Source_Stream, Source_Stream_Size) != 0)
+                if (asyncExSourceControl.SetLoadFromStream(Source_Stream, Source_Stream_Size) != 0)
                 {
                     if (Logger != null)
                     {

@@ -121,12 +121,12 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (Source_Mode == VFMediaPlayerSource.DVD_DS)
                 {
-                    return ceCDDKfcfq == null ? TimeSpan.Zero : TimeSpan.FromSeconds(Helpful_DVDTimeToSeconds(ceCDDKfcfq));
+                    return dvdCurrentTime == null ? TimeSpan.Zero : TimeSpan.FromSeconds(Helpful_DVDTimeToSeconds(dvdCurrentTime));
                 }
 
                 if (Source_Mode == VFMediaPlayerSource.Timeshift)
                 {
-                    return h14q7UldTG == null ? TimeSpan.Zero : TimeSpan.FromSeconds(h14q7UldTG.GetPosition());
+                    return sbeSourceFilter == null ? TimeSpan.Zero : TimeSpan.FromSeconds(sbeSourceFilter.GetPosition());
                 }
 
                 if (graphSeeking == null)
@@ -163,7 +163,7 @@ namespace VisioForge.Controls.MediaPlayer
                 if (Source_Mode == VFMediaPlayerSource.DVD_DS)
                 {
                     var title = new DirectShowLib.Dvd.DvdHMSFTimeCode();
-                    if (MbHqDnIBJa == null || MbHqDnIBJa.GetTotalTitleTime(title, out _) != 0)
+                    if (dvdNavigatorInfo == null || dvdNavigatorInfo.GetTotalTitleTime(title, out _) != 0)
                     {
                         return TimeSpan.Zero;
                     }

@@ -43,7 +43,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (this.Source_Mode == VFMediaPlayerSource.DVD_DS)
                 {
-                    if (this.kx7D05N7YE != null)
+                    if (this.dvdNavigatorControl != null)
                     {
                         DvdHMSFTimeCode timecodeAtTime; // for calculated time
                         IDvdCmd pCmd;
@@ -51,7 +51,7 @@ namespace VisioForge.Controls.MediaPlayer
                         // convert the long to the DVD timecode
                         timecodeAtTime = this.Helpful_SecondsToDVDTime((long)(position.TotalMilliseconds / 1000));
 
-                        iRetVal = this.kx7D05N7YE.PlayAtTime(timecodeAtTime, DvdCmdFlags.Flush, out pCmd);
+                        iRetVal = this.dvdNavigatorControl.PlayAtTime(timecodeAtTime, DvdCmdFlags.Flush, out pCmd);
                         if (iRetVal == 0)
                         {
                             bRetVal = true;
@@ -74,13 +74,13 @@ namespace VisioForge.Controls.MediaPlayer
                 }
                 else if (this.Source_Mode == VFMediaPlayerSource.Timeshift)
                 {
-                    if (this.h14q7UldTG == null || this.h14q7UldTG.Filter == null)
+                    if (this.sbeSourceFilter == null || this.sbeSourceFilter.Filter == null)
                     {
                         return false;
                     }
 
                     // Time-shift sources take the position in milliseconds, not 100 ns units.
-                    bRetVal = this.h14q7UldTG.Position_Set((long)position.TotalMilliseconds);
+                    bRetVal = this.sbeSourceFilter.Position_Set((long)position.TotalMilliseconds);
                 }
                 else
                 {

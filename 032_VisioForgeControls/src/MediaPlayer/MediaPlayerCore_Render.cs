@@ -222,20 +222,20 @@ namespace VisioForge.Controls.MediaPlayer
         private void AddNetworkStreamingNDI()
         {
             IBaseFilter ndiOut = null;
-            AVEDr4apI5 = new DSNDISender(Logger, NDI_Output.Name);
-            if (AVEDr4apI5.Init(playerGraph))
+            ndiSenderFilter = new DSNDISender(Logger, NDI_Output.Name);
+            if (ndiSenderFilter.Init(playerGraph))
             {
                 // Audio goes to NDI only when audioOutputFilter is set.
                 if (audioOutputFilter != null)
                 {
-                    AVEDr4apI5.ConnectAudioInStart(playerGraph, null);
+                    ndiSenderFilter.ConnectAudioInStart(playerGraph, null);
 
-                    audioRenderer1 = AVEDr4apI5.GetAudioFilter();
+                    audioRenderer1 = ndiSenderFilter.GetAudioFilter();
                 }
 
-                AVEDr4apI5.ConnectVideoInStart(playerGraph, null);
+                ndiSenderFilter.ConnectVideoInStart(playerGraph, null);
 
-                ndiOut = (IBaseFilter)AVEDr4apI5.GetVideoFilter();
+                ndiOut = (IBaseFilter)ndiSenderFilter.GetVideoFilter();
 
                 // A zero result alone is not taken as success. The NDI video filter's input must
                 // also be connected.
@@ -244,7 +244,7 @@ namespace VisioForge.Controls.MediaPlayer
                 bool ndiOutAdded = FilterHelper.IsFilterConnected(ndiOut, false);
                 if ((renderVideoResult == 0) && ndiOutAdded)
                 {
-                    AVEDr4apI5.ConnectVideoInFinish(playerGraph);
+                    ndiSenderFilter.ConnectVideoInFinish(playerGraph);
                 }
                 else
                 {
@@ -254,13 +254,13 @@ namespace VisioForge.Controls.MediaPlayer
 
                     if ((renderStreamResult == 0) && ndiOutAdded)
                     {
-                        AVEDr4apI5.ConnectVideoInFinish(playerGraph);
+                        ndiSenderFilter.ConnectVideoInFinish(playerGraph);
                     }
                     else
                     {
                         if (this.captureBuilder.RenderStream(null, null, videoOutputFilter, null, ndiOut) == 0)
                         {
-                            AVEDr4apI5.ConnectVideoInFinish(playerGraph);
+                            ndiSenderFilter.ConnectVideoInFinish(playerGraph);
                         }
                         else
                         {

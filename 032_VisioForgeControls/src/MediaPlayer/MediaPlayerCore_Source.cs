@@ -331,16 +331,16 @@ namespace VisioForge.Controls.MediaPlayer
                 // Set whenever a video pin exists, even if the converter below fails to connect.
                 videoStreamPresent = true;
 
-                SdNqJYA4tJ = new DSBaseFilter(Logger);
+                yuvToRgbFilter = new DSBaseFilter(Logger);
                 // Subscribed before InitCLSID so that the converter's own addition is reported
                 // too.
-                SdNqJYA4tJ.OnFilterAdded += filterAddedEvent;
-                bool result = SdNqJYA4tJ.InitCLSID(playerGraph, DSFilterInitInfoConsts.VFYUV2RGB);
-                if (result && SdNqJYA4tJ.ConnectIn(playerGraph, pVideoPin, false, false, null) == 0)
+                yuvToRgbFilter.OnFilterAdded += filterAddedEvent;
+                bool result = yuvToRgbFilter.InitCLSID(playerGraph, DSFilterInitInfoConsts.VFYUV2RGB);
+                if (result && yuvToRgbFilter.ConnectIn(playerGraph, pVideoPin, false, false, null) == 0)
                 {
                     // videoOutputFilter moves to the converter only when both init and connection
                     // succeed; otherwise it stays the source filter.
-                    videoOutputFilter = SdNqJYA4tJ.Filter;
+                    videoOutputFilter = yuvToRgbFilter.Filter;
                 }
 
                 // The pin is released in both outcomes.
