@@ -15,9 +15,9 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public void Video_Effects_Add(IVFVideoEffect effect)
         {
-            lock (OmjexvaO9v)
+            lock (videoEffectsLock)
             {
-                FCvDmvkWZq.Add(effect);
+                addedVideoEffects.Add(effect);
             }
         }
 
@@ -26,9 +26,9 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public IVFVideoEffect Video_Effects_Get(string name)
         {
-            lock (OmjexvaO9v)
+            lock (videoEffectsLock)
             {
-                return FCvDmvkWZq.FirstOrDefault(e => e.Name == name);
+                return addedVideoEffects.FirstOrDefault(e => e.Name == name);
             }
         }
 

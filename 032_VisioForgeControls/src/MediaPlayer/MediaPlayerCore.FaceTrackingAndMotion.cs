@@ -21,8 +21,8 @@ namespace VisioForge.Controls.MediaPlayer
         #region Instrumentation Methods
 
         /// <summary>
-        /// Switches between detection and tracking: detection runs only while mH5qcSl47h is true,
-        /// and tracking runs only while it is false and RxgqRnSH3l is true.
+        /// Switches between detection and tracking: detection runs only while faceDetectionNeeded is true,
+        /// and tracking runs only while it is false and faceTrackingReady is true.
         /// </summary>
         private void ProcessFaceTracking(IntPtr buffer, int bufferLen, int width, int height, System.Drawing.Imaging.PixelFormat pixelFormat, TimeSpan timeStamp)
         {
@@ -44,15 +44,15 @@ namespace VisioForge.Controls.MediaPlayer
 
             // Built once with the settings current at that call, so later changes to Face_Tracking
             // do not reach it.
-            if (this.Fv8qnR4kS8 == null)
+            if (this.haarFaceDetector == null)
             {
                 Accord.Vision.Detection.Cascades.FaceHaarCascade haarCascade = new Accord.Vision.Detection.Cascades.FaceHaarCascade();
-                this.Fv8qnR4kS8 = new Accord.Vision.Detection.HaarObjectDetector(haarCascade, Face_Tracking.MinimumWindowSize, (Accord.Vision.Detection.ObjectDetectorSearchMode)Face_Tracking.SearchMode, Face_Tracking.ScaleFactor, (Accord.Vision.Detection.ObjectDetectorScalingMode)Face_Tracking.ScalingMode);
+                this.haarFaceDetector = new Accord.Vision.Detection.HaarObjectDetector(haarCascade, Face_Tracking.MinimumWindowSize, (Accord.Vision.Detection.ObjectDetectorSearchMode)Face_Tracking.SearchMode, Face_Tracking.ScaleFactor, (Accord.Vision.Detection.ObjectDetectorScalingMode)Face_Tracking.ScalingMode);
             }
 
-            if (this.L0vqgny8ca == null)
+            if (this.faceTracker == null)
             {
-                this.L0vqgny8ca = new Accord.Vision.Tracking.Camshift()
+                this.faceTracker = new Accord.Vision.Tracking.Camshift()
                 {
                     Mode = (Accord.Vision.Tracking.CamshiftMode)Face_Tracking.ColorMode,
                     Conservative = true,
@@ -65,23 +65,23 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 bool flag = false;
                 {
-                    if (!this.mH5qcSl47h)
+                    if (!this.faceDetectionNeeded)
                     {
-                        if (this.RxgqRnSH3l)
+                        if (this.faceTrackingReady)
                         {
                             // The stride is width * 3, so the buffer must hold 3 bytes per pixel
                             // with no row padding. The image wraps the caller's buffer, so marking
                             // draws straight into the frame.
                             using (UnmanagedImage trackedImage = new UnmanagedImage(buffer, width, height, width * 3, pixelFormat))
                             {
-                                this.L0vqgny8ca.ProcessFrame(trackedImage);
-                                Accord.Vision.Tracking.TrackingObject trackingObject = this.L0vqgny8ca.TrackingObject;
+                                this.faceTracker.ProcessFrame(trackedImage);
+                                Accord.Vision.Tracking.TrackingObject trackingObject = this.faceTracker.TrackingObject;
                                 // An empty result resets the tracker and makes the next frame run
                                 // detection again.
                                 if (trackingObject.IsEmpty)
                                 {
-                                    this.L0vqgny8ca.Reset();
-                                    this.mH5qcSl47h = true;
+                                    this.faceTracker.Reset();
+                                    this.faceDetectionNeeded = true;
                                 }
 
                                 if (Face_Tracking.Highlight)
@@ -111,10 +111,10 @@ namespace VisioForge.Controls.MediaPlayer
                         return;
                     }
 
-                    // Both flags are cleared first. If no face is found, only mH5qcSl47h is set
+                    // Both flags are cleared first. If no face is found, only faceDetectionNeeded is set
                     // again, so detection retries on the next frame.
-                    this.mH5qcSl47h = false;
-                    this.RxgqRnSH3l = false;
+                    this.faceDetectionNeeded = false;
+                    this.faceTrackingReady = false;
 
                     UnmanagedImage unmanagedImage = new UnmanagedImage(buffer, width, height, width * 3, pixelFormat);
                     // Detection runs on a 160x120 copy; these factors map its results back to full
@@ -122,10 +122,10 @@ namespace VisioForge.Controls.MediaPlayer
                     float scale = width / 160f;
                     float scale2 = height / 120f;
                     UnmanagedImage image = new ResizeNearestNeighbor(160, 120).Apply(unmanagedImage);
-                    System.Drawing.Rectangle[] array = this.Fv8qnR4kS8.ProcessFrame(image);
+                    System.Drawing.Rectangle[] array = this.haarFaceDetector.ProcessFrame(image);
                     if (array.Length == 0)
                     {
-                        this.mH5qcSl47h = true;
+                        this.faceDetectionNeeded = true;
                         unmanagedImage.Dispose();
                         return;
                     }
@@ -133,15 +133,15 @@ namespace VisioForge.Controls.MediaPlayer
                     // Only the first face seeds the tracker. Listeners still get every rectangle,
                     // in frame coordinates.
                     System.Drawing.Rectangle r2 = array[0];
-                    this.L0vqgny8ca.Reset();
+                    this.faceTracker.Reset();
 
                     // Builds a 1x1 rectangle at the face centre, scaled to full size, then
                     // widens it by 20% of the face width and 40% of its height on each side.
                     // For r2 = (40,30,20,20) at scale 4, this gives (184,128,33,65).
                     System.Drawing.Rectangle r = new System.Drawing.Rectangle((int)((r2.X + (float)r2.Width / 2f) * scale), (int)((r2.Y + (float)r2.Height / 2f) * scale2), 1, 1);
                     r.Inflate((int)(0.2f * (float)r2.Width * scale), (int)(0.4f * (float)r2.Height * scale2));
-                    this.L0vqgny8ca.SearchWindow = r;
-                    this.L0vqgny8ca.ProcessFrame(unmanagedImage);
+                    this.faceTracker.SearchWindow = r;
+                    this.faceTracker.ProcessFrame(unmanagedImage);
 
                     if (Face_Tracking.Highlight)
                     {
@@ -162,7 +162,7 @@ namespace VisioForge.Controls.MediaPlayer
                     }
 
                     // The next frame will go through the tracking branch.
-                    this.RxgqRnSH3l = true;
+                    this.faceTrackingReady = true;
                     unmanagedImage.Dispose();
                 }
             }
@@ -173,12 +173,12 @@ namespace VisioForge.Controls.MediaPlayer
             // Any failure is logged at Debug and swallowed, so the frame callback keeps running.
             try
             {
-                if (this.QGtqr7PX2N == null)
+                if (this.motionDetectorMFP == null)
                 {
                     return;
                 }
 
-                this.QGtqr7PX2N.RunFilter(frame, this.A2lDusluZO, this.TluDZAyFM9);
+                this.motionDetectorMFP.RunFilter(frame, this.lastFrameWidth, this.lastFrameHeight);
             }
             catch (Exception ex)
             {

@@ -30,7 +30,7 @@ namespace VisioForge.Controls.MediaPlayer
 {
     public partial class MediaPlayerCore
     {
-        private int A2lDusluZO;
+        private int lastFrameWidth;
         private List<string> _additionalAudioSources { get => extraAudioFiles; set => extraAudioFiles = value; }
         private int AlFDYdkgmA;
         private int Am8TFEWSjB;
@@ -57,7 +57,7 @@ namespace VisioForge.Controls.MediaPlayer
         private EventHandler<BarcodeEventArgs> BarcodeReader_OnBarcode { get => barcodeDetectedEvent; set => barcodeDetectedEvent = value; }
         private IBasicAudio basicAudio;
         private IBaseFilter videoOutputFilter;
-        private MFPVideoEffectsProcessor BQMqA2DoI0;
+        private MFPVideoEffectsProcessor mfpEffectsProcessor;
         private IBaseFilter audioRenderer1;
         private EventHandler<MIDIInfoEventArgs> midiFileInfoEvent;
         private EventHandler<ErrorsEventArgs> errorOccurredEvent { get => OnError; set => OnError = value; }
@@ -92,7 +92,7 @@ namespace VisioForge.Controls.MediaPlayer
         private IBaseFilter dsAudioTee;
         private DSBaseFilter dsAudioTempo;
         private DSBaseFilter dsAudioVolume;
-        private BarcodeReaderVF dsBarcodeReader { get => dZyqI1qO1V; set => dZyqI1qO1V = value; }
+        private BarcodeReaderVF dsBarcodeReader { get => frameBarcodeReader; set => frameBarcodeReader = value; }
         private DSBaseFilter dsChromaKey;
         private IBaseFilter dsColorSpaceConverter;
         private DSBaseFilter dsCustomFilterHost;
@@ -100,7 +100,7 @@ namespace VisioForge.Controls.MediaPlayer
         private VFEventWorker dsEventsFilter;
         private DSBaseFilter dsFaceTracking;
         private IBaseFilter dsFileSourceFilter;
-        private MFPMotionDetector dsMotionDetector { get => QGtqr7PX2N; set => QGtqr7PX2N = value; }
+        private MFPMotionDetector dsMotionDetector { get => motionDetectorMFP; set => motionDetectorMFP = value; }
         private IBaseFilter dsNullRenderer;
         private AudioProcessor DSOutput { get => audioProcessor1; set => audioProcessor1 = value; }
         private AudioProcessor DSOutput2 { get => audioProcessor3; set => audioProcessor3 = value; }
@@ -114,7 +114,7 @@ namespace VisioForge.Controls.MediaPlayer
         private IBaseFilter dsVideoDecoder;
         private DSBaseFilter dsVideoDeinterlace;
         private DSBaseFilter dsVideoDenoise;
-        private DSVideoEffectsPro dsVideoEffects { get => yDwDPhVjC0; set => yDwDPhVjC0 = value; }
+        private DSVideoEffectsPro dsVideoEffects { get => videoEffectsProFilter; set => videoEffectsProFilter = value; }
         private DSBaseFilter dsVideoEffectsGPU;
         private IDisposable dsVideoInfo;
         private IPin dsVideoInPin;
@@ -132,7 +132,7 @@ namespace VisioForge.Controls.MediaPlayer
         private TimeSpan duration;
         private IDvdControl2 dvdControl { get => dvdNavigatorControl; set => dvdNavigatorControl = value; }
         private IDvdInfo2 dvdInfo { get => dvdNavigatorInfo; set => dvdNavigatorInfo = value; }
-        private BarcodeReaderVF dZyqI1qO1V;
+        private BarcodeReaderVF frameBarcodeReader;
         private int dvdTitle;
         private int EEnT6M6ymk;
         private DSAudioChannelMapper audioChannelMapper4;
@@ -146,7 +146,7 @@ namespace VisioForge.Controls.MediaPlayer
         private bool _faceTrackingEnabled;
         private TimeSpan fbuDa09kca;
         private int FChannelCount { get => totalAudioStreams; set => totalAudioStreams = value; }
-        private List<IVFVideoEffect> FCvDmvkWZq;
+        private List<IVFVideoEffect> addedVideoEffects;
         private AudioProcessor FDSOutput { get => audioProcessor0; set => audioProcessor0 = value; }
         private AudioProcessor FDSOutput2 { get => audioProcessor2; set => audioProcessor2 = value; }
         private EventHandler<VideoFrameBufferEventArgs> videoFrameBufferWPFEvent { get => OnVideoFrameBufferWPF; set => OnVideoFrameBufferWPF = value; }
@@ -159,10 +159,10 @@ namespace VisioForge.Controls.MediaPlayer
         private DSVirtualCameraSink FPfDRcqVB7;
         private bool fQcTjckTW6;
         private DSSampleGrabber audioSampleGrabber4;
-        private bool frameCacheEnabled { get => lT0m5WVSst; set => lT0m5WVSst = value; }
+        private bool frameCacheEnabled { get => reversePlaybackEnabled; set => reversePlaybackEnabled = value; }
         private DSVLCSource vlcSourceFilter;
         private IBasicAudio audioVolume2;
-        private HaarObjectDetector Fv8qnR4kS8;
+        private HaarObjectDetector haarFaceDetector;
         private VisioForge.Controls.UI.Dialogs.LogDialog GG6mutAZm3;
         private ILogger gJOmlUXu2O;
         private IFilterGraph2 graphBuilder { get => playerGraph; set => playerGraph = value; }
@@ -174,7 +174,7 @@ namespace VisioForge.Controls.MediaPlayer
         private VFMeritManager HKEqYu63I9;
         private DSVUMeter vuMeterFilter;
         private VFDVDInfoReader dvdInfoReader;
-        private int I9YDVxIiLv;
+        private int receivedFrameCount;
         private EventHandler<VUMeterMaxSampleEventArgs> vuMeterMaxSampleEvent { get => OnVUMeterMaxSample; set => OnVUMeterMaxSample = value; }
         private int IArTEqsvZp;
         private int iFJqbAuSfH;
@@ -198,13 +198,13 @@ namespace VisioForge.Controls.MediaPlayer
         private int totalAudioStreams;
         private IDvdControl2 dvdNavigatorControl;
         private VFAudioEnhancerGains[] enhancerOutputGains;
-        private Camshift L0vqgny8ca;
+        private Camshift faceTracker;
         private EventHandler<BarcodeEventArgs> barcodeDetectedEvent;
         private Control LGpTAhTo2r;
         private List<IntPtr> loadedModules;
         private bool[] LSkm81fxmd;
         private int lsUTWcBj5W;
-        private bool lT0m5WVSst;
+        private bool reversePlaybackEnabled;
         private IBasicAudio audioVolume3;
         private int LxFDdl0aKP;
         private IMediaSeeking graphSeeking;
@@ -215,7 +215,7 @@ namespace VisioForge.Controls.MediaPlayer
         private VFMediaInfoReader mediaInfo;
         private IMediaSeeking _mediaSeeking { get => graphSeeking; set => graphSeeking = value; }
         private IMediaSeeking mediaSeeking { get => graphSeeking; set => graphSeeking = value; }
-        private bool mH5qcSl47h;
+        private bool faceDetectionNeeded;
         private DSInfTee mjlqplvSb4;
         private IBaseFilter audioRenderer2;
         private DSCatFilter customVideoDecoder;
@@ -227,47 +227,47 @@ namespace VisioForge.Controls.MediaPlayer
         private IBaseFilter colorSpaceConverter;
         private byte[] nvUDwqJiwg;
         private bool videoStreamPresent;
-        private AFMotionDetector O1EDGvYfNy;
+        private AFMotionDetector motionDetectorAForge;
         private VFGraphCallbacks graphFilterCallbacks;
         private IBaseFilter sourceSplitter;
         private EventHandler<EventArgs> pauseEvent { get => OnPause; set => OnPause = value; }
-        private object OmjexvaO9v = new object();
+        private object videoEffectsLock = new object();
         private List<VFOSDLayer> OonDUVtiUZ;
         private DSCatFilter customAudioDecoder4;
         private Control _ownerForm;
         private AudioProcessor audioProcessor0;
         private DSSampleGrabber p6pDj8Sy31;
         private VFAudioEnhancerGains[] enhancerInputGains;
-        private List<string> _pipSources { get => z7VqtMnZLI; set => z7VqtMnZLI = value; }
+        private List<string> _pipSources { get => pipSourceNames; set => pipSourceNames = value; }
         private VFEventWorker playerEventWorker;
         private bool PvcTPBKZg0;
         private int Q8RTbLCLFf;
-        private MFPMotionDetector QGtqr7PX2N;
+        private MFPMotionDetector motionDetectorMFP;
         private DSNetworkSourceWMV mmsSourceFilter;
         private List<IntPtr> releasePointers { get => loadedModules; set => loadedModules = value; }
         private DSResize _resizeFilter;
         private DSVideoRendererBase mainVideoRenderer;
-        private DXVideoEffectsProcessor11 rHQD4NIwYa;
+        private DXVideoEffectsProcessor11 dxEffectsProcessor;
         private List<string> rpWTp8d5Z6;
         private IAsyncExControl asyncExSourceControl;
         // The frame loop's bitmap handlers: OnVideoFrameBitmap's and those of its older name, OnBitmap.
         private EventHandler<VideoFrameBitmapEventArgs> rUMTJIIpsd => OnVideoFrameBitmap + OnBitmap;
-        private bool RxgqRnSH3l;
+        private bool faceTrackingReady;
         private IBaseFilter audioOutputFilter;
         private IBasicAudio audioVolume4;
         private IBaseFilter mainSourceFilter;
         private DSAudioEnhancer audioEnhancer1;
         private DSAudioChannelMapper audioChannelMapper2;
-        private PixelFormat SdnDyvyvn3;
+        private PixelFormat lastFramePixelFormat;
         private DSBaseFilter yuvToRgbFilter;
         private int sE1DKxnoFF;
         private IBaseFilter _sourceFilter { get => mainSourceFilter; set => mainSourceFilter = value; }
-        private byte[] sSUDx7MHe3;
+        private byte[] lastFrameBytes;
         private TimeSpan startPosition;
         private ICaptureGraphBuilder2 captureBuilder;
         private int Tb8Ti79OSk;
         private EventHandler<NewFilePlaybackEventArgs> newFilePlaybackStartedEvent;
-        private int TluDZAyFM9;
+        private int lastFrameHeight;
         private List<string> videoFilters;
         private EventHandler<AFFaceDetectionEventArgs> faceDetectedEvent { get => OnFaceDetected; set => OnFaceDetected = value; }
         private int _trialMode;
@@ -283,11 +283,11 @@ namespace VisioForge.Controls.MediaPlayer
         private int dvdChapter;
         private bool UvaTvvoGVJ;
         private bool V5nm3v60f5;
-        private IntPtr VafD9Wh2lU;
+        private IntPtr videoFrameBufferCopy;
         private double currentVideoFrameRate;
-        private DSVideoEffectsPro _videoEffectsFilter { get => yDwDPhVjC0; set => yDwDPhVjC0 = value; }
+        private DSVideoEffectsPro _videoEffectsFilter { get => videoEffectsProFilter; set => videoEffectsProFilter = value; }
         private object _videoEffectsOptions;
-        private MFPVideoEffectsProcessor _videoEffectsProcessor { get => BQMqA2DoI0; set => BQMqA2DoI0 = value; }
+        private MFPVideoEffectsProcessor _videoEffectsProcessor { get => mfpEffectsProcessor; set => mfpEffectsProcessor = value; }
         private List<string> _videoFilters { get => videoFilters; set => videoFilters = value; }
         private DSSampleGrabber _videoFormat;
         private IntPtr videoFormatMemory;
@@ -309,22 +309,22 @@ namespace VisioForge.Controls.MediaPlayer
         private int WPmTHBsycq;
         private EventHandler<FilterEventArgs> filterAddedEvent { get => OnFilterAdded; set => OnFilterAdded = value; }
         private DSSampleGrabber audioSampleGrabber3;
-        private Queue<IntPtr> xFgTav4XNC;
+        private Queue<IntPtr> frameCache;
         private int XIdmeukdlK;
         private bool audioStreamPresent;
         private TimeSpan XruDMWxSQe;
         private bool XUyDXF67KJ;
         private string yaLDhVk0eG;
         private DSCatFilter customAudioDecoder2;
-        private DSVideoEffectsPro yDwDPhVjC0;
+        private DSVideoEffectsPro videoEffectsProFilter;
         private int yjJD37sjKE;
         private EventHandler<AudioLevelEventArgs> audioLevelEvent { get => OnAudioLevel; set => OnAudioLevel = value; }
         private int YQgT55tR9G;
         private VideoRendererSettingsBase rendererSettings { get => _videoRendererSettings; set => _videoRendererSettings = value; }
-        private Bitmap YZSDlD3clh;
+        private Bitmap lastFrameBitmap;
         private EventHandler<VideoFrameBufferEventArgs> videoFrameBufferEvent { get => OnVideoFrameBuffer; set => OnVideoFrameBuffer = value; }
         private SerilogObservableWorker z2rmXfwL9c;
-        private List<string> z7VqtMnZLI;
+        private List<string> pipSourceNames;
         private string zU3qz2gDIb;
         private int zUBTfOgx7Z;
     }

@@ -107,7 +107,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             // When either of these fields is set, stepping goes through the frame-step interface
             // instead of seeking by position.
-            if (this.yDwDPhVjC0 != null)
+            if (this.videoEffectsProFilter != null)
             {
                 return this.NextFrameOld();
             }

@@ -81,13 +81,13 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                yDwDPhVjC0 = new DSVideoEffectsPro(this.Logger);
+                videoEffectsProFilter = new DSVideoEffectsPro(this.Logger);
 
-                BQMqA2DoI0 = new MFPVideoEffectsProcessor(this.Logger);
+                mfpEffectsProcessor = new MFPVideoEffectsProcessor(this.Logger);
 
-                // If Init fails the method returns early. BQMqA2DoI0 has already been replaced by
+                // If Init fails the method returns early. mfpEffectsProcessor has already been replaced by
                 // then, and motion detection is not added.
-                if (!yDwDPhVjC0.Init(playerGraph))
+                if (!videoEffectsProFilter.Init(playerGraph))
                 {
                     Logger?.Debug("Unable to add Video Effects filter. Usually that means that SDK is not deployed correctly. Please check Help file, Deployment aticle.");
                     return;
@@ -97,14 +97,14 @@ namespace VisioForge.Controls.MediaPlayer
                 // gets false.
                 if (Video_Renderer.VideoRendererInternal == VFVideoRendererInternal.VMR9_Custom)
                 {
-                    yDwDPhVjC0.SetEnabled(Video_Effects_Enabled, false, false, true, true);
+                    videoEffectsProFilter.SetEnabled(Video_Effects_Enabled, false, false, true, true);
                 }
                 else
                 {
-                    yDwDPhVjC0.SetEnabled(Video_Effects_Enabled, false, false, true, false);
+                    videoEffectsProFilter.SetEnabled(Video_Effects_Enabled, false, false, true, false);
                 }
 
-                yDwDPhVjC0.OnBufferEvent24 += VideoFrameBufferCB24;
+                videoEffectsProFilter.OnBufferEvent24 += VideoFrameBufferCB24;
 
                 // Motion detection is added only after the effects filter is set up, and only when
                 // Motion_Detection is set.
@@ -140,7 +140,7 @@ namespace VisioForge.Controls.MediaPlayer
             // effects.
             if (Video_Sample_Grabber_UseForVideoEffects)
             {
-                BQMqA2DoI0 = new MFPVideoEffectsProcessor(this.Logger);
+                mfpEffectsProcessor = new MFPVideoEffectsProcessor(this.Logger);
             }
 
             p6pDj8Sy31.SetMediaType(VFSampleGrabberMediaType.Video);
@@ -177,39 +177,39 @@ namespace VisioForge.Controls.MediaPlayer
                 return;
             }
 
-            if (yDwDPhVjC0 != null)
+            if (videoEffectsProFilter != null)
             {
-                yDwDPhVjC0.MotionEnabled = Motion_Detection.Enabled;
-                yDwDPhVjC0.MotionRed = Motion_Detection.Compare_Red;
-                yDwDPhVjC0.MotionGreen = Motion_Detection.Compare_Green;
-                yDwDPhVjC0.MotionBlue = Motion_Detection.Compare_Blue;
-                yDwDPhVjC0.MotionGrayscale = Motion_Detection.Compare_Greyscale;
-                yDwDPhVjC0.MotionCHLEnabled = Motion_Detection.Highlight_Enabled;
-                yDwDPhVjC0.MotionCHLColor = (int)Motion_Detection.Highlight_Color;
-                yDwDPhVjC0.MotionCHLThreshold = Motion_Detection.Highlight_Threshold;
-                yDwDPhVjC0.MotionMatrixWidth = Motion_Detection.Matrix_Width;
-                yDwDPhVjC0.MotionMatrixHeight = Motion_Detection.Matrix_Height;
-                yDwDPhVjC0.MotionFrameInterval = Motion_Detection.FrameInterval;
-                yDwDPhVjC0.MotionDropFrames = Motion_Detection.DropFrames_Enabled;
-                yDwDPhVjC0.MotionDropFramesThreshold = Motion_Detection.DropFrames_Threshold;
-                yDwDPhVjC0.Motion_Update();
+                videoEffectsProFilter.MotionEnabled = Motion_Detection.Enabled;
+                videoEffectsProFilter.MotionRed = Motion_Detection.Compare_Red;
+                videoEffectsProFilter.MotionGreen = Motion_Detection.Compare_Green;
+                videoEffectsProFilter.MotionBlue = Motion_Detection.Compare_Blue;
+                videoEffectsProFilter.MotionGrayscale = Motion_Detection.Compare_Greyscale;
+                videoEffectsProFilter.MotionCHLEnabled = Motion_Detection.Highlight_Enabled;
+                videoEffectsProFilter.MotionCHLColor = (int)Motion_Detection.Highlight_Color;
+                videoEffectsProFilter.MotionCHLThreshold = Motion_Detection.Highlight_Threshold;
+                videoEffectsProFilter.MotionMatrixWidth = Motion_Detection.Matrix_Width;
+                videoEffectsProFilter.MotionMatrixHeight = Motion_Detection.Matrix_Height;
+                videoEffectsProFilter.MotionFrameInterval = Motion_Detection.FrameInterval;
+                videoEffectsProFilter.MotionDropFrames = Motion_Detection.DropFrames_Enabled;
+                videoEffectsProFilter.MotionDropFramesThreshold = Motion_Detection.DropFrames_Threshold;
+                videoEffectsProFilter.Motion_Update();
                 return;
             }
 
-            if (QGtqr7PX2N != null)
+            if (motionDetectorMFP != null)
             {
-                QGtqr7PX2N.CHLColor = Motion_Detection.Highlight_Color;
-                QGtqr7PX2N.CHLEnabled = Motion_Detection.Highlight_Enabled;
-                QGtqr7PX2N.CHLThreshold = Motion_Detection.Highlight_Threshold;
-                QGtqr7PX2N.CompareBlue = Motion_Detection.Compare_Blue;
-                QGtqr7PX2N.CompareGreen = Motion_Detection.Compare_Green;
-                QGtqr7PX2N.CompareGreyscale = Motion_Detection.Compare_Greyscale;
-                QGtqr7PX2N.CompareRed = Motion_Detection.Compare_Red;
-                QGtqr7PX2N.DropFrames = Motion_Detection.DropFrames_Enabled;
-                QGtqr7PX2N.DropFramesThreshold = Motion_Detection.DropFrames_Threshold;
-                QGtqr7PX2N.FrameInterval = Motion_Detection.FrameInterval;
-                QGtqr7PX2N.MatrixX = Motion_Detection.Matrix_Width;
-                QGtqr7PX2N.LinesY = Motion_Detection.Matrix_Height;
+                motionDetectorMFP.CHLColor = Motion_Detection.Highlight_Color;
+                motionDetectorMFP.CHLEnabled = Motion_Detection.Highlight_Enabled;
+                motionDetectorMFP.CHLThreshold = Motion_Detection.Highlight_Threshold;
+                motionDetectorMFP.CompareBlue = Motion_Detection.Compare_Blue;
+                motionDetectorMFP.CompareGreen = Motion_Detection.Compare_Green;
+                motionDetectorMFP.CompareGreyscale = Motion_Detection.Compare_Greyscale;
+                motionDetectorMFP.CompareRed = Motion_Detection.Compare_Red;
+                motionDetectorMFP.DropFrames = Motion_Detection.DropFrames_Enabled;
+                motionDetectorMFP.DropFramesThreshold = Motion_Detection.DropFrames_Threshold;
+                motionDetectorMFP.FrameInterval = Motion_Detection.FrameInterval;
+                motionDetectorMFP.MatrixX = Motion_Detection.Matrix_Width;
+                motionDetectorMFP.LinesY = Motion_Detection.Matrix_Height;
             }
         }
 
@@ -220,10 +220,10 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         private void AddMotionDetectorEx()
         {
-            if (this.O1EDGvYfNy != null)
+            if (this.motionDetectorAForge != null)
             {
-                this.O1EDGvYfNy.Clean();
-                this.O1EDGvYfNy = null;
+                this.motionDetectorAForge.Clean();
+                this.motionDetectorAForge = null;
             }
 
             if (Motion_DetectionEx == null)
@@ -232,9 +232,9 @@ namespace VisioForge.Controls.MediaPlayer
             }
 
             // The detector was cleared above, so this check always passes.
-            if (this.O1EDGvYfNy == null)
+            if (this.motionDetectorAForge == null)
             {
-                this.O1EDGvYfNy = new AFMotionDetector
+                this.motionDetectorAForge = new AFMotionDetector
                 {
                     DetectorType = Motion_DetectionEx.DetectorType,
                     DifferenceThreshold = Motion_DetectionEx.DifferenceThreshold,
@@ -252,10 +252,10 @@ namespace VisioForge.Controls.MediaPlayer
                 };
 
                 // Init runs only after all settings and the handler are in place.
-                O1EDGvYfNy.OnMotionDetection -= AForge_MotionDetection;
-                O1EDGvYfNy.OnMotionDetection += AForge_MotionDetection;
+                motionDetectorAForge.OnMotionDetection -= AForge_MotionDetection;
+                motionDetectorAForge.OnMotionDetection += AForge_MotionDetection;
 
-                this.O1EDGvYfNy.Init();
+                this.motionDetectorAForge.Init();
             }
         }
 
@@ -264,9 +264,9 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         private void OnAForgeData(ref VideoFrameBufferEventArgs data)
         {
-            if (O1EDGvYfNy != null && Motion_DetectionEx != null)
+            if (motionDetectorAForge != null && Motion_DetectionEx != null)
             {
-                this.O1EDGvYfNy.ProcessFrame(
+                this.motionDetectorAForge.ProcessFrame(
                     data.Frame.Data,
                     data.Frame.Width, data.Frame.Height,
                     ToPixelFormat(data.Frame.ColorSpace));
@@ -275,9 +275,9 @@ namespace VisioForge.Controls.MediaPlayer
 
         private void OnAForgeData(IntPtr data, int width, int height, System.Drawing.Imaging.PixelFormat pixelFormat)
         {
-            if (O1EDGvYfNy != null && Motion_DetectionEx != null)
+            if (motionDetectorAForge != null && Motion_DetectionEx != null)
             {
-                this.O1EDGvYfNy.ProcessFrame(data, width, height, pixelFormat);
+                this.motionDetectorAForge.ProcessFrame(data, width, height, pixelFormat);
             }
         }
 
@@ -427,14 +427,14 @@ namespace VisioForge.Controls.MediaPlayer
         }
 
         /// <summary>
-        /// Each call replaces QGtqr7PX2N with a new detector built from the current
+        /// Each call replaces motionDetectorMFP with a new detector built from the current
         /// Motion_Detection settings. The motion handler is attached to the new instance.
         /// </summary>
         private void AddMotionDetection()
         {
             if (Motion_Detection != null)
             {
-                this.QGtqr7PX2N = new MFPMotionDetector
+                this.motionDetectorMFP = new MFPMotionDetector
                 {
                     CHLColor = Motion_Detection.Highlight_Color,
                     CHLEnabled = Motion_Detection.Highlight_Enabled,
@@ -450,7 +450,7 @@ namespace VisioForge.Controls.MediaPlayer
                     LinesY = Motion_Detection.Matrix_Height
                 };
 
-                QGtqr7PX2N.OnMotion += dsMotionDetector_OnMotion;
+                motionDetectorMFP.OnMotion += dsMotionDetector_OnMotion;
             }
         }
     }

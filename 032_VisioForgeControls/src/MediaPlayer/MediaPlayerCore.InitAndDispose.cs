@@ -38,7 +38,7 @@ namespace VisioForge.Controls.MediaPlayer
                 audioProcessor2 = new VisioForge.MediaFramework.DSP.AudioProcessor();
                 audioProcessor3 = new VisioForge.MediaFramework.DSP.AudioProcessor();
                 Video_Renderer = new VideoRendererSettingsBase();
-                FCvDmvkWZq = new List<IVFVideoEffect>();
+                addedVideoEffects = new List<IVFVideoEffect>();
                 Info_UseLibMediaInfo = true;
                 NsNmyQkue3 = new List<FifMCXM0DFQawfVcZY.SSHERPaBH3XjVyN5a6>();
                 videoFilters = new List<string>();
@@ -66,7 +66,7 @@ namespace VisioForge.Controls.MediaPlayer
                 JVMq1JVmhR = SharedResources.TVMatrix();
                 Selection_Active = false;
                 Status = VFMediaPlayerStatus.Closed;
-                rHQD4NIwYa = new VisioForge.MediaFramework.DXVideoEffects.DXVideoEffectsProcessor11(Logger);
+                dxEffectsProcessor = new VisioForge.MediaFramework.DXVideoEffects.DXVideoEffectsProcessor11(Logger);
                 lsUTWcBj5W = 0;
                 Tb8Ti79OSk = 700;
                 Kg5TtW6jbA = 0;
@@ -93,7 +93,7 @@ namespace VisioForge.Controls.MediaPlayer
                 extraAudioFiles = new List<string>();
                 uAFD6b5e1i = new List<string>();
                 multiScreenRenderers = new List<DSVideoRendererBase>();
-                z7VqtMnZLI = new List<string>();
+                pipSourceNames = new List<string>();
                 IRvToMYWey = new List<MultipleVideoStreamsMap>();
                 // Below Windows 10, the Enhanced Video Renderer is chosen only when the major
                 // version is at least 6 and the minor at least 1 (6.1 qualifies). Version 6.0

@@ -222,13 +222,13 @@ namespace VisioForge.Controls.MediaPlayer
         private void AddBarcodeReader()
         {
             // Enabled and BarcodeType are read once, when the reader is built.
-            dZyqI1qO1V = new BarcodeReaderVF()
+            frameBarcodeReader = new BarcodeReaderVF()
             {
                 Enabled = this.Barcode_Reader_Enabled,
                 BarcodeType = this.Barcode_Reader_Type
             };
 
-            this.dZyqI1qO1V.OnBarcode += barcodeDetectedEvent;
+            this.frameBarcodeReader.OnBarcode += barcodeDetectedEvent;
         }
 
         /// <summary>

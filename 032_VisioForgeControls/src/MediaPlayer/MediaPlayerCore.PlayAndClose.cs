@@ -191,7 +191,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                FCvDmvkWZq.Clear();
+                addedVideoEffects.Clear();
             }
             catch (Exception ex)
             {

@@ -333,9 +333,9 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     try
                     {
-                        if (this.yDwDPhVjC0 != null)
+                        if (this.videoEffectsProFilter != null)
                         {
-                            this.yDwDPhVjC0.Clear();
+                            this.videoEffectsProFilter.Clear();
                         }
                     }
                     catch (Exception ex)
@@ -433,7 +433,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     try
                     {
-                        if (this.FCvDmvkWZq.Any())
+                        if (this.addedVideoEffects.Any())
                         {
                             if (this.Logger != null)
                             {
@@ -508,7 +508,7 @@ namespace VisioForge.Controls.MediaPlayer
             try
             {
                 // A width or height of zero means no frame has been grabbed, so null is returned.
-                if (this.A2lDusluZO == 0 || this.TluDZAyFM9 == 0)
+                if (this.lastFrameWidth == 0 || this.lastFrameHeight == 0)
                 {
                     if (this.Logger != null)
                     {
@@ -521,23 +521,23 @@ namespace VisioForge.Controls.MediaPlayer
                 // The cached bitmap is rebuilt only when the width, height or pixel format
                 // changes. Every call returns the same instance and overwrites it, and it is
                 // disposed here when the format changes. Callers must copy it to keep a frame.
-                if (this.YZSDlD3clh == null ||
-                    this.YZSDlD3clh.Width != this.A2lDusluZO ||
-                    this.YZSDlD3clh.Height != this.TluDZAyFM9 ||
-                    this.YZSDlD3clh.PixelFormat != this.SdnDyvyvn3)
+                if (this.lastFrameBitmap == null ||
+                    this.lastFrameBitmap.Width != this.lastFrameWidth ||
+                    this.lastFrameBitmap.Height != this.lastFrameHeight ||
+                    this.lastFrameBitmap.PixelFormat != this.lastFramePixelFormat)
                 {
-                    if (this.YZSDlD3clh != null)
+                    if (this.lastFrameBitmap != null)
                     {
-                        this.YZSDlD3clh.Dispose();
-                        this.YZSDlD3clh = null;
+                        this.lastFrameBitmap.Dispose();
+                        this.lastFrameBitmap = null;
                     }
 
-                    this.YZSDlD3clh = new Bitmap(this.A2lDusluZO, this.TluDZAyFM9, this.SdnDyvyvn3);
+                    this.lastFrameBitmap = new Bitmap(this.lastFrameWidth, this.lastFrameHeight, this.lastFramePixelFormat);
                 }
 
-                ImageHelper.ByteArrayToBitmap(this.sSUDx7MHe3, this.A2lDusluZO, this.TluDZAyFM9, this.SdnDyvyvn3, ref this.YZSDlD3clh, false);
+                ImageHelper.ByteArrayToBitmap(this.lastFrameBytes, this.lastFrameWidth, this.lastFrameHeight, this.lastFramePixelFormat, ref this.lastFrameBitmap, false);
 
-                return this.YZSDlD3clh;
+                return this.lastFrameBitmap;
             }
             catch (Exception ex)
             {

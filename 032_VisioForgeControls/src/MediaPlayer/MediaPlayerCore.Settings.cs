@@ -62,7 +62,7 @@ namespace VisioForge.Controls.MediaPlayer
         public bool Play_DelayEnabled { get; set; }
         public bool Play_PauseAtFirstFrame { get; set; }
         public int ReversePlayback_CacheSize { get; set; }
-        public bool ReversePlayback_Enabled { get => this.lT0m5WVSst; set => this.lT0m5WVSst = value; }
+        public bool ReversePlayback_Enabled { get => this.reversePlaybackEnabled; set => this.reversePlaybackEnabled = value; }
         public string SDK_State { get; set; }
         public Version SDK_Version { get; set; }
         public bool Selection_Active { get; set; }

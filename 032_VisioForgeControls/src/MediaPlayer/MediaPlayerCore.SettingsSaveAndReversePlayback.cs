@@ -93,9 +93,9 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // The effect list is enumerated under this lock. It only guards against changes
                 // made under the same lock object.
-                lock (OmjexvaO9v)
+                lock (videoEffectsLock)
                 {
-                    if (Video_Effects_Enabled && FCvDmvkWZq?.Count > 0)
+                    if (Video_Effects_Enabled && addedVideoEffects?.Count > 0)
                     {
                         // For C:\cfg\player.json this gives C:\cfg\player_video_effects.json.
                         // Effect files are written only when effects are enabled and present.
@@ -106,16 +106,16 @@ namespace VisioForge.Controls.MediaPlayer
                             File.Delete(videoEffectsFilename);
                         }
 
-                        string videoEffectsJson = JsonConvert.SerializeObject(FCvDmvkWZq, Formatting.Indented);
+                        string videoEffectsJson = JsonConvert.SerializeObject(addedVideoEffects, Formatting.Indented);
                         // The file was just deleted, so appending writes fresh content.
                         File.AppendAllText(videoEffectsFilename, videoEffectsJson);
                     }
                 }
 
-                if (rHQD4NIwYa != null && rHQD4NIwYa.Count() > 0)
+                if (dxEffectsProcessor != null && dxEffectsProcessor.Count() > 0)
                 {
                     string dxEffectsFilename = Path.Combine(Path.GetDirectoryName(jsonFilename), Path.GetFileNameWithoutExtension(jsonFilename) + "_video_effects_dx11.json");
-                    rHQD4NIwYa.SaveToJSON(dxEffectsFilename);
+                    dxEffectsProcessor.SaveToJSON(dxEffectsFilename);
                 }
 
                 if (Audio_Effects_Enabled && audioProcessor0?.Filters.Count > 0)
@@ -142,12 +142,12 @@ namespace VisioForge.Controls.MediaPlayer
 
         private void FrameCacheClear()
         {
-            if (xFgTav4XNC == null)
+            if (frameCache == null)
             {
                 return;
             }
 
-            foreach (var item in xFgTav4XNC)
+            foreach (var item in frameCache)
             {
                 if (item != IntPtr.Zero)
                 {
@@ -156,7 +156,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
 
             // A null queue is the signal the drawing and stepping methods check for "no cache".
-            xFgTav4XNC = null;
+            frameCache = null;
 
             if (LGpTAhTo2r == null)
             {
@@ -185,7 +185,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // Capacity is one above the cache size because FrameCacheFill enqueues before
                 // trimming, so Count briefly reaches ReversePlayback_CacheSize + 1.
-                xFgTav4XNC = new Queue<IntPtr>(ReversePlayback_CacheSize + 1);
+                frameCache = new Queue<IntPtr>(ReversePlayback_CacheSize + 1);
             }
         }
 
@@ -200,23 +200,23 @@ namespace VisioForge.Controls.MediaPlayer
             Win32API.CopyMemory(newFrame, currentFrame, currentVideoWidth * currentVideoHeight * 3);
 
             // add to queue
-            xFgTav4XNC.Enqueue(newFrame);
+            frameCache.Enqueue(newFrame);
 
             // check if queue length exceeded
-            if (xFgTav4XNC.Count > ReversePlayback_CacheSize)
+            if (frameCache.Count > ReversePlayback_CacheSize)
             {
-                Marshal.FreeCoTaskMem(xFgTav4XNC.Dequeue()); // free memory from the queue
+                Marshal.FreeCoTaskMem(frameCache.Dequeue()); // free memory from the queue
             }
         }
 
         private bool FrameCacheDraw(int frameId)
         {
-            if (xFgTav4XNC == null)
+            if (frameCache == null)
             {
                 return false;
             }
 
-            if (frameId < 0 || frameId >= xFgTav4XNC.Count)
+            if (frameId < 0 || frameId >= frameCache.Count)
             {
                 return false;
             }
@@ -243,7 +243,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // ToArray copies the queue's pointers on every draw, so indexing follows enqueue
                 // order.
-                ImageHelper.IntPtrToBitmap(xFgTav4XNC.ToArray()[frameId], currentVideoWidth, currentVideoHeight, PixelFormat.Format24bppRgb, ref bmp, false);
+                ImageHelper.IntPtrToBitmap(frameCache.ToArray()[frameId], currentVideoWidth, currentVideoHeight, PixelFormat.Format24bppRgb, ref bmp, false);
                 csRTMGyDij.Image = bmp;
 
                 LGpTAhTo2r.Refresh();
@@ -258,11 +258,11 @@ namespace VisioForge.Controls.MediaPlayer
                 return true;
             }
 
-            IntPtr frame = xFgTav4XNC.ToArray()[frameId];
+            IntPtr frame = frameCache.ToArray()[frameId];
 
             int cur_size = currentVideoWidth * currentVideoHeight * 3;
-            // sSUDx7MHe3 must hold at least cur_size bytes, or Marshal.Copy throws.
-            Marshal.Copy(frame, sSUDx7MHe3, 0, cur_size);
+            // lastFrameBytes must hold at least cur_size bytes, or Marshal.Copy throws.
+            Marshal.Copy(frame, lastFrameBytes, 0, cur_size);
 
             bool defp = false;
 
@@ -282,7 +282,7 @@ namespace VisioForge.Controls.MediaPlayer
         /// </remarks>
         public void ReversePlayback_GoToFrame(int number)
         {
-            if (xFgTav4XNC == null)
+            if (frameCache == null)
             {
                 Logger?.Error("You must enable reverse playback engine and cache some frames before this method call.");
 
@@ -306,7 +306,7 @@ namespace VisioForge.Controls.MediaPlayer
         /// </remarks>
         public void ReversePlayback_PreviousFrame()
         {
-            if (xFgTav4XNC == null)
+            if (frameCache == null)
             {
                 Logger?.Error("You must enable reverse playback engine and cache some frames before this method call.");
 
@@ -322,7 +322,7 @@ namespace VisioForge.Controls.MediaPlayer
             // a count of 3, index 47 is drawn. Index 0 is the oldest frame.
             WPmTHBsycq++;
 
-            FrameCacheDraw(xFgTav4XNC.Count - WPmTHBsycq);
+            FrameCacheDraw(frameCache.Count - WPmTHBsycq);
         }
 
         /// <summary>
@@ -333,7 +333,7 @@ namespace VisioForge.Controls.MediaPlayer
         /// </remarks>
         public void ReversePlayback_NextFrame()
         {
-            if (xFgTav4XNC == null)
+            if (frameCache == null)
             {
                 Logger?.Error("You must enable reverse playback engine and cache some frames before this method call.");
 
@@ -349,9 +349,9 @@ namespace VisioForge.Controls.MediaPlayer
 
             // A count of 0 makes nextFrame equal Count, which is past the newest cached frame, so
             // the player steps forward instead.
-            int nextFrame = xFgTav4XNC.Count - WPmTHBsycq;
+            int nextFrame = frameCache.Count - WPmTHBsycq;
 
-            if (nextFrame < xFgTav4XNC.Count)
+            if (nextFrame < frameCache.Count)
             {
                 FrameCacheDraw(nextFrame);
             }
@@ -362,7 +362,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // not been cached by then, the previous newest frame is shown.
                 System.Threading.Thread.Sleep(100);
 
-                FrameCacheDraw(xFgTav4XNC.Count - 1);
+                FrameCacheDraw(frameCache.Count - 1);
             }
         }
 

@@ -300,9 +300,9 @@ namespace VisioForge.Controls.MediaPlayer
                 }
                 else
                 {
-                    if (yDwDPhVjC0 != null)
+                    if (videoEffectsProFilter != null)
                     {
-                        sourceFilter = yDwDPhVjC0.Filter;
+                        sourceFilter = videoEffectsProFilter.Filter;
                     }
                 }
 

@@ -33,7 +33,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // The check runs before the counter is incremented at 45, and the flag is cleared
                 // afterwards, so the pause and rewind to zero happen at most once per request.
-                if (Play_PauseAtFirstFrame && I9YDVxIiLv == 1)
+                if (Play_PauseAtFirstFrame && receivedFrameCount == 1)
                 {
                     Pause();
                     Position_Set_Time(TimeSpan.Zero);
@@ -43,7 +43,7 @@ namespace VisioForge.Controls.MediaPlayer
                 XUyDXF67KJ = true;
                 // The counter grows even for frames skipped just below, and CPU effects receive it
                 // as the frame number.
-                I9YDVxIiLv++;
+                receivedFrameCount++;
 
                 if (data == IntPtr.Zero || Status == VFMediaPlayerStatus.Pause || width == 0 || height == 0)
                 {
@@ -51,9 +51,9 @@ namespace VisioForge.Controls.MediaPlayer
                     return;
                 }
 
-                currentVideoWidth = A2lDusluZO = width;
-                currentVideoHeight = TluDZAyFM9 = height;
-                System.Drawing.Imaging.PixelFormat format = SdnDyvyvn3 = System.Drawing.Imaging.PixelFormat.Format24bppRgb;
+                currentVideoWidth = lastFrameWidth = width;
+                currentVideoHeight = lastFrameHeight = height;
+                System.Drawing.Imaging.PixelFormat format = lastFramePixelFormat = System.Drawing.Imaging.PixelFormat.Format24bppRgb;
 
                 // The frame duration is taken from the first two start times. For example, 1.000 s
                 // and then 1.040 s gives 40 ms. A start time of zero counts as unset, so a stream
@@ -78,15 +78,15 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // The managed copy is reused across frames and reallocated only when the frame
                 // size changes.
-                if (sSUDx7MHe3 == null)
+                if (lastFrameBytes == null)
                 {
-                    sSUDx7MHe3 = new byte[dataSize];
+                    lastFrameBytes = new byte[dataSize];
                 }
                 else
                 {
-                    if (sSUDx7MHe3.Length != dataSize)
+                    if (lastFrameBytes.Length != dataSize)
                     {
-                        sSUDx7MHe3 = new byte[dataSize];
+                        lastFrameBytes = new byte[dataSize];
                     }
                 }
 
@@ -120,10 +120,10 @@ namespace VisioForge.Controls.MediaPlayer
                     VisioForge.Shared.MFP.MFP.Draw_RGB24OnRGB24S(this.JVMq1JVmhR, 120, 30, VisioForge.Shared.MFP.ImageHelper.GetStrideRGB24(120), data, width, height, stride, 0, 0);
                 }
 
-                if (lT0m5WVSst)
+                if (reversePlaybackEnabled)
                 {
                     // The cache is created on the first frame that needs it.
-                    if (xFgTav4XNC == null)
+                    if (frameCache == null)
                     {
                         this.FrameCacheAdd();
                     }
@@ -131,7 +131,7 @@ namespace VisioForge.Controls.MediaPlayer
                     this.FrameCacheFill(data);
                 }
 
-                if (QGtqr7PX2N != null)
+                if (motionDetectorMFP != null)
                 {
                     ProcessMotion(data);
                 }
@@ -145,7 +145,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // applies when the start time falls inside its inclusive range, or always when
                 // both bounds are zero. A failing effect is logged and the remaining effects still
                 // run.
-                if (BQMqA2DoI0 != null && Video_Effects_Enabled)
+                if (mfpEffectsProcessor != null && Video_Effects_Enabled)
                 {
                     // The effects processor draws on DirectShow's bottom-up frames (as the effects
                     // filter's are): a grabber frame, turned top-down above, is turned back for it.
@@ -154,16 +154,16 @@ namespace VisioForge.Controls.MediaPlayer
                         VisioForge.Shared.MFP.MFP.FlipHorizontalRGB24(data, width, height);
                     }
 
-                    lock (OmjexvaO9v)
+                    lock (videoEffectsLock)
                     {
-                        for (int i = 0; i < FCvDmvkWZq.Count; i++)
+                        for (int i = 0; i < addedVideoEffects.Count; i++)
                         {
-                            IVFVideoEffect effect = FCvDmvkWZq[i];
+                            IVFVideoEffect effect = addedVideoEffects[i];
                             if (effect.Enabled && ((effect.StartTime <= startTime.TotalMilliseconds && effect.StopTime >= startTime.TotalMilliseconds) || (effect.StartTime == 0 && effect.StopTime == 0)))
                             {
                                 try
                                 {
-                                    BQMqA2DoI0.Process(data, width, height, stride, effect, startTime, I9YDVxIiLv);
+                                    mfpEffectsProcessor.Process(data, width, height, stride, effect, startTime, receivedFrameCount);
                                 }
                                 catch
                                 {
@@ -183,10 +183,10 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // The snapshot is taken after CPU effects, so the barcode reader and the bitmap
                 // handler see the processed frame.
-                Marshal.Copy(data, sSUDx7MHe3, 0, dataSize);
-                if (dZyqI1qO1V != null)
+                Marshal.Copy(data, lastFrameBytes, 0, dataSize);
+                if (frameBarcodeReader != null)
                 {
-                    dZyqI1qO1V.Process(sSUDx7MHe3, width, height);
+                    frameBarcodeReader.Process(lastFrameBytes, width, height);
                 }
 
                 if (videoFrameBufferEvent != null)
@@ -197,7 +197,7 @@ namespace VisioForge.Controls.MediaPlayer
                     videoFrameBufferEvent(this, bufferArgs);
                     if (bufferArgs.UpdateData)
                     {
-                        Marshal.Copy(data, sSUDx7MHe3, 0, dataSize);
+                        Marshal.Copy(data, lastFrameBytes, 0, dataSize);
                     }
                 }
 
@@ -207,26 +207,26 @@ namespace VisioForge.Controls.MediaPlayer
                     {
                         // One bitmap is reused across frames. It is disposed and rebuilt only when
                         // the size or pixel format changes.
-                        if (YZSDlD3clh == null || YZSDlD3clh.Width != width || YZSDlD3clh.Height != height || YZSDlD3clh.PixelFormat != format)
+                        if (lastFrameBitmap == null || lastFrameBitmap.Width != width || lastFrameBitmap.Height != height || lastFrameBitmap.PixelFormat != format)
                         {
-                            if (YZSDlD3clh != null)
+                            if (lastFrameBitmap != null)
                             {
-                                YZSDlD3clh.Dispose();
-                                YZSDlD3clh = null;
+                                lastFrameBitmap.Dispose();
+                                lastFrameBitmap = null;
                             }
 
-                            YZSDlD3clh = new Bitmap(width, height, format);
+                            lastFrameBitmap = new Bitmap(width, height, format);
                         }
 
-                        VisioForge.Shared.MFP.ImageHelper.ByteArrayToBitmap(sSUDx7MHe3, width, height, format, ref YZSDlD3clh, false);
+                        VisioForge.Shared.MFP.ImageHelper.ByteArrayToBitmap(lastFrameBytes, width, height, format, ref lastFrameBitmap, false);
 
                         bool preventDefault = false;
-                        VideoFrameBitmapEventArgs bitmapArgs = new VideoFrameBitmapEventArgs(ref YZSDlD3clh, this.currentVideoFrameRate, ref preventDefault, startTime, stopTime, streamType);
+                        VideoFrameBitmapEventArgs bitmapArgs = new VideoFrameBitmapEventArgs(ref lastFrameBitmap, this.currentVideoFrameRate, ref preventDefault, startTime, stopTime, streamType);
                         rUMTJIIpsd(this, bitmapArgs);
 
                         if (bitmapArgs.UpdateData)
                         {
-                            VisioForge.Shared.MFP.ImageHelper.BitmapToIntPtr(YZSDlD3clh, data, width, height, format);
+                            VisioForge.Shared.MFP.ImageHelper.BitmapToIntPtr(lastFrameBitmap, data, width, height, format);
                         }
                     }
                     catch (Exception bitmapEx)
@@ -237,11 +237,11 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // GPU processing runs after the bitmap handler, so that handler sees the frame
                 // without GPU effects.
-                if (Video_Effects_GPU_Enabled || ChromaKey != null || rHQD4NIwYa.Count() > 0)
+                if (Video_Effects_GPU_Enabled || ChromaKey != null || dxEffectsProcessor.Count() > 0)
                 {
                     try
                     {
-                        rHQD4NIwYa.ProcessRGB24(data, dataSize, width, height, startTime);
+                        dxEffectsProcessor.ProcessRGB24(data, dataSize, width, height, startTime);
                     }
                     catch (Exception gpuProcEx)
                     {
@@ -253,19 +253,19 @@ namespace VisioForge.Controls.MediaPlayer
                 // not reach the rendered frame.
                 if (this.videoFrameBufferWPFEvent != null)
                 {
-                    if (VafD9Wh2lU == IntPtr.Zero)
+                    if (videoFrameBufferCopy == IntPtr.Zero)
                     {
-                        VafD9Wh2lU = Marshal.AllocCoTaskMem(dataSize);
+                        videoFrameBufferCopy = Marshal.AllocCoTaskMem(dataSize);
                     }
                     else
                     {
-                        VafD9Wh2lU = Marshal.ReAllocCoTaskMem(VafD9Wh2lU, dataSize);
+                        videoFrameBufferCopy = Marshal.ReAllocCoTaskMem(videoFrameBufferCopy, dataSize);
                     }
 
-                    VisioForge.Shared.WIN32.Win32API.CopyMemory(VafD9Wh2lU, data, dataSize);
+                    VisioForge.Shared.WIN32.Win32API.CopyMemory(videoFrameBufferCopy, data, dataSize);
 
                     bool preventDefault = false;
-                    VideoFrameBufferEventArgs e8 = new VideoFrameBufferEventArgs(VafD9Wh2lU, dataSize, width, height, stride, RAWImageColorSpaceHelper.ToColorSpace(format), this.currentVideoFrameRate, startTime, stopTime, startTime, ref preventDefault, streamType);
+                    VideoFrameBufferEventArgs e8 = new VideoFrameBufferEventArgs(videoFrameBufferCopy, dataSize, width, height, stride, RAWImageColorSpaceHelper.ToColorSpace(format), this.currentVideoFrameRate, startTime, stopTime, startTime, ref preventDefault, streamType);
                     videoFrameBufferWPFEvent(this, e8);
                 }
 
