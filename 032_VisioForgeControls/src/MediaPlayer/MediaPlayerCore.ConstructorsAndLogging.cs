@@ -95,17 +95,17 @@ namespace VisioForge.Controls.MediaPlayer
         [Localizable(false)]
         public string Debug_Dir
         {
-            get => zU3qz2gDIb;
+            get => debugFolder;
             set
             {
                 // Skipping unchanged values avoids closing and reopening the log file on every
                 // assignment.
-                if (zU3qz2gDIb == value)
+                if (debugFolder == value)
                 {
                     return;
                 }
 
-                zU3qz2gDIb = value;
+                debugFolder = value;
 
                 LoggerConfigure();
             }
@@ -113,15 +113,15 @@ namespace VisioForge.Controls.MediaPlayer
 
         public bool Debug_Mode
         {
-            get => ULnmYAP3wq;
+            get => debugModeEnabled;
             set
             {
-                if (ULnmYAP3wq == value)
+                if (debugModeEnabled == value)
                 {
                     return;
                 }
 
-                ULnmYAP3wq = value;
+                debugModeEnabled = value;
 
                 LoggerConfigure();
             }
@@ -129,21 +129,21 @@ namespace VisioForge.Controls.MediaPlayer
 
         public bool Debug_DisableMessageDialogs
         {
-            get => V5nm3v60f5;
-            set => V5nm3v60f5 = value;
+            get => messageDialogsDisabled;
+            set => messageDialogsDisabled = value;
         }
 
         public bool Debug_Telemetry
         {
-            get => uCtmK7vFKo;
+            get => telemetryEnabled;
             set
             {
-                if (uCtmK7vFKo == value)
+                if (telemetryEnabled == value)
                 {
                     return;
                 }
 
-                uCtmK7vFKo = value;
+                telemetryEnabled = value;
 
                 LoggerConfigure();
             }
@@ -259,10 +259,10 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // The worker is created and subscribed only once. Repeated reconfiguration
                 // therefore never adds duplicate OnErrorX handlers.
-                if (z2rmXfwL9c == null)
+                if (loggerObserver == null)
                 {
-                    z2rmXfwL9c = new SerilogObservableWorker();
-                    z2rmXfwL9c.OnErrorX += _loggerSink_OnErrorX;
+                    loggerObserver = new SerilogObservableWorker();
+                    loggerObserver.OnErrorX += _loggerSink_OnErrorX;
                 }
 
                 if (Debug_Mode)
@@ -279,7 +279,7 @@ namespace VisioForge.Controls.MediaPlayer
                     // the logger is closed.
                     Logger = new LoggerConfiguration().MinimumLevel.Debug()
                         .Enrich.FromLogContext()
-                        .WriteTo.Observers(events => events.Subscribe(z2rmXfwL9c))
+                        .WriteTo.Observers(events => events.Subscribe(loggerObserver))
                         .WriteTo.File(fileName, LogEventLevel.Verbose, LoggerFileTemplate,
                             fileSizeLimitBytes: 1048576, buffered: true, flushToDiskInterval: TimeSpan.FromSeconds(5),
                             retainedFileCountLimit: 3)
@@ -291,17 +291,17 @@ namespace VisioForge.Controls.MediaPlayer
                     // Outside debug mode only Error and above reach the observer, so lower-level
                     // events never reach the error routing.
                     Logger = new LoggerConfiguration().MinimumLevel.Error()
-                        .WriteTo.Observers(events => events.Subscribe(z2rmXfwL9c))
+                        .WriteTo.Observers(events => events.Subscribe(loggerObserver))
                         .WriteTo.Debug(outputTemplate: "[{Timestamp:HH:mm:ss} {Level:u3}] {Message:lj}{NewLine}{Exception}")
                         .CreateLogger();
                 }
 
                 gJOmlUXu2O = Logger;
 
-                if (uCtmK7vFKo && !IFxmdcuso2 && Debugger.IsAttached)
+                if (telemetryEnabled && !sentryInitialized && Debugger.IsAttached)
                 {
                     SentrySdk.Init(ConfigureSentry);
-                    IFxmdcuso2 = true;
+                    sentryInitialized = true;
                 }
             }
             catch
@@ -345,24 +345,24 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // One dialog is created lazily and then reused. It is owned by the host when the
                 // host has a handle.
-                if (GG6mutAZm3 == null)
+                if (debugLogDialog == null)
                 {
-                    GG6mutAZm3 = new LogDialog();
+                    debugLogDialog = new LogDialog();
 
                     if (LGpTAhTo2r != null && LGpTAhTo2r.IsHandleCreated)
                     {
-                        GG6mutAZm3.Show(LGpTAhTo2r);
+                        debugLogDialog.Show(LGpTAhTo2r);
                     }
                     else
                     {
-                        GG6mutAZm3.Show();
+                        debugLogDialog.Show();
                     }
                 }
 
-                GG6mutAZm3.AddToLog(args);
+                debugLogDialog.AddToLog(args);
             }
 
-            if (!uCtmK7vFKo)
+            if (!telemetryEnabled)
             {
                 return;
             }
@@ -384,7 +384,7 @@ namespace VisioForge.Controls.MediaPlayer
                 return;
             }
 
-            if (!IFxmdcuso2)
+            if (!sentryInitialized)
             {
                 return;
             }

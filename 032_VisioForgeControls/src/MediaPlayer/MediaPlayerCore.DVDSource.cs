@@ -45,7 +45,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // x 0.
                 if (dvdInfoReader.DVD_Disc_NumOfTitles > 0)
                 {
-                    this.zx6S86fIBnemENV3AwN(dvdInfoReader, 0);
+                    this.FillDVDTitleInfo(dvdInfoReader, 0);
 
                     this.currentVideoWidth = this.dvdInfoReader.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
                     this.currentVideoHeight = this.dvdInfoReader.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
@@ -61,7 +61,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // The WPF renderer is refused only after the navigator is already in the graph and
                 // both flags are set, so these stay in place after this return.
-                if (this.sg2yv1Uy0RoUggxG3jm(Video_Renderer) == VFVideoRendererInternal.WPF)
+                if (this.GetInternalRenderer(Video_Renderer) == VFVideoRendererInternal.WPF)
                 {
                     Logger?.Error((string)this.LIPZTtf77VjVAMlk6B5());
                     MessageBox.Show(LGpTAhTo2r, Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.MediaPlayerCore_DVDAdd_Please_use_WinForms_SDK_control_to_play_DVD);
@@ -70,7 +70,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // This branch builds the named decoder from the legacy DirectShow filter category.
                 // The other branch treats the navigator itself as the upstream video filter.
-                if (!this.WVyvHXUgtVrNk6yS3Gq(Custom_Video_Decoder))
+                if (!this.IsNullOrEmptyName(Custom_Video_Decoder))
                 {
                     this.customVideoDecoder = new DSCatFilter(this.Logger)
                     {
@@ -191,7 +191,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             IPin outPin;
 
-            if (!this.WVyvHXUgtVrNk6yS3Gq(Custom_Audio_Decoder))
+            if (!this.IsNullOrEmptyName(Custom_Audio_Decoder))
             {
                 this.customAudioDecoder1 = new DSCatFilter(this.Logger)
                 {

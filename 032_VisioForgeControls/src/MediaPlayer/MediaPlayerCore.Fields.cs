@@ -61,7 +61,7 @@ namespace VisioForge.Controls.MediaPlayer
         private IBaseFilter audioRenderer1;
         private EventHandler<MIDIInfoEventArgs> midiFileInfoEvent;
         private EventHandler<ErrorsEventArgs> errorOccurredEvent { get => OnError; set => OnError = value; }
-        private DsDevice[] c2aD8fnvwm;
+        private DsDevice[] audioRendererDevices;
         private ICaptureGraphBuilder2 captureGraph { get => captureBuilder; set => captureBuilder = value; }
         private DSAudioChannelMapper audioChannelMapper3;
         private DvdHMSFTimeCode dvdCurrentTime;
@@ -163,7 +163,7 @@ namespace VisioForge.Controls.MediaPlayer
         private DSVLCSource vlcSourceFilter;
         private IBasicAudio audioVolume2;
         private HaarObjectDetector haarFaceDetector;
-        private VisioForge.Controls.UI.Dialogs.LogDialog GG6mutAZm3;
+        private VisioForge.Controls.UI.Dialogs.LogDialog debugLogDialog;
         private ILogger gJOmlUXu2O;
         private IFilterGraph2 graphBuilder { get => playerGraph; set => playerGraph = value; }
         private DSSBESource sbeSourceFilter;
@@ -171,14 +171,14 @@ namespace VisioForge.Controls.MediaPlayer
         private int H73T8yUcLp;
         private List<DSVideoRendererBase> multiScreenRenderers;
         private int[] enhancerTimeshifts;
-        private VFMeritManager HKEqYu63I9;
+        private VFMeritManager filterMeritManager;
         private DSVUMeter vuMeterFilter;
         private VFDVDInfoReader dvdInfoReader;
         private int receivedFrameCount;
         private EventHandler<VUMeterMaxSampleEventArgs> vuMeterMaxSampleEvent { get => OnVUMeterMaxSample; set => OnVUMeterMaxSample = value; }
         private int IArTEqsvZp;
         private int iFJqbAuSfH;
-        private bool IFxmdcuso2;
+        private bool sentryInitialized;
         private EventHandler<EventArgs> ilGTneZq0G;
         private int internal_filter_voice_count { get => totalAudioStreams; set => totalAudioStreams = value; }
         private List<MultipleVideoStreamsMap> IRvToMYWey;
@@ -248,7 +248,7 @@ namespace VisioForge.Controls.MediaPlayer
         private DSResize _resizeFilter;
         private DSVideoRendererBase mainVideoRenderer;
         private DXVideoEffectsProcessor11 dxEffectsProcessor;
-        private List<string> rpWTp8d5Z6;
+        private List<string> audioRendererDeviceNames;
         private IAsyncExControl asyncExSourceControl;
         // The frame loop's bitmap handlers: OnVideoFrameBitmap's and those of its older name, OnBitmap.
         private EventHandler<VideoFrameBitmapEventArgs> rUMTJIIpsd => OnVideoFrameBitmap + OnBitmap;
@@ -272,17 +272,17 @@ namespace VisioForge.Controls.MediaPlayer
         private EventHandler<AFFaceDetectionEventArgs> faceDetectedEvent { get => OnFaceDetected; set => OnFaceDetected = value; }
         private int _trialMode;
         private AudioProcessor audioProcessor1;
-        private List<string> uAFD6b5e1i;
-        private bool uCtmK7vFKo;
+        private List<string> directShowFilterNames;
+        private bool telemetryEnabled;
         private DSSampleGrabber audioSampleGrabber2;
         private DSAudioEnhancer audioEnhancer2;
         private IBasicAudio audioVolume1;
         private IAMStreamSelect streamSelector;
-        private bool ULnmYAP3wq;
+        private bool debugModeEnabled;
         private DSCatFilter customAudioDecoder3;
         private int dvdChapter;
         private bool UvaTvvoGVJ;
-        private bool V5nm3v60f5;
+        private bool messageDialogsDisabled;
         private IntPtr videoFrameBufferCopy;
         private double currentVideoFrameRate;
         private DSVideoEffectsPro _videoEffectsFilter { get => videoEffectsProFilter; set => videoEffectsProFilter = value; }
@@ -323,9 +323,9 @@ namespace VisioForge.Controls.MediaPlayer
         private VideoRendererSettingsBase rendererSettings { get => _videoRendererSettings; set => _videoRendererSettings = value; }
         private Bitmap lastFrameBitmap;
         private EventHandler<VideoFrameBufferEventArgs> videoFrameBufferEvent { get => OnVideoFrameBuffer; set => OnVideoFrameBuffer = value; }
-        private SerilogObservableWorker z2rmXfwL9c;
+        private SerilogObservableWorker loggerObserver;
         private List<string> pipSourceNames;
-        private string zU3qz2gDIb;
+        private string debugFolder;
         private int zUBTfOgx7Z;
     }
 }

@@ -19,19 +19,19 @@ namespace VisioForge.Controls.MediaPlayer
             try
             {
                 UvaTvvoGVJ = false;
-                uCtmK7vFKo = true;
+                telemetryEnabled = true;
                 // This runs before the readers and the effects processor that take Logger.
                 LoggerConfigure();
                 Source_Mode = VFMediaPlayerSource.None;
 
                 if (CustomRedist.ConfigureLocalRedist(out string redistPath))
                 {
-                    GZVhZttni3KwWRA0krp(true);
+                    EnableCustomRedist(true);
                     // The path is set only when a local redistributable was configured.
                     CustomRedist_Path = redistPath;
                 }
 
-                MOcJdEtt1nYbZVT6ERN();
+                ConfigureRedist();
                 loadedModules = new List<IntPtr>();
                 audioProcessor0 = new VisioForge.MediaFramework.DSP.AudioProcessor();
                 audioProcessor1 = new VisioForge.MediaFramework.DSP.AudioProcessor();
@@ -56,7 +56,7 @@ namespace VisioForge.Controls.MediaPlayer
                 sourceFileInfo = new VFMediaInfoReader();
                 dvdInfoReader = new VisioForge.MediaFramework.MediaInfo.VFDVDInfoReader(Logger);
                 playerEventWorker = new VFEventWorker();
-                yf6LgZtdYmwDvrkTYKx(playerEventWorker, true);
+                SetControlVisibility(playerEventWorker, true);
                 // The handle is created while the control is still visible and hidden only
                 // afterwards, because Windows Forms' CreateControl skips controls whose Visible is
                 // false.
@@ -88,10 +88,10 @@ namespace VisioForge.Controls.MediaPlayer
                 iFJqbAuSfH = 0;
                 Source_Stream_AudioPresent = true;
                 Source_Stream_VideoPresent = true;
-                rpWTp8d5Z6 = new List<string>();
+                audioRendererDeviceNames = new List<string>();
                 OonDUVtiUZ = new List<VFOSDLayer>();
                 extraAudioFiles = new List<string>();
-                uAFD6b5e1i = new List<string>();
+                directShowFilterNames = new List<string>();
                 multiScreenRenderers = new List<DSVideoRendererBase>();
                 pipSourceNames = new List<string>();
                 IRvToMYWey = new List<MultipleVideoStreamsMap>();
@@ -116,18 +116,18 @@ namespace VisioForge.Controls.MediaPlayer
 
                 VJeqTTr5yg = 1;
 
-                c2aD8fnvwm = DsDevice.GetDevicesOfCat(FilterCategory.AudioRendererCategory, true);
+                audioRendererDevices = DsDevice.GetDevicesOfCat(FilterCategory.AudioRendererCategory, true);
 
-                foreach (DsDevice renderer in c2aD8fnvwm)
+                foreach (DsDevice renderer in audioRendererDevices)
                 {
-                    rpWTp8d5Z6.Add(renderer.Name);
+                    audioRendererDeviceNames.Add(renderer.Name);
                 }
 
                 // Names are sorted after enumeration, so list positions need not match the order
                 // of the device array.
-                rpWTp8d5Z6.Sort();
+                audioRendererDeviceNames.Sort();
 
-                zJgKGvtrHjKKfgX3hnF(uAFD6b5e1i);
+                ClearNameList(directShowFilterNames);
 
                 DsDevice[] dsDevice = DsDevice.GetDevicesOfCat(FilterCategory.LegacyAmFilterCategory, true);
 
@@ -137,18 +137,18 @@ namespace VisioForge.Controls.MediaPlayer
                     // The merit manager still receives the full array.
                     if (device.Name.IndexOf("[no name]", StringComparison.Ordinal) == -1)
                     {
-                        uAFD6b5e1i.Add(device.Name);
+                        directShowFilterNames.Add(device.Name);
                     }
                 }
 
                 // The sort mixes these entries with those added earlier, so order is alphabetical,
                 // not by source.
-                uAFD6b5e1i.Sort();
+                directShowFilterNames.Sort();
 
                 blackListedFilters.Add("WebM Color Conversion Filter");
                 blackListedFilters.Add("Microsoft DTV-DVD Video Decoder");
 
-                HKEqYu63I9 = new VFMeritManager(dsDevice);
+                filterMeritManager = new VFMeritManager(dsDevice);
                 hJOhGytyYPm8YxFHN5u();
             }
             catch (Exception ex)
@@ -163,7 +163,7 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public void Dispose()
         {
-            TBjA9etXlWhY14olXhk(this, true);
+            DisposeInstance(this, true);
             // Disposal is already done here, so the finalizer is skipped.
             GC.SuppressFinalize(this);
         }

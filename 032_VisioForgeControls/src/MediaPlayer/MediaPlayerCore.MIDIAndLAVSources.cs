@@ -267,8 +267,8 @@ namespace VisioForge.Controls.MediaPlayer
                 videoPin = null;
 
                 // The subtitle filter is added only when a side-by-side subtitle file exists and
-                // the filter name is found in uAFD6b5e1i.
-                if (this.IsSubtitleFileAvailable() && this.uAFD6b5e1i.Contains("VSFilter (auto-loading version)"))
+                // the filter name is found in directShowFilterNames.
+                if (this.IsSubtitleFileAvailable() && this.directShowFilterNames.Contains("VSFilter (auto-loading version)"))
                 {
                     var vsFilter = FilterGraphTools.AddFilterFromClsidOrFile(this.Logger, this.playerGraph, DSFilterInitInfoConsts.VSFilterAuto, out zeroE, null);
 
@@ -320,7 +320,7 @@ namespace VisioForge.Controls.MediaPlayer
                         filterEventAdd3(this, new FilterEventArgs("LAV Audio Decoder", this.audioOutputFilter, DSFilterInitInfoConsts.LAVAudioDecoder.CLSID));
                     }
 
-                    this.d5yH1dmAHAJttWXi2tj(this.audioOutputFilter);
+                    this.SetLAVAudio16BitOnly(this.audioOutputFilter);
 
                     IPin audioDecoderInput;
 

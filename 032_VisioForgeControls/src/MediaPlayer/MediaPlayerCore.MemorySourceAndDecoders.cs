@@ -60,7 +60,7 @@ namespace VisioForge.Controls.MediaPlayer
                     // sets the search priority.
                     foreach (var item in folders)
                     {
-                        hModule = UJ1URCf8GNbj5bXa0cP(Path.Combine(item, filename), Logger);
+                        hModule = LoadFilterModule(Path.Combine(item, filename), Logger);
 
                         if (hModule != IntPtr.Zero)
                         {
@@ -126,7 +126,7 @@ namespace VisioForge.Controls.MediaPlayer
                         Logger?.Error("Unable to connect LAV Splitter to memory source.");
                     }
 
-                    var outPin = (IPin)k30Hs7UReMGmM9HUiHT(this.sourceSplitter, PinDirection.Output, MediaType.Video, this.Logger);
+                    var outPin = (IPin)FindFreePinByMediaType(this.sourceSplitter, PinDirection.Output, MediaType.Video, this.Logger);
 
                     if (outPin != null)
                     {
@@ -150,7 +150,7 @@ namespace VisioForge.Controls.MediaPlayer
                         outPin = null;
                     }
 
-                    var outPin2 = (IPin)k30Hs7UReMGmM9HUiHT(this.sourceSplitter, PinDirection.Output, MediaType.Audio, this.Logger);
+                    var outPin2 = (IPin)FindFreePinByMediaType(this.sourceSplitter, PinDirection.Output, MediaType.Audio, this.Logger);
 
                     if (outPin2 != null)
                     {

@@ -254,7 +254,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
         }
 
-        private static void TBjA9etXlWhY14olXhk(MediaPlayerCore core, bool disposing)
+        private static void DisposeInstance(MediaPlayerCore core, bool disposing)
         {
             core.Dispose(disposing);
         }
@@ -276,7 +276,7 @@ namespace VisioForge.Controls.MediaPlayer
             Close();
             RemoveHandlers();
             playerEventWorker?.Dispose();
-            GG6mutAZm3?.Dispose();
+            debugLogDialog?.Dispose();
             LoggerClose();
         }
 
@@ -439,10 +439,10 @@ namespace VisioForge.Controls.MediaPlayer
 
         // Proxies the obfuscator left, as their uses show.
 
-        private static void GZVhZttni3KwWRA0krp(bool enabled) => CustomRedist.Enabled = enabled;
+        private static void EnableCustomRedist(bool enabled) => CustomRedist.Enabled = enabled;
 
         /// <summary>Points the filter loader and the NDI and VLC libraries at the redist folders.</summary>
-        private void MOcJdEtt1nYbZVT6ERN()
+        private void ConfigureRedist()
         {
             CustomRedist.ConfigureNDIRedist();
             CustomRedist.ConfigureVLCRedist();
@@ -450,18 +450,18 @@ namespace VisioForge.Controls.MediaPlayer
             RedistStaticLoader.Path = CustomRedist_Path;
         }
 
-        private static void yf6LgZtdYmwDvrkTYKx(System.Windows.Forms.Control control, bool visible) => control.Visible = visible;
+        private static void SetControlVisibility(System.Windows.Forms.Control control, bool visible) => control.Visible = visible;
 
-        private static void zJgKGvtrHjKKfgX3hnF(object list) => ((System.Collections.Generic.List<string>)list).Clear();
+        private static void ClearNameList(object list) => ((System.Collections.Generic.List<string>)list).Clear();
 
         /// <summary>The licence state a start works from: the player starts as the trial until a key is set.</summary>
         private void hJOhGytyYPm8YxFHN5u() => _trialMode = 1;
 
         private static bool ppabOifQMZp0hKLqOEa(bool value) => value;
 
-        private static object k30Hs7UReMGmM9HUiHT(IBaseFilter filter, PinDirection direction, Guid majorType, Serilog.ILogger logger) => FilterHelper.GetFreePinWithMediaType(filter, direction, majorType, logger);
+        private static object FindFreePinByMediaType(IBaseFilter filter, PinDirection direction, Guid majorType, Serilog.ILogger logger) => FilterHelper.GetFreePinWithMediaType(filter, direction, majorType, logger);
 
-        private static IntPtr UJ1URCf8GNbj5bXa0cP(string path, Serilog.ILogger logger) => ComHelper.LoadModule(path, logger);
+        private static IntPtr LoadFilterModule(string path, Serilog.ILogger logger) => ComHelper.LoadModule(path, logger);
 
         private static object qC3F9PfbnGv0ZC7kBsp() => Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.qC3F9PfbnGv0ZC7kBsp;
 
@@ -469,13 +469,13 @@ namespace VisioForge.Controls.MediaPlayer
 
         private object LIPZTtf77VjVAMlk6B5() => Yvhy1V9XS29b4gJpIB.VjWYK5HMXtJ94eJJQv.LIPZTtf77VjVAMlk6B5;
 
-        private void d5yH1dmAHAJttWXi2tj(IBaseFilter decoder) => VisioForge.MediaFramework.Helpers.LAVHelper.AudioSet16BitOnly(decoder);
+        private void SetLAVAudio16BitOnly(IBaseFilter decoder) => VisioForge.MediaFramework.Helpers.LAVHelper.AudioSet16BitOnly(decoder);
 
-        private bool WVyvHXUgtVrNk6yS3Gq(string value) => string.IsNullOrEmpty(value);
+        private bool IsNullOrEmptyName(string value) => string.IsNullOrEmpty(value);
 
-        private void zx6S86fIBnemENV3AwN(VFDVDInfoReader reader, int title) => reader.DVD_Fill_Title_Info(title);
+        private void FillDVDTitleInfo(VFDVDInfoReader reader, int title) => reader.DVD_Fill_Title_Info(title);
 
-        private VFVideoRendererInternal sg2yv1Uy0RoUggxG3jm(VideoRendererSettingsBase settings) => settings.VideoRendererInternal;
+        private VFVideoRendererInternal GetInternalRenderer(VideoRendererSettingsBase settings) => settings.VideoRendererInternal;
 
         /// <summary>The Sentry message of an error: the text without the user's and the machine's names.</summary>
         private static class SRDebug

@@ -405,11 +405,11 @@ namespace VisioForge.Controls.MediaPlayer
                     _mediaSeeking.SetTimeFormat(TimeFormat.MediaTime);
                     // DirectShow media time counts 100 ns units, so the selection values are
                     // scaled by 10,000; a value of 1,500 becomes 15,000,000, which is 1.5 s.
-                    long Q9YgWiw9WN = Selection_Start * 10000;
-                    long GwnhirHKRg = Selection_Stop * 10000;
+                    long selectionStartTime = Selection_Start * 10000;
+                    long selectionStopTime = Selection_Stop * 10000;
 
                     // A failed seek is only logged; playback still starts, over the full range.
-                    int hr = _mediaSeeking.SetPositions((DsLong)Q9YgWiw9WN, AMSeekingSeekingFlags.AbsolutePositioning, (DsLong)GwnhirHKRg, AMSeekingSeekingFlags.AbsolutePositioning);
+                    int hr = _mediaSeeking.SetPositions((DsLong)selectionStartTime, AMSeekingSeekingFlags.AbsolutePositioning, (DsLong)selectionStopTime, AMSeekingSeekingFlags.AbsolutePositioning);
                     if (hr != 0)
                     {
                         if (Logger != null)
