@@ -83,8 +83,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public int Audio_VUMeter_Pro_Volume
         {
-            get => XIdmeukdlK;
-            set => XIdmeukdlK = value;
+            get => vuMeterProVolume;
+            set => vuMeterProVolume = value;
         }
 
         /// <summary>

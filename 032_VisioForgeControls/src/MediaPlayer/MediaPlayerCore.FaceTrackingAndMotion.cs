@@ -209,7 +209,7 @@ namespace VisioForge.Controls.MediaPlayer
         private void VideoFrameBufferCB24(object sender, VideoFrameBufferEventArgs2 e)
         {
             // In this case the callback passes nothing on.
-            if (p6pDj8Sy31 != null && Video_Sample_Grabber_UseForVideoEffects)
+            if (mainVideoSampleGrabber != null && Video_Sample_Grabber_UseForVideoEffects)
             {
                 return;
             }

@@ -67,7 +67,7 @@ namespace VisioForge.Controls.MediaPlayer
         private DvdHMSFTimeCode dvdCurrentTime;
         private IFilterGraph2 playerGraph { get => _filterGraph; set => _filterGraph = value; }
         private string ConfigureSentry;
-        private PictureBox csRTMGyDij;
+        private PictureBox frameCachePictureBox;
         private EventHandler<FilterEventArgs> CustomFilterHost_OnFilterAdded;
         private DSCatFilter _customVideoDecoder { get => customVideoDecoder; set => customVideoDecoder = value; }
         private EventHandler<MotionDetectionExEventArgs> motionDetectionExEvent;
@@ -144,7 +144,7 @@ namespace VisioForge.Controls.MediaPlayer
         private EventHandler<AudioFrameBufferEventArgs> audioFrameEvent { get => OnAudioFrameBuffer; set => OnAudioFrameBuffer = value; }
         private DSAudioChannelMapper audioChannelMapper1;
         private bool _faceTrackingEnabled;
-        private TimeSpan fbuDa09kca;
+        private TimeSpan frameDuration;
         private int FChannelCount { get => totalAudioStreams; set => totalAudioStreams = value; }
         private List<IVFVideoEffect> addedVideoEffects;
         private AudioProcessor FDSOutput { get => audioProcessor0; set => audioProcessor0 = value; }
@@ -155,8 +155,8 @@ namespace VisioForge.Controls.MediaPlayer
         private AudioProcessor filter_post_output { get => audioProcessor3; set => audioProcessor3 = value; }
         private AudioProcessor filter_pre_output { get => audioProcessor2; set => audioProcessor2 = value; }
         private AudioProcessor filter_voice { get => audioProcessor0; set => audioProcessor0 = value; }
-        private bool FKImVEsPAI;
-        private DSVirtualCameraSink FPfDRcqVB7;
+        private bool seekInProgress;
+        private DSVirtualCameraSink virtualCameraSinkFilter;
         private bool fQcTjckTW6;
         private DSSampleGrabber audioSampleGrabber4;
         private bool frameCacheEnabled { get => reversePlaybackEnabled; set => reversePlaybackEnabled = value; }
@@ -202,7 +202,7 @@ namespace VisioForge.Controls.MediaPlayer
         private EventHandler<BarcodeEventArgs> barcodeDetectedEvent;
         private Control LGpTAhTo2r;
         private List<IntPtr> loadedModules;
-        private bool[] LSkm81fxmd;
+        private bool[] enhancerAutoGain;
         private int lsUTWcBj5W;
         private bool reversePlaybackEnabled;
         private IBasicAudio audioVolume3;
@@ -216,31 +216,31 @@ namespace VisioForge.Controls.MediaPlayer
         private IMediaSeeking _mediaSeeking { get => graphSeeking; set => graphSeeking = value; }
         private IMediaSeeking mediaSeeking { get => graphSeeking; set => graphSeeking = value; }
         private bool faceDetectionNeeded;
-        private DSInfTee mjlqplvSb4;
+        private DSInfTee screenInfTee;
         private IBaseFilter audioRenderer2;
         private DSCatFilter customVideoDecoder;
         private List<MultiScreenItem> multiScreenItems = new List<MultiScreenItem>();
         private List<DSVideoRendererBase> _multiscreenWindows { get => multiScreenRenderers; set => multiScreenRenderers = value; }
         private DSNDISender _ndiOutputFilter { get => ndiSenderFilter; set => ndiSenderFilter = value; }
         private int currentVideoWidth;
-        private List<FifMCXM0DFQawfVcZY.SSHERPaBH3XjVyN5a6> NsNmyQkue3;
+        private List<FifMCXM0DFQawfVcZY.SSHERPaBH3XjVyN5a6> rendererExtraInputs;
         private IBaseFilter colorSpaceConverter;
-        private byte[] nvUDwqJiwg;
+        private byte[] motionMatrixBytes;
         private bool videoStreamPresent;
         private AFMotionDetector motionDetectorAForge;
         private VFGraphCallbacks graphFilterCallbacks;
         private IBaseFilter sourceSplitter;
         private EventHandler<EventArgs> pauseEvent { get => OnPause; set => OnPause = value; }
         private object videoEffectsLock = new object();
-        private List<VFOSDLayer> OonDUVtiUZ;
+        private List<VFOSDLayer> osdLayerList;
         private DSCatFilter customAudioDecoder4;
         private Control _ownerForm;
         private AudioProcessor audioProcessor0;
-        private DSSampleGrabber p6pDj8Sy31;
+        private DSSampleGrabber mainVideoSampleGrabber;
         private VFAudioEnhancerGains[] enhancerInputGains;
         private List<string> _pipSources { get => pipSourceNames; set => pipSourceNames = value; }
         private VFEventWorker playerEventWorker;
-        private bool PvcTPBKZg0;
+        private bool stopInProgress;
         private int Q8RTbLCLFf;
         private MFPMotionDetector motionDetectorMFP;
         private DSNetworkSourceWMV mmsSourceFilter;
@@ -306,14 +306,14 @@ namespace VisioForge.Controls.MediaPlayer
         private VFMediaInfoReader sourceFileInfo;
         private EventHandler<EventArgs> dvdChapterChangedEvent;
         private DSCatFilter customAudioDecoder1;
-        private int WPmTHBsycq;
+        private int frameCacheStepsBack;
         private EventHandler<FilterEventArgs> filterAddedEvent { get => OnFilterAdded; set => OnFilterAdded = value; }
         private DSSampleGrabber audioSampleGrabber3;
         private Queue<IntPtr> frameCache;
-        private int XIdmeukdlK;
+        private int vuMeterProVolume;
         private bool audioStreamPresent;
-        private TimeSpan XruDMWxSQe;
-        private bool XUyDXF67KJ;
+        private TimeSpan firstFrameStartTime;
+        private bool frameInProgress;
         private string yaLDhVk0eG;
         private DSCatFilter customAudioDecoder2;
         private DSVideoEffectsPro videoEffectsProFilter;

@@ -112,7 +112,7 @@ namespace VisioForge.Controls.MediaPlayer
                 return this.NextFrameOld();
             }
 
-            if (this.p6pDj8Sy31 != null)
+            if (this.mainVideoSampleGrabber != null)
             {
                 return this.NextFrameOld();
             }
@@ -159,7 +159,7 @@ namespace VisioForge.Controls.MediaPlayer
                 }
 
                 // The frame's length in media time (100 ns units), as the position it is added to.
-                long duration = this.fbuDa09kca.Ticks;
+                long duration = this.frameDuration.Ticks;
 
                 if (duration <= 0)
                 {
@@ -246,7 +246,7 @@ namespace VisioForge.Controls.MediaPlayer
                 }
 
                 // The frame's length in media time (100 ns units), as the position it is added to.
-                long duration = this.fbuDa09kca.Ticks;
+                long duration = this.frameDuration.Ticks;
 
                 if (duration <= 0)
                 {
@@ -305,7 +305,7 @@ namespace VisioForge.Controls.MediaPlayer
             try
             {
                 // This field is reset on every call, even when the player is not playing.
-                this.WPmTHBsycq = 0;
+                this.frameCacheStepsBack = 0;
 
                 // Only the Playing state moves to Paused and raises the event. Any other state is
                 // left unchanged, with no event.

@@ -38,7 +38,7 @@ namespace VisioForge.Controls.MediaPlayer
                 proVUMeter.Channels = (int)audioSampleGrabber1.Channels;
                 proVUMeter.BitsPerSample = (int)audioSampleGrabber1.BitsPerSample;
 
-                proVUMeter.Volume = XIdmeukdlK;
+                proVUMeter.Volume = vuMeterProVolume;
 
                 // Each handler is removed before it is added, so repeated calls leave at most one
                 // subscription per handler. Removing a null or unsubscribed handler does nothing.
@@ -129,12 +129,12 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         private void AddVideoSampleGrabber()
         {
-            p6pDj8Sy31 = new DSSampleGrabber(this.Logger)
+            mainVideoSampleGrabber = new DSSampleGrabber(this.Logger)
             {
                 Name = "Main Video Sample Grabber"
             };
 
-            this.p6pDj8Sy31.AddToGraph(playerGraph);
+            this.mainVideoSampleGrabber.AddToGraph(playerGraph);
 
             // The effects processor is created here only when the grabber is meant to drive video
             // effects.
@@ -143,23 +143,23 @@ namespace VisioForge.Controls.MediaPlayer
                 mfpEffectsProcessor = new MFPVideoEffectsProcessor(this.Logger);
             }
 
-            p6pDj8Sy31.SetMediaType(VFSampleGrabberMediaType.Video);
+            mainVideoSampleGrabber.SetMediaType(VFSampleGrabberMediaType.Video);
 
-            this.p6pDj8Sy31.Width = currentVideoWidth;
-            this.p6pDj8Sy31.Height = currentVideoHeight;
+            this.mainVideoSampleGrabber.Width = currentVideoWidth;
+            this.mainVideoSampleGrabber.Height = currentVideoHeight;
 
-            p6pDj8Sy31.OneShot = false;
-            p6pDj8Sy31.BufferSamples = true;
-            p6pDj8Sy31.SetMediaType((string)null);
+            mainVideoSampleGrabber.OneShot = false;
+            mainVideoSampleGrabber.BufferSamples = true;
+            mainVideoSampleGrabber.SetMediaType((string)null);
 
             // Removing before adding keeps a single subscription if the grabber is configured more
             // than once.
-            this.p6pDj8Sy31.OnBufferCB -= new EventHandler<SampleGrabberBufferCBEventArgs>(VideoFrameBufferCB24SG);
-            this.p6pDj8Sy31.OnBufferCB += new EventHandler<SampleGrabberBufferCBEventArgs>(VideoFrameBufferCB24SG);
+            this.mainVideoSampleGrabber.OnBufferCB -= new EventHandler<SampleGrabberBufferCBEventArgs>(VideoFrameBufferCB24SG);
+            this.mainVideoSampleGrabber.OnBufferCB += new EventHandler<SampleGrabberBufferCBEventArgs>(VideoFrameBufferCB24SG);
 
-            p6pDj8Sy31.MethodToCall = 1;
-            p6pDj8Sy31.MediaTypeFilled = false;
-            this.p6pDj8Sy31.ApplyParameters();
+            mainVideoSampleGrabber.MethodToCall = 1;
+            mainVideoSampleGrabber.MediaTypeFilled = false;
+            this.mainVideoSampleGrabber.ApplyParameters();
 
             if (Motion_Detection != null)
             {

@@ -40,7 +40,7 @@ namespace VisioForge.Controls.MediaPlayer
                 Video_Renderer = new VideoRendererSettingsBase();
                 addedVideoEffects = new List<IVFVideoEffect>();
                 Info_UseLibMediaInfo = true;
-                NsNmyQkue3 = new List<FifMCXM0DFQawfVcZY.SSHERPaBH3XjVyN5a6>();
+                rendererExtraInputs = new List<FifMCXM0DFQawfVcZY.SSHERPaBH3XjVyN5a6>();
                 videoFilters = new List<string>();
                 blackListedFilters = new List<string>();
                 KqIDQynKje = new List<Guid>();
@@ -48,7 +48,7 @@ namespace VisioForge.Controls.MediaPlayer
                 currentFilenameOrURL = string.Empty;
                 Audio_OutputDevice = string.Empty;
                 // Each of these four-slot arrays is indexed 0 to 3.
-                LSkm81fxmd = new bool[4];
+                enhancerAutoGain = new bool[4];
                 enhancerNormalize = new bool[4];
                 enhancerTimeshifts = new int[4];
                 enhancerInputGains = new VFAudioEnhancerGains[4];
@@ -89,7 +89,7 @@ namespace VisioForge.Controls.MediaPlayer
                 Source_Stream_AudioPresent = true;
                 Source_Stream_VideoPresent = true;
                 audioRendererDeviceNames = new List<string>();
-                OonDUVtiUZ = new List<VFOSDLayer>();
+                osdLayerList = new List<VFOSDLayer>();
                 extraAudioFiles = new List<string>();
                 directShowFilterNames = new List<string>();
                 multiScreenRenderers = new List<DSVideoRendererBase>();

@@ -32,14 +32,14 @@ namespace VisioForge.Controls.MediaPlayer
             int iRetVal;
             bool bRetVal = false;
 
-            if (this.FKImVEsPAI)
+            if (this.seekInProgress)
             {
                 return true;
             }
 
             try
             {
-                this.FKImVEsPAI = true;
+                this.seekInProgress = true;
 
                 if (this.Source_Mode == VFMediaPlayerSource.DVD_DS)
                 {
@@ -138,7 +138,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             finally
             {
-                this.FKImVEsPAI = false;
+                this.seekInProgress = false;
             }
 
             return bRetVal;
@@ -299,7 +299,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             // The flag is checked outside the lock. A Stop that arrives while another is running
             // is logged and dropped rather than queued.
-            if (this.PvcTPBKZg0)
+            if (this.stopInProgress)
             {
                 if (this.Logger != null)
                 {
@@ -323,7 +323,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             TimeSpan currentPosition;
 
-            this.PvcTPBKZg0 = true;
+            this.stopInProgress = true;
 
             try
             {
@@ -473,7 +473,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             // These flags are reset even when teardown was skipped or threw, so a later Stop can
             // run.
-            this.PvcTPBKZg0 = false;
+            this.stopInProgress = false;
             this.fQcTjckTW6 = false;
         }
 

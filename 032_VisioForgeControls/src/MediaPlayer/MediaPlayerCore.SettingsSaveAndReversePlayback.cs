@@ -163,11 +163,11 @@ namespace VisioForge.Controls.MediaPlayer
                 return;
             }
 
-            LGpTAhTo2r.Controls.Remove(csRTMGyDij);
+            LGpTAhTo2r.Controls.Remove(frameCachePictureBox);
 
-            csRTMGyDij?.Dispose();
+            frameCachePictureBox?.Dispose();
 
-            csRTMGyDij = null;
+            frameCachePictureBox = null;
         }
 
         private void FrameCacheDrawDelegateMethod(int frameID)
@@ -223,28 +223,28 @@ namespace VisioForge.Controls.MediaPlayer
 
             if (LGpTAhTo2r != null)
             {
-                if (csRTMGyDij == null)
+                if (frameCachePictureBox == null)
                 {
-                    csRTMGyDij = new PictureBox();
-                    LGpTAhTo2r.Controls.Add(csRTMGyDij);
-                    csRTMGyDij.Parent = LGpTAhTo2r;
-                    csRTMGyDij.Dock = DockStyle.Fill;
-                    csRTMGyDij.Left = csRTMGyDij.Top = 0;
-                    csRTMGyDij.Width = LGpTAhTo2r.Width;
-                    csRTMGyDij.Height = LGpTAhTo2r.Height;
+                    frameCachePictureBox = new PictureBox();
+                    LGpTAhTo2r.Controls.Add(frameCachePictureBox);
+                    frameCachePictureBox.Parent = LGpTAhTo2r;
+                    frameCachePictureBox.Dock = DockStyle.Fill;
+                    frameCachePictureBox.Left = frameCachePictureBox.Top = 0;
+                    frameCachePictureBox.Width = LGpTAhTo2r.Width;
+                    frameCachePictureBox.Height = LGpTAhTo2r.Height;
                     // The bitmap is created once with the current dimensions and reused for every
                     // draw. A size change needs FrameCacheClear to recreate it.
-                    csRTMGyDij.Image = new Bitmap(currentVideoWidth, currentVideoHeight, PixelFormat.Format24bppRgb);
-                    csRTMGyDij.SizeMode = PictureBoxSizeMode.Zoom;
-                    csRTMGyDij.BringToFront();
+                    frameCachePictureBox.Image = new Bitmap(currentVideoWidth, currentVideoHeight, PixelFormat.Format24bppRgb);
+                    frameCachePictureBox.SizeMode = PictureBoxSizeMode.Zoom;
+                    frameCachePictureBox.BringToFront();
                 }
 
-                Bitmap bmp = (Bitmap)csRTMGyDij.Image;
+                Bitmap bmp = (Bitmap)frameCachePictureBox.Image;
 
                 // ToArray copies the queue's pointers on every draw, so indexing follows enqueue
                 // order.
                 ImageHelper.IntPtrToBitmap(frameCache.ToArray()[frameId], currentVideoWidth, currentVideoHeight, PixelFormat.Format24bppRgb, ref bmp, false);
-                csRTMGyDij.Image = bmp;
+                frameCachePictureBox.Image = bmp;
 
                 LGpTAhTo2r.Refresh();
 
@@ -318,11 +318,11 @@ namespace VisioForge.Controls.MediaPlayer
                 Pause();
             }
 
-            // WPmTHBsycq counts steps back from the newest cached frame. With 50 cached frames and
+            // frameCacheStepsBack counts steps back from the newest cached frame. With 50 cached frames and
             // a count of 3, index 47 is drawn. Index 0 is the oldest frame.
-            WPmTHBsycq++;
+            frameCacheStepsBack++;
 
-            FrameCacheDraw(frameCache.Count - WPmTHBsycq);
+            FrameCacheDraw(frameCache.Count - frameCacheStepsBack);
         }
 
         /// <summary>
@@ -345,11 +345,11 @@ namespace VisioForge.Controls.MediaPlayer
                 Pause();
             }
 
-            WPmTHBsycq--;
+            frameCacheStepsBack--;
 
             // A count of 0 makes nextFrame equal Count, which is past the newest cached frame, so
             // the player steps forward instead.
-            int nextFrame = frameCache.Count - WPmTHBsycq;
+            int nextFrame = frameCache.Count - frameCacheStepsBack;
 
             if (nextFrame < frameCache.Count)
             {

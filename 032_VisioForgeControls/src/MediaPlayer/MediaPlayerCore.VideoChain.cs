@@ -47,15 +47,15 @@ namespace VisioForge.Controls.MediaPlayer
 
             // A tee from an earlier call is cleared and disposed first, so a rebuild starts with a
             // new tee.
-            if (mjlqplvSb4 != null)
+            if (screenInfTee != null)
             {
-                mjlqplvSb4.ClearDLLCache();
-                mjlqplvSb4.Dispose();
-                mjlqplvSb4 = null;
+                screenInfTee.ClearDLLCache();
+                screenInfTee.Dispose();
+                screenInfTee = null;
             }
 
-            mjlqplvSb4 = new DSInfTee(Logger) {Name = "Screen Inf Tee"};
-            mjlqplvSb4.Init(playerGraph);
+            screenInfTee = new DSInfTee(Logger) {Name = "Screen Inf Tee"};
+            screenInfTee.Init(playerGraph);
 
             IPin iPinIn, pinOut;
             mainVideoRenderer.GetInPin(1, out iPinIn);
@@ -71,14 +71,14 @@ namespace VisioForge.Controls.MediaPlayer
             // renderer input.
             playerGraph.Disconnect(iPinIn);
             playerGraph.Disconnect(pinOut);
-            mjlqplvSb4.ConnectIn(playerGraph, pinOut);
+            screenInfTee.ConnectIn(playerGraph, pinOut);
 
             if (pinOut != null)
             {
                 Marshal.ReleaseComObject(pinOut);
             }
 
-            mjlqplvSb4.GetOutPin(1, out pinOut);
+            screenInfTee.GetOutPin(1, out pinOut);
             // The main renderer is reconnected through tee output 1, so it keeps its original
             // input pin.
             playerGraph.Connect(pinOut, iPinIn);
@@ -95,7 +95,7 @@ namespace VisioForge.Controls.MediaPlayer
                 pinOut = null;
             }
 
-            mjlqplvSb4.CheckConnection(playerGraph);
+            screenInfTee.CheckConnection(playerGraph);
 
             int index = 0;
             foreach (DSVideoRendererBase renderer in multiScreenRenderers)
@@ -130,7 +130,7 @@ namespace VisioForge.Controls.MediaPlayer
                 renderer.GetInPin(1, out iPinIn);
                 // Tee output 1 feeds the main renderer, so extra renderers start at output 2: the
                 // first gets pin 2, the second pin 3.
-                mjlqplvSb4.GetOutPin(index + 2, out pinOut);
+                screenInfTee.GetOutPin(index + 2, out pinOut);
                 playerGraph.Connect(pinOut, iPinIn);
 
                 // Update display window
@@ -293,9 +293,9 @@ namespace VisioForge.Controls.MediaPlayer
                 // or the other filter.
                 if (Video_Sample_Grabber_UseForVideoEffects)
                 {
-                    if (this.p6pDj8Sy31 != null)
+                    if (this.mainVideoSampleGrabber != null)
                     {
-                        sourceFilter = p6pDj8Sy31.Filter;
+                        sourceFilter = mainVideoSampleGrabber.Filter;
                     }
                 }
                 else

@@ -40,14 +40,14 @@ namespace VisioForge.Controls.MediaPlayer
                     Play_PauseAtFirstFrame = false;
                 }
 
-                XUyDXF67KJ = true;
+                frameInProgress = true;
                 // The counter grows even for frames skipped just below, and CPU effects receive it
                 // as the frame number.
                 receivedFrameCount++;
 
                 if (data == IntPtr.Zero || Status == VFMediaPlayerStatus.Pause || width == 0 || height == 0)
                 {
-                    XUyDXF67KJ = false;
+                    frameInProgress = false;
                     return;
                 }
 
@@ -58,22 +58,22 @@ namespace VisioForge.Controls.MediaPlayer
                 // The frame duration is taken from the first two start times. For example, 1.000 s
                 // and then 1.040 s gives 40 ms. A start time of zero counts as unset, so a stream
                 // that begins at zero takes its reference from the next frame.
-                if (fbuDa09kca == TimeSpan.Zero)
+                if (frameDuration == TimeSpan.Zero)
                 {
-                    if (XruDMWxSQe == TimeSpan.Zero)
+                    if (firstFrameStartTime == TimeSpan.Zero)
                     {
-                        XruDMWxSQe = startTime;
+                        firstFrameStartTime = startTime;
                     }
                     else
                     {
-                        fbuDa09kca = startTime - XruDMWxSQe;
+                        frameDuration = startTime - firstFrameStartTime;
                     }
                 }
 
                 // Until the duration is known this yields a stop time equal to the start time.
                 if (stopTime == TimeSpan.Zero)
                 {
-                    stopTime = startTime + fbuDa09kca;
+                    stopTime = startTime + frameDuration;
                 }
 
                 // The managed copy is reused across frames and reallocated only when the frame
@@ -274,7 +274,7 @@ namespace VisioForge.Controls.MediaPlayer
                     VisioForge.Shared.MFP.MFP.FlipHorizontalRGB24(data, width, height);
                 }
 
-                XUyDXF67KJ = false;
+                frameInProgress = false;
             }
             catch (Exception e2)
             {
@@ -298,13 +298,13 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // The array is reused while the length stays the same. Receivers that keep it will
                 // see later callbacks overwrite its contents.
-                if (nvUDwqJiwg == null || nvUDwqJiwg.Length != e.BufferLen)
+                if (motionMatrixBytes == null || motionMatrixBytes.Length != e.BufferLen)
                 {
-                    nvUDwqJiwg = new byte[e.BufferLen];
+                    motionMatrixBytes = new byte[e.BufferLen];
                 }
 
-                Marshal.Copy(e.Buffer, nvUDwqJiwg, 0, e.BufferLen);
-                motionDetectedEvent?.Invoke(this, new MotionDetectionEventArgs(e.Similarity, nvUDwqJiwg));
+                Marshal.Copy(e.Buffer, motionMatrixBytes, 0, e.BufferLen);
+                motionDetectedEvent?.Invoke(this, new MotionDetectionEventArgs(e.Similarity, motionMatrixBytes));
             }
             catch
             {

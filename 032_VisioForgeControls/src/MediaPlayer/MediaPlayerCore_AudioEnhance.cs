@@ -52,7 +52,7 @@ namespace VisioForge.Controls.MediaPlayer
                     // Stream n reads its settings from index n-1 of each array, so every array
                     // must hold at least num entries (four once num exceeds 3) or indexing throws.
                     audioEnhancer1.Normalize = enhancerNormalize[0];
-                    audioEnhancer1.AutoGain = LSkm81fxmd[0];
+                    audioEnhancer1.AutoGain = enhancerAutoGain[0];
                     audioEnhancer1.InputGains = enhancerInputGains[0];
                     audioEnhancer1.OutputGains = enhancerOutputGains[0];
                     audioEnhancer1.Timeshift = enhancerTimeshifts[0];
@@ -87,7 +87,7 @@ namespace VisioForge.Controls.MediaPlayer
                 else if (audioEnhancer2.InitIntf())
                 {
                     audioEnhancer2.Normalize = enhancerNormalize[1];
-                    audioEnhancer2.AutoGain = LSkm81fxmd[1];
+                    audioEnhancer2.AutoGain = enhancerAutoGain[1];
                     audioEnhancer2.InputGains = enhancerInputGains[1];
                     audioEnhancer2.OutputGains = enhancerOutputGains[1];
                     audioEnhancer2.Timeshift = enhancerTimeshifts[1];
@@ -120,7 +120,7 @@ namespace VisioForge.Controls.MediaPlayer
                 else if (audioEnhancer3.InitIntf())
                 {
                     audioEnhancer3.Normalize = enhancerNormalize[2];
-                    audioEnhancer3.AutoGain = LSkm81fxmd[2];
+                    audioEnhancer3.AutoGain = enhancerAutoGain[2];
                     audioEnhancer3.InputGains = enhancerInputGains[2];
                     audioEnhancer3.OutputGains = enhancerOutputGains[2];
                     audioEnhancer3.Timeshift = enhancerTimeshifts[2];
@@ -167,7 +167,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
 
             audioEnhancer4.Normalize = enhancerNormalize[3];
-            audioEnhancer4.AutoGain = LSkm81fxmd[3];
+            audioEnhancer4.AutoGain = enhancerAutoGain[3];
             audioEnhancer4.InputGains = enhancerInputGains[3];
             audioEnhancer4.OutputGains = enhancerOutputGains[3];
             audioEnhancer4.Timeshift = enhancerTimeshifts[3];

@@ -273,24 +273,24 @@ namespace VisioForge.Controls.MediaPlayer
 
         private void AddVirtualCameraOutput()
         {
-            this.FPfDRcqVB7 = new DSVirtualCameraSink(this.Logger)
+            this.virtualCameraSinkFilter = new DSVirtualCameraSink(this.Logger)
             {
                 AudioEnabled = (totalAudioStreams > 0) || (this.audioOutputFilter != null),
                 LicenseKey = this.Virtual_Camera_Output_LicenseKey
             };
 
-            // If Init fails, FPfDRcqVB7 stays assigned but nothing is connected.
-            if (!this.FPfDRcqVB7.Init(this.playerGraph))
+            // If Init fails, virtualCameraSinkFilter stays assigned but nothing is connected.
+            if (!this.virtualCameraSinkFilter.Init(this.playerGraph))
             {
                 return;
             }
 
-            if (FPfDRcqVB7.AudioEnabled)
+            if (virtualCameraSinkFilter.AudioEnabled)
             {
-                this.audioRenderer1 = FPfDRcqVB7.GetAudioFilter();
+                this.audioRenderer1 = virtualCameraSinkFilter.GetAudioFilter();
             }
 
-            var ndiOut = (IBaseFilter)this.FPfDRcqVB7.GetVideoFilter();
+            var ndiOut = (IBaseFilter)this.virtualCameraSinkFilter.GetVideoFilter();
 
             int renderVideoResult = this.captureBuilder.RenderStream(null, MediaType.Video, videoOutputFilter, null, ndiOut);
 
@@ -341,7 +341,7 @@ namespace VisioForge.Controls.MediaPlayer
                 mainVideoRenderer.VideoInWidth = this.currentVideoWidth;
                 mainVideoRenderer.VideoInHeight = this.currentVideoHeight;
 
-                mainVideoRenderer.Init(playerGraph, NsNmyQkue3.Count + 2);
+                mainVideoRenderer.Init(playerGraph, rendererExtraInputs.Count + 2);
             }
             catch (Exception ex)
             {
