@@ -108,7 +108,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                         Status = VFMediaPlayerStatus.Play;
 
-                        ilGTneZq0G?.Invoke(this, EventArgs.Empty);
+                        loopRestartedEvent?.Invoke(this, EventArgs.Empty);
                     }
                     else
                     {

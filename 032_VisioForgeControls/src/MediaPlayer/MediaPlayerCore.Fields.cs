@@ -136,7 +136,7 @@ namespace VisioForge.Controls.MediaPlayer
         private int dvdTitle;
         private int EEnT6M6ymk;
         private DSAudioChannelMapper audioChannelMapper4;
-        private DSResize EJtDBDxG1W;
+        private DSResize preRendererResize;
         private int currentVideoHeight;
         private bool ErrorHappen;
         private EventHandler<VUMeterEventArgs> vuMeterEvent { get => OnVUMeter; set => OnVUMeter = value; }
@@ -179,7 +179,7 @@ namespace VisioForge.Controls.MediaPlayer
         private int IArTEqsvZp;
         private int iFJqbAuSfH;
         private bool sentryInitialized;
-        private EventHandler<EventArgs> ilGTneZq0G;
+        private EventHandler<EventArgs> loopRestartedEvent;
         private int internal_filter_voice_count { get => totalAudioStreams; set => totalAudioStreams = value; }
         private List<MultipleVideoStreamsMap> IRvToMYWey;
         private int ItLTzj4eWt;

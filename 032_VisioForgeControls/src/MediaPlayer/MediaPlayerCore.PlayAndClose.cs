@@ -19,7 +19,7 @@ namespace VisioForge.Controls.MediaPlayer
     public partial class MediaPlayerCore
     {
         /// <summary>The lock Stop holds while it tears the graph down.</summary>
-        private readonly object tPJmZPucGl = new object();
+        private readonly object graphStopLock = new object();
 
         /// <summary>
         /// Starts playback of the next entry of <see cref="FilenamesOrURL"/> (taken off the list; with the list

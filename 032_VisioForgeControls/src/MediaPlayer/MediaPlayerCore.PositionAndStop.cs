@@ -309,7 +309,7 @@ namespace VisioForge.Controls.MediaPlayer
                 return;
             }
 
-            lock (this.tPJmZPucGl)
+            lock (this.graphStopLock)
             {
                 this.StopIntl();
             }

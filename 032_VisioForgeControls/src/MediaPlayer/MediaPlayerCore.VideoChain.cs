@@ -444,18 +444,18 @@ namespace VisioForge.Controls.MediaPlayer
 
             // The extra stage goes before the renderer only if both Init and ConnectIn succeed.
             // Otherwise the renderer connects to the chain end directly.
-            if (EJtDBDxG1W != null)
+            if (preRendererResize != null)
             {
-                if (EJtDBDxG1W.Init(playerGraph))
+                if (preRendererResize.Init(playerGraph))
                 {
-                    if (EJtDBDxG1W.ConnectIn(playerGraph, videoOutputFilter, true, captureBuilder) == 0)
+                    if (preRendererResize.ConnectIn(playerGraph, videoOutputFilter, true, captureBuilder) == 0)
                     {
-                        EJtDBDxG1W.Apply();
-                        sourceFilter = EJtDBDxG1W.Filter;
+                        preRendererResize.Apply();
+                        sourceFilter = preRendererResize.Filter;
 
                         // get original input video width / height
                         iPinIn = null;
-                        EJtDBDxG1W.GetOut(out iPinIn);
+                        preRendererResize.GetOut(out iPinIn);
                         if (iPinIn != null)
                         {
                             int h, w;
