@@ -30,47 +30,47 @@ namespace VisioForge.Controls.MediaPlayer
 {
     public partial class MediaPlayerCore
     {
-        private int A2lDusluZO;
-        private List<string> _additionalAudioSources { get => F5DTSbOULL; set => F5DTSbOULL = value; }
+        private int lastFrameWidth;
+        private List<string> _additionalAudioSources { get => extraAudioFiles; set => extraAudioFiles = value; }
         private int AlFDYdkgmA;
         private int Am8TFEWSjB;
-        private EventHandler<VUMeterFFTEventArgs> As1TQEPmWQ { get => OnVUMeterFFT; set => OnVUMeterFFT = value; }
+        private EventHandler<VUMeterFFTEventArgs> vuMeterFFTEvent { get => OnVUMeterFFT; set => OnVUMeterFFT = value; }
         private string aSFq8HJUAP;
-        private AudioProcessor audioEffectsStream0 { get => OxdqvSxWYK; set => OxdqvSxWYK = value; }
-        private AudioProcessor audioEffectsStream1 { get => tsaqOjyQbf; set => tsaqOjyQbf = value; }
-        private AudioProcessor audioEffectsStream2 { get => KNcqjApA2O; set => KNcqjApA2O = value; }
-        private AudioProcessor audioEffectsStream3 { get => kkxqPVpEkt; set => kkxqPVpEkt = value; }
+        private AudioProcessor audioEffectsStream0 { get => audioProcessor0; set => audioProcessor0 = value; }
+        private AudioProcessor audioEffectsStream1 { get => audioProcessor1; set => audioProcessor1 = value; }
+        private AudioProcessor audioEffectsStream2 { get => audioProcessor2; set => audioProcessor2 = value; }
+        private AudioProcessor audioEffectsStream3 { get => audioProcessor3; set => audioProcessor3 = value; }
         private IntPtr audioFormatMemory;
-        private EventHandler<AudioLevelEventArgs> AudioLevelMeter_OnAudioVolume { get => YoHTw7sYMg; set => YoHTw7sYMg = value; }
-        private EventHandler<VUMeterFFTEventArgs> AudioLevelMeter_OnFFTCalculated { get => As1TQEPmWQ; set => As1TQEPmWQ = value; }
-        private EventHandler<VUMeterMaxSampleEventArgs> AudioLevelMeter_OnMaximumCalculated { get => IaeTGR9Hqj; set => IaeTGR9Hqj = value; }
+        private EventHandler<AudioLevelEventArgs> AudioLevelMeter_OnAudioVolume { get => audioLevelEvent; set => audioLevelEvent = value; }
+        private EventHandler<VUMeterFFTEventArgs> AudioLevelMeter_OnFFTCalculated { get => vuMeterFFTEvent; set => vuMeterFFTEvent = value; }
+        private EventHandler<VUMeterMaxSampleEventArgs> AudioLevelMeter_OnMaximumCalculated { get => vuMeterMaxSampleEvent; set => vuMeterMaxSampleEvent = value; }
         private EventHandler<EventArgs> AudioOutput_OnStop;
-        private bool _audioPresent { get => xmmTBr7Poh; set => xmmTBr7Poh = value; }
+        private bool _audioPresent { get => audioStreamPresent; set => audioStreamPresent = value; }
         private List<string> audioStreams;
-        private int _audioStreams { get => KqyqiWAe9D; set => KqyqiWAe9D = value; }
-        private int _audioStreamsCount { get => KqyqiWAe9D; set => KqyqiWAe9D = value; }
+        private int _audioStreams { get => totalAudioStreams; set => totalAudioStreams = value; }
+        private int _audioStreamsCount { get => totalAudioStreams; set => totalAudioStreams = value; }
         private IDisposable audioStreamsInfo;
-        private DSNDISender AVEDr4apI5;
-        private bool[] AYQmbO2LDW;
-        private DSAudioEnhancer b9lqBJrcco;
-        private IntPtr B9qD1Je5lG;
-        private EventHandler<BarcodeEventArgs> BarcodeReader_OnBarcode { get => lgnqfeb28S; set => lgnqfeb28S = value; }
+        private DSNDISender ndiSenderFilter;
+        private bool[] enhancerNormalize;
+        private DSAudioEnhancer audioEnhancer3;
+        private IntPtr rendererScreenHandle;
+        private EventHandler<BarcodeEventArgs> BarcodeReader_OnBarcode { get => barcodeDetectedEvent; set => barcodeDetectedEvent = value; }
         private IBasicAudio basicAudio;
-        private IBaseFilter bjCqUsMCw2;
-        private MFPVideoEffectsProcessor BQMqA2DoI0;
-        private IBaseFilter BsTq3aPO2Q;
-        private EventHandler<MIDIInfoEventArgs> BuST1CUX7U;
-        private EventHandler<ErrorsEventArgs> bYRTmSJdS4 { get => OnError; set => OnError = value; }
-        private DsDevice[] c2aD8fnvwm;
-        private ICaptureGraphBuilder2 captureGraph { get => syIT42bEUC; set => syIT42bEUC = value; }
-        private DSAudioChannelMapper CBMD5ucAWZ;
-        private DvdHMSFTimeCode ceCDDKfcfq;
-        private IFilterGraph2 cnIDkQ5QQQ { get => _filterGraph; set => _filterGraph = value; }
+        private IBaseFilter videoOutputFilter;
+        private MFPVideoEffectsProcessor mfpEffectsProcessor;
+        private IBaseFilter audioRenderer1;
+        private EventHandler<MIDIInfoEventArgs> midiFileInfoEvent;
+        private EventHandler<ErrorsEventArgs> errorOccurredEvent { get => OnError; set => OnError = value; }
+        private DsDevice[] audioRendererDevices;
+        private ICaptureGraphBuilder2 captureGraph { get => captureBuilder; set => captureBuilder = value; }
+        private DSAudioChannelMapper audioChannelMapper3;
+        private DvdHMSFTimeCode dvdCurrentTime;
+        private IFilterGraph2 playerGraph { get => _filterGraph; set => _filterGraph = value; }
         private string ConfigureSentry;
-        private PictureBox csRTMGyDij;
+        private PictureBox frameCachePictureBox;
         private EventHandler<FilterEventArgs> CustomFilterHost_OnFilterAdded;
-        private DSCatFilter _customVideoDecoder { get => MPgDoIwmYD; set => MPgDoIwmYD = value; }
-        private EventHandler<MotionDetectionExEventArgs> dPPqESrgxr;
+        private DSCatFilter _customVideoDecoder { get => customVideoDecoder; set => customVideoDecoder = value; }
+        private EventHandler<MotionDetectionExEventArgs> motionDetectionExEvent;
         private string dPWD7IIkZA;
         private DSAudioChannelMapper dsAudioChannelMapper;
         private IBaseFilter dsAudioCompressor;
@@ -81,7 +81,7 @@ namespace VisioForge.Controls.MediaPlayer
         private DSAudioEnhancer dsAudioEnhancer;
         private DSBaseFilter dsAudioEqualizer;
         private IPin dsAudioInPin;
-        private VUMeterProcessor dsAudioLevelMeter { get => WamqyOnJAK; set => WamqyOnJAK = value; }
+        private VUMeterProcessor dsAudioLevelMeter { get => proVUMeter; set => proVUMeter = value; }
         private DSBaseFilter dsAudioMixer;
         private IPin dsAudioOutPin;
         private DSAudioOutput dsAudioOutput;
@@ -92,7 +92,7 @@ namespace VisioForge.Controls.MediaPlayer
         private IBaseFilter dsAudioTee;
         private DSBaseFilter dsAudioTempo;
         private DSBaseFilter dsAudioVolume;
-        private BarcodeReaderVF dsBarcodeReader { get => dZyqI1qO1V; set => dZyqI1qO1V = value; }
+        private BarcodeReaderVF dsBarcodeReader { get => frameBarcodeReader; set => frameBarcodeReader = value; }
         private DSBaseFilter dsChromaKey;
         private IBaseFilter dsColorSpaceConverter;
         private DSBaseFilter dsCustomFilterHost;
@@ -100,10 +100,10 @@ namespace VisioForge.Controls.MediaPlayer
         private VFEventWorker dsEventsFilter;
         private DSBaseFilter dsFaceTracking;
         private IBaseFilter dsFileSourceFilter;
-        private MFPMotionDetector dsMotionDetector { get => QGtqr7PX2N; set => QGtqr7PX2N = value; }
+        private MFPMotionDetector dsMotionDetector { get => motionDetectorMFP; set => motionDetectorMFP = value; }
         private IBaseFilter dsNullRenderer;
-        private AudioProcessor DSOutput { get => tsaqOjyQbf; set => tsaqOjyQbf = value; }
-        private AudioProcessor DSOutput2 { get => kkxqPVpEkt; set => kkxqPVpEkt = value; }
+        private AudioProcessor DSOutput { get => audioProcessor1; set => audioProcessor1 = value; }
+        private AudioProcessor DSOutput2 { get => audioProcessor3; set => audioProcessor3 = value; }
         private IBaseFilter dsSource;
         private IPin dsSourceAudioPin;
         private IPin dsSourceVideoPin;
@@ -114,7 +114,7 @@ namespace VisioForge.Controls.MediaPlayer
         private IBaseFilter dsVideoDecoder;
         private DSBaseFilter dsVideoDeinterlace;
         private DSBaseFilter dsVideoDenoise;
-        private DSVideoEffectsPro dsVideoEffects { get => yDwDPhVjC0; set => yDwDPhVjC0 = value; }
+        private DSVideoEffectsPro dsVideoEffects { get => videoEffectsProFilter; set => videoEffectsProFilter = value; }
         private DSBaseFilter dsVideoEffectsGPU;
         private IDisposable dsVideoInfo;
         private IPin dsVideoInPin;
@@ -130,202 +130,202 @@ namespace VisioForge.Controls.MediaPlayer
         private DSBaseFilter dsVirtualCamera;
         private IBaseFilter dsWMAsfReader;
         private TimeSpan duration;
-        private IDvdControl2 dvdControl { get => kx7D05N7YE; set => kx7D05N7YE = value; }
-        private IDvdInfo2 dvdInfo { get => MbHqDnIBJa; set => MbHqDnIBJa = value; }
-        private BarcodeReaderVF dZyqI1qO1V;
-        private int EAaDqgWbLo;
+        private IDvdControl2 dvdControl { get => dvdNavigatorControl; set => dvdNavigatorControl = value; }
+        private IDvdInfo2 dvdInfo { get => dvdNavigatorInfo; set => dvdNavigatorInfo = value; }
+        private BarcodeReaderVF frameBarcodeReader;
+        private int dvdTitle;
         private int EEnT6M6ymk;
-        private DSAudioChannelMapper EerDb0eGdP;
-        private DSResize EJtDBDxG1W;
-        private int EKrDJbIb6J;
+        private DSAudioChannelMapper audioChannelMapper4;
+        private DSResize preRendererResize;
+        private int currentVideoHeight;
         private bool ErrorHappen;
-        private EventHandler<VUMeterEventArgs> eVtTLSotCo { get => OnVUMeter; set => OnVUMeter = value; }
-        private List<string> F5DTSbOULL;
-        private EventHandler<AudioFrameBufferEventArgs> F5eThsict7 { get => OnAudioFrameBuffer; set => OnAudioFrameBuffer = value; }
-        private DSAudioChannelMapper F7EDFLThTV;
+        private EventHandler<VUMeterEventArgs> vuMeterEvent { get => OnVUMeter; set => OnVUMeter = value; }
+        private List<string> extraAudioFiles;
+        private EventHandler<AudioFrameBufferEventArgs> audioFrameEvent { get => OnAudioFrameBuffer; set => OnAudioFrameBuffer = value; }
+        private DSAudioChannelMapper audioChannelMapper1;
         private bool _faceTrackingEnabled;
-        private TimeSpan fbuDa09kca;
-        private int FChannelCount { get => KqyqiWAe9D; set => KqyqiWAe9D = value; }
-        private List<IVFVideoEffect> FCvDmvkWZq;
-        private AudioProcessor FDSOutput { get => OxdqvSxWYK; set => OxdqvSxWYK = value; }
-        private AudioProcessor FDSOutput2 { get => KNcqjApA2O; set => KNcqjApA2O = value; }
-        private EventHandler<VideoFrameBufferEventArgs> FgDTUOo3QS { get => OnVideoFrameBufferWPF; set => OnVideoFrameBufferWPF = value; }
-        private VFMediaInfoReader _fileInfo { get => wfsDstbq9Y; set => wfsDstbq9Y = value; }
-        private AudioProcessor filter_music { get => tsaqOjyQbf; set => tsaqOjyQbf = value; }
-        private AudioProcessor filter_post_output { get => kkxqPVpEkt; set => kkxqPVpEkt = value; }
-        private AudioProcessor filter_pre_output { get => KNcqjApA2O; set => KNcqjApA2O = value; }
-        private AudioProcessor filter_voice { get => OxdqvSxWYK; set => OxdqvSxWYK = value; }
-        private bool FKImVEsPAI;
-        private DSVirtualCameraSink FPfDRcqVB7;
+        private TimeSpan frameDuration;
+        private int FChannelCount { get => totalAudioStreams; set => totalAudioStreams = value; }
+        private List<IVFVideoEffect> addedVideoEffects;
+        private AudioProcessor FDSOutput { get => audioProcessor0; set => audioProcessor0 = value; }
+        private AudioProcessor FDSOutput2 { get => audioProcessor2; set => audioProcessor2 = value; }
+        private EventHandler<VideoFrameBufferEventArgs> videoFrameBufferWPFEvent { get => OnVideoFrameBufferWPF; set => OnVideoFrameBufferWPF = value; }
+        private VFMediaInfoReader _fileInfo { get => sourceFileInfo; set => sourceFileInfo = value; }
+        private AudioProcessor filter_music { get => audioProcessor1; set => audioProcessor1 = value; }
+        private AudioProcessor filter_post_output { get => audioProcessor3; set => audioProcessor3 = value; }
+        private AudioProcessor filter_pre_output { get => audioProcessor2; set => audioProcessor2 = value; }
+        private AudioProcessor filter_voice { get => audioProcessor0; set => audioProcessor0 = value; }
+        private bool seekInProgress;
+        private DSVirtualCameraSink virtualCameraSinkFilter;
         private bool fQcTjckTW6;
-        private DSSampleGrabber FQtqZ38bsC;
-        private bool frameCacheEnabled { get => lT0m5WVSst; set => lT0m5WVSst = value; }
-        private DSVLCSource FrpDfbL2ZJ;
-        private IBasicAudio fSWqMndchG;
-        private HaarObjectDetector Fv8qnR4kS8;
-        private VisioForge.Controls.UI.Dialogs.LogDialog GG6mutAZm3;
+        private DSSampleGrabber audioSampleGrabber4;
+        private bool frameCacheEnabled { get => reversePlaybackEnabled; set => reversePlaybackEnabled = value; }
+        private DSVLCSource vlcSourceFilter;
+        private IBasicAudio audioVolume2;
+        private HaarObjectDetector haarFaceDetector;
+        private VisioForge.Controls.UI.Dialogs.LogDialog debugLogDialog;
         private ILogger gJOmlUXu2O;
-        private IFilterGraph2 graphBuilder { get => cnIDkQ5QQQ; set => cnIDkQ5QQQ = value; }
-        private DSSBESource h14q7UldTG;
-        private DSAudioEnhancer h1qqSrl4MF;
+        private IFilterGraph2 graphBuilder { get => playerGraph; set => playerGraph = value; }
+        private DSSBESource sbeSourceFilter;
+        private DSAudioEnhancer audioEnhancer4;
         private int H73T8yUcLp;
-        private List<DSVideoRendererBase> hI9qWeHVkq;
-        private int[] HK6mEsOsTn;
-        private VFMeritManager HKEqYu63I9;
-        private DSVUMeter HVcqx2g6QZ;
-        private VFDVDInfoReader hW0DIi51cH;
-        private int I9YDVxIiLv;
-        private EventHandler<VUMeterMaxSampleEventArgs> IaeTGR9Hqj { get => OnVUMeterMaxSample; set => OnVUMeterMaxSample = value; }
+        private List<DSVideoRendererBase> multiScreenRenderers;
+        private int[] enhancerTimeshifts;
+        private VFMeritManager filterMeritManager;
+        private DSVUMeter vuMeterFilter;
+        private VFDVDInfoReader dvdInfoReader;
+        private int receivedFrameCount;
+        private EventHandler<VUMeterMaxSampleEventArgs> vuMeterMaxSampleEvent { get => OnVUMeterMaxSample; set => OnVUMeterMaxSample = value; }
         private int IArTEqsvZp;
         private int iFJqbAuSfH;
-        private bool IFxmdcuso2;
-        private EventHandler<EventArgs> ilGTneZq0G;
-        private int internal_filter_voice_count { get => KqyqiWAe9D; set => KqyqiWAe9D = value; }
+        private bool sentryInitialized;
+        private EventHandler<EventArgs> loopRestartedEvent;
+        private int internal_filter_voice_count { get => totalAudioStreams; set => totalAudioStreams = value; }
         private List<MultipleVideoStreamsMap> IRvToMYWey;
         private int ItLTzj4eWt;
-        private IBaseFilter Jj4qXbb6KU;
-        private EventHandler<MotionDetectionEventArgs> jo1T09wopy { get => OnMotionDetected; set => OnMotionDetected = value; }
+        private IBaseFilter audioRenderer4;
+        private EventHandler<MotionDetectionEventArgs> motionDetectedEvent { get => OnMotionDetected; set => OnMotionDetected = value; }
         private string jolDed4bPV;
         private IntPtr JVMq1JVmhR;
-        private DSSampleGrabber jxHqlfD1yx;
-        private IMediaControl jZ1DA1R7FD;
-        private List<string> K0DqNyDxpZ;
+        private DSSampleGrabber audioSampleGrabber1;
+        private IMediaControl graphControl;
+        private List<string> blackListedFilters;
         private int Kg5TtW6jbA;
-        private AudioProcessor kkxqPVpEkt;
-        private AudioProcessor KNcqjApA2O;
+        private AudioProcessor audioProcessor3;
+        private AudioProcessor audioProcessor2;
         private List<Guid> KqIDQynKje;
         private int KQwTNGd3aZ;
-        private int KqyqiWAe9D;
-        private IDvdControl2 kx7D05N7YE;
-        private VFAudioEnhancerGains[] kYrmNfQ010;
-        private Camshift L0vqgny8ca;
-        private EventHandler<BarcodeEventArgs> lgnqfeb28S;
+        private int totalAudioStreams;
+        private IDvdControl2 dvdNavigatorControl;
+        private VFAudioEnhancerGains[] enhancerOutputGains;
+        private Camshift faceTracker;
+        private EventHandler<BarcodeEventArgs> barcodeDetectedEvent;
         private Control LGpTAhTo2r;
-        private List<IntPtr> lmcDO7R2sq;
-        private bool[] LSkm81fxmd;
+        private List<IntPtr> loadedModules;
+        private bool[] enhancerAutoGain;
         private int lsUTWcBj5W;
-        private bool lT0m5WVSst;
-        private IBasicAudio lviqHD3eUt;
+        private bool reversePlaybackEnabled;
+        private IBasicAudio audioVolume3;
         private int LxFDdl0aKP;
-        private IMediaSeeking M0yDv26RLA;
-        private IVideoFrameStep m1Vqmu7SPI;
-        private IDvdInfo2 MbHqDnIBJa;
-        private IMediaControl mediaControl { get => jZ1DA1R7FD; set => jZ1DA1R7FD = value; }
+        private IMediaSeeking graphSeeking;
+        private IVideoFrameStep graphFrameStep;
+        private IDvdInfo2 dvdNavigatorInfo;
+        private IMediaControl mediaControl { get => graphControl; set => graphControl = value; }
         private IMediaEventEx mediaEvent;
         private VFMediaInfoReader mediaInfo;
-        private IMediaSeeking _mediaSeeking { get => M0yDv26RLA; set => M0yDv26RLA = value; }
-        private IMediaSeeking mediaSeeking { get => M0yDv26RLA; set => M0yDv26RLA = value; }
-        private bool mH5qcSl47h;
-        private DSInfTee mjlqplvSb4;
-        private IBaseFilter MmCqKnILJN;
-        private DSCatFilter MPgDoIwmYD;
+        private IMediaSeeking _mediaSeeking { get => graphSeeking; set => graphSeeking = value; }
+        private IMediaSeeking mediaSeeking { get => graphSeeking; set => graphSeeking = value; }
+        private bool faceDetectionNeeded;
+        private DSInfTee screenInfTee;
+        private IBaseFilter audioRenderer2;
+        private DSCatFilter customVideoDecoder;
         private List<MultiScreenItem> multiScreenItems = new List<MultiScreenItem>();
-        private List<DSVideoRendererBase> _multiscreenWindows { get => hI9qWeHVkq; set => hI9qWeHVkq = value; }
-        private DSNDISender _ndiOutputFilter { get => AVEDr4apI5; set => AVEDr4apI5 = value; }
-        private int noTD2DcxYS;
-        private List<FifMCXM0DFQawfVcZY.SSHERPaBH3XjVyN5a6> NsNmyQkue3;
-        private IBaseFilter ntdqhuLY0n;
-        private byte[] nvUDwqJiwg;
-        private bool NZnDCcZ4Tr;
-        private AFMotionDetector O1EDGvYfNy;
-        private VFGraphCallbacks o1FDg4lvYR;
-        private IBaseFilter OAfq2qf1S4;
-        private EventHandler<EventArgs> OG5TgTBVV1 { get => OnPause; set => OnPause = value; }
-        private object OmjexvaO9v = new object();
-        private List<VFOSDLayer> OonDUVtiUZ;
-        private DSCatFilter oOnDWeep9e;
+        private List<DSVideoRendererBase> _multiscreenWindows { get => multiScreenRenderers; set => multiScreenRenderers = value; }
+        private DSNDISender _ndiOutputFilter { get => ndiSenderFilter; set => ndiSenderFilter = value; }
+        private int currentVideoWidth;
+        private List<FifMCXM0DFQawfVcZY.SSHERPaBH3XjVyN5a6> rendererExtraInputs;
+        private IBaseFilter colorSpaceConverter;
+        private byte[] motionMatrixBytes;
+        private bool videoStreamPresent;
+        private AFMotionDetector motionDetectorAForge;
+        private VFGraphCallbacks graphFilterCallbacks;
+        private IBaseFilter sourceSplitter;
+        private EventHandler<EventArgs> pauseEvent { get => OnPause; set => OnPause = value; }
+        private object videoEffectsLock = new object();
+        private List<VFOSDLayer> osdLayerList;
+        private DSCatFilter customAudioDecoder4;
         private Control _ownerForm;
-        private AudioProcessor OxdqvSxWYK;
-        private DSSampleGrabber p6pDj8Sy31;
-        private VFAudioEnhancerGains[] Pghm6xJhCM;
-        private List<string> _pipSources { get => z7VqtMnZLI; set => z7VqtMnZLI = value; }
-        private VFEventWorker pSWq5gOg2I;
-        private bool PvcTPBKZg0;
+        private AudioProcessor audioProcessor0;
+        private DSSampleGrabber mainVideoSampleGrabber;
+        private VFAudioEnhancerGains[] enhancerInputGains;
+        private List<string> _pipSources { get => pipSourceNames; set => pipSourceNames = value; }
+        private VFEventWorker playerEventWorker;
+        private bool stopInProgress;
         private int Q8RTbLCLFf;
-        private MFPMotionDetector QGtqr7PX2N;
-        private DSNetworkSourceWMV QxdDN95PoZ;
-        private List<IntPtr> releasePointers { get => lmcDO7R2sq; set => lmcDO7R2sq = value; }
+        private MFPMotionDetector motionDetectorMFP;
+        private DSNetworkSourceWMV mmsSourceFilter;
+        private List<IntPtr> releasePointers { get => loadedModules; set => loadedModules = value; }
         private DSResize _resizeFilter;
-        private DSVideoRendererBase rg0DchXwYU;
-        private DXVideoEffectsProcessor11 rHQD4NIwYa;
-        private List<string> rpWTp8d5Z6;
-        private IAsyncExControl RrxDzpV2bt;
+        private DSVideoRendererBase mainVideoRenderer;
+        private DXVideoEffectsProcessor11 dxEffectsProcessor;
+        private List<string> audioRendererDeviceNames;
+        private IAsyncExControl asyncExSourceControl;
         // The frame loop's bitmap handlers: OnVideoFrameBitmap's and those of its older name, OnBitmap.
         private EventHandler<VideoFrameBitmapEventArgs> rUMTJIIpsd => OnVideoFrameBitmap + OnBitmap;
-        private bool RxgqRnSH3l;
-        private IBaseFilter rYBqCoBAxV;
-        private IBasicAudio RYnq9oUgvE;
-        private IBaseFilter S6AqeU3ncv;
-        private DSAudioEnhancer s9Kq44dPPb;
-        private DSAudioChannelMapper scuDtC4Od0;
-        private PixelFormat SdnDyvyvn3;
-        private DSBaseFilter SdNqJYA4tJ;
+        private bool faceTrackingReady;
+        private IBaseFilter audioOutputFilter;
+        private IBasicAudio audioVolume4;
+        private IBaseFilter mainSourceFilter;
+        private DSAudioEnhancer audioEnhancer1;
+        private DSAudioChannelMapper audioChannelMapper2;
+        private PixelFormat lastFramePixelFormat;
+        private DSBaseFilter yuvToRgbFilter;
         private int sE1DKxnoFF;
-        private IBaseFilter _sourceFilter { get => S6AqeU3ncv; set => S6AqeU3ncv = value; }
-        private byte[] sSUDx7MHe3;
+        private IBaseFilter _sourceFilter { get => mainSourceFilter; set => mainSourceFilter = value; }
+        private byte[] lastFrameBytes;
         private TimeSpan startPosition;
-        private ICaptureGraphBuilder2 syIT42bEUC;
+        private ICaptureGraphBuilder2 captureBuilder;
         private int Tb8Ti79OSk;
-        private EventHandler<NewFilePlaybackEventArgs> tLjTrT1JJ4;
-        private int TluDZAyFM9;
-        private List<string> TMcq6AtrNI;
-        private EventHandler<AFFaceDetectionEventArgs> ToWT2w2ZHr { get => OnFaceDetected; set => OnFaceDetected = value; }
+        private EventHandler<NewFilePlaybackEventArgs> newFilePlaybackStartedEvent;
+        private int lastFrameHeight;
+        private List<string> videoFilters;
+        private EventHandler<AFFaceDetectionEventArgs> faceDetectedEvent { get => OnFaceDetected; set => OnFaceDetected = value; }
         private int _trialMode;
-        private AudioProcessor tsaqOjyQbf;
-        private List<string> uAFD6b5e1i;
-        private bool uCtmK7vFKo;
-        private DSSampleGrabber Uddqu7q245;
-        private DSAudioEnhancer UGiqoSJZwH;
-        private IBasicAudio uibqadwqpD;
-        private IAMStreamSelect UKJqLx0jl8;
-        private bool ULnmYAP3wq;
-        private DSCatFilter Uo2DihpvVU;
-        private int uv7DTdvn1U;
+        private AudioProcessor audioProcessor1;
+        private List<string> directShowFilterNames;
+        private bool telemetryEnabled;
+        private DSSampleGrabber audioSampleGrabber2;
+        private DSAudioEnhancer audioEnhancer2;
+        private IBasicAudio audioVolume1;
+        private IAMStreamSelect streamSelector;
+        private bool debugModeEnabled;
+        private DSCatFilter customAudioDecoder3;
+        private int dvdChapter;
         private bool UvaTvvoGVJ;
-        private bool V5nm3v60f5;
-        private IntPtr VafD9Wh2lU;
-        private double VaoDLApZgC;
-        private DSVideoEffectsPro _videoEffectsFilter { get => yDwDPhVjC0; set => yDwDPhVjC0 = value; }
+        private bool messageDialogsDisabled;
+        private IntPtr videoFrameBufferCopy;
+        private double currentVideoFrameRate;
+        private DSVideoEffectsPro _videoEffectsFilter { get => videoEffectsProFilter; set => videoEffectsProFilter = value; }
         private object _videoEffectsOptions;
-        private MFPVideoEffectsProcessor _videoEffectsProcessor { get => BQMqA2DoI0; set => BQMqA2DoI0 = value; }
-        private List<string> _videoFilters { get => TMcq6AtrNI; set => TMcq6AtrNI = value; }
+        private MFPVideoEffectsProcessor _videoEffectsProcessor { get => mfpEffectsProcessor; set => mfpEffectsProcessor = value; }
+        private List<string> _videoFilters { get => videoFilters; set => videoFilters = value; }
         private DSSampleGrabber _videoFormat;
         private IntPtr videoFormatMemory;
-        private double _videoFrameRate { get => VaoDLApZgC; set => VaoDLApZgC = value; }
-        private bool _videoPresent { get => NZnDCcZ4Tr; set => NZnDCcZ4Tr = value; }
-        private DSVideoRendererBase _videoRenderer { get => rg0DchXwYU; set => rg0DchXwYU = value; }
-        private DSVideoRendererBase videoRenderer { get => rg0DchXwYU; set => rg0DchXwYU = value; }
+        private double _videoFrameRate { get => currentVideoFrameRate; set => currentVideoFrameRate = value; }
+        private bool _videoPresent { get => videoStreamPresent; set => videoStreamPresent = value; }
+        private DSVideoRendererBase _videoRenderer { get => mainVideoRenderer; set => mainVideoRenderer = value; }
+        private DSVideoRendererBase videoRenderer { get => mainVideoRenderer; set => mainVideoRenderer = value; }
         private List<string> videoStreams;
         private IDisposable videoStreamsInfo;
         private Control videoView { get => LGpTAhTo2r; set => LGpTAhTo2r = value; }
         private IVideoWindow videoWindow;
-        private string vJ4m7oO1t5;
+        private string currentFilenameOrURL;
         private int VJeqTTr5yg;
-        private VUMeterProcessor WamqyOnJAK;
-        private IBaseFilter wetqdHXJwa;
-        private VFMediaInfoReader wfsDstbq9Y;
-        private EventHandler<EventArgs> WkIT9Rls4t;
-        private DSCatFilter WPBDSDD8N2;
-        private int WPmTHBsycq;
-        private EventHandler<FilterEventArgs> wQJTqtFD3n { get => OnFilterAdded; set => OnFilterAdded = value; }
-        private DSSampleGrabber xebqV8fcVf;
-        private Queue<IntPtr> xFgTav4XNC;
-        private int XIdmeukdlK;
-        private bool xmmTBr7Poh;
-        private TimeSpan XruDMWxSQe;
-        private bool XUyDXF67KJ;
+        private VUMeterProcessor proVUMeter;
+        private IBaseFilter audioRenderer3;
+        private VFMediaInfoReader sourceFileInfo;
+        private EventHandler<EventArgs> dvdChapterChangedEvent;
+        private DSCatFilter customAudioDecoder1;
+        private int frameCacheStepsBack;
+        private EventHandler<FilterEventArgs> filterAddedEvent { get => OnFilterAdded; set => OnFilterAdded = value; }
+        private DSSampleGrabber audioSampleGrabber3;
+        private Queue<IntPtr> frameCache;
+        private int vuMeterProVolume;
+        private bool audioStreamPresent;
+        private TimeSpan firstFrameStartTime;
+        private bool frameInProgress;
         private string yaLDhVk0eG;
-        private DSCatFilter yDpDpXt73C;
-        private DSVideoEffectsPro yDwDPhVjC0;
+        private DSCatFilter customAudioDecoder2;
+        private DSVideoEffectsPro videoEffectsProFilter;
         private int yjJD37sjKE;
-        private EventHandler<AudioLevelEventArgs> YoHTw7sYMg { get => OnAudioLevel; set => OnAudioLevel = value; }
+        private EventHandler<AudioLevelEventArgs> audioLevelEvent { get => OnAudioLevel; set => OnAudioLevel = value; }
         private int YQgT55tR9G;
-        private VideoRendererSettingsBase YV2mU2NMLe { get => _videoRendererSettings; set => _videoRendererSettings = value; }
-        private Bitmap YZSDlD3clh;
-        private EventHandler<VideoFrameBufferEventArgs> z1FT7FDyxm { get => OnVideoFrameBuffer; set => OnVideoFrameBuffer = value; }
-        private SerilogObservableWorker z2rmXfwL9c;
-        private List<string> z7VqtMnZLI;
-        private string zU3qz2gDIb;
+        private VideoRendererSettingsBase rendererSettings { get => _videoRendererSettings; set => _videoRendererSettings = value; }
+        private Bitmap lastFrameBitmap;
+        private EventHandler<VideoFrameBufferEventArgs> videoFrameBufferEvent { get => OnVideoFrameBuffer; set => OnVideoFrameBuffer = value; }
+        private SerilogObservableWorker loggerObserver;
+        private List<string> pipSourceNames;
+        private string debugFolder;
         private int zUBTfOgx7Z;
     }
 }
