@@ -1,4 +1,4 @@
-// Members of MediaPlayerSlave that pieces 19-30 and the named pieces call and no piece declares, written from their
+// Members of MediaPlayerSlave that the other pieces call and no piece declares, written from their
 // uses: the constructors, the host hooks, the teardown of a graph, the reverse-playback cache's release, the settings
 // file, and the obfuscator's call proxies.
 using System;
@@ -294,7 +294,7 @@ namespace VisioForge.Controls.MediaPlayer
             return CharUtils.CalculateKeyByte(value, shift, shift2, mask);
         }
 
-        // The code's hidden strings that Slave.22 reads through proxies of its own: each gives a reference to its entry
+        // The code's hidden strings that PlayPositionLicenseKey reads through proxies of its own: each gives a reference to its entry
         // ("#" and its name), never text.
         private static string BKTWwj2cypjVgf2MxYs() => "#" + nameof(BKTWwj2cypjVgf2MxYs);
 

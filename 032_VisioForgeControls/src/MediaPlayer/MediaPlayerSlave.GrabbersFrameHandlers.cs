@@ -1,5 +1,5 @@
 // Graph steps and frame handlers of MediaPlayerSlave that its build (BWGIM6MPr, CreateDVDSource, the audio chain) calls
-// and no piece declared, written from their calls; 020's PlayMainPlus steps and the left-out Slave.17 (the same steps
+// and no piece declared, written from their calls; 020's PlayMainPlus steps and the left-out EffectsGrabberInit piece (the same steps
 // of another version) are the model.
 using System;
 using System.Drawing.Imaging;

@@ -5,10 +5,10 @@ namespace VisioForge.Controls.MediaPlayer
 {
     public sealed partial class MediaPlayerSlave
     {
-        /// <summary>The class logger (MediaPlayer.Obfuscated.cs), under the name the obfuscated pieces use.</summary>
+        /// <summary>The class logger (MediaPlayerSlave.FieldsAudioEffectsAdd.cs), under the name the obfuscated pieces use.</summary>
         private static Logger wqnV83rjyv => logger;
 
-        // Proxies that hand back one of the code's hidden strings (Slave 11, 12, 16): each gives a reference to its
+        // Proxies that hand back one of the code's hidden strings (BuildGraph, MemorySourceFilters, DVDSourceAudioChain): each gives a reference to its
         // entry, never text.
         private static string Q1rKO4nZZdlBE5YFPDg() => "#" + nameof(Q1rKO4nZZdlBE5YFPDg);
 
@@ -47,7 +47,7 @@ namespace VisioForge.Controls.MediaPlayer
             public static string DVDNavigator_CreateFailed => "Unable to create the DVD navigator";
         }
 
-        /// <summary>The player's messages MediaPlayerControl.Slave reads, from their names.</summary>
+        /// <summary>The player's messages MediaPlayerSlave.VolumeDVDNavigation reads, from their names.</summary>
         private static class Resources
         {
             public static string MediaPlayerCore_Audio_Stream_Set_Fail => "Unable to set the audio stream";
@@ -77,7 +77,7 @@ namespace VisioForge.Controls.MediaPlayer
         }
 
         /// <summary>
-        /// The code's hidden embedded items (Slave.29's GetEmbeddedItemNN): each gives a reference to its entry, never
+        /// The code's hidden embedded items (GraphScreenHelpers's GetEmbeddedItemNN): each gives a reference to its entry, never
         /// its content.
         /// </summary>
         private sealed class EmbeddedData
