@@ -23,8 +23,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public event EventHandler<EventArgs> OnDVDChapterChanged
         {
-            add { this.noX5sKHxwP += value; }
-            remove { this.noX5sKHxwP -= value; }
+            add { this._onDVDChapterChanged += value; }
+            remove { this._onDVDChapterChanged -= value; }
         }
 
         /// <summary>
@@ -32,8 +32,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public event EventHandler<DVDDomainChangedEventArgs> OnDVDDomainChanged
         {
-            add { this.c5k5lkCwAn += value; }
-            remove { this.c5k5lkCwAn -= value; }
+            add { this._onDVDDomainChanged += value; }
+            remove { this._onDVDDomainChanged -= value; }
         }
 
         /// <summary>
@@ -41,8 +41,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public event EventHandler<DVDParentalLevelChangedEventArgs> OnDVDParentalLevelChanged
         {
-            add { this.yg15JqhyM9 += value; }
-            remove { this.yg15JqhyM9 -= value; }
+            add { this._onDVDParentalLevelChanged += value; }
+            remove { this._onDVDParentalLevelChanged -= value; }
         }
 
         /// <summary>
@@ -50,8 +50,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public event EventHandler<DVDEventArgs> OnDVDPlaybackError
         {
-            add { this.Ex459enVAI += value; }
-            remove { this.Ex459enVAI -= value; }
+            add { this._onDVDPlaybackError += value; }
+            remove { this._onDVDPlaybackError -= value; }
         }
 
         /// <summary>
@@ -59,8 +59,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public event EventHandler<EventArgs> OnDVDTitleChanged
         {
-            add { this.GDM5qW85jk += value; }
-            remove { this.GDM5qW85jk -= value; }
+            add { this._onDVDTitleChanged += value; }
+            remove { this._onDVDTitleChanged -= value; }
         }
 
         /// <summary>
@@ -68,8 +68,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public event EventHandler<FilterEventArgs> OnFilterAdded
         {
-            add { this.QwM54rjthM += value; }
-            remove { this.QwM54rjthM -= value; }
+            add { this._onFilterAdded += value; }
+            remove { this._onFilterAdded -= value; }
         }
 
         /// <summary>
@@ -77,8 +77,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public event EventHandler<ErrorsEventArgs> OnError
         {
-            add { this.Mxf5etfKUO += value; }
-            remove { this.Mxf5etfKUO -= value; }
+            add { this._onErrorEvent += value; }
+            remove { this._onErrorEvent -= value; }
         }
 
         /// <summary>
@@ -86,8 +86,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public event EventHandler<AudioFrameBufferEventArgs> OnAudioFrameBuffer
         {
-            add { this.IqN56ogV95 += value; }
-            remove { this.IqN56ogV95 -= value; }
+            add { this._onAudioFrameBuffer += value; }
+            remove { this._onAudioFrameBuffer -= value; }
         }
 
         /// <summary>
@@ -95,8 +95,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public event EventHandler<VideoFrameBufferEventArgs> OnVideoFrameBuffer
         {
-            add { this.JZa5mUaeTC += value; }
-            remove { this.JZa5mUaeTC -= value; }
+            add { this._onVideoFrameBuffer += value; }
+            remove { this._onVideoFrameBuffer -= value; }
         }
 
         /// <summary>
@@ -104,8 +104,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public event EventHandler<VideoFrameBufferEventArgs2> OnVideoFrameBuffer2
         {
-            add { this.pB15THaK9V += value; }
-            remove { this.pB15THaK9V -= value; }
+            add { this._onVideoFrameBuffer2 += value; }
+            remove { this._onVideoFrameBuffer2 -= value; }
         }
 
         /// <summary>
@@ -113,8 +113,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public event EventHandler<VideoFrameBufferEventArgs> OnVideoFrameBuffer32
         {
-            add { this.uDp5LKMy1R += value; }
-            remove { this.uDp5LKMy1R -= value; }
+            add { this._onVideoFrameBuffer32 += value; }
+            remove { this._onVideoFrameBuffer32 -= value; }
         }
 
         #endregion
@@ -128,7 +128,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             // The handler is read once into a local. The null check and the call then act on the
             // same delegate, even if a subscriber is removed in between.
-            var handler = this.noX5sKHxwP;
+            var handler = this._onDVDChapterChanged;
             if (handler != null)
             {
                 handler(this, e);
@@ -142,7 +142,7 @@ namespace VisioForge.Controls.MediaPlayer
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void RaiseDVDDomainChanged(DVDDomainChangedEventArgs e)
         {
-            var handler = this.c5k5lkCwAn;
+            var handler = this._onDVDDomainChanged;
             if (handler != null)
             {
                 handler(this, e);
@@ -156,7 +156,7 @@ namespace VisioForge.Controls.MediaPlayer
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void RaiseDVDPlaybackError(DVDEventArgs e)
         {
-            var handler = this.Ex459enVAI;
+            var handler = this._onDVDPlaybackError;
             if (handler != null)
             {
                 handler(this, e);
@@ -170,7 +170,7 @@ namespace VisioForge.Controls.MediaPlayer
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void RaiseDVDTitleChanged(EventArgs e)
         {
-            var handler = this.GDM5qW85jk;
+            var handler = this._onDVDTitleChanged;
             if (handler != null)
             {
                 handler(this, e);
@@ -257,7 +257,7 @@ namespace VisioForge.Controls.MediaPlayer
             // nothing is shown, but the method still reports success.
             if (this.MxH5cwg1gM == null)
             {
-                if (this.QBn5uPU9Mu != null)
+                if (this._onVideoFrameBufferWPF != null)
                 {
                     // The frame is copied into the shared managed buffer before the callback sees
                     // it. The callback therefore gets that buffer and never the cached unmanaged
@@ -270,7 +270,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     ex = new VideoFrameBufferEventArgs(ref this.twKpFTbFYB, this.AplpTWVwqI, this.Ec2pmde0nc,
                         PixelFormat.Format24bppRgb, 0, 0, ref pressed, string.Empty);
-                    this.QBn5uPU9Mu(this, ex);
+                    this._onVideoFrameBufferWPF(this, ex);
                 }
 
                 return true;

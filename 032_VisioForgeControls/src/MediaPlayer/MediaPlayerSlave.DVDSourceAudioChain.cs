@@ -400,8 +400,8 @@ namespace VisioForge.Controls.MediaPlayer
                 SetVUMeterBitsPerSample(gfFVG8vqAB, GetSampleGrabberBitsPerSample(UXeVNaQejb));
                 gfFVG8vqAB.BlockAlign = GetSampleGrabberBlockAlign(UXeVNaQejb);
 
-                gfFVG8vqAB.OnAudioVUMeter -= HHC5QKKHUH;
-                gfFVG8vqAB.OnAudioVUMeter += HHC5QKKHUH;
+                gfFVG8vqAB.OnAudioVUMeter -= _onAudioVUMeter;
+                gfFVG8vqAB.OnAudioVUMeter += _onAudioVUMeter;
 
                 // The meter starts only after its format is set. Any failure is swallowed, and
                 // playback goes on without the meter.
@@ -429,14 +429,14 @@ namespace VisioForge.Controls.MediaPlayer
                 v3PVIg4BsA.BitsPerSample = GetSampleGrabberBitsPerSample(UXeVNaQejb);
                 SetNAVUMeterVolume(v3PVIg4BsA, dWgVcsBEFx);
 
-                v3PVIg4BsA.OnAudioVolume -= Ktk5ORYnXe;
-                v3PVIg4BsA.OnAudioVolume += Ktk5ORYnXe;
+                v3PVIg4BsA.OnAudioVolume -= _onAudioVUMeterProVolume;
+                v3PVIg4BsA.OnAudioVolume += _onAudioVUMeterProVolume;
 
-                v3PVIg4BsA.OnFFTCalculated -= O1J522N2w2;
-                v3PVIg4BsA.OnFFTCalculated += O1J522N2w2;
+                v3PVIg4BsA.OnFFTCalculated -= _onAudioVUMeterProFFTCalculated;
+                v3PVIg4BsA.OnFFTCalculated += _onAudioVUMeterProFFTCalculated;
 
-                v3PVIg4BsA.OnMaximumCalculated -= dJq5bXK0wu;
-                v3PVIg4BsA.OnMaximumCalculated += dJq5bXK0wu;
+                v3PVIg4BsA.OnMaximumCalculated -= _onAudioVUMeterProMaximumCalculated;
+                v3PVIg4BsA.OnMaximumCalculated += _onAudioVUMeterProMaximumCalculated;
 
                 InitNAVUMeter(v3PVIg4BsA);
             }

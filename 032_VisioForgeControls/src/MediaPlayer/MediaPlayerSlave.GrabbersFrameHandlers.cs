@@ -119,7 +119,7 @@ namespace VisioForge.Controls.MediaPlayer
                     SuppressNoise = AForge_Motion_Detection_SuppressNoise,
                 };
 
-                afMotionDetector.OnMotionDetection += (sender, e) => uDdV7NAODy?.Invoke(this, e);
+                afMotionDetector.OnMotionDetection += (sender, e) => _onAForgeMotionDetection?.Invoke(this, e);
                 afMotionDetector.Init();
             }
 
@@ -197,11 +197,11 @@ namespace VisioForge.Controls.MediaPlayer
 
                 Marshal.Copy(buffer, twKpFTbFYB, 0, bufferLen);
 
-                if (JZa5mUaeTC != null)
+                if (_onVideoFrameBuffer != null)
                 {
                     bool updateData = false;
                     long timeMs = (long)(time * 1000);
-                    JZa5mUaeTC(this, new VideoFrameBufferEventArgs(buffer, bufferLen, width, height, bufferLen / height, RAWImageColorSpace.RGB24, YdfpLSs5Qe, timeMs, timeMs, ref updateData, VFVideoStreamType.Unknown));
+                    _onVideoFrameBuffer(this, new VideoFrameBufferEventArgs(buffer, bufferLen, width, height, bufferLen / height, RAWImageColorSpace.RGB24, YdfpLSs5Qe, timeMs, timeMs, ref updateData, VFVideoStreamType.Unknown));
                 }
             }
             catch (Exception ex)
@@ -225,7 +225,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             var matrix = new byte[e.BufferLen];
             Marshal.Copy(e.Buffer, matrix, 0, e.BufferLen);
-            q4757ZK2BN?.Invoke(this, new MotionDetectionEventArgs(e.Similarity, matrix));
+            _onMotion?.Invoke(this, new MotionDetectionEventArgs(e.Similarity, matrix));
         }
 
         /// <summary>
@@ -261,7 +261,7 @@ namespace VisioForge.Controls.MediaPlayer
                     v3PVIg4BsA?.ProcessFrame(args);
                 }
 
-                IqN56ogV95?.Invoke(this, args);
+                _onAudioFrameBuffer?.Invoke(this, args);
             }
             catch (Exception ex)
             {

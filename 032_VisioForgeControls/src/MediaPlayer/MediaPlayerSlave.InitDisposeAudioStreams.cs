@@ -68,9 +68,9 @@ namespace VisioForge.Controls.MediaPlayer
             {
                // The failure is reported only if a handler is attached. Otherwise it is silently
                // ignored.
-               if (this.Mxf5etfKUO != null)
+               if (this._onErrorEvent != null)
                 {
-                    this.Mxf5etfKUO(this, new VisioForge.Types.ErrorsEventArgs(DebugLevel.Debug_Errors, "Unable to init NLog. Error reporting disabled."));
+                    this._onErrorEvent(this, new VisioForge.Types.ErrorsEventArgs(DebugLevel.Debug_Errors, "Unable to init NLog. Error reporting disabled."));
                 }
             }
         }

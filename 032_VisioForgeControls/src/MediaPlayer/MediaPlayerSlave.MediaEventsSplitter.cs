@@ -41,7 +41,7 @@ namespace VisioForge.Controls.MediaPlayer
                             // The stop event is raised before the rewind and carries the last
                             // position. If reading the position fails, 0 is reported. Status
                             // becomes Stopped only when a handler is attached.
-                            if (YPa58cNVU8 != null)
+                            if (_onStop != null)
                             {
                                 int position = 0;
 
@@ -53,7 +53,7 @@ namespace VisioForge.Controls.MediaPlayer
                                 {
                                 }
 
-                                YPa58cNVU8(this, new StopEventArgs(position));
+                                _onStop(this, new StopEventArgs(position));
 
                                 Status = VFMediaPlayerStatus.Stopped;
                             }
@@ -292,12 +292,12 @@ namespace VisioForge.Controls.MediaPlayer
                         break;
                     }
                 case EventCode.DvdParentalLevelChange:
-                    if (yg15JqhyM9 != null)
+                    if (_onDVDParentalLevelChanged != null)
                     {
                         bool continuePlaying = true;
 
                         // raise an event and return the value from user
-                        this.yg15JqhyM9(this, new DVDParentalLevelChangedEventArgs(ref continuePlaying));
+                        this._onDVDParentalLevelChanged(this, new DVDParentalLevelChangedEventArgs(ref continuePlaying));
 
                         this.ciKp78Grvu.AcceptParentalLevelChange(continuePlaying);
                     }

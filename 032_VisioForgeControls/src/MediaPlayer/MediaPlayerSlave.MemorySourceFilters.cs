@@ -179,7 +179,7 @@ namespace VisioForge.Controls.MediaPlayer
             barcodereader.BarcodeType = Barcode_Reader_Type;
             O6sVhvQod6 = barcodereader;
             // The reader is fully configured before the handler is attached.
-            O6sVhvQod6.OnBarcode += en6VCVL5l4;
+            O6sVhvQod6.OnBarcode += _onBarcodeDetected;
         }
 
         /// <summary>

@@ -320,7 +320,7 @@ namespace VisioForge.Controls.MediaPlayer
                 source.IndependentGraph = false;
                 nGUpzNUQgt = source;
 
-                nGUpzNUQgt.OnStop += (sender, e) => GoS5C3OrTT?.Invoke(sender, e);
+                nGUpzNUQgt.OnStop += (sender, e) => _onNetworkSourceStop?.Invoke(sender, e);
 
                 if (!nGUpzNUQgt.Init(SoxpCUB1B1))
                 {

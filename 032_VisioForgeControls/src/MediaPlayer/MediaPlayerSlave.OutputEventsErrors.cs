@@ -21,8 +21,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public event EventHandler<VideoFrameBufferEventArgs> OnVideoFrameBufferWPF
         {
-            add { this.QBn5uPU9Mu += value; }
-            remove { this.QBn5uPU9Mu -= value; }
+            add { this._onVideoFrameBufferWPF += value; }
+            remove { this._onVideoFrameBufferWPF -= value; }
         }
 
         /// <summary>
@@ -31,8 +31,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public event EventHandler<VideoFrameBitmapEventArgs> OnVideoFrameBitmap
         {
-            add { this.dwt5H1jDvN += value; }
-            remove { this.dwt5H1jDvN -= value; }
+            add { this._onVideoFrameBitmap += value; }
+            remove { this._onVideoFrameBitmap -= value; }
         }
 
         #endregion
@@ -44,8 +44,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public event EventHandler<VUMeterEventArgs> OnAudioVUMeter
         {
-            add { this.HHC5QKKHUH += value; }
-            remove { this.HHC5QKKHUH -= value; }
+            add { this._onAudioVUMeter += value; }
+            remove { this._onAudioVUMeter -= value; }
         }
 
         /// <summary>
@@ -53,8 +53,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public event EventHandler<AudioLevelEventArgs> OnAudioVUMeterProVolume
         {
-            add { this.Ktk5ORYnXe += value; }
-            remove { this.Ktk5ORYnXe -= value; }
+            add { this._onAudioVUMeterProVolume += value; }
+            remove { this._onAudioVUMeterProVolume -= value; }
         }
 
         /// <summary>
@@ -62,8 +62,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public event EventHandler<VUMeterFFTEventArgs> OnAudioVUMeterProFFTCalculated
         {
-            add { this.O1J522N2w2 += value; }
-            remove { this.O1J522N2w2 -= value; }
+            add { this._onAudioVUMeterProFFTCalculated += value; }
+            remove { this._onAudioVUMeterProFFTCalculated -= value; }
         }
 
         /// <summary>
@@ -71,8 +71,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public event EventHandler<VUMeterMaxSampleEventArgs> OnAudioVUMeterProMaximumCalculated
         {
-            add { this.dJq5bXK0wu += value; }
-            remove { this.dJq5bXK0wu -= value; }
+            add { this._onAudioVUMeterProMaximumCalculated += value; }
+            remove { this._onAudioVUMeterProMaximumCalculated -= value; }
         }
 
         #endregion
@@ -84,8 +84,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public event EventHandler<MotionDetectionEventArgs> OnMotion
         {
-            add { this.q4757ZK2BN += value; }
-            remove { this.q4757ZK2BN -= value; }
+            add { this._onMotion += value; }
+            remove { this._onMotion -= value; }
         }
 
         #endregion
@@ -97,8 +97,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public event EventHandler<EventArgs> OnNetworkSourceStop
         {
-            add { this.GoS5C3OrTT += value; }
-            remove { this.GoS5C3OrTT -= value; }
+            add { this._onNetworkSourceStop += value; }
+            remove { this._onNetworkSourceStop -= value; }
         }
 
         #endregion
@@ -109,8 +109,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// <remarks><para>This event allows you to retrieve current media information. You may do this manually using GetCurrentMediaInfo method.</para></remarks>
         public event EventHandler<EventArgs> OnStart
         {
-            add { this.kqF50YhaIS += value; }
-            remove { this.kqF50YhaIS -= value; }
+            add { this._onStart += value; }
+            remove { this._onStart -= value; }
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             // Copying the delegate to a local first means an unsubscribe on another thread between
             // the null check and the call cannot leave a null to invoke.
-            var eh = this.kqF50YhaIS;
+            var eh = this._onStart;
             eh?.Invoke(this, e);
         }
 
@@ -131,8 +131,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public event EventHandler<StopEventArgs> OnStop
         {
-            add { this.YPa58cNVU8 += value; }
-            remove { this.YPa58cNVU8 -= value; }
+            add { this._onStop += value; }
+            remove { this._onStop -= value; }
         }
 
         /// <summary>
@@ -179,8 +179,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public event EventHandler<AFMotionDetectionEventArgs> OnAForgeMotionDetection
         {
-            add { this.uDdV7NAODy += value; }
-            remove { this.uDdV7NAODy -= value; }
+            add { this._onAForgeMotionDetection += value; }
+            remove { this._onAForgeMotionDetection -= value; }
         }
 
         #region Barcode
@@ -190,8 +190,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public event EventHandler<BarcodeEventArgs> OnBarcodeDetected
         {
-            add { this.en6VCVL5l4 += value; }
-            remove { this.en6VCVL5l4 -= value; }
+            add { this._onBarcodeDetected += value; }
+            remove { this._onBarcodeDetected -= value; }
         }
 
 
@@ -224,7 +224,7 @@ namespace VisioForge.Controls.MediaPlayer
             ErrorHappen = true;
 
             // With no subscribers there is nothing to deliver, and no marshalling is attempted.
-            if (this.Mxf5etfKUO == null)
+            if (this._onErrorEvent == null)
             {
                 return;
             }
@@ -247,7 +247,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     // The host exists but has no handle yet, so handlers run on the calling thread
                     // instead.
-                    this.Mxf5etfKUO.Invoke(this, args);
+                    this._onErrorEvent.Invoke(this, args);
                     return;
                 }
 
@@ -265,12 +265,12 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     // If marshalling through it throws, subscribers still get the error on the
                     // calling thread.
-                    this.Mxf5etfKUO.Invoke(this, args);
+                    this._onErrorEvent.Invoke(this, args);
                     return;
                 }
 
                 // Neither target was available, so handlers run on the calling thread.
-                this.Mxf5etfKUO.Invoke(this, args);
+                this._onErrorEvent.Invoke(this, args);
             }
             catch
             {
@@ -282,12 +282,12 @@ namespace VisioForge.Controls.MediaPlayer
         {
             // Handlers may have been removed between the queued call and its run on the host
             // thread, so the check is repeated here.
-            if (this.Mxf5etfKUO == null)
+            if (this._onErrorEvent == null)
             {
                 return;
             }
 
-            this.Mxf5etfKUO.Invoke(this, e);
+            this._onErrorEvent.Invoke(this, e);
         }
 
         /// <summary>
@@ -298,7 +298,7 @@ namespace VisioForge.Controls.MediaPlayer
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void Error(string level, string message)
         {
-            if (this.Mxf5etfKUO == null)
+            if (this._onErrorEvent == null)
             {
                 return;
             }
@@ -315,15 +315,15 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // Unlike the engine error path, these messages are raised with a null sender and
                 // on the calling thread, with no marshalling.
-                this.Mxf5etfKUO.Invoke(null, new ErrorsEventArgs(DebugLevel.Debug, message));
+                this._onErrorEvent.Invoke(null, new ErrorsEventArgs(DebugLevel.Debug, message));
             }
             else if (level == "Error")
             {
-                this.Mxf5etfKUO.Invoke(null, new ErrorsEventArgs(DebugLevel.Error, message));
+                this._onErrorEvent.Invoke(null, new ErrorsEventArgs(DebugLevel.Error, message));
             }
             else if (level == "Warn")
             {
-                this.Mxf5etfKUO.Invoke(null, new ErrorsEventArgs(DebugLevel.Warning, message));
+                this._onErrorEvent.Invoke(null, new ErrorsEventArgs(DebugLevel.Warning, message));
             }
         }
 

@@ -113,7 +113,7 @@ namespace VisioForge.Controls.MediaPlayer
                         // that handler at the end. A failed read leaves it at 0.
                         int fPosition = 0;
 
-                        if (YPa58cNVU8 != null)
+                        if (_onStop != null)
                         {
                             try
                             {
@@ -167,11 +167,11 @@ namespace VisioForge.Controls.MediaPlayer
 
                         Source_Stream = null;
 
-                        if (YPa58cNVU8 != null)
+                        if (_onStop != null)
                         {
                             // The event is raised last, after the graph has stopped and
                             // Source_Stream has been cleared.
-                            YPa58cNVU8(this, new StopEventArgs((int)fPosition));
+                            _onStop(this, new StopEventArgs((int)fPosition));
                         }
                     }
                 }
