@@ -23,8 +23,8 @@ namespace VisioForge.Controls.MediaPlayer
                 // Zero here means unknown. Any of these still zero or near zero after building is
                 // filled from aAtpwZCTOf just before Run.
                 PfwVuvwMPM = 0;
-                AplpTWVwqI = 0;
-                Ec2pmde0nc = 0;
+                _videowidth = 0;
+                _videoheight = 0;
                 YdfpLSs5Qe = 0;
 
                 // A negative stream index is clamped to 0 so the stream lookups below never
@@ -87,8 +87,8 @@ namespace VisioForge.Controls.MediaPlayer
                         // the size and rate at zero for the later fallback.
                         if (Source_Mode != VisioForge.Types.VFMediaPlayerSource.MMS_WMV_DS && Source_Mode != VisioForge.Types.VFMediaPlayerSource.HTTP_RTSP_VLC && Source_Mode != VisioForge.Types.VFMediaPlayerSource.Memory_DS && Source_Mode != VisioForge.Types.VFMediaPlayerSource.Memory_FFMPEG && Source_Mode != VisioForge.Types.VFMediaPlayerSource.Encrypted_File_DS && kvCpMmARKi.Video_Streams_Count() > 0)
                         {
-                            AplpTWVwqI = GetVideoWidth(kvCpMmARKi, Video_Stream_Index);
-                            Ec2pmde0nc = kvCpMmARKi.Video_Height(Video_Stream_Index);
+                            _videowidth = GetVideoWidth(kvCpMmARKi, Video_Stream_Index);
+                            _videoheight = kvCpMmARKi.Video_Height(Video_Stream_Index);
                             YdfpLSs5Qe = GetVideoFrameRate(kvCpMmARKi, Video_Stream_Index);
                         }
 
@@ -137,8 +137,8 @@ namespace VisioForge.Controls.MediaPlayer
                             InitVideoRendererClassic();
                         }
 
-                        // The renderer is initialized only once. An existing aTjpcrQq0Q is reused.
-                        if (aTjpcrQq0Q == null)
+                        // The renderer is initialized only once. An existing _mainscreen is reused.
+                        if (_mainscreen == null)
                         {
                             hyQP8BaoD();
                         }
@@ -159,9 +159,9 @@ namespace VisioForge.Controls.MediaPlayer
                         // secondary screens are added only when MultiScreen_Enabled is set.
                         if (XnnVHj48h5.Count == 0)
                         {
-                            if (aTjpcrQq0Q != null)
+                            if (_mainscreen != null)
                             {
-                                aTjpcrQq0Q.UpdateRenderer(SoxpCUB1B1); //enable Video_Renderer
+                                _mainscreen.UpdateRenderer(SoxpCUB1B1); //enable Video_Renderer
                             }
                         }
                         else
@@ -245,11 +245,11 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                 }
 
-                if (vJsp6eOZiA && aTjpcrQq0Q != null)
+                if (vJsp6eOZiA && _mainscreen != null)
                 {
                     // The main renderer is refreshed both before and after Run. Both calls happen
                     // only when video was detected and a renderer exists.
-                    aTjpcrQq0Q.UpdateRenderer(SoxpCUB1B1);
+                    _mainscreen.UpdateRenderer(SoxpCUB1B1);
                 }
 
                 if (Barcode_Reader_Enabled)
@@ -299,14 +299,14 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     aAtpwZCTOf.FillMediaType();
 
-                    if (AplpTWVwqI == 0)
+                    if (_videowidth == 0)
                     {
-                        AplpTWVwqI = aAtpwZCTOf.Width;
+                        _videowidth = aAtpwZCTOf.Width;
                     }
 
-                    if (Ec2pmde0nc == 0)
+                    if (_videoheight == 0)
                     {
-                        Ec2pmde0nc = aAtpwZCTOf.Height;
+                        _videoheight = aAtpwZCTOf.Height;
                     }
 
                     // A frame rate below 0.01 counts as unset. Values that the source info already
@@ -340,9 +340,9 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                 }
 
-                if (vJsp6eOZiA && aTjpcrQq0Q != null)
+                if (vJsp6eOZiA && _mainscreen != null)
                 {
-                    aTjpcrQq0Q.UpdateRenderer(SoxpCUB1B1);
+                    _mainscreen.UpdateRenderer(SoxpCUB1B1);
                 }
 
                 if (Debug_Mode)
@@ -572,38 +572,38 @@ namespace VisioForge.Controls.MediaPlayer
             }
 
             // The screen object is created lazily and then reused on later calls.
-            if (aTjpcrQq0Q == null)
+            if (_mainscreen == null)
             {
-                aTjpcrQq0Q = new VisioForge.MediaFramework.Classes.DSScreen();
+                _mainscreen = new VisioForge.MediaFramework.Classes.DSScreen();
             }
 
-            aTjpcrQq0Q.ForceRect = false;
-            aTjpcrQq0Q.FlipHorizontal = Video_Renderer_Flip_Horizontal;
-            SetScreenFlipVertical(aTjpcrQq0Q, Video_Renderer_Flip_Vertical);
+            _mainscreen.ForceRect = false;
+            _mainscreen.FlipHorizontal = Video_Renderer_Flip_Horizontal;
+            SetScreenFlipVertical(_mainscreen, Video_Renderer_Flip_Vertical);
 
-            aTjpcrQq0Q.Aspect_Ratio_Override = Video_Renderer_Aspect_Ratio_Override;
-            aTjpcrQq0Q.Aspect_Ratio_X = Video_Renderer_Aspect_Ratio_X;
-            SetScreenAspectRatioY(aTjpcrQq0Q, Video_Renderer_Aspect_Ratio_Y);
+            _mainscreen.Aspect_Ratio_Override = Video_Renderer_Aspect_Ratio_Override;
+            _mainscreen.Aspect_Ratio_X = Video_Renderer_Aspect_Ratio_X;
+            SetScreenAspectRatioY(_mainscreen, Video_Renderer_Aspect_Ratio_Y);
 
-            SetScreenRenderer(aTjpcrQq0Q, Video_Renderer);
-            aTjpcrQq0Q.RotationAngle = Video_Renderer_RotationAngle;
-            SetScreenBackgroundColor(aTjpcrQq0Q, Video_Renderer_BackgroundColor);
+            SetScreenRenderer(_mainscreen, Video_Renderer);
+            _mainscreen.RotationAngle = Video_Renderer_RotationAngle;
+            SetScreenBackgroundColor(_mainscreen, Video_Renderer_BackgroundColor);
                        
             if (this.MxH5cwg1gM != null)
             {
-                aTjpcrQq0Q.Height = MxH5cwg1gM.Height;
-                aTjpcrQq0Q.Width = MxH5cwg1gM.Width;
+                _mainscreen.Height = MxH5cwg1gM.Height;
+                _mainscreen.Width = MxH5cwg1gM.Width;
 
                 // The host window's handle is used only when IsControlHandleCreated allows it.
                 // Otherwise the handle stays zero, and the error is logged for every renderer
                 // except Video_Mixing.
                 if (IsControlHandleCreated(MxH5cwg1gM))
                 {
-                    aTjpcrQq0Q.ScreenHandle = MxH5cwg1gM.Handle;
+                    _mainscreen.ScreenHandle = MxH5cwg1gM.Handle;
                 }
                 else
                 {
-                    aTjpcrQq0Q.ScreenHandle = System.IntPtr.Zero;
+                    _mainscreen.ScreenHandle = System.IntPtr.Zero;
 
                     if (Video_Renderer != VisioForge.Types.VFVideoRendererInternal.Video_Mixing)
                     {
@@ -616,18 +616,18 @@ namespace VisioForge.Controls.MediaPlayer
             else
             {
                 // Without a host control, the screen gets zero size and a zero handle.
-                SetScreenHeight(aTjpcrQq0Q, 0);
-                SetScreenWidth(aTjpcrQq0Q, 0);
-                SetScreenHandle(aTjpcrQq0Q, System.IntPtr.Zero);
+                SetScreenHeight(_mainscreen, 0);
+                SetScreenWidth(_mainscreen, 0);
+                SetScreenHandle(_mainscreen, System.IntPtr.Zero);
             }
 
-            aTjpcrQq0Q.Stretch = Video_Renderer_Stretch ? VisioForge.Types.VFVideoRendererStretchMode.Stretch : VisioForge.Types.VFVideoRendererStretchMode.Letterbox;
-            aTjpcrQq0Q.ZoomRatio = ygtpqjy4jC;
-            SetScreenZoomShiftX(aTjpcrQq0Q, x3mp4Gqtth);
-            aTjpcrQq0Q.ZoomShiftY = ehMpeZAWBc;
+            _mainscreen.Stretch = Video_Renderer_Stretch ? VisioForge.Types.VFVideoRendererStretchMode.Stretch : VisioForge.Types.VFVideoRendererStretchMode.Letterbox;
+            _mainscreen.ZoomRatio = _video_renderer_zoom_ratio;
+            SetScreenZoomShiftX(_mainscreen, _video_renderer_zoom_shiftx);
+            _mainscreen.ZoomShiftY = _video_renderer_zoom_shifty;
 
-            aTjpcrQq0Q.DeinterlaceMode = Video_Renderer_Deinterlace_Mode;
-            aTjpcrQq0Q.DeinterlaceUseDefault = Video_Renderer_Deinterlace_UseDefault;
+            _mainscreen.DeinterlaceMode = Video_Renderer_Deinterlace_Mode;
+            _mainscreen.DeinterlaceUseDefault = Video_Renderer_Deinterlace_UseDefault;
         }
 
         /// <summary>
@@ -641,16 +641,16 @@ namespace VisioForge.Controls.MediaPlayer
                 XuX51DPc7r();
                 VNVjlgjlK();
 
-                SetScreenVideoInWidth(aTjpcrQq0Q, AplpTWVwqI);
-                aTjpcrQq0Q.VideoInHeight = Ec2pmde0nc;
+                SetScreenVideoInWidth(_mainscreen, _videowidth);
+                _mainscreen.VideoInHeight = _videoheight;
 
-                SetScreenRenderer(aTjpcrQq0Q, Video_Renderer);
+                SetScreenRenderer(_mainscreen, Video_Renderer);
 
-                aTjpcrQq0Q.InitRenderer(SoxpCUB1B1, 2);
+                _mainscreen.InitRenderer(SoxpCUB1B1, 2);
             }
             catch
             {
-                // Failures are logged, not rethrown, so Start continues with aTjpcrQq0Q possibly
+                // Failures are logged, not rethrown, so Start continues with _mainscreen possibly
                 // only partly set up.
                 LogError(wqnV83rjyv, Q1rKO4nZZdlBE5YFPDg());
             }

@@ -106,9 +106,9 @@ namespace VisioForge.Controls.MediaPlayer
 
         private void Host_Paint(object sender, PaintEventArgs e)
         {
-            if (this.Status != VFMediaPlayerStatus.Free && this.aTjpcrQq0Q != null)
+            if (this.Status != VFMediaPlayerStatus.Free && this._mainscreen != null)
             {
-                this.aTjpcrQq0Q.UpdateRenderer(this.SoxpCUB1B1);
+                this._mainscreen.UpdateRenderer(this.SoxpCUB1B1);
             }
         }
 
@@ -117,17 +117,17 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         private void ReleaseVideoRenderer()
         {
-            if (this.aTjpcrQq0Q == null)
+            if (this._mainscreen == null)
             {
                 return;
             }
 
             if (this.SoxpCUB1B1 != null)
             {
-                this.aTjpcrQq0Q.KillFilter(this.SoxpCUB1B1);
+                this._mainscreen.KillFilter(this.SoxpCUB1B1);
             }
 
-            this.aTjpcrQq0Q.Clear();
+            this._mainscreen.Clear();
         }
 
         /// <summary>
@@ -228,7 +228,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 this.v3PVIg4BsA?.Clear();
                 this.p6qVJcF4FW?.Dispose();
-                this.aTjpcrQq0Q?.Clear();
+                this._mainscreen?.Clear();
                 foreach (var screen in this.XnnVHj48h5)
                 {
                     screen.Clear();

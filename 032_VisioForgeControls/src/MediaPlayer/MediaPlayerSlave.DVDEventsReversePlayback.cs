@@ -186,12 +186,12 @@ namespace VisioForge.Controls.MediaPlayer
             this.svTzEjgSi();
 
             // If either frame dimension is zero, no queue is created here.
-            if (this.AplpTWVwqI == 0)
+            if (this._videowidth == 0)
             {
                 return;
             }
 
-            if (this.Ec2pmde0nc == 0)
+            if (this._videoheight == 0)
             {
                 return;
             }
@@ -212,8 +212,8 @@ namespace VisioForge.Controls.MediaPlayer
             // Each cached frame gets its own copy of width × height × 3 bytes of 24-bit RGB, with
             // no row padding. A 640×480 frame takes 921,600 bytes. The copy keeps the cached frame
             // apart from the memory behind the source pointer.
-            IntPtr res = Marshal.AllocCoTaskMem(this.AplpTWVwqI * this.Ec2pmde0nc * 3);
-            ImageHelper.CopyMemory(res, e, this.AplpTWVwqI * this.Ec2pmde0nc * 3);
+            IntPtr res = Marshal.AllocCoTaskMem(this._videowidth * this._videoheight * 3);
+            ImageHelper.CopyMemory(res, e, this._videowidth * this._videoheight * 3);
 
             this.J4m5SApC7x.Enqueue(res);
 
@@ -263,12 +263,12 @@ namespace VisioForge.Controls.MediaPlayer
                     // it. The callback therefore gets that buffer and never the cached unmanaged
                     // block.
                     buffer = this.J4m5SApC7x.ToArray()[e];
-                    var bufsize = this.AplpTWVwqI * this.Ec2pmde0nc * 3;
+                    var bufsize = this._videowidth * this._videoheight * 3;
                     Marshal.Copy(buffer, this.twKpFTbFYB, 0, bufsize);
 
                     var pressed = false;
 
-                    ex = new VideoFrameBufferEventArgs(ref this.twKpFTbFYB, this.AplpTWVwqI, this.Ec2pmde0nc,
+                    ex = new VideoFrameBufferEventArgs(ref this.twKpFTbFYB, this._videowidth, this._videoheight,
                         PixelFormat.Format24bppRgb, 0, 0, ref pressed, string.Empty);
                     this._onVideoFrameBufferWPF(this, ex);
                 }
@@ -293,7 +293,7 @@ namespace VisioForge.Controls.MediaPlayer
                 this.h7g5gDHUTu.Height = this.MxH5cwg1gM.Height;
 
                 this.h7g5gDHUTu.Image =
-                    new Bitmap(this.AplpTWVwqI, this.Ec2pmde0nc, PixelFormat.Format24bppRgb);
+                    new Bitmap(this._videowidth, this._videoheight, PixelFormat.Format24bppRgb);
 
                 this.h7g5gDHUTu.SizeMode = PictureBoxSizeMode.Zoom;
                 // Bringing the picture box to the front lets the cached frame cover the live video
@@ -305,7 +305,7 @@ namespace VisioForge.Controls.MediaPlayer
             // afterwards makes the picture box show whichever instance comes back.
             bmp = (Bitmap) this.h7g5gDHUTu.Image;
             buffer = this.J4m5SApC7x.ToArray()[e];
-            ImageHelper.IntPtrToBitmap(buffer, this.AplpTWVwqI, this.Ec2pmde0nc, PixelFormat.Format24bppRgb,
+            ImageHelper.IntPtrToBitmap(buffer, this._videowidth, this._videoheight, PixelFormat.Format24bppRgb,
                 ref bmp);
             this.h7g5gDHUTu.Image = bmp;
 

@@ -46,8 +46,8 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (kvCpMmARKi.DVD_Disc_NumOfTitles <= 0)
                 {
-                    AplpTWVwqI = 0;
-                    Ec2pmde0nc = 0;
+                    _videowidth = 0;
+                    _videoheight = 0;
                 }
                 else
                 {
@@ -55,8 +55,8 @@ namespace VisioForge.Controls.MediaPlayer
                     // both values stay 0.
                     kvCpMmARKi.DVD_Fill_Title_Info(0);
 
-                    AplpTWVwqI = kvCpMmARKi.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
-                    Ec2pmde0nc = GetDvdSourceResolutionY(kvCpMmARKi);
+                    _videowidth = kvCpMmARKi.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+                    _videoheight = GetDvdSourceResolutionY(kvCpMmARKi);
                 }
 
                 vJsp6eOZiA = true;
@@ -130,7 +130,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // A video renderer is created only when none exists yet. UpdateRenderer below then
                 // refreshes it against this graph.
-                if (aTjpcrQq0Q == null)
+                if (_mainscreen == null)
                 {
                     hyQP8BaoD();
                 }
@@ -147,9 +147,9 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                 }
 
-                if (aTjpcrQq0Q != null)
+                if (_mainscreen != null)
                 {
-                    aTjpcrQq0Q.UpdateRenderer(SoxpCUB1B1);
+                    _mainscreen.UpdateRenderer(SoxpCUB1B1);
                 }
 
                 CreateAudioRenderers();
@@ -210,7 +210,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // The decoder is connected to the video renderer only when it exposes output pins.
                 if (outputPins > 0)
                 {
-                    _hr = v1d5vqgiEN.RenderStream(null, null, connectedFilter, null, aTjpcrQq0Q.dsVideoRenderer);
+                    _hr = v1d5vqgiEN.RenderStream(null, null, connectedFilter, null, _mainscreen.dsVideoRenderer);
                 }
 
                 Marshal.ReleaseComObject(connectedFilter);

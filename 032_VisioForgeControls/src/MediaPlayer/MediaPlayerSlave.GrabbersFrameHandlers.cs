@@ -298,7 +298,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             if (Status != VFMediaPlayerStatus.Free)
             {
-                aTjpcrQq0Q?.UpdateRenderer(SoxpCUB1B1);
+                _mainscreen?.UpdateRenderer(SoxpCUB1B1);
             }
         }
     }

@@ -159,9 +159,9 @@ namespace VisioForge.Controls.MediaPlayer
                 this.Video_Renderer_Aspect_Ratio_X = 16;
                 this.Video_Renderer_Aspect_Ratio_Y = 9;
 
-                this.ygtpqjy4jC = 0;
-                this.x3mp4Gqtth = 0;
-                this.ehMpeZAWBc = 0;
+                this._video_renderer_zoom_ratio = 0;
+                this._video_renderer_zoom_shiftx = 0;
+                this._video_renderer_zoom_shifty = 0;
 
                 this.Debug_Mode = false;
                 this.Audio_Play = true;

@@ -134,18 +134,18 @@ namespace VisioForge.Controls.MediaPlayer
                         if (this.xdhpSYCTsF > 0)
                         {
                             this.kvCpMmARKi.DVD_Fill_Title_Info(this.xdhpSYCTsF - 1);
-                            this.AplpTWVwqI = kvCpMmARKi.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
-                            this.Ec2pmde0nc = kvCpMmARKi.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
+                            this._videowidth = kvCpMmARKi.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+                            this._videoheight = kvCpMmARKi.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
                         }
                         else
                         {
-                            this.AplpTWVwqI = 0;
-                            this.Ec2pmde0nc = 0;
+                            this._videowidth = 0;
+                            this._videoheight = 0;
                         }
 
-                        this.aTjpcrQq0Q.VideoInWidth = this.AplpTWVwqI;
-                        this.aTjpcrQq0Q.VideoInHeight = this.Ec2pmde0nc;
-                        this.aTjpcrQq0Q.UpdateRenderer(this.SoxpCUB1B1);
+                        this._mainscreen.VideoInWidth = this._videowidth;
+                        this._mainscreen.VideoInHeight = this._videoheight;
+                        this._mainscreen.UpdateRenderer(this.SoxpCUB1B1);
                         this.k24Vxq2W6l.GetTotalTitleTime(titleDuration, out timeCodeFlags);
                         this.RaiseDVDTitleChanged(new EventArgs());
                         break;
@@ -159,18 +159,18 @@ namespace VisioForge.Controls.MediaPlayer
                         if (this.xdhpSYCTsF > 0)
                         {
                             this.kvCpMmARKi.DVD_Fill_Title_Info(this.xdhpSYCTsF - 1);
-                            this.AplpTWVwqI = kvCpMmARKi.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
-                            this.Ec2pmde0nc = kvCpMmARKi.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
+                            this._videowidth = kvCpMmARKi.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+                            this._videoheight = kvCpMmARKi.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
                         }
                         else
                         {
-                            this.AplpTWVwqI = 0;
-                            this.Ec2pmde0nc = 0;
+                            this._videowidth = 0;
+                            this._videoheight = 0;
                         }
 
-                        this.aTjpcrQq0Q.VideoInWidth = this.AplpTWVwqI;
-                        this.aTjpcrQq0Q.VideoInHeight = this.Ec2pmde0nc;
-                        this.aTjpcrQq0Q.UpdateRenderer(this.SoxpCUB1B1);
+                        this._mainscreen.VideoInWidth = this._videowidth;
+                        this._mainscreen.VideoInHeight = this._videoheight;
+                        this._mainscreen.UpdateRenderer(this.SoxpCUB1B1);
                         this.k24Vxq2W6l.GetTotalTitleTime(titleDuration, out timeCodeFlags);
                         this.RaiseDVDChapterChanged(new EventArgs());
                         break;
@@ -191,18 +191,18 @@ namespace VisioForge.Controls.MediaPlayer
                         if (this.xdhpSYCTsF > 0)
                         {
                             this.kvCpMmARKi.DVD_Fill_Title_Info(this.xdhpSYCTsF - 1);
-                            this.AplpTWVwqI = kvCpMmARKi.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
-                            this.Ec2pmde0nc = kvCpMmARKi.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
+                            this._videowidth = kvCpMmARKi.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+                            this._videoheight = kvCpMmARKi.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
                         }
                         else
                         {
-                            this.AplpTWVwqI = 0;
-                            this.Ec2pmde0nc = 0;
+                            this._videowidth = 0;
+                            this._videoheight = 0;
                         }
 
-                        this.aTjpcrQq0Q.VideoInWidth = this.AplpTWVwqI;
-                        this.aTjpcrQq0Q.VideoInHeight = this.Ec2pmde0nc;
-                        this.aTjpcrQq0Q.UpdateRenderer(this.SoxpCUB1B1);
+                        this._mainscreen.VideoInWidth = this._videowidth;
+                        this._mainscreen.VideoInHeight = this._videoheight;
+                        this._mainscreen.UpdateRenderer(this.SoxpCUB1B1);
                         this.k24Vxq2W6l.GetTotalTitleTime(titleDuration, out timeCodeFlags);
                         break;
                     }

@@ -29,13 +29,13 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return NmG36chFfw;
+                return _motiondetection_compare_green;
             }
             set
             {
                 // Like the other motion detection setters, this one stores the value and forwards
                 // nothing, unlike the chroma key setters further down.
-                NmG36chFfw = value;
+                _motiondetection_compare_green = value;
             }
         }
 
@@ -49,11 +49,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return vjr3mAxrdU;
+                return _motiondetection_compare_greyscale;
             }
             set
             {
-                vjr3mAxrdU = value;
+                _motiondetection_compare_greyscale = value;
             }
         }
 
@@ -67,11 +67,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return LUd3Tdcw6h;
+                return _motiondetection_compare_red;
             }
             set
             {
-                LUd3Tdcw6h = value;
+                _motiondetection_compare_red = value;
             }
         }
 
@@ -85,11 +85,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return T773LG6Fbu;
+                return _motiondetection_dropframes_enabled;
             }
             set
             {
-                T773LG6Fbu = value;
+                _motiondetection_dropframes_enabled = value;
             }
         }
 
@@ -103,12 +103,12 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return YVL3uw1fxk;
+                return _motiondetection_dropframes_threshold;
             }
             set
             {
                 // No range check is made; any int, including zero or a negative value, is stored.
-                YVL3uw1fxk = value;
+                _motiondetection_dropframes_threshold = value;
             }
         }
 
@@ -122,13 +122,13 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return GQC3H62MMn;
+                return _motiondetection_enabled;
             }
             set
             {
                 // Only the field changes here; no motion detection processing is started or
                 // stopped from this setter.
-                GQC3H62MMn = value;
+                _motiondetection_enabled = value;
             }
         }
 
@@ -142,12 +142,12 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return rwq3QwlWwc;
+                return _motiondetection_frameinterval;
             }
             set
             {
                 // The interval is stored as given; zero and negative values are not rejected here.
-                rwq3QwlWwc = value;
+                _motiondetection_frameinterval = value;
             }
         }
 
@@ -159,11 +159,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return EeE3OMifUX;
+                return _motiondetection_highlight_color;
             }
             set
             {
-                EeE3OMifUX = value;
+                _motiondetection_highlight_color = value;
             }
         }
 
@@ -177,11 +177,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return miq32BZ0C5;
+                return _motiondetection_highlight_enabled;
             }
             set
             {
-                miq32BZ0C5 = value;
+                _motiondetection_highlight_enabled = value;
             }
         }
 
@@ -195,11 +195,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return JCQ3bSWRMN;
+                return _motiondetection_highlight_threshold;
             }
             set
             {
-                JCQ3bSWRMN = value;
+                _motiondetection_highlight_threshold = value;
             }
         }
 
@@ -214,11 +214,11 @@ namespace VisioForge.Controls.MediaPlayer
             get
             {
                 // The matrix size is not checked against any limit; any int is stored.
-                return kD237VswYu;
+                return _motiondetection_matrix_height;
             }
             set
             {
-                kD237VswYu = value;
+                _motiondetection_matrix_height = value;
             }
         }
 
@@ -232,11 +232,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return vC23CanfVw;
+                return _motiondetection_matrix_width;
             }
             set
             {
-                vC23CanfVw = value;
+                _motiondetection_matrix_width = value;
             }
         }
 
@@ -250,11 +250,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return FB630Oh96h;
+                return _multiscreen_enabled;
             }
             set
             {
-                FB630Oh96h = value;
+                _multiscreen_enabled = value;
             }
         }
 
@@ -268,11 +268,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return fd438qladf;
+                return _aforge_motion_detection_enabled;
             }
             set
             {
-                fd438qladf = value;
+                _aforge_motion_detection_enabled = value;
             }
         }
 
@@ -284,11 +284,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return JyN3cNXBdn;
+                return _aforge_motion_detection_processortype;
             }
             set
             {
-                JyN3cNXBdn = value;
+                _aforge_motion_detection_processortype = value;
             }
         }
 
@@ -300,11 +300,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return dhD3vsfYWV;
+                return _aforge_motion_detection_detectortype;
             }
             set
             {
-                dhD3vsfYWV = value;
+                _aforge_motion_detection_detectortype = value;
             }
         }
 
@@ -318,12 +318,12 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return S5D3Bi644c;
+                return _aforge_motion_detection_differencethreshold;
             }
             set
             {
                 // The 1-255 range stated above is not enforced here; any int is stored as given.
-                S5D3Bi644c = value;
+                _aforge_motion_detection_differencethreshold = value;
             }
         }
 
@@ -337,11 +337,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return R5W3w3OMS6;
+                return _aforge_motion_detection_suppressnoise;
             }
             set
             {
-                R5W3w3OMS6 = value;
+                _aforge_motion_detection_suppressnoise = value;
             }
         }
 
@@ -355,11 +355,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return JLP3n2s54D;
+                return _aforge_motion_detection_keepobjectsedges;
             }
             set
             {
-                JLP3n2s54D = value;
+                _aforge_motion_detection_keepobjectsedges = value;
             }
         }
 
@@ -371,11 +371,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return vXE3y8cLCU;
+                return _aforge_motion_detection_highlightcolor;
             }
             set
             {
-                vXE3y8cLCU = value;
+                _aforge_motion_detection_highlightcolor = value;
             }
         }
 
@@ -389,11 +389,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return p4M3ovkNrB;
+                return _aforge_motion_detection_highlightmotionregions;
             }
             set
             {
-                p4M3ovkNrB = value;
+                _aforge_motion_detection_highlightmotionregions = value;
             }
         }
 
@@ -407,13 +407,13 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return deJ3tr9GqW;
+                return _aforge_motion_detection_minobjectsheight;
             }
             set
             {
                 // Minimum object sizes are stored without checks; zero and negative values are
                 // accepted.
-                deJ3tr9GqW = value;
+                _aforge_motion_detection_minobjectsheight = value;
             }
         }
 
@@ -427,11 +427,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return jar3iP0no3;
+                return _aforge_motion_detection_minobjectswidth;
             }
             set
             {
-                jar3iP0no3 = value;
+                _aforge_motion_detection_minobjectswidth = value;
             }
         }
 
@@ -445,12 +445,12 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return tqW3zQ6B55;
+                return _aforge_motion_detection_gridheight;
             }
             set
             {
                 // Grid sizes are stored without checks; zero and negative values are accepted.
-                tqW3zQ6B55 = value;
+                _aforge_motion_detection_gridheight = value;
             }
         }
 
@@ -464,11 +464,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return aUuNahZhRZ;
+                return _aforge_motion_detection_gridwidth;
             }
             set
             {
-                aUuNahZhRZ = value;
+                _aforge_motion_detection_gridwidth = value;
             }
         }
 
@@ -482,11 +482,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return H1nN5fILrP;
+                return _aforge_motion_detection_highlightmotiongrid;
             }
             set
             {
-                H1nN5fILrP = value;
+                _aforge_motion_detection_highlightmotiongrid = value;
             }
         }
 
@@ -500,12 +500,12 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return KqbNpa55VO;
+                return _aforge_motion_detection_motionamounttohighlight;
             }
             set
             {
                 // Any float is accepted, including negative values and NaN.
-                KqbNpa55VO = value;
+                _aforge_motion_detection_motionamounttohighlight = value;
             }
         }
         #endregion
@@ -522,11 +522,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return OsrpuBanGL;
+                return _chromakey_contrasthigh;
             }
             set
             {
-                OsrpuBanGL = value;
+                _chromakey_contrasthigh = value;
 
                 // The value is always kept in the field. It reaches the keying filter only when a
                 // filter object exists; otherwise only the stored value changes.
@@ -547,11 +547,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return FOSpHD2EGo;
+                return _chromakey_contrastlow;
             }
             set
             {
-                FOSpHD2EGo = value;
+                _chromakey_contrastlow = value;
 
                 // This follows the same rule as the high contrast value: the value is always
                 // stored and forwarded only when a keying filter object exists.
@@ -572,13 +572,13 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return ShRNVwaYl7;
+                return _chromakey_enabled;
             }
             set
             {
                 // Unlike the other chroma key setters, this one forwards nothing to the keying
                 // filter; only the flag changes.
-                ShRNVwaYl7 = value;
+                _chromakey_enabled = value;
             }
         }
 
@@ -592,11 +592,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return qyypQfe06h;
+                return _chromakey_color;
             }
             set
             {
-                qyypQfe06h = value;
+                _chromakey_color = value;
 
                 // The colour is stored first and forwarded only when a keying filter object
                 // exists.
@@ -617,11 +617,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return this.V7cVyINSU9;
+                return this._chromakey_imagefilename;
             }
             set
             {
-                this.V7cVyINSU9 = value;
+                this._chromakey_imagefilename = value;
 
                 // The file name is stored as given, including null, and forwarded only when a
                 // keying filter object exists.
@@ -644,7 +644,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return this.UmsVnDXX8T;
+                return this._barcode_reader_enabled;
             }
             set
             {
@@ -656,7 +656,7 @@ namespace VisioForge.Controls.MediaPlayer
                     this.O6sVhvQod6.Enabled = value;
                 }
 
-                this.UmsVnDXX8T = value;
+                this._barcode_reader_enabled = value;
             }
         }
 
@@ -670,11 +670,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return IG0N3Sw9Mf;
+                return _barcode_reader_type;
             }
             set
             {
-                IG0N3Sw9Mf = value;
+                _barcode_reader_type = value;
             }
         }
         #endregion
@@ -689,13 +689,13 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return Ft9NN5Rfpg;
+                return _errorhappen;
             }
             private set
             {
                 // With a private setter, only this class can change the error state; callers can
                 // only read it.
-                Ft9NN5Rfpg = value;
+                _errorhappen = value;
             }
         }
 
@@ -709,11 +709,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return QnmNDI9iWj;
+                return _maximalspeedplayback;
             }
             set
             {
-                QnmNDI9iWj = value;
+                _maximalspeedplayback = value;
             }
         }
 
@@ -727,12 +727,12 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return ocSNdDQQ1G;
+                return _encryption_password;
             }
             set
             {
                 // The password is stored as given, including null or an empty string.
-                ocSNdDQQ1G = value;
+                _encryption_password = value;
             }
         }
 
@@ -743,13 +743,13 @@ namespace VisioForge.Controls.MediaPlayer
         public bool ReversePlayback_Enabled {
             get
             {
-                return this.RsRVoUJUxn;
+                return this._reverseplayback_enabled;
             }
             set
             {
                 // The flag is stored before the status check, so the new value is already in place
                 // when ReversePlayback_Stop and Resume run.
-                this.RsRVoUJUxn = value;
+                this._reverseplayback_enabled = value;
 
                 // Only turning reverse playback off during playback takes effect at once: the
                 // reverse run is stopped and normal playback resumes. Turning it on, or turning it
@@ -772,13 +772,13 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return llsNWsm2ZW;
+                return _reverseplayback_cachesize;
             }
             set
             {
                 // The size is in megabytes, as documented above, and is stored with no check for
                 // zero or negative values.
-                llsNWsm2ZW = value;
+                _reverseplayback_cachesize = value;
             }
         }
 

@@ -211,7 +211,7 @@ namespace VisioForge.Controls.MediaPlayer
 
 					bitmap.paras.dwFlags = MFVideoAlphaBitmapFlags.EntireDDS | MFVideoAlphaBitmapFlags.Alpha;
 
-					int hr = ((IMFVideoMixerBitmap)aTjpcrQq0Q.dsMFMixerBitmap).SetAlphaBitmap(bitmap);
+					int hr = ((IMFVideoMixerBitmap)_mainscreen.dsMFMixerBitmap).SetAlphaBitmap(bitmap);
 
 					// A mixer error is only logged, and the method still returns true.
 					if (hr != 0)
@@ -235,7 +235,7 @@ namespace VisioForge.Controls.MediaPlayer
 					lpBmpParms.rDest.right = 1.0f;
 					lpBmpParms.rDest.bottom = 1.0f;
 
-					IVMRMixerBitmap9 vmrMixerBitmap9 = aTjpcrQq0Q.dsVideoRenderer as IVMRMixerBitmap9;
+					IVMRMixerBitmap9 vmrMixerBitmap9 = _mainscreen.dsVideoRenderer as IVMRMixerBitmap9;
 					if (vmrMixerBitmap9 == null)
 					{
 						wqnV83rjyv.Error("VMR-9 mixer bitmap interface is not available");
@@ -292,7 +292,7 @@ namespace VisioForge.Controls.MediaPlayer
 					vmr9AlphaBitmap.rDest.right = 1.0f;
 					vmr9AlphaBitmap.rDest.bottom = 1.0f;
 
-					vmrMixerBitmap9 = aTjpcrQq0Q.dsVideoRenderer as IVMRMixerBitmap9;
+					vmrMixerBitmap9 = _mainscreen.dsVideoRenderer as IVMRMixerBitmap9;
 
 					if (vmrMixerBitmap9 == null)
 					{
@@ -311,7 +311,7 @@ namespace VisioForge.Controls.MediaPlayer
 				else
 				if (Video_Renderer == VFVideoRendererInternal.EVR)
 				{
-					if (aTjpcrQq0Q.dsMFMixerBitmap.ClearAlphaBitmap() != 0)
+					if (_mainscreen.dsMFMixerBitmap.ClearAlphaBitmap() != 0)
 					{
 						wqnV83rjyv.Error("Clear alpha bitmap - failed");
 					}
@@ -370,7 +370,7 @@ namespace VisioForge.Controls.MediaPlayer
 						bitmap.rDest.right = 1.0f;
 						bitmap.rDest.bottom = 1.0f;
 
-						IVMRMixerBitmap9 vmrMixerBitmap9 = aTjpcrQq0Q.dsVideoRenderer as IVMRMixerBitmap9;
+						IVMRMixerBitmap9 vmrMixerBitmap9 = _mainscreen.dsVideoRenderer as IVMRMixerBitmap9;
 						if (vmrMixerBitmap9 != null)
 						{
 							hr = vmrMixerBitmap9.SetAlphaBitmap(ref bitmap);
@@ -392,7 +392,7 @@ namespace VisioForge.Controls.MediaPlayer
 						// layers stay hidden until OSD_Layers_Apply is called again. Renderer
 						// failures are swallowed here, and only a bad id makes this method return
 						// false.
-						aTjpcrQq0Q.dsMFMixerBitmap.ClearAlphaBitmap();
+						_mainscreen.dsMFMixerBitmap.ClearAlphaBitmap();
 					}
 				}
 				catch

@@ -349,7 +349,7 @@ namespace VisioForge.Controls.MediaPlayer
                 if (targetPin != null)
                 {
                     vJsp6eOZiA = true;
-                    DSHelper.GetPinVideoInfo(targetPin, out AplpTWVwqI, out Ec2pmde0nc);
+                    DSHelper.GetPinVideoInfo(targetPin, out _videowidth, out _videoheight);
 
                     Marshal.ReleaseComObject(targetPin);
                 }
@@ -357,8 +357,8 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     // With no video pin, the dimensions are zeroed so that values from an earlier
                     // source do not remain.
-                    AplpTWVwqI = 0;
-                    Ec2pmde0nc = 0;
+                    _videowidth = 0;
+                    _videoheight = 0;
                 }
 
                 targetPin = nGUpzNUQgt.GetFreePinByMediaType(PinDirection.Output, DirectShowLib.MediaType.Audio);
@@ -419,14 +419,14 @@ namespace VisioForge.Controls.MediaPlayer
             if (tpin != null)
             {
                 vJsp6eOZiA = true;
-                DSHelper.GetPinVideoInfo(tpin, out AplpTWVwqI, out Ec2pmde0nc);
+                DSHelper.GetPinVideoInfo(tpin, out _videowidth, out _videoheight);
 
                 Marshal.ReleaseComObject(tpin);
             }
             else
             {
-                AplpTWVwqI = 0;
-                Ec2pmde0nc = 0;
+                _videowidth = 0;
+                _videoheight = 0;
                 // Unlike the FFMPEG path, YdfpLSs5Qe is zeroed as well when there is no video pin.
                 YdfpLSs5Qe = 0;
             }

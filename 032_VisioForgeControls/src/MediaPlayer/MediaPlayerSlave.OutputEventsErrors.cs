@@ -144,7 +144,7 @@ namespace VisioForge.Controls.MediaPlayer
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return this.Ec2pmde0nc;
+                return this._videoheight;
             }
         }
 
@@ -157,7 +157,7 @@ namespace VisioForge.Controls.MediaPlayer
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return this.AplpTWVwqI;
+                return this._videowidth;
             }
         }
 
@@ -170,7 +170,7 @@ namespace VisioForge.Controls.MediaPlayer
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return this.aTjpcrQq0Q;
+                return this._mainscreen;
             }
         }
 
@@ -306,7 +306,7 @@ namespace VisioForge.Controls.MediaPlayer
             // When the flag is false, only "Error" and "Warn" get through and "Debug" is dropped.
             // The comparison is case-sensitive. When the flag is true, a level other than the
             // three below passes this check but matches no branch, so nothing is raised.
-            if (!this.p8DVBI5xhY && level != "Error" && level != "Warn")
+            if (!this._debug_mode_enabled && level != "Error" && level != "Warn")
             {
                 return;
             }

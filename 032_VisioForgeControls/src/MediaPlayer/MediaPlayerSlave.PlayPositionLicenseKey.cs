@@ -261,9 +261,9 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     VNVjlgjlK();
 
-                    if (aTjpcrQq0Q != null)
+                    if (_mainscreen != null)
                     {
-                        aTjpcrQq0Q.UpdateRenderer(SoxpCUB1B1);
+                        _mainscreen.UpdateRenderer(SoxpCUB1B1);
                     }
                 }
             }

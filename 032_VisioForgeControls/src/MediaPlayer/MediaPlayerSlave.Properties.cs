@@ -207,11 +207,11 @@ namespace VisioForge.Controls.MediaPlayer
         public bool Debug_Mode
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return p8DVBI5xhY; }
+			get { return _debug_mode_enabled; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				p8DVBI5xhY = value;
+				_debug_mode_enabled = value;
 				// Applied on every assignment, so switching the mode takes effect at once rather
 				// than on the next start.
 				ApplyDebugSettings();
@@ -319,7 +319,7 @@ namespace VisioForge.Controls.MediaPlayer
 		public int Video_Renderer_Zoom_Ratio
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return ygtpqjy4jC; }
+			get { return _video_renderer_zoom_ratio; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
@@ -327,12 +327,12 @@ namespace VisioForge.Controls.MediaPlayer
 				// throws.
 				try
 				{
-					ygtpqjy4jC = value;
+					_video_renderer_zoom_ratio = value;
 
 					if (Status != VFMediaPlayerStatus.Paused)
 					{
-						SetRendererZoomRatio(aTjpcrQq0Q, value);
-						aTjpcrQq0Q.UpdateRenderer(SoxpCUB1B1);
+						SetRendererZoomRatio(_mainscreen, value);
+						_mainscreen.UpdateRenderer(SoxpCUB1B1);
 					}
 				}
 				catch
@@ -344,18 +344,18 @@ namespace VisioForge.Controls.MediaPlayer
 		public int Video_Renderer_Zoom_ShiftX
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return x3mp4Gqtth; }
+			get { return _video_renderer_zoom_shiftx; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				// Stored even while paused. Unlike the zoom ratio setter, nothing here catches an
 				// exception from the renderer update.
-				x3mp4Gqtth = value;
+				_video_renderer_zoom_shiftx = value;
 
 				if (Status != VFMediaPlayerStatus.Paused)
 				{
-					aTjpcrQq0Q.ZoomShiftX = value;
-					UpdateRendererZoom(aTjpcrQq0Q, SoxpCUB1B1);
+					_mainscreen.ZoomShiftX = value;
+					UpdateRendererZoom(_mainscreen, SoxpCUB1B1);
 				}
 			}
 		}
@@ -363,18 +363,18 @@ namespace VisioForge.Controls.MediaPlayer
 		public int Video_Renderer_Zoom_ShiftY
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return ehMpeZAWBc; }
+			get { return _video_renderer_zoom_shifty; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				// Stored even while paused. Unlike the zoom ratio setter, nothing here catches an
 				// exception from the renderer update.
-				ehMpeZAWBc = value;
+				_video_renderer_zoom_shifty = value;
 
 				if (Status != VFMediaPlayerStatus.Paused)
 				{
-					SetRendererZoomShiftY(aTjpcrQq0Q, value);
-					UpdateRendererZoom(aTjpcrQq0Q, SoxpCUB1B1);
+					SetRendererZoomShiftY(_mainscreen, value);
+					UpdateRendererZoom(_mainscreen, SoxpCUB1B1);
 				}
 			}
 		}

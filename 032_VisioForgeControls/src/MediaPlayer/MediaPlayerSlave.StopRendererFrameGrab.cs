@@ -337,13 +337,13 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                if (aTjpcrQq0Q == null)
+                if (_mainscreen == null)
                 {
                     result = false;
                 }
                 else
                 {
-                    result = aTjpcrQq0Q.ProcAmp_GetRanges(adjustment, out min, out max, out @default, out step);
+                    result = _mainscreen.ProcAmp_GetRanges(adjustment, out min, out max, out @default, out step);
                 }
             }
             catch
@@ -369,13 +369,13 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                if (aTjpcrQq0Q == null)
+                if (_mainscreen == null)
                 {
                     result = false;
                 }
                 else
                 {
-                    result = aTjpcrQq0Q.ProcAmp_GetValue(adjustment, out value);
+                    result = _mainscreen.ProcAmp_GetValue(adjustment, out value);
                 }
             }
             catch
@@ -398,13 +398,13 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                if (aTjpcrQq0Q == null)
+                if (_mainscreen == null)
                 {
                     result = false;
                 }
                 else
                 {
-                    result = aTjpcrQq0Q.ProcAmp_SetValues(adjustment, value);
+                    result = _mainscreen.ProcAmp_SetValues(adjustment, value);
                 }
             }
             catch
@@ -435,13 +435,13 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                if (aTjpcrQq0Q == null)
+                if (_mainscreen == null)
                 {
                     result = false;
                 }
                 else
                 {
-                    result = aTjpcrQq0Q.ProcAmp_GetSupported(out brightness, out contrast, out hue,
+                    result = _mainscreen.ProcAmp_GetSupported(out brightness, out contrast, out hue,
                         out saturation);
                 }
             }

@@ -15,7 +15,7 @@ namespace VisioForge.Controls.MediaPlayer
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitScreenRendering()
         {
-            if (this.aTjpcrQq0Q == null || this.aTjpcrQq0Q.dsVideoRenderer == null)
+            if (this._mainscreen == null || this._mainscreen.dsVideoRenderer == null)
             {
                 return;
             }
@@ -35,7 +35,7 @@ namespace VisioForge.Controls.MediaPlayer
             // The tee is spliced between renderer input pin 1 and whatever feeds it: that link is
             // broken, the upstream pin feeds the tee, and tee output 1 goes back to the renderer.
             IPin ppTo;
-            DSHelper.GetPin(this.aTjpcrQq0Q.dsVideoRenderer, PinDirection.Input, 1, out ppTo);
+            DSHelper.GetPin(this._mainscreen.dsVideoRenderer, PinDirection.Input, 1, out ppTo);
 
             if (ppTo == null)
             {
@@ -84,8 +84,8 @@ namespace VisioForge.Controls.MediaPlayer
 
                 screen.DeinterlaceMode = this.Video_Renderer_Deinterlace_Mode;
                 screen.DeinterlaceUseDefault = this.Video_Renderer_Deinterlace_UseDefault;
-                screen.VideoInWidth = this.AplpTWVwqI;
-                screen.VideoInHeight = this.Ec2pmde0nc;
+                screen.VideoInWidth = this._videowidth;
+                screen.VideoInHeight = this._videoheight;
                 screen.Renderer = this.Video_Renderer;
                 screen.InitRenderer(this.SoxpCUB1B1, 0);
 
@@ -199,21 +199,21 @@ namespace VisioForge.Controls.MediaPlayer
                 // Formats are tried in turn: video, then stream, then any type. A try counts only
                 // if it returns 0 and the renderer input is connected; the last try checks the
                 // return code alone.
-                int num = v1d5vqgiEN.RenderStream(null, MediaType.Video, MkDVkmTWoW, null, aTjpcrQq0Q.dsVideoRenderer);
-                renderStream = DSHelper.IsFilterConnected(aTjpcrQq0Q.dsVideoRenderer, false);
+                int num = v1d5vqgiEN.RenderStream(null, MediaType.Video, MkDVkmTWoW, null, _mainscreen.dsVideoRenderer);
+                renderStream = DSHelper.IsFilterConnected(_mainscreen.dsVideoRenderer, false);
                 if ((num == 0) && renderStream)
                 {
                     return;
                 }
 
-                num = v1d5vqgiEN.RenderStream(null, MediaType.Stream, MkDVkmTWoW, null, aTjpcrQq0Q.dsVideoRenderer);
-                renderStream = DSHelper.IsFilterConnected(aTjpcrQq0Q.dsVideoRenderer, false);
+                num = v1d5vqgiEN.RenderStream(null, MediaType.Stream, MkDVkmTWoW, null, _mainscreen.dsVideoRenderer);
+                renderStream = DSHelper.IsFilterConnected(_mainscreen.dsVideoRenderer, false);
                 if ((num == 0) && renderStream)
                 {
                     return;
                 }
 
-                num = v1d5vqgiEN.RenderStream(null, null, MkDVkmTWoW, null, aTjpcrQq0Q.dsVideoRenderer);
+                num = v1d5vqgiEN.RenderStream(null, null, MkDVkmTWoW, null, _mainscreen.dsVideoRenderer);
                 if (num != 0)
                 {
                     wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
@@ -244,21 +244,21 @@ namespace VisioForge.Controls.MediaPlayer
                     dsVideoSource = this.guVpnUR5Xs.Filter;
                 }
 
-                int num = this.v1d5vqgiEN.RenderStream(null, MediaType.Video, this.MkDVkmTWoW, dsVideoSource, this.aTjpcrQq0Q.dsVideoRenderer);
-                renderStream = DSHelper.IsFilterConnected(aTjpcrQq0Q.dsVideoRenderer, false);
+                int num = this.v1d5vqgiEN.RenderStream(null, MediaType.Video, this.MkDVkmTWoW, dsVideoSource, this._mainscreen.dsVideoRenderer);
+                renderStream = DSHelper.IsFilterConnected(_mainscreen.dsVideoRenderer, false);
                 if ((num == 0) && renderStream)
                 {
                     return;
                 }
 
-                num = v1d5vqgiEN.RenderStream(null, MediaType.Stream, MkDVkmTWoW, dsVideoSource, aTjpcrQq0Q.dsVideoRenderer);
-                renderStream = DSHelper.IsFilterConnected(aTjpcrQq0Q.dsVideoRenderer, false);
+                num = v1d5vqgiEN.RenderStream(null, MediaType.Stream, MkDVkmTWoW, dsVideoSource, _mainscreen.dsVideoRenderer);
+                renderStream = DSHelper.IsFilterConnected(_mainscreen.dsVideoRenderer, false);
                 if ((num == 0) && renderStream)
                 {
                     return;
                 }
 
-                num = v1d5vqgiEN.RenderStream(null, null, MkDVkmTWoW, dsVideoSource, aTjpcrQq0Q.dsVideoRenderer);
+                num = v1d5vqgiEN.RenderStream(null, null, MkDVkmTWoW, dsVideoSource, _mainscreen.dsVideoRenderer);
                 if (num != 0)
                 {
                     wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
@@ -277,12 +277,12 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // The renderer is created on demand; if that fails, the error is logged and
                 // nothing is rendered.
-                if (this.aTjpcrQq0Q == null)
+                if (this._mainscreen == null)
                 {
                     this.hyQP8BaoD();
                 }
 
-                if (this.aTjpcrQq0Q == null)
+                if (this._mainscreen == null)
                 {
                     wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
                     return;
@@ -290,22 +290,22 @@ namespace VisioForge.Controls.MediaPlayer
 
                 IBaseFilter filter = this.SPNpyYkl1m.Filter;
 
-                int num = v1d5vqgiEN.RenderStream(null, MediaType.Video, MkDVkmTWoW, filter, aTjpcrQq0Q.dsVideoRenderer);
+                int num = v1d5vqgiEN.RenderStream(null, MediaType.Video, MkDVkmTWoW, filter, _mainscreen.dsVideoRenderer);
 
-                bool renderStream = DSHelper.IsFilterConnected(aTjpcrQq0Q.dsVideoRenderer, false);
+                bool renderStream = DSHelper.IsFilterConnected(_mainscreen.dsVideoRenderer, false);
                 if ((num == 0) && renderStream)
                 {
                     return;
                 }
 
-                num = v1d5vqgiEN.RenderStream(null, MediaType.Stream, MkDVkmTWoW, filter, aTjpcrQq0Q.dsVideoRenderer);
-                renderStream = DSHelper.IsFilterConnected(aTjpcrQq0Q.dsVideoRenderer, false);
+                num = v1d5vqgiEN.RenderStream(null, MediaType.Stream, MkDVkmTWoW, filter, _mainscreen.dsVideoRenderer);
+                renderStream = DSHelper.IsFilterConnected(_mainscreen.dsVideoRenderer, false);
                 if ((num == 0) && renderStream)
                 {
                     return;
                 }
 
-                num = v1d5vqgiEN.RenderStream(null, null, MkDVkmTWoW, filter, aTjpcrQq0Q.dsVideoRenderer);
+                num = v1d5vqgiEN.RenderStream(null, null, MkDVkmTWoW, filter, _mainscreen.dsVideoRenderer);
                 if (num != 0)
                 {
                     wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
@@ -372,12 +372,12 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // The renderer is created only after the first stage. The second stage is skipped
                 // if the renderer still does not exist or the first stage failed.
-                if (this.aTjpcrQq0Q == null)
+                if (this._mainscreen == null)
                 {
                     this.hyQP8BaoD();
                 }
 
-                if (this.aTjpcrQq0Q == null)
+                if (this._mainscreen == null)
                 {
                     return;
                 }
@@ -389,21 +389,21 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // The second stage starts at the chosen filter, with the same fallback order of
                 // video, stream, then any type.
-                num = this.v1d5vqgiEN.RenderStream(null, MediaType.Video, baseFilter, null, this.aTjpcrQq0Q.dsVideoRenderer);
-                flag = DSHelper.IsFilterConnected(this.aTjpcrQq0Q.dsVideoRenderer, false);
+                num = this.v1d5vqgiEN.RenderStream(null, MediaType.Video, baseFilter, null, this._mainscreen.dsVideoRenderer);
+                flag = DSHelper.IsFilterConnected(this._mainscreen.dsVideoRenderer, false);
                 if ((num == 0) && flag)
                 {
                     return;
                 }
 
-                num = this.v1d5vqgiEN.RenderStream(null, MediaType.Stream, baseFilter, null, this.aTjpcrQq0Q.dsVideoRenderer);
-                flag = DSHelper.IsFilterConnected(this.aTjpcrQq0Q.dsVideoRenderer, false);
+                num = this.v1d5vqgiEN.RenderStream(null, MediaType.Stream, baseFilter, null, this._mainscreen.dsVideoRenderer);
+                flag = DSHelper.IsFilterConnected(this._mainscreen.dsVideoRenderer, false);
                 if ((num == 0) && flag)
                 {
                     return;
                 }
 
-                num = this.v1d5vqgiEN.RenderStream(null, null, baseFilter, null, this.aTjpcrQq0Q.dsVideoRenderer);
+                num = this.v1d5vqgiEN.RenderStream(null, null, baseFilter, null, this._mainscreen.dsVideoRenderer);
                 if (num != 0)
                 {
                     wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
