@@ -37,7 +37,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     IBaseFilter fsrc2;
 
-                    int hr = SoxpCUB1B1.AddSourceFilter(edm5iNBPry[i], "AUDIO " + (i + 1), out fsrc2);
+                    int hr = _playerGraph.AddSourceFilter(edm5iNBPry[i], "AUDIO " + (i + 1), out fsrc2);
                     // A file that fails to load is skipped, and the remaining files are still
                     // tried.
                     if (fsrc2 == null)
@@ -54,7 +54,7 @@ namespace VisioForge.Controls.MediaPlayer
                     // gets its own renderer. For example, with 2 streams in the source, file i=0
                     // gets slot 3 and file i=1 gets slot 4. A slot above 4 matches no case, so
                     // that file's source stays in the graph unconnected.
-                    int aud_stream_start_pin = kvCpMmARKi.Audio_Streams_Count() + i + 1;
+                    int aud_stream_start_pin = _mediaInfo.Audio_Streams_Count() + i + 1;
 
                     // With effects on, the file goes through the slot's effect filter and then on
                     // to the same slot's renderer. With effects off, it connects straight to the
@@ -65,19 +65,19 @@ namespace VisioForge.Controls.MediaPlayer
                         {
                             case 1:
                                 RenderFilterToRenderer(fsrc2, i3FVeygl1N.Filter);
-                                v1d5vqgiEN.RenderStream(null, MediaType.Audio, i3FVeygl1N.Filter, null, YYhV5K0rHH);
+                                _captureBuilder.RenderStream(null, MediaType.Audio, i3FVeygl1N.Filter, null, YYhV5K0rHH);
                                 break;
                             case 2:
                                 RenderFilterToRenderer(fsrc2, VKoV6xpZsq.Filter);
-                                v1d5vqgiEN.RenderStream(null, MediaType.Audio, VKoV6xpZsq.Filter, null, Vf0Vp5ArTk);
+                                _captureBuilder.RenderStream(null, MediaType.Audio, VKoV6xpZsq.Filter, null, Vf0Vp5ArTk);
                                 break;
                             case 3:
                                 RenderFilterToRenderer(fsrc2, S17VmJnHSo.Filter);
-                                v1d5vqgiEN.RenderStream(null, MediaType.Audio, S17VmJnHSo.Filter, null, eBMVVh8lQK);
+                                _captureBuilder.RenderStream(null, MediaType.Audio, S17VmJnHSo.Filter, null, eBMVVh8lQK);
                                 break;
                             case 4:
                                 RenderFilterToRenderer(fsrc2, edlVTG1TMw.Filter);
-                                v1d5vqgiEN.RenderStream(null, MediaType.Audio, edlVTG1TMw.Filter, null, B86V34s0u9);
+                                _captureBuilder.RenderStream(null, MediaType.Audio, edlVTG1TMw.Filter, null, B86V34s0u9);
                                 break;
                         }
                     }
@@ -121,21 +121,21 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 if (Source_Mode != VFMediaPlayerSource.FileWithEVR)
                 {
-                    if (kvCpMmARKi.Audio_Streams_Count() > 0)
+                    if (_mediaInfo.Audio_Streams_Count() > 0)
                     {
                         // A splitter found earlier is reused; otherwise it is looked up by the
                         // name FindSplitter returns.
                         if (sDrVMKXr6s == null)
                         {
                             string splitterName;
-                            DSHelper.FindSplitter((IGraphBuilder)SoxpCUB1B1, out splitterName);
-                            SoxpCUB1B1.FindFilterByName(splitterName, out sDrVMKXr6s);
+                            DSHelper.FindSplitter((IGraphBuilder)_playerGraph, out splitterName);
+                            _playerGraph.FindFilterByName(splitterName, out sDrVMKXr6s);
                         }
 
                         if (sDrVMKXr6s != null)
                         {
                             // This stays null if the splitter does not expose IAMStreamSelect.
-                            Nm7VRXEYQV = sDrVMKXr6s as IAMStreamSelect;
+                            _splitterStreamSelect = sDrVMKXr6s as IAMStreamSelect;
                         }
                     }
                 }
@@ -195,7 +195,7 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                     else
                     {
-                        PfwVuvwMPM = kvCpMmARKi.Audio_Streams_Count() + edm5iNBPry.Count;
+                        PfwVuvwMPM = _mediaInfo.Audio_Streams_Count() + edm5iNBPry.Count;
                     }
                 }
 
@@ -208,8 +208,8 @@ namespace VisioForge.Controls.MediaPlayer
                     if (sDrVMKXr6s == null)
                     {
                         string splitterName;
-                        DSHelper.FindSplitter((IGraphBuilder)SoxpCUB1B1, out splitterName);
-                        SoxpCUB1B1.FindFilterByName(splitterName, out sDrVMKXr6s);
+                        DSHelper.FindSplitter((IGraphBuilder)_playerGraph, out splitterName);
+                        _playerGraph.FindFilterByName(splitterName, out sDrVMKXr6s);
                     }
 
                     if (sDrVMKXr6s != null)
@@ -233,22 +233,22 @@ namespace VisioForge.Controls.MediaPlayer
                 // creates only four.
                 if (PfwVuvwMPM > 0)
                 {
-                    YYhV5K0rHH = FilterGraphTools.AddFilterByName(SoxpCUB1B1, FilterCategory.AudioRendererCategory, Audio_Output_Device);
+                    YYhV5K0rHH = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.AudioRendererCategory, Audio_Output_Device);
                 }
 
                 if (PfwVuvwMPM > 1)
                 {
-                    Vf0Vp5ArTk = FilterGraphTools.AddFilterByName(SoxpCUB1B1, FilterCategory.AudioRendererCategory, Audio_Output_Device);
+                    Vf0Vp5ArTk = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.AudioRendererCategory, Audio_Output_Device);
                 }
 
                 if (PfwVuvwMPM > 2)
                 {
-                    eBMVVh8lQK = FilterGraphTools.AddFilterByName(SoxpCUB1B1, FilterCategory.AudioRendererCategory, Audio_Output_Device);
+                    eBMVVh8lQK = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.AudioRendererCategory, Audio_Output_Device);
                 }
 
                 if (PfwVuvwMPM > 3)
                 {
-                    B86V34s0u9 = FilterGraphTools.AddFilterByName(SoxpCUB1B1, FilterCategory.AudioRendererCategory, Audio_Output_Device);
+                    B86V34s0u9 = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.AudioRendererCategory, Audio_Output_Device);
                 }
             }
             catch
@@ -273,27 +273,27 @@ namespace VisioForge.Controls.MediaPlayer
                 }
                 else
                 {
-                    PfwVuvwMPM = kvCpMmARKi.Audio_Streams_Count() + edm5iNBPry.Count;
+                    PfwVuvwMPM = _mediaInfo.Audio_Streams_Count() + edm5iNBPry.Count;
                 }
 
                 if (PfwVuvwMPM > 0)
                 {
-                    YYhV5K0rHH = FilterGraphTools.AddFilterByName(SoxpCUB1B1, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                    YYhV5K0rHH = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
                 }
 
                 if (PfwVuvwMPM > 1)
                 {
-                    Vf0Vp5ArTk = FilterGraphTools.AddFilterByName(SoxpCUB1B1, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                    Vf0Vp5ArTk = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
                 }
 
                 if (PfwVuvwMPM > 2)
                 {
-                    eBMVVh8lQK = FilterGraphTools.AddFilterByName(SoxpCUB1B1, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                    eBMVVh8lQK = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
                 }
 
                 if (PfwVuvwMPM > 3)
                 {
-                    B86V34s0u9 = FilterGraphTools.AddFilterByName(SoxpCUB1B1, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                    B86V34s0u9 = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
                 }
             }
             catch

@@ -82,24 +82,24 @@ namespace VisioForge.Controls.MediaPlayer
 
                     if (vJsp6eOZiA) //is video?
                     {
-                        // Stream info is read from kvCpMmARKi only for the file-like modes other
+                        // Stream info is read from _mediaInfo only for the file-like modes other
                         // than the encrypted file, and only when it reports a video stream. Other sources leave
                         // the size and rate at zero for the later fallback.
-                        if (Source_Mode != VisioForge.Types.VFMediaPlayerSource.MMS_WMV_DS && Source_Mode != VisioForge.Types.VFMediaPlayerSource.HTTP_RTSP_VLC && Source_Mode != VisioForge.Types.VFMediaPlayerSource.Memory_DS && Source_Mode != VisioForge.Types.VFMediaPlayerSource.Memory_FFMPEG && Source_Mode != VisioForge.Types.VFMediaPlayerSource.Encrypted_File_DS && kvCpMmARKi.Video_Streams_Count() > 0)
+                        if (Source_Mode != VisioForge.Types.VFMediaPlayerSource.MMS_WMV_DS && Source_Mode != VisioForge.Types.VFMediaPlayerSource.HTTP_RTSP_VLC && Source_Mode != VisioForge.Types.VFMediaPlayerSource.Memory_DS && Source_Mode != VisioForge.Types.VFMediaPlayerSource.Memory_FFMPEG && Source_Mode != VisioForge.Types.VFMediaPlayerSource.Encrypted_File_DS && _mediaInfo.Video_Streams_Count() > 0)
                         {
-                            _videowidth = GetVideoWidth(kvCpMmARKi, Video_Stream_Index);
-                            _videoheight = kvCpMmARKi.Video_Height(Video_Stream_Index);
-                            YdfpLSs5Qe = GetVideoFrameRate(kvCpMmARKi, Video_Stream_Index);
+                            _videowidth = GetVideoWidth(_mediaInfo, Video_Stream_Index);
+                            _videoheight = _mediaInfo.Video_Height(Video_Stream_Index);
+                            YdfpLSs5Qe = GetVideoFrameRate(_mediaInfo, Video_Stream_Index);
                         }
 
                         if (IsNullOrEmpty(Custom_Video_Decoder) == false)
                         {
                             // add decoder
-                            this.SPNpyYkl1m = new VisioForge.MediaFramework.Classes.DSCatFilter();
-                            SPNpyYkl1m.FilterCategory = DirectShowLib.FilterCategory.LegacyAmFilterCategory;
-                            SetCatFilterName(SPNpyYkl1m, Custom_Video_Decoder);
+                            this._catFilter = new VisioForge.MediaFramework.Classes.DSCatFilter();
+                            _catFilter.FilterCategory = DirectShowLib.FilterCategory.LegacyAmFilterCategory;
+                            SetCatFilterName(_catFilter, Custom_Video_Decoder);
                             
-                            bool initialized = SPNpyYkl1m.Init(SoxpCUB1B1);
+                            bool initialized = _catFilter.Init(_playerGraph);
 
                             // On a failed Init the decoder is disposed and nulled. The branches
                             // below then treat it as absent and connect the default way
@@ -107,8 +107,8 @@ namespace VisioForge.Controls.MediaPlayer
                             if (initialized == false)
                             {
                                 LogError(wqnV83rjyv, ConcatObjects(GetStoredString8(), Custom_Video_Decoder));
-                                SPNpyYkl1m.Dispose();
-                                SPNpyYkl1m = null;
+                                _catFilter.Dispose();
+                                _catFilter = null;
                             }
                         }
 
@@ -127,12 +127,12 @@ namespace VisioForge.Controls.MediaPlayer
 
                             Dj3Ou38OK();
 
-                            if (SPNpyYkl1m != null)
+                            if (_catFilter != null)
                             {
                                 InitVideoRendererClassic_WithSampleGrabber();
                             }
                         }
-                        else if (SPNpyYkl1m != null)
+                        else if (_catFilter != null)
                         {
                             InitVideoRendererClassic();
                         }
@@ -145,23 +145,23 @@ namespace VisioForge.Controls.MediaPlayer
 
                         if (Video_Effects_Enabled || Video_Sample_Grabber_UseForVideoEffects)
                         {
-                            if (SPNpyYkl1m == null)
+                            if (_catFilter == null)
                             {
                                 InitVideoRendererAuto_WithSampleGrabber();
                             }
                         }
-                        else if (SPNpyYkl1m == null)
+                        else if (_catFilter == null)
                         {
                             InitVideoRendererAuto();
                         }
 
-                        // With no entries in XnnVHj48h5, the single renderer is updated. Otherwise
+                        // With no entries in _multiScreens, the single renderer is updated. Otherwise
                         // secondary screens are added only when MultiScreen_Enabled is set.
-                        if (XnnVHj48h5.Count == 0)
+                        if (_multiScreens.Count == 0)
                         {
                             if (_mainscreen != null)
                             {
-                                _mainscreen.UpdateRenderer(SoxpCUB1B1); //enable Video_Renderer
+                                _mainscreen.UpdateRenderer(_playerGraph); //enable Video_Renderer
                             }
                         }
                         else
@@ -176,10 +176,10 @@ namespace VisioForge.Controls.MediaPlayer
 
                         if (Debug_Mode)
                         {
-                            SaveGraphFile(SoxpCUB1B1, ConcatObjects(Debug_Dir, "play0.grf"));
+                            SaveGraphFile(_playerGraph, ConcatObjects(Debug_Dir, "play0.grf"));
                             // Debug file paths are built by plain concatenation, so Debug_Dir must
                             // end with a path separator.
-                            VisioForge.MediaFramework.FilterGraphTools.SaveGraphAsText(SoxpCUB1B1, Debug_Dir + @"play0.txt");
+                            VisioForge.MediaFramework.FilterGraphTools.SaveGraphAsText(_playerGraph, Debug_Dir + @"play0.txt");
                         }
 
                         lqRenvoTecQPtK();
@@ -197,7 +197,7 @@ namespace VisioForge.Controls.MediaPlayer
                     // The audio chain is built when a source builder flagged audio or the file
                     // format is one of the listed audio types. Otherwise nothing below runs for
                     // audio.
-                    if (DJH5tWwjCV == true || (string)GetFileFormat(kvCpMmARKi) == "MP3" || (string)GetFileFormat(kvCpMmARKi) == "MP2" || (string)GetFileFormat(kvCpMmARKi) == "WMA" || kvCpMmARKi.FileFormat == "WAV" || kvCpMmARKi.FileFormat == "OGG" || (string)GetFileFormat(kvCpMmARKi) == "AAC" || kvCpMmARKi.FileFormat == "M4A")
+                    if (DJH5tWwjCV == true || (string)GetFileFormat(_mediaInfo) == "MP3" || (string)GetFileFormat(_mediaInfo) == "MP2" || (string)GetFileFormat(_mediaInfo) == "WMA" || _mediaInfo.FileFormat == "WAV" || _mediaInfo.FileFormat == "OGG" || (string)GetFileFormat(_mediaInfo) == "AAC" || _mediaInfo.FileFormat == "M4A")
                     {
                         if (Audio_Play == true)
                         {
@@ -249,7 +249,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     // The main renderer is refreshed both before and after Run. Both calls happen
                     // only when video was detected and a renderer exists.
-                    _mainscreen.UpdateRenderer(SoxpCUB1B1);
+                    _mainscreen.UpdateRenderer(_playerGraph);
                 }
 
                 if (Barcode_Reader_Enabled)
@@ -259,8 +259,8 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (Debug_Mode)
                 {
-                    VisioForge.MediaFramework.FilterGraphTools.SaveGraphFile(SoxpCUB1B1, (string)ConcatObjects(Debug_Dir, @"play_run.grf"));
-                    SaveGraphAsText(SoxpCUB1B1, Debug_Dir + @"play_run.txt");
+                    VisioForge.MediaFramework.FilterGraphTools.SaveGraphFile(_playerGraph, (string)ConcatObjects(Debug_Dir, @"play_run.grf"));
+                    SaveGraphAsText(_playerGraph, Debug_Dir + @"play_run.txt");
                 }
 
                 if (Selection_Active)
@@ -273,7 +273,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     // Start and stop are both absolute positions. A non-zero HRESULT is only
                     // logged, and playback still starts from wherever the graph is.
-                    hr = EAopBmTKHc.SetPositions((DirectShowLib.DsLong)start, DirectShowLib.AMSeekingSeekingFlags.AbsolutePositioning, (DirectShowLib.DsLong)stop, DirectShowLib.AMSeekingSeekingFlags.AbsolutePositioning);
+                    hr = _graphMediaSeeking.SetPositions((DirectShowLib.DsLong)start, DirectShowLib.AMSeekingSeekingFlags.AbsolutePositioning, (DirectShowLib.DsLong)stop, DirectShowLib.AMSeekingSeekingFlags.AbsolutePositioning);
                     
                     if (hr != 0)
                     {
@@ -284,7 +284,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // This step is skipped silently if the graph does not expose IMediaFilter.
                 if (MaximalSpeedPlayback) // reset clock
                 {
-                    DirectShowLib.IMediaFilter mediaFilter = SoxpCUB1B1 as DirectShowLib.IMediaFilter;
+                    DirectShowLib.IMediaFilter mediaFilter = _playerGraph as DirectShowLib.IMediaFilter;
 
                     if (mediaFilter != null)
                     {
@@ -317,7 +317,7 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                 }
 
-                hr = h1apv3ti6k.Run();
+                hr = _graphMediaControl.Run();
 
                 try
                 {
@@ -328,12 +328,12 @@ namespace VisioForge.Controls.MediaPlayer
                     {
                         if (Debug_Mode)
                         {
-                            SaveGraphFile(SoxpCUB1B1, Debug_Dir + @"play_run_false.grf");
-                            SaveGraphAsText(SoxpCUB1B1, ConcatObjects(Debug_Dir, @"play_run_false.txt"));
+                            SaveGraphFile(_playerGraph, Debug_Dir + @"play_run_false.grf");
+                            SaveGraphAsText(_playerGraph, ConcatObjects(Debug_Dir, @"play_run_false.txt"));
                         }
 
                         DirectShowLib.FilterState state;
-                        h1apv3ti6k.GetState(10000, out state);
+                        _graphMediaControl.GetState(10000, out state);
                     }
                 }
                 catch
@@ -342,13 +342,13 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (vJsp6eOZiA && _mainscreen != null)
                 {
-                    _mainscreen.UpdateRenderer(SoxpCUB1B1);
+                    _mainscreen.UpdateRenderer(_playerGraph);
                 }
 
                 if (Debug_Mode)
                 {
-                    SaveGraphFile(SoxpCUB1B1, Debug_Dir + @"play_last.grf");
-                    SaveGraphAsText(SoxpCUB1B1, ConcatObjects(Debug_Dir, "play_last.txt"));
+                    SaveGraphFile(_playerGraph, Debug_Dir + @"play_last.grf");
+                    SaveGraphAsText(_playerGraph, ConcatObjects(Debug_Dir, "play_last.txt"));
                 }
             }
             catch (System.Exception ex)
@@ -357,8 +357,8 @@ namespace VisioForge.Controls.MediaPlayer
                 // debug mode, the message is logged, and Start reports false.
                 if (Debug_Mode)
                 {
-                    VisioForge.MediaFramework.FilterGraphTools.SaveGraphFile(SoxpCUB1B1, Debug_Dir + @"play_crash.grf");
-                    VisioForge.MediaFramework.FilterGraphTools.SaveGraphAsText(SoxpCUB1B1, Debug_Dir + @"play_crash.txt");
+                    VisioForge.MediaFramework.FilterGraphTools.SaveGraphFile(_playerGraph, Debug_Dir + @"play_crash.grf");
+                    VisioForge.MediaFramework.FilterGraphTools.SaveGraphAsText(_playerGraph, Debug_Dir + @"play_crash.txt");
                 }
 
                 wqnV83rjyv.Error("Unable to play file: " + ex.Message);
@@ -374,10 +374,10 @@ namespace VisioForge.Controls.MediaPlayer
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void G2LG8aQvp()
         {
-            // Every map's screen is refreshed against the same graph, SoxpCUB1B1.
-            for (int i = 0; i < KSp5oUeJQ3.Count; i++)
+            // Every map's screen is refreshed against the same graph, _playerGraph.
+            for (int i = 0; i < _videoStreamsMaps.Count; i++)
             {
-                KSp5oUeJQ3[i].Screen.UpdateRenderer(SoxpCUB1B1);
+                _videoStreamsMaps[i].Screen.UpdateRenderer(_playerGraph);
             }
         }
 
@@ -392,12 +392,12 @@ namespace VisioForge.Controls.MediaPlayer
                 return;
             }
 
-            if (KSp5oUeJQ3.Count == 0)
+            if (_videoStreamsMaps.Count == 0)
             {
                 return;
             }
 
-            for (int i = 0; i < KSp5oUeJQ3.Count; i++)
+            for (int i = 0; i < _videoStreamsMaps.Count; i++)
             {
                 // Take next cloned VideoOutput
                 DirectShowLib.IPin clonedVideoOut;
@@ -415,25 +415,25 @@ namespace VisioForge.Controls.MediaPlayer
                 int cWidth, cHeight;
                 DSHelper.GetPinVideoInfo(clonedVideoOut, out cWidth, out cHeight);
 
-                MultipleVideoStreamsMap map = KSp5oUeJQ3[i];
+                MultipleVideoStreamsMap map = _videoStreamsMaps[i];
                 VisioForge.MediaFramework.Classes.DSScreen screen = new VisioForge.MediaFramework.Classes.DSScreen();
-                SetScreenHandle(screen, GetMapScreenHandle(KSp5oUeJQ3[i]));
+                SetScreenHandle(screen, GetMapScreenHandle(_videoStreamsMaps[i]));
                 SetScreenRenderer(screen, Video_Renderer);
                 SetScreenStretch(screen, Video_Renderer_Stretch);
                 screen.VideoInWidth = cWidth;
                 SetScreenVideoInHeight(screen, cHeight);
-                SetScreenWidth(screen, GetMapScreenWidth(KSp5oUeJQ3[i]));
-                screen.Height = GetMapScreenHeight(KSp5oUeJQ3[i]);
+                SetScreenWidth(screen, GetMapScreenWidth(_videoStreamsMaps[i]));
+                screen.Height = GetMapScreenHeight(_videoStreamsMaps[i]);
                 SetMapScreen(map, screen);
 
                 // The screen's filter is added to the graph before its input pin is requested and
                 // connected.
-                InitScreenRenderer(GetMapScreen(KSp5oUeJQ3[i]), SoxpCUB1B1, 0);
+                InitScreenRenderer(GetMapScreen(_videoStreamsMaps[i]), _playerGraph, 0);
 
                 // Connect!
                 DirectShowLib.IPin pinIn;
-                KSp5oUeJQ3[i].Screen.GetInPin(1, out pinIn);
-                int hr = SoxpCUB1B1.Connect(clonedVideoOut, pinIn);
+                _videoStreamsMaps[i].Screen.GetInPin(1, out pinIn);
+                int hr = _playerGraph.Connect(clonedVideoOut, pinIn);
                 if (hr != 0) 
                 {
                     LogError(wqnV83rjyv, string.Concat("Unable to connect mapped pins ", i));
@@ -508,7 +508,7 @@ namespace VisioForge.Controls.MediaPlayer
                 filter.Name = "DirectVobSub";
                 this.hprVZGcpi9 = filter;
 
-                if (!hprVZGcpi9.InitCLSID(SoxpCUB1B1, new System.Guid("93A22E7A-5091-45EF-BA61-6DA26156A5D0")))
+                if (!hprVZGcpi9.InitCLSID(_playerGraph, new System.Guid("93A22E7A-5091-45EF-BA61-6DA26156A5D0")))
                 {
                     return true;
                 }
@@ -519,11 +519,11 @@ namespace VisioForge.Controls.MediaPlayer
                 int hr;
                 // If the first connect attempt fails, ConnectPins is tried as a second
                 // attempt.
-                hr = ConnectPinsDirect(SoxpCUB1B1, pin, textPin, null);
+                hr = ConnectPinsDirect(_playerGraph, pin, textPin, null);
 
                 if (hr != 0)
                 {
-                    hr = ConnectPins(SoxpCUB1B1, pin, textPin);
+                    hr = ConnectPins(_playerGraph, pin, textPin);
                 }
 
                 if (textPin != null)
@@ -589,17 +589,17 @@ namespace VisioForge.Controls.MediaPlayer
             _mainscreen.RotationAngle = Video_Renderer_RotationAngle;
             SetScreenBackgroundColor(_mainscreen, Video_Renderer_BackgroundColor);
                        
-            if (this.MxH5cwg1gM != null)
+            if (this._hostControl != null)
             {
-                _mainscreen.Height = MxH5cwg1gM.Height;
-                _mainscreen.Width = MxH5cwg1gM.Width;
+                _mainscreen.Height = _hostControl.Height;
+                _mainscreen.Width = _hostControl.Width;
 
                 // The host window's handle is used only when IsControlHandleCreated allows it.
                 // Otherwise the handle stays zero, and the error is logged for every renderer
                 // except Video_Mixing.
-                if (IsControlHandleCreated(MxH5cwg1gM))
+                if (IsControlHandleCreated(_hostControl))
                 {
-                    _mainscreen.ScreenHandle = MxH5cwg1gM.Handle;
+                    _mainscreen.ScreenHandle = _hostControl.Handle;
                 }
                 else
                 {
@@ -611,7 +611,7 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                 }
 
-                MxH5cwg1gM.Invalidate();
+                _hostControl.Invalidate();
             }
             else
             {
@@ -646,7 +646,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 SetScreenRenderer(_mainscreen, Video_Renderer);
 
-                _mainscreen.InitRenderer(SoxpCUB1B1, 2);
+                _mainscreen.InitRenderer(_playerGraph, 2);
             }
             catch
             {
@@ -670,9 +670,9 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     string FilterName = string.Empty;
 
-                    DSHelper.FindSplitter((DirectShowLib.IGraphBuilder)SoxpCUB1B1, out FilterName);
+                    DSHelper.FindSplitter((DirectShowLib.IGraphBuilder)_playerGraph, out FilterName);
 
-                    SoxpCUB1B1.FindFilterByName(FilterName, out this.sDrVMKXr6s);
+                    _playerGraph.FindFilterByName(FilterName, out this.sDrVMKXr6s);
                 }
             }
             catch

@@ -27,7 +27,7 @@ namespace VisioForge.Controls.MediaPlayer
             this.CoreInit();
 
             // The filter blacklist (DirectShow_Filters_Blacklist_Add/Clear) is kept from the start.
-            this.MoJp8HhjXA = new VFGraphCallbacks();
+            this._graphCallbacks = new VFGraphCallbacks();
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace VisioForge.Controls.MediaPlayer
         public MediaPlayerSlave(Control hostControl)
             : this()
         {
-            this.MxH5cwg1gM = hostControl;
+            this._hostControl = hostControl;
             this.InitHost();
         }
 
@@ -77,26 +77,26 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         private void InitHost()
         {
-            if (this.MxH5cwg1gM == null)
+            if (this._hostControl == null)
             {
                 return;
             }
 
-            this.MxH5cwg1gM.Resize += this.Host_ResizeMove;
-            this.MxH5cwg1gM.Move += this.Host_ResizeMove;
-            this.MxH5cwg1gM.Paint += this.Host_Paint;
+            this._hostControl.Resize += this.Host_ResizeMove;
+            this._hostControl.Move += this.Host_ResizeMove;
+            this._hostControl.Paint += this.Host_Paint;
         }
 
         private void ReleaseHost()
         {
-            if (this.MxH5cwg1gM == null)
+            if (this._hostControl == null)
             {
                 return;
             }
 
-            this.MxH5cwg1gM.Resize -= this.Host_ResizeMove;
-            this.MxH5cwg1gM.Move -= this.Host_ResizeMove;
-            this.MxH5cwg1gM.Paint -= this.Host_Paint;
+            this._hostControl.Resize -= this.Host_ResizeMove;
+            this._hostControl.Move -= this.Host_ResizeMove;
+            this._hostControl.Paint -= this.Host_Paint;
         }
 
         private void Host_ResizeMove(object sender, EventArgs e)
@@ -108,7 +108,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             if (this.Status != VFMediaPlayerStatus.Free && this._mainscreen != null)
             {
-                this._mainscreen.UpdateRenderer(this.SoxpCUB1B1);
+                this._mainscreen.UpdateRenderer(this._playerGraph);
             }
         }
 
@@ -122,9 +122,9 @@ namespace VisioForge.Controls.MediaPlayer
                 return;
             }
 
-            if (this.SoxpCUB1B1 != null)
+            if (this._playerGraph != null)
             {
-                this._mainscreen.KillFilter(this.SoxpCUB1B1);
+                this._mainscreen.KillFilter(this._playerGraph);
             }
 
             this._mainscreen.Clear();
@@ -155,9 +155,9 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         private void svTzEjgSi()
         {
-            if (this.J4m5SApC7x != null)
+            if (this._reversePlaybackCache != null)
             {
-                foreach (IntPtr frame in this.J4m5SApC7x)
+                foreach (IntPtr frame in this._reversePlaybackCache)
                 {
                     if (frame != IntPtr.Zero)
                     {
@@ -165,14 +165,14 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                 }
 
-                this.J4m5SApC7x = null;
+                this._reversePlaybackCache = null;
             }
 
-            if (this.h7g5gDHUTu != null)
+            if (this._reversePlaybackPictureBox != null)
             {
-                this.MxH5cwg1gM?.Controls.Remove(this.h7g5gDHUTu);
-                this.h7g5gDHUTu.Dispose();
-                this.h7g5gDHUTu = null;
+                this._hostControl?.Controls.Remove(this._reversePlaybackPictureBox);
+                this._reversePlaybackPictureBox.Dispose();
+                this._reversePlaybackPictureBox = null;
             }
         }
 
@@ -185,10 +185,10 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                if (this.olFVOc2Tih != null)
+                if (this._graphEventWorker != null)
                 {
-                    this.olFVOc2Tih.OnDSEventCode -= this.OnMediaEvent;
-                    this.olFVOc2Tih.Clear();
+                    this._graphEventWorker.OnDSEventCode -= this.OnMediaEvent;
+                    this._graphEventWorker.Clear();
                 }
             }
             catch (Exception ex)
@@ -198,8 +198,8 @@ namespace VisioForge.Controls.MediaPlayer
 
             var wrappers = new DSSimpleBaseFilter[]
             {
-                this.aAtpwZCTOf, this.DEKVDtQuqx, this.dywVdMlGS8, this.sewVWZixD8, this.UXeVNaQejb, this.guVpnUR5Xs,
-                this.hprVZGcpi9, this.PUfVLkaDfj, this.SPNpyYkl1m, this.MI4pi9ruBt, this.nGUpzNUQgt, this.i3FVeygl1N,
+                this.aAtpwZCTOf, this.DEKVDtQuqx, this.dywVdMlGS8, this.sewVWZixD8, this.UXeVNaQejb, this._videoEffectsPro,
+                this.hprVZGcpi9, this._screenInfTee, this._catFilter, this._dsNetworkSource, this._ffmpegNetworkSource, this.i3FVeygl1N,
                 this.VKoV6xpZsq, this.S17VmJnHSo, this.edlVTG1TMw,
             };
             foreach (var wrapper in wrappers)
@@ -215,21 +215,21 @@ namespace VisioForge.Controls.MediaPlayer
             }
 
             this.aAtpwZCTOf = this.DEKVDtQuqx = this.dywVdMlGS8 = this.sewVWZixD8 = this.UXeVNaQejb = null;
-            this.guVpnUR5Xs = null;
+            this._videoEffectsPro = null;
             this.hprVZGcpi9 = null;
-            this.PUfVLkaDfj = null;
-            this.SPNpyYkl1m = null;
-            this.MI4pi9ruBt = null;
-            this.nGUpzNUQgt = null;
-            this.gfFVG8vqAB = null;
-            this.O6sVhvQod6 = null;
+            this._screenInfTee = null;
+            this._catFilter = null;
+            this._dsNetworkSource = null;
+            this._ffmpegNetworkSource = null;
+            this._dsVUMeter = null;
+            this._barcodeReaderVF = null;
 
             try
             {
-                this.v3PVIg4BsA?.Clear();
-                this.p6qVJcF4FW?.Dispose();
+                this._vuMeterPro?.Clear();
+                this._mfpChromaKey?.Dispose();
                 this._mainscreen?.Clear();
-                foreach (var screen in this.XnnVHj48h5)
+                foreach (var screen in this._multiScreens)
                 {
                     screen.Clear();
                 }
@@ -239,8 +239,8 @@ namespace VisioForge.Controls.MediaPlayer
                 wqnV83rjyv.Error(ex.Message);
             }
 
-            this.v3PVIg4BsA = null;
-            this.p6qVJcF4FW = null;
+            this._vuMeterPro = null;
+            this._mfpChromaKey = null;
 
             // Several fields may hold the same filter (the source is also the splitter or the demuxer): each object
             // is released once.
@@ -248,8 +248,8 @@ namespace VisioForge.Controls.MediaPlayer
             foreach (object item in new object[]
             {
                 this.B86V34s0u9, this.eBMVVh8lQK, this.HcLV1pUPIH, this.MkDVkmTWoW, this.sDrVMKXr6s, this.SdYVA6Pk3e,
-                this.Vf0Vp5ArTk, this.YYhV5K0rHH, this.ciKp78Grvu, this.k24Vxq2W6l, this.KWCVae8C9J, this.v1d5vqgiEN,
-                this.SoxpCUB1B1,
+                this.Vf0Vp5ArTk, this.YYhV5K0rHH, this._dvdControl, this._dvdInfo2, this._asyncExControl, this._captureBuilder,
+                this._playerGraph,
             })
             {
                 if (item != null && !released.Exists(o => ReferenceEquals(o, item)))
@@ -268,15 +268,15 @@ namespace VisioForge.Controls.MediaPlayer
 
             this.B86V34s0u9 = this.eBMVVh8lQK = this.HcLV1pUPIH = this.MkDVkmTWoW = null;
             this.sDrVMKXr6s = this.SdYVA6Pk3e = this.Vf0Vp5ArTk = this.YYhV5K0rHH = null;
-            this.ciKp78Grvu = null;
-            this.k24Vxq2W6l = null;
-            this.KWCVae8C9J = null;
-            this.v1d5vqgiEN = null;
-            this.SoxpCUB1B1 = null;
-            this.h1apv3ti6k = null;
-            this.EAopBmTKHc = null;
-            this.t9KVfle1pn = null;
-            this.Nm7VRXEYQV = null;
+            this._dvdControl = null;
+            this._dvdInfo2 = null;
+            this._asyncExControl = null;
+            this._captureBuilder = null;
+            this._playerGraph = null;
+            this._graphMediaControl = null;
+            this._graphMediaSeeking = null;
+            this._videoFrameStep = null;
+            this._splitterStreamSelect = null;
             this.wC7VYTLOrs = this.sRwVEn93xa = this.hq0VjiufO1 = this.qySVPOce3w = null;
 
             this.Status = VFMediaPlayerStatus.Free;

@@ -198,7 +198,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             // The capacity of CacheSize + 1 covers the extra frame that the fill step holds
             // briefly before trimming.
-            this.J4m5SApC7x = new Queue<IntPtr>(this.ReversePlayback_CacheSize + 1);
+            this._reversePlaybackCache = new Queue<IntPtr>(this.ReversePlayback_CacheSize + 1);
             return;
         }
 
@@ -215,16 +215,16 @@ namespace VisioForge.Controls.MediaPlayer
             IntPtr res = Marshal.AllocCoTaskMem(this._videowidth * this._videoheight * 3);
             ImageHelper.CopyMemory(res, e, this._videowidth * this._videoheight * 3);
 
-            this.J4m5SApC7x.Enqueue(res);
+            this._reversePlaybackCache.Enqueue(res);
 
             IntPtr f;
 
             // The frame is added before the oldest is dropped, so the count briefly reaches
             // CacheSize + 1 and then settles back to at most CacheSize. The queue owns the
             // unmanaged blocks, so a dropped frame must be freed here.
-            if (this.J4m5SApC7x.Count > this.ReversePlayback_CacheSize)
+            if (this._reversePlaybackCache.Count > this.ReversePlayback_CacheSize)
             {
-                f = this.J4m5SApC7x.Dequeue();
+                f = this._reversePlaybackCache.Dequeue();
                 Marshal.FreeCoTaskMem(f);
             }
         }
@@ -241,28 +241,28 @@ namespace VisioForge.Controls.MediaPlayer
             IntPtr buffer;
             VideoFrameBufferEventArgs ex;
 
-            if (this.J4m5SApC7x == null)
+            if (this._reversePlaybackCache == null)
             {
                 return false;
             }
 
             // Indexes follow queue order: 0 is the oldest cached frame and Count - 1 is the
             // newest.
-            if (e >= this.J4m5SApC7x.Count)
+            if (e >= this._reversePlaybackCache.Count)
             {
                 return false;
             }
 
             // With no host control the frame goes to the callback instead. Without a callback
             // nothing is shown, but the method still reports success.
-            if (this.MxH5cwg1gM == null)
+            if (this._hostControl == null)
             {
                 if (this._onVideoFrameBufferWPF != null)
                 {
                     // The frame is copied into the shared managed buffer before the callback sees
                     // it. The callback therefore gets that buffer and never the cached unmanaged
                     // block.
-                    buffer = this.J4m5SApC7x.ToArray()[e];
+                    buffer = this._reversePlaybackCache.ToArray()[e];
                     var bufsize = this._videowidth * this._videoheight * 3;
                     Marshal.Copy(buffer, this.twKpFTbFYB, 0, bufsize);
 
@@ -278,38 +278,38 @@ namespace VisioForge.Controls.MediaPlayer
 
             // The picture box is created once and reused for every later frame. Its bitmap is
             // sized to the frame, and Zoom scales it to the host while keeping the aspect ratio.
-            if (this.h7g5gDHUTu == null)
+            if (this._reversePlaybackPictureBox == null)
             {
-                this.h7g5gDHUTu = new PictureBox();
+                this._reversePlaybackPictureBox = new PictureBox();
 
-                this.MxH5cwg1gM.Controls.Add(this.h7g5gDHUTu);
+                this._hostControl.Controls.Add(this._reversePlaybackPictureBox);
 
-                Extensions.ResizeControlPropWidth(this.h7g5gDHUTu, this.MxH5cwg1gM);
+                Extensions.ResizeControlPropWidth(this._reversePlaybackPictureBox, this._hostControl);
 
-                this.h7g5gDHUTu.Dock = DockStyle.Fill;
-                this.h7g5gDHUTu.Left = this.h7g5gDHUTu.Top = 0;
+                this._reversePlaybackPictureBox.Dock = DockStyle.Fill;
+                this._reversePlaybackPictureBox.Left = this._reversePlaybackPictureBox.Top = 0;
 
-                this.h7g5gDHUTu.Width = this.MxH5cwg1gM.Width;
-                this.h7g5gDHUTu.Height = this.MxH5cwg1gM.Height;
+                this._reversePlaybackPictureBox.Width = this._hostControl.Width;
+                this._reversePlaybackPictureBox.Height = this._hostControl.Height;
 
-                this.h7g5gDHUTu.Image =
+                this._reversePlaybackPictureBox.Image =
                     new Bitmap(this._videowidth, this._videoheight, PixelFormat.Format24bppRgb);
 
-                this.h7g5gDHUTu.SizeMode = PictureBoxSizeMode.Zoom;
+                this._reversePlaybackPictureBox.SizeMode = PictureBoxSizeMode.Zoom;
                 // Bringing the picture box to the front lets the cached frame cover the live video
                 // area.
-                this.h7g5gDHUTu.BringToFront();
+                this._reversePlaybackPictureBox.BringToFront();
             }
 
             // The existing bitmap is handed over by reference and may be replaced. Assigning Image
             // afterwards makes the picture box show whichever instance comes back.
-            bmp = (Bitmap) this.h7g5gDHUTu.Image;
-            buffer = this.J4m5SApC7x.ToArray()[e];
+            bmp = (Bitmap) this._reversePlaybackPictureBox.Image;
+            buffer = this._reversePlaybackCache.ToArray()[e];
             ImageHelper.IntPtrToBitmap(buffer, this._videowidth, this._videoheight, PixelFormat.Format24bppRgb,
                 ref bmp);
-            this.h7g5gDHUTu.Image = bmp;
+            this._reversePlaybackPictureBox.Image = bmp;
 
-            this.MxH5cwg1gM.BringToFront();
+            this._hostControl.BringToFront();
 
             return true;
         }

@@ -23,28 +23,28 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 Guid CLSID_DVDNavigator = new Guid("{9B8C4620-2C1A-11d0-8493-00A02438AD48}");
 
-                SdYVA6Pk3e = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1, CLSID_DVDNavigator, "DVD Navigator");
+                SdYVA6Pk3e = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(_playerGraph, CLSID_DVDNavigator, "DVD Navigator");
 
                 MkDVkmTWoW = SdYVA6Pk3e;
 
-                k24Vxq2W6l = (SdYVA6Pk3e) as IDvdInfo2;
+                _dvdInfo2 = (SdYVA6Pk3e) as IDvdInfo2;
 
-                ciKp78Grvu = (SdYVA6Pk3e as IDvdControl2);
+                _dvdControl = (SdYVA6Pk3e as IDvdControl2);
                 // Both navigator interfaces are required. If either is missing, the method returns
                 // without logging and the navigator filter stays in the graph.
-                if (ciKp78Grvu == null || k24Vxq2W6l == null)
+                if (_dvdControl == null || _dvdInfo2 == null)
                 {
                     return;
                 }
 
                 // A failed directory selection is only logged, and graph building carries on.
-                int _hr = ciKp78Grvu.SetDVDDirectory(dYGVwJwjPH);
+                int _hr = _dvdControl.SetDVDDirectory(dYGVwJwjPH);
                 if (_hr != 0)
                 {
                     MediaFramework.Classes.HRESULTHelper.WriteHRError(wqnV83rjyv, _hr);
                 }
 
-                if (kvCpMmARKi.DVD_Disc_NumOfTitles <= 0)
+                if (_mediaInfo.DVD_Disc_NumOfTitles <= 0)
                 {
                     _videowidth = 0;
                     _videoheight = 0;
@@ -53,10 +53,10 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     // Title info must be filled before its attributes are read. With no titles,
                     // both values stay 0.
-                    kvCpMmARKi.DVD_Fill_Title_Info(0);
+                    _mediaInfo.DVD_Fill_Title_Info(0);
 
-                    _videowidth = kvCpMmARKi.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
-                    _videoheight = GetDvdSourceResolutionY(kvCpMmARKi);
+                    _videowidth = _mediaInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+                    _videoheight = GetDvdSourceResolutionY(_mediaInfo);
                 }
 
                 vJsp6eOZiA = true;
@@ -64,24 +64,24 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (!string.IsNullOrEmpty(Custom_Video_Decoder))
                 {
-                    if (SPNpyYkl1m != null)
+                    if (_catFilter != null)
                     {
                         // The previous custom decoder is taken out of the graph and disposed
                         // before a new one replaces it.
-                        ClearSimpleFilter(SPNpyYkl1m);
-                        SPNpyYkl1m.Dispose();
+                        ClearSimpleFilter(_catFilter);
+                        _catFilter.Dispose();
                     }
 
-                    SPNpyYkl1m = null;
-                    SPNpyYkl1m = new DSCatFilter(FilterCategory.LegacyAmFilterCategory, Custom_Video_Decoder);
+                    _catFilter = null;
+                    _catFilter = new DSCatFilter(FilterCategory.LegacyAmFilterCategory, Custom_Video_Decoder);
 
                     // If the custom decoder cannot be added, it is released and the field cleared,
                     // so the check below takes the default decoder path.
-                    if (!InitCatFilter(SPNpyYkl1m, SoxpCUB1B1))
+                    if (!InitCatFilter(_catFilter, _playerGraph))
                     {
                         wqnV83rjyv.Error(ConcatObjects(oHnTMJyy7Ku0p3SDKtQ(), Custom_Video_Decoder));
-                        DisposeCatFilter(SPNpyYkl1m);
-                        SPNpyYkl1m = null;
+                        DisposeCatFilter(_catFilter);
+                        _catFilter = null;
                     }
                 }
 
@@ -115,14 +115,14 @@ namespace VisioForge.Controls.MediaPlayer
 
                     Dj3Ou38OK();
 
-                    if (SPNpyYkl1m != null)
+                    if (_catFilter != null)
                     {
                         InitVideoRendererClassic_WithSampleGrabber();
                     }
                 }
                 else
                 {
-                    if (SPNpyYkl1m != null)
+                    if (_catFilter != null)
                     {
                         InitVideoRendererClassic();
                     }
@@ -135,7 +135,7 @@ namespace VisioForge.Controls.MediaPlayer
                     hyQP8BaoD();
                 }
 
-                if (SPNpyYkl1m == null)
+                if (_catFilter == null)
                 {
                     if (Video_Effects_Enabled)
                     {
@@ -149,7 +149,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (_mainscreen != null)
                 {
-                    _mainscreen.UpdateRenderer(SoxpCUB1B1);
+                    _mainscreen.UpdateRenderer(_playerGraph);
                 }
 
                 CreateAudioRenderers();
@@ -158,16 +158,16 @@ namespace VisioForge.Controls.MediaPlayer
                 // are in the graph, so RenderStream can connect to filters already added.
                 RenderDVDStreams();
 
-                if (ciKp78Grvu != null)
+                if (_dvdControl != null)
                 {
                     // Options are set after rendering. Time code events arrive in HMSF form, and
                     // nonblocking calls return before the navigator completes them.
-                    ciKp78Grvu.SetOption(DvdOptionFlag.HmsfTimeCodeEvents, true);
+                    _dvdControl.SetOption(DvdOptionFlag.HmsfTimeCodeEvents, true);
                     // With ResetOnStop off, a stop leaves the navigator at its position instead of
                     // returning to the start of the disc.
-                    ciKp78Grvu.SetOption(DvdOptionFlag.ResetOnStop, false);
-                    ciKp78Grvu.SetOption(DvdOptionFlag.EnableNonblockingAPIs, true);
-                    ciKp78Grvu.SetOption(DvdOptionFlag.DisableStillThrottle, true);
+                    _dvdControl.SetOption(DvdOptionFlag.ResetOnStop, false);
+                    _dvdControl.SetOption(DvdOptionFlag.EnableNonblockingAPIs, true);
+                    _dvdControl.SetOption(DvdOptionFlag.DisableStillThrottle, true);
                 }
             }
             catch
@@ -199,7 +199,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // A failed render is only logged, and the decoder is still wired to the video
                 // renderer below.
-                _hr = v1d5vqgiEN.RenderStream(null, null, SdYVA6Pk3e, null, connectedFilter);
+                _hr = _captureBuilder.RenderStream(null, null, SdYVA6Pk3e, null, connectedFilter);
                 if (_hr != 0)
                 {
                     LogError(wqnV83rjyv, wRKk8wyqJjV6dajMEBC());
@@ -210,7 +210,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // The decoder is connected to the video renderer only when it exposes output pins.
                 if (outputPins > 0)
                 {
-                    _hr = v1d5vqgiEN.RenderStream(null, null, connectedFilter, null, _mainscreen.dsVideoRenderer);
+                    _hr = _captureBuilder.RenderStream(null, null, connectedFilter, null, _mainscreen.dsVideoRenderer);
                 }
 
                 Marshal.ReleaseComObject(connectedFilter);
@@ -285,7 +285,7 @@ namespace VisioForge.Controls.MediaPlayer
             if (PfwVuvwMPM > 0)
             {
                 UXeVNaQejb = new DSSampleGrabber();
-                UXeVNaQejb.Init(SoxpCUB1B1);
+                UXeVNaQejb.Init(_playerGraph);
 
                 // If the interfaces fail to initialize, the grabber stays in its field
                 // unconfigured.
@@ -313,7 +313,7 @@ namespace VisioForge.Controls.MediaPlayer
             if (PfwVuvwMPM > 1)
             {
                 DEKVDtQuqx = new DSSampleGrabber();
-                DEKVDtQuqx.Init(SoxpCUB1B1);
+                DEKVDtQuqx.Init(_playerGraph);
 
                 if (DEKVDtQuqx.InitIntf())
                 {
@@ -336,7 +336,7 @@ namespace VisioForge.Controls.MediaPlayer
             if (PfwVuvwMPM > 2)
             {
                 dywVdMlGS8 = new DSSampleGrabber();
-                dywVdMlGS8.Init(SoxpCUB1B1);
+                dywVdMlGS8.Init(_playerGraph);
 
                 if (dywVdMlGS8.InitIntf())
                 {
@@ -359,7 +359,7 @@ namespace VisioForge.Controls.MediaPlayer
             if (PfwVuvwMPM > 3)
             {
                 sewVWZixD8 = new DSSampleGrabber();
-                sewVWZixD8.Init(SoxpCUB1B1);
+                sewVWZixD8.Init(_playerGraph);
 
                 if (sewVWZixD8.InitIntf())
                 {
@@ -389,23 +389,23 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // An existing meter is reused, and its format is refreshed from the first grabber
                 // on each call.
-                if (gfFVG8vqAB == null)
+                if (_dsVUMeter == null)
                 {
-                    gfFVG8vqAB = new DSVUMeter();
+                    _dsVUMeter = new DSVUMeter();
                 }
 
-                gfFVG8vqAB.SampleRate = GetSampleGrabberSampleRate(UXeVNaQejb);
-                gfFVG8vqAB.Channels = GetSampleGrabberChannels(UXeVNaQejb);
-                gfFVG8vqAB.BytesPerSecond = GetSampleGrabberBytesPerSecond(UXeVNaQejb);
-                SetVUMeterBitsPerSample(gfFVG8vqAB, GetSampleGrabberBitsPerSample(UXeVNaQejb));
-                gfFVG8vqAB.BlockAlign = GetSampleGrabberBlockAlign(UXeVNaQejb);
+                _dsVUMeter.SampleRate = GetSampleGrabberSampleRate(UXeVNaQejb);
+                _dsVUMeter.Channels = GetSampleGrabberChannels(UXeVNaQejb);
+                _dsVUMeter.BytesPerSecond = GetSampleGrabberBytesPerSecond(UXeVNaQejb);
+                SetVUMeterBitsPerSample(_dsVUMeter, GetSampleGrabberBitsPerSample(UXeVNaQejb));
+                _dsVUMeter.BlockAlign = GetSampleGrabberBlockAlign(UXeVNaQejb);
 
-                gfFVG8vqAB.OnAudioVUMeter -= _onAudioVUMeter;
-                gfFVG8vqAB.OnAudioVUMeter += _onAudioVUMeter;
+                _dsVUMeter.OnAudioVUMeter -= _onAudioVUMeter;
+                _dsVUMeter.OnAudioVUMeter += _onAudioVUMeter;
 
                 // The meter starts only after its format is set. Any failure is swallowed, and
                 // playback goes on without the meter.
-                gfFVG8vqAB.Start();
+                _dsVUMeter.Start();
             }
             catch
             {
@@ -419,26 +419,26 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                if (v3PVIg4BsA == null)
+                if (_vuMeterPro == null)
                 {
-                    v3PVIg4BsA = new VisioForge.Shared.NAudio.VisioForge.NAVUMeter();
+                    _vuMeterPro = new VisioForge.Shared.NAudio.VisioForge.NAVUMeter();
                 }
 
-                SetNAVUMeterSampleRate(v3PVIg4BsA, GetSampleGrabberSampleRate(UXeVNaQejb));
-                v3PVIg4BsA.Channels = UXeVNaQejb.Channels;
-                v3PVIg4BsA.BitsPerSample = GetSampleGrabberBitsPerSample(UXeVNaQejb);
-                SetNAVUMeterVolume(v3PVIg4BsA, dWgVcsBEFx);
+                SetNAVUMeterSampleRate(_vuMeterPro, GetSampleGrabberSampleRate(UXeVNaQejb));
+                _vuMeterPro.Channels = UXeVNaQejb.Channels;
+                _vuMeterPro.BitsPerSample = GetSampleGrabberBitsPerSample(UXeVNaQejb);
+                SetNAVUMeterVolume(_vuMeterPro, dWgVcsBEFx);
 
-                v3PVIg4BsA.OnAudioVolume -= _onAudioVUMeterProVolume;
-                v3PVIg4BsA.OnAudioVolume += _onAudioVUMeterProVolume;
+                _vuMeterPro.OnAudioVolume -= _onAudioVUMeterProVolume;
+                _vuMeterPro.OnAudioVolume += _onAudioVUMeterProVolume;
 
-                v3PVIg4BsA.OnFFTCalculated -= _onAudioVUMeterProFFTCalculated;
-                v3PVIg4BsA.OnFFTCalculated += _onAudioVUMeterProFFTCalculated;
+                _vuMeterPro.OnFFTCalculated -= _onAudioVUMeterProFFTCalculated;
+                _vuMeterPro.OnFFTCalculated += _onAudioVUMeterProFFTCalculated;
 
-                v3PVIg4BsA.OnMaximumCalculated -= _onAudioVUMeterProMaximumCalculated;
-                v3PVIg4BsA.OnMaximumCalculated += _onAudioVUMeterProMaximumCalculated;
+                _vuMeterPro.OnMaximumCalculated -= _onAudioVUMeterProMaximumCalculated;
+                _vuMeterPro.OnMaximumCalculated += _onAudioVUMeterProMaximumCalculated;
 
-                InitNAVUMeter(v3PVIg4BsA);
+                InitNAVUMeter(_vuMeterPro);
             }
             catch
             {

@@ -38,10 +38,10 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     rslt = 0;
 
-                    if (k24Vxq2W6l != null)
+                    if (_dvdInfo2 != null)
                     {
                         DvdTimeCodeFlags codeFlags;
-                        var hr = k24Vxq2W6l.GetTotalTitleTime(timeCode, out codeFlags);
+                        var hr = _dvdInfo2.GetTotalTitleTime(timeCode, out codeFlags);
                         // Any non-zero HRESULT, including success codes such as S_FALSE, returns 0
                         // seconds.
                         if (hr != 0) 
@@ -71,14 +71,14 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     // With no DVD control object the call does nothing and logs nothing; only a
                     // missing graph object is logged below.
-                    if (ciKp78Grvu != null)
+                    if (_dvdControl != null)
                     {
                         IDvdCmd dvdCmd;
                         // Callers pass a zero-based index, while DVD title numbers start at 1, so
                         // index 0 plays title 1. The Flush flag makes the jump happen at once
                         // instead of after the current command, and the returned HRESULT is not
                         // checked.
-                        var hr = ciKp78Grvu.PlayTitle(titleIndex + 1, DvdCmdFlags.Flush, out dvdCmd);
+                        var hr = _dvdControl.PlayTitle(titleIndex + 1, DvdCmdFlags.Flush, out dvdCmd);
 
                         if (dvdCmd != null)
                         {
@@ -88,12 +88,12 @@ namespace VisioForge.Controls.MediaPlayer
                             dvdCmd = null;
                         }
 
-                        if (h1apv3ti6k != null)
+                        if (_graphMediaControl != null)
                         {
                             // The graph is taken through Pause and then Run after the jump so that
                             // it ends up running, whatever state it was in before.
-                            h1apv3ti6k.Pause();
-                            h1apv3ti6k.Run();
+                            _graphMediaControl.Pause();
+                            _graphMediaControl.Run();
                         }
                         else
                         {
@@ -317,9 +317,9 @@ namespace VisioForge.Controls.MediaPlayer
                         }
                         else
                         {
-                            if (EAopBmTKHc != null)
+                            if (_graphMediaSeeking != null)
                             {
-                                EAopBmTKHc.GetCurrentPosition(out iPosition);
+                                _graphMediaSeeking.GetCurrentPosition(out iPosition);
                                 // DirectShow media time is in 100 ns units, so dividing by 10,000
                                 // gives milliseconds; for example, 25,000,000 gives 2500 ms.
                                 res = (int)(iPosition / 10000d);
@@ -362,14 +362,14 @@ namespace VisioForge.Controls.MediaPlayer
                             DvdTimeCodeFlags codeFlags;
                             // The HRESULT is not checked here; a null DVD info object ends in the
                             // catch and a result of 0.
-                            k24Vxq2W6l.GetTotalTitleTime(codeDvd, out codeFlags);
+                            _dvdInfo2.GetTotalTitleTime(codeDvd, out codeFlags);
                             res = DvdHMSFtoSec(codeDvd) * 1000;
                         }
                         else
                         {
-                            if (EAopBmTKHc != null)
+                            if (_graphMediaSeeking != null)
                             {
-                                EAopBmTKHc.GetDuration(out iDuration);
+                                _graphMediaSeeking.GetDuration(out iDuration);
                                 // The duration is in 100 ns units, like the position above;
                                 // 600,000,000 gives 60,000 ms.
                                 res = (int)(iDuration / 10000d);
@@ -410,14 +410,14 @@ namespace VisioForge.Controls.MediaPlayer
                         }
                         else
                         {
-                            if (EAopBmTKHc != null)
+                            if (_graphMediaSeeking != null)
                             {
                                 // The time format is switched to frames only for this read and
                                 // then set back to media time, because the position and duration
                                 // getters above expect 100 ns units.
-                                EAopBmTKHc.SetTimeFormat(TimeFormat.Frame);
-                                EAopBmTKHc.GetDuration(out iDuration);
-                                EAopBmTKHc.SetTimeFormat(TimeFormat.MediaTime);
+                                _graphMediaSeeking.SetTimeFormat(TimeFormat.Frame);
+                                _graphMediaSeeking.GetDuration(out iDuration);
+                                _graphMediaSeeking.SetTimeFormat(TimeFormat.MediaTime);
                                 res = iDuration;
                             }
                         }
@@ -510,8 +510,8 @@ namespace VisioForge.Controls.MediaPlayer
                         // with the same file skips the read.
                         ztAVb61CPA = dYGVwJwjPH;
                         GbrV2qv0ix = fo.Length;
-                        kvCpMmARKi.Filename = dYGVwJwjPH;
-                        kvCpMmARKi.ReadFileInfo(encryptedFile, encryptionPassword, allowLibMediaInfoUsage);
+                        _mediaInfo.Filename = dYGVwJwjPH;
+                        _mediaInfo.ReadFileInfo(encryptedFile, encryptionPassword, allowLibMediaInfoUsage);
                     }
 
                     rslt = true;
@@ -551,8 +551,8 @@ namespace VisioForge.Controls.MediaPlayer
                     {
                         ztAVb61CPA = dYGVwJwjPH;
                         GbrV2qv0ix = fo.Length;
-                        kvCpMmARKi.Filename = dYGVwJwjPH;
-                        kvCpMmARKi.ReadDVDInfo();
+                        _mediaInfo.Filename = dYGVwJwjPH;
+                        _mediaInfo.ReadDVDInfo();
                     }
                 }
                 catch
@@ -570,7 +570,7 @@ namespace VisioForge.Controls.MediaPlayer
         public void Info_Read_Lists()
             {
                 // There is no try block here, so exceptions from the read reach the caller.
-                kvCpMmARKi.ReadFilters();
+                _mediaInfo.ReadFilters();
             }
 
         /// <summary>
@@ -597,7 +597,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // Duplicates are not checked. A screen's id in the other MultiScreen methods is
                 // its position in this list, starting from 0.
-                XnnVHj48h5.Add(screenItem);
+                _multiScreens.Add(screenItem);
             }
 
         /// <summary>
@@ -608,13 +608,13 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // Every entry is processed before the list is emptied, so the indexes stay valid
                 // for the whole loop.
-                for (var i = 0; i < XnnVHj48h5.Count; i++)
+                for (var i = 0; i < _multiScreens.Count; i++)
                 {
-                    XnnVHj48h5[i].Clear();
-                    rLWkHrnbkJ8nWMVFOTY(XnnVHj48h5[i]);
+                    _multiScreens[i].Clear();
+                    rLWkHrnbkJ8nWMVFOTY(_multiScreens[i]);
                 }
 
-                XnnVHj48h5.Clear();
+                _multiScreens.Clear();
             }
 
         /// <summary>
@@ -638,13 +638,13 @@ namespace VisioForge.Controls.MediaPlayer
                 // Ids outside 0..Count-1 are ignored without an error.
                 if (id >= 0)
                 {
-                    if (id < XnnVHj48h5.Count)
+                    if (id < _multiScreens.Count)
                     {
-                        XnnVHj48h5[id].Stretch = stretch ? VFVideoRendererStretchMode.Stretch : VFVideoRendererStretchMode.Letterbox;
-                        XnnVHj48h5[id].FlipHorizontal = flipHorizontal;
-                        XnnVHj48h5[id].FlipVertical = flipVertical;
+                        _multiScreens[id].Stretch = stretch ? VFVideoRendererStretchMode.Stretch : VFVideoRendererStretchMode.Letterbox;
+                        _multiScreens[id].FlipHorizontal = flipHorizontal;
+                        _multiScreens[id].FlipVertical = flipVertical;
 
-                        XnnVHj48h5[id].UpdateRenderer(SoxpCUB1B1);
+                        _multiScreens[id].UpdateRenderer(_playerGraph);
                     }
                 }
             }
@@ -667,12 +667,12 @@ namespace VisioForge.Controls.MediaPlayer
                 // Ids outside 0..Count-1 are ignored without an error.
                 if (id >= 0)
                 {
-                    if (id < XnnVHj48h5.Count)
+                    if (id < _multiScreens.Count)
                     {
-                        XnnVHj48h5[id].Width = width;
-                        XnnVHj48h5[id].Height = height;
+                        _multiScreens[id].Width = width;
+                        _multiScreens[id].Height = height;
 
-                        XnnVHj48h5[id].UpdateRenderer(SoxpCUB1B1);
+                        _multiScreens[id].UpdateRenderer(_playerGraph);
                     }
                 }
             }
@@ -693,7 +693,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // Without the frame step interface no step is possible, and the graph is left
                 // untouched.
-                if (t9KVfle1pn == null)
+                if (_videoFrameStep == null)
                 {
                     return false;
                 }
@@ -702,12 +702,12 @@ namespace VisioForge.Controls.MediaPlayer
                 // matches the graph. A null graph object throws here and gives false.
                 if (Status != VFMediaPlayerStatus.Paused)
                 {
-                    h1apv3ti6k.Pause();
+                    _graphMediaControl.Pause();
                     Status = VFMediaPlayerStatus.Paused;
                 }
 
                 // A null step object steps the graph's default renderer, one frame at a time.
-                hr = t9KVfle1pn.Step(1, null);
+                hr = _videoFrameStep.Step(1, null);
 
                 // Only S_OK counts as success.
                 if (hr != 0)
@@ -737,9 +737,9 @@ namespace VisioForge.Controls.MediaPlayer
                     // Status is left unchanged if the graph object is null.
                     if (Status == VFMediaPlayerStatus.Playing)
                     {
-                        if (h1apv3ti6k != null)
+                        if (_graphMediaControl != null)
                         {
-                            h1apv3ti6k.Pause();
+                            _graphMediaControl.Pause();
 
                             Status = VFMediaPlayerStatus.Paused;
                         }

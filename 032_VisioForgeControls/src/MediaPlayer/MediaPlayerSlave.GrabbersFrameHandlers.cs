@@ -23,7 +23,7 @@ namespace VisioForge.Controls.MediaPlayer
         private void H2yQqZ43F()
         {
             aAtpwZCTOf = new DSSampleGrabber();
-            aAtpwZCTOf.Init(SoxpCUB1B1);
+            aAtpwZCTOf.Init(_playerGraph);
 
             if (!aAtpwZCTOf.InitIntf())
             {
@@ -51,36 +51,36 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                guVpnUR5Xs = new DSVideoEffectsPro();
+                _videoEffectsPro = new DSVideoEffectsPro();
 
-                if (!guVpnUR5Xs.Init(SoxpCUB1B1) || !guVpnUR5Xs.InitIntf())
+                if (!_videoEffectsPro.Init(_playerGraph) || !_videoEffectsPro.InitIntf())
                 {
                     wqnV83rjyv.Error("Unable to add Video Effects filter.");
                     return;
                 }
 
-                guVpnUR5Xs.SetEnabled(Video_Effects_Enabled, MotionDetection_Enabled, false, true, false);
-                guVpnUR5Xs.OnBufferEvent24 -= OnVideoEffectsFrame;
-                guVpnUR5Xs.OnBufferEvent24 += OnVideoEffectsFrame;
+                _videoEffectsPro.SetEnabled(Video_Effects_Enabled, MotionDetection_Enabled, false, true, false);
+                _videoEffectsPro.OnBufferEvent24 -= OnVideoEffectsFrame;
+                _videoEffectsPro.OnBufferEvent24 += OnVideoEffectsFrame;
 
-                guVpnUR5Xs.MotionAppHandle = IntPtr.Zero;
-                guVpnUR5Xs.MotionEnabled = MotionDetection_Enabled;
-                guVpnUR5Xs.MotionRed = MotionDetection_Compare_Red;
-                guVpnUR5Xs.MotionGreen = MotionDetection_Compare_Green;
-                guVpnUR5Xs.MotionBlue = MotionDetection_Compare_Blue;
-                guVpnUR5Xs.MotionGrayscale = MotionDetection_Compare_Greyscale;
-                guVpnUR5Xs.MotionCHLEnabled = MotionDetection_Highlight_Enabled;
-                guVpnUR5Xs.MotionCHLColor = (int)MotionDetection_Highlight_Color;
-                guVpnUR5Xs.MotionCHLThreshold = MotionDetection_Highlight_Threshold;
-                guVpnUR5Xs.MotionMatrixWidth = MotionDetection_Matrix_Width;
-                guVpnUR5Xs.MotionMatrixHeight = MotionDetection_Matrix_Height;
-                guVpnUR5Xs.MotionFrameInterval = MotionDetection_FrameInterval;
-                guVpnUR5Xs.MotionDropFrames = MotionDetection_DropFrames_Enabled;
-                guVpnUR5Xs.MotionDropFramesThreshold = MotionDetection_DropFrames_Threshold;
+                _videoEffectsPro.MotionAppHandle = IntPtr.Zero;
+                _videoEffectsPro.MotionEnabled = MotionDetection_Enabled;
+                _videoEffectsPro.MotionRed = MotionDetection_Compare_Red;
+                _videoEffectsPro.MotionGreen = MotionDetection_Compare_Green;
+                _videoEffectsPro.MotionBlue = MotionDetection_Compare_Blue;
+                _videoEffectsPro.MotionGrayscale = MotionDetection_Compare_Greyscale;
+                _videoEffectsPro.MotionCHLEnabled = MotionDetection_Highlight_Enabled;
+                _videoEffectsPro.MotionCHLColor = (int)MotionDetection_Highlight_Color;
+                _videoEffectsPro.MotionCHLThreshold = MotionDetection_Highlight_Threshold;
+                _videoEffectsPro.MotionMatrixWidth = MotionDetection_Matrix_Width;
+                _videoEffectsPro.MotionMatrixHeight = MotionDetection_Matrix_Height;
+                _videoEffectsPro.MotionFrameInterval = MotionDetection_FrameInterval;
+                _videoEffectsPro.MotionDropFrames = MotionDetection_DropFrames_Enabled;
+                _videoEffectsPro.MotionDropFramesThreshold = MotionDetection_DropFrames_Threshold;
 
-                guVpnUR5Xs.OnMotionEvent -= OnVideoEffectsMotion;
-                guVpnUR5Xs.OnMotionEvent += OnVideoEffectsMotion;
-                guVpnUR5Xs.Motion_Update();
+                _videoEffectsPro.OnMotionEvent -= OnVideoEffectsMotion;
+                _videoEffectsPro.OnMotionEvent += OnVideoEffectsMotion;
+                _videoEffectsPro.Motion_Update();
             }
             catch (Exception ex)
             {
@@ -125,7 +125,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             if (ChromaKey_Enabled)
             {
-                p6qVJcF4FW = new MFPChromaKey { ImageFilename = ChromaKey_ImageFilename, Color = ChromaKey_Color, ContrastHigh = ChromaKey_ContrastHigh, ContrastLow = ChromaKey_ContrastLow };
+                _mfpChromaKey = new MFPChromaKey { ImageFilename = ChromaKey_ImageFilename, Color = ChromaKey_Color, ContrastHigh = ChromaKey_ContrastHigh, ContrastLow = ChromaKey_ContrastLow };
             }
 
             if (mfpVideoEffectsProcessor == null)
@@ -169,7 +169,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (ChromaKey_Enabled)
                 {
-                    p6qVJcF4FW?.ApplyInPlace(buffer, width, height);
+                    _mfpChromaKey?.ApplyInPlace(buffer, width, height);
                 }
 
                 if (AForge_Motion_Detection_Enabled)
@@ -179,12 +179,12 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (ReversePlayback_Enabled)
                 {
-                    if (J4m5SApC7x == null)
+                    if (_reversePlaybackCache == null)
                     {
                         ReversePlayback_InitCache();
                     }
 
-                    if (J4m5SApC7x != null)
+                    if (_reversePlaybackCache != null)
                     {
                         ReversePlayback_FillCache(buffer);
                     }
@@ -253,12 +253,12 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (stream == 1 && Audio_VUMeter_Enabled)
                 {
-                    gfFVG8vqAB?.ComputeFFT(e.Buffer, e.BufferLen);
+                    _dsVUMeter?.ComputeFFT(e.Buffer, e.BufferLen);
                 }
 
                 if (stream == 1 && Audio_VUMeter_Pro_Enabled)
                 {
-                    v3PVIg4BsA?.ProcessFrame(args);
+                    _vuMeterPro?.ProcessFrame(args);
                 }
 
                 _onAudioFrameBuffer?.Invoke(this, args);
@@ -278,18 +278,18 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         private void XuX51DPc7r()
         {
-            if (MxH5cwg1gM == null)
+            if (_hostControl == null)
             {
                 return;
             }
 
-            MxH5cwg1gM.Resize -= OnHostResizeMove;
-            MxH5cwg1gM.Move -= OnHostResizeMove;
-            MxH5cwg1gM.Paint -= OnHostPaint;
+            _hostControl.Resize -= OnHostResizeMove;
+            _hostControl.Move -= OnHostResizeMove;
+            _hostControl.Paint -= OnHostPaint;
 
-            MxH5cwg1gM.Resize += OnHostResizeMove;
-            MxH5cwg1gM.Move += OnHostResizeMove;
-            MxH5cwg1gM.Paint += OnHostPaint;
+            _hostControl.Resize += OnHostResizeMove;
+            _hostControl.Move += OnHostResizeMove;
+            _hostControl.Paint += OnHostPaint;
         }
 
         private void OnHostResizeMove(object sender, EventArgs e) => Video_Renderer_Update();
@@ -298,7 +298,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             if (Status != VFMediaPlayerStatus.Free)
             {
-                _mainscreen?.UpdateRenderer(SoxpCUB1B1);
+                _mainscreen?.UpdateRenderer(_playerGraph);
             }
         }
     }

@@ -116,8 +116,8 @@ namespace VisioForge.Controls.MediaPlayer
             Video_Renderer_Deinterlace_Mode = string.Empty;
             this.Source_Stream_Size = 0;
             this.Video_Sample_Grabber_UseForVideoEffects = true;
-            this.kvCpMmARKi = new MediaInfoNV();
-            this.olFVOc2Tih = new VFEventWorker();
+            this._mediaInfo = new MediaInfoNV();
+            this._graphEventWorker = new VFEventWorker();
             this.uYEVqV04j9 = IntPtr.Zero;
             this.FilenamesOrURL = new List<string>();
 
@@ -180,10 +180,10 @@ namespace VisioForge.Controls.MediaPlayer
                 this.edm5iNBPry = new List<string>();
                 this.JmXpt9r0KM = new List<string>();
 
-                this.XnnVHj48h5 = new List<DSScreen>();
+                this._multiScreens = new List<DSScreen>();
                 this.AKXVQ4qyr1 = new List<string>();
 
-                this.KSp5oUeJQ3 = new List<MultipleVideoStreamsMap>();
+                this._videoStreamsMaps = new List<MultipleVideoStreamsMap>();
 
                 this.i3FVeygl1N = new DSAudioEffects();
                 this.VKoV6xpZsq = new DSAudioEffects();
@@ -291,10 +291,10 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                if (olFVOc2Tih != null)
+                if (_graphEventWorker != null)
                 {
-                    olFVOc2Tih.Dispose();
-                    olFVOc2Tih = null;
+                    _graphEventWorker.Dispose();
+                    _graphEventWorker = null;
                 }
             }
             catch

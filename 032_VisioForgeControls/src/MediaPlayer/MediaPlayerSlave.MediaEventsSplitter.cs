@@ -68,7 +68,7 @@ namespace VisioForge.Controls.MediaPlayer
                             // media time, e.g. 1500 becomes 15,000,000.
                             long start = (long)Selection_Start * 10000;
                             long stop = (long)Selection_Stop * 10000;
-                            EAopBmTKHc.SetPositions(start, AMSeekingSeekingFlags.AbsolutePositioning, stop, AMSeekingSeekingFlags.AbsolutePositioning);
+                            _graphMediaSeeking.SetPositions(start, AMSeekingSeekingFlags.AbsolutePositioning, stop, AMSeekingSeekingFlags.AbsolutePositioning);
                         }
                         else
                         {
@@ -76,7 +76,7 @@ namespace VisioForge.Controls.MediaPlayer
                             long stop = 0;
                             // The stop flag is NoPositioning, so only the start is rewound to zero
                             // and the existing stop position is kept.
-                            EAopBmTKHc.SetPositions(start, AMSeekingSeekingFlags.AbsolutePositioning, stop, AMSeekingSeekingFlags.NoPositioning);
+                            _graphMediaSeeking.SetPositions(start, AMSeekingSeekingFlags.AbsolutePositioning, stop, AMSeekingSeekingFlags.NoPositioning);
                         }
 
                         // Looping reports a fresh start and marks the player as Playing again,
@@ -93,9 +93,9 @@ namespace VisioForge.Controls.MediaPlayer
                             Stop();
                         }
 
-                        if (MxH5cwg1gM != null)
+                        if (_hostControl != null)
                         {
-                            MxH5cwg1gM.Invalidate();
+                            _hostControl.Invalidate();
                         }
                     }
                     break;
@@ -133,9 +133,9 @@ namespace VisioForge.Controls.MediaPlayer
                         // index. Zero means no title, and the source size is reset to 0x0.
                         if (this.xdhpSYCTsF > 0)
                         {
-                            this.kvCpMmARKi.DVD_Fill_Title_Info(this.xdhpSYCTsF - 1);
-                            this._videowidth = kvCpMmARKi.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
-                            this._videoheight = kvCpMmARKi.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
+                            this._mediaInfo.DVD_Fill_Title_Info(this.xdhpSYCTsF - 1);
+                            this._videowidth = _mediaInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+                            this._videoheight = _mediaInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
                         }
                         else
                         {
@@ -145,8 +145,8 @@ namespace VisioForge.Controls.MediaPlayer
 
                         this._mainscreen.VideoInWidth = this._videowidth;
                         this._mainscreen.VideoInHeight = this._videoheight;
-                        this._mainscreen.UpdateRenderer(this.SoxpCUB1B1);
-                        this.k24Vxq2W6l.GetTotalTitleTime(titleDuration, out timeCodeFlags);
+                        this._mainscreen.UpdateRenderer(this._playerGraph);
+                        this._dvdInfo2.GetTotalTitleTime(titleDuration, out timeCodeFlags);
                         this.RaiseDVDTitleChanged(new EventArgs());
                         break;
                     }
@@ -158,9 +158,9 @@ namespace VisioForge.Controls.MediaPlayer
                         // event to refresh the source size.
                         if (this.xdhpSYCTsF > 0)
                         {
-                            this.kvCpMmARKi.DVD_Fill_Title_Info(this.xdhpSYCTsF - 1);
-                            this._videowidth = kvCpMmARKi.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
-                            this._videoheight = kvCpMmARKi.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
+                            this._mediaInfo.DVD_Fill_Title_Info(this.xdhpSYCTsF - 1);
+                            this._videowidth = _mediaInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+                            this._videoheight = _mediaInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
                         }
                         else
                         {
@@ -170,8 +170,8 @@ namespace VisioForge.Controls.MediaPlayer
 
                         this._mainscreen.VideoInWidth = this._videowidth;
                         this._mainscreen.VideoInHeight = this._videoheight;
-                        this._mainscreen.UpdateRenderer(this.SoxpCUB1B1);
-                        this.k24Vxq2W6l.GetTotalTitleTime(titleDuration, out timeCodeFlags);
+                        this._mainscreen.UpdateRenderer(this._playerGraph);
+                        this._dvdInfo2.GetTotalTitleTime(titleDuration, out timeCodeFlags);
                         this.RaiseDVDChapterChanged(new EventArgs());
                         break;
                     }
@@ -190,9 +190,9 @@ namespace VisioForge.Controls.MediaPlayer
 
                         if (this.xdhpSYCTsF > 0)
                         {
-                            this.kvCpMmARKi.DVD_Fill_Title_Info(this.xdhpSYCTsF - 1);
-                            this._videowidth = kvCpMmARKi.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
-                            this._videoheight = kvCpMmARKi.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
+                            this._mediaInfo.DVD_Fill_Title_Info(this.xdhpSYCTsF - 1);
+                            this._videowidth = _mediaInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
+                            this._videoheight = _mediaInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
                         }
                         else
                         {
@@ -202,8 +202,8 @@ namespace VisioForge.Controls.MediaPlayer
 
                         this._mainscreen.VideoInWidth = this._videowidth;
                         this._mainscreen.VideoInHeight = this._videoheight;
-                        this._mainscreen.UpdateRenderer(this.SoxpCUB1B1);
-                        this.k24Vxq2W6l.GetTotalTitleTime(titleDuration, out timeCodeFlags);
+                        this._mainscreen.UpdateRenderer(this._playerGraph);
+                        this._dvdInfo2.GetTotalTitleTime(titleDuration, out timeCodeFlags);
                         break;
                     }
                 case EventCode.DvdError:
@@ -283,7 +283,7 @@ namespace VisioForge.Controls.MediaPlayer
                         // The disc has no first play program chain, so title 1 is started
                         // directly. The returned command object is not waited on, so it is
                         // released at once.
-                        this.ciKp78Grvu.PlayTitle(1, DvdCmdFlags.None, out cmd);
+                        this._dvdControl.PlayTitle(1, DvdCmdFlags.None, out cmd);
 
                         if (cmd != null)
                         {
@@ -299,12 +299,12 @@ namespace VisioForge.Controls.MediaPlayer
                         // raise an event and return the value from user
                         this._onDVDParentalLevelChanged(this, new DVDParentalLevelChangedEventArgs(ref continuePlaying));
 
-                        this.ciKp78Grvu.AcceptParentalLevelChange(continuePlaying);
+                        this._dvdControl.AcceptParentalLevelChange(continuePlaying);
                     }
                     else
                     {
                         // With no handler attached, every parental level change is accepted.
-                        this.ciKp78Grvu.AcceptParentalLevelChange(true);
+                        this._dvdControl.AcceptParentalLevelChange(true);
                     }
                     break;
                 default:
@@ -354,7 +354,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             // The splitter is added to the graph before the source is checked, so it is present
             // even when the source is null. A failure to add it is only logged.
-            sDrVMKXr6s = DSHelper.AddFilterByCLSIDOrName(SoxpCUB1B1, FilterCategory.LegacyAmFilterCategory, Custom_Splitter);
+            sDrVMKXr6s = DSHelper.AddFilterByCLSIDOrName(_playerGraph, FilterCategory.LegacyAmFilterCategory, Custom_Splitter);
 
             if (sDrVMKXr6s == null)
             {
@@ -385,7 +385,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             if (splitterInPin != null)
             {
-                int hr = SoxpCUB1B1.Connect(srcPin, splitterInPin);
+                int hr = _playerGraph.Connect(srcPin, splitterInPin);
 
                 // If the connection fails, the caller keeps its original filter, and the splitter
                 // stays in the graph unconnected.

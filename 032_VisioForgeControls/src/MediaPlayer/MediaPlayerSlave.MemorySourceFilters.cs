@@ -60,8 +60,8 @@ namespace VisioForge.Controls.MediaPlayer
                 }
 
                 // Without IAsyncExControl the stream cannot be handed over, so setup stops here.
-                KWCVae8C9J = SdYVA6Pk3e as IAsyncExControl;
-                if (KWCVae8C9J == null)
+                _asyncExControl = SdYVA6Pk3e as IAsyncExControl;
+                if (_asyncExControl == null)
                 {
                     wqnV83rjyv.Error(FVj3ucnxQPhtDLcrgEv());
                     return false;
@@ -71,7 +71,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // logged and does not stop setup.
                 SetAsyncExStream();
 
-                SoxpCUB1B1.AddFilter(SdYVA6Pk3e, "AsyncEx filter");
+                _playerGraph.AddFilter(SdYVA6Pk3e, "AsyncEx filter");
 
                 if (!string.IsNullOrEmpty(Custom_Splitter))
                 {
@@ -101,7 +101,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 var iid = new Guid("F15FF9D9-F69A-43E6-92F7-13268D10F938");
 
-                SdYVA6Pk3e = FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1, iid, "SRC");
+                SdYVA6Pk3e = FilterGraphTools.AddFilterFromClsid(_playerGraph, iid, "SRC");
 
                 if (SdYVA6Pk3e != null)
                 {
@@ -153,7 +153,7 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         private void SetAsyncExStream()
         {
-            if (KWCVae8C9J == null)
+            if (_asyncExControl == null)
             {
                 return;
             }
@@ -164,7 +164,7 @@ namespace VisioForge.Controls.MediaPlayer
                 return;
             }
 
-            var result = SetLoadFromStream(KWCVae8C9J, Source_Stream, Source_Stream_Size);
+            var result = SetLoadFromStream(_asyncExControl, Source_Stream, Source_Stream_Size);
             if (result != 0)
             {
                 wqnV83rjyv.Error(gRB2Upn1nRL8Erbnp3O());
@@ -177,9 +177,9 @@ namespace VisioForge.Controls.MediaPlayer
 
             barcodereader.Enabled = Barcode_Reader_Enabled;
             barcodereader.BarcodeType = Barcode_Reader_Type;
-            O6sVhvQod6 = barcodereader;
+            _barcodeReaderVF = barcodereader;
             // The reader is fully configured before the handler is attached.
-            O6sVhvQod6.OnBarcode += _onBarcodeDetected;
+            _barcodeReaderVF.OnBarcode += _onBarcodeDetected;
         }
 
         /// <summary>
@@ -222,7 +222,7 @@ namespace VisioForge.Controls.MediaPlayer
                 if (q0Hp215V6J.Count > 0) { effectguid = q0Hp215V6J[0]; }
                 else { effectguid = new Guid("E90165B8-8E1C-4c96-AC89-266A20BB3EBD"); }
 
-                if (!i3FVeygl1N.InitCLSID(SoxpCUB1B1, effectguid))
+                if (!i3FVeygl1N.InitCLSID(_playerGraph, effectguid))
                 {
                     wqnV83rjyv.Error(ufAgUgn5HewQWrUqswb());
                 }
@@ -231,7 +231,7 @@ namespace VisioForge.Controls.MediaPlayer
                     i3FVeygl1N.Filters_Fill();
                     if (renderCount > 0)
                     {
-                        v1d5vqgiEN.RenderStream(null, MediaType.Audio, SdYVA6Pk3e, null, i3FVeygl1N.Filter);
+                        _captureBuilder.RenderStream(null, MediaType.Audio, SdYVA6Pk3e, null, i3FVeygl1N.Filter);
                     }
                 }
             }
@@ -244,7 +244,7 @@ namespace VisioForge.Controls.MediaPlayer
                 if (q0Hp215V6J.Count > 1) { effectguid2 = q0Hp215V6J[1]; }
                 else { effectguid2 = new Guid("E90165B8-8E1C-4c96-AC89-266A20BB3EBD"); }
 
-                if (!VKoV6xpZsq.InitCLSID(SoxpCUB1B1, effectguid2))
+                if (!VKoV6xpZsq.InitCLSID(_playerGraph, effectguid2))
                 {
                     wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.r9wfoLnY4M());
                 }
@@ -253,7 +253,7 @@ namespace VisioForge.Controls.MediaPlayer
                     VKoV6xpZsq.Filters_Fill();
                     if (renderCount > 1)
                     {
-                        v1d5vqgiEN.RenderStream(null, MediaType.Audio, SdYVA6Pk3e, null, VKoV6xpZsq.Filter);
+                        _captureBuilder.RenderStream(null, MediaType.Audio, SdYVA6Pk3e, null, VKoV6xpZsq.Filter);
                     }
                 }
             }
@@ -266,7 +266,7 @@ namespace VisioForge.Controls.MediaPlayer
                 if (q0Hp215V6J.Count > 2) { effectguid3 = q0Hp215V6J[2]; }
                 else { effectguid3 = new Guid("E90165B8-8E1C-4c96-AC89-266A20BB3EBD"); }
 
-                if (!S17VmJnHSo.InitCLSID(SoxpCUB1B1, effectguid3))
+                if (!S17VmJnHSo.InitCLSID(_playerGraph, effectguid3))
                 {
                     wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.r9wfoLnY4M());
                 }
@@ -275,7 +275,7 @@ namespace VisioForge.Controls.MediaPlayer
                     S17VmJnHSo.Filters_Fill();
                     if (renderCount > 2)
                     {
-                        v1d5vqgiEN.RenderStream(null, MediaType.Audio, SdYVA6Pk3e, null, S17VmJnHSo.Filter);
+                        _captureBuilder.RenderStream(null, MediaType.Audio, SdYVA6Pk3e, null, S17VmJnHSo.Filter);
                     }
                 }
             }
@@ -288,7 +288,7 @@ namespace VisioForge.Controls.MediaPlayer
                 if (q0Hp215V6J.Count > 3) { effectguid4 = q0Hp215V6J[3]; }
                 else { effectguid4 = new Guid("E90165B8-8E1C-4c96-AC89-266A20BB3EBD"); }
 
-                if (!edlVTG1TMw.InitCLSID(SoxpCUB1B1, effectguid4))
+                if (!edlVTG1TMw.InitCLSID(_playerGraph, effectguid4))
                 {
                     wqnV83rjyv.Error(ufAgUgn5HewQWrUqswb());
                 }
@@ -297,7 +297,7 @@ namespace VisioForge.Controls.MediaPlayer
                     edlVTG1TMw.Filters_Fill();
                     if (renderCount > 3)
                     {
-                        v1d5vqgiEN.RenderStream(null, MediaType.Audio, SdYVA6Pk3e, null, edlVTG1TMw.Filter);
+                        _captureBuilder.RenderStream(null, MediaType.Audio, SdYVA6Pk3e, null, edlVTG1TMw.Filter);
                     }
                 }
             }

@@ -530,9 +530,9 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // The value is always kept in the field. It reaches the keying filter only when a
                 // filter object exists; otherwise only the stored value changes.
-                if (this.p6qVJcF4FW != null)
+                if (this._mfpChromaKey != null)
                 {
-                    this.p6qVJcF4FW.SetColorMatchContrastHigh(value);
+                    this._mfpChromaKey.SetColorMatchContrastHigh(value);
                 }
             }
         }
@@ -555,9 +555,9 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // This follows the same rule as the high contrast value: the value is always
                 // stored and forwarded only when a keying filter object exists.
-                if (this.p6qVJcF4FW != null)
+                if (this._mfpChromaKey != null)
                 {
-                    this.p6qVJcF4FW.SetColorMatchContrastLow(value);
+                    this._mfpChromaKey.SetColorMatchContrastLow(value);
                 }
             }
         }
@@ -600,9 +600,9 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // The colour is stored first and forwarded only when a keying filter object
                 // exists.
-                if (this.p6qVJcF4FW != null)
+                if (this._mfpChromaKey != null)
                 {
-                    this.p6qVJcF4FW.SetColorMatchColor(value);
+                    this._mfpChromaKey.SetColorMatchColor(value);
                 }
             }
         }
@@ -625,9 +625,9 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // The file name is stored as given, including null, and forwarded only when a
                 // keying filter object exists.
-                if (this.p6qVJcF4FW != null)
+                if (this._mfpChromaKey != null)
                 {
-                    this.p6qVJcF4FW.SetColorMatchFilename(value);
+                    this._mfpChromaKey.SetColorMatchFilename(value);
                 }
             }
         }
@@ -651,9 +651,9 @@ namespace VisioForge.Controls.MediaPlayer
                 // If the reader object exists, it is switched before the flag is stored. The flag
                 // is stored in both cases, so the getter returns the requested state even when
                 // there is no reader object.
-                if (this.O6sVhvQod6 != null)
+                if (this._barcodeReaderVF != null)
                 {
-                    this.O6sVhvQod6.Enabled = value;
+                    this._barcodeReaderVF.Enabled = value;
                 }
 
                 this._barcode_reader_enabled = value;

@@ -72,18 +72,18 @@ namespace VisioForge.Controls.MediaPlayer
 		{
 			try
 			{
-				if (mGW5BEwmHp != null)
+				if (_direct3D != null)
 				{
-					Marshal.ReleaseComObject(mGW5BEwmHp);
+					Marshal.ReleaseComObject(_direct3D);
 					// Nulling the field lets OSD_Init create it again. An exception on the first
 					// release leaves the second field set.
-					mGW5BEwmHp = null;
+					_direct3D = null;
 				}
 
-				if (aU15woY4tC != null)
+				if (_direct3DDevice != null)
 				{
-					Marshal.ReleaseComObject(aU15woY4tC);
-					aU15woY4tC = null;
+					Marshal.ReleaseComObject(_direct3DDevice);
+					_direct3DDevice = null;
 				}
 			}
 			catch
@@ -105,11 +105,11 @@ namespace VisioForge.Controls.MediaPlayer
 			{
 				// Only when both fields are already set does it return true without creating
 				// anything.
-				if (mGW5BEwmHp == null || aU15woY4tC == null) // not initied
+				if (_direct3D == null || _direct3DDevice == null) // not initied
 				{
-					mGW5BEwmHp = Direct3D.Direct3DCreate9(32);
+					_direct3D = Direct3D.Direct3DCreate9(32);
 
-					if (mGW5BEwmHp == null)
+					if (_direct3D == null)
 					{
 						res = false;
 					}
@@ -118,18 +118,18 @@ namespace VisioForge.Controls.MediaPlayer
 						object temp;
 
 						// The windowed back buffer takes the current display format of adapter 0.
-						mGW5BEwmHp.GetAdapterDisplayMode(0, out vnu5nh02bS);
+						_direct3D.GetAdapterDisplayMode(0, out _displayMode);
 
-						V5l5yCJ5nD = new D3DPRESENT_PARAMETERS()
+						_presentParameters = new D3DPRESENT_PARAMETERS()
 						{
 							Windowed = true,
 							SwapEffect = D3DSWAPEFFECT.Discard,
-							BackBufferFormat = vnu5nh02bS.Format,
-							hDeviceWindow = MxH5cwg1gM.Handle
+							BackBufferFormat = _displayMode.Format,
+							hDeviceWindow = _hostControl.Handle
 						};
 
-						mGW5BEwmHp.CreateDevice(0, D3DDEVTYPE.Hal, IntPtr.Zero, CreateFlags.SoftwareVertexProcessing, ref V5l5yCJ5nD, out temp);
-						aU15woY4tC = temp as IDirect3DDevice9;
+						_direct3D.CreateDevice(0, D3DDEVTYPE.Hal, IntPtr.Zero, CreateFlags.SoftwareVertexProcessing, ref _presentParameters, out temp);
+						_direct3DDevice = temp as IDirect3DDevice9;
 
 						res = true;
 					}
@@ -157,18 +157,18 @@ namespace VisioForge.Controls.MediaPlayer
 			bool res = true;
 			try
 			{
-				if (MxH5cwg1gM == null)
+				if (_hostControl == null)
 				{
 					return false;
 				}
 
 				// Rounds the control size down to even numbers and writes it back, for example
 				// 641x481 becomes 640x480.
-				int width = (MxH5cwg1gM.Width / 2) * 2;
-				int height = (MxH5cwg1gM.Height / 2) * 2;
+				int width = (_hostControl.Width / 2) * 2;
+				int height = (_hostControl.Height / 2) * 2;
 
-				MxH5cwg1gM.Width = width;
-				MxH5cwg1gM.Height = height;
+				_hostControl.Width = width;
+				_hostControl.Height = height;
 
 				VFOSDLayer layer = uR6p9x6hwO[id];
 
@@ -178,7 +178,7 @@ namespace VisioForge.Controls.MediaPlayer
 				{
 					object temp;
 
-					aU15woY4tC.CreateOffscreenPlainSurface((uint)MxH5cwg1gM.Width, (uint)MxH5cwg1gM.Height, D3DFORMAT.A8R8G8B8, D3DPOOL.SystemMem, out temp, null);
+					_direct3DDevice.CreateOffscreenPlainSurface((uint)_hostControl.Width, (uint)_hostControl.Height, D3DFORMAT.A8R8G8B8, D3DPOOL.SystemMem, out temp, null);
 					layer.Surface = temp as IDirect3DSurface9;
 				}
 

@@ -29,24 +29,24 @@ namespace VisioForge.Controls.MediaPlayer
             IntPtr ZeroStringMediaType;
 
             // Stream selection takes precedence over Source_Mode. A nonzero Video_Stream_Index or
-            // any entry in KSp5oUeJQ3 sends every source mode through this branch.
-            if (Video_Stream_Index > 0 || KSp5oUeJQ3.Count > 0)
+            // any entry in _videoStreamsMaps sends every source mode through this branch.
+            if (Video_Stream_Index > 0 || _videoStreamsMaps.Count > 0)
             {
                 // video stream selection
 
-                SoxpCUB1B1.AddSourceFilter(dYGVwJwjPH, "SRC", out SdYVA6Pk3e);
+                _playerGraph.AddSourceFilter(dYGVwJwjPH, "SRC", out SdYVA6Pk3e);
 
                 // The output pin is chosen by Video_Stream_Index, so index 0 still works here when
-                // KSp5oUeJQ3 triggered the branch.
+                // _videoStreamsMaps triggered the branch.
                 DSHelper.GetFilterVideoOutputPin(SdYVA6Pk3e, out pPin, Video_Stream_Index);
 
-                HcLV1pUPIH = VisioForge.MediaFramework.FilterGraphTools.AddFilterByName(SoxpCUB1B1, FilterCategory.LegacyAmFilterCategory, "Color Space Converter");
+                HcLV1pUPIH = VisioForge.MediaFramework.FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.LegacyAmFilterCategory, "Color Space Converter");
 
                 IPin pInPin;
                 DSHelper.GetPin(HcLV1pUPIH, PinDirection.Input, 1, out pInPin);
 
                 // Any nonzero HRESULT from Connect aborts the open, not only negative ones.
-                num = SoxpCUB1B1.Connect(pPin, pInPin);
+                num = _playerGraph.Connect(pPin, pInPin);
                 if (num != 0)
                 {
                     wqnV83rjyv.Error("Unable to connect color cpace converter to source filter (video stream selection mode)" + num);
@@ -62,7 +62,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 if (String.IsNullOrEmpty(Custom_Splitter))
                 {
-                    SoxpCUB1B1.AddSourceFilter(dYGVwJwjPH, "SRC", out SdYVA6Pk3e);
+                    _playerGraph.AddSourceFilter(dYGVwJwjPH, "SRC", out SdYVA6Pk3e);
                     MkDVkmTWoW = SdYVA6Pk3e;
                 }
                 else
@@ -70,7 +70,7 @@ namespace VisioForge.Controls.MediaPlayer
                     // With a custom splitter, an async file source opens the file.
                     // ConnectCustomSplitter takes SdYVA6Pk3e by ref and may replace it before it
                     // is stored in MkDVkmTWoW.
-                    SdYVA6Pk3e = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1, new Guid("E436EBB5-524F-11CE-9F53-0020AF0BA770"), "File source (Async.)");
+                    SdYVA6Pk3e = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(_playerGraph, new Guid("E436EBB5-524F-11CE-9F53-0020AF0BA770"), "File source (Async.)");
 
                     ppFileSourceFilter = SdYVA6Pk3e as IFileSourceFilter;
                     if (ppFileSourceFilter != null)
@@ -85,10 +85,10 @@ namespace VisioForge.Controls.MediaPlayer
             }
             else if (Source_Mode == VisioForge.Types.VFMediaPlayerSource.Encrypted_File_DS)
             {
-                SoxpCUB1B1.AddSourceFilter(dYGVwJwjPH, "SRC", out SdYVA6Pk3e);
+                _playerGraph.AddSourceFilter(dYGVwJwjPH, "SRC", out SdYVA6Pk3e);
 
                 // add AV file decryptor
-                MkDVkmTWoW = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1,
+                MkDVkmTWoW = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(_playerGraph,
                     new Guid("D2C761F0-9988-4F79-9B0E-FB2B79C65851"), "Decryptor");
 
                 IVFCryptoConfig config = MkDVkmTWoW as IVFCryptoConfig;
@@ -101,7 +101,7 @@ namespace VisioForge.Controls.MediaPlayer
                 }
 
                 // The decryptor is connected to the source before its pins are listed below.
-                num = v1d5vqgiEN.RenderStream(null, null, SdYVA6Pk3e, null, MkDVkmTWoW);
+                num = _captureBuilder.RenderStream(null, null, SdYVA6Pk3e, null, MkDVkmTWoW);
 
                 // count audio streams of the decryptor
                 VFPinList pins = new VFPinList(MkDVkmTWoW);
@@ -123,7 +123,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // FFMPEG source
 
-                SdYVA6Pk3e = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1, new Guid("F15FF9D9-F69A-43E6-92F7-13268D10F938"), "SRC");
+                SdYVA6Pk3e = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(_playerGraph, new Guid("F15FF9D9-F69A-43E6-92F7-13268D10F938"), "SRC");
                 if (SdYVA6Pk3e == null)
                 {
                     wqnV83rjyv.Error("Unable to add FFMPEG source filter.");
@@ -183,7 +183,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // new Guid throws FormatException on a malformed CLSID string, and nothing here
                 // catches it.
-                SdYVA6Pk3e = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1, new Guid(Source_Custom_CLSID), "Custom Source Filter - " + Source_Custom_CLSID);
+                SdYVA6Pk3e = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(_playerGraph, new Guid(Source_Custom_CLSID), "Custom Source Filter - " + Source_Custom_CLSID);
                 if (SdYVA6Pk3e == null)
                 {
                     wqnV83rjyv.Error("Unable to add Custom Source Filter - " + Source_Custom_CLSID);
@@ -215,7 +215,7 @@ namespace VisioForge.Controls.MediaPlayer
             else if (Source_Mode == VisioForge.Types.VFMediaPlayerSource.File_VLC)
             {
                 // VLC source
-                SdYVA6Pk3e = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(SoxpCUB1B1, new Guid("3FC97748-7CB6-4195-89DE-0717582A4863"), "SRC");
+                SdYVA6Pk3e = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(_playerGraph, new Guid("3FC97748-7CB6-4195-89DE-0717582A4863"), "SRC");
                 if (SdYVA6Pk3e == null)
                 {
                     wqnV83rjyv.Error("Unable to add VLC source filter.");
@@ -270,19 +270,19 @@ namespace VisioForge.Controls.MediaPlayer
 
             // detect audio and video streams
 
-            if (kvCpMmARKi.Audio_Streams_Count() > 0 || edm5iNBPry.Count > 0 || PfwVuvwMPM > 0)
+            if (_mediaInfo.Audio_Streams_Count() > 0 || edm5iNBPry.Count > 0 || PfwVuvwMPM > 0)
             {
                 DJH5tWwjCV = true;
             }
 
             // Video is assumed for these MPEG-family formats and for every encrypted source, even
             // when Video_Streams_Count reports zero.
-            if (kvCpMmARKi.Video_Streams_Count() > 0 ||
-                kvCpMmARKi.FileFormat == "VOB" ||
-                kvCpMmARKi.FileFormat == "MPG" ||
-                kvCpMmARKi.FileFormat.Contains("MPS") ||
-                kvCpMmARKi.FileFormat == "MPEG" ||
-                kvCpMmARKi.FileFormat == "MPEG 1/2" ||
+            if (_mediaInfo.Video_Streams_Count() > 0 ||
+                _mediaInfo.FileFormat == "VOB" ||
+                _mediaInfo.FileFormat == "MPG" ||
+                _mediaInfo.FileFormat.Contains("MPS") ||
+                _mediaInfo.FileFormat == "MPEG" ||
+                _mediaInfo.FileFormat == "MPEG 1/2" ||
                 Source_Mode == VisioForge.Types.VFMediaPlayerSource.Encrypted_File_DS)
             {
                 vJsp6eOZiA = true;
@@ -318,11 +318,11 @@ namespace VisioForge.Controls.MediaPlayer
                 source.URL = dYGVwJwjPH;
                 source.ForcedFrameRate = 0;
                 source.IndependentGraph = false;
-                nGUpzNUQgt = source;
+                _ffmpegNetworkSource = source;
 
-                nGUpzNUQgt.OnStop += (sender, e) => _onNetworkSourceStop?.Invoke(sender, e);
+                _ffmpegNetworkSource.OnStop += (sender, e) => _onNetworkSourceStop?.Invoke(sender, e);
 
-                if (!nGUpzNUQgt.Init(SoxpCUB1B1))
+                if (!_ffmpegNetworkSource.Init(_playerGraph))
                 {
                     wqnV83rjyv.Error("Unable to open network stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
                     return false;
@@ -330,21 +330,21 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // The filter is stored right after Init and before Open, so it stays set even when
                 // Open fails.
-                SdYVA6Pk3e = nGUpzNUQgt.Filter;
+                SdYVA6Pk3e = _ffmpegNetworkSource.Filter;
                 MkDVkmTWoW = SdYVA6Pk3e;
 
-                if (!nGUpzNUQgt.InitIntf())
+                if (!_ffmpegNetworkSource.InitIntf())
                 {
                     wqnV83rjyv.Error("Unable to open network stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
                     return false;
                 }
 
                 // Apply runs before the output pins are queried below.
-                nGUpzNUQgt.Apply(true, SoxpCUB1B1);
+                _ffmpegNetworkSource.Apply(true, _playerGraph);
 
                 // get source info
 
-                targetPin = nGUpzNUQgt.GetFreePinByMediaType(PinDirection.Output, DirectShowLib.MediaType.Video);
+                targetPin = _ffmpegNetworkSource.GetFreePinByMediaType(PinDirection.Output, DirectShowLib.MediaType.Video);
 
                 if (targetPin != null)
                 {
@@ -361,7 +361,7 @@ namespace VisioForge.Controls.MediaPlayer
                     _videoheight = 0;
                 }
 
-                targetPin = nGUpzNUQgt.GetFreePinByMediaType(PinDirection.Output, DirectShowLib.MediaType.Audio);
+                targetPin = _ffmpegNetworkSource.GetFreePinByMediaType(PinDirection.Output, DirectShowLib.MediaType.Audio);
 
                 if (targetPin != null)
                 {
@@ -384,7 +384,7 @@ namespace VisioForge.Controls.MediaPlayer
             IPin tpin;
 
             // A new DSNetworkSource is assigned even when the URL check below fails.
-            MI4pi9ruBt = new VisioForge.MediaFramework.Classes.DSNetworkSource();
+            _dsNetworkSource = new VisioForge.MediaFramework.Classes.DSNetworkSource();
 
             // This method returns nothing, so every failure here is reported only through the log.
             if (String.IsNullOrEmpty(dYGVwJwjPH))
@@ -393,28 +393,28 @@ namespace VisioForge.Controls.MediaPlayer
                 return;
             }
 
-            MI4pi9ruBt.SourceType = VFIPSource.Auto;
-            MI4pi9ruBt.URL = dYGVwJwjPH;
-            MI4pi9ruBt.UseFFMPEG = false;
+            _dsNetworkSource.SourceType = VFIPSource.Auto;
+            _dsNetworkSource.URL = dYGVwJwjPH;
+            _dsNetworkSource.UseFFMPEG = false;
 
-            if (!MI4pi9ruBt.Init(SoxpCUB1B1))
+            if (!_dsNetworkSource.Init(_playerGraph))
             {
                 wqnV83rjyv.Error(Languages.Localization.RPfrQ6Gf4J9gd4H973T());
                 return;
             }
 
-            SdYVA6Pk3e = MI4pi9ruBt.Filter;
+            SdYVA6Pk3e = _dsNetworkSource.Filter;
             MkDVkmTWoW = SdYVA6Pk3e;
 
-            if (!MI4pi9ruBt.InitIntf())
+            if (!_dsNetworkSource.InitIntf())
             {
                 wqnV83rjyv.Error(Languages.Localization.k21geDRI4SCCT6Faq6T());
                 return;
             }
 
-            MI4pi9ruBt.Apply();
+            _dsNetworkSource.Apply();
 
-            tpin = MI4pi9ruBt.GetFreePinByMediaType(PinDirection.Output, DirectShowLib.MediaType.Video);
+            tpin = _dsNetworkSource.GetFreePinByMediaType(PinDirection.Output, DirectShowLib.MediaType.Video);
 
             if (tpin != null)
             {
@@ -431,7 +431,7 @@ namespace VisioForge.Controls.MediaPlayer
                 YdfpLSs5Qe = 0;
             }
 
-            tpin = MI4pi9ruBt.GetFreePinByMediaType(PinDirection.Output, DirectShowLib.MediaType.Audio);
+            tpin = _dsNetworkSource.GetFreePinByMediaType(PinDirection.Output, DirectShowLib.MediaType.Audio);
 
             if (tpin != null)
             {

@@ -212,7 +212,7 @@ namespace VisioForge.Controls.MediaPlayer
             // The old host is released before the field is replaced, so the release works on the
             // control it was set up for; the new host is initialised only after it is stored.
             this.ReleaseHost();
-            this.MxH5cwg1gM = hostControl;
+            this._hostControl = hostControl;
             this.InitHost();
         }
 
@@ -233,15 +233,15 @@ namespace VisioForge.Controls.MediaPlayer
             // engine callback that raised the error.
             try
             {
-                if (this.MxH5cwg1gM != null)
+                if (this._hostControl != null)
                 {
                     // Control.Invoke needs a created window handle; without one it throws, so the
                     // handle is checked first.
-                    if (this.MxH5cwg1gM.IsHandleCreated)
+                    if (this._hostControl.IsHandleCreated)
                     {
                         // Control.Invoke blocks until RaiseError has run on the host control's
                         // thread.
-                        this.MxH5cwg1gM.Invoke(new Action<ErrorsEventArgs>(this.RaiseError), new object[] { args });
+                        this._hostControl.Invoke(new Action<ErrorsEventArgs>(this.RaiseError), new object[] { args });
                         return;
                     }
 
@@ -255,9 +255,9 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     // With no host control, this object is the second choice for marshalling to
                     // another thread.
-                    if (this.olFVOc2Tih != null)
+                    if (this._graphEventWorker != null)
                     {
-                        this.olFVOc2Tih.Invoke(new Action<ErrorsEventArgs>(this.RaiseError), new object[] { args });
+                        this._graphEventWorker.Invoke(new Action<ErrorsEventArgs>(this.RaiseError), new object[] { args });
                         return;
                     }
                 }

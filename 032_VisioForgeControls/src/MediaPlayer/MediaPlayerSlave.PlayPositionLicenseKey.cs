@@ -53,9 +53,9 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // This resume path must come before the filename is taken from the list, so
                 // resuming does not consume the next queued entry.
-                if (Status == VFMediaPlayerStatus.Pause && h1apv3ti6k != null)
+                if (Status == VFMediaPlayerStatus.Pause && _graphMediaControl != null)
                 {
-                    h1apv3ti6k.Run();
+                    _graphMediaControl.Run();
                     Status = VFMediaPlayerStatus.Play;
                     return true;
                 }
@@ -105,12 +105,12 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // Odd sizes are rounded down to even and written back, e.g. 641x481 becomes
                 // 640x480.
-                if (MxH5cwg1gM != null)
+                if (_hostControl != null)
                 {
-                    proc_width = MxH5cwg1gM.Width / 2 * 2; // must be divisible on 2
-                    proc_height = MxH5cwg1gM.Height / 2 * 2;
-                    MxH5cwg1gM.Width = proc_width;
-                    MxH5cwg1gM.Height = proc_height;
+                    proc_width = _hostControl.Width / 2 * 2; // must be divisible on 2
+                    proc_height = _hostControl.Height / 2 * 2;
+                    _hostControl.Width = proc_width;
+                    _hostControl.Height = proc_height;
                 }
 
                 // Any remaining state is torn down before a new start. A pause with no graph also
@@ -194,21 +194,21 @@ namespace VisioForge.Controls.MediaPlayer
                 // The format is set to frames only for this read and is then put back to
                 // MediaTime, because the time-based methods pass 100-ns units. Failures are logged
                 // and do not stop the sequence.
-                if (EAopBmTKHc != null)
+                if (_graphMediaSeeking != null)
                 {
-                    br = EAopBmTKHc.SetTimeFormat(TimeFormat.Frame);
+                    br = _graphMediaSeeking.SetTimeFormat(TimeFormat.Frame);
                     if (br != 0)
                     {
                         wqnV83rjyv.Error(BKTWwj2cypjVgf2MxYs());
                     }
 
-                    br = EAopBmTKHc.GetCurrentPosition(out pos);
+                    br = _graphMediaSeeking.GetCurrentPosition(out pos);
                     if (br != 0)
                     {
                         wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.psZrPp5wxR());
                     }
 
-                    br = EAopBmTKHc.SetTimeFormat(TimeFormat.MediaTime);
+                    br = _graphMediaSeeking.SetTimeFormat(TimeFormat.MediaTime);
                     if (br != 0)
                     {
                         wqnV83rjyv.Error(DnDMxo2j4GRiqC95PpO());
@@ -236,9 +236,9 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 if (Status == VFMediaPlayerStatus.Pause)
                 {
-                    if (h1apv3ti6k != null)
+                    if (_graphMediaControl != null)
                     {
-                        h1apv3ti6k.Run();
+                        _graphMediaControl.Run();
                         Status = VFMediaPlayerStatus.Play;
                     }
                 }
@@ -263,7 +263,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     if (_mainscreen != null)
                     {
-                        _mainscreen.UpdateRenderer(SoxpCUB1B1);
+                        _mainscreen.UpdateRenderer(_playerGraph);
                     }
                 }
             }
@@ -291,14 +291,14 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (Source_Mode == VFMediaPlayerSource.DVD_DS)
                 {
-                    if (ciKp78Grvu == null)
+                    if (_dvdControl == null)
                     {
                         return false;
                     }
 
                     // DVD seeks only to whole seconds, so the fraction is dropped, e.g. 61500 ms
                     // seeks to 61 s.
-                    hr = ciKp78Grvu.PlayAtTime(
+                    hr = _dvdControl.PlayAtTime(
                         SecToDvdHMSF((long) (position / 1000.0)),
                         DvdCmdFlags.Flush, out pcmdCancel);
                     // Only a zero result counts as success. The two listed codes go through the
@@ -335,13 +335,13 @@ namespace VisioForge.Controls.MediaPlayer
                 MediaStart = position * (long) 10000;
                 MediaStop = 0;
 
-                if (EAopBmTKHc == null)
+                if (_graphMediaSeeking == null)
                 {
                     return result;
                 }
 
                 // The stop position is left unchanged.
-                hr = EAopBmTKHc.SetPositions((DsLong) MediaStart, AMSeekingSeekingFlags.AbsolutePositioning,
+                hr = _graphMediaSeeking.SetPositions((DsLong) MediaStart, AMSeekingSeekingFlags.AbsolutePositioning,
                     (DsLong) MediaStop, AMSeekingSeekingFlags.NoPositioning);
                 // Only negative results are failures, so success codes other than zero still
                 // return true.
@@ -381,27 +381,27 @@ namespace VisioForge.Controls.MediaPlayer
                     MediaStart = position;
                     MediaStop = 0;
 
-                    if (EAopBmTKHc == null)
+                    if (_graphMediaSeeking == null)
                     {
                         return false;
                     }
 
                     // Frame format is used for this seek only and is restored afterwards so later
                     // time-based calls read 100-ns units.
-                    hr = EAopBmTKHc.SetTimeFormat(TimeFormat.Frame);
+                    hr = _graphMediaSeeking.SetTimeFormat(TimeFormat.Frame);
                     if (hr != 0)
                     {
                         wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.jUiUGsPNR4());
                     }
 
-                    hr = EAopBmTKHc.SetPositions((DsLong) MediaStart, AMSeekingSeekingFlags.AbsolutePositioning,
+                    hr = _graphMediaSeeking.SetPositions((DsLong) MediaStart, AMSeekingSeekingFlags.AbsolutePositioning,
                         (DsLong) MediaStop, AMSeekingSeekingFlags.NoPositioning);
                     if (hr != 0)
                     {
                         wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.W1ORQ48r5Q());
                     }
 
-                    hr = EAopBmTKHc.SetTimeFormat(TimeFormat.MediaTime);
+                    hr = _graphMediaSeeking.SetTimeFormat(TimeFormat.MediaTime);
                     if (hr == 0)
                     {
                         result = true;

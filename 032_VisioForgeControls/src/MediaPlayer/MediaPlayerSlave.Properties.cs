@@ -166,9 +166,9 @@ namespace VisioForge.Controls.MediaPlayer
 			{
 				// While a pro meter exists, its live volume is reported. Otherwise the last value
 				// stored through the setter is reported.
-				if (v3PVIg4BsA != null)
+				if (_vuMeterPro != null)
 				{
-					return v3PVIg4BsA.Volume;
+					return _vuMeterPro.Volume;
 				}
 
 				return _audio_vumetervol;
@@ -179,9 +179,9 @@ namespace VisioForge.Controls.MediaPlayer
 				// Stored first so the getter still has a value while no pro meter exists.
 				_audio_vumetervol = value;
 
-				if (v3PVIg4BsA != null)
+				if (_vuMeterPro != null)
 				{
-					v3PVIg4BsA.Volume = value;
+					_vuMeterPro.Volume = value;
 				}
 			}
 		}
@@ -332,7 +332,7 @@ namespace VisioForge.Controls.MediaPlayer
 					if (Status != VFMediaPlayerStatus.Paused)
 					{
 						SetRendererZoomRatio(_mainscreen, value);
-						_mainscreen.UpdateRenderer(SoxpCUB1B1);
+						_mainscreen.UpdateRenderer(_playerGraph);
 					}
 				}
 				catch
@@ -355,7 +355,7 @@ namespace VisioForge.Controls.MediaPlayer
 				if (Status != VFMediaPlayerStatus.Paused)
 				{
 					_mainscreen.ZoomShiftX = value;
-					UpdateRendererZoom(_mainscreen, SoxpCUB1B1);
+					UpdateRendererZoom(_mainscreen, _playerGraph);
 				}
 			}
 		}
@@ -374,7 +374,7 @@ namespace VisioForge.Controls.MediaPlayer
 				if (Status != VFMediaPlayerStatus.Paused)
 				{
 					SetRendererZoomShiftY(_mainscreen, value);
-					UpdateRendererZoom(_mainscreen, SoxpCUB1B1);
+					UpdateRendererZoom(_mainscreen, _playerGraph);
 				}
 			}
 		}

@@ -31,7 +31,7 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                     else
                     {
-                        PfwVuvwMPM = kvCpMmARKi.Audio_Streams_Count();
+                        PfwVuvwMPM = _mediaInfo.Audio_Streams_Count();
                     }
                 }
 
@@ -45,8 +45,8 @@ namespace VisioForge.Controls.MediaPlayer
                         string splitterName;
                         // The splitter is looked up only once and kept in sDrVMKXr6s for later
                         // calls.
-                        DSHelper.FindSplitter((IGraphBuilder)SoxpCUB1B1, out splitterName);
-                        SoxpCUB1B1.FindFilterByName(splitterName, out sDrVMKXr6s);
+                        DSHelper.FindSplitter((IGraphBuilder)_playerGraph, out splitterName);
+                        _playerGraph.FindFilterByName(splitterName, out sDrVMKXr6s);
                     }
 
                     if (sDrVMKXr6s != null)
@@ -139,7 +139,7 @@ namespace VisioForge.Controls.MediaPlayer
             IBaseFilter grabberFilter = GetGrabberFilter(grabber);
 
             // Unlike the source path, the result of this call is not checked.
-            v1d5vqgiEN.RenderStream(null, MediaType.Audio, effects.Filter, grabberFilter, renderer);
+            _captureBuilder.RenderStream(null, MediaType.Audio, effects.Filter, grabberFilter, renderer);
 
             if (grabberFilter != null)
             {
@@ -154,17 +154,17 @@ namespace VisioForge.Controls.MediaPlayer
 
             // Tries Audio, then Stream, then any media type. A zero result only counts as success
             // when the renderer actually ends up connected.
-            int hr = v1d5vqgiEN.RenderStream(null, MediaType.Audio, SdYVA6Pk3e, grabberFilter, renderer);
+            int hr = _captureBuilder.RenderStream(null, MediaType.Audio, SdYVA6Pk3e, grabberFilter, renderer);
             bool connected = DSHelper.IsFilterConnected(renderer, false);
             if (hr != 0 || !connected)
             {
-                hr = v1d5vqgiEN.RenderStream(null, MediaType.Stream, SdYVA6Pk3e, grabberFilter, renderer);
+                hr = _captureBuilder.RenderStream(null, MediaType.Stream, SdYVA6Pk3e, grabberFilter, renderer);
                 connected = DSHelper.IsFilterConnected(renderer, false);
                 if (hr != 0 || !connected)
                 {
                     // This last attempt checks only the result code, and it returns without
                     // configuring the grabber either way.
-                    hr = v1d5vqgiEN.RenderStream(null, null, SdYVA6Pk3e, grabberFilter, renderer);
+                    hr = _captureBuilder.RenderStream(null, null, SdYVA6Pk3e, grabberFilter, renderer);
                     if (hr != 0)
                     {
                         wqnV83rjyv.Error(errorMessage);
@@ -192,11 +192,11 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // The order here is Stream, then any type, then Audio, which differs from
                 // RenderSourceStream.
-                var hrfinal = v1d5vqgiEN.RenderStream(null, MediaType.Stream, sourceFilter, null, rendererFilter);
+                var hrfinal = _captureBuilder.RenderStream(null, MediaType.Stream, sourceFilter, null, rendererFilter);
                 frc = DSHelper.IsFilterConnected(rendererFilter, false);
                 if ((hrfinal != 0) || (frc == false))
                 {
-                    hrfinal = v1d5vqgiEN.RenderStream(null, null, sourceFilter, null, rendererFilter);
+                    hrfinal = _captureBuilder.RenderStream(null, null, sourceFilter, null, rendererFilter);
                     frc = DSHelper.IsFilterConnected(rendererFilter, false);
                     if (hrfinal == 0 && (frc == true))
                     {
@@ -204,7 +204,7 @@ namespace VisioForge.Controls.MediaPlayer
                         return res1;
                     }
 
-                    hrfinal = v1d5vqgiEN.RenderStream(null, MediaType.Audio, sourceFilter, null, rendererFilter);
+                    hrfinal = _captureBuilder.RenderStream(null, MediaType.Audio, sourceFilter, null, rendererFilter);
                     frc = DSHelper.IsFilterConnected(rendererFilter, false);
                     if (hrfinal == 0 && (frc == true))
                     {

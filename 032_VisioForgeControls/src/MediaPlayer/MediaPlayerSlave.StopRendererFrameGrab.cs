@@ -33,20 +33,20 @@ namespace VisioForge.Controls.MediaPlayer
             bool result;
             try
             {
-                if (EAopBmTKHc != null)
+                if (_graphMediaSeeking != null)
                 {
                     // The rate is changed while the graph is paused. The graph is then always
                     // restarted, so the player ends up Playing even if it was paused before the
                     // call.
                     if (Status != VFMediaPlayerStatus.Paused)
                     {
-                        h1apv3ti6k.Pause();
+                        _graphMediaControl.Pause();
                         Status = VFMediaPlayerStatus.Paused;
                     }
 
                     try
                     {
-                        int hr = EAopBmTKHc.SetRate(speed);
+                        int hr = _graphMediaSeeking.SetRate(speed);
 
                         // Only a zero HRESULT counts as success. Non-zero success codes return
                         // false too, but the graph is still restarted.
@@ -66,7 +66,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     if (Status != VFMediaPlayerStatus.Playing)
                     {
-                        h1apv3ti6k.Run();
+                        _graphMediaControl.Run();
                         Status = VFMediaPlayerStatus.Playing;
                     }
                 }
@@ -129,15 +129,15 @@ namespace VisioForge.Controls.MediaPlayer
 
                         try
                         {
-                            if (h1apv3ti6k != null)
+                            if (_graphMediaControl != null)
                             {
-                                h1apv3ti6k.GetState(0, out State);
+                                _graphMediaControl.GetState(0, out State);
 
                                 // Stop is issued only from Running or Paused. A graph that is
                                 // already stopped is left as it is.
                                 if (State == FilterState.Running || State == FilterState.Paused)
                                 {
-                                    h1apv3ti6k.Stop();
+                                    _graphMediaControl.Stop();
                                 }
                             }
                         }
@@ -147,11 +147,11 @@ namespace VisioForge.Controls.MediaPlayer
 
                         try
                         {
-                            if (olFVOc2Tih.MediaEventEx != null)
+                            if (_graphEventWorker.MediaEventEx != null)
                             {
                                 // A timeout of -1 waits with no limit, and any failure here is
                                 // ignored.
-                                olFVOc2Tih.MediaEventEx.WaitForCompletion(-1, out _);
+                                _graphEventWorker.MediaEventEx.WaitForCompletion(-1, out _);
                             }
                         }
                         catch
@@ -160,9 +160,9 @@ namespace VisioForge.Controls.MediaPlayer
 
                         LXQ5EFP9Ux();
 
-                        if (MxH5cwg1gM != null)
+                        if (_hostControl != null)
                         {
-                            MxH5cwg1gM.Refresh();
+                            _hostControl.Refresh();
                         }
 
                         Source_Stream = null;
@@ -726,7 +726,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             // Entries are appended without any check, so the same stream index or window can be
             // mapped more than once.
-            KSp5oUeJQ3.Add(new MultipleVideoStreamsMap(streamIndex, screenHandle, screenWidth, screenHeight));
+            _videoStreamsMaps.Add(new MultipleVideoStreamsMap(streamIndex, screenHandle, screenWidth, screenHeight));
         }
 
         /// <summary>
@@ -735,7 +735,7 @@ namespace VisioForge.Controls.MediaPlayer
         [MethodImpl(MethodImplOptions.NoInlining)] public void Multiple_Video_Streams_Mappings_Clear()
         {
             // This removes all mappings at once. There is no way to remove a single entry.
-            KSp5oUeJQ3.Clear();
+            _videoStreamsMaps.Clear();
         }
 
         #endregion

@@ -238,38 +238,38 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // The graph has to exist before the capture graph builder is attached to it. The
                 // builder adds its filters through the graph passed to SetFiltergraph.
-                SoxpCUB1B1 = (IFilterGraph2)new FilterGraph();
+                _playerGraph = (IFilterGraph2)new FilterGraph();
 
-                v1d5vqgiEN = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
+                _captureBuilder = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
 
-                v1d5vqgiEN.SetFiltergraph((IGraphBuilder)SoxpCUB1B1);
+                _captureBuilder.SetFiltergraph((IGraphBuilder)_playerGraph);
 
                 // Each "as" cast gives null if the graph lacks that interface. Only the seeking
                 // and event interfaces are null-checked before use here.
-                h1apv3ti6k = SoxpCUB1B1 as IMediaControl;
-                EAopBmTKHc = SoxpCUB1B1 as IMediaSeeking;
+                _graphMediaControl = _playerGraph as IMediaControl;
+                _graphMediaSeeking = _playerGraph as IMediaSeeking;
 
-                if (EAopBmTKHc != null)
+                if (_graphMediaSeeking != null)
                 {
                     // MediaTime counts in 100-nanosecond units, so one second of position is
                     // 10,000,000.
-                    EAopBmTKHc.SetTimeFormat(TimeFormat.MediaTime);
+                    _graphMediaSeeking.SetTimeFormat(TimeFormat.MediaTime);
                 }
 
-                olFVOc2Tih.MediaEventEx = SoxpCUB1B1 as IMediaEventEx;
-                if (olFVOc2Tih.MediaEventEx != null)
+                _graphEventWorker.MediaEventEx = _playerGraph as IMediaEventEx;
+                if (_graphEventWorker.MediaEventEx != null)
                 {
                     // Graph events are posted as message 0x8081 to the window behind
-                    // olFVOc2Tih.Handle, with zero as the instance data.
-                    olFVOc2Tih.MediaEventEx.SetNotifyWindow(olFVOc2Tih.Handle, 0x8081, IntPtr.Zero);
+                    // _graphEventWorker.Handle, with zero as the instance data.
+                    _graphEventWorker.MediaEventEx.SetNotifyWindow(_graphEventWorker.Handle, 0x8081, IntPtr.Zero);
                     // The handler is hooked up only when the event interface was obtained, so
                     // without it no playback events reach OnMediaEvent.
-                    this.olFVOc2Tih.OnDSEventCode += new System.EventHandler<DSEventCodeEventArgs>(this.OnMediaEvent);
+                    this._graphEventWorker.OnDSEventCode += new System.EventHandler<DSEventCodeEventArgs>(this.OnMediaEvent);
                 }
 
                 // This stays null when the graph does not support frame stepping. Any code that
                 // steps frames has to check for that.
-                this.t9KVfle1pn = SoxpCUB1B1 as IVideoFrameStep;
+                this._videoFrameStep = _playerGraph as IVideoFrameStep;
             }
             catch (Exception ex)
             {

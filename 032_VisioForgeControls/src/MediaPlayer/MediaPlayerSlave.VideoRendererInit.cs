@@ -22,15 +22,15 @@ namespace VisioForge.Controls.MediaPlayer
 
             // A tee left from an earlier call is erased from the graph and disposed first, so
             // repeated calls do not stack tees.
-            if (PUfVLkaDfj != null)
+            if (_screenInfTee != null)
             {
-                PUfVLkaDfj.Clear();
-                PUfVLkaDfj.Dispose();
-                PUfVLkaDfj = null;
+                _screenInfTee.Clear();
+                _screenInfTee.Dispose();
+                _screenInfTee = null;
             }
 
-            PUfVLkaDfj = new DSInfTee() { Name = "Screen Inf Tee" };
-            PUfVLkaDfj.Init(SoxpCUB1B1);
+            _screenInfTee = new DSInfTee() { Name = "Screen Inf Tee" };
+            _screenInfTee.Init(_playerGraph);
 
             // The tee is spliced between renderer input pin 1 and whatever feeds it: that link is
             // broken, the upstream pin feeds the tee, and tee output 1 goes back to the renderer.
@@ -48,9 +48,9 @@ namespace VisioForge.Controls.MediaPlayer
                 ppTo.ConnectedTo(out ppFrom);
             }
 
-            this.SoxpCUB1B1.Disconnect(ppTo);
-            this.SoxpCUB1B1.Disconnect(ppFrom);
-            this.PUfVLkaDfj.ConnectIn(this.SoxpCUB1B1, ppFrom);
+            this._playerGraph.Disconnect(ppTo);
+            this._playerGraph.Disconnect(ppFrom);
+            this._screenInfTee.ConnectIn(this._playerGraph, ppFrom);
 
             // ppFrom is released here because the variable is reused for the tee's output pin.
             if (ppFrom != null)
@@ -59,8 +59,8 @@ namespace VisioForge.Controls.MediaPlayer
                 ppFrom = null;
             }
 
-            this.PUfVLkaDfj.GetOutPin(1, out ppFrom);
-            this.SoxpCUB1B1.Connect(ppFrom, ppTo);
+            this._screenInfTee.GetOutPin(1, out ppFrom);
+            this._playerGraph.Connect(ppFrom, ppTo);
 
             if (ppTo != null)
             {
@@ -74,20 +74,20 @@ namespace VisioForge.Controls.MediaPlayer
                 ppFrom = null;
             }
 
-            this.PUfVLkaDfj.CheckConnection(this.SoxpCUB1B1);
+            this._screenInfTee.CheckConnection(this._playerGraph);
 
             // Tee output 1 is the main renderer, so screen i takes output i + 2; with three
             // screens they use outputs 2, 3 and 4.
-            for (int i = 0; i < this.XnnVHj48h5.Count; i++)
+            for (int i = 0; i < this._multiScreens.Count; i++)
             {
-                DSScreen screen = this.XnnVHj48h5[i];
+                DSScreen screen = this._multiScreens[i];
 
                 screen.DeinterlaceMode = this.Video_Renderer_Deinterlace_Mode;
                 screen.DeinterlaceUseDefault = this.Video_Renderer_Deinterlace_UseDefault;
                 screen.VideoInWidth = this._videowidth;
                 screen.VideoInHeight = this._videoheight;
                 screen.Renderer = this.Video_Renderer;
-                screen.InitRenderer(this.SoxpCUB1B1, 0);
+                screen.InitRenderer(this._playerGraph, 0);
 
                 // Pins from the previous pass are released before the variables are reused, so
                 // each COM reference is dropped once.
@@ -105,10 +105,10 @@ namespace VisioForge.Controls.MediaPlayer
 
                 screen.GetInPin(1, out ppTo);
 
-                this.PUfVLkaDfj.GetOutPin(i + 2, out ppFrom);
-                this.SoxpCUB1B1.Connect(ppFrom, ppTo);
+                this._screenInfTee.GetOutPin(i + 2, out ppFrom);
+                this._playerGraph.Connect(ppFrom, ppTo);
 
-                screen.CheckConnection(this.SoxpCUB1B1);
+                screen.CheckConnection(this._playerGraph);
             }
 
             // Releases the pins taken in the last pass of the loop.
@@ -130,7 +130,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                if (this.SoxpCUB1B1 == null)
+                if (this._playerGraph == null)
                 {
                     return;
                 }
@@ -142,7 +142,7 @@ namespace VisioForge.Controls.MediaPlayer
                     return;
                 }
 
-                var filterList = new VFFilterList(this.SoxpCUB1B1);
+                var filterList = new VFFilterList(this._playerGraph);
 
                 int i = 0;
                 while (i < filterList.Count)
@@ -199,21 +199,21 @@ namespace VisioForge.Controls.MediaPlayer
                 // Formats are tried in turn: video, then stream, then any type. A try counts only
                 // if it returns 0 and the renderer input is connected; the last try checks the
                 // return code alone.
-                int num = v1d5vqgiEN.RenderStream(null, MediaType.Video, MkDVkmTWoW, null, _mainscreen.dsVideoRenderer);
+                int num = _captureBuilder.RenderStream(null, MediaType.Video, MkDVkmTWoW, null, _mainscreen.dsVideoRenderer);
                 renderStream = DSHelper.IsFilterConnected(_mainscreen.dsVideoRenderer, false);
                 if ((num == 0) && renderStream)
                 {
                     return;
                 }
 
-                num = v1d5vqgiEN.RenderStream(null, MediaType.Stream, MkDVkmTWoW, null, _mainscreen.dsVideoRenderer);
+                num = _captureBuilder.RenderStream(null, MediaType.Stream, MkDVkmTWoW, null, _mainscreen.dsVideoRenderer);
                 renderStream = DSHelper.IsFilterConnected(_mainscreen.dsVideoRenderer, false);
                 if ((num == 0) && renderStream)
                 {
                     return;
                 }
 
-                num = v1d5vqgiEN.RenderStream(null, null, MkDVkmTWoW, null, _mainscreen.dsVideoRenderer);
+                num = _captureBuilder.RenderStream(null, null, MkDVkmTWoW, null, _mainscreen.dsVideoRenderer);
                 if (num != 0)
                 {
                     wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
@@ -241,24 +241,24 @@ namespace VisioForge.Controls.MediaPlayer
                 }
                 else
                 {
-                    dsVideoSource = this.guVpnUR5Xs.Filter;
+                    dsVideoSource = this._videoEffectsPro.Filter;
                 }
 
-                int num = this.v1d5vqgiEN.RenderStream(null, MediaType.Video, this.MkDVkmTWoW, dsVideoSource, this._mainscreen.dsVideoRenderer);
+                int num = this._captureBuilder.RenderStream(null, MediaType.Video, this.MkDVkmTWoW, dsVideoSource, this._mainscreen.dsVideoRenderer);
                 renderStream = DSHelper.IsFilterConnected(_mainscreen.dsVideoRenderer, false);
                 if ((num == 0) && renderStream)
                 {
                     return;
                 }
 
-                num = v1d5vqgiEN.RenderStream(null, MediaType.Stream, MkDVkmTWoW, dsVideoSource, _mainscreen.dsVideoRenderer);
+                num = _captureBuilder.RenderStream(null, MediaType.Stream, MkDVkmTWoW, dsVideoSource, _mainscreen.dsVideoRenderer);
                 renderStream = DSHelper.IsFilterConnected(_mainscreen.dsVideoRenderer, false);
                 if ((num == 0) && renderStream)
                 {
                     return;
                 }
 
-                num = v1d5vqgiEN.RenderStream(null, null, MkDVkmTWoW, dsVideoSource, _mainscreen.dsVideoRenderer);
+                num = _captureBuilder.RenderStream(null, null, MkDVkmTWoW, dsVideoSource, _mainscreen.dsVideoRenderer);
                 if (num != 0)
                 {
                     wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
@@ -288,9 +288,9 @@ namespace VisioForge.Controls.MediaPlayer
                     return;
                 }
 
-                IBaseFilter filter = this.SPNpyYkl1m.Filter;
+                IBaseFilter filter = this._catFilter.Filter;
 
-                int num = v1d5vqgiEN.RenderStream(null, MediaType.Video, MkDVkmTWoW, filter, _mainscreen.dsVideoRenderer);
+                int num = _captureBuilder.RenderStream(null, MediaType.Video, MkDVkmTWoW, filter, _mainscreen.dsVideoRenderer);
 
                 bool renderStream = DSHelper.IsFilterConnected(_mainscreen.dsVideoRenderer, false);
                 if ((num == 0) && renderStream)
@@ -298,14 +298,14 @@ namespace VisioForge.Controls.MediaPlayer
                     return;
                 }
 
-                num = v1d5vqgiEN.RenderStream(null, MediaType.Stream, MkDVkmTWoW, filter, _mainscreen.dsVideoRenderer);
+                num = _captureBuilder.RenderStream(null, MediaType.Stream, MkDVkmTWoW, filter, _mainscreen.dsVideoRenderer);
                 renderStream = DSHelper.IsFilterConnected(_mainscreen.dsVideoRenderer, false);
                 if ((num == 0) && renderStream)
                 {
                     return;
                 }
 
-                num = v1d5vqgiEN.RenderStream(null, null, MkDVkmTWoW, filter, _mainscreen.dsVideoRenderer);
+                num = _captureBuilder.RenderStream(null, null, MkDVkmTWoW, filter, _mainscreen.dsVideoRenderer);
                 if (num != 0)
                 {
                     wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
@@ -318,7 +318,7 @@ namespace VisioForge.Controls.MediaPlayer
         }
 
         /// <summary>
-        /// Wiring takes two stages: source through SPNpyYkl1m into the chosen filter, then that
+        /// Wiring takes two stages: source through _catFilter into the chosen filter, then that
         /// filter into the renderer.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -335,13 +335,13 @@ namespace VisioForge.Controls.MediaPlayer
                 }
                 else
                 {
-                    baseFilter = this.guVpnUR5Xs.Filter;
+                    baseFilter = this._videoEffectsPro.Filter;
                 }
 
-                // For the first stage, success is judged by SPNpyYkl1m being connected, since the
+                // For the first stage, success is judged by _catFilter being connected, since the
                 // chosen filter is the end point here.
-                int num = this.v1d5vqgiEN.RenderStream(null, MediaType.Video, this.MkDVkmTWoW, this.SPNpyYkl1m.Filter, baseFilter);
-                bool flag = DSHelper.IsFilterConnected(this.SPNpyYkl1m.Filter, false);
+                int num = this._captureBuilder.RenderStream(null, MediaType.Video, this.MkDVkmTWoW, this._catFilter.Filter, baseFilter);
+                bool flag = DSHelper.IsFilterConnected(this._catFilter.Filter, false);
                 if ((num == 0) && flag)
                 {
                     connected = true;
@@ -349,8 +349,8 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (!connected)
                 {
-                    num = this.v1d5vqgiEN.RenderStream(null, MediaType.Stream, this.MkDVkmTWoW, this.SPNpyYkl1m.Filter, baseFilter);
-                    flag = DSHelper.IsFilterConnected(this.SPNpyYkl1m.Filter, false);
+                    num = this._captureBuilder.RenderStream(null, MediaType.Stream, this.MkDVkmTWoW, this._catFilter.Filter, baseFilter);
+                    flag = DSHelper.IsFilterConnected(this._catFilter.Filter, false);
                     if ((num == 0) && flag)
                     {
                         connected = true;
@@ -359,7 +359,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (!connected)
                 {
-                    num = this.v1d5vqgiEN.RenderStream(null, null, this.MkDVkmTWoW, this.SPNpyYkl1m.Filter, baseFilter);
+                    num = this._captureBuilder.RenderStream(null, null, this.MkDVkmTWoW, this._catFilter.Filter, baseFilter);
                     if (num == 0)
                     {
                         connected = true;
@@ -389,21 +389,21 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // The second stage starts at the chosen filter, with the same fallback order of
                 // video, stream, then any type.
-                num = this.v1d5vqgiEN.RenderStream(null, MediaType.Video, baseFilter, null, this._mainscreen.dsVideoRenderer);
+                num = this._captureBuilder.RenderStream(null, MediaType.Video, baseFilter, null, this._mainscreen.dsVideoRenderer);
                 flag = DSHelper.IsFilterConnected(this._mainscreen.dsVideoRenderer, false);
                 if ((num == 0) && flag)
                 {
                     return;
                 }
 
-                num = this.v1d5vqgiEN.RenderStream(null, MediaType.Stream, baseFilter, null, this._mainscreen.dsVideoRenderer);
+                num = this._captureBuilder.RenderStream(null, MediaType.Stream, baseFilter, null, this._mainscreen.dsVideoRenderer);
                 flag = DSHelper.IsFilterConnected(this._mainscreen.dsVideoRenderer, false);
                 if ((num == 0) && flag)
                 {
                     return;
                 }
 
-                num = this.v1d5vqgiEN.RenderStream(null, null, baseFilter, null, this._mainscreen.dsVideoRenderer);
+                num = this._captureBuilder.RenderStream(null, null, baseFilter, null, this._mainscreen.dsVideoRenderer);
                 if (num != 0)
                 {
                     wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);

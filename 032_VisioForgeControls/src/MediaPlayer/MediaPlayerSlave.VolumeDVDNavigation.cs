@@ -55,10 +55,10 @@ namespace VisioForge.Controls.MediaPlayer
                     // Without YYhV5K0rHH no stream can be changed, and the method reports false.
                     if (this.YYhV5K0rHH != null)
                     {
-                        if (this.Nm7VRXEYQV != null && streamIndex < this.PfwVuvwMPM)
+                        if (this._splitterStreamSelect != null && streamIndex < this.PfwVuvwMPM)
                         {
                             int cStreams;
-                            this.Nm7VRXEYQV.Count(out cStreams);
+                            this._splitterStreamSelect.Count(out cStreams);
 
                             // streamIndex counts audio entries only, so video and other entries
                             // are skipped. Example: with entries video, audio, audio, streamIndex
@@ -73,7 +73,7 @@ namespace VisioForge.Controls.MediaPlayer
                                 object ppObject;
                                 object ppUnk;
                                 string streamName;
-                                this.Nm7VRXEYQV.Info(iStream, out mediaType, out flags, out plcid, out pdwGroup, out streamName, out ppObject, out ppUnk);
+                                this._splitterStreamSelect.Info(iStream, out mediaType, out flags, out plcid, out pdwGroup, out streamName, out ppObject, out ppUnk);
 
                                 if (mediaType.majorType == MediaType.Audio)
                                 {
@@ -81,14 +81,14 @@ namespace VisioForge.Controls.MediaPlayer
                                     {
                                         if (enabled)
                                         {
-                                            this.Nm7VRXEYQV.Enable(iStream, AMStreamSelectEnableFlags.Enable);
+                                            this._splitterStreamSelect.Enable(iStream, AMStreamSelectEnableFlags.Enable);
                                         }
                                         else
                                         {
                                             // DisableAll turns off every stream in this stream's
                                             // group, not just this one. Enable, in contrast, turns
                                             // this stream on and the others in its group off.
-                                            this.Nm7VRXEYQV.Enable(iStream, AMStreamSelectEnableFlags.DisableAll);
+                                            this._splitterStreamSelect.Enable(iStream, AMStreamSelectEnableFlags.DisableAll);
                                         }
 
                                         // The media type must be freed before the early return as
@@ -110,7 +110,7 @@ namespace VisioForge.Controls.MediaPlayer
                         }
                         else
                         {
-                            // Indices from PfwVuvwMPM upward, or all indices when no Nm7VRXEYQV
+                            // Indices from PfwVuvwMPM upward, or all indices when no _splitterStreamSelect
                             // exists, go to the four volume controls. Disabling sets volume 0 and
                             // leaves the stored level untouched, so a later enable restores it.
                             // Indices above 3 change nothing and still return true.
@@ -344,7 +344,7 @@ namespace VisioForge.Controls.MediaPlayer
         /// <param name="filter">The filter.</param>
         public void DirectShow_Filters_Blacklist_Add(string filter)
         {
-            this.MoJp8HhjXA.BlackList.Add(filter);
+            this._graphCallbacks.BlackList.Add(filter);
         }
 
         /// <summary>
@@ -352,7 +352,7 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public void DirectShow_Filters_Blacklist_Clear()
         {
-            this.MoJp8HhjXA.BlackList.Clear();
+            this._graphCallbacks.BlackList.Clear();
         }
 
         /// <summary>
@@ -374,13 +374,13 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                if (this.ciKp78Grvu != null)
+                if (this._dvdControl != null)
                 {
                     IDvdCmd cmd = null;
 
                     // Only S_OK counts as success, so any other success code is reported as false.
                     // The returned command is released at once, since it is never waited on.
-                    if (this.ciKp78Grvu.PlayNextChapter(DvdCmdFlags.Flush, out cmd) == 0)
+                    if (this._dvdControl.PlayNextChapter(DvdCmdFlags.Flush, out cmd) == 0)
                     {
                         result = true;
                     }
@@ -410,11 +410,11 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                if (this.ciKp78Grvu != null)
+                if (this._dvdControl != null)
                 {
                     IDvdCmd c = null;
 
-                    if (this.ciKp78Grvu.PlayPrevChapter(DvdCmdFlags.Flush, out c) == 0)
+                    if (this._dvdControl.PlayPrevChapter(DvdCmdFlags.Flush, out c) == 0)
                     {
                         result = true;
                     }
@@ -444,11 +444,11 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                if (this.ciKp78Grvu != null)
+                if (this._dvdControl != null)
                 {
                     IDvdCmd cmd = null;
 
-                    if (this.ciKp78Grvu.ReplayChapter(DvdCmdFlags.Flush, out cmd) == 0)
+                    if (this._dvdControl.ReplayChapter(DvdCmdFlags.Flush, out cmd) == 0)
                     {
                         result = true;
                     }
@@ -477,13 +477,13 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                if (this.ciKp78Grvu != null)
+                if (this._dvdControl != null)
                 {
                     IDvdCmd cmd;
 
                     // Callers pass 0-based chapters, while the DVD navigator numbers them from 1.
                     // Index 0 plays chapter 1.
-                    this.ciKp78Grvu.PlayChapter(index + 1, DvdCmdFlags.Flush, out cmd);
+                    this._dvdControl.PlayChapter(index + 1, DvdCmdFlags.Flush, out cmd);
 
                     if (cmd != null)
                     {
@@ -508,11 +508,11 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                if (this.ciKp78Grvu != null)
+                if (this._dvdControl != null)
                 {
                     IDvdCmd cmd;
 
-                    if (this.ciKp78Grvu.Resume(DvdCmdFlags.Flush, out cmd) == 0)
+                    if (this._dvdControl.Resume(DvdCmdFlags.Flush, out cmd) == 0)
                     {
                         result = true;
                     }
@@ -543,7 +543,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                if (this.ciKp78Grvu != null)
+                if (this._dvdControl != null)
                 {
                     IDvdCmd cmd = null;
 
@@ -551,7 +551,7 @@ namespace VisioForge.Controls.MediaPlayer
                     // DvdMenuId 2 (Title) and 1 becomes 3 (Root). Any reordering of either enum
                     // breaks this mapping.
                     DvdMenuId id = (DvdMenuId)menuType + 2;
-                    if (this.ciKp78Grvu.ShowMenu(id, DvdCmdFlags.Flush, out cmd) == 0)
+                    if (this._dvdControl.ShowMenu(id, DvdCmdFlags.Flush, out cmd) == 0)
                     {
                         result = true;
                     }
@@ -564,13 +564,13 @@ namespace VisioForge.Controls.MediaPlayer
                     cmd = null;
                 }
 
-                // These run even when ciKp78Grvu is null or ShowMenu failed. The return value
+                // These run even when _dvdControl is null or ShowMenu failed. The return value
                 // reflects only the ShowMenu result.
                 this.Video_Renderer_Update();
 
-                if (this.h1apv3ti6k != null)
+                if (this._graphMediaControl != null)
                 {
-                    this.h1apv3ti6k.Run();
+                    this._graphMediaControl.Run();
                 }
 
                 return result;
@@ -590,11 +590,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                if (this.ciKp78Grvu != null)
+                if (this._dvdControl != null)
                 {
                     IDvdCmd c;
 
-                    this.ciKp78Grvu.SelectAudioStream(streamIndex, DvdCmdFlags.Flush, out c);
+                    this._dvdControl.SelectAudioStream(streamIndex, DvdCmdFlags.Flush, out c);
 
                     if (c != null)
                     {
@@ -618,7 +618,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                if (this.ciKp78Grvu != null)
+                if (this._dvdControl != null)
                 {
                     IDvdCmd c;
 
@@ -626,11 +626,11 @@ namespace VisioForge.Controls.MediaPlayer
                     // Otherwise the display is switched on first, then the stream is selected.
                     if (streamIndex < 0)
                     {
-                        this.ciKp78Grvu.SetSubpictureState(false, DvdCmdFlags.Flush, out c);
+                        this._dvdControl.SetSubpictureState(false, DvdCmdFlags.Flush, out c);
                     }
                     else
                     {
-                        this.ciKp78Grvu.SetSubpictureState(true, DvdCmdFlags.Flush, out c);
+                        this._dvdControl.SetSubpictureState(true, DvdCmdFlags.Flush, out c);
 
                         // The second call writes into c again, so the first command must be
                         // released before it, or that reference is lost.
@@ -640,7 +640,7 @@ namespace VisioForge.Controls.MediaPlayer
                             c = null;
                         }
 
-                        this.ciKp78Grvu.SelectSubpictureStream(streamIndex, DvdCmdFlags.Flush, out c);
+                        this._dvdControl.SelectSubpictureStream(streamIndex, DvdCmdFlags.Flush, out c);
                     }
 
                     if (c != null)
@@ -664,11 +664,11 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                if (this.ciKp78Grvu != null)
+                if (this._dvdControl != null)
                 {
                     // mode is handed straight to SelectVideoModePreference, and errors are only
                     // logged.
-                    this.ciKp78Grvu.SelectVideoModePreference((DvdPreferredDisplayMode)mode);
+                    this._dvdControl.SelectVideoModePreference((DvdPreferredDisplayMode)mode);
                 }
             }
             catch
@@ -688,19 +688,19 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                if (this.ciKp78Grvu != null)
+                if (this._dvdControl != null)
                 {
                     int hr;
                     IDvdCmd cmd = null;
 
                     if (backward)
                     {
-                        hr = this.ciKp78Grvu.PlayBackwards(speed, DvdCmdFlags.Flush, out cmd);
+                        hr = this._dvdControl.PlayBackwards(speed, DvdCmdFlags.Flush, out cmd);
                     }
                     else
                     {
                         // speed is passed unchanged, and only an HRESULT of 0 counts as success.
-                        hr = this.ciKp78Grvu.PlayForwards(speed, DvdCmdFlags.Flush, out cmd);
+                        hr = this._dvdControl.PlayForwards(speed, DvdCmdFlags.Flush, out cmd);
                     }
 
                     if (hr == 0)
@@ -746,10 +746,10 @@ namespace VisioForge.Controls.MediaPlayer
             try
             {
                 res = 0;
-                if (this.k24Vxq2W6l != null)
+                if (this._dvdInfo2 != null)
                 {
-                    // A failing HRESULT or a missing k24Vxq2W6l leaves the result at 0.
-                    if (this.k24Vxq2W6l.GetTotalTitleTime(timeCode, out DvdTimeCodeFlags _) == 0)
+                    // A failing HRESULT or a missing _dvdInfo2 leaves the result at 0.
+                    if (this._dvdInfo2.GetTotalTitleTime(timeCode, out DvdTimeCodeFlags _) == 0)
                     {
                         // Seconds are converted to milliseconds. Example: 1:30:00 gives 5400 s,
                         // which gives 5,400,000.
