@@ -85,7 +85,7 @@ namespace VisioForge.Controls.MediaPlayer
         private EventHandler<EventArgs> _onDVDTitleChanged;
         private DSVUMeter _dsVUMeter;
         private EventHandler<EventArgs> _onNetworkSourceStop;
-        private bool _motiondetection_enabled;
+        private bool GQC3H62MMn;
         private IFilterGraph2 _graph;
         private DSVideoEffectsPro _videoEffectsPro;
         private IMediaControl _graphMediaControl;
@@ -164,7 +164,7 @@ namespace VisioForge.Controls.MediaPlayer
         private int RAGpX8YwqT;
         private DSScreen _rendererclass;
         private int _rot_angle;
-        private bool _reverseplayback_enabled;
+        private bool RsRVoUJUxn;
         private int _motiondetection_frameinterval;
         private DSAudioEffects S17VmJnHSo;
         private int s1dpEJkLBm;

@@ -122,13 +122,13 @@ namespace VisioForge.Controls.MediaPlayer
         {
             get
             {
-                return _motiondetection_enabled;
+                return GQC3H62MMn;
             }
             set
             {
                 // Only the field changes here; no motion detection processing is started or
                 // stopped from this setter.
-                _motiondetection_enabled = value;
+                GQC3H62MMn = value;
             }
         }
 
@@ -743,13 +743,13 @@ namespace VisioForge.Controls.MediaPlayer
         public bool ReversePlayback_Enabled {
             get
             {
-                return this._reverseplayback_enabled;
+                return this.RsRVoUJUxn;
             }
             set
             {
                 // The flag is stored before the status check, so the new value is already in place
                 // when ReversePlayback_Stop and Resume run.
-                this._reverseplayback_enabled = value;
+                this.RsRVoUJUxn = value;
 
                 // Only turning reverse playback off during playback takes effect at once: the
                 // reverse run is stopped and normal playback resumes. Turning it on, or turning it
