@@ -65,19 +65,19 @@ namespace VisioForge.Controls.MediaPlayer
                         {
                             case 1:
                                 RenderFilterToRenderer(fsrc2, i3FVeygl1N.Filter);
-                                _captureBuilder.RenderStream(null, MediaType.Audio, i3FVeygl1N.Filter, null, YYhV5K0rHH);
+                                _captureBuilder.RenderStream(null, MediaType.Audio, i3FVeygl1N.Filter, null, _audioRenderer1);
                                 break;
                             case 2:
                                 RenderFilterToRenderer(fsrc2, VKoV6xpZsq.Filter);
-                                _captureBuilder.RenderStream(null, MediaType.Audio, VKoV6xpZsq.Filter, null, Vf0Vp5ArTk);
+                                _captureBuilder.RenderStream(null, MediaType.Audio, VKoV6xpZsq.Filter, null, _audioRenderer2);
                                 break;
                             case 3:
                                 RenderFilterToRenderer(fsrc2, S17VmJnHSo.Filter);
-                                _captureBuilder.RenderStream(null, MediaType.Audio, S17VmJnHSo.Filter, null, eBMVVh8lQK);
+                                _captureBuilder.RenderStream(null, MediaType.Audio, S17VmJnHSo.Filter, null, _audioRenderer3);
                                 break;
                             case 4:
                                 RenderFilterToRenderer(fsrc2, edlVTG1TMw.Filter);
-                                _captureBuilder.RenderStream(null, MediaType.Audio, edlVTG1TMw.Filter, null, B86V34s0u9);
+                                _captureBuilder.RenderStream(null, MediaType.Audio, edlVTG1TMw.Filter, null, _audioRenderer4);
                                 break;
                         }
                     }
@@ -86,16 +86,16 @@ namespace VisioForge.Controls.MediaPlayer
                         switch (aud_stream_start_pin)
                         {
                             case 1:
-                                RenderFilterToRenderer(fsrc2, YYhV5K0rHH);
+                                RenderFilterToRenderer(fsrc2, _audioRenderer1);
                                 break;
                             case 2:
-                                RenderFilterToRenderer(fsrc2, Vf0Vp5ArTk);
+                                RenderFilterToRenderer(fsrc2, _audioRenderer2);
                                 break;
                             case 3:
-                                RenderFilterToRenderer(fsrc2, eBMVVh8lQK);
+                                RenderFilterToRenderer(fsrc2, _audioRenderer3);
                                 break;
                             case 4:
-                                RenderFilterToRenderer(fsrc2, B86V34s0u9);
+                                RenderFilterToRenderer(fsrc2, _audioRenderer4);
                                 break;
                         }
                     }
@@ -125,41 +125,41 @@ namespace VisioForge.Controls.MediaPlayer
                     {
                         // A splitter found earlier is reused; otherwise it is looked up by the
                         // name FindSplitter returns.
-                        if (sDrVMKXr6s == null)
+                        if (_splitter == null)
                         {
                             string splitterName;
                             DSHelper.FindSplitter((IGraphBuilder)_playerGraph, out splitterName);
-                            _playerGraph.FindFilterByName(splitterName, out sDrVMKXr6s);
+                            _playerGraph.FindFilterByName(splitterName, out _splitter);
                         }
 
-                        if (sDrVMKXr6s != null)
+                        if (_splitter != null)
                         {
                             // This stays null if the splitter does not expose IAMStreamSelect.
-                            _splitterStreamSelect = sDrVMKXr6s as IAMStreamSelect;
+                            _splitterStreamSelect = _splitter as IAMStreamSelect;
                         }
                     }
                 }
 
                 // Each renderer slot has its own volume interface; a slot that was never created
                 // leaves its interface null.
-                if (YYhV5K0rHH != null)
+                if (_audioRenderer1 != null)
                 {
-                    wC7VYTLOrs = YYhV5K0rHH as IBasicAudio;
+                    _audioRendererBasicAudio1 = _audioRenderer1 as IBasicAudio;
                 }
 
-                if (Vf0Vp5ArTk != null)
+                if (_audioRenderer2 != null)
                 {
-                    sRwVEn93xa = Vf0Vp5ArTk as IBasicAudio;
+                    _audioRendererBasicAudio2 = _audioRenderer2 as IBasicAudio;
                 }
 
-                if (eBMVVh8lQK != null)
+                if (_audioRenderer3 != null)
                 {
-                    hq0VjiufO1 = eBMVVh8lQK as IBasicAudio;
+                    _audioRendererBasicAudio3 = _audioRenderer3 as IBasicAudio;
                 }
 
-                if (B86V34s0u9 != null)
+                if (_audioRenderer4 != null)
                 {
-                    qySVPOce3w = B86V34s0u9 as IBasicAudio;
+                    _audioRendererBasicAudio4 = _audioRenderer4 as IBasicAudio;
                 }
             }
             catch
@@ -205,16 +205,16 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     IPin pin = null;
 
-                    if (sDrVMKXr6s == null)
+                    if (_splitter == null)
                     {
                         string splitterName;
                         DSHelper.FindSplitter((IGraphBuilder)_playerGraph, out splitterName);
-                        _playerGraph.FindFilterByName(splitterName, out sDrVMKXr6s);
+                        _playerGraph.FindFilterByName(splitterName, out _splitter);
                     }
 
-                    if (sDrVMKXr6s != null)
+                    if (_splitter != null)
                     {
-                        pin = DSHelper.GetPinWithMediaTypeAndSubtype(sDrVMKXr6s, PinDirection.Output, MediaType.Audio, Guid.Empty, false, false);
+                        pin = DSHelper.GetPinWithMediaTypeAndSubtype(_splitter, PinDirection.Output, MediaType.Audio, Guid.Empty, false, false);
 
                         if (pin != null)
                         {
@@ -233,22 +233,22 @@ namespace VisioForge.Controls.MediaPlayer
                 // creates only four.
                 if (PfwVuvwMPM > 0)
                 {
-                    YYhV5K0rHH = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.AudioRendererCategory, Audio_Output_Device);
+                    _audioRenderer1 = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.AudioRendererCategory, Audio_Output_Device);
                 }
 
                 if (PfwVuvwMPM > 1)
                 {
-                    Vf0Vp5ArTk = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.AudioRendererCategory, Audio_Output_Device);
+                    _audioRenderer2 = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.AudioRendererCategory, Audio_Output_Device);
                 }
 
                 if (PfwVuvwMPM > 2)
                 {
-                    eBMVVh8lQK = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.AudioRendererCategory, Audio_Output_Device);
+                    _audioRenderer3 = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.AudioRendererCategory, Audio_Output_Device);
                 }
 
                 if (PfwVuvwMPM > 3)
                 {
-                    B86V34s0u9 = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.AudioRendererCategory, Audio_Output_Device);
+                    _audioRenderer4 = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.AudioRendererCategory, Audio_Output_Device);
                 }
             }
             catch
@@ -278,22 +278,22 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (PfwVuvwMPM > 0)
                 {
-                    YYhV5K0rHH = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                    _audioRenderer1 = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
                 }
 
                 if (PfwVuvwMPM > 1)
                 {
-                    Vf0Vp5ArTk = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                    _audioRenderer2 = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
                 }
 
                 if (PfwVuvwMPM > 2)
                 {
-                    eBMVVh8lQK = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                    _audioRenderer3 = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
                 }
 
                 if (PfwVuvwMPM > 3)
                 {
-                    B86V34s0u9 = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
+                    _audioRenderer4 = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
                 }
             }
             catch

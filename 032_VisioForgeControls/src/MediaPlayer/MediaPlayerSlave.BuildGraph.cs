@@ -21,7 +21,7 @@ namespace VisioForge.Controls.MediaPlayer
                 vJsp6eOZiA = false;
 
                 // Zero here means unknown. Any of these still zero or near zero after building is
-                // filled from aAtpwZCTOf just before Run.
+                // filled from _videoSampleGrabber just before Run.
                 PfwVuvwMPM = 0;
                 _videowidth = 0;
                 _videoheight = 0;
@@ -295,25 +295,25 @@ namespace VisioForge.Controls.MediaPlayer
                 }
 
                 // This fills in size and frame rate left unknown by the source info.
-                if (aAtpwZCTOf != null)
+                if (_videoSampleGrabber != null)
                 {
-                    aAtpwZCTOf.FillMediaType();
+                    _videoSampleGrabber.FillMediaType();
 
                     if (_videowidth == 0)
                     {
-                        _videowidth = aAtpwZCTOf.Width;
+                        _videowidth = _videoSampleGrabber.Width;
                     }
 
                     if (_videoheight == 0)
                     {
-                        _videoheight = aAtpwZCTOf.Height;
+                        _videoheight = _videoSampleGrabber.Height;
                     }
 
                     // A frame rate below 0.01 counts as unset. Values that the source info already
                     // supplied are never overwritten.
                     if (Abs(YdfpLSs5Qe) < 0.01)
                     {
-                        YdfpLSs5Qe = aAtpwZCTOf.FrameRate;
+                        YdfpLSs5Qe = _videoSampleGrabber.FrameRate;
                     }
                 }
 
@@ -401,9 +401,9 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // Take next cloned VideoOutput
                 DirectShowLib.IPin clonedVideoOut;
-                // Map i takes output pin i + 1 of SdYVA6Pk3e, so pin index 0 is never handed to a
+                // Map i takes output pin i + 1 of _sourceBaseFilter, so pin index 0 is never handed to a
                 // secondary window. Keep this offset in line with how the pins are mapped.
-                DSHelper.GetFilterVideoOutputPin(SdYVA6Pk3e, out clonedVideoOut, i + 1);
+                DSHelper.GetFilterVideoOutputPin(_sourceBaseFilter, out clonedVideoOut, i + 1);
                 if (clonedVideoOut == null) 
                 {
                     // A failure here skips only this window. The loop continues with the next map.
@@ -455,13 +455,13 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // No splitter means no subtitle pin to route, so lqRenvoTecQPtK must have found one
                 // first.
-                if (sDrVMKXr6s == null)
+                if (_splitter == null)
                 {
                     return false;
                 }
 
                 // Look through splitter output pins for not connected "Text" MediaType
-                VFPinList pinList = new VFPinList(this.sDrVMKXr6s);
+                VFPinList pinList = new VFPinList(this._splitter);
                 // Connected output pins are released and skipped. The first free output pin
                 // carrying Texts is chosen.
                 for (int i = 0; i < pinList.Count(); i++)
@@ -497,24 +497,24 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // Any previous subtitle filter is torn down before a new one is created, so only
                 // one is held at a time.
-                if (hprVZGcpi9 != null)
+                if (_subtitleFilter != null)
                 {
-                    ClearSimpleFilter(hprVZGcpi9);
-                    hprVZGcpi9.Dispose();
-                    hprVZGcpi9 = null;
+                    ClearSimpleFilter(_subtitleFilter);
+                    _subtitleFilter.Dispose();
+                    _subtitleFilter = null;
                 }
 
                 VisioForge.MediaFramework.Classes.DSBaseFilter filter = new VisioForge.MediaFramework.Classes.DSBaseFilter();
                 filter.Name = "DirectVobSub";
-                this.hprVZGcpi9 = filter;
+                this._subtitleFilter = filter;
 
-                if (!hprVZGcpi9.InitCLSID(_playerGraph, new System.Guid("93A22E7A-5091-45EF-BA61-6DA26156A5D0")))
+                if (!_subtitleFilter.InitCLSID(_playerGraph, new System.Guid("93A22E7A-5091-45EF-BA61-6DA26156A5D0")))
                 {
                     return true;
                 }
 
                 // Render subtitle pin
-                hprVZGcpi9.GetInPin(2, out textPin);
+                _subtitleFilter.GetInPin(2, out textPin);
 
                 int hr;
                 // If the first connect attempt fails, ConnectPins is tried as a second
@@ -665,14 +665,14 @@ namespace VisioForge.Controls.MediaPlayer
             try
             {
                 // The search runs only when no splitter is set. Exceptions are swallowed, which
-                // leaves sDrVMKXr6s null, and DPiExxB5G then returns false.
-                if (sDrVMKXr6s == null)
+                // leaves _splitter null, and DPiExxB5G then returns false.
+                if (_splitter == null)
                 {
                     string FilterName = string.Empty;
 
                     DSHelper.FindSplitter((DirectShowLib.IGraphBuilder)_playerGraph, out FilterName);
 
-                    _playerGraph.FindFilterByName(FilterName, out this.sDrVMKXr6s);
+                    _playerGraph.FindFilterByName(FilterName, out this._splitter);
                 }
             }
             catch

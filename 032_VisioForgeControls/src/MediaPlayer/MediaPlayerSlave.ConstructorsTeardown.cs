@@ -198,8 +198,8 @@ namespace VisioForge.Controls.MediaPlayer
 
             var wrappers = new DSSimpleBaseFilter[]
             {
-                this.aAtpwZCTOf, this.DEKVDtQuqx, this.dywVdMlGS8, this.sewVWZixD8, this.UXeVNaQejb, this._videoEffectsPro,
-                this.hprVZGcpi9, this._screenInfTee, this._catFilter, this._dsNetworkSource, this._ffmpegNetworkSource, this.i3FVeygl1N,
+                this._videoSampleGrabber, this._audioSampleGrabber2, this._audioSampleGrabber3, this._audioSampleGrabber4, this._audioSampleGrabber1, this._videoEffectsPro,
+                this._subtitleFilter, this._screenInfTee, this._catFilter, this._dsNetworkSource, this._ffmpegNetworkSource, this.i3FVeygl1N,
                 this.VKoV6xpZsq, this.S17VmJnHSo, this.edlVTG1TMw,
             };
             foreach (var wrapper in wrappers)
@@ -214,9 +214,9 @@ namespace VisioForge.Controls.MediaPlayer
                 }
             }
 
-            this.aAtpwZCTOf = this.DEKVDtQuqx = this.dywVdMlGS8 = this.sewVWZixD8 = this.UXeVNaQejb = null;
+            this._videoSampleGrabber = this._audioSampleGrabber2 = this._audioSampleGrabber3 = this._audioSampleGrabber4 = this._audioSampleGrabber1 = null;
             this._videoEffectsPro = null;
-            this.hprVZGcpi9 = null;
+            this._subtitleFilter = null;
             this._screenInfTee = null;
             this._catFilter = null;
             this._dsNetworkSource = null;
@@ -247,8 +247,8 @@ namespace VisioForge.Controls.MediaPlayer
             var released = new List<object>();
             foreach (object item in new object[]
             {
-                this.B86V34s0u9, this.eBMVVh8lQK, this.HcLV1pUPIH, this.MkDVkmTWoW, this.sDrVMKXr6s, this.SdYVA6Pk3e,
-                this.Vf0Vp5ArTk, this.YYhV5K0rHH, this._dvdControl, this._dvdInfo2, this._asyncExControl, this._captureBuilder,
+                this._audioRenderer4, this._audioRenderer3, this._colorSpaceConverter, this._sourceOutputFilter, this._splitter, this._sourceBaseFilter,
+                this._audioRenderer2, this._audioRenderer1, this._dvdControl, this._dvdInfo2, this._asyncExControl, this._captureBuilder,
                 this._playerGraph,
             })
             {
@@ -266,8 +266,8 @@ namespace VisioForge.Controls.MediaPlayer
                 }
             }
 
-            this.B86V34s0u9 = this.eBMVVh8lQK = this.HcLV1pUPIH = this.MkDVkmTWoW = null;
-            this.sDrVMKXr6s = this.SdYVA6Pk3e = this.Vf0Vp5ArTk = this.YYhV5K0rHH = null;
+            this._audioRenderer4 = this._audioRenderer3 = this._colorSpaceConverter = this._sourceOutputFilter = null;
+            this._splitter = this._sourceBaseFilter = this._audioRenderer2 = this._audioRenderer1 = null;
             this._dvdControl = null;
             this._dvdInfo2 = null;
             this._asyncExControl = null;
@@ -277,7 +277,7 @@ namespace VisioForge.Controls.MediaPlayer
             this._graphMediaSeeking = null;
             this._videoFrameStep = null;
             this._splitterStreamSelect = null;
-            this.wC7VYTLOrs = this.sRwVEn93xa = this.hq0VjiufO1 = this.qySVPOce3w = null;
+            this._audioRendererBasicAudio1 = this._audioRendererBasicAudio2 = this._audioRendererBasicAudio3 = this._audioRendererBasicAudio4 = null;
 
             this.Status = VFMediaPlayerStatus.Free;
         }

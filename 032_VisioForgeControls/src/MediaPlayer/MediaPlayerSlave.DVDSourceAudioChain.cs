@@ -23,13 +23,13 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 Guid CLSID_DVDNavigator = new Guid("{9B8C4620-2C1A-11d0-8493-00A02438AD48}");
 
-                SdYVA6Pk3e = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(_playerGraph, CLSID_DVDNavigator, "DVD Navigator");
+                _sourceBaseFilter = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(_playerGraph, CLSID_DVDNavigator, "DVD Navigator");
 
-                MkDVkmTWoW = SdYVA6Pk3e;
+                _sourceOutputFilter = _sourceBaseFilter;
 
-                _dvdInfo2 = (SdYVA6Pk3e) as IDvdInfo2;
+                _dvdInfo2 = (_sourceBaseFilter) as IDvdInfo2;
 
-                _dvdControl = (SdYVA6Pk3e as IDvdControl2);
+                _dvdControl = (_sourceBaseFilter as IDvdControl2);
                 // Both navigator interfaces are required. If either is missing, the method returns
                 // without logging and the navigator filter stays in the graph.
                 if (_dvdControl == null || _dvdInfo2 == null)
@@ -38,7 +38,7 @@ namespace VisioForge.Controls.MediaPlayer
                 }
 
                 // A failed directory selection is only logged, and graph building carries on.
-                int _hr = _dvdControl.SetDVDDirectory(dYGVwJwjPH);
+                int _hr = _dvdControl.SetDVDDirectory(_sourceFilename);
                 if (_hr != 0)
                 {
                     MediaFramework.Classes.HRESULTHelper.WriteHRError(wqnV83rjyv, _hr);
@@ -190,7 +190,7 @@ namespace VisioForge.Controls.MediaPlayer
                 IBaseFilter connectedFilter;
                 // Rendering starts from the filter already attached to the navigator's output. If
                 // nothing is attached, no stream is rendered.
-                DSHelper.FilterConnectedTo(SdYVA6Pk3e, PinDirection.Output, out connectedFilter);
+                DSHelper.FilterConnectedTo(_sourceBaseFilter, PinDirection.Output, out connectedFilter);
 
                 if (connectedFilter == null)
                 {
@@ -199,7 +199,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // A failed render is only logged, and the decoder is still wired to the video
                 // renderer below.
-                _hr = _captureBuilder.RenderStream(null, null, SdYVA6Pk3e, null, connectedFilter);
+                _hr = _captureBuilder.RenderStream(null, null, _sourceBaseFilter, null, connectedFilter);
                 if (_hr != 0)
                 {
                     LogError(wqnV83rjyv, wRKk8wyqJjV6dajMEBC());
@@ -284,98 +284,98 @@ namespace VisioForge.Controls.MediaPlayer
         {
             if (PfwVuvwMPM > 0)
             {
-                UXeVNaQejb = new DSSampleGrabber();
-                UXeVNaQejb.Init(_playerGraph);
+                _audioSampleGrabber1 = new DSSampleGrabber();
+                _audioSampleGrabber1.Init(_playerGraph);
 
                 // If the interfaces fail to initialize, the grabber stays in its field
                 // unconfigured.
-                if (UXeVNaQejb.InitIntf())
+                if (_audioSampleGrabber1.InitIntf())
                 {
-                    UXeVNaQejb.GrabberMediaType = VFSampleGrabberMediaType.Audio;
-                    UXeVNaQejb.OneShot = false;
-                    UXeVNaQejb.BufferSamples = true;
+                    _audioSampleGrabber1.GrabberMediaType = VFSampleGrabberMediaType.Audio;
+                    _audioSampleGrabber1.OneShot = false;
+                    _audioSampleGrabber1.BufferSamples = true;
                     // With audio effects on, the grabber's media type is left unset.
                     if (!Audio_Effects_Enabled)
                     {
-                        UXeVNaQejb.SetMediaType();
+                        _audioSampleGrabber1.SetMediaType();
                     }
 
                     // Removing the handler before adding it keeps repeated calls from subscribing
                     // twice.
-                    UXeVNaQejb.OnBufferCB -= new EventHandler<SampleGrabberBufferCBEventArgs>(Xdp7WkVW3);
-                    UXeVNaQejb.OnBufferCB += new EventHandler<SampleGrabberBufferCBEventArgs>(Xdp7WkVW3);
+                    _audioSampleGrabber1.OnBufferCB -= new EventHandler<SampleGrabberBufferCBEventArgs>(Xdp7WkVW3);
+                    _audioSampleGrabber1.OnBufferCB += new EventHandler<SampleGrabberBufferCBEventArgs>(Xdp7WkVW3);
 
-                    UXeVNaQejb.MethodToCall = 1;
-                    UXeVNaQejb.MediaTypeFilled = false;
+                    _audioSampleGrabber1.MethodToCall = 1;
+                    _audioSampleGrabber1.MediaTypeFilled = false;
                 }
             }
 
             if (PfwVuvwMPM > 1)
             {
-                DEKVDtQuqx = new DSSampleGrabber();
-                DEKVDtQuqx.Init(_playerGraph);
+                _audioSampleGrabber2 = new DSSampleGrabber();
+                _audioSampleGrabber2.Init(_playerGraph);
 
-                if (DEKVDtQuqx.InitIntf())
+                if (_audioSampleGrabber2.InitIntf())
                 {
-                    DEKVDtQuqx.GrabberMediaType = VFSampleGrabberMediaType.Audio;
-                    DEKVDtQuqx.OneShot = false;
-                    DEKVDtQuqx.BufferSamples = true;
+                    _audioSampleGrabber2.GrabberMediaType = VFSampleGrabberMediaType.Audio;
+                    _audioSampleGrabber2.OneShot = false;
+                    _audioSampleGrabber2.BufferSamples = true;
                     if (!Audio_Effects_Enabled)
                     {
-                        DEKVDtQuqx.SetMediaType();
+                        _audioSampleGrabber2.SetMediaType();
                     }
 
-                    DEKVDtQuqx.OnBufferCB -= new EventHandler<SampleGrabberBufferCBEventArgs>(WJYCid44i);
-                    DEKVDtQuqx.OnBufferCB += new EventHandler<SampleGrabberBufferCBEventArgs>(WJYCid44i);
+                    _audioSampleGrabber2.OnBufferCB -= new EventHandler<SampleGrabberBufferCBEventArgs>(WJYCid44i);
+                    _audioSampleGrabber2.OnBufferCB += new EventHandler<SampleGrabberBufferCBEventArgs>(WJYCid44i);
 
-                    DEKVDtQuqx.MethodToCall = 1;
-                    DEKVDtQuqx.MediaTypeFilled = false;
+                    _audioSampleGrabber2.MethodToCall = 1;
+                    _audioSampleGrabber2.MediaTypeFilled = false;
                 }
             }
 
             if (PfwVuvwMPM > 2)
             {
-                dywVdMlGS8 = new DSSampleGrabber();
-                dywVdMlGS8.Init(_playerGraph);
+                _audioSampleGrabber3 = new DSSampleGrabber();
+                _audioSampleGrabber3.Init(_playerGraph);
 
-                if (dywVdMlGS8.InitIntf())
+                if (_audioSampleGrabber3.InitIntf())
                 {
-                    dywVdMlGS8.GrabberMediaType = VFSampleGrabberMediaType.Audio;
-                    dywVdMlGS8.OneShot = false;
-                    dywVdMlGS8.BufferSamples = true;
+                    _audioSampleGrabber3.GrabberMediaType = VFSampleGrabberMediaType.Audio;
+                    _audioSampleGrabber3.OneShot = false;
+                    _audioSampleGrabber3.BufferSamples = true;
                     if (!Audio_Effects_Enabled)
                     {
-                        dywVdMlGS8.SetMediaType();
+                        _audioSampleGrabber3.SetMediaType();
                     }
 
-                    dywVdMlGS8.OnBufferCB -= new EventHandler<SampleGrabberBufferCBEventArgs>(Ftk079i21);
-                    dywVdMlGS8.OnBufferCB += new EventHandler<SampleGrabberBufferCBEventArgs>(Ftk079i21);
+                    _audioSampleGrabber3.OnBufferCB -= new EventHandler<SampleGrabberBufferCBEventArgs>(Ftk079i21);
+                    _audioSampleGrabber3.OnBufferCB += new EventHandler<SampleGrabberBufferCBEventArgs>(Ftk079i21);
 
-                    dywVdMlGS8.MethodToCall = 1;
-                    dywVdMlGS8.MediaTypeFilled = false;
+                    _audioSampleGrabber3.MethodToCall = 1;
+                    _audioSampleGrabber3.MediaTypeFilled = false;
                 }
             }
 
             if (PfwVuvwMPM > 3)
             {
-                sewVWZixD8 = new DSSampleGrabber();
-                sewVWZixD8.Init(_playerGraph);
+                _audioSampleGrabber4 = new DSSampleGrabber();
+                _audioSampleGrabber4.Init(_playerGraph);
 
-                if (sewVWZixD8.InitIntf())
+                if (_audioSampleGrabber4.InitIntf())
                 {
-                    sewVWZixD8.GrabberMediaType = VFSampleGrabberMediaType.Audio;
-                    sewVWZixD8.OneShot = false;
-                    sewVWZixD8.BufferSamples = true;
+                    _audioSampleGrabber4.GrabberMediaType = VFSampleGrabberMediaType.Audio;
+                    _audioSampleGrabber4.OneShot = false;
+                    _audioSampleGrabber4.BufferSamples = true;
                     if (!Audio_Effects_Enabled)
                     {
-                        sewVWZixD8.SetMediaType();
+                        _audioSampleGrabber4.SetMediaType();
                     }
 
-                    sewVWZixD8.OnBufferCB -= new EventHandler<SampleGrabberBufferCBEventArgs>(ObN8A5oWa);
-                    sewVWZixD8.OnBufferCB += new EventHandler<SampleGrabberBufferCBEventArgs>(ObN8A5oWa);
+                    _audioSampleGrabber4.OnBufferCB -= new EventHandler<SampleGrabberBufferCBEventArgs>(ObN8A5oWa);
+                    _audioSampleGrabber4.OnBufferCB += new EventHandler<SampleGrabberBufferCBEventArgs>(ObN8A5oWa);
 
-                    sewVWZixD8.MethodToCall = 1;
-                    sewVWZixD8.MediaTypeFilled = false;
+                    _audioSampleGrabber4.MethodToCall = 1;
+                    _audioSampleGrabber4.MediaTypeFilled = false;
                 }
             }
         }
@@ -394,11 +394,11 @@ namespace VisioForge.Controls.MediaPlayer
                     _dsVUMeter = new DSVUMeter();
                 }
 
-                _dsVUMeter.SampleRate = GetSampleGrabberSampleRate(UXeVNaQejb);
-                _dsVUMeter.Channels = GetSampleGrabberChannels(UXeVNaQejb);
-                _dsVUMeter.BytesPerSecond = GetSampleGrabberBytesPerSecond(UXeVNaQejb);
-                SetVUMeterBitsPerSample(_dsVUMeter, GetSampleGrabberBitsPerSample(UXeVNaQejb));
-                _dsVUMeter.BlockAlign = GetSampleGrabberBlockAlign(UXeVNaQejb);
+                _dsVUMeter.SampleRate = GetSampleGrabberSampleRate(_audioSampleGrabber1);
+                _dsVUMeter.Channels = GetSampleGrabberChannels(_audioSampleGrabber1);
+                _dsVUMeter.BytesPerSecond = GetSampleGrabberBytesPerSecond(_audioSampleGrabber1);
+                SetVUMeterBitsPerSample(_dsVUMeter, GetSampleGrabberBitsPerSample(_audioSampleGrabber1));
+                _dsVUMeter.BlockAlign = GetSampleGrabberBlockAlign(_audioSampleGrabber1);
 
                 _dsVUMeter.OnAudioVUMeter -= _onAudioVUMeter;
                 _dsVUMeter.OnAudioVUMeter += _onAudioVUMeter;
@@ -424,9 +424,9 @@ namespace VisioForge.Controls.MediaPlayer
                     _vuMeterPro = new VisioForge.Shared.NAudio.VisioForge.NAVUMeter();
                 }
 
-                SetNAVUMeterSampleRate(_vuMeterPro, GetSampleGrabberSampleRate(UXeVNaQejb));
-                _vuMeterPro.Channels = UXeVNaQejb.Channels;
-                _vuMeterPro.BitsPerSample = GetSampleGrabberBitsPerSample(UXeVNaQejb);
+                SetNAVUMeterSampleRate(_vuMeterPro, GetSampleGrabberSampleRate(_audioSampleGrabber1));
+                _vuMeterPro.Channels = _audioSampleGrabber1.Channels;
+                _vuMeterPro.BitsPerSample = GetSampleGrabberBitsPerSample(_audioSampleGrabber1);
                 SetNAVUMeterVolume(_vuMeterPro, dWgVcsBEFx);
 
                 _vuMeterPro.OnAudioVolume -= _onAudioVUMeterProVolume;

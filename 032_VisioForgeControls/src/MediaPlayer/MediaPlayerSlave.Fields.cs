@@ -29,7 +29,7 @@ namespace VisioForge.Controls.MediaPlayer
     public sealed partial class MediaPlayerSlave
     {
         private int a6GpDnUOH9;
-        private DSSampleGrabber aAtpwZCTOf;
+        private DSSampleGrabber _videoSampleGrabber;
         private List<string> AKXVQ4qyr1;
         private int _videowidth;
         private DSScreen _mainscreen;
@@ -43,7 +43,7 @@ namespace VisioForge.Controls.MediaPlayer
         private int _audio_vumetervol;
         private NAVUMeter _audiovumeterpro;
         private int _aforge_motion_detection_gridwidth;
-        private IBaseFilter B86V34s0u9;
+        private IBaseFilter _audioRenderer4;
         private List<string> BAp5zh9o6L;
         private DsDevice[] BlWpouqPwK;
         private EventHandler<DVDDomainChangedEventArgs> _onDVDDomainChanged;
@@ -54,17 +54,17 @@ namespace VisioForge.Controls.MediaPlayer
         private string _deinterlace_mode;
         private bool _deinterlace_usedefault;
         private int _aforge_motion_detection_minobjectsheight;
-        private DSSampleGrabber DEKVDtQuqx;
+        private DSSampleGrabber _audioSampleGrabber2;
         private AFMotionDetectorType _aforge_motion_detection_detectortype;
         private bool DJH5tWwjCV;
         private EventHandler<VUMeterMaxSampleEventArgs> _onAudioVUMeterProMaximumCalculated;
         private int dWgVcsBEFx { get => _audio_vumetervol; set => _audio_vumetervol = value; }
         private EventHandler<VideoFrameBitmapEventArgs> _onVideoFrameBitmap;
         private int DYGpGjFYXA;
-        private string dYGVwJwjPH;
-        private DSSampleGrabber dywVdMlGS8;
+        private string _sourceFilename;
+        private DSSampleGrabber _audioSampleGrabber3;
         private IMediaSeeking _graphMediaSeeking;
-        private IBaseFilter eBMVVh8lQK;
+        private IBaseFilter _audioRenderer3;
         private int _videoheight;
         private DSAudioEffects edlVTG1TMw;
         private List<string> edm5iNBPry;
@@ -91,10 +91,10 @@ namespace VisioForge.Controls.MediaPlayer
         private IMediaControl _graphMediaControl;
         private bool _aforge_motion_detection_highlightmotiongrid;
         private PictureBox _reversePlaybackPictureBox;
-        private IBaseFilter HcLV1pUPIH;
+        private IBaseFilter _colorSpaceConverter;
         private EventHandler<VUMeterEventArgs> _onAudioVUMeter;
-        private DSBaseFilter hprVZGcpi9;
-        private IBasicAudio hq0VjiufO1;
+        private DSBaseFilter _subtitleFilter;
+        private IBasicAudio _audioRendererBasicAudio3;
         private DSAudioEffects i3FVeygl1N;
         private VFBarcodeType _barcode_reader_type;
         private bool _info_uselibmediainfo;
@@ -121,7 +121,7 @@ namespace VisioForge.Controls.MediaPlayer
         private IDirect3D9 _direct3D;
         private DSNetworkSource _dsNetworkSource;
         private bool _motiondetection_highlight_enabled;
-        private IBaseFilter MkDVkmTWoW;
+        private IBaseFilter _sourceOutputFilter;
         private VFGraphCallbacks _graphCallbacks;
         private bool _motiondetection_compare_blue;
         private int MpTpIBARXh;
@@ -156,7 +156,7 @@ namespace VisioForge.Controls.MediaPlayer
         private EventHandler<VideoFrameBufferEventArgs> _onVideoFrameBufferWPF;
         private bool _maximalspeedplayback;
         private EventHandler<FilterEventArgs> _onFilterAdded;
-        private IBasicAudio qySVPOce3w;
+        private IBasicAudio _audioRendererBasicAudio4;
         private VFChromaColor _chromakey_color;
         private int R2dpxYYg7m;
         private List<VFMFPVideoEffect> r5jpgpIKDn;
@@ -173,19 +173,19 @@ namespace VisioForge.Controls.MediaPlayer
         private int _saveresize_height;
         private int _saveresize_width;
         private int sdfpWK4uwj;
-        private IBaseFilter sDrVMKXr6s;
-        private IBaseFilter SdYVA6Pk3e;
+        private IBaseFilter _splitter;
+        private IBaseFilter _sourceBaseFilter;
         private bool _selectionactive;
         private int _selectionstart;
         private int _selectionstop;
-        private DSSampleGrabber sewVWZixD8;
+        private DSSampleGrabber _audioSampleGrabber4;
         private bool _chromakey_enabled;
         private System.Runtime.InteropServices.ComTypes.IStream _source_stream;
         private VFMediaPlayerSource _sourcemode;
         private IFilterGraph2 _playerGraph;
         private DSCatFilter _catFilter;
         private long _spos;
-        private IBasicAudio sRwVEn93xa;
+        private IBasicAudio _audioRendererBasicAudio2;
         private VFMediaPlayerStatus _status;
         private bool _streamaudio;
         private bool _streamvideo;
@@ -200,7 +200,7 @@ namespace VisioForge.Controls.MediaPlayer
         private int uHbpjcJLKR;
         private bool _barcode_reader_enabled;
         private List<VFOSDLayer> uR6p9x6hwO;
-        private DSSampleGrabber UXeVNaQejb;
+        private DSSampleGrabber _audioSampleGrabber1;
         private int uXMp5EIJ4G;
         private IntPtr uYEVqV04j9;
         private ICaptureGraphBuilder2 _captureBuilder;
@@ -210,7 +210,7 @@ namespace VisioForge.Controls.MediaPlayer
         private string _chromakey_imagefilename;
         private int vBdpKDOa0a;
         private int _motiondetection_matrix_width;
-        private IBaseFilter Vf0Vp5ArTk;
+        private IBaseFilter _audioRenderer2;
         private string _vh264dec;
         private bool _video_aspect_ratio_override;
         private Color _video_backcolor;
@@ -226,7 +226,7 @@ namespace VisioForge.Controls.MediaPlayer
         private D3DDISPLAYMODE _displayMode;
         private int _vsindex;
         private Color _aforge_motion_detection_highlightcolor;
-        private IBasicAudio wC7VYTLOrs;
+        private IBasicAudio _audioRendererBasicAudio1;
         private string wcLpJlbSQF;
         private bool wKfV0yBefN;
         private int wssVK4IsIZ;
@@ -241,7 +241,7 @@ namespace VisioForge.Controls.MediaPlayer
         private int _video_renderer_zoom_ratio;
         private EventHandler<StopEventArgs> _onStop;
         private int _motiondetection_dropframes_threshold;
-        private IBaseFilter YYhV5K0rHH;
+        private IBaseFilter _audioRenderer1;
         private int _zoom_ratio;
         private int _zoom_shiftx;
         private int _zoom_shifty;

@@ -500,17 +500,17 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     // FileInfo.Length throws when the path does not exist, which makes the method
                     // return false.
-                    var fo = new FileInfo(dYGVwJwjPH);
+                    var fo = new FileInfo(_sourceFilename);
 
                     // The file name and length together act as the cache key. A file rewritten
                     // with the same name and the same length keeps the info from the earlier read.
-                    if (ztAVb61CPA != dYGVwJwjPH || GbrV2qv0ix != fo.Length)
+                    if (ztAVb61CPA != _sourceFilename || GbrV2qv0ix != fo.Length)
                     {
                         // The key is stored before reading, so if ReadInfo throws, the next call
                         // with the same file skips the read.
-                        ztAVb61CPA = dYGVwJwjPH;
+                        ztAVb61CPA = _sourceFilename;
                         GbrV2qv0ix = fo.Length;
-                        _mediaInfo.Filename = dYGVwJwjPH;
+                        _mediaInfo.Filename = _sourceFilename;
                         _mediaInfo.ReadFileInfo(encryptedFile, encryptionPassword, allowLibMediaInfoUsage);
                     }
 
@@ -538,20 +538,20 @@ namespace VisioForge.Controls.MediaPlayer
 
                 try
                 {
-                    var fo = new FileInfo(dYGVwJwjPH);
+                    var fo = new FileInfo(_sourceFilename);
 
                     // The same name-and-length check as in Info_Read decides whether the DVD is
                     // read again.
-                    if ((ztAVb61CPA == dYGVwJwjPH) && (GbrV2qv0ix == fo.Length))
+                    if ((ztAVb61CPA == _sourceFilename) && (GbrV2qv0ix == fo.Length))
                     {
                         isSrcFile = true;
                     }
 
                     if (!isSrcFile)
                     {
-                        ztAVb61CPA = dYGVwJwjPH;
+                        ztAVb61CPA = _sourceFilename;
                         GbrV2qv0ix = fo.Length;
-                        _mediaInfo.Filename = dYGVwJwjPH;
+                        _mediaInfo.Filename = _sourceFilename;
                         _mediaInfo.ReadDVDInfo();
                     }
                 }

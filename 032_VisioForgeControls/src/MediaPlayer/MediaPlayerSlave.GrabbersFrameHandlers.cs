@@ -22,25 +22,25 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         private void H2yQqZ43F()
         {
-            aAtpwZCTOf = new DSSampleGrabber();
-            aAtpwZCTOf.Init(_playerGraph);
+            _videoSampleGrabber = new DSSampleGrabber();
+            _videoSampleGrabber.Init(_playerGraph);
 
-            if (!aAtpwZCTOf.InitIntf())
+            if (!_videoSampleGrabber.InitIntf())
             {
                 wqnV83rjyv.Error("Unable to init the video sample grabber.");
                 return;
             }
 
-            aAtpwZCTOf.GrabberMediaType = VFSampleGrabberMediaType.Video;
-            aAtpwZCTOf.OneShot = false;
-            aAtpwZCTOf.SetMediaType();
+            _videoSampleGrabber.GrabberMediaType = VFSampleGrabberMediaType.Video;
+            _videoSampleGrabber.OneShot = false;
+            _videoSampleGrabber.SetMediaType();
 
-            aAtpwZCTOf.OnBufferCB -= OnVideoGrabberFrame;
-            aAtpwZCTOf.OnBufferCB += OnVideoGrabberFrame;
+            _videoSampleGrabber.OnBufferCB -= OnVideoGrabberFrame;
+            _videoSampleGrabber.OnBufferCB += OnVideoGrabberFrame;
 
-            aAtpwZCTOf.MethodToCall = 1;
-            aAtpwZCTOf.MediaTypeFilled = false;
-            aAtpwZCTOf.ApplyParameters();
+            _videoSampleGrabber.MethodToCall = 1;
+            _videoSampleGrabber.MediaTypeFilled = false;
+            _videoSampleGrabber.ApplyParameters();
         }
 
         /// <summary>
@@ -232,13 +232,13 @@ namespace VisioForge.Controls.MediaPlayer
         /// The audio sample grabbers' frames (one handler a stream, CreateAudioSampleGrabbers): the first feeds the VU
         /// meters, each goes to OnAudioFrameBuffer with its stream number.
         /// </summary>
-        private void Xdp7WkVW3(object sender, SampleGrabberBufferCBEventArgs e) => OnAudioFrame(e, UXeVNaQejb, 1);
+        private void Xdp7WkVW3(object sender, SampleGrabberBufferCBEventArgs e) => OnAudioFrame(e, _audioSampleGrabber1, 1);
 
-        private void WJYCid44i(object sender, SampleGrabberBufferCBEventArgs e) => OnAudioFrame(e, DEKVDtQuqx, 2);
+        private void WJYCid44i(object sender, SampleGrabberBufferCBEventArgs e) => OnAudioFrame(e, _audioSampleGrabber2, 2);
 
-        private void Ftk079i21(object sender, SampleGrabberBufferCBEventArgs e) => OnAudioFrame(e, dywVdMlGS8, 3);
+        private void Ftk079i21(object sender, SampleGrabberBufferCBEventArgs e) => OnAudioFrame(e, _audioSampleGrabber3, 3);
 
-        private void ObN8A5oWa(object sender, SampleGrabberBufferCBEventArgs e) => OnAudioFrame(e, sewVWZixD8, 4);
+        private void ObN8A5oWa(object sender, SampleGrabberBufferCBEventArgs e) => OnAudioFrame(e, _audioSampleGrabber4, 4);
 
         private void OnAudioFrame(SampleGrabberBufferCBEventArgs e, DSSampleGrabber grabber, int stream)
         {

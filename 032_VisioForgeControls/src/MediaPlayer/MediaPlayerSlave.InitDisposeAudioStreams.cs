@@ -97,7 +97,7 @@ namespace VisioForge.Controls.MediaPlayer
             this.Frame_Save_Resize_Width = 0;
             this.Frame_Save_Resize_Height = 0;
             this.Frame_Save_Resize = false;
-            this.dYGVwJwjPH = string.Empty;
+            this._sourceFilename = string.Empty;
             this.Debug_Mode = false;
             this.Audio_Effects_Enabled = false;
             this.Audio_Play = false;
@@ -421,36 +421,36 @@ namespace VisioForge.Controls.MediaPlayer
                         // The balance is stored only when this stream's audio interface exists.
                         // Otherwise the call does nothing and a later get returns the previous
                         // value.
-                        if (this.wC7VYTLOrs != null) 
+                        if (this._audioRendererBasicAudio1 != null) 
                         {
                             // The raw balance is stored, not the converted value passed to
                             // put_Balance, so a later get returns exactly what the caller set.
                             this.uXMp5EIJ4G = balance;
-                            this.wC7VYTLOrs.put_Balance(ClampAndScale(balance));
+                            this._audioRendererBasicAudio1.put_Balance(ClampAndScale(balance));
                         }
 
                         break;
                     case 1:
-                        if (this.sRwVEn93xa != null)
+                        if (this._audioRendererBasicAudio2 != null)
                         {
                             this.p10pVECjvA = balance; 
-                            this.sRwVEn93xa.put_Balance(ClampAndScale(balance));
+                            this._audioRendererBasicAudio2.put_Balance(ClampAndScale(balance));
                         }
 
                         break;
                     case 2:
-                        if (this.hq0VjiufO1 != null)
+                        if (this._audioRendererBasicAudio3 != null)
                         {
                             this.wZwpNo0U9n = balance; 
-                            this.hq0VjiufO1.put_Balance(ClampAndScale(balance));
+                            this._audioRendererBasicAudio3.put_Balance(ClampAndScale(balance));
                         }
 
                         break;
                     case 3:
-                        if (this.qySVPOce3w != null)
+                        if (this._audioRendererBasicAudio4 != null)
                         {
                             this.kR8pdeg0SI = balance; 
-                            this.qySVPOce3w.put_Balance(ClampAndScale(balance));
+                            this._audioRendererBasicAudio4.put_Balance(ClampAndScale(balance));
                         }
 
                         break;

@@ -354,9 +354,9 @@ namespace VisioForge.Controls.MediaPlayer
         {
             // The splitter is added to the graph before the source is checked, so it is present
             // even when the source is null. A failure to add it is only logged.
-            sDrVMKXr6s = DSHelper.AddFilterByCLSIDOrName(_playerGraph, FilterCategory.LegacyAmFilterCategory, Custom_Splitter);
+            _splitter = DSHelper.AddFilterByCLSIDOrName(_playerGraph, FilterCategory.LegacyAmFilterCategory, Custom_Splitter);
 
-            if (sDrVMKXr6s == null)
+            if (_splitter == null)
             {
                 wqnV83rjyv.Error(String.Concat("Unable to add custom splitter: ", Custom_Splitter));
             }
@@ -381,7 +381,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
 
             IPin splitterInPin;
-            DSHelper.GetPin(sDrVMKXr6s, PinDirection.Input, 1, out splitterInPin);
+            DSHelper.GetPin(_splitter, PinDirection.Input, 1, out splitterInPin);
 
             if (splitterInPin != null)
             {
@@ -399,7 +399,7 @@ namespace VisioForge.Controls.MediaPlayer
                     // replaced by the splitter. Later rendering then continues from the splitter's
                     // outputs.
                     Marshal.ReleaseComObject(filter);
-                    filter = sDrVMKXr6s;
+                    filter = _splitter;
                 }
 
                 // The pin references are released whether or not the connection succeeded.

@@ -51,8 +51,8 @@ namespace VisioForge.Controls.MediaPlayer
                 var filterType = Type.GetTypeFromCLSID(iid);
                 // An unregistered CLSID makes CreateInstance throw, which lands in the catch
                 // below.
-                SdYVA6Pk3e = (IBaseFilter)Activator.CreateInstance(filterType);
-                if (SdYVA6Pk3e == null)
+                _sourceBaseFilter = (IBaseFilter)Activator.CreateInstance(filterType);
+                if (_sourceBaseFilter == null)
                 {
                     wqnV83rjyv.Error(uMPX0SnN8gITAX5tGdh());
                     wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.ud3fnjhBRI());
@@ -60,7 +60,7 @@ namespace VisioForge.Controls.MediaPlayer
                 }
 
                 // Without IAsyncExControl the stream cannot be handed over, so setup stops here.
-                _asyncExControl = SdYVA6Pk3e as IAsyncExControl;
+                _asyncExControl = _sourceBaseFilter as IAsyncExControl;
                 if (_asyncExControl == null)
                 {
                     wqnV83rjyv.Error(FVj3ucnxQPhtDLcrgEv());
@@ -71,16 +71,16 @@ namespace VisioForge.Controls.MediaPlayer
                 // logged and does not stop setup.
                 SetAsyncExStream();
 
-                _playerGraph.AddFilter(SdYVA6Pk3e, "AsyncEx filter");
+                _playerGraph.AddFilter(_sourceBaseFilter, "AsyncEx filter");
 
                 if (!string.IsNullOrEmpty(Custom_Splitter))
                 {
-                    // Passed by ref and may replace SdYVA6Pk3e, so MkDVkmTWoW is assigned only
+                    // Passed by ref and may replace _sourceBaseFilter, so _sourceOutputFilter is assigned only
                     // afterwards.
-                    AddCustomSplitter(ref SdYVA6Pk3e);
+                    AddCustomSplitter(ref _sourceBaseFilter);
                 }
 
-                MkDVkmTWoW = SdYVA6Pk3e;
+                _sourceOutputFilter = _sourceBaseFilter;
 
                 DJH5tWwjCV = Source_Stream_AudioPresent;
 
@@ -101,11 +101,11 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 var iid = new Guid("F15FF9D9-F69A-43E6-92F7-13268D10F938");
 
-                SdYVA6Pk3e = FilterGraphTools.AddFilterFromClsid(_playerGraph, iid, "SRC");
+                _sourceBaseFilter = FilterGraphTools.AddFilterFromClsid(_playerGraph, iid, "SRC");
 
-                if (SdYVA6Pk3e != null)
+                if (_sourceBaseFilter != null)
                 {
-                    var ffmpeginput = SdYVA6Pk3e as IVFRegisterInt;
+                    var ffmpeginput = _sourceBaseFilter as IVFRegisterInt;
 
                     // Returns false here without logging, unlike the other failure paths.
                     if (ffmpeginput == null)
@@ -117,7 +117,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     // Push configuration is optional. Without it the stream is never set on this
                     // filter, but the method still succeeds.
-                    var pushConfig = SdYVA6Pk3e as IVFPushConfig;
+                    var pushConfig = _sourceBaseFilter as IVFPushConfig;
 
                     if (pushConfig != null)
                     {
@@ -126,7 +126,7 @@ namespace VisioForge.Controls.MediaPlayer
                         pushConfig.SetMemorySourceStream(Source_Stream, ".avi");
                     }
 
-                    MkDVkmTWoW = SdYVA6Pk3e;
+                    _sourceOutputFilter = _sourceBaseFilter;
 
                     DJH5tWwjCV = Source_Stream_AudioPresent;
 
@@ -231,7 +231,7 @@ namespace VisioForge.Controls.MediaPlayer
                     i3FVeygl1N.Filters_Fill();
                     if (renderCount > 0)
                     {
-                        _captureBuilder.RenderStream(null, MediaType.Audio, SdYVA6Pk3e, null, i3FVeygl1N.Filter);
+                        _captureBuilder.RenderStream(null, MediaType.Audio, _sourceBaseFilter, null, i3FVeygl1N.Filter);
                     }
                 }
             }
@@ -253,7 +253,7 @@ namespace VisioForge.Controls.MediaPlayer
                     VKoV6xpZsq.Filters_Fill();
                     if (renderCount > 1)
                     {
-                        _captureBuilder.RenderStream(null, MediaType.Audio, SdYVA6Pk3e, null, VKoV6xpZsq.Filter);
+                        _captureBuilder.RenderStream(null, MediaType.Audio, _sourceBaseFilter, null, VKoV6xpZsq.Filter);
                     }
                 }
             }
@@ -275,7 +275,7 @@ namespace VisioForge.Controls.MediaPlayer
                     S17VmJnHSo.Filters_Fill();
                     if (renderCount > 2)
                     {
-                        _captureBuilder.RenderStream(null, MediaType.Audio, SdYVA6Pk3e, null, S17VmJnHSo.Filter);
+                        _captureBuilder.RenderStream(null, MediaType.Audio, _sourceBaseFilter, null, S17VmJnHSo.Filter);
                     }
                 }
             }
@@ -297,7 +297,7 @@ namespace VisioForge.Controls.MediaPlayer
                     edlVTG1TMw.Filters_Fill();
                     if (renderCount > 3)
                     {
-                        _captureBuilder.RenderStream(null, MediaType.Audio, SdYVA6Pk3e, null, edlVTG1TMw.Filter);
+                        _captureBuilder.RenderStream(null, MediaType.Audio, _sourceBaseFilter, null, edlVTG1TMw.Filter);
                     }
                 }
             }

@@ -34,16 +34,16 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // video stream selection
 
-                _playerGraph.AddSourceFilter(dYGVwJwjPH, "SRC", out SdYVA6Pk3e);
+                _playerGraph.AddSourceFilter(_sourceFilename, "SRC", out _sourceBaseFilter);
 
                 // The output pin is chosen by Video_Stream_Index, so index 0 still works here when
                 // _videoStreamsMaps triggered the branch.
-                DSHelper.GetFilterVideoOutputPin(SdYVA6Pk3e, out pPin, Video_Stream_Index);
+                DSHelper.GetFilterVideoOutputPin(_sourceBaseFilter, out pPin, Video_Stream_Index);
 
-                HcLV1pUPIH = VisioForge.MediaFramework.FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.LegacyAmFilterCategory, "Color Space Converter");
+                _colorSpaceConverter = VisioForge.MediaFramework.FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.LegacyAmFilterCategory, "Color Space Converter");
 
                 IPin pInPin;
-                DSHelper.GetPin(HcLV1pUPIH, PinDirection.Input, 1, out pInPin);
+                DSHelper.GetPin(_colorSpaceConverter, PinDirection.Input, 1, out pInPin);
 
                 // Any nonzero HRESULT from Connect aborts the open, not only negative ones.
                 num = _playerGraph.Connect(pPin, pInPin);
@@ -53,45 +53,45 @@ namespace VisioForge.Controls.MediaPlayer
                     return false;
                 }
 
-                // The converter, not the source filter, becomes MkDVkmTWoW, so later stages attach
+                // The converter, not the source filter, becomes _sourceOutputFilter, so later stages attach
                 // after it.
-                MkDVkmTWoW = HcLV1pUPIH;
+                _sourceOutputFilter = _colorSpaceConverter;
                 ayuYgHK1F();
             }
             else if (Source_Mode == VisioForge.Types.VFMediaPlayerSource.File_DS)
             {
                 if (String.IsNullOrEmpty(Custom_Splitter))
                 {
-                    _playerGraph.AddSourceFilter(dYGVwJwjPH, "SRC", out SdYVA6Pk3e);
-                    MkDVkmTWoW = SdYVA6Pk3e;
+                    _playerGraph.AddSourceFilter(_sourceFilename, "SRC", out _sourceBaseFilter);
+                    _sourceOutputFilter = _sourceBaseFilter;
                 }
                 else
                 {
                     // With a custom splitter, an async file source opens the file.
-                    // ConnectCustomSplitter takes SdYVA6Pk3e by ref and may replace it before it
-                    // is stored in MkDVkmTWoW.
-                    SdYVA6Pk3e = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(_playerGraph, new Guid("E436EBB5-524F-11CE-9F53-0020AF0BA770"), "File source (Async.)");
+                    // ConnectCustomSplitter takes _sourceBaseFilter by ref and may replace it before it
+                    // is stored in _sourceOutputFilter.
+                    _sourceBaseFilter = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(_playerGraph, new Guid("E436EBB5-524F-11CE-9F53-0020AF0BA770"), "File source (Async.)");
 
-                    ppFileSourceFilter = SdYVA6Pk3e as IFileSourceFilter;
+                    ppFileSourceFilter = _sourceBaseFilter as IFileSourceFilter;
                     if (ppFileSourceFilter != null)
                     {
-                        ppFileSourceFilter.Load(dYGVwJwjPH, null);
+                        ppFileSourceFilter.Load(_sourceFilename, null);
                     }
 
-                    AddCustomSplitter(ref SdYVA6Pk3e);
+                    AddCustomSplitter(ref _sourceBaseFilter);
 
-                    MkDVkmTWoW = SdYVA6Pk3e;
+                    _sourceOutputFilter = _sourceBaseFilter;
                 }
             }
             else if (Source_Mode == VisioForge.Types.VFMediaPlayerSource.Encrypted_File_DS)
             {
-                _playerGraph.AddSourceFilter(dYGVwJwjPH, "SRC", out SdYVA6Pk3e);
+                _playerGraph.AddSourceFilter(_sourceFilename, "SRC", out _sourceBaseFilter);
 
                 // add AV file decryptor
-                MkDVkmTWoW = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(_playerGraph,
+                _sourceOutputFilter = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(_playerGraph,
                     new Guid("D2C761F0-9988-4F79-9B0E-FB2B79C65851"), "Decryptor");
 
-                IVFCryptoConfig config = MkDVkmTWoW as IVFCryptoConfig;
+                IVFCryptoConfig config = _sourceOutputFilter as IVFCryptoConfig;
                 if (config != null)
                 {
                     // set encryption/decryption password
@@ -101,10 +101,10 @@ namespace VisioForge.Controls.MediaPlayer
                 }
 
                 // The decryptor is connected to the source before its pins are listed below.
-                num = _captureBuilder.RenderStream(null, null, SdYVA6Pk3e, null, MkDVkmTWoW);
+                num = _captureBuilder.RenderStream(null, null, _sourceBaseFilter, null, _sourceOutputFilter);
 
                 // count audio streams of the decryptor
-                VFPinList pins = new VFPinList(MkDVkmTWoW);
+                VFPinList pins = new VFPinList(_sourceOutputFilter);
                 // The counter is reset before counting, so a previous open does not add to it. It
                 // feeds the audio check at the end of the method.
                 PfwVuvwMPM = 0;
@@ -123,8 +123,8 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // FFMPEG source
 
-                SdYVA6Pk3e = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(_playerGraph, new Guid("F15FF9D9-F69A-43E6-92F7-13268D10F938"), "SRC");
-                if (SdYVA6Pk3e == null)
+                _sourceBaseFilter = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(_playerGraph, new Guid("F15FF9D9-F69A-43E6-92F7-13268D10F938"), "SRC");
+                if (_sourceBaseFilter == null)
                 {
                     wqnV83rjyv.Error("Unable to add FFMPEG source filter.");
                     return false;
@@ -132,7 +132,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // The FFMPEG source must expose IVFRegisterInt, or the open fails. Register runs
                 // before any filter settings or Load.
-                IVFRegisterInt VisioForgeRegisterInt = SdYVA6Pk3e as IVFRegisterInt;
+                IVFRegisterInt VisioForgeRegisterInt = _sourceBaseFilter as IVFRegisterInt;
                 if (VisioForgeRegisterInt == null)
                 {
                     return false;
@@ -140,7 +140,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 VisioForgeRegisterInt.SetRegistered();
 
-                IVFPushConfig pushConfig = SdYVA6Pk3e as IVFPushConfig;
+                IVFPushConfig pushConfig = _sourceBaseFilter as IVFPushConfig;
                 // The vflip filter is set only when video effects or the sample grabber for
                 // effects are enabled.
                 if (pushConfig != null && (Video_Effects_Enabled || Video_Sample_Grabber_UseForVideoEffects))
@@ -148,7 +148,7 @@ namespace VisioForge.Controls.MediaPlayer
                     pushConfig.SetVideoFFMPEGFilters("vflip");
                 }
 
-                ppFileSourceFilter = SdYVA6Pk3e as IFileSourceFilter;
+                ppFileSourceFilter = _sourceBaseFilter as IFileSourceFilter;
                 if (ppFileSourceFilter == null)
                 {
                     return false;
@@ -158,7 +158,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     // Only a negative HRESULT fails the open. An exception from Load is caught and
                     // ignored, and the method carries on as if Load succeeded.
-                    num = ppFileSourceFilter.Load(dYGVwJwjPH, null);
+                    num = ppFileSourceFilter.Load(_sourceFilename, null);
                     if (num < 0)
                     {
                         wqnV83rjyv.Error("Unable to open source file");
@@ -169,7 +169,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                 }
 
-                MkDVkmTWoW = SdYVA6Pk3e;
+                _sourceOutputFilter = _sourceBaseFilter;
             }
             else if (Source_Mode == VisioForge.Types.VFMediaPlayerSource.Custom)
             {
@@ -183,14 +183,14 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // new Guid throws FormatException on a malformed CLSID string, and nothing here
                 // catches it.
-                SdYVA6Pk3e = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(_playerGraph, new Guid(Source_Custom_CLSID), "Custom Source Filter - " + Source_Custom_CLSID);
-                if (SdYVA6Pk3e == null)
+                _sourceBaseFilter = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(_playerGraph, new Guid(Source_Custom_CLSID), "Custom Source Filter - " + Source_Custom_CLSID);
+                if (_sourceBaseFilter == null)
                 {
                     wqnV83rjyv.Error("Unable to add Custom Source Filter - " + Source_Custom_CLSID);
                     return false;
                 }
 
-                ppFileSourceFilter = SdYVA6Pk3e as IFileSourceFilter;
+                ppFileSourceFilter = _sourceBaseFilter as IFileSourceFilter;
                 if (ppFileSourceFilter == null)
                 {
                     wqnV83rjyv.Error("Custom Source Filter do not support IFileSourceFilter interface.");
@@ -199,7 +199,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 try
                 {
-                    num = ppFileSourceFilter.Load(dYGVwJwjPH, null);
+                    num = ppFileSourceFilter.Load(_sourceFilename, null);
                     if (num < 0)
                     {
                         wqnV83rjyv.Error("Unable to open source file");
@@ -210,19 +210,19 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                 }
 
-                MkDVkmTWoW = SdYVA6Pk3e;
+                _sourceOutputFilter = _sourceBaseFilter;
             }
             else if (Source_Mode == VisioForge.Types.VFMediaPlayerSource.File_VLC)
             {
                 // VLC source
-                SdYVA6Pk3e = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(_playerGraph, new Guid("3FC97748-7CB6-4195-89DE-0717582A4863"), "SRC");
-                if (SdYVA6Pk3e == null)
+                _sourceBaseFilter = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(_playerGraph, new Guid("3FC97748-7CB6-4195-89DE-0717582A4863"), "SRC");
+                if (_sourceBaseFilter == null)
                 {
                     wqnV83rjyv.Error("Unable to add VLC source filter.");
                     return false;
                 }
 
-                ppFileSourceFilter = SdYVA6Pk3e as IFileSourceFilter;
+                ppFileSourceFilter = _sourceBaseFilter as IFileSourceFilter;
                 if (ppFileSourceFilter == null)
                 {
                     return false;
@@ -230,7 +230,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 try
                 {
-                    num = ppFileSourceFilter.Load(dYGVwJwjPH, null);
+                    num = ppFileSourceFilter.Load(_sourceFilename, null);
                     if (num < 0)
                     {
                         wqnV83rjyv.Error("Unable to open source file");
@@ -241,11 +241,11 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                 }
 
-                MkDVkmTWoW = SdYVA6Pk3e;
+                _sourceOutputFilter = _sourceBaseFilter;
 
                 // For VLC, audio and video presence is read from free output pins. Each pin is
                 // released at once because only its existence matters.
-                IPin Pin = DSHelper.GetFreePinByMediaType(SdYVA6Pk3e, PinDirection.Output, DirectShowLib.MediaType.Video);
+                IPin Pin = DSHelper.GetFreePinByMediaType(_sourceBaseFilter, PinDirection.Output, DirectShowLib.MediaType.Video);
                 if (Pin != null)
                 {
                     vJsp6eOZiA = true;
@@ -253,7 +253,7 @@ namespace VisioForge.Controls.MediaPlayer
                     Pin = null;
                 }
 
-                Pin = DSHelper.GetFreePinByMediaType(SdYVA6Pk3e, PinDirection.Output, DirectShowLib.MediaType.Audio);
+                Pin = DSHelper.GetFreePinByMediaType(_sourceBaseFilter, PinDirection.Output, DirectShowLib.MediaType.Audio);
                 if (Pin != null)
                 {
                     DJH5tWwjCV = true;
@@ -315,7 +315,7 @@ namespace VisioForge.Controls.MediaPlayer
             try
             {
                 DSNetworkSourceFFMPEG source = new VisioForge.MediaFramework.Classes.DSNetworkSourceFFMPEG();
-                source.URL = dYGVwJwjPH;
+                source.URL = _sourceFilename;
                 source.ForcedFrameRate = 0;
                 source.IndependentGraph = false;
                 _ffmpegNetworkSource = source;
@@ -330,8 +330,8 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // The filter is stored right after Init and before Open, so it stays set even when
                 // Open fails.
-                SdYVA6Pk3e = _ffmpegNetworkSource.Filter;
-                MkDVkmTWoW = SdYVA6Pk3e;
+                _sourceBaseFilter = _ffmpegNetworkSource.Filter;
+                _sourceOutputFilter = _sourceBaseFilter;
 
                 if (!_ffmpegNetworkSource.InitIntf())
                 {
@@ -387,14 +387,14 @@ namespace VisioForge.Controls.MediaPlayer
             _dsNetworkSource = new VisioForge.MediaFramework.Classes.DSNetworkSource();
 
             // This method returns nothing, so every failure here is reported only through the log.
-            if (String.IsNullOrEmpty(dYGVwJwjPH))
+            if (String.IsNullOrEmpty(_sourceFilename))
             {
                 wqnV83rjyv.Error(Languages.Localization.P4tJy0EDpc);
                 return;
             }
 
             _dsNetworkSource.SourceType = VFIPSource.Auto;
-            _dsNetworkSource.URL = dYGVwJwjPH;
+            _dsNetworkSource.URL = _sourceFilename;
             _dsNetworkSource.UseFFMPEG = false;
 
             if (!_dsNetworkSource.Init(_playerGraph))
@@ -403,8 +403,8 @@ namespace VisioForge.Controls.MediaPlayer
                 return;
             }
 
-            SdYVA6Pk3e = _dsNetworkSource.Filter;
-            MkDVkmTWoW = SdYVA6Pk3e;
+            _sourceBaseFilter = _dsNetworkSource.Filter;
+            _sourceOutputFilter = _sourceBaseFilter;
 
             if (!_dsNetworkSource.InitIntf())
             {

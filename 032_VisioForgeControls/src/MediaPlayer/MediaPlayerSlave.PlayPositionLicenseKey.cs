@@ -75,7 +75,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // work through the list in order.
                 if (FilenamesOrURL != null && FilenamesOrURL.Count > 0)
                 {
-                    dYGVwJwjPH = FilenamesOrURL[0];
+                    _sourceFilename = FilenamesOrURL[0];
 
                     FilenamesOrURL.RemoveAt(0);
                 }
@@ -87,16 +87,16 @@ namespace VisioForge.Controls.MediaPlayer
                     {
                         // A name that contains one of these schemes anywhere skips the file check.
                         // The match is case-sensitive.
-                        if (dYGVwJwjPH.IndexOf("http://", StringComparison.Ordinal) == -1
-                            && dYGVwJwjPH.IndexOf("https://", StringComparison.Ordinal) == -1
-                            && dYGVwJwjPH.IndexOf("rtsp://", StringComparison.Ordinal) == -1
-                            && !File.Exists(dYGVwJwjPH))
+                        if (_sourceFilename.IndexOf("http://", StringComparison.Ordinal) == -1
+                            && _sourceFilename.IndexOf("https://", StringComparison.Ordinal) == -1
+                            && _sourceFilename.IndexOf("rtsp://", StringComparison.Ordinal) == -1
+                            && !File.Exists(_sourceFilename))
                         {
                             wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.iDpk6QxYNo());
                             return false;
                         }
                     }
-                    else if (Source_Mode == VFMediaPlayerSource.DVD_DS && !File.Exists(dYGVwJwjPH) && !Directory.Exists(dYGVwJwjPH))
+                    else if (Source_Mode == VFMediaPlayerSource.DVD_DS && !File.Exists(_sourceFilename) && !Directory.Exists(_sourceFilename))
                     {
                         BxrhbuRyNWpjKYvYARA(wqnV83rjyv, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.iDpk6QxYNo());
                         return false;

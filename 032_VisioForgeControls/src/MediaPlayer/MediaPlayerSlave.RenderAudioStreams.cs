@@ -40,18 +40,18 @@ namespace VisioForge.Controls.MediaPlayer
                 if (PfwVuvwMPM == 0)
                 {
                     // no stream info, look for an audio output on the splitter
-                    if (sDrVMKXr6s == null)
+                    if (_splitter == null)
                     {
                         string splitterName;
-                        // The splitter is looked up only once and kept in sDrVMKXr6s for later
+                        // The splitter is looked up only once and kept in _splitter for later
                         // calls.
                         DSHelper.FindSplitter((IGraphBuilder)_playerGraph, out splitterName);
-                        _playerGraph.FindFilterByName(splitterName, out sDrVMKXr6s);
+                        _playerGraph.FindFilterByName(splitterName, out _splitter);
                     }
 
-                    if (sDrVMKXr6s != null)
+                    if (_splitter != null)
                     {
-                        IPin audioPin = DSHelper.GetPinWithMediaTypeAndSubtype(sDrVMKXr6s, PinDirection.Output, MediaType.Audio, Guid.Empty, false, false);
+                        IPin audioPin = DSHelper.GetPinWithMediaTypeAndSubtype(_splitter, PinDirection.Output, MediaType.Audio, Guid.Empty, false, false);
                         if (audioPin != null)
                         {
                             // The pin is only checked for existence, so its COM reference is
@@ -72,44 +72,44 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     if (streamCount > 0)
                     {
-                        RenderEffectsStream(i3FVeygl1N, UXeVNaQejb, YYhV5K0rHH);
+                        RenderEffectsStream(i3FVeygl1N, _audioSampleGrabber1, _audioRenderer1);
                     }
 
                     if (streamCount > 1)
                     {
-                        RenderEffectsStream(VKoV6xpZsq, DEKVDtQuqx, Vf0Vp5ArTk);
+                        RenderEffectsStream(VKoV6xpZsq, _audioSampleGrabber2, _audioRenderer2);
                     }
 
                     if (streamCount > 2)
                     {
-                        RenderEffectsStream(S17VmJnHSo, dywVdMlGS8, eBMVVh8lQK);
+                        RenderEffectsStream(S17VmJnHSo, _audioSampleGrabber3, _audioRenderer3);
                     }
 
                     if (streamCount > 3)
                     {
-                        RenderEffectsStream(edlVTG1TMw, sewVWZixD8, B86V34s0u9);
+                        RenderEffectsStream(edlVTG1TMw, _audioSampleGrabber4, _audioRenderer4);
                     }
                 }
                 else
                 {
                     if (streamCount > 0)
                     {
-                        RenderSourceStream(UXeVNaQejb, YYhV5K0rHH, "");
+                        RenderSourceStream(_audioSampleGrabber1, _audioRenderer1, "");
                     }
 
                     if (streamCount > 1)
                     {
-                        RenderSourceStream(DEKVDtQuqx, Vf0Vp5ArTk, "");
+                        RenderSourceStream(_audioSampleGrabber2, _audioRenderer2, "");
                     }
 
                     if (streamCount > 2)
                     {
-                        RenderSourceStream(dywVdMlGS8, eBMVVh8lQK, "");
+                        RenderSourceStream(_audioSampleGrabber3, _audioRenderer3, "");
                     }
 
                     if (streamCount > 3)
                     {
-                        RenderSourceStream(sewVWZixD8, B86V34s0u9, "");
+                        RenderSourceStream(_audioSampleGrabber4, _audioRenderer4, "");
                     }
                 }
             }
@@ -154,17 +154,17 @@ namespace VisioForge.Controls.MediaPlayer
 
             // Tries Audio, then Stream, then any media type. A zero result only counts as success
             // when the renderer actually ends up connected.
-            int hr = _captureBuilder.RenderStream(null, MediaType.Audio, SdYVA6Pk3e, grabberFilter, renderer);
+            int hr = _captureBuilder.RenderStream(null, MediaType.Audio, _sourceBaseFilter, grabberFilter, renderer);
             bool connected = DSHelper.IsFilterConnected(renderer, false);
             if (hr != 0 || !connected)
             {
-                hr = _captureBuilder.RenderStream(null, MediaType.Stream, SdYVA6Pk3e, grabberFilter, renderer);
+                hr = _captureBuilder.RenderStream(null, MediaType.Stream, _sourceBaseFilter, grabberFilter, renderer);
                 connected = DSHelper.IsFilterConnected(renderer, false);
                 if (hr != 0 || !connected)
                 {
                     // This last attempt checks only the result code, and it returns without
                     // configuring the grabber either way.
-                    hr = _captureBuilder.RenderStream(null, null, SdYVA6Pk3e, grabberFilter, renderer);
+                    hr = _captureBuilder.RenderStream(null, null, _sourceBaseFilter, grabberFilter, renderer);
                     if (hr != 0)
                     {
                         wqnV83rjyv.Error(errorMessage);

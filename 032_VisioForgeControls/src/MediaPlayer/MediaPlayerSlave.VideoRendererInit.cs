@@ -137,7 +137,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // The source is looked up only once; a filter already stored here is kept for
                 // later calls.
-                if (SdYVA6Pk3e != null)
+                if (_sourceBaseFilter != null)
                 {
                     return;
                 }
@@ -165,7 +165,7 @@ namespace VisioForge.Controls.MediaPlayer
                                 Marshal.ReleaseComObject(pinOut);
                                 pinOut = null;
 
-                                SdYVA6Pk3e = filterList[i];
+                                _sourceBaseFilter = filterList[i];
                                 break;
                             }
 
@@ -199,21 +199,21 @@ namespace VisioForge.Controls.MediaPlayer
                 // Formats are tried in turn: video, then stream, then any type. A try counts only
                 // if it returns 0 and the renderer input is connected; the last try checks the
                 // return code alone.
-                int num = _captureBuilder.RenderStream(null, MediaType.Video, MkDVkmTWoW, null, _mainscreen.dsVideoRenderer);
+                int num = _captureBuilder.RenderStream(null, MediaType.Video, _sourceOutputFilter, null, _mainscreen.dsVideoRenderer);
                 renderStream = DSHelper.IsFilterConnected(_mainscreen.dsVideoRenderer, false);
                 if ((num == 0) && renderStream)
                 {
                     return;
                 }
 
-                num = _captureBuilder.RenderStream(null, MediaType.Stream, MkDVkmTWoW, null, _mainscreen.dsVideoRenderer);
+                num = _captureBuilder.RenderStream(null, MediaType.Stream, _sourceOutputFilter, null, _mainscreen.dsVideoRenderer);
                 renderStream = DSHelper.IsFilterConnected(_mainscreen.dsVideoRenderer, false);
                 if ((num == 0) && renderStream)
                 {
                     return;
                 }
 
-                num = _captureBuilder.RenderStream(null, null, MkDVkmTWoW, null, _mainscreen.dsVideoRenderer);
+                num = _captureBuilder.RenderStream(null, null, _sourceOutputFilter, null, _mainscreen.dsVideoRenderer);
                 if (num != 0)
                 {
                     wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
@@ -237,28 +237,28 @@ namespace VisioForge.Controls.MediaPlayer
                 IBaseFilter dsVideoSource;
                 if (this.Video_Sample_Grabber_UseForVideoEffects)
                 {
-                    dsVideoSource = this.aAtpwZCTOf.Filter;
+                    dsVideoSource = this._videoSampleGrabber.Filter;
                 }
                 else
                 {
                     dsVideoSource = this._videoEffectsPro.Filter;
                 }
 
-                int num = this._captureBuilder.RenderStream(null, MediaType.Video, this.MkDVkmTWoW, dsVideoSource, this._mainscreen.dsVideoRenderer);
+                int num = this._captureBuilder.RenderStream(null, MediaType.Video, this._sourceOutputFilter, dsVideoSource, this._mainscreen.dsVideoRenderer);
                 renderStream = DSHelper.IsFilterConnected(_mainscreen.dsVideoRenderer, false);
                 if ((num == 0) && renderStream)
                 {
                     return;
                 }
 
-                num = _captureBuilder.RenderStream(null, MediaType.Stream, MkDVkmTWoW, dsVideoSource, _mainscreen.dsVideoRenderer);
+                num = _captureBuilder.RenderStream(null, MediaType.Stream, _sourceOutputFilter, dsVideoSource, _mainscreen.dsVideoRenderer);
                 renderStream = DSHelper.IsFilterConnected(_mainscreen.dsVideoRenderer, false);
                 if ((num == 0) && renderStream)
                 {
                     return;
                 }
 
-                num = _captureBuilder.RenderStream(null, null, MkDVkmTWoW, dsVideoSource, _mainscreen.dsVideoRenderer);
+                num = _captureBuilder.RenderStream(null, null, _sourceOutputFilter, dsVideoSource, _mainscreen.dsVideoRenderer);
                 if (num != 0)
                 {
                     wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
@@ -290,7 +290,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 IBaseFilter filter = this._catFilter.Filter;
 
-                int num = _captureBuilder.RenderStream(null, MediaType.Video, MkDVkmTWoW, filter, _mainscreen.dsVideoRenderer);
+                int num = _captureBuilder.RenderStream(null, MediaType.Video, _sourceOutputFilter, filter, _mainscreen.dsVideoRenderer);
 
                 bool renderStream = DSHelper.IsFilterConnected(_mainscreen.dsVideoRenderer, false);
                 if ((num == 0) && renderStream)
@@ -298,14 +298,14 @@ namespace VisioForge.Controls.MediaPlayer
                     return;
                 }
 
-                num = _captureBuilder.RenderStream(null, MediaType.Stream, MkDVkmTWoW, filter, _mainscreen.dsVideoRenderer);
+                num = _captureBuilder.RenderStream(null, MediaType.Stream, _sourceOutputFilter, filter, _mainscreen.dsVideoRenderer);
                 renderStream = DSHelper.IsFilterConnected(_mainscreen.dsVideoRenderer, false);
                 if ((num == 0) && renderStream)
                 {
                     return;
                 }
 
-                num = _captureBuilder.RenderStream(null, null, MkDVkmTWoW, filter, _mainscreen.dsVideoRenderer);
+                num = _captureBuilder.RenderStream(null, null, _sourceOutputFilter, filter, _mainscreen.dsVideoRenderer);
                 if (num != 0)
                 {
                     wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
@@ -331,7 +331,7 @@ namespace VisioForge.Controls.MediaPlayer
                 IBaseFilter baseFilter = null;
                 if (this.Video_Sample_Grabber_UseForVideoEffects)
                 {
-                    baseFilter = this.aAtpwZCTOf.Filter;
+                    baseFilter = this._videoSampleGrabber.Filter;
                 }
                 else
                 {
@@ -340,7 +340,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // For the first stage, success is judged by _catFilter being connected, since the
                 // chosen filter is the end point here.
-                int num = this._captureBuilder.RenderStream(null, MediaType.Video, this.MkDVkmTWoW, this._catFilter.Filter, baseFilter);
+                int num = this._captureBuilder.RenderStream(null, MediaType.Video, this._sourceOutputFilter, this._catFilter.Filter, baseFilter);
                 bool flag = DSHelper.IsFilterConnected(this._catFilter.Filter, false);
                 if ((num == 0) && flag)
                 {
@@ -349,7 +349,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (!connected)
                 {
-                    num = this._captureBuilder.RenderStream(null, MediaType.Stream, this.MkDVkmTWoW, this._catFilter.Filter, baseFilter);
+                    num = this._captureBuilder.RenderStream(null, MediaType.Stream, this._sourceOutputFilter, this._catFilter.Filter, baseFilter);
                     flag = DSHelper.IsFilterConnected(this._catFilter.Filter, false);
                     if ((num == 0) && flag)
                     {
@@ -359,7 +359,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (!connected)
                 {
-                    num = this._captureBuilder.RenderStream(null, null, this.MkDVkmTWoW, this._catFilter.Filter, baseFilter);
+                    num = this._captureBuilder.RenderStream(null, null, this._sourceOutputFilter, this._catFilter.Filter, baseFilter);
                     if (num == 0)
                     {
                         connected = true;

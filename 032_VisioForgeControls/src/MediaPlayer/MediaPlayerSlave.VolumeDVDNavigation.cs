@@ -25,7 +25,7 @@ namespace VisioForge.Controls.MediaPlayer
             try
             {
                 // In VirtualFile mode only an enable request is passed on, and a disable request
-                // changes nothing. If SdYVA6Pk3e is not an IVFPushConfig, the request is skipped
+                // changes nothing. If _sourceBaseFilter is not an IVFPushConfig, the request is skipped
                 // silently.
                 if (this.Source_Mode == VFMediaPlayerSource.VirtualFile)
                 {
@@ -33,7 +33,7 @@ namespace VisioForge.Controls.MediaPlayer
                     {
                         // The as-cast yields null rather than throwing when the interface is
                         // missing.
-                        var pushConfig = this.SdYVA6Pk3e as IVFPushConfig;
+                        var pushConfig = this._sourceBaseFilter as IVFPushConfig;
 
                         if (pushConfig != null)
                         {
@@ -52,8 +52,8 @@ namespace VisioForge.Controls.MediaPlayer
                         return false;
                     }
 
-                    // Without YYhV5K0rHH no stream can be changed, and the method reports false.
-                    if (this.YYhV5K0rHH != null)
+                    // Without _audioRenderer1 no stream can be changed, and the method reports false.
+                    if (this._audioRenderer1 != null)
                     {
                         if (this._splitterStreamSelect != null && streamIndex < this.PfwVuvwMPM)
                         {
@@ -117,57 +117,57 @@ namespace VisioForge.Controls.MediaPlayer
                             switch (streamIndex)
                             {
                                 case 0:
-                                    if (this.wC7VYTLOrs != null)
+                                    if (this._audioRendererBasicAudio1 != null)
                                     {
                                         if (enabled)
                                         {
-                                            this.wC7VYTLOrs.put_Volume(DhDK6vu6J(this.EvLpaHiko7));
+                                            this._audioRendererBasicAudio1.put_Volume(DhDK6vu6J(this.EvLpaHiko7));
                                         }
                                         else
                                         {
-                                            this.wC7VYTLOrs.put_Volume(DhDK6vu6J(0));
+                                            this._audioRendererBasicAudio1.put_Volume(DhDK6vu6J(0));
                                         }
                                     }
 
                                     break;
                                 case 1:
-                                    if (this.sRwVEn93xa != null)
+                                    if (this._audioRendererBasicAudio2 != null)
                                     {
                                         if (enabled)
                                         {
-                                            this.sRwVEn93xa.put_Volume(DhDK6vu6J(this.x3QppMJA5T));
+                                            this._audioRendererBasicAudio2.put_Volume(DhDK6vu6J(this.x3QppMJA5T));
                                         }
                                         else
                                         {
-                                            this.sRwVEn93xa.put_Volume(DhDK6vu6J(0));
+                                            this._audioRendererBasicAudio2.put_Volume(DhDK6vu6J(0));
                                         }
                                     }
 
                                     break;
                                 case 2:
-                                    if (this.hq0VjiufO1 != null)
+                                    if (this._audioRendererBasicAudio3 != null)
                                     {
                                         if (enabled)
                                         {
-                                            this.hq0VjiufO1.put_Volume(DhDK6vu6J(this.V1Rp3Pxh6Y));
+                                            this._audioRendererBasicAudio3.put_Volume(DhDK6vu6J(this.V1Rp3Pxh6Y));
                                         }
                                         else
                                         {
-                                            this.hq0VjiufO1.put_Volume(DhDK6vu6J(0));
+                                            this._audioRendererBasicAudio3.put_Volume(DhDK6vu6J(0));
                                         }
                                     }
 
                                     break;
                                 case 3:
-                                    if (this.qySVPOce3w != null)
+                                    if (this._audioRendererBasicAudio4 != null)
                                     {
                                         if (enabled)
                                         {
-                                            this.qySVPOce3w.put_Volume(DhDK6vu6J(this.a6GpDnUOH9));
+                                            this._audioRendererBasicAudio4.put_Volume(DhDK6vu6J(this.a6GpDnUOH9));
                                         }
                                         else
                                         {
-                                            this.qySVPOce3w.put_Volume(DhDK6vu6J(0));
+                                            this._audioRendererBasicAudio4.put_Volume(DhDK6vu6J(0));
                                         }
                                     }
 
@@ -276,37 +276,37 @@ namespace VisioForge.Controls.MediaPlayer
                 switch (streamIndex)
                 {
                     case 0:
-                        if (this.wC7VYTLOrs != null)
+                        if (this._audioRendererBasicAudio1 != null)
                         {
                             // The stored level changes only when the control exists, so a volume
                             // set before that control is present is dropped. Audio_SetStream
                             // re-applies this stored level when a stream is enabled.
                             this.EvLpaHiko7 = volume;
-                            this.wC7VYTLOrs.put_Volume(DhDK6vu6J(volume));
+                            this._audioRendererBasicAudio1.put_Volume(DhDK6vu6J(volume));
                         }
 
                         break;
                     case 1:
-                        if (this.sRwVEn93xa != null)
+                        if (this._audioRendererBasicAudio2 != null)
                         {
                             this.x3QppMJA5T = volume;
-                            this.sRwVEn93xa.put_Volume(DhDK6vu6J(volume));
+                            this._audioRendererBasicAudio2.put_Volume(DhDK6vu6J(volume));
                         }
 
                         break;
                     case 2:
-                        if (this.hq0VjiufO1 != null)
+                        if (this._audioRendererBasicAudio3 != null)
                         {
                             this.V1Rp3Pxh6Y = volume;
-                            this.hq0VjiufO1.put_Volume(DhDK6vu6J(volume));
+                            this._audioRendererBasicAudio3.put_Volume(DhDK6vu6J(volume));
                         }
 
                         break;
                     case 3:
-                        if (this.qySVPOce3w != null)
+                        if (this._audioRendererBasicAudio4 != null)
                         {
                             this.a6GpDnUOH9 = volume;
-                            this.qySVPOce3w.put_Volume(DhDK6vu6J(volume));
+                            this._audioRendererBasicAudio4.put_Volume(DhDK6vu6J(volume));
                         }
 
                         break;
