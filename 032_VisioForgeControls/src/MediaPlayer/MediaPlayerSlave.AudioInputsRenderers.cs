@@ -28,16 +28,16 @@ namespace VisioForge.Controls.MediaPlayer
             // in the graph.
             try
             {
-                if (edm5iNBPry.Count == 0)
+                if (_additionalAudioFiles.Count == 0)
                 {
                     return;
                 }
 
-                for (int i = 0; i < edm5iNBPry.Count; i++)
+                for (int i = 0; i < _additionalAudioFiles.Count; i++)
                 {
                     IBaseFilter fsrc2;
 
-                    int hr = _playerGraph.AddSourceFilter(edm5iNBPry[i], "AUDIO " + (i + 1), out fsrc2);
+                    int hr = _playerGraph.AddSourceFilter(_additionalAudioFiles[i], "AUDIO " + (i + 1), out fsrc2);
                     // A file that fails to load is skipped, and the remaining files are still
                     // tried.
                     if (fsrc2 == null)
@@ -64,20 +64,20 @@ namespace VisioForge.Controls.MediaPlayer
                         switch (aud_stream_start_pin)
                         {
                             case 1:
-                                RenderFilterToRenderer(fsrc2, i3FVeygl1N.Filter);
-                                _captureBuilder.RenderStream(null, MediaType.Audio, i3FVeygl1N.Filter, null, _audioRenderer1);
+                                RenderFilterToRenderer(fsrc2, _audioEffects0.Filter);
+                                _captureBuilder.RenderStream(null, MediaType.Audio, _audioEffects0.Filter, null, _audioRenderer1);
                                 break;
                             case 2:
-                                RenderFilterToRenderer(fsrc2, VKoV6xpZsq.Filter);
-                                _captureBuilder.RenderStream(null, MediaType.Audio, VKoV6xpZsq.Filter, null, _audioRenderer2);
+                                RenderFilterToRenderer(fsrc2, _audioEffects1.Filter);
+                                _captureBuilder.RenderStream(null, MediaType.Audio, _audioEffects1.Filter, null, _audioRenderer2);
                                 break;
                             case 3:
-                                RenderFilterToRenderer(fsrc2, S17VmJnHSo.Filter);
-                                _captureBuilder.RenderStream(null, MediaType.Audio, S17VmJnHSo.Filter, null, _audioRenderer3);
+                                RenderFilterToRenderer(fsrc2, _audioEffects2.Filter);
+                                _captureBuilder.RenderStream(null, MediaType.Audio, _audioEffects2.Filter, null, _audioRenderer3);
                                 break;
                             case 4:
-                                RenderFilterToRenderer(fsrc2, edlVTG1TMw.Filter);
-                                _captureBuilder.RenderStream(null, MediaType.Audio, edlVTG1TMw.Filter, null, _audioRenderer4);
+                                RenderFilterToRenderer(fsrc2, _audioEffects3.Filter);
+                                _captureBuilder.RenderStream(null, MediaType.Audio, _audioEffects3.Filter, null, _audioRenderer4);
                                 break;
                         }
                     }
@@ -187,21 +187,21 @@ namespace VisioForge.Controls.MediaPlayer
                 // File, FileAsDVD, BDMV, BluRayISOPath and FileWithEVR get one renderer. Other
                 // modes get one per source stream plus one per extra file, e.g. 2 streams + 1 file
                 // = 3.
-                if (PfwVuvwMPM == 0)
+                if (_audioStreamCount == 0)
                 {
                     if (Source_Mode == VFMediaPlayerSource.DVD || Source_Mode == VFMediaPlayerSource.File || Source_Mode == VFMediaPlayerSource.FileAsDVD || Source_Mode == VFMediaPlayerSource.BDMV || Source_Mode == VFMediaPlayerSource.BluRayISOPath || Source_Mode == VFMediaPlayerSource.FileWithEVR)
                     {
-                        PfwVuvwMPM = 1;
+                        _audioStreamCount = 1;
                     }
                     else
                     {
-                        PfwVuvwMPM = _mediaInfo.Audio_Streams_Count() + edm5iNBPry.Count;
+                        _audioStreamCount = _mediaInfo.Audio_Streams_Count() + _additionalAudioFiles.Count;
                     }
                 }
 
                 // The stream count can be zero even when the splitter has an audio output pin. If
                 // such a pin exists, one renderer is still created.
-                if (PfwVuvwMPM == 0)
+                if (_audioStreamCount == 0)
                 {
                     IPin pin = null;
 
@@ -224,29 +224,29 @@ namespace VisioForge.Controls.MediaPlayer
                             pin = null;
 
                             // audio stream is present, no filters available (including ASIO)
-                            PfwVuvwMPM = 1;
+                            _audioStreamCount = 1;
                         }
                     }
                 }
 
                 // At most four renderers are created, all on the same device; a count above 4
                 // creates only four.
-                if (PfwVuvwMPM > 0)
+                if (_audioStreamCount > 0)
                 {
                     _audioRenderer1 = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.AudioRendererCategory, Audio_Output_Device);
                 }
 
-                if (PfwVuvwMPM > 1)
+                if (_audioStreamCount > 1)
                 {
                     _audioRenderer2 = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.AudioRendererCategory, Audio_Output_Device);
                 }
 
-                if (PfwVuvwMPM > 2)
+                if (_audioStreamCount > 2)
                 {
                     _audioRenderer3 = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.AudioRendererCategory, Audio_Output_Device);
                 }
 
-                if (PfwVuvwMPM > 3)
+                if (_audioStreamCount > 3)
                 {
                     _audioRenderer4 = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.AudioRendererCategory, Audio_Output_Device);
                 }
@@ -269,29 +269,29 @@ namespace VisioForge.Controls.MediaPlayer
                 // earlier is overwritten.
                 if (Source_Mode == VFMediaPlayerSource.DVD || Source_Mode == VFMediaPlayerSource.File || Source_Mode == VFMediaPlayerSource.FileAsDVD || Source_Mode == VFMediaPlayerSource.BDMV || Source_Mode == VFMediaPlayerSource.BluRayISOPath || Source_Mode == VFMediaPlayerSource.FileWithEVR)
                 {
-                    PfwVuvwMPM = 1;
+                    _audioStreamCount = 1;
                 }
                 else
                 {
-                    PfwVuvwMPM = _mediaInfo.Audio_Streams_Count() + edm5iNBPry.Count;
+                    _audioStreamCount = _mediaInfo.Audio_Streams_Count() + _additionalAudioFiles.Count;
                 }
 
-                if (PfwVuvwMPM > 0)
+                if (_audioStreamCount > 0)
                 {
                     _audioRenderer1 = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
                 }
 
-                if (PfwVuvwMPM > 1)
+                if (_audioStreamCount > 1)
                 {
                     _audioRenderer2 = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
                 }
 
-                if (PfwVuvwMPM > 2)
+                if (_audioStreamCount > 2)
                 {
                     _audioRenderer3 = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
                 }
 
-                if (PfwVuvwMPM > 3)
+                if (_audioStreamCount > 3)
                 {
                     _audioRenderer4 = FilterGraphTools.AddFilterByName(_playerGraph, FilterCategory.LegacyAmFilterCategory, "Null Renderer");
                 }

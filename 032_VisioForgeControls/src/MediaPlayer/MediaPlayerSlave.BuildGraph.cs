@@ -15,17 +15,17 @@ namespace VisioForge.Controls.MediaPlayer
             {
 #region Init 
                 // These flags are cleared before the source builders run, because the builders set
-                // them and later branches read them. vJsp6eOZiA gates the video chain, and
-                // DJH5tWwjCV forces the audio chain.
-                DJH5tWwjCV = false;
-                vJsp6eOZiA = false;
+                // them and later branches read them. _hasVideo gates the video chain, and
+                // _hasAudio forces the audio chain.
+                _hasAudio = false;
+                _hasVideo = false;
 
                 // Zero here means unknown. Any of these still zero or near zero after building is
                 // filled from _videoSampleGrabber just before Run.
-                PfwVuvwMPM = 0;
+                _audioStreamCount = 0;
                 _videowidth = 0;
                 _videoheight = 0;
-                YdfpLSs5Qe = 0;
+                _frameRate = 0;
 
                 // A negative stream index is clamped to 0 so the stream lookups below never
                 // receive a negative index.
@@ -74,13 +74,13 @@ namespace VisioForge.Controls.MediaPlayer
 
                     if (wssVK4IsIZ > 0)
                     {
-                        if (vJsp6eOZiA == false || Video_Effects_Enabled == false)
+                        if (_hasVideo == false || Video_Effects_Enabled == false)
                         {
                             System.Windows.Forms.MessageBox.Show("Unregistered version!");
                         }
                     }
 
-                    if (vJsp6eOZiA) //is video?
+                    if (_hasVideo) //is video?
                     {
                         // Stream info is read from _mediaInfo only for the file-like modes other
                         // than the encrypted file, and only when it reports a video stream. Other sources leave
@@ -89,7 +89,7 @@ namespace VisioForge.Controls.MediaPlayer
                         {
                             _videowidth = GetVideoWidth(_mediaInfo, Video_Stream_Index);
                             _videoheight = _mediaInfo.Video_Height(Video_Stream_Index);
-                            YdfpLSs5Qe = GetVideoFrameRate(_mediaInfo, Video_Stream_Index);
+                            _frameRate = GetVideoFrameRate(_mediaInfo, Video_Stream_Index);
                         }
 
                         if (IsNullOrEmpty(Custom_Video_Decoder) == false)
@@ -197,13 +197,13 @@ namespace VisioForge.Controls.MediaPlayer
                     // The audio chain is built when a source builder flagged audio or the file
                     // format is one of the listed audio types. Otherwise nothing below runs for
                     // audio.
-                    if (DJH5tWwjCV == true || (string)GetFileFormat(_mediaInfo) == "MP3" || (string)GetFileFormat(_mediaInfo) == "MP2" || (string)GetFileFormat(_mediaInfo) == "WMA" || _mediaInfo.FileFormat == "WAV" || _mediaInfo.FileFormat == "OGG" || (string)GetFileFormat(_mediaInfo) == "AAC" || _mediaInfo.FileFormat == "M4A")
+                    if (_hasAudio == true || (string)GetFileFormat(_mediaInfo) == "MP3" || (string)GetFileFormat(_mediaInfo) == "MP2" || (string)GetFileFormat(_mediaInfo) == "WMA" || _mediaInfo.FileFormat == "WAV" || _mediaInfo.FileFormat == "OGG" || (string)GetFileFormat(_mediaInfo) == "AAC" || _mediaInfo.FileFormat == "M4A")
                     {
                         if (Audio_Play == true)
                         {
                             // Setting the flag here marks audio as present once the chain is
                             // built.
-                            DJH5tWwjCV = true;
+                            _hasAudio = true;
 
                             if (MaximalSpeedPlayback)
                             {
@@ -245,7 +245,7 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                 }
 
-                if (vJsp6eOZiA && _mainscreen != null)
+                if (_hasVideo && _mainscreen != null)
                 {
                     // The main renderer is refreshed both before and after Run. Both calls happen
                     // only when video was detected and a renderer exists.
@@ -311,9 +311,9 @@ namespace VisioForge.Controls.MediaPlayer
 
                     // A frame rate below 0.01 counts as unset. Values that the source info already
                     // supplied are never overwritten.
-                    if (Abs(YdfpLSs5Qe) < 0.01)
+                    if (Abs(_frameRate) < 0.01)
                     {
-                        YdfpLSs5Qe = _videoSampleGrabber.FrameRate;
+                        _frameRate = _videoSampleGrabber.FrameRate;
                     }
                 }
 
@@ -340,7 +340,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                 }
 
-                if (vJsp6eOZiA && _mainscreen != null)
+                if (_hasVideo && _mainscreen != null)
                 {
                     _mainscreen.UpdateRenderer(_playerGraph);
                 }

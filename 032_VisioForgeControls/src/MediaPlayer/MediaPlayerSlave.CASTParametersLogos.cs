@@ -68,9 +68,9 @@ namespace VisioForge.Controls.MediaPlayer
                 int i;
                 var effect = new VFMFPVideoEffect();
 
-                for (i = 0; i < r5jpgpIKDn.Count; i++)
+                for (i = 0; i < _videoEffectList.Count; i++)
                 {
-                    effect = r5jpgpIKDn[i];
+                    effect = _videoEffectList[i];
                     if (effect.ID != id)
                         continue;
 
@@ -116,7 +116,7 @@ namespace VisioForge.Controls.MediaPlayer
                     effect.DenoiseCAST.GaussianThresholdUV = gaussianThresholdUv;
                     effect.DenoiseCAST.HistoryWeight = historyWeight;
 
-                    r5jpgpIKDn.Add(effect);
+                    _videoEffectList.Add(effect);
                 }
             }
             catch (Exception ex)
@@ -146,9 +146,9 @@ namespace VisioForge.Controls.MediaPlayer
                 bool found = false;
                 int i;
                 var effect = new VFMFPVideoEffect();
-                for (i = 0; i < r5jpgpIKDn.Count; i++)
+                for (i = 0; i < _videoEffectList.Count; i++)
                 {
-                    effect = r5jpgpIKDn[i];
+                    effect = _videoEffectList[i];
                     if (effect.ID != id)
                         continue;
 
@@ -193,7 +193,7 @@ namespace VisioForge.Controls.MediaPlayer
                     effect.ImageLogo.UseColorKey = false;
                     effect.ImageLogo.Update = true;
 
-                    r5jpgpIKDn.Add(effect);
+                    _videoEffectList.Add(effect);
                 }
             }
             catch (Exception ex)
@@ -229,9 +229,9 @@ namespace VisioForge.Controls.MediaPlayer
 
                 VFMFPVideoEffect effect = new VFMFPVideoEffect();
 
-                for (i = 0; i < r5jpgpIKDn.Count; i++)
+                for (i = 0; i < _videoEffectList.Count; i++)
                 {
-                    effect = r5jpgpIKDn[i];
+                    effect = _videoEffectList[i];
                     if (effect.ID != id)
                         continue;
 
@@ -340,7 +340,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     // Reached only after the pixel copy finishes. An exception in allocation or
                     // copy jumps to the catch and skips the Add.
-                    r5jpgpIKDn.Add(effect);
+                    _videoEffectList.Add(effect);
                 }
             }
             catch (Exception ex)
@@ -362,11 +362,11 @@ namespace VisioForge.Controls.MediaPlayer
             // the removal are never visited.
             try
             {
-                for (int i = 0; i < r5jpgpIKDn.Count; i++)
+                for (int i = 0; i < _videoEffectList.Count; i++)
                 {
-                    if (r5jpgpIKDn[i].ID == id)
+                    if (_videoEffectList[i].ID == id)
                     {
-                        r5jpgpIKDn.RemoveAt(i);
+                        _videoEffectList.RemoveAt(i);
                         break;
                     }
                 }
@@ -403,9 +403,9 @@ namespace VisioForge.Controls.MediaPlayer
                 int i;
                 VFMFPVideoEffect effect = new VFMFPVideoEffect();
 
-                for (i = 0; i < r5jpgpIKDn.Count; i++)
+                for (i = 0; i < _videoEffectList.Count; i++)
                 {
-                    effect = r5jpgpIKDn[i];
+                    effect = _videoEffectList[i];
                     if (effect.ID != id)
                         continue;
 
@@ -448,7 +448,7 @@ namespace VisioForge.Controls.MediaPlayer
                     effect.TextLogo.FontColor = fontColor;
                     effect.TextLogo.BGColor = backgroundColor;
 
-                    r5jpgpIKDn.Add(effect);
+                    _videoEffectList.Add(effect);
                 }
             }
             catch (Exception ex)

@@ -199,8 +199,8 @@ namespace VisioForge.Controls.MediaPlayer
             var wrappers = new DSSimpleBaseFilter[]
             {
                 this._videoSampleGrabber, this._audioSampleGrabber2, this._audioSampleGrabber3, this._audioSampleGrabber4, this._audioSampleGrabber1, this._videoEffectsPro,
-                this._subtitleFilter, this._screenInfTee, this._catFilter, this._dsNetworkSource, this._ffmpegNetworkSource, this.i3FVeygl1N,
-                this.VKoV6xpZsq, this.S17VmJnHSo, this.edlVTG1TMw,
+                this._subtitleFilter, this._screenInfTee, this._catFilter, this._dsNetworkSource, this._ffmpegNetworkSource, this._audioEffects0,
+                this._audioEffects1, this._audioEffects2, this._audioEffects3,
             };
             foreach (var wrapper in wrappers)
             {

@@ -20,57 +20,57 @@ namespace VisioForge.Controls.MediaPlayer
             // partly updated.
             try
             {
-                // Only -1 is accepted below zero, and any other index must be under PfwVuvwMPM.
-                // For example, with PfwVuvwMPM = 2, the values -1, 0 and 1 pass, while 2 and -5
+                // Only -1 is accepted below zero, and any other index must be under _audioStreamCount.
+                // For example, with _audioStreamCount = 2, the values -1, 0 and 1 pass, while 2 and -5
                 // return at once.
-                if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= PfwVuvwMPM))
+                if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= _audioStreamCount))
                     return;
 
-                // The broadcast path skips the PfwVuvwMPM bound. All four filter lists are
-                // visited, whatever PfwVuvwMPM holds.
+                // The broadcast path skips the _audioStreamCount bound. All four filter lists are
+                // visited, whatever _audioStreamCount holds.
                 if (streamIndex == -1)
                 {
                     // Each list is bounds-checked on its own, so one id can hit some lists and
                     // miss others. For example, id = 1 with counts 3, 1, 2, 0 updates only the
                     // first and third lists.
-                    if (id < i3FVeygl1N.Filters_Count())
+                    if (id < _audioEffects0.Filters_Count())
                     {
-                        i3FVeygl1N.Filters_Get(id).DS_Compressor_Attack = attack;
-                        i3FVeygl1N.Filters_Get(id).DS_Compressor_Gain = gain;
-                        i3FVeygl1N.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
-                        i3FVeygl1N.Filters_Get(id).DS_Compressor_Ratio = ratio;
-                        i3FVeygl1N.Filters_Get(id).DS_Compressor_Release = release;
-                        i3FVeygl1N.Filters_Get(id).DS_Compressor_Threshold = threshold;
+                        _audioEffects0.Filters_Get(id).DS_Compressor_Attack = attack;
+                        _audioEffects0.Filters_Get(id).DS_Compressor_Gain = gain;
+                        _audioEffects0.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
+                        _audioEffects0.Filters_Get(id).DS_Compressor_Ratio = ratio;
+                        _audioEffects0.Filters_Get(id).DS_Compressor_Release = release;
+                        _audioEffects0.Filters_Get(id).DS_Compressor_Threshold = threshold;
                     }
 
-                    if (id < VKoV6xpZsq.Filters_Count())
+                    if (id < _audioEffects1.Filters_Count())
                     {
-                        VKoV6xpZsq.Filters_Get(id).DS_Compressor_Attack = attack;
-                        VKoV6xpZsq.Filters_Get(id).DS_Compressor_Gain = gain;
-                        VKoV6xpZsq.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
-                        VKoV6xpZsq.Filters_Get(id).DS_Compressor_Ratio = ratio;
-                        VKoV6xpZsq.Filters_Get(id).DS_Compressor_Release = release;
-                        VKoV6xpZsq.Filters_Get(id).DS_Compressor_Threshold = threshold;
+                        _audioEffects1.Filters_Get(id).DS_Compressor_Attack = attack;
+                        _audioEffects1.Filters_Get(id).DS_Compressor_Gain = gain;
+                        _audioEffects1.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
+                        _audioEffects1.Filters_Get(id).DS_Compressor_Ratio = ratio;
+                        _audioEffects1.Filters_Get(id).DS_Compressor_Release = release;
+                        _audioEffects1.Filters_Get(id).DS_Compressor_Threshold = threshold;
                     }
 
-                    if (id < S17VmJnHSo.Filters_Count())
+                    if (id < _audioEffects2.Filters_Count())
                     {
-                        S17VmJnHSo.Filters_Get(id).DS_Compressor_Attack = attack;
-                        S17VmJnHSo.Filters_Get(id).DS_Compressor_Gain = gain;
-                        S17VmJnHSo.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
-                        S17VmJnHSo.Filters_Get(id).DS_Compressor_Ratio = ratio;
-                        S17VmJnHSo.Filters_Get(id).DS_Compressor_Release = release;
-                        S17VmJnHSo.Filters_Get(id).DS_Compressor_Threshold = threshold;
+                        _audioEffects2.Filters_Get(id).DS_Compressor_Attack = attack;
+                        _audioEffects2.Filters_Get(id).DS_Compressor_Gain = gain;
+                        _audioEffects2.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
+                        _audioEffects2.Filters_Get(id).DS_Compressor_Ratio = ratio;
+                        _audioEffects2.Filters_Get(id).DS_Compressor_Release = release;
+                        _audioEffects2.Filters_Get(id).DS_Compressor_Threshold = threshold;
                     }
 
-                    if (id < edlVTG1TMw.Filters_Count())
+                    if (id < _audioEffects3.Filters_Count())
                     {
-                        edlVTG1TMw.Filters_Get(id).DS_Compressor_Attack = attack;
-                        edlVTG1TMw.Filters_Get(id).DS_Compressor_Gain = gain;
-                        edlVTG1TMw.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
-                        edlVTG1TMw.Filters_Get(id).DS_Compressor_Ratio = ratio;
-                        edlVTG1TMw.Filters_Get(id).DS_Compressor_Release = release;
-                        edlVTG1TMw.Filters_Get(id).DS_Compressor_Threshold = threshold;
+                        _audioEffects3.Filters_Get(id).DS_Compressor_Attack = attack;
+                        _audioEffects3.Filters_Get(id).DS_Compressor_Gain = gain;
+                        _audioEffects3.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
+                        _audioEffects3.Filters_Get(id).DS_Compressor_Ratio = ratio;
+                        _audioEffects3.Filters_Get(id).DS_Compressor_Release = release;
+                        _audioEffects3.Filters_Get(id).DS_Compressor_Threshold = threshold;
                     }
                 }
                 else
@@ -79,51 +79,51 @@ namespace VisioForge.Controls.MediaPlayer
                     // changes nothing.
                     switch (streamIndex)
                     {
-                        // The stream number fixes which list is used: 0 is i3FVeygl1N, 1 is
-                        // VKoV6xpZsq, 2 is S17VmJnHSo and 3 is edlVTG1TMw. The broadcast path
+                        // The stream number fixes which list is used: 0 is _audioEffects0, 1 is
+                        // _audioEffects1, 2 is _audioEffects2 and 3 is _audioEffects3. The broadcast path
                         // visits them in the same order.
                         case 0:
-                            if (id < i3FVeygl1N.Filters_Count())
+                            if (id < _audioEffects0.Filters_Count())
                             {
-                                i3FVeygl1N.Filters_Get(id).DS_Compressor_Attack = attack;
-                                i3FVeygl1N.Filters_Get(id).DS_Compressor_Gain = gain;
-                                i3FVeygl1N.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
-                                i3FVeygl1N.Filters_Get(id).DS_Compressor_Ratio = ratio;
-                                i3FVeygl1N.Filters_Get(id).DS_Compressor_Release = release;
-                                i3FVeygl1N.Filters_Get(id).DS_Compressor_Threshold = threshold;
+                                _audioEffects0.Filters_Get(id).DS_Compressor_Attack = attack;
+                                _audioEffects0.Filters_Get(id).DS_Compressor_Gain = gain;
+                                _audioEffects0.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
+                                _audioEffects0.Filters_Get(id).DS_Compressor_Ratio = ratio;
+                                _audioEffects0.Filters_Get(id).DS_Compressor_Release = release;
+                                _audioEffects0.Filters_Get(id).DS_Compressor_Threshold = threshold;
                             }
                             break;
                         case 1:
-                            if (id < VKoV6xpZsq.Filters_Count())
+                            if (id < _audioEffects1.Filters_Count())
                             {
-                                VKoV6xpZsq.Filters_Get(id).DS_Compressor_Attack = attack;
-                                VKoV6xpZsq.Filters_Get(id).DS_Compressor_Gain = gain;
-                                VKoV6xpZsq.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
-                                VKoV6xpZsq.Filters_Get(id).DS_Compressor_Ratio = ratio;
-                                VKoV6xpZsq.Filters_Get(id).DS_Compressor_Release = release;
-                                VKoV6xpZsq.Filters_Get(id).DS_Compressor_Threshold = threshold;
+                                _audioEffects1.Filters_Get(id).DS_Compressor_Attack = attack;
+                                _audioEffects1.Filters_Get(id).DS_Compressor_Gain = gain;
+                                _audioEffects1.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
+                                _audioEffects1.Filters_Get(id).DS_Compressor_Ratio = ratio;
+                                _audioEffects1.Filters_Get(id).DS_Compressor_Release = release;
+                                _audioEffects1.Filters_Get(id).DS_Compressor_Threshold = threshold;
                             }
                             break;
                         case 2:
-                            if (id < S17VmJnHSo.Filters_Count())
+                            if (id < _audioEffects2.Filters_Count())
                             {
-                                S17VmJnHSo.Filters_Get(id).DS_Compressor_Attack = attack;
-                                S17VmJnHSo.Filters_Get(id).DS_Compressor_Gain = gain;
-                                S17VmJnHSo.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
-                                S17VmJnHSo.Filters_Get(id).DS_Compressor_Ratio = ratio;
-                                S17VmJnHSo.Filters_Get(id).DS_Compressor_Release = release;
-                                S17VmJnHSo.Filters_Get(id).DS_Compressor_Threshold = threshold;
+                                _audioEffects2.Filters_Get(id).DS_Compressor_Attack = attack;
+                                _audioEffects2.Filters_Get(id).DS_Compressor_Gain = gain;
+                                _audioEffects2.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
+                                _audioEffects2.Filters_Get(id).DS_Compressor_Ratio = ratio;
+                                _audioEffects2.Filters_Get(id).DS_Compressor_Release = release;
+                                _audioEffects2.Filters_Get(id).DS_Compressor_Threshold = threshold;
                             }
                             break;
                         case 3:
-                            if (id < edlVTG1TMw.Filters_Count())
+                            if (id < _audioEffects3.Filters_Count())
                             {
-                                edlVTG1TMw.Filters_Get(id).DS_Compressor_Attack = attack;
-                                edlVTG1TMw.Filters_Get(id).DS_Compressor_Gain = gain;
-                                edlVTG1TMw.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
-                                edlVTG1TMw.Filters_Get(id).DS_Compressor_Ratio = ratio;
-                                edlVTG1TMw.Filters_Get(id).DS_Compressor_Release = release;
-                                edlVTG1TMw.Filters_Get(id).DS_Compressor_Threshold = threshold;
+                                _audioEffects3.Filters_Get(id).DS_Compressor_Attack = attack;
+                                _audioEffects3.Filters_Get(id).DS_Compressor_Gain = gain;
+                                _audioEffects3.Filters_Get(id).DS_Compressor_PreDelay = preDelay;
+                                _audioEffects3.Filters_Get(id).DS_Compressor_Ratio = ratio;
+                                _audioEffects3.Filters_Get(id).DS_Compressor_Release = release;
+                                _audioEffects3.Filters_Get(id).DS_Compressor_Threshold = threshold;
                             }
                             break;
                     }
@@ -145,95 +145,95 @@ namespace VisioForge.Controls.MediaPlayer
             // keep their new values, and the rest keep their old ones.
             try
             {
-                // Any value other than -1 must fall in 0 to PfwVuvwMPM - 1. Everything else leaves
+                // Any value other than -1 must fall in 0 to _audioStreamCount - 1. Everything else leaves
                 // all filters unchanged.
-                if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= PfwVuvwMPM))
+                if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= _audioStreamCount))
                     return;
 
                 // In this path a list shorter than id + 1 is skipped, and the remaining lists are
                 // still updated.
                 if (streamIndex == -1)
                 {
-                    if (id < i3FVeygl1N.Filters_Count())
+                    if (id < _audioEffects0.Filters_Count())
                     {
-                        i3FVeygl1N.Filters_Get(id).DS_Distortion_Edge = edge;
-                        i3FVeygl1N.Filters_Get(id).DS_Distortion_Gain = gain;
-                        i3FVeygl1N.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
-                        i3FVeygl1N.Filters_Get(id).DS_Distortion_PostEQCenterFrequency = postEQCenterFrequency;
-                        i3FVeygl1N.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowpassCutOff;
+                        _audioEffects0.Filters_Get(id).DS_Distortion_Edge = edge;
+                        _audioEffects0.Filters_Get(id).DS_Distortion_Gain = gain;
+                        _audioEffects0.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
+                        _audioEffects0.Filters_Get(id).DS_Distortion_PostEQCenterFrequency = postEQCenterFrequency;
+                        _audioEffects0.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowpassCutOff;
                     }
 
-                    if (id < VKoV6xpZsq.Filters_Count())
+                    if (id < _audioEffects1.Filters_Count())
                     {
-                        VKoV6xpZsq.Filters_Get(id).DS_Distortion_Edge = edge;
-                        VKoV6xpZsq.Filters_Get(id).DS_Distortion_Gain = gain;
-                        VKoV6xpZsq.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
-                        VKoV6xpZsq.Filters_Get(id).DS_Distortion_PostEQCenterFrequency = postEQCenterFrequency;
-                        VKoV6xpZsq.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowpassCutOff;
+                        _audioEffects1.Filters_Get(id).DS_Distortion_Edge = edge;
+                        _audioEffects1.Filters_Get(id).DS_Distortion_Gain = gain;
+                        _audioEffects1.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
+                        _audioEffects1.Filters_Get(id).DS_Distortion_PostEQCenterFrequency = postEQCenterFrequency;
+                        _audioEffects1.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowpassCutOff;
                     }
 
-                    if (id < S17VmJnHSo.Filters_Count())
+                    if (id < _audioEffects2.Filters_Count())
                     {
-                        S17VmJnHSo.Filters_Get(id).DS_Distortion_Edge = edge;
-                        S17VmJnHSo.Filters_Get(id).DS_Distortion_Gain = gain;
-                        S17VmJnHSo.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
-                        S17VmJnHSo.Filters_Get(id).DS_Distortion_PostEQCenterFrequency = postEQCenterFrequency;
-                        S17VmJnHSo.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowpassCutOff;
+                        _audioEffects2.Filters_Get(id).DS_Distortion_Edge = edge;
+                        _audioEffects2.Filters_Get(id).DS_Distortion_Gain = gain;
+                        _audioEffects2.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
+                        _audioEffects2.Filters_Get(id).DS_Distortion_PostEQCenterFrequency = postEQCenterFrequency;
+                        _audioEffects2.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowpassCutOff;
                     }
 
-                    if (id < edlVTG1TMw.Filters_Count())
+                    if (id < _audioEffects3.Filters_Count())
                     {
-                        edlVTG1TMw.Filters_Get(id).DS_Distortion_Edge = edge;
-                        edlVTG1TMw.Filters_Get(id).DS_Distortion_Gain = gain;
-                        edlVTG1TMw.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
-                        edlVTG1TMw.Filters_Get(id).DS_Distortion_PostEQCenterFrequency = postEQCenterFrequency;
-                        edlVTG1TMw.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowpassCutOff;
+                        _audioEffects3.Filters_Get(id).DS_Distortion_Edge = edge;
+                        _audioEffects3.Filters_Get(id).DS_Distortion_Gain = gain;
+                        _audioEffects3.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
+                        _audioEffects3.Filters_Get(id).DS_Distortion_PostEQCenterFrequency = postEQCenterFrequency;
+                        _audioEffects3.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowpassCutOff;
                     }
                 }
                 else
                 {
                     // Stream indexes map to the same lists as in the compressor method. An index
-                    // of 4 or more that is below PfwVuvwMPM falls through with no effect.
+                    // of 4 or more that is below _audioStreamCount falls through with no effect.
                     switch (streamIndex)
                     {
                         case 0:
-                            if (id < i3FVeygl1N.Filters_Count())
+                            if (id < _audioEffects0.Filters_Count())
                             {
-                                i3FVeygl1N.Filters_Get(id).DS_Distortion_Edge = edge;
-                                i3FVeygl1N.Filters_Get(id).DS_Distortion_Gain = gain;
-                                i3FVeygl1N.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
-                                i3FVeygl1N.Filters_Get(id).DS_Distortion_PostEQCenterFrequency = postEQCenterFrequency;
-                                i3FVeygl1N.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowpassCutOff;
+                                _audioEffects0.Filters_Get(id).DS_Distortion_Edge = edge;
+                                _audioEffects0.Filters_Get(id).DS_Distortion_Gain = gain;
+                                _audioEffects0.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
+                                _audioEffects0.Filters_Get(id).DS_Distortion_PostEQCenterFrequency = postEQCenterFrequency;
+                                _audioEffects0.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowpassCutOff;
                             }
                             break;
                         case 1:
-                            if (id < VKoV6xpZsq.Filters_Count())
+                            if (id < _audioEffects1.Filters_Count())
                             {
-                                VKoV6xpZsq.Filters_Get(id).DS_Distortion_Edge = edge;
-                                VKoV6xpZsq.Filters_Get(id).DS_Distortion_Gain = gain;
-                                VKoV6xpZsq.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
-                                VKoV6xpZsq.Filters_Get(id).DS_Distortion_PostEQCenterFrequency = postEQCenterFrequency;
-                                VKoV6xpZsq.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowpassCutOff;
+                                _audioEffects1.Filters_Get(id).DS_Distortion_Edge = edge;
+                                _audioEffects1.Filters_Get(id).DS_Distortion_Gain = gain;
+                                _audioEffects1.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
+                                _audioEffects1.Filters_Get(id).DS_Distortion_PostEQCenterFrequency = postEQCenterFrequency;
+                                _audioEffects1.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowpassCutOff;
                             }
                             break;
                         case 2:
-                            if (id < S17VmJnHSo.Filters_Count())
+                            if (id < _audioEffects2.Filters_Count())
                             {
-                                S17VmJnHSo.Filters_Get(id).DS_Distortion_Edge = edge;
-                                S17VmJnHSo.Filters_Get(id).DS_Distortion_Gain = gain;
-                                S17VmJnHSo.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
-                                S17VmJnHSo.Filters_Get(id).DS_Distortion_PostEQCenterFrequency = postEQCenterFrequency;
-                                S17VmJnHSo.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowpassCutOff;
+                                _audioEffects2.Filters_Get(id).DS_Distortion_Edge = edge;
+                                _audioEffects2.Filters_Get(id).DS_Distortion_Gain = gain;
+                                _audioEffects2.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
+                                _audioEffects2.Filters_Get(id).DS_Distortion_PostEQCenterFrequency = postEQCenterFrequency;
+                                _audioEffects2.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowpassCutOff;
                             }
                             break;
                         case 3:
-                            if (id < edlVTG1TMw.Filters_Count())
+                            if (id < _audioEffects3.Filters_Count())
                             {
-                                edlVTG1TMw.Filters_Get(id).DS_Distortion_Edge = edge;
-                                edlVTG1TMw.Filters_Get(id).DS_Distortion_Gain = gain;
-                                edlVTG1TMw.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
-                                edlVTG1TMw.Filters_Get(id).DS_Distortion_PostEQCenterFrequency = postEQCenterFrequency;
-                                edlVTG1TMw.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowpassCutOff;
+                                _audioEffects3.Filters_Get(id).DS_Distortion_Edge = edge;
+                                _audioEffects3.Filters_Get(id).DS_Distortion_Gain = gain;
+                                _audioEffects3.Filters_Get(id).DS_Distortion_PostEQBandwidth = postEQBandwidth;
+                                _audioEffects3.Filters_Get(id).DS_Distortion_PostEQCenterFrequency = postEQCenterFrequency;
+                                _audioEffects3.Filters_Get(id).DS_Distortion_PreLowpassCutoff = preLowpassCutOff;
                             }
                             break;
                     }

@@ -22,11 +22,11 @@ namespace VisioForge.Controls.MediaPlayer
             // With streamIndex -1, streams later in the sequence are then left unchanged.
             try
             {
-                // The upper bound PfwVuvwMPM applies only to indexes 0 and up; -1 passes
-                // regardless of its value. If PfwVuvwMPM is above 4, an index such as 4 passes
+                // The upper bound _audioStreamCount applies only to indexes 0 and up; -1 passes
+                // regardless of its value. If _audioStreamCount is above 4, an index such as 4 passes
                 // this check but matches no case below, so nothing is set. If it is 2, index 3 is
                 // refused here, yet -1 still updates all four streams.
-                if (streamIndex == -1 || (streamIndex >= 0 && streamIndex < PfwVuvwMPM))
+                if (streamIndex == -1 || (streamIndex >= 0 && streamIndex < _audioStreamCount))
                 {
                     switch (streamIndex)
                     {
@@ -37,48 +37,48 @@ namespace VisioForge.Controls.MediaPlayer
                         case -1:
                             // Only the upper bound is tested here; id is compared against this
                             // stream's own count, which may differ between streams.
-                            if (id < this.i3FVeygl1N.Filters_Count())
+                            if (id < this._audioEffects0.Filters_Count())
                             {
                                 // Filters_Get(id) is called again for each property, so all six
                                 // values land on whatever that call returns each time. Nothing
                                 // stops another caller from changing the filter list between these
                                 // lines.
-                                this.i3FVeygl1N.Filters_Get(id).DS_Echo_Feedback = feedback;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
+                                this._audioEffects0.Filters_Get(id).DS_Echo_Feedback = feedback;
+                                this._audioEffects0.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
+                                this._audioEffects0.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
+                                this._audioEffects0.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
+                                this._audioEffects0.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
+                                this._audioEffects0.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
                             }
 
-                            if (id < this.VKoV6xpZsq.Filters_Count())
+                            if (id < this._audioEffects1.Filters_Count())
                             {
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Echo_Feedback = feedback;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
+                                this._audioEffects1.Filters_Get(id).DS_Echo_Feedback = feedback;
+                                this._audioEffects1.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
+                                this._audioEffects1.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
+                                this._audioEffects1.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
+                                this._audioEffects1.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
+                                this._audioEffects1.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
                             }
 
-                            if (id < this.S17VmJnHSo.Filters_Count())
+                            if (id < this._audioEffects2.Filters_Count())
                             {
-                                this.S17VmJnHSo.Filters_Get(id).DS_Echo_Feedback = feedback;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
+                                this._audioEffects2.Filters_Get(id).DS_Echo_Feedback = feedback;
+                                this._audioEffects2.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
+                                this._audioEffects2.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
+                                this._audioEffects2.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
+                                this._audioEffects2.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
+                                this._audioEffects2.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
                             }
 
-                            if (id < this.edlVTG1TMw.Filters_Count())
+                            if (id < this._audioEffects3.Filters_Count())
                             {
-                                this.edlVTG1TMw.Filters_Get(id).DS_Echo_Feedback = feedback;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
+                                this._audioEffects3.Filters_Get(id).DS_Echo_Feedback = feedback;
+                                this._audioEffects3.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
+                                this._audioEffects3.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
+                                this._audioEffects3.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
+                                this._audioEffects3.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
+                                this._audioEffects3.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
                             }
                             break;
                         case 0:
@@ -86,51 +86,51 @@ namespace VisioForge.Controls.MediaPlayer
                             // the switch. A later step added after the switch would be skipped for
                             // an out-of-range id in the single-stream cases but not in the -1
                             // case.
-                            if (id >= this.i3FVeygl1N.Filters_Count())
+                            if (id >= this._audioEffects0.Filters_Count())
                                 return;
                             {
-                                this.i3FVeygl1N.Filters_Get(id).DS_Echo_Feedback = feedback;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
+                                this._audioEffects0.Filters_Get(id).DS_Echo_Feedback = feedback;
+                                this._audioEffects0.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
+                                this._audioEffects0.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
+                                this._audioEffects0.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
+                                this._audioEffects0.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
+                                this._audioEffects0.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
                             }
                             break;
                         case 1:
-                            if (id >= this.VKoV6xpZsq.Filters_Count())
+                            if (id >= this._audioEffects1.Filters_Count())
                                 return;
                             {
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Echo_Feedback = feedback;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
+                                this._audioEffects1.Filters_Get(id).DS_Echo_Feedback = feedback;
+                                this._audioEffects1.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
+                                this._audioEffects1.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
+                                this._audioEffects1.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
+                                this._audioEffects1.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
+                                this._audioEffects1.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
                             }
                             break;
                         case 2:
-                            if (id >= this.S17VmJnHSo.Filters_Count())
+                            if (id >= this._audioEffects2.Filters_Count())
                                 return;
                             {
-                                this.S17VmJnHSo.Filters_Get(id).DS_Echo_Feedback = feedback;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
+                                this._audioEffects2.Filters_Get(id).DS_Echo_Feedback = feedback;
+                                this._audioEffects2.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
+                                this._audioEffects2.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
+                                this._audioEffects2.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
+                                this._audioEffects2.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
+                                this._audioEffects2.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
                             }
                             break;
                         case 3:
-                            if (id >= this.edlVTG1TMw.Filters_Count())
+                            if (id >= this._audioEffects3.Filters_Count())
                                 return;
                             {
-                                this.edlVTG1TMw.Filters_Get(id).DS_Echo_Feedback = feedback;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
+                                this._audioEffects3.Filters_Get(id).DS_Echo_Feedback = feedback;
+                                this._audioEffects3.Filters_Get(id).DS_Echo_LeftDelay = leftDelay;
+                                this._audioEffects3.Filters_Get(id).DS_Echo_Pan_Delay = panDelay;
+                                this._audioEffects3.Filters_Get(id).DS_Echo_PanDelay_UseMax = panDelayUseMax;
+                                this._audioEffects3.Filters_Get(id).DS_Echo_RightDelay = rightDelay;
+                                this._audioEffects3.Filters_Get(id).DS_Echo_WetDryMix = wetDryMix;
                             }
                             break;
                     }
@@ -151,113 +151,113 @@ namespace VisioForge.Controls.MediaPlayer
             // values set and others unchanged, and the caller is not told.
             try
             {
-                // PfwVuvwMPM limits only the non-negative indexes. The -1 path writes to all four
+                // _audioStreamCount limits only the non-negative indexes. The -1 path writes to all four
                 // streams whatever its value, and an index of 4 or more that passes this check
                 // matches no case.
-                if (streamIndex == -1 || (streamIndex >= 0 && streamIndex < PfwVuvwMPM))
+                if (streamIndex == -1 || (streamIndex >= 0 && streamIndex < _audioStreamCount))
                 {
                     switch (streamIndex)
                     {
                         // Each stream is tested against its own filter count, so an id that exists
                         // on only some streams still updates those streams.
                         case -1:
-                            if (id < this.i3FVeygl1N.Filters_Count())
+                            if (id < this._audioEffects0.Filters_Count())
                             {
-                                this.i3FVeygl1N.Filters_Get(id).DS_Flanger_Delay = delay;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Flanger_Depth = depth;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Flanger_Feedback = feedback;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Flanger_Frequency = frequency;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Flanger_Phase = phase;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Flanger_Waveform_Triangle = waveformTriangle;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Flanger_WetDryMix = wetDryMix;
+                                this._audioEffects0.Filters_Get(id).DS_Flanger_Delay = delay;
+                                this._audioEffects0.Filters_Get(id).DS_Flanger_Depth = depth;
+                                this._audioEffects0.Filters_Get(id).DS_Flanger_Feedback = feedback;
+                                this._audioEffects0.Filters_Get(id).DS_Flanger_Frequency = frequency;
+                                this._audioEffects0.Filters_Get(id).DS_Flanger_Phase = phase;
+                                this._audioEffects0.Filters_Get(id).DS_Flanger_Waveform_Triangle = waveformTriangle;
+                                this._audioEffects0.Filters_Get(id).DS_Flanger_WetDryMix = wetDryMix;
                             }
 
-                            if (id < this.VKoV6xpZsq.Filters_Count())
+                            if (id < this._audioEffects1.Filters_Count())
                             {
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Flanger_Delay = delay;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Flanger_Depth = depth;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Flanger_Feedback = feedback;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Flanger_Frequency = frequency;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Flanger_Phase = phase;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Flanger_Waveform_Triangle = waveformTriangle;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Flanger_WetDryMix = wetDryMix;
+                                this._audioEffects1.Filters_Get(id).DS_Flanger_Delay = delay;
+                                this._audioEffects1.Filters_Get(id).DS_Flanger_Depth = depth;
+                                this._audioEffects1.Filters_Get(id).DS_Flanger_Feedback = feedback;
+                                this._audioEffects1.Filters_Get(id).DS_Flanger_Frequency = frequency;
+                                this._audioEffects1.Filters_Get(id).DS_Flanger_Phase = phase;
+                                this._audioEffects1.Filters_Get(id).DS_Flanger_Waveform_Triangle = waveformTriangle;
+                                this._audioEffects1.Filters_Get(id).DS_Flanger_WetDryMix = wetDryMix;
                             }
 
-                            if (id < this.S17VmJnHSo.Filters_Count())
+                            if (id < this._audioEffects2.Filters_Count())
                             {
-                                this.S17VmJnHSo.Filters_Get(id).DS_Flanger_Delay = delay;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Flanger_Depth = depth;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Flanger_Feedback = feedback;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Flanger_Frequency = frequency;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Flanger_Phase = phase;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Flanger_Waveform_Triangle = waveformTriangle;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Flanger_WetDryMix = wetDryMix;
+                                this._audioEffects2.Filters_Get(id).DS_Flanger_Delay = delay;
+                                this._audioEffects2.Filters_Get(id).DS_Flanger_Depth = depth;
+                                this._audioEffects2.Filters_Get(id).DS_Flanger_Feedback = feedback;
+                                this._audioEffects2.Filters_Get(id).DS_Flanger_Frequency = frequency;
+                                this._audioEffects2.Filters_Get(id).DS_Flanger_Phase = phase;
+                                this._audioEffects2.Filters_Get(id).DS_Flanger_Waveform_Triangle = waveformTriangle;
+                                this._audioEffects2.Filters_Get(id).DS_Flanger_WetDryMix = wetDryMix;
                             }
 
-                            if (id < this.edlVTG1TMw.Filters_Count())
+                            if (id < this._audioEffects3.Filters_Count())
                             {
-                                this.edlVTG1TMw.Filters_Get(id).DS_Flanger_Delay = delay;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Flanger_Depth = depth;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Flanger_Feedback = feedback;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Flanger_Frequency = frequency;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Flanger_Phase = phase;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Flanger_Waveform_Triangle = waveformTriangle;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Flanger_WetDryMix = wetDryMix;
+                                this._audioEffects3.Filters_Get(id).DS_Flanger_Delay = delay;
+                                this._audioEffects3.Filters_Get(id).DS_Flanger_Depth = depth;
+                                this._audioEffects3.Filters_Get(id).DS_Flanger_Feedback = feedback;
+                                this._audioEffects3.Filters_Get(id).DS_Flanger_Frequency = frequency;
+                                this._audioEffects3.Filters_Get(id).DS_Flanger_Phase = phase;
+                                this._audioEffects3.Filters_Get(id).DS_Flanger_Waveform_Triangle = waveformTriangle;
+                                this._audioEffects3.Filters_Get(id).DS_Flanger_WetDryMix = wetDryMix;
                             }
                             break;
                         case 0:
                             // Equivalent to break: the method ends after the switch either way, so
                             // the single-stream cases and the -1 case currently finish the same
                             // way.
-                            if (id >= this.i3FVeygl1N.Filters_Count())
+                            if (id >= this._audioEffects0.Filters_Count())
                                 return;
                             {
-                                this.i3FVeygl1N.Filters_Get(id).DS_Flanger_Delay = delay;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Flanger_Depth = depth;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Flanger_Feedback = feedback;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Flanger_Frequency = frequency;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Flanger_Phase = phase;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Flanger_Waveform_Triangle = waveformTriangle;
-                                this.i3FVeygl1N.Filters_Get(id).DS_Flanger_WetDryMix = wetDryMix;
+                                this._audioEffects0.Filters_Get(id).DS_Flanger_Delay = delay;
+                                this._audioEffects0.Filters_Get(id).DS_Flanger_Depth = depth;
+                                this._audioEffects0.Filters_Get(id).DS_Flanger_Feedback = feedback;
+                                this._audioEffects0.Filters_Get(id).DS_Flanger_Frequency = frequency;
+                                this._audioEffects0.Filters_Get(id).DS_Flanger_Phase = phase;
+                                this._audioEffects0.Filters_Get(id).DS_Flanger_Waveform_Triangle = waveformTriangle;
+                                this._audioEffects0.Filters_Get(id).DS_Flanger_WetDryMix = wetDryMix;
                             }
                             break;
                         case 1:
-                            if (id >= this.VKoV6xpZsq.Filters_Count())
+                            if (id >= this._audioEffects1.Filters_Count())
                                 return;
                             {
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Flanger_Delay = delay;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Flanger_Depth = depth;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Flanger_Feedback = feedback;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Flanger_Frequency = frequency;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Flanger_Phase = phase;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Flanger_Waveform_Triangle = waveformTriangle;
-                                this.VKoV6xpZsq.Filters_Get(id).DS_Flanger_WetDryMix = wetDryMix;
+                                this._audioEffects1.Filters_Get(id).DS_Flanger_Delay = delay;
+                                this._audioEffects1.Filters_Get(id).DS_Flanger_Depth = depth;
+                                this._audioEffects1.Filters_Get(id).DS_Flanger_Feedback = feedback;
+                                this._audioEffects1.Filters_Get(id).DS_Flanger_Frequency = frequency;
+                                this._audioEffects1.Filters_Get(id).DS_Flanger_Phase = phase;
+                                this._audioEffects1.Filters_Get(id).DS_Flanger_Waveform_Triangle = waveformTriangle;
+                                this._audioEffects1.Filters_Get(id).DS_Flanger_WetDryMix = wetDryMix;
                             }
                             break;
                         case 2:
-                            if (id >= this.S17VmJnHSo.Filters_Count())
+                            if (id >= this._audioEffects2.Filters_Count())
                                 return;
                             {
-                                this.S17VmJnHSo.Filters_Get(id).DS_Flanger_Delay = delay;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Flanger_Depth = depth;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Flanger_Feedback = feedback;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Flanger_Frequency = frequency;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Flanger_Phase = phase;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Flanger_Waveform_Triangle = waveformTriangle;
-                                this.S17VmJnHSo.Filters_Get(id).DS_Flanger_WetDryMix = wetDryMix;
+                                this._audioEffects2.Filters_Get(id).DS_Flanger_Delay = delay;
+                                this._audioEffects2.Filters_Get(id).DS_Flanger_Depth = depth;
+                                this._audioEffects2.Filters_Get(id).DS_Flanger_Feedback = feedback;
+                                this._audioEffects2.Filters_Get(id).DS_Flanger_Frequency = frequency;
+                                this._audioEffects2.Filters_Get(id).DS_Flanger_Phase = phase;
+                                this._audioEffects2.Filters_Get(id).DS_Flanger_Waveform_Triangle = waveformTriangle;
+                                this._audioEffects2.Filters_Get(id).DS_Flanger_WetDryMix = wetDryMix;
                             }
                             break;
                         case 3:
-                            if (id >= this.edlVTG1TMw.Filters_Count())
+                            if (id >= this._audioEffects3.Filters_Count())
                                 return;
                             {
-                                this.edlVTG1TMw.Filters_Get(id).DS_Flanger_Delay = delay;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Flanger_Depth = depth;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Flanger_Feedback = feedback;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Flanger_Frequency = frequency;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Flanger_Phase = phase;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Flanger_Waveform_Triangle = waveformTriangle;
-                                this.edlVTG1TMw.Filters_Get(id).DS_Flanger_WetDryMix = wetDryMix;
+                                this._audioEffects3.Filters_Get(id).DS_Flanger_Delay = delay;
+                                this._audioEffects3.Filters_Get(id).DS_Flanger_Depth = depth;
+                                this._audioEffects3.Filters_Get(id).DS_Flanger_Feedback = feedback;
+                                this._audioEffects3.Filters_Get(id).DS_Flanger_Frequency = frequency;
+                                this._audioEffects3.Filters_Get(id).DS_Flanger_Phase = phase;
+                                this._audioEffects3.Filters_Get(id).DS_Flanger_Waveform_Triangle = waveformTriangle;
+                                this._audioEffects3.Filters_Get(id).DS_Flanger_WetDryMix = wetDryMix;
                             }
                             break;
                     }

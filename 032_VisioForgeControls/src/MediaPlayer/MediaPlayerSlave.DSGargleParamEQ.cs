@@ -17,9 +17,9 @@ namespace VisioForge.Controls.MediaPlayer
             // reports the partial update.
             try
             {
-                // && binds tighter than ||, so this passes when the index lies in 0..PfwVuvwMPM-1
+                // && binds tighter than ||, so this passes when the index lies in 0.._audioStreamCount-1
                 // or is exactly -1. Any other index leaves every stream unchanged.
-                if (streamIndex < PfwVuvwMPM && streamIndex >= 0 || (streamIndex == -1))
+                if (streamIndex < _audioStreamCount && streamIndex >= 0 || (streamIndex == -1))
                 {
                     if (streamIndex != -1)
                     {
@@ -30,31 +30,31 @@ namespace VisioForge.Controls.MediaPlayer
                             case 0:
                                 // Each stream's own filter count bounds id. A stream with too few
                                 // filters is skipped rather than treated as an error.
-                                if (id < i3FVeygl1N.Filters_Count())
+                                if (id < _audioEffects0.Filters_Count())
                                 {
-                                    i3FVeygl1N.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                                    i3FVeygl1N.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
+                                    _audioEffects0.Filters_Get(id).DS_Gargle_RateHz = rateHz;
+                                    _audioEffects0.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
                                 }
                                 break;
                             case 1:
-                                if (id < VKoV6xpZsq.Filters_Count())
+                                if (id < _audioEffects1.Filters_Count())
                                 {
-                                    VKoV6xpZsq.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                                    VKoV6xpZsq.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
+                                    _audioEffects1.Filters_Get(id).DS_Gargle_RateHz = rateHz;
+                                    _audioEffects1.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
                                 }
                                 break;
                             case 2:
-                                if (id < S17VmJnHSo.Filters_Count())
+                                if (id < _audioEffects2.Filters_Count())
                                 {
-                                    S17VmJnHSo.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                                    S17VmJnHSo.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
+                                    _audioEffects2.Filters_Get(id).DS_Gargle_RateHz = rateHz;
+                                    _audioEffects2.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
                                 }
                                 break;
                             case 3:
-                                if (id < edlVTG1TMw.Filters_Count())
+                                if (id < _audioEffects3.Filters_Count())
                                 {
-                                    edlVTG1TMw.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                                    edlVTG1TMw.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
+                                    _audioEffects3.Filters_Get(id).DS_Gargle_RateHz = rateHz;
+                                    _audioEffects3.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
                                 }
                                 break;
                         }
@@ -62,31 +62,31 @@ namespace VisioForge.Controls.MediaPlayer
                     else
                     {
                         // With -1, all four streams are visited in this fixed order, whatever
-                        // PfwVuvwMPM holds. Each one is updated only if it has a slot at id. For
+                        // _audioStreamCount holds. Each one is updated only if it has a slot at id. For
                         // example, with id 2 and filter counts 3, 1, 3, 0, only the first and
                         // third streams change.
-                        if (id < i3FVeygl1N.Filters_Count())
+                        if (id < _audioEffects0.Filters_Count())
                         {
-                            i3FVeygl1N.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                            i3FVeygl1N.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
+                            _audioEffects0.Filters_Get(id).DS_Gargle_RateHz = rateHz;
+                            _audioEffects0.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
                         }
 
-                        if (id < VKoV6xpZsq.Filters_Count())
+                        if (id < _audioEffects1.Filters_Count())
                         {
-                            VKoV6xpZsq.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                            VKoV6xpZsq.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
+                            _audioEffects1.Filters_Get(id).DS_Gargle_RateHz = rateHz;
+                            _audioEffects1.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
                         }
 
-                        if (id < S17VmJnHSo.Filters_Count())
+                        if (id < _audioEffects2.Filters_Count())
                         {
-                            S17VmJnHSo.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                            S17VmJnHSo.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
+                            _audioEffects2.Filters_Get(id).DS_Gargle_RateHz = rateHz;
+                            _audioEffects2.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
                         }
 
-                        if (id < edlVTG1TMw.Filters_Count())
+                        if (id < _audioEffects3.Filters_Count())
                         {
-                            edlVTG1TMw.Filters_Get(id).DS_Gargle_RateHz = rateHz;
-                            edlVTG1TMw.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
+                            _audioEffects3.Filters_Get(id).DS_Gargle_RateHz = rateHz;
+                            _audioEffects3.Filters_Get(id).DS_Gargle_WaveForm_Triangle = waveFormTriangle;
                         }
                     }
                 }
@@ -106,45 +106,45 @@ namespace VisioForge.Controls.MediaPlayer
             try
             {
                 // Same acceptance rule as above: an in-range index or exactly -1.
-                if (streamIndex < PfwVuvwMPM && streamIndex >= 0 || (streamIndex == -1))
+                if (streamIndex < _audioStreamCount && streamIndex >= 0 || (streamIndex == -1))
                 {
                     if (streamIndex != -1)
                     {
                         switch (streamIndex)
                         {
                             case 0:
-                                if (id < i3FVeygl1N.Filters_Count())
+                                if (id < _audioEffects0.Filters_Count())
                                 {
                                     // The three values are written one at a time. A failure
                                     // partway leaves this slot with a mix of new and old equalizer
                                     // settings.
-                                    i3FVeygl1N.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
-                                    i3FVeygl1N.Filters_Get(id).DS_ParamEQ_Center = center;
-                                    i3FVeygl1N.Filters_Get(id).DS_ParamEQ_Gain = gain;
+                                    _audioEffects0.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
+                                    _audioEffects0.Filters_Get(id).DS_ParamEQ_Center = center;
+                                    _audioEffects0.Filters_Get(id).DS_ParamEQ_Gain = gain;
                                 }
                                 break;
                             case 1:
-                                if (id < VKoV6xpZsq.Filters_Count())
+                                if (id < _audioEffects1.Filters_Count())
                                 {
-                                    VKoV6xpZsq.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
-                                    VKoV6xpZsq.Filters_Get(id).DS_ParamEQ_Center = center;
-                                    VKoV6xpZsq.Filters_Get(id).DS_ParamEQ_Gain = gain;
+                                    _audioEffects1.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
+                                    _audioEffects1.Filters_Get(id).DS_ParamEQ_Center = center;
+                                    _audioEffects1.Filters_Get(id).DS_ParamEQ_Gain = gain;
                                 }
                                 break;
                             case 2:
-                                if (id < S17VmJnHSo.Filters_Count())
+                                if (id < _audioEffects2.Filters_Count())
                                 {
-                                    S17VmJnHSo.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
-                                    S17VmJnHSo.Filters_Get(id).DS_ParamEQ_Center = center;
-                                    S17VmJnHSo.Filters_Get(id).DS_ParamEQ_Gain = gain;
+                                    _audioEffects2.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
+                                    _audioEffects2.Filters_Get(id).DS_ParamEQ_Center = center;
+                                    _audioEffects2.Filters_Get(id).DS_ParamEQ_Gain = gain;
                                 }
                                 break;
                             case 3:
-                                if (id < edlVTG1TMw.Filters_Count())
+                                if (id < _audioEffects3.Filters_Count())
                                 {
-                                    edlVTG1TMw.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
-                                    edlVTG1TMw.Filters_Get(id).DS_ParamEQ_Center = center;
-                                    edlVTG1TMw.Filters_Get(id).DS_ParamEQ_Gain = gain;
+                                    _audioEffects3.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
+                                    _audioEffects3.Filters_Get(id).DS_ParamEQ_Center = center;
+                                    _audioEffects3.Filters_Get(id).DS_ParamEQ_Gain = gain;
                                 }
                                 break;
                         }
@@ -152,34 +152,34 @@ namespace VisioForge.Controls.MediaPlayer
                     else
                     {
                         // As with the gargle effect, -1 visits all four streams regardless of
-                        // PfwVuvwMPM. Each stream is updated only when id is below its own filter
+                        // _audioStreamCount. Each stream is updated only when id is below its own filter
                         // count.
-                        if (id < i3FVeygl1N.Filters_Count())
+                        if (id < _audioEffects0.Filters_Count())
                         {
-                            i3FVeygl1N.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
-                            i3FVeygl1N.Filters_Get(id).DS_ParamEQ_Center = center;
-                            i3FVeygl1N.Filters_Get(id).DS_ParamEQ_Gain = gain;
+                            _audioEffects0.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
+                            _audioEffects0.Filters_Get(id).DS_ParamEQ_Center = center;
+                            _audioEffects0.Filters_Get(id).DS_ParamEQ_Gain = gain;
                         }
 
-                        if (id < VKoV6xpZsq.Filters_Count())
+                        if (id < _audioEffects1.Filters_Count())
                         {
-                            VKoV6xpZsq.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
-                            VKoV6xpZsq.Filters_Get(id).DS_ParamEQ_Center = center;
-                            VKoV6xpZsq.Filters_Get(id).DS_ParamEQ_Gain = gain;
+                            _audioEffects1.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
+                            _audioEffects1.Filters_Get(id).DS_ParamEQ_Center = center;
+                            _audioEffects1.Filters_Get(id).DS_ParamEQ_Gain = gain;
                         }
 
-                        if (id < S17VmJnHSo.Filters_Count())
+                        if (id < _audioEffects2.Filters_Count())
                         {
-                            S17VmJnHSo.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
-                            S17VmJnHSo.Filters_Get(id).DS_ParamEQ_Center = center;
-                            S17VmJnHSo.Filters_Get(id).DS_ParamEQ_Gain = gain;
+                            _audioEffects2.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
+                            _audioEffects2.Filters_Get(id).DS_ParamEQ_Center = center;
+                            _audioEffects2.Filters_Get(id).DS_ParamEQ_Gain = gain;
                         }
 
-                        if (id < edlVTG1TMw.Filters_Count())
+                        if (id < _audioEffects3.Filters_Count())
                         {
-                            edlVTG1TMw.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
-                            edlVTG1TMw.Filters_Get(id).DS_ParamEQ_Center = center;
-                            edlVTG1TMw.Filters_Get(id).DS_ParamEQ_Gain = gain;
+                            _audioEffects3.Filters_Get(id).DS_ParamEQ_Bandwidth = bandwidth;
+                            _audioEffects3.Filters_Get(id).DS_ParamEQ_Center = center;
+                            _audioEffects3.Filters_Get(id).DS_ParamEQ_Gain = gain;
                         }
                     }
                 }

@@ -22,9 +22,9 @@ namespace VisioForge.Controls.MediaPlayer
             // failure keep their new values.
             try
             {
-                // -1 selects every stream. Any other index outside 0 up to PfwVuvwMPM returns
+                // -1 selects every stream. Any other index outside 0 up to _audioStreamCount returns
                 // without changing anything.
-                if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= PfwVuvwMPM))
+                if (streamIndex != -1 && (streamIndex < 0 || streamIndex >= _audioStreamCount))
                 {
                     return;
                 }
@@ -34,19 +34,19 @@ namespace VisioForge.Controls.MediaPlayer
                 switch (streamIndex)
                 {
                     case -1:
-                        targets = new[] { i3FVeygl1N, VKoV6xpZsq, S17VmJnHSo, edlVTG1TMw };
+                        targets = new[] { _audioEffects0, _audioEffects1, _audioEffects2, _audioEffects3 };
                         break;
                     case 0:
-                        targets = new[] { i3FVeygl1N };
+                        targets = new[] { _audioEffects0 };
                         break;
                     case 1:
-                        targets = new[] { VKoV6xpZsq };
+                        targets = new[] { _audioEffects1 };
                         break;
                     case 2:
-                        targets = new[] { S17VmJnHSo };
+                        targets = new[] { _audioEffects2 };
                         break;
                     case 3:
-                        targets = new[] { edlVTG1TMw };
+                        targets = new[] { _audioEffects3 };
                         break;
                     // Indices of 4 or more that pass the check above still end here and do
                     // nothing, since only four effect sets are mapped.

@@ -264,11 +264,11 @@ namespace VisioForge.Controls.MediaPlayer
                     // block.
                     buffer = this._reversePlaybackCache.ToArray()[e];
                     var bufsize = this._videowidth * this._videoheight * 3;
-                    Marshal.Copy(buffer, this.twKpFTbFYB, 0, bufsize);
+                    Marshal.Copy(buffer, this._lastFrameBuffer, 0, bufsize);
 
                     var pressed = false;
 
-                    ex = new VideoFrameBufferEventArgs(ref this.twKpFTbFYB, this._videowidth, this._videoheight,
+                    ex = new VideoFrameBufferEventArgs(ref this._lastFrameBuffer, this._videowidth, this._videoheight,
                         PixelFormat.Format24bppRgb, 0, 0, ref pressed, string.Empty);
                     this._onVideoFrameBufferWPF(this, ex);
                 }

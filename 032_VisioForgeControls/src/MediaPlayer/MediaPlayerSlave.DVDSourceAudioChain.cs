@@ -59,8 +59,8 @@ namespace VisioForge.Controls.MediaPlayer
                     _videoheight = GetDvdSourceResolutionY(_mediaInfo);
                 }
 
-                vJsp6eOZiA = true;
-                DJH5tWwjCV = true;
+                _hasVideo = true;
+                _hasAudio = true;
 
                 if (!string.IsNullOrEmpty(Custom_Video_Decoder))
                 {
@@ -231,7 +231,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // A single audio stream is assumed for DVD, so CreateAudioSampleGrabbers builds
                 // only the first of its four grabbers.
-                PfwVuvwMPM = 1;
+                _audioStreamCount = 1;
 
                 if (MaximalSpeedPlayback)
                 {
@@ -282,7 +282,7 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         private void CreateAudioSampleGrabbers()
         {
-            if (PfwVuvwMPM > 0)
+            if (_audioStreamCount > 0)
             {
                 _audioSampleGrabber1 = new DSSampleGrabber();
                 _audioSampleGrabber1.Init(_playerGraph);
@@ -310,7 +310,7 @@ namespace VisioForge.Controls.MediaPlayer
                 }
             }
 
-            if (PfwVuvwMPM > 1)
+            if (_audioStreamCount > 1)
             {
                 _audioSampleGrabber2 = new DSSampleGrabber();
                 _audioSampleGrabber2.Init(_playerGraph);
@@ -333,7 +333,7 @@ namespace VisioForge.Controls.MediaPlayer
                 }
             }
 
-            if (PfwVuvwMPM > 2)
+            if (_audioStreamCount > 2)
             {
                 _audioSampleGrabber3 = new DSSampleGrabber();
                 _audioSampleGrabber3.Init(_playerGraph);
@@ -356,7 +356,7 @@ namespace VisioForge.Controls.MediaPlayer
                 }
             }
 
-            if (PfwVuvwMPM > 3)
+            if (_audioStreamCount > 3)
             {
                 _audioSampleGrabber4 = new DSSampleGrabber();
                 _audioSampleGrabber4.Init(_playerGraph);

@@ -40,9 +40,9 @@ namespace VisioForge.Controls.MediaPlayer
                 // This is a linear search that stops at the first entry with a matching ID. If the
                 // list holds two entries with the same ID, only the first is ever updated, and no
                 // duplicate is added.
-                for (int i = 0; i < r5jpgpIKDn.Count; i++)
+                for (int i = 0; i < _videoEffectList.Count; i++)
                 {
-                    VFMFPVideoEffect effectNet = r5jpgpIKDn[i];
+                    VFMFPVideoEffect effectNet = _videoEffectList[i];
                     if (effectNet.ID == id)
                     {
                         ef = effectNet;
@@ -81,7 +81,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // a throw can leave it partly updated.
                 if (!found)
                 {
-                    r5jpgpIKDn.Add(ef);
+                    _videoEffectList.Add(ef);
                 }
             }
             catch (Exception ex)
@@ -115,9 +115,9 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 VFMFPVideoEffect ef = null;
                 bool found = false;
-                for (int i = 0; i < r5jpgpIKDn.Count; i++)
+                for (int i = 0; i < _videoEffectList.Count; i++)
                 {
-                    VFMFPVideoEffect effectNet = r5jpgpIKDn[i];
+                    VFMFPVideoEffect effectNet = _videoEffectList[i];
                     if (effectNet.ID == id)
                     {
                         ef = effectNet;
@@ -151,7 +151,7 @@ namespace VisioForge.Controls.MediaPlayer
                 ef.DenoiseCAST.HistoryWeight = 192;
                 if (!found)
                 {
-                    r5jpgpIKDn.Add(ef);
+                    _videoEffectList.Add(ef);
                 }
             }
             catch (Exception ex)
@@ -183,9 +183,9 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 VFMFPVideoEffect ef = null;
                 bool found = false;
-                for (int i = 0; i < r5jpgpIKDn.Count; i++)
+                for (int i = 0; i < _videoEffectList.Count; i++)
                 {
-                    VFMFPVideoEffect effectNet = r5jpgpIKDn[i];
+                    VFMFPVideoEffect effectNet = _videoEffectList[i];
                     if (effectNet.ID == id)
                     {
                         ef = effectNet;
@@ -209,7 +209,7 @@ namespace VisioForge.Controls.MediaPlayer
                 ef.Type = VFVideoEffectType.VF_VD_DENOISE_MOSQUITO;
                 if (!found)
                 {
-                    r5jpgpIKDn.Add(ef);
+                    _videoEffectList.Add(ef);
                 }
             }
             catch (Exception ex)
@@ -253,9 +253,9 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 VFMFPVideoEffect ef = null;
                 bool found = false;
-                for (int i = 0; i < r5jpgpIKDn.Count; i++)
+                for (int i = 0; i < _videoEffectList.Count; i++)
                 {
-                    VFMFPVideoEffect effectNet = r5jpgpIKDn[i];
+                    VFMFPVideoEffect effectNet = _videoEffectList[i];
                     if (effectNet.ID == id)
                     {
                         ef = effectNet;
@@ -283,7 +283,7 @@ namespace VisioForge.Controls.MediaPlayer
                 ef.DeintBlend.BlendConstants2 = constants2;
                 if (!found)
                 {
-                    r5jpgpIKDn.Add(ef);
+                    _videoEffectList.Add(ef);
                 }
             }
             catch (Exception ex)
@@ -318,9 +318,9 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 VFMFPVideoEffect ef = null;
                 bool found = false;
-                for (int i = 0; i < r5jpgpIKDn.Count; i++)
+                for (int i = 0; i < _videoEffectList.Count; i++)
                 {
-                    VFMFPVideoEffect effectNet = r5jpgpIKDn[i];
+                    VFMFPVideoEffect effectNet = _videoEffectList[i];
                     if (effectNet.ID == id)
                     {
                         ef = effectNet;
@@ -344,7 +344,7 @@ namespace VisioForge.Controls.MediaPlayer
                 ef.ValueI1 = threshold;
                 if (!found)
                 {
-                    r5jpgpIKDn.Add(ef);
+                    _videoEffectList.Add(ef);
                 }
             }
             catch (Exception ex)
@@ -379,9 +379,9 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 VFMFPVideoEffect ef = null;
                 bool found = false;
-                for (int i = 0; i < r5jpgpIKDn.Count; i++)
+                for (int i = 0; i < _videoEffectList.Count; i++)
                 {
-                    VFMFPVideoEffect effectNet = r5jpgpIKDn[i];
+                    VFMFPVideoEffect effectNet = _videoEffectList[i];
                     if (effectNet.ID == id)
                     {
                         ef = effectNet;
@@ -405,7 +405,7 @@ namespace VisioForge.Controls.MediaPlayer
                 ef.ValueI1 = weight;
                 if (!found)
                 {
-                    r5jpgpIKDn.Add(ef);
+                    _videoEffectList.Add(ef);
                 }
             }
             catch (Exception ex)

@@ -25,9 +25,9 @@ namespace VisioForge.Controls.MediaPlayer
             // the order below.
             try
             {
-                // Only indices below PfwVuvwMPM reach the switch, and only 0 to 3 have a case. An
+                // Only indices below _audioStreamCount reach the switch, and only 0 to 3 have a case. An
                 // index of 4 or more, or any negative value other than -1, changes nothing.
-                if (streamIndex >= 0 && streamIndex < PfwVuvwMPM)
+                if (streamIndex >= 0 && streamIndex < _audioStreamCount)
                 {
                     switch (streamIndex)
                     {
@@ -35,30 +35,30 @@ namespace VisioForge.Controls.MediaPlayer
                             // An id at or past this stream's filter count is skipped without an
                             // error. So one id can be sent to every stream even where a stream
                             // holds fewer filters.
-                            if (id < i3FVeygl1N.Filters_Count())
+                            if (id < _audioEffects0.Filters_Count())
                             {
-                                i3FVeygl1N.Filters_Get(id).Enabled = enable;
+                                _audioEffects0.Filters_Get(id).Enabled = enable;
                             }
 
                             break;
                         case 1:
-                            if (id < VKoV6xpZsq.Filters_Count())
+                            if (id < _audioEffects1.Filters_Count())
                             {
-                                VKoV6xpZsq.Filters_Get(id).Enabled = enable;
+                                _audioEffects1.Filters_Get(id).Enabled = enable;
                             }
 
                             break;
                         case 2:
-                            if (id < S17VmJnHSo.Filters_Count())
+                            if (id < _audioEffects2.Filters_Count())
                             {
-                                S17VmJnHSo.Filters_Get(id).Enabled = enable;
+                                _audioEffects2.Filters_Get(id).Enabled = enable;
                             }
 
                             break;
                         case 3:
-                            if (id < edlVTG1TMw.Filters_Count())
+                            if (id < _audioEffects3.Filters_Count())
                             {
-                                edlVTG1TMw.Filters_Get(id).Enabled = enable;
+                                _audioEffects3.Filters_Get(id).Enabled = enable;
                             }
 
                             break;
@@ -68,25 +68,25 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     // With -1 the four streams are tried in the fixed order 0 to 3, each with its
                     // own count check. A stream lacking this id is skipped while the rest still
-                    // change, and PfwVuvwMPM is not consulted here.
-                    if (id < i3FVeygl1N.Filters_Count())
+                    // change, and _audioStreamCount is not consulted here.
+                    if (id < _audioEffects0.Filters_Count())
                     {
-                        i3FVeygl1N.Filters_Get(id).Enabled = enable;
+                        _audioEffects0.Filters_Get(id).Enabled = enable;
                     }
 
-                    if (id < VKoV6xpZsq.Filters_Count())
+                    if (id < _audioEffects1.Filters_Count())
                     {
-                        VKoV6xpZsq.Filters_Get(id).Enabled = enable;
+                        _audioEffects1.Filters_Get(id).Enabled = enable;
                     }
 
-                    if (id < S17VmJnHSo.Filters_Count())
+                    if (id < _audioEffects2.Filters_Count())
                     {
-                        S17VmJnHSo.Filters_Get(id).Enabled = enable;
+                        _audioEffects2.Filters_Get(id).Enabled = enable;
                     }
 
-                    if (id < edlVTG1TMw.Filters_Count())
+                    if (id < _audioEffects3.Filters_Count())
                     {
-                        edlVTG1TMw.Filters_Get(id).Enabled = enable;
+                        _audioEffects3.Filters_Get(id).Enabled = enable;
                     }
                 }
             }
@@ -110,39 +110,39 @@ namespace VisioForge.Controls.MediaPlayer
             // throws, the first stays, leaving that filter with the new size and the old flag.
             try
             {
-                if (streamIndex >= 0 && streamIndex < PfwVuvwMPM)
+                if (streamIndex >= 0 && streamIndex < _audioStreamCount)
                 {
                     switch (streamIndex)
                     {
                         case 0:
-                            if (id < i3FVeygl1N.Filters_Count())
+                            if (id < _audioEffects0.Filters_Count())
                             {
-                                i3FVeygl1N.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
-                                i3FVeygl1N.Filters_Get(id).Equalizer_Separate = separate;
+                                _audioEffects0.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
+                                _audioEffects0.Filters_Get(id).Equalizer_Separate = separate;
                             }
 
                             break;
                         case 1:
-                            if (id < VKoV6xpZsq.Filters_Count())
+                            if (id < _audioEffects1.Filters_Count())
                             {
-                                VKoV6xpZsq.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
-                                VKoV6xpZsq.Filters_Get(id).Equalizer_Separate = separate;
+                                _audioEffects1.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
+                                _audioEffects1.Filters_Get(id).Equalizer_Separate = separate;
                             }
 
                             break;
                         case 2:
-                            if (id < S17VmJnHSo.Filters_Count())
+                            if (id < _audioEffects2.Filters_Count())
                             {
-                                S17VmJnHSo.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
-                                S17VmJnHSo.Filters_Get(id).Equalizer_Separate = separate;
+                                _audioEffects2.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
+                                _audioEffects2.Filters_Get(id).Equalizer_Separate = separate;
                             }
 
                             break;
                         case 3:
-                            if (id < edlVTG1TMw.Filters_Count())
+                            if (id < _audioEffects3.Filters_Count())
                             {
-                                edlVTG1TMw.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
-                                edlVTG1TMw.Filters_Get(id).Equalizer_Separate = separate;
+                                _audioEffects3.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
+                                _audioEffects3.Filters_Get(id).Equalizer_Separate = separate;
                             }
 
                             break;
@@ -152,28 +152,28 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     // As with enabling, -1 walks the streams 0 to 3 in turn. A throw on an earlier
                     // stream leaves the later ones with their previous equalizer settings.
-                    if (id < i3FVeygl1N.Filters_Count())
+                    if (id < _audioEffects0.Filters_Count())
                     {
-                        i3FVeygl1N.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
-                        i3FVeygl1N.Filters_Get(id).Equalizer_Separate = separate;
+                        _audioEffects0.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
+                        _audioEffects0.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
-                    if (id < VKoV6xpZsq.Filters_Count())
+                    if (id < _audioEffects1.Filters_Count())
                     {
-                        VKoV6xpZsq.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
-                        VKoV6xpZsq.Filters_Get(id).Equalizer_Separate = separate;
+                        _audioEffects1.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
+                        _audioEffects1.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
-                    if (id < S17VmJnHSo.Filters_Count())
+                    if (id < _audioEffects2.Filters_Count())
                     {
-                        S17VmJnHSo.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
-                        S17VmJnHSo.Filters_Get(id).Equalizer_Separate = separate;
+                        _audioEffects2.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
+                        _audioEffects2.Filters_Get(id).Equalizer_Separate = separate;
                     }
 
-                    if (id < edlVTG1TMw.Filters_Count())
+                    if (id < _audioEffects3.Filters_Count())
                     {
-                        edlVTG1TMw.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
-                        edlVTG1TMw.Filters_Get(id).Equalizer_Separate = separate;
+                        _audioEffects3.Filters_Get(id).Equalizer_FFTSize = (VisioForge.MediaFramework.AudioEffects.DCFFTSize)fftSize;
+                        _audioEffects3.Filters_Get(id).Equalizer_Separate = separate;
                     }
                 }
             }
@@ -199,35 +199,35 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                if (streamIndex >= 0 && streamIndex < PfwVuvwMPM)
+                if (streamIndex >= 0 && streamIndex < _audioStreamCount)
                 {
                     switch (streamIndex)
                     {
                         case 0:
-                            if (id < i3FVeygl1N.Filters_Count())
+                            if (id < _audioEffects0.Filters_Count())
                             {
-                                result = i3FVeygl1N.Filters_Get(id).GetEqualizer_Band(index);
+                                result = _audioEffects0.Filters_Get(id).GetEqualizer_Band(index);
                             }
 
                             break;
                         case 1:
-                            if (id < VKoV6xpZsq.Filters_Count())
+                            if (id < _audioEffects1.Filters_Count())
                             {
-                                result = VKoV6xpZsq.Filters_Get(id).GetEqualizer_Band(index);
+                                result = _audioEffects1.Filters_Get(id).GetEqualizer_Band(index);
                             }
 
                             break;
                         case 2:
-                            if (id < S17VmJnHSo.Filters_Count())
+                            if (id < _audioEffects2.Filters_Count())
                             {
-                                result = S17VmJnHSo.Filters_Get(id).GetEqualizer_Band(index);
+                                result = _audioEffects2.Filters_Get(id).GetEqualizer_Band(index);
                             }
 
                             break;
                         case 3:
-                            if (id < edlVTG1TMw.Filters_Count())
+                            if (id < _audioEffects3.Filters_Count())
                             {
-                                result = edlVTG1TMw.Filters_Get(id).GetEqualizer_Band(index);
+                                result = _audioEffects3.Filters_Get(id).GetEqualizer_Band(index);
                             }
 
                             break;
@@ -238,24 +238,24 @@ namespace VisioForge.Controls.MediaPlayer
                     // The four checks run in order and each match overwrites result, so with -1
                     // the value comes from the last stream holding this id. For example, if
                     // streams 0 and 1 both hold it with bands 5 and 8, then 8 is returned.
-                    if (id < i3FVeygl1N.Filters_Count())
+                    if (id < _audioEffects0.Filters_Count())
                     {
-                        result = i3FVeygl1N.Filters_Get(id).GetEqualizer_Band(index);
+                        result = _audioEffects0.Filters_Get(id).GetEqualizer_Band(index);
                     }
 
-                    if (id < VKoV6xpZsq.Filters_Count())
+                    if (id < _audioEffects1.Filters_Count())
                     {
-                        result = VKoV6xpZsq.Filters_Get(id).GetEqualizer_Band(index);
+                        result = _audioEffects1.Filters_Get(id).GetEqualizer_Band(index);
                     }
 
-                    if (id < S17VmJnHSo.Filters_Count())
+                    if (id < _audioEffects2.Filters_Count())
                     {
-                        result = S17VmJnHSo.Filters_Get(id).GetEqualizer_Band(index);
+                        result = _audioEffects2.Filters_Get(id).GetEqualizer_Band(index);
                     }
 
-                    if (id < edlVTG1TMw.Filters_Count())
+                    if (id < _audioEffects3.Filters_Count())
                     {
-                        result = edlVTG1TMw.Filters_Get(id).GetEqualizer_Band(index);
+                        result = _audioEffects3.Filters_Get(id).GetEqualizer_Band(index);
                     }
                 }
             }
@@ -281,35 +281,35 @@ namespace VisioForge.Controls.MediaPlayer
             // Whatever that call throws ends in the catch below.
             try
             {
-                if (streamIndex >= 0 && streamIndex < PfwVuvwMPM)
+                if (streamIndex >= 0 && streamIndex < _audioStreamCount)
                 {
                     switch (streamIndex)
                     {
                         case 0:
-                            if (id < i3FVeygl1N.Filters_Count())
+                            if (id < _audioEffects0.Filters_Count())
                             {
-                                i3FVeygl1N.Filters_Get(id).SetEqualizer_Band(index, value);
+                                _audioEffects0.Filters_Get(id).SetEqualizer_Band(index, value);
                             }
 
                             break;
                         case 1:
-                            if (id < VKoV6xpZsq.Filters_Count())
+                            if (id < _audioEffects1.Filters_Count())
                             {
-                                VKoV6xpZsq.Filters_Get(id).SetEqualizer_Band(index, value);
+                                _audioEffects1.Filters_Get(id).SetEqualizer_Band(index, value);
                             }
 
                             break;
                         case 2:
-                            if (id < S17VmJnHSo.Filters_Count())
+                            if (id < _audioEffects2.Filters_Count())
                             {
-                                S17VmJnHSo.Filters_Get(id).SetEqualizer_Band(index, value);
+                                _audioEffects2.Filters_Get(id).SetEqualizer_Band(index, value);
                             }
 
                             break;
                         case 3:
-                            if (id < edlVTG1TMw.Filters_Count())
+                            if (id < _audioEffects3.Filters_Count())
                             {
-                                edlVTG1TMw.Filters_Get(id).SetEqualizer_Band(index, value);
+                                _audioEffects3.Filters_Get(id).SetEqualizer_Band(index, value);
                             }
 
                             break;
@@ -319,24 +319,24 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     // Every stream holding this id gets the same band value, in the order 0 to 3.
                     // An earlier throw leaves the later streams unchanged.
-                    if (id < i3FVeygl1N.Filters_Count())
+                    if (id < _audioEffects0.Filters_Count())
                     {
-                        i3FVeygl1N.Filters_Get(id).SetEqualizer_Band(index, value);
+                        _audioEffects0.Filters_Get(id).SetEqualizer_Band(index, value);
                     }
 
-                    if (id < VKoV6xpZsq.Filters_Count())
+                    if (id < _audioEffects1.Filters_Count())
                     {
-                        VKoV6xpZsq.Filters_Get(id).SetEqualizer_Band(index, value);
+                        _audioEffects1.Filters_Get(id).SetEqualizer_Band(index, value);
                     }
 
-                    if (id < S17VmJnHSo.Filters_Count())
+                    if (id < _audioEffects2.Filters_Count())
                     {
-                        S17VmJnHSo.Filters_Get(id).SetEqualizer_Band(index, value);
+                        _audioEffects2.Filters_Get(id).SetEqualizer_Band(index, value);
                     }
 
-                    if (id < edlVTG1TMw.Filters_Count())
+                    if (id < _audioEffects3.Filters_Count())
                     {
-                        edlVTG1TMw.Filters_Get(id).SetEqualizer_Band(index, value);
+                        _audioEffects3.Filters_Get(id).SetEqualizer_Band(index, value);
                     }
                 }
             }
@@ -354,9 +354,9 @@ namespace VisioForge.Controls.MediaPlayer
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<string> Audio_Effects_Equalizer_Presets()
         {
-            // The list is always taken from i3FVeygl1N, whatever stream is meant. Unlike the other
+            // The list is always taken from _audioEffects0, whatever stream is meant. Unlike the other
             // methods here, this call has no try block, so an exception reaches the caller.
-            return i3FVeygl1N.EqualizerPresets;
+            return _audioEffects0.EqualizerPresets;
         }
 
         /// <summary>
@@ -372,35 +372,35 @@ namespace VisioForge.Controls.MediaPlayer
             // the other settings, so the caller cannot tell whether the preset took effect.
             try
             {
-                if (streamIndex >= 0 && streamIndex < PfwVuvwMPM)
+                if (streamIndex >= 0 && streamIndex < _audioStreamCount)
                 {
                     switch (streamIndex)
                     {
                         case 0:
-                            if (id < i3FVeygl1N.Filters_Count())
+                            if (id < _audioEffects0.Filters_Count())
                             {
-                                i3FVeygl1N.Filters_Get(id).SetEqualizer_Preset(name);
+                                _audioEffects0.Filters_Get(id).SetEqualizer_Preset(name);
                             }
 
                             break;
                         case 1:
-                            if (id < VKoV6xpZsq.Filters_Count())
+                            if (id < _audioEffects1.Filters_Count())
                             {
-                                VKoV6xpZsq.Filters_Get(id).SetEqualizer_Preset(name);
+                                _audioEffects1.Filters_Get(id).SetEqualizer_Preset(name);
                             }
 
                             break;
                         case 2:
-                            if (id < S17VmJnHSo.Filters_Count())
+                            if (id < _audioEffects2.Filters_Count())
                             {
-                                S17VmJnHSo.Filters_Get(id).SetEqualizer_Preset(name);
+                                _audioEffects2.Filters_Get(id).SetEqualizer_Preset(name);
                             }
 
                             break;
                         case 3:
-                            if (id < edlVTG1TMw.Filters_Count())
+                            if (id < _audioEffects3.Filters_Count())
                             {
-                                edlVTG1TMw.Filters_Get(id).SetEqualizer_Preset(name);
+                                _audioEffects3.Filters_Get(id).SetEqualizer_Preset(name);
                             }
 
                             break;
@@ -410,24 +410,24 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     // With -1 the preset is applied to streams 0 to 3 in turn. A throw on one
                     // stream stops the rest, so the streams can end up on different presets.
-                    if (id < i3FVeygl1N.Filters_Count())
+                    if (id < _audioEffects0.Filters_Count())
                     {
-                        i3FVeygl1N.Filters_Get(id).SetEqualizer_Preset(name);
+                        _audioEffects0.Filters_Get(id).SetEqualizer_Preset(name);
                     }
 
-                    if (id < VKoV6xpZsq.Filters_Count())
+                    if (id < _audioEffects1.Filters_Count())
                     {
-                        VKoV6xpZsq.Filters_Get(id).SetEqualizer_Preset(name);
+                        _audioEffects1.Filters_Get(id).SetEqualizer_Preset(name);
                     }
 
-                    if (id < S17VmJnHSo.Filters_Count())
+                    if (id < _audioEffects2.Filters_Count())
                     {
-                        S17VmJnHSo.Filters_Get(id).SetEqualizer_Preset(name);
+                        _audioEffects2.Filters_Get(id).SetEqualizer_Preset(name);
                     }
 
-                    if (id < edlVTG1TMw.Filters_Count())
+                    if (id < _audioEffects3.Filters_Count())
                     {
-                        edlVTG1TMw.Filters_Get(id).SetEqualizer_Preset(name);
+                        _audioEffects3.Filters_Get(id).SetEqualizer_Preset(name);
                     }
                 }
             }

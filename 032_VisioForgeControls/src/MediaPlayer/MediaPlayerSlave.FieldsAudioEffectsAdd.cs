@@ -100,7 +100,7 @@ namespace VisioForge.Controls.MediaPlayer
 		private int intValue30;
 		private VFChromaColor chromaColor;
 		private byte[] byteBuffer3;
-		private List<Guid> customAudioEffectsFilters { get => q0Hp215V6J; set => q0Hp215V6J = value; }
+		private List<Guid> customAudioEffectsFilters { get => _customAudioEffectClsids; set => _customAudioEffectClsids = value; }
 		private AFMotionDetector afMotionDetector;
 		private IDvdControl2 dvdControl;
 		private IFilterGraph2 filterGraph;
@@ -154,12 +154,12 @@ namespace VisioForge.Controls.MediaPlayer
 		private MFPMotionDetector mfpMotionDetector;
 		private IntPtr nativePointer2;
 		private MFPVideoEffectsProcessor mfpVideoEffectsProcessor;
-		private DSAudioEffects audioEffects0 { get => i3FVeygl1N; set => i3FVeygl1N = value; }
-		private DSAudioEffects audioEffects1 { get => VKoV6xpZsq; set => VKoV6xpZsq = value; }
-		private DSAudioEffects audioEffects2 { get => S17VmJnHSo; set => S17VmJnHSo = value; }
-		private DSAudioEffects audioEffects3 { get => edlVTG1TMw; set => edlVTG1TMw = value; }
+		private DSAudioEffects audioEffects0 { get => _audioEffects0; set => _audioEffects0 = value; }
+		private DSAudioEffects audioEffects1 { get => _audioEffects1; set => _audioEffects1 = value; }
+		private DSAudioEffects audioEffects2 { get => _audioEffects2; set => _audioEffects2 = value; }
+		private DSAudioEffects audioEffects3 { get => _audioEffects3; set => _audioEffects3 = value; }
 		private DSInfTee infTee;
-		private int audioStreamsCount { get => PfwVuvwMPM; set => PfwVuvwMPM = value; }
+		private int audioStreamsCount { get => _audioStreamCount; set => _audioStreamCount = value; }
 		private List<DSScreen> screens;
 		private List<string> stringList4;
 		private VFEventWorker eventWorker;

@@ -118,7 +118,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     // The stored list itself is returned, not a copy, so changes made by a caller
                     // are seen by later callers.
-                    return JmXpt9r0KM;
+                    return _directShowFilterNames;
                 }
                 catch
                 {
@@ -313,7 +313,7 @@ namespace VisioForge.Controls.MediaPlayer
                             // The DVD position comes from a time code in whole seconds, so the
                             // result is always a multiple of 1000 ms; for example, 3723 s gives
                             // 3,723,000.
-                            res = DvdHMSFtoSec(PpopU4VoSv) * 1000;
+                            res = DvdHMSFtoSec(_dvdCurrentTime) * 1000;
                         }
                         else
                         {
@@ -406,7 +406,7 @@ namespace VisioForge.Controls.MediaPlayer
                     {
                         if (Source_Mode == VFMediaPlayerSource.FromDVD)
                         {
-                            res = DvdHMSFtoSec(PpopU4VoSv) * 1000;
+                            res = DvdHMSFtoSec(_dvdCurrentTime) * 1000;
                         }
                         else
                         {
@@ -504,12 +504,12 @@ namespace VisioForge.Controls.MediaPlayer
 
                     // The file name and length together act as the cache key. A file rewritten
                     // with the same name and the same length keeps the info from the earlier read.
-                    if (ztAVb61CPA != _sourceFilename || GbrV2qv0ix != fo.Length)
+                    if (_infoFilename != _sourceFilename || _infoFileSize != fo.Length)
                     {
                         // The key is stored before reading, so if ReadInfo throws, the next call
                         // with the same file skips the read.
-                        ztAVb61CPA = _sourceFilename;
-                        GbrV2qv0ix = fo.Length;
+                        _infoFilename = _sourceFilename;
+                        _infoFileSize = fo.Length;
                         _mediaInfo.Filename = _sourceFilename;
                         _mediaInfo.ReadFileInfo(encryptedFile, encryptionPassword, allowLibMediaInfoUsage);
                     }
@@ -542,15 +542,15 @@ namespace VisioForge.Controls.MediaPlayer
 
                     // The same name-and-length check as in Info_Read decides whether the DVD is
                     // read again.
-                    if ((ztAVb61CPA == _sourceFilename) && (GbrV2qv0ix == fo.Length))
+                    if ((_infoFilename == _sourceFilename) && (_infoFileSize == fo.Length))
                     {
                         isSrcFile = true;
                     }
 
                     if (!isSrcFile)
                     {
-                        ztAVb61CPA = _sourceFilename;
-                        GbrV2qv0ix = fo.Length;
+                        _infoFilename = _sourceFilename;
+                        _infoFileSize = fo.Length;
                         _mediaInfo.Filename = _sourceFilename;
                         _mediaInfo.ReadDVDInfo();
                     }

@@ -47,8 +47,8 @@ namespace VisioForge.Controls.MediaPlayer
             try
             {
                 // Every call, including the -1 broadcast, must pass this bound first. A
-                // streamIndex at or above PfwVuvwMPM changes nothing.
-                if (streamIndex < PfwVuvwMPM)
+                // streamIndex at or above _audioStreamCount changes nothing.
+                if (streamIndex < _audioStreamCount)
                 {
                     // Indices 0 to 3 each select one output, and a larger index matches no case
                     // and is ignored. Negative values other than -1 fall through both branches and
@@ -60,45 +60,45 @@ namespace VisioForge.Controls.MediaPlayer
                             case 0:
                                 // Only the upper bound of id is compared. An id at or past this
                                 // output's filter count skips the output without raising an error.
-                                if (id < i3FVeygl1N.Filters_Count())
+                                if (id < _audioEffects0.Filters_Count())
                                 {
                                     // Filters_Get is called again for each property, and the four
                                     // writes run in this order. If a later write throws, the
                                     // earlier ones on this filter are already applied.
-                                    i3FVeygl1N.Filters_Get(id).Flanger_Delay = delay;
-                                    i3FVeygl1N.Filters_Get(id).Flanger_Frequency = frequency;
-                                    i3FVeygl1N.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
-                                    i3FVeygl1N.Filters_Get(id).Flanger_Separate = separate;
+                                    _audioEffects0.Filters_Get(id).Flanger_Delay = delay;
+                                    _audioEffects0.Filters_Get(id).Flanger_Frequency = frequency;
+                                    _audioEffects0.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
+                                    _audioEffects0.Filters_Get(id).Flanger_Separate = separate;
                                 }
 
                                 break;
                             case 1:
-                                if (id < VKoV6xpZsq.Filters_Count())
+                                if (id < _audioEffects1.Filters_Count())
                                 {
-                                    VKoV6xpZsq.Filters_Get(id).Flanger_Delay = delay;
-                                    VKoV6xpZsq.Filters_Get(id).Flanger_Frequency = frequency;
-                                    VKoV6xpZsq.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
-                                    VKoV6xpZsq.Filters_Get(id).Flanger_Separate = separate;
+                                    _audioEffects1.Filters_Get(id).Flanger_Delay = delay;
+                                    _audioEffects1.Filters_Get(id).Flanger_Frequency = frequency;
+                                    _audioEffects1.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
+                                    _audioEffects1.Filters_Get(id).Flanger_Separate = separate;
                                 }
 
                                 break;
                             case 2:
-                                if (id < this.S17VmJnHSo.Filters_Count())
+                                if (id < this._audioEffects2.Filters_Count())
                                 {
-                                    S17VmJnHSo.Filters_Get(id).Flanger_Delay = delay;
-                                    S17VmJnHSo.Filters_Get(id).Flanger_Frequency = frequency;
-                                    S17VmJnHSo.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
-                                    S17VmJnHSo.Filters_Get(id).Flanger_Separate = separate;
+                                    _audioEffects2.Filters_Get(id).Flanger_Delay = delay;
+                                    _audioEffects2.Filters_Get(id).Flanger_Frequency = frequency;
+                                    _audioEffects2.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
+                                    _audioEffects2.Filters_Get(id).Flanger_Separate = separate;
                                 }
 
                                 break;
                             case 3:
-                                if (id < this.edlVTG1TMw.Filters_Count())
+                                if (id < this._audioEffects3.Filters_Count())
                                 {
-                                    edlVTG1TMw.Filters_Get(id).Flanger_Delay = delay;
-                                    edlVTG1TMw.Filters_Get(id).Flanger_Frequency = frequency;
-                                    edlVTG1TMw.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
-                                    edlVTG1TMw.Filters_Get(id).Flanger_Separate = separate;
+                                    _audioEffects3.Filters_Get(id).Flanger_Delay = delay;
+                                    _audioEffects3.Filters_Get(id).Flanger_Frequency = frequency;
+                                    _audioEffects3.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
+                                    _audioEffects3.Filters_Get(id).Flanger_Separate = separate;
                                 }
 
                                 break;
@@ -110,38 +110,38 @@ namespace VisioForge.Controls.MediaPlayer
                         // order. Each output is checked against its own filter count, so one with
                         // fewer filters is skipped while the rest still change. An exception on
                         // one output leaves the outputs after it unchanged.
-                        if (id < i3FVeygl1N.Filters_Count())
+                        if (id < _audioEffects0.Filters_Count())
                         {
                             // Delay and frequency are passed through exactly as given. No range
                             // check is made on them in this method.
-                            i3FVeygl1N.Filters_Get(id).Flanger_Delay = delay;
-                            i3FVeygl1N.Filters_Get(id).Flanger_Frequency = frequency;
-                            i3FVeygl1N.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
-                            i3FVeygl1N.Filters_Get(id).Flanger_Separate = separate;
+                            _audioEffects0.Filters_Get(id).Flanger_Delay = delay;
+                            _audioEffects0.Filters_Get(id).Flanger_Frequency = frequency;
+                            _audioEffects0.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
+                            _audioEffects0.Filters_Get(id).Flanger_Separate = separate;
                         }
 
-                        if (id < VKoV6xpZsq.Filters_Count())
+                        if (id < _audioEffects1.Filters_Count())
                         {
-                            VKoV6xpZsq.Filters_Get(id).Flanger_Delay = delay;
-                            VKoV6xpZsq.Filters_Get(id).Flanger_Frequency = frequency;
-                            VKoV6xpZsq.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
-                            VKoV6xpZsq.Filters_Get(id).Flanger_Separate = separate;
+                            _audioEffects1.Filters_Get(id).Flanger_Delay = delay;
+                            _audioEffects1.Filters_Get(id).Flanger_Frequency = frequency;
+                            _audioEffects1.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
+                            _audioEffects1.Filters_Get(id).Flanger_Separate = separate;
                         }
 
-                        if (id < this.S17VmJnHSo.Filters_Count())
+                        if (id < this._audioEffects2.Filters_Count())
                         {
-                            S17VmJnHSo.Filters_Get(id).Flanger_Delay = delay;
-                            S17VmJnHSo.Filters_Get(id).Flanger_Frequency = frequency;
-                            S17VmJnHSo.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
-                            S17VmJnHSo.Filters_Get(id).Flanger_Separate = separate;
+                            _audioEffects2.Filters_Get(id).Flanger_Delay = delay;
+                            _audioEffects2.Filters_Get(id).Flanger_Frequency = frequency;
+                            _audioEffects2.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
+                            _audioEffects2.Filters_Get(id).Flanger_Separate = separate;
                         }
 
-                        if (id < this.edlVTG1TMw.Filters_Count())
+                        if (id < this._audioEffects3.Filters_Count())
                         {
-                            edlVTG1TMw.Filters_Get(id).Flanger_Delay = delay;
-                            edlVTG1TMw.Filters_Get(id).Flanger_Frequency = frequency;
-                            edlVTG1TMw.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
-                            edlVTG1TMw.Filters_Get(id).Flanger_Separate = separate;
+                            _audioEffects3.Filters_Get(id).Flanger_Delay = delay;
+                            _audioEffects3.Filters_Get(id).Flanger_Frequency = frequency;
+                            _audioEffects3.Filters_Get(id).Flanger_PhaseInvert = phaseInvert;
+                            _audioEffects3.Filters_Get(id).Flanger_Separate = separate;
                         }
                     }
                 }
@@ -166,40 +166,40 @@ namespace VisioForge.Controls.MediaPlayer
             // each index ends up with the same outcome as in the flanger setter.
             try
             {
-                // A streamIndex at or above PfwVuvwMPM, including -1 when it fails this bound,
+                // A streamIndex at or above _audioStreamCount, including -1 when it fails this bound,
                 // leaves every output untouched.
-                if (streamIndex < PfwVuvwMPM)
+                if (streamIndex < _audioStreamCount)
                 {
                     // The outputs are updated in the order of cases 0 to 3, and each one is gated
                     // by its own filter count. An exception on one output stops the ones after it
                     // from being updated.
                     if (streamIndex == -1)
                     {
-                        if (id < i3FVeygl1N.Filters_Count())
+                        if (id < _audioEffects0.Filters_Count())
                         {
                             // cutOff is written as given, with no range check, and separate is
                             // written after it. A failure on the second write leaves the new
                             // cutoff in place.
-                            i3FVeygl1N.Filters_Get(id).HighPass_CutOff = cutOff;
-                            i3FVeygl1N.Filters_Get(id).HighPass_Separate = separate;
+                            _audioEffects0.Filters_Get(id).HighPass_CutOff = cutOff;
+                            _audioEffects0.Filters_Get(id).HighPass_Separate = separate;
                         }
 
-                        if (id < VKoV6xpZsq.Filters_Count())
+                        if (id < _audioEffects1.Filters_Count())
                         {
-                            VKoV6xpZsq.Filters_Get(id).HighPass_CutOff = cutOff;
-                            VKoV6xpZsq.Filters_Get(id).HighPass_Separate = separate;
+                            _audioEffects1.Filters_Get(id).HighPass_CutOff = cutOff;
+                            _audioEffects1.Filters_Get(id).HighPass_Separate = separate;
                         }
 
-                        if (id < this.S17VmJnHSo.Filters_Count())
+                        if (id < this._audioEffects2.Filters_Count())
                         {
-                            S17VmJnHSo.Filters_Get(id).HighPass_CutOff = cutOff;
-                            S17VmJnHSo.Filters_Get(id).HighPass_Separate = separate;
+                            _audioEffects2.Filters_Get(id).HighPass_CutOff = cutOff;
+                            _audioEffects2.Filters_Get(id).HighPass_Separate = separate;
                         }
 
-                        if (id < this.edlVTG1TMw.Filters_Count())
+                        if (id < this._audioEffects3.Filters_Count())
                         {
-                            edlVTG1TMw.Filters_Get(id).HighPass_CutOff = cutOff;
-                            edlVTG1TMw.Filters_Get(id).HighPass_Separate = separate;
+                            _audioEffects3.Filters_Get(id).HighPass_CutOff = cutOff;
+                            _audioEffects3.Filters_Get(id).HighPass_Separate = separate;
                         }
                     }
                     else
@@ -210,34 +210,34 @@ namespace VisioForge.Controls.MediaPlayer
                         {
                             case 0:
                                 // An id at or past this output's filter count is skipped silently.
-                                if (id < i3FVeygl1N.Filters_Count())
+                                if (id < _audioEffects0.Filters_Count())
                                 {
-                                    i3FVeygl1N.Filters_Get(id).HighPass_CutOff = cutOff;
-                                    i3FVeygl1N.Filters_Get(id).HighPass_Separate = separate;
+                                    _audioEffects0.Filters_Get(id).HighPass_CutOff = cutOff;
+                                    _audioEffects0.Filters_Get(id).HighPass_Separate = separate;
                                 }
 
                                 break;
                             case 1:
-                                if (id < VKoV6xpZsq.Filters_Count())
+                                if (id < _audioEffects1.Filters_Count())
                                 {
-                                    VKoV6xpZsq.Filters_Get(id).HighPass_CutOff = cutOff;
-                                    VKoV6xpZsq.Filters_Get(id).HighPass_Separate = separate;
+                                    _audioEffects1.Filters_Get(id).HighPass_CutOff = cutOff;
+                                    _audioEffects1.Filters_Get(id).HighPass_Separate = separate;
                                 }
 
                                 break;
                             case 2:
-                                if (id < this.S17VmJnHSo.Filters_Count())
+                                if (id < this._audioEffects2.Filters_Count())
                                 {
-                                    S17VmJnHSo.Filters_Get(id).HighPass_CutOff = cutOff;
-                                    S17VmJnHSo.Filters_Get(id).HighPass_Separate = separate;
+                                    _audioEffects2.Filters_Get(id).HighPass_CutOff = cutOff;
+                                    _audioEffects2.Filters_Get(id).HighPass_Separate = separate;
                                 }
 
                                 break;
                             case 3:
-                                if (id < this.edlVTG1TMw.Filters_Count())
+                                if (id < this._audioEffects3.Filters_Count())
                                 {
-                                    edlVTG1TMw.Filters_Get(id).HighPass_CutOff = cutOff;
-                                    edlVTG1TMw.Filters_Get(id).HighPass_Separate = separate;
+                                    _audioEffects3.Filters_Get(id).HighPass_CutOff = cutOff;
+                                    _audioEffects3.Filters_Get(id).HighPass_Separate = separate;
                                 }
 
                                 break;
@@ -266,39 +266,39 @@ namespace VisioForge.Controls.MediaPlayer
             try
             {
 
-                // A streamIndex at or above PfwVuvwMPM changes nothing, and that includes the -1
+                // A streamIndex at or above _audioStreamCount changes nothing, and that includes the -1
                 // broadcast.
-                if (streamIndex < PfwVuvwMPM)
+                if (streamIndex < _audioStreamCount)
                 {
                     // The outputs are written in the order of cases 0 to 3, each checked against
                     // its own filter count. An exception stops the remaining outputs from being
                     // updated.
                     if (streamIndex == -1)
                     {
-                        if (id < i3FVeygl1N.Filters_Count())
+                        if (id < _audioEffects0.Filters_Count())
                         {
                             // cutOff is not range-checked in this method, and it is written before
                             // separate.
-                            i3FVeygl1N.Filters_Get(id).LowPass_CutOff = cutOff;
-                            i3FVeygl1N.Filters_Get(id).LowPass_Separate = separate;
+                            _audioEffects0.Filters_Get(id).LowPass_CutOff = cutOff;
+                            _audioEffects0.Filters_Get(id).LowPass_Separate = separate;
                         }
 
-                        if (id < VKoV6xpZsq.Filters_Count())
+                        if (id < _audioEffects1.Filters_Count())
                         {
-                            VKoV6xpZsq.Filters_Get(id).LowPass_CutOff = cutOff;
-                            VKoV6xpZsq.Filters_Get(id).LowPass_Separate = separate;
+                            _audioEffects1.Filters_Get(id).LowPass_CutOff = cutOff;
+                            _audioEffects1.Filters_Get(id).LowPass_Separate = separate;
                         }
 
-                        if (id < this.S17VmJnHSo.Filters_Count())
+                        if (id < this._audioEffects2.Filters_Count())
                         {
-                            S17VmJnHSo.Filters_Get(id).LowPass_CutOff = cutOff;
-                            S17VmJnHSo.Filters_Get(id).LowPass_Separate = separate;
+                            _audioEffects2.Filters_Get(id).LowPass_CutOff = cutOff;
+                            _audioEffects2.Filters_Get(id).LowPass_Separate = separate;
                         }
 
-                        if (id < this.edlVTG1TMw.Filters_Count())
+                        if (id < this._audioEffects3.Filters_Count())
                         {
-                            edlVTG1TMw.Filters_Get(id).LowPass_CutOff = cutOff;
-                            edlVTG1TMw.Filters_Get(id).LowPass_Separate = separate;
+                            _audioEffects3.Filters_Get(id).LowPass_CutOff = cutOff;
+                            _audioEffects3.Filters_Get(id).LowPass_Separate = separate;
                         }
                     }
                     else
@@ -308,34 +308,34 @@ namespace VisioForge.Controls.MediaPlayer
                         switch (streamIndex)
                         {
                             case 0:
-                                if (id < i3FVeygl1N.Filters_Count())
+                                if (id < _audioEffects0.Filters_Count())
                                 {
-                                    i3FVeygl1N.Filters_Get(id).LowPass_CutOff = cutOff;
-                                    i3FVeygl1N.Filters_Get(id).LowPass_Separate = separate;
+                                    _audioEffects0.Filters_Get(id).LowPass_CutOff = cutOff;
+                                    _audioEffects0.Filters_Get(id).LowPass_Separate = separate;
                                 }
 
                                 break;
                             case 1:
-                                if (id < VKoV6xpZsq.Filters_Count())
+                                if (id < _audioEffects1.Filters_Count())
                                 {
-                                    VKoV6xpZsq.Filters_Get(id).LowPass_CutOff = cutOff;
-                                    VKoV6xpZsq.Filters_Get(id).LowPass_Separate = separate;
+                                    _audioEffects1.Filters_Get(id).LowPass_CutOff = cutOff;
+                                    _audioEffects1.Filters_Get(id).LowPass_Separate = separate;
                                 }
 
                                 break;
                             case 2:
-                                if (id < this.S17VmJnHSo.Filters_Count())
+                                if (id < this._audioEffects2.Filters_Count())
                                 {
-                                    S17VmJnHSo.Filters_Get(id).LowPass_CutOff = cutOff;
-                                    S17VmJnHSo.Filters_Get(id).LowPass_Separate = separate;
+                                    _audioEffects2.Filters_Get(id).LowPass_CutOff = cutOff;
+                                    _audioEffects2.Filters_Get(id).LowPass_Separate = separate;
                                 }
 
                                 break;
                             case 3:
-                                if (id < this.edlVTG1TMw.Filters_Count())
+                                if (id < this._audioEffects3.Filters_Count())
                                 {
-                                    edlVTG1TMw.Filters_Get(id).LowPass_CutOff = cutOff;
-                                    edlVTG1TMw.Filters_Get(id).LowPass_Separate = separate;
+                                    _audioEffects3.Filters_Get(id).LowPass_CutOff = cutOff;
+                                    _audioEffects3.Filters_Get(id).LowPass_Separate = separate;
                                 }
 
                                 break;
@@ -363,39 +363,39 @@ namespace VisioForge.Controls.MediaPlayer
             // swallowed with no signal to the caller.
             try
             {
-                // A streamIndex at or above PfwVuvwMPM changes nothing, and that includes the -1
+                // A streamIndex at or above _audioStreamCount changes nothing, and that includes the -1
                 // broadcast.
-                if (streamIndex < PfwVuvwMPM)
+                if (streamIndex < _audioStreamCount)
                 {
                     // The outputs are written in the order of cases 0 to 3, each checked against
                     // its own filter count. An exception stops the remaining outputs from being
                     // updated.
                     if (streamIndex == -1)
                     {
-                        if (id < i3FVeygl1N.Filters_Count())
+                        if (id < _audioEffects0.Filters_Count())
                         {
                             // The notch takes the same cutOff parameter as the pass filters and
                             // writes it unchecked, before separate.
-                            i3FVeygl1N.Filters_Get(id).Notch_CutOff = cutOff;
-                            i3FVeygl1N.Filters_Get(id).Notch_Separate = separate;
+                            _audioEffects0.Filters_Get(id).Notch_CutOff = cutOff;
+                            _audioEffects0.Filters_Get(id).Notch_Separate = separate;
                         }
 
-                        if (id < VKoV6xpZsq.Filters_Count())
+                        if (id < _audioEffects1.Filters_Count())
                         {
-                            VKoV6xpZsq.Filters_Get(id).Notch_CutOff = cutOff;
-                            VKoV6xpZsq.Filters_Get(id).Notch_Separate = separate;
+                            _audioEffects1.Filters_Get(id).Notch_CutOff = cutOff;
+                            _audioEffects1.Filters_Get(id).Notch_Separate = separate;
                         }
 
-                        if (id < this.S17VmJnHSo.Filters_Count())
+                        if (id < this._audioEffects2.Filters_Count())
                         {
-                            S17VmJnHSo.Filters_Get(id).Notch_CutOff = cutOff;
-                            S17VmJnHSo.Filters_Get(id).Notch_Separate = separate;
+                            _audioEffects2.Filters_Get(id).Notch_CutOff = cutOff;
+                            _audioEffects2.Filters_Get(id).Notch_Separate = separate;
                         }
 
-                        if (id < this.edlVTG1TMw.Filters_Count())
+                        if (id < this._audioEffects3.Filters_Count())
                         {
-                            edlVTG1TMw.Filters_Get(id).Notch_CutOff = cutOff;
-                            edlVTG1TMw.Filters_Get(id).Notch_Separate = separate;
+                            _audioEffects3.Filters_Get(id).Notch_CutOff = cutOff;
+                            _audioEffects3.Filters_Get(id).Notch_Separate = separate;
                         }
                     }
                     else
@@ -405,34 +405,34 @@ namespace VisioForge.Controls.MediaPlayer
                         switch (streamIndex)
                         {
                             case 0:
-                                if (id < i3FVeygl1N.Filters_Count())
+                                if (id < _audioEffects0.Filters_Count())
                                 {
-                                    i3FVeygl1N.Filters_Get(id).Notch_CutOff = cutOff;
-                                    i3FVeygl1N.Filters_Get(id).Notch_Separate = separate;
+                                    _audioEffects0.Filters_Get(id).Notch_CutOff = cutOff;
+                                    _audioEffects0.Filters_Get(id).Notch_Separate = separate;
                                 }
 
                                 break;
                             case 1:
-                                if (id < VKoV6xpZsq.Filters_Count())
+                                if (id < _audioEffects1.Filters_Count())
                                 {
-                                    VKoV6xpZsq.Filters_Get(id).Notch_CutOff = cutOff;
-                                    VKoV6xpZsq.Filters_Get(id).Notch_Separate = separate;
+                                    _audioEffects1.Filters_Get(id).Notch_CutOff = cutOff;
+                                    _audioEffects1.Filters_Get(id).Notch_Separate = separate;
                                 }
 
                                 break;
                             case 2:
-                                if (id < this.S17VmJnHSo.Filters_Count())
+                                if (id < this._audioEffects2.Filters_Count())
                                 {
-                                    S17VmJnHSo.Filters_Get(id).Notch_CutOff = cutOff;
-                                    S17VmJnHSo.Filters_Get(id).Notch_Separate = separate;
+                                    _audioEffects2.Filters_Get(id).Notch_CutOff = cutOff;
+                                    _audioEffects2.Filters_Get(id).Notch_Separate = separate;
                                 }
 
                                 break;
                             case 3:
-                                if (id < this.edlVTG1TMw.Filters_Count())
+                                if (id < this._audioEffects3.Filters_Count())
                                 {
-                                    edlVTG1TMw.Filters_Get(id).Notch_CutOff = cutOff;
-                                    edlVTG1TMw.Filters_Get(id).Notch_Separate = separate;
+                                    _audioEffects3.Filters_Get(id).Notch_CutOff = cutOff;
+                                    _audioEffects3.Filters_Get(id).Notch_Separate = separate;
                                 }
 
                                 break;

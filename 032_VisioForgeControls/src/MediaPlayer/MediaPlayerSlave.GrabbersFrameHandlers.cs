@@ -151,14 +151,14 @@ namespace VisioForge.Controls.MediaPlayer
                     return;
                 }
 
-                vBdpKDOa0a = width;
-                R2dpxYYg7m = height;
-                oeDpZKJAnL = PixelFormat.Format24bppRgb;
+                _lastFrameWidth = width;
+                _lastFrameHeight = height;
+                _lastFramePixelFormat = PixelFormat.Format24bppRgb;
                 frameNumber++;
 
                 if (Video_Effects_Enabled && mfpVideoEffectsProcessor != null)
                 {
-                    foreach (var effect in r5jpgpIKDn.ToArray())
+                    foreach (var effect in _videoEffectList.ToArray())
                     {
                         if (effect.Enabled)
                         {
@@ -190,18 +190,18 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                 }
 
-                if (twKpFTbFYB == null || twKpFTbFYB.Length != bufferLen)
+                if (_lastFrameBuffer == null || _lastFrameBuffer.Length != bufferLen)
                 {
-                    twKpFTbFYB = new byte[bufferLen];
+                    _lastFrameBuffer = new byte[bufferLen];
                 }
 
-                Marshal.Copy(buffer, twKpFTbFYB, 0, bufferLen);
+                Marshal.Copy(buffer, _lastFrameBuffer, 0, bufferLen);
 
                 if (_onVideoFrameBuffer != null)
                 {
                     bool updateData = false;
                     long timeMs = (long)(time * 1000);
-                    _onVideoFrameBuffer(this, new VideoFrameBufferEventArgs(buffer, bufferLen, width, height, bufferLen / height, RAWImageColorSpace.RGB24, YdfpLSs5Qe, timeMs, timeMs, ref updateData, VFVideoStreamType.Unknown));
+                    _onVideoFrameBuffer(this, new VideoFrameBufferEventArgs(buffer, bufferLen, width, height, bufferLen / height, RAWImageColorSpace.RGB24, _frameRate, timeMs, timeMs, ref updateData, VFVideoStreamType.Unknown));
                 }
             }
             catch (Exception ex)

@@ -62,7 +62,7 @@ namespace VisioForge.Controls.MediaPlayer
                 LogManager.Configuration = config;
 
                 // This flag is set only when the configuration was applied without an exception.
-                this.wKfV0yBefN = true;
+                this._loggingConfigured = true;
             }
             catch
             {
@@ -87,7 +87,7 @@ namespace VisioForge.Controls.MediaPlayer
             // from whatever Debug_Mode holds at this point.
             this.InitNLog();
 
-            this.q0Hp215V6J = new List<Guid>();
+            this._customAudioEffectClsids = new List<Guid>();
             this.Video_Stream_Index = 0;
             this.Video_Renderer = VFVideoRendererInternal.VideoRenderer;
             this.Video_Renderer_Stretch = false;
@@ -136,24 +136,24 @@ namespace VisioForge.Controls.MediaPlayer
 
                 // The first field of each pair is a stream balance that Audio_Balance_Get reads
                 // for indices 0 to 7, so every stream starts at balance 0.
-                this.uXMp5EIJ4G = 0;
-                this.EvLpaHiko7 = 700;
-                this.p10pVECjvA = 0;
-                this.x3QppMJA5T = 700;
-                this.wZwpNo0U9n = 0;
-                this.V1Rp3Pxh6Y = 700;
-                this.kR8pdeg0SI = 0;
-                this.a6GpDnUOH9 = 700;
-                this.MpTpIBARXh = 0;
-                this.sdfpWK4uwj = 700;
-                this.nWLpYiE1P7 = 0;
-                this.DYGpGjFYXA = 700;
+                this._audioBalance0 = 0;
+                this._audioVolume0 = 700;
+                this._audioBalance1 = 0;
+                this._audioVolume1 = 700;
+                this._audioBalance2 = 0;
+                this._audioVolume2 = 700;
+                this._audioBalance3 = 0;
+                this._audioVolume3 = 700;
+                this._audioBalance4 = 0;
+                this._audioVolume4 = 700;
+                this._audioBalance5 = 0;
+                this._audioVolume5 = 700;
 
-                this.uHbpjcJLKR = 0;
-                this.s1dpEJkLBm = 700;
+                this._audioBalance6 = 0;
+                this._audioVolume6 = 700;
 
-                this.RAGpX8YwqT = 0;
-                this.F6MpPoktS7 = 700;
+                this._audioBalance7 = 0;
+                this._audioVolume7 = 700;
 
                 this.Video_Renderer_Aspect_Ratio_Override = false;
                 this.Video_Renderer_Aspect_Ratio_X = 16;
@@ -167,37 +167,37 @@ namespace VisioForge.Controls.MediaPlayer
                 this.Audio_Play = true;
                 this.Video_Effects_Enabled = false;
 
-                this.ztAVb61CPA = string.Empty;
-                this.GbrV2qv0ix = 0;
+                this._infoFilename = string.Empty;
+                this._infoFileSize = 0;
                 this.Source_Stream_AudioPresent = true;
                 this.Source_Stream_VideoPresent = true;
 
                 // These collections are created before the device enumeration below, so they exist
                 // even if that enumeration throws and the exception is swallowed.
-                this.BAp5zh9o6L = new List<string>();   
-                this.r5jpgpIKDn = new List<VFMFPVideoEffect>();
-                this.uR6p9x6hwO = new List<VFOSDLayer>();
-                this.edm5iNBPry = new List<string>();
-                this.JmXpt9r0KM = new List<string>();
+                this._audioOutputDeviceNames = new List<string>();   
+                this._videoEffectList = new List<VFMFPVideoEffect>();
+                this._osdLayerList = new List<VFOSDLayer>();
+                this._additionalAudioFiles = new List<string>();
+                this._directShowFilterNames = new List<string>();
 
                 this._multiScreens = new List<DSScreen>();
-                this.AKXVQ4qyr1 = new List<string>();
+                this._deinterlaceModes = new List<string>();
 
                 this._videoStreamsMaps = new List<MultipleVideoStreamsMap>();
 
-                this.i3FVeygl1N = new DSAudioEffects();
-                this.VKoV6xpZsq = new DSAudioEffects();
-                this.S17VmJnHSo = new DSAudioEffects();
-                this.edlVTG1TMw = new DSAudioEffects();
+                this._audioEffects0 = new DSAudioEffects();
+                this._audioEffects1 = new DSAudioEffects();
+                this._audioEffects2 = new DSAudioEffects();
+                this._audioEffects3 = new DSAudioEffects();
 
                 this.wssVK4IsIZ = 1;
 
                 // If enumeration fails, the name list stays empty or partly filled, and
                 // Audio_OutputDevices returns only what was added.
-                this.BlWpouqPwK = DsDevice.GetDevicesOfCat(FilterCategory.AudioRendererCategory, true); 
-                foreach (DsDevice dev in this.BlWpouqPwK)
+                this._audioRendererDevices = DsDevice.GetDevicesOfCat(FilterCategory.AudioRendererCategory, true); 
+                foreach (DsDevice dev in this._audioRendererDevices)
                 {
-                    this.BAp5zh9o6L.Add(dev.Name);
+                    this._audioOutputDeviceNames.Add(dev.Name);
                 }
             }
             catch
@@ -230,11 +230,11 @@ namespace VisioForge.Controls.MediaPlayer
             // rest from being released.
             try
             {
-                if (this.i3FVeygl1N != null)
+                if (this._audioEffects0 != null)
                 {
-                    this.i3FVeygl1N.Dispose();
+                    this._audioEffects0.Dispose();
                     // Setting the field to null makes a second Dispose call skip this object.
-                    this.i3FVeygl1N = null;
+                    this._audioEffects0 = null;
                 }
             }
             catch
@@ -243,10 +243,10 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                if (this.VKoV6xpZsq != null)
+                if (this._audioEffects1 != null)
                 {
-                    VKoV6xpZsq.Dispose();
-                    this.VKoV6xpZsq = null;
+                    _audioEffects1.Dispose();
+                    this._audioEffects1 = null;
                 }
             }
             catch
@@ -255,10 +255,10 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                if (this.S17VmJnHSo != null)
+                if (this._audioEffects2 != null)
                 {
-                    S17VmJnHSo.Dispose();
-                    this.S17VmJnHSo = null;
+                    _audioEffects2.Dispose();
+                    this._audioEffects2 = null;
                 }
             }
             catch
@@ -267,10 +267,10 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                if (this.edlVTG1TMw != null)
+                if (this._audioEffects3 != null)
                 {
-                    edlVTG1TMw.Dispose();
-                    this.edlVTG1TMw = null;
+                    _audioEffects3.Dispose();
+                    this._audioEffects3 = null;
                 }
             }
             catch
@@ -279,10 +279,10 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                if (this.XExphLX49m != null)
+                if (this._lastFrameBitmap != null)
                 {
-                    XExphLX49m.Dispose();
-                    this.XExphLX49m = null;
+                    _lastFrameBitmap.Dispose();
+                    this._lastFrameBitmap = null;
                 }
             }
             catch
@@ -312,7 +312,7 @@ namespace VisioForge.Controls.MediaPlayer
             try
             {
                 // Null, empty and duplicate names are all kept, in the order they were added.
-                edm5iNBPry.Add(filename);
+                _additionalAudioFiles.Add(filename);
             }
             catch
             {
@@ -327,7 +327,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                edm5iNBPry.Clear();
+                _additionalAudioFiles.Clear();
             }
             catch
             {
@@ -343,7 +343,7 @@ namespace VisioForge.Controls.MediaPlayer
             try
             {
                 // Returns 0 if the list has not been created yet, since the exception is caught.
-                return edm5iNBPry.Count;
+                return _additionalAudioFiles.Count;
             }
             catch
             {
@@ -370,28 +370,28 @@ namespace VisioForge.Controls.MediaPlayer
                 switch (streamIndex)
                 {
                     case 0:
-                        balance = this.uXMp5EIJ4G;
+                        balance = this._audioBalance0;
                         break;
                     case 1:
-                        balance = this.p10pVECjvA;
+                        balance = this._audioBalance1;
                         break;
                     case 2:
-                        balance = this.wZwpNo0U9n;
+                        balance = this._audioBalance2;
                         break;
                     case 3:
-                        balance = this.kR8pdeg0SI;
+                        balance = this._audioBalance3;
                         break;
                     case 4:
-                        balance = this.MpTpIBARXh;
+                        balance = this._audioBalance4;
                         break;
                     case 5:
-                        balance = this.nWLpYiE1P7;
+                        balance = this._audioBalance5;
                         break;
                     case 6:
-                        balance = this.uHbpjcJLKR;
+                        balance = this._audioBalance6;
                         break;
                     case 7:
-                        balance = this.RAGpX8YwqT;
+                        balance = this._audioBalance7;
                         break;
                 }
             }
@@ -425,7 +425,7 @@ namespace VisioForge.Controls.MediaPlayer
                         {
                             // The raw balance is stored, not the converted value passed to
                             // put_Balance, so a later get returns exactly what the caller set.
-                            this.uXMp5EIJ4G = balance;
+                            this._audioBalance0 = balance;
                             this._audioRendererBasicAudio1.put_Balance(ClampAndScale(balance));
                         }
 
@@ -433,7 +433,7 @@ namespace VisioForge.Controls.MediaPlayer
                     case 1:
                         if (this._audioRendererBasicAudio2 != null)
                         {
-                            this.p10pVECjvA = balance; 
+                            this._audioBalance1 = balance; 
                             this._audioRendererBasicAudio2.put_Balance(ClampAndScale(balance));
                         }
 
@@ -441,7 +441,7 @@ namespace VisioForge.Controls.MediaPlayer
                     case 2:
                         if (this._audioRendererBasicAudio3 != null)
                         {
-                            this.wZwpNo0U9n = balance; 
+                            this._audioBalance2 = balance; 
                             this._audioRendererBasicAudio3.put_Balance(ClampAndScale(balance));
                         }
 
@@ -449,7 +449,7 @@ namespace VisioForge.Controls.MediaPlayer
                     case 3:
                         if (this._audioRendererBasicAudio4 != null)
                         {
-                            this.kR8pdeg0SI = balance; 
+                            this._audioBalance3 = balance; 
                             this._audioRendererBasicAudio4.put_Balance(ClampAndScale(balance));
                         }
 
@@ -474,13 +474,13 @@ namespace VisioForge.Controls.MediaPlayer
                 // stored device names.
                 List<string> arrReturn = new List<string>();
 
-                for (int i = 0; i < this.BAp5zh9o6L.Count; i++)
+                for (int i = 0; i < this._audioOutputDeviceNames.Count; i++)
                 {
                     // Names containing "<ignore>" are left out. The match is ordinal, so it is
                     // case-sensitive.
-                    if (this.BAp5zh9o6L[i].IndexOf("<ignore>", StringComparison.Ordinal) == -1)
+                    if (this._audioOutputDeviceNames[i].IndexOf("<ignore>", StringComparison.Ordinal) == -1)
                     {
-                        arrReturn.Add(this.BAp5zh9o6L[i]);
+                        arrReturn.Add(this._audioOutputDeviceNames[i]);
                     }
                 }
 

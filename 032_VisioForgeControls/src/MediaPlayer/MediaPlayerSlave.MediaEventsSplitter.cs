@@ -127,13 +127,13 @@ namespace VisioForge.Controls.MediaPlayer
                     break;
                 case EventCode.DvdTitleChange:
                     {
-                        this.xdhpSYCTsF = e.Param1.ToInt32();
+                        this._dvdCurrentTitle = e.Param1.ToInt32();
 
                         // The title number is 1-based, while DVD_Fill_Title_Info takes a 0-based
                         // index. Zero means no title, and the source size is reset to 0x0.
-                        if (this.xdhpSYCTsF > 0)
+                        if (this._dvdCurrentTitle > 0)
                         {
-                            this._mediaInfo.DVD_Fill_Title_Info(this.xdhpSYCTsF - 1);
+                            this._mediaInfo.DVD_Fill_Title_Info(this._dvdCurrentTitle - 1);
                             this._videowidth = _mediaInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
                             this._videoheight = _mediaInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
                         }
@@ -152,13 +152,13 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                 case EventCode.DvdChapterStart:
                     {
-                        this.pAZpRjaiUc = e.Param1.ToInt32();
+                        this._dvdCurrentChapter = e.Param1.ToInt32();
 
                         // A chapter start reuses the title number stored by the last title change
                         // event to refresh the source size.
-                        if (this.xdhpSYCTsF > 0)
+                        if (this._dvdCurrentTitle > 0)
                         {
-                            this._mediaInfo.DVD_Fill_Title_Info(this.xdhpSYCTsF - 1);
+                            this._mediaInfo.DVD_Fill_Title_Info(this._dvdCurrentTitle - 1);
                             this._videowidth = _mediaInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
                             this._videoheight = _mediaInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
                         }
@@ -186,11 +186,11 @@ namespace VisioForge.Controls.MediaPlayer
                         currenttime.bMinutes = tc[1];
                         currenttime.bSeconds = tc[2];
                         currenttime.bFrames = tc[3];
-                        this.PpopU4VoSv = currenttime;
+                        this._dvdCurrentTime = currenttime;
 
-                        if (this.xdhpSYCTsF > 0)
+                        if (this._dvdCurrentTitle > 0)
                         {
-                            this._mediaInfo.DVD_Fill_Title_Info(this.xdhpSYCTsF - 1);
+                            this._mediaInfo.DVD_Fill_Title_Info(this._dvdCurrentTitle - 1);
                             this._videowidth = _mediaInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionX;
                             this._videoheight = _mediaInfo.DVD_Title_MainAttributes_VideoAttributes_SourceResolutionY;
                         }

@@ -82,9 +82,9 @@ namespace VisioForge.Controls.MediaPlayer
 
                 _sourceOutputFilter = _sourceBaseFilter;
 
-                DJH5tWwjCV = Source_Stream_AudioPresent;
+                _hasAudio = Source_Stream_AudioPresent;
 
-                vJsp6eOZiA = Source_Stream_VideoPresent;
+                _hasVideo = Source_Stream_VideoPresent;
 
                 return true;
             }
@@ -128,9 +128,9 @@ namespace VisioForge.Controls.MediaPlayer
 
                     _sourceOutputFilter = _sourceBaseFilter;
 
-                    DJH5tWwjCV = Source_Stream_AudioPresent;
+                    _hasAudio = Source_Stream_AudioPresent;
 
-                    vJsp6eOZiA = Source_Stream_VideoPresent;
+                    _hasVideo = Source_Stream_VideoPresent;
                 }
                 else
                 {
@@ -183,7 +183,7 @@ namespace VisioForge.Controls.MediaPlayer
         }
 
         /// <summary>
-        /// Adds up to PfwVuvwMPM effect filters, at most four. Each slot fails on its own: an error
+        /// Adds up to _audioStreamCount effect filters, at most four. Each slot fails on its own: an error
         /// is logged and the next slot is still tried.
         /// </summary>
         private void AddAudioEffects()
@@ -209,95 +209,95 @@ namespace VisioForge.Controls.MediaPlayer
             }
             else
             {
-                renderCount = PfwVuvwMPM;
+                renderCount = _audioStreamCount;
             }
 
-            if (PfwVuvwMPM > 0)
+            if (_audioStreamCount > 0)
             {
-                i3FVeygl1N.Name = "Audio Effects 1";
+                _audioEffects0.Name = "Audio Effects 1";
 
                 Guid effectguid;
                 // A slot with no configured CLSID falls back to the default effect CLSID. The same
                 // default is used for all four slots.
-                if (q0Hp215V6J.Count > 0) { effectguid = q0Hp215V6J[0]; }
+                if (_customAudioEffectClsids.Count > 0) { effectguid = _customAudioEffectClsids[0]; }
                 else { effectguid = new Guid("E90165B8-8E1C-4c96-AC89-266A20BB3EBD"); }
 
-                if (!i3FVeygl1N.InitCLSID(_playerGraph, effectguid))
+                if (!_audioEffects0.InitCLSID(_playerGraph, effectguid))
                 {
                     wqnV83rjyv.Error(ufAgUgn5HewQWrUqswb());
                 }
-                else if (i3FVeygl1N.InitIntf())
+                else if (_audioEffects0.InitIntf())
                 {
-                    i3FVeygl1N.Filters_Fill();
+                    _audioEffects0.Filters_Fill();
                     if (renderCount > 0)
                     {
-                        _captureBuilder.RenderStream(null, MediaType.Audio, _sourceBaseFilter, null, i3FVeygl1N.Filter);
+                        _captureBuilder.RenderStream(null, MediaType.Audio, _sourceBaseFilter, null, _audioEffects0.Filter);
                     }
                 }
             }
 
-            if (PfwVuvwMPM > 1)
+            if (_audioStreamCount > 1)
             {
-                VKoV6xpZsq.Name = "Audio Effects 2";
+                _audioEffects1.Name = "Audio Effects 2";
 
                 Guid effectguid2;
-                if (q0Hp215V6J.Count > 1) { effectguid2 = q0Hp215V6J[1]; }
+                if (_customAudioEffectClsids.Count > 1) { effectguid2 = _customAudioEffectClsids[1]; }
                 else { effectguid2 = new Guid("E90165B8-8E1C-4c96-AC89-266A20BB3EBD"); }
 
-                if (!VKoV6xpZsq.InitCLSID(_playerGraph, effectguid2))
+                if (!_audioEffects1.InitCLSID(_playerGraph, effectguid2))
                 {
                     wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.r9wfoLnY4M());
                 }
-                else if (VKoV6xpZsq.InitIntf())
+                else if (_audioEffects1.InitIntf())
                 {
-                    VKoV6xpZsq.Filters_Fill();
+                    _audioEffects1.Filters_Fill();
                     if (renderCount > 1)
                     {
-                        _captureBuilder.RenderStream(null, MediaType.Audio, _sourceBaseFilter, null, VKoV6xpZsq.Filter);
+                        _captureBuilder.RenderStream(null, MediaType.Audio, _sourceBaseFilter, null, _audioEffects1.Filter);
                     }
                 }
             }
 
-            if (PfwVuvwMPM > 2)
+            if (_audioStreamCount > 2)
             {
-                S17VmJnHSo.Name = "Audio Effects 3";
+                _audioEffects2.Name = "Audio Effects 3";
 
                 Guid effectguid3;
-                if (q0Hp215V6J.Count > 2) { effectguid3 = q0Hp215V6J[2]; }
+                if (_customAudioEffectClsids.Count > 2) { effectguid3 = _customAudioEffectClsids[2]; }
                 else { effectguid3 = new Guid("E90165B8-8E1C-4c96-AC89-266A20BB3EBD"); }
 
-                if (!S17VmJnHSo.InitCLSID(_playerGraph, effectguid3))
+                if (!_audioEffects2.InitCLSID(_playerGraph, effectguid3))
                 {
                     wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.r9wfoLnY4M());
                 }
-                else if (S17VmJnHSo.InitIntf())
+                else if (_audioEffects2.InitIntf())
                 {
-                    S17VmJnHSo.Filters_Fill();
+                    _audioEffects2.Filters_Fill();
                     if (renderCount > 2)
                     {
-                        _captureBuilder.RenderStream(null, MediaType.Audio, _sourceBaseFilter, null, S17VmJnHSo.Filter);
+                        _captureBuilder.RenderStream(null, MediaType.Audio, _sourceBaseFilter, null, _audioEffects2.Filter);
                     }
                 }
             }
 
-            if (PfwVuvwMPM > 3)
+            if (_audioStreamCount > 3)
             {
-                edlVTG1TMw.Name = "Audio Effects 4";
+                _audioEffects3.Name = "Audio Effects 4";
 
                 Guid effectguid4;
-                if (q0Hp215V6J.Count > 3) { effectguid4 = q0Hp215V6J[3]; }
+                if (_customAudioEffectClsids.Count > 3) { effectguid4 = _customAudioEffectClsids[3]; }
                 else { effectguid4 = new Guid("E90165B8-8E1C-4c96-AC89-266A20BB3EBD"); }
 
-                if (!edlVTG1TMw.InitCLSID(_playerGraph, effectguid4))
+                if (!_audioEffects3.InitCLSID(_playerGraph, effectguid4))
                 {
                     wqnV83rjyv.Error(ufAgUgn5HewQWrUqswb());
                 }
-                else if (edlVTG1TMw.InitIntf())
+                else if (_audioEffects3.InitIntf())
                 {
-                    edlVTG1TMw.Filters_Fill();
+                    _audioEffects3.Filters_Fill();
                     if (renderCount > 3)
                     {
-                        _captureBuilder.RenderStream(null, MediaType.Audio, _sourceBaseFilter, null, edlVTG1TMw.Filter);
+                        _captureBuilder.RenderStream(null, MediaType.Audio, _sourceBaseFilter, null, _audioEffects3.Filter);
                     }
                 }
             }

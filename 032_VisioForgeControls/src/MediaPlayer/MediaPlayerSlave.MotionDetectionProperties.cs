@@ -792,7 +792,7 @@ namespace VisioForge.Controls.MediaPlayer
             // its caller.
             try
             {
-                Global.MyListClear(r5jpgpIKDn);
+                Global.MyListClear(_videoEffectList);
             }
             catch (Exception ex)
             {

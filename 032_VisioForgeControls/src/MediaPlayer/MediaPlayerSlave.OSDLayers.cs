@@ -170,7 +170,7 @@ namespace VisioForge.Controls.MediaPlayer
 				_hostControl.Width = width;
 				_hostControl.Height = height;
 
-				VFOSDLayer layer = uR6p9x6hwO[id];
+				VFOSDLayer layer = _osdLayerList[id];
 
 				// The surface is created once per layer at the control size of that moment. Later
 				// size changes do not recreate it.
@@ -269,7 +269,7 @@ namespace VisioForge.Controls.MediaPlayer
 		{
 			// The list is emptied before the renderer call, so the layers are gone even if the
 			// mixer call fails.
-			uR6p9x6hwO.Clear();
+			_osdLayerList.Clear();
 
 			try
 			{
@@ -336,7 +336,7 @@ namespace VisioForge.Controls.MediaPlayer
 				layer.Height = height;
 
 				// The new layer's id is the list count before this call.
-				uR6p9x6hwO.Add(layer);
+				_osdLayerList.Add(layer);
 			}
 			catch
 			{
@@ -351,7 +351,7 @@ namespace VisioForge.Controls.MediaPlayer
 			try
 			{
 				// Ids are list positions, so removing a layer shifts every later id down by one.
-				uR6p9x6hwO.RemoveAt(id);
+				_osdLayerList.RemoveAt(id);
 				int hr;
 				var bitmap = new VMR9AlphaBitmap();
 				try
@@ -451,7 +451,7 @@ namespace VisioForge.Controls.MediaPlayer
 		{
 			try
 			{
-				VFOSDLayer layer = uR6p9x6hwO[id];
+				VFOSDLayer layer = _osdLayerList[id];
 
 				Bitmap LogoBitmap = new Bitmap(filename);
 				System.Drawing.Rectangle destRect = new System.Drawing.Rectangle();
@@ -524,7 +524,7 @@ namespace VisioForge.Controls.MediaPlayer
 		{
 			try
 			{
-				VFOSDLayer layer = uR6p9x6hwO[id];
+				VFOSDLayer layer = _osdLayerList[id];
 
 				PointF pnt = new PointF(left, top);
 				SolidBrush brush = new SolidBrush(color);

@@ -107,12 +107,12 @@ namespace VisioForge.Controls.MediaPlayer
                 VFPinList pins = new VFPinList(_sourceOutputFilter);
                 // The counter is reset before counting, so a previous open does not add to it. It
                 // feeds the audio check at the end of the method.
-                PfwVuvwMPM = 0;
+                _audioStreamCount = 0;
                 for (int i = 0; i < pins.Count(); i++)
                 {
                     if (DSHelper.PinHaveThisType(pins[i], DirectShowLib.MediaType.Audio))
                     {
-                        PfwVuvwMPM++;
+                        _audioStreamCount++;
                     }
                 }
 
@@ -248,7 +248,7 @@ namespace VisioForge.Controls.MediaPlayer
                 IPin Pin = DSHelper.GetFreePinByMediaType(_sourceBaseFilter, PinDirection.Output, DirectShowLib.MediaType.Video);
                 if (Pin != null)
                 {
-                    vJsp6eOZiA = true;
+                    _hasVideo = true;
                     Marshal.ReleaseComObject(Pin);
                     Pin = null;
                 }
@@ -256,13 +256,13 @@ namespace VisioForge.Controls.MediaPlayer
                 Pin = DSHelper.GetFreePinByMediaType(_sourceBaseFilter, PinDirection.Output, DirectShowLib.MediaType.Audio);
                 if (Pin != null)
                 {
-                    DJH5tWwjCV = true;
+                    _hasAudio = true;
                     Marshal.ReleaseComObject(Pin);
                     Pin = null;
                 }
 
                 // This is only logged; the method still continues and returns true.
-                if (!vJsp6eOZiA && !DJH5tWwjCV)
+                if (!_hasVideo && !_hasAudio)
                 {
                     wqnV83rjyv.Error("Unable to open source file (2)");
                 }
@@ -270,9 +270,9 @@ namespace VisioForge.Controls.MediaPlayer
 
             // detect audio and video streams
 
-            if (_mediaInfo.Audio_Streams_Count() > 0 || edm5iNBPry.Count > 0 || PfwVuvwMPM > 0)
+            if (_mediaInfo.Audio_Streams_Count() > 0 || _additionalAudioFiles.Count > 0 || _audioStreamCount > 0)
             {
-                DJH5tWwjCV = true;
+                _hasAudio = true;
             }
 
             // Video is assumed for these MPEG-family formats and for every encrypted source, even
@@ -285,15 +285,15 @@ namespace VisioForge.Controls.MediaPlayer
                 _mediaInfo.FileFormat == "MPEG 1/2" ||
                 Source_Mode == VisioForge.Types.VFMediaPlayerSource.Encrypted_File_DS)
             {
-                vJsp6eOZiA = true;
+                _hasVideo = true;
             }
 
             // When nothing marked the source as audio or video, both are set, rather than leaving
             // it with neither.
-            if (!DJH5tWwjCV && !vJsp6eOZiA)
+            if (!_hasAudio && !_hasVideo)
             {
-                vJsp6eOZiA = true;
-                DJH5tWwjCV = true;
+                _hasVideo = true;
+                _hasAudio = true;
             }
 
             // Every branch that gets this far returns true, including an unknown Source_Mode.
@@ -348,7 +348,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (targetPin != null)
                 {
-                    vJsp6eOZiA = true;
+                    _hasVideo = true;
                     DSHelper.GetPinVideoInfo(targetPin, out _videowidth, out _videoheight);
 
                     Marshal.ReleaseComObject(targetPin);
@@ -365,7 +365,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (targetPin != null)
                 {
-                    DJH5tWwjCV = true;
+                    _hasAudio = true;
                     Marshal.ReleaseComObject(targetPin);
                 }
             }
@@ -418,7 +418,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             if (tpin != null)
             {
-                vJsp6eOZiA = true;
+                _hasVideo = true;
                 DSHelper.GetPinVideoInfo(tpin, out _videowidth, out _videoheight);
 
                 Marshal.ReleaseComObject(tpin);
@@ -427,15 +427,15 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 _videowidth = 0;
                 _videoheight = 0;
-                // Unlike the FFMPEG path, YdfpLSs5Qe is zeroed as well when there is no video pin.
-                YdfpLSs5Qe = 0;
+                // Unlike the FFMPEG path, _frameRate is zeroed as well when there is no video pin.
+                _frameRate = 0;
             }
 
             tpin = _dsNetworkSource.GetFreePinByMediaType(PinDirection.Output, DirectShowLib.MediaType.Audio);
 
             if (tpin != null)
             {
-                DJH5tWwjCV = true;
+                _hasAudio = true;
 
                 Marshal.ReleaseComObject(tpin);
             }

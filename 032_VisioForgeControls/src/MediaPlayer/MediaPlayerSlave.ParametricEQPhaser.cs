@@ -27,10 +27,10 @@ namespace VisioForge.Controls.MediaPlayer
             // failure can leave the four equalizer values on a slot only partly updated.
             try
             {
-                // Only -1 or a value below PfwVuvwMPM gets past this check; anything else returns
+                // Only -1 or a value below _audioStreamCount gets past this check; anything else returns
                 // with no change. A value that passes but is not -1, 0, 1, 2 or 3 matches no case
                 // below and also changes nothing.
-                if (streamIndex < this.PfwVuvwMPM || streamIndex == -1)
+                if (streamIndex < this._audioStreamCount || streamIndex == -1)
                 {
                     switch (streamIndex)
                     {
@@ -41,73 +41,73 @@ namespace VisioForge.Controls.MediaPlayer
                         case -1:
                             // Only the upper bound is checked, so the write goes ahead for any id
                             // below the filter count, including a negative one.
-                            if (id < this.i3FVeygl1N.Filters_Count())
+                            if (id < this._audioEffects0.Filters_Count())
                             {
                                 // Frequency, gain and q are passed through as given, with no range
                                 // check here.
-                                this.i3FVeygl1N.Filters_Get(id).ParametricEQ_Frequency = frequency;
-                                this.i3FVeygl1N.Filters_Get(id).ParametricEQ_Gain = gain;
-                                this.i3FVeygl1N.Filters_Get(id).ParametricEQ_Q = q;
-                                this.i3FVeygl1N.Filters_Get(id).ParametricEQ_Separate = separate;
+                                this._audioEffects0.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                                this._audioEffects0.Filters_Get(id).ParametricEQ_Gain = gain;
+                                this._audioEffects0.Filters_Get(id).ParametricEQ_Q = q;
+                                this._audioEffects0.Filters_Get(id).ParametricEQ_Separate = separate;
                             }
-                            if (id < this.VKoV6xpZsq.Filters_Count())
+                            if (id < this._audioEffects1.Filters_Count())
                             {
-                                this.VKoV6xpZsq.Filters_Get(id).ParametricEQ_Frequency = frequency;
-                                this.VKoV6xpZsq.Filters_Get(id).ParametricEQ_Gain = gain;
-                                this.VKoV6xpZsq.Filters_Get(id).ParametricEQ_Q = q;
-                                this.VKoV6xpZsq.Filters_Get(id).ParametricEQ_Separate = separate;
+                                this._audioEffects1.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                                this._audioEffects1.Filters_Get(id).ParametricEQ_Gain = gain;
+                                this._audioEffects1.Filters_Get(id).ParametricEQ_Q = q;
+                                this._audioEffects1.Filters_Get(id).ParametricEQ_Separate = separate;
                             }
-                            if (id < this.S17VmJnHSo.Filters_Count())
+                            if (id < this._audioEffects2.Filters_Count())
                             {
-                                this.S17VmJnHSo.Filters_Get(id).ParametricEQ_Frequency = frequency;
-                                this.S17VmJnHSo.Filters_Get(id).ParametricEQ_Gain = gain;
-                                this.S17VmJnHSo.Filters_Get(id).ParametricEQ_Q = q;
-                                this.S17VmJnHSo.Filters_Get(id).ParametricEQ_Separate = separate;
+                                this._audioEffects2.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                                this._audioEffects2.Filters_Get(id).ParametricEQ_Gain = gain;
+                                this._audioEffects2.Filters_Get(id).ParametricEQ_Q = q;
+                                this._audioEffects2.Filters_Get(id).ParametricEQ_Separate = separate;
                             }
-                            if (id < this.edlVTG1TMw.Filters_Count())
+                            if (id < this._audioEffects3.Filters_Count())
                             {
-                                this.edlVTG1TMw.Filters_Get(id).ParametricEQ_Frequency = frequency;
-                                this.edlVTG1TMw.Filters_Get(id).ParametricEQ_Gain = gain;
-                                this.edlVTG1TMw.Filters_Get(id).ParametricEQ_Q = q;
-                                this.edlVTG1TMw.Filters_Get(id).ParametricEQ_Separate = separate;
+                                this._audioEffects3.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                                this._audioEffects3.Filters_Get(id).ParametricEQ_Gain = gain;
+                                this._audioEffects3.Filters_Get(id).ParametricEQ_Q = q;
+                                this._audioEffects3.Filters_Get(id).ParametricEQ_Separate = separate;
                             }
                             break;
                         // Cases 0 to 3 each touch a single stream and use the same bound check as
                         // the -1 branch.
                         case 0:
-                            if (id < this.i3FVeygl1N.Filters_Count())
+                            if (id < this._audioEffects0.Filters_Count())
                             {
-                                this.i3FVeygl1N.Filters_Get(id).ParametricEQ_Frequency = frequency;
-                                this.i3FVeygl1N.Filters_Get(id).ParametricEQ_Gain = gain;
-                                this.i3FVeygl1N.Filters_Get(id).ParametricEQ_Q = q;
-                                this.i3FVeygl1N.Filters_Get(id).ParametricEQ_Separate = separate;
+                                this._audioEffects0.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                                this._audioEffects0.Filters_Get(id).ParametricEQ_Gain = gain;
+                                this._audioEffects0.Filters_Get(id).ParametricEQ_Q = q;
+                                this._audioEffects0.Filters_Get(id).ParametricEQ_Separate = separate;
                             }
                             break;
                         case 1:
-                            if (id < this.VKoV6xpZsq.Filters_Count())
+                            if (id < this._audioEffects1.Filters_Count())
                             {
-                                this.VKoV6xpZsq.Filters_Get(id).ParametricEQ_Frequency = frequency;
-                                this.VKoV6xpZsq.Filters_Get(id).ParametricEQ_Gain = gain;
-                                this.VKoV6xpZsq.Filters_Get(id).ParametricEQ_Q = q;
-                                this.VKoV6xpZsq.Filters_Get(id).ParametricEQ_Separate = separate;
+                                this._audioEffects1.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                                this._audioEffects1.Filters_Get(id).ParametricEQ_Gain = gain;
+                                this._audioEffects1.Filters_Get(id).ParametricEQ_Q = q;
+                                this._audioEffects1.Filters_Get(id).ParametricEQ_Separate = separate;
                             }
                             break;
                         case 2:
-                            if (id < this.S17VmJnHSo.Filters_Count())
+                            if (id < this._audioEffects2.Filters_Count())
                             {
-                                this.S17VmJnHSo.Filters_Get(id).ParametricEQ_Frequency = frequency;
-                                this.S17VmJnHSo.Filters_Get(id).ParametricEQ_Gain = gain;
-                                this.S17VmJnHSo.Filters_Get(id).ParametricEQ_Q = q;
-                                this.S17VmJnHSo.Filters_Get(id).ParametricEQ_Separate = separate;
+                                this._audioEffects2.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                                this._audioEffects2.Filters_Get(id).ParametricEQ_Gain = gain;
+                                this._audioEffects2.Filters_Get(id).ParametricEQ_Q = q;
+                                this._audioEffects2.Filters_Get(id).ParametricEQ_Separate = separate;
                             }
                             break;
                         case 3:
-                            if (id < this.edlVTG1TMw.Filters_Count())
+                            if (id < this._audioEffects3.Filters_Count())
                             {
-                                this.edlVTG1TMw.Filters_Get(id).ParametricEQ_Frequency = frequency;
-                                this.edlVTG1TMw.Filters_Get(id).ParametricEQ_Gain = gain;
-                                this.edlVTG1TMw.Filters_Get(id).ParametricEQ_Q = q;
-                                this.edlVTG1TMw.Filters_Get(id).ParametricEQ_Separate = separate;
+                                this._audioEffects3.Filters_Get(id).ParametricEQ_Frequency = frequency;
+                                this._audioEffects3.Filters_Get(id).ParametricEQ_Gain = gain;
+                                this._audioEffects3.Filters_Get(id).ParametricEQ_Q = q;
+                                this._audioEffects3.Filters_Get(id).ParametricEQ_Separate = separate;
                             }
                             break;
                     }
@@ -131,9 +131,9 @@ namespace VisioForge.Controls.MediaPlayer
             // before Separate, the slot keeps the new invert flag with the old separate flag.
             try
             {
-                // Same rule as the other effects: the index must be -1 or below PfwVuvwMPM.
+                // Same rule as the other effects: the index must be -1 or below _audioStreamCount.
                 // Passing values outside -1 to 3 fall through the switch with no effect.
-                if (streamIndex < this.PfwVuvwMPM || streamIndex == -1)
+                if (streamIndex < this._audioStreamCount || streamIndex == -1)
                 {
                     switch (streamIndex)
                     {
@@ -141,55 +141,55 @@ namespace VisioForge.Controls.MediaPlayer
                         // order 0 to 3. Streams with too few filters are skipped without stopping
                         // the rest.
                         case -1:
-                            if (id < this.i3FVeygl1N.Filters_Count())
+                            if (id < this._audioEffects0.Filters_Count())
                             {
-                                this.i3FVeygl1N.Filters_Get(id).PhaseInvert_Invert = invert;
-                                this.i3FVeygl1N.Filters_Get(id).PhaseInvert_Separate = separate;
+                                this._audioEffects0.Filters_Get(id).PhaseInvert_Invert = invert;
+                                this._audioEffects0.Filters_Get(id).PhaseInvert_Separate = separate;
                             }
-                            if (id < this.VKoV6xpZsq.Filters_Count())
+                            if (id < this._audioEffects1.Filters_Count())
                             {
-                                this.VKoV6xpZsq.Filters_Get(id).PhaseInvert_Invert = invert;
-                                this.VKoV6xpZsq.Filters_Get(id).PhaseInvert_Separate = separate;
+                                this._audioEffects1.Filters_Get(id).PhaseInvert_Invert = invert;
+                                this._audioEffects1.Filters_Get(id).PhaseInvert_Separate = separate;
                             }
-                            if (id < this.S17VmJnHSo.Filters_Count())
+                            if (id < this._audioEffects2.Filters_Count())
                             {
-                                this.S17VmJnHSo.Filters_Get(id).PhaseInvert_Invert = invert;
-                                this.S17VmJnHSo.Filters_Get(id).PhaseInvert_Separate = separate;
+                                this._audioEffects2.Filters_Get(id).PhaseInvert_Invert = invert;
+                                this._audioEffects2.Filters_Get(id).PhaseInvert_Separate = separate;
                             }
-                            if (id < this.edlVTG1TMw.Filters_Count())
+                            if (id < this._audioEffects3.Filters_Count())
                             {
-                                this.edlVTG1TMw.Filters_Get(id).PhaseInvert_Invert = invert;
-                                this.edlVTG1TMw.Filters_Get(id).PhaseInvert_Separate = separate;
+                                this._audioEffects3.Filters_Get(id).PhaseInvert_Invert = invert;
+                                this._audioEffects3.Filters_Get(id).PhaseInvert_Separate = separate;
                             }
                             break;
                         // A single-stream case changes only that stream, even when other streams
                         // have a filter at the same id.
                         case 0:
-                            if (id < this.i3FVeygl1N.Filters_Count())
+                            if (id < this._audioEffects0.Filters_Count())
                             {
-                                this.i3FVeygl1N.Filters_Get(id).PhaseInvert_Invert = invert;
-                                this.i3FVeygl1N.Filters_Get(id).PhaseInvert_Separate = separate;
+                                this._audioEffects0.Filters_Get(id).PhaseInvert_Invert = invert;
+                                this._audioEffects0.Filters_Get(id).PhaseInvert_Separate = separate;
                             }
                             break;
                         case 1:
-                            if (id < this.VKoV6xpZsq.Filters_Count())
+                            if (id < this._audioEffects1.Filters_Count())
                             {
-                                this.VKoV6xpZsq.Filters_Get(id).PhaseInvert_Invert = invert;
-                                this.VKoV6xpZsq.Filters_Get(id).PhaseInvert_Separate = separate;
+                                this._audioEffects1.Filters_Get(id).PhaseInvert_Invert = invert;
+                                this._audioEffects1.Filters_Get(id).PhaseInvert_Separate = separate;
                             }
                             break;
                         case 2:
-                            if (id < this.S17VmJnHSo.Filters_Count())
+                            if (id < this._audioEffects2.Filters_Count())
                             {
-                                this.S17VmJnHSo.Filters_Get(id).PhaseInvert_Invert = invert;
-                                this.S17VmJnHSo.Filters_Get(id).PhaseInvert_Separate = separate;
+                                this._audioEffects2.Filters_Get(id).PhaseInvert_Invert = invert;
+                                this._audioEffects2.Filters_Get(id).PhaseInvert_Separate = separate;
                             }
                             break;
                         case 3:
-                            if (id < this.edlVTG1TMw.Filters_Count())
+                            if (id < this._audioEffects3.Filters_Count())
                             {
-                                this.edlVTG1TMw.Filters_Get(id).PhaseInvert_Invert = invert;
-                                this.edlVTG1TMw.Filters_Get(id).PhaseInvert_Separate = separate;
+                                this._audioEffects3.Filters_Get(id).PhaseInvert_Invert = invert;
+                                this._audioEffects3.Filters_Get(id).PhaseInvert_Separate = separate;
                             }
                             break;
                     }
@@ -219,9 +219,9 @@ namespace VisioForge.Controls.MediaPlayer
             // they were. Under -1 it also leaves earlier streams updated and later ones untouched.
             try
             {
-                // The index must be -1 or below PfwVuvwMPM. A value that passes but lies outside
+                // The index must be -1 or below _audioStreamCount. A value that passes but lies outside
                 // -1 to 3 matches no case and changes nothing.
-                if (streamIndex < this.PfwVuvwMPM || streamIndex == -1)
+                if (streamIndex < this._audioStreamCount || streamIndex == -1)
                 {
                     switch(streamIndex)
                     {
@@ -229,98 +229,98 @@ namespace VisioForge.Controls.MediaPlayer
                         // Each stream is checked on its own, so one with too few filters is
                         // skipped while the others are still set.
                         case -1:
-                            if (id < this.i3FVeygl1N.Filters_Count())
+                            if (id < this._audioEffects0.Filters_Count())
                             {
                                 // Depth, dry/wet ratio, feedback and stages are bytes, so the type
                                 // alone limits them to 0–255. Frequency and start phase are floats
                                 // and are passed on with no range check here.
-                                this.i3FVeygl1N.Filters_Get(id).Phaser_Depth = depth;
-                                this.i3FVeygl1N.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
-                                this.i3FVeygl1N.Filters_Get(id).Phaser_Feedback = feedback;
-                                this.i3FVeygl1N.Filters_Get(id).Phaser_Frequency = frequency;
-                                this.i3FVeygl1N.Filters_Get(id).Phaser_Stages = stages;
-                                this.i3FVeygl1N.Filters_Get(id).Phaser_StartPhase = startPhase;
-                                this.i3FVeygl1N.Filters_Get(id).Phaser_Separate = separate;
+                                this._audioEffects0.Filters_Get(id).Phaser_Depth = depth;
+                                this._audioEffects0.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
+                                this._audioEffects0.Filters_Get(id).Phaser_Feedback = feedback;
+                                this._audioEffects0.Filters_Get(id).Phaser_Frequency = frequency;
+                                this._audioEffects0.Filters_Get(id).Phaser_Stages = stages;
+                                this._audioEffects0.Filters_Get(id).Phaser_StartPhase = startPhase;
+                                this._audioEffects0.Filters_Get(id).Phaser_Separate = separate;
                             }
-                            if (id < this.VKoV6xpZsq.Filters_Count())
+                            if (id < this._audioEffects1.Filters_Count())
                             {
-                                this.VKoV6xpZsq.Filters_Get(id).Phaser_Depth = depth;
-                                this.VKoV6xpZsq.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
-                                this.VKoV6xpZsq.Filters_Get(id).Phaser_Feedback = feedback;
-                                this.VKoV6xpZsq.Filters_Get(id).Phaser_Frequency = frequency;
-                                this.VKoV6xpZsq.Filters_Get(id).Phaser_Stages = stages;
-                                this.VKoV6xpZsq.Filters_Get(id).Phaser_StartPhase = startPhase;
-                                this.VKoV6xpZsq.Filters_Get(id).Phaser_Separate = separate;
+                                this._audioEffects1.Filters_Get(id).Phaser_Depth = depth;
+                                this._audioEffects1.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
+                                this._audioEffects1.Filters_Get(id).Phaser_Feedback = feedback;
+                                this._audioEffects1.Filters_Get(id).Phaser_Frequency = frequency;
+                                this._audioEffects1.Filters_Get(id).Phaser_Stages = stages;
+                                this._audioEffects1.Filters_Get(id).Phaser_StartPhase = startPhase;
+                                this._audioEffects1.Filters_Get(id).Phaser_Separate = separate;
                             }
-                            if (id < this.S17VmJnHSo.Filters_Count())
+                            if (id < this._audioEffects2.Filters_Count())
                             {
-                                this.S17VmJnHSo.Filters_Get(id).Phaser_Depth = depth;
-                                this.S17VmJnHSo.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
-                                this.S17VmJnHSo.Filters_Get(id).Phaser_Feedback = feedback;
-                                this.S17VmJnHSo.Filters_Get(id).Phaser_Frequency = frequency;
-                                this.S17VmJnHSo.Filters_Get(id).Phaser_Stages = stages;
-                                this.S17VmJnHSo.Filters_Get(id).Phaser_StartPhase = startPhase;
-                                this.S17VmJnHSo.Filters_Get(id).Phaser_Separate = separate;
+                                this._audioEffects2.Filters_Get(id).Phaser_Depth = depth;
+                                this._audioEffects2.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
+                                this._audioEffects2.Filters_Get(id).Phaser_Feedback = feedback;
+                                this._audioEffects2.Filters_Get(id).Phaser_Frequency = frequency;
+                                this._audioEffects2.Filters_Get(id).Phaser_Stages = stages;
+                                this._audioEffects2.Filters_Get(id).Phaser_StartPhase = startPhase;
+                                this._audioEffects2.Filters_Get(id).Phaser_Separate = separate;
                             }
-                            if (id < this.edlVTG1TMw.Filters_Count())
+                            if (id < this._audioEffects3.Filters_Count())
                             {
-                                this.edlVTG1TMw.Filters_Get(id).Phaser_Depth = depth;
-                                this.edlVTG1TMw.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
-                                this.edlVTG1TMw.Filters_Get(id).Phaser_Feedback = feedback;
-                                this.edlVTG1TMw.Filters_Get(id).Phaser_Frequency = frequency;
-                                this.edlVTG1TMw.Filters_Get(id).Phaser_Stages = stages;
-                                this.edlVTG1TMw.Filters_Get(id).Phaser_StartPhase = startPhase;
-                                this.edlVTG1TMw.Filters_Get(id).Phaser_Separate = separate;
+                                this._audioEffects3.Filters_Get(id).Phaser_Depth = depth;
+                                this._audioEffects3.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
+                                this._audioEffects3.Filters_Get(id).Phaser_Feedback = feedback;
+                                this._audioEffects3.Filters_Get(id).Phaser_Frequency = frequency;
+                                this._audioEffects3.Filters_Get(id).Phaser_Stages = stages;
+                                this._audioEffects3.Filters_Get(id).Phaser_StartPhase = startPhase;
+                                this._audioEffects3.Filters_Get(id).Phaser_Separate = separate;
                             }
                             break;
                         // Each single-stream case writes the seven values to that stream's filter
                         // at id only, after the same bound check as the -1 branch.
                         case 0:
-                            if (id < this.i3FVeygl1N.Filters_Count())
+                            if (id < this._audioEffects0.Filters_Count())
                             {
-                                this.i3FVeygl1N.Filters_Get(id).Phaser_Depth = depth;
-                                this.i3FVeygl1N.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
-                                this.i3FVeygl1N.Filters_Get(id).Phaser_Feedback = feedback;
-                                this.i3FVeygl1N.Filters_Get(id).Phaser_Frequency = frequency;
-                                this.i3FVeygl1N.Filters_Get(id).Phaser_Stages = stages;
-                                this.i3FVeygl1N.Filters_Get(id).Phaser_StartPhase = startPhase;
-                                this.i3FVeygl1N.Filters_Get(id).Phaser_Separate = separate;
+                                this._audioEffects0.Filters_Get(id).Phaser_Depth = depth;
+                                this._audioEffects0.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
+                                this._audioEffects0.Filters_Get(id).Phaser_Feedback = feedback;
+                                this._audioEffects0.Filters_Get(id).Phaser_Frequency = frequency;
+                                this._audioEffects0.Filters_Get(id).Phaser_Stages = stages;
+                                this._audioEffects0.Filters_Get(id).Phaser_StartPhase = startPhase;
+                                this._audioEffects0.Filters_Get(id).Phaser_Separate = separate;
                             }
                             break;
                         case 1:
-                            if (id < this.VKoV6xpZsq.Filters_Count())
+                            if (id < this._audioEffects1.Filters_Count())
                             {
-                                this.VKoV6xpZsq.Filters_Get(id).Phaser_Depth = depth;
-                                this.VKoV6xpZsq.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
-                                this.VKoV6xpZsq.Filters_Get(id).Phaser_Feedback = feedback;
-                                this.VKoV6xpZsq.Filters_Get(id).Phaser_Frequency = frequency;
-                                this.VKoV6xpZsq.Filters_Get(id).Phaser_Stages = stages;
-                                this.VKoV6xpZsq.Filters_Get(id).Phaser_StartPhase = startPhase;
-                                this.VKoV6xpZsq.Filters_Get(id).Phaser_Separate = separate;
+                                this._audioEffects1.Filters_Get(id).Phaser_Depth = depth;
+                                this._audioEffects1.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
+                                this._audioEffects1.Filters_Get(id).Phaser_Feedback = feedback;
+                                this._audioEffects1.Filters_Get(id).Phaser_Frequency = frequency;
+                                this._audioEffects1.Filters_Get(id).Phaser_Stages = stages;
+                                this._audioEffects1.Filters_Get(id).Phaser_StartPhase = startPhase;
+                                this._audioEffects1.Filters_Get(id).Phaser_Separate = separate;
                             }
                             break;
                         case 2:
-                            if (id < this.S17VmJnHSo.Filters_Count())
+                            if (id < this._audioEffects2.Filters_Count())
                             {
-                                this.S17VmJnHSo.Filters_Get(id).Phaser_Depth = depth;
-                                this.S17VmJnHSo.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
-                                this.S17VmJnHSo.Filters_Get(id).Phaser_Feedback = feedback;
-                                this.S17VmJnHSo.Filters_Get(id).Phaser_Frequency = frequency;
-                                this.S17VmJnHSo.Filters_Get(id).Phaser_Stages = stages;
-                                this.S17VmJnHSo.Filters_Get(id).Phaser_StartPhase = startPhase;
-                                this.S17VmJnHSo.Filters_Get(id).Phaser_Separate = separate;
+                                this._audioEffects2.Filters_Get(id).Phaser_Depth = depth;
+                                this._audioEffects2.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
+                                this._audioEffects2.Filters_Get(id).Phaser_Feedback = feedback;
+                                this._audioEffects2.Filters_Get(id).Phaser_Frequency = frequency;
+                                this._audioEffects2.Filters_Get(id).Phaser_Stages = stages;
+                                this._audioEffects2.Filters_Get(id).Phaser_StartPhase = startPhase;
+                                this._audioEffects2.Filters_Get(id).Phaser_Separate = separate;
                             }
                             break;
                         case 3:
-                            if (id < this.edlVTG1TMw.Filters_Count())
+                            if (id < this._audioEffects3.Filters_Count())
                             {
-                                this.edlVTG1TMw.Filters_Get(id).Phaser_Depth = depth;
-                                this.edlVTG1TMw.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
-                                this.edlVTG1TMw.Filters_Get(id).Phaser_Feedback = feedback;
-                                this.edlVTG1TMw.Filters_Get(id).Phaser_Frequency = frequency;
-                                this.edlVTG1TMw.Filters_Get(id).Phaser_Stages = stages;
-                                this.edlVTG1TMw.Filters_Get(id).Phaser_StartPhase = startPhase;
-                                this.edlVTG1TMw.Filters_Get(id).Phaser_Separate = separate;
+                                this._audioEffects3.Filters_Get(id).Phaser_Depth = depth;
+                                this._audioEffects3.Filters_Get(id).Phaser_DryWetRatio = dryWetRatio;
+                                this._audioEffects3.Filters_Get(id).Phaser_Feedback = feedback;
+                                this._audioEffects3.Filters_Get(id).Phaser_Frequency = frequency;
+                                this._audioEffects3.Filters_Get(id).Phaser_Stages = stages;
+                                this._audioEffects3.Filters_Get(id).Phaser_StartPhase = startPhase;
+                                this._audioEffects3.Filters_Get(id).Phaser_Separate = separate;
                             }
                             break;
                     }

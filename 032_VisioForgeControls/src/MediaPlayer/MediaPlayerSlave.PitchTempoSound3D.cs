@@ -26,9 +26,9 @@ namespace VisioForge.Controls.MediaPlayer
             }
             try
             {
-                // Only -1 or 0 up to PfwVuvwMPM minus one get past this check. For example, with
-                // PfwVuvwMPM at 2, streamIndex 2 returns here and -1 goes on.
-                if ((streamIndex >= PfwVuvwMPM || streamIndex < 0) && streamIndex != -1)
+                // Only -1 or 0 up to _audioStreamCount minus one get past this check. For example, with
+                // _audioStreamCount at 2, streamIndex 2 returns here and -1 goes on.
+                if ((streamIndex >= _audioStreamCount || streamIndex < 0) && streamIndex != -1)
                 {
                     return;
                 }
@@ -39,37 +39,37 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     // Only the upper bound of id is checked. An id equal to Filters_Count() is
                     // skipped.
-                    if (id < i3FVeygl1N.Filters_Count())
+                    if (id < _audioEffects0.Filters_Count())
                     {
                         // The four fields are set one after another. If a later set throws, the
                         // catch keeps the earlier ones, leaving this filter partly updated.
-                        i3FVeygl1N.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
-                        i3FVeygl1N.Filters_Get(id).PitchScale_Pitch = pitch;
-                        i3FVeygl1N.Filters_Get(id).PitchScale_Quality = quality;
-                        i3FVeygl1N.Filters_Get(id).PitchScale_Separate = separate;
+                        _audioEffects0.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
+                        _audioEffects0.Filters_Get(id).PitchScale_Pitch = pitch;
+                        _audioEffects0.Filters_Get(id).PitchScale_Quality = quality;
+                        _audioEffects0.Filters_Get(id).PitchScale_Separate = separate;
                     }
                     // Players are updated in a fixed order. An exception on one player stops the
                     // rest, so earlier players keep the new values and later ones keep the old.
-                    if (id < VKoV6xpZsq.Filters_Count())
+                    if (id < _audioEffects1.Filters_Count())
                     {
-                        VKoV6xpZsq.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
-                        VKoV6xpZsq.Filters_Get(id).PitchScale_Pitch = pitch;
-                        VKoV6xpZsq.Filters_Get(id).PitchScale_Quality = quality;
-                        VKoV6xpZsq.Filters_Get(id).PitchScale_Separate = separate;
+                        _audioEffects1.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
+                        _audioEffects1.Filters_Get(id).PitchScale_Pitch = pitch;
+                        _audioEffects1.Filters_Get(id).PitchScale_Quality = quality;
+                        _audioEffects1.Filters_Get(id).PitchScale_Separate = separate;
                     }
-                    if (id < S17VmJnHSo.Filters_Count())
+                    if (id < _audioEffects2.Filters_Count())
                     {
-                        S17VmJnHSo.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
-                        S17VmJnHSo.Filters_Get(id).PitchScale_Pitch = pitch;
-                        S17VmJnHSo.Filters_Get(id).PitchScale_Quality = quality;
-                        S17VmJnHSo.Filters_Get(id).PitchScale_Separate = separate;
+                        _audioEffects2.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
+                        _audioEffects2.Filters_Get(id).PitchScale_Pitch = pitch;
+                        _audioEffects2.Filters_Get(id).PitchScale_Quality = quality;
+                        _audioEffects2.Filters_Get(id).PitchScale_Separate = separate;
                     }
-                    if (id < edlVTG1TMw.Filters_Count())
+                    if (id < _audioEffects3.Filters_Count())
                     {
-                        edlVTG1TMw.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
-                        edlVTG1TMw.Filters_Get(id).PitchScale_Pitch = pitch;
-                        edlVTG1TMw.Filters_Get(id).PitchScale_Quality = quality;
-                        edlVTG1TMw.Filters_Get(id).PitchScale_Separate = separate;
+                        _audioEffects3.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
+                        _audioEffects3.Filters_Get(id).PitchScale_Pitch = pitch;
+                        _audioEffects3.Filters_Get(id).PitchScale_Quality = quality;
+                        _audioEffects3.Filters_Get(id).PitchScale_Separate = separate;
                     }
                 }
                 else
@@ -79,39 +79,39 @@ namespace VisioForge.Controls.MediaPlayer
                     switch (streamIndex)
                     {
                         case 0:
-                            if (id < i3FVeygl1N.Filters_Count())
+                            if (id < _audioEffects0.Filters_Count())
                             {
-                                i3FVeygl1N.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
-                                i3FVeygl1N.Filters_Get(id).PitchScale_Pitch = pitch;
-                                i3FVeygl1N.Filters_Get(id).PitchScale_Quality = quality;
-                                i3FVeygl1N.Filters_Get(id).PitchScale_Separate = separate;
+                                _audioEffects0.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
+                                _audioEffects0.Filters_Get(id).PitchScale_Pitch = pitch;
+                                _audioEffects0.Filters_Get(id).PitchScale_Quality = quality;
+                                _audioEffects0.Filters_Get(id).PitchScale_Separate = separate;
                             }
                             break;
                         case 1:
-                            if (id < VKoV6xpZsq.Filters_Count())
+                            if (id < _audioEffects1.Filters_Count())
                             {
-                                VKoV6xpZsq.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
-                                VKoV6xpZsq.Filters_Get(id).PitchScale_Pitch = pitch;
-                                VKoV6xpZsq.Filters_Get(id).PitchScale_Quality = quality;
-                                VKoV6xpZsq.Filters_Get(id).PitchScale_Separate = separate;
+                                _audioEffects1.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
+                                _audioEffects1.Filters_Get(id).PitchScale_Pitch = pitch;
+                                _audioEffects1.Filters_Get(id).PitchScale_Quality = quality;
+                                _audioEffects1.Filters_Get(id).PitchScale_Separate = separate;
                             }
                             break;
                         case 2:
-                            if (id < S17VmJnHSo.Filters_Count())
+                            if (id < _audioEffects2.Filters_Count())
                             {
-                                S17VmJnHSo.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
-                                S17VmJnHSo.Filters_Get(id).PitchScale_Pitch = pitch;
-                                S17VmJnHSo.Filters_Get(id).PitchScale_Quality = quality;
-                                S17VmJnHSo.Filters_Get(id).PitchScale_Separate = separate;
+                                _audioEffects2.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
+                                _audioEffects2.Filters_Get(id).PitchScale_Pitch = pitch;
+                                _audioEffects2.Filters_Get(id).PitchScale_Quality = quality;
+                                _audioEffects2.Filters_Get(id).PitchScale_Separate = separate;
                             }
                             break;
                         case 3:
-                            if (id < edlVTG1TMw.Filters_Count())
+                            if (id < _audioEffects3.Filters_Count())
                             {
-                                edlVTG1TMw.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
-                                edlVTG1TMw.Filters_Get(id).PitchScale_Pitch = pitch;
-                                edlVTG1TMw.Filters_Get(id).PitchScale_Quality = quality;
-                                edlVTG1TMw.Filters_Get(id).PitchScale_Separate = separate;
+                                _audioEffects3.Filters_Get(id).PitchScale_FFTSize = (DCFFTSize)fftSize;
+                                _audioEffects3.Filters_Get(id).PitchScale_Pitch = pitch;
+                                _audioEffects3.Filters_Get(id).PitchScale_Quality = quality;
+                                _audioEffects3.Filters_Get(id).PitchScale_Separate = separate;
                             }
                             break;
                     }
@@ -137,7 +137,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             try
             {
-                if ((streamIndex >= PfwVuvwMPM || streamIndex < 0) && streamIndex != -1)
+                if ((streamIndex >= _audioStreamCount || streamIndex < 0) && streamIndex != -1)
                 {
                     return;
                 }
@@ -145,21 +145,21 @@ namespace VisioForge.Controls.MediaPlayer
                 // A player with too few filters is skipped without stopping the others.
                 if (streamIndex == -1)
                 {
-                    if (id < i3FVeygl1N.Filters_Count())
+                    if (id < _audioEffects0.Filters_Count())
                     {
-                        i3FVeygl1N.Filters_Get(id).PitchShift_Pitch = pitch;
+                        _audioEffects0.Filters_Get(id).PitchShift_Pitch = pitch;
                     }
-                    if (id < VKoV6xpZsq.Filters_Count())
+                    if (id < _audioEffects1.Filters_Count())
                     {
-                        VKoV6xpZsq.Filters_Get(id).PitchShift_Pitch = pitch;
+                        _audioEffects1.Filters_Get(id).PitchShift_Pitch = pitch;
                     }
-                    if (id < S17VmJnHSo.Filters_Count())
+                    if (id < _audioEffects2.Filters_Count())
                     {
-                        S17VmJnHSo.Filters_Get(id).PitchShift_Pitch = pitch;
+                        _audioEffects2.Filters_Get(id).PitchShift_Pitch = pitch;
                     }
-                    if (id < edlVTG1TMw.Filters_Count())
+                    if (id < _audioEffects3.Filters_Count())
                     {
-                        edlVTG1TMw.Filters_Get(id).PitchShift_Pitch = pitch;
+                        _audioEffects3.Filters_Get(id).PitchShift_Pitch = pitch;
                     }
                 }
                 else
@@ -167,27 +167,27 @@ namespace VisioForge.Controls.MediaPlayer
                     switch (streamIndex)
                     {
                         case 0:
-                            if (id < i3FVeygl1N.Filters_Count())
+                            if (id < _audioEffects0.Filters_Count())
                             {
-                                i3FVeygl1N.Filters_Get(id).PitchShift_Pitch = pitch;
+                                _audioEffects0.Filters_Get(id).PitchShift_Pitch = pitch;
                             }
                             break;
                         case 1:
-                            if (id < VKoV6xpZsq.Filters_Count())
+                            if (id < _audioEffects1.Filters_Count())
                             {
-                                VKoV6xpZsq.Filters_Get(id).PitchShift_Pitch = pitch;
+                                _audioEffects1.Filters_Get(id).PitchShift_Pitch = pitch;
                             }
                             break;
                         case 2:
-                            if (id < S17VmJnHSo.Filters_Count())
+                            if (id < _audioEffects2.Filters_Count())
                             {
-                                S17VmJnHSo.Filters_Get(id).PitchShift_Pitch = pitch;
+                                _audioEffects2.Filters_Get(id).PitchShift_Pitch = pitch;
                             }
                             break;
                         case 3:
-                            if (id < edlVTG1TMw.Filters_Count())
+                            if (id < _audioEffects3.Filters_Count())
                             {
-                                edlVTG1TMw.Filters_Get(id).PitchShift_Pitch = pitch;
+                                _audioEffects3.Filters_Get(id).PitchShift_Pitch = pitch;
                             }
                             break;
                     }
@@ -212,7 +212,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             try
             {
-                if ((streamIndex >= PfwVuvwMPM || streamIndex < 0) && streamIndex != -1)
+                if ((streamIndex >= _audioStreamCount || streamIndex < 0) && streamIndex != -1)
                 {
                     return;
                 }
@@ -221,21 +221,21 @@ namespace VisioForge.Controls.MediaPlayer
                 // length.
                 if (streamIndex == -1)
                 {
-                    if (id < i3FVeygl1N.Filters_Count())
+                    if (id < _audioEffects0.Filters_Count())
                     {
-                        i3FVeygl1N.Filters_Get(id).Channel = channel;
+                        _audioEffects0.Filters_Get(id).Channel = channel;
                     }
-                    if (id < VKoV6xpZsq.Filters_Count())
+                    if (id < _audioEffects1.Filters_Count())
                     {
-                        VKoV6xpZsq.Filters_Get(id).Channel = channel;
+                        _audioEffects1.Filters_Get(id).Channel = channel;
                     }
-                    if (id < S17VmJnHSo.Filters_Count())
+                    if (id < _audioEffects2.Filters_Count())
                     {
-                        S17VmJnHSo.Filters_Get(id).Channel = channel;
+                        _audioEffects2.Filters_Get(id).Channel = channel;
                     }
-                    if (id < edlVTG1TMw.Filters_Count())
+                    if (id < _audioEffects3.Filters_Count())
                     {
-                        edlVTG1TMw.Filters_Get(id).Channel = channel;
+                        _audioEffects3.Filters_Get(id).Channel = channel;
                     }
                 }
                 else
@@ -243,27 +243,27 @@ namespace VisioForge.Controls.MediaPlayer
                     switch (streamIndex)
                     {
                         case 0:
-                            if (id < i3FVeygl1N.Filters_Count())
+                            if (id < _audioEffects0.Filters_Count())
                             {
-                                i3FVeygl1N.Filters_Get(id).Channel = channel;
+                                _audioEffects0.Filters_Get(id).Channel = channel;
                             }
                             break;
                         case 1:
-                            if (id < VKoV6xpZsq.Filters_Count())
+                            if (id < _audioEffects1.Filters_Count())
                             {
-                                VKoV6xpZsq.Filters_Get(id).Channel = channel;
+                                _audioEffects1.Filters_Get(id).Channel = channel;
                             }
                             break;
                         case 2:
-                            if (id < S17VmJnHSo.Filters_Count())
+                            if (id < _audioEffects2.Filters_Count())
                             {
-                                S17VmJnHSo.Filters_Get(id).Channel = channel;
+                                _audioEffects2.Filters_Get(id).Channel = channel;
                             }
                             break;
                         case 3:
-                            if (id < edlVTG1TMw.Filters_Count())
+                            if (id < _audioEffects3.Filters_Count())
                             {
-                                edlVTG1TMw.Filters_Get(id).Channel = channel;
+                                _audioEffects3.Filters_Get(id).Channel = channel;
                             }
                             break;
                     }
@@ -287,7 +287,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             try
             {
-                if ((streamIndex >= PfwVuvwMPM || streamIndex < 0) && streamIndex != -1)
+                if ((streamIndex >= _audioStreamCount || streamIndex < 0) && streamIndex != -1)
                 {
                     return;
                 }
@@ -295,21 +295,21 @@ namespace VisioForge.Controls.MediaPlayer
                 // With -1, an exception on one player stops the players after it.
                 if (streamIndex == -1)
                 {
-                    if (id < i3FVeygl1N.Filters_Count())
+                    if (id < _audioEffects0.Filters_Count())
                     {
-                        i3FVeygl1N.Filters_Get(id).Sound3D_Volume = volume;
+                        _audioEffects0.Filters_Get(id).Sound3D_Volume = volume;
                     }
-                    if (id < VKoV6xpZsq.Filters_Count())
+                    if (id < _audioEffects1.Filters_Count())
                     {
-                        VKoV6xpZsq.Filters_Get(id).Sound3D_Volume = volume;
+                        _audioEffects1.Filters_Get(id).Sound3D_Volume = volume;
                     }
-                    if (id < S17VmJnHSo.Filters_Count())
+                    if (id < _audioEffects2.Filters_Count())
                     {
-                        S17VmJnHSo.Filters_Get(id).Sound3D_Volume = volume;
+                        _audioEffects2.Filters_Get(id).Sound3D_Volume = volume;
                     }
-                    if (id < edlVTG1TMw.Filters_Count())
+                    if (id < _audioEffects3.Filters_Count())
                     {
-                        edlVTG1TMw.Filters_Get(id).Sound3D_Volume = volume;
+                        _audioEffects3.Filters_Get(id).Sound3D_Volume = volume;
                     }
                 }
                 else
@@ -317,27 +317,27 @@ namespace VisioForge.Controls.MediaPlayer
                     switch (streamIndex)
                     {
                         case 0:
-                            if (id < i3FVeygl1N.Filters_Count())
+                            if (id < _audioEffects0.Filters_Count())
                             {
-                                i3FVeygl1N.Filters_Get(id).Sound3D_Volume = volume;
+                                _audioEffects0.Filters_Get(id).Sound3D_Volume = volume;
                             }
                             break;
                         case 1:
-                            if (id < VKoV6xpZsq.Filters_Count())
+                            if (id < _audioEffects1.Filters_Count())
                             {
-                                VKoV6xpZsq.Filters_Get(id).Sound3D_Volume = volume;
+                                _audioEffects1.Filters_Get(id).Sound3D_Volume = volume;
                             }
                             break;
                         case 2:
-                            if (id < S17VmJnHSo.Filters_Count())
+                            if (id < _audioEffects2.Filters_Count())
                             {
-                                S17VmJnHSo.Filters_Get(id).Sound3D_Volume = volume;
+                                _audioEffects2.Filters_Get(id).Sound3D_Volume = volume;
                             }
                             break;
                         case 3:
-                            if (id < edlVTG1TMw.Filters_Count())
+                            if (id < _audioEffects3.Filters_Count())
                             {
-                                edlVTG1TMw.Filters_Get(id).Sound3D_Volume = volume;
+                                _audioEffects3.Filters_Get(id).Sound3D_Volume = volume;
                             }
                             break;
                     }
@@ -361,7 +361,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             try
             {
-                if ((streamIndex >= PfwVuvwMPM || streamIndex < 0) && streamIndex != -1)
+                if ((streamIndex >= _audioStreamCount || streamIndex < 0) && streamIndex != -1)
                 {
                     return;
                 }
@@ -370,21 +370,21 @@ namespace VisioForge.Controls.MediaPlayer
                 // filters is skipped.
                 if (streamIndex == -1)
                 {
-                    if (id < i3FVeygl1N.Filters_Count())
+                    if (id < _audioEffects0.Filters_Count())
                     {
-                        i3FVeygl1N.Filters_Get(id).Tempo_Tempo = tempo;
+                        _audioEffects0.Filters_Get(id).Tempo_Tempo = tempo;
                     }
-                    if (id < VKoV6xpZsq.Filters_Count())
+                    if (id < _audioEffects1.Filters_Count())
                     {
-                        VKoV6xpZsq.Filters_Get(id).Tempo_Tempo = tempo;
+                        _audioEffects1.Filters_Get(id).Tempo_Tempo = tempo;
                     }
-                    if (id < S17VmJnHSo.Filters_Count())
+                    if (id < _audioEffects2.Filters_Count())
                     {
-                        S17VmJnHSo.Filters_Get(id).Tempo_Tempo = tempo;
+                        _audioEffects2.Filters_Get(id).Tempo_Tempo = tempo;
                     }
-                    if (id < edlVTG1TMw.Filters_Count())
+                    if (id < _audioEffects3.Filters_Count())
                     {
-                        edlVTG1TMw.Filters_Get(id).Tempo_Tempo = tempo;
+                        _audioEffects3.Filters_Get(id).Tempo_Tempo = tempo;
                     }
                 }
                 else
@@ -392,27 +392,27 @@ namespace VisioForge.Controls.MediaPlayer
                     switch (streamIndex)
                     {
                         case 0:
-                            if (id < i3FVeygl1N.Filters_Count())
+                            if (id < _audioEffects0.Filters_Count())
                             {
-                                i3FVeygl1N.Filters_Get(id).Tempo_Tempo = tempo;
+                                _audioEffects0.Filters_Get(id).Tempo_Tempo = tempo;
                             }
                             break;
                         case 1:
-                            if (id < VKoV6xpZsq.Filters_Count())
+                            if (id < _audioEffects1.Filters_Count())
                             {
-                                VKoV6xpZsq.Filters_Get(id).Tempo_Tempo = tempo;
+                                _audioEffects1.Filters_Get(id).Tempo_Tempo = tempo;
                             }
                             break;
                         case 2:
-                            if (id < S17VmJnHSo.Filters_Count())
+                            if (id < _audioEffects2.Filters_Count())
                             {
-                                S17VmJnHSo.Filters_Get(id).Tempo_Tempo = tempo;
+                                _audioEffects2.Filters_Get(id).Tempo_Tempo = tempo;
                             }
                             break;
                         case 3:
-                            if (id < edlVTG1TMw.Filters_Count())
+                            if (id < _audioEffects3.Filters_Count())
                             {
-                                edlVTG1TMw.Filters_Get(id).Tempo_Tempo = tempo;
+                                _audioEffects3.Filters_Get(id).Tempo_Tempo = tempo;
                             }
                             break;
                     }

@@ -188,7 +188,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (Source_Mode == VFMediaPlayerSource.DVD_DS)
                 {
-                    return DvdHMSFtoSec(PpopU4VoSv) * 1000;
+                    return DvdHMSFtoSec(_dvdCurrentTime) * 1000;
                 }
 
                 // The format is set to frames only for this read and is then put back to

@@ -25,7 +25,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                VFOSDLayer layer = uR6p9x6hwO[id];
+                VFOSDLayer layer = _osdLayerList[id];
                 bitmap = layer.Bitmap;
 
                 return true;
@@ -45,7 +45,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                VFOSDLayer layer = uR6p9x6hwO[id];
+                VFOSDLayer layer = _osdLayerList[id];
 
                 // Values outside the byte range are clamped before being applied to the layer.
                 if (value > 255)

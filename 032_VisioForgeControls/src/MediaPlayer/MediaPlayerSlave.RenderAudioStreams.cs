@@ -16,7 +16,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // Zero means the stream count is not known yet, so it is only worked out on the
                 // first call and kept after that.
-                if (PfwVuvwMPM == 0)
+                if (_audioStreamCount == 0)
                 {
                     // These source modes are always treated as having exactly one audio stream,
                     // whatever stream info exists.
@@ -27,17 +27,17 @@ namespace VisioForge.Controls.MediaPlayer
                         || Source_Mode == VFMediaPlayerSource.Memory_FFMPEG
                         || Source_Mode == VFMediaPlayerSource.File_FFMPEG)
                     {
-                        PfwVuvwMPM = 1;
+                        _audioStreamCount = 1;
                     }
                     else
                     {
-                        PfwVuvwMPM = _mediaInfo.Audio_Streams_Count();
+                        _audioStreamCount = _mediaInfo.Audio_Streams_Count();
                     }
                 }
 
                 // If there is still no count, check whether the splitter has an audio output pin,
                 // and count it as one stream if so.
-                if (PfwVuvwMPM == 0)
+                if (_audioStreamCount == 0)
                 {
                     // no stream info, look for an audio output on the splitter
                     if (_splitter == null)
@@ -57,37 +57,37 @@ namespace VisioForge.Controls.MediaPlayer
                             // The pin is only checked for existence, so its COM reference is
                             // released straight away.
                             Marshal.ReleaseComObject(audioPin);
-                            PfwVuvwMPM = 1;
+                            _audioStreamCount = 1;
                         }
                     }
                 }
 
                 // build graph
-                int streamCount = PfwVuvwMPM - edm5iNBPry.Count;
+                int streamCount = _audioStreamCount - _additionalAudioFiles.Count;
 
-                // streamCount is PfwVuvwMPM minus edm5iNBPry.Count. For example, 3 streams with 1
+                // streamCount is _audioStreamCount minus _additionalAudioFiles.Count. For example, 3 streams with 1
                 // entry gives 2 outputs. At most four outputs are built, and any streams beyond
                 // four stay unrendered.
                 if (Audio_Effects_Enabled)
                 {
                     if (streamCount > 0)
                     {
-                        RenderEffectsStream(i3FVeygl1N, _audioSampleGrabber1, _audioRenderer1);
+                        RenderEffectsStream(_audioEffects0, _audioSampleGrabber1, _audioRenderer1);
                     }
 
                     if (streamCount > 1)
                     {
-                        RenderEffectsStream(VKoV6xpZsq, _audioSampleGrabber2, _audioRenderer2);
+                        RenderEffectsStream(_audioEffects1, _audioSampleGrabber2, _audioRenderer2);
                     }
 
                     if (streamCount > 2)
                     {
-                        RenderEffectsStream(S17VmJnHSo, _audioSampleGrabber3, _audioRenderer3);
+                        RenderEffectsStream(_audioEffects2, _audioSampleGrabber3, _audioRenderer3);
                     }
 
                     if (streamCount > 3)
                     {
-                        RenderEffectsStream(edlVTG1TMw, _audioSampleGrabber4, _audioRenderer4);
+                        RenderEffectsStream(_audioEffects3, _audioSampleGrabber4, _audioRenderer4);
                     }
                 }
                 else

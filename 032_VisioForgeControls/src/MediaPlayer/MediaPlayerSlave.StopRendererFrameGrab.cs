@@ -205,11 +205,11 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // The list is cleared first, so every early return below, including a renderer
                 // other than VMR9 or a missing interface, leaves it empty.
-                this.AKXVQ4qyr1.Clear();
+                this._deinterlaceModes.Clear();
 
                 if (Video_Renderer != VFVideoRendererInternal.VMR9)
                 {
-                    this.AKXVQ4qyr1.Clear();
+                    this._deinterlaceModes.Clear();
                     return;
                 }
 
@@ -283,9 +283,9 @@ namespace VisioForge.Controls.MediaPlayer
                     // technology collapse into one entry through the check below.
                     string fourcc = caps.DeinterlaceTechnology.ToString();
 
-                    if (AKXVQ4qyr1.IndexOf(fourcc) == -1) // check for existing
+                    if (_deinterlaceModes.IndexOf(fourcc) == -1) // check for existing
                     {
-                        AKXVQ4qyr1.Add(fourcc);
+                        _deinterlaceModes.Add(fourcc);
                     }
                 }
             }
@@ -313,7 +313,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             // This returns the internal list itself. The next
             // Video_Renderer_Deinterlace_Modes_Fill clears and refills that same instance.
-            return this.AKXVQ4qyr1;
+            return this._deinterlaceModes;
         }
 
         /// <summary>
@@ -466,33 +466,33 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // The cached bitmap is reused only while width, height and pixel format all still
                 // match. Otherwise it is disposed and rebuilt.
-                if (XExphLX49m != null)
+                if (_lastFrameBitmap != null)
                 {
-                    if (XExphLX49m.Width == vBdpKDOa0a && XExphLX49m.Height == R2dpxYYg7m
-                        && XExphLX49m.PixelFormat == oeDpZKJAnL)
+                    if (_lastFrameBitmap.Width == _lastFrameWidth && _lastFrameBitmap.Height == _lastFrameHeight
+                        && _lastFrameBitmap.PixelFormat == _lastFramePixelFormat)
                     {
                         // we have all exactly
                     }
                     else
                     {
-                        XExphLX49m.Dispose();
-                        XExphLX49m = null;
+                        _lastFrameBitmap.Dispose();
+                        _lastFrameBitmap = null;
                     }
                 }
 
-                if (this.XExphLX49m == null)
+                if (this._lastFrameBitmap == null)
                 {
-                    this.XExphLX49m = new Bitmap(this.vBdpKDOa0a, this.R2dpxYYg7m,
-                        this.oeDpZKJAnL);
+                    this._lastFrameBitmap = new Bitmap(this._lastFrameWidth, this._lastFrameHeight,
+                        this._lastFramePixelFormat);
                 }
 
-                ImageHelper.ByteArrayToBitmap(this.twKpFTbFYB, this.vBdpKDOa0a, this.R2dpxYYg7m,
-                    this.oeDpZKJAnL, ref this.XExphLX49m);
+                ImageHelper.ByteArrayToBitmap(this._lastFrameBuffer, this._lastFrameWidth, this._lastFrameHeight,
+                    this._lastFramePixelFormat, ref this._lastFrameBitmap);
 
                 // The caller gets the cached instance. It is overwritten by the next grab and
                 // disposed when the frame format changes, so the caller must not dispose or keep
                 // it.
-                return this.XExphLX49m;
+                return this._lastFrameBitmap;
             }
             catch
             {
@@ -515,29 +515,29 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                if (this.XExphLX49m != null)
+                if (this._lastFrameBitmap != null)
                 {
-                    if (this.XExphLX49m.Width != this.vBdpKDOa0a
-                        || this.XExphLX49m.Height != this.R2dpxYYg7m
-                        || this.XExphLX49m.PixelFormat != this.oeDpZKJAnL)
+                    if (this._lastFrameBitmap.Width != this._lastFrameWidth
+                        || this._lastFrameBitmap.Height != this._lastFrameHeight
+                        || this._lastFrameBitmap.PixelFormat != this._lastFramePixelFormat)
                     {
-                        this.XExphLX49m.Dispose();
-                        this.XExphLX49m = null;
+                        this._lastFrameBitmap.Dispose();
+                        this._lastFrameBitmap = null;
                     }
                 }
 
-                if (this.XExphLX49m == null)
+                if (this._lastFrameBitmap == null)
                 {
-                    this.XExphLX49m = new Bitmap(this.vBdpKDOa0a, this.R2dpxYYg7m,
-                        this.oeDpZKJAnL);
+                    this._lastFrameBitmap = new Bitmap(this._lastFrameWidth, this._lastFrameHeight,
+                        this._lastFramePixelFormat);
                 }
 
-                ImageHelper.ByteArrayToBitmap(this.twKpFTbFYB, this.vBdpKDOa0a, this.R2dpxYYg7m,
-                    this.oeDpZKJAnL, ref this.XExphLX49m);
+                ImageHelper.ByteArrayToBitmap(this._lastFrameBuffer, this._lastFrameWidth, this._lastFrameHeight,
+                    this._lastFramePixelFormat, ref this._lastFrameBitmap);
 
                 // This uses the same cached bitmap as Frame_GetCurrent, so a copy also refreshes
                 // the bitmap that method returned.
-                Clipboard.SetImage(this.XExphLX49m);
+                Clipboard.SetImage(this._lastFrameBitmap);
             }
             catch
             {
@@ -555,7 +555,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // This returns the internal buffer array, not a copy, and it is null when no frame
                 // is stored.
-                return this.twKpFTbFYB;
+                return this._lastFrameBuffer;
             }
             catch
             {
@@ -584,7 +584,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             try
             {
-                if (this.twKpFTbFYB == null)
+                if (this._lastFrameBuffer == null)
                 {
                     return;
                 }
@@ -605,9 +605,9 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     // This bitmap is private to the save and is disposed in the finally block. The
                     // cached frame bitmap is not touched.
-                    image = new Bitmap(this.vBdpKDOa0a, this.R2dpxYYg7m, this.oeDpZKJAnL);
-                    ImageHelper.ByteArrayToBitmap(this.twKpFTbFYB, vBdpKDOa0a, R2dpxYYg7m,
-                        oeDpZKJAnL, ref image);
+                    image = new Bitmap(this._lastFrameWidth, this._lastFrameHeight, this._lastFramePixelFormat);
+                    ImageHelper.ByteArrayToBitmap(this._lastFrameBuffer, _lastFrameWidth, _lastFrameHeight,
+                        _lastFramePixelFormat, ref image);
 
                     Bitmap sourceimage = image;
 

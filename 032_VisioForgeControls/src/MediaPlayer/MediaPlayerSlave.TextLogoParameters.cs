@@ -34,11 +34,11 @@ namespace VisioForge.Controls.MediaPlayer
                 // This is a linear search by ID, and the first match wins. A new entry is added
                 // only when no match exists, so these methods never create two entries with the
                 // same ID.
-                for (int i = 0; i < r5jpgpIKDn.Count; i++)
+                for (int i = 0; i < _videoEffectList.Count; i++)
                 {
                     // After a miss, the loop leaves foundEffect at the last entry, or null on an
                     // empty list. Only the found flag may decide which path runs.
-                    foundEffect = r5jpgpIKDn[i];
+                    foundEffect = _videoEffectList[i];
 
                     if (foundEffect.ID == id)
                     {
@@ -108,7 +108,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     // The entry is added only after it is fully set up, so a throw above leaves no
                     // half-built item in the list.
-                    r5jpgpIKDn.Add(effect);
+                    _videoEffectList.Add(effect);
                 }
             }
             catch (Exception ex)
@@ -136,9 +136,9 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // Only the first entry with this ID is changed. With no such entry the call does
                 // nothing, so the text logo must be created first.
-                for (int i = 0; i < r5jpgpIKDn.Count; i++)
+                for (int i = 0; i < _videoEffectList.Count; i++)
                 {
-                    VFMFPVideoEffect effect = r5jpgpIKDn[i];
+                    VFMFPVideoEffect effect = _videoEffectList[i];
 
                     if (effect.ID == id)
                     {
@@ -171,9 +171,9 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                for (int i = 0; i < r5jpgpIKDn.Count; i++)
+                for (int i = 0; i < _videoEffectList.Count; i++)
                 {
-                    VFMFPVideoEffect effect = r5jpgpIKDn[i];
+                    VFMFPVideoEffect effect = _videoEffectList[i];
 
                     if (effect.ID == id)
                     {
@@ -202,9 +202,9 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                for (int i = 0; i < r5jpgpIKDn.Count; i++)
+                for (int i = 0; i < _videoEffectList.Count; i++)
                 {
-                    VFMFPVideoEffect effect = r5jpgpIKDn[i];
+                    VFMFPVideoEffect effect = _videoEffectList[i];
 
                     if (effect.ID == id)
                     {
@@ -241,9 +241,9 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                for (int i = 0; i < r5jpgpIKDn.Count; i++)
+                for (int i = 0; i < _videoEffectList.Count; i++)
                 {
-                    VFMFPVideoEffect effect = r5jpgpIKDn[i];
+                    VFMFPVideoEffect effect = _videoEffectList[i];
 
                     if (effect.ID == id)
                     {
@@ -271,9 +271,9 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                for (int i = 0; i < r5jpgpIKDn.Count; i++)
+                for (int i = 0; i < _videoEffectList.Count; i++)
                 {
-                    VFMFPVideoEffect effect = r5jpgpIKDn[i];
+                    VFMFPVideoEffect effect = _videoEffectList[i];
 
                     if (effect.ID == id)
                     {
@@ -304,9 +304,9 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                for (int i = 0; i < r5jpgpIKDn.Count; i++)
+                for (int i = 0; i < _videoEffectList.Count; i++)
                 {
-                    VFMFPVideoEffect effect = r5jpgpIKDn[i];
+                    VFMFPVideoEffect effect = _videoEffectList[i];
 
                     if (effect.ID == id)
                     {
@@ -343,9 +343,9 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                for (int i = 0; i < r5jpgpIKDn.Count; i++)
+                for (int i = 0; i < _videoEffectList.Count; i++)
                 {
-                    VFMFPVideoEffect effect = r5jpgpIKDn[i];
+                    VFMFPVideoEffect effect = _videoEffectList[i];
 
                     if (effect.ID == id)
                     {
@@ -376,9 +376,9 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                for (int i = 0; i < r5jpgpIKDn.Count; i++)
+                for (int i = 0; i < _videoEffectList.Count; i++)
                 {
-                    VFMFPVideoEffect effect = r5jpgpIKDn[i];
+                    VFMFPVideoEffect effect = _videoEffectList[i];
 
                     if (effect.ID == id)
                     {
@@ -403,9 +403,9 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                for (int i = 0; i < r5jpgpIKDn.Count; i++)
+                for (int i = 0; i < _videoEffectList.Count; i++)
                 {
-                    VFMFPVideoEffect effect = r5jpgpIKDn[i];
+                    VFMFPVideoEffect effect = _videoEffectList[i];
 
                     if (effect.ID == id)
                     {
@@ -440,9 +440,9 @@ namespace VisioForge.Controls.MediaPlayer
                 var found = false;
                 VFMFPVideoEffect MediaPlayer_EF_Temp;
 
-                for (int i = 0; i < r5jpgpIKDn.Count; i++)
+                for (int i = 0; i < _videoEffectList.Count; i++)
                 {
-                    MediaPlayer_EF = r5jpgpIKDn[i];
+                    MediaPlayer_EF = _videoEffectList[i];
 
                     if (MediaPlayer_EF.ID == id)
                     {
@@ -480,7 +480,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     // New entries are appended, so list order is creation order, and updating an
                     // ID keeps its position.
-                    r5jpgpIKDn.Add(MediaPlayer_EF_Temp);
+                    _videoEffectList.Add(MediaPlayer_EF_Temp);
                 }
             }
             catch (Exception ex)

@@ -31,9 +31,9 @@ namespace VisioForge.Controls.MediaPlayer
             // apply.
             try
             {
-                // Only stream indexes from -1 up to one below PfwVuvwMPM are accepted. Anything
+                // Only stream indexes from -1 up to one below _audioStreamCount are accepted. Anything
                 // else returns silently and changes nothing.
-                if ((streamIndex >= PfwVuvwMPM) || (streamIndex < -1))
+                if ((streamIndex >= _audioStreamCount) || (streamIndex < -1))
                 {
                     return;
                 }
@@ -46,76 +46,76 @@ namespace VisioForge.Controls.MediaPlayer
                     // the id against its own filter count, so an id that exists in only some
                     // streams is still applied to those streams.
                     case -1:
-                        if (id < i3FVeygl1N.Filters_Count())
+                        if (id < _audioEffects0.Filters_Count())
                         {
-                            i3FVeygl1N.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
-                            i3FVeygl1N.Filters_Get(id).TrebleEnhancer_Separate = separate;
-                            i3FVeygl1N.Filters_Get(id).TrebleEnhancer_Volume = volume;
+                            _audioEffects0.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+                            _audioEffects0.Filters_Get(id).TrebleEnhancer_Separate = separate;
+                            _audioEffects0.Filters_Get(id).TrebleEnhancer_Volume = volume;
                         }
 
-                        if (id < VKoV6xpZsq.Filters_Count())
+                        if (id < _audioEffects1.Filters_Count())
                         {
-                            VKoV6xpZsq.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
-                            VKoV6xpZsq.Filters_Get(id).TrebleEnhancer_Separate = separate;
-                            VKoV6xpZsq.Filters_Get(id).TrebleEnhancer_Volume = volume;
+                            _audioEffects1.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+                            _audioEffects1.Filters_Get(id).TrebleEnhancer_Separate = separate;
+                            _audioEffects1.Filters_Get(id).TrebleEnhancer_Volume = volume;
                         }
 
-                        if (id < S17VmJnHSo.Filters_Count())
+                        if (id < _audioEffects2.Filters_Count())
                         {
-                            S17VmJnHSo.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
-                            S17VmJnHSo.Filters_Get(id).TrebleEnhancer_Separate = separate;
-                            S17VmJnHSo.Filters_Get(id).TrebleEnhancer_Volume = volume;
+                            _audioEffects2.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+                            _audioEffects2.Filters_Get(id).TrebleEnhancer_Separate = separate;
+                            _audioEffects2.Filters_Get(id).TrebleEnhancer_Volume = volume;
                         }
 
-                        if (id < edlVTG1TMw.Filters_Count())
+                        if (id < _audioEffects3.Filters_Count())
                         {
-                            edlVTG1TMw.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
-                            edlVTG1TMw.Filters_Get(id).TrebleEnhancer_Separate = separate;
-                            edlVTG1TMw.Filters_Get(id).TrebleEnhancer_Volume = volume;
+                            _audioEffects3.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+                            _audioEffects3.Filters_Get(id).TrebleEnhancer_Separate = separate;
+                            _audioEffects3.Filters_Get(id).TrebleEnhancer_Volume = volume;
                         }
 
                         break;
                     case 0:
                         // Breaking out of the switch leaves this stream's effect unchanged when
                         // the id is beyond its filter count.
-                        if (id >= i3FVeygl1N.Filters_Count())
+                        if (id >= _audioEffects0.Filters_Count())
                         {
                             break;
                         }
 
-                        i3FVeygl1N.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
-                        i3FVeygl1N.Filters_Get(id).TrebleEnhancer_Separate = separate;
-                        i3FVeygl1N.Filters_Get(id).TrebleEnhancer_Volume = volume;
+                        _audioEffects0.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+                        _audioEffects0.Filters_Get(id).TrebleEnhancer_Separate = separate;
+                        _audioEffects0.Filters_Get(id).TrebleEnhancer_Volume = volume;
                         break;
                     case 1:
-                        if (id >= VKoV6xpZsq.Filters_Count())
+                        if (id >= _audioEffects1.Filters_Count())
                         {
                             break;
                         }
 
-                        VKoV6xpZsq.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
-                        VKoV6xpZsq.Filters_Get(id).TrebleEnhancer_Separate = separate;
-                        VKoV6xpZsq.Filters_Get(id).TrebleEnhancer_Volume = volume;
+                        _audioEffects1.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+                        _audioEffects1.Filters_Get(id).TrebleEnhancer_Separate = separate;
+                        _audioEffects1.Filters_Get(id).TrebleEnhancer_Volume = volume;
                         break;
                     case 2:
-                        if (id >= S17VmJnHSo.Filters_Count())
+                        if (id >= _audioEffects2.Filters_Count())
                         {
                             break;
                         }
 
-                        S17VmJnHSo.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
-                        S17VmJnHSo.Filters_Get(id).TrebleEnhancer_Separate = separate;
-                        S17VmJnHSo.Filters_Get(id).TrebleEnhancer_Volume = volume;
+                        _audioEffects2.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+                        _audioEffects2.Filters_Get(id).TrebleEnhancer_Separate = separate;
+                        _audioEffects2.Filters_Get(id).TrebleEnhancer_Volume = volume;
                         break;
                     case 3:
-                        if (id >= edlVTG1TMw.Filters_Count())
+                        if (id >= _audioEffects3.Filters_Count())
                         {
                             break;
                         }
 
-                        edlVTG1TMw.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
-                        edlVTG1TMw.Filters_Get(id).TrebleEnhancer_Separate = separate;
-                        edlVTG1TMw.Filters_Get(id).TrebleEnhancer_Volume = volume;
+                        _audioEffects3.Filters_Get(id).TrebleEnhancer_Frequency = frequency;
+                        _audioEffects3.Filters_Get(id).TrebleEnhancer_Separate = separate;
+                        _audioEffects3.Filters_Get(id).TrebleEnhancer_Volume = volume;
                         break;
                 }
             }
@@ -140,8 +140,8 @@ namespace VisioForge.Controls.MediaPlayer
             try
             {
                 // Same range rule as the treble enhancer: -1 means all streams, otherwise the
-                // index must be below PfwVuvwMPM.
-                if ((streamIndex >= PfwVuvwMPM) || (streamIndex < -1))
+                // index must be below _audioStreamCount.
+                if ((streamIndex >= _audioStreamCount) || (streamIndex < -1))
                 {
                     return;
                 }
@@ -152,74 +152,74 @@ namespace VisioForge.Controls.MediaPlayer
                     // -1 applies the bass settings to each of the four holders where the id is
                     // within that holder's filter count.
                     case -1:
-                        if (id < i3FVeygl1N.Filters_Count())
+                        if (id < _audioEffects0.Filters_Count())
                         {
-                            i3FVeygl1N.Filters_Get(id).TrueBass_Frequency = frequency;
-                            i3FVeygl1N.Filters_Get(id).TrueBass_Separate = separate;
-                            i3FVeygl1N.Filters_Get(id).TrueBass_Volume = volume;
+                            _audioEffects0.Filters_Get(id).TrueBass_Frequency = frequency;
+                            _audioEffects0.Filters_Get(id).TrueBass_Separate = separate;
+                            _audioEffects0.Filters_Get(id).TrueBass_Volume = volume;
                         }
 
-                        if (id < VKoV6xpZsq.Filters_Count())
+                        if (id < _audioEffects1.Filters_Count())
                         {
-                            VKoV6xpZsq.Filters_Get(id).TrueBass_Frequency = frequency;
-                            VKoV6xpZsq.Filters_Get(id).TrueBass_Separate = separate;
-                            VKoV6xpZsq.Filters_Get(id).TrueBass_Volume = volume;
+                            _audioEffects1.Filters_Get(id).TrueBass_Frequency = frequency;
+                            _audioEffects1.Filters_Get(id).TrueBass_Separate = separate;
+                            _audioEffects1.Filters_Get(id).TrueBass_Volume = volume;
                         }
 
-                        if (id < S17VmJnHSo.Filters_Count())
+                        if (id < _audioEffects2.Filters_Count())
                         {
-                            S17VmJnHSo.Filters_Get(id).TrueBass_Frequency = frequency;
-                            S17VmJnHSo.Filters_Get(id).TrueBass_Separate = separate;
-                            S17VmJnHSo.Filters_Get(id).TrueBass_Volume = volume;
+                            _audioEffects2.Filters_Get(id).TrueBass_Frequency = frequency;
+                            _audioEffects2.Filters_Get(id).TrueBass_Separate = separate;
+                            _audioEffects2.Filters_Get(id).TrueBass_Volume = volume;
                         }
 
-                        if (id < edlVTG1TMw.Filters_Count())
+                        if (id < _audioEffects3.Filters_Count())
                         {
-                            edlVTG1TMw.Filters_Get(id).TrueBass_Frequency = frequency;
-                            edlVTG1TMw.Filters_Get(id).TrueBass_Separate = separate;
-                            edlVTG1TMw.Filters_Get(id).TrueBass_Volume = volume;
+                            _audioEffects3.Filters_Get(id).TrueBass_Frequency = frequency;
+                            _audioEffects3.Filters_Get(id).TrueBass_Separate = separate;
+                            _audioEffects3.Filters_Get(id).TrueBass_Volume = volume;
                         }
 
                         break;
                     case 0:
-                        if (id >= i3FVeygl1N.Filters_Count())
+                        if (id >= _audioEffects0.Filters_Count())
                         {
                             break;
                         }
 
-                        i3FVeygl1N.Filters_Get(id).TrueBass_Frequency = frequency;
-                        i3FVeygl1N.Filters_Get(id).TrueBass_Separate = separate;
-                        i3FVeygl1N.Filters_Get(id).TrueBass_Volume = volume;
+                        _audioEffects0.Filters_Get(id).TrueBass_Frequency = frequency;
+                        _audioEffects0.Filters_Get(id).TrueBass_Separate = separate;
+                        _audioEffects0.Filters_Get(id).TrueBass_Volume = volume;
                         break;
                     case 1:
-                        if (id >= VKoV6xpZsq.Filters_Count())
+                        if (id >= _audioEffects1.Filters_Count())
                         {
                             break;
                         }
 
-                        VKoV6xpZsq.Filters_Get(id).TrueBass_Frequency = frequency;
-                        VKoV6xpZsq.Filters_Get(id).TrueBass_Separate = separate;
-                        VKoV6xpZsq.Filters_Get(id).TrueBass_Volume = volume;
+                        _audioEffects1.Filters_Get(id).TrueBass_Frequency = frequency;
+                        _audioEffects1.Filters_Get(id).TrueBass_Separate = separate;
+                        _audioEffects1.Filters_Get(id).TrueBass_Volume = volume;
                         break;
                     case 2:
-                        if (id >= S17VmJnHSo.Filters_Count())
+                        if (id >= _audioEffects2.Filters_Count())
                         {
                             break;
                         }
 
-                        S17VmJnHSo.Filters_Get(id).TrueBass_Frequency = frequency;
-                        S17VmJnHSo.Filters_Get(id).TrueBass_Separate = separate;
-                        S17VmJnHSo.Filters_Get(id).TrueBass_Volume = volume;
+                        _audioEffects2.Filters_Get(id).TrueBass_Frequency = frequency;
+                        _audioEffects2.Filters_Get(id).TrueBass_Separate = separate;
+                        _audioEffects2.Filters_Get(id).TrueBass_Volume = volume;
                         break;
                     case 3:
-                        if (id >= edlVTG1TMw.Filters_Count())
+                        if (id >= _audioEffects3.Filters_Count())
                         {
                             break;
                         }
 
-                        edlVTG1TMw.Filters_Get(id).TrueBass_Frequency = frequency;
-                        edlVTG1TMw.Filters_Get(id).TrueBass_Separate = separate;
-                        edlVTG1TMw.Filters_Get(id).TrueBass_Volume = volume;
+                        _audioEffects3.Filters_Get(id).TrueBass_Frequency = frequency;
+                        _audioEffects3.Filters_Get(id).TrueBass_Separate = separate;
+                        _audioEffects3.Filters_Get(id).TrueBass_Volume = volume;
                         break;
                 }
             }

@@ -43,11 +43,11 @@ namespace VisioForge.Controls.MediaPlayer
                 }
                 else
                 {
-                    var additionalAudioPinCount = this.edm5iNBPry.Count;
+                    var additionalAudioPinCount = this._additionalAudioFiles.Count;
 
-                    // Valid indices run from 0 to PfwVuvwMPM + edm5iNBPry.Count - 1. Example: with
-                    // PfwVuvwMPM 2 and Count 1, indices 0 to 2 pass and 3 returns false.
-                    if (streamIndex >= this.PfwVuvwMPM + additionalAudioPinCount * 1)
+                    // Valid indices run from 0 to _audioStreamCount + _additionalAudioFiles.Count - 1. Example: with
+                    // _audioStreamCount 2 and Count 1, indices 0 to 2 pass and 3 returns false.
+                    if (streamIndex >= this._audioStreamCount + additionalAudioPinCount * 1)
                     {
                         return false;
                     }
@@ -55,7 +55,7 @@ namespace VisioForge.Controls.MediaPlayer
                     // Without _audioRenderer1 no stream can be changed, and the method reports false.
                     if (this._audioRenderer1 != null)
                     {
-                        if (this._splitterStreamSelect != null && streamIndex < this.PfwVuvwMPM)
+                        if (this._splitterStreamSelect != null && streamIndex < this._audioStreamCount)
                         {
                             int cStreams;
                             this._splitterStreamSelect.Count(out cStreams);
@@ -110,7 +110,7 @@ namespace VisioForge.Controls.MediaPlayer
                         }
                         else
                         {
-                            // Indices from PfwVuvwMPM upward, or all indices when no _splitterStreamSelect
+                            // Indices from _audioStreamCount upward, or all indices when no _splitterStreamSelect
                             // exists, go to the four volume controls. Disabling sets volume 0 and
                             // leaves the stored level untouched, so a later enable restores it.
                             // Indices above 3 change nothing and still return true.
@@ -121,7 +121,7 @@ namespace VisioForge.Controls.MediaPlayer
                                     {
                                         if (enabled)
                                         {
-                                            this._audioRendererBasicAudio1.put_Volume(DhDK6vu6J(this.EvLpaHiko7));
+                                            this._audioRendererBasicAudio1.put_Volume(DhDK6vu6J(this._audioVolume0));
                                         }
                                         else
                                         {
@@ -135,7 +135,7 @@ namespace VisioForge.Controls.MediaPlayer
                                     {
                                         if (enabled)
                                         {
-                                            this._audioRendererBasicAudio2.put_Volume(DhDK6vu6J(this.x3QppMJA5T));
+                                            this._audioRendererBasicAudio2.put_Volume(DhDK6vu6J(this._audioVolume1));
                                         }
                                         else
                                         {
@@ -149,7 +149,7 @@ namespace VisioForge.Controls.MediaPlayer
                                     {
                                         if (enabled)
                                         {
-                                            this._audioRendererBasicAudio3.put_Volume(DhDK6vu6J(this.V1Rp3Pxh6Y));
+                                            this._audioRendererBasicAudio3.put_Volume(DhDK6vu6J(this._audioVolume2));
                                         }
                                         else
                                         {
@@ -163,7 +163,7 @@ namespace VisioForge.Controls.MediaPlayer
                                     {
                                         if (enabled)
                                         {
-                                            this._audioRendererBasicAudio4.put_Volume(DhDK6vu6J(this.a6GpDnUOH9));
+                                            this._audioRendererBasicAudio4.put_Volume(DhDK6vu6J(this._audioVolume3));
                                         }
                                         else
                                         {
@@ -205,28 +205,28 @@ namespace VisioForge.Controls.MediaPlayer
                 switch (streamIndex)
                 {
                     case 0:
-                        result = this.EvLpaHiko7;
+                        result = this._audioVolume0;
                         break;
                     case 1:
-                        result = this.x3QppMJA5T;
+                        result = this._audioVolume1;
                         break;
                     case 2:
-                        result = this.V1Rp3Pxh6Y;
+                        result = this._audioVolume2;
                         break;
                     case 3:
-                        result = this.a6GpDnUOH9;
+                        result = this._audioVolume3;
                         break;
                     case 4:
-                        result = this.sdfpWK4uwj;
+                        result = this._audioVolume4;
                         break;
                     case 5:
-                        result = this.DYGpGjFYXA;
+                        result = this._audioVolume5;
                         break;
                     case 6:
-                        result = this.s1dpEJkLBm;
+                        result = this._audioVolume6;
                         break;
                     case 7:
-                        result = this.F6MpPoktS7;
+                        result = this._audioVolume7;
                         break;
                     default:
                         break;
@@ -264,10 +264,10 @@ namespace VisioForge.Controls.MediaPlayer
                     this.Source_Mode != VFMediaPlayerSource.NetworkVLC)
                 {
                     // FFMPEG and VLC modes skip this bound, and VirtualFile mode skips it too.
-                    // Here the limit is PfwVuvwMPM + edm5iNBPry.Count + 1. Example: with
-                    // PfwVuvwMPM 2 and Count 1, indices 0 to 3 pass.
+                    // Here the limit is _audioStreamCount + _additionalAudioFiles.Count + 1. Example: with
+                    // _audioStreamCount 2 and Count 1, indices 0 to 3 pass.
                     if (this.Source_Mode != VFMediaPlayerSource.VirtualFile &&
-                        streamIndex >= this.PfwVuvwMPM + this.edm5iNBPry.Count + 1)
+                        streamIndex >= this._audioStreamCount + this._additionalAudioFiles.Count + 1)
                     {
                         return;
                     }
@@ -281,7 +281,7 @@ namespace VisioForge.Controls.MediaPlayer
                             // The stored level changes only when the control exists, so a volume
                             // set before that control is present is dropped. Audio_SetStream
                             // re-applies this stored level when a stream is enabled.
-                            this.EvLpaHiko7 = volume;
+                            this._audioVolume0 = volume;
                             this._audioRendererBasicAudio1.put_Volume(DhDK6vu6J(volume));
                         }
 
@@ -289,7 +289,7 @@ namespace VisioForge.Controls.MediaPlayer
                     case 1:
                         if (this._audioRendererBasicAudio2 != null)
                         {
-                            this.x3QppMJA5T = volume;
+                            this._audioVolume1 = volume;
                             this._audioRendererBasicAudio2.put_Volume(DhDK6vu6J(volume));
                         }
 
@@ -297,7 +297,7 @@ namespace VisioForge.Controls.MediaPlayer
                     case 2:
                         if (this._audioRendererBasicAudio3 != null)
                         {
-                            this.V1Rp3Pxh6Y = volume;
+                            this._audioVolume2 = volume;
                             this._audioRendererBasicAudio3.put_Volume(DhDK6vu6J(volume));
                         }
 
@@ -305,7 +305,7 @@ namespace VisioForge.Controls.MediaPlayer
                     case 3:
                         if (this._audioRendererBasicAudio4 != null)
                         {
-                            this.a6GpDnUOH9 = volume;
+                            this._audioVolume3 = volume;
                             this._audioRendererBasicAudio4.put_Volume(DhDK6vu6J(volume));
                         }
 
@@ -362,7 +362,7 @@ namespace VisioForge.Controls.MediaPlayer
         public int DVD_Chapter_GetCurrent()
         {
             // The stored chapter is 1-based. Chapter 1 is returned as 0, and a stored 0 gives -1.
-            return this.pAZpRjaiUc - 1;
+            return this._dvdCurrentChapter - 1;
         }
 
         /// <summary>
@@ -731,7 +731,7 @@ namespace VisioForge.Controls.MediaPlayer
         public int DVD_Title_GetCurrent()
         {
             // The stored title is 1-based. Title 1 is returned as 0, and a stored 0 gives -1.
-            return this.xdhpSYCTsF - 1;
+            return this._dvdCurrentTitle - 1;
         }
 
         /// <summary>

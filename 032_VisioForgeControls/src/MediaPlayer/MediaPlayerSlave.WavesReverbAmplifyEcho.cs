@@ -22,81 +22,81 @@ namespace VisioForge.Controls.MediaPlayer
 				// stream with too few filters is skipped while the others still get the values.
 				if (streamIndex == -1)
 				{
-					if (id < this.i3FVeygl1N.Filters_Count())
+					if (id < this._audioEffects0.Filters_Count())
 					{
 						// Filters_Get is called again for each property, and all four writes go to
 						// the same filter id.
-						this.i3FVeygl1N.Filters_Get(id).DS_WavesReverb_HighFreqRTRatio = highFreqRTRatio;
-						this.i3FVeygl1N.Filters_Get(id).DS_WavesReverb_InGain = inGain;
-						this.i3FVeygl1N.Filters_Get(id).DS_WavesReverb_ReverbMix = reverbMix;
-						this.i3FVeygl1N.Filters_Get(id).DS_WavesReverb_ReverbTime = reverbTime;
+						this._audioEffects0.Filters_Get(id).DS_WavesReverb_HighFreqRTRatio = highFreqRTRatio;
+						this._audioEffects0.Filters_Get(id).DS_WavesReverb_InGain = inGain;
+						this._audioEffects0.Filters_Get(id).DS_WavesReverb_ReverbMix = reverbMix;
+						this._audioEffects0.Filters_Get(id).DS_WavesReverb_ReverbTime = reverbTime;
 					}
 
-					if (id < this.VKoV6xpZsq.Filters_Count())
+					if (id < this._audioEffects1.Filters_Count())
 					{
-						this.VKoV6xpZsq.Filters_Get(id).DS_WavesReverb_HighFreqRTRatio = highFreqRTRatio;
-						this.VKoV6xpZsq.Filters_Get(id).DS_WavesReverb_InGain = inGain;
-						this.VKoV6xpZsq.Filters_Get(id).DS_WavesReverb_ReverbMix = reverbMix;
-						this.VKoV6xpZsq.Filters_Get(id).DS_WavesReverb_ReverbTime = reverbTime;
+						this._audioEffects1.Filters_Get(id).DS_WavesReverb_HighFreqRTRatio = highFreqRTRatio;
+						this._audioEffects1.Filters_Get(id).DS_WavesReverb_InGain = inGain;
+						this._audioEffects1.Filters_Get(id).DS_WavesReverb_ReverbMix = reverbMix;
+						this._audioEffects1.Filters_Get(id).DS_WavesReverb_ReverbTime = reverbTime;
 					}
 
-					if (id < this.S17VmJnHSo.Filters_Count())
+					if (id < this._audioEffects2.Filters_Count())
 					{
-						this.S17VmJnHSo.Filters_Get(id).DS_WavesReverb_HighFreqRTRatio = highFreqRTRatio;
-						this.S17VmJnHSo.Filters_Get(id).DS_WavesReverb_InGain = inGain;
-						this.S17VmJnHSo.Filters_Get(id).DS_WavesReverb_ReverbMix = reverbMix;
-						this.S17VmJnHSo.Filters_Get(id).DS_WavesReverb_ReverbTime = reverbTime;
+						this._audioEffects2.Filters_Get(id).DS_WavesReverb_HighFreqRTRatio = highFreqRTRatio;
+						this._audioEffects2.Filters_Get(id).DS_WavesReverb_InGain = inGain;
+						this._audioEffects2.Filters_Get(id).DS_WavesReverb_ReverbMix = reverbMix;
+						this._audioEffects2.Filters_Get(id).DS_WavesReverb_ReverbTime = reverbTime;
 					}
 
-					if (id < this.edlVTG1TMw.Filters_Count())
+					if (id < this._audioEffects3.Filters_Count())
 					{
-						this.edlVTG1TMw.Filters_Get(id).DS_WavesReverb_HighFreqRTRatio = highFreqRTRatio;
-						this.edlVTG1TMw.Filters_Get(id).DS_WavesReverb_InGain = inGain;
-						this.edlVTG1TMw.Filters_Get(id).DS_WavesReverb_ReverbMix = reverbMix;
-						this.edlVTG1TMw.Filters_Get(id).DS_WavesReverb_ReverbTime = reverbTime;
+						this._audioEffects3.Filters_Get(id).DS_WavesReverb_HighFreqRTRatio = highFreqRTRatio;
+						this._audioEffects3.Filters_Get(id).DS_WavesReverb_InGain = inGain;
+						this._audioEffects3.Filters_Get(id).DS_WavesReverb_ReverbMix = reverbMix;
+						this._audioEffects3.Filters_Get(id).DS_WavesReverb_ReverbTime = reverbTime;
 					}
 				}
-				else if (streamIndex >= 0 && streamIndex < this.PfwVuvwMPM)
+				else if (streamIndex >= 0 && streamIndex < this._audioStreamCount)
 				{
-					// Only indices from 0 up to below PfwVuvwMPM reach this switch, and only 0 to
+					// Only indices from 0 up to below _audioStreamCount reach this switch, and only 0 to
 					// 3 have a case. Any other index, including negatives other than -1, changes
 					// nothing and does not throw.
 					switch (streamIndex)
 					{
 					case 0:
-						if (id < this.i3FVeygl1N.Filters_Count())
+						if (id < this._audioEffects0.Filters_Count())
 						{
-							this.i3FVeygl1N.Filters_Get(id).DS_WavesReverb_HighFreqRTRatio = highFreqRTRatio;
-							this.i3FVeygl1N.Filters_Get(id).DS_WavesReverb_InGain = inGain;
-							this.i3FVeygl1N.Filters_Get(id).DS_WavesReverb_ReverbMix = reverbMix;
-							this.i3FVeygl1N.Filters_Get(id).DS_WavesReverb_ReverbTime = reverbTime;
+							this._audioEffects0.Filters_Get(id).DS_WavesReverb_HighFreqRTRatio = highFreqRTRatio;
+							this._audioEffects0.Filters_Get(id).DS_WavesReverb_InGain = inGain;
+							this._audioEffects0.Filters_Get(id).DS_WavesReverb_ReverbMix = reverbMix;
+							this._audioEffects0.Filters_Get(id).DS_WavesReverb_ReverbTime = reverbTime;
 						}
 						break;
 					case 1:
-						if (id < this.VKoV6xpZsq.Filters_Count())
+						if (id < this._audioEffects1.Filters_Count())
 						{
-							this.VKoV6xpZsq.Filters_Get(id).DS_WavesReverb_HighFreqRTRatio = highFreqRTRatio;
-							this.VKoV6xpZsq.Filters_Get(id).DS_WavesReverb_InGain = inGain;
-							this.VKoV6xpZsq.Filters_Get(id).DS_WavesReverb_ReverbMix = reverbMix;
-							this.VKoV6xpZsq.Filters_Get(id).DS_WavesReverb_ReverbTime = reverbTime;
+							this._audioEffects1.Filters_Get(id).DS_WavesReverb_HighFreqRTRatio = highFreqRTRatio;
+							this._audioEffects1.Filters_Get(id).DS_WavesReverb_InGain = inGain;
+							this._audioEffects1.Filters_Get(id).DS_WavesReverb_ReverbMix = reverbMix;
+							this._audioEffects1.Filters_Get(id).DS_WavesReverb_ReverbTime = reverbTime;
 						}
 						break;
 					case 2:
-						if (id < this.S17VmJnHSo.Filters_Count())
+						if (id < this._audioEffects2.Filters_Count())
 						{
-							this.S17VmJnHSo.Filters_Get(id).DS_WavesReverb_HighFreqRTRatio = highFreqRTRatio;
-							this.S17VmJnHSo.Filters_Get(id).DS_WavesReverb_InGain = inGain;
-							this.S17VmJnHSo.Filters_Get(id).DS_WavesReverb_ReverbMix = reverbMix;
-							this.S17VmJnHSo.Filters_Get(id).DS_WavesReverb_ReverbTime = reverbTime;
+							this._audioEffects2.Filters_Get(id).DS_WavesReverb_HighFreqRTRatio = highFreqRTRatio;
+							this._audioEffects2.Filters_Get(id).DS_WavesReverb_InGain = inGain;
+							this._audioEffects2.Filters_Get(id).DS_WavesReverb_ReverbMix = reverbMix;
+							this._audioEffects2.Filters_Get(id).DS_WavesReverb_ReverbTime = reverbTime;
 						}
 						break;
 					case 3:
-						if (id < this.edlVTG1TMw.Filters_Count())
+						if (id < this._audioEffects3.Filters_Count())
 						{
-							this.edlVTG1TMw.Filters_Get(id).DS_WavesReverb_HighFreqRTRatio = highFreqRTRatio;
-							this.edlVTG1TMw.Filters_Get(id).DS_WavesReverb_InGain = inGain;
-							this.edlVTG1TMw.Filters_Get(id).DS_WavesReverb_ReverbMix = reverbMix;
-							this.edlVTG1TMw.Filters_Get(id).DS_WavesReverb_ReverbTime = reverbTime;
+							this._audioEffects3.Filters_Get(id).DS_WavesReverb_HighFreqRTRatio = highFreqRTRatio;
+							this._audioEffects3.Filters_Get(id).DS_WavesReverb_InGain = inGain;
+							this._audioEffects3.Filters_Get(id).DS_WavesReverb_ReverbMix = reverbMix;
+							this._audioEffects3.Filters_Get(id).DS_WavesReverb_ReverbTime = reverbTime;
 						}
 						break;
 					}
@@ -118,68 +118,68 @@ namespace VisioForge.Controls.MediaPlayer
 				// As with reverb, -1 writes to every stream that has at least id + 1 filters.
 				if (streamIndex == -1)
 				{
-					if (id < this.i3FVeygl1N.Filters_Count())
+					if (id < this._audioEffects0.Filters_Count())
 					{
-						this.i3FVeygl1N.Filters_Get(id).DynamicAmplify_AttackTime = attackTime;
-						this.i3FVeygl1N.Filters_Get(id).DynamicAmplify_MaxAmplification = maxAmplification;
-						this.i3FVeygl1N.Filters_Get(id).DynamicAmplify_ReleaseTime = releaseTime;
+						this._audioEffects0.Filters_Get(id).DynamicAmplify_AttackTime = attackTime;
+						this._audioEffects0.Filters_Get(id).DynamicAmplify_MaxAmplification = maxAmplification;
+						this._audioEffects0.Filters_Get(id).DynamicAmplify_ReleaseTime = releaseTime;
 					}
 
-					if (id < this.VKoV6xpZsq.Filters_Count())
+					if (id < this._audioEffects1.Filters_Count())
 					{
-						this.VKoV6xpZsq.Filters_Get(id).DynamicAmplify_AttackTime = attackTime;
-						this.VKoV6xpZsq.Filters_Get(id).DynamicAmplify_MaxAmplification = maxAmplification;
-						this.VKoV6xpZsq.Filters_Get(id).DynamicAmplify_ReleaseTime = releaseTime;
+						this._audioEffects1.Filters_Get(id).DynamicAmplify_AttackTime = attackTime;
+						this._audioEffects1.Filters_Get(id).DynamicAmplify_MaxAmplification = maxAmplification;
+						this._audioEffects1.Filters_Get(id).DynamicAmplify_ReleaseTime = releaseTime;
 					}
 
-					if (id < this.S17VmJnHSo.Filters_Count())
+					if (id < this._audioEffects2.Filters_Count())
 					{
-						this.S17VmJnHSo.Filters_Get(id).DynamicAmplify_AttackTime = attackTime;
-						this.S17VmJnHSo.Filters_Get(id).DynamicAmplify_MaxAmplification = maxAmplification;
-						this.S17VmJnHSo.Filters_Get(id).DynamicAmplify_ReleaseTime = releaseTime;
+						this._audioEffects2.Filters_Get(id).DynamicAmplify_AttackTime = attackTime;
+						this._audioEffects2.Filters_Get(id).DynamicAmplify_MaxAmplification = maxAmplification;
+						this._audioEffects2.Filters_Get(id).DynamicAmplify_ReleaseTime = releaseTime;
 					}
 
-					if (id < this.edlVTG1TMw.Filters_Count())
+					if (id < this._audioEffects3.Filters_Count())
 					{
-						this.edlVTG1TMw.Filters_Get(id).DynamicAmplify_AttackTime = attackTime;
-						this.edlVTG1TMw.Filters_Get(id).DynamicAmplify_MaxAmplification = maxAmplification;
-						this.edlVTG1TMw.Filters_Get(id).DynamicAmplify_ReleaseTime = releaseTime;
+						this._audioEffects3.Filters_Get(id).DynamicAmplify_AttackTime = attackTime;
+						this._audioEffects3.Filters_Get(id).DynamicAmplify_MaxAmplification = maxAmplification;
+						this._audioEffects3.Filters_Get(id).DynamicAmplify_ReleaseTime = releaseTime;
 					}
 				}
-				else if (streamIndex >= 0 && streamIndex < this.PfwVuvwMPM)
+				else if (streamIndex >= 0 && streamIndex < this._audioStreamCount)
 				{
 					switch (streamIndex)
 					{
 					case 0:
-						if (id < this.i3FVeygl1N.Filters_Count())
+						if (id < this._audioEffects0.Filters_Count())
 						{
-							this.i3FVeygl1N.Filters_Get(id).DynamicAmplify_AttackTime = attackTime;
-							this.i3FVeygl1N.Filters_Get(id).DynamicAmplify_MaxAmplification = maxAmplification;
-							this.i3FVeygl1N.Filters_Get(id).DynamicAmplify_ReleaseTime = releaseTime;
+							this._audioEffects0.Filters_Get(id).DynamicAmplify_AttackTime = attackTime;
+							this._audioEffects0.Filters_Get(id).DynamicAmplify_MaxAmplification = maxAmplification;
+							this._audioEffects0.Filters_Get(id).DynamicAmplify_ReleaseTime = releaseTime;
 						}
 						break;
 					case 1:
-						if (id < this.VKoV6xpZsq.Filters_Count())
+						if (id < this._audioEffects1.Filters_Count())
 						{
-							this.VKoV6xpZsq.Filters_Get(id).DynamicAmplify_AttackTime = attackTime;
-							this.VKoV6xpZsq.Filters_Get(id).DynamicAmplify_MaxAmplification = maxAmplification;
-							this.VKoV6xpZsq.Filters_Get(id).DynamicAmplify_ReleaseTime = releaseTime;
+							this._audioEffects1.Filters_Get(id).DynamicAmplify_AttackTime = attackTime;
+							this._audioEffects1.Filters_Get(id).DynamicAmplify_MaxAmplification = maxAmplification;
+							this._audioEffects1.Filters_Get(id).DynamicAmplify_ReleaseTime = releaseTime;
 						}
 						break;
 					case 2:
-						if (id < this.S17VmJnHSo.Filters_Count())
+						if (id < this._audioEffects2.Filters_Count())
 						{
-							this.S17VmJnHSo.Filters_Get(id).DynamicAmplify_AttackTime = attackTime;
-							this.S17VmJnHSo.Filters_Get(id).DynamicAmplify_MaxAmplification = maxAmplification;
-							this.S17VmJnHSo.Filters_Get(id).DynamicAmplify_ReleaseTime = releaseTime;
+							this._audioEffects2.Filters_Get(id).DynamicAmplify_AttackTime = attackTime;
+							this._audioEffects2.Filters_Get(id).DynamicAmplify_MaxAmplification = maxAmplification;
+							this._audioEffects2.Filters_Get(id).DynamicAmplify_ReleaseTime = releaseTime;
 						}
 						break;
 					case 3:
-						if (id < this.edlVTG1TMw.Filters_Count())
+						if (id < this._audioEffects3.Filters_Count())
 						{
-							this.edlVTG1TMw.Filters_Get(id).DynamicAmplify_AttackTime = attackTime;
-							this.edlVTG1TMw.Filters_Get(id).DynamicAmplify_MaxAmplification = maxAmplification;
-							this.edlVTG1TMw.Filters_Get(id).DynamicAmplify_ReleaseTime = releaseTime;
+							this._audioEffects3.Filters_Get(id).DynamicAmplify_AttackTime = attackTime;
+							this._audioEffects3.Filters_Get(id).DynamicAmplify_MaxAmplification = maxAmplification;
+							this._audioEffects3.Filters_Get(id).DynamicAmplify_ReleaseTime = releaseTime;
 						}
 						break;
 					}
@@ -202,56 +202,56 @@ namespace VisioForge.Controls.MediaPlayer
 			try
 			{
 				// With -1, every matching stream overwrites result, so the last one checked wins.
-				// For example, if id 0 exists only on i3FVeygl1N and S17VmJnHSo, the S17VmJnHSo
+				// For example, if id 0 exists only on _audioEffects0 and _audioEffects2, the _audioEffects2
 				// value is returned.
 				if (streamIndex == -1)
 				{
-					if (id < this.i3FVeygl1N.Filters_Count())
+					if (id < this._audioEffects0.Filters_Count())
 					{
-						result = this.i3FVeygl1N.Filters_Get(id).DynamicAmplify_CurrentAmplification;
+						result = this._audioEffects0.Filters_Get(id).DynamicAmplify_CurrentAmplification;
 					}
 
-					if (id < this.VKoV6xpZsq.Filters_Count())
+					if (id < this._audioEffects1.Filters_Count())
 					{
-						result = this.VKoV6xpZsq.Filters_Get(id).DynamicAmplify_CurrentAmplification;
+						result = this._audioEffects1.Filters_Get(id).DynamicAmplify_CurrentAmplification;
 					}
 
-					if (id < this.S17VmJnHSo.Filters_Count())
+					if (id < this._audioEffects2.Filters_Count())
 					{
-						result = this.S17VmJnHSo.Filters_Get(id).DynamicAmplify_CurrentAmplification;
+						result = this._audioEffects2.Filters_Get(id).DynamicAmplify_CurrentAmplification;
 					}
 
-					if (id < this.edlVTG1TMw.Filters_Count())
+					if (id < this._audioEffects3.Filters_Count())
 					{
-						result = this.edlVTG1TMw.Filters_Get(id).DynamicAmplify_CurrentAmplification;
+						result = this._audioEffects3.Filters_Get(id).DynamicAmplify_CurrentAmplification;
 					}
 				}
-				else if (streamIndex >= 0 && streamIndex < this.PfwVuvwMPM)
+				else if (streamIndex >= 0 && streamIndex < this._audioStreamCount)
 				{
 					switch (streamIndex)
 					{
 					case 0:
-						if (id < this.i3FVeygl1N.Filters_Count())
+						if (id < this._audioEffects0.Filters_Count())
 						{
-							result = this.i3FVeygl1N.Filters_Get(id).DynamicAmplify_CurrentAmplification;
+							result = this._audioEffects0.Filters_Get(id).DynamicAmplify_CurrentAmplification;
 						}
 						break;
 					case 1:
-						if (id < this.VKoV6xpZsq.Filters_Count())
+						if (id < this._audioEffects1.Filters_Count())
 						{
-							result = this.VKoV6xpZsq.Filters_Get(id).DynamicAmplify_CurrentAmplification;
+							result = this._audioEffects1.Filters_Get(id).DynamicAmplify_CurrentAmplification;
 						}
 						break;
 					case 2:
-						if (id < this.S17VmJnHSo.Filters_Count())
+						if (id < this._audioEffects2.Filters_Count())
 						{
-							result = this.S17VmJnHSo.Filters_Get(id).DynamicAmplify_CurrentAmplification;
+							result = this._audioEffects2.Filters_Get(id).DynamicAmplify_CurrentAmplification;
 						}
 						break;
 					case 3:
-						if (id < this.edlVTG1TMw.Filters_Count())
+						if (id < this._audioEffects3.Filters_Count())
 						{
-							result = this.edlVTG1TMw.Filters_Get(id).DynamicAmplify_CurrentAmplification;
+							result = this._audioEffects3.Filters_Get(id).DynamicAmplify_CurrentAmplification;
 						}
 						break;
 					}
@@ -277,84 +277,84 @@ namespace VisioForge.Controls.MediaPlayer
 				// without it are left as they were.
 				if (streamIndex == -1)
 				{
-					if (id < this.i3FVeygl1N.Filters_Count())
+					if (id < this._audioEffects0.Filters_Count())
 					{
-						this.i3FVeygl1N.Filters_Get(id).EchoDelay_Delay = delay;
-						this.i3FVeygl1N.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
-						this.i3FVeygl1N.Filters_Get(id).EchoDelay_Highpass = highpass;
-						this.i3FVeygl1N.Filters_Get(id).EchoDelay_KillMain = killMain;
-						this.i3FVeygl1N.Filters_Get(id).EchoDelay_NumDelays = numDelays;
+						this._audioEffects0.Filters_Get(id).EchoDelay_Delay = delay;
+						this._audioEffects0.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
+						this._audioEffects0.Filters_Get(id).EchoDelay_Highpass = highpass;
+						this._audioEffects0.Filters_Get(id).EchoDelay_KillMain = killMain;
+						this._audioEffects0.Filters_Get(id).EchoDelay_NumDelays = numDelays;
 					}
 
-					if (id < this.VKoV6xpZsq.Filters_Count())
+					if (id < this._audioEffects1.Filters_Count())
 					{
-						this.VKoV6xpZsq.Filters_Get(id).EchoDelay_Delay = delay;
-						this.VKoV6xpZsq.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
-						this.VKoV6xpZsq.Filters_Get(id).EchoDelay_Highpass = highpass;
-						this.VKoV6xpZsq.Filters_Get(id).EchoDelay_KillMain = killMain;
-						this.VKoV6xpZsq.Filters_Get(id).EchoDelay_NumDelays = numDelays;
+						this._audioEffects1.Filters_Get(id).EchoDelay_Delay = delay;
+						this._audioEffects1.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
+						this._audioEffects1.Filters_Get(id).EchoDelay_Highpass = highpass;
+						this._audioEffects1.Filters_Get(id).EchoDelay_KillMain = killMain;
+						this._audioEffects1.Filters_Get(id).EchoDelay_NumDelays = numDelays;
 					}
 
-					if (id < this.S17VmJnHSo.Filters_Count())
+					if (id < this._audioEffects2.Filters_Count())
 					{
-						this.S17VmJnHSo.Filters_Get(id).EchoDelay_Delay = delay;
-						this.S17VmJnHSo.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
-						this.S17VmJnHSo.Filters_Get(id).EchoDelay_Highpass = highpass;
-						this.S17VmJnHSo.Filters_Get(id).EchoDelay_KillMain = killMain;
-						this.S17VmJnHSo.Filters_Get(id).EchoDelay_NumDelays = numDelays;
+						this._audioEffects2.Filters_Get(id).EchoDelay_Delay = delay;
+						this._audioEffects2.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
+						this._audioEffects2.Filters_Get(id).EchoDelay_Highpass = highpass;
+						this._audioEffects2.Filters_Get(id).EchoDelay_KillMain = killMain;
+						this._audioEffects2.Filters_Get(id).EchoDelay_NumDelays = numDelays;
 					}
 
-					if (id < this.edlVTG1TMw.Filters_Count())
+					if (id < this._audioEffects3.Filters_Count())
 					{
-						this.edlVTG1TMw.Filters_Get(id).EchoDelay_Delay = delay;
-						this.edlVTG1TMw.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
-						this.edlVTG1TMw.Filters_Get(id).EchoDelay_Highpass = highpass;
-						this.edlVTG1TMw.Filters_Get(id).EchoDelay_KillMain = killMain;
-						this.edlVTG1TMw.Filters_Get(id).EchoDelay_NumDelays = numDelays;
+						this._audioEffects3.Filters_Get(id).EchoDelay_Delay = delay;
+						this._audioEffects3.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
+						this._audioEffects3.Filters_Get(id).EchoDelay_Highpass = highpass;
+						this._audioEffects3.Filters_Get(id).EchoDelay_KillMain = killMain;
+						this._audioEffects3.Filters_Get(id).EchoDelay_NumDelays = numDelays;
 					}
 				}
-				else if (streamIndex >= 0 && streamIndex < this.PfwVuvwMPM)
+				else if (streamIndex >= 0 && streamIndex < this._audioStreamCount)
 				{
 					switch (streamIndex)
 					{
 					case 0:
-						if (id < this.i3FVeygl1N.Filters_Count())
+						if (id < this._audioEffects0.Filters_Count())
 						{
-							this.i3FVeygl1N.Filters_Get(id).EchoDelay_Delay = delay;
-							this.i3FVeygl1N.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
-							this.i3FVeygl1N.Filters_Get(id).EchoDelay_Highpass = highpass;
-							this.i3FVeygl1N.Filters_Get(id).EchoDelay_KillMain = killMain;
-							this.i3FVeygl1N.Filters_Get(id).EchoDelay_NumDelays = numDelays;
+							this._audioEffects0.Filters_Get(id).EchoDelay_Delay = delay;
+							this._audioEffects0.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
+							this._audioEffects0.Filters_Get(id).EchoDelay_Highpass = highpass;
+							this._audioEffects0.Filters_Get(id).EchoDelay_KillMain = killMain;
+							this._audioEffects0.Filters_Get(id).EchoDelay_NumDelays = numDelays;
 						}
 						break;
 					case 1:
-						if (id < this.VKoV6xpZsq.Filters_Count())
+						if (id < this._audioEffects1.Filters_Count())
 						{
-							this.VKoV6xpZsq.Filters_Get(id).EchoDelay_Delay = delay;
-							this.VKoV6xpZsq.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
-							this.VKoV6xpZsq.Filters_Get(id).EchoDelay_Highpass = highpass;
-							this.VKoV6xpZsq.Filters_Get(id).EchoDelay_KillMain = killMain;
-							this.VKoV6xpZsq.Filters_Get(id).EchoDelay_NumDelays = numDelays;
+							this._audioEffects1.Filters_Get(id).EchoDelay_Delay = delay;
+							this._audioEffects1.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
+							this._audioEffects1.Filters_Get(id).EchoDelay_Highpass = highpass;
+							this._audioEffects1.Filters_Get(id).EchoDelay_KillMain = killMain;
+							this._audioEffects1.Filters_Get(id).EchoDelay_NumDelays = numDelays;
 						}
 						break;
 					case 2:
-						if (id < this.S17VmJnHSo.Filters_Count())
+						if (id < this._audioEffects2.Filters_Count())
 						{
-							this.S17VmJnHSo.Filters_Get(id).EchoDelay_Delay = delay;
-							this.S17VmJnHSo.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
-							this.S17VmJnHSo.Filters_Get(id).EchoDelay_Highpass = highpass;
-							this.S17VmJnHSo.Filters_Get(id).EchoDelay_KillMain = killMain;
-							this.S17VmJnHSo.Filters_Get(id).EchoDelay_NumDelays = numDelays;
+							this._audioEffects2.Filters_Get(id).EchoDelay_Delay = delay;
+							this._audioEffects2.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
+							this._audioEffects2.Filters_Get(id).EchoDelay_Highpass = highpass;
+							this._audioEffects2.Filters_Get(id).EchoDelay_KillMain = killMain;
+							this._audioEffects2.Filters_Get(id).EchoDelay_NumDelays = numDelays;
 						}
 						break;
 					case 3:
-						if (id < this.edlVTG1TMw.Filters_Count())
+						if (id < this._audioEffects3.Filters_Count())
 						{
-							this.edlVTG1TMw.Filters_Get(id).EchoDelay_Delay = delay;
-							this.edlVTG1TMw.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
-							this.edlVTG1TMw.Filters_Get(id).EchoDelay_Highpass = highpass;
-							this.edlVTG1TMw.Filters_Get(id).EchoDelay_KillMain = killMain;
-							this.edlVTG1TMw.Filters_Get(id).EchoDelay_NumDelays = numDelays;
+							this._audioEffects3.Filters_Get(id).EchoDelay_Delay = delay;
+							this._audioEffects3.Filters_Get(id).EchoDelay_DelayAmp = delayAmp;
+							this._audioEffects3.Filters_Get(id).EchoDelay_Highpass = highpass;
+							this._audioEffects3.Filters_Get(id).EchoDelay_KillMain = killMain;
+							this._audioEffects3.Filters_Get(id).EchoDelay_NumDelays = numDelays;
 						}
 						break;
 					}

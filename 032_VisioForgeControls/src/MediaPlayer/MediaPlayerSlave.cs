@@ -16,13 +16,13 @@ namespace VisioForge.Controls.MediaPlayer
 			switch (streamIndex)
 			{
 				case 0:
-					return i3FVeygl1N;
+					return _audioEffects0;
 				case 1:
-					return VKoV6xpZsq;
+					return _audioEffects1;
 				case 2:
-					return S17VmJnHSo;
+					return _audioEffects2;
 				case 3:
-					return edlVTG1TMw;
+					return _audioEffects3;
 				default:
 					return null;
 			}
@@ -78,14 +78,14 @@ namespace VisioForge.Controls.MediaPlayer
 				// null or lacks filter id.
 				if (streamIndex == -1)
 				{
-					SetBandPass(i3FVeygl1N, id, cutOffHigh, cutOffLow, separate);
-					SetBandPass(VKoV6xpZsq, id, cutOffHigh, cutOffLow, separate);
-					SetBandPass(S17VmJnHSo, id, cutOffHigh, cutOffLow, separate);
-					SetBandPass(edlVTG1TMw, id, cutOffHigh, cutOffLow, separate);
+					SetBandPass(_audioEffects0, id, cutOffHigh, cutOffLow, separate);
+					SetBandPass(_audioEffects1, id, cutOffHigh, cutOffLow, separate);
+					SetBandPass(_audioEffects2, id, cutOffHigh, cutOffLow, separate);
+					SetBandPass(_audioEffects3, id, cutOffHigh, cutOffLow, separate);
 				}
-				else if (streamIndex >= 0 && streamIndex < PfwVuvwMPM)
+				else if (streamIndex >= 0 && streamIndex < _audioStreamCount)
 				{
-					// Indexes outside 0 to PfwVuvwMPM-1, other than -1, never reach here and are
+					// Indexes outside 0 to _audioStreamCount-1, other than -1, never reach here and are
 					// ignored.
 					SetBandPass(AudioEffectsByStream(streamIndex), id, cutOffHigh, cutOffLow, separate);
 				}
@@ -102,12 +102,12 @@ namespace VisioForge.Controls.MediaPlayer
 			{
 				if (streamIndex == -1)
 				{
-					SetChannelOrder(i3FVeygl1N, id, order);
-					SetChannelOrder(VKoV6xpZsq, id, order);
-					SetChannelOrder(S17VmJnHSo, id, order);
-					SetChannelOrder(edlVTG1TMw, id, order);
+					SetChannelOrder(_audioEffects0, id, order);
+					SetChannelOrder(_audioEffects1, id, order);
+					SetChannelOrder(_audioEffects2, id, order);
+					SetChannelOrder(_audioEffects3, id, order);
 				}
-				else if (streamIndex >= 0 && streamIndex < PfwVuvwMPM)
+				else if (streamIndex >= 0 && streamIndex < _audioStreamCount)
 				{
 					SetChannelOrder(AudioEffectsByStream(streamIndex), id, order);
 				}
@@ -126,12 +126,12 @@ namespace VisioForge.Controls.MediaPlayer
 				// empty catch, so the streams after it stay uncleared.
 				if (streamIndex == -1)
 				{
-					i3FVeygl1N.Filters_Clear();
-					VKoV6xpZsq.Filters_Clear();
-					S17VmJnHSo.Filters_Clear();
-					edlVTG1TMw.Filters_Clear();
+					_audioEffects0.Filters_Clear();
+					_audioEffects1.Filters_Clear();
+					_audioEffects2.Filters_Clear();
+					_audioEffects3.Filters_Clear();
 				}
-				else if (streamIndex >= 0 && streamIndex < PfwVuvwMPM)
+				else if (streamIndex >= 0 && streamIndex < _audioStreamCount)
 				{
 					DSAudioEffects effects = AudioEffectsByStream(streamIndex);
 					if (effects != null)
@@ -150,7 +150,7 @@ namespace VisioForge.Controls.MediaPlayer
 		{
 			// Count has no -1 form for all streams. An invalid index or missing effects object
 			// returns 0.
-			if (streamIndex >= PfwVuvwMPM || streamIndex < 0)
+			if (streamIndex >= _audioStreamCount || streamIndex < 0)
 			{
 				return 0;
 			}
@@ -171,12 +171,12 @@ namespace VisioForge.Controls.MediaPlayer
 			{
 				if (streamIndex == -1)
 				{
-					SetChorus(i3FVeygl1N, id, delay, depth, feedback, frequency, phase, waveformTriangle, wetDryMix);
-					SetChorus(VKoV6xpZsq, id, delay, depth, feedback, frequency, phase, waveformTriangle, wetDryMix);
-					SetChorus(S17VmJnHSo, id, delay, depth, feedback, frequency, phase, waveformTriangle, wetDryMix);
-					SetChorus(edlVTG1TMw, id, delay, depth, feedback, frequency, phase, waveformTriangle, wetDryMix);
+					SetChorus(_audioEffects0, id, delay, depth, feedback, frequency, phase, waveformTriangle, wetDryMix);
+					SetChorus(_audioEffects1, id, delay, depth, feedback, frequency, phase, waveformTriangle, wetDryMix);
+					SetChorus(_audioEffects2, id, delay, depth, feedback, frequency, phase, waveformTriangle, wetDryMix);
+					SetChorus(_audioEffects3, id, delay, depth, feedback, frequency, phase, waveformTriangle, wetDryMix);
 				}
-				else if (streamIndex >= 0 && streamIndex < PfwVuvwMPM)
+				else if (streamIndex >= 0 && streamIndex < _audioStreamCount)
 				{
 					SetChorus(AudioEffectsByStream(streamIndex), id, delay, depth, feedback, frequency, phase, waveformTriangle, wetDryMix);
 				}
