@@ -107,7 +107,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch
             {
-                wqnV83rjyv.Error("Failed to add video renderer.");
+                ClassLogger.Error("Failed to add video renderer.");
             }
         }
 
@@ -164,7 +164,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch
             {
-                wqnV83rjyv.Error("Failed to init some MP interfaces.");
+                ClassLogger.Error("Failed to init some MP interfaces.");
             }
         }
 
@@ -253,7 +253,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch
             {
-                wqnV83rjyv.Error("Failed to add audio renderer.");
+                ClassLogger.Error("Failed to add audio renderer.");
             }
         }
 
@@ -298,7 +298,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch
             {
-                wqnV83rjyv.Error("Failed to add null audio renderer.");
+                ClassLogger.Error("Failed to add null audio renderer.");
             }
         }
     }

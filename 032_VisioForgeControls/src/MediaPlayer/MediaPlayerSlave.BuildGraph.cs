@@ -9,7 +9,7 @@ namespace VisioForge.Controls.MediaPlayer
         /// Starts playback.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private bool BWGIM6MPr()
+        private bool BuildGraphAndRun()
         {
             try
             {
@@ -41,7 +41,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // audio chain.
                 if (Source_Mode != VisioForge.Types.VFMediaPlayerSource.DVD_DS)
                 {
-                    Ayr5w4hg4();
+                    CreateFilterGraph();
 
                     switch (Source_Mode)
                     {
@@ -106,7 +106,7 @@ namespace VisioForge.Controls.MediaPlayer
                             // (InitVideoRendererAuto*).
                             if (initialized == false)
                             {
-                                LogError(wqnV83rjyv, ConcatObjects(GetStoredString8(), Custom_Video_Decoder));
+                                LogError(ClassLogger, ConcatObjects(GetStoredString8(), Custom_Video_Decoder));
                                 _catFilter.Dispose();
                                 _catFilter = null;
                             }
@@ -118,14 +118,14 @@ namespace VisioForge.Controls.MediaPlayer
                         {
                             if (Video_Sample_Grabber_UseForVideoEffects)
                             {
-                                H2yQqZ43F();
+                                AddVideoGrabberFilter();
                             }
                             else
                             {
-                                mZwHceotX();
+                                AddVideoEffectsProFilter();
                             }
 
-                            Dj3Ou38OK();
+                            InitFrameProcessors();
 
                             if (_catFilter != null)
                             {
@@ -140,7 +140,7 @@ namespace VisioForge.Controls.MediaPlayer
                         // The renderer is initialized only once. An existing _mainscreen is reused.
                         if (_mainscreen == null)
                         {
-                            hyQP8BaoD();
+                            InitVideoRenderer();
                         }
 
                         if (Video_Effects_Enabled || Video_Sample_Grabber_UseForVideoEffects)
@@ -172,7 +172,7 @@ namespace VisioForge.Controls.MediaPlayer
                             }
                         }
 
-                        G2LG8aQvp();
+                        UpdateSecondaryRenderers();
 
                         if (Debug_Mode)
                         {
@@ -182,12 +182,12 @@ namespace VisioForge.Controls.MediaPlayer
                             VisioForge.MediaFramework.FilterGraphTools.SaveGraphAsText(_playerGraph, Debug_Dir + @"play0.txt");
                         }
 
-                        lqRenvoTecQPtK();
+                        FindSplitterFilter();
                     }
                 }
                 else
                 {
-                    Ayr5w4hg4();
+                    CreateFilterGraph();
 
                     CreateDVDSource();
                 }
@@ -277,7 +277,7 @@ namespace VisioForge.Controls.MediaPlayer
                     
                     if (hr != 0)
                     {
-                        wqnV83rjyv.Error(string.Concat("Unable to apply selection time. Error code is ", hr));
+                        ClassLogger.Error(string.Concat("Unable to apply selection time. Error code is ", hr));
                     }
                 }
 
@@ -361,7 +361,7 @@ namespace VisioForge.Controls.MediaPlayer
                     VisioForge.MediaFramework.FilterGraphTools.SaveGraphAsText(_playerGraph, Debug_Dir + @"play_crash.txt");
                 }
 
-                wqnV83rjyv.Error("Unable to play file: " + ex.Message);
+                ClassLogger.Error("Unable to play file: " + ex.Message);
                 return false;
             }
 
@@ -372,7 +372,7 @@ namespace VisioForge.Controls.MediaPlayer
         /// Updates renderers of secondary toplevel windows
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void G2LG8aQvp()
+        private void UpdateSecondaryRenderers()
         {
             // Every map's screen is refreshed against the same graph, _playerGraph.
             for (int i = 0; i < _videoStreamsMaps.Count; i++)
@@ -385,7 +385,7 @@ namespace VisioForge.Controls.MediaPlayer
         /// Adds secondary toplevel windows to main audio+video graph
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void ayuYgHK1F()
+        private void AddSecondaryWindows()
         {
             if (Afxh57ORCk2mm46rjt.lb5JcSkILaLw4eC37E.D9MTB6cc7v(152))
             {
@@ -407,7 +407,7 @@ namespace VisioForge.Controls.MediaPlayer
                 if (clonedVideoOut == null) 
                 {
                     // A failure here skips only this window. The loop continues with the next map.
-                    LogError(wqnV83rjyv, string.Concat("Unable to get mapped pin ", i));
+                    LogError(ClassLogger, string.Concat("Unable to get mapped pin ", i));
                     continue;
                 }
 
@@ -436,7 +436,7 @@ namespace VisioForge.Controls.MediaPlayer
                 int hr = _playerGraph.Connect(clonedVideoOut, pinIn);
                 if (hr != 0) 
                 {
-                    LogError(wqnV83rjyv, string.Concat("Unable to connect mapped pins ", i));
+                    LogError(ClassLogger, string.Concat("Unable to connect mapped pins ", i));
                     continue;
                 }
             }
@@ -446,14 +446,14 @@ namespace VisioForge.Controls.MediaPlayer
         /// Connects free subtitle output of the splitter to the DirectVobSub filter
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private bool DPiExxB5G()
+        private bool ConnectSubtitleFilter()
         {
             DirectShowLib.IPin pin = null;
             DirectShowLib.IPin textPin = null;
 
             try 
             {
-                // No splitter means no subtitle pin to route, so lqRenvoTecQPtK must have found one
+                // No splitter means no subtitle pin to route, so FindSplitterFilter must have found one
                 // first.
                 if (_splitter == null)
                 {
@@ -564,7 +564,7 @@ namespace VisioForge.Controls.MediaPlayer
         /// Applies video renderer settings
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void VNVjlgjlK()
+        private void ApplyMainScreenRendererSettings()
         {
             if (Afxh57ORCk2mm46rjt.lb5JcSkILaLw4eC37E.D9MTB6cc7v(156))
             {
@@ -607,7 +607,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                     if (Video_Renderer != VisioForge.Types.VFVideoRendererInternal.Video_Mixing)
                     {
-                        wqnV83rjyv.Error("Unable to allocate window handle.");
+                        ClassLogger.Error("Unable to allocate window handle.");
                     }
                 }
 
@@ -634,12 +634,12 @@ namespace VisioForge.Controls.MediaPlayer
         /// Initializes video renderer
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void hyQP8BaoD()
+        private void InitVideoRenderer()
         {
             try
             {
-                XuX51DPc7r();
-                VNVjlgjlK();
+                HookHostEvents();
+                ApplyMainScreenRendererSettings();
 
                 SetScreenVideoInWidth(_mainscreen, _videowidth);
                 _mainscreen.VideoInHeight = _videoheight;
@@ -652,7 +652,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // Failures are logged, not rethrown, so Start continues with _mainscreen possibly
                 // only partly set up.
-                LogError(wqnV83rjyv, Q1rKO4nZZdlBE5YFPDg());
+                LogError(ClassLogger, Q1rKO4nZZdlBE5YFPDg());
             }
         }
 
@@ -660,12 +660,12 @@ namespace VisioForge.Controls.MediaPlayer
         /// Finds splitter filter in the graph
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void lqRenvoTecQPtK()
+        private void FindSplitterFilter()
         {
             try
             {
                 // The search runs only when no splitter is set. Exceptions are swallowed, which
-                // leaves _splitter null, and DPiExxB5G then returns false.
+                // leaves _splitter null, and ConnectSubtitleFilter then returns false.
                 if (_splitter == null)
                 {
                     string FilterName = string.Empty;
@@ -689,7 +689,7 @@ namespace VisioForge.Controls.MediaPlayer
         /// Clamps value to 0...1000 range and converts it to -10000...0 range.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static int DhDK6vu6J(int value)
+        private static int VolumeToBasicAudio(int value)
         {
             try
             {

@@ -122,7 +122,7 @@ namespace VisioForge.Controls.MediaPlayer
             catch (Exception ex)
             {
                 if (this.Debug_Mode)
-                    wqnV83rjyv.Error("[Video_Effects_Denoise_CAST_Parameters] " + ex.Message);
+                    ClassLogger.Error("[Video_Effects_Denoise_CAST_Parameters] " + ex.Message);
             }
         }
 
@@ -199,7 +199,7 @@ namespace VisioForge.Controls.MediaPlayer
             catch (Exception ex)
             {
                 if (this.Debug_Mode)
-                    wqnV83rjyv.Error("[Video_Effects_Picture_Logo] " + ex.Message);
+                    ClassLogger.Error("[Video_Effects_Picture_Logo] " + ex.Message);
             }
         }
 
@@ -274,7 +274,7 @@ namespace VisioForge.Controls.MediaPlayer
                             // This error is logged even outside debug mode. Returning here leaves
                             // the fields already assigned above with their new values, while
                             // transparency and color key stay unchanged.
-                            wqnV83rjyv.Error("Bitmap format must be 24 or 32 bit.");
+                            ClassLogger.Error("Bitmap format must be 24 or 32 bit.");
                             return;
                         }
 
@@ -331,7 +331,7 @@ namespace VisioForge.Controls.MediaPlayer
                         }
                         else
                         {
-                            wqnV83rjyv.Error("Bitmap format must be 24 or 32 bit.");
+                            ClassLogger.Error("Bitmap format must be 24 or 32 bit.");
                             return;
                         }
 
@@ -346,7 +346,7 @@ namespace VisioForge.Controls.MediaPlayer
             catch (Exception ex)
             {
                 if (this.Debug_Mode)
-                    wqnV83rjyv.Error("[Video_Effects_Picture_Logo_Ex] " + ex.Message);
+                    ClassLogger.Error("[Video_Effects_Picture_Logo_Ex] " + ex.Message);
             }
         }
 
@@ -374,7 +374,7 @@ namespace VisioForge.Controls.MediaPlayer
             catch (Exception ex)
             {
                 if (this.Debug_Mode)
-                    wqnV83rjyv.Error("[Video_Effects_Remove] " + ex.Message);
+                    ClassLogger.Error("[Video_Effects_Remove] " + ex.Message);
             }
         }
 
@@ -454,7 +454,7 @@ namespace VisioForge.Controls.MediaPlayer
             catch (Exception ex)
             {
                 if (this.Debug_Mode)
-                    wqnV83rjyv.Error("[Video_Effects_Text_Logo] " + ex.Message);
+                    ClassLogger.Error("[Video_Effects_Text_Logo] " + ex.Message);
             }
         }
         #endregion

@@ -58,7 +58,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch (Exception ex)
             {
-                wqnV83rjyv.Error("Unable to save settings. " + ex.Message);
+                ClassLogger.Error("Unable to save settings. " + ex.Message);
                 return false;
             }
         }
@@ -138,7 +138,7 @@ namespace VisioForge.Controls.MediaPlayer
         {
             this.Stop();
             this.ReleaseHost();
-            this.svTzEjgSi();
+            this.ReversePlayback_FreeCache();
             this.OSD_Destroy();
         }
 
@@ -147,13 +147,13 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         private void ReversePlayback_Stop()
         {
-            this.svTzEjgSi();
+            this.ReversePlayback_FreeCache();
         }
 
         /// <summary>
         /// Frees every cached frame and removes the picture box; a null queue means "no cache".
         /// </summary>
-        private void svTzEjgSi()
+        private void ReversePlayback_FreeCache()
         {
             if (this._reversePlaybackCache != null)
             {
@@ -181,7 +181,7 @@ namespace VisioForge.Controls.MediaPlayer
         /// filter wrappers release their filters (their settings stay), the graph's filters and interfaces are
         /// released, and the player is free again.
         /// </summary>
-        private void LXQ5EFP9Ux()
+        private void TearDownGraph()
         {
             try
             {
@@ -193,7 +193,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch (Exception ex)
             {
-                wqnV83rjyv.Error(ex.Message);
+                ClassLogger.Error(ex.Message);
             }
 
             var wrappers = new DSSimpleBaseFilter[]
@@ -210,7 +210,7 @@ namespace VisioForge.Controls.MediaPlayer
                 }
                 catch (Exception ex)
                 {
-                    wqnV83rjyv.Error(ex.Message);
+                    ClassLogger.Error(ex.Message);
                 }
             }
 
@@ -236,7 +236,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch (Exception ex)
             {
-                wqnV83rjyv.Error(ex.Message);
+                ClassLogger.Error(ex.Message);
             }
 
             this._vuMeterPro = null;
@@ -261,7 +261,7 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                     catch (Exception ex)
                     {
-                        wqnV83rjyv.Error(ex.Message);
+                        ClassLogger.Error(ex.Message);
                     }
                 }
             }
@@ -283,7 +283,7 @@ namespace VisioForge.Controls.MediaPlayer
         }
 
         /// <summary>The obfuscator's proxy of the logger's Error call.</summary>
-        private static void BxrhbuRyNWpjKYvYARA(Logger logger, string message)
+        private static void LogErrorMessage(Logger logger, string message)
         {
             logger.Error(message);
         }
@@ -325,7 +325,7 @@ namespace VisioForge.Controls.MediaPlayer
         }
 
         /// <summary>A cleared multiscreen renderer takes its settings anew (as the capture core's multiscreen).</summary>
-        private static void rLWkHrnbkJ8nWMVFOTY(DSScreen screen)
+        private static void ResetScreenRenderer(DSScreen screen)
         {
             screen.UpdateRenderer(null);
         }

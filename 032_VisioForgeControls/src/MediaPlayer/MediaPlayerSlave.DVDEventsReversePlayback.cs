@@ -183,7 +183,7 @@ namespace VisioForge.Controls.MediaPlayer
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ReversePlayback_InitCache()
         {
-            this.svTzEjgSi();
+            this.ReversePlayback_FreeCache();
 
             // If either frame dimension is zero, no queue is created here.
             if (this._videowidth == 0)

@@ -41,7 +41,7 @@ namespace VisioForge.Controls.MediaPlayer
                 int _hr = _dvdControl.SetDVDDirectory(_sourceFilename);
                 if (_hr != 0)
                 {
-                    MediaFramework.Classes.HRESULTHelper.WriteHRError(wqnV83rjyv, _hr);
+                    MediaFramework.Classes.HRESULTHelper.WriteHRError(ClassLogger, _hr);
                 }
 
                 if (_mediaInfo.DVD_Disc_NumOfTitles <= 0)
@@ -79,7 +79,7 @@ namespace VisioForge.Controls.MediaPlayer
                     // so the check below takes the default decoder path.
                     if (!InitCatFilter(_catFilter, _playerGraph))
                     {
-                        wqnV83rjyv.Error(ConcatObjects(oHnTMJyy7Ku0p3SDKtQ(), Custom_Video_Decoder));
+                        ClassLogger.Error(ConcatObjects(oHnTMJyy7Ku0p3SDKtQ(), Custom_Video_Decoder));
                         DisposeCatFilter(_catFilter);
                         _catFilter = null;
                     }
@@ -97,7 +97,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // any custom decoder in the graph.
                 if (Video_Renderer == VFVideoRendererInternal.EVR)
                 {
-                    wqnV83rjyv.Error(Qw3UFFy2A2MbHnYNLm1());
+                    ClassLogger.Error(Qw3UFFy2A2MbHnYNLm1());
                     ShowMessage(Qw3UFFy2A2MbHnYNLm1());
                     return;
                 }
@@ -106,14 +106,14 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     if (Video_Sample_Grabber_UseForVideoEffects)
                     {
-                        H2yQqZ43F();
+                        AddVideoGrabberFilter();
                     }
                     else
                     {
-                        mZwHceotX();
+                        AddVideoEffectsProFilter();
                     }
 
-                    Dj3Ou38OK();
+                    InitFrameProcessors();
 
                     if (_catFilter != null)
                     {
@@ -132,7 +132,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // refreshes it against this graph.
                 if (_mainscreen == null)
                 {
-                    hyQP8BaoD();
+                    InitVideoRenderer();
                 }
 
                 if (_catFilter == null)
@@ -174,7 +174,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // Any exception ends the build with a single log entry, and the caller gets no
                 // error.
-                wqnV83rjyv.Error(StringResources.DVDNavigator_CreateFailed);
+                ClassLogger.Error(StringResources.DVDNavigator_CreateFailed);
             }
         }
 
@@ -202,7 +202,7 @@ namespace VisioForge.Controls.MediaPlayer
                 _hr = _captureBuilder.RenderStream(null, null, _sourceBaseFilter, null, connectedFilter);
                 if (_hr != 0)
                 {
-                    LogError(wqnV83rjyv, wRKk8wyqJjV6dajMEBC());
+                    LogError(ClassLogger, wRKk8wyqJjV6dajMEBC());
                 }
 
                 int inputPins, outputPins;
@@ -218,7 +218,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch
             {
-                LogError(wqnV83rjyv, wRKk8wyqJjV6dajMEBC());
+                LogError(ClassLogger, wRKk8wyqJjV6dajMEBC());
             }
         }
 
@@ -273,7 +273,7 @@ namespace VisioForge.Controls.MediaPlayer
             catch
             {
                 // Any failure skips the remaining audio steps and is logged once.
-                wqnV83rjyv.Error(StringResources.AudioOnly_Failed);
+                ClassLogger.Error(StringResources.AudioOnly_Failed);
             }
         }
 
@@ -302,8 +302,8 @@ namespace VisioForge.Controls.MediaPlayer
 
                     // Removing the handler before adding it keeps repeated calls from subscribing
                     // twice.
-                    _audioSampleGrabber1.OnBufferCB -= new EventHandler<SampleGrabberBufferCBEventArgs>(Xdp7WkVW3);
-                    _audioSampleGrabber1.OnBufferCB += new EventHandler<SampleGrabberBufferCBEventArgs>(Xdp7WkVW3);
+                    _audioSampleGrabber1.OnBufferCB -= new EventHandler<SampleGrabberBufferCBEventArgs>(OnAudioGrabberFrame1);
+                    _audioSampleGrabber1.OnBufferCB += new EventHandler<SampleGrabberBufferCBEventArgs>(OnAudioGrabberFrame1);
 
                     _audioSampleGrabber1.MethodToCall = 1;
                     _audioSampleGrabber1.MediaTypeFilled = false;
@@ -325,8 +325,8 @@ namespace VisioForge.Controls.MediaPlayer
                         _audioSampleGrabber2.SetMediaType();
                     }
 
-                    _audioSampleGrabber2.OnBufferCB -= new EventHandler<SampleGrabberBufferCBEventArgs>(WJYCid44i);
-                    _audioSampleGrabber2.OnBufferCB += new EventHandler<SampleGrabberBufferCBEventArgs>(WJYCid44i);
+                    _audioSampleGrabber2.OnBufferCB -= new EventHandler<SampleGrabberBufferCBEventArgs>(OnAudioGrabberFrame2);
+                    _audioSampleGrabber2.OnBufferCB += new EventHandler<SampleGrabberBufferCBEventArgs>(OnAudioGrabberFrame2);
 
                     _audioSampleGrabber2.MethodToCall = 1;
                     _audioSampleGrabber2.MediaTypeFilled = false;
@@ -348,8 +348,8 @@ namespace VisioForge.Controls.MediaPlayer
                         _audioSampleGrabber3.SetMediaType();
                     }
 
-                    _audioSampleGrabber3.OnBufferCB -= new EventHandler<SampleGrabberBufferCBEventArgs>(Ftk079i21);
-                    _audioSampleGrabber3.OnBufferCB += new EventHandler<SampleGrabberBufferCBEventArgs>(Ftk079i21);
+                    _audioSampleGrabber3.OnBufferCB -= new EventHandler<SampleGrabberBufferCBEventArgs>(OnAudioGrabberFrame3);
+                    _audioSampleGrabber3.OnBufferCB += new EventHandler<SampleGrabberBufferCBEventArgs>(OnAudioGrabberFrame3);
 
                     _audioSampleGrabber3.MethodToCall = 1;
                     _audioSampleGrabber3.MediaTypeFilled = false;
@@ -371,8 +371,8 @@ namespace VisioForge.Controls.MediaPlayer
                         _audioSampleGrabber4.SetMediaType();
                     }
 
-                    _audioSampleGrabber4.OnBufferCB -= new EventHandler<SampleGrabberBufferCBEventArgs>(ObN8A5oWa);
-                    _audioSampleGrabber4.OnBufferCB += new EventHandler<SampleGrabberBufferCBEventArgs>(ObN8A5oWa);
+                    _audioSampleGrabber4.OnBufferCB -= new EventHandler<SampleGrabberBufferCBEventArgs>(OnAudioGrabberFrame4);
+                    _audioSampleGrabber4.OnBufferCB += new EventHandler<SampleGrabberBufferCBEventArgs>(OnAudioGrabberFrame4);
 
                     _audioSampleGrabber4.MethodToCall = 1;
                     _audioSampleGrabber4.MediaTypeFilled = false;

@@ -90,7 +90,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // logged only when Debug_Mode is true; otherwise the failure passes silently.
                 if (this.Debug_Mode)
                 {
-                    wqnV83rjyv.Error(ex.Message);
+                    ClassLogger.Error(ex.Message);
                 }
             }
         }
@@ -158,7 +158,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 if (this.Debug_Mode)
                 {
-                    wqnV83rjyv.Error(ex.Message);
+                    ClassLogger.Error(ex.Message);
                 }
             }
         }
@@ -216,7 +216,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 if (this.Debug_Mode)
                 {
-                    wqnV83rjyv.Error(ex.Message);
+                    ClassLogger.Error(ex.Message);
                 }
             }
         }
@@ -290,7 +290,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 if (this.Debug_Mode)
                 {
-                    wqnV83rjyv.Error(ex.Message);
+                    ClassLogger.Error(ex.Message);
                 }
             }
         }
@@ -351,7 +351,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 if (this.Debug_Mode)
                 {
-                    wqnV83rjyv.Error(ex.Message);
+                    ClassLogger.Error(ex.Message);
                 }
             }
         }
@@ -412,7 +412,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 if (this.Debug_Mode)
                 {
-                    wqnV83rjyv.Error(ex.Message);
+                    ClassLogger.Error(ex.Message);
                 }
             }
         }

@@ -97,13 +97,13 @@ namespace VisioForge.Controls.MediaPlayer
                         }
                         else
                         {
-                            wqnV83rjyv.Error("Error - dvdbasefilter is null (DVD title play)");
+                            ClassLogger.Error("Error - dvdbasefilter is null (DVD title play)");
                         }
                     }
                 }
                 catch
                 {
-                    wqnV83rjyv.Error("Cannot play DVD title");
+                    ClassLogger.Error("Cannot play DVD title");
                 }
             }
 
@@ -611,7 +611,7 @@ namespace VisioForge.Controls.MediaPlayer
                 for (var i = 0; i < _multiScreens.Count; i++)
                 {
                     _multiScreens[i].Clear();
-                    rLWkHrnbkJ8nWMVFOTY(_multiScreens[i]);
+                    ResetScreenRenderer(_multiScreens[i]);
                 }
 
                 _multiScreens.Clear();
@@ -747,7 +747,7 @@ namespace VisioForge.Controls.MediaPlayer
                 }
                 catch
                 {
-                    wqnV83rjyv.Error("Cannot pause a media.");
+                    ClassLogger.Error("Cannot pause a media.");
                 }
             }
 

@@ -1,4 +1,4 @@
-// Graph steps and frame handlers of MediaPlayerSlave that its build (BWGIM6MPr, CreateDVDSource, the audio chain) calls
+// Graph steps and frame handlers of MediaPlayerSlave that its build (BuildGraphAndRun, CreateDVDSource, the audio chain) calls
 // and no piece declared, written from their calls; 020's PlayMainPlus steps and the left-out EffectsGrabberInit piece (the same steps
 // of another version) are the model.
 using System;
@@ -20,14 +20,14 @@ namespace VisioForge.Controls.MediaPlayer
         /// Adds the video sample grabber the effects work through (Video_Sample_Grabber_UseForVideoEffects): every
         /// frame passes OnVideoGrabberFrame.
         /// </summary>
-        private void H2yQqZ43F()
+        private void AddVideoGrabberFilter()
         {
             _videoSampleGrabber = new DSSampleGrabber();
             _videoSampleGrabber.Init(_playerGraph);
 
             if (!_videoSampleGrabber.InitIntf())
             {
-                wqnV83rjyv.Error("Unable to init the video sample grabber.");
+                ClassLogger.Error("Unable to init the video sample grabber.");
                 return;
             }
 
@@ -47,7 +47,7 @@ namespace VisioForge.Controls.MediaPlayer
         /// Adds the Video Effects filter: its 24-bit frames pass OnVideoEffectsFrame, and its motion detection gets
         /// the MotionDetection_* settings.
         /// </summary>
-        private void mZwHceotX()
+        private void AddVideoEffectsProFilter()
         {
             try
             {
@@ -55,7 +55,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (!_videoEffectsPro.Init(_playerGraph) || !_videoEffectsPro.InitIntf())
                 {
-                    wqnV83rjyv.Error("Unable to add Video Effects filter.");
+                    ClassLogger.Error("Unable to add Video Effects filter.");
                     return;
                 }
 
@@ -84,7 +84,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch (Exception ex)
             {
-                wqnV83rjyv.Error("Unable to add Video Effects filter: " + ex.Message);
+                ClassLogger.Error("Unable to add Video Effects filter: " + ex.Message);
             }
         }
 
@@ -92,7 +92,7 @@ namespace VisioForge.Controls.MediaPlayer
         /// The frame helpers the effects chain feeds: a fresh AForge.NET motion detector when it is enabled (none
         /// otherwise), the chroma key and the effects processor.
         /// </summary>
-        private void Dj3Ou38OK()
+        private void InitFrameProcessors()
         {
             if (afMotionDetector != null)
             {
@@ -208,7 +208,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 if (Debug_Mode)
                 {
-                    wqnV83rjyv.Error("Video frame callback failed: " + ex.Message);
+                    ClassLogger.Error("Video frame callback failed: " + ex.Message);
                 }
             }
         }
@@ -232,13 +232,13 @@ namespace VisioForge.Controls.MediaPlayer
         /// The audio sample grabbers' frames (one handler a stream, CreateAudioSampleGrabbers): the first feeds the VU
         /// meters, each goes to OnAudioFrameBuffer with its stream number.
         /// </summary>
-        private void Xdp7WkVW3(object sender, SampleGrabberBufferCBEventArgs e) => OnAudioFrame(e, _audioSampleGrabber1, 1);
+        private void OnAudioGrabberFrame1(object sender, SampleGrabberBufferCBEventArgs e) => OnAudioFrame(e, _audioSampleGrabber1, 1);
 
-        private void WJYCid44i(object sender, SampleGrabberBufferCBEventArgs e) => OnAudioFrame(e, _audioSampleGrabber2, 2);
+        private void OnAudioGrabberFrame2(object sender, SampleGrabberBufferCBEventArgs e) => OnAudioFrame(e, _audioSampleGrabber2, 2);
 
-        private void Ftk079i21(object sender, SampleGrabberBufferCBEventArgs e) => OnAudioFrame(e, _audioSampleGrabber3, 3);
+        private void OnAudioGrabberFrame3(object sender, SampleGrabberBufferCBEventArgs e) => OnAudioFrame(e, _audioSampleGrabber3, 3);
 
-        private void ObN8A5oWa(object sender, SampleGrabberBufferCBEventArgs e) => OnAudioFrame(e, _audioSampleGrabber4, 4);
+        private void OnAudioGrabberFrame4(object sender, SampleGrabberBufferCBEventArgs e) => OnAudioFrame(e, _audioSampleGrabber4, 4);
 
         private void OnAudioFrame(SampleGrabberBufferCBEventArgs e, DSSampleGrabber grabber, int stream)
         {
@@ -267,16 +267,16 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 if (Debug_Mode)
                 {
-                    wqnV83rjyv.Error("Audio frame callback failed: " + ex.Message);
+                    ClassLogger.Error("Audio frame callback failed: " + ex.Message);
                 }
             }
         }
 
         /// <summary>
         /// Keeps the video in step with the host control: on resize and move the renderer takes the new size, on
-        /// paint it repaints (hyQP8BaoD calls this before each renderer is set up; removed first, so never twice).
+        /// paint it repaints (InitVideoRenderer calls this before each renderer is set up; removed first, so never twice).
         /// </summary>
-        private void XuX51DPc7r()
+        private void HookHostEvents()
         {
             if (_hostControl == null)
             {

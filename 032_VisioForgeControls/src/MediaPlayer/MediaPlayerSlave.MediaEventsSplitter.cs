@@ -28,7 +28,7 @@ namespace VisioForge.Controls.MediaPlayer
             // debug log to keep it readable.
             if (Debug_Mode && e.EventCode != EventCode.DvdCurrentHmsfTime)
             {
-                wqnV83rjyv.Error(String.Format("Event code sent by filter: {0}", e.EventCode));
+                ClassLogger.Error(String.Format("Event code sent by filter: {0}", e.EventCode));
             }
 
             switch (e.EventCode)
@@ -100,7 +100,7 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                     break;
                 case EventCode.ErrorAbort:
-                    wqnV83rjyv.Error(String.Format("Playback aborted with error: {0}", e.EventCode));
+                    ClassLogger.Error(String.Format("Playback aborted with error: {0}", e.EventCode));
                     break;
                 case EventCode.DvdDomainChange:
                     // Domains not listed here raise no event.
@@ -358,7 +358,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             if (_splitter == null)
             {
-                wqnV83rjyv.Error(String.Concat("Unable to add custom splitter: ", Custom_Splitter));
+                ClassLogger.Error(String.Concat("Unable to add custom splitter: ", Custom_Splitter));
             }
 
             if (filter == null)
@@ -391,7 +391,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // stays in the graph unconnected.
                 if (hr != 0)
                 {
-                    wqnV83rjyv.Error("Unable to connect custom splitter to source.");
+                    ClassLogger.Error("Unable to connect custom splitter to source.");
                 }
                 else
                 {

@@ -54,8 +54,8 @@ namespace VisioForge.Controls.MediaPlayer
                 _sourceBaseFilter = (IBaseFilter)Activator.CreateInstance(filterType);
                 if (_sourceBaseFilter == null)
                 {
-                    wqnV83rjyv.Error(uMPX0SnN8gITAX5tGdh());
-                    wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.ud3fnjhBRI());
+                    ClassLogger.Error(uMPX0SnN8gITAX5tGdh());
+                    ClassLogger.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.ud3fnjhBRI());
                     return false;
                 }
 
@@ -63,7 +63,7 @@ namespace VisioForge.Controls.MediaPlayer
                 _asyncExControl = _sourceBaseFilter as IAsyncExControl;
                 if (_asyncExControl == null)
                 {
-                    wqnV83rjyv.Error(FVj3ucnxQPhtDLcrgEv());
+                    ClassLogger.Error(FVj3ucnxQPhtDLcrgEv());
                     return false;
                 }
 
@@ -90,7 +90,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch
             {
-                wqnV83rjyv.Error(SbOE7pnYBCjV8KeEqqq());
+                ClassLogger.Error(SbOE7pnYBCjV8KeEqqq());
                 return false;
             }
         }
@@ -134,13 +134,13 @@ namespace VisioForge.Controls.MediaPlayer
                 }
                 else
                 {
-                    wqnV83rjyv.Error("Unable to add FFMPEG source filter.");
+                    ClassLogger.Error("Unable to add FFMPEG source filter.");
                     return false;
                 }
             }
             catch
             {
-                wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.NHDKQjq1bm());
+                ClassLogger.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.NHDKQjq1bm());
                 return false;
             }
 
@@ -160,14 +160,14 @@ namespace VisioForge.Controls.MediaPlayer
 
             if (Source_Stream == null)
             {
-                wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.W5UfgRF6me());
+                ClassLogger.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.W5UfgRF6me());
                 return;
             }
 
             var result = SetLoadFromStream(_asyncExControl, Source_Stream, Source_Stream_Size);
             if (result != 0)
             {
-                wqnV83rjyv.Error(gRB2Upn1nRL8Erbnp3O());
+                ClassLogger.Error(gRB2Upn1nRL8Erbnp3O());
             }
         }
 
@@ -195,7 +195,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             if (IsX64App())
             {
-                wqnV83rjyv.Error("Audio effects not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
+                ClassLogger.Error("Audio effects not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
                 return;
             }
 
@@ -224,7 +224,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (!_audioEffects0.InitCLSID(_playerGraph, effectguid))
                 {
-                    wqnV83rjyv.Error(ufAgUgn5HewQWrUqswb());
+                    ClassLogger.Error(ufAgUgn5HewQWrUqswb());
                 }
                 else if (_audioEffects0.InitIntf())
                 {
@@ -246,7 +246,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (!_audioEffects1.InitCLSID(_playerGraph, effectguid2))
                 {
-                    wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.r9wfoLnY4M());
+                    ClassLogger.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.r9wfoLnY4M());
                 }
                 else if (_audioEffects1.InitIntf())
                 {
@@ -268,7 +268,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (!_audioEffects2.InitCLSID(_playerGraph, effectguid3))
                 {
-                    wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.r9wfoLnY4M());
+                    ClassLogger.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.r9wfoLnY4M());
                 }
                 else if (_audioEffects2.InitIntf())
                 {
@@ -290,7 +290,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (!_audioEffects3.InitCLSID(_playerGraph, effectguid4))
                 {
-                    wqnV83rjyv.Error(ufAgUgn5HewQWrUqswb());
+                    ClassLogger.Error(ufAgUgn5HewQWrUqswb());
                 }
                 else if (_audioEffects3.InitIntf())
                 {

@@ -800,7 +800,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // no trace.
                 if (this.Debug_Mode)
                 {
-                    wqnV83rjyv.Error("VideoEffects_Clear: " + ex.Message);
+                    ClassLogger.Error("VideoEffects_Clear: " + ex.Message);
                 }
             }
         }

@@ -216,7 +216,7 @@ namespace VisioForge.Controls.MediaPlayer
 					// A mixer error is only logged, and the method still returns true.
 					if (hr != 0)
 					{
-						wqnV83rjyv.Error(DsError.GetErrorText(hr));
+						ClassLogger.Error(DsError.GetErrorText(hr));
 					}
 				}
 				else if (Video_Renderer == VFVideoRendererInternal.VMR9)
@@ -238,7 +238,7 @@ namespace VisioForge.Controls.MediaPlayer
 					IVMRMixerBitmap9 vmrMixerBitmap9 = _mainscreen.dsVideoRenderer as IVMRMixerBitmap9;
 					if (vmrMixerBitmap9 == null)
 					{
-						wqnV83rjyv.Error("VMR-9 mixer bitmap interface is not available");
+						ClassLogger.Error("VMR-9 mixer bitmap interface is not available");
 					}
 					else
 					{
@@ -246,7 +246,7 @@ namespace VisioForge.Controls.MediaPlayer
 
 						if (hr != 0)
 						{
-							wqnV83rjyv.Error(DsError.GetErrorText(hr));
+							ClassLogger.Error(DsError.GetErrorText(hr));
 						}
 					}
 				}
@@ -296,7 +296,7 @@ namespace VisioForge.Controls.MediaPlayer
 
 					if (vmrMixerBitmap9 == null)
 					{
-						wqnV83rjyv.Error(Strings.NotSuppVMR9);
+						ClassLogger.Error(Strings.NotSuppVMR9);
 					}
 					else
 					{
@@ -304,7 +304,7 @@ namespace VisioForge.Controls.MediaPlayer
 
 						if (hr != 0)
 						{
-							wqnV83rjyv.Error(DsError.GetErrorText(hr));
+							ClassLogger.Error(DsError.GetErrorText(hr));
 						}
 					}
 				}
@@ -313,7 +313,7 @@ namespace VisioForge.Controls.MediaPlayer
 				{
 					if (_mainscreen.dsMFMixerBitmap.ClearAlphaBitmap() != 0)
 					{
-						wqnV83rjyv.Error("Clear alpha bitmap - failed");
+						ClassLogger.Error("Clear alpha bitmap - failed");
 					}
 				}
 			}
@@ -377,12 +377,12 @@ namespace VisioForge.Controls.MediaPlayer
 
 							if (hr != 0)
 							{
-								wqnV83rjyv.Error(DsError.GetErrorText(hr));
+								ClassLogger.Error(DsError.GetErrorText(hr));
 							}
 						}
 						else
 						{
-							wqnV83rjyv.Error(Strings.NotSuppVMR9);
+							ClassLogger.Error(Strings.NotSuppVMR9);
 						}
 					}
 					else

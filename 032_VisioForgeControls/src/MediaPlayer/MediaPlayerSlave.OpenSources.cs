@@ -49,14 +49,14 @@ namespace VisioForge.Controls.MediaPlayer
                 num = _playerGraph.Connect(pPin, pInPin);
                 if (num != 0)
                 {
-                    wqnV83rjyv.Error("Unable to connect color cpace converter to source filter (video stream selection mode)" + num);
+                    ClassLogger.Error("Unable to connect color cpace converter to source filter (video stream selection mode)" + num);
                     return false;
                 }
 
                 // The converter, not the source filter, becomes _sourceOutputFilter, so later stages attach
                 // after it.
                 _sourceOutputFilter = _colorSpaceConverter;
-                ayuYgHK1F();
+                AddSecondaryWindows();
             }
             else if (Source_Mode == VisioForge.Types.VFMediaPlayerSource.File_DS)
             {
@@ -126,7 +126,7 @@ namespace VisioForge.Controls.MediaPlayer
                 _sourceBaseFilter = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(_playerGraph, new Guid("F15FF9D9-F69A-43E6-92F7-13268D10F938"), "SRC");
                 if (_sourceBaseFilter == null)
                 {
-                    wqnV83rjyv.Error("Unable to add FFMPEG source filter.");
+                    ClassLogger.Error("Unable to add FFMPEG source filter.");
                     return false;
                 }
 
@@ -161,7 +161,7 @@ namespace VisioForge.Controls.MediaPlayer
                     num = ppFileSourceFilter.Load(_sourceFilename, null);
                     if (num < 0)
                     {
-                        wqnV83rjyv.Error("Unable to open source file");
+                        ClassLogger.Error("Unable to open source file");
                         return false;
                     }
                 }
@@ -177,7 +177,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (String.IsNullOrEmpty(Source_Custom_CLSID))
                 {
-                    wqnV83rjyv.Error("CustomSource mode specified but source filter CLSID not set.");
+                    ClassLogger.Error("CustomSource mode specified but source filter CLSID not set.");
                     return false;
                 }
 
@@ -186,14 +186,14 @@ namespace VisioForge.Controls.MediaPlayer
                 _sourceBaseFilter = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(_playerGraph, new Guid(Source_Custom_CLSID), "Custom Source Filter - " + Source_Custom_CLSID);
                 if (_sourceBaseFilter == null)
                 {
-                    wqnV83rjyv.Error("Unable to add Custom Source Filter - " + Source_Custom_CLSID);
+                    ClassLogger.Error("Unable to add Custom Source Filter - " + Source_Custom_CLSID);
                     return false;
                 }
 
                 ppFileSourceFilter = _sourceBaseFilter as IFileSourceFilter;
                 if (ppFileSourceFilter == null)
                 {
-                    wqnV83rjyv.Error("Custom Source Filter do not support IFileSourceFilter interface.");
+                    ClassLogger.Error("Custom Source Filter do not support IFileSourceFilter interface.");
                     return false;
                 }
 
@@ -202,7 +202,7 @@ namespace VisioForge.Controls.MediaPlayer
                     num = ppFileSourceFilter.Load(_sourceFilename, null);
                     if (num < 0)
                     {
-                        wqnV83rjyv.Error("Unable to open source file");
+                        ClassLogger.Error("Unable to open source file");
                         return false;
                     }
                 }
@@ -218,7 +218,7 @@ namespace VisioForge.Controls.MediaPlayer
                 _sourceBaseFilter = VisioForge.MediaFramework.FilterGraphTools.AddFilterFromClsid(_playerGraph, new Guid("3FC97748-7CB6-4195-89DE-0717582A4863"), "SRC");
                 if (_sourceBaseFilter == null)
                 {
-                    wqnV83rjyv.Error("Unable to add VLC source filter.");
+                    ClassLogger.Error("Unable to add VLC source filter.");
                     return false;
                 }
 
@@ -233,7 +233,7 @@ namespace VisioForge.Controls.MediaPlayer
                     num = ppFileSourceFilter.Load(_sourceFilename, null);
                     if (num < 0)
                     {
-                        wqnV83rjyv.Error("Unable to open source file");
+                        ClassLogger.Error("Unable to open source file");
                         return false;
                     }
                 }
@@ -264,7 +264,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // This is only logged; the method still continues and returns true.
                 if (!_hasVideo && !_hasAudio)
                 {
-                    wqnV83rjyv.Error("Unable to open source file (2)");
+                    ClassLogger.Error("Unable to open source file (2)");
                 }
             }
 
@@ -308,7 +308,7 @@ namespace VisioForge.Controls.MediaPlayer
             // A 64-bit process is refused before anything is added to the graph.
             if (Environment.Is64BitProcess)
             {
-                wqnV83rjyv.Error("IP capture not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
+                ClassLogger.Error("IP capture not available for x64 build. Please use x86 build, it will work on x64 OS too without any problems or limitations.");
                 return false;
             }
 
@@ -324,7 +324,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (!_ffmpegNetworkSource.Init(_playerGraph))
                 {
-                    wqnV83rjyv.Error("Unable to open network stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
+                    ClassLogger.Error("Unable to open network stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
                     return false;
                 }
 
@@ -335,7 +335,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (!_ffmpegNetworkSource.InitIntf())
                 {
-                    wqnV83rjyv.Error("Unable to open network stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
+                    ClassLogger.Error("Unable to open network stream. Please check URL. Remember, you're need direct video URL, not just IP address.");
                     return false;
                 }
 
@@ -371,7 +371,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch (System.Exception ex) // can be C++ exception, but .net catch it
             {
-                wqnV83rjyv.Error("Unable to open network stream for a some reasons: " + ex.Message);
+                ClassLogger.Error("Unable to open network stream for a some reasons: " + ex.Message);
                 return false;
             }
 
@@ -389,7 +389,7 @@ namespace VisioForge.Controls.MediaPlayer
             // This method returns nothing, so every failure here is reported only through the log.
             if (String.IsNullOrEmpty(_sourceFilename))
             {
-                wqnV83rjyv.Error(Languages.Localization.P4tJy0EDpc);
+                ClassLogger.Error(Languages.Localization.P4tJy0EDpc);
                 return;
             }
 
@@ -399,7 +399,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             if (!_dsNetworkSource.Init(_playerGraph))
             {
-                wqnV83rjyv.Error(Languages.Localization.RPfrQ6Gf4J9gd4H973T());
+                ClassLogger.Error(Languages.Localization.RPfrQ6Gf4J9gd4H973T());
                 return;
             }
 
@@ -408,7 +408,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             if (!_dsNetworkSource.InitIntf())
             {
-                wqnV83rjyv.Error(Languages.Localization.k21geDRI4SCCT6Faq6T());
+                ClassLogger.Error(Languages.Localization.k21geDRI4SCCT6Faq6T());
                 return;
             }
 

@@ -66,7 +66,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     if (FilenamesOrURL == null || FilenamesOrURL.Count == 0)
                     {
-                        BxrhbuRyNWpjKYvYARA(wqnV83rjyv, "Source files or URL are not specified");
+                        LogErrorMessage(ClassLogger, "Source files or URL are not specified");
                         return false;
                     }
                 }
@@ -92,13 +92,13 @@ namespace VisioForge.Controls.MediaPlayer
                             && _sourceFilename.IndexOf("rtsp://", StringComparison.Ordinal) == -1
                             && !File.Exists(_sourceFilename))
                         {
-                            wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.iDpk6QxYNo());
+                            ClassLogger.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.iDpk6QxYNo());
                             return false;
                         }
                     }
                     else if (Source_Mode == VFMediaPlayerSource.DVD_DS && !File.Exists(_sourceFilename) && !Directory.Exists(_sourceFilename))
                     {
-                        BxrhbuRyNWpjKYvYARA(wqnV83rjyv, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.iDpk6QxYNo());
+                        LogErrorMessage(ClassLogger, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.iDpk6QxYNo());
                         return false;
                     }
                 }
@@ -118,7 +118,7 @@ namespace VisioForge.Controls.MediaPlayer
                 if (Status != VFMediaPlayerStatus.Free)
                 {
                     Stop();
-                    LXQ5EFP9Ux();
+                    TearDownGraph();
                 }
 
                 if (Source_Mode == VFMediaPlayerSource.File_DS || Source_Mode == VFMediaPlayerSource.File_FFMPEG || Source_Mode == VFMediaPlayerSource.File_VLC)
@@ -152,8 +152,8 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                 }
 
-                BWGIM6MPr();
-                // Status becomes Play only after BWGIM6MPr returns. If it throws, the catch logs
+                BuildGraphAndRun();
+                // Status becomes Play only after BuildGraphAndRun returns. If it throws, the catch logs
                 // the error and Status is left as it was.
                 Status = VFMediaPlayerStatus.Play;
 
@@ -163,7 +163,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch
             {
-                BxrhbuRyNWpjKYvYARA(wqnV83rjyv, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.HxoRp0iePK());
+                LogErrorMessage(ClassLogger, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.HxoRp0iePK());
             }
 
             return false;
@@ -199,19 +199,19 @@ namespace VisioForge.Controls.MediaPlayer
                     br = _graphMediaSeeking.SetTimeFormat(TimeFormat.Frame);
                     if (br != 0)
                     {
-                        wqnV83rjyv.Error(BKTWwj2cypjVgf2MxYs());
+                        ClassLogger.Error(BKTWwj2cypjVgf2MxYs());
                     }
 
                     br = _graphMediaSeeking.GetCurrentPosition(out pos);
                     if (br != 0)
                     {
-                        wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.psZrPp5wxR());
+                        ClassLogger.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.psZrPp5wxR());
                     }
 
                     br = _graphMediaSeeking.SetTimeFormat(TimeFormat.MediaTime);
                     if (br != 0)
                     {
-                        wqnV83rjyv.Error(DnDMxo2j4GRiqC95PpO());
+                        ClassLogger.Error(DnDMxo2j4GRiqC95PpO());
                     }
 
                     return (int) pos;
@@ -245,7 +245,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch
             {
-                wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.BuORPbYTrR());
+                ClassLogger.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.BuORPbYTrR());
             }
         }
 
@@ -259,7 +259,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 if (Status != VFMediaPlayerStatus.Free)
                 {
-                    VNVjlgjlK();
+                    ApplyMainScreenRendererSettings();
 
                     if (_mainscreen != null)
                     {
@@ -309,15 +309,15 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                     else if (hr == unchecked((int) 0x80000003))
                     {
-                        BxrhbuRyNWpjKYvYARA(wqnV83rjyv, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.OkJRBJLMcn());
+                        LogErrorMessage(ClassLogger, AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.OkJRBJLMcn());
                     }
                     else if (hr == unchecked((int) 0x80040276))
                     {
-                        BxrhbuRyNWpjKYvYARA(wqnV83rjyv, R83QtU2M6kjeotD9kUp());
+                        LogErrorMessage(ClassLogger, R83QtU2M6kjeotD9kUp());
                     }
                     else
                     {
-                        wqnV83rjyv.Error(R83QtU2M6kjeotD9kUp());
+                        ClassLogger.Error(R83QtU2M6kjeotD9kUp());
                     }
 
                     // The command object is released whether or not the seek succeeded.
@@ -347,7 +347,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // return true.
                 if (hr < 0)
                 {
-                    wqnV83rjyv.Error(kw5e4b2JC0i3xv7ngFN());
+                    ClassLogger.Error(kw5e4b2JC0i3xv7ngFN());
                     return false;
                 }
 
@@ -391,14 +391,14 @@ namespace VisioForge.Controls.MediaPlayer
                     hr = _graphMediaSeeking.SetTimeFormat(TimeFormat.Frame);
                     if (hr != 0)
                     {
-                        wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.jUiUGsPNR4());
+                        ClassLogger.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.jUiUGsPNR4());
                     }
 
                     hr = _graphMediaSeeking.SetPositions((DsLong) MediaStart, AMSeekingSeekingFlags.AbsolutePositioning,
                         (DsLong) MediaStop, AMSeekingSeekingFlags.NoPositioning);
                     if (hr != 0)
                     {
-                        wqnV83rjyv.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.W1ORQ48r5Q());
+                        ClassLogger.Error(AkmVLeWZ90mUFU5EBH.NxgUrREAIjIbi6kkmH.W1ORQ48r5Q());
                     }
 
                     hr = _graphMediaSeeking.SetTimeFormat(TimeFormat.MediaTime);
@@ -408,7 +408,7 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                     else
                     {
-                        wqnV83rjyv.Error(DnDMxo2j4GRiqC95PpO());
+                        ClassLogger.Error(DnDMxo2j4GRiqC95PpO());
                     }
                 }
             }

@@ -116,7 +116,7 @@ namespace VisioForge.Controls.MediaPlayer
             catch
             {
                 // Errors are logged and swallowed, so a partly built graph stays as it is.
-                wqnV83rjyv.Error("");
+                ClassLogger.Error("");
             }
         }
 
@@ -167,7 +167,7 @@ namespace VisioForge.Controls.MediaPlayer
                     hr = _captureBuilder.RenderStream(null, null, _sourceBaseFilter, grabberFilter, renderer);
                     if (hr != 0)
                     {
-                        wqnV83rjyv.Error(errorMessage);
+                        ClassLogger.Error(errorMessage);
                     }
 
                     return;
@@ -218,7 +218,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch
             {
-                wqnV83rjyv.Error("");
+                ClassLogger.Error("");
             }
 
             return res1;

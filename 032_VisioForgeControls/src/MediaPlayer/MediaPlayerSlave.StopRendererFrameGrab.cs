@@ -158,7 +158,7 @@ namespace VisioForge.Controls.MediaPlayer
                         {
                         }
 
-                        LXQ5EFP9Ux();
+                        TearDownGraph();
 
                         if (_hostControl != null)
                         {
@@ -177,7 +177,7 @@ namespace VisioForge.Controls.MediaPlayer
                 }
                 catch
                 {
-                    wqnV83rjyv.Error("stop playback failed");
+                    ClassLogger.Error("stop playback failed");
                 }
             }
         }

@@ -6,7 +6,7 @@ namespace VisioForge.Controls.MediaPlayer
     public sealed partial class MediaPlayerSlave
     {
         /// <summary>The class logger (MediaPlayerSlave.FieldsAudioEffectsAdd.cs), under the name the obfuscated pieces use.</summary>
-        private static Logger wqnV83rjyv => logger;
+        private static Logger ClassLogger => logger;
 
         // Proxies that hand back one of the code's hidden strings (BuildGraph, MemorySourceFilters, DVDSourceAudioChain): each gives a reference to its
         // entry, never text.

@@ -116,7 +116,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // Every failure is swallowed and the caller gets no exception or result. The
                 // message is logged only when Debug_Mode is on.
                 if (Debug_Mode)
-                    wqnV83rjyv.Error("Video_Effects_Text_Logo: " + ex.Message);
+                    ClassLogger.Error("Video_Effects_Text_Logo: " + ex.Message);
             }
         }
 
@@ -156,7 +156,7 @@ namespace VisioForge.Controls.MediaPlayer
             catch (Exception ex)
             {
                 if (Debug_Mode)
-                    wqnV83rjyv.Error("Video_Effects_Text_Logo_Parameters_Effect: " + ex.Message);
+                    ClassLogger.Error("Video_Effects_Text_Logo_Parameters_Effect: " + ex.Message);
             }
         }
 
@@ -188,7 +188,7 @@ namespace VisioForge.Controls.MediaPlayer
             catch (Exception ex)
             {
                 if (Debug_Mode)
-                    wqnV83rjyv.Error("Video_Effects_Text_Logo_Parameters_Gradient: " + ex.Message);
+                    ClassLogger.Error("Video_Effects_Text_Logo_Parameters_Gradient: " + ex.Message);
             }
         }
 
@@ -228,7 +228,7 @@ namespace VisioForge.Controls.MediaPlayer
             catch (Exception ex)
             {
                 if (Debug_Mode)
-                    wqnV83rjyv.Error("Video_Effects_Text_Logo_Parameters_Rect: " + ex.Message);
+                    ClassLogger.Error("Video_Effects_Text_Logo_Parameters_Rect: " + ex.Message);
             }
         }
 
@@ -258,7 +258,7 @@ namespace VisioForge.Controls.MediaPlayer
             catch (Exception ex)
             {
                 if (Debug_Mode)
-                    wqnV83rjyv.Error("Video_Effects_Text_Logo_Parameters_DateTimeMode: " + ex.Message);
+                    ClassLogger.Error("Video_Effects_Text_Logo_Parameters_DateTimeMode: " + ex.Message);
             }
         }
 
@@ -286,7 +286,7 @@ namespace VisioForge.Controls.MediaPlayer
             catch (Exception ex)
             {
                 if (Debug_Mode)
-                    wqnV83rjyv.Error("Video_Effects_Text_Logo_Parameters_DateTimeMode: " + ex.Message);
+                    ClassLogger.Error("Video_Effects_Text_Logo_Parameters_DateTimeMode: " + ex.Message);
             }
         }
 
@@ -326,7 +326,7 @@ namespace VisioForge.Controls.MediaPlayer
             catch (Exception ex)
             {
                 if (Debug_Mode)
-                    wqnV83rjyv.Error("Video_Effects_Text_Logo_Parameters_DateTimeMode: " + ex.Message);
+                    ClassLogger.Error("Video_Effects_Text_Logo_Parameters_DateTimeMode: " + ex.Message);
             }
         }
 
@@ -364,7 +364,7 @@ namespace VisioForge.Controls.MediaPlayer
             catch (Exception ex)
             {
                 if (Debug_Mode)
-                    wqnV83rjyv.Error("Video_Effects_Text_Logo_Parameters_Text: " + ex.Message);
+                    ClassLogger.Error("Video_Effects_Text_Logo_Parameters_Text: " + ex.Message);
             }
         }
 
@@ -391,7 +391,7 @@ namespace VisioForge.Controls.MediaPlayer
             catch (Exception ex)
             {
                 if (Debug_Mode)
-                    wqnV83rjyv.Error("Video_Effects_Text_Logo_Parameters_Transparency: " + ex.Message);
+                    ClassLogger.Error("Video_Effects_Text_Logo_Parameters_Transparency: " + ex.Message);
             }
         }
 
@@ -419,7 +419,7 @@ namespace VisioForge.Controls.MediaPlayer
             catch (Exception ex)
             {
                 if (Debug_Mode)
-                    wqnV83rjyv.Error("Video_Effects_Text_Logo_Parameters_Update: " + ex.Message);
+                    ClassLogger.Error("Video_Effects_Text_Logo_Parameters_Update: " + ex.Message);
             }
         }
 
@@ -487,7 +487,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // Failures never reach the caller and are logged only in Debug_Mode.
                 if (Debug_Mode)
-                    wqnV83rjyv.Error("Video_Effect_Ex: " + ex.Message);
+                    ClassLogger.Error("Video_Effect_Ex: " + ex.Message);
             }
         }
     }

@@ -232,7 +232,7 @@ namespace VisioForge.Controls.MediaPlayer
         /// <summary>
         /// Prepares the video redering.
         /// </summary>
-        private void Ayr5w4hg4()
+        private void CreateFilterGraph()
         {
             try
             {
@@ -275,7 +275,7 @@ namespace VisioForge.Controls.MediaPlayer
             {
                 // The error is logged and not rethrown. Fields assigned before the failure keep
                 // their values, and the rest keep whatever they held before.
-                wqnV83rjyv.Error(ex.ToString());
+                ClassLogger.Error(ex.ToString());
             }
         }
     }

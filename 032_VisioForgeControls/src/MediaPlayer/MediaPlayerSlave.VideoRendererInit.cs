@@ -39,7 +39,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             if (ppTo == null)
             {
-                wqnV83rjyv.Error(Strings.LogGraphPinNotFound);
+                ClassLogger.Error(Strings.LogGraphPinNotFound);
             }
 
             IPin ppFrom = null;
@@ -186,7 +186,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch
             {
-                wqnV83rjyv.Error(Strings.LogGraphFilterGetDevice);
+                ClassLogger.Error(Strings.LogGraphFilterGetDevice);
             }
         }
 
@@ -216,12 +216,12 @@ namespace VisioForge.Controls.MediaPlayer
                 num = _captureBuilder.RenderStream(null, null, _sourceOutputFilter, null, _mainscreen.dsVideoRenderer);
                 if (num != 0)
                 {
-                    wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
+                    ClassLogger.Error(Strings.LogGraphRenderAutoFailed);
                 }
             }
             catch
             {
-                wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
+                ClassLogger.Error(Strings.LogGraphRenderAutoFailed);
             }
         }
 
@@ -261,12 +261,12 @@ namespace VisioForge.Controls.MediaPlayer
                 num = _captureBuilder.RenderStream(null, null, _sourceOutputFilter, dsVideoSource, _mainscreen.dsVideoRenderer);
                 if (num != 0)
                 {
-                    wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
+                    ClassLogger.Error(Strings.LogGraphRenderAutoFailed);
                 }
             }
             catch
             {
-                wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
+                ClassLogger.Error(Strings.LogGraphRenderAutoFailed);
             }
         }
 
@@ -279,12 +279,12 @@ namespace VisioForge.Controls.MediaPlayer
                 // nothing is rendered.
                 if (this._mainscreen == null)
                 {
-                    this.hyQP8BaoD();
+                    this.InitVideoRenderer();
                 }
 
                 if (this._mainscreen == null)
                 {
-                    wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
+                    ClassLogger.Error(Strings.LogGraphRenderAutoFailed);
                     return;
                 }
 
@@ -308,12 +308,12 @@ namespace VisioForge.Controls.MediaPlayer
                 num = _captureBuilder.RenderStream(null, null, _sourceOutputFilter, filter, _mainscreen.dsVideoRenderer);
                 if (num != 0)
                 {
-                    wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
+                    ClassLogger.Error(Strings.LogGraphRenderAutoFailed);
                 }
             }
             catch
             {
-                wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
+                ClassLogger.Error(Strings.LogGraphRenderAutoFailed);
             }
         }
 
@@ -366,7 +366,7 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                     else
                     {
-                        wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
+                        ClassLogger.Error(Strings.LogGraphRenderAutoFailed);
                     }
                 }
 
@@ -374,7 +374,7 @@ namespace VisioForge.Controls.MediaPlayer
                 // if the renderer still does not exist or the first stage failed.
                 if (this._mainscreen == null)
                 {
-                    this.hyQP8BaoD();
+                    this.InitVideoRenderer();
                 }
 
                 if (this._mainscreen == null)
@@ -406,12 +406,12 @@ namespace VisioForge.Controls.MediaPlayer
                 num = this._captureBuilder.RenderStream(null, null, baseFilter, null, this._mainscreen.dsVideoRenderer);
                 if (num != 0)
                 {
-                    wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
+                    ClassLogger.Error(Strings.LogGraphRenderAutoFailed);
                 }
             }
             catch
             {
-                wqnV83rjyv.Error(Strings.LogGraphRenderAutoFailed);
+                ClassLogger.Error(Strings.LogGraphRenderAutoFailed);
             }
         }
     }

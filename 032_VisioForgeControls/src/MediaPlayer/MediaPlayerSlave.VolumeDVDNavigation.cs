@@ -121,11 +121,11 @@ namespace VisioForge.Controls.MediaPlayer
                                     {
                                         if (enabled)
                                         {
-                                            this._audioRendererBasicAudio1.put_Volume(DhDK6vu6J(this._audioVolume0));
+                                            this._audioRendererBasicAudio1.put_Volume(VolumeToBasicAudio(this._audioVolume0));
                                         }
                                         else
                                         {
-                                            this._audioRendererBasicAudio1.put_Volume(DhDK6vu6J(0));
+                                            this._audioRendererBasicAudio1.put_Volume(VolumeToBasicAudio(0));
                                         }
                                     }
 
@@ -135,11 +135,11 @@ namespace VisioForge.Controls.MediaPlayer
                                     {
                                         if (enabled)
                                         {
-                                            this._audioRendererBasicAudio2.put_Volume(DhDK6vu6J(this._audioVolume1));
+                                            this._audioRendererBasicAudio2.put_Volume(VolumeToBasicAudio(this._audioVolume1));
                                         }
                                         else
                                         {
-                                            this._audioRendererBasicAudio2.put_Volume(DhDK6vu6J(0));
+                                            this._audioRendererBasicAudio2.put_Volume(VolumeToBasicAudio(0));
                                         }
                                     }
 
@@ -149,11 +149,11 @@ namespace VisioForge.Controls.MediaPlayer
                                     {
                                         if (enabled)
                                         {
-                                            this._audioRendererBasicAudio3.put_Volume(DhDK6vu6J(this._audioVolume2));
+                                            this._audioRendererBasicAudio3.put_Volume(VolumeToBasicAudio(this._audioVolume2));
                                         }
                                         else
                                         {
-                                            this._audioRendererBasicAudio3.put_Volume(DhDK6vu6J(0));
+                                            this._audioRendererBasicAudio3.put_Volume(VolumeToBasicAudio(0));
                                         }
                                     }
 
@@ -163,11 +163,11 @@ namespace VisioForge.Controls.MediaPlayer
                                     {
                                         if (enabled)
                                         {
-                                            this._audioRendererBasicAudio4.put_Volume(DhDK6vu6J(this._audioVolume3));
+                                            this._audioRendererBasicAudio4.put_Volume(VolumeToBasicAudio(this._audioVolume3));
                                         }
                                         else
                                         {
-                                            this._audioRendererBasicAudio4.put_Volume(DhDK6vu6J(0));
+                                            this._audioRendererBasicAudio4.put_Volume(VolumeToBasicAudio(0));
                                         }
                                     }
 
@@ -183,7 +183,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch
             {
-                wqnV83rjyv.Error(Resources.MediaPlayerCore_Audio_Stream_Set_Fail);
+                ClassLogger.Error(Resources.MediaPlayerCore_Audio_Stream_Set_Fail);
             }
 
             return true;
@@ -282,7 +282,7 @@ namespace VisioForge.Controls.MediaPlayer
                             // set before that control is present is dropped. Audio_SetStream
                             // re-applies this stored level when a stream is enabled.
                             this._audioVolume0 = volume;
-                            this._audioRendererBasicAudio1.put_Volume(DhDK6vu6J(volume));
+                            this._audioRendererBasicAudio1.put_Volume(VolumeToBasicAudio(volume));
                         }
 
                         break;
@@ -290,7 +290,7 @@ namespace VisioForge.Controls.MediaPlayer
                         if (this._audioRendererBasicAudio2 != null)
                         {
                             this._audioVolume1 = volume;
-                            this._audioRendererBasicAudio2.put_Volume(DhDK6vu6J(volume));
+                            this._audioRendererBasicAudio2.put_Volume(VolumeToBasicAudio(volume));
                         }
 
                         break;
@@ -298,7 +298,7 @@ namespace VisioForge.Controls.MediaPlayer
                         if (this._audioRendererBasicAudio3 != null)
                         {
                             this._audioVolume2 = volume;
-                            this._audioRendererBasicAudio3.put_Volume(DhDK6vu6J(volume));
+                            this._audioRendererBasicAudio3.put_Volume(VolumeToBasicAudio(volume));
                         }
 
                         break;
@@ -306,7 +306,7 @@ namespace VisioForge.Controls.MediaPlayer
                         if (this._audioRendererBasicAudio4 != null)
                         {
                             this._audioVolume3 = volume;
-                            this._audioRendererBasicAudio4.put_Volume(DhDK6vu6J(volume));
+                            this._audioRendererBasicAudio4.put_Volume(VolumeToBasicAudio(volume));
                         }
 
                         break;
@@ -316,7 +316,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch
             {
-                wqnV83rjyv.Error(Resources.MediaPlayerCore_SetVolume);
+                ClassLogger.Error(Resources.MediaPlayerCore_SetVolume);
             }
         }
 
@@ -333,7 +333,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch
             {
-                Logger logger2 = wqnV83rjyv;
+                Logger logger2 = ClassLogger;
                 logger2.Error("Previous video renderer cannot be released, some errors");
             }
         }        
@@ -495,7 +495,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch
             {
-                wqnV83rjyv.Error(Resources.MediaPlayerCore_Frame_Step_Forward_Not_Available);
+                ClassLogger.Error(Resources.MediaPlayerCore_Frame_Step_Forward_Not_Available);
             }
         }
 
@@ -606,7 +606,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch
             {
-                wqnV83rjyv.Error(Resources.MediaPlayerCore_DVD_Audio_Stream_Not_Available);
+                ClassLogger.Error(Resources.MediaPlayerCore_DVD_Audio_Stream_Not_Available);
             }
         }
         /// <summary>
@@ -653,7 +653,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch
             {
-                wqnV83rjyv.Error(Resources.MediaPlayerCore_DVD_Subpicture_Stream_Not_Available);
+                ClassLogger.Error(Resources.MediaPlayerCore_DVD_Subpicture_Stream_Not_Available);
             }
         }
         /// <summary>
@@ -673,7 +673,7 @@ namespace VisioForge.Controls.MediaPlayer
             }
             catch
             {
-                wqnV83rjyv.Error(Resources.MediaPlayerCore_DVD_Renderer_Update_Fail);
+                ClassLogger.Error(Resources.MediaPlayerCore_DVD_Renderer_Update_Fail);
             }
         }
 
