@@ -1,4 +1,4 @@
-// Members of the output formats that the editor's core sets and reads (VideoEditCore 13, 24-27, 32, 33) and the
+// Members of the output formats that the editor's core sets and reads (its streaming, output, encoder and call-proxy pieces) and the
 // capture code never used: only those, typed as the encoder settings they are handed to.
 namespace VisioForge.Types.OutputFormat
 {

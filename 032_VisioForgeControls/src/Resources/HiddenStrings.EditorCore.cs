@@ -1,4 +1,4 @@
-// The editor core's hidden strings (pieces 23-33): references to their entries, as HiddenStrings.cs gives them.
+// The editor core's hidden strings (its output, callback and call-proxy pieces): references to their entries, as HiddenStrings.cs gives them.
 namespace Yvhy1V9XS29b4gJpIB
 {
     internal static partial class VjWYK5HMXtJ94eJJQv

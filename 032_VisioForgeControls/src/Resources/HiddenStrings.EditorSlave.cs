@@ -1,4 +1,4 @@
-// Hidden strings of the editor's Slave 19-55 (group e4): as in HiddenStrings.cs, each getter gives "#" + its name, never text.
+// Hidden strings of the editor's Slave pieces from its graph steps on: as in HiddenStrings.cs, each getter gives "#" + its name, never text.
 namespace AkmVLeWZ90mUFU5EBH
 {
     internal static partial class NxgUrREAIjIbi6kkmH

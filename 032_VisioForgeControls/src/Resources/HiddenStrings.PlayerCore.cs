@@ -33,7 +33,7 @@ namespace Yvhy1V9XS29b4gJpIB
 namespace VisioForge.Controls.MediaPlayer
 {
     /// <summary>
-    /// The player core's string decoder call (MediaPlayerCore.29): the text stays hidden, so the call gives a
+    /// The player core's string decoder call (MediaPlayerCore.FrameStepPauseAndKeyCheck): the text stays hidden, so the call gives a
     /// reference to its entry, "#" and the encoded text as the code holds it.
     /// </summary>
     internal static class TaNMmQd4xjoKLiGMyZg

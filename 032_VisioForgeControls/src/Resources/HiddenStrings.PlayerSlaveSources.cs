@@ -1,4 +1,4 @@
-// The hidden strings the player's Slave pieces 2-16 read: each getter gives a reference to its entry ("#" and its
+// The hidden strings the player's Slave audio effect, source and graph pieces read: each getter gives a reference to its entry ("#" and its
 // name), never text.
 namespace AkmVLeWZ90mUFU5EBH
 {

@@ -14,7 +14,7 @@ namespace VisioForge.Controls.VideoCapture
 
         private static int ChkStrExx(string key) => VisioForge.Core.Custom.ChkStr.ChkStrVCPre(key);
 
-        // The key helpers of the other licence proxies (Core 33/34): 015's where it has them.
+        // The key helpers of the other licence proxies (EffectAndGraphProxies, DeviceProxies): 015's where it has them.
 
         private static bool Chk(string key) => CharUtils.IsValidFormat(key);
 

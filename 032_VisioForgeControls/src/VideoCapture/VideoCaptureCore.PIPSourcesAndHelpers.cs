@@ -1,4 +1,4 @@
-// Private helpers of VideoCaptureCore that the source, PIP, grabber and call proxy pieces use and no piece held (c3): the picture-in-picture
+// Private helpers of VideoCaptureCore that the source, PIP, grabber and call proxy pieces use and no piece held: the picture-in-picture
 // mixer's source entries, the log level converter, and the proxies and handlers written from their uses.
 namespace VisioForge.Controls.VideoCapture
 {

@@ -1,4 +1,4 @@
-// Private helpers of VideoCaptureCore that the Core pieces of group c4 (TVTuner, VideoCapture) call and no piece declared.
+// Private helpers of VideoCaptureCore that the TV tuner pieces call and no piece declared.
 using System.Threading;
 using DirectShowLib;
 using VisioForge.Types;

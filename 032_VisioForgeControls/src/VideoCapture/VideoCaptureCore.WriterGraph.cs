@@ -1,4 +1,4 @@
-// Members of VideoCaptureCore that separate capture's writer needs and no piece declared (s4).
+// Members of VideoCaptureCore that separate capture's writer needs and no piece declared.
 namespace VisioForge.Controls.VideoCapture
 {
     using DirectShowLib;

@@ -1,4 +1,4 @@
-// Private helpers and call proxies of VideoCaptureSlave that the Slave pieces of group c4 call and no piece declared,
+// Private helpers and call proxies of VideoCaptureSlave that the Slave pieces call and no piece declared,
 // written from their callers. Where a piece uses another name for a helper another piece holds, the name forwards to it.
 global using FilterGraphTools = VisioForge.MediaFramework.FilterGraphTools;
 using System;

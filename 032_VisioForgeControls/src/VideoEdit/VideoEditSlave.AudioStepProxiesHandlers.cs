@@ -1,6 +1,6 @@
-// Private helpers and call proxies of VideoEditSlave that the pieces once numbered Slave 2-18 (group e3: the audio
+// Private helpers and call proxies of VideoEditSlave that the audio
 // effect pieces, TransitionIDsBarcodeVirtualCamera, NetworkStreamingDecklinkOutputs, AudioStreamEffectsRenderers and
-// AudioGroupsInputs) and the named pieces call and no piece declared, written from their callers;
+// AudioGroupsInputs and the named pieces call and no piece declared, written from their callers;
 // the graph events' handlers under the names the readable build (VideoEditSlave.StartProcessing.cs) gives them
 // forward to the handlers the other pieces hold.
 using System;

@@ -1,5 +1,5 @@
-// Members of VideoEditSlave that the pieces once numbered Slave 19-55 (group e4: the graph steps from
-// AVIH264StreamingOutputs on, the public API, the call proxies) call and no piece declared, written from their uses.
+// Members of VideoEditSlave that the graph steps from
+// AVIH264StreamingOutputs on, the public API and the call proxies call and no piece declared, written from their uses.
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -27,7 +27,7 @@ namespace VisioForge.Controls.VideoEdit
         }
 
         /// <summary>
-        /// The obfuscator's constant predicate under the name the video effect setters (Slave.44) give it: the same
+        /// The obfuscator's constant predicate under the name the video effect setters (DeinterlaceDenoiseEffects) give it: the same
         /// entries as <see cref="RuntimeGuard"/>, answering so that each setter's body runs.
         /// </summary>
         private static class AntiCrackProtection

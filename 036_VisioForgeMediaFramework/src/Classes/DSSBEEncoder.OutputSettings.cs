@@ -3,7 +3,7 @@ namespace VisioForge.MediaFramework.Classes
     using VisioForge.Types;
 
     /// <summary>
-    /// The capture slave's settings of the stream buffer encoder (VideoCaptureSlave 27/40): the recording's file and
+    /// The capture slave's settings of the stream buffer encoder (VideoCaptureSlave.FFMPEGAndSBESteps, .GraphAndTeardownProxies): the recording's file and
     /// the codecs and format it names. This version records with the H.264/AAC encoders its Init adds, so the codec
     /// names and the format are kept as given and not applied.
     /// </summary>

@@ -7,7 +7,7 @@ namespace VisioForge.MediaFramework.Classes
     using VisioForge.Types;
 
     /// <summary>
-    /// What the capture core (VideoCaptureCore 22/32/33/37/38) sets and calls on the video capture source under
+    /// What the capture core (VideoCaptureCore's PIP, source and call-proxy pieces) sets and calls on the video capture source under
     /// its own names: the video output pin, the device path, the settings of a picture-in-picture device, the
     /// Decklink timecode source, and the format and decoder steps (forwards to the members that do them).
     /// </summary>

@@ -8,7 +8,7 @@ namespace VisioForge.MediaFramework.Classes
     using VisioForge.Types;
 
     /// <summary>
-    /// What the capture slave's start (VideoCaptureSlave 22/29/30/34/38) sets and calls on the video capture source:
+    /// What the capture slave's start (VideoCaptureSlave's source, screen, teardown and call-proxy pieces) sets and calls on the video capture source:
     /// preview, the Decklink input choice, the device's connection state and the format step.
     /// </summary>
     public partial class DSVideoCaptureSource
