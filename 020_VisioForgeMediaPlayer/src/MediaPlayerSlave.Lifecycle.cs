@@ -465,14 +465,14 @@ namespace VisioForge.MediaPlayer
         /// </summary>
         public IntPtr WPFMap
         {
-            // WPFMap reads and writes WindowHandle directly.
+            // WPFMap reads and writes FWPFMap directly.
             get
             {
-                return WindowHandle;
+                return FWPFMap;
             }
             set
             {
-                WindowHandle = value;
+                FWPFMap = value;
             }
         }
 

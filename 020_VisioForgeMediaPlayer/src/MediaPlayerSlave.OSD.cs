@@ -461,9 +461,9 @@ namespace VisioForge.MediaPlayer
         public bool Loop
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return IsRendering; }
+            get { return FLoop; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { IsRendering = value; }
+            set { FLoop = value; }
         }
 
         /// <summary>
@@ -472,9 +472,9 @@ namespace VisioForge.MediaPlayer
         public bool Screen_Aspect_Ratio_Override
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return IsPaused; }
+            get { return FScreenAspectRatioOverride; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { IsPaused = value; }
+            set { FScreenAspectRatioOverride = value; }
         }
         /// <summary>
         /// Screen aspect ratio information x
@@ -482,9 +482,9 @@ namespace VisioForge.MediaPlayer
         public int Screen_Aspect_Ratio_X
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return CurrentPosition; }
+            get { return FScreenAspectRatioX; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { CurrentPosition = value; }
+            set { FScreenAspectRatioX = value; }
         }
         /// <summary>
         /// Screen aspect ratio information y
@@ -492,17 +492,17 @@ namespace VisioForge.MediaPlayer
         public int Screen_Aspect_Ratio_Y
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return Volume; }
+            get { return FScreenAspectRatioY; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { Volume = value; }
+            set { FScreenAspectRatioY = value; }
         }
         
         public string Audio_Output_Device
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return CurrentFileName; }
+            get { return FAudioOutputDevice; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { CurrentFileName = value; }
+            set { FAudioOutputDevice = value; }
         }
 
         /// <summary>
@@ -511,9 +511,9 @@ namespace VisioForge.MediaPlayer
         public bool Audio_Play
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return IsLooping; }
+            get { return FAudioPlay; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { IsLooping = value; }
+            set { FAudioPlay = value; }
         }
     }
 }
