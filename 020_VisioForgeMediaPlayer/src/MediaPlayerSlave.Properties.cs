@@ -23,12 +23,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.IsMuted;
+				return this.FAudioEffectsEnabled;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.IsMuted = value;
+				this.FAudioEffectsEnabled = value;
 			}
 		}
 		public bool Audio_Sample_Grabber_Enabled
@@ -36,12 +36,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.IsInitialized;
+				return this.FAudioSampleGrabberEnabled;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.IsInitialized = value;
+				this.FAudioSampleGrabberEnabled = value;
 			}
 		}
 		public bool Audio_VUMeter_Enabled
@@ -49,12 +49,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.IsSeekable;
+				return this.FAudioVUMeterEnabled;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.IsSeekable = value;
+				this.FAudioVUMeterEnabled = value;
 			}
 		}
 		[Localizable(false)]
@@ -97,14 +97,14 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.LastError;
+				return this.FFilenameOrURL;
 			}
 			// The value is stored as given. No check is made for null, empty text, a missing file
 			// or URL syntax.
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.LastError = value;
+				this.FFilenameOrURL = value;
 			}
 		}
 		public bool Frame_Save_Resize
@@ -112,12 +112,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.IsSubtitleEnabled;
+				return this.FFrameSaveResize;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.IsSubtitleEnabled = value;
+				this.FFrameSaveResize = value;
 			}
 		}
 		public int Frame_Save_Resize_Height
@@ -125,13 +125,13 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.SubtitleIndex;
+				return this.FFrameSaveResizeHeight;
 			}
 			// Zero and negative heights are accepted here, as are widths in the setter below.
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.SubtitleIndex = value;
+				this.FFrameSaveResizeHeight = value;
 			}
 		}
 		public int Frame_Save_Resize_Width
@@ -139,12 +139,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.AudioStreamIndex;
+				return this.FFrameSaveResizeWidth;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.AudioStreamIndex = value;
+				this.FFrameSaveResizeWidth = value;
 			}
 		}
 		public double Frame_Save_ZoomRatio
@@ -152,13 +152,13 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.PlaybackRate;
+				return this.FFrameSaveZoomRatio;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				// Any double is accepted, including zero, negative values and NaN.
-				this.PlaybackRate = value;
+				this.FFrameSaveZoomRatio = value;
 			}
 		}
 		public bool Screen_Flip_Horizontal
@@ -166,12 +166,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.IsFullScreen;
+				return this.FScreenFlipHorizontal;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.IsFullScreen = value;
+				this.FScreenFlipHorizontal = value;
 			}
 		}
 		public bool Screen_Flip_Vertical
@@ -179,12 +179,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.KeepAspectRatio;
+				return this.FScreenFlipVertical;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.KeepAspectRatio = value;
+				this.FScreenFlipVertical = value;
 			}
 		}
 		public bool Screen_Stretch
@@ -192,12 +192,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.IsDeinterlaced;
+				return this.FScreenStretch;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.IsDeinterlaced = value;
+				this.FScreenStretch = value;
 			}
 		}
 		public VFVideoRenderer Video_Renderer
@@ -205,14 +205,14 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.VideoRenderer;
+				return this.FVideoRenderer;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				// The renderer choice is only stored. It is not applied to a running playback
 				// here.
-				this.VideoRenderer = value;
+				this.FVideoRenderer = value;
 			}
 		}
 		public int Screen_Zoom_Ratio
@@ -297,14 +297,14 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.ComStream;
+				return this.FSourceStream;
 			}
 			// Only the reference is stored. Nothing in this setter releases a stream that was set
 			// earlier.
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.ComStream = value;
+				this.FSourceStream = value;
 			}
 		}
 		public VFMediaPlayerSource Source_Mode
@@ -312,12 +312,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.SourceType;
+				return this.FSourceMode;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.SourceType = value;
+				this.FSourceMode = value;
 			}
 		}
 		public int Source_Stream_Size
@@ -325,14 +325,14 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.SeekStep;
+				return this.FSourceStreamSize;
 			}
 			// No check ties this size to the stream assigned through Source_Stream. Zero and
 			// negative values are accepted.
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.SeekStep = value;
+				this.FSourceStreamSize = value;
 			}
 		}
 		public VFMediaPlayerStatus Status
@@ -340,14 +340,14 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.Status2;
+				return this.FStatus;
 			}
 			// The setter is private, so code outside this class can only read the status. The zoom
 			// and shift setters use this status to decide whether to touch the live display.
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private set
 			{
-				this.Status2 = value;
+				this.FStatus = value;
 			}
 		}
 		public string Video_Renderer_Deinterlace_Mode
@@ -355,12 +355,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.StatusMessage;
+				return this.FVideoRendererDeinterlaceMode;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.StatusMessage = value;
+				this.FVideoRendererDeinterlaceMode = value;
 			}
 		}
 		public bool Video_Renderer_Deinterlace_UseDefault
@@ -368,12 +368,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.IsTimeShift;
+				return this.FVideoRendererDeinterlaceUseDefault;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.IsTimeShift = value;
+				this.FVideoRendererDeinterlaceUseDefault = value;
 			}
 		}
 		public bool Selection_Active
@@ -381,12 +381,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.IsRecording;
+				return this.FSelectionActive;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.IsRecording = value;
+				this.FSelectionActive = value;
 			}
 		}
 		public int Selection_Start
@@ -394,14 +394,14 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.VideoStreamIndex;
+				return this.FSelectionStart;
 			}
 			// Start and stop are stored independently, and nothing here requires Start to be at
 			// most Stop.
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.VideoStreamIndex = value;
+				this.FSelectionStart = value;
 			}
 		}
 		public int Selection_Stop
@@ -409,12 +409,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.ChannelIndex;
+				return this.FSelectionStop;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.ChannelIndex = value;
+				this.FSelectionStop = value;
 			}
 		}
 		public bool Source_Stream_AudioPresent
@@ -422,12 +422,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.IsAudioMuteOnStart;
+				return this.FSourceStreamAudioPresent;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.IsAudioMuteOnStart = value;
+				this.FSourceStreamAudioPresent = value;
 			}
 		}
 		public bool Source_Stream_VideoPresent
@@ -435,12 +435,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.IsCaptureEnabled;
+				return this.FSourceStreamVideoPresent;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.IsCaptureEnabled = value;
+				this.FSourceStreamVideoPresent = value;
 			}
 		}
 		public string Video_Decoder
@@ -448,12 +448,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.OutputFileName;
+				return this.FVideoDecoder;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.OutputFileName = value;
+				this.FVideoDecoder = value;
 			}
 		}
 		public bool Video_Effects_Enabled
@@ -461,12 +461,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.UseHardwareAcceleration;
+				return this.FVideoEffectsEnabled;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.UseHardwareAcceleration = value;
+				this.FVideoEffectsEnabled = value;
 			}
 		}
 		public bool MotionDetection_Compare_Blue
