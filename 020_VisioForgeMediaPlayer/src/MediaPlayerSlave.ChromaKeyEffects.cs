@@ -19,8 +19,8 @@ namespace VisioForge.MediaPlayer
 		/// </summary>
 		public float AForge_Motion_Detection_MotionAmountToHighlight
 		{
-			get { return AspectRatio; }
-			set { AspectRatio = value; }
+			get { return FAForgeMotionDetectionMotionAmountToHighlight; }
+			set { FAForgeMotionDetectionMotionAmountToHighlight = value; }
 		}
 
 		/// <summary>

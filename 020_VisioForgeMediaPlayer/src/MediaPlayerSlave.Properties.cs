@@ -474,12 +474,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.IsDvdMenuActive;
+				return this.FMotionDetectionCompareBlue;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.IsDvdMenuActive = value;
+				this.FMotionDetectionCompareBlue = value;
 			}
 		}
 		public bool MotionDetection_Compare_Green
@@ -487,12 +487,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.IsPreviewEnabled;
+				return this.FMotionDetectionCompareGreen;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.IsPreviewEnabled = value;
+				this.FMotionDetectionCompareGreen = value;
 			}
 		}
 		public bool MotionDetection_Compare_Greyscale
@@ -500,12 +500,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.IsAspectCorrected;
+				return this.FMotionDetectionCompareGreyscale;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.IsAspectCorrected = value;
+				this.FMotionDetectionCompareGreyscale = value;
 			}
 		}
 		public bool MotionDetection_Compare_Red
@@ -513,12 +513,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.IsOverlayVisible;
+				return this.FMotionDetectionCompareRed;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.IsOverlayVisible = value;
+				this.FMotionDetectionCompareRed = value;
 			}
 		}
 		public bool MotionDetection_DropFrames_Enabled
@@ -526,12 +526,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.IsOsdEnabled;
+				return this.FMotionDetectionDropFramesEnabled;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.IsOsdEnabled = value;
+				this.FMotionDetectionDropFramesEnabled = value;
 			}
 		}
 		public int MotionDetection_DropFrames_Threshold
@@ -539,13 +539,13 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.OsdOpacity;
+				return this.FMotionDetectionDropFramesThreshold;
 			}
 			// No range is enforced for this threshold.
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.OsdOpacity = value;
+				this.FMotionDetectionDropFramesThreshold = value;
 			}
 		}
 		public bool MotionDetection_Enabled
@@ -553,12 +553,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.IsChromaKeyEnabled;
+				return this.FMotionDetectionEnabled;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.IsChromaKeyEnabled = value;
+				this.FMotionDetectionEnabled = value;
 			}
 		}
 		public int MotionDetection_FrameInterval
@@ -566,13 +566,13 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.ChromaKeyTolerance;
+				return this.FMotionDetectionFrameInterval;
 			}
 			// Zero and negative intervals are stored unchanged.
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.ChromaKeyTolerance = value;
+				this.FMotionDetectionFrameInterval = value;
 			}
 		}
 		public int MotionDetection_Highlight_Color
@@ -580,13 +580,13 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.ScreenBrightness;
+				return this.FMotionDetectionHighlightColor;
 			}
 			// The color is kept as a plain int, and no channel range is checked.
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.ScreenBrightness = value;
+				this.FMotionDetectionHighlightColor = value;
 			}
 		}
 		public bool MotionDetection_Highlight_Enabled
@@ -594,12 +594,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.IsMotionDetectionEnabled;
+				return this.FMotionDetectionHighlightEnabled;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.IsMotionDetectionEnabled = value;
+				this.FMotionDetectionHighlightEnabled = value;
 			}
 		}
 		public int MotionDetection_Highlight_Threshold
@@ -607,12 +607,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.MotionThreshold;
+				return this.FMotionDetectionHighlightThreshold;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.MotionThreshold = value;
+				this.FMotionDetectionHighlightThreshold = value;
 			}
 		}
 		public int MotionDetection_Matrix_Height
@@ -620,14 +620,14 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.MotionSensitivity;
+				return this.FMotionDetectionMatrixHeight;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				// The matrix dimensions are stored separately. No check is made that width and
 				// height are both positive.
-				this.MotionSensitivity = value;
+				this.FMotionDetectionMatrixHeight = value;
 			}
 		}
 		public int MotionDetection_Matrix_Width
@@ -635,12 +635,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.MotionFrameCount;
+				return this.FMotionDetectionMatrixWidth;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.MotionFrameCount = value;
+				this.FMotionDetectionMatrixWidth = value;
 			}
 		}
 		public bool MultiScreen_Enabled
@@ -648,12 +648,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.IsVideoEffectsEnabled;
+				return this.FMultiScreenEnabled;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.IsVideoEffectsEnabled = value;
+				this.FMultiScreenEnabled = value;
 			}
 		}
 		public bool AForge_Motion_Detection_Enabled
@@ -661,12 +661,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.IsSplitterEnabled;
+				return this.FAForgeMotionDetectionEnabled;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.IsSplitterEnabled = value;
+				this.FAForgeMotionDetectionEnabled = value;
 			}
 		}
 		public AFMotionProcessorType AForge_Motion_Detection_ProcessorType
@@ -674,12 +674,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.MotionProcessorType;
+				return this.FAForgeMotionDetectionProcessorType;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.MotionProcessorType = value;
+				this.FAForgeMotionDetectionProcessorType = value;
 			}
 		}
 		public AFMotionDetectorType AForge_Motion_Detection_DetectorType
@@ -687,12 +687,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.MotionDetectorType;
+				return this.FAForgeMotionDetectionDetectorType;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.MotionDetectorType = value;
+				this.FAForgeMotionDetectionDetectorType = value;
 			}
 		}
 		public int AForge_Motion_Detection_DifferenceThreshold
@@ -700,12 +700,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.MotionCellCount;
+				return this.FAForgeMotionDetectionDifferenceThreshold;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.MotionCellCount = value;
+				this.FAForgeMotionDetectionDifferenceThreshold = value;
 			}
 		}
 		public bool AForge_Motion_Detection_SuppressNoise
@@ -713,12 +713,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.IsMotionAlarmActive;
+				return this.FAForgeMotionDetectionSuppressNoise;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.IsMotionAlarmActive = value;
+				this.FAForgeMotionDetectionSuppressNoise = value;
 			}
 		}
 		public bool AForge_Motion_Detection_KeepObjectsEdges
@@ -726,12 +726,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.IsSnapshotEnabled;
+				return this.FAForgeMotionDetectionKeepObjectsEdges;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.IsSnapshotEnabled = value;
+				this.FAForgeMotionDetectionKeepObjectsEdges = value;
 			}
 		}
 		public Color AForge_Motion_Detection_HighlightColor
@@ -739,13 +739,13 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.OverlayColor;
+				return this.FAForgeMotionDetectionHighlightColor;
 			}
 			// The Color struct is stored by value.
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.OverlayColor = value;
+				this.FAForgeMotionDetectionHighlightColor = value;
 			}
 		}
 		public bool AForge_Motion_Detection_HighlightMotionRegions
@@ -753,12 +753,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.IsDrawingEnabled;
+				return this.FAForgeMotionDetectionHighlightMotionRegions;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.IsDrawingEnabled = value;
+				this.FAForgeMotionDetectionHighlightMotionRegions = value;
 			}
 		}
 		public int AForge_Motion_Detection_MinObjectsHeight
@@ -766,12 +766,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.ScreenOffsetX;
+				return this.FAForgeMotionDetectionMinObjectsHeight;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.ScreenOffsetX = value;
+				this.FAForgeMotionDetectionMinObjectsHeight = value;
 			}
 		}
 		public int AForge_Motion_Detection_MinObjectsWidth
@@ -779,12 +779,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.ScreenOffsetY;
+				return this.FAForgeMotionDetectionMinObjectsWidth;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.ScreenOffsetY = value;
+				this.FAForgeMotionDetectionMinObjectsWidth = value;
 			}
 		}
 		public int AForge_Motion_Detection_GridHeight
@@ -792,13 +792,13 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.ScreenWidth;
+				return this.FAForgeMotionDetectionGridHeight;
 			}
 			// Grid height and width are stored separately. Zero values are not rejected here.
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.ScreenWidth = value;
+				this.FAForgeMotionDetectionGridHeight = value;
 			}
 		}
 		public int AForge_Motion_Detection_GridWidth
@@ -806,12 +806,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.ScreenHeight;
+				return this.FAForgeMotionDetectionGridWidth;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.ScreenHeight = value;
+				this.FAForgeMotionDetectionGridWidth = value;
 			}
 		}
 		public bool AForge_Motion_Detection_HighlightMotionGrid
@@ -819,12 +819,12 @@ namespace VisioForge.MediaPlayer
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return this.IsVsyncEnabled;
+				return this.FAForgeMotionDetectionHighlightMotionGrid;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				this.IsVsyncEnabled = value;
+				this.FAForgeMotionDetectionHighlightMotionGrid = value;
 			}
 		}
 	}
