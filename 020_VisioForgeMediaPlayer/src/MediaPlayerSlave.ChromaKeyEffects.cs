@@ -62,8 +62,8 @@ namespace VisioForge.MediaPlayer
 		/// </summary>
 		public bool ChromaKey_Enabled
         {
-            get { return IsDisposed; }
-            set { IsDisposed = value; }
+            get { return FChromaKeyEnabled; }
+            set { FChromaKeyEnabled = value; }
         }
 
 		/// <summary>
@@ -90,8 +90,8 @@ namespace VisioForge.MediaPlayer
 		/// </summary>
 		public string ChromaKey_ImageFilename
 		{
-			get { return LastUrl; }
-			set { LastUrl = value; }
+			get { return FChromaKeyImageFilename; }
+			set { FChromaKeyImageFilename = value; }
 		}
 
         /// <summary>

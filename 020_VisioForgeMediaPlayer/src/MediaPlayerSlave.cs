@@ -213,8 +213,8 @@ namespace VisioForge.MediaPlayer
 		private int FAForgeMotionDetectionGridWidth;
 		private bool FAForgeMotionDetectionHighlightMotionGrid;
 		private float FAForgeMotionDetectionMotionAmountToHighlight;
-		private bool IsDisposed;
-		private string LastUrl;
+		private bool FChromaKeyEnabled;
+		private string FChromaKeyImageFilename;
 		public void Audio_Effects_Add(int streamIndex, VFAudioEffectType effectType, bool enabled)
 		{
 			// Effects are added only when this gate check returns false. When it returns true, the
