@@ -1735,21 +1735,21 @@ namespace VisioForge.MediaFramework.MediaInfo
 
                 // Each name switch starts from an empty string. An enum value not listed leaves
                 // the property empty rather than failing.
-                string text4 = string.Empty;
+                string compressionName = string.Empty;
                 switch (_dvdInfo.VMGAttributes.VideoAttributes.compression)
                 {
                     case DvdVideoCompression.Other:
-                        text4 = "Other";
+                        compressionName = "Other";
                         break;
                     case DvdVideoCompression.MPEG1:
-                        text4 = "MPEG1";
+                        compressionName = "MPEG1";
                         break;
                     case DvdVideoCompression.MPEG2:
-                        text4 = "MPEG2";
+                        compressionName = "MPEG2";
                         break;
                 }
 
-                DVD_Menu_VMG_Attributes_VideoAttributes_Compression = text4;
+                DVD_Menu_VMG_Attributes_VideoAttributes_Compression = compressionName;
 
                 DVD_Menu_VMG_Attributes_VideoAttributes_Line21Field1InGOP = _dvdInfo.VMGAttributes.VideoAttributes.line21Field1InGOP;
                 DVD_Menu_VMG_Attributes_VideoAttributes_Line21Field2InGOP = _dvdInfo.VMGAttributes.VideoAttributes.line21Field2InGOP;
@@ -1760,91 +1760,91 @@ namespace VisioForge.MediaFramework.MediaInfo
                 DVD_Menu_VMG_Attributes_VideoAttributes_IsSourceLetterboxed = _dvdInfo.VMGAttributes.VideoAttributes.isSourceLetterboxed;
                 DVD_Menu_VMG_Attributes_VideoAttributes_IsFilmMode = _dvdInfo.VMGAttributes.VideoAttributes.isFilmMode;
 
-                string text = string.Empty;
+                string appModeName = string.Empty;
                 switch (_dvdInfo.VMGAttributes.AudioAttributes.AppMode)
                 {
                     case DvdAudioAppMode.Undefined:
-                        text = "None"; // None - not specified
+                        appModeName = "None"; // None - not specified
                         break;
                     case DvdAudioAppMode.Karaoke:
-                        text = "Karaoke"; // Karaoke mode
+                        appModeName = "Karaoke"; // Karaoke mode
                         break;
                     case DvdAudioAppMode.Surround:
-                        text = "Surround"; // Surround sound
+                        appModeName = "Surround"; // Surround sound
                         break;
                     case DvdAudioAppMode.Other:
-                        text = "Other"; // Other
+                        appModeName = "Other"; // Other
                         break;
                 }
 
-                DVD_Menu_VMG_Attributes_AudioAttributes_AppMode = text;
+                DVD_Menu_VMG_Attributes_AudioAttributes_AppMode = appModeName;
                 DVD_Menu_VMG_Attributes_AudioAttributes_AppModeData = _dvdInfo.VMGAttributes.AudioAttributes.AppModeData;
 
-                string text2 = string.Empty;
+                string audioFormatName = string.Empty;
                 switch (_dvdInfo.VMGAttributes.AudioAttributes.AudioFormat)
                 {
                     case DvdAudioFormat.AC3:
-                        text2 = "AC3"; // Dolby Digital
+                        audioFormatName = "AC3"; // Dolby Digital
                         break;
                     case DvdAudioFormat.MPEG1:
-                        text2 = "MPEG1"; // MPEG-1
+                        audioFormatName = "MPEG1"; // MPEG-1
                         break;
                     case DvdAudioFormat.MPEG1_DRC:
-                        text2 = "MPEG1 DRC"; // MPEG-1 with dynamic range control. 
+                        audioFormatName = "MPEG1 DRC"; // MPEG-1 with dynamic range control. 
                         break;
                     case DvdAudioFormat.MPEG2:
-                        text2 = "MPEG2"; // MPEG-2
+                        audioFormatName = "MPEG2"; // MPEG-2
                         break;
                     case DvdAudioFormat.MPEG2_DRC:
-                        text2 = "MPEG2 DRC"; // MPEG-2 with dynamic range control. 
+                        audioFormatName = "MPEG2 DRC"; // MPEG-2 with dynamic range control. 
                         break;
                     case DvdAudioFormat.LPCM:
-                        text2 = "LPCM"; // Linear pulse code modulation. 
+                        audioFormatName = "LPCM"; // Linear pulse code modulation. 
                         break;
                     case DvdAudioFormat.DTS:
-                        text2 = "DTS"; // DTS audio. 
+                        audioFormatName = "DTS"; // DTS audio. 
                         break;
                     case DvdAudioFormat.SDDS:
-                        text2 = "SDDS"; // SDDS audio. 
+                        audioFormatName = "SDDS"; // SDDS audio. 
                         break;
                     case DvdAudioFormat.Other:
-                        text2 = "Other"; // Other format. 
+                        audioFormatName = "Other"; // Other format. 
                         break;
                 }
 
-                DVD_Menu_VMG_Attributes_AudioAttributes_AudioFormat = text2;
+                DVD_Menu_VMG_Attributes_AudioAttributes_AudioFormat = audioFormatName;
 
                 DVD_Menu_VMG_Attributes_AudioAttributes_Language = _dvdInfo.VMGAttributes.AudioAttributes.Language;
                 // The numeric code is kept alongside its name. LanguageFromIndex gives "[Unknown
                 // language]" for any code it does not list, never an empty string.
                 DVD_Menu_VMG_Attributes_AudioAttributes_LanguageS = LanguageFromIndex(_dvdInfo.VMGAttributes.AudioAttributes.Language);
 
-                string text3 = string.Empty;
+                string menuLanguageExtensionName = string.Empty;
                 // The default branch makes an unlisted extension an empty string, the same result
                 // as leaving the default out.
                 switch (_dvdInfo.VMGAttributes.AudioAttributes.LanguageExtension)
                 {
                     case DvdAudioLangExt.NotSpecified:
-                        text3 = "Not specified";
+                        menuLanguageExtensionName = "Not specified";
                         break;
                     case DvdAudioLangExt.Captions:
-                        text3 = "Captions";
+                        menuLanguageExtensionName = "Captions";
                         break;
                     case DvdAudioLangExt.VisuallyImpaired:
-                        text3 = "Visually impaired";
+                        menuLanguageExtensionName = "Visually impaired";
                         break;
                     case DvdAudioLangExt.DirectorComments2:
-                        text3 = "Director comments 2";
+                        menuLanguageExtensionName = "Director comments 2";
                         break;
                     case DvdAudioLangExt.DirectorComments1:
-                        text3 = "Director comments 1";
+                        menuLanguageExtensionName = "Director comments 1";
                         break;
                     default:
-                        text3 = string.Empty;
+                        menuLanguageExtensionName = string.Empty;
                         break;
                 }
 
-                DVD_Menu_VMG_Attributes_AudioAttributes_LanguageExtension = text3;
+                DVD_Menu_VMG_Attributes_AudioAttributes_LanguageExtension = menuLanguageExtensionName;
 
                 DVD_Menu_VMG_Attributes_AudioAttributes_HasMultichannelInfo = _dvdInfo.VMGAttributes.AudioAttributes.fHasMultichannelInfo;
 
@@ -1865,18 +1865,18 @@ namespace VisioForge.MediaFramework.MediaInfo
                 DVD_Disc_Volume = _dvdInfo.Volume;
 
                 // Only side A and side B have names; any other value leaves the side string empty.
-                string text5 = string.Empty;
+                string discSideName = string.Empty;
                 switch (_dvdInfo.DiscSide)
                 {
                     case DvdDiscSide.SideA:
-                        text5 = "DVD Side A";
+                        discSideName = "DVD Side A";
                         break;
                     case DvdDiscSide.SideB:
-                        text5 = "DVD Side B";
+                        discSideName = "DVD Side B";
                         break;
                 }
 
-                DVD_Disc_DVD_Side = text5;
+                DVD_Disc_DVD_Side = discSideName;
 
                 DVD_Disc_NumOfTitles = _dvdInfo.NumOfTitles;
 
@@ -1911,27 +1911,27 @@ namespace VisioForge.MediaFramework.MediaInfo
 
                 // No default branch here, so an extension outside these five cases yields the
                 // empty string set just above.
-                string text6 = string.Empty;
+                string audioLanguageExtensionName = string.Empty;
                 switch (_dvdInfo.DefaultAudioLanguageExt)
                 {
                     case DvdAudioLangExt.NotSpecified:
-                        text6 = "Not specified";
+                        audioLanguageExtensionName = "Not specified";
                         break;
                     case DvdAudioLangExt.Captions:
-                        text6 = "Captions";
+                        audioLanguageExtensionName = "Captions";
                         break;
                     case DvdAudioLangExt.VisuallyImpaired:
-                        text6 = "Visually impaired";
+                        audioLanguageExtensionName = "Visually impaired";
                         break;
                     case DvdAudioLangExt.DirectorComments1:
-                        text6 = "Director comments 1";
+                        audioLanguageExtensionName = "Director comments 1";
                         break;
                     case DvdAudioLangExt.DirectorComments2:
-                        text6 = "Director comments 2";
+                        audioLanguageExtensionName = "Director comments 2";
                         break;
                 }
 
-                DVD_Audio_DefaultAudioLanguageExt = text6;
+                DVD_Audio_DefaultAudioLanguageExt = audioLanguageExtensionName;
 
                 DVD_Subpicture_StreamsCount = _dvdInfo.SubpictureStreamsCount;
 
@@ -1947,45 +1947,45 @@ namespace VisioForge.MediaFramework.MediaInfo
 
                 // Subpicture extensions use their own enum, separate from the audio one. Values
                 // not listed give an empty string.
-                string text7 = string.Empty;
+                string subpictureLanguageExtensionName = string.Empty;
                 switch (_dvdInfo.DefaultSubpictureLanguageExt)
                 {
                     case DvdSubPictureLangExt.NotSpecified:
-                        text7 = "Not specified";
+                        subpictureLanguageExtensionName = "Not specified";
                         break;
                     case DvdSubPictureLangExt.CaptionNormal:
-                        text7 = "Caption normal";
+                        subpictureLanguageExtensionName = "Caption normal";
                         break;
                     case DvdSubPictureLangExt.CaptionBig:
-                        text7 = "Caption big";
+                        subpictureLanguageExtensionName = "Caption big";
                         break;
                     case DvdSubPictureLangExt.CaptionChildren:
-                        text7 = "Caption children";
+                        subpictureLanguageExtensionName = "Caption children";
                         break;
                     case DvdSubPictureLangExt.CCNormal:
-                        text7 = "CC normal";
+                        subpictureLanguageExtensionName = "CC normal";
                         break;
                     case DvdSubPictureLangExt.CCBig:
-                        text7 = "CC big";
+                        subpictureLanguageExtensionName = "CC big";
                         break;
                     case DvdSubPictureLangExt.CCChildren:
-                        text7 = "CC children";
+                        subpictureLanguageExtensionName = "CC children";
                         break;
                     case DvdSubPictureLangExt.Forced:
-                        text7 = "Forced";
+                        subpictureLanguageExtensionName = "Forced";
                         break;
                     case DvdSubPictureLangExt.DirectorCommentsNormal:
-                        text7 = "Director comments normal";
+                        subpictureLanguageExtensionName = "Director comments normal";
                         break;
                     case DvdSubPictureLangExt.DirectorCommentsBig:
-                        text7 = "Director comments big";
+                        subpictureLanguageExtensionName = "Director comments big";
                         break;
                     case DvdSubPictureLangExt.DirectorCommentsChildren:
-                        text7 = "Director comments children";
+                        subpictureLanguageExtensionName = "Director comments children";
                         break;
                 }
 
-                DVD_Subpicture_DefaultLanguageExt = text7;
+                DVD_Subpicture_DefaultLanguageExt = subpictureLanguageExtensionName;
 
                 // The player parental level comes from the query that also filled the country
                 // code.
@@ -2030,18 +2030,18 @@ namespace VisioForge.MediaFramework.MediaInfo
                     dvdGraphBuilder.RenderDvdVideoVolume(Filename, AMDvdGraphFlags.HWDecPrefer | AMDvdGraphFlags.DoNotClear, out var _);
                 }
 
-                object obj = null;
-                object obj2 = null;
-                // The two GUIDs are passed to GetDvdInterface. The result for guid2 is cast to
-                // IDvdInfo2 and the result for guid to IDvdControl2. If either cast fails, the
+                object infoObject = null;
+                object controlObject = null;
+                // The two GUIDs are passed to GetDvdInterface. The result for infoGuid is cast to
+                // IDvdInfo2 and the result for controlGuid to IDvdControl2. If either cast fails, the
                 // as-casts give null and the whole query block is skipped.
-                Guid guid = new Guid("33BC7430-EEC0-11D2-8201-00A0C9D74842");
-                Guid guid2 = new Guid("34151510-EEC0-11D2-8201-00A0C9D74842");
-                dvdGraphBuilder.GetDvdInterface(guid2, out obj);
-                IDvdInfo2 dvd_ = obj as IDvdInfo2;
+                Guid controlGuid = new Guid("33BC7430-EEC0-11D2-8201-00A0C9D74842");
+                Guid infoGuid = new Guid("34151510-EEC0-11D2-8201-00A0C9D74842");
+                dvdGraphBuilder.GetDvdInterface(infoGuid, out infoObject);
+                IDvdInfo2 dvd_ = infoObject as IDvdInfo2;
 
-                dvdGraphBuilder.GetDvdInterface(guid, out obj2);
-                IDvdControl2 cntrl_ = obj2 as IDvdControl2;
+                dvdGraphBuilder.GetDvdInterface(controlGuid, out controlObject);
+                IDvdControl2 cntrl_ = controlObject as IDvdControl2;
 
                 // Both interfaces must be present. cntrl_ is only tested here and is not used
                 // afterwards.
