@@ -72,44 +72,44 @@ namespace VisioForge.Controls.VideoEdit
         public int Audio_Effects_Count(int streamIndex)
         {
             // Stays 0 for -1 and for any index outside 0 to 7.
-            int num = 0;
+            int effectCount = 0;
             switch (streamIndex)
             {
                 // Asking for -1 does not total the eight streams. It always gives 0, the same as
                 // an index outside 0 to 7. A result of 0 therefore cannot tell an empty stream
                 // from an unknown index.
                 case -1:
-                    num = 0;
+                    effectCount = 0;
                     break;
                 case 0:
-                    num = this.Bv9JHJlWTR.Filters_Count();
+                    effectCount = this.Bv9JHJlWTR.Filters_Count();
                     break;
                 case 1:
-                    num = this.audioStreamEffects1.Filters_Count();
+                    effectCount = this.audioStreamEffects1.Filters_Count();
                     break;
                 case 2:
-                    num = this.audioStreamEffects2.Filters_Count();
+                    effectCount = this.audioStreamEffects2.Filters_Count();
                     break;
                 case 3:
-                    num = this.audioStreamEffects3.Filters_Count();
+                    effectCount = this.audioStreamEffects3.Filters_Count();
                     break;
                 case 4:
-                    num = this.audioStreamEffects4.Filters_Count();
+                    effectCount = this.audioStreamEffects4.Filters_Count();
                     break;
                 case 5:
-                    num = this.audioStreamEffects5.Filters_Count();
+                    effectCount = this.audioStreamEffects5.Filters_Count();
                     break;
                 case 6:
-                    num = this.audioStreamEffects6.Filters_Count();
+                    effectCount = this.audioStreamEffects6.Filters_Count();
                     break;
                 case 7:
-                    num = this.audioStreamEffects7.Filters_Count();
+                    effectCount = this.audioStreamEffects7.Filters_Count();
                     break;
                 default:
-                    return num;
+                    return effectCount;
             }
 
-            return num;
+            return effectCount;
         }
 
         /// <summary>
@@ -132,10 +132,10 @@ namespace VisioForge.Controls.VideoEdit
             // all-streams call leaves the first three streams updated and the rest untouched.
             try
             {
-                int num;
+                int selectedStreamIndex;
                 if (streamIndex >= 0)
                 {
-                    num = streamIndex;
+                    selectedStreamIndex = streamIndex;
                 }
                 else
                 {
@@ -146,41 +146,41 @@ namespace VisioForge.Controls.VideoEdit
                         return;
                     }
 
-                    num = streamIndex;
+                    selectedStreamIndex = streamIndex;
                 }
 
-                // From here num holds the same value as streamIndex. The all-streams branch below
+                // From here selectedStreamIndex holds the same value as streamIndex. The all-streams branch below
                 // does not use it.
                 if (streamIndex != -1)
                 {
-                    int num2;
-                    switch (num)
+                    int effectCount;
+                    switch (selectedStreamIndex)
                     {
                         case 0:
                             // The count is read before any write, so an id past the end of this
                             // stream's list is dropped instead of reaching Filters_Get.
-                            num2 = this.Bv9JHJlWTR.Filters_Count();
+                            effectCount = this.Bv9JHJlWTR.Filters_Count();
                             break;
                         case 1:
-                            num2 = this.audioStreamEffects1.Filters_Count();
+                            effectCount = this.audioStreamEffects1.Filters_Count();
                             break;
                         case 2:
-                            num2 = this.audioStreamEffects2.Filters_Count();
+                            effectCount = this.audioStreamEffects2.Filters_Count();
                             break;
                         case 3:
-                            num2 = this.audioStreamEffects3.Filters_Count();
+                            effectCount = this.audioStreamEffects3.Filters_Count();
                             break;
                         case 4:
-                            num2 = this.audioStreamEffects4.Filters_Count();
+                            effectCount = this.audioStreamEffects4.Filters_Count();
                             break;
                         case 5:
-                            num2 = this.audioStreamEffects5.Filters_Count();
+                            effectCount = this.audioStreamEffects5.Filters_Count();
                             break;
                         case 6:
-                            num2 = this.audioStreamEffects6.Filters_Count();
+                            effectCount = this.audioStreamEffects6.Filters_Count();
                             break;
                         case 7:
-                            num2 = this.audioStreamEffects7.Filters_Count();
+                            effectCount = this.audioStreamEffects7.Filters_Count();
                             break;
                         // Indices above 7 reach this branch and end the call without changing
                         // anything or raising an error.
@@ -190,9 +190,9 @@ namespace VisioForge.Controls.VideoEdit
 
                     // Only ids below this stream's current effect count are written. An id equal
                     // to or past the count leaves the stream unchanged and is not reported.
-                    if (id < num2)
+                    if (id < effectCount)
                     {
-                        switch (num)
+                        switch (selectedStreamIndex)
                         {
                             case 0:
                                 // Each setting is written through its own Filters_Get call, in a
