@@ -37,9 +37,9 @@ namespace VisioForge.Controls.VideoCapture
 
 		// A failed tee input connection is only logged and setup continues, so the main screen and
 		// extra screens may then fail to connect and log their own messages.
-		int num1 = this.multiscreenTee.ConnectIn(this.filterGraph, aInput);
+		int hr = this.multiscreenTee.ConnectIn(this.filterGraph, aInput);
 
-		if (num1 != 0)
+		if (hr != 0)
 			_logger.Info("Cannot connect screen inf tee.");
 
 		IPin outPin1 = null;
@@ -48,9 +48,9 @@ namespace VisioForge.Controls.VideoCapture
 		// then expected to fail and log instead of throwing here.
 		this.multiscreenTee.GetOutPin(1, out outPin1);
 		this.dsMainScreen.GetInPin(1, out inPin1);
-		num1 = this.filterGraph.Connect(outPin1, inPin1);
+		hr = this.filterGraph.Connect(outPin1, inPin1);
 
-		if (num1 != 0)
+		if (hr != 0)
 			_logger.Info("Cannot connect main screen.");
 
 		// Pins handed out by GetOutPin/GetInPin carry a COM reference that must be released even
@@ -69,11 +69,11 @@ namespace VisioForge.Controls.VideoCapture
 	    {
 		    IPin outPin2 = (IPin) null;
 		    IPin inPin = (IPin) null;
-		    // The byte index caps the loop at 255 screens; with 256 or more entries num wraps to 0
+		    // The byte index caps the loop at 255 screens; with 256 or more entries screenIndex wraps to 0
 		    // and the loop never ends.
-		    for (byte num = 0; num < this.screenList.Count; num++)
+		    for (byte screenIndex = 0; screenIndex < this.screenList.Count; screenIndex++)
 		    {
-			    var dsScreen = this.screenList[num];
+			    var dsScreen = this.screenList[screenIndex];
 
 			    // Each screen copies the current renderer, deinterlace and size settings before
 			    // SetupGraph, so changes to these properties apply only on the next build.
@@ -88,11 +88,11 @@ namespace VisioForge.Controls.VideoCapture
 			    dsScreen.GetInPin(1, out inPin);
 			    // Screen 0 takes tee output 2, screen 1 takes output 3, and so on, as output 1
 			    // belongs to the main screen.
-			    this.multiscreenTee.GetOutPin((int)num + 2, out outPin2);
-			    int num2 = this.filterGraph.Connect(outPin2, inPin);
+			    this.multiscreenTee.GetOutPin((int)screenIndex + 2, out outPin2);
+			    int hr = this.filterGraph.Connect(outPin2, inPin);
 
-			    if (num2 != 0)
-				    _logger.Info("Cannot connect screen [" + num + "].");
+			    if (hr != 0)
+				    _logger.Info("Cannot connect screen [" + screenIndex + "].");
 
 			    // inPin and outPin2 are reused on each pass, so they are released inside the loop
 			    // to avoid leaking one reference per screen.
@@ -177,7 +177,7 @@ namespace VisioForge.Controls.VideoCapture
 			// half the number of filled slots, e.g. 3 input pairs in 6 slots.
 			Guid[] flagsHlp1 = new Guid[20];
 			Guid[] flagsHlp2 = new Guid[6];
-			IntPtr intPtr = IntPtr.Zero;
+			IntPtr fetchedCountPtr = IntPtr.Zero;
 			IMoniker[] rgelt = new IMoniker[1];
 			o.Clear();
 			IFilterMapper2 filterMapper2 = (IFilterMapper2) new FilterMapper2();
@@ -290,7 +290,7 @@ namespace VisioForge.Controls.VideoCapture
 			{
 				// Next returns S_OK (0) only when the one requested moniker was fetched; S_FALSE
 				// ends the loop.
-				while (enumMoniker.Next(1, rgelt, intPtr) == 0)
+				while (enumMoniker.Next(1, rgelt, fetchedCountPtr) == 0)
 				{
 					if (rgelt[0] != null)
 					{
@@ -322,39 +322,39 @@ namespace VisioForge.Controls.VideoCapture
 			// Any output format other than the six direct-capture formats leaves DirectCapture
 			// false and the format None.
 			VFDirectCaptureFormat format = VFDirectCaptureFormat.None;
-			bool flag = false;
+			bool directCapture = false;
 			if (this.Output_Format == VFVideoCaptureOutputFormat.DirectCaptureDV)
 			{
 				format = VFDirectCaptureFormat.DV;
-				flag = true;
+				directCapture = true;
 			}
 			else if (this.Output_Format == VFVideoCaptureOutputFormat.DirectCaptureMPEG)
 			{
 				format = VFDirectCaptureFormat.MPEG;
-				flag = true;
+				directCapture = true;
 			}
 			else if (this.Output_Format == VFVideoCaptureOutputFormat.DirectCaptureAVI)
 			{
 				format = VFDirectCaptureFormat.AVI;
-				flag = true;
+				directCapture = true;
 			}
 			else if (this.Output_Format == VFVideoCaptureOutputFormat.DirectCaptureMKV)
 			{
 				format = VFDirectCaptureFormat.MKV;
-				flag = true;
+				directCapture = true;
 			}
 			else if (this.Output_Format == VFVideoCaptureOutputFormat.DirectCaptureMP4)
 			{
 				format = VFDirectCaptureFormat.MP4;
-				flag = true;
+				directCapture = true;
 			}
 			else if (this.Output_Format == VFVideoCaptureOutputFormat.DirectCaptureASF)
 			{
 				format = VFDirectCaptureFormat.ASF;
-				flag = true;
+				directCapture = true;
 			}
 
-			source.DirectCapture = flag;
+			source.DirectCapture = directCapture;
 			source.DevicesProfiles = this.deviceProfiles;
 			source.Name = this.Video_CaptureDevice;
 			source.Preview = this.Mode == VFVideoCaptureMode.VideoPreview;
