@@ -21,12 +21,12 @@ namespace VisioForge.Controls.VideoCapture
 				return;
 			}
 
-			string q = GetEnumName(typeof(EventCode), o.EventCode);
-			object[] obj2 = new object[4] { "DirectShow event: ", null, null, null };
-			obj2[1] = q;
-			obj2[2] = ", ";
-			obj2[3] = GetEventParam1(o);
-			LogError(_logger, string.Concat(obj2));
+			string eventName = GetEnumName(typeof(EventCode), o.EventCode);
+			object[] messageParts = new object[4] { "DirectShow event: ", null, null, null };
+			messageParts[1] = eventName;
+			messageParts[2] = ", ";
+			messageParts[3] = GetEventParam1(o);
+			LogError(_logger, string.Concat(messageParts));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

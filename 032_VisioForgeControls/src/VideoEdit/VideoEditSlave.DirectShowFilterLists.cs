@@ -141,16 +141,16 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     if ((pelt != null) && (pelt[0] != null))
                     {
-                        Guid guid5 = typeof(IPropertyBag).GUID;
+                        Guid propertyBagIid = typeof(IPropertyBag).GUID;
                         object ppvObj;
-                        pelt[0].BindToStorage(null, null, ref guid5, out ppvObj);
-                        IPropertyBag bag2 = ppvObj as IPropertyBag;
-                        if (bag2 != null)
+                        pelt[0].BindToStorage(null, null, ref propertyBagIid, out ppvObj);
+                        IPropertyBag propertyBag = ppvObj as IPropertyBag;
+                        if (propertyBag != null)
                         {
                             string filter;
-                            object obj3;
-                            bag2.Read("FriendlyName", out obj3, null);
-                            filter = obj3.ToString();
+                            object friendlyNameValue;
+                            propertyBag.Read("FriendlyName", out friendlyNameValue, null);
+                            filter = friendlyNameValue.ToString();
                             // Names already in this list are skipped. Repeats are checked only
                             // against this list, so a friendly name shared by several filters is
                             // added more than once.
@@ -158,7 +158,7 @@ namespace VisioForge.Controls.VideoEdit
                             {
                                 this.problemFilterNames.Add(filter);
                             }
-                            Marshal.ReleaseComObject(bag2);
+                            Marshal.ReleaseComObject(propertyBag);
                         }
                         Marshal.ReleaseComObject(pelt[0]);
                         // The slot is cleared so that a released wrapper does not stay reachable
