@@ -668,7 +668,7 @@ namespace VisioForge.Controls.VideoEdit
             {
                 // The settings text is produced before the target file is touched. If building it
                 // throws, an existing settings file is left intact.
-                string text1 = (string)SettingsSave();
+                string settingsText = (string)SettingsSave();
 
                 // An existing file is removed first, so the new content fully replaces it rather
                 // than being merged with it. A delete failure, such as a read-only or locked file,
@@ -686,7 +686,7 @@ namespace VisioForge.Controls.VideoEdit
                     // before the method reports success.
                     using (StreamWriter sw = File.CreateText(filename))
                     {
-                        sw.Write(text1);
+                        sw.Write(settingsText);
                     }
                 }
 
