@@ -208,11 +208,11 @@ namespace VisioForge.Controls.VideoEdit
 		{
 			if (graphMediaSeeking != null)
 			{
-				long dsLong;
-				graphMediaSeeking.GetCurrentPosition(out dsLong);
+				long currentPosition;
+				graphMediaSeeking.GetCurrentPosition(out currentPosition);
 				// Turns 100-ns reference time into milliseconds, so 15,000,000 gives 1500. Returns
 				// 0 when there is no seeking interface.
-				return (int) ((double) dsLong / 10000d);
+				return (int) ((double) currentPosition / 10000d);
 			}
 			return 0;
 		}
@@ -227,10 +227,10 @@ namespace VisioForge.Controls.VideoEdit
 		{
 			if (graphMediaSeeking != null)
 			{
-				long dsLong;
-				graphMediaSeeking.GetDuration(out dsLong);
-				long dsLong1 = (long) position * (long) 10000;
-				if (dsLong1 < dsLong)
+				long duration;
+				graphMediaSeeking.GetDuration(out duration);
+				long targetPosition = (long) position * (long) 10000;
+				if (targetPosition < duration)
 				{
 					FilterState filterState;
 					graphMediaControl.Pause();
@@ -239,7 +239,7 @@ namespace VisioForge.Controls.VideoEdit
 					graphMediaControl.GetState(-1, out filterState);
 					if (filterState == FilterState.Paused)
 					{
-						graphMediaSeeking.SetPositions(dsLong1, AMSeekingSeekingFlags.AbsolutePositioning, 
+						graphMediaSeeking.SetPositions(targetPosition, AMSeekingSeekingFlags.AbsolutePositioning, 
 							new DsLong((long) 0), AMSeekingSeekingFlags.NoPositioning);
 					}
 					// Run is called whether or not the seek happened, so seeking always leaves the
