@@ -13,11 +13,11 @@ namespace VisioForge.MediaPlayer
         [Description("Fires when the DVD chapter changes during playback. This event can only be used when playing DVD CDs, it can not be used with DVD images."), Category("Notifications")]
         public event EventHandler<EventArgs> OnDVDChapterChanged
         {
-            // Handlers attached here go onto MediaOpened, so they run whenever MediaOpened is
+            // Handlers attached here go onto DVDChapterChanged, so they run whenever DVDChapterChanged is
             // raised, either through InvokeOnDVDChapterChanged or by any other code that raises
-            // MediaOpened.
-            add { this.MediaOpened += value; }
-            remove { this.MediaOpened -= value; }
+            // DVDChapterChanged.
+            add { this.DVDChapterChanged += value; }
+            remove { this.DVDChapterChanged -= value; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -26,7 +26,7 @@ namespace VisioForge.MediaPlayer
             // The delegate is copied to a local first. If the last handler unsubscribes on another
             // thread between the null check and the call, the copy is still non-null, so no
             // NullReferenceException is thrown.
-            var onDVDChapterChanged = this.MediaOpened;
+            var onDVDChapterChanged = this.DVDChapterChanged;
 
             // With no subscribers the field is null, and raising the event does nothing.
             if (onDVDChapterChanged != null)
@@ -67,16 +67,16 @@ namespace VisioForge.MediaPlayer
         [Description("Fires when DVD subsystem generated an error (ErrorDescription property holds the error information)"), Category("Notifications")]
         public event EventHandler<DVDEventArgs> OnDVDPlaybackError
         {
-            add { this.DvdEvent += value; }
-            remove { this.DvdEvent -= value; }
+            add { this.DVDPlaybackError += value; }
+            remove { this.DVDPlaybackError -= value; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InvokeOnDVDPlaybackError(DVDEventArgs e)
         {
-            // This uses the same copy-then-check pattern, so DvdEvent handlers receive
+            // This uses the same copy-then-check pattern, so DVDPlaybackError handlers receive
             // DVDEventArgs unchanged.
-            var onDVDPlaybackError = this.DvdEvent;
+            var onDVDPlaybackError = this.DVDPlaybackError;
 
             if (onDVDPlaybackError != null)
             {
@@ -87,17 +87,17 @@ namespace VisioForge.MediaPlayer
         [Description("Fires when the Digital-Versatile-Disc (DVD) drive changes its title."), Category("Notifications")]
         public event EventHandler<EventArgs> OnDVDTitleChanged
         {
-            // Handlers attached here go onto MediaEnded, so they share one invocation list with
-            // anything else subscribed to MediaEnded.
-            add { this.MediaEnded += value; }
-            remove { this.MediaEnded -= value; }
+            // Handlers attached here go onto DVDTitleChanged, so they share one invocation list with
+            // anything else subscribed to DVDTitleChanged.
+            add { this.DVDTitleChanged += value; }
+            remove { this.DVDTitleChanged -= value; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InvokeOnDVDTitleChanged(EventArgs e)
         {
-            // This reads MediaEnded, the same backing event that OnDVDTitleChanged attaches to.
-            var onDVDTitleChanged = this.MediaEnded;
+            // This reads DVDTitleChanged, the same backing event that OnDVDTitleChanged attaches to.
+            var onDVDTitleChanged = this.DVDTitleChanged;
 
             if (onDVDTitleChanged != null)
             {
@@ -156,17 +156,17 @@ namespace VisioForge.MediaPlayer
         [Description("Fires when the player is started (when the p:MediaFilePlayer.Start Method or p:MediaFilePlayer.Play Method is called)."), Category("Notifications")]
         public event EventHandler<EventArgs> OnStart
         {
-            // Handlers attached here go onto Initialized, which InvokeOnStart raises. Because
+            // Handlers attached here go onto Started, which InvokeOnStart raises. Because
             // InvokeOnStart is public, callers outside this class can also fire OnStart.
-            add { this.Initialized += value; }
-            remove { this.Initialized -= value; }
+            add { this.Started += value; }
+            remove { this.Started -= value; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void InvokeOnStart(EventArgs e)
         {
-            // This reads Initialized, the same backing event that OnStart attaches to.
-            var onStart = this.Initialized;
+            // This reads Started, the same backing event that OnStart attaches to.
+            var onStart = this.Started;
 
             if (onStart != null)
             {
@@ -177,8 +177,8 @@ namespace VisioForge.MediaPlayer
         [Description("Fires when the player has stopped (when the p:MediaFilePlayer.Stop Method is called)."), Category("Notifications")]
         public event EventHandler<StopEventArgs> OnStop
         {
-            add { this.PlaybackStopped += value; }
-            remove { this.PlaybackStopped -= value; }
+            add { this.Stopped += value; }
+            remove { this.Stopped -= value; }
         }
 
         #endregion
@@ -234,16 +234,16 @@ namespace VisioForge.MediaPlayer
 
         public event EventHandler<EventArgs> OnWPFFillParameters
         {
-            // Handlers attached here go onto Buffering, so they run whenever Buffering is raised.
-            add { this.Buffering += value; }
-            remove { this.Buffering -= value; }
+            // Handlers attached here go onto WPFFillParameters, so they run whenever WPFFillParameters is raised.
+            add { this.WPFFillParameters += value; }
+            remove { this.WPFFillParameters -= value; }
         }
 
         public event EventHandler<EventArgs> WPFPropertiesChanged
         {
-            // Handlers attached here go onto Playing, so they run whenever Playing is raised.
-            add { this.Playing += value; }
-            remove { this.Playing -= value; }
+            // Handlers attached here go onto WPFPropertiesChangedHandlers, so they run whenever WPFPropertiesChangedHandlers is raised.
+            add { this.WPFPropertiesChangedHandlers += value; }
+            remove { this.WPFPropertiesChangedHandlers -= value; }
         }
 
         #endregion

@@ -84,12 +84,12 @@ namespace VisioForge.MediaPlayer
                             return;
                         }
 
-                        // PlaybackStopped is raised on every loop pass, so subscribers see a stop
+                        // Stopped is raised on every loop pass, so subscribers see a stop
                         // notice and a Stop status just before the status is set back to Play
                         // below.
                         try
                         {
-                            if (PlaybackStopped != null)
+                            if (Stopped != null)
                             {
                                 int position = 0;
                                 // A failure to read the position must not stop the loop, so the
@@ -102,7 +102,7 @@ namespace VisioForge.MediaPlayer
                                 {
                                 }
 
-                                PlaybackStopped(this, new StopEventArgs(position));
+                                Stopped(this, new StopEventArgs(position));
                                 Status = VFMediaPlayerStatus.Stop;
                             }
                         }

@@ -433,14 +433,14 @@ namespace VisioForge.MediaPlayer
         /// </summary>
         public event EventHandler<EventArgs> WPFNewFrameArrived
         {
-            // WPFNewFrameArrived is an alias that subscribes handlers to the Seeking event.
+            // WPFNewFrameArrived is an alias that subscribes handlers to the WPFNewFrameArrivedHandlers event.
             add
             {
-                Seeking += value;
+                WPFNewFrameArrivedHandlers += value;
             }
             remove
             {
-                Seeking -= value;
+                WPFNewFrameArrivedHandlers -= value;
             }
         }
 
@@ -449,14 +449,14 @@ namespace VisioForge.MediaPlayer
         /// </summary>
         public event EventHandler<EventArgs> WPFClose
         {
-            // WPFClose is an alias that subscribes handlers to the Ready event.
+            // WPFClose is an alias that subscribes handlers to the WPFCloseHandlers event.
             add
             {
-                Ready += value;
+                WPFCloseHandlers += value;
             }
             remove
             {
-                Ready -= value;
+                WPFCloseHandlers -= value;
             }
         }
 

@@ -406,9 +406,9 @@ namespace VisioForge.MediaPlayer
             }
 
             // for events
-            if (this.Buffering != null)
+            if (this.WPFFillParameters != null)
             {
-                this.Buffering(this, new EventArgs());
+                this.WPFFillParameters(this, new EventArgs());
             }
 
             this.dsMainScreen.ForceRect = false;
@@ -474,12 +474,12 @@ namespace VisioForge.MediaPlayer
                 // above.
                 this.dsMainScreen.InitRenderer(this.dsFilterGraph, 2);
 
-                // The Playing event is raised here only for the EVR renderer.
+                // The WPFPropertiesChangedHandlers event is raised here only for the EVR renderer.
                 if (this.Video_Renderer == VFVideoRenderer.EVR)
                 {
-                    if (this.Playing != null)
+                    if (this.WPFPropertiesChangedHandlers != null)
                     {
-                        this.Playing(this, new EventArgs());
+                        this.WPFPropertiesChangedHandlers(this, new EventArgs());
                     }
                 }
             }

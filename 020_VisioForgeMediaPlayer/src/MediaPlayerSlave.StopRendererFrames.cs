@@ -39,17 +39,17 @@ namespace VisioForge.MediaPlayer
             {
                 if (Status == VFMediaPlayerStatus.Play || Status == VFMediaPlayerStatus.Pause)
                 {
-                    if (Video_Renderer == VFVideoRenderer.EVR && Ready != null)
+                    if (Video_Renderer == VFVideoRenderer.EVR && WPFCloseHandlers != null)
                     {
-                        // With EVR, Ready is raised at the start of the stop, before the graph is
+                        // With EVR, WPFCloseHandlers is raised at the start of the stop, before the graph is
                         // stopped.
-                        Ready(this, new EventArgs());
+                        WPFCloseHandlers(this, new EventArgs());
                     }
 
                     // Stays 0 when no handler is attached, since the position is only read for the
                     // stop event; a failed read also leaves 0 rather than aborting the stop.
                     int CurrentPos = 0;
-                    if (PlaybackStopped != null)
+                    if (Stopped != null)
                     {
                         try
                         {
@@ -116,11 +116,11 @@ namespace VisioForge.MediaPlayer
                     Source_Stream = null;
 
                     // notify about playback stop
-                    if (PlaybackStopped != null)
+                    if (Stopped != null)
                     {
                         // Raised last, after teardown, so handlers can start new playback.
                         // CurrentPos is in the unit returned by Position_Get_Time.
-                        PlaybackStopped(this, new StopEventArgs(CurrentPos));
+                        Stopped(this, new StopEventArgs(CurrentPos));
                     }
                 }
             }

@@ -330,9 +330,9 @@ namespace VisioForge.MediaPlayer
                                 // check. The mapping must be at least e.BufferLen bytes long.
                                 DSHelper.CopyMemory(this.WPFMap, e.Buffer, e.BufferLen);
 
-                                if (Seeking != null)
+                                if (WPFNewFrameArrivedHandlers != null)
                                 {
-                                    Seeking(this, new EventArgs());
+                                    WPFNewFrameArrivedHandlers(this, new EventArgs());
                                 }
                             }
                         }

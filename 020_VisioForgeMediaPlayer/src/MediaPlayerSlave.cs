@@ -31,11 +31,11 @@ namespace VisioForge.MediaPlayer
 	using global::VisioForge.Types;
 	public sealed partial class MediaPlayerSlave : IDisposable
 	{
-		private EventHandler<EventArgs> MediaOpened;
+		private EventHandler<EventArgs> DVDChapterChanged;
 		private EventHandler<DVDDomainChangedEventArgs> DvdDomainChanged;
 		private EventHandler<DVDParentalLevelChangedEventArgs> DvdParentalLevelChanged;
-		private EventHandler<DVDEventArgs> DvdEvent;
-		private EventHandler<EventArgs> MediaEnded;
+		private EventHandler<DVDEventArgs> DVDPlaybackError;
+		private EventHandler<EventArgs> DVDTitleChanged;
 		private EventHandler<FilterEventArgs> FilterEvent;
 		private EventHandler<ErrorsEventArgs> errorHandler;
 		private EventHandler<AudioFrameBufferEventArgs> AudioFrameBuffer;
@@ -43,8 +43,8 @@ namespace VisioForge.MediaPlayer
 		private EventHandler<VideoFrameBitmapEventArgs> VideoFrameBitmap;
 		private EventHandler<VUMeterEventArgs> VuMeterUpdated;
 		private EventHandler<MotionDetectionEventArgs> MotionDetected;
-		private EventHandler<EventArgs> Initialized;
-		private EventHandler<StopEventArgs> PlaybackStopped;
+		private EventHandler<EventArgs> Started;
+		private EventHandler<StopEventArgs> Stopped;
 		private readonly Control FHost;
 		private ICaptureGraphBuilder2 dsCaptureBuilder;
 		private IDirect3D9 FDirect3D9;
@@ -145,10 +145,10 @@ namespace VisioForge.MediaPlayer
 		private VFEventWorker FEventWorker;
 		private long FPreviousInfoFileSize;
 		private string FPreviousInfoFileName;
-		private EventHandler<EventArgs> Buffering;
-		private EventHandler<EventArgs> Playing;
-		private EventHandler<EventArgs> Seeking;
-		private EventHandler<EventArgs> Ready;
+		private EventHandler<EventArgs> WPFFillParameters;
+		private EventHandler<EventArgs> WPFPropertiesChangedHandlers;
+		private EventHandler<EventArgs> WPFNewFrameArrivedHandlers;
+		private EventHandler<EventArgs> WPFCloseHandlers;
 		private EventHandler<AFMotionDetectionEventArgs> AFMotionDetected;
 		private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
 		private string debugDir;
