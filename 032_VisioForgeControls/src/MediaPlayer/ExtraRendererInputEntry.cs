@@ -1,8 +1,8 @@
-// An obfuscated type of the player's: the element of the list whose count gives the main renderer's extra input
+// The element of the list whose count gives the main renderer's extra input
 // pins (MediaPlayerCore.InitAndDispose creates the list, MediaPlayerCore_Render reads its count). Nothing reads an element.
-namespace FifMCXM0DFQawfVcZY
+namespace VisioForge.Controls.MediaPlayer
 {
-    internal sealed class SSHERPaBH3XjVyN5a6
+    internal sealed class ExtraRendererInputEntry
     {
     }
 }

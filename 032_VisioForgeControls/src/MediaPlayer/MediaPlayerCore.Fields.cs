@@ -223,7 +223,7 @@ namespace VisioForge.Controls.MediaPlayer
         private List<DSVideoRendererBase> _multiscreenWindows { get => multiScreenRenderers; set => multiScreenRenderers = value; }
         private DSNDISender _ndiOutputFilter { get => ndiSenderFilter; set => ndiSenderFilter = value; }
         private int currentVideoWidth;
-        private List<FifMCXM0DFQawfVcZY.SSHERPaBH3XjVyN5a6> rendererExtraInputs;
+        private List<ExtraRendererInputEntry> rendererExtraInputs;
         private IBaseFilter colorSpaceConverter;
         private byte[] motionMatrixBytes;
         private bool videoStreamPresent;

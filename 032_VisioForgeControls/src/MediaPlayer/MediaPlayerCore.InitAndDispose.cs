@@ -40,7 +40,7 @@ namespace VisioForge.Controls.MediaPlayer
                 Video_Renderer = new VideoRendererSettingsBase();
                 addedVideoEffects = new List<IVFVideoEffect>();
                 Info_UseLibMediaInfo = true;
-                rendererExtraInputs = new List<FifMCXM0DFQawfVcZY.SSHERPaBH3XjVyN5a6>();
+                rendererExtraInputs = new List<ExtraRendererInputEntry>();
                 videoFilters = new List<string>();
                 blackListedFilters = new List<string>();
                 KqIDQynKje = new List<Guid>();
