@@ -15,9 +15,9 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public void Video_Effects_Add(IVFVideoEffect effect)
         {
-            lock (OmjexvaO9v)
+            lock (videoEffectsLock)
             {
-                FCvDmvkWZq.Add(effect);
+                addedVideoEffects.Add(effect);
             }
         }
 
@@ -26,9 +26,9 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public IVFVideoEffect Video_Effects_Get(string name)
         {
-            lock (OmjexvaO9v)
+            lock (videoEffectsLock)
             {
-                return FCvDmvkWZq.FirstOrDefault(e => e.Name == name);
+                return addedVideoEffects.FirstOrDefault(e => e.Name == name);
             }
         }
 
@@ -39,7 +39,7 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public void Audio_OutputDevice_Volume_Set(int index, int volume)
         {
-            IBasicAudio[] outputs = { uibqadwqpD, fSWqMndchG, lviqHD3eUt, RYnq9oUgvE };
+            IBasicAudio[] outputs = { audioVolume1, audioVolume2, audioVolume3, audioVolume4 };
             if (index < 0 || index >= outputs.Length || outputs[index] == null)
             {
                 return;
@@ -57,8 +57,8 @@ namespace VisioForge.Controls.MediaPlayer
         {
             try
             {
-                wfsDstbq9Y.Filename = FilenamesOrURL?.Count > 0 ? FilenamesOrURL[0] : vJ4m7oO1t5;
-                wfsDstbq9Y.ReadFileInfo(encryptionKey != null, encryptionKey, Encryption_KeyType, allowLibMediaInfoUsage);
+                sourceFileInfo.Filename = FilenamesOrURL?.Count > 0 ? FilenamesOrURL[0] : currentFilenameOrURL;
+                sourceFileInfo.ReadFileInfo(encryptionKey != null, encryptionKey, Encryption_KeyType, allowLibMediaInfoUsage);
                 return true;
             }
             catch (Exception ex)
@@ -83,8 +83,8 @@ namespace VisioForge.Controls.MediaPlayer
         /// </summary>
         public int Audio_VUMeter_Pro_Volume
         {
-            get => XIdmeukdlK;
-            set => XIdmeukdlK = value;
+            get => vuMeterProVolume;
+            set => vuMeterProVolume = value;
         }
 
         /// <summary>

@@ -229,15 +229,15 @@ namespace VisioForge.Controls.VideoCapture
 
             // The handler is subscribed before Init so that it can receive filters added during
             // Init.
-            decklinkSource.OnFilterAdded += IOTZpjJAUY;
+            decklinkSource.OnFilterAdded += filterAddedHandler;
 
             if (decklinkSource.Init(filterGraph, mediaDevices, false))
             {
                 videoPin = decklinkSource.dsVideoOutputPin;
                 audioOutputPin = decklinkSource.dsAudioOutputPin;
-                lZI9pNa8JB = decklinkSource.VideoInFrameRate;
-                ynw9WhMvSK = decklinkSource.VideoInWidth;
-                Gcd9iIawR8 = decklinkSource.VideoInHeight;
+                inputVideoFrameRate = decklinkSource.VideoInFrameRate;
+                inputVideoWidth = decklinkSource.VideoInWidth;
+                inputVideoHeight = decklinkSource.VideoInHeight;
 
                 return true;
             }

@@ -23,69 +23,69 @@ namespace VisioForge.Controls.VideoEdit
 {
     public sealed partial class VideoEditCore
     {
-        private VUMeterProcessor ATd3IOytmX;
-        private AFMotionDetector B1yPjErhu;
-        private DSAudioOutput Bcs3TmB9MG;
-        private DSSampleGrabber BewKD0k0rx;
-        private VisioForge.Shared.MFP.MFPVideoEffectsProcessor D2VKvVLs9B;
-        private DSVirtualCameraSink D473fT98Yy;
-        private bool[] DcLKt5S098 = new bool[8];
-        private DirectShowLib.ICaptureGraphBuilder2 EOJ3GXgkSh;
-        private DSMP4Encoder EVL3JTjyU3;
+        private VUMeterProcessor proVUMeter;
+        private AFMotionDetector aforgeDetector;
+        private DSAudioOutput audioRenderer0;
+        private DSSampleGrabber audioSampleGrabber2;
+        private VisioForge.Shared.MFP.MFPVideoEffectsProcessor mfpEffectsProcessorFirst;
+        private DSVirtualCameraSink dsVirtualCameraSink;
+        private bool[] enhancerAutoGain = new bool[8];
+        private DirectShowLib.ICaptureGraphBuilder2 dsCaptureGraphBuilder;
+        private DSMP4Encoder dsMP4Encoder;
         private bool ErrorHappen;
-        private int F283eIbxsf;
-        private DSGIFEncoder FYk38F6V8u;
+        private int audioGroupCount;
+        private DSGIFEncoder dsGIFEncoder;
         private string FneK7eGDUV;
-        private bool G8fvJG1E1;
-        private int[] GAAK8O5eCB = new int[8];
-        private DSACMEncoder GVa8YOAUN;
-        private int GYaFHN9oL;
-        private MFPMotionDetector Gig3iXW7HQ;
-        private DSAudioEnhancer HL13Z0rMRI;
-        private DirectShowLib.DsDevice[] HeH3nlg6ya;
-        private DSFFMPEGEXEOutput Hm0K3qDv39;
-        private DSAudioChannelMapper Hvy3dwEKRa;
+        private bool stopInProgress;
+        private int[] enhancerTimeshift = new int[8];
+        private DSACMEncoder dsACMEncoder;
+        private int grabbedFrameWidth;
+        private MFPMotionDetector mfpDetector;
+        private DSAudioEnhancer audioEnhancer1;
+        private DirectShowLib.DsDevice[] legacyFilters;
+        private DSFFMPEGEXEOutput ffmpegNetworkStreamer;
+        private DSAudioChannelMapper audioChannelMapper0;
         private string IKpKUsBcAu;
-        private DSMFEncoder InA327kmQY;
-        private DSAudioEnhancer JAh3VUrtNJ;
-        private List<string> JSBKmaMiNE = new List<string>();
-        private List<VFCustomProcessingFilter> JZ3KQICi4Q = new List<VFCustomProcessingFilter>();
-        private DirectShowLib.IPin Jap3bb1gns;
-        private DSBaseFilter Jqy3zf6Wvb;
-        private DSDecklinkRenderer KJIKd1oe31;
-        private List<string> KOQKrJjsja = new List<string>();
-        private DSOggVorbisEncoder Kn03OuMJ1Z;
-        private DirectShowLib.DsDevice[] KvhNkyHm9;
-        private DSMP4CUDAEncoder L9a3CfJH7I;
-        private List<string> LKZKnhkTbn = new List<string>();
+        private DSMFEncoder dsMFEncoder;
+        private DSAudioEnhancer audioEnhancer0;
+        private List<string> problemFilterNames = new List<string>();
+        private List<VFCustomProcessingFilter> customFilterList = new List<VFCustomProcessingFilter>();
+        private DirectShowLib.IPin videoOutputPin0;
+        private DSBaseFilter rgbToYuvFilter;
+        private DSDecklinkRenderer dsDecklinkRenderer;
+        private List<string> wmvInternalProfilesData = new List<string>();
+        private DSOggVorbisEncoder dsOggVorbisEncoder;
+        private DirectShowLib.DsDevice[] audioCompressorDevices;
+        private DSMP4CUDAEncoder cudaNetworkStreamer;
+        private List<string> deinterlaceModeNames = new List<string>();
         private DSMP4Encoder MP4;
-        private int Ml9KeYT5c6;
-        private bool MpNK0wbOru;
-        private List<string> N6oKRPc4OB = new List<string>();
-        private Bitmap NJx4qIOe6;
-        private List<string> O9SKVx0Tce = new List<string>();
+        private int lastProgressPercent;
+        private bool skipAudioProgress;
+        private List<string> wmvInternalProfilesNames = new List<string>();
+        private Bitmap grabbedFrameBitmap;
+        private List<string> legacyFilterNames = new List<string>();
         private EventHandler OnVideoRendererCreated;
-        private DirectShowLib.DsDevice[] P5OE6ETZj;
-        private DSNDISender Pci3wEZUhc;
-        private DSSampleGrabber QHKKqPH5Oq;
-        private System.IntPtr R8DiPWq4S;
-        private System.TimeSpan S2MKyQRtg4;
-        private AudioProcessor SMt33byQ6s;
-        private byte[] TP0oe2Dnf;
-        private VFAudioEnhancerGains[] TPUKbr3DEE = new VFAudioEnhancerGains[8];
-        private DSAudioOutput TQg3DMt8PN;
-        private System.IntPtr TRVpoEXX8;
-        private DSAudioChannelMapper UOy3uX57Q4;
-        private BarcodeReaderVF Uc6f5sARX;
+        private DirectShowLib.DsDevice[] videoCompressorDevices;
+        private DSNDISender ndiNetworkStreamer;
+        private DSSampleGrabber audioSampleGrabber3;
+        private System.IntPtr rgb24Buffer;
+        private System.TimeSpan progressTotalDuration;
+        private AudioProcessor audioProcessor2;
+        private byte[] grabbedFrameBuffer;
+        private VFAudioEnhancerGains[] enhancerOutputGains = new VFAudioEnhancerGains[8];
+        private DSAudioOutput audioRenderer1;
+        private System.IntPtr wpfFrameBuffer;
+        private DSAudioChannelMapper audioChannelMapper3;
+        private BarcodeReaderVF vfBarcodeReader;
         private object VMl3t5oERh;
-        private readonly object VW9dEmEWOQ = new object();
+        private readonly object videoEffectsLock = new object();
         private DSVideoEffectsPro VidEffectsPro;
-        private DirectShowLib.IPin WFB3M9DWCC;
-        private int WQPdHCgr5A = 100;
-        private DirectShowLib.IPin WnA39mU4hf;
-        private VisioForge.Shared.MFP.MFPVideoEffectsProcessor WpKKOidV84;
-        private DSMP4Encoder YYS3LbpDUx;
-        private DSAudioOutput Yn23mlL3qb;
+        private DirectShowLib.IPin audioOutputPin1;
+        private int vuMeterVolume = 100;
+        private DirectShowLib.IPin audioOutputPin3;
+        private VisioForge.Shared.MFP.MFPVideoEffectsProcessor mfpEffectsProcessorSecond;
+        private DSMP4Encoder mp4NetworkStreamer;
+        private DSAudioOutput audioRenderer3;
         private IDisposable _audioMixer;
         private static Serilog.ILogger _defaultLogger;
         private System.Threading.Timer _eventTimer;
@@ -113,13 +113,13 @@ namespace VisioForge.Controls.VideoEdit
         private IntPtr audioInfoPtr;
         private AudioProcessor audioProcessorExtra;
         private List<AudioProcessor> audioSettings = new List<AudioProcessor>();
-        private bool[] bURKFP3JRV = new bool[8];
+        private bool[] enhancerNormalize = new bool[8];
         private IBaseFilter baseSourceFilter;
         private bool completed;
         private DSMP4CUDAEncoder cudaOutput;
         private DSCustomEncoder customOutput;
-        private DSAudioOutput dHX3q9v7m9;
-        private List<string> dUcKX2gQs4 = new List<string>();
+        private DSAudioOutput audioRenderer2;
+        private List<string> audioCodecNames = new List<string>();
         private DSAudioChannelMapper dsAudioChannelMapper;
         private DSSimpleBaseFilter dsAudioEffects;
         private DSSimpleBaseFilter dsAudioEncoder;
@@ -173,42 +173,42 @@ namespace VisioForge.Controls.VideoEdit
         private DSSampleGrabber dsVideoSampleGrabberOutput;
         private DSSampleGrabber dsVideoSampleGrabberPreview;
         private DSDVEncoder dvOutput;
-        private AudioProcessor eMCzWLdXR;
+        private AudioProcessor audioProcessor0;
         private VisioForge.Controls.VideoEdit.Timeline.Timeline.DefaultTimeline editTimeline;
         private DESErrorLogCB errorLogCallback;
         private VFEventWorker eventWorker;
-        private VFAudioEnhancerGains[] fGHK5GQLwu = new VFAudioEnhancerGains[8];
+        private VFAudioEnhancerGains[] enhancerInputGains = new VFAudioEnhancerGains[8];
         private DSFFMPEGEXEOutput ffmpegOutput;
         private DSFFMPEGEncoder ffmpegDLLOutput;
         private DSFFMPEGEXEPipeOutput ffmpegPipeOutput;
         private DirectShowLib.IFilterGraph2 filterGraph;
-        private DSSampleGrabber fpPKTrsa8V;
-        private DSVUMeter fto3sQl7xo;
-        private DirectShowLib.IPin gTV3H7k2Ss;
+        private DSSampleGrabber audioSampleGrabber1;
+        private DSVUMeter audioVUMeter;
+        private DirectShowLib.IPin audioOutputPin2;
         private bool hasAudio;
         private bool hasVideo;
-        private string hngK17gJ76;
-        private VFGraphCallbacks iMn3cuAbyr;
-        private List<DSWMV8Profile> idWKcmWWL3 = new List<DSWMV8Profile>();
-        private AudioProcessor jBi3KkN7ef;
-        private DSAudioEnhancer jEQ3xuhZ5H;
-        private DSWMVEncoder k1PKYfUlOI;
-        private List<string> l3yKwaInRc = new List<string>();
-        private DSFLACEncoder lAY6Xn8gd;
-        private readonly object lFDduEeKnT = new object();
-        private EventHandler lILkd66OG;
-        private byte[] lPdj7IM1y;
-        private DirectShowLib.IPin ldy3aGbYD3;
-        private VisioForge.Shared.MFP.MFPVideoEffectsProcessor loAKjZ3Cva;
+        private string wmvProfile;
+        private VFGraphCallbacks dsGraphCallbacks;
+        private List<DSWMV8Profile> wmv8ProfileList = new List<DSWMV8Profile>();
+        private AudioProcessor audioProcessor3;
+        private DSAudioEnhancer audioEnhancer3;
+        private DSWMVEncoder wmvNetworkStreamer;
+        private List<string> videoCodecNames = new List<string>();
+        private DSFLACEncoder dsFLACEncoder;
+        private readonly object stopIntlLock = new object();
+        private EventHandler rendererSettingsReady;
+        private byte[] motionMatrix;
+        private DirectShowLib.IPin audioOutputPin0;
+        private VisioForge.Shared.MFP.MFPVideoEffectsProcessor mfpEffectsProcessorThird;
         private List<IntPtr> loadedLibraries = new List<IntPtr>();
         private Serilog.ILogger logger;
-        private bool mP5KkGOdNK;
+        private bool deinterlaceModesFilled;
         private IMediaControl mediaControl;
         private IMediaEventEx mediaEvent;
         private IMediaSeeking mediaSeeking;
-        private List<string> nJTK24PQiO = new List<string>();
-        private int oFlKgkS3RK;
-        private DSVirtualCameraSink oK2KKp12FQ;
+        private List<string> knownFilterNames = new List<string>();
+        private int inputVideoWidth;
+        private DSVirtualCameraSink externalNetworkStreamer;
         private VFVideoEditOutputFormat outputFormat;
         private DSVideoRendererBase outputMainScreen;
         private System.Windows.Forms.Control parentControl;
@@ -216,70 +216,70 @@ namespace VisioForge.Controls.VideoEdit
         private DSVideoRendererBase previewMainScreen;
         private long processedFrames;
         private System.IntPtr qYEWq049G;
-        private List<Transition> qdMKJAwVQl = new List<Transition>();
-        private List<string> r583R1bvLr = new List<string>();
+        private List<Transition> addedTransitions = new List<Transition>();
+        private List<string> filterBlacklist = new List<string>();
         private IRenderEngine renderEngine;
         private bool renderEngineReady;
-        private DSSpeexEncoder rjq3j5Bwgr;
-        private AudioProcessor s3I3YSHc5x;
-        private DSSampleGrabber sLCKIRiFoZ;
+        private DSSpeexEncoder dsSpeexEncoder;
+        private AudioProcessor audioProcessor1;
+        private DSSampleGrabber audioSampleGrabber0;
         private ISampleGrabber sampleGrabber;
-        private DSWMVEncoder sch3E2KGYa;
+        private DSWMVEncoder dsWMVEncoder;
         private DSSimpleBaseFilter simpleFilter;
         private IBaseFilter sourceFilterWrapper;
         private IntPtr sourceHandle;
         private object sourceInfo;
-        private List<IVFVideoEffect> ssrKxPqMuS = new List<IVFVideoEffect>();
-        private VisioForge.MediaFramework.Classes.DSAVIEncoder tSp3hvqSMq;
+        private List<IVFVideoEffect> videoEffectList = new List<IVFVideoEffect>();
+        private VisioForge.MediaFramework.Classes.DSAVIEncoder dsAVIEncoder;
         private DXVideoEffectsProcessor11 tXvKaGk7fT;
         private List<string> tempFiles = new List<string>();
         private TimeSpan totalDuration;
         private readonly List<VFDESTrack> tracks = new List<VFDESTrack>();
-        private int ui5ttCWCJ;
-        private VFMeritManager urDK4RkkTl;
-        private bool us7rHKipL;
+        private int grabbedFrameHeight;
+        private VFMeritManager filterMeritManager;
+        private bool startedAsync;
         private int videoHeight;
         private DSInfTee videoInfTee;
         private IntPtr videoInfoPtr;
         private int videoWidth;
-        private int w1pKGtNoum;
-        private DSAudioChannelMapper wDk3XM6Hme;
+        private int inputVideoHeight;
+        private DSAudioChannelMapper audioChannelMapper1;
         private DSWebMEncoder webm;
-        private System.Drawing.Imaging.PixelFormat xX8bpI7KJ;
-        private DSLameEncoder xyP31TPbYI;
-        private DSAudioEnhancer yD23yV9OfN;
-        private DSAudioChannelMapper yXG3ltSGbm;
+        private System.Drawing.Imaging.PixelFormat grabbedPixelFormat;
+        private DSLameEncoder dsLameEncoder;
+        private DSAudioEnhancer audioEnhancer2;
+        private DSAudioChannelMapper audioChannelMapper2;
 
         // Names the pieces give the same state: forwards to the field that holds it.
-        private DSInfTee AR2360JDn4 { get => videoInfTee; set => videoInfTee = value; }
+        private DSInfTee videoOutputTee { get => videoInfTee; set => videoInfTee = value; }
         private Serilog.ILogger FDebugLogger { get => logger; set => logger = value; }
         private DirectShowLib.IFilterGraph2 FGraph { get => filterGraph; set => filterGraph = value; }
         private int JrdKAw1u1j { get => _licenseLevel; set => _licenseLevel = value; }
-        private EventHandler<ProgressEventArgs> L4xsrfpU7 { get => OnProgress; set => OnProgress = value; }
-        private DSFFMPEGEXEOutput MZeKpUdglU { get => ffmpegOutput; set => ffmpegOutput = value; }
-        private IRenderEngine NlM3PJNBPP { get => renderEngine; set => renderEngine = value; }
-        private TimeSpan S7eKZYCQSd { get => totalDuration; set => totalDuration = value; }
-        private EventHandler<VideoFrameBufferEventArgs> Ta6URifMC { get => OnVideoFrameBuffer; set => OnVideoFrameBuffer = value; }
-        private IMediaSeeking UI23v0wJSS { get => mediaSeeking; set => mediaSeeking = value; }
-        private bool Vu4ArHFpn { get => _isRunning; set => _isRunning = value; }
+        private EventHandler<ProgressEventArgs> progressEvent { get => OnProgress; set => OnProgress = value; }
+        private DSFFMPEGEXEOutput ffmpegExeWriter { get => ffmpegOutput; set => ffmpegOutput = value; }
+        private IRenderEngine dsRenderEngine { get => renderEngine; set => renderEngine = value; }
+        private TimeSpan timelineDuration { get => totalDuration; set => totalDuration = value; }
+        private EventHandler<VideoFrameBufferEventArgs> videoFrameBufferEvent { get => OnVideoFrameBuffer; set => OnVideoFrameBuffer = value; }
+        private IMediaSeeking dsMediaSeeking { get => mediaSeeking; set => mediaSeeking = value; }
+        private bool isRunning { get => _isRunning; set => _isRunning = value; }
         private string Y9HKh0efA0 { get => _licenseKey; set => _licenseKey = value; }
-        private DirectShowLib.IFilterGraph2 YZW3gJZeFH { get => filterGraph; set => filterGraph = value; }
-        private AudioProcessor _DSInput0 { get => eMCzWLdXR; set => eMCzWLdXR = value; }
-        private AudioProcessor _DSInput1 { get => s3I3YSHc5x; set => s3I3YSHc5x = value; }
-        private AudioProcessor _DSInput2 { get => SMt33byQ6s; set => SMt33byQ6s = value; }
-        private AudioProcessor _DSInput3 { get => jBi3KkN7ef; set => jBi3KkN7ef = value; }
+        private DirectShowLib.IFilterGraph2 dsGraph { get => filterGraph; set => filterGraph = value; }
+        private AudioProcessor _DSInput0 { get => audioProcessor0; set => audioProcessor0 = value; }
+        private AudioProcessor _DSInput1 { get => audioProcessor1; set => audioProcessor1 = value; }
+        private AudioProcessor _DSInput2 { get => audioProcessor2; set => audioProcessor2 = value; }
+        private AudioProcessor _DSInput3 { get => audioProcessor3; set => audioProcessor3 = value; }
         private bool _audioAvailable { get => hasAudio; set => hasAudio = value; }
-        private int _audioEffectsCount { get => F283eIbxsf; set => F283eIbxsf = value; }
-        private AudioProcessor _audioProcessor_1 { get => eMCzWLdXR; set => eMCzWLdXR = value; }
-        private AudioProcessor _audioProcessor_2 { get => s3I3YSHc5x; set => s3I3YSHc5x = value; }
-        private AudioProcessor _audioProcessor_3 { get => SMt33byQ6s; set => SMt33byQ6s = value; }
-        private AudioProcessor _audioProcessor_4 { get => jBi3KkN7ef; set => jBi3KkN7ef = value; }
-        private int _audioStreamsCount { get => F283eIbxsf; set => F283eIbxsf = value; }
-        private AudioProcessor _changeFilterAudio0Processor { get => eMCzWLdXR; set => eMCzWLdXR = value; }
-        private AudioProcessor _changeFilterAudio1Processor { get => s3I3YSHc5x; set => s3I3YSHc5x = value; }
-        private AudioProcessor _changeFilterAudio2Processor { get => SMt33byQ6s; set => SMt33byQ6s = value; }
-        private AudioProcessor _changeFilterAudio3Processor { get => jBi3KkN7ef; set => jBi3KkN7ef = value; }
-        private List<VFCustomProcessingFilter> _customFilters { get => JZ3KQICi4Q; set => JZ3KQICi4Q = value; }
+        private int _audioEffectsCount { get => audioGroupCount; set => audioGroupCount = value; }
+        private AudioProcessor _audioProcessor_1 { get => audioProcessor0; set => audioProcessor0 = value; }
+        private AudioProcessor _audioProcessor_2 { get => audioProcessor1; set => audioProcessor1 = value; }
+        private AudioProcessor _audioProcessor_3 { get => audioProcessor2; set => audioProcessor2 = value; }
+        private AudioProcessor _audioProcessor_4 { get => audioProcessor3; set => audioProcessor3 = value; }
+        private int _audioStreamsCount { get => audioGroupCount; set => audioGroupCount = value; }
+        private AudioProcessor _changeFilterAudio0Processor { get => audioProcessor0; set => audioProcessor0 = value; }
+        private AudioProcessor _changeFilterAudio1Processor { get => audioProcessor1; set => audioProcessor1 = value; }
+        private AudioProcessor _changeFilterAudio2Processor { get => audioProcessor2; set => audioProcessor2 = value; }
+        private AudioProcessor _changeFilterAudio3Processor { get => audioProcessor3; set => audioProcessor3 = value; }
+        private List<VFCustomProcessingFilter> _customFilters { get => customFilterList; set => customFilterList = value; }
         private EventHandler<LicenseEventArgs> _licenseRequirements { get => OnLicenseRequired; set => OnLicenseRequired = value; }
         private Serilog.ILogger _log { get => logger; set => logger = value; }
         private Serilog.ILogger _logger { get => logger; set => logger = value; }
@@ -293,64 +293,64 @@ namespace VisioForge.Controls.VideoEdit
         private EventHandler<VideoFrameBitmapEventArgs> _onVideoFrameBitmapHandler { get => OnVideoFrameBitmap; set => OnVideoFrameBitmap = value; }
         private EventHandler<VideoFrameBufferEventArgs> _onVideoFrameBufferHandler { get => OnVideoFrameBuffer; set => OnVideoFrameBuffer = value; }
         private System.Windows.Forms.Control _parentControl { get => parentControl; set => parentControl = value; }
-        private int _readStreamsCount { get => F283eIbxsf; set => F283eIbxsf = value; }
-        private List<Transition> _transitions { get => qdMKJAwVQl; set => qdMKJAwVQl = value; }
+        private int _readStreamsCount { get => audioGroupCount; set => audioGroupCount = value; }
+        private List<Transition> _transitions { get => addedTransitions; set => addedTransitions = value; }
         private System.Windows.Forms.Control _videoView { get => parentControl; set => parentControl = value; }
-        private AudioProcessor additionalAudioProcessor { get => jBi3KkN7ef; set => jBi3KkN7ef = value; }
-        private AudioProcessor audioProcessorMain { get => eMCzWLdXR; set => eMCzWLdXR = value; }
-        private AudioProcessor audioProcessorRead1 { get => s3I3YSHc5x; set => s3I3YSHc5x = value; }
-        private AudioProcessor audioProcessorRead2 { get => SMt33byQ6s; set => SMt33byQ6s = value; }
+        private AudioProcessor additionalAudioProcessor { get => audioProcessor3; set => audioProcessor3 = value; }
+        private AudioProcessor audioProcessorMain { get => audioProcessor0; set => audioProcessor0 = value; }
+        private AudioProcessor audioProcessorRead1 { get => audioProcessor1; set => audioProcessor1 = value; }
+        private AudioProcessor audioProcessorRead2 { get => audioProcessor2; set => audioProcessor2 = value; }
         private EventHandler<AudioFrameBufferEventArgs> audioSampleHandler { get => OnAudioFrameBuffer; set => OnAudioFrameBuffer = value; }
-        private VisioForge.MediaFramework.Classes.DSAVIEncoder aviOutput { get => tSp3hvqSMq; set => tSp3hvqSMq = value; }
-        private VFEventWorker bGCKPdFTnT { get => eventWorker; set => eventWorker = value; }
+        private VisioForge.MediaFramework.Classes.DSAVIEncoder aviOutput { get => dsAVIEncoder; set => dsAVIEncoder = value; }
+        private VFEventWorker progressEventWorker { get => eventWorker; set => eventWorker = value; }
         private EventHandler<LicenseEventArgs> c1wDpARRB { get => OnLicenseRequired; set => OnLicenseRequired = value; }
-        private EventHandler<VideoFrameBitmapEventArgs> c5M2XtJ94 { get => OnVideoFrameBitmap; set => OnVideoFrameBitmap = value; }
-        private VisioForge.Controls.VideoEdit.Timeline.Timeline.DefaultTimeline cJe348ZPdQ { get => editTimeline; set => editTimeline = value; }
-        private DirectShowLib.ICaptureGraphBuilder2 captureGraph { get => EOJ3GXgkSh; set => EOJ3GXgkSh = value; }
-        private EventHandler<VideoFrameBufferEventArgs> d0DCFQawf { get => OnVideoFrameBufferOriginal; set => OnVideoFrameBufferOriginal = value; }
-        private BarcodeReaderVF dsBarcodeReader { get => Uc6f5sARX; set => Uc6f5sARX = value; }
+        private EventHandler<VideoFrameBitmapEventArgs> videoFrameBitmapEvent { get => OnVideoFrameBitmap; set => OnVideoFrameBitmap = value; }
+        private VisioForge.Controls.VideoEdit.Timeline.Timeline.DefaultTimeline defaultTimeline { get => editTimeline; set => editTimeline = value; }
+        private DirectShowLib.ICaptureGraphBuilder2 captureGraph { get => dsCaptureGraphBuilder; set => dsCaptureGraphBuilder = value; }
+        private EventHandler<VideoFrameBufferEventArgs> videoFrameBufferOriginalEvent { get => OnVideoFrameBufferOriginal; set => OnVideoFrameBufferOriginal = value; }
+        private BarcodeReaderVF dsBarcodeReader { get => vfBarcodeReader; set => vfBarcodeReader = value; }
         private DXVideoEffectsProcessor11 dsDXVideoEffects11 { get => tXvKaGk7fT; set => tXvKaGk7fT = value; }
         private DSFFMPEGEXEOutput dsFFMPEGEXE { get => ffmpegOutput; set => ffmpegOutput = value; }
-        private DSFFMPEGEXEOutput dsFFMPEGEXENetworkStreamer { get => Hm0K3qDv39; set => Hm0K3qDv39 = value; }
+        private DSFFMPEGEXEOutput dsFFMPEGEXENetworkStreamer { get => ffmpegNetworkStreamer; set => ffmpegNetworkStreamer = value; }
         private DSFFMPEGEXEPipeOutput dsFFMPEGEXEPipe { get => ffmpegPipeOutput; set => ffmpegPipeOutput = value; }
-        private DSFLACEncoder dsFileWriter { get => lAY6Xn8gd; set => lAY6Xn8gd = value; }
-        private DSGIFEncoder dsGIFEnc { get => FYk38F6V8u; set => FYk38F6V8u = value; }
-        private VFGraphCallbacks dsGraphFilter { get => iMn3cuAbyr; set => iMn3cuAbyr = value; }
-        private VUMeterProcessor dsNAVUMeter { get => ATd3IOytmX; set => ATd3IOytmX = value; }
-        private DSNDISender dsNDIStreamer { get => Pci3wEZUhc; set => Pci3wEZUhc = value; }
+        private DSFLACEncoder dsFileWriter { get => dsFLACEncoder; set => dsFLACEncoder = value; }
+        private DSGIFEncoder dsGIFEnc { get => dsGIFEncoder; set => dsGIFEncoder = value; }
+        private VFGraphCallbacks dsGraphFilter { get => dsGraphCallbacks; set => dsGraphCallbacks = value; }
+        private VUMeterProcessor dsNAVUMeter { get => proVUMeter; set => proVUMeter = value; }
+        private DSNDISender dsNDIStreamer { get => ndiNetworkStreamer; set => ndiNetworkStreamer = value; }
         private TimeSpan duration { get => totalDuration; set => totalDuration = value; }
-        private bool eventWorkerParameter { get => us7rHKipL; set => us7rHKipL = value; }
-        private DSFFMPEGEXEPipeOutput fTEKi7Oeh3 { get => ffmpegPipeOutput; set => ffmpegPipeOutput = value; }
-        private DSInfTee fXt3N5a82y { get => audioInfTee; set => audioInfTee = value; }
-        private DSFLACEncoder flacOutput { get => lAY6Xn8gd; set => lAY6Xn8gd = value; }
-        private EventHandler<VideoFrameBufferEventArgs> gcZJY8jWY { get => OnVideoFrameBufferWPF; set => OnVideoFrameBufferWPF = value; }
+        private bool eventWorkerParameter { get => startedAsync; set => startedAsync = value; }
+        private DSFFMPEGEXEPipeOutput ffmpegPipeWriter { get => ffmpegPipeOutput; set => ffmpegPipeOutput = value; }
+        private DSInfTee audioOutputTee { get => audioInfTee; set => audioInfTee = value; }
+        private DSFLACEncoder flacOutput { get => dsFLACEncoder; set => dsFLACEncoder = value; }
+        private EventHandler<VideoFrameBufferEventArgs> videoFrameBufferWPFEvent { get => OnVideoFrameBufferWPF; set => OnVideoFrameBufferWPF = value; }
         private DirectShowLib.IFilterGraph2 graphObject { get => filterGraph; set => filterGraph = value; }
-        private IMediaControl jTG3ASSAFS { get => mediaControl; set => mediaControl = value; }
-        private int lastProgress { get => Ml9KeYT5c6; set => Ml9KeYT5c6 = value; }
-        private bool lbO1GQ3IE { get => _isStarting; set => _isStarting = value; }
-        private Serilog.ILogger mVqdKCY8OM { get => logger; set => logger = value; }
-        private MFPMotionDetector motionDetector { get => Gig3iXW7HQ; set => Gig3iXW7HQ = value; }
-        private DSLameEncoder mp3Output { get => xyP31TPbYI; set => xyP31TPbYI = value; }
-        private long mrhBoQn3A { get => processedFrames; set => processedFrames = value; }
-        private DSOggVorbisEncoder oggOutput { get => Kn03OuMJ1Z; set => Kn03OuMJ1Z = value; }
-        private TimeSpan progressDuration { get => S2MKyQRtg4; set => S2MKyQRtg4 = value; }
+        private IMediaControl dsMediaControl { get => mediaControl; set => mediaControl = value; }
+        private int lastProgress { get => lastProgressPercent; set => lastProgressPercent = value; }
+        private bool startInProgress { get => _isStarting; set => _isStarting = value; }
+        private Serilog.ILogger coreLogger { get => logger; set => logger = value; }
+        private MFPMotionDetector motionDetector { get => mfpDetector; set => mfpDetector = value; }
+        private DSLameEncoder mp3Output { get => dsLameEncoder; set => dsLameEncoder = value; }
+        private long processedFrameCount { get => processedFrames; set => processedFrames = value; }
+        private DSOggVorbisEncoder oggOutput { get => dsOggVorbisEncoder; set => dsOggVorbisEncoder = value; }
+        private TimeSpan progressDuration { get => progressTotalDuration; set => progressTotalDuration = value; }
         private IRenderEngine renderEngineObject { get => renderEngine; set => renderEngine = value; }
-        private EventHandler<MotionDetectionEventArgs> sJJLQvfvh { get => OnMotionDetection; set => OnMotionDetection = value; }
-        private List<Transition> transitionsList { get => qdMKJAwVQl; set => qdMKJAwVQl = value; }
-        private System.Windows.Forms.Control ugJRM9BpR { get => parentControl; set => parentControl = value; }
-        private VideoRendererSettingsBase usydClmnYY { get => Video_Renderer; set => Video_Renderer = value; }
-        private List<IVFVideoEffect> videoEffects { get => ssrKxPqMuS; set => ssrKxPqMuS = value; }
-        private List<VFCustomProcessingFilter> videoEffectsList { get => JZ3KQICi4Q; set => JZ3KQICi4Q = value; }
+        private EventHandler<MotionDetectionEventArgs> motionDetectionEvent { get => OnMotionDetection; set => OnMotionDetection = value; }
+        private List<Transition> transitionsList { get => addedTransitions; set => addedTransitions = value; }
+        private System.Windows.Forms.Control rendererParent { get => parentControl; set => parentControl = value; }
+        private VideoRendererSettingsBase rendererSettings { get => Video_Renderer; set => Video_Renderer = value; }
+        private List<IVFVideoEffect> videoEffects { get => videoEffectList; set => videoEffectList = value; }
+        private List<VFCustomProcessingFilter> videoEffectsList { get => customFilterList; set => customFilterList = value; }
         private System.Windows.Forms.Control videoView { get => parentControl; set => parentControl = value; }
-        private DSACMEncoder wavOutput { get => GVa8YOAUN; set => GVa8YOAUN = value; }
+        private DSACMEncoder wavOutput { get => dsACMEncoder; set => dsACMEncoder = value; }
         private DSWebMEncoder webMOutput { get => webm; set => webm = value; }
-        private DSWMVEncoder wmvWriter { get => sch3E2KGYa; set => sch3E2KGYa = value; }
-        private bool xqRKuik3yu { get => hasAudio; set => hasAudio = value; }
-        private EventHandler<AudioFrameBufferEventArgs> znYqItxTX { get => OnAudioFrameBuffer; set => OnAudioFrameBuffer = value; }
-        private ref DirectShowLib.IPin IP_A_Mem => ref this.ldy3aGbYD3;
-        private ref DirectShowLib.IPin IP_V_Mem => ref this.Jap3bb1gns;
-        private ref DirectShowLib.IPin audioOutputPin => ref this.ldy3aGbYD3;
-        private ref DirectShowLib.IPin videoOutputPin => ref this.Jap3bb1gns;
+        private DSWMVEncoder wmvWriter { get => dsWMVEncoder; set => dsWMVEncoder = value; }
+        private bool hasAudioStream { get => hasAudio; set => hasAudio = value; }
+        private EventHandler<AudioFrameBufferEventArgs> audioFrameEvent { get => OnAudioFrameBuffer; set => OnAudioFrameBuffer = value; }
+        private ref DirectShowLib.IPin IP_A_Mem => ref this.audioOutputPin0;
+        private ref DirectShowLib.IPin IP_V_Mem => ref this.videoOutputPin0;
+        private ref DirectShowLib.IPin audioOutputPin => ref this.audioOutputPin0;
+        private ref DirectShowLib.IPin videoOutputPin => ref this.videoOutputPin0;
         private string State => SDK_State;
     }
 }

@@ -29,37 +29,37 @@ namespace VisioForge.Controls.VideoEdit
                 // clears nothing, without an error.
                 case -1:
                     this.Bv9JHJlWTR.Filters_Clear();
-                    this.hn5JQuLQLg.Filters_Clear();
-                    this.sL7JOqs1hb.Filters_Clear();
-                    this.SHqJ2jD3g0.Filters_Clear();
-                    this.G5pJb5kLcw.Filters_Clear();
-                    this.TkdJ7xFR7y.Filters_Clear();
-                    this.eItJCFcx3w.Filters_Clear();
-                    this.GoQJ0eAFvN.Filters_Clear();
+                    this.audioStreamEffects1.Filters_Clear();
+                    this.audioStreamEffects2.Filters_Clear();
+                    this.audioStreamEffects3.Filters_Clear();
+                    this.audioStreamEffects4.Filters_Clear();
+                    this.audioStreamEffects5.Filters_Clear();
+                    this.audioStreamEffects6.Filters_Clear();
+                    this.audioStreamEffects7.Filters_Clear();
                     break;
                 case 0:
                     this.Bv9JHJlWTR.Filters_Clear();
                     break;
                 case 1:
-                    this.hn5JQuLQLg.Filters_Clear();
+                    this.audioStreamEffects1.Filters_Clear();
                     break;
                 case 2:
-                    this.sL7JOqs1hb.Filters_Clear();
+                    this.audioStreamEffects2.Filters_Clear();
                     break;
                 case 3:
-                    this.SHqJ2jD3g0.Filters_Clear();
+                    this.audioStreamEffects3.Filters_Clear();
                     break;
                 case 4:
-                    this.G5pJb5kLcw.Filters_Clear();
+                    this.audioStreamEffects4.Filters_Clear();
                     break;
                 case 5:
-                    this.TkdJ7xFR7y.Filters_Clear();
+                    this.audioStreamEffects5.Filters_Clear();
                     break;
                 case 6:
-                    this.eItJCFcx3w.Filters_Clear();
+                    this.audioStreamEffects6.Filters_Clear();
                     break;
                 case 7:
-                    this.GoQJ0eAFvN.Filters_Clear();
+                    this.audioStreamEffects7.Filters_Clear();
                     break;
             }
         }
@@ -72,44 +72,44 @@ namespace VisioForge.Controls.VideoEdit
         public int Audio_Effects_Count(int streamIndex)
         {
             // Stays 0 for -1 and for any index outside 0 to 7.
-            int num = 0;
+            int effectCount = 0;
             switch (streamIndex)
             {
                 // Asking for -1 does not total the eight streams. It always gives 0, the same as
                 // an index outside 0 to 7. A result of 0 therefore cannot tell an empty stream
                 // from an unknown index.
                 case -1:
-                    num = 0;
+                    effectCount = 0;
                     break;
                 case 0:
-                    num = this.Bv9JHJlWTR.Filters_Count();
+                    effectCount = this.Bv9JHJlWTR.Filters_Count();
                     break;
                 case 1:
-                    num = this.hn5JQuLQLg.Filters_Count();
+                    effectCount = this.audioStreamEffects1.Filters_Count();
                     break;
                 case 2:
-                    num = this.sL7JOqs1hb.Filters_Count();
+                    effectCount = this.audioStreamEffects2.Filters_Count();
                     break;
                 case 3:
-                    num = this.SHqJ2jD3g0.Filters_Count();
+                    effectCount = this.audioStreamEffects3.Filters_Count();
                     break;
                 case 4:
-                    num = this.G5pJb5kLcw.Filters_Count();
+                    effectCount = this.audioStreamEffects4.Filters_Count();
                     break;
                 case 5:
-                    num = this.TkdJ7xFR7y.Filters_Count();
+                    effectCount = this.audioStreamEffects5.Filters_Count();
                     break;
                 case 6:
-                    num = this.eItJCFcx3w.Filters_Count();
+                    effectCount = this.audioStreamEffects6.Filters_Count();
                     break;
                 case 7:
-                    num = this.GoQJ0eAFvN.Filters_Count();
+                    effectCount = this.audioStreamEffects7.Filters_Count();
                     break;
                 default:
-                    return num;
+                    return effectCount;
             }
 
-            return num;
+            return effectCount;
         }
 
         /// <summary>
@@ -132,10 +132,10 @@ namespace VisioForge.Controls.VideoEdit
             // all-streams call leaves the first three streams updated and the rest untouched.
             try
             {
-                int num;
+                int selectedStreamIndex;
                 if (streamIndex >= 0)
                 {
-                    num = streamIndex;
+                    selectedStreamIndex = streamIndex;
                 }
                 else
                 {
@@ -146,41 +146,41 @@ namespace VisioForge.Controls.VideoEdit
                         return;
                     }
 
-                    num = streamIndex;
+                    selectedStreamIndex = streamIndex;
                 }
 
-                // From here num holds the same value as streamIndex. The all-streams branch below
+                // From here selectedStreamIndex holds the same value as streamIndex. The all-streams branch below
                 // does not use it.
                 if (streamIndex != -1)
                 {
-                    int num2;
-                    switch (num)
+                    int effectCount;
+                    switch (selectedStreamIndex)
                     {
                         case 0:
                             // The count is read before any write, so an id past the end of this
                             // stream's list is dropped instead of reaching Filters_Get.
-                            num2 = this.Bv9JHJlWTR.Filters_Count();
+                            effectCount = this.Bv9JHJlWTR.Filters_Count();
                             break;
                         case 1:
-                            num2 = this.hn5JQuLQLg.Filters_Count();
+                            effectCount = this.audioStreamEffects1.Filters_Count();
                             break;
                         case 2:
-                            num2 = this.sL7JOqs1hb.Filters_Count();
+                            effectCount = this.audioStreamEffects2.Filters_Count();
                             break;
                         case 3:
-                            num2 = this.SHqJ2jD3g0.Filters_Count();
+                            effectCount = this.audioStreamEffects3.Filters_Count();
                             break;
                         case 4:
-                            num2 = this.G5pJb5kLcw.Filters_Count();
+                            effectCount = this.audioStreamEffects4.Filters_Count();
                             break;
                         case 5:
-                            num2 = this.TkdJ7xFR7y.Filters_Count();
+                            effectCount = this.audioStreamEffects5.Filters_Count();
                             break;
                         case 6:
-                            num2 = this.eItJCFcx3w.Filters_Count();
+                            effectCount = this.audioStreamEffects6.Filters_Count();
                             break;
                         case 7:
-                            num2 = this.GoQJ0eAFvN.Filters_Count();
+                            effectCount = this.audioStreamEffects7.Filters_Count();
                             break;
                         // Indices above 7 reach this branch and end the call without changing
                         // anything or raising an error.
@@ -190,9 +190,9 @@ namespace VisioForge.Controls.VideoEdit
 
                     // Only ids below this stream's current effect count are written. An id equal
                     // to or past the count leaves the stream unchanged and is not reported.
-                    if (id < num2)
+                    if (id < effectCount)
                     {
-                        switch (num)
+                        switch (selectedStreamIndex)
                         {
                             case 0:
                                 // Each setting is written through its own Filters_Get call, in a
@@ -207,67 +207,67 @@ namespace VisioForge.Controls.VideoEdit
                                 this.Bv9JHJlWTR.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                                 break;
                             case 1:
-                                this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Delay = delay;
-                                this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Depth = depth;
-                                this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                                this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                                this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Phase = phase;
-                                this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                                this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                                this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Delay = delay;
+                                this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Depth = depth;
+                                this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                                this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                                this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Phase = phase;
+                                this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                                this.audioStreamEffects1.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                                 break;
                             case 2:
-                                this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Delay = delay;
-                                this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Depth = depth;
-                                this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                                this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                                this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Phase = phase;
-                                this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                                this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                                this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Delay = delay;
+                                this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Depth = depth;
+                                this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                                this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                                this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Phase = phase;
+                                this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                                this.audioStreamEffects2.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                                 break;
                             case 3:
-                                this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Delay = delay;
-                                this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Depth = depth;
-                                this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                                this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                                this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Phase = phase;
-                                this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                                this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                                this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Delay = delay;
+                                this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Depth = depth;
+                                this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                                this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                                this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Phase = phase;
+                                this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                                this.audioStreamEffects3.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                                 break;
                             case 4:
-                                this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Delay = delay;
-                                this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Depth = depth;
-                                this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                                this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                                this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Phase = phase;
-                                this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                                this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                                this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Delay = delay;
+                                this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Depth = depth;
+                                this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                                this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                                this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Phase = phase;
+                                this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                                this.audioStreamEffects4.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                                 break;
                             case 5:
-                                this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Delay = delay;
-                                this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Depth = depth;
-                                this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                                this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                                this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Phase = phase;
-                                this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                                this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                                this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Delay = delay;
+                                this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Depth = depth;
+                                this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                                this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                                this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Phase = phase;
+                                this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                                this.audioStreamEffects5.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                                 break;
                             case 6:
-                                this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Delay = delay;
-                                this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Depth = depth;
-                                this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                                this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                                this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Phase = phase;
-                                this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                                this.eItJCFcx3w.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                                this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Delay = delay;
+                                this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Depth = depth;
+                                this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                                this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                                this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Phase = phase;
+                                this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                                this.audioStreamEffects6.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                                 break;
                             case 7:
-                                this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Delay = delay;
-                                this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Depth = depth;
-                                this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                                this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                                this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Phase = phase;
-                                this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                                this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                                this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Delay = delay;
+                                this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Depth = depth;
+                                this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                                this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                                this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Phase = phase;
+                                this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                                this.audioStreamEffects7.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                                 break;
                         }
                     }
@@ -288,75 +288,75 @@ namespace VisioForge.Controls.VideoEdit
                         this.Bv9JHJlWTR.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
                         this.Bv9JHJlWTR.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                     }
-                    if (id < this.hn5JQuLQLg.Filters_Count())
+                    if (id < this.audioStreamEffects1.Filters_Count())
                     {
-                        this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Delay = delay;
-                        this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Depth = depth;
-                        this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                        this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                        this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Phase = phase;
-                        this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                        this.hn5JQuLQLg.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                        this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Delay = delay;
+                        this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Depth = depth;
+                        this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                        this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                        this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Phase = phase;
+                        this.audioStreamEffects1.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                        this.audioStreamEffects1.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                     }
-                    if (id < this.sL7JOqs1hb.Filters_Count())
+                    if (id < this.audioStreamEffects2.Filters_Count())
                     {
-                        this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Delay = delay;
-                        this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Depth = depth;
-                        this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                        this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                        this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Phase = phase;
-                        this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                        this.sL7JOqs1hb.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                        this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Delay = delay;
+                        this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Depth = depth;
+                        this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                        this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                        this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Phase = phase;
+                        this.audioStreamEffects2.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                        this.audioStreamEffects2.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                     }
-                    if (id < this.SHqJ2jD3g0.Filters_Count())
+                    if (id < this.audioStreamEffects3.Filters_Count())
                     {
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Delay = delay;
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Depth = depth;
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Phase = phase;
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                        this.SHqJ2jD3g0.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                        this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Delay = delay;
+                        this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Depth = depth;
+                        this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                        this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                        this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Phase = phase;
+                        this.audioStreamEffects3.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                        this.audioStreamEffects3.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                     }
-                    if (id < this.G5pJb5kLcw.Filters_Count())
+                    if (id < this.audioStreamEffects4.Filters_Count())
                     {
-                        this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Delay = delay;
-                        this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Depth = depth;
-                        this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                        this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                        this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Phase = phase;
-                        this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                        this.G5pJb5kLcw.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                        this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Delay = delay;
+                        this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Depth = depth;
+                        this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                        this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                        this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Phase = phase;
+                        this.audioStreamEffects4.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                        this.audioStreamEffects4.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                     }
-                    if (id < this.TkdJ7xFR7y.Filters_Count())
+                    if (id < this.audioStreamEffects5.Filters_Count())
                     {
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Delay = delay;
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Depth = depth;
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Phase = phase;
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                        this.TkdJ7xFR7y.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                        this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Delay = delay;
+                        this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Depth = depth;
+                        this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                        this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                        this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Phase = phase;
+                        this.audioStreamEffects5.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                        this.audioStreamEffects5.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                     }
-                    if (id < this.eItJCFcx3w.Filters_Count())
+                    if (id < this.audioStreamEffects6.Filters_Count())
                     {
-                        this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Delay = delay;
-                        this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Depth = depth;
-                        this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                        this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                        this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Phase = phase;
-                        this.eItJCFcx3w.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                        this.eItJCFcx3w.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                        this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Delay = delay;
+                        this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Depth = depth;
+                        this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                        this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                        this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Phase = phase;
+                        this.audioStreamEffects6.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                        this.audioStreamEffects6.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                     }
-                    if (id < this.GoQJ0eAFvN.Filters_Count())
+                    if (id < this.audioStreamEffects7.Filters_Count())
                     {
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Delay = delay;
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Depth = depth;
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Feedback = feedback;
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Frequency = frequency;
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Phase = phase;
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
-                        this.GoQJ0eAFvN.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
+                        this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Delay = delay;
+                        this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Depth = depth;
+                        this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Feedback = feedback;
+                        this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Frequency = frequency;
+                        this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Phase = phase;
+                        this.audioStreamEffects7.Filters_Get(id).DS_Chorus_Waveform_Triangle = waveformTriangle;
+                        this.audioStreamEffects7.Filters_Get(id).DS_Chorus_WetDryMix = wetDryMix;
                     }
                 }
             }
