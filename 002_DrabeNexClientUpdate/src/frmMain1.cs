@@ -438,7 +438,7 @@ namespace DrabeNex.ClientUpdate
             if (isSetupUpdate && isDLLUpdate)
             {
                 fullWidth= 150;
-                widthPoint=((double)fullWidth / (double)100);
+                widthPoint=(fullWidth / (double)100);
             }
             try
             {

@@ -161,7 +161,7 @@ namespace BravoTro
             // offset 8.
             int xgroupnumber = b.Length / xpartsize;
             var xncbytes = BitConverter.GetBytes(xgroupnumber);
-            var frnbytes = BitConverter.GetBytes((short)frametype);
+            var frnbytes = BitConverter.GetBytes(frametype);
             var dtbyte = BitConverter.GetBytes(gettime());
             // Replaces the array allocated above; the caller's buffer is read directly, so it must
             // not change before the sends are queued.

@@ -206,7 +206,7 @@ namespace BravoTro
             var offbytes = BitConverter.GetBytes(offset);
             int npt = b.Length;
             var pktbytes = BitConverter.GetBytes(npt);
-            var typebytes = BitConverter.GetBytes((short)frametype);
+            var typebytes = BitConverter.GetBytes(frametype);
             // Stamp with milliseconds, for example yyMMddHHmmssfff as 240131123045123, the same
             // scale as play_file's clock.
             var stampbytes = BitConverter.GetBytes(Conversion.Val(DateAndTime.Now.ToString("yyMMddHHmmssfff")));

@@ -403,7 +403,7 @@ namespace VisioForge.MediaPlayer
             }
 
             FAudioAvailable = true;
-            DSHelper.ReleaseCOM((object)pinByMediaType);
+            DSHelper.ReleaseCOM(pinByMediaType);
         }
     }
 }

@@ -615,7 +615,7 @@ namespace VisioForge.MediaPlayer
                     System.Drawing.Imaging.Encoder qualityEncoder = System.Drawing.Imaging.Encoder.Quality;
                     var ep = new EncoderParameters(1);
                     // quality is passed to the JPEG encoder as long, on the usual 0 to 100 scale.
-                    var ep1 = new EncoderParameter(qualityEncoder, (long)quality);
+                    var ep1 = new EncoderParameter(qualityEncoder, quality);
                     ep.Param[0] = ep1;
                     source.Save(filename, info, ep);
                     // ep is not disposed if Save throws, because the outer catch swallows every

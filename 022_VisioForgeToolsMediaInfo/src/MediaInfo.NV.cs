@@ -205,28 +205,28 @@ namespace VisioForge.Tools.MediaInfo
                     {
                         // Zero means full success. The next four cases are partial successes: they
                         // still return true, but they set an error code the caller can show.
-                        case (int)0x00000000:
+                        case 0x00000000:
 
                             errorCode = VFFilePlaybackError.NoError;
                             errorText = "Success";
                             result = true;
                             break;
 
-                        case (int)0x00040258:
+                        case 0x00040258:
 
                             errorCode = VFFilePlaybackError.SomeAudioNotRendered;
                             errorText = "Partial_success__the_audio_was_not_rendered";
                             result = true;
                             break;
 
-                        case (int)0x00040242:
+                        case 0x00040242:
 
                             errorCode = VFFilePlaybackError.SomeUnsupportedVideo;
                             errorText = "Some_of_the_streams_in_this_movie_are_in_an_unsupported_format";
                             result = true;
                             break;
 
-                        case (int)0x00040257:
+                        case 0x00040257:
 
                             errorCode = VFFilePlaybackError.PartialError;
                             errorText = "Partial_success__some_of_the_streams_in_this_movie_are_in_an_unsupported_format";
@@ -235,7 +235,7 @@ namespace VisioForge.Tools.MediaInfo
 
                         // These codes all collapse to a generic failure with no detail of their
                         // own. The codes below each get a specific error and message.
-                        case (int)0x0004022D:
+                        case 0x0004022D:
                         case (int)0x80000003:
                         case (int)0x80004003:
                         case (int)0x80004004:
@@ -291,7 +291,7 @@ namespace VisioForge.Tools.MediaInfo
                 // The graph is released only on the normal path. If RenderFile throws, control
                 // jumps to the catch, the reference is left for the garbage collector, and the out
                 // parameters get the exception text.
-                VisioForge.Shared.ComHelper.ReleaseComObject((object)fg);
+                VisioForge.Shared.ComHelper.ReleaseComObject(fg);
                 fg = null;
             }
             catch (Exception ex)
@@ -331,7 +331,7 @@ namespace VisioForge.Tools.MediaInfo
                     Marshal.ReleaseComObject(evr);
                 }
 
-                Marshal.ReleaseComObject((object)fg);
+                Marshal.ReleaseComObject(fg);
             }
             catch
             {
@@ -367,7 +367,7 @@ namespace VisioForge.Tools.MediaInfo
                     Marshal.ReleaseComObject(VMR9);
                 }
 
-                Marshal.ReleaseComObject((object)fg);
+                Marshal.ReleaseComObject(fg);
             }
             catch
             {
@@ -1505,12 +1505,12 @@ namespace VisioForge.Tools.MediaInfo
                 // Both stream counts must be set before the checks below, because they decide
                 // whether stream 0 can be described.
                 DVD_Title_MainAttributes_NumberOfAudioStreams =
-                    (int)FDVDInfo.Titles[titleIndex].MainAttributes.ulNumberOfAudioStreams;
+                    FDVDInfo.Titles[titleIndex].MainAttributes.ulNumberOfAudioStreams;
                 DVD_Title_MainAttributes_NumberOfSubpictureStreams =
-                    (int)FDVDInfo.Titles[titleIndex].MainAttributes.ulNumberOfSubpictureStreams;
+                    FDVDInfo.Titles[titleIndex].MainAttributes.ulNumberOfSubpictureStreams;
 
                 DVD_Title_MainAttributes_NumberOfAudioStreams =
-                    (int)FDVDInfo.Titles[titleIndex].MainAttributes.ulNumberOfAudioStreams;
+                    FDVDInfo.Titles[titleIndex].MainAttributes.ulNumberOfAudioStreams;
                 DVD_Title_TimeCodeFlags = FDVDInfo.Titles[titleIndex].TimeCodeFlags;
                 DVD_Title_ParentalLevel = FDVDInfo.Titles[titleIndex].ParentalLevel;
 
@@ -1695,7 +1695,7 @@ namespace VisioForge.Tools.MediaInfo
                             // This is the pixel ratio, Width divided by Height. A height of 0
                             // gives infinity or NaN rather than an exception, because the division
                             // is done in doubles.
-                            var aspect = (double)hdr.BmiHeader.Width / (double)hdr.BmiHeader.Height;
+                            var aspect = hdr.BmiHeader.Width / (double)hdr.BmiHeader.Height;
                             streamInfo.AspectRatioStr = GetAspectFromResolution(hdr.BmiHeader.Width, hdr.BmiHeader.Height,
                                 out int aspectW, out int aspectH);
                             streamInfo.AspectW = aspectW;
@@ -1833,7 +1833,7 @@ namespace VisioForge.Tools.MediaInfo
                             streamInfo.Codec = EvalFourCC(DSHelper.GetFOURCC(hdr.hdr.BmiHeader.Compression));
                             streamInfo.Bitrate = hdr.hdr.BitRate;
 
-                            var aspect = (double)hdr.hdr.BmiHeader.Width / (double)hdr.hdr.BmiHeader.Height;
+                            var aspect = hdr.hdr.BmiHeader.Width / (double)hdr.hdr.BmiHeader.Height;
                             streamInfo.AspectRatioStr = GetAspectFromResolution(hdr.hdr.BmiHeader.Width, hdr.hdr.BmiHeader.Height,
                                 out int aspectW, out int aspectH);
                             streamInfo.AspectW = aspectW;
@@ -2057,7 +2057,7 @@ namespace VisioForge.Tools.MediaInfo
 
             try
             {
-                var aspect = (double)width / (double)height;
+                var aspect = width / (double)height;
 
                 // The width term is the outer loop, so the first match has the smallest width
                 // term. For 1920x1080, 16:9 is found before 32:18.
@@ -2065,7 +2065,7 @@ namespace VisioForge.Tools.MediaInfo
                 {
                     for (int ih = 1; ih <= 100; ih++)
                     {
-                        double coef = (double)iw / (double)ih;
+                        double coef = iw / (double)ih;
                         double coefRel = coef / aspect;
                         // The test compares the ratio relative to the real aspect, so the allowed
                         // error is a share of the value, not a fixed amount.
@@ -2269,10 +2269,10 @@ namespace VisioForge.Tools.MediaInfo
                         // streamSelect null, so the lists are left alone.
                         switch (rtn)
                         {
-                            case (int)0x00000000:
-                            case (int)0x00040258:
-                            case (int)0x00040242:
-                            case (int)0x00040257:
+                            case 0x00000000:
+                            case 0x00040258:
+                            case 0x00040242:
+                            case 0x00040257:
 
                                 string splitterName;
 
@@ -2857,10 +2857,10 @@ namespace VisioForge.Tools.MediaInfo
                 {
                     switch (rtn)
                     {
-                        case (int)0x00000000:
-                        case (int)0x00040258:
-                        case (int)0x00040242:
-                        case (int)0x00040257:
+                        case 0x00000000:
+                        case 0x00040258:
+                        case 0x00040242:
+                        case 0x00040257:
                             isSuccess = true;
                             break;
                         default:

@@ -723,7 +723,7 @@ namespace nifty
                 connection.Open();
                 command.Connection = connection;
                 string sql;
-                sql = (string)s;
+                sql = s;
                 command.CommandText = sql;
 
                 if (dbbyte != null) command.Parameters.AddWithValue("@byte", dbbyte);
@@ -802,7 +802,7 @@ namespace nifty
                 connection.Open();
                 command.Connection = connection;
                 string sql;
-                sql = (string)s;
+                sql = s;
                 command.CommandText = sql;
                 command.ExecuteNonQuery();
                 connection.Close();

@@ -35,7 +35,7 @@ namespace nifty
             {
                 int num = checked(cols - 1);
                 for (int index3 = 0; index3 <= num; index3 = checked(index3 + 1))
-                    mygrid[index3, i].Value = (object)"";
+                    mygrid[index3, i].Value = "";
             }
         }
 
@@ -49,7 +49,7 @@ namespace nifty
             dbase.setconnector(Conversions.ToString(this.myserver), Conversions.ToString(this.myport), Conversions.ToString(this.myuser), Conversions.ToString(this.mypassword), Conversions.ToString(this.mydb));
             object rowsfromdb = RuntimeHelpers.GetObjectValue(dbase.getrowsfromdb(table, keypair, order, limit, columns));
             MetroGrid fromHandle = (MetroGrid)Control.FromHandle(hwnd);
-            if (Operators.ConditionalCompareObjectNotEqual(rowsfromdb, (object)"", false))
+            if (Operators.ConditionalCompareObjectNotEqual(rowsfromdb, "", false))
             {
                 try
                 {
@@ -73,7 +73,7 @@ namespace nifty
                         {
                             index3 = checked(unchecked(strArray2.Length) - 1);
                             for (index4 = 0; index4 <= index3; index4 = checked(index4 + 1))
-                                fromHandle[index4, index2].Value = (object)"";
+                                fromHandle[index4, index2].Value = "";
                         }
                         int index5 = checked(unchecked(strArray1.Length) - 1);
                         for (int index6 = 0; index6 <= index5; index6 = checked(index6 + 1))
@@ -81,7 +81,7 @@ namespace nifty
                             strArray2 = Strings.Split(strArray1[index6], "▌", -1, CompareMethod.Binary);
                             int index7 = checked(unchecked(strArray2.Length) - 1);
                             for (int index8 = 0; index8 <= index7; index8 = checked(index8 + 1))
-                                fromHandle[index8, index6].Value = (object)strArray2[index8];
+                                fromHandle[index8, index6].Value = strArray2[index8];
                         }
                     }
                 }
@@ -111,7 +111,7 @@ namespace nifty
             string[] colnames = Strings.Split(columns, "█", -1, CompareMethod.Binary);
             this.clear(numberows, colnames.Length, ref fromHandle);
             object rowsfromdb = RuntimeHelpers.GetObjectValue(dbase.getrowsfromdb(sqlstring, columns));
-            if (Operators.ConditionalCompareObjectNotEqual(rowsfromdb, (object)"", false))
+            if (Operators.ConditionalCompareObjectNotEqual(rowsfromdb, "", false))
             {
                 try
                 {
@@ -130,7 +130,7 @@ namespace nifty
                             strArray2 = Strings.Split(strArray1[index2], "▌", -1, CompareMethod.Binary);
                             int index3 = checked(unchecked(strArray2.Length) - 1);
                             for (int index4 = 0; index4 <= index3; index4 = checked(index4 + 1))
-                                fromHandle[index4, index2].Value = (object)strArray2[index4];
+                                fromHandle[index4, index2].Value = strArray2[index4];
                         }
                     }
                 }
@@ -150,11 +150,11 @@ namespace nifty
         /// </summary>
         public void setconnector(string server, string port, string user, string pswd, string odb)
         {
-            this.mydb = (object)odb;
-            this.myserver = (object)server;
-            this.myport = (object)port;
-            this.myuser = (object)user;
-            this.mypassword = (object)pswd;
+            this.mydb = odb;
+            this.myserver = server;
+            this.myport = port;
+            this.myuser = user;
+            this.mypassword = pswd;
         }
     }
 }

@@ -451,7 +451,7 @@ namespace DraneNia
                           //payload[2]为高8位，左移8位后与低8位payload[1]按位或组成int
                           int noteNumber = (the_result.payload[2] << 8) | the_result.payload[1];
                           // reserved is the device index and payload[0] is the page number.
-                          showPageEvt((byte)the_result.reserved, (int)the_result.payload[0], noteNumber);
+                          showPageEvt(the_result.reserved, the_result.payload[0], noteNumber);
                       }
                   }
                   break;

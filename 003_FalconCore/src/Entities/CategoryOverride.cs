@@ -22,7 +22,7 @@ namespace Falcon.Core.Entities
         {
             // Compares object references, so an equal but separate category instance is not
             // overridden.
-            if ((object)activityCategory != (object)_categoryToOverride) return;
+            if (activityCategory != _categoryToOverride) return;
 
             if (!string.IsNullOrEmpty(Name))
             {

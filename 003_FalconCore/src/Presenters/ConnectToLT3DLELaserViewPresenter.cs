@@ -70,7 +70,7 @@ namespace Falcon.Core.Presenters {
                 // Instantiate throws.
                 View.ChangesAllowed = false;
 
-                LT3DLEDevice device = new LT3DLEDevice((string)View.EncoderComPort, _userMessage);
+                LT3DLEDevice device = new LT3DLEDevice(View.EncoderComPort, _userMessage);
 
                 Boolean connected = device.Instantiate();
                 // The port is remembered and the device handed over only when the connection

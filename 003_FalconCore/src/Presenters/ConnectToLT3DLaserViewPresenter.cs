@@ -106,7 +106,7 @@ namespace Falcon.Core.Presenters {
                 // Instantiate throws.
                 View.ChangesAllowed = false;
 
-                LT3DDevice device = new LT3DDevice((string)View.LaserComPort, (string)View.EncoderComPort, (string)View.Socket);
+                LT3DDevice device = new LT3DDevice(View.LaserComPort, View.EncoderComPort, View.Socket);
 
                 Boolean connected = device.Instantiate();
                 // Settings are saved only after a successful connection, so a failed attempt keeps

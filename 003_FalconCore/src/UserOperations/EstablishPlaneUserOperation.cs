@@ -78,7 +78,7 @@ namespace Falcon.Core.UserOperations
         {
             // A null name leaves the current plane; the operation then ends as if a plane had been
             // chosen.
-            _manageCurrentPage.SetPlane((string)null);
+            _manageCurrentPage.SetPlane(null);
             ExitOperation();
         }
 

@@ -178,7 +178,7 @@ namespace Guna.UI.Lib
             try
             {
                 // Handle size of border.
-                size = Math.Min(size, (int)Math.Min(r.Width, r.Height));
+                size = Math.Min(size, Math.Min(r.Width, r.Height));
 
                 // Left over.
                 g.FillRectangle(bBrush, r.X, r.Y, size, r.Height);
@@ -508,16 +508,16 @@ namespace Guna.UI.Lib
             int imgHeight = image.Height;
 
             // Calculate adjustments ratio.
-            float bounds_width_ratio = (float)bounds.Width / (float)imgWidth;
-            float bounds_height_ratio = (float)bounds.Height / (float)imgHeight;
+            float bounds_width_ratio = bounds.Width / (float)imgWidth;
+            float bounds_height_ratio = bounds.Height / (float)imgHeight;
             // The smaller ratio keeps the aspect ratio and fits both dimensions. For example, a
             // 200x100 image in 50x50 bounds gives ratios 0.25 and 0.5, so it is scaled by 0.25 to
             // 50x25.
             float min_ratio = bounds_height_ratio < bounds_width_ratio ? bounds_height_ratio : bounds_width_ratio;
 
             // Get adjusted width and height.
-            int new_width = Convert.ToInt32((float)imgWidth * min_ratio);
-            int new_height = Convert.ToInt32((float)imgHeight * min_ratio);
+            int new_width = Convert.ToInt32(imgWidth * min_ratio);
+            int new_height = Convert.ToInt32(imgHeight * min_ratio);
 
             // Initialize & return.
             return image.GetThumbnailImage(new_width, new_height, null, IntPtr.Zero);

@@ -306,7 +306,7 @@ namespace Guna.UI.WinForms
             Graphics graphics = e.Graphics;
             // This centres the 16-pixel circle vertically. Height 30 gives y = 15 - 8 = 7. Heights
             // below 16 clamp to y = 0.
-            Rectangle dstRect = new Rectangle(0, checked((int)Math.Round(Math.Max(0.0, (double)Height / 2.0 - 8.0))), 16, 16);
+            Rectangle dstRect = new Rectangle(0, checked((int)Math.Round(Math.Max(0.0, Height / 2.0 - 8.0))), 16, 16);
             graphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
             GraphicsHelper.SetTextRenderingHint(graphics, textRenderingHint);
             StringFormat stringFormat = new StringFormat();

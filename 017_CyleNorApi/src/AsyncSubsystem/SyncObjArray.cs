@@ -105,7 +105,7 @@ namespace CyleNor.Api.AsyncSubsystem
             do
             {
                 index2 = WaitHandle.WaitAny(waitObjList, p_TimeoutMs, false);
-                if (index2 != (int)WaitHandle.WaitTimeout)
+                if (index2 != WaitHandle.WaitTimeout)
                 {
                     this.HasException();
                 }

@@ -132,7 +132,7 @@ namespace CyleNor.Api.CommandInterface
 					res = new Response(p_Command, t.GetErrorValue());
 					break;
 				case ETokenKind.str:
-					res = new Response(p_Command, (object)t.GetStringValue());
+					res = new Response(p_Command, t.GetStringValue());
 					break;
 				case ETokenKind.integer:
 					// A leading integer is the first data identifier, and the pairs after it fill

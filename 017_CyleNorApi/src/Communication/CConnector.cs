@@ -376,9 +376,9 @@ namespace CyleNor.Api.CommunicationStation
                 {
                     // pack keepalive options
                     // Beware: uint might have different sizes on different platforms
-                    BitConverter.GetBytes((uint)p_KeepaliveTimeMs).CopyTo(f_KeepaliveOptions, 0);
-                    BitConverter.GetBytes((uint)p_KeepaliveTimeMs).CopyTo(f_KeepaliveOptions, Marshal.SizeOf((uint)0));
-                    BitConverter.GetBytes((uint)p_KeepaliveIntervalMs).CopyTo(f_KeepaliveOptions, Marshal.SizeOf((uint)0) * 2);
+                    BitConverter.GetBytes(p_KeepaliveTimeMs).CopyTo(f_KeepaliveOptions, 0);
+                    BitConverter.GetBytes(p_KeepaliveTimeMs).CopyTo(f_KeepaliveOptions, Marshal.SizeOf((uint)0));
+                    BitConverter.GetBytes(p_KeepaliveIntervalMs).CopyTo(f_KeepaliveOptions, Marshal.SizeOf((uint)0) * 2);
 
                     // now set the options
                     p_Socket.IOControl(IOControlCode.KeepAliveValues, f_KeepaliveOptions, null);

@@ -90,7 +90,7 @@ namespace Falcon.Core.Geometry.EyeshotConversion
                 }
 
                 // The cast throws if SetTextToPlane is null.
-                if ((bool)text.SetTextToPlane == true)
+                if (text.SetTextToPlane == true)
                 {
                     var plane1 = new Point3D(text.Plane[0].X, text.Plane[0].Y, text.Plane[0].Z);
                     var plane2 = new Point3D(text.Plane[1].X, text.Plane[1].Y, text.Plane[1].Z);
