@@ -42,7 +42,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     if (sourceFileInfo.Audio_Streams_Count() > 0)
                     {
-                        Audio_Channel_Mapper.OutputChannelsCount = (int)sourceFileInfo.Audio_Channels(0);
+                        Audio_Channel_Mapper.OutputChannelsCount = sourceFileInfo.Audio_Channels(0);
                     }
                     else
                     {

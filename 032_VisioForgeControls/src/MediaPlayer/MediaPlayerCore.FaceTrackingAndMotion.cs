@@ -138,8 +138,8 @@ namespace VisioForge.Controls.MediaPlayer
                     // Builds a 1x1 rectangle at the face centre, scaled to full size, then
                     // widens it by 20% of the face width and 40% of its height on each side.
                     // For r2 = (40,30,20,20) at scale 4, this gives (184,128,33,65).
-                    System.Drawing.Rectangle r = new System.Drawing.Rectangle((int)((r2.X + (float)r2.Width / 2f) * scale), (int)((r2.Y + (float)r2.Height / 2f) * scale2), 1, 1);
-                    r.Inflate((int)(0.2f * (float)r2.Width * scale), (int)(0.4f * (float)r2.Height * scale2));
+                    System.Drawing.Rectangle r = new System.Drawing.Rectangle((int)((r2.X + r2.Width / 2f) * scale), (int)((r2.Y + r2.Height / 2f) * scale2), 1, 1);
+                    r.Inflate((int)(0.2f * r2.Width * scale), (int)(0.4f * r2.Height * scale2));
                     this.faceTracker.SearchWindow = r;
                     this.faceTracker.ProcessFrame(unmanagedImage);
 

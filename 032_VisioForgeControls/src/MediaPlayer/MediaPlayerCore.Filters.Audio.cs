@@ -291,9 +291,9 @@ namespace VisioForge.Controls.MediaPlayer
                 // The meter takes its format from the first grabber only, so it measures track
                 // one's audio.
                 vuMeterFilter.SampleRate = audioSampleGrabber1.SampleRate;
-                vuMeterFilter.Channels = (int)audioSampleGrabber1.Channels;
+                vuMeterFilter.Channels = audioSampleGrabber1.Channels;
                 vuMeterFilter.BytesPerSecond = audioSampleGrabber1.BytesPerSecond;
-                vuMeterFilter.BitsPerSample = (int)audioSampleGrabber1.BitsPerSample;
+                vuMeterFilter.BitsPerSample = audioSampleGrabber1.BitsPerSample;
                 vuMeterFilter.BlockAlign = audioSampleGrabber1.BlockAlign;
 
                 // Removing before adding keeps a reused meter from raising the handler twice per

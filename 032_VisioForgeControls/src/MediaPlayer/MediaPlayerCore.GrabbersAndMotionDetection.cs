@@ -35,8 +35,8 @@ namespace VisioForge.Controls.MediaPlayer
                 // The meter's format comes from audioSampleGrabber1 and must match the audio blocks later
                 // given to ProcessDataNet in AudioFrameCB1.
                 proVUMeter.SampleRate = audioSampleGrabber1.SampleRate;
-                proVUMeter.Channels = (int)audioSampleGrabber1.Channels;
-                proVUMeter.BitsPerSample = (int)audioSampleGrabber1.BitsPerSample;
+                proVUMeter.Channels = audioSampleGrabber1.Channels;
+                proVUMeter.BitsPerSample = audioSampleGrabber1.BitsPerSample;
 
                 proVUMeter.Volume = vuMeterProVolume;
 
@@ -150,7 +150,7 @@ namespace VisioForge.Controls.MediaPlayer
 
             mainVideoSampleGrabber.OneShot = false;
             mainVideoSampleGrabber.BufferSamples = true;
-            mainVideoSampleGrabber.SetMediaType((string)null);
+            mainVideoSampleGrabber.SetMediaType(null);
 
             // Removing before adding keeps a single subscription if the grabber is configured more
             // than once.
@@ -325,14 +325,14 @@ namespace VisioForge.Controls.MediaPlayer
 
                 if (proVUMeter != null && Audio_VUMeter_Pro_Enabled)
                 {
-                    proVUMeter.ProcessFrame(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 1, e.SampleTime, e.AudioFormat));
+                    proVUMeter.ProcessFrame(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, e.Channels, e.BPS, 1, e.SampleTime, e.AudioFormat));
                 }
 
                 if (this.audioFrameEvent != null)
                 {
                     this.audioFrameEvent(
                         this,
-                        new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 1, e.SampleTime, e.AudioFormat));
+                        new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, e.Channels, e.BPS, 1, e.SampleTime, e.AudioFormat));
                 }
             }
             catch (Exception e2)
@@ -363,7 +363,7 @@ namespace VisioForge.Controls.MediaPlayer
                 {
                     this.audioFrameEvent(
                         this,
-                        new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 2, e.SampleTime, e.AudioFormat));
+                        new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, e.Channels, e.BPS, 2, e.SampleTime, e.AudioFormat));
                 }
             }
             catch (Exception e2)
@@ -391,7 +391,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 this.audioFrameEvent?.Invoke(
                         this,
-                        new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 3, e.SampleTime, e.AudioFormat));
+                        new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, e.Channels, e.BPS, 3, e.SampleTime, e.AudioFormat));
             }
             catch (Exception e2)
             {
@@ -418,7 +418,7 @@ namespace VisioForge.Controls.MediaPlayer
 
                 this.audioFrameEvent?.Invoke(
                         this,
-                        new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 4, e.SampleTime, e.AudioFormat));
+                        new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, e.Channels, e.BPS, 4, e.SampleTime, e.AudioFormat));
             }
             catch (Exception e2)
             {

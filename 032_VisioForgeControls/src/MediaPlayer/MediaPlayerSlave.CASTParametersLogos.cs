@@ -262,7 +262,7 @@ namespace VisioForge.Controls.MediaPlayer
                             // whose helper stride is 300 bytes needs 50 * 300 = 15000 bytes.
                             // Memory from AllocCoTaskMem is released only with
                             // Marshal.FreeCoTaskMem.
-                            effect.ImageLogo.Bitmap = Marshal.AllocCoTaskMem(bitmap.Height * ImageHelper.GetStrideRGB24((int)bitmap.Width));
+                            effect.ImageLogo.Bitmap = Marshal.AllocCoTaskMem(bitmap.Height * ImageHelper.GetStrideRGB24(bitmap.Width));
                         }
                         else if (bitmap.PixelFormat == PixelFormat.Format32bppArgb)
                         {
@@ -327,7 +327,7 @@ namespace VisioForge.Controls.MediaPlayer
                         else if (bitmap.PixelFormat == PixelFormat.Format24bppRgb)
                         {
                             effect.ImageLogo.BitmapDepth = 3;
-                            effect.ImageLogo.Bitmap = Marshal.AllocCoTaskMem(bitmap.Height * ImageHelper.GetStrideRGB24((int)bitmap.Width));
+                            effect.ImageLogo.Bitmap = Marshal.AllocCoTaskMem(bitmap.Height * ImageHelper.GetStrideRGB24(bitmap.Width));
                         }
                         else
                         {

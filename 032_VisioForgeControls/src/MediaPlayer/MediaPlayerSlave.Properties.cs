@@ -54,7 +54,7 @@ namespace VisioForge.Controls.MediaPlayer
                 }
                 else if (value < 0)
                 {
-                    SetLayerTransparency(layer, (byte)0);
+                    SetLayerTransparency(layer, 0);
                 }
                 else
                 {

@@ -171,7 +171,7 @@ namespace VisioForge.Controls.MediaPlayer
                         {
                             // The event is raised last, after the graph has stopped and
                             // Source_Stream has been cleared.
-                            _onStop(this, new StopEventArgs((int)fPosition));
+                            _onStop(this, new StopEventArgs(fPosition));
                         }
                     }
                 }

@@ -35,7 +35,7 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
         // Frames arrive through the buffer callback. The grabber keeps no copy of them.
         this._sampleGrabberStill.BufferCB = true;
         this._sampleGrabberStill.BufferSamples = false;
-        this._sampleGrabberStill.SetMediaType((string)null);
+        this._sampleGrabberStill.SetMediaType(null);
         // Removing the handler before adding it keeps it subscribed only once.
         this._sampleGrabberStill.OnBufferCB -= this.FrameBufferCB24Still;
         this._sampleGrabberStill.OnBufferCB += this.FrameBufferCB24Still;
@@ -109,7 +109,7 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
 
             // The format must be set before Init.
             vuMeter.SampleRate = mediaInfoOutput.SampleRate;
-            vuMeter.Channels = (int)mediaInfoOutput.Channels;
+            vuMeter.Channels = mediaInfoOutput.Channels;
             vuMeter.BytesPerSecond = mediaInfoOutput.BytesPerSecond;
             vuMeter.BitsPerSample = mediaInfoOutput.BitsPerSample;
             vuMeter.BlockAlign = mediaInfoOutput.BlockAlign;
@@ -138,9 +138,9 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
             }
 
             vuMeterProcessor.SampleRate = mediaInfoOutput.SampleRate;
-            vuMeterProcessor.Channels = (int)mediaInfoOutput.Channels;
+            vuMeterProcessor.Channels = mediaInfoOutput.Channels;
 
-            vuMeterProcessor.BitsPerSample = (int)mediaInfoOutput.BitsPerSample;
+            vuMeterProcessor.BitsPerSample = mediaInfoOutput.BitsPerSample;
             vuMeterProcessor.Volume = NAO_Volume;
 
             vuMeterProcessor.OnAudioVolume -= this.NA_audioVisualizer_OnAudioVolume;
@@ -390,13 +390,13 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
             {
                 if (vuMeterProcessor != null)
                 {
-                    vuMeterProcessor.NewBuffer(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, mediaInfoOutput.SampleRate, (int)mediaInfoOutput.Channels, (int)mediaInfoOutput.BitsPerSample, 1, e.SampleTime, e.AudioFormat));
+                    vuMeterProcessor.NewBuffer(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, mediaInfoOutput.SampleRate, mediaInfoOutput.Channels, mediaInfoOutput.BitsPerSample, 1, e.SampleTime, e.AudioFormat));
                 }
             }
 
             if (OnAudioFrameBuffer != null)
             {
-                OnAudioFrameBuffer(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, mediaInfoOutput.SampleRate, (int)mediaInfoOutput.Channels, (int)mediaInfoOutput.BitsPerSample, 1, e.SampleTime, e.AudioFormat));
+                OnAudioFrameBuffer(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, mediaInfoOutput.SampleRate, mediaInfoOutput.Channels, mediaInfoOutput.BitsPerSample, 1, e.SampleTime, e.AudioFormat));
             }
         }
         catch

@@ -250,7 +250,7 @@ namespace VisioForge.Controls.VideoCapture
 		internal static int GetCaptureSourceVideoInHeight(object source)
 		{
 			// The explicit cast makes the result int, whatever numeric type VideoInHeight has.
-			return (int)((DSVideoCaptureSource)source).VideoInHeight;
+			return ((DSVideoCaptureSource)source).VideoInHeight;
 		}
 
 		internal static int GetPIPSourceLeft(object entry)

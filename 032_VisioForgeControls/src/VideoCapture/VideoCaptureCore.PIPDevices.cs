@@ -519,7 +519,7 @@ namespace VisioForge.Controls.VideoCapture
                                 sampleGrabber.Height = mixerSource.Height;
                                 sampleGrabber.OneShot = false;
                                 sampleGrabber.BufferSamples = true;
-                                sampleGrabber.SetMediaType((string)null);
+                                sampleGrabber.SetMediaType(null);
 
                                 switch (i)
                                 {

@@ -88,7 +88,7 @@ namespace VisioForge.Controls.VideoCapture
                              Username = settings.Login,
                              Password = settings.Password,
                              URL = settings.URL,
-                             VideoFrameRate = (float)settings.ForcedFramerate
+                             VideoFrameRate = settings.ForcedFramerate
                          };
 
                 if (!source.Init(filterGraph))

@@ -400,7 +400,7 @@ namespace VisioForge.Controls.VideoCapture
                             }               
 
                             // The GDI+ Quality parameter takes a long value, hence the cast.
-                            var myEncoderParameter = new EncoderParameter(myEncoder, (long)quality); //Set quality
+                            var myEncoderParameter = new EncoderParameter(myEncoder, quality); //Set quality
 
                             myEncoderParameters.Param[0] = myEncoderParameter;            
 

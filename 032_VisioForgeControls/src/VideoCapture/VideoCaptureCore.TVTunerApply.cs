@@ -125,7 +125,7 @@ namespace VisioForge.Controls.VideoCapture
                             hr = dsTVTuner.put_CountryCode(this.tvTunerCountries[j].Code);
                             if (hr != 0)
                             {
-                                this.logger?.Error((string)GetTVTunerCountryCodeError());
+                                this.logger?.Error(GetTVTunerCountryCodeError());
                             }
                         }
 
@@ -190,7 +190,7 @@ namespace VisioForge.Controls.VideoCapture
                         hr = dsTVTuner.put_Channel(this.TVTuner_Channel, AMTunerSubChannel.Default, AMTunerSubChannel.Default);
                         if (hr != 0)
                         {
-                            this.logger?.Error((string)GetTVTunerChannelError());
+                            this.logger?.Error(GetTVTunerChannelError());
                         }
                     }
                 }
@@ -245,7 +245,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // Any exception is logged and not rethrown, and the remaining settings are
                 // skipped.
-                this.logger?.Error((string)GetTVTunerParametersError());
+                this.logger?.Error(GetTVTunerParametersError());
             }
         }
 
@@ -293,7 +293,7 @@ namespace VisioForge.Controls.VideoCapture
 		    }
 		    catch
 		    {
-			    this.logger?.Error((string) GetTVFormatsError());
+			    this.logger?.Error(GetTVFormatsError());
 		    }
 	    }
 

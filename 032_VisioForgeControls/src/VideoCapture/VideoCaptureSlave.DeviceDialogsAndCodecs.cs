@@ -481,7 +481,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 VMR9VideoDesc desc = new VMR9VideoDesc();
                 // dwSize must hold the structure size for the renderer to accept the description.
-                desc.dwSize = (int)Marshal.SizeOf(typeof(VMR9VideoDesc));
+                desc.dwSize = Marshal.SizeOf(typeof(VMR9VideoDesc));
 
                 // The modes are probed for one fixed sample description: 768x576 YUY2,
                 // field-interleaved with the even field first. The list reflects what the renderer
@@ -491,7 +491,7 @@ namespace VisioForge.Controls.VideoCapture
 
                 desc.SampleFormat = VMR9SampleFormat.FieldInterleavedEvenFirst;
 
-                desc.dwFourCC = (int)FourCC.YUY2;
+                desc.dwFourCC = FourCC.YUY2;
 
                 // 25000/1000 gives 25 input frames per second. The output is 50000/1000 = 50 per
                 // second, two output frames per interleaved input frame.

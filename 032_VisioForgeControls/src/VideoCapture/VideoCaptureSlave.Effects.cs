@@ -88,7 +88,7 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 // The byte widens to int without loss, so the stored order is always in 0..255.
-                captureAudioEffects.Filters_Get(id).ChannelOrder_Order = (int)order;
+                captureAudioEffects.Filters_Get(id).ChannelOrder_Order = order;
             }
             catch
             {

@@ -109,13 +109,13 @@ namespace VisioForge.Controls.VideoCapture
 				VideoRenderer = Video_Renderer
 			};
 			string e = null;
-			string o = (string)GetDirectoryName(Output_Filename);
+			string o = GetDirectoryName(Output_Filename);
 			if (o != null)
 			{
 				// The .sbe path keeps the output file's base name in the directory taken from
 				// Output_Filename; with no such directory the path stays null and is passed that
 				// way.
-				e = (string)CombinePath(o, FormatString("{0}.sbe", Path.GetFileNameWithoutExtension(Output_Filename)));
+				e = CombinePath(o, FormatString("{0}.sbe", Path.GetFileNameWithoutExtension(Output_Filename)));
 			}
 
 			// A nonzero result is logged as an error but does not stop the method, so the source

@@ -131,7 +131,7 @@ namespace VisioForge.Controls.VideoCapture
                         {
                             // GDI+ JPEG quality runs from 0 to 100; the value is passed through
                             // unchecked.
-                            EncoderParameter encoderParameter = new EncoderParameter(quality2, (long)quality);
+                            EncoderParameter encoderParameter = new EncoderParameter(quality2, quality);
                             encoderParameters.Param[0] = encoderParameter;
 
                             bitmap4.Save(filename, encoderInfo, encoderParameters);

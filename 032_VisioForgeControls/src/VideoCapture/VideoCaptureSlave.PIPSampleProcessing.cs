@@ -87,7 +87,7 @@ namespace VisioForge.Controls.VideoCapture
                         o.Width,
                         o.Height,
                         PixelFormat.Format24bppRgb,
-                        (long)(int)(o.SampleTime * 1000),
+                        (int)(o.SampleTime * 1000),
                         0,
                         ref update,
                         o.SourceName);
@@ -220,7 +220,7 @@ namespace VisioForge.Controls.VideoCapture
                         o.Width,
                         o.Height,
                         PixelFormat.Format24bppRgb,
-                        (long)(int)(o.SampleTime * 1000),
+                        (int)(o.SampleTime * 1000),
                         0,
                         ref update,
                         o.SourceName);
@@ -344,7 +344,7 @@ namespace VisioForge.Controls.VideoCapture
                         o.Width,
                         o.Height,
                         PixelFormat.Format24bppRgb,
-                        (long)(int)(o.SampleTime * 1000),
+                        (int)(o.SampleTime * 1000),
                         0,
                         ref update,
                         o.SourceName);
@@ -467,7 +467,7 @@ namespace VisioForge.Controls.VideoCapture
                         o.Width,
                         o.Height,
                         PixelFormat.Format24bppRgb,
-                        (long)(int)(o.SampleTime * 1000),
+                        (int)(o.SampleTime * 1000),
                         0,
                         ref update,
                         o.SourceName);
@@ -589,7 +589,7 @@ namespace VisioForge.Controls.VideoCapture
                         o.Width,
                         o.Height,
                         PixelFormat.Format24bppRgb,
-                        (long)(int)(o.SampleTime * 1000),
+                        (int)(o.SampleTime * 1000),
                         0,
                         ref update,
                         o.SourceName);

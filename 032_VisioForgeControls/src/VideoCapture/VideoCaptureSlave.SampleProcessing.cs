@@ -65,7 +65,7 @@ namespace VisioForge.Controls.VideoCapture
                                 // time, so splits follow the frame count. At 40 ms per frame and a
                                 // 60000 ms threshold, the split happens on frame 1501, when the
                                 // total first exceeds 60000.
-                                this.separateCaptureElapsedMs += (int)frameIntervalMs;
+                                this.separateCaptureElapsedMs += frameIntervalMs;
                             }
 
                             if (this.separateCaptureElapsedMs >

@@ -56,9 +56,9 @@ namespace VisioForge.Controls.VideoCapture
 		// Pins handed out by GetOutPin/GetInPin carry a COM reference that must be released even
 		// when Connect failed.
 		if (inPin1 != null)
-			Marshal.ReleaseComObject((object) inPin1);
+			Marshal.ReleaseComObject(inPin1);
 		if (outPin1 != null)
-			Marshal.ReleaseComObject((object) outPin1);
+			Marshal.ReleaseComObject(outPin1);
 
 		// Extra screens are attached only after the main screen takes tee output 1, since their
 		// pin numbers start at 2.
@@ -88,7 +88,7 @@ namespace VisioForge.Controls.VideoCapture
 			    dsScreen.GetInPin(1, out inPin);
 			    // Screen 0 takes tee output 2, screen 1 takes output 3, and so on, as output 1
 			    // belongs to the main screen.
-			    this.multiscreenTee.GetOutPin((int)screenIndex + 2, out outPin2);
+			    this.multiscreenTee.GetOutPin(screenIndex + 2, out outPin2);
 			    int hr = this.filterGraph.Connect(outPin2, inPin);
 
 			    if (hr != 0)
@@ -97,9 +97,9 @@ namespace VisioForge.Controls.VideoCapture
 			    // inPin and outPin2 are reused on each pass, so they are released inside the loop
 			    // to avoid leaking one reference per screen.
 			    if (inPin != null)
-				    Marshal.ReleaseComObject((object) inPin);
+				    Marshal.ReleaseComObject(inPin);
 			    if (outPin2 != null)
-				    Marshal.ReleaseComObject((object) outPin2);
+				    Marshal.ReleaseComObject(outPin2);
 
 			    // The renderer is connected after the tee link, so a failed tee connection leaves
 			    // this screen's renderer unfed rather than stopping the loop.
@@ -304,15 +304,15 @@ namespace VisioForge.Controls.VideoCapture
 							// moniker, so o can contain repeats.
 							if (filters.IndexOf(strA) != -1)
 								o.Add(strA);
-							Marshal.ReleaseComObject((object) propertyBag);
+							Marshal.ReleaseComObject(propertyBag);
 						}
-						Marshal.ReleaseComObject((object) rgelt[0]);
+						Marshal.ReleaseComObject(rgelt[0]);
 					}
 				}
 			}
 
 			if (filterMapper2 != null)
-				Marshal.ReleaseComObject((object) filterMapper2);
+				Marshal.ReleaseComObject(filterMapper2);
         }
 
 		#endregion

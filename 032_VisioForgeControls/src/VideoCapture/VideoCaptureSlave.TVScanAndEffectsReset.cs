@@ -205,7 +205,7 @@ namespace VisioForge.Controls.VideoCapture
                                         // Progress is the share of the range already passed. With
                                         // start 87500, stop 108000 and freq 97750, it is 10250 /
                                         // 20500 * 100 = 50.
-                                        progress = (int)((double)(freq - slave.TVTuner_FM_Tuning_StartFrequency) / (double)(slave.TVTuner_FM_Tuning_StopFrequency - slave.TVTuner_FM_Tuning_StartFrequency) * 100d);
+                                        progress = (int)((freq - slave.TVTuner_FM_Tuning_StartFrequency) / (double)(slave.TVTuner_FM_Tuning_StopFrequency - slave.TVTuner_FM_Tuning_StartFrequency) * 100d);
 
                                         // Any strength above zero counts as a signal. NoSignal (0)
                                         // and HasNoSignalStrength (-1) are both reported as no
@@ -299,7 +299,7 @@ namespace VisioForge.Controls.VideoCapture
                                 {
                                     // As in the FM branch, the cast truncates toward zero. Channel
                                     // 5 in a range of 0 to 10 gives 50.
-                                    progress = (int)((double)(channel - slave.StartFreq) / (double)(slave.EndFreq - slave.StartFreq) * 100d);
+                                    progress = (int)((channel - slave.StartFreq) / (double)(slave.EndFreq - slave.StartFreq) * 100d);
 
                                     res.Channel = channel;
                                     // No frequency is read back in this mode, so 0 is reported.

@@ -57,7 +57,7 @@ namespace VisioForge.Controls.VideoEdit
                 {
                     // The stream number tells listeners which of the four streams the frame came
                     // from.
-                    frameEvent(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 1, e.SampleTime, e.AudioFormat));
+                    frameEvent(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, e.Channels, e.BPS, 1, e.SampleTime, e.AudioFormat));
                 }
 
                 if (Audio_Effects_Enabled)
@@ -76,7 +76,7 @@ namespace VisioForge.Controls.VideoEdit
 
                 if (Audio_VUMeter_Pro_Enabled && proVUMeter != null)
                 {
-                    proVUMeter.ProcessFrame(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, audioSampleGrabber0.SampleRate, (int)audioSampleGrabber0.Channels, (int)audioSampleGrabber0.BitsPerSample, 1, e.SampleTime, e.AudioFormat));
+                    proVUMeter.ProcessFrame(new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, audioSampleGrabber0.SampleRate, audioSampleGrabber0.Channels, audioSampleGrabber0.BitsPerSample, 1, e.SampleTime, e.AudioFormat));
                 }
 
                 // When skipAudioProgress is set, listeners, effects and meters have still run; only
@@ -150,7 +150,7 @@ namespace VisioForge.Controls.VideoEdit
                 var frameEvent = audioFrameEvent;
                 if (frameEvent != null)
                 {
-                    frameEvent(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 2, e.SampleTime, e.AudioFormat));
+                    frameEvent(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, e.Channels, e.BPS, 2, e.SampleTime, e.AudioFormat));
                 }
 
                 if (Audio_Effects_Enabled)
@@ -194,7 +194,7 @@ namespace VisioForge.Controls.VideoEdit
                 var frameEvent = audioFrameEvent;
                 if (frameEvent != null)
                 {
-                    frameEvent(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 3, e.SampleTime, e.AudioFormat));
+                    frameEvent(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, e.Channels, e.BPS, 3, e.SampleTime, e.AudioFormat));
                 }
 
                 if (Audio_Effects_Enabled)
@@ -229,7 +229,7 @@ namespace VisioForge.Controls.VideoEdit
                     var frameEvent = audioFrameEvent;
                     if (frameEvent != null)
                     {
-                        frameEvent(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, (int)e.Channels, (int)e.BPS, 4, e.SampleTime, e.AudioFormat));
+                        frameEvent(this, new AudioFrameBufferEventArgs(e.Buffer, e.BufferLen, e.SampleRate, e.Channels, e.BPS, 4, e.SampleTime, e.AudioFormat));
                     }
 
                     if (Audio_Effects_Enabled)

@@ -286,7 +286,7 @@ namespace VisioForge.Controls.VideoEdit
             // after the first one.
             this.audioSampleGrabber0.OneShot = false;
             SetGrabberBufferSamples(this.audioSampleGrabber0, true);
-            this.audioSampleGrabber0.SetMediaType((string)null);
+            this.audioSampleGrabber0.SetMediaType(null);
             // Each grabber raises a distinct callback, AudioFrameCB1 to AudioFrameCB4, so buffers
             // from each stream stay separate. Unsubscribing first keeps a single subscription.
             this.audioSampleGrabber0.OnBufferCB -= this.AudioFrameCB1;
@@ -333,7 +333,7 @@ namespace VisioForge.Controls.VideoEdit
             this.audioSampleGrabber1.GrabberMediaType = VFSampleGrabberMediaType.Audio;
             this.audioSampleGrabber1.OneShot = false;
             SetGrabberBufferSamples(this.audioSampleGrabber1, true);
-            this.audioSampleGrabber1.SetMediaType((string)null);
+            this.audioSampleGrabber1.SetMediaType(null);
             this.audioSampleGrabber1.OnBufferCB -= this.AudioFrameCB2;
             this.audioSampleGrabber1.OnBufferCB += this.AudioFrameCB2;
             this.audioSampleGrabber1.MethodToCall = 1;
@@ -371,7 +371,7 @@ namespace VisioForge.Controls.VideoEdit
             this.audioSampleGrabber2.GrabberMediaType = VFSampleGrabberMediaType.Audio;
             this.audioSampleGrabber2.OneShot = false;
             SetGrabberBufferSamples(this.audioSampleGrabber2, true);
-            this.audioSampleGrabber2.SetMediaType((string)null);
+            this.audioSampleGrabber2.SetMediaType(null);
             this.audioSampleGrabber2.OnBufferCB -= this.AudioFrameCB3;
             this.audioSampleGrabber2.OnBufferCB += this.AudioFrameCB3;
             this.audioSampleGrabber2.MethodToCall = 1;
@@ -409,7 +409,7 @@ namespace VisioForge.Controls.VideoEdit
             this.audioSampleGrabber3.GrabberMediaType = VFSampleGrabberMediaType.Audio;
             this.audioSampleGrabber3.OneShot = false;
             SetGrabberBufferSamples(this.audioSampleGrabber3, true);
-            this.audioSampleGrabber3.SetMediaType((string)null);
+            this.audioSampleGrabber3.SetMediaType(null);
             this.audioSampleGrabber3.OnBufferCB -= this.AudioFrameCB4;
             this.audioSampleGrabber3.OnBufferCB += this.AudioFrameCB4;
             this.audioSampleGrabber3.MethodToCall = 1;

@@ -435,7 +435,7 @@ namespace VisioForge.Controls.VideoEdit
             }
 
             grabber.GrabberMediaType = VFSampleGrabberMediaType.RGB24;
-            grabber.SetMediaType((string)null);
+            grabber.SetMediaType(null);
             grabber.OnBufferCB -= this.VideoFrameBufferCB24SG;
             grabber.OnBufferCB += this.VideoFrameBufferCB24SG;
             if (grabber.ConnectIn(this.filterGraph, pin, false, false, null) == 0)

@@ -403,14 +403,14 @@ namespace VisioForge.Controls.VideoEdit
                         // the encoder unchanged.
                         if (quality > 0)
                         {
-                            EncoderParameter encoderParameter = new EncoderParameter(encoder, (long)quality);
+                            EncoderParameter encoderParameter = new EncoderParameter(encoder, quality);
 
                             encoderParameters.Param[0] = encoderParameter;
                         }
                         else
                         {
                             quality = 85;
-                            EncoderParameter encoderParameter = new EncoderParameter(encoder, (long)quality);
+                            EncoderParameter encoderParameter = new EncoderParameter(encoder, quality);
                             encoderParameters.Param[0] = encoderParameter;
                         }
 

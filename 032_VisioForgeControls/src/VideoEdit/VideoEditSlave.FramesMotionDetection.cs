@@ -77,7 +77,7 @@ public sealed partial class VideoEditSlave : IDisposable
                             {
                                 // Passes the frame start back in milliseconds, e.g. 35,000,000 /
                                 // 10000 = 3500.
-                                this.Bitmap_Effect_Manager.Process(o.Buffer, width, height, ImageHelper.GetStrideRGB24(width), this.Video_Effects[i], TimeSpan.FromMilliseconds((int)(o.StartTime / (long)10000)), 0);
+                                this.Bitmap_Effect_Manager.Process(o.Buffer, width, height, ImageHelper.GetStrideRGB24(width), this.Video_Effects[i], TimeSpan.FromMilliseconds((int)(o.StartTime / 10000)), 0);
                             }
                             catch
                             {
@@ -92,7 +92,7 @@ public sealed partial class VideoEditSlave : IDisposable
             {
                 // Example: StartTime 30,000,000 against WorkDuration 120,000,000 gives 25. Only
                 // values above zero are reported, so the first frames report nothing.
-                int progressValue = (int)((double)o.StartTime / (double)WorkDuration * 100);
+                int progressValue = (int)(o.StartTime / (double)WorkDuration * 100);
                 if (progressValue > 0)
                 {
                     this.FileNameProgressWorker.Invoke(
@@ -415,7 +415,7 @@ public sealed partial class VideoEditSlave : IDisposable
                         var encoderParameters = new EncoderParameters(1);
                         try
                         {
-                            var encoderParameter = new EncoderParameter(enc, (long)quality);
+                            var encoderParameter = new EncoderParameter(enc, quality);
                             encoderParameters.Param[0] = encoderParameter;
                             sourceBitmap2.Save(filename, encoder, encoderParameters);
                         }

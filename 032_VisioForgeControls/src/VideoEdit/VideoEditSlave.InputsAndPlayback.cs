@@ -56,7 +56,7 @@ namespace VisioForge.Controls.VideoEdit
 		public int Duration()
 		{
 			// Divides by 10,000, the same factor Position_Get uses, so 600,000,000 gives 60000.
-			return (int) ((double) timelineDuration / 10000d);
+			return (int) (timelineDuration / 10000d);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -212,7 +212,7 @@ namespace VisioForge.Controls.VideoEdit
 				graphMediaSeeking.GetCurrentPosition(out currentPosition);
 				// Turns 100-ns reference time into milliseconds, so 15,000,000 gives 1500. Returns
 				// 0 when there is no seeking interface.
-				return (int) ((double) currentPosition / 10000d);
+				return (int) (currentPosition / 10000d);
 			}
 			return 0;
 		}
@@ -229,7 +229,7 @@ namespace VisioForge.Controls.VideoEdit
 			{
 				long duration;
 				graphMediaSeeking.GetDuration(out duration);
-				long targetPosition = (long) position * (long) 10000;
+				long targetPosition = position * (long) 10000;
 				if (targetPosition < duration)
 				{
 					FilterState filterState;
@@ -240,7 +240,7 @@ namespace VisioForge.Controls.VideoEdit
 					if (filterState == FilterState.Paused)
 					{
 						graphMediaSeeking.SetPositions(targetPosition, AMSeekingSeekingFlags.AbsolutePositioning, 
-							new DsLong((long) 0), AMSeekingSeekingFlags.NoPositioning);
+							new DsLong(0), AMSeekingSeekingFlags.NoPositioning);
 					}
 					// Run is called whether or not the seek happened, so seeking always leaves the
 					// graph running, even if it was paused beforehand.

@@ -147,7 +147,7 @@ namespace VisioForge.Controls.VideoEdit
                     {
                         // For example, a position of 25,000,000 over a duration of 100,000,000
                         // gives 25.
-                        newval = (int)(((double)stream_time / (double)duration) * 100.0);
+                        newval = (int)((stream_time / (double)duration) * 100.0);
                     }
 
                     // In Cut mode the reported value only rises, and a lower reading is never

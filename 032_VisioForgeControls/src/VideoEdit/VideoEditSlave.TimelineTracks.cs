@@ -231,7 +231,7 @@ namespace VisioForge.Controls.VideoEdit
                         param.Name = "Color";
                         param.dispID = 0;
                         param.nValues = 1;
-                        Values[0].v = (long)0xFF000000 + clip.Color.ToArgb();
+                        Values[0].v = 0xFF000000 + clip.Color.ToArgb();
                         Values[0].rt = 0;
                         // A single value at rt 0 with Jump sets the colour from the clip start and
                         // holds it for the whole clip.
@@ -423,7 +423,7 @@ namespace VisioForge.Controls.VideoEdit
                     param.Name = "Color";
                     param.dispID = 0;
                     param.nValues = 1;
-                    Values[0].v = (long)0xFF000000 + clip.Color.ToArgb();
+                    Values[0].v = 0xFF000000 + clip.Color.ToArgb();
                     Values[0].rt = 0;
                     Values[0].dwInterp = Dexterf.Jump;
                     prop.AddProp(param, Values);

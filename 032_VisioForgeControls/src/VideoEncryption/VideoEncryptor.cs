@@ -260,7 +260,7 @@ namespace VideoEncryption
 
             if (tPos > 0)
             {
-                int progress = (int)((double)cPos / (double)tPos * 100.0);
+                int progress = (int)(cPos / (double)tPos * 100.0);
 
                 if (progress > 0)
                 {
