@@ -1258,7 +1258,7 @@ namespace VisioForge.MediaFramework.Classes
 
                                 // The caps struct is reused for every mode; its dwSize is set once
                                 // before the loop.
-                                if ((string)DSHelper.VMR9DeinterlaceModeToStr(deinterlaceCaps.DeinterlaceTechnology) == this.DeinterlaceVMR9Mode.Trim())
+                                if (DSHelper.VMR9DeinterlaceModeToStr(deinterlaceCaps.DeinterlaceTechnology) == this.DeinterlaceVMR9Mode.Trim())
                                 {
                                     // The unchecked cast of -1 is the all-streams value
                                     // (0xFFFFFFFF), so the chosen mode applies to every input
@@ -1442,15 +1442,15 @@ namespace VisioForge.MediaFramework.Classes
                     // A clip wider than the screen fills the width and gets bars above and below;
                     // otherwise it fills the height and gets bars at the sides. For example, a 4:3
                     // clip on 1920x1080 gives width round(4/3*1080) = 1440 and left = 240.
-                    if (((double)clipWidth / (double)clipHeight) > ((double)screenWidth / (double)screenHeight))
+                    if ((clipWidth / (double)clipHeight) > (screenWidth / (double)screenHeight))
                     {
                         calcWidth = screenWidth;
 
-                        calcHeight = (int)Math.Round((double)clipHeight / (double)clipWidth * screenWidth);
+                        calcHeight = (int)Math.Round(clipHeight / (double)clipWidth * screenWidth);
                     }
                     else
                     {
-                        calcWidth = (int)Math.Round((double)clipWidth / (double)clipHeight * screenHeight);
+                        calcWidth = (int)Math.Round(clipWidth / (double)clipHeight * screenHeight);
 
                         calcHeight = screenHeight;
                     }
@@ -1518,15 +1518,15 @@ namespace VisioForge.MediaFramework.Classes
                         return new DsRect(0, 0, screenWidth, screenHeight);
                     }
 
-                    if (((double)videoWidth / (double)videoHeight) > ((double)width / (double)height))
+                    if ((videoWidth / (double)videoHeight) > (width / (double)height))
                     {
                         destWidth = width;
 
-                        destHeight = (int)Math.Round((double)videoHeight / (double)videoWidth * width);
+                        destHeight = (int)Math.Round(videoHeight / (double)videoWidth * width);
                     }
                     else
                     {
-                        destWidth = (int)Math.Round((double)videoWidth / (double)videoHeight * height);
+                        destWidth = (int)Math.Round(videoWidth / (double)videoHeight * height);
 
                         destHeight = height;
                     }

@@ -237,7 +237,7 @@ namespace VisioForge.MediaFramework.Classes
                             continue;
                         }
 
-                        property.SetValue(profile, property.PropertyType == typeof(bool) ? (object)StringToBool(attribute.Value) : attribute.Value);
+                        property.SetValue(profile, property.PropertyType == typeof(bool) ? StringToBool(attribute.Value) : attribute.Value);
                     }
 
                     foreach (var connection in element.Elements())

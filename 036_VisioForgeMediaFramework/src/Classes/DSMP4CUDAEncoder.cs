@@ -1232,7 +1232,7 @@ namespace VisioForge.MediaFramework.Classes
                 return;
             }
 
-            intptr_value = NVVEHelper.GetIntPtr((float)Video_InputWidth / (float)Video_InputHeight);
+            intptr_value = NVVEHelper.GetIntPtr(Video_InputWidth / (float)Video_InputHeight);
             nvveSetting.SetParamValue(NvveParamAspectRatio, intptr_value);
             Marshal.FreeCoTaskMem(intptr_value);
         }

@@ -14,7 +14,7 @@ namespace VisioForge.MediaFramework.Classes
         public void InitVideo(VFSampleGrabberMediaType grabberMediaType)
         {
             this.SetMediaType(grabberMediaType);
-            this.SetMediaType((string)null);
+            this.SetMediaType(null);
         }
 
         /// <summary>After connecting: the frame size and format of the connection, for the buffers handed on.</summary>

@@ -174,7 +174,7 @@ namespace VisioForge.MediaFramework.Classes
                     else
                     {
                         // freq resolution
-                        int j = (int)((_freqTable[k] * (long)_dataLength) / SampleRate);
+                        int j = (int)((_freqTable[k] * _dataLength) / SampleRate);
 
                         // calculate value for band
                         _spectrumMessage[k] = (int)(20 * Math.Log10(_imageF[j] / max));

@@ -345,7 +345,7 @@ public partial class DSVideoCaptureSource : IDisposable
 
             // audio/video pins
             mpeg1audio.wfx = new WaveFormatEx();
-            mpeg1audio.wfx.wFormatTag = (short)0x0050;
+            mpeg1audio.wfx.wFormatTag = 0x0050;
             mpeg1audio.wfx.nChannels = 2;
             mpeg1audio.wfx.nSamplesPerSec = 48000;
             mpeg1audio.wfx.nAvgBytesPerSec = 0;

@@ -275,10 +275,10 @@ namespace VisioForge.MediaFramework.Classes
                 // A pixel rectangle is turned into 0 to 1 mixer coordinates by dividing by this
                 // stream's stored size. For example, Left 160 in a 640-wide stream gives 0.25. The
                 // size must be non-zero, so non-main streams need _streamSizes set beforehand.
-                nr.left = (float)rect.Left / (float)_streamSizes[stream].Width;
-                nr.top = (float)rect.Top / (float)_streamSizes[stream].Height;
-                nr.right = (float)rect.Right / (float)_streamSizes[stream].Width;
-                nr.bottom = (float)rect.Bottom / (float)_streamSizes[stream].Height;
+                nr.left = rect.Left / (float)_streamSizes[stream].Width;
+                nr.top = rect.Top / (float)_streamSizes[stream].Height;
+                nr.right = rect.Right / (float)_streamSizes[stream].Width;
+                nr.bottom = rect.Bottom / (float)_streamSizes[stream].Height;
             }
 
             if (mixer.SetOutputRect(stream, ref nr) != 0)

@@ -106,7 +106,7 @@ namespace VisioForge.MediaFramework.DSP
                             data8[index + c] = (byte)(DSPUtils.Clip8(Math.Round(frame[c] * 128.0)) + 128);
                             break;
                         case 16:
-                            data16[index + c] = (short)DSPUtils.Clip16(Math.Round(frame[c] * 32768.0));
+                            data16[index + c] = DSPUtils.Clip16(Math.Round(frame[c] * 32768.0));
                             break;
                         case 24:
                             data24[index + c] = DSPUtils.Cvt32BitTo24(DSPUtils.Clip24(Math.Round(frame[c] * 8388608.0)));

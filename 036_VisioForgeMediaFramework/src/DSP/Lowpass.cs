@@ -84,7 +84,7 @@ namespace VisioForge.MediaFramework.DSP
 
 			// Splits the buffer into fSampleSize-frame chunks; e.g. 1024 frames of 16-bit stereo
 			// give 4096 bytes.
-			int chunkSize = (int)((long)fSampleSize * (fBits / 8) * fChannels);
+			int chunkSize = (int)(fSampleSize * (fBits / 8) * fChannels);
 			int remaining = bufferSize;
 			while (remaining > 0)
 			{
@@ -129,7 +129,7 @@ namespace VisioForge.MediaFramework.DSP
 
 		private unsafe void DoDSP(nint Buffer, int Size)
 		{
-			int channels = (int)fChannels;
+			int channels = fChannels;
 			int samples = Size / (fBits / 8) / channels;
 
 			switch (fBits)

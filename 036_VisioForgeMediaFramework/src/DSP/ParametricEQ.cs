@@ -164,7 +164,7 @@ namespace VisioForge.MediaFramework.DSP
 
             // Bytes per block, e.g. fSampleSize 512, 16 bits, 2 channels gives 512 * 2 * 2 = 2048
             // bytes.
-            dataOffset = (int)((long)fSampleSize * (fBits / 8) * fChannels);
+            dataOffset = (int)(fSampleSize * (fBits / 8) * fChannels);
             remaining = bufferSize;
 
             while (remaining > 0)

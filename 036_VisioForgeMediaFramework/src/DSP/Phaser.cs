@@ -211,7 +211,7 @@ namespace VisioForge.MediaFramework.DSP
                     if (_time[i] % 20 == 0)
                     {
                         // Raised cosine in 0..1, offset by the start phase.
-                        _LFO1[i] = (float)((1d + Math.Cos((float)_time[i] * fLfoFreq + fStart)) / 2d);
+                        _LFO1[i] = (float)((1d + Math.Cos(_time[i] * fLfoFreq + fStart)) / 2d);
                         // Exponential curve keeps 0..1 but bends it toward 0; an input of 0.5
                         // gives (e² - 1) / (e⁴ - 1) ≈ 0.119.
                         _LFO1[i] = (float)((Math.Exp(_LFO1[i] * 4f) - 1d) / (Math.Exp(4d) - 1d));
@@ -246,7 +246,7 @@ namespace VisioForge.MediaFramework.DSP
                     }
                     else if (this.fBits == 16)
                     {
-                        pcm16[iNum * this.fChannels + i] = (short)DSPUtils.Clip16((double)Math.Round((double)fOut));
+                        pcm16[iNum * this.fChannels + i] = DSPUtils.Clip16((double)Math.Round((double)fOut));
                     }
                     else if (this.fBits == 24)
                     {

@@ -117,7 +117,7 @@ namespace VisioForge.MediaFramework.DSP
             // The buffer is filtered in blocks of fSampleSize frames, and the last block takes
             // whatever bytes remain. For example, fSampleSize 1024 with 16-bit stereo gives 1024 *
             // 2 * 2 = 4096-byte blocks.
-            size = (int)(fSampleSize * (ulong)(fBits / 8) * (ulong)fChannels);
+            size = (int)(fSampleSize * (ulong)(fBits / 8) * fChannels);
 
             int processedBytes = bufferSize;
             while (processedBytes > 0)

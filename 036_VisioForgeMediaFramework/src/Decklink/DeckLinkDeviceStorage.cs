@@ -232,7 +232,7 @@ namespace VisioForge.MediaFramework.Decklink
 					newDisplayMode.GetFrameRate(out length, out fullNumber);
 					// GetFrameRate yields a frame duration and a time scale, so the rate is their
 					// quotient, e.g. 1001 and 30000 give 29.97 fps.
-					decklinkVideoFormat.FrameRate = (double)fullNumber / (double)length;
+					decklinkVideoFormat.FrameRate = fullNumber / (double)length;
 
 					// Detected modes go to the device being queried, or to the last enumerated
 					// device if none is set.

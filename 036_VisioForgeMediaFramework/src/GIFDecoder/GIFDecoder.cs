@@ -117,7 +117,7 @@ namespace VisioForge.MediaFramework.GIFDecoder
 
                 TimeSpan currentDelay;
 
-                double anLength = (double)0;
+                double anLength = 0;
 
                 int currentPos = 0;
 

@@ -74,7 +74,7 @@ namespace VisioForge.MediaFramework.Helpers
                     List<string> mediaTypeNames = new List<string>();
                     for (int i = 0; i < mediaTypes.Count; i++)
                     {
-                        mediaTypeNames.Add((string)GetMediaDescription(mediaTypes, i));
+                        mediaTypeNames.Add(GetMediaDescription(mediaTypes, i));
                     }
 
                     // The name must match a media description exactly, case included.
@@ -279,23 +279,23 @@ namespace VisioForge.MediaFramework.Helpers
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static DsRect GetZoomPos(int srcWidth, int srcHeight, int shiftX, int shiftY, int zoom)
         {
-            double ratio = (double)srcHeight / (double)srcWidth;
+            double ratio = srcHeight / (double)srcWidth;
             // Zoom is the percentage cut from the width, truncated by integer division. For
             // 640x480 at zoom 25, the width is 640 - 160 = 480.
             double width = (double)(srcWidth - zoom * srcWidth / 100);
             // Height follows the source aspect ratio, so in the same example it is 480 * 0.75 =
             // 360.
             double height = width * ratio;
-            double left = ((double)srcWidth - width) / 2.0;
-            double top = ((double)srcHeight - height) / 2.0;
+            double left = (srcWidth - width) / 2.0;
+            double top = (srcHeight - height) / 2.0;
 
             // The rectangle is centred and then shifted without clamping to the source. For
             // 640x480 at zoom 25 with no shift, the result is (80, 60, 560, 420).
-            int x = (int)(left + (double)shiftX);
-            int y = (int)(top + (double)shiftY);
+            int x = (int)(left + shiftX);
+            int y = (int)(top + shiftY);
             // Right and bottom are edge coordinates, not sizes.
-            int right = (int)(width + left + (double)shiftX);
-            int bottom = (int)(height + top + (double)shiftY);
+            int right = (int)(width + left + shiftX);
+            int bottom = (int)(height + top + shiftY);
             return new DsRect(x, y, right, bottom);
         }
 

@@ -495,27 +495,27 @@ namespace VisioForge.MediaFramework.Helpers
                 // the screen width and gets bars above and below. Otherwise the source fills the
                 // height and gets bars at the sides. Equal ratios take the second branch and fill
                 // the screen exactly.
-                if ((double)srcWidth / (double)srcHeight > (double)screenWidth / (double)screenHeight)
+                if (srcWidth / (double)srcHeight > screenWidth / (double)screenHeight)
                 {
-                    aw = (int)screenWidth;
+                    aw = screenWidth;
                     // Example: a 1920x800 source on a 1280x1024 screen has ratio 2.4, which is
                     // above 1.25. The height becomes round(800 / 1920 * 1280) = 533.
-                    ah = (int)Math.Round((double)srcHeight / (double)srcWidth * screenWidth);
+                    ah = (int)Math.Round(srcHeight / (double)srcWidth * screenWidth);
                 }
                 else
                 {
                     // Example: a 640x480 source on a 1920x1080 screen has ratio 1.33, which is
                     // below 1.78. The picture becomes 1440x1080 at (240, 0), with 240-pixel bars
                     // on each side.
-                    aw = (int)System.Math.Round((double)srcWidth / (double)srcHeight * screenHeight);
-                    ah = (int)screenHeight;
+                    aw = (int)System.Math.Round(srcWidth / (double)srcHeight * screenHeight);
+                    ah = screenHeight;
                 }
             }
 
-            int lx = (int)Math.Round(((double)screenWidth / 2.0) - ((double)aw / 2.0));
+            int lx = (int)Math.Round((screenWidth / 2.0) - (aw / 2.0));
             // This centers the picture. In the 1280x1024 example, 512 - 266.5 = 245.5, and
             // Math.Round's default round-half-to-even gives ly = 246.
-            int ly = (int)Math.Round(((double)screenHeight / 2.0) - ((double)ah / 2.0));
+            int ly = (int)Math.Round((screenHeight / 2.0) - (ah / 2.0));
 
             return new Rectangle(lx, ly, aw, ah);
         }

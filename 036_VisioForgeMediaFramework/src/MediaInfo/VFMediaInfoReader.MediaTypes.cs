@@ -79,7 +79,7 @@ namespace VisioForge.MediaFramework.MediaInfo
                             _info.Bitrate = header.BitRate;
                             // The aspect ratio is plain width divided by height. A zero height
                             // gives Infinity or NaN, because double division does not throw.
-                            var AspectRatio = ((double)header.BmiHeader.Width / (double)header.BmiHeader.Height);
+                            var AspectRatio = (header.BmiHeader.Width / (double)header.BmiHeader.Height);
 
                             float w, h;
                             _info.AspectRatioStr = GetAspectFromResolution(header.BmiHeader.Width, header.BmiHeader.Height, out w, out h);
@@ -228,7 +228,7 @@ namespace VisioForge.MediaFramework.MediaInfo
                             _info.FourCC = MediaTypeHelper.GetFOURCC(info.hdr.BmiHeader.Compression);
                             _info.Codec = EvalFourCC(MediaTypeHelper.GetFOURCC(info.hdr.BmiHeader.Compression));
                             _info.Bitrate = info.hdr.BitRate;
-                            var AspectRatio = ((double)info.hdr.BmiHeader.Width / (double)info.hdr.BmiHeader.Height);
+                            var AspectRatio = (info.hdr.BmiHeader.Width / (double)info.hdr.BmiHeader.Height);
 
                             float w1, h1;
                             _info.AspectRatioStr = GetAspectFromResolution(info.hdr.BmiHeader.Width, info.hdr.BmiHeader.Height, out w1, out h1);

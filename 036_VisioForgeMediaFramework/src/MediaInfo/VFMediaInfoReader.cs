@@ -111,13 +111,13 @@ namespace VisioForge.MediaFramework.MediaInfo
         /// The bitrate is narrowed to int with a plain cast, so a value above int.MaxValue wraps
         /// around instead of throwing.
         /// </summary>
-        public int Audio_Bitrate(int streamIndex) => (int)_audioStreams[streamIndex].Bitrate;
+        public int Audio_Bitrate(int streamIndex) => _audioStreams[streamIndex].Bitrate;
         public byte Audio_BPS(int streamIndex) => _audioStreams[streamIndex].BPS;
         /// <summary>
         /// The channel count is cut down to a byte, so a count above 255 keeps only its low eight
         /// bits.
         /// </summary>
-        public byte Audio_Channels(int streamIndex) => (byte)_audioStreams[streamIndex].Channels;
+        public byte Audio_Channels(int streamIndex) => _audioStreams[streamIndex].Channels;
         public string Audio_Codec(int streamIndex) => _audioStreams[streamIndex].Codec;
         public string Audio_CodecInfo(int streamIndex) => _audioStreams[streamIndex].CodecInfo;
         public string Audio_Duration(int streamIndex) => _audioStreams[streamIndex].Duration;
