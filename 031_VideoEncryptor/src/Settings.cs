@@ -52,12 +52,12 @@ namespace VideoEncryptor
         foreach (FieldInfo fieldInfo in fields)
         {
           serializationObj[num, 0] = fieldInfo.Name;
-          serializationObj[num, 1] = fieldInfo.GetValue((object) null);
+          serializationObj[num, 1] = fieldInfo.GetValue(null);
           ++num;
         }
         // FileMode.Create truncates an existing file.
         Stream serializationStream = File.Open(filename, FileMode.Create);
-        new SoapFormatter().Serialize(serializationStream, (object) serializationObj);
+        new SoapFormatter().Serialize(serializationStream, serializationObj);
         serializationStream.Close();
         return true;
       }
@@ -94,7 +94,7 @@ namespace VideoEncryptor
           // A row whose name differs from the field at that position is skipped, and that field
           // keeps its current value.
           if (fieldInfo.Name == objArray[index, 0] as string)
-            fieldInfo.SetValue((object) null, objArray[index, 1]);
+            fieldInfo.SetValue(null, objArray[index, 1]);
           ++index;
         }
         return true;

@@ -199,12 +199,12 @@ namespace VP16
                 // screen pixels. A square slide uses the height branch.
                 if (dLeftShow > dTopShow)
                 {
-                    dFactor = (double)VideoPointScreen(ssw).Width / dLeftShow;
+                    dFactor = VideoPointScreen(ssw).Width / dLeftShow;
                     modFunctions.LogMessageToFile("Screen info2: " + Conversions.ToString(VideoPointScreen(ssw).Width) + " " + Conversions.ToString(dLeftShow) + " " + Conversions.ToString(dFactor));
                 }
                 else
                 {
-                    dFactor = (double)VideoPointScreen(ssw).Height / dTopShow;
+                    dFactor = VideoPointScreen(ssw).Height / dTopShow;
                     modFunctions.LogMessageToFile("Screen info3: " + Conversions.ToString(VideoPointScreen(ssw).Height) + " " + Conversions.ToString(dTopShow) + " " + Conversions.ToString(dFactor));
                 }
 
@@ -283,7 +283,7 @@ namespace VP16
                         // In the landscape branch the margin is the screen height left over after
                         // scaling, halved, above the slide. For a 960x540 slide on a 1920x1080 screen,
                         // the factor is 2 and the margin is (1080 - 540*2)/2 = 0.
-                        v.factorTop = ((double)VideoPointScreen(ssw).Height - dTopShow * dFactor) / 2;
+                        v.factorTop = (VideoPointScreen(ssw).Height - dTopShow * dFactor) / 2;
                         modFunctions.LogMessageToFile("Screen info4: " + Conversions.ToString(v.factor) + " " + Conversions.ToString(v.factorTop));
                     }
                     else
@@ -292,7 +292,7 @@ namespace VP16
                         // In the portrait branch the margin is the screen width left over, halved.
                         // For a 540x720 slide on 1920x1080, the factor is 1080/720 = 1.5 and the
                         // margin is (1920 - 540*1.5)/2 = 555.
-                        v.factorLeft = ((double)VideoPointScreen(ssw).Width - dLeftShow * dFactor) / 2;
+                        v.factorLeft = (VideoPointScreen(ssw).Width - dLeftShow * dFactor) / 2;
                         modFunctions.LogMessageToFile("Screen info5: " + Conversions.ToString(v.factor) + " " + Conversions.ToString(v.factorLeft));
                     }
 
@@ -651,8 +651,8 @@ namespace VP16
                     // 100 pt, factor 2, margin 0 and a monitor starting at 1920 give 2120. The
                     // checked casts throw on overflow, which the catch below reports in a message
                     // box.
-                    f.Left = checked((int)Math.Round((double)StartingPositionScreenLeft + (factorLeft + (double)(float)shape.Left * factor)));
-                    f.Top = checked((int)Math.Round((double)StartingPositionScreenTop + (factorTop + (double)(float)shape.Top * factor)));
+                    f.Left = checked((int)Math.Round(StartingPositionScreenLeft + (factorLeft + (double)(float)shape.Left * factor)));
+                    f.Top = checked((int)Math.Round(StartingPositionScreenTop + (factorTop + (double)(float)shape.Top * factor)));
                     f.Width = checked((int)Math.Round((double)(float)shape.Width * factor));
                     f.Height = checked((int)Math.Round((double)(float)shape.Height * factor));
 

@@ -391,7 +391,7 @@ namespace DevExpress.XtraEditors
         public DateTime DateTime { get { return Value; } set { EditValue = value; } }
         public object EditValue
         {
-            get { return isNull ? null : (object)Value; }
+            get { return isNull ? null : Value; }
             set
             {
                 if (value == null || value == DBNull.Value) { isNull = true; return; }

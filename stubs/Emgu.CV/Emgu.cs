@@ -63,7 +63,7 @@ namespace Emgu.CV
             using (var ps = new EncoderParameters(1))
             using (var ms = new MemoryStream())
             {
-                ps.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)Math.Max(0, Math.Min(100, quality)));
+                ps.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, Math.Max(0, Math.Min(100, quality)));
                 Bitmap.Save(ms, codec, ps);
                 return ms.ToArray();
             }

@@ -335,7 +335,7 @@ namespace WA
 		{
 			// Reset for each song, so page numbering restarts at 1.
 			currentPage = 0;
-			float y = (float) 0;
+			float y = 0;
 			UpdateLyrics(row);
 
 			// Generate the first page and setup the page height

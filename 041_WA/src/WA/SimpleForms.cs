@@ -427,7 +427,7 @@ namespace WA
 						continue;
 					string value = values[k].Replace("\\n", "\r\n").Replace("\\\\", "\\");
 					DataColumn column = table.Columns[names[k]];
-					row[column] = column.DataType == typeof(Guid) ? (object)new Guid(value) : Convert.ChangeType(value, column.DataType);
+					row[column] = column.DataType == typeof(Guid) ? new Guid(value) : Convert.ChangeType(value, column.DataType);
 				}
 				if (table.Columns.Contains("SongID") && row["SongID"] == DBNull.Value)
 					row["SongID"] = Guid.NewGuid();

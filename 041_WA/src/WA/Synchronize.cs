@@ -661,7 +661,7 @@ namespace WA
                 RecordCount++;
                 // Progress is a percentage, e.g. row 25 of 200 gives 12. An empty table never
                 // enters the loop, so the division by zero count does not happen.
-                progressBarControl.Position = (int)((float)RecordCount / (float)totalRecords * 100);
+                progressBarControl.Position = (int)(RecordCount / (float)totalRecords * 100);
                 // Keeps the form repainting during the long copy loop on the UI thread.
                 Application.DoEvents();
 

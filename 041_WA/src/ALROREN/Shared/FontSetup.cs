@@ -91,7 +91,7 @@ namespace ALROREN.Shared {
       ini.SetValue(groupName, PN + "Size", Font.Size);
       ini.SetValue(groupName, PN + "FontStyle", (int) Font.Style);
       ini.SetValue(groupName, PN + "Color", Color.ToArgb());
-      ini.SetValue(groupName, PN + "Charset", (int) Charset);
+      ini.SetValue(groupName, PN + "Charset", Charset);
       ini.RemoveKey(groupName, PN + "Bold");
       ini.RemoveKey(groupName, PN + "Italic");
       ini.RemoveKey(groupName, PN + "Underline");
