@@ -175,8 +175,8 @@ namespace VisioForge.Controls.VideoCapture
 			IEnumMoniker enumMoniker = null;
 			// The arrays hold type/subtype pairs, so the counts passed to EnumMatchingFilters are
 			// half the number of filled slots, e.g. 3 input pairs in 6 slots.
-			Guid[] flagsHlp1 = new Guid[20];
-			Guid[] flagsHlp2 = new Guid[6];
+			Guid[] inputTypes = new Guid[20];
+			Guid[] outputTypes = new Guid[6];
 			IntPtr fetchedCountPtr = IntPtr.Zero;
 			IMoniker[] rgelt = new IMoniker[1];
 			o.Clear();
@@ -184,105 +184,105 @@ namespace VisioForge.Controls.VideoCapture
 			switch (e)
 			{
 				case VFSpecialFilterType.VIDEOMPEG2:
-					flagsHlp1[0] = MediaType.Video;
-					flagsHlp1[1] = MediaSubType.MPEG1Payload;
-					flagsHlp1[2] = MediaType.Video;
-					flagsHlp1[3] = MediaSubType.Mpeg2Video;
-					flagsHlp1[4] = MediaType.Video;
-					flagsHlp1[5] = MediaSubType.MPEG1Video;
-					flagsHlp2[0] = MediaType.Stream;
-					flagsHlp2[1] = MediaSubType.Mpeg2Transport;
-					flagsHlp2[2] = MediaType.Stream;
-					flagsHlp2[3] = MediaSubType.Mpeg2Program;
+					inputTypes[0] = MediaType.Video;
+					inputTypes[1] = MediaSubType.MPEG1Payload;
+					inputTypes[2] = MediaType.Video;
+					inputTypes[3] = MediaSubType.Mpeg2Video;
+					inputTypes[4] = MediaType.Video;
+					inputTypes[5] = MediaSubType.MPEG1Video;
+					outputTypes[0] = MediaType.Stream;
+					outputTypes[1] = MediaSubType.Mpeg2Transport;
+					outputTypes[2] = MediaType.Stream;
+					outputTypes[3] = MediaSubType.Mpeg2Program;
 					// Merit.DoNotUse as the minimum admits filters of any merit, including those
 					// never picked by automatic graph building.
-					filterMapper2.EnumMatchingFilters(out enumMoniker, 0, true, Merit.DoNotUse, true, 3, flagsHlp1, (RegPinMedium) null, DsGuid.Empty, false, true, 2, flagsHlp2, (RegPinMedium) null, DsGuid.Empty);
+					filterMapper2.EnumMatchingFilters(out enumMoniker, 0, true, Merit.DoNotUse, true, 3, inputTypes, (RegPinMedium) null, DsGuid.Empty, false, true, 2, outputTypes, (RegPinMedium) null, DsGuid.Empty);
 					break;
 				case VFSpecialFilterType.STREAMMPEG2:
-					flagsHlp1[0] = MediaType.Stream;
-					flagsHlp1[1] = MediaSubType.Mpeg2Transport;
-					flagsHlp1[2] = MediaType.Stream;
-					flagsHlp1[3] = MediaSubType.Mpeg2Program;
-					flagsHlp2[0] = MediaType.Video;
-					flagsHlp2[1] = MediaSubType.MPEG1Payload;
-					flagsHlp2[2] = MediaType.Video;
-					flagsHlp2[3] = MediaSubType.Mpeg2Video;
-					flagsHlp2[4] = MediaType.Video;
-					flagsHlp2[5] = MediaSubType.MPEG1Video;
-					// This case passes no output types, so flagsHlp2 is filled but not used and
+					inputTypes[0] = MediaType.Stream;
+					inputTypes[1] = MediaSubType.Mpeg2Transport;
+					inputTypes[2] = MediaType.Stream;
+					inputTypes[3] = MediaSubType.Mpeg2Program;
+					outputTypes[0] = MediaType.Video;
+					outputTypes[1] = MediaSubType.MPEG1Payload;
+					outputTypes[2] = MediaType.Video;
+					outputTypes[3] = MediaSubType.Mpeg2Video;
+					outputTypes[4] = MediaType.Video;
+					outputTypes[5] = MediaSubType.MPEG1Video;
+					// This case passes no output types, so outputTypes is filled but not used and
 					// matching goes by input types only.
-					filterMapper2.EnumMatchingFilters(out enumMoniker, 0, true, Merit.DoNotUse, true, 2, flagsHlp1, (RegPinMedium) null, DsGuid.Empty, false, true, 0, (Guid[]) null, (RegPinMedium) null, DsGuid.Empty);
+					filterMapper2.EnumMatchingFilters(out enumMoniker, 0, true, Merit.DoNotUse, true, 2, inputTypes, (RegPinMedium) null, DsGuid.Empty, false, true, 0, (Guid[]) null, (RegPinMedium) null, DsGuid.Empty);
 					break;
 				case VFSpecialFilterType.VIDEOMPEG1:
-					flagsHlp1[0] = MediaType.Video;
-					flagsHlp1[1] = MediaSubType.MPEG1Payload;
-					flagsHlp1[2] = MediaType.Video;
-					flagsHlp1[3] = MediaSubType.Mpeg2Video;
-					flagsHlp1[4] = MediaType.Video;
-					flagsHlp1[5] = MediaSubType.MPEG1Video;
-					flagsHlp2[0] = MediaType.Video;
-					flagsHlp2[1] = Guid.Empty;
-					filterMapper2.EnumMatchingFilters(out enumMoniker, 0, true, Merit.DoNotUse, true, 3, flagsHlp1, (RegPinMedium) null, DsGuid.Empty, false, true, 1, flagsHlp2, (RegPinMedium) null, DsGuid.Empty);
+					inputTypes[0] = MediaType.Video;
+					inputTypes[1] = MediaSubType.MPEG1Payload;
+					inputTypes[2] = MediaType.Video;
+					inputTypes[3] = MediaSubType.Mpeg2Video;
+					inputTypes[4] = MediaType.Video;
+					inputTypes[5] = MediaSubType.MPEG1Video;
+					outputTypes[0] = MediaType.Video;
+					outputTypes[1] = Guid.Empty;
+					filterMapper2.EnumMatchingFilters(out enumMoniker, 0, true, Merit.DoNotUse, true, 3, inputTypes, (RegPinMedium) null, DsGuid.Empty, false, true, 1, outputTypes, (RegPinMedium) null, DsGuid.Empty);
 					break;
 				case VFSpecialFilterType.AUDIOMPEG1:
-					flagsHlp1[0] = MediaType.Audio;
-					flagsHlp1[1] = MediaSubType.DolbyAC3;
-					flagsHlp1[2] = MediaType.Audio;
-					flagsHlp1[3] = MediaSubType.MPEG1AudioPayload;
-					flagsHlp1[4] = MediaType.Audio;
-					flagsHlp1[5] = MediaSubType.MPEG1Audio;
-					flagsHlp1[6] = MediaType.Audio;
-					flagsHlp1[7] = MediaSubType.Mpeg2Audio;
-					flagsHlp1[8] = MediaType.Audio;
-					flagsHlp1[9] = MediaSubType.MPEG1Packet;
-					flagsHlp1[10] = MediaType.Audio;
-					flagsHlp1[11] = MediaSubType.MPEG1Payload;
-					flagsHlp1[12] = MediaType.Audio;
-					flagsHlp1[13] = new Guid("e06d8032-db46-11cf-b4d1-00805f6cbbea");
-					flagsHlp1[14] = new Guid("e06d8020-db46-11cf-b4d1-00805f6cbbea");
-					flagsHlp1[15] = MediaSubType.DolbyAC3;
-					flagsHlp1[16] = new Guid("e06d8020-db46-11cf-b4d1-00805f6cbbea");
-					flagsHlp1[17] = new Guid("e06d8032-db46-11cf-b4d1-00805f6cbbea");
-					flagsHlp1[18] = new Guid("e06d8020-db46-11cf-b4d1-00805f6cbbea");
-					flagsHlp1[19] = MediaSubType.Mpeg2Audio;
-					flagsHlp2[0] = MediaType.Audio;
-					flagsHlp2[1] = MediaSubType.PCM;
-					// Ten pairs are passed, which covers all 20 slots of flagsHlp1.
-					filterMapper2.EnumMatchingFilters(out enumMoniker, 0, true, Merit.DoNotUse, true, 10, flagsHlp1, (RegPinMedium) null, DsGuid.Empty, false, true, 1, flagsHlp2, (RegPinMedium) null, DsGuid.Empty);
+					inputTypes[0] = MediaType.Audio;
+					inputTypes[1] = MediaSubType.DolbyAC3;
+					inputTypes[2] = MediaType.Audio;
+					inputTypes[3] = MediaSubType.MPEG1AudioPayload;
+					inputTypes[4] = MediaType.Audio;
+					inputTypes[5] = MediaSubType.MPEG1Audio;
+					inputTypes[6] = MediaType.Audio;
+					inputTypes[7] = MediaSubType.Mpeg2Audio;
+					inputTypes[8] = MediaType.Audio;
+					inputTypes[9] = MediaSubType.MPEG1Packet;
+					inputTypes[10] = MediaType.Audio;
+					inputTypes[11] = MediaSubType.MPEG1Payload;
+					inputTypes[12] = MediaType.Audio;
+					inputTypes[13] = new Guid("e06d8032-db46-11cf-b4d1-00805f6cbbea");
+					inputTypes[14] = new Guid("e06d8020-db46-11cf-b4d1-00805f6cbbea");
+					inputTypes[15] = MediaSubType.DolbyAC3;
+					inputTypes[16] = new Guid("e06d8020-db46-11cf-b4d1-00805f6cbbea");
+					inputTypes[17] = new Guid("e06d8032-db46-11cf-b4d1-00805f6cbbea");
+					inputTypes[18] = new Guid("e06d8020-db46-11cf-b4d1-00805f6cbbea");
+					inputTypes[19] = MediaSubType.Mpeg2Audio;
+					outputTypes[0] = MediaType.Audio;
+					outputTypes[1] = MediaSubType.PCM;
+					// Ten pairs are passed, which covers all 20 slots of inputTypes.
+					filterMapper2.EnumMatchingFilters(out enumMoniker, 0, true, Merit.DoNotUse, true, 10, inputTypes, (RegPinMedium) null, DsGuid.Empty, false, true, 1, outputTypes, (RegPinMedium) null, DsGuid.Empty);
 					break;
 				case VFSpecialFilterType.SPDIF:
-					flagsHlp2[0] = MediaType.Stream;
+					outputTypes[0] = MediaType.Stream;
 					// A Guid.Empty subtype matches any subtype of the major type.
-					flagsHlp2[1] = Guid.Empty;
-					filterMapper2.EnumMatchingFilters(out enumMoniker, 0, true, Merit.DoNotUse, true, 0, (Guid[]) null, (RegPinMedium) null, DsGuid.Empty, false, true, 1, flagsHlp2, (RegPinMedium) null, DsGuid.Empty);
+					outputTypes[1] = Guid.Empty;
+					filterMapper2.EnumMatchingFilters(out enumMoniker, 0, true, Merit.DoNotUse, true, 0, (Guid[]) null, (RegPinMedium) null, DsGuid.Empty, false, true, 1, outputTypes, (RegPinMedium) null, DsGuid.Empty);
 					break;
 				case VFSpecialFilterType.PCM:
-					flagsHlp1[0] = MediaType.Audio;
-					flagsHlp1[1] = MediaSubType.PCM;
-					flagsHlp2[0] = MediaType.Audio;
-					flagsHlp2[1] = Guid.Empty;
-					filterMapper2.EnumMatchingFilters(out enumMoniker, 0, true, Merit.DoNotUse, true, 1, flagsHlp1, (RegPinMedium) null, DsGuid.Empty, false, true, 1, flagsHlp2, (RegPinMedium) null, DsGuid.Empty);
+					inputTypes[0] = MediaType.Audio;
+					inputTypes[1] = MediaSubType.PCM;
+					outputTypes[0] = MediaType.Audio;
+					outputTypes[1] = Guid.Empty;
+					filterMapper2.EnumMatchingFilters(out enumMoniker, 0, true, Merit.DoNotUse, true, 1, inputTypes, (RegPinMedium) null, DsGuid.Empty, false, true, 1, outputTypes, (RegPinMedium) null, DsGuid.Empty);
 					break;
 				case VFSpecialFilterType.VIDEOVMR9REN:
-					flagsHlp1[0] = MediaType.Video;
-					flagsHlp1[1] = MediaSubType.RGB24;
-					flagsHlp1[2] = MediaType.Video;
-					flagsHlp1[3] = MediaSubType.RGB32;
-					flagsHlp1[4] = MediaType.Video;
-					flagsHlp1[5] = MediaSubType.YUYV;
-					flagsHlp1[6] = MediaType.Video;
-					flagsHlp1[7] = MediaSubType.YUY2;
-					flagsHlp1[8] = MediaType.Video;
-					flagsHlp1[9] = MediaSubType.IYUV;
-					flagsHlp1[10] = MediaType.Video;
-					flagsHlp1[11] = MediaSubType.RGB555;
-					flagsHlp1[12] = MediaType.Video;
-					flagsHlp1[13] = MediaSubType.Y41P;
-					flagsHlp1[14] = MediaType.Video;
-					flagsHlp1[15] = MediaSubType.Y411;
-					flagsHlp2[0] = MediaType.Video;
-					flagsHlp2[1] = Guid.Empty;
-					filterMapper2.EnumMatchingFilters(out enumMoniker, 0, true, Merit.DoNotUse, true, 8, flagsHlp1, (RegPinMedium) null, DsGuid.Empty, false, true, 1, flagsHlp2, (RegPinMedium) null, DsGuid.Empty);
+					inputTypes[0] = MediaType.Video;
+					inputTypes[1] = MediaSubType.RGB24;
+					inputTypes[2] = MediaType.Video;
+					inputTypes[3] = MediaSubType.RGB32;
+					inputTypes[4] = MediaType.Video;
+					inputTypes[5] = MediaSubType.YUYV;
+					inputTypes[6] = MediaType.Video;
+					inputTypes[7] = MediaSubType.YUY2;
+					inputTypes[8] = MediaType.Video;
+					inputTypes[9] = MediaSubType.IYUV;
+					inputTypes[10] = MediaType.Video;
+					inputTypes[11] = MediaSubType.RGB555;
+					inputTypes[12] = MediaType.Video;
+					inputTypes[13] = MediaSubType.Y41P;
+					inputTypes[14] = MediaType.Video;
+					inputTypes[15] = MediaSubType.Y411;
+					outputTypes[0] = MediaType.Video;
+					outputTypes[1] = Guid.Empty;
+					filterMapper2.EnumMatchingFilters(out enumMoniker, 0, true, Merit.DoNotUse, true, 8, inputTypes, (RegPinMedium) null, DsGuid.Empty, false, true, 1, outputTypes, (RegPinMedium) null, DsGuid.Empty);
 					break;
 			}
 			// An unknown e leaves enumMoniker null, so o stays empty.
