@@ -241,7 +241,7 @@ namespace VisioForge.MediaPlayer
 
         public event EventHandler<EventArgs> WPFPropertiesChanged
         {
-            // Handlers attached here go onto WPFPropertiesChangedHandlers, so they run whenever WPFPropertiesChangedHandlers is raised.
+            // Handlers attached here go onto WPFPropertiesChangedHandlers, so they run whenever it is raised.
             add { this.WPFPropertiesChangedHandlers += value; }
             remove { this.WPFPropertiesChangedHandlers -= value; }
         }
