@@ -40,16 +40,14 @@ namespace Falcon.Core.Providers
 
             public void Handle(StartUserOperation args)
             {
-                // The previous operation is cleared first, which disposes it and may drop
-                // temporary items, before its exit settings are read below.
+                // The previous operation's exit setting is read before the clear, which disposes
+                // it, may drop temporary items and leaves the empty placeholder as current.
+                bool keepPendingOnExit = _currentUserOperation.KeepPendingOnExit();
                 _currentUserOperation.ClearUserOperation();
                 IUserOperation userOperation = args.GenerateOperation();
                 userOperation.Arguments = args.Arguments;
 
-                // This check runs after the clear, when CurrentOperation is already the empty
-                // placeholder, so KeepPendingOnExit reports the placeholder's setting, not the
-                // previous operation's.
-                if (!userOperation.KeepPendingPoints && !_currentUserOperation.KeepPendingOnExit())
+                if (!userOperation.KeepPendingPoints && !keepPendingOnExit)
                 {
                     _currentPageManager.ClearPendingPoints();
                 }
