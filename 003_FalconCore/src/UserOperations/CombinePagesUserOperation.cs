@@ -209,7 +209,7 @@ namespace Falcon.Core.UserOperations
                                     (CADPoint)origDetails.FloorPoint.RepositionEntity(tranform),
                                     (CADPoint)origDetails.CeilingPoint.RepositionEntity(tranform));
                                 }
-                                
+                                _manageCurrentPage.AddAdditionalDetails(ORDDetails.DETAILS_KEY, newDetails);
                             }
                             
 
