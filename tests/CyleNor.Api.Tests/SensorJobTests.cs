@@ -19,6 +19,7 @@ namespace CyleNor.Api.Tests
             Connect();
             Assert.Equal(SensorState.Ready, Sensor.SensorData.State);
             Assert.Equal(4711, Sensor.SensorData.SerialNumber);
+            Assert.Equal(6, Sensor.SensorData.WlanChannelNumber);
             Assert.Equal("0", Sim.GetValue(41));   // the init switched motor polling off
             Assert.True(Sim.EventChannelConnected);
 

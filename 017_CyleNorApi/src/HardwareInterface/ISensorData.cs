@@ -92,6 +92,11 @@ namespace CyleNor.Api.HardwareInterface
         /// </summary>
         int EquipmentNumber { get; }
 
+        /// <summary>
+        /// Radio channel number.
+        /// </summary>
+        int WlanChannelNumber { get; }
+
         SensorDirection SensorDirection { get; }
 
         double OperatingHours { get; }

@@ -89,7 +89,8 @@ namespace CyleNor.Api.SystemInterface
                         {
                         case EDataIdentifier.WlanChannel:
                         {
-                            var lChannelNumber = (int)lResponse.Result;
+                            lIface.AccessibleSensorData.WlanChannelNumber =
+                                (int)lResponse.Result;
 
                             break;
                         }

@@ -139,6 +139,17 @@ namespace CyleNor.Api.SystemInterface
       }
     }
 
+    private int _WlanChannelNumber;
+    public int WlanChannelNumber
+    {
+      get { return _WlanChannelNumber; }
+      set
+      {
+        _WlanChannelNumber = value;
+        Notify();
+      }
+    }
+
     private double _OperatingHours;
     public double OperatingHours
     {
@@ -236,6 +247,7 @@ namespace CyleNor.Api.SystemInterface
       _BatteryState = new SensorBatteryState(0, Int32.MinValue);
       _SerialNumber = -1;
       _EquipmentNumber = -1;
+      _WlanChannelNumber = -1;
       _OperatingHours = Double.NaN;
       // New axis objects replace the old ones; any IAxisData reference taken earlier from AxisData
       // keeps pointing at the previous instance. Their NaN angles flow into Face and
