@@ -67,5 +67,17 @@ namespace CyleNor.Api.Tests
             Assert.IsType<ExceptionTimeout>(e.InnerException);
             Assert.Equal(SensorState.Disconnected, Sensor.SensorData.State);
         }
+
+        [Fact]
+        public void SilentSensorTimesOutOnImageBrightness()
+        {
+            Connect();
+            SystemSettings.TcpTimeout = 300;
+            Sim.Silent = true;
+
+            var e = Assert.Throws<ExceptionCleanupInitialize>(() => Wait(Sensor.SetImageBrightness(ImageBrightness.High)));
+            Assert.IsType<ExceptionTimeout>(e.InnerException);
+            Assert.Equal(SensorState.Disconnected, Sensor.SensorData.State);
+        }
     }
 }

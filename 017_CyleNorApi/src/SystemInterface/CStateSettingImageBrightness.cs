@@ -38,13 +38,11 @@ namespace CyleNor.Api.SystemInterface
 		{
 			CSensorImplementation lCSensor = (CSensorImplementation)p_Context;
 			CActionSetImageBrightness lActionSetImageBrightness = (CActionSetImageBrightness)p_Context.GetAction(SensorAction.SetImageBrightness);
-			// Waits without a timeout or channel-closed interrupt, unlike the mode-setting states,
-			// so it can block until the reply arrives.
 			SyncObject<Message> lServerSyncObj = (SyncObject<Message>)lActionSetImageBrightness.GetServerSyncObj();
 			CCommandSensor lCommandSensor = (CCommandSensor)p_Context.GetCurrentCommandContext();
 
 			// Wait for server request done
-			EInterruptReason lInterruptReason = p_Context.WaitOnActionDone(lServerSyncObj);
+			EInterruptReason lInterruptReason = p_Context.WaitOnActionDone(lServerSyncObj, CInterrupts.COMMAND_CHANNEL_CLOSED, lCSensor.TcpTimeout);
 
 			// normal wake up because of action done
 			if (lInterruptReason == EInterruptReason.LifeSignal)
@@ -69,8 +67,16 @@ namespace CyleNor.Api.SystemInterface
 				// Done releases the shared action before the state change so the next request can
 				// reuse it.
 				lActionSetImageBrightness.Done();
-				// Any wake-up reason other than LifeSignal leaves the state unchanged here.
 				p_Context.ChangeState(CStateReady.Instance);
+			}
+			else if (lInterruptReason == EInterruptReason.Timeout)
+			{
+				lCSensor.Logger.Error(string.Format("image brightness {0} timed out after {1}ms",
+					lActionSetImageBrightness.ImageBrightness.ToString(), lCSensor.TcpTimeout));
+				lActionSetImageBrightness.Done();
+				// Aborted so a late reply cannot be matched to the next request.
+				lCSensor.CommandInterpreter.Abort();
+				throw new ExceptionCleanupInitialize(new ExceptionTimeout());
 			}
 		}
 	}
