@@ -289,7 +289,6 @@ namespace VisioForge.Controls.MediaPlayer
                     if (mediaFilter != null)
                     {
                         SetSyncSource(mediaFilter, null);
-                        ReleaseComObject(mediaFilter);
                         mediaFilter = null;
                     }
                 }
