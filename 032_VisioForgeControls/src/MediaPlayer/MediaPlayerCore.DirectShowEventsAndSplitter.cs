@@ -308,10 +308,11 @@ namespace VisioForge.Controls.MediaPlayer
                 #region DVD parental level
                 case EventCode.DvdParentalLevelChange:
                     // Accept is the default, so with no subscriber the parental level change goes
-                    // through. A handler can refuse it by setting the ref flag to false.
+                    // through. A handler can refuse it by setting Accept to false.
                     bool accept = true;
-                    OnDVDParentalLevelChanged?.Invoke(this, new DVDParentalLevelChangedEventArgs(ref accept));
-                    dvdNavigatorControl.AcceptParentalLevelChange(accept);
+                    var parentalLevelArgs = new DVDParentalLevelChangedEventArgs(ref accept);
+                    OnDVDParentalLevelChanged?.Invoke(this, parentalLevelArgs);
+                    dvdNavigatorControl.AcceptParentalLevelChange(parentalLevelArgs.Accept);
                     break;
                 #endregion
                 #region DVD current time

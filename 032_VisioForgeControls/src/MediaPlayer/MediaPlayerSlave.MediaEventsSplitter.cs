@@ -297,9 +297,10 @@ namespace VisioForge.Controls.MediaPlayer
                         bool continuePlaying = true;
 
                         // raise an event and return the value from user
-                        this._onDVDParentalLevelChanged(this, new DVDParentalLevelChangedEventArgs(ref continuePlaying));
+                        var parentalLevelArgs = new DVDParentalLevelChangedEventArgs(ref continuePlaying);
+                        this._onDVDParentalLevelChanged(this, parentalLevelArgs);
 
-                        this._dvdControl.AcceptParentalLevelChange(continuePlaying);
+                        this._dvdControl.AcceptParentalLevelChange(parentalLevelArgs.Accept);
                     }
                     else
                     {
