@@ -273,8 +273,9 @@ namespace VideoEncryption
 
         /// <summary>
         /// Builds source, encryptor and file writer into one graph and runs it. Returns false only
-        /// when the encryptor cannot be created or the key file is missing. With waitForCompletion
-        /// it blocks, frees the graph and raises OnComplete before returning.
+        /// when the encryptor cannot be created, the string key is empty or the key file is
+        /// missing. With waitForCompletion it blocks, frees the graph and raises OnComplete before
+        /// returning.
         /// </summary>
         public bool StartEncryption(List<string> sourceFiles, string outputFile, VFEncryptionKeyType keyType, object key, bool useEncryptorV9,
             string licenseKey = null, bool waitForCompletion = false, string debugDirectory = null, Guid customSourceFilter = default(Guid))
@@ -324,12 +325,12 @@ namespace VideoEncryption
                     case VFEncryptionKeyType.String:
                         {
                             string text = key.ToString();
-                            // An empty or null-text password is replaced by a fixed fallback,
-                            // which is logged, rather than failing.
+                            // An empty or null-text password fails the encryption, as a missing
+                            // key file does.
                             if (string.IsNullOrEmpty(text))
                             {
-                                Logger?.Error("Encryption error not set! 123 will be used!");
-                                text = "123";
+                                Logger?.Error("Encryption key not set.");
+                                return false;
                             }
 
                             IntPtr ptr = Marshal.StringToCoTaskMemUni(text);
