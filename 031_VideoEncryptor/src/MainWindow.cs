@@ -293,6 +293,8 @@ namespace VideoEncryptor
 
         private void pnAdvancedView_OnStopButton(object sender, EventArgs eventArgs)
         {
+            // The queue is emptied first, so the stop ends it rather than starting the next file.
+            sourceFiles.Clear();
             EngineStop();
         }
 
