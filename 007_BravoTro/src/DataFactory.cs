@@ -434,6 +434,7 @@ namespace BravoTro
         {
             rlock = true;
             byte[] packet = null;
+            var from = new IPEndPoint(IPAddress.Any, 0);
             if (disposing == true)
                 return;
 
@@ -442,7 +443,9 @@ namespace BravoTro
                 while (!(xsocket.Available == 0))
                 {
                     lastupdated = DateAndTime.Now;
-                    packet = xsocket.Receive(ref rendPoint);
+                    packet = xsocket.Receive(ref from);
+                    if (string.Equals(rendPoint.Address.ToString(), "0.0.0.0"))
+                        rendPoint = from;
                     if (isstatuspacket(packet))
                         receivestats(packet);
                     else if (ismissingfrags(packet))

@@ -224,6 +224,7 @@ namespace BravoTro
         private void Receive_packets()
         {
             byte[] z = null;
+            var from = new IPEndPoint(IPAddress.Any, 0);
             while (true)
             {
                 if (disposing)
@@ -237,9 +238,11 @@ namespace BravoTro
                         {
                             if (xsocket.Available != 0)
                             {
-                                // The sender's address is written into rendPoint, so later sends
-                                // go to whoever sent last.
-                                z = xsocket.Receive(ref rendPoint);
+                                // The sender's address fills in rendPoint only while no remote end
+                                // is set; a configured remote end stays the send target.
+                                z = xsocket.Receive(ref from);
+                                if (rendPoint.Address.Equals(IPAddress.Any))
+                                    rendPoint = from;
                                 newfactory.addpacket(z);
                             }
                         }

@@ -109,6 +109,36 @@ namespace BravoTro.Tests
         }
 
         [Fact]
+        public void DatagramFromAnotherHostDoesNotRedirectLaterSends()
+        {
+            using (var peer = new UdpClient(new IPEndPoint(Loopback.Ip, 21601)))
+            using (var stranger = new UdpClient(new IPEndPoint(Loopback.Ip, 21602)))
+            {
+                peer.Client.ReceiveTimeout = 3000;
+                var from = new IPEndPoint(IPAddress.Any, 0);
+                var a = new PacketFactory();
+                a.Set_Factory_Ports(21601, Loopback.Ip, 1200, PacketFactory.Service_Type.AV);
+                a.Factory_Start();
+                a.Send_Frame(new byte[] { 1 }, 2);
+                peer.Receive(ref from);
+                stranger.Send(new byte[] { 9 }, 1, from);
+                System.Threading.Thread.Sleep(300);
+                a.Send_Frame(new byte[] { 2 }, 2);
+                Assert.Equal(2, peer.Receive(ref from)[22]);
+                a.Factory_Stop();
+
+                var d = new DataFactory();
+                d.Set_Factory_Ports(21600, Loopback.Ip, 21601, Loopback.Ip, 1200);
+                d.Factory_Start();
+                stranger.Send(new byte[] { 9 }, 1, new IPEndPoint(Loopback.Ip, 21600));
+                System.Threading.Thread.Sleep(300);
+                while (peer.Available > 0) peer.Receive(ref from);
+                Assert.Equal(255, peer.Receive(ref from)[12]); // its status, sent every 100 ms
+                d.Factory_Stop();
+            }
+        }
+
+        [Fact]
         public void FileGoesThroughTheDataLinkWithItsName()
         {
             using (var server = Loopback.StartServer(21300))
