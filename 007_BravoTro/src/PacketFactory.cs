@@ -277,7 +277,8 @@ namespace BravoTro
         public void UDP_Service_Start()
         {
             xsocket = new UdpClient();
-            rendPoint = new IPEndPoint(xip, xport);
+            if (rendPoint is null)
+                rendPoint = new IPEndPoint(xip, xport);
             // Binding before the thread starts lets replies arrive on the same port used for
             // sending.
             xsocket.Client.Bind(lendPoint);

@@ -139,6 +139,23 @@ namespace BravoTro.Tests
         }
 
         [Fact]
+        public void PacketFactoryWithLocalAndRemotePortsSendsToTheRemote()
+        {
+            using (var peer = new UdpClient(new IPEndPoint(Loopback.Ip, 21611)))
+            {
+                peer.Client.ReceiveTimeout = 3000;
+                var from = new IPEndPoint(IPAddress.Any, 0);
+                var a = new PacketFactory();
+                a.Set_Factory_Ports(21610, Loopback.Ip, 21611, Loopback.Ip, 1200);
+                a.Factory_Start();
+                a.Send_Frame(new byte[] { 7 }, 2);
+                Assert.Equal(7, peer.Receive(ref from)[22]);
+                Assert.Equal(21610, from.Port);
+                a.Factory_Stop();
+            }
+        }
+
+        [Fact]
         public void FileGoesThroughTheDataLinkWithItsName()
         {
             using (var server = Loopback.StartServer(21300))
