@@ -121,12 +121,13 @@ namespace BravoTro
             // Only the low byte of the 2-byte type is read; 1 means video and every other value is
             // treated as audio.
             int frt = b[offset + 12]; // frametype
-            double tcks = BitConverter.ToDouble(b, offset + 14); // timestamp
+            double tcks = DateTime.ParseExact(BitConverter.ToDouble(b, offset + 14).ToString("000000000000000"), "yyMMddHHmmssfff", null).Ticks / 10000d; // timestamp
             byte[] tarr = new byte[1];
             double tbr = tcks;
-            // Clock as a yyMMddHHmmssfff number, the form Record_Frame stamps with. The offset maps the first
-            // record's stamp onto now.
-            livetime = Conversion.Val(DateAndTime.Now.ToString("yyMMddHHmmssfff"));
+            // Clock in milliseconds; the yyMMddHHmmssfff stamps Record_Frame writes are read back as
+            // dates in milliseconds, so a minute or hour rollover is no jump. The offset maps the
+            // first record's stamp onto now.
+            livetime = DateAndTime.Now.Ticks / 10000d;
             timeoffset = livetime - tbr;
             while (offset < b.Length)
             {
@@ -134,7 +135,7 @@ namespace BravoTro
                 npr = BitConverter.ToInt32(b, offset + 4); // packetnumber
                 xpc = BitConverter.ToInt32(b, offset + 8); // packet size
                 frt = b[offset + 12]; // frametype
-                tcks = BitConverter.ToDouble(b, offset + 14); // timestamp
+                tcks = DateTime.ParseExact(BitConverter.ToDouble(b, offset + 14).ToString("000000000000000"), "yyMMddHHmmssfff", null).Ticks / 10000d; // timestamp
                 // A negative or overrunning size would make the copy read past the stream, so the
                 // whole replay is rejected.
                 if (xpc < 0 || xpc > b.Length - offset - 22)
@@ -158,9 +159,9 @@ namespace BravoTro
             // are never raised.
             while (aframes.Count > 0 & vframes.Count > 0)
             {
-                // Compares recorded stamps against now minus the offset, both in the numeric
-                // date-time form, so frames come out at about their original spacing.
-                atime = Conversion.Val(DateAndTime.Now.ToString("yyMMddHHmmssfff")) - Conversion.Val(timeoffset);
+                // Compares recorded stamps against now minus the offset, both in milliseconds, so
+                // frames come out at about their original spacing.
+                atime = DateAndTime.Now.Ticks / 10000d - Conversion.Val(timeoffset);
 
                 if (aframetime.Count > 0)
                 {
@@ -207,8 +208,8 @@ namespace BravoTro
             int npt = b.Length;
             var pktbytes = BitConverter.GetBytes(npt);
             var typebytes = BitConverter.GetBytes(frametype);
-            // Stamp with milliseconds, for example yyMMddHHmmssfff as 240131123045123, the same
-            // scale as play_file's clock.
+            // Stamp with milliseconds, for example yyMMddHHmmssfff as 240131123045123, which
+            // play_file reads back as a date.
             var stampbytes = BitConverter.GetBytes(Conversion.Val(DateAndTime.Now.ToString("yyMMddHHmmssfff")));
             bytestog = b;
             int nbl = bytestog.Length;

@@ -113,5 +113,25 @@ namespace BravoTro.Tests
             Assert.Throws<InvalidDataException>(() => new RENVOTECRecordFactory().play_file(stream));
             Directory.Delete(dir, true);
         }
+
+        [Fact]
+        public void ReplayKeepsTheSpacingOfFramesRecordedAcrossAMinute()
+        {
+            // Record_Frame's stamps, 200 ms apart either side of 12:31:00
+            var stream = new List<byte>();
+            foreach (var (type, stamp) in new[] { (1, 240131123059900d), (2, 240131123059900d), (1, 240131123100100d), (2, 240131123100100d) })
+            {
+                var p = new byte[23];
+                BitConverter.GetBytes(1).CopyTo(p, 8);
+                p[12] = (byte)type;
+                BitConverter.GetBytes(stamp).CopyTo(p, 14);
+                stream.AddRange(p);
+            }
+            var player = new RENVOTECRecordFactory();
+            int v = 0;
+            player.Receive_Frame += b => v++;
+            Assert.True(System.Threading.Tasks.Task.Run(() => player.play_file(stream.ToArray())).Wait(3000));
+            Assert.Equal(2, v);
+        }
     }
 }
