@@ -224,7 +224,7 @@ namespace Falcon.Windows.Controls.Views.Controls
             VideoCamera.Video_CaptureDevice_Format = (string)ResolutionCB.SelectedItem;
             // Re-applies device and format alongside the rate so all three stay consistent for the
             // next Start.
-            VideoCamera.Video_CaptureDevice_FrameRate = Double.Parse((string)FramerateCB.SelectedItem);
+            VideoCamera.Video_CaptureDevice_FrameRate = Double.Parse((string)FramerateCB.SelectedItem, CultureInfo.InvariantCulture);
         }
 
         private void TakePicturePB_Click(object sender, EventArgs e)
