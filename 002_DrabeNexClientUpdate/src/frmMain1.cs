@@ -182,6 +182,7 @@ namespace DrabeNex.ClientUpdate
                     msgBox.ShowDialog(this);
                     if (CommonUtil.IsConfirm)
                     {
+                        RoolBackAction();
                         StartType = "1";
                         CommonUtil.WaitUpdate(updateInfo, StartType, System.Windows.Forms.Application.StartupPath, isSetupUpdate);
                         WinUtil.KillCurrentProcess();
@@ -293,6 +294,7 @@ namespace DrabeNex.ClientUpdate
             if (CommonUtil.IsConfirm)
             {
                 File.Create(AppDomain.CurrentDomain.BaseDirectory + "//HasClickWaitUpdate.txt");//标记已经手动下载
+                RoolBackAction();
                 UpdateInfo updateInfo = DownloadUtil.ClientUpdateInfo;
 
                 updateInfo.IsWaitUpdate = true;
