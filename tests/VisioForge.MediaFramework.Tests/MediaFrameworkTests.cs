@@ -497,4 +497,35 @@ public class MediaFrameworkTests
         Assert.Contains(" --dshow-adev=\"VisioForge Network Streamer Audio Source\"", line);
         Assert.Contains("\"dshow://\"", line);
     }
+
+    [Fact]
+    public void EmbossEffect_GetData_IsRoutedToTheEmbossEffect()
+    {
+        var data = VisioForge.MediaFramework.DXVideoEffects.DX9.Effects.EmbossEffect.GetData(1f, 2f, true, 0, 1000);
+
+        Assert.Equal(VFGPUVideoEffectType.Emboss, data.EffectType);
+    }
+
+    [Fact]
+    public void DeviceProfile_ConnectionListKeepsItsItemsAfterTheProfileIsFinalized()
+    {
+        // The profile is made and dropped on another thread, so that nothing on this stack holds it.
+        System.Collections.Generic.List<DSConnection> connections = null;
+        var thread = new Thread(() =>
+        {
+            var profile = new DSDeviceProfile();
+            profile.ConnectionsSrc.Add(new DSConnection { SrcFilter = "Tuner", DestFilter = "Crossbar" });
+            connections = profile.ConnectionsSrc;
+        });
+        thread.Start();
+        thread.Join();
+
+        for (int i = 0; i < 3; i++)
+        {
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+        }
+
+        Assert.Single(connections);
+    }
 }

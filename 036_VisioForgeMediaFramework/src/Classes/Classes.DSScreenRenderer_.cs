@@ -381,10 +381,14 @@ namespace VisioForge.MediaFramework.Classes
 
         /// <summary>
         /// Each interface is released on its own and errors are logged, so one failed release does
-        /// not stop the rest. The old-renderer window is detached before it is released.
+        /// not stop the rest. The old-renderer window is detached before it is released. The
+        /// filter's own interfaces (IMFVideoRenderer, IEVRFilterConfig, IMFGetService, IVideoWindow)
+        /// are casts of the same wrapper, released with the filter, so they are only dropped.
         /// </summary>
         public void Clear()
         {
+            this.ClearVideoWindow();
+
             // Release and zero DirectShow interfaces
             if (this.dsPlayerBaseFilter != null)
             {
@@ -422,7 +426,6 @@ namespace VisioForge.MediaFramework.Classes
             {
                 try
                 {
-                    Marshal.FinalReleaseComObject(this.dsEVRFilterConfig);
                     this.dsEVRFilterConfig = null;
                 }
                 catch (Exception exc)
@@ -438,7 +441,6 @@ namespace VisioForge.MediaFramework.Classes
             {
                 try
                 {
-                    Marshal.FinalReleaseComObject(this.dsMFGetService);
                     this.dsMFGetService = null;
                 }
                 catch (Exception exc)
@@ -454,7 +456,6 @@ namespace VisioForge.MediaFramework.Classes
             {
                 try
                 {
-                    Marshal.FinalReleaseComObject(this.dsMFVideoRenderer);
                     this.dsMFVideoRenderer = null;
                 }
                 catch (Exception exc)
@@ -498,13 +499,10 @@ namespace VisioForge.MediaFramework.Classes
                 }
             }
 
-            this.ClearVideoWindow();
-
             if (this.dsVideoWindow != null)
             {
                 try
                 {
-                    Marshal.FinalReleaseComObject(this.dsVideoWindow);
                     this.dsVideoWindow = null;
                 }
                 catch (Exception exc)

@@ -174,12 +174,10 @@ namespace VisioForge.MediaFramework.Classes
         /// </summary>
         ~DSDeviceProfile()
         {
-            // Runs on the finalizer thread. Clear acts on the shared list instances, so a list a
-            // caller still references is emptied here too.
-            this.ConnectionsEnc.Clear();
+            // Runs on the finalizer thread. Only the references are dropped; a list a caller still
+            // references keeps its connections.
             this.ConnectionsEnc = null;
 
-            this.ConnectionsSrc.Clear();
             this.ConnectionsSrc = null;
         }
 

@@ -25,9 +25,7 @@ namespace VisioForge.MediaFramework.DS
                     {
                         ISpecifyPropertyPages PropertyPages = filter as ISpecifyPropertyPages;
                         bool hasPages = PropertyPages != null;
-                        // The cast result is released either way, since only its non-null state is
-                        // needed.
-                        ReleaseCOM(PropertyPages);
+                        // The cast shares the caller's filter wrapper, so it is not released.
                         return hasPages;
                     }
                 case VFPropertyPage.ProcAmpDialog:
@@ -38,7 +36,6 @@ namespace VisioForge.MediaFramework.DS
                             // HasDialog returns an HRESULT, so only S_OK (0) counts as available;
                             // S_FALSE or an error code both mean no Display dialog.
                             bool result = (CaptureDialogs.HasDialog(VfwCaptureDialogs.Display) == 0);
-                            ReleaseCOM(CaptureDialogs);
                             return result;
                         }
                         return false;
@@ -51,7 +48,6 @@ namespace VisioForge.MediaFramework.DS
                             // QueryConfig asks whether a configuration dialog exists rather than
                             // opening one, so no owner window handle is passed.
                             bool result = (CompressDialogs.ShowDialog(VfwCompressDialogs.QueryConfig, IntPtr.Zero) == 0);
-                            ReleaseCOM(CompressDialogs);
                             return result;
                         }
                         return false;

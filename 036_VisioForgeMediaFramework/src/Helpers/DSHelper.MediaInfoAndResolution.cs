@@ -54,7 +54,7 @@ namespace VisioForge.MediaFramework.Helpers
                     basicVideo.get_VideoWidth(out width);
                     basicVideo.get_VideoHeight(out height);
 
-                    Marshal.ReleaseComObject(basicVideo);
+                    // basicVideo is the graph's own wrapper, released with the graph below.
                     return true;
                 }
                 finally

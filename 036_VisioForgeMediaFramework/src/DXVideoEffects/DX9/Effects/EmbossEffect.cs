@@ -43,7 +43,7 @@ namespace VisioForge.MediaFramework.DXVideoEffects.DX9.Effects
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public EmbossEffect(Device device) : base(device, VFGPUVideoEffectType.solarisation)
+        public EmbossEffect(Device device) : base(device, VFGPUVideoEffectType.Emboss)
         {
             // Looked up once by name. These strings must match the parameter names in the shader
             // source.
@@ -86,7 +86,7 @@ namespace VisioForge.MediaFramework.DXVideoEffects.DX9.Effects
             // The lowercase keys and float boxing here are what SetData's switch and casts expect.
             data.Add(new KeyValuePair<string, object>("amount", amount));
             data.Add(new KeyValuePair<string, object>("width", width));
-            return new EffectData(VFGPUVideoEffectType.solarisation, data.ToArray(), enabled, startTime, stopTime);
+            return new EffectData(VFGPUVideoEffectType.Emboss, data.ToArray(), enabled, startTime, stopTime);
         }
     }
 }
