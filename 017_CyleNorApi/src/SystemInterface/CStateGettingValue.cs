@@ -182,6 +182,7 @@ namespace CyleNor.Api.SystemInterface
                 lImpl.Logger.Error(
                     "get value failed", lException);
 
+                lActionGetValue.Done();
                 lImpl.CommandInterpreter.Abort();
 
 

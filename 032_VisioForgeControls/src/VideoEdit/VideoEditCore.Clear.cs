@@ -1314,15 +1314,16 @@ namespace VisioForge.Controls.VideoEdit
                 // point; a handle added to the list after the snapshot below is not freed by this
                 // task. The task is not awaited, so Clear returns before any library is freed, and
                 // nothing thrown inside the task reaches the outer catch.
+                // Take a snapshot of the handles and empty the shared list here, before the task
+                // starts, so the task never touches the list and a handle that a later session adds
+                // is not freed by it. With no loaded libraries the array has length 0, and the task
+                // still sleeps and then frees nothing.
+                IntPtr[] handles = new IntPtr[loadedLibraries.Count];
+                loadedLibraries.CopyTo(handles);
+                loadedLibraries.Clear();
+
                 Task.Run(() =>
                 {
-                    // Take a snapshot of the handles and empty the shared list before the wait, so
-                    // the list is already clear during the five seconds. With no loaded libraries
-                    // the array has length 0, and the task still sleeps and then frees nothing.
-                    IntPtr[] handles = new IntPtr[loadedLibraries.Count];
-                    loadedLibraries.CopyTo(handles);
-                    loadedLibraries.Clear();
-
                     // The wait is 5000 ms, taken on a thread-pool thread, so the libraries are
                     // unloaded about five seconds after Clear returns rather than at once. This
                     // gives code from those libraries that may still be running on other threads
@@ -1340,7 +1341,8 @@ namespace VisioForge.Controls.VideoEdit
             catch (Exception ex)
             {
                 // This is reached only by steps that have no try of their own: the first
-                // RemoveAllFilters, the temp-file list handling, GC.Collect and starting the task.
+                // RemoveAllFilters, the temp-file list handling, GC.Collect, the snapshot and
+                // starting the task.
                 // When one of them throws, every step below it is skipped.
                 logger?.Debug(ex.Message, ex);
             }
