@@ -351,6 +351,51 @@ public class CaptureTests : IDisposable
         Assert.Equal(Paint.ToArgb(), avi.Pixel(avi.Frames.Count - 1, 80, 60).ToArgb());
     }
 
+    [Fact]
+    public void Slave_ScreenCapture_ToAVI_WithAudioRecorded_WritesTheFrames()
+    {
+        // No audio device is here: the audio step finds no pin, and the writer is still built.
+        string file = Path.Combine(dir, "slave-audio.avi");
+        using (var slave = new VideoCaptureSlave(window))
+        {
+            SetSlaveScreenCapture(slave, file);
+            slave.Audio_RecordAudio = true;
+            slave.Start();
+            Pump(1500);
+            slave.Stop();
+        }
+
+        var avi = new Avi(file);
+        Assert.InRange(avi.Frames.Count, 8, 20);
+        Assert.Equal(Paint.ToArgb(), avi.Pixel(avi.Frames.Count - 1, 80, 60).ToArgb());
+    }
+
+    [Fact]
+    public void Slave_OutputFilename_ChangeOnTheFly_ReturnsFalseWhenTheWriterDidNotTakeTheName()
+    {
+        using (var slave = new VideoCaptureSlave(window))
+        {
+            SetSlaveScreenCapture(slave, Path.Combine(dir, "slave-first.wmv"));
+            slave.Output_Format = VFVideoCaptureOutputFormat.WMV;
+            slave.Start();
+            Pump(500);
+            Assert.False(slave.OutputFilename_ChangeOnTheFly(Path.Combine(dir, "slave-second.wmv")));
+            slave.Stop();
+        }
+    }
+
+    private static void SetSlaveScreenCapture(VideoCaptureSlave slave, string file)
+    {
+        slave.Mode = VFVideoCaptureMode.ScreenCapture;
+        slave.Screen_Capture_Right = 160;
+        slave.Screen_Capture_Bottom = 120;
+        slave.Screen_Capture_FrameRate = 10;
+        slave.Output_Format = VFVideoCaptureOutputFormat.AVI;
+        slave.Output_Filename = file;
+        slave.Audio_RecordAudio = false;
+        slave.Audio_PlayAudio = false;
+    }
+
     private static void Near(Color expected, Color pixel)
     {
         // JPEG keeps a flat colour to within a few steps.

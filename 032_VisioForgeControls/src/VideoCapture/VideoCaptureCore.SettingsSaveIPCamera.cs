@@ -300,9 +300,6 @@ namespace VisioForge.Controls.VideoCapture
                         new DsLong(0),
                         AMSeekingSeekingFlags.NoPositioning);
 
-                    Marshal.ReleaseComObject(ro_seek);
-                    ro_seek = null;
-
                     // Only S_OK (0) counts as success. Any other HRESULT, including S_FALSE,
                     // returns false.
                     return hr == 0;
@@ -341,9 +338,6 @@ namespace VisioForge.Controls.VideoCapture
                         // This converts 100-nanosecond units to whole milliseconds, dropping the
                         // fraction: 15,004,999 becomes 1500 ms.
                         int ms = (int)(position / 10000.0);
-
-                        Marshal.ReleaseComObject(ro_seek);
-                        ro_seek = null;
 
                         return TimeSpan.FromMilliseconds(ms);
                     }

@@ -112,6 +112,9 @@ namespace VisioForge.Controls.VideoCapture
             {
                 _logger.Error(("Unable to connect AVI audio"));
             }
+
+            // create_avi_graph left Build to this step when audio is recorded.
+            aviMkvEncoder.Build(this.mainFilterGraph);
         }
 
         /// <summary>

@@ -322,7 +322,7 @@ namespace VisioForge.Controls.VideoCapture
             // Stays -1 for the MP4, MOV, OGG, WEBM and MKV formats and when the writer object is
             // null, so the "Unable to change" error is logged for them too.
             int result = -1;
-            // Only an unlisted output format makes this method return false; a failed rename or a
+            // An unlisted output format or a failed rename makes this method return false; a
             // failed restart is logged but still returns true.
             bool flag = true;
 
@@ -357,8 +357,8 @@ namespace VisioForge.Controls.VideoCapture
                 case VFVideoCaptureOutputFormat.MKV_HD:
                 case VFVideoCaptureOutputFormat.MKV_H264:
                 case VFVideoCaptureOutputFormat.MKV_H264_HD:
-                    // These formats are accepted without renaming anything; the graph is simply
-                    // restarted with the old file name.
+                    // These formats rename nothing; the graph is simply restarted with the old
+                    // file name and false is returned.
                     break;
                 default:
                     VideoCaptureSlave._logger.Error(
@@ -371,6 +371,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 VideoCaptureSlave._logger.Error(
                     "Unable to change file name on the fly.");
+                flag = false;
             }
 
             // The graph is always restarted, even if the rename failed or the format is

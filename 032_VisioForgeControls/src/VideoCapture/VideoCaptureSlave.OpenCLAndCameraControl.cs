@@ -412,9 +412,7 @@ namespace VisioForge.Controls.VideoCapture
                             AMSeekingSeekingFlags.AbsolutePositioning,
                             new DsLong(0),
                             AMSeekingSeekingFlags.NoPositioning);
-                        // The interface is released whether or not the seek succeeded. If
-                        // SetPositions throws, the release is skipped and the catch reports false.
-                        Marshal.ReleaseComObject(mediaSeeking);
+                        // The interface is the filter's own wrapper, so it is not released here.
 
                         return hr == 0;
                     }
@@ -448,7 +446,6 @@ namespace VisioForge.Controls.VideoCapture
                         // becomes 2500. The cast truncates, and positions beyond int range in
                         // milliseconds (about 24.8 days) do not fit.
                         position = (int)(pos / 10000.0);
-                        Marshal.ReleaseComObject(mediaSeeking);
                         // Position is assigned before hr is checked, so a failed call can still
                         // return a computed value together with false.
                         return hr == 0;

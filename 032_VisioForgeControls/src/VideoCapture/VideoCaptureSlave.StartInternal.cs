@@ -610,7 +610,7 @@ namespace VisioForge.Controls.VideoCapture
                     if (Network_Streaming_Enabled || Decklink_Output_Enabled)
                     {
                         #region audio
-                        if (Network_Streaming_Audio_Enabled)
+                        if (Network_Streaming_Audio_Enabled && _audioInfTee != null)
                         {
                             if (_audioInfTee.CheckConnection(filterGraph) == false)
                             {
