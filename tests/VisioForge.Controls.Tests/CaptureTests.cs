@@ -351,6 +351,51 @@ public class CaptureTests : IDisposable
         Assert.Equal(Paint.ToArgb(), avi.Pixel(avi.Frames.Count - 1, 80, 60).ToArgb());
     }
 
+    [Fact]
+    public void SettingsSave_WithABareFileName_WritesTheVideoEffectsBesideTheSettings()
+    {
+        core.Video_Effects_Enabled = true;
+        core.Video_Effects_Add(new VFVideoEffectImageLogo(true, "ImageLogo", 10, 10));
+        string current = Environment.CurrentDirectory;
+        Environment.CurrentDirectory = dir;
+        try
+        {
+            Assert.True(core.Settings_Save("cam.json", "info.txt"));
+        }
+        finally
+        {
+            Environment.CurrentDirectory = current;
+        }
+
+        Assert.True(File.Exists(Path.Combine(dir, "cam.json")));
+        Assert.True(File.Exists(Path.Combine(dir, "cam_video_effects.json")));
+    }
+
+    [Fact]
+    public void SeparateCapture_AFailedSwitchWhilePreviewing_IsNotReportedAsTheFinishedFileAtTheNextSwitch()
+    {
+        core.SeparateCapture_Enabled = true;
+        core.Mode = VFVideoCaptureMode.ScreenPreview;
+        core.Screen_Capture_Source = new ScreenCaptureSourceSettings { Left = 0, Top = 0, Right = 160, Bottom = 120, FrameRate = 10 };
+        core.Output_Format = new VFAVIOutput();
+        core.Output_Filename = Path.Combine(dir, "first.avi");
+        core.Audio_PlayAudio = false;
+        var finished = new List<string>();
+        core.OnSeparateCaptureStopped += (sender, e) => finished.Add(e.FileName);
+        core.Start();
+        Pump(500);
+
+        // A folder that is a file: the new file can't be written, so the switch fails before anything is switched.
+        string failed = Path.Combine(dir, "taken", "second.avi");
+        File.WriteAllText(Path.Combine(dir, "taken"), string.Empty);
+        Assert.False(core.SeparateCapture_ChangeFilenameOnTheFlyAsync(failed).Result);
+        core.SeparateCapture_ChangeFilenameOnTheFlyAsync(Path.Combine(dir, "third.avi")).Wait();
+        core.Stop();
+
+        Assert.Single(finished);
+        Assert.NotEqual(failed, finished[0]);
+    }
+
     private static void Near(Color expected, Color pixel)
     {
         // JPEG keeps a flat colour to within a few steps.

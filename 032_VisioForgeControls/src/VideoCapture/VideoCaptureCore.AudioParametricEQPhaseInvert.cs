@@ -37,12 +37,7 @@ namespace VisioForge.Controls.VideoCapture
                         }
                     }
 
-                    if ((streamIndex != -1) && (streamIndex != 1))
-                    {
-                        return;
-                    }
-
-                    if (this.audioEffectsProcessor2 != null)
+                    if (((streamIndex == -1) || (streamIndex == 1)) && this.audioEffectsProcessor2 != null)
                     {
                         if (id < this.audioEffectsProcessor2.Filters.Count)
                         {
@@ -56,12 +51,7 @@ namespace VisioForge.Controls.VideoCapture
                         }
                     }
 
-                    if ((streamIndex != -1) && (streamIndex != 2))
-                    {
-                        return;
-                    }
-
-                    if (this.audioEffectsProcessor3 != null)
+                    if (((streamIndex == -1) || (streamIndex == 2)) && this.audioEffectsProcessor3 != null)
                     {
                         if (id < this.audioEffectsProcessor3.Filters.Count)
                         {
@@ -128,12 +118,7 @@ namespace VisioForge.Controls.VideoCapture
                         }
                     }
 
-                    if ((streamIndex != -1) && (streamIndex != 1))
-                    {
-                        return;
-                    }
-
-                    if (this.audioEffectsProcessor2 != null)
+                    if (((streamIndex == -1) || (streamIndex == 1)) && this.audioEffectsProcessor2 != null)
                     {
                         if (id < this.audioEffectsProcessor2.Filters.Count)
                         {
@@ -145,12 +130,7 @@ namespace VisioForge.Controls.VideoCapture
                         }
                     }
 
-                    if ((streamIndex != -1) && (streamIndex != 2))
-                    {
-                        return;
-                    }
-
-                    if (this.audioEffectsProcessor3 != null)
+                    if (((streamIndex == -1) || (streamIndex == 2)) && this.audioEffectsProcessor3 != null)
                     {
                         if (id < this.audioEffectsProcessor3.Filters.Count)
                         {

@@ -234,10 +234,12 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
             if (this._videoFilters[i].CLSID != System.Guid.Empty)
             {
                 outputMediaSubType = this._videoFilters[i].CLSID;
+                newFilter = FilterGraphTools.AddFilterFromClsid(this.filterGraph, outputMediaSubType, "Custom: " + this._videoFilters[i].Name);
             }
             else
             {
                 // search
+                newFilter = null;
                 DsDevice[] devices = this._videoFilterDevices;
 
                 for (int j = 0; j < devices.Length; j++)

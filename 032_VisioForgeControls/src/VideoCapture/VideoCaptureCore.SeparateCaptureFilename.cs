@@ -212,6 +212,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         logger?.Error(Resources.Resources.Unable_to_create_output_file);
 
+                        _separateCaptureFilename = previousFilename;
                         return false;
                     }
 

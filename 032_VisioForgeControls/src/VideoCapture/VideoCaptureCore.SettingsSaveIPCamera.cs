@@ -109,7 +109,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         // Side files take their name from jsonFilename. For example,
                         // C:\cfg\cam.json gives C:\cfg\cam_video_effects.json.
-                        string video_effects_json_filename = string.Concat(Path.GetDirectoryName(jsonFilename), "\\", Path.GetFileNameWithoutExtension(jsonFilename), "videoEffects.json");
+                        string video_effects_json_filename = Path.Combine(Path.GetDirectoryName(jsonFilename), Path.GetFileNameWithoutExtension(jsonFilename) + "_video_effects.json");
                         // File.AppendAllText adds to an existing file, so the old file must be
                         // removed or the file would hold two JSON documents.
                         if (File.Exists(video_effects_json_filename))
@@ -141,7 +141,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         if (this.dxVideoEffectsProcessor.Count() > 0)
                         {
-                            string video_effects_json_filename = string.Concat(Path.GetDirectoryName(jsonFilename), "\\", Path.GetFileNameWithoutExtension(jsonFilename), "_video_effects_dx11.json");
+                            string video_effects_json_filename = Path.Combine(Path.GetDirectoryName(jsonFilename), Path.GetFileNameWithoutExtension(jsonFilename) + "_video_effects_dx11.json");
 
                             dxVideoEffectsProcessor.SaveToJSON(video_effects_json_filename);
                         }
@@ -151,7 +151,7 @@ namespace VisioForge.Controls.VideoCapture
                     if (Audio_Effects_Enabled && this.audioEffectsProcessor != null && this.audioEffectsProcessor.Filters.Count > 0)
                     {
                         // create audio settings filename
-                        string audio_effects_json_filename = string.Concat(Path.GetDirectoryName(jsonFilename), "\\", Path.GetFileNameWithoutExtension(jsonFilename), "_audio_effects.json");
+                        string audio_effects_json_filename = Path.Combine(Path.GetDirectoryName(jsonFilename), Path.GetFileNameWithoutExtension(jsonFilename) + "_audio_effects.json");
                         // Deleted for the same reason as the video effects file, since the write
                         // below appends.
                         if (File.Exists(audio_effects_json_filename))
@@ -170,7 +170,7 @@ namespace VisioForge.Controls.VideoCapture
                     {
                         if (this._mixerSources.Count > 0)
                         {
-                            var filename = string.Concat(Path.GetDirectoryName(jsonFilename), "\\", Path.GetFileNameWithoutExtension(jsonFilename), "_pip.json");
+                            var filename = Path.Combine(Path.GetDirectoryName(jsonFilename), Path.GetFileNameWithoutExtension(jsonFilename) + "_pip.json");
                             if (File.Exists(filename))
                             {
                                 File.Delete(filename);

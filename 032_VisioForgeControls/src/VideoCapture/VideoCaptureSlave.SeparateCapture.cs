@@ -341,6 +341,7 @@ namespace VisioForge.Controls.VideoCapture
                         catch
                         {
                             logger.Error(ErrorMessages.VideoCaptureSlaveCantCreateOutputFile);
+                            this.SCFilename = closedFilename;
                             return false;
                         }
 
