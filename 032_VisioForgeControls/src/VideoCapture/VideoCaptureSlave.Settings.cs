@@ -136,7 +136,6 @@ namespace VisioForge.Controls.VideoCapture
         public long SeparateCapture_FileSizeThreshold { get; set; }
         public VFSeparateCaptureMode SeparateCapture_Mode { get; set; }
         public long SeparateCapture_TimeThreshold { get; set; }
-        public int TVTuner_FM_Tuning_StepFrequency { get; set; }
         public VFVideoCaptureMode Video_CaptureMode { get; set; }
         public List<VFMFPVideoEffect> Video_Effects { get; set; }
         public int WebM_Audio_AvgBitRate { get; set; }

@@ -226,7 +226,7 @@ namespace VisioForge.Controls.VideoCapture
                                     // The loop ends once freq passes the stop frequency. If the
                                     // step does not divide the range, the last reported frequency
                                     // is below the stop value and progress stays under 100.
-                                    freq += slave.TVTuner_FM_Tuning_StepFrequency;
+                                    freq += slave.TVTuner_FM_Tuning_Step;
                                 }
                             }
                             else
