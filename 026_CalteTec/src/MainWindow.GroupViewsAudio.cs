@@ -978,6 +978,10 @@ namespace CalteTec
                                 frameSender.frameData = img.ToJpegData(Convert.ToInt32(decimal.Divide(Nquality.Value, new decimal(2))));
                             }
 
+                            // Only the JPEG bytes are kept; the frame and its image release their memory here.
+                            img.Dispose();
+                            pop.Dispose();
+
                             frameCount = checked(frameCount + 1);
                             if (frameCount > 3)
                             {

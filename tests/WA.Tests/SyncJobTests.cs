@@ -104,5 +104,36 @@ namespace WA.Tests
                 Assert.Equal(2L, DatabaseUtils.ExecuteScalar("select count(*) from WA5Sync where SyncHost = '127.0.0.1/wasync'"));
             }
         }
+
+        [Fact]
+        public void ChangesOfATableThatFailedToSynchronizeAreTakenAgainNextTime()
+        {
+            using (var app = new WAApp())
+            {
+                SongJobTests.AddSong(app, "Amazing Grace");
+                SongJobTests.AddSong(app, "Holy Holy Holy");
+                Synchronize(app, "Full Copy Local to Remote");
+                System.Threading.Thread.Sleep(1100);
+
+                // The server takes the songs in key order: the first gets a title too long for its column, the second a new author.
+                string[] order = Remote("select Title from WASongs").Rows.Cast<DataRow>().Select(r => (string)r["Title"]).ToArray();
+                SongManagerForm songs = app.Manager<SongManagerForm>("Song Manager");
+                songs.GotoCurrent((Guid)DatabaseUtils.ExecuteScalar($"select SongID from WA5Songs where Title = '{order[0]}'"));
+                WAApp.Tool(songs, "Change");
+                WAApp.Type(WAApp.Find<TextEdit>(songs, "tbTitle"), order[0] + new string('!', 100));
+                WAApp.Tool(songs, "Post");
+                songs.GotoCurrent((Guid)DatabaseUtils.ExecuteScalar($"select SongID from WA5Songs where Title = '{order[1]}'"));
+                WAApp.Tool(songs, "Change");
+                WAApp.Type(WAApp.Find<TextEdit>(songs, "tbAuthor"), "John Newton");
+                WAApp.Tool(songs, "Post");
+                System.Threading.Thread.Sleep(1100);
+                Assert.Contains("Unable to synchronize WA5Songs", Synchronize(app, "Synchronize"));
+
+                // The server's column is widened; the next run takes both changes.
+                OnRemote("alter table WASongs modify Title varchar(250)");
+                Assert.DoesNotContain("Unable to synchronize", Synchronize(app, "Synchronize"));
+                Assert.Equal("John Newton", Remote($"select Author from WASongs where Title = '{order[1]}'").Rows[0][0]);
+            }
+        }
     }
 }

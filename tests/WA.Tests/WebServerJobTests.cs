@@ -57,6 +57,20 @@ namespace WA.Tests
         }
 
         [Fact]
+        public void ARequestNamingNoTableIsRefused()
+        {
+            using (var app = new WAApp())
+            {
+                for (int i = 0; i < 2; i++)
+                {
+                    var refused = Assert.IsType<WebException>(Assert.Throws<AggregateException>(() => Request("?status=changed&sinceDate=2000-01-01_00:00:00")).InnerException);
+                    Assert.Equal(HttpStatusCode.BadRequest, ((HttpWebResponse)refused.Response).StatusCode);
+                }
+                Assert.Empty(app.Errors);
+            }
+        }
+
+        [Fact]
         public void TheServiceIsAnnouncedByZeroconf()
         {
             using (var app = new WAApp())

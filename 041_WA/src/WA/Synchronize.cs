@@ -31,6 +31,7 @@ namespace WA
         private DataSet dsLocal;
 
         private DateTime syncTime;
+        private bool syncFailed;
         private readonly List<string> syncStatusList = new List<string>();
         private int local = 0;
         private int remote = 0;
@@ -796,6 +797,7 @@ namespace WA
             catch (Exception ex)
             {
                 LogHelper.LogException("Deleting from " + tableName, ex);
+                syncFailed = true;
                 this.syncStatusList.Add("  ** Unable to delete from " + tableName + ": " + ex.Message);
             }
         }
@@ -963,7 +965,7 @@ namespace WA
                 LogHelper.LogInfo(String.Format("{0}: updating local table", tableName));
 #pragma warning disable 168
                 // Local is written before remote; if the remote update throws, local changes
-                // already stored stay and the sync time is still advanced by the caller.
+                // already stored stay and the caller keeps the old sync time.
                 daLocal.Update(dsLocal);
 #pragma warning restore 168
                 LogHelper.LogInfo(String.Format("{0}: updating remote tale", tableName));
@@ -975,6 +977,7 @@ namespace WA
             catch (Exception ex)
             {
                 LogHelper.LogException("Synchronizing " + tableName, ex);
+                syncFailed = true;
                 syncStatusList.Add("  ** Unable to synchronize " + tableName + ": " + ex.Message);
             }
             finally
@@ -1045,14 +1048,16 @@ namespace WA
                     syncTime = LastLocalSync();
                     syncStatusList.Add("Synchronizing records changed since: " + syncTime);
                     syncStatusList.Add("");
+                    syncFailed = false;
                     foreach (string tableName in tableList)
                     {
                         SynchronizeTable(tableName);
                     }
 
-                    // The new sync time is recorded even when some tables reported errors in the
-                    // summary.
-                    UpdateSyncTable();
+                    // The new sync time is recorded only when no table reported an error, so the
+                    // changes of a failed table are taken again by the next run.
+                    if (!syncFailed)
+                        UpdateSyncTable();
 
                     lblProgress.Text = "Done!";
                     ShowSyncStatus();

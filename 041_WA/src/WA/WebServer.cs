@@ -67,6 +67,11 @@ namespace WA {
 			LogHelper.LogInfo($"Web request received: {e.Request.Uri}");
 
 			string jsonResult = (e.Request.Method == Method.Post) ? ProcessPostMessage(e.Request) : ProcessGetMessage(e.Request);
+			if (jsonResult == null) {
+				// no table could be read for the request
+				e.Response.Status = System.Net.HttpStatusCode.BadRequest;
+				jsonResult = "";
+			}
 
 			var data = System.Text.Encoding.UTF8.GetBytes(jsonResult);
 			e.Response.ContentType = new ContentTypeHeader("application/json");
@@ -149,7 +154,7 @@ namespace WA {
 			LogHelper.LogInfo("BuildChangedRecordsList...");
 
 			DbDataReader r = GetDataReader(tableName, tableKey, false, sinceDate);
-			DataTable schemaTable = r.GetSchemaTable();
+			DataTable schemaTable = r?.GetSchemaTable();
 
 			if (schemaTable == null) { return null; }
 			List<Dictionary<string, object>> records = new List<Dictionary<string, object>>();
@@ -208,6 +213,7 @@ namespace WA {
 			LogHelper.LogInfo("BuildDeletedRecordsList...");
 
 			DbDataReader r = GetDataReader(tableName, "", true, sinceDate);
+			if (r == null) { return null; }
 			List<string> records = new List<string>();
 
 			try {
