@@ -331,14 +331,7 @@ public class CaptureTests : IDisposable
         using (var slave = new VideoCaptureSlave(window))
         {
             slave.OnStop += (sender, e) => stopped = true;
-            slave.Mode = VFVideoCaptureMode.ScreenCapture;
-            slave.Screen_Capture_Right = 160;
-            slave.Screen_Capture_Bottom = 120;
-            slave.Screen_Capture_FrameRate = 10;
-            slave.Output_Format = VFVideoCaptureOutputFormat.AVI;
-            slave.Output_Filename = file;
-            slave.Audio_RecordAudio = false;
-            slave.Audio_PlayAudio = false;
+            SetSlaveScreenCapture(slave, file);
             slave.Start();
             Pump(1500);
             slave.Stop();
