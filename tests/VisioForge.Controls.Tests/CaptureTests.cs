@@ -331,14 +331,7 @@ public class CaptureTests : IDisposable
         using (var slave = new VideoCaptureSlave(window))
         {
             slave.OnStop += (sender, e) => stopped = true;
-            slave.Mode = VFVideoCaptureMode.ScreenCapture;
-            slave.Screen_Capture_Right = 160;
-            slave.Screen_Capture_Bottom = 120;
-            slave.Screen_Capture_FrameRate = 10;
-            slave.Output_Format = VFVideoCaptureOutputFormat.AVI;
-            slave.Output_Filename = file;
-            slave.Audio_RecordAudio = false;
-            slave.Audio_PlayAudio = false;
+            SetSlaveScreenCapture(slave, file);
             slave.Start();
             Pump(1500);
             slave.Stop();
@@ -349,6 +342,96 @@ public class CaptureTests : IDisposable
         Assert.Equal(new Size(160, 120), avi.Size);
         Assert.InRange(avi.Frames.Count, 8, 20);
         Assert.Equal(Paint.ToArgb(), avi.Pixel(avi.Frames.Count - 1, 80, 60).ToArgb());
+    }
+
+    [Fact]
+    public void Slave_ScreenCapture_ToAVI_WithAudioRecorded_WritesTheFrames()
+    {
+        // No audio device is here: the audio step finds no pin, and the writer is still built.
+        string file = Path.Combine(dir, "slave-audio.avi");
+        using (var slave = new VideoCaptureSlave(window))
+        {
+            SetSlaveScreenCapture(slave, file);
+            slave.Audio_RecordAudio = true;
+            slave.Start();
+            Pump(1500);
+            slave.Stop();
+        }
+
+        var avi = new Avi(file);
+        Assert.InRange(avi.Frames.Count, 8, 20);
+        Assert.Equal(Paint.ToArgb(), avi.Pixel(avi.Frames.Count - 1, 80, 60).ToArgb());
+    }
+
+    [Fact]
+    public void Slave_OutputFilename_ChangeOnTheFly_ReturnsFalseWhenTheWriterDidNotTakeTheName()
+    {
+        using (var slave = new VideoCaptureSlave(window))
+        {
+            SetSlaveScreenCapture(slave, Path.Combine(dir, "slave-first.wmv"));
+            slave.Output_Format = VFVideoCaptureOutputFormat.WMV;
+            slave.Start();
+            Pump(500);
+            Assert.False(slave.OutputFilename_ChangeOnTheFly(Path.Combine(dir, "slave-second.wmv")));
+            slave.Stop();
+        }
+    }
+
+    private static void SetSlaveScreenCapture(VideoCaptureSlave slave, string file)
+    {
+        slave.Mode = VFVideoCaptureMode.ScreenCapture;
+        slave.Screen_Capture_Right = 160;
+        slave.Screen_Capture_Bottom = 120;
+        slave.Screen_Capture_FrameRate = 10;
+        slave.Output_Format = VFVideoCaptureOutputFormat.AVI;
+        slave.Output_Filename = file;
+        slave.Audio_RecordAudio = false;
+        slave.Audio_PlayAudio = false;
+    }
+
+    [Fact]
+    public void SettingsSave_WithABareFileName_WritesTheVideoEffectsBesideTheSettings()
+    {
+        core.Video_Effects_Enabled = true;
+        core.Video_Effects_Add(new VFVideoEffectImageLogo(true, "ImageLogo", 10, 10));
+        string current = Environment.CurrentDirectory;
+        Environment.CurrentDirectory = dir;
+        try
+        {
+            Assert.True(core.Settings_Save("cam.json", "info.txt"));
+        }
+        finally
+        {
+            Environment.CurrentDirectory = current;
+        }
+
+        Assert.True(File.Exists(Path.Combine(dir, "cam.json")));
+        Assert.True(File.Exists(Path.Combine(dir, "cam_video_effects.json")));
+    }
+
+    [Fact]
+    public void SeparateCapture_AFailedSwitchWhilePreviewing_IsNotReportedAsTheFinishedFileAtTheNextSwitch()
+    {
+        core.SeparateCapture_Enabled = true;
+        core.Mode = VFVideoCaptureMode.ScreenPreview;
+        core.Screen_Capture_Source = new ScreenCaptureSourceSettings { Left = 0, Top = 0, Right = 160, Bottom = 120, FrameRate = 10 };
+        core.Output_Format = new VFAVIOutput();
+        core.Output_Filename = Path.Combine(dir, "first.avi");
+        core.Audio_PlayAudio = false;
+        var finished = new List<string>();
+        core.OnSeparateCaptureStopped += (sender, e) => finished.Add(e.FileName);
+        core.Start();
+        Pump(500);
+
+        // A folder that is a file: the new file can't be written, so the switch fails before anything is switched.
+        string failed = Path.Combine(dir, "taken", "second.avi");
+        File.WriteAllText(Path.Combine(dir, "taken"), string.Empty);
+        Assert.False(core.SeparateCapture_ChangeFilenameOnTheFlyAsync(failed).Result);
+        core.SeparateCapture_ChangeFilenameOnTheFlyAsync(Path.Combine(dir, "third.avi")).Wait();
+        core.Stop();
+
+        Assert.Single(finished);
+        Assert.NotEqual(failed, finished[0]);
     }
 
     private static void Near(Color expected, Color pixel)
