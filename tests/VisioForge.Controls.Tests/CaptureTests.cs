@@ -434,6 +434,22 @@ public class CaptureTests : IDisposable
         Assert.NotEqual(failed, finished[0]);
     }
 
+    [Fact]
+    public void IPCamera_CheckAvailable_ReportsACameraReachedOverIPv6AsAvailable()
+    {
+        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.IPv6Loopback, 0);
+        listener.Start();
+        try
+        {
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            Assert.True(core.IP_Camera_CheckAvailable(new Uri("http://[::1]:" + port + "/video.mjpg"), port, System.Net.Sockets.ProtocolType.Tcp, TimeSpan.FromSeconds(5)));
+        }
+        finally
+        {
+            listener.Stop();
+        }
+    }
+
     private static void Near(Color expected, Color pixel)
     {
         // JPEG keeps a flat colour to within a few steps.

@@ -202,7 +202,7 @@ namespace VisioForge.Controls.VideoCapture
             {
                 // A Stream socket accepts only TCP. Any other protocol throws here, and the catch
                 // turns that into false.
-                using (Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, protocol))
+                using (Socket socket = new Socket(ip.AddressFamily, SocketType.Stream, protocol))
                 {
                     IAsyncResult result = socket.BeginConnect(ip, port, null, null);
 
@@ -244,7 +244,7 @@ namespace VisioForge.Controls.VideoCapture
                 // Only the first address DNS returns is tried. The port comes from the argument,
                 // not from url.
                 IPAddress ip = Dns.GetHostAddresses(url.Host)[0];
-                using (Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, protocol))
+                using (Socket socket = new Socket(ip.AddressFamily, SocketType.Stream, protocol))
                 {
                     IAsyncResult result = socket.BeginConnect(ip, port, null, null);
 
