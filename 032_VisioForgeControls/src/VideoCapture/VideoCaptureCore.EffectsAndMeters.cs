@@ -333,8 +333,6 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
                     _log.Error(Resources.Resources.Unable_to_get_3rd_party_DirectShow_filter_output_pin);
                 }
             }
-
-            return;
         }
     }
 
