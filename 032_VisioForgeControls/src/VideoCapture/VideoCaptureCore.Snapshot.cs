@@ -198,6 +198,7 @@ namespace VisioForge.Controls.VideoCapture
             catch (Exception ex)
             {
                 logger?.Error(ex, ex.Message);
+                return false;
             }
 
             return true;
@@ -234,12 +235,18 @@ namespace VisioForge.Controls.VideoCapture
                     // bytes.
                     buffer = new byte[currentFrameWidth * currentFrameHeight * 4];
                 }
+                else if (buffer.Length < currentFrameWidth * currentFrameHeight * 4)
+                {
+                    logger?.Error("Unable to get frame. The buffer is smaller than width * height * 4 bytes.");
+                    return false;
+                }
 
                 VisioForge.Shared.MFP.MFP.RGB24ToRGB32AsArray(currentFrameData, buffer, currentFrameWidth, currentFrameHeight);
             }
             catch (Exception ex)
             {
                 logger?.Error(ex, ex.Message);
+                return false;
             }
 
             return true;
