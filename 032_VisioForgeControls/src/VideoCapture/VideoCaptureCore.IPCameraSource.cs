@@ -139,7 +139,7 @@ namespace VisioForge.Controls.VideoCapture
                 logger?.Error("Unable to open IP camera stream (VLC) for a some reasons: " + ex.Message);
             }
 
-            return true;
+            return false;
         }
 
         /// <summary>
@@ -288,7 +288,7 @@ namespace VisioForge.Controls.VideoCapture
                 logger?.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
             }
 
-            return true;
+            return false;
         }
 
         /// <summary>
@@ -363,7 +363,7 @@ namespace VisioForge.Controls.VideoCapture
                 logger?.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
             }
 
-            return true;
+            return false;
         }
     }
 }

@@ -114,7 +114,7 @@ namespace VisioForge.Controls.VideoCapture
                 logger?.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
             }
 
-            return true;
+            return false;
         }
 
         /// <summary>
@@ -232,7 +232,7 @@ namespace VisioForge.Controls.VideoCapture
                 logger?.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
             }
 
-            return true;
+            return false;
         }
 
         private bool AddIPCameraSourceRTSPLive555(IPCameraSourceSettings settings, IFilterGraph2 filterGraph, out DSRTSPSourceLive555 source, out IPin videoPin, out IPin audioOutputPin, out int videoWidth, out int videoHeight, out double videoFrameRate)
@@ -335,7 +335,7 @@ namespace VisioForge.Controls.VideoCapture
                 logger?.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
             }
 
-            return true;
+            return false;
         }
 
         /// <summary>
@@ -361,7 +361,7 @@ namespace VisioForge.Controls.VideoCapture
             if (!pushVideoSource.Init(filterGraph))
             {
                 logger?.Error("Unable to add push video source filter.");
-                return true;
+                return false;
             }
 
             // The size and rate from Push_Source are copied both to the core's fields and to the
