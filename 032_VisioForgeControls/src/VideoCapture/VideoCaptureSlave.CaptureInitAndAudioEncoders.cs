@@ -113,9 +113,8 @@ namespace VisioForge.Controls.VideoCapture
             }
             catch (Exception ex)
             {
-                // Any exception is only logged. Execution then falls through to return true, so
-                // the caller cannot tell this failure from success.
                 _logger.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
+                return false;
             }
 
             return true;

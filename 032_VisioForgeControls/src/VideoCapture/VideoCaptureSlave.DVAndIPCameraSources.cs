@@ -390,10 +390,9 @@ namespace VisioForge.Controls.VideoCapture
 			catch (Exception ex)
 			{
 				_logger.Error("Unable to open IP camera stream for a some reasons: " + ex.Message);
+				return false;
 			}
 
-			// Returns true even when the try block caught an exception; false comes only from the
-			// early checks and the two Init failures.
 			return true;
 		}
 	}
