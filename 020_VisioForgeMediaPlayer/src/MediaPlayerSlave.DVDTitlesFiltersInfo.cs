@@ -620,21 +620,22 @@ namespace VisioForge.MediaPlayer
                 var fi = new FileInfo(FilenameOrURL);
 
                 // Parsing is skipped when both the name and the byte length match the last
-                // successful read, so a file rewritten in place with the same size keeps the
+                // successful file read, so a file rewritten in place with the same size keeps the
                 // cached info. A URL or missing file makes FileInfo.Length throw, which returns
                 // false.
-                if (FPreviousInfoFileName == FilenameOrURL && FPreviousInfoFileSize == fi.Length)
+                if (!FPreviousInfoDVD && FPreviousInfoFileName == FilenameOrURL && FPreviousInfoFileSize == fi.Length)
                 {
                     return true;
                 }
 
-                // The cache key is stored before Open and ReadFileInfo run, so if either throws,
-                // the next call with the same file returns true without parsing again.
-                FPreviousInfoFileSize = fi.Length;
-                FPreviousInfoFileName = FilenameOrURL;
-
                 FInfo.Filename = FilenameOrURL;
                 FInfo.ReadFileInfo(false, string.Empty, true);
+
+                // The cache key is stored once the read has run, so a read that throws is tried
+                // again on the next call.
+                FPreviousInfoFileSize = fi.Length;
+                FPreviousInfoFileName = FilenameOrURL;
+                FPreviousInfoDVD = false;
             }
             catch
             {
@@ -655,18 +656,22 @@ namespace VisioForge.MediaPlayer
             {
                 var fi = new FileInfo(FilenameOrURL);
 
-                if (FPreviousInfoFileName == FilenameOrURL && FPreviousInfoFileSize == fi.Length)
+                // A DVD folder has no length (FileInfo.Length throws for it), so it is keyed by its
+                // name and a length of 0.
+                long size = Directory.Exists(FilenameOrURL) ? 0 : fi.Length;
+                if (FPreviousInfoDVD && FPreviousInfoFileName == FilenameOrURL && FPreviousInfoFileSize == size)
                 {
                     return true;
                 }
 
-                // Same cache check as Info_Read, sharing the same fields, so a DVD read and a file
-                // read of the same path and length also short-circuit each other.
-                FPreviousInfoFileName = FilenameOrURL;
-                FPreviousInfoFileSize = fi.Length;
-
                 FInfo.Filename = FilenameOrURL;
                 FInfo.ReadDVDInfo();
+
+                // Same cache as Info_Read, stored once the read has run and marked as a DVD read,
+                // so a DVD read and a file read of the same path don't stand in for each other.
+                FPreviousInfoFileName = FilenameOrURL;
+                FPreviousInfoFileSize = size;
+                FPreviousInfoDVD = true;
             }
             catch
             {

@@ -145,6 +145,7 @@ namespace VisioForge.MediaPlayer
 		private VFEventWorker FEventWorker;
 		private long FPreviousInfoFileSize;
 		private string FPreviousInfoFileName;
+		private bool FPreviousInfoDVD;
 		private EventHandler<EventArgs> WPFFillParameters;
 		private EventHandler<EventArgs> WPFPropertiesChangedHandlers;
 		private EventHandler<EventArgs> WPFNewFrameArrivedHandlers;
