@@ -518,13 +518,10 @@ namespace VisioForge.MediaFramework.Classes
             }
 
             // The private graph is started here, so VLC runs independently of the caller's graph.
-            // The IMediaControl reference is then released and nulled, so Clear will not stop this
-            // graph through it.
+            // The IMediaControl reference is kept, so Clear stops this graph through it.
             if (mediaControl != null)
             {
                 mediaControl.Run();
-                Marshal.ReleaseComObject(mediaControl);
-                mediaControl = null;
             }
 
             return true;
