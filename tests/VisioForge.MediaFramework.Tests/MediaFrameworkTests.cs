@@ -498,6 +498,62 @@ public class MediaFrameworkTests
         Assert.Contains("\"dshow://\"", line);
     }
 
+    private static int FindProcess(string commandLine)
+    {
+        // /proc/<id>/cmdline holds the program and its arguments, each ended by a NUL.
+        foreach (var dir in Directory.GetDirectories("/proc"))
+        {
+            try
+            {
+                if (File.ReadAllText(Path.Combine(dir, "cmdline")).Replace('\0', ' ').Trim() == commandLine)
+                {
+                    return int.Parse(Path.GetFileName(dir));
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        return 0;
+    }
+
+    [Fact]
+    public void VLCEXE_DisposeAfterStartWithoutStop_EndsThePlayerProcess()
+    {
+        // sleep stands in for the player; with custom arguments they are all it gets.
+        string seconds = "600." + new Random().Next(100000, 999999);
+        var output = new DSVLCEXEOutput(null) { ExecutableFile = "/usr/bin/sleep", CustomAllFFMPEGArgs = seconds };
+        output.Build(null);
+        Assert.True(output.Start());
+        int id = FindProcess("/usr/bin/sleep " + seconds);
+        try
+        {
+            Assert.NotEqual(0, id);
+
+            output.Dispose();
+
+            Assert.Equal(0, FindProcess("/usr/bin/sleep " + seconds));
+        }
+        finally
+        {
+            if (FindProcess("/usr/bin/sleep " + seconds) != 0)
+            {
+                System.Diagnostics.Process.GetProcessById(id).Kill();
+            }
+        }
+    }
+
+    [Fact]
+    public void VLCEXE_StartWithAMissingPlayer_FailsAndStopStillCompletes()
+    {
+        var output = new DSVLCEXEOutput(null) { ExecutableFile = Path.Combine(Path.GetTempPath(), "vf-no-vlc-" + Guid.NewGuid().ToString("N"), "vlc.exe") };
+        output.Build(null);
+
+        Assert.False(output.Start());
+        Assert.True(output.Stop());
+    }
+
     [Fact]
     public void EmbossEffect_GetData_IsRoutedToTheEmbossEffect()
     {

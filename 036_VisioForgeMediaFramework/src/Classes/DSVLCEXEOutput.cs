@@ -1445,9 +1445,7 @@ namespace VisioForge.MediaFramework.Classes
         #region Starting preview
         public bool Start()
         {
-            _vlcTask.Start(false);
-
-            return true;
+            return _vlcTask.Start(false);
         }
 
         #endregion Starting preview
@@ -1514,12 +1512,17 @@ namespace VisioForge.MediaFramework.Classes
         }
 
         /// <summary>
-        /// Drops the wrapper and task references without closing the task, so Stop should run first
-        /// if a process was started. Each filter is cleared before it is disposed, and its field is
-        /// nulled so that a repeated call does nothing.
+        /// Stops the task (a process that was stopped or never started has nothing left to close),
+        /// then drops the wrapper and task references. Each filter is cleared before it is disposed,
+        /// and its field is nulled so that a repeated call does nothing.
         /// </summary>
         public void Clear(List<IntPtr> dllCache)
         {
+            if (_vlcTask != null)
+            {
+                Stop();
+            }
+
             _vlcWrapper = null;
 
             _vlcTask = null;

@@ -42,7 +42,7 @@ namespace VisioForge.MediaFramework.VLCEXE
         /// </summary>
         public string ProcessPath => processPath;
 
-        public void Start(bool stdin)
+        public bool Start(bool stdin)
         {
             try
             {
@@ -71,7 +71,7 @@ namespace VisioForge.MediaFramework.VLCEXE
                 if (process == null)
                 {
                     Logger?.Error("Unable to start VFFFMPEG.exe process.");
-                    return;
+                    return false;
                 }
 
                 // Cleared before error reading starts so a nonzero exit code is never reported
@@ -119,10 +119,13 @@ namespace VisioForge.MediaFramework.VLCEXE
                 {
                     threadOut = null;
                 }
+
+                return true;
             }
             catch (Exception ex)
             {
                 Logger?.Error("Unable to start VLC.exe process. " + ex.Message);
+                return false;
             }
         }
 
@@ -253,10 +256,16 @@ namespace VisioForge.MediaFramework.VLCEXE
 
         /// <summary>
         /// Escalates in steps: about 3 s for a normal exit, 1 s more, then Kill with up to 11 s
-        /// more, so a stuck process does not block forever.
+        /// more, so a stuck process does not block forever. With no process (never started, failed
+        /// to start or already closed) there is nothing to wait for.
         /// </summary>
         public void Wait()
         {
+            if (process == null)
+            {
+                return;
+            }
+
             process.WaitForExit(3000);
 
             // The output thread is stopped only after the first wait and up to 1 s more for it to
@@ -293,6 +302,7 @@ namespace VisioForge.MediaFramework.VLCEXE
             }
 
             process.Close();
+            process = null;
         }
 
         public void Abort()
@@ -317,7 +327,7 @@ namespace VisioForge.MediaFramework.VLCEXE
         {
             WriteString("q");
             Stop();
-            process.Close();
+            process?.Close();
         }
 
         public void VFStop()
