@@ -64,6 +64,22 @@ namespace Falcon.EvneVan.Windows.Tests
         }
 
         [Fact]
+        public void SaveJobUnderANameTypedAfterClearingTheNameWritesTheJobsFolder()
+        {
+            NewJobWith(2);
+            SaveAs("Save Job", "first-" + Guid.NewGuid().ToString("N"));   // the TemplatePro folder exists
+
+            var op = FalconApp.FullScreen(() => FalconApp.Perform("Save Job")).Single();
+            var name = FalconApp.Find<TextBox>((Control)op.GetView(), "JobNameET");
+            name.Text = "";
+            name.Text = "again-" + Guid.NewGuid().ToString("N");
+            FalconApp.Finish();
+
+            var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "TemplatePro", name.Text);
+            Assert.True(File.Exists(Path.Combine(folder, name.Text + ".lptp")));
+        }
+
+        [Fact]
         public void AutoSavedJobOpensFromOpenAutoSaveJob()
         {
             NewJobWith(6);

@@ -73,9 +73,9 @@ namespace Falcon.Core.Presenters
 			{
 				View.OutputDiectory = View.OutputDiectory.Remove(index);
 
-				// If the string has only one backslash left after the first removal, LastIndexOf
-				// returns -1 and Remove throws.
-				var folder = View.OutputDiectory.Remove(View.OutputDiectory.LastIndexOf("\\"));
+				// With no backslash left after the first removal, what is left is taken as the folder.
+				var parent = View.OutputDiectory.LastIndexOf("\\");
+				var folder = parent >= 0 ? View.OutputDiectory.Remove(parent) : View.OutputDiectory;
 				SetOutputDirectory(folder, View.JobName, View.RemoveExistingFiles);
 			}
 			else
