@@ -170,8 +170,10 @@ namespace Falcon.Windows.Controls.Views.Controls
 
             ResolutionCB.ResumeLayout();
 
-            // Setting index 0 fires the resolution handler, which refills the frame rates.
-            ResolutionCB.SelectedIndex = 0;
+            // Setting index 0 fires the resolution handler, which refills the frame rates; a camera
+            // that reports no formats leaves the list empty.
+            if (ResolutionCB.Items.Count > 0)
+                ResolutionCB.SelectedIndex = 0;
         }
 
         private void StopCamera()
@@ -210,8 +212,9 @@ namespace Falcon.Windows.Controls.Views.Controls
             }
 
             // Setting index 0 fires FramerateCB_SelectedIndexChanged, so the fastest rate is
-            // applied at once.
-            FramerateCB.SelectedIndex = 0;
+            // applied at once. A format that reports no rates leaves the list empty.
+            if (FramerateCB.Items.Count > 0)
+                FramerateCB.SelectedIndex = 0;
 
             FramerateCB.ResumeLayout();
         }
