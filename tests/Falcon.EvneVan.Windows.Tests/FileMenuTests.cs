@@ -80,6 +80,24 @@ namespace Falcon.EvneVan.Windows.Tests
         }
 
         [Fact]
+        public void SaveJobUnderASavedJobsNameAsksFirstAndNoKeepsTheSavedJob()
+        {
+            NewJobWith(2);
+            var folder = SaveAs("Save Job", "asked-" + Guid.NewGuid().ToString("N"));
+            var file = Path.Combine(folder, Path.GetFileName(folder) + ".lptp");
+            var before = File.ReadAllBytes(file);
+
+            NewJobWith(7);
+            string question = null;
+            FalconApp.Answer(f => { question = f.Text; FalconApp.Click(f, "No"); });
+            SaveAs("Save Job", Path.GetFileName(folder));
+
+            Assert.Equal("Alert", question);
+            Assert.Equal(before, File.ReadAllBytes(file));
+            FalconApp.Finish(false);   // the screen stayed open
+        }
+
+        [Fact]
         public void AutoSavedJobOpensFromOpenAutoSaveJob()
         {
             NewJobWith(6);

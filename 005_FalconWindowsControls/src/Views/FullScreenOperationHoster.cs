@@ -67,6 +67,9 @@ namespace Falcon.Windows.Controls.Views
 
         private void OKPB_Click(object sender, EventArgs e)
         {
+            // The callback is the operation's own, so an operation that validates keeps its screen
+            // open when it refuses.
+            if ((_finished?.Target as IValidateFullView)?.ValidateView() == false) return;
             this.CallFinished(true);
             DomainEvents.Raise(new FullScreenUserOperationChanged(null));
         }
