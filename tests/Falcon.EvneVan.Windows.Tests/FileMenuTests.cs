@@ -98,6 +98,26 @@ namespace Falcon.EvneVan.Windows.Tests
         }
 
         [Fact]
+        public void SaveJobIntoATypedFolderWithRemoveExistingWritesThereAndLeavesTheSameNamedJobUnderTemplatePro()
+        {
+            NewJobWith(2);
+            var job = Path.GetFileName(SaveAs("Save Job", "kept-" + Guid.NewGuid().ToString("N")));
+            var kept = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "TemplatePro", job, job + ".lptp");
+            var before = File.ReadAllBytes(kept);
+            var picked = Directory.CreateDirectory(Path.Combine(FalconApp.DataHome, "picked-" + Guid.NewGuid().ToString("N"))).FullName;
+
+            NewJobWith(7);
+            var op = FalconApp.FullScreen(() => FalconApp.Perform("Save Job")).Single();
+            FalconApp.Find<TextBox>((Control)op.GetView(), "JobNameET").Text = job;
+            FalconApp.Find<TextBox>((Control)op.GetView(), "OutputET").Text = picked;
+            FalconApp.Find<CheckBox>((Control)op.GetView(), "RemoveExistingCB").Checked = true;
+            FalconApp.Finish();
+
+            Assert.True(File.Exists(Path.Combine(picked, job, job + ".lptp")));
+            Assert.Equal(before, File.ReadAllBytes(kept));
+        }
+
+        [Fact]
         public void AutoSavedJobOpensFromOpenAutoSaveJob()
         {
             NewJobWith(6);

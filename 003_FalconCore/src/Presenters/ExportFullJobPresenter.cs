@@ -241,11 +241,15 @@ namespace Falcon.Core.Presenters
 		}
 
 		/// <summary>
-		/// Prompts only when the target folder already holds "&lt;JobName&gt;.lptp". Answering No
-		/// cancels the operation, and any other answer proceeds.
+		/// A folder that does not end in the job name gets it as its last folder first, as on
+		/// leaving the folder box, so the export goes where this looks. Prompts only when the
+		/// target folder already holds "&lt;JobName&gt;.lptp". Answering No cancels the operation,
+		/// and any other answer proceeds.
 		/// </summary>
 		public bool ValidateView()
 		{
+			if (!_viewHoster.HostedView.OutputDiectory.EndsWith(_viewHoster.HostedView.JobName + "\\"))
+				SetOutputDirectory(_viewHoster.HostedView.OutputDiectory, _viewHoster.HostedView.JobName, _viewHoster.HostedView.RemoveExistingFiles);
 			if (System.IO.Directory.Exists(_viewHoster.HostedView.OutputDiectory))
 			{
 				if (System.IO.Directory.GetFiles(_viewHoster.HostedView.OutputDiectory, _viewHoster.HostedView.JobName + ".lptp").Length > 0)
