@@ -155,9 +155,8 @@ namespace BravoTro
                 }
             }
 
-            // Replay stops as soon as either queue empties, so trailing frames of the other type
-            // are never raised.
-            while (aframes.Count > 0 & vframes.Count > 0)
+            // Replay runs until both queues are empty, so a recording of one frame type plays too.
+            while (aframes.Count > 0 | vframes.Count > 0)
             {
                 // Compares recorded stamps against now minus the offset, both in milliseconds, so
                 // frames come out at about their original spacing.

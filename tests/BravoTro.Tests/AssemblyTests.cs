@@ -115,6 +115,25 @@ namespace BravoTro.Tests
         }
 
         [Fact]
+        public void RecordingOfVideoFramesAloneIsReplayed()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "bravotro-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(dir);
+            var rec = new RENVOTECRecordFactory();
+            rec.setdestdirectory(dir);
+            for (int i = 0; i < 3; i++)
+                rec.Record_Frame(new byte[] { 1, (byte)i }, 1);
+            rec.close_stream();
+
+            var player = new RENVOTECRecordFactory();
+            var v = new List<byte[]>();
+            player.Receive_Frame += b => v.Add(b);
+            Assert.True(System.Threading.Tasks.Task.Run(() => player.play_file(File.ReadAllBytes(dir + "Vid.mms"))).Wait(3000));
+            Assert.Equal(new[] { 0, 1, 2 }, v.Select(b => (int)b[1]));
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
         public void ReplayKeepsTheSpacingOfFramesRecordedAcrossAMinute()
         {
             // Record_Frame's stamps, 200 ms apart either side of 12:31:00
