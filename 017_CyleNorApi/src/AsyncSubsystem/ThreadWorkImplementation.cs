@@ -422,12 +422,13 @@ namespace CyleNor.Api.AsyncSubsystem
 			catch ( ExceptionCore e )
 			{
 				// Driver errors are passed to the waiting caller through the command; other
-				// exceptions are only logged, so that caller may never be signalled.
+				// exceptions are logged and passed on wrapped in an ExceptionError.
 				command.AttachException( e );
 			}
 			catch ( Exception e )
 			{
 				_Logger.Warn( "unhandled exception!", e );
+				command.AttachException( new ExceptionError( e ) );
 			}
 		}
 	}
