@@ -57,6 +57,21 @@ namespace WA.Tests
         }
 
         [Fact]
+        public void APostThatFailsDoesNotMakeTheServerIgnoreTheNextPost()
+        {
+            using (var app = new WAApp())
+            {
+                string since = Request("?status=currentTime");
+                // A record with a column the song table lacks fails on the database.
+                Assert.Throws<AggregateException>(() => Request("", $"{{\"tableName\":\"WASongs\",\"tableKey\":\"SongID\",\"status\":\"changed\",\"sinceDate\":\"{since}\"," +
+                    $"\"records\":[{{\"SongID\":\"{Guid.NewGuid()}\",\"Title\":\"Abide With Me\",\"Capo\":\"2\"}}]}}"));
+                JObject added = JObject.Parse(Request("", $"{{\"tableName\":\"WASongs\",\"tableKey\":\"SongID\",\"status\":\"changed\",\"sinceDate\":\"{since}\"," +
+                    $"\"records\":[{{\"SongID\":\"{Guid.NewGuid()}\",\"Title\":\"Abide With Me\",\"Active\":true,\"Updated\":\"{since}\"}}]}}"));
+                Assert.Equal(1, (int)added["RecordsAdded"]);
+            }
+        }
+
+        [Fact]
         public void ARequestNamingNoTableIsRefused()
         {
             using (var app = new WAApp())

@@ -61,7 +61,12 @@ namespace WA {
 				}
 				lastUri = e.Request.Uri.ToString();
 				Thread.Sleep(100); // wait for request to be processed (MUST BE SMALLER THAN iOS TIMEOUT)
-				SynchronizingObject.Invoke(new EventHandler<RequestEventArgs>(WebRequestReceived), new object[] { sender, e });
+				try {
+					SynchronizingObject.Invoke(new EventHandler<RequestEventArgs>(WebRequestReceived), new object[] { sender, e });
+				} finally {
+					// a request that failed is not taken for a duplicate of the next one
+					lastUri = "";
+				}
 				return;
 			}
 			LogHelper.LogInfo($"Web request received: {e.Request.Uri}");
