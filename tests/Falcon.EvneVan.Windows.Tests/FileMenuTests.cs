@@ -64,6 +64,60 @@ namespace Falcon.EvneVan.Windows.Tests
         }
 
         [Fact]
+        public void SaveJobUnderANameTypedAfterClearingTheNameWritesTheJobsFolder()
+        {
+            NewJobWith(2);
+            SaveAs("Save Job", "first-" + Guid.NewGuid().ToString("N"));   // the TemplatePro folder exists
+
+            var op = FalconApp.FullScreen(() => FalconApp.Perform("Save Job")).Single();
+            var name = FalconApp.Find<TextBox>((Control)op.GetView(), "JobNameET");
+            name.Text = "";
+            name.Text = "again-" + Guid.NewGuid().ToString("N");
+            FalconApp.Finish();
+
+            var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "TemplatePro", name.Text);
+            Assert.True(File.Exists(Path.Combine(folder, name.Text + ".lptp")));
+        }
+
+        [Fact]
+        public void SaveJobUnderASavedJobsNameAsksFirstAndNoKeepsTheSavedJob()
+        {
+            NewJobWith(2);
+            var folder = SaveAs("Save Job", "asked-" + Guid.NewGuid().ToString("N"));
+            var file = Path.Combine(folder, Path.GetFileName(folder) + ".lptp");
+            var before = File.ReadAllBytes(file);
+
+            NewJobWith(7);
+            string question = null;
+            FalconApp.Answer(f => { question = f.Text; FalconApp.Click(f, "No"); });
+            SaveAs("Save Job", Path.GetFileName(folder));
+
+            Assert.Equal("Alert", question);
+            Assert.Equal(before, File.ReadAllBytes(file));
+            FalconApp.Finish(false);   // the screen stayed open
+        }
+
+        [Fact]
+        public void SaveJobIntoATypedFolderWithRemoveExistingWritesThereAndLeavesTheSameNamedJobUnderTemplatePro()
+        {
+            NewJobWith(2);
+            var job = Path.GetFileName(SaveAs("Save Job", "kept-" + Guid.NewGuid().ToString("N")));
+            var kept = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "TemplatePro", job, job + ".lptp");
+            var before = File.ReadAllBytes(kept);
+            var picked = Directory.CreateDirectory(Path.Combine(FalconApp.DataHome, "picked-" + Guid.NewGuid().ToString("N"))).FullName;
+
+            NewJobWith(7);
+            var op = FalconApp.FullScreen(() => FalconApp.Perform("Save Job")).Single();
+            FalconApp.Find<TextBox>((Control)op.GetView(), "JobNameET").Text = job;
+            FalconApp.Find<TextBox>((Control)op.GetView(), "OutputET").Text = picked;
+            FalconApp.Find<CheckBox>((Control)op.GetView(), "RemoveExistingCB").Checked = true;
+            FalconApp.Finish();
+
+            Assert.True(File.Exists(Path.Combine(picked, job, job + ".lptp")));
+            Assert.Equal(before, File.ReadAllBytes(kept));
+        }
+
+        [Fact]
         public void AutoSavedJobOpensFromOpenAutoSaveJob()
         {
             NewJobWith(6);
