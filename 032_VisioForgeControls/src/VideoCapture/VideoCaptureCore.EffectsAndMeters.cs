@@ -470,8 +470,9 @@ public partial class VideoCaptureCore : IVideoCaptureCore, IDisposable
 
         // GetDirectoryName keeps the trailing backslash for a root folder, so "C:\a.mp4" gives
         // "C:\" and the join yields "C:\\clip". This collapses that doubled separator and every
-        // other doubled backslash in the name.
-        result = result.Replace(@"\\", @"\");
+        // other doubled backslash in the name after its first character, so the leading "\\" of a
+        // network path ("\\server\share\a.mp4") stays.
+        result = result.Substring(0, 1) + result.Substring(1).Replace(@"\\", @"\");
 
         return result;
     }

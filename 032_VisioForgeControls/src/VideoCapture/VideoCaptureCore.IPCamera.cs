@@ -77,7 +77,10 @@ namespace VisioForge.Controls.VideoCapture
                     }
                     else
                     {
+                        // The raw pin is released and cleared, so callers see no video pin.
                         logger?.Error(Resources.Resources.Unable_to_connect_IP_camera_output_video_pin_to_Color_Space_filter__Please_contact_support);
+                        Marshal.ReleaseComObject(videoPin);
+                        videoPin = null;
                         return;
                     }
 

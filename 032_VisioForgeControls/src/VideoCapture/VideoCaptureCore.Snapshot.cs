@@ -301,12 +301,13 @@ namespace VisioForge.Controls.VideoCapture
                     return false;
                 }
 
-                // Collapses doubled backslashes repeatedly until none remain. For example, four
-                // backslashes become two after one pass and one after the second, which a single
-                // Replace would not reach.
-                while (filename.Contains(@"\\"))
+                // Collapses doubled backslashes repeatedly until none remain after the first
+                // character. For example, four backslashes become two after one pass and one after
+                // the second, which a single Replace would not reach. The first character is kept,
+                // so the leading "\\" of a network path ("\\server\share") stays.
+                while (filename.Substring(1).Contains(@"\\"))
                 {
-                    filename = filename.Replace(@"\\", @"\");
+                    filename = filename.Substring(0, 1) + filename.Substring(1).Replace(@"\\", @"\");
                 }
 
                 // Any existing file is removed first, so the write probe starts from an empty

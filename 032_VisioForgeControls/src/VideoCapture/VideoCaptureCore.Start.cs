@@ -66,10 +66,11 @@ namespace VisioForge.Controls.VideoCapture
 
                 if (!string.IsNullOrEmpty(Debug_Dir))
                 {
-                    // Appends a separator and then collapses doubled ones, so "C:\logs" and
-                    // "C:\logs\" both end as "C:\logs\".
+                    // Appends a separator and then collapses doubled ones after the first
+                    // character, so "C:\logs" and "C:\logs\" both end as "C:\logs\", and a network
+                    // folder keeps its leading "\\".
                     Debug_Dir += "\\";
-                    Debug_Dir = Debug_Dir.Replace("\\\\", "\\");
+                    Debug_Dir = Debug_Dir.Substring(0, 1) + Debug_Dir.Substring(1).Replace("\\\\", "\\");
                 }
 
                 if (parentControl != null)

@@ -54,11 +54,14 @@ namespace VisioForge.Controls.VideoCapture
 				}
 
 				// Audio is requested only when recording is enabled and an audio pin exists.
-				// Exceptions anywhere in this setup are swallowed.
+				// An exception anywhere in this setup is logged and passed on, so the start's own
+				// handler stops the capture instead of running without the encoder chain.
 				_videoInputDevice.H264Sensoray(mainFilterGraph, Audio_RecordAudio && _audioOutputPin != null);
 			}
-			catch
+			catch (Exception ex)
 			{
+				_logger.Error("Unable to build Sensoray H264 capture graph: " + ex.Message);
+				throw;
 			}
 		}
 
@@ -169,19 +172,20 @@ namespace VisioForge.Controls.VideoCapture
 			SetDVEncoderAudioEnabled(encoder, Audio_RecordAudio);
 			dvWriter = encoder;
 
-			// Audio settings are applied before the video pin is connected. For screen capture,
-			// the frame rate is also forced here, but only on this audio branch.
+			// Audio settings are applied before the video pin is connected.
 			if (Audio_RecordAudio)
 			{
 				SetDVEncoderAudioChannels(dvWriter, 0);
 				dvWriter.AudioChannels = DV_Capture_Audio_Channels;
 				SetDVEncoderAudioSampleRate(dvWriter, DV_Capture_Audio_SampleRate);
+			}
 
-				if (Mode == VFVideoCaptureMode.ScreenCaptureStream)
-				{
-					SetDVEncoderForceVideoFormat(dvWriter, true);
-					dvWriter.ForcedVideoFrameRate = Screen_Capture_FrameRate;
-				}
+			// For screen capture, the DV format and frame rate are forced with or without audio,
+			// since the frame size is later taken from the forced width and height.
+			if (Mode == VFVideoCaptureMode.ScreenCaptureStream)
+			{
+				SetDVEncoderForceVideoFormat(dvWriter, true);
+				dvWriter.ForcedVideoFrameRate = Screen_Capture_FrameRate;
 			}
 
 			if (InitDVEncoder(dvWriter, mainFilterGraph))

@@ -43,9 +43,9 @@ namespace VisioForge.Controls.VideoCapture
                 }
 
                 // Collapses doubled backslashes into single ones, so a path like
-                // "C:\\\\out\\\\a.jpg" becomes "C:\\out\\a.jpg"; UNC prefixes ("\\\\server") are
-                // collapsed as well.
-                filename = filename.Replace("\\\\", "\\");
+                // "C:\\\\out\\\\a.jpg" becomes "C:\\out\\a.jpg". The first character is kept, so
+                // a UNC prefix ("\\\\server") stays.
+                filename = filename.Substring(0, 1) + filename.Substring(1).Replace("\\\\", "\\");
 
                 Bitmap bitmap2 = null;
 

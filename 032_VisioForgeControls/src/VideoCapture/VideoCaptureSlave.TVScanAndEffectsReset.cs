@@ -250,9 +250,11 @@ namespace VisioForge.Controls.VideoCapture
 
                                     if (slave.FireTVTunerScanEvent != null)
                                     {
-                                        // Integer arithmetic truncates. With min 2, max 69 and
-                                        // channel 35, progress is (33 * 100) / 67 = 49.
-                                        progress = ((channel - slave.TVTuner_ChannelMin) * 100) / (slave.TVTuner_ChannelMax - slave.TVTuner_ChannelMin);
+                                        // Progress is the share of the swept range already
+                                        // passed. Integer arithmetic truncates. With start 2, end
+                                        // 69 and channel 35, progress is (33 * 100) / 67 = 49. A
+                                        // range of one channel reports 100.
+                                        progress = slave.EndFreq > slave.StartFreq ? ((channel - slave.StartFreq) * 100) / (slave.EndFreq - slave.StartFreq) : 100;
                                         if ((int)strength > 0)
                                         {
                                             // In this branch the event carries the channel number
@@ -297,9 +299,10 @@ namespace VisioForge.Controls.VideoCapture
 
                                 if (slave.FireTVTunerScanEvent != null)
                                 {
-                                    // As in the FM branch, the cast truncates toward zero. Channel
-                                    // 5 in a range of 0 to 10 gives 50.
-                                    progress = (int)((channel - slave.StartFreq) / (double)(slave.EndFreq - slave.StartFreq) * 100d);
+                                    // As in the FM branch, progress is the share of the swept
+                                    // range and the cast truncates toward zero. Channel 5 in a
+                                    // range of 0 to 10 gives 50. A range of one channel reports 100.
+                                    progress = slave.TVTuner_ChannelMax > slave.TVTuner_ChannelMin ? (int)((channel - slave.TVTuner_ChannelMin) / (double)(slave.TVTuner_ChannelMax - slave.TVTuner_ChannelMin) * 100d) : 100;
 
                                     res.Channel = channel;
                                     // No frequency is read back in this mode, so 0 is reported.
