@@ -282,6 +282,44 @@ public class MediaFrameworkTests
     }
 
     [Fact]
+    public void GIFDecoder_ResizeFramesInStretchMode_KeepsTheFramesPixels()
+    {
+        string file = Path.Combine(Path.GetTempPath(), "vf-gif-" + Guid.NewGuid().ToString("N") + ".gif");
+        try
+        {
+            using (var encoder = new VisioForge.MediaFramework.GIFEncoder.GIFEncoder(file))
+            {
+                foreach (var color in new[] { Color.Red, Color.Blue })
+                {
+                    using (var bmp = new Bitmap(32, 24))
+                    {
+                        using (var g = Graphics.FromImage(bmp))
+                        {
+                            g.Clear(color);
+                        }
+
+                        encoder.AddFrame(bmp);
+                    }
+                }
+            }
+
+            using (var image = Image.FromFile(file))
+            {
+                var decoder = new VisioForge.MediaFramework.GIFDecoder.GIFDecoder(image);
+                decoder.ResizeFrames(16, 12, VFVideoEffectStretchMode.Stretch);
+
+                Assert.NotEqual(IntPtr.Zero, decoder.Frames[0].RGB32);
+                Assert.Equal(decoder.Frames[0].Image.GetPixel(0, 0).ToArgb(), Marshal.ReadInt32(decoder.Frames[0].RGB32));
+                decoder.Clear();
+            }
+        }
+        finally
+        {
+            File.Delete(file);
+        }
+    }
+
+    [Fact]
     public void DSGIFEncoder_WritesTheFramesThatReachItsSampleGrabber()
     {
         // A 32x24 RGB24 capture output at 20 fps feeding a 10 fps GIF: the frame 50 ms after the

@@ -291,6 +291,13 @@ namespace VisioForge.MediaFramework.Classes
                 Password = string.Empty;
             }
 
+            // The filter takes no credentials of its own, so, as the capture cores do, they go into
+            // the URL when both are set and the URL holds none yet.
+            if (Username.Trim() != string.Empty && Password.Trim() != string.Empty && !URL.Contains("@"))
+            {
+                URL = URL.Insert(URL.IndexOf("//", StringComparison.Ordinal) + 2, Username.Trim() + ":" + Password.Trim() + "@");
+            }
+
             if (filterBridgeSinkVideo != null)
             {
                 var sinkVideo = filterBridgeSinkVideo.Filter as IVFVirtualCamera;

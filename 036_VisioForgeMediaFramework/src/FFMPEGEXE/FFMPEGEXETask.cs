@@ -276,18 +276,18 @@ public class FFMPEGEXETask
     /// </summary>
     public void Wait()
     {
-        // Waits at most 3 s for a normal exit, and 1 s more for the stdout copy thread to pass on
-        // the last output, before stopping that thread.
+        // Waits at most 3 s for a normal exit, 1 s more, and 1 s more for the stdout copy thread to
+        // pass on the last output, before stopping that thread.
         process.WaitForExit(3000);
-
-        if (readErrorThread != null && !readErrorThread.Join(1000))
-        {
-            readErrorThread.Abort();
-        }
 
         if (!process.HasExited)
         {
             process.WaitForExit(1000);
+        }
+
+        if (readErrorThread != null && !readErrorThread.Join(1000))
+        {
+            readErrorThread.Abort();
         }
 
         // Force-kills only after about 4 s without an exit, then allows up to 11 s more for the

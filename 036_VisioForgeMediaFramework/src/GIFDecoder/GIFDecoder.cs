@@ -266,13 +266,13 @@ namespace VisioForge.MediaFramework.GIFDecoder
             Bitmap newImage;
 
             // Frees the old buffer before a new one is made, so repeated resizes do not leak it.
-            if (RGB32 != IntPtr.Zero)
+            if (RGB32 != IntPtr.Zero && mode == VFVideoEffectStretchMode.Proportional)
             {
                 Marshal.FreeCoTaskMem(RGB32);
                 RGB32 = IntPtr.Zero;
             }
 
-            // Only proportional mode builds a new buffer. Any other mode leaves RGB32 at zero.
+            // Only proportional mode builds a new buffer. Any other mode keeps RGB32 as it is.
             if (mode == VFVideoEffectStretchMode.Proportional)
             {
                 newImage = new Bitmap(newWidth, newHeight, PixelFormat.Format32bppArgb);

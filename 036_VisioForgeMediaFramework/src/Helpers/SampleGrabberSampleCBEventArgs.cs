@@ -12,16 +12,16 @@ namespace VisioForge.MediaFramework.Helpers
         /// <summary>
         /// Gets sample media time.
         /// </summary>
-        private long MediaTimeStart { get; set; }
+        public long MediaTimeStart { get; set; }
 
         /// <summary>
         /// End media time of the sample, the counterpart of MediaTimeStart.
         /// </summary>
-        private long MediaTimeEnd { get; set; }
+        public long MediaTimeEnd { get; set; }
 
         /// <summary>
         /// Gets the sample.
         /// </summary>
-        private IMediaSample Sample { get; set; }
+        public IMediaSample Sample { get; set; }
     }
 }

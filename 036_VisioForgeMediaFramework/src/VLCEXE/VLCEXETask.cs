@@ -268,16 +268,16 @@ namespace VisioForge.MediaFramework.VLCEXE
 
             process.WaitForExit(3000);
 
-            // The output thread is stopped only after the first wait and up to 1 s more for it to
+            if (!process.HasExited)
+            {
+                process.WaitForExit(1000);
+            }
+
+            // The output thread is stopped only after both waits and up to 1 s more for it to
             // pass on the last output.
             if (threadOut != null && !threadOut.Join(1000))
             {
                 threadOut.Abort();
-            }
-
-            if (!process.HasExited)
-            {
-                process.WaitForExit(1000);
             }
 
             if (!process.HasExited)
