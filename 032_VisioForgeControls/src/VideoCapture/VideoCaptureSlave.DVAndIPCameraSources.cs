@@ -54,13 +54,12 @@ namespace VisioForge.Controls.VideoCapture
 				}
 
 				// Audio is requested only when recording is enabled and an audio pin exists.
-				// An exception anywhere in this setup is logged and passed on, so the start's own
-				// handler stops the capture instead of running without the encoder chain.
+				// An exception anywhere in this setup is passed on, so the start's own handler logs
+				// it and stops the capture instead of running without the encoder chain.
 				_videoInputDevice.H264Sensoray(mainFilterGraph, Audio_RecordAudio && _audioOutputPin != null);
 			}
-			catch (Exception ex)
+			catch
 			{
-				_logger.Error("Unable to build Sensoray H264 capture graph: " + ex.Message);
 				throw;
 			}
 		}
