@@ -506,9 +506,9 @@ namespace VisioForge.MediaPlayer
 
                 if (this.Source_Mode == VFMediaPlayerSource.DVD)
                 {
-                    // In DVD mode this returns the current position in milliseconds instead of a
-                    // frame count, so DVD callers get the same value as Position_Get_Time.
-                    return Helpful_DVDTimeToSeconds(FDVDCurrentTime) * 1000;
+                    // In DVD mode this returns the title duration in milliseconds instead of a
+                    // frame count, as Position_Get_Frame gives the DVD position in milliseconds.
+                    return this.Duration_Time();
                 }
 
                 if (dsMediaSeeking == null)

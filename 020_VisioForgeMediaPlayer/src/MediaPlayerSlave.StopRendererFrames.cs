@@ -618,13 +618,13 @@ namespace VisioForge.MediaPlayer
                     var ep1 = new EncoderParameter(qualityEncoder, quality);
                     ep.Param[0] = ep1;
                     source.Save(filename, info, ep);
-                    // ep is not disposed if Save throws, because the outer catch swallows every
-                    // error.
+                    // ep is not disposed if Save throws; the outer catch only logs the error.
                     ep.Dispose();
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Logger.Error("Frame save failed: " + ex.Message);
             }
             finally
             {

@@ -406,7 +406,9 @@ namespace VisioForge.Controls.MediaPlayer
                     {
                         if (Source_Mode == VFMediaPlayerSource.FromDVD)
                         {
-                            res = DvdHMSFtoSec(_dvdCurrentTime) * 1000;
+                            // The title duration in milliseconds, the unit Position_Get_Frame
+                            // gives for DVDs.
+                            res = Duration_Time();
                         }
                         else
                         {

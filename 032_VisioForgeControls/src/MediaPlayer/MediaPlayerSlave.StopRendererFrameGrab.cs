@@ -706,9 +706,9 @@ namespace VisioForge.Controls.MediaPlayer
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                // do nothing
+                ClassLogger.Error("Frame save failed: " + ex.Message);
             }
         }
         #endregion

@@ -254,8 +254,9 @@ namespace VisioForge.Controls.VideoEdit
 
                 Marshal.ReleaseComObject(mediaDet);
             }
-            catch
+            catch (Exception ex)
             {
+                logger.Error("Unable to build the audio groups: " + ex.Message);
             }
         }
 

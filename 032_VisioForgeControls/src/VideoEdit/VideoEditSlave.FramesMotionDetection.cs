@@ -446,8 +446,9 @@ public sealed partial class VideoEditSlave : IDisposable
                 }
             }
         }
-        catch
+        catch (Exception exc)
         {
+            this.Log.Error("Frame save failed: " + exc.Message);
         }
     }
 
