@@ -806,6 +806,8 @@ namespace CalteTec
                     this.waveOutDevice.Init(pMain);
                 }
 
+                // Detached first, so the handler stays attached once however many tracks play.
+                this.waveOutDevice.PlaybackStopped -= myplaybackstopped;
                 this.waveOutDevice.PlaybackStopped += myplaybackstopped;
                 this.waveOutDevice.Play();
             }

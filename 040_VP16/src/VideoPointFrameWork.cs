@@ -1068,14 +1068,13 @@ namespace VP16
 			// not in the capture list. The dropdown was already cleared, so it stays empty and the
 			// caller's catch handles the exception.
 			List<string> framerates = (from info in vc.Video_CaptureDevicesInfo where info.Name == device select info).First().VideoFrameRates;
-			// SortedList orders the rates ascending. Its Add throws on a duplicate key, so a
-			// device that reports the same rate twice leaves the dropdown empty and the exception
-			// goes to the caller.
+			// SortedList orders the rates ascending. The indexer keeps one entry per rate, so a
+			// device that reports the same rate for several formats lists that rate once.
 			SortedList<double, double> sl = new SortedList<double, double>();
 			foreach (string s in framerates)
 			{
 				double fps = Conversions.ToDouble(s);
-				sl.Add(fps, fps);
+				sl[fps] = fps;
 			}
 
 			var k = sl.Keys;

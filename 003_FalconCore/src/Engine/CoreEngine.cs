@@ -3,6 +3,7 @@ using Falcon.Core.Activities;
 using Falcon.Core.Interfaces;
 using Falcon.Core.IOC;
 using System;
+using System.Linq;
 using Falcon.Core.Presenters;
 
 namespace Falcon.Core.Engine
@@ -61,6 +62,8 @@ namespace Falcon.Core.Engine
         }
 
         /// <summary>
+        /// Registers the resolved presenter for events only when it handles some: DomainEvents calls
+        /// no other, and its list would keep the presenter and its view alive after the view closed.
         /// Each call registers the resolved presenter again, so resolving the same presenter twice
         /// means it is in the list twice.
         /// </summary>
@@ -68,7 +71,8 @@ namespace Falcon.Core.Engine
         {
             var result = IoC.Resolve<IPresenter<T>>();
 
-            DomainEvents.RegisterPresenter(result);
+            if (result.GetType().GetInterfaces().Any(x => x.IsGenericType && x.GetGenericTypeDefinition() == typeof(Handles<>)))
+                DomainEvents.RegisterPresenter(result);
 
             return result;
         }

@@ -37,6 +37,15 @@ namespace Falcon.Core.Engine
         }
 
         /// <summary>
+        /// Removes a presenter whose view has closed, so it is neither called nor kept alive.
+        /// </summary>
+        public static void UnregisterPresenter(object presenter)
+        {
+            if (presenters != null)
+                presenters.Remove(presenter);
+        }
+
+        /// <summary>
         /// Registers a callback to a thread static variable for in process
         /// events.
         /// </summary>

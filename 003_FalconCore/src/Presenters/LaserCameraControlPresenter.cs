@@ -133,6 +133,7 @@ namespace Falcon.Core.Presenters
 
         private void ViewOnLaserControlClosed(object sender, EventArgs eventArgs)
         {
+            DomainEvents.UnregisterPresenter(this);
             try
             {
                 // This logic works as the camera control button can be enabled/disabled

@@ -28,6 +28,7 @@ namespace Falcon.Core.Presenters
             {
                 _oneView = null;
             }
+            DomainEvents.UnregisterPresenter(this);
         }
 
         private void OnStartNewLine(object sender, EventArgs e)
