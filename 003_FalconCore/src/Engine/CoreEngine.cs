@@ -3,7 +3,6 @@ using Falcon.Core.Activities;
 using Falcon.Core.Interfaces;
 using Falcon.Core.IOC;
 using System;
-using System.Linq;
 using Falcon.Core.Presenters;
 
 namespace Falcon.Core.Engine
@@ -62,8 +61,6 @@ namespace Falcon.Core.Engine
         }
 
         /// <summary>
-        /// Registers the resolved presenter for events only when it handles some: DomainEvents calls
-        /// no other, and its list would keep the presenter and its view alive after the view closed.
         /// Each call registers the resolved presenter again, so resolving the same presenter twice
         /// means it is in the list twice.
         /// </summary>
@@ -71,8 +68,7 @@ namespace Falcon.Core.Engine
         {
             var result = IoC.Resolve<IPresenter<T>>();
 
-            if (result.GetType().GetInterfaces().Any(x => x.IsGenericType && x.GetGenericTypeDefinition() == typeof(Handles<>)))
-                DomainEvents.RegisterPresenter(result);
+            DomainEvents.RegisterPresenter(result);
 
             return result;
         }
